@@ -1,0 +1,14 @@
+using Dravodor.JalmeZo.ApplicationServer.Tasking.TasksAPI;
+
+namespace Dravodor.JalmeZo.ExternalModules.EDI.Tasks
+{
+    internal interface ITask
+    {
+        void Start();
+    }
+
+    internal interface ITaskFactory
+    {
+        ITask CreateTask();
+    }
+}

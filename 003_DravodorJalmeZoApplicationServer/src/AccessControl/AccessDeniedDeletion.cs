@@ -1,0 +1,43 @@
+using System;
+using System.Runtime.Serialization;
+
+namespace Dravodor.JalmeZo.ApplicationServer.AccessControl
+{
+    /// <summary>
+    /// Denial of deleting an object; carries the object's OID.
+    /// </summary>
+    [Serializable]
+    public class AccessDeniedDeletion : AccessDenied
+    {
+        /// <summary>
+        /// Key for the OID in serialized data; must match between save and load.
+        /// </summary>
+        private const string OBJECTID = "ObjectID";
+
+        public AccessDeniedDeletion(SerializationInfo info, StreamingContext context) : base(info, context) 
+        {
+            // Expects the key to be present; data saved without it will fail to load.
+            this.ObjectID = Dravodor.JalmeZo.ApplicationServer.Converters.OID.FromString(info.GetString(OBJECTID));
+        }
+
+        public AccessDeniedDeletion(string message) : base(message){}
+
+        public AccessDeniedDeletion(DS.OID objectID, string message) : base(message)
+        {
+            this.ObjectID = objectID;
+        }
+
+        public AccessDeniedDeletion(string format, params object[] values) : base(string.Format(format, values)) { }
+
+        public DS.OID ObjectID { get; set; }
+
+        /// <summary>
+        /// The OID is stored as a string and parsed back on load.
+        /// </summary>
+        public override void GetObjectData(SerializationInfo info, StreamingContext context)
+        {
+            info.AddValue(OBJECTID, DS.OIDExtensions.ToStringRepresentation(this.ObjectID));
+            base.GetObjectData(info, context);
+        }
+    }
+}

@@ -1,0 +1,50 @@
+using System;
+using System.Runtime.Serialization;
+
+namespace Dravodor.JalmeZo.ApplicationServer.AccessControl
+{
+    /// <summary>
+    /// Raised when acting as another actor is refused.
+    /// </summary>
+    [Serializable]
+    public class ActAsNotAllowedException : JalmeZoException
+    {
+        public ActAsNotAllowedException()
+            : base()
+        {
+        }
+
+        public ActAsNotAllowedException(string message)
+            : base(message)
+        {
+        }
+
+        /// <summary>
+        /// Passes the inner exception as a format argument too, so it is used only if the message
+        /// contains {0}.
+        /// </summary>
+        public ActAsNotAllowedException(string message, Exception innerException)
+            : this(innerException, message, innerException)
+        {
+        }
+
+        /// <summary>
+        /// Formats message with args, so braces in message must be balanced.
+        /// </summary>
+        public ActAsNotAllowedException(string message, params object[] args)
+            : base(string.Format(message, args))
+        {
+        }
+
+        public ActAsNotAllowedException(System.Exception innerException, string message, params object[] args)
+            : base(string.Format(message, args), innerException)
+        {
+        }
+
+        protected ActAsNotAllowedException(SerializationInfo info, StreamingContext context)
+            : base(info, context)
+        {
+        }
+
+    }
+}

@@ -1,0 +1,50 @@
+using System;
+using System.Runtime.Serialization;
+
+namespace Dravodor.JalmeZo.ApplicationServer.AccessControl
+{
+    /// <summary>
+    /// Raised when a password breaks the password policy.
+    /// </summary>
+    [Serializable]
+    public class PasswordPolicyException : JalmeZoException
+    {
+        public PasswordPolicyException()
+            : base()
+        {
+        }
+
+        public PasswordPolicyException(string message)
+            : base(message)
+        {
+        }
+
+        /// <summary>
+        /// Passes the inner exception as a format argument too, so it is used only if the message
+        /// contains {0}.
+        /// </summary>
+        public PasswordPolicyException(string message, Exception innerException)
+            : this(innerException, message, innerException)
+        {
+        }
+
+        /// <summary>
+        /// Formats message with args, so braces in message must be balanced.
+        /// </summary>
+        public PasswordPolicyException(string message, params object[] args)
+            : base(string.Format(message, args))
+        {
+        }
+
+        public PasswordPolicyException(System.Exception innerException, string message, params object[] args)
+            : base(string.Format(message, args), innerException)
+        {
+        }
+
+        protected PasswordPolicyException(SerializationInfo info, StreamingContext context)
+            : base(info, context)
+        {
+        }
+
+    }
+}

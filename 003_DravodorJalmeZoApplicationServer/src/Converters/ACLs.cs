@@ -1,0 +1,204 @@
+using System;
+using System.Collections.Generic;
+
+using ACL = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.ACL;
+using PermissionState = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.PermissionState;
+
+namespace Dravodor.JalmeZo.ApplicationServer.Converters
+{
+  /// <summary>
+  /// Converts an ACL into the lists of allowed and denied rights and of denied child property tags
+  /// that the DS layer uses, either for one ACL or as the difference between two.
+  /// </summary>
+  public abstract class ACLs
+  {
+    /// <summary>
+    /// Only rights whose state differs between the two ACLs are recorded: the old state goes to the
+    /// old lists and the new state to the new lists. A right whose state is neither Allowed nor
+    /// Denied is added to neither list.
+    /// </summary>
+    public static void FillAccessRights(
+      ACL newACL, ACL oldACL,
+      List<DS.ACLAccessInfo> oldAllowedACL, List<DS.ACLAccessInfo> oldDeniedACL,
+      List<DS.ACLAccessInfo> newAllowedACL, List<DS.ACLAccessInfo> newDeniedACL,
+      List<DS.TPropertyTag> addedDeniedCreationContainerTags,
+      List<DS.TPropertyTag> removedDeniedCreationContainerTags,
+      List<DS.TPropertyTag> addedDeniedDeletionContainerTags,
+      List<DS.TPropertyTag> removedDeniedDeletionContainerTags)
+    {
+      if (newACL.CreateChildren != oldACL.CreateChildren)
+      {
+        FillAccessRight(oldACL.CreateChildren, DS.ACLAccessInfo.CreateChildren, oldAllowedACL,
+          oldDeniedACL);
+        FillAccessRight(newACL.CreateChildren, DS.ACLAccessInfo.CreateChildren, newAllowedACL,
+          newDeniedACL);
+      }
+
+      // Denied tags are compared as sets whether or not any right changed, so tag changes are
+      // reported even when CreateChildren itself stays the same.
+      FillDeniedContainerTags(oldACL.DeniedPropertyTagsForChildCreation,
+        newACL.DeniedPropertyTagsForChildCreation,
+        addedDeniedCreationContainerTags, removedDeniedCreationContainerTags);
+
+      if (newACL.DeleteChildren != oldACL.DeleteChildren)
+      {
+        FillAccessRight(oldACL.DeleteChildren, DS.ACLAccessInfo.DeleteChildren, oldAllowedACL,
+          oldDeniedACL);
+        FillAccessRight(newACL.DeleteChildren, DS.ACLAccessInfo.DeleteChildren, newAllowedACL,
+          newDeniedACL);
+      }
+
+      FillDeniedContainerTags(oldACL.DeniedPropertyTagsForChildDeletion,
+        newACL.DeniedPropertyTagsForChildDeletion,
+        addedDeniedDeletionContainerTags, removedDeniedDeletionContainerTags);
+
+      if (newACL.Read != oldACL.Read)
+      {
+        FillAccessRight(oldACL.Read, DS.ACLAccessInfo.Read, oldAllowedACL, oldDeniedACL);
+        FillAccessRight(newACL.Read, DS.ACLAccessInfo.Read, newAllowedACL, newDeniedACL);
+      }
+      if (newACL.Modify != oldACL.Modify)
+      {
+        FillAccessRight(oldACL.Modify, DS.ACLAccessInfo.Modify, oldAllowedACL, oldDeniedACL);
+        FillAccessRight(newACL.Modify, DS.ACLAccessInfo.Modify, newAllowedACL, newDeniedACL);
+      }
+      if (newACL.ModifyAccessRights != oldACL.ModifyAccessRights)
+      {
+        FillAccessRight(oldACL.ModifyAccessRights, DS.ACLAccessInfo.ModifyPermissions,
+          oldAllowedACL, oldDeniedACL);
+        FillAccessRight(newACL.ModifyAccessRights, DS.ACLAccessInfo.ModifyPermissions,
+          newAllowedACL, newDeniedACL);
+      }
+      if (newACL.Delete != oldACL.Delete)
+      {
+        FillAccessRight(oldACL.Delete, DS.ACLAccessInfo.Delete, oldAllowedACL, oldDeniedACL);
+        FillAccessRight(newACL.Delete, DS.ACLAccessInfo.Delete, newAllowedACL, newDeniedACL);
+      }
+      if (newACL.Delegate != oldACL.Delegate)
+      {
+        FillAccessRight(oldACL.Delegate, DS.ACLAccessInfo.Delegate, oldAllowedACL, oldDeniedACL);
+        FillAccessRight(newACL.Delegate, DS.ACLAccessInfo.Delegate, newAllowedACL, newDeniedACL);
+      }
+      if (newACL.ChangeOwner != oldACL.ChangeOwner)
+      {
+        FillAccessRight(oldACL.ChangeOwner, DS.ACLAccessInfo.ChangeOwner, oldAllowedACL,
+          oldDeniedACL);
+        FillAccessRight(newACL.ChangeOwner, DS.ACLAccessInfo.ChangeOwner, newAllowedACL,
+          newDeniedACL);
+      }
+    }
+
+
+    /// <summary>
+    /// The tag parameters are reassigned to new lists here, not filled, so callers never see these
+    /// tag lists; only the rights lists are filled.
+    /// </summary>
+    public static void FillAccessRights(ACL acl,
+      List<DS.ACLAccessInfo> allowedRights, List<DS.ACLAccessInfo> deniedRights,
+      List<DS.TPropertyTag> addedDeniedCreationContainerTags,
+      List<DS.TPropertyTag> addedDeniedDeletionContainerTags)
+    {
+      FillAccessRight(acl.CreateChildren, DS.ACLAccessInfo.CreateChildren, allowedRights,
+        deniedRights);
+      addedDeniedCreationContainerTags =
+        acl.DeniedPropertyTagsForChildCreation == null ? new List<DS.TPropertyTag>() :
+        new List<DS.TPropertyTag>(acl.DeniedPropertyTagsForChildCreation);
+
+      FillAccessRight(acl.DeleteChildren, DS.ACLAccessInfo.DeleteChildren, allowedRights,
+        deniedRights);
+      addedDeniedDeletionContainerTags =
+        acl.DeniedPropertyTagsForChildDeletion == null ? new List<DS.TPropertyTag>() :
+        new List<DS.TPropertyTag>(acl.DeniedPropertyTagsForChildDeletion);
+
+      FillAccessRight(acl.Read, DS.ACLAccessInfo.Read, allowedRights, deniedRights);
+      FillAccessRight(acl.Modify, DS.ACLAccessInfo.Modify, allowedRights, deniedRights);
+      FillAccessRight(acl.ModifyAccessRights, DS.ACLAccessInfo.ModifyPermissions, allowedRights,
+        deniedRights);
+      FillAccessRight(acl.Delete, DS.ACLAccessInfo.Delete, allowedRights, deniedRights);
+      FillAccessRight(acl.Delegate, DS.ACLAccessInfo.Delegate, allowedRights, deniedRights);
+      FillAccessRight(acl.ChangeOwner, DS.ACLAccessInfo.ChangeOwner, allowedRights, deniedRights);
+    }
+
+    public static void FillAccessRights(ACL acl, out DS.ACLAccessInfo[] allowedRights, out DS.ACLAccessInfo[] deniedRights)
+    {
+      List<DS.ACLAccessInfo> al = new List<DS.ACLAccessInfo>();
+      List<DS.ACLAccessInfo> dl = new List<DS.ACLAccessInfo>();
+      // The tag lists passed here are thrown away, so only the allowed and denied rights come
+      // back.
+      FillAccessRights(acl, al, dl, new List<DS.TPropertyTag>(), new List<DS.TPropertyTag>());
+      allowedRights = al.ToArray();
+      deniedRights = dl.ToArray();
+    }
+
+    /// <summary>
+    /// States other than Allowed and Denied, such as an inherited or unset state, add nothing, so
+    /// the right lands in neither list.
+    /// </summary>
+    public static void FillAccessRight(PermissionState accessRight, DS.ACLAccessInfo idlAccessRight,
+      List<DS.ACLAccessInfo> allowedRights, List<DS.ACLAccessInfo> deniedRights)
+    {
+      if (accessRight == PermissionState.Allowed)
+      {
+        allowedRights.Add(idlAccessRight);
+      }
+      else if (accessRight == PermissionState.Denied)
+      {
+        deniedRights.Add(idlAccessRight);
+      }
+    }
+
+    /// <summary>
+    /// A null array counts as empty, so a null to non-null change reports every tag as added or
+    /// removed. When both are null nothing is reported. Tags are matched with
+    /// PropertyTag.EqualityComparer, not by reference.
+    /// </summary>
+    private static void FillDeniedContainerTags(DS.TPropertyTag[] oldDeniedContainerTags,
+      DS.TPropertyTag[] newDeniedContainerTags,
+      List<DS.TPropertyTag> addedDeniedContainerTagsList,
+      List<DS.TPropertyTag> removedDeniedContainerTagsList)
+    {
+      if (oldDeniedContainerTags == null && newDeniedContainerTags == null)
+      {
+        return;
+      }
+      if (oldDeniedContainerTags == null)
+      {
+        oldDeniedContainerTags = new DS.TPropertyTag[0];
+      }
+      else if (newDeniedContainerTags == null)
+      {
+        newDeniedContainerTags = new DS.TPropertyTag[0];
+      }
+
+      // A dictionary is used as a set, and the value is ignored. Duplicates within one array
+      // collapse here.
+      Dictionary<DS.TPropertyTag, object> oldTags =
+        new Dictionary<DS.TPropertyTag, object>(PropertyTag.EqualityComparer.Instance);
+      for (int i = 0; i < oldDeniedContainerTags.Length; i++)
+      {
+        oldTags[oldDeniedContainerTags[i]] = null;
+      }
+
+      Dictionary<DS.TPropertyTag, object> newTags =
+        new Dictionary<DS.TPropertyTag, object>(PropertyTag.EqualityComparer.Instance);
+      for (int i = 0; i < newDeniedContainerTags.Length; i++)
+      {
+        newTags[newDeniedContainerTags[i]] = null;
+        // A tag repeated in the new array that is missing from the old one is added once for each
+        // time it appears, because only oldTags is checked.
+        if (!oldTags.ContainsKey(newDeniedContainerTags[i]))
+        {
+          addedDeniedContainerTagsList.Add(newDeniedContainerTags[i]);
+        }
+      }
+
+      for (int i = 0; i < oldDeniedContainerTags.Length; i++)
+      {
+        if (!newTags.ContainsKey(oldDeniedContainerTags[i]))
+        {
+          removedDeniedContainerTagsList.Add(oldDeniedContainerTags[i]);
+        }
+      }
+    }
+  }
+}

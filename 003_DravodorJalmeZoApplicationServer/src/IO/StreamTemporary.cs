@@ -1,0 +1,14 @@
+using Dravodor.TemplateLibrary;
+
+using DS=Dravodor.JalmeZo.DotNetProxyStubs;
+
+namespace Dravodor.JalmeZo.ApplicationServer.IO {
+  #region TemporaryStorageService
+  
+  /// <summary>
+  /// Helper class - temporary file which will be removed when it's disposed.
+  /// </summary>
+  public class StreamTemporary : TemporaryStorageService {
+  }
+  #endregion
+}

@@ -1,0 +1,15 @@
+using System;
+
+namespace Dravodor.JalmeZo.InternetMail.Plugin.InternetMailAccountProperty.AutodetectionWizard
+{
+    /// <summary>
+    /// Connection security values for the old wizard's settings.
+    /// </summary>
+    [Obsolete]
+	public enum ChannelType
+	{
+		Open,
+		SSL,
+		TLS
+	}
+}

@@ -1,0 +1,9 @@
+using DS;
+
+namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes
+{
+    public interface IRouteStorageManager
+    {
+        OID GetRouteStorage();
+    }
+}

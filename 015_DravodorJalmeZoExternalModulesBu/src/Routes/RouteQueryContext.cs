@@ -1,0 +1,20 @@
+namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes
+{
+    /// <summary>
+    /// Sequential values, not flags; each one names the single manager operation that raised an
+    /// event.
+    /// </summary>
+    public enum RouteQueryContext
+    {
+        None = 0,
+        CreateRoutes = 1,
+        StartRoutes = 2,
+        SetPointFinished = 3,
+        StopRoutes = 4,
+        AddRoutesPointsToExistingRoutes = 5,
+        DeletePoints = 6,
+        CreatePointsCopiesToExecutors = 7,
+        ValidateRoute = 8,
+        ValidatePoints = 9
+    }
+}

@@ -1,0 +1,45 @@
+using System.Drawing;
+using Dravodor.JalmeZo.ApplicationServer.Converters;
+using Dravodor.JalmeZo.ApplicationServer.DataExchange;
+using Dravodor.JalmeZo.FileImport.Plugin.CSV.Pages;
+using Dravodor.FUIS.Wizard.Blocks;
+
+namespace Dravodor.JalmeZo.FileImport.Plugin.CSV
+{
+    partial class ImportWizard
+    {
+        /// <summary>
+        /// Required designer variable.
+        /// </summary>
+        private System.ComponentModel.IContainer components = null;
+
+        /// <summary>
+        /// Clean up any resources being used.
+        /// </summary>
+        /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        #region Windows Form Designer generated code
+
+        /// <summary>
+        /// Required method for Designer support - do not modify
+        /// the contents of this method with the code editor.
+        /// </summary>
+        private void InitializeComponent()
+        {
+            this.components = new System.ComponentModel.Container();
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.Text = "ImportWizard";
+            this.Load += new System.EventHandler(this.Master_Load);
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,94 @@
+using System;
+using Dravodor.JalmeZo.ApplicationServer.Converters;
+using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
+using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
+using DS = Dravodor.JalmeZo.ApplicationServer.CoreInterfaces.Include;
+
+namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.RDB.QueryBuilder
+{
+	public static class Mapper
+	{
+		/// <summary>
+		/// Maps PropertyTag type to a database depending stored procedure
+		/// prefix. If the property tag type not supported, returns null
+		/// </summary>
+		public static string TryMapPropertyTagTypeToProcedurePrefix(short type)
+		{
+			// Flags are stripped first, so a multi-valued type maps to the same prefix as its
+			// single-valued base type.
+			switch(PropertyTag.TypeRemoveFlags(type))
+			{
+				case TPropertyType.PT_BLOB: return "BLOB";
+				case TPropertyType.PT_OID: return "RELATION";
+				case TPropertyType.PT_BOOL: return "BOOL";
+				// Both 8-bit and Unicode strings share the STRING prefix and therefore one table.
+				case TPropertyType.PT_STRING8: return "STRING";
+				case TPropertyType.PT_UNICODE: return "STRING";
+				case TPropertyType.PT_I2: return "SHORT";
+				case TPropertyType.PT_I4: return "INT";
+				case TPropertyType.PT_I8: return "INT64";
+				case TPropertyType.PT_FLOAT: return "FLOAT";
+				case TPropertyType.PT_DOUBLE: return "DOUBLE";
+				case TPropertyType.PT_SYSTIME: return "FILETIME";
+				case TPropertyType.PT_CURRENCY: return "CURRENCY";				
+			}
+			// Null marks an unsupported type; PropertyTagTypeToProcedurePrefix turns it into an
+			// exception.
+			return null;
+		}
+
+		/// <summary>
+		/// Maps PropertyTag type to a database depending stored procedure
+		/// prefix. If the property tag type not supported, throws an exception.
+		/// </summary>
+		/// <exception cref="ArgumentOutOfRangeException">PropertyTag type isn't supported</exception>
+		public static string PropertyTagTypeToProcedurePrefix(short type)
+		{
+			string res = TryMapPropertyTagTypeToProcedurePrefix(type);
+			if(res == null)
+			{
+				// The type is shown as four hex digits, for example 0x0003, to match how property
+				// types are usually written.
+				throw new ArgumentOutOfRangeException("Type", string.Format("0x{0:X4}",type), Resource.NotSupportedPropertyType);
+			}
+			return res;
+		}
+
+		/// <summary>
+		/// Maps PropertyTag type to a database depending table name
+		/// </summary>
+		public static string PropertyTagTypeToTableName(short type)
+		{
+			// For example, an I4 type maps to the table INT_DATA and a relation to RELATION_DATA.
+			return PropertyTagTypeToProcedurePrefix(type) + "_DATA";
+		}
+
+		/// <summary>
+		/// The method converts OID (String representation of Guid without
+		/// a separators into a replaced query ID that must be replaced with
+		/// real id of DB object during query processing
+		/// </summary>
+		public static string OIDToReplacedID(string oid)
+		{
+			// For example, the oid abc becomes #%abc%#; these markers let the placeholder be found
+			// and replaced with the real object id while the query is processed.
+			return string.Format("#%{0}%#", oid);
+		}
+
+		/// <summary>
+		/// Returns an 'SQL' keyword that is used to specify sort direction
+		/// within the 'ORDER BY' expression
+		/// </summary>
+		public static string SortDirectionToOrderClause(short direction)
+		{
+			switch(direction)
+			{
+				case DS.ESortDirection.TABLE_SORT_ASCEND : return "ASC"; 
+				case DS.ESortDirection.TABLE_SORT_DESCEND : return "DESC";
+				// Any value other than ascending or descending is rejected rather than silently
+				// defaulting to a sort direction.
+				default: throw new System.ApplicationException(string.Format("SortDirectionToOrderClause: {0} TABLE_SORT_ASCEND, TABLE_SORT_DESCEND", Resource.Waiting));
+			}
+		}
+	}
+}

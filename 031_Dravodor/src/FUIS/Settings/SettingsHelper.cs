@@ -1,0 +1,42 @@
+using System;
+using System.Configuration;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+
+namespace Dravodor.FUIS.Settings
+{
+    public class SettingsHelper
+    {
+        /// <summary>
+        /// Deletes the settings file named by the exception, or by its inner
+        /// ConfigurationErrorsException, and starts the program again with the same arguments. If
+        /// no file name is found or the file does not exist, nothing is deleted and no restart
+        /// happens.
+        /// </summary>
+        public static void RemoveSettingsAndRestartApplication(ConfigurationErrorsException configurationErrorsException, string applicationPath, string[] arguments)
+        {
+            string fileName = string.Empty;
+            if (!String.IsNullOrEmpty(configurationErrorsException.Filename))
+            {
+                //if possible, get the settings in the exception itself.
+                fileName = configurationErrorsException.Filename;
+            }
+            else
+            {
+                //here we have a ConfigurationErrorsException inside a normal ConfigurationErrorsException : funny but true. So deal with it.
+                ConfigurationErrorsException exception = configurationErrorsException.InnerException as ConfigurationErrorsException;
+                if (exception != null && !string.IsNullOrEmpty(exception.Filename))
+                {
+                    fileName = exception.Filename;
+                }
+            }
+
+            if (File.Exists(fileName))
+            {
+                File.Delete(fileName);
+                Process.Start(applicationPath, string.Join(" ", arguments));
+            }
+        }
+    }
+}

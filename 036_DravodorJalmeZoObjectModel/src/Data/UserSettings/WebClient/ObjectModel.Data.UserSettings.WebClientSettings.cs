@@ -1,0 +1,12 @@
+namespace Dravodor.JalmeZo.ObjectModel.Data.UserSettings.WebClient {
+
+    public enum LiteModePositionEnum
+    {
+        /// <summary>
+        /// None is the default value, since it is first.
+        /// </summary>
+        None,
+        BeforeCard,
+        AfterCard
+    }
+}

@@ -1,0 +1,3 @@
+namespace Dravodor.JalmeZo.ObjectModel.Data.Views
+{
+}

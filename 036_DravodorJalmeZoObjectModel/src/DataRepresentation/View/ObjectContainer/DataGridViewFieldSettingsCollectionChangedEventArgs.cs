@@ -1,0 +1,24 @@
+namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer
+{
+    using Dravodor.JalmeZo.ObjectModel.Data;
+    using Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.DocumentType.FieldSettings;
+    using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Messaging;
+    using Dravodor.JalmeZo.ObjectModel.Data.Views;
+
+    /// <summary>
+    /// Kind of change raised by CollectionChanged.
+    /// </summary>
+    public enum DataGridViewFieldSettingsCollectionChangedEventArgsEnum
+    { 
+        Added,
+        Removed,
+        Changed
+    }
+
+    /// <summary>
+    /// Handler for changes to grid column settings.
+    /// </summary>
+    public delegate void DataGridViewFieldSettingsCollectionChangedEventHandler(
+        object sender, DataGridViewFieldSettingsCollectionChangedEventArgs e);
+
+}

@@ -1,0 +1,61 @@
+using System;
+using System.Windows.Forms;
+
+using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Routes.RouteWizard.Properties;
+using Dravodor.JalmeZo.ObjectModel.Properties;
+using Dravodor.FUIS;
+using Dravodor.FUIS.ErrorUI;
+using Dravodor.FUIS.Wizard.Blocks;
+
+namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Routes.RouteWizard
+{
+	/// <summary>
+	/// Displays wizard page with described actions executed in the route wizard
+	/// </summary>
+	public partial class PerformActionsPage : Dravodor.FUIS.Wizard.Page
+	{
+		#region Fields
+		/// <summary>
+		/// Reference to the parent RouteWizard
+		/// </summary>
+		private RouteWizard _RouteWizard;
+		#endregion
+		/// <summary>
+		/// Creates the page for the given RouteWizard
+		/// </summary>
+		public PerformActionsPage(RouteWizard routeWizard)
+		{
+			_RouteWizard = routeWizard;
+			InitializeComponent();
+		}
+
+		#region Wizard execution
+		/// <summary>
+		/// Start wizard execution
+		/// </summary>
+		/// <param name="e"></param>
+		protected override void OnPageShown(Dravodor.FUIS.Wizard.Page.ShowEventArgs e)
+		{
+			base.OnPageShown(e);
+			// All navigation is locked while actions run, so the user cannot leave halfway
+			// through.
+			this._RouteWizard.CancelEnabled = this._RouteWizard.NextEnabled = this._RouteWizard.BackEnabled = false;
+			try
+			{
+				this._RouteWizard.PerformActions();//perform all actions related to the wizard
+			}
+			catch (Exception ex)
+			{
+				//error page
+				this.SetSequence(new ActionsErrorPage(ActionsPage.State.Error, ex));
+				//go to new error page
+				this.Master.MoveNext();
+				return;
+			}
+			//when without exception finish wizard
+			this.ParentForm.DialogResult = DialogResult.OK;
+		}
+		#endregion
+
+	}
+}

@@ -1,0 +1,26 @@
+using System.Windows.Forms;
+using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.EnterpriseObjects.Users;
+
+namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging
+{
+    /// <summary>
+    /// Describes a control that shows address books.
+    /// </summary>
+    public interface IAddressBooksViewControl
+    {
+        /// <summary>
+        /// Gets the object container view shown by the control.
+        /// </summary>
+        Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer.IObjectContainerView ObjectContainerView { get; }
+
+        /// <summary>
+        /// Gets the windows forms control.
+        /// </summary>
+        Control Control { get; }
+    }
+
+    /// <summary>
+    /// Defines the delegate used when selected objects are chosen.
+    /// </summary>
+    public delegate void SelectedObjectsChoosedEventHandler(object sender, SelectedObjectsChoosedEventArgs e);
+}

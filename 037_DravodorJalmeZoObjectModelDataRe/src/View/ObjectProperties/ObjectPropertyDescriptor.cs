@@ -1,0 +1,420 @@
+using System;
+using System.ComponentModel;
+
+using Dravodor.JalmeZo.ApplicationServer;
+using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Helpers;
+using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
+using Dravodor.JalmeZo.ObjectModel.DataRepresentation.ProgressedMessageManager;
+using Dravodor.JalmeZo.ObjectModel.Helpers;
+using Dravodor.JalmeZo.ObjectModel.Interfaces;
+using Dravodor.JalmeZo.ObjectModel.Data;
+using Dravodor.JalmeZo.ApplicationServer.Converters;
+using Dravodor.JalmeZo.ApplicationServer.BaseConverters;
+using Dravodor.JalmeZo.ApplicationServer.SimpleCategories;
+using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectProperties.OIDProperty;
+
+namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectProperties
+{
+	/// <summary>
+	/// Represents the JalmeZo property of object
+	/// </summary>
+	public class ObjectPropertyDescriptor : PropertyDescriptor
+	{
+		/// <summary>
+		/// Represents the JalmeZo object which the property belongs to 
+		/// </summary>
+		public ObjectDescriptor ObjectDescriptor;
+		private delegate void DirtyReliableAction();
+
+		string _Category;
+		IObjectPropertyHolder _ObjectPropertyHolder;
+
+		/// <summary>
+		/// Reads Dirty before and after the action and raises ShouldSerializeValueChanged only when
+		/// it flipped. An edit that leaves Dirty unchanged raises nothing, and if the action
+		/// throws, no event is raised.
+		/// </summary>
+		void _SendDirtyChanged(DirtyReliableAction action)
+		{
+			bool dirty = _ObjectPropertyHolder.Dirty;
+			action();
+			if(dirty != _ObjectPropertyHolder.Dirty)
+				OnShouldSerializeValueChanged(EventArgs.Empty);
+		}
+	
+		/// <summary>
+		///		Deletes the property value
+		/// </summary>
+		public void Delete()
+		{
+			_SendDirtyChanged(() => _ObjectPropertyHolder.DeleteValue());
+		}
+
+		/// <summary>
+		///		Returns whether a value of property can be deleted
+		/// </summary>
+		public bool CanBeDeleted { get { return !IsReadOnly && Exists; } }
+
+		/// <summary>
+		///		Returns whether a value of property was changed
+		/// </summary>
+		public bool Dirty { get { return _ObjectPropertyHolder.Dirty; } }
+
+		/// <summary>
+		///		Returns whether a value of property exists
+		/// </summary>
+		public bool Exists { get { return _ObjectPropertyHolder.Exists; } }
+
+		/// <summary>
+		/// Represents the holder instance associated with the property
+		/// </summary>
+		public IObjectPropertyHolder ObjectPropertyHolder { get { return _ObjectPropertyHolder; } }
+
+		AttributeFormat _AttributeFormat;
+
+		/// <summary>
+		/// Represents the format of the attribute of the property (for example: AttributeFormat.Currency, AttributeFormat.DateTimeUsInternational)
+		/// </summary>
+		public AttributeFormat AttributeFormat { get { return _AttributeFormat; } }
+
+		/// <summary>
+		/// DisplayName is used when set, otherwise Name. For example, with DisplayName "Title" and
+		/// Name "title" and both flags set, the result is "Title (title)[tag]". With no flags,
+		/// TrimEnd drops the trailing space.
+		/// </summary>
+		static string _FormatPropertyName(AttributeDescription attribute, AdvancedFeaturesEnum advancedFeatures)
+		{
+			var res = (attribute.DisplayName == null) ? attribute.Name : attribute.DisplayName;
+
+			res += " ";
+
+			if((advancedFeatures & AdvancedFeaturesEnum.ShowUniqueNames) != 0)
+				res += string.Format("({0})", attribute.Name); 
+
+			if((advancedFeatures & AdvancedFeaturesEnum.ShowTags) != 0)
+				res += string.Format("[{0}]", PropertyTag.ToString(attribute.Tag));	
+
+			return res.TrimEnd();
+		} 
+
+		/// <summary>
+		/// Creates a new instance of the Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectProperties.ObjectPropertyDescriptor class
+		/// </summary>
+		/// <param name="attribute">The descriptor of the attribute associated with the property</param>
+		/// <param name="objectDescriptor">The descriptor of the Jalmezo object</param>
+		/// <param name="categoryName">The category name of the attribute associated with the property</param>
+		/// <param name="advancedFeatures">The descriptor advanced process features</param>
+		public ObjectPropertyDescriptor(AttributeDescription attribute, ObjectDescriptor objectDescriptor, string categoryName, AdvancedFeaturesEnum advancedFeatures)
+			: base(_FormatPropertyName(attribute, advancedFeatures), new Attribute[] { new DescriptionAttribute(attribute.Description) })
+		{
+			_AttributeFormat = (AttributeFormat)attribute.Format;
+			// The holder is looked up once by tag and kept for the descriptor's lifetime.
+			_ObjectPropertyHolder = objectDescriptor.Object[attribute.Tag];
+			ObjectDescriptor = objectDescriptor;
+			_Category = categoryName;
+		}
+
+		/// <summary>
+		/// Represents the name of the category to which this property belongs.
+		/// </summary>
+		public override string Category
+		{
+			// A null category name falls back to the base category.
+			get { return _Category ?? base.Category; }
+		}
+
+		/// <summary>
+		/// Always true, so the grid always offers reset. ResetValue rolls back the holder's
+		/// changes.
+		/// </summary>
+		public override bool CanResetValue(object component)
+		{
+			return true;
+		}
+
+		/// <summary>
+		/// Rolls back the changes of the property value
+		/// </summary>
+		/// <param name="component">The component with the property to be reset </param>
+		public override void ResetValue(object component)
+		{
+			_SendDirtyChanged(() => _ObjectPropertyHolder.RollbackChanges());
+		}
+
+		/// <summary>
+		///		Represents the type class of the ObjectDescriptor class
+		/// </summary>
+		public override Type ComponentType
+		{
+			get { return typeof(ObjectDescriptor); }
+		}
+
+		/// <summary>
+		///		Returns the current value of the property on a component
+		/// </summary>
+		public override object GetValue(object component)
+		{
+			// The type is masked with 0x7FFF before matching. Binary and OID tags return wrapper
+			// objects before the Exists check, so they get a value even when nothing is stored.
+			switch(_ObjectPropertyHolder.Tag.Type & 0x7FFF)
+			{
+				case PropertyTagType.Binary:
+					return new BinaryProperty(this);
+				case OIDProperty.OIDProperty._PropertyTagType:
+					return new OIDProperty.OIDProperty(this);
+			}
+
+			if(!Exists) return null;
+		
+			DS.ObjectProperty prop = _ObjectPropertyHolder.Property;
+
+			// This switch uses the stored value's discriminator, not the tag type. Any
+			// discriminator not listed returns the holder itself.
+			switch(prop.Value.Discriminator)
+			{
+				case PropertyTagType.Boolean:
+					return prop.Value.GetbVal();
+				case PropertyTagType.AnsiString:
+					return prop.Value.GetstrVal();
+                case PropertyTagType.WideString:
+					return prop.Value.GetwstrVal();
+				case PropertyTagType.MultiValueAnsiString:
+					return prop.Value.GetMVstrVal();
+				case PropertyTagType.MultiValueWideString:
+					return prop.Value.GetMVwstrVal();
+				case PropertyTagType.MultiValueBinary:
+					return prop.Value.GetMVbinVal();
+				case PropertyTagType.Time:
+					return _ConvertToDateTime(prop.Value.GettVal());
+				case PropertyTagType.MultiValueTime:
+				{
+					var vals = prop.Value.GetMVtVal();
+					
+					// The result has the same length as the stored array, so an empty array gives
+					// an empty result.
+					var res = new DateTime[vals.Length];
+					for(int i=0; i < vals.Length; i++)
+						res[i] = _ConvertToDateTime(vals[i]);	
+
+					return res;
+				}
+				case PropertyTagType.MultiValueShort:
+					return prop.Value.GetMViVal();
+				case PropertyTagType.MultiValue64BitInt:
+					return prop.Value.GetMVliVal();
+				case PropertyTagType.MultiValueInt:
+					return prop.Value.GetMVlVal();
+				case PropertyTagType.MultiValueCurrency:
+				{
+					// Currency is a 64-bit integer scaled by 10,000. For example, 123456 becomes
+					// 12.3456m.
+					var values = prop.Value.GetMVcurVal();
+					var res= new decimal[values.Length];
+					
+					for(int i=0; i < values.Length; i++)
+                        res[i] = decimal.FromOACurrency(values[i]);
+						
+					return res;
+				}
+				case PropertyTagType.MultiValueDouble:
+					return prop.Value.GetMVdblVal();
+				case PropertyTagType.MultiValueFloat:
+					return prop.Value.GetMVfVal();
+				default:			
+					return _ObjectPropertyHolder;
+			}
+		}
+
+		/// <summary>
+		/// The stored long is a Windows file time. The three listed formats yield a UTC DateTime.
+		/// Every other format yields local time, and ToLocalTime leaves an already local value
+		/// unchanged.
+		/// </summary>
+		DateTime _ConvertToDateTime(long time)
+		{
+			switch(_AttributeFormat)
+			{
+				case AttributeFormat.DateTimeFilename:
+				case AttributeFormat.DateTimeUsInternational:
+				case AttributeFormat.DateTimeEuropenInternational: return DateTime.FromFileTimeUtc(time);
+			}
+
+			return DateTime.FromFileTime(time).ToLocalTime();
+		}
+
+		/// <summary>
+		/// Always false, so CanBeDeleted depends only on Exists.
+		/// </summary>
+		public override System.Boolean IsReadOnly
+		{
+			get { return false; }
+		}
+
+		/// <summary>
+		/// Returns the type of the property
+		/// </summary>
+		public override Type PropertyType
+		{
+			get
+			{
+				switch(_ObjectPropertyHolder.Tag.Type & 0x7FFF)
+				{
+					case PropertyTagType.Time:				return typeof(DateTime);
+					case PropertyTagType.Boolean:			return typeof(bool);
+					case PropertyTagType.AnsiString:
+					case PropertyTagType.WideString:		return typeof(string);
+					case PropertyTagType.Short:				return typeof(short);
+					case PropertyTagType._64BitInt:
+					{
+						// A 64-bit integer in TimeInterval format is presented as a TimeSpan.
+						if(AttributeFormat == AttributeFormat.TimeInterval)
+							return typeof(TimeSpan);
+						else
+							return typeof(long);
+					}
+					case PropertyTagType.Int:				return typeof(int);
+					case PropertyTagType.Currency:			return typeof(decimal);
+					case PropertyTagType.Double:			return typeof(double);
+					case PropertyTagType.Float:				return typeof(float);
+				
+					case PropertyTagType.MultiValueAnsiString:
+					case PropertyTagType.MultiValueWideString:	return typeof(string[]);
+					case PropertyTagType.MultiValueBinary:		return typeof(byte[][]);
+					case PropertyTagType.MultiValueShort:		return typeof(short[]);
+					case PropertyTagType.MultiValue64BitInt:
+					{
+						if(AttributeFormat == AttributeFormat.TimeInterval)
+							return typeof(TimeSpan[]);
+						else
+							return typeof(long[]);
+					}
+					case PropertyTagType.MultiValueInt:		return typeof(int[]);
+					case PropertyTagType.MultiValueCurrency:	return typeof(decimal[]);
+					case PropertyTagType.MultiValueDouble:		return typeof(double[]);
+					case PropertyTagType.MultiValueFloat:		return typeof(float[]);
+					case PropertyTagType.Binary:				return typeof(BinaryProperty);
+					// Any tag type not listed is presented as a string.
+					default:									return typeof(string);
+				}
+			}
+		}
+
+		/// <summary>
+		/// Sets a value of the property on a component
+		/// </summary>
+		/// <param name="component">The component with the property </param>
+		/// <param name="value">The new value of the property</param>
+		public override void SetValue(object component, object value)
+		{
+			_SendDirtyChanged(() => _ObjectPropertyHolder.Value = value);
+		}
+
+		public event EventHandler ShouldSerializeValueChanged;
+
+		protected void OnShouldSerializeValueChanged(EventArgs e)
+		{
+			if(ShouldSerializeValueChanged != null)
+				ShouldSerializeValueChanged(this, e);
+		}
+
+		/// <summary>
+		/// Raises the event unconditionally, for changes made to the holder outside Delete,
+		/// ResetValue and SetValue.
+		/// </summary>
+		public void SendValueChanged()
+		{
+			OnShouldSerializeValueChanged(EventArgs.Empty);
+		}
+
+		/// <summary>
+		/// Returns Dirty, so the property grid treats modified values as non-default and shows them
+		/// bold.
+		/// </summary>
+		public override bool ShouldSerializeValue(object component)
+		{
+			return _ObjectPropertyHolder.Dirty;
+		}                                                                                      
+	
+		/// <summary>
+		/// These converters are created on first use and shared by all descriptors.
+		/// </summary>
+		static BinaryProperty.Convertor _BinaryPropertyConvertor;
+		static OIDProperty.OIDProperty.Convertor _ObjectPropertyConvertor;
+		static ArrayConverter _ArrayConverter;
+		static BoolConverter _BoolConverter;
+
+		static TypeConverter TypeConverterFromPropertyTagType(short propertyTagType)
+		{
+			propertyTagType &= 0x7FFF;
+
+			// The multi-value bit is tested before the switch, so every multi-value type gets the
+			// shared ArrayConverter whatever its element type.
+			if((propertyTagType & PropertyTagType.MultiValue) != 0)
+			{
+				if(_ArrayConverter == null)
+					_ArrayConverter = new ArrayConverter();
+
+				return _ArrayConverter;
+			}
+			
+			switch(propertyTagType)
+			{
+				case PropertyTagType.Binary:
+				{
+					if(_BinaryPropertyConvertor == null)
+						_BinaryPropertyConvertor = new BinaryProperty.Convertor();
+
+					return _BinaryPropertyConvertor;
+				}
+				case OIDProperty.OIDProperty._PropertyTagType:
+				{
+					if(_ObjectPropertyConvertor == null)
+						_ObjectPropertyConvertor = new OIDProperty.OIDProperty.Convertor();
+
+					return _ObjectPropertyConvertor;
+				}
+				case PropertyTagType.Boolean:
+				{
+					if(_BoolConverter == null)
+						_BoolConverter = new BoolConverter();
+
+					return _BoolConverter;
+				}
+			}
+
+			return null;
+		}
+
+		public override TypeConverter Converter
+		{
+			get
+			{
+				TypeConverter converter = TypeConverterFromPropertyTagType(_ObjectPropertyHolder.Tag.Type);
+
+				if(converter != null)
+					return converter;
+				
+				return base.Converter;
+			}
+		}	
+    	
+		/// <summary>
+		/// The editors are created once when the type is initialised and shared by all descriptors.
+		/// </summary>
+		static BinaryProperty.Editor _BinaryPropertyEditor = new BinaryProperty.Editor();
+		static OIDProperty.OIDProperty.Editor _ObjectPropertyEditor = new Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectProperties.OIDProperty.OIDProperty.Editor();
+
+		public override object GetEditor(Type editorBaseType)
+		{
+			// This compares the unmasked tag type, unlike GetValue and Converter. A tag with bit
+			// 15 set therefore gets the base editor.
+			switch(_ObjectPropertyHolder.Tag.Type)
+			{
+				case PropertyTagType.Binary:	return _BinaryPropertyEditor;
+				case OIDProperty.OIDProperty._PropertyTagType:	return _ObjectPropertyEditor;
+			}
+			
+			return base.GetEditor(editorBaseType);
+		} 
+	}
+}

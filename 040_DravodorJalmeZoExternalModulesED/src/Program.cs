@@ -1,0 +1,31 @@
+using Component.Interface;
+using Dravodor.JalmeZo.ApplicationServer.ExternalModules.Implementation;
+using FD = Dravodor.JalmeZo.ApplicationServer.Interfaces;
+
+namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments
+{
+	/// <summary>
+	/// Process entry point; the base class runs the module that CreateExternalModule returns.
+	/// </summary>
+	class Program : MainClass
+	{
+		private Program()
+		{
+			TraceSource = TraceSources.Main.Instance;
+		}
+
+		#region Переопределенные члены
+
+		protected override IExternalModule CreateExternalModule()
+		{
+			return new ExternalModule();
+		}
+
+		#endregion
+
+		static int Main(string[] args)
+		{
+			return new Program().EntryPoint(args);
+		}
+	}
+}

@@ -1,0 +1,8 @@
+namespace Dravodor.JalmeZo.History.Plugin {
+    
+    
+    [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
+    [global::System.Configuration.SettingsProviderAttribute(typeof(global::Dravodor.FUIS.Settings.CachedSettingsProvider))]
+    internal sealed class Settings {
+    }
+}

@@ -1,0 +1,44 @@
+namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.Configurator.Template
+{
+    partial class ЛокаторСерверов
+    {
+        /// <summary>
+        /// Required designer variable.
+        /// </summary>
+        private System.ComponentModel.IContainer components = null;
+
+        /// <summary> 
+        /// Clean up any resources being used.
+        /// </summary>
+        /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        #region Component Designer generated code
+
+        /// <summary>
+        /// Required method for Designer support - do not modify
+        /// the contents of this method with the code editor.
+        /// </summary>
+        private void InitializeComponent()
+        {
+            this._BackgroundWorker = new System.ComponentModel.BackgroundWorker();
+            // 
+            // _BackgroundWorker
+            // 
+            this._BackgroundWorker.DoWork += new System.ComponentModel.DoWorkEventHandler(this._BackgroundWorker_DoWork);
+            this._BackgroundWorker.RunWorkerCompleted += new System.ComponentModel.RunWorkerCompletedEventHandler(this._BackgroundWorker_RunWorkerCompleted);
+
+        }
+
+        #endregion
+
+        private System.ComponentModel.BackgroundWorker _BackgroundWorker;
+    }
+}

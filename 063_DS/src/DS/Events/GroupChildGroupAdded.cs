@@ -1,0 +1,28 @@
+namespace DS.Events {
+    using System;
+    using Ch.Rennolix.Iiop.Idl;
+    using System.Runtime.InteropServices;
+    using System.Runtime.CompilerServices;
+    
+    
+    /// <summary>
+    /// The repository ID must match the server's IDL name and version exactly, or incoming values
+    /// won't map to this struct.
+    /// </summary>
+    [Serializable()]
+    [StructLayout(LayoutKind.Auto)]
+    [IdlStructAttribute()]
+    [RepositoryIDAttribute("IDL:DS/Events/GroupChildGroupAdded:1.0")]
+    public struct GroupChildGroupAdded : Ch.Rennolix.Iiop.Idl.IIdlEntity {
+        
+        public DS.AAC.AgentEventInfo ParentGroupInfo;
+        
+        public DS.AAC.AgentEventInfo ChildGroupInfo;
+        
+        // Constructor which takes all attributes
+        public GroupChildGroupAdded(DS.AAC.AgentEventInfo ParentGroupInfo, DS.AAC.AgentEventInfo ChildGroupInfo) {
+            this.ParentGroupInfo = ParentGroupInfo;
+            this.ChildGroupInfo = ChildGroupInfo;
+        }
+    }
+}

@@ -1,0 +1,30 @@
+namespace DS.Events {
+using System;
+using Ch.Rennolix.Iiop.Idl;
+using Ch.Rennolix.Iiop.Marshalling.Types;
+using Ch.Rennolix.Iiop.Marshalling;
+using Ch.Rennolix.Iiop.CdrSerialization;
+using omg.org.CORBA;
+using org.omg.CORBA;
+    
+    
+    /// <summary>
+    /// Names both sides of the membership by OID: the parent group first, then the added user, in
+    /// that wire order.
+    /// </summary>
+    [IdlStructAttribute()]
+    [Serializable()]
+    [System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Auto)]
+    [RepositoryIDAttribute("IDL:DS/Events/GroupChildUserAdded:1.0")]
+    public struct GroupChildUserAdded : IIdlEntity {
+        
+        public AAC.AgentEventInfo ParentGroupInfo;
+        
+        public AAC.AgentEventInfo ChildUserInfo;
+        
+        public GroupChildUserAdded(AAC.AgentEventInfo ParentGroupInfo, AAC.AgentEventInfo ChildUserInfo) {
+            this.ParentGroupInfo = ParentGroupInfo;
+            this.ChildUserInfo = ChildUserInfo;
+        }
+    }
+}

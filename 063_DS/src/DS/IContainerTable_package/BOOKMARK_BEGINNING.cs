@@ -1,0 +1,20 @@
+namespace DS.IContainerTable_package {
+using Ch.Rennolix.Iiop.Idl;
+using Ch.Rennolix.Iiop.Marshalling.Types;
+using Ch.Rennolix.Iiop.Marshalling;
+using Ch.Rennolix.Iiop.CdrSerialization;
+using omg.org.CORBA;
+using org.omg.CORBA;
+    
+    
+    /// <summary>
+    /// IDL constant 0. The private constructor blocks instances, so read ConstVal directly.
+    /// </summary>
+    [RepositoryIDAttribute("IDL:DS/IContainerTable/BOOKMARK_BEGINNING:1.0")]
+    public sealed class BOOKMARK_BEGINNING : IIdlEntity {
+        public const int ConstVal = 0;
+        
+        private BOOKMARK_BEGINNING() {
+        }
+    }
+}

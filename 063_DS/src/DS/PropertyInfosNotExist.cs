@@ -1,0 +1,40 @@
+namespace DS {
+using System;
+using Ch.Rennolix.Iiop.Idl;
+using Ch.Rennolix.Iiop.Marshalling.Types;
+using Ch.Rennolix.Iiop.Marshalling;
+using Ch.Rennolix.Iiop.CdrSerialization;
+using omg.org.CORBA;
+using org.omg.CORBA;
+    
+    
+    /// <summary>PropertyInfos not exist</summary>
+    [Serializable()]
+    [RepositoryIDAttribute("IDL:DS/PropertyInfosNotExist:1.0")]
+    public class PropertyInfosNotExist : Ch.Rennolix.Iiop.AbstractUserException, IIdlEntity {
+        
+        /// <summary>
+        /// Marshalled as an unbounded sequence of IDL wstring, not string. The server's IDL must
+        /// declare the same element type.
+        /// </summary>
+        [IdlSequenceAttribute(0L)]
+        [WideCharAttribute(true)]
+        [StringValueAttribute()]
+        public string[] Names;
+        
+        public override void GetObjectData(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context) {
+            base.GetObjectData(info, context);
+            info.AddValue("Names", this.Names, typeof(string[]));
+        }
+        /// <summary>
+        /// Restores Names from the same key that GetObjectData writes, so both must change
+        /// together.
+        /// </summary>
+        protected PropertyInfosNotExist(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context) : 
+                base(info, context) {
+            Names = ((string[])(info.GetValue("Names", typeof(string[]))));
+        }
+        public PropertyInfosNotExist() {
+        }
+    }
+}

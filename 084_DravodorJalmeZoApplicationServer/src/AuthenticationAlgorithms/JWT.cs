@@ -1,0 +1,108 @@
+using System;
+using System.Runtime.Remoting.Channels;
+using System.Runtime.Remoting.Channels.Http;
+using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
+using FD = JalmeZoApplicationServerDotNetProxyStubs;
+using DSA = JalmeZoDigitalSigningServerTypesLib;
+
+namespace Dravodor.JalmeZo.ApplicationServer.Connection.AuthenticationAlgorithms
+{
+    /// <summary>
+    /// Auth provider using JSON Web Token standard with JWT payload structure
+    /// </summary>
+    internal class JWT : IAlgorithm
+    {
+        /// <summary>
+        /// Name of the algorithm
+        /// </summary>
+        public const String JWT_ALG = "JWT";
+
+        /// <summary>
+        /// Connection string attribute containing the token
+        /// </summary>
+        public const String JWT_TOKEN = "Token";
+
+        /// <summary>
+        /// Gets name of the algorithm. Should correspond to the value of attribute "Authentication" in connection string.
+        /// </summary>
+        public String Name
+        {
+            // Must equal the name the server accepts in GetAuthenticationContext and the key used
+            // in the algorithm Registry.
+            get { return JWT_ALG; }
+        }
+
+        /// <summary>
+        /// Gets value that indicates necessity of username in log-in credentials
+        /// </summary>
+        public CredentialUsage LoginUsage { get { return CredentialUsage.AlwaysUsed; } }
+
+        /// <summary>
+        /// Gets value that indicates necessity of password in log-in credentials
+        /// </summary>
+        public CredentialUsage PasswordUsage { get { return CredentialUsage.AlwaysUsed; } }
+
+        /// <summary>
+        /// Gets value that indicates whether the authentication algorithm provider is accepting interactive fabric user interface
+        /// </summary>
+        public Boolean UIAvailable { get { return false; } }
+
+        /// <summary>
+        /// Invokes IAccessRoot.Login to obtain IUserSession using authentication algorithm set in connection string
+        /// </summary>
+        /// <param name="accessRoot">IAccessRoot to use to obtain IUserSession</param>
+        /// <param name="parsedConnectionString">Connection string attibutes</param>
+        /// <returns>obtained IUserSession</returns>
+        public FD.IUserSession Connect(FD.IAccessRoot accessRoot, System.Collections.Specialized.StringDictionary parsedConnectionString)
+        {
+            // Null when the connection string has no Token attribute; it is sent as is, and the
+            // collection is left unchanged.
+            String token = parsedConnectionString[JWT_TOKEN];
+
+            /* _Identity */
+            DSA.IContext identityContext = accessRoot.GetAuthenticationContext(Name);
+            // The context is obtained before the try, so a failure in GetAuthenticationContext
+            // needs no Destroy.
+            try
+            {
+                {
+                    // The token alone is the first step and must answer Provide_More_Input.
+                    Object parameter = token;
+                    DSA.IContext_package.Status result = identityContext._Step(ref parameter);
+                    if (result != DSA.IContext_package.Status.Status_Provide_More_Input)
+                        throw new DSA.Failure();
+                }
+
+                {
+                    // A second step with empty input completes the exchange and must answer
+                    // Status_OK.
+                    Object parameter = String.Empty;
+                    DSA.IContext_package.Status result = identityContext._Step(ref parameter);
+                    if (result != DSA.IContext_package.Status.Status_OK)
+                        throw new DSA.Failure();
+                }
+
+                // The session is taken from the context before finally destroys the context.
+                return (FD.IUserSession)identityContext.GetWorkingInterface();
+            }
+            finally
+            {
+                try
+                {
+                    // Destroy errors are swallowed so they replace neither the returned session
+                    // nor the original exception.
+                    identityContext.Destroy();
+                }
+                catch { }
+            }
+        }
+
+        /// <summary>
+        /// Does nothing
+        /// </summary>
+        /// <param name="parsedConnectionString">Connection string attributes collection.</param>
+        public void HideCredentials(System.Collections.Specialized.StringDictionary parsedConnectionString)
+        {
+        }
+    }
+}

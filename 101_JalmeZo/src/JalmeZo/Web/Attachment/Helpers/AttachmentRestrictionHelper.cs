@@ -1,0 +1,30 @@
+using Dravodor.JalmeZo.ApplicationServer.Converters;
+using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
+using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
+using Dravodor.JalmeZo.ApplicationServer.Schema;
+
+namespace JalmeZo.Web.Attachment.Helpers {
+    /// <summary>
+    /// Class AttachmentRestrictionHelper
+    /// </summary>
+    public static class AttachmentRestrictionHelper
+    {
+        public static DS.TableRestriction HiddenAttachmentIgnorRestriction
+        {
+            get
+            {
+                // Keeps attachments whose hidden flag equals false; the outer AND makes both the
+                // existence test and the equality test apply.
+                return new TableRestrictionHelper(FRESProperty.RelOpAnd, new IRestrictionHelper[]
+                    {
+                        new TableRestrictionHelper(FRESProperty.RelOpOr,new IRestrictionHelper[]
+                        { 
+                            new ExistRestrictionHelper(Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Attachment.PR_ATTACH_HIDDEN)
+                        }),
+                        new PropertyRestrictionHelper(Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Attachment.PR_ATTACH_HIDDEN, false, FRELOP.RelopEqual)
+                    }
+                ).GetTableRestriction();
+            }
+        }
+    }
+}

@@ -1,0 +1,65 @@
+using System.Drawing;
+using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
+using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
+
+using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
+
+namespace Dravodor.JalmeZo.EDMS.Plugins.NotificationConfigurator {
+    
+    /// <summary>
+    /// Registers the notification configurator control for the notifications dictionary category.
+    /// </summary>
+    public class NotificationConfiguratorControlInfo : IFormInfo {
+        public FormContext Context {
+            get { return FormContext.DataRepresentation; }
+        }
+        
+        public FormPriority Priority {
+            // Low priority lets higher-priority forms for the same category be chosen first.
+            get { return FormPriority.Low; }
+        }
+        
+        public IForm CreateInstance() {
+            return new NotificationConfiguratorControl();
+        }
+        
+        public IFormInfo Clone() {
+            
+            return null;
+        }
+        
+        public System.Drawing.Image Icon {
+            get { return Resource.folder_green_lamp; }
+        }
+        
+        string IExtensionContextInfo.UniqueName {
+            get { return NotificationConfiguratorControlInfo.UniqueName; }
+        }
+        
+        public string Name {
+            get { return Resource.FormText; }
+        }
+        
+        public string Description {
+            get { return Resource.FormDescription; }
+        }
+        
+        public string[] CategoryNames {
+            get {
+                // The category is matched by this exact name, so it must stay equal to the
+                // category's registered name.
+                return new string[] { "JalmeZo.EDMS.Notifications.Dictionary" };
+            } 
+        }
+        
+        public string[]  GetCategoryAttributeNames(string categoryName) {
+            return null;
+        }
+        
+        /// <summary>
+        /// Fixed identifier for this form. Changing it breaks any stored reference to the form by
+        /// its unique name.
+        /// </summary>
+        public static readonly string UniqueName = "{D55CBAD2-9C56-4f12-A793-F03896DA4CD2}";
+    }
+}

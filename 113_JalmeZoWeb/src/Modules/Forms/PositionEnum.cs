@@ -1,0 +1,21 @@
+namespace JalmeZo.Web.Modules.Forms
+{
+    /// <summary>
+    /// Position of the subview position on the parent
+    /// </summary>
+    public enum PositionEnum
+    {
+        /// <summary>
+        /// Top
+        /// </summary>
+        Top,
+        /// <summary>
+        /// Middle
+        /// </summary>
+        Center,
+        /// <summary>
+        /// Bottom
+        /// </summary>
+        Bottom
+    }
+}

@@ -1,0 +1,21 @@
+namespace JalmeZo.WebApi.Interfaces.Documents
+{
+	/// <summary>
+	/// Информация для RPC-метода Add_Children
+	/// </summary>
+	public class AddChildrenInfo
+	{
+		/// <summary>
+		/// Папка порождения
+		/// </summary>
+		public string FolderOID { get; set; }
+		/// <summary>
+		/// Тег порождаемого объекта
+		/// </summary>
+		public string ContainerTag { get; set; }
+		/// <summary>
+		/// OID дочерних документов
+		/// </summary>
+		public string[] ObjectIDs { get; set; }
+	}
+}

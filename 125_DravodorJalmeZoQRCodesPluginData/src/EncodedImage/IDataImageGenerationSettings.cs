@@ -1,0 +1,20 @@
+using ExCtrl;
+using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Reporting.TextExpressions;
+using Barcode = ZXing;
+using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Reporting.Schema;
+using ExtCtrl.BSProtocol.Common;
+using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.QRCodes;
+
+namespace Dravodor.JalmeZo.QRCodes.Plugin.Data.EncodedImage
+{
+    /// <summary>
+    /// Read-only options for code image generation: size, barcode versus other format for
+    /// registration, and whether to produce a PDF.
+    /// </summary>
+    public interface IDataImageGenerationSettings
+    {
+		DataImageSize ImageSize { get; }
+        bool UseBarCodeFormatForRegistationCode { get; }
+        bool GeneratePDFAndAddQRCodes { get; }
+    }
+}

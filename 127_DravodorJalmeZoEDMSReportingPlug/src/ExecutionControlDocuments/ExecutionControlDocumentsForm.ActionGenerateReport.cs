@@ -1,0 +1,230 @@
+using System;
+using System.Collections.Generic;
+using Dravodor.JalmeZo.ApplicationServer.Converters;
+using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
+using Dravodor.TemplateLibrary;
+using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Common;
+using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
+using Dravodor.JalmeZo.ObjectModel.Data;
+using Dravodor.JalmeZo.EDMS.Reporting.Plugin.TasksWithCheckedTimeExecution;
+using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Document.Attributes;
+using EDMSPropertyTags = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags.CA_Task;
+using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Enums;
+using Dravodor.JalmeZo.EDMS.Reporting.Plugin.PerformingDiscipline;
+using Dravodor.JalmeZo.ApplicationServer.Interfaces;
+using Dravodor.JalmeZo.ExternalModules.PhysicalPerson.Schema.NativeProperties;
+using Dravodor.JalmeZo.EDMS.Reporting.Plugin.BaseReportForm;
+using ICommandExtensions = Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.ICommandExtensions;
+
+namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ExecutionControlDocuments
+{
+  partial class ExecutionControlDocumentsForm
+  {
+    private const string _FileTemplateName = "Template.doc";
+
+    private const string _PR_REGINFO = "ReqInfo";
+    private const string _IndexDoc = "IndexDoc";
+    private const string _ExecutorAndFinishDate = "ExecutorAndFinishDate";
+    private const string _Korrespondent = "Korrespondent";
+    private const string _Content = "Content";
+    private const string _ContentTask = "ContentTask";
+    private const string _MarkExecution = "MarkExecution";
+    private const string _Report = "Report";
+    private const string _Control = "Control";
+
+    private const string _FieldStartDateBookMark = "StartDate";
+    private const string _FieldEndDateBookMark = "EndDate";
+    private const string _AuthorBookMark = "Author";
+
+    public static string ActionGenerateReportName = "Dravodor.JalmeZo.EDMS.Reporting.Plugin.ExecutionControlDocuments._ActionGenerateReport";
+    public static string ActionSelectDocTypesName = "Dravodor.JalmeZo.EDMS.Reporting.Plugin.ExecutionControlDocuments._ActionSelectDocTypes";
+    public static string ActionSelectEmployeesName = "Dravodor.JalmeZo.EDMS.Reporting.Plugin.ExecutionControlDocuments._ActionSelectEmployees";
+
+    /// <summary>
+    /// Kept across actions for the lifetime of the form; null until the user confirms a selection
+    /// dialog, and each dialog is seeded with the current value.
+    /// </summary>
+    private DS.OID[] SelectedDocTypes { get; set; }
+    private DS.OID[] SelectedEmployees { get; set; }
+
+    /// <summary>
+    /// Resets the period to the whole current calendar month each time the form is activated,
+    /// overwriting the placeholder dates set in the designer.
+    /// </summary>
+    protected override void ActivateRoutine()
+    {
+      base.ActivateRoutine();
+      
+      DateTime dt = DateTime.Now;
+
+      // Example: on a day in a 30-day month the range runs from the 1st at 00:00:00 to the 30th at
+      // 23:59:59; the last second of the month itself is not covered.
+      DateTime dateStart = new DateTime(dt.Year, dt.Month, 1, 0, 0, 0);
+      int daysInMonth = DateTime.DaysInMonth(dt.Year, dt.Month);
+      DateTime dateFinish = new DateTime(dt.Year, dt.Month, daysInMonth, 23, 59, 59);
+
+      reportPeriodControl1.From = dateStart;
+      reportPeriodControl1.To = dateFinish;
+    }
+
+    // убирает символы после $ в строке
+    private string _RemoveSepator(string str, char separator)
+    {
+      string res = string.Empty;
+      // Searches for '$' regardless of the separator argument; with no '$' present the whole
+      // string is returned unchanged.
+      int index = str.IndexOf('$');
+      if (index >= 0)
+        res = str.Substring(0, index);
+      else
+        res = str;
+      return res;
+    }
+
+    /// <summary>
+    /// Returns the department's control folder first, followed by the taken-off-from-control folder
+    /// only when the department has one.
+    /// </summary>
+    private DS.OID[] _GetControlFolder()
+    {
+      // Получаем подразделение пользователя
+      var values = ((ISessionHolder)ObjectHolder).Session.GetObjectsProperties(new DS.OID[] { ((ISessionHolder)ObjectHolder).Session.ActAsUserOID },
+        new[] { ExternalModules.BusinessLogic.Schema.Department.Attributes.Department.Tag });
+
+      // Only the first value of the first object is checked, because exactly one user and one
+      // property are requested.
+      if (values == null || !values[0][0].Exists)
+        throw new ApplicationException(string.Format(Resources.UserNotHaveDepartmentErrorText, ((ISessionHolder)ObjectHolder).Session.GetObjectsDisplayNames(new DS.OID[] { ((ISessionHolder)ObjectHolder).Session.ActAsUserOID })[0]));
+
+      DS.OID departmentId = values[0][0].Property.GetoidVal();
+
+      // из подразделения получаем папку контроля
+      var values2 = ((ISessionHolder)ObjectHolder).Session.GetObjectsProperties(new DS.OID[] { departmentId },
+        new[] { ExternalModules.EDMS.Controllable.Schema.FoldersInObjects.Control, ExternalModules.EDMS.Controllable.Schema.FoldersInObjects.TakenOffFromControl });
+
+      // A missing control folder is fatal, but a missing taken-off folder (column 1) is tolerated.
+      if (values2 == null || !values2[0][0].Exists)
+        throw new ApplicationException(string.Format(Resources.IsMissingDocumentControlFolderErrorText, ((ISessionHolder)ObjectHolder).Session.GetObjectsDisplayNames(new DS.OID[] { departmentId })[0]));
+
+      List<DS.OID> folders = new List<DS.OID>();
+      folders.Add(values2[0][0].Property.GetoidVal());
+      if (values2[0][1].Exists)
+        folders.Add(values2[0][1].Property.GetoidVal());
+      return folders.ToArray();
+    }
+
+    /// <summary>
+    /// Documents must satisfy both deadline bounds and match any listed person either as worker or
+    /// as executor.
+    /// </summary>
+    private DS.OID[] _GetChildrenDocumentInControlFolder(DS.OID[] authorOIDs, DS.OID[] foldersControlOID, DateTime dateStart, DateTime dateFinish)
+    {
+      // Both bounds are strict (Gt and Lt), so a deadline exactly equal to dateStart or dateFinish
+      // is excluded.
+      var restrictionDateStart = new PropertyRestrictionHelper(EDMSPropertyTags.EDMS_FIELD_DATE_FINISH_DEADLINE, dateStart, RelationOperationCode.Gt);
+      var restrictionDateFinish = new PropertyRestrictionHelper(EDMSPropertyTags.EDMS_FIELD_DATE_FINISH_DEADLINE, dateFinish, RelationOperationCode.Lt);
+
+      var autorRestriction = new List<PropertyRestrictionHelper> { };
+      // Each person adds two alternatives to the Or group, so N people yield 2N restrictions.
+      for (int i = 0; i < authorOIDs.Length; i++)
+      {
+        var workerRestriction = new PropertyRestrictionHelper(EDMSPropertyTags.EDMS_FIELD_WORKER, authorOIDs[i], RelationOperationCode.Equal);
+        var executorRestriction = new PropertyRestrictionHelper(EDMSPropertyTags.EDMS_FIELD_EXECUTOR, authorOIDs[i], RelationOperationCode.Equal);
+        autorRestriction.Add(workerRestriction);
+        autorRestriction.Add(executorRestriction);
+      }
+
+      var tableRestriction = new TableRestrictionHelper(LogicalOperationCode.Or, autorRestriction.ToArray());
+      var res = new TableRestrictionHelper(LogicalOperationCode.And, restrictionDateStart, restrictionDateFinish, tableRestriction);
+
+      return ((ISessionHolder)ObjectHolder).Session.ObjectDataManager.GetChildren(foldersControlOID, new[] { ExternalModules.BusinessLogic.Schema.Folder.Attributes.Documents.Tag }, (DS.TableRestriction)res, true, true);
+    }
+
+    private DS.OID _GetTemplateFile()
+    {
+      // Left as Unspecified only when there are no attachments at all, and that case throws before
+      // being returned.
+      DS.OID templateFileId = OID.Unspecified;
+
+      IObjectPropertyHolder attachedFileholder = ObjectHolder[ExternalModules.BusinessLogic.Schema.Document.Attributes.AttachedFiles.Tag];
+
+      if (attachedFileholder == null || !attachedFileholder.Exists)
+        throw new ApplicationException(Resources.NoAttachmentsFoundErrorText);
+
+      DS.OID[] attachedFileIDs = attachedFileholder.OIDs;
+
+      bool isBreak = false;
+
+      // The first attachment whose display name matches "Template.doc" ignoring case wins; later
+      // duplicates are ignored.
+      for (int i = 0; i < attachedFileIDs.Length; i++)
+      {
+        templateFileId = attachedFileIDs[i];
+        if (String.Compare(((ISessionHolder)ObjectHolder).Session.GetObjectsDisplayNames(new DS.OID[] { templateFileId })[0],
+          _FileTemplateName, true) == 0)
+        {
+          isBreak = true;
+          break;
+        }
+      }
+
+      // The flag is what distinguishes a match from the last attachment simply being left in
+      // templateFileId.
+      if (!isBreak)
+        throw new ApplicationException(Resources.TemplateFileNotFoundErrorText);
+
+      return templateFileId;
+    }
+
+    /// <summary>
+    /// Метод вызова формы выбора типов документов для отчета.
+    /// </summary>
+    private void _ActionSelectDocTypes_Perform()
+    {
+      DocTypesForm form = new PerformingDiscipline.DocTypesForm(((ISessionHolder)ObjectHolder).Session, SelectedDocTypes);
+      if (form.ShowDialog() != System.Windows.Forms.DialogResult.OK)
+        return;
+      SelectedDocTypes = form.SelectedDocTypes;
+    }
+
+    /// <summary>
+    /// Метод вызова формы выбора сотрудников.
+    /// </summary>
+    private void _ActionSelectEmployees_Perform()
+    {
+      EmployeeSelectionForm form = new EmployeeSelectionForm(((ISessionHolder)ObjectHolder).Session, SelectedEmployees);
+      if (form.ShowDialog() != System.Windows.Forms.DialogResult.OK)
+        return;
+      // Taken from the department control rather than a direct form property, unlike the doc types
+      // selection.
+      SelectedEmployees = form.DepartmentControl.SelectedItems;
+    }
+
+    /// <summary>
+    /// The base handler runs first for every action; after that, only one of the three local
+    /// actions can fire per call.
+    /// </summary>
+    public override void ActionPerform(string actionUniqueName)
+    {
+      base.ActionPerform(actionUniqueName);
+
+      if (actionUniqueName == ActionSelectDocTypesName)
+      {
+        _ActionSelectDocTypes_Perform();
+        return;
+      }
+
+      if (actionUniqueName == ActionSelectEmployeesName)
+      {
+        _ActionSelectEmployees_Perform();
+        return;
+      }
+
+      if (actionUniqueName == ActionGenerateReportName)
+      {
+        _ActionGenerateReport_Perform();
+        return;
+      }
+    }
+  }
+}

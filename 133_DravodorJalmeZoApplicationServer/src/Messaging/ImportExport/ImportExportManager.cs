@@ -1,0 +1,202 @@
+#region Using
+
+
+using System;
+using System.Linq;
+using System.Runtime;
+using System.IO;
+using System.Diagnostics;
+using System.Runtime.CompilerServices;
+
+using Converter = Dravodor.JalmeZo.ApplicationServer.Converters;
+using Converters = Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using OVMProperties = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
+using Folders = Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
+using Funcs = Dravodor.JalmeZo.ApplicationServer.FunctionLibrary;
+using Utils = Dravodor.JalmeZo.ApplicationServer.Utilities;
+
+using Dravodor.DualServiceModel;
+using Dravodor.JalmeZo.ApplicationServer;
+using Dravodor.JalmeZo.ApplicationServer.AccessControl;
+using Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema;
+using Dravodor.JalmeZo.ApplicationServer.Exceptions;
+using Dravodor.JalmeZo.ApplicationServer.IO;
+using Dravodor.JalmeZo.ApplicationServer.Implementation;
+using Dravodor.JalmeZo.ApplicationServer.Indexing;
+using Dravodor.JalmeZo.ApplicationServer.Indexing.IndexingRequestProcessing;
+using Dravodor.JalmeZo.ApplicationServer.MappedStorage;
+using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
+using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl;
+using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.FUIS;
+using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.SQLStore;
+using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
+using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Visuals;
+using Dravodor.JalmeZo.ApplicationServer.Security;
+using Dravodor.JalmeZo.ApplicationServer.SessionManagement;
+using Dravodor.JalmeZo.ApplicationServer.TemplateManagment;
+using Dravodor.JalmeZo.ApplicationServer.ThreadManagement;
+using Dravodor.JalmeZo.ApplicationServer.Messaging;
+using Dravodor.JalmeZo.ApplicationServer.Messaging.AddressBook;
+using Dravodor.JalmeZo.ApplicationServer.Messaging.ConversationIndexing;
+using Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting;
+using Dravodor.JalmeZo.ApplicationServer.Messaging.Spooler;
+using Dravodor.JalmeZo.ApplicationServer.Messaging.Transport;
+using Dravodor.JalmeZo.ApplicationServer.Messaging.DeliveryAndDeferredActionManagement;
+using Dravodor.JalmeZo.ApplicationServer.ObjectsAccessRegistration;
+using AccessControl = Dravodor.JalmeZo.ApplicationServer.AccessControl;
+using Exceptions = Dravodor.JalmeZo.ApplicationServer.Exceptions;
+using XInterface = Dravodor.JalmeZo.ApplicationServer.Implementation.XInterface;
+using DecisionLogic = Dravodor.JalmeZo.ApplicationServer.Implementation.DecisionLogic;
+using Dravodor.InternetMail;
+using Dravodor.InternetMail.Mail;
+using Dravodor.JalmeZo.ApplicationServer.Messaging.Recovery;
+using Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting.MailMessageEdit;
+using Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting.MailMessageLoaderSite;
+using Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting.RTF;
+using Dravodor.JalmeZo.ApplicationServer.Operations;
+#endregion
+
+namespace Dravodor.JalmeZo.ApplicationServer.Messaging.ImportExport
+{
+    /// <summary>
+    /// Import/Export manager implementation for import/export from/to different formats.
+    /// Implements IImportExport management interface.
+    /// </summary>
+    internal class ImportExportManager : MarshalByRefObject, IImportExport
+    {
+        #region Constructors
+
+        public ImportExportManager(ISession session)
+        {
+            _Session = session;
+        }
+
+        #endregion
+
+        #region Private members
+
+        private ISession _Session;
+        #endregion
+
+        #region IImportExport members
+
+        /// <summary>
+        /// Imports data from eml stream to JalmeZo messaging structures
+        /// and bundles new message to specified object.
+        /// </summary>
+        /// <param name="emlStream">A stream object to action data</param>
+        /// <param name="parentOID">A parent object identifier</param>
+        /// <param name="containerTag">A container tag with which the new message will be bundled to parent</param>
+        public void ImportFromEML(DS.IStreamIterator emlStream, DS.OID parentOID, DS.TPropertyTag containerTag)
+        {
+            // The wrapper is disposed when the block exits. The loader reads from it only inside
+            // this block.
+            using (Stream s = StreamAccessOptimizer.WrapStream(emlStream))
+            {
+                MailMessageStreamLoader mm = new MailMessageStreamLoader(s);
+
+                // A load that reports problems does not stop the import. The raw message is saved
+                // to the bad-messages folder, the reasons are traced, and the partly loaded
+                // message can still be imported.
+                if (mm.LoadExceptions != null && mm.LoadExceptions.Any())
+                {
+                    TraceSource.Instance.TraceError(string.Format("Problem with importing message from eml. Mail message is partially loaded and original is stored in folder '{0}'. Reason: '{1}'", mm.SaveToFile(MailMessageStreamLoader.DefaultPathToStoreBadMessages), mm.LoadExceptionsStringRepresentation));
+                }
+
+                // When nothing could be parsed, the call returns without creating any object and
+                // without throwing. The caller cannot tell this case apart from a successful
+                // import.
+                if (mm.Message == null)
+                {
+                    return;
+                }
+
+                using (MailMessage msg = mm.Message)
+                {
+                    // The object is created with the plain inbound category so that it has a
+                    // category before the saver runs. The saver may replace that category with a
+                    // more specific one.
+                    DS.OID messageOID = _Session.ObjectDataManager.CreateObject(parentOID, containerTag, new DS.ObjectProperty[] 
+                    { 
+                        Converters.ObjectPropertyBuilder.Create(Folders.InboundMessage.CategoryOID, OVMProperties.ObjectCategoryOID)
+                    });
+
+                    var @object = _Session.OpenLoneObject(messageOID);
+
+                    try
+                {
+                    MailMessageSaver mi = new MailMessageSaver(msg, @object, _Session.MessagingManager, _Session);
+
+                    mi.Save();
+
+                    // The category is read back after saving because the saver can change it. If
+                    // the property holds no OID, the inbound default set at creation is used.
+                    DS.OID messageCategory = Folders.InboundMessage.CategoryOID;
+
+                    DS.ObjectProperty messageCategoryProperty = @object.GetPropertyNoThrow(OVMProperties.ObjectCategoryOID);
+
+                    if (messageCategoryProperty.Value.Discriminator == AttributeValueType.oidVal)
+                    {
+                        messageCategory = messageCategoryProperty.Value.GetoidVal();
+                    }
+
+                    // The message class is derived from the final category, so the class always
+                    // matches the category the object ends up with.
+                    string messageClass = _Session.MessagingManager.MAPIMessaging.GetCategoryMessageClass(messageCategory);
+
+                        @object.SetProperty(Converters.ObjectPropertyBuilder.Create(messageClass, Messaging.Schema.Message.PR_MESSAGE_CLASS));
+
+                        @object.SaveChanges();
+                    }
+                    finally
+                    {
+                        // Destroy always runs, even when saving fails. If the object was created
+                        // but saving then failed, the created object is left in place.
+                        @object.Destroy();
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Exports an email object to Internet Mail message (EML) format
+        /// </summary>
+        /// <param name="messageOID">A message object identifier</param>
+        /// <returns>Stream with the content of eml-file</returns>
+        public DS.IStreamIterator ExportToEML(DS.OID messageOID)
+        {
+            // Opening the object by identifier loads the message; the matching Destroy is in the
+            // finally below.
+            var @object = _Session.OpenLoneObject(messageOID);
+
+            try
+        {
+            IMailMessageLoaderSite site = new DefaultMailMessageLoaderSite(@object, _Session);
+
+            MailMessageLoader cl = new MailMessageLoader(site);
+
+            // Message properties are not downloaded here, so only the standard mail content goes
+            // into the EML.
+            using (MailMessage message = cl.Load(ExtendedMailMessageFutures.DoNotDownloadProperties))
+            {
+                // A temporary local stream is used because the caller receives it after this
+                // method has returned. For that reason it is deliberately not disposed here.
+                StreamEx mailStream = _Session.CreateStream(StreamKind.TemporaryObjectLocal);
+                message.SaveTo(mailStream);
+
+                // The position is rewound so the caller reads the EML from its first byte instead
+                // of from the end of what was written.
+                mailStream.Position = 0;
+
+                return StreamAccessOptimizer.WrapStream(mailStream) as DS.IStreamIterator;
+            }
+        }
+            finally
+            {
+                @object.Destroy();
+            }
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,7 @@
+namespace Dravodor.JalmeZo.ApplicationServer.Monitoring
+{
+    internal interface IProcessMonitorFactory
+    {
+        IProcessMonitor ProcessMonitor { get; }
+    }
+}

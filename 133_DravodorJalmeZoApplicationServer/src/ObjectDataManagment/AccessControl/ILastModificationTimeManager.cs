@@ -1,0 +1,15 @@
+using System;
+using System.Collections.Generic;
+
+using DS = DataStructures20;
+
+namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
+{
+    internal interface ILastModificationTimeManager : IDisposable
+    {
+        /// <summary>
+        /// Accepts any ICollection, so lists, sets and arrays all work.
+        /// </summary>
+        void AddObjects( ICollection<DS.OID> objectOIDs );
+    }
+}

@@ -1,0 +1,17 @@
+using System;
+
+using Dravodor.JalmeZo.ApplicationServer.Scripting;
+using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DatabaseProviderGlue;
+using DS = DataStructures20;
+
+namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DigitalSignature
+{
+    internal interface IDigitalSignatureController : IDisposable
+    {
+        /// <summary>
+        /// Creates a hash context for the given provider and hands it the site.
+        /// </summary>
+        ICryptoProviderContext CreateProviderHashContext( DS.OID providerOID, ICryptoProviderContextSite site );
+        string GetCurrentProviderComponentsFolderName();
+    }
+}

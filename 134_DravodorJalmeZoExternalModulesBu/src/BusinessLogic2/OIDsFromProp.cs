@@ -1,0 +1,21 @@
+using DS;
+
+namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2
+{
+	class OIDsFromProp
+	{
+		/// <summary>
+		/// A null value gives an empty array rather than null, so callers can index or intersect
+		/// the result directly.
+		/// </summary>
+		public static OID[] GetOIDsValue(ObjectProperty property)
+		{
+			if (property.Value.Discriminator != DS.Value.Tag._Null)
+			{
+				return property.Value.GetMVoidVal();
+			}
+			else
+				return new OID[0];
+		}
+	}
+}

@@ -1,0 +1,13 @@
+using Dravodor.JalmeZo.ExternalModules.Interfaces.Specialized;
+using Dravodor.JalmeZo.ExternalModules.Interfaces.WorkStatistics;
+
+namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.WorkStatistics
+{
+	internal interface IWorkStatisticsController
+	{
+		/// <summary>
+		/// Tells whether the work-statistics feature is licensed; the setter allows changing it.
+		/// </summary>
+		bool Licensed { get; set; }
+	}
+}

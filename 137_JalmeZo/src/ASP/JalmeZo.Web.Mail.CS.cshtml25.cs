@@ -1,0 +1,169 @@
+#pragma warning disable 1591
+
+namespace ASP
+{
+    #line hidden
+    using Dravodor.JalmeZo.ApplicationServer.Messaging;
+    using JalmeZo.Web.Helpers;
+    using JalmeZo.Web.Interfaces.Models;
+    using JalmeZo.Web.MailControls.Common;
+    using JalmeZo.Web.MailControls.Interfaces.ModelHolder;
+    using JalmeZo.Web.MailControls.Models;
+    using JalmeZo.Web.Models;
+    using JalmeZo.Web.Models.FileSystem;
+    using JalmeZo.Web.ObjectContainer.Extenders;
+    using JalmeZo.Web.ObjectContainer.Models.EasyContainer;
+    using JalmeZo.Web.SimpleControls.Interfaces.Enums;
+    using JalmeZo.Web.SimpleControls.Interfaces.Models;
+    using Dravodor.InternetMail.Interfaces.Service;
+    using System;
+    using System.Linq;
+    using System.Web;
+    using System.Web.Helpers;
+    using System.Web.Mvc;
+    using System.Web.Mvc.Async;
+    using System.Web.Mvc.Html;
+    using System.Web.Routing;
+    using System.Web.Security;
+    using System.Web.UI;
+    using System.Web.WebPages;
+
+    #line 1 "..\..\Views\Contact\_DistributionListRow.cshtml"
+    using System;
+    
+    #line default
+    #line hidden
+    
+    #line 2 "..\..\Views\Contact\_DistributionListRow.cshtml"
+    
+    #line default
+    #line hidden
+    
+    #line 3 "..\..\Views\Contact\_DistributionListRow.cshtml"
+    
+    #line default
+    #line hidden
+    
+    #line 5 "..\..\Views\Contact\_DistributionListRow.cshtml"
+    using JalmeZo.Web.Mail.Views.Contact;
+    
+    #line default
+    #line hidden
+    
+    #line 7 "..\..\Views\Contact\_DistributionListRow.cshtml"
+    using ML = JalmeZo.Web.MailControls.Common.MailControlConstants;
+    
+    #line default
+    #line hidden
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("RazorGenerator", "2.0.0.0")]
+    [System.Web.WebPages.PageVirtualPathAttribute("~/Views/Contact/_DistributionListRow.cshtml")]
+    public class _Views_Contact__DistributionListRow_cshtml : System.Web.Mvc.WebViewPage<JalmeZo.Web.ObjectContainer.Models.EasyContainer.EasyContainerRowSettings>
+    {
+        public _Views_Contact__DistributionListRow_cshtml()
+        {
+        }
+        public override void Execute()
+        {
+
+
+
+            
+            #line 9 "..\..\Views\Contact\_DistributionListRow.cshtml"
+  
+    
+    var rowDataAttribute = "rowIndex" + Model.Index;
+    var data = Model.Value as AddressDescription2;
+
+    // check the type of content
+    if(data == null)
+    {
+        return;
+    }
+
+    
+
+            
+            #line default
+            #line hidden
+WriteLiteral("\r\n\r\n<tr");
+
+WriteLiteral(" data-index=\"");
+
+
+            
+            #line 22 "..\..\Views\Contact\_DistributionListRow.cshtml"
+                    Write(Model.Index);
+
+            
+            #line default
+            #line hidden
+WriteLiteral("\"");
+
+WriteLiteral(" data-tag=\"");
+
+
+            
+            #line 22 "..\..\Views\Contact\_DistributionListRow.cshtml"
+                                          Write(AddressDescriptionHolder.FromAddressDescriptionToJSon(data));
+
+            
+            #line default
+            #line hidden
+WriteLiteral("\"");
+
+WriteLiteral(">\r\n\r\n");
+
+WriteLiteral("\t");
+
+
+            
+            #line 24 "..\..\Views\Contact\_DistributionListRow.cshtml"
+Write(Html.EasyContainerSelectRowInput(Model));
+
+            
+            #line default
+            #line hidden
+WriteLiteral("\r\n\t\r\n");
+
+WriteLiteral("\t");
+
+
+            
+            #line 26 "..\..\Views\Contact\_DistributionListRow.cshtml"
+Write(Html.EasyContainerIconCellControl(AdditionalContentHelper.GetAdditionalContentURL("JalmeZo.Web.Mail.Content.images.contact.png"), true));
+
+            
+            #line default
+            #line hidden
+WriteLiteral("\r\n");
+
+WriteLiteral("\t");
+
+
+            
+            #line 27 "..\..\Views\Contact\_DistributionListRow.cshtml"
+Write(Html.EasyContainerTextCellControl(Model.Columns[1], data.Name, true));
+
+            
+            #line default
+            #line hidden
+WriteLiteral("\r\n");
+
+WriteLiteral("\t");
+
+
+            
+            #line 28 "..\..\Views\Contact\_DistributionListRow.cshtml"
+Write(Html.EasyContainerTextCellControl(Model.Columns[2], data.Address, true));
+
+            
+            #line default
+            #line hidden
+WriteLiteral("\r\n\r\n</tr>\r\n");
+
+
+        }
+    }
+}
+#pragma warning restore 1591

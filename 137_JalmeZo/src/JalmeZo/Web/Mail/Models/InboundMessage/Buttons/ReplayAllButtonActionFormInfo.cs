@@ -1,0 +1,119 @@
+using JalmeZo.Web.Extenders;
+using JalmeZo.Web.Models;
+using JalmeZo.Web.Mail.Models.OutboundMessage;
+using JalmeZo.Web.Modules;
+using JalmeZo.Web.Controllers;
+using JalmeZo.Web.Mail.Models.OutboundMessage.Buttons;
+using JalmeZo.Web.Modules.Forms;
+using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
+
+namespace JalmeZo.Web.Mail.Models.InboundMessage.Buttons
+{
+    /// <summary>
+    /// Reply-all button for outbound messages, inbound messages and reports; it is hidden for
+    /// guests and in easy mode.
+    /// </summary>
+    public class ReplayAllButtonActionFormInfo : JalmeZo.Web.Modules.Actions.IPartialActionInfo, JalmeZo.Web.Modules.Forms.IEasyModeFormInfo
+    {
+        public static string FormUniqueName = typeof(ReplayAllButtonActionFormInfo).FullName;
+
+        #region IBaseFormInfo Members
+
+        public string Name
+        {
+            get { return string.Empty; }
+        }
+
+
+        public string Description
+        {
+            get { return string.Empty; }
+        }
+
+        #endregion
+
+        #region IBaseFormInfo Members
+
+        public string UniqueName
+        {
+            get { return FormUniqueName; }
+        }
+
+        public string Icon
+        {
+            get { return string.Empty; }
+        }
+
+        public int PositionIndex
+        {
+            // Sits between reply (11) and forward (13).
+            get { return 12; }
+        }
+
+        #endregion
+
+        #region IObjectFormInfo Members
+
+        public string[] CategoryNames
+        {
+            get { return new string[] { Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.OutboundMessage.CategoryName, Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.InboundMessage.CategoryName , Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Report.Category.Name }; }
+        }
+
+        #endregion
+
+        #region IPartialFormInfo Members
+
+        public IPartialViewObjectController CreateObjectController(ApplicationController applicationController, PartialFormModel objectModel)
+        {
+            // Reuses the importance button controller; the button's markup comes from the
+            // reply-all view.
+            return new JalmeZo.Web.Mail.Models.OutboundMessage.Buttons.ImportanceButtonActionObjectController(this, applicationController, objectModel);
+        }
+
+        #endregion
+
+        #region IPartialFormInfo Members
+
+        public string URL
+        {
+            get { return "~/Plugin/JalmeZo.Web.Mail.dll/JalmeZo.Web.Mail.Views.InboundMessage.Buttons._ReplayAllButton.cshtml"; }
+        }
+
+        #endregion
+
+        #region IFormInfo Members
+
+        
+
+        public PositionEnum Position
+        {
+            get { return PositionEnum.FormContentAreaPlace1; }
+        }
+
+        #endregion
+
+        #region IGuestFormInfo Members
+
+        public bool HideForGuest
+        {
+            get { return true; }
+        }
+
+
+
+
+        #endregion
+
+        #region IEasyModeFormInfo Members
+
+        /// <summary>
+        /// Unlike reply and forward, this button is also hidden in easy mode.
+        /// </summary>
+        public bool HideInEasyMode
+        {
+            get { return true; }
+        }
+
+        #endregion
+    }
+}

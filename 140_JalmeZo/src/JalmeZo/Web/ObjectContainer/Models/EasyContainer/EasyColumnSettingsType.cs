@@ -1,0 +1,8 @@
+namespace JalmeZo.Web.ObjectContainer.Models.EasyContainer
+{
+    public enum EasyColumnSettingsType
+    {
+        Text,
+        Image
+    }
+}

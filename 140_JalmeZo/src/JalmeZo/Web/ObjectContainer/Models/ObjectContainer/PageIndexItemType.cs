@@ -1,0 +1,11 @@
+namespace JalmeZo.Web.ObjectContainer.Models.ObjectContainer
+{
+    public enum PageIndexItemType
+    {
+        Left,
+        Right,
+        Number,
+        Current,
+        Dots
+    }
+}

@@ -1,0 +1,7 @@
+namespace Dravodor.InternetMail.Mime
+{
+	/// <summary>
+	/// Handler for events raised with BaseReaderEventArgs.
+	/// </summary>
+	public delegate void BaseReaderEventHandler(object sender, BaseReaderEventArgs e);
+}

@@ -1,0 +1,55 @@
+namespace Dravodor.JalmeZo.EDMS.Contacts.Plugin.MoveContactsWizard
+{
+    using System.Windows.Forms;
+
+    using Dravodor.JalmeZo.ObjectModel.Data;
+
+    partial class MoveContactsForm
+    {
+        /// <summary>
+        /// Required designer variable.
+        /// </summary>
+        private System.ComponentModel.IContainer components = null;
+
+        /// <summary>
+        /// Clean up any resources being used.
+        /// </summary>
+        /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        #region Windows Form Designer generated code
+
+        /// <summary>
+        /// Required method for Designer support - do not modify
+        /// the contents of this method with the code editor.
+        /// </summary>
+        private void InitializeComponent()
+        {
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(MoveContactsForm));
+            this.WizardTop.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.LogoPictureBox)).BeginInit();
+            this.SuspendLayout();
+            // 
+            // MoveContactsForm
+            // 
+            resources.ApplyResources(this, "$this");
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.Name = "MoveContactsForm";
+            this.SideBarImage = global::Dravodor.JalmeZo.EDMS.Contacts.Plugin.Resource.Side_banner;
+            this.WizardTop.ResumeLayout(false);
+            ((System.ComponentModel.ISupportInitialize)(this.LogoPictureBox)).EndInit();
+            ((System.Configuration.IPersistComponentSettings)(this)).LoadComponentSettings();
+            this.ResumeLayout(false);
+
+        }
+
+        #endregion
+    }
+}

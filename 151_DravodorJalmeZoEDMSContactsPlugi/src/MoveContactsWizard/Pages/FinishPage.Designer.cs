@@ -1,0 +1,71 @@
+namespace Dravodor.JalmeZo.EDMS.Contacts.Plugin.MoveContactsWizard.Pages
+{
+    partial class FinishPage
+    {
+        /// <summary>
+        /// Required designer variable.
+        /// </summary>
+        private System.ComponentModel.IContainer components = null;
+
+        /// <summary>
+        /// Clean up any resources being used.
+        /// </summary>
+        /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        #region Component Designer generated code
+
+        /// <summary> 
+        /// Required method for Designer support - do not modify 
+        /// the contents of this method with the code editor.
+        /// </summary>
+        private void InitializeComponent()
+        {
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(FinishPage));
+            this._CheckBox_Again = new System.Windows.Forms.CheckBox();
+            this.textBox1 = new System.Windows.Forms.TextBox();
+            this.SuspendLayout();
+            // 
+            // _CheckBox_Again
+            // 
+            resources.ApplyResources(this._CheckBox_Again, "_CheckBox_Again");
+            this._CheckBox_Again.Name = "_CheckBox_Again";
+            this._CheckBox_Again.UseVisualStyleBackColor = true;
+            // 
+            // textBox1
+            // 
+            this.textBox1.BorderStyle = System.Windows.Forms.BorderStyle.None;
+            resources.ApplyResources(this.textBox1, "textBox1");
+            this.textBox1.Name = "textBox1";
+            // 
+            // FinishPage
+            // 
+            resources.ApplyResources(this, "$this");
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.Controls.Add(this.textBox1);
+            this.Controls.Add(this._CheckBox_Again);
+            this.Finished = true;
+            this.Name = "FinishPage";
+            this.PageLayout = Dravodor.FUIS.Wizard.PageLayout.Intermediate;
+            this.ShowPage += new Dravodor.FUIS.Wizard.Page.ShowEventHandler(this.FinishPage_ShowPage);
+            this.ValidatePage += new System.ComponentModel.CancelEventHandler(this.FinishPage_ValidatePage);
+            this.Controls.SetChildIndex(this._CheckBox_Again, 0);
+            this.Controls.SetChildIndex(this.textBox1, 0);
+            this.ResumeLayout(false);
+            this.PerformLayout();
+
+        }
+
+        #endregion
+
+        private System.Windows.Forms.CheckBox _CheckBox_Again;
+        private System.Windows.Forms.TextBox textBox1;
+    }
+}

@@ -1,0 +1,14 @@
+/*	!!! ВНИМАНИЕ !!!
+ *	ЭТОТ ФАЙЛ ИЗМЕНЯЕТСЯ ПРОГРАММНО. НЕ НАДО ПЫТАТЬСЯ 
+ *  ИЗМЕНЯТЬ ИЛИ УДАЛЯТЬ ЕГО ВРУЧНУЮ.
+ */
+
+namespace Dravodor.JalmeZo
+{
+	static class VersionAssemblyInfo
+	{
+		public const string InformationalVersion = @"7.2 (Release build 7.2.78.23752)";
+
+		public const long BuildTimestamp = 133549747050429118L;
+	}
+}

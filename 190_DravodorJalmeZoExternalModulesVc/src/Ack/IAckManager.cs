@@ -1,0 +1,15 @@
+using System;
+
+using DS = Dravodor.JalmeZo.DataStructures;
+
+namespace Dravodor.JalmeZo.ExternalModules.Vchasno.Ack
+{
+    /// <summary>
+    /// Sets the final status of a queued send record.
+    /// </summary>
+    internal interface IAckManager
+    {
+        void ApplyRecordSendStatus(DS.OID recordID, DateTime sentDate, string documentID);
+        void ApplyRecordErrorStatus(DS.OID recordID, string errorMessage);
+    }
+}

@@ -1,0 +1,15 @@
+using System.Collections.Generic;
+
+using DS = Dravodor.JalmeZo.DataStructures;
+using JalmeZoDD = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
+
+namespace Dravodor.JalmeZo.ExternalModules.Vchasno.Queue.DeliveryFail
+{
+    /// <summary>
+    /// Flags a document that could not be delivered.
+    /// </summary>
+    internal interface INonDelivered
+    {
+        void ReportAboutProblemDocument(DS.OID documentID, JalmeZoDD.IObjectDataManager obj);
+    }
+}

@@ -1,0 +1,14 @@
+using System.Collections.Generic;
+
+using DS = Dravodor.JalmeZo.DataStructures;
+
+namespace Dravodor.JalmeZo.ExternalModules.Vchasno.Queue.Reload
+{
+    /// <summary>
+    /// Skips invalid records instead of failing.
+    /// </summary>
+    internal interface ISendRecordLoader
+    {
+        ISendRecordBase[] Load(DS.OID[] recordIDs);
+    }
+}

@@ -1,0 +1,109 @@
+using System.Drawing;
+using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
+using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
+
+namespace Dravodor.JalmeZo.Request.Plugin.RequestType
+{
+    #region IFormInfo Members
+
+    #region IFormInfo Members
+    /// <summary>
+    /// Registers the request-type linked-routes form as a departments plugin form tied to the
+    /// request type category.
+    /// </summary>
+    public class RequestTypeRouteContainerFormInfo : IFormInfoOverride
+    {
+
+        #region IFormInfoOverride Members
+
+        /// <summary>
+        /// Returns null, so this form stands in for no other registered form.
+        /// </summary>
+        public string[] OverridenFromsUniqueNames
+        {
+            get { return null; }
+        }
+
+        #endregion
+
+        /// <summary>
+        /// Derived from the form's full type name, so renaming the form class or moving its
+        /// namespace changes the key it is registered under.
+        /// </summary>
+        public static readonly string FormUniqueName = typeof(RequestTypeRouteContainerForm).FullName;
+
+        public FormContext Context
+        {
+            get
+            {
+                return FormContext.DepartmentsPlugins;
+            }
+        }
+
+        public FormPriority Priority
+        {
+            get
+            {
+                return FormPriority.VeryLow;
+            }
+        }
+
+        public IForm CreateInstance()
+        {
+            return new RequestTypeRouteContainerForm();
+        }
+
+        public IFormInfo Clone()
+        {
+            return null;
+        }
+
+        public Image Icon
+        {
+            get
+            {
+                return null;
+            }
+        }
+
+        public string UniqueName
+        {
+            get
+            {
+                return FormUniqueName;
+            }
+        }
+
+        public string Name
+        {
+            get
+            {
+                return Resource.ReportContainerFormName;
+            }
+        }
+
+        public string Description
+        {
+            get
+            {
+                return Resource.ReportContainerFormDescription;
+            }
+        }
+
+        public string[] CategoryNames
+        {
+            // The category name must match the host's category text exactly, including the space
+            // in "Request type".
+            get { return new string[] { "Dravodor.JalmeZo.Request.Request type" }; }
+        }
+
+        public string[] GetCategoryAttributeNames(string categoryName)
+        {
+            // Ignores categoryName and returns the same attribute for any category.
+            return new string[] { "Linked routes" };
+        }
+    }
+    #endregion
+
+    #endregion
+}

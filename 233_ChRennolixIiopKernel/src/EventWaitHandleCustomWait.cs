@@ -1,0 +1,14 @@
+using System.Threading;
+
+namespace Ch.Rennolix.Iiop.Kernel {
+    /// <summary>
+    /// Adds nothing to EventWaitHandle; the base class does all signalling and waiting.
+    /// </summary>
+    class EventWaitHandleCustomWait : EventWaitHandle {
+
+        /// <summary>
+        /// AutoReset releases one waiter per Set; ManualReset stays signalled until Reset.
+        /// </summary>
+        public EventWaitHandleCustomWait(bool initialState, EventResetMode mode) : base(initialState, mode) {}
+    }
+}
