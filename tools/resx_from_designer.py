@@ -1,0 +1,140 @@
+#!/usr/bin/env python3
+"""Writes the .resx behind each strongly typed resource class (Resource(s).Designer.cs) of a part.
+
+    python3 tools/resx_from_designer.py PART_FOLDER [PART_FOLDER ...]
+
+The first commit has the designer classes but not the .resx they were made from. Each string's text stands
+in the designer's own comment ("Looks up a localized string similar to ..."); a comment that the designer cut
+short keeps the text it gives. Images, icons and cursors get small blank placeholders of the type the code casts to.
+
+The .resx is written beside its designer file (Resource.Designer.cs -> Resource.resx). When the part folder
+holds a .csproj, its item group labelled "DesignerResources" is rewritten so that each .resx is embedded under
+the manifest name that its ResourceManager asks for.
+"""
+import base64, glob, html, os, re, struct, sys, zlib
+
+HEADER = '''<?xml version="1.0" encoding="utf-8"?>
+<root>
+  <resheader name="resmimetype"><value>text/microsoft-resx</value></resheader>
+  <resheader name="version"><value>2.0</value></resheader>
+  <resheader name="reader"><value>System.Resources.ResXResourceReader, System.Windows.Forms, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b77a5c561934e089</value></resheader>
+  <resheader name="writer"><value>System.Resources.ResXResourceWriter, System.Windows.Forms, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b77a5c561934e089</value></resheader>
+'''
+BYTES = 'application/x-microsoft.net.object.bytearray.base64'
+TYPES = {
+    'Bitmap': 'System.Drawing.Bitmap, System.Drawing, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b03f5f7f11d50a3a',
+    'Icon': 'System.Drawing.Icon, System.Drawing, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b03f5f7f11d50a3a',
+    'byte[]': 'System.Byte[], mscorlib, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b77a5c561934e089',
+}
+
+
+def png(size=16):
+    """A blank (transparent) RGBA PNG."""
+    def chunk(kind, data):
+        return struct.pack('>I', len(data)) + kind + data + struct.pack('>I', zlib.crc32(kind + data) & 0xffffffff)
+    raw = b''.join(b'\0' + b'\0\0\0\0' * size for _ in range(size))
+    return (b'\x89PNG\r\n\x1a\n' + chunk(b'IHDR', struct.pack('>IIBBBBB', size, size, 8, 6, 0, 0, 0))
+            + chunk(b'IDAT', zlib.compress(raw)) + chunk(b'IEND', b''))
+
+
+def ico(kind=1, size=16):
+    """A blank 32-bit icon (kind 1) or cursor (kind 2) with a classic DIB image."""
+    xor = b'\0\0\0\0' * size * size
+    mask = b'\xff\xff\0\0' * size  # rows padded to 32 bits; all transparent
+    dib = struct.pack('<IiiHHIIiiII', 40, size, size * 2, 1, 32, 0, len(xor) + len(mask), 0, 0, 0, 0) + xor + mask
+    hot = (1, 32) if kind == 1 else (0, 0)
+    return struct.pack('<HHH', 0, kind, 1) + struct.pack('<BBBBHHII', size, size, 0, 0, hot[0], hot[1], len(dib), 22) + dib
+
+
+def comment_text(lines):
+    """The text of a '///   Looks up a localized string similar to X.' comment, over its continuation lines."""
+    text = '\n'.join(lines)
+    text = text[len('Looks up a localized string similar to '):]
+    text = re.sub(r'\s*\[rest of string was truncated\]', '', text)
+    if text.endswith('.'):
+        text = text[:-1]
+    text = html.unescape(text)
+    return text.replace('\r\n', '\n').replace('\n', '\r\n')
+
+
+def parse(source):
+    """(manifest name, [(name, kind, value)]) of a designer class."""
+    m = re.search(r'ResourceManager\("([^"]+)"', source)
+    if not m:
+        return None, []
+    items, summary = [], []
+    lines = source.splitlines()
+    i = 0
+    while i < len(lines):
+        line = lines[i].strip()
+        if line == '/// <summary>':
+            summary = []
+            i += 1
+            while i < len(lines) and lines[i].strip() != '/// </summary>':
+                s = lines[i].strip()[3:]
+                summary.append(s.lstrip() if not summary else s)
+                i += 1
+        prop = re.match(r'(?:public|internal) static (?:global::)?([\w.\[\]]+) (\w+)\s*(?:\{|$)', line)
+        if prop:
+            ptype, name = prop.groups()
+            j = i
+            while j < len(lines) and 'return ' not in lines[j]:
+                j += 1
+            call = re.search(r'ResourceManager\.Get(String|Object|Stream)\("([^"]+)"', '\n'.join(lines[i:j + 1]))
+            if call:
+                key = call.group(2)
+                if call.group(1) == 'String':
+                    first = next((k for k, s in enumerate(summary) if s.startswith('Looks up a localized string similar to ')), None)
+                    items.append((key, 'string', comment_text(summary[first:]) if first is not None else name))
+                elif ptype.endswith('Icon'):
+                    items.append((key, 'Icon', ico(1)))
+                elif ptype == 'byte[]':
+                    items.append((key, 'byte[]', ico(2)))
+                else:
+                    items.append((key, 'Bitmap', png()))
+            summary = []
+        i += 1
+    return m.group(1), items
+
+
+def resx(items):
+    out = [HEADER]
+    for key, kind, value in items:
+        if kind == 'string':
+            out.append('  <data name="%s" xml:space="preserve">\n    <value>%s</value>\n  </data>\n'
+                       % (html.escape(key), html.escape(value, quote=False)))
+        else:
+            out.append('  <data name="%s" type="%s" mimetype="%s">\n    <value>%s</value>\n  </data>\n'
+                       % (html.escape(key), TYPES[kind], BYTES, base64.b64encode(value).decode()))
+    out.append('</root>\n')
+    return ''.join(out)
+
+
+def main(parts):
+    for part in parts:
+        embedded = []
+        for designer in sorted(glob.glob(os.path.join(part, '**', '*.Designer.cs'), recursive=True)):
+            with open(designer, encoding='utf-8-sig') as f:
+                manifest, items = parse(f.read())
+            if not manifest or 'ComponentResourceManager' in manifest:
+                continue
+            target = designer[:-len('.Designer.cs')] + '.resx'
+            with open(target, 'w', encoding='utf-8', newline='\r\n') as f:
+                f.write(resx(items))
+            embedded.append((os.path.relpath(target, part), manifest))
+            print('%s -> %s (%d)' % (target, manifest, len(items)))
+        for project in glob.glob(os.path.join(part, '*.csproj')):
+            with open(project, encoding='utf-8') as f:
+                text = f.read()
+            group = '  <ItemGroup Label="DesignerResources">\n%s  </ItemGroup>\n' % ''.join(
+                '    <EmbeddedResource Update="%s" LogicalName="%s.resources" />\n' % (path.replace('/', '\\'), name)
+                for path, name in embedded)
+            text = re.sub(r'  <ItemGroup Label="DesignerResources">.*?</ItemGroup>\n', '', text, flags=re.S)
+            if embedded:
+                text = text.replace('</Project>', group + '</Project>')
+            with open(project, 'w', encoding='utf-8') as f:
+                f.write(text)
+
+
+if __name__ == '__main__':
+    main(sys.argv[1:])
