@@ -8,11 +8,11 @@ runner=$(ls -d "${NUGET_PACKAGES:-$HOME/.nuget/packages}"/xunit.runner.console/2
 mkdir -p build/test-results
 rm -f build/test-results/*.xml
 status=0
-for project in tests/*/*.csproj; do
+for project in $(dotnet sln JalmeZo.sln list | tr '\\' / | grep '^tests/.*\.csproj$'); do
   name=$(basename "$project" .csproj)
   dll="build/$name/$name.dll"
   [ -f "$dll" ] || { echo "missing $dll"; status=1; continue; }
-  xvfb-run -a mono "$runner" "$dll" -noappdomain -nologo -xml "build/test-results/$name.xml" || status=1
+  xvfb-run -a mono "$runner" "$dll" -nologo -xml "build/test-results/$name.xml" || status=1
 done
 python3 - <<'PY'
 import glob, xml.etree.ElementTree as ET

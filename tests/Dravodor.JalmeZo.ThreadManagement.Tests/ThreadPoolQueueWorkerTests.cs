@@ -1,0 +1,30 @@
+using System.Collections.Generic;
+using System.Threading;
+using Dravodor.JalmeZo.ThreadManagement;
+using Xunit;
+
+public class ThreadPoolQueueWorkerTests
+{
+    [Fact]
+    public void RunsQueuedWorkInOrderAndReportsTheRunningItem()
+    {
+        var worker = new ThreadPoolQueueWorker();
+        var done = new List<string>();
+        var reports = new List<string>();
+        var finished = new ManualResetEvent(false);
+        foreach (var item in new[] { "first", "second", "third" })
+        {
+            string name = item;
+            Assert.True(worker.EnqueueAction(() =>
+            {
+                lock (done) done.Add(name);
+                reports.Add(ThreadMonitor.GetThreadInfo(Thread.CurrentThread.ManagedThreadId));
+                if (name == "third") finished.Set();
+            }, "Queue worker test"));
+        }
+        Assert.True(finished.WaitOne(10000));
+
+        Assert.Equal(new[] { "first", "second", "third" }, done);
+        Assert.All(reports, r => Assert.Contains("Name: Queue worker test", r));
+    }
+}
