@@ -115,7 +115,7 @@ namespace DS
   [RepositoryID("IDL:DS/PropertySort:1.0")]
   [IdlUnion]
   [Serializable, StructLayout(LayoutKind.Auto)]
-  public struct PropertySort : Ch.Rennolix.Iiop.Idl.IIdlEntity, ISerializable {
+  public struct PropertySort : Ch.Rennolix.Iiop.Idl.IIdlEntity, System.Runtime.Serialization.ISerializable {
     private bool m_initalized;
     private DS.PropertySortEnum m_discriminator;
     [StructLayout(LayoutKind.Explicit)]
@@ -590,7 +590,7 @@ namespace DS
   [RepositoryID("IDL:DS/RestrictionParameters:1.0")]
   [IdlUnion]
   [Serializable, StructLayout(LayoutKind.Auto)]
-  public struct RestrictionParameters : Ch.Rennolix.Iiop.Idl.IIdlEntity, ISerializable {
+  public struct RestrictionParameters : Ch.Rennolix.Iiop.Idl.IIdlEntity, System.Runtime.Serialization.ISerializable {
     private bool m_initalized;
     private System.Int16 m_discriminator;
     [StructLayout(LayoutKind.Explicit)]

@@ -17,7 +17,7 @@ using Ch.Rennolix.Iiop.Util;
 [StructLayout(LayoutKind.Auto)]
 [IdlUnion]
 [RepositoryID("IDL:DS/PropertyValue:1.0")]
-public struct PropertyValue : IIdlEntity, ISerializable {
+public struct PropertyValue : IIdlEntity, System.Runtime.Serialization.ISerializable {
 /// <summary>
 /// All value-type members start at offset 0 and share the same bytes. Writing one member overwrites
 /// the others, so only the member named by the discriminator holds a meaningful value.

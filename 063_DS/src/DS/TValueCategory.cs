@@ -16,7 +16,7 @@ using System.Reflection;
     [StructLayout(LayoutKind.Auto)]
     [RepositoryIDAttribute("IDL:DS/TValueCategory:1.0")]
     [IdlUnionAttribute()]
-    public struct TValueCategory : IIdlEntity, ISerializable {
+    public struct TValueCategory : IIdlEntity, System.Runtime.Serialization.ISerializable {
         
         /// <summary>
         /// Stays false until SetNone or SetValueCategory runs. Both getters throw BAD_OPERATION

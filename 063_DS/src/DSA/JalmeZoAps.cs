@@ -48,7 +48,7 @@ namespace DSA {
         /// MarshalByRefObject. Callers cast it to the interface they expect.
         /// </summary>
         [FromIdlNameAttribute("GetWorkingInterface")]
-        [ThrowsIdlExceptionAttribute(typeof(DSA.IContext_package.Failure))]
+        [ThrowsIdlExceptionAttribute(typeof(DSA.Failure))]
         System.MarshalByRefObject GetWorkingInterface();
     }
     

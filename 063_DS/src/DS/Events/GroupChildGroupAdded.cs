@@ -15,12 +15,12 @@ namespace DS.Events {
     [RepositoryIDAttribute("IDL:DS/Events/GroupChildGroupAdded:1.0")]
     public struct GroupChildGroupAdded : Ch.Rennolix.Iiop.Idl.IIdlEntity {
         
-        public DS.AAC.AgentEventInfo ParentGroupInfo;
+        public AAC.AgentEventInfo ParentGroupInfo;
         
-        public DS.AAC.AgentEventInfo ChildGroupInfo;
+        public AAC.AgentEventInfo ChildGroupInfo;
         
         // Constructor which takes all attributes
-        public GroupChildGroupAdded(DS.AAC.AgentEventInfo ParentGroupInfo, DS.AAC.AgentEventInfo ChildGroupInfo) {
+        public GroupChildGroupAdded(AAC.AgentEventInfo ParentGroupInfo, AAC.AgentEventInfo ChildGroupInfo) {
             this.ParentGroupInfo = ParentGroupInfo;
             this.ChildGroupInfo = ChildGroupInfo;
         }

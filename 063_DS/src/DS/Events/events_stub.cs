@@ -43,7 +43,7 @@ public struct ObjectModificationFinished : IIdlEntity {
 [StructLayout(LayoutKind.Auto)]
 [IdlUnionAttribute]
 [RepositoryIDAttribute("IDL:DS/Events/LogoffInfo:1.0")]
-public struct LogoffInfo : IIdlEntity, ISerializable {
+public struct LogoffInfo : IIdlEntity, System.Runtime.Serialization.ISerializable {
   /// <summary>
   /// False until one of the Set methods or SetDefault runs, and a default-constructed LogoffInfo
   /// stays false; every getter throws BAD_OPERATION while it is false.
