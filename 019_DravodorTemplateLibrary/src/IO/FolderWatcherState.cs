@@ -4,6 +4,8 @@ namespace Dravodor.TemplateLibrary.IO {
     /// </summary>
     public enum FolderWatcherState {
         Ready,
-        Updating
+        Updating,
+        Idle = Ready,
+        DirectoryChanged = Updating
     }
 }
