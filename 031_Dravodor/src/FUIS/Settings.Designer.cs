@@ -1,4 +1,4 @@
-namespace Dravodor.FUIS
+namespace Dravodor.FUIS.Properties
 {
     
     

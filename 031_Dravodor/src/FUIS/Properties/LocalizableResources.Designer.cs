@@ -130,5 +130,104 @@ namespace Dravodor.FUIS.Properties {
                 return ResourceManager.GetString("WizardFinish", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Confirmation.
+        /// </summary>
+        internal static string ActionsConfirmationPageTitle {
+            get {
+                return ResourceManager.GetString("ActionsConfirmationPageTitle", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The wizard is ready to perform the actions listed below. Click Next to start.
+        /// </summary>
+        internal static string ActionsConfirmationPageDescription {
+            get {
+                return ResourceManager.GetString("ActionsConfirmationPageDescription", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Performing actions.
+        /// </summary>
+        internal static string ActionsPageTitle {
+            get {
+                return ResourceManager.GetString("ActionsPageTitle", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Please wait while the wizard performs the actions.
+        /// </summary>
+        internal static string ActionsPageDescription {
+            get {
+                return ResourceManager.GetString("ActionsPageDescription", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Cancel.
+        /// </summary>
+        internal static string ActionsPageCancel {
+            get {
+                return ResourceManager.GetString("ActionsPageCancel", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The operation was cancelled by the user..
+        /// </summary>
+        internal static string ActionsPageCancelled {
+            get {
+                return ResourceManager.GetString("ActionsPageCancelled", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Error.
+        /// </summary>
+        internal static string ActionsErrorPageTitle {
+            get {
+                return ResourceManager.GetString("ActionsErrorPageTitle", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The actions could not be completed. The changes made were rolled back.
+        /// </summary>
+        internal static string ActionsErrorPageDescription {
+            get {
+                return ResourceManager.GetString("ActionsErrorPageDescription", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Start again.
+        /// </summary>
+        internal static string ActionsErrorPageRestart {
+            get {
+                return ResourceManager.GetString("ActionsErrorPageRestart", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Completed.
+        /// </summary>
+        internal static string FinishPageTitle {
+            get {
+                return ResourceManager.GetString("FinishPageTitle", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The wizard has completed successfully. Click Finish to close it.
+        /// </summary>
+        internal static string FinishPageDescription {
+            get {
+                return ResourceManager.GetString("FinishPageDescription", resourceCulture);
+            }
+        }
     }
 }

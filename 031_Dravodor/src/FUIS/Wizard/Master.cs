@@ -1098,11 +1098,11 @@ namespace Dravodor.FUIS.Wizard
                 }
 
                 // Confirmation is asked only when closing as Cancel or with no result, only on a
-                // page that is not finishing, and only with AllowClose.NeverAllow. Answering No
+                // page that is not finishing, and only with AllowClose.Ask. Answering No
                 // keeps the form open.
                 if ((DialogResult == DialogResult.Cancel) || (DialogResult == DialogResult.None))
                 {
-                    if (!finishWasRequested && (AllowClose == AllowClose.NeverAllow))
+                    if (!finishWasRequested && (AllowClose == AllowClose.Ask))
                     {
                         e.Cancel = !AskToClose();
                     }

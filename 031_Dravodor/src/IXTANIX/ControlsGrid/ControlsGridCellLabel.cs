@@ -1,7 +1,7 @@
 using System.Drawing;
 using System.Windows.Forms;
 
-namespace Dravodor.IXTANIX.ControlsGrid
+namespace Dravodor.FUIS.ControlsGrid
 {
     /// <summary>
     /// Plain label cell whose control is built once, on demand, and then reused.

@@ -2,9 +2,9 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 
-using Dravodor.IXTANIX.ControlsGrid.Interface;
+using Dravodor.FUIS.ControlsGrid.Interface;
 
-namespace Dravodor.IXTANIX.ControlsGrid
+namespace Dravodor.FUIS.ControlsGrid
 {
     /// <summary>
     /// Shared state for label-style cells. Until CreateControl runs, the text and colour live in

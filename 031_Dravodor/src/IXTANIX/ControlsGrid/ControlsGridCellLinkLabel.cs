@@ -1,10 +1,10 @@
 using System.Drawing;
 using System.Windows.Forms;
 
-using Dravodor.IXTANIX.Controls;
-using Dravodor.IXTANIX.ControlsGrid.Interface;
+using Dravodor.FUIS.Controls;
+using Dravodor.FUIS.ControlsGrid.Interface;
 
-namespace Dravodor.IXTANIX.ControlsGrid
+namespace Dravodor.FUIS.ControlsGrid
 {
     /// <summary>
     /// Link-style cell. Its colour and underline follow ReadOnly and ShowUnderLineForLinkLabel.

@@ -1,4 +1,4 @@
-namespace Dravodor.IXTANIX.ErrorUI
+namespace Dravodor.FUIS.ErrorUI
 {
     partial class ExceptionControl
     {
@@ -38,7 +38,7 @@ namespace Dravodor.IXTANIX.ErrorUI
             // _DetailedInformationButton
             // 
             resources.ApplyResources(this._DetailedInformationButton, "_DetailedInformationButton");
-            this._DetailedInformationButton.Image = global::Dravodor.IXTANIX.Properties.Resources.Expand_large;
+            this._DetailedInformationButton.Image = global::Dravodor.FUIS.Properties.Resources.Expand_large;
             this._DetailedInformationButton.Name = "_DetailedInformationButton";
             this._ToolTip.SetToolTip(this._DetailedInformationButton, resources.GetString("_DetailedInformationButton.ToolTip"));
             this._DetailedInformationButton.UseVisualStyleBackColor = true;
@@ -55,7 +55,7 @@ namespace Dravodor.IXTANIX.ErrorUI
             // _КнопкаКопированияВБуфферОбмена
             // 
             this._КнопкаКопированияВБуфферОбмена.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-            this._КнопкаКопированияВБуфферОбмена.Image = global::Dravodor.IXTANIX.Properties.Resources.CopyHS;
+            this._КнопкаКопированияВБуфферОбмена.Image = global::Dravodor.FUIS.Properties.Resources.CopyHS;
             this._КнопкаКопированияВБуфферОбмена.Name = "_КнопкаКопированияВБуфферОбмена";
             resources.ApplyResources(this._КнопкаКопированияВБуфферОбмена, "_КнопкаКопированияВБуфферОбмена");
             this._КнопкаКопированияВБуфферОбмена.Click += new System.EventHandler(this._КнопкаКопированияВБуфферОбмена_Click);

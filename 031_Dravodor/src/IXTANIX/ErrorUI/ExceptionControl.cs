@@ -4,7 +4,7 @@ using System.Diagnostics;
 using System.Drawing;
 using System.Windows.Forms;
 
-namespace Dravodor.IXTANIX.ErrorUI
+namespace Dravodor.FUIS.ErrorUI
 {
     /// <summary>
     /// Контрол, предназначенный для вывода на экран информации об исключении.

@@ -1,4 +1,4 @@
-namespace Dravodor.IXTANIX.ErrorUI
+namespace Dravodor.FUIS.ErrorUI
 {
     partial class ExceptionForm
     {
@@ -73,7 +73,7 @@ namespace Dravodor.IXTANIX.ErrorUI
             // 
             // _Button_Copy
             // 
-            this._Button_Copy.Image = global::Dravodor.IXTANIX.Properties.Resources.CopyHS;
+            this._Button_Copy.Image = global::Dravodor.FUIS.Properties.Resources.CopyHS;
             resources.ApplyResources(this._Button_Copy, "_Button_Copy");
             this._Button_Copy.Name = "_Button_Copy";
             this._ToolTip.SetToolTip(this._Button_Copy, resources.GetString("_Button_Copy.ToolTip"));

@@ -2,7 +2,7 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 
-namespace Dravodor.IXTANIX.ErrorUI
+namespace Dravodor.FUIS.ErrorUI
 {
     /// <summary>
     /// Диалоговое окно, предназначенное для отображения информации об исключении.

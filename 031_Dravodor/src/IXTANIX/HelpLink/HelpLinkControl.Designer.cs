@@ -1,4 +1,4 @@
-namespace Dravodor.IXTANIX.HelpLink
+namespace Dravodor.FUIS.HelpLink
 {
     partial class HelpLinkControl
     {

@@ -2,7 +2,7 @@ using System;
 using System.Diagnostics;
 using System.Windows.Forms;
 
-namespace Dravodor.IXTANIX.HelpLink
+namespace Dravodor.FUIS.HelpLink
 {
     /// <summary>
     /// Представляет элемент интерфейса пользователя, открывающий указанную ссылку в браузере по умолчанию.

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 
-namespace Dravodor.IXTANIX.LogFile
+namespace Dravodor.FUIS.LogFile
 {
     /// <summary>
     /// Представляет журнал работы программы.

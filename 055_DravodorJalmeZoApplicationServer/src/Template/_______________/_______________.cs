@@ -8,7 +8,6 @@ using Dravodor.FUIS.ActionProgress;
 using Dravodor.FUIS.Linguistics;
 using Dravodor.FUIS.Wizard;
 using Dravodor.FUIS.Wizard.Blocks;
-using Dravodor.FUIS.Wizard.Page;
 using Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.Configurator.Properties;
 using Dravodor.TemplateLibrary;
 
@@ -16,7 +15,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.Configurator.Templ
 {
 	internal partial class ВыборБазыДанных
 		: ВыборЭлемента
-		, IActionsConfirmationPageSupplier
+		, IActionsConfirmationPageSupplier, IActionSupplier, IAction
 	{
 		private IConfiguratorSite _СайтКонфигуратора;
 		private ISite _СайтШаблона;

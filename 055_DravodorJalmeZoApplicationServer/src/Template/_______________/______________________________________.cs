@@ -13,7 +13,7 @@ using Dravodor.FUIS.Wizard.Blocks;
 namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.Configurator.Template.СтраницыМастера
 {    
     internal partial class ВводСтрокиПодключенияКСерверуБазДанных : Базовая                                                               
-                                                                  , IActionsConfirmationPageSupplier
+                                                                  , IActionsConfirmationPageSupplier, IActionSupplier, IAction
     {
         private Page[] _СледующиеСтраницыЗаПоследнейСтраницейЭтогоКонфигуратора;
         private IConfiguratorSite _СайтКонфигуратора;

@@ -2,7 +2,6 @@ namespace Dravodor.FUIS.Controls.AdditionalInformation
 {
 	using System.Diagnostics.CodeAnalysis;
 	using System.Windows.Forms;
-	using Dravodor.FUIS.Helpers;
 
 	/// <summary>
 	/// Implicit values start at zero; reordering members changes their numbers.

@@ -2,7 +2,6 @@ using System;
 using System.Drawing.Text;
 using System.Windows.Forms;
 using System.Diagnostics.CodeAnalysis;
-using Dravodor.FUIS.Controls.FindAndReplace;
 
 namespace Dravodor.FUIS.Controls.RichTextBoxEditor
 {
