@@ -26,6 +26,11 @@ namespace Dravodor.JalmeZo.Cryptography.Inter
         /// <summary>
         /// Отображать ошибку не требуется
         /// </summary>
-        DisplayingNotRequired = 4
+        DisplayingNotRequired = 4,
+
+        /// <summary>
+        /// Неверный аргумент
+        /// </summary>
+        InvalidArgument = 8
     }
 }

@@ -120,7 +120,7 @@ namespace Dravodor.InternetMail.SMTP.Client
                 }
                 if (this._Step <= 2)
                 {
-                    this._Challange = EncodedStreamFactory.DecodeToBytes(chal.Trim(), TransferEncoding.base64);
+                    this._Challange = EncodedStreamFactory.DecodeToBytes(chal.Trim(), TransferEncoding.Base64);
                 }
             }
             // A 5-byte header read: the first byte chosen depends on whether the code is 2xx, 5xx

@@ -6,13 +6,12 @@ using System.Text;
 using System.Net.Sockets;
 
 using Dravodor.InternetMail;
+using Dravodor.InternetMail.Authentication;
 using Dravodor.InternetMail.Logging;
-using Dravodor.InternetMail.Threading;
 using Dravodor.InternetMail.Protocols;
 using Dravodor.InternetMail.Mime;
 using Dravodor.InternetMail.Protocols.TCP;
 using Dravodor.InternetMail.Protocols.TCP.Node;
-using Dravodor.InternetMail.Protocols.TCP.Server;
 using Dravodor.InternetMail.Protocols.TCP.Client;
 using Dravodor.InternetMail.Network;
 

@@ -1179,7 +1179,7 @@ namespace Dravodor.InternetMail.SMTP.Server
             /// <summary>
             /// Gets name.
             /// </summary>
-            public string Name
+            public string LoggerName
             {
                 get { return "SMTP[S]"; }
             }

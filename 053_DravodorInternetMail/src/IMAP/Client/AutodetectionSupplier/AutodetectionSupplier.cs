@@ -1,6 +1,5 @@
 using System;
 
-using Dravodor.InternetMail.Interfaces;
 using Dravodor.InternetMail.Settings;
 using System.Threading;
 using Dravodor.JalmeZo.ThreadManagement;

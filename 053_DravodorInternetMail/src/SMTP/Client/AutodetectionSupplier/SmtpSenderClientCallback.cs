@@ -7,7 +7,6 @@ using System.Security.Cryptography.X509Certificates;
 
 using Dravodor.InternetMail.Authentication;
 using Dravodor.InternetMail.Network;
-using Dravodor.InternetMail.Protocols.TCP.Node.Client;
 using Dravodor.InternetMail.Protocols;
 using Dravodor.InternetMail.Protocols.TCP.Node;
 using Dravodor.InternetMail.Settings;

@@ -1,0 +1,33 @@
+using System;
+
+namespace Dravodor.InternetMail.Authentication
+{
+    /// <summary>
+    /// Ways to sign in to a mail server; a server's supported set is a combination. The code of the
+    /// library names some methods in more than one way: the names of one method share its value. In
+    /// the POP3 client, Apop stands for the USER/PASS exchange and UserPass for the APOP command.
+    /// </summary>
+    [Flags]
+    public enum AuthenticationType
+    {
+        None = 0,
+        PLAIN = 1,
+        Plain = PLAIN,
+        PlainText = PLAIN,
+        LOGIN = 2,
+        Login = LOGIN,
+        CRAM_MD5 = 4,
+        CramMD5 = CRAM_MD5,
+        Cram_Md5 = CRAM_MD5,
+        /// <summary>NTLM; AuthenticatedSmtp is NTLM with the credentials of the running process.</summary>
+        NTLM = 8,
+        Ntlm = NTLM,
+        AuthenticatedSmtp = NTLM,
+        GSSAPI = 16,
+        APOP = 32,
+        UserPass = APOP,
+        SIMPLE = 64,
+        Apop = SIMPLE,
+        DRAVODOR_MD5 = 128
+    }
+}

@@ -1,0 +1,9 @@
+namespace Dravodor.InternetMail.CryptoProviders
+{
+    /// <summary>
+    /// Encrypts and signs messages to be sent (implemented by the crypto provider parts).
+    /// </summary>
+    public interface IEncryptionProvider
+    {
+    }
+}

@@ -1,0 +1,26 @@
+using System.Collections.Specialized;
+using System.Text;
+
+namespace Dravodor.InternetMail.Mime
+{
+    /// <summary>
+    /// The header fields of a message or MIME part; names are compared without regard to case.
+    /// </summary>
+    public class HeaderCollection : NameValueCollection
+    {
+        /// <summary>
+        /// Replaces every value holding non-ASCII characters with its RFC 2047 encoded form.
+        /// </summary>
+        internal void EncodeHeaders(Encoding encoding)
+        {
+            foreach (string name in AllKeys)
+            {
+                string value = Get(name);
+                if (value != null && !MimeBasePart.IsAscii(value, true, true))
+                {
+                    Set(name, MimeBasePart.EncodeHeaderValue(value, encoding));
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,18 @@
+using Dravodor.InternetMail.Authentication;
+
+namespace Dravodor.InternetMail.Settings
+{
+    /// <summary>
+    /// How to reach one SMTP or POP3 server of an account.
+    /// </summary>
+    public class ServerConnectionSettings
+    {
+        public string Address { get; set; }
+
+        public int Port { get; set; }
+
+        public ChannelType ChannelType { get; set; }
+
+        public AuthenticationType AuthenticationType { get; set; }
+    }
+}
