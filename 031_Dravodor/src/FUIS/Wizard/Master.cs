@@ -1524,10 +1524,12 @@ namespace Dravodor.FUIS.Wizard
             {
                 WindowState = _Settings.DefaultWindowFormState;
             }
-            // An invalid stored size is ignored and the designer size is kept.
+            // An invalid stored size is ignored and the designer size is kept. Nothing stored
+            // reads as an empty size, which is not applied either.
             try
             {
-                Size = _Settings.DefaultWindowFormClientSize;
+                if (!_Settings.DefaultWindowFormClientSize.IsEmpty)
+                    Size = _Settings.DefaultWindowFormClientSize;
             }
             catch
             {
