@@ -20,6 +20,8 @@ HEADER = '''<?xml version="1.0" encoding="utf-8"?>
   <resheader name="reader"><value>System.Resources.ResXResourceReader, System.Windows.Forms, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b77a5c561934e089</value></resheader>
   <resheader name="writer"><value>System.Resources.ResXResourceWriter, System.Windows.Forms, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b77a5c561934e089</value></resheader>
 '''
+# The designer's comment before each string, as Visual Studio writes it in English and in Russian.
+PREFIXES = ('Looks up a localized string similar to ', 'Ищет локализованную строку, похожую на ')
 BYTES = 'application/x-microsoft.net.object.bytearray.base64'
 TYPES = {
     'Bitmap': 'System.Drawing.Bitmap, System.Drawing, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b03f5f7f11d50a3a',
@@ -49,7 +51,7 @@ def ico(kind=1, size=16):
 def comment_text(lines):
     """The text of a '///   Looks up a localized string similar to X.' comment, over its continuation lines."""
     text = '\n'.join(lines)
-    text = text[len('Looks up a localized string similar to '):]
+    text = text[len(next(p for p in PREFIXES if text.startswith(p))):]
     text = re.sub(r'\s*\[rest of string was truncated\]', '', text)
     if text.endswith('.'):
         text = text[:-1]
@@ -84,7 +86,7 @@ def parse(source):
             if call:
                 key = call.group(2)
                 if call.group(1) == 'String':
-                    first = next((k for k, s in enumerate(summary) if s.startswith('Looks up a localized string similar to ')), None)
+                    first = next((k for k, s in enumerate(summary) if s.startswith(PREFIXES)), None)
                     items.append((key, 'string', comment_text(summary[first:]) if first is not None else name))
                 elif ptype.endswith('Icon'):
                     items.append((key, 'Icon', ico(1)))
