@@ -125,15 +125,14 @@ def main(parts):
                 f.write(resx(items))
             embedded.append((os.path.relpath(target, part), manifest))
             print('%s -> %s (%d)' % (target, manifest, len(items)))
-        for project in glob.glob(os.path.join(part, '*.csproj')):
+        for project in glob.glob(os.path.join(part, '*.csproj')) if embedded else []:
             with open(project, encoding='utf-8') as f:
                 text = f.read()
             group = '  <ItemGroup Label="DesignerResources">\n%s  </ItemGroup>\n' % ''.join(
                 '    <EmbeddedResource Update="%s" LogicalName="%s.resources" />\n' % (path.replace('/', '\\'), name)
                 for path, name in embedded)
             text = re.sub(r'  <ItemGroup Label="DesignerResources">.*?</ItemGroup>\n', '', text, flags=re.S)
-            if embedded:
-                text = text.replace('</Project>', group + '</Project>')
+            text = text.replace('</Project>', group + '</Project>')
             with open(project, 'w', encoding='utf-8') as f:
                 f.write(text)
 

@@ -1,8 +1,8 @@
 using System;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.Categories.CommonObjects;
+using Attributes = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.Categories.CommonObjects.Attributes;
 using Microsoft.Win32;
-using DS = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
+using DS;
 
 namespace Dravodor.JalmeZo.ApplicationServer
 {

@@ -1,5 +1,5 @@
 using System;
-using Dravodor.JalmeZo.DirectorySchema;
+using DS;
 
 namespace Dravodor.JalmeZo.ApplicationServer
 {

@@ -1,5 +1,4 @@
 using System;
-using DS = Dravodor.JalmeZo.DirectorySchema;
 using Dravodor.JalmeZo.ApplicationServer.Remoting;
 using Ch.Rennolix.Iiop.Services;
 using System.Runtime.Remoting.Lifetime;

@@ -279,7 +279,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.TextFormatConversion {
 
                     switch(_DestinationTextFormat) {
                         case "RTF": {
-                            specializedConverter = new SpecializedConverters.HtmlToRtf();
+                            specializedConverter = _SourceTextFormat == "XHTML" ? (SpecializedConverters.SpecializedConverterBase)new SpecializedConverters.XHtmlToRtf() : new SpecializedConverters.HtmlToRtf();
                         }
                         break;
 

@@ -1,4 +1,4 @@
-using Dravodor.JalmeZo.DirectorySchema;
+using DS;
 namespace Dravodor.JalmeZo.ApplicationServer.AccessControl
 {
 	/// <summary>

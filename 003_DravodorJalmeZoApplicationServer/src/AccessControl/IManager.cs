@@ -1,4 +1,3 @@
-using DS = Dravodor.JalmeZo.DirectorySchema;
 using System.Runtime.InteropServices;
 
 namespace Dravodor.JalmeZo.ApplicationServer.AccessControl

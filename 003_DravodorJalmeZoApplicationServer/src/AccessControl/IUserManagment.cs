@@ -1,4 +1,4 @@
-using Dravodor.JalmeZo.DirectorySchema;
+using DS;
 using System.Runtime.InteropServices;
 
 namespace Dravodor.JalmeZo.ApplicationServer.AccessControl

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System;
-using Dravodor.JalmeZo.DirectorySchema;
+using DS;
 
 namespace Dravodor.JalmeZo.ApplicationServer.AccessControl
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using Dravodor.JalmeZo.ApplicationServer.Events;
 using Dravodor.JalmeZo.ApplicationServer.Scripting;
-using DS = Dravodor.JalmeZo.DirectorySchema;
 
 namespace Dravodor.JalmeZo.ApplicationServer.AsyncTrigger
 {

@@ -28,9 +28,9 @@ namespace Dravodor.JalmeZo.ApplicationServer.Converters
     {
       if (newACL.CreateChildren != oldACL.CreateChildren)
       {
-        FillAccessRight(oldACL.CreateChildren, DS.ACLAccessInfo.CreateChildren, oldAllowedACL,
+        FillAccessRight(oldACL.CreateChildren, DS.ACLAccessInfo.CreatingChilds, oldAllowedACL,
           oldDeniedACL);
-        FillAccessRight(newACL.CreateChildren, DS.ACLAccessInfo.CreateChildren, newAllowedACL,
+        FillAccessRight(newACL.CreateChildren, DS.ACLAccessInfo.CreatingChilds, newAllowedACL,
           newDeniedACL);
       }
 
@@ -42,9 +42,9 @@ namespace Dravodor.JalmeZo.ApplicationServer.Converters
 
       if (newACL.DeleteChildren != oldACL.DeleteChildren)
       {
-        FillAccessRight(oldACL.DeleteChildren, DS.ACLAccessInfo.DeleteChildren, oldAllowedACL,
+        FillAccessRight(oldACL.DeleteChildren, DS.ACLAccessInfo.DeletingChilds, oldAllowedACL,
           oldDeniedACL);
-        FillAccessRight(newACL.DeleteChildren, DS.ACLAccessInfo.DeleteChildren, newAllowedACL,
+        FillAccessRight(newACL.DeleteChildren, DS.ACLAccessInfo.DeletingChilds, newAllowedACL,
           newDeniedACL);
       }
 
@@ -54,36 +54,36 @@ namespace Dravodor.JalmeZo.ApplicationServer.Converters
 
       if (newACL.Read != oldACL.Read)
       {
-        FillAccessRight(oldACL.Read, DS.ACLAccessInfo.Read, oldAllowedACL, oldDeniedACL);
-        FillAccessRight(newACL.Read, DS.ACLAccessInfo.Read, newAllowedACL, newDeniedACL);
+        FillAccessRight(oldACL.Read, DS.ACLAccessInfo.Reading, oldAllowedACL, oldDeniedACL);
+        FillAccessRight(newACL.Read, DS.ACLAccessInfo.Reading, newAllowedACL, newDeniedACL);
       }
       if (newACL.Modify != oldACL.Modify)
       {
-        FillAccessRight(oldACL.Modify, DS.ACLAccessInfo.Modify, oldAllowedACL, oldDeniedACL);
-        FillAccessRight(newACL.Modify, DS.ACLAccessInfo.Modify, newAllowedACL, newDeniedACL);
+        FillAccessRight(oldACL.Modify, DS.ACLAccessInfo.Writing, oldAllowedACL, oldDeniedACL);
+        FillAccessRight(newACL.Modify, DS.ACLAccessInfo.Writing, newAllowedACL, newDeniedACL);
       }
       if (newACL.ModifyAccessRights != oldACL.ModifyAccessRights)
       {
-        FillAccessRight(oldACL.ModifyAccessRights, DS.ACLAccessInfo.ModifyPermissions,
+        FillAccessRight(oldACL.ModifyAccessRights, DS.ACLAccessInfo.WritingAccessRights,
           oldAllowedACL, oldDeniedACL);
-        FillAccessRight(newACL.ModifyAccessRights, DS.ACLAccessInfo.ModifyPermissions,
+        FillAccessRight(newACL.ModifyAccessRights, DS.ACLAccessInfo.WritingAccessRights,
           newAllowedACL, newDeniedACL);
       }
       if (newACL.Delete != oldACL.Delete)
       {
-        FillAccessRight(oldACL.Delete, DS.ACLAccessInfo.Delete, oldAllowedACL, oldDeniedACL);
-        FillAccessRight(newACL.Delete, DS.ACLAccessInfo.Delete, newAllowedACL, newDeniedACL);
+        FillAccessRight(oldACL.Delete, DS.ACLAccessInfo.Deleting, oldAllowedACL, oldDeniedACL);
+        FillAccessRight(newACL.Delete, DS.ACLAccessInfo.Deleting, newAllowedACL, newDeniedACL);
       }
       if (newACL.Delegate != oldACL.Delegate)
       {
-        FillAccessRight(oldACL.Delegate, DS.ACLAccessInfo.Delegate, oldAllowedACL, oldDeniedACL);
-        FillAccessRight(newACL.Delegate, DS.ACLAccessInfo.Delegate, newAllowedACL, newDeniedACL);
+        FillAccessRight(oldACL.Delegate, DS.ACLAccessInfo.Delegating, oldAllowedACL, oldDeniedACL);
+        FillAccessRight(newACL.Delegate, DS.ACLAccessInfo.Delegating, newAllowedACL, newDeniedACL);
       }
       if (newACL.ChangeOwner != oldACL.ChangeOwner)
       {
-        FillAccessRight(oldACL.ChangeOwner, DS.ACLAccessInfo.ChangeOwner, oldAllowedACL,
+        FillAccessRight(oldACL.ChangeOwner, DS.ACLAccessInfo.ChangingOwner, oldAllowedACL,
           oldDeniedACL);
-        FillAccessRight(newACL.ChangeOwner, DS.ACLAccessInfo.ChangeOwner, newAllowedACL,
+        FillAccessRight(newACL.ChangeOwner, DS.ACLAccessInfo.ChangingOwner, newAllowedACL,
           newDeniedACL);
       }
     }
@@ -98,25 +98,25 @@ namespace Dravodor.JalmeZo.ApplicationServer.Converters
       List<DS.TPropertyTag> addedDeniedCreationContainerTags,
       List<DS.TPropertyTag> addedDeniedDeletionContainerTags)
     {
-      FillAccessRight(acl.CreateChildren, DS.ACLAccessInfo.CreateChildren, allowedRights,
+      FillAccessRight(acl.CreateChildren, DS.ACLAccessInfo.CreatingChilds, allowedRights,
         deniedRights);
       addedDeniedCreationContainerTags =
         acl.DeniedPropertyTagsForChildCreation == null ? new List<DS.TPropertyTag>() :
         new List<DS.TPropertyTag>(acl.DeniedPropertyTagsForChildCreation);
 
-      FillAccessRight(acl.DeleteChildren, DS.ACLAccessInfo.DeleteChildren, allowedRights,
+      FillAccessRight(acl.DeleteChildren, DS.ACLAccessInfo.DeletingChilds, allowedRights,
         deniedRights);
       addedDeniedDeletionContainerTags =
         acl.DeniedPropertyTagsForChildDeletion == null ? new List<DS.TPropertyTag>() :
         new List<DS.TPropertyTag>(acl.DeniedPropertyTagsForChildDeletion);
 
-      FillAccessRight(acl.Read, DS.ACLAccessInfo.Read, allowedRights, deniedRights);
-      FillAccessRight(acl.Modify, DS.ACLAccessInfo.Modify, allowedRights, deniedRights);
-      FillAccessRight(acl.ModifyAccessRights, DS.ACLAccessInfo.ModifyPermissions, allowedRights,
+      FillAccessRight(acl.Read, DS.ACLAccessInfo.Reading, allowedRights, deniedRights);
+      FillAccessRight(acl.Modify, DS.ACLAccessInfo.Writing, allowedRights, deniedRights);
+      FillAccessRight(acl.ModifyAccessRights, DS.ACLAccessInfo.WritingAccessRights, allowedRights,
         deniedRights);
-      FillAccessRight(acl.Delete, DS.ACLAccessInfo.Delete, allowedRights, deniedRights);
-      FillAccessRight(acl.Delegate, DS.ACLAccessInfo.Delegate, allowedRights, deniedRights);
-      FillAccessRight(acl.ChangeOwner, DS.ACLAccessInfo.ChangeOwner, allowedRights, deniedRights);
+      FillAccessRight(acl.Delete, DS.ACLAccessInfo.Deleting, allowedRights, deniedRights);
+      FillAccessRight(acl.Delegate, DS.ACLAccessInfo.Delegating, allowedRights, deniedRights);
+      FillAccessRight(acl.ChangeOwner, DS.ACLAccessInfo.ChangingOwner, allowedRights, deniedRights);
     }
 
     public static void FillAccessRights(ACL acl, out DS.ACLAccessInfo[] allowedRights, out DS.ACLAccessInfo[] deniedRights)

@@ -6,7 +6,6 @@ using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 
 namespace Dravodor.JalmeZo.ApplicationServer.Converters
 {
-    using DS = JalmeZoDotNetProxy.JalmeZo_ProxyClasses.DataStructures;
     using Dravodor.TemplateLibrary;
 
     /// <summary>

@@ -1,7 +1,6 @@
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
-using DS = Dravodor.JalmeZo.DataServices;
 
 namespace Dravodor.JalmeZo.ApplicationServer.EventLogDictionary
 {

@@ -1,5 +1,3 @@
-using FcDs = Dravodor.JalmeZo.ApplicationServer.Schema.FcDs;
-using DS = Dravodor.JalmeZo.DirectorySchema;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 namespace Dravodor.JalmeZo.ApplicationServer.EventLogDictionary
 {

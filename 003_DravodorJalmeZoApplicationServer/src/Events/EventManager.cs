@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
-using DS=JalmeZoApplicationServerDotNetProxyStubs;
+using String = System.String;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.Utilities.Events;
 using System.Threading;
@@ -537,7 +537,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Events
 		/// Events whose contexts contain this exact name are dropped; the comparison is ordinal and
 		/// case-sensitive.
 		/// </summary>
-		public abstract String ContextName { get; }
+		public abstract string ContextName { get; }
 		private IObjectContainerNotifierEx _Notificatable;
 		internal IObjectContainerNotifierEx Notificatable
 		{

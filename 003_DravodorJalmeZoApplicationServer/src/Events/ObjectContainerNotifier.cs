@@ -5,9 +5,7 @@ using System.Net.Sockets;
 
 
 using EVT = Dravodor.JalmeZo.ApplicationServer.Events;
-using DS = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Site;
 
-using Microsoft.Exchange.Data;
 using TPL = Dravodor.TemplateLibrary;
 
 using System.Runtime.Remoting;
@@ -163,7 +161,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Events
             /// A subscriber whose call throws, for example a disconnected client, is dropped from
             /// this set. The other subscribers are still notified.
             /// </summary>
-            public void OnRowsAdded(ObjectDataManagment.Site.OID[] rowOIDs, ObjectDataManagment.Site.TPropertyTag[] containerTags)
+            public void OnRowsAdded(DS.OID[] rowOIDs, DS.TPropertyTag[] containerTags)
             {
                 DS.IContainerTableEvents[] _Advisers = this.Advisers;
                 for (int i = 0; i < _Advisers.Length; i++)
@@ -179,7 +177,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Events
                 }
             }
 
-            public void OnRowsDeleted(ObjectDataManagment.Site.OID[] rowOIDs, ObjectDataManagment.Site.TPropertyTag[] containerTags)
+            public void OnRowsDeleted(DS.OID[] rowOIDs, DS.TPropertyTag[] containerTags)
             {
                 DS.IContainerTableEvents[] _Advisers = this.Advisers;
                 for (int i = 0; i < _Advisers.Length; i++)
@@ -195,7 +193,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Events
                 }
             }
 
-            public void OnRowsModified(ObjectDataManagment.Site.OID[] rowOIDs, ObjectDataManagment.Site.TPropertyTag[][] modifiedTags)
+            public void OnRowsModified(DS.OID[] rowOIDs, DS.TPropertyTag[][] modifiedTags)
             {
                 DS.IContainerTableEvents[] _Advisers = this.Advisers;
                 for (int i = 0; i < _Advisers.Length; i++)

@@ -1,5 +1,4 @@
 using System;
-using DS = Dravodor.JalmeZo.DirectorySchema;
 using Dravodor.JalmeZo.ApplicationServer.Utilities.Events;
 
 namespace Dravodor.JalmeZo.ApplicationServer.Events

@@ -1,5 +1,4 @@
 using System;
-using DS = Dravodor.JalmeZo.DataServices;
 
 namespace Dravodor.JalmeZo.ApplicationServer.ExternalModules
 {

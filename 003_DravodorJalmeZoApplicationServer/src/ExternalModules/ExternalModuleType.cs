@@ -1,4 +1,3 @@
-using DS = Dravodor.JalmeZo.DirectorySchema;
 
 namespace Dravodor.JalmeZo.ApplicationServer.ExternalModules
 {

@@ -1,9 +1,11 @@
 using System;
 using System.Linq;
 using System.Text;
+using String = System.String;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
-using DS = JalmeZoApplicationServerDotNetProxyStubs;
+using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
+using AttributeFormat = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.AttributeFormat;
 
 
 
@@ -98,9 +100,9 @@ namespace Dravodor.JalmeZo.ApplicationServer.Formatters
 			propertyWithValue.PropertyTag = tag;
 			// The switch uses the tag's type, not a value discriminator, because the property has
 			// no value yet.
-			switch ((DS.PropertyTagEnum)tag.Type)
+			switch ((TPropertyValueType)tag.Type)
 			{
-				case DS.PropertyTagEnum.PT_OID:
+				case TPropertyValueType.PROP_TYPE_OID:
 					// An object id string must be exactly 40 characters before parsing is
 					// attempted.
 					if (value.Length != 40)
@@ -118,57 +120,57 @@ namespace Dravodor.JalmeZo.ApplicationServer.Formatters
 					}
 					break;
 
-				case DS.PropertyTagEnum.PT_BOOLEAN:
+				case TPropertyValueType.PROP_TYPE_BOOLEAN:
 					propertyWithValue.Value.SetbVal(Convert.ToBoolean(value));
 					break;
 
-				case DS.PropertyTagEnum.PT_CURRENCY:
+				case TPropertyValueType.PROP_TYPE_CURRENCY:
 					// Currency is stored as the OLE Automation scaled integer, so 12.5 becomes
 					// 125000.
 					propertyWithValue.Value.SetcurVal(Decimal.ToOACurrency(Convert.ToDecimal(value)));
 					break;
 
-				case DS.PropertyTagEnum.PT_DOUBLE:
+				case TPropertyValueType.PROP_TYPE_DOUBLE:
 					propertyWithValue.Value.SetdblVal(Convert.ToDouble(value));
 					break;
 
-				case DS.PropertyTagEnum.PT_SHORT:
+				case TPropertyValueType.PROP_TYPE_INT_16:
 					propertyWithValue.Value.SetiVal(Convert.ToInt16(value));
 					break;
 
-				case DS.PropertyTagEnum.PT_LONGLONG:
+				case TPropertyValueType.PROP_TYPE_INT_64:
 					propertyWithValue.Value.SetliVal(Convert.ToInt64(value));
 					break;
 
-				case DS.PropertyTagEnum.PT_LONG:
+				case TPropertyValueType.PROP_TYPE_INT_32:
 					propertyWithValue.Value.SetlVal(Convert.ToInt32(value));
 					break;
 
-				case DS.PropertyTagEnum.PT_FLOAT:
+				case TPropertyValueType.PROP_TYPE_FLOAT:
 					propertyWithValue.Value.SetfVal(Convert.ToSingle(value));
 					break;
 
-				case DS.PropertyTagEnum.PT_STRING8:
+				case TPropertyValueType.PROP_TYPE_STRING8:
 					propertyWithValue.Value.SetstrVal(value);
 					break;
 
-				case DS.PropertyTagEnum.PT_SYSTIME:
+				case TPropertyValueType.PROP_TYPE_TIME:
 					// ToFileTimeUtc treats the parsed time as local and shifts it to UTC;
 					// ToFileTime keeps local wall-clock ticks.
 					propertyWithValue.Value.SettVal(convertLocalTimeToUTC ? Convert.ToDateTime(value).ToFileTimeUtc() : Convert.ToDateTime(value).ToFileTime());
 					break;
 
-				case DS.PropertyTagEnum.PT_UNICODE:
+				case TPropertyValueType.PROP_TYPE_UNICODE:
 					propertyWithValue.Value.SetwstrVal(value);
 					break;
 
 				// Multi-valued types are listed only to document that text cannot be parsed into
 				// them; they share the default error.
-				case DS.PropertyTagEnum.PT_MV_SHORT:
-				case DS.PropertyTagEnum.PT_MV_LONGLONG:
-				case DS.PropertyTagEnum.PT_MV_STRING8:
-				case DS.PropertyTagEnum.PT_MV_SYSTIME:
-				case DS.PropertyTagEnum.PT_MV_OID:
+				case TPropertyValueType.PROP_TYPE_MV_INT_16:
+				case TPropertyValueType.PROP_TYPE_MV_INT_64:
+				case TPropertyValueType.PROP_TYPE_MV_STRING8:
+				case TPropertyValueType.PROP_TYPE_MV_TIME:
+				case TPropertyValueType.PROP_TYPE_MV_OID:
 				default:
 					throw new JalmeZoException(Resource.UnsupportedTagType);
 			}
@@ -206,45 +208,45 @@ namespace Dravodor.JalmeZo.ApplicationServer.Formatters
 
 			// The multi-value flag is stripped first so multi-valued discriminators still reach
 			// their PT_MV cases after the cast.
-			DS.PropertyTagEnum propertyTagType = (DS.PropertyTagEnum) PropertyTag.TypeRemoveMUFlag(value.Value.Discriminator);
+			TPropertyValueType propertyTagType = (TPropertyValueType) PropertyTag.TypeRemoveMUFlag(value.Value.Discriminator);
 			switch (propertyTagType)
 			{
-				case DS.PropertyTagEnum.PT_OID:
+				case TPropertyValueType.PROP_TYPE_OID:
 					return OID.ToString(value.Value.GetoidVal()).ToString(formatProvider);
-				case DS.PropertyTagEnum.PT_BOOLEAN:
+				case TPropertyValueType.PROP_TYPE_BOOLEAN:
 					return value.Value.GetbVal().ToString(formatProvider);
-				case DS.PropertyTagEnum.PT_CURRENCY:
+				case TPropertyValueType.PROP_TYPE_CURRENCY:
 					return Decimal.FromOACurrency(value.Value.GetcurVal()).ToString(format, formatProvider);
-				case DS.PropertyTagEnum.PT_DOUBLE:
+				case TPropertyValueType.PROP_TYPE_DOUBLE:
 					return value.Value.GetdblVal().ToString(format, formatProvider);
-				case DS.PropertyTagEnum.PT_ERROR:
+				case TPropertyValueType.PROP_TYPE_ERROR:
                     // A not-found error is shown as an empty string rather than as its numeric
                     // code.
-                    if (value.Value.GetlErr() == Convert.ToInt32(DS.ErrorCode.MAPI_E_NOT_FOUND))
+                    if (value.Value.GetlErr() == unchecked((int)0x8004010F))
                     {
                         return string.Empty;
                     }
                     return value.Value.GetlErr().ToString(format, formatProvider);
-				case DS.PropertyTagEnum.PT_SHORT:
+				case TPropertyValueType.PROP_TYPE_INT_16:
 					return IntegerFormatter.ToString(value.Value.GetiVal(), attributeFormat);
-				case DS.PropertyTagEnum.PT_LONGLONG:
+				case TPropertyValueType.PROP_TYPE_INT_64:
 					return IntegerFormatter.ToString(value.Value.GetliVal(), attributeFormat, format, formatProvider);
-				case DS.PropertyTagEnum.PT_LONG:
+				case TPropertyValueType.PROP_TYPE_INT_32:
 					return IntegerFormatter.ToString(value.Value.GetlVal(), attributeFormat, format, formatProvider);
-				case DS.PropertyTagEnum.PT_FLOAT:
+				case TPropertyValueType.PROP_TYPE_FLOAT:
 					return value.Value.GetfVal().ToString(format, formatProvider);
-				case DS.PropertyTagEnum.PT_STRING8:
+				case TPropertyValueType.PROP_TYPE_STRING8:
 					return value.Value.GetstrVal().ToString(formatProvider);
-				case DS.PropertyTagEnum.PT_SYSTIME:
+				case TPropertyValueType.PROP_TYPE_TIME:
 
                     long fileTime = value.Value.GettVal();
 					// Dates are shown in local time unless one of the three UTC attribute formats
 					// is requested.
 					bool localTime = !((attributeFormat == AttributeFormat.DateUTC) || (attributeFormat == AttributeFormat.DateTimeUTC) || (attributeFormat == AttributeFormat.TimeUTC));
 					return DateTimeFormatter.ToString(fileTime, localTime, attributeFormat, format, formatProvider);
-				case DS.PropertyTagEnum.PT_UNICODE:
+				case TPropertyValueType.PROP_TYPE_UNICODE:
 					return value.Value.GetwstrVal().ToString(formatProvider);
-				case DS.PropertyTagEnum.PT_MV_OID:
+				case TPropertyValueType.PROP_TYPE_MV_OID:
 					{
 						// Items are joined with ';' and no trailing separator, so {a,b,c} gives
 						// "a;b;c"; an empty array gives "".
@@ -258,7 +260,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Formatters
 						}
 						break;
 					}
-				case DS.PropertyTagEnum.PT_MV_CURRENCY:
+				case TPropertyValueType.PROP_TYPE_MV_CURRENCY:
 					{
 						int length = value.Value.GetMVcurVal().Length;
 						for (int count = 0; count < length; count++)
@@ -271,7 +273,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Formatters
 						}
 						break;
 					}
-				case DS.PropertyTagEnum.PT_MV_DOUBLE:
+				case TPropertyValueType.PROP_TYPE_MV_DOUBLE:
 					{
 						int length = value.Value.GetMVdblVal().Length;
 						for (int count = 0; count < length; count++)
@@ -282,13 +284,13 @@ namespace Dravodor.JalmeZo.ApplicationServer.Formatters
 						}
 						break;
 					}
-				case DS.PropertyTagEnum.PT_MV_SHORT:
+				case TPropertyValueType.PROP_TYPE_MV_INT_16:
 					return IntegerFormatter.ToString(value.Value.GetMViVal(), attributeFormat, format, formatProvider);
-				case DS.PropertyTagEnum.PT_MV_LONGLONG:
+				case TPropertyValueType.PROP_TYPE_MV_INT_64:
 					return IntegerFormatter.ToString(value.Value.GetMVliVal(), attributeFormat, format, formatProvider);
-				case DS.PropertyTagEnum.PT_MV_LONG:
+				case TPropertyValueType.PROP_TYPE_MV_INT_32:
 					return IntegerFormatter.ToString(value.Value.GetMVlVal(), attributeFormat, format, formatProvider);
-				case DS.PropertyTagEnum.PT_MV_FLOAT:
+				case TPropertyValueType.PROP_TYPE_MV_FLOAT:
 					{
 						int length = value.Value.GetMVfVal().Length;
 						for (int count = 0; count < length; count++)
@@ -299,7 +301,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Formatters
 						}
 						break;
 					}
-				case DS.PropertyTagEnum.PT_MV_STRING8:
+				case TPropertyValueType.PROP_TYPE_MV_STRING8:
 					{
 						int length = value.Value.GetMVstrVal().Length;
 						String[] result = value.Value.GetMVstrVal();
@@ -318,13 +320,13 @@ namespace Dravodor.JalmeZo.ApplicationServer.Formatters
 						}
 						break;
 					}
-				case DS.PropertyTagEnum.PT_MV_SYSTIME:
+				case TPropertyValueType.PROP_TYPE_MV_TIME:
                     long[] fileTimes = value.Value.GetMVtVal();
 					// This flag is true for the three Multi* formats and is passed as the second
 					// argument of the multi-value overload.
 					bool utcTime_ = ((attributeFormat == AttributeFormat.MultiDate) || (attributeFormat == AttributeFormat.MultiDateTime) || (attributeFormat == AttributeFormat.MultiTime));
 					return DateTimeFormatter.ToString(fileTimes, utcTime_, attributeFormat, format, formatProvider);
-				case DS.PropertyTagEnum.PT_MV_UNICODE:
+				case TPropertyValueType.PROP_TYPE_MV_UNICODE:
 					{
 						int length = value.Value.GetMVwstrVal().Length;
 						String[] result = value.Value.GetMVwstrVal();
@@ -341,7 +343,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Formatters
 						}
 						break;
 					}
-				case DS.PropertyTagEnum.PT_BINARY:
+				case TPropertyValueType.PROP_TYPE_BINARY:
 					{
 						// Binary data is only rendered when the Text format is requested;
 						// otherwise the result is an empty string.
@@ -371,34 +373,34 @@ namespace Dravodor.JalmeZo.ApplicationServer.Formatters
 		{
 			// Unlike ToString, the flag is not stripped here, so the cast must match the exact
 			// discriminator value.
-			switch ((DS.PropertyTagEnum)value.Value.Discriminator)
+			switch ((TPropertyValueType)value.Value.Discriminator)
 			{
-				case DS.PropertyTagEnum.PT_OID:
+				case TPropertyValueType.PROP_TYPE_OID:
 					return new String[] { OID.ToString(value.Value.GetoidVal()).ToString(formatProvider) };
-				case DS.PropertyTagEnum.PT_BOOLEAN:
+				case TPropertyValueType.PROP_TYPE_BOOLEAN:
 					return new String[] { value.Value.GetbVal().ToString(formatProvider) };
-				case DS.PropertyTagEnum.PT_CURRENCY:
+				case TPropertyValueType.PROP_TYPE_CURRENCY:
 					return new String[] { Decimal.FromOACurrency(value.Value.GetcurVal()).ToString(format, formatProvider) };
-				case DS.PropertyTagEnum.PT_DOUBLE:
+				case TPropertyValueType.PROP_TYPE_DOUBLE:
 					return new String[] { value.Value.GetdblVal().ToString(format, formatProvider) };
-				case DS.PropertyTagEnum.PT_ERROR:
+				case TPropertyValueType.PROP_TYPE_ERROR:
 					return new String[] { value.Value.GetlErr().ToString(format, formatProvider) };
-				case DS.PropertyTagEnum.PT_SHORT:
+				case TPropertyValueType.PROP_TYPE_INT_16:
 					return new String[] { value.Value.GetiVal().ToString(format, formatProvider) };
-				case DS.PropertyTagEnum.PT_LONGLONG:
+				case TPropertyValueType.PROP_TYPE_INT_64:
 					return new String[] { value.Value.GetliVal().ToString(format, formatProvider) };
-				case DS.PropertyTagEnum.PT_LONG:
+				case TPropertyValueType.PROP_TYPE_INT_32:
 					return new String[] { value.Value.GetlVal().ToString(format, formatProvider) };
-				case DS.PropertyTagEnum.PT_FLOAT:
+				case TPropertyValueType.PROP_TYPE_FLOAT:
 					return new String[] { value.Value.GetfVal().ToString(format, formatProvider) };
-				case DS.PropertyTagEnum.PT_STRING8:
+				case TPropertyValueType.PROP_TYPE_STRING8:
 					return new String[] { value.Value.GetstrVal().ToString(formatProvider) };
-				case DS.PropertyTagEnum.PT_SYSTIME:
+				case TPropertyValueType.PROP_TYPE_TIME:
 					// File times are read as UTC and shown in the machine's local time.
 					return new String[] { System.DateTime.FromFileTimeUtc(value.Value.GettVal()).ToLocalTime().ToString(format, formatProvider) };
-				case DS.PropertyTagEnum.PT_UNICODE:
+				case TPropertyValueType.PROP_TYPE_UNICODE:
 					return new String[] { value.Value.GetwstrVal().ToString(formatProvider) };
-				case DS.PropertyTagEnum.PT_MV_OID:
+				case TPropertyValueType.PROP_TYPE_MV_OID:
 					{
 						// Each item becomes its own array slot, so no separator is used.
 						int length = value.Value.GetMVoidVal().Length;
@@ -409,7 +411,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Formatters
 						}
 						return result;
 					}
-				case DS.PropertyTagEnum.PT_MV_CURRENCY:
+				case TPropertyValueType.PROP_TYPE_MV_CURRENCY:
 					{
 						int length = value.Value.GetMVcurVal().Length;
 						String[] result = new String[length];
@@ -419,7 +421,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Formatters
 						}
 						return result;
 					}
-				case DS.PropertyTagEnum.PT_MV_DOUBLE:
+				case TPropertyValueType.PROP_TYPE_MV_DOUBLE:
 					{
 						int length = value.Value.GetMVdblVal().Length;
 						String[] result = new String[length];
@@ -429,7 +431,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Formatters
 						}
 						return result;
 					}
-				case DS.PropertyTagEnum.PT_MV_SHORT:
+				case TPropertyValueType.PROP_TYPE_MV_INT_16:
 					{
 						int length = value.Value.GetMViVal().Length;
 						String[] result = new String[length];
@@ -439,7 +441,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Formatters
 						}
 						return result;
 					}
-				case DS.PropertyTagEnum.PT_MV_LONGLONG:
+				case TPropertyValueType.PROP_TYPE_MV_INT_64:
 					{
 						int length = value.Value.GetMVliVal().Length;
 						String[] result = new String[length];
@@ -449,7 +451,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Formatters
 						}
 						return result;
 					}
-				case DS.PropertyTagEnum.PT_MV_LONG:
+				case TPropertyValueType.PROP_TYPE_MV_INT_32:
 					{
 						int length = value.Value.GetMVlVal().Length;
 						String[] result = new String[length];
@@ -459,7 +461,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Formatters
 						}
 						return result;
 					}
-				case DS.PropertyTagEnum.PT_MV_FLOAT:
+				case TPropertyValueType.PROP_TYPE_MV_FLOAT:
 					{
 						int length = value.Value.GetMVfVal().Length;
 						String[] result = new String[length];
@@ -469,7 +471,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Formatters
 						}
 						return result;
 					}
-				case DS.PropertyTagEnum.PT_MV_STRING8:
+				case TPropertyValueType.PROP_TYPE_MV_STRING8:
 					{
 						int length = value.Value.GetMVstrVal().Length;
 						String[] result = new String[length];
@@ -479,7 +481,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Formatters
 						}
 						return result;
 					}
-				case DS.PropertyTagEnum.PT_MV_SYSTIME:
+				case TPropertyValueType.PROP_TYPE_MV_TIME:
 					{
 						int length = value.Value.GetMVtVal().Length;
 						String[] result = new String[length];
@@ -489,7 +491,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Formatters
 						}
 						return result;
 					}
-				case DS.PropertyTagEnum.PT_MV_UNICODE:
+				case TPropertyValueType.PROP_TYPE_MV_UNICODE:
 					{
 						int length = value.Value.GetMVwstrVal().Length;
 						String[] result = new String[length];

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-using DS=Dravodor.JalmeZo.DotNetProxyStubs;
 using Sets=Dravodor.TemplateLibrary.Sets;
 
 namespace Dravodor.JalmeZo.ApplicationServer.IO {

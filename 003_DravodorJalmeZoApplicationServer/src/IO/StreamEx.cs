@@ -1,4 +1,5 @@
-using Dravodor.JalmeZo.DataServices;
+using DS;
+using FD;
 using System.IO;
 
 namespace Dravodor.JalmeZo.ApplicationServer.IO

@@ -4,7 +4,6 @@ using System.Threading;
 using System.Runtime.Remoting;
 using System.Runtime.Remoting.Lifetime;
 using System.ComponentModel;
-using DS = Dravodor.JalmeZo.DataServices;
 
 namespace Dravodor.JalmeZo.ApplicationServer.IO
 {

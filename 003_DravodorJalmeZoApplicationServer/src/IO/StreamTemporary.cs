@@ -1,6 +1,5 @@
 using Dravodor.TemplateLibrary;
 
-using DS=Dravodor.JalmeZo.DotNetProxyStubs;
 
 namespace Dravodor.JalmeZo.ApplicationServer.IO {
   #region TemporaryStorageService

@@ -1,7 +1,6 @@
 namespace Dravodor.JalmeZo.ApplicationServer.Implementation
 {
 	using System;
-    using ServerSchema;
     using DS;
     using Ch.Rennolix.Iiop.Idl;
 

@@ -1,4 +1,3 @@
-using DS = Dravodor.JalmeZo.DirectorySchema;
 using System.Globalization;
 
 namespace Dravodor.JalmeZo.ApplicationServer.Localization

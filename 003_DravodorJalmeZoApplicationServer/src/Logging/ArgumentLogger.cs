@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Dravodor.JalmeZo.DotNetProxyStubs;
-using DS = Dravodor.JalmeZo.DotNetProxyStubs;
+using DS;
 using PM = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 
 namespace Dravodor.JalmeZo.ApplicationServer.Logging {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Dravodor.JalmeZo.DotNetProxyStubs;
-using DS = Dravodor.JalmeZo.DotNetProxyStubs;
+using DS;
 using PM = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 
 namespace Dravodor.JalmeZo.ApplicationServer.Logging {
@@ -44,7 +43,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Logging {
       // An AND with a null restriction array is treated as no restriction and logged on one line
       // as "(empty restriction)"; an AND with a zero-length array still falls through to the
       // nested output.
-      if ((restr.RestrictionType == DS.ResTag.RES_AND)
+      if ((restr.RestrictionType == DS.resAND.ConstVal)
         && (restr.Restriction == null)) {
           destLog.Add(ArgumentLogger.GetArgNameLine(argName, "(empty restriction)"));
           return;
@@ -72,7 +71,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Logging {
       }
 
       switch (tbl.RestrictionType) {
-        case DS.ResTag.RES_PROPERTY: {
+        case DS.resProperty.ConstVal: {
             List<string> tagOidContains = null;
             // For multi-valued OID values the OIDs come back as extra lines, which are added after
             // the property line and are not indented.
@@ -82,19 +81,19 @@ namespace Dravodor.JalmeZo.ApplicationServer.Logging {
             }
             return;
           }
-        case DS.ResTag.RES_AND: {
+        case DS.resAND.ConstVal: {
             _ProcessComplex("resAND", tbl, destLog, space);
             return;
           }
-        case DS.ResTag.RES_OR: {
+        case DS.resOR.ConstVal: {
             _ProcessComplex("resOR", tbl, destLog, space);
             return;
           }
-        case DS.ResTag.RES_NOT: {
+        case DS.resNOT.ConstVal: {
             _ProcessComplex("resNOT", tbl, destLog, space);
             return;
           }
-        case DS.ResTag.RES_SUBRESTRICTION: {
+        case DS.resSubRestriction.ConstVal: {
             DS.TableRestriction resSub;
             destLog.Add(space + "resSubRestriction: " + _GetSubRestr(tbl.Restriction, out resSub));
             // Recurses into the inner restriction; when the payload was invalid, resSub is left as
@@ -102,35 +101,35 @@ namespace Dravodor.JalmeZo.ApplicationServer.Logging {
             _Process(resSub, destLog, space);
             return;
           }
-        case DS.ResTag.RES_EXIST: {
+        case DS.resExist.ConstVal: {
             destLog.Add(space + "resExist: " + _GetExists(tbl.Restriction));
             return;
           }
-        case DS.ResTag.RES_COMPAREPROPS: {
+        case DS.resCompareProperties.ConstVal: {
             destLog.Add(space + "resCompareProperties: " + _GetComparePropsRestr(tbl.Restriction));
             return;
           }
-        case DS.ResTag.RES_BITMASK: {
+        case DS.resBitMask.ConstVal: {
             destLog.Add(space + "resBitMask: " + _GetBitmaskRestr(tbl.Restriction));
             return;
           }
-        case DS.ResTag.RES_CONTENT: {
+        case DS.resContent.ConstVal: {
             destLog.Add(space + "resContent: " + _GetContentRestr(tbl.Restriction));
             return;
           }
-        case DS.ResTag.RES_SIZE: {
+        case DS.resSize.ConstVal: {
             destLog.Add(space + "resSize: " + _GetSizeRestr(tbl.Restriction));
             return;
           }
-        case DS.ResTag.RES_TEXTQUERY: {
+        case DS.resTextQuery.ConstVal: {
             destLog.Add(space + "resTextQuery");
             return;
           }
-        case DS.ResTag.RES_COMMENT: {
+        case DS.resComment.ConstVal: {
             destLog.Add(space + "resComment: " + _GetComment(tbl.Restriction));
             return;
           }
-        case DS.ResTag.RES_NULL: {
+        case DS.resNULL.ConstVal: {
             destLog.Add(space + "resNULL");
             return;
           }
@@ -199,13 +198,13 @@ namespace Dravodor.JalmeZo.ApplicationServer.Logging {
 
     private static string _GetRelop(int relop) {
       switch (relop) {
-        case DS.RelatedOperator.EQ: { return "relopEQ"; }
-        case DS.RelatedOperator.GE: { return "relopGE"; }
-        case DS.RelatedOperator.GT: { return "relopGT"; }
-        case DS.RelatedOperator.LE: { return "relopLE"; }
-        case DS.RelatedOperator.LT: { return "relopLT"; }
-        case DS.RelatedOperator.NE: { return "relopNE"; }
-        case DS.RelatedOperator.RE: { return "relopRE"; }
+        case DS.relopEQ.ConstVal: { return "relopEQ"; }
+        case DS.relopGE.ConstVal: { return "relopGE"; }
+        case DS.relopGT.ConstVal: { return "relopGT"; }
+        case DS.relopLE.ConstVal: { return "relopLE"; }
+        case DS.relopLT.ConstVal: { return "relopLT"; }
+        case DS.relopNE.ConstVal: { return "relopNE"; }
+        case DS.relopRE.ConstVal: { return "relopRE"; }
         // Unknown operator codes are logged as their number.
         default: { return relop.ToString(); }
       }
@@ -231,8 +230,8 @@ namespace Dravodor.JalmeZo.ApplicationServer.Logging {
       }
 
       string discriminator = string.Empty;
-      // The discriminator is only shown when it differs from RelationalOperator, the usual case.
-      if (restr.Parameters.Discriminator != DS.TableRestrictionDisriminator.RelationalOperator) {
+      // The discriminator is only shown when parameters were set; a plain relational operator has none.
+      if (restr.Parameters.IsInitalized) {
         discriminator = string.Format("Parameters.Discriminator: {0}", restr.Parameters.Discriminator);
       }
 
@@ -241,23 +240,23 @@ namespace Dravodor.JalmeZo.ApplicationServer.Logging {
       // Values of types not listed here are left empty; MOID values are returned through addLog
       // instead of valStr.
       switch (restr.PropertyValue.PropertyTag.Type) {
-        case (short)DS.PropertyTypes.OID: {
+        case DS.ptOID.ConstVal: {
             valStr = restr.PropertyValue.Value.GetoidVal().ToStringRepresentation();
             break;
           }
-        case (short)DS.PropertyTypes.Boolean: {
+        case DS.ptBoolean.ConstVal: {
             valStr = restr.PropertyValue.Value.GetbVal().ToString();
             break;
           }
-        case (short)DS.PropertyTypes.String8: {
+        case DS.ptString8.ConstVal: {
             valStr = restr.PropertyValue.Value.GetstrVal();
             break;
           }
-        case (short)DS.PropertyTypes.UnicodeString: {
+        case DS.ptUnicodeString.ConstVal: {
             valStr = restr.PropertyValue.Value.GetwstrVal();
             break;
           }
-        case (short)DS.PropertyTypes.DateTime: {
+        case DS.ptTime.ConstVal: {
             long timestamp = restr.PropertyValue.Value.GettVal();
             // The value is read as a Windows file time, a count of 100-nanosecond ticks since 1601
             // UTC, and shown in local time.
@@ -265,7 +264,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Logging {
             valStr = value.ToString();
             break;
           }
-        case (short)DS.PropertyTypes.MOID: {
+        case DS.ptmvOID.ConstVal: {
             DS.OID[] vals = restr.PropertyValue.Value.GetMVoidVal();
             if ((vals != null) && (vals.Length > 0)) {
               addLog = new List<string>();
@@ -422,7 +421,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Logging {
       }
 
       DS.ObjectProperty prop = commentRestr.Properties[0];
-      if (prop.PropertyTag.Type == (short)DS.PropertyTypes.String8) {
+      if (prop.PropertyTag.Type == DS.ptString8.ConstVal) {
         return prop.Value.GetstrVal();
       }
 

@@ -1,6 +1,5 @@
 using System;
 
-using DS = Dravodor.JalmeZo.DataServices;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Transport;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.PublicContacts;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.ImportExport;
@@ -127,7 +126,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging
 		/// <param name="containerTag">Container property tag</param>
 		/// <param name="properties">Message object properties</param>
 		/// <returns>OID of the newly created message object</returns>
-		Dravodor.JalmeZo.DataServices.OID CreateOutboundMessage(Dravodor.JalmeZo.DataServices.OID parentContainerOID, Dravodor.JalmeZo.DataServices.TPropertyTag containerTag, params Dravodor.JalmeZo.DataServices.ObjectProperty[] properties);
+		DS.OID CreateOutboundMessage(DS.OID parentContainerOID, DS.TPropertyTag containerTag, params DS.ObjectProperty[] properties);
 
 		/// <summary>
 		/// Creates the new message object to send it later. THe message is created
@@ -135,12 +134,12 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging
 		/// </summary>
 		/// <param name="properties">Message object properties</param>
 		/// <returns>OID of the newly created message object</returns>
-		Dravodor.JalmeZo.DataServices.OID CreateOutboundMessage(params Dravodor.JalmeZo.DataServices.ObjectProperty[] properties);
+		DS.OID CreateOutboundMessage(params DS.ObjectProperty[] properties);
 
 		/// <summary>
 		/// Sets message body as plain text
 		/// </summary>
-		void SetMessageSimpleBody(Dravodor.JalmeZo.DataServices.OID messageOID, string text);
+		void SetMessageSimpleBody(DS.OID messageOID, string text);
 
 		/// <summary>
 		/// Submit the message to process it.
@@ -151,7 +150,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging
 		/// but when process is appeared
 		/// </remarks>
 		[Ch.Rennolix.Iiop.Idl.FirstOverloadSignature]
-		void SubmitMessage(Dravodor.JalmeZo.DataServices.OID messageOID);
+		void SubmitMessage(DS.OID messageOID);
 
 		/// <summary>
 		/// Submit the message to process it.
@@ -165,7 +164,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging
 		/// Depending on a transport system works message can be send not immedietly,
 		/// but when process is appeared
 		/// </remarks>
-		void SubmitMessage(Dravodor.JalmeZo.DataServices.OID messageOID, bool inTransportContext);
+		void SubmitMessage(DS.OID messageOID, bool inTransportContext);
 
 		/// <summary>
 		/// Gets list of the installed address types
@@ -183,7 +182,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging
 		/// Sometimes clients want to wait until transports complete some work.
 		/// E.g. for INTERNET transport it is receiving of email messages.
 		/// </summary>	
-		void ProcessPendingMessages(ProcessPendingMessagesOptions options, Dravodor.JalmeZo.DataServices.IProgressCallback progressCallback);
+		void ProcessPendingMessages(ProcessPendingMessagesOptions options, DS.IProgressCallback progressCallback);
 
 		/// <summary>
 		/// This overload has no progress reporting, and unlike the one-way
@@ -197,42 +196,42 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging
 		/// </summary>
 		/// <param name="userOIDs">The array of the users OIDs</param>
 		/// <returns>OIDS if the inbox tables for the parameter users</returns>
-		Dravodor.JalmeZo.DataServices.OID[] GetUsersPublicFolders(params Dravodor.JalmeZo.DataServices.OID[] userOIDs);
+		DS.OID[] GetUsersPublicFolders(params DS.OID[] userOIDs);
 
 		/// <summary>
 		/// Get Private Folders (Inbox, Outbox, Sent, Calendar) for the specified users
 		/// </summary>
 		/// <param name="userOIDs">The array of the users OIDs</param>
 		/// <returns>OIDS if the inbox tables for the parameter users</returns>
-		Dravodor.JalmeZo.DataServices.OID[] GetUsersPrivateFolders(params Dravodor.JalmeZo.DataServices.OID[] userOIDs);
+		DS.OID[] GetUsersPrivateFolders(params DS.OID[] userOIDs);
 
 		/// <summary>
 		/// Get Shared Folders for the specified users
 		/// </summary>
 		/// <param name="userOIDs">The array of the users OIDs</param>
 		/// <returns>OIDS if the inbox tables for the parameter users</returns>
-		Dravodor.JalmeZo.DataServices.OID[] GetUsersSharedFolders(params Dravodor.JalmeZo.DataServices.OID[] userOIDs);
+		DS.OID[] GetUsersSharedFolders(params DS.OID[] userOIDs);
 
 		/// <summary>
 		/// Get Public Root Folders for the specified users
 		/// </summary>
 		/// <param name="userOIDs">The array of the users OIDs</param>
 		/// <returns>OIDS if the inbox tables for the parameter users</returns>
-		Dravodor.JalmeZo.DataServices.OID[] GetUsersSystemFolders(params Dravodor.JalmeZo.DataServices.OID[] userOIDs);
+		DS.OID[] GetUsersSystemFolders(params DS.OID[] userOIDs);
 
 		/// <summary>
 		/// Returns special messaging folder for the current user
 		/// </summary>
 		/// <param name="folderToGet">Type of the folder to return</param>
 		/// <returns>Object OID</returns>
-		Dravodor.JalmeZo.DataServices.OID GetSpecialMessagingFolder(SpecialMessagingFolder folderToGet);
+		DS.OID GetSpecialMessagingFolder(SpecialMessagingFolder folderToGet);
 
 		/// <summary>
 		/// Returns special messaging folders for the current user
 		/// </summary>
 		/// <param name="foldersToGet">Types of the folders to return</param>
 		/// <returns>Object OIDs</returns>
-		Dravodor.JalmeZo.DataServices.OID[] GetSpecialMessagingFolders(params SpecialMessagingFolder[] foldersToGet);
+		DS.OID[] GetSpecialMessagingFolders(params SpecialMessagingFolder[] foldersToGet);
 
 		/// <summary>
 		/// Returns special messaging folder for the current user
@@ -240,7 +239,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging
 		/// <param name="folderToGet">Type of the folder to return</param>
 		/// <param name="folderOID">Special folder object OID</param>
 		/// <returns>Whether the special folder was found</returns>
-		bool TryGetSpecialMessagingFolder(SpecialMessagingFolder folderToGet, out Dravodor.JalmeZo.DataServices.OID folderOID);
+		bool TryGetSpecialMessagingFolder(SpecialMessagingFolder folderToGet, out DS.OID folderOID);
 
 		/// <summary>
 		/// Returns special messaging folder for the specified user
@@ -248,7 +247,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging
 		/// <param name="userOID">User OID</param>
 		/// <param name="folderToGet">Type of the folder to return</param>
 		/// <returns>Object OID</returns>
-		Dravodor.JalmeZo.DataServices.OID GetSpecialMessagingFolder(Dravodor.JalmeZo.DataServices.OID userOID, SpecialMessagingFolder folderToGet);
+		DS.OID GetSpecialMessagingFolder(DS.OID userOID, SpecialMessagingFolder folderToGet);
 
 		/// <summary>
 		/// Returns special messaging folders for the specified user
@@ -256,7 +255,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging
 		/// <param name="userOID">User OID</param>
 		/// <param name="foldersToGet">Types of the folders to return</param>
 		/// <returns>Object OIDs</returns>
-		Dravodor.JalmeZo.DataServices.OID[] GetSpecialMessagingFolders(Dravodor.JalmeZo.DataServices.OID userOID, params SpecialMessagingFolder[] foldersToGet);
+		DS.OID[] GetSpecialMessagingFolders(DS.OID userOID, params SpecialMessagingFolder[] foldersToGet);
 
 		/// <summary>
 		/// Returns special messaging folder for the specified user
@@ -265,46 +264,46 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging
 		/// <param name="folderToGet">Type of the folder to return</param>
 		/// <param name="folderOID">Special folder object OID</param>
 		/// <returns>Whether the special folder was found</returns>
-		bool TryGetSpecialMessagingFolder(Dravodor.JalmeZo.DataServices.OID userOID, SpecialMessagingFolder folderToGet, out Dravodor.JalmeZo.DataServices.OID folderOID);
+		bool TryGetSpecialMessagingFolder(DS.OID userOID, SpecialMessagingFolder folderToGet, out DS.OID folderOID);
 
 		/// <summary>
 		/// The OIDs returned here are recipient objects of the message, not user OIDs, and are the
 		/// input expected by GetAddressTypesOfMessageRecipients.
 		/// </summary>
-		Dravodor.JalmeZo.DataServices.OID[] GetMessageRecipientOIDs(Dravodor.JalmeZo.DataServices.OID messageOID);
+		DS.OID[] GetMessageRecipientOIDs(DS.OID messageOID);
 
 		/// <summary>
 		/// Takes recipient object OIDs such as those from GetMessageRecipientOIDs. Called with no
 		/// arguments, params passes an empty array rather than null.
 		/// </summary>
-		string[] GetAddressTypesOfMessageRecipients(params Dravodor.JalmeZo.DataServices.OID[] recipientOIDs);
+		string[] GetAddressTypesOfMessageRecipients(params DS.OID[] recipientOIDs);
 
 		/// <summary>
 		/// Adds userOID to the message as a recipient of the given kind and returns the OID of the
 		/// recipient entry.
 		/// </summary>
-		DataServices.OID AddJalmeZoMessageRecipient(DataServices.OID messageOID, DataServices.OID userOID, RecipientType recipientType);
+		DS.OID AddJalmeZoMessageRecipient(DS.OID messageOID, DS.OID userOID, RecipientType recipientType);
 
 		/// <summary>
 		/// Returns an array of addresses descriptions by their OIDs
 		/// </summary>
 		/// <param name="addressOIDs">Addresses OIDs</param>
 		/// <returns></returns>
-		AddressDescription[] GetAddressDescriptions(params DataServices.OID[] addressOIDs);
+		AddressDescription[] GetAddressDescriptions(params DS.OID[] addressOIDs);
 
 		/// <summary>
 		/// Returns an array of addresses descriptions for all the message recipients
 		/// </summary>
 		/// <param name="messageOID">Message OID</param>
 		/// <returns></returns>
-		AddressDescription[] GetMessageRecipientAddressDescriptions(DataServices.OID messageOID);
+		AddressDescription[] GetMessageRecipientAddressDescriptions(DS.OID messageOID);
 
 		/// <summary>
 		/// Sets a folder which will be a default container for all inbound messages of the specified addresss type
 		/// </summary>
 		/// <param name="folderOID">OID of the folder to be set as a recieving folder</param>
 		/// <param name="categoryOID">OID of the category of the messages that should be stored in the specified folder</param>
-		void SetReceiveFolder(DataServices.OID folderOID, DataServices.OID categoryOID);
+		void SetReceiveFolder(DS.OID folderOID, DS.OID categoryOID);
 
 		/// <summary>
 		/// Returns an folder which will be a default container for all inbound messages of the specified message category
@@ -313,19 +312,19 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging
 		/// <param name="folderOID">OID of a folder or NullOID if no folder is set for specified category</param>
 		/// <param name="superCategoryOID">An OID of the nearest super category for this category.</param>
 		[Ch.Rennolix.Iiop.Idl.FirstOverloadSignature]
-		void GetReceiveFolder(DataServices.OID categoryOID, out Dravodor.JalmeZo.DataServices.OID folderOID, out DataServices.OID superCategoryOID);
+		void GetReceiveFolder(DS.OID categoryOID, out DS.OID folderOID, out DS.OID superCategoryOID);
 
 		/// <summary>
 		/// Returns an folder which will be a default container for all inbound messages of the specified message category
 		/// </summary>
 		/// <param name="categoryOID">OID of the category</param>
 		/// <returns>OID of a folder any returns NullOID if now folder is set for specified category</returns>		
-		DataServices.OID GetReceiveFolder(DataServices.OID categoryOID);
+		DS.OID GetReceiveFolder(DS.OID categoryOID);
 
 		/// <summary>
 		/// Enumerates all recieving folders messaging is processing so we therefore can request queue flushing for all recipients
 		/// </summary>
-		DataServices.OID[] ReceiveFolders
+		DS.OID[] ReceiveFolders
 		{
 			get;
 		}
@@ -341,7 +340,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging
 		/// <summary>
 		/// Address book service used to resolve display names to address descriptions.
 		/// </summary>
-		AddressBook.IAddressBook AddressBook
+		IAddressBook AddressBook
 		{
 			get;
 		}
@@ -374,7 +373,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging
 		/// <returns>
 		/// The list of the user FROS email addresses
 		/// </returns>
-		AddressDescription[][] GetUsersAddressDescriptions(params DataServices.OID[] usersOIDs);
+		AddressDescription[][] GetUsersAddressDescriptions(params DS.OID[] usersOIDs);
 
 		/// <summary>
 		/// Gets user address description in form name,address,addresstype,OID
@@ -386,7 +385,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging
 		/// <returns>
 		/// The list of the user FROS email addresses
 		/// </returns>
-		AddressDescription3[] GetUsersAddressDiscriptions3(params DataServices.OID[] userOIDs);
+		AddressDescription3[] GetUsersAddressDiscriptions3(params DS.OID[] userOIDs);
 
 		/// <summary>
 		/// Gets current user FROS email addresses.
@@ -410,7 +409,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging
 		/// <summary>
 		/// Get messaging system folders for the specified users
 		/// </summary>
-		DataServices.OID[][] GetSpecialMessagingFolders(DataServices.OID[] userOIDs, params SpecialMessagingFolder[] foldersToGet);
+		DS.OID[][] GetSpecialMessagingFolders(DS.OID[] userOIDs, params SpecialMessagingFolder[] foldersToGet);
 
 		/// <summary>
 		/// Read data from all inboound transports regardless
@@ -421,7 +420,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging
 		/// <summary>
 		/// Read data from inboound transports for specified users
 		/// </summary>
-		void FlushInboundQueues(params DataServices.OID[] userOIDs);
+		void FlushInboundQueues(params DS.OID[] userOIDs);
 
 		/// <summary>
 		/// Start continues checking of new inbound mesages
@@ -434,12 +433,12 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging
 		/// <summary>
 		/// Sends read reports for the specified messages if it is needed
 		/// </summary>
-		void SendReadReports(DataServices.OID[] originalMessageOIDs, bool read);
+		void SendReadReports(DS.OID[] originalMessageOIDs, bool read);
 
 		/// <summary>
 		/// Sets reading flag for the specified messages
 		/// </summary>
-		void SetReadFlag(DataServices.OID[] messageOIDs, bool isReaded);
+		void SetReadFlag(DS.OID[] messageOIDs, bool isReaded);
 
 		/// <summary>
 		/// Imports messages from EML streams and exports them to EML streams.
@@ -458,17 +457,17 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging
 		/// <summary>
 		/// Same as the method above, for any user given by OID.
 		/// </summary>
-		AddressDescription3 GetUserDefaultAddressDescription(DataServices.OID userOID);
+		AddressDescription3 GetUserDefaultAddressDescription(DS.OID userOID);
 
 		/// <summary>
 		/// The argument is the OID of an email account object, not an address string.
 		/// </summary>
-		bool SetCurrentUserDefaultAddressDescription(DataServices.OID defaultEmailAccountOID);
+		bool SetCurrentUserDefaultAddressDescription(DS.OID defaultEmailAccountOID);
 
 		/// <summary>
 		/// The extra userOID names the user whose default is set.
 		/// </summary>
-		bool SetCurrentUserDefaultAddressDescription(DataServices.OID defaultEmailAccountOID, DataServices.OID userOID);
+		bool SetCurrentUserDefaultAddressDescription(DS.OID defaultEmailAccountOID, DS.OID userOID);
 
 		/// <summary>
 		/// Called with no arguments, params passes an empty array, not null; an explicit null still

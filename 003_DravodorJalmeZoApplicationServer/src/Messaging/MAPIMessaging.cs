@@ -1,5 +1,4 @@
 using System;
-using DS = Dravodor.JalmeZo.DirectorySchema;
 using Ch.Rennolix.Iiop.Idl;
 
 namespace Dravodor.JalmeZo.ApplicationServer.Messaging

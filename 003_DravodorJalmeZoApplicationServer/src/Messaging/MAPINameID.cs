@@ -14,7 +14,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging
             PropertySet = propertySet;
             Kind = kind;
             // Only one of ID and Name is ever set; the other stays null.
-            if (kind == MAPINameIDKind.MAPI_NAMEID_KIND_ID)
+            if (kind == MAPINameIDKind.MNID_ID)
             {
                 ID = idOrName;
             }
@@ -48,13 +48,13 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging
             b.Append(": ");
             b.Append(PropertySet);
             b.Append(": ");
-            b.Append(Kind == MAPINameIDKind.MAPI_NAMEID_KIND_ID ? ID : Name);
+            b.Append(Kind == MAPINameIDKind.MNID_ID ? ID : Name);
             return b.ToString();
         }
 
         public string ToShortString()
         {
-            if (Kind != MAPINameIDKind.MAPI_NAMEID_KIND_ID)
+            if (Kind != MAPINameIDKind.MNID_ID)
             {
                 return Name;
             }
@@ -96,7 +96,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging
                 (string.Compare(this.PropertySet, p.PropertySet) == 0);
             if (result)
             {
-                if (Kind == MAPINameIDKind.MAPI_NAMEID_KIND_ID)
+                if (Kind == MAPINameIDKind.MNID_ID)
                 {
                     result = ID == p.ID;
                 }
@@ -113,7 +113,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging
             // Throws if PropertySet, or the selected ID or Name, is null; constructing with null
             // values makes instances unusable as dictionary keys.
             int result = Kind.GetHashCode() ^ PropertySet.GetHashCode();
-            if (Kind == MAPINameIDKind.MAPI_NAMEID_KIND_ID)
+            if (Kind == MAPINameIDKind.MNID_ID)
             {
                 result = result ^ ID.GetHashCode();
             }

@@ -1,6 +1,4 @@
 using System;
-using FD.Util;
-using FD.Data;
 using FD;
 
 namespace Dravodor.JalmeZo.ApplicationServer.Messaging

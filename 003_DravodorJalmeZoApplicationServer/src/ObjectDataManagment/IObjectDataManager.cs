@@ -1,4 +1,3 @@
-using DS = Dravodor.JalmeZo.DataServices;
 using System;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Logging;
@@ -428,7 +427,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment
 		/// <summary>
 		/// Adds a sort order to the restricted parent search.
 		/// </summary>
-		DS.OID[] GetParents(DS.OID[] objectOIDs, DS.TPropertyTag[] containerTags, Dravodor.JalmeZo.DataServices.TableRestriction searchRestriction, Dravodor.JalmeZo.DataServices.SortOrderSet sort, bool includeContainerPropertyTags);
+		DS.OID[] GetParents(DS.OID[] objectOIDs, DS.TPropertyTag[] containerTags, DS.TableRestriction searchRestriction, DS.SortOrderSet sort, bool includeContainerPropertyTags);
 		/// <summary>
 		/// One count per input OID.
 		/// </summary>
@@ -440,16 +439,16 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment
 		/// deepLevelLimit bounds how many levels are walked, unlike the all-or-one oneLevelOnly
 		/// switch.
 		/// </summary>
-		ParentAndChildren[] GetParentObjectsWithDeepLevel(DataServices.OID[] objectOIDs, 
-			DataServices.TPropertyTag[] containerTags, bool includeTags, 
-			DataServices.TableRestriction searchRestriction, int deepLevelLimit);
+		ParentAndChildren[] GetParentObjectsWithDeepLevel(DS.OID[] objectOIDs, 
+			DS.TPropertyTag[] containerTags, bool includeTags, 
+			DS.TableRestriction searchRestriction, int deepLevelLimit);
 
 		/// <summary>
 		/// Same depth bound as GetParentObjectsWithDeepLevel, walking down to children.
 		/// </summary>
-		ParentAndChildren[] GetChildrenObjectsWithDeepLevel(DataServices.OID[] objectOIDs, 
-			DataServices.TPropertyTag[] containerTags, bool includeTags,
-			DataServices.TableRestriction searchRestriction, int deepLevelLimit);
+		ParentAndChildren[] GetChildrenObjectsWithDeepLevel(DS.OID[] objectOIDs, 
+			DS.TPropertyTag[] containerTags, bool includeTags,
+			DS.TableRestriction searchRestriction, int deepLevelLimit);
 		
 		int[] GetChildrenCount(DS.OID[] objectOIDs, DS.TPropertyTag[] containerPropertyTags,
 			bool inculdeTags);
@@ -525,27 +524,27 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment
 
 		int GetChildrenCount(DS.OID parentObjectOID, DS.TPropertyTag containerTag, DS.TableRestriction searchRestriction);
 
-		int GetChildrenCount(DataServices.OID parentObjectOID, DataServices.TPropertyTag containerTag, 
-			DataServices.TableRestriction searchRestriction, bool includeContainerPropertyTags);
+		int GetChildrenCount(DS.OID parentObjectOID, DS.TPropertyTag containerTag, 
+			DS.TableRestriction searchRestriction, bool includeContainerPropertyTags);
 
 		/// <summary>
 		/// parentObjectOIDs is jagged: each group parentObjectOIDs[i] goes with containerTags[i].
 		/// </summary>
-		int[] GetChildrenCount(DataServices.OID[][] parentObjectOIDs, DataServices.TPropertyTag[] containerTags,
-			DataServices.TableRestriction searchRestriction, bool includeContainerPropertyTags);
+		int[] GetChildrenCount(DS.OID[][] parentObjectOIDs, DS.TPropertyTag[] containerTags,
+			DS.TableRestriction searchRestriction, bool includeContainerPropertyTags);
 
 		/// <summary>
 		/// includeContainerPropertyTags comes before searchRestriction here, the reverse of the
 		/// overload above; check argument order when switching overloads.
 		/// </summary>
-		int[] GetChildrenCount(DataServices.OID[][] parentObjectOIDs, DataServices.TPropertyTag[][] containerTags, 
-			bool includeContainerPropertyTags, DataServices.TableRestriction searchRestriction);
+		int[] GetChildrenCount(DS.OID[][] parentObjectOIDs, DS.TPropertyTag[][] containerTags, 
+			bool includeContainerPropertyTags, DS.TableRestriction searchRestriction);
 
 		/// <summary>
 		/// includeContainerPropertyTags[i] applies to group i, not to all groups.
 		/// </summary>
-		int[] GetChildrenCount(DataServices.OID[][] parentObjectOIDs, DataServices.TPropertyTag[][] containerTags,
-			bool[] includeContainerPropertyTags, DataServices.TableRestriction searchRestriction);
+		int[] GetChildrenCount(DS.OID[][] parentObjectOIDs, DS.TPropertyTag[][] containerTags,
+			bool[] includeContainerPropertyTags, DS.TableRestriction searchRestriction);
 
 		/// <summary>
 		/// Gets objects that are in containers that bear given tags
@@ -650,7 +649,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment
 		/// <returns>
 		/// OID of the newly created object
 		/// </returns>
-		DS.OID CreateObject(DS.OID parentOID, Dravodor.JalmeZo.DataServices.TPropertyTag containerPropertyTag,
+		DS.OID CreateObject(DS.OID parentOID, DS.TPropertyTag containerPropertyTag,
 			params DS.ObjectProperty[] properties);
 		
 		/// <summary>
@@ -664,7 +663,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment
 		/// <summary>
 		/// parentOIDs, containerPropertyTags and properties are indexed alike.
 		/// </summary>
-		bool[] CreateObjects(DS.OID[] parentOIDs, Dravodor.JalmeZo.DataServices.TPropertyTag[] containerPropertyTags,
+		bool[] CreateObjects(DS.OID[] parentOIDs, DS.TPropertyTag[] containerPropertyTags,
 			DS.ObjectProperty[][] properties);
 
 		void CreateObjectWithOID(DS.OID parentOID, DS.TPropertyTag containerPropertyTag,
@@ -691,8 +690,8 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment
 		string[] GetObjectLocationStrings(DS.OID[] objectOIDs, 
 			LocationStringDetection[] locationStringDetection);
 
-		int[] RestrictObjects(DS.OID[] objectOIDs, DataServices.TableRestriction tableRestriction, 
-			DataServices.SortOrderSet sortOrderSet);
+		int[] RestrictObjects(DS.OID[] objectOIDs, DS.TableRestriction tableRestriction, 
+			DS.SortOrderSet sortOrderSet);
 
 		string GetObjectDisplayString(DS.OID oid);
 
@@ -701,10 +700,10 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment
 		/// <summary>
 		/// The category display name is returned through the out parameter.
 		/// </summary>
-		string GetObjectDisplayStringAndCategoryDisplayName(DataServices.OID oid,
+		string GetObjectDisplayStringAndCategoryDisplayName(DS.OID oid,
 			out string categoryDisplayName);
 
-		string[] GetObjectDisplayStringsAndCategoryDisplayNames(DataServices.OID[] oids,
+		string[] GetObjectDisplayStringsAndCategoryDisplayNames(DS.OID[] oids,
 			out string[] categoryDisplayNames);
 
 		DigitalSignature.IManager DigitalSignatureManager
@@ -745,8 +744,8 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment
 		/// <summary>
 		/// Maps an OID to an int id; GetOIDById goes the other way.
 		/// </summary>
-		int GetIdByOID(DataServices.OID objectOID);
-		DataServices.OID GetOIDById(int id);
+		int GetIdByOID(DS.OID objectOID);
+		DS.OID GetOIDById(int id);
 	}
 
 	public enum ObjectCorrespondence

@@ -1,7 +1,6 @@
 using System;
 
 using System.Runtime.Remoting.Messaging;
-using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces;
 using System.Runtime.Serialization;
 using System.Xml.Serialization;
 using Dravodor.JalmeZo.ApplicationServer.Converters;

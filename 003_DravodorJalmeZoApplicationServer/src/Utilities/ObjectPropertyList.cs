@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 namespace Dravodor.JalmeZo.ApplicationServer.Utilities
 {
-	using DS = DocumentStore.ServerModel;
 	using Converters;
 	using Dravodor.TemplateLibrary;
 
@@ -34,7 +33,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Utilities
 			// PT_ERROR results are skipped so a failed read does not overwrite a good value. For a
 			// repeated tag, the last one wins.
 			for (int i = 0; i < props.Length; i++)
-				if (props[i].PropertyTag.Type != TPRVALTYPE.PT_ERROR) // Error
+				if (props[i].PropertyTag.Type != DS.ptError.ConstVal) // Error
 					_Properties[props[i].PropertyTag] = props[i];
 		}
 
@@ -52,7 +51,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Utilities
 			if (!_Properties.TryGetValue(tag, out prop))
 			{
 				prop.PropertyTag = tag;
-				prop.PropertyTag.Type = TPRVALTYPE.PT_ERROR;
+				prop.PropertyTag.Type = DS.ptError.ConstVal;
 				prop.Value.SetlErr(-1);
 			}
 			return prop;

@@ -2,7 +2,6 @@ using System;
 
 namespace Dravodor.JalmeZo.ApplicationServer.Utilities
 {
-    using DS = DocumentStore.ServerModel;
     using Converters;
 
     public class ObjectStateStack : ObjectStateStackBase<ObjectState>

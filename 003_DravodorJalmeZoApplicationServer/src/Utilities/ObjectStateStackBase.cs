@@ -2,7 +2,6 @@ using System.Collections.Generic;
 
 namespace Dravodor.JalmeZo.ApplicationServer.Utilities
 {
-    using DS = DocumentStore.ServerModel;
 
     /// <summary>
     /// <para>Состовляющие только для наследования...</para>

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 namespace Dravodor.JalmeZo.ApplicationServer.Utilities
 {
-	using DS = DocumentStore.ServerModel;
 	using Converters;
 
 	/// <summary>

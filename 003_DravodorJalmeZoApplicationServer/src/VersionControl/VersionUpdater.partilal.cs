@@ -4,9 +4,9 @@ using System.Diagnostics;
 
 namespace Dravodor.JalmeZo.ApplicationServer.VersionControl
 {
-	using DS = DocumentStore.ServerModel;
 	using Converters;
-	using Converters.Properties;
+	using String = System.String;
+	using static Converters.Properties;
 	using VersionControl.Schema;
 	using LocalizationSettings = Localization.Schema.LocalizationSettings;
 
@@ -179,10 +179,10 @@ namespace Dravodor.JalmeZo.ApplicationServer.VersionControl
 				{
 					// Only PT_I4 and PT_I2 values are read as a version. Any other type, including
 					// an error, starts from 0.
-					case TPRVALTYPE.PT_I4:
+					case DS.ptLong.ConstVal:
 						sourceCurrentVersion = currentVersionPropertyValue.Value.GetlVal();
 						break;
-					case TPRVALTYPE.PT_I2:
+					case DS.ptI2.ConstVal:
 						sourceCurrentVersion = currentVersionPropertyValue.Value.GetiVal();
 						break;
 					default:

@@ -1,4 +1,3 @@
-using Dravodor.JalmeZo.ObjectTranslatorDotNetClient;
 using DS;
 
 namespace Dravodor.JalmeZo.ApplicationServer.VersionsManagement

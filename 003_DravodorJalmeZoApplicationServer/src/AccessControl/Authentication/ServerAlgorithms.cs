@@ -1,7 +1,5 @@
 using System;
 using System.Net;
-using DS = Dravodor.JalmeZo.DirectorySchema;
-using DSA = Dravodor.JalmeZo.DirectorySchema.Authentication;
 
 namespace Dravodor.JalmeZo.ApplicationServer.AccessControl.Authentication
 {

@@ -171,25 +171,25 @@ namespace Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema
             static UserSession()
             {
                 UserOID.Id = -32768;
-                UserOID.Type = (uint)TPropertyType.PT_CLSID;
+                UserOID.Type = DS.ptOID.ConstVal;
 
                 USID.Id = -32767;
-                USID.Type = (uint)TPropertyType.PT_STRING8;
+                USID.Type = DS.ptString8.ConstVal;
 
                 Origin.Id = -32766;
-                Origin.Type = (uint)TPropertyType.PT_STRING8;
+                Origin.Type = DS.ptString8.ConstVal;
 
                 CreationTime.Id = -32765;
-                CreationTime.Type = (uint)TPropertyType.PT_SYSTIME;
+                CreationTime.Type = DS.ptTime.ConstVal;
 
                 LastAccessTime.Id = -32764;
-                LastAccessTime.Type = (uint)TPropertyType.PT_SYSTIME;
+                LastAccessTime.Type = DS.ptTime.ConstVal;
 
                 ExpirationTime.Id = -32763;
-                ExpirationTime.Type = (uint)TPropertyType.PT_SYSTIME;
+                ExpirationTime.Type = DS.ptTime.ConstVal;
 
                 Active.Id = -32762;
-                Active.Type = (uint)TPropertyType.PT_BOOLEAN;
+                Active.Type = DS.ptBoolean.ConstVal;
             }
         }
 
@@ -212,50 +212,50 @@ namespace Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema
 
             // Negative Ids are stored as is, as signed values.
             LastLoginTime.Id = -4071;
-            LastLoginTime.Type = (uint)TPropertyType.PT_SYSTIME;
+            LastLoginTime.Type = DS.ptTime.ConstVal;
 
             UserAuxilaryPoint.Id = -4041;
-            UserAuxilaryPoint.Type = (uint)TPropertyType.PT_CLSID;
+            UserAuxilaryPoint.Type = DS.ptOID.ConstVal;
 
             UserPrivateEntryPoint.Id = 13792;
-            UserPrivateEntryPoint.Type = (uint)TPropertyType.PT_CLSID;
+            UserPrivateEntryPoint.Type = DS.ptOID.ConstVal;
 
             UserEntryPoint.Id = 26172;
-            UserEntryPoint.Type = (uint)TPropertyType.PT_CLSID;
+            UserEntryPoint.Type = DS.ptOID.ConstVal;
 
             ExpicitAllowToReadObjects.Id = -4069;
             // PT_MV_ANY combined with PT_CLSID marks a multi-valued list of OIDs.
-            ExpicitAllowToReadObjects.Type = (uint)(TPropertyType.PT_CLSID | TPropertyType.PT_MV_ANY);
+            ExpicitAllowToReadObjects.Type = (short)(DS.ptOID.ConstVal | DS.ptfMultiValue.ConstVal);
 
             ExpicitDenyToReadObjects.Id = -4068;
-            ExpicitDenyToReadObjects.Type = (uint)(TPropertyType.PT_CLSID | TPropertyType.PT_MV_ANY);
+            ExpicitDenyToReadObjects.Type = (short)(DS.ptOID.ConstVal | DS.ptfMultiValue.ConstVal);
 
             UserLogin.Id = -4044;
-            UserLogin.Type = (uint) TPropertyType.PT_UNICODE;
+            UserLogin.Type = DS.ptUnicodeString.ConstVal;
 
             UserPhoto.Id = -3946;
-            UserPhoto.Type = (uint) TPropertyType.PT_BINARY;
+            UserPhoto.Type = DS.ptBinary.ConstVal;
 
             UserPassword.Id = -4075;
-            UserPassword.Type = (uint)TPropertyType.PT_UNICODE;
+            UserPassword.Type = DS.ptUnicodeString.ConstVal;
 
             AccountOptions.Id = -4074;
-            AccountOptions.Type = (uint)TPropertyType.PT_LONG;
+            AccountOptions.Type = DS.ptLong.ConstVal;
 
             AccountExpirationDate.Id = -4073;
-            AccountExpirationDate.Type = (uint)TPropertyType.PT_SYSTIME;
+            AccountExpirationDate.Type = DS.ptTime.ConstVal;
 
             GroupContainer.Id = 13838;
             // Group and user containers hold several OIDs and use the adjacent Ids 13838 and
             // 13839.
-            GroupContainer.Type = (uint) (TPropertyType.PT_CLSID | TPropertyType.PT_MV_ANY);
+            GroupContainer.Type = (short) (DS.ptOID.ConstVal | DS.ptfMultiValue.ConstVal);
 
             UserContainer.Id = 13839;
-            UserContainer.Type = (uint)(TPropertyType.PT_CLSID | TPropertyType.PT_MV_ANY);
+            UserContainer.Type = (short)(DS.ptOID.ConstVal | DS.ptfMultiValue.ConstVal);
 
             // Id 2 is a very low Id; check for clashes before reusing it.
             ServerUID.Id = 2;
-            ServerUID.Type = (uint)TPropertyType.PT_UNICODE;
+            ServerUID.Type = DS.ptUnicodeString.ConstVal;
         }
 
     }

@@ -59,7 +59,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions
         public static PropertyRestrictionHelper CreateCategoryByOR(DS.OID[] categoryIDs)
         {
             PropertyRestrictionHelper result = new PropertyRestrictionHelper();
-            result.Fill(ObjectDataManagment.Schema.PropertyTags.ObjectCategoryOID, DS.RelatingOperation.RELOP_EQ);
+            result.Fill(ObjectDataManagment.Schema.PropertyTags.ObjectCategoryOID, DS.relopEQ.ConstVal);
             DS.ObjectProperty objectProperty = new DS.ObjectProperty();
             objectProperty.PropertyTag = ObjectDataManagment.Schema.PropertyTags.ObjectCategoryOID;
             // Overrides the type that Fill stripped of its multi-value flag, because the value

@@ -69,8 +69,8 @@ namespace Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions
 
             // Only Or and And may combine several children; any other type must wrap exactly one,
             // and zero children throws as well.
-            if (RestrictionType != DS.RestrictionType.Or &&
-                RestrictionType != DS.RestrictionType.And &&
+            if (RestrictionType != DS.resOR.ConstVal &&
+                RestrictionType != DS.resAND.ConstVal &&
                 resCount != 1)
             {
                 throw new InvalidOperationException(Resource.TypeNotSupportSeveralRestrictions);
@@ -120,35 +120,35 @@ namespace Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions
 
             if (restriction is DS.CommentRestriction)
             {
-                tr.RestrictionType = DS.RestrictionType.Comment;
+                tr.RestrictionType = DS.resComment.ConstVal;
             }
             else if (restriction is DS.ContentRestriction)
             {
-                tr.RestrictionType = DS.RestrictionType.Content;
+                tr.RestrictionType = DS.resContent.ConstVal;
             }
             else if (restriction is DS.PropertyRestriction)
             {
-                tr.RestrictionType = DS.RestrictionType.Property;
+                tr.RestrictionType = DS.resProperty.ConstVal;
             }
             else if (restriction is DS.ComparePropertiesRestriction)
             {
-                tr.RestrictionType = DS.RestrictionType.CompareProperties;
+                tr.RestrictionType = DS.resCompareProperties.ConstVal;
             }
             else if (restriction is DS.ExistRestriction)
             {
-                tr.RestrictionType = DS.RestrictionType.Exist;
+                tr.RestrictionType = DS.resExist.ConstVal;
             }
             else if (restriction is DS.SubRestriction)
             {
-                tr.RestrictionType = DS.RestrictionType.Sub;
+                tr.RestrictionType = DS.resSubRestriction.ConstVal;
             }
             else if (restriction is DS.SizeRestriction)
             {
-                tr.RestrictionType = DS.RestrictionType.Size;
+                tr.RestrictionType = DS.resSize.ConstVal;
             }
             else if (restriction is DS.BitMaskRestriction)
             {
-                tr.RestrictionType = DS.RestrictionType.BitMask;
+                tr.RestrictionType = DS.resBitMask.ConstVal;
             }
             else if (restriction is UserPropertyRestriction)
             {

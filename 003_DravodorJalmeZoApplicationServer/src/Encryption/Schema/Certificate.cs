@@ -1,4 +1,3 @@
-using DS = Dravodor.JalmeZo.DataServices;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 
 namespace Dravodor.JalmeZo.ApplicationServer.Encryption.Schema

@@ -1,5 +1,4 @@
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using DS = Dravodor.JalmeZo.DataServices;
 
 namespace Dravodor.JalmeZo.ApplicationServer.ExternalModules.Schema
 {

@@ -1,5 +1,4 @@
 using System;
-using DS = Dravodor.JalmeZo.DirectorySchema;
 
 namespace Dravodor.JalmeZo.ApplicationServer.Managment.TaskManager
 {

@@ -1,5 +1,4 @@
 using Dravodor.JalmeZo.ApplicationServer;
-using DS = Dravodor.JalmeZo.DirectorySchema;
 
 namespace Dravodor.JalmeZo.ApplicationServer.Managment.TaskManager
 {

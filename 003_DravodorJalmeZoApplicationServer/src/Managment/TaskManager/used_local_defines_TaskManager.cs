@@ -166,15 +166,15 @@ namespace Dravodor.JalmeZo.ApplicationServer.Managment.TaskManager
       static PropertyTags()
       {
         StartTime.Id = 0x4001;
-        StartTime.Type = PropertyType.PT_SYSTIME;
+        StartTime.Type = DS.ptTime.ConstVal;
         LastPlannedStartTime.Id = 0x4005;
-        LastPlannedStartTime.Type = PropertyType.PT_SYSTIME;
+        LastPlannedStartTime.Type = DS.ptTime.ConstVal;
         ExecutionPeriod.Id = 0x4002;
-        ExecutionPeriod.Type = PropertyType.PT_UNICODE;
+        ExecutionPeriod.Type = DS.ptUnicodeString.ConstVal;
         Enabled.Id = 0x4003;
-        Enabled.Type = PropertyType.PT_BOOLEAN;
+        Enabled.Type = DS.ptBoolean.ConstVal;
         ResponsibleExternalModuleName.Id = 0x4004;
-        ResponsibleExternalModuleName.Type = PropertyType.PT_UNICODE;
+        ResponsibleExternalModuleName.Type = DS.ptUnicodeString.ConstVal;
         TaskHierarchy.Id = 0x5001;
         // Some types are written as raw numbers rather than PropertyType names; keep the same
         // value when editing.
@@ -194,7 +194,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Managment.TaskManager
         Recurrent.Id = 0x6667;
         Recurrent.Type = 0x1F00;
         FinishTime.Id = 0x6672;
-        FinishTime.Type = PropertyType.PT_SYSTIME;
+        FinishTime.Type = DS.ptTime.ConstVal;
         IntervalOfQuestioning.Id = 0x667C;
         IntervalOfQuestioning.Type = 0x001E;
         // From here on, whole tags are built from their combined 32-bit form instead of from

@@ -1,6 +1,5 @@
 using System;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
-using DS = Dravodor.JalmeZo.DataServices;
 
 namespace Dravodor.JalmeZo.ApplicationServer.Messaging.AddressBook
 {

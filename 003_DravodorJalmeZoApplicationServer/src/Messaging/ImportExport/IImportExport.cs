@@ -1,4 +1,3 @@
-using DS = Dravodor.JalmeZo.DataServices;
 
 namespace Dravodor.JalmeZo.ApplicationServer.Messaging.ImportExport
 {

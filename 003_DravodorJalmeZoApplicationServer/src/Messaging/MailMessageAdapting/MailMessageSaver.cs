@@ -19,7 +19,7 @@ using Dravodor.JalmeZo.Messaging.MailMessageAdapting.Tnef;
 using Dravodor.InternetMail.Mail;
 using Dravodor.InternetMail.Mime;
 using Dravodor.TemplateLibrary;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.MapiClasses;
 using ObjectProperty = DS.ObjectProperty;
 using OID = DS.OID;

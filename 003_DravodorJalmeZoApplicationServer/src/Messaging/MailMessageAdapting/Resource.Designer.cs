@@ -1,4 +1,3 @@
-using DS = Dravodor.JalmeZo.DataStore;
 
 namespace Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting {
     

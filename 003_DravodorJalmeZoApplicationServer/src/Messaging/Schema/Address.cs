@@ -1,8 +1,6 @@
 using System;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ResourcePool;
 using Dravodor.JalmeZo.ThreadManagement;
-using Dravodor.JalmeZo.Messaging.MailMessageAdapting.Interfaces;
 using System.Net.Mail;
 
 

@@ -1,6 +1,4 @@
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.Messaging.MailMessageAdapting.Interfaces;
-using Mail = Dravodor.JalmeZo.Messaging.MailMessageAdapting.Interfaces;
 
 
 namespace Dravodor.JalmeZo.ApplicationServer.Messaging.Schema

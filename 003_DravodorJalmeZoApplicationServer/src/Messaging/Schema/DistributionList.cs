@@ -1,7 +1,5 @@
 using System;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.Messaging.MailMessageAdapting.Interfaces;
-using Mail = Dravodor.JalmeZo.Messaging.MailMessageAdapting.Interfaces;
 
 
 namespace Dravodor.JalmeZo.ApplicationServer.Messaging.Schema

@@ -1,5 +1,4 @@
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Applications;
 
 
 namespace Dravodor.JalmeZo.ApplicationServer.Messaging.Schema

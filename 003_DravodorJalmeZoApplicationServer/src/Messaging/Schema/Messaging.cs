@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 using Converters = Dravodor.JalmeZo.ApplicationServer.Converters;
-using XCSchema = Dravodor.JalmeZo.ApplicationServer.Schema;
+using XCSchema = Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 
 
 namespace Dravodor.JalmeZo.ApplicationServer.Messaging.Schema

@@ -1,7 +1,5 @@
 using System;
-using DS = Dravodor.JalmeZo.ApplicationServer.DocumentStorage;
 using Conversion = Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.Utilities;
 
 namespace Dravodor.JalmeZo.ApplicationServer.Messaging.Schema
 {

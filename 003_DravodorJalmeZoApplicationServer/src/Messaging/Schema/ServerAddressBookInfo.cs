@@ -38,7 +38,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.Schema
                 /// Built from type and id directly; unchecked is needed because 0x81AB exceeds
                 /// short.MaxValue.
                 /// </summary>
-                public static TPropertyTag Tag = new TPropertyTag((short)PropertyTypes.PT_STRING8, unchecked((short)0x81AB));                
+                public static TPropertyTag Tag = new TPropertyTag((short)DS.ptString8.ConstVal, unchecked((short)0x81AB));                
             }
             public static class FABsVersion
             {
@@ -55,7 +55,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.Schema
                 /// <summary>
                 /// Type PT_I2, a 16-bit integer.
                 /// </summary>
-                public static TPropertyTag Tag = new TPropertyTag((short)PropertyTypes.PT_I2, unchecked((short)0x8034));
+                public static TPropertyTag Tag = new TPropertyTag((short)DS.ptI2.ConstVal, unchecked((short)0x8034));
             }
 
             public static class IgnoreAllRequests
@@ -73,20 +73,20 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.Schema
             {
                 public const string Name = "SynchronizationCookie";
                 public static readonly DS.OID OID = Converters.OID.FromString("00000004F38AE926DE814A7AB58810235C414DAA");
-                public static TPropertyTag Tag = new TPropertyTag((short)PropertyTypes.PT_STRING8, unchecked((short)0x8036));
+                public static TPropertyTag Tag = new TPropertyTag((short)DS.ptString8.ConstVal, unchecked((short)0x8036));
             }
             public static class SynchronizationCookiePrevious
             {
                 public const string Name = "SynchronizationCookiePrevious";
                 public static readonly DS.OID OID = Converters.OID.FromString("000000043E65271ADAB0489593878CFE777F3A86");
-                public static TPropertyTag Tag = new TPropertyTag((short)PropertyTypes.PT_STRING8, unchecked((short)0x8035));
+                public static TPropertyTag Tag = new TPropertyTag((short)DS.ptString8.ConstVal, unchecked((short)0x8035));
             }
             
             public static class LicenseID
             {
                 public const string Name = "LicenseID";
                 public static readonly DS.OID OID = Converters.OID.FromString("00000004C8275EB555A7437C8933FDBF13DED022");
-                public static TPropertyTag Tag = new TPropertyTag((short)PropertyTypes.PT_STRING8, unchecked((short)0x8038));
+                public static TPropertyTag Tag = new TPropertyTag((short)DS.ptString8.ConstVal, unchecked((short)0x8038));
             }
         }
     }

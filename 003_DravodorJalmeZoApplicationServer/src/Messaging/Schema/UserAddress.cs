@@ -1,6 +1,3 @@
-using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces;
-using Dravodor.JalmeZo.ApplicationServer.Interfaces.NamedProperties;
-using Dravodor.JalmeZo.ApplicationServer.Interfaces;
 
 namespace Dravodor.JalmeZo.ApplicationServer.Messaging.Schema
 {

@@ -1,6 +1,5 @@
 using System.ComponentModel;
 using System;
-using DS = Dravodor.JalmeZo.DataServices;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.AddressBook;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting;

@@ -1,5 +1,4 @@
 using System;
-using DS = Dravodor.JalmeZo.DataServices;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 
 namespace Dravodor.JalmeZo.ApplicationServer.Messaging.Transport

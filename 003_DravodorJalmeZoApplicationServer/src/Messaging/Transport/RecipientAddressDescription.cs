@@ -1,6 +1,5 @@
 using System;
 using JalmeZo = Dravodor.JalmeZo;
-using DS = Dravodor.JalmeZo.DataStore;
 using Dravodor.JalmeZo.Messaging.MailMessageAdapting;
 
 namespace Dravodor.JalmeZo.ApplicationServer.Messaging.Transport

@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
 
-using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces;
 
 
 namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl

@@ -3,8 +3,7 @@
 using System;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using FFS = Dravodor.JalmeZo.ApplicationServer.Converters;
-using DS = Dravodor.JalmeZo.ApplicationServer.DataStructs;
-using DST = Dravodor.JalmeZo.ApplicationServer.DataStructs.TPropertyTagExtensions;
+using DST = DS.TPropertyTagExtensions;
 
 #endregion
 
@@ -163,7 +162,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories
             Description = description;
             // The bool is mapped onto InheritanceInfo, so these constructors only ever produce
             // Inheritable or NotInheritable.
-            Inheritable = inheritable ? InheritanceInfo.Inheritable : InheritanceInfo.NotInheritable;
+            Inheritable = inheritable ? InheritanceInfo.Inherited : InheritanceInfo.NotInherited;
             Tag = tag;
             ParentCategoryOID = parentCategoryOID;
             AttributeOID = attributeOID;

@@ -1,8 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
-using DS = Dravodor.JalmeZo.ApplicationServer.DataStructs;
-using DST = Dravodor.JalmeZo.ApplicationServer.DataStructs.TPropertyTagExtensions;
+using DST = DS.TPropertyTagExtensions;
 using FFS = Dravodor.JalmeZo.ApplicationServer.Converters;
 
 namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories

@@ -1,5 +1,4 @@
 using System;
-using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces;
 
 
 namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DataValidation
@@ -27,13 +26,13 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DataValidation
         /// <summary>
         /// Идентификатор объекта.
         /// </summary>
-        public readonly Interfaces.OID ObjectOID;
+        public readonly DS.OID ObjectOID;
 
         /// <summary>
         /// Идентификатор категории объектов к которому принадлежит 
         /// данный объект.
         /// </summary>
-        public readonly Interfaces.OID CategoryOID;
+        public readonly DS.OID CategoryOID;
 
         /// <summary>
         /// Массив свойств, которым обладает объект.

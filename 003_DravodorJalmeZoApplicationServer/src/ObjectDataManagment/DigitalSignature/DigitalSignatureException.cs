@@ -1,5 +1,4 @@
 using System;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.ObjectServerManagment;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Converters;

@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.Serialization;
-using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces;
 
 namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.PersistentLock
 {

@@ -6,13 +6,13 @@ using System.Linq;
 using System.Text;
 using System.Threading;
 using System.Xml.Serialization;
-using DS = Dravodor.JalmeZo.ApplicationServer.DatabaseSaver;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using String = System.String;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
+using AttributeFormat = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.AttributeFormat;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Searching.Dom;
 using Dravodor.JalmeZo.ApplicationServer.Utilities;
-using Dravodor.JalmeZo.ApplicationServer.DatabaseIndependent.Tags;
 
 namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Searching
 {
@@ -200,11 +200,6 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Searching
 				switch (attributeFormat.Value)
 				{
 					case AttributeFormat.DateUTC:
-					case AttributeFormat.DateOnlyUTC:
-					case AttributeFormat.DateAndTimeOnlyUTC:
-					case AttributeFormat.TimeOnlyUTC:
-					case AttributeFormat.TimeOnlyAsInterval:
-					case AttributeFormat.DateTimeMillisecondsUTC:
 					convertToLocalTime = false;
 					break;
 				}
@@ -439,7 +434,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Searching
 					// The field must be strictly after the resulting instant.
 					var nDaysExpression = (NDaysExpression)rightValueExpression;
 					DateTime now = _GetCurrentDateTime();
-                    if (nDaysExpression.Operation == NDaysOperation.OffsetNDaysToTheFutureFromNow)
+                    if (nDaysExpression.Operation == OperationSign.Positive)
 					{
 						//! Cannot use now.AddDays() here because Date might be a fraction of the complete interval.
                         now += nDaysExpression.Interval;
@@ -463,7 +458,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Searching
 					// resulting instant.
 					var nDaysExpression = (NDaysExpression)rightValueExpression;
 					DateTime now = _GetCurrentDateTime();
-                    if (nDaysExpression.Operation == NDaysOperation.OffsetNDaysToTheFutureFromNow)
+                    if (nDaysExpression.Operation == OperationSign.Positive)
 					{
 						//! Cannot use now.AddDays() here because Date might be a fraction of the complete interval.
 						now += nDaysExpression.Interval;

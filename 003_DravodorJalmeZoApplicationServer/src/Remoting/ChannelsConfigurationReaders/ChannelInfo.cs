@@ -3,11 +3,10 @@ using System.Runtime.Remoting;
 using System.Runtime.Remoting.Contexts;
 using System.Runtime.Remoting.Channels;
 using System.Collections.Generic;
-using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces;
 using Dravodor.TemplateLibrary;
 using System.Xml.Serialization;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Interfaces;
+using DS;
 
 namespace Dravodor.JalmeZo.ApplicationServer.Remoting.ChannelsConfigurationReaders
 {

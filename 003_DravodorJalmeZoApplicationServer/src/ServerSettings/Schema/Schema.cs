@@ -1,4 +1,5 @@
 using System;
+using String = System.String;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 
 namespace Dravodor.JalmeZo.ApplicationServer.ServerSettings.Schema

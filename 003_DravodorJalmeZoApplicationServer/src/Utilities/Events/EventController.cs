@@ -30,7 +30,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Utilities.Events
     /// any exception is logged instead of being thrown back to the remote caller. Subclasses
     /// override the protected _On* hooks, which do nothing by default.
     /// </summary>
-    public abstract class EventControllerBaseNoSubscribe : TemplateLibrary.DisposableMarshalByRefObject, IObjectContainerNotifierEx2
+    public abstract class EventControllerBaseNoSubscribe : Dravodor.TemplateLibrary.DisposableMarshalByRefObject, IObjectContainerNotifierEx2
     {
         #region Construction and Disposal
 
@@ -560,7 +560,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Utilities.Events
 
             switch (discriminator)
             {
-                case EventTypeEnum.aChildCopied:
+                case EventTypeEnum.eChildCopied:
                     {
                         DS.Events.ChildCopied event_ = item.Info.GetaChildCopied();
                         // The new object's category is taken from the source object, since a copy
@@ -570,7 +570,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Utilities.Events
                         return;
                     }
 
-                case EventTypeEnum.aChildCreated:
+                case EventTypeEnum.eChildCreated:
                     {
                         DS.Events.ChildCreated event_ = item.Info.GetaChildCreated();
                         _OnRowAdded(item, event_.ParentObjectId, event_.ParentObjectCategory, event_.ContainerPropertyTag, event_.ObjectId, event_.ObjectCategory);
@@ -578,14 +578,14 @@ namespace Dravodor.JalmeZo.ApplicationServer.Utilities.Events
                         return;
                     }
 
-                case EventTypeEnum.aChildMovedFrom:
+                case EventTypeEnum.eChildMovedFrom:
                     {
                         DS.Events.ChildMoved event_ = item.Info.GetaChildMovedFrom();
                         _OnRowDeleted(item, event_.SourceParentObjectId, event_.SourceParentObjectCategory, event_.OldParentContainerPropertyTag, event_.ObjectId, event_.ObjectCategory);
                         return;
                     }
 
-                case EventTypeEnum.aChildMovedTo:
+                case EventTypeEnum.eChildMovedTo:
                     {
                         DS.Events.ChildMoved event_ = item.Info.GetaChildMovedTo();
                         _OnRowAdded(item, event_.DestinationParentObjectId, event_.DestinationParentObjectCategory, event_.NewParentContainerPropertyTag, event_.ObjectId, event_.ObjectCategory);
@@ -593,7 +593,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Utilities.Events
                         return;
                     }
 
-                case EventTypeEnum.aChildRefCopied:
+                case EventTypeEnum.eChildRefCopied:
                     {
                         DS.Events.ChildRefCopied event_ = item.Info.GetaChildRefCopied();
                         _OnRowAdded(item, event_.DestinationParentObjectId, event_.DestinationParentObjectCategory, event_.NewParentContainerPropertyTag, event_.ObjectId, event_.ObjectCategory);
@@ -601,7 +601,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Utilities.Events
                         return;
                     }
 
-                case EventTypeEnum.aChildRefDeleted:
+                case EventTypeEnum.eChildRefDeleted:
                     {
                         DS.Events.ChildRefDeleted event_ = item.Info.GetaChildRefDeleted();
                         _OnRowDeleted(item, event_.ParentObjectId, event_.ParentObjectCategory, event_.ContainerPropertyTag, event_.ObjectId, event_.ObjectCategory);
@@ -609,7 +609,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Utilities.Events
                         return;
                     }
 
-                case EventTypeEnum.aChildRemoved:
+                case EventTypeEnum.eChildRemoved:
                     {
                         DS.Events.ChildRemoved event_ = item.Info.GetaChildRemoved();
                         _OnRowDeleted(item, event_.ParentObjectId, event_.ParentObjectCategory, event_.ContainerPropertyTag, event_.ObjectId, event_.ObjectCategory);
@@ -617,7 +617,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Utilities.Events
                         return;
                     }
 
-                case EventTypeEnum.aObjectModified:
+                case EventTypeEnum.eObjectModified:
                     {
                         ObjectModified event_ = item.Info.GetaObjectModified();
                         _OnRowModified(item, event_.ObjectId, event_.ObjectCategory, event_.ObjectPropertyTags);
@@ -625,7 +625,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Utilities.Events
                         return;
                     }
 
-                case EventTypeEnum.aGroupChildGroupAdded:
+                case EventTypeEnum.eGroupChildGroupAdded:
                     {
                         GroupChildGroupAdded event_ = item.Info.GetaGroupChildGroupAdded();
                         // A group's parent can be the actors dictionary or another group. The
@@ -636,7 +636,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Utilities.Events
                         return;
                     }
 
-                case EventTypeEnum.aGroupChildGroupRemoved:
+                case EventTypeEnum.eGroupChildGroupRemoved:
                     {
                         GroupChildGroupRemoved event_ = item.Info.GetaGroupChildGroupRemoved();
                         // Uses the same parent-category rule as the add case, so a removal names
@@ -645,7 +645,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Utilities.Events
                         return;
                     }
 
-                case EventTypeEnum.aGroupChildUserAdded:
+                case EventTypeEnum.eGroupChildUserAdded:
                     {
                         GroupChildUserAdded event_ = item.Info.GetaGroupChildUserAdded();
                         // A user's parent here is always a group, so the parent category is fixed
@@ -654,14 +654,14 @@ namespace Dravodor.JalmeZo.ApplicationServer.Utilities.Events
                         return;
                     }
 
-                case EventTypeEnum.aGroupChildUserRemoved:
+                case EventTypeEnum.eGroupChildUserRemoved:
                     {
                         GroupChildUserRemoved event_ = item.Info.GetaGroupChildUserRemoved();
                         _OnRowDeleted(item, event_.ParentGroupInfo.AgentId, AceSID.Categories.CategoryGroupOID, AceSID.PropertyTags.UserContainer, event_.ChildUserInfo.AgentId, AceSID.Categories.CategoryUserOID);
                         return;
                     }
 
-                case EventTypeEnum.aGroupCreated:
+                case EventTypeEnum.eGroupCreated:
                     {
                         GroupCreated event_ = item.Info.GetaGroupCreated();
                         // New groups are reported as children of the actors dictionary under the
@@ -670,7 +670,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Utilities.Events
                         return;
                     }
 
-                case EventTypeEnum.aGroupModified:
+                case EventTypeEnum.eGroupModified:
                     {
                         GroupModified event_ = item.Info.GetaGroupModified();
                         // AffectedProperties is passed through unchanged as the modified tags. It
@@ -679,28 +679,28 @@ namespace Dravodor.JalmeZo.ApplicationServer.Utilities.Events
                         return;
                     }
 
-                case EventTypeEnum.aGroupRemoved:
+                case EventTypeEnum.eGroupRemoved:
                     {
                         GroupRemoved event_ = item.Info.GetaGroupRemoved();
                         _OnRowDeleted(item, AceOID.ActorsDictionaryOID, AceSID.Categories.CategoryActorsDictionaryOID, AceSID.PropertyTags.GroupContainer, event_.GroupInfo.AgentId, AceSID.Categories.CategoryGroupOID);
                         return;
                     }
 
-                case EventTypeEnum.aUserCreated:
+                case EventTypeEnum.eUserCreated:
                     {
                         UserCreated event_ = item.Info.GetaUserCreated();
                         _OnRowAdded(item, AceOID.ActorsDictionaryOID, AceSID.Categories.CategoryActorsDictionaryOID, AceSID.PropertyTags.UserContainer, event_.UserInfo.AgentId, AceSID.Categories.CategoryUserOID);
                         return;
                     }
 
-                case EventTypeEnum.aUserModified:
+                case EventTypeEnum.eUserModified:
                     {
                         UserModified event_ = item.Info.GetaUserModified();
                         _OnRowModified(item, event_.UserInfo.AgentId, AceSID.Categories.CategoryUserOID, event_.AffectedProperties);
                         return;
                     }
 
-                case EventTypeEnum.aUserRemoved:
+                case EventTypeEnum.eUserRemoved:
                     {
                         UserRemoved event_ = item.Info.GetaUserRemoved();
                         _OnRowDeleted(item, AceOID.ActorsDictionaryOID, AceSID.Categories.CategoryActorsDictionaryOID, AceSID.PropertyTags.UserContainer, event_.UserInfo.AgentId, AceSID.Categories.CategoryUserOID);

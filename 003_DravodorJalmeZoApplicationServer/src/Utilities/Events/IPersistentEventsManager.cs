@@ -1,5 +1,4 @@
 using System.Linq;
-using Dravodor.JalmeZo.ObjectTranslatorDotNetClient;
 
 namespace Dravodor.JalmeZo.ApplicationServer.Utilities.Events
 {

@@ -14,7 +14,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Utilities.Events
 	/// subscribers get OIDs and tags only; extended subscribers also get category OIDs and the raw
 	/// events.
 	/// </summary>
-	public class Manager: MarshalByRefObject, IPersistentEventsManager
+	public class Manager: MarshalByRefObject, IPersistentEventsManager, ApplicationServer.Events.INotificatable, IObjectContainerNotifierEx2
 	{
 		public Manager()
 		{

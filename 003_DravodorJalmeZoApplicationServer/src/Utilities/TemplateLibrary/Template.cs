@@ -4,7 +4,6 @@ using System.Collections.Generic;
 
 namespace Dravodor.JalmeZo.ApplicationServer.Utilities.TemplateLibrary
 {
-	using DS = DocumentStore.ServerModel;
 
 	/// <summary>
 	/// <para>A base class for collections, which are used to store unique items of the same type.</para>

@@ -1,6 +1,5 @@
 namespace Dravodor.JalmeZo.ApplicationServer.VersionControl.Schema
 {
-	using DS = DocumentStore.ServerModel;
 	using Converters;
 
 	/// <summary>

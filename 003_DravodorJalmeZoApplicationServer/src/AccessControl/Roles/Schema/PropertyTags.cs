@@ -57,7 +57,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.AccessControl.Roles.Schema
         static PropertyTags()
         {
             ActingActors.Id = 13840;
-            ActingActors.Type = (uint)(TPropertyType.PT_CLSID | TPropertyType.PT_MV_ANY);
+            ActingActors.Type = (short)(DS.ptOID.ConstVal | DS.ptfMultiValue.ConstVal);
 
             // The low 16 bits give the type: 1F00 here, 0040 for dates, 0102 binary, 000B boolean.
             DistributionDelegatedForTime = PropertyTagHelper.FromUInt32(0xa99f1f00);

@@ -1,5 +1,4 @@
 using Dravodor.JalmeZo.Messaging.MailMessageAdapting;
-using DS = Dravodor.JalmeZo.DataServices;
 
 namespace Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting.Reports
 {

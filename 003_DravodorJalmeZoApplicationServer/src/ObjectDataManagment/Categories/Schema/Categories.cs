@@ -1,5 +1,4 @@
 using FFS = Dravodor.JalmeZo.ApplicationServer.Converters;
-using DS = Dravodor.JalmeZo.ApplicationServer.DataStructs;
 
 namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema
 {

@@ -1,6 +1,5 @@
 using System;
 using FFS = Dravodor.JalmeZo.ApplicationServer.Converters;
-using DS = Dravodor.JalmeZo.ApplicationServer.DataStructs;
 
 namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema
 {

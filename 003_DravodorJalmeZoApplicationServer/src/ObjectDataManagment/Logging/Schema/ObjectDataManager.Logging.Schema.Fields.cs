@@ -1,6 +1,5 @@
 using System;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces;
 
 namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Logging.Schema
 {

@@ -1,12 +1,9 @@
 using System;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.LockUI.Events;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.LockUI.Schema;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.ObjectServerManagment;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Searching;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DigitalSignature;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DigitalSignature.Schema;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DigitalSignature.Events;
 
 using System.Xml.Serialization;
 

@@ -1,6 +1,5 @@
 using System;
 using DS;
-using Dravodor.TemplateLibrary.QueryStringLanguage;
 using System.Xml.Serialization;
 
 

@@ -1,6 +1,7 @@
 using System;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
+using AttributeFormat = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.AttributeFormat;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using System.Xml.Serialization;
 

@@ -1,6 +1,5 @@
 using System;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.ObjectServerManagment;
 using System.Xml.Serialization;
 
 namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Searching.Dom

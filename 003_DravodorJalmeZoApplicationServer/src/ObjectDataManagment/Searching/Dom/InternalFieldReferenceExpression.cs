@@ -1,6 +1,5 @@
 using System;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.ObjectServerManagment;
 
 namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Searching.Dom
 {

@@ -2,11 +2,8 @@ using System;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.LockUI.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.ObjectServerManagment;
 using Dravodor.JalmeZo.ThreadManagement;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DigitalSignature;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DigitalSignature.Events;
-using Dravodor.JalmeZo.ApplicationServer.QueryOptimizing;
 using System.Xml.Serialization;
 
 

@@ -1,7 +1,6 @@
 using System;
 using System.Globalization;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.ObjectServerManagment;
 using System.Xml.Serialization;
 
 namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Searching.Dom

@@ -1,5 +1,4 @@
 using System;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categorization.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Views.Schema;
 
 namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Views.Schema

@@ -1,4 +1,3 @@
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categorization.Schema;
 
 namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Views.Schema
 {

@@ -23,16 +23,16 @@ namespace Dravodor.JalmeZo.ApplicationServer.StoredLogic.DotNet.Schema
 		{
 			// The Ids must stay as they are: they identify properties already stored on server
 			// objects, and changing one would orphan the stored values.
-			PropertyTags.StrongName.Id = -32767; PropertyTags.StrongName.Type = (Int32)DS.IProperty.EType.SmallString; 
-			PropertyTags.AssemblyBody.Id = -32766; PropertyTags.AssemblyBody.Type = (Int32)DS.IProperty.EType.Binary; 
-			PropertyTags.AssemblyInformation.Id = -32765; PropertyTags.AssemblyInformation.Type = (Int32)DS.IProperty.EType.Binary; 
+			PropertyTags.StrongName.Id = -32767; PropertyTags.StrongName.Type = (Int32)DS.ptString8.ConstVal; 
+			PropertyTags.AssemblyBody.Id = -32766; PropertyTags.AssemblyBody.Type = (Int32)DS.ptBinary.ConstVal; 
+			PropertyTags.AssemblyInformation.Id = -32765; PropertyTags.AssemblyInformation.Type = (Int32)DS.ptBinary.ConstVal; 
 			// ExecutionNumber and UsedContainers use positive Ids, unlike the other tags, so their
 			// numbers cannot be shifted along with the negative ones.
-			PropertyTags.ExecutionNumber.Id = 20749; PropertyTags.ExecutionNumber.Type = (Int32)DS.IProperty.EType.Int32;
-			PropertyTags.ExecutableTypes.Id = -32699; PropertyTags.ExecutableTypes.Type = (Int32)DS.IProperty.EType.TextOrStringBinaryArray;
+			PropertyTags.ExecutionNumber.Id = 20749; PropertyTags.ExecutionNumber.Type = (Int32)DS.ptLong.ConstVal;
+			PropertyTags.ExecutableTypes.Id = -32699; PropertyTags.ExecutableTypes.Type = (Int32)DS.ptmvString8.ConstVal;
 
-			PropertyTags.UsedAssemblies.Id = -32768; PropertyTags.UsedAssemblies.Type = (Int32)DS.IProperty.EType.OidArray;
-			PropertyTags.UsedContainers.Id = 20501; PropertyTags.UsedContainers.Type = (Int32)DS.IProperty.EType.OidArray;
+			PropertyTags.UsedAssemblies.Id = -32768; PropertyTags.UsedAssemblies.Type = (Int32)DS.ptmvOID.ConstVal;
+			PropertyTags.UsedContainers.Id = 20501; PropertyTags.UsedContainers.Type = (Int32)DS.ptmvOID.ConstVal;
 		}
 	}
 

@@ -3,7 +3,6 @@ using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Messaging;
-using DS = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Site;
 
 namespace Dravodor.JalmeZo.ApplicationServer.Utilities.Messaging.Contacts
 {

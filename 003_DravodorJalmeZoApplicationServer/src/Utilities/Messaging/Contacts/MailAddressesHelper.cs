@@ -1,9 +1,7 @@
-using Dravodor.JalmeZo.ApplicationServer.Collections;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.Messaging;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.QueryCriteria;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Utilities.Messaging.EntryIDs;
 using System;
@@ -163,11 +161,11 @@ namespace Dravodor.JalmeZo.ApplicationServer.Utilities.Messaging.Contacts
                 {
                     var tmpProps = Session.ObjectDataManager.GetProperties(objectOID, PropertyTags.ObjectCategoryOID, PropertyTags.DisplayName);
                     // A NIL category means the OID is not a stored object, so nothing is appended.
-                    if (tmpProps[0].Value.Discriminator == DV.Variant.NIL_VARIANT)
+                    if (tmpProps[0].Value.Discriminator == DS.ptError.ConstVal)
                         // Если это не объект, то категория не определена
                         return;
                     var categoryOID = tmpProps[0].Value.GetoidVal();
-                    var name = tmpProps[1].Value.Discriminator != DV.Variant.NIL_VARIANT ? tmpProps[1].Value.GetstrVal() : string.Empty;
+                    var name = tmpProps[1].Value.Discriminator != DS.ptError.ConstVal ? tmpProps[1].Value.GetstrVal() : string.Empty;
                     AddressDescription2 ad = null;
                     // Distribution lists get a placeholder address with type MAPIPDL. Users get
                     // their login with type JALMEZO. For any other category ad stays null, and
@@ -178,7 +176,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Utilities.Messaging.Contacts
                     {
                         var tmpUserLogin = Session.ObjectDataManager.GetProperties(objectOID, AccessControl.Schema.PropertyTags.UserLogin);
                         string userLogin = string.Empty;
-                        if (tmpUserLogin[0].Value.Discriminator != DV.Variant.NIL_VARIANT)
+                        if (tmpUserLogin[0].Value.Discriminator != DS.ptError.ConstVal)
                             userLogin = tmpUserLogin[0].Value.GetstrVal();
                         ad = new AddressDescription2(userLogin, "JALMEZO", name, objectOID);
                     }

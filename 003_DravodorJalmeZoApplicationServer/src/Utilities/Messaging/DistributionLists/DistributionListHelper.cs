@@ -5,7 +5,6 @@ namespace Dravodor.JalmeZo.ApplicationServer.Utilities.Messaging.DistributionLis
 	using OIDEqualityComparer = Dravodor.JalmeZo.ApplicationServer.Converters.OID.EqualityComparer;
 	using PropertyTag = Dravodor.JalmeZo.ApplicationServer.Converters.PropertyTag;
 	using Messaging = Dravodor.JalmeZo.ApplicationServer.Messaging;
-	using MAPIEntryID = Dravodor.JalmeZo.ApplicationServer.Messaging.Entryid;
 	using Helpers = Dravodor.JalmeZo.ApplicationServer.Utilities.Messaging.Contacts;
 	using EntryIDs = Dravodor.JalmeZo.ApplicationServer.Utilities.Messaging.EntryIDs;
 
@@ -49,7 +48,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Utilities.Messaging.DistributionLis
 				distributionList, new[] { this.Tags[0], Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.DistributionList.Attributes.MailingAddresses.Tag, this.Tags[1], this.Tags[2] });
 
 			List<DS.OID> oids = null;
-			if(properties[0].Value.Discriminator != DS.EPropDiscriminator.NoData)
+			if(properties[0].Value.Discriminator != DS.ptError.ConstVal)
 			{
 				foreach(var item in properties[0].Value.GetMVbinVal())
 				{
@@ -61,7 +60,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Utilities.Messaging.DistributionLis
 					oids.Add(entryID.ObjectInfo.ObjectOID);
 				}
 			}
-			else if(properties[1].Value.Discriminator != DS.EPropDiscriminator.NoData)
+			else if(properties[1].Value.Discriminator != DS.ptError.ConstVal)
 			{
 				oids = new List<DS.OID>();
 				oids.AddRange(properties[1].Value.GetMVoidVal());
@@ -69,7 +68,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Utilities.Messaging.DistributionLis
 
 
 			List<EntryIDs.EntryIDOneOff> entries = new List<EntryIDs.EntryIDOneOff>();
-			if(properties[2].Value.Discriminator != DS.EPropDiscriminator.NoData)
+			if(properties[2].Value.Discriminator != DS.ptError.ConstVal)
 			{
 				var oneOffs = properties[2].Value.GetMVbinVal();
 				for(int i = 0; i < oneOffs.Length; ++i)

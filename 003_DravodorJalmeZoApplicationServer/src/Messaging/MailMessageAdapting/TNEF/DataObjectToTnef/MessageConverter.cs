@@ -4,7 +4,6 @@ using System.Text;
 using Dravodor.JalmeZo.ApplicationServer.Utilities.TemplateLibrary;
 using System.Collections.Generic;
 using FD = Dravodor.JalmeZo;
-using DS = Dravodor.JalmeZo.DataStore;
 using TemplateLibrary.Assertion;
 using ServerMessaging = Dravodor.JalmeZo.ApplicationServer.Messaging;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;

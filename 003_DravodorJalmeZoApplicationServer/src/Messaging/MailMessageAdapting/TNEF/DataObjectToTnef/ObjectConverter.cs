@@ -3,7 +3,6 @@ using System.Linq;
 
 using Dravodor.JalmeZo.ApplicationServer.Utilities.TemplateLibrary;
 
-using DS = Dravodor.JalmeZo.ApplicationServer.DataObjects;
 using Context = Dravodor.JalmeZo.ApplicationServer.Interfaces;
 using FD = Dravodor.JalmeZo.ApplicationServer;
 using TR = Dravodor.JalmeZo.Messaging.MailMessageAdapting.Tnef;

@@ -1,4 +1,3 @@
-using DS = Dravodor.JalmeZo.ApplicationServer.Utilities.TemplateLibrary;
 
 using Dravodor.JalmeZo.Messaging.MailMessageAdapting.Tnef;
 

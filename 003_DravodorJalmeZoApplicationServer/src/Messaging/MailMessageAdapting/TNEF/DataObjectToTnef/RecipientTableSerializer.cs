@@ -1,4 +1,3 @@
-using DS = Dravodor.JalmeZo.DataStore;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Dravodor.JalmeZo.Messaging.MailMessageAdapting.Tnef;
 

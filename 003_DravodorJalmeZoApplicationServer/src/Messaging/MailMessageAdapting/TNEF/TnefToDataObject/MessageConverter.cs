@@ -7,7 +7,6 @@ using System.Linq;
 
 using Dravodor.JalmeZo.ApplicationServer.Utilities.TemplateLibrary;
 
-using DS = Dravodor.JalmeZo.ApplicationServer.DataObjects;
 
 using TRDB = Dravodor.JalmeZo.Messaging.MailMessageAdapting.Tnef;
 using MMA = Dravodor.JalmeZo.Messaging.MailMessageAdapting;

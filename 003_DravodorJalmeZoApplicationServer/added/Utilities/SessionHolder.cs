@@ -1,0 +1,27 @@
+using System.Globalization;
+
+namespace Dravodor.JalmeZo.ApplicationServer.Utilities
+{
+	/// <summary>
+	/// Holds a server session and hands out the managers its users need.
+	/// </summary>
+	public class SessionHolder
+	{
+		public SessionHolder(ISession session)
+		{
+			Session = session;
+		}
+
+		public ISession Session { get; private set; }
+
+		public Dravodor.JalmeZo.ApplicationServer.Events.IManager EventManager
+		{
+			get { return Session.EventsManager; }
+		}
+
+		public CultureInfo SolutionCultureInfo
+		{
+			get { return Session.LocalizationManager.SolutionCultureInfo; }
+		}
+	}
+}
