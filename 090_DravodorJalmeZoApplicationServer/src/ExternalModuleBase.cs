@@ -13,7 +13,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ExternalModules.Implementation {
     /// <para>Представляет модуль расширения интерфейса JalmeZo.</para>
     /// </summary>
     [SupportedInterface(typeof(EXT.IExternalModule))]
-    public abstract class ExternalModuleBase : Pingable, EXT.IExternalModule {
+    public abstract class ExternalModuleBase : Pingable, EXT.IExternalModule, IDisposable {
         #region Методы
         /// <summary>
         /// <para>Создает новый экземпляр внутренней сессии расширения.</para>

@@ -99,8 +99,8 @@ namespace Dravodor.JalmeZo.ApplicationServer.ExternalModules.Implementation {
             for (Int32 i = 0; i < moduleFiles.Length; ++i) {
                 var externalModule = Dravodor.JalmeZo.ApplicationServer.Utilities.ExternalModules.Helper.ReadAutoconfig(session, moduleFiles[i]);
                 // Set on every module read, before the filter, so every module this method
-                // registers has AutomaticStart.
-                externalModule.StartupType = ExternalModuleInformation.StartupTypeEnum.AutomaticStart;
+                // registers has Automatic.
+                externalModule.StartupType = ExternalModuleInformation.StartupTypeEnum.Automatic;
                 // Only named, requested and not yet registered modules are registered; existing
                 // entries are left unchanged.
                 if (!String.IsNullOrEmpty(externalModule.UniqueName) && desiredExternalModules.ContainsKey(externalModule.UniqueName) && !existingExternalModules.ContainsKey(externalModule.UniqueName)) {

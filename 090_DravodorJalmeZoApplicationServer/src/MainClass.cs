@@ -91,7 +91,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ExternalModules.Implementation {
                     System.Runtime.Remoting.RemotingConfiguration.Configure(configfilename, false);
                 // The module lives until Console.ReadLine returns and is then disposed. If
                 // standard input is closed, ReadLine returns null at once.
-                using (EXT.IExternalModule externalModuleMBR = CreateExternalModule()) {
+                using (CreateExternalModule() as IDisposable) {
                     // Server runs until a line is read from the console (e.g. press Enter at the command line)
                     Console.ReadLine();
                 } // using
