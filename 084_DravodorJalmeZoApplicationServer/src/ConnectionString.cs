@@ -284,12 +284,22 @@ namespace Dravodor.JalmeZo.ApplicationServer.Connection
             }
 
             /// <summary>
-            /// Hashes the raw string, while Equals ignores keys and key order, so strings that
-            /// compare equal can hash differently in a hashed collection.
+            /// Hashes the parsed pairs except the ignored keys, independent of their order, so
+            /// strings that Equals finds equal hash alike.
             /// </summary>
             public int GetHashCode(string obj)
             {
-                return obj.GetHashCode();
+                int hash = 0;
+
+                foreach (DictionaryEntry entry in Parse(obj))
+                {
+                    string key = (string)entry.Key;
+
+                    if (_IgnoredKeys.Contains(key, StringComparer.OrdinalIgnoreCase) == false)
+                        hash ^= StringComparer.OrdinalIgnoreCase.GetHashCode(key) ^ StringComparer.CurrentCulture.GetHashCode((string)entry.Value);
+                }
+
+                return hash;
             }
         }
 

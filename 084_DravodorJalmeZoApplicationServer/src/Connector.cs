@@ -185,10 +185,10 @@ namespace Dravodor.JalmeZo.ApplicationServer.Connection
                     context._Step(ref login);
                     login = AuthenticationAlgorithms.JalmeZo.Hash((string)login + AuthenticationAlgorithms.JalmeZo.Hash(password));
 
-                    if (context._Step(ref login) != DSA.IContext_package.Status.ok)
+                    if (context._Step(ref login) != DSA.IContext_package.Status.asSuccess)
                         throw new AccessDenied("Invalid user login or password.");
 
-                    FD.XInterface workingInterface = context.GetWorkingInterface();
+                    FD.XInterface workingInterface = (FD.XInterface)context.GetWorkingInterface();
                     return (IProcessMonitor)workingInterface;
                 }
                 finally

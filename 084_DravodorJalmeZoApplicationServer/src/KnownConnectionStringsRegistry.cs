@@ -438,7 +438,7 @@ public static class KnownConnectionStringsRegistry
         {
             string key = (string)value.Key;
             string val = (string)value.Value;
-            if (key != ConnectionStringKeys.KnownConnectionString)
+            if (string.Compare(key, ConnectionStringKeys.KnownConnectionString, StringComparison.OrdinalIgnoreCase) != 0)
                 knownParseResult[key] = val;
         }
         return ConnectionString.Compile(knownParseResult);

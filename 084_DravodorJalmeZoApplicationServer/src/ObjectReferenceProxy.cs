@@ -1,4 +1,3 @@
-using Dravodor.JalmeZo.ApplicationServer.Interfaces;
 
 using System;
 using System.Collections;

@@ -1,7 +1,6 @@
 using System;
 using System.Diagnostics;
 using System.Threading;
-using FD = JalmeZoApplicationServerDotNetProxyStubs;
 
 namespace Dravodor.JalmeZo.ApplicationServer.Connection
 {

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Net;
 using Dravodor.ServiceAdvertising;
+using ServiceProperties = Dravodor.JalmeZo.ApplicationServer.ServiceAdvertising.ServiceProperties;
 
 namespace Dravodor.JalmeZo.ApplicationServer.Connection
 {

@@ -4,7 +4,6 @@ using System.Collections.Specialized;
 using System.IO;
 using System.Threading;
 using System.Diagnostics;
-using FD=JalmeZoApplicationServerDotNetProxyStubs;
 
 namespace Dravodor.JalmeZo.ApplicationServer.Connection
 {

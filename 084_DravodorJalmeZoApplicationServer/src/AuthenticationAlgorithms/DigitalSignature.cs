@@ -2,8 +2,6 @@ using System;
 using System.Runtime.Remoting.Channels;
 using System.Runtime.Remoting.Channels.Http;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
-using FD = JalmeZoApplicationServerDotNetProxyStubs;
-using DSA = JalmeZoDigitalSigningServerTypesLib;
 
 namespace Dravodor.JalmeZo.ApplicationServer.Connection.AuthenticationAlgorithms
 {
@@ -63,20 +61,20 @@ namespace Dravodor.JalmeZo.ApplicationServer.Connection.AuthenticationAlgorithms
             try
             {
                 {
-                    // First step sends "login;password" and must answer Provide_More_Input.
+                    // First step sends "login;password" and must answer asContinue.
                     // Example: login u and password p send "u;p".
                     Object parameter = String.Format("{0};{1}", login, password);
                     DSA.IContext_package.Status result = identityContext._Step(ref parameter);
-                    if (result != DSA.IContext_package.Status.Status_Provide_More_Input)
+                    if (result != DSA.IContext_package.Status.asContinue)
                         throw new DSA.Failure();
                 }
 
                 {
                     // A second step with empty input completes the exchange and must answer
-                    // Status_OK.
+                    // asSuccess.
                     Object parameter = String.Empty;
                     DSA.IContext_package.Status result = identityContext._Step(ref parameter);
-                    if (result != DSA.IContext_package.Status.Status_OK)
+                    if (result != DSA.IContext_package.Status.asSuccess)
                         throw new DSA.Failure();
                 }
 

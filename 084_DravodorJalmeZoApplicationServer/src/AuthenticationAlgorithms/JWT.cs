@@ -2,8 +2,6 @@ using System;
 using System.Runtime.Remoting.Channels;
 using System.Runtime.Remoting.Channels.Http;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
-using FD = JalmeZoApplicationServerDotNetProxyStubs;
-using DSA = JalmeZoDigitalSigningServerTypesLib;
 
 namespace Dravodor.JalmeZo.ApplicationServer.Connection.AuthenticationAlgorithms
 {
@@ -66,19 +64,19 @@ namespace Dravodor.JalmeZo.ApplicationServer.Connection.AuthenticationAlgorithms
             try
             {
                 {
-                    // The token alone is the first step and must answer Provide_More_Input.
+                    // The token alone is the first step and must answer asContinue.
                     Object parameter = token;
                     DSA.IContext_package.Status result = identityContext._Step(ref parameter);
-                    if (result != DSA.IContext_package.Status.Status_Provide_More_Input)
+                    if (result != DSA.IContext_package.Status.asContinue)
                         throw new DSA.Failure();
                 }
 
                 {
                     // A second step with empty input completes the exchange and must answer
-                    // Status_OK.
+                    // asSuccess.
                     Object parameter = String.Empty;
                     DSA.IContext_package.Status result = identityContext._Step(ref parameter);
-                    if (result != DSA.IContext_package.Status.Status_OK)
+                    if (result != DSA.IContext_package.Status.asSuccess)
                         throw new DSA.Failure();
                 }
 

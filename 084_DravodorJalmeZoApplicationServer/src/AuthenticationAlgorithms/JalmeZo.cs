@@ -196,15 +196,14 @@ public class JalmeZo : IAlgorithm
 
             switch (state)
             {
-                case DSA.IContext_package.Status.statusPasswordExpired:
+                case global::DSA.IContext_package.Status.asAccountDisabled:
                     throw new AccountDisabled();
-                case DSA.IContext_package.Status.statusNewPassword:
-                case DSA.IContext_package.Status.statusForcedNewPassword:
+                case global::DSA.IContext_package.Status.asChangePassword:
                     throw new
                         PasswordChangeRequestedException(
                             Dravodor.JalmeZo.ApplicationServer.Connection.Resource.PasswordChangeRequested,
                             (IPasswordChanger) authentication.GetWorkingInterface());
-                case DSA.IContext_package.Status.statusSuccess:
+                case global::DSA.IContext_package.Status.asSuccess:
                     return (IUserSession) authentication.GetWorkingInterface();
                 default:
                     throw new Failure();

@@ -2,8 +2,6 @@ using System;
 using System.Runtime.Remoting.Channels;
 using System.Runtime.Remoting.Channels.Http;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
-using FD = JalmeZoApplicationServerDotNetProxyStubs;
-using DSA = JalmeZoDigitalSigningServerTypesLib;
 
 namespace Dravodor.JalmeZo.ApplicationServer.Connection.AuthenticationAlgorithms
 {
@@ -61,15 +59,15 @@ namespace Dravodor.JalmeZo.ApplicationServer.Connection.AuthenticationAlgorithms
                     // as empty strings.
                     Object parameter = String.Format("{0};{1}", login, password);
                     DSA.IContext_package.Status result = identityContext._Step(ref parameter);
-                    if (result != DSA.IContext_package.Status.Status_Provide_More_Input)
+                    if (result != DSA.IContext_package.Status.asContinue)
                         throw new DSA.Failure();
                 }
 
                 {
                     Object parameter = String.Empty;
-                    // A second step with empty input must answer Status_OK.
+                    // A second step with empty input must answer asSuccess.
                     DSA.IContext_package.Status result = identityContext._Step(ref parameter);
-                    if (result != DSA.IContext_package.Status.Status_OK)
+                    if (result != DSA.IContext_package.Status.asSuccess)
                         throw new DSA.Failure();
                 }
 
@@ -108,7 +106,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Connection.AuthenticationAlgorithms
                     // A failed write is swallowed; the login still succeeds.
                     try
                     {
-                        using (var stream = IO.StreamAccessOptimizer.WrapStream(session.UserSettings.UpdateUserSettings(BinaryStreamAccessMode.Write)))
+                        using (var stream = IO.StreamAccessOptimizer.WrapStream(session.UserSettings.UpdateUserSettings(BinaryStreamAccessMode.ReadAndWrite)))
                         {
                             Dravodor.JalmeZo.ApplicationServer.UserSettings.UserSettingsData.SaveToStream(userSettings, stream);
                             // Cuts the stream at the written end so bytes left from longer earlier

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
-using DSA = JalmeZoDigitalSigningServerTypesLib;
-using FD = JalmeZoApplicationServerDotNetProxyStubs;
 
 namespace Dravodor.JalmeZo.ApplicationServer.Connection.AuthenticationAlgorithms
 {

@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.Remoting.Channels;
 using System.Runtime.Remoting.Channels.Http;
-using DSA = JalmeZoDigitalSigningServerTypesLib;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
-using FD = JalmeZoApplicationServerDotNetProxyStubs;
 
 namespace Dravodor.JalmeZo.ApplicationServer.Connection.AuthenticationAlgorithms
 {
@@ -60,20 +58,20 @@ namespace Dravodor.JalmeZo.ApplicationServer.Connection.AuthenticationAlgorithms
             try
             {
                 {
-                    // The login alone is the first step and must answer Provide_More_Input; null
+                    // The login alone is the first step and must answer asContinue; null
                     // is sent when there is no Login attribute.
                     Object parameter = login;
                     DSA.IContext_package.Status result = identityContext._Step(ref parameter);
-                    if (result != DSA.IContext_package.Status.Status_Provide_More_Input)
+                    if (result != DSA.IContext_package.Status.asContinue)
                         throw new DSA.Failure();
                 }
 
                 {
                     // The password, which carries the ticket, is the second step and must answer
-                    // Status_OK.
+                    // asSuccess.
                     Object parameter = password;
                     DSA.IContext_package.Status result = identityContext._Step(ref parameter);
-                    if (result != DSA.IContext_package.Status.Status_OK)
+                    if (result != DSA.IContext_package.Status.asSuccess)
                         throw new DSA.Failure();
                 }
 

@@ -48,18 +48,19 @@ namespace Dravodor.JalmeZo.ApplicationServer.Connection.ChannelProviders
         }
 
         /// <summary>
-        /// Only CORBA and IiopSsl are registered here; any other provider takes part only after a
-        /// call to Add.
+        /// Registers the built-in providers: CORBA (IIOP), IiopSsl, TCP and HTTP.
         /// </summary>
         static Registry()
         {
             //initialize channels
             Add(new CORBA());
             Add(new IiopSsl());
+            Add(new TCP());
+            Add(new HTTP());
         }
 
         /// <summary>
-        /// The capacity of 3 is only an initial size.
+        /// The capacity is only an initial size.
         /// </summary>
         private static List<IProvider> _Providers = new List<IProvider>(3);
     }

@@ -10,7 +10,7 @@ using Dravodor.JalmeZo.ApplicationServer.Connection.UI.ControlInternals;
 using Dravodor.JalmeZo.ApplicationServer.Connection.UI.ControlInternals.History;
 using Dravodor.JalmeZo.ApplicationServer.Connection.UI.ControlInternals.ServerComboBox;
 using Dravodor.JalmeZo.ApplicationServer.Connection.Properties;
-using FD = Dravodor.JalmeZo.ApplicationServer.Interfaces;
+using State = Dravodor.JalmeZo.ApplicationServer.Connection.UI.ControlInternals.State;
 
 namespace Dravodor.JalmeZo.ApplicationServer.Connection.UI
 {

@@ -100,7 +100,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Connection.UI
 			// 
 			// connectButton
 			// 
-			this.connectButton.BackgroundImage = global::Dravodor.JalmeZo.ApplicationServer.Connection.Properties.Resources.Button_gradient;
+			this.connectButton.BackgroundImage = global::Dravodor.JalmeZo.ApplicationServer.Connection.UI.Properties.Resources.Button_gradient;
 			resources.ApplyResources(this.connectButton, "connectButton");
 			this.connectButton.Cursor = System.Windows.Forms.Cursors.Hand;
 			this.connectButton.Name = "connectButton";
@@ -109,7 +109,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Connection.UI
 			// 
 			// dialogCancelButton
 			// 
-			this.dialogCancelButton.BackgroundImage = global::Dravodor.JalmeZo.ApplicationServer.Connection.Properties.Resources.Button_gradient;
+			this.dialogCancelButton.BackgroundImage = global::Dravodor.JalmeZo.ApplicationServer.Connection.UI.Properties.Resources.Button_gradient;
 			resources.ApplyResources(this.dialogCancelButton, "dialogCancelButton");
 			this.dialogCancelButton.Cursor = System.Windows.Forms.Cursors.Hand;
 			this.dialogCancelButton.DialogResult = System.Windows.Forms.DialogResult.Cancel;
@@ -120,16 +120,16 @@ namespace Dravodor.JalmeZo.ApplicationServer.Connection.UI
 			// progressPictureBox
 			// 
 			resources.ApplyResources(this.progressPictureBox, "progressPictureBox");
-			this.progressPictureBox.Image = global::Dravodor.JalmeZo.ApplicationServer.Connection.Properties.Resources.Progress;
+			this.progressPictureBox.Image = global::Dravodor.JalmeZo.ApplicationServer.Connection.UI.Properties.Resources.Progress;
 			this.progressPictureBox.Name = "progressPictureBox";
 			this.progressPictureBox.TabStop = false;
 			// 
 			// settingsButton
 			// 
-			this.settingsButton.BackgroundImage = global::Dravodor.JalmeZo.ApplicationServer.Connection.Properties.Resources.Button_gradient;
+			this.settingsButton.BackgroundImage = global::Dravodor.JalmeZo.ApplicationServer.Connection.UI.Properties.Resources.Button_gradient;
 			resources.ApplyResources(this.settingsButton, "settingsButton");
 			this.settingsButton.Cursor = System.Windows.Forms.Cursors.Hand;
-			this.settingsButton.Image = global::Dravodor.JalmeZo.ApplicationServer.Connection.Properties.Resources.config;
+			this.settingsButton.Image = global::Dravodor.JalmeZo.ApplicationServer.Connection.UI.Properties.Resources.config;
 			this.settingsButton.Name = "settingsButton";
 			this.toolTip.SetToolTip(this.settingsButton, resources.GetString("settingsButton.ToolTip"));
 			this.settingsButton.UseVisualStyleBackColor = true;
@@ -166,7 +166,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Connection.UI
 			// 
 			this.AcceptButton = this.connectButton;
 			resources.ApplyResources(this, "$this");
-			this.BackgroundImage = global::Dravodor.JalmeZo.ApplicationServer.Connection.Properties.Resources.Background;
+			this.BackgroundImage = global::Dravodor.JalmeZo.ApplicationServer.Connection.UI.Properties.Resources.Background;
 			this.CancelButton = this.dialogCancelButton;
 			this.Controls.Add(this._CheckBox_SavePassword);
 			this.Controls.Add(this.descriptionLabel);
@@ -309,7 +309,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Connection.UI
 						// Switches this thread to the server's culture; a failure is ignored so
 						// that it cannot break an otherwise good connection.
 						System.Globalization.CultureInfo solutionCultureInfo =
-							userSession.LocalizationManager.SolutionCultureInfo;
+							((ISession)userSession).LocalizationManager.SolutionCultureInfo;
 						System.Threading.Thread.CurrentThread.CurrentCulture = solutionCultureInfo;
 						System.Threading.Thread.CurrentThread.CurrentUICulture = solutionCultureInfo;
 					}
@@ -323,7 +323,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Connection.UI
 							_StartUpdateUI();
 							// The add-on update blocks in EndUpdate, so the result is only
 							// reported after the update ends.
-							iAsyncResult = ClientPluginsUpdater.BeginUpdate(userSession, UpdateLogControl, null,  null);
+							iAsyncResult = ClientPluginsUpdater.BeginUpdate((ISession)userSession, UpdateLogControl, null,  null);
 						}
 						finally
 						{

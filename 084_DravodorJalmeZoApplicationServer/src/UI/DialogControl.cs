@@ -1,6 +1,5 @@
 using System.Windows.Forms;
 
-using JalmeZoSubject = Dravodor.JalmeZo.ApplicationServer.Connection.DomainSubject;
 using FD;
 using Dravodor.JalmeZo.ApplicationServer.Connection.AuthenticationAlgorithms;
 using System.ComponentModel;

@@ -10,7 +10,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Connection.UI.ControlInternals.Hist
         /// history entries.
         /// </summary>
         private DelimiterItem()
-            : base(Resource.History, Resources.History)
+            : base(Resource.History, Properties.Resources.History)
         {
         }
 

@@ -10,7 +10,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Connection.UI.ControlInternals.Know
         /// known servers.
         /// </summary>
         private DelimiterItem()
-            : base(Resource.KnownServers, Resources.Known)
+            : base(Resource.KnownServers, Properties.Resources.Known)
         {
         }
     

@@ -60,7 +60,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Connection.UI.ControlInternals.Serv
 		/// <param name="parentControl">
 		/// Provide it if JoinLocateServers was called from special thread.
 		/// </param>
-		bool _JoinLocateServers(Control parentControl)
+		bool _JoinLocateServers(System.Windows.Forms.Control parentControl)
 		{
 			// Returns true if it had to wait for an unfinished search, and false if that search
 			// had already completed. Only an unfinished search is ended here.
