@@ -2,7 +2,6 @@ using System;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
-using DS = Dravodor.JalmeZo.ApplicationServer.CoreInterfaces.Include;
 
 namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.RDB.QueryBuilder
 {
@@ -18,19 +17,19 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.RDB.QueryBuilder
 			// single-valued base type.
 			switch(PropertyTag.TypeRemoveFlags(type))
 			{
-				case TPropertyType.PT_BLOB: return "BLOB";
-				case TPropertyType.PT_OID: return "RELATION";
-				case TPropertyType.PT_BOOL: return "BOOL";
+				case DS.ptBinary.ConstVal: return "BLOB";
+				case DS.ptOID.ConstVal: return "RELATION";
+				case DS.ptBoolean.ConstVal: return "BOOL";
 				// Both 8-bit and Unicode strings share the STRING prefix and therefore one table.
-				case TPropertyType.PT_STRING8: return "STRING";
-				case TPropertyType.PT_UNICODE: return "STRING";
-				case TPropertyType.PT_I2: return "SHORT";
-				case TPropertyType.PT_I4: return "INT";
-				case TPropertyType.PT_I8: return "INT64";
-				case TPropertyType.PT_FLOAT: return "FLOAT";
-				case TPropertyType.PT_DOUBLE: return "DOUBLE";
-				case TPropertyType.PT_SYSTIME: return "FILETIME";
-				case TPropertyType.PT_CURRENCY: return "CURRENCY";				
+				case DS.ptString8.ConstVal: return "STRING";
+				case DS.ptUnicodeString.ConstVal: return "STRING";
+				case DS.ptI2.ConstVal: return "SHORT";
+				case DS.ptLong.ConstVal: return "INT";
+				case DS.ptI8.ConstVal: return "INT64";
+				case DS.ptR4.ConstVal: return "FLOAT";
+				case DS.ptDouble.ConstVal: return "DOUBLE";
+				case DS.ptTime.ConstVal: return "FILETIME";
+				case DS.ptCurrency.ConstVal: return "CURRENCY";				
 			}
 			// Null marks an unsupported type; PropertyTagTypeToProcedurePrefix turns it into an
 			// exception.
@@ -83,8 +82,8 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.RDB.QueryBuilder
 		{
 			switch(direction)
 			{
-				case DS.ESortDirection.TABLE_SORT_ASCEND : return "ASC"; 
-				case DS.ESortDirection.TABLE_SORT_DESCEND : return "DESC";
+				case DS.TABLE_SORT_ASCEND.ConstVal : return "ASC"; 
+				case DS.TABLE_SORT_DESCEND.ConstVal : return "DESC";
 				// Any value other than ascending or descending is rejected rather than silently
 				// defaulting to a sort direction.
 				default: throw new System.ApplicationException(string.Format("SortDirectionToOrderClause: {0} TABLE_SORT_ASCEND, TABLE_SORT_DESCEND", Resource.Waiting));

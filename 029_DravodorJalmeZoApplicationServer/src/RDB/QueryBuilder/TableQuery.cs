@@ -1,7 +1,6 @@
 using System;
 using System.Text;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -68,11 +67,11 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.RDB.QueryBuilder
 				// discriminators are left as they are.
 				switch ( sortSet.SortOrders [ i ].SortProperty.Discriminator )
 				{
-					case DS.PropertySortEnum.propertyTag:
+					case DS.PropertySortEnum.eSimpleProperty:
 						sortSet.SortOrders [ i ].SortProperty.SetPropertyTag( StringTagsMapper.UnicodeStringTagToString8 ( sortSet.SortOrders [ i ].SortProperty.GetPropertyTag () ) );
 							break;
 
-					case DS.PropertySortEnum.objectPropertyTag:
+					case DS.PropertySortEnum.eObjectProperty:
 						{
 							// The tag is read, changed and written back because the getter hands
 							// back a value that has to be stored again with the setter.
@@ -561,8 +560,8 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.RDB.QueryBuilder
 				case (int)DS.RestrictionParamsEnum.typeStringNocase:
 				case (int)DS.RestrictionParamsEnum.typeStringMV:
 				case (int)DS.RestrictionParamsEnum.typeStringMVNocase:
-					if ( !PropertyTag.IsTypesEqual ( propertyType, (short)DS.PropertyValueType.typeString ) &&
-					     !PropertyTag.IsTypesEqual ( propertyType, (short)DS.PropertyValueType.typeWideString ) )
+					if ( PropertyTag.TypeRemoveMUFlag ( propertyType ) != (short)DS.PropertyValueType.typeString &&
+					     PropertyTag.TypeRemoveMUFlag ( propertyType ) != (short)DS.PropertyValueType.typeWideString )
 					{
 						return false;
 					}
@@ -570,8 +569,8 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.RDB.QueryBuilder
 
 				case (int)DS.RestrictionParamsEnum.typeTime:
 				case (int)DS.RestrictionParamsEnum.typeTimeMV:
-					if ( !PropertyTag.IsTypesEqual ( propertyType, (short)DS.PropertyValueType.typeTimeMV ) &&
-					     !PropertyTag.IsTypesEqual ( propertyType, (short)DS.PropertyValueType.typeTime ) )
+					if ( PropertyTag.TypeRemoveMUFlag ( propertyType ) != (short)DS.PropertyValueType.typeTimeMV &&
+					     PropertyTag.TypeRemoveMUFlag ( propertyType ) != (short)DS.PropertyValueType.typeTime )
 					{
 						return false;
 					}
@@ -609,7 +608,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.RDB.QueryBuilder
 				{
 					switch ( sortOrderSet.SortOrders [ i ].SortProperty.Discriminator )
 					{
-						case DS.PropertySortEnum.propertyTag:
+						case DS.PropertySortEnum.eSimpleProperty:
 							{
 								var userPropertyTag = new Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.UserPropertyTag ( sortOrderSet.SortOrders [ i ].SortProperty.GetPropertyTag () );
 
@@ -626,7 +625,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.RDB.QueryBuilder
 							}
 							break;
 
-						case DS.PropertySortEnum.objectPropertyTag:
+						case DS.PropertySortEnum.eObjectProperty:
 							{
 								_ValidateSortTagType ( sortOrderSet.SortOrders [ i ].SortProperty.GetObjectPropertyTag () .SimplePropertyTag.Type );
 
@@ -792,7 +791,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.RDB.QueryBuilder
 				{
 					switch ( sortOrderSet.SortOrders [ i ].SortProperty.Discriminator )
 					{
-						case DS.PropertySortEnum.propertyTag:
+						case DS.PropertySortEnum.eSimpleProperty:
 						{
 								var userPropertyTag = new Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.UserPropertyTag ( sortOrderSet.SortOrders [ i ].SortProperty.GetPropertyTag () );
 
@@ -804,7 +803,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.RDB.QueryBuilder
 							};
 							break;
 
-						case DS.PropertySortEnum.objectPropertyTag:
+						case DS.PropertySortEnum.eObjectProperty:
 						{
 								_ValidateSortTagType ( sortOrderSet.SortOrders [ i ].SortProperty.GetObjectPropertyTag().SimplePropertyTag.Type );
 								// In this path the relation tag itself is also checked for
@@ -851,7 +850,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.RDB.QueryBuilder
 				_FromClause.AppendFormat ( " LEFT JOIN {0} TVALUES{1} ON TVALUES{1}.OBJECTS_ID = TSUBOBJECTS.ID", propertyType, _UsedTableIndex );
 				// RELATION_DATA joins have no OBJECTS_USER_ID condition. Every other value table
 				// is joined by tag and by user.
-				if ( String.Compare ( propertyType, "RELATION_DATA" , true ) == 0 )
+				if ( string.Compare ( propertyType, "RELATION_DATA" , true ) == 0 )
 					_FromClause.AppendFormat ( " AND TVALUES{0}.TAGID = {1}", _UsedTableIndex, PropertyTag.ToInt32 ( propertyTag.Tag ) );
 				else
 					_FromClause.AppendFormat ( " AND TVALUES{0}.TAGID = {1} AND TVALUES{0}.OBJECTS_USER_ID = {2} ", _UsedTableIndex, PropertyTag.ToInt32 ( propertyTag.Tag ), OIDToReplacedID ( OID.ToString ( propertyTag.UserOID ) ) );
@@ -1372,7 +1371,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.RDB.QueryBuilder
 			builder.AppendFormat ( queryStr, PropertyTagTypeToTableName ( bitMaskRestriction.PropertyTag.Type ),
 											PropertyTag.ToInt32 ( bitMaskRestriction.PropertyTag ),
 											OIDToReplacedID ( OID.ToString ( propertyUserOID ) ),
-											bitMaskRestriction.Mask, ( bitMaskRestriction.BitMaskType == (int) DS.BitMaskType.BMR_EQZ ) ? "=" : "<>"
+											bitMaskRestriction.Mask, ( bitMaskRestriction.BitMaskType == DS.bmtEQZ.ConstVal ) ? "=" : "<>"
 											, containerName );
 		}
 

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using DS = Dravodor.JalmeZo.ApplicationServer.CoreInterfaces.Include;
 
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
@@ -44,7 +43,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.RDB.Restricts
 
 			switch(sourceRestriction.RestrictionType)
 			{
-			case (int)DS.ETableRestType.TABLE_RESTRICT:
+			case DS.resProperty.ConstVal:
 				{
 					if(sourceRestriction.Restriction != null &&
 						sourceRestriction.Restriction.Length > 0)										
@@ -68,7 +67,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.RDB.Restricts
 					}
 				}
 				break;
-			case (int)DS.ETableRestType.TABLE_RESTRICT_AND:
+			case DS.resAND.ConstVal:
 				{
 					// Collects every item that is not a category condition, keeping their original
 					// order, so the rest of the AND can be rebuilt.
@@ -124,7 +123,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.RDB.Restricts
 
 					return true;
 				}
-			case (int)DS.ETableRestType.TABLE_RESTRICT_OR:
+			case DS.resOR.ConstVal:
 				{
 					// Every OR branch must be an equality on ObjectCategoryOID; any other branch
 					// makes the whole OR unusable for narrowing, so extraction stops with false.
@@ -137,19 +136,19 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.RDB.Restricts
 
 							//only EQ condition by ObjectCategory is allowed
 							if(DS.TPropertyTagExtensions.IsEquals(pr.PropertyTag, PropertyTags.ObjectCategoryOID) &&
-								pr.relop == (int)DS.ERelop.RELOP_EQ)
+								pr.relop == DS.relopEQ.ConstVal)
 							{
-								DS.property_value_t uval = pr.PropertyValue.Value;
+								DS.PropertyValue uval = pr.PropertyValue.Value;
 
 								// Here the value's own discriminator decides single or
 								// multi-valued, unlike the helper below, which checks the property
 								// tag type.
 								short disc = uval.Discriminator;
-								if(disc == DS.TPropTypes.PT_MV_OID)
+								if(disc == DS.ptmvOID.ConstVal)
 								{
 									lstCategories.AddRange(uval.GetMVoidVal());
 								}
-								else if(disc == DS.TPropTypes.PT_OID)
+								else if(disc == DS.ptOID.ConstVal)
 								{
 									DS.OID oid = uval.GetoidVal();
 									lstCategories.Add(oid);
@@ -202,17 +201,17 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.RDB.Restricts
 			// Only an equality test on ObjectCategoryOID qualifies; other operators such as
 			// not-equal cannot be turned into a category list.
 			if (DS.TPropertyTagExtensions.IsEquals(propRestr.PropertyTag, PropertyTags.ObjectCategoryOID) &&
-								propRestr.relop == (int)DS.ERelop.RELOP_EQ)
+								propRestr.relop == DS.relopEQ.ConstVal)
 			{
 				DS.ObjectProperty op = propRestr.PropertyValue;
 				// A single OID is wrapped in a one-element array so callers always receive an
 				// array.
-				if (op.PropertyTag.Type == DS.TPropTypes.PT_OID)
+				if (op.PropertyTag.Type == DS.ptOID.ConstVal)
 				{
 					DS.OID oid = op.Value.GetoidVal();
 					categoryOIDs = new DS.OID[]{oid};
 				}
-				else if (op.PropertyTag.Type == DS.TPropTypes.PT_MV_OID)
+				else if (op.PropertyTag.Type == DS.ptmvOID.ConstVal)
 				{
 					categoryOIDs = op.Value.GetMVoidVal();
 				}
