@@ -74,25 +74,25 @@ namespace Dravodor.JalmeZo.PluginsUpdater
                     {
                         switch (_ClientPluginsUpdaterHelper.UpdateState)
                         {
-                            case UpdateState.NoUpdate:
+                            case UpdateState.UpdateNotNeed:
                                 {
                                     result.Result = true;
                                     break;
                                 }
-                            case UpdateState.Update:
+                            case UpdateState.NeedUpdate:
                                 {
                                     result.Result = UpdatePerform(result.ProgressCallback);
                                     break;
                                 }
-                            case UpdateState.ClientUpdateRequired:
+                            case UpdateState.ClientVersionNotSupported:
                                 {
                                     throw new NotSupportedException(Resource.ClientVersionNotSupported);
                                 }
-                            case UpdateState.NotReady:
+                            case UpdateState.UpdateNotReady:
                                 {
                                     throw new ApplicationException(Resource.UpdateIsNotReady);
                                 }
-                            case UpdateState.NotPresent:
+                            case UpdateState.UpdateNotPresent:
                                 {
                                     throw new ApplicationException(Resource.UpdateIsNotPresent);
                                 }

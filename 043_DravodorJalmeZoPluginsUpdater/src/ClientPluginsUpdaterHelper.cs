@@ -83,14 +83,14 @@ namespace Dravodor.JalmeZo.PluginsUpdater
                     _ClientInformation.UpdateMD5Hash = _LoadArchiveHash();
                 }
 
-                UpdateState updateState = UpdateState.NotPresent;
+                UpdateState updateState = UpdateState.UpdateNotPresent;
                 try
                 {
                     updateState = _Session.ApplicationUpdater.CheckUpdates(_ClientInformation);
                 }
                 catch (ApplicationException)
                 {
-                    updateState = UpdateState.NotReady;
+                    updateState = UpdateState.UpdateNotReady;
                 }
 
                 return updateState;

@@ -88,7 +88,7 @@ namespace Dravodor.JalmeZo.Archiver
         void _StartIonicHost(string arguments)
         {
             const string processName = "Ionic.Zip.Host.exe";
-            var processInfo = new ProcessStartInfo(processName, arguments)
+            var processInfo = new ProcessStartInfo(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, processName), arguments)
             {
                 CreateNoWindow = true,
                 WindowStyle = ProcessWindowStyle.Hidden,
