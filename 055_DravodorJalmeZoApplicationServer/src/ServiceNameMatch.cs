@@ -11,6 +11,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.Configurator
 		Strict = 1,
 		Prefix = 2,
 		Suffix = 4,
+		FullComparisionMask = Strict | Prefix | Suffix,
 		IgnoreCase = 0x100
 	}
 }

@@ -3,11 +3,9 @@ using System.Data.Common;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using Dravodor.JalmeZo.ApplicationServer.DataTypes;
+using DS;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
-using DS = Dravodor.JalmeZo.ApplicationServer.DataTypes;
 using MySql.Data.MySqlClient;
-using Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.Common;
 using Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.FullDataIndex;
 
 namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
@@ -300,7 +298,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
             {
                 // If an object with the target identifier already exists, renaming is not
                 // possible, so the object is deleted immediately.
-                if (responses[i] == ObjectResult.DuplicateNameExist)
+                if (responses[i] == ObjectResult.AlreadyExist)
                 {
                     oids.Add(objectOIDs[i]);
                 }
@@ -389,7 +387,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
                 // checking failed
                 if (ids[newObjectOIDs[i]] > 0)
                 {
-                    results[i] = ObjectResult.DuplicateNameExist;
+                    results[i] = ObjectResult.AlreadyExist;
                     continue;
                 }
 
@@ -398,11 +396,11 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
                 // object does not exist
                 if (id < 0)
                 {
-                    results[i] = ObjectResult.ObjectDoesNotExist;
+                    results[i] = ObjectResult.NotExist;
                     continue;
                 }
 
-                results[i] = ObjectResult.Ok;
+                results[i] = ObjectResult.NoError;
                 // The new identifier goes in through a parameter. The row id is an integer from
                 // the resolved map, so formatting it into the text keeps the statement valid.
                 s.AppendFormat(@"UPDATE OBJECTS SET OID = @newOID{0} WHERE ID = {1};",

@@ -5,13 +5,10 @@ using System.Text;
 using System.Data;
 using System.Data.Common;
 using MySql.Data.MySqlClient;
-using Dravodor.Net.Dotnet.DataStructures;
-using DS = Dravodor.Net.Dotnet.DataStructures;
+using DS;
 using FDP = Dravodor.JalmeZo.ApplicationServer.DatabaseProvider;
 using FOM = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
-using FUT = Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.Converters;
 using PropertyTag = Dravodor.JalmeZo.ApplicationServer.Converters.PropertyTag;
-using AdvancedDataAccessComponent;
 
 namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
 {
@@ -72,13 +69,13 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
                         // resolved only once. If the same OID is both a user and a referenced
                         // object, the seed written last wins.
                         userOIDs[userPropertiesArray[i][j].UserTag.UserOID] = 0;
-                        if (userPropertiesArray[i][j].UserTag.Tag.Type == PropertyType.Object)
+                        if (userPropertiesArray[i][j].UserTag.Tag.Type == DS.ptOID.ConstVal)
                         {
                             // The referenced object's OID is collected here so that all IDs
                             // resolve in one _ResolveOIDIDs call instead of one lookup per value.
                             userOIDs[userPropertiesArray[i][j].Value.GetoidVal()] = -2;
                         }
-                        if (userPropertiesArray[i][j].UserTag.Tag.Type == PropertyType.MVobject)
+                        if (userPropertiesArray[i][j].UserTag.Tag.Type == DS.ptmvOID.ConstVal)
                         {
                             DS.OID[] mvVals = userPropertiesArray[i][j].Value.GetMVoidVal();
                             // A null multi-value list adds nothing to resolve here. The write
@@ -109,12 +106,11 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
                 StringBuilder createObjectSQL = new StringBuilder();
                 foreach (KeyValuePair<DS.OID, Int32> pair in objectOIDsToID)
                 {
-                    // Already-existing objects get FoundWithChanges. Newly created ones get
-                    // FoundWithoutChanges further down; the names are used as the calling code
-                    // expects them.
+                    // Already-existing objects get NoError. Newly created ones get Created
+                    // further down.
                     if (pair.Value > 0)
                     {
-                        result[indexByOID[pair.Key]].ObjectResult = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.ObjectResult.FoundWithChanges;
+                        result[indexByOID[pair.Key]].ObjectResult = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.ObjectResult.NoError;
                     }
                     else
                     {
@@ -161,7 +157,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
                         objectOIDsToID[pair.Key] = pair.Value;
                         if (pair.Value > 0)
                         {
-                            result[indexByOID[pair.Key]].ObjectResult = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.ObjectResult.FoundWithoutChanges;
+                            result[indexByOID[pair.Key]].ObjectResult = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.ObjectResult.Created;
                         }
                     }
 
@@ -175,7 +171,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
                     // stays at the seeded value when the property phase reads it.
                     if (pair.Value <= 0)
                     {
-                        result[indexByOID[pair.Key]].ObjectResult = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.ObjectResult.NotFound;
+                        result[indexByOID[pair.Key]].ObjectResult = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.ObjectResult.NotExist;
                     }
                 }
             }
@@ -216,7 +212,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
                         }
                         // Object-valued tables have no OBJECTS_USER_ID column, so their rows are
                         // matched only by object and tag, and only three columns are read back.
-                        if ((type == PropertyType.Object) || (type == PropertyType.MVobject))
+                        if ((type == DS.ptOID.ConstVal) || (type == DS.ptmvOID.ConstVal))
                         {
                             sqlSelect.AppendFormat("SELECT ID, OBJECTS_ID, TAGID FROM {0} WHERE OBJECTS_ID = {1} AND TAGID = {2};", procSuffix, objectID, tagID);
                         }
@@ -268,7 +264,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
                                     // removed before the comparison so that both Object and
                                     // MVobject rows, whose SELECT has only three columns, skip
                                     // reading a fourth column that is not there.
-                                    if (PropertyTag.TypeRemoveFlags((Int16)(tagID & 0xffff)) != PropertyType.Object)
+                                    if (PropertyTag.TypeRemoveFlags((Int16)(tagID & 0xffff)) != DS.ptOID.ConstVal)
                                     {
                                         userOID = reader.GetInt32(3);
                                     }
@@ -333,7 +329,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
                         {
                             // NoChanges is the default. It stays as the result for skipped tags,
                             // because the continue below leaves the slot untouched.
-                            result[i].PropertyResults[j] = FOM.PropertyResult.NoChanges;
+                            result[i].PropertyResults[j] = FOM.PropertyResult.NoError;
 
                             Int32 tagID = PropertyTag.ToInt32(userPropertiesArray[i][j].UserTag.Tag);
 
@@ -382,7 +378,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
                                 Int16 mappedType = PropertyTag.TypeRemoveMUFlag(type);
                                 switch (mappedType)
                                 {
-                                    case PropertyType.Binary:
+                                    case DS.ptBinary.ConstVal:
                                         {
                                             Byte[] bValue = userPropertiesArray[i][j].Value.GetbinVal();
                                             // A null or empty byte array is stored as an empty
@@ -402,18 +398,18 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
                                             }
                                             break;
                                         }
-                                    case PropertyType.Boolean:
+                                    case DS.ptBoolean.ConstVal:
                                         {
                                             // Booleans are written as 1 or 0.
                                             sql.AppendFormat("INSERT {0} (OBJECTS_ID, TAGID, OBJECTS_USER_ID, VALUE) VALUES({1}, {2}, {3}, {4});", procSuffix, objectID, tagID, userOID, userPropertiesArray[i][j].Value.GetbVal() ? 1 : 0);
                                             break;
                                         }
-                                    case PropertyType.Short:
+                                    case DS.ptCurrency.ConstVal:
                                         {
                                             sql.AppendFormat("INSERT {0} (OBJECTS_ID, TAGID, OBJECTS_USER_ID, VALUE) VALUES({1}, {2}, {3}, {4});", procSuffix, objectID, tagID, userOID, userPropertiesArray[i][j].Value.GetcurVal());
                                             break;
                                         }
-                                    case PropertyType.Double:
+                                    case DS.ptDouble.ConstVal:
                                         {
                                             // Floating-point values are formatted through
                                             // _ToSqlString rather than by the composite formatting
@@ -421,27 +417,27 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
                                             sql.AppendFormat("INSERT {0} (OBJECTS_ID, TAGID, OBJECTS_USER_ID, VALUE) VALUES({1}, {2}, {3}, {4});", procSuffix, objectID, tagID, userOID, _ToSqlString(userPropertiesArray[i][j].Value.GetdblVal()));
                                             break;
                                         }
-                                    case PropertyType.Long:
+                                    case DS.ptTime.ConstVal:
                                         {
                                             sql.AppendFormat("INSERT {0} (OBJECTS_ID, TAGID, OBJECTS_USER_ID, VALUE) VALUES({1}, {2}, {3}, {4});", procSuffix, objectID, tagID, userOID, userPropertiesArray[i][j].Value.GettVal());
                                             break;
                                         }
-                                    case PropertyType.Float:
+                                    case DS.ptR4.ConstVal:
                                         {
                                             sql.AppendFormat("INSERT {0} (OBJECTS_ID, TAGID, OBJECTS_USER_ID, VALUE) VALUES({1}, {2}, {3}, {4});", procSuffix, objectID, tagID, userOID, _ToSqlString(userPropertiesArray[i][j].Value.GetfVal()));
                                             break;
                                         }
-                                    case PropertyType.LongInteger:
+                                    case DS.ptI8.ConstVal:
                                         {
                                             sql.AppendFormat("INSERT {0} (OBJECTS_ID, TAGID, OBJECTS_USER_ID, VALUE) VALUES({1}, {2}, {3}, {4});", procSuffix, objectID, tagID, userOID, userPropertiesArray[i][j].Value.GetliVal());
                                             break;
                                         }
-                                    case PropertyType.Integer:
+                                    case DS.ptLong.ConstVal:
                                         {
                                             sql.AppendFormat("INSERT {0} (OBJECTS_ID, TAGID, OBJECTS_USER_ID, VALUE) VALUES({1}, {2}, {3}, {4});", procSuffix, objectID, tagID, userOID, userPropertiesArray[i][j].Value.GetlVal());
                                             break;
                                         }
-                                    case PropertyType.Object:
+                                    case DS.ptOID.ConstVal:
                                         {
                                             // Object values store the database ID of the
                                             // referenced object. That object must resolve to a
@@ -456,12 +452,12 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
                                             sql.AppendFormat("INSERT {0} (OBJECTS_ID, TAGID, VALUE) VALUES({1}, {2}, {3});", procSuffix, objectID, tagID, oidID);
                                             break;
                                         }
-                                    case PropertyType.Short2:
+                                    case DS.ptI2.ConstVal:
                                         {
                                             sql.AppendFormat("INSERT {0} (OBJECTS_ID, TAGID, OBJECTS_USER_ID, VALUE) VALUES({1}, {2}, {3}, {4});", procSuffix, objectID, tagID, userOID, userPropertiesArray[i][j].Value.GetiVal());
                                             break;
                                         }
-                                    case PropertyType.Text:
+                                    case DS.ptString8.ConstVal:
                                         {
                                             // Strings always go in as parameters.
                                             // _AddStringParameter turns null into an empty string
@@ -469,12 +465,12 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
                                             sql.AppendFormat("INSERT {0} (OBJECTS_ID, TAGID, OBJECTS_USER_ID, VALUE) VALUES({1}, {2}, {3}, {4});", procSuffix, objectID, tagID, userOID, _AddStringParameter(command, ref countParams, userPropertiesArray[i][j].Value.GetstrVal()));
                                             break;
                                         }
-                                    case PropertyType.Unicode:
+                                    case DS.ptUnicodeString.ConstVal:
                                         {
                                             sql.AppendFormat("INSERT {0} (OBJECTS_ID, TAGID, OBJECTS_USER_ID, VALUE) VALUES({1}, {2}, {3}, {4});", procSuffix, objectID, tagID, userOID, _AddStringParameter(command, ref countParams, userPropertiesArray[i][j].Value.GetwstrVal()));
                                             break;
                                         }
-                                    case PropertyType.MVbinary:
+                                    case DS.ptmvBinary.ConstVal:
                                         {
                                             Byte[][] binaryValues = userPropertiesArray[i][j].Value.GetMVbinVal();
                                             // Each element becomes its own row, so N values give N
@@ -496,7 +492,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
                                             }
                                             break;
                                         }
-                                    case PropertyType.MVshort:
+                                    case DS.ptmvCurrency.ConstVal:
                                         {
                                             Int64[] mvValues = userPropertiesArray[i][j].Value.GetMVcurVal();
                                             foreach (Int64 mvValue in mvValues)
@@ -506,7 +502,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
                                             }
                                             break;
                                         }
-                                    case PropertyType.MVdouble:
+                                    case DS.ptmvDouble.ConstVal:
                                         {
                                             Double[] mvValues = userPropertiesArray[i][j].Value.GetMVdblVal();
                                             foreach (Double mvValue in mvValues)
@@ -516,7 +512,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
                                             }
                                             break;
                                         }
-                                    case PropertyType.MVlong:
+                                    case DS.ptmvTime.ConstVal:
                                         {
                                             Int64[] mvValues = userPropertiesArray[i][j].Value.GetMVtVal();
                                             foreach (Int64 mvValue in mvValues)
@@ -526,7 +522,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
                                             }
                                             break;
                                         }
-                                    case PropertyType.MVfloat:
+                                    case DS.ptmvR4.ConstVal:
                                         {
                                             Single[] mvValues = userPropertiesArray[i][j].Value.GetMVfVal();
                                             foreach (Single mvValue in mvValues)
@@ -536,7 +532,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
                                             }
                                             break;
                                         }
-                                    case PropertyType.MVlongInteger:
+                                    case DS.ptmvI8.ConstVal:
                                         {
                                             Int64[] mvValues = userPropertiesArray[i][j].Value.GetMVliVal();
                                             foreach (Int64 mvValue in mvValues)
@@ -546,7 +542,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
                                             }
                                             break;
                                         }
-                                    case PropertyType.MVinteger:
+                                    case DS.ptmvLong.ConstVal:
                                         {
                                             Int32[] mvValues = userPropertiesArray[i][j].Value.GetMVlVal();
                                             foreach (Int32 mvValue in mvValues)
@@ -556,7 +552,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
                                             }
                                             break;
                                         }
-                                    case PropertyType.MVobject:
+                                    case DS.ptmvOID.ConstVal:
                                         {
                                             // Each referenced OID is checked separately. The first
                                             // one that does not resolve aborts the whole call.
@@ -572,7 +568,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
                                             }
                                             break;
                                         }
-                                    case PropertyType.MVshort2:
+                                    case DS.ptmvI2.ConstVal:
                                         {
                                             Int16[] mvValues = userPropertiesArray[i][j].Value.GetMViVal();
                                             foreach (Int16 mvValue in mvValues)
@@ -582,7 +578,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
                                             }
                                             break;
                                         }
-                                    case PropertyType.MVtext:
+                                    case DS.ptmvString8.ConstVal:
                                         {
                                             String[] mvValues = userPropertiesArray[i][j].Value.GetMVstrVal();
                                             foreach (String mvValue in mvValues)
@@ -592,7 +588,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
                                             }
                                             break;
                                         }
-                                    case PropertyType.MVunicode:
+                                    case DS.ptmvUnicodeString.ConstVal:
                                         {
                                             String[] mvValues = userPropertiesArray[i][j].Value.GetMVwstrVal();
                                             foreach (String mvValue in mvValues)
@@ -618,7 +614,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
                                 Int16 mappedType = PropertyTag.TypeRemoveMUFlag(type);
                                 switch (mappedType)
                                 {
-                                    case PropertyType.Binary:
+                                    case DS.ptBinary.ConstVal:
                                         {
                                             // i1 counts the rows visited, so only the first found
                                             // row is updated and every later duplicate is deleted.
@@ -653,7 +649,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
                                             }
                                             break;
                                         }
-                                    case PropertyType.Boolean:
+                                    case DS.ptBoolean.ConstVal:
                                         {
                                             Int32 i1 = 0;
                                             foreach (Int32 foundID in foundIDs)
@@ -671,7 +667,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
                                             }
                                             break;
                                         }
-                                    case PropertyType.Short:
+                                    case DS.ptCurrency.ConstVal:
                                         {
                                             Int32 i1 = 0;
                                             foreach (Int32 foundID in foundIDs)
@@ -689,7 +685,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
                                             }
                                             break;
                                         }
-                                    case PropertyType.Double:
+                                    case DS.ptDouble.ConstVal:
                                         {
                                             Int32 i1 = 0;
                                             foreach (Int32 foundID in foundIDs)
@@ -707,7 +703,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
                                             }
                                             break;
                                         }
-                                    case PropertyType.Long:
+                                    case DS.ptTime.ConstVal:
                                         {
                                             Int32 i1 = 0;
                                             foreach (Int32 foundID in foundIDs)
@@ -725,7 +721,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
                                             }
                                             break;
                                         }
-                                    case PropertyType.Float:
+                                    case DS.ptR4.ConstVal:
                                         {
                                             Int32 i1 = 0;
                                             foreach (Int32 foundID in foundIDs)
@@ -743,7 +739,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
                                             }
                                             break;
                                         }
-                                    case PropertyType.LongInteger:
+                                    case DS.ptI8.ConstVal:
                                         {
                                             Int32 i1 = 0;
                                             foreach (Int32 foundID in foundIDs)
@@ -761,7 +757,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
                                             }
                                             break;
                                         }
-                                    case PropertyType.Integer:
+                                    case DS.ptLong.ConstVal:
                                         {
                                             Int32 i1 = 0;
                                             foreach (Int32 foundID in foundIDs)
@@ -779,7 +775,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
                                             }
                                             break;
                                         }
-                                    case PropertyType.Object:
+                                    case DS.ptOID.ConstVal:
                                         {
                                             Int32 i1 = 0;
                                             foreach (Int32 foundID in foundIDs)
@@ -804,7 +800,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
                                             }
                                             break;
                                         }
-                                    case PropertyType.Short2:
+                                    case DS.ptI2.ConstVal:
                                         {
                                             Int32 i1 = 0;
                                             foreach (Int32 foundID in foundIDs)
@@ -822,7 +818,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
                                             }
                                             break;
                                         }
-                                    case PropertyType.Text:
+                                    case DS.ptString8.ConstVal:
                                         {
                                             Int32 i1 = 0;
                                             foreach (Int32 foundID in foundIDs)
@@ -840,7 +836,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
                                             }
                                             break;
                                         }
-                                    case PropertyType.Unicode:
+                                    case DS.ptUnicodeString.ConstVal:
                                         {
                                             Int32 i1 = 0;
                                             foreach (Int32 foundID in foundIDs)
@@ -858,7 +854,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
                                             }
                                             break;
                                         }
-                                    case PropertyType.MVbinary:
+                                    case DS.ptmvBinary.ConstVal:
                                         {
                                             Byte[][] newValues = userPropertiesArray[i][j].Value.GetMVbinVal();
                                             // Positional merge of new values against stored rows.
@@ -914,7 +910,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
                                             }
                                             break;
                                         }
-                                    case PropertyType.MVshort:
+                                    case DS.ptmvCurrency.ConstVal:
                                         {
                                             Int64[] newValues = userPropertiesArray[i][j].Value.GetMVcurVal();
                                             for (Int32 t = 0; t < newValues.Length; t++)
@@ -940,7 +936,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
                                             }
                                             break;
                                         }
-                                    case PropertyType.MVdouble:
+                                    case DS.ptmvDouble.ConstVal:
                                         {
                                             Double[] newValues = userPropertiesArray[i][j].Value.GetMVdblVal();
                                             for (Int32 t = 0; t < newValues.Length; t++)
@@ -966,7 +962,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
                                             }
                                             break;
                                         }
-                                    case PropertyType.MVlong:
+                                    case DS.ptmvTime.ConstVal:
                                         {
                                             Int64[] newValues = userPropertiesArray[i][j].Value.GetMVtVal();
                                             for (Int32 t = 0; t < newValues.Length; t++)
@@ -992,7 +988,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
                                             }
                                             break;
                                         }
-                                    case PropertyType.MVfloat:
+                                    case DS.ptmvR4.ConstVal:
                                         {
                                             Single[] newValues = userPropertiesArray[i][j].Value.GetMVfVal();
                                             for (Int32 t = 0; t < newValues.Length; t++)
@@ -1018,7 +1014,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
                                             }
                                             break;
                                         }
-                                    case PropertyType.MVlongInteger:
+                                    case DS.ptmvI8.ConstVal:
                                         {
                                             Int64[] newValues = userPropertiesArray[i][j].Value.GetMVliVal();
                                             for (Int32 t = 0; t < newValues.Length; t++)
@@ -1044,7 +1040,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
                                             }
                                             break;
                                         }
-                                    case PropertyType.MVinteger:
+                                    case DS.ptmvLong.ConstVal:
                                         {
                                             Int32[] newValues = userPropertiesArray[i][j].Value.GetMVlVal();
                                             for (Int32 t = 0; t < newValues.Length; t++)
@@ -1070,7 +1066,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
                                             }
                                             break;
                                         }
-                                    case PropertyType.MVobject:
+                                    case DS.ptmvOID.ConstVal:
                                         {
                                             // MVobject is not merged by position. Every stored row
                                             // is deleted and each reference is inserted again, so
@@ -1096,7 +1092,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
                                             }
                                             break;
                                         }
-                                    case PropertyType.MVshort2:
+                                    case DS.ptmvI2.ConstVal:
                                         {
                                             Int16[] newValues = userPropertiesArray[i][j].Value.GetMViVal();
                                             for (Int32 t = 0; t < newValues.Length; t++)
@@ -1122,7 +1118,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
                                             }
                                             break;
                                         }
-                                    case PropertyType.MVtext:
+                                    case DS.ptmvString8.ConstVal:
                                         {
                                             String[] newValues = userPropertiesArray[i][j].Value.GetMVstrVal();
                                             for (Int32 t = 0; t < newValues.Length; t++)
@@ -1148,7 +1144,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
                                             }
                                             break;
                                         }
-                                    case PropertyType.MVunicode:
+                                    case DS.ptmvUnicodeString.ConstVal:
                                         {
                                             String[] newValues = userPropertiesArray[i][j].Value.GetMVwstrVal();
                                             for (Int32 t = 0; t < newValues.Length; t++)

@@ -3,21 +3,13 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Text;
-using z990.ABACUS.Components;
 using Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.RDB;
 using Pr = Dravodor.JalmeZo.ApplicationServer.Converters.PropertyTag;
 using Ob = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
-using Dt = Dravodor.JalmeZo.ApplicationServer.Converters.DateTime;
-using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces;
-using KVA = Dravodor.JalmeZo.Common.KeyValuePair<Dravodor.JalmeZo.ApplicationServer.Interfaces.TPropertyTag, string>;
-using ABACUS = z990.ABACUS.JalmeZoApplicationServerDotNetProxy;
 using Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.ConnectionPerfStub.SQLLogger;
 using System.Globalization;
 using Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.RDB.QueryBuilder;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
-using Prop = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Property;
-using Bd = Dravodor.JalmeZo.Common.BinaryData;
-using InterfacesObjects = Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.RDB.QueryBuilder.Objects;
 using Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.RDB.Restricts;
 
 namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
@@ -42,8 +34,8 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
         /// </summary>
         private static bool _NeedToSkipTag(DS.TPropertyTag propertyTag)
         {
-            if ((propertyTag.Type == PropertyTagType.String8 || propertyTag.Type == PropertyTagType.Unicode) && 
-                (propertyTag.Id == PropertyTagId.OID || propertyTag.Id == PropertyTagId.Size))
+            if ((propertyTag.Type == DS.ptString8.ConstVal || propertyTag.Type == DS.ptUnicodeString.ConstVal) && 
+                (propertyTag.Id == ObjectDataManagment.Schema.PropertyTags.ObjectOID.Id || propertyTag.Id == ObjectDataManagment.Schema.PropertyTags.ObjectSize.Id))
                 return true;
             
             return false;

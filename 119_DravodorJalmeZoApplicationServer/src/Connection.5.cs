@@ -5,6 +5,7 @@ using System.Text;
 
 
 using Dravodor.JalmeZo.ApplicationServer.Converters;
+using String = System.String;
 
 using MySql.Data.MySqlClient;
 
@@ -20,7 +21,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
         /// Deletes per-user (multi-user) properties for each object; userPropertyTags[i] belongs to
         /// objectOIDs[i] and the result array is indexed the same way.
         /// </summary>
-        public ApplicationServer.ObjectDataManagment.ObjectModificationResult[] DeleteObjectUserProperties(JalmeZoData.OID[] objectOIDs, ApplicationServer.ObjectDataManagment.UserPropertyTag[][] userPropertyTags)
+        public ApplicationServer.ObjectDataManagment.ObjectModificationResult[] DeleteObjectUserProperties(DS.OID[] objectOIDs, ApplicationServer.ObjectDataManagment.UserPropertyTag[][] userPropertyTags)
         {
             if (userPropertyTags == null || objectOIDs == null) { throw new ArgumentNullException(); }
             if (userPropertyTags.Length != objectOIDs.Length) { throw new ArgumentException("userPropertyTags.Length != objectOIDs.Length"); }
@@ -28,7 +29,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
             // Duplicate OIDs collapse to one key here, so each distinct object is resolved once;
             // the seed value 0 is replaced by _ResolveOIDIDs, and a negative value afterwards
             // marks an unknown object.
-            Dictionary<JalmeZoData.OID, Int32> objectOIDIDs = new Dictionary<JalmeZoData.OID, Int32>(global::Dravodor.JalmeZo.ApplicationServer.Converters.OID.EqualityComparer.Instance);
+            Dictionary<DS.OID, Int32> objectOIDIDs = new Dictionary<DS.OID, Int32>(global::Dravodor.JalmeZo.ApplicationServer.Converters.OID.EqualityComparer.Instance);
             for (Int32 lcv = 0; lcv < objectOIDs.Length; lcv += 1) { objectOIDIDs[objectOIDs[lcv]] = 0; }
 
             _ResolveOIDIDs(objectOIDIDs);
@@ -37,14 +38,14 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
             ApplicationServer.ObjectDataManagment.ObjectModificationResult[] results = new ApplicationServer.ObjectDataManagment.ObjectModificationResult[objectOIDs.Length];
             for (Int32 lcv = 0; lcv < objectOIDs.Length; lcv += 1)
             {
-                // Unknown objects get Object_unknown and no PropertyResults array, and none of
+                // Unknown objects get NotExist and no PropertyResults array, and none of
                 // their tags are checked or deleted.
                 if (objectOIDIDs[objectOIDs[lcv]] < 0)
                 {// object has to be invalid!
-                    results[lcv].ObjectResult = JalmeZoDataConverter.ObjectResult.Object_unknown;
+                    results[lcv].ObjectResult = ApplicationServer.ObjectDataManagment.ObjectResult.NotExist;
                     continue;
                 }
-                results[lcv].ObjectResult = JalmeZoDataConverter.ObjectResult.NoError;
+                results[lcv].ObjectResult = ApplicationServer.ObjectDataManagment.ObjectResult.NoError;
                 results[lcv].PropertyResults = new ApplicationServer.ObjectDataManagment.PropertyResult[userPropertyTags[lcv].Length];
 
                 for (Int32 lcv2 = 0; lcv2 < userPropertyTags[lcv].Length; lcv2 += 1)
@@ -74,7 +75,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
                     checkCommand.AppendFormat("DELETE FROM {0} WHERE OBJECTS_ID = {1} AND TAGID = {2};", prefix, objectOIDIDs[objectOIDs[lcv]], PropertyTag.ToInt32(userPropertyTags[lcv][lcv2].Tag)); checkCommand.AppendLine();
                     // OK is set when the statement is queued, not after it runs; if
                     // ExecuteNonQuery throws, no results are returned.
-                    if (results[lcv].PropertyResults != null) { results[lcv].PropertyResults[lcv2] = JalmeZoDataConverter.PropertyResult.OK; }
+                    if (results[lcv].PropertyResults != null) { results[lcv].PropertyResults[lcv2] = ApplicationServer.ObjectDataManagment.PropertyResult.Deleted; }
                 }
             }
 
@@ -98,12 +99,12 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
         /// Deletes general and per-user properties; each UserPropertyTag carries its own UserOID,
         /// which is resolved together with the object OIDs in one lookup.
         /// </summary>
-        public ApplicationServer.ObjectDataManagment.ObjectModificationResult[] DeleteObjectProperties(JalmeZoData.OID[] objectOIDs, ApplicationServer.ObjectDataManagment.UserPropertyTag[][] userPropertyTags)
+        public ApplicationServer.ObjectDataManagment.ObjectModificationResult[] DeleteObjectProperties(DS.OID[] objectOIDs, ApplicationServer.ObjectDataManagment.UserPropertyTag[][] userPropertyTags)
         {
             if (userPropertyTags == null || objectOIDs == null) { throw new ArgumentNullException(); }
             if (userPropertyTags.Length != objectOIDs.Length) { throw new ArgumentException("userPropertyTags.Length != objectOIDs.Length"); }
 
-            Dictionary<JalmeZoData.OID, Int32> objectOIDIDs = new Dictionary<JalmeZoData.OID, Int32>(global::Dravodor.JalmeZo.ApplicationServer.Converters.OID.EqualityComparer.Instance);
+            Dictionary<DS.OID, Int32> objectOIDIDs = new Dictionary<DS.OID, Int32>(global::Dravodor.JalmeZo.ApplicationServer.Converters.OID.EqualityComparer.Instance);
             for (Int32 lcv = 0; lcv < objectOIDs.Length; lcv += 1)
             {
                 ApplicationServer.ObjectDataManagment.UserPropertyTag[] tags = userPropertyTags[lcv];
@@ -136,7 +137,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
                 Int32 objectID = objectOIDIDs[objectOIDs[lcv]];
                 if (objectID < 0)
                 {
-                    results[lcv].ObjectResult = JalmeZoDataConverter.ObjectResult.Object_unknown;
+                    results[lcv].ObjectResult = ApplicationServer.ObjectDataManagment.ObjectResult.NotExist;
                     continue;
                 }
 
@@ -174,13 +175,13 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
                         String prefix = TryMapPropertyTagTypeToProcedurePrefix(tag.Tag.Type);
                         // objectguid rows are deleted without a user filter, so every user's row
                         // for the tag goes, whatever userID was computed.
-                        Boolean noUser = PropertyTag.TypeRemoveFlags(tag.Tag.Type) == JalmeZoDataConverter.JalmeZoPropertyType.objectguid;
+                        Boolean noUser = PropertyTag.TypeRemoveFlags(tag.Tag.Type) == DS.ptOID.ConstVal;
 
                         checkCommand.AppendFormat(noUser ? "DELETE FROM {0} WHERE OBJECTS_ID = {1} AND TAGID = {2};" : "DELETE FROM {0} WHERE OBJECTS_ID = {1} AND TAGID = {2} AND OBJECTS_USER_ID = {3};", prefix, objectID, tagID, userID); checkCommand.AppendLine();
 
                         // As in the per-user delete, OK is recorded when the statement is queued,
                         // before it is executed.
-                        results[lcv].PropertyResults[tagLcv] = JalmeZoDataConverter.PropertyResult.OK;
+                        results[lcv].PropertyResults[tagLcv] = ApplicationServer.ObjectDataManagment.PropertyResult.Deleted;
                     }
                 }
             }
@@ -202,14 +203,14 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
         /// Splits the object list into chunks of MAX_CHUNK so each generated IN (...) list stays
         /// bounded; results keep the order of objectOIDs.
         /// </summary>
-        public JalmeZoData.ObjectProperty[][] GetObjectProperties(JalmeZoData.OID[] objectOIDs, params ApplicationServer.ObjectDataManagment.UserPropertyTag[] userPropertyTags)
+        public DS.ObjectProperty[][] GetObjectProperties(DS.OID[] objectOIDs, params ApplicationServer.ObjectDataManagment.UserPropertyTag[] userPropertyTags)
         {
             const Int32 MAX_CHUNK = 500;
 
             // With no tags, every entry stays null; this is the same shape as "object unknown".
             if (userPropertyTags.Length == 0)
             {// nothing to do...
-                return new JalmeZoData.ObjectProperty[objectOIDs.Length][];
+                return new DS.ObjectProperty[objectOIDs.Length][];
             }
 
             Int32 cnt = objectOIDs.Length;
@@ -222,14 +223,14 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
             // only for the last, shorter chunk, because _InternalGetObjectProperties sizes its
             // result from t.Length.
             Int32 count2use = MAX_CHUNK;
-            JalmeZoData.OID[] t = new JalmeZoData.OID[count2use];
-            JalmeZoData.ObjectProperty[][] final = new JalmeZoData.ObjectProperty[cnt][];
+            DS.OID[] t = new DS.OID[count2use];
+            DS.ObjectProperty[][] final = new DS.ObjectProperty[cnt][];
             for (Int32 offset = 0; offset < cnt;)
             {
                 count2use = Math.Min(cnt - offset, count2use);
                 if (t.Length != count2use)
                 {
-                    t = new JalmeZoData.OID[count2use];
+                    t = new DS.OID[count2use];
                 }
 
                 Array.Copy(objectOIDs, offset, t, 0, count2use);
@@ -247,11 +248,11 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
         /// flags) so that one SELECT per storage table is issued, and the rows are mapped back to
         /// result indexes.
         /// </summary>
-        private JalmeZoData.ObjectProperty[][] _InternalGetObjectProperties(JalmeZoData.OID[] objectOIDs, params ApplicationServer.ObjectDataManagment.UserPropertyTag[] userPropertyTags)
+        private DS.ObjectProperty[][] _InternalGetObjectProperties(DS.OID[] objectOIDs, params ApplicationServer.ObjectDataManagment.UserPropertyTag[] userPropertyTags)
         {
             Dictionary<Int32, List<Int32>> oid2Indexes = new Dictionary<Int32, List<Int32>>();
             Dictionary<Int32, List<Int32>> tagid2Indexes = new Dictionary<Int32, List<Int32>>();
-            Dictionary<JalmeZoData.OID, Int32> foundOIDs = new Dictionary<JalmeZoData.OID, Int32>(global::Dravodor.JalmeZo.ApplicationServer.Converters.OID.EqualityComparer.Instance);
+            Dictionary<DS.OID, Int32> foundOIDs = new Dictionary<DS.OID, Int32>(global::Dravodor.JalmeZo.ApplicationServer.Converters.OID.EqualityComparer.Instance);
 
             // Each type key collects a comma-separated list of distinct tag IDs. A tag repeated in
             // userPropertyTags is queried once, and its value is written to every position that
@@ -288,7 +289,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
 
             _ResolveOIDIDs(foundOIDs);
 
-            JalmeZoData.ObjectProperty[][] result = new JalmeZoData.ObjectProperty[objectOIDs.Length][];
+            DS.ObjectProperty[][] result = new DS.ObjectProperty[objectOIDs.Length][];
             // first find the valid object ids which we could be actually finding...
             StringBuilder sbOIDSearch = new StringBuilder();
             for (Int32 lcv = 0; lcv < objectOIDs.Length; lcv += 1)
@@ -302,12 +303,12 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
 
                 // Every requested slot starts as err/NoMatchFound, so tags with no row in the
                 // database report NoMatchFound instead of an empty value.
-                result[lcv] = new JalmeZoData.ObjectProperty[userPropertyTags.Length];
+                result[lcv] = new DS.ObjectProperty[userPropertyTags.Length];
                 for (Int32 lcv2 = 0; lcv2 < result[lcv].Length; lcv2 += 1)
                 {
                     result[lcv][lcv2].PropertyTag = userPropertyTags[lcv2].Tag;
-                    result[lcv][lcv2].PropertyTag.Type = JalmeZoDataConverter.JalmeZoPropertyType.err;
-                    result[lcv][lcv2].Value.SetlErr(JalmeZoDataConverter.JalmeZoError.NoMatchFound);
+                    result[lcv][lcv2].PropertyTag.Type = DS.ptError.ConstVal;
+                    result[lcv][lcv2].Value.SetlErr(ErrorCode.ecNotFound);
                 }
 
                 List<Int32> objIndexes;
@@ -345,11 +346,11 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
                 String column = @"TDATA.VALUE";
                 // Relation rows store an internal object ID; the subquery returns the OID string
                 // that _FillObjectProperties parses.
-                if (kvp.Key == JalmeZoDataConverter.JalmeZoPropertyType.objectguid || kvp.Key == JalmeZoDataConverter.JalmeZoPropertyType.objectguidarray)
+                if (kvp.Key == DS.ptOID.ConstVal || kvp.Key == DS.ptmvOID.ConstVal)
                 {
                     column = "(SELECT OID FROM OBJECTS WHERE ID = TDATA.VALUE) VALUE";
                 }
-                if (kvp.Key == JalmeZoDataConverter.JalmeZoPropertyType.binary)
+                if (kvp.Key == DS.ptBinary.ConstVal)
                 {// newer versions of MySQL Connector/NET for whatever reasons also load the data on read() calls into memory.  This however takes waaayy longer.  Therefore we limit the length of blobs read. (added for Azure, but to all systems)
                     // Blobs over 4 MiB (4,194,304 bytes) come back as NULL, which
                     // _FillObjectProperties turns into err/BinaryTooLarge; exactly 4 MiB is still
@@ -364,7 +365,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
                 {
                     String extraMU = String.Empty;
                     // Multi-user types only return the current user's rows (_UserOIDID).
-                    if ((kvp.Key & JalmeZoDataConverter.JalmeZoPropertyType.multiUserFlag) != 0)
+                    if ((kvp.Key & DS.ptfMultiUser.ConstVal) != 0)
                     {
                         extraMU = String.Format(" AND OBJECTS_USER_ID = {0}", _UserOIDID);
                     }
@@ -438,9 +439,9 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
         /// Writes one tag's values into every requested slot: objectIndexes are result rows,
         /// tagsIndexes are tag positions within those rows. Scalar types use only values[0].
         /// </summary>
-        private void _FillObjectProperties(List<Int32> objectIndexes, List<Int32> tagsIndexes, Int32 tagID, IFillObjectPropertiesSite site, List<Object> values, ref JalmeZoData.ObjectProperty[][] result)
+        private void _FillObjectProperties(List<Int32> objectIndexes, List<Int32> tagsIndexes, Int32 tagID, IFillObjectPropertiesSite site, List<Object> values, ref DS.ObjectProperty[][] result)
         {
-            JalmeZoData.TPropertyTag pTag = PropertyTag.FromInt32(tagID);
+            DS.TPropertyTag pTag = PropertyTag.FromInt32(tagID);
             for (Int32 lcv = 0; lcv < objectIndexes.Count; lcv += 1)
             {
                 Int32 index = objectIndexes[lcv];
@@ -448,7 +449,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
                 {
                     // Only reached when the row was not preallocated; site supplies the tag count
                     // for that row.
-                    result[index] = new JalmeZoData.ObjectProperty[site.GetTagsCount(index)];
+                    result[index] = new DS.ObjectProperty[site.GetTagsCount(index)];
                 }
 
                 foreach (Int32 lcv2 in tagsIndexes)
@@ -462,40 +463,40 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
 
                     switch (prop_type)
                     {
-                    case JalmeZoDataConverter.JalmeZoPropertyType.binary:
+                    case DS.ptBinary.ConstVal:
                         // NULL here comes from the 4 MiB cap in the SELECT.
                         if (values[0] is DBNull)
                         {
-                            result[index][lcv2].PropertyTag.Type = JalmeZoDataConverter.JalmeZoPropertyType.err;
-                            result[index][lcv2].Value.SetlErr(JalmeZoDataConverter.JalmeZoError.BinaryTooLarge);
+                            result[index][lcv2].PropertyTag.Type = DS.ptError.ConstVal;
+                            result[index][lcv2].Value.SetlErr(ErrorCode.ecTooBig);
                         }
                         else
                         {
                             result[index][lcv2].Value.SetbinVal((Byte[])values[0]);
                         }
                         break;
-                    case JalmeZoDataConverter.JalmeZoPropertyType.boolean:
+                    case DS.ptBoolean.ConstVal:
                         result[index][lcv2].Value.SetbVal((Boolean)values[0]);
                         break;
-                    case JalmeZoDataConverter.JalmeZoPropertyType.currency:
+                    case DS.ptCurrency.ConstVal:
                         result[index][lcv2].Value.SetcurVal((Int64)values[0]);
                         break;
-                    case JalmeZoDataConverter.JalmeZoPropertyType.doubleAndTime:
+                    case DS.ptDouble.ConstVal:
                         result[index][lcv2].Value.SetdblVal((Double)values[0]);
                         break;
-                    case JalmeZoDataConverter.JalmeZoPropertyType.filetime:
+                    case DS.ptTime.ConstVal:
                         result[index][lcv2].Value.SettVal((Int64)values[0]);
                         break;
-                    case JalmeZoDataConverter.JalmeZoPropertyType.floatingpoint:
+                    case DS.ptR4.ConstVal:
                         result[index][lcv2].Value.SetfVal((Single)values[0]);
                         break;
-                    case JalmeZoDataConverter.JalmeZoPropertyType.int64:
+                    case DS.ptI8.ConstVal:
                         result[index][lcv2].Value.SetliVal((Int64)values[0]);
                         break;
-                    case JalmeZoDataConverter.JalmeZoPropertyType.integer32:
+                    case DS.ptLong.ConstVal:
                         result[index][lcv2].Value.SetlVal((Int32)values[0]);
                         break;
-                    case JalmeZoDataConverter.JalmeZoPropertyType.objectguid:
+                    case DS.ptOID.ConstVal:
                         // A non-string value (such as NULL when the referenced object has no OID
                         // row) marks the slot as err without setting an error code.
                         if (values[0] is String)
@@ -504,33 +505,33 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
                         }
                         else
                         {
-                            result[index][lcv2].PropertyTag.Type = JalmeZoDataConverter.JalmeZoPropertyType.err;
+                            result[index][lcv2].PropertyTag.Type = DS.ptError.ConstVal;
                         }
                         break;
-                    case JalmeZoDataConverter.JalmeZoPropertyType.shortinteger:
+                    case DS.ptI2.ConstVal:
                         result[index][lcv2].Value.SetiVal((Int16)values[0]);
                         break;
-                    case JalmeZoDataConverter.JalmeZoPropertyType.String8:
+                    case DS.ptString8.ConstVal:
                         if (values[0] is String)
                         {
                             result[index][lcv2].Value.SetstrVal((String)values[0]);
                         }
                         else
                         {
-                            result[index][lcv2].PropertyTag.Type = JalmeZoDataConverter.JalmeZoPropertyType.err;
+                            result[index][lcv2].PropertyTag.Type = DS.ptError.ConstVal;
                         }
                         break;
-                    case JalmeZoDataConverter.JalmeZoPropertyType.unicode:
+                    case DS.ptUnicodeString.ConstVal:
                         if (values[0] is String)
                         {
                             result[index][lcv2].Value.SetwstrVal((String)values[0]);
                         }
                         else
                         {
-                            result[index][lcv2].PropertyTag.Type = JalmeZoDataConverter.JalmeZoPropertyType.err;
+                            result[index][lcv2].PropertyTag.Type = DS.ptError.ConstVal;
                         }
                         break;
-                    case JalmeZoDataConverter.JalmeZoPropertyType.binaryarray:
+                    case DS.ptmvBinary.ConstVal:
                         Byte[][] bins = new Byte[values.Count][];
                         for (Int32 lcv3 = 0; lcv3 < values.Count; lcv3 += 1)
                         {
@@ -547,7 +548,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
                         }
                         result[index][lcv2].Value.SetMVbinVal(bins);
                         break;
-                    case JalmeZoDataConverter.JalmeZoPropertyType.currencyarray:
+                    case DS.ptmvCurrency.ConstVal:
                         Int64[] currArr = new Int64[values.Count];
                         for (Int32 lcv3 = 0; lcv3 < values.Count; lcv3 += 1)
                         {
@@ -555,7 +556,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
                         }
                         result[index][lcv2].Value.SetMVcurVal(currArr);
                         break;
-                    case JalmeZoDataConverter.JalmeZoPropertyType.doubleAndTimeArray:
+                    case DS.ptmvDouble.ConstVal:
                         Double[] dblArr = new Double[values.Count];
                         for (Int32 lcv3 = 0; lcv3 < values.Count; lcv3 += 1)
                         {
@@ -563,7 +564,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
                         }
                         result[index][lcv2].Value.SetMVdblVal(dblArr);
                         break;
-                    case JalmeZoDataConverter.JalmeZoPropertyType.filetimeArray:
+                    case DS.ptmvTime.ConstVal:
                         Int64[] filtimeArr = new Int64[values.Count];
                         for (Int32 lcv3 = 0; lcv3 < values.Count; lcv3 += 1)
                         {
@@ -571,7 +572,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
                         }
                         result[index][lcv2].Value.SetMVtVal(filtimeArr);
                         break;
-                    case JalmeZoDataConverter.JalmeZoPropertyType.floatingpointArray:
+                    case DS.ptmvR4.ConstVal:
                         Single[] fArr = new Single[values.Count];
                         for (Int32 lcv3 = 0; lcv3 < values.Count; lcv3 += 1)
                         {
@@ -579,7 +580,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
                         }
                         result[index][lcv2].Value.SetMVfVal(fArr);
                         break;
-                    case JalmeZoDataConverter.JalmeZoPropertyType.int64Array:
+                    case DS.ptmvI8.ConstVal:
                         Int64[] li = new Int64[values.Count];
                         for (Int32 lcv3 = 0; lcv3 < values.Count; lcv3 += 1)
                         {
@@ -587,7 +588,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
                         }
                         result[index][lcv2].Value.SetMVliVal(li);
                         break;
-                    case JalmeZoDataConverter.JalmeZoPropertyType.integer32Array:
+                    case DS.ptmvLong.ConstVal:
                         Int32[] l = new Int32[values.Count];
                         for (Int32 lcv3 = 0; lcv3 < values.Count; lcv3 += 1)
                         {
@@ -595,11 +596,11 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
                         }
                         result[index][lcv2].Value.SetMVlVal(l);
                         break;
-                    case JalmeZoDataConverter.JalmeZoPropertyType.objectguidarray:
+                    case DS.ptmvOID.ConstVal:
                         {
                             // Elements that are not strings are dropped, so the array can be
                             // shorter than the number of rows.
-                            List<JalmeZoData.OID> oids = new List<JalmeZoData.OID>();
+                            List<DS.OID> oids = new List<DS.OID>();
                             for (Int32 lcv3 = 0; lcv3 < values.Count; lcv3 += 1)
                             {
                                 if (values[lcv3] is String)
@@ -610,7 +611,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
                             result[index][lcv2].Value.SetMVoidVal(oids.ToArray());
                         }
                         break;
-                    case JalmeZoDataConverter.JalmeZoPropertyType.shortintegerArray:
+                    case DS.ptmvI2.ConstVal:
                         Int16[] si = new Int16[values.Count];
                         for (Int32 lcv3 = 0; lcv3 < values.Count; lcv3 += 1)
                         {
@@ -618,7 +619,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
                         }
                         result[index][lcv2].Value.SetMViVal(si);
                         break;
-                    case JalmeZoDataConverter.JalmeZoPropertyType.String8Array:
+                    case DS.ptmvString8.ConstVal:
                         {
                             List<String> strings = new List<string>();
                             for (Int32 lcv3 = 0; lcv3 < values.Count; lcv3 += 1)
@@ -631,7 +632,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
                             result[index][lcv2].Value.SetMVstrVal(strings.ToArray());
                         }
                         break;
-                    case JalmeZoDataConverter.JalmeZoPropertyType.unicodeArray:
+                    case DS.ptmvUnicodeString.ConstVal:
                         {
                             List<String> wstrings = new List<string>();
                             for (Int32 lcv3 = 0; lcv3 < values.Count; lcv3 += 1)
@@ -658,12 +659,12 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
         /// ID, and tag positions are tracked per object, because the same tag ID can sit at a
         /// different index for each object.
         /// </summary>
-        public JalmeZoData.ObjectProperty[][] GetObjectProperties(JalmeZoData.OID[] objectOIDs, ApplicationServer.ObjectDataManagment.UserPropertyTag[][] userPropertyTags)
+        public DS.ObjectProperty[][] GetObjectProperties(DS.OID[] objectOIDs, ApplicationServer.ObjectDataManagment.UserPropertyTag[][] userPropertyTags)
         {
             Dictionary<Int32, List<Int32>> oid2Indexes = new Dictionary<Int32, List<int>>();
             Dictionary<Int32, Dictionary<Int32, List<int>>> tagid2Indexes = new Dictionary<Int32, Dictionary<int, List<int>>>();
 
-            Dictionary<JalmeZoData.OID, Int32> foundOIDs = new Dictionary<JalmeZoData.OID, Int32>(global::Dravodor.JalmeZo.ApplicationServer.Converters.OID.EqualityComparer.Instance);
+            Dictionary<DS.OID, Int32> foundOIDs = new Dictionary<DS.OID, Int32>(global::Dravodor.JalmeZo.ApplicationServer.Converters.OID.EqualityComparer.Instance);
             for (Int32 lcv = 0; lcv < objectOIDs.Length; lcv += 1)
             {
                 foundOIDs[objectOIDs[lcv]] = -1;
@@ -672,7 +673,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
             _ResolveOIDIDs(foundOIDs);
 
             StringBuilder sbCmd = new StringBuilder();
-            JalmeZoData.ObjectProperty[][] result = new JalmeZoData.ObjectProperty[objectOIDs.Length][];
+            DS.ObjectProperty[][] result = new DS.ObjectProperty[objectOIDs.Length][];
             for (Int32 lcv = 0; lcv < objectOIDs.Length; lcv += 1)
             {
                 Int32 tmp = foundOIDs[objectOIDs[lcv]];
@@ -685,11 +686,11 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
                 // stays null.
                 if (userPropertyTags[lcv] == null || userPropertyTags[lcv].Length == 0)
                 {
-                    result[lcv] = new JalmeZoData.ObjectProperty[0];
+                    result[lcv] = new DS.ObjectProperty[0];
                     continue;
                 }
 
-                result[lcv] = new JalmeZoData.ObjectProperty[userPropertyTags[lcv].Length];
+                result[lcv] = new DS.ObjectProperty[userPropertyTags[lcv].Length];
 
                 List<Int32> objs;
                 // When the same object ID repeats, only its first occurrence builds queries and
@@ -736,18 +737,18 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
                     foreach (KeyValuePair<Int16, StringBuilder> kvp in ids4Types)
                     {
                         String column = @"TDATA.VALUE";
-                        if (kvp.Key == JalmeZoDataConverter.JalmeZoPropertyType.objectguid || kvp.Key == JalmeZoDataConverter.JalmeZoPropertyType.objectguidarray)
+                        if (kvp.Key == DS.ptOID.ConstVal || kvp.Key == DS.ptmvOID.ConstVal)
                         {
                             column = "(SELECT OID FROM OBJECTS WHERE ID = TDATA.VALUE) VALUE";
                         }
-                        else if (kvp.Key == JalmeZoDataConverter.JalmeZoPropertyType.binary)
+                        else if (kvp.Key == DS.ptBinary.ConstVal)
                         {// newer versions of MySQL Connector/NET for whatever reasons also load the data on read() calls into memory.  This however takes waaayy longer.  Therefore we limit the length of blobs read. (added for Azure, but to all systems)
                             column = @"(CASE WHEN OCTET_LENGTH(TDATA.VALUE) > 1024 * 1024 * 4 THEN NULL ELSE TDATA.VALUE END) VALUE";
                         }
 
                         String prefix = TryMapPropertyTagTypeToProcedurePrefix(kvp.Key);
                         String extraMU = String.Empty;
-                        if ((kvp.Key & JalmeZoDataConverter.JalmeZoPropertyType.multiUserFlag) != 0)
+                        if ((kvp.Key & DS.ptfMultiUser.ConstVal) != 0)
                         {
                             extraMU = String.Format(" AND OBJECTS_USER_ID = {0}", _UserOIDID);
                         }
@@ -836,18 +837,18 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
         {
             switch (ApplicationServer.Converters.PropertyTag.TypeRemoveFlags(type))
             {
-            case JalmeZoDataConverter.JalmeZoPropertyType.binary: { return "BLOB_DATA"; }
-            case JalmeZoDataConverter.JalmeZoPropertyType.objectguid: { return "RELATION_DATA"; }
-            case JalmeZoDataConverter.JalmeZoPropertyType.boolean: { return "BOOL_DATA"; }
-            case JalmeZoDataConverter.JalmeZoPropertyType.String8: { return "STRING_DATA"; }
-            case JalmeZoDataConverter.JalmeZoPropertyType.unicode: { return "STRING_DATA"; }
-            case JalmeZoDataConverter.JalmeZoPropertyType.shortinteger: { return "SHORT_DATA"; }
-            case JalmeZoDataConverter.JalmeZoPropertyType.integer32: { return "INT_DATA"; }
-            case JalmeZoDataConverter.JalmeZoPropertyType.int64: { return "INT64_DATA"; }
-            case JalmeZoDataConverter.JalmeZoPropertyType.floatingpoint: { return "FLOAT_DATA"; }
-            case JalmeZoDataConverter.JalmeZoPropertyType.doubleAndTime: { return "DOUBLE_DATA"; }
-            case JalmeZoDataConverter.JalmeZoPropertyType.filetime: { return "FILETIME_DATA"; }
-            case JalmeZoDataConverter.JalmeZoPropertyType.currency: { return "CURRENCY_DATA"; }
+            case DS.ptBinary.ConstVal: { return "BLOB_DATA"; }
+            case DS.ptOID.ConstVal: { return "RELATION_DATA"; }
+            case DS.ptBoolean.ConstVal: { return "BOOL_DATA"; }
+            case DS.ptString8.ConstVal: { return "STRING_DATA"; }
+            case DS.ptUnicodeString.ConstVal: { return "STRING_DATA"; }
+            case DS.ptI2.ConstVal: { return "SHORT_DATA"; }
+            case DS.ptLong.ConstVal: { return "INT_DATA"; }
+            case DS.ptI8.ConstVal: { return "INT64_DATA"; }
+            case DS.ptR4.ConstVal: { return "FLOAT_DATA"; }
+            case DS.ptDouble.ConstVal: { return "DOUBLE_DATA"; }
+            case DS.ptTime.ConstVal: { return "FILETIME_DATA"; }
+            case DS.ptCurrency.ConstVal: { return "CURRENCY_DATA"; }
             default:
                 { // unknown does not have an associated type!  Can also be a error!
                     return null;
@@ -866,9 +867,9 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
         /// per-reference result arrays to match referenceOIDs' shape; parents are seeded with 0 and
         /// references with -2.
         /// </summary>
-        private Dictionary<JalmeZoData.OID, Int32> ResolveReferenceOIDs(JalmeZoData.OID[] parentOIDs, JalmeZoData.OID[][][] referenceOIDs, ApplicationServer.ObjectDataManagment.ObjectModificationResult2[] resultToAllcoate)
+        private Dictionary<DS.OID, Int32> ResolveReferenceOIDs(DS.OID[] parentOIDs, DS.OID[][][] referenceOIDs, ApplicationServer.ObjectDataManagment.ObjectModificationResult2[] resultToAllcoate)
         {
-            Dictionary<JalmeZoData.OID, Int32> toFindOIDs = new Dictionary<JalmeZoData.OID, int>(global::Dravodor.JalmeZo.ApplicationServer.Converters.OID.EqualityComparer.Instance);
+            Dictionary<DS.OID, Int32> toFindOIDs = new Dictionary<DS.OID, int>(global::Dravodor.JalmeZo.ApplicationServer.Converters.OID.EqualityComparer.Instance);
 
             for (Int32 lcv = 0; lcv < parentOIDs.Length; lcv += 1)
             {

@@ -13,6 +13,7 @@ using Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.Transactions;
 using Dravodor.TemplateLibrary;
 using MySql.Data.MySqlClient;
 using OID = DS.OID;
+using String = System.String;
 
 namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
 {
@@ -114,7 +115,7 @@ AND
         /// </summary>
         public long GetBinaryProperyLength(OID objectOID, UserPropertyTag userPropertyTag)
         {
-            if (PropertyTag.TypeRemoveFlags(userPropertyTag.Tag.Type) != ETagType.PT_BINARY)
+            if (PropertyTag.TypeRemoveFlags(userPropertyTag.Tag.Type) != DS.ptBinary.ConstVal)
                 throw new ArgumentException("userPropertyTag");
 
             // 0 is the row key used for the default or unspecified user.
@@ -150,12 +151,12 @@ userObjectID
             {
                 try
                 {
-                    // OCTET_LENGTH comes back as a long. A missing row or a NULL value gives
-                    // another result, and any query error is swallowed, so all of these end in
-                    // PropertyNotExist.
+                    // OCTET_LENGTH comes back as an integer (an int on MariaDB, a long on MySQL).
+                    // A missing row or a NULL value gives another result, and any query error is
+                    // swallowed, so all of these end in PropertyNotExist.
                     object value = dbCommand.ExecuteScalar();
-                    if (value is long)
-                        return (long)value;
+                    if (value is long || value is int)
+                        return Convert.ToInt64(value);
                 }
                 catch (Exception)
                 {
@@ -166,22 +167,22 @@ userObjectID
         }
 
         /// <summary>
-        /// Sets stream to the property's content. SharedRead yields a read-only copy, and the
-        /// Exclusive modes yield a BinaryStream bound back to this connection. Multivalue tags are
-        /// rejected.
+        /// Sets stream to the property's content. Read yields a read-only copy, and
+        /// ReadAndWrite and CreateAndReadWrite yield a BinaryStream bound back to this connection.
+        /// Multivalue tags are rejected.
         /// </summary>
         public void UpdateBinaryStream(OID objectOID, Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.UserPropertyTag userPropertyTag, ref System.IO.Stream stream, Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.StreamFetchKind fetchKind, BinaryStreamAccessMode binaryStreamAccessMode)
         {
             if (UserPropertyTag.IsMultivalue(userPropertyTag))
                 throw new ArgumentException(Resource.OperationNotSupportMultiProperties);
 
-            if (binaryStreamAccessMode == BinaryStreamAccessMode.SharedRead)
+            if (binaryStreamAccessMode == BinaryStreamAccessMode.Read)
             {
-                // SharedRead first tries the cached property values, so it may not reach the
+                // Read first tries the cached property values, so it may not reach the
                 // database at all.
                 ObjectProperty[][] props = GetObjectProperties(new OID[] { objectOID }, new UserPropertyTag[] { userPropertyTag });
                 //Full cache read
-                if ((props[0] != null) && (props[0][0].Value.Discriminator == ETagType.PT_BINARY))
+                if ((props[0] != null) && (props[0][0].Value.Discriminator == DS.ptBinary.ConstVal))
                 {
                     // With no stream given, a MemoryStream over the cached bytes is returned. With
                     // a stream given, the bytes are appended at its current position and the
@@ -198,7 +199,7 @@ userObjectID
                 }
 
                 //Fail cache read
-                if ((props[0] != null) && (props[0][0].Value.Discriminator == ETagType.PT_ERROR) && (props[0][0].Value.GetlErr() == ErrorCode.ecNotFound))
+                if ((props[0] != null) && (props[0][0].Value.Discriminator == DS.ptError.ConstVal) && (props[0][0].Value.GetlErr() == ErrorCode.ecNotFound))
                 {
                     throw new PropertyNotExist();
                 }
@@ -221,7 +222,7 @@ userObjectID
 string.Format(
 @"SELECT VALUE FROM BLOB_DATA WHERE OBJECTS_ID = {0} AND TAGID = {1} AND OBJECTS_USER_ID = {2}",
 userOIDIds[objectOID],
-userPropertyTag.Tag.ToInt32(),
+PropertyTag.ToInt32(userPropertyTag.Tag),
 userObjectID
 );
 
@@ -234,19 +235,19 @@ userObjectID
                 using (var dbReader = dbCommand.ExecuteReader())
                 {
                     bool existsProperty = dbReader.Read();
-                    // ExclusiveWrite is the only mode that accepts a missing row, since it may
+                    // CreateAndReadWrite is the only mode that accepts a missing row, since it may
                     // create the property. The other two modes require the row to exist.
-                    if (!existsProperty && (binaryStreamAccessMode == BinaryStreamAccessMode.SharedRead || binaryStreamAccessMode == BinaryStreamAccessMode.ExclusiveUpdate))
+                    if (!existsProperty && (binaryStreamAccessMode == BinaryStreamAccessMode.Read || binaryStreamAccessMode == BinaryStreamAccessMode.ReadAndWrite))
                         throw new PropertyNotExist();
                     // stream is assigned before result is filled. Both point at the same object,
                     // so the data written below is visible through stream.
                     switch (binaryStreamAccessMode)
                     {
-                        case BinaryStreamAccessMode.SharedRead:
+                        case BinaryStreamAccessMode.Read:
                             stream = result; // No write support for shared read access
                             break;
-                        case BinaryStreamAccessMode.ExclusiveUpdate:
-                        case BinaryStreamAccessMode.ExclusiveWrite:
+                        case BinaryStreamAccessMode.ReadAndWrite:
+                        case BinaryStreamAccessMode.CreateAndReadWrite:
                             // existsProperty is passed on so the BinaryStream knows whether the
                             // property row already exists.
                             stream = new BinaryStream(result, this, objectOID, userPropertyTag, userOIDIds, existsProperty);
@@ -310,7 +311,7 @@ userObjectID
         }
 
         /// <summary>
-        /// True only between a database BeginTransaction and its release. ReadOnly transactions
+        /// True only between a database BeginTransaction and its release. Read transactions
         /// never set it.
         /// </summary>
         public bool InTransaction { get { return _DatabaseTransaction != null; } }
@@ -519,7 +520,7 @@ userObjectID
                 {
                     builder.Append(",");
                 }
-                var tagID = tags[i].Tag.ToInt32();
+                var tagID = PropertyTag.ToInt32(tags[i].Tag);
                 // Negative IDs get 10 digits after the sign, so both forms are 11 characters: 42
                 // becomes "00000000042" and -5 becomes "-0000000005".
                 builder.AppendFormat(tagID < 0 ? "{0:D10}" : "{0:D11}", tagID);
@@ -540,7 +541,7 @@ userObjectID
                 {
                     builder.Append(",");
                 }
-                var tagID = tags[i].ToInt32();
+                var tagID = PropertyTag.ToInt32(tags[i]);
                 builder.AppendFormat(tagID < 0 ? "{0:D10}" : "{0:D11}", tagID);
             }
             return builder.ToString();
@@ -692,9 +693,9 @@ userObjectID
             private void _BeginTransaction()
             {
                 // A database transaction is started only once, only when an isolation level is
-                // configured, and never for ReadOnly. A ReadOnly transaction therefore runs
+                // configured, and never for Read. A Read transaction therefore runs
                 // statements outside a database transaction.
-                if (_TransactionNotStarted && _Connection._Provider.TransactionIsolationLevel != System.Data.IsolationLevel.Unspecified && _TransactionLockType != LockType.ReadOnly)
+                if (_TransactionNotStarted && _Connection._Provider.TransactionIsolationLevel != System.Data.IsolationLevel.Unspecified && _TransactionLockType != LockType.Read)
                 {
                     _Connection._DatabaseTransaction = _Connection._DatabaseConnection.BeginTransaction(_Connection._Provider.TransactionIsolationLevel);
                     _TransactionNotStarted = false;
@@ -724,16 +725,16 @@ userObjectID
                     {
                         // Readers take the reader lock only in ReadAndWrite mode. In the other
                         // modes reads run without locking.
-                        case LockType.ReadOnly:
+                        case LockType.Read:
                             if (_ServerControlledLockType == ServerControlledLockType.ReadAndWrite)
                             {
                                 TraceSources.TransactionRWLocks.Instance.TraceInformation("ReaderWriterLock.AcquireReaderLock");
                                 _ReaderWriterLock.AcquireReaderLock(_LockLifeTime);
                             }
                             break;
-                        case LockType.ReadWrite:
-                            // Writers take the writer lock in every mode except NoLock.
-                            if (_ServerControlledLockType != ServerControlledLockType.NoLock)
+                        case LockType.Write:
+                            // Writers take the writer lock in every mode except None.
+                            if (_ServerControlledLockType != ServerControlledLockType.None)
                             {
                                 TraceSources.TransactionRWLocks.Instance.TraceInformation("ReaderWriterLock.AcquireWriterLock");
                                 _ReaderWriterLock.AcquireWriterLock(_LockLifeTime);
@@ -772,15 +773,15 @@ userObjectID
                 // type, which Upgrade may have changed.
                 switch (_TransactionLockType)
                 {
-                    case LockType.ReadOnly:
+                    case LockType.Read:
                         if (_ServerControlledLockType == ServerControlledLockType.ReadAndWrite)
                         {
                             TraceSources.TransactionRWLocks.Instance.TraceInformation("ReaderWriterLock.ReleaseReaderLock");
                             _ReaderWriterLock.ReleaseReaderLock();
                         }
                         break;
-                    case LockType.ReadWrite:
-                        if (_ServerControlledLockType != ServerControlledLockType.NoLock)
+                    case LockType.Write:
+                        if (_ServerControlledLockType != ServerControlledLockType.None)
                         {
                             TraceSources.TransactionRWLocks.Instance.TraceInformation("ReaderWriterLock.ReleaseWriterLock");
                             _ReaderWriterLock.ReleaseWriterLock();
@@ -832,8 +833,8 @@ userObjectID
             public void Upgrade(LockType transactionLockType)
             {
                 _ValidateTransactionExistance();
-                if (_TransactionLockType == LockType.ReadOnly
-                    && transactionLockType == LockType.ReadWrite)
+                if (_TransactionLockType == LockType.Read
+                    && transactionLockType == LockType.Write)
                 {
                     TraceSources.TransactionRWLocks.Instance.TraceInformation("ReaderWriterLock.UpgradeToWriterLock");
                     if (_ReaderWriterLock != null)
@@ -847,14 +848,14 @@ userObjectID
                         }
                         else
                         {
-                            if (_ServerControlledLockType != ServerControlledLockType.NoLock)
+                            if (_ServerControlledLockType != ServerControlledLockType.None)
                             {
                                 _ReaderWriterLock.AcquireWriterLock(_LockLifeTime);
                             }
                         }
                     }
                     _TransactionLockType = transactionLockType;
-                    // After an upgrade from ReadOnly, a database transaction can now start if an
+                    // After an upgrade from Read, a database transaction can now start if an
                     // isolation level is configured.
                     _BeginTransaction();
                 }

@@ -28,7 +28,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
                 var objectID = referencesMap[objectOIDs[x]];
                 if (objectID < 0)
                 {
-                    results[x].ObjectResult = ObjectResult.ObjectNotExists;
+                    results[x].ObjectResult = ObjectResult.NotExist;
                     continue;
                 }
                 Dictionary<int, Dictionary<int, ReferenceInfo>> intIndexcontainerTagsMap;
@@ -54,7 +54,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
                         var flaggedObjectOIDID = referencesMap[objectOIDsToAdd2[z]];
                         if (flaggedObjectOIDID < 0)
                         {
-                            results[x].PropertyResultsArray[y][z] = PropertyResult.PropertyTargetNotExists;
+                            results[x].PropertyResultsArray[y][z] = PropertyResult.ObjectNotExist;
                             continue;
                         }
                         ReferenceInfo res;
@@ -70,25 +70,25 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
                         var currentContainerTag = containerTagsArray[y];
                         switch (currentContainerTag.Type)
                         {
-                            // A PTTON container holds a single reference, so a request carrying
+                            // A single-OID (ptOID) container holds a single reference, so a request carrying
                             // more than one target for it is rejected as a whole. The rule is
                             // applied per target, and each one gets the same rejection.
-                            case PropertyTagType.PTTON:
+                            case DS.ptOID.ConstVal:
                                 if (objectOIDsToAdd2.Length != 1)
                                 {
-                                    res.Result = PropertyResult.MultipleObjectReferenceExisting;
+                                    res.Result = PropertyResult.InvalidArgument;
                                     continue;
                                 }
 
                                 res.Result = PropertyResult.NoError;
                                 continue;
-                            case PropertyTagType.PTTAN:
+                            case DS.ptmvOID.ConstVal:
                                 res.Result = PropertyResult.NoError;
                                 continue;
-                            // Container types other than PTTON and PTTAN cannot take references,
+                            // Container types other than ptOID and ptmvOID cannot take references,
                             // so every target is rejected.
                             default:
-                                res.Result = PropertyResult.MultipleObjectReferenceExisting;
+                                res.Result = PropertyResult.InvalidArgument;
                                 continue;
                         }
                     }
@@ -129,7 +129,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
                                         ReferenceInfo flaggedObjectResult;
                                         if (flaggedObjectResultMap.TryGetValue(relatedObjectIDID, out flaggedObjectResult))
                                         {
-                                            flaggedObjectResult.Result = PropertyResult.ObjectReferenceExists;
+                                            flaggedObjectResult.Result = PropertyResult.AlreadyExist;
                                         }
                                     }
                                 }
@@ -240,7 +240,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
                 var objectOIDID = referencesMap[objectOIDs[i]];
                 if (objectOIDID < 0)
                 {
-                    results[i].ObjectResult = ObjectResult.ObjectNotExists;
+                    results[i].ObjectResult = ObjectResult.NotExist;
                     continue;
                 }
 
@@ -255,7 +255,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
                         var tempFromValue = referencesMap[tempFrom[k]];
                         if (tempFromValue < 0)
                         {
-                            results[i].PropertyResultsArray[j][k] = PropertyResult.PropertyTargetNotExists;
+                            results[i].PropertyResultsArray[j][k] = PropertyResult.ObjectNotExist;
                             continue;
                         }
 
@@ -319,17 +319,17 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
                 // per-object failures appear only in PropertyResults.
                 results[i] = new ObjectModificationResult()
                 {
-                    ObjectResult = ObjectResult.Success
+                    ObjectResult = ObjectResult.NoError
                 };
                 var sourceParentObjectID = indexConvertor[sourceParentObjects[i]];
                 var destinationParentObjectID = indexConvertor[destinationParentObjects[i]];
                 if (sourceParentObjectID < 0 || destinationParentObjectID < 0)
                 {
-                    results[i].ObjectResult = ObjectResult.ObjectNotExists;
+                    results[i].ObjectResult = ObjectResult.NotExist;
                     continue;
                 }
 
-                var sourceContainerTag = sourceContainerTags[i].ToInt32();
+                var sourceContainerTag = PropertyTag.ToInt32(sourceContainerTags[i]);
                 var objectsToMove = objectsToMoveArray[i];
                 var validToMove = new Dictionary<int, object>();
                 results[i].PropertyResults = new PropertyResult[objectsToMove.Length];
@@ -338,7 +338,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
                     var tempIntObjectsToMove = indexConvertor[objectsToMove[k]];
                     if (tempIntObjectsToMove < 0)
                     {
-                        results[i].PropertyResults[k] = PropertyResult.ObjectNotExists;
+                        results[i].PropertyResults[k] = PropertyResult.ObjectNotExist;
                         continue;
                     }
                     // A duplicate object in the same move list is handled once, and its later

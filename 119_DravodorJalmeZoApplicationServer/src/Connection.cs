@@ -12,11 +12,6 @@ using Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.ConnectionPerfStub.SQL
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.FullDataIndex;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
-using Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL.Data;
-using Dravodor.JalmeZo.ApplicationServer.Extensions;
-using Dravodor.JalmeZo.ApplicationServer.Extensions.IO;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Properties;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.BinaryTreeTables;
 using Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL.Schema;
 using Dravodor.TemplateLibrary;
 
@@ -369,7 +364,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
 				// work for that user.
 				if (_UserOIDID < 0)
 				{
-					throw new ApplicationException(global::Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.Resource.ConnectionNotAllowedUserNotExists);
+					throw new ApplicationException(Resource.ConnectionNotAllowedUserNotExists);
 				}
 			}
 		}

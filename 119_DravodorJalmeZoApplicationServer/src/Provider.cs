@@ -8,10 +8,8 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using System.Threading;
 using Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.ConnectionPerfStub.SQLLogger;
-using Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.Exceptions;
 using Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.FullDataIndex;
 using Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.Transactions;
-using Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL.Commands;
 using Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Searching;
 
@@ -62,7 +60,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
         private ServerControlledLockType _ServerControlledLockType;
 
         /// <summary>
-        /// Null unless the lock type is PurgeReads or PurgeAndTransactionReads; callers must check
+        /// Null unless the lock type is Write or ReadAndWrite; callers must check
         /// ServerControlledLockType before using it.
         /// </summary>
         internal ReaderWriterLock ReaderWriterLock
@@ -85,7 +83,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
 
         public const string EMBEDDED_MODE = "Embedded";
         public const string SSL_MODE = "SslMode";
-        public const string SSL_MODE_NONE = "none";
+        public const string SSL_MODE_NONE = "Disabled";
 
         /// <summary>
         /// The order matters: the connection string is rewritten first, the embedded server is
@@ -113,7 +111,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
                 "Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL.Transaction.AllowSnapshotIsolation",
                 true);
 
-            // This falls back to SSL_MODE_NONE, so an unset setting reads as "none".
+            // This falls back to SSL_MODE_NONE, so an unset setting reads as "Disabled".
             _RecoveryModel = Settings.GetString("Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL.RecoveryModel",
                                                 SSL_MODE_NONE);
 
@@ -136,8 +134,8 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
             }
 
 
-            // When SslMode is missing it is set to none, so a server without TLS can still be
-            // reached; an explicit value is kept as given.
+            // When SslMode is missing it is set to Disabled (MySql.Data's name for no TLS), so a
+            // server without TLS can still be reached; an explicit value is kept as given.
             if (!connectionStringBuilder.ContainsKey(SSL_MODE))
             {
                 connectionStringBuilder.Add(SSL_MODE, SSL_MODE_NONE);
@@ -190,11 +188,11 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
 
             switch (_ServerControlledLockType)
             {
-                case ServerControlledLockType.PurgeAndTransactionReads:
-                case ServerControlledLockType.PurgeReads:
+                case ServerControlledLockType.ReadAndWrite:
+                case ServerControlledLockType.Write:
 
-                    // Only the purge-related lock types need the shared lock; with None it stays
-                    // null.
+                    // Only the Write and ReadAndWrite lock types need the shared lock; with None
+                    // it stays null.
                     _ReaderWriterLock = new ReaderWriterLock();
 
                     break;

@@ -1,7 +1,4 @@
 #define TRACE
-using DS = Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.RDB.ObjectData;
-using Dravodor.JalmeZo.ApplicationServer.ObjectAccessControlListManagment;
-using Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.RDB.ObjectData;
 using MySql.Data.MySqlClient;
 using System.Data.Common;
 

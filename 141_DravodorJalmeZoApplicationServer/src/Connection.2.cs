@@ -34,9 +34,9 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MSSQL
             for (int i = 0; i < result.Length; i++)
             {
                 // The result array is parallel to objectOIDs, so index i names the same object in
-                // both. Objects whose renamed OID is already taken get Failed and are deleted
+                // both. Objects whose renamed OID is already taken get AlreadyExist and are deleted
                 // outright instead.
-                if (result[i] == ObjectResult.Failed)
+                if (result[i] == ObjectResult.AlreadyExist)
                     fallback.Add(objectOIDs[i]);
             }
 
@@ -316,7 +316,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MSSQL
                 // fails. This is checked before the old OID is looked up.
                 if (oidToId[newObjectOIDs[i]] > 0)
                 {
-                    result[i] = ObjectResult.Failed;
+                    result[i] = ObjectResult.AlreadyExist;
                     continue;
                 }
 
@@ -328,7 +328,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MSSQL
                     continue;
                 }
 
-                result[i] = ObjectResult.Succeed;
+                result[i] = ObjectResult.NoError;
                 // The OID string and the id are written directly into the statement text. All
                 // renames run as one batch in the current transaction.
                 commands.AppendFormat("UPDATE OBJECTS SET OID = '{0}' WHERE ID = {1};", newObjectOIDs[i].ToStringRepresentation(), id);

@@ -7,9 +7,6 @@ using System.Data.SqlClient;
 using System.Collections.Generic;
 using System.Transactions;
 
-using DS = Dravodor.JalmeZo.DocumentService;
-using FDSI = Dravodor.JalmeZo.ApplicationServer.Interfaces;
-using AS = Dravodor.JalmeZo.ApplicationServers;
 using FDAP = Dravodor.JalmeZo.ApplicationServer.DatabaseProvider;
 using FDAPFDSI = Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.FullDataIndex;
 
@@ -135,7 +132,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MSSQL
                                     // The new ID replaces the -1 placeholder, so the property
                                     // writes below can use it as OBJECTS_ID.
                                     objectOIDsDict[oid] = sqlReader.GetInt32(1);
-                                    res[documentOIDPositionDict[oid]].ObjectResult = ApplicationServer.ObjectDataManagment.ObjectResult.NewCreated;
+                                    res[documentOIDPositionDict[oid]].ObjectResult = ApplicationServer.ObjectDataManagment.ObjectResult.Created;
                                 }
                             }
                         }
@@ -302,8 +299,8 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MSSQL
                     }
                     for (int j = 0; j < userPropertiesArray[i].Length; j++)
                     {
-                        // Set before the skip test, so skipped properties report NotModified.
-                        res[i].PropertyResults[j] = ApplicationServer.ObjectDataManagment.PropertyResult.NotModified;
+                        // Set before the skip test, so skipped properties report NoError.
+                        res[i].PropertyResults[j] = ApplicationServer.ObjectDataManagment.PropertyResult.NoError;
                         int tagInt = ApplicationServer.Converters.PropertyTag.ToInt32(userPropertiesArray[i][j].UserTag.Tag);
                         if (_NeedToSkipTag(userPropertiesArray[i][j].UserTag.Tag))
                         {
@@ -348,7 +345,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MSSQL
                         if (propsIDs == null || propsIDs.Count == 0)
                         {
                             //This is a new property. Insert it!
-                            res[i].PropertyResults[j] = ApplicationServer.ObjectDataManagment.PropertyResult.NewStored;
+                            res[i].PropertyResults[j] = ApplicationServer.ObjectDataManagment.PropertyResult.Inserted;
                             // The switch uses the type with only the multi-value flag removed. The
                             // table choice above used TypeRemoveFlags. These two tests can differ.
                             switch (ApplicationServer.Converters.PropertyTag.TypeRemoveMUFlag(tagType))
@@ -536,7 +533,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MSSQL
                             continue;
                         }
                         //Update existent property
-                        res[i].PropertyResults[j] = ApplicationServer.ObjectDataManagment.PropertyResult.Modified;
+                        res[i].PropertyResults[j] = ApplicationServer.ObjectDataManagment.PropertyResult.Updated;
                         // Existing rows are found. Single-valued types overwrite the first row and
                         // delete any further rows, so that exactly one remains. For example, 3
                         // rows give 1 UPDATE and 2 DELETEs.

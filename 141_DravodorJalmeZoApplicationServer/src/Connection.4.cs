@@ -111,7 +111,7 @@ internal partial class Connection : IConnection, IDisposable, IDataAccess, Trans
             AddTagsParameter(command, "@strTags", containerTags);
 
             List<DS.OID> result = new List<DS.OID>();
-            this.PrepareCommand(command);
+            PrepareCommand(command);
             using (SqlDataReader reader = command.ExecuteReader())
             {
                 string last = null;
@@ -167,11 +167,11 @@ internal partial class Connection : IConnection, IDisposable, IDataAccess, Trans
         {
             if (objsFromCacheData[objectOIDs[i]] < 0)
             {
-                result[i].ObjectResult = ObjectDataManagment.ObjectResult.OIDNotFound;
+                result[i].ObjectResult = ObjectDataManagment.ObjectResult.NotExist;
             }
             else
             {
-                result[i].ObjectResult = ObjectDataManagment.ObjectResult.Ok;
+                result[i].ObjectResult = ObjectDataManagment.ObjectResult.NoError;
 
                 result[i].PropertyResults = new ObjectDataManagment.PropertyResult[userPropertyTags[i].Length];
 
@@ -193,7 +193,7 @@ internal partial class Connection : IConnection, IDisposable, IDataAccess, Trans
 
                         // Binary values live in a per-tag blob table; every other type maps to a
                         // table named by its type prefix.
-                        if (Converters.PropertyTag.TypeRemoveFlags(type) == DS.TType.RTSBINARY)
+                        if (Converters.PropertyTag.TypeRemoveFlags(type) == DS.ptBinary.ConstVal)
                         {
                             prefix = _Provider.GetBlobTableName(userPropertyTags[i][j].Tag);
                         }
@@ -260,7 +260,7 @@ internal partial class Connection : IConnection, IDisposable, IDataAccess, Trans
             int objId = objsFromCacheData[objectOIDs[i]];
             if (objId < 0)
             {
-                result[i].ObjectResult = ObjectDataManagment.ObjectResult.OIDNotFound;
+                result[i].ObjectResult = ObjectDataManagment.ObjectResult.NotExist;
                 continue;
             }
 
@@ -280,14 +280,14 @@ internal partial class Connection : IConnection, IDisposable, IDataAccess, Trans
                 //Multiuser property not found
                 if (Converters.PropertyTag.IsMUFlagSet(tag.Tag.Type) && userId < 0)
                 {
-                    result[i].PropertyResults[j] = ObjectDataManagment.PropertyResult.ValueNotFound;
+                    result[i].PropertyResults[j] = ObjectDataManagment.PropertyResult.NotExist;
                     continue;
                 }
                 else if (userId < 0) { userId = 0; }
 
                 string prefix = string.Empty;
 
-                if (Converters.PropertyTag.TypeRemoveFlags(tag.Tag.Type) == DS.TType.RTSBINARY)
+                if (Converters.PropertyTag.TypeRemoveFlags(tag.Tag.Type) == DS.ptBinary.ConstVal)
                 {
                     prefix = _Provider.GetBlobTableName(tag.Tag);
                 }
@@ -298,7 +298,7 @@ internal partial class Connection : IConnection, IDisposable, IDataAccess, Trans
 
                 // Object-typed properties are deleted for all users, so the user condition is left
                 // out.
-                bool ignoreUserProperty = Converters.PropertyTag.TypeRemoveFlags(tag.Tag.Type) == DS.TType.RTSOBJECT;
+                bool ignoreUserProperty = Converters.PropertyTag.TypeRemoveFlags(tag.Tag.Type) == DS.ptOID.ConstVal;
                 sqlCommand.AppendFormat(ignoreUserProperty
                     ? "DELETE FROM {0} WHERE OBJECTS_ID = {1} AND TAGID = {2};"
                     : "DELETE FROM {0} WHERE OBJECTS_ID = {1} AND TAGID = {2} AND OBJECTS_USER_ID = {3};", prefix, objId, tagIDFotTag, userId);
@@ -372,7 +372,7 @@ internal partial class Connection : IConnection, IDisposable, IDataAccess, Trans
         for (int i = 0; i < userPropertyTags.Length; i++)
         {
             short ptype = userPropertyTags[i].Tag.Type;
-            if (Converters.PropertyTag.TypeRemoveFlags(userPropertyTags[i].Tag.Type) == DS.TType.RTSBINARY &&
+            if (Converters.PropertyTag.TypeRemoveFlags(userPropertyTags[i].Tag.Type) == DS.ptBinary.ConstVal &&
                 _Provider.IsInLargeBinaryPropertyTagSet(userPropertyTags[i].Tag))
             {
                 // Large binary tags are regrouped under ptBigBinary so they are queried from the
@@ -388,7 +388,7 @@ internal partial class Connection : IConnection, IDisposable, IDataAccess, Trans
 
                 if (Converters.PropertyTag.IsMVFlagSet(userPropertyTags[i].Tag.Type))
                 {
-                    ptype |= DS.TType.RTSMVFLAG;
+                    ptype |= DS.ptfMultiValue.ConstVal;
                 }
             }
 
@@ -439,7 +439,7 @@ internal partial class Connection : IConnection, IDisposable, IDataAccess, Trans
             for (int j = 0; j < result[i].Length; j++)
             {
                 result[i][j].PropertyTag = userPropertyTags[j].Tag;
-                result[i][j].PropertyTag.Type = DS.TType.RTSERROR;
+                result[i][j].PropertyTag.Type = DS.ptError.ConstVal;
                 result[i][j].Value.SetlErr(-2147221233);
             }
 
@@ -479,14 +479,14 @@ internal partial class Connection : IConnection, IDisposable, IDataAccess, Trans
         foreach (KeyValuePair<short, System.Text.StringBuilder> types2TagsPair in tagTypesStringsBuilders)
         {
             string valueAlias = "TDATA.VALUE";
-            if (types2TagsPair.Key == DS.TType.RTSOBJECT || types2TagsPair.Key == DS.TType.RTSMVOBJECT)
+            if (types2TagsPair.Key == DS.ptOID.ConstVal || types2TagsPair.Key == DS.ptmvOID.ConstVal)
             {
                 // Object values are stored as object IDs and are converted back to OID strings on
                 // the server.
                 valueAlias = "(SELECT OID FROM OBJECTS WITH(NOLOCK) WHERE ID = TDATA.VALUE) VALUE";
             }
 
-            if (types2TagsPair.Key == DS.TType.RTSBINARY || types2TagsPair.Key == ptBigBinary)
+            if (types2TagsPair.Key == DS.ptBinary.ConstVal || types2TagsPair.Key == ptBigBinary)
             {
                 hasLargeBinaryTags = true;
                 // Binary values larger than 4 MiB come back as NULL; they are later reported as an
@@ -606,11 +606,11 @@ internal partial class Connection : IConnection, IDisposable, IDataAccess, Trans
                 switch (type)
                 {
                     #region RTSBINARY
-                    case DS.TType.RTSBINARY:
+                    case DS.ptBinary.ConstVal:
                         // NULL here comes from the 4 MiB cutoff in the query.
                         if (values[0] is DBNull)
                         {
-                            result[rowIndex][tagIndex].PropertyTag.Type = DS.TType.RTSERROR;
+                            result[rowIndex][tagIndex].PropertyTag.Type = DS.ptError.ConstVal;
                             result[rowIndex][tagIndex].Value.SetlErr(-2147220731);
                         }
                         else
@@ -622,83 +622,83 @@ internal partial class Connection : IConnection, IDisposable, IDataAccess, Trans
                         break;
                     #endregion
                     #region RTSBOOLEAN
-                    case DS.TType.RTSBOOLEAN:
+                    case DS.ptBoolean.ConstVal:
                         result[rowIndex][tagIndex].Value.SetbVal((bool)values[0]);
                         break;
                     #endregion
                     #region RTSCURRENCY
-                    case DS.TType.RTSCURRENCY:
+                    case DS.ptCurrency.ConstVal:
                         result[rowIndex][tagIndex].Value.SetcurVal((long)values[0]);
                         break;
                     #endregion
                     #region RTSDOUBLE
-                    case DS.TType.RTSDOUBLE:
+                    case DS.ptDouble.ConstVal:
                         result[rowIndex][tagIndex].Value.SetdblVal((double)values[0]);
                         break;
                     #endregion
                     #region RTSTIME
-                    case DS.TType.RTSTIME:
+                    case DS.ptTime.ConstVal:
                         result[rowIndex][tagIndex].Value.SettVal((long)values[0]);
                         break;
                     #endregion
                     #region RTSFLOAT
-                    case DS.TType.RTSFLOAT:
+                    case DS.ptR4.ConstVal:
                         result[rowIndex][tagIndex].Value.SetfVal((float)values[0]);
                         break;
                     #endregion
                     #region RTSHUGEINTEGER
-                    case DS.TType.RTSHUGEINTEGER:
+                    case DS.ptI8.ConstVal:
                         result[rowIndex][tagIndex].Value.SetliVal((long)values[0]);
                         break;
                     #endregion
                     #region DS.TType.RTSINTEGER
-                    case DS.TType.RTSINTEGER:
+                    case DS.ptLong.ConstVal:
                         result[rowIndex][tagIndex].Value.SetlVal((int)values[0]);
                         break;
                     #endregion
                     #region RTSOBJECT
-                    case DS.TType.RTSOBJECT:
+                    case DS.ptOID.ConstVal:
                         if (values[0] is string)
                         {
                             result[rowIndex][tagIndex].Value.SetoidVal(Converters.OID.FromString((string)values[0]));
                         }
                         else
                         {
-                            result[rowIndex][tagIndex].PropertyTag.Type = DS.TType.RTSERROR;
+                            result[rowIndex][tagIndex].PropertyTag.Type = DS.ptError.ConstVal;
                         }
                         break;
                     #endregion
                     #region DS.TType.RTSSHORT
-                    case DS.TType.RTSSHORT:
+                    case DS.ptI2.ConstVal:
                         result[rowIndex][tagIndex].Value.SetiVal((short)values[0]);
                         break;
                     #endregion
                     #region DS.TType.RTSSTRING8
-                    case DS.TType.RTSSTRING:
+                    case DS.ptString8.ConstVal:
                         if (values[0] is string)
                         {
                             result[rowIndex][tagIndex].Value.SetstrVal((string)values[0]);
                         }
                         else
                         {
-                            result[rowIndex][tagIndex].PropertyTag.Type = DS.TType.RTSERROR;
+                            result[rowIndex][tagIndex].PropertyTag.Type = DS.ptError.ConstVal;
                         }
                         break;
                     #endregion
                     #region DS.TType.RTSSTRING16
-                    case DS.TType.RTSWSTRING:
+                    case DS.ptUnicodeString.ConstVal:
                         if (values[0] is string)
                         {
                             result[rowIndex][tagIndex].Value.SetwstrVal((string)values[0]);
                         }
                         else
                         {
-                            result[rowIndex][tagIndex].PropertyTag.Type = DS.TType.RTSERROR;
+                            result[rowIndex][tagIndex].PropertyTag.Type = DS.ptError.ConstVal;
                         }
                         break;
                     #endregion
                     #region RTSMVBINARY
-                    case DS.TType.RTSMVBINARY:
+                    case DS.ptmvBinary.ConstVal:
                         {
                             byte[][] multiValue = new byte[values.Count][];
                             for (int i = 0; i < values.Count; i++)
@@ -710,7 +710,7 @@ internal partial class Connection : IConnection, IDisposable, IDataAccess, Trans
                         break;
                     #endregion
                     #region RTSMVCURRENCY
-                    case DS.TType.RTSMVCURRENCY:
+                    case DS.ptmvCurrency.ConstVal:
                         {
                             long[] multiValue = new long[values.Count];
                             for (int i = 0; i < values.Count; i++)
@@ -722,7 +722,7 @@ internal partial class Connection : IConnection, IDisposable, IDataAccess, Trans
                         break;
                     #endregion
                     #region RTSMVDOUBLE
-                    case DS.TType.RTSMVDOUBLE:
+                    case DS.ptmvDouble.ConstVal:
                         {
                             double[] multiValue = new double[values.Count];
                             for (int i = 0; i < values.Count; i++)
@@ -734,7 +734,7 @@ internal partial class Connection : IConnection, IDisposable, IDataAccess, Trans
                         break;
                     #endregion
                     #region RTSMVTIME
-                    case DS.TType.RTSMVTIME:
+                    case DS.ptmvTime.ConstVal:
                         {
                             long[] multiValue = new long[values.Count];
                             for (int i = 0; i < values.Count; i++)
@@ -746,7 +746,7 @@ internal partial class Connection : IConnection, IDisposable, IDataAccess, Trans
                         break;
                     #endregion
                     #region RTSMVFLOAT
-                    case DS.TType.RTSMVFLOAT:
+                    case DS.ptmvR4.ConstVal:
                         {
                             float[] multiValue = new float[values.Count];
                             for (int i = 0; i < values.Count; i++)
@@ -758,7 +758,7 @@ internal partial class Connection : IConnection, IDisposable, IDataAccess, Trans
                         break;
                     #endregion
                     #region RTSMVHUGEINTEGER
-                    case DS.TType.RTSMVHUGEINTEGER:
+                    case DS.ptmvI8.ConstVal:
                         {
                             long[] multiValue = new long[values.Count];
                             for (int i = 0; i < values.Count; i++)
@@ -770,7 +770,7 @@ internal partial class Connection : IConnection, IDisposable, IDataAccess, Trans
                         break;
                     #endregion
                     #region RTSMVINTEGER
-                    case DS.TType.RTSMVINTEGER:
+                    case DS.ptmvLong.ConstVal:
                         {
                             int[] multiValue = new int[values.Count];
                             for (int i = 0; i < values.Count; i++)
@@ -782,7 +782,7 @@ internal partial class Connection : IConnection, IDisposable, IDataAccess, Trans
                         break;
                     #endregion
                     #region RTSMVOBJECT
-                    case DS.TType.RTSMVOBJECT:
+                    case DS.ptmvOID.ConstVal:
                         {
                             List<DS.OID> multiValue = new List<DS.OID>();
                             for (int i = 0; i < values.Count; i++)
@@ -799,7 +799,7 @@ internal partial class Connection : IConnection, IDisposable, IDataAccess, Trans
                         break;
                     #endregion
                     #region RTSMVSHORT
-                    case DS.TType.RTSMVSHORT:
+                    case DS.ptmvI2.ConstVal:
                         {
                             short[] multiValue = new short[values.Count];
                             for (int i = 0; i < values.Count; i++)
@@ -811,7 +811,7 @@ internal partial class Connection : IConnection, IDisposable, IDataAccess, Trans
                         break;
                     #endregion
                     #region RTSMVSTRING8
-                    case DS.TType.RTSMVSTRING:
+                    case DS.ptmvString8.ConstVal:
                         {
                             List<string> multiValue = new List<string>();
                             for (int i = 0; i < values.Count; i++)
@@ -826,7 +826,7 @@ internal partial class Connection : IConnection, IDisposable, IDataAccess, Trans
                         break;
                     #endregion
                     #region RTSMVSTRING16
-                    case DS.TType.RTSMVWSTRING:
+                    case DS.ptmvUnicodeString.ConstVal:
                         {
                             List<string> multiValue = new List<string>();
                             for (int i = 0; i < values.Count; i++)

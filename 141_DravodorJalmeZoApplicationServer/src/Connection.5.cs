@@ -109,7 +109,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MSSQL
                     foreach (var kvp in sbPerTableType)
                     {
                         string objectsColumn = "TDATA.VALUE";
-                        if (kvp.Key == PropertyTag.PT_OBJECT || kvp.Key == Converters.PropertyTag.PT_MV_OBJECT)
+                        if (kvp.Key == DS.ptOID.ConstVal || kvp.Key == DS.ptmvOID.ConstVal)
                         {
                             objectsColumn = "(SELECT OID FROM OBJECTS WITH(NOLOCK) WHERE ID = TDATA.VALUE) VALUE";
                         }
@@ -239,7 +239,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MSSQL
 			{
 				case PropertyTag.PT_BINARY:
 					return "BLOB_DATA";
-				case PropertyTag.PT_OBJECT:
+				case DS.ptOID.ConstVal:
 					return "RELATION_DATA";
 				case PropertyTag.PT_BOOLEAN:
 					return "BOOL_DATA";
@@ -252,7 +252,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MSSQL
 					return "INT_DATA";
 				case PropertyTag.PT_I8:
 					return "INT64_DATA";
-				case PropertyTag.PT_FLOAT:
+				case PropertyTag.PT_R4:
 					return "FLOAT_DATA";
 				case PropertyTag.PT_DOUBLE:
 					return "DOUBLE_DATA";
@@ -307,7 +307,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MSSQL
 		        // values.
 		        if (objectOIDID < 0)
 		        {
-		            result[i].ObjectResult = ObjectResult.ObjectDoesNotExist;
+		            result[i].ObjectResult = ObjectResult.NotExist;
                     continue;
 		        }
 
@@ -340,7 +340,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MSSQL
                         int refOIDID = objectOIDToID[refOIDs[k]];
                         if (refOIDID < 0)
                         {
-                            result[i].PropertyResultsArray[j][k] = PropertyResult.ReferencedObjectDoesNotExist;
+                            result[i].PropertyResultsArray[j][k] = PropertyResult.ObjectNotExist;
                             continue;
                         }
 
@@ -360,19 +360,19 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MSSQL
                         switch (propsTypes[j].Type)
                         {
                             //Object
-                            case PropertyTag.PT_OBJECT:
+                            case DS.ptOID.ConstVal:
                                 // A single-object property accepts a list of exactly one
-                                // reference. With 2 references, both are rejected as InvalidType.
-                                refInfo.Result = refOIDs.Length == 1 ? PropertyResult.OK : PropertyResult.InvalidType;
+                                // reference. With 2 references, both are rejected as InvalidArgument.
+                                refInfo.Result = refOIDs.Length == 1 ? PropertyResult.NoError : PropertyResult.InvalidArgument;
                                 break;
 
                             //MO
-                            case PropertyTag.PT_MV_OBJECT:
-                                refInfo.Result = PropertyResult.OK;
+                            case DS.ptmvOID.ConstVal:
+                                refInfo.Result = PropertyResult.NoError;
                                 break;
 
                             default:
-                                refInfo.Result = PropertyResult.InvalidType;
+                                refInfo.Result = PropertyResult.InvalidArgument;
                                 break;
                         }
                     }
@@ -407,9 +407,9 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MSSQL
                                         if (refOIDIDToResultIndexes.TryGetValue(childOIDID, out refInfo))
                                         {
                                             // A reference that is already stored is marked
-                                            // ValueAlreadyExistsInList and therefore gets no
+                                            // AlreadyExist and therefore gets no
                                             // INSERT below.
-                                            refInfo.Result = PropertyResult.ValueAlreadyExistsInList;
+                                            refInfo.Result = PropertyResult.AlreadyExist;
                                         }
                                     }
                                 }
@@ -457,7 +457,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MSSQL
                                             result[index.X].PropertyResultsArray[index.Y][index.Z] = refInfo.Result;
                                         }
 
-                                        if (refInfo.Result == PropertyResult.OK)
+                                        if (refInfo.Result == PropertyResult.NoError)
                                         {
                                             Dictionary<int /*Reference OID ID*/, HashSet<int>> refOIDIDSet;
                                             if (!objectOIDIDToProperyToRefOIDIDs.TryGetValue(objectOIDID, out refOIDIDSet))
@@ -514,7 +514,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MSSQL
                 int objectOIDID = objectOIDToID[objectOIDs[iObj]];
                 if (objectOIDID < 0)
                 {
-                    result[iObj].ObjectResult = ObjectResult.ObjectDoesNotExist;
+                    result[iObj].ObjectResult = ObjectResult.NotExist;
                     continue;
                 }
 
@@ -529,10 +529,10 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MSSQL
                         int refOIDID = objectOIDToID[oidsToRemove[iRemove]];
                         if (refOIDID < 0)
                         {
-                            result[iObj].PropertyResultsArray[iColl][iRemove] = PropertyResult.ReferencedObjectDoesNotExist;
+                            result[iObj].PropertyResultsArray[iColl][iRemove] = PropertyResult.ObjectNotExist;
                             continue;
                         }
-                        result[iObj].PropertyResultsArray[iColl][iRemove] = PropertyResult.OK;
+                        result[iObj].PropertyResultsArray[iColl][iRemove] = PropertyResult.NoError;
                         sbRemoveQueries.AppendFormat("DELETE FROM RELATION_DATA WHERE OBJECTS_ID = {0} AND TAGID = {1} AND VALUE = {2};",
                             objectOIDID, containerIntTag, refOIDID
                         );
@@ -600,22 +600,22 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MSSQL
 		    for (int i = 0; i < sourceParentObjects.Length; ++i)
 		    {
                 result[i] = new ObjectModificationResult();
-                // Each entry starts as OKCommited and is only changed when the source or
+                // Each entry starts as NoError and is only changed when the source or
                 // destination parent does not exist.
-                result[i].ObjectResult = ObjectResult.OKCommited;
+                result[i].ObjectResult = ObjectResult.NoError;
                 //TSkip 3
                 int oidID = oidToID[sourceParentObjects[i]];
                 int destinationOIDID = oidToID[destinationParentObjects[i]];
                 if (oidID < 0 ||
                     destinationOIDID < 0)
                 {
-                    result[i].ObjectResult = ObjectResult.ObjectDoesNotExist;
+                    result[i].ObjectResult = ObjectResult.NotExist;
                     continue;
                 }
 
-                int tag = DS.TPropertyTagExtensions.ToInt32(sourceContainerTags[i]);
+                int tag = Converters.PropertyTag.ToInt32(sourceContainerTags[i]);
                 //TBackTag
-                DS.TPropertyTagExtensions.ToInt32(destinationContainerTags[i]);
+                Converters.PropertyTag.ToInt32(destinationContainerTags[i]);
                 DS.OID[] currOIDClaims = objectsToMoveArray[i];
                 Dictionary<int, object> oidIDsInSourceToReRemove = new Dictionary<int, object>();
                 result[i].PropertyResults = new PropertyResult[currOIDClaims.Length];
@@ -624,7 +624,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MSSQL
                     int refOIDID = oidToID[currOIDClaims[j]];
                     if (refOIDID < 0)
                     {
-                        result[i].PropertyResults[j] = PropertyResult.ObjectDoesNotExist;
+                        result[i].PropertyResults[j] = PropertyResult.ObjectNotExist;
                         continue;
                     }
                     // A duplicate in one move list is handled once. It appears only once in the
@@ -703,24 +703,24 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MSSQL
 
 	    private SqlDataReader _PrepareReaderForCollectObjects(int[] objectOIDIDs, DS.TPropertyTag[] containerTags, bool collectParent, bool inculdeTags)
 		{
-            using (SqlCommand command = new SqlCommand(String.Empty, _DatabaseConnection, _DatabaseTransaction))
+            using (SqlCommand command = new SqlCommand(string.Empty, _DatabaseConnection, _DatabaseTransaction))
 		    {
 
 		        if (containerTags == null)
 		        {
                     // The query template depends on direction (parents or children) and on whether
                     // the tags are included, excluded or ignored when null.
-                    command.CommandText = collectParent ? String.Format(GetParentObjectsQueryTemplate, GetParentObjectsHeader) : String.Format(GetChildObjectsQueryTemplate, GetChildObjectsHeader);
+                    command.CommandText = collectParent ? string.Format(GetParentObjectsQueryTemplate, GetParentObjectsHeader) : string.Format(GetChildObjectsQueryTemplate, GetChildObjectsHeader);
 		        }
 		        else
 		        {
 		            if (inculdeTags)
 		            {
-		                command.CommandText = collectParent ? String.Format(GetParentObjectsByIncludeTagsQueryTemplate, GetParentObjectsHeader) : String.Format(GetChildObjectsByIncludeTagsQueryTemplate, GetChildObjectsHeader);
+		                command.CommandText = collectParent ? string.Format(GetParentObjectsByIncludeTagsQueryTemplate, GetParentObjectsHeader) : string.Format(GetChildObjectsByIncludeTagsQueryTemplate, GetChildObjectsHeader);
 		            }
 		            else
 		            {
-		                command.CommandText = collectParent ? String.Format(GetParentObjectsByExcludeTagsQueryTemplate, GetParentObjectsHeader) : String.Format(GetChildObjectsByExcludeTagsQueryTemplate, GetChildObjectsHeader);
+		                command.CommandText = collectParent ? string.Format(GetParentObjectsByExcludeTagsQueryTemplate, GetParentObjectsHeader) : string.Format(GetChildObjectsByExcludeTagsQueryTemplate, GetChildObjectsHeader);
 		            }
                     // Tags are passed as a parameter, while the integer object IDs are written
                     // into the text.

@@ -8,23 +8,11 @@ using System.Collections.Generic;
 using System.Xml.Serialization;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.DatabaseProvider;
-using Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.Versioning;
-using Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.Workflow;
-using Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.FullDataIndex;
-using Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.Evaluation;
 using Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.Transactions;
-using SP = Dravodor.JalmeZo.ApplicationServer.Converters.ECObjectsToStructsProjections;
-using Dravodor.JalmeZo.Common.Error;
 using L = Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.Transactions.LockType;
-using DS = Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.Structs;
-using Structs;
-using Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MSSQL.FullTextSearch;
-using Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MSSQL.FullTextSearch.Parser;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
-using Dravodor.JalmeZo.Common;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.Interprocess;
 using Dravodor.TemplateLibrary;
 
 namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MSSQL
@@ -301,7 +289,7 @@ AND
         {
             // Only BINARY-typed tags are allowed. The type is compared with its flags removed, so
             // flagged variants of BINARY also pass.
-            if(PropertyTag.TypeRemoveFlags(userPropertyTag.Tag.Type) != JalmeZoPropertyType.BINARY)
+            if(PropertyTag.TypeRemoveFlags(userPropertyTag.Tag.Type) != DS.ptBinary.ConstVal)
                 throw new ArgumentException("userPropertyTag");
             // 0 is the user id for a property that is not tied to a user. It is used when UserOID
             // is empty or unspecified.
@@ -339,7 +327,7 @@ AND
                     
                 }
             // A missing row, a NULL value or any query error ends up here as PropertyNotExist.
-            throw new PropertyNotExist();
+            throw new DS.PropertyNotExist();
         }
 
         /// <summary>
@@ -361,20 +349,20 @@ AND
             if (UserPropertyTag.IsMultivalue(userPropertyTag)) // don't support any operations with Multiproperties, because object not fetched
                 throw new ArgumentException(Resource.OperationNotSupportMultiProperties);
 
-            bool createPropertyIfNotSet = binaryStreamAccessMode == BinaryStreamAccessMode.Create;
+            bool createPropertyIfNotSet = binaryStreamAccessMode == BinaryStreamAccessMode.CreateAndReadWrite;
 
             // For reading, the value is taken through the normal property fetch and the whole byte
             // array is copied. Only the Copy-like behaviour is offered in this mode.
             if (binaryStreamAccessMode == BinaryStreamAccessMode.Read) //speed workaround
             {
                 // fetch the object's property has found no instant way to optimize.
-                // only support StreamFetchKind.Copy since no necessary it's now.
+                // only support StreamFetchKind.AtOnce since no necessary it's now.
                 var names = GetObjectProperties(
                         new DS.OID[]{objectOID}, 
                         new[] {userPropertyTag});
                 // A passed-in stream gets the bytes appended at its current position. It is not
                 // truncated or rewound.
-                if (names[0] != null && names[0][0].Value.Discriminator == JalmeZoPropertyType.BINARY)
+                if (names[0] != null && names[0][0].Value.Discriminator == DS.ptBinary.ConstVal)
                 {
                     if (stream == null)
                     {
@@ -385,13 +373,13 @@ AND
                     return;
                 }
                 // Other error values fall through to the storage-specific path below.
-                if (names[0] != null && names[0][0].Value.Discriminator == JalmeZoPropertyType.ERROR && names[0][0].Value.GetlErr() == JalmeZoPropertyError.NOT_FOUND)
-                    throw new PropertyNotExist();
+                if (names[0] != null && names[0][0].Value.Discriminator == DS.ptError.ConstVal && names[0][0].Value.GetlErr() == PropertyErrors.NotFound)
+                    throw new DS.PropertyNotExist();
             }
             
             #endregion
 
-            if(fetchKind == StreamFetchKind.Open)
+            if(fetchKind == StreamFetchKind.Detached)
                 throw new NotSupportedException(Resource.NotSupportedSelection);
 
             // FILESTREAM storage is used only when the provider enables it and the tag is in the
@@ -434,7 +422,7 @@ AND
                     gettStreamCommandTemplate,
                     oids[objectOID],
                     oids[userPropertyTag.UserOID],
-                    DS.TPropertyTagExtensions.ToInt32(userPropertyTag.Tag));
+                    Converters.PropertyTag.ToInt32(userPropertyTag.Tag));
 
                 bool success = false;
 
@@ -458,7 +446,7 @@ AND
                                 stream = stream2;
                             else
                             {
-                                StreamCopy.Perform(stream2, stream, 128 * 1024);
+                                Converters.StreamCopy.Perform(stream2, stream, 128 * 1024);
                                 stream.SetLength(stream2.Length);
                             }
                             success = true;
@@ -469,14 +457,14 @@ AND
                 if (success)
                     return;
                 if(!createPropertyIfNotSet)
-                    throw new PropertyNotExist();
+                    throw new DS.PropertyNotExist();
                 if(triedInsert)
                     throw new InvalidOperationException("Faield to insert STREAM_DATA row.");
                 string insertStreamCommand = string.Format(
                     "INSERT INTO STREAM_DATA ( OBJECTS_ID, OBJECTS_USER_ID, TAGID) VALUES ({0}, {1}, {2}); ",
                     oids[objectOID],
                     oids[userPropertyTag.UserOID],
-                    DS.TPropertyTagExtensions.ToInt32(userPropertyTag.Tag));
+                    Converters.PropertyTag.ToInt32(userPropertyTag.Tag));
                 using (var command = new SqlCommand(insertStreamCommand, _DatabaseConnection, _DatabaseTransaction))
                 {
                     PrepareCommand(command);
@@ -506,12 +494,12 @@ AND
                 using(SqlDataReader reader = command.ExecuteReader())
                 {
                     if(!reader.Read())
-                        throw new PropertyNotExist();
+                        throw new DS.PropertyNotExist();
 
-                    // For Copy the caller's stream becomes the source. The ref parameter is then
+                    // For AtOnce the caller's stream becomes the source. The ref parameter is then
                     // replaced by a stream over the stored value, and the source's content is
                     // written into it.
-                    if (fetchKind == StreamFetchKind.Copy)
+                    if (fetchKind == StreamFetchKind.AtOnce)
                         gcstr = stream;
                     // Column positions follow the result set of UpdateBinaryProperties. The last
                     // argument is a null test on column 4, passed to StreamReadAccessControl.
@@ -522,7 +510,7 @@ AND
                 if(gcstr != null)
                 {
                     // copy stream to stream
-                    StreamCopy.Perform(gcstr, stream, 128*1024);
+                    Converters.StreamCopy.Perform(gcstr, stream, 128*1024);
                     // Setting the length drops any old tail when the new content is shorter than
                     // the stored value.
                     stream.SetLength(gcstr.Length);
@@ -569,7 +557,7 @@ AND
 
         static void AddTagsParameter(SqlCommand command, string name, DS.TPropertyTag[] tags)
         {
-            AddTagsParameter(command, name, PropertyTag.ToInt32s(tags));
+            AddTagsParameter(command, name, Array.ConvertAll(tags, PropertyTag.ToInt32));
         }
 
         static void AddTagsParameter(SqlCommand command, string name, int[] tags)
@@ -593,7 +581,7 @@ AND
         #region Full Text Support
         private int[] GetOIDIDs(params DS.OID[] oids)
         {
-            return GetOIDIDs(OID.ToStrings(oids));
+            return GetOIDIDs(Array.ConvertAll(oids, OID.ToString));
         }
 
         private void ResolveUserStringOIDIDs(Dictionary<string, long> oidids)

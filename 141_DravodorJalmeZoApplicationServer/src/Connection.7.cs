@@ -10,16 +10,11 @@ using System.Text;
 using System.Threading;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.DatabaseProvider;
-using Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.Exceptions;
 using Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.FullDataIndex;
 using Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.Transactions;
-using Dravodor.JalmeZo.ApplicationServer.DesktopSearch;
-using Dravodor.JalmeZo.ApplicationServer.FolderManagment;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
-using Dravodor.JalmeZo.ApplicationServer.ObjectManagment;
-using Dravodor.JalmeZo.ApplicationServer.SearchManagment;
+using OID = DS.OID;
 
-using DS = Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MSSQL;
 
 namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MSSQL
 {
@@ -55,7 +50,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MSSQL
 				{
 					result.Append(",");
 				}
-				int value = tags[i].Tag.ToInt32();
+				int value = Converters.PropertyTag.ToInt32(tags[i].Tag);
 				// Pads to a fixed width so every tag string has the same length: a non-negative
 				// value gets 11 digits and a negative one 10 digits plus its minus sign, so 5
 				// becomes "00000000005" and -5 becomes "-0000000005".
@@ -79,7 +74,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MSSQL
 				{
 					result.Append(",");
 				}
-				int value = tags[i].ToInt32();
+				int value = Converters.PropertyTag.ToInt32(tags[i]);
 				result.AppendFormat((value < 0) ? "{0:D10}" : "{0:D11}", value);
 			}
 			return result.ToString();
@@ -154,7 +149,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MSSQL
 		private static void AddTagParameter(SqlCommand command, string name, DS.TPropertyTag value)
 		{
 			SqlParameter parameter = new SqlParameter(name, SqlDbType.Int);
-			parameter.Value = value.ToInt32();
+			parameter.Value = Converters.PropertyTag.ToInt32(value);
 			command.Parameters.Add(parameter);
 		}
 
@@ -903,7 +898,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MSSQL
 				{
 					switch(transactionLockType)
 					{
-					case LockType.Shared:
+					case LockType.Read:
 						// Shared locks are taken only in ReadAndWrite mode, while exclusive locks
 						// are taken in any mode except None. The release code mirrors these rules,
 						// so the two must change together.
@@ -913,7 +908,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MSSQL
 							_ReaderWriterLock.AcquireReaderLock(_LockLifeTime);
 						}
 						break;
-					case LockType.Exclusive:
+					case LockType.Write:
 						if (_ServerControlledLockType != ServerControlledLockType.None)
 						{
 							_LogMessage(LogLockType.AcquireWrite);
@@ -948,14 +943,14 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MSSQL
 				{
 					switch(_TransactionLockType)
 					{
-					case LockType.Shared:
+					case LockType.Read:
 						if (_ServerControlledLockType == ServerControlledLockType.ReadAndWrite)
 						{
 							_LogMessage(LogLockType.ReleaseRead);
 							_ReaderWriterLock.ReleaseReaderLock();
 						}
 						break;
-					case LockType.Exclusive:
+					case LockType.Write:
 						if (_ServerControlledLockType != ServerControlledLockType.None)
 						{
 							_LogMessage(LogLockType.ReleaseWrite);

@@ -4,8 +4,6 @@ using System.Data;
 using System.Data.SqlClient;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.FullDataIndex;
-using Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.Specialized;
-using Dravodor.JalmeZo.ApplicationServer.Exceptions;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using System.Collections.Generic;
 using Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MSSQL.Schema;
@@ -134,7 +132,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MSSQL
             //get the things sorted out
 
             Dictionary<string, List<int>> oidPositions = new Dictionary<string, List<int>>();
-            string[] oidsStr = OID.ToStrings(oids);
+            string[] oidsStr = Array.ConvertAll(oids, OID.ToString);
 
             StringBuilder sb = new StringBuilder();
             int i = 0;

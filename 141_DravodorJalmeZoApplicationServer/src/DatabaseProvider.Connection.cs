@@ -5,12 +5,9 @@ using System.Data.SqlClient;
 using System.Data;
 using System.Text;
 using DS;
-using Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.Errors;
 using Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.RDB.QueryBuilder;
-using Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.RDB.ObjectModification;
 using Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.RDB.Restricts;
 using Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.ConnectionPerfStub.SQLLogger;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.ChangeHistoryEstimator;
 
 namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MSSQL
 {
@@ -103,7 +100,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MSSQL
             {
                 if (ids[oids[i]] == -1)
                 {
-                    result[i].ObjectResult = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.ObjectResult.ObjectNotFound;
+                    result[i].ObjectResult = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.ObjectResult.NotExist;
                     continue;
                 }
 
@@ -149,7 +146,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MSSQL
                 int objectId = ids[oids[i]];
                 if (objectId == -1)
                 {
-                    result[i].ObjectResult = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.ObjectResult.ObjectNotFound;
+                    result[i].ObjectResult = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.ObjectResult.NotExist;
                     continue;
                 }
 
@@ -252,7 +249,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MSSQL
                 // Indexes come back in reader row order, not in input order.
                 List<int> result = new List<int>();
 
-                this.PrepareCommand(command);
+                PrepareCommand(command);
                 using (SqlDataReader reader = command.ExecuteReader())
                 {
                     while (reader.Read())
@@ -349,7 +346,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MSSQL
 
                     QueryBuilderSite qbs = new QueryBuilderSite(queryType, _Provider);
 
-                    this.PrepareCommand(command);
+                    PrepareCommand(command);
 
                     var tableQuery = new TableQuery(searchRestriction, sort, this._UserOID, qbs);
                     this.ResolveUserStringOIDIDs(tableQuery.UserOIDToUserID);
@@ -361,10 +358,10 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MSSQL
                     {
                         bool useOptimizedQuery = false;
                         OID[] categoryOIDs = null;
-                        TableRestriction remainder = null;
+                        TableRestriction remainder;
                         // When a category filter can be split off the restriction, an optimised
                         // query runs on the category IDs together with the remaining restriction.
-                        if (new RestrictCategoryExtractor().ExtractCategoryFromRestriction(searchRestriction, ref categoryOIDs, ref remainder))
+                        if (new RestrictCategoryExtractor().ExtractCategoryFromRestriction(searchRestriction, out categoryOIDs, out remainder))
                         {
                             logger.LogStep("Using GetObjectsNoContainersWithObjectCategory");
 
@@ -398,7 +395,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MSSQL
                     List<OID> result = new List<OID>();
                     // Called a second time here because the command text has been set only after
                     // the first call.
-                    this.PrepareCommand(command);
+                    PrepareCommand(command);
                     logger.LogStep(command.CommandText);
 
                     using (SqlDataReader reader = command.ExecuteReader())
@@ -430,7 +427,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MSSQL
                     }
 
                     var resultArray = result.ToArray();
-                    logger.LogStep(string.Format("result {0} objects", resultArray.Length) + Environment.NewLine + string.Join(Environment.NewLine, Converters.OID.ToStrings(resultArray)));
+                    logger.LogStep(string.Format("result {0} objects", resultArray.Length) + Environment.NewLine + string.Join(Environment.NewLine, Array.ConvertAll(resultArray, Converters.OID.ToString)));
                     return resultArray;
                 }
             }
@@ -461,7 +458,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MSSQL
                     AddTagsParameter(command, "@strTags", containerPropertyTags);
                 }
 
-                this.PrepareCommand(command);
+                PrepareCommand(command);
                 int result = 0;
 
                 using (SqlDataReader reader = command.ExecuteReader())
@@ -530,7 +527,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MSSQL
                 command.CommandText = command.CommandText.Replace("@strOIDs", _IntsToString(GetOIDIDs(parentObjectOIDs)));
                 AddTagsParameter(command, "@strTags", containerTags);
 
-                this.PrepareCommand(command);
+                PrepareCommand(command);
 
                 List<OID> result = new List<OID>();
 
@@ -578,14 +575,20 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MSSQL
                 using (SqlCommand command = new SqlCommand(String.Empty, this._DatabaseConnection, this._DatabaseTransaction))
                 {
                     int objectId = this.GetOIDIDs(new OID[] { objectOID })[0];
-                    // The object ID and the user ID are formatted straight into the loaded SQL
-                    // template.
-                    command.CommandText = String.Format(QueryChildObjectsWithInheritedACLString, objectId, _UserOIDID);
 
                     // Every row is filed under ParentObjectOID. The query returns no tag column.
                     TPropertyTag tag = ObjectDataManagment.AccessControl.Schema.PropertyTags.ParentObjectOID;
+                    TPropertyTag inheritTag = ObjectDataManagment.AccessControl.Schema.PropertyTags.InheritACLFromParent;
 
-                    this.PrepareCommand(command);
+                    // Only the value table of the inherit flag is formatted into the loaded SQL
+                    // template; the IDs and tags go as parameters.
+                    command.CommandText = String.Format(QueryChildObjectsWithInheritedACLString, TryMapPropertyTagTypeToProcedurePrefix(inheritTag.Type));
+                    command.Parameters.AddWithValue("@objectId", objectId);
+                    command.Parameters.AddWithValue("@userId", _UserOIDID);
+                    command.Parameters.AddWithValue("@parentTag", Converters.PropertyTag.ToInt32(tag));
+                    command.Parameters.AddWithValue("@inheritTag", Converters.PropertyTag.ToInt32(inheritTag));
+
+                    PrepareCommand(command);
                     using (SqlDataReader reader = command.ExecuteReader())
                     {
                         while (reader.Read())
@@ -830,7 +833,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MSSQL
                 command.CommandText = command.CommandText.Replace("@strOIDs", _IntsToString(GetOIDIDs(objectOIDs)));
                 AddTagsParameter(command, "@strTags", containerTags);
 
-                this.PrepareCommand(command);
+                PrepareCommand(command);
                 using (SqlDataReader reader = command.ExecuteReader())
                 {
                     while (reader.Read())

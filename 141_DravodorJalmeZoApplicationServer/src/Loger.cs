@@ -1,8 +1,6 @@
 using System.Data.SqlClient;
-using Dravodor.JalmeZo.ApplicationServer.Tools.Fault;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 
-using DS = Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MSSQL;
 
 namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MSSQL
 {

@@ -10,7 +10,6 @@ using System.Threading;
 using Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MSSQL.Schema;
 using Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MSSQL.TraceSources;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Searching;
-using DS = Dravodor.JalmeZo.ApplicationServer.DataStructures;
 
 
 
@@ -153,8 +152,8 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MSSQL
 
 			switch (_ServerControlledLockType)
 			{
-				case ServerControlledLockType.ManualTableWideLocking:
-				case ServerControlledLockType.ManualRowLevelWideLocking:
+				case ServerControlledLockType.Write:
+				case ServerControlledLockType.ReadAndWrite:
 					_ReaderWriterLock = new ReaderWriterLock();
 					break;
 			}

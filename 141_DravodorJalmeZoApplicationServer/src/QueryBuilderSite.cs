@@ -4,7 +4,6 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MSSQL
     using System.Collections.Generic;
     using System.Text;
     using Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.RDB.QueryBuilder;
-    using DS = Dravodor.JalmeZo.ApplicationServer.DataStructures;
 
     /// <summary>
     /// Supplies SQL Server text to the generic query builder. One instance collects the full-text
@@ -18,7 +17,9 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MSSQL
             Normal,
             RemoveXmlClause,
             GetChildObjectsCount,
-            GetChildObjectsCountByContainer
+            GetChildObjectsCountByContainer,
+            In0Empty,
+            In1
         }
 
         static private string _GetParentObjectsSetExcludeTags;
@@ -270,6 +271,8 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MSSQL
                 switch (_QueryType)
                 {
                     case QueryBuilderSite.QueryType.Normal:
+                    case QueryBuilderSite.QueryType.In0Empty:
+                    case QueryBuilderSite.QueryType.In1:
                         return _StoredProcedureEndClause;
                     case QueryBuilderSite.QueryType.RemoveXmlClause:
                         return _StoredProcedureEndWithRemoveXMLClause;

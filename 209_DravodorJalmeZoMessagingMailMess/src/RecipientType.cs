@@ -20,6 +20,11 @@ namespace Dravodor.JalmeZo.Messaging.MailMessageAdapting
         /// Three equals To | CC, so test roles by equality.
         /// </summary>
         Bcc = 0x00000003,
+        /// <summary>
+        /// A resource (room, equipment) invited to a meeting; listed with To but not reported on.
+        /// Not a MAPI code.
+        /// </summary>
+        Resource = 0x00000004,
         P1 = 0x10000000,
         /// <summary>
         /// Sign bit, so the value is negative.

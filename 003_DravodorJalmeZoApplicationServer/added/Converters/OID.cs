@@ -17,6 +17,11 @@ namespace Dravodor.JalmeZo.ApplicationServer.Converters
 		/// </summary>
 		public static readonly DS.OID Unspecified = FromString("FFFFFFFFFFFFFFFFFFFFFFFFFFFFFFFFFFFFFFFF");
 
+		/// <summary>
+		/// The all-zero value a DS.OID has before anything is assigned to it (see IsEmpty).
+		/// </summary>
+		public static readonly DS.OID Empty = new DS.OID();
+
 		public static DS.OID FromString(string s)
 		{
 			if (s == null)
@@ -59,6 +64,16 @@ namespace Dravodor.JalmeZo.ApplicationServer.Converters
 				u.Data40, u.Data41, u.Data42, u.Data43, u.Data44, u.Data45, u.Data46, u.Data47);
 		}
 
+		public static string[] ToStrings(DS.OID[] oids)
+		{
+			return Array.ConvertAll(oids, ToString);
+		}
+
+		public static DS.OID[] FromStrings(string[] s)
+		{
+			return Array.ConvertAll(s, FromString);
+		}
+
 		/// <summary>
 		/// The base as a little-endian Int32 followed by the 16 bytes of the identifier as a Guid;
 		/// FromGuid(reader.ReadInt32(), new Guid(reader.ReadBytes(16))) reads it back.
@@ -96,7 +111,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Converters
 		/// </summary>
 		public static bool IsEmpty(DS.OID oid)
 		{
-			return Equals(oid, new DS.OID());
+			return Equals(oid, Empty);
 		}
 
 		public static bool IsEmptyOrUnspecified(DS.OID oid)

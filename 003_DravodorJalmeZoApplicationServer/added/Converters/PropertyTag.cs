@@ -62,6 +62,11 @@ namespace Dravodor.JalmeZo.ApplicationServer.Converters
 			return (tag.Id << 16) | (ushort)tag.Type;
 		}
 
+		public static int[] ToInt32s(DS.TPropertyTag[] tags)
+		{
+			return Array.ConvertAll(tags, ToInt32);
+		}
+
 		public static uint ToUInt32(DS.TPropertyTag tag)
 		{
 			return unchecked((uint)ToInt32(tag));

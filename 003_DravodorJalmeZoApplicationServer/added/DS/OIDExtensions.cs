@@ -18,6 +18,11 @@ namespace DS
 			return OIDConverter.ToString(oid);
 		}
 
+		public static byte[] ToByteArray(this OID oid)
+		{
+			return OIDConverter.ToByteArray(oid);
+		}
+
 		public static bool IsEmpty(this OID oid)
 		{
 			return OIDConverter.IsEmpty(oid);

@@ -1,6 +1,7 @@
 namespace Dravodor.JalmeZo.ApplicationServer.IO
 {
 	using System.IO;
+	using DS;
 
 	/// <summary>
 	/// Server streams are read and written through remoting, one call per Read or Write: the
@@ -11,9 +12,27 @@ namespace Dravodor.JalmeZo.ApplicationServer.IO
 	{
 		public const int BufferSize = 64 * 1024;
 
-		public static Stream WrapStream(Stream stream)
+		public static Stream WrapStream(this Stream stream)
 		{
 			return new BufferedStream(stream, BufferSize);
+		}
+
+		/// <summary>
+		/// A StreamEx stays one, so that it can still be handed on as an IStreamIterator; when it is
+		/// a remoting proxy, StreamExWrapper moves the data with one ReadData or WriteData call per
+		/// Read or Write.
+		/// </summary>
+		public static StreamEx WrapStream(this StreamEx stream)
+		{
+			return new StreamExWrapper(stream);
+		}
+
+		/// <summary>
+		/// The stream iterators that the server hands out (OpenProperty, ExportToEML) are StreamEx.
+		/// </summary>
+		public static Stream WrapStream(this IStreamIterator stream)
+		{
+			return WrapStream((StreamEx)stream);
 		}
 	}
 }

@@ -82,7 +82,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting
 		{
 			// RecipientType is left out of the hash; equal objects still hash alike, and items
 			// differing only by recipient type fall in the same bucket. A null Address or
-			// AddressType hashes to 0 rather than throwing.
+			// AddressType throws ArgumentNullException, so both must be set.
 			return StringComparer.CurrentCultureIgnoreCase.GetHashCode(Address) ^ StringComparer.CurrentCultureIgnoreCase.GetHashCode(AddressType);
 		}
 

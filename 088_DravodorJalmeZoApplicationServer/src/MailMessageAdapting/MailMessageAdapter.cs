@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.InternetMail.Mail;
 
 namespace Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting
@@ -50,6 +50,41 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting
 			// The new item is placed under the parent's contents collection, as ordinary folder
 			// messages are.
 			return CreateMessageObjectFromMailMessage(sourceMailMessage, messageObjectParent, MessagesFolder.PR_CONTAINER_CONTENTS, session, troughtAccountOID);
+		}
+
+
+		/// <summary>
+		/// Creates a message under the given container of the parent object and saves <see cref="Dravodor.InternetMail.Mail.MailMessage"/> object into it.
+		/// </summary>
+		/// <param name="sourceMailMessage">Messaga to save.</param>
+		/// <param name="messageObjectParent">OID of parent object.</param>
+		/// <param name="containerTag">Container property of the parent that receives the message.</param>
+		/// <param name="session">Session object to be used for accessing transaction management and object data manager.</param>
+		/// <returns>Created message.</returns>
+		public static DS.OID CreateMessageObjectFromMailMessage(MailMessage sourceMailMessage, DS.OID messageObjectParent, DS.TPropertyTag containerTag, ISession session, DS.OID troughtAccountOID)
+		{
+			using (ITransaction transaction = session.TransactionManager.BeginTransactionIfNotExist())
+			{
+				// The object is created with the message category; the saver then sets the
+				// category the content calls for.
+				DS.OID messageOID = session.ObjectDataManager.CreateObject(messageObjectParent, containerTag,
+					ObjectPropertyBuilder.Create(Message.CategoryOID, ObjectDataManagment.Schema.PropertyTags.ObjectCategoryOID));
+				DS.IObject messageObject = ((FD.IUserSession)session).OpenLoneObject(messageOID);
+				try
+				{
+					SaveMailMessageToObject(sourceMailMessage, messageObject, session.MessagingManager, session, troughtAccountOID);
+					messageObject.SaveChanges();
+				}
+				finally
+				{
+					messageObject.Destroy();
+				}
+
+				if (transaction != null)
+					transaction.Commit();
+
+				return messageOID;
+			}
 		}
 
 
@@ -108,7 +143,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting
 		{
 			// Folders are searched in this order, but the result order comes from GetChildren, so
 			// which match is "first" depends on that.
-			DS.OID [] foundOIDs = FindMessagesByReportTag(session, reportTag, new SpecialMessagingFolder[] { SpecialMessagingFolder.SentItems, SpecialMessagingFolder.Deleted, SpecialMessagingFolder.Inbox });
+			DS.OID [] foundOIDs = FindMessagesByReportTag(session, reportTag, new SpecialMessagingFolder[] { SpecialMessagingFolder.SentMessages, SpecialMessagingFolder.WasteBasket, SpecialMessagingFolder.Inbox });
 			// Null or empty results both map to null; when several messages share the tag, only
 			// the first is returned.
 			if (foundOIDs == null || foundOIDs.Length == 0)
@@ -146,10 +181,10 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting
 		/// <returns>OIDs of found messages.</returns>
 		public static DS.OID [] FindMessagesByReportTag(ISession session, DS.ObjectProperty pReportTag, params SpecialMessagingFolder [] foldersToSearch)
 		{
-			DS.TableRestriction restriction = new Converters.Restrictions.TableRestrictionHelper(DS.TableRestrictionSummationType.TRS_AND,
+			DS.TableRestriction restriction = new Converters.Restrictions.TableRestrictionHelper(DS.resAND.ConstVal,
 				new Converters.Restrictions.IRestrictionHelper[] 
 				{
-					new Converters.Restrictions.PropertyRestrictionHelper(Report.Attributes.PR_REPORT_TAG.Tag, pReportTag, DS.TableRestrictionType.TR_EQ)
+					new Converters.Restrictions.PropertyRestrictionHelper(Report.Attributes.PR_REPORT_TAG.Tag, pReportTag, DS.relopEQ.ConstVal)
 				}).GetTableRestriction();
 
 			DS.OID [] folders = session.MessagingManager.GetSpecialMessagingFolders(foldersToSearch);

@@ -168,7 +168,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting
                          htmlProperty.Value.GetlErr() == MAPI_E_TOO_BIG)
                 {
                     Stream htmlStream =
-                        _MailMessageLoaderSite.MailObject.OpenProperty(Message.PR_HTML, IObject_package.PropertyAccessMode.None).WrapStream();
+                        _MailMessageLoaderSite.MailObject.OpenProperty(Message.PR_HTML, DS.IObject_package.PropertyAccessMode.eRead).WrapStream();
                     _CreateAltenateView(htmlStream, "text/html",
                                         _DestinationMailMessage.BodyEncoding);
                     htmlOrRtfAsAlternateView = true;
@@ -232,7 +232,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting
                      rtfProperty.Value.GetlErr() == MAPI_E_TOO_BIG)
             {
                 Stream rtfStream =
-                    _MailMessageLoaderSite.MailObject.OpenProperty(Message.PR_RTF_COMPRESSED, IObject_package.PropertyAccessMode.None).WrapStream();
+                    _MailMessageLoaderSite.MailObject.OpenProperty(Message.PR_RTF_COMPRESSED, DS.IObject_package.PropertyAccessMode.eRead).WrapStream();
 
                 try
                 {
@@ -310,7 +310,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting
                      bodyProperty.Value.GetlErr() == MAPI_E_TOO_BIG)
             {
                 Stream streamBodyData =
-                    _MailMessageLoaderSite.MailObject.OpenProperty(Message.PR_BODY, IObject_package.PropertyAccessMode.None).WrapStream();
+                    _MailMessageLoaderSite.MailObject.OpenProperty(Message.PR_BODY, DS.IObject_package.PropertyAccessMode.eRead).WrapStream();
                 _CreateAltenateView(streamBodyData, "text/plain", preferredEncoding);
             }
         }
@@ -501,8 +501,8 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting
                         mailAddress.RecipientType = RecipientType.Bcc;
                         _DestinationMailMessage.Bcc.Add(mailAddress);
                         break;
-                    case RecipientType.Cc:
-                        mailAddress.RecipientType = RecipientType.Cc;
+                    case RecipientType.CC:
+                        mailAddress.RecipientType = RecipientType.CC;
                         _DestinationMailMessage.CC.Add(mailAddress);
                         break;
                     case RecipientType.To:
@@ -598,8 +598,8 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting
         {
             switch (MessageType)
             {
-                case JalmeZo.Messaging.MailMessageAdapting.MessageType.Report_DR:
-                case JalmeZo.Messaging.MailMessageAdapting.MessageType.Report_NDR:
+                case JalmeZo.Messaging.MailMessageAdapting.MessageType.DeliveryReport:
+                case JalmeZo.Messaging.MailMessageAdapting.MessageType.NonDeliveryReport:
                     _LoadDeliveryReportRecipients();
                     break;
                 default:
@@ -799,7 +799,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting
         /// </summary>
         void _CollectFinalRecipients(ObjectProperty[][] rows)
         {
-            var defaultStatus = MessageType == JalmeZo.Messaging.MailMessageAdapting.MessageType.Report_DR
+            var defaultStatus = MessageType == JalmeZo.Messaging.MailMessageAdapting.MessageType.DeliveryReport
                                     ? StatusEnum.RecipientDelivered
                                     : StatusEnum.RecipientFailed;
 
@@ -807,7 +807,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting
             {
                 var finalRecipient = new FinalRecipient
                     {
-                        Action = MessageType == JalmeZo.Messaging.MailMessageAdapting.MessageType.Report_DR ? ActionEnum.Delivered : ActionEnum.Failed,
+                        Action = MessageType == JalmeZo.Messaging.MailMessageAdapting.MessageType.DeliveryReport ? ActionEnum.Delivered : ActionEnum.Failed,
                         Status = defaultStatus
                     };
 
@@ -892,7 +892,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting
             {
                 OID fromOIDNotNullable = fromOID.Value;
                 if (_MailMessageLoaderSite.Session.ObjectDataManager.CategoriesManager
-                    .IsObjectBelongsToCategory(fromOIDNotNullable, Categories.CategoryUserOID, true))
+                    .IsObjectBelongsToCategory(fromOIDNotNullable, ApplicationServer.AccessControl.Schema.Categories.CategoryUserOID, true))
                 {
                     userOID = fromOIDNotNullable;
                 }
@@ -1092,7 +1092,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting
                         {
                             Signed = true,
                             OriginalMessage =
-                                attachmentObject.OpenProperty(Attachment.PR_ATTACH_DATA_BIN, IObject_package.PropertyAccessMode.None).WrapStream()
+                                attachmentObject.OpenProperty(Attachment.PR_ATTACH_DATA_BIN, DS.IObject_package.PropertyAccessMode.eRead).WrapStream()
                         };
                     return;
                 }
@@ -1132,7 +1132,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting
                                 {
                                     
                                         dravodorAttach = new ExtendedAttachment(
-                                           attachmentObject.OpenProperty(Attachment.PR_ATTACH_DATA_BIN, IObject_package.PropertyAccessMode.None).WrapStream(), pureTorsoContentType); // It can be very big attach file so we need to use filestream
+                                           attachmentObject.OpenProperty(Attachment.PR_ATTACH_DATA_BIN, DS.IObject_package.PropertyAccessMode.eRead).WrapStream(), pureTorsoContentType); // It can be very big attach file so we need to use filestream
                                 }
                                 else
                                 {
@@ -1180,8 +1180,8 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting
                             }
 
                             break;
-                        case JalmeZo.Messaging.MailMessageAdapting.AttachMethod.EmbededMessage:
-                        case JalmeZo.Messaging.MailMessageAdapting.AttachMethod.OleObject:
+                        case JalmeZo.Messaging.MailMessageAdapting.AttachMethod.EmbeddedMessage:
+                        case JalmeZo.Messaging.MailMessageAdapting.AttachMethod.OLE:
                         case JalmeZo.Messaging.MailMessageAdapting.AttachMethod.StorageItem:
                         case JalmeZo.Messaging.MailMessageAdapting.AttachMethod.StreamedObjectInADocument:
                             // With TNEF these object kinds are already inside winmail.dat.
@@ -1363,7 +1363,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting
             // == 0 as "not available".
             TPropertyTag[] tags =
                 _MailMessageLoaderSite.Session.MessagingManager.MAPIMessaging.GetIDsFromNames(
-                    GetIDsFromNamesFlags.None,
+                    GetIDsFromNamesFlags.MAPI_NONE,
                     new[]
                         {
                             Message.NamedProperties.UseTnef.MAPIName,
@@ -1510,8 +1510,8 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting
 
             ObjectProperty prop = GetProperty(Message.PR_HTML);
 
-            bool isN = type == JalmeZo.Messaging.MailMessageAdapting.MessageType.Report_IPN ||
-                       type == JalmeZo.Messaging.MailMessageAdapting.MessageType.Report_IPNN;
+            bool isN = type == JalmeZo.Messaging.MailMessageAdapting.MessageType.ReadReport ||
+                       type == JalmeZo.Messaging.MailMessageAdapting.MessageType.NonReadReport;
 
 
             // Read-notification reports that already have an HTML body reuse it, decoded as UTF-8.
@@ -1545,7 +1545,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting
             else if (headersProp.Value.Discriminator == PropertyType.PT_ERROR &&
                      headersProp.Value.GetlErr() == MAPI_E_TOO_BIG)
             {
-                headersStream = _MailMessageLoaderSite.MailObject.OpenProperty(attributeTag, IObject_package.PropertyAccessMode.None).WrapStream();
+                headersStream = _MailMessageLoaderSite.MailObject.OpenProperty(attributeTag, DS.IObject_package.PropertyAccessMode.eRead).WrapStream();
             }
             return headersStream;
         }
@@ -1646,7 +1646,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting
             if (addresses.Length != addressTypes.Length)
             {
                 throw new ArgumentException(
-                    String.Format(
+                    string.Format(
                         "Count of address from property '{0}' myst be equal to count of address types from property '{1}'",
                         Message.TransportedAdresses.ToStringRepresentation(),
                         Message.TransportedAdressTypes.ToStringRepresentation()));
@@ -1676,19 +1676,19 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting
                 {
                     if (_SourceMessageClass.EndsWith(".IPNRN", StringComparison.InvariantCultureIgnoreCase))
                     {
-                        return JalmeZo.Messaging.MailMessageAdapting.MessageType.Report_IPN;
+                        return JalmeZo.Messaging.MailMessageAdapting.MessageType.ReadReport;
                     }
                     if (_SourceMessageClass.EndsWith(".DR", StringComparison.InvariantCultureIgnoreCase))
                     {
-                        return JalmeZo.Messaging.MailMessageAdapting.MessageType.Report_DR;
+                        return JalmeZo.Messaging.MailMessageAdapting.MessageType.DeliveryReport;
                     }
                     if (_SourceMessageClass.EndsWith(".NDR", StringComparison.InvariantCultureIgnoreCase))
                     {
-                        return JalmeZo.Messaging.MailMessageAdapting.MessageType.Report_NDR;
+                        return JalmeZo.Messaging.MailMessageAdapting.MessageType.NonDeliveryReport;
                     }
                     if (_SourceMessageClass.EndsWith(".IPNNRN", StringComparison.InvariantCultureIgnoreCase))
                     {
-                        return JalmeZo.Messaging.MailMessageAdapting.MessageType.Report_IPNN;
+                        return JalmeZo.Messaging.MailMessageAdapting.MessageType.NonReadReport;
                     }
                 }
                 return JalmeZo.Messaging.MailMessageAdapting.MessageType.Message;
@@ -1699,13 +1699,13 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting
         {
             JalmeZo.Messaging.MailMessageAdapting.MessageType type = MessageType;
 
-            if (type == JalmeZo.Messaging.MailMessageAdapting.MessageType.Report_IPNN || type == JalmeZo.Messaging.MailMessageAdapting.MessageType.Report_IPN)
+            if (type == JalmeZo.Messaging.MailMessageAdapting.MessageType.NonReadReport || type == JalmeZo.Messaging.MailMessageAdapting.MessageType.ReadReport)
             {
                 var disposition = new Disposition
                     {
                         ActionMode = ActionModeEnum.Automatic,
                         SendingMode = ActionModeEnum.Automatic,
-                        DispositionType = type == JalmeZo.Messaging.MailMessageAdapting.MessageType.Report_IPN ? DispositionTypeEnum.Displayed : DispositionTypeEnum.Deleted,
+                        DispositionType = type == JalmeZo.Messaging.MailMessageAdapting.MessageType.ReadReport ? DispositionTypeEnum.Displayed : DispositionTypeEnum.Deleted,
                     };
 
                 _DestinationMailMessage.DispositionNotification = new DispositionNotification
@@ -1783,7 +1783,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting
                         {
                             switch (props[0].Value.GetlVal())
                             {
-                                case (int)AttachMethod.EmbededMessage:
+                                case (int)AttachMethod.EmbeddedMessage:
                                     if ((loadWithFutures & ExtendedMailMessageFutures.LoadEmbeddedsAsEml) == 0)
                                     {
                                         _UseTnef = true;

@@ -26,6 +26,8 @@ using Dravodor.JalmeZo.ApplicationServer.Messaging.Transport;
 using Dravodor.JalmeZo.ApplicationServer.Utilities.TemplateLibrary;
 using Dravodor.InternetMail;
 using TnefAttributeTag = Dravodor.JalmeZo.Messaging.MailMessageAdapting.Tnef.TnefAttributeTag;
+using StreamCopy = Dravodor.TemplateLibrary.StreamCopy;
+using String = System.String;
 
 
 namespace Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting
@@ -178,7 +180,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting
 						using (
 							var rtfPropertyStream =
 								new StreamExWrapper(
-									(Stream)_DestinationMessageObject.OpenProperty(Schema.Message.PR_RTF_COMPRESSED, IObject_package.PropertyAccessMode.Create)))
+									(Stream)_DestinationMessageObject.OpenProperty(Schema.Message.PR_RTF_COMPRESSED, DS.IObject_package.PropertyAccessMode.eCreate)))
 						{
 							// The stream is rewound because the parser may leave it at its end.
 							// Without this, an empty property would be written.
@@ -192,7 +194,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting
 						using (
 							var htmlPropertyStream =
 								new StreamExWrapper(
-									(Stream)_DestinationMessageObject.OpenProperty(Schema.Message.PR_HTML, IObject_package.PropertyAccessMode.Create)))
+									(Stream)_DestinationMessageObject.OpenProperty(Schema.Message.PR_HTML, DS.IObject_package.PropertyAccessMode.eCreate)))
 						{
 							view.ContentStream.Position = 0;
 							StreamCopy.Copy(view.ContentStream, htmlPropertyStream);
@@ -207,7 +209,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting
 						using (
 							var bodyPropertyStream =
 								new StreamExWrapper(
-									(Stream)_DestinationMessageObject.OpenProperty(Schema.Message.PR_BODY, IObject_package.PropertyAccessMode.Create)))
+									(Stream)_DestinationMessageObject.OpenProperty(Schema.Message.PR_BODY, DS.IObject_package.PropertyAccessMode.eCreate)))
 						{
 							view.ContentStream.Position = 0;
 							StreamCopy.Copy(view.ContentStream, bodyPropertyStream);
@@ -265,7 +267,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting
 				// A charset on the content type takes precedence over the encoding that was passed
 				// in.
 				if (contentType != null && !string.IsNullOrEmpty(contentType.CharSet))
-					_DestinationMessageObject.SetProperty(ObjectPropertyBuilder.Create(contentType.CharSet.GetEncodingOrDefault().CodePage, Schema.Message.PR_INTERNET_CPID));
+					_DestinationMessageObject.SetProperty(ObjectPropertyBuilder.Create(EncodingHelper.GetEncodingOrDefault(contentType.CharSet).CodePage, Schema.Message.PR_INTERNET_CPID));
 				else if (encoding != null)
 					_DestinationMessageObject.SetProperty(ObjectPropertyBuilder.Create(encoding.CodePage, Schema.Message.PR_INTERNET_CPID));
 			}
@@ -281,7 +283,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting
 
 		private void _WriteLinkedResorce2Attachment(LinkedResource lr)
 		{
-			_WriteAttachment(lr.ContentStream, lr.ContentType, lr.ContentId, (lr.ContentLink != null) ? lr.ContentLink.OriginalString : null, null, null, AttachMethod.atAttachByValue);
+			_WriteAttachment(lr.ContentStream, lr.ContentType, lr.ContentId, (lr.ContentLink != null) ? lr.ContentLink.OriginalString : null, null, null, AttachMethod.ByValue);
 		}
 
 		private void _WriteRecipients(IEnumerable<MailAddress> mailAddresses, RecipientType recipientType, TPropertyTag displayStringTag, Set<AddressAndType> existingAddresses)
@@ -385,7 +387,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting
 			_ClearRecipientsTable();
 			_WriteRecipients(_SourceMailMessage.To, RecipientType.To, Schema.Message.PR_DISPLAY_TO, addressesKeys);
 			_WriteRecipients(_SourceMailMessage.CC, RecipientType.CC, Schema.Message.PR_DISPLAY_CC, addressesKeys);
-			_WriteRecipients(_SourceMailMessage.Bcc, RecipientType.BCC, Schema.Message.PR_DISPLAY_BCC, addressesKeys);
+			_WriteRecipients(_SourceMailMessage.Bcc, RecipientType.Bcc, Schema.Message.PR_DISPLAY_BCC, addressesKeys);
 
 			string senderAddressForFilter = null;
 			if (_SourceMailMessage.From != null)
@@ -426,7 +428,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting
 			// delete.
 			if (oldRecipientsProperty.Value.Discriminator != 7936) return;
 			_DestinationMessageObject.DeleteObjects(oldRecipientsProperty.Value.GetMVoidVal(),
-																								Schema.Message.PR_MESSAGE_RECIPIENTS);
+																								Schema.Message.PR_MESSAGE_RECIPIENTS, null);
 
 		}
 
@@ -439,13 +441,13 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting
 				case MessageType.ReadReport:
 					messageClass = "REPORT.IPM.Note.IPNRN";
 					break;
-				case MessageType.UnreadReport:
+				case MessageType.NonReadReport:
 					messageClass = "REPORT.IPM.Note.IPNNRN";
 					break;
 				case MessageType.DeliveryReport:
 					messageClass = "REPORT.IPM.Note.DR";
 					break;
-				case MessageType.NondeliveryReport:
+				case MessageType.NonDeliveryReport:
 					messageClass = "REPORT.IPM.Note.NDR";
 					break;
 			};
@@ -514,7 +516,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting
 				}
 			}
 
-			AttachMethod attachmentType = AttachMethod.atAttachByValue;
+			AttachMethod attachmentType = AttachMethod.ByValue;
 			var eAttachment = attachment as ExtendedAttachment;
 			if (eAttachment != null)
 			{
@@ -532,7 +534,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting
 			StreamEx propertyStream;
 			using (
 				Stream dataStream =
-					StreamAccessOptimizer.WrapStream(propertyStream = (StreamEx)destinationAttachmentObject.OpenProperty(Schema.Attachment.PR_ATTACH_DATA_BIN, IObject_package.PropertyAccessMode.Create)))
+					StreamAccessOptimizer.WrapStream(propertyStream = (StreamEx)destinationAttachmentObject.OpenProperty(Schema.Attachment.PR_ATTACH_DATA_BIN, DS.IObject_package.PropertyAccessMode.eCreate)))
 			{
 				attachment.ContentStream.Position = 0;
 				StreamCopy.Copy(attachment.ContentStream, dataStream);
@@ -604,7 +606,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting
 
                 aobj.SetProperty(ObjectPropertyBuilder.Create((int)attachMethod, Schema.Attachment.PR_ATTACH_METHOD));
 
-                using (var dataStream = new StreamExWrapper(aobj.OpenProperty(Schema.Attachment.PR_ATTACH_DATA_BIN, IObject_package.PropertyAccessMode.Create) as Stream))
+                using (var dataStream = new StreamExWrapper(aobj.OpenProperty(Schema.Attachment.PR_ATTACH_DATA_BIN, DS.IObject_package.PropertyAccessMode.eCreate) as Stream))
                 {
                     // The caller's stream position is restored afterwards, so the same linked
                     // resource stream can still be read later.
@@ -701,7 +703,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting
 															});
 				}
 
-				destinationAttachmentObject.SetProperty(ObjectPropertyBuilder.Create((int)AttachMethod.atEmbeddedMessage
+				destinationAttachmentObject.SetProperty(ObjectPropertyBuilder.Create((int)AttachMethod.EmbeddedMessage
 					, Schema.Attachment.PR_ATTACH_METHOD));
 				
 				IObject embObject = destinationAttachmentObject.CreateObject(Schema.Attachment.PR_ATTACH_DATA_OBJ);
@@ -800,7 +802,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting
 
 			// Report messages skip these steps here; _SaveReportMessageProperties writes their
 			// sender and recipient data instead, after the body has been saved.
-			if (MessageType == MessageType.RegularMessage)
+			if (MessageType == MessageType.Message)
 			{
 				_SaveReportingProperties();
 				_SaveMAPIProperties();
@@ -864,7 +866,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting
 			// overwrites any body properties the TNEF converter wrote.
 			_SaveBody();
 
-			if (MessageType != MessageType.RegularMessage)
+			if (MessageType != MessageType.Message)
 			{
 				_SaveReportMessageProperties();
 			}
@@ -994,7 +996,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting
 					// unread report.
 					if (_SourceMailMessage.DispositionNotification.Disposition.DispositionType != DispositionTypeEnum.Displayed)
 					{
-						return MessageType.UnreadReport;
+						return MessageType.NonReadReport;
 					}
 					else
 					{
@@ -1007,14 +1009,14 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting
 					// non-delivery report. An empty recipient list gives a delivery report.
 					if (_SourceMailMessage.DeliveryStatus.FinalRecipients.Any(finalRecipient => finalRecipient.Action != ActionEnum.Delivered))
 					{
-						return MessageType.NondeliveryReport;
+						return MessageType.NonDeliveryReport;
 					}
 					else
 					{
 						return MessageType.DeliveryReport;
 					}
 				}
-				return MessageType.RegularMessage;
+				return MessageType.Message;
 			}
 		}
 
@@ -1055,7 +1057,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting
 			OID reportCategory;
 			switch (MessageType)
 			{
-				case MessageType.UnreadReport:
+				case MessageType.NonReadReport:
 					reportCategory = Schema.UnreadReport.Category.OID;
 					break;
 				case MessageType.ReadReport:
@@ -1064,7 +1066,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting
 				case MessageType.DeliveryReport:
 					reportCategory = Schema.DeliveryReport.Category.OID;
 					break;
-				case MessageType.NondeliveryReport:
+				case MessageType.NonDeliveryReport:
 					reportCategory = Schema.NondeliveryReport.Category.OID;
 					break;
 				default:
@@ -1075,7 +1077,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting
 
 			//Сохраняем свойства отчетные сообщений.
 			if (MessageType == MessageType.DeliveryReport ||
-				MessageType == MessageType.NondeliveryReport)
+				MessageType == MessageType.NonDeliveryReport)
 			{
 				_SaveDeliveryReportProperties();
 			}
@@ -1252,7 +1254,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting
 								// a non-delivery report.
 								recipientObject.SetProperty(ObjectPropertyBuilder.Create(3, Schema.Recipient.PR_DELIVERY_POINT));
 								break;
-							case MessageType.NondeliveryReport:
+							case MessageType.NonDeliveryReport:
 								ndrDiagCode = NondeliveryReportDiagnosticCode.MailAddressIncorrect;
 								recipientObject.SetProperty(ObjectPropertyBuilder.Create(1, Schema.Recipient.PR_DELIVERY_POINT));
 								break;
@@ -1334,7 +1336,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting
 		{
 			if (_TnefAttachment == null) return;
 			_TnefAttachment.ContentStream.Position = 0;
-			var tnefMessageConv = new TnefToDataObject.MessageConverter(_MessagingManager, _TnefAttachment.ContentStream)
+			var tnefMessageConv = new TNEF.TnefToDataObject.MessageConverter(_MessagingManager, _TnefAttachment.ContentStream)
 									  {
 										  TnefAttributeTagsExcluded = new[] { (TnefAttributeTag)0x00069004 },
 										  MAPITagsExcluded = new[] { Schema.Report.Attributes.PR_REPORT_TAG.Tag }

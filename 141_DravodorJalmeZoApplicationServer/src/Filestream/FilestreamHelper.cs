@@ -5,7 +5,7 @@ using System.Data.SqlClient;
 using System.IO;
 using System.Linq;
 using System.Text;
-using Dravodor.JalmeZo.ApplicationServer.Converters;
+using PropertyTag = Dravodor.JalmeZo.ApplicationServer.Converters.PropertyTag;
 
 namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MSSQL.Filestream
 {

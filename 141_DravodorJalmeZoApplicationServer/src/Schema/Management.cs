@@ -7,10 +7,8 @@ using System.Data;
 using System.Data.SqlClient;
 
 using Text = System.Text;
-using Resources = Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MSSQL.Resources;
-using CommonResources = Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.Resource;
+using CommonResources = Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MSSQL.Resource;
 using TL = Dravodor.TemplateLibrary;
-using DS = Dravodor.JalmeZo.ApplicationServer.DataStructures;
 using TraceSources = Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MSSQL.TraceSources;
 
 using Diagnostics = System.Diagnostics;

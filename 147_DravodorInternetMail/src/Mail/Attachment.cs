@@ -57,6 +57,11 @@ namespace Dravodor.InternetMail.Mail
             set { _Name = value; }
         }
 
+        /// <summary>
+        /// When the file was last changed; DateTime.MinValue when not known.
+        /// </summary>
+        public DateTime LastModificationTime { get; set; }
+
         public ContentDisposition ContentDisposition
         {
             get { return MimePart.ContentDisposition ?? (MimePart.ContentDisposition = new ContentDisposition()); }

@@ -25,15 +25,21 @@ namespace Dravodor.InternetMail.Mime
             {
                 throw new ArgumentNullException("contentType");
             }
-            string type = MailBnfHelper.ParseValueWithParameters(contentType, _Parameters);
-            int slash = type.IndexOf('/');
-            _MediaType = (slash < 0 ? type : type.Substring(0, slash)).Trim().ToLowerInvariant();
-            _SubType = slash < 0 ? string.Empty : type.Substring(slash + 1).Trim().ToLowerInvariant();
+            Type = MailBnfHelper.ParseValueWithParameters(contentType, _Parameters);
         }
 
+        /// <summary>
+        /// "media/subtype"; a value set without "/" is taken as the media type with an empty subtype.
+        /// </summary>
         public string Type
         {
             get { return _MediaType + "/" + _SubType; }
+            set
+            {
+                int slash = value.IndexOf('/');
+                _MediaType = (slash < 0 ? value : value.Substring(0, slash)).Trim().ToLowerInvariant();
+                _SubType = slash < 0 ? string.Empty : value.Substring(slash + 1).Trim().ToLowerInvariant();
+            }
         }
 
         public string MediaType

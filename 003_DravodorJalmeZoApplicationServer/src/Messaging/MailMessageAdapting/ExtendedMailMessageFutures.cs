@@ -10,6 +10,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting
 	{
 		None = 0,
 		EmbeddedMessages = 1,
+		LoadEmbeddedsAsEml = 2,
 		/// <summary>
 		/// All sets the low 16 bits (0xFFFF), covering EmbeddedMessages (1) and any flag added
 		/// below bit 16.

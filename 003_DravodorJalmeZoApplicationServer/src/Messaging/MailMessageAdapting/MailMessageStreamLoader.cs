@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using Dravodor.JalmeZo.ApplicationServer.ServerSettings;
 using Dravodor.TemplateLibrary;
-using FD.Data;
 using DRAVODOR = Dravodor.InternetMail.Mail;
 
 namespace Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting

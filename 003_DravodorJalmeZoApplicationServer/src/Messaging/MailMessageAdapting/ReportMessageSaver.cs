@@ -109,7 +109,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting
 				// The send account property is copied as it is, and its OID is kept only when the
 				// value holds an OID.
 				reportMessageProperties.Add(originalMessageProperties[index]);
-				if(originalMessageProperties[index].Value.Discriminator == tpp.PtypOid)//extended value
+				if(originalMessageProperties[index].Value.Discriminator == DS.ptOID.ConstVal)//extended value
 				{
 					originalMessageSendThroughAccountOID = originalMessageProperties[index].Value.GetoidVal();
 				}
@@ -143,7 +143,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting
 			index++;
 			if(originalMessageProperties[index].PropertyTag.IsEquals(Message.PR_SENDER_NAME))
 			{
-				if(originalMessageProperties[index].Value.Discriminator == tpp.PtypString)
+				if(originalMessageProperties[index].Value.Discriminator == DS.ptString8.ConstVal)
 					originalSenderDisplayName = originalMessageProperties[index].Value.GetstrVal();
 				//I need this plus it's need to show display to
 				originalMessageProperties[index].PropertyTag = Message.PR_DISPLAY_TO;
@@ -153,7 +153,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting
 			originalMessageRecipients = null;
 			if(originalMessageProperties[index].PropertyTag.IsEquals(Message.PR_MESSAGE_RECIPIENTS))
 			{
-				if(originalMessageProperties[index].Value.Discriminator == tpp.PtypMultipleVoid)
+				if(originalMessageProperties[index].Value.Discriminator == DS.ptmvOID.ConstVal)
 				{
 					originalMessageRecipients = originalMessageProperties[index].Value.GetMVoidVal();
 				}
@@ -264,12 +264,12 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting
 			// recipient gets an empty string for it.
 			string pr_sender_email_address = String.Empty;
 			string pr_sender_addrtype = String.Empty;
-			if(originalMessageProperties[index].PropertyTag.IsEquals(Message.PR_SENDER_EMAIL_ADDRESS) && originalMessageProperties[index].Value.Discriminator == tpp.PtypString)
+			if(originalMessageProperties[index].PropertyTag.IsEquals(Message.PR_SENDER_EMAIL_ADDRESS) && originalMessageProperties[index].Value.Discriminator == DS.ptString8.ConstVal)
 			{
 				pr_sender_email_address = originalMessageProperties[index].Value.GetstrVal();
 			}
 			index++;
-			if(originalMessageProperties[index].PropertyTag.IsEquals(Message.PR_SENDER_ADDRTYPE) && originalMessageProperties[index].Value.Discriminator == tpp.PtypString)
+			if(originalMessageProperties[index].PropertyTag.IsEquals(Message.PR_SENDER_ADDRTYPE) && originalMessageProperties[index].Value.Discriminator == DS.ptString8.ConstVal)
 			{
 				pr_sender_addrtype = originalMessageProperties[index].Value.GetstrVal();
 			}

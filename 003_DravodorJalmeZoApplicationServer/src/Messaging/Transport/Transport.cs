@@ -11,6 +11,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.Transport
 	public interface IOutboundSite : ISite
 	{
 		ExtendedMailMessageInTransportContext MailMessage { get;}
+		void UpdateMessageRecipients(RecipientAddressDescription[] recipients);
 	}
 
 	public interface IProvidersSupplier

@@ -1,6 +1,4 @@
-using Dravodor.JalmeZo.ApplicationServer.MailMessageAdapting;
 
-using DS = Dravodor.Everest.DS;
 
 namespace Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting.MailMessageLoaderSite
 {

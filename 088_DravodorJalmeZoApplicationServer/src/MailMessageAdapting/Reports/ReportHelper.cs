@@ -3,7 +3,7 @@ using System.Text;
 using DS;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Messaging;
-using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Report;
+using Attributes = Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Report.Attributes;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using System.IO;
 using System.Net;
@@ -25,11 +25,11 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting.Repor
             {
                 case global::Dravodor.JalmeZo.Messaging.MailMessageAdapting.MessageType.ReadReport:
                     return BuildBodyForReadReport(reportHelperSite, Resources.ReadReportBody);
-                case global::Dravodor.JalmeZo.Messaging.MailMessageAdapting.MessageType.UnreadReport:
+                case global::Dravodor.JalmeZo.Messaging.MailMessageAdapting.MessageType.NonReadReport:
                     return BuildBodyForReadReport(reportHelperSite, Resources.UnreadReportBody);
                 case global::Dravodor.JalmeZo.Messaging.MailMessageAdapting.MessageType.DeliveryReport:
                     return BuildBodyForDeliveryReport(reportHelperSite, Resources.DeliveryReportBody, false);
-                case global::Dravodor.JalmeZo.Messaging.MailMessageAdapting.MessageType.UnDeliveryReport:
+                case global::Dravodor.JalmeZo.Messaging.MailMessageAdapting.MessageType.NonDeliveryReport:
                     return BuildBodyForDeliveryReport(reportHelperSite, Resources.NondeliveryReportBody, true);
             }
 
@@ -51,10 +51,10 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting.Repor
             ObjectProperty pCreationTime = reportHelperSite.GetProperty(PropertyTags.ObjectCreationTime);
             // The report time is used first, then the object's creation time, and
             // Resources.Unknown when neither is a date.
-            string readTime = pReportTime.Value.Discriminator == PropertyType.DT ? GetDate(pReportTime).ToString() : string.Empty;
+            string readTime = pReportTime.Value.Discriminator == PropertyType.PT_SYSTIME ? GetDate(pReportTime).ToString() : string.Empty;
             if (string.IsNullOrEmpty(readTime))
             {
-                if (pCreationTime.Value.Discriminator == PropertyType.DT)
+                if (pCreationTime.Value.Discriminator == PropertyType.PT_SYSTIME)
                     readTime = GetDate(pCreationTime).ToString();
                 else
                     readTime = Resources.Unknown;
@@ -63,8 +63,8 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting.Repor
                 , GetResipientsFormatedSHTML(pOrigDisplayTo, Resources.ToRecopientRow)
                 , GetResipientsFormatedSHTML(pOrigDisplayCc, Resources.CCRecopientRow)
                 , GetResipientsFormatedSHTML(pOrigDisplayBcc, Resources.BCCRecopientRow)
-                , pOrigSubject.Value.Discriminator == PropertyType.Unicode ? WebUtility.HtmlEncode(pOrigSubject.Value.GetstrVal()) : string.Empty
-                , pOrigSubmitTime.Value.Discriminator == PropertyType.DT ? GetDate(pOrigSubmitTime).ToString() : Resources.Unknown
+                , pOrigSubject.Value.Discriminator == PropertyType.PT_STRING ? WebUtility.HtmlEncode(pOrigSubject.Value.GetstrVal()) : string.Empty
+                , pOrigSubmitTime.Value.Discriminator == PropertyType.PT_SYSTIME ? GetDate(pOrigSubmitTime).ToString() : Resources.Unknown
                 , readTime);
         }
 
@@ -84,7 +84,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting.Repor
         static string GetResipientsFormatedSHTML(ObjectProperty pOrigDisplayTo, string format)
         {
             string origDisplayTo = string.Empty;
-            if (pOrigDisplayTo.Value.Discriminator == PropertyType.Unicode && !string.IsNullOrEmpty(pOrigDisplayTo.Value.GetstrVal()))
+            if (pOrigDisplayTo.Value.Discriminator == PropertyType.PT_STRING && !string.IsNullOrEmpty(pOrigDisplayTo.Value.GetstrVal()))
                 origDisplayTo = string.Format(format, WebUtility.HtmlEncode(pOrigDisplayTo.Value.GetstrVal()));
 
             return origDisplayTo;
@@ -105,13 +105,13 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting.Repor
 
             // If the original To list is empty, the recipients are instead joined with ";" from
             // the recipient table below.
-            string recipients = pOrigDisplayTo.Value.Discriminator == PropertyType.Unicode ? pOrigDisplayTo.Value.GetstrVal() : string.Empty;
+            string recipients = pOrigDisplayTo.Value.Discriminator == PropertyType.PT_STRING ? pOrigDisplayTo.Value.GetstrVal() : string.Empty;
             bool noRecipients = String.IsNullOrEmpty(recipients);
 
             // Stays Unknown when the message has no recipient table.
             string failedRecipients = Resources.Unknown;
 
-            if (recipientsTable.Value.Discriminator == PropertyType.ArrayByte)
+            if (recipientsTable.Value.Discriminator == PropertyType.PT_MV_OBJECT)
             {
                 StringBuilder sb = new StringBuilder(1024);
 
@@ -131,17 +131,17 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting.Repor
                     if (recipProps[i] != null)
                     {
                         string displayName = string.Empty;
-                        if (recipProps[i][1].Value.Discriminator == PropertyType.Unicode)
+                        if (recipProps[i][1].Value.Discriminator == PropertyType.PT_STRING)
                             displayName = recipProps[i][1].Value.GetstrVal();
 
                         // The recipient display name takes priority over the generic display name,
                         // and the email address is used only when both are empty.
-                        if (recipProps[i][2].Value.Discriminator == PropertyType.Unicode)
+                        if (recipProps[i][2].Value.Discriminator == PropertyType.PT_STRING)
                             displayName = recipProps[i][2].Value.GetstrVal();
 
                         if (string.IsNullOrEmpty(displayName))
                         {
-                            if (recipProps[i][0].Value.Discriminator == PropertyType.Unicode)
+                            if (recipProps[i][0].Value.Discriminator == PropertyType.PT_STRING)
                                 displayName = recipProps[i][0].Value.GetstrVal();
                             else
                                 displayName = Resources.Unknown;
@@ -158,13 +158,13 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting.Repor
                         // MinValue marks a missing report time. It is shown as empty in
                         // non-delivery lines and as Unknown in delivery lines.
                         DateTime failureTime = DateTime.MinValue;
-                        if (recipProps[i][3].Value.Discriminator == PropertyType.DT)
+                        if (recipProps[i][3].Value.Discriminator == PropertyType.PT_SYSTIME)
                             failureTime = GetDate(recipProps[i][3]);
 
                         string errorMessage = Resources.Unknown;
                         // Report text comes as a byte stream. StreamReader detects the encoding
                         // from a byte order mark and otherwise reads it as UTF-8.
-                        if (recipProps[i][4].Value.Discriminator == PropertyType.Stream)
+                        if (recipProps[i][4].Value.Discriminator == PropertyType.PT_BINARY)
                         {
                             using (MemoryStream reportTextStream = new MemoryStream())
                             {
@@ -204,8 +204,8 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting.Repor
             // unencoded.
             return string.Format(header
                 , WebUtility.HtmlEncode(recipients)
-                , pOrigSubject.Value.Discriminator == PropertyType.Unicode ? WebUtility.HtmlEncode(pOrigSubject.Value.GetstrVal()) : string.Empty
-                , pOrigSubmitTime.Value.Discriminator == PropertyType.DT ? GetDate(pOrigSubmitTime).ToString() : Resources.Unknown
+                , pOrigSubject.Value.Discriminator == PropertyType.PT_STRING ? WebUtility.HtmlEncode(pOrigSubject.Value.GetstrVal()) : string.Empty
+                , pOrigSubmitTime.Value.Discriminator == PropertyType.PT_SYSTIME ? GetDate(pOrigSubmitTime).ToString() : Resources.Unknown
                 , failedRecipients);
         }
     }

@@ -28,7 +28,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting.TNEF.
 				try
 				{
 					DS.ObjectProperty attachMethodObjectProperty = attachmentObject.GetPropertyNoThrow(Messaging.Schema.Attachment.PR_ATTACH_METHOD);
-					Dravodor.JalmeZo.Messaging.MailMessageAdapting.AttachMethod attachMethod = Dravodor.JalmeZo.Messaging.MailMessageAdapting.AttachMethod.NONE;
+					Dravodor.JalmeZo.Messaging.MailMessageAdapting.AttachMethod attachMethod = Dravodor.JalmeZo.Messaging.MailMessageAdapting.AttachMethod.None;
 					// A missing or wrongly typed attach method is treated as NONE and written as a
 					// simple attachment.
 					if (attachMethodObjectProperty.PropertyTag.Type == Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Attachment.PR_ATTACH_METHOD.Type)
@@ -37,13 +37,13 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting.TNEF.
 					}
 					switch (attachMethod)
 					{
-						case Dravodor.JalmeZo.Messaging.MailMessageAdapting.AttachMethod.NONE:
+						case Dravodor.JalmeZo.Messaging.MailMessageAdapting.AttachMethod.None:
 						case Dravodor.JalmeZo.Messaging.MailMessageAdapting.AttachMethod.EMBEDDED:
 							{
 								new SimpleAttachmentConverter(_Manager, attachmentObject).SaveTo(tnefWriter);
 								break;
 							}
-						case Dravodor.JalmeZo.Messaging.MailMessageAdapting.AttachMethod.BYVALUE:
+						case Dravodor.JalmeZo.Messaging.MailMessageAdapting.AttachMethod.ByValue:
 							{
 								// By-value attachments are written only when the caller asked for
 								// simple attachments to be converted.
@@ -53,14 +53,14 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting.TNEF.
 								}
 								break;
 							}
-						case Dravodor.JalmeZo.Messaging.MailMessageAdapting.AttachMethod.EMBEDDED_MSG:
+						case Dravodor.JalmeZo.Messaging.MailMessageAdapting.AttachMethod.EmbeddedMessage:
 							{
 								new EmbeddedMsgAttachmentConverter(_Manager, attachmentObject).SaveTo(tnefWriter);
 								break;
 							}
 						// These methods are skipped entirely and produce no TNEF output.
 						case Dravodor.JalmeZo.Messaging.MailMessageAdapting.AttachMethod.OLE:
-						case Dravodor.JalmeZo.Messaging.MailMessageAdapting.AttachMethod.BYREFERENCE:
+						case Dravodor.JalmeZo.Messaging.MailMessageAdapting.AttachMethod.ByReference:
 						case Dravodor.JalmeZo.Messaging.MailMessageAdapting.AttachMethod.BY_WEB_REFERENCE:
 							{
 								break;

@@ -8,32 +8,32 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting.TNEF.
 	/// </summary>
 	class EmbeddedMsgAttachmentConverter : SimpleAttachmentConverter
 	{
-		public EmbeddedMsgAttachmentConverter(IManager manager, Dravodor.JalmeZo.ApplicationServer.DS.IObject dataObject)
+		public EmbeddedMsgAttachmentConverter(IManager manager, DS.IObject dataObject)
 			: base(manager, dataObject)
 		{
 		}
 
-		public override bool IsTagExcluded(Dravodor.JalmeZo.ApplicationServer.DS.TPropertyTag tag)
+		public override bool IsTagExcluded(DS.TPropertyTag tag)
 		{
 			// The data object tag is let through here so CustomProcessProperty gets the chance to
 			// serialise the embedded message.
-			if (Dravodor.JalmeZo.ApplicationServer.DS.TPropertyTagExtensions.IsEquals(tag, Messaging.Schema.Attachment.PR_ATTACH_DATA_OBJ))
+			if (DS.TPropertyTagExtensions.IsEquals(tag, Messaging.Schema.Attachment.PR_ATTACH_DATA_OBJ))
 			{
 				return false;
 			}
 			return base.IsTagExcluded(tag);
 		}
 
-		protected override bool CustomProcessProperty(TnefWriter tnefWriter, Dravodor.JalmeZo.ApplicationServer.DS.TPropertyTag tPropertyTag, Dravodor.JalmeZo.ApplicationServer.DS.ObjectProperty objectProperty)
+		protected override bool CustomProcessProperty(TnefWriter tnefWriter, DS.TPropertyTag tPropertyTag, DS.ObjectProperty objectProperty)
 		{
-			if (Dravodor.JalmeZo.ApplicationServer.DS.TPropertyTagExtensions.IsEquals(objectProperty.PropertyTag, Messaging.Schema.Attachment.PR_ATTACH_DATA_OBJ))
+			if (DS.TPropertyTagExtensions.IsEquals(objectProperty.PropertyTag, Messaging.Schema.Attachment.PR_ATTACH_DATA_OBJ))
 			{
-				Dravodor.JalmeZo.ApplicationServer.DS.TPropertyTag newPropertyTag = Messaging.Schema.Attachment.PR_ATTACH_DATA_OBJ;
+				DS.TPropertyTag newPropertyTag = Messaging.Schema.Attachment.PR_ATTACH_DATA_OBJ;
 				// Written with object type so the receiver reads the value as an embedded message,
 				// not as raw bytes.
 				newPropertyTag.Type = Dravodor.JalmeZo.ApplicationServer.MAPIPropertyTypes.PT_OBJECT;
 				tnefWriter.StartProperty(ObjectConverter.TagToTnef(newPropertyTag));
-				Dravodor.JalmeZo.ApplicationServer.DS.IObject msgObject = _DataObject.OpenObject(objectProperty.PropertyTag, objectProperty.Value.GetoidVal());
+				DS.IObject msgObject = _DataObject.OpenObject(objectProperty.PropertyTag, objectProperty.Value.GetoidVal());
 				try
 				{
 					using (Dravodor.JalmeZo.Messaging.MailMessageAdapting.Tnef.TnefWriter embeddedTnefWriter = tnefWriter.GetEmbeddedMessageWriter())

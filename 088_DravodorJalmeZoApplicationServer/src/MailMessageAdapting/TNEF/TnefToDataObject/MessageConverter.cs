@@ -5,12 +5,11 @@ using System.IO;
 using DS;
 
 using Dravodor.JalmeZo.ApplicationServer;
-using Dravodor.JalmeZo.ApplicationServer.Messaging.RecipientHandling;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Utilities.TemplateLibrary;
 using Dravodor.JalmeZo.Messaging.MailMessageAdapting.Tnef;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 
 namespace Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting.TNEF.TnefToDataObject
 {
@@ -122,11 +121,11 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting.TNEF.
         }
       }
     }
-    private System.Collections.Generic.List<Dravodor.JalmeZo.Messaging.MailMessageAdapting.AddressAndType> _CreatedRecipients=new List<Dravodor.JalmeZo.Messaging.MailMessageAdapting.AddressAndType>();
+    private System.Collections.Generic.List<AddressAndType> _CreatedRecipients=new List<AddressAndType>();
     /// <summary>
     /// A new array is returned on each call, so callers cannot change the internal list.
     /// </summary>
-    public Dravodor.JalmeZo.Messaging.MailMessageAdapting.AddressAndType[] CreatedRecipients { get { return _CreatedRecipients.ToArray(); } }
+    public AddressAndType[] CreatedRecipients { get { return _CreatedRecipients.ToArray(); } }
     
     private void _ProcessRecipients(IObject dataObject, TnefReader tnefReader)
     {
@@ -146,7 +145,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting.TNEF.
           // type and a recipient type; it is still created and saved without them.
           if (propertyStore.TryGetValue(Address.PR_EMAIL_ADDRESS, out email) && propertyStore.TryGetValue(Address.PR_ADDR_TYPE, out type) && propertyStore.TryGetValue(Recipient.PR_RECIPIENT_TYPE, out recipType))
           {
-            Dravodor.JalmeZo.Messaging.MailMessageAdapting.AddressAndType ad = new Dravodor.JalmeZo.Messaging.MailMessageAdapting.AddressAndType();
+            AddressAndType ad = new AddressAndType();
             ad.Address = email.Value.GetstrVal();
             ad.AddressType = type.Value.GetstrVal();
             ad.RecipientType = (Dravodor.JalmeZo.Messaging.MailMessageAdapting.RecipientType)recipType.Value.GetlVal();

@@ -123,7 +123,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting.TNEF.
 						// the set name is "MAPI." plus the property set GUID.
 						MAPINameID mAPINameID = new MAPINameID(
 							"MAPI." + tnefReader.PropertyReader.PropertyNameId.PropertySetGuid.ToString(),
-							tnefReader.PropertyReader.PropertyNameId.Kind == TnefNameIdKind.LID? MAPINameIDKind.LID : MAPINameIDKind.Name,
+							tnefReader.PropertyReader.PropertyNameId.Kind == TnefNameIdKind.LID? MAPINameIDKind.MNID_ID : MAPINameIDKind.MNID_STRING,
 							tnefReader.PropertyReader.PropertyNameId.Kind == TnefNameIdKind.LID? "Id:" + tnefReader.PropertyReader.PropertyNameId.Id.ToString("X") : tnefReader.PropertyReader.PropertyNameId.Name
 						);
 						// Single-valued binary named properties are resolved immediately because
@@ -134,7 +134,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting.TNEF.
 							&& !tnefReader.PropertyReader.IsMultiValuedProperty
 						)
 						{
-							DS.TPropertyTag[] namedTPropertyTags = Manager.MAPIMessaging.GetIDsFromNames(GetIDsFromNamesFlags.Create, mAPINameID);
+							DS.TPropertyTag[] namedTPropertyTags = Manager.MAPIMessaging.GetIDsFromNames(GetIDsFromNamesFlags.MAPI_CREATE, mAPINameID);
 							// An id of 0 means the name could not be mapped; the value is then
 							// dropped.
 							if (namedTPropertyTags != null && namedTPropertyTags.Length != 0 && namedTPropertyTags[0].Id != 0)
@@ -227,7 +227,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting.TNEF.
 				MAPINameID[] namedTPropertyTags = tPropertyTagsWhichMayBeResolved.GetValueArray();
 				// Results are matched to the queued keys by index, relying on GetKeyArray and
 				// GetValueArray returning the same order.
-				DS.TPropertyTag[] resolvedTPropertyTags = Manager.MAPIMessaging.GetIDsFromNames(GetIDsFromNamesFlags.Create, namedTPropertyTags);
+				DS.TPropertyTag[] resolvedTPropertyTags = Manager.MAPIMessaging.GetIDsFromNames(GetIDsFromNamesFlags.MAPI_CREATE, namedTPropertyTags);
 				if (resolvedTPropertyTags != null && resolvedTPropertyTags.Length != 0)
 				{
 					for (int i = 0; i < resolvedTPropertyTags.Length; i++)
@@ -311,7 +311,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting.TNEF.
 
 		private void _WriteBinaryString(DS.IObject dataObject, DS.TPropertyTag tPropertyTag, StreamReader streamReader, System.Text.Encoding encoding)
 		{
-			DS.IStreamIterator propStream = dataObject.OpenProperty(tPropertyTag, DS.IObject_package.PropertyAccessMode.PropertyAccessMode_ReadWrite);
+			DS.IStreamIterator propStream = dataObject.OpenProperty(tPropertyTag, DS.IObject_package.PropertyAccessMode.eWrite);
 			try
 			{
 				// 0x8000 chars is 32768 characters, i.e. 64 KB of UTF-16 in memory, not 32 KB.
@@ -343,7 +343,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting.TNEF.
 
 		private void _WriteBinaryInternal(DS.IObject dataObject, DS.TPropertyTag tPropertyTag, Stream srcStream)
 		{
-			DS.IStreamIterator propStream = dataObject.OpenProperty(tPropertyTag, DS.IObject_package.PropertyAccessMode.PropertyAccessMode_ReadWrite);
+			DS.IStreamIterator propStream = dataObject.OpenProperty(tPropertyTag, DS.IObject_package.PropertyAccessMode.eWrite);
 			try
 			{
 				using (Stream dstStream = Dravodor.JalmeZo.ApplicationServer.IO.StreamAccessOptimizer.WrapStream(propStream))

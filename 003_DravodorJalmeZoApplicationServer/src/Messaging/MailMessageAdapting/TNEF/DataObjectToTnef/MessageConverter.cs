@@ -4,13 +4,10 @@ using System.Text;
 using Dravodor.JalmeZo.ApplicationServer.Utilities.TemplateLibrary;
 using System.Collections.Generic;
 using FD = Dravodor.JalmeZo;
-using TemplateLibrary.Assertion;
 using ServerMessaging = Dravodor.JalmeZo.ApplicationServer.Messaging;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Transport;
-using Dravodor.JalmeZo.ApplicationServer.Utilities.Interfaces;
 using Dravodor.JalmeZo.Messaging.MailMessageAdapting.Tnef;
-using ServerUtilities_Interfaces = Dravodor.JalmeZo.ApplicationServer.Messaging.Utilities.Interfaces;
 
 namespace Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting.TNEF.DataObjectToTnef
 {
@@ -109,8 +106,8 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting.TNEF.
 		/// </summary>
 		private void _DetectBodyTags(PropertyTagSet tmpTags)
 		{
-			DS.ObjectProperty[] propArr = this._DataObject.GetProperties(Message.PR_RTF_IN_SYNC, 
-					Message.PR_HTML, Message.PR_RTF_COMPRESSED, Message.PR_BODY);
+			DS.ObjectProperty[] propArr = this._DataObject.GetProperties(new DS.TPropertyTag[] { Message.PR_RTF_IN_SYNC, 
+					Message.PR_HTML, Message.PR_RTF_COMPRESSED, Message.PR_BODY });
 
 			// Assumes GetProperties returns entries in the requested order: 0 sync flag, 1 HTML, 2
 			// compressed RTF, 3 plain body.

@@ -1,5 +1,6 @@
 
 using Dravodor.JalmeZo.Messaging.MailMessageAdapting.Tnef;
+using DS;
 
 using Dravodor.JalmeZo.ApplicationServer.Utilities.TemplateLibrary;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;

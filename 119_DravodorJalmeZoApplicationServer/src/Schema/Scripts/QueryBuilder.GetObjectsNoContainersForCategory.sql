@@ -1,0 +1,2 @@
+-- Objects whose ObjectCategoryOID (tag 0xF06D0F00) is one of @strCategory.
+SELECT {0} FROM (SELECT DISTINCT OBJECTS_ID ID FROM RELATION_DATA WHERE TAGID = -261288192 AND VALUE IN (@strCategory)) TSUBOBJECTS
