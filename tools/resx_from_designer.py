@@ -61,9 +61,10 @@ def comment_text(lines):
 
 def parse(source):
     """(manifest name, [(name, kind, value)]) of a designer class."""
-    m = re.search(r'ResourceManager\("([^"]+)"', source)
+    m = re.search(r'ResourceManager\(((?:"[^"]*"\s*\+\s*)*"[^"]*")', source)
     if not m:
         return None, []
+    manifest = ''.join(re.findall(r'"([^"]*)"', m.group(1)))
     items, summary = [], []
     lines = source.splitlines()
     i = 0
@@ -96,7 +97,7 @@ def parse(source):
                     items.append((key, 'Bitmap', png()))
             summary = []
         i += 1
-    return m.group(1), items
+    return manifest, items
 
 
 def resx(items):
