@@ -71,7 +71,70 @@ TYPE_RUNS = sorted([r.split() for r in (
 
 # Hand mends: a form whose rows cannot serve gets these entries over the written ones (None drops an entry).
 DOCK, ANCHOR = 'enum:System.Windows.Forms.DockStyle' + WF, 'enum:System.Windows.Forms.AnchorStyles' + WF
+BOOL = 'type:System.Boolean, mscorlib'
+
+
+def spots(*items):
+    """HAND entries that place controls: (name, 'x, y', 'width, height', tab index[, text or None for none])."""
+    out = {}
+    for name, at, size, tab, *text in items:
+        out.update({name + '.Location': ('point', at), name + '.Size': ('size', size), name + '.TabIndex': ('int', str(tab))})
+        if text:
+            out[name + '.Text'] = text[0] and ('string', text[0])
+    return out
+
+
+CONNECTION_UI = 'Dravodor.JalmeZo.ApplicationServer.Connection.UI.'
 HAND = {
+    # The sign-in fields: a label beside each field (server, login, password, authentication), the delimiting
+    # labels as sunken lines between the groups; room on the right for the authentication hint's error icon.
+    CONNECTION_UI + 'Control': dict(spots(
+        ('ServerLabel', '0, 3', '100, 20', 0, 'Server:'), ('ServerComboBox', '106, 0', '184, 21', 1),
+        ('SettingsButton', '296, 0', '80, 23', 2, 'Settings...'), ('LoginDelimitingLabel', '0, 31', '376, 2', 3, None),
+        ('LoginLabel', '0, 44', '100, 20', 4, 'Login:'), ('LoginTextBox', '106, 41', '270, 20', 5),
+        ('PasswordLabel', '0, 70', '100, 20', 6, 'Password:'), ('PasswordTextBox', '106, 67', '270, 20', 7),
+        ('AuthenticationDelimitingLabel', '0, 97', '376, 2', 8, None),
+        ('AuthenticationLabel', '0, 110', '100, 20', 9, 'Authentication:'), ('AuthenticationComboBox', '106, 107', '270, 21', 10)),
+        **{'$this.Size': ('size', '400, 132')}),
+    # In the dialog the dialog's own settings button (disabled while connecting) serves: the control's hides.
+    CONNECTION_UI + 'DialogControl': {'ServerComboBox.Size': ('size', '270, 21'), 'SettingsButton.Visible': (BOOL, 'False'),
+                                      'SettingsButton.Size': None, 'SettingsButton.Text': None,
+                                      'LoginDelimitingLabel.Size': ('size', '376, 2'), 'LoginDelimitingLabel.Text': None,
+                                      'AuthenticationDelimitingLabel.Size': ('size', '376, 2'), 'AuthenticationDelimitingLabel.Text': None},
+    # The sign-in dialog: description, the fields, save password under them, settings bottom-left and
+    # Connect/Cancel bottom-right. The update log takes the fields' place and the progress picture shows
+    # only while the code connects (it shows and hides both).
+    CONNECTION_UI + 'Dialog': dict(spots(
+        ('control', '12, 52', '400, 132', 0), ('_CheckBox_SavePassword', '118, 190', '200, 22', 1, 'Save password'),
+        ('connectButton', '256, 226', '75, 25', 2, 'Connect'), ('dialogCancelButton', '337, 226', '75, 25', 3, 'Cancel'),
+        ('settingsButton', '12, 226', '90, 25', 4, 'Settings...'), ('progressPictureBox', '108, 226', '140, 25', 5),
+        ('descriptionLabel', '12, 12', '400, 34', 6, 'Description'), ('UpdateLogControl', '12, 52', '400, 132', 7)),
+        **{'$this.ClientSize': ('size', '424, 263'), 'dialogCancelButton.ToolTip': ('string', 'Cancel'),
+           'UpdateLogControl.Visible': (BOOL, 'False'), 'progressPictureBox.Visible': (BOOL, 'False')}),
+    # Database server sign-in fields: a label beside each field; the SQL Server control (derived) puts its
+    # Integrated Security box and a sunken line over them and shows no tooltips of its own over the control.
+    'Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.Configurator.Template.AuthenticationUIControl': dict(spots(
+        ('LoginLabel', '0, 3', '100, 20', 0, 'Login:'), ('LoginTextBox', '106, 0', '200, 20', 1),
+        ('PasswordLabel', '0, 29', '100, 20', 2, 'Password:'), ('PasswordTextBox', '106, 26', '200, 20', 3)),
+        **{'$this.Size': ('size', '330, 48')}),
+    'Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MSSQL.Configurator.ЭлементУправленияАутентификацией': dict(spots(
+        ('ФлажокИспользованияIntegratedSecurity', '0, 0', '306, 22', 0, 'Windows authentication (Integrated Security)'),
+        ('label1', '0, 30', '306, 2', 1, None), ('LoginLabel', '0, 43', '100, 20', 2, 'Login:'), ('LoginTextBox', '106, 40', '200, 20', 3),
+        ('PasswordLabel', '0, 69', '100, 20', 4, 'Password:'), ('PasswordTextBox', '106, 66', '200, 20', 5)),
+        **{'$this.Size': ('size', '330, 92'), '$this.ToolTip': ('string', ''), 'label1.ToolTip': ('string', ''),
+           'LoginLabel.ToolTip': ('string', ''), 'PasswordLabel.ToolTip': ('string', ''), 'LoginTextBox.ToolTip': ('string', 'Login'),
+           'ФлажокИспользованияIntegratedSecurity.ToolTip': ('string', 'Windows authentication (Integrated Security)')}),
+    # The error box: picture and message over the buttons in the upper panel, the details below it (the code
+    # collapses and opens the lower panel and sizes the form; its Panel1 keeps SplitterDistance when opened).
+    'Dravodor.FUIS.ErrorUI.ExceptionForm': dict(spots(
+        ('_PictureBox', '12, 12', '32, 32', 0), ('_LabelMessageText', '56, 12', '412, 32', 1),
+        ('_ButtonOK', '393, 6', '75, 23', 0), ('_ButtonMoreInfo', '12, 6', '100, 23', 1), ('_Button_Copy', '118, 6', '75, 23', 2)),
+        **{'$this.ClientSize': ('size', '480, 330'), '_SplitContainer.Size': ('size', '480, 330'),
+           '_SplitContainer.Orientation': ('enum:System.Windows.Forms.Orientation' + WF, 'Horizontal'),
+           '_SplitContainer.SplitterDistance': ('int', '80'), '_PanelButtons.Location': None, '_PanelButtons.Dock': (DOCK, 'Bottom'),
+           '_PanelButtons.Size': ('size', '480, 36'), '_LabelMessageText.Anchor': (ANCHOR, 'Top, Bottom, Left, Right'),
+           '_ButtonOK.Anchor': (ANCHOR, 'Top, Right'), '_TextBoxMoreInfo.Multiline': (BOOL, 'True'),
+           '_TextBoxMoreInfo.ScrollBars': ('enum:System.Windows.Forms.ScrollBars' + WF, 'Both'), '_TextBoxMoreInfo.WordWrap': (BOOL, 'False')}),
     # The wizard frame: banner on top, buttons at the bottom, picture on the left, the page filling the rest.
     'Dravodor.FUIS.Wizard.Master': dict(
         [('$this.ClientSize', ('size', '640, 460')), ('$this.AutoScroll', None)]
@@ -93,7 +156,7 @@ HAND = {
         + [(k + '.TabIndex', ('int', str(i))) for i, k in enumerate(('_BackButton', '_NextButton', '_CancelButton', 'bottomLine'))]),
     # A wizard page keeps its description for the frame's banner: the label must not cover the page's own controls.
     'Dravodor.FUIS.Wizard.Page': {'$this.Size': ('size', '476, 346'), 'Description.Dock': None,
-                                  'Description.Visible': ('type:System.Boolean, mscorlib', 'False')},
+                                  'Description.Visible': (BOOL, 'False')},
 }
 
 
@@ -826,6 +889,9 @@ def arrange(form, sizes, bases):
             me.props['AutoScroll'] = ('type:System.Boolean, mscorlib', 'True')
         if form.is_form:
             size = (min(size[0], 1000), min(size[1], 700))
+    if any(re.search(r'override\s+void\s+ScaleControl\b', t) for t in form.texts) and 'AutoScaleDimensions' not in me.code:
+        # The code reads the factor that auto-scaling hands ScaleControl: the designer's dimensions start it.
+        me.props['AutoScaleDimensions'] = ('type:System.Drawing.SizeF' + DR, '6, 13')
     if form.is_form:
         size = (max(size[0], 300), max(size[1], 100))
         if not ({'ClientSize', 'Size'} & set(me.code)):
