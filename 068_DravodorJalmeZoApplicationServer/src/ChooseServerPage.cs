@@ -4,7 +4,6 @@ using System.Threading;
 using System.IO;
 using FDAS = Dravodor.JalmeZo.ApplicationServer;
 using FUIS = Dravodor.FUIS;
-using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces.IDeploy;
 using Resource = Dravodor.JalmeZo.ApplicationServer.SolutionDeployer.Resource;
 using Dravodor.FUIS.Wizard.Blocks;
 using Dravodor.JalmeZo.ApplicationServer;
@@ -88,7 +87,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.SolutionDeployer
             {
                 try
                 {
-                    this._Session = ConnectionControl.Connect();
+                    this._Session = (ISession)ConnectionControl.Connect();
                     // The connection string is saved only after Connect succeeds, so a failed
                     // connection never replaces the remembered one.
                     FDAS.SolutionDeployer.Settings.Default.ConnectionString = ConnectionControl.ConnectionString;

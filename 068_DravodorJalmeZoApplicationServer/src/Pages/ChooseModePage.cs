@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
-using Dravodor.FUIS.UI;
 using Dravodor.FUIS.Wizard;
 using Dravodor.FUIS.Wizard.Blocks;
 

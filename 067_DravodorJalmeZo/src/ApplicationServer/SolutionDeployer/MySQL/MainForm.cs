@@ -5,10 +5,10 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Threading;
 using Dravodor.JalmeZo.ApplicationServer.SolutionDeployer.MySQL.Pages;
-using Resources = Dravodor.JalmeZo.ApplicationServer.SolutionDeployer.MySQL.Resource;
 
 namespace Dravodor.JalmeZo.ApplicationServer.SolutionDeployer.MySQL
 {
+	using Resources = Dravodor.JalmeZo.ApplicationServer.SolutionDeployer.MySQL.Resource;
 	/// <summary>
 	/// Основная форма сборки
 	/// </summary>

@@ -4,10 +4,10 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Threading;
-using Resources = Dravodor.JalmeZo.ApplicationServer.SolutionDeployer.MySQL.Resource;
 
 namespace Dravodor.JalmeZo.ApplicationServer.SolutionDeployer.MySQL.Pages
 {
+	using Resources = Dravodor.JalmeZo.ApplicationServer.SolutionDeployer.MySQL.Resource;
 	/// <summary>
 	/// ChooseModePage
 	/// </summary>

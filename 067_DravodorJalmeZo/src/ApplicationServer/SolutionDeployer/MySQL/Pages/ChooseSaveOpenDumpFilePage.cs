@@ -5,12 +5,12 @@ using System.Text;
 using System.Windows.Forms;
 using System.Threading;
 using System.IO;
-using Resources = Dravodor.JalmeZo.ApplicationServer.SolutionDeployer.MySQL.Resource;
 using Dravodor.FUIS.Wizard.Blocks;
 using Dravodor.TemplateLibrary;
 
 namespace Dravodor.JalmeZo.ApplicationServer.SolutionDeployer.MySQL.Pages
 {
+	using Resources = Dravodor.JalmeZo.ApplicationServer.SolutionDeployer.MySQL.Resource;
 	/// <summary>
 	/// ChooseSaveOpenDumpFilePage
 	/// </summary>
