@@ -6,12 +6,12 @@ export MONO_IOMAP=all
 dotnet build JalmeZo.sln -c Release -nologo -v:q -clp:ErrorsOnly || { echo "0 passed, 1 failed"; exit 1; }
 runner=$(ls -d "${NUGET_PACKAGES:-$HOME/.nuget/packages}"/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe)
 mkdir -p build/test-results
-rm -f build/test-results/*.xml
+rm -f build/test-results/*
 status=0
 for project in $(dotnet sln JalmeZo.sln list | tr '\\' / | grep '^tests/.*\.csproj$'); do
   name=$(basename "$project" .csproj)
   dll="build/$name/$name.dll"
-  [ -f "$dll" ] || { echo "missing $dll"; status=1; continue; }
+  [ -f "$dll" ] || { echo "missing $dll"; touch "build/test-results/$name.missing"; status=1; continue; }
   xvfb-run -a mono "$runner" "$dll" -nologo -xml "build/test-results/$name.xml" || status=1
 done
 python3 - <<'PY'
@@ -20,6 +20,7 @@ passed = failed = 0
 for f in glob.glob('build/test-results/*.xml'):
     for a in ET.parse(f).getroot().iter('assembly'):
         passed += int(a.get('passed', 0)); failed += int(a.get('failed', 0)) + int(a.get('errors', 0))
+failed += len(glob.glob('build/test-results/*.missing'))
 print(f'{passed} passed, {failed} failed')
 PY
 exit $status

@@ -1,11 +1,10 @@
 using DS;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Core.Generic;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using System;
 using System.Collections.Generic;
@@ -152,13 +151,13 @@ namespace Dravodor.JalmeZo.Feedback
 		{
 			int days = 5;
 			DateTime lastLoginFilterDate = DateTime.Now.AddDays(-days);
-			var lastLoginTimeCondition = new PropertyRestrictionHelper(ApplicationServer.AccessControl.Schema.PropertyTags.LastLoginTime, lastLoginFilterDate, RelationOp.GreaterThanOrEqual);
-			var lastLoginTableCondition = new TableRestrictionHelper((TableRestrictionOp)4, new IRestrictionHelper[] { lastLoginTimeCondition });
+			var lastLoginTimeCondition = new PropertyRestrictionHelper(ApplicationServer.AccessControl.Schema.PropertyTags.LastLoginTime, lastLoginFilterDate, DS.relopGE.ConstVal);
+			var lastLoginTableCondition = new TableRestrictionHelper(DS.resProperty.ConstVal, new IRestrictionHelper[] { lastLoginTimeCondition });
 
-			var employeeCategoryCondition = new PropertyRestrictionHelper(PropertyTags.ObjectCategoryOID, EMPLOYEE_CATEGORY_ID, RelationOp.Equal);
-			var employeeTableCondition = new TableRestrictionHelper((TableRestrictionOp)4, new IRestrictionHelper[] { employeeCategoryCondition });
+			var employeeCategoryCondition = new PropertyRestrictionHelper(PropertyTags.ObjectCategoryOID, EMPLOYEE_CATEGORY_ID, DS.relopEQ.ConstVal);
+			var employeeTableCondition = new TableRestrictionHelper(DS.resProperty.ConstVal, new IRestrictionHelper[] { employeeCategoryCondition });
 
-			var actorsContainerCondition = new TableRestrictionHelper(TableRestrictionOp.And, new IRestrictionHelper[] { lastLoginTableCondition, employeeTableCondition });
+			var actorsContainerCondition = new TableRestrictionHelper(DS.resAND.ConstVal, new IRestrictionHelper[] { lastLoginTableCondition, employeeTableCondition });
 
 			if (_Session.ObjectDataManager.GetChildrenCount(ApplicationServer.AccessControl.Schema.Objects.ActorsDictionaryOID, ApplicationServer.AccessControl.Schema.PropertyTags.UserContainer, (TableRestriction)actorsContainerCondition) > 0)
 			{
@@ -376,8 +375,8 @@ namespace Dravodor.JalmeZo.Feedback
 			}
 
 			var librariesCondition = new ExistRestrictionHelper(READ_ONLY_LIBRARY_TAG);
-			TableRestrictionHelper librariesTableCondition = new TableRestrictionHelper((TableRestrictionOp)8, new IRestrictionHelper[] { librariesCondition });
-			TableRestrictionHelper categoryTableCondition = new TableRestrictionHelper(TableRestrictionOp.Not, new IRestrictionHelper[] { librariesTableCondition });
+			TableRestrictionHelper librariesTableCondition = new TableRestrictionHelper(DS.resExist.ConstVal, new IRestrictionHelper[] { librariesCondition });
+			TableRestrictionHelper categoryTableCondition = new TableRestrictionHelper(DS.resNOT.ConstVal, new IRestrictionHelper[] { librariesTableCondition });
 
 			// Counts libraries under the storage, excluding those matched by the restriction on
 			// READ_ONLY_LIBRARY_TAG.

@@ -39,6 +39,9 @@ namespace Dravodor.JalmeZo.Feedback
 			}
 		}
 
+		/// <summary>
+		///   Looks up a localized string similar to Вход администратора.
+		/// </summary>
 		internal static string ADMIN_ENTERING
 		{
 			get
@@ -46,6 +49,9 @@ namespace Dravodor.JalmeZo.Feedback
 				return ResourceManager.GetString("ADMIN_ENTERING", resourceCulture);
 			}
 		}
+		/// <summary>
+		///   Looks up a localized string similar to Демо-версия JalmeZo.
+		/// </summary>
 		internal static string JALMEZO_DEMO
 		{
 			get
@@ -54,6 +60,9 @@ namespace Dravodor.JalmeZo.Feedback
 			}
 		}
 
+		/// <summary>
+		///   Looks up a localized string similar to Демо-версия RalteVan.
+		/// </summary>
 		internal static string RALTEVAN_DEMO
 		{
 			get

@@ -1,7 +1,7 @@
 using DS;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
 using System;
 using System.Collections.Generic;
@@ -45,8 +45,8 @@ namespace Dravodor.JalmeZo.Feedback
 					List<DS.ObjectProperty> propertiesToSet = new List<DS.ObjectProperty>();
 
 					string serverUniqID = string.Empty;
-					// A newly generated ID is only collected in propertiesToSet and is not written
-					// here, so a later call or another component may produce a different ID.
+					// A newly generated ID is stored at once, so later calls and other components
+					// read the same ID.
 					if (!propVals[0].PropertyTag.IsEquals(UNIQUE_SERVER_ID))
 					{
 						serverUniqID = Guid.NewGuid().ToString().ToUpper();
@@ -55,6 +55,10 @@ namespace Dravodor.JalmeZo.Feedback
 					else
 					{
 						serverUniqID = propVals[0].Value.GetstrVal();
+					}
+					if (propertiesToSet.Count > 0)
+					{
+						_Session.ObjectDataManager.SetProperties(ApplicationServer.ObjectDataManagment.Categories.Schema.Objects.CategoriesStorageOID, propertiesToSet.ToArray());
 					}
 					_UniqIDLoaded = true;
 					_ServerUniqueID = serverUniqID;

@@ -8,6 +8,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Host.Configurator
     using System.Diagnostics;
     using System.Windows.Forms;
     using Dravodor.JalmeZo.ApplicationServer.Host.Configurator;
+    using Dravodor.JalmeZo.ApplicationServer.Host.Configurator.Утилиты;
 
     using Конфиг = Dravodor.FUIS.Wizard;
 

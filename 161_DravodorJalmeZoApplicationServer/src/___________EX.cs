@@ -9,6 +9,7 @@ using System.IO;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using Dravodor.JalmeZo.ApplicationServer.Host.Configurator.ПроверкаИНастройкаОС;
+using Dravodor.JalmeZo.ApplicationServer.Host.Configurator.Утилиты;
 using Microsoft.Win32;
 
 namespace Dravodor.JalmeZo.ApplicationServer.Host.Configurator

@@ -3,7 +3,6 @@ using System.IO;
 using System.Windows.Forms;
 using System.Xml.XPath;
 using Ionic.Zip;
-using Dravodor.JalmeZo.ApplicationServer.Licensing.Закачка;
 
 namespace Dravodor.JalmeZo.ApplicationServer.Host.Configurator
 {

@@ -13,7 +13,6 @@ using Dravodor.JalmeZo.ApplicationServer.Host.Configurator.Properties;
 using Dravodor.JalmeZo.ApplicationServer.Host.Configurator.Утилиты;
 using Dravodor.FUIS.Wizard;
 using Dravodor.FUIS.Wizard.Blocks;
-using Dravodor.JalmeZo.Connection;
 using System.Text;
 
 namespace Dravodor.JalmeZo.ApplicationServer.Host.Configurator
@@ -98,7 +97,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Host.Configurator
                     _ConnectionStringFull = ConnectionString.Compile(connectionStringParse);
                     try
                     {
-                        _Session = Connector.Connect( _ConnectionStringFull );
+                        _Session = (ISession)Connector.Connect( _ConnectionStringFull );
                         _CheckBoxStartAdmin.Checked = true;
                         _CheckBoxStartAdmin.Visible = true;
                     }
@@ -291,7 +290,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Host.Configurator
 			this.Controls.Add(this.label1);
 			this.Finished = true;
 			this.Name = "ФинишнаяСтраница";
-			this.PageLayout = Dravodor.FUIS.Wizard.PageLayout.Finish;
+			this.PageLayout = Dravodor.FUIS.Wizard.PageLayout.Exterior;
 			this.ShowPage += new Dravodor.FUIS.Wizard.Page.ShowEventHandler(this.ФинишнаяСтраница_ShowPage);
 			this.ValidatePage += new System.ComponentModel.CancelEventHandler(this.ФинишнаяСтраница_ValidatePage);
 			this.Controls.SetChildIndex(this.label1, 0);

@@ -12,7 +12,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Host.Configurator
 		{
 			InitializeComponent();
 
-			label1.Text = string.Format(Resource.СтраницаПриветствия_label1_Text, ProductName.Name);
+			label1.Text = string.Format(Resource.СтраницаПриветствия_label1_Text, Dravodor.JalmeZo.ApplicationServer.ProductName.Name);
 
 			// The checkbox is hidden on the very first run, when Settings.Default.Virgin is set,
 			// so the greeting cannot be suppressed before it has been seen once.

@@ -8,7 +8,6 @@ namespace Dravodor.JalmeZo.ApplicationServer.Host.Configurator
     using System.Windows.Forms;
     using System.Security.Principal;
     using System.Threading;
-    using Dravodor.JalmeZo.ApplicationServer.Tools;
     using Dravodor.FUIS.Localization;
     using Dravodor.JalmeZo.ApplicationServer.Host.Configurator;
     #endregion // Using directives

@@ -52,7 +52,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Host.Configurator
 			this.Controls.Add(this.label1);
 			this.Name = "СтраницаПриветствия";
 			resources.ApplyResources(this, "$this");
-			this.PageLayout = Dravodor.FUIS.Wizard.PageLayout.WizardDefault;
+			this.PageLayout = Dravodor.FUIS.Wizard.PageLayout.Interior;
 			this.ValidatedPage += new System.EventHandler(this.СтраницаПриветствия_ValidatedPage);
 			this.Controls.SetChildIndex(this.label1, 0);
 			this.Controls.SetChildIndex(this._ФлажокЗапретаПоказаЭтойСтраницы, 0);

@@ -10,7 +10,6 @@ using Dravodor.JalmeZo.ApplicationServer.Host.Configurator.Properties;
 using Dravodor.JalmeZo.ApplicationServer.Host.Configurator.Утилиты;
 using Dravodor.FUIS;
 using Dravodor.FUIS.ActionProgress;
-using Dravodor.FUIS.Applications;
 using Dravodor.FUIS.Wizard;
 using Dravodor.FUIS.Wizard.Blocks;
 

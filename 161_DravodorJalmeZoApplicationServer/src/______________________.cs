@@ -59,18 +59,18 @@ namespace Dravodor.JalmeZo.ApplicationServer.Host.Configurator
 		{
 			InitializeComponent();
 
-			_МеткаСозданияНовогоЭкземпляра.Text = string.Format(Resource.МеткаСозданияНовогоЭкземпляра_Text, ProductName.Name);
-			_МеткаИзмененияЭкземпляра.Text = string.Format(Resource.МеткаИзмененияЭкземпляра_Text, ProductName.Name);
-			_МеткаУдаленияЭкземпляра.Text = string.Format(Resource.МеткаУдаленияЭкземпляра_Text, ProductName.Name);
+			_МеткаСозданияНовогоЭкземпляра.Text = string.Format(Resource.МеткаСозданияНовогоЭкземпляра_Text, Dravodor.JalmeZo.ApplicationServer.ProductName.Name);
+			_МеткаИзмененияЭкземпляра.Text = string.Format(Resource.МеткаИзмененияЭкземпляра_Text, Dravodor.JalmeZo.ApplicationServer.ProductName.Name);
+			_МеткаУдаленияЭкземпляра.Text = string.Format(Resource.МеткаУдаленияЭкземпляра_Text, Dravodor.JalmeZo.ApplicationServer.ProductName.Name);
 		}
 
 		public СтраницаВыбораДействия(РежимРаботы режимРаботыМастера, Контроллер контроллерЭкземпляровСервера, СтраницаЗагрузки страницаЗагрузкиКомпонентовНастройки, ФабрикаФинишнойСтраницы фабрикаФинишнойСтраницы)
 		{
 			InitializeComponent();
 
-			_МеткаСозданияНовогоЭкземпляра.Text = string.Format(Resource.МеткаСозданияНовогоЭкземпляра_Text, ProductName.Name);
-			_МеткаИзмененияЭкземпляра.Text = string.Format(Resource.МеткаИзмененияЭкземпляра_Text, ProductName.Name);
-			_МеткаУдаленияЭкземпляра.Text = string.Format(Resource.МеткаУдаленияЭкземпляра_Text, ProductName.Name);
+			_МеткаСозданияНовогоЭкземпляра.Text = string.Format(Resource.МеткаСозданияНовогоЭкземпляра_Text, Dravodor.JalmeZo.ApplicationServer.ProductName.Name);
+			_МеткаИзмененияЭкземпляра.Text = string.Format(Resource.МеткаИзмененияЭкземпляра_Text, Dravodor.JalmeZo.ApplicationServer.ProductName.Name);
+			_МеткаУдаленияЭкземпляра.Text = string.Format(Resource.МеткаУдаленияЭкземпляра_Text, Dravodor.JalmeZo.ApplicationServer.ProductName.Name);
 
 			_РежимРаботыМастера = режимРаботыМастера;
 			_КонтроллерЭкземпляровСервера = контроллерЭкземпляровСервера;
@@ -328,7 +328,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Host.Configurator
 				switch(_Действие)
 				{
 					case Действия.СоздатьЭкземплярСервера:
-						return new[] {string.Format(Resource.String6, ProductName.Name)};
+						return new[] {string.Format(Resource.String6, Dravodor.JalmeZo.ApplicationServer.ProductName.Name)};
 					case Действия.ИзменитьЭкземплярСервера:
 					case Действия.УдалитьЭкземплярСервера:
 					case Действия.Позже:
@@ -347,7 +347,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Host.Configurator
 				// A description, and so work in Perform, exists only while a new instance is
 				// pending.
 				return _НовыйЭкземплярСервера != null
-						   ? string.Format(Resource.CreatingInProgress, ProductName.Name)
+						   ? string.Format(Resource.CreatingInProgress, Dravodor.JalmeZo.ApplicationServer.ProductName.Name)
 						   : null;
 			}
 		}

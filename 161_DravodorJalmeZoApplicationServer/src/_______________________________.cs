@@ -56,7 +56,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Host.Configurator
                 ФоноваяЗадача.ReportProgress(0, Resource.ConfiguringSQLServer);
                 _Log.Trace(Resource.ConfiguringSQLServer);
 
-                string t = string.Format(Resource.SettingUpAServerJalmeZo, ProductName.Name);
+                string t = string.Format(Resource.SettingUpAServerJalmeZo, Dravodor.JalmeZo.ApplicationServer.ProductName.Name);
                 ФоноваяЗадача.ReportProgress(0, t);
 				_Log.Trace(t);
 
@@ -196,17 +196,17 @@ namespace Dravodor.JalmeZo.ApplicationServer.Host.Configurator
 				string account;
 				if (session == null)
 				{
-					account = ProductName.GoogleAnalyticsAccount;
+					account = Dravodor.JalmeZo.ApplicationServer.ProductName.GoogleAnalyticsAccount;
 				}
 				else
 				{
-					account = ProductName.GetGoogleAnalyticsAccount(session);
+					account = Dravodor.JalmeZo.ApplicationServer.ProductName.GetGoogleAnalyticsAccount(session);
 				}
 				_Log.Trace("_ReportGoogleAnalytics {0}", account);
 
                 string actionMessage = action == null ? "Демо-версия JalmeZo" : action;
                 string labelMessage = label == null ? "serveroperational" : label;
-				AnalyticsReport report = new AnalyticsReport(account);
+				Dravodor.GoogleAnalytics.AnalyticsReport report = new Dravodor.GoogleAnalytics.AnalyticsReport(account);
 				report.TrackEvent(message, actionMessage, labelMessage );
 			}
 			catch (Exception ex)

@@ -7,7 +7,6 @@ using System.Data.SqlClient;
 using System.Text;
 using System.ServiceProcess;
 using System.Data.Common;
-using Dravodor.JalmeZo.ApplicationServer.Host.PackageFiles;
 using Dravodor.TemplateLibrary;
 
 namespace Dravodor.JalmeZo.ApplicationServer.Host.Configurator.СерверSQL

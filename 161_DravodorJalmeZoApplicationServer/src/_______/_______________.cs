@@ -64,7 +64,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Host.Configurator.Утилиты
 			this.Finished = true;
 			this.Name = "БазоваяСтраницаНеудачи";
 			resources.ApplyResources(this, "$this");
-			this.PageTitleImage = Resources.CriticalError;
+			this.PageTitleImage = Properties.Resources.CriticalError;
 			this.ShowPage += new Dravodor.FUIS.Wizard.Page.ShowEventHandler(this.СтраницаНеудачи_ShowPage);
 			this.Controls.SetChildIndex(this._МеткаТекстаИнформации, 0);
 			this.Controls.SetChildIndex(this._ExceptionControl, 0);

@@ -135,7 +135,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Host.Configurator.Утилиты
 				// Other exceptions are wrapped with the internal-error text and a support request,
 				// keeping the original as inner. ApplicationException is rethrown as is, so it is
 				// never wrapped twice.
-				throw new ApplicationException(Linguistics.Sentence.Combine(ПолучитьСообщениеОВнутреннейОшибке(), Properties.LocalizableResources.PleaseMakeFeedbackToTechnicalSupportAndAcceptExcuses), исключение);
+				throw new ApplicationException(Dravodor.FUIS.Linguistics.Sentence.Combine(ПолучитьСообщениеОВнутреннейОшибке(), Properties.LocalizableResources.PleaseMakeFeedbackToTechnicalSupportAndAcceptExcuses), исключение);
 			}
 		}
 

@@ -60,11 +60,11 @@ namespace Dravodor.JalmeZo.ApplicationServer.Host.Configurator.СборИнфо�
         protected override void ВыполнитьРаботу()
         {
             // The progress percentage stays 0; only the status text changes.
-            ФоноваяЗадача.ReportProgress(0, Resource.String8);
+            ФоноваяЗадача.ReportProgress(0, ПроверкаИНастройкаОС.Resource.String8);
             string имяПапкиКонфигуратора = ЛокаторПапкиКонфигуратора.Найти();
             // If the lookup throws, the controller below is never created and stays null.
             _ИмяПапкиСервера = ЛокаторПапкиСервера.Найти(имяПапкиКонфигуратора);
-            ФоноваяЗадача.ReportProgress(0, string.Format(Resource.String7, ProductName.Name));
+            ФоноваяЗадача.ReportProgress(0, string.Format(ПроверкаИНастройкаОС.Resource.String7, Dravodor.JalmeZo.ApplicationServer.ProductName.Name));
 
             _КонтроллерЭкземпляровСервера = new Контроллер();
             _КонтроллерЭкземпляровСервера.ИмяПапкиСервера = _ИмяПапкиСервера;

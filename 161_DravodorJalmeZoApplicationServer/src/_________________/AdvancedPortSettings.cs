@@ -175,7 +175,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Host.Configurator.Экземпля�
             try
             {
                 // Opens the configured help link through the shell. Any failure is ignored.
-                System.Diagnostics.Process.Start(Dravodor.JalmeZo.ApplicationServer.Host.Configurator.Resource.LinkHelpChannel);
+                System.Diagnostics.Process.Start(Resource.LinkHelpChannel);
             }
             catch
             {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.IO;
 using System.ComponentModel;
-using Dravodor.JalmeZo.ApplicationServer.Interfaces;
 using System.Runtime.CompilerServices;
 using System.Diagnostics;
 using Dravodor.FUIS;

@@ -43,10 +43,10 @@ namespace Dravodor.JalmeZo.ApplicationServer.Host.Configurator.Экземпля�
     {
       InitializeComponent();
 
-      label1.Text = string.Format( Properties.Resource.СтраницаВыбораЭкземпляраСервера_label_Text,
+      label1.Text = string.Format( Resource.СтраницаВыбораЭкземпляраСервера_label_Text,
                                    Dravodor.JalmeZo.ApplicationServer.ProductName.Name );
       PageDescription =
-        string.Format( Properties.Resource.СтраницаВыбораЭкземпляраСервера_PageDescription,
+        string.Format( Resource.СтраницаВыбораЭкземпляраСервера_PageDescription,
                        Dravodor.JalmeZo.ApplicationServer.ProductName.Name );
     }
 
@@ -54,8 +54,8 @@ namespace Dravodor.JalmeZo.ApplicationServer.Host.Configurator.Экземпля�
     {
       InitializeComponent();
 
-      label1.Text = string.Format(Properties.Resource.СтраницаВыбораЭкземпляраСервера_label_Text, Dravodor.JalmeZo.ApplicationServer.ProductName.Name);
-      PageDescription = string.Format(Properties.Resource.СтраницаВыбораЭкземпляраСервера_PageDescription, Dravodor.JalmeZo.ApplicationServer.ProductName.Name);
+      label1.Text = string.Format(Resource.СтраницаВыбораЭкземпляраСервера_label_Text, Dravodor.JalmeZo.ApplicationServer.ProductName.Name);
+      PageDescription = string.Format(Resource.СтраницаВыбораЭкземпляраСервера_PageDescription, Dravodor.JalmeZo.ApplicationServer.ProductName.Name);
 
       _КонтроллерЭкземпляровСерверов = контроллерЭкземпляровСерверов;
       _СтраницаЗагрузкиКомпонентовНастройки = страницаЗагрузкиКомпонентовНастройки;

@@ -9,7 +9,8 @@ using Dravodor.FUIS;
 namespace Dravodor.JalmeZo.ApplicationServer.Host.Configurator.ЭкземплярыСервера
 {
 	using Localization;
-	using Linguistics;
+	using Dravodor.FUIS.Linguistics;
+	using Wizard = Dravodor.FUIS.Wizard;
 	using КомпонентыНастройки;
 
 	partial class СтраницаОбщихНастроекЭкземпляраСервера
@@ -40,9 +41,9 @@ namespace Dravodor.JalmeZo.ApplicationServer.Host.Configurator.Экземпля�
 		{
 			this.InitializeComponent();
 
-			_ДиалогВыбораФайлаЛицензии.Filter = string.Format(Resource.СтраницаОбщихНастроекЭкземпляраСервера_ДиалогВыбораФайлаЛицензии_Filter, ProductName.Name);
-			_ДиалогВыбораФайлаЛицензии.Title = string.Format(Resource.СтраницаОбщихНастроекЭкземпляраСервера_ДиалогВыбораФайлаЛицензии_Title, ProductName.Name);
-			this.PageTitle = string.Format(Resource.СтраницаОбщихНастроекЭкземпляраСервера_PageTitle, ProductName.Name);
+			_ДиалогВыбораФайлаЛицензии.Filter = string.Format(Resource.СтраницаОбщихНастроекЭкземпляраСервера_ДиалогВыбораФайлаЛицензии_Filter, Dravodor.JalmeZo.ApplicationServer.ProductName.Name);
+			_ДиалогВыбораФайлаЛицензии.Title = string.Format(Resource.СтраницаОбщихНастроекЭкземпляраСервера_ДиалогВыбораФайлаЛицензии_Title, Dravodor.JalmeZo.ApplicationServer.ProductName.Name);
+			this.PageTitle = string.Format(Resource.СтраницаОбщихНастроекЭкземпляраСервера_PageTitle, Dravodor.JalmeZo.ApplicationServer.ProductName.Name);
 		}
 
 
@@ -135,7 +136,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Host.Configurator.Экземпля�
 				{
 					StringBuilder sbТекстСообщенияОбОшибке = new StringBuilder();
 
-					sbТекстСообщенияОбОшибке.AppendLine(ex.Message.EnsureDeclarativeSentenceEndSign());
+					sbТекстСообщенияОбОшибке.AppendLine(Sentence.EnsureDeclarativeSentenceEndSign(ex.Message));
 					sbТекстСообщенияОбОшибке.AppendFormat(Resource.String39, имяФайлаЛицензии);
 
 					MessageBox.Show(sbТекстСообщенияОбОшибке.ToString(), this.Master.Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -236,7 +237,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Host.Configurator.Экземпля�
                     {
                         if (this._КонтроллерЭкземпляровСервера.ЭкземплярСервераСуществует(новоеИмя))
                         {
-                            текстОшибки = string.Format(Resource.String38, ProductName.Name);
+                            текстОшибки = string.Format(Resource.String38, Dravodor.JalmeZo.ApplicationServer.ProductName.Name);
                         }
                     }
                 }
@@ -275,7 +276,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Host.Configurator.Экземпля�
 				StringBuilder sbТекстСообщенияОбОшибке = new StringBuilder();
 
 				sbТекстСообщенияОбОшибке.AppendLine(ex.Message);
-				sbТекстСообщенияОбОшибке.Append(string.Format(Resource.String36, ProductName.Name));
+				sbТекстСообщенияОбОшибке.Append(string.Format(Resource.String36, Dravodor.JalmeZo.ApplicationServer.ProductName.Name));
 
 				текстОшибки = sbТекстСообщенияОбОшибке.ToString();
 			}
@@ -344,11 +345,11 @@ namespace Dravodor.JalmeZo.ApplicationServer.Host.Configurator.Экземпля�
 			{
 				// Only InvalidOperationException messages are wrapped in the resource format.
 				// Other messages are shown as they are, without the closing sign.
-				текстОшибки = string.Format(Resource.InvalidOperationException, exInvalidOperation.Message.RemoveDeclarativeSentenceEndSign());
+				текстОшибки = string.Format(Resource.InvalidOperationException, Sentence.RemoveDeclarativeSentenceEndSign(exInvalidOperation.Message));
 			}
 			catch(Exception exСетевойПорт)
 			{
-				текстОшибки = exСетевойПорт.Message.RemoveDeclarativeSentenceEndSign();
+				текстОшибки = Sentence.RemoveDeclarativeSentenceEndSign(exСетевойПорт.Message);
 			}
 
 			this._ПоставщикОшибок.SetError(this._ЧисловоеПолеНомераСетевогоПорта, текстОшибки);
@@ -450,7 +451,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Host.Configurator.Экземпля�
 			{
 				// One header line, then one tab-indented line for each setting.
 				return new string[] { 
-					string.Format(Resource.String35, ProductName.Name),
+					string.Format(Resource.String35, Dravodor.JalmeZo.ApplicationServer.ProductName.Name),
 					"\t" + string.Format(Resource.String34, this._ТекстовоеПолеНазванияЭкземпляра.Text),
 					"\t" + string.Format(Resource.String33, this._ТекстовоеПолеИмениИспользуемогоФайлаЛицензии.Text),
 					"\t" + string.Format(Resource.String32, this._ЭкземплярСервера.ПолучитьПредставлениеНабораИспользуемыхПортов()),
@@ -462,7 +463,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Host.Configurator.Экземпля�
 		{
 			get
 			{
-				return string.Format(Resource.String31, ProductName.Name);
+				return string.Format(Resource.String31, Dravodor.JalmeZo.ApplicationServer.ProductName.Name);
 			}
 		}
 

@@ -83,7 +83,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Host.Configurator.Экземпля�
 			ЭкземплярСервера.СоответствиеИмениСлужбы результат = 0;
 			if ((serviceNameMatch & ServiceNameMatch.IgnoreCase) != 0) результат |= ЭкземплярСервера.СоответствиеИмениСлужбы.ИгнорироватьРегистрСимволов;
 			if ((serviceNameMatch & ServiceNameMatch.Prefix) != 0) результат |= ЭкземплярСервера.СоответствиеИмениСлужбы.Префикс;
-			if ((serviceNameMatch & ServiceNameMatch.Complete) != 0) результат |= ЭкземплярСервера.СоответствиеИмениСлужбы.Полное;
+			if ((serviceNameMatch & ServiceNameMatch.Strict) != 0) результат |= ЭкземплярСервера.СоответствиеИмениСлужбы.Полное;
 			if ((serviceNameMatch & ServiceNameMatch.Suffix) != 0) результат |= ЭкземплярСервера.СоответствиеИмениСлужбы.Суффикс;
 			return результат;
 		}

@@ -3,7 +3,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Diagnostics;
 using System.Windows.Forms;
-using Dravodor.JalmeZo.ApplicationServer.Host.Configurator.PS;
+using PS = Dravodor.JalmeZo.ApplicationServer.Host.Configurator.ПроверкаИНастройкаОС;
 using Dravodor.JalmeZo.ApplicationServer.Host.Configurator.Утилиты;
 using System.ServiceProcess;
 
@@ -48,7 +48,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Host.Configurator.Проверка�
 		protected override Dravodor.FUIS.Wizard.Page СоздатьСтраницуНеудачи(
 			Exception исключение)
 		{
-			return new СтраницаНеудачи(исключение);
+			return new БазоваяСтраницаНеудачи(исключение);
 		}
 
 		/// <summary>
@@ -66,7 +66,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Host.Configurator.Проверка�
 				if (Environment.OSVersion.Platform != PlatformID.Win32NT)
 				{
 					throw new ИсключениеОНесоответствииОСТребованиям(
-						String.Format(PS.Resource.String19, ProductName.Name));
+						String.Format(PS.Resource.String19, Dravodor.JalmeZo.ApplicationServer.ProductName.Name));
 				}
 
 				_ВалидацияСлужбыЖурналирования();
@@ -159,19 +159,19 @@ namespace Dravodor.JalmeZo.ApplicationServer.Host.Configurator.Проверка�
 						case РежимРаботы.Действия.Восстановление:
 							Deployment.InstallRetinue.Firewall.AddAllowedProgram(
 								СборИнформации.ЛокаторПриложений.СерверПриложенийJalmeZo, // name
-								String.Format(PS.Resource.String4, ProductName.Name)); // friendlyName
+								String.Format(PS.Resource.String4, Dravodor.JalmeZo.ApplicationServer.ProductName.Name)); // friendlyName
 
 							Deployment.InstallRetinue.Firewall.AddAllowedProgram(
 								СборИнформации.ЛокаторПриложений.УтилитаИмпортаЭкспортаРешенийJalmeZo, // name
-								String.Format(PS.Resource.String3, ProductName.Name)); // friendlyName
+								String.Format(PS.Resource.String3, Dravodor.JalmeZo.ApplicationServer.ProductName.Name)); // friendlyName
 
 							Deployment.InstallRetinue.Firewall.AddAllowedProgram(
 								СборИнформации.ЛокаторПриложений.BuiltInMySQLServer, // name
-								String.Format(PS.Resource.String21, ProductName.Name)); // friendlyName
+								String.Format(PS.Resource.String21, Dravodor.JalmeZo.ApplicationServer.ProductName.Name)); // friendlyName
 
 							Deployment.InstallRetinue.Firewall.AddAllowedProgram(
 								СборИнформации.ЛокаторПриложений.DigitalSignatureProcessor, // name
-								String.Format(Dravodor.JalmeZo.ApplicationServer.Host.Configurator.PS.Resource.DigitalSignatureProcessor, ProductName.Name)); // friendlyName
+								String.Format(PS.Resource.DigitalSignatureProcessor, Dravodor.JalmeZo.ApplicationServer.ProductName.Name)); // friendlyName
 							break;
 						case РежимРаботы.Действия.Деинсталляция:
 							Deployment.InstallRetinue.Firewall.DeleteAllowedProgram(
