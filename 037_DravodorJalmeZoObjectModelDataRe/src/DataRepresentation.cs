@@ -5,14 +5,12 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation
 	using System.Windows.Forms;
 
 	using DS;
-	using DS.IO;
 	using DevAge.Drawing;
 	using SourceGrid;
 	
 	using Dravodor.FUIS;
 	using Dravodor.JalmeZo.ObjectModel.Data;	
 	using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes;
-	using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Interfaces;
 	using Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.Routes;
 
 

@@ -111,11 +111,11 @@ namespace Dravodor.JalmeZo.UserHelp
 				}
 				else
 				{
-					url = ApplicationServer.ProductName.GetProductInfo(Session.Session, ProductInfoFields.ProductFeedbackUrl);
+					url = ApplicationServer.ProductName.GetProductInfo(Session.Session, ProductInfoFields.FeedbackURL);
 
 					if (string.IsNullOrWhiteSpace(url))
 					{
-						url = ApplicationServer.ProductName.GetProductInfo(Session.Session, ProductInfoFields.ProductNewsUrl);
+						url = ApplicationServer.ProductName.GetProductInfo(Session.Session, ProductInfoFields.ProductSite);
 
 						if (string.IsNullOrWhiteSpace(url))
 						{
@@ -124,7 +124,7 @@ namespace Dravodor.JalmeZo.UserHelp
 					}
 				}
 
-				var report = new AnalyticsReport(Session.Session);
+				var report = new AnalyticsReport(Session);
 
 				// Reports the URL property, which may differ from the address opened. If this
 				// report throws, the link is not opened.

@@ -55,7 +55,7 @@ namespace Dravodor.JalmeZo.UserHelp
 
 			try
 			{
-				var report = new AnalyticsReport(Session.Session);
+				var report = new AnalyticsReport(Session);
 
 				report.DoReportWithSimpleEvent("Feedback", "Banner", URL);
 			}
@@ -73,21 +73,21 @@ namespace Dravodor.JalmeZo.UserHelp
 			try
 			{
 				//сначала пробуем найти расширенные контакты продукта
-				var url = ApplicationServer.ProductName.GetProductInfo(Session.Session, ProductInfoFields.ProductExtendedFeedbackUrl);
+				var url = ApplicationServer.ProductName.GetProductInfo(Session.Session, ProductInfoFields.SurveyURL);
 
 				if (string.IsNullOrWhiteSpace(url))
 				{
 					//и только потом пробуем обычные контакты
-					url = ApplicationServer.ProductName.GetProductInfo(Session.Session, ProductInfoFields.ProductFeedbackUrl);
+					url = ApplicationServer.ProductName.GetProductInfo(Session.Session, ProductInfoFields.FeedbackURL);
 
 					if (string.IsNullOrWhiteSpace(url))
 					{
 						//и напоследок общую ссылку
-						url = ApplicationServer.ProductName.GetProductInfo(Session.Session, ProductInfoFields.ProductNewsUrl);
+						url = ApplicationServer.ProductName.GetProductInfo(Session.Session, ProductInfoFields.ProductSite);
 					}
 				}
 
-				var report = new AnalyticsReport(Session.Session);
+				var report = new AnalyticsReport(Session);
 
 				// Reports the banner URL, not the contact address being opened.
 				report.DoReportWithSimpleEvent("Feedback", "Feedback link from client banner", URL);

@@ -85,7 +85,7 @@ namespace Dravodor.JalmeZo.UserHelp
 
 		Advertising _LoadAdvertisingXML()
 		{			
-			var documentUrl1 = ProductName.GetProductInfo(_Session.Session, ProductInfoFields.ProductNewsUrl);
+			var documentUrl1 = ProductName.GetProductInfo(_Session.Session, ProductInfoFields.ProductSite);
 
 			if (string.IsNullOrWhiteSpace(documentUrl1))
             {
@@ -143,7 +143,7 @@ namespace Dravodor.JalmeZo.UserHelp
 				var form = new AdvertForm
 				{
 					URL = eventData.URL,
-					ProductDisplayName = ProductName.GetProductInfo(null, ProductInfoFields.ProductDisplayName),
+					ProductDisplayName = ProductName.GetProductInfo(null, ProductInfoFields.ProductName),
 					Session = _Session
 				};
 

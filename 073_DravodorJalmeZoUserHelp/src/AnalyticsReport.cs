@@ -2,15 +2,15 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using DS;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Conditions;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using PropertyTag = Dravodor.JalmeZo.ApplicationServer.Converters.PropertyTag;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
 using Dravodor.JalmeZo.ApplicationServer.Licensing;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Advertising;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.DocumentLibrary;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
-using Resource = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Advertising.Resource;
+using Objects = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema.Objects;
 
 
 namespace Dravodor.JalmeZo.UserHelp

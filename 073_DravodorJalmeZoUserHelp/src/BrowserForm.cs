@@ -98,7 +98,7 @@ namespace Dravodor.JalmeZo.UserHelp
 				// index 0. If anything here throws, the advert delay is skipped.
 				if (SessionForAdvertising != null && SessionForAdvertising.IsUserInGroups(new[] { Objects.AdministratorsGroupOID })[0])
 				{
-					var report = new AnalyticsReport(SessionForAdvertising.Session);
+					var report = new AnalyticsReport(SessionForAdvertising);
 					report.DoReport();
 				}
 

@@ -86,6 +86,9 @@ namespace Dravodor.JalmeZo.ApplicationServer.ApplicationConfigurationFileUpgrade
       appDomainSetup = new AppDomainSetup();
       // The new domain uses the machine configuration file as its own configuration.
       appDomainSetup.ConfigurationFile = ConfigurationManager.OpenMachineConfiguration().FilePath;
+      // The new domain looks for this assembly where the calling domain does, as .NET does by
+      // default; Mono would otherwise use the process's first domain's folder.
+      appDomainSetup.ApplicationBase = AppDomain.CurrentDomain.BaseDirectory;
 
       appDomain = AppDomain.CreateDomain("Isolated Upgrade Of Application Configuration File", new Evidence(AppDomain.CurrentDomain.Evidence), appDomainSetup);
 

@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using System.Security.Permissions;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl.Roles;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.Events;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
@@ -10,6 +10,8 @@ using Dravodor.JalmeZo.ApplicationServer.Remoting;
 using Dravodor.JalmeZo.ApplicationServer.Time;
 using Dravodor.TemplateLibrary;
 using DS;
+using IManager = Dravodor.JalmeZo.ApplicationServer.AccessControl.Roles.IManager;
+using Manager = Dravodor.JalmeZo.ApplicationServer.Events.Manager;
 
 namespace Dravodor.JalmeZo.ApplicationServer
 {

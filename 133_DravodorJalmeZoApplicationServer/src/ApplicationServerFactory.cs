@@ -2,8 +2,6 @@ using System;
 using System.Reflection.Emit;
 using System.Runtime.CompilerServices;
 
-using Dravodor.FAB.Transactions;
-using Dravodor.ORM;
 using Ch.Rennolix.Iiop;
 using DS;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl.UserSessionManagment;
@@ -11,6 +9,7 @@ using Dravodor.JalmeZo.ApplicationServer.Events;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DatabaseProviderGlue;
+using Manager = Dravodor.JalmeZo.ApplicationServer.Events.Manager;
 
 namespace Dravodor.JalmeZo.ApplicationServer
 {

@@ -10,7 +10,6 @@ using System.Runtime.InteropServices;
 [assembly: AssemblyCompany("DRAVODOR, Ltd.")]
 [assembly: AssemblyCopyright("Copyright ©Dravodor, 2009")]
 [assembly: ComVisible(false)]
-[assembly: CLSCompliant(true)]
 [assembly: AssemblyVersion("2.2.2.3")]
 [assembly: AssemblyFileVersion("2.2.2.3")]
 [assembly: Guid("DB53F014-E297-4faf-A836-74477F4BF261")]

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 
 using Dravodor.JalmeZo.ApplicationServer.DatabaseProvider;
-using DS = Dravodor.JalmeZo.ApplicationServer.DataStructures;
 using OT = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Acc = Dravodor.JalmeZo.ApplicationServer.AccessControl;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.ObjectLocker;
@@ -11,7 +10,6 @@ using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DatabaseProviderGlu
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
 // Не убирать
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Versioning;
 using DPT = Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.Transactions;
 using E = Dravodor.JalmeZo.ApplicationServer.Events;
 using L = Dravodor.JalmeZo.ApplicationServer.Localization;
@@ -33,7 +31,7 @@ namespace Dravodor.JalmeZo.ApplicationServer
 			// Objects whose locks were removed here; shared with later validators so they can
 			// treat those objects as unlocked.
 			Dictionary<DS.OID, Object> UnlockedObjects = new Dictionary<DS.OID, object>(Dravodor.JalmeZo.ApplicationServer.Converters.OID.EqualityComparer.Instance);
-			using (TransactionLocker transactionLocker = new TransactionLocker(userConnection, DPT.LockType.Configuring))
+			using (TransactionLocker transactionLocker = new TransactionLocker(userConnection, DPT.LockType.Write))
 			{
 				#region 1. Удаление искусственной блокировки
 				IConnection conn = transactionLocker.Connection;
@@ -44,7 +42,7 @@ namespace Dravodor.JalmeZo.ApplicationServer
 					// still proceed.
 					OT.ObjectModificationResult[] result = conn.WriteObjectProperties(new DS.OID[] { AccessControl.Schema.Objects.AdministratorUserOID }, null, true);
 					// Only a successful write is recorded as unlocked.
-					if (result != null && result[0].ObjectResult == OT.ObjectResult.Success)
+					if (result != null && result[0].ObjectResult == OT.ObjectResult.NoError)
 						UnlockedObjects[AccessControl.Schema.Objects.AdministratorUserOID] = null;
 				}
 				catch { }

@@ -8,8 +8,6 @@ namespace Dravodor.JalmeZo.ApplicationServer
 	using System.Runtime.Remoting.MetadataServices;
 	using System.ComponentModel;
 
-	using FD = Dravodor.JalmeZo;
-	using DS = Dravodor.JalmeZo.DataStructures;
 	using TL = Dravodor.TemplateLibrary;
 	using DBP = Dravodor.JalmeZo.ApplicationServer.DatabaseProvider;
 	using AC = Dravodor.JalmeZo.ApplicationServer.AccessControl;
@@ -40,7 +38,6 @@ namespace Dravodor.JalmeZo.ApplicationServer
 	using EventsC = Dravodor.JalmeZo.ApplicationServer.Events;
 
 	using RemotingTools = Dravodor.JalmeZo.ApplicationServer.Remoting;
-	using Settings;
 
 	internal class ServerInstance : Component,
 		IDataBaseProviderFactory,
@@ -51,18 +48,18 @@ namespace Dravodor.JalmeZo.ApplicationServer
 		UM.IApplicationUpdaterFactory,
 		LM.IServerLicenseFactory,
 		Monitoring.IProcessMonitorFactory,
-		EXM.IExternalModulesManagerFactory,
-		VCM.IVersionsManagerFactory,
-		TM.ITaskManagerFactory,
-		SC.IScriptingManagerFactory,
-		MS.IMessagingManagerFactory,
-		ILA.IObjectDataManagerFactoryInternal,
-		ILA.AccessControl.IAccessControlManagerFactory,
-		ILA.IXmlObjectDeployerFactory,
-		EventsC.IEventManagerFactory,
-		RemotingTools.IRemotingManagerFactory,
-		ILA.DigitalSignature.IDigitalSignatureControllerFactory,
-		AccessControl.UserSessionManagment.IUserSessionsCreationNotificatorFactory,
+		IExternalModulesManagerFactory,
+		IVersionsManagerFactory,
+		ITaskManagerFactory,
+		IScriptingManagerFactory,
+		IMessagingManagerFactory,
+		IObjectDataManagerFactoryInternal,
+		IAccessControlManagerFactory,
+		IXmlObjectDeployerFactory,
+		IEventManagerFactory,
+		IRemotingManagerFactory,
+		IDigitalSignatureControllerFactory,
+		IUserSessionsCreationNotificatorFactory,
 		IServerPublishInformation,
         CSP.ICryptoProviderInternalFactory
 		
@@ -105,7 +102,7 @@ namespace Dravodor.JalmeZo.ApplicationServer
 		private ILA.AccessControl.Extensions.ExtensionsManager _AccessControlExtensionsManager;
 		private AccessControl.UserSessionManagment.Controller _UserSessionManagmentController;
 
-		private ServiceAdvertising.Publisher _ServicePublisher;
+		private Dravodor.ServiceAdvertising.Publisher _ServicePublisher;
 		private ServiceAdvertising.ServiceProperties? _ServiceProperties;
 
 		internal EventsC.Controller EventsController
@@ -262,8 +259,8 @@ namespace Dravodor.JalmeZo.ApplicationServer
 						_ObjectDataManagmentCategoriesController.Initialize();
 						_ExternalModulesManagerController = new EXM.Controller();
 
-						ILA.AccessControl.IAccessControlManagerFactory accessControlManagerFactory = this;
-						ILA.IObjectDataManagerFactoryInternal objectDataManagerFactory = this;
+						IAccessControlManagerFactory accessControlManagerFactory = this;
+						IObjectDataManagerFactoryInternal objectDataManagerFactory = this;
 
 						SchemaValidatorMain.Validate(provider, _EventsController, _UserConnection, _LocalizationController, accessControlManagerFactory, objectDataManagerFactory);
 
@@ -680,7 +677,7 @@ namespace Dravodor.JalmeZo.ApplicationServer
 		/// </summary>
 		private void _ConvertAccessRights2()
 		{
-			using(GL.TransactionLocker locker = new GL.TransactionLocker(_UserConnection, DBP.Transactions.LockType.ReadOnly))
+			using(GL.TransactionLocker locker = new GL.TransactionLocker(_UserConnection, DBP.Transactions.LockType.Read))
 			{
 				try
 				{
@@ -797,7 +794,7 @@ namespace Dravodor.JalmeZo.ApplicationServer
 				else
 				{
 					if(Converters.PropertyTag.Equals(props[i][0].PropertyTag, ILA.AccessControl.Schema.PropertyTags.InheritACLFromParent))
-						structure[i].InheritACL = props[i][0].Value.GetlVal() != 0 ? ObjectDataManagment.AccessControl.InheritanceModificationFlags.InheritFromParent : ObjectDataManagment.AccessControl.InheritanceModificationFlags.DontInherit;
+						structure[i].InheritACL = props[i][0].Value.GetlVal() != 0 ? ObjectDataManagment.AccessControl.InheritanceModificationFlags.Set : ObjectDataManagment.AccessControl.InheritanceModificationFlags.Reset;
 					if(Converters.PropertyTag.Equals(props[i][1].PropertyTag, ILA.AccessControl.Schema.PropertyTags.ObjectOwnerOID))
 						structure[i].OwnerOID = props[i][1].Value.GetoidVal();
 					if(Converters.PropertyTag.Equals(props[i][2].PropertyTag, ILA.AccessControl.Schema.PropertyTags.ParentObjectOID))
@@ -1051,8 +1048,8 @@ namespace Dravodor.JalmeZo.ApplicationServer
 			MainTraceSource.Instance.TraceInformation(Resource.ServerInformationPublishing, ServiceProperties);
 			try
 			{
-				_ServicePublisher = new ServiceAdvertising.Publisher(
-					new ServiceAdvertising.Publisher.Service("JalmeZo Giny", ServiceProperties));
+				_ServicePublisher = new Dravodor.ServiceAdvertising.Publisher(
+					new Dravodor.ServiceAdvertising.Publisher.Service("JalmeZo Giny", ServiceProperties));
 			}
 			catch(Exception x)
 			{
@@ -1112,16 +1109,16 @@ namespace Dravodor.JalmeZo.ApplicationServer
 			var licenseFactory1 = (LM.IServerLicenseFactory) this;
 			var maintainceModeFactory = (IServerMaintainceMode) this;
 			var applicationUpdaterFactory = (UM.IApplicationUpdaterFactory) this;
-			var userSessionCreationNotificatorFactory = (AccessControl.UserSessionManagment.IUserSessionsCreationNotificatorFactory) this;
-			var externalModulesManagerFactory = (EXM.IExternalModulesManagerFactory) this;
-			var versionsManagerFactory = (VCM.IVersionsManagerFactory) this;
-			var taskManagerFactory = (TM.ITaskManagerFactory) this;
-			var scriptingManagerFactory = (SC.IScriptingManagerFactory) this;
-			var messagingManagerFactory = (MS.IMessagingManagerFactory) this;
+			var userSessionCreationNotificatorFactory = (IUserSessionsCreationNotificatorFactory) this;
+			var externalModulesManagerFactory = (IExternalModulesManagerFactory) this;
+			var versionsManagerFactory = (IVersionsManagerFactory) this;
+			var taskManagerFactory = (ITaskManagerFactory) this;
+			var scriptingManagerFactory = (IScriptingManagerFactory) this;
+			var messagingManagerFactory = (IMessagingManagerFactory) this;
 			var sessionFactory = (ISessionFactory) this;
-			var objectDataManagerFactory = (ILA.IObjectDataManagerFactoryInternal) this;
-			var remotingManagerFactory = (RemotingTools.IRemotingManagerFactory) this;
-			var eventManagerFactory = (EventsC.IEventManagerFactory) this;
+			var objectDataManagerFactory = (IObjectDataManagerFactoryInternal) this;
+			var remotingManagerFactory = (IRemotingManagerFactory) this;
+			var eventManagerFactory = (IEventManagerFactory) this;
 			Events.IEventsController eventsController = _EventsController;
 			if(eventsController == null) throw new ApplicationException("_EventsController==null (incorrect flow)");
 			var session = new U1.UserSession1(userConnection, licenseFactory1,
@@ -1210,10 +1207,10 @@ namespace Dravodor.JalmeZo.ApplicationServer
 			LM.IServerLicense serverLicense = _ServerLicense;
 			ILA.VirtualContainers.IVirtualContainersController virtualContainersController = _VirtualContainersController;
 			IServerMaintainceMode serverMaintainceMode = this;
-			ILA.DigitalSignature.IDigitalSignatureControllerFactory digitalSignatureFactory = this;
+			IDigitalSignatureControllerFactory digitalSignatureFactory = this;
 			var objectsCategoriesController = _ObjectDataManagmentCategoriesController;
-			ILA.AccessControl.IAccessControlManagerFactory accessControlManagerFactory = this;
-			ILA.IXmlObjectDeployerFactory objectDeployerFactory = this;
+			IAccessControlManagerFactory accessControlManagerFactory = this;
+			IXmlObjectDeployerFactory objectDeployerFactory = this;
 			GL.ITransactionLockerCommandExecutorFactory transactionLockerCommandExecutorFactory = new GL.TransactionLockerCommandExecutorFactory();
 			
 				return new ILA.ObjectDataManager(userConnection, effectiveEventSender, eventsManager, _ServerController, 
@@ -1237,7 +1234,7 @@ namespace Dravodor.JalmeZo.ApplicationServer
 			IServerMaintainceMode serverMaintainceMode = this;
 			res.IPersistentLockController controller = _PersistentLockController;
 			var objectsCategoriesController = _ObjectDataManagmentCategoriesController;
-			ILA.IXmlObjectDeployerFactory objectDeployerFactory = this;
+			IXmlObjectDeployerFactory objectDeployerFactory = this;
 			GL.ITransactionLockerCommandExecutorFactory transactionLockerCommandExecutorFactory = new GL.TransactionLockerCommandExecutorFactory();
 			return
 				new ILA.ObjectDataManager(

@@ -1,12 +1,8 @@
 using System;
-using AbstractLog = Dravodor.JalmeZo.ApplicationServer.Log;
 using System.Security.Permissions;
-using DS = Dravodor.JalmeZo.ApplicationServer.DataScheme;
 using AD = Dravodor.JalmeZo.ApplicationServer.AccessControl;
 using Dravodor.TemplateLibrary;
 using Time = Dravodor.JalmeZo.ApplicationServer.Time;
-using ErrorDescription = Dravodor.JalmeZo.ApplicationServer.ErrorDescription;
-using IOID = Dravodor.JalmeZo.ApplicationServer.Native.FOSSDATUM_CORE.OID;
 using Dravodor.FUIS.Localization;
 
 namespace Dravodor.JalmeZo.ApplicationServer
@@ -518,7 +514,7 @@ namespace Dravodor.JalmeZo.ApplicationServer
 			return(result);
 		}
 
-		public void GetCurrentUserProfile(out Dravodor.JalmeZo.ApplicationServer.DataScheme.OID profileOID, out DateTime modificationTime)
+		public void GetCurrentUserProfile(out DS.OID profileOID, out DateTime modificationTime)
 		{
 			// The modification time defaults to the current server time. It stays that way when no
 			// profile is found or the profile has no usable modification time.
@@ -537,7 +533,7 @@ namespace Dravodor.JalmeZo.ApplicationServer
 
 			// Exactly one time-typed value is accepted. Anything else leaves the default time in
 			// place.
-			if(props == null || props.Length != 1 || props[0].Value.Discriminator != DS.VType.tTime)
+			if(props == null || props.Length != 1 || props[0].Value.Discriminator != DS.ptTime.ConstVal)
 			{
 				return;
 			}
@@ -555,14 +551,14 @@ namespace Dravodor.JalmeZo.ApplicationServer
 		{
 			DS.ObjectProperty[] props = ObjectDataManager.GetProperties(AccessControlManager.CurrentUserOID, new DS.TPropertyTag[] { JalmeZo.ApplicationServer.Profiles.Schema.User.Attributes.DefaultProfile.Tag });
 
-			if(props != null && props.Length == 1 && props[0].Value.Discriminator == DS.VType.tOID)
+			if(props != null && props.Length == 1 && props[0].Value.Discriminator == DS.ptOID.ConstVal)
 			{
 				return(props[0].Value.GetoidVal());
 			}
 
 			props = ObjectDataManager.GetProperties(JalmeZo.ApplicationServer.Profiles.Schema.ProfileDictionary.OID, new DS.TPropertyTag[] { JalmeZo.ApplicationServer.Profiles.Schema.ProfileDictionary.Attributes.GlobalDefaultProfile.Tag });
 
-			if(props != null && props.Length == 1 && props[0].Value.Discriminator == DS.VType.tOID)
+			if(props != null && props.Length == 1 && props[0].Value.Discriminator == DS.ptOID.ConstVal)
 			{
 				return(props[0].Value.GetoidVal());
 			}

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Dravodor.TemplateLibrary;
 using Jil = Dravodor.JalmeZo.ApplicationServer.Converters.PropertyTag;
-using DS = Dravodor.JalmeZo.ApplicationServer.JalmeZoDataService;
 
 namespace Dravodor.JalmeZo.ApplicationServer
 {

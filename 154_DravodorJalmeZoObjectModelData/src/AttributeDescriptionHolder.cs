@@ -4,6 +4,7 @@ using DS;
 
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
+using AttributeFormat = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.AttributeFormat;
 
 namespace Dravodor.JalmeZo.ObjectModel.Data
 {

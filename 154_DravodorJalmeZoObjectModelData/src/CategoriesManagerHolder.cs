@@ -18,6 +18,9 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
 using Dravodor.TemplateLibrary;
 using DS;
 using OID = DS.OID;
+using IManager = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.IManager;
+using String = System.String;
+using Categories = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema.Categories;
 
 namespace Dravodor.JalmeZo.ObjectModel.Data
 {
@@ -292,29 +295,12 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
 				}
 				if (!cached)
 				{
-					// The field masks limit the server reply to what the holders use. A field left
-					// out here arrives unset in every cached description.
+					// Every field is fetched: the holders read names, tags, formats and the icon of
+					// each cached description.
 					cats = CategoriesManager.GetCategoryDescriptions(
 						categoryOIDs,
-						ApplicationServer.ObjectDataManagment.Categories.CategoryDescription.Fields.COID
-						| ApplicationServer.ObjectDataManagment.Categories.CategoryDescription.Fields.Name
-						| ApplicationServer.ObjectDataManagment.Categories.CategoryDescription.Fields.ParentCategoryOIDs
-						| ApplicationServer.ObjectDataManagment.Categories.CategoryDescription.Fields.Attributes,
-						ApplicationServer.ObjectDataManagment.Categories.AttributeDescription.Fields.OID
-						| ApplicationServer.ObjectDataManagment.Categories.AttributeDescription.Fields.PropertyTag
-						| ApplicationServer.ObjectDataManagment.Categories.AttributeDescription.Fields.PropertyType
-						| ApplicationServer.ObjectDataManagment.Categories.AttributeDescription.Fields.ShowWhenEmpty
-						| ApplicationServer.ObjectDataManagment.Categories.AttributeDescription.Fields.PresentationTypeHint
-						| ApplicationServer.ObjectDataManagment.Categories.AttributeDescription.Fields.Hidden
-						| ApplicationServer.ObjectDataManagment.Categories.AttributeDescription.Fields.ReadOnly
-						| ApplicationServer.ObjectDataManagment.Categories.AttributeDescription.Fields.ValueRequired
-						| ApplicationServer.ObjectDataManagment.Categories.AttributeDescription.Fields.ModificationActors
-						| ApplicationServer.ObjectDataManagment.Categories.AttributeDescription.Fields.CurrencySymbol
-						| ApplicationServer.ObjectDataManagment.Categories.AttributeDescription.Fields.Min
-						| ApplicationServer.ObjectDataManagment.Categories.AttributeDescription.Fields.Max
-						| ApplicationServer.ObjectDataManagment.Categories.AttributeDescription.Fields.NumberOfDecimalPlaces
-						| ApplicationServer.ObjectDataManagment.Categories.AttributeDescription.Fields.ShowObjectModelForm
-						| ApplicationServer.ObjectDataManagment.Categories.AttributeDescription.Fields.LinksExists,
+						ApplicationServer.ObjectDataManagment.Categories.CategoryDescription.Fields.All,
+						ApplicationServer.ObjectDataManagment.Categories.AttributeDescription.Fields.All,
 						true
 					);
 				}
@@ -621,7 +607,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
 				if (!_CategoryDescriptions.TryGetValue(categoryID, out cached))
 					return;
 
-				cached.RemoveAttributes(attribID);
+				cached.RemoveAttributes(new[] { attribID });
 			}
 		}
 
@@ -671,7 +657,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
 						InvalidateCache(parObjOID);
 					}
 				}
-				else if (objCat.IsEquals(Categories.CategoryCategoryOID) || objCat.IsEquals(DocumentType.Category.OID)
+				else if (objCat.IsEquals(Categories.CategoryCategoryOID) || objCat.IsEquals(JalmeZo.ExternalModules.BusinessLogic.Schema.DocumentType.Category.OID)
 					|| objCat.IsEquals(DocumentTypeExtenderCategory.Category.OID))
 				{
 					InvalidateCache(objectOID);
@@ -689,21 +675,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
 				_DetectIdentity(objectOID);
 				return;
 			}
-			var attrs = CategoriesManager.GetAttributeDescriptions(new OID[] { objectOID }, ApplicationServer.ObjectDataManagment.Categories.AttributeDescription.Fields.OID
-						| ApplicationServer.ObjectDataManagment.Categories.AttributeDescription.Fields.PropertyTag
-						| ApplicationServer.ObjectDataManagment.Categories.AttributeDescription.Fields.PropertyType
-						| ApplicationServer.ObjectDataManagment.Categories.AttributeDescription.Fields.ShowWhenEmpty
-						| ApplicationServer.ObjectDataManagment.Categories.AttributeDescription.Fields.PresentationTypeHint
-						| ApplicationServer.ObjectDataManagment.Categories.AttributeDescription.Fields.Hidden
-						| ApplicationServer.ObjectDataManagment.Categories.AttributeDescription.Fields.ReadOnly
-						| ApplicationServer.ObjectDataManagment.Categories.AttributeDescription.Fields.ValueRequired
-						| ApplicationServer.ObjectDataManagment.Categories.AttributeDescription.Fields.ModificationActors
-						| ApplicationServer.ObjectDataManagment.Categories.AttributeDescription.Fields.CurrencySymbol
-						| ApplicationServer.ObjectDataManagment.Categories.AttributeDescription.Fields.Min
-						| ApplicationServer.ObjectDataManagment.Categories.AttributeDescription.Fields.Max
-						| ApplicationServer.ObjectDataManagment.Categories.AttributeDescription.Fields.NumberOfDecimalPlaces
-						| ApplicationServer.ObjectDataManagment.Categories.AttributeDescription.Fields.ShowObjectModelForm
-						| ApplicationServer.ObjectDataManagment.Categories.AttributeDescription.Fields.LinksExists
+			var attrs = CategoriesManager.GetAttributeDescriptions(new OID[] { objectOID }, ApplicationServer.ObjectDataManagment.Categories.AttributeDescription.Fields.All
 						);
 			if (attrs == null || attrs.Length == 0)
 				return;

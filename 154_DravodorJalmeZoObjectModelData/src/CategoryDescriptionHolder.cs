@@ -3,17 +3,14 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using DS;
-using Dravodor.JalmeZo.ApplicationServer.Interfaces;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
-using Dravodor.JalmeZo.ObjectModel.Exceptions;
 using Converters = Dravodor.JalmeZo.ApplicationServer.Converters;
 using Array = System.Array;
-using Dravodor.TemplateLibrary.Reflection.Managed;
 
 namespace Dravodor.JalmeZo.ObjectModel.Data {
     /// <summary>
@@ -629,7 +626,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data {
         internal void AppendAttributes(OID[] changedAttributeOIDs) {
             _CloseAttributes = null;
 
-            AttributeDescription[] newDescriptors = Session.ObjectDataCategoriesManager.GetAttributeDescriptions(changedAttributeOIDs, AttributeDescription.Fields.EverythingExceptCategories);
+            AttributeDescription[] newDescriptors = Session.ObjectDataCategoriesManager.GetAttributeDescriptions(changedAttributeOIDs, AttributeDescription.Fields.All);
 
             _AppendAttributesToChildrenCategories(newDescriptors);
             InternalAppendAttributes(newDescriptors);
@@ -642,7 +639,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data {
         private void _AppendAttributesToChildrenCategories(params AttributeDescription[] descriptions) {
             var filteredList = new List<AttributeDescription>();
             for (var i = 0; i < descriptions.Length; i++) {
-                if (descriptions[i].Inheritable != InheritanceInfo.Inheritable) {
+                if (descriptions[i].Inheritable != InheritanceInfo.Inherited) {
                     continue;
                 }
                 filteredList.Add(descriptions[i]);
@@ -772,13 +769,13 @@ namespace Dravodor.JalmeZo.ObjectModel.Data {
                     return;
                 }
                 //Inheritable status changed
-                if (_Category.Attributes[attributeFullIndex].Inheritable != InheritanceInfo.Inheritable
+                if (_Category.Attributes[attributeFullIndex].Inheritable != InheritanceInfo.Inherited
                     &&
-                    attributeDescription.Inheritable == InheritanceInfo.Inheritable) {
+                    attributeDescription.Inheritable == InheritanceInfo.Inherited) {
                     _AppendAttributesToChildrenCategories(attributeDescription);
-                } else if (_Category.Attributes[attributeFullIndex].Inheritable == InheritanceInfo.Inheritable
+                } else if (_Category.Attributes[attributeFullIndex].Inheritable == InheritanceInfo.Inherited
                            &&
-                           attributeDescription.Inheritable != InheritanceInfo.Inheritable) {
+                           attributeDescription.Inheritable != InheritanceInfo.Inherited) {
                     if (!Converters.OID.Equals(_Category.CategoryOID, attributeDescription.ParentCategoryOID)) {
                         InternalRemoveAttributes(attributeDescription.AttributeOID);
                     }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 
-using Dravodor.JalmeZo.ObjectModel.Interfaces;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
 
 using Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic;

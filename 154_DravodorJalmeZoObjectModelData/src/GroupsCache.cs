@@ -8,7 +8,6 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
     using S_ = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
     using V_ = Dravodor.TemplateLibrary;
     using W_ = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
-    using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces.DataStructures;
 
     /// <summary>
     /// Caches the groups of the acting user and drops the cache whenever a container event adds
@@ -90,7 +89,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
         {
             for (int index = 0; index < events.Length; ++index)
             {
-                if (events[index].Info.Discriminator == DS.Events.EventTypeEnum.GroupChildUserAdded)
+                if (events[index].Info.Discriminator == DS.Events.EventTypeEnum.eGroupChildUserAdded)
                 {
                     DS.Events.GroupChildUserAdded groupChildUserAdded = events[index].Info.GetaGroupChildUserAdded();
                     // Only events about this user invalidate the cache; all other membership
@@ -107,7 +106,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
         {
             for (int index = 0; index < events.Length; ++index)
             {
-                if (events[index].Info.Discriminator == DS.Events.EventTypeEnum.GroupChildUserRemoved)
+                if (events[index].Info.Discriminator == DS.Events.EventTypeEnum.eGroupChildUserRemoved)
                 {
                     DS.Events.GroupChildUserRemoved groupChildUserRemoved = events[index].Info.GetaGroupChildUserRemoved();
                     if (S_.Equals(_UserID, groupChildUserRemoved.ChildUserInfo.AgentId))

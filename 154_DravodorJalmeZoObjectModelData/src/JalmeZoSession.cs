@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.Remoting;
-using Dravodor.JalmeZo.ApplicationServer.Interfaces;
-using IfDS = Dravodor.JalmeZo.ApplicationServer.Interfaces.DataStructures;
-using FD = Dravodor.JalmeZo.ApplicationServer;
+using IfDS = DS;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema;
@@ -21,7 +19,7 @@ using Dravodor.JalmeZo.ApplicationServer.Events;
 using Dravodor.JalmeZo.ObjectModel.Data.Messaging;
 using Dravodor.TemplateLibrary;
 using Dravodor.JalmeZo.ApplicationServer.Connection;
-using Dravodor.JalmeZo.ApplicationServer.Connection.ConnectionString;
+using static Dravodor.JalmeZo.ApplicationServer.Connection.ConnectionString;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
 using Dravodor.JalmeZo.ObjectModel.Data.UserSettings;
 using Dravodor.JalmeZo.ObjectModel.Data.BackgroundTasks;
@@ -29,8 +27,8 @@ using Dravodor.JalmeZo.ObjectModel.Data.Transactions;
 using Dravodor.JalmeZo.ApplicationServer.Messaging;
 using Dravodor.JalmeZo.ObjectModel.Data.Views;
 using Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic;
-using Dravodor.JalmeZo.ApplicationServer.Services;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
+using String = System.String;
 
 
 namespace Dravodor.JalmeZo.ObjectModel.Data
@@ -39,17 +37,17 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
   {
     public static bool DisableCategoriesCacheOnDisk { get; set; }
 
-    private IfDS.OID _ActAsUserOID = IfDS.OID.Empty;
+    private IfDS.OID _ActAsUserOID = new IfDS.OID();
 
-    private IfDS.OID _UserOID = IfDS.OID.Empty;
+    private IfDS.OID _UserOID = new IfDS.OID();
 
-    private IfDS.OID _UserPublicRootOID = Converters.OID.Unspecified;
-    private IfDS.OID _UserPrivateRootOID = Converters.OID.Unspecified;
-    private IfDS.OID _UserAuxilaryRootOID = Converters.OID.Unspecified;
-    private IfDS.OID _RootObjectOID = IfDS.OID.Empty;
+    private IfDS.OID _UserPublicRootOID = ApplicationServer.Converters.OID.Unspecified;
+    private IfDS.OID _UserPrivateRootOID = ApplicationServer.Converters.OID.Unspecified;
+    private IfDS.OID _UserAuxilaryRootOID = ApplicationServer.Converters.OID.Unspecified;
+    private IfDS.OID _RootObjectOID = new IfDS.OID();
     private ObjectHolder _RootObject;
     private string _ConnectionString;
-    private FD.ISession _Session;
+    private ApplicationServer.ISession _Session;
     private Configuration _Configuration;
     private ApplicationServer.ObjectDataManagment.VirtualContainers.IManager _VirtualContainersManager;
     private ApplicationServer.ObjectDataManagment.Views.IViewsManager _ViewsManager;
@@ -69,7 +67,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
     private Library.LibraryManager _LibraryManager;
 
     private Cache.CacheManager _CacheManager;
-    private Dictionary<IfDS.OID, IObjectHolder> _NewCreatedObjects = new Dictionary<IfDS.OID, IObjectHolder>(Converters.OID.EqualityComparer.Instance);
+    private Dictionary<IfDS.OID, IObjectHolder> _NewCreatedObjects = new Dictionary<IfDS.OID, IObjectHolder>(ApplicationServer.Converters.OID.EqualityComparer.Instance);
 
     private bool _DisposeEventManager = false;
     private ApplicationServer.Events.IEventManager _EventManager;
@@ -152,12 +150,12 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
       _ProfileResolverHelper = new ProfileResolverHelper(this);
     }
 
-    public JalmeZoSession(FD.ISession serverContext, string uniqueName, string connectionString) : this(uniqueName, connectionString, DefaultProfileResolver.Instance)
+    public JalmeZoSession(ApplicationServer.ISession serverContext, string uniqueName, string connectionString) : this(uniqueName, connectionString, DefaultProfileResolver.Instance)
     {
       _InitializeSession(serverContext, null, null, null);
     }
 
-    public JalmeZoSession(FD.ISession serverContext, string uniqueName, string connectionString, IProfileResolver profileResolver) : this(uniqueName, connectionString, profileResolver)
+    public JalmeZoSession(ApplicationServer.ISession serverContext, string uniqueName, string connectionString, IProfileResolver profileResolver) : this(uniqueName, connectionString, profileResolver)
     {
       _InitializeSession(serverContext, null, null, profileResolver);
     }
@@ -210,7 +208,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
     /// this session owns a new EventManager and disposes it later. If it is passed in, it belongs
     /// to its caller.
     /// </summary>
-    private void _InitializeSession(FD.ISession serverContext, FD.Events.IEventManager eventManager, ICategoriesManagerHolder categoriesManagerHolder, IProfileResolver profileResolver)
+    private void _InitializeSession(ApplicationServer.ISession serverContext, ApplicationServer.Events.IEventManager eventManager, ICategoriesManagerHolder categoriesManagerHolder, IProfileResolver profileResolver)
     {
       _ProfileResolver = profileResolver;
 
@@ -275,7 +273,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
 
     public string UniqueName { get; set; }
 
-    public FD.ISession Session
+    public ApplicationServer.ISession Session
     {
       get
       {
@@ -452,7 +450,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
       if (Connected)
         return;
 
-      FD.ISession server = null;
+      ApplicationServer.ISession server = null;
       if (_ConnectionProviders.Count != 0)
       {
         foreach (var connectionProvider in _ConnectionProviders)
@@ -469,7 +467,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
         }
       }
       else
-        server = (FD.ISession)Connector.Connect(ConnectionString);
+        server = (ApplicationServer.ISession)Connector.Connect(ConnectionString);
 
       // If every provider returns null, server is null here, so Connected stays false and the next
       // access tries the whole connection again.
@@ -484,7 +482,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
     {
       get
       {
-        if (Converters.OID.IsEmptyOrUnspecified(_RootObjectOID))
+        if (ApplicationServer.Converters.OID.IsEmptyOrUnspecified(_RootObjectOID))
           _LoadRootObject();
         return _RootObjectOID;
       }
@@ -514,14 +512,14 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
         // The indexes follow the order of the tags requested above: 0 is private, 1 is public, 2
         // is auxiliary and 3 is the multi-valued public list. A value whose type is not an OID
         // leaves the default in place.
-        if (props [0][0].Value.Discriminator == PropTag_Attrib.oidVal)
+        if (props [0][0].Value.Discriminator == DS.ptOID.ConstVal)
           _UserPrivateRootOID = props [0][0].Value.GetoidVal ();
-        if (props [0][1].Value.Discriminator == PropTag_Attrib.oidVal)
+        if (props [0][1].Value.Discriminator == DS.ptOID.ConstVal)
           _UserPublicRootOID = props [0][1].Value.GetoidVal ();
-        if (props [0][2].Value.Discriminator == PropTag_Attrib.oidVal)
+        if (props [0][2].Value.Discriminator == DS.ptOID.ConstVal)
           _UserAuxilaryRootOID = props [0][2].Value.GetoidVal ();
 
-        if (props [0][3].Value.Discriminator == PropTag_Attrib.MVoidVal)
+        if (props [0][3].Value.Discriminator == DS.ptmvOID.ConstVal)
           _UserPublicRoot2OIDs = props [0][3].Value.GetMVoidVal ();
       }
       finally
@@ -589,18 +587,18 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
 
       _ConnectToServer();
 
-      if (Converters.OID.IsEmptyOrUnspecified(_RootObjectOID))
+      if (ApplicationServer.Converters.OID.IsEmptyOrUnspecified(_RootObjectOID))
         _RootObjectOID = UserPublicRootOID;
 
       var userOID = UserId;
 
       // The group check is a server call. It runs only when no root has been found so far, because
       // && does not evaluate it otherwise.
-      if (Converters.OID.IsEmptyOrUnspecified(_RootObjectOID) && (!_Session.AccessControlManager.UserManagment.IsUserInGroup(userOID, ApplicationServer.AccessControl.Schema.Objects.AdministratorsGroupOID)))
-        if (Converters.OID.IsEmptyOrUnspecified(_RootObjectOID))
+      if (ApplicationServer.Converters.OID.IsEmptyOrUnspecified(_RootObjectOID) && (!_Session.AccessControlManager.UserManagment.IsUserInGroup(userOID, ApplicationServer.AccessControl.Schema.Objects.AdministratorsGroupOID)))
+        if (ApplicationServer.Converters.OID.IsEmptyOrUnspecified(_RootObjectOID))
           _RootObjectOID = UserPrivateRootOID;
 
-      if (Converters.OID.IsUnspecified(_RootObjectOID))
+      if (ApplicationServer.Converters.OID.IsUnspecified(_RootObjectOID))
         _RootObjectOID = UserPrivateRootOID;
 
       _RootObject = new ObjectHolder(this, _RootObjectOID, null, null, null, null, null, false);
@@ -635,7 +633,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
     public IObjectHolder OpenObject(string locationString, params IAttributeDescriptionHolder[] fetchedAttributes)
     {
       var location = System.IO.Path.GetFileName(locationString);
-      IfDS.OID oid = Converters.OID.FromString(location);
+      IfDS.OID oid = ApplicationServer.Converters.OID.FromString(location);
       return OpenObject(oid, fetchedAttributes);
     }
 
@@ -673,7 +671,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
     {
       _ConnectToServer();
 
-      if (Converters.OID.IsEmptyOrUnspecified(_UserOID))
+      if (ApplicationServer.Converters.OID.IsEmptyOrUnspecified(_UserOID))
         _UserOID = ((FD.IUserSession)_Session).UserId;
     }
 
@@ -682,7 +680,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
     {
       _ConnectToServer();
 
-      if (Converters.OID.IsEmptyOrUnspecified(_ActingUserOID))
+      if (ApplicationServer.Converters.OID.IsEmptyOrUnspecified(_ActingUserOID))
         _ActingUserOID = AccessControlManager.RoleManager.ActingUserOID;
     }
 
@@ -690,7 +688,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
     {
       _ConnectToServer();
 
-      if (Converters.OID.IsEmptyOrUnspecified(_ActAsUserOID))
+      if (ApplicationServer.Converters.OID.IsEmptyOrUnspecified(_ActAsUserOID))
         _ActAsUserOID = AccessControlManager.RoleManager.ActAsUserOID;
     }
 
@@ -826,12 +824,12 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
       for (int i = 0; i < objectValueHolders.Length; i++)
       {
         var displayValue = objectValueHolders[i].GetProperties(attributesToFetch[i]).ToArray();
-        if (displayValue.Length == 1 && displayValue[0] != null && (displayValue[0].Property.Discriminator == PropTag_Attrib.strVal || displayValue[0].Property.Discriminator == PropTag_Attrib.wstrVal))
+        if (displayValue.Length == 1 && displayValue[0] != null && (displayValue[0].Property.Discriminator == DS.ptString8.ConstVal || displayValue[0].Property.Discriminator == DS.ptUnicodeString.ConstVal))
         {
-          if (displayValue[0].Property.Discriminator == PropTag_Attrib.strVal)
+          if (displayValue[0].Property.Discriminator == DS.ptString8.ConstVal)
             returnedValues[i] = displayValue[0].Property.GetstrVal();
           else
-            if (displayValue[0].Property.Discriminator == PropTag_Attrib.wstrVal)
+            if (displayValue[0].Property.Discriminator == DS.ptUnicodeString.ConstVal)
               returnedValues[i] = displayValue[0].Property.GetwstrVal();
           continue;
         }
@@ -1150,9 +1148,9 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
     {
       switch (objectResult)
       { 
-        case ApplicationServer.ObjectDataManagment.ObjectResult.SubObjectDoesntExist:
+        case ApplicationServer.ObjectDataManagment.ObjectResult.NotExist:
           throw new ApplicationException(global::Dravodor.JalmeZo.ObjectModel.Data.Resource.SubObjectNotExists);
-        case ApplicationServer.ObjectDataManagment.ObjectResult.NoAccess:
+        case ApplicationServer.ObjectDataManagment.ObjectResult.AccessDenied:
           throw new ApplicationException(global::Dravodor.JalmeZo.ObjectModel.Data.Resource.AccessDenied);
       }
     }
@@ -1217,18 +1215,18 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
 
     #region Properties
     /// <summary>
-    /// This is nullable so that "not fetched yet" can be told apart from a Features value that has
+    /// Null means "not fetched yet", as told apart from a Features value that has
     /// been fetched.
     /// </summary>
-    private ApplicationServer.ObjectDataManagment.Features? _FeaturesProvider;
+    private ApplicationServer.Features _FeaturesProvider;
 
-    public Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Features FeaturesProvider
+    public Dravodor.JalmeZo.ApplicationServer.Features FeaturesProvider
     {
       get
       {
         if (_FeaturesProvider == null)
           _FeaturesProvider = ObjectDataManager.Features;
-        return _FeaturesProvider.Value;
+        return _FeaturesProvider;
       }
     }
     #endregion Properties

@@ -6,8 +6,6 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
 
     using T_ = Dravodor.JalmeZo.ApplicationServer;
     using S_ = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
-    using V_ = Dravodor.JalmeZo.ApplicationServer.Interfaces;
-    using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces.DataStructures;
 
     public static class LocationStringUtility
     {

@@ -18,7 +18,6 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
 	using Dravodor.JalmeZo.ObjectModel.Data.Collections;
 	using Dravodor.TemplateLibrary;
 
-	using DS = Dravodor.JalmeZo.ApplicationServer.DataStructures;
 
 	using SynchronizeInvoker = Dravodor.TemplateLibrary.SynchronizeInvoker;
 
@@ -1181,10 +1180,10 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
 					foreach ( DS.SortOrder order in this.SortOrders )
 						switch ( order.SortProperty.Discriminator )
 						{
-							case DS.PropertySortEnum.PropertyTag:
+							case DS.PropertySortEnum.eSimpleProperty:
 								this._SortOrdersAndRestrictionTags[order.SortProperty.GetPropertyTag()] = null;
 								break;
-							case DS.PropertySortEnum.PropertyName:
+							case DS.PropertySortEnum.eObjectProperty:
 								this._SortOrdersAndRestrictionTags[order.SortProperty.GetObjectPropertyTag().ObjectPropertyTag] = null;
 								break;
 							default:
@@ -1225,7 +1224,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
 			if ( ( object[] ) restriction.Restriction == null )
 				return;
 
-			if ( restriction.RestrictionType == DS.Restriction.Comment )
+			if ( restriction.RestrictionType == DS.resComment.ConstVal )
 			{
 				DS.CommentRestriction comment = ( DS.CommentRestriction ) ( ( object[] ) restriction.Restriction )[0];
 				restriction.Restriction = comment.Restriction.Restriction;
@@ -1239,41 +1238,41 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
 
 			switch ( restriction.RestrictionType )
 			{
-				case DS.Restriction.And:
-				case DS.Restriction.Or:
-				case DS.Restriction.Not:
+				case DS.resAND.ConstVal:
+				case DS.resOR.ConstVal:
+				case DS.resNOT.ConstVal:
 					foreach ( var r in ( object[] ) restriction.Restriction )
 						if ( r != null )
 							this._FillRestrictionTags( Af.Converters.Restrictions.TableRestrictionHelper.ToTableRestriction( r ) );
 					break;
-				case DS.Restriction.BitMask:
+				case DS.resBitMask.ConstVal:
 					DS.BitMaskRestriction bitMask = ( DS.BitMaskRestriction ) ( ( object[] ) restriction.Restriction )[0];
 					this._SortOrdersAndRestrictionTags[bitMask.PropertyTag] = null;
 					break;
-				case DS.Restriction.CompareProps:
+				case DS.resCompareProperties.ConstVal:
 					DS.ComparePropertiesRestriction compareMask = ( DS.ComparePropertiesRestriction ) ( ( object[] ) restriction.Restriction )[0];
 					this._SortOrdersAndRestrictionTags[compareMask.PropertyTag1] = null;
 					this._SortOrdersAndRestrictionTags[compareMask.PropertyTag2] = null;
 					break;
-				case DS.Restriction.Content:
+				case DS.resContent.ConstVal:
 					DS.ContentRestriction contentMask = ( DS.ContentRestriction ) ( ( object[] ) restriction.Restriction )[0];
 					this._SortOrdersAndRestrictionTags[contentMask.PropertyTag] = null;
 					this._SortOrdersAndRestrictionTags[contentMask.PropertyValue.PropertyTag] = null;
 					break;
-				case DS.Restriction.Exist:
+				case DS.resExist.ConstVal:
 					DS.ExistRestriction existMask = ( DS.ExistRestriction ) ( ( object[] ) restriction.Restriction )[0];
 					this._SortOrdersAndRestrictionTags[existMask.PropertyTag] = null;
 					break;
-				case DS.Restriction.Property:
+				case DS.resProperty.ConstVal:
 					DS.PropertyRestriction propMask = ( DS.PropertyRestriction ) ( ( object[] ) restriction.Restriction )[0];
 					this._SortOrdersAndRestrictionTags[propMask.PropertyTag] = null;
 					this._SortOrdersAndRestrictionTags[propMask.PropertyValue.PropertyTag] = null;
 					break;
-				case DS.Restriction.Size:
+				case DS.resSize.ConstVal:
 					DS.SizeRestriction sizeMask = ( DS.SizeRestriction ) ( ( object[] ) restriction.Restriction )[0];
 					this._SortOrdersAndRestrictionTags[sizeMask.PropertyTag] = null;
 					break;
-				case DS.Restriction.Sub:
+				case DS.resSubRestriction.ConstVal:
 					DS.SubRestriction subMask = ( DS.SubRestriction ) ( ( object[] ) restriction.Restriction )[0];
 					this._SortOrdersAndRestrictionTags[subMask.PropertyTagSubObject] = null;
 					this._FillRestrictionTags( subMask.Restriction );

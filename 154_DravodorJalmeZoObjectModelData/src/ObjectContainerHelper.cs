@@ -3,7 +3,6 @@ using System.Threading;
 
 using Dravodor.TemplateLibrary;
 using Dravodor.JalmeZo.ApplicationServer;
-using Dravodor.JalmeZo.ApplicationServer.Interfaces;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ObjectModel.Data.DocumentType.Field;
 using ObjectTags = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Folder.Attributes;
@@ -85,8 +84,8 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
             if(containerAttribute == null)
                 return false;
 
-            return (containerAttribute.Format == DS.TPropertyType.otLink || containerAttribute.Format == DS.TPropertyType.otOIDLink
-                || containerAttribute.Format == DS.TPropertyType.otMOIDLink || containerAttribute.Format == DS.TPropertyType.otMOCategoriesLink);
+            return (containerAttribute.Format == ApplicationServer.ObjectDataManagment.Categories.AttributeFormat.ObjectReference || containerAttribute.Format == ApplicationServer.ObjectDataManagment.Categories.AttributeFormat.ObjectReferences
+                || containerAttribute.Format == ApplicationServer.ObjectDataManagment.Categories.AttributeFormat.ObjectReferencesSingleLine || containerAttribute.Format == ApplicationServer.ObjectDataManagment.Categories.AttributeFormat.LinkedDocumentsSingleLine);
         }
 
         public static DS.OID[] GetAvailableCategoriesForCreate(IObjectHolder objectHolder, IObjectHolder dictionaryHolder, IAttributeDescriptionHolder containerAttribute)

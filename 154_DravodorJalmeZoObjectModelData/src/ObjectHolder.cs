@@ -7,7 +7,6 @@ using System.Linq;
 using System.Text;
 
 using Dravodor.JalmeZo.ApplicationServer.AccessControl;
-using Dravodor.JalmeZo.ApplicationServer.Conversion;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
@@ -15,14 +14,19 @@ using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ObjectModel.Data.Cache;
 using Dravodor.JalmeZo.ObjectModel.Data.Collections;
-using Dravodor.JalmeZo.ObjectModel.LoadBalancing;
 using Dravodor.TemplateLibrary;
 
-using _IAccessControlManager = Dravodor.JalmeZo.ApplicationServer.AccessControl.IAccessControlManager;
-using _AccessControlManager_PackageACL = Dravodor.JalmeZo.ApplicationServer.AccessControl.AccessControlManager.PackageACL;
 using PackagePropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.Schema.PropertyTags;
 using ObjectValues = Dravodor.JalmeZo.ObjectModel.Data.Cache.CacheManager.ObjectValues;
 using PropertyValueHolder = Dravodor.JalmeZo.ObjectModel.Data.Cache.CacheManager.PropertyValueHolder;
+using DS;
+using OID = DS.OID;
+using OIDConverter = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
+using Object = System.Object;
+using String = System.String;
+using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
+using Categories = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema.Categories;
+using StreamCopy = Dravodor.TemplateLibrary.StreamCopy;
 
 namespace Dravodor.JalmeZo.ObjectModel.Data
 {
@@ -64,12 +68,12 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
         /// <summary>
         /// Вложенные объекты, которые были открыты из текущего
         /// </summary>
-        private Dictionary<OID, IObjectHolder> _OpenedChildObjects = new Dictionary<OID, IObjectHolder>(OID.EqualityComparer.Instance);
+        private Dictionary<OID, IObjectHolder> _OpenedChildObjects = new Dictionary<OID, IObjectHolder>(OIDConverter.EqualityComparer.Instance);
         ///<summary>
         /// Вложенные (созданные) объекты, которые должны быть сохранены в БД.
         /// Ключем является условный OID. Объекты будут заменены на актуальные OID после сохранения изменений
         /// </summary>
-        private Dictionary<OID, IObjectHolder> _CreatedObjects = new Dictionary<OID, IObjectHolder>(OID.EqualityComparer.Instance);
+        private Dictionary<OID, IObjectHolder> _CreatedObjects = new Dictionary<OID, IObjectHolder>(OIDConverter.EqualityComparer.Instance);
         /// <summary>
         /// Добавляемые объекты
         /// </summary>
@@ -370,7 +374,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
                     {
                         if (!excludeTags.ContainsKey(allTags[0][i]) && !replacedProp.ContainsKey(allTags[0][i]))
                         {
-                            if (allTags[0][i].Type == (short)PropType.StreamType)
+                            if (allTags[0][i].Type == (short)DS.ptBinary.ConstVal)
                             {
                                 streamTags.Add(allTags[0][i]);
                             }
@@ -404,7 +408,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
                             try
                             {
                                 using (var inStream = this[streamTag].OpenStream(BinaryStreamAccessMode.Read, true))
-                                using (var outStream = destinationObject[streamTag].OpenStream(BinaryStreamAccessMode.Create, false))
+                                using (var outStream = destinationObject[streamTag].OpenStream(BinaryStreamAccessMode.CreateAndReadWrite, false))
                                 {
                                     StreamCopy.Copy(inStream, outStream);
                                 }
@@ -545,7 +549,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
                 {
                     return _IsAssignedAsRoot;
                 }
-                return 0 == OID.Compare(Session.RootObjectId, this._ObjectOID);
+                return OIDConverter.Equals(Session.RootObjectId, this._ObjectOID);
             }
         }
 
@@ -674,7 +678,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
                 OID lockUserID;
                 // Returns true only when the lock is held by the acting user. An object locked by
                 // someone else reads as false.
-                if (Session.ObjectDataManager.TryGetLockObjectInfo(Id, out lockUserID) && OID.IsEquals(Session.ActAsUserOID, lockUserID))
+                if (Session.ObjectDataManager.TryGetLockObjectInfo(Id, out lockUserID) && OIDConverter.Equals(Session.ActAsUserOID, lockUserID))
                 {
                     return true;
                 }
@@ -689,7 +693,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
                     if (!Session.ObjectDataManager.TryLockObject(Id, out lockID))
                     {
                         UserInfo lockInfo = Session.AccessControlManager.UserManagment.GetUserInfos(new OID[] { lockID })[0];
-                        throw new ObjectLockedException(lockInfo.FullName, lockInfo.UserOID, string.Format(Resource.ObjectWithIDLockedByUser, OID.ToString(Id), lockInfo.FullName));
+                        throw new ObjectLockedException(lockInfo.FullName, lockInfo.UserOID, string.Format(Resource.ObjectWithIDLockedByUser, OIDConverter.ToString(Id), lockInfo.FullName));
                     }
                 }
                 else
@@ -756,7 +760,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
                 {
                     return _ContainerAttribute;
                 }
-                return _ContainerAttribute = _LoadContainerAttribute(LocationStringDetection.AllCategories);
+                return _ContainerAttribute = _LoadContainerAttribute(LocationStringDetection.DetectByAllContainers);
             }
         }
 
@@ -896,7 +900,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
         {
             CheckNotDisposed();
 
-            if (containerAttribute != null && PropertyTag.TypeRemoveFlags(containerAttribute.Tag.Type) != (short)PropType.ObjectType)
+            if (containerAttribute != null && PropertyTag.TypeRemoveFlags(containerAttribute.Tag.Type) != (short)DS.ptOID.ConstVal)
             {
                 throw new InvalidOperationException(Resource.AttributeNotContainer);
             }
@@ -922,7 +926,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
             {
                 throw new InvalidOperationException( Resource.ObjectNotCreatedInServer );
             }
-            return ((DS.IDataStoragesManager)((FD.IUserSession)this.Session.Session)).OpenObject(null == _ContainerAttribute ? PropertyTag.Empty : _ContainerAttribute.Tag, Id);
+            return ((DS.IDataStoragesManager)((FD.IUserSession)this.Session.Session)).OpenObject(null == _ContainerAttribute ? new DS.TPropertyTag() : _ContainerAttribute.Tag, Id);
         }
 
         /// <summary>
@@ -936,7 +940,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
             }
             else
             {
-                if (locationStringDetection == LocationStringDetection.AllCategories)
+                if (locationStringDetection == LocationStringDetection.DetectByAllContainers)
                 {
                     return ParentContainerAttribute;
                 }
@@ -960,7 +964,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
             {
                 if (IsRoot)
                 {
-                    locString = string.Format("{0}/{1}", Session.UniqueName, OID.ToString(Id));
+                    locString = string.Format("{0}/{1}", Session.UniqueName, OIDConverter.ToString(Id));
                 }
                 else
                 {
@@ -1006,7 +1010,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
             // The new child's temporary OID is derived from this object's OID base. When the child
             // is saved, the Id setter rekeys it in _CreatedObjects through
             // CorrectCreatedObjectsOIDs.
-            ObjectHolder obj = new ObjectHolder(this.InternalSession, OID.NewOID(_ObjectOID._base), containerAttribute, objectCategory, this, null, null, true);
+            ObjectHolder obj = new ObjectHolder(this.InternalSession, OIDConverter.FromGuid(_ObjectOID._base, Guid.NewGuid()), containerAttribute, objectCategory, this, null, null, true);
             if (null != objectCategory)
             {
                 obj.LoadDefaultValues(false);
@@ -1235,15 +1239,15 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
                 {
                     switch (containerAttributeTag.Type)
                     {
-                        case (short)PropType.ObjectType:
+                        case (short)DS.ptOID.ConstVal:
                             propHolder.DeleteValue();
                             break;
-                        case (short)PropType.MultivalueObjectType:
+                        case (short)DS.ptmvOID.ConstVal:
                             OID[] allIDs = propHolder.OIDs;
                             List<OID> remainIDs = new List<OID>(allIDs.Length);
                             foreach (OID pid in allIDs)
                             {
-                                if (0 != OID.Compare(pid, objID))
+                                if (!OIDConverter.Equals(pid, objID))
                                 {
                                     remainIDs.Add(pid);
                                 }
@@ -1321,7 +1325,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
 
             containerAttribute = ((ObjectHolder)newChildrenObject)._ContainerAttribute;
 
-            _MakeTablesDirty(null == containerAttribute ? PropertyTag.Empty : containerAttribute.Tag);
+            _MakeTablesDirty(null == containerAttribute ? new DS.TPropertyTag() : containerAttribute.Tag);
 
         }
 
@@ -1348,14 +1352,14 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
                 {
                     return;
                 }
-                if (containerAttribute.Tag.Type == (short)PropType.MultivalueObjectType)
+                if (containerAttribute.Tag.Type == (short)DS.ptmvOID.ConstVal)
                 {
                     // If the merge itself is what made the holder dirty, it is committed at once.
                     // Without this, a reference that is already known to the server would show up
                     // as a pending user edit.
                     Boolean isDirty = propHolder.Dirty;
                     OID[] collection = propHolder.OIDs;
-                    Arrays.Merge(ref collection, new OID[] { createdObjectOID }, OID.EqualityComparer.Instance);
+                    Arrays.Merge(ref collection, new OID[] { createdObjectOID }, OIDConverter.EqualityComparer.Instance);
                     propHolder.OIDs = collection;
                     if (isDirty != propHolder.Dirty)
                     {
@@ -1492,8 +1496,8 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
                 return true;
             }
 
-            addedObjOIDs = (Dictionary<OID, object>)Sets.CreateDictionary(addedObjectHoldersTags, OID.EqualityComparer.Instance);
-            removedObjOIDs = (Dictionary<OID, object>)Sets.CreateDictionary(removedObjectHoldersTags, OID.EqualityComparer.Instance);
+            addedObjOIDs = (Dictionary<OID, object>)Sets.CreateDictionary(addedObjectHoldersTags, OIDConverter.EqualityComparer.Instance);
+            removedObjOIDs = (Dictionary<OID, object>)Sets.CreateDictionary(removedObjectHoldersTags, OIDConverter.EqualityComparer.Instance);
             return true;
         }
 
@@ -1545,7 +1549,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
                 return false;
             }
 
-            return OID.Equals(Id, container.Id);
+            return OIDConverter.Equals(Id, container.Id);
         }
 
         /// <summary>
@@ -1558,7 +1562,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
             // call.
             if (0 == _HashCode)
             {
-                _HashCode = Session.GetHashCode() ^ OID.GetHashCode(this.Id);
+                _HashCode = Session.GetHashCode() ^ OIDConverter.GetHashCode(this.Id);
             }
             return _HashCode;
         }
@@ -1772,30 +1776,30 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
                 _TagToValues.Clear();
             }
         }
-        public ITransactiveEntity_package.Info TransactionStatus()
+        public DS.ITransactiveEntity_package.Info TransactionStatus()
         {
-            ITransactiveEntity_package.Info status = new ITransactiveEntity_package.Info();
+            DS.ITransactiveEntity_package.Info status = new DS.ITransactiveEntity_package.Info();
             if (this.IsNew)
             {
-                status.SetDefault(ITransactiveEntity_package.TransactionStatusEnum.DeIsNew);
+                status.SetoidUserID(Session.UserId, DS.ITransactiveEntity_package.TransactionStatusEnum.eTransactionStatusNew);
             }
             else
             {
                 OID lockerOID;
                 if (Session.ObjectDataManager.TryGetLockObjectInfo(_ObjectOID, out lockerOID))
                 {
-                    if (OID.Equals(lockerOID, Session.UserId))
+                    if (OIDConverter.Equals(lockerOID, Session.UserId))
                     {
-                        status.SetDefault(ITransactiveEntity_package.TransactionStatusEnum.DeCanModify);
+                        status.SetoidUserID(lockerOID, DS.ITransactiveEntity_package.TransactionStatusEnum.eTransactionStatusOnModification);
                     }
                     else
                     {
-                        status.SetoidUserID(lockerOID, ITransactiveEntity_package.TransactionStatusEnum.DeLocked);
+                        status.SetoidUserID(lockerOID, DS.ITransactiveEntity_package.TransactionStatusEnum.eTransactionStatusOnModificationByAnotherUser);
                     }
                 }
                 else
                 {
-                    status.SetDefault(ITransactiveEntity_package.TransactionStatusEnum.DeUnlocked);
+                    status.SetoidUserID(lockerOID, DS.ITransactiveEntity_package.TransactionStatusEnum.eTransactionStatusFree);
                 }
             }
             return status;
@@ -1906,6 +1910,82 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
             }
         }
 
+        /// <summary>
+        /// Writes this object's own pending changes to the server: creates the data object (or
+        /// opens it), deletes the removed properties, writes the changed values and streams, then
+        /// adds and removes the referenced objects of its containers. Each of these is one progress
+        /// step; the last of the SaveChangesProgress.Steps is taken once the children are saved.
+        /// Returns the property holders to commit after the children are saved too.
+        /// </summary>
+        private List<IObjectPropertyHolder> _SaveChanges()
+        {
+            _ResetProgress();
+            List<ObjectPropertyHolder> dirtyHolders = new List<ObjectPropertyHolder>();
+            lock (this)
+            {
+                foreach (KeyValuePair<TPropertyTag, ObjectPropertyHolder> pair in _TagToValues)
+                {
+                    if (null != pair.Value && pair.Value.Dirty)
+                    {
+                        dirtyHolders.Add(pair.Value);
+                    }
+                }
+            }
+
+            bool wasNew = IsNew;
+            DS.IObject dataObject = _CreateOrOpenDataObject(false);
+            _StepProgress();
+
+            List<IObjectPropertyHolder> writtenHolders = new List<IObjectPropertyHolder>(dirtyHolders.Count);
+            _SetStatus(Resource.SaveChangesStatusMsg_DeleteProperties);
+            foreach (ObjectPropertyHolder holder in dirtyHolders)
+            {
+                if (!holder.Exists)
+                {
+                    dataObject.DeleteProperty(holder.Tag);
+                    writtenHolders.Add(holder);
+                }
+            }
+            _StepProgress();
+
+            foreach (ObjectPropertyHolder holder in dirtyHolders)
+            {
+                if (holder.Exists && !holder.IsStreamDirty)
+                {
+                    dataObject.SetProperty(holder.Property);
+                    writtenHolders.Add(holder);
+                }
+            }
+            _StepProgress();
+
+            _SetStatus(Resource.SaveChangesStatusMsg_ModifyStreams);
+            foreach (ObjectPropertyHolder holder in dirtyHolders)
+            {
+                if (holder.Exists && holder.IsStreamDirty)
+                {
+                    using (Stream target = (Stream)dataObject.OpenProperty(holder.Tag, DS.IObject_package.PropertyAccessMode.eCreate))
+                    {
+                        holder.CopyStreamTo(target);
+                    }
+                    writtenHolders.Add(holder);
+                }
+            }
+            dataObject.SaveChanges();
+            if (wasNew)
+            {
+                _IsNew = false;
+                Id = dataObject.Id;
+            }
+            _StepProgress();
+
+            _ApplyObjectReference(_ObjectsToAdd, Session.ObjectDataManager.AddChildren);
+            _StepProgress();
+            _ApplyObjectReference(_ObjectsToRemove, Session.ObjectDataManager.RemoveChildren);
+            _StepProgress();
+
+            return writtenHolders;
+        }
+
         private DS.IObject _CreateOrOpenDataObject(bool objectExists)
         {
             if (this.IsNew && !objectExists)
@@ -1916,7 +1996,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
             else
             {
                 _SetStatus(Resource.SaveChangesStatusMsg_OpenObject);
-                return ((DS.IDataStoragesManager)((FD.IUserSession)this.Session.Session)).OpenObject(null == _ContainerAttribute ? PropertyTag.Empty : _ContainerAttribute.Tag, this.Id); 
+                return ((DS.IDataStoragesManager)((FD.IUserSession)this.Session.Session)).OpenObject(null == _ContainerAttribute ? new DS.TPropertyTag() : _ContainerAttribute.Tag, this.Id); 
             }
         }
 
@@ -2004,13 +2084,13 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
 
             switch (locationStringDetection)
             {
-                case LocationStringDetection.LastSingleCategory:
-                    tablesDescs = Parent.Category.GetMultiContainerAttributes(AttributesQueryContext.LatestSingleCategory);
+                case LocationStringDetection.DetectByMultiContainers:
+                    tablesDescs = Parent.Category.GetMultiContainerAttributes(AttributesQueryContext.Hierarchy, null);
                     break;
-                case LocationStringDetection.SingleCategories:
+                case LocationStringDetection.DetectBySingleContainers:
                     tablesDescs = Parent.Category.SingleContainerAttributes;
                     break;
-                case LocationStringDetection.AllCategories:
+                case LocationStringDetection.DetectByAllContainers:
                     tablesDescs = Parent.Category.ContainerAttributes;
                     break;
             }
@@ -2049,7 +2129,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
 
                     for (int k = 0; k < cidoid.Length; k++)
                     {
-                        if (0 == OID.Compare(cidoid[k], parentOID))
+                        if (OIDConverter.Equals(cidoid[k], parentOID))
                         {
                             return this.Parent.Category[containers[j].ContainerTag];
                         }
@@ -2068,7 +2148,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
         /// </summary>
         private bool _BuildLocationString(IObjectHolder sourceObject, StringBuilder locationString, LocationStringDetection locationStringDetection)
         {
-            locationString.Insert(0, String.Format("/{0}", OID.ToString(sourceObject.Id)));
+            locationString.Insert(0, String.Format("/{0}", OIDConverter.ToString(sourceObject.Id)));
 
             if (!sourceObject.IsRoot)
             {
@@ -2079,7 +2159,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
                     return false;
                 }
 
-                locationString.Insert(0, String.Format("/{0}", PropertyTag.ToString(bone.Tag, NumberStyles.HexNumber)));
+                locationString.Insert(0, String.Format("/{0}", PropertyTag.ToString(bone.Tag)));
             }
             else
             {
@@ -2108,7 +2188,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
             Dictionary<OID, bool> objIDCheckDictionary;
             if (!objectsToProcess.TryGetValue(containerAttributeTag, out objIDCheckDictionary))
             {
-                objIDCheckDictionary = new Dictionary<OID, bool>(OID.EqualityComparer.Instance);
+                objIDCheckDictionary = new Dictionary<OID, bool>(OIDConverter.EqualityComparer.Instance);
                 objectsToProcess.Add(containerAttributeTag, objIDCheckDictionary);
             }
 
@@ -2188,7 +2268,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
                 // When the hint is a multi-value reference, fetchedTags stays empty. The call
                 // below then runs with no tags, and the container property is read on demand
                 // instead.
-                if (hintPropertyTag.Type != (short)PropType.MultivalueObjectType)
+                if (hintPropertyTag.Type != (short)DS.ptmvOID.ConstVal)
                 {
                     bool added = false;
                     Collections.IAttributeCollection fetchedAttributes = FetchedAttributes;
@@ -2221,7 +2301,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
                             Dictionary<OID, object> objects;
                             if (!unsavedMVConnections.TryGetValue(container.ParentContainerAttribute.Tag, out objects))
                             {
-                                objects = new Dictionary<OID, object>(OID.EqualityComparer.Instance);
+                                objects = new Dictionary<OID, object>(OIDConverter.EqualityComparer.Instance);
                                 unsavedMVConnections.Add(container.ParentContainerAttribute.Tag, objects);
                             }
                             objects[pair.Value.Id] = null;
@@ -2238,7 +2318,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
                         Dictionary<OID, object> objects;
                         if (!unsavedMVConnections.TryGetValue(pair.Key, out objects))
                         {
-                            objects = new Dictionary<OID, object>(OID.EqualityComparer.Instance);
+                            objects = new Dictionary<OID, object>(OIDConverter.EqualityComparer.Instance);
                             unsavedMVConnections.Add(pair.Key, objects);
                         }
 
@@ -2566,13 +2646,13 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
 				using (FileStream fileStream = System.IO.File.OpenRead(fileName))
 				using (IObjectHolder holder = CreateObject(Category[Message.PR_MESSAGE_ATTACHMENTS], Session.CategoriesManager.GetCategories(new[]{Attachment.CategoryOID})[0]))
 				{
-					holder[Attachment.PR_ATTACH_METHOD].IntValue = (Int32)AttachmentMethodEnum.AttachByValue;
+					holder[Attachment.PR_ATTACH_METHOD].IntValue = (Int32)Dravodor.JalmeZo.Messaging.MailMessageAdapting.AttachMethod.ByValue;
 					holder[PropertyTags.DisplayName].StringValue = name;
 					holder[Attachment.PR_ATTACH_LONG_FILENAME].StringValue = name;
 					holder[Attachment.PR_ATTACH_FILENAME].StringValue = name;
 					holder[Attachment.PR_ATTACH_EXTENSION].StringValue = Path.GetExtension(name);
 					holder[Attachment.PR_ATTACH_LONG_PATHNAME].StringValue = fileName;
-				    using (Stream outStream = holder[Attachment.PR_ATTACH_DATA_BIN].OpenStream(BinaryStreamAccessMode.Create, false))
+				    using (Stream outStream = holder[Attachment.PR_ATTACH_DATA_BIN].OpenStream(BinaryStreamAccessMode.CreateAndReadWrite, false))
 				    {
 				        StreamCopy.Copy(fileStream, outStream);
 				    }
@@ -2590,18 +2670,18 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
         /// </summary>
         internal void OnDeleteValue(ObjectPropertyHolder objectPropertyHolder, PropertyValueHolder PropertyValueHolderForRead, PropertyValueHolder PropertyValueHolderForWrite)
         {
-            if (objectPropertyHolder.Tag.TypeRemoveFlags() == (short)PropType.ObjectType)
+            if (objectPropertyHolder.Tag.TypeRemoveFlags() == (short)DS.ptOID.ConstVal)
             {
                 _RemoveObjectPropery(objectPropertyHolder.Tag);
-                Dictionary<OID, object> oldValues = new Dictionary<OID, object>(OID.EqualityComparer.Instance);
+                Dictionary<OID, object> oldValues = new Dictionary<OID, object>(OIDConverter.EqualityComparer.Instance);
                 if (PropertyValueHolderForRead.Exists)
                 {
                     switch (objectPropertyHolder.Tag.Type)
                     {
-                        case (short)PropType.ObjectType:
+                        case (short)DS.ptOID.ConstVal:
                             oldValues[PropertyValueHolderForRead.Property.GetoidVal()] = null;
                             break;
-                        case (short)PropType.MultivalueObjectType:
+                        case (short)DS.ptmvOID.ConstVal:
                             foreach (OID obj in PropertyValueHolderForRead.Property.GetMVoidVal())
                             {
                                 oldValues[obj] = null;
@@ -2613,10 +2693,10 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
                 {
                     switch (objectPropertyHolder.Tag.Type)
                     {
-                        case (short)PropType.ObjectType:
+                        case (short)DS.ptOID.ConstVal:
                             oldValues[PropertyValueHolderForWrite.Property.GetoidVal()] = null;
                             break;
-                        case (short)PropType.MultivalueObjectType:
+                        case (short)DS.ptmvOID.ConstVal:
                             foreach (OID obj in PropertyValueHolderForWrite.Property.GetMVoidVal())
                             {
                                 oldValues[obj] = null;

@@ -8,15 +8,15 @@ using Dravodor.JalmeZo.ApplicationServer.IO;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
-using Dravodor.JalmeZo.ApplicationServer.Querying;
 using Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic;
-using Dravodor.JalmeZo.ObjectModel.Data.Cache.CacheManager;
+using static Dravodor.JalmeZo.ObjectModel.Data.Cache.CacheManager;
 using Dravodor.TemplateLibrary;
-using DravodorApplicationServerObjectDataManagment;
 using ObjectProperty = DS.ObjectProperty;
 using OID = DS.OID;
 using PropertyValue = DS.PropertyValue;
 using TPropertyTag = DS.TPropertyTag;
+using AttributeFormat = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.AttributeFormat;
+using DS;
 
 #endregion
 
@@ -87,7 +87,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
 
             _Attribute = attributeDescriptionHolder;
             // With an attribute description the tag always comes from it, so the tag argument is
-            // ignored; the attribute constructor passes PropertyTag.Empty for that reason.
+            // ignored; the attribute constructor passes new DS.TPropertyTag() for that reason.
             _Tag = _Attribute == null
                        ? tag
                        : _Attribute.Tag;
@@ -109,7 +109,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
                 throw new InvalidOperationException();
             }
 
-            _Init(objectHolder, objectValues, attributeDescriptionHolder, PropertyTag.Empty);
+            _Init(objectHolder, objectValues, attributeDescriptionHolder, new DS.TPropertyTag());
         }
 
         /// <summary>
@@ -279,49 +279,49 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
             {
                 switch (_Tag.Type & PropertyTypeMask)
                 {
-                    case (short) DS.PropertyType.PT_BOOLEAN:
+                    case (short) DS.ptBoolean.ConstVal:
                         return BoolValue;
-                    case (short) DS.PropertyType.PT_STRING8:
-                    case (short) DS.PropertyType.PT_UNICODE:
+                    case (short) DS.ptString8.ConstVal:
+                    case (short) DS.ptUnicodeString.ConstVal:
                         return StringValue;
-                    case (short) DS.PropertyType.PT_SYSTIME:
+                    case (short) DS.ptTime.ConstVal:
                         return DateValue;
-                    case (short) DS.PropertyType.PT_I2:
+                    case (short) DS.ptI2.ConstVal:
                         return ShortValue;
-                    case (short) DS.PropertyType.PT_I8:
+                    case (short) DS.ptI8.ConstVal:
                         return LongValue;
-                    case (short) DS.PropertyType.PT_LONG:
+                    case (short) DS.ptLong.ConstVal:
                         return IntValue;
-                    case (short) DS.PropertyType.PT_CURRENCY:
+                    case (short) DS.ptCurrency.ConstVal:
                         return CurrencyValue;
-                    case (short) DS.PropertyType.PT_DOUBLE:
+                    case (short) DS.ptDouble.ConstVal:
                         return DoubleValue;
-                    case (short) DS.PropertyType.PT_FLOAT:
+                    case (short) DS.ptR4.ConstVal:
                         return FloatValue;
-                    case (short) DS.PropertyType.PT_OID:
+                    case (short) DS.ptOID.ConstVal:
                         return OID;
-                    case (short) DS.PropertyType.PT_BINARY:
+                    case (short) DS.ptBinary.ConstVal:
                         return this;
-                    case (short) DS.PropertyType.PT_MV_OID:
+                    case (short) DS.ptmvOID.ConstVal:
                         return OIDs;
-                    case (short) DS.PropertyType.PT_MV_STRING8:
-                    case (short) DS.PropertyType.PT_MV_UNICODE:
+                    case (short) DS.ptmvString8.ConstVal:
+                    case (short) DS.ptmvUnicodeString.ConstVal:
                         return StringValues;
-                    case (short) DS.PropertyType.PT_MV_SYSTIME:
+                    case (short) DS.ptmvTime.ConstVal:
                         return DateValues;
-                    case (short) DS.PropertyType.PT_MV_I2:
+                    case (short) DS.ptmvI2.ConstVal:
                         return ShortValues;
-                    case (short) DS.PropertyType.PT_MV_I8:
+                    case (short) DS.ptmvI8.ConstVal:
                         return LongValues;
-                    case (short) DS.PropertyType.PT_MV_LONG:
+                    case (short) DS.ptmvLong.ConstVal:
                         return IntValues;
-                    case (short) DS.PropertyType.PT_MV_CURRENCY:
+                    case (short) DS.ptmvCurrency.ConstVal:
                         return CurrencyValues;
-                    case (short) DS.PropertyType.PT_MV_DOUBLE:
+                    case (short) DS.ptmvDouble.ConstVal:
                         return DoubleValues;
-                    case (short) DS.PropertyType.PT_MV_FLOAT:
+                    case (short) DS.ptmvR4.ConstVal:
                         return FloatValues;
-                    case (short) DS.PropertyType.PT_MV_BINARY:
+                    case (short) DS.ptmvBinary.ConstVal:
                         return BinaryValues;
                     default:
                         return null;
@@ -361,51 +361,51 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
 
             switch (_Tag.Type & PropertyTypeMask)
             {
-                case (short) DS.PropertyType.PT_BOOLEAN:
+                case (short) DS.ptBoolean.ConstVal:
                     BoolValue = value.GetbVal();
                     return;
-                case (short) DS.PropertyType.PT_STRING8:
-                case (short) DS.PropertyType.PT_UNICODE:
+                case (short) DS.ptString8.ConstVal:
+                case (short) DS.ptUnicodeString.ConstVal:
                     StringValue = value.GetstrVal();
                     return;
-                case (short) DS.PropertyType.PT_SYSTIME:
+                case (short) DS.ptTime.ConstVal:
                     // Raw file-time stamps are turned into local DateTime values, and DateValue's
                     // setter turns them back; the stamp round-trips only when the attribute format
                     // does not take the UTC path.
                     DateValue = DateTime.FromFileTime(value.GettVal());
                     return;
-                case (short) DS.PropertyType.PT_I2:
+                case (short) DS.ptI2.ConstVal:
                     ShortValue = value.GetiVal();
                     return;
-                case (short) DS.PropertyType.PT_I8:
+                case (short) DS.ptI8.ConstVal:
                     LongValue = value.GetliVal();
                     return;
-                case (short) DS.PropertyType.PT_LONG:
+                case (short) DS.ptLong.ConstVal:
                     IntValue = value.GetlVal();
                     return;
-                case (short) DS.PropertyType.PT_CURRENCY:
+                case (short) DS.ptCurrency.ConstVal:
                     CurrencyValue = Decimal.FromOACurrency(value.GetcurVal());
                     return;
-                case (short) DS.PropertyType.PT_DOUBLE:
+                case (short) DS.ptDouble.ConstVal:
                     DoubleValue = value.GetdblVal();
                     return;
-                case (short) DS.PropertyType.PT_FLOAT:
+                case (short) DS.ptR4.ConstVal:
                     FloatValue = value.GetfVal();
                     return;
-                case (short) DS.PropertyType.PT_OID:
+                case (short) DS.ptOID.ConstVal:
                     OID = value.GetoidVal();
                     return;
-                case (short) DS.PropertyType.PT_BINARY:
+                case (short) DS.ptBinary.ConstVal:
                     BinaryValue = value.GetbinVal();
                     return;
-                case (short) DS.PropertyType.PT_MV_OID:
+                case (short) DS.ptmvOID.ConstVal:
                     OIDs = value.GetMVoidVal();
                     return;
-                case (short) DS.PropertyType.PT_MV_STRING8:
-                case (short) DS.PropertyType.PT_MV_UNICODE:
+                case (short) DS.ptmvString8.ConstVal:
+                case (short) DS.ptmvUnicodeString.ConstVal:
                     StringValues = value.GetMVstrVal();
                     return;
-                case (short) DS.PropertyType.PT_MV_SYSTIME:
+                case (short) DS.ptmvTime.ConstVal:
                 {
                     // Converts each stamp in turn; an empty array yields an empty DateTime array.
                     var ls = value.GetMVtVal();
@@ -417,16 +417,16 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
                     DateValues = dt;
                     return;
                 }
-                case (short) DS.PropertyType.PT_MV_I2:
+                case (short) DS.ptmvI2.ConstVal:
                     ShortValues = value.GetMViVal();
                     return;
-                case (short) DS.PropertyType.PT_MV_I8:
+                case (short) DS.ptmvI8.ConstVal:
                     LongValues = value.GetMVliVal();
                     return;
-                case (short) DS.PropertyType.PT_MV_LONG:
+                case (short) DS.ptmvLong.ConstVal:
                     IntValues = value.GetMVlVal();
                     return;
-                case (short) DS.PropertyType.PT_MV_CURRENCY:
+                case (short) DS.ptmvCurrency.ConstVal:
                 {
                     var ls = value.GetMVcurVal();
                     var d = new decimal[ls.Length];
@@ -437,13 +437,13 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
                     CurrencyValues = d;
                     return;
                 }
-                case (short) DS.PropertyType.PT_MV_DOUBLE:
+                case (short) DS.ptmvDouble.ConstVal:
                     DoubleValues = value.GetMVdblVal();
                     return;
-                case (short) DS.PropertyType.PT_MV_FLOAT:
+                case (short) DS.ptmvR4.ConstVal:
                     FloatValues = value.GetMVfVal();
                     return;
-                case (short) DS.PropertyType.PT_MV_BINARY:
+                case (short) DS.ptmvBinary.ConstVal:
                     BinaryValues = value.GetMVbinVal();
                     return;
             }
@@ -457,23 +457,23 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
         {
             switch (_Tag.Type & PropertyTypeMask)
             {
-                case (short) DS.PropertyType.PT_BOOLEAN:
+                case (short) DS.ptBoolean.ConstVal:
                     BoolValue = (bool) value;
                     return;
-                case (short) DS.PropertyType.PT_STRING8:
-                case (short) DS.PropertyType.PT_UNICODE:
+                case (short) DS.ptString8.ConstVal:
+                case (short) DS.ptUnicodeString.ConstVal:
                     StringValue = (string) value;
                     return;
-                case (short) DS.PropertyType.PT_SYSTIME:
+                case (short) DS.ptTime.ConstVal:
                     DateValue = (DateTime) value;
                     return;
-                case (short) DS.PropertyType.PT_I2:
+                case (short) DS.ptI2.ConstVal:
                     ShortValue = (short) value;
                     return;
-                case (short) DS.PropertyType.PT_I8:
-                    // For Duration-formatted attributes the value must be a TimeSpan and is stored
+                case (short) DS.ptI8.ConstVal:
+                    // For TimeSpan-formatted attributes the value must be a TimeSpan and is stored
                     // as ticks, e.g. 1 second is stored as 10000000.
-                    if (AttributeFormat == AttributeFormat.Duration)
+                    if (AttributeFormat == AttributeFormat.TimeSpan)
                     {
                         var duration = (TimeSpan) value;
                         LongValue = duration.Ticks;
@@ -481,28 +481,28 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
                     }
                     LongValue = Convert.ToInt64(value);
                     return;
-                case (short) DS.PropertyType.PT_LONG:
+                case (short) DS.ptLong.ConstVal:
                     IntValue = (int) value;
                     return;
-                case (short) DS.PropertyType.PT_CURRENCY:
+                case (short) DS.ptCurrency.ConstVal:
                     CurrencyValue = (decimal) value;
                     return;
-                case (short) DS.PropertyType.PT_DOUBLE:
+                case (short) DS.ptDouble.ConstVal:
                     DoubleValue = Convert.ToDouble(value);
                     return;
-                case (short) DS.PropertyType.PT_FLOAT:
+                case (short) DS.ptR4.ConstVal:
                     FloatValue = (float) value;
                     return;
-                case (short) DS.PropertyType.PT_OID:
+                case (short) DS.ptOID.ConstVal:
                     OID = (OID) value;
                     return;
-                case (short) DS.PropertyType.PT_BINARY:
+                case (short) DS.ptBinary.ConstVal:
                     // Another holder is copied through a stream, so content too big to hold in a
                     // property value can still be transferred.
                     IObjectPropertyHolder sourcePropertyHolder = value as IObjectPropertyHolder;
                     if (sourcePropertyHolder != null)
                     {
-                        using (var imgStream = sourcePropertyHolder.OpenStream(BinaryStreamAccessMode.ReadOnly, true))
+                        using (var imgStream = sourcePropertyHolder.OpenStream(BinaryStreamAccessMode.Read, true))
                         {
                             // A new object has no stored stream yet, so the content is read fully
                             // into memory and set as a byte array.
@@ -517,7 +517,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
                             }
                             // For existing objects the copy goes into this holder's buffered
                             // stream and is saved on Commit.
-                            using (var target = OpenStream(BinaryStreamAccessMode.ReadOnly_if_overflow_ReadWrite, false))
+                            using (var target = OpenStream(BinaryStreamAccessMode.CreateAndReadWrite, false))
                             {
                                 Dravodor.TemplateLibrary.StreamCopy.Copy(imgStream, target);
                                 return;
@@ -531,35 +531,35 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
                     }
                     // Also reached when value is null.
                     throw new InvalidOperationException(@"Value is not a binary!");
-                case (short) DS.PropertyType.PT_MV_OID:
+                case (short) DS.ptmvOID.ConstVal:
                     OIDs = (OID[]) value;
                     return;
-                case (short) DS.PropertyType.PT_MV_STRING8:
-                case (short) DS.PropertyType.PT_MV_UNICODE:
+                case (short) DS.ptmvString8.ConstVal:
+                case (short) DS.ptmvUnicodeString.ConstVal:
                     StringValues = (string[]) value;
                     return;
-                case (short) DS.PropertyType.PT_MV_SYSTIME:
+                case (short) DS.ptmvTime.ConstVal:
                     DateValues = (DateTime[]) value;
                     return;
-                case (short) DS.PropertyType.PT_MV_I2:
+                case (short) DS.ptmvI2.ConstVal:
                     ShortValues = (short[]) value;
                     return;
-                case (short) DS.PropertyType.PT_MV_I8:
+                case (short) DS.ptmvI8.ConstVal:
                     LongValues = (long[]) value;
                     return;
-                case (short) DS.PropertyType.PT_MV_LONG:
+                case (short) DS.ptmvLong.ConstVal:
                     IntValues = (int[]) value;
                     return;
-                case (short) DS.PropertyType.PT_MV_CURRENCY:
+                case (short) DS.ptmvCurrency.ConstVal:
                     CurrencyValues = (decimal[]) value;
                     return;
-                case (short) DS.PropertyType.PT_MV_DOUBLE:
+                case (short) DS.ptmvDouble.ConstVal:
                     DoubleValues = (double[]) value;
                     return;
-                case (short) DS.PropertyType.PT_MV_FLOAT:
+                case (short) DS.ptmvR4.ConstVal:
                     FloatValues = (float[]) value;
                     return;
-                case (short) DS.PropertyType.PT_MV_BINARY:
+                case (short) DS.ptmvBinary.ConstVal:
                     BinaryValues = (byte[][]) value;
                     return;
             }
@@ -597,7 +597,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
         {
             get
             {
-                return PropertyValueHolderForRead.Property.Discriminator == (short) DS.PropertyType.PT_ERROR &&
+                return PropertyValueHolderForRead.Property.Discriminator == (short) DS.ptError.ConstVal &&
                        PropertyValueHolderForRead.Property.GetlErr() == -2147220731;
             }
         }
@@ -654,9 +654,9 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
                     _Tag.Type,
                     _Tag.Id);
 
-                if (PropertyValueHolderForRead.Property.Discriminator == (short) DS.PropertyType.PT_ERROR)
+                if (PropertyValueHolderForRead.Property.Discriminator == (short) DS.ptError.ConstVal)
                 {
-                    tag.Type = (short) DS.PropertyType.PT_ERROR;
+                    tag.Type = (short) DS.ptError.ConstVal;
                 }
 
                 return new ObjectProperty(tag, PropertyValueHolderForRead.Property);
@@ -665,7 +665,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
 
         public IObjectHolder OpenObject(params IAttributeDescriptionHolder[] fetchedAttributes)
         {
-            if (PropertyValueHolderForRead.Property.Discriminator != (short) DS.PropertyType.PT_OID)
+            if (PropertyValueHolderForRead.Property.Discriminator != (short) DS.ptOID.ConstVal)
             {
                 throw new InvalidOperationException();
             }
@@ -683,7 +683,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
             {
                 // Compares the unmasked tag type, so a tag with the top bit set is rejected here
                 // although the Value getter would accept it.
-                if (_Tag.Type != (short) DS.PropertyType.PT_OID)
+                if (_Tag.Type != (short) DS.ptOID.ConstVal)
                 {
                     throw new InvalidOperationException();
                 }
@@ -721,7 +721,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
         {
             get
             {
-                if (PropertyValueHolderForRead.Property.Discriminator != (short) DS.PropertyType.PT_OID)
+                if (PropertyValueHolderForRead.Property.Discriminator != (short) DS.ptOID.ConstVal)
                 {
                     throw new InvalidOperationException();
                 }
@@ -731,7 +731,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
             // afterwards.
             set
             {
-                if (_Tag.Type != (short) DS.PropertyType.PT_OID)
+                if (_Tag.Type != (short) DS.ptOID.ConstVal)
                 {
                     throw new InvalidOperationException();
                 }
@@ -761,7 +761,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
         {
             get
             {
-                if (PropertyValueHolderForRead.Property.Discriminator != (short) DS.PropertyType.PT_MV_OID)
+                if (PropertyValueHolderForRead.Property.Discriminator != (short) DS.ptmvOID.ConstVal)
                 {
                     throw new InvalidOperationException();
                 }
@@ -769,7 +769,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
             }
             set
             {
-                if (_Tag.Type != (short) DS.PropertyType.PT_MV_OID)
+                if (_Tag.Type != (short) DS.ptmvOID.ConstVal)
                 {
                     throw new InvalidOperationException();
                 }
@@ -784,8 +784,8 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
         public Stream OpenStream(BinaryStreamAccessMode streamAccessMode, bool prereadData)
         {
             var property = Property;
-            if (property.Value.Discriminator == (short) DS.PropertyType.PT_BINARY &&
-                streamAccessMode == BinaryStreamAccessMode.ReadOnly &&
+            if (property.Value.Discriminator == (short) DS.ptBinary.ConstVal &&
+                streamAccessMode == BinaryStreamAccessMode.Read &&
                 !IsStreamDirty)
             {
                 property = Property;
@@ -801,7 +801,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
                     property = Property;
                     // Inline binary content is copied into the buffer, which is Dirty afterwards
                     // because the copy goes through Write.
-                    if (property.Value.Discriminator == (short) DS.PropertyType.PT_BINARY)
+                    if (property.Value.Discriminator == (short) DS.ptBinary.ConstVal)
                     {
                         _WritableStream = new StreamEx();
 
@@ -824,7 +824,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
                                     _ObjectHolder.Session.ObjectDataManager.UpdateBinaryStream(
                                         _ObjectHolder.Id,
                                         Tag,
-                                        BinaryStreamAccessMode.ReadOnly)))
+                                        BinaryStreamAccessMode.Read)))
                             {
                                 _WritableStream = new StreamEx(uploadStream);
                             }
@@ -836,8 +836,8 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
                             {
                                 // Only the overflow mode survives a failed download; plain read or
                                 // write modes rethrow.
-                                case BinaryStreamAccessMode.ReadOnly:
-                                case BinaryStreamAccessMode.ReadWrite:
+                                case BinaryStreamAccessMode.Read:
+                                case BinaryStreamAccessMode.ReadAndWrite:
                                     throw;
                             }
                             if (_PropertyValue == null)
@@ -856,7 +856,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
             // Read-only callers get a separate file handle on the buffer's file, which needs the
             // flush first so they see all buffered bytes. Sharing ReadWrite lets the buffer keep
             // its own handle open.
-            if (streamAccessMode == BinaryStreamAccessMode .ReadOnly)
+            if (streamAccessMode == BinaryStreamAccessMode.Read)
             {
                 _WritableStream.Flush();
                 return File.Open(
@@ -879,7 +879,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
             }
             set
             {
-                if (PropertyTag.TypeRemoveMUFlag(_Tag.Type) != (short) DS.PropertyType.PT_BINARY)
+                if (PropertyTag.TypeRemoveMUFlag(_Tag.Type) != (short) DS.ptBinary.ConstVal)
                 {
                     throw new InvalidOperationException();
                 }
@@ -894,7 +894,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
         {
             get
             {
-                if (PropertyValueHolderForRead.Property.Discriminator != (short) DS.PropertyType.PT_MV_BINARY)
+                if (PropertyValueHolderForRead.Property.Discriminator != (short) DS.ptmvBinary.ConstVal)
                 {
                     throw new InvalidOperationException();
                 }
@@ -902,7 +902,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
             }
             set
             {
-                if (PropertyTag.TypeRemoveMUFlag(_Tag.Type) != (short) DS.PropertyType.PT_MV_BINARY)
+                if (PropertyTag.TypeRemoveMUFlag(_Tag.Type) != (short) DS.ptmvBinary.ConstVal)
                 {
                     throw new InvalidOperationException();
                 }
@@ -916,9 +916,9 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
             {
                 switch (PropertyValueHolderForRead.Property.Discriminator)
                 {
-                    case (short) DS.PropertyType.PT_STRING8:
+                    case (short) DS.ptString8.ConstVal:
                         return PropertyValueHolderForRead.Property.GetstrVal();
-                    case (short) DS.PropertyType.PT_UNICODE:
+                    case (short) DS.ptUnicodeString.ConstVal:
                         return PropertyValueHolderForRead.Property.GetwstrVal();
                     default:
                         throw new InvalidOperationException();
@@ -934,10 +934,10 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
 
                 switch (PropertyTag.TypeRemoveMUFlag(_Tag.Type))
                 {
-                    case (short) DS.PropertyType.PT_STRING8:
+                    case (short) DS.ptString8.ConstVal:
                         PropertyValueHolderForWrite.SetstrVal(value);
                         break;
-                    case (short) DS.PropertyType.PT_UNICODE:
+                    case (short) DS.ptUnicodeString.ConstVal:
                         PropertyValueHolderForWrite.SetwstrVal(value);
                         break;
                     default:
@@ -968,9 +968,9 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
             {
                 switch (PropertyValueHolderForRead.Property.Discriminator)
                 {
-                    case (short) DS.PropertyType.PT_MV_STRING8:
+                    case (short) DS.ptmvString8.ConstVal:
                         return PropertyValueHolderForRead.Property.GetMVstrVal();
-                    case (short) DS.PropertyType.PT_MV_UNICODE:
+                    case (short) DS.ptmvUnicodeString.ConstVal:
                         return PropertyValueHolderForRead.Property.GetMVwstrVal();
                     default:
                         throw new InvalidOperationException();
@@ -980,10 +980,10 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
             {
                 switch (PropertyTag.TypeRemoveMUFlag(_Tag.Type))
                 {
-                    case (short) DS.PropertyType.PT_MV_STRING8:
+                    case (short) DS.ptmvString8.ConstVal:
                         PropertyValueHolderForWrite.SetMVstrVal(value);
                         break;
-                    case (short) DS.PropertyType.PT_MV_UNICODE:
+                    case (short) DS.ptmvUnicodeString.ConstVal:
                         PropertyValueHolderForWrite.SetMVwstrVal(value);
                         break;
                     default:
@@ -996,7 +996,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
         {
             get
             {
-                if (PropertyValueHolderForRead.Property.Discriminator != (short) DS.PropertyType.PT_I2)
+                if (PropertyValueHolderForRead.Property.Discriminator != (short) DS.ptI2.ConstVal)
                 {
                     throw new InvalidOperationException();
                 }
@@ -1004,7 +1004,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
             }
             set
             {
-                if (PropertyTag.TypeRemoveMUFlag(_Tag.Type) != (short) DS.PropertyType.PT_I2)
+                if (PropertyTag.TypeRemoveMUFlag(_Tag.Type) != (short) DS.ptI2.ConstVal)
                 {
                     throw new InvalidOperationException();
                 }
@@ -1016,7 +1016,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
         {
             get
             {
-                if (PropertyValueHolderForRead.Property.Discriminator != (short) DS.PropertyType.PT_MV_I2)
+                if (PropertyValueHolderForRead.Property.Discriminator != (short) DS.ptmvI2.ConstVal)
                 {
                     throw new InvalidOperationException();
                 }
@@ -1024,7 +1024,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
             }
             set
             {
-                if (PropertyTag.TypeRemoveMUFlag(_Tag.Type) != (short) DS.PropertyType.PT_MV_I2)
+                if (PropertyTag.TypeRemoveMUFlag(_Tag.Type) != (short) DS.ptmvI2.ConstVal)
                 {
                     throw new InvalidOperationException();
                 }
@@ -1036,7 +1036,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
         {
             get
             {
-                if (PropertyValueHolderForRead.Property.Discriminator != (short) DS.PropertyType.PT_LONG)
+                if (PropertyValueHolderForRead.Property.Discriminator != (short) DS.ptLong.ConstVal)
                 {
                     throw new InvalidOperationException();
                 }
@@ -1044,7 +1044,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
             }
             set
             {
-                if (PropertyTag.TypeRemoveMUFlag(_Tag.Type) != (short) DS.PropertyType.PT_LONG)
+                if (PropertyTag.TypeRemoveMUFlag(_Tag.Type) != (short) DS.ptLong.ConstVal)
                 {
                     throw new InvalidOperationException();
                 }
@@ -1056,7 +1056,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
         {
             get
             {
-                if (PropertyValueHolderForRead.Property.Discriminator != (short) DS.PropertyType.PT_MV_LONG)
+                if (PropertyValueHolderForRead.Property.Discriminator != (short) DS.ptmvLong.ConstVal)
                 {
                     throw new InvalidOperationException();
                 }
@@ -1064,7 +1064,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
             }
             set
             {
-                if (PropertyTag.TypeRemoveMUFlag(_Tag.Type) != (short) DS.PropertyType.PT_MV_LONG)
+                if (PropertyTag.TypeRemoveMUFlag(_Tag.Type) != (short) DS.ptmvLong.ConstVal)
                 {
                     throw new InvalidOperationException();
                 }
@@ -1076,7 +1076,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
         {
             get
             {
-                if (PropertyValueHolderForRead.Property.Discriminator != (short) DS.PropertyType.PT_I8)
+                if (PropertyValueHolderForRead.Property.Discriminator != (short) DS.ptI8.ConstVal)
                 {
                     throw new InvalidOperationException();
                 }
@@ -1084,7 +1084,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
             }
             set
             {
-                if (PropertyTag.TypeRemoveMUFlag(_Tag.Type) != (short) DS.PropertyType.PT_I8)
+                if (PropertyTag.TypeRemoveMUFlag(_Tag.Type) != (short) DS.ptI8.ConstVal)
                 {
                     throw new InvalidOperationException();
                 }
@@ -1096,7 +1096,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
         {
             get
             {
-                if (PropertyValueHolderForRead.Property.Discriminator != (short) DS.PropertyType.PT_MV_I8)
+                if (PropertyValueHolderForRead.Property.Discriminator != (short) DS.ptmvI8.ConstVal)
                 {
                     throw new InvalidOperationException();
                 }
@@ -1104,7 +1104,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
             }
             set
             {
-                if (PropertyTag.TypeRemoveMUFlag(_Tag.Type) != (short) DS.PropertyType.PT_MV_I8)
+                if (PropertyTag.TypeRemoveMUFlag(_Tag.Type) != (short) DS.ptmvI8.ConstVal)
                 {
                     throw new InvalidOperationException();
                 }
@@ -1119,16 +1119,16 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
         {
             get
             {
-                if (PropertyValueHolderForRead.Property.Discriminator != (short) DS.PropertyType.PT_SYSTIME)
+                if (PropertyValueHolderForRead.Property.Discriminator != (short) DS.ptTime.ConstVal)
                 {
                     throw new InvalidOperationException();
                 }
 
                 // These date formats store and read the stamp as UTC with no local shift, so a
                 // date-only value does not move across days with the time zone.
-                if (AttributeFormat == AttributeFormat.DateSimple ||
-                    AttributeFormat == AttributeFormat.DateTimeSimple ||
-                    AttributeFormat == AttributeFormat.DateOnly)
+                if (AttributeFormat == AttributeFormat.DateUTC ||
+                    AttributeFormat == AttributeFormat.DateTimeUTC ||
+                    AttributeFormat == AttributeFormat.Date)
                 {
                     return DateTime.FromFileTimeUtc(PropertyValueHolderForRead.Property.GettVal());
                 }
@@ -1136,16 +1136,16 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
             }
             set
             {
-                if (PropertyTag.TypeRemoveMUFlag(_Tag.Type) != (short) DS.PropertyType.PT_SYSTIME)
+                if (PropertyTag.TypeRemoveMUFlag(_Tag.Type) != (short) DS.ptTime.ConstVal)
                 {
                     throw new InvalidOperationException();
                 }
 
                 //we are using local time for presentation but we need to store it in UTC
                 long stamp;
-                if (AttributeFormat == AttributeFormat.DateSimple ||
-                    AttributeFormat == AttributeFormat.DateTimeSimple ||
-                    AttributeFormat == AttributeFormat.DateOnly)
+                if (AttributeFormat == AttributeFormat.DateUTC ||
+                    AttributeFormat == AttributeFormat.DateTimeUTC ||
+                    AttributeFormat == AttributeFormat.Date)
                 {
                     stamp = value.ToFileTimeUtc();
                 }
@@ -1158,7 +1158,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
                 }
                 PropertyValueHolderForWrite.SettVal(stamp);
 
-                if (PropertyTag.TypeRemoveMUFlag(_Tag.Type) != (short) DS.PropertyType.PT_SYSTIME)
+                if (PropertyTag.TypeRemoveMUFlag(_Tag.Type) != (short) DS.ptTime.ConstVal)
                 {
                     throw new InvalidOperationException();
                 }
@@ -1169,7 +1169,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
         {
             get
             {
-                if (PropertyValueHolderForRead.Property.Discriminator != (short) DS.PropertyType.PT_MV_SYSTIME)
+                if (PropertyValueHolderForRead.Property.Discriminator != (short) DS.ptmvTime.ConstVal)
                 {
                     throw new InvalidOperationException();
                 }
@@ -1186,7 +1186,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
             }
             set
             {
-                if (PropertyTag.TypeRemoveMUFlag(_Tag.Type) != (short) DS.PropertyType.PT_MV_SYSTIME)
+                if (PropertyTag.TypeRemoveMUFlag(_Tag.Type) != (short) DS.ptmvTime.ConstVal)
                 {
                     throw new InvalidOperationException();
                 }
@@ -1203,7 +1203,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
         {
             get
             {
-                if (PropertyValueHolderForRead.Property.Discriminator != (short) DS.PropertyType.PT_DOUBLE)
+                if (PropertyValueHolderForRead.Property.Discriminator != (short) DS.ptDouble.ConstVal)
                 {
                     throw new InvalidOperationException();
                 }
@@ -1211,7 +1211,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
             }
             set
             {
-                if (PropertyTag.TypeRemoveMUFlag(_Tag.Type) != (short) DS.PropertyType.PT_DOUBLE)
+                if (PropertyTag.TypeRemoveMUFlag(_Tag.Type) != (short) DS.ptDouble.ConstVal)
                 {
                     throw new InvalidOperationException();
                 }
@@ -1223,7 +1223,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
         {
             get
             {
-                if (PropertyValueHolderForRead.Property.Discriminator != (short) DS.PropertyType.PT_MV_DOUBLE)
+                if (PropertyValueHolderForRead.Property.Discriminator != (short) DS.ptmvDouble.ConstVal)
                 {
                     throw new InvalidOperationException();
                 }
@@ -1231,7 +1231,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
             }
             set
             {
-                if (PropertyTag.TypeRemoveMUFlag(_Tag.Type) != (short) DS.PropertyType.PT_MV_DOUBLE)
+                if (PropertyTag.TypeRemoveMUFlag(_Tag.Type) != (short) DS.ptmvDouble.ConstVal)
                 {
                     throw new InvalidOperationException();
                 }
@@ -1243,7 +1243,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
         {
             get
             {
-                if (PropertyValueHolderForRead.Property.Discriminator != (short) DS.PropertyType.PT_FLOAT)
+                if (PropertyValueHolderForRead.Property.Discriminator != (short) DS.ptR4.ConstVal)
                 {
                     throw new InvalidOperationException();
                 }
@@ -1251,7 +1251,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
             }
             set
             {
-                if (PropertyTag.TypeRemoveMUFlag(_Tag.Type) != (short) DS.PropertyType.PT_FLOAT)
+                if (PropertyTag.TypeRemoveMUFlag(_Tag.Type) != (short) DS.ptR4.ConstVal)
                 {
                     throw new InvalidOperationException();
                 }
@@ -1263,7 +1263,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
         {
             get
             {
-                if (PropertyValueHolderForRead.Property.Discriminator != (short) DS.PropertyType.PT_MV_FLOAT)
+                if (PropertyValueHolderForRead.Property.Discriminator != (short) DS.ptmvR4.ConstVal)
                 {
                     throw new InvalidOperationException();
                 }
@@ -1271,7 +1271,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
             }
             set
             {
-                if (PropertyTag.TypeRemoveMUFlag(_Tag.Type) != (short) DS.PropertyType.PT_MV_FLOAT)
+                if (PropertyTag.TypeRemoveMUFlag(_Tag.Type) != (short) DS.ptmvR4.ConstVal)
                 {
                     throw new InvalidOperationException();
                 }
@@ -1283,7 +1283,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
         {
             get
             {
-                if (PropertyValueHolderForRead.Property.Discriminator != (short) DS.PropertyType.PT_BOOLEAN)
+                if (PropertyValueHolderForRead.Property.Discriminator != (short) DS.ptBoolean.ConstVal)
                 {
                     throw new InvalidOperationException();
                 }
@@ -1291,7 +1291,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
             }
             set
             {
-                if (PropertyTag.TypeRemoveMUFlag(_Tag.Type) != (short) DS.PropertyType.PT_BOOLEAN)
+                if (PropertyTag.TypeRemoveMUFlag(_Tag.Type) != (short) DS.ptBoolean.ConstVal)
                 {
                     throw new InvalidOperationException();
                 }
@@ -1306,7 +1306,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
         {
             get
             {
-                if (PropertyValueHolderForRead.Property.Discriminator != (short) DS.PropertyType.PT_ERROR)
+                if (PropertyValueHolderForRead.Property.Discriminator != (short) DS.ptError.ConstVal)
                 {
                     return 0;
                 }
@@ -1318,7 +1318,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
         {
             get
             {
-                if (PropertyValueHolderForRead.Property.Discriminator != (short) DS.PropertyType.PT_CURRENCY)
+                if (PropertyValueHolderForRead.Property.Discriminator != (short) DS.ptCurrency.ConstVal)
                 {
                     throw new InvalidOperationException();
                 }
@@ -1328,7 +1328,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
             }
             set
             {
-                if (PropertyTag.TypeRemoveMUFlag(_Tag.Type) != (short) DS.PropertyType.PT_CURRENCY)
+                if (PropertyTag.TypeRemoveMUFlag(_Tag.Type) != (short) DS.ptCurrency.ConstVal)
                 {
                     throw new InvalidOperationException();
                 }
@@ -1340,7 +1340,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
         {
             get
             {
-                if (PropertyValueHolderForRead.Property.Discriminator != (short) DS.PropertyType.PT_MV_CURRENCY)
+                if (PropertyValueHolderForRead.Property.Discriminator != (short) DS.ptmvCurrency.ConstVal)
                 {
                     throw new InvalidOperationException();
                 }
@@ -1354,7 +1354,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
             }
             set
             {
-                if (PropertyTag.TypeRemoveMUFlag(_Tag.Type) != (short) DS.PropertyType.PT_MV_CURRENCY)
+                if (PropertyTag.TypeRemoveMUFlag(_Tag.Type) != (short) DS.ptmvCurrency.ConstVal)
                 {
                     throw new InvalidOperationException();
                 }
@@ -1371,7 +1371,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
         {
             get
             {
-                if (PropertyValueHolderForRead.Property.Discriminator != (short) DS.PropertyType.PT_I8)
+                if (PropertyValueHolderForRead.Property.Discriminator != (short) DS.ptI8.ConstVal)
                 {
                     throw new InvalidOperationException();
                 }
@@ -1379,7 +1379,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
             }
             set
             {
-                if (PropertyTag.TypeRemoveMUFlag(_Tag.Type) != (short) DS.PropertyType.PT_I8)
+                if (PropertyTag.TypeRemoveMUFlag(_Tag.Type) != (short) DS.ptI8.ConstVal)
                 {
                     throw new InvalidOperationException();
                 }
@@ -1391,7 +1391,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
         {
             get
             {
-                if (PropertyValueHolderForRead.Property.Discriminator != (short) DS.PropertyType.PT_MV_I8)
+                if (PropertyValueHolderForRead.Property.Discriminator != (short) DS.ptmvI8.ConstVal)
                 {
                     throw new InvalidOperationException();
                 }
@@ -1405,7 +1405,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
             }
             set
             {
-                if (PropertyTag.TypeRemoveMUFlag(_Tag.Type) != (short) DS.PropertyType.PT_MV_I8)
+                if (PropertyTag.TypeRemoveMUFlag(_Tag.Type) != (short) DS.ptmvI8.ConstVal)
                 {
                     throw new InvalidOperationException();
                 }
@@ -1427,7 +1427,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
             {
                 throw new ArgumentNullException(@"tags");
             }
-            if (PropertyValueHolderForRead.Property.Discriminator != (short) DS.PropertyType.PT_OID)
+            if (PropertyValueHolderForRead.Property.Discriminator != (short) DS.ptOID.ConstVal)
             {
                 throw new InvalidOperationException();
             }
@@ -1447,7 +1447,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
         {
             get
             {
-                if (PropertyValueHolderForRead.Property.Discriminator != (short) DS.PropertyType.PT_OID)
+                if (PropertyValueHolderForRead.Property.Discriminator != (short) DS.ptOID.ConstVal)
                 {
                     throw new InvalidOperationException();
                 }
@@ -1543,7 +1543,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
                 }
                 var pos = _WritableStream.Position;
                 _WritableStream.Position = 0;
-                Dravodor.JalmeZo.ApplicationServer.Converters.StreamCopy.Perform(_WritableStream, stream);
+                Dravodor.TemplateLibrary.StreamCopy.Copy(_WritableStream, stream);
                 _WritableStream.Position = pos;
             }
         }
@@ -1603,7 +1603,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
 
                 try
                 {
-                    Dravodor.JalmeZo.ApplicationServer.Converters.StreamCopy.Perform(stream, this);
+                    Dravodor.TemplateLibrary.StreamCopy.Copy(stream, this);
                     Dirty = false;
                 }
                 catch

@@ -127,6 +127,49 @@ namespace Dravodor.JalmeZo.ApplicationServer.Converters
 			return Equals(oid1, oid2) || IsUnspecified(oid1) || IsUnspecified(oid2);
 		}
 
+		/// <summary>
+		/// A new identifier: the given base with a fresh Guid.
+		/// </summary>
+		public static DS.OID NewOID(int _base)
+		{
+			return FromGuid(_base, Guid.NewGuid());
+		}
+
+		public static DS.OID NewOID()
+		{
+			return NewOID(0);
+		}
+
+		/// <summary>
+		/// Puts the category into the union; an empty or unspecified OID leaves it without a
+		/// category (the reverse of reading an absent category as Unspecified).
+		/// </summary>
+		public static void SetNullableCategoryOID(ref DS.TValueCategory category, DS.OID categoryOID)
+		{
+			if (IsEmptyOrUnspecified(categoryOID))
+				category.SetNone(false);
+			else
+				category.SetValueCategory(categoryOID);
+		}
+
+		/// <summary>
+		/// True when both arrays hold the same OIDs whatever their order; two nulls are equal.
+		/// </summary>
+		public static bool UnorderedEquals(DS.OID[] first, DS.OID[] second)
+		{
+			return Dravodor.TemplateLibrary.Sets.Equals(first, second, EqualityComparer.Instance);
+		}
+
+		/// <summary>
+		/// The OIDs of minuend that subtrahend does not hold, as the keys of a set.
+		/// </summary>
+		public static Dictionary<DS.OID, object> Sub(DS.OID[] minuend, DS.OID[] subtrahend)
+		{
+			Dictionary<DS.OID, object> result = Dravodor.TemplateLibrary.Sets.CreateDictionary(minuend, EqualityComparer.Instance);
+			Dravodor.TemplateLibrary.Sets.SubtractInto(result, subtrahend);
+			return result;
+		}
+
 		private static long ParseHex(string s, int start, int length)
 		{
 			return long.Parse(s.Substring(start, length), NumberStyles.AllowHexSpecifier, CultureInfo.InvariantCulture);

@@ -47,6 +47,11 @@ namespace Dravodor.JalmeZo.ApplicationServer.Converters
 		public const short RELOP_GT = DS.relopGT.ConstVal;
 		public const short RELOP_EQ = DS.relopEQ.ConstVal;
 
+		/// <summary>
+		/// The all-zero tag (see IsEmpty).
+		/// </summary>
+		public static readonly DS.TPropertyTag Empty = new DS.TPropertyTag();
+
 		public static DS.TPropertyTag FromInt32(int value)
 		{
 			return new DS.TPropertyTag(unchecked((short)value), unchecked((short)(value >> 16)));
@@ -144,6 +149,73 @@ namespace Dravodor.JalmeZo.ApplicationServer.Converters
 		public static short TypeRemoveFlags(short type)
 		{
 			return (short)(type & ~(DS.ptfMultiValue.ConstVal | DS.ptfMultiUser.ConstVal));
+		}
+
+		/// <summary>
+		/// The tags as properties of the given user.
+		/// </summary>
+		public static Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.UserPropertyTag[] ToUserPropertyTag(DS.TPropertyTag[] tags, DS.OID userOID)
+		{
+			return Array.ConvertAll(tags, tag => new Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.UserPropertyTag(tag, userOID));
+		}
+
+		/// <summary>
+		/// True when the tag has a non-zero id and a value type (one of the DS value types, single
+		/// or multi-value, with or without the multi-user flag).
+		/// </summary>
+		public static bool IsValid(DS.TPropertyTag tag)
+		{
+			if (tag.Id == 0)
+				return false;
+			switch (TypeRemoveFlags(tag.Type))
+			{
+				case DS.ptI2.ConstVal:
+				case DS.ptLong.ConstVal:
+				case DS.ptR4.ConstVal:
+				case DS.ptDouble.ConstVal:
+				case DS.ptCurrency.ConstVal:
+				case DS.ptBoolean.ConstVal:
+				case DS.ptI8.ConstVal:
+				case DS.ptString8.ConstVal:
+				case DS.ptUnicodeString.ConstVal:
+				case DS.ptTime.ConstVal:
+				case DS.ptBinary.ConstVal:
+				case DS.ptOID.ConstVal:
+					return true;
+				default:
+					return false;
+			}
+		}
+
+		/// <summary>
+		/// Throws ArgumentException when the tag is not valid (see IsValid).
+		/// </summary>
+		public static void Validate(DS.TPropertyTag tag)
+		{
+			if (!IsValid(tag))
+				throw new ArgumentException("Invalid property tag " + ToString(tag));
+		}
+
+		/// <summary>
+		/// A container tag refers to objects: its type is an OID, single or multi-value.
+		/// </summary>
+		public static bool IsContainerTag(DS.TPropertyTag tag)
+		{
+			short type = TypeRemoveMUFlag(tag.Type);
+			return type == DS.ptOID.ConstVal || type == DS.ptmvOID.ConstVal;
+		}
+
+		public static bool AreContainerTags(DS.TPropertyTag[] tags)
+		{
+			return Array.TrueForAll(tags, IsContainerTag);
+		}
+
+		/// <summary>
+		/// A null inner array holds no tag and passes.
+		/// </summary>
+		public static bool AreContainerTags(DS.TPropertyTag[][] tags)
+		{
+			return Array.TrueForAll(tags, inner => inner == null || AreContainerTags(inner));
 		}
 
 		public sealed class EqualityComparer : IEqualityComparer<DS.TPropertyTag>

@@ -8,6 +8,17 @@ namespace DS
 	/// </summary>
 	public static class OIDExtensions
 	{
+		/// <summary>
+		/// An array of count copies of oid.
+		/// </summary>
+		public static OID[] CreateArray(OID oid, int count)
+		{
+			OID[] result = new OID[count];
+			for (int i = 0; i < count; i++)
+				result[i] = oid;
+			return result;
+		}
+
 		public static bool IsEquals(this OID oid, OID other)
 		{
 			return OIDConverter.Equals(oid, other);

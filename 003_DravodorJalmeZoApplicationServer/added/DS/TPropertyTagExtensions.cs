@@ -8,6 +8,17 @@ namespace DS
 	/// </summary>
 	public static class TPropertyTagExtensions
 	{
+		/// <summary>
+		/// An array of count copies of tag.
+		/// </summary>
+		public static TPropertyTag[] CreateArray(TPropertyTag tag, int count)
+		{
+			TPropertyTag[] result = new TPropertyTag[count];
+			for (int i = 0; i < count; i++)
+				result[i] = tag;
+			return result;
+		}
+
 		public static bool IsEquals(this TPropertyTag tag, TPropertyTag other)
 		{
 			return PropertyTagConverter.Equals(tag, other);

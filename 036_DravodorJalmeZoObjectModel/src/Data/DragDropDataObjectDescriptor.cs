@@ -9,7 +9,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
 	public class DragDropDataObjectDescriptor
 	{
 		#region Fields
-		public String SourceControlName;
+		public string SourceControlName;
 		public IJalmeZoSession Session;
 		public DS.OID[] ObjectOIDs;
 		public DS.OID ParentOID;

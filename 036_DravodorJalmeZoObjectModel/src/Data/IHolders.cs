@@ -5,8 +5,6 @@ namespace Dravodor.JalmeZo.ObjectModel.Data {
     using System.Runtime.InteropServices;
     using System.IO;
 
-    using DS=JalmeZoDataWin32;
-    using FD=JalmeZoApplicationServerDotNet;
 
     using Dravodor.JalmeZo.ApplicationServer;
     using Dravodor.JalmeZo.ApplicationServer.UserSettings;
@@ -16,7 +14,6 @@ namespace Dravodor.JalmeZo.ObjectModel.Data {
 	using Dravodor.JalmeZo.ObjectModel.Data.BackgroundTasks;
 	using Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic;
     using Dravodor.JalmeZo.ObjectModel.Data.Cache;
-	using Dravodor.JalmeZo.ApplicationServer.AccessControl.ParsedStorage;
 	using Dravodor.JalmeZo.ApplicationServer.Messaging;
     using Dravodor.JalmeZo.ObjectModel.DataRepresentation;
     using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
@@ -592,7 +589,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data {
 
 		string GetLicenseValue(string keyName);
 
-		ApplicationServer.ObjectDataManagment.Features FeaturesProvider { get; }
+		ApplicationServer.Features FeaturesProvider { get; }
 
 		DS.OID[] GetSpecialMessagingFolders(params SpecialMessagingFolder[] folderTypes);
 

@@ -4,7 +4,6 @@ namespace Dravodor.JalmeZo.ObjectModel.Data {
 
     using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 
-    using DS=JalmeZoDataWin32;
 
     /// <summary>
     /// One property of an object, with typed accessors for its value.

@@ -1,7 +1,6 @@
 namespace Dravodor.JalmeZo.ObjectModel.Data {
     using System;
 
-    using DS=JalmeZoDataWin32;
 
     /// <summary>
     /// Finds the session's profile.

@@ -2,8 +2,6 @@ namespace Dravodor.JalmeZo.ObjectModel.Data {
     using System.Windows.Forms;
     using System.Resources;
 
-    using FD=JalmeZoApplicationServerDotNet;
-    using DS=JalmeZoDataWin32;
 
     /// <summary>
     /// Exists is false when no value was returned for the requested property.

@@ -1,7 +1,5 @@
 using System;
-using OID = Dravodor.JalmeZo.ApplicationServer.MAPI.OID;
-using PropertySet = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.PropertySet;
-using NamedPropertyGet = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.NamedPropertyGet;
+using OID = DS.OID;
 
 namespace Dravodor.JalmeZo.ObjectModel.Data
 {

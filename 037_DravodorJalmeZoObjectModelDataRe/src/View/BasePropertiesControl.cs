@@ -28,10 +28,7 @@ using FolderSchema = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Sche
 using ObjectSchema = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Reporting.Schema;
-using DdmHelpers;
 using Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.Folder;
-using Dravodor.JalmeZo.ObjectModel.Data.Files;
-using Dravodor.JalmeZo.ApplicationServer.Data;
 using Dravodor.TemplateLibrary;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View
@@ -467,7 +464,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View
 
         private void _ReportPrint_Perform()
         {
-            var templateOIDs = ChooseReportForObject(SelectionModeEnum.Multiselect);
+            var templateOIDs = ChooseReportForObject(SelectionModeEnum.MultiSelect);
             if (templateOIDs == null || templateOIDs.Length == 0)
             {
                 return;
@@ -949,7 +946,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View
 										
 											return
 											IconManager.GetIcon(
-											IconManager.GetIconIndex(((ISessionHolder)ObjectHolder).Session, categories[0], IconManager.IconTypes.Default));
+											IconManager.GetIconIndex(((ISessionHolder)ObjectHolder).Session, categories[0], IconManager.IconTypes.CategoryObject));
 									}
 								}
                                 if (stringCategories.Length > 2 && !Dravodor.TemplateLibrary.Sets.Intersects(stringCategories, new string[] { ObjectHolder.Category.Name }))
@@ -973,7 +970,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View
                                         if (categories != null && categories.Length != 0 && categories[0] != null)
                                         {
                                             return IconManager.GetIcon(
-                                                IconManager.GetIconIndex(((ISessionHolder)ObjectHolder).Session, categories[0], IconManager.IconTypes.Default));
+                                                IconManager.GetIconIndex(((ISessionHolder)ObjectHolder).Session, categories[0], IconManager.IconTypes.CategoryObject));
                                         }
                                     }
                                 }
@@ -982,7 +979,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View
 					}
 				}
 
-                return IconManager.GetIcon(IconManager.GetIconIndex(((ISessionHolder)ObjectHolder).Session, ObjectHolder.Category, IconManager.IconTypes.Default));
+                return IconManager.GetIcon(IconManager.GetIconIndex(((ISessionHolder)ObjectHolder).Session, ObjectHolder.Category, IconManager.IconTypes.CategoryObject));
 			}
         }
 
@@ -1045,15 +1042,15 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View
 		/// </summary>
 		public virtual ShutdownStatus QueryShutdown(ShutdownMode shutdownMode)
 		{
-			if (_FormManager != null && _DisposeFormManager && _FormManager.QueryShutdown(shutdownMode) == ShutdownStatus.Cancel)
+			if (_FormManager != null && _DisposeFormManager && _FormManager.QueryShutdown(shutdownMode) == ShutdownStatus.UserCancel)
 			{
-				return ShutdownStatus.Cancel;
+				return ShutdownStatus.UserCancel;
 			}
 
-			var result = ShutdownStatus.Continue;
+			var result = ShutdownStatus.Done;
 			if (Dirty)
 			{
-				if (shutdownMode == ShutdownMode.Close)
+				if (shutdownMode == ShutdownMode.QuerySaveChanges)
 				{
 					switch (System.Windows.Forms.MessageBox.Show(
                         this,
@@ -1065,22 +1062,22 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View
 						case DialogResult.Yes:
 							// If the user cancels the save, the close is aborted, so unsaved
 							// changes are never discarded silently.
-							if (ObjectSite.SaveObject() == ActionStatus.Cancelled)
+							if (ObjectSite.SaveObject() == ActionStatus.Failed)
 							{
-								return ShutdownStatus.Cancel;
+								return ShutdownStatus.UserCancel;
 							}
-							result = ShutdownStatus.CannotContinue;
+							result = ShutdownStatus.UserCancel;
 							break;
 						case DialogResult.No:
 							result = ShutdownStatus.CloseCompleted;
 							break;
 						case DialogResult.Cancel:
-							return ShutdownStatus.Cancel;
+							return ShutdownStatus.UserCancel;
 					}
 				}
-				else if (shutdownMode == ShutdownMode.Default && ObjectSite.SaveObject() == ActionStatus.Cancelled)
+				else if (shutdownMode == ShutdownMode.Default && ObjectSite.SaveObject() == ActionStatus.Failed)
 				{
-					return ShutdownStatus.Cancel;
+					return ShutdownStatus.UserCancel;
 				}
 			}
 			
@@ -1369,7 +1366,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View
 			_ProcessPropertiesDictionary(DefaultProperties);
 			if (!Dirty)
 			{
-				return ActionStatus.Completed;
+				return ActionStatus.Done;
 			}
 
 			SaveRoutine();
@@ -1456,7 +1453,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View
                             MessageBoxCaption,
                             MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
                     {
-                        return ActionStatus.Cancelled;
+                        return ActionStatus.Failed;
                     }
                 }
 
@@ -1465,13 +1462,13 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View
             catch (Exception exception)
             {
                 ShowException(exception);
-                return ActionStatus.Cancelled;
+                return ActionStatus.Failed;
             }
         }
 
         protected virtual ActionStatus DeleteRoutine()
 		{
-			return ActionStatus.Completed;
+			return ActionStatus.Done;
 		}
 
 		/// <summary>
@@ -2498,7 +2495,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View
 
             var reportsTagFormProgressBar = catWithReports[ObjectWithReports.Attributes.Templates.Tag];
 
-			var selfForm = FormManager.OpenFormEx(((ISessionHolder)ObjectHolder).Session, reportsTagFormProgressBar, currentObjectHolderOID, catWithReports, this, false, FormContext.ChooseInside);
+			var selfForm = FormManager.OpenFormEx(((ISessionHolder)ObjectHolder).Session, reportsTagFormProgressBar, currentObjectHolderOID, catWithReports, this, false, FormContext.SelectionProvider);
 			var selecterProvider = selfForm as ISelectionProvider2;
 			if (selecterProvider == null)
 			{
@@ -2536,7 +2533,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View
 					{
 						_SelectedTemplateOIDs.Add(selectedProvider.GetObjectOID(selectedProvider.GetFirstSelectedIndex()));
 					}
-					if (_SelectionModeEnum == SelectionModeEnum.Multiselect)
+					if (_SelectionModeEnum == SelectionModeEnum.MultiSelect)
 					{
 						int selItemIndex = selectedProvider.GetFirstSelectedIndex();
 						if (selItemIndex != -1)
@@ -2553,9 +2550,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View
 
 				if (selfUserForm != null)
 				{
-					var shutdownMode = selfUserForm.QueryShutdown(ShutdownMode.Close);
-				    if (shutdownMode != ShutdownStatus.Cancel
-				        && shutdownMode != ShutdownStatus.CannotContinue)
+					var shutdownMode = selfUserForm.QueryShutdown(ShutdownMode.QuerySaveChanges);
+				    if (shutdownMode != ShutdownStatus.UserCancel
+				        && shutdownMode != ShutdownStatus.UserCancel)
 				    {
 				        selfUserForm.Shutdown();
 				    }

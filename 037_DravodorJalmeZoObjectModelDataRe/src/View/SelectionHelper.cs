@@ -101,7 +101,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View
 			{
 				// MultiSelect is read here, so a later change takes effect on the next active form
 				// change.
-				provider.SelectionMode = MultiSelect ? SelectionModeEnum.MultiSelection : SelectionModeEnum.Selection;
+				provider.SelectionMode = MultiSelect ? SelectionModeEnum.MultiSelect : SelectionModeEnum.Selection;
 			}
 
 

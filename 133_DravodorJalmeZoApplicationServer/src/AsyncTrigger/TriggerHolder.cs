@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Data.SqlClient;
 
-using DS = Dravodor.JalmeZo.ApplicationServer;
 using ODM = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Conv = Dravodor.JalmeZo.ApplicationServer.Converters;
 using TL = Dravodor.TemplateLibrary;
@@ -15,12 +14,12 @@ namespace Dravodor.JalmeZo.ApplicationServer.AsyncTrigger
     /// Hosts the compiled async trigger scripts and serves as the context handed to each script
     /// instance.
     /// </summary>
-    public class TriggerHolder : DS.Scripting.ScriptHolder, IAsyncTriggerContext
+    public class TriggerHolder : Scripting.ScriptHolder, IAsyncTriggerContext
     {
 
         internal TriggerHolder(
-            DS.ISession session,
-            DS.ISessionFactory sessionFactory,
+            ISession session,
+            ISessionFactory sessionFactory,
             AppDomain domain, 
             DS.OID[] triggerOIDs, 
             int priority,
@@ -33,7 +32,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.AsyncTrigger
             _Priority = priority;
         }
 
-        private DS.ISessionFactory _SessionFactory;
+        private ISessionFactory _SessionFactory;
 
         private Dictionary<DS.OID, object> _Categories;
         private DS.OID[] _TriggerCategoryOIDs;
@@ -45,14 +44,14 @@ namespace Dravodor.JalmeZo.ApplicationServer.AsyncTrigger
                 // the holder.
                 if ( _Categories == null )
                 {
-                    _Categories = new Dictionary<DS.OID, object>( DS.Converters.OID.EqualityComparer.Instance );
+                    _Categories = new Dictionary<DS.OID, object>( Converters.OID.EqualityComparer.Instance );
                     // With no category OIDs, the dictionary stays empty and is not filled again on
                     // later reads.
                     if ( _TriggerCategoryOIDs != null && _TriggerCategoryOIDs.Length != 0 )                                            
                     {
                         // Parent categories are fetched before the lock, so the database call
                         // never runs while the holder is locked.
-                        DS.OID[] parents = Session.ObjectDataManager.GetParents( _TriggerCategoryOIDs, new DS.TPropertyTag[] { DS.ObjectDataManagment.Categories.Schema.PropertyTags.ParentCategories }, default( DS.TableRestriction ), false, true );
+                        DS.OID[] parents = Session.ObjectDataManager.GetParents( _TriggerCategoryOIDs, new DS.TPropertyTag[] { ObjectDataManagment.Categories.Schema.PropertyTags.ParentCategories }, default( DS.TableRestriction ), false, true );
                         lock ( this )
                         {                            
                             TL.Sets.FillDictionary<DS.OID, object>( _Categories, parents );
@@ -152,8 +151,8 @@ namespace Dravodor.JalmeZo.ApplicationServer.AsyncTrigger
             }
         }
 
-        private DS.AsyncTrigger.IAsyncTrigger[] _ExecutableInstances;
-        public DS.AsyncTrigger.IAsyncTrigger[] ExecutableInstances
+        private AsyncTrigger.IAsyncTrigger[] _ExecutableInstances;
+        public AsyncTrigger.IAsyncTrigger[] ExecutableInstances
         {
             get 
             { 
@@ -177,7 +176,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.AsyncTrigger
 
         #region IAsyncTriggerContext Members
 
-        public DS.ISessionFactory SessionFactory
+        public ISessionFactory SessionFactory
         {
             get { return _SessionFactory; }
         }
@@ -191,7 +190,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.AsyncTrigger
                 if( ScriptOIDs.Length > 0 )
                     return ScriptOIDs[0];
 
-                return DS.Converters.OID.Unspecified;
+                return Converters.OID.Unspecified;
             }
         }
 

@@ -5,7 +5,6 @@ using System.IO;
 using System.Threading;
 using System.Xml;
 
-using XmlExX=Dravodor.JalmeZo.ApplicationServer.Xml.XmlEx;
 
 namespace Dravodor.JalmeZo.ApplicationServer.Configuration {
     /// <summary>
@@ -22,11 +21,11 @@ namespace Dravodor.JalmeZo.ApplicationServer.Configuration {
         static string _SystemDiagnosticsCurrentConfigurationSectionRawXml;
         string __DecorellationValue;
 
-        public Embedder(Configuration embeddableConfiguration) {
+        public Embedder(System.Configuration.Configuration embeddableConfiguration) {
             // Type lock keeps concurrent embedders from interleaving the save, refresh and restore
             // of the one configuration file.
             lock (typeof(Embedder)) {
-                Configuration currentConfiguration = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);
+                System.Configuration.Configuration currentConfiguration = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);
                 ConfigurationSection currentSection = currentConfiguration.GetSection(SystemDiagnosticsConfigurationSectionName);
                 ConfigurationSection embeddableSection = embeddableConfiguration.GetSection(SystemDiagnosticsConfigurationSectionName);
                 if (embeddableSection == null) {

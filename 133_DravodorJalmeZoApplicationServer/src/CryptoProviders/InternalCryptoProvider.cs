@@ -1,14 +1,10 @@
 using System;
-using Privileged = Dravodor.JalmeZo.ApplicationServer.Library.Privileged;
 using System.Security;
 
-using Dravodor.JalmeZo.ApplicationServer.Foundation;
-using Dravodor.JalmeZo.Library;
-using Dravodor.JalmeZo.ApplicationServer.Conversion;
 using ACS=Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DatabaseProviderGlue;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl;
 using System.Collections.Generic;
 using System.Security.Cryptography;

@@ -3,14 +3,9 @@ using System.Reflection;
 using System.Security;
 
 using Dravodor.JalmeZo.Archiver;
-using Dravodor.JalmeZo.ApplicationServer.Foundation;
-using Dravodor.JalmeZo.ApplicationServer.Interfaces;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DatabaseProviderGlue;
-using Dravodor.JalmeZo.Library;
-using Dravodor.JalmeZo.ApplicationServer.Preferences;
 using Dravodor.JalmeZo.ApplicationServer.IO;
-using Dravodor.JalmeZo.ApplicationServer.Conversion;
 
 namespace Dravodor.JalmeZo.ApplicationServer.EventLogDictionary
 {

@@ -3,9 +3,6 @@ using System.Collections.Generic;
 
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DatabaseProviderGlue;
 
-using DS = DataStructures20;
-using EXT = Dravodor.JalmeZo.ApplicationServer.ExternalModules;
-using FD = Dravodor.JalmeZo.Core;
 
 namespace Dravodor.JalmeZo.ApplicationServer.Events
 {

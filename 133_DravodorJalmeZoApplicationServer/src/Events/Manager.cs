@@ -2,7 +2,6 @@ namespace Dravodor.JalmeZo.ApplicationServer.Events {
     using FUIS.Localization;
     using System;
     using System.Collections.Generic;
-    using DS = Dravodor.JalmeZo.ApplicationServerDataStructures;
     using Conv = Dravodor.JalmeZo.ApplicationServer.Converters;
     using AC = Dravodor.JalmeZo.ApplicationServer.AccessControl;
     using TL = Dravodor.TemplateLibrary;

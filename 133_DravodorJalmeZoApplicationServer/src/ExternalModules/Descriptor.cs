@@ -1,6 +1,4 @@
 using System;
-using EXT = Dravodor.JalmeZo.ApplicationServer.ExternalModules;
-using FD = Dravodor.JalmeZo.ApplicationServer;
 
 namespace Dravodor.JalmeZo.ApplicationServer.ExternalModules {
     /// <summary>
@@ -135,7 +133,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ExternalModules {
             return Interface.GetInterface(userSession, interfaceName, userSession.LocationStringFromOID(Information.ObjectID));
         }
 
-        public void SetConnection(EXT.IExternalModule externalModule, FD.ISession session) {
+        public void SetConnection(EXT.IExternalModule externalModule, ISession session) {
             lock(_ConnectionSync) {
                 _UniqueInstanceIdentifier = externalModule.UniqueInstanceIdentifier;
                 _Interface = externalModule;

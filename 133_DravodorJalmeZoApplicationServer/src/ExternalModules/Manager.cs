@@ -1,11 +1,7 @@
 using System;
+using DS;
 using System.Xml.Serialization;
-using Dravodor.JalmeZo.ApplicationServer.Connection.Client;
-using Dravodor.JalmeZo.ApplicationServer.Interfaces;
-using DS = Dravodor.JalmeZo.DataStore;
-using FD = Dravodor.JalmeZo.ApplicationServer.Login.Interfaces;
 using Dravodor.TemplateLibrary;
-using EU = Dravodor.JalmeZo.ApplicationServer.ExternalModules.Utils;
 
 namespace Dravodor.JalmeZo.ApplicationServer.ExternalModules
 {

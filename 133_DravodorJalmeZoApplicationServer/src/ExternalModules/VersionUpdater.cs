@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 using DS;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using SCH = Dravodor.JalmeZo.ApplicationServer.ExternalModules.Schema;
 using VerCont = Dravodor.JalmeZo.ApplicationServer.VersionControl;
 

@@ -4,8 +4,9 @@ using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
 using DS;
+using OID = DS.OID;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 
 namespace Dravodor.JalmeZo.ApplicationServer.Licensing
 {
@@ -44,7 +45,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Licensing
 						using (var memorySource = new MemoryStream())
 						{
 							using (Stream source = session.ObjectDataManager.UpdateBinaryStream(_ObjectID,
-                                _TagOwner, ObjectDataManagment.BinaryStreamAccessMode.ReadExisting))
+                                _TagOwner, ObjectDataManagment.BinaryStreamAccessMode.Read))
 							{
 								TemplateLibrary.StreamCopy.Copy(source, memorySource);
                                 // The stream is rewound after copying, so that decryption starts
@@ -78,7 +79,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Licensing
 				using (ITransaction tran = session.TransactionManager.BeginTransactionIfNotExist())
 				{
 					using (Stream target = _Session.ObjectDataManager.UpdateBinaryStream(
-                        _ObjectID, _TagOwner, ObjectDataManagment.BinaryStreamAccessMode.Write))
+                        _ObjectID, _TagOwner, ObjectDataManagment.BinaryStreamAccessMode.CreateAndReadWrite))
 					{
                         using (ICryptoTransform encryptor = TrialModeLicenseTermsGuard.TrialSecretKey.CreateEncryptor())
 						using (CryptoStream cs = new CryptoStream(target, encryptor, CryptoStreamMode.Write))

@@ -1,6 +1,5 @@
 namespace Dravodor.JalmeZo.ApplicationServer.Licensing
 {
-    using DS = Dravodor.JalmeZo.ApplicationServerDataStructures;
 
     /// <summary>
     /// Схема данных.

@@ -1,8 +1,8 @@
 using System;
+using String = System.String;
 using System.Collections.Generic;
 using System.IO;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl;
-using DS = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.Time;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
@@ -15,7 +15,6 @@ using System.Runtime.Serialization;
 using System.Runtime.CompilerServices;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DatabaseProviderGlue;
 using System.Globalization;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Cursor.Sequential;
 using System.Reflection;
 using Dravodor.FAB;
 using Dravodor.JalmeZo.ApplicationServer.Licensing.Modules;

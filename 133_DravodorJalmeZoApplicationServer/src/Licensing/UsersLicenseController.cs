@@ -3,6 +3,7 @@ using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DatabaseProviderGlue;
 using System;
 using System.Threading;
+using Dravodor.TemplateLibrary;
 
 namespace Dravodor.JalmeZo.ApplicationServer.Licensing
 {

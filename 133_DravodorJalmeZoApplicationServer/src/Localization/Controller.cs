@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using Dravodor.FUIS.Localization;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.Localization.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Licensing;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
@@ -83,7 +83,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Localization
                         new UserPropertyTag(LocalizationSettings.Attributes.LastAppliedSolutionCultureTag)});
                 // Index [0][0] is SolutionCultureTag and [0][1] is LastAppliedSolutionCultureTag,
                 // in the order requested above.
-                if (props != null && props[0] != null && props[0][0].Value.Discriminator == DS.tCODE.Constants.coSTRING)
+                if (props != null && props[0] != null && props[0][0].Value.Discriminator == DS.ptString8.ConstVal)
                 {
                     string cultureName = props[0][0].Value.GetstrVal();
                     if (!String.IsNullOrEmpty(cultureName))
@@ -130,7 +130,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Localization
                     }
                     else
                     {
-                        if (props[0][1].Value.Discriminator == DS.tCODE.Constants.coSTRING)
+                        if (props[0][1].Value.Discriminator == DS.ptString8.ConstVal)
                         {
                             _LastAppliedSolutionLocalizationName = props[0][1].Value.GetstrVal();
                         }

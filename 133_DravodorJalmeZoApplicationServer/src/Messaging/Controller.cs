@@ -3,18 +3,16 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Linq.Expressions;
 using Dravodor.JalmeZo.ApplicationServer;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
 using Dravodor.JalmeZo.ApplicationServer.Events;
-using Dravodor.JalmeZo.ApplicationServer.Http;
-using Dravodor.JalmeZo.ApplicationServer.Http.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.AddressBook.Hosting;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.BuiltinTransports.JalmeZo;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.ObjectSizeManipulation;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Reporting;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Quotas;
-using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Quotas.QuotaStorage;
+using static Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Quotas.QuotaStorage;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Views.Addressbook;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Spooling;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Transport;
@@ -24,11 +22,9 @@ using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.Exten
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Utilities;
 using Dravodor.JalmeZo.ApplicationServer.Utilities.Events;
-using Dravodor.JalmeZo.ApplicationServer.Messaging.Security;
 using Dravodor.JalmeZo.ThreadManagement;
 using Dravodor.TemplateLibrary;
 using DS;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.MapiRestrictions;
 using DS.Events;
 using Timer = System.Threading.Timer;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl;
@@ -225,9 +221,9 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging
 				// The restriction selects attachments whose hidden flag exists and equals true.
 				// Their parents then get PR_HAS_ATTACH recomputed, with hidden attachments
 				// excluded from the count.
-				DS.Restrictions.TableRestriction restriction = new TableRestrictionHelper((int)DS.RestrictionTypes.And,
-				                                                                         new TableRestrictionHelper((int)DS.RestrictionTypes.Exist, new ExistRestrictionHelper(Messaging.Schema.Attachment.PR_ATTACH_HIDDEN)),
-				                                                                         new PropertyRestrictionHelper(Messaging.Schema.Attachment.PR_ATTACH_HIDDEN, true, (int)DS.Restrictions.RestrictionRelOperator.Equal)).GetTableRestriction();
+				DS.TableRestriction restriction = new TableRestrictionHelper((int)DS.resAND.ConstVal,
+				                                                                         new TableRestrictionHelper((int)DS.resExist.ConstVal, new ExistRestrictionHelper(Messaging.Schema.Attachment.PR_ATTACH_HIDDEN)),
+				                                                                         new PropertyRestrictionHelper(Messaging.Schema.Attachment.PR_ATTACH_HIDDEN, true, DS.relopEQ.ConstVal)).GetTableRestriction();
 
 				OID[] attachmentsOids = _Session.ObjectDataManager.GetObjectsInContainers(new TPropertyTag[] { Schema.Message.PR_MESSAGE_ATTACHMENTS }, restriction, new SortOrderSet());
 
@@ -533,7 +529,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging
 				{
 					switch (@event.Info.Discriminator)
 					{
-						case EventTypeEnum.ObjectParentChanged:
+						case EventTypeEnum.eObjectParentChanged:
 							{
 								info = @event.Info;
 								ObjectParentChanged objectParentChanged = info.GetaObjectParentChanged();
@@ -567,7 +563,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging
 										ObjectProperty[] properties = _Session.ObjectDataManager.GetProperties(objectParentChanged.AffectedObjectId, new TPropertyTag[] { ObjectDataManagment.Schema.PropertyTags.ObjectSize });
 
 										//Sanity check
-										if (properties == null || properties.Length == 0 || properties[0].Value.Discriminator != (int)PropertyTypeEnum.PT_I8)
+										if (properties == null || properties.Length == 0 || properties[0].Value.Discriminator != (int)DS.ptI8.ConstVal)
 											break;
 
 										//Append list
@@ -599,7 +595,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging
 											ObjectProperty[] properties = _Session.ObjectDataManager.GetProperties(objectParentChanged.AffectedObjectId, new TPropertyTag[] { ObjectDataManagment.Schema.PropertyTags.ObjectSize });
 
 											//Sanity check
-											if (properties == null || properties.Length == 0 || properties[0].Value.Discriminator != (int)PropertyTypeEnum.PT_I8)
+											if (properties == null || properties.Length == 0 || properties[0].Value.Discriminator != (int)DS.ptI8.ConstVal)
 												break;
 
 											objectsSize = properties[0].Value.GetliVal();
@@ -617,7 +613,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging
 								break;
 							}
 
-						case EventTypeEnum.ChildCopied:
+						case EventTypeEnum.eChildCopied:
 							{
 								info = @event.Info;
 								ChildCopied childCopied = info.GetaChildCopied();
@@ -650,7 +646,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging
 								break;
 							}
 
-						case EventTypeEnum.ChildCreated:
+						case EventTypeEnum.eChildCreated:
 							{
 								info = @event.Info;
 								ChildCreated childCreated = info.GetaChildCreated();
@@ -675,7 +671,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging
 								break;
 							}
 
-						case EventTypeEnum.ChildRemoved:
+						case EventTypeEnum.eChildRemoved:
 							{
 								bool isFileParent = false;
 								info = @event.Info;
@@ -740,7 +736,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging
 							}
 							break;
 
-						case EventTypeEnum.ObjectModified:
+						case EventTypeEnum.eObjectModified:
 							{
 								info = @event.Info;
 								ObjectModified objectModified = info.GetaObjectModified();
@@ -777,12 +773,12 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging
 										//Изменились строковые или двоичные атрибуты
 										switch (ApplicationServer.Converters.PropertyTag.TypeRemoveMUFlag(objectModified.ObjectPropertyTags[i].Type))
 										{
-											case (int)PropertyTypeEnum.PT_STRING8:
-											case (int)PropertyTypeEnum.PT_UNICODE:
-											case (int)PropertyTypeEnum.PT_BINARY:
-											case (int)PropertyTypeEnum.PT_MV_STRING8:
-											case (int)PropertyTypeEnum.PT_MV_UNICODE:
-											case (int)PropertyTypeEnum.PT_MV_BINARY:
+											case (int)DS.ptString8.ConstVal:
+											case (int)DS.ptUnicodeString.ConstVal:
+											case (int)DS.ptBinary.ConstVal:
+											case (int)DS.ptmvString8.ConstVal:
+											case (int)DS.ptmvUnicodeString.ConstVal:
+											case (int)DS.ptmvBinary.ConstVal:
 												isContentModified = true;
 												break;
 										}
@@ -822,14 +818,14 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging
 				{
 					switch (@event.Info.Discriminator)
 					{
-						case EventTypeEnum.ObjectModified:
+						case EventTypeEnum.eObjectModified:
 							if (_ObjectSizeAndSizeQuotaUpdater != null)
 							{
 								_ObjectSizeAndSizeQuotaUpdater.ResetQuotaSizeInformationCache(new[] { @event.Info.GetaObjectModified().ObjectId });
 							}
 							break;
 
-						case EventTypeEnum.UserModified:
+						case EventTypeEnum.eUserModified:
 							if (_ObjectSizeAndSizeQuotaUpdater != null)
 								_ObjectSizeAndSizeQuotaUpdater.ResetQuotaSizeInformationCache(new[] { @event.Info.GetaUserModified().UserInfo.AgentId });
 
@@ -844,7 +840,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging
 								DataValidator.RenameFoldersForUser(_Session, userOID);
 							break;
 
-						case EventTypeEnum.ChildRemoved:
+						case EventTypeEnum.eChildRemoved:
 							{
 								info = @event.Info;
 								ChildRemoved childRemoved = info.GetaChildRemoved();
@@ -868,7 +864,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging
 							}
 							break;
 
-						case EventTypeEnum.UserRemoved:
+						case EventTypeEnum.eUserRemoved:
 							info = @event.Info;
 							OID removedUserOID = info.GetaUserRemoved().UserInfo.AgentId;
 							if (_ObjectSizeAndSizeQuotaUpdater != null)
@@ -978,7 +974,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging
 
 			// Counts only attachments that lack the hidden flag, so a message whose attachments
 			// are all hidden gets PR_HAS_ATTACH false.
-			int[] counts = _Session.ObjectDataManager.GetChildrenCount(oids.ToArray(), tags.ToArray(), new TableRestrictionHelper((int)DS.RestrictionTypes.Not, new ExistRestrictionHelper(Schema.Attachment.PR_ATTACH_HIDDEN)).GetTableRestriction(), true);
+			int[] counts = _Session.ObjectDataManager.GetChildrenCount(oids.ToArray(), tags.ToArray(), new TableRestrictionHelper((int)DS.resNOT.ConstVal, new ExistRestrictionHelper(Schema.Attachment.PR_ATTACH_HIDDEN)).GetTableRestriction(), true);
 			// Object locks are ignored for this write, so a message held open elsewhere still gets
 			// its attachment flag updated.
 			using (_Session.ObjectDataManager.BeginIgnoreObjectLocks())
@@ -1125,7 +1121,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging
 
 					hasAttachmentsParentOIDs.Add(parentOIDs[i]);
 				}
-				else if (containerTag.IsEquals(MessagesFolder.PR_FOLDER_CONTENTS) && @event.Info.Discriminator == EventTypeEnum.ObjectDeleted && parentOIDs[i].IsEquals(PublicContactsStorage.OID))
+				else if (containerTag.IsEquals(MessagesFolder.PR_FOLDER_CONTENTS) && @event.Info.Discriminator == EventTypeEnum.eChildRemoved && parentOIDs[i].IsEquals(PublicContactsStorage.OID))
 				{
 					if (publicContactsStorageFolders == null)
 					{
@@ -1171,7 +1167,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging
 
 				switch (@event.Info.Discriminator)
 				{
-					case EventTypeEnum.ObjectModified:
+					case EventTypeEnum.eObjectModified:
 						// modifiedTags[i] lines up with objectOIDs[i]. Only server-settings
 						// changes re-read the polling intervals.
 						var modifiedTagSet = new TagSet(modifiedTags[i]);
@@ -1203,7 +1199,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging
 					
 					break;
 
-					case EventTypeEnum.UserModified:
+					case EventTypeEnum.eUserModified:
 						_SpecialFolderManager.RemoveUserFoldersFromCache(objectOIDs[i]);
 					break;
 				}
@@ -1563,16 +1559,16 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging
 			// Settings that come back as errors, meaning not set, get defaults of 60 for each
 			// polling interval and false for the tools-menu flag. Only the missing ones are
 			// written.
-			if (prop[0].PropertyTag.Type == (int)PropertyTypeEnum.PT_ERROR)
+			if (prop[0].PropertyTag.Type == (int)DS.ptError.ConstVal)
 			{//Атрибут времени проверки пришедших писем
 				resultsProperties.Add(ObjectPropertyBuilder.Create(60, Schema.Settings.Attributes.InboundMessagesCheckInterval.Tag));
 			}
-			if (prop[1].PropertyTag.Type == (int)PropertyTypeEnum.PT_ERROR)
+			if (prop[1].PropertyTag.Type == (int)DS.ptError.ConstVal)
 			{//Атрибут времени проверки исходящих писем
 				resultsProperties.Add(ObjectPropertyBuilder.Create(60, Schema.Settings.Attributes.OutboundMessagesCheckInterval.Tag));
 			}
 			//Атрибут показывать дополнительные технические обработчики в выпадающем меню
-			if (prop[2].PropertyTag.Type == (int)PropertyTypeEnum.PT_ERROR)
+			if (prop[2].PropertyTag.Type == (int)DS.ptError.ConstVal)
 				resultsProperties.Add(ObjectPropertyBuilder.Create(false, ApplicationServer.ServerSettings.Schema.Settings.Attributes.DisplayAdditionalTechnicalToolsInToolsMenu.Tag));
 
 			if (resultsProperties.Count != 0)

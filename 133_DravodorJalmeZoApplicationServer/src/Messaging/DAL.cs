@@ -3,10 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using DS.Events;
 using DS;
+using OID = DS.OID;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl;
-using Dravodor.JalmeZo.ApplicationServer.Actors;
-using Dravodor.JalmeZo.ApplicationServer.Utilities.AccessControl;
-using Dravodor.JalmeZo.ApplicationServer.Utilities.Scripting;
 using Dravodor.JalmeZo.ApplicationServer.Utilities.TemplateLibrary;
 using Dravodor.JalmeZo.ApplicationServer.Utilities.Messaging;
 using Dravodor.JalmeZo.ApplicationServer.Utilities.Messaging.EntryIDs;
@@ -47,7 +45,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging
 			var listRecipientOIDs = new List<OID>();
 
 			for (var i = 0; i < mapRecipientProperties.Length; ++i)
-				if (mapRecipientProperties[i][0].Value.Discriminator != TPropertyType.PT_LONG || ((mapRecipientProperties[i][0].Value.GetlVal() & 0x10000000) == 0 && (mapRecipientProperties[i][0].Value.GetlVal() & int.MinValue) == 0))
+				if (mapRecipientProperties[i][0].Value.Discriminator != DS.ptLong.ConstVal || ((mapRecipientProperties[i][0].Value.GetlVal() & 0x10000000) == 0 && (mapRecipientProperties[i][0].Value.GetlVal() & int.MinValue) == 0))
 					listRecipientOIDs.Add(recipientsOIDs[i]);
 
 			return listRecipientOIDs.ToArray();
@@ -98,22 +96,22 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging
 			// matching case-insensitively.
 			if (addressTypes.Length == 1)
 			{
-				var trh = new Converters.Restrictions.TableRestrictionHelper(TableRestrictionType.CONTENT);
+				var trh = new Converters.Restrictions.TableRestrictionHelper(DS.resContent.ConstVal);
 
 				foreach (var addressType in addressTypes)
 					trh.Add(_GetRestrictionHelperForAddressType(addressType));
 
-				var strh = new Converters.Restrictions.TableRestrictionHelper(TableRestrictionType.SUBRESTRICTION, new Converters.Restrictions.SubRestrictionHelper(ObjectWithAddresses.AddressHierarchyTag, trh.GetTableRestriction()));
+				var strh = new Converters.Restrictions.TableRestrictionHelper(DS.resSubRestriction.ConstVal, new Converters.Restrictions.SubRestrictionHelper(ObjectWithAddresses.AddressHierarchyTag, trh.GetTableRestriction()));
 				return objectDataManager.GetChildren(new OID[] { AccessControl.Schema.Objects.ActorsDictionaryOID }, new TPropertyTag[] { AccessControlSchema.PropertyTags.UserContainer }, strh.GetTableRestriction(), SortOrderSet.Empty);
 			}
 			else
 			{
-				var trh = new Converters.Restrictions.TableRestrictionHelper(TableRestrictionType.OR);
+				var trh = new Converters.Restrictions.TableRestrictionHelper(DS.resOR.ConstVal);
 
 				foreach (var addressType in addressTypes)
 					trh.Add(_GetRestrictionHelperForAddressType(addressType));
 
-				var strh = new Converters.Restrictions.TableRestrictionHelper(TableRestrictionType.SUBRESTRICTION, new Converters.Restrictions.SubRestrictionHelper(MessagingSchema.ObjectWithAddresses.AddressHierarchyTag, trh.GetTableRestriction()));
+				var strh = new Converters.Restrictions.TableRestrictionHelper(DS.resSubRestriction.ConstVal, new Converters.Restrictions.SubRestrictionHelper(MessagingSchema.ObjectWithAddresses.AddressHierarchyTag, trh.GetTableRestriction()));
 				return objectDataManager.GetChildren(new OID[] { AccessControl.Schema.Objects.ActorsDictionaryOID }, new TPropertyTag[] { AccessControlSchema.PropertyTags.UserContainer }, strh.GetTableRestriction(), SortOrderSet.Empty);
 			}
 		}
@@ -142,7 +140,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging
 			var dictAddressTypes = new Dictionary<string, object>(addressOIDs.Length);
 
 			foreach (var addressProperties in mapAddressesProperties)
-				if (addressProperties[0].Value.Discriminator == TPropertyType.PT_STRING8)
+				if (addressProperties[0].Value.Discriminator == DS.ptString8.ConstVal)
 					dictAddressTypes[addressProperties[0].Value.GetstrVal()] = null;
 
 			return dictAddressTypes.GetKeyArray();
@@ -200,8 +198,8 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging
 					if (mapProperties[i] != null)
 						if
 						(
-							mapProperties[i][0].Value.Discriminator == TPropertyType.PT_STRING8 &&
-							mapProperties[i][1].Value.Discriminator == TPropertyType.PT_STRING8
+							mapProperties[i][0].Value.Discriminator == DS.ptString8.ConstVal &&
+							mapProperties[i][1].Value.Discriminator == DS.ptString8.ConstVal
 						)
 						{
 							var desc = new RecipientAddressDescription();
@@ -227,10 +225,10 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging
 							if (mapProperties[i][5].PropertyTag.IsEquals(Recipient.PR_RECIPIENT_TYPE))
 								desc.RecipientType = (Dravodor.JalmeZo.Messaging.MailMessageAdapting.RecipientType)mapProperties[i][5].Value.GetlVal();
 
-							if (mapProperties[i][6].Value.Discriminator == TPropertyType.PT_BOOLEAN)
+							if (mapProperties[i][6].Value.Discriminator == DS.ptBoolean.ConstVal)
 								desc.Responsibility = mapProperties[i][6].Value.GetbVal();
 
-							if (mapProperties[i][7].Value.Discriminator == TPropertyType.PT_SYSTIME)
+							if (mapProperties[i][7].Value.Discriminator == DS.ptTime.ConstVal)
 								desc.ReportTime = DateTime.FromFileTime(mapProperties[i][7].Value.GettVal());
 
 							processedOIDs[recipientOIDs[i]] = desc;
@@ -242,13 +240,13 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging
 							// This error code on the entry ID means the value was too large to
 							// return inline, so it is read in full through a binary stream
 							// instead.
-							if (mapProperties[i][4].Value.Discriminator == TPropertyType.PT_ERROR && mapProperties[i][4].Value.GetlErr() == unchecked((int)0x80040305))
+							if (mapProperties[i][4].Value.Discriminator == DS.ptError.ConstVal && mapProperties[i][4].Value.GetlErr() == unchecked((int)0x80040305))
 								using (var stream = objectDataManager.UpdateBinaryStream(recipientOIDs[i], Recipient.PR_RECIPIENT_ENTRYID, BinaryStreamAccessMode.Read))
 								{
 									entryID = new byte[stream.Length];
 									stream.Read(entryID, 0, entryID.Length);
 								}
-							else if (mapProperties[i][4].Value.Discriminator == TPropertyType.PT_BINARY)
+							else if (mapProperties[i][4].Value.Discriminator == DS.ptBinary.ConstVal)
 								entryID = mapProperties[i][4].Value.GetbinVal();
 
 							if (entryID != null)

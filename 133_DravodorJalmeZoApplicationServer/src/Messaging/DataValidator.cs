@@ -1,11 +1,10 @@
 using System;
+using DS;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using Dravodor.JalmeZo.ApplicationServer;
-using FD = Dravodor.JalmeZo.ApplicationServer;
-using DS = Dravodor.JalmeZo.ApplicationServer.DataStructures;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
@@ -15,6 +14,7 @@ using Dravodor.TemplateLibrary;
 
 namespace Dravodor.JalmeZo.ApplicationServer.Messaging
 {
+	using FD = Dravodor.JalmeZo.ApplicationServer;
 	/// <summary>
 	///	Класс, проверяющий целостность данных объектного хранилища. Осуществляет корректировку хранилища в случае необходимости.
 	/// </summary>
@@ -242,7 +242,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging
 			{
 				// A user whose entry point has no value has no mailbox root to repair; the only
 				// such user handled later is the administrator.
-				if (usersProperties[i][0].Value.Discriminator == DS.PropertyChoices.noValue)
+				if (usersProperties[i][0].Value.Discriminator == DS.ptError.ConstVal)
 				{
 					exceptedUsers[userOIDs[i]] = null;
 				}
@@ -401,7 +401,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging
 						// Each missing subfolder is created independently, so a folder missing
 						// only Drafts gets only a new Drafts folder and keeps its existing
 						// subfolders.
-						if (props[0].PropertyTag.Type == DS.PropertyChoices.noValue)
+						if (props[0].PropertyTag.Type == DS.ptError.ConstVal)
 						{// создать Входящие
 							// The return value is the new folder's OID and is stored in props[0]
 							// below; without that step the root would never point to the new
@@ -427,7 +427,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging
 							props[0].Value.SetoidVal(inboxOID);
 						}
 
-						if (props[1].PropertyTag.Type == DS.PropertyChoices.noValue)
+						if (props[1].PropertyTag.Type == DS.ptError.ConstVal)
 						{// создать Исходящие
 							DS.OID outboxOID = session.ObjectDataManager.CreateObject( // корневая папка пользователя
 									privateFoldersOIDs[i], // в качестве родителя задаем корневую вернею папку
@@ -445,7 +445,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging
 							props[1].Value.SetoidVal(outboxOID);
 						}
 
-						if (props[2].PropertyTag.Type == DS.PropertyChoices.noValue)
+						if (props[2].PropertyTag.Type == DS.ptError.ConstVal)
 						{// Отправленные...
 							DS.OID sentOID = session.ObjectDataManager.CreateObject( // корневая папка пользователя
 									privateFoldersOIDs[i], // в качестве родителя задаем корневую вернею папку
@@ -461,7 +461,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging
 							props[2].Value.SetoidVal(sentOID);
 						}
 
-						if (props[3].PropertyTag.Type == DS.PropertyChoices.noValue)
+						if (props[3].PropertyTag.Type == DS.ptError.ConstVal)
 						{ // Удаленные...
 							DS.OID delOID = session.ObjectDataManager.CreateObject( // корневая папка пользователя
 									privateFoldersOIDs[i], // в качестве родителя задаем корневую вернею папку
@@ -477,7 +477,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging
 							props[3].Value.SetoidVal(delOID);
 						}
 
-						if (props[4].PropertyTag.Type == DS.PropertyChoices.noValue)
+						if (props[4].PropertyTag.Type == DS.ptError.ConstVal)
 						{ // Черновики...
 							DS.OID draftsOID = session.ObjectDataManager.CreateObject( // корневая папка пользователя
 									privateFoldersOIDs[i], // в качестве родителя задаем корневую вернею папку
@@ -492,7 +492,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging
 							props[4].PropertyTag = Schema.RootMessagesFolder.PR_IPM_DRAFTS_OID;
 							props[4].Value.SetoidVal(draftsOID);
 						}
-						if (props[5].PropertyTag.Type == DS.PropertyChoices.noValue)
+						if (props[5].PropertyTag.Type == DS.ptError.ConstVal)
 						{ // Контакты
 							DS.OID contactsOID = session.ObjectDataManager.CreateObject( // корневая папка пользователя
 									privateFoldersOIDs[i], // в качестве родителя задаем корневую вернею папку
@@ -509,7 +509,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging
 							props[5].PropertyTag = Schema.RootMessagesFolder.PR_IPM_CONTACTS_OID;
 							props[5].Value.SetoidVal(contactsOID);
 						}
-						if (props[6].PropertyTag.Type == DS.PropertyChoices.noValue)
+						if (props[6].PropertyTag.Type == DS.ptError.ConstVal)
 						{ // Предлагаемые контакты
 							DS.OID suggested_contactsOID = session.ObjectDataManager.CreateObject( // корневая папка пользователя
 									privateFoldersOIDs[i], // в качестве родителя задаем корневую вернею папку
@@ -703,7 +703,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging
 			);
 
 			// disable inheritance
-			session.ObjectDataManager.AccessControlManager.ChangeInheritance(sharedFolderOID, InheritanceModificationFlags.Off);
+			session.ObjectDataManager.AccessControlManager.ChangeInheritance(sharedFolderOID, InheritanceModificationFlags.Reset);
 
 			// set rights
 			List<DS.OID> actorOIDList = new List<DS.OID>();

@@ -7,10 +7,7 @@ using Dravodor.JalmeZo.ApplicationServer.Messaging.TextFormatConversion;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Tasks;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Transport;
 
-using DS = DataStructures20;
 using TXT = Dravodor.JalmeZo.ApplicationServer.Messaging.TextFormatConversion;
-using MP = Dravodor.JalmeZo.ApplicationServer.Messaging.Monitoring.Procedures;
-using FD = Dravodor.JalmeZo.Core;
 
 namespace Dravodor.JalmeZo.ApplicationServer.Messaging
 {

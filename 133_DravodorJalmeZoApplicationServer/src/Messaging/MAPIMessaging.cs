@@ -1,14 +1,12 @@
 using System;
 using System.Collections.Generic;
 using Dravodor.JalmeZo.ApplicationServer;
-using DS = InterPlatform.DualService.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl;
-using PT = InterPlatform.DualService.Schema.PropertyTypes;
+using PT = Dravodor.JalmeZo.ApplicationServer.Converters.PropertyTag;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Notification;
 
 namespace Dravodor.JalmeZo.ApplicationServer.Messaging
 {
@@ -79,7 +77,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging
                                         // For an existing category, every attribute still
                                         // unresolved for that set is created, with the display
                                         // name equal to the name.
-                                        _Session.ObjectDataManager.CategoriesManager.CreateAttribute(categoryOIDs[catI], ad, AttributeDescription.Fields.AllWritable);
+                                        _Session.ObjectDataManager.CategoriesManager.CreateAttribute(categoryOIDs[catI], ad, AttributeDescription.Fields.All);
                                     }
                                 }
                             }
@@ -107,7 +105,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging
                                 {
                                     cd.Attributes = attrDescriptions.ToArray();
                                 }
-                                DS.OID newCatOID = _Session.ObjectDataManager.CategoriesManager.CreateCategory(cd, CategoryDescription.Fields.AllWritable, AttributeDescription.Fields.AllWritable);
+                                DS.OID newCatOID = _Session.ObjectDataManager.CategoriesManager.CreateCategory(cd, CategoryDescription.Fields.All, AttributeDescription.Fields.All);
                                 ACL acl = new ACL();
                                 // A new category only allows the attributes container as a child
                                 // property tag, set on the actors dictionary object.
@@ -242,8 +240,8 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging
                 //get all names from all categories
                 DS.OID[] categories = _Session.ObjectDataManager.GetChildren(new DS.OID[] { Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema.Objects.CategoriesStorageOID },
                     new DS.TPropertyTag[] { Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema.PropertyTags.CategoriesContainer },
-                    new Converters.Restrictions.TableRestrictionHelper(DS.RelationalOP.RESOP_EQ, new Converters.Restrictions.IRestrictionHelper[] {
-                        new Converters.Restrictions.PropertyRestrictionHelper( ObjectDataManagment.Schema.PropertyTags.ObjectCategoryOID,  Schema.MAPINamedProperties.Category.OID, DS.RelationalOP.RESOP_EQ)
+                    new Converters.Restrictions.TableRestrictionHelper(DS.relopEQ.ConstVal, new Converters.Restrictions.IRestrictionHelper[] {
+                        new Converters.Restrictions.PropertyRestrictionHelper( ObjectDataManagment.Schema.PropertyTags.ObjectCategoryOID,  Schema.MAPINamedProperties.Category.OID, DS.relopEQ.ConstVal)
                     }).GetTableRestriction());
                 CategoryDescription[] descriptions = _Session.ObjectDataManager.CategoriesManager.GetCategoryDescriptions(categories, CategoryDescription.Fields.Name, AttributeDescription.Fields.None, false);
                 categoryNames = new string[descriptions.Length];
@@ -343,8 +341,8 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging
         {
             DS.OID[] categoryOIDs = _ObjectDataManager.GetChildren(new DS.OID[] { Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema.Objects.CategoriesStorageOID },
                  new DS.TPropertyTag[] { Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema.PropertyTags.CategoriesContainer },
-                 new Converters.Restrictions.TableRestrictionHelper(DS.RelationalOP.RESOP_AND, new Converters.Restrictions.IRestrictionHelper[] {
-                        new Converters.Restrictions.ContentRestrictionHelper(Schema.MAPICategory.Attributes.MessageClass.Tag, messageClass, DS.Restrictions.ContentRestrictionFlags.FuzzyHigh)
+                 new Converters.Restrictions.TableRestrictionHelper(DS.resAND.ConstVal, new Converters.Restrictions.IRestrictionHelper[] {
+                        new Converters.Restrictions.ContentRestrictionHelper(Schema.MAPICategory.Attributes.MessageClass.Tag, messageClass, DS.flLoose.ConstVal)
                     }).GetTableRestriction());
 
             // The content restriction is fuzzy, and when several categories match, the first one
@@ -361,7 +359,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging
         public void SetMessageClassCategory(string messageClass, DS.OID categoryOID)
         {
             ObjectCorrespondence errorCode = _ObjectDataManager.CategoriesManager.IsCategory(categoryOID);
-            if (errorCode != ObjectCorrespondence.Ok)
+            if (errorCode != ObjectCorrespondence.Corresponding)
             {
                 throw new ArgumentException(errorCode.ToString() + " (categoryOID)");
             }

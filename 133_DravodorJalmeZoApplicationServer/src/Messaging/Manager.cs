@@ -6,12 +6,11 @@ using System.Linq;
 using System.Text;
 using DS;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
 using Dravodor.JalmeZo.ApplicationServer.Events;
 using Dravodor.JalmeZo.ApplicationServer.IO;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.ImportExport;
-using Dravodor.JalmeZo.ApplicationServer.Messaging.Internals;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.ObjectSizeManipulation;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.PublicContacts;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
@@ -124,7 +123,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging {
 				// (65001) so readers decode the bytes with the matching encoding.
 				byte[] textBytes = System.Text.Encoding.UTF8.GetBytes(text);
 				using (StreamEx stream = _Obj.UpdateBinaryStream(
-						messageOID, Message.PR_BODY, BinaryStreamAccessMode.Write)) {
+						messageOID, Message.PR_BODY, BinaryStreamAccessMode.CreateAndReadWrite)) {
 					stream.WriteData(textBytes);
 					stream.WriteDataComplete();
 				}

@@ -1,13 +1,14 @@
 namespace Dravodor.JalmeZo.ApplicationServer.Messaging
 {
     using System;
+    using String = System.String;
     using System.Collections.Generic;
     using System.IO;
     using System.Linq;
     using System.Text;
     using System.Threading;
     using Dravodor.JalmeZo.ApplicationServer.Converters;
-    using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+    using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
     using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
     using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
     using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
@@ -65,11 +66,11 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging
                 string displayName = string.Empty;
                 DS.OID OIDToEmployee = Objects.UnspecifiedObjectOID;
                 DS.OID OIDToAdministrator = Objects.UnspecifiedObjectOID;
-                if (props[0][0].Value.Discriminator == DS.PropValType.PT_UNICODE)
+                if (props[0][0].Value.Discriminator == DS.ptUnicodeString.ConstVal)
                     displayName = props[0][0].Value.GetstrVal();
-                if (props[1][0].Value.Discriminator == DS.PropValType.PT_OID)
+                if (props[1][0].Value.Discriminator == DS.ptOID.ConstVal)
                     OIDToEmployee = props[1][0].Value.GetoidVal();
-                if (props[1][1].Value.Discriminator == DS.PropValType.PT_OID)
+                if (props[1][1].Value.Discriminator == DS.ptOID.ConstVal)
                     OIDToAdministrator = props[1][1].Value.GetoidVal();
 
                 if (!OID.IsEmptyOrUnspecified(OIDToEmployee))
@@ -77,7 +78,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging
                     var array = this._Obj.GetProperties(OIDToEmployee, new DS.TPropertyTag[] { Schema.Message.PR_SUBJECT });
                     // No notice is sent when the template has no text subject or the user has no
                     // display name.
-                    if (array != null && array.Length == 1 && array[0].Value.Discriminator == DS.PropValType.PT_UNICODE && !String.IsNullOrEmpty(displayName))
+                    if (array != null && array.Length == 1 && array[0].Value.Discriminator == DS.ptUnicodeString.ConstVal && !String.IsNullOrEmpty(displayName))
                     {
                         var oids = this._Msg.GetSpecialMessagingFolders(this._UserOID, SpecialMessagingFolder.Inbox, SpecialMessagingFolder.Root);
 
@@ -112,7 +113,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging
                 if (!OID.IsEmptyOrUnspecified(OIDToAdministrator))
                 {
                     var array = this._Obj.GetProperties(OIDToAdministrator, new DS.TPropertyTag[] { Schema.Message.PR_SUBJECT });
-                    if (array != null && array.Length == 1 && array[0].Value.Discriminator == DS.PropValType.PT_UNICODE && !String.IsNullOrEmpty(displayName))
+                    if (array != null && array.Length == 1 && array[0].Value.Discriminator == DS.ptUnicodeString.ConstVal && !String.IsNullOrEmpty(displayName))
                     {
                         var oids = this._Msg.GetSpecialMessagingFolders(SpecialMessagingFolder.Inbox, SpecialMessagingFolder.Root);
 
@@ -213,7 +214,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging
             {
                 // The body is written with a UTF-8 preamble; write errors are ignored, leaving the
                 // copied template body in place.
-                using (Stream stream = this._Obj.UpdateBinaryStream(newMessageOID, Schema.Message.PR_BODY, BinaryStreamAccessMode.Write))
+                using (Stream stream = this._Obj.UpdateBinaryStream(newMessageOID, Schema.Message.PR_BODY, BinaryStreamAccessMode.CreateAndReadWrite))
                 {
                     byte[] bufferPreamble = Encoding.UTF8.GetPreamble();
 
@@ -249,9 +250,9 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging
             // Display names stay empty unless both users return a result.
             if (tempUsers != null && tempUsers.Length == 2)
             {
-                if (tempUsers[0] != null && tempUsers[0][0].Value.Discriminator == DS.PropValType.PT_UNICODE)
+                if (tempUsers[0] != null && tempUsers[0][0].Value.Discriminator == DS.ptUnicodeString.ConstVal)
                     formUserDisplayName = tempUsers[0][0].Value.GetstrVal();
-                if (tempUsers[1] != null && tempUsers[1][0].Value.Discriminator == DS.PropValType.PT_UNICODE)
+                if (tempUsers[1] != null && tempUsers[1][0].Value.Discriminator == DS.ptUnicodeString.ConstVal)
                     toUserDisplayName = tempUsers[1][0].Value.GetstrVal();
             }
 
@@ -307,7 +308,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging
                 new DS.TPropertyTag[] { MessagesFolder.Attributes.PR_CONTAINER_CONTENTS.Tag },
                 new TableRestrictionHelper(TableRestrictionLogic.AND,
                     new ContentRestrictionHelper(Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Message.PR_SUBJECT, subject, 0),
-                    new PropertyRestrictionHelper(InboundMessage.PR_MESSAGE_DELIVERY_TIME, this._ServerTime.UTCTime.AddDays(-1), DS.RelOp.GT)).GetTableRestriction());
+                    new PropertyRestrictionHelper(InboundMessage.PR_MESSAGE_DELIVERY_TIME, this._ServerTime.UTCTime.AddDays(-1), DS.relopGT.ConstVal)).GetTableRestriction());
         }
     } // class QuotaNotifySender
 }

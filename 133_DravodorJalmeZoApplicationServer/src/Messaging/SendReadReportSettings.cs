@@ -87,14 +87,14 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging
 
             Stream outStream = null;
             // A returned property with the expected tag carries the settings inline; a
-            // not-enough-memory error means the value is too large and must be read as a stream
+            // too-big error means the value is too large and must be read as a stream
             // instead.
             if (usSettings[0].PropertyTag.IsEquals(AccessControlSchema.PropertyTags.UserSettings))
             {
                 outStream = new MemoryStream(usSettings[0].Value.GetbinVal());
             }
-            else if ((usSettings[0].Value.Discriminator == DS.PropValType.PT_ERROR) &&
-                (usSettings[0].Value.GetlErr() == unchecked((int)DS.Err.APPSVR_NOT_ENOUGH_MEMORY)))
+            else if ((usSettings[0].Value.Discriminator == DS.ptError.ConstVal) &&
+                (usSettings[0].Value.GetlErr() == unchecked((int)0x80040305)))
             {
                 outStream = this._Obj.UpdateBinaryStream(userOID, AccessControlSchema.PropertyTags.UserSettings,
                     BinaryStreamAccessMode.Read);

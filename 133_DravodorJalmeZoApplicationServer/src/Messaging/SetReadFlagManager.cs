@@ -1,12 +1,11 @@
 using System;
-using DS = Dravodor.JalmeZo.ApplicationServer.DataStructures;
+using DS;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using System.Collections.Generic;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.TemplateLibrary;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.Schema;
 
 namespace Dravodor.JalmeZo.ApplicationServer.Messaging
 {
@@ -150,12 +149,12 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging
                         }
 
                         // A missing or non-bool read flag counts as unread.
-                        bool isRead = all[e][0].Value.Discriminator == DS.CType.CT_BOOL && all[e][0].Value.GetbVal();
+                        bool isRead = all[e][0].Value.Discriminator == DS.ptBoolean.ConstVal && all[e][0].Value.GetbVal();
                         // A receipt is due only for a message that is unread, requests a receipt,
                         // has an OID category and is owned by the acting user. Marking a message
                         // unread, or reading someone else's message, sends none.
-                        if (all[e][2].Value.Discriminator == DS.CType.CT_BOOL &&
-                            all[e][1].Value.Discriminator == DS.CType.CT_OID &&
+                        if (all[e][2].Value.Discriminator == DS.ptBoolean.ConstVal &&
+                            all[e][1].Value.Discriminator == DS.ptOID.ConstVal &&
                             all[e][2].Value.GetbVal() &&
                             !isRead &&
                             owner.IsEquals(_UserID))

@@ -1,10 +1,9 @@
 using System;
+using DS;
 using System.Collections.Generic;
 using Dravodor.JalmeZo.ApplicationServer.Connection;
-using Dravodor.JalmeZo.ApplicationServer.Utilities.JalmeZoEvents;
 using Dravodor.FUIS.Localization;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
-using DS = Dravodor.JalmeZo.ApplicationServer.DataStructures;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 
@@ -92,7 +91,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging
 
 
             // person private entry point
-            if (specialFoldersProps[0].Value.Discriminator == DS.CType.CT_OID)
+            if (specialFoldersProps[0].Value.Discriminator == DS.ptOID.ConstVal)
             {
                 DS.OID userpEntryPoint = specialFoldersProps[0].Value.GetoidVal();
                 retVal.PrivateFolderOID = userpEntryPoint;
@@ -110,7 +109,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging
                 // SpecialMessagingFolder. The tag array and the enum must keep the same order.
                 for (int i = 0; (i != SpecialMessagingFolderTags.Tags.Length); i++)
                 {
-                    if (specialMessagingFolders[i].Value.Discriminator == DS.CType.CT_OID)
+                    if (specialMessagingFolders[i].Value.Discriminator == DS.ptOID.ConstVal)
                     {
                         DS.OID ou = specialMessagingFolders[i].Value.GetoidVal();
                         // because of the poor DS implementetion we have to force the specialMessingFolders to keep the 
@@ -122,18 +121,18 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging
             }
 
             // public and system entry point
-            if (specialFoldersProps[1].Value.Discriminator == DS.CType.CT_OID)
+            if (specialFoldersProps[1].Value.Discriminator == DS.ptOID.ConstVal)
             {
                 retVal.PublicFolderOID = specialFoldersProps[1].Value.GetoidVal();
             }
 
-            if (specialFoldersProps[2].Value.Discriminator == DS.CType.CT_OID)
+            if (specialFoldersProps[2].Value.Discriminator == DS.ptOID.ConstVal)
             {
                 retVal.SystemFolderOID = specialFoldersProps[2].Value.GetoidVal();
             }
 
             //shared folder
-            if (specialFoldersProps[3].Value.Discriminator == DS.CType.CT_OID)
+            if (specialFoldersProps[3].Value.Discriminator == DS.ptOID.ConstVal)
             {
                 retVal.SharedFolderOID = specialFoldersProps[3].Value.GetoidVal();
             }

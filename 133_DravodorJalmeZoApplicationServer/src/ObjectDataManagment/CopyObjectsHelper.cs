@@ -8,7 +8,8 @@ using Dravodor.JalmeZo.ApplicationServer.DatabaseProvider;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using IManager = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.IManager;
 
 namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment {
   /// <summary>
@@ -140,11 +141,11 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment {
             // A multi-value container takes all references at once. A single-object property is
             // written only when exactly one reference remains; with more than one, nothing is
             // written.
-            if (containerAndChildren.Key.Type == DS.PropertyType.PT_MV_OBJECT)
+            if (containerAndChildren.Key.Type == DS.ptmvOID.ConstVal)
               // Добавить все OID'ы со ссылками в контейнер только что созданного объекта:
               ((IDataAccess)_Connection).AddObjectReferences(new[] { newParentObjectOID },
                 new[] { new[] { containerAndChildren.Key } }, new[] { new[] { objectsToAddReferencesFor2.ToArray() } });
-            else if (containerAndChildren.Key.Type == DS.PropertyType.PT_OBJECT && objectsToAddReferencesFor2.Count == 1) {
+            else if (containerAndChildren.Key.Type == DS.ptOID.ConstVal && objectsToAddReferencesFor2.Count == 1) {
               // Просто вписать OID в свойство созданного объекта:
               UserProperty[] userProperties = { UserPropertyBuilder.Create(objectsToAddReferencesFor2[0], containerAndChildren.Key) };
               ((IDataAccess)_Connection).WriteObjectProperties(new[] { newParentObjectOID }, new[] { userProperties }, false);

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 
 using Dravodor.TemplateLibrary;
 using Dravodor.JalmeZo.ApplicationServer.DatabaseProvider;
-using Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.Basics;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 
 namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment {

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 
 namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment {
   /// <summary>
@@ -25,7 +25,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment {
           // For non-administrative sessions, tags that Validator marks unreadable are returned as
           // not-found whatever value was read.
           if (!Validator.CanReadPropertyTag(ptag) && nonAdministrativeSession) { //всем, кроме администраторов, нечего делать со спец. объектами.
-            props[j].PropertyTag.Type = DS.PropertyType.PT_ERROR;
+            props[j].PropertyTag.Type = DS.ptError.ConstVal;
             props[j].Value.SetlErr(_NotFoundErrorCode);
             continue;
           }
@@ -38,19 +38,19 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment {
           }
           // Тэг не найден, или найден больше, чем 1 тэг, в том числе: при возращении нескольких тэгов, если есть тэг PidTagCannotReadTag
           // Сначала проверим свойство на существование.
-          if (props[j].PropertyTag.Type == DS.PropertyType.PT_UNSPECIFIED /*Это статус, возвращаемый, если свойство данного типа не существует*/
-            || props[j].PropertyTag.Type == DS.PropertyType.PT_ERROR) {
+          if (props[j].PropertyTag.Type == DS.ptError.ConstVal /*Это статус, возвращаемый, если свойство данного типа не существует*/
+            || props[j].PropertyTag.Type == DS.ptError.ConstVal) {
             // Records the position of a missing size property so that the caller can compute it
             // later.
             if (objectSizeInformation != null && _IsPropTagEqualsToSizePropTag(ref ptag))
               objectSizeInformation.Add(new ObjectSizeInformation(i, j));
             // записать значение PropertyTag
             if (props[j].PropertyTag.Id != ptag.Id) props[j].PropertyTag.Id = ptag.Id;
-            if (props[j].PropertyTag.Type != DS.PropertyType.PT_ERROR) {
-              props[j].PropertyTag.Type = DS.PropertyType.PT_ERROR;
+            if (props[j].PropertyTag.Type != DS.ptError.ConstVal) {
+              props[j].PropertyTag.Type = DS.ptError.ConstVal;
               props[j].Value.SetlErr(_NotFoundErrorCode);
             }
-            if (props[j].Value.Discriminator != DS.PropertyType.PT_ERROR)
+            if (props[j].Value.Discriminator != DS.ptError.ConstVal)
               props[j].Value.SetlErr(_NotFoundErrorCode);
           }
         }
@@ -63,7 +63,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment {
       return (propertyTag.Id == PropertyTags.ObjectSize.Id
         || propertyTag.Id == Validator.HiddenObjectSizeTag.Id
         )
-        && (propertyTag.Type == DS.PropertyType.PT_LONG || propertyTag.Type == DS.PropertyType.PT_I8);
+        && (propertyTag.Type == DS.ptLong.ConstVal || propertyTag.Type == DS.ptI8.ConstVal);
     }
   }
   /// <summary>

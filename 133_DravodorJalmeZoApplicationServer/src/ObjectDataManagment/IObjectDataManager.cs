@@ -3,7 +3,6 @@ using System;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl;
 using Dravodor.JalmeZo.ApplicationServer.IO;
 
-using DS = DataStructures20;
 using AR = Dravodor.JalmeZo.ApplicationServer.AccessControl;
 using SQI = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DatabaseProviderGlue;
 

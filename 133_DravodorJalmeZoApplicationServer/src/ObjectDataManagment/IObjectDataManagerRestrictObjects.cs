@@ -1,4 +1,3 @@
-using DS = DataStructures20;
 
 namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment
 {

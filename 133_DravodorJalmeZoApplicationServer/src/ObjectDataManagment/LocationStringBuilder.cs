@@ -1,4 +1,5 @@
 using System;
+using String = System.String;
 using System.Collections.Generic;
 using System.Text;
 
@@ -44,7 +45,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment {
       // Only categories not yet cached are fetched, in a single batch call.
       if (notCachedCategory.Count != 0) {
         CategoryDescription[] notCachedCat = categoriesManager.GetCategoryDescriptions(notCachedCategory.ToArray(),
-          CategoryDescription.Fields.None, AttributeDescription.Fields.MultiContainerData, true);
+          CategoryDescription.Fields.None, AttributeDescription.Fields.Tag, true);
         for (int i = 0; i < notCachedCat.Length; i++) {
           _CategoriesCache[notCachedCat[i].CategoryOID] = notCachedCat[i];
         }

@@ -56,7 +56,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment
 
       _ValidateContainerTags(containerTags, "containerTags");
 
-      using (new TransactionLocker(_UserConnection, Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.Transactions.LockType.ReadOnly))
+      using (new TransactionLocker(_UserConnection, Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.Transactions.LockType.Read))
       {
         containerTags = _PrepareContainerPropertyTags(parentObjectOIDs, containerTags, true);
         var result = new Dictionary<OID, object>(Converters.OID.EqualityComparer.Instance);
@@ -77,7 +77,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment
 
       _ValidateContainerTags(containerTags, "containerTags");
 
-      using (new TransactionLocker(_UserConnection, Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.Transactions.LockType.ReadOnly))
+      using (new TransactionLocker(_UserConnection, Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.Transactions.LockType.Read))
       {
         containerTags = _PrepareContainerPropertyTags(parentObjectOIDs, containerTags, includeContainerPropertyTags);
         var result = new Dictionary<OID, object>(Converters.OID.EqualityComparer.Instance);
@@ -128,7 +128,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment
     /// </summary>
     private OID[] _InternalGetChildrenEx(OID[] parentObjectOIDs, TPropertyTag[] containerTags, TableRestriction searchRestriction, SortOrderSet sort, Dictionary<TPropertyTag, Dictionary<OID, object>> processedParents, Dictionary<OID, object> result, bool includeContainerPropertyTags, ref bool needToResortObjects)
     {
-      using (var iterLocker = new TransactionLocker(_UserConnection, Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.Transactions.LockType.ReadOnly))
+      using (var iterLocker = new TransactionLocker(_UserConnection, Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.Transactions.LockType.Read))
       {
         var iterProcessedParents = new Dictionary<OID, object>(parentObjectOIDs.Length, Converters.OID.EqualityComparer.Instance);
         Dictionary<TPropertyTag, Dictionary<OID, object>> processedParentsCopy = null;
@@ -250,7 +250,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment
 
       _ValidateContainerTags(containerTags, "containerTags");
 
-      using (new TransactionLocker(_UserConnection, Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.Transactions.LockType.ReadOnly))
+      using (new TransactionLocker(_UserConnection, Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.Transactions.LockType.Read))
       {
         containerTags = _PrepareContainerPropertyTags(parentObjectOIDs, containerTags, includeContainerPropertyTags);
         var containerTags2 = new TPropertyTag[parentObjectOIDs.Length][];
@@ -284,7 +284,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment
 
       _ValidateContainerTags(containerTags, "containerTags");
 
-      using (new TransactionLocker(_UserConnection, Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.Transactions.LockType.ReadOnly))
+      using (new TransactionLocker(_UserConnection, Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.Transactions.LockType.Read))
       {
         for (int i = 0; i < containerTags.Length; i++)
         {
@@ -303,7 +303,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment
     /// </summary>
     private int[] _InternalGetChildrenCount(OID[][] parentObjectOIDs, TPropertyTag[][] containerTags, TableRestriction searchRestriction)
     {
-      using (var iterLocker = new TransactionLocker(_UserConnection, Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.Transactions.LockType.ReadOnly))
+      using (var iterLocker = new TransactionLocker(_UserConnection, Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.Transactions.LockType.Read))
       {
         // Maps each parent OID to every group index it appears in. The keys become the distinct
         // OIDs used to look up virtual-container filters.
@@ -419,7 +419,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment
       if (objectOIDs == null || objectOIDs.Length == 0)
         throw new ArgumentNullException("objectOIDs");
 
-      using (var locker = new TransactionLocker(_UserConnection, Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.Transactions.LockType.ReadOnly))
+      using (var locker = new TransactionLocker(_UserConnection, Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.Transactions.LockType.Read))
       {
         var inter = locker.Connection.GetObjectsExistance(objectOIDs);
         // The unspecified OID is always reported as non-existent, whatever the database returns.
@@ -438,7 +438,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment
       if (containerPropertyTags != null)
         _ValidateContainerTags(containerPropertyTags, "containerPropertyTags");
 
-      using (var locker = new TransactionLocker(_UserConnection, Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.Transactions.LockType.ReadOnly))
+      using (var locker = new TransactionLocker(_UserConnection, Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.Transactions.LockType.Read))
       {
         return locker.Connection.GetParentObjectsCount(objectOIDs, containerPropertyTags, inculdeTags);
       }
@@ -448,7 +448,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment
     {
       _ValidateContainerTags(containerPropertyTags, "containerPropertyTags");
 
-      using (var locker = new TransactionLocker(_UserConnection, Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.Transactions.LockType.ReadOnly))
+      using (var locker = new TransactionLocker(_UserConnection, Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.Transactions.LockType.Read))
       {
         return locker.Connection.GetObjectsInContainers(containerPropertyTags, searchRestriction, sort);
       }
@@ -458,7 +458,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment
     {
       _ValidateContainerTags(containerPropertyTags, "containerPropertyTags");
 
-      using (var locker = new TransactionLocker(_UserConnection, Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.Transactions.LockType.ReadOnly))
+      using (var locker = new TransactionLocker(_UserConnection, Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.Transactions.LockType.Read))
       {
         return locker.Connection.GetObjectsInContainersCount(containerPropertyTags, searchRestriction);
       }
@@ -475,7 +475,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment
       if (objectOIDs.Length != propertyTags.Length)
         throw new ArgumentNullException("objectOIDs.Length != propertyTags.Length");
 
-      using (var locker = new TransactionLocker(_UserConnection, Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.Transactions.LockType.ReadOnly))
+      using (var locker = new TransactionLocker(_UserConnection, Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.Transactions.LockType.Read))
       {
         var queryTagsList = new List<OID>(objectOIDs.Length);
         var queryTagsSource = new List<int>(objectOIDs.Length);
@@ -543,20 +543,20 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment
 
     public IO.StreamEx UpdateBinaryStreamEx(OID objectOID, TPropertyTag propertyTag, BinaryStreamAccessMode binaryStreamAccessMode, bool isNewObject)
     {
-      if (PropertyTag.TypeRemoveFlags(propertyTag.Type) != (int)ObjectPropertyTypeEnum.PT_BINARY)
+      if (PropertyTag.TypeRemoveFlags(propertyTag.Type) != (int)DS.ptBinary.ConstVal)
         throw new InvalidOperationException("Not binary tag provided!");
 
       // The user-layer mode is refused for tags that the validator rejects, before any transaction
       // is opened.
-      if (binaryStreamAccessMode == BinaryStreamAccessMode.OpenAndReturnByUserLayer && !Validator.IsValid(propertyTag))
+      if (binaryStreamAccessMode == BinaryStreamAccessMode.ReadAndWrite && !Validator.IsValid(propertyTag))
       {
-        throw new JalmeZoException(String.Format(Resource.UsingByUserLayerDenied, PropertyTag.ToString(propertyTag)));
+        throw new JalmeZoException(String.Format(ApplicationServer.Resource.UsingByUserLayerDenied, PropertyTag.ToString(propertyTag)));
       }
 
       // Only plain reads take a read-only lock. Every other mode may change the stream and needs
       // read-write.
       using (var locker = new TransactionLocker(_UserConnection,
-        binaryStreamAccessMode == BinaryStreamAccessMode.OpenForRead ? Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.Transactions.LockType.ReadOnly : Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.Transactions.LockType.ReadWrite))
+        binaryStreamAccessMode == BinaryStreamAccessMode.Read ? Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.Transactions.LockType.Read : Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.Transactions.LockType.Write))
       {
         // A new object needs no access checks and is always writable. For an existing object, only
         // the user-layer mode and an allowed delete mode grant write access.
@@ -573,12 +573,12 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment
 
           _ValidateReadonlyProperty(objectOID, propertyTag, binaryStreamAccessMode);
 
-          if (binaryStreamAccessMode == BinaryStreamAccessMode.OpenAndReturnByUserLayer)
+          if (binaryStreamAccessMode == BinaryStreamAccessMode.ReadAndWrite)
           {
             _AccessManager.ValidateModification(ContextActionEnum.UpdateBinaryStream, new OID[] { objectOID }, new TPropertyTag[][] { new TPropertyTag[] { propertyTag } });
             allowModify = true;
           }
-          else if (binaryStreamAccessMode == BinaryStreamAccessMode.OpenAndReturnByDelete)
+          else if (binaryStreamAccessMode == BinaryStreamAccessMode.CreateAndReadWrite)
           {
             allowModify = _AccessManager.CanBeModified(objectOID);
           }

@@ -1,6 +1,6 @@
 using System;
+using DS;
 using System.Collections.Generic;
-using DS = Dravodor.JalmeZo.ApplicationServer.DatabaseStructure;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DatabaseProviderGlue;
@@ -85,7 +85,7 @@ internal partial class ObjectDataManager:
 					else
 						for (int j = 0; j < objectProperty[i].Length; j++)
 						{
-							if (objectProperty[i][j].Value.Discriminator == DS.TPropertyType.PtypObject)
+							if (objectProperty[i][j].Value.Discriminator == DS.ptOID.ConstVal)
 							{
 								if (oidsToCheck == null)
 								{
@@ -96,7 +96,7 @@ internal partial class ObjectDataManager:
 								oidsToCheck.Add(objectProperty[i][j].Value.GetoidVal());
 								referenceIndices.Add(new KeyValuePair<int, int>(i, j));
 							}
-							if (objectProperty[i][j].Value.Discriminator == DS.TPropertyType.PtypMultipleObject)
+							if (objectProperty[i][j].Value.Discriminator == DS.ptmvOID.ConstVal)
 							{
 								if (oidsToCheck == null)
 								{
@@ -126,7 +126,7 @@ internal partial class ObjectDataManager:
 				var prop = objectProperty[referenceIndices[i].Key][referenceIndices[i].Value];
 				switch (prop.Value.Discriminator)
 				{
-					case DS.TPropertyType.PtypObject:
+					case DS.ptOID.ConstVal:
 						var propoid = prop.Value.GetoidVal();
 
 						bool hasAccess = false;
@@ -134,13 +134,13 @@ internal partial class ObjectDataManager:
 
 						if (!hasAccess)
 						{
-							prop.PropertyTag.Type = DS.TPropertyType.PtypError;
-							prop.Value.SetlErr(DS.TMAPIError.NotEnoughRightsError);
+							prop.PropertyTag.Type = DS.ptError.ConstVal;
+							prop.Value.SetlErr(DS.peNoAccess.ConstVal);
 
 							objectProperty[referenceIndices[i].Key][referenceIndices[i].Value] = prop;
 						}
 						break;
-					case DS.TPropertyType.PtypMultipleObject:
+					case DS.ptmvOID.ConstVal:
 						var oids = prop.Value.GetMVoidVal();
 						List<DS.OID> resOids = new List<DS.OID>();
 						for (int j= 0; j < oids.Length; j++)
@@ -251,7 +251,7 @@ internal partial class ObjectDataManager:
 				for (int j = 0; j < properties[i].Length; j++)
 				{
 					_ValidateReadonlyProperty(objectOIDs[i], properties[i][j].UserTag.Tag,
-						BinaryStreamAccessMode.Write);
+						BinaryStreamAccessMode.CreateAndReadWrite);
 				}
 			}
 
@@ -328,7 +328,7 @@ internal partial class ObjectDataManager:
 				List<DS.Events._Event> events = new List<DS.Events._Event>();
 
 				for (int i = 0; i < objectOIDs.Length; i++)
-					if (results[i].ObjectResult == ObjectResult.Success)
+					if (results[i].ObjectResult == ObjectResult.NoError)
 					{
 						var eevent = new DS.Events._Event();
 						eevent.AuthorInfo.AgentId = _AccessManager.RoleManager.ActAsUserOID;
@@ -442,7 +442,7 @@ internal partial class ObjectDataManager:
 					List<DS.OID> referencedOIDs = new List<DS.OID>();
 					Dictionary<DS.OID, Object> allObjects = new Dictionary<DS.OID, object>(Converters.OID.EqualityComparer.Instance);
 					for (int i = 0; i < results.Length; i++)
-						if (results[i].ObjectResult == ObjectResult.Success)
+						if (results[i].ObjectResult == ObjectResult.NoError)
 							for (int j = 0; j < results[i].PropertyResultsArray.Length; j++)
 							{
 								for (int k = 0; k < results[i].PropertyResultsArray[j].Length; k++)

@@ -5,67 +5,25 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment {
 	using System.Linq;
 	using Dravodor.JalmeZo.ApplicationServer;
 	using Dravodor.JalmeZo.ApplicationServer.AccessControl;
-	using Dravodor.JalmeZo.ApplicationServer.AccessControl.Extensions;
-	using Dravodor.JalmeZo.ApplicationServer.AccessControl.Rights;
 	using Dravodor.JalmeZo.ApplicationServer.Converters;
 	using Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.Transactions;
-	using Dravodor.JalmeZo.ApplicationServer.Errors;
 	using Dravodor.JalmeZo.ApplicationServer.Events;
-	using Dravodor.JalmeZo.ApplicationServer.Errors.Invertors;
-	using Dravodor.JalmeZo.ApplicationServer.Exceptions;
-	using Dravodor.JalmeZo.ApplicationServer.Indexation;
 	using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 	using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl;
 	using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.Extensions;
-	using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DatabaseInformation;
 	using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DatabaseProviderGlue;
 	using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 	using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.VirtualContainers;
 	using Dravodor.JalmeZo.ApplicationServer.Licensing;
 	using Dravodor.JalmeZo.ApplicationServer.DatabaseProvider;
 	using Dravodor.JalmeZo.ApplicationServer.Messaging;
-	using Dravodor.JalmeZo.ApplicationServer.Messaging.Interfaces;
-	using Dravodor.TemplateLibrary.EventArgs;
-	using Dravodor.DualServiceModel.Interfaces;
-	using Dravodor.DualServiceModel.Interfaces.Common;
-	using Dravodor.JalmeZo.ApplicationServer.EventHistory;
-	using Dravodor.JalmeZo.ApplicationServer.Extensions;
-	using Dravodor.JalmeZo.ApplicationServer.FilterOperation;
-	using Dravodor.JalmeZo.ApplicationServer.FilterOperation.ExecutionPipeline;
-	using Dravodor.JalmeZo.ApplicationServer.FilterOperation.ExecutionPipeline.FilterExecutors;
-	using Dravodor.JalmeZo.ApplicationServer.Services;
-	using Dravodor.JalmeZo.ApplicationServer.Stream;
 	using Dravodor.TemplateLibrary;
-	using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Textualization;
-	using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.ByteCodePropertyAccess;
-	using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Repairing;
-	using Dravodor.JalmeZo.ApplicationServer.FilterOperation.Interfaces;
-	using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Comparers;
 	using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
-	using Dravodor.JalmeZo.ApplicationServer.InternalInterface.OperationResults;
 	using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema;
 	using Dravodor.JalmeZo.ApplicationServer.IO;
-	using Dravodor.JalmeZo.ApplicationServer.Views.Schema;
-	using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.VirtualContainers.Manager;
-	using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Caches;
+	using static Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.VirtualContainers.Manager;
 	using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Views;
-	using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Views.Components;
-	using ByteProperty = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Views.Components.ByteProperty;
 
-	using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces.DataStructures;
-	using InternalDS = Dravodor.JalmeZo.ApplicationServer.Interfaces.DataStructures.Internal;
-	using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.VirtualContainers.FormulaComputing;
-	using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Utils;
-	using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.ObjectReferences.Pools;
-	using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.ObjectReferences.Pools.FreeSpaceFinding;
-	using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.ObjectReferences;
-	using Dravodor.TemplateLibrary.References;
-	using Errors.Invertors;
-	using ContractsImpl;
-	using ExceptionDependencyProvider;
-	using Dravodor.TemplateLibrary.Loggers;
-	using Loggers;
-	using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.OID.Extensions;
 	
 
 	internal partial class ObjectDataManager : DisposableMarshalByRefObject, IObjectDataManagerInternal {
@@ -98,7 +56,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment {
 			_ValidateContainerTags(containerPropertyTags, "containerPropertyTags");
 			Validator.CheckIsValidTagAndThrow(containerPropertyTags);
 			#region Locking
-			using(var tl = new TransactionLocker(_UserConnection, LockType.WriteLock)) {
+			using(var tl = new TransactionLocker(_UserConnection, LockType.Write)) {
 				// Only parents that are virtual containers come back from this lookup. A parent
 				// that is missing here is treated as an ordinary object.
 				var vcParents = _VirtualContainersManager.GetFilterInfos(objectOIDs, containerPropertyTags, true);
@@ -359,7 +317,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment {
 			_EnsureObjectCreationAllowed();
 
 			#region Locking
-			using(var tl = new TransactionLocker(_UserConnection, LockType.WriteLock)) {
+			using(var tl = new TransactionLocker(_UserConnection, LockType.Write)) {
 				#region Checking if we are dealing with VirtualContainers as they are not supported.
 				// Creating objects inside a virtual container is rejected. Only real containers
 				// can receive new objects.
@@ -517,7 +475,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment {
 				throw new ArgumentNullException("objectOIDs");
 			}
 			#region Locking
-			using(var tl = new TransactionLocker(_UserConnection, LockType.WriteLock)) {
+			using(var tl = new TransactionLocker(_UserConnection, LockType.Write)) {
 				_AccessManager.ValidateDeleteObjects(objectOIDs);
 				var res = _AccessManager.DeleteObjects(objectOIDs);
 				tl.CommitTransaction();
@@ -556,7 +514,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment {
 		/// reported. The returned array holds one new OID per requested source.
 		/// </summary>
 		public DS.OID[][] CopyObjects(DS.OID[][] sourceObjectsOIDs, DS.OID[] destinationParentObjectsOIDs, DS.TPropertyTag[] destinationContainerTags, out DS.OID[][] allSourceOIDs, out DS.OID[][] allDestOIDs, params DS.TPropertyTag[] propertiesTagsToExclude) {
-			using (var tl = new TransactionLocker(_UserConnection, LockType.WriteLock)) {
+			using (var tl = new TransactionLocker(_UserConnection, LockType.Write)) {
 				var ret = new DS.OID[sourceObjectsOIDs.Length][];
 				allSourceOIDs = new DS.OID[sourceObjectsOIDs.Length][];
 				allDestOIDs = new DS.OID[sourceObjectsOIDs.Length][];

@@ -14,11 +14,8 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment
     using Dravodor.TemplateLibrary;
 
     using Dravodor.JalmeZo.ApplicationServer.DatabaseProvider;
-    using Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.Cursors;
     using Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.Transactions;
-    using Dravodor.JalmeZo.ApplicationServer.FlatDataBaseQueries;
     using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl;
-    using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.CategoryConfigurations;
     using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.Extensions;
     using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
     using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DatabaseProviderGlue;
@@ -29,11 +26,9 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment
     using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Views;
 
 
-    using ValueConvertingContext = Dravodor.JalmeZo.ApplicationServer.Converters.ValueConvertingContext;
     using TransactionLocker = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DatabaseProviderGlue.TransactionLocker;
-    using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.Searching;
 
-    using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+    using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
     using Dravodor.JalmeZo.ApplicationServer.Formatters;
 
     /// <summary>
@@ -108,7 +103,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment
 
             // All checks, the move itself and event generation run under one transaction lock. If
             // anything throws before CommitTransaction, nothing is committed.
-            using (TransactionLocker locker = new TransactionLocker(_UserConnection, LockType.TransactionLock))
+            using (TransactionLocker locker = new TransactionLocker(_UserConnection, LockType.Write))
             {
 
                 // collect data
@@ -360,7 +355,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment
                     List<int> newResultIndeces = new List<int>();
                     for (int i = 0; i < results.Length; i++)
                     {
-                        if (results[i].ObjectResult == ObjectResult.Successful)
+                        if (results[i].ObjectResult == ObjectResult.NoError)
                         {
                             for (int j = 0; j < results[i].PropertyResults.Length; j++)
                             {
@@ -439,7 +434,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment
         /// <returns>Results.</returns>
         public ObjectResult[] ChangeOIDs(OID[] oldObjectOIDs, OID[] newObjectOIDs)
         {
-            using (TransactionLocker locker = new TransactionLocker(_UserConnection, LockType.TransactionLock))
+            using (TransactionLocker locker = new TransactionLocker(_UserConnection, LockType.Write))
             {
                 _AccessManager.ValidateModification(ContextActionEnum.ChangeOID, oldObjectOIDs, new TPropertyTag[0][]);
                 ObjectResult[] results = new ObjectResult[oldObjectOIDs.Length];
@@ -449,7 +444,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment
                 List<int> fixedResultIndexesInOldDimensions = new List<int>(oldObjectOIDs.Length);
                 for (int i = 0; i < oldObjectOIDs.Length; i++)
                 {
-                    // Groups and users never get their OID changed. They are marked Failed and are
+                    // Groups and users never get their OID changed. They are marked AccessDenied and are
                     // left out of the batch sent to the connection.
                     if (!_AccessManager.IsGroupOrUser(oldObjectOIDs[i]))
                     {
@@ -459,7 +454,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment
                     }
                     else
                     {
-                        results[i] = ObjectResult.Failed;
+                        results[i] = ObjectResult.AccessDenied;
                     }
                 }
 
@@ -680,11 +675,11 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment
             }
 
             // process
-            using (new TransactionLocker(_UserConnection, LockType.None))
+            using (new TransactionLocker(_UserConnection, LockType.Read))
             {
                 CategoryDescriptionForObjects[] resultArray = CategoriesManager.GetCategoryDescriptionForObjects(oids,
-                    CategoryDescription.Fields.BasicInfo | categoryDescriptionFields,
-                    AttributeDescription.Fields.BasicInfo, true);
+                    CategoryDescription.Fields.DisplayAttributeOID | categoryDescriptionFields,
+                    AttributeDescription.Fields.Tag, true);
 
                 foreach (CategoryDescriptionForObjects result in resultArray)
                 {
@@ -701,7 +696,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment
                     }
                     // Multivalue, FlatData and empty display attributes cannot be formatted as one
                     // value, so the object's DisplayName property is used instead.
-                    if (Converters.PropertyTag.IsMultivalue(attributeTag) || attributeTag.Type == DS.JalmeZoValueType.FlatData || Converters.PropertyTag.IsEmpty(attributeTag))
+                    if (Converters.PropertyTag.IsMultivalue(attributeTag) || attributeTag.Type == DS.ptBinary.ConstVal || Converters.PropertyTag.IsEmpty(attributeTag))
                     {
                         // normal attribute, use ObjectName
                         attributeTag = PropertyTags.DisplayName;
@@ -830,7 +825,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment
             if (n == 0)
                 return new string[0];
 
-            using (new TransactionLocker(_UserConnection, LockType.None))
+            using (new TransactionLocker(_UserConnection, LockType.Read))
             {
                 StringBuilder[] locationStringBuilders = new StringBuilder[objectOIDs.Length];
 

@@ -7,7 +7,7 @@ using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DefaultValues;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Searching;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.ObjectLocker;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Logging;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Views;
 using Dravodor.JalmeZo.ApplicationServer.Licensing;
@@ -33,7 +33,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment
 		/// <returns>Массив наименований объектов.</returns>
 		public string[] GetObjectDisplayNames(params FDS.OID[] oids)
 		{
-			using (var locker = new TransactionLocker(_UserConnection, DatabaseProvider.Transactions.LockType.R))
+			using (var locker = new TransactionLocker(_UserConnection, DatabaseProvider.Transactions.LockType.Read))
 			{
 				var arrOfArrObjProps = locker.Connection.GetObjectProperties(oids,
 					Converters.PropertyTag.ToUserPropertyTag(
@@ -74,7 +74,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment
 			if (oids.Length == 0)
 				return new long[0];
 
-			using (var locker = new TransactionLocker(_UserConnection, DatabaseProvider.Transactions.LockType.R))
+			using (var locker = new TransactionLocker(_UserConnection, DatabaseProvider.Transactions.LockType.Read))
 			{
 				return locker.Connection.GetObjectSizes(oids);
 			}
@@ -117,7 +117,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment
 
 		public int GetIdByOID(FDS.OID objectOID)
 		{
-			using (var locker = new TransactionLocker(_UserConnection, DatabaseProvider.Transactions.LockType.R))
+			using (var locker = new TransactionLocker(_UserConnection, DatabaseProvider.Transactions.LockType.Read))
 			{
 				return locker.Connection.GetIdByOID(objectOID);
 			}
@@ -125,7 +125,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment
 
 		public FDS.OID GetOIDById(int id)
 		{
-			using (var locker = new TransactionLocker(_UserConnection, DatabaseProvider.Transactions.LockType.R))
+			using (var locker = new TransactionLocker(_UserConnection, DatabaseProvider.Transactions.LockType.Read))
 			{
 				return locker.Connection.GetOIDById(id);
 			}

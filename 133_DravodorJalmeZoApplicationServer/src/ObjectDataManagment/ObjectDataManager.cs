@@ -8,9 +8,7 @@ using Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.Transactions;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DatabaseProviderGlue;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Events;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Auxiliaries;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.ObjectLocker;
 using Dravodor.JalmeZo.ApplicationServer.Licensing;
@@ -19,6 +17,8 @@ using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.VirtualContainers;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DigitalSignature;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Logging;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DefaultValues;
+using SortOrderSet = DS.SortOrderSet;
+using Locker = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.ObjectLocker.Locker;
 
 namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment
 {
@@ -414,8 +414,8 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment
 				throw new ArgumentNullException(nameof(objectOIDs));
 			}
 
-			// LockType.None; these reads take no object lock.
-			using (TransactionLocker locker = new TransactionLocker(_UserConnection, LockType.None))
+			// LockType.Read; these reads take no object lock.
+			using (TransactionLocker locker = new TransactionLocker(_UserConnection, LockType.Read))
 			{
 				var propertyTags = locker.Connection.GetObjectSimplePropertyTags(objectOIDs);
 
@@ -432,7 +432,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment
 			}
 
 
-			using (TransactionLocker locker = new TransactionLocker(_UserConnection, LockType.None))
+			using (TransactionLocker locker = new TransactionLocker(_UserConnection, LockType.Read))
 			{
 				var result = locker.Connection.GetObjectContainerPropertyTags(objectOIDs);
 
@@ -448,7 +448,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment
 			}
 
 
-			using (TransactionLocker locker = new TransactionLocker(_UserConnection, LockType.None))
+			using (TransactionLocker locker = new TransactionLocker(_UserConnection, LockType.Read))
 			{
 				var propertyTags = locker.Connection.GetObjectAllPropertyTags(objectOIDs);
 
@@ -468,7 +468,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment
 			}
 
 
-			using (TransactionLocker locker = new TransactionLocker(_UserConnection, LockType.None))
+			using (TransactionLocker locker = new TransactionLocker(_UserConnection, LockType.Read))
 			{
 				var result = locker.Connection.RestrictObjects(objectOIDs, restriction, sort);
 				return result;
@@ -482,13 +482,13 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment
 		/// order, not in the order of any input array. A key with no tags gets an empty Children
 		/// array, and an object with no rows has no entry at all.
 		/// </summary>
-		private static Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.ParentAndChildren[] _InternalCollectParentAndChildren2(
+		private static ParentAndChildren[] _InternalCollectParentAndChildren2(
 			System.Collections.Generic.Dictionary<DS.OID, System.Collections.Generic.Dictionary<DS.TPropertyTag, System.Collections.Generic.List<DS.OID>>> rowResult
 		)
 		{
 
-			Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.ParentAndChildren[] children =
-				new Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.ParentAndChildren[rowResult.Count];
+			ParentAndChildren[] children =
+				new ParentAndChildren[rowResult.Count];
 			{
 				int o = 0;
 				foreach (System.Collections.Generic.KeyValuePair<DS.OID, System.Collections.Generic.Dictionary<DS.TPropertyTag, System.Collections.Generic.List<DS.OID>>> c1 in rowResult)
@@ -496,7 +496,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment
 					// Fields are written directly on the array slot, and Children is sized from
 					// the tag count before it is filled.
 					children[o].ParentOID = c1.Key;
-					children[o].Children = new Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.ParentAndChildren.ContainerTagsAndChildren[c1.Value.Count];
+					children[o].Children = new ParentAndChildren.ContainerTagsAndChildren[c1.Value.Count];
 					int p = 0;
 					foreach (System.Collections.Generic.KeyValuePair<DS.TPropertyTag, System.Collections.Generic.List<DS.OID>> c3
 					in c1.Value)
@@ -527,7 +527,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment
 
 			this._ValidateContainerTags(containerTags, "containerTags");
 
-			using (TransactionLocker locker = new TransactionLocker(_UserConnection, (LockType.None)))
+			using (TransactionLocker locker = new TransactionLocker(_UserConnection, (LockType.Read)))
 			{
 				// Created fresh for each call and handed to the provider, so nothing recorded in
 				// it carries over between calls. OIDs are compared by value through the OID
@@ -572,7 +572,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment
 			this._ValidateContainerTags(containerTags, "containerTags");
 
 
-			using (TransactionLocker locker = new TransactionLocker(_UserConnection, (LockType.None)))
+			using (TransactionLocker locker = new TransactionLocker(_UserConnection, (LockType.Read)))
 			{
 				// Created fresh for each call and handed to the provider, so nothing recorded in
 				// it carries over between calls. OIDs are compared by value through the OID
@@ -613,7 +613,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment
 			this._ValidateContainerTags(containerPropertyTags, "containerPropertyTags");
 
 
-			using (TransactionLocker locker = new TransactionLocker(_UserConnection, (LockType.None)))
+			using (TransactionLocker locker = new TransactionLocker(_UserConnection, (LockType.Read)))
 			{
 				var rowResult = locker.Connection.GetParentObjects(
 					objectOIDs,
@@ -635,13 +635,13 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment
 		/// entries by index. An input with no rows keeps Children at its default, and a duplicated
 		/// input OID gives a duplicated entry.
 		/// </summary>
-		private static Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.ParentAndChildren[] _InternalCollectParentAndChildren(
+		private static ParentAndChildren[] _InternalCollectParentAndChildren(
 			DS.OID[] objectOIDs,
 			System.Collections.Generic.Dictionary<DS.OID, System.Collections.Generic.Dictionary<DS.TPropertyTag, System.Collections.Generic.Dictionary<DS.OID, object>>> rowResult
 		)
 		{
-			Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.ParentAndChildren[] children =
-					new Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.ParentAndChildren[objectOIDs.Length];
+			ParentAndChildren[] children =
+					new ParentAndChildren[objectOIDs.Length];
 
 			for (int o = 0; o < objectOIDs.Length; o++)
 			{
@@ -649,7 +649,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment
 				System.Collections.Generic.Dictionary<DS.TPropertyTag, System.Collections.Generic.Dictionary<DS.OID, object>> c1;
 				if (rowResult.TryGetValue(objectOIDs[o], out c1))
 				{
-					children[o].Children = new Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.ParentAndChildren.ContainerTagsAndChildren[c1.Count];
+					children[o].Children = new ParentAndChildren.ContainerTagsAndChildren[c1.Count];
 					int p = 0;
 					foreach (System.Collections.Generic.KeyValuePair<DS.TPropertyTag, System.Collections.Generic.Dictionary<DS.OID, object>> c3
 					in c1)
@@ -672,13 +672,13 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment
 		/// Same shape as the dictionary-valued overload: one entry per input OID in input order,
 		/// with Children left at its default when the provider returned nothing for that OID.
 		/// </summary>
-		private static Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.ParentAndChildren[] _InternalCollectParentAndChildren(
+		private static ParentAndChildren[] _InternalCollectParentAndChildren(
 			DS.OID[] objectOIDs,
 			System.Collections.Generic.Dictionary<DS.OID, System.Collections.Generic.Dictionary<DS.TPropertyTag, System.Collections.Generic.List<DS.OID>>> rowResult
 		)
 		{
-			Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.ParentAndChildren[] children =
-					new Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.ParentAndChildren[objectOIDs.Length];
+			ParentAndChildren[] children =
+					new ParentAndChildren[objectOIDs.Length];
 
 			for (int o = 0; o < objectOIDs.Length; o++)
 			{
@@ -686,7 +686,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment
 				System.Collections.Generic.Dictionary<DS.TPropertyTag, System.Collections.Generic.List<DS.OID>> c1;
 				if (rowResult.TryGetValue(objectOIDs[o], out c1))
 				{
-					children[o].Children = new Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.ParentAndChildren.ContainerTagsAndChildren[c1.Count];
+					children[o].Children = new ParentAndChildren.ContainerTagsAndChildren[c1.Count];
 					int p = 0;
 					foreach (System.Collections.Generic.KeyValuePair<DS.TPropertyTag, System.Collections.Generic.List<DS.OID>> c3
 					in c1)
@@ -743,7 +743,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment
 			this._ValidateContainerTags(containerPropertyTags, "containerPropertyTags");
 
 
-			using (TransactionLocker locker = new TransactionLocker(_UserConnection, (LockType.None)))
+			using (TransactionLocker locker = new TransactionLocker(_UserConnection, (LockType.Read)))
 			{
 				// Runs inside the open locker, and the helper opens its own TransactionLocker
 				// nested in this one. Passing includeContainerPropertyTags as true with null tags
@@ -903,7 +903,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment
 			bool includeContainerPropertyTags
 		)
 		{
-			using (TransactionLocker locker = new TransactionLocker(_UserConnection, (LockType.None)))
+			using (TransactionLocker locker = new TransactionLocker(_UserConnection, (LockType.Read)))
 			{
 				// Tags to leave out of the result, compared by value through the PropertyTag
 				// comparer. When includeContainerPropertyTags is true this set stays empty and

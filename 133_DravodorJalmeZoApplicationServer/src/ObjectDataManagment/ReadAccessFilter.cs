@@ -37,7 +37,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment {
           continue;
         }
         for (int j = 0; j < objectProperty[i].Length; j++) {
-          if (objectProperty[i][j].Value.Discriminator == DS.PropertyType.PT_OBJECT) {
+          if (objectProperty[i][j].Value.Discriminator == DS.ptOID.ConstVal) {
             if (oidSet == null) {
               oidSet = new OIDSet();
               indices = new List<KeyValuePair<int, int>>();
@@ -47,7 +47,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment {
             oidSet.Add(objectProperty[i][j].Value.GetoidVal());
             indices.Add(new KeyValuePair<int, int>(i, j));
           }
-          if (objectProperty[i][j].Value.Discriminator == DS.PropertyType.PT_MV_OBJECT) {
+          if (objectProperty[i][j].Value.Discriminator == DS.ptmvOID.ConstVal) {
             if (oidSet == null) {
               oidSet = new OIDSet();
               indices = new List<KeyValuePair<int, int>>();
@@ -68,19 +68,19 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment {
         // ObjectProperty is a struct, so the changed copy must be stored back into the array.
         DS.ObjectProperty objProp = objectProperty[indices[i].Key][indices[i].Value];
         switch (objProp.Value.Discriminator) {
-          case DS.PropertyType.PT_OBJECT:
+          case DS.ptOID.ConstVal:
             DS.OID oidVal = objProp.Value.GetoidVal();
             bool result = false;
             check.TryGetValue(oidVal, out result);
             if (result) continue;
             // Если нет доступа к объекту на чтение, вместо ссылки положим в свойство ошибку
-            objProp.PropertyTag.Type = DS.PropertyType.PT_ERROR;
+            objProp.PropertyTag.Type = DS.ptError.ConstVal;
             // An unreadable single reference becomes an error value, keeping the slot but hiding
             // the OID.
             objProp.Value.SetlErr(4);
             objectProperty[indices[i].Key][indices[i].Value] = objProp;
             break;
-          case DS.PropertyType.PT_MV_OBJECT:
+          case DS.ptmvOID.ConstVal:
             DS.OID[] readVals = objProp.Value.GetMVoidVal();
             List<DS.OID> readValsList = new List<DS.OID>();
             // Unreadable entries are dropped from a multi-value reference, so the array may shrink

@@ -1776,5 +1776,14 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment {
                 return ResourceManager.GetString("WORD_DATE_YEAR", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to View 0x{0:X8}.
+        /// </summary>
+        internal static string ViewNameFormatter {
+            get {
+                return ResourceManager.GetString("ViewNameFormatter", resourceCulture);
+            }
+        }
     }
 }

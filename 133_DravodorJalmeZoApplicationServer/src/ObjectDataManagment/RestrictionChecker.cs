@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using DS = Dravodor.JalmeZo.ApplicationServer.DataStructures;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 
 namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment
@@ -92,35 +91,35 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment
             {
                 // Comment restrictions become NULL nodes, which _GetTags skips and which hold no
                 // evaluation branch, so they read no tags and never match.
-                tableRestriction.RestrictionType = DS.TRestrictionType.TRestrictionNULL;
+                tableRestriction.RestrictionType = DS.resNULL.ConstVal;
             }
             else if (restriction is DS.ContentRestriction)
             {
-                tableRestriction.RestrictionType = DS.TRestrictionType.TRestrictionCONTENT;
+                tableRestriction.RestrictionType = DS.resContent.ConstVal;
             }
             else if (restriction is DS.PropertyRestriction)
             {
-                tableRestriction.RestrictionType = DS.TRestrictionType.TRestrictionPROPERTY;
+                tableRestriction.RestrictionType = DS.resProperty.ConstVal;
             }
             else if (restriction is DS.ComparePropertiesRestriction)
             {
-                tableRestriction.RestrictionType = DS.TRestrictionType.TRestrictionCOMPAREPROPS;
+                tableRestriction.RestrictionType = DS.resCompareProperties.ConstVal;
             }
             else if (restriction is DS.ExistRestriction)
             {
-                tableRestriction.RestrictionType = DS.TRestrictionType.TRestrictionEXIST;
+                tableRestriction.RestrictionType = DS.resExist.ConstVal;
             }
             else if (restriction is DS.SubRestriction)
             {
-                tableRestriction.RestrictionType = DS.TRestrictionType.TRestrictionSUBRESTRICTION;
+                tableRestriction.RestrictionType = DS.resSubRestriction.ConstVal;
             }
             else if (restriction is DS.SizeRestriction)
             {
-                tableRestriction.RestrictionType = DS.TRestrictionType.TRestrictionSIZE;
+                tableRestriction.RestrictionType = DS.resSize.ConstVal;
             }
             else if (restriction is DS.BitMaskRestriction)
             {
-                tableRestriction.RestrictionType = DS.TRestrictionType.TRestrictionBITMASK;
+                tableRestriction.RestrictionType = DS.resBitMask.ConstVal;
             }
             else if (restriction is UserPropertyRestriction)
             {
@@ -166,11 +165,11 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment
 
             switch (restriction.RestrictionType)
             {
-                case DS.TRestrictionType.TRestrictionNULL:
+                case DS.resNULL.ConstVal:
                     return;
-                case DS.TRestrictionType.TRestrictionAND:
-                case DS.TRestrictionType.TRestrictionOR:
-                case DS.TRestrictionType.TRestrictionNOT:
+                case DS.resAND.ConstVal:
+                case DS.resOR.ConstVal:
+                case DS.resNOT.ConstVal:
                     for (int i = 0; i < restriction.Restriction.Length; i++)
                     {
                         tableRestriction = _ObjectTableRestriction(restriction.Restriction[i]);
@@ -178,7 +177,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment
                         _GetTags(tableRestriction, tags);
                     }
                     return;
-                case DS.TRestrictionType.TRestrictionBITMASK:
+                case DS.resBitMask.ConstVal:
                     {
                         tableRestriction = _ObjectTableRestriction(restriction.Restriction[0]);
                         var bitMaskRestriction = (DS.BitMaskRestriction)tableRestriction.Restriction[0];
@@ -189,7 +188,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment
                         tags[bitMaskRestriction.PropertyTag] = tags.Count;
                         break;
                     }
-                case DS.TRestrictionType.TRestrictionCOMPAREPROPS:
+                case DS.resCompareProperties.ConstVal:
                     {
                         tableRestriction = _ObjectTableRestriction(restriction.Restriction[0]);
                         var compareRestriction = (DS.ComparePropertiesRestriction)tableRestriction.Restriction[0];
@@ -199,28 +198,28 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment
                         tags[compareRestriction.PropertyTag2] = tags.Count;
                         break;
                     }
-                case DS.TRestrictionType.TRestrictionCONTENT:
+                case DS.resContent.ConstVal:
                     {
                         tableRestriction = _ObjectTableRestriction(restriction.Restriction[0]);
                         var contentrRestriction = (DS.ContentRestriction)tableRestriction.Restriction[0];
                         tags[contentrRestriction.PropertyTag] = tags.Count;
                         break;
                     }
-                case DS.TRestrictionType.TRestrictionEXIST:
+                case DS.resExist.ConstVal:
                     {
                         tableRestriction = _ObjectTableRestriction(restriction.Restriction[0]);
                         var existRestriction = (DS.ExistRestriction)tableRestriction.Restriction[0];
                         tags[existRestriction.PropertyTag] = tags.Count;
                         break;
                     }
-                case DS.TRestrictionType.TRestrictionPROPERTY:
+                case DS.resProperty.ConstVal:
                     {
                         tableRestriction = _ObjectTableRestriction(restriction.Restriction[0]);
                         var propertyRestriction = (DS.PropertyRestriction)tableRestriction.Restriction[0];
                         tags[propertyRestriction.PropertyTag] = tags.Count;
                         break;
                     }
-                case DS.TRestrictionType.TRestrictionSIZE:
+                case DS.resSize.ConstVal:
                     {
                         tableRestriction = _ObjectTableRestriction(restriction.Restriction[0]);
                         var sizeRestriction = (DS.SizeRestriction)tableRestriction.Restriction[0];
@@ -252,7 +251,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment
                 switch (restriction.RestrictionType)
                 {
                     #region Composite restrictions
-                    case DS.TRestrictionType.TRestrictionAND:
+                    case DS.resAND.ConstVal:
                         for (int i = 0; i < restriction.Restriction.Length; i++)
                         {
                             DS.TableRestriction r = (DS.TableRestriction)restriction.Restriction[i];
@@ -263,7 +262,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment
                         }
                         // AND stops at the first child that fails; with zero children it is true.
                         return true;
-                    case DS.TRestrictionType.TRestrictionOR:
+                    case DS.resOR.ConstVal:
                         for (int i = 0; i < restriction.Restriction.Length; i++)
                         {
                             DS.TableRestriction r = (DS.TableRestriction)restriction.Restriction[i];
@@ -275,13 +274,13 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment
                         // OR stops at the first child that matches; with zero children it is
                         // false.
                         return false;
-                    case DS.TRestrictionType.TRestrictionNOT:
+                    case DS.resNOT.ConstVal:
                         {
                             DS.TableRestriction r = (DS.TableRestriction)restriction.Restriction[0];
                             return !IsFulfilConditions(r, properties, tags, oid);
                         }
                     #endregion
-                    case DS.TRestrictionType.TRestrictionCONTENT:
+                    case DS.resContent.ConstVal:
                         {
                             #region TRestrictionCONTENT
                             DS.ContentRestriction contentRestr = (DS.ContentRestriction)restriction.Restriction[0];
@@ -333,7 +332,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment
                             #endregion
                             break;
                         }
-                    case DS.TRestrictionType.TRestrictionPROPERTY:
+                    case DS.resProperty.ConstVal:
                         {
                             #region TRestrictionPROPERTY
                             var propertyRestriction = (DS.PropertyRestriction)restriction.Restriction[0];
@@ -342,7 +341,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment
 
                             // An object that lacks the property, reported as an ERROR value, never
                             // matches a property restriction, including ne.
-                            if (property.Value.Discriminator == DS.TPropertyType.TPropertyTypeERROR)
+                            if (property.Value.Discriminator == DS.ptError.ConstVal)
                             {
                                 return false;
                             }
@@ -351,7 +350,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment
 
                             if (PropertyTag.Equals(propertyRestriction.PropertyTag, Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags.ObjectOID))
                             {
-                                if (property.Value.Discriminator == DS.TPropertyType.TPropertyTypeERROR)
+                                if (property.Value.Discriminator == DS.ptError.ConstVal)
                                 {
                                     return _GetResult(false, relop);
                                 }
@@ -360,12 +359,12 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment
                                 // ne through the bool _GetResult.
                                 switch (propertyRestriction.PropertyValue.Value.Discriminator)
                                 {
-                                    case DS.TPropertyType.TPropertyTypeOID:
+                                    case DS.ptOID.ConstVal:
                                         {
                                             bool r = OID.Equals(propertyRestriction.PropertyValue.Value.GetoidVal(), oid);
                                             return _GetResult(r, relop);
                                         }
-                                    case DS.TPropertyType.TPropertyTypeMVOID:
+                                    case DS.ptmvOID.ConstVal:
                                         {
                                             bool r = IndexOf(propertyRestriction.PropertyValue.Value.GetMVoidVal(), oid) != -1;
                                             return _GetResult(r, relop);
@@ -382,9 +381,9 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment
                             {
                                 switch (propertyRestriction.PropertyValue.Value.Discriminator)
                                 {
-                                    case DS.TPropertyType.TPropertyTypeSTRING:
-                                    case DS.TPropertyType.TPropertyTypeWSTRING:
-                                    case DS.TPropertyType.TPropertyTypeDATETIME:
+                                    case DS.ptString8.ConstVal:
+                                    case DS.ptUnicodeString.ConstVal:
+                                    case DS.ptTime.ConstVal:
                                         // For a relative time, the stored offset is added to the
                                         // current time in FILETIME ticks. This writes back into
                                         // the restriction, so each further object evaluated
@@ -425,7 +424,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment
                             #endregion
                             break;
                         }
-                    case DS.TRestrictionType.TRestrictionCOMPAREPROPS:
+                    case DS.resCompareProperties.ConstVal:
                         {
                             #region TRestrictionCOMPAREPROPS
                             var comparePropertiesRestriction = (DS.ComparePropertiesRestriction)restriction.Restriction[0];
@@ -437,14 +436,14 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment
                             #endregion
                             break;
                         }
-                    case DS.TRestrictionType.TRestrictionBITMASK:
+                    case DS.resBitMask.ConstVal:
                         {
                             #region TRestrictionBITMASK
                             DS.BitMaskRestriction bitMaskRestriction = (DS.BitMaskRestriction)restriction.Restriction[0];
                             int index = tags[bitMaskRestriction.PropertyTag];
                             var property = properties[index];
 
-                            if (property.Value.Discriminator != DS.TPropertyType.TPropertyTypeLONG)
+                            if (property.Value.Discriminator != DS.ptLong.ConstVal)
                             {
                                 return false;
                             }
@@ -459,7 +458,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment
                             }
                             #endregion
                         }
-                    case DS.TRestrictionType.TRestrictionSIZE:
+                    case DS.resSize.ConstVal:
                         {
                             #region TRestrictionSIZE
                             DS.SizeRestriction sizeRestriction = (DS.SizeRestriction)restriction.Restriction[0];
@@ -472,35 +471,35 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment
                             int propertySize;
                             switch (property.Value.Discriminator)
                             {
-                                case DS.TPropertyType.TPropertyTypeBOOL:
+                                case DS.ptBoolean.ConstVal:
                                     propertySize = 1;
                                     break;
-                                case DS.TPropertyType.TPropertyTypeSHORT:
+                                case DS.ptI2.ConstVal:
                                     propertySize = 2;
                                     break;
-                                case DS.TPropertyType.TPropertyTypeLONG:
-                                case DS.TPropertyType.TPropertyTypeFLOAT:
+                                case DS.ptLong.ConstVal:
+                                case DS.ptR4.ConstVal:
                                     propertySize = 4;
                                     break;
-                                case DS.TPropertyType.TPropertyTypeDOUBLE:
-                                case DS.TPropertyType.TPropertyTypeCURRENCY:
-                                case DS.TPropertyType.TPropertyTypeLONGLONG:
-                                case DS.TPropertyType.TPropertyTypeDATETIME:
+                                case DS.ptDouble.ConstVal:
+                                case DS.ptCurrency.ConstVal:
+                                case DS.ptI8.ConstVal:
+                                case DS.ptTime.ConstVal:
                                     propertySize = 8;
                                     break;
-                                case DS.TPropertyType.TPropertyTypeSTRING:
+                                case DS.ptString8.ConstVal:
                                     propertySize = property.Value.GetstrVal().Length;
                                     break;
-                                case DS.TPropertyType.TPropertyTypeWSTRING:
+                                case DS.ptUnicodeString.ConstVal:
                                     propertySize = property.Value.GetwstrVal().Length;
                                     break;
-                                case DS.TPropertyType.TPropertyTypeOID:
+                                case DS.ptOID.ConstVal:
                                     propertySize = 20;
                                     break;
-                                case DS.TPropertyType.TPropertyTypeBINARY:
+                                case DS.ptBinary.ConstVal:
                                     propertySize = property.Value.GetbinVal().Length;
                                     break;
-                                case DS.TPropertyType.TPropertyTypeERROR:
+                                case DS.ptError.ConstVal:
                                     // A NotSupported error is read as the value being too large to
                                     // return inline, so its size is taken from the length of the
                                     // binary stream. Any failure to open the stream gives no
@@ -530,7 +529,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment
                             return _GetResult(propertySize.CompareTo(sizeRestriction.Size), sizeRestriction.relop);
                             #endregion
                         }
-                    case DS.TRestrictionType.TRestrictionEXIST:
+                    case DS.resExist.ConstVal:
                         {
                             #region TRestrictionEXIST
                             DS.ExistRestriction existRestriction = (DS.ExistRestriction)restriction.Restriction[0];
@@ -540,10 +539,10 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment
                             // A property exists when it has a real value or when it reports
                             // NotSupported, since that error marks a value that is present but not
                             // returned inline.
-                            return property.Value.Discriminator != DS.TPropertyType.TPropertyTypeERROR || property.Value.GetlErr() == _ErrorNotSupported;
+                            return property.Value.Discriminator != DS.ptError.ConstVal || property.Value.GetlErr() == _ErrorNotSupported;
                             #endregion
                         }
-                    case DS.TRestrictionType.TRestrictionSUBRESTRICTION:
+                    case DS.resSubRestriction.ConstVal:
                         {
                             DS.SubRestriction subRestriction = (DS.SubRestriction)restriction.Restriction[0];
                             // Matches when the object has at least one child under the given tag
@@ -565,11 +564,11 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment
         /// </summary>
         private static string _GetStringValue(ref DS.ObjectProperty property)
         {
-            if (property.Value.Discriminator == DS.TPropertyType.TPropertyTypeSTRING)
+            if (property.Value.Discriminator == DS.ptString8.ConstVal)
             {
                 return property.Value.GetstrVal();
             }
-            if (property.Value.Discriminator == DS.TPropertyType.TPropertyTypeWSTRING)
+            if (property.Value.Discriminator == DS.ptUnicodeString.ConstVal)
             {
                 return property.Value.GetwstrVal();
             }
@@ -584,8 +583,8 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment
         {
             switch (relop)
             {
-                case DS.RelationalOperator.eq: return original;
-                case DS.RelationalOperator.ne: return !original;
+                case DS.relopEQ.ConstVal: return original;
+                case DS.relopNE.ConstVal: return !original;
                 default: throw new JalmeZoException("TODO");
             }
         }
@@ -600,12 +599,12 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment
             }
             switch (relop)
             {
-                case DS.RelationalOperator.eq: return compareResult == 0;
-                case DS.RelationalOperator.ge: return compareResult >= 0;
-                case DS.RelationalOperator.gt: return compareResult > 0;
-                case DS.RelationalOperator.le: return compareResult <= 0;
-                case DS.RelationalOperator.lt: return compareResult < 0;
-                case DS.RelationalOperator.ne: return compareResult != 0;
+                case DS.relopEQ.ConstVal: return compareResult == 0;
+                case DS.relopGE.ConstVal: return compareResult >= 0;
+                case DS.relopGT.ConstVal: return compareResult > 0;
+                case DS.relopLE.ConstVal: return compareResult <= 0;
+                case DS.relopLT.ConstVal: return compareResult < 0;
+                case DS.relopNE.ConstVal: return compareResult != 0;
                 default: throw new JalmeZoException("TODO");
             }
         }
@@ -660,22 +659,22 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment
         {
             switch (value1.Discriminator)
             {
-                case DS.TPropertyType.TPropertyTypeBOOL: return value1.GetbVal().CompareTo(value2.GetbVal());
-                case DS.TPropertyType.TPropertyTypeCURRENCY: return value1.GetcurVal().CompareTo(value2.GetcurVal());
-                case DS.TPropertyType.TPropertyTypeDOUBLE: return value1.GetdblVal().CompareTo(value2.GetdblVal());
+                case DS.ptBoolean.ConstVal: return value1.GetbVal().CompareTo(value2.GetbVal());
+                case DS.ptCurrency.ConstVal: return value1.GetcurVal().CompareTo(value2.GetcurVal());
+                case DS.ptDouble.ConstVal: return value1.GetdblVal().CompareTo(value2.GetdblVal());
                 // Math.Sign keeps the result in the range -1 to 1 for short values, since
                 // Int16.CompareTo returns the raw difference.
-                case DS.TPropertyType.TPropertyTypeSHORT: return Math.Sign(value1.GetiVal().CompareTo(value2.GetiVal()));
-                case DS.TPropertyType.TPropertyTypeLONGLONG: return value1.GetliVal().CompareTo(value2.GetliVal());
-                case DS.TPropertyType.TPropertyTypeLONG: return value1.GetlVal().CompareTo(value2.GetlVal());
-                case DS.TPropertyType.TPropertyTypeFLOAT: return value1.GetfVal().CompareTo(value2.GetfVal());
-                case DS.TPropertyType.TPropertyTypeSTRING: return value1.GetstrVal().CompareTo(value2.GetstrVal());
-                case DS.TPropertyType.TPropertyTypeDATETIME: return value1.GettVal().CompareTo(value2.GettVal());
-                case DS.TPropertyType.TPropertyTypeWSTRING: return value1.GetwstrVal().CompareTo(value2.GetwstrVal());
+                case DS.ptI2.ConstVal: return Math.Sign(value1.GetiVal().CompareTo(value2.GetiVal()));
+                case DS.ptI8.ConstVal: return value1.GetliVal().CompareTo(value2.GetliVal());
+                case DS.ptLong.ConstVal: return value1.GetlVal().CompareTo(value2.GetlVal());
+                case DS.ptR4.ConstVal: return value1.GetfVal().CompareTo(value2.GetfVal());
+                case DS.ptString8.ConstVal: return value1.GetstrVal().CompareTo(value2.GetstrVal());
+                case DS.ptTime.ConstVal: return value1.GettVal().CompareTo(value2.GettVal());
+                case DS.ptUnicodeString.ConstVal: return value1.GetwstrVal().CompareTo(value2.GetwstrVal());
                 // OIDs are ordered by comparing their string forms, not their raw bytes.
-                case DS.TPropertyType.TPropertyTypeOID: return OID.ToString(value1.GetoidVal()).CompareTo(OID.ToString(value2.GetoidVal()));
-                case DS.TPropertyType.TPropertyTypeBINARY: return Compare(value1.GetbinVal(), value2.GetbinVal());
-                case DS.TPropertyType.TPropertyTypeERROR: return value1.GetlErr().CompareTo(value2.GetlErr());
+                case DS.ptOID.ConstVal: return OID.ToString(value1.GetoidVal()).CompareTo(OID.ToString(value2.GetoidVal()));
+                case DS.ptBinary.ConstVal: return Compare(value1.GetbinVal(), value2.GetbinVal());
+                case DS.ptError.ConstVal: return value1.GetlErr().CompareTo(value2.GetlErr());
                 default: throw new System.ArgumentException("TODO");
             }
         }
@@ -707,16 +706,16 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment
         {
             switch (value1.Discriminator)
             {
-                case DS.TPropertyType.TPropertyTypeMVCURRENCY: return _Compare(value1.GetMVcurVal(), value2.GetMVcurVal(), relop);
-                case DS.TPropertyType.TPropertyTypeMVDOUBLE: return _Compare(value1.GetMVdblVal(), value2.GetMVdblVal(), relop);
-                case DS.TPropertyType.TPropertyTypeMVSHORT: return _Compare(value1.GetMViVal(), value2.GetMViVal(), relop);
-                case DS.TPropertyType.TPropertyTypeMVLONGLONG: return _Compare(value1.GetMVliVal(), value2.GetMVliVal(), relop);
-                case DS.TPropertyType.TPropertyTypeMVLONG: return _Compare(value1.GetMVlVal(), value2.GetMVlVal(), relop);
-                case DS.TPropertyType.TPropertyTypeMVFLOAT: return _Compare(value1.GetMVfVal(), value2.GetMVfVal(), relop);
-                case DS.TPropertyType.TPropertyTypeMVSTRING: return _Compare(value1.GetMVstrVal(), value2.GetMVstrVal(), relop);
-                case DS.TPropertyType.TPropertyTypeMVDATETIME: return _Compare(value1.GetMVtVal(), value2.GetMVtVal(), relop);
-                case DS.TPropertyType.TPropertyTypeMVWSTRING: return _Compare(value1.GetMVwstrVal(), value2.GetMVwstrVal(), relop);
-                case DS.TPropertyType.TPropertyTypeMVOID: return _Compare(value1.GetMVoidVal(), value2.GetMVoidVal(), relop);
+                case DS.ptmvCurrency.ConstVal: return _Compare(value1.GetMVcurVal(), value2.GetMVcurVal(), relop);
+                case DS.ptmvDouble.ConstVal: return _Compare(value1.GetMVdblVal(), value2.GetMVdblVal(), relop);
+                case DS.ptmvI2.ConstVal: return _Compare(value1.GetMViVal(), value2.GetMViVal(), relop);
+                case DS.ptmvI8.ConstVal: return _Compare(value1.GetMVliVal(), value2.GetMVliVal(), relop);
+                case DS.ptmvLong.ConstVal: return _Compare(value1.GetMVlVal(), value2.GetMVlVal(), relop);
+                case DS.ptmvR4.ConstVal: return _Compare(value1.GetMVfVal(), value2.GetMVfVal(), relop);
+                case DS.ptmvString8.ConstVal: return _Compare(value1.GetMVstrVal(), value2.GetMVstrVal(), relop);
+                case DS.ptmvTime.ConstVal: return _Compare(value1.GetMVtVal(), value2.GetMVtVal(), relop);
+                case DS.ptmvUnicodeString.ConstVal: return _Compare(value1.GetMVwstrVal(), value2.GetMVwstrVal(), relop);
+                case DS.ptmvOID.ConstVal: return _Compare(value1.GetMVoidVal(), value2.GetMVoidVal(), relop);
                 // A multi-value type with no case here yields the sentinel, which _GetResult
                 // treats as no match.
                 default: return -2;
@@ -727,17 +726,17 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment
         {
             switch (neededValue.Discriminator)
             {
-                case DS.TPropertyType.TPropertyTypeCURRENCY: return _Compare(existentValue.GetMVcurVal(), neededValue.GetcurVal(), relop);
-                case DS.TPropertyType.TPropertyTypeDOUBLE: return _Compare(existentValue.GetMVdblVal(), neededValue.GetdblVal(), relop);
-                case DS.TPropertyType.TPropertyTypeSHORT: return _Compare(existentValue.GetMViVal(), neededValue.GetiVal(), relop);
-                case DS.TPropertyType.TPropertyTypeLONGLONG: return _Compare(existentValue.GetMVliVal(), neededValue.GetliVal(), relop);
-                case DS.TPropertyType.TPropertyTypeLONG: return _Compare(existentValue.GetMVlVal(), neededValue.GetlVal(), relop);
-                case DS.TPropertyType.TPropertyTypeFLOAT: return _Compare(existentValue.GetMVfVal(), neededValue.GetfVal(), relop);
-                case DS.TPropertyType.TPropertyTypeSTRING: return _Compare(existentValue.GetMVstrVal(), neededValue.GetstrVal(), relop);
-                case DS.TPropertyType.TPropertyTypeDATETIME: return _Compare(existentValue.GetMVtVal(), neededValue.GettVal(), relop);
-                case DS.TPropertyType.TPropertyTypeWSTRING: return _Compare(existentValue.GetMVwstrVal(), neededValue.GetwstrVal(), relop);
-                case DS.TPropertyType.TPropertyTypeOID: return _Compare(existentValue.GetMVoidVal(), neededValue.GetoidVal(), relop);
-                case DS.TPropertyType.TPropertyTypeBINARY: return _Compare(existentValue.GetMVbinVal(), neededValue.GetbinVal(), relop);
+                case DS.ptCurrency.ConstVal: return _Compare(existentValue.GetMVcurVal(), neededValue.GetcurVal(), relop);
+                case DS.ptDouble.ConstVal: return _Compare(existentValue.GetMVdblVal(), neededValue.GetdblVal(), relop);
+                case DS.ptI2.ConstVal: return _Compare(existentValue.GetMViVal(), neededValue.GetiVal(), relop);
+                case DS.ptI8.ConstVal: return _Compare(existentValue.GetMVliVal(), neededValue.GetliVal(), relop);
+                case DS.ptLong.ConstVal: return _Compare(existentValue.GetMVlVal(), neededValue.GetlVal(), relop);
+                case DS.ptR4.ConstVal: return _Compare(existentValue.GetMVfVal(), neededValue.GetfVal(), relop);
+                case DS.ptString8.ConstVal: return _Compare(existentValue.GetMVstrVal(), neededValue.GetstrVal(), relop);
+                case DS.ptTime.ConstVal: return _Compare(existentValue.GetMVtVal(), neededValue.GettVal(), relop);
+                case DS.ptUnicodeString.ConstVal: return _Compare(existentValue.GetMVwstrVal(), neededValue.GetwstrVal(), relop);
+                case DS.ptOID.ConstVal: return _Compare(existentValue.GetMVoidVal(), neededValue.GetoidVal(), relop);
+                case DS.ptBinary.ConstVal: return _Compare(existentValue.GetMVbinVal(), neededValue.GetbinVal(), relop);
                 default: return -2;
             }
         }

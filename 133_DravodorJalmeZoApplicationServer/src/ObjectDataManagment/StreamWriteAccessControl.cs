@@ -7,7 +7,6 @@ using Dravodor.TemplateLibrary;
 
 using Dravodor.JalmeZo.ApplicationServer.AccessControl;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Converters.AccessControl;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Remoting;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Runtime.Remoting;
 using System.Runtime.Remoting.Lifetime;
 using System.Runtime.Remoting.Messaging;
-using Dravodor.JalmeZo.ApplicationServer.UserManagment.Messaging.Proxy;
 using omg.org.CORBA;
 
 

@@ -125,7 +125,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Remoting
       {
         if (containerTags[i].IsEquals(Messaging.Schema.SeverProtocol.Attributes.ServerChannels.Tag) &&
             objectCategoryOIDs[i].IsEquals(Messaging.Schema.SeverProtocol.Channel.Category.OID) &&
-            events[0].Info.Discriminator == EventTypeEnum.objectDeleted)
+            events[0].Info.Discriminator == EventTypeEnum.eChildRemoved)
         {
           _ConfigManager.UnregisterIiopChannel(objectOIDs[i]);
         }
@@ -233,10 +233,10 @@ namespace Dravodor.JalmeZo.ApplicationServer.Remoting
       return _Session.ObjectDataManager.GetChildrenCount(
         Messaging.Schema.SeverProtocol.ObjectID, 
         Messaging.Schema.SeverProtocol.Attributes.ServerChannels.Tag, 
-        new TableRestrictionHelper(TableRestrictionType.And, new IRestrictionHelper[]
+        new TableRestrictionHelper(DS.resAND.ConstVal, new IRestrictionHelper[]
           {
-            new PropertyRestrictionHelper(Messaging.Schema.Channel.Attributes.Port.Tag, port, RestrictionRelop.Equal),
-            new PropertyRestrictionHelper(ObjectDataManagment.Schema.PropertyTags.ObjectOID, Messaging.Schema.SeverProtocol.Channel.Objects.DefaultInternetChannelOID, RestrictionRelop.NotEqual)
+            new PropertyRestrictionHelper(Messaging.Schema.Channel.Attributes.Port.Tag, port, DS.relopEQ.ConstVal),
+            new PropertyRestrictionHelper(ObjectDataManagment.Schema.PropertyTags.ObjectOID, Messaging.Schema.SeverProtocol.Channel.Objects.DefaultInternetChannelOID, DS.relopNE.ConstVal)
           })) == 0;
     }
 

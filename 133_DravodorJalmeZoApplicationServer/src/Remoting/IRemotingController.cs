@@ -2,7 +2,6 @@ using System;
 
 using Dravodor.JalmeZo.ApplicationServer.Utilities.Events;
 
-using DS = DataStructures20;
 
 
 namespace Dravodor.JalmeZo.ApplicationServer.Remoting

@@ -1,12 +1,9 @@
 using System;
 using System.IO;
-using Dravodor.JalmeZo.ApplicationServer.Managment.ArchivationManager.WebServer;
 using Dravodor.JalmeZo.Archiver;
-using Dravodor.JalmeZo.Archiver.IIS;
 using System.Runtime.Remoting.Lifetime;
 using Dravodor.JalmeZo.ApplicationServer.Managment.TaskManager;
 using DS;
-using DS.Archiver;
 
 namespace Dravodor.JalmeZo.ApplicationServer.ServerSettings
 {

@@ -6,9 +6,6 @@ using Ch.Rennolix.Iiop.Idl;
 namespace Dravodor.JalmeZo.ApplicationServer.UserSession1
 {
     using CORBA = global::CORBA;
-    using SI = Dravodor.JalmeZo.ApplicationServer.Security.Interfaces;
-    using DS = global::DocsPaWSDataset.Interface;
-    using FD = global::FD.Client.Interface;
 
     /// <summary>
     /// Server-side table over stored objects. Rows are held only as an OID array that loads on

@@ -1,33 +1,14 @@
 using System;
 using System.Security.Cryptography;
 using Ch.Rennolix.Iiop;
-using Dravodor.JalmeZo.ApplicationServer.Operations;
-using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Operations.ObjectDescriptors;
-using Dravodor.JalmeZo.ApplicationServer.PropertySelections;
-using Dravodor.JalmeZo.ApplicationServer.TextComponents;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema;
-using Dravodor.JalmeZo.ApplicationServer.Auditing;
-using Dravodor.JalmeZo.ApplicationServer.Auditing.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
-using Dravodor.JalmeZo.ApplicationServer.Versioning;
-using Dravodor.JalmeZo.ApplicationServer.Search;
-using Dravodor.JalmeZo.ApplicationServer.Export;
-using Dravodor.JalmeZo.ApplicationServer.Import;
-using Dravodor.JalmeZo.ApplicationServer.License;
 using Dravodor.JalmeZo.ApplicationServer.Messaging;
 using Dravodor.JalmeZo.ApplicationServer.Connection;
-using Dravodor.JalmeZo.ApplicationServer.Connection.Schema;
-using Dravodor.JalmeZo.ApplicationServer.DocumentProcessing;
-using Dravodor.JalmeZo.ApplicationServer.NotificationEvents;
-using Dravodor.JalmeZo.ApplicationServer.NumberLineManagement;
-using Dravodor.JalmeZo.ApplicationServer.NumberLineManagement.Schema;
-using Dravodor.JalmeZo.ApplicationServer.BLOBManagement;
 using Dravodor.DualServiceModel;
-using Dravodor.JalmeZo.FAB.NorleDex;
 using Dravodor.JalmeZo.Messaging;
 using Dravodor.JalmeZo.ThreadManagement;
 using Dravodor.FUIS.Localization;
@@ -337,14 +318,14 @@ namespace Dravodor.JalmeZo.ApplicationServer.UserSession1
       get 
       {
         InheritanceInfo InheritanceInfo = _UserSession1.ObjectDataManager.CategoriesManager.GetAttributeDescriptions(new DS.OID[] { _OID }, AttributeDescription.Fields.Inheritable)[0].Inheritable;
-        // Both SingleValue and None map to false, so a setter round trip of false stores None and
-        // never SingleValue. Any other enum value is treated as corrupt data and throws.
+        // Both NotInherited and Unspecified map to false, so a setter round trip of false stores
+        // NotInherited. Any other enum value is treated as corrupt data and throws.
         switch(InheritanceInfo)
         {
-          case InheritanceInfo.SingleValue:
-          case InheritanceInfo.None:
+          case InheritanceInfo.NotInherited:
+          case InheritanceInfo.Unspecified:
             return false;
-          case InheritanceInfo.Inheritable:
+          case InheritanceInfo.Inherited:
             return true;
           default:
             throw new ApplicationException();
@@ -356,9 +337,9 @@ namespace Dravodor.JalmeZo.ApplicationServer.UserSession1
         // are meaningful to the call.
         AttributeDescription AttributeDescription = new AttributeDescription();
         AttributeDescription.AttributeOID = _OID;
-        // Only the two-way mapping is possible here. true stores Inheritable and false stores
-        // None.
-        AttributeDescription.Inheritable = value ? InheritanceInfo.Inheritable : InheritanceInfo.None;
+        // Only the two-way mapping is possible here. true stores Inherited and false stores
+        // NotInherited.
+        AttributeDescription.Inheritable = value ? InheritanceInfo.Inherited : InheritanceInfo.NotInherited;
         _UserSession1.ObjectDataManager.CategoriesManager.ChangeAttribute(AttributeDescription, AttributeDescription.Fields.Inheritable);
       }
     }
@@ -392,7 +373,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.UserSession1
     {
       get 
       {
-        AttributeDescription AttributeDescription = _UserSession1.ObjectDataManager.CategoriesManager.GetAttributeDescriptions(new DS.OID[] {_OID}, AttributeDescription.Fields.ContainedCategory)[0];
+        AttributeDescription AttributeDescription = _UserSession1.ObjectDataManager.CategoriesManager.GetAttributeDescriptions(new DS.OID[] {_OID}, AttributeDescription.Fields.ContainedCategoryOID)[0];
         DS.TValueCategory valueCategory = new DS.TValueCategory();
         OIDConverter.SetNullableCategoryOID(ref valueCategory, AttributeDescription.ContainedCategoryOID);
         return valueCategory;
@@ -404,7 +385,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.UserSession1
         // A value with no category (Discriminator false) is stored as the unspecified object OID.
         // The getter turns it back into an empty category through SetNullableCategoryOID.
         AttributeDescription.ContainedCategoryOID = value.Discriminator ? value.GetValueCategory() : Objects.UnspecifiedObjectOID;
-        _UserSession1.ObjectDataManager.CategoriesManager.ChangeAttribute(AttributeDescription, AttributeDescription.Fields.ContainedCategory);
+        _UserSession1.ObjectDataManager.CategoriesManager.ChangeAttribute(AttributeDescription, AttributeDescription.Fields.ContainedCategoryOID);
       }
     }
     #endregion

@@ -13,7 +13,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.UserSession1
     using Dravodor.JalmeZo.ApplicationServer.AccessControl.UserSessionManagment.ControllableSession;
     using Dravodor.JalmeZo.ApplicationServer.ApplicationUpdater;
     using Dravodor.JalmeZo.ApplicationServer.Converters;
-    using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+    using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
     using Dravodor.JalmeZo.ApplicationServer.Events;
     using Dravodor.JalmeZo.ApplicationServer.ExternalModules;
     using Dravodor.JalmeZo.ApplicationServer.Licensing;
@@ -24,19 +24,15 @@ namespace Dravodor.JalmeZo.ApplicationServer.UserSession1
     using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DatabaseProviderGlue;
     using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Deployer;
     using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
-    using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Static;
     using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.VirtualContainers;
-    using Dravodor.JalmeZo.ApplicationServer.Reporting;
     using Dravodor.JalmeZo.ApplicationServer.Scripting;
     using Dravodor.JalmeZo.ApplicationServer.ServerSettings;
     using Dravodor.JalmeZo.ApplicationServer.Tasks;
-    using Dravodor.JalmeZo.ApplicationServer.UserSession0;
     using Dravodor.JalmeZo.ApplicationServer.WorkablingMonitoring;
     using Dravodor.TemplateLibrary;
+    using String = System.String;
 
-    using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces;
-    using FD = Dravodor.JalmeZo.ApplicationServer.Interfaces;
-    using OID = Dravodor.JalmeZo.ApplicationServer.Interfaces.OID;
+    using OID = DS.OID;
 
     using DSelf = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.Objects;
 
@@ -245,7 +241,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.UserSession1
 
         #region AAC.IUser CreateUser(string DomainName, string Login, string HashPassword)
 
-        public DS.AAC.IUser CreateUser(string DomainName, String Login, String HashPassword)
+        public AAC.IUser CreateUser(string DomainName, String Login, String HashPassword)
         {
             UserInfo userInfo = new UserInfo();
 
@@ -893,7 +889,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.UserSession1
 
         #region AAC.IUser OpenUser(OID OID)
 
-        public DS.AAC.IUser OpenUser(OID OID)
+        public AAC.IUser OpenUser(OID OID)
         {
             return new Dravodor.JalmeZo.ApplicationServer.UserSession1.User(this, OID, false);
         }
@@ -911,7 +907,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.UserSession1
 
         #region AAC.IGroup CreateGroup(string name)
 
-        public DS.AAC.IGroup CreateGroup(string Name)
+        public AAC.IGroup CreateGroup(string Name)
         {
             return new Dravodor.JalmeZo.ApplicationServer.UserSession1.Group(this, AccessControlManager.GroupManagment.Create(Name, null), false);
         }
@@ -963,7 +959,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.UserSession1
 
         #region AAC.IGroup OpenGroup(OID OID)
 
-        public DS.AAC.IGroup OpenGroup(OID OID)
+        public AAC.IGroup OpenGroup(OID OID)
         {
             return new Dravodor.JalmeZo.ApplicationServer.UserSession1.Group(this, OID, false);
         }
@@ -993,7 +989,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.UserSession1
 
         #region AAC.IDomain GetDomain(string DomainName)
 
-        public DS.AAC.IDomain GetDomain(string DomainName)
+        public AAC.IDomain GetDomain(string DomainName)
         {
             throw new JalmeZoException("The method or operation is not implemented.");
         }
@@ -1008,7 +1004,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.UserSession1
             {
                 CategoryDescription[] categoryDescs =
                     ObjectDataManager.CategoriesManager.GetCategoryDescriptions(
-                        this.CategoryOIDs, CategoryDescription.Fields.eName
+                        this.CategoryOIDs, CategoryDescription.Fields.Name
                     );
                 string[] ret = new string[categoryDescs.Length];
                 for (int i = 0; i < categoryDescs.Length; i++)
@@ -1039,7 +1035,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.UserSession1
 
             Dictionary<OID, int> UniqPropertyOIDs = AttributeOIDsToCategoryIndices(PropertyOIDs);
 
-            AttributeDescription[] PropertiesInfo = ObjectDataManager.CategoriesManager.GetAttributeDescriptions(Dravodor.TemplateLibrary.Sets.GetKeyArray<OID, int>(UniqPropertyOIDs), AttributeDescription.Fields.eAttributeOID | AttributeDescription.Fields.eName | AttributeDescription.Fields.eTag);
+            AttributeDescription[] PropertiesInfo = ObjectDataManager.CategoriesManager.GetAttributeDescriptions(Dravodor.TemplateLibrary.Sets.GetKeyArray<OID, int>(UniqPropertyOIDs), AttributeDescription.Fields.ParentCategoryOID | AttributeDescription.Fields.Name | AttributeDescription.Fields.Tag);
             if (PropertiesInfo == null)
                 throw new ApplicationException();
 
@@ -1047,7 +1043,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.UserSession1
 
             CategoryDescription[] categoryDescs =
                 ObjectDataManager.CategoriesManager.GetCategoryDescriptions(
-                    oidCategories, CategoryDescription.Fields.eName
+                    oidCategories, CategoryDescription.Fields.Name
                 );
 
             // Descriptions are matched to categories through the attribute OID, so the result
@@ -1186,9 +1182,9 @@ namespace Dravodor.JalmeZo.ApplicationServer.UserSession1
         {
             return ObjectDataManager.CategoriesManager.UpdateCategoryIconStream(
                 GetCategoryIdByName(CategoryName),
-                  PropertyAccessMode == DS.IObject_package.PropertyAccessMode.eModify ? Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.BinaryStreamAccessMode.eWriteMode
-                : PropertyAccessMode == DS.IObject_package.PropertyAccessMode.eRead ? Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.BinaryStreamAccessMode.eReadMode
-                : Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.BinaryStreamAccessMode.eReadWriteMode
+                  PropertyAccessMode == DS.IObject_package.PropertyAccessMode.eWrite ? Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.BinaryStreamAccessMode.ReadAndWrite
+                : PropertyAccessMode == DS.IObject_package.PropertyAccessMode.eRead ? Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.BinaryStreamAccessMode.Read
+                : Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.BinaryStreamAccessMode.CreateAndReadWrite
             );
         }
 
@@ -1207,7 +1203,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.UserSession1
             Dictionary<OID, int> UniqPropertyOIDs;
 
             CategoryDescription[] categoryDescs = ObjectDataManager.CategoriesManager.GetCategoryDescriptions(
-                ObjectDataManager.CategoriesManager.Categories, CategoryDescription.Fields.eName);
+                ObjectDataManager.CategoriesManager.Categories, CategoryDescription.Fields.Name);
 
             DS.PropertyInfoDescription[] PropertyDescriptionArray;
             // A null or empty ID list means all attributes of all categories. The null inner name
@@ -1218,8 +1214,8 @@ namespace Dravodor.JalmeZo.ApplicationServer.UserSession1
                 AttributeOIDs = ObjectDataManager.CategoriesManager.GetAttributeOIDs(categoryOIDs, seqPropertyNames);
                 UniqPropertyOIDs = AttributeOIDsToCategoryIndices(AttributeOIDs);
                 PropertiesInfo = ObjectDataManager.CategoriesManager.GetAttributeDescriptions(Dravodor.TemplateLibrary.Sets.GetKeyArray<OID, int>(UniqPropertyOIDs),
-                    AttributeDescription.Fields.eAttributeOID | AttributeDescription.Fields.eName | AttributeDescription.Fields.eTag);
-                categoryDescs = ObjectDataManager.CategoriesManager.GetCategoryDescriptions(categoryOIDs, CategoryDescription.Fields.eName);
+                    AttributeDescription.Fields.ParentCategoryOID | AttributeDescription.Fields.Name | AttributeDescription.Fields.Tag);
+                categoryDescs = ObjectDataManager.CategoriesManager.GetCategoryDescriptions(categoryOIDs, CategoryDescription.Fields.Name);
                 PropertyDescriptionArray = ConvertAttributeInfoToPropertyInfoDescription(PropertiesInfo);
             }
             else
@@ -1241,7 +1237,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.UserSession1
                 }
                 UniqPropertyOIDs = AttributeOIDsToCategoryIndices(AttributeOIDs);
                 PropertiesInfo = ObjectDataManager.CategoriesManager.GetAttributeDescriptions(Dravodor.TemplateLibrary.Sets.GetKeyArray<OID, int>(UniqPropertyOIDs),
-                    AttributeDescription.Fields.eAttributeOID | AttributeDescription.Fields.eName | AttributeDescription.Fields.eTag);
+                    AttributeDescription.Fields.ParentCategoryOID | AttributeDescription.Fields.Name | AttributeDescription.Fields.Tag);
                 if (PropertiesInfo == null)
                     throw new ApplicationException();
                 PropertyDescriptionArray = ConvertAttributeInfoToPropertyInfoDescription(PropertiesInfo);
@@ -1260,7 +1256,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.UserSession1
         {
             OID[] categoryOIDs = ObjectDataManager.CategoriesManager.Categories;
             CategoryDescription[] categoryDescs = ObjectDataManager.CategoriesManager.GetCategoryDescriptions(
-                this.ObjectDataManager.CategoriesManager.Categories, CategoryDescription.Fields.eName);
+                this.ObjectDataManager.CategoriesManager.Categories, CategoryDescription.Fields.Name);
 
             OID[] PropertyOIDs;
 
@@ -1279,7 +1275,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.UserSession1
             {
                 PropertyOIDs = ObjectDataManager.CategoriesManager.Attributes;
                 PropertiesInfo = ObjectDataManager.CategoriesManager.GetAttributeDescriptions(PropertyOIDs,
-                    AttributeDescription.Fields.eAttributeOID | AttributeDescription.Fields.eName | AttributeDescription.Fields.eTag);
+                    AttributeDescription.Fields.ParentCategoryOID | AttributeDescription.Fields.Name | AttributeDescription.Fields.Tag);
                 UniqPropertyOIDs = AttributeOIDsToCategoryIndices(new OID[][] { PropertyOIDs });
                 PropertyDescriptionArray = ConvertAttributeInfoToPropertyInfoDescription(PropertiesInfo);
             }
@@ -1299,7 +1295,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.UserSession1
                 UniqPropertyOIDs = AttributeOIDsToCategoryIndices(AttributeOIDs);
 
                 PropertiesInfo = ObjectDataManager.CategoriesManager.GetAttributeDescriptions(Dravodor.TemplateLibrary.Sets.GetKeyArray<OID, int>(UniqPropertyOIDs),
-                    AttributeDescription.Fields.eAttributeOID | AttributeDescription.Fields.eName | AttributeDescription.Fields.eTag);
+                    AttributeDescription.Fields.ParentCategoryOID | AttributeDescription.Fields.Name | AttributeDescription.Fields.Tag);
                 if (PropertiesInfo == null)
                     throw new ApplicationException();
                 PropertyDescriptionArray = ConvertAttributeInfoToPropertyInfoDescription(PropertiesInfo);
@@ -1324,7 +1320,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.UserSession1
 
         #region DS.ObjetProperty[][] GetObjectProperties(OID[] OIDs, DS.DS.TPropertyTag[] PropertyTags
 
-        public DS.ObjectProperty[][] GetObjectProperties(OID[] OIDs, FD.TPropertyTag[] PropertyTags)
+        public DS.ObjectProperty[][] GetObjectProperties(OID[] OIDs, DS.TPropertyTag[] PropertyTags)
         {
             return ObjectDataManager.GetProperties(OIDs, PropertyTags);
         }
@@ -1483,7 +1479,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.UserSession1
 
         public DS.IContainerTable GetMultiParentContainerTable(DS.OID[] Parents, DS.TPropertyTag ContainerPropertyTag)
         {
-            return new Dravodor.JalmeZo.ApplicationServer.UserSession1.ContainerTable(this, Parents, new FD.TPropertyTag[] { ContainerPropertyTag }, Dravodor.JalmeZo.ApplicationServer.UserSession1.ContainerTable.DataProviderType.eSmartTable);
+            return new Dravodor.JalmeZo.ApplicationServer.UserSession1.ContainerTable(this, Parents, new DS.TPropertyTag[] { ContainerPropertyTag }, Dravodor.JalmeZo.ApplicationServer.UserSession1.ContainerTable.DataProviderType.eSmartTable);
         }
 
         #endregion

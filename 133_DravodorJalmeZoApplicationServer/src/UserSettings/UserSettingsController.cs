@@ -39,7 +39,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.UserSettings
             DS.ObjectProperty[] userSetsProp = _Session.ObjectDataManager.GetProperties(userOID, new DS.TPropertyTag[] { PropertyTags.UserSettings });//прочитать бинарные данные
             // Reports true only when the returned property has the PT_BINARY type; an error
             // placeholder or any other type gives false.
-            return userSetsProp[0].Value.Discriminator == DS.PT.PT_BINARY;//вернуть результат – есть или нет
+            return userSetsProp[0].Value.Discriminator == DS.ptBinary.ConstVal;//вернуть результат – есть или нет
         }
 
         #region IDisposable Members

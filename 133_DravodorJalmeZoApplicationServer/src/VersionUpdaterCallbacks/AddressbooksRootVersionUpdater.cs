@@ -1,6 +1,5 @@
 using Dravodor.JalmeZo.ApplicationServer.VersionUpdaterCallbacks.Helpers;
 
-using DS = DataStructures;
 
 namespace Dravodor.JalmeZo.ApplicationServer.VersionUpdaterCallbacks
 {

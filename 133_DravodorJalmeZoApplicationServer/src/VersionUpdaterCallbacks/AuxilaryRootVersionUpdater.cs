@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using Dravodor.TemplateLibrary;
-using DS = DataStructures;
 using FUAC_ODMS_PT = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
 using FUAC_P_ODMS_O = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.Objects;
 using FUAVC = Dravodor.JalmeZo.ApplicationServer.VersionControl;
@@ -35,7 +34,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.VersionUpdaterCallbacks
 
             for (int i = 0; i < userAuxilaryPoint.Length; i++)
             {
-                if (userAuxilaryPoint[i][0].PropertyTag.Type != DS.PropertyTagType.UnspecifiedError)
+                if (userAuxilaryPoint[i][0].PropertyTag.Type != DS.ptError.ConstVal)
                     noErrorTypes.Add(userAuxilaryPoint[i][0].Value.GetoidVal());
             }
             // Adds every user folder that was read without error, even ones already attached;
@@ -53,11 +52,11 @@ namespace Dravodor.JalmeZo.ApplicationServer.VersionUpdaterCallbacks
 
             for (int i = 0; i < userAuxilaryPoint.Length; i++)
             {
-                if (userAuxilaryPoint[i][0].PropertyTag.Type == DS.PropertyTagType.UnspecifiedError)
+                if (userAuxilaryPoint[i][0].PropertyTag.Type == DS.ptError.ConstVal)
                 {
                     // The name shown falls back to the OID text when the display name is missing
                     // or empty.
-                    string uidDisplayName = (displayNameProperty[i][0].PropertyTag.Type == DS.PropertyTagType.UnspecifiedError)
+                    string uidDisplayName = (displayNameProperty[i][0].PropertyTag.Type == DS.ptError.ConstVal)
                         ? FUAC.OID.ToString(oids[i])
                         : (string.IsNullOrEmpty(displayNameProperty[i][0].Value.GetstrVal())) ?
                     FUAC.OID.ToString(oids[i]) : displayNameProperty[i][0].Value.GetstrVal();
@@ -70,7 +69,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.VersionUpdaterCallbacks
                     if (!FUAC.OID.Equals(session.ObjectDataManager.AccessControlManager.GetParent(userAuxilvalue),
                         ObjectOIDWithVersion))
                     {
-                        string uidDisplayName = (displayNameProperty[i][0].PropertyTag.Type == DS.PropertyTagType.UnspecifiedError)
+                        string uidDisplayName = (displayNameProperty[i][0].PropertyTag.Type == DS.ptError.ConstVal)
                             ? FUAC.OID.ToString(oids[i])
                             : (string.IsNullOrEmpty(displayNameProperty[i][0].Value.GetstrVal())) ?
                         FUAC.OID.ToString(oids[i]) : displayNameProperty[i][0].Value.GetstrVal();

@@ -2,11 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.VersionControl;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema;
-using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
@@ -149,10 +148,10 @@ namespace Dravodor.JalmeZo.ApplicationServer.VersionUpdaterCallbacks
 		{
 			// Inheritance is blocked first so that rights from parents cannot override the delete
 			// denials set next.
-			iSession.ObjectDataManager.AccessControlManager.ChangeInheritance(ObjectDataManagment.Categories.Schema.Objects.CategoriesStorageOID, InheritanceModificationFlags.BlockInheritanceFromParents);
+			iSession.ObjectDataManager.AccessControlManager.ChangeInheritance(ObjectDataManagment.Categories.Schema.Objects.CategoriesStorageOID, InheritanceModificationFlags.Reset);
 			ACL acl = new ACL();
-			acl.Delete = PermissionState.Deny;
-			acl.DeleteChildren = PermissionState.Deny;
+			acl.Delete = PermissionState.Denied;
+			acl.DeleteChildren = PermissionState.Denied;
 			// Only the Delete and DeleteChildren fields are written, and every other right on the
 			// storage stays as it was.
 			iSession.ObjectDataManager.AccessControlManager.SetACL(ObjectDataManagment.Categories.Schema.Objects.CategoriesStorageOID, AccessControl.Schema.Objects.ActorsDictionaryOID, acl,
@@ -176,10 +175,10 @@ namespace Dravodor.JalmeZo.ApplicationServer.VersionUpdaterCallbacks
 		private void _Step7(ISession iSession)
 		{
 			ACL acl = new ACL();
-			acl.Modify = PermissionState.Allow;
-			acl.ModifyAccessRights = PermissionState.Deny;
-			acl.ChangeOwner = PermissionState.Deny;
-			acl.CreateChildren = PermissionState.Deny;
+			acl.Modify = PermissionState.Allowed;
+			acl.ModifyAccessRights = PermissionState.Denied;
+			acl.ChangeOwner = PermissionState.Denied;
+			acl.CreateChildren = PermissionState.Denied;
 			// Only these four fields are updated, so the AllowedPropertyTagsForChildCreation list
 			// from step 6 stays in place.
 			ACL.Fields updateField = ACL.Fields.Modify | ACL.Fields.ModifyAccessRights | ACL.Fields.ChangeOwner | ACL.Fields.CreateChildren;
@@ -318,8 +317,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.VersionUpdaterCallbacks
 
             var categoriesOIDs = _Session.ObjectDataManager.CategoriesManager.FindCategories(guids);
             var categoryDescriptions = _Session.ObjectDataManager.CategoriesManager.GetCategoryDescriptions(categoriesOIDs,
-                CategoryDescription.Fields.Name | CategoryDescription.Fields.TypeOID | CategoryDescription.Fields.OwnerOID
-                | CategoryDescription.Fields.FolderOID | CategoryDescription.Fields.Attributes,
+                CategoryDescription.Fields.Name,
                 AttributeDescription.Fields.Tag,
                 false);
 

@@ -60,19 +60,19 @@ namespace Dravodor.JalmeZo.ApplicationServer.VersionUpdaterCallbacks
 			var acm = versionUpdater.Session.ObjectDataManager.AccessControlManager;
 
 			// Inheritance flags are reset to None before the explicit rights are set.
-			acm.ChangeInheritance(this.ObjectOIDWithVersion, InheritanceModificationFlags.None);
+			acm.ChangeInheritance(this.ObjectOIDWithVersion, InheritanceModificationFlags.Reset);
 
 			ACL aclAdmins = new ACL();
-			aclAdmins.Read = PermissionState.Allow;
-			aclAdmins.Modify = PermissionState.Allow;
-			aclAdmins.ModifyAccessRights = PermissionState.Allow;
-			aclAdmins.Delete = PermissionState.Allow;
-			aclAdmins.ChangeOwner = PermissionState.Allow;
-			aclAdmins.CreateChildren = PermissionState.Allow;
-			aclAdmins.DeleteChildren = PermissionState.Allow;
+			aclAdmins.Read = PermissionState.Allowed;
+			aclAdmins.Modify = PermissionState.Allowed;
+			aclAdmins.ModifyAccessRights = PermissionState.Allowed;
+			aclAdmins.Delete = PermissionState.Allowed;
+			aclAdmins.ChangeOwner = PermissionState.Allowed;
+			aclAdmins.CreateChildren = PermissionState.Allowed;
+			aclAdmins.DeleteChildren = PermissionState.Allowed;
 
 			ACL aclUsers = new ACL();
-			aclUsers.Read = PermissionState.Allow;
+			aclUsers.Read = PermissionState.Allowed;
 			// Ordinary actors may only create and delete children under the address hierarchy tag.
 			aclUsers.AllowedPropertyTagsForChildCreation = new[] { ObjectWithAddresses.AddressHierarchyTag };
 			aclUsers.AllowedPropertyTagsForChildDeletion = new[] { ObjectWithAddresses.AddressHierarchyTag };

@@ -2,14 +2,14 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.Events;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.Utilities;
 using Dravodor.JalmeZo.ApplicationServer.Utilities.Events;
 using Dravodor.JalmeZo.ApplicationServer.VersionsManagement.Schema;
-using Dravodor.JalmeZo.ApplicationServer.VersionsManagement.Schema.Object;
-using Dravodor.JalmeZo.ApplicationServer.VersionsManagement.Schema.Object.Attributes;
+using static Dravodor.JalmeZo.ApplicationServer.VersionsManagement.Schema.Object;
+using static Dravodor.JalmeZo.ApplicationServer.VersionsManagement.Schema.Object.Attributes;
 using Dravodor.TemplateLibrary;
 using DS;
 using DS.Events;
@@ -225,7 +225,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.VersionsManagement
             // newObjectCategoryOIDs.
             for (int i = 0; i < events.Length; i++)
             {
-                if (events[i].Info.Discriminator == EventTypeEnum.EventCreateObject)
+                if (events[i].Info.Discriminator == EventTypeEnum.eChildCreated)
                 {
                     if (!_Session.ObjectDataManager.CategoriesManager.IsOrInheritedFrom(newObjectCategoryOIDs[i], Dravodor.JalmeZo.ApplicationServer.VersionsManagement.Schema.Object.Category.OID))
                     {

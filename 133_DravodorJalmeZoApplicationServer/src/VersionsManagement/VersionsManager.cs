@@ -1,7 +1,7 @@
 using System;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
-using Dravodor.JalmeZo.ApplicationServer.VersionsManagement.Schema.Object;
-using Dravodor.JalmeZo.ApplicationServer.VersionsManagement.Schema.Object.Attributes;
+using static Dravodor.JalmeZo.ApplicationServer.VersionsManagement.Schema.Object;
+using static Dravodor.JalmeZo.ApplicationServer.VersionsManagement.Schema.Object.Attributes;
 using Dravodor.TemplateLibrary;
 using DS;
 

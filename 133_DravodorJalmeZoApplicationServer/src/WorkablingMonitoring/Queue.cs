@@ -1,12 +1,11 @@
-using FD = Dravodor.JalmeZo.ApplicationServer;
 using System;
+using DS;
 using System.Collections.Generic;
 using System.Linq;
-using DS = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using DSAIO = Dravodor.JalmeZo.ApplicationServer.IO;
 using System.Threading;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.WorkablingMonitoring.Schema;
 
 namespace Dravodor.JalmeZo.ApplicationServer.WorkablingMonitoring

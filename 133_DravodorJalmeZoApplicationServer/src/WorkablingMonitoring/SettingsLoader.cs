@@ -1,12 +1,10 @@
-using FD = Dravodor.JalmeZo.ApplicationServer;
 using System;
+using DS;
 using System.Linq;
-using DS = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
-using Dravodor.JalmeZo.ApplicationServer.WorkablingMonitoring.Schema.WorkablingMonitoring;
+using static Dravodor.JalmeZo.ApplicationServer.WorkablingMonitoring.Schema.WorkablingMonitoring;
 using Dravodor.TemplateLibrary.IO;
 using Dravodor.TemplateLibrary;
-using Dravodor.JalmeZo.ApplicationServer.KernelObjects;
 
 namespace Dravodor.JalmeZo.ApplicationServer.WorkablingMonitoring
 {

@@ -1,5 +1,6 @@
+using DS;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
-using Dravodor.JalmeZo.ApplicationServer.WorkablingMonitoring.Schema.WorkablingMonitoring;
+using static Dravodor.JalmeZo.ApplicationServer.WorkablingMonitoring.Schema.WorkablingMonitoring;
 
 namespace Dravodor.JalmeZo.ApplicationServer.WorkablingMonitoring
 {

@@ -1,5 +1,4 @@
 using System;
-using DS = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using DSAIO = Dravodor.JalmeZo.ApplicationServer.IO;
 
 namespace Dravodor.JalmeZo.ApplicationServer.WorkablingMonitoring

@@ -219,9 +219,9 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.AccessControl
 				message =  String.Format(Resource  .NoRightDeleteFolderInDictionary,objectName);
 			else if (containerTag.IsEquals(Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Folder.Attributes.DocumentFilters.Tag))
 				message =  String.Format(Resource  .NoRightDeleteSearchFiltersInDictionary, objectName);
-			else if (containerTag.IsEquals(Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Views.Schema.ObjectWithStoredViews.Attributes.UserViews.Tag))
+			else if (containerTag.IsEquals(Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Views.Schema.ObjectWithViews.Attributes.UserViews.Tag))
 				message =  String.Format(Resource.NoRightDeleteUserViewsInDictionary, objectName);
-			else if (containerTag.IsEquals(Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Views.Schema.ObjectWithStoredViews.Attributes.Views.Tag))
+			else if (containerTag.IsEquals(Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Views.Schema.ObjectWithViews.Attributes.Views.Tag))
 				message =  String.Format(Resource  .NoRightDeleteAdminViewsInDictionary, objectName);
 			return (message != null);
 		}
@@ -240,9 +240,9 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.AccessControl
 				message =  String.Format(Resource  .NoRightCreateDictionaryFolderInDictionary,objectName);
 			else if (containerTag.IsEquals(Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Folder.Attributes.DocumentFilters.Tag))
 				message =  String.Format(Resource  .NoRightCreateSearchFiltersInDictionary, objectName);
-			else if (containerTag.IsEquals(Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Views.Schema.ObjectWithStoredViews.Attributes.UserViews.Tag))
+			else if (containerTag.IsEquals(Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Views.Schema.ObjectWithViews.Attributes.UserViews.Tag))
 				message =  String.Format(Resource.NoRightCreateUserViewsInDictionary, objectName);
-			else if (containerTag.IsEquals(Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Views.Schema.ObjectWithStoredViews.Attributes.Views.Tag))
+			else if (containerTag.IsEquals(Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Views.Schema.ObjectWithViews.Attributes.Views.Tag))
 				message =  String.Format(Resource  .NoRightCreateAdminViewsInDictionary, objectName);
 			return (message != null);
 		}

@@ -1,5 +1,5 @@
-using DS = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.ObjectModel;
 using FS = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Folder;
+using DS;
 
 namespace Dravodor.JalmeZo.ObjectModel.Data.AccessControl
 {
@@ -33,10 +33,10 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.AccessControl
             if (containerTag.IsEquals(FS.Attributes.DocumentFilters.Tag))
                 message = string.Format(Resource.NoRightDeleteSearchFiltersInFolder, objectName);
             else
-            if (containerTag.IsEquals(ApplicationServer.ObjectDataManagment.Views.Schema.ObjectWithStoredViews.Attributes.UserViews.Tag))
+            if (containerTag.IsEquals(ApplicationServer.ObjectDataManagment.Views.Schema.ObjectWithViews.Attributes.UserViews.Tag))
                 message = string.Format(Resource.NoRightDeleteUserViewsInFolder, objectName);
             else
-            if (containerTag.IsEquals(ApplicationServer.ObjectDataManagment.Views.Schema.ObjectWithStoredViews.Attributes.Views.Tag))
+            if (containerTag.IsEquals(ApplicationServer.ObjectDataManagment.Views.Schema.ObjectWithViews.Attributes.Views.Tag))
                 message = string.Format(Resource.NoRightDeleteAdminViewsInFolder, objectName);
 
             return (message != null);
@@ -59,10 +59,10 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.AccessControl
             if (containerTag.IsEquals(FS.Attributes.DocumentFilters.Tag))
                 message = string.Format(Resource.NoRightCreateSearchFiltersInFolder, objectName);
             else
-            if (containerTag.IsEquals(ApplicationServer.ObjectDataManagment.Views.Schema.ObjectWithStoredViews.Attributes.UserViews.Tag))
+            if (containerTag.IsEquals(ApplicationServer.ObjectDataManagment.Views.Schema.ObjectWithViews.Attributes.UserViews.Tag))
                 message = string.Format(Resource.NoRightCreateUserViewsInFolder, objectName);
             else
-            if (containerTag.IsEquals(ApplicationServer.ObjectDataManagment.Views.Schema.ObjectWithStoredViews.Attributes.Views.Tag))
+            if (containerTag.IsEquals(ApplicationServer.ObjectDataManagment.Views.Schema.ObjectWithViews.Attributes.Views.Tag))
                 message = string.Format(Resource.NoRightCreateAdminViewsInFolder, objectName);
 
             return (message != null);

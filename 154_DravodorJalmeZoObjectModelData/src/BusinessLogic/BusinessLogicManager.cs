@@ -121,6 +121,13 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic
                 return false;
             }
         }
+        /// <summary>
+        /// Creates the helper that builds serial routes for a document; a new helper on every call.
+        /// </summary>
+        public ISerialRoutesCreationHelper CreateSerialRoutesCreationHelper(IObjectHolder documentObject, InterfaceHolder<IRouteManager> routeManager)
+        {
+            return new Routes.SerialRoutes.SerialRoutesCreationHelper(documentObject, routeManager);
+        }
         #endregion
 
         /// <summary>

@@ -4,9 +4,7 @@ using System.Runtime.Remoting;
 using System.Security.Principal;
 
 using Dravodor.JalmeZo.ObjectModel.Data;
-using Dravodor.JalmeZo.ObjectModel.Data.Utils;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Messaging.OLE2;
 
 using Dravodor.TemplateLibrary;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
@@ -20,7 +18,6 @@ using OID = DS.OID;
 using OIDHelper = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
 using System.Collections.Generic;
 using Dravodor.JalmeZo.ApplicationServer.Connection;
-using Dravodor.JalmeZo.ApplicationServer.Connection.MarshaledActivation;
 using Dravodor.JalmeZo.ApplicationServer.Events;
 
 namespace Dravodor.JalmeZo.ObjectModel.Data.Cache
@@ -431,13 +428,13 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Cache
 				{
 					switch (events[i].Info.Discriminator)
 					{
-						case DS.Events.EventTypeEnum.ChildCopied:
+						case DS.Events.EventTypeEnum.eChildCopied:
 							{
 								DS.Events.ChildCopied info = events[i].Info.GetaChildCopied();
 								_ClearCachedProperties(info.DestinationParentObjectId, info.NewParentContainerPropertyTag);
 								break;
 							}
-						case DS.Events.EventTypeEnum.ChildCreated:
+						case DS.Events.EventTypeEnum.eChildCreated:
 							{
 								DS.Events.ChildCreated info = events[i].Info.GetaChildCreated();
 								_ClearCachedProperties(info.ParentObjectId, info.ContainerPropertyTag);
@@ -446,62 +443,62 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Cache
 								_ClearCachedProperties(info.ObjectId);
 								break;
 							}
-						case DS.Events.EventTypeEnum.ChildMovedTo:
+						case DS.Events.EventTypeEnum.eChildMovedTo:
 							{
 								DS.Events.ChildMoved info = events[i].Info.GetaChildMovedTo();
 								_ClearCachedProperties(info.SourceParentObjectId, info.OldParentContainerPropertyTag);
 								_ClearCachedProperties(info.DestinationParentObjectId, info.NewParentContainerPropertyTag);
 								break;
 							}
-						case DS.Events.EventTypeEnum.ChildRefCopied:
+						case DS.Events.EventTypeEnum.eChildRefCopied:
 							{
 								DS.Events.ChildRefCopied info = events[i].Info.GetaChildRefCopied();
 								_ClearCachedProperties(info.DestinationParentObjectId, info.NewParentContainerPropertyTag);
 								break;
 							}
-						case DS.Events.EventTypeEnum.ChildRefDeleted:
+						case DS.Events.EventTypeEnum.eChildRefDeleted:
 							{
 								DS.Events.ChildRefDeleted info = events[i].Info.GetaChildRefDeleted();
 								_ClearCachedProperties(info.ParentObjectId, info.ContainerPropertyTag);
 								break;
 							}
-						case DS.Events.EventTypeEnum.ChildRemoved:
+						case DS.Events.EventTypeEnum.eChildRemoved:
 							{
 								DS.Events.ChildRemoved info = events[i].Info.GetaChildRemoved();
 								_ClearCachedProperties(info.ParentObjectId, info.ContainerPropertyTag);
 								_ClearCachedProperties(info.ObjectId);
 								break;
 							}
-						case DS.Events.EventTypeEnum.GroupChildGroupAdded:
+						case DS.Events.EventTypeEnum.eGroupChildGroupAdded:
 							_ClearCachedProperties(events[i].Info.GetaGroupChildGroupAdded().ParentGroupInfo.AgentId, AccessControlSchema.PropertyTags.GroupContainer);
 							break;
-						case DS.Events.EventTypeEnum.GroupChildGroupRemoved:
+						case DS.Events.EventTypeEnum.eGroupChildGroupRemoved:
 							_ClearCachedProperties(events[i].Info.GetaGroupChildGroupRemoved().ParentGroupInfo.AgentId, AccessControlSchema.PropertyTags.GroupContainer);
 							break;
-						case DS.Events.EventTypeEnum.GroupChildUserAdded:
+						case DS.Events.EventTypeEnum.eGroupChildUserAdded:
 							_ClearCachedProperties(events[i].Info.GetaGroupChildUserAdded().ParentGroupInfo.AgentId, AccessControlSchema.PropertyTags.UserContainer);
 							break;
-						case DS.Events.EventTypeEnum.GroupChildUserRemoved:
+						case DS.Events.EventTypeEnum.eGroupChildUserRemoved:
 							_ClearCachedProperties(events[i].Info.GetaGroupChildUserRemoved().ParentGroupInfo.AgentId, AccessControlSchema.PropertyTags.UserContainer);
 							break;
-						case DS.Events.EventTypeEnum.GroupCreated:
+						case DS.Events.EventTypeEnum.eGroupCreated:
 							// User and group creation and removal change the membership lists kept
 							// on the actors dictionary object, so its container tag is cleared as
 							// well as the agent's own values.
 							_ClearCachedProperties(AccessControlSchema.Objects.ActorsDictionaryOID, AccessControlSchema.PropertyTags.GroupContainer);
 							_ClearCachedProperties(events[i].Info.GetaGroupCreated().GroupInfo.AgentId);
 							break;
-						case DS.Events.EventTypeEnum.GroupModified:
+						case DS.Events.EventTypeEnum.eGroupModified:
 							{
 								DS.Events.GroupModified info = events[i].Info.GetaGroupModified();
 								_ClearCachedProperties(info.GroupInfo.AgentId, info.AffectedProperties);
 								break;
 							}
-						case DS.Events.EventTypeEnum.GroupRemoved:
+						case DS.Events.EventTypeEnum.eGroupRemoved:
 							_ClearCachedProperties(AccessControlSchema.Objects.ActorsDictionaryOID, AccessControlSchema.PropertyTags.GroupContainer);
 							_ClearCachedProperties(events[i].Info.GetaGroupRemoved().GroupInfo.AgentId);
 							break;
-						case DS.Events.EventTypeEnum.ObjectModificationFinished:
+						case DS.Events.EventTypeEnum.eObjectModificationFinished:
 							{
 								DS.Events.ObjectModificationFinished info = events[i].Info.GetaObjectModificationFinished();
 								// Start and end of a modification both change the lock state, so
@@ -511,39 +508,39 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Cache
 								_ClearCachedProperties(ObjectDataSchema.Objects.LockedObjectDictionaryOID, ObjectDataSchema.PropertyTags.LockedObjectHierarchy);
 								break;
 							}
-						case DS.Events.EventTypeEnum.ObjectModificationStarted:
+						case DS.Events.EventTypeEnum.eObjectModificationStarted:
 							{
 								DS.Events.ObjectModificationStarted info = events[i].Info.GetaObjectModificationStarted();
 								_ClearCachedProperties(info.AffectedObjectId, ObjectDataSchema.PropertyTags.LockOwner);
 								_ClearCachedProperties(ObjectDataSchema.Objects.LockedObjectDictionaryOID, ObjectDataSchema.PropertyTags.LockedObjectHierarchy);
 								break;
 							}
-						case DS.Events.EventTypeEnum.ObjectModified:
+						case DS.Events.EventTypeEnum.eObjectModified:
 							{
 								DS.Events.ObjectModified info = events[i].Info.GetaObjectModified();
 								_ClearCachedProperties(info.ObjectId, info.ObjectPropertyTags);
 								break;
 							}
-						case DS.Events.EventTypeEnum.ObjectOwnerChanged:
+						case DS.Events.EventTypeEnum.eObjectOwnerChanged:
 							{
 								DS.Events.ObjectOwnerChanged info = events[i].Info.GetaObjectOwnerChanged();
 								_ClearCachedProperties(info.AffectedObjectId, ObjectAccessControlSchema.PropertyTags.ObjectOwnerOID);
 								break;
 							}
-						case DS.Events.EventTypeEnum.ObjectParentChanged:
+						case DS.Events.EventTypeEnum.eObjectParentChanged:
 							_ClearCachedProperties(events[i].Info.GetaObjectParentChanged().AffectedObjectId, ObjectAccessControlSchema.PropertyTags.ParentObjectOID);
 							break;
-						case DS.Events.EventTypeEnum.UserCreated:
+						case DS.Events.EventTypeEnum.eUserCreated:
 							_ClearCachedProperties(AccessControlSchema.Objects.ActorsDictionaryOID, AccessControlSchema.PropertyTags.UserContainer);
 							_ClearCachedProperties(events[i].Info.GetaUserCreated().UserInfo.AgentId);
 							break;
-						case DS.Events.EventTypeEnum.UserModified:
+						case DS.Events.EventTypeEnum.eUserModified:
 							{
 								DS.Events.UserModified info = events[i].Info.GetaUserModified();
 								_ClearCachedProperties(info.UserInfo.AgentId, info.AffectedProperties);
 								break;
 							}
-						case DS.Events.EventTypeEnum.UserRemoved:
+						case DS.Events.EventTypeEnum.eUserRemoved:
 							{
 								DS.Events.UserRemoved info = events[i].Info.GetaUserRemoved();
 								_ClearCachedProperties(AccessControlSchema.Objects.ActorsDictionaryOID, AccessControlSchema.PropertyTags.UserContainer);
@@ -666,8 +663,8 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Cache
 					// Reading Property on a dead holder first fetches it again; a tag that still
 					// has no holder after the fetch throws here.
 					result[i][k].Value = values[i].GetProperty(propertyTags[k]).Property;
-					if (result[i][k].Value.Discriminator == JalmeZoDataType.PT_ERROR)
-						result[i][k].PropertyTag.Type = JalmeZoDataType.PT_ERROR;
+					if (result[i][k].Value.Discriminator == DS.ptError.ConstVal)
+						result[i][k].PropertyTag.Type = DS.ptError.ConstVal;
 				}
 			}
 			return result;
@@ -689,8 +686,8 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Cache
 				{
 					result[i][k].PropertyTag = propertyTags[i][k];
 					result[i][k].Value = values[i].GetProperty(propertyTags[i][k]).Property;
-					if (result[i][k].Value.Discriminator == JalmeZoDataType.PT_ERROR)
-						result[i][k].PropertyTag.Type = JalmeZoDataType.PT_ERROR;
+					if (result[i][k].Value.Discriminator == DS.ptError.ConstVal)
+						result[i][k].PropertyTag.Type = DS.ptError.ConstVal;
 				}
 			}
 			return result;
@@ -880,7 +877,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Cache
 				{
 					PropertyValue err;
 					err = new PropertyValue();
-					err.SetlErr(DS.ErrorCodes.ecNotFound);
+					err.SetlErr(unchecked((int)0x8004010F));
 					for (int i = 0; i < tags.Length; ++i)
 					{
 						UpdateProperty(err, tags[i]);
@@ -967,14 +964,14 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Cache
 				// swapping back.
 				switch (PropertyTag.TypeRemoveFlags(tag.Type))
 				{
-					case JalmeZoDataType.PT_STRING8:
+					case DS.ptString8.ConstVal:
 						// Clears the STRING8 bits and sets the UNICODE bits while keeping the flag
 						// bits of the type, so the twin tag differs from the original only in its
 						// base string type.
-						tag.Type = (short)(tag.Type & ~JalmeZoDataType.PT_STRING8 | JalmeZoDataType.PT_UNICODE);
+						tag.Type = (short)(tag.Type & ~DS.ptString8.ConstVal | DS.ptUnicodeString.ConstVal);
 						break;
-					case JalmeZoDataType.PT_UNICODE:
-						tag.Type = (short)(tag.Type & ~JalmeZoDataType.PT_UNICODE | JalmeZoDataType.PT_STRING8);
+					case DS.ptUnicodeString.ConstVal:
+						tag.Type = (short)(tag.Type & ~DS.ptUnicodeString.ConstVal | DS.ptString8.ConstVal);
 						break;
 					default:
 						return;
@@ -1137,7 +1134,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Cache
 				
 						if ((object)other == null)
 							return false;
-						if (!Properties.Equals(other._Property, _Property))
+						if (!ApplicationServer.Converters.Properties.Equals(other._Property, _Property))
 							return false;
 					}
 				}
@@ -1181,7 +1178,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Cache
 				{
 					// Turns the value into a not-found error in place, so Exists then reports
 					// false.
-					_Property.SetlErr(DS.ErrorCodes.ecNotFound);
+					_Property.SetlErr(unchecked((int)0x8004010F));
 				}
 			}
 
@@ -1192,7 +1189,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Cache
 					CheckNotDead();
 					lock (this)
 					{
-						if (_Property.Discriminator == DS.JalmeZoDataType.PT_ERROR)
+						if (_Property.Discriminator == DS.ptError.ConstVal)
 						{
 							// This one error code counts as existing; every other error value
 							// means the property does not exist.
@@ -1457,7 +1454,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Cache
 					{
 						// Goes through Property, so a dead holder is fetched again before its type
 						// is checked; a non-binary value throws.
-						if (Property.Discriminator != JalmeZoDataType.PT_BINARY)
+						if (Property.Discriminator != DS.ptBinary.ConstVal)
 						{
 							throw new InvalidOperationException();
 						}

@@ -1,14 +1,11 @@
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.Connection;
-using Dravodor.JalmeZo.ApplicationServer.Converters.OID;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.OID;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Settings;
-using Dravodor.JalmeZo.ApplicationServer.DataContracts;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema;
-using Dravodor.JalmeZo.ApplicationServer.Schema;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.DocumentLibrary;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 using Dravodor.JalmeZo.ObjectModel.Data;
@@ -16,9 +13,9 @@ using Dravodor.TemplateLibrary;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using DS = Dravodor.JalmeZo.ApplicationServer;
 using BusinessSchema = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 using DocumentLibraryPropertyTags = Dravodor.JalmeZo.ExternalModules.BusinessLogic.DocumentLibrary.DocumentLibrary.PropertyTags;
+using DS;
 
 namespace Dravodor.JalmeZo.ObjectModel.Data.DocumentType
 {
@@ -128,7 +125,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.DocumentType
                 return new DocumentTypeFieldDescription[0];
             }
 
-            var attributeDescriptions = _JalmeZoSession.ObjectDataCategoriesManager.GetAttributeDescriptions(attributesOIDs, AttributeDescription.Fields.FilePath | AttributeDescription.Fields.Pid | AttributeDescription.Fields.Index | AttributeDescription.Fields.InputMask | AttributeDescription.Fields.DefaultValue);
+            var attributeDescriptions = _JalmeZoSession.ObjectDataCategoriesManager.GetAttributeDescriptions(attributesOIDs, AttributeDescription.Fields.All);
             return _DocumentTypeFieldDescriptionByAttributeDescription(attributeDescriptions);
         }
 
@@ -163,7 +160,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.DocumentType
                 return new DocumentTypeFieldDescription[0];
             }
 
-            var attributeDescriptions = _JalmeZoSession.ObjectDataCategoriesManager.GetCategoriesAttributeDescriptions(documentTypeOIDs, AttributeDescription.Fields.FilePath | AttributeDescription.Fields.Pid | AttributeDescription.Fields.Index | AttributeDescription.Fields.InputMask | AttributeDescription.Fields.DefaultValue);
+            var attributeDescriptions = _JalmeZoSession.ObjectDataCategoriesManager.GetCategoriesAttributeDescriptions(documentTypeOIDs, AttributeDescription.Fields.All);
             return _DocumentTypeFieldDescriptionByAttributeDescription(attributeDescriptions);
             
         }
@@ -266,11 +263,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.DocumentType
         {
             //Создание категорий.
             var newCategoryOID = _JalmeZoSession.ObjectDataCategoriesManager.CreateCategory(categoryDescription,
-                                                                                            CategoryDescription.Fields.Hidden |
-                                                                                            CategoryDescription.Fields.Index |
-                                                                                            CategoryDescription.Fields.Inactive
-                                                                                            | CategoryDescription.Fields.CategoryOID |
-                                                                                            CategoryDescription.Fields.PidCategory);
+                                                                                            CategoryDescription.Fields.All, AttributeDescription.Fields.All);
 
             //Добавление связи библиотекой.
             this._AddLinkToLibrary(newCategoryOID, libraryOID);
@@ -350,23 +343,23 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.DocumentType
 
                     if (fields[i].AttributeDescription2.Hidden)
                     {
-                        properties.Add(ObjectPropertyBuilder.Create(true, DS.ObjectDataManagment.Categories.Schema.PropertyTags.Hidden));
+                        properties.Add(ObjectPropertyBuilder.Create(true, ApplicationServer.ObjectDataManagment.Categories.Schema.PropertyTags.Hidden));
                     }
 
                     if (fields[i].AttributeDescription2.ReadOnly)
                     {
-                        properties.Add(ObjectPropertyBuilder.Create(true, DS.ObjectDataManagment.Categories.Schema.PropertyTags.ReadOnly));
+                        properties.Add(ObjectPropertyBuilder.Create(true, ApplicationServer.ObjectDataManagment.Categories.Schema.PropertyTags.ReadOnly));
                     }
 
                     if (fields[i].AttributeDescription2.ValueRequired)
                     {
-                        properties.Add(ObjectPropertyBuilder.Create(true, DS.ObjectDataManagment.Categories.Schema.PropertyTags.ValueRequired));
+                        properties.Add(ObjectPropertyBuilder.Create(true, ApplicationServer.ObjectDataManagment.Categories.Schema.PropertyTags.ValueRequired));
                     }
 
                     if (fields[i].AttributeDescription2.UsersThatCanModify != null
                         && fields[i].AttributeDescription2.UsersThatCanModify.Length != 0)
                     {
-                        properties.Add(ObjectPropertyBuilder.Create(fields[i].AttributeDescription2.UsersThatCanModify, DS.ObjectDataManagment.Categories.Schema.PropertyTags.ModificationActors));
+                        properties.Add(ObjectPropertyBuilder.Create(fields[i].AttributeDescription2.UsersThatCanModify, ApplicationServer.ObjectDataManagment.Categories.Schema.PropertyTags.ModificationActors));
                     }
 
                     //Если есть дополнительная информация о типе поля документа.
@@ -420,10 +413,10 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.DocumentType
                     // Unlike creation, all four properties are always written, including false
                     // values and the editor list, so values can also be cleared.
                     var properties = new List<ObjectProperty>();
-                    properties.Add(ObjectPropertyBuilder.Create(fields[i].AttributeDescription2.Hidden, DS.ObjectDataManagment.Categories.Schema.PropertyTags.Hidden));
-                    properties.Add(ObjectPropertyBuilder.Create(fields[i].AttributeDescription2.ReadOnly, DS.ObjectDataManagment.Categories.Schema.PropertyTags.ReadOnly));
-                    properties.Add(ObjectPropertyBuilder.Create(fields[i].AttributeDescription2.ValueRequired, DS.ObjectDataManagment.Categories.Schema.PropertyTags.ValueRequired));
-                    properties.Add(ObjectPropertyBuilder.Create(fields[i].AttributeDescription2.UsersThatCanModify, DS.ObjectDataManagment.Categories.Schema.PropertyTags.ModificationActors));
+                    properties.Add(ObjectPropertyBuilder.Create(fields[i].AttributeDescription2.Hidden, ApplicationServer.ObjectDataManagment.Categories.Schema.PropertyTags.Hidden));
+                    properties.Add(ObjectPropertyBuilder.Create(fields[i].AttributeDescription2.ReadOnly, ApplicationServer.ObjectDataManagment.Categories.Schema.PropertyTags.ReadOnly));
+                    properties.Add(ObjectPropertyBuilder.Create(fields[i].AttributeDescription2.ValueRequired, ApplicationServer.ObjectDataManagment.Categories.Schema.PropertyTags.ValueRequired));
+                    properties.Add(ObjectPropertyBuilder.Create(fields[i].AttributeDescription2.UsersThatCanModify, ApplicationServer.ObjectDataManagment.Categories.Schema.PropertyTags.ModificationActors));
 
                     attributeOIDsShort.Add(fields[i].AttributeDescription.AttributeOID);
                     attributeProperties.Add(properties.ToArray());
@@ -523,11 +516,8 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.DocumentType
         {
             var categoryDescriptions = _JalmeZoSession.ObjectDataCategoriesManager.GetCategoryDescriptions
                             (categoriesOID, 
-                            CategoryDescription.Fields.Attributes | 
-                            CategoryDescription.Fields.DisplayName | 
-                            CategoryDescription.Fields.DisplayNameLocale, 
-                            AttributeDescription.Fields.FilePath |
-                            AttributeDescription.Fields.Pid, 
+                            CategoryDescription.Fields.All, 
+                            AttributeDescription.Fields.All, 
                             false);
 
             if (categoryDescriptions == null || categoryDescriptions.Length == 0)
@@ -567,13 +557,13 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.DocumentType
         public void GetAllLinkedObjects(OID[] documentTypesOIDs, out OID[] documentTypeObjectsOIDs, out OID[] objectsContanedDocumentTypesObjectsOIDs, out OID[] categoriesObjectsContanedDocumentTypesObjectsOIDs)
         {
             //Объекты, относящиеся к типам документов.
-            documentTypeObjectsOIDs = _JalmeZoSession.ObjectDataManager.GetParents(documentTypesOIDs, new TPropertyTag[] { DS.ObjectDataManagment.Schema.PropertyTags.ObjectCategoryOID });
+            documentTypeObjectsOIDs = _JalmeZoSession.ObjectDataManager.GetParents(documentTypesOIDs, new TPropertyTag[] { ApplicationServer.ObjectDataManagment.Schema.PropertyTags.ObjectCategoryOID }, default(TableRestriction), true, true);
 
             //Объекты, содержащие типы документов.
             OID[] categoriesObjectsWithTypeDocuments = _JalmeZoSession.ObjectDataManager.GetParents(documentTypesOIDs, 
-                                                                                                    new[] { DS.ObjectDataManagment.Categories.Schema.PropertyTags.ContainedCategory,
-                                                                                                            DS.ObjectDataManagment.Categories.Schema.PropertyTags.ViewCategory
-                                                                                                            });
+                                                                                                    new[] { ApplicationServer.ObjectDataManagment.Categories.Schema.PropertyTags.ContainedCategory,
+                                                                                                            ApplicationServer.ObjectDataManagment.Categories.Schema.PropertyTags.ViewCategory
+                                                                                                            }, default(TableRestriction), true, true);
 
             // With no containing attributes, both out arrays are set to empty arrays rather than
             // null.
@@ -587,14 +577,14 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.DocumentType
             // These are the categories that own the attributes which contain or view the types.
             // They are then ordered so that dependencies come first.
             var objectsOIDsWithTypeDocuments = _JalmeZoSession.ObjectDataManager.GetParents(categoriesObjectsWithTypeDocuments,
-                                                                                                new[] { DS.ObjectDataManagment.Categories.Schema.PropertyTags.AttributesContainer});
+                                                                                                new[] { ApplicationServer.ObjectDataManagment.Categories.Schema.PropertyTags.AttributesContainer}, default(TableRestriction), true, true);
 
             List<OID> newcategoriesObjectsContanedDocumentTypesObjectsOIDs;
             _GetNewcategoriesObjectsContanedDocumentTypesObjectsOIDs(objectsOIDsWithTypeDocuments.ToArray(), out newcategoriesObjectsContanedDocumentTypesObjectsOIDs);
             categoriesObjectsContanedDocumentTypesObjectsOIDs = newcategoriesObjectsContanedDocumentTypesObjectsOIDs.ToArray();
 
             //Объекты содержащие типы документов.
-            objectsContanedDocumentTypesObjectsOIDs = _JalmeZoSession.ObjectDataManager.GetParents(categoriesObjectsContanedDocumentTypesObjectsOIDs, new[] { DS.ObjectDataManagment.Schema.PropertyTags.ObjectCategoryOID });
+            objectsContanedDocumentTypesObjectsOIDs = _JalmeZoSession.ObjectDataManager.GetParents(categoriesObjectsContanedDocumentTypesObjectsOIDs, new[] { ApplicationServer.ObjectDataManagment.Schema.PropertyTags.ObjectCategoryOID }, default(TableRestriction), true, true);
         }
 
         private void _GetNewcategoriesObjectsContanedDocumentTypesObjectsOIDs(OID[] categoriesObjectsContanedDocumentTypesObjectsOIDs, out List<OID> categoriesObjectsContanedDocumentTypesObjectsOIDsNew)
@@ -655,9 +645,9 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.DocumentType
             // The restriction joins the name match and the not-this-OID condition with Or. The
             // existence check counts children that meet either of the two conditions.
             TableRestriction tableRestriction = new TableRestrictionHelper(
-                                                    DbRelationOp.Or, 
-                                                    new ContentRestrictionHelper(DS.ObjectDataManagment.Schema.PropertyTags.DisplayName, name, DbFuzzyLevel.IgnoreNonSpace),
-                                                    new PropertyRestrictionHelper(DS.ObjectDataManagment.Schema.PropertyTags.ObjectOID, documentTypeOID, DbRelationOp.NotEqualProp))
+                                                    DS.resOR.ConstVal, 
+                                                    new ContentRestrictionHelper(ApplicationServer.ObjectDataManagment.Schema.PropertyTags.DisplayName, name, DS.flIgnoreNonSpace.ConstVal),
+                                                    new PropertyRestrictionHelper(ApplicationServer.ObjectDataManagment.Schema.PropertyTags.ObjectOID, documentTypeOID, DS.relopNE.ConstVal))
                                                 .GetTableRestriction();
 
             int count;
@@ -665,7 +655,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.DocumentType
             // of the library's document types.
             if (libraryOID.IsEmptyOrUnspecified())
             {
-                count = _JalmeZoSession.ObjectDataManager.GetChildrenCount(DS.ObjectDataManagment.Categories.Schema.Objects.CategoriesStorageOID, DS.ObjectDataManagment.Categories.Schema.PropertyTags.CategoriesContainer, tableRestriction);
+                count = _JalmeZoSession.ObjectDataManager.GetChildrenCount(ApplicationServer.ObjectDataManagment.Categories.Schema.Objects.CategoriesStorageOID, ApplicationServer.ObjectDataManagment.Categories.Schema.PropertyTags.CategoriesContainer, tableRestriction);
             }
             else
             {
@@ -678,12 +668,12 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.DocumentType
         public bool IsDocumentTypeExist(string name, OID documentTypeOID)
         {
             return _JalmeZoSession.ObjectDataManager.GetChildrenCount(
-                DS.ObjectDataManagment.Categories.Schema.Objects.CategoriesStorageOID,
-                DS.ObjectDataManagment.Categories.Schema.PropertyTags.CategoriesContainer,
+                ApplicationServer.ObjectDataManagment.Categories.Schema.Objects.CategoriesStorageOID,
+                ApplicationServer.ObjectDataManagment.Categories.Schema.PropertyTags.CategoriesContainer,
                 new TableRestrictionHelper(
-                    DbRelationOp.Or,
-                    new ContentRestrictionHelper(DS.ObjectDataManagment.Categories.Schema.PropertyTags.UniqueName, name, DbFuzzyLevel.IgnoreNonSpace),
-                    new PropertyRestrictionHelper(DS.ObjectDataManagment.Schema.PropertyTags.ObjectOID, documentTypeOID, DbRelationOp.NotEqualProp))
+                    DS.resOR.ConstVal,
+                    new ContentRestrictionHelper(ApplicationServer.ObjectDataManagment.Categories.Schema.PropertyTags.UniqueName, name, DS.flIgnoreNonSpace.ConstVal),
+                    new PropertyRestrictionHelper(ApplicationServer.ObjectDataManagment.Schema.PropertyTags.ObjectOID, documentTypeOID, DS.relopNE.ConstVal))
                         .GetTableRestriction())
                         != 0;
         }
@@ -696,8 +686,8 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.DocumentType
             get
             {
                 // Only categories whose own category is the document type extender are returned.
-                var TableRestriction = new TableRestrictionHelper(DbExistsMode.All, new PropertyRestrictionHelper(DS.ObjectDataManagment.Schema.PropertyTags.ObjectCategoryOID, DocumentTypeExtenderCategory.Category.OID, DbRelationOp.Equal)).GetTableRestriction();
-                return _JalmeZoSession.ObjectDataManager.GetChildren(new[] { DS.ObjectDataManagment.Categories.Schema.Objects.CategoriesStorageOID }, new[] { DS.ObjectDataManagment.Categories.Schema.PropertyTags.CategoriesContainer }, TableRestriction);
+                var TableRestriction = new TableRestrictionHelper(DS.resAND.ConstVal, new PropertyRestrictionHelper(ApplicationServer.ObjectDataManagment.Schema.PropertyTags.ObjectCategoryOID, DocumentTypeExtenderCategory.Category.OID, DS.relopEQ.ConstVal)).GetTableRestriction();
+                return _JalmeZoSession.ObjectDataManager.GetChildren(new[] { ApplicationServer.ObjectDataManagment.Categories.Schema.Objects.CategoriesStorageOID }, new[] { ApplicationServer.ObjectDataManagment.Categories.Schema.PropertyTags.CategoriesContainer }, TableRestriction);
             }
         }
         #endregion
@@ -736,23 +726,23 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.DocumentType
 
                     // The categories of objects that belong to this category are included,
                     // together with the owners of attributes that contain it or view it.
-                    var Oids = Session.ObjectDataManager.GetParents(new[] { CategoryOID }, new TPropertyTag[] { DS.ObjectDataManagment.Schema.PropertyTags.ObjectCategoryOID });
+                    var Oids = Session.ObjectDataManager.GetParents(new[] { CategoryOID }, new TPropertyTag[] { ApplicationServer.ObjectDataManagment.Schema.PropertyTags.ObjectCategoryOID }, default(TableRestriction), true, true);
                     if (Oids != null && Oids.Length != 0)
                     {
                         categoryOIDs.AddRange(Oids);
                     }
 
                     var objectsWithTypeDocuments = Session.ObjectDataManager.GetParents(new[] { CategoryOID },
-                                                                                        new[] { DS.ObjectDataManagment.Categories.Schema.PropertyTags.ContainedCategory,
-                                                                                            DS.ObjectDataManagment.Categories.Schema.PropertyTags.ViewCategory
-                                                                                            });
+                                                                                        new[] { ApplicationServer.ObjectDataManagment.Categories.Schema.PropertyTags.ContainedCategory,
+                                                                                            ApplicationServer.ObjectDataManagment.Categories.Schema.PropertyTags.ViewCategory
+                                                                                            }, default(TableRestriction), true, true);
 
                     if (objectsWithTypeDocuments != null && objectsWithTypeDocuments.Length != 0)
                     {
                         var dependenceOids = Session.ObjectDataManager.GetParents(objectsWithTypeDocuments,
                                                                                     new[] { 
-                                                                                        DS.ObjectDataManagment.Categories.Schema.PropertyTags.AttributesContainer
-                                                                                    });
+                                                                                        ApplicationServer.ObjectDataManagment.Categories.Schema.PropertyTags.AttributesContainer
+                                                                                    }, default(TableRestriction), true, true);
                         if (dependenceOids != null && dependenceOids.Length != 0)
                         {
                             categoryOIDs.AddRange(dependenceOids);

@@ -1,12 +1,12 @@
 using System;
 using System.Collections.Generic;
-using DS = Dravodor.JalmeZo.ApplicationServer;
 using SchemaDocumentType = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.DocumentType;
 using Dravodor.JalmeZo.ObjectModel.Data.Library;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
+using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
 
 namespace Dravodor.JalmeZo.ObjectModel.Data.Library
 {
@@ -51,7 +51,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Library
                                                         true,
                                                         icon,
                                                         SearchPriority.None, 
-                                                        DS.Converters.OID.Unspecified);
+                                                        ApplicationServer.Converters.OID.Unspecified);
                 // Folder template falls back to the published folder category unless the library
                 // already names its own base folder type.
                 DS.OID baseCategoryForFolderOID = PublishedFolder.Category.OID;
@@ -74,7 +74,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Library
                                                            true,
                                                            null,
                                                            SearchPriority.Folder, 
-                                                           DS.Converters.OID.Unspecified);
+                                                           ApplicationServer.Converters.OID.Unspecified);
 
                 DS.OID baseCategoryForDictionaryOID = PublishedDictionary.Category.OID;
                 if (library[DocumentsLibrary.Attributes.BaseCategoryForDictionaryType.Tag].Exists)
@@ -92,7 +92,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Library
                                                            true,
                                                            null,
                                                            SearchPriority.Dictionary, 
-                                                           DS.Converters.OID.Unspecified);
+                                                           ApplicationServer.Converters.OID.Unspecified);
                 // Заменяем классы типов папок и справочников в атрибутах категорий шаблонов
                 _ChangeContainedCatigoriesInAttributes(categoryOID, folderCategoryOID, dictionaryCategoryOID);
 
@@ -170,17 +170,17 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Library
         /// </summary>
         private void _CopyAttributeAndChangeContainedCategory(IObjectHolder category, DS.OID attributeOID, DS.OID containingCategoryOID)
         {
-            IAttributeDescriptionHolder attributesContaner = category.Category[DS.ObjectDataManagment.Categories.Schema.PropertyTags.AttributesContainer];
+            IAttributeDescriptionHolder attributesContaner = category.Category[ApplicationServer.ObjectDataManagment.Categories.Schema.PropertyTags.AttributesContainer];
             using (var attribute = _JalmeZoSession.OpenObject(attributeOID))
             {
                 // Only one attribute is copied, so the first returned OID is the copy.
                 DS.OID attributeCopyOID = _JalmeZoSession.CopyObjects(category, attributesContaner, new[] { attribute })[0];
                 using (var attributeCopy = _JalmeZoSession.OpenObject(attributeCopyOID))
                 {
-                    attributeCopy[DS.ObjectDataManagment.Categories.Schema.PropertyTags.ContainedCategory].OID = containingCategoryOID;
+                    attributeCopy[ApplicationServer.ObjectDataManagment.Categories.Schema.PropertyTags.ContainedCategory].OID = containingCategoryOID;
                     // Contained and view category are set to the same type so the list shows the
                     // objects with that type's columns.
-                    attributeCopy[DS.ObjectDataManagment.Categories.Schema.PropertyTags.ViewCategory].OID = containingCategoryOID;
+                    attributeCopy[ApplicationServer.ObjectDataManagment.Categories.Schema.PropertyTags.ViewCategory].OID = containingCategoryOID;
 
                     attributeCopy.SaveChanges();
                 }
@@ -205,8 +205,8 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Library
             // The unique name gets a hash suffix, so equal display names still yield distinct
             // system names.
             var categoryDescription = new CategoryDescription(CreateCategoryUniqueName(prefixEN, name), displayName,
-                                                              string.Empty, abstractedness, PropertyTag.Empty,
-                                                              DS.ObjectDataManagment.Categories.Schema.Categories.AttributeDisplayNameOID, OID.NewOID(4));
+                                                              string.Empty, abstractedness, new DS.TPropertyTag(),
+                                                              ApplicationServer.ObjectDataManagment.Categories.Schema.Categories.AttributeDisplayNameOID, Dravodor.JalmeZo.ApplicationServer.Converters.OID.FromGuid(4, Guid.NewGuid()));
             if (icon != null)
             {
                 categoryDescription.Icon = icon;
@@ -345,13 +345,13 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Library
         {
             // Case-insensitive name match over all libraries, excluding the library being renamed
             // so its own name is no duplicate.
-            DS.TableRestriction tableRestriction = new DS.Converters.Restrictions.TableRestrictionHelper(0
-                , new DS.Converters.Restrictions.IRestrictionHelper[]
+            DS.TableRestriction tableRestriction = new ApplicationServer.Converters.Restrictions.TableRestrictionHelper(0
+                , new ApplicationServer.Converters.Restrictions.IRestrictionHelper[]
                       {
-                          new DS.Converters.Restrictions.ContentRestrictionHelper(PropertyTags.DisplayName, name
-                              , DS.ObjectDataManagment.Categories.ValueCompareOptions.CaseInsensitive)
-                          , new DS.Converters.Restrictions.PropertyRestrictionHelper(PropertyTags.ObjectOID, libraryOID
-                              , DS.Rpc.RelationOperator.NotEqual)
+                          new ApplicationServer.Converters.Restrictions.ContentRestrictionHelper(PropertyTags.DisplayName, name
+                              , DS.flIgnoreCase.ConstVal)
+                          , new ApplicationServer.Converters.Restrictions.PropertyRestrictionHelper(PropertyTags.ObjectOID, libraryOID
+                              , DS.relopNE.ConstVal)
                       }).GetTableRestriction();
             return _JalmeZoSession.ObjectDataManager.GetChildrenCount(
                        DocumentsLibraryStorage.Objects.OID, DocumentsLibraryStorage.Attributes.Libraries.Tag, tableRestriction)
@@ -412,12 +412,12 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Library
         {
             if (categoryDescriptionHolder == null)
             {
-                return DS.Converters.OID.Unspecified;
+                return ApplicationServer.Converters.OID.Unspecified;
             }
             IAttributeDescriptionHolder attribute = categoryDescriptionHolder[Dictionary.Attributes.Documents.Tag];
             if (attribute == null)
             {
-                return DS.Converters.OID.Unspecified;
+                return ApplicationServer.Converters.OID.Unspecified;
             }
             return attribute.AttributeDescription.ContainedCategoryOID;
         }
@@ -519,7 +519,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Library
             // returned.
             if (categories == null || categories.Length != 2 || categories[0] == null || categories[1] == null)
             {
-                return DS.Converters.OID.Unspecified;
+                return ApplicationServer.Converters.OID.Unspecified;
             }
             // The library category supplies the Dictionaries attribute under which the new object
             // is placed.
@@ -636,7 +636,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Library
             // returned.
             if (categories == null || categories.Length != 2 || categories[0] == null || categories[1] == null)
             {
-                return DS.Converters.OID.Unspecified;
+                return ApplicationServer.Converters.OID.Unspecified;
             }
             IAttributeDescriptionHolder containingCategoryAttribute =
                 categories[1][DocumentsLibrary.Attributes.Folders.Tag];
@@ -686,11 +686,11 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Library
                 return false;
             }
             // Case-insensitive match among the library's dictionaries only.
-            DS.TableRestriction tableRestriction = new DS.Converters.Restrictions.TableRestrictionHelper(0
-                , new DS.Converters.Restrictions.IRestrictionHelper[]
+            DS.TableRestriction tableRestriction = new ApplicationServer.Converters.Restrictions.TableRestrictionHelper(0
+                , new ApplicationServer.Converters.Restrictions.IRestrictionHelper[]
                       {
-                          new DS.Converters.Restrictions.ContentRestrictionHelper(PropertyTags.DisplayName, dictionaryName
-                              , DS.ObjectDataManagment.Categories.ValueCompareOptions.CaseInsensitive)
+                          new ApplicationServer.Converters.Restrictions.ContentRestrictionHelper(PropertyTags.DisplayName, dictionaryName
+                              , DS.flIgnoreCase.ConstVal)
                       }).GetTableRestriction();
             return _JalmeZoSession.ObjectDataManager.GetChildrenCount(
                        libraryOID, DocumentsLibrary.Attributes.Dictionaries.Tag, tableRestriction)

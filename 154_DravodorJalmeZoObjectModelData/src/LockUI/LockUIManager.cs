@@ -1,7 +1,6 @@
 namespace Dravodor.JalmeZo.ObjectModel.Data.LockUI
 {
 	using System;
-	using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.LockUI;
 
 	/// <summary>
 	/// Tracks user inactivity and reports when the UI must lock. Activity time and the locked flag

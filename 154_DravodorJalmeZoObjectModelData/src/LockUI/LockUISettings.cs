@@ -1,7 +1,6 @@
 namespace Dravodor.JalmeZo.ObjectModel.Data.LockUI
 {
     using System;
-    using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.LockUI;
     using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.LockUI.Schema;
 
     /// <summary>

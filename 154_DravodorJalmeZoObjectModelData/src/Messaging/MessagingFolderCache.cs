@@ -34,7 +34,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Messaging
                     // All known types are fetched in a single server call. Asking for a type not
                     // in this list makes the lookup below throw KeyNotFoundException.
                     SpecialMessagingFolder[] folderTypesKeys = new SpecialMessagingFolder[] 
-                    { SpecialMessagingFolder.Contacts, SpecialMessagingFolder.TeamRoot, SpecialMessagingFolder.Inbox, SpecialMessagingFolder.DeletedItems, SpecialMessagingFolder.SentItems, SpecialMessagingFolder.SuggestedContacts, SpecialMessagingFolder.Drafts };
+                    { SpecialMessagingFolder.Contacts, SpecialMessagingFolder.Outbox, SpecialMessagingFolder.Inbox, SpecialMessagingFolder.WasteBasket, SpecialMessagingFolder.SentMessages, SpecialMessagingFolder.SuggestedContacts, SpecialMessagingFolder.Drafts };
                     DS.OID[] folders = _Session.MessagingManager.GetSpecialMessagingFolders(folderTypesKeys);
                     for (Int32 i = 0; i < folderTypesKeys.Length; i++)
                         _Folders[folderTypesKeys[i]] = folders[i];

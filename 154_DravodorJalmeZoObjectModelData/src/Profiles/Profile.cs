@@ -7,7 +7,6 @@ using Dravodor.TemplateLibrary;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
 using Dravodor.JalmeZo.ObjectModel.Data;
 
-using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces;
 
 namespace Dravodor.JalmeZo.ObjectModel.Data.Profiles
 {
@@ -55,7 +54,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Profiles
 					{
 						// The negated default marks the attribute as hidden; the per-category
 						// profile entries below can still overwrite this result.
-						results[i] = (Visibility)(-(int)Visibility.SETTING_BY_DEFAULT);
+						results[i] = (Visibility)(-(int)Visibility.Visible);
 
 						// With a single attribute the answer is final, so the profile lookup below
 						// is skipped.
@@ -67,22 +66,22 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Profiles
 					else
 					{
 						if (Dravodor.JalmeZo.ApplicationServer.Converters.PropertyTag.Equals(tag, Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Folder.Attributes.Documents.Tag)
-							&& attributesContext == AttributesQueryContext.FlatView)
-							results[i] = (Visibility)(-(int)Visibility.SETTING_BY_DEFAULT);
+							&& attributesContext == AttributesQueryContext.Contents)
+							results[i] = (Visibility)(-(int)Visibility.Visible);
 
 						if (
 							Dravodor.JalmeZo.ApplicationServer.Converters.PropertyTag.Equals(tag, Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Publication.BasePublication.Attributes.Access.Tag)
-							&& attributesContext == AttributesQueryContext.FlatView)
-							results[i] = (Visibility)(-(int)Visibility.SETTING_BY_DEFAULT);
+							&& attributesContext == AttributesQueryContext.Contents)
+							results[i] = (Visibility)(-(int)Visibility.Visible);
 
 						if (
 							Dravodor.JalmeZo.ApplicationServer.Converters.PropertyTag.Equals(tag, Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Folder.Attributes.Folders.Tag)
-							&& attributesContext == AttributesQueryContext.TreeView)
+							&& attributesContext == AttributesQueryContext.Hierarchy)
 						{
 							// Folders stay visible in the tree only for the category storage
 							// category; a null category also hides them here.
 							if (category == null || !Dravodor.JalmeZo.ApplicationServer.Converters.OID.Equals(category.Id, Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema.Categories.CategoryCategoriesStorageOID))
-								results[i] = (Visibility)(-(int)Visibility.SETTING_BY_DEFAULT);
+								results[i] = (Visibility)(-(int)Visibility.Visible);
 						}
 					}
 				}
@@ -117,15 +116,15 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Profiles
 			{
 				Dictionary<FormContext, Visibility> formsCollection = null;
 				if (!_Forms.TryGetValue(uniqNames[i], out formsCollection))
-					results[i] = Visibility.Default;
+					results[i] = Visibility.Ignore;
 				else
 				{
-					Visibility vis = Visibility.Default;
+					Visibility vis = Visibility.Ignore;
 					foreach (KeyValuePair<FormContext, Visibility> pair in formsCollection)
 					{
 						// Contexts are flags, so one stored entry can apply to several requested
 						// contexts.
-						if ((pair.Key & formContext) != FormContext.Unset)
+						if ((pair.Key & formContext) != 0)
 							vis += (int)pair.Value;
 					}
 						results[i] = vis;
@@ -144,7 +143,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Profiles
 			{
 				Visibility vis;
 				if (!_Commands.TryGetValue(uniqNames[i], out vis))
-					results[i] = Visibility.Default;
+					results[i] = Visibility.Ignore;
 				else
 				{
 					results[i] = vis;

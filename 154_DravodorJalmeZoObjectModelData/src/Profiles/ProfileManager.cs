@@ -5,7 +5,6 @@ using System.Runtime.Serialization.Formatters.Binary;
 
 using Dravodor.TemplateLibrary;
 
-using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces;
 using Converters = Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 

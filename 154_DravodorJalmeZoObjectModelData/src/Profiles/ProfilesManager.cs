@@ -56,7 +56,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Profiles
 						((IFetchedAttributes)container).ReSetFetchedAttributes("Display name");
 						// Only the display name is fetched for the children, which is all that
 						// ProfileInfo needs.
-						IObjectHolder[] infos = container.QueryObjects(0);
+						IObjectHolder[] infos = container.QueryObjects(0, false);
 						for (int i = 0; i < infos.Length; i++)
 							result.Add(new ProfileInfo(infos[i].Id, infos[i].DisplayName));
 					}
@@ -210,7 +210,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Profiles
 				using (IObjectContainer container = prop.OpenChildrenObjectsContainer())
 				{
 					((IFetchedAttributes)container).ReSetFetchedAttributes("Display name");
-					IObjectHolder[] infos = container.QueryObjects(0);
+					IObjectHolder[] infos = container.QueryObjects(0, false);
 					for (int i = 0; i < infos.Length; i++)
 						result.Add(new ProfileInfo(infos[i].Id, infos[i].DisplayName));
 				}

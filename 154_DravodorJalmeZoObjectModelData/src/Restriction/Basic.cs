@@ -1,7 +1,6 @@
 using System.Linq;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Rules;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 
 namespace Dravodor.JalmeZo.ObjectModel.Data.Restriction {
@@ -15,12 +14,12 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Restriction {
 
             return (hiddenOIDs == null || hiddenOIDs.Length == 0)
                        ? new DS.TableRestriction()
-                       : new TableRestrictionHelper(LogicalOperator.AND,
+                       : new TableRestrictionHelper(DS.resAND.ConstVal,
                            hiddenOIDs.Select(_RestrictionNotEqulsOID).ToArray()).GetTableRestriction();
         }
 
         private static IRestrictionHelper _RestrictionNotEqulsOID(DS.OID hiddenOID) {
-            return new PropertyRestrictionHelper(PropertyTags.ObjectOID, hiddenOID, RelationalOperator.NotEqual);
+            return new PropertyRestrictionHelper(PropertyTags.ObjectOID, hiddenOID, DS.relopNE.ConstVal);
         }
     }
     

@@ -2,7 +2,6 @@ using System;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Rules;
 
 namespace Dravodor.JalmeZo.ObjectModel.Data.Restriction{
   public class UsersAndGroups{
@@ -19,9 +18,9 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Restriction{
         //user was not found and userGroup is not a group, so return 0 rows
         DS.OID objectMemberOf = OID.FromString("00000004448B14D665A240FD8830780D6FA6D551");
         PropertyRestrictionHelper propertyRestrictionHelper = new PropertyRestrictionHelper(
-          PropertyTags.ObjectOID, objectMemberOf, RelationalOperator.Equal);
+          PropertyTags.ObjectOID, objectMemberOf, DS.relopEQ.ConstVal);
         TableRestrictionHelper tableRestrictionHelper = new TableRestrictionHelper(
-          LogicalOperator.OR, new PropertyRestrictionHelper[] { propertyRestrictionHelper });
+          DS.resOR.ConstVal, new PropertyRestrictionHelper[] { propertyRestrictionHelper });
         tableRestriction = tableRestrictionHelper.GetTableRestriction();
       } else {
         DS.PropertyValue subQueryValue = new DS.PropertyValue();
@@ -31,11 +30,11 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Restriction{
         DS.ObjectProperty innerObjectProperty = new DS.ObjectProperty(PropertyTags.ObjectOID, subQueryValue);
         // The tag type must be marked multi-valued, otherwise the value would not be read as a
         // list.
-        innerObjectProperty.PropertyTag.Type = (int)DS.DSTypeFlag.MultipleValue | (int)DS.DSTypeFlag.Void;
+        innerObjectProperty.PropertyTag.Type = DS.ptmvOID.ConstVal;
         DS.TableRestriction innerTableRestriction = new DS.TableRestriction();
-        innerTableRestriction.RestrictionType = (int)LogicalOperator.OR;
+        innerTableRestriction.RestrictionType = (int)DS.resOR.ConstVal;
         innerTableRestriction.Restriction = new object[] { new PropertyRestrictionHelper(
-          PropertyTags.ObjectOID, innerObjectProperty , RelationalOperator.Equal).GetRestriction() };
+          PropertyTags.ObjectOID, innerObjectProperty , DS.relopEQ.ConstVal).GetRestriction() };
         tableRestriction = innerTableRestriction;
       }
       return tableRestriction;

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using DS;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Folder;
+using static Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Folder;
 using Dravodor.TemplateLibrary;
 using OIDConverter = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
 using PropertyTagConverter = Dravodor.JalmeZo.ApplicationServer.Converters.PropertyTag;

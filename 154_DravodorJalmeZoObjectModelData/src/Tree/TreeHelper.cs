@@ -8,6 +8,7 @@ using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.VirtualContainers.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
+using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.VirtualContainers.Schema.PropertyTags;
 
 
 namespace Dravodor.JalmeZo.ObjectModel.Data.Tree

@@ -34,7 +34,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.UserSettings
             // defaults.
             try
             {
-                using (System.IO.Stream stream = StreamAccessOptimizer.WrapStream(this._Session.Session.UserSettings.UpdateUserSettings(BinaryStreamAccessMode.ReadOnly)))
+                using (System.IO.Stream stream = StreamAccessOptimizer.WrapStream(this._Session.Session.UserSettings.UpdateUserSettings(BinaryStreamAccessMode.Read)))
                 {
                     _UserSettingsData = UserSettingsData.LoadFromStream(stream);
                 }
@@ -57,7 +57,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.UserSettings
                 return;
             }
 
-            using (System.IO.Stream stream = StreamAccessOptimizer.WrapStream(this._Session.Session.UserSettings.UpdateUserSettings(BinaryStreamAccessMode.Create)))
+            using (System.IO.Stream stream = StreamAccessOptimizer.WrapStream(this._Session.Session.UserSettings.UpdateUserSettings(BinaryStreamAccessMode.CreateAndReadWrite)))
             {
                 UserSettingsData.SaveToStream(_UserSettingsData, stream);
                 // Truncates the stream so that a shorter save leaves no bytes from an earlier,

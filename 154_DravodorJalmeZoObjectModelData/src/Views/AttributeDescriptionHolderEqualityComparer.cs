@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using DS;
 using D = Dravodor.JalmeZo.ObjectModel.Data;
+using String = System.String;
 
 namespace Dravodor.JalmeZo.ObjectModel.Data.Views
 {

@@ -9,9 +9,10 @@ using System.Windows.Forms;
 using System.Xml.Serialization;
 using DS;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Searching.ExpressionTranslator;
+using static Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Searching.ExpressionTranslator;
 using Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.DocumentType.FieldSettingsEx;
 using D = Dravodor.JalmeZo.ObjectModel.Data;
+using SortOrder = System.Windows.Forms.SortOrder;
 
 namespace Dravodor.JalmeZo.ObjectModel.Data.Views
 {
@@ -140,7 +141,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Views
 			}
 
 			// Mobile layouts always save with automatic sizing and without a filter expression.
-			_InternalSave(ColumnSizeMode.Automatic, mobColumn, null, saveStream);
+			_InternalSave(ColumnSizeMode.None, mobColumn, null, saveStream);
 		}
 
 		private static void _InternalSave(ColumnSizeMode columnSizeMode, IFieldSettings[] fieldSettingsCollection, ExpressionMetadata expression, Stream saveStream)

@@ -102,7 +102,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Views
                     return viewInformation;
                 }
 
-                using (System.IO.Stream stream = bodyProperty.OpenStream(BinaryStreamAccessMode.ReadOnly, true))
+                using (System.IO.Stream stream = bodyProperty.OpenStream(BinaryStreamAccessMode.Read, true))
                 {
                     IObjectPropertyHolder mobileBodyProperty = viewObject[View.Attributes.MobileBody.Tag];
 
@@ -110,7 +110,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Views
                     // into the result; it keeps whatever FieldSettingsManager.Load produced.
                     if (mobileBodyProperty.Exists)
                     {
-                        using (System.IO.Stream mobileStream = mobileBodyProperty.OpenStream(BinaryStreamAccessMode.ReadOnly, true))
+                        using (System.IO.Stream mobileStream = mobileBodyProperty.OpenStream(BinaryStreamAccessMode.Read, true))
                         {
                             ViewInformation result = FieldSettingsManager.Load(stream, mobileStream, viewObject.Session);
 
@@ -184,7 +184,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Views
         public void SaveViewToObject(ViewInformation viewInformation, IObjectHolder viewObject)
         {
             // Create mode replaces the body, so the old layout never mixes with the new one.
-            using (System.IO.Stream bodyStream = viewObject[View.Attributes.Body.Tag].OpenStream(BinaryStreamAccessMode.Create, false))
+            using (System.IO.Stream bodyStream = viewObject[View.Attributes.Body.Tag].OpenStream(BinaryStreamAccessMode.CreateAndReadWrite, false))
             {
                 FieldSettingsManager.Save(viewInformation, bodyStream);
             }
@@ -211,7 +211,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Views
             // back to the single-stream load.
             if (viewInformation.MobileColumns != null && viewInformation.MobileColumns.Length > 0)
             {
-                using (System.IO.Stream mobileStream = mobileBodyProperty.OpenStream(BinaryStreamAccessMode.Create, false))
+                using (System.IO.Stream mobileStream = mobileBodyProperty.OpenStream(BinaryStreamAccessMode.CreateAndReadWrite, false))
                 {
                     FieldSettingsManager.SaveMobile(viewInformation, mobileStream);
                 }
@@ -357,7 +357,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Views
 
                 // Multi-value attributes cannot be shown as list columns here and are left out, as
                 // are tags the caller asked to ignore.
-                if (DS.TPropertyTagExtensions.IsMultiValue(documentTypeFieldDescription.AttributeDescription.Tag) ||
+                if (DS.TPropertyTagTypeExtensions.IsMultiValue(documentTypeFieldDescription.AttributeDescription.Tag) ||
                     ignoredProperties.ContainsKey(documentTypeFieldDescription.AttributeDescription.Tag))
                 {
                     continue;

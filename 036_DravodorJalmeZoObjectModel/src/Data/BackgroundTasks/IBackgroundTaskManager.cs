@@ -1,6 +1,5 @@
 namespace Dravodor.JalmeZo.ObjectModel.Data.BackgroundTasks {
     using System;
-    using DS = JalmeZoDataWin32;
 
     /// <summary>
     /// Queues category description loading and other work in the background.

@@ -1,7 +1,6 @@
 namespace Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic {
     using Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.DocumentType.FieldSettings;
     using Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.GroupedViews.GroupedViewsContainer;
-    using DS = JalmeZoDataWin32;
     using WorkStatistics;
 	using Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.WorkStatistics;
 	using Routes;

@@ -10,7 +10,7 @@ using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
 using AttributeDescription = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.AttributeDescription;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.DocumentTypeField.Attributes;
+using static Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.DocumentTypeField.Attributes;
 using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
 using CategoryPropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema.PropertyTags;
 using OID=DS.OID;
@@ -135,23 +135,23 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.DocumentType
             {
                 documentTypeFieldDescription.AttributeDescription.DictionaryOID = objectHolder[CategoryPropertyTags.Dictionary].OID;
             }
-            // Three states: stored true gives Inheritable, stored false gives NotInheritable, and
-            // absent gives ProvidedOrDefault. FillObjectHolder reverses this, deleting the
-            // property for ProvidedOrDefault.
+            // Three states: stored true gives Inherited, stored false gives NotInherited, and
+            // absent gives Unspecified. FillObjectHolder reverses this, deleting the
+            // property for Unspecified.
             if (objectHolder[CategoryPropertyTags.Inheritable].Exists)
             {
                 if (objectHolder[CategoryPropertyTags.Inheritable].BoolValue)
                 {
-                    documentTypeFieldDescription.AttributeDescription.Inheritable = InheritanceInfo.Inheritable;
+                    documentTypeFieldDescription.AttributeDescription.Inheritable = InheritanceInfo.Inherited;
                 }
                 else
                 {
-                    documentTypeFieldDescription.AttributeDescription.Inheritable = InheritanceInfo.NotInheritable;
+                    documentTypeFieldDescription.AttributeDescription.Inheritable = InheritanceInfo.NotInherited;
                 }
             }
             else
             {
-                documentTypeFieldDescription.AttributeDescription.Inheritable = InheritanceInfo.ProvidedOrDefault;
+                documentTypeFieldDescription.AttributeDescription.Inheritable = InheritanceInfo.Unspecified;
             }
             // OID-s
             documentTypeFieldDescription.AttributeDescription.AttributeOID = objectHolder.Id;
@@ -302,13 +302,13 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.DocumentType
         {
             switch (inheritanceInfo)
             {
-                case InheritanceInfo.ProvidedOrDefault:
+                case InheritanceInfo.Unspecified:
                     _DeleteValue(objectHolder, tag);
                     break;
-                case InheritanceInfo.NotInheritable:
+                case InheritanceInfo.NotInherited:
                     _SetValue(objectHolder, tag, false);
                     break;
-                case InheritanceInfo.Inheritable:
+                case InheritanceInfo.Inherited:
                     _SetValue(objectHolder, tag, true);
                     break;
                 default:

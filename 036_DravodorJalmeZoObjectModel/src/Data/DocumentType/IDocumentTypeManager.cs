@@ -1,5 +1,4 @@
 namespace Dravodor.JalmeZo.ObjectModel.Data.DocumentType {
-    using DS = JalmeZoDataWin32;
 
     public interface IDocumentTypeManager {
         /// <summary>

@@ -1,5 +1,4 @@
 namespace Dravodor.JalmeZo.ObjectModel.Data.Library {
-    using DS = JalmeZoDataWin32;
 
     /// <summary>
     /// Barcode settings for an attribute or a category.

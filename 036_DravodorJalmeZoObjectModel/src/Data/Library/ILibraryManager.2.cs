@@ -1,8 +1,6 @@
 using DS;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DocumentType;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.ListOfItems;
 
 namespace Dravodor.JalmeZo.ObjectModel.Data.Library
 {

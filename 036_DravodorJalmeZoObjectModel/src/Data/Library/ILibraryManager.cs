@@ -1,5 +1,4 @@
 namespace Dravodor.JalmeZo.ObjectModel.Data.Library {
-    using DS = JalmeZoDataWin32;
 
     public interface ILibraryManager {
         /// <summary>

@@ -1,6 +1,5 @@
 using System;
-using Dravodor.JalmeZo.ApplicationServer.Managers;
-using OID = Dravodor.JalmeZo.ApplicationServer.MAPI.OID;
+using OID = DS.OID;
 using UserPropertyTag = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.UserPropertyTag;
 
 namespace Dravodor.JalmeZo.ObjectModel.Data.Profiles

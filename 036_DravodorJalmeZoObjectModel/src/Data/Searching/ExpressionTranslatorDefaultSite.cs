@@ -31,11 +31,11 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Searching
 
 		#region IExpressionTranslatorSite Members
 
-		public DS.TableRestriction BuildSubObjectRestriction( FieldReferenceExpression fieldReferenceExpression, String formattedValue )
+		public DS.TableRestriction BuildSubObjectRestriction( FieldReferenceExpression fieldReferenceExpression, string formattedValue )
 		{
 			// Resolves the field against this session before building the restriction from the
 			// formatted value.
-			AttributeDrivenPropertyDescriptor pd = 
+			IAttributeDescriptionHolder pd = 
 				SearchRestrictionBuilder.ResolveAttributeFromFieldReferenceExpression( this._Session,
 																fieldReferenceExpression );
 			return SearchRestrictionBuilder.BuildSubObjectRestriction( pd, formattedValue );

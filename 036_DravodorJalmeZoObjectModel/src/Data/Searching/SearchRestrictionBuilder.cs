@@ -4,7 +4,6 @@ using Dravodor.JalmeZo.ApplicationServer;
 using ExpressionTranslator = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Searching.ExpressionTranslator;
 using Schema = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Searching.Dom;
-using DS = Dravodor.JalmeZo.ApplicationServer.MAPI;
 
 namespace Dravodor.JalmeZo.ObjectModel.Data.Searching
 {

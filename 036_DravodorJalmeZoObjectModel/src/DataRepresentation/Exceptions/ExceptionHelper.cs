@@ -64,7 +64,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Exceptions {
 
             string userName = string.Empty;
 
-            if (properties != null && properties.Length == 1 && properties[0].Value.Discriminator == DS.ValueType.str_type) {
+            if (properties != null && properties.Length == 1 && properties[0].Value.Discriminator == DS.ptString8.ConstVal) {
                 userName = properties[0].Value.GetstrVal();
             }
             else {

@@ -4,13 +4,6 @@ using Dravodor.JalmeZo.ObjectModel.Data;
 using DS;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
 using Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.DocumentType.FieldSettings;
-using Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.EntityRelationship;
-using Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.Internals;
-using Dravodor.JalmeZo.ObjectModel.Data.Enumerators;
-using Dravodor.JalmeZo.ObjectModel.Data.Enumerators.Advanced;
-using Dravodor.JalmeZo.ObjectModel.Data.VisualElements;
-using Dravodor.JalmeZo.ObjectModel.Data.VisualElements.Advanced;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Query;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectBrowser;
 

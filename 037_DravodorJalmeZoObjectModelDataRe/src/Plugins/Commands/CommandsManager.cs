@@ -4,7 +4,6 @@ using Dravodor.TemplateLibrary;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands.AccessControl;
 using Dravodor.JalmeZo.ObjectModel.Properties;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
-using Dravodor.JalmeZo.ApplicationServer.Interfaces.Remote;
 using Dravodor.JalmeZo.ObjectModel.Data;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands

@@ -58,7 +58,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
             }
             else
             {
-                AttachmentMethod = AttachMethod.ATTACH_BY_VALUE;
+                AttachmentMethod = AttachMethod.ByValue;
             }
             // Later name properties are read only when the earlier ones are absent, so at most one
             // of the three ends up set and FileName checks them in the same order.
@@ -82,10 +82,10 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
             // selects the icon by that object's category.
             switch (AttachmentMethod)
             {
-                case AttachMethod.ATTACH_BY_REFERENCE:
-                case AttachMethod.ATTACH_BY_REF_RESOLVE:
-                case AttachMethod.ATTACH_BY_REF_ONLY:
-                case AttachMethod.ATTACH_EMBEDDED_MSG:
+                case AttachMethod.ByReference:
+                case AttachMethod.ByResolvedReference:
+                case AttachMethod.ByReferenceOnly:
+                case AttachMethod.EmbeddedMessage:
                     IObjectPropertyHolder embeddedObjectOID = data[Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Attachment.PR_ATTACH_DATA_OBJ];
                     if ((embeddedObjectOID != null) && embeddedObjectOID.Exists)
                     {
@@ -173,10 +173,10 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
                 {
                     switch (AttachmentMethod)
                     {
-                        case AttachMethod.ATTACH_BY_REFERENCE:
-                        case AttachMethod.ATTACH_BY_REF_RESOLVE:
-                        case AttachMethod.ATTACH_BY_REF_ONLY:
-                        case AttachMethod.ATTACH_EMBEDDED_MSG:
+                        case AttachMethod.ByReference:
+                        case AttachMethod.ByResolvedReference:
+                        case AttachMethod.ByReferenceOnly:
+                        case AttachMethod.EmbeddedMessage:
                             if (EmbeddedObjectOID.HasValue)
                             {
                                 // Embedded icons are keyed by file name, so two attachments with
@@ -189,7 +189,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
                                     // Only the first category is used; the lookup is given exactly
                                     // one OID.
                                     ICategoryDescriptionHolder objectCategory = Session.CategoriesManager.GetObjectsCategories(new OID[] { EmbeddedObjectOID.Value })[0];
-                                    int index = IconManager.GetIconIndex(Session, objectCategory, IconManager.IconTypes.Normal);
+                                    int index = IconManager.GetIconIndex(Session, objectCategory, IconManager.IconTypes.CategoryObject);
 
                                     using (Bitmap bmp = IconManager.GetIcon(index).ToBitmap())
                                     {
@@ -233,7 +233,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 
                     if (!_AttachmentImageListImageIndeces.ContainsKey(imageKey))
                     {
-                        using (Bitmap bmp = IconManager.GetIcon(IconManager.GetIconIndex(Session, Category, IconManager.IconTypes.Normal)).ToBitmap())
+                        using (Bitmap bmp = IconManager.GetIcon(IconManager.GetIconIndex(Session, Category, IconManager.IconTypes.CategoryObject)).ToBitmap())
                         {
                             AttachmentImageList.Images.Add(IconManager.FixSize(bmp, new Size(16, 16)));
                         }

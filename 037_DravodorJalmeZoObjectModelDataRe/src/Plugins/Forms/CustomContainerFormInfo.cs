@@ -69,7 +69,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 			get
 			{
 				// With no explicit priority, a Documents container gets 60 and any other gets 500.
-				if (_FormPriority == FormPriority.NotSet)
+				if (_FormPriority == FormPriority.Automatic)
 				{
 					if (this.ContainerAttribute != null && this.ContainerAttribute.Tag.IsEquals(Folder.Attributes.Documents.Tag))
 					{

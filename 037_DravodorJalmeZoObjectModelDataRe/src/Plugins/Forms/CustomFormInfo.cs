@@ -87,7 +87,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 			// both interfaces.
 			if (uniqueName == null) { throw new ArgumentNullException("uniqueName"); }
 			if (formInstanceType == null) { throw new ArgumentNullException("formInstanceType"); }
-			if ((formContext & FormContext.InPlaceContent) != 0 || (formContext & FormContext.InPlace) != 0)
+			if ((formContext & FormContext.InplaceContainer) != 0 || (formContext & FormContext.Inplace) != 0)
 			{
 				// GetInterface matches by simple name only, so any interface called IInplaceForm
 				// passes, whatever its namespace.
@@ -96,7 +96,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 					throw new ArgumentException("It must be sub class of IInplaceForm", "formInstanceType");
 				}
 			}
-			if ((formContext & FormContext.Object) != 0)
+			if ((formContext & FormContext.Wizard) != 0)
 			{
 				if (formInstanceType.GetInterface(typeof(IWindowForm).Name) == null)
 				{

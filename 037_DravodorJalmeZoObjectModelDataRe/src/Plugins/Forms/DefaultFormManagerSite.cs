@@ -64,7 +64,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
         public FormContext FormContext
         {
             // Every form opened through this site uses this fixed context.
-            get { return FormContext.ASSIST_SOLUTION_EXTENSION; }
+            get { return FormContext.Window | FormContext.Inplace | FormContext.InplaceContainer; }
         }
 
         #endregion

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using System.Configuration;
 using ACS = Dravodor.JalmeZo.ApplicationServer;
 using FC = Dravodor.JalmeZo.ApplicationServer.Converters;
-using DS = Dravodor.Dss.DataManagment.Schema;
 using OMD = Dravodor.JalmeZo.ObjectModel.Data;
 using OMDR = Dravodor.JalmeZo.ObjectModel.DataRepresentation;
 using OMDOW = Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.WorkStatistics;
@@ -308,12 +307,12 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms {
         /// </summary>
         public ShutdownStatus QueryShutdown(ShutdownMode shutdownMode) {
             if (_InplaceForm == null) {
-                return ShutdownStatus.CanShutdown;
+                return ShutdownStatus.Done;
             }
             CancelEventArgs cancelEventArgs = new CancelEventArgs(false);
             RaiseOnBeforeShutdown(cancelEventArgs);
             if (cancelEventArgs.Cancel) {
-                return ShutdownStatus.CannotShutdown;
+                return ShutdownStatus.UserCancel;
             }
             return _InplaceForm.QueryShutdown(shutdownMode);
         }
@@ -412,7 +411,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms {
                 _AssignIconAndText();
                 _UserWorkTrackerBeginWork(newObject);
             } catch (ShutdownFormException) {
-                QueryShutdown(ShutdownMode.Forced);
+                QueryShutdown(ShutdownMode.ForgetChanges);
                 Shutdown();
                 throw;
             }
@@ -425,7 +424,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms {
                 _AssignIconAndText();
                 _UserWorkTrackerBeginWork(loadedObject);
             } catch (ShutdownFormException) {
-                QueryShutdown(ShutdownMode.Forced);
+                QueryShutdown(ShutdownMode.ForgetChanges);
                 Shutdown();
                 throw;
             }
@@ -488,7 +487,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms {
         /// </summary>
         public void DeleteCompleted() {
             _Persist.DeleteCompleted();
-            if (QueryShutdown(ShutdownMode.Forced) != ShutdownStatus.CannotShutdown) {
+            if (QueryShutdown(ShutdownMode.ForgetChanges) != ShutdownStatus.UserCancel) {
                 Shutdown();
             }
         }
@@ -736,7 +735,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms {
         private void DefaultWindowForm_FormClosing(object sender, FormClosingEventArgs e) {
             this._InClosingMode = true;
             try {
-                if (!_InShutdownMode && this.QueryShutdown(ShutdownMode.ByUser) == ShutdownStatus.CannotShutdown) {
+                if (!_InShutdownMode && this.QueryShutdown(ShutdownMode.QuerySaveChanges) == ShutdownStatus.UserCancel) {
                     e.Cancel = true;
                 }
             } finally {
@@ -993,7 +992,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms {
                 if (_selectionProvider2 != null) {
                     return _selectionProvider2.SelectionMode;
                 }
-                return OMDR.SelectionModeEnum.SelectSingleRow;
+                return OMDR.SelectionModeEnum.SingleSelect;
             }
             set {
                 ISelectionProvider2 _selectionProvider2 = SelectionProvider as ISelectionProvider2;
@@ -1052,7 +1051,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms {
             if (e.KeyCode != Keys.Escape) {
                 return;
             }
-            if (this.QueryShutdown(ShutdownMode.ByUser) != ShutdownStatus.CannotShutdown) {
+            if (this.QueryShutdown(ShutdownMode.QuerySaveChanges) != ShutdownStatus.UserCancel) {
                 this.Shutdown();
             }
         }

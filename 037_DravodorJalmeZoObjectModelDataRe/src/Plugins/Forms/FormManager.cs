@@ -10,9 +10,6 @@ using Dravodor.FUIS;
 using Dravodor.FUIS.ErrorUI;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.Data.Exceptions;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Attributes;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Categories;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.FolderChangesInventory.AdditionalFolders;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Category;
 
 using DS;
@@ -360,7 +357,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
                 IFormManagerSite2 fms2 = FormManagerSite as IFormManagerSite2;
                 if (fms2 == null)
                 {
-                    return FormContext.EditObject;
+                    return (FormContext.Window | FormContext.Inplace | FormContext.InplaceContainer);
                 }
 
                 return fms2.FormContext;
@@ -483,13 +480,13 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
             // asked.
             foreach (KeyValuePair<IWindowForm, OpenedFormInfo> pair in _OpenedFormsInfo)
             {
-                if (pair.Key.QueryShutdown(shutdownMode) == ShutdownStatus.DoNotShutdown)
+                if (pair.Key.QueryShutdown(shutdownMode) == ShutdownStatus.UserCancel)
                 {
-                    return ShutdownStatus.DoNotShutdown;
+                    return ShutdownStatus.UserCancel;
                 }
             }
 
-            return ShutdownStatus.Shutdown;
+            return ShutdownStatus.Done;
         }
 
         public void Shutdown()

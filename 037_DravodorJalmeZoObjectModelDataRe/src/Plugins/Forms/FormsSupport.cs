@@ -77,7 +77,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
                 throw new ArgumentNullException("viewSite");
 
             _OptionalSynchronizationControl = selectionContext as Control;
-            _InplaceFromShutdownMode = ShutdownMode.FormCode;
+            _InplaceFromShutdownMode = ShutdownMode.QuerySaveChanges;
 
             _FormContainer = formContainer;
             _SelectionContext = selectionContext;
@@ -144,7 +144,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
             {
                 // If the current form refuses to shut down, the selection change is cancelled and
                 // the current record stays open.
-                if (ShutdownInplaceForm(_InplaceFromShutdownMode) == ShutdownStatus.Cancel)
+                if (ShutdownInplaceForm(_InplaceFromShutdownMode) == ShutdownStatus.UserCancel)
                     e.Cancel = true;
             }
 
@@ -796,11 +796,11 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 
             // With no form there is nothing to ask, so the status is Ok.
             if (formContainer == null)
-                return ShutdownStatus.Ok;
+                return ShutdownStatus.Done;
 
             var shutdownStatus = formContainer.QueryShutdown(shutdownMode);
 
-            if (shutdownStatus != ShutdownStatus.Cancel)
+            if (shutdownStatus != ShutdownStatus.UserCancel)
             {
                 try
                 {
@@ -941,22 +941,22 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
         public ActionStatus SaveObject()
         {
             if (CurrentInplaceForm == null)
-                return ActionStatus.None;
+                return ActionStatus.Ignored;
 
             var persistableObject = CurrentInplaceForm as IPersistObject;
 
             if (persistableObject == null)
-                return ActionStatus.None;
+                return ActionStatus.Ignored;
 
             var currentObject = _CurrentObject;
 
             if (persistableObject.CanSave == false)
             {
-                return ActionStatus.Canceled;
+                return ActionStatus.Failed;
             }
             OnBeforeSave(EventArgs.Empty);
 
-            var actionStatus = ActionStatus.None;
+            var actionStatus = ActionStatus.Ignored;
             // Order: Save, SaveChanges, AfterSave, commit, then SaveCompleted. Any status other
             // than Saved or Deleted leaves the transaction uncommitted when it is disposed.
             try
@@ -964,8 +964,8 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
                 using (var transaction = BeginTransaction(currentObject.Session))
                 {
                     actionStatus = persistableObject.Save();
-                    if (actionStatus == ActionStatus.Saved
-                        || actionStatus == ActionStatus.Deleted)
+                    if (actionStatus == ActionStatus.Done
+                        || actionStatus == ActionStatus.DoneAndIgnoreOthers)
                     {
                         OnObjectHolderSaveChanges(currentObject);
                         OnAfterSave(EventArgs.Empty);
@@ -990,7 +990,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
                     throw;
 
                 AccessDeniedForm.ShowForm(currentObject.Session, exception);
-                return ActionStatus.Canceled;
+                return ActionStatus.Failed;
             }
             catch (Exception exception)
             {
@@ -1000,7 +1000,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
                 ExceptionForm.ShowException(ExceptionHelper.GetExceptionMessage(exception),
                                             exception.ToString(),
                                             Resource.SavingExceptionCaption);
-                return ActionStatus.Canceled;
+                return ActionStatus.Failed;
             }
 
             return actionStatus;
@@ -1023,17 +1023,17 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
         public ActionStatus DeleteObject()
         {
             if (CurrentInplaceForm == null)
-                return ActionStatus.None;
+                return ActionStatus.Ignored;
 
             var persistableObject = CurrentInplaceForm as IPersistObject;
 
             if (persistableObject == null)
-                return ActionStatus.None;
+                return ActionStatus.Ignored;
 
             var currentObject = _CurrentObject;
 
             if (currentObject == null)
-                return ActionStatus.None;
+                return ActionStatus.Ignored;
 
             OnBeforeDelete(EventArgs.Empty);
 
@@ -1045,8 +1045,8 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
                 // Unlike save, AfterDelete and AfterDeleteCompleted are raised whatever the
                 // status. Exceptions are not caught here.
                 OnAfterDelete(EventArgs.Empty);
-                if (actionStatus == ActionStatus.Saved
-                    || actionStatus == ActionStatus.Deleted)
+                if (actionStatus == ActionStatus.Done
+                    || actionStatus == ActionStatus.DoneAndIgnoreOthers)
                 {
                     if (transaction != null)
                     {

@@ -343,21 +343,21 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 				// Try the tiers from Main down to Lowest and take the first form of the first
 				// non-empty tier. Hidden forms are skipped, so a hidden form is never chosen as
 				// the main view. If every tier is empty, the result is null.
-				var mainForm = this.GetFormsByPriority(FormPriority.Main, true);
+				var mainForm = this.GetFormsByPriority(FormPriority.MainView, true);
 				if (mainForm == null || mainForm.Count == 0)
-					mainForm = this.GetFormsByPriority(FormPriority.Default, true);
+					mainForm = this.GetFormsByPriority(FormPriority.MainViewLast, true);
 				if (mainForm == null || mainForm.Count == 0)
 					mainForm = this.GetFormsByPriority(FormPriority.High, true);
 				if (mainForm == null || mainForm.Count == 0)
-					mainForm = this.GetFormsByPriority(FormPriority.MediumHigh, true);
+					mainForm = this.GetFormsByPriority(FormPriority.AboveNormal, true);
 				if (mainForm == null || mainForm.Count == 0)
-					mainForm = this.GetFormsByPriority(FormPriority.Medium, true);
+					mainForm = this.GetFormsByPriority(FormPriority.Normal, true);
 				if (mainForm == null || mainForm.Count == 0)
-					mainForm = this.GetFormsByPriority(FormPriority.MediumLow, true);
+					mainForm = this.GetFormsByPriority(FormPriority.BelowNormal, true);
 				if (mainForm == null || mainForm.Count == 0)
 					mainForm = this.GetFormsByPriority(FormPriority.Low, true);
 				if (mainForm == null || mainForm.Count == 0)
-					mainForm = this.GetFormsByPriority(FormPriority.Lowest, true);
+					mainForm = this.GetFormsByPriority(FormPriority.Automatic, true);
 
 			    return mainForm != null && mainForm.Count != 0 ? mainForm[0] : null;
 			}

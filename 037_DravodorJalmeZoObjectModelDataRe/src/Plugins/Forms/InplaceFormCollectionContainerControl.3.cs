@@ -9,23 +9,17 @@ using Dravodor.FUIS;
 using Dravodor.FUIS.Controls;
 using Dravodor.FUIS.ErrorUI;
 using Dravodor.JalmeZo.ApplicationServer;
-using Dravodor.JalmeZo.ApplicationServer.Components.DataStore.Fdcs;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Folder;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Origin;
 using Dravodor.JalmeZo.ObjectModel;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms.AttachmentInplaceForm;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Attachment;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Folder;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Logfile;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectBrowser;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectBrowser.Search;
-using Dravodor.JalmeZo.SharedResources;
 using Dravodor.JalmeZo.ThreadManagement;
 using Dravodor.TemplateLibrary;
 using Rm = Dravodor.JalmeZo.ObjectModel.Resource;
@@ -118,12 +112,12 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 					{
 						// The window is asked first. Cancel leaves it open; MustSave saves before
 						// the window is shut down. On any other status it is shut down directly.
-						ShutdownStatus shutdownStatus = windowForm.QueryShutdown(ShutdownMode.UserInterventionPossible);
-						if (shutdownStatus == ShutdownStatus.Cancel)
+						ShutdownStatus shutdownStatus = windowForm.QueryShutdown(ShutdownMode.QuerySaveChanges);
+						if (shutdownStatus == ShutdownStatus.UserCancel)
 						{
 							return;
 						}
-						else if (shutdownStatus == ShutdownStatus.MustSave)
+						else if (shutdownStatus == ShutdownStatus.UserWantSaveChanges)
 						{
 							// The result of SaveObject is ignored here, so the window is shut down
 							// even if the save did not succeed.
@@ -157,7 +151,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 			try
 			{
 				// The owner form is closed on OK and on Error; only ObjectNotSaved keeps it open.
-				if (_DoSaveInternal() != ActionStatus.ObjectNotSaved)
+				if (_DoSaveInternal() != ActionStatus.Failed)
 				{ // OK or Error
 					Form ownerForm = ParentForm as Form;
 					if (ownerForm != null)
@@ -243,7 +237,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 			IObjectSite objectSite = _ObjectSite;
 			// Runs with no user intervention, so no prompt appears. Its result is ignored, so
 			// unsaved changes are not saved before the forms are rebuilt.
-			this.QueryShutdown(ShutdownMode.UserInterventionNotPossible);
+			this.QueryShutdown(ShutdownMode.ForgetChanges);
 			this.Shutdown();
 
 			SetSite(viewSite);
@@ -872,9 +866,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 					{
 						_AttachmentsListView.Items[_AttachmentsListViewPreviousSelectedIndex].Selected = true;
 					}
-					if (_PreviewFormsSupport.ShutdownInplaceForm(shutdownMode) == ShutdownStatus.Cancel)
+					if (_PreviewFormsSupport.ShutdownInplaceForm(shutdownMode) == ShutdownStatus.UserCancel)
 					{
-						return ShutdownStatus.Cancel;
+						return ShutdownStatus.UserCancel;
 					}
 				}
 			}
@@ -883,7 +877,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 			this.RaiseOnBeforeShutdown(beforeShutdownArgs);
 			if (beforeShutdownArgs.Cancel)
 			{
-				return ShutdownStatus.Cancel;
+				return ShutdownStatus.UserCancel;
 			}
 
 			// The forms are asked in priority order and the first status other than Continue is
@@ -907,23 +901,23 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 					catch (Exception exc)
 					{
 						Dravodor.FUIS.ErrorUI.ExceptionForm.ShowException(exc, Resource.SaveChanges);
-						retVal = ShutdownStatus.Cancel;
+						retVal = ShutdownStatus.UserCancel;
 					}
 					switch (retVal)
 					{
-						case ShutdownStatus.Continue:
+						case ShutdownStatus.Done:
 							break;
-						case ShutdownStatus.Cancel:
-							return ShutdownStatus.Cancel;
-						case ShutdownStatus.MustSave:
+						case ShutdownStatus.UserCancel:
+							return ShutdownStatus.UserCancel;
+						case ShutdownStatus.UserWantSaveChanges:
 							return retVal;
-						case ShutdownStatus.MustRefreshList:
+						case ShutdownStatus.UserWantForgetChanges:
 							return retVal;
 
 					}
 				}
 			}
-			return ShutdownStatus.Continue;
+			return ShutdownStatus.Done;
 		}
 
 		public event CancelEventHandler OnBeforeShutdown;

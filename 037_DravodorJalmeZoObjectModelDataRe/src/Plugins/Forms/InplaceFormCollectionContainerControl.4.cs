@@ -11,9 +11,7 @@ using System.Diagnostics.CodeAnalysis;
 using System.Configuration;
 
 using Dravodor.FUIS;
-using Dravodor.FUIS.DevExtensions;
 
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Interfaces;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation;
 
@@ -23,10 +21,6 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectBrowser;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Tree;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.HierarchicalObjectChooser;
-using Dravodor.JalmeZo.ObjectModel.Interfaces;
-using Dravodor.JalmeZo.ObjectModel.Interfaces.OM;
-using Dravodor.JalmeZo.ObjectModel.Resources;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Resources;
 
 #endregion
 
@@ -238,9 +232,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
             // Without a loaded or new object there is nothing to delete, and this counts as
             // success.
             if (currentObject == null)
-                return ActionStatus.ActionStatusOk;
+                return ActionStatus.Ignored;
 
-            ActionStatus ret = ActionStatus.ActionStatusOk;
+            ActionStatus ret = ActionStatus.Ignored;
 
             List<InplaceFormHolder> formsByPriority = FormsByPriority;
 
@@ -273,15 +267,15 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
                         ActionStatus deleteStatus = holderListElem.PersistObject.Delete();
                         switch(deleteStatus)
                         {
-                            case ActionStatus.ActionStatusOk:
+                            case ActionStatus.Ignored:
                                 break;
-                            case ActionStatus.ActionStatusCompleted:
-                                ret = ActionStatus.ActionStatusCompleted;
+                            case ActionStatus.Done:
+                                ret = ActionStatus.Done;
                                 break;
-                            case ActionStatus.ActionStatusVetoed:
-                                return ActionStatus.ActionStatusCompleted;
-                            case ActionStatus.ActionStatusFailed:
-                                return ActionStatus.ActionStatusFailed;
+                            case ActionStatus.DoneAndIgnoreOthers:
+                                return ActionStatus.Done;
+                            case ActionStatus.Failed:
+                                return ActionStatus.Failed;
                         }
                     }
                 }
@@ -324,9 +318,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
         {
             // nothing to save
             if (CurrentObject == null)
-                return ActionStatus.ActionStatusOk;
+                return ActionStatus.Ignored;
 
-            ActionStatus ret = ActionStatus.ActionStatusOk;
+            ActionStatus ret = ActionStatus.Ignored;
 
             foreach (InplaceFormHolder holderListElem in FormsByPriority)
             {
@@ -335,16 +329,16 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
                     ActionStatus saveStatus = holderListElem.PersistObject.Save();
                     switch(saveStatus)
                     {
-                        case ActionStatus.ActionStatusOk:
+                        case ActionStatus.Ignored:
                             break;
-                        case ActionStatus.ActionStatusCompleted:
-                            ret = ActionStatus.ActionStatusCompleted;
+                        case ActionStatus.Done:
+                            ret = ActionStatus.Done;
                             break;
-                        case ActionStatus.ActionStatusVetoed:
-                            ret = ActionStatus.ActionStatusCompleted;
+                        case ActionStatus.DoneAndIgnoreOthers:
+                            ret = ActionStatus.Done;
                             break;
-                        case ActionStatus.ActionStatusFailed:
-                            return ActionStatus.ActionStatusFailed;
+                        case ActionStatus.Failed:
+                            return ActionStatus.Failed;
                     }
                 }
             }
@@ -508,7 +502,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
             _CheckObjectSite();
 
             if (_ObjectSite == null)
-                return ActionStatus.ActionStatusOk;
+                return ActionStatus.Ignored;
 
             return _ObjectSite.SaveObject();
         }
@@ -540,7 +534,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
             _CheckObjectSite();
 
             if (CurrentObject == null)
-                return ActionStatus.ActionStatusOk;
+                return ActionStatus.Ignored;
 
             return _ObjectSite.DeleteObject();
         }

@@ -18,19 +18,12 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 	using Dravodor.TemplateLibrary;
 	using Dravodor.TemplateLibrary.IO;
 	using Dravodor.FUIS;
-	using Dravodor.FUIS.ActionContexting;
 	using Dravodor.FUIS.ErrorUI;
 	using Dravodor.FUIS.Util;
 
 	using Dravodor.JalmeZo.ObjectModel.Data;
 	using Dravodor.JalmeZo.ObjectModel.DataRepresentation;
 	using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
-	using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Context;
-	using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Views;
-	using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms.Inplace;
-	using Dravodor.JalmeZo.ObjectModel.PluginProjection.Forms;
-	using Dravodor.JalmeZo.ObjectModel.ResourcesLibrary;
-	using Dravodor.JalmeZo.ObjectModel.ResourcesLibrary.Framework;
 	using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
 	using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Category;
 	using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Attachment;
@@ -38,9 +31,11 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
     using DS;
 
 	using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
-	using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Thumbanails;
 	using System.ComponentModel;
 	using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
+	using Attachment = Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Attachment;
+	using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
+	using StreamCopy = Dravodor.JalmeZo.ApplicationServer.Converters.StreamCopy;
 
 	public partial class InplaceFormCollectionContainerControl:UserControl,
 		IInplaceFormCollectionContainer,
@@ -461,7 +456,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 									IObjectPropertyHolder obj = objectHolder[Attachment.PR_ATTACH_DATA_BIN];
 									if (obj != null && obj.Exists)
 									{
-										using (Stream ws = obj.OpenStream(BinaryStreamAccessMode.ReadOnly, true))
+										using (Stream ws = obj.OpenStream(BinaryStreamAccessMode.Read, true))
 										{
 											StreamCopy.Perform(ws, ms, 128*1024);
 										}
@@ -572,7 +567,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 					return;
 				}
 
-				AttachMethod attchMethod = AttachMethod.ATTACH_BY_VALUE;
+				AttachMethod attchMethod = AttachMethod.ByValue;
 				// Attachment objects that are stored by reference or as embedded messages are
 				// previewed as objects through the forms support; by-value attachments keep a null
 				// preview object and go through the temporary file path below. Objects of other
@@ -587,10 +582,10 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 
 					switch (attchMethod)
 					{
-						case AttachMethod.ATTACH_BY_REFERENCE:
-						case AttachMethod.ATTACH_BY_REF_RESOLVE:
-						case AttachMethod.ATTACH_BY_REF_ONLY:
-						case AttachMethod.ATTACH_EMBEDDED_MESSAGE:
+						case AttachMethod.ByReference:
+						case AttachMethod.ByResolvedReference:
+						case AttachMethod.ByReferenceOnly:
+						case AttachMethod.EmbeddedMessage:
 							IObjectPropertyHolder objectData = objectHolder[Attachment.PR_ATTACH_DATA_OBJ];
 							if (objectData != null && objectData.Exists)
 							{
@@ -652,7 +647,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 										using (FileStream ms = File.Create(tmpFileName))
 										{
 											using (Stream os = CurrentObject.Session.ObjectDataManager.UpdateBinaryStream(
-												objectHolder.Id, Attachment.PR_ATTACH_DATA_BIN, BinaryStreamAccessMode.ReadOnly).WrapStream())
+												objectHolder.Id, Attachment.PR_ATTACH_DATA_BIN, BinaryStreamAccessMode.Read).WrapStream())
 											{
 												StreamCopy.Perform(os, ms, BUFFSIZE);
 											}
@@ -676,7 +671,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 							IObjectPropertyHolder obj = objectHolder[Attachment.PR_ATTACH_DATA_BIN];
 							if (obj != null && obj.Exists)
 							{
-								using (Stream ws = obj.OpenStream(BinaryStreamAccessMode.ReadOnly, true))
+								using (Stream ws = obj.OpenStream(BinaryStreamAccessMode.Read, true))
 								{
 									StreamCopy.Perform(ws, ms, 128 * 1024);
 								}

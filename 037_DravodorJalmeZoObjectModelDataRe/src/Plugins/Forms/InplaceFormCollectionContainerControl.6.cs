@@ -7,7 +7,6 @@ using System.Drawing.Drawing2D;
 using System.IO;
 using System.Windows.Forms;
 
-using Dravodor.Common.Configuration;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
@@ -20,30 +19,13 @@ using Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.Attachment;
 using Dravodor.FUIS.WindowsFormsPatches;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Interfaces.FormDesigner;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Attachment.Plugins;
 using Dravodor.TemplateLibrary;
 
-using Dravodor.Common;
-using Dravodor.JalmeZo.ApplicationServer.Interfaces;
-using Dravodor.JalmeZo.ApplicationServer.Interfaces.BaseCategories;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Interfaces;
-using Dravodor.JalmeZo.Messaging.MailMessageAdapting.Interfaces;
-using Dravodor.JalmeZo.ObjectModel.Data.AclRightsList;
-using Dravodor.JalmeZo.ObjectModel.Data.BaseCategories.SpecificData;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.AttachmentContainer;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands.Interfaces;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Preview;
-using Dravodor.JalmeZo.Preview.Interface;
-using Dravodor.FUIS.WindowsFormsPatches.SafeComponents;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Actions;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Menus;
 
 using SourceGrid;
 using FUIS = Dravodor.FUIS;
 using TemplatesLib = Dravodor.TemplateLibrary;
 using ActionBarHostFacade = Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ActionBarHostFacade;
-using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces.DataStructures;
 using InfoFlowDocTreeForm = Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.InfoFlowDocTreeForm;
 using InformationEventArgs = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Interfaces.InformationEventArgs;
 using Attachment = Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Attachment.Attachment;
@@ -1023,7 +1005,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
                 get
                 {
                     // Forms with priority Zero can never be hidden, whatever value was set.
-                    if (FormInfo.Priority == FormPriority.Zero)
+                    if (FormInfo.Priority == FormPriority.MainView)
                         return true;
                     else
                         return _CantBeHiddenAtRuntime;

@@ -3,29 +3,24 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
-using Dravodor.JalmeZo.ApplicationServer.Interfaces;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.FUIS.ErrorUI;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.JalmeZoApplicationServer;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.DocumentType;
 using Dravodor.FUIS;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.DocumentType.FieldSettings;
 using Dravodor.JalmeZo.ObjectModel.Data.Views;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentationHelpers;
-using Dravodor.JalmeZo.ObjectModel.Data.Categories;
 
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic;
 
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Dialogs;
 using Dravodor.JalmeZo.Preview;
 
 using DS;
-using DS.DSContentServer;
 
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Attachment;
+using OID = DS.OID;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 {
@@ -86,7 +81,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
         private string _SettingsKey = null;
 
         private bool _SelectionModeChanged = false;
-        private SelectionModeEnum _SelectionMode = SelectionModeEnum.SingleControl;
+        private SelectionModeEnum _SelectionMode = SelectionModeEnum.SingleSelect;
 
         private bool _ContentsRestrictionChanged = false;
         private TableRestriction? _ContentsRestriction = null;
@@ -161,7 +156,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
             if (_ViewSite == null ||
                 (!(_ViewSite.ContextForm is IDefaultWindowForm)) ||
                 _FormDesignSettings == null ||
-                (_FormContext & FormContext.Readonly) != 0)
+                (_FormContext & FormContext.SelectionProvider) != 0)
             {
                 visibleActionActionPersonalDesignMode = false;
             }
@@ -244,11 +239,11 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
         /// </summary>
         private ShutdownStatus _FormDesignModeQueryShutdown(ShutdownMode shutdownMode)
         {
-            ShutdownStatus result = ShutdownStatus.Continue;
+            ShutdownStatus result = ShutdownStatus.Done;
             // Only unsaved design changes ask a question; otherwise shutdown always continues.
             if (FormDesignDirty)
             {
-                if (shutdownMode == ShutdownMode.Query)
+                if (shutdownMode == ShutdownMode.QuerySaveChanges)
                 {
                     // Yes saves and continues, No discards, and Cancel aborts shutdown right away.
                     DialogResult answer = MessageBox.Show(this, Resource.SaveDesignSettingsQuestion, MessageBoxCaption, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Exclamation);
@@ -258,13 +253,13 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
                             _SaveFormDesignSettings();
                             break;
                         case DialogResult.No:
-                            result = ShutdownStatus.AbortAndDiscard;
+                            result = ShutdownStatus.UserWantForgetChanges;
                             break;
                         case DialogResult.Cancel:
-                            return ShutdownStatus.Abort;
+                            return ShutdownStatus.UserCancel;
                     }
                 }
-                else if (shutdownMode == ShutdownMode.Save)
+                else if (shutdownMode == ShutdownMode.SaveChanges)
                 {
                     _SaveFormDesignSettings();
                 }
@@ -304,12 +299,12 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
         {
             // Pending object changes are resolved first; Abort leaves design mode off, and
             // ExternalSave saves the object before switching.
-            ShutdownStatus shutdownStatus = QueryShutdown(ShutdownMode.Query);
-            if (shutdownStatus == ShutdownStatus.Abort)
+            ShutdownStatus shutdownStatus = QueryShutdown(ShutdownMode.QuerySaveChanges);
+            if (shutdownStatus == ShutdownStatus.UserCancel)
             {
                 return;
             }
-            else if (shutdownStatus == ShutdownStatus.ExternalSave)
+            else if (shutdownStatus == ShutdownStatus.UserWantSaveChanges)
             {
                 ObjectSite.SaveObject();
             }

@@ -1,25 +1,12 @@
 using System;
 using System.Windows.Forms;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Commands;
 using DataRepresentation = Dravodor.JalmeZo.ObjectModel.DataRepresentation;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Forms;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms.AddressBook;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms.Preview;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Preview;
-using DataAccess.Proxies;
 using DevAge.Drawing;
 using DevAge.Drawing.VisualElements;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Interfaces.Controls;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms.Controls.Grid;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms.Settings;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
-using Dravodor.JalmeZo.ObjectModel.ObjectsChangesListening;
-using Dravodor.JalmeZo.ObjectModel.Accessor.Actions;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Dictionary;
-using Dravodor.JalmeZo.ObjectModel.DataFolder;
-using Dravodor.JalmeZo.Messaging.MailMessageAdapting.Interfaces;
 using patches = Dravodor.FUIS.WindowsFormsPatches;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
@@ -66,7 +53,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
                                     var ifh = this.InplaceFormHolder.InplaceFormCollectionContainerControl.ParentForm as IWindowForm;
                                     if (ifh != null)
                                     {
-                                        ifh.QueryShutdown(ShutdownMode.ApplicationIsRunning);
+                                        ifh.QueryShutdown(ShutdownMode.ForgetChanges);
                                         ifh.Shutdown();
                                     }
                                 }
@@ -81,7 +68,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
                                 var ifh = this.InplaceFormHolder.InplaceFormCollectionContainerControl.ParentForm as IWindowForm;
                                 if (ifh != null)
                                 {
-                                    ifh.QueryShutdown(ShutdownMode.ApplicationIsRunning);
+                                    ifh.QueryShutdown(ShutdownMode.ForgetChanges);
                                     ifh.Shutdown();
                                 }
                             }

@@ -1,4 +1,3 @@
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.PreviewEngines;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ApplicationSettings.ProcessorAcceleration;
 using System.ComponentModel;
 using System.Windows.Forms;

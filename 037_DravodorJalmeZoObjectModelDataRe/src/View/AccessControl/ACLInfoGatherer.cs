@@ -13,10 +13,10 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl
     using IACLManager = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.IManager;
     using IAccessManager = Dravodor.JalmeZo.ApplicationServer.AccessControl.IManager;
     using PS = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.PermissionState;
-    using DS = Dravodor.JalmeZo.DataStructures;
     using Converters = Dravodor.JalmeZo.ApplicationServer.Converters;
     using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl;
     using Dravodor.JalmeZo.ApplicationServer.AccessControl;
+    using DS;
 
     #endregion
     /// <summary>
@@ -183,39 +183,39 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl
 
             // Undefined states are left out, so a header may be followed by no permission lines at
             // all.
-            if (acl.Read != PS.Undefined)
+            if (acl.Read != PS.Unspecified)
             {
                 resultList.Add(String.Format("{0}Read:{1}", _SPACE_8, acl.Read));
             }
 
-            if (acl.Modify != PS.Undefined)
+            if (acl.Modify != PS.Unspecified)
             {
                 resultList.Add(String.Format("{0}Modify:{1}", _SPACE_8, acl.Modify));
             }
 
-            if (acl.ModifyAccessRights != PS.Undefined)
+            if (acl.ModifyAccessRights != PS.Unspecified)
             {
                 resultList.Add(String.Format("{0}ModifyAccessRights:{1}", _SPACE_8, acl.ModifyAccessRights));
             }
 
-            if (acl.ChangeOwner != PS.Undefined)
+            if (acl.ChangeOwner != PS.Unspecified)
             {
                 resultList.Add(String.Format("{0}ChangeOwner:{1}", _SPACE_8, acl.ChangeOwner));
             }
-            if (acl.CreateChildren != PS.Undefined)
+            if (acl.CreateChildren != PS.Unspecified)
             {
                 resultList.Add(String.Format("{0}CreateChildren:{1}", _SPACE_8, acl.CreateChildren));
             }
-            if (acl.Delete != PS.Undefined)
+            if (acl.Delete != PS.Unspecified)
             {
                 resultList.Add(String.Format("{0}Delete:{1}", _SPACE_8, acl.Delete));
             }
-            if (acl.DeleteChildren != PS.Undefined)
+            if (acl.DeleteChildren != PS.Unspecified)
             {
                 resultList.Add(String.Format("{0}DeleteChildren:{1}", _SPACE_8, acl.DeleteChildren));
             }
 
-            if (acl.Delegate != PS.Undefined)
+            if (acl.Delegate != PS.Unspecified)
             {
                 resultList.Add(String.Format("{0}Delegate:{1}", _SPACE_8, acl.Delegate));
             }

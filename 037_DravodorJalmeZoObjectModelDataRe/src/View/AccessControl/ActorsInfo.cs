@@ -6,9 +6,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl
     using System;
 
     using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl;
-    using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Interface.AccessControl;
 
-    using DS = Dravodor.JalmeZo.DataStructures;
 
 
     #endregion

@@ -102,7 +102,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl
 
     private void _ReadUsers()
     {
-      DS.OID[] users = _Session.ObjectDataManager.GetChildren(ExternalModules.BusinessLogic.Schema.Objects.UsersAndGroupsDictionaryOID, ApplicationServer.AccessControl.Schema.PropertyTags.UserContainer);
+      DS.OID[] users = _Session.ObjectDataManager.GetChildren(JalmeZo.ExternalModules.BusinessLogic.Schema.Objects.UsersAndGroupsDictionaryOID, ApplicationServer.AccessControl.Schema.PropertyTags.UserContainer);
 
       // read users..
       var props = _Session.GetObjectsProperties(users, new DS.TPropertyTag[]
@@ -110,7 +110,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl
           ApplicationServer.ObjectDataManagment.Schema.PropertyTags.DisplayName,
           ApplicationServer.ObjectDataManagment.Schema.PropertyTags.Description,
           ApplicationServer.ObjectDataManagment.Schema.PropertyTags.ObjectCategoryOID,
-          ExternalModules.BusinessLogic.Schema.Employee.Attributes.Department.Tag,
+          JalmeZo.ExternalModules.BusinessLogic.Schema.Employee.Attributes.Department.Tag,
           ApplicationServer.AccessControl.Schema.PropertyTags.AccountOptions
         }
       );
@@ -171,7 +171,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl
     }
     private void _ReadGroups()
     {
-      DS.OID[] groups = _Session.ObjectDataManager.GetChildren(ExternalModules.BusinessLogic.Schema.Objects.UsersAndGroupsDictionaryOID,
+      DS.OID[] groups = _Session.ObjectDataManager.GetChildren(JalmeZo.ExternalModules.BusinessLogic.Schema.Objects.UsersAndGroupsDictionaryOID,
                                                              ApplicationServer.AccessControl.Schema.PropertyTags.GroupContainer);
       var props = _Session.GetObjectsProperties(groups, new DS.TPropertyTag[]
         {
@@ -197,7 +197,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl
         // The group whose OID equals the users and groups dictionary itself is the Everyone group.
         // Its stored name is replaced by the resource string, and _UpEveryone relies on the same
         // OID test.
-        if (DS.OIDExtensions.IsEquals(groups[i], ExternalModules.BusinessLogic.Schema.Objects.UsersAndGroupsDictionaryOID))
+        if (DS.OIDExtensions.IsEquals(groups[i], JalmeZo.ExternalModules.BusinessLogic.Schema.Objects.UsersAndGroupsDictionaryOID))
           name = Resource.EveryoneGroupName;
 
         if (HideAdministratorsGroup && DS.OIDExtensions.IsEquals(groups[i], ApplicationServer.AccessControl.Schema.Objects.AdministratorsGroupOID))
@@ -287,7 +287,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl
       System.Windows.Forms.ListViewItem lvie = _AllGroups.Find(delegate(System.Windows.Forms.ListViewItem x)
       {
         return DS.OIDExtensions.IsEquals(((ActorsInfo)x.Tag).OId,
-                      ExternalModules.BusinessLogic.Schema.Objects.UsersAndGroupsDictionaryOID);
+                      JalmeZo.ExternalModules.BusinessLogic.Schema.Objects.UsersAndGroupsDictionaryOID);
       });
 
       if (lvie != null)
@@ -549,17 +549,17 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl
     {
       get 
       { 
-        return SelectionModeEnum.NoSelection; 
+        return SelectionModeEnum.None; 
       }
       set
       {
         switch (value)
         {
-          case SelectionModeEnum.MultipleSelection: 
+          case SelectionModeEnum.MultiSelect: 
             _ActorsList.MultiSelect = true;
             break;
-          case SelectionModeEnum.NoSelection:
-          case SelectionModeEnum.SingleSelection:
+          case SelectionModeEnum.None:
+          case SelectionModeEnum.SingleSelect:
             _ActorsList.MultiSelect = false;
             break;
         }

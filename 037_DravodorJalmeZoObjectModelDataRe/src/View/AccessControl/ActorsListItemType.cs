@@ -1,7 +1,6 @@
 using System;
 using DS;
 
-using String = Dravodor.JalmeZo.ObjectModel.Data.String;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl
 {

@@ -10,7 +10,6 @@ using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.FUIS;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
-using Dravodor.JalmeZo.ApplicationServer.InternalObjects;
 using Dravodor.FUIS.ErrorUI;
 using OID = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
 
@@ -110,13 +109,13 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl
       _AccessControlManager = accessControlManager;
 
       bool InheritanceFlagsValue = objectAccessControlManager.GetInheritance(objectHolder.Id);
-      // Inherited maps to Normal, otherwise None. Copy never comes from the server, only from the
+      // Inherited maps to Set, otherwise Reset. ResetAndCopy never comes from the server, only from the
       // user's choice when unchecking.
       _NewInheritanceModificationFlags = _CurrentInheritanceModificationFlags = InheritanceFlagsValue ? 
-                                          InheritanceModificationFlags.Normal : 
-                                          InheritanceModificationFlags.None;
+                                          InheritanceModificationFlags.Set : 
+                                          InheritanceModificationFlags.Reset;
       // Setting Checked fires CheckedChanged only when the value changes. With true the handler
-      // sets Normal, which equals the flags just assigned, so nothing counts as changed.
+      // sets Set, which equals the flags just assigned, so nothing counts as changed.
       _InheritACLFromParentCheckBox.Checked = InheritanceFlagsValue;
 
       _ReLoadPotentialOwnerList();
@@ -166,7 +165,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl
     {
       if (_InheritACLFromParentCheckBox.Checked)
       {
-        _NewInheritanceModificationFlags = InheritanceModificationFlags.Normal;
+        _NewInheritanceModificationFlags = InheritanceModificationFlags.Set;
       }
       else
       {
@@ -175,13 +174,13 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl
           switch (inheritanceChangeForm.ShowDialog())
           {
             case DialogResult.Yes:
-              _NewInheritanceModificationFlags = InheritanceModificationFlags.Copy;
+              _NewInheritanceModificationFlags = InheritanceModificationFlags.ResetAndCopy;
               break;
             case DialogResult.No:
-              _NewInheritanceModificationFlags = InheritanceModificationFlags.None;
+              _NewInheritanceModificationFlags = InheritanceModificationFlags.Reset;
               break;
             case DialogResult.Cancel:
-              // Re-checking re-enters this handler with Checked true, which sets Normal and
+              // Re-checking re-enters this handler with Checked true, which sets Set and
               // updates the buttons. The return skips a second update.
               _InheritACLFromParentCheckBox.Checked = true;
               return;
@@ -257,7 +256,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl
         using (ChooseActorsForm chooseActorsForm = new ChooseActorsForm())
         {
           // Single selection, and only the first selected OID is used below.
-          chooseActorsForm.ActorsListEx.SelectionProvider.SelectionMode = SelectionModeEnum.Single;
+          chooseActorsForm.ActorsListEx.SelectionProvider.SelectionMode = SelectionModeEnum.SingleSelect;
 
           chooseActorsForm.ActorsListEx.ActorsVisibility = ActorsListEx.ActorsVisibilityEnum.User;
           // Overrides the chooser's default of hiding the administrator, so the administrator can
@@ -285,7 +284,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl
 
           if (chooseActorsForm.ShowDialog(this) != DialogResult.OK) return;
 
-          List<DS.OID> selectedOwnerOID = chooseActorsForm.ActorsListEx.SelectionProvider.GetSelectedOIDs();
+          List<DS.OID> selectedOwnerOID = SelectionProviderHelper.GetSelectedOIDs(chooseActorsForm.ActorsListEx.SelectionProvider);
           //obwohl das Formular mit einem gültigen Wert geschlossen wurde, ist es sicherer nachzuprüfen ob eine gültige Selection vorliegt
           if (selectedOwnerOID.Count == 0) return;
 

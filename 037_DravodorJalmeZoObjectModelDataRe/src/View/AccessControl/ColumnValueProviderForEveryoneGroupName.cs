@@ -5,9 +5,9 @@ using Dravodor.JalmeZo.ObjectModel.Data.Views;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
-using Dravodor.JalmeZo.ApplicationServer.Security;
-using Dravodor.JalmeZo.ThreadManagement.Pipe;
-using Dravodor.JalmeZo.ThreadManagement.Interfaces;
+using DS;
+using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
+using Objects = Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema.Objects;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl
 {

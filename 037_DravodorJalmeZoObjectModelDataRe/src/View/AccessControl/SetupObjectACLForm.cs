@@ -11,7 +11,7 @@ using Dravodor.FUIS.ErrorUI;
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl
 {
   public partial class SetupObjectACLForm : Form,
-    ISetupObjectACLForm
+    ISetupObjectACLForm, IObjectSite
   {
     IPersistObject _ObjectACLManagmentPersist;
     IObjectHolder _ObjectToSetupALC = null;
@@ -157,7 +157,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl
 
     public Plugins.Forms.ShutdownStatus QueryShutdown(Plugins.Forms.ShutdownMode shutdownMode)
     {
-      return Plugins.Forms.ShutdownStatus.ContinueShutdown;
+      return Plugins.Forms.ShutdownStatus.Done;
     }
 
     #endregion
@@ -192,7 +192,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl
     /// </summary>
     public ActionStatus DeleteObject()
     {
-      return ActionStatus.Success;
+      return ActionStatus.Done;
     }
 
 
@@ -200,7 +200,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl
     {
       // With nothing changed, this reports success without saving and leaves WasSaved as it was.
       if (! _ObjectACLManagmentPersist.Dirty)
-        return ActionStatus.Success;
+        return ActionStatus.Done;
 
       ActionStatus result = ActionStatus.Failed;
 

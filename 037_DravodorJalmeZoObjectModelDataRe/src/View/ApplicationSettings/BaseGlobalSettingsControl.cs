@@ -2,11 +2,9 @@ using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 
-using Dravodor.JalmeZo.ApplicationServer.Interfaces;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.GlobalSettings;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.FUIS.Controls.AdditionalInformation;
-using Dravodor.FUIS.Helper;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ApplicationSettings
 {

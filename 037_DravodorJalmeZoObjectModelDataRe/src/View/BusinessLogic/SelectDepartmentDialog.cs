@@ -104,12 +104,12 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic
 				if (departmentDictionary.Category != null)
 				{
 					int iconIndex;
-					iconIndex = IconManager.GetIconIndex (departmentDictionary.Session, departmentDictionary.Category, IconManager.IconTypes.Large);
+					iconIndex = IconManager.GetIconIndex (departmentDictionary.Session, departmentDictionary.Category, IconManager.IconTypes.CategoryObject);
 					Icon = IconManager.GetIcon (iconIndex);
 				}
 				// Only the root is expanded at start, identified by its OID-only location string.
 				ObjectTree.ExpandedLocationStrings = new string[] {
-					departmentDictionary.GetLocationString (LocationStringDetection.OIDOnly)
+					departmentDictionary.GetLocationString (LocationStringDetection.DetectBySingleContainers)
 				};
 
 				// defaults
@@ -197,7 +197,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic
 				if (_Session == null)
 					return base._IsButtonCreateEnabled;
 
-				bool[] administratorOrServiceGroupMember = _Session.IsUserInGroups(ApplicationServer.AccessControl.Schema.Objects.AdministratorsGroupOID, ExternalModules.BusinessLogic.HumanResources.HumanResourcesDepartment.OID);
+				bool[] administratorOrServiceGroupMember = _Session.IsUserInGroups(ApplicationServer.AccessControl.Schema.Objects.AdministratorsGroupOID, Dravodor.JalmeZo.ExternalModules.BusinessLogic.HumanResources.HumanResourcesDepartment.OID);
 				
 				bool result = false;
 				// IsUserInGroups is expected to answer once per group in argument order; any other
@@ -224,7 +224,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic
 		/// </summary>
 		private void OnObjectChoosed ()
 		{
-			bool[] administratorOrServiceGroupMember = _Session.IsUserInGroups(ApplicationServer.AccessControl.Schema.Objects.AdministratorsGroupOID, ExternalModules.BusinessLogic.HumanResources.HumanResourcesDepartment.OID);
+			bool[] administratorOrServiceGroupMember = _Session.IsUserInGroups(ApplicationServer.AccessControl.Schema.Objects.AdministratorsGroupOID, Dravodor.JalmeZo.ExternalModules.BusinessLogic.HumanResources.HumanResourcesDepartment.OID);
 
 			bool result = false;
 			if (administratorOrServiceGroupMember != null && administratorOrServiceGroupMember.Length == 2)
@@ -423,7 +423,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic
 		#region ShutdownStatus IForm.QueryShutdown (ShutdownMode shutdownMode)
 		ShutdownStatus IForm.QueryShutdown (ShutdownMode shutdownMode)
 		{
-			return ShutdownStatus.Accepted;
+			return ShutdownStatus.Done;
 		}
 		#endregion ShutdownStatus IForm.QueryShutdown (ShutdownMode shutdownMode)
 
@@ -586,7 +586,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic
 		#region ActionStatus Save ()
 		public ActionStatus Save()
 		{
-			return ActionStatus.Denied;
+			return ActionStatus.Ignored;
 		}
 		#endregion ActionStatus Save ()
 
@@ -605,7 +605,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic
 		#region ActionStatus Delete ()
 		public ActionStatus Delete()
 		{
-			return ActionStatus.Denied;
+			return ActionStatus.Ignored;
 		}
 		#endregion ActionStatus Delete ()
 

@@ -17,10 +17,10 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Category
 		/// </summary>
 		public class CategoriesViewItemSelectionChangedEventArgs: EventArgs
 		{
-			private DataServer.OID _Item;
+			private DS.OID _Item;
 			private bool _IsSelected;
 
-			public CategoriesViewItemSelectionChangedEventArgs(DataServer.OID item, bool isSelected)
+			public CategoriesViewItemSelectionChangedEventArgs(DS.OID item, bool isSelected)
 			{
 				_Item = item;
 				_IsSelected = isSelected;
@@ -31,7 +31,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Category
 				get { return _IsSelected; }
 			}
 
-			public DataServer.OID Item
+			public DS.OID Item
 			{
 				get { return _Item; }
 			}
@@ -44,13 +44,13 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Category
 		/// Categories to offer. In _Initialize its order must match the rows of allProperties.
 		/// Abstract entries are removed only after the list items are built.
 		/// </summary>
-		private List<DataServer.OID> _AllCategories = new List<DataServer.OID>();
+		private List<DS.OID> _AllCategories = new List<DS.OID>();
 
 		/// <summary>
 		/// Used as a set: the values are always null. The filter is applied only while categories
 		/// are added, so set HideOIDs before either Initialize method.
 		/// </summary>
-		private Dictionary<DataServer.OID, object> _HideOID = new Dictionary<DataServer.OID, object>(ApplicationServer.Converters.OID.EqualityComparer.Instance);
+		private Dictionary<DS.OID, object> _HideOID = new Dictionary<DS.OID, object>(ApplicationServer.Converters.OID.EqualityComparer.Instance);
 
 		/// <summary>
 		/// Key under which ItemSelectionChanged handlers are stored in the control's Events list.
@@ -65,12 +65,12 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Category
 		/// Offers the children of categoryOID plus the category itself, skipping hidden ones. It
 		/// appends to _AllCategories and never clears it.
 		/// </summary>
-		public void InitializeFormParentCategory(IJalmeZoSession session, DataServer.OID categoryOID)
+		public void InitializeFormParentCategory(IJalmeZoSession session, DS.OID categoryOID)
 		{
 			#region Получение копии существующих категорь в форме (параметр метода InitializeFormParentCategory)
 
 
-			DataServer.OID[] results = session.ObjectDataCategoriesManager.GetChildCategories(
+			DS.OID[] results = session.ObjectDataCategoriesManager.GetChildCategories(
 				categoryOID,
 				false);
 
@@ -92,9 +92,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Category
 		/// Appends the given categories that are not hidden. Passing a null array makes the foreach
 		/// throw.
 		/// </summary>
-		public void Initialize(IJalmeZoSession sessionHolder, params DataServer.OID[] categoryOIDs)
+		public void Initialize(IJalmeZoSession sessionHolder, params DS.OID[] categoryOIDs)
 		{
-            foreach (DataServer.OID id in categoryOIDs)
+            foreach (DS.OID id in categoryOIDs)
             {
                 if (!_HideOID.ContainsKey(id))
                     _AllCategories.Add(id);
@@ -125,7 +125,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Category
 
 			// Removal is deferred to the end so that _AllCategories stays index-aligned with
 			// allProperties while the rows are read.
-			List<DataServer.OID> abstractCategories = new List<DataServer.OID>();
+			List<DS.OID> abstractCategories = new List<DS.OID>();
 
 			for (int i = 0; i < allProperties.Length; i++)
 			{
@@ -154,7 +154,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Category
 					byte[] Icon = null;
 					bool iconReadFromStream = false;
 
-					if (allProperties[i][0].Property.Discriminator == DataServer.ObjectDataManagment.PropTypes.PT_ERROR)
+					if (allProperties[i][0].Property.Discriminator == DS.ptError.ConstVal)
 					{
 
 						// For this one error code the icon is read through a stream on the opened
@@ -241,14 +241,14 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Category
 		/// A null or empty value leaves the current set unchanged, while any other value replaces
 		/// it. Duplicate OIDs make Dictionary.Add throw.
 		/// </summary>
-		public DataServer.OID[] HideOIDs
+		public DS.OID[] HideOIDs
 		{
 			set
 			{
 				if ((value != null) && (value.Length > 0))
 				{
 					_HideOID.Clear();
-					foreach (DataServer.OID item in value)
+					foreach (DS.OID item in value)
 					{
 						_HideOID.Add(item, null);
 					}
@@ -266,7 +266,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Category
 		/// through AddItem.
 		/// </summary>
 		[Browsable(false)]
-		public DataServer.OID[] Items
+		public DS.OID[] Items
 		{
 			get
 			{
@@ -278,16 +278,16 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Category
 		/// Returns null, not an empty array, when nothing is selected.
 		/// </summary>
 		[Browsable(false)]
-		public DataServer.OID[] SelectedCategories
+		public DS.OID[] SelectedCategories
 		{
 			get
 			{
 				if (_ListChildCategories.SelectedItems.Count > 0)
 				{
-					List<DataServer.OID> selectedCategories = new List<DataServer.OID>(_ListChildCategories.SelectedItems.Count);
+					List<DS.OID> selectedCategories = new List<DS.OID>(_ListChildCategories.SelectedItems.Count);
 					for (int i = 0; i < _ListChildCategories.SelectedItems.Count; i++)
 					{
-						selectedCategories.Add((DataServer.OID)_ListChildCategories.SelectedItems[i].Tag);
+						selectedCategories.Add((DS.OID)_ListChildCategories.SelectedItems[i].Tag);
 					}
 					return selectedCategories.ToArray();
 				}
@@ -322,7 +322,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Category
 				CategoriesViewItemSelectionChangedEventHandler handler = (CategoriesViewItemSelectionChangedEventHandler)Events[_SelectedIndexChangedKey];
 				if (handler != null)
 				{
-					handler(this, new CategoriesViewItemSelectionChangedEventArgs((DataServer.OID)e.Item.Tag, e.IsSelected));
+					handler(this, new CategoriesViewItemSelectionChangedEventArgs((DS.OID)e.Item.Tag, e.IsSelected));
 				}
 		}
 

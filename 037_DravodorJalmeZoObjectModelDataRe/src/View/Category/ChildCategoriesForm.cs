@@ -6,11 +6,6 @@ using System.Linq;
 using System.Windows.Forms;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using TSchedule = Dravodor.JalmeZo.ApplicationServer.Utilities.TemplateLibrary;
-using TClasses = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.Classes;
-using TMethods = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.Methods;
-using Dravodor.JalmeZo.DataRepresentation.Controls.Containers.Category;
-using TCommonsProperties = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags.Common;
-using TCategoryProperties = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags.Categories;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Category
 {
@@ -38,17 +33,17 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Category
 
 		}
 
-		public void InitializeFormParentCategory(IJalmeZoSession session, DataServer.OID categoryOID)
+		public void InitializeFormParentCategory(IJalmeZoSession session, DS.OID categoryOID)
 		{
 			_ChildCategoriesView.InitializeFormParentCategory(session, categoryOID);
 		}
 
-		public void Initialize(IJalmeZoSession sessionHolder, params DataServer.OID[] categoryOIDs)
+		public void Initialize(IJalmeZoSession sessionHolder, params DS.OID[] categoryOIDs)
 		{
 			_ChildCategoriesView.Initialize(sessionHolder, categoryOIDs);	
 		}
 
-		public DataServer.OID[] SelectedCategories
+		public DS.OID[] SelectedCategories
 		{
 			get
 			{
@@ -64,7 +59,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Category
 		/// <summary>
 		/// Merged with the user's disabled-for-creation categories in ChooseCategoryToCreate.
 		/// </summary>
-		public DataServer.OID[] HideCategories
+		public DS.OID[] HideCategories
 		{
 			get;
 			set;
@@ -198,14 +193,14 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Category
 			if (containerAttribute == null)
 				throw new ArgumentNullException("containerAttribute");
 
-			IObjectPropertyHolder hidenRulePropHolder = parentObject[ExternalModules.BusinessLogic.Schema.Folder.Attributes.DocumentTypesAvailableToCreate.Tag];
+			IObjectPropertyHolder hidenRulePropHolder = parentObject[JalmeZo.ExternalModules.BusinessLogic.Schema.Folder.Attributes.DocumentTypesAvailableToCreate.Tag];
 			bool isDocumentContanerAttribute = false;
 			// The folder's DocumentTypesAvailableToCreate list limits the choice only when the
 			// target attribute is Documents and that property exists.
 			if (hidenRulePropHolder != null)
 			{
 				isDocumentContanerAttribute = ApplicationServer.Converters.PropertyTag.Equals(
-					ExternalModules.BusinessLogic.Schema.Folder.Attributes.Documents.Tag,
+					JalmeZo.ExternalModules.BusinessLogic.Schema.Folder.Attributes.Documents.Tag,
 					containerAttribute.Tag);
 			}
 

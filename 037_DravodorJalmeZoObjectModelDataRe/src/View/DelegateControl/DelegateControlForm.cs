@@ -6,9 +6,7 @@ using System.ComponentModel;
 
 using Dravodor.FUIS;
 using Dravodor.FUIS.ErrorUI;
-using Dravodor.JalmeZo.ObjectModel.Utils;
 using Dravodor.JalmeZo.ObjectModel.Data;
-using DS = Dravodor.JalmeZo.ApplicationServer.DataStructures;
 using ASAC = Dravodor.JalmeZo.ApplicationServer.AccessControl;
 using OIDConverter = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
 using AC = Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl;

@@ -9,16 +9,11 @@ using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
-using Dravodor.JalmeZo.Messaging.MailFormats;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.Data.Collections;
-using Dravodor.JalmeZo.ObjectModel.Data.Security;
 using Dravodor.JalmeZo.ObjectModel.Data.Views;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Preview;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Attribute;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
-using Dravodor.JalmeZo.ObjectModel.Data.Templates;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer;
 using Dravodor.FUIS.ErrorUI;
 using AttributeResources = Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Attribute.Resources;
@@ -95,7 +90,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.DocumentCard
             fieldSettingsGridView.Resizable = true;
 
             // если пользователь в группе админов, то выводим полный список родителей
-            _IsUserInGroupAdministrator = _JalmeZoSession.IsUserInGroups(new OID[] { AccessControl.Schema.Objects.AdministratorsGroupOID })[0];
+            _IsUserInGroupAdministrator = _JalmeZoSession.IsUserInGroups(new OID[] { ApplicationServer.AccessControl.Schema.Objects.AdministratorsGroupOID })[0];
 
             // список OID-ов родителей
             List<OID> parentOIDs = new List<OID>();
@@ -113,7 +108,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.DocumentCard
                 {
                     // For a route, links held under ParentObjectOID are left out and cannot be
                     // removed here.
-                    if (IsRoute && folder.ContainerTag.IsEquals(AccessControl.Schema.PropertyTags.ParentObjectOID))
+                    if (IsRoute && folder.ContainerTag.IsEquals(ApplicationServer.ObjectDataManagment.AccessControl.Schema.PropertyTags.ParentObjectOID))
                     {
                         continue;
                     }
@@ -146,7 +141,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.DocumentCard
 
             // Open and remove both act on the first selected index, so only one row may be
             // selected.
-            _ParentsContainerControl.Selection.SelectionMode = SelectionModeEnum.Single;
+            _ParentsContainerControl.Selection.SelectionMode = SelectionModeEnum.SingleSelect;
 
             IObjectContainer parentsContainer = _JalmeZoSession.OpenDetachedObjectsContainer(parentOIDs.ToArray());
             _ParentsContainerControl.ObjectContainer = parentsContainer;

@@ -5,8 +5,6 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.DocumentCard
 
     using Data;
     using ApplicationServer;
-    using ApplicationServer.Exceptions;
-    using Collections;
     using ApplicationServer.UserSettings;
     using JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
     using FUIS.ControlsGrid;

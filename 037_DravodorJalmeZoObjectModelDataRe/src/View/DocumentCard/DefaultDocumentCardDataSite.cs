@@ -7,7 +7,6 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.DocumentCard
     using FUIS.ControlsGrid;
     using Data;
     using ApplicationServer;
-    using ApplicationServer.Exceptions;
     using ApplicationServer.UserSettings;
     using FUIS.ControlsGrid.Interface;
     using System.Text;

@@ -1,4 +1,3 @@
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Preview;
 
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.DocumentCard

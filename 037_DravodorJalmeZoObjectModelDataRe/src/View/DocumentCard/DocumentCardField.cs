@@ -1,5 +1,4 @@
 using System;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Data;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.FUIS.ControlsGrid;
 using Dravodor.FUIS.ControlsGrid.Interface;

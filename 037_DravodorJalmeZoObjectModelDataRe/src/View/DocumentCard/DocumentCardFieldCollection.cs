@@ -9,7 +9,6 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ApplicationSettings.P
 using Dravodor.FUIS.ControlsGrid;
 using Dravodor.FUIS.ControlsGrid.Interface;
 using Dravodor.TemplateLibrary;
-using DS = Dravodor.JalmeZo.ApplicationServer.DataStructures;
 using Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.DocumentType.FieldSettings;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.DocumentCard

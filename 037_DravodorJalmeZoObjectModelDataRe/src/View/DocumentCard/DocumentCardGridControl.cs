@@ -6,12 +6,9 @@ using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.DocumentType.FieldSettings;
 using Dravodor.JalmeZo.ObjectModel.Data.Exceptions;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.SqlFormatter;
 using Dravodor.FUIS.ControlsGrid;
 using Dravodor.FUIS.ControlsGrid.Interface;
-using Dravodor.FUIS.ExtendedControls;
 using Dravodor.TemplateLibrary;
-using DS = Dravodor.JalmeZo.ApplicationServer.DataStructures;
 using Settings=Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ApplicationSettings.ProcessorAcceleration.Settings;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.DocumentCard

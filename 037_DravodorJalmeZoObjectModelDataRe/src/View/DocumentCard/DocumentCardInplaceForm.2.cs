@@ -11,8 +11,6 @@ using Dravodor.FUIS;
 using Dravodor.FUIS.Controls.AdditionalInformation;
 using Dravodor.FUIS.ControlsGrid; 
 using Dravodor.FUIS.ControlsGrid.Interface;
-using DS=Dravodor.JalmeZo.ApplicationServer.DataStructures; 
-using Dravodor.JalmeZo.ApplicationServer.Messages;
 using Dravodor.JalmeZo.ObjectModel.Data; 
 using Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.DocumentCard; 
 using Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.DocumentType.FieldSettings; 
@@ -25,34 +23,19 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.DocumentCard.Cells;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectPropertyValueEditControl;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Attachment;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
-using Dravodor.JalmeZo.ApplicationServer.Interfaces;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
-using Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.Templates;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.LockObjects;
-using Dravodor.JalmeZo.ApplicationServer.Messages.ObjectExceptions;
-using Dravodor.JalmeZo.ApplicationServer.ActiveDirectory;
-using Dravodor.JalmeZo.ApplicationServer.ServerExceptions;
-using Dravodor.JalmeZo.ApplicationServer.UserCategoryAssignments;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic;
 using Dravodor.TemplateLibrary;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl;
-using Dravodor.FUIS.ControlsGrid.Cells;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.DocumentCard.Cells;
 using Dravodor.JalmeZo.ApplicationServer;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Search;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Search.ObjectSearchAttributes;
-using Dravodor.JalmeZo.ObjectModel.Data.Holders;
 using Dravodor.FUIS.ErrorUI;
-using Dravodor.FUIS.ControlsGrid.Cells.JalmeZoCells;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ActionsUtils;
 using Dravodor.FUIS.Controls;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Reports;
-using Dravodor.JalmeZo.ObjectModel.Data.UI;
 using Dravodor.JalmeZo.Preview;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.CategoryOptions;
+using DS;
 
 
 #endregion
@@ -798,7 +781,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.DocumentCard
 			using (IObjectHolder documentType = ObjectHolder.Session.OpenObject(ObjectHolder.CategoryId))
 			{
 				IObjectPropertyHolder fieldsUniqueNames =
-					documentType[ExternalModules.BusinessLogic.Schema.DocumentType.Attributes.FieldsUsedCopyingFunctionDocument.Tag];
+					documentType[JalmeZo.ExternalModules.BusinessLogic.Schema.DocumentType.Attributes.FieldsUsedCopyingFunctionDocument.Tag];
 				if (fieldsUniqueNames != null && fieldsUniqueNames.Exists)
 				{
 					visibleCopyDocument = true;
@@ -821,7 +804,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.DocumentCard
                 bool[] isUserInGroups = Session.IsUserInGroups(new DS.OID[]
                     {
                         ApplicationServer.AccessControl.Schema.Objects.AdministratorsGroupOID,
-                        ExternalModules.BusinessLogic.Schema.Objects.DocumentRemoveFromSystemGroup
+                        JalmeZo.ExternalModules.BusinessLogic.Schema.Objects.DocumentRemoveFromSystemGroup
                     });
                 bool isAllowToDeleting = isUserInGroups[0] || isUserInGroups[1];
                 actionDeleteDocument.Enabled = isAllowToDeleting;

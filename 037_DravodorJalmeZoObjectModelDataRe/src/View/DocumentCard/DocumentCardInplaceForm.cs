@@ -4,12 +4,8 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.DocumentCard
     using System.Drawing;
     using System.Windows.Forms;
 
-    using Collections;
-    using TextLocalization;
-    using Plugins.Actions;
     using Plugins.Forms;
     using Plugins.Commands;
-    using Plugins.WindowManager;
 
     using ApplicationServer;
     using Data;

@@ -5,7 +5,7 @@ using System.ComponentModel;
 using System.ComponentModel.Design;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
-using Dravodor.JalmeZo.ApplicationServer.EventLogDictionary.Schema;
+using static Dravodor.JalmeZo.ApplicationServer.EventLogDictionary.Schema;
 using Resource = Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.EventLog.EventLogInformationForm.Resource;
 using Dravodor.JalmeZo.ApplicationServer;
 

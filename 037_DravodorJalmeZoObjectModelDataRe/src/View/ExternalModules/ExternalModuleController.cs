@@ -4,10 +4,8 @@ using Dravodor.FUIS.ErrorUI;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using System.Windows.Forms;
 using System.Threading;
-using DevAge.IO;
 using System.ComponentModel;
 using DS;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Navigator;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ExternalModules
 {

@@ -1070,7 +1070,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ExternalModules
       {
         using (ChooseActorsForm chooseActorsForm = new ChooseActorsForm())
         {
-					chooseActorsForm.ActorsListEx.SelectionProvider.SelectionMode = SelectionModeEnum.Single;
+					chooseActorsForm.ActorsListEx.SelectionProvider.SelectionMode = SelectionModeEnum.SingleSelect;
 					chooseActorsForm.ActorsListEx.ActorsVisibility = ActorsListEx.ActorsVisibilityEnum.User;
           chooseActorsForm.ActorsListEx.Load(this.ObjectHolder.Session);
           if (chooseActorsForm.ShowDialog(this) != DialogResult.OK)

@@ -3,6 +3,7 @@ using Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer;
+using DS;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging
 {

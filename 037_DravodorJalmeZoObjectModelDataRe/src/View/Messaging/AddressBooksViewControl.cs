@@ -1,5 +1,4 @@
 using System.Windows.Forms;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.EnterpriseObjects.Users;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging
 {

@@ -8,7 +8,6 @@ using System.Drawing;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
-using Dravodor.JalmeZo.ObjectModel.Settings;
 using MainResource = Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectBrowser.Resource;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Tree;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;

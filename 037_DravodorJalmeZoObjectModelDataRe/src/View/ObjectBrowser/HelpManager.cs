@@ -1,13 +1,10 @@
 using System;
 using System.Windows.Forms;
-using Dravodor.FUIS.Presentation;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.BPF;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Document;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.DocumentsLibrary;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.OnlineHelp.Schema;
-using Dravodor.View.Presentation.GUIS;
+using static Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Document;
+using static Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.DocumentsLibrary;
+using static Dravodor.JalmeZo.ExternalModules.BusinessLogic.OnlineHelp.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectBrowser

@@ -8,6 +8,7 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl.AccessD
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl;
 using Dravodor.FUIS;
+using DS;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectBrowser
 {

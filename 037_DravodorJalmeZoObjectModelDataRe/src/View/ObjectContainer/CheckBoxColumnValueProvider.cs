@@ -6,17 +6,10 @@ using System.Timers;
 using System.Windows.Forms;
 using Dravodor.JalmeZo.ApplicationServer.Connection;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Interfaces;
 using Dravodor.JalmeZo.ObjectModel.Data;
-using Dravodor.JalmeZo.ObjectModel.DataModel;
-using Dravodor.JalmeZo.ObjectModel.View;
-using Dravodor.JalmeZo.ObjectModel.View.ObjectContainer;
-using Dravodor.JalmeZo.ObjectModel.DataModel.Messages;
-using Dravodor.JalmeZo.ApplicationServer.Interfaces;
 using System.Windows.Forms.VisualStyles;
 using System.Drawing.Design;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
-using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces;
 using Dravodor.TemplateLibrary;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer

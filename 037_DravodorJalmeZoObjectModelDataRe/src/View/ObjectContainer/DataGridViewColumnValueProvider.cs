@@ -5,7 +5,6 @@ using System.Windows.Forms;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer
 {
-	using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces.DataStructures;
 	using PropertyTag = Dravodor.JalmeZo.ApplicationServer.Converters.PropertyTag;
 	using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
 	using ICategoryDescriptionHolder = Dravodor.JalmeZo.ObjectModel.Data.ICategoryDescriptionHolder;

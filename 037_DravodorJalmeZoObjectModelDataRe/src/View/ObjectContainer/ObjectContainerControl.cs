@@ -20,6 +20,7 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
 using Dravodor.FUIS;
 using Dravodor.TemplateLibrary;
 using SortOrder = System.Windows.Forms.SortOrder;
+using String = System.String;
 
 #endregion
 
@@ -1331,7 +1332,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer
             if (!this.FormPreviewVisible)
                 return true;
             // The preview stays open if its form cancels the shutdown.
-            if (this.ShutdownPreviewForm() == ShutdownStatus.Cancel)
+            if (this.ShutdownPreviewForm() == ShutdownStatus.UserCancel)
                 return false;
 
             _Splitter.Visible = false;
@@ -1419,13 +1420,13 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer
         public ShutdownStatus ShutdownPreviewForm()
         {
             if (this.FormPreviewVisible == false)
-                return ShutdownStatus.Success;
+                return ShutdownStatus.Done;
 
             ShutdownStatus state = this.FormPreviewQueryShutdown(ShutdownMode.NormalShutdown);
 
             switch (state)
             {
-                case ShutdownStatus.Cancel:
+                case ShutdownStatus.UserCancel:
                     return state;
                 // Pending changes are saved before the forced close; a save error is shown but the
                 // preview is still closed.
@@ -1447,12 +1448,12 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer
                         }
                         goto default;
                     }
-                case ShutdownStatus.Success:
+                case ShutdownStatus.Done:
                 default:
                     this.ForceShutdownFormPreview();
                     break;
             }
-            return ShutdownStatus.Success;
+            return ShutdownStatus.Done;
         }
 
         public ShutdownStatus FormPreviewQueryShutdown(ShutdownMode shutdownMode)
@@ -1466,7 +1467,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer
             if (formsSupport != null &&
                 formsSupport.CurrentInplaceForm != null)
                 return formsSupport.CurrentInplaceForm.QueryShutdown(shutdownMode);
-            return ShutdownStatus.Success;
+            return ShutdownStatus.Done;
         }
 
         public void ForceShutdownFormPreview()

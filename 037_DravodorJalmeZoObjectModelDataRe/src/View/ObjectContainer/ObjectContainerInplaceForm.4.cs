@@ -25,6 +25,7 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.SearchControls;
 using Dravodor.JalmeZo.ThreadManagement;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.TemplateLibrary;
+using String = System.String;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer
 {

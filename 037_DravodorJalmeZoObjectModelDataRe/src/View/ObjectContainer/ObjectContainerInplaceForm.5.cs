@@ -9,34 +9,21 @@ using Dravodor.FUIS;
 using Dravodor.FUIS.ErrorUI;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Commands;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer.Export;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Search;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.SearchControls;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Views;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Predefines;
 using Dravodor.JalmeZo.ThreadManagement;
 
 using Dravodor.TemplateLibrary;
 
-using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces;
 using Converters = Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl.AccessDenied;
 using Dravodor.JalmeZo.ObjectModel.Data.Searching;
 using DravodorTemplateLibrary = Dravodor.TemplateLibrary;
 using Dravodor.JalmeZo.ObjectModel.Data.Views;
-using Dravodor.JalmeZo.ObjectModel.Data.Notifications.Subscriptions;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
-using Dravodor.JalmeZo.ApplicationServer.Interfaces.AccessControl;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Views;
-using Dravodor.JalmeZo.ApplicationServer.Interfaces.Views;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer.Layout;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer.Search;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Interfaces.ObjectContainer;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer.Actions.Excel;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer.Actions.Settings;
-using Dravodor.JalmeZo.ObjectModel.Data.Statuses;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer
 {

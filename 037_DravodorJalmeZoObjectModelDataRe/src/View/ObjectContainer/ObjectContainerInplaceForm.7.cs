@@ -5,15 +5,11 @@ using System.Windows.Forms;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Grids;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.SearchControls;
-using Dravodor.JalmeZo.ObjectModel.Messaging.MessageAdapting;
-using Dravodor.JalmeZo.ObjectModel.Messaging.MessageAdapting.Conversion;
 using Resource = Dravodor.JalmeZo.ObjectModel.Properties.Resource;
-using Dravodor.JalmeZo.ApplicationServer.ErrorHandling.Data.Messages;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.ViewModel.Preview;
 using Dravodor.TemplateLibrary;
+using String = System.String;
 
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer

@@ -10,34 +10,20 @@ using Dravodor.JalmeZo.ObjectModel.Data.Views;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Hotkeys;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.SearchControls;
 using FUIS = Dravodor.FUIS;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.MultipleFieldSettings;
-using Dravodor.JalmeZo.ObjectModel.Localization;
-using Dravodor.JalmeZo.ObjectModel.Data.Validation;
-using Dravodor.JalmeZo.ObjectModel.Data.ContextualFilters;
 using System.Configuration;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.VirtualFolders;
 using Dravodor.JalmeZo.ObjectModel.Data.Searching;
-using Dravodor.JalmeZo.ObjectModel.Data.VirtualFolders;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using VersioningAttributes = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.Attributes.VersioningAttributes;
 using System.Linq;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Validation;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BulkEdit;
 using System.ComponentModel;
-using Dravodor.JalmeZo.ObjectModel.Validation;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Plugins;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Viewers;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Plugin;
 using DS;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Folder;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.UI;
 using Dravodor.FUIS;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.PersistentLock;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Links.Manual;
 using Dravodor.JalmeZo.ThreadManagement;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer
@@ -89,6 +75,48 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer
         private bool _ViewsFilterInfoControlVisible = true;
 
         private readonly HashSet<IWindowForm> _CreatedForms = new HashSet<IWindowForm>();
+
+        // The controls, caches and state flags that the other parts of this class share.
+        private ObjectContainerControl _ObjectContainerControl;
+        private Panel _SearchPanel;
+        private Button _SearchPanelClose;
+        private ExtendedSearchControl _SearchControl;
+        private bool _SearchPanelVisible;
+        private DS.TableRestriction? _SearchRestriction;
+        private ViewsFilterInfoControl _ViewsFilterInfoControl;
+        private VirtualFolderStateVisualizationPanel _VirtualFolderStateVisualizationPanel;
+        private readonly System.ComponentModel.Design.ServiceContainer _ServiceContainer = new System.ComponentModel.Design.ServiceContainer();
+        private ToolStripSplitButton _ActionAdjustViewMenu;
+        private ToolStripMenuItem _ToolStripItemSetupCurrentView;
+        private ToolStripMenuItem _ToolStripItemCreateNewView;
+        private ToolStripMenuItem _ToolStripItemCreateNewGeneralView;
+        private ToolStripMenuItem _ToolStripItemDeleteUserViews;
+        private ToolStripMenuItem _ToolStripItemDeleteActiveView;
+        private IToolStripProvider2 _ToolStripProvider2;
+        private readonly Dictionary<IAction, bool> _ActionStatusSafe = new Dictionary<IAction, bool>();
+        private ViewInformation _ViewInformation;
+        private IObjectContainer _ObjectHolderContainer;
+        private IObjectHolder _DictionaryHolder;
+        private IAttributeDescriptionHolder _ContainerAttribute;
+        private IAttributeDescriptionHolder _DocumentsAttribute;
+        private string _SettingsKey;
+        private bool _LoadSettingsDone;
+        private bool _LoadingColumns;
+        private bool _IsNeedSetSelection;
+        private bool? _ContainerByObjectReferences;
+        private bool? isCreateButtonVisible;
+        private bool? isDeleteButtonVisible;
+        private bool? isReportButtonVisible;
+        private bool _VirtualityEnabled;
+        private bool _NeedReloadVirtualContainer;
+        private bool _IsChangingVirtualityVisibility;
+        private bool _IsSignedOn_AdvancedSearchPanelControl_VirtualityExpansionChanged;
+        private bool? _VirtualityVisibilityManagement_SearchPanelWasVisible;
+        private bool? _VirtualityVisibilityManagement_SearchControlWasInAdvancedMode;
+        private bool? __IsVirtual;
+        private bool __IsVirtualCreationAllowed;
+        private bool __IsSearchInAllBase;
+        private DS.OID __CreatedObjectOID;
 
         #endregion
 

@@ -4,13 +4,11 @@ using System.Windows.Forms;
 
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.PlugMessageDataTransmitting;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
 using Dravodor.JalmeZo.ObjectModel.Properties;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer.InplaceForm;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer
 {
@@ -39,7 +37,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer
 
             if (InplaceFormCollectionContainer != null)
             {
-                if ((InplaceFormCollectionContainer.FormContext & Plugins.Forms.FormContext.ModeIsEnable) == 0)
+                if ((InplaceFormCollectionContainer.FormContext & Plugins.Forms.FormContext.SelectionProvider) == 0)
                 {
                     inplaceFormView.Enabled = false;
                 }
@@ -104,7 +102,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer
                     if (contextForm == null)
                         return;
 
-                    if (contextForm.QueryShutdown(ShutdownMode.NormalForm) != ShutdownStatus.Cancel)
+                    if (contextForm.QueryShutdown(ShutdownMode.NormalForm) != ShutdownStatus.UserCancel)
                     {
                         contextForm.Shutdown();
                     }

@@ -338,7 +338,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer
                 set
                 {
                     _DataGridViewColumn.HeaderText = value;
-                    this._OnCollectionChanged( new DataGridViewFieldSettingsCollectionChangedEventArgs( this, DataGridViewFieldSettingsCollectionChangedEventArgsEnum.SettingChanged ) );
+                    this._OnCollectionChanged( new DataGridViewFieldSettingsCollectionChangedEventArgs( this, DataGridViewFieldSettingsCollectionChangedEventArgsEnum.Changed ) );
                 }
             }
 
@@ -352,7 +352,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer
                 {
 
                     _DataGridViewColumn.DisplayIndex = value;
-                    this._OnCollectionChanged( new DataGridViewFieldSettingsCollectionChangedEventArgs( this, DataGridViewFieldSettingsCollectionChangedEventArgsEnum.SettingChanged ) );
+                    this._OnCollectionChanged( new DataGridViewFieldSettingsCollectionChangedEventArgs( this, DataGridViewFieldSettingsCollectionChangedEventArgsEnum.Changed ) );
                 }
             }
 
@@ -365,7 +365,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer
                 set
                 {
                     _SortOrder = value;
-                    this._OnCollectionChanged( new DataGridViewFieldSettingsCollectionChangedEventArgs( this, DataGridViewFieldSettingsCollectionChangedEventArgsEnum.SettingChanged ) );
+                    this._OnCollectionChanged( new DataGridViewFieldSettingsCollectionChangedEventArgs( this, DataGridViewFieldSettingsCollectionChangedEventArgsEnum.Changed ) );
                 }
             }
 
@@ -385,7 +385,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer
                 set
                 {
                     _SortIndex = value;
-                    this._OnCollectionChanged( new DataGridViewFieldSettingsCollectionChangedEventArgs( this, DataGridViewFieldSettingsCollectionChangedEventArgsEnum.SettingChanged ) );
+                    this._OnCollectionChanged( new DataGridViewFieldSettingsCollectionChangedEventArgs( this, DataGridViewFieldSettingsCollectionChangedEventArgsEnum.Changed ) );
                 }
             }
 
@@ -413,7 +413,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer
                     }
                     
                     _DataGridViewColumn.Width = value;
-                    this._OnCollectionChanged( new DataGridViewFieldSettingsCollectionChangedEventArgs( this, DataGridViewFieldSettingsCollectionChangedEventArgsEnum.SettingChanged ) );
+                    this._OnCollectionChanged( new DataGridViewFieldSettingsCollectionChangedEventArgs( this, DataGridViewFieldSettingsCollectionChangedEventArgsEnum.Changed ) );
                 }
             }
 
@@ -426,7 +426,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer
                 set
                 {
                     _DataGridViewColumn.MinimumWidth = value;
-                    this._OnCollectionChanged( new DataGridViewFieldSettingsCollectionChangedEventArgs( this, DataGridViewFieldSettingsCollectionChangedEventArgsEnum.SettingChanged ) );
+                    this._OnCollectionChanged( new DataGridViewFieldSettingsCollectionChangedEventArgs( this, DataGridViewFieldSettingsCollectionChangedEventArgsEnum.Changed ) );
                 }
             }
 
@@ -448,7 +448,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer
                 set
                 {
                     _DataGridViewColumn.Resizable = value ? System.Windows.Forms.DataGridViewTriState.True : System.Windows.Forms.DataGridViewTriState.False;
-                    this._OnCollectionChanged( new DataGridViewFieldSettingsCollectionChangedEventArgs( this, DataGridViewFieldSettingsCollectionChangedEventArgsEnum.SettingChanged ) );
+                    this._OnCollectionChanged( new DataGridViewFieldSettingsCollectionChangedEventArgs( this, DataGridViewFieldSettingsCollectionChangedEventArgsEnum.Changed ) );
                 }
             }
 
@@ -461,7 +461,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer
                 set
                 {
                     _DataGridViewColumn.Visible = value;
-                    this._OnCollectionChanged( new DataGridViewFieldSettingsCollectionChangedEventArgs( this, DataGridViewFieldSettingsCollectionChangedEventArgsEnum.SettingChanged ) );
+                    this._OnCollectionChanged( new DataGridViewFieldSettingsCollectionChangedEventArgs( this, DataGridViewFieldSettingsCollectionChangedEventArgsEnum.Changed ) );
                 }
             }
 
@@ -511,7 +511,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer
                 set
                 {
                     _DisplayImage = value;
-                    this._OnCollectionChanged( new DataGridViewFieldSettingsCollectionChangedEventArgs( this, DataGridViewFieldSettingsCollectionChangedEventArgsEnum.SettingChanged ) );
+                    this._OnCollectionChanged( new DataGridViewFieldSettingsCollectionChangedEventArgs( this, DataGridViewFieldSettingsCollectionChangedEventArgsEnum.Changed ) );
                 }
             }
 
@@ -524,7 +524,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer
                 set
                 {
                     _DisplayFlags = value;
-                    this._OnCollectionChanged( new DataGridViewFieldSettingsCollectionChangedEventArgs( this, DataGridViewFieldSettingsCollectionChangedEventArgsEnum.SettingChanged ) );
+                    this._OnCollectionChanged( new DataGridViewFieldSettingsCollectionChangedEventArgs( this, DataGridViewFieldSettingsCollectionChangedEventArgsEnum.Changed ) );
                 }
             }
 
@@ -545,7 +545,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer
                         DataGridViewColumn.DefaultCellStyle.BackColor = value.Value;
                     else
                         DataGridViewColumn.DefaultCellStyle.BackColor = System.Windows.Forms.Control.DefaultBackColor;
-                    this._OnCollectionChanged( new DataGridViewFieldSettingsCollectionChangedEventArgs( this, DataGridViewFieldSettingsCollectionChangedEventArgsEnum.SettingChanged ) );
+                    this._OnCollectionChanged( new DataGridViewFieldSettingsCollectionChangedEventArgs( this, DataGridViewFieldSettingsCollectionChangedEventArgsEnum.Changed ) );
                 }
             }
 
@@ -559,7 +559,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer
                 {
                     DataGridViewColumn.DefaultCellStyle.Alignment = _ContentAlignmentToDatagridViewCelAlignment(value);
                     _Alignment = value;
-                    this._OnCollectionChanged( new DataGridViewFieldSettingsCollectionChangedEventArgs( this, DataGridViewFieldSettingsCollectionChangedEventArgsEnum.SettingChanged ) );
+                    this._OnCollectionChanged( new DataGridViewFieldSettingsCollectionChangedEventArgs( this, DataGridViewFieldSettingsCollectionChangedEventArgsEnum.Changed ) );
                 }
             }
 
@@ -573,7 +573,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer
                 {
                     _ValueFormat = value;
                   
-                    this._OnCollectionChanged( new DataGridViewFieldSettingsCollectionChangedEventArgs( this, DataGridViewFieldSettingsCollectionChangedEventArgsEnum.SettingChanged ) );
+                    this._OnCollectionChanged( new DataGridViewFieldSettingsCollectionChangedEventArgs( this, DataGridViewFieldSettingsCollectionChangedEventArgsEnum.Changed ) );
                 }
             }
 
@@ -632,19 +632,19 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer
                 void _DataGridView_ColumnDisplayIndexChanged(object sender, System.Windows.Forms.DataGridViewColumnEventArgs e)
                 {
                     this.OnCollectionChanged(
-                        new DataGridViewFieldSettingsCollectionChangedEventArgs(this[e.Column.Index],DataGridViewFieldSettingsCollectionChangedEventArgsEnum.SettingChanged));
+                        new DataGridViewFieldSettingsCollectionChangedEventArgs(this[e.Column.Index],DataGridViewFieldSettingsCollectionChangedEventArgsEnum.Changed));
                 }
 
                 void _DataGridView_ColumnSortModeChanged(object sender, System.Windows.Forms.DataGridViewColumnEventArgs e)
                 {
                     this.OnCollectionChanged(
-                        new DataGridViewFieldSettingsCollectionChangedEventArgs(this[e.Column.Index],DataGridViewFieldSettingsCollectionChangedEventArgsEnum.SettingChanged));
+                        new DataGridViewFieldSettingsCollectionChangedEventArgs(this[e.Column.Index],DataGridViewFieldSettingsCollectionChangedEventArgsEnum.Changed));
                 }
 
                 void _DataGridView_ColumnWidthChanged(object sender, System.Windows.Forms.DataGridViewColumnEventArgs e)
                 {
                     this.OnCollectionChanged(
-                        new DataGridViewFieldSettingsCollectionChangedEventArgs(this[e.Column.Index],DataGridViewFieldSettingsCollectionChangedEventArgsEnum.SettingChanged));
+                        new DataGridViewFieldSettingsCollectionChangedEventArgs(this[e.Column.Index],DataGridViewFieldSettingsCollectionChangedEventArgsEnum.Changed));
                 }
 
                 private static System.Type _GetDataGridViewColumnType(ObjectModel.Data.IAttributeDescriptionHolder attribute)

@@ -4,8 +4,6 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.ComponentModel;
 
-using Dravodor.JalmeZo.ObjectModel.StandardDialogs;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.ObjectContainer;
 
 using Dravodor.FUIS;
 

@@ -2,15 +2,9 @@ using System;
 using System.ComponentModel;
 
 using Dravodor.JalmeZo.ApplicationServer;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Helpers;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.ProgressedMessageManager;
-using Dravodor.JalmeZo.ObjectModel.Helpers;
-using Dravodor.JalmeZo.ObjectModel.Interfaces;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.BaseConverters;
-using Dravodor.JalmeZo.ApplicationServer.SimpleCategories;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectProperties.OIDProperty;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectProperties

@@ -7,7 +7,6 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectPropertyVal
 	using Dravodor.FUIS.ControlsGrid;
 	using Dravodor.FUIS.ControlsGrid.Interface;
 
-	using DS = Dravodor.JalmeZo.ObjectModel.DataRepresentation.SelectionList;
 
 	/// <summary>
 	/// Grid cell wrapper around a single-reference editor. The value is buffered until the editor

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using Dravodor.JalmeZo.ApplicationServer.ExternalModules;
-using Dravodor.JalmeZo.ApplicationServer.Interfaces;
 using Dravodor.JalmeZo.ObjectModel.Data;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectPropertyValueEditControl
@@ -29,16 +28,16 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectPropertyVal
 		/// The manager interface is fetched lazily on first use and then cached. A null result is
 		/// not cached, so it is requested again on the next access.
 		/// </summary>
-		private ExternalModules.BusinessLogic.UsersAndDepartments.IUsersAndDepartmentsManager2 _UsersAndDepartmentsManager
+		private JalmeZo.ExternalModules.BusinessLogic.UsersAndDepartments.IUsersAndDepartmentsManager2 _UsersAndDepartmentsManager
 		{
 			get
 			{
 				if(this.__UsersAndDepartmentsManager == null)
 					this.__UsersAndDepartmentsManager =
-						(ExternalModules.BusinessLogic.UsersAndDepartments.IUsersAndDepartmentsManager2)
+						(JalmeZo.ExternalModules.BusinessLogic.UsersAndDepartments.IUsersAndDepartmentsManager2)
 						this._Mgr.GetExternalModuleInterface(
 							"Business logic",
-							typeof(ExternalModules.BusinessLogic.UsersAndDepartments.IUsersAndDepartmentsManager2).FullName
+							typeof(JalmeZo.ExternalModules.BusinessLogic.UsersAndDepartments.IUsersAndDepartmentsManager2).FullName
 						);
 
 				return this.__UsersAndDepartmentsManager;
@@ -49,7 +48,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectPropertyVal
 		public ObjectDescriptor[] GetObjects(DS.OID userGroupFilter)
 		{
 			var items = this._UsersAndDepartmentsManager.SearchUsers(
-				ExternalModules.BusinessLogic.UsersAndDepartments.SearchFields.Unknown,
+				JalmeZo.ExternalModules.BusinessLogic.UsersAndDepartments.SearchFields.Unknown,
 				null,
 				ApplicationServer.Converters.OID.Unspecified,
 				userGroupFilter);

@@ -7,15 +7,10 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectPropertyVal
 	using System.Windows.Forms.Layout;
 	using System.Configuration;
 
-	using DS = Dravodor.JalmeZo.ObjectModel.DataRepresentation.SelectionList;
 	using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
-	using Dravodor.JalmeZo.ApplicationServer.DataTable;
 	using Dravodor.JalmeZo.ObjectModel.Data;
 	using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
-	using Dravodor.JalmeZo.ApplicationServer.Interfaces;
-	using Dravodor.JalmeZo.ApplicationServer.DataTable.Parser;
 	using Dravodor.FUIS;
-	using Dravodor.FUIS.ShellWindowsManager3;
 	using Sets=Dravodor.TemplateLibrary.Sets;
 
 	/// <summary>
@@ -88,7 +83,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectPropertyVal
 				return (DS.TableRestriction)complexRestrictionObjectArray[0];
 			}
 
-			return new DS.TableRestriction(RestrictionTypeCode.And, complexRestrictionObjectArray.ToArray());
+			return new DS.TableRestriction(DS.resAND.ConstVal, complexRestrictionObjectArray.ToArray());
 		}
 
 		#endregion _GetComplexRestriction
@@ -146,7 +141,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectPropertyVal
 
 					this._FillTextBox(Sets.GetValueArray(this._ReslovedOIDs));
 
-					ResolveState = ResolveState.Resloved;
+					ResolveState = ResolveState.Resolved;
 				}
 				else if (value == null)
 				{
@@ -154,7 +149,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectPropertyVal
 					this._ReslovedOIDs.Clear();
 					this._TextBox.Text = string.Empty;
 
-					ResolveState = ResolveState.Resloved;
+					ResolveState = ResolveState.Resolved;
 				}
 				else
 				{
@@ -243,7 +238,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectPropertyVal
 		private void _Button_Select_Click(object sender, EventArgs e)
 		{
 			//Auto resolve
-			if (ResolveState == ResolveState.NotResloved)
+			if (ResolveState == ResolveState.NeedResolved)
 			{
 				if (!this.ResolveNames())
 				{
@@ -251,7 +246,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectPropertyVal
 				}
 			}
 
-			if (ResolveState == ResolveState.ResloveImposible)
+			if (ResolveState == ResolveState.ResolvedFaild)
 			{
 				return;
 			}
@@ -264,7 +259,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectPropertyVal
 
 		#region _SetSelectionObjects
 
-		protected override void _SetSelectionObjects(View.ISelectionHelper selectionHelper)
+		protected override void _SetSelectionObjects(ISelectionHelper selectionHelper)
 		{
 			object currentValue = Value;
 			if (currentValue != null && currentValue is DS.OID[])
@@ -284,7 +279,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectPropertyVal
 			selectionProvider2.SetSelection(oids);
 		}
 
-		protected override SelectionList.OID[] SelectionObjectOIDs
+		protected override DS.OID[] SelectionObjectOIDs
 		{
 			get
 			{
@@ -306,7 +301,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectPropertyVal
 			}
 		}
 
-		protected override void _SetSelectionObjectToValue(View.ISelectionHelper selectionHelper)
+		protected override void _SetSelectionObjectToValue(ISelectionHelper selectionHelper)
 		{
 			Value = selectionHelper.SelectedOIDs;
 		}
@@ -315,7 +310,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectPropertyVal
 		{
 			get
 			{
-				return DataRepresentation.SelectionModeEnum.SelectMultipleObject;
+				return DataRepresentation.SelectionModeEnum.MultiSelect;
 			}
 		}
 
@@ -348,11 +343,11 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectPropertyVal
 			bool resolved = this._ResolveNames();
 			if (resolved)
 			{
-				this.ResolveState = DataRepresentation.View.ObjectPropertyValueEditControl.ResolveState.Resloved;
+				this.ResolveState = DataRepresentation.View.ObjectPropertyValueEditControl.ResolveState.Resolved;
 			}
 			else
 			{
-				this.ResolveState = DataRepresentation.View.ObjectPropertyValueEditControl.ResolveState.ResloveImposible;
+				this.ResolveState = DataRepresentation.View.ObjectPropertyValueEditControl.ResolveState.ResolvedFaild;
 			}
 
 			this._ReoladButtonIconAndState();
@@ -434,7 +429,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectPropertyVal
 				return false;
 			}
 
-			this.ResolveState = ResolveState.Resloved;
+			this.ResolveState = ResolveState.Resolved;
 			return true;
 		}
 
@@ -595,19 +590,19 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectPropertyVal
 
 			switch (this.ResolveState)
 			{
-				case ResolveState.Resloved:
+				case ResolveState.Resolved:
 					this._Button_ResolveName.Image = Resources.image_Check;
 					this._Button_Select.Enabled = true;
 
 					break;
-				case ResolveState.NotResloved:
+				case ResolveState.NeedResolved:
 					this._Button_ResolveName.Image = Resources.image_Warning;
 					this._Button_Select.Enabled = true;
 
 					break;
 				// The Select button stays disabled until the text is edited, which sets the state
 				// back to NotResloved.
-				case ResolveState.ResloveImposible:
+				case ResolveState.ResolvedFaild:
 					this._Button_ResolveName.Image = Resources.image_Stop;
 					this._Button_Select.Enabled = false;
 
@@ -626,7 +621,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectPropertyVal
 		private void _TextBox_TextChanged(object sender, EventArgs e)
 		{
 			//NotReslovedState
-			this.ResolveState = DataRepresentation.View.ObjectPropertyValueEditControl.ResolveState.NotResloved;
+			this.ResolveState = DataRepresentation.View.ObjectPropertyValueEditControl.ResolveState.NeedResolved;
 
 			this.FireOnValueChanged();
 		}

@@ -6,11 +6,10 @@ using System.Drawing.Design;
 using System.Windows.Forms;
 using System.Windows.Forms.Layout;
 using System.Runtime.InteropServices;
-using DevAge.ComponentModel.Converter;
 using DS;
 
 using Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 using Dravodor.JalmeZo.ObjectModel.Data;
@@ -19,6 +18,8 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ApplicationSettings.P
 using Dravodor.FUIS;
 using Dravodor.FUIS.Controls;
 using Dravodor.TemplateLibrary;
+using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
+using SortOrder = DS.SortOrder;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectPropertyValueEditControl
 {
@@ -392,14 +393,14 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectPropertyVal
         const uint ATTRFMT_OBJECT_REFERENCE_IN_TREE_VIEW = 1022;
         // Only object reference formats are accepted; null is allowed and clears the attribute.
         if (value != null && 
-          (value.Format != OTT_SIGNETS
-          && value.Format != ATTRFMT_OBJ_REFS_NOT_MODIFIED
-          && value.Format != ATTRFMT_OBJECT_REFERENCE
-          && value.Format != ATTRFMT_OBJECT_REFERENCE_FROM_TREE_VIEW_IN_LIST_EDIT
-          && value.Format != ATTRFMT_OBJ_REFS_RESOLVE_NAME_BY_INDEX
-          && value.Format != ATTRFMT_OBJ_REFS_RESOLVE_NAME_BY_TICKET
-          && value.Format != ATTRFMT_OBJ_REFS_SIGNET
-          && value.Format != ATTRFMT_OBJECT_REFERENCE_IN_TREE_VIEW
+          ((uint)value.Format != OTT_SIGNETS
+          && (uint)value.Format != ATTRFMT_OBJ_REFS_NOT_MODIFIED
+          && (uint)value.Format != ATTRFMT_OBJECT_REFERENCE
+          && (uint)value.Format != ATTRFMT_OBJECT_REFERENCE_FROM_TREE_VIEW_IN_LIST_EDIT
+          && (uint)value.Format != ATTRFMT_OBJ_REFS_RESOLVE_NAME_BY_INDEX
+          && (uint)value.Format != ATTRFMT_OBJ_REFS_RESOLVE_NAME_BY_TICKET
+          && (uint)value.Format != ATTRFMT_OBJ_REFS_SIGNET
+          && (uint)value.Format != ATTRFMT_OBJECT_REFERENCE_IN_TREE_VIEW
           ))
         {
           throw new InvalidOperationException("Only ObjectReference(s) attribute format supported.");
@@ -1061,7 +1062,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectPropertyVal
       }
       SortOrderSet sort = default(SortOrderSet);
       sort.SortOrders = new SortOrder[1];
-      sort.SortOrders[0].Order = DS.Order.Ascend;
+      sort.SortOrders[0].Order = 0;
       sort.SortOrders[0].SortProperty.SetPropertyTag(PropertyTags.DisplayName);
       TableRestriction restrictionInitial = _GetComplexRestriction();
       OID[] oids2 = m.GetChildren(

@@ -3,7 +3,7 @@ using System.Windows.Forms;
 using System.Drawing;
 using DS;
 using Dravodor.JalmeZo.ApplicationServer;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
@@ -270,7 +270,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectPropertyVal
                 if (value == null)
                     throw new ArgumentNullException("Attribute");
                 // Only OID-typed attributes can be linked by this control.
-                if (value.Tag.Type != DS.ValueType.OID)
+                if (value.Tag.Type != DS.ptOID.ConstVal)
                     throw new InvalidOperationException("Only OID attribute format supported.");
 
                 _Attribute = value;

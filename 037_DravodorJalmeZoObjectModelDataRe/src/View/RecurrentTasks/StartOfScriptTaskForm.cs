@@ -1,16 +1,9 @@
 using System;
 using Dravodor.JalmeZo.ApplicationServer;
-using DS = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.Datastore;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using DescriptorSchema = Dravodor.JalmeZo.ApplicationServer.ConfigurationManagment.Schema.Descriptors;
 using Dravodor.JalmeZo.ApplicationServer.Managment.TaskManager.Schema;
-using Dravodor.JalmeZo.Client.Controls;
-using Dravodor.JalmeZo.Client.DataRepresentation.View;
-using Dravodor.JalmeZo.Client.PresentationObjects.Properties;
-using Dravodor.JalmeZo.Client.UserActions;
 using Dravodor.JalmeZo.ObjectModel;
 using Dravodor.JalmeZo.ObjectModel.Data;
-using Dravodor.JalmeZo.ObjectModel.Derivation;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectPropertyValueEditControl;

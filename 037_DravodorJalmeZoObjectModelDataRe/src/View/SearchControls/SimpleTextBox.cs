@@ -3,7 +3,6 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.SearchControls {
     using System;
     using System.Windows.Forms;
     using Dravodor.JalmeZo.ObjectModel.Data;
-    using DS = Dravodor.JalmeZo.ObjectModel.DataRepresentation;
     using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectPropertyValueEditorControl;
 
     /// <summary>

@@ -8,7 +8,6 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ServerLibraries
 	using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 	using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 	using Dravodor.JalmeZo.ObjectModel;
-	using Dravodor.JalmeZo.ObjectModel.FileFormatAdapting;
 	using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
 
 	/// <summary>

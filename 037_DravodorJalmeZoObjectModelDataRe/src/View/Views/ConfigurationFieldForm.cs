@@ -3,12 +3,8 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Plugins.Forms;
 using Dravodor.JalmeZo.ObjectModel.Data;
-using DS.Client;
-using DS.TObject.TProperties;
 using Dravodor.JalmeZo.ObjectModel.Data.Views;
-using Processes=Dravodor.JalmeZo.ApplicationServer.BusinessLogic.Processes;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Views
 {

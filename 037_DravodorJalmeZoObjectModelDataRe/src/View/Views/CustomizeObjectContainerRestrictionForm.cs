@@ -13,10 +13,7 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.SearchControls;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 
 using DS;
-using Dravodor.JalmeZo.ApplicationServer.BusinessLogic.Processes.Security.Identity.Tag;
-using Dravodor.JalmeZo.ApplicationServer.BusinessLogic.Processes;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.SearchControls.SearchBuilder.UI;
-using Processes=Dravodor.JalmeZo.ApplicationServer.BusinessLogic.Processes;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Views
 {

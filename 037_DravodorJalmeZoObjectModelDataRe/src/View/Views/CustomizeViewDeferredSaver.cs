@@ -2,7 +2,6 @@ using System;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.DataManagment;
 using Dravodor.JalmeZo.ObjectModel.Data;
 
 

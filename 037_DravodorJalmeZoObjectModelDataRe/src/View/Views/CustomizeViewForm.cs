@@ -6,7 +6,7 @@ using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Views.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Searching.ExpressionTranslator;
+using static Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Searching.ExpressionTranslator;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
 using Dravodor.JalmeZo.ObjectModel.Data.Views;
@@ -20,6 +20,7 @@ using Dravodor.JalmeZo.ApplicationServer.Messaging;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation;
 using Dravodor.JalmeZo.ObjectModel.Properties;
 using FieldAttributes = Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.DocumentType.FieldSettingsEx.FieldAttributes;
+using String = System.String;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Views
 {
@@ -169,7 +170,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Views
             {
                 if (this._DocumentsAndDictionaryes.Count == 0)
                 {
-                    ExistRestrictionHelper searchPriority = new ExistRestrictionHelper(ExternalModules.BusinessLogic.Schema.DocumentType.Attributes.SearchPriority.Tag);
+                    ExistRestrictionHelper searchPriority = new ExistRestrictionHelper(JalmeZo.ExternalModules.BusinessLogic.Schema.DocumentType.Attributes.SearchPriority.Tag);
                     this._LoadCategoriesLists(this._DocumentsAndDictionaryes, new DS.TableRestriction(0, new object[] { searchPriority.GetRestriction() }));
                 }
                 return this._DocumentsAndDictionaryes;
@@ -182,7 +183,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Views
             {
                 if (this._Dictionaryes.Count == 0)
                 {
-                    PropertyRestrictionHelper opProperty = new PropertyRestrictionHelper(ExternalModules.BusinessLogic.Schema.DocumentType.Attributes.SearchPriority.Tag, (Int32)ExternalModules.BusinessLogic.Schema.DocumentType.Attributes.SearchPriority.Dictionaries, (Int32)ApplicationServer.Search.RelationalOperator.Equality);
+                    PropertyRestrictionHelper opProperty = new PropertyRestrictionHelper(JalmeZo.ExternalModules.BusinessLogic.Schema.DocumentType.Attributes.SearchPriority.Tag, (Int32)JalmeZo.ExternalModules.BusinessLogic.Schema.DocumentType.Attributes.SearchPriority.Dictionaries, (Int32)ApplicationServer.Search.RelationalOperator.Equality);
                     this._LoadCategoriesLists(this._Dictionaryes, new DS.TableRestriction(0, new object[] { opProperty.GetRestriction() }));
                 }
                 return this._Dictionaryes;
@@ -195,7 +196,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Views
             {
                 if (this._Documents.Count == 0)
                 {
-                    PropertyRestrictionHelper opProperty = new PropertyRestrictionHelper(ExternalModules.BusinessLogic.Schema.DocumentType.Attributes.SearchPriority.Tag, (Int32)ExternalModules.BusinessLogic.Schema.DocumentType.Attributes.SearchPriority.Documents, (Int32)ApplicationServer.Search.RelationalOperator.Equality);
+                    PropertyRestrictionHelper opProperty = new PropertyRestrictionHelper(JalmeZo.ExternalModules.BusinessLogic.Schema.DocumentType.Attributes.SearchPriority.Tag, (Int32)JalmeZo.ExternalModules.BusinessLogic.Schema.DocumentType.Attributes.SearchPriority.Documents, (Int32)ApplicationServer.Search.RelationalOperator.Equality);
                     this._LoadCategoriesLists(this._Documents, new DS.TableRestriction(0, new object[] { opProperty.GetRestriction() }));
                 }
                 return this._Documents;
@@ -244,7 +245,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Views
                         {
                             if (attrDescr != null && attrDescr.Tag.Type == (Int16)ApplicationServer.StorageAndTypes.PropertyTypeEnum.PtObject)
                             {
-                                if (PropertyTag.Equals(attrDescr.Tag, ExternalModules.BusinessLogic.Schema.Folder.Attributes.Documents.Tag))
+                                if (PropertyTag.Equals(attrDescr.Tag, JalmeZo.ExternalModules.BusinessLogic.Schema.Folder.Attributes.Documents.Tag))
                                 {
                                     docIndex = this._AttributesComboBox.Items.Count;
                                     docCombo = new AttributeComboItem(attrDescr);
@@ -278,9 +279,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Views
                     else if (containerTag == 0)
                     {
                         // 1.2.Режим настройки ПУСТОГО контейнера
-                        ObjectHolder[StoredView.Attributes.ContainerTag.Tag].IntValue = PropertyTag.ToInt32(ExternalModules.BusinessLogic.Schema.Folder.Attributes.Documents.Tag);
+                        ObjectHolder[StoredView.Attributes.ContainerTag.Tag].IntValue = PropertyTag.ToInt32(JalmeZo.ExternalModules.BusinessLogic.Schema.Folder.Attributes.Documents.Tag);
                         objectHolder.SaveChanges();
-                        this._ViewContainerAttibute = objectHolder.Parent.Category[ExternalModules.BusinessLogic.Schema.Folder.Attributes.Documents.Tag];
+                        this._ViewContainerAttibute = objectHolder.Parent.Category[JalmeZo.ExternalModules.BusinessLogic.Schema.Folder.Attributes.Documents.Tag];
                     }
                     if (containerTag != 0)
                     {
@@ -620,7 +621,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Views
                 #region Id всех папок.
 
                 DS.OID[] folderOids = this.ObjectHolder.Session.ObjectDataManager.GetObjectsInContainers(
-                    new DS.TPropertyTag[] { ExternalModules.BusinessLogic.Schema.Folder.Attributes.Folders.Tag },
+                    new DS.TPropertyTag[] { JalmeZo.ExternalModules.BusinessLogic.Schema.Folder.Attributes.Folders.Tag },
                     restriction.GetTableRestriction());
 
                 #endregion
@@ -1133,11 +1134,11 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Views
                         // For the Documents container, the defaults are the document types the
                         // folder allows to be created. Only when none of them resolves do the
                         // container's own view and contained categories apply.
-                        if (PropertyTag.Equals(this._ViewContainerAttibute.Tag, ExternalModules.BusinessLogic.Schema.Folder.Attributes.Documents.Tag))
+                        if (PropertyTag.Equals(this._ViewContainerAttibute.Tag, JalmeZo.ExternalModules.BusinessLogic.Schema.Folder.Attributes.Documents.Tag))
                         {
                             DS.OID[] catOids;
                             using (Data.IObjectContainer cont = this.ObjectHolder.Parent[
-                                ExternalModules.BusinessLogic.Schema.Folder.Attributes.DocumentTypesAvailableToCreate.Tag].OpenChildrenObjectsContainer())
+                                JalmeZo.ExternalModules.BusinessLogic.Schema.Folder.Attributes.DocumentTypesAvailableToCreate.Tag].OpenChildrenObjectsContainer())
                             {
                                 catOids = cont.GetObjectOIDs(0, false);
                             }

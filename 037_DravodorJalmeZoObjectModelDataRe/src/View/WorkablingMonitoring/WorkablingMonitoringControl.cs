@@ -2,13 +2,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.WorkablingMonitor
 {
     using System;
     using System.Windows.Forms;
-    using Access;
     using ApplicationServer.AccessControl;
     using ApplicationServer.WorkablingMonitoring.Schema;
-    using DataObject;
-    using FileManagement.Preview;
     using FUIS;
-    using Messages;
 
     ///	<summary>
     ///	Summary description for WorkablingMonitoringControl.

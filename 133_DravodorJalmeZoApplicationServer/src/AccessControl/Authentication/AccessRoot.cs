@@ -5,9 +5,6 @@ namespace Dravodor.JalmeZo.ApplicationServer.AccessControl.Authentication
 	using System.Reflection;
 	using Dravodor.JalmeZo.ApplicationServer.Implementation;
 	using Dravodor.TemplateLibrary;
-	using DS = DOD.SessionManagment;
-	using DSA = DOD.SessionAccess;
-	using FD = JalmeZo;
 
 	[Ch.Rennolix.Iiop.Idl.SupportedInterface(typeof(DSA.IAuthentication))]
 	internal class AccessRoot : Pingable, IAccessRootInternal

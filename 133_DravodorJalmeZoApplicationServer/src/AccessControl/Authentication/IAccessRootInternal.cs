@@ -5,7 +5,6 @@ using Ch.Rennolix.Iiop.Idl;
 namespace Dravodor.JalmeZo.ApplicationServer.AccessControl.Authentication
 {
     using KickEvent = DS.Events.UserKickByServerReason;
-    using RedirectEvent = DS.Events.RedirectToAnotherServerReason;
 
     /// <summary>
     /// Internal version of IAccessRoot. Additional functionallity if offered to another internal classes.

@@ -2,7 +2,6 @@ using System;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl;
-using DS = Dravodor.JalmeZo.ApplicationServer.DatabaseSchema;
 using Dravodor.TemplateLibrary;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DatabaseProviderGlue;
@@ -51,7 +50,7 @@ class Manager : MarshalByRefObject, IManager
 
    void _TraverseUsersUserCanActAs (DS.OID user, Predicate<DS.OID> predicate)
    {
-      using (TransactionLocker t = new TransactionLocker (_Connection, LockType.ReadCommited))
+      using (TransactionLocker t = new TransactionLocker (_Connection, LockType.Read))
       {
          IConnection c = t.Connection;
 

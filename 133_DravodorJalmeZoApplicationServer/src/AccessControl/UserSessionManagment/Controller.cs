@@ -5,27 +5,11 @@ using System.Threading;
 using DS;
 using DS.Events;
 using FD;
-using FD.AccessControl;
-using FD.AccessControl.Containers;
-using FD.Collections.Generic;
-using FD.Events;
-using FD.Events.Details;
-using FD.Events.InteropServices;
-using FD.InteropServices;
-using FD.ObjectData;
-using FD.ObjectData.Containers;
-using FD.Runtime;
-using FD.Services;
-using FD.Services.Time;
-using FD.Sessions;
-using FD.Transactions;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema;
-using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
 using Dravodor.JalmeZo.ApplicationServer.Events;
-using Dravodor.JalmeZo.ApplicationServer.Exceptions;
 using Dravodor.JalmeZo.ApplicationServer.Licensing;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl;
@@ -375,7 +359,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.AccessControl.UserSessionManagment
 
 			// Наследование прав разрешаем.
 			if (!acm.GetInheritance(Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema.Objects.UserSessionsDictionary))
-				acm.ChangeInheritance(Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema.Objects.UserSessionsDictionary, Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.InheritanceModificationFlags.EnableInheritance);
+				acm.ChangeInheritance(Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema.Objects.UserSessionsDictionary, Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.InheritanceModificationFlags.Set);
 		}
 
 		private void _PrepareUserSessionsDictionary()
@@ -492,20 +476,20 @@ namespace Dravodor.JalmeZo.ApplicationServer.AccessControl.UserSessionManagment
 						{
 							// Defining rights root
 							ACL rootAcl = new ACL();
-							rootAcl.ChangeOwner = PermissionState.Grant;
-							rootAcl.CreateChildren = PermissionState.Grant;
-							rootAcl.Delegate = PermissionState.Grant;
-							rootAcl.Delete = PermissionState.Grant;
-							rootAcl.DeleteChildren = PermissionState.Grant;
-							rootAcl.Modify = PermissionState.Grant;
-							rootAcl.ModifyAccessRights = PermissionState.Grant;
-							rootAcl.Read = PermissionState.Grant;
+							rootAcl.ChangeOwner = PermissionState.Allowed;
+							rootAcl.CreateChildren = PermissionState.Allowed;
+							rootAcl.Delegate = PermissionState.Allowed;
+							rootAcl.Delete = PermissionState.Allowed;
+							rootAcl.DeleteChildren = PermissionState.Allowed;
+							rootAcl.Modify = PermissionState.Allowed;
+							rootAcl.ModifyAccessRights = PermissionState.Allowed;
+							rootAcl.Read = PermissionState.Allowed;
 
 							Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.IManager aclManager = administrativeSession.ObjectDataManager.AccessControlManager;
 							OID administrativeOID = ((IUserSession)administrativeSession).UserId;
 							foreach (OID oid in sessions)
 							{
-								aclManager.ChangeInheritance(oid, InheritanceModificationFlags.DisableInheritance);
+								aclManager.ChangeInheritance(oid, InheritanceModificationFlags.Reset);
 								aclManager.ResetACLs(oid, new OID[]{administrativeOID}, new ACL[]{rootAcl});
 							}
 						}
@@ -1012,7 +996,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.AccessControl.UserSessionManagment
 					Boolean modificationEvent = false;
 					switch (type)
 					{
-					case EventTypeEnum.aChildRefDeleted:
+					case EventTypeEnum.eChildRefDeleted:
 						{
 							ChildRefDeleted info = eventInstance.Info.GetaChildRefDeleted();
 							if (!info.ParentObjectId.IsEquals(Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema.Objects.UserSessionsDictionary))
@@ -1020,7 +1004,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.AccessControl.UserSessionManagment
 							objectOID = info.ObjectId;
 						}
 						break;
-					case EventTypeEnum.aChildRemoved:
+					case EventTypeEnum.eChildRemoved:
 						{
 							ChildRemoved info = eventInstance.Info.GetaChildRemoved();
 							if (!info.ParentObjectId.IsEquals(Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema.Objects.UserSessionsDictionary))
@@ -1028,7 +1012,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.AccessControl.UserSessionManagment
 							objectOID = info.ObjectId;
 						}
 						break;
-					case EventTypeEnum.aObjectModified:
+					case EventTypeEnum.eObjectModified:
 						{
 							ObjectModified info = eventInstance.Info.GetaObjectModified();
 							TPropertyTag[] modifiedTags = info.ObjectPropertyTags;
@@ -1039,7 +1023,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.AccessControl.UserSessionManagment
 							modificationEvent = true;
 						}
 						break;
-					case EventTypeEnum.aChildMovedFrom:
+					case EventTypeEnum.eChildMovedFrom:
 						{
 							if (!eventInstance.Info.GetaChildMovedFrom().SourceParentObjectId.IsEquals(Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema.Objects.UserSessionsDictionary))
 								continue;

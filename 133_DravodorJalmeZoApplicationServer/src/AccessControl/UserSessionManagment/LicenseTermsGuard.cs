@@ -1,5 +1,3 @@
-using DS = Dravodor.JalmeZo.ApplicationServer.DatabaseSchema;
-using DSA = Dravodor.JalmeZo.ApplicationServer.Resources;
 
 using System;
 using System.Collections.Generic;

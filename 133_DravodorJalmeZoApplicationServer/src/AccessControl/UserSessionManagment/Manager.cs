@@ -1,5 +1,4 @@
 using AC = Dravodor.JalmeZo.ApplicationServer.AccessControl;
-using DS = Dravodor.JalmeZo.ApplicationServer.DatabaseSchema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using ODMAC = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl;

@@ -12,7 +12,6 @@ using Time = Dravodor.JalmeZo.ApplicationServer.Time;
 
 using PropertyBuilder = Dravodor.JalmeZo.ApplicationServer.Converters.Properties.ObjectPropertyBuilder;
 
-using Dravodor.JalmeZo.ApplicationServer.Messaging.Interfaces;
 using System.Threading;
 
 namespace Dravodor.JalmeZo.ApplicationServer.AccessControl.UserSessionManagment
@@ -328,9 +327,9 @@ namespace Dravodor.JalmeZo.ApplicationServer.AccessControl.UserSessionManagment
 			{
 				properties.Add(Converters.Properties.ObjectPropertyBuilder.Create(Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema.Categories.UserSessionOID, PropertyTags.ObjectCategoryOID));
 				properties.Add(PropertyBuilder.Create(_Name, PropertyTags.DisplayName));
-				properties.Add(PropertyBuilder.Create(Converters.OID.ToString(UserSessionInfo.USID), Schema.PropertyTags.UserSession.USID));
-				properties.Add(PropertyBuilder.Create(UserSessionInfo.UserOID, Schema.PropertyTags.UserSession.UserOID));
-				properties.Add(PropertyBuilder.Create(UserSessionInfo.CreationTime, Schema.PropertyTags.UserSession.CreationTime));
+				properties.Add(PropertyBuilder.Create(Converters.OID.ToString(UserSessionInfo.USID), AccessControl.Schema.PropertyTags.UserSession.USID));
+				properties.Add(PropertyBuilder.Create(UserSessionInfo.UserOID, AccessControl.Schema.PropertyTags.UserSession.UserOID));
+				properties.Add(PropertyBuilder.Create(UserSessionInfo.CreationTime, AccessControl.Schema.PropertyTags.UserSession.CreationTime));
 			}
 
 			// A dynamic fetch includes the origin only after a new origin has arrived, and the
@@ -340,16 +339,16 @@ namespace Dravodor.JalmeZo.ApplicationServer.AccessControl.UserSessionManagment
 				(fetch == DataObjectPropertiesFetch.Dynamic && _OriginSupplied))
 			{
 				if (!string.IsNullOrEmpty(UserSessionInfo.Origin))
-					properties.Add(PropertyBuilder.Create(UserSessionInfo.Origin, Schema.PropertyTags.UserSession.Origin));
+					properties.Add(PropertyBuilder.Create(UserSessionInfo.Origin, AccessControl.Schema.PropertyTags.UserSession.Origin));
 				_OriginSupplied = false;
 			}
 
 			// An origin-only fetch leaves out the time and activity fields.
 			if (fetch != DataObjectPropertiesFetch.Origin)
 			{
-				properties.Add(PropertyBuilder.Create(UserSessionInfo.LastAccessTime, Schema.PropertyTags.UserSession.LastAccessTime));
-				properties.Add(PropertyBuilder.Create(UserSessionInfo.ExpirationTime, Schema.PropertyTags.UserSession.ExpirationTime));
-				properties.Add(PropertyBuilder.Create(UserSessionInfo.Active, Schema.PropertyTags.UserSession.Active));
+				properties.Add(PropertyBuilder.Create(UserSessionInfo.LastAccessTime, AccessControl.Schema.PropertyTags.UserSession.LastAccessTime));
+				properties.Add(PropertyBuilder.Create(UserSessionInfo.ExpirationTime, AccessControl.Schema.PropertyTags.UserSession.ExpirationTime));
+				properties.Add(PropertyBuilder.Create(UserSessionInfo.Active, AccessControl.Schema.PropertyTags.UserSession.Active));
 			}
 
 			return properties.ToArray();
@@ -426,7 +425,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.AccessControl.UserSessionManagment
 					ObjectProperty[] loginTimeProps =
 					new ObjectProperty[]
 				{
-					PropertyBuilder.Create(date, Schema.PropertyTags.LastLoginTime)
+					PropertyBuilder.Create(date, AccessControl.Schema.PropertyTags.LastLoginTime)
 				};
 					List<OID> usersOIDs = new List<OID>();
 					List<ObjectProperty[]> propertySetForMainUser = new List<ObjectProperty[]>();
@@ -497,7 +496,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.AccessControl.UserSessionManagment
 					using (ITransaction tr = administrativeSession.TransactionManager.BeginTransactionIfNotExist())
 					{
 						administrativeSession.ObjectDataManager.CreateObjectWithOID(
-							Schema.Objects.UserSessionsDictionary,
+							AccessControl.Schema.Objects.UserSessionsDictionary,
 							PropertyTags.ObjectHierarchy,
 							ObjectOID,
 							GetDataObjectPropertiesToSet(DataObjectPropertiesFetch.All));

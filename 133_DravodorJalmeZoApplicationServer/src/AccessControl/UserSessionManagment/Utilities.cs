@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 
-using Dravodor.JalmeZo.ApplicationServer.Messaging.Interfaces;
 
 namespace Dravodor.JalmeZo.ApplicationServer.AccessControl.UserSessionManagment
 {

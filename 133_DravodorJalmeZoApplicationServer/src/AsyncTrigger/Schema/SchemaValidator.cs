@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Reflection;
 
-using DS = Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using PT = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
@@ -11,7 +10,8 @@ using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
 using Conv = Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.Resources;
 using Dravodor.JalmeZo.ApplicationServer.IO;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using IDeployer = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.IDeployer;
 
 namespace Dravodor.JalmeZo.ApplicationServer.AsyncTrigger.Schema
 {
@@ -60,7 +60,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.AsyncTrigger.Schema
                     PT.ObjectHierarchy, 
 					parentOID, 
 					categoryOID, 
-					new DS.ObjectProperty[]{ DS.Converters.Properties.ObjectPropertyBuilder.Create( AsyncTrigger.Resource.DictionaryDisplayName, PT.DisplayName ) } 
+					new DS.ObjectProperty[]{ Converters.Properties.ObjectPropertyBuilder.Create( AsyncTrigger.Resource.DictionaryDisplayName, PT.DisplayName ) } 
 				) 
 			});
 

@@ -1,6 +1,5 @@
 using System;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using DS = JalmeZo.ApplicationServer.DataStoring;
 
 namespace Dravodor.JalmeZo.ApplicationServer.CategoryScript.Parser
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Text;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using DS = JalmeZo.ApplicationServer.DataStoring;
 
 namespace Dravodor.JalmeZo.ApplicationServer.CategoryScript.Parser
 {

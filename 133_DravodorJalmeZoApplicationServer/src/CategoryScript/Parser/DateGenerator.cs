@@ -1,7 +1,6 @@
 using System;
 using System.Text;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using DS = JalmeZo.ApplicationServer.DataStoring;
 
 namespace Dravodor.JalmeZo.ApplicationServer.CategoryScript.Parser
 {
@@ -55,12 +54,12 @@ namespace Dravodor.JalmeZo.ApplicationServer.CategoryScript.Parser
                             DateTime dateTime = (DateTime)_FieldValue;
                             long longValue;
 
-                            // The three file-time formats take ToFileTimeUtc directly. Every other
+                            // The three UTC formats take ToFileTimeUtc directly. Every other
                             // format value converts to universal time first and then calls
                             // ToFileTime.
-                            if (_Format == (int)PropertyTag.CreatingFormats.sdtFileTimeLocalTimeUtc ||
-                                _Format == (int)PropertyTag.CreatingFormats.sdtFileTimeUtc ||
-                                _Format == (int)PropertyTag.CreatingFormats.sdtFileTimeUtcWithTimeBias)
+                            if (_Format == (int)ObjectDataManagment.Categories.AttributeFormat.DateUTC ||
+                                _Format == (int)ObjectDataManagment.Categories.AttributeFormat.DateTimeUTC ||
+                                _Format == (int)ObjectDataManagment.Categories.AttributeFormat.TimeUTC)
                             {
                                 longValue = dateTime.ToFileTimeUtc();
                             }
@@ -89,9 +88,9 @@ namespace Dravodor.JalmeZo.ApplicationServer.CategoryScript.Parser
 
                                 long longValue;
 
-                                if (_Format == (int)PropertyTag.CreatingFormats.sdtFileTimeLocalTimeUtc ||
-                                    _Format == (int)PropertyTag.CreatingFormats.sdtFileTimeUtc ||
-                                    _Format == (int)PropertyTag.CreatingFormats.sdtFileTimeUtcWithTimeBias)
+                                if (_Format == (int)ObjectDataManagment.Categories.AttributeFormat.DateUTC ||
+                                    _Format == (int)ObjectDataManagment.Categories.AttributeFormat.DateTimeUTC ||
+                                    _Format == (int)ObjectDataManagment.Categories.AttributeFormat.TimeUTC)
                                 {
                                     longValue = DateTime.Now.ToFileTimeUtc();
                                 }
@@ -112,9 +111,9 @@ namespace Dravodor.JalmeZo.ApplicationServer.CategoryScript.Parser
 
                                 long longValue;
 
-                                if (_Format == (int)PropertyTag.CreatingFormats.sdtFileTimeLocalTimeUtc ||
-                                    _Format == (int)PropertyTag.CreatingFormats.sdtFileTimeUtc ||
-                                    _Format == (int)PropertyTag.CreatingFormats.sdtFileTimeUtcWithTimeBias)
+                                if (_Format == (int)ObjectDataManagment.Categories.AttributeFormat.DateUTC ||
+                                    _Format == (int)ObjectDataManagment.Categories.AttributeFormat.DateTimeUTC ||
+                                    _Format == (int)ObjectDataManagment.Categories.AttributeFormat.TimeUTC)
                                 {
                                     longValue = DateTime.Today.ToFileTimeUtc();
                                 }
@@ -238,9 +237,9 @@ namespace Dravodor.JalmeZo.ApplicationServer.CategoryScript.Parser
                         retValueSB.AppendLine(string.Format("\tvar _{0}_value = new DS.ObjectProperty();", fieldTag));
                         // The same format split as in FieldProperty, repeated so that the script
                         // stores the value the same way.
-                        if (_Format == (int)PropertyTag.CreatingFormats.sdtFileTimeLocalTimeUtc ||
-                            _Format == (int)PropertyTag.CreatingFormats.sdtFileTimeUtc ||
-                            _Format == (int)PropertyTag.CreatingFormats.sdtFileTimeUtcWithTimeBias)
+                        if (_Format == (int)ObjectDataManagment.Categories.AttributeFormat.DateUTC ||
+                            _Format == (int)ObjectDataManagment.Categories.AttributeFormat.DateTimeUTC ||
+                            _Format == (int)ObjectDataManagment.Categories.AttributeFormat.TimeUTC)
                         {
                             retValueSB.AppendLine(string.Format("\t_{0}_value.Value.SettVal({1}.ToFileTimeUtc());", fieldTag, valuetemp));
                         }
@@ -317,9 +316,9 @@ namespace Dravodor.JalmeZo.ApplicationServer.CategoryScript.Parser
                         // the script runs.
                         if (strValue.CompareTo("Now") == 0)
                         {
-                            if (_Format == (int)PropertyTag.CreatingFormats.sdtFileTimeLocalTimeUtc ||
-                                _Format == (int)PropertyTag.CreatingFormats.sdtFileTimeUtc ||
-                                _Format == (int)PropertyTag.CreatingFormats.sdtFileTimeUtcWithTimeBias)
+                            if (_Format == (int)ObjectDataManagment.Categories.AttributeFormat.DateUTC ||
+                                _Format == (int)ObjectDataManagment.Categories.AttributeFormat.DateTimeUTC ||
+                                _Format == (int)ObjectDataManagment.Categories.AttributeFormat.TimeUTC)
                             {
                                 setValueLine = string.Format("_{0}_value.Value.SettVal(DateTime.Now.ToFileTimeUtc());", fieldTag);
                             }
@@ -333,9 +332,9 @@ namespace Dravodor.JalmeZo.ApplicationServer.CategoryScript.Parser
                         // converted according to _Format.
                         if (strValue.CompareTo("Today") == 0)
                         {
-                            if (_Format == (int)PropertyTag.CreatingFormats.sdtFileTimeLocalTimeUtc ||
-                                _Format == (int)PropertyTag.CreatingFormats.sdtFileTimeUtc ||
-                                _Format == (int)PropertyTag.CreatingFormats.sdtFileTimeUtcWithTimeBias)
+                            if (_Format == (int)ObjectDataManagment.Categories.AttributeFormat.DateUTC ||
+                                _Format == (int)ObjectDataManagment.Categories.AttributeFormat.DateTimeUTC ||
+                                _Format == (int)ObjectDataManagment.Categories.AttributeFormat.TimeUTC)
                             {
                                 setValueLine = string.Format("_{0}_value.Value.SettVal(DateTime.Today.ToFileTimeUtc());", fieldTag);
                             }

@@ -1,7 +1,6 @@
 using System;
 using System.Text;
 
-using JalmeZo.ApplicationServer.Interfaces.Messaging.Converters;
 
 using DS;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
@@ -82,19 +81,19 @@ namespace Dravodor.JalmeZo.ApplicationServer.CategoryScript.Parser
                             // a parent type outside these four, the value stays unset.
                             _FieldProperty.PropertyTag = _ParentFieldTag;
                             _IsFromParentDocument = true;
-                            if (_ParentFieldTag.Type == FDTypes.FDT_SHORT) 
+                            if (_ParentFieldTag.Type == DS.ptI2.ConstVal) 
                             {
                                 _FieldProperty.Value.SetiVal(1);
                             }
-                            if (_ParentFieldTag.Type == FDTypes.FDT_LONG)
+                            if (_ParentFieldTag.Type == DS.ptLong.ConstVal)
                             {
                                 _FieldProperty.Value.SetlVal(1);
                             }
-                            if (_ParentFieldTag.Type == FDTypes.FDT_I8)
+                            if (_ParentFieldTag.Type == DS.ptI8.ConstVal)
                             {
                                 _FieldProperty.Value.SetliVal(1);
                             }
-                            if (_ParentFieldTag.Type == FDTypes.FDT_DOUBLE)
+                            if (_ParentFieldTag.Type == DS.ptDouble.ConstVal)
                             {
                                 _FieldProperty.Value.SetdblVal(1);
                             }
@@ -105,17 +104,17 @@ namespace Dravodor.JalmeZo.ApplicationServer.CategoryScript.Parser
                         // int read as short throws, and the catch below absorbs it.
                         if (_FieldValue is short || _FieldValue is int || _FieldValue is long || _FieldValue is double)
                         {
-                            if (_FieldTag.Type == FDTypes.FDT_SHORT)
+                            if (_FieldTag.Type == DS.ptI2.ConstVal)
                             {
                                 _FieldProperty.Value.SetiVal((short)_FieldValue);
                             }
-                            if (_FieldTag.Type == FDTypes.FDT_LONG)
+                            if (_FieldTag.Type == DS.ptLong.ConstVal)
                             {
                                 _FieldProperty.Value.SetlVal((int)_FieldValue);
                             }
                             // An I8 field widens short, int or long; none of these widenings can
                             // overflow.
-                            if (_FieldTag.Type == FDTypes.FDT_I8)
+                            if (_FieldTag.Type == DS.ptI8.ConstVal)
                             {
                                 if (_FieldValue is short)
                                 {
@@ -130,7 +129,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.CategoryScript.Parser
                                     _FieldProperty.Value.SetliVal((long)_FieldValue);
                                 }
                             }
-                            if (_FieldTag.Type == FDTypes.FDT_DOUBLE)
+                            if (_FieldTag.Type == DS.ptDouble.ConstVal)
                             {
                                 _FieldProperty.Value.SetdblVal((double)_FieldValue);
                             }
@@ -209,25 +208,25 @@ namespace Dravodor.JalmeZo.ApplicationServer.CategoryScript.Parser
                     // element carries the parent tag.
                     valueString.AppendLine(string.Format("if (_{0}_{1}_parentProps != null && _{0}_{1}_parentProps[0].PropertyTag.IsEquals(JalmeZo.ApplicationServer.Converters.PropertyTag.FromString(\"{1}\")))", tagString, tagStringP));
                     valueString.AppendLine("{");
-                    if (_ParentFieldTag.Type == FDTypes.FDT_DOUBLE)
+                    if (_ParentFieldTag.Type == DS.ptDouble.ConstVal)
                     {
                         valueString.AppendLine(string.Format("\t_{0}_value.Value.SetdblVal(_{0}_{1}_parentProps[0].Value.GetdblVal());", tagString, tagStringP));
                         valueString.AppendLine(string.Format("\t_{0}_value.PropertyTag = ApplicationServer.Converters.PropertyTag.FromString(\"{0}\");", tagString));
                         valueString.AppendLine(string.Format("\tprops.Add(_{0}_value);", tagString));    
                     }
-                    if (_ParentFieldTag.Type == FDTypes.FDT_SHORT)
+                    if (_ParentFieldTag.Type == DS.ptI2.ConstVal)
                     {
                         valueString.AppendLine(string.Format("\t_{0}_value.Value.SetiVal(_{0}_{1}_parentProps[0].Value.GetiVal());", tagString, tagStringP));
                         valueString.AppendLine(string.Format("\t_{0}_value.PropertyTag = ApplicationServer.Converters.PropertyTag.FromString(\"{0}\");", tagString));
                         valueString.AppendLine(string.Format("\tprops.Add(_{0}_value);", tagString));
                     }
-                    if (_ParentFieldTag.Type == FDTypes.FDT_LONG)
+                    if (_ParentFieldTag.Type == DS.ptLong.ConstVal)
                     {
                         valueString.AppendLine(string.Format("\t_{0}_value.Value.SetlVal(_{0}_{1}_parentProps[0].Value.GetlVal());", tagString, tagStringP));
                         valueString.AppendLine(string.Format("\t_{0}_value.PropertyTag = ApplicationServer.Converters.PropertyTag.FromString(\"{0}\");", tagString));
                         valueString.AppendLine(string.Format("\tprops.Add(_{0}_value);", tagString));
                     }
-                    if (_ParentFieldTag.Type == FDTypes.FDT_I8)
+                    if (_ParentFieldTag.Type == DS.ptI8.ConstVal)
                     {
                         valueString.AppendLine(string.Format("\t_{0}_value.Value.SetliVal(_{0}_{1}_parentProps[0].Value.GetliVal());", tagString, tagStringP));
                         valueString.AppendLine(string.Format("\t_{0}_value.PropertyTag = ApplicationServer.Converters.PropertyTag.FromString(\"{0}\");", tagString));
@@ -242,7 +241,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.CategoryScript.Parser
                 // Constants are formatted with the invariant culture so the generated TryParse,
                 // which also uses the invariant culture, reads them back. For example, 2.5 becomes
                 // "2.5", never "2,5".
-                if (_FieldTag.Type == FDTypes.FDT_DOUBLE)
+                if (_FieldTag.Type == DS.ptDouble.ConstVal)
                 {
                     // A double field needs a boxed double. Any other numeric type yields no
                     // script.
@@ -253,7 +252,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.CategoryScript.Parser
                     fieldValueForChain = ((double)_FieldValue).ToString(System.Globalization.CultureInfo.InvariantCulture);
                     return _GetValueScriptForNumericValue(tagString, fieldValueForChain, "double", "SetdblVal");
                 }
-                if (_FieldTag.Type == FDTypes.FDT_SHORT)
+                if (_FieldTag.Type == DS.ptI2.ConstVal)
                 {
                     // A short field needs a boxed short.
                     if (!(_FieldValue is short))
@@ -263,14 +262,14 @@ namespace Dravodor.JalmeZo.ApplicationServer.CategoryScript.Parser
                     fieldValueForChain = ((short)_FieldValue).ToString(System.Globalization.CultureInfo.InvariantCulture);
                     return _GetValueScriptForNumericValue(tagString, fieldValueForChain, "Int16", "SetiVal");
                 }
-                if (_FieldTag.Type == FDTypes.FDT_LONG)
+                if (_FieldTag.Type == DS.ptLong.ConstVal)
                 {
                     fieldValueForChain = ((int)_FieldValue).ToString(System.Globalization.CultureInfo.InvariantCulture);
                     return _GetValueScriptForNumericValue(tagString, fieldValueForChain, "Int32", "SetlVal");
                 }
                 // An I8 field accepts short, int or long, all widened to Int64. Any other type
                 // falls through to an empty result.
-                if (_FieldTag.Type == FDTypes.FDT_I8)
+                if (_FieldTag.Type == DS.ptI8.ConstVal)
                 {
                     if (_FieldValue is short)
                     {

@@ -5,8 +5,8 @@ using System.Text;
 using System.IO;
 using Dravodor.JalmeZo.ApplicationServer.IO;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
-using Dravodor.JalmeZo.ApplicationServer.Converters;
 using DS;
+using OID = DS.OID;
 
 namespace Dravodor.JalmeZo.ApplicationServer.CategoryScript.Parser
 {

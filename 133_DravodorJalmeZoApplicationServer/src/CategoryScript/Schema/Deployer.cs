@@ -1,16 +1,9 @@
 using System;
 using System.Reflection;
 using System.Security;
-using DS = Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema;
-using Dravodor.JalmeZo.ApplicationServer.Library;
-using Dravodor.JalmeZo.ApplicationServer.Foundation;
-using Dravodor.JalmeZo.ApplicationServer.Interfaces;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Category;
 using Dravodor.JalmeZo.ApplicationServer.Localization;
-using Dravodor.JalmeZo.ApplicationServer.Preferences;
 using Dravodor.JalmeZo.ApplicationServer.IO;
-using Dravodor.JalmeZo.ApplicationServer.Conversion;
 
 namespace Dravodor.JalmeZo.ApplicationServer.CategoryScript.Schema {
     /// <summary>

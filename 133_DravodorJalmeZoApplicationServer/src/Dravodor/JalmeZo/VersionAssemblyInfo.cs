@@ -9,8 +9,6 @@ using System.Runtime.InteropServices;
 #endregion Type registration
 
 [assembly: AssemblyTitle("Dravodor.JalmeZo.ApplicationServer.dll")]
-[assembly: AssemblyCopyright("vendor.example")]
-[assembly: ComVisible(false)]
 [assembly: CLSCompliant(false)]
 
 namespace Dravodor.JalmeZo

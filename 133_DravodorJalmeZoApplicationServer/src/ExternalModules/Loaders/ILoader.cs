@@ -1,6 +1,5 @@
 using System;
 
-using EXT = Dravodor.JalmeZo.ApplicationServer.ExternalModules;
 
 namespace Dravodor.JalmeZo.ApplicationServer.ExternalModules.Loaders
 {

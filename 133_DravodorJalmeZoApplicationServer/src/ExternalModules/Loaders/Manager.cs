@@ -1,8 +1,5 @@
 using System;
 using System.Collections.Generic;
-using EXT = Dravodor.JalmeZo.ApplicationServer.ExternalModules.Interfaces;
-using FD = Dravodor.JalmeZo.ApplicationServer.Interfaces;
-using DS = Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema;
 using Converters = Dravodor.JalmeZo.ApplicationServer.Converters;
 
 namespace Dravodor.JalmeZo.ApplicationServer.ExternalModules.Loaders {

@@ -2,10 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Reflection;
 using System.Runtime.Remoting;
-using DS = Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema;
-using Preferences = Dravodor.JalmeZo.ApplicationServer.Preferences;
-using FD = Dravodor.JalmeZo.ApplicationServer.Interfaces;
-using EXT = Dravodor.JalmeZo.ApplicationServer.ExternalModules.Interfaces;
 
 namespace Dravodor.JalmeZo.ApplicationServer.ExternalModules.Loaders {
    /// <summary>

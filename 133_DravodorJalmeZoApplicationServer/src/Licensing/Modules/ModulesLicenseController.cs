@@ -1,9 +1,9 @@
 using System;
 using System.Threading;
 
-using FD = Dravodor.JalmeZo.ApplicationServer;
 
 namespace Dravodor.JalmeZo.ApplicationServer.Licensing.Modules {
+    using FD = Dravodor.JalmeZo.ApplicationServer;
     /// <summary>
     /// Re-checks the licences of started modules on a one-shot timer that is re-armed after each
     /// pass, so passes never overlap.

@@ -1,8 +1,8 @@
 using System;
+using DS;
 using System.Collections.Generic;
 using System.Threading;
 using TvDb = DS;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Managment.TaskManager.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
 using Dravodor.JalmeZo.ApplicationServer.Time;
@@ -199,20 +199,20 @@ namespace Dravodor.JalmeZo.ApplicationServer.Managment.TaskManager
 
 			List<IRestrictionHelper> restrictions = new List<IRestrictionHelper>();
 			{
-				restrictions.Add(new PropertyRestrictionHelper(PropertyTags.Enabled, true, RelationOperation.Equals));
-				restrictions.Add(new PropertyRestrictionHelper(ObjectDataManagment.Schema.PropertyTags.ObjectCategoryOID, taskCategoryOID, RelationOperation.Equals));
-				restrictions.Add(new PropertyRestrictionHelper(PropertyTags.StartTime, utcNow, RelationOperation.LesserOrEqual));
+				restrictions.Add(new PropertyRestrictionHelper(PropertyTags.Enabled, true, DS.relopEQ.ConstVal));
+				restrictions.Add(new PropertyRestrictionHelper(ObjectDataManagment.Schema.PropertyTags.ObjectCategoryOID, taskCategoryOID, DS.relopEQ.ConstVal));
+				restrictions.Add(new PropertyRestrictionHelper(PropertyTags.StartTime, utcNow, DS.relopLE.ConstVal));
 
 				if (recurrentComplexTask) {
-					var restr1 = new PropertyRestrictionHelper(PropertyTags.FinishTime, utcNow, RelationOperation.GreaterOrEqual);
+					var restr1 = new PropertyRestrictionHelper(PropertyTags.FinishTime, utcNow, DS.relopGE.ConstVal);
 					var restr2 = new ExistRestrictionHelper(PropertyTags.FinishTime);
-					var resultRestriction = new TableRestrictionHelper(RestrictionsCommon.NOT, restr2);
-					var nestedRestrictions = new TableRestrictionHelper(RestrictionsCommon.OR, restr1, resultRestriction);
+					var resultRestriction = new TableRestrictionHelper(DS.resNOT.ConstVal, restr2);
+					var nestedRestrictions = new TableRestrictionHelper(DS.resOR.ConstVal, restr1, resultRestriction);
 					restrictions.Add(nestedRestrictions);
 				}
 			}
 
-			var tableRestriction = new TableRestrictionHelper(RestrictionsCommon.AND, restrictions.ToArray()).GetTableRestriction();
+			var tableRestriction = new TableRestrictionHelper(DS.resAND.ConstVal, restrictions.ToArray()).GetTableRestriction();
 
 			var objOids = _Obj.GetObjectsInContainers(null, tableRestriction, new DS.SortOrderSet());
 			return objOids;

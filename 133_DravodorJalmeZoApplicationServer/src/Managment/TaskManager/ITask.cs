@@ -2,7 +2,6 @@ using System;
 
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DatabaseProviderGlue;
 
-using DS = DataStructures20;
 
 namespace Dravodor.JalmeZo.ApplicationServer.Managment.TaskManager
 {

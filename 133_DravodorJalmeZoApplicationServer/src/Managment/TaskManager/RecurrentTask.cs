@@ -1,7 +1,7 @@
 using System;
 using DS.Events;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.Events;
 using Dravodor.JalmeZo.ApplicationServer.Localization;
 using Dravodor.JalmeZo.ApplicationServer.Managment.TaskManager.Schema;
@@ -67,7 +67,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Managment.TaskManager
 
           // Properties that came back with PT_ERROR are left out, so a lookup for them fails the
           // same way as a missing property.
-          if (prop.PropertyTag.Type == DS.PT.PT_ERROR) continue;
+          if (prop.PropertyTag.Type == DS.ptError.ConstVal) continue;
 
           // If a tag appears twice, the later entry wins.
           _Props[prop.PropertyTag] = prop;

@@ -1,4 +1,5 @@
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
+using DS;
 using Dravodor.JalmeZo.ApplicationServer.Time;
 using System;
 namespace Dravodor.JalmeZo.ApplicationServer.Managment.TaskManager

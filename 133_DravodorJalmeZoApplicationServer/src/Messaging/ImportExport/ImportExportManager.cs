@@ -9,55 +9,33 @@ using System.Diagnostics;
 using System.Runtime.CompilerServices;
 
 using Converter = Dravodor.JalmeZo.ApplicationServer.Converters;
-using Converters = Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using OVMProperties = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
 using Folders = Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
-using Funcs = Dravodor.JalmeZo.ApplicationServer.FunctionLibrary;
 using Utils = Dravodor.JalmeZo.ApplicationServer.Utilities;
 
 using Dravodor.DualServiceModel;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema;
-using Dravodor.JalmeZo.ApplicationServer.Exceptions;
 using Dravodor.JalmeZo.ApplicationServer.IO;
 using Dravodor.JalmeZo.ApplicationServer.Implementation;
-using Dravodor.JalmeZo.ApplicationServer.Indexing;
-using Dravodor.JalmeZo.ApplicationServer.Indexing.IndexingRequestProcessing;
-using Dravodor.JalmeZo.ApplicationServer.MappedStorage;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.FUIS;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.SQLStore;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Visuals;
-using Dravodor.JalmeZo.ApplicationServer.Security;
-using Dravodor.JalmeZo.ApplicationServer.SessionManagement;
-using Dravodor.JalmeZo.ApplicationServer.TemplateManagment;
-using Dravodor.JalmeZo.ApplicationServer.ThreadManagement;
 using Dravodor.JalmeZo.ApplicationServer.Messaging;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.AddressBook;
-using Dravodor.JalmeZo.ApplicationServer.Messaging.ConversationIndexing;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting;
-using Dravodor.JalmeZo.ApplicationServer.Messaging.Spooler;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Transport;
-using Dravodor.JalmeZo.ApplicationServer.Messaging.DeliveryAndDeferredActionManagement;
-using Dravodor.JalmeZo.ApplicationServer.ObjectsAccessRegistration;
 using AccessControl = Dravodor.JalmeZo.ApplicationServer.AccessControl;
-using Exceptions = Dravodor.JalmeZo.ApplicationServer.Exceptions;
 using XInterface = Dravodor.JalmeZo.ApplicationServer.Implementation.XInterface;
-using DecisionLogic = Dravodor.JalmeZo.ApplicationServer.Implementation.DecisionLogic;
 using Dravodor.InternetMail;
 using Dravodor.InternetMail.Mail;
-using Dravodor.JalmeZo.ApplicationServer.Messaging.Recovery;
-using Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting.MailMessageEdit;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting.MailMessageLoaderSite;
-using Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting.RTF;
-using Dravodor.JalmeZo.ApplicationServer.Operations;
 #endregion
 
 namespace Dravodor.JalmeZo.ApplicationServer.Messaging.ImportExport
 {
+    using Converters = Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
     /// <summary>
     /// Import/Export manager implementation for import/export from/to different formats.
     /// Implements IImportExport management interface.

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 
-using DS = Dravodor.JalmeZo.ApplicationServer.InteropServices;
 using System.Runtime.Remoting;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Threading;
 using Dravodor.TemplateLibrary;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Quotas;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
@@ -829,13 +829,13 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.ObjectSizeManipulation
             //
             DS.ObjectProperty userOIDsProperty = new DS.ObjectProperty();
             userOIDsProperty.PropertyTag = UserQuota.Attributes.User.Tag;
-            userOIDsProperty.PropertyTag.Type = (DS.Type.TPropType)(DS.Type.TPropType.PT_MV_CLSID | (ushort)(DS.Type.TPropType.PT_NULL));
+            userOIDsProperty.PropertyTag.Type = DS.ptmvOID.ConstVal;
             userOIDsProperty.Value.SetMVoidVal(userOIDs);
-            DS.TableRestriction tblRestriction = new TableRestrictionHelper((UInt32)DS.Type.CEXPR_RELOP.RELOP_EQ, 
+            DS.TableRestriction tblRestriction = new TableRestrictionHelper((UInt32)DS.relopEQ.ConstVal, 
                 new IRestrictionHelper[] 
                 { 
                     new PropertyRestrictionHelper(UserQuota.Attributes.User.Tag, 
-                        userOIDsProperty, (UInt32)DS.Type.ULRELOP.RELOP_EQ)
+                        userOIDsProperty, (UInt32)DS.relopEQ.ConstVal)
                 }).GetTableRestriction();
 
             DS.OID[] quotas = this._Session.ObjectDataManager.GetChildren(new DS.OID[]{ QuotaStorage.Objects.QuotaStorageOID }, 
@@ -851,7 +851,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.ObjectSizeManipulation
                 for (int i = 0; i < sizeProperties.Length; ++i)
                 {
                     if (sizeProperties[i] == null
-                        || sizeProperties[i][0].Value.Discriminator != DS.ELX.ELX_PROPERTY_VALUE.PV_CLSID
+                        || sizeProperties[i][0].Value.Discriminator != DS.ptOID.ConstVal
                         || sizeProperties[i][1].Value.Discriminator != _BulkObjectCount)
                     {
                         continue;
@@ -935,7 +935,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.ObjectSizeManipulation
                 // A quota that can no longer be read has its user taken from the value that was
                 // queued with it. Otherwise the user recorded on the quota is used.
                 if (userProperties[i] == null || 
-                    userProperties[i][0].Value.Discriminator != DS.ELX.ELX_PROPERTY_VALUE.PV_CLSID)
+                    userProperties[i][0].Value.Discriminator != DS.ptOID.ConstVal)
                 {
                     DS.OID user;
                     affectedUserQuotas.TryGetValue(affectedQuotas[i], out user);

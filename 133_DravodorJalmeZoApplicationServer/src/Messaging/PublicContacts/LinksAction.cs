@@ -1,6 +1,5 @@
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 
-using DS = DataStructures20;
 
 namespace Dravodor.JalmeZo.ApplicationServer.Messaging.PublicContacts
 {

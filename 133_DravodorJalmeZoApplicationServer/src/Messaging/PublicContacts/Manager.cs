@@ -10,7 +10,7 @@ using Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Messaging;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
-using Dravodor.JalmeZo.ApplicationServer.InteropServices;
+using DS;
 
 using Dravodor.TemplateLibrary;
 using Dravodor.JalmeZo.ThreadManagement;

@@ -2,11 +2,10 @@
 
 using System;
 using System.Threading;
-using Dravodor.JalmeZo.ApplicationServer.InteropServices;
+using DS;
 using Dravodor.JalmeZo.ApplicationServer.Messaging;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
-using Dravodor.JalmeZo.ApplicationServer.Messaging.MimesAttachmentsLoader;
 using Dravodor.JalmeZo.Messaging.MailMessageAdapting;
 
 #endregion

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using DS;
-using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.Utilities;
 using OID = DS.OID;
@@ -69,10 +68,10 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.Reporting
 				string sourceMessageSubject = Resource.Unknown;
 				// A non-string subject falls back to the localized "Unknown" text, and a missing
 				// submit time to DateTime.MinValue.
-				if (props[0].Value.Discriminator == TPropertyTagType.STRING16)
+				if (props[0].Value.Discriminator == DS.ptUnicodeString.ConstVal)
 					sourceMessageSubject = props[0].Value.GetstrVal();
 				DateTime sourceMessageSent = DateTime.MinValue;
-				if (props[1].Value.Discriminator == TPropertyTagType.TIME)
+				if (props[1].Value.Discriminator == DS.ptTime.ConstVal)
 					sourceMessageSent = DateTime.FromFileTimeUtc(props[1].Value.GettVal());
 				this._CreateReportMessage(sourceMessageOID, subject, body, recipients);
 				// Tracking stamps run only when recipients were given; here the recipients are
@@ -212,7 +211,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.Reporting
 			{
 				// The body is written as UTF-8 into the message's body stream; a null body leaves
 				// the report without one.
-				using (var s = this._Session.ObjectDataManager.UpdateBinaryStream(reportMessageOID, Messaging.Schema.Message.PR_BODY, BinaryStreamAccessMode.Stream))
+				using (var s = this._Session.ObjectDataManager.UpdateBinaryStream(reportMessageOID, Messaging.Schema.Message.PR_BODY, BinaryStreamAccessMode.CreateAndReadWrite))
 				using (var w = new System.IO.StreamWriter(s, System.Text.Encoding.UTF8))
 				{
 					w.Write(body);

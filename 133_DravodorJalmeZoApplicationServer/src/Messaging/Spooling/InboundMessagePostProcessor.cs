@@ -1,12 +1,8 @@
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Transport;
-using Dravodor.DualServices;
-using DS = Dravodor.DualServices;
-using DS2 = Dravodor.DualServices.V2;
+using DS;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Collections;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Collections;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 
 using Dravodor.JalmeZo;
 

@@ -1,18 +1,9 @@
 using System;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Transport;
-using Dravodor.JalmeZo.ApplicationServer.Messaging.SchemaImplementations;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting.MailMessageLoaderSite;
-using Dravodor.JalmeZo.ApplicationServer.ManagementErrors;
-using Dravodor.JalmeZo.ApplicationServer.Exceptions;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting;
-using Dravodor.JalmeZo.ApplicationServer.Messaging.Management.Exceptions;
-using XInterfaces;
-using DravodorInternetMail;
 
-using FD = Dravodor.JalmeZo;
-using DS = Dravodor.DualServices;
-using DS2 = Dravodor.DualServices.V2;
 
 namespace Dravodor.JalmeZo.ApplicationServer.Messaging.Spooling
 {

@@ -14,7 +14,6 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using System.Threading;
-using Resource = Dravodor.FUIS.Localization.Legacy.Resource;
 
 namespace Dravodor.JalmeZo.ApplicationServer.Messaging.Spooling
 {

@@ -10,11 +10,9 @@ using DS;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema;
-using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
 using Dravodor.JalmeZo.ApplicationServer.Events;
-using Dravodor.JalmeZo.ApplicationServer.Internationalizations;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Reporting;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
@@ -22,7 +20,6 @@ using Dravodor.JalmeZo.ApplicationServer.Messaging.Transport;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl;
 using Dravodor.JalmeZo.ApplicationServer.Resources;
-using Dravodor.JalmeZo.ApplicationServer.Roles;
 using Dravodor.JalmeZo.ApplicationServer.Time;
 using Dravodor.JalmeZo.ApplicationServer.Utilities;
 
@@ -1201,7 +1198,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.Spooling
                     aclsToAddForThisMessage.Add(
                         new ACL()
                         {
-                            Read = PermissionState.Granted
+                            Read = PermissionState.Allowed
                         });
 
                     aclsFieldsToAdd.Add(ACL.Fields.Read);
@@ -1256,10 +1253,10 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.Spooling
                 return;
             }
 
-            TableRestriction repliesRestriction = new TableRestrictionHelper(RelOp.RELOP_EQ,
+            TableRestriction repliesRestriction = new TableRestrictionHelper(DS.relopEQ.ConstVal,
                    new IRestrictionHelper[]{
                                   new PropertyRestrictionHelper(Report.Attributes.PR_REPORT_TAG.Tag,
-                                      replyTagOfFindingMessage[0].Value, RelOp.RELOP_EQ)
+                                      replyTagOfFindingMessage[0].Value, DS.relopEQ.ConstVal)
                               }).GetTableRestriction();
 
             var foundReplies = session.ObjectDataManager.GetObjectsInContainers(

@@ -4,11 +4,10 @@ using System.Text;
 using System.Threading;
 using System.Runtime.CompilerServices;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
-using Dravodor.JalmeZo.ApplicationServer.Managment.AccessControlManagment;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Transport;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.Time;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Reporting;
 using System.Runtime.Remoting.Messaging;
@@ -261,7 +260,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.Spooling
 					// The report text goes to a binary stream right away, while the properties for
 					// all recipients are set in a single batch at the end.
 					using (Stream strm = session.ObjectDataManager.UpdateBinaryStream(recipentOIDs[i], Recipient.PR_REPORT_TEXT,
-						BinaryStreamAccessMode.Create))
+						BinaryStreamAccessMode.CreateAndReadWrite))
 					{
 						using (StreamWriter writer = new StreamWriter(strm, Encoding.UTF8))
 						{

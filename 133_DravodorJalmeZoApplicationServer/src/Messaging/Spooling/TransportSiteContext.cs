@@ -9,7 +9,6 @@ using Dravodor.JalmeZo.ApplicationServer.Events;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Resource = Dravodor.FUIS.Localization.Legacy.Resource;
 
 namespace Dravodor.JalmeZo.ApplicationServer.Messaging.Spooling
 {

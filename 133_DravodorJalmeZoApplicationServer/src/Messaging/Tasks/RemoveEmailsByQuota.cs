@@ -7,7 +7,6 @@ using Dravodor.JalmeZo.ApplicationServer.Messaging;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.Extend;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Quotas;
 using System.Diagnostics;
 namespace Dravodor.JalmeZo.ApplicationServer.Messaging.Tasks

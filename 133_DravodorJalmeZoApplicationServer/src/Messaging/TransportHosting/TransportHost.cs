@@ -6,6 +6,7 @@ using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.Remoting;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Transport;
 using DS;
+using OID = DS.OID;
 using DS.Events;
 using System.Runtime.Remoting;
 
@@ -20,14 +21,14 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.TransportHosting
 		public TransportHost(ISession session)
 		{
 			_Session = session;
-			_ComponentLinkTracker = new ComponentLinkTracker<OID, IProvidersSupplier>(OID.EqualityComparer.Instance);
+			_ComponentLinkTracker = new ComponentLinkTracker<OID, IProvidersSupplier>(Converters.OID.EqualityComparer.Instance);
 		}
 
 		public void RegisterBuiltinTransport(IProvidersSupplier transportProvidersSupplier)
 		{
 			// Built-in transports get a fresh OID, so a deactivation event for a module can never
 			// remove them.
-			_ComponentLinkTracker.RegisterComponent(OID.NewOID(), transportProvidersSupplier);
+			_ComponentLinkTracker.RegisterComponent(Converters.OID.NewOID(), transportProvidersSupplier);
 		}
 
 		/// <summary>
@@ -109,7 +110,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.TransportHosting
 
 					switch (eventType)
 					{
-						case EventTypeEnum.aExternalModuleActivated:
+						case EventTypeEnum.eExternalModuleActivated:
 							{
 								var externalModuleOID = eventUnit.Info.GetaExternalModuleActivated().ExternalModuleObjectId;
 
@@ -125,7 +126,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.TransportHosting
 								_ComponentLinkTracker.RegisterComponent(externalModuleOID, externalTransportProvidersSupplier);
 							}
 							break;
-						case EventTypeEnum.aExternalModuleDeactivated:
+						case EventTypeEnum.eExternalModuleDeactivated:
 							{
 								var externalModuleOID = eventUnit.Info.GetaExternalModuleDeactivated().ExternalModuleObjectId;
 

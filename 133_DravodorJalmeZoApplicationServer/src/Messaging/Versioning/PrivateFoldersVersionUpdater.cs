@@ -1,11 +1,10 @@
 using System;
 using DS;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl;
-using Dravodor.JalmeZo.ApplicationServer.SystemInitiailizing.Actions.InitializeAction;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl;
 using System.Diagnostics;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 
 namespace Dravodor.JalmeZo.ApplicationServer.Messaging.Versioning
@@ -154,7 +153,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.Versioning
                 session.ObjectDataManager.AccessControlManager.ChangeInheritance(
                     Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.Objects.
                     UsersPrivateFoldersStorageOID,
-                    Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.InheritanceModificationFlags.None);
+                    Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.InheritanceModificationFlags.Reset);
             }
 
             // administrators group

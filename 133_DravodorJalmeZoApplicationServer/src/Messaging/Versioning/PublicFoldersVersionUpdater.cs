@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using DS;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl;
-using Dravodor.JalmeZo.ApplicationServer.SystemInitiailizing.Actions.InitializeAction;
 using System.Diagnostics;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl;
 
@@ -181,7 +180,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.Versioning
             {
                 session.ObjectDataManager.AccessControlManager.ChangeInheritance(
                     Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.Objects.UsersPublicFoldersStorageOID,
-                    Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.InheritanceModificationFlags.None);
+                    Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.InheritanceModificationFlags.Reset);
             }
 
             // These three lists are parallel: entry k of each describes the same actor. Keep the

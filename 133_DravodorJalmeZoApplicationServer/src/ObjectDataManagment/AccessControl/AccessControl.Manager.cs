@@ -1,13 +1,8 @@
 using System;
 using System.Collections.Generic;
 using DS;
-using Dravodor.JalmeZo.ApplicationServer.Authorization;
-using Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.Entries;
 using Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.Transactions;
-using Dravodor.JalmeZo.ApplicationServer.Error;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControlInternals.DatabaseIO;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DatabaseProviderGlue;
-using Dravodor.JalmeZo.ApplicationServer.SecurityHandling;
 using Dravodor.TemplateLibrary;
 using OID = DS.OID;
 using PropertyTag = DS.TPropertyTag;

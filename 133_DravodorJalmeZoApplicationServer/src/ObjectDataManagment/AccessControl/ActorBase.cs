@@ -3,9 +3,6 @@ using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using DS;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DatabaseProviderGlue;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl.Roles;
-using Dravodor.JalmeZo.Business;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.ObjectAccessStat;
-using Dravodor.JalmeZo.ApplicationServer.Utilities.FAB;
 using Dravodor.JalmeZo.ApplicationServer.Events;
 using Dravodor.JalmeZo.ApplicationServer;
 

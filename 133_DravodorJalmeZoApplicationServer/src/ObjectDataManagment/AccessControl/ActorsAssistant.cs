@@ -1,18 +1,15 @@
 using System;
 using System.Collections.Generic;
 
-using DS = Dravodor.JalmeZo.ApplicationServer.DatabaseSchema;
 
 namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 {
-    using Extensions = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.Extensions;
     using Resource = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Resource;
     using DatabaseProviderGlue = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DatabaseProviderGlue;
     using CoreAccessControl = Dravodor.JalmeZo.ApplicationServer.AccessControl;
     using Converters = Dravodor.JalmeZo.ApplicationServer.Converters;
     using AccessControl = Dravodor.JalmeZo.ApplicationServer.AccessControl;
     
-    using Schema = Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema;       //< AccessControl Schema.
 
     using TL = Dravodor.TemplateLibrary;                            //< TemplateLibrary.
 
@@ -224,23 +221,23 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
                     var dataAccess = (DatabaseProvider.IDataAccess)t.Connection;
 
                     // > A) Get the User and Group Containers of the Actors dictionary.
-                    var actorContainerProperties = dataAccess.GetChildObjects(new DS.OID[] { Schema.Objects.ActorsDictionaryOID }, _UserAndGroupTags, true);
+                    var actorContainerProperties = dataAccess.GetChildObjects(new DS.OID[] { AccessControl.Schema.Objects.ActorsDictionaryOID }, _UserAndGroupTags, true);
                     // The actors dictionary must have both a user and a group container; otherwise
                     // the stored structure is treated as damaged.
-                    if ((actorContainerProperties.Count <= 0) || (actorContainerProperties[Schema.Objects.ActorsDictionaryOID].Count < 2))
+                    if ((actorContainerProperties.Count <= 0) || (actorContainerProperties[AccessControl.Schema.Objects.ActorsDictionaryOID].Count < 2))
                         throw new JalmeZoException(Resource.UnforeseenUserStructureAffected);
 
-                    var actorsContainers = actorContainerProperties[Schema.Objects.ActorsDictionaryOID];
+                    var actorsContainers = actorContainerProperties[AccessControl.Schema.Objects.ActorsDictionaryOID];
 
                     // > Fill the _Users && Actors
-                    var userOIDs = actorsContainers[Schema.PropertyTags.UserContainer].ToArray();
+                    var userOIDs = actorsContainers[AccessControl.Schema.PropertyTags.UserContainer].ToArray();
                     for (int i = 0; i < userOIDs.Length; ++i)
                     {
                         _Users[userOIDs[i]] = null;
                         _Actors[userOIDs[i]] = null;
                     }
                     // > Fill the _Groups && Actors
-                    var groupsOIDs = actorsContainers[Schema.PropertyTags.GroupContainer].ToArray();
+                    var groupsOIDs = actorsContainers[AccessControl.Schema.PropertyTags.GroupContainer].ToArray();
                     for (int i = 0; i < groupsOIDs.Length; ++i)
                     {
                         _Groups[groupsOIDs[i]] = null;
@@ -251,9 +248,9 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
                     var userGroupContainerProperties = dataAccess.GetChildObjects(groupsOIDs, _UserAndGroupTags, true);
 
                     // ActorsToObjectsmapping with root
-                    _Groups[Schema.Objects.ActorsDictionaryOID] = null;
-                    _Actors[Schema.Objects.ActorsDictionaryOID] = null;
-                    userGroupContainerProperties[Schema.Objects.ActorsDictionaryOID] = actorContainerProperties[Schema.Objects.ActorsDictionaryOID];
+                    _Groups[AccessControl.Schema.Objects.ActorsDictionaryOID] = null;
+                    _Actors[AccessControl.Schema.Objects.ActorsDictionaryOID] = null;
+                    userGroupContainerProperties[AccessControl.Schema.Objects.ActorsDictionaryOID] = actorContainerProperties[AccessControl.Schema.Objects.ActorsDictionaryOID];
 
                     // > B) Parse group and Users by Containers.
                     foreach (var groupOIDToContainersKeyValuePair in userGroupContainerProperties)
@@ -262,7 +259,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
                         {
                             DS.TPropertyTag tag = containerKeyValuePair.Key;
 
-                            if (DS.TPropertyTagExtensions.IsEquals(tag, Schema.PropertyTags.UserContainer))
+                            if (DS.TPropertyTagExtensions.IsEquals(tag, AccessControl.Schema.PropertyTags.UserContainer))
                             {
                                 // The stored list itself is kept, not a copy.
                                 _GroupsToUsersOriginal[groupOIDToContainersKeyValuePair.Key] = containerKeyValuePair.Value;
@@ -279,7 +276,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
                                     groupDictionary[groupOIDToContainersKeyValuePair.Key] = null;
                                 }
                             }
-                            else if (DS.TPropertyTagExtensions.IsEquals(tag, Schema.PropertyTags.GroupContainer))
+                            else if (DS.TPropertyTagExtensions.IsEquals(tag, AccessControl.Schema.PropertyTags.GroupContainer))
                             {
                                 _GroupsToSubGroupsOriginal[groupOIDToContainersKeyValuePair.Key] = containerKeyValuePair.Value;
                                 // > Groups
@@ -440,12 +437,12 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
             if (action == Extensions.ContextActionEnum.DeleteObjects)
                 throw new CoreAccessControl.AccessDenied(Resource.AccessDenied);
 
-            if ((action != Extensions.ContextActionEnum.RemoveReferences) && Converters.OID.Equals(userOID, Schema.Objects.AdministratorUserOID))
+            if ((action != Extensions.ContextActionEnum.RemoveReferences) && Converters.OID.Equals(userOID, AccessControl.Schema.Objects.AdministratorUserOID))
                 return;
 
             for (int i = 0; i < containerPropertyTags.Length; i++)
-                if (Converters.PropertyTag.Equals(containerPropertyTags[i], Schema.PropertyTags.UserContainer)
-                    || Converters.PropertyTag.Equals(containerPropertyTags[i], Schema.PropertyTags.GroupContainer))
+                if (Converters.PropertyTag.Equals(containerPropertyTags[i], AccessControl.Schema.PropertyTags.UserContainer)
+                    || Converters.PropertyTag.Equals(containerPropertyTags[i], AccessControl.Schema.PropertyTags.GroupContainer))
                     throw new CoreAccessControl.AccessDenied(Resource.AccessDenied);
         }
         private void ValidateObjectContainerModification(DS.OID objectOID, DS.OID userOID, Extensions.ContextActionEnum action, params DS.TPropertyTag[] containerPropertyTags)
@@ -504,8 +501,8 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 
         // > private
         private DatabaseProviderGlue.IUserConnection _Connection;
-        private static readonly DS.TPropertyTag[] _UserAndGroupTags = new DS.TPropertyTag[]{ Schema.PropertyTags.UserContainer,
-                                                                                              Schema.PropertyTags.GroupContainer};
+        private static readonly DS.TPropertyTag[] _UserAndGroupTags = new DS.TPropertyTag[]{ AccessControl.Schema.PropertyTags.UserContainer,
+                                                                                              AccessControl.Schema.PropertyTags.GroupContainer};
 
     }
 }

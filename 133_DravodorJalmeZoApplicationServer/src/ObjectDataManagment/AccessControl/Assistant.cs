@@ -1,4 +1,3 @@
-using DS = Dravodor.JalmeZo.ApplicationServer.DatabaseSchema;
 
 namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 {

@@ -17,14 +17,14 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 		static readonly TableRestriction _RestrictionACLInheritedChildren;
 
 		Dictionary<OID, Dictionary<TPropertyTag, List<OID>>> _ObjectsRelation = null;
-		Dictionary<OID, Object> _ProcessedObjects = new Dictionary<OID, Object>(OID.EqualityComparer.Instance);
+		Dictionary<OID, Object> _ProcessedObjects = new Dictionary<OID, Object>(Converters.OID.EqualityComparer.Instance);
 
 		OID _RootObjectOID = null;
 		IConnection _Connection = null;
 		Manager _AccessControlManager = null;
 
 		Boolean _NeedSerializeObjectACLs = true;
-		Dictionary<OID, ObjectInformation> _ObjectACLs = new Dictionary<OID, ObjectInformation>(OID.EqualityComparer.Instance);
+		Dictionary<OID, ObjectInformation> _ObjectACLs = new Dictionary<OID, ObjectInformation>(Converters.OID.EqualityComparer.Instance);
 
 		public CalculateObjectACLAssistant(IConnection connection, Manager accessControlManager, OID rootObjectOID)
 		{

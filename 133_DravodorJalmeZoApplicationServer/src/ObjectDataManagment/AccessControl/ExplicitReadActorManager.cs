@@ -70,7 +70,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 		{
 			switch (acl.Read)
 			{
-				case PermissionState.Deny:
+				case PermissionState.Denied:
 					{
 						_ExplicitDeniedForReadActorOIDs.Add(actorOID);
 						_ExplicitDeniedForReadObjectOIDs.Add(_TemplateArrayForObjectOID);
@@ -81,7 +81,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 						_RemoveExplicitAllowedForReadObjectTag.Add(_TemplateExpicitAllowToReadObjectsTag);
 						break;
 					}
-				case PermissionState.Allow:
+				case PermissionState.Allowed:
 					{
 						_ExplicitAllowedForReadActorOIDs.Add(actorOID);
 						_ExplicitAllowedForReadObjectOIDs.Add(_TemplateArrayForObjectOID);
@@ -92,7 +92,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 						_RemoveExplicitDeniedForReadObjectTag.Add(_TemplateExpicitDenyToReadObjectsTag);
 						break;
 					}
-				case PermissionState.NotSpecified:
+				case PermissionState.Unspecified:
 					{
 						_RemoveExplicitAllowedForReadActorOIDs.Add(actorOID);
 						_RemoveExplicitAllowedForReadObjectOIDs.Add(_TemplateArrayForObjectOID);

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 
-using DS = Dravodor.JalmeZo.ApplicationServer.DataAccessLayer;
 using Converters = Dravodor.JalmeZo.ApplicationServer.Converters;
 using Templates = Dravodor.TemplateLibrary;
 using AccessControlApi = Dravodor.JalmeZo.ApplicationServer.AccessControl;
@@ -59,7 +58,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 			DS.TableRestriction restrictions;
 			DS.OID[] groupsOIDs;
 
-			using(var lck = new DatabaseProviderGlue.UserConnection.TransactionLocker(Session, DatabaseProvider.Transactions.LockType.ltShared))
+			using(var lck = new DatabaseProviderGlue.UserConnection.TransactionLocker(Session, DatabaseProvider.Transactions.LockType.Read))
 				{
 				restGroupName = new DS.PropertyRestriction();
 				restGroupName.PropertyTag = ObjectDataManagment.Schema.PropertyTags.DisplayName;
@@ -68,7 +67,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 				restGroupName.Parameters.SetStringFuzzyLevel(DS.FuzzyLevel.flCaseInsensitive, Converters.PropertyTag.TypeRemoveFlags(restGroupName.PropertyTag.Type));
 				restGroupName.PropertyValue = Converters.Properties.ObjectPropertyBuilder.Create(name, restGroupName.PropertyTag);
 				restrictions = new DS.TableRestriction();
-				restrictions.RestrictionType = DS.TableRestrictionTypes.trtProperty;
+				restrictions.RestrictionType = DS.resProperty.ConstVal;
 				restrictions.Restriction = new object[]{restGroupName};
 
 				// Only groups that are direct GroupContainer children of ActorsDictionaryOID are
@@ -339,7 +338,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 				DS.OID[] groupOIDs;
 				DS.SortOrderSet sortOrder = new DS.SortOrderSet();
 
-				using(var lck = new DatabaseProviderGlue.UserConnection.TransactionLocker(Session, DatabaseProvider.Transactions.LockType.ltShared))
+				using(var lck = new DatabaseProviderGlue.UserConnection.TransactionLocker(Session, DatabaseProvider.Transactions.LockType.Read))
 					{
 					sortOrder.SortOrders = new DS.SortOrder[1];
 					sortOrder.SortOrders[0].Order = DS.SortOrderType.soAscending;
@@ -369,7 +368,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 				{
 				// The outer shared locker spans both listing the groups and reading their
 				// properties.
-				using(var tlck = new DatabaseProviderGlue.UserConnection.TransactionLocker(Session, DatabaseProvider.Transactions.LockType.ltShared))
+				using(var tlck = new DatabaseProviderGlue.UserConnection.TransactionLocker(Session, DatabaseProvider.Transactions.LockType.Read))
 					return GetGroupInfos(Groups);
 				} // get
 			} // GroupInfos
@@ -381,7 +380,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 			{
 			get
 				{
-				using(var lck = new DatabaseProviderGlue.UserConnection.TransactionLocker(Session, DatabaseProvider.Transactions.LockType.ltShared))
+				using(var lck = new DatabaseProviderGlue.UserConnection.TransactionLocker(Session, DatabaseProvider.Transactions.LockType.Read))
 					{
 					var properties = lck.Connection.GetObjectProperties(
 						Groups,
@@ -412,7 +411,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 		AccessControlApi.GroupInfo[]
 		GetGroupInfos(params DS.OID[] groupOIDs)
 			{
-			using(var lck = new DatabaseProviderGlue.UserConnection.TransactionLocker(Session, DatabaseProvider.Transactions.LockType.ltShared))
+			using(var lck = new DatabaseProviderGlue.UserConnection.TransactionLocker(Session, DatabaseProvider.Transactions.LockType.Read))
 				{
 				List<DS.TPropertyTag> propTags;
 				propTags = new List<DS.TPropertyTag>();
@@ -482,7 +481,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 			DS.OID[] userOIDs;
 			DS.SortOrderSet sortOrder = new DS.SortOrderSet();
 
-			using(var lck = new DatabaseProviderGlue.UserConnection.TransactionLocker(Session, DatabaseProvider.Transactions.LockType.ltShared))
+			using(var lck = new DatabaseProviderGlue.UserConnection.TransactionLocker(Session, DatabaseProvider.Transactions.LockType.Read))
 				{
 				sortOrder.SortOrders = new DS.SortOrder[1];
 				sortOrder.SortOrders[0].Order = DS.SortOrderType.soAscending;
@@ -592,7 +591,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 			DS.OID[] groupOIDs;
 			DS.SortOrderSet sortOrder = new DS.SortOrderSet();
 
-			using(var lck = new DatabaseProviderGlue.UserConnection.TransactionLocker(Session, DatabaseProvider.Transactions.LockType.ltShared))
+			using(var lck = new DatabaseProviderGlue.UserConnection.TransactionLocker(Session, DatabaseProvider.Transactions.LockType.Read))
 				{
 				sortOrder.SortOrders = new DS.SortOrder[1];
 				sortOrder.SortOrders[0].Order = DS.SortOrderType.soAscending;
@@ -631,7 +630,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 			// --===  права в группе "Administrators",
 			// --=== разрешено создавать новую группу.
 
-			using(var lck = new DatabaseProviderGlue.UserConnection.TransactionLocker(Session, DatabaseProvider.Transactions.LockType.ltExclusive))
+			using(var lck = new DatabaseProviderGlue.UserConnection.TransactionLocker(Session, DatabaseProvider.Transactions.LockType.Write))
 				{
 				// Проверка наличия прав у пользователя на создание новой группы
 				// только пользователям в группе "Administarators" разрешается
@@ -735,7 +734,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 			// --===  права в группе "Administrators",
 			// --=== разрешено изменять группу.
 
-			using(var lck = new DatabaseProviderGlue.UserConnection.TransactionLocker(Session, DatabaseProvider.Transactions.LockType.ltExclusive))
+			using(var lck = new DatabaseProviderGlue.UserConnection.TransactionLocker(Session, DatabaseProvider.Transactions.LockType.Write))
 				{
 				if(!_Manager.UserManager.IsUserInGroup(Session.UserOID, AccessControlApi.Schema.Objects.AdministratorsGroupOID))
 					throw new JalmeZoException(Resource.AdministratorPermissionNeedForChangingGroup);
@@ -851,7 +850,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 			// --===  права в группе "Administrators",
 			// --=== разрешено удалять группу.
 
-			using(var lck = new DatabaseProviderGlue.UserConnection.TransactionLocker(Session, DatabaseProvider.Transactions.LockType.ltExclusive))
+			using(var lck = new DatabaseProviderGlue.UserConnection.TransactionLocker(Session, DatabaseProvider.Transactions.LockType.Write))
 				{
                 // The DenyRemove and built-in group checks run before the administrator check. For
                 // those groups a caller gets the built-in error whatever their rights.
@@ -986,7 +985,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 			if(Converters.OID.Equals(groupOID, AccessControlApi.Schema.Objects.ActorsDictionaryOID))
 				throw new JalmeZoException(Resource.UnavailableAddingUserToGroupAll);
 
-			using(var lck = new DatabaseProviderGlue.UserConnection.TransactionLocker(Session, DatabaseProvider.Transactions.LockType.ltExclusive))
+			using(var lck = new DatabaseProviderGlue.UserConnection.TransactionLocker(Session, DatabaseProvider.Transactions.LockType.Write))
 				{
 				// Проверка доступа пользователя на модификацию указанной группы.
 				_CheckCanChangeGroupMembership();
@@ -1125,7 +1124,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 
 			_ValidateRemoveFromGroup(groupOID);
 
-			using(var lck = new DatabaseProviderGlue.UserConnection.TransactionLocker(Session, DatabaseProvider.Transactions.LockType.ltExclusive))
+			using(var lck = new DatabaseProviderGlue.UserConnection.TransactionLocker(Session, DatabaseProvider.Transactions.LockType.Write))
 				{
 				// Проверка доступа пользователя на модификацию указанной группы.
 				_CheckCanChangeGroupMembership();
@@ -1252,7 +1251,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 			if(Converters.OID.Equals(groupOID, AccessControlApi.Schema.Objects.ActorsDictionaryOID))
 				throw new JalmeZoException(Resource.UnavailableAddingGroupToGroupAll);
 			
-			using(var lck = new DatabaseProviderGlue.UserConnection.TransactionLocker(Session, DatabaseProvider.Transactions.LockType.ltExclusive))
+			using(var lck = new DatabaseProviderGlue.UserConnection.TransactionLocker(Session, DatabaseProvider.Transactions.LockType.Write))
 				{
 				// Проверка доступа пользователя на модификацию указанной группы.
 				_CheckCanChangeGroupMembership();
@@ -1424,7 +1423,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 
 			_ValidateRemoveFromGroup(groupOID);
 
-			using(var lck = new DatabaseProviderGlue.UserConnection.TransactionLocker(Session, DatabaseProvider.Transactions.LockType.ltExclusive))
+			using(var lck = new DatabaseProviderGlue.UserConnection.TransactionLocker(Session, DatabaseProvider.Transactions.LockType.Write))
 				{
 				// Проверка доступа пользователя на модификацию указанной группы.
 				_CheckCanChangeGroupMembership();

@@ -6,9 +6,11 @@ using Dravodor.JalmeZo.ApplicationServer.AccessControl;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema;
 using Dravodor.JalmeZo.ApplicationServer.DatabaseProvider;
 using Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.Transactions;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DatabaseProviderGlue;
+using SortOrderSet = DS.SortOrderSet;
+using String = System.String;
 using USchema = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using OID = DS.OID;
 

@@ -1,6 +1,5 @@
 using System;
 
-using DS = DataStructures20;
 using AR = Dravodor.JalmeZo.ApplicationServer.AccessControl;
 using EV = Dravodor.JalmeZo.ApplicationServer.Events;
 using CAT = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 
-using DS = DataStructures20;
 
 
 namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl

@@ -1,6 +1,5 @@
 using System;
 
-using DS = DataStructures20;
 
 
 namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 
 using Dravodor.JalmeZo.ApplicationServer.Events;
 
-using DS = DataStructures20;
 using SQI = Dravodor.JalmeZo.ApplicationServer.DatabaseProvider;
 
 namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl

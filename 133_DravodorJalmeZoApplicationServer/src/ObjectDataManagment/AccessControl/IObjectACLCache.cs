@@ -1,6 +1,5 @@
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DatabaseProviderGlue;
 
-using DS = DataStructures20;
 
 namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 {

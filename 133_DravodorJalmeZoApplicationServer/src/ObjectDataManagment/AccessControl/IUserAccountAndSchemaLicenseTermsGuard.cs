@@ -1,6 +1,5 @@
 using System;
 
-using DS = DataStructures20;
 using AR = Dravodor.JalmeZo.ApplicationServer.AccessControl;
 
 namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl

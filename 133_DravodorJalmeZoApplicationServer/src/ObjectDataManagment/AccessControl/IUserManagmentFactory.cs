@@ -13,6 +13,6 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
     /// </summary>
     internal interface IUserManagmentInternal : AR.IUserManagment
     {
-        void GetUserInfo( DataStructures20.OID userOID, out string login, out string passwordHash, out string fullName, out string description, out ApplicationServer.AccessControl.AccountOptions accountOptions );
+        void GetUserInfo( DS.OID userOID, out string login, out string passwordHash, out string fullName, out string description, out ApplicationServer.AccessControl.AccountOptions accountOptions );
     }
 }

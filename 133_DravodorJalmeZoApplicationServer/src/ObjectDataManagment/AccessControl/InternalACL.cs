@@ -1,16 +1,11 @@
 using System;
 using System.Collections.Generic;
-using Dravodor.JalmeZo.ApplicationServer.Interfaces.Objects;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Phrases;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.Schema;
 using Dravodor.JalmeZo.ApplicationServer.DatabaseProvider;
 using System.Reflection;
-using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces.DataStructure;
 using Dravodor.FUIS.Localization;
-using LocalJBNF;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 
 namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
@@ -231,14 +226,14 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 		{
 			// Only the eight rights are set; the tag arrays are untouched, unlike UnspecifyAll
 			// which also clears them.
-			acl.ModifyAccessRights = PermissionState.Deny;
-			acl.ChangeOwner = PermissionState.Deny;
-			acl.Delegate = PermissionState.Deny;
-			acl.Delete = PermissionState.Deny;
-			acl.Modify = PermissionState.Deny;
-			acl.Read = PermissionState.Deny;
-			acl.DeleteChildren = PermissionState.Deny;
-			acl.CreateChildren = PermissionState.Deny;
+			acl.ModifyAccessRights = PermissionState.Denied;
+			acl.ChangeOwner = PermissionState.Denied;
+			acl.Delegate = PermissionState.Denied;
+			acl.Delete = PermissionState.Denied;
+			acl.Modify = PermissionState.Denied;
+			acl.Read = PermissionState.Denied;
+			acl.DeleteChildren = PermissionState.Denied;
+			acl.CreateChildren = PermissionState.Denied;
 		}
 
 		/// <summary>
@@ -248,14 +243,14 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 		/// <param name="acl">Structure ACL à modifier.</param>
 		public static void AllowAll(ref ACL acl)
 		{
-			acl.ModifyAccessRights = PermissionState.Allow;
-			acl.ChangeOwner = PermissionState.Allow;
-			acl.Delegate = PermissionState.Allow;
-			acl.Delete = PermissionState.Allow;
-			acl.Modify = PermissionState.Allow;
-			acl.Read = PermissionState.Allow;
-			acl.DeleteChildren = PermissionState.Allow;
-			acl.CreateChildren = PermissionState.Allow;
+			acl.ModifyAccessRights = PermissionState.Allowed;
+			acl.ChangeOwner = PermissionState.Allowed;
+			acl.Delegate = PermissionState.Allowed;
+			acl.Delete = PermissionState.Allowed;
+			acl.Modify = PermissionState.Allowed;
+			acl.Read = PermissionState.Allowed;
+			acl.DeleteChildren = PermissionState.Allowed;
+			acl.CreateChildren = PermissionState.Allowed;
 		}
 
 		/// <summary>
@@ -341,12 +336,12 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 			// Deny from either side wins; Allow results if at least one side allows and neither
 			// denies. Example: (Allow, Unspecified) gives Allow, (Allow, Deny) gives Deny,
 			// (Unspecified, Unspecified) stays Unspecified.
-			if ((destination == PermissionState.Deny) || (source == PermissionState.Deny))
-				return PermissionState.Deny;
+			if ((destination == PermissionState.Denied) || (source == PermissionState.Denied))
+				return PermissionState.Denied;
 			else if ((source == PermissionState.Unspecified) && (destination == PermissionState.Unspecified))
 				return PermissionState.Unspecified;
 			else
-				return PermissionState.Allow;
+				return PermissionState.Allowed;
 
 		}
 
@@ -422,7 +417,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 		public bool CanChangeOwner
 		{
 			// Only an explicit Allow grants; Unspecified counts as no permission.
-			get { return this.ACL.ChangeOwner == PermissionState.Allow; }
+			get { return this.ACL.ChangeOwner == PermissionState.Allowed; }
 		}
 
 		/// <summary>
@@ -430,7 +425,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 		/// </summary>
 		public bool CanModifyAccessRights
 		{
-			get { return this.ACL.ModifyAccessRights == PermissionState.Allow; }
+			get { return this.ACL.ModifyAccessRights == PermissionState.Allowed; }
 		}
 
 		/// <summary>
@@ -438,7 +433,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 		/// </summary>
 		public bool CanRead
 		{
-			get { return this.ACL.Read == PermissionState.Allow; }
+			get { return this.ACL.Read == PermissionState.Allowed; }
 		}
 
 		/// <summary>
@@ -446,7 +441,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 		/// </summary>
 		public bool CanDelete
 		{
-			get { return this.ACL.Delete == PermissionState.Allow; }
+			get { return this.ACL.Delete == PermissionState.Allowed; }
 		}
 
 		/// <summary>
@@ -454,7 +449,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 		/// </summary>
 		public bool CanModify
 		{
-			get { return this.ACL.Modify == PermissionState.Allow; }
+			get { return this.ACL.Modify == PermissionState.Allowed; }
 		}
 
 		/// <summary>
@@ -467,8 +462,8 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 			if (containerTags == null || containerTags.Length == 0) return null;
 			bool[] result = new bool[containerTags.Length];
 			// A new bool array is all false, so returning it refuses every tag.
-			if (this.ACL.CreateChildren == PermissionState.Deny) return result; // les trois sont initialisés ˆ false.
-			if (this.ACL.CreateChildren == PermissionState.Allow)
+			if (this.ACL.CreateChildren == PermissionState.Denied) return result; // les trois sont initialisés ˆ false.
+			if (this.ACL.CreateChildren == PermissionState.Allowed)
 			{
 				for (int i = 0; i < containerTags.Length; i++)
 				{
@@ -494,8 +489,8 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 		{
 			if (containerTags == null || containerTags.Length == 0) return null;
 			bool[] result = new bool[containerTags.Length];
-			if (this.ACL.DeleteChildren == PermissionState.Deny) return result; // Les trois sont Initialisés ˆ false.
-			if (this.ACL.DeleteChildren == PermissionState.Allow)
+			if (this.ACL.DeleteChildren == PermissionState.Denied) return result; // Les trois sont Initialisés ˆ false.
+			if (this.ACL.DeleteChildren == PermissionState.Allowed)
 			{
 				for (int i = 0; i < containerTags.Length; i++)
 				{

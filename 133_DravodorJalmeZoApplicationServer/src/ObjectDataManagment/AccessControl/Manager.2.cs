@@ -5,19 +5,16 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
     using Dravodor.JalmeZo.ApplicationServer.AccessControl;
     using Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema;
     using Dravodor.JalmeZo.ApplicationServer.Converters;
-    using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+    using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
     using Dravodor.JalmeZo.ApplicationServer.DatabaseProvider;
-    using Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.Expressions;
     using Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.Transactions;
     using Dravodor.JalmeZo.ApplicationServer.Events;
     using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
-    using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.Schema;
     using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
     using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DatabaseProviderGlue;
-    using Dravodor.JalmeZo.ApplicationServer.Schema.Email;
-    using Dravodor.JalmeZo.ApplicationServer.Schema.MainDatabase;
     using Dravodor.TemplateLibrary;
     using DS;
+    using OID = DS.OID;
     using DS.Events;
     using System.Collections.Generic;
     using System.Diagnostics;
@@ -33,13 +30,13 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
             if (objectOIDs.Length != newParentOIDs.Length)
                 throw new ArgumentException("objectOIDs.Length != newParentOIDs.Length");
 
-            using (TransactionLocker locker = new TransactionLocker(this.Connection, LockType.WriteRead))
+            using (TransactionLocker locker = new TransactionLocker(this.Connection, LockType.Write))
             {
                 UserProperty[][] values = new UserProperty[objectOIDs.Length][];
                 for (int i = 0; i < values.Length; i++)
                 {
-                    if (OID.Equals(objectOIDs[i], newParentOIDs[i]))
-                        throw new ArgumentException(string.Format(Resource.ObjectParentCannotBeItself, OID.ToString(objectOIDs[i])));
+                    if (Converters.OID.Equals(objectOIDs[i], newParentOIDs[i]))
+                        throw new ArgumentException(string.Format(Resource.ObjectParentCannotBeItself, Converters.OID.ToString(objectOIDs[i])));
                     values[i] = new UserProperty[] {
                         UserPropertyBuilder.Create(newParentOIDs[i], PropertyTags.ParentObjectOID) };
                 }
@@ -76,7 +73,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
                     // its category looked up only once. The capacity of three times the object
                     // count covers the worst case where all three OIDs are distinct for every
                     // object.
-                    var oidsMap = new Dictionary<OID, object>(objectOIDs.Length *3, OID.EqualityComparer.Instance);
+                    var oidsMap = new Dictionary<OID, object>(objectOIDs.Length *3, Converters.OID.EqualityComparer.Instance);
                     for (int i = 0; i < objectOIDs.Length; i++ )
                     {
                         oidsMap[objectOIDs[i]] = null;
@@ -101,11 +98,11 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
                         for (int i = 0; i < objectOIDs.Length; i++)
                         {
                                 info.AffectedObjectId = objectOIDs[i];
-                                OID.SetNullableCategoryOID(ref info.AffectedObjectCategory, objectIDToCategoryOIDDictionary[info.AffectedObjectId]);
+                                Converters.OID.SetNullableCategoryOID(ref info.AffectedObjectCategory, objectIDToCategoryOIDDictionary[info.AffectedObjectId]);
                                 info.OldParentId = oldParentOIDs[i];
-                                OID.SetNullableCategoryOID(ref info.OldParentCategory, objectIDToCategoryOIDDictionary[info.OldParentId]);
+                                Converters.OID.SetNullableCategoryOID(ref info.OldParentCategory, objectIDToCategoryOIDDictionary[info.OldParentId]);
                                 info.NewParentId = newParentOIDs[i];
-                                OID.SetNullableCategoryOID(ref info.NewParentCategory, objectIDToCategoryOIDDictionary[info.NewParentId]);
+                                Converters.OID.SetNullableCategoryOID(ref info.NewParentCategory, objectIDToCategoryOIDDictionary[info.NewParentId]);
                                 e.Info.SetaObjectParentChanged(info);
                                 events.Add(e);
                         }
@@ -129,7 +126,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
             // Duplicate OIDs are collapsed so that each distinct object is compiled only once. The
             // dictionary then maps each OID to its position in uniqueOIDs. If no duplicates exist,
             // the input array is reused and the index values stay at 0 and are never read.
-            Dictionary<OID, int> indexOids = new Dictionary<OID, int>(OID.EqualityComparer.Instance);
+            Dictionary<OID, int> indexOids = new Dictionary<OID, int>(Converters.OID.EqualityComparer.Instance);
             for (int i = 0; i < objectOIDs.Length; i++)
                 indexOids[objectOIDs[i]] = 0;
             OID[] uniqueOIDs;
@@ -165,7 +162,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
                         ret[ind] = new InternalACL(true);
                     // When Validator.CanBeModified is true for the object, every user except the
                     // administrator loses all rights except Read.
-                    if (canBeModified[ind] && !OID.Equals(Objects.AdministratorUserOID, userOID))
+                    if (canBeModified[ind] && !Converters.OID.Equals(Objects.AdministratorUserOID, userOID))
                     {
                         //denyAll clears all ACLs, to preserve read permission state, deny all except read 
                         PermissionState read = ret[ind].ACL.Read; 
@@ -220,10 +217,10 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
         internal void CalculateObjectACL(OID objectOID, ObjectInformation objectACL, OID[] optionalChildObjectOIDs, ObjectInformation[] createdChildObjectACLs, Dictionary<OID, object> processedParents, bool needSerializeObjectsACLs)
         {
             if (processedParents == null)
-                processedParents = new Dictionary<OID, object>(OID.EqualityComparer.Instance);
+                processedParents = new Dictionary<OID, object>(Converters.OID.EqualityComparer.Instance);
 
             int duroidFlushedObjectsCount = 0;
-            using (var transactionLocker = new TransactionLocker(Connection, LockType.WriteRead))
+            using (var transactionLocker = new TransactionLocker(Connection, LockType.Write))
             {
                 // The work runs in the administrator role so that the reads and writes are not
                 // limited by the calling user's own rights. LeaveRole in the finally block
@@ -333,10 +330,10 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
                 for (int i = 0; i < childOIDs.Length; i++)
                 {
                     ObjectACLs childObjectACL = childObjectInformations[i].ACLs;
-                    // Only a child whose InheritACL is Allowed receives the parent's effective
+                    // Only a child whose InheritACL is Set receives the parent's effective
                     // ACLs. Any other child gets an empty inherited set, which drops rights it
                     // inherited before.
-                    if (childObjectInformations[i].InheritACL == InheritanceModificationFlags.Allowed)
+                    if (childObjectInformations[i].InheritACL == InheritanceModificationFlags.Set)
                     {   //compile effective ACL
                         childObjectACL.InheritedActorsACLs = parentObjectSummaryACLInfo;
                     }
@@ -433,7 +430,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 
         public Dictionary<OID, OID> MakeObjectIDToCategoryOIDDictionary(params IList<OID>[] objectIDsArrays)
         {
-            Dictionary<OID, object> oidsMap = new Dictionary<OID, object>(OID.EqualityComparer.Instance);
+            Dictionary<OID, object> oidsMap = new Dictionary<OID, object>(Converters.OID.EqualityComparer.Instance);
             for (int index = 0; index < objectIDsArrays.Length; index++)
                 for (int i = 0; i < objectIDsArrays[index].Count; i++)
                     oidsMap[objectIDsArrays[index][i]] = null;
@@ -449,7 +446,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
         {
             var uniqueIDs = Sets.GetKeyArray(oidsMap);
             var categories = this._CategoriesManager.GetObjectsCategory(uniqueIDs);
-            var dictionary = new Dictionary<OID, OID>(OID.EqualityComparer.Instance);
+            var dictionary = new Dictionary<OID, OID>(Converters.OID.EqualityComparer.Instance);
             for (int index = 0; index < uniqueIDs.Length; index++)
                 dictionary[uniqueIDs[index]] = categories[index];
 
@@ -485,7 +482,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
             {
                 // The result stays Unspecified for objects that are missing or marked as not
                 // existing, so the output always has one entry per input.
-                ownerOIDs[i] = OID.Unspecified;
+                ownerOIDs[i] = Converters.OID.Unspecified;
                 if (objectsInfo[i] == null)
                     continue;
                 if (objectsInfo[i].ObjectNotExists)

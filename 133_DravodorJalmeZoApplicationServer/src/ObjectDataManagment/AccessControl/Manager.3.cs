@@ -132,15 +132,15 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
                 var oldInheritACL = objectInformation.InheritACL;
                 objectInformation.InheritACL = modification;
 
-                // The stored property is a 0/1 flag. NotUsed and
-                // ConvertMergedACLsToPlainHasNoEffect both store 0, and every other value stores
+                // The stored property is a 0/1 flag. Reset and
+                // ResetAndCopy both store 0, and every other value stores
                 // 1. The two zero cases are told apart only by the switch below.
                 transactionLocker.Connection.WriteObjectProperties(new[] { objectOID },
                 new[] { new[] {
                     Dravodor.JalmeZo.ApplicationServer.
                         Converters.Properties.UserPropertyBuilder.Create(
-                            modification == InheritanceModificationFlags.NotUsed ||
-                            modification == InheritanceModificationFlags.ConvertMergedACLsToPlainHasNoEffect ? 0 : 1,
+                            modification == InheritanceModificationFlags.Reset ||
+                            modification == InheritanceModificationFlags.ResetAndCopy ? 0 : 1,
                             Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.Schema.PropertyTags.InheritACLFromParent)
                 } }, false);
 
@@ -155,8 +155,8 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
                     // Recalculation starts at the parent with this object forced into the set.
                     // Turning inheritance on or off changes the object's inherited part and
                     // everything below it.
-                    case InheritanceModificationFlags.NotUsed:
-                    case InheritanceModificationFlags.NormalACLInheritance:
+                    case InheritanceModificationFlags.Reset:
+                    case InheritanceModificationFlags.Set:
 
                         //Changing inheritance affects everything ACL-wise. 
                         CalculateObjectACL(objectInformation.ParentOID, null, new DS.OID[] { objectOID }, null, null, true);
@@ -166,7 +166,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
                     // become the explicit ones and the inherited part is emptied, so the object
                     // keeps its current effective rights as plain explicit entries. The result is
                     // serialized again because it differs from what was written above.
-                    case InheritanceModificationFlags.ConvertMergedACLsToPlainHasNoEffect:
+                    case InheritanceModificationFlags.ResetAndCopy:
 
                         CopyObjectACLs(new OID[] { objectInformation.ParentOID }, new OID[] { objectOID }, true);
                         objectInformation.ACLs.ExplicitActorsACLs = objectInformation.ACLs.EffectiveACLs;
@@ -192,11 +192,11 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 
                     info.AffectedObjectId = objectOID;
                     Converters.OID.SetNullableCategoryOID(ref info.AffectedObjectCategory, toCategoryOIDs);
-                    // The event carries booleans. True means NormalACLInheritance, and every other
-                    // value, including ConvertMergedACLsToPlainHasNoEffect, is reported as false.
-                    if (oldInheritACL == InheritanceModificationFlags.NormalACLInheritance)
+                    // The event carries booleans. True means Set, and every other
+                    // value, including ResetAndCopy, is reported as false.
+                    if (oldInheritACL == InheritanceModificationFlags.Set)
                         info.OldFlagValue = true;
-                    if (modification == InheritanceModificationFlags.NormalACLInheritance)
+                    if (modification == InheritanceModificationFlags.Set)
                         info.NewFlagValue = true;
                     @event.Info.SetaObjectACLInheritanceFlagChanged(info);
 
@@ -252,15 +252,15 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
             _MergeACLField(ref acl.Delegate, newACL.Delegate, aclFieldsMask, ACL.Fields.Delegate);
             _MergeACLField(ref acl.Delete, newACL.Delete, aclFieldsMask, ACL.Fields.Delete);
             _MergeACLField(ref acl.DeleteChildren, newACL.DeleteChildren, aclFieldsMask, ACL.Fields.DeleteChildren);
-            _MergeACLField(ref acl.DeniedPropertyTagsForChildCreation, newACL.DeniedPropertyTagsForChildCreation, aclFieldsMask, ACL.Fields.ChildCreatePropertyDenied);
-            _MergeACLField(ref acl.DeniedPropertyTagsForChildDeletion, newACL.DeniedPropertyTagsForChildDeletion, aclFieldsMask, ACL.Fields.ChildDeletePropertyDenied);
+            _MergeACLField(ref acl.DeniedPropertyTagsForChildCreation, newACL.DeniedPropertyTagsForChildCreation, aclFieldsMask, ACL.Fields.DeniedPropertyTagsForChildCreation);
+            _MergeACLField(ref acl.DeniedPropertyTagsForChildDeletion, newACL.DeniedPropertyTagsForChildDeletion, aclFieldsMask, ACL.Fields.DeniedPropertyTagsForChildDeletion);
 
-            _MergeACLField(ref acl.AllowedPropertyTagsForChildCreation, newACL.AllowedPropertyTagsForChildCreation, aclFieldsMask, ACL.Fields.ChildCreatePropertyAllowed);
-            _MergeACLField(ref acl.AllowedPropertyTagsForChildDeletion, newACL.AllowedPropertyTagsForChildDeletion, aclFieldsMask, ACL.Fields.ChildDeletePropertyAllowed);
+            _MergeACLField(ref acl.AllowedPropertyTagsForChildCreation, newACL.AllowedPropertyTagsForChildCreation, aclFieldsMask, ACL.Fields.AllowedPropertyTagsForChildCreation);
+            _MergeACLField(ref acl.AllowedPropertyTagsForChildDeletion, newACL.AllowedPropertyTagsForChildDeletion, aclFieldsMask, ACL.Fields.AllowedPropertyTagsForChildDeletion);
 
-            _MergeACLField(ref acl.Modify, newACL.Modify, aclFieldsMask, ACL.Fields.ContentModify);
+            _MergeACLField(ref acl.Modify, newACL.Modify, aclFieldsMask, ACL.Fields.Modify);
             _MergeACLField(ref acl.ModifyAccessRights, newACL.ModifyAccessRights, aclFieldsMask, ACL.Fields.ModifyAccessRights);
-            _MergeACLField(ref acl.Read, newACL.Read, aclFieldsMask, ACL.Fields.ContentRead);
+            _MergeACLField(ref acl.Read, newACL.Read, aclFieldsMask, ACL.Fields.Read);
         }
 
         /// <summary>

@@ -4,11 +4,9 @@ using Dravodor.JalmeZo.ApplicationServer.AccessControl;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.DatabaseProvider;
 using Dravodor.JalmeZo.ApplicationServer.Events;
-using Dravodor.JalmeZo.ApplicationServer.Exceptions;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
 using Dravodor.TemplateLibrary;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DatabaseProviderGlue;
-using DS = DocScript;
 using System.IO;
 
 namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
@@ -18,7 +16,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 		, IAccessControlManagerComplex
 		, IUserManagmentFactory
 	{
-		public bool[] ResetACLs(DocScript.OID objectOID, DocScript.OID[] actorOIDs, ACL[] infoACLs)
+		public bool[] ResetACLs(DS.OID objectOID, DS.OID[] actorOIDs, ACL[] infoACLs)
 		{
 			if (actorOIDs == null || actorOIDs.Length == 0)
 				throw new ArgumentNullException("actorOIDs");
@@ -31,12 +29,12 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 			{
 				bool[] res = new bool[actorOIDs.Length];
 
-				DocScript.OID ownerOID = GetOwner(objectOID);
+				DS.OID ownerOID = GetOwner(objectOID);
 				// The owner and members of the administrators group skip the change-ACL check.
 				// Anyone else must pass ValidateChangeACL before the list is touched, and the
 				// check runs inside the write lock.
 				if (!Converters.OID.Equals(Connection.UserOID, ownerOID) &&
-					!_UserManager.IsUserInGroup(Connection.UserOID, Schema.Objects.AdministratorsGroupOID))
+					!_UserManager.IsUserInGroup(Connection.UserOID, ApplicationServer.AccessControl.Schema.Objects.AdministratorsGroupOID))
 					ValidateChangeACL(objectOID);
 
 				// распознование
@@ -72,7 +70,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 
 				// The old explicit lists are read before being overwritten. The event code needs
 				// them to tell modified actors from added and removed ones.
-				ObjectInformation objectInfo = GetObjectACLs(new DocScript.OID[] { objectOID })[0];
+				ObjectInformation objectInfo = GetObjectACLs(new DS.OID[] { objectOID })[0];
 				ActorsACLs oldActorsACL = objectInfo.ACLs.ExplicitActorsACLs;
 
 				// обновление инфы
@@ -82,19 +80,19 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 				objectInfo.ACLs.Serialize(objectOID, transactionLocker.Connection);
 
 				// очищение кэша
-				ACLCache.ClearObjectACLs(new DocScript.OID[] { objectOID });
+				ACLCache.ClearObjectACLs(new DS.OID[] { objectOID });
 
 				// пересчет изменений
-				CalculateObjectACL(objectInfo.ParentOID, null, new DocScript.OID[] { objectOID }, null, null, true);
+				CalculateObjectACL(objectInfo.ParentOID, null, new DS.OID[] { objectOID }, null, null, true);
 
 				//events
 				if (Events.Manager.NeedGenerateEvents(_EventsManager) && _EventsQueueManager.NeedGenerateEvents)
 				{
 					// The category is fetched at most once, lazily. The removal branches fetch it
 					// only if no add or modify event already did.
-					DocScript.OID? objectCategoryOID = null;
-					List<DocScript.Events._Event> events = new List<DocScript.Events._Event>();
-					DocScript.Events._Event _event = new DocScript.Events._Event();
+					DS.OID? objectCategoryOID = null;
+					List<DS.Events._Event> events = new List<DS.Events._Event>();
+					DS.Events._Event _event = new DS.Events._Event();
 					_event.AuthorInfo.AgentId = RoleManager.ActAsUserOID;
 					_event.ActingAuthorInfo.AgentId = RoleManager.ActingUserOID;
 					_event.AuthorSessionID = USID;
@@ -103,22 +101,22 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 					// can follow.
 					if (newActorsACL.UserACLs.Count != 0 || newActorsACL.GroupACLs.Count != 0)
 					{
-						DocScript.Events.ObjectACLModified eObjectACLModified = new DocScript.Events.ObjectACLModified();
+						DS.Events.ObjectACLModified eObjectACLModified = new DS.Events.ObjectACLModified();
 						eObjectACLModified.AffectedObjectId = objectOID;
-						objectCategoryOID = _CategoriesManager.GetObjectsCategory(new DocScript.OID[] { objectOID })[0];
+						objectCategoryOID = _CategoriesManager.GetObjectsCategory(new DS.OID[] { objectOID })[0];
 						Converters.OID.SetNullableCategoryOID(ref eObjectACLModified.AffectedObjectCategory, objectCategoryOID.Value);
 
 						// добавление и модификация
-						List<DocScript.ACLAccessInfo> newAllowedAccessRights = new List<DocScript.ACLAccessInfo>();
-						List<DocScript.ACLAccessInfo> newDeniedAccessRights = new List<DocScript.ACLAccessInfo>();
-						List<DocScript.ACLAccessInfo> oldAllowedAccessRights = new List<DocScript.ACLAccessInfo>();
-						List<DocScript.ACLAccessInfo> oldDeniedAccessRights = new List<DocScript.ACLAccessInfo>();
-						List<DocScript.TPropertyTag> addedDeniedPropertyTagsForChildCreation = new List<DocScript.TPropertyTag>();
-						List<DocScript.TPropertyTag> removedDeniedPropertyTagsForChildCreation = new List<DocScript.TPropertyTag>();
-						List<DocScript.TPropertyTag> addedDeniedPropertyTagsForChildDeletion = new List<DocScript.TPropertyTag>();
-						List<DocScript.TPropertyTag> removedDeniedPropertyTagsForChildDeletion = new List<DocScript.TPropertyTag>();
+						List<DS.ACLAccessInfo> newAllowedAccessRights = new List<DS.ACLAccessInfo>();
+						List<DS.ACLAccessInfo> newDeniedAccessRights = new List<DS.ACLAccessInfo>();
+						List<DS.ACLAccessInfo> oldAllowedAccessRights = new List<DS.ACLAccessInfo>();
+						List<DS.ACLAccessInfo> oldDeniedAccessRights = new List<DS.ACLAccessInfo>();
+						List<DS.TPropertyTag> addedDeniedPropertyTagsForChildCreation = new List<DS.TPropertyTag>();
+						List<DS.TPropertyTag> removedDeniedPropertyTagsForChildCreation = new List<DS.TPropertyTag>();
+						List<DS.TPropertyTag> addedDeniedPropertyTagsForChildDeletion = new List<DS.TPropertyTag>();
+						List<DS.TPropertyTag> removedDeniedPropertyTagsForChildDeletion = new List<DS.TPropertyTag>();
 						#region получение новых и измененных полномочий для пользователей
-						foreach (KeyValuePair<DocScript.OID, InternalACL> pair in newActorsACL.UserACLs)
+						foreach (KeyValuePair<DS.OID, InternalACL> pair in newActorsACL.UserACLs)
 						{
 							eObjectACLModified.AffectedAgent.AgentId = pair.Key;
 							// The same lists are reused for every actor. Clearing them keeps one
@@ -160,7 +158,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 						}
 						#endregion
 						#region получение новых и измененных полномочий для групп
-						foreach (KeyValuePair<DocScript.OID, InternalACL> pair in newActorsACL.GroupACLs)
+						foreach (KeyValuePair<DS.OID, InternalACL> pair in newActorsACL.GroupACLs)
 						{
 							eObjectACLModified.AffectedAgent.AgentId = pair.Key;
 							newAllowedAccessRights.Clear();
@@ -196,15 +194,15 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 						#endregion
 					}
 					#region удаление
-					DocScript.Events.ObjectACLParticipatingUserRemoved eObjectACLParticipatingUserRemoved = new DocScript.Events.ObjectACLParticipatingUserRemoved();
+					DS.Events.ObjectACLParticipatingUserRemoved eObjectACLParticipatingUserRemoved = new DS.Events.ObjectACLParticipatingUserRemoved();
 					eObjectACLParticipatingUserRemoved.AffectedObjectId = objectOID;
 					// Actors in the old list but not in the new one get a removal event each.
 					// Users are handled here and groups in the next loop.
-					foreach (KeyValuePair<DocScript.OID, InternalACL> pair in oldActorsACL.UserACLs)
+					foreach (KeyValuePair<DS.OID, InternalACL> pair in oldActorsACL.UserACLs)
 						if (!newActorsACL.UserACLs.ContainsKey(pair.Key))
 						{
 							if (objectCategoryOID == null)
-								objectCategoryOID = _CategoriesManager.GetObjectsCategory(new DocScript.OID[] { objectOID })[0];
+								objectCategoryOID = _CategoriesManager.GetObjectsCategory(new DS.OID[] { objectOID })[0];
 							Converters.OID.SetNullableCategoryOID(ref eObjectACLParticipatingUserRemoved.AffectedObjectCategory, objectCategoryOID.Value);
 
 							eObjectACLParticipatingUserRemoved.RemovedUser.AgentId = pair.Key;
@@ -212,13 +210,13 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 							events.Add(_event);
 						}
 
-					DocScript.Events.ObjectACLParticipatingGroupRemoved eObjectACLParticipatingGroupRemoved = new DocScript.Events.ObjectACLParticipatingGroupRemoved();
+					DS.Events.ObjectACLParticipatingGroupRemoved eObjectACLParticipatingGroupRemoved = new DS.Events.ObjectACLParticipatingGroupRemoved();
 					eObjectACLParticipatingGroupRemoved.AffectedObjectId = objectOID;
-					foreach (KeyValuePair<DocScript.OID, InternalACL> pair in oldActorsACL.GroupACLs)
+					foreach (KeyValuePair<DS.OID, InternalACL> pair in oldActorsACL.GroupACLs)
 						if (!newActorsACL.GroupACLs.ContainsKey(pair.Key))
 						{
 							if (objectCategoryOID == null)
-								objectCategoryOID = _CategoriesManager.GetObjectsCategory(new DocScript.OID[] { objectOID })[0];
+								objectCategoryOID = _CategoriesManager.GetObjectsCategory(new DS.OID[] { objectOID })[0];
 							Converters.OID.SetNullableCategoryOID(ref eObjectACLParticipatingGroupRemoved.AffectedObjectCategory, objectCategoryOID.Value);
 
 							eObjectACLParticipatingGroupRemoved.RemovedGroup.AgentId = pair.Key;
@@ -245,7 +243,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 		/// Returns one flag per actor. A flag is true only if that actor was in the object's
 		/// explicit user or group list and has been removed.
 		/// </summary>
-		public bool[] RemoveActors(DocScript.OID objectOID, params DocScript.OID[] actorOIDs)
+		public bool[] RemoveActors(DS.OID objectOID, params DS.OID[] actorOIDs)
 		{
 			// An empty list is rejected the same way as null.
 			if (actorOIDs == null || actorOIDs.Length == 0)
@@ -255,13 +253,13 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 			{
 				bool[] res = new bool[actorOIDs.Length];
 
-				DocScript.OID ownerOID = GetOwner(objectOID);
+				DS.OID ownerOID = GetOwner(objectOID);
 				if (!Converters.OID.Equals(Connection.UserOID, ownerOID) &&
-					!_UserManager.IsUserInGroup(Connection.UserOID, Schema.Objects.AdministratorsGroupOID))
+					!_UserManager.IsUserInGroup(Connection.UserOID, ApplicationServer.AccessControl.Schema.Objects.AdministratorsGroupOID))
 					ValidateChangeACL(objectOID);
 
 				ActorIdentity[] actorIdentities = WhatAre(actorOIDs);
-				ObjectInformation rowInformation = GetObjectACLs(new DocScript.OID[] { objectOID })[0];
+				ObjectInformation rowInformation = GetObjectACLs(new DS.OID[] { objectOID })[0];
 				ActorsACLs actorsACLs = rowInformation.ACLs.ExplicitActorsACLs;
 				bool acceptChanges = false;
 				// WhatAre decides which dictionary is searched. An actor removed from neither
@@ -281,10 +279,10 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 						acceptChanges = true;
 				}
 				// удалить readers
-				DocScript.OID[][] rowOIDss = new DocScript.OID[][] { new DocScript.OID[] { objectOID } };
-				DocScript.OID[][][] rowOIDsss = new DocScript.OID[actorOIDs.Length][][];
-				DocScript.TPropertyTag[][] pTagss = new DocScript.TPropertyTag[actorOIDs.Length][];
-				DocScript.TPropertyTag[] pTags = new DocScript.TPropertyTag[] {
+				DS.OID[][] rowOIDss = new DS.OID[][] { new DS.OID[] { objectOID } };
+				DS.OID[][][] rowOIDsss = new DS.OID[actorOIDs.Length][][];
+				DS.TPropertyTag[][] pTagss = new DS.TPropertyTag[actorOIDs.Length][];
+				DS.TPropertyTag[] pTags = new DS.TPropertyTag[] {
 					Schema.PropertyTags.ExpicitAllowToReadObjects,
 					Schema.PropertyTags.ExpicitDenyToReadObjects,
 				};
@@ -309,25 +307,25 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 				rowInformation.ACLs.Serialize(objectOID, transactionLocker.Connection);
 
 				// очищение кэша
-				ACLCache.ClearObjectACLs(new DocScript.OID[] { objectOID });
+				ACLCache.ClearObjectACLs(new DS.OID[] { objectOID });
 
 				// пересчет изменений
-				CalculateObjectACL(rowInformation.ParentOID, null, new DocScript.OID[] { objectOID }, null, null, true);
+				CalculateObjectACL(rowInformation.ParentOID, null, new DS.OID[] { objectOID }, null, null, true);
 
 				//events
 				if (Events.Manager.NeedGenerateEvents(_EventsManager) && _EventsQueueManager.NeedGenerateEvents)
 				{
-					List<DocScript.Events._Event> events = new List<DocScript.Events._Event>();
-					DocScript.OID? objectCategoryOID = null;
-					DocScript.Events._Event _event = new DocScript.Events._Event();
+					List<DS.Events._Event> events = new List<DS.Events._Event>();
+					DS.OID? objectCategoryOID = null;
+					DS.Events._Event _event = new DS.Events._Event();
 					_event.AuthorInfo.AgentId = RoleManager.ActAsUserOID;
 					_event.ActingAuthorInfo.AgentId = RoleManager.ActingUserOID;
 					_event.AuthorSessionID = USID;
 
-					DocScript.Events.ObjectACLParticipatingUserRemoved eObjectACLParticipatingUserRemoved = new DocScript.Events.ObjectACLParticipatingUserRemoved();
+					DS.Events.ObjectACLParticipatingUserRemoved eObjectACLParticipatingUserRemoved = new DS.Events.ObjectACLParticipatingUserRemoved();
 					eObjectACLParticipatingUserRemoved.AffectedObjectId = objectOID;
 
-					DocScript.Events.ObjectACLParticipatingGroupRemoved eObjectACLParticipatingGroupRemoved = new DocScript.Events.ObjectACLParticipatingGroupRemoved();
+					DS.Events.ObjectACLParticipatingGroupRemoved eObjectACLParticipatingGroupRemoved = new DS.Events.ObjectACLParticipatingGroupRemoved();
 					eObjectACLParticipatingGroupRemoved.AffectedObjectId = objectOID;
 
 					for (int i = 0; i < actorIdentities.Length; ++i)
@@ -340,7 +338,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 									// actor is removed, whichever kind comes first.
 									if (objectCategoryOID == null)
 									{
-										objectCategoryOID = _CategoriesManager.GetObjectsCategory(new DocScript.OID[] { objectOID })[0];
+										objectCategoryOID = _CategoriesManager.GetObjectsCategory(new DS.OID[] { objectOID })[0];
 										Converters.OID.SetNullableCategoryOID(ref eObjectACLParticipatingUserRemoved.AffectedObjectCategory, objectCategoryOID.Value);
 										Converters.OID.SetNullableCategoryOID(ref eObjectACLParticipatingGroupRemoved.AffectedObjectCategory, objectCategoryOID.Value);
 									}
@@ -356,7 +354,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 								{
 									if (objectCategoryOID == null)
 									{
-										objectCategoryOID = _CategoriesManager.GetObjectsCategory(new DocScript.OID[] { objectOID })[0];
+										objectCategoryOID = _CategoriesManager.GetObjectsCategory(new DS.OID[] { objectOID })[0];
 										Converters.OID.SetNullableCategoryOID(ref eObjectACLParticipatingUserRemoved.AffectedObjectCategory, objectCategoryOID.Value);
 										Converters.OID.SetNullableCategoryOID(ref eObjectACLParticipatingGroupRemoved.AffectedObjectCategory, objectCategoryOID.Value); 
 									}
@@ -378,32 +376,32 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 			}
 		}
 
-		public void RemoveActor(DocScript.OID objectOID, DocScript.OID actorOID)
+		public void RemoveActor(DS.OID objectOID, DS.OID actorOID)
 		{
 			// This is the single-actor form. Not finding the actor in the ACL is turned into an
 			// exception instead of a false result.
-			if (!(RemoveActors(objectOID, new DocScript.OID[] { actorOID }))[0])
+			if (!(RemoveActors(objectOID, new DS.OID[] { actorOID }))[0])
 				throw new ApplicationException(ObjectDataManagment.Resource.UnavailableRemoveActorForObject);
 		}
 		#region IAccessControlManager
 		#region Члены IManager
 
-		public bool[] RemoveDelegatees(DocScript.OID objectOID, DocScript.OID delegatorOID, params DocScript.OID[] delegateeToRemoveOIDs)
+		public bool[] RemoveDelegatees(DS.OID objectOID, DS.OID delegatorOID, params DS.OID[] delegateeToRemoveOIDs)
 		{
 			throw new JalmeZoException("The method or operation is not implemented.");
 		}
 
-		public void RemoveDelegatee(DocScript.OID objectOID, DocScript.OID delegatorOID, DocScript.OID delegateeOID)
+		public void RemoveDelegatee(DS.OID objectOID, DS.OID delegatorOID, DS.OID delegateeOID)
 		{
-			if (!(RemoveDelegatees(objectOID, delegatorOID, new DocScript.OID[] { delegateeOID }))[0])
+			if (!(RemoveDelegatees(objectOID, delegatorOID, new DS.OID[] { delegateeOID }))[0])
 				throw new ApplicationException(ObjectDataManagment.Resource.UnavailableRemoveActorFromDelegatePermissions);
 		}
-		public void SetDelegatedACL(DocScript.OID objectOID, DocScript.OID delegatorOID, DocScript.OID delegateeOID, ACL infoACL)
+		public void SetDelegatedACL(DS.OID objectOID, DS.OID delegatorOID, DS.OID delegateeOID, ACL infoACL)
 		{
 			throw new JalmeZoException("The method or operation is not implemented.");
 		}
 
-		public bool[][] CanUsersReadObjects(DocScript.OID[] userOIDs, DocScript.OID[] objectOIDs)
+		public bool[][] CanUsersReadObjects(DS.OID[] userOIDs, DS.OID[] objectOIDs)
 		{
 			// Null or empty users give an empty outer array. The object list goes to
 			// CanReadObjects unchanged, once per user.
@@ -420,14 +418,14 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 			//возврат результата
 			return results;
 		}
-		public bool[] CanReadObjects(DocScript.OID userOID, params DocScript.OID[] objectIDs)
+		public bool[] CanReadObjects(DS.OID userOID, params DS.OID[] objectIDs)
 		{
 			if (objectIDs == null || objectIDs.Length == 0)
 				return new bool[0];
 			bool[] res = new bool[objectIDs.Length];
 			// The administrator user can read everything, with no ACL lookup, including objects
 			// that may not exist.
-			if (DS.OIDExtensions.IsEquals(userOID, Schema.Objects.AdministratorUserOID))
+			if (DS.OIDExtensions.IsEquals(userOID, ApplicationServer.AccessControl.Schema.Objects.AdministratorUserOID))
 			{
 				for (int i = 0; i < res.Length; ++i)
 					res[i] = true;
@@ -443,7 +441,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 				int count = Math.Min(limit, res.Length - i);
 				if (count == 0)
 					break;
-				DocScript.OID[] tmpOIDs = new DocScript.OID[count];
+				DS.OID[] tmpOIDs = new DS.OID[count];
 				System.Array.Copy(objectIDs, i, tmpOIDs, 0, count);
 				InternalACL[] oras = GetCompiledACLInfo(userOID, tmpOIDs);
 				for (int j = 0; j < count; ++j)
@@ -453,7 +451,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 			return res;
 		}
 
-		public bool[] CanIModifyAccessRights(params DocScript.OID[] objectIDs)
+		public bool[] CanIModifyAccessRights(params DS.OID[] objectIDs)
 		{
 			return CanModifyAccessRights(CurrentUserOID, objectIDs);
 		}
@@ -461,7 +459,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 		/// <summary>
 		/// Unlike CanReadObjects, an empty list throws here. A missing object always yields false.
 		/// </summary>
-		public bool[] CanModifyAccessRights(DocScript.OID userOID, params DocScript.OID[] objectIDs)
+		public bool[] CanModifyAccessRights(DS.OID userOID, params DS.OID[] objectIDs)
 		{
 			if (objectIDs == null || objectIDs.Length == 0)
 				throw new ArgumentNullException("objectIDs");
@@ -486,7 +484,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 			//возврат результата
 			return res;
 		}
-		public bool[] CanIReadObjects(params DocScript.OID[] objectIDs)
+		public bool[] CanIReadObjects(params DS.OID[] objectIDs)
 		{
 			return CanReadObjects(CurrentUserOID, objectIDs);
 		}
@@ -494,7 +492,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 		/// <summary>
 		/// Deletion depends only on the compiled ACL. Ownership grants nothing here.
 		/// </summary>
-		public bool[] CanDeleteObjects(DocScript.OID userOID, params DocScript.OID[] objectIDs)
+		public bool[] CanDeleteObjects(DS.OID userOID, params DS.OID[] objectIDs)
 		{
 			if (objectIDs == null || objectIDs.Length == 0)
 				throw new ArgumentNullException("objectIDs");
@@ -518,12 +516,12 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 			//возврат результата
 			return res;
 		}
-		public bool[] CanIDeleteObjects(params DocScript.OID[] objectIDs)
+		public bool[] CanIDeleteObjects(params DS.OID[] objectIDs)
 		{
 			return CanDeleteObjects(CurrentUserOID, objectIDs);
 		}
 
-		public bool[] CanModifyObjects(DocScript.OID userOID, params DocScript.OID[] objectIDs)
+		public bool[] CanModifyObjects(DS.OID userOID, params DS.OID[] objectIDs)
 		{
 			if (objectIDs == null || objectIDs.Length == 0)
 				throw new ArgumentNullException("objectIDs");
@@ -548,7 +546,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 			return res;
 		}
 
-		public bool[] CanIModifyObjects(params DocScript.OID[] objectIDs)
+		public bool[] CanIModifyObjects(params DS.OID[] objectIDs)
 		{
 			return CanModifyObjects(CurrentUserOID, objectIDs);
 		}
@@ -557,14 +555,14 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 		/// Every user is checked one by one against a single object, under one read lock, so the
 		/// cost grows with the number of users.
 		/// </summary>
-		public DocScript.OID[] GetReadAllowedUsers(DocScript.OID oid)
+		public DS.OID[] GetReadAllowedUsers(DS.OID oid)
 		{
 			using (TransactionLocker transactionLocker = new TransactionLocker(Connection, DatabaseProvider.Transactions.LockType.Read))
 			{
-				DocScript.OID[] userOIDs = UserManagment.Users;
-				bool[][] users = CanUsersReadObjects(userOIDs, new DocScript.OID[] { oid });
+				DS.OID[] userOIDs = UserManagment.Users;
+				bool[][] users = CanUsersReadObjects(userOIDs, new DS.OID[] { oid });
 				// формирование результата
-				List<DocScript.OID> userOIDsList = new List<DocScript.OID>();
+				List<DS.OID> userOIDsList = new List<DS.OID>();
 				for (int i = 0; i < users.Length; ++i)
 					if (users[i][0])
 						userOIDsList.Add(userOIDs[i]);
@@ -591,7 +589,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 		/// dictionary. When groupOIDs is null, it is instead the given actors plus their group
 		/// actors. The given actors are used only when groupOIDs is null.
 		/// </summary>
-		public void ReCalculateObjectACLForActors(DocScript.OID[] actorOIDs, DocScript.OID[] groupOIDs)
+		public void ReCalculateObjectACLForActors(DS.OID[] actorOIDs, DS.OID[] groupOIDs)
 		{
 			// All actors = actorOIDs + groupOIDs + groupOIDs all group + actorOIDs groups
 			Dictionary<DS.OID, object> actorOIDsDictionary = new Dictionary<DS.OID, object>(Converters.OID.EqualityComparer.Instance);
@@ -601,8 +599,8 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 					actorOIDsDictionary[groupOIDs[j]] = null;
 					DS.OID[] groupAllGroupOIDs = ActorsAssistant.GetGroupAllGroup(groupOIDs[j]);
 					if (groupAllGroupOIDs != null && groupAllGroupOIDs.Length != 0)
-						foreach (DocScript.OID groupAllGroupOID in groupAllGroupOIDs)
-							if (!Converters.OID.Equals(groupAllGroupOID, Schema.Objects.ActorsDictionaryOID))
+						foreach (DS.OID groupAllGroupOID in groupAllGroupOIDs)
+							if (!Converters.OID.Equals(groupAllGroupOID, ApplicationServer.AccessControl.Schema.Objects.ActorsDictionaryOID))
 								actorOIDsDictionary[groupAllGroupOID] = null;
 				}
 			if (actorOIDs != null && groupOIDs == null)
@@ -611,7 +609,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 					actorOIDsDictionary[actorOIDs[j]] = null;
 					DS.OID[] actorGroupOIDs = ActorsAssistant.GetGroupActors(actorOIDs[j]);
 					if (actorGroupOIDs != null && actorGroupOIDs.Length != 0)
-						foreach (DocScript.OID actorGroupOID in actorGroupOIDs)
+						foreach (DS.OID actorGroupOID in actorGroupOIDs)
 							actorOIDsDictionary[actorGroupOID] = null;
 				}
 
@@ -633,23 +631,23 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 			{
 				// Every object that any of these actors appears on as an explicit read allow or
 				// deny is collected. The true flag is passed to GetChildObjectsSet as is.
-				foreach (KeyValuePair<DocScript.OID, Dictionary<DocScript.TPropertyTag, Dictionary<DocScript.OID, object>>> actorObjects in transactionLocker.Connection.GetChildObjectsSet(actorOIDs,
-					new DocScript.TPropertyTag[] { Schema.PropertyTags.ExpicitDenyToReadObjects, Schema.PropertyTags.ExpicitAllowToReadObjects },
+				foreach (KeyValuePair<DS.OID, Dictionary<DS.TPropertyTag, Dictionary<DS.OID, object>>> actorObjects in transactionLocker.Connection.GetChildObjectsSet(actorOIDs,
+					new DS.TPropertyTag[] { Schema.PropertyTags.ExpicitDenyToReadObjects, Schema.PropertyTags.ExpicitAllowToReadObjects },
 					true))
 					if (actorObjects.Value != null)
 						foreach (KeyValuePair<DS.TPropertyTag, Dictionary<DS.OID, object>> pair in actorObjects.Value)
 							if (pair.Value != null)
-								foreach (KeyValuePair<DocScript.OID, object> p in pair.Value)
+								foreach (KeyValuePair<DS.OID, object> p in pair.Value)
 									objectOIDs[p.Key] = null;
 
 				// From here on, actorOIDs holds the objects found above, not actors.
 				// actorParentOIDs is parallel to it.
 				actorOIDs = Sets.GetKeyArray(objectOIDs);
-				DocScript.OID[] actorParentOIDs = GetParents(actorOIDs);
+				DS.OID[] actorParentOIDs = GetParents(actorOIDs);
 
 				// Prepare graph for recalc ACLs
 
-				Dictionary<DocScript.OID, object> objectOIDsDictionary = new Dictionary<DS.OID, object>(Converters.OID.EqualityComparer.Instance);
+				Dictionary<DS.OID, object> objectOIDsDictionary = new Dictionary<DS.OID, object>(Converters.OID.EqualityComparer.Instance);
 				// Objects are grouped by their parent, so each parent is recalculated once for all
 				// of its affected children.
 				for (int i = 0; i < actorOIDs.Length; ++i)
@@ -668,10 +666,10 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 			}
 
 			// Recalc
-			foreach (KeyValuePair<DocScript.OID, Dictionary<DocScript.OID, object>> pair in actorsObjects)
+			foreach (KeyValuePair<DS.OID, Dictionary<DS.OID, object>> pair in actorsObjects)
 				using (TransactionLocker transactionLocker = new TransactionLocker(Connection, DatabaseProvider.Transactions.LockType.Read))
 				{
-					DocScript.OID[] actorOIDs2 = Sets.GetKeyArray(pair.Value);
+					DS.OID[] actorOIDs2 = Sets.GetKeyArray(pair.Value);
 					System.Array.Resize(ref actorOIDs2, actorOIDs2.Length + 1);
 					actorOIDs2[actorOIDs2.Length - 1] = pair.Key;
 					// This loads the ACLs of the children and their parent before the
@@ -684,7 +682,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 				}
 		}
 
-		public void SetOwnerInternal(DocScript.OID[] ownedOIDs, DocScript.OID ownerOID)
+		public void SetOwnerInternal(DS.OID[] ownedOIDs, DS.OID ownerOID)
 		{
 			const int maxCount = 300;
 			// Ownership changes in batches of 300 objects, each through its own call and
@@ -694,22 +692,22 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 				// The literal 300 must stay equal to maxCount, or the batches would skip objects
 				// or overlap.
 				int count = Math.Min(300, ownedOIDs.Length - startIndex);
-				DocScript.OID[] tmpOIDs = new DocScript.OID[count];
+				DS.OID[] tmpOIDs = new DS.OID[count];
 				for (int j = 0; j < count; ++j)
 					tmpOIDs[j] = ownedOIDs[j + startIndex];
 				_SetOwnerInternal(tmpOIDs, ownerOID);
 			}
 		}
-		void _SetOwnerInternal(DocScript.OID[] ownedOIDs, DocScript.OID ownerOID)
+		void _SetOwnerInternal(DS.OID[] ownedOIDs, DS.OID ownerOID)
 		{
 			using (TransactionLocker transactionLocker = new TransactionLocker(Connection, DatabaseProvider.Transactions.LockType.Write))
 			{
 				// All objects in the batch share one owner row and one tag array, so each gets the
 				// same ObjectOwnerOID reference.
-				DocScript.OID[][] ownerOIDss = new DocScript.OID[][] { new DocScript.OID[] { ownerOID } };
-				DocScript.OID[][][] ownerOIDsss = new DocScript.OID[ownedOIDs.Length][][];
-				DocScript.TPropertyTag[][] ptagsss = new DocScript.TPropertyTag[ownedOIDs.Length][];
-				DocScript.TPropertyTag[] ptags = new DocScript.TPropertyTag[] { Schema.PropertyTags.ObjectOwnerOID };
+				DS.OID[][] ownerOIDss = new DS.OID[][] { new DS.OID[] { ownerOID } };
+				DS.OID[][][] ownerOIDsss = new DS.OID[ownedOIDs.Length][][];
+				DS.TPropertyTag[][] ptagsss = new DS.TPropertyTag[ownedOIDs.Length][];
+				DS.TPropertyTag[] ptags = new DS.TPropertyTag[] { Schema.PropertyTags.ObjectOwnerOID };
 				for (int i = 0; i < ownedOIDs.Length; ++i)
 				{
 					// The cache owner is changed before GetObjectACLs, so the ACLs that are read

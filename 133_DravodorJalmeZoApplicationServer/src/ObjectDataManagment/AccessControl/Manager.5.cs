@@ -1,16 +1,13 @@
 using System;
 using System.Collections.Generic;
 
-using  DS = Dravodor.JalmeZo.DataStructures;
 using  FUIS = Dravodor.FUIS;
 
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DatabaseProviderGlue;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.Schema;
 
 using UserProperty = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.UserProperty;
 using UserPropertyTag = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.UserPropertyTag;
 using RolesRealization = Dravodor.JalmeZo.ApplicationServer.AccessControl.Roles;
-using AccessControlRoleType = Dravodor.JalmeZo.ApplicationServer.AccessControl.RoleType;
 using ObjectModificationResult = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.ObjectModificationResult;
 using OIDConverter = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
 using PropertyTagConverter = Dravodor.JalmeZo.ApplicationServer.Converters.PropertyTag;
@@ -228,7 +225,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
                         short propType = userPropertyTags[i][j].Tag.Type;
                         // Only OID-valued and multi-valued OID properties hold references to other
                         // objects, so only these need a remove-access check.
-                        if (propType == DataStructures.PropertyDataType.JalmeZoOID || propType == DataStructures.PropertyDataType.JalmeZoMVOID)
+                        if (propType == DS.ptOID.ConstVal || propType == DS.ptmvOID.ConstVal)
                             containerProps.Add(userPropertyTags[i][j].Tag);
 
                         // Non-weak container tags mark properties whose referenced children are
@@ -237,7 +234,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
                         if (!weakContainerTags.ContainsKey(userPropertyTags[i][j].Tag))
                         {
                             propType = userPropertyTags[i][j].Tag.Type;
-                            if (propType == DataStructures.PropertyDataType.JalmeZoOID || propType == DataStructures.PropertyDataType.JalmeZoMVOID)
+                            if (propType == DS.ptOID.ConstVal || propType == DS.ptmvOID.ConstVal)
                                 containersPropTags[userPropertyTags[i][j].Tag] = null;
                         }
                     }
@@ -341,17 +338,17 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
                                         // old read returned a real type. Unknown and Error mark
                                         // properties that did not exist or could not be read.
                                         if (results[currentObjectOIDIndex].PropertyResults[j] >= 0 && oldObjectProperties[i][j].PropertyTag.Type != DataStructures.PropertyDataType.Unknown &&
-                                            oldObjectProperties[i][j].PropertyTag.Type != DataStructures.PropertyDataType.Error)
+                                            oldObjectProperties[i][j].PropertyTag.Type != DS.ptError.ConstVal)
                                         {
                                             DS.OID[] containerOIDs;
-                                            if (oldObjectProperties[i][j].PropertyTag.Type == DataStructures.PropertyDataType.JalmeZoOID)
+                                            if (oldObjectProperties[i][j].PropertyTag.Type == DS.ptOID.ConstVal)
                                             {
                                                 // A single OID property refers to one child, while a
                                                 // multi-valued property can refer to many. Each
                                                 // child produces its own ChildRefDeleted event.
                                                 containerOIDs = new DS.OID[] { oldObjectProperties[i][j].Value.GetoidVal() };
                                             }
-                                            else if (oldObjectProperties[i][j].PropertyTag.Type == DataStructures.PropertyDataType.JalmeZoMVOID)
+                                            else if (oldObjectProperties[i][j].PropertyTag.Type == DS.ptmvOID.ConstVal)
                                             {
                                                 containerOIDs = oldObjectProperties[i][j].Value.GetMVoidVal();
                                             }

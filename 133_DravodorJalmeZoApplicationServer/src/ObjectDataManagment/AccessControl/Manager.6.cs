@@ -386,7 +386,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
                                         // the old values were read with. This block runs only in
                                         // that case.
                                         KeyValuePair<int, int> indexInfo = propertyValueIndexes[j];
-                                        if (results[indexInfo.Key].ObjectResult != Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.ObjectResult.Error && results[indexInfo.Key].PropertyResults != null)
+                                        if (results[indexInfo.Key].ObjectResult != Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.ObjectResult.NotExist && results[indexInfo.Key].PropertyResults != null)
                                         {
                                             Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.PropertyResult propertyResult = results[indexInfo.Key].PropertyResults[indexInfo.Value];
                                             var propertyTagType = oldAffectedUserPropertyValuesArray[i][j].PropertyTag.Type;

@@ -1,11 +1,11 @@
 using System;
+using String = System.String;
 using System.Collections.Generic;
 using System.IO;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.DatabaseProvider;
-using Dravodor.JalmeZo.ApplicationServer.Interfaces;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DatabaseProviderGlue;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
@@ -91,7 +91,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 			if (properties == null)
 				properties = new List<UserProperty>();
 
-			using (var locker = new TransactionLocker(Connection, DatabaseProvider.Transactions.LockType.ForUpdate))
+			using (var locker = new TransactionLocker(Connection, DatabaseProvider.Transactions.LockType.Write))
 			{
 				// The single-object call is run as a batch of one. An empty or null result counts
 				// as a failure, and a missing object is raised as ObjectNotExists, so the
@@ -101,7 +101,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 				if ((results == null) || (results.Length == 0))
 					throw new JalmeZoException(Resource.UnexpextedNullResult);
 				else
-					if (results[0].ObjectResult == ObjectResult.ObjectNotExists)
+					if (results[0].ObjectResult == ObjectResult.NotExist)
 						throw new ObjectNotExists();
 
 				locker.CommitTransaction();
@@ -146,7 +146,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 		/// <inheritdoc />
 		public void CreateObject(DS.OID? parentOID, DS.TPropertyTag? containerTag, DS.OID objectOID, List<UserProperty> properties)
 		{
-			using (var locker = new TransactionLocker(Connection, DatabaseProvider.Transactions.LockType.ForUpdate))
+			using (var locker = new TransactionLocker(Connection, DatabaseProvider.Transactions.LockType.Write))
 			{
 				if (properties == null)
 					properties = new List<UserProperty>();
@@ -166,7 +166,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 				else
 				{
 					parentInformation = new ObjectInformation(
-						InheritanceModificationFlags.Inherit, Connection.UserOID, parentOID.Value);
+						InheritanceModificationFlags.Set, Connection.UserOID, parentOID.Value);
 
 					parentInformation.ACLs.InheritedActorsACLs = GetObjectACLs(new[] { parentOID.Value })[0].ACLs.EffectiveACLs;
 
@@ -206,7 +206,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 				var results = locker.Connection.WriteObjectProperties(
 					new[] { objectOID }, new[] { properties.ToArray() }, true);
 
-				if (results[0].ObjectResult != ObjectResult.Added)
+				if (results[0].ObjectResult != ObjectResult.Created)
 					throw new JalmeZoException(Resource.ObjectCreationError);
 
 				if ((parentOID != null) && (containerTag != null))
@@ -251,7 +251,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 		                                                       DS.OID[] destinationParentObjects, DS.TPropertyTag[] destinationContainerTags,
 		                                                       DS.OID[][] objectsToMoveArray)
 		{
-			using (var locker = new TransactionLocker(Connection, DatabaseProvider.Transactions.LockType.ForUpdate))
+			using (var locker = new TransactionLocker(Connection, DatabaseProvider.Transactions.LockType.Write))
 			{
 				// Collect not implicitly moved objects...
 
@@ -392,7 +392,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 		/// <inheritdoc />
 		public bool[] CreateObjects(DS.OID[] parentOIDs, DS.TPropertyTag[] containerPropertyTags, DS.OID[] objectOIDs, List<List<UserProperty>> properties)
 		{
-			using (var locker = new TransactionLocker(Connection, DatabaseProvider.Transactions.LockType.ForUpdate))
+			using (var locker = new TransactionLocker(Connection, DatabaseProvider.Transactions.LockType.Write))
 			{
 				if ((parentOIDs == null) || (parentOIDs.Length == 0))
 					throw new ArgumentNullException(nameof(parentOIDs));
@@ -504,7 +504,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 				for (var i = 0; i < parentOIDs.Length; i++)
 				{
 					// Creating ACLs...
-					parentsInformation[i] = new ObjectInformation(InheritanceModificationFlags.Inherit, Connection.UserOID, parentOIDs[i]);
+					parentsInformation[i] = new ObjectInformation(InheritanceModificationFlags.Set, Connection.UserOID, parentOIDs[i]);
 
 					parentsInformation[i].ACLs.InheritedActorsACLs = parentsACLs[i].ACLs.EffectiveACLs;
 
@@ -568,7 +568,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 				// Replaced also counts as success for an object, even though every object was
 				// checked as new above.
 				for (var i = 0; i < results.Length; i++)
-					result[i] = (results[i].ObjectResult == ObjectResult.Added) || (results[i].ObjectResult == ObjectResult.Replaced);
+					result[i] = (results[i].ObjectResult == ObjectResult.Created) || (results[i].ObjectResult == ObjectResult.NoError);
 
 				if (collectionContainerPropertyTags != null)
 					locker.Connection.AddObjectReferences(

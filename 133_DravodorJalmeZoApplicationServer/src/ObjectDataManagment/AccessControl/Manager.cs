@@ -14,7 +14,6 @@ using Dravodor.JalmeZo.ApplicationServer.Events;
 using Dravodor.JalmeZo.ApplicationServer.Licensing;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.Extensions;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.LoginValidation;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DatabaseProviderGlue;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.PersistentLock;
@@ -590,9 +589,9 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
                 foreach (byte[] destinationSerializedBytes in destinationSerializedACLsBytes)
                 {
                     // With copyOnlyInherited, sources whose ACL inheritance is
-                    // WithPreservingOfExists are skipped, and their destinations keep their
+                    // Reset are skipped, and their destinations keep their
                     // current ACLs.
-                    if (copyOnlyInherited && sourceObjectInformations[j].InheritACL == InheritanceModificationFlags.WithPreservingOfExists)
+                    if (copyOnlyInherited && sourceObjectInformations[j].InheritACL == InheritanceModificationFlags.Reset)
                     {
                         j++;
                         continue;

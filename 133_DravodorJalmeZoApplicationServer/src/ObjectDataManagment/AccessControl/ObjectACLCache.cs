@@ -99,7 +99,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 			ObjectInformation[] tempRealResults = new ObjectInformation[correctedOids.Count];
 			objectOIDs = correctedOids.ToArray();
 
-			using (TransactionLocker lockedConnection = new TransactionLocker(_Connection, LockType.None))
+			using (TransactionLocker lockedConnection = new TransactionLocker(_Connection, LockType.Read))
 			{
 				byte[][] aclInformations = lockedConnection.Connection.GetACLInfos(objectOIDs);
 				for (int i = 0; i < aclInformations.Length; i++)

@@ -1,19 +1,13 @@
 using System;
 using System.Xml.Serialization;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.Schema;
-using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces.DataStructure;
 using System.IO;
 using System.Reflection;
 using Dravodor.JalmeZo.ApplicationServer.DatabaseProvider;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Properties;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
-using Dravodor.JalmeZo.ApplicationServer.Interfaces.Objects;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
-using Dravodor.JalmeZo.ApplicationServer.Phrases;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema;
 using Dravodor.FUIS.Localization;
-using LocalJBNF;
 
 namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 {
@@ -25,7 +19,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 	[Obfuscation(Exclude = true, Feature = "renaming")]
 	class ObjectACLs
 	{
-		private InheritanceModificationFlags _InheritACL = InheritanceModificationFlags.AllAllow;
+		private InheritanceModificationFlags _InheritACL = InheritanceModificationFlags.Set;
 		public InheritanceModificationFlags InheritACL
 		{
 			get { return _InheritACL; }

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.IO;
-using ACL = Dravodor.JalmeZo.ApplicationServer.AccessControl.ACL;
 
 namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 {

@@ -1,16 +1,11 @@
 using System;
 using System.Collections.Generic;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.Schema;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Properties;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema;
-using Dravodor.JalmeZo.ApplicationServer.Interfaces.Objects;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.DatabaseProvider;
-using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces.DataStructure;
 using System.IO;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Phrases;
 using System.Diagnostics;
 
 namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
@@ -39,16 +34,16 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 		{
 		}
 		/// <summary>
-		/// if InheritACL != AllAllow (or more then SetDefault() will be better )
+		/// if InheritACL != Set (or more then SetDefault() will be better )
 		/// </summary>
 		public ObjectInformation(InheritanceModificationFlags inheritACL, DS.OID ownerOID, DS.OID parentOID)
 		{
 			this.InheritACL = inheritACL;
 			this.OwnerOID = ownerOID;
 			this.ParentOID = parentOID;
-			// With the default AllAllow flag no explicit defaults are added; any other flag seeds
+			// With the default Set flag no explicit defaults are added; any other flag seeds
 			// the administrators and read-only entries.
-			if (inheritACL != InheritanceModificationFlags.AllAllow)
+			if (inheritACL != InheritanceModificationFlags.Set)
 			{
 				this.SetDefault();
 			}
@@ -125,7 +120,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 			// Unspecified plus Read Allow grants reading only and lets other rights come from
 			// inheritance.
 			ai.UnspecifyAll();
-			ai.ACL.Read = PermissionState.Allow;
+			ai.ACL.Read = PermissionState.Allowed;
 			this.ACLs.ExplicitActorsACLs.GroupACLs.Add(Objects.ActorsDictionaryOID, ai);
 		}
 

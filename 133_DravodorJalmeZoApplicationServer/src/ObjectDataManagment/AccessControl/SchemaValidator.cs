@@ -10,9 +10,7 @@ using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DatabaseProviderGlue;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.SchemaManagement.Schema;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.VirtualContainers.Schema;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.Exceptions;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.Transactions;
 using Dravodor.JalmeZo.ApplicationServer.DatabaseProvider;
 using Objects = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.Objects;
@@ -110,9 +108,9 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 			// The root is rebuilt with the administrator user as owner, inheritance flags None and
 			// full rights for the administrators group. These rights overwrite whatever ACL the
 			// root had, because the object information is serialized back at the end.
-			ObjectInformation root = new ObjectInformation(InheritanceModificationFlags.None,
-				AccessControl.Schema.Objects.AdministratorUserOID, Objects.RootObjectOID);
-			root.ACLs.ExplicitActorsACLs.GroupACLs[AccessControl.Schema.Objects.AdministratorsGroupOID].AllowAll();
+			ObjectInformation root = new ObjectInformation(InheritanceModificationFlags.Reset,
+				ApplicationServer.AccessControl.Schema.Objects.AdministratorUserOID, Objects.RootObjectOID);
+			root.ACLs.ExplicitActorsACLs.GroupACLs[ApplicationServer.AccessControl.Schema.Objects.AdministratorsGroupOID].AllowAll();
 			var propertyValues = root.ToUserProperty();
 			propertyValues.Add(UserPropertyBuilder.Create(Resource.DataStorageSource, PropertyTags.DisplayName));
 			propertyValues.Add(UserPropertyBuilder.Create(Categories.Schema.Categories.CategoryObjectOID, PropertyTags.ObjectCategoryOID));
@@ -141,14 +139,14 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 				{
 					foreach (var group in root.ACLs.ExplicitActorsACLs.GroupACLs)
 					{
-						if (group.Value.ACL.Read == PermissionState.Deny)
+						if (group.Value.ACL.Read == PermissionState.Denied)
 						{
 							denyReadingGroupOIDs.Add(group.Key);
 							destinationObjectsOIDs.Add(objectOIDs);
 							propertyTags.Add(expicitDenyToReadObjectsTag);
 						}
 
-						if (group.Value.ACL.Read == PermissionState.Allow)
+						if (group.Value.ACL.Read == PermissionState.Allowed)
 						{
 							allowReadingGroupOIDs.Add(group.Key);
 							allowArrayOIDs.Add(objectOIDs);
@@ -161,14 +159,14 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 				{
 					foreach (var user in root.ACLs.ExplicitActorsACLs.UserACLs)
 					{
-						if (user.Value.ACL.Read == PermissionState.Deny)
+						if (user.Value.ACL.Read == PermissionState.Denied)
 						{
 							denyReadingGroupOIDs.Add(user.Key);
 							destinationObjectsOIDs.Add(objectOIDs);
 							propertyTags.Add(expicitDenyToReadObjectsTag);
 						}
 
-						if (user.Value.ACL.Read == PermissionState.Allow)
+						if (user.Value.ACL.Read == PermissionState.Allowed)
 						{
 							allowReadingGroupOIDs.Add(user.Key);
 							allowArrayOIDs.Add(objectOIDs);
@@ -233,7 +231,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 				propertyValues.Add(UserPropertyBuilder.Create(Resource.UsersAndGroups, PropertyTags.DisplayName));
 				propertyValues.Add(UserPropertyBuilder.Create(Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema.Categories.CategoryActorsDictionaryOID, PropertyTags.ObjectCategoryOID));
 
-				this._ValidateObject(Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.Objects.SystemDictionariesOID, PropertyTags.ObjectHierarchy, AccessControl.Schema.Objects.ActorsDictionaryOID, propertyValues);
+				this._ValidateObject(Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.Objects.SystemDictionariesOID, PropertyTags.ObjectHierarchy, ApplicationServer.AccessControl.Schema.Objects.ActorsDictionaryOID, propertyValues);
 				propertyValues.Clear();
 
 				// Проверка словаря внешних модулей
@@ -251,7 +249,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 				propertyValues.Add(UserPropertyBuilder.Create(Resource.AdministratorsDecription, PropertyTags.Description));
 				propertyValues.Add(UserPropertyBuilder.Create(Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema.Categories.CategoryGroupOID, PropertyTags.ObjectCategoryOID));
 
-				this._ValidateObject(AccessControl.Schema.Objects.ActorsDictionaryOID, AccessControl.Schema.PropertyTags.GroupContainer, AccessControl.Schema.Objects.AdministratorsGroupOID, propertyValues);
+				this._ValidateObject(ApplicationServer.AccessControl.Schema.Objects.ActorsDictionaryOID, AccessControl.Schema.PropertyTags.GroupContainer, ApplicationServer.AccessControl.Schema.Objects.AdministratorsGroupOID, propertyValues);
 
 				using (TransactionLocker linker = new TransactionLocker(this._Connection, LockType.Write))
 				{
@@ -259,9 +257,9 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 					{
 						// The actors dictionary is linked to itself through GroupContainer. Any
 						// failure of this call is ignored and validation goes on.
-						linker.Connection.AddObjectReferences(new OID[] { AccessControl.Schema.Objects.ActorsDictionaryOID },
+						linker.Connection.AddObjectReferences(new OID[] { ApplicationServer.AccessControl.Schema.Objects.ActorsDictionaryOID },
 						new TPropertyTag[][] { new TPropertyTag[] { AccessControl.Schema.PropertyTags.GroupContainer } },
-						new OID[][][] { new OID[][] { new OID[] { AccessControl.Schema.Objects.ActorsDictionaryOID } } }
+						new OID[][][] { new OID[][] { new OID[] { ApplicationServer.AccessControl.Schema.Objects.ActorsDictionaryOID } } }
 							);
 					}
 					catch
@@ -277,7 +275,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 				// The password and account options are set only when the administrator is among
 				// the objects whose properties are validated. Otherwise only the name, login and
 				// category are checked, so an existing password is left as it is.
-				if (this._ObjectOIDsToValidateProperties.ContainsKey(AccessControl.Schema.Objects.AdministratorUserOID))
+				if (this._ObjectOIDsToValidateProperties.ContainsKey(ApplicationServer.AccessControl.Schema.Objects.AdministratorUserOID))
 				{
 					propertyValues.Add(UserPropertyBuilder.Create("<DEFAULT_ADMIN_PASSWORD_HASH>", AccessControl.Schema.PropertyTags.UserPassword));
 					propertyValues.Add(UserPropertyBuilder.Create((int)AccountOptions.PasswordCantChange, AccessControl.Schema.PropertyTags.AccountOptions));
@@ -286,7 +284,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 
 				// The trailing true is passed only for the administrator user, unlike every other
 				// _ValidateObject call here.
-				this._ValidateObject(AccessControl.Schema.Objects.ActorsDictionaryOID, AccessControl.Schema.PropertyTags.UserContainer, AccessControl.Schema.Objects.AdministratorUserOID, propertyValues, true);
+				this._ValidateObject(ApplicationServer.AccessControl.Schema.Objects.ActorsDictionaryOID, AccessControl.Schema.PropertyTags.UserContainer, ApplicationServer.AccessControl.Schema.Objects.AdministratorUserOID, propertyValues, true);
 				propertyValues.Clear();
 
 				//Проверка словаря задач
@@ -314,7 +312,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 				propertyValues.Add(UserPropertyBuilder.Create(Resource.PublishingEditorGroupNameDescription, PropertyTags.Description));
 				propertyValues.Add(UserPropertyBuilder.Create(Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema.Categories.CategoryGroupOID, PropertyTags.ObjectCategoryOID));
 
-				this._ValidateObject(AccessControl.Schema.Objects.ActorsDictionaryOID, AccessControl.Schema.PropertyTags.GroupContainer, AccessControl.Schema.Objects.PublishingEditorGroupOID, propertyValues);
+				this._ValidateObject(ApplicationServer.AccessControl.Schema.Objects.ActorsDictionaryOID, AccessControl.Schema.PropertyTags.GroupContainer, ApplicationServer.AccessControl.Schema.Objects.PublishingEditorGroupOID, propertyValues);
 
 				TraceSource.Instance.TraceInformation(string.Format(Resource.ValidationGroupFinishedText, Resource.PublishingEditorGroupName));
 
@@ -330,7 +328,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 				propertyValues.Add(UserPropertyBuilder.Create(Resource.SharedFolderEditorGroupNameDescription, PropertyTags.Description));
 				propertyValues.Add(UserPropertyBuilder.Create(Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema.Categories.CategoryGroupOID, PropertyTags.ObjectCategoryOID));
 
-				this._ValidateObject(AccessControl.Schema.Objects.ActorsDictionaryOID, AccessControl.Schema.PropertyTags.GroupContainer, AccessControl.Schema.Objects.SharedFolderEditorGroupOID, propertyValues);
+				this._ValidateObject(ApplicationServer.AccessControl.Schema.Objects.ActorsDictionaryOID, AccessControl.Schema.PropertyTags.GroupContainer, ApplicationServer.AccessControl.Schema.Objects.SharedFolderEditorGroupOID, propertyValues);
 
 				TraceSource.Instance.TraceInformation(string.Format(Resource.ValidationGroupFinishedText, Resource.SharedFolderEditorGroupName)); 
 
@@ -345,7 +343,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 				// DenyRemove is set only on the guests group.
 				propertyValues.Add(UserPropertyBuilder.Create(true, ObjectDataManagment.SchemaManagement.Schema.PropertyTags.DenyRemove));
 
-				this._ValidateObject(AccessControl.Schema.Objects.ActorsDictionaryOID, AccessControl.Schema.PropertyTags.GroupContainer, AccessControl.Schema.Objects.GuestsGroupOID, propertyValues);
+				this._ValidateObject(ApplicationServer.AccessControl.Schema.Objects.ActorsDictionaryOID, AccessControl.Schema.PropertyTags.GroupContainer, ApplicationServer.AccessControl.Schema.Objects.GuestsGroupOID, propertyValues);
 
 				TraceSource.Instance.TraceInformation(string.Format(Resource.ValidationGroupFinishedText, Resource.GuestsGroupName));
 
@@ -354,19 +352,19 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 				// groups through GroupContainer.
 				using (TransactionLocker transactionLocker = new TransactionLocker(this._Connection, LockType.Write))
 				{
-					transactionLocker.Connection.AddObjectReferences(new OID[] { AccessControl.Schema.Objects.AdministratorsGroupOID },
+					transactionLocker.Connection.AddObjectReferences(new OID[] { ApplicationServer.AccessControl.Schema.Objects.AdministratorsGroupOID },
 						new TPropertyTag[][] { new TPropertyTag[] { AccessControl.Schema.PropertyTags.UserContainer } },
-						new OID[][][] { new OID[][] { new OID[] { AccessControl.Schema.Objects.AdministratorUserOID } } }
+						new OID[][][] { new OID[][] { new OID[] { ApplicationServer.AccessControl.Schema.Objects.AdministratorUserOID } } }
 					);
 
-					transactionLocker.Connection.AddObjectReferences(new OID[] { AccessControl.Schema.Objects.PublishingEditorGroupOID },
+					transactionLocker.Connection.AddObjectReferences(new OID[] { ApplicationServer.AccessControl.Schema.Objects.PublishingEditorGroupOID },
 						new TPropertyTag[][] { new TPropertyTag[] { AccessControl.Schema.PropertyTags.GroupContainer } },
-						new OID[][][] { new OID[][] { new OID[] { AccessControl.Schema.Objects.AdministratorsGroupOID } } }
+						new OID[][][] { new OID[][] { new OID[] { ApplicationServer.AccessControl.Schema.Objects.AdministratorsGroupOID } } }
 					);
 
-					transactionLocker.Connection.AddObjectReferences(new OID[] { AccessControl.Schema.Objects.SharedFolderEditorGroupOID },
+					transactionLocker.Connection.AddObjectReferences(new OID[] { ApplicationServer.AccessControl.Schema.Objects.SharedFolderEditorGroupOID },
 						new TPropertyTag[][] { new TPropertyTag[] { AccessControl.Schema.PropertyTags.GroupContainer } },
-						new OID[][][] { new OID[][] { new OID[] { AccessControl.Schema.Objects.AdministratorsGroupOID } } }
+						new OID[][][] { new OID[][] { new OID[] { ApplicationServer.AccessControl.Schema.Objects.AdministratorsGroupOID } } }
 					);
 
 					transactionLocker.CommitTransaction();
@@ -375,39 +373,39 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 
 				//Изменение прав на доступ к каталогу 'Словарь пользователей и групп'				
 
-				ACL rootAccessControlList = this._ACLManager.GetACL(Objects.RootObjectOID, AccessControl.Schema.Objects.ActorsDictionaryOID);
+				ACL rootAccessControlList = this._ACLManager.GetACL(Objects.RootObjectOID, ApplicationServer.AccessControl.Schema.Objects.ActorsDictionaryOID);
 
 				// The actors dictionary's ACL on the root is rewritten only when it differs from
 				// Read Allow with every other right None. A matching ACL causes no write.
-				if (rootAccessControlList.Read != PermissionState.Allow ||
-					rootAccessControlList.ChangeOwner != PermissionState.None ||
-					rootAccessControlList.CreateChildren != PermissionState.None ||
-					rootAccessControlList.Delegate != PermissionState.None ||
-					rootAccessControlList.Delete != PermissionState.None ||
-					rootAccessControlList.DeleteChildren != PermissionState.None ||
-					rootAccessControlList.Modify != PermissionState.None ||
-					rootAccessControlList.ModifyAccessRights != PermissionState.None
+				if (rootAccessControlList.Read != PermissionState.Allowed ||
+					rootAccessControlList.ChangeOwner != PermissionState.Unspecified ||
+					rootAccessControlList.CreateChildren != PermissionState.Unspecified ||
+					rootAccessControlList.Delegate != PermissionState.Unspecified ||
+					rootAccessControlList.Delete != PermissionState.Unspecified ||
+					rootAccessControlList.DeleteChildren != PermissionState.Unspecified ||
+					rootAccessControlList.Modify != PermissionState.Unspecified ||
+					rootAccessControlList.ModifyAccessRights != PermissionState.Unspecified
 				)
 				{
 					TraceSource.Instance.TraceInformation(Resource.SettingRightsForRootDocumentStorageStartedText);
 
 					ACL newAccessControlList = new ACL();
 
-					newAccessControlList.Read = PermissionState.Allow;
-					newAccessControlList.ChangeOwner = PermissionState.None;
-					newAccessControlList.CreateChildren = PermissionState.None;
-					newAccessControlList.Delegate = PermissionState.None;
-					newAccessControlList.Delete = PermissionState.None;
-					newAccessControlList.DeleteChildren = PermissionState.None;
-					newAccessControlList.Modify = PermissionState.None;
-					newAccessControlList.ModifyAccessRights = PermissionState.None;
+					newAccessControlList.Read = PermissionState.Allowed;
+					newAccessControlList.ChangeOwner = PermissionState.Unspecified;
+					newAccessControlList.CreateChildren = PermissionState.Unspecified;
+					newAccessControlList.Delegate = PermissionState.Unspecified;
+					newAccessControlList.Delete = PermissionState.Unspecified;
+					newAccessControlList.DeleteChildren = PermissionState.Unspecified;
+					newAccessControlList.Modify = PermissionState.Unspecified;
+					newAccessControlList.ModifyAccessRights = PermissionState.Unspecified;
 
 
-					// _All makes SetACL write every field, including those set to None. This
+					// All makes SetACL write every field, including those set to None. This
 					// clears any right granted earlier.
-					ACL.Fields flags = ACL.Fields._All;
+					ACL.Fields flags = ACL.Fields.All;
 
-					this._ACLManager.SetACL(Objects.RootObjectOID, AccessControl.Schema.Objects.ActorsDictionaryOID, newAccessControlList, flags);
+					this._ACLManager.SetACL(Objects.RootObjectOID, ApplicationServer.AccessControl.Schema.Objects.ActorsDictionaryOID, newAccessControlList, flags);
 
 					TraceSource.Instance.TraceInformation(Resource.SettingRightsForRootDocumentStorageFinishedText);
 				}
@@ -441,9 +439,9 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 				}
 
 				// Проверка занесения группы "Администраторы" в группу SchemaChangingGoup
-				if (!this._UserManagment.IsUserInGroup(AccessControl.Schema.Objects.AdministratorUserOID, Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.SchemaManagement.Schema.Objects.SchemaGroup))
+				if (!this._UserManagment.IsUserInGroup(ApplicationServer.AccessControl.Schema.Objects.AdministratorUserOID, Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.SchemaManagement.Schema.Objects.SchemaGroup))
 				{
-					this._GroupManagment.AddUsers(Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.SchemaManagement.Schema.Objects.SchemaGroup, new OID[] { AccessControl.Schema.Objects.AdministratorUserOID });
+					this._GroupManagment.AddUsers(Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.SchemaManagement.Schema.Objects.SchemaGroup, new OID[] { ApplicationServer.AccessControl.Schema.Objects.AdministratorUserOID });
 				}
 				TraceSource.Instance.TraceInformation(string.Format(Resource.ValidationGroupFinishedText, Resource.SchemaOperatorsGroupName));
 
@@ -456,7 +454,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 				{
 					this._ACLManager.ChangeInheritance(
 						Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.SchemaManagement.Schema.Objects.SchemaDictionary,
-						InheritanceModificationFlags.None
+						InheritanceModificationFlags.Reset
 					);
 				}
 
@@ -466,15 +464,15 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 				// Every right of the schema group on the schema dictionary must end up Allow.
 				// isChanged starts false and ends true if any of the eight differs. The ACL is
 				// then written once with all fields, and not written at all when nothing differs.
-				this._CheckAccessRight(ref objectSchemaACL.ChangeOwner, PermissionState.Allow, ref isChanged);
-				this._CheckAccessRight(ref objectSchemaACL.CreateChildren, PermissionState.Allow, ref isChanged);
-				this._CheckAccessRight(ref objectSchemaACL.Delegate, PermissionState.Allow, ref isChanged);
-				this._CheckAccessRight(ref objectSchemaACL.Delete, PermissionState.Allow, ref isChanged);
-				this._CheckAccessRight(ref objectSchemaACL.DeleteChildren, PermissionState.Allow, ref isChanged);
-				this._CheckAccessRight(ref objectSchemaACL.Modify, PermissionState.Allow, ref isChanged);
-				this._CheckAccessRight(ref objectSchemaACL.ModifyAccessRights, PermissionState.Allow, ref isChanged);
-				this._CheckAccessRight(ref objectSchemaACL.Read, PermissionState.Allow, ref isChanged);
-				if (isChanged) this._ACLManager.SetACL(Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.SchemaManagement.Schema.Objects.SchemaDictionary, Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.SchemaManagement.Schema.Objects.SchemaGroup, objectSchemaACL, ACL.Fields._All);
+				this._CheckAccessRight(ref objectSchemaACL.ChangeOwner, PermissionState.Allowed, ref isChanged);
+				this._CheckAccessRight(ref objectSchemaACL.CreateChildren, PermissionState.Allowed, ref isChanged);
+				this._CheckAccessRight(ref objectSchemaACL.Delegate, PermissionState.Allowed, ref isChanged);
+				this._CheckAccessRight(ref objectSchemaACL.Delete, PermissionState.Allowed, ref isChanged);
+				this._CheckAccessRight(ref objectSchemaACL.DeleteChildren, PermissionState.Allowed, ref isChanged);
+				this._CheckAccessRight(ref objectSchemaACL.Modify, PermissionState.Allowed, ref isChanged);
+				this._CheckAccessRight(ref objectSchemaACL.ModifyAccessRights, PermissionState.Allowed, ref isChanged);
+				this._CheckAccessRight(ref objectSchemaACL.Read, PermissionState.Allowed, ref isChanged);
+				if (isChanged) this._ACLManager.SetACL(Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.SchemaManagement.Schema.Objects.SchemaDictionary, Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.SchemaManagement.Schema.Objects.SchemaGroup, objectSchemaACL, ACL.Fields.All);
 
 				TraceSource.Instance.TraceInformation(Resource.AssignmentRightsForDirectorySchemesFinishedText);
 

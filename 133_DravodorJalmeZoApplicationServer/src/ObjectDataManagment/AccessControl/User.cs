@@ -7,8 +7,7 @@ using DS;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Connection;
-using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.DatabaseProvider;
 using Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.Transactions;
 using Dravodor.JalmeZo.ApplicationServer.Events;
@@ -177,7 +176,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
       if (Converters.OID.IsEmptyOrUnspecified(userInfo.UserOID))
         userInfo.UserOID = Converters.OID.NewOID(Objects.ActorsDictionaryOID._base);
 
-      using (UserConnection.TransactionLocker lockedConnection = new UserConnection.TransactionLocker(Session, LockType.WRITE))
+      using (UserConnection.TransactionLocker lockedConnection = new UserConnection.TransactionLocker(Session, LockType.Write))
       {
         if (!IsUserInGroup(Session.UserOID, Objects.AdministratorsGroupOID))
           throw new AccessDenied(ResourceInternal.String1);
@@ -255,7 +254,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
     /// </summary>
     public void Delete(OID userOID)
     {
-      using (UserConnection.TransactionLocker lockedConnection = new UserConnection.TransactionLocker(Session, LockType.WRITE))
+      using (UserConnection.TransactionLocker lockedConnection = new UserConnection.TransactionLocker(Session, LockType.Write))
       {
         if (Converters.OID.Equals(Session.UserOID, userOID))
           throw new JalmeZoException(Resource.UserUnableToRemoveHimself);
@@ -374,7 +373,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
     {
       IPasswordChanger changePasswordManager;
 
-      using (UserConnection.TransactionLocker lockedConnection = new UserConnection.TransactionLocker(Session, LockType.WRITE))
+      using (UserConnection.TransactionLocker lockedConnection = new UserConnection.TransactionLocker(Session, LockType.Write))
       {
         _CheckCanIChangePassword();
 
@@ -410,7 +409,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
           throw new ObjectNotExists(Resource.UserWithOIDNotExists);
       }
 
-      var connectionLocker = new UserConnection.TransactionLocker(Session, LockType.WRITE);
+      var connectionLocker = new UserConnection.TransactionLocker(Session, LockType.Write);
       try
       {
         if (!Converters.OID.Equals(userOID, Session.UserOID))
@@ -438,7 +437,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
     /// </summary>
     public void ChangeInfo(UserInfo userInfo, ChangeUserInfo changeFlags)
     {
-      using (UserConnection.TransactionLocker lockedConnection = new UserConnection.TransactionLocker(Session, LockType.WRITE))
+      using (UserConnection.TransactionLocker lockedConnection = new UserConnection.TransactionLocker(Session, LockType.Write))
       {
         CheckUserExists(userInfo.UserOID);
 
@@ -700,7 +699,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
       if (groupOIDs == null || groupOIDs.Length <= 0)
         throw new ArgumentNullException("groupOIDs");
 
-      using (UserConnection.TransactionLocker lockedConnection = new UserConnection.TransactionLocker(Session, LockType.WRITE))
+      using (UserConnection.TransactionLocker lockedConnection = new UserConnection.TransactionLocker(Session, LockType.Write))
       {
         _CheckCanChangeGroupMembership();
 
@@ -805,7 +804,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
       if (groupOIDs == null || groupOIDs.Length <= 0)
         throw new ArgumentNullException("groupOIDs");
 
-      using (UserConnection.TransactionLocker lockedConnection = new UserConnection.TransactionLocker(Session, LockType.WRITE))
+      using (UserConnection.TransactionLocker lockedConnection = new UserConnection.TransactionLocker(Session, LockType.Write))
       {
         _CheckCanChangeGroupMembership();
 
@@ -914,7 +913,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
           // call.
           if (results[i] == null || !PropertyTag.Equals(results[i][0].PropertyTag, PropertyTags.AccountExpirationDate))
           {
-            using (UserConnection.TransactionLocker lockedConnectionTry = new UserConnection.TransactionLocker(Session, LockType.WRITE))
+            using (UserConnection.TransactionLocker lockedConnectionTry = new UserConnection.TransactionLocker(Session, LockType.Write))
             {
               lockedConnectionTry.Connection.WriteObjectProperties
               (
@@ -1018,7 +1017,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
           // after it passes the policy check below.
           byte[] encryptedPassword = _Manager.ServerInstance.InternalCryptoProvider.Encrypt(p);
 
-          using (UserConnection.TransactionLocker lockedConnection = new UserConnection.TransactionLocker(_UserConnection, LockType.WRITE))
+          using (UserConnection.TransactionLocker lockedConnection = new UserConnection.TransactionLocker(_UserConnection, LockType.Write))
           {
             _CheckPasswordPolicy(lockedConnection, p);
 

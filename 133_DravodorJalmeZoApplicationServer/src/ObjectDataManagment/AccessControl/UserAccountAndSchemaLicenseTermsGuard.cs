@@ -41,7 +41,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 		private int _GetActiveUsersCount(out OID[] activeUsersIDs)
 		{
 			using (
-				TransactionLocker locker = new TransactionLocker(_Connection, LockType.LOCK_READ))
+				TransactionLocker locker = new TransactionLocker(_Connection, LockType.Read))
 			{
 				OID[] parentIDs = new OID[] { AccessControlSchema.Objects.ActorsDictionaryOID };
 				TPropertyTag[] columnTags = new TPropertyTag[] { AccessControlSchema.PropertyTags.UserContainer };
@@ -120,7 +120,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 				var usersForDisable = new List<OID>();
 				var usersPropertiesForDisable = new List<UserProperty[]>();
 				
-				using (var locker = new TransactionLocker(_Connection, LockType.LOCK_WRITE))
+				using (var locker = new TransactionLocker(_Connection, LockType.Write))
 				{
 					var activeUsersProperties = locker.Connection.GetObjectProperties(
 						activeUsersIDs,

@@ -6,10 +6,10 @@ using DS.Events;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl.Roles.Schema;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema;
-using Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema.PasswordPolicy;
+using static Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema.PasswordPolicy;
 using Dravodor.JalmeZo.ApplicationServer.CryptoProviders;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.DatabaseProvider;
 using Dravodor.JalmeZo.ApplicationServer.Events;
 using Dravodor.JalmeZo.ApplicationServer.Licensing;
@@ -22,10 +22,15 @@ using Dravodor.JalmeZo.ApplicationServer.ServerSettings.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Messaging;
 using Dravodor.TemplateLibrary;
 using Dravodor.JalmeZo.ApplicationServer.Time;
+using SortOrderSet = DS.SortOrderSet;
+using String = System.String;
+using AccessDenied = Dravodor.JalmeZo.ApplicationServer.AccessControl.AccessDenied;
+using Attributes = Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema.PasswordPolicy.Attributes;
 using OID = DS.OID;
 using Objects = Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema.Objects;
 using PropertyTags = Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema.PropertyTags;
 using RolePropertyTags = Dravodor.JalmeZo.ApplicationServer.AccessControl.Roles.Schema.PropertyTags;
+using UserSessionManagment = Dravodor.JalmeZo.ApplicationServer.AccessControl.UserSessionManagment;
 
 namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 {
@@ -98,13 +103,13 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 			if (login == null)
 				throw new ArgumentNullException("login");
 
-			using (var transactionLocker = new ObjectDataManagment.DatabaseProviderGlue.TransactionLocker(_UserConnection, DatabaseProvider.Transactions.LockType.READ))
+			using (var transactionLocker = new ObjectDataManagment.DatabaseProviderGlue.TransactionLocker(_UserConnection, DatabaseProvider.Transactions.LockType.Read))
 			{
 				PropertyRestriction propRestr = new PropertyRestriction();
 				propRestr.PropertyTag = PropertyTags.UserLogin;
 				// Login lookup is an exact, case-sensitive match.
 				propRestr.Parameters.SetStringFuzzyLevel(
-					(Int32)Converters.PropertyTag.Helper.STRING_FUZZYLEVEL.EqualityCaseSensetive,
+					DS.flFullString.ConstVal,
 					Converters.PropertyTag.TypeRemoveFlags(propRestr.PropertyTag.Type));
 				propRestr.PropertyValue = ObjectPropertyBuilder.Create(login, propRestr.PropertyTag);
 				TableRestriction tblRestr = new TableRestriction();
@@ -134,7 +139,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 			description = null;
 			accountOptions = 0;
 
-			using (var transactionLocker = new ObjectDataManagment.DatabaseProviderGlue.TransactionLocker(_UserConnection, DatabaseProvider.Transactions.LockType.READ))
+			using (var transactionLocker = new ObjectDataManagment.DatabaseProviderGlue.TransactionLocker(_UserConnection, DatabaseProvider.Transactions.LockType.Read))
 			{
 				CheckUserExists(userOID);
 
@@ -220,7 +225,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 			}
 
 			UserCreated uc = new UserCreated();
-			using (var transactionLocker = new ObjectDataManagment.DatabaseProviderGlue.TransactionLocker(_UserConnection, DatabaseProvider.Transactions.LockType.WRITE))
+			using (var transactionLocker = new ObjectDataManagment.DatabaseProviderGlue.TransactionLocker(_UserConnection, DatabaseProvider.Transactions.LockType.Write))
 			{
 				// The administrator check runs inside the write lock, so membership cannot change
 				// between the check and the write.
@@ -315,10 +320,10 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 		private void _SetACL(OID userOID)
 		{
 			ACL acl = new ACL();
-			acl.Read = PermissionState.allow;
-			acl.Modify = PermissionState.allow;
-			acl.CreateChildren = PermissionState.allow;
-			acl.DeleteChildren = PermissionState.allow;
+			acl.Read = PermissionState.Allowed;
+			acl.Modify = PermissionState.Allowed;
+			acl.CreateChildren = PermissionState.Allowed;
+			acl.DeleteChildren = PermissionState.Allowed;
 
 			_ManagerACL.SetACL(userOID, userOID, acl, ACL.Fields.Read | ACL.Fields.Modify | ACL.Fields.CreateChildren | ACL.Fields.DeleteChildren);
 		}
@@ -338,20 +343,20 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 				{
 					_ManagerACL.SetOwner(folderOID, userID);
 					ACL acl = new ACL();
-					acl.Read = PermissionState.allow;
-					acl.Modify = PermissionState.allow;
-					acl.CreateChildren = PermissionState.allow;
-					acl.DeleteChildren = PermissionState.allow;
-					acl.Delete = PermissionState.allow;
-					acl.ModifyAccessRights = PermissionState.allow;
-					acl.ChangeOwner = PermissionState.allow;
+					acl.Read = PermissionState.Allowed;
+					acl.Modify = PermissionState.Allowed;
+					acl.CreateChildren = PermissionState.Allowed;
+					acl.DeleteChildren = PermissionState.Allowed;
+					acl.Delete = PermissionState.Allowed;
+					acl.ModifyAccessRights = PermissionState.Allowed;
+					acl.ChangeOwner = PermissionState.Allowed;
 
 					_ManagerACL.SetACL(folderOID, userID, acl,
 						ACL.Fields.Read | ACL.Fields.Modify | ACL.Fields.CreateChildren | ACL.Fields.DeleteChildren |
 						ACL.Fields.Delete | ACL.Fields.ModifyAccessRights | ACL.Fields.ChangeOwner);
 				}
 
-				using (var transactionLocker = new ObjectDataManagment.DatabaseProviderGlue.TransactionLocker(_UserConnection, DatabaseProvider.Transactions.LockType.WRITE))
+				using (var transactionLocker = new ObjectDataManagment.DatabaseProviderGlue.TransactionLocker(_UserConnection, DatabaseProvider.Transactions.LockType.Write))
 				{
 					OID[] folders_ = transactionLocker.Connection.GetChildObjects(
 						new OID[] { folderOID },
@@ -371,7 +376,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 
 		public void Delete(OID userOID)
 		{
-			using (var transactionLocker = new ObjectDataManagment.DatabaseProviderGlue.TransactionLocker(_UserConnection, DatabaseProvider.Transactions.LockType.WRITE))
+			using (var transactionLocker = new ObjectDataManagment.DatabaseProviderGlue.TransactionLocker(_UserConnection, DatabaseProvider.Transactions.LockType.Write))
 			{
 				// Self-deletion and deletion of the built-in administrator are refused before the
 				// group check, whoever is calling.
@@ -482,7 +487,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 		{
 			// The PasswordChanger is created under the lock but used after the lock is released.
 			// Only the PasswordNeverChange check is done under the lock.
-			using (new ObjectDataManagment.DatabaseProviderGlue.TransactionLocker(_UserConnection, DatabaseProvider.Transactions.LockType.WRITE))
+			using (new ObjectDataManagment.DatabaseProviderGlue.TransactionLocker(_UserConnection, DatabaseProvider.Transactions.LockType.Write))
 			{
 				_CheckCanIChangePassword();
 				IUserManagmentInternal iUserInternal = this;
@@ -510,7 +515,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 			if (!_Assistant.ActorsAssistant.UserExists(userOID))
 				throw new ObjectNotExists(Resource.UserWithOIDNotExists);
 
-			using (new ObjectDataManagment.DatabaseProviderGlue.TransactionLocker(_UserConnection, DatabaseProvider.Transactions.LockType.WRITE))
+			using (new ObjectDataManagment.DatabaseProviderGlue.TransactionLocker(_UserConnection, DatabaseProvider.Transactions.LockType.Write))
 			{
 				if (Converters.OID.Equals(userOID, _UserConnection.UserOID))
 					_CheckCanIChangePassword();
@@ -528,7 +533,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 			if (!_Assistant.ActorsAssistant.UserExists(userOID))
 				throw new ObjectNotExists(Resource.UserWithOIDNotExists);
 
-			using (new ObjectDataManagment.DatabaseProviderGlue.TransactionLocker(_UserConnection, DatabaseProvider.Transactions.LockType.WRITE))
+			using (new ObjectDataManagment.DatabaseProviderGlue.TransactionLocker(_UserConnection, DatabaseProvider.Transactions.LockType.Write))
 			{
 				if (Converters.OID.Equals(userOID, _UserConnection.UserOID))
 					_CheckCanIChangePassword();
@@ -546,7 +551,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 		//    правилами доступа  доступ к объекту при проверке истории, см. Password.PasswordChangerForCheck
 		public IPasswordChanger2 CheckMyPassword()
 		{
-			using (new ObjectDataManagment.DatabaseProviderGlue.TransactionLocker(_UserConnection, DatabaseProvider.Transactions.LockType.WRITE))
+			using (new ObjectDataManagment.DatabaseProviderGlue.TransactionLocker(_UserConnection, DatabaseProvider.Transactions.LockType.Write))
 			{
 				IUserManagmentInternal iUserInternal = this;
 				// No PasswordNeverChange or administrator check is done here. The returned checker
@@ -558,7 +563,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 		public void ChangeInfo(UserInfo userInfo, ChangeUserInfo changeFlags)
 		{
 			using (
-				var transactionLocker = new ObjectDataManagment.DatabaseProviderGlue.TransactionLocker(_UserConnection, DatabaseProvider.Transactions.LockType.WRITE)
+				var transactionLocker = new ObjectDataManagment.DatabaseProviderGlue.TransactionLocker(_UserConnection, DatabaseProvider.Transactions.LockType.Write)
 				)
 			{
 				CheckUserExists(userInfo.UserOID);
@@ -699,7 +704,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 
 			TimeSpan pwdChangeAfterPeriod = TimeSpan.FromDays(DefaultPeriodInDays);
 
-			using (ObjectDataManagment.DatabaseProviderGlue.TransactionLocker tl = new ObjectDataManagment.DatabaseProviderGlue.TransactionLocker(session, DatabaseProvider.Transactions.LockType.READ))
+			using (ObjectDataManagment.DatabaseProviderGlue.TransactionLocker tl = new ObjectDataManagment.DatabaseProviderGlue.TransactionLocker(session, DatabaseProvider.Transactions.LockType.Read))
 			{
 				ObjectProperty[][] pwdPolicyProperties = tl.Connection.GetObjectProperties(
 					new OID[] { ApplicationServer.AccessControl.Schema.PasswordPolicy.Objects.PasswordPolicy.OID },
@@ -720,7 +725,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 
 		public UserInfo[] UserInfos { get
 		{
-			using (var transactionLocker = new ObjectDataManagment.DatabaseProviderGlue.TransactionLocker(_UserConnection, DatabaseProvider.Transactions.LockType.READ))
+			using (var transactionLocker = new ObjectDataManagment.DatabaseProviderGlue.TransactionLocker(_UserConnection, DatabaseProvider.Transactions.LockType.Read))
 			{
 				return this.GetUserInfos(this.Users);
 			}
@@ -728,7 +733,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 
 		public String[] UserLogins { get
 		{
-			using (var transactionLocker = new ObjectDataManagment.DatabaseProviderGlue.TransactionLocker(_UserConnection, DatabaseProvider.Transactions.LockType.READ))
+			using (var transactionLocker = new ObjectDataManagment.DatabaseProviderGlue.TransactionLocker(_UserConnection, DatabaseProvider.Transactions.LockType.Read))
 			{
 
 				var props = transactionLocker.Connection.GetObjectProperties(
@@ -749,7 +754,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 
 		public UserInfo[] GetUserInfos(params OID[] userOIDs)
 		{
-			using (var transactionLocker = new ObjectDataManagment.DatabaseProviderGlue.TransactionLocker(_UserConnection, DatabaseProvider.Transactions.LockType.READ))
+			using (var transactionLocker = new ObjectDataManagment.DatabaseProviderGlue.TransactionLocker(_UserConnection, DatabaseProvider.Transactions.LockType.Read))
 			{
 				// A null argument means all users. An empty array gives an empty result.
 				if (userOIDs == null)
@@ -818,7 +823,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 			if (groupOIDs == null || groupOIDs.Length == 0)
 				throw new ArgumentNullException("groupOIDs");
 
-			using (var transactionLocker = new ObjectDataManagment.DatabaseProviderGlue.TransactionLocker(_UserConnection, DatabaseProvider.Transactions.LockType.WRITE))
+			using (var transactionLocker = new ObjectDataManagment.DatabaseProviderGlue.TransactionLocker(_UserConnection, DatabaseProvider.Transactions.LockType.Write))
 			{
 				this._CheckCanChangeGroupMembership();
 				this.CheckUserExists(userOID);
@@ -925,7 +930,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 			if (groupOIDs == null || groupOIDs.Length == 0)
 				throw new ArgumentNullException("groupOIDs");
 
-			using (var transactionLocker = new ObjectDataManagment.DatabaseProviderGlue.TransactionLocker(_UserConnection, DatabaseProvider.Transactions.LockType.WRITE))
+			using (var transactionLocker = new ObjectDataManagment.DatabaseProviderGlue.TransactionLocker(_UserConnection, DatabaseProvider.Transactions.LockType.Write))
 			{
 				this._CheckCanChangeGroupMembership();
 				this.CheckUserExists(userOID);
@@ -1012,7 +1017,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 
 		public Boolean[] AreAccountsExpired(params OID[] userOIDs)
 		{
-			using (var transactionLocker = new ObjectDataManagment.DatabaseProviderGlue.TransactionLocker(_UserConnection, DatabaseProvider.Transactions.LockType.READ))
+			using (var transactionLocker = new ObjectDataManagment.DatabaseProviderGlue.TransactionLocker(_UserConnection, DatabaseProvider.Transactions.LockType.Read))
 			{
 				CheckUsersExists(userOIDs);
 
@@ -1043,7 +1048,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 					if (oldValues[i] == null || !PropertyTag.Equals(oldValues[i][0].PropertyTag, PropertyTags.AccountExpirationDate))
 					{
 						//refresh date
-						using (var transactionLocker2 = new ObjectDataManagment.DatabaseProviderGlue.TransactionLocker(_UserConnection, DatabaseProvider.Transactions.LockType.WRITE))
+						using (var transactionLocker2 = new ObjectDataManagment.DatabaseProviderGlue.TransactionLocker(_UserConnection, DatabaseProvider.Transactions.LockType.Write))
 						{
 							transactionLocker2.Connection.WriteObjectProperties(
 								new OID[] { userOIDs[i] },
@@ -1074,7 +1079,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 
 		public String GetUserLogin(OID userOID)
 		{
-			using (var transactionLocker = new ObjectDataManagment.DatabaseProviderGlue.TransactionLocker(_UserConnection, DatabaseProvider.Transactions.LockType.READ))
+			using (var transactionLocker = new ObjectDataManagment.DatabaseProviderGlue.TransactionLocker(_UserConnection, DatabaseProvider.Transactions.LockType.Read))
 			{
 				CheckUserExists(userOID);
 

@@ -1,10 +1,9 @@
 using System;
 using System.Collections.Generic;
 
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 
-using DS = global::DS;
 
 namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories
 {
@@ -38,7 +37,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories
 
          // Stored as a boolean, so any InheritanceInfo value other than Inheritable is saved as
          // false.
-         properties.Add( UserPropertyBuilder.Create( ad.Inheritable == InheritanceInfo.Inheritable,
+         properties.Add( UserPropertyBuilder.Create( ad.Inheritable == InheritanceInfo.Inherited,
             Schema.PropertyTags.Inheritable ) );
 
          properties.Add( UserPropertyBuilder.Create( ad.Tag.Id,
@@ -85,7 +84,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories
             properties.Add( ObjectPropertyBuilder.Create( ad.Description,
                PropertyTags.Description ) );
 
-         properties.Add( ObjectPropertyBuilder.Create( ad.Inheritable == InheritanceInfo.Inheritable,
+         properties.Add( ObjectPropertyBuilder.Create( ad.Inheritable == InheritanceInfo.Inherited,
             Schema.PropertyTags.Inheritable ) );
 
          properties.Add( ObjectPropertyBuilder.Create( ad.Tag.Id,

@@ -140,7 +140,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories
          manager.GetCategoryDescriptions(
             allCategoryOids,
             CategoryDescription.Fields.All
-            & ~ CategoryDescription.Fields.ParentCategoriesDescriptions,
+            & ~ CategoryDescription.Fields.ParentCategoryOIDs,
             AttributeDescription.Fields.All,
             false );
 
@@ -148,7 +148,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories
          manager.GetCategoryDescriptions(
             allCategoryOids,
             CategoryDescription.Fields.All
-            & ~ CategoryDescription.Fields.ParentCategoriesDescriptions,
+            & ~ CategoryDescription.Fields.ParentCategoryOIDs,
             AttributeDescription.Fields.All,
             true );
       }
@@ -533,7 +533,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories
       {
          get
          {
-            return AccessControl.Schema.Objects.AdministratorUserOID;
+            return ApplicationServer.AccessControl.Schema.Objects.AdministratorUserOID;
          }
       }
 

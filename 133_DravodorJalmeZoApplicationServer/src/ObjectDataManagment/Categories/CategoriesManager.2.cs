@@ -27,39 +27,39 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories
         /// <summary>
         /// The cache is filled under this user's OID.
         /// </summary>
-        DataStructures20.OID NeutralUserForCacheFilling { get; }
+        DS.OID NeutralUserForCacheFilling { get; }
         ReservedAttributeIDsCache AttributeIDsCache { get; }
 
         /// <summary>
         /// The parameterless overload lists cached categories; the overload taking objectOIDs maps
         /// objects to their categories.
         /// </summary>
-        DataStructures20.OID[] GetCachedCategoryOIDs();
-        void StoreCategoryOIDsInCache( DataStructures20.OID[] categoryOIDs );
-        void StoreCategoryInheritanceRelationInCache( DataStructures20.OID whatCategory, DataStructures20.OID fromWhatCategory, bool inherited );
+        DS.OID[] GetCachedCategoryOIDs();
+        void StoreCategoryOIDsInCache( DS.OID[] categoryOIDs );
+        void StoreCategoryInheritanceRelationInCache( DS.OID whatCategory, DS.OID fromWhatCategory, bool inherited );
         /// <summary>
         /// includeAttributesFromParentCategories acts as part of the cache key:
         /// StoreCategoryDescriptionInCache takes the same flag, so store and lookup must agree on
         /// it.
         /// </summary>
-        bool TryGetCachedCategoryDescription( DataStructures20.OID categoryOID, bool includeAttributesFromParentCategories, out CategoryDescription categoryDescription );
+        bool TryGetCachedCategoryDescription( DS.OID categoryOID, bool includeAttributesFromParentCategories, out CategoryDescription categoryDescription );
         void StoreCategoryDescriptionInCache(bool includeAttributesFromParentCategories, CategoryDescription categoryDescription);
         void StoreAttributeDescriptionInCache( AttributeDescription attributeDescription );
-        DataStructures20.OID[] GetParentCategories( DataStructures20.OID categoryOID, bool onlyCloseCategories );
-        bool TryGetCachedAttributeDescription( DataStructures20.OID attributeOID, out AttributeDescription attributeDescription );
+        DS.OID[] GetParentCategories( DS.OID categoryOID, bool onlyCloseCategories );
+        bool TryGetCachedAttributeDescription( DS.OID attributeOID, out AttributeDescription attributeDescription );
 
-        bool TryGetCachedCategoryOID( String name, out DataStructures20.OID categoryOID );
-        void StoreCategoryNameOID( String name, DataStructures20.OID categoryOID );
+        bool TryGetCachedCategoryOID( String name, out DS.OID categoryOID );
+        void StoreCategoryNameOID( String name, DS.OID categoryOID );
 
-        DataStructures20.OID[] GetCachedCategoryOIDs( DataStructures20.OID[] objectOIDs );
+        DS.OID[] GetCachedCategoryOIDs( DS.OID[] objectOIDs );
 
-        bool IsCategory( DataStructures20.OID categoryOID );
-        bool TryGetCachedCategoryInheritanceRelation(DataStructures20.OID whatCategory, DataStructures20.OID fromWhatCategory, out bool inherited);
+        bool IsCategory( DS.OID categoryOID );
+        bool TryGetCachedCategoryInheritanceRelation(DS.OID whatCategory, DS.OID fromWhatCategory, out bool inherited);
 
         /// <summary>
         /// Clears every cache when any of the given OIDs belongs to the data schema.
         /// </summary>
-        void ForceInvalidateAllCachesIfAnyObjectBelongsToDataSchema( params DataStructures20.OID[] oids );
+        void ForceInvalidateAllCachesIfAnyObjectBelongsToDataSchema( params DS.OID[] oids );
         void InvalidateAllCaches();
     }
 }

@@ -6,7 +6,7 @@ using DS;
 using DSDOC = Dravodor.JalmeZo.ApplicationServer;
 using OIDsHelper = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
 using PropertyTag = Dravodor.JalmeZo.ApplicationServer.Converters.PropertyTag;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
 using Dravodor.JalmeZo.ApplicationServer.DatabaseProvider;
 using Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.Transactions;
@@ -69,7 +69,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories
             TableRestriction restriction,
             bool includeParentCategories)
 		{
-			using (new TransactionLocker(_UserConnection, LockType.ReadOnlyIsolatedTransaction))
+			using (new TransactionLocker(_UserConnection, LockType.Read))
 			{
 				OID[] parentCategories = null;
 				if (includeParentCategories)
@@ -109,7 +109,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories
             TableRestriction restrictionForParentCategories,
             bool includeParentCategories)
         {
-            using (new TransactionLocker(_UserConnection, LockType.ReadOnlyIsolatedTransaction))
+            using (new TransactionLocker(_UserConnection, LockType.Read))
             {
                 if (!includeParentCategories)
                 {
@@ -119,9 +119,9 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories
                     PropertyRestriction protectObjectRestriction = new PropertyRestriction();
                     protectObjectRestriction.PropertyTag = DSDOC.ObjectDataManagment.AccessControl.Schema.PropertyTags.ParentObjectOID;
                     protectObjectRestriction.PropertyValue.PropertyTag = DSDOC.ObjectDataManagment.AccessControl.Schema.PropertyTags.ParentObjectOID;
-                    protectObjectRestriction.PropertyValue.PropertyTag.Type = PropertyVariantType.VT_MVOID;
+                    protectObjectRestriction.PropertyValue.PropertyTag.Type = DS.ptmvOID.ConstVal;
                     protectObjectRestriction.PropertyValue.Value.SetMVoidVal(categoryOIDs);
-                    protectObjectRestriction.relop = RelationalOperator.Equal;
+                    protectObjectRestriction.relop = DS.relopEQ.ConstVal;
                     TableRestriction protectObjectRestrictionEx = new TableRestriction()
                     {
                         RestrictionType = 4,
@@ -129,7 +129,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories
                     };
                     restrictionForCategory = new TableRestriction()
                     {
-                        RestrictionType = TableRestrictionTypes.AND,
+                        RestrictionType = DS.resAND.ConstVal,
                         Restriction = new object[] { restrictionForCategory, protectObjectRestrictionEx }
                     };
                 }
@@ -196,8 +196,8 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories
                     // Rows whose name, parent or property id is missing or has an unexpected type
                     // are skipped and never reach the result.
                     if (result[i][0].Value.Discriminator != 31 ||
-                        result[i][1].Value.Discriminator != PropertyVariantType.VT_OID ||
-                        result[i][2].Value.Discriminator != PropertyVariantType.VT_I2)
+                        result[i][1].Value.Discriminator != DS.ptOID.ConstVal ||
+                        result[i][2].Value.Discriminator != DS.ptI2.ConstVal)
                     {
                         continue;
                     }
@@ -281,11 +281,11 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories
         /// </summary>
         private Dictionary<OID, Dictionary<TPropertyTag, List<OID>>> _GetParentCategoriesHierarchically(params OID[] categoryOIDs)
         {
-            using (var transactionLocker = new TransactionLocker(_UserConnection, LockType.ReadOnlyIsolatedTransaction))
+            using (var transactionLocker = new TransactionLocker(_UserConnection, LockType.Read))
             {
                 return transactionLocker.Connection.GetChildObjectsWithDeepLevel(
                 categoryOIDs, new TPropertyTag[] { PropertyTags.ParentCategories },
-                new TableRestrictionHelper(4, new PropertyRestrictionHelper(DSDOC.ObjectDataManagment.AccessControl.Schema.PropertyTags.ParentObjectOID, Objects.CategoriesStorageOID, RelationalOperator.Equal)).GetTableRestriction(), true);
+                new TableRestrictionHelper(4, new PropertyRestrictionHelper(DSDOC.ObjectDataManagment.AccessControl.Schema.PropertyTags.ParentObjectOID, Objects.CategoriesStorageOID, DS.relopEQ.ConstVal)).GetTableRestriction(), true);
             }
         }
 
@@ -344,7 +344,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories
             // A category with no attribute container, or a container of an unexpected type, has no
             // attributes.
             if (attributeProperty == null ||
-                attributeProperty[0].Value.Discriminator != PropertyVariantType.VT_MVOID)
+                attributeProperty[0].Value.Discriminator != DS.ptmvOID.ConstVal)
             {
                 return false;
             }
@@ -491,7 +491,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories
                 ObjectProperty[] categoriesProperty = 
                     _ObjectsProvider.GetProperties(Objects.CategoriesStorageOID, 
                                         new TPropertyTag[] { PropertyTags.CategoriesContainer });
-                if (categoriesProperty == null || categoriesProperty[0].Value.Discriminator != PropertyVariantType.VT_MVOID)
+                if (categoriesProperty == null || categoriesProperty[0].Value.Discriminator != DS.ptmvOID.ConstVal)
                 {
                     return new OID[0];
                 }
@@ -551,7 +551,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories
                 List<OID> attributeOIDs = new List<OID>();
                 foreach (ObjectProperty[] attributeProperty in attributesProperties)
                 {
-                    if (attributeProperty != null && attributeProperty[0].Value.Discriminator == PropertyVariantType.VT_MVOID)
+                    if (attributeProperty != null && attributeProperty[0].Value.Discriminator == DS.ptmvOID.ConstVal)
                     {
                         attributeOIDs.AddRange(attributeProperty[0].Value.GetMVoidVal());
                     }
@@ -932,7 +932,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories
 		private OID[] _GetAttributes(OID[] categoryOID, bool includeParentCategories)
 		{
 			TableRestrictionHelper trh = new TableRestrictionHelper(4,
-				new PropertyRestrictionHelper(PropertyTags.Inheritable, true, RelationalOperator.Equal));
+				new PropertyRestrictionHelper(PropertyTags.Inheritable, true, DS.relopEQ.ConstVal));
 
             return _GetAttributes(categoryOID, new TableRestriction(), trh.GetTableRestriction(), includeParentCategories);
 		}
@@ -945,13 +945,13 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories
 		/// <returns>Returns the array of categories ids that have no referenсe to contained category.</returns>
 		public OID[] GetSimpleAttributes(OID categoryOID, bool includeParentCategories)
 		{
-			TableRestrictionHelper trh1 = new TableRestrictionHelper(TableRestrictionTypes.NOT,
+			TableRestrictionHelper trh1 = new TableRestrictionHelper(DS.resNOT.ConstVal,
 				new TableRestrictionHelper(8,
 					new ExistRestrictionHelper(PropertyTags.ContainedCategory)));
 
-			TableRestrictionHelper trh2 = new TableRestrictionHelper(TableRestrictionTypes.AND,
+			TableRestrictionHelper trh2 = new TableRestrictionHelper(DS.resAND.ConstVal,
 				new TableRestrictionHelper(4,
-				new PropertyRestrictionHelper(PropertyTags.Inheritable, true, RelationalOperator.Equal)), trh1);
+				new PropertyRestrictionHelper(PropertyTags.Inheritable, true, DS.relopEQ.ConstVal)), trh1);
 
             return _GetAttributes(new OID[] { categoryOID }, trh1.GetTableRestriction(), trh2.GetTableRestriction(), 
                 includeParentCategories);
@@ -968,9 +968,9 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories
 			TableRestrictionHelper trh1 = new TableRestrictionHelper(8,
 				new ExistRestrictionHelper(PropertyTags.ContainedCategory));
 
-			TableRestrictionHelper trh2 = new TableRestrictionHelper(TableRestrictionTypes.AND,
+			TableRestrictionHelper trh2 = new TableRestrictionHelper(DS.resAND.ConstVal,
 				new TableRestrictionHelper(4,
-				new PropertyRestrictionHelper(PropertyTags.Inheritable, true, RelationalOperator.Equal)), trh1);
+				new PropertyRestrictionHelper(PropertyTags.Inheritable, true, DS.relopEQ.ConstVal)), trh1);
 
             return _GetAttributes(new OID[] { categoryOID }, trh1.GetTableRestriction(),
                 trh2.GetTableRestriction(), includeParentCategories);
@@ -990,7 +990,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories
             if (attributeFieldsMask == AttributeDescription.Fields.None)
                 return new AttributeDescription[attributeOIDs.Length];
 
-            using (TransactionLocker tl = new TransactionLocker(_UserConnection, LockType.ReadOnlyIsolatedTransaction))
+            using (TransactionLocker tl = new TransactionLocker(_UserConnection, LockType.Read))
             {
                 // These constants index requestedFieldsIndexes, not the property rows. Each slot
                 // holds the column position of that field in the query, or -1 if the field was not
@@ -1070,7 +1070,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories
                     attributeTags.Add(PropertyTags.Format);
                 }
 
-                if ((attributeFieldsMask & AttributeDescription.Fields.Category) != 0)
+                if ((attributeFieldsMask & AttributeDescription.Fields.AttributeCategoryOID) != 0)
                 {
                     requestedFieldsIndexes[categoryIndex] = attributeTags.Count;
                     attributeTags.Add(DSDOC.ObjectDataManagment.Schema.PropertyTags.ObjectCategoryOID);
@@ -1111,7 +1111,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories
                     if (requestedFieldsIndexes[inheritableIndex] != -1 &&
                         attributeProperties[attributeIndex][requestedFieldsIndexes[inheritableIndex]].PropertyTag.Type != 10)
                     {
-                        attributeInfos[attributeIndex].Inheritable = attributeProperties[attributeIndex][requestedFieldsIndexes[inheritableIndex]].Value.GetbVal() ? InheritanceInfo.On : InheritanceInfo.Off;
+                        attributeInfos[attributeIndex].Inheritable = attributeProperties[attributeIndex][requestedFieldsIndexes[inheritableIndex]].Value.GetbVal() ? InheritanceInfo.Inherited : InheritanceInfo.NotInherited;
                     }
                     if (requestedFieldsIndexes[tagIdIndex] != -1 &&
                         attributeProperties[attributeIndex][requestedFieldsIndexes[tagIdIndex]].PropertyTag.Type != 10)
@@ -1262,7 +1262,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories
                     }
 
                     AttributeDescription[] NotReadedCategoryDescriptions;
-                    using (new TransactionLocker(_UserConnection, LockType.ReadOnlyIsolatedTransaction))
+                    using (new TransactionLocker(_UserConnection, LockType.Read))
                     {
                         // Misses are always read with all fields, so the cache never holds a
                         // partial description. The mask is applied only to the returned copy.
@@ -1309,7 +1309,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories
         {
             // The whole creation runs in one exclusive transaction. The nested helpers and
             // AppendParentCategories join it, so a failure at any step leaves no partial category.
-            using (TransactionLocker tl = new TransactionLocker(_UserConnection, LockType.ExclusiveTransaction))
+            using (TransactionLocker tl = new TransactionLocker(_UserConnection, LockType.Write))
             {
                 // A caller may supply its own OID only if its base is 4. Otherwise a new OID is
                 // generated in the helper.
@@ -1379,7 +1379,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories
             if (string.IsNullOrEmpty(categoryInfo.Name))
                 throw new ArgumentNullException("categoryInfo");
 
-            using (TransactionLocker tl = new TransactionLocker(_UserConnection, LockType.ExclusiveTransaction))
+            using (TransactionLocker tl = new TransactionLocker(_UserConnection, LockType.Write))
             {
                 if (OIDsHelper.IsEmptyOrUnspecified(categoryInfo.CategoryCategoryOID))
                     categoryInfo.CategoryCategoryOID = Schema.Categories.CategoryCategoryOID;
@@ -1414,7 +1414,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories
         /// <param name="categoryOID">Category id.</param>
         public void RemoveCategory(OID categoryOID)
         {
-            using (TransactionLocker tl = new TransactionLocker(_UserConnection, LockType.ExclusiveTransaction))
+            using (TransactionLocker tl = new TransactionLocker(_UserConnection, LockType.Write))
             {
                 // Refuses removal while other categories inherit from this one, or while
                 // attributes of other categories refer to it as contained category. The first
@@ -1523,7 +1523,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories
 			if (attributeOIDs == null || attributeOIDs.Length == 0)
 				throw new ArgumentNullException("attributeOIDs");
 
-			using (TransactionLocker tl = new TransactionLocker(_UserConnection, LockType.ExclusiveTransaction))
+			using (TransactionLocker tl = new TransactionLocker(_UserConnection, LockType.Write))
 			{
 				// Confirms the OIDs really are attributes before anything is removed, so no other
 				// kind of object can be detached.
@@ -1575,7 +1575,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories
 		{
 			if (parentCategoryOIDs == null || parentCategoryOIDs.Length == 0)
 				throw new ArgumentNullException("parentCategoryOIDs");
-            using (TransactionLocker tl = new TransactionLocker(_UserConnection, LockType.ExclusiveTransaction))
+            using (TransactionLocker tl = new TransactionLocker(_UserConnection, LockType.Write))
             {
                 // Adds the parents in one call. The result keeps the positions of
                 // parentCategoryOIDs, and an entry is false when it was skipped or rejected.
@@ -1702,7 +1702,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories
             if (0 == parentCategoryOIDs.Length)
                 throw new ArgumentException("parentCategoryOIDs");
 
-            using (TransactionLocker tl = new TransactionLocker(_UserConnection, LockType.ExclusiveTransaction))
+            using (TransactionLocker tl = new TransactionLocker(_UserConnection, LockType.Write))
             {
                 Dictionary<OID, object> categoryOIDsDictionary = Sets.CreateDictionary(categoryOIDs, OIDsHelper.EqualityComparer.Instance);
                 foreach(var oidsForCategory in parentCategoryOIDs)
@@ -1793,7 +1793,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories
 		{
 			if (parentCategoryOIDs == null || parentCategoryOIDs.Length == 0)
 				throw new ArgumentNullException("parentCategoryOIDs");
-			using (TransactionLocker tl = new TransactionLocker(_UserConnection, LockType.ExclusiveTransaction))
+			using (TransactionLocker tl = new TransactionLocker(_UserConnection, LockType.Write))
             {
                 List<OID> categories = new List<OID>(parentCategoryOIDs.Length + 1);
                 categories.Add(categoryOID);
@@ -1921,7 +1921,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories
             }
             result = new OID[categoryOIDs.Length][];
 
-            using (TransactionLocker tl = new TransactionLocker(_UserConnection, LockType.ExclusiveTransaction))
+            using (TransactionLocker tl = new TransactionLocker(_UserConnection, LockType.Write))
             {
                 _ValidateAttributesNotExists(categoryOIDs, attributeInfos);
 
@@ -1994,7 +1994,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories
             Dictionary<OID, Dictionary<string, object>> categoryByAttributeUniqueNames = new Dictionary<OID, Dictionary<string, object>>(OIDsHelper.EqualityComparer.Instance);
             for (int i = 0; i < result.Length; i++)
             {
-                if (result[i] != null && result[i][0].Value.Discriminator == PropertyVariantType.VT_MVOID)
+                if (result[i] != null && result[i][0].Value.Discriminator == DS.ptmvOID.ConstVal)
                 {
                     foreach (OID attributeOID in result[i][0].Value.GetMVoidVal())
                     {
@@ -2054,7 +2054,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories
 			// stored with the attribute.
 			_ValidateAttributeInfo(ref attributeInfo);
 
-			using (TransactionLocker tl = new TransactionLocker(_UserConnection, LockType.ExclusiveTransaction))
+			using (TransactionLocker tl = new TransactionLocker(_UserConnection, LockType.Write))
 			{
                 List<OID> parentCategoryList = new List<OID>();
                 if (OIDsHelper.IsEmptyOrUnspecified(attributeInfo.AttributeCategoryOID))
@@ -2118,7 +2118,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories
             if (attributeFieldsMask != AttributeDescription.Fields.None)
                 throw new NotImplementedException();
 
-            using (TransactionLocker tl = new TransactionLocker(_UserConnection, LockType.ExclusiveTransaction))
+            using (TransactionLocker tl = new TransactionLocker(_UserConnection, LockType.Write))
             {
 
                 List<OID> objectOIDs = new List<OID>() {categoryInfo.CategoryOID};
@@ -2229,7 +2229,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories
 		{
 			// Updates only fields that are in the mask and actually differ from the stored value.
 			// When nothing differs, the method returns without committing.
-			using (TransactionLocker tl = new TransactionLocker(_UserConnection, LockType.ExclusiveTransaction))
+			using (TransactionLocker tl = new TransactionLocker(_UserConnection, LockType.Write))
 			{
 				if (OIDsHelper.IsEmptyOrUnspecified(attributeInfo.ParentCategoryOID))
 				{
@@ -2313,7 +2313,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories
                     newValue.DictionaryOID = attributeInfo.DictionaryOID;
                 }
 
-                if ((fields & AttributeDescription.Fields.Category) != 0 && !OIDsHelper.IsEmptyOrUnspecified(attributeInfo.AttributeCategoryOID))
+                if ((fields & AttributeDescription.Fields.AttributeCategoryOID) != 0 && !OIDsHelper.IsEmptyOrUnspecified(attributeInfo.AttributeCategoryOID))
                 {
                     objectProperty.Add(ObjectPropertyBuilder.Create(attributeInfo.AttributeCategoryOID,
                         DSDOC.ObjectDataManagment.Schema.PropertyTags.ObjectCategoryOID));
@@ -2367,9 +2367,9 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories
 					}
 				}
 				if ((fields & AttributeDescription.Fields.Inheritable) != 0 &&
-					attributeInfo.Inheritable != InheritanceInfo.None && attributeInfo.Inheritable != currentInfo.Inheritable)
+					attributeInfo.Inheritable != InheritanceInfo.Unspecified && attributeInfo.Inheritable != currentInfo.Inheritable)
 				{
-					objectProperty.Add(ObjectPropertyBuilder.Create(attributeInfo.Inheritable == InheritanceInfo.On,
+					objectProperty.Add(ObjectPropertyBuilder.Create(attributeInfo.Inheritable == InheritanceInfo.Inherited,
 						PropertyTags.Inheritable));
 				}
 				// Format is written whenever it is in the mask, even if it is unchanged.
@@ -2510,15 +2510,15 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories
 		{
 			if (propertyTagIds == null || propertyTagIds.Length == 0)
 				throw new ArgumentNullException("propertyTagIds");
-			using (TransactionLocker tl = new TransactionLocker(_UserConnection, LockType.ReadOnlyIsolatedTransaction))
+			using (TransactionLocker tl = new TransactionLocker(_UserConnection, LockType.Read))
 			{
 				// All requested ids are combined into one OR restriction and searched across all
 				// readable categories.
-				TableRestrictionHelper trh = new TableRestrictionHelper(TableRestrictionTypes.OR);
+				TableRestrictionHelper trh = new TableRestrictionHelper(DS.resOR.ConstVal);
 
 				foreach (short attributeTagId in propertyTagIds)
 				{
-					trh.Add(new PropertyRestrictionHelper(PropertyTags.PropertyId, attributeTagId,RelationalOperator.Equal));
+					trh.Add(new PropertyRestrictionHelper(PropertyTags.PropertyId, attributeTagId,DS.relopEQ.ConstVal));
 				}
 
 				// Ok, slow I hope is not often needed.
@@ -2577,7 +2577,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories
 			if (attributeNames.Length != categoryOIDs.Length)
 				throw new ArgumentNullException("attributeNames.Length != categoryOIDs.Length");
 
-			using (TransactionLocker tl = new TransactionLocker(_UserConnection, LockType.ReadOnlyIsolatedTransaction))
+			using (TransactionLocker tl = new TransactionLocker(_UserConnection, LockType.Read))
 			{
 				OID[][] resultOIDs = new OID[categoryOIDs.Length][];
 				for (int i = 0; i < categoryOIDs.Length; ++i)
@@ -2608,7 +2608,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories
                                     Math.Min(attributeNames[i].Length - index, 200);
                                 if (partial == null)
                                 {
-                                    partial = new TableRestrictionHelper(TableRestrictionTypes.OR,
+                                    partial = new TableRestrictionHelper(DS.resOR.ConstVal,
                                                                                subArrayLength);
                                 }
                                 else
@@ -2743,7 +2743,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories
         /// </summary>
         public TPropertyTag[][] _ReallyGetPropertyTags(OID[] categoryOIDs, string[][] attributeNames, bool includeParentCategories)
 		{
-            using (TransactionLocker tl = new TransactionLocker(_UserConnection, LockType.ReadOnlyIsolatedTransaction))
+            using (TransactionLocker tl = new TransactionLocker(_UserConnection, LockType.Read))
             {
                 OID[][] attributeOIDs = GetAttributeOIDs(categoryOIDs, attributeNames, includeParentCategories);
                 TPropertyTag[][] propertyTags = new TPropertyTag[categoryOIDs.Length][];
@@ -2804,7 +2804,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories
         /// <returns>AttributeDisplayName String </returns>
         public string[] GetAttributeDisplayNamesFromUniqueNames(OID categoryOID, params string[] attributeUniqueNames)
         {
-            using (TransactionLocker tl = new TransactionLocker(_UserConnection, LockType.ReadOnlyIsolatedTransaction))
+            using (TransactionLocker tl = new TransactionLocker(_UserConnection, LockType.Read))
             {
                 CategoryDescription description = GetCategoryDescriptions(new OID[] { categoryOID },
                     CategoryDescription.Fields.None, AttributeDescription.Fields.All, true)[0];
@@ -2859,7 +2859,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories
 		/// <returns>Attributes ids.</returns>
 		public OID[][] GetAttributeOIDs(string[] categoryNames, string[][] attributeNames, bool includeParentCategories)
 		{
-			using (new TransactionLocker(_UserConnection, LockType.ReadOnlyIsolatedTransaction))
+			using (new TransactionLocker(_UserConnection, LockType.Read))
 			{
 
 				return GetAttributeOIDs(FindCategories(categoryNames), attributeNames, includeParentCategories);
@@ -2876,7 +2876,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories
 		public TPropertyTag[][] GetPropertyTags(string[] categoryNames, string[][] attributeNames,
 			bool includeParentCategories)
 		{
-			using (new TransactionLocker(_UserConnection, LockType.ReadOnlyIsolatedTransaction))
+			using (new TransactionLocker(_UserConnection, LockType.Read))
 			{
 				return GetPropertyTags(FindCategories(categoryNames), attributeNames, includeParentCategories);
 			}
@@ -2891,7 +2891,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories
 		/// <returns>Attributes tags.</returns>
 		public TPropertyTag[] GetPropertyTags(OID categoryOID, string[] attributeNames, bool includeParentCategories)
 		{
-			using (new TransactionLocker(_UserConnection, LockType.ReadOnlyIsolatedTransaction))
+			using (new TransactionLocker(_UserConnection, LockType.Read))
 			{
 				return GetPropertyTags(new OID[] { categoryOID }, new string[][] { attributeNames }, includeParentCategories)[0];
 			}
@@ -2915,7 +2915,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories
         /// </summary>
         private OID[] _RealGetObjectsCategory(params OID[] objectOIDs)
         {
-            using (TransactionLocker tl = new TransactionLocker(_UserConnection, LockType.ReadOnlyIsolatedTransaction))
+            using (TransactionLocker tl = new TransactionLocker(_UserConnection, LockType.Read))
             {
                 OID[] result = new OID[objectOIDs.Length];
                 ObjectProperty[][] categoryOIDsInfo = _ObjectsProvider.GetProperties(objectOIDs,
@@ -2981,7 +2981,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories
 				categoryOIDs = filteredCategoryOIDs.ToArray();
 			}
 
-            using (TransactionLocker tl = new TransactionLocker(_UserConnection, LockType.ExclusiveTransaction))
+            using (TransactionLocker tl = new TransactionLocker(_UserConnection, LockType.Write))
             {
                 ObjectProperty[][] propertyArrays = new ObjectProperty[objectOIDs.Length][];
                 for (int i = 0; i < categoryOIDs.Length; i++)
@@ -3023,7 +3023,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories
             if (objectOIDs.Length != categoryOIDs.Length)
                 throw new ArgumentNullException("objectOIDs.Length != categoryOIDs.Length");
 
-            using (new TransactionLocker(_UserConnection, LockType.ReadOnlyIsolatedTransaction))
+            using (new TransactionLocker(_UserConnection, LockType.Read))
             {
                 ObjectProperty[][] categoryOIDsInfo = _ObjectsProvider.GetProperties(objectOIDs,
                     new TPropertyTag[] { DSDOC.ObjectDataManagment.Schema.PropertyTags.ObjectCategoryOID });
@@ -3033,7 +3033,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories
                     for (int i = 0; i < categoryOIDsInfo.Length; i++)
                     {
                         if (categoryOIDsInfo[i] != null
-                            && categoryOIDsInfo[i][0].Value.Discriminator == PropertyVariantType.VT_OID)
+                            && categoryOIDsInfo[i][0].Value.Discriminator == DS.ptOID.ConstVal)
                         {
                             result[i] = IsOrInheritedFrom(categoryOIDsInfo[i][0].Value.GetoidVal(),
                                 categoryOIDs[i]);
@@ -3094,7 +3094,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories
 			for (int i = 0; i < propertyArray.Length; ++i)
 			{
 				categories[i] = categoryOID;
-				if (propertyArray[i][0].Value.Discriminator != PropertyVariantType.VT_OID)
+				if (propertyArray[i][0].Value.Discriminator != DS.ptOID.ConstVal)
 				{
 					objects[i] = Schema.Categories.CategoryObjectOID;
 				}
@@ -3128,9 +3128,9 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories
                 for (int i = 0; i < categoryOIDs.Length; i ++)
                 {
                     result[i] = (_CategoriesController.IsCategory(categoryOIDs[i]))
-                            ? ObjectCorrespondence.Yes
-                            : ObjectCorrespondence.No;
-                    if (result[i] != ObjectCorrespondence.Yes)
+                            ? ObjectCorrespondence.Corresponding
+                            : ObjectCorrespondence.NotCorresponding;
+                    if (result[i] != ObjectCorrespondence.Corresponding)
                     {
                         objectOIDs.Add(categoryOIDs[i]);
                         indexList.Add(i);
@@ -3153,7 +3153,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories
 
         /// <summary>
         /// Runs in the administrator role so the answer does not depend on the caller's rights to
-        /// the storage object. A parent of unspecified gives Undefined.
+        /// the storage object. A parent of unspecified gives NotExist.
         /// </summary>
         private ObjectCorrespondence[] _RealAreCategories(params OID[] categoryOIDs)
         {
@@ -3168,15 +3168,15 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories
                 {
                     if (OIDsHelper.Equals(parentOIDs[i], Schema.Objects.CategoriesStorageOID))
                     {
-                        result[i] = ObjectCorrespondence.Yes;
+                        result[i] = ObjectCorrespondence.Corresponding;
                     }
                     else if (OIDsHelper.IsUnspecified(parentOIDs[i]))
                     {
-                        result[i] = ObjectCorrespondence.Undefined;
+                        result[i] = ObjectCorrespondence.NotExist;
                     }
                     else
                     {
-                        result[i] = ObjectCorrespondence.No;
+                        result[i] = ObjectCorrespondence.NotCorresponding;
                     }
 
                 }
@@ -3230,7 +3230,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories
 		/// <returns>Found attributes names.</returns>
 		public CategoryNameOnAttributeNames[] GetAttributeNameFromPropertyIds(string[] categoriesNames, short[][] attributeIds)
 		{
-			using (TransactionLocker transactionLocker = new TransactionLocker(_UserConnection, LockType.ReadOnlyIsolatedTransaction))
+			using (TransactionLocker transactionLocker = new TransactionLocker(_UserConnection, LockType.Read))
 			{
 				//All Attributes
 				if (categoriesNames == null || categoriesNames.Length == 0)
@@ -3252,11 +3252,11 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories
 						return null;
 					}
 
-					TableRestrictionHelper trh = new TableRestrictionHelper(TableRestrictionTypes.OR);
+					TableRestrictionHelper trh = new TableRestrictionHelper(DS.resOR.ConstVal);
 					foreach (KeyValuePair<short, object> pair in tmpDict)
 					{
 						trh.Add(new PropertyRestrictionHelper(PropertyTags.PropertyId, pair.Key,
-							RelationalOperator.Equal));
+							DS.relopEQ.ConstVal));
 					}
 					OID[] attributeOIDs = transactionLocker.Connection.GetChildObjects(
 						Categories, new TPropertyTag[] { PropertyTags.AttributesContainer }, trh.GetTableRestriction(),
@@ -3341,12 +3341,12 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories
 						TableRestrictionHelper attributeIdRestrictionHelper = null;
 						if (attributeIds[i] != null)
 						{
-							attributeIdRestrictionHelper = new TableRestrictionHelper(TableRestrictionTypes.OR);
+							attributeIdRestrictionHelper = new TableRestrictionHelper(DS.resOR.ConstVal);
 							for (int j = 0; j < attributeIds[i].Length; ++j)
 							{
 								attributeIdRestrictionHelper.Add(
 									new PropertyRestrictionHelper(PropertyTags.PropertyId, attributeIds[i][j],
-										RelationalOperator.Equal));
+										DS.relopEQ.ConstVal));
 							}
 						}
 						OID[] attributes = transactionLocker.Connection.GetChildObjects(new OID[] { categories[i] },
@@ -3399,7 +3399,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories
 				throw new ArgumentException("categoryOIDs.Length != attributeIds.Length");
 			}
 
-			using (TransactionLocker transactionLocker = new TransactionLocker(_UserConnection, LockType.ReadOnlyIsolatedTransaction))
+			using (TransactionLocker transactionLocker = new TransactionLocker(_UserConnection, LockType.Read))
 			{
                 int countOfcategoryIDs = categoryOIDs.Length;
 				var resultAttributeDescriptions = new AttributeDescription[countOfcategoryIDs][];
@@ -3467,14 +3467,14 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories
 			{
 				throw new ArgumentNullException("attributeIds");
 			}
-			TableRestrictionHelper attributeIdRestrictionHelper = new TableRestrictionHelper(TableRestrictionTypes.OR);
+			TableRestrictionHelper attributeIdRestrictionHelper = new TableRestrictionHelper(DS.resOR.ConstVal);
 			attributeIdsRowIndexMap = new Dictionary<short, List<int>>(attributeIds.Length);
 			for (int i = 0; i < attributeIds.Length; i++)
 			{
 				short id = attributeIds[i];
 				attributeIdRestrictionHelper.Add(
 					new PropertyRestrictionHelper(PropertyTags.PropertyId, id,
-					RelationalOperator.Equal));
+					DS.relopEQ.ConstVal));
 				List<int> duplicateList;
 				if (!attributeIdsRowIndexMap.TryGetValue(id, out duplicateList))
 				{
@@ -3499,7 +3499,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories
 		/// <returns>Found attributes display names.</returns>
 		public string[][] GetAttributeDisplayNameFromPropertyIds(OID[] categoryOIDs, short[][] attributeIds)
 		{
-			using (TransactionLocker transactionLocker = new TransactionLocker(_UserConnection, LockType.ReadOnlyIsolatedTransaction))
+			using (TransactionLocker transactionLocker = new TransactionLocker(_UserConnection, LockType.Read))
 			{
 				int count = categoryOIDs.Length;
 				string[][] resultString = new string[count][];
@@ -3676,7 +3676,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories
                         fromWhatCategoryOIDs[index] = fromWhat[archiveIndex];
                     }
                     bool[] readedResults;
-                    using (new TransactionLocker(_UserConnection, LockType.ReadOnlyIsolatedTransaction))
+                    using (new TransactionLocker(_UserConnection, LockType.Read))
                     {
                         // Misses are computed in the neutral cache-filling role, so the stored
                         // relations do not depend on this caller's rights.
@@ -3716,7 +3716,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories
         /// Each boolean value is true if appropriate object have different category and function changed this category to valid value.</returns>
         public bool[] ValidateEqualOrInheritedObjectCategories(OID[] objects, OID[] categories)
         {
-            using (new TransactionLocker(_UserConnection, LockType.ReadOnlyIsolatedTransaction))
+            using (new TransactionLocker(_UserConnection, LockType.Read))
             {
                 if (objects == null)
                     throw new ArgumentNullException("objects");

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using DS;
+using OID = DS.OID;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DatabaseProviderGlue;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl;
@@ -10,11 +11,7 @@ using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema;
 using Dravodor.TemplateLibrary;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Security;
-using S = Dravodor.JalmeZo.ApplicationServer.Converters.OIDsAndValues;
-using O = Dravodor.JalmeZo.ApplicationServer.Converters.OIDs;
 using P = Dravodor.JalmeZo.ApplicationServer.Converters.Properties.ObjectPropertyBuilder;
-using PV = Dravodor.JalmeZo.ApplicationServer.Converters.PropertyValue;
 using Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.Transactions;
 
 namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories
@@ -66,7 +63,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories
         using (ISession s = _SessionFactory.CreateInternalAdministrativeSession())
         {
           ICategoriesManagerInternal catMgr = (ICategoriesManagerInternal)s.ObjectDataManager.CategoriesManager;
-          using (TransactionLocker tl = new TransactionLocker(catMgr.CategoriesManagerInternalConnection, LockType.ltNoLock))
+          using (TransactionLocker tl = new TransactionLocker(catMgr.CategoriesManagerInternalConnection, LockType.Read))
           {
             // Everything is loaded with all fields, whatever masks the caller gave, so the cached
             // copy stays complete; the masks are applied only to the returned copies.

@@ -3,7 +3,6 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories
     using System;
     using System.Collections.Generic;
 
-    using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces.DataStructures;
 
     using Dravodor.JalmeZo.ApplicationServer.Converters;
     using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema;

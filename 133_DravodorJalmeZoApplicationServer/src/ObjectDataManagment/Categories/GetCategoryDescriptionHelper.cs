@@ -1,15 +1,12 @@
 using System;
 using System.Collections.Generic;
 using DS;
+using OID = DS.OID;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DatabaseProviderGlue;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
 using Dravodor.TemplateLibrary;
-using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Security;
-using S = Dravodor.JalmeZo.ApplicationServer.Converters.OIDsAndValues;
-using O = Dravodor.JalmeZo.ApplicationServer.Converters.OIDs;
 using P = Dravodor.JalmeZo.ApplicationServer.Converters.Properties.ObjectPropertyBuilder;
 using Dravodor.JalmeZo.ApplicationServer.DatabaseProvider;
 using Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.Transactions;
@@ -40,7 +37,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories
       {
         if (_CategoryOIDsSet == null)
         {
-          _CategoryOIDsSet = new Dictionary<OID, object>(OID.EqualityComparer.Instance);
+          _CategoryOIDsSet = new Dictionary<OID, object>(Converters.OID.EqualityComparer.Instance);
           foreach (OID cid in _CategoryOIDs)
             _CategoryOIDsSet[cid] = null;
         }
@@ -49,13 +46,13 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories
     }
 
     readonly Dictionary<OID, CategoryDescription> _CategoryDescriptions =
-      new Dictionary<OID, CategoryDescription>(OID.EqualityComparer.Instance);
+      new Dictionary<OID, CategoryDescription>(Converters.OID.EqualityComparer.Instance);
     readonly Dictionary<OID, AttributeDescription> _AttributeDescriptions =
-      new Dictionary<OID, AttributeDescription>(OID.EqualityComparer.Instance);
+      new Dictionary<OID, AttributeDescription>(Converters.OID.EqualityComparer.Instance);
     readonly Dictionary<OID, Dictionary<OID, object>> _CategoryToParentCategories =
-      new Dictionary<OID, Dictionary<OID, object>>(OID.EqualityComparer.Instance);
+      new Dictionary<OID, Dictionary<OID, object>>(Converters.OID.EqualityComparer.Instance);
     readonly Dictionary<OID, Dictionary<OID, object>> _CategoryToAttributes =
-      new Dictionary<OID, Dictionary<OID, object>>(OID.EqualityComparer.Instance);
+      new Dictionary<OID, Dictionary<OID, object>>(Converters.OID.EqualityComparer.Instance);
 
     public GetCategoryDescriptionHelper(IUserConnection userConnection, IObjectDataManager obj,
       OID[] categoryOIDs, CategoryDescription.Fields fieldsMask, AttributeDescription.Fields attributeFieldsMask, bool includeParentCategories)
@@ -72,7 +69,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories
       _CategoryFieldsMask = fieldsMask;
       _AttributeFieldsMask = attributeFieldsMask;
       _IncludeParentCategories = includeParentCategories;
-      Dictionary<OID, object> attributeOIDs = new Dictionary<OID, object>(OID.EqualityComparer.Instance);
+      Dictionary<OID, object> attributeOIDs = new Dictionary<OID, object>(Converters.OID.EqualityComparer.Instance);
 
         // Categories have to be loaded first, because reading their attribute containers is what
         // fills attributeOIDs and creates the AttributeDescription entries.
@@ -126,7 +123,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories
             }
             if (_IncludeParentCategories)
             {
-              Dictionary<OID, object> processedOIDs = new Dictionary<OID, object>(OID.EqualityComparer.Instance);
+              Dictionary<OID, object> processedOIDs = new Dictionary<OID, object>(Converters.OID.EqualityComparer.Instance);
               // processedOIDs collects every ancestor reached, and the result's ParentCategoryOIDs
               // is set to that full set, not only to the direct parents.
               _LoadInheritedAttributes(coreDescription.ParentCategoryOIDs, closeAttributesUniqueNames, closeAttributesIds, coreCategoryAttributes, processedOIDs);
@@ -161,7 +158,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories
               if (_AttributeDescriptions.TryGetValue(att.Key, out iad))
               {
                 // Only attributes marked as inheritable are taken from ancestors.
-                if (iad.Inheritable == InheritanceInfo.iiInherit)
+                if (iad.Inheritable == InheritanceInfo.Inherited)
                 {
                   if (!closeAttributesUniqueNames.ContainsKey(iad.Name) && !closeAttributesIds.ContainsKey(iad.Tag.Id))
                   {
@@ -205,17 +202,17 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories
       positions[4] = pts.Count;
       pts.Add(Categories.Schema.PropertyTags.PropertyType);
 
-      if ((_AttributeFieldsMask & AttributeDescription.Fields.ContainedCategory) != 0)
+      if ((_AttributeFieldsMask & AttributeDescription.Fields.ContainedCategoryOID) != 0)
       {
         positions[5] = pts.Count;
         pts.Add(Categories.Schema.PropertyTags.ContainedCategory);
       }
-      if ((_AttributeFieldsMask & AttributeDescription.Fields.ViewCategory) != 0)
+      if ((_AttributeFieldsMask & AttributeDescription.Fields.ViewCategoryOID) != 0)
       {
         positions[6] = pts.Count;
         pts.Add(Categories.Schema.PropertyTags.ViewCategory);
       }
-      if ((_AttributeFieldsMask & AttributeDescription.Fields.Dictionary) != 0)
+      if ((_AttributeFieldsMask & AttributeDescription.Fields.DictionaryOID) != 0)
       {
         positions[7] = pts.Count;
         pts.Add(Categories.Schema.PropertyTags.Dictionary);
@@ -246,55 +243,55 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories
           if (positions[0] != -1)
           {
             // A column whose tag type is ErrorCode is left at its default value.
-            if (attsInfo[i][positions[0]].PropertyTag.Type != PropertyTagTypes.ErrorCode)
+            if (attsInfo[i][positions[0]].PropertyTag.Type != DS.ptError.ConstVal)
               ad.DisplayName = attsInfo[i][positions[0]].Value.GetstrVal();
           }
           if (positions[1] != -1)
           {
-            if (attsInfo[i][positions[1]].PropertyTag.Type != PropertyTagTypes.ErrorCode)
+            if (attsInfo[i][positions[1]].PropertyTag.Type != DS.ptError.ConstVal)
               ad.Name = attsInfo[i][positions[1]].Value.GetwstrVal();
           }
           if (positions[2] != -1)
           {
-            if (attsInfo[i][positions[2]].PropertyTag.Type != PropertyTagTypes.ErrorCode)
-              ad.Inheritable = attsInfo[i][positions[2]].Value.GetbVal() ? InheritanceInfo.iiInherit : InheritanceInfo.iiNotInherit;
+            if (attsInfo[i][positions[2]].PropertyTag.Type != DS.ptError.ConstVal)
+              ad.Inheritable = attsInfo[i][positions[2]].Value.GetbVal() ? InheritanceInfo.Inherited : InheritanceInfo.NotInherited;
           }
           if (positions[3] != -1)
           {
-            if (attsInfo[i][positions[3]].PropertyTag.Type != PropertyTagTypes.ErrorCode)
+            if (attsInfo[i][positions[3]].PropertyTag.Type != DS.ptError.ConstVal)
               ad.Tag.Id = attsInfo[i][positions[3]].Value.GetiVal();
           }
           if (positions[4] != -1)
           {
-            if (attsInfo[i][positions[4]].PropertyTag.Type != PropertyTagTypes.ErrorCode)
+            if (attsInfo[i][positions[4]].PropertyTag.Type != DS.ptError.ConstVal)
               ad.Tag.Type = attsInfo[i][positions[4]].Value.GetiVal();
           }
           // When an OID field was not requested or could not be read, it is set to
           // UnspecifiedObjectOID instead of being left unset.
-          if (positions[10] != -1 && attsInfo[i][positions[10]].PropertyTag.Type != PropertyTagTypes.ErrorCode)
+          if (positions[10] != -1 && attsInfo[i][positions[10]].PropertyTag.Type != DS.ptError.ConstVal)
             ad.AttributeCategoryOID = attsInfo[i][positions[10]].Value.GetoidVal();
           else
             ad.AttributeCategoryOID = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.Objects.UnspecifiedObjectOID;
-          if (positions[5] != -1 && attsInfo[i][positions[5]].PropertyTag.Type != PropertyTagTypes.ErrorCode)
+          if (positions[5] != -1 && attsInfo[i][positions[5]].PropertyTag.Type != DS.ptError.ConstVal)
             ad.ContainedCategoryOID = attsInfo[i][positions[5]].Value.GetoidVal();
           else
             ad.ContainedCategoryOID = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.Objects.UnspecifiedObjectOID;
-          if (positions[6] != -1 && attsInfo[i][positions[6]].PropertyTag.Type != PropertyTagTypes.ErrorCode)
+          if (positions[6] != -1 && attsInfo[i][positions[6]].PropertyTag.Type != DS.ptError.ConstVal)
             ad.ViewCategoryOID = attsInfo[i][positions[6]].Value.GetoidVal();
           else
             ad.ViewCategoryOID = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.Objects.UnspecifiedObjectOID;
-          if (positions[7] != -1 && attsInfo[i][positions[7]].PropertyTag.Type != PropertyTagTypes.ErrorCode)
+          if (positions[7] != -1 && attsInfo[i][positions[7]].PropertyTag.Type != DS.ptError.ConstVal)
             ad.DictionaryOID = attsInfo[i][positions[7]].Value.GetoidVal();
           else
             ad.DictionaryOID = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.Objects.UnspecifiedObjectOID;
           if (positions[8] != -1)
           {
-            if (attsInfo[i][positions[8]].PropertyTag.Type != PropertyTagTypes.ErrorCode)
+            if (attsInfo[i][positions[8]].PropertyTag.Type != DS.ptError.ConstVal)
               ad.Description = attsInfo[i][positions[8]].Value.GetstrVal();
           }
           if (positions[9] != -1)
           {
-            if (attsInfo[i][positions[9]].PropertyTag.Type != PropertyTagTypes.ErrorCode)
+            if (attsInfo[i][positions[9]].PropertyTag.Type != DS.ptError.ConstVal)
               ad.Format = attsInfo[i][positions[9]].Value.GetlVal();
           }
         }
@@ -336,7 +333,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories
       bool loadIcon = false;
       if ((categoryFieldsMask & CategoryDescription.Fields.Icon) != 0)
         loadIcon = true;
-      Dictionary<OID, object> inheritedOIDs = new Dictionary<OID, object>(OID.EqualityComparer.Instance);
+      Dictionary<OID, object> inheritedOIDs = new Dictionary<OID, object>(Converters.OID.EqualityComparer.Instance);
       ObjectProperty[][] catsInfo = _ObjectsProvider.GetProperties(categoryOIDs, pts.ToArray());
       CategoryDescription[] coreCategoryDescriptions = new CategoryDescription[catsInfo.Length];
 
@@ -373,7 +370,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories
             else if (Converters.PropertyTag.Equals(catsInfo[i][k].PropertyTag, Categories.Schema.PropertyTags.ParentCategories))
             {
               coreCategoryDescription.ParentCategoryOIDs = catsInfo[i][k].Value.GetMVoidVal();
-              Dictionary<OID, object>olar = new Dictionary<OID, object>(OID.EqualityComparer.Instance);
+              Dictionary<OID, object>olar = new Dictionary<OID, object>(Converters.OID.EqualityComparer.Instance);
               foreach (OID cl in catsInfo[i][k].Value.GetMVoidVal())
               {
                 // Only parents outside the known set are queued, which also guarantees that the
@@ -406,7 +403,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories
             }
             else if (Converters.PropertyTag.Equals(catsInfo[i][k].PropertyTag, Categories.Schema.PropertyTags.AttributesContainer))
             {
-              Dictionary<OID, object> attlar = new Dictionary<OID, object>(OID.EqualityComparer.Instance);
+              Dictionary<OID, object> attlar = new Dictionary<OID, object>(Converters.OID.EqualityComparer.Instance);
               foreach (OID attOID in catsInfo[i][k].Value.GetMVoidVal())
               {
                 attributesToLoad[attOID] = null;
@@ -423,7 +420,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories
       }
       if (loadIcon)
       {
-        using (TransactionLocker tl = new TransactionLocker(_UserConnection, LockType.ltNoLock))
+        using (TransactionLocker tl = new TransactionLocker(_UserConnection, LockType.Read))
         {
           // Icons are read through the user connection; rows map one-to-one to categoryOIDs, and
           // only binary values are accepted.

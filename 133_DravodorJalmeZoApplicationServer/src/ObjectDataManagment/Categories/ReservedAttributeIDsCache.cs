@@ -3,14 +3,11 @@ using System.Collections.Generic;
 using DS;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Security;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema;
-using O = Dravodor.JalmeZo.ApplicationServer.Converters.OIDs;
+using OID = DS.OID;
 using P = Dravodor.JalmeZo.ApplicationServer.Converters.Properties.ObjectPropertyBuilder;
-using S = Dravodor.JalmeZo.ApplicationServer.Converters.OIDsAndValues;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.EventHandling;
 
 namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories
 {

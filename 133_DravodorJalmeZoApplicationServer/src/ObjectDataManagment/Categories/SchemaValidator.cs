@@ -3,8 +3,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories
     using System;
     using System.Collections.Generic;
     using IO = Dravodor.JalmeZo.ApplicationServer.IO;
-    using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces.DataStructures;
-    using OID = Dravodor.JalmeZo.ApplicationServer.Interfaces.DataStructures.OID;
+    using OID = DS.OID;
 
     using Dravodor.JalmeZo.ApplicationServer;
     using Dravodor.JalmeZo.ApplicationServer.AccessControl;
@@ -14,7 +13,6 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories
     using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl;
     using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DataValidation;
     using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DatabaseProviderGlue;
-    using Dravodor.JalmeZo.ApplicationServer.Documents;
     using Dravodor.JalmeZo.ApplicationServer.Localization;
     using ProfileDictionary = Dravodor.JalmeZo.ApplicationServer.Profiles.Schema.ProfileDictionary;
 

@@ -1,4 +1,3 @@
-using DS = DataStructures20;
 using SQI = Dravodor.JalmeZo.ApplicationServer.DatabaseProvider;
 using TRC = Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.Transactions;
 using OLS = Dravodor.JalmeZo.ApplicationServer;

@@ -1,7 +1,6 @@
 using System;
 
 
-using DS = DataStructures20;
 using SQI = Dravodor.JalmeZo.ApplicationServer.DatabaseProvider;
 using TRC = Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.Transactions;
 using OLS = Dravodor.JalmeZo.ApplicationServer;

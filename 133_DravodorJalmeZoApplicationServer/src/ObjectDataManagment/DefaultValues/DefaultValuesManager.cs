@@ -7,17 +7,15 @@ using System.Text.RegularExpressions;
 using System.IO;
 using DS;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.IO;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
-using Dravodor.JalmeZo.ApplicationServer.RichDS;
-using Dravodor.JalmeZo.ApplicationServer.RichDS.Schemas.Categories;
 using Dravodor.JalmeZo.ApplicationServer.Scripting;
 using Dravodor.JalmeZo.ApplicationServer.CategoryScript.Parser;
 using Dravodor.JalmeZo.ApplicationServer.CategoryScript.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
-using Dravodor.JalmeZo.ApplicationServer.CategoryScript.Schema.Categories;
+using static Dravodor.JalmeZo.ApplicationServer.CategoryScript.Schema.Categories;
 using Dravodor.JalmeZo.ApplicationServer.Scripting.ServerSide.Schema;
 using Dravodor.JalmeZo.ApplicationServer.AsyncTrigger.Schema;
 using ObjectDataManagement = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
@@ -98,7 +96,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DefaultValues
                         AttributeDescription.Fields.Tag |
                         AttributeDescription.Fields.DisplayName |
                         AttributeDescription.Fields.Format |
-                        AttributeDescription.Fields.Behavior);
+                        AttributeDescription.Fields.Inheritable);
             if (attributes != null && attributes.Length > 0)
             {
                 TPropertyTag tag = attributes[0].Tag;
@@ -163,7 +161,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DefaultValues
                         AttributeDescription.Fields.Tag |
                         AttributeDescription.Fields.DisplayName |
                         AttributeDescription.Fields.Format |
-                        AttributeDescription.Fields.Behavior);
+                        AttributeDescription.Fields.Inheritable);
             if (attributes != null && attributes.Length > 0)
             {
                 TPropertyTag tag = attributes[0].Tag;
@@ -278,7 +276,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DefaultValues
                             !objectPropertiesArray[0].PropertyTag.IsEquals(Trigger.Attributes.ConvertationsScripts.Tag))
                         {
                             throw new ApplicationException(
-                                Dravodor.JalmeZo.ApplicationServer.Resource.InServerScriptFilesAreMissingText);
+                                Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Resource.InServerScriptFilesAreMissingText);
                         }
 
                         OID[] scriptReferences =
@@ -291,7 +289,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DefaultValues
                         if (scriptReferences.Length > 1)
                         {
                             throw new ApplicationException(
-                                Dravodor.JalmeZo.ApplicationServer.Resource.ServerScriptContainsMoreThanOneFileText);
+                                Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Resource.ServerScriptContainsMoreThanOneFileText);
                         }
                         defaultValuesFileOID =
                             scriptReferences[0];
@@ -322,7 +320,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DefaultValues
                             ObjectDataManagement.Categories.AttributeDescription.Fields.Tag |
                             ObjectDataManagement.Categories.AttributeDescription.Fields.DisplayName |
                             ObjectDataManagement.Categories.AttributeDescription.Fields.Format |
-                            ObjectDataManagement.Categories.AttributeDescription.Fields.Behavior,
+                            ObjectDataManagement.Categories.AttributeDescription.Fields.Inheritable,
                             true)
                         .First();
 
@@ -331,7 +329,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DefaultValues
             if (cd.Attributes == null)
             {
                 throw new ApplicationException(
-                    Dravodor.JalmeZo.ApplicationServer.Resource.AttributeNotFoundSaveDocumentTypeErrorText);
+                    Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Resource.AttributeNotFoundSaveDocumentTypeErrorText);
             }
             var attributesList = cd
                         .Attributes
@@ -433,7 +431,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DefaultValues
                         .UpdateBinaryStream(
                             defaultValuesFileOID,
                             Attachment.PR_ATTACH_DATA_BIN,
-                            BinaryStreamAccessMode.Write))
+                            BinaryStreamAccessMode.CreateAndReadWrite))
                 {
                     using (StreamReader reader = new StreamReader(es))
                     {

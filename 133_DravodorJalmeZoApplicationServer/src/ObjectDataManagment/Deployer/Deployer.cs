@@ -1,4 +1,5 @@
 using System;
+using DS;
 using System.Reflection;
 using System.IO;
 using System.Collections.Generic;
@@ -7,11 +8,10 @@ using System.Text;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DataSerialization;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DatabaseProviderGlue;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.Schema;
 using Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.Transactions;
 using Dravodor.JalmeZo.ApplicationServer.Implementation;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.IO;
 
 namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Deployer
@@ -178,7 +178,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Deployer
               for (int index = 0; index < hugeBinaryProperyObjectOIDList.Count; index++)
               {
                 Stream stream2 = null;
-                locker.Connection.UpdateBinaryStream(hugeBinaryProperyObjectOIDList[index], hugeBinaryProperyUserPropertyTagList[index], ref stream2, StreamFetchKind.StreamFetchKindNone, BinaryStreamAccessMode.StreamAccessRead);
+                locker.Connection.UpdateBinaryStream(hugeBinaryProperyObjectOIDList[index], hugeBinaryProperyUserPropertyTagList[index], ref stream2, StreamFetchKind.StreamFetchKindNone, BinaryStreamAccessMode.Read);
                 using (stream2)
                 {
                   long streamLength = stream2.Length;
@@ -432,7 +432,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Deployer
                       using (var locker = _CreateImportStreamLocker(false))
                       {
                         Stream stream2 = null;
-                        locker.Connection.UpdateBinaryStream(objectOID, property.UserTag, ref stream2, StreamFetchKind.StreamFetchKindNone, BinaryStreamAccessMode.StreamAccessWrite);
+                        locker.Connection.UpdateBinaryStream(objectOID, property.UserTag, ref stream2, StreamFetchKind.StreamFetchKindNone, BinaryStreamAccessMode.CreateAndReadWrite);
                         using (stream2)
                         {
                           byte[] val = property.Value.GetbinVal();
@@ -466,7 +466,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Deployer
                 using (var locker = _CreateImportStreamLocker(false))
                 {
                   Stream dStream = null;
-                  locker.Connection.UpdateBinaryStream(hugeObject.ObjectOID, hugeObject.UserPropertyTag, ref dStream, StreamFetchKind.StreamFetchKindNone, BinaryStreamAccessMode.StreamAccessWrite);
+                  locker.Connection.UpdateBinaryStream(hugeObject.ObjectOID, hugeObject.UserPropertyTag, ref dStream, StreamFetchKind.StreamFetchKindNone, BinaryStreamAccessMode.CreateAndReadWrite);
                   using (dStream)
                   {
                     // Copies exactly Size bytes from the dump, leaving the source positioned at

@@ -2,7 +2,6 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Deployer
 {
     using System;
     using System.Runtime.Serialization;
-    using DS = Dravodor.JalmeZo.ApplicationServerDataStructures;
 
     /// <summary>
     /// Структура файла выгрузки данных.

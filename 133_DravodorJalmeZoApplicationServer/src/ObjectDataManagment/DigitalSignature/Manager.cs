@@ -2,12 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using DS = Dravodor.JalmeZo.ApplicationServer.DatabaseSchema;
 using OID = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
 using Dravodor.JalmeZo.ApplicationServer.IO;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DigitalSignature.Schema;
 using Dravodor.TemplateLibrary;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 
 namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DigitalSignature
 {

@@ -7,13 +7,13 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DigitalSignatur
   /// Orders tags by Id, then by Type when Ids are equal. This ordering fixes the canonical sequence
   /// of signed properties, so changing it invalidates existing signatures.
   /// </summary>
-  class PropertyTagComparer : IComparer<DatabaseSchema.TPropertyTag>
+  class PropertyTagComparer : IComparer<DS.TPropertyTag>
   {
     public static readonly PropertyTagComparer Instance = new PropertyTagComparer();
 
     #region IComparer<TPropertyTag> Members
 
-    public int Compare(DatabaseSchema.TPropertyTag x, DatabaseSchema.TPropertyTag y)
+    public int Compare(DS.TPropertyTag x, DS.TPropertyTag y)
     {
       var result = x.Id.CompareTo(y.Id);
       if (result == 0)

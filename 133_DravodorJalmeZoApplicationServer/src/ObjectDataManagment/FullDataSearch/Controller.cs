@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
-using DS = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DataStructs;
 using TS = Dravodor.JalmeZo.ApplicationServer;
 
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.FullDataSearch.ContentTypeAnalysis;
@@ -13,7 +12,6 @@ using System.Globalization;
 namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.FullDataSearch
 {
     using DP = TS.DatabaseProvider;
-    using FD = TS.ObjectDataManagment.Schema.Objects.FullDataIndex;
     using PropertyTags = TS.ObjectDataManagment.Schema.PropertyTags;
     using OptimalAnalyzer = ObjectDataManagment.FullDataSearch.ContentTypeAnalysis.OptimalAnalyzer;
     using Restrictions = TS.Converters.Restrictions;
@@ -59,7 +57,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.FullDataSearch
             {
                 // The subscription is persistent and never times out, so events queued while the
                 // server was down are still received.
-                _AdministrativeSession.EventsManager.SubscribeOnEvents(_EventSubscriptionName, false, TimeSpan.MaxValue, TimeSpan.MaxValue, TS.Events.SubscriptionLifetimePolicy.UseResetTimeout, new[] { DS.Events.EventTypeEnum.ObjectModified, DS.Events.EventTypeEnum.ChildCreated, DS.Events.EventTypeEnum.FullDataIndexDisabled, DS.Events.EventTypeEnum.FullDataIndexEnabled });
+                _AdministrativeSession.EventsManager.SubscribeOnEvents(_EventSubscriptionName, false, TimeSpan.MaxValue, TimeSpan.MaxValue, TS.Events.SubscriptionLifetimePolicy.UseResetTimeout, new[] { DS.Events.EventTypeEnum.eObjectModified, DS.Events.EventTypeEnum.eChildCreated, DS.Events.EventTypeEnum.FullDataIndexDisabled, DS.Events.EventTypeEnum.FullDataIndexEnabled });
                 _AdministrativeSession.EventsManager.NotifyOnNewEvents(_EventSubscriptionName, this);
             }
             else
@@ -377,7 +375,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.FullDataSearch
                                     var eventItem = events[eventIndex];
                                     switch (eventItem.Info.Discriminator)
                                     {
-                                        case DS.Events.EventTypeEnum.ChildCreated:
+                                        case DS.Events.EventTypeEnum.eChildCreated:
                                         {
                                             var info = eventItem.Info.GetaChildCreated();
                                             var objectId = info.ObjectId;
@@ -398,7 +396,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.FullDataSearch
                                             break;
                                         }
 
-                                        case DS.Events.EventTypeEnum.ObjectModified:
+                                        case DS.Events.EventTypeEnum.eObjectModified:
                                         {
                                             var info = eventItem.Info.GetaObjectModified();
                                             var objectId = info.ObjectId;
@@ -574,7 +572,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.FullDataSearch
                     }
                 }
 
-                var tableRestrictionHelper = new TableRestrictionHelper(DS.RestrictionTypeEnum.Or);
+                var tableRestrictionHelper = new TableRestrictionHelper(DS.resOR.ConstVal);
                 var fullDataPropertyTags = _Provider.Features.FullDataSearchTagsCollection.Tags;
                 foreach (var tag in fullDataPropertyTags) tableRestrictionHelper.Add(new Restrictions.ExistRestrictionHelper(tag));
                 var oids = _AdministrativeSession.ObjectDataManager.GetObjectsInContainers(null, tableRestrictionHelper.GetTableRestriction(), new DS.SortOrderSet());

@@ -1,4 +1,5 @@
 using System;
+using DS;
 using System.Collections.Generic;
 using System.Linq;
 using Dravodor.TemplateLibrary;
@@ -35,7 +36,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.FullDataSearch.
 			{				
 				string[] currentOIDLongStringContentTypes = new string[tags[oidIndex].Length];
 				for (int i = 0; i < tags[oidIndex].Length; i ++)
-					if (tags[oidIndex][i].Tag.Type == (short)DS.PropertyType.PT_BINARY)
+					if (tags[oidIndex][i].Tag.Type == (short)DS.ptBinary.ConstVal)
 						currentOIDLongStringContentTypes[i] = _DefaultExtension;
 				result[oidIndex] = currentOIDLongStringContentTypes;
 			}
@@ -151,10 +152,10 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.FullDataSearch.
 						// Priority is the explicit extension property, then the short file name,
 						// then the long file name. A later source is used only while the extension
 						// is still null or empty.
-						if (currentOIDProperties[0].Value.Discriminator == (short)DS.PropertyType.PT_STRING)
+						if (currentOIDProperties[0].Value.Discriminator == (short)DS.ptString8.ConstVal)
 							extension = currentOIDProperties[0].Value.GetstrVal();
 
-						if (string.IsNullOrEmpty(extension) && currentOIDProperties[1].Value.Discriminator == (short)DS.PropertyType.PT_STRING)
+						if (string.IsNullOrEmpty(extension) && currentOIDProperties[1].Value.Discriminator == (short)DS.ptString8.ConstVal)
 						{
 							// Path.GetExtension throws on names with characters that are invalid
 							// in paths. Ignoring that lets the long file name still be tried.
@@ -164,7 +165,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.FullDataSearch.
 							}
 							catch {}
 
-							if(string.IsNullOrEmpty(extension) && currentOIDProperties[2].Value.Discriminator == (short)DS.PropertyType.PT_STRING)
+							if(string.IsNullOrEmpty(extension) && currentOIDProperties[2].Value.Discriminator == (short)DS.ptString8.ConstVal)
 							{
 								try
 								{
@@ -246,12 +247,12 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.FullDataSearch.
 		/// Tags are built from type plus id, and matching compares both. The body tags are declared
 		/// binary, so a string-typed body tag would not match them.
 		/// </summary>
-		private static readonly DS.TPropertyTag PR_ATTACH_DATA_BIN		= new DS.TPropertyTag((short)DS.PropertyType.PT_BINARY, (short)DS.MapiPropertyTag.PR_ATTACH_DATA_BIN);
-		private static readonly DS.TPropertyTag PR_ATTACH_FILENAME		= new DS.TPropertyTag((short)DS.PropertyType.PT_STRING, (short)DS.MapiPropertyTag.PR_ATTACH_FILENAME);
-		private static readonly DS.TPropertyTag PR_ATTACH_LONG_FILENAME = new DS.TPropertyTag((short)DS.PropertyType.PT_STRING, (short)DS.MapiPropertyTag.PR_ATTACH_LONG_FILENAME);
-		private static readonly DS.TPropertyTag PR_ATTACH_EXTENSION		= new DS.TPropertyTag((short)DS.PropertyType.PT_STRING, (short)DS.MapiPropertyTag.PR_ATTACH_EXTENSION);
-		private static readonly DS.TPropertyTag PR_BODY					= new DS.TPropertyTag((short)DS.PropertyType.PT_BINARY, (short)DS.MapiPropertyTag.PR_BODY);
-		private static readonly DS.TPropertyTag PR_BODY_HTML			= new DS.TPropertyTag((short)DS.PropertyType.PT_BINARY, (short)DS.MapiPropertyTag.PR_BODY_HTML);
+		private static readonly DS.TPropertyTag PR_ATTACH_DATA_BIN		= Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Attachment.PR_ATTACH_DATA_BIN;
+		private static readonly DS.TPropertyTag PR_ATTACH_FILENAME		= Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Attachment.PR_ATTACH_FILENAME;
+		private static readonly DS.TPropertyTag PR_ATTACH_LONG_FILENAME = Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Attachment.PR_ATTACH_LONG_FILENAME;
+		private static readonly DS.TPropertyTag PR_ATTACH_EXTENSION		= Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Attachment.PR_ATTACH_EXTENSION;
+		private static readonly DS.TPropertyTag PR_BODY					= new DS.TPropertyTag((short)DS.ptBinary.ConstVal, 0x1000);
+		private static readonly DS.TPropertyTag PR_BODY_HTML			= new DS.TPropertyTag((short)DS.ptBinary.ConstVal, 0x1013);
     }
 }
 
@@ -438,7 +439,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DigitalSignatur
 		/// Create new instance.
 		/// </summary>
 		/// <param name="providerOID">Provider OID.</param>
-		public CryptoProviderSite(Dravodor.JalmeZo.ApplicationServer.DS.OID providerOID)
+		public CryptoProviderSite(DS.OID providerOID)
 		{
 			ProviderOID = providerOID;
 		}
@@ -446,7 +447,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DigitalSignatur
 		/// <summary>
 		/// Holds provider OID.
 		/// </summary>
-		public Dravodor.JalmeZo.ApplicationServer.DS.OID ProviderOID { get; private set; }
+		public DS.OID ProviderOID { get; private set; }
 	}
 }
 
@@ -713,7 +714,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DigitalSignatur
 						DS.ObjectProperty currentProperty = containerProperties[j];
 						// Only multi-valued references are followed. Other values stop the descent
 						// for that path.
-						if (currentProperty.Value.Discriminator == (short)DS.PropertyType.PT_MV_CLSID)
+						if (currentProperty.Value.Discriminator == (short)DS.ptmvOID.ConstVal)
 						{
 							containersForFurtherProcessing.AddRange(currentProperty.Value.GetMVoidVal());
 						}

@@ -2,13 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using Dravodor.JalmeZo.ApplicationServer.Configuration;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
-using Dravodor.JalmeZo.ApplicationServer.ErrorCodes;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Configuration;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DataValidation;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Resources;
-using Dravodor.JalmeZo.ApplicationServer.Types.Exceptions;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Searching;
 using DS;
 
@@ -39,7 +36,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.FullDataSearch
 			using (IValidator _Validator = _ObjectDataManager.CreateDataValidator())
 			{
 				_Validator.AddValidatableObjects(new[] {
-					new ObjectData(Objects.SystemDictionariesOID ,PropertyTags.ObjectHierarchy ,Objects.FullDataSearchSettingsOID, Categories.FullDataSearchSettingsOID,
+					new ObjectData(Objects.SystemDictionariesOID ,PropertyTags.ObjectHierarchy ,Objects.FullDataSearchSettingsOID, Schema.Categories.FullDataSearchSettingsOID,
 						new[]
 						{
 							ObjectPropertyBuilder.Create(Resources.SettingsObjectDisplayName, PropertyTags.DisplayName),

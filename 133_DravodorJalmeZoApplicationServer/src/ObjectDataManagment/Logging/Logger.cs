@@ -6,7 +6,7 @@ using System.Runtime.CompilerServices;
 using System.Runtime.Remoting;
 using Ch.Rennolix.Iiop.Idl;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.DatabaseProvider;
 using Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.Transactions;
 using Dravodor.JalmeZo.ApplicationServer.Events;
@@ -14,9 +14,7 @@ using Dravodor.JalmeZo.ApplicationServer.Implementation;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DatabaseProviderGlue;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ThreadManagement;
-using DS = DBDataStructures;
 using POA = Ch.Rennolix.Iiop.PortableServer;
-using FD = JalmeZoApplicationServerDotNetProxyStubs;
 
 
 namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Logging
@@ -72,7 +70,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Logging
 
 			var events = new[]
 			             {
-				             DS.Events.EventTypeEnum.ObjectUpdated
+				             DS.Events.EventTypeEnum.eObjectModified
 			             };
 
 			var adviseInfos = new DS.IAdviseManager_package.AdviseInfo[_ConfigurationObjectIds.Length];

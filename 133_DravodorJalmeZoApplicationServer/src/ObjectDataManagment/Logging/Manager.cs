@@ -1,9 +1,9 @@
 using System;
+using String = System.String;
 using System.Collections.Generic;
-using DS = JalmeZoDataSchema;
 using Dravodor.JalmeZo.ApplicationServer.Events;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 
 
 
@@ -48,17 +48,17 @@ List<DS.ObjectProperty> setProps = new List<DS.ObjectProperty>(4);
 
 // Indexes 0..2 follow the order of the tag array requested above; reordering that array changes
 // which property each check reads.
-if (odmProps[0].Value.Discriminator == DS.ValueType.Empty && !String.IsNullOrEmpty(name))
+if (odmProps[0].Value.Discriminator == DS.ptError.ConstVal && !String.IsNullOrEmpty(name))
 {
 setProps.Add(ObjectPropertyBuilder.Create(name, ObjectDataManagment.Schema.PropertyTags.DisplayName));
 }
 
-if (odmProps[1].Value.Discriminator == DS.ValueType.Empty)
+if (odmProps[1].Value.Discriminator == DS.ptError.ConstVal)
 {
 setProps.Add(ObjectPropertyBuilder.Create(maxMessageCount, Schema.PropertyTags.MaximumMessageCount));
 }
 
-if (odmProps[2].Value.Discriminator == DS.ValueType.Empty)
+if (odmProps[2].Value.Discriminator == DS.ptError.ConstVal)
 {
 // The lifetime is stored as a string, which ReadLogConfigurations later turns back into a TimeSpan
 // with TimeSpan.Parse.
@@ -112,7 +112,7 @@ try
 DS.ObjectProperty[] objectProps = odmProps[index];
 
 DS.ObjectProperty prop = objectProps[1];
-if (prop.Value.Discriminator == DS.ValueType.Long)
+if (prop.Value.Discriminator == DS.ptLong.ConstVal)
 {
 configurations[index].MaxMessageCount = prop.Value.GetlVal();
 }
@@ -125,7 +125,7 @@ configurations[index].MaxMessageCount = -1;
 // place.
 configurations[index].MessageLifeTime = TimeSpan.MinValue;
 prop = objectProps[2];
-if (prop.Value.Discriminator == DS.ValueType.UnicodeString)
+if (prop.Value.Discriminator == DS.ptUnicodeString.ConstVal)
 {
 try
 {

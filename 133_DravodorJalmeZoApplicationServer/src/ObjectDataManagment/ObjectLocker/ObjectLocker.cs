@@ -2,39 +2,20 @@ using System;
 using System.Collections.Generic;
 using Dravodor.DualServiceModel;
 using DS;
-using Dravodor.FUIS.DualServiceModel;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AttributedResources;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DatabaseProviderGlue;
 using Dravodor.JalmeZo.ApplicationServer.DatabaseProvider;
-using Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.Categories;
-using Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.ObjectHierarchy;
-using Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.Objects;
-using Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.PropertyGroups;
-using Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.Rules;
 using Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.Transactions;
 using Dravodor.JalmeZo.ApplicationServer.Events;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.PersistentLock;
-using Dravodor.JalmeZo.ApplicationServer.Converters.AccessControl;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Categories;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
-using Dravodor.JalmeZo.ApplicationServer.Events.EventLogging;
-using Dravodor.JalmeZo.ApplicationServer.Events.EventLogging.Events;
-using Dravodor.JalmeZo.ApplicationServer.Events.EventLogging.Events.Categories;
-using Dravodor.JalmeZo.ApplicationServer.Events.EventLogging.Events.ObjectHierarchy;
-using Dravodor.JalmeZo.ApplicationServer.Events.EventLogging.Events.Objects;
-using Dravodor.JalmeZo.ApplicationServer.Events.EventLogging.Events.PropertyGroups;
-using Dravodor.JalmeZo.ApplicationServer.Events.EventLogging.Events.Rules;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.Localization;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DataValidation;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Primitives;
 using Dravodor.JalmeZo.ApplicationServer.Resources;
-using Dravodor.JalmeZo.ApplicationServer.Types.Exceptions;
-using ErrorCode = Dravodor.JalmeZo.ApplicationServer.ErrorCodes.ErrorCode;
-using Error = Dravodor.JalmeZo.ApplicationServer.Core.Error;
 using IManager = Dravodor.JalmeZo.ApplicationServer.AccessControl.Roles.IManager;
+using Manager = Dravodor.JalmeZo.ApplicationServer.Events.Manager;
 
 namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.ObjectLocker
 {
@@ -199,7 +180,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.ObjectLocker
 			// The database write lock holds from the existence check through the commit, so the
 			// check and the create or update act as one unit. Leaving the block without committing
 			// discards the changes.
-			using (TransactionLocker transactionLocker = new TransactionLocker(_UserConnection, LockType.DatabaseWrite))
+			using (TransactionLocker transactionLocker = new TransactionLocker(_UserConnection, LockType.Write))
 			{
 				IConnection connection = transactionLocker.Connection;
 				List<UserProperty> properties = new List<UserProperty>();

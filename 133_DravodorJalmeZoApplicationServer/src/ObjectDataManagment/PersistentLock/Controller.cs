@@ -5,13 +5,11 @@ using System.Linq;
 using DS;
 using DS.Events;
 
-using Dravodor.JalmeZo.ApplicationServer.Messaging.Messages;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DatabaseProviderGlue;
 using Dravodor.JalmeZo.ApplicationServer.DatabaseProvider;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.TemplateLibrary;
 using Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.Transactions;
-using Dravodor.JalmeZo.ApplicationServer.AccessControl.Exceptions;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl;
 using Dravodor.JalmeZo.ApplicationServer.Events;
 
@@ -59,7 +57,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.PersistentLock
 
         private void _LoadLockedObjects()
         {
-            using (TransactionLocker tl = new TransactionLocker(this.UserConnection, LockType.TransactionSnapshootRead))
+            using (TransactionLocker tl = new TransactionLocker(this.UserConnection, LockType.Read))
             {
                 OID[] objectOIDs = new OID[] { Schema.Objects.LockedObjectDictionaryOID };
                 ObjectProperty[][] op = tl.Connection.GetObjectProperties(objectOIDs,
@@ -130,7 +128,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.PersistentLock
             IUserConnection userConnection = this.UserConnection;
             if (userConnection != null)
             {
-                using (TransactionLocker tl = new TransactionLocker(userConnection, LockType.TransactionSnapshootRead))
+                using (TransactionLocker tl = new TransactionLocker(userConnection, LockType.Read))
                 {
                     ObjectProperty[][] op = tl.Connection.GetObjectProperties(new OID[] { userOID },
                             new UserPropertyTag[] {

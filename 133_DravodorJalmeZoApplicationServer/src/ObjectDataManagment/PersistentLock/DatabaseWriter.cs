@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DatabaseProviderGlue;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using DS;
 using Dravodor.JalmeZo.ApplicationServer.Events;
 using Dravodor.JalmeZo.ApplicationServer.DatabaseProvider;
@@ -123,7 +123,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.PersistentLock
                     return;
                 }
 
-                using (TransactionLocker tl = new TransactionLocker(userConnection, LockType.TransactionSerializableWrite))
+                using (TransactionLocker tl = new TransactionLocker(userConnection, LockType.Write))
                 {
                     IConnection connection = tl.Connection;
 
@@ -286,7 +286,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.PersistentLock
                 OID[] objectsCategoryOIDArr = null;
                 // Categories are read in a short snapshot transaction of their own, before the
                 // write transaction starts.
-                using (TransactionLocker tl = new TransactionLocker(userConnection, LockType.TransactionSnapshootRead))
+                using (TransactionLocker tl = new TransactionLocker(userConnection, LockType.Read))
                 {
                     objectsCategoryOIDArr = this._GetObjectsCategory(tl.Connection, objectOIDs);
                 }
@@ -317,7 +317,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.PersistentLock
                 // Reads UserConnection again instead of the copy checked above, so a Dispose in
                 // between can hand a null connection to TransactionLocker; that error is caught
                 // and traced below.
-                using (TransactionLocker tl = new TransactionLocker(UserConnection, LockType.TransactionSerializableWrite))
+                using (TransactionLocker tl = new TransactionLocker(UserConnection, LockType.Write))
                 {
                     //1 удаляем ссылку на объект из каталога отблокированных объектов
                     tl.Connection.RemoveObjectReferences(new OID[] { Objects.LockedObjectDictionaryOID }, new TPropertyTag[][] { new TPropertyTag[] { PropertyTags.LockedObjectHierarchy } }, new OID[][][] { new OID[][] { objectOIDs } });

@@ -1,7 +1,5 @@
 using System;
 
-using DS = DataStructures20;
-using FD = Dravodor.JalmeZo.Core;
 
 namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.PersistentLock
 {

@@ -1,15 +1,15 @@
 using System;
+using String = System.String;
 using System.IO;
 using System.Text;
 using System.Xml;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.IO;
 using Dravodor.JalmeZo.ApplicationServer.Localization;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DataValidation;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.SchemaManagement.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Resources;
-using DS = DBDataStructures;
 using OdmSchema = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 
 namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.SchemaManagement

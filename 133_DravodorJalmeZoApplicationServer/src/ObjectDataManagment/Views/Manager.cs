@@ -1,8 +1,6 @@
 using System;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Messaging.Logic.StreamFilling;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
-using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces.DataStructures;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.TemplateLibrary;
@@ -10,13 +8,12 @@ using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Views.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
 using Dravodor.JalmeZo.ApplicationServer.Utilities.TemplateLibrary;
 using Dravodor.JalmeZo.ApplicationServer.Utilities.Messaging;
-using Dravodor.JalmeZo.ApplicationServer.Interfaces.DataStructures.Extensions;
+using EntryIDs = Dravodor.JalmeZo.ApplicationServer.Utilities.Messaging.EntryIDs;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Views.OutlookView;
 using System.Xml.Serialization;
 using System.IO;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Views.JalmeZoView;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
-using Dravodor.JalmeZo.ApplicationServer.Interfaces;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Dravodor.JalmeZo.ApplicationServer.DatabaseProvider;
 using System.Reflection;
@@ -53,16 +50,16 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Views
 		private DS.OID[] _GetUserObjectiveViews(DS.OID userID, DS.TPropertyTag containerTag, params DS.OID[] objectIDs)
 		{
 			Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.PropertyRestrictionHelper userRestrictionHelper =
-				new Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.PropertyRestrictionHelper(Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Views.Schema.UserView.Attributes.User.Tag, userID, Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.RestrictionOperation.Equal);
+				new Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.PropertyRestrictionHelper(Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Views.Schema.UserView.Attributes.User.Tag, userID, DS.relopEQ.ConstVal);
 			int intContainerTag = PropertyTag.ToInt32(containerTag);
 			Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.PropertyRestrictionHelper containerTagRestrictionHelper =
-				new Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.PropertyRestrictionHelper(Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Views.Schema.StoredView.Attributes.ContainerTag.Tag, intContainerTag, Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.RestrictionOperation.Equal);
+				new Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.PropertyRestrictionHelper(Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Views.Schema.StoredView.Attributes.ContainerTag.Tag, intContainerTag, DS.relopEQ.ConstVal);
 			Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.TableRestrictionHelper userRestiction =
-				new Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.TableRestrictionHelper(Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.RestrictionOperation.Equal, userRestrictionHelper);
+				new Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.TableRestrictionHelper(DS.resProperty.ConstVal, userRestrictionHelper);
 			Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.TableRestrictionHelper containerRestiction =
-				new Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.TableRestrictionHelper(Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.RestrictionOperation.Equal, containerTagRestrictionHelper);
+				new Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.TableRestrictionHelper(DS.resProperty.ConstVal, containerTagRestrictionHelper);
 			Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.TableRestrictionHelper finalRestriction =
-				new Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.TableRestrictionHelper(Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.RestrictionOperation.And,
+				new Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.TableRestrictionHelper(DS.resAND.ConstVal,
 				userRestiction, containerRestiction);
 			DS.OID[] viewsIDs = _Session.ObjectDataManager.GetChildren(objectIDs, new DS.TPropertyTag[] { Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Views.Schema.ObjectWithViews.Attributes.UserViews.Tag }, finalRestriction.GetTableRestriction());
 			return viewsIDs;
@@ -73,9 +70,9 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Views
 		{			
 			int intContainerTag = PropertyTag.ToInt32(containerTag);
 			Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.PropertyRestrictionHelper containerTagRestrictionHelper =
-				new Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.PropertyRestrictionHelper(Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Views.Schema.StoredView.Attributes.ContainerTag.Tag, intContainerTag, Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.RestrictionOperation.Equal);
+				new Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.PropertyRestrictionHelper(Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Views.Schema.StoredView.Attributes.ContainerTag.Tag, intContainerTag, DS.relopEQ.ConstVal);
 			Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.TableRestrictionHelper containerRestiction =
-				new Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.TableRestrictionHelper(Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.RestrictionOperation.Equal, containerTagRestrictionHelper);
+				new Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.TableRestrictionHelper(DS.resProperty.ConstVal, containerTagRestrictionHelper);
 			DS.OID[] viewsIDs = _Session.ObjectDataManager.GetChildren(objectIDs, new DS.TPropertyTag[] { Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Views.Schema.ObjectWithViews.Attributes.UserViews.Tag }, containerRestiction);
 			return viewsIDs;
 		} 
@@ -87,9 +84,9 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Views
 		private DS.OID[] _GetUserAttributiveViews(DS.OID attributeID, DS.OID userID)
 		{					
 			Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.PropertyRestrictionHelper userRestrictionHelper =
-				new Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.PropertyRestrictionHelper(Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Views.Schema.UserView.Attributes.User.Tag, userID, Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.RestrictionOperation.Equal);
+				new Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.PropertyRestrictionHelper(Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Views.Schema.UserView.Attributes.User.Tag, userID, DS.relopEQ.ConstVal);
 			Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.TableRestrictionHelper userContainerRestiction =
-				new Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.TableRestrictionHelper(Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.RestrictionOperation.Equal, userRestrictionHelper);
+				new Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.TableRestrictionHelper(DS.resProperty.ConstVal, userRestrictionHelper);
 			DS.OID[] viewsIDs = _Session.ObjectDataManager.GetChildren(new DS.OID[] { attributeID }, new DS.TPropertyTag[] { Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Views.Schema.ObjectWithViews.Attributes.UserViews.Tag }, userContainerRestiction.GetTableRestriction());
 			return viewsIDs;
 		} 
@@ -97,9 +94,9 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Views
 		{
 			int intContainerTag = PropertyTag.ToInt32(containerTag);
 			Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.PropertyRestrictionHelper containerTagRestrictionHelper =
-				new Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.PropertyRestrictionHelper(Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Views.Schema.StoredView.Attributes.ContainerTag.Tag, intContainerTag, Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.RestrictionOperation.Equal);
+				new Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.PropertyRestrictionHelper(Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Views.Schema.StoredView.Attributes.ContainerTag.Tag, intContainerTag, DS.relopEQ.ConstVal);
 			Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.TableRestrictionHelper containerRestiction =
-				new Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.TableRestrictionHelper(Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.RestrictionOperation.Equal, containerTagRestrictionHelper);
+				new Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.TableRestrictionHelper(DS.resProperty.ConstVal, containerTagRestrictionHelper);
 			DS.OID[] viewsIDs = _Session.ObjectDataManager.GetChildren(objectIDs, new DS.TPropertyTag[] { Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Views.Schema.ObjectWithViews.Attributes.Views.Tag }, containerRestiction.GetTableRestriction());
 			return viewsIDs;
 		} // private DS.OID[] _GetAdministrativeObjectiveViews(DS.TPropertyTag containerTag, params DS.OID[] objectIDs)
@@ -215,12 +212,12 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Views
 			// Одержуємо опис категорії
 			Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.CategoryDescription[] catDescrs = _Session.ObjectDataManager.CategoriesManager.GetObjectsCategoryDescription(
 				new DS.OID[] { objectID },
-				CategoryDescription.Fields.Tag |
-				CategoryDescription.Fields.AttributeCategoryRef |
-				CategoryDescription.Fields.AttributeName |
-				CategoryDescription.Fields.AttributeDisplayName |
-				CategoryDescription.Fields.AttributeTag,
-				AttributeDescription.Fields.CategoryRef |
+				CategoryDescription.Fields.DefaultCategoryContainer |
+				CategoryDescription.Fields.CategoryCategoryOID |
+				CategoryDescription.Fields.Name |
+				CategoryDescription.Fields.DisplayName |
+				CategoryDescription.Fields.DisplayAttributeOID,
+				AttributeDescription.Fields.ContainedCategoryOID |
 				AttributeDescription.Fields.Name |
 				AttributeDescription.Fields.DisplayName |
 				AttributeDescription.Fields.Tag,true);
@@ -229,7 +226,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Views
 			// is this object.
 			DS.OID catOID = catDescrs[0].CategoryOID;
 			// Перевіряємо чи не є об'єкт переглядом
-			if (_Session.ObjectDataManager.CategoriesManager.IsOrInheritedFrom(catOID, ObjectWithStoredViews.Category.OID))
+			if (_Session.ObjectDataManager.CategoriesManager.IsOrInheritedFrom(catOID, ObjectWithViews.Category.OID))
 			{
 				result = objectID;
 			}
@@ -245,12 +242,12 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Views
 		{
 			Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.CategoryDescription[] catDescrs = _Session.ObjectDataManager.CategoriesManager.GetCategoryDescriptions(
 							new DS.OID[] { categoryID },
-							CategoryDescription.Fields.Tag |
-							CategoryDescription.Fields.AttributeCategoryRef |
-							CategoryDescription.Fields.AttributeName |
-							CategoryDescription.Fields.AttributeDisplayName |
-							CategoryDescription.Fields.AttributeTag,
-							AttributeDescription.Fields.CategoryRef |
+							CategoryDescription.Fields.DefaultCategoryContainer |
+							CategoryDescription.Fields.CategoryCategoryOID |
+							CategoryDescription.Fields.Name |
+							CategoryDescription.Fields.DisplayName |
+							CategoryDescription.Fields.DisplayAttributeOID,
+							AttributeDescription.Fields.ContainedCategoryOID |
 							AttributeDescription.Fields.Name |
 							AttributeDescription.Fields.DisplayName |
 							AttributeDescription.Fields.Tag,true);
@@ -314,7 +311,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Views
 				_Session.ObjectDataManager.UpdateBinaryStream(
 				descriptor.ID, 
 				Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Views.Schema.View.Attributes.Body.Tag,
-				BinaryStreamAccessMode.ReadOnly))
+				BinaryStreamAccessMode.Read))
 			{
 				// The stored layout body is XML in the form of the JalmeZo View type.
 				jalmeZoView = (JalmeZoView.View)JalmeZoXmlSerializer.Deserialize(jalmeZoViewBinaryData);
@@ -439,13 +436,13 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Views
 			DS.ObjectProperty[] views_sytemFolder = _AdministrativeSession.ObjectDataManager.GetProperties(actingUserSystemFolder, new DS.TPropertyTag[]{PropertyTag.FromString("0xF0370F00")});
 			// Anything other than an object reference at that tag means there is no view folder,
 			// and null is returned.
-			if(views_sytemFolder == null || views_sytemFolder[0].Value.Discriminator != (short)DS.TPropertyValueDiscriminator.Object )
+			if(views_sytemFolder == null || views_sytemFolder[0].Value.Discriminator != DS.ptOID.ConstVal )
 				return null;
 			DS.OID viewsFolderOID = views_sytemFolder[0].Value.GetoidVal();
 
 
 			views_sytemFolder = _AdministrativeSession.ObjectDataManager.GetProperties(viewsFolderOID, new DS.TPropertyTag[]{PropertyTag.FromString("0x35e50102")});
-			if(views_sytemFolder == null || views_sytemFolder[0].Value.Discriminator != (short)DS.TPropertyValueDiscriminator.BinaryArray)
+			if(views_sytemFolder == null || views_sytemFolder[0].Value.Discriminator != DS.ptBinary.ConstVal)
 				return null;
 			return views_sytemFolder[0].Value.GetbinVal();
 		}
@@ -637,8 +634,8 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Views
 			DS.PropertyValue propertyValue = new DS.PropertyValue();
 			propertyValue.SetbinVal(viewKey);
 			DS.OID[] allViews = _AdministrativeSession.ObjectDataManager.GetChildren(new DS.OID[] {folderOID},new DS.TPropertyTag[]{MessagesFolder.Attributes.PR_FOLDER_ASSOCIATED_CONTENTS.Tag}, 
-				new TableRestrictionHelper(RestrictionOperation.Equal,new IRestrictionHelper[]{
-				new PropertyRestrictionHelper(MessagesFolder.Attributes.PR_FOLDER_XVIEWINFO_E.Tag,propertyValue,RestrictionOperation.Equal)
+				new TableRestrictionHelper(DS.relopEQ.ConstVal,new IRestrictionHelper[]{
+				new PropertyRestrictionHelper(MessagesFolder.Attributes.PR_FOLDER_XVIEWINFO_E.Tag,propertyValue,DS.relopEQ.ConstVal)
 			}).GetTableRestriction());
 			if (allViews != null && allViews.Length > 0)
 			{
@@ -677,7 +674,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Views
 				_AdministrativeSession.ObjectDataManager.UpdateBinaryStream(
 				viewObjectOID,
 				Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Views.Schema.OutlookView.Attributes.XmlSettings.Tag,
-				BinaryStreamAccessMode.Create))
+				BinaryStreamAccessMode.CreateAndReadWrite))
 			{
 				OutlookXmlSerializer.Serialize(outlookSettingsStream, outlookView);
 			}
@@ -688,7 +685,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Views
 				using (System.IO.Stream bindataStream = _AdministrativeSession.ObjectDataManager.UpdateBinaryStream(
 					viewObjectOID,
 					Schema.OutlookView.Attributes.BinarySettingsForOffice2000.Tag,
-					BinaryStreamAccessMode.Create))		
+					BinaryStreamAccessMode.CreateAndReadWrite))		
 				{
 					StreamCopy.Perform(outlookBinSettings,bindataStream,1024);
 					// SetLength makes the stored settings the same length as the resource.
@@ -716,8 +713,8 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Views
 				_AdministrativeSession.ObjectDataManager.GetChildren(
 				folderOID,
 				tags,
-				new TableRestrictionHelper(RestrictionOperation.Equal,new IRestrictionHelper[]{
-					new PropertyRestrictionHelper(Message.PR_MESSAGE_CLASS,this.OutlookMessageClass,RestrictionOperation.Equal)
+				new TableRestrictionHelper(DS.relopEQ.ConstVal,new IRestrictionHelper[]{
+					new PropertyRestrictionHelper(Message.PR_MESSAGE_CLASS,this.OutlookMessageClass,DS.relopEQ.ConstVal)
 				}).GetTableRestriction()
 				);
 			// Every associated item with the named-view message class is removed, including ones
@@ -739,12 +736,12 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Views
 			// Знаходимо стандартні види для даного контейнера
 			Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.CategoryDescription[] catDescrs = _Session.ObjectDataManager.CategoriesManager.GetCategoryDescriptions(
 						new DS.OID[] { categoryID },
-						CategoryDescription.Fields.Tag |
-						CategoryDescription.Fields.AttributeCategoryRef |
-						CategoryDescription.Fields.AttributeName |
-						CategoryDescription.Fields.AttributeDisplayName |
-						CategoryDescription.Fields.AttributeTag,
-						AttributeDescription.Fields.CategoryRef |
+						CategoryDescription.Fields.DefaultCategoryContainer |
+						CategoryDescription.Fields.CategoryCategoryOID |
+						CategoryDescription.Fields.Name |
+						CategoryDescription.Fields.DisplayName |
+						CategoryDescription.Fields.DisplayAttributeOID,
+						AttributeDescription.Fields.ContainedCategoryOID |
 						AttributeDescription.Fields.Name |
 						AttributeDescription.Fields.DisplayName |
 						AttributeDescription.Fields.Tag,true);
@@ -766,18 +763,18 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Views
 			// Одержуємо опис категорії
 			Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.CategoryDescription[] catDescrs = _Session.ObjectDataManager.CategoriesManager.GetObjectsCategoryDescription(
 				new DS.OID[] { objectID },
-				CategoryDescription.Fields.Tag |
-				CategoryDescription.Fields.AttributeCategoryRef |
-				CategoryDescription.Fields.AttributeName |
-				CategoryDescription.Fields.AttributeDisplayName |
-				CategoryDescription.Fields.AttributeTag,
-				AttributeDescription.Fields.CategoryRef |
+				CategoryDescription.Fields.DefaultCategoryContainer |
+				CategoryDescription.Fields.CategoryCategoryOID |
+				CategoryDescription.Fields.Name |
+				CategoryDescription.Fields.DisplayName |
+				CategoryDescription.Fields.DisplayAttributeOID,
+				AttributeDescription.Fields.ContainedCategoryOID |
 				AttributeDescription.Fields.Name |
 				AttributeDescription.Fields.DisplayName |
 				AttributeDescription.Fields.Tag,true);
 
 			DS.OID catOID = catDescrs[0].CategoryOID;
-			bool objectIsView = _Session.ObjectDataManager.CategoriesManager.IsOrInheritedFrom(catOID, ObjectWithStoredViews.Category.OID);
+			bool objectIsView = _Session.ObjectDataManager.CategoriesManager.IsOrInheritedFrom(catOID, ObjectWithViews.Category.OID);
 			DS.OID viewID = OID.Empty;
 			bool userView = false;
 			if (objectIsView)
@@ -961,18 +958,18 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Views
 			// Одержуємо опис категорії
 			Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.CategoryDescription[] catDescrs = _Session.ObjectDataManager.CategoriesManager.GetObjectsCategoryDescription(
 				new DS.OID[] { objectID },
-				CategoryDescription.Fields.Tag |
-				CategoryDescription.Fields.AttributeCategoryRef |
-				CategoryDescription.Fields.AttributeName |
-				CategoryDescription.Fields.AttributeDisplayName |
-				CategoryDescription.Fields.AttributeTag,
-				AttributeDescription.Fields.CategoryRef |
+				CategoryDescription.Fields.DefaultCategoryContainer |
+				CategoryDescription.Fields.CategoryCategoryOID |
+				CategoryDescription.Fields.Name |
+				CategoryDescription.Fields.DisplayName |
+				CategoryDescription.Fields.DisplayAttributeOID,
+				AttributeDescription.Fields.ContainedCategoryOID |
 				AttributeDescription.Fields.Name |
 				AttributeDescription.Fields.DisplayName |
 				AttributeDescription.Fields.Tag,true);
         
 			DS.OID catOID = catDescrs[0].CategoryOID;
-            bool objectIsView = _Session.ObjectDataManager.CategoriesManager.IsOrInheritedFrom(catOID, ObjectWithStoredViews.Category.OID);
+            bool objectIsView = _Session.ObjectDataManager.CategoriesManager.IsOrInheritedFrom(catOID, ObjectWithViews.Category.OID);
 			DS.OID actAsUserOID = _Session.AccessControlManager.RoleManager.ActAsUserOID;
 
 			System.Collections.Generic.Dictionary<DS.OID, ViewDescriptor> availableViews = new System.Collections.Generic.Dictionary<DS.OID, ViewDescriptor>(OID.EqualityComparer.Instance);
@@ -1014,18 +1011,18 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Views
 			// Одержуємо опис категорії
 			Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.CategoryDescription[] catDescrs = _Session.ObjectDataManager.CategoriesManager.GetObjectsCategoryDescription(
 				new DS.OID[] { objectID },
-				CategoryDescription.Fields.Tag |
-				CategoryDescription.Fields.AttributeCategoryRef |
-				CategoryDescription.Fields.AttributeName |
-				CategoryDescription.Fields.AttributeDisplayName |
-				CategoryDescription.Fields.AttributeTag,
-				AttributeDescription.Fields.CategoryRef |
+				CategoryDescription.Fields.DefaultCategoryContainer |
+				CategoryDescription.Fields.CategoryCategoryOID |
+				CategoryDescription.Fields.Name |
+				CategoryDescription.Fields.DisplayName |
+				CategoryDescription.Fields.DisplayAttributeOID,
+				AttributeDescription.Fields.ContainedCategoryOID |
 				AttributeDescription.Fields.Name |
 				AttributeDescription.Fields.DisplayName |
 				AttributeDescription.Fields.Tag,true);
         
 			DS.OID catOID = catDescrs[0].CategoryOID;
-            bool objectIsView = _Session.ObjectDataManager.CategoriesManager.IsOrInheritedFrom(catOID, ObjectWithStoredViews.Category.OID);
+            bool objectIsView = _Session.ObjectDataManager.CategoriesManager.IsOrInheritedFrom(catOID, ObjectWithViews.Category.OID);
 		
 
 			System.Collections.Generic.Dictionary<DS.OID, ViewDescriptor> availableViews = new System.Collections.Generic.Dictionary<DS.OID, ViewDescriptor>(OID.EqualityComparer.Instance);
@@ -1064,12 +1061,12 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Views
 			// Одержуємо опис категорії
 			Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.CategoryDescription[] catDescrs = _Session.ObjectDataManager.CategoriesManager.GetCategoryDescriptions(
 				new DS.OID[] { categoryOID },
-				CategoryDescription.Fields.Tag |
-				CategoryDescription.Fields.AttributeCategoryRef |
-				CategoryDescription.Fields.AttributeName |
-				CategoryDescription.Fields.AttributeDisplayName |
-				CategoryDescription.Fields.AttributeTag,
-				AttributeDescription.Fields.CategoryRef |
+				CategoryDescription.Fields.DefaultCategoryContainer |
+				CategoryDescription.Fields.CategoryCategoryOID |
+				CategoryDescription.Fields.Name |
+				CategoryDescription.Fields.DisplayName |
+				CategoryDescription.Fields.DisplayAttributeOID,
+				AttributeDescription.Fields.ContainedCategoryOID |
 				AttributeDescription.Fields.Name |
 				AttributeDescription.Fields.DisplayName |
 				AttributeDescription.Fields.Tag,true);
@@ -1121,12 +1118,12 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Views
 			// Одержуємо опис категорії об'єкта і об'єкта
 			Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.CategoryDescription[] catDescrs = _Session.ObjectDataManager.CategoriesManager.GetObjectsCategoryDescription(
 				new DS.OID[] { viewID, objectID },
-				CategoryDescription.Fields.Tag |
-				CategoryDescription.Fields.AttributeCategoryRef |
-				CategoryDescription.Fields.AttributeName |
-				CategoryDescription.Fields.AttributeDisplayName |
-				CategoryDescription.Fields.AttributeTag,
-				AttributeDescription.Fields.CategoryRef |
+				CategoryDescription.Fields.DefaultCategoryContainer |
+				CategoryDescription.Fields.CategoryCategoryOID |
+				CategoryDescription.Fields.Name |
+				CategoryDescription.Fields.DisplayName |
+				CategoryDescription.Fields.DisplayAttributeOID,
+				AttributeDescription.Fields.ContainedCategoryOID |
 				AttributeDescription.Fields.Name |
 				AttributeDescription.Fields.DisplayName |
 				AttributeDescription.Fields.Tag,true);
@@ -1134,7 +1131,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Views
 			DS.OID viewCatOID = catDescrs[0].CategoryOID;
 			DS.OID objectCatOID = catDescrs[1].CategoryOID;
 
-			bool objectIsView = _Session.ObjectDataManager.CategoriesManager.IsOrInheritedFrom(objectCatOID, ObjectWithStoredViews.Category.OID);
+			bool objectIsView = _Session.ObjectDataManager.CategoriesManager.IsOrInheritedFrom(objectCatOID, ObjectWithViews.Category.OID);
 			bool viewIsUserType = _Session.ObjectDataManager.CategoriesManager.IsOrInheritedFrom(viewCatOID, UserView.Category.OID);
 			bool objectIsAttribute = _Session.ObjectDataManager.CategoriesManager.IsOrInheritedFrom(objectCatOID, Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema.Categories.CategoryAttributeOID);
 
@@ -1255,7 +1252,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Views
 			// and returned, so the caller sees the new ID.
 			if (OID.IsEmptyOrUnspecified(viewDescriptor.ID))
 			{
-				viewDescriptor.ID = OID.NewOID(OID.Int64Generator);
+				viewDescriptor.ID = OID.NewOID();
 			}
 			string viewNameToSet = viewDescriptor.Name;
 			if (string.IsNullOrEmpty(viewNameToSet))
@@ -1315,8 +1312,8 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Views
 						// The template body is copied into the new view inside the same
 						// transaction. SetLength trims the target to the template's length, so the
 						// new body is exactly as long as the template's.
-						using (StreamEx templateViewStream = cloneSession.ObjectDataManager.UpdateBinaryStream(viewDescriptor.TemplateViewID, Schema.View.Attributes.Body.Tag, BinaryStreamAccessMode.ReadOnly))
-						using (StreamEx viewBodyStream = cloneSession.ObjectDataManager.UpdateBinaryStream(viewDescriptor.ID, Schema.View.Attributes.Body.Tag, BinaryStreamAccessMode.Create))
+						using (StreamEx templateViewStream = cloneSession.ObjectDataManager.UpdateBinaryStream(viewDescriptor.TemplateViewID, Schema.View.Attributes.Body.Tag, BinaryStreamAccessMode.Read))
+						using (StreamEx viewBodyStream = cloneSession.ObjectDataManager.UpdateBinaryStream(viewDescriptor.ID, Schema.View.Attributes.Body.Tag, BinaryStreamAccessMode.CreateAndReadWrite))
 						{
 							StreamCopy.Perform(templateViewStream, viewBodyStream, 0x40000);
 							viewBodyStream.SetLength(templateViewStream.Length);
@@ -1343,12 +1340,12 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Views
 			Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.IManager catManager = objectDataManager.CategoriesManager;
 			Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.CategoryDescription[] catDescrs = 
 				catManager.GetObjectsCategoryDescription(new DS.OID[] { objectID },
-				CategoryDescription.Fields.Tag |
-				CategoryDescription.Fields.AttributeCategoryRef |
-				CategoryDescription.Fields.AttributeName |
-				CategoryDescription.Fields.AttributeDisplayName |
-				CategoryDescription.Fields.AttributeTag,
-				AttributeDescription.Fields.CategoryRef |
+				CategoryDescription.Fields.DefaultCategoryContainer |
+				CategoryDescription.Fields.CategoryCategoryOID |
+				CategoryDescription.Fields.Name |
+				CategoryDescription.Fields.DisplayName |
+				CategoryDescription.Fields.DisplayAttributeOID,
+				AttributeDescription.Fields.ContainedCategoryOID |
 				AttributeDescription.Fields.Name |
 				AttributeDescription.Fields.DisplayName |
 				AttributeDescription.Fields.Tag,
@@ -1364,7 +1361,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Views
 			// Перевіряємо об'єкт на е перегляд 
 			Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.CategoryDescription catDescription = catDescrs[0];
 			DS.OID catOID = catDescription.CategoryOID;
-			bool objectIsView = catManager.IsOrInheritedFrom(catOID, ObjectWithStoredViews.Category.OID);
+			bool objectIsView = catManager.IsOrInheritedFrom(catOID, ObjectWithViews.Category.OID);
 			OIDSet viewOIDs = new OIDSet();
 
 			if (objectIsView)

@@ -1,15 +1,11 @@
 using System;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
-using Ref = DocSys.PublicDataObjects.TableRestrictions.ReferenceRestriction;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Searching;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Searching.Dom;
 using Dravodor.FUIS.Localization;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Searching.Surplus;
 using Dravodor.TemplateLibrary;
-using DS = DocSys.PublicDataObjects;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Searching.Attributes;
 
 namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.VirtualContainers
 {

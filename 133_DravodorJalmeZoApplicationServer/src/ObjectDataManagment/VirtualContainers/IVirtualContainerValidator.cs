@@ -1,4 +1,3 @@
-using DS = DataStructures20;
 using SQI = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DatabaseProviderGlue;
 
 namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.VirtualContainers

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 
-using DS = DataStructures20;
 
 namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.VirtualContainers
 {

@@ -1,4 +1,5 @@
 using System;
+using DS;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
@@ -6,7 +7,8 @@ using System.Linq;
 using System.Xml;
 using System.Xml.Serialization;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using OID = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
 using Dravodor.JalmeZo.ApplicationServer.DatabaseProvider;
 using Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.Transactions;
@@ -404,7 +406,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.VirtualContaine
                 // The restriction stream is written after the object exists, since it is attached
                 // to the new OID.
                 using (Stream s = _ObjectsProvider.UpdateBinaryStream(result, PropertyTags.FilterRestriction,
-                    ObjectDataManagment.BinaryStreamAccessMode.StreamAccessWrite))
+                    ObjectDataManagment.BinaryStreamAccessMode.CreateAndReadWrite))
                 {
 
                     SerializationFormatter.CreateInstance().Serialize(s, filterInfo.RestrictionContent);
@@ -595,8 +597,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.VirtualContaine
                     InternalRestrictionFromContent(filterInfo.RestrictionContent, true, null);
                     using (Stream stream = _ObjectsProvider.UpdateBinaryStream(filterInfo.FilterOID,
                                                              PropertyTags.FilterRestriction,
-                                                             ObjectDataManagment.BinaryStreamAccessMode.
-                                                                 StreamAccessWrite))
+                                                             ObjectDataManagment.BinaryStreamAccessMode.CreateAndReadWrite))
                     {
                         SerializationFormatter.CreateInstance().Serialize(stream, filterInfo.RestrictionContent);
                     }

@@ -2,7 +2,6 @@ using System;
 
 namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.VirtualContainers
 {
-	using DS = DataStructures;
 	using Converters = Converters;
 
 	class VirtualContainerValidator : IVirtualContainerValidator

@@ -5,7 +5,6 @@ using System.Diagnostics;
 using System.Runtime.Serialization;
 using System.IO;
 
-using DS = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DataStructures;
 using Converters = Dravodor.JalmeZo.ApplicationServer.Converters;
 using DatabaseProvider = Dravodor.JalmeZo.ApplicationServer.DatabaseProvider;
 
@@ -118,7 +117,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.VirtualContaine
 					{
 						filterInfos[i].Name = properties[i][3].Value.GetstrVal();
 					}
-					if(properties[i][5].Value.Discriminator != PropertyDiscriminator.Binary)
+					if(properties[i][5].Value.Discriminator != DS.ptBinary.ConstVal)
 					{
 						TraceSource.Instance.TraceInformation(string.Format(Resource.FilterWithInvalidData, Converters.OID.ToString(filterOIDs[i])));
 						continue;
@@ -272,7 +271,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.VirtualContaine
 				DS.OID[] cacheContainerOIDs = Dravodor.TemplateLibrary.Sets.GetKeyArray(containerOIDsToCacheIndexes);
 
 				Dictionary<DS.OID, Dictionary<DS.TPropertyTag, List<DS.OID>>> result = null;
-				using(DatabaseProviderGlue.TransactionLocker locker = new DatabaseProviderGlue.TransactionLocker(_UserConnection, DatabaseProvider.Transactions.LockType.ReadCommitted))
+				using(DatabaseProviderGlue.TransactionLocker locker = new DatabaseProviderGlue.TransactionLocker(_UserConnection, DatabaseProvider.Transactions.LockType.Read))
 				{
 					result = locker.Connection.GetChildObjects(cacheContainerOIDs, new DS.TPropertyTag[1] { Schema.PropertyTags.FilterContainer }, true);
 				}

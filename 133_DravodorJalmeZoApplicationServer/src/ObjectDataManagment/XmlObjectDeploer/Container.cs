@@ -1,5 +1,4 @@
 using System;
-using DS = JalmeZoDataSchema;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 
 namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.XmlObjectDeploer

@@ -6,7 +6,6 @@ using Dravodor.JalmeZo.ApplicationServer.Localization;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DatabaseProviderGlue;
 using Dravodor.JalmeZo.ApplicationServer.Resources;
-using TextFormatting = Dravodor.JalmeZo.ApplicationServer.Resources.TextFormatting;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.SchemaManagement;
 using DS;
@@ -98,7 +97,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.XmlObjectDeploe
 				throw new ArgumentNullException("objectDumpStream");
 			}
 
-			using (TransactionLocker trans = new TransactionLocker(_UserConnection, Transactions.LockType.EXCLUSIVE_ATOMIC))
+			using (TransactionLocker trans = new TransactionLocker(_UserConnection, Transactions.LockType.Write))
 			{
 				// The cache state is captured before the import so the finally block can restore
 				// it even if the import throws.
@@ -169,7 +168,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.XmlObjectDeploe
 				throw new ArgumentException("objectOIDs.Length == 0", "objectOIDs");
 			}
 
-			using (TransactionLocker trans = new TransactionLocker(_UserConnection, Transactions.LockType.EXCLUSIVE_ATOMIC))
+			using (TransactionLocker trans = new TransactionLocker(_UserConnection, Transactions.LockType.Write))
 			{
 				using (ExportHelper exportHelper = new ExportHelper(_ObjectDataManager))
 				{
@@ -188,7 +187,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.XmlObjectDeploe
 		/// Unlike Export, this uses the given depth and flags rather than the properties, and
 		/// reports no progress.
 		/// </summary>
-		public StreamEx Export2(OID[] objectOIDs, int maxDeepLevel, JalmeZo.ApplicationServer.XmlObjectDeployerFlags flags)
+		public StreamEx Export2(OID[] objectOIDs, int maxDeepLevel, XmlObjectDeployerFlags flags)
 		{
 			if (objectOIDs == null)
 			{
@@ -200,7 +199,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.XmlObjectDeploe
 				throw new ArgumentException("objectOIDs.Length == 0");
 			}
 
-			using (TransactionLocker trans = new TransactionLocker(_UserConnection, Transactions.LockType.EXCLUSIVE_ATOMIC))
+			using (TransactionLocker trans = new TransactionLocker(_UserConnection, Transactions.LockType.Write))
 			{
 				using (ExportHelper exportHelper = new ExportHelper(_ObjectDataManager))
 				{
@@ -285,9 +284,9 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.XmlObjectDeploe
 
 		private const int MIN_STREAM_BEFFER_SIZE = 131072;
 
-		private XmlObjectDeployerFlags _Flags = Dravodor.JalmeZo.ApplicationServer.XmlObjectDeployerFlags.OverwriteGetMember
-				| Dravodor.JalmeZo.ApplicationServer.XmlObjectDeployerFlags.OverwriteSetMemeber
-				| Dravodor.JalmeZo.ApplicationServer.XmlObjectDeployerFlags.Recursive;
+		private XmlObjectDeployerFlags _Flags = XmlObjectDeployerFlags.OverwriteGetMember
+				| XmlObjectDeployerFlags.OverwriteSetMemeber
+				| XmlObjectDeployerFlags.Recursive;
 		private int _MaxDeepLevel;
 		private CategoryNameAndAttributeNames[] _CategoryNameAndAttributeNamesToExclude;
 		private Dravodor.JalmeZo.ApplicationServer.Localization.IManager _LocalizationManager;

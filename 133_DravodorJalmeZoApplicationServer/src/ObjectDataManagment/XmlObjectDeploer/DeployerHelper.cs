@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Text;
-using DS = JalmeZoDataSchema;
 using Dravodor.TemplateLibrary;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 

@@ -202,7 +202,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.XmlObjectDeploe
 			}
 			_ProgressPercentage.SetStepPercentage(_ParentContainersStageIndex, new double[]{10, 50, 20, 20});
 			_ProgressPercentage.SetStepPercentage(_ObjectContainersStageIndex, new double[]{15, 40, 5, 40});
-			if(_AnyFlagsSpecified(XmlObjectDeployerFlags.ExportObjectProperties))
+			if(_AnyFlagsSpecified(XmlObjectDeployerFlags.ObjectsData))
 			{
 				_ProgressPercentage.SetStepPercentage(_ObjectDataStageIndex, new double[]{70, 30});
 			}
@@ -211,12 +211,12 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.XmlObjectDeploe
 				_ProgressPercentage[_ObjectDataStageIndex] = 0;
 			}
 
-			if(!_AnyFlagsSpecified(XmlObjectDeployerFlags.ExportBinaryData))
+			if(!_AnyFlagsSpecified(XmlObjectDeployerFlags.ObjectsBinaryData))
 			{
 				_ProgressPercentage[_BinaryDataStageIndex] = 0;
 			}
 
-			if (schemeStream == null || !_AnyFlagsSpecified(XmlObjectDeployerFlags.ExportCategoryScheme))
+			if (schemeStream == null || !_AnyFlagsSpecified(XmlObjectDeployerFlags.Scheme))
 			{
 				_ProgressPercentage[_CategorySchemeStageIndex] = 0;
 			}
@@ -316,7 +316,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.XmlObjectDeploe
 
 			List<ParentObjectContainer>									parentObjectContainers = new List<ParentObjectContainer>(childOIDs.Count);
 
-			bool						removeInvalidReferences = _AnyFlagsSpecified(XmlObjectDeployerFlags.RemoveInvalidReferenceProperty);
+			bool						removeInvalidReferences = _AnyFlagsSpecified(XmlObjectDeployerFlags.ParentObjects);
 
 			Dictionary<OID, Dictionary<TPropertyTag, string>>			categoryMap = new Dictionary<OID, Dictionary<TPropertyTag, string>>(OIDEqualityComparer.Instance);
 			foreach (KeyValuePair<OID, Dictionary<TPropertyTag, Dictionary<OID, object>>> objectOIDToTagsAndChildren in parentOIDToTagAndChildOIDs)
@@ -508,7 +508,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.XmlObjectDeploe
 			_FillChildToParentMap(childOIDs);
 
 			List<Reference>				references2 = new List<Reference>();
-			bool						removeNonChildren = _AnyFlagsSpecified(XmlObjectDeployerFlags.RemoveNonChildsFromReferenceProperty);
+			bool						removeNonChildren = _AnyFlagsSpecified(XmlObjectDeployerFlags.ObjectRelations);
 			// Remove invalid references from objectContainers
 			for (int containerIndex = 0; containerIndex < objectContainers.Count; containerIndex++)
 			{
@@ -583,7 +583,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.XmlObjectDeploe
 			_Serializer.BeginObjectDatasSection();
 
 			// Check flag
-			if(!_AnyFlagsSpecified(XmlObjectDeployerFlags.ExportObjectProperties))
+			if(!_AnyFlagsSpecified(XmlObjectDeployerFlags.ObjectsData))
 				return;
 			
 			_SetProgressPosition(_ProgressPercentage[_ObjectDataStageIndex], _ObjectDataStageName);
@@ -675,7 +675,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.XmlObjectDeploe
 			_Serializer.BeginBinaryDataSection();
 			
 			// Check flag
-			if(!_AnyFlagsSpecified(XmlObjectDeployerFlags.ExportBinaryData))
+			if(!_AnyFlagsSpecified(XmlObjectDeployerFlags.ObjectsBinaryData))
 				return;
 
 			_SetProgressPosition(_ProgressPercentage[_BinaryDataStageIndex], _BinaryDataStageName);
@@ -709,7 +709,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.XmlObjectDeploe
 					{
 						// Binary data is streamed one property at a time, read-only, so large
 						// values are never fully loaded into memory.
-						using(Stream stream = _ObjectDataManager.UpdateBinaryStream(exportedObjectOIDs[index], categoryInfo.BinaryPropertyTags[tagIndex], BinaryStreamAccessMode.ReadOnly))
+						using(Stream stream = _ObjectDataManager.UpdateBinaryStream(exportedObjectOIDs[index], categoryInfo.BinaryPropertyTags[tagIndex], BinaryStreamAccessMode.Read))
 						{
 							_Serializer.SerializeBinaryData(exportedObjectOIDs[index], categoryInfo.CategoryName, categoryInfo.BinaryPropertyNames[tagIndex], stream);
 						}
@@ -739,14 +739,14 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.XmlObjectDeploe
 			if (destinationStream == null)
 				return;
 			
-			if(!_AnyFlagsSpecified(XmlObjectDeployerFlags.ExportCategoryScheme))
+			if(!_AnyFlagsSpecified(XmlObjectDeployerFlags.Scheme))
 				return;
 
 			_SetProgressPosition(_ProgressPercentage[_CategorySchemeStageIndex], _CategorySchemeStageName);
 
 			try
 			{
-				_ObjectDataManager.CategoriesManager.Deployer.Export(destinationStream, ExportFlags.ModifiedSchemeOnly | ExportFlags.FullSchemeDump, Dravodor.TemplateLibrary.Sets.GetKeyArray<OID, CategoryInfo>(_CategoryOIDToInfo));
+				_ObjectDataManager.CategoriesManager.Deployer.Export(destinationStream, ExportFlags.ForwardDependencies | ExportFlags.BackwardDependencies, Dravodor.TemplateLibrary.Sets.GetKeyArray<OID, CategoryInfo>(_CategoryOIDToInfo));
 			}
 			catch (Exception exc)
 			{
@@ -794,7 +794,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.XmlObjectDeploe
 			if(exportedCategories.Count != categoryOIDforChild.Length)
 				categoryOIDforChild = Dravodor.TemplateLibrary.Sets.GetKeyArray<OID, object>(exportedCategories);
 
-			CategoryDescription[]	categoryDescriptions = _ObjectDataManager.CategoriesManager.GetCategoryDescriptions(categoryOIDforChild, Categories.CategoryDescription.Fields.NameAndAttributes, Categories.AttributeDescription.Fields.Name | Categories.AttributeDescription.Fields.Tag, true);
+			CategoryDescription[]	categoryDescriptions = _ObjectDataManager.CategoriesManager.GetCategoryDescriptions(categoryOIDforChild, Categories.CategoryDescription.Fields.Name, Categories.AttributeDescription.Fields.Name | Categories.AttributeDescription.Fields.Tag, true);
 
 			List<TPropertyTag>		referenceTags = new List<TPropertyTag>();
 			List<string>			referenceNames = new List<string>();
@@ -805,9 +805,9 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.XmlObjectDeploe
 			List<TPropertyTag>		binaryTags = new List<TPropertyTag>();
 			List<string>			binaryNames = new List<string>();
 
-			bool					addObjectAsChild							= _AnyFlagsSpecified(XmlObjectDeployerFlags.ExportReferencePropertyAsChild, XmlObjectDeployerFlags.AddReference);
-			bool					addReferenceProperties						= _AnyFlagsSpecified(XmlObjectDeployerFlags.ExportObjectProperties);
-			bool					addBinaryProperties							= _AnyFlagsSpecified(XmlObjectDeployerFlags.ExportBinaryData);                                
+			bool					addObjectAsChild							= _AnyFlagsSpecified(XmlObjectDeployerFlags.ImplicitChildObjects, XmlObjectDeployerFlags.ObjectRelations);
+			bool					addReferenceProperties						= _AnyFlagsSpecified(XmlObjectDeployerFlags.ObjectsData);
+			bool					addBinaryProperties							= _AnyFlagsSpecified(XmlObjectDeployerFlags.ObjectsBinaryData);                                
 
 			
 			for (int	iterationategoryIndex = 0; iterationategoryIndex < categoryDescriptions.Length; iterationategoryIndex++)
@@ -923,7 +923,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.XmlObjectDeploe
 		private TPropertyTag[][] _GetTagsToReadProperties(OID[] objectOIDs, PropertyType propertyType, out bool tagsFinded)
 		{
 			tagsFinded = false;
-			if (propertyType == PropertyType.Simple && !_AnyFlagsSpecified(XmlObjectDeployerFlags.ExportObjectProperties))
+			if (propertyType == PropertyType.Simple && !_AnyFlagsSpecified(XmlObjectDeployerFlags.ObjectsData))
 				return null;
 
 			List<TPropertyTag[]>			tagArrayList = new List<TPropertyTag[]>(objectOIDs.Length);

@@ -182,7 +182,7 @@ internal class ImportHelper : DeployerHelper
         _ProgressPercentage = new StageProgressPercentage( 10, 50, 20, 20 );
 
         // Этап 0
-        if( !_AnyFlagsSpecified( XmlObjectDeployerFlags.CreateSchemeObjects )
+        if( !_AnyFlagsSpecified( XmlObjectDeployerFlags.Scheme )
          || schemeStream == null )
         {   // Категории берутся только из таблицы категорий
             // Without a scheme import, the whole category stage goes to reading descriptions.
@@ -197,7 +197,7 @@ internal class ImportHelper : DeployerHelper
         _ProgressPercentage.SetStepPercentage( 1, 10, 50, 40 );
 
         // Этап 2
-        if( !_AnyFlagsSpecified( XmlObjectDeployerFlags.WriteSimpleProperties ) )
+        if( !_AnyFlagsSpecified( XmlObjectDeployerFlags.ObjectsData ) )
         {
             _ProgressPercentage[ 2 ] = 0;
         }
@@ -206,7 +206,7 @@ internal class ImportHelper : DeployerHelper
             _ProgressPercentage.SetStepPercentage( 2, 30, 70 );
         }
 
-        if( !_AnyFlagsSpecified( XmlObjectDeployerFlags.WriteBinaryProperties ) )
+        if( !_AnyFlagsSpecified( XmlObjectDeployerFlags.ObjectsBinaryData ) )
         {
             _ProgressPercentage[ 3 ] = 0;
         }
@@ -249,7 +249,7 @@ internal class ImportHelper : DeployerHelper
                                         , CategoryNameAndAttributeNames[]   categoryNameAndAttributeNamesToExclude )
     {
         // Если нужно, получаем категории из потока схемы категорий
-        if( _AnyFlagsSpecified( XmlObjectDeployerFlags.CreateSchemeObjects )
+        if( _AnyFlagsSpecified( XmlObjectDeployerFlags.Scheme )
          && schemeStream != null )
         {
             _SetProgressPosition( _ProgressPercentage[ _CategoryStageIndex, _CategoryImportStepIndex ], new[] { _CategoryImportStageName } );
@@ -263,7 +263,7 @@ internal class ImportHelper : DeployerHelper
 
             // Получаем информацию о категориях
             .GetCategoryDescriptions( _ObjectDataManager.CategoriesManager.Categories
-                                    , CategoryDescription.Fields.CategoryDescription
+                                    , CategoryDescription.Fields.All
                                     , AttributeDescription.Fields.Tag
                                       | AttributeDescription.Fields.Name
                                     , true );
@@ -313,10 +313,10 @@ internal class ImportHelper : DeployerHelper
             }
         }
 
-        Boolean isObjectAttributesAllowed = _AnyFlagsSpecified( XmlObjectDeployerFlags.CreateRelations
-                                                              , XmlObjectDeployerFlags.ResolveMultivalueFlags );
-        Boolean isWriteSimpleProperties   = _AnyFlagsSpecified( XmlObjectDeployerFlags.WriteSimpleProperties );
-        Boolean isWriteBinaryProperties   = _AnyFlagsSpecified( XmlObjectDeployerFlags.WriteBinaryProperties );
+        Boolean isObjectAttributesAllowed = _AnyFlagsSpecified( XmlObjectDeployerFlags.ObjectRelations
+                                                              , XmlObjectDeployerFlags.ParentObjects );
+        Boolean isWriteSimpleProperties   = _AnyFlagsSpecified( XmlObjectDeployerFlags.ObjectsData );
+        Boolean isWriteBinaryProperties   = _AnyFlagsSpecified( XmlObjectDeployerFlags.ObjectsBinaryData );
 
         // Инициализируем таблицу категорий, атрибутов и их свойств
         for( Int32 categoryDescriptionCount = 0
@@ -435,7 +435,7 @@ internal class ImportHelper : DeployerHelper
         // through the child pass alone.
         if( !createOnlyChildren
          && depth != 0
-         && _AnyFlagsSpecified( XmlObjectDeployerFlags.CreateRelationsForEachOIDIfMaxDepthLevelNotReached ) )
+         && _AnyFlagsSpecified( XmlObjectDeployerFlags.ImplicitChildObjects ) )
         {
             return;
         }
@@ -658,11 +658,11 @@ internal class ImportHelper : DeployerHelper
             return;
         }
 
-        // At depth 0, targets are created and attached only when CreateRelations is set. At deeper
+        // At depth 0, targets are created and attached only when ObjectRelations is set. At deeper
         // levels this always happens, because those OIDs came from references that were already
         // accepted.
         if( depth != 0
-         || _AnyFlagsSpecified( XmlObjectDeployerFlags.CreateRelations ) )
+         || _AnyFlagsSpecified( XmlObjectDeployerFlags.ObjectRelations ) )
         {
             var validOIDs                             = new List<OID>();
             var validTags                             = new List<TPropertyTag>();
@@ -918,7 +918,7 @@ internal class ImportHelper : DeployerHelper
         // the per-OID flag limits non-child relations to depth 0.
         _ValidateRelations( depth, true, newOIDsArray );
 
-        if( _AnyFlagsSpecified( XmlObjectDeployerFlags.CreateRelationsForEachOIDIfMaxDepthLevelNotReached ) )
+        if( _AnyFlagsSpecified( XmlObjectDeployerFlags.ImplicitChildObjects ) )
         {
             return;
         }
@@ -991,8 +991,8 @@ internal class ImportHelper : DeployerHelper
     /// </summary>
     private void _ValidateProperties()
     {
-        if( !_AnyFlagsSpecified( XmlObjectDeployerFlags.WriteSimpleProperties
-                               , XmlObjectDeployerFlags.WriteBinaryProperties ) )
+        if( !_AnyFlagsSpecified( XmlObjectDeployerFlags.ObjectsData
+                               , XmlObjectDeployerFlags.ObjectsBinaryData ) )
         {
             return;
         }
@@ -1254,7 +1254,7 @@ internal class ImportHelper : DeployerHelper
     /// </summary>
     private void _ValidateBinaryData()
     {
-        if( !_AnyFlagsSpecified( XmlObjectDeployerFlags.WriteBinaryProperties ) )
+        if( !_AnyFlagsSpecified( XmlObjectDeployerFlags.ObjectsBinaryData ) )
         {
             return;
         }

@@ -9,15 +9,10 @@ using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Deployer;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using DS = DocSys.PublicDataObjects;
-using ISDPHS = ISD.Persistence.Headers.SingleStructures;
-using Class = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.Class;
 using Categories = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
 using OIDConverter = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
 using Dravodor.FUIS.Localization;
 using Dravodor.TemplateLibrary;
-using DocSys.PublicDataObjects;
-using Dravodor.JalmeZo.ApplicationServer.Connection.Interface;
 using Dravodor.JalmeZo.ApplicationServer.Connection;
 
 namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.XmlObjectDeploer
@@ -263,103 +258,102 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.XmlObjectDeploe
 			// still skipped.
 			switch (discriminator)
 			{
-				case (short)PropertyValue.Discriminators.BOOLEAN:
+				case (short)DS.ptBoolean.ConstVal:
 					Value.SetbVal(bool.Parse(_ReadAttribute(reader, _ValueKeyName)));
 					break;
 				
-				case (short)PropertyValue.Discriminators.CURRENCY:
+				case (short)DS.ptCurrency.ConstVal:
 					Value.SetcurVal(long.Parse(_ReadAttribute(reader, _ValueKeyName)));
 					break;
 				
-				case (short)PropertyValue.Discriminators.DOUBLE:
+				case (short)DS.ptDouble.ConstVal:
 					Value.SetdblVal(double.Parse(_ReadAttribute(reader, _ValueKeyName)));
 					break;
 				
-				case (short)PropertyValue.Discriminators.REAL:
+				case (short)DS.ptR4.ConstVal:
 					Value.SetfVal(float.Parse(_ReadAttribute(reader, _ValueKeyName)));
 					break;
 				
-				case (short)PropertyValue.Discriminators.SHORT:
+				case (short)DS.ptI2.ConstVal:
 					Value.SetiVal(_GetInt16AttributeValue(reader, _ValueKeyName));
 					break;
 				
-				case (short)PropertyValue.Discriminators.LERROR:
+				case (short)DS.ptError.ConstVal:
 					Value.SetlErr(_GetInt32AttributeValue(reader, _ValueKeyName));
 					break;
 				
-				case (short)PropertyValue.Discriminators.LONG:
+				case (short)DS.ptLong.ConstVal:
 					Value.SetlVal(_GetInt32AttributeValue(reader, _ValueKeyName));
 					break;
 				
-				case (short)PropertyValue.Discriminators.RULE:
+				case (short)DS.ptI8.ConstVal:
 					Value.SetliVal(_GetInt64AttributeValue(reader, _ValueKeyName));
 					break;
 				
-				// The OID case is matched by the storage data type code, not by a PropertyValue
-				// discriminator. The write side has to use the same constant.
-				case (short)ISDPHS.DataType.TYPE_OID:
+				// The write side has to use the same constant for the OID case.
+				case (short)DS.ptOID.ConstVal:
 					Value.SetoidVal(OIDConverter.FromString(_ReadAttribute(reader, _ValueKeyName)));
 					break;
 				
-				case (short)PropertyValue.Discriminators.STRING:
+				case (short)DS.ptString8.ConstVal:
 					Value.SetstrVal(_ReadAttribute(reader, _ValueKeyName));
 					break;
 				
-				case (short)PropertyValue.Discriminators.WSTRING:
+				case (short)DS.ptUnicodeString.ConstVal:
 					Value.SetwstrVal(_ReadAttribute(reader, _ValueKeyName));
 					break;
 				
-				case (short)PropertyValue.Discriminators.TIME:
+				case (short)DS.ptTime.ConstVal:
 					Value.SettVal(_GetInt64AttributeValue(reader, _ValueKeyName));
 					break;
 				
-				case (short)PropertyValue.Discriminators.MV_BINARY:
+				case (short)DS.ptmvBinary.ConstVal:
 					Value.SetMVbinVal(_ReadBinaryValues(reader));
 					break;
 				
-				case (short)(PropertyValue.Discriminators.MV_FLAG | PropertyValue.Discriminators.CURRENCY):
+				case (short)(DS.ptfMultiValue.ConstVal | DS.ptCurrency.ConstVal):
 					Value.SetMVcurVal(_ReadValues<long>(reader, _ParseInt64<long>));
 					break;
 				
-				case (short)(PropertyValue.Discriminators.MV_FLAG | PropertyValue.Discriminators.DOUBLE):
+				case (short)(DS.ptfMultiValue.ConstVal | DS.ptDouble.ConstVal):
 					Value.SetMVdblVal(_ReadValues<double>(reader, _ParseDouble<double>));
 					break;
 				
-				case (short)(PropertyValue.Discriminators.MV_FLAG | PropertyValue.Discriminators.REAL):
+				case (short)(DS.ptfMultiValue.ConstVal | DS.ptR4.ConstVal):
 					Value.SetMVfVal(_ReadValues<float>(reader, _ParseSingle<float>));
 					break;
 				
-				case (short)(PropertyValue.Discriminators.MV_FLAG | PropertyValue.Discriminators.SHORT):
+				case (short)(DS.ptfMultiValue.ConstVal | DS.ptI2.ConstVal):
 					Value.SetMViVal(_ReadValues<short>(reader, _ParseInt16<short>));
 					break;
 				
-				case (short)(PropertyValue.Discriminators.MV_FLAG | PropertyValue.Discriminators.LONG):
+				case (short)(DS.ptfMultiValue.ConstVal | DS.ptLong.ConstVal):
 					Value.SetMVlVal(_ReadValues<int>(reader, _ParseInt32<int>));
 					break;
 				
-				case (short)(PropertyValue.Discriminators.MV_FLAG | PropertyValue.Discriminators.RULE):
+				case (short)(DS.ptfMultiValue.ConstVal | DS.ptI8.ConstVal):
 					Value.SetMVliVal(_ReadValues<long>(reader, _ParseInt64<long>));
 					break;
 				
 				// Each part is cast to short before the OR, because the flag and the OID code come
 				// from different enum types.
-				case (short)((short)PropertyValue.Discriminators.MV_FLAG | (short)ISDPHS.DataType.TYPE_OID):
+				case (short)((short)DS.ptfMultiValue.ConstVal | (short)DS.ptOID.ConstVal):
 					Value.SetMVoidVal(OIDConverter.FromStrings(_ReadValues<string>(reader, _ParseString<string>)));
 					break;
 				
-				case (short)(PropertyValue.Discriminators.MV_FLAG | PropertyValue.Discriminators.STRING):
+				case (short)(DS.ptfMultiValue.ConstVal | DS.ptString8.ConstVal):
 					Value.SetMVstrVal(_ReadValues<string>(reader, _ParseString<string>));
 					break;
 				
-				case (short)(PropertyValue.Discriminators.MV_FLAG | PropertyValue.Discriminators.WSTRING):
+				case (short)(DS.ptfMultiValue.ConstVal | DS.ptUnicodeString.ConstVal):
 					Value.SetMVwstrVal(_ReadValues<string>(reader, _ParseString<string>));
 					break;
 				
-				case (short)(PropertyValue.Discriminators.MV_FLAG | PropertyValue.Discriminators.TIME):
+				case (short)(DS.ptfMultiValue.ConstVal | DS.ptTime.ConstVal):
 					Value.SetMVtVal(_ReadValues<long>(reader, _ParseInt64<long>));
 					break;
 				
-				case (short)PropertyValue.Discriminators.EMPTY:
+				case (short)DS.ptNull.ConstVal:
 					break;
 			}
 
@@ -378,57 +372,57 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.XmlObjectDeploe
 
 			switch (Value.Discriminator)
 			{
-				case (short)PropertyValue.Discriminators.BOOLEAN:
+				case (short)DS.ptBoolean.ConstVal:
 					writer.WriteAttributeString(_ValueKeyName, Value.GetbVal().ToString());
 					break;
 				
-				case (short)PropertyValue.Discriminators.CURRENCY:
+				case (short)DS.ptCurrency.ConstVal:
 					writer.WriteAttributeString(_ValueKeyName, Value.GetcurVal().ToString());
 					break;
 				
-				case (short)PropertyValue.Discriminators.DOUBLE:
+				case (short)DS.ptDouble.ConstVal:
 					writer.WriteAttributeString(_ValueKeyName, Value.GetdblVal().ToString());
 					break;
 				
-				case (short)PropertyValue.Discriminators.REAL:
+				case (short)DS.ptR4.ConstVal:
 					writer.WriteAttributeString(_ValueKeyName, Value.GetfVal().ToString());
 					break;
 				
-				case (short)PropertyValue.Discriminators.SHORT:
+				case (short)DS.ptI2.ConstVal:
 					writer.WriteAttributeString(_ValueKeyName, Value.GetiVal().ToString());
 					break;
 				
-				case (short)PropertyValue.Discriminators.LERROR:
+				case (short)DS.ptError.ConstVal:
 					writer.WriteAttributeString(_ValueKeyName, Value.GetlErr().ToString());
 					break;
 				
-				case (short)PropertyValue.Discriminators.LONG:
+				case (short)DS.ptLong.ConstVal:
 					writer.WriteAttributeString(_ValueKeyName, Value.GetlVal().ToString());
 					break;
 				
-				case (short)PropertyValue.Discriminators.RULE:
+				case (short)DS.ptI8.ConstVal:
 					writer.WriteAttributeString(_ValueKeyName, Value.GetliVal().ToString());
 					break;
 				
-				case (short)ISDPHS.DataType.TYPE_OID:
+				case (short)DS.ptOID.ConstVal:
 					writer.WriteAttributeString(_ValueKeyName, OIDConverter.ToString(Value.GetoidVal()));
 					break;
 
-				case (short)PropertyValue.Discriminators.STRING:
+				case (short)DS.ptString8.ConstVal:
 					writer.WriteAttributeString(_ValueKeyName, Value.GetstrVal());
 					break;
 				
-				case (short)PropertyValue.Discriminators.WSTRING:
+				case (short)DS.ptUnicodeString.ConstVal:
 					writer.WriteAttributeString(_ValueKeyName, Value.GetwstrVal());
 					break;
 				
-				case (short)PropertyValue.Discriminators.TIME:
+				case (short)DS.ptTime.ConstVal:
 					writer.WriteAttributeString(_ValueKeyName, Value.GettVal().ToString());
 					break;
 				
 				// Each binary entry is a separate base64 Value element inside a Values container.
 				// _ReadBinaryValues reads back this layout.
-				case (short)PropertyValue.Discriminators.MV_BINARY:
+				case (short)DS.ptmvBinary.ConstVal:
 					byte[][] mvbValue = Value.GetMVbinVal();
 
 					writer.WriteStartElement(_ValueContainerKeyName);
@@ -444,47 +438,47 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.XmlObjectDeploe
 					
 					break;
 				
-				case (short)(PropertyValue.Discriminators.MV_FLAG | PropertyValue.Discriminators.CURRENCY):
+				case (short)(DS.ptfMultiValue.ConstVal | DS.ptCurrency.ConstVal):
 					_WriteValues(writer, Value.GetMVcurVal());
 					break;
 				
-				case (short)(PropertyValue.Discriminators.MV_FLAG | PropertyValue.Discriminators.DOUBLE):
+				case (short)(DS.ptfMultiValue.ConstVal | DS.ptDouble.ConstVal):
 					_WriteValues(writer, Value.GetMVdblVal());
 					break;
 				
-				case (short)(PropertyValue.Discriminators.MV_FLAG | PropertyValue.Discriminators.REAL):
+				case (short)(DS.ptfMultiValue.ConstVal | DS.ptR4.ConstVal):
 					_WriteValues(writer, Value.GetMVfVal());
 					break;
 
-				case (short)(PropertyValue.Discriminators.MV_FLAG | PropertyValue.Discriminators.SHORT):
+				case (short)(DS.ptfMultiValue.ConstVal | DS.ptI2.ConstVal):
 					_WriteValues(writer, Value.GetMViVal());
 					break;
 
-				case (short)(PropertyValue.Discriminators.MV_FLAG | PropertyValue.Discriminators.LONG):
+				case (short)(DS.ptfMultiValue.ConstVal | DS.ptLong.ConstVal):
 					_WriteValues(writer, Value.GetMVlVal());
 					break;
 
-				case (short)(PropertyValue.Discriminators.MV_FLAG | PropertyValue.Discriminators.RULE):
+				case (short)(DS.ptfMultiValue.ConstVal | DS.ptI8.ConstVal):
 					_WriteValues(writer, Value.GetMVliVal());
 					break;
 
-				case (short)((short)PropertyValue.Discriminators.MV_FLAG | (short)ISDPHS.DataType.TYPE_OID):
+				case (short)((short)DS.ptfMultiValue.ConstVal | (short)DS.ptOID.ConstVal):
 					_WriteStringValues(writer, OIDConverter.ToStrings(Value.GetMVoidVal()));
 					break;
 
-				case (short)(PropertyValue.Discriminators.MV_FLAG | PropertyValue.Discriminators.STRING):
+				case (short)(DS.ptfMultiValue.ConstVal | DS.ptString8.ConstVal):
 					_WriteStringValues(writer, Value.GetMVstrVal());
 					break;
 
-				case (short)(PropertyValue.Discriminators.MV_FLAG | PropertyValue.Discriminators.WSTRING):
+				case (short)(DS.ptfMultiValue.ConstVal | DS.ptUnicodeString.ConstVal):
 					_WriteStringValues(writer, Value.GetMVwstrVal());
 					break;
 
-				case (short)(PropertyValue.Discriminators.MV_FLAG | PropertyValue.Discriminators.TIME):
+				case (short)(DS.ptfMultiValue.ConstVal | DS.ptTime.ConstVal):
 					_WriteValues(writer, Value.GetMVtVal());
 					break;
 
-				case (short)PropertyValue.Discriminators.EMPTY:
+				case (short)DS.ptNull.ConstVal:
 					break;
 			}
 		}

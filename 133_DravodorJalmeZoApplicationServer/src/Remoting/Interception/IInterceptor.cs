@@ -1,4 +1,3 @@
-using DS = DataStructures20;
 using EXC = Dravodor.JalmeZo.ApplicationServer.ExternalModules;
 
 namespace Dravodor.JalmeZo.ApplicationServer.Remoting.Interception

@@ -1,4 +1,3 @@
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Creating;
 using Dravodor.JalmeZo.ApplicationServer.Utilities;
 using Dravodor.JalmeZo.ApplicationServer.Utilities.Events;
 

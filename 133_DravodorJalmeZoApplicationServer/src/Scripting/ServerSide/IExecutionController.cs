@@ -1,8 +1,5 @@
 using System;
 
-using DS = DataStructures20;
-using FD = Dravodor.JalmeZo.Core;
-using KMS = Dravodor.JalmeZo.ApplicationServer.Knowledge;
 
 namespace Dravodor.JalmeZo.ApplicationServer.Scripting.ServerSide
 {

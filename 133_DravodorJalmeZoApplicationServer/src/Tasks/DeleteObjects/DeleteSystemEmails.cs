@@ -9,6 +9,7 @@ using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using DS;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
+using TraceSource = System.Diagnostics.TraceSource;
 
 namespace Dravodor.JalmeZo.ApplicationServer.Tasks.DeleteObjects
 {
@@ -66,14 +67,14 @@ namespace Dravodor.JalmeZo.ApplicationServer.Tasks.DeleteObjects
             OID[] categories = categoriesSet.ToArray();
 
             // Architecture hardcode: use knowledge about message marking ("ToBeRemoved" hard coded property).
-            var removeStatus = new PropertyRestrictionHelper(Message.ToBeRemoved, true, RelOp.EQ);
+            var removeStatus = new PropertyRestrictionHelper(Message.ToBeRemoved, true, DS.relopEQ.ConstVal);
             var removeStatusRestr = new TableRestrictionHelper(TableRestrictionHelper.Operator.AND, removeStatus);
 
 
             // Remove all the messages created before the specified time.
             DateTime limitOldDate = DateTime.Now.AddDays(-DAYS_OLD);
 
-            var inRemoveOnlyDate = new PropertyRestrictionHelper(PropertyTags.ObjectCreationTime, limitOldDate, RelOp.LT);
+            var inRemoveOnlyDate = new PropertyRestrictionHelper(PropertyTags.ObjectCreationTime, limitOldDate, DS.relopLT.ConstVal);
             var inRemoveOnlyDateRestr = new TableRestrictionHelper(TableRestrictionHelper.Operator.AND, inRemoveOnlyDate);
 
             // A message qualifies if it is marked ToBeRemoved or is older than the date limit;

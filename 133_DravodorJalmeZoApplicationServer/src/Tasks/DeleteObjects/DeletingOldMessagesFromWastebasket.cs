@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema;
-using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
 using Dravodor.JalmeZo.ApplicationServer.Managment.TaskManager;
 using Dravodor.JalmeZo.ApplicationServer.Messaging;
@@ -134,9 +133,9 @@ namespace Dravodor.JalmeZo.ApplicationServer.Tasks.DeleteObjects
             if (folderOID.IsEmptyOrUnspecified() == false)
             {
                 PropertyRestrictionHelper
-                    propRes = new PropertyRestrictionHelper(ObjectDataManagment.Schema.PropertyTags.ObjectCreationTime, lowDate, (int)eRelOp.LT);
+                    propRes = new PropertyRestrictionHelper(ObjectDataManagment.Schema.PropertyTags.ObjectCreationTime, lowDate, (int)DS.relopLT.ConstVal);
 
-                TableRestrictionHelper contentsRes = new TableRestrictionHelper((int)eResType.PROPERTY, new IRestrictionHelper[] { propRes });
+                TableRestrictionHelper contentsRes = new TableRestrictionHelper((int)DS.resProperty.ConstVal, new IRestrictionHelper[] { propRes });
 
                 OID[] emailMessages = this.Session.ObjectDataManager.GetChildren(
                                         new OID[] { folderOID },
@@ -232,28 +231,28 @@ namespace Dravodor.JalmeZo.ApplicationServer.Tasks.DeleteObjects
             if (folderOID.IsEmptyOrUnspecified() == false)
             {
                 PropertyRestrictionHelper
-                    propResCategory = new PropertyRestrictionHelper(ObjectDataManagment.Schema.PropertyTags.ObjectCategoryOID, OutboundMessage.CategoryOID, (int)eRelOp.EQ);
-                TableRestrictionHelper tableResCategory = new TableRestrictionHelper((int)eResType.PROPERTY, new IRestrictionHelper[] { propResCategory });
+                    propResCategory = new PropertyRestrictionHelper(ObjectDataManagment.Schema.PropertyTags.ObjectCategoryOID, OutboundMessage.CategoryOID, (int)DS.relopEQ.ConstVal);
+                TableRestrictionHelper tableResCategory = new TableRestrictionHelper((int)DS.resProperty.ConstVal, new IRestrictionHelper[] { propResCategory });
 
                 PropertyRestrictionHelper
-                    propRes = new PropertyRestrictionHelper(ObjectDataManagment.Schema.PropertyTags.ObjectCreationTime, lowDate, (int)eRelOp.LT);
-                TableRestrictionHelper tableRes = new TableRestrictionHelper((int)eResType.PROPERTY, new IRestrictionHelper[] { propRes });
+                    propRes = new PropertyRestrictionHelper(ObjectDataManagment.Schema.PropertyTags.ObjectCreationTime, lowDate, (int)DS.relopLT.ConstVal);
+                TableRestrictionHelper tableRes = new TableRestrictionHelper((int)DS.resProperty.ConstVal, new IRestrictionHelper[] { propRes });
 
                 //какие-либо выражения вида "PR_CLIENT_SUBMIT_TIME = ZERO", не работают
                 PropertyRestrictionHelper
-                    sendPropRes = new PropertyRestrictionHelper(OutboundMessage.CreatedFromMailingTab, true, (int)eRelOp.EQ);
-                TableRestrictionHelper sendTableRes = new TableRestrictionHelper((int)eResType.PROPERTY, new IRestrictionHelper[] { sendPropRes });
+                    sendPropRes = new PropertyRestrictionHelper(OutboundMessage.CreatedFromMailingTab, true, (int)DS.relopEQ.ConstVal);
+                TableRestrictionHelper sendTableRes = new TableRestrictionHelper((int)DS.resProperty.ConstVal, new IRestrictionHelper[] { sendPropRes });
 
                 // "Not sent" is expressed as the absence of the submit-time properties, since
                 // comparing the time with zero does not work.
                 TableRestrictionHelper isNotSendClientTableRes = new TableRestrictionHelper(
-                    (int)eResType.NOT,
+                    (int)DS.resNOT.ConstVal,
                     new IRestrictionHelper[] { new ExistRestrictionHelper(Message.PR_CLIENT_SUBMIT_TIME) });
 
-                TableRestrictionHelper isNotSendTableRes = new TableRestrictionHelper((int)eResType.NOT, new IRestrictionHelper[] {
+                TableRestrictionHelper isNotSendTableRes = new TableRestrictionHelper((int)DS.resNOT.ConstVal, new IRestrictionHelper[] {
                         new ExistRestrictionHelper(OutboundMessage.PR_PROVIDER_SUBMIT_TIME)});
 
-                TableRestrictionHelper contentsRes = new TableRestrictionHelper((int)eResType.AND, new IRestrictionHelper[] {
+                TableRestrictionHelper contentsRes = new TableRestrictionHelper((int)DS.resAND.ConstVal, new IRestrictionHelper[] {
                         tableResCategory,
                         tableRes,
                         sendTableRes,

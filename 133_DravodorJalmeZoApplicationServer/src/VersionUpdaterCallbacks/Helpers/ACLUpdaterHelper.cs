@@ -21,19 +21,19 @@ namespace Dravodor.JalmeZo.ApplicationServer.VersionUpdaterCallbacks.Helpers
 			System.Diagnostics.Trace.WriteLine(string.Format(MessageBegin, FinalVersion));
 
 			// Inheritance flags are reset to None before the explicit rights are set.
-			iSession.ObjectDataManager.AccessControlManager.ChangeInheritance(this.ObjectOIDWithVersion, InheritanceModificationFlags.None);
+			iSession.ObjectDataManager.AccessControlManager.ChangeInheritance(this.ObjectOIDWithVersion, InheritanceModificationFlags.Reset);
 
 			ACL aclEveryone = new ACL();
-			aclEveryone.Read = PermissionState.Allow;
+			aclEveryone.Read = PermissionState.Allowed;
 
 			ACL aclAdmins = new ACL();
-			aclAdmins.Read = PermissionState.Allow;
-			aclAdmins.Modify = PermissionState.Allow;
-			aclAdmins.ModifyAccessRights = PermissionState.Allow;
-			aclAdmins.Delete = PermissionState.Allow;
-			aclAdmins.ChangeOwner = PermissionState.Allow;
-			aclAdmins.CreateChildren = PermissionState.Allow;
-			aclAdmins.DeleteChildren = PermissionState.Allow;
+			aclAdmins.Read = PermissionState.Allowed;
+			aclAdmins.Modify = PermissionState.Allowed;
+			aclAdmins.ModifyAccessRights = PermissionState.Allowed;
+			aclAdmins.Delete = PermissionState.Allowed;
+			aclAdmins.ChangeOwner = PermissionState.Allowed;
+			aclAdmins.CreateChildren = PermissionState.Allowed;
+			aclAdmins.DeleteChildren = PermissionState.Allowed;
 
 			// A null field mask is passed here, unlike the other updaters, which each give an
 			// explicit mask.

@@ -4,6 +4,7 @@ using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
 using Dravodor.JalmeZo.ApplicationServer.Resources;
 using Dravodor.JalmeZo.ApplicationServer.IO;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
+using IDeployer = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.IDeployer;
 
 namespace Dravodor.JalmeZo.ApplicationServer.VersionsManagement.Schema
 {

@@ -1,8 +1,6 @@
 using Dravodor.JalmeZo.ApplicationServer.IO;
 using System;
 using System.Reflection;
-using DS=Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
-using OM=Dravodor.JalmeZo.ApplicationServer.OMBuilding;
 
 namespace Dravodor.JalmeZo.ApplicationServer.WorkablingMonitoring.Schema
 {

@@ -12,6 +12,8 @@ using Dravodor.TemplateLibrary;
 using AttachmentSchema = Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Attachment;
 using T_PROPERTY_TAG = DS.TPropertyTag;
 using T_STRING = System.String;
+using String = System.String;
+using StreamCopy = Dravodor.JalmeZo.ApplicationServer.Converters.StreamCopy;
 
 
 namespace Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.Attachment
@@ -145,7 +147,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.Attachment
 
 		public Stream GetStream()
 		{
-			return GetStream(BinaryStreamAccessMode.ReadOnly);
+			return GetStream(BinaryStreamAccessMode.Read);
 		}
 
 		/// <summary>
@@ -257,7 +259,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.Attachment
 			if (stream.Length == 0)
              	attachmentData.BinaryValue = new byte[0];
 			else
-				using (StreamExWrapper attachmentContent = new StreamExWrapper(attachmentData.OpenStream(BinaryStreamAccessMode.Write, false)))
+				using (StreamExWrapper attachmentContent = new StreamExWrapper(attachmentData.OpenStream(BinaryStreamAccessMode.ReadAndWrite, false)))
 				{
 					attachmentContent.Position = 0;
 					StreamCopy.Perform(stream, attachmentContent, 131072);

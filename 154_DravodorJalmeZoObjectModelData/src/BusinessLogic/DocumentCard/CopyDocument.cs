@@ -76,7 +76,8 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.DocumentCard
 						{
 							switch (attrDesc.Format)
 							{
-								case Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.FormatOfData.ObjectLink:
+								case Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.AttributeFormat.ObjectReference:
+								case Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.AttributeFormat.ObjectReferences:
 									// Link fields are not assigned directly. Their sub-objects are
 									// re-created under the destination later.
 									oidByTagOfSubObject[attrDesc.Tag] = srcProp.OIDs;

@@ -1,7 +1,7 @@
 namespace Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.DocumentsLibrary
 {
     using Dravodor.JalmeZo.ObjectModel.Data;
-    using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.ServerLibraries;
+    using static Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.ServerLibraries;
 
     using LibraryObjects = global::Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.DocumentsLibrary.Objects;
 

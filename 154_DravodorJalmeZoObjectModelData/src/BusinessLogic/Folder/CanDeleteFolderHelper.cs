@@ -6,6 +6,8 @@ using Dravodor.JalmeZo.ApplicationServer.Messaging;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 using Dravodor.JalmeZo.ObjectModel.Data;
+using OID = DS.OID;
+using OIDConverter = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
 
 namespace Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.Folder
 {
@@ -15,7 +17,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.Folder
         /// Per-user cache of folder ids that may not be deleted, keyed by the acting user. Filled
         /// once per user and never refreshed or cleared for the life of the process.
         /// </summary>
-        private static readonly Dictionary<OID, HashSet<OID>> _UserToSpecialFolders = new Dictionary<OID, HashSet<OID>>(OID.EqualityComparer.Instance);
+        private static readonly Dictionary<OID, HashSet<OID>> _UserToSpecialFolders = new Dictionary<OID, HashSet<OID>>(OIDConverter.EqualityComparer.Instance);
         private static readonly HashSet<OID> _FirbiddenCategories = new HashSet<OID>() { Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.WasteBasketFolder.Category.ID };
 
         /// <summary>
@@ -30,7 +32,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.Folder
             // to the user afterwards are not seen.
             if(!CanDeleteFolderHelper._UserToSpecialFolders.TryGetValue(folder.Session.ActAsUserOID, out specialFolders))
             {
-                specialFolders = new HashSet<OID>(OID.EqualityComparer.Instance);
+                specialFolders = new HashSet<OID>(OIDConverter.EqualityComparer.Instance);
                 // The set is stored before it is filled, so if filling throws, the user keeps an
                 // empty or partial set for later calls. The dictionary has no locking.
                 CanDeleteFolderHelper._UserToSpecialFolders[folder.Session.ActAsUserOID] = specialFolders;
@@ -41,7 +43,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.Folder
                     || folder.Session.IsUserInGroups(new OID[] { Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema.Objects.AdministratorsGroupOID }) [0];
         }
 
-        private static void _FillUserFoldersList(OID userOID, HashSet<OID> folders, ISession session)
+        private static void _FillUserFoldersList(OID userOID, HashSet<OID> folders, ApplicationServer.ISession session)
         {
             // An empty SpecialMessagingFolder array is passed as the filter argument.
             OID[] SpecialFolders = session.MessagingManager.GetSpecialMessagingFolders(userOID, new SpecialMessagingFolder[0]);

@@ -3,9 +3,10 @@ using Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.Messaging;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Props;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 using Dravodor.JalmeZo.ObjectModel.Data;
+using OID = DS.OID;
+using OIDConverter = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
 
 namespace Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.Folder
 {
@@ -27,20 +28,20 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.Folder
         {
             get
             {
-                OID wasteBasketOID = OID.Unspecified;
+                OID wasteBasketOID = OIDConverter.Unspecified;
                 
                 // Throws NullReferenceException if the container holder is null.
                 if (this._ContainerObjectHolder.Category != null
                     && this._ContainerObjectHolder.Category.IsOrInheritedFrom(Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.MessagesFolder.CategoryOID))
                 {
-                    return this._ContainerObjectHolder.Session.GetSpecialMessagingFolder(SpecialMessagingFolder.Wastebasket);
+                    return this._ContainerObjectHolder.Session.GetSpecialMessagingFolder(SpecialMessagingFolder.WasteBasket);
                 }
 
                 if (this._ContainerObjectHolder.Parent != null
                     && this._ContainerObjectHolder.Parent.Category != null
                     && this._ContainerObjectHolder.Parent.Category.IsOrInheritedFrom(ApplicationServer.ObjectDataManagment.Schema.Categories.CategoryUserPrivateStorageOID))
                 {
-                    return this._ContainerObjectHolder.Session.GetSpecialMessagingFolder(SpecialMessagingFolder.Wastebasket);
+                    return this._ContainerObjectHolder.Session.GetSpecialMessagingFolder(SpecialMessagingFolder.WasteBasket);
                 }
 
                 IJalmeZoSession session = this._ContainerObjectHolder.Session;
@@ -61,8 +62,8 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.Folder
                 }
 
                 // This is reached only when the root-folder lookup returned nothing.
-                if(OID.IsEmptyOrUnspecified(wasteBasketOID))
-                    wasteBasketOID = this._ContainerObjectHolder.Session.GetSpecialMessagingFolder(SpecialMessagingFolder.Wastebasket);
+                if(OIDConverter.IsEmptyOrUnspecified(wasteBasketOID))
+                    wasteBasketOID = this._ContainerObjectHolder.Session.GetSpecialMessagingFolder(SpecialMessagingFolder.WasteBasket);
 
                 return wasteBasketOID;
             }

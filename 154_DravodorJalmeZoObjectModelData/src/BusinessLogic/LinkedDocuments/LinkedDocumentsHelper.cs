@@ -4,6 +4,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.LinkedDocuments
     using DS;
     using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
     using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
+    using System.Linq;
 
     public class LinkedDocumentsHelper
     {
@@ -39,7 +40,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.LinkedDocuments
                 {
                     var objsCategories = jalmeZoSession.CategoriesManager.GetObjectsCategoryOIDs(documentsOIDs);
                     var isLinkedDocument = jalmeZoSession.CategoriesManager.IsOrInheritedFrom(
-                        objsCategories, OIDExtensions.CreateArray(ObjectWithLinkedDocument.Category.OID, objsCategories.Length));
+                        objsCategories, System.Linq.Enumerable.Repeat(ObjectWithLinkedDocument.Category.OID, objsCategories.Length).ToArray());
 
                     for (int i = 0; i < documentsOIDs.Length; i++)
                     {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 
-using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces;
 
 using Dravodor.JalmeZo.ApplicationServer.Utilities.TemplateLibrary;
 using Dravodor.JalmeZo.ObjectModel.Data;

@@ -1,5 +1,6 @@
 using System;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes;
+using Schema = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
 
 namespace Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.Routes
 {
@@ -71,7 +72,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.Routes
         /// </summary>
         public string GetRouteDeleteMessageQuestion(DS.OID routeOID)
         {
-            string message = Dravodor.JalmeZo.ObjectModel.Data.Resources.DeleteRoute;
+            string message = Resources.DeleteRoute;
 
             if (!DS.OIDExtensions.IsEmptyOrUnspecified(routeOID))
             {
@@ -84,7 +85,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.Routes
                 // Index [0][0] is StartDate and [0][1] is FinishDate, following the order of the
                 // tag array above.
                 if (properties[0][0].Exists && !properties[0][1].Exists)
-                    message = Dravodor.JalmeZo.ObjectModel.Data.Resources.DeleteActiveRoute;
+                    message = Resources.DeleteActiveRoute;
             }
             return message;
         }
@@ -127,7 +128,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.Routes
                 ApplicationServer.Converters.Properties.ObjectPropertyBuilder.Create(documentOID, Schema.Route.Attributes.LinkedDocument.Tag)                
             });
 
-            DS.OID[] routePointsOID = _JalmeZoSession.ObjectDataManager.GetChildren(new DS.OID[] { routeTemplateID }, new DS.TPropertyTag[] { Schema.Route.Attributes.RoutePoints.Tag });
+            DS.OID[] routePointsOID = _JalmeZoSession.ObjectDataManager.GetChildren(routeTemplateID, Schema.Route.Attributes.RoutePoints.Tag);
             // With no route points the copy is never attached to the document, because the method
             // returns before AddChild.
             if (routePointsOID == null || routePointsOID.Length == 0)

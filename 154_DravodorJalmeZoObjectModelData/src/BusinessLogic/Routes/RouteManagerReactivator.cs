@@ -1,8 +1,6 @@
 using System;
 using System.CodeDom.Compiler;
 
-using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces;
-using Dravodor.JalmeZo.ApplicationServer.Interfaces;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes;
 

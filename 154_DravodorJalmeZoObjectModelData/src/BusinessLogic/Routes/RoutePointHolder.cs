@@ -4,6 +4,7 @@ using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes;
 using Dravodor.JalmeZo.ObjectModel.Data.ExternalModules;
 using Dravodor.TemplateLibrary;
+using Schema = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
 
 namespace Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.Routes
 {

@@ -42,9 +42,9 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.TypicalTexts
             string textToResolve)
         {
             TableRestriction restriction = new TableRestriction();
-            restriction.RestrictionType = TTableRestrictionType.tr_Content;
+            restriction.RestrictionType = DS.resContent.ConstVal;
             ContentRestriction contentRestriction = new ContentRestriction();
-            contentRestriction.FuzzyLevel = TFuzzyLevel.FL_EXACT_MATCH;
+            contentRestriction.FuzzyLevel = DS.flFullString.ConstVal;
             contentRestriction.PropertyTag = Dravodor.JalmeZo.ExternalModules.BusinessLogic.TypicalText.Schema.Text.Attributes.ReplaceShortcut.Tag;
             contentRestriction.PropertyValue.PropertyTag = contentRestriction.PropertyTag;
             contentRestriction.PropertyValue.Value = new DS.PropertyValue();
@@ -106,9 +106,9 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.TypicalTexts
                 return false;
 
             TableRestriction restriction = new TableRestriction();
-            restriction.RestrictionType = TTableRestrictionType.tr_Content;
+            restriction.RestrictionType = DS.resContent.ConstVal;
             ContentRestriction contentRestriction = new ContentRestriction();
-            contentRestriction.FuzzyLevel = TFuzzyLevel.FL_EXACT_MATCH;
+            contentRestriction.FuzzyLevel = DS.flFullString.ConstVal;
             contentRestriction.PropertyTag = Dravodor.JalmeZo.ExternalModules.BusinessLogic.TypicalText.Schema.Text.Attributes.ReplaceShortcut.Tag;
             contentRestriction.PropertyValue.PropertyTag = contentRestriction.PropertyTag;
             contentRestriction.PropertyValue.Value = new DS.PropertyValue();

@@ -5,8 +5,8 @@ using System.Windows.Forms;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
-using DS = Dravodor.JalmeZo.ApplicationServer.DataStructs;
 using Dravodor.TemplateLibrary;
+using Object = System.Object;
 
 namespace Dravodor.JalmeZo.ObjectModel.Data.Messaging.ContactsContainer
 {

@@ -5,16 +5,14 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Messaging.ContactsContainer
 	using System.Windows.Forms;
 	using System.Xml.Serialization;
 	using System.Collections.Generic;
-	using Dravodor.JalmeZo.ApplicationServer.UI;
 	using Dravodor.JalmeZo.ApplicationServer.Messaging;
 	using Dravodor.JalmeZo.ApplicationServer.Utilities;
-	using Dravodor.JalmeZo.ObjectModel.Interfaces.Tasks;
 	using Dravodor.JalmeZo.ApplicationServer.Utilities.Messaging.Contacts;
 
-	using SH = Dravodor.JalmeZo.ApplicationServer.Converters.Hierarchy;
 	using MS = Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 	using OS = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
     using UAS = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
+    using AddressNamedPropertiesHelper = Dravodor.JalmeZo.ApplicationServer.Messaging.AddressNamedPropertiesHelper;
 
     /// <summary>
     /// Builds contact objects from staff records: Load gathers properties per user OID into
@@ -298,12 +296,12 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Messaging.ContactsContainer
 
             // NameCreate asks for the named property to be registered if missing; its type is then
             // set explicitly because the resolved tag carries only the ID.
-            DS.TPropertyTag[] property = _Session.MessagingManager.MAPIMessaging.GetIDsFromNames(Dravodor.JalmeZo.ApplicationServer.Messaging.GetIDsFromNamesFlags.NameCreate, new MAPINameID[]{
+            DS.TPropertyTag[] property = _Session.MessagingManager.MAPIMessaging.GetIDsFromNames(Dravodor.JalmeZo.ApplicationServer.Messaging.GetIDsFromNamesFlags.MAPI_CREATE, new MAPINameID[]{
 				MS.MailUser.NamedProperties.PidLidFileUnder.MAPIName});
 
             // Stays empty when the name cannot be resolved, and file-under is then left out of
             // every contact.
-            DS.TPropertyTag pidLidFileUnder = Dravodor.JalmeZo.ApplicationServer.Converters.PropertyTag.Empty;
+            DS.TPropertyTag pidLidFileUnder = new DS.TPropertyTag();
             if (property != null)
             {
                 pidLidFileUnder = property[0];

@@ -4,12 +4,13 @@ using System.Linq;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.Messaging;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
-using DS = Dravodor.JalmeZo.ApplicationServer.DataStructs;
 using Schema = Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.DistributionList;
 using Dravodor.JalmeZo.ApplicationServer.Utilities.Messaging.EntryIDs;
 using Dravodor.TemplateLibrary;
 using System.Security.Cryptography;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
+using Object = System.Object;
+using String = System.String;
 
 namespace Dravodor.JalmeZo.ObjectModel.Data.Messaging.DistributionList
 {
@@ -274,7 +275,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Messaging.DistributionList
 			{
 				if (_Tags == null)
 				{
-					_Tags = ((ISessionHolder)_DistributionList).Session.MessagingManager.MAPIMessaging.GetIDsFromNames(GetIDsFromNamesFlags.Create, new MAPINameID[]{
+					_Tags = ((ISessionHolder)_DistributionList).Session.MessagingManager.MAPIMessaging.GetIDsFromNames(GetIDsFromNamesFlags.MAPI_CREATE, new MAPINameID[]{
 						Schema.NamedProperties.PidLidDistributionListMembers.MAPIName,
 						Schema.NamedProperties.PidLidDistributionListOneOffMembers.MAPIName,
 						Schema.NamedProperties.PidLidFileUnder.MAPIName,

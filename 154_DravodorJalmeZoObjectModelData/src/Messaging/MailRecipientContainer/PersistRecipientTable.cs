@@ -5,6 +5,7 @@ using Dravodor.JalmeZo.ApplicationServer.Messaging;
 using Schema = Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Converters = Dravodor.JalmeZo.ApplicationServer.Converters;
 using MailMessageAdapting = Dravodor.JalmeZo.Messaging.MailMessageAdapting;
+using DS;
 
 
 namespace Dravodor.JalmeZo.ObjectModel.Data.Messaging.MailRecipientContainer
@@ -75,7 +76,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Messaging.MailRecipientContainer
                 List<AddressDescription> copy = new List<AddressDescription>();
                 List<AddressDescription> bcopy = new List<AddressDescription>();
 
-                foreach (IObjectHolder recipient in recipientsObjects.QueryObjects(0))
+                foreach (IObjectHolder recipient in recipientsObjects.QueryObjects(0, false))
                 {
                     AddressDescription2 wrapper = new AddressDescription2();
                     IObjectPropertyHolder propertyHolder = recipient[recipientData[0]];
@@ -106,7 +107,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Messaging.MailRecipientContainer
                                 to.Add(wrapper);
                                 break;
 
-                            case MailMessageAdapting.RecipientType.Cc:
+                            case MailMessageAdapting.RecipientType.CC:
                                 copy.Add(wrapper);
                                 break;
 
@@ -154,7 +155,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Messaging.MailRecipientContainer
                 objectHolder.RemoveObjects(objectHolder.Category[Schema.Object.Attributes.PR_MESSAGE_RECIPIENTS.Tag], recipientsOIDList.OIDs);
 
             _ProcessDescriptions(objectHolder, MailMessageAdapting.RecipientType.To, ToAddresses);
-            _ProcessDescriptions(objectHolder, MailMessageAdapting.RecipientType.Cc, CopyAddresses);
+            _ProcessDescriptions(objectHolder, MailMessageAdapting.RecipientType.CC, CopyAddresses);
             _ProcessDescriptions(objectHolder, MailMessageAdapting.RecipientType.Bcc, BCopyAddresses);
         }
 

@@ -1,7 +1,6 @@
 using System;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.Messaging;
-using DS = Dravodor.JalmeZo.ApplicationServer.DataStructs;
 using _Schema = Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Message;
 
 namespace Dravodor.JalmeZo.ObjectModel.Data.Messaging.MailRecipientContainer

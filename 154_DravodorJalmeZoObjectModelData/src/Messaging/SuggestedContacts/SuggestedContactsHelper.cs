@@ -6,7 +6,11 @@ using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.Messaging;
 
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using DS;
+using OID = DS.OID;
+using OIDConverter = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
+using String = System.String;
 
 
 namespace Dravodor.JalmeZo.ObjectModel.Data.Messaging.SuggestedContacts
@@ -267,7 +271,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Messaging.SuggestedContacts
 						description = new AddressDescription2() { Address = addressDescription[i].Address, 
 																  Name = addressDescription[i].Name,
 																  Type = addressDescription[i].Type,
-																  ObjectOID = OID.Empty
+																  ObjectOID = OIDConverter.Empty
 						};
 					}
 					addressesToAdd.Add(description);

@@ -3,18 +3,19 @@ using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Searching;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Searching.Dom;
 using DataExpression = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Searching.Dom.Expression;
+using Dom = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Searching.Dom;
 
 namespace Dravodor.JalmeZo.ObjectModel.Data.Searching.SearchBuilder
 {
     internal sealed class DateTimeEqualityOperation : SearchBuilderOperation
     {
         public DateTimeEqualityOperation(bool isNot, string displayName)
-            : base(BinaryOperator.EqualTo, isNot, displayName)
+            : base(Dom.BinaryOperator.Equals, isNot, displayName)
         {
         }
 
         public DateTimeEqualityOperation(bool isNot, DataExpression predefinedRightExpression, string displayName)
-            : base(BinaryOperator.EqualTo, isNot, predefinedRightExpression, displayName)
+            : base(Dom.BinaryOperator.Equals, isNot, predefinedRightExpression, displayName)
         {
         }
 
@@ -39,8 +40,8 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Searching.SearchBuilder
                     // These formats match to one second instead, e.g. 14:30:15.400 gives
                     // 14:30:15.000 to 14:30:15.999.
                     case AttributeFormat.DateTime:
-                    case AttributeFormat.Recipients:
-                    case AttributeFormat.Sender:
+                    case AttributeFormat.DateTimeUTC:
+                    case AttributeFormat.MultiDateTime:
                         startDate = new DateTime(rightDate.Year, rightDate.Month, rightDate.Day, rightDate.Hour,
                                                  rightDate.Minute, rightDate.Second, 0, rightDate.Kind);
                         endDate = new DateTime(rightDate.Year, rightDate.Month, rightDate.Day, rightDate.Hour,
@@ -49,7 +50,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Searching.SearchBuilder
                 }
             // Both bounds go through the database time conversion for the field before the
             // inclusive Between is built.
-            DataExpression expression = new BinaryOperatorExpression(leftExpression, BinaryOperator.Between,
+            DataExpression expression = new BinaryOperatorExpression(leftExpression, Dom.BinaryOperator.Between,
                                                                      new RangeExpression(
                                                                          new PrimitiveValueExpression(
                                                                              ExpressionTranslator.ToDatabaseTime(
@@ -60,7 +61,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Searching.SearchBuilder
 
             // Negation wraps the whole range, so "not equal" means outside the day or second.
             if (IsNot)
-                expression = new UnaryOperatorExpression(UnaryOperator.Not, expression);
+                expression = new UnaryOperatorExpression(Dom.UnaryOperator.Not, expression);
             return expression;
         }
 
@@ -73,7 +74,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Searching.SearchBuilder
             var operatorExpression = expression as BinaryOperatorExpression;
             if (operatorExpression == null)
                 return false;
-            if (operatorExpression.Operator != BinaryOperator.Between)
+            if (operatorExpression.Operator != Dom.BinaryOperator.Between)
                 return false;
             var rangeExpression = operatorExpression.RightExpression as RangeExpression;
             if (rangeExpression == null)
@@ -97,8 +98,8 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Searching.SearchBuilder
                 switch (fieldReference.FieldFormat)
                 {
                     case AttributeFormat.DateTime:
-                    case AttributeFormat.Recipients:
-                    case AttributeFormat.Sender:
+                    case AttributeFormat.DateTimeUTC:
+                    case AttributeFormat.MultiDateTime:
                         // For second-precision formats the range must run from .000 to .999 within
                         // one second.
                         if (rightStartDate.Millisecond != 0)

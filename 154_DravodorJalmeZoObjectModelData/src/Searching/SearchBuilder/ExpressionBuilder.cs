@@ -220,10 +220,10 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Searching.SearchBuilder
             switch (LeftExpressionFormat)
             {
                 case AttributeFormat.String:
-                case AttributeFormat.OneLineString:
-                case AttributeFormat.MultilineString:
-                case AttributeFormat.RichText:
-                case AttributeFormat.StringList:
+                case AttributeFormat.MultiText:
+                case AttributeFormat.StringMultiLine:
+                case AttributeFormat.Text:
+                case AttributeFormat.MultiString:
                     // "Does not contain" is Contains with IsNot set; BuildExpression wraps it in
                     // Not.
                     AvailableOperations =
@@ -235,23 +235,23 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Searching.SearchBuilder
                             new SearchBuilderOperation(UnaryOperator.Exists, true, Resource.PropertyAbsent),
                         };
                     break;
-                case AttributeFormat.Integer:
+                case AttributeFormat.Int32:
                 case AttributeFormat.Double:
-                case AttributeFormat.Number:
-                case AttributeFormat.Money:
-                case AttributeFormat.Percent:
-                case AttributeFormat.Decimal:
-                case AttributeFormat.Long:
+                case AttributeFormat.Int16:
+                case AttributeFormat.MultiCurrency:
+                case AttributeFormat.Int16Hex:
+                case AttributeFormat.Int32Hex:
+                case AttributeFormat.Int64:
                 case AttributeFormat.Currency:
-                case AttributeFormat.FileSize:
-                case AttributeFormat.IntegerList:
-                case AttributeFormat.DoubleList:
-                case AttributeFormat.NumberList:
-                case AttributeFormat.Counter:
-                case AttributeFormat.Quantity:
-                case AttributeFormat.Weight:
-                case AttributeFormat.Rating:
-                case AttributeFormat.Priority:
+                case AttributeFormat.InformationSize:
+                case AttributeFormat.MultiInt32:
+                case AttributeFormat.MultiDouble:
+                case AttributeFormat.MultiInt16:
+                case AttributeFormat.Int64Hex:
+                case AttributeFormat.MultiInt16Hex:
+                case AttributeFormat.MultiInt32Hex:
+                case AttributeFormat.MultiInt64:
+                case AttributeFormat.MultiInt64Hex:
                     // Both "not greater" and "less" are plain Less with no fixed operand, so a
                     // loaded Less always selects the earlier "not greater" entry; the same holds
                     // for Greater.
@@ -271,7 +271,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Searching.SearchBuilder
                     break;
                 case AttributeFormat.Date:
                 case AttributeFormat.Time:
-                case AttributeFormat.ShortDate:
+                case AttributeFormat.DateUTC:
                     AvailableOperations =
                         new SearchBuilderOperation[]
                         {
@@ -284,14 +284,14 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Searching.SearchBuilder
                             new SearchBuilderOperation(UnaryOperator.Exists, true, Resource.PropertyAbsent)
                         };
                     break;
-                case AttributeFormat.RelativeDate:
+                case AttributeFormat.MultiDate:
                 case AttributeFormat.DateTime:
-                case AttributeFormat.UtcDateTime:
-                case AttributeFormat.ShortDateTime:
-                case AttributeFormat.DateTimeList:
-                case AttributeFormat.RelativeDateList:
-                case AttributeFormat.CreationDate:
-                case AttributeFormat.ModificationDate:
+                case AttributeFormat.DateTimeUTC:
+                case AttributeFormat.MultiTimeUTC:
+                case AttributeFormat.MultiDateTime:
+                case AttributeFormat.MultiDateUTC:
+                case AttributeFormat.MultiTime:
+                case AttributeFormat.MultiDateTimeUTC:
                     // Relative-period entries carry no operator here; the first of the
                     // fixed-operand comparisons is chosen only when the loaded right operand
                     // equals its relative value.
@@ -310,13 +310,13 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Searching.SearchBuilder
                             new SearchBuilderOperation(DateTimeRelativeness.CurrentMonth, Resource.PropertyCurrentMonth),
                             new SearchBuilderOperation(DateTimeRelativeness.NextMonth, Resource.PropertyNextMonth),
                             new SearchBuilderOperation(BinaryOperator.Less, false,
-                                new RelativeDateTimeExpression(DateTimeRelativeness.StartOfToday), Resource.LessThanToday),
+                                new RelativeDateTimeExpression(DateTimeRelativeness.LessThanToday), Resource.LessThanToday),
                             new SearchBuilderOperation(BinaryOperator.Greater, false,
-                                new RelativeDateTimeExpression(DateTimeRelativeness.StartOfTomorrow), Resource.GreaterThanToday),
+                                new RelativeDateTimeExpression(DateTimeRelativeness.GreaterThanToday), Resource.GreaterThanToday),
                             new SearchBuilderOperation(BinaryOperator.Less, false,
-                                new RelativeDateTimeExpression(DateTimeRelativeness.Now), Resource.LessThanNow),
+                                new RelativeDateTimeExpression(DateTimeRelativeness.LessThanNow), Resource.LessThanNow),
                             new SearchBuilderOperation(BinaryOperator.Greater, false,
-                                new RelativeDateTimeExpression(DateTimeRelativeness.LaterThanNow), Resource.GreaterThanNow),
+                                new RelativeDateTimeExpression(DateTimeRelativeness.GreaterThanNow), Resource.GreaterThanNow),
                             new SearchBuilderOperation(BinaryOperator.LessNDays, false, Resource.LessNDays),
                             new SearchBuilderOperation(BinaryOperator.GreaterNDays, false, Resource.GreaterNDays),
                             new DateTimeEqualityOperation(false, Resource.PropertyEquals),
@@ -328,20 +328,20 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Searching.SearchBuilder
                             new SearchBuilderOperation(UnaryOperator.Exists, true, Resource.PropertyAbsent)
                         };
                     break;
-                case AttributeFormat.Path:
-                case AttributeFormat.ExternalLink:
-                case AttributeFormat.MailLink:
-                case AttributeFormat.PhoneNumber:
-                case AttributeFormat.Url:
-                case AttributeFormat.NetworkPath:
-                case AttributeFormat.FilePath:
-                case AttributeFormat.FolderPath:
+                case AttributeFormat.ObjectReference:
+                case AttributeFormat.ObjectReferences:
+                case AttributeFormat.ObjectContainer:
+                case AttributeFormat.ObjectParent:
+                case AttributeFormat.ObjectReferencesSingleLine:
+                case AttributeFormat.LinkedDocumentsSingleLine:
+                case AttributeFormat.MultiDitionary:
+                case AttributeFormat.ChildDocument:
                     // Case-insensitive equality is offered through the Upper unary operator rather
                     // than through Equals.
                     AvailableOperations =
                         new SearchBuilderOperation[]
                         {
-                            new SearchBuilderOperation(UnaryOperator.Upper, false, Resource.PropertyEqualsI),
+                            new SearchBuilderOperation(UnaryOperator.EqualsI, false, Resource.PropertyEqualsI),
                             new SearchBuilderOperation(BinaryOperator.Equals, false, Resource.PropertyEquals),
                             new SearchBuilderOperation(BinaryOperator.Equals, true, Resource.PropertyNotEquals),
                             new SearchBuilderOperation(UnaryOperator.Exists, false, Resource.PropertyExists),

@@ -59,7 +59,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Searching.SearchBuilder{
         // Shows the signed day count, e.g. Minus with a 7-day interval gives "-7"; only whole days
         // appear, hours are dropped.
         return
-          (nDaysExpression.Operation == OperationSign.Plus ? "+" : "-")
+          (nDaysExpression.Operation == OperationSign.Positive ? "+" : "-")
           + nDaysExpression.Interval.Days.ToString();
       } else if (expression is MultiOperatorExpression){
         MultiOperatorExpression multiOperatorExpression = (MultiOperatorExpression)expression;
@@ -91,18 +91,18 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Searching.SearchBuilder{
           // Integer formats are shown in hex, e.g. int 255 gives "0xFF"; the cast throws if the
           // stored value's type does not match the format exactly.
           switch (_Format){
-            case AttributeFormat.Short:
+            case AttributeFormat.Int16Hex:
               return "0x" + ((short)value).ToString("X");
-            case AttributeFormat.Int:
+            case AttributeFormat.Int32Hex:
               return "0x" + ((int)value).ToString("X");
-            case AttributeFormat.Long:
+            case AttributeFormat.Int64Hex:
               return "0x" + ((long)value).ToString("X");
-            case AttributeFormat.SysTime:
+            case AttributeFormat.Date:
             case AttributeFormat.DateTime:
               return ((DateTime)value).ToShortDateString();
-            case AttributeFormat.ShortSysTime:
-            case AttributeFormat.ShortDateTime:
-            case AttributeFormat.LongDateTime:
+            case AttributeFormat.Time:
+            case AttributeFormat.TimeUTC:
+            case AttributeFormat.MultiTime:
               // These formats show only the time part of the value.
               return ((DateTime)value).ToShortTimeString();
           }

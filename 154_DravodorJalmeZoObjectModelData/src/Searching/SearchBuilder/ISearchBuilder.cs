@@ -2,7 +2,6 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Searching.SearchBuilder
 {
     using System;
 
-    using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.SearchDto;
     using Dravodor.JalmeZo.ApplicationServer.Utilities;
 
     /// <summary>

@@ -31,7 +31,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Searching.SearchBuilder{
     /// edits their right side.
     /// </summary>
     public SearchBuilderOperation(DateTimeRelativeness dateTimeRelativeness, string displayName) :
-      this(Dom.BinaryOperator.Equal, false, new RelativeDateTimeExpression(dateTimeRelativeness), displayName) {}
+      this(Dom.BinaryOperator.Equals, false, new RelativeDateTimeExpression(dateTimeRelativeness), displayName) {}
 
     public UnaryOperator? UnaryOperator { get; private set; }
     public BinaryOperator? BinaryOperator { get; private set; }
@@ -49,13 +49,13 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Searching.SearchBuilder{
     }
     public bool IsRange{
       get{
-        return (BinaryOperator != null && BinaryOperator == Dom.BinaryOperator.Range);
+        return (BinaryOperator != null && BinaryOperator == Dom.BinaryOperator.Between);
       }
     }
     public bool IsDays{
       get{
         return (BinaryOperator != null && (
-          BinaryOperator == Dom.BinaryOperator.Days || BinaryOperator == Dom.BinaryOperator.NDays));
+          BinaryOperator == Dom.BinaryOperator.LessNDays || BinaryOperator == Dom.BinaryOperator.GreaterNDays));
       }
     }
     public Expression PredefinedRightExpression{ get; private set; }

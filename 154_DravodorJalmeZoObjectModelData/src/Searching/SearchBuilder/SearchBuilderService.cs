@@ -20,13 +20,13 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Searching.SearchBuilder{
 
     public static AttributeFormat GetExpressionType(Expression expression){
       if (expression is UnaryOperatorExpression){
-        return AttributeFormat.ShortBinary;
+        return AttributeFormat.Boolean;
       } else if (expression is BinaryOperatorExpression){
         BinaryOperatorExpression innerExpression = (BinaryOperatorExpression)expression;
-        // Relies on the enum ordering: every operator declared up to Range counts as a plain
+        // Relies on the enum ordering: every operator declared up to Between counts as a plain
         // comparison; later ones throw.
-        if (innerExpression.Operator <= BinaryOperator.Range)
-          return AttributeFormat.ShortBinary;
+        if (innerExpression.Operator <= BinaryOperator.Between)
+          return AttributeFormat.Boolean;
         throw new InvalidOperationException();
       } else if (expression is FieldReferenceExpression){
         return ((FieldReferenceExpression)expression).FieldFormat;

@@ -13,6 +13,7 @@ using Dravodor.JalmeZo.ApplicationServer.Licensing;
 using Dravodor.JalmeZo.ApplicationServer.Scripting;
 using Dravodor.JalmeZo.ThreadManagement;
 using Dravodor.DualServiceModel;
+using EventLog = System.Diagnostics.EventLog;
 
 namespace Dravodor.JalmeZo.ApplicationServer.Host
 {

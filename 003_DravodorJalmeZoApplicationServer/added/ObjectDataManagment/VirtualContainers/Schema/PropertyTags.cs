@@ -20,5 +20,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.VirtualContaine
 		public static readonly TPropertyTag FilterSourcesToNotProcessChildren = new TPropertyTag(ptmvOID.ConstVal, -4047);
 		/// <summary>Objects the filter searches together with their children; PT_MV_OID.</summary>
 		public static readonly TPropertyTag FilterSourcesToProcessChildren = new TPropertyTag(ptmvOID.ConstVal, -4046);
+		/// <summary>The filter's restriction (a serialized RestrictionContent), read and written as a stream; PT_BINARY.</summary>
+		public static readonly TPropertyTag FilterRestriction = new TPropertyTag(ptBinary.ConstVal, -4045);
 	}
 }

@@ -3,8 +3,6 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.Attachment {
 	using System.IO;
 	using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 	using System.Windows.Forms;
-    using DS = JalmeZoDataWin32;
-    using FD = JalmeZoApplicationServerDotNet;
 	using Dravodor.JalmeZo.Messaging.MailMessageAdapting;
 
     /// <summary>

@@ -1,5 +1,4 @@
 namespace Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.Routes {
-	using DS = JalmeZoDataWin32;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes;
 
 	/// <summary>
@@ -30,5 +29,9 @@ using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes;
 		/// Called before each route is created so the site can fill it in.
 		/// </summary>
 		void OnRouteObjectCreating(IObjectHolder routeObject, int categoryIndex);
+		/// <summary>
+		/// Called once the first point of a new route is created, before it is saved.
+		/// </summary>
+		void OnRouteObjectPointCreated(IObjectHolder routeObject, IObjectHolder routeObjectPoint);
 	}
 }

@@ -1,6 +1,5 @@
 namespace Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.WorkStatistics {
 	using System;
-	using DS = JalmeZoDataWin32;
 
 	/// <summary>
 	/// Records how long a user works on an object.

@@ -7,7 +7,7 @@ using DS;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.DocumentTypeField.Attributes;
+using static Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.DocumentTypeField.Attributes;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
 
@@ -108,7 +108,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.DocumentType.Field
             // The flag is written before the data. LoadFromObject decides whether to read the
             // stream only from this flag.
             objectHolder[LinksExist.Tag].BoolValue = true;
-            using (Stream stream = objectHolder[LinksData.Tag].OpenStream(BinaryStreamAccessMode.Create, false))
+            using (Stream stream = objectHolder[LinksData.Tag].OpenStream(BinaryStreamAccessMode.CreateAndReadWrite, false))
             {
                 SaveToStream(this, stream);
                 // Cuts the stream to exactly the bytes just written, so the stored XML never ends

@@ -8,7 +8,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.UserSettings.Mail
 	public class MailUserSettingsHelper
 	{
 		private readonly IJalmeZoSession _JalmeZoSession;
-		private MailSettings _MailSettings;
+		private ApplicationServer.UserSettings.Mail.MailSettings _MailSettings;
 
 		/// <summary>
 		/// Constructor. Inititalizes a new instance of this class.
@@ -36,7 +36,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.UserSettings.Mail
 				// A failed read or a null result from the server both leave default settings, so
 				// MailSettings never returns null.
 				if (_MailSettings == null)
-					_MailSettings = new MailSettings();
+					_MailSettings = new ApplicationServer.UserSettings.Mail.MailSettings();
 			}
 		}
 
@@ -57,7 +57,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.UserSettings.Mail
 		/// <summary>
 		/// Gets the MailSettings.
 		/// </summary>
-		public MailSettings MailSettings
+		public ApplicationServer.UserSettings.Mail.MailSettings MailSettings
 		{
 			get
 			{
@@ -73,7 +73,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.UserSettings.Mail
 		{
 			// The new default instance is marked dirty so that SaveSettings writes the reset
 			// values.
-			_MailSettings = new MailSettings();
+			_MailSettings = new ApplicationServer.UserSettings.Mail.MailSettings();
 			((Dravodor.JalmeZo.ApplicationServer.UserSettings.BaseSettings)_MailSettings).SetDirty();
 		}
 	}

@@ -8,7 +8,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.UserSettings.Route
 	public class RouteSettingsHelper
 	{
 		private readonly IJalmeZoSession _JalmeZoSession;
-		private RoutePointSettings _RoutePointSettings;
+		private ApplicationServer.UserSettings.Route.RoutePointSettings _RoutePointSettings;
 
 		/// <summary>
 		/// Constructor. Inititalizes a new instance of this class.
@@ -38,7 +38,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.UserSettings.Route
 			{ }
 
 			if (_RoutePointSettings == null)
-				_RoutePointSettings = new RoutePointSettings();
+				_RoutePointSettings = new ApplicationServer.UserSettings.Route.RoutePointSettings();
 		}
 
 		/// <summary>
@@ -58,7 +58,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.UserSettings.Route
 		/// <summary>
 		/// Gets the RoutePointSettings.
 		/// </summary>
-		public RoutePointSettings RoutePointSettings
+		public ApplicationServer.UserSettings.Route.RoutePointSettings RoutePointSettings
 		{
 			get
 			{
@@ -74,7 +74,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.UserSettings.Route
 		{
 			// SetDirty marks the fresh instance as changed so that a later save writes the reset
 			// values.
-			_RoutePointSettings = new RoutePointSettings();
+			_RoutePointSettings = new ApplicationServer.UserSettings.Route.RoutePointSettings();
 			((Dravodor.JalmeZo.ApplicationServer.UserSettings.BaseSettings)_RoutePointSettings).SetDirty();
 		}
 	}

@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
-using Dravodor.JalmeZo.ObjectModel.Data.AccessControl;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 {

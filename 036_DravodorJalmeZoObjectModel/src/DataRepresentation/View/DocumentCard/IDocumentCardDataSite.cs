@@ -4,7 +4,6 @@ using Dravodor.FUIS.ControlsGrid;
 using Dravodor.FUIS.ControlsGrid.Interface;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
 using System.Windows.Forms;
-using Dravodor.JalmeZo.ObjectModel.Data.FieldValue;
 using Dravodor.JalmeZo.ApplicationServer.UserSettings;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.DocumentCard

@@ -1,5 +1,4 @@
 using System;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Messaging;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.FUIS.ControlsGrid;
 using DS;

@@ -4,11 +4,8 @@ using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.Data.Views;
 using Dravodor.FUIS.ControlsGrid;
 using DS;
-using Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.Exceptions;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
 using Dravodor.FUIS.ControlsGrid.Interface;
-using Dravodor.JalmeZo.ApplicationServer.WorkList;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.DocumentCard;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.DocumentCard
 {

@@ -3,17 +3,11 @@ using Dravodor.FUIS.ControlsGrid;
 using System.Windows.Forms;
 using ODATA = Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.Data.Views;
-using Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.Exceptions;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Messaging;
 using DS;
 using Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.DocumentType.FieldSettings;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Applications;
 using Dravodor.JalmeZo.ApplicationServer.Messaging;
 using FUIS = Dravodor.FUIS.ControlsGrid;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
-using Dravodor.JalmeZo.ObjectModel.Container;
-using Dravodor.JalmeZo.ObjectModel.Data.FieldValue;
-using Dravodor.JalmeZo.ApplicationServer.WorkList;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Routes;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.DocumentCard

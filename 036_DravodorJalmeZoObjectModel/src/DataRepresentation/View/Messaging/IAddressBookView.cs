@@ -3,7 +3,6 @@
 using System;
 using System.Windows.Forms;
 using DS;
-using Dravodor.JalmeZo.ObjectModel.Container;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.MailRecipientContainer;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.ContactsContainer;
 

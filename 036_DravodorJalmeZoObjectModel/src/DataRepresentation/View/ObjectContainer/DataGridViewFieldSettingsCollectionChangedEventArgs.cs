@@ -2,7 +2,6 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer
 {
     using Dravodor.JalmeZo.ObjectModel.Data;
     using Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.DocumentType.FieldSettings;
-    using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Messaging;
     using Dravodor.JalmeZo.ObjectModel.Data.Views;
 
     /// <summary>
@@ -20,5 +19,22 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer
     /// </summary>
     public delegate void DataGridViewFieldSettingsCollectionChangedEventHandler(
         object sender, DataGridViewFieldSettingsCollectionChangedEventArgs e);
+
+    /// <summary>
+    /// Names the grid column settings that were added, removed or changed, and how.
+    /// </summary>
+    public class DataGridViewFieldSettingsCollectionChangedEventArgs : System.EventArgs
+    {
+        public DataGridViewFieldSettingsCollectionChangedEventArgs(IDataGridViewFieldSettings changedField,
+            DataGridViewFieldSettingsCollectionChangedEventArgsEnum action)
+        {
+            ChangedField = changedField;
+            Action = action;
+        }
+
+        public IDataGridViewFieldSettings ChangedField { get; private set; }
+
+        public DataGridViewFieldSettingsCollectionChangedEventArgsEnum Action { get; private set; }
+    }
 
 }

@@ -114,7 +114,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer
 		/// Событие, которое возникает перед событием подтверждения выбора объектов 
 		/// Returned  value by property Cancel defines whether operation is cancelled or whether objects have to be opened (otherwise)
 		/// </summary>
-		event CancelEventHandler SelectedObjectsChoosed;
+		event System.ComponentModel.CancelEventHandler SelectedObjectsChoosed;
 
 		/// <summary>
 		/// Отображает превью формы

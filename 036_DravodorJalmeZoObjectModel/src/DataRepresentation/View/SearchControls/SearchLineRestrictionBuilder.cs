@@ -1,5 +1,5 @@
 using System;
-using Dravodor.JalmeZo.DataStructures;
+using DS;
 using ApplicationServerConverters = Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
 using ObjectModelData = Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.Data.Searching;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.Data.Collections;
 using System.Windows.Forms;
-using Dravodor.JalmeZo.ObjectModel.Data.Filters;
 using Dravodor.FUIS.ControlsGrid.Interface;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Tree

@@ -1,8 +1,6 @@
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.Data.Views;
 using DS;
-using Dravodor.JalmeZo.ObjectModel.Data.Processing.BusinessLogic.Commands;
-using Dravodor.JalmeZo.ObjectModel.Data.Filters;
 using Dravodor.JalmeZo.ObjectModel.Data.Profiles;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Views

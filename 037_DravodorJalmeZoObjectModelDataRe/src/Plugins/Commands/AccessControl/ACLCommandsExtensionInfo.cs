@@ -3,21 +3,12 @@ using System.Drawing;
 using System.Windows.Forms;
 using Dravodor.FUIS;
 using Dravodor.FUIS.Controls;
-using Dravodor.FUIS.Dialogs;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation;
-using Dravodor.JalmeZo.ApplicationServer.ObjectModelTypes;
 using ED = Dravodor.JalmeZo.ApplicationServer.AccessControl.ObjectModel;
-using Dravodor.JalmeZo.ApplicationServer.DirectoryManagement.ObjectModel;
-using Dravodor.JalmeZo.Library.OwnerDrawn;
-using DS = Dravodor.JalmeZo.ApplicationServer.ObjectModelTypes;
-using Dravodor.JalmeZo.ApplicationServer.Common;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Configuration;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Common;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Employee;
 using Dravodor.JalmeZo.ApplicationServer;
-using Dravodor.JalmeZo.ObjectModel.Client.Schema;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands.AccessControl

@@ -10,6 +10,7 @@ using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
 using Dravodor.FUIS.ErrorUI;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
+using String = System.String;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands.AddingAttributes
 {

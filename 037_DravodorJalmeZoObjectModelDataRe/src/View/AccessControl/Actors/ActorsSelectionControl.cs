@@ -199,7 +199,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl.Act
 					{
 						chooseActorsForm.ActorsListEx.HideActors( ExcludeActorsOIDs );
 						chooseActorsForm.ActorsListEx.HideAdministratorsGroup = false;
-						chooseActorsForm.ActorsListEx.SelectionProvider.SelectionMode = SelectionModeEnum.Multiple;
+						chooseActorsForm.ActorsListEx.SelectionProvider.SelectionMode = SelectionModeEnum.MultiSelect;
 						chooseActorsForm.ActorsListEx.Load( _JalmeZoSession );
 						// Cancel or an empty selection returns before the combo is reloaded.
 						if ( chooseActorsForm.ShowDialog( this ) != DialogResult.OK )

@@ -11,12 +11,14 @@ using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.IconLoaders;
 using Dravodor.JalmeZo.ObjectModel.Properties;
 using Dravodor.FUIS;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation;
 using Dravodor.TemplateLibrary;
-using DS = Dravodor.JalmeZo.Schema;
+using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
+using Objects = Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema.Objects;
+using Categories = Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema.Categories;
+using String = System.String;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl.Groups
 {
@@ -284,10 +286,10 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl.Gro
         public override ShutdownStatus QueryShutdown(ShutdownMode shutdownMode)
         {
             // None is returned when nothing is dirty or the shutdown mode is not handled below.
-            ShutdownStatus res = ShutdownStatus.None;
+            ShutdownStatus res = ShutdownStatus.Done;
             if (this.Dirty)
             {
-                if (shutdownMode == ShutdownMode.UserForm_CaptionClose)
+                if (shutdownMode == ShutdownMode.QuerySaveChanges)
                 {
                     switch (MessageBox.Show(this,
                         string.Format(Resources.GroupManagementSaveChangesQuestion, this._Object.DisplayName),
@@ -298,23 +300,23 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl.Gro
                             // If saving fails, the window stays open with Possible.
                             if (this._ObjectSite.SaveObject() == ActionStatus.Failed)
                             {
-                                return ShutdownStatus.Possible;
+                                return ShutdownStatus.UserCancel;
                             }
-                            res = ShutdownStatus.Failed;
+                            res = ShutdownStatus.UserWantSaveChanges;
                             break;
                         case DialogResult.No:
-                            res = ShutdownStatus.Undone;
+                            res = ShutdownStatus.UserWantForgetChanges;
                             break;
                         case DialogResult.Cancel:
-                            return ShutdownStatus.Possible;
+                            return ShutdownStatus.UserCancel;
                     }
                 }
-                else if (shutdownMode == ShutdownMode.WindowsClosing)
+                else if (shutdownMode == ShutdownMode.SaveChanges)
                 {
                     // On a system shutdown, unsaved changes are saved without asking.
                     if (this._ObjectSite.SaveObject() == ActionStatus.Failed)
                     {
-                        return ShutdownStatus.Possible;
+                        return ShutdownStatus.UserCancel;
                     }
                 }
             }
@@ -419,7 +421,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl.Gro
             // Checking, maybe Activate() is not performed.
             if (!Dirty)
             {
-                return ActionStatus.Undone;
+                return ActionStatus.Ignored;
             }
 
             try
@@ -442,7 +444,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl.Gro
                 this.ShowException(e);
                 return ActionStatus.Failed;
             }
-            return ActionStatus.Success;
+            return ActionStatus.Done;
         }
 
         public override void SaveCompleted()
@@ -487,7 +489,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl.Gro
                 this.ShowException(e);
                 return ActionStatus.Failed;
             }
-            return ActionStatus.Completed;
+            return ActionStatus.Done;
         }
 
         private void _ResetDirtyState(bool clearSavedState)
@@ -638,7 +640,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl.Gro
 
         protected override void ShowException(Exception e)
         {
-            ErrorUI.ExceptionForm.ShowException(e, Resources.GroupManagementMessageBoxCaption);
+            Dravodor.FUIS.ErrorUI.ExceptionForm.ShowException(e, Resources.GroupManagementMessageBoxCaption);
         }
 
         protected virtual void _ShowWarning(string message)

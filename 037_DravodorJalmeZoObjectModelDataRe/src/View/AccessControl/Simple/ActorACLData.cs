@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using DS;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.Converters.PublishingPointACL;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 using Dravodor.TemplateLibrary;
 
@@ -180,25 +179,25 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl.Sim
 			ACL acl = new ACL();
 
 			if (CanRead) {
-				acl.Read = PermissionState.On;
+				acl.Read = PermissionState.Allowed;
 			} else {
-				acl.Read = PermissionState.Off;
+				acl.Read = PermissionState.Denied;
 			}
             
 			// Edit rights map to one three-state value: neither flag gives Inherited, CanEditAll
 			// gives On, and only CanEditOwn gives Off. FromACL reads On back as both flags set.
 			if (!CanEditOwn && !CanEditAll) {
-				acl.Modify = PermissionState.Inherited;
+				acl.Modify = PermissionState.Unspecified;
 			} else if (CanEditAll) {
-				acl.Modify = PermissionState.On;
+				acl.Modify = PermissionState.Allowed;
 			} else {
-				acl.Modify = PermissionState.Off;
+				acl.Modify = PermissionState.Denied;
 			}
 
 			if (Owner) {
-				acl.ModifyAccessRights = PermissionState.On;
+				acl.ModifyAccessRights = PermissionState.Allowed;
 			} else {
-				acl.ModifyAccessRights = PermissionState.Off;
+				acl.ModifyAccessRights = PermissionState.Denied;
 			}
 
 			List<TPropertyTag > allowedCreatePropertyTags = new List<TPropertyTag>();
@@ -229,7 +228,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl.Sim
 					deniedDeletePropertyTags.Add(Folder.Attributes.Documents.Tag);
 					break;
 				case DeleteType.All:
-					acl.Delete = PermissionState.On;
+					acl.Delete = PermissionState.Allowed;
 					allowedDeletePropertyTags.Add(Folder.Attributes.Documents.Tag);
 					break;
 			}
@@ -239,7 +238,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl.Sim
 					deniedDeletePropertyTags.Add(Folder.Attributes.Folders.Tag);
 					break;
 				case DeleteType.All:
-					acl.Delete = PermissionState.On;
+					acl.Delete = PermissionState.Allowed;
 					allowedDeletePropertyTags.Add(Folder.Attributes.Folders.Tag);
 					break;
 			}
@@ -260,9 +259,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl.Sim
 		/// </summary>
 		public static ActorACLData FromACL(ACL acl, bool withInherited) {
 			
-			bool visible = (acl.Read == PermissionState.On);
-			bool owner = (acl.ModifyAccessRights == PermissionState.On);
-			bool fullDeleteAccess = (acl.Delete == PermissionState.On);
+			bool visible = (acl.Read == PermissionState.Allowed);
+			bool owner = (acl.ModifyAccessRights == PermissionState.Allowed);
+			bool fullDeleteAccess = (acl.Delete == PermissionState.Allowed);
 
 			// Null tag arrays count as empty sets.
 			Dictionary<TPropertyTag, object > allowedCreateTags =
@@ -304,15 +303,15 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl.Sim
 			returnValue.Owner = owner;
 
 			switch (acl.Modify) {
-				case PermissionState.Off:
+				case PermissionState.Denied:
 					returnValue.CanEditOwn = true;
 					returnValue.CanEditAll = false;
 					break;
-				case PermissionState.On:
+				case PermissionState.Allowed:
 					returnValue.CanEditOwn = true;
 					returnValue.CanEditAll = true;
 					break;
-				case PermissionState.Inherited:
+				case PermissionState.Unspecified:
 					returnValue.CanEditOwn = false;
 					returnValue.CanEditAll = false;
 					break;
@@ -321,15 +320,15 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl.Sim
 			// Off grants only the explicitly allowed tags. On grants everything that is not
 			// explicitly denied. Inherited, or any other value, grants nothing.
 			switch (acl.CreateChildren) {
-				case PermissionState.Off:
+				case PermissionState.Denied:
 					returnValue.CanCreateFolders = canCreateFolders;
 					returnValue.CanCreateDocuments = canCreateDocuments;
 					break;
-				case PermissionState.On:
+				case PermissionState.Allowed:
 					returnValue.CanCreateFolders = !cannotCreateFolders;
 					returnValue.CanCreateDocuments = !cannotCreateDocuments;
 					break;
-				case PermissionState.Inherited:
+				case PermissionState.Unspecified:
 				default:
 					returnValue.CanCreateFolders = false;
 					returnValue.CanCreateDocuments = false;
@@ -337,7 +336,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl.Sim
 			}
 
 			switch (acl.DeleteChildren) {
-				case PermissionState.Off:
+				case PermissionState.Denied:
 					returnValue.DeleteDocumentsType = DeleteType.Own;
 					// All needs both the allowed tag and Delete On. The denial is checked last, so
 					// NotAllowed wins over All.
@@ -357,7 +356,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl.Sim
 					}
 
 					break;
-				case PermissionState.On:
+				case PermissionState.Allowed:
 					returnValue.DeleteDocumentsType = DeleteType.All;
 					if (cannotDeleteDocuments) {
 						returnValue.DeleteDocumentsType = DeleteType.NotAllowed;
@@ -369,7 +368,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl.Sim
 					}
 
 					break;
-				case PermissionState.Inherited:
+				case PermissionState.Unspecified:
 				default:
 					returnValue.DeleteDocumentsType = DeleteType.NotAllowed;
 					returnValue.DeleteFoldersType = DeleteType.NotAllowed;

@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using System.Windows.Forms.Layout;
-using DevAge.Windows.Forms;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using DS;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl.Actors;
@@ -13,6 +12,7 @@ using Dravodor.JalmeZo.ApplicationServer.AccessControl;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl;
 using Dravodor.TemplateLibrary;
 using Converters = Dravodor.JalmeZo.ApplicationServer.Converters;
+using Schema = Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl.Simple
 {
@@ -618,9 +618,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl.Sim
                         // actor; _AddActors drops the call if their lengths differ.
                         actorsOIDsForSetACLs.Add(actorOID);
 
-                        // NoAccess is sent as an ACL with every right explicitly Denied instead of
+                        // An entry with no rights at all is sent as an ACL with every right explicitly Denied instead of
                         // going through _ActorACLDataToACL.
-                        if (_GetPermissionLevel(actorACLData) == PermissionLevel.NoAccess)
+                        if (actorACLData.Equals(default(ActorACLData)))
                         {
                             ACL emptyAcl = new ACL();
                             emptyAcl.Read = PermissionState.Denied;
@@ -646,7 +646,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl.Sim
                 // triggered only when a removed actor had been loaded as inherited.
                 if (removeRootACL)
                     _JalmeZoSession.ObjectDataManager.AccessControlManager.ChangeInheritance(
-                        _ObjectToSetupALC.Id, InheritanceModificationFlags.UnblockInheritance);
+                        _ObjectToSetupALC.Id, InheritanceModificationFlags.ResetAndCopy);
                 _RemoveActors(actorsOIDsForDelete.ToArray());
                 _AddActors(actorsOIDsForSetACLs.ToArray(), ACLs.ToArray(), ACLsFields.ToArray());
                 // This is reached only if every server call succeeded. If one throws, the control

@@ -282,7 +282,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl.Sim
         public ShutdownStatus QueryShutdown(ShutdownMode shutdownMode)
         {
             // Shutdown is never blocked, even when the control holds unsaved changes.
-            return ShutdownStatus.CanShutdown;
+            return ShutdownStatus.Done;
         }
 
         /// <summary>

@@ -7,7 +7,7 @@ using System.Windows.Forms;
 
 using DS;
 
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
@@ -223,17 +223,17 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl.Use
         }
 
         /// <summary>
-        /// The user is asked only when something is dirty. OnClose offers Yes/No/Cancel, while
-        /// OnUnload saves without asking. A failed save in either mode returns ActionCanceled. Any
-        /// other mode, or a clean panel, returns Finish.
+        /// The user is asked only when something is dirty. QuerySaveChanges offers Yes/No/Cancel, while
+        /// SaveChanges saves without asking. A failed save in either mode returns UserCancel. Any
+        /// other mode, or a clean panel, returns Done.
         /// </summary>
         public ShutdownStatus QueryShutdown(ShutdownMode shutdownMode)
         {
-            ShutdownStatus result = ShutdownStatus.Finish;
+            ShutdownStatus result = ShutdownStatus.Done;
 
             if (this.Dirty)
             {
-                if (shutdownMode == ShutdownMode.OnClose)
+                if (shutdownMode == ShutdownMode.QuerySaveChanges)
                 {
                     DialogResult c = MessageBox.Show(
                             this,
@@ -249,24 +249,24 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl.Use
                             // directly.
                             if (_ObjectSite.SaveObject() == ActionStatus.Failed)
                             {
-                                return ShutdownStatus.ActionCanceled;
+                                return ShutdownStatus.UserCancel;
                             }
-                            result = ShutdownStatus.ActionFailed;
+                            result = ShutdownStatus.UserWantSaveChanges;
                             break;
 
                         case DialogResult.No:
-                            result = ShutdownStatus.ActionFinishWithoutChanges;
+                            result = ShutdownStatus.UserWantForgetChanges;
                             break;
 
                         case DialogResult.Cancel:
-                            return ShutdownStatus.ActionCanceled;
+                            return ShutdownStatus.UserCancel;
                     }
                 }
-                else if (shutdownMode == ShutdownMode.OnUnload)
+                else if (shutdownMode == ShutdownMode.SaveChanges)
                 {
                     if (_ObjectSite.SaveObject() == ActionStatus.Failed)
                     {
-                        return ShutdownStatus.ActionCanceled;
+                        return ShutdownStatus.UserCancel;
                     }
                 }
             }
@@ -398,7 +398,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl.Use
 
             if (properties.Count == 0)
             {
-                return ActionStatus.None;
+                return ActionStatus.Ignored;
             }
 
             try
@@ -411,7 +411,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl.Use
                 return ActionStatus.Failed;
             }
 
-            return ActionStatus.Succeeded;
+            return ActionStatus.Done;
         }
 
         public static void ShowException(Exception e)
@@ -452,7 +452,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl.Use
 
         public ActionStatus Delete()
         {
-            return ActionStatus.None;
+            return ActionStatus.Ignored;
         }
 
         public void DeleteCompleted()
@@ -679,7 +679,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl.Use
 
             _ChoosedObject = selectedItem.Object;
 
-            if (senderForm.QueryShutdown(ShutdownMode.OnClose) != ShutdownStatus.ActionCanceled)
+            if (senderForm.QueryShutdown(ShutdownMode.QuerySaveChanges) != ShutdownStatus.UserCancel)
             {
                 senderForm.Shutdown();
             }

@@ -11,11 +11,14 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
-using Property = Dravodor.JalmeZo.ObjectModel.Data.Property;
 using Dravodor.FUIS;
 using DataResources = Dravodor.JalmeZo.ObjectModel.Properties.Resources;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema;
 using Dravodor.TemplateLibrary;
+using OID = DS.OID;
+using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
+using Objects = Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema.Objects;
+using Schema = Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl.Users
 {
@@ -143,7 +146,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl.Use
 					if (form.ShowDialog(this) != DialogResult.OK)
 						return;
 
-					OID[] selected = form.ActorsListEx.SelectionProvider.GetSelectedOIDs().ToArray();
+					OID[] selected = SelectionProviderHelper.GetSelectedOIDs(form.ActorsListEx.SelectionProvider).ToArray();
 					// One property tag is requested, so displayNames[i][0] is the DisplayName of
 					// selected[i].
 					IPropertyValueHolder[][] displayNames = _ObjectHolder.Session.GetObjectsProperties(selected, PropertyTags.DisplayName);
@@ -224,10 +227,10 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl.Use
 		{
 			base.ActivateRoutine();
 			_ObjectHolder = ObjectHolder;
-			_GroupsToRemove = new Dictionary<OID, object>(OID.EqualityComparer.Instance);
-			_GroupsToAdd = new Dictionary<OID, object>(OID.EqualityComparer.Instance);
-			_GroupsInUser = new Dictionary<OID, object>(OID.EqualityComparer.Instance);
-			_GroupsInUserRealWhenLoad = new Dictionary<OID, object>(OID.EqualityComparer.Instance);
+			_GroupsToRemove = new Dictionary<OID, object>(ApplicationServer.Converters.OID.EqualityComparer.Instance);
+			_GroupsToAdd = new Dictionary<OID, object>(ApplicationServer.Converters.OID.EqualityComparer.Instance);
+			_GroupsInUser = new Dictionary<OID, object>(ApplicationServer.Converters.OID.EqualityComparer.Instance);
+			_GroupsInUserRealWhenLoad = new Dictionary<OID, object>(ApplicationServer.Converters.OID.EqualityComparer.Instance);
 			_GroupsList.Items.Clear();
 			// A user that is not yet saved has no server-side memberships to load.
 			if (_ObjectHolder.IsNew)

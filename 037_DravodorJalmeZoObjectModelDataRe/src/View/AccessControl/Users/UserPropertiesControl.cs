@@ -7,13 +7,10 @@ using System.IO;
 using System.Security.Cryptography;
 using System.Windows.Forms;
 using Action = Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands.IAction;
-using Dravodor.JalmeZo.Preview.ExternalsIntegration;
-using DevAge.Drawing;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Operations;
 using Dravodor.JalmeZo.ApplicationServer.IO;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
-using Dravodor.JalmeZo.ApplicationServer.Profiles.Schema.User;
+using static Dravodor.JalmeZo.ApplicationServer.Profiles.Schema.User;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.HumanResources;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Attachment;
@@ -21,7 +18,9 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Employe
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.UserAndGroupDeleter;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using Schema = Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema;
+using Converters = Dravodor.JalmeZo.ApplicationServer.Converters;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl.Users
 {
@@ -149,7 +148,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl.Use
 			#region init admin button
 
 			var profileId = Converters.OID.Unspecified;
-			var pp = ObjectHolder[AccessControl.Schema.PropertyTags.UserEntryPoint];
+			var pp = ObjectHolder[Schema.PropertyTags.UserEntryPoint];
 			if (pp != null && pp.Exists)
 				profileId = pp.OID;
 
@@ -161,14 +160,14 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl.Use
 			// The action is shown only for objects of the user category. It is enabled only when
 			// the current session user is an administrator and the edited user has a non-empty
 			// entry-point profile.
-			if (OIDExtensions.IsEquals(AccessControl.Schema.Categories.CategoryUserOID, ObjectHolder.CategoryId))
+			if (DS.OIDExtensions.IsEquals(Schema.Categories.CategoryUserOID, ObjectHolder.CategoryId))
 			{
 				actadm.Visible = true;
 				if (actadm != null)
 				{
 					if (Session.IsUserInGroups(new[] { Schema.Objects.AdministratorsGroupOID})[0] &&
-						OIDExtensions.IsEquals(AccessControl.Schema.Categories.CategoryUserOID, ObjectHolder.CategoryId) &&
-						!OIDExtensions.IsEquals(profileId, OID.Empty))
+						DS.OIDExtensions.IsEquals(Schema.Categories.CategoryUserOID, ObjectHolder.CategoryId) &&
+						!DS.OIDExtensions.IsEquals(profileId, OID.Empty))
 					{
 						actadm.Enabled = true;
 					}
@@ -198,7 +197,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl.Use
 			var saveok = false;
 			if (ObjectSite != null)
 			{
-				if (ObjectSite.SaveObject() == DataRepresentation.ActionStatus.NotCompleted)
+				if (ObjectSite.SaveObject() == DataRepresentation.ActionStatus.Failed)
 					return saveok;
 				saveok = true;
 			}
@@ -286,8 +285,8 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl.Use
 			base.ActivateRoutine();
 			// Delete is enabled on the first activation only, and never for the built-in
 			// administrator or for the account the session acts as.
-			if (!_EnableDelete.HasValue && !OIDExtensions.IsEquals(Schema.Objects.AdministratorUserOID, ObjectHolder.Id) &&
-				!OIDExtensions.IsEquals(Session.ActAsUserOID, ObjectHolder.Id))
+			if (!_EnableDelete.HasValue && !DS.OIDExtensions.IsEquals(Schema.Objects.AdministratorUserOID, ObjectHolder.Id) &&
+				!DS.OIDExtensions.IsEquals(Session.ActAsUserOID, ObjectHolder.Id))
 				EnableDelete = true;
 			_ApplayFormAppiarance();
 			if (!IsNew)
@@ -348,14 +347,14 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl.Use
 			{
 				using (var form = new ConfirmUsersDeleteForm(new string[] { ObjectHolder.DisplayName }))
 					if (form.ShowDialog() != DialogResult.OK)
-						return DataRepresentation.ActionStatus.NotCompleted;
+						return DataRepresentation.ActionStatus.Failed;
 				Session.AccessControlManager.UserManagment.Delete(ObjectHolder.Id);
-				return DataRepresentation.ActionStatus.Completed;
+				return DataRepresentation.ActionStatus.Done;
 			}
 			catch (Exception ex)
 			{
 				ShowException(ex);
-				return DataRepresentation.ActionStatus.NotCompleted;
+				return DataRepresentation.ActionStatus.Failed;
 			}
 		}
 
@@ -386,7 +385,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl.Use
 			{
 				try
 				{
-					using (var stream = StreamAccessOptimizer.WrapStream(Session.ObjectDataManager.UpdateBinaryStream(ObjectHolder.Id, AccessControl.Schema.PropertyTags.UserPhoto, BinaryStreamAccessMode.Read)))
+					using (var stream = StreamAccessOptimizer.WrapStream(Session.ObjectDataManager.UpdateBinaryStream(ObjectHolder.Id, Schema.PropertyTags.UserPhoto, BinaryStreamAccessMode.Read)))
 					{
 						// An empty stored stream leaves the picture box empty. Errors from opening
 						// the stream are swallowed, while errors from decoding it are shown.
@@ -438,14 +437,14 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl.Use
 		{
 			_AccountOptionsOld = accountOptions;
 
-			_AccountDisabledCheckBox.Checked = (accountOptions & AccountOptions.AccountDisabled) != 0;
-			_ChangePwdOnNextLogonCheckBox.Checked = (accountOptions & AccountOptions.ChangePasswordAtNextLogon) != 0;
+			_AccountDisabledCheckBox.Checked = (accountOptions & AccountOptions.Disabled) != 0;
+			_ChangePwdOnNextLogonCheckBox.Checked = (accountOptions & AccountOptions.ChangePasswordOnNextLogon) != 0;
 			// The flag combination is applied the same way as in _AccountOptions, so a user loaded
 			// with ChangePasswordAtNextLogon shows the other two boxes cleared.
 			if (!_ChangePwdOnNextLogonCheckBox.Checked)
 			{
-				_PasswordChangeDisabledCheckBox.Checked = (accountOptions & AccountOptions.PasswordChangeDisabled) != 0;
-				_PasswordNotExpiredCheckBox.Checked = (accountOptions & AccountOptions.PasswordNotExpired) != 0;
+				_PasswordChangeDisabledCheckBox.Checked = (accountOptions & AccountOptions.UserCannotChangePassword) != 0;
+				_PasswordNotExpiredCheckBox.Checked = (accountOptions & AccountOptions.PasswordNeverExpires) != 0;
 			}
 			else
 			{
@@ -470,7 +469,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl.Use
 			// Only administrators can see or edit login, password, confirmation and account flags,
 			// or change the name, description or photo.
 			_DisplayNameTextBox.Enabled = _DescriptionTextBox.Enabled = _PhotoPictureBox.Enabled = _SavePhotoButton.Enabled = _UpLoadPhotoButton.Enabled = _UserLoginPanel.Visible = _UserLoginPanel.Enabled = _PasswordPanel.Visible = _PasswordPanel.Enabled = _ConfirmPanel.Visible = _ConfirmPanel.Enabled = _CheckBoxesPanel.Visible = _CheckBoxesPanel.Enabled = isInAdmGroup[0];
-			var isActUser = OIDExtensions.IsEquals(ObjectHolder.Id, Session.ActAsUserOID);
+			var isActUser = DS.OIDExtensions.IsEquals(ObjectHolder.Id, Session.ActAsUserOID);
 			foreach (IInplaceFormView inplaceFormView in InplaceFormCollectionContainer)
 			{
 				if (string.Equals(inplaceFormView.FormUniqueName, AttachmentsInplaceForm.UniqName))
@@ -570,7 +569,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl.Use
 			var userInfo = new UserInfo();
 			var changeUserInfo = _GetChangeUserInfo();
 			var m = Session.AccessControlManager.UserManagment;
-			if (changeUserInfo != ChangeUserInfo.Nothing)
+			if (changeUserInfo != 0)
 			{
 				userInfo.UserOID = ObjectHolder.Id;
 				userInfo.Login = _LoginTextBox.Text;
@@ -582,7 +581,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl.Use
 			_ChangePassword();
 			// The flag is read from userInfo, which is filled in only when some field changed
 			// above. The options are sent again after the password change.
-			if ((userInfo.AccountOptions & AccountOptions.ChangePasswordAtNextLogon) != 0)
+			if ((userInfo.AccountOptions & AccountOptions.ChangePasswordOnNextLogon) != 0)
 				Session.AccessControlManager.UserManagment.ChangeInfo(userInfo, ChangeUserInfo.AccountOptions);
 			_SavePhoto();
 		}
@@ -614,13 +613,13 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl.Use
 				// AccountDisabled|ChangePasswordAtNextLogon, and the NotExpired box is ignored.
 				AccountOptions result = 0;
 				if (_AccountDisabledCheckBox.Checked)
-					result = AccountOptions.AccountDisabled;
+					result = AccountOptions.Disabled;
 				if (_ChangePwdOnNextLogonCheckBox.Checked)
-					result |= AccountOptions.ChangePasswordAtNextLogon;
+					result |= AccountOptions.ChangePasswordOnNextLogon;
 				if (!_ChangePwdOnNextLogonCheckBox.Checked)
 				{
-					if (_PasswordChangeDisabledCheckBox.Checked) result |= AccountOptions.PasswordChangeDisabled;
-					if (_PasswordNotExpiredCheckBox.Checked) result |= AccountOptions.PasswordNotExpired;
+					if (_PasswordChangeDisabledCheckBox.Checked) result |= AccountOptions.UserCannotChangePassword;
+					if (_PasswordNotExpiredCheckBox.Checked) result |= AccountOptions.PasswordNeverExpires;
 				}
 				return result;
 			}
@@ -647,7 +646,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl.Use
 			_ChangePassword();
 
 			// Account options are sent again after the password is set.
-			if ((userInfo.AccountOptions & AccountOptions.ChangePasswordAtNextLogon) != 0)
+			if ((userInfo.AccountOptions & AccountOptions.ChangePasswordOnNextLogon) != 0)
 				Session.AccessControlManager.UserManagment.ChangeInfo(userInfo, ChangeUserInfo.AccountOptions);
 
 			#endregion
@@ -675,7 +674,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl.Use
 				// change raises an exception and leaves the stored photo untouched.
 				if (!IsUserAdministrator)
 					throw new Exception(Properties.Resources.MsgOnlyAdminsCanChangeUserSettings);
-				using (var stream = StreamAccessOptimizer.WrapStream(Session.ObjectDataManager.UpdateBinaryStream(ObjectHolder.Id, AccessControl.Schema.PropertyTags.UserPhoto, BinaryStreamAccessMode.Write)))
+				using (var stream = StreamAccessOptimizer.WrapStream(Session.ObjectDataManager.UpdateBinaryStream(ObjectHolder.Id, Schema.PropertyTags.UserPhoto, BinaryStreamAccessMode.CreateAndReadWrite)))
 				{
 					_PhotoPictureBox.Image.Save(stream, ImageFormat.Png);
 					// The stream is truncated at the end of the PNG just written, so a longer

@@ -15,9 +15,7 @@ using Dravodor.JalmeZo.ApplicationServer.UserSettings;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema;
 using Dravodor.FUIS;
-using Dravodor.FUIS.Helper;
 using Dravodor.JalmeZo.ApplicationServer.IO;
-using Dravodor.JalmeZo.ApplicationServer.Interfaces;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ApplicationSettings.AllActions
 {

@@ -11,6 +11,7 @@ using Dravodor.JalmeZo.ApplicationServer.AccessControl;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.FUIS.ErrorUI;
 using Dravodor.JalmeZo.ApplicationServer.Connection.UI;
+using Control = System.Windows.Forms.Control;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ApplicationSettings.ChangePassword
 {

@@ -9,9 +9,9 @@ using System.Collections.Generic;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using DS;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.EmployeeServices.DelegateServices;
 using System;
 using OID = DS.OID;
+using String = System.String;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ApplicationSettings.DistributionDelegated
 {

@@ -6,29 +6,21 @@ using System.Linq;
 using System.Text;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.GlobalSettings;
 using Dravodor.JalmeZo.ObjectModel.Data;
-using Dravodor.JalmeZo.ObjectModel.Data.ServerMessaging;
-using Dravodor.JalmeZo.ObjectModel.Interfaces.Data;
 using System.Windows.Forms;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Interfaces;
 using Dravodor.JalmeZo.ThreadManagement;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 
 using DS;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Interfaces.DataServerMessaging;
 
 using Dravodor.JalmeZo.ApplicationServer.AccessControl;
-using Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema.Enums;
-using Dravodor.JalmeZo.ApplicationServer.AccessControl.TreeObjects;
-using Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema.Objects;
+using static Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema.Objects;
 
 using System.IO;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
-using Dravodor.JalmeZo.ApplicationServer.LowLevelClient;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.TemplateLibrary.IO;
 
 
 
-using LF.Client.UI.Helpers;
 using Dravodor.JalmeZo.ApplicationServer;
 using System.Security.Cryptography;
 using System.Diagnostics;

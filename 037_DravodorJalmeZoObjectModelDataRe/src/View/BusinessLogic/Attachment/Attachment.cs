@@ -227,14 +227,14 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Att
                             using (IObjectHolder attachedObjectHolder = attachDataObjHolder.OpenObject())
                             {
                                 icon = IconManager.GetIcon(IconManager.GetIconIndex(_ObjectHolder.Session, attachedObjectHolder.Category,
-                            IconManager.IconTypes.SmallIcon));
+                            IconManager.IconTypes.CategoryObject));
                             }
                         }
                     }
                     else if (!IsAttachmentCategory)
                     {
                         icon = IconManager.GetIcon(IconManager.GetIconIndex(_ObjectHolder.Session, _ObjectHolder.Category,
-                            IconManager.IconTypes.SmallIcon));
+                            IconManager.IconTypes.CategoryObject));
                     }
                     if (icon == null)
                     {

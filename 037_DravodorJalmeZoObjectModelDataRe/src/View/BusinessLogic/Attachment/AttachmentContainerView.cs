@@ -14,7 +14,7 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Exceptions;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
-using DS = Dravodor.JalmeZo.ApplicationServer.DataStructures;
+using Message = Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Message;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Attachment
 {
@@ -100,21 +100,21 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Att
 		{
             DS.ExistRestriction re = new DS.ExistRestriction(Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Attachment.PR_ATTACH_CONTENT_ID);
             DS.TableRestriction existRest;
-            existRest.RestrictionType = (byte)DS.RuleType.RES_NOT;
+            existRest.RestrictionType = (byte)DS.resNOT.ConstVal;
             existRest.Restriction = new object[] { re };
             
             // Builds "PR_ATTACH_HIDDEN does not exist", used below as one branch of the not-hidden
             // test.
             DS.ExistRestriction hiddenExistRestriction = new DS.ExistRestriction(Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Attachment.PR_ATTACH_HIDDEN);
             DS.TableRestriction hiddenRest;
-            hiddenRest.RestrictionType = (byte)DS.RuleType.RES_NOT;
+            hiddenRest.RestrictionType = (byte)DS.resNOT.ConstVal;
             hiddenRest.Restriction = new object[] { hiddenExistRestriction };
 
             // Builds "PR_ATTACH_HIDDEN equals false". The PropertyValue tag is set to the
             // restriction's own tag so both name the same property.
             DS.PropertyRestriction hiddenRestriction;
             hiddenRestriction.PropertyTag = Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Attachment.PR_ATTACH_HIDDEN;
-            hiddenRestriction.relop = (byte)DS.Relop.RELOP_EQ;
+            hiddenRestriction.relop = (byte)DS.relopEQ.ConstVal;
             hiddenRestriction.PropertyValue = new DS.ObjectProperty();
             hiddenRestriction.PropertyValue.PropertyTag = hiddenRestriction.PropertyTag;
             hiddenRestriction.PropertyValue.Value.SetbVal(false);
@@ -122,13 +122,13 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Att
             // An attachment counts as visible when the hidden flag is explicitly false OR is not
             // set at all, so attachments without the property stay listed.
             DS.TableRestriction notHiddenRest;
-            notHiddenRest.RestrictionType = (byte)DS.RuleType.RES_OR;
+            notHiddenRest.RestrictionType = (byte)DS.resOR.ConstVal;
             notHiddenRest.Restriction = new object[] { hiddenRestriction, hiddenRest };
             
             // The AND has a single operand, so the whole restriction is equivalent to the OR
             // above. This static value is shared by every instance, so it must not be changed per
             // view.
-            _AttachmentExists.RestrictionType = (byte)DS.RuleType.RES_AND;
+            _AttachmentExists.RestrictionType = (byte)DS.resAND.ConstVal;
             _AttachmentExists.Restriction = new object[] { notHiddenRest };
 		}
 
@@ -978,7 +978,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Att
 
 				}
 			}
-			return Dravodor.JalmeZo.ObjectModel.DataRepresentation.ActionStatus.Success;
+			return Dravodor.JalmeZo.ObjectModel.DataRepresentation.ActionStatus.Done;
 		}
 
 		public void SaveCompleted()
@@ -1045,7 +1045,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Att
 		{
 			// Deleting is never allowed here; DeleteAllowed is always false and Delete always
 			// fails.
-			return Dravodor.JalmeZo.ObjectModel.DataRepresentation.ActionStatus.Fail;
+			return Dravodor.JalmeZo.ObjectModel.DataRepresentation.ActionStatus.Failed;
 		}
 
 		public void DeleteCompleted()

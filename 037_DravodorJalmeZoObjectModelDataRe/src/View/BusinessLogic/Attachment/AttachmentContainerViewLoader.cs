@@ -5,7 +5,7 @@ using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ObjectModel.Data.Views;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Category;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Attachments;
+using static Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Attachments;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Attachment
 {
@@ -65,7 +65,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Att
             iconFieldSetting.Width = 20;
             iconFieldSetting.Resizable = false;
             iconFieldSetting.DisplayName = Resources.IconHeaderText;
-            iconFieldSetting.DisplayFlags = DisplayFlags.FrozenEnable;
+            iconFieldSetting.DisplayFlags = DisplayFlags.Icon;
 
             #endregion
 
@@ -79,7 +79,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Att
             mainAttachmentFieldSettings.Resizable = false;
             mainAttachmentFieldSettings.DisplayName = Resources.MainAttachmentText;
             mainAttachmentFieldSettings.DisplayImage = Resources.Image_SetMainAttach;
-            mainAttachmentFieldSettings.DisplayFlags = DisplayFlags.FrozenEnable;
+            mainAttachmentFieldSettings.DisplayFlags = DisplayFlags.Icon;
 
             #endregion
 

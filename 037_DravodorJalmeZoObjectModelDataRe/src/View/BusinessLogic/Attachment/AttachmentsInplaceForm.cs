@@ -4,10 +4,9 @@ using System.Windows.Forms;
 
 using Dravodor.FUIS;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Interfaces;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Attachments;
+using static Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Attachments;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.Attachment;
 using Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.WorkStatistics;
@@ -15,7 +14,9 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Attachment;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Attachment.Forms;
+using String = System.String;
+using Object = System.Object;
+using Message = Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Message;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Attachment
 {
@@ -603,10 +604,10 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Att
             if (!this.Dirty)
             {
                 if ((!this.Activated) || (this.ReadOnly))
-                    return (ShutdownStatus.Ok);
+                    return (ShutdownStatus.Done);
             }
-            return (this._CanContinueIfAnyFileOpened(shutdownMode == ShutdownMode.Ok) ?
-                base.QueryShutdown(shutdownMode) : ShutdownStatus.Cancel);
+            return (this._CanContinueIfAnyFileOpened(shutdownMode == ShutdownMode.QuerySaveChanges) ?
+                base.QueryShutdown(shutdownMode) : ShutdownStatus.UserCancel);
         }//QueryShutdown
 
         void ICommandsExtension.Shutdown()
@@ -837,47 +838,47 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Att
             // The base handler always runs first; the names below are then dispatched, and unknown
             // names fall through with nothing more done.
             base.ActionPerform(actionUniqueName);
-            if (actionUniqueName == FUIS.Actions.AppendAttach)
+            if (actionUniqueName == Actions.AppendAttach)
             {
                 this.ActionController.ActionAddAttach_Perform();
                 return;
             }
-            if (actionUniqueName == FUIS.Actions.DeleteAttach)
+            if (actionUniqueName == Actions.DeleteAttach)
             {
                 this.ActionController.ActionRemoveAttach_Perform();
                 return;
             }
-            if (actionUniqueName == FUIS.Actions.OpenObjects)
+            if (actionUniqueName == Actions.OpenObjects)
             {
                 this.ActionController.ActionOpen_Perform();
                 return;
             }
-            if (actionUniqueName == FUIS.Actions.PrintFile)
+            if (actionUniqueName == Actions.PrintFile)
             {
                 this.ActionController.ActionPrintFile_Perform();
                 return;
             }
-            if (actionUniqueName == FUIS.Actions.SaveAs)
+            if (actionUniqueName == Actions.SaveAs)
             {
                 this.ActionController.ActionSaveAs_Perform();
                 return;
             }
-            if (actionUniqueName == FUIS.Actions.Rename)
+            if (actionUniqueName == Actions.Rename)
             {
                 this.ActionController.ActionRename_Perform();
                 return;
             }
-            if (actionUniqueName == FUIS.Actions.Copy)
+            if (actionUniqueName == Actions.Copy)
             {
                 this.ActionController.ActionCopy_Perform();
                 return;
             }
-            if (actionUniqueName == FUIS.Actions.Paste)
+            if (actionUniqueName == Actions.Paste)
             {
                 this.ActionController.ActionPaste_Perform();
                 return;
             }
-            if (actionUniqueName == FUIS.Actions.ShowHiddenAttachments)
+            if (actionUniqueName == Actions.ShowHiddenAttachments)
             {
                 // Passing false marks a user toggle; the returned state is persisted to user
                 // settings at once.

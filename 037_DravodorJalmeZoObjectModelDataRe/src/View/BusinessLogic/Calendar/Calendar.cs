@@ -63,15 +63,15 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Cal
             if (p.Exists == false)
                 return;
 
-            if (p.Property.Discriminator == DS.TMAPITagValueDiscriminator.DefaultDispatch_binVal)
+            if (p.Property.Discriminator == DS.ptBinary.ConstVal)
             {
                 byte[] b = p.Property.GetbinVal();
                 MemoryStream ms = new MemoryStream(b);
                 _Calendar = iCalendar.LoadFromStream(ms);
             }
-            else if (p.Property.Discriminator == DS.TMAPITagValueDiscriminator.DefaultDispatch_lErr && p.Property.GetlErr() == MAPI_E_TOO_BIG)
+            else if (p.Property.Discriminator == DS.ptError.ConstVal && p.Property.GetlErr() == MAPI_E_TOO_BIG)
             {
-                using (Stream s = StreamAccessOptimizer.WrapStream(_ObjectHolder.Session.ObjectDataManager.UpdateBinaryStream(_ObjectHolder.Id, Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Calendar.Attributes.BodyOfTheCalendar.Tag, BinaryStreamAccessMode.ReadOnly)))
+                using (Stream s = StreamAccessOptimizer.WrapStream(_ObjectHolder.Session.ObjectDataManager.UpdateBinaryStream(_ObjectHolder.Id, Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Calendar.Attributes.BodyOfTheCalendar.Tag, BinaryStreamAccessMode.Read)))
                 {
                     _Calendar = iCalendar.LoadFromStream(s);
                 }
@@ -82,7 +82,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Cal
         {
             IObjectPropertyHolder bodyOfTheCalendarProperty = _ObjectHolder[Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Calendar.Attributes.BodyOfTheCalendar.Tag];
 
-            using (Stream s = bodyOfTheCalendarProperty.OpenStream(BinaryStreamAccessMode.Write, false))
+            using (Stream s = bodyOfTheCalendarProperty.OpenStream(BinaryStreamAccessMode.CreateAndReadWrite, false))
             {
                 DDay.iCal.Serialization.iCalendarSerializer serializer = new DDay.iCal.Serialization.iCalendarSerializer(_Calendar);
                 serializer.Serialize(s, System.Text.Encoding.UTF8);

@@ -4,18 +4,17 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
-using DS = Dravodor.JalmeZo.ApplicationServer.BaseTypes;
 
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 
 using Dravodor.JalmeZo.ObjectModel.Data;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.SecurityTicket;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation;
+using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Calendar
 {

@@ -23,7 +23,6 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Department.Role;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Employee.Forms;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.UserDepartmentForm;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectBrowser;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer;
@@ -31,8 +30,8 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectPropertyValueEd
 using Dravodor.JalmeZo.ObjectModel.Properties;
 using Dravodor.FUIS;
 using Dravodor.TemplateLibrary;
+using String = System.String;
 
-using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces;
 
 #endregion
 
@@ -877,7 +876,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Dep
         {
             // Selection mode is set to one before loading so only a single employee can be chosen
             // for editing.
-            _ActorsList.SelectionProvider.SelectionMode = SelectionModeEnum.One;
+            _ActorsList.SelectionProvider.SelectionMode = SelectionModeEnum.SingleSelect;
             _ActorsList.DepartmentObject = ObjectHolder;
             _ActorsList.Load(ObjectHolder.Session);
 
@@ -896,7 +895,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Dep
         {
             using (SystemWaitCursor waitCursor = new SystemWaitCursor())
             {
-                using (IWindowForm frm = ((IInfoManagerSupport)user.Category).FormInfoManager.OpenForm(FormContext.Edit, null) as IWindowForm)
+                using (IWindowForm frm = ((IInfoManagerSupport)user.Category).FormInfoManager.OpenForm(FormContext.Window, null) as IWindowForm)
                 {
                     IPersistObject persistObject = frm as IPersistObject;
                     // Forms that are not window forms or cannot load an object are not shown.
@@ -957,7 +956,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Dep
             if (!CurrentUserAdministrator)
             {
                 ShowWarning(Resources.MsgOnlyAdminsCanChangeDepSettings);
-                return ActionStatus.Canceled;
+                return ActionStatus.Ignored;
             }
 
 
@@ -975,7 +974,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Dep
                 // id.
                 _BusinessLogic2.DepartmentManagement.Remove(ObjectHolder.Parent.Id, ObjectHolder.Id);
 
-                return ActionStatus.Succeeded;
+                return ActionStatus.Done;
             }
         }
 

@@ -2,7 +2,6 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.PropertyGrid;
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
@@ -15,9 +14,8 @@ using Dravodor.JalmeZo.ExternalModules.BusinessLogic;
 using Dravodor.JalmeZo.BusinessLogic;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.HumanResources;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic;
-using Default.ViewFilters;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.PropertyGrid;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.HierarchicalObjectChooser;
+using Schema = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Department
 {

@@ -13,6 +13,7 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Digital
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.DigitalSignature.Verification;
 using Dravodor.JalmeZo.Cryptography;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.DigitalSignature.Schema;
+using String = System.String;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.DigitalSignature
 {
@@ -35,7 +36,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Dig
 
 		private bool _FullCheckPerformed = false;
 		private IObjectContainer _SignaturesContainer = null;
-		private SignatureState _CheckState = SignatureState.Unknown;
+		private SignatureState _CheckState = SignatureState.None;
 		private bool _Initialized = false;
 		private bool _ProviderAllowsSingleFileSignature = false;
 
@@ -483,7 +484,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Dig
 		{
 			get
 			{
-				SignatureState result = SignatureState.Unknown;
+				SignatureState result = SignatureState.None;
 
 				lock (this)
 				{
@@ -634,7 +635,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Dig
 			_InstallColumnValueProvider();
 
 			ICategoryDescriptionHolder[] categories;
-            categories = _Session.CategoriesManager.GetCategories(new OID[] { Categories.ObjectDigitialSignature, ExternalModules.BusinessLogic.DigitalSignature.Schema.ObjectDigitalSignature.Category.OID });
+            categories = _Session.CategoriesManager.GetCategories(new OID[] { Categories.ObjectDigitialSignature, Dravodor.JalmeZo.ExternalModules.BusinessLogic.DigitalSignature.Schema.ObjectDigitalSignature.Category.OID });
 			// Both categories are required. This throws rather than building a partial column set
 			// when either cannot be looked up.
 			if (categories == null || categories.Length < 2)
@@ -646,7 +647,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Dig
 
 			imgColumn.Width = 20;
 			imgColumn.Resizable = false;
-			imgColumn.DisplayFlags = DisplayFlags.AlwaysEnabled;
+			imgColumn.DisplayFlags = DisplayFlags.Icon;
 			imgColumn.DisplayImage = Resource.ImageCategory;
 			imgColumn.DisplayName = Resource.FlagIconDisplayName;
 
@@ -667,7 +668,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Dig
 
 			if (categories[1] != null)
 			{
-				var column = ObjectContainerView.Columns.Add(categories[1][ExternalModules.BusinessLogic.DigitalSignature.Schema.ObjectDigitalSignature.Attributes.DSType.Tag], typeof(DataGridViewTextBoxColumn));
+				var column = ObjectContainerView.Columns.Add(categories[1][Dravodor.JalmeZo.ExternalModules.BusinessLogic.DigitalSignature.Schema.ObjectDigitalSignature.Attributes.DSType.Tag], typeof(DataGridViewTextBoxColumn));
 				column.DataGridViewColumn.AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
 			}
 
@@ -763,7 +764,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Dig
 			{
 				//Сахраним документ, который мы хотим подписывать                                
 				ActionStatus status = ObjectSite.SaveObject();
-				if (status == ActionStatus.Canceled)
+				if (status == ActionStatus.Ignored)
 					return;
 
 				//Разбираемся со старым контейнером
@@ -852,7 +853,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Dig
 		{
 			_DisposeVerifier();
 			_DisposeObjectContainer();
-			CheckState = SignatureState.Unknown;
+			CheckState = SignatureState.None;
 			FullCheckPerformed = false;
 		}
 

@@ -279,5 +279,60 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Dig
                 return ResourceManager.GetString("VerifySignWithKey", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Cannot determine ds type.
+        /// </summary>
+        internal static string CannotDetermineDSType {
+            get {
+                return ResourceManager.GetString("CannotDetermineDSType", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Default provider not set.
+        /// </summary>
+        internal static string DefaultProviderNotSet {
+            get {
+                return ResourceManager.GetString("DefaultProviderNotSet", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Digital signature.
+        /// </summary>
+        internal static string DigitalSignature {
+            get {
+                return ResourceManager.GetString("DigitalSignature", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Each element.
+        /// </summary>
+        internal static string EachElement {
+            get {
+                return ResourceManager.GetString("EachElement", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Found too many ds types: {0}, {1}.
+        /// </summary>
+        internal static string FoundTooManyDSTypes {
+            get {
+                return ResourceManager.GetString("FoundTooManyDSTypes", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Object is new.
+        /// </summary>
+        internal static string ObjectIsNew {
+            get {
+                return ResourceManager.GetString("ObjectIsNew", resourceCulture);
+            }
+        }
+
     }
 }

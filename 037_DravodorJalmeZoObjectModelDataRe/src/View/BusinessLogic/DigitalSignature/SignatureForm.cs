@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using System.Configuration;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DigitalSignature;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DigitalSignature.Creation;
 using Dravodor.JalmeZo.Cryptography;
 using Dravodor.JalmeZo.Cryptography.Inter;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.DigitalSignature.Creation;

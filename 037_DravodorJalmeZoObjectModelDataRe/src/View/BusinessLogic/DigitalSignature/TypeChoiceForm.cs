@@ -30,7 +30,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Dig
             // display name.
             FillTypesComboBox();
             // select the values without propagating them
-            SetComboBoxText(_DefaultType_ComboBox, GetObjectName(this.ObjectHolder[Dictionary.Attributes.TypeDigitalSignatureDefault.Tag]));
+            SetComboBoxText(_DefaultType_ComboBox, GetObjectName(this.ObjectHolder[Dravodor.JalmeZo.ExternalModules.BusinessLogic.DigitalSignature.Schema.Dictionary.Attributes.TypeDigitalSignatureDefault.Tag]));
         }
 
         #region tabs
@@ -61,9 +61,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Dig
             items.Add(Resource.Unspecified);
 
             //and fill the combo with special preferred types
-            using (IObjectHolder dictionary = ((ISessionHolder)this.ObjectHolder).Session.OpenObject(Dictionary.OID))
+            using (IObjectHolder dictionary = ((ISessionHolder)this.ObjectHolder).Session.OpenObject(Dravodor.JalmeZo.ExternalModules.BusinessLogic.DigitalSignature.Schema.Dictionary.OID))
             {
-				IObjectPropertyHolder containerList = dictionary[Dictionary.Attributes.DSTypes.Name];
+				IObjectPropertyHolder containerList = dictionary[Dravodor.JalmeZo.ExternalModules.BusinessLogic.DigitalSignature.Schema.Dictionary.Attributes.DSTypes.Name];
 				IterateContainerAction iterationFunction =
 					delegate(IObjectHolder objectHolder)
 					{
@@ -104,14 +104,14 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Dig
 
         private void _DefaultType_ComboBox_SelectedIndexChanged(object sender, EventArgs e)
         {
-            IObjectPropertyHolder defaultDsType = ObjectHolder[Dictionary.Attributes.TypeDigitalSignatureDefault.Tag];
+            IObjectPropertyHolder defaultDsType = ObjectHolder[Dravodor.JalmeZo.ExternalModules.BusinessLogic.DigitalSignature.Schema.Dictionary.Attributes.TypeDigitalSignatureDefault.Tag];
 
             //the default DS type has been changed
             if (_DefaultType_ComboBox.SelectedIndex != 0)
             {
                 // The old value passed is the current default OID, or the unspecified object OID
                 // when no default exists yet. The new value is the Id of the chosen type holder.
-                ProcessValueChanged(Dictionary.Attributes.TypeDigitalSignatureDefault.Tag,
+                ProcessValueChanged(Dravodor.JalmeZo.ExternalModules.BusinessLogic.DigitalSignature.Schema.Dictionary.Attributes.TypeDigitalSignatureDefault.Tag,
                 (defaultDsType != null && defaultDsType.Exists) ? defaultDsType.OID : Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.Objects.UnspecifiedObjectOID,
                 ((IObjectHolder)_DefaultType_ComboBox.SelectedItem).Id);
             }
@@ -120,7 +120,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Dig
             {
                 // Choosing Unspecified deletes the default property instead of storing an
                 // unspecified OID.
-                ProcessValueDeleted(Dictionary.Attributes.TypeDigitalSignatureDefault.Tag);
+                ProcessValueDeleted(Dravodor.JalmeZo.ExternalModules.BusinessLogic.DigitalSignature.Schema.Dictionary.Attributes.TypeDigitalSignatureDefault.Tag);
             }
         }
     }

@@ -1,18 +1,13 @@
 using System;
 using System.Windows.Forms;
 using DS;
-using DS.Reflection;
-using DS.Collections;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.Data.ExternalModules;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer.GridForm;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer.ListForm;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer.TreeForm;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer.PreviewInplaceContainerForm;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.ObjectContainer;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration;
 using SourceGrid;
+using Schema = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration.Schema;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.DocumentRegistration
 {

@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Configuration;
-using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer;
 using SG = SourceGrid;
@@ -17,22 +16,21 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Routes;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Routes.RouteWizard;
 using Dravodor.FUIS;
-using Dravodor.JalmeZo.ApplicationServer.Interfaces;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.DocumentSignature.Schema.Groups;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.DocumentSignature.Schema.Signature;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.DocumentSignature.Schema.Signature.Attributes;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.DocumentSignature.Schema.SignaturesStorage;
+using static Dravodor.JalmeZo.ExternalModules.BusinessLogic.DocumentSignature.Schema.Groups;
+using static Dravodor.JalmeZo.ExternalModules.BusinessLogic.DocumentSignature.Schema.Signature;
+using static Dravodor.JalmeZo.ExternalModules.BusinessLogic.DocumentSignature.Schema.Signature.Attributes;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ExternalModules.BusinessLogic.DocumentSignature.Schema.SignaturesStorage;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.PersistentLock;
 using Dravodor.TemplateLibrary;
 using System.Linq;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BasePropertiesControl;
+using static Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BasePropertiesControl;
 using ASD = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using ASSM = Dravodor.JalmeZo.ExternalModules.BusinessLogic.DocumentSignature.Schema.SignaturesStorage;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Objects.Actions;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Controls;
+using DS;
+using OID = DS.OID;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.DocumentSignature
 {

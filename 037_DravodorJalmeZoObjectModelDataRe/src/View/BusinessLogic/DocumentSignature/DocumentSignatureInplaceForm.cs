@@ -12,6 +12,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Doc
     using Dravodor.JalmeZo.ApplicationServer.Converters;
     using Dravodor.JalmeZo.ExternalModules.BusinessLogic.DocumentSignature.Schema;
     using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
+    using OID = DS.OID;
 
     /// <summary>
     /// Inline editor for a signature object's author and date; only members of the signature

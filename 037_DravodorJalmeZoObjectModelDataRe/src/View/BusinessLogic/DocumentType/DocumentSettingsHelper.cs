@@ -3,36 +3,27 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Doc
 	using DS;
 	using Dravodor.JalmeZo.ApplicationServer.Converters;
 	using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DigitalSignature.Schema;
-	using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DigitalSignature.Schema.ObjectWithDigitalSignatures.Attributes;
-	using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+	using OID = DS.OID;
+	using static Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DigitalSignature.Schema.ObjectWithDigitalSignatures.Attributes;
+	using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 	using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
-	using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.objects_with_mailing.attributes;
 	using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
-	using Dravodor.JalmeZo.ApplicationServer.VersionsManagement.Schema.Object.Attributes;
-	using Dravodor.JalmeZo.BusinessLogic.DocumentReminding.Schema;	
+	using static Dravodor.JalmeZo.ApplicationServer.VersionsManagement.Schema.Object.Attributes;
 	using Dravodor.JalmeZo.BusinessLogic.WorkStatistics.Schema;
-	using Dravodor.JalmeZo.BusinessLogic.WorkStatistics.Schema.Document.Attributes;
-	using Dravodor.JalmeZo.BusinessLogic.WorkStatistics.Schema.Folder.Attributes;
-	using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.Document.Attributes;
+	using static Dravodor.JalmeZo.BusinessLogic.WorkStatistics.Schema.Document.Attributes;
+	using static Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.Document.Attributes;
 	using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
-	using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.DocumentWithAutomaticNumbering.Attributes;
-	using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Folder.Attributes;
-	using Dravodor.JalmeZo.ExternalModules.BusinessLogic.TransferJournal.Schema;
-	using Dravodor.JalmeZo.ExternalModules.BusinessLogic.TransferJournal.Schema.objects_with_transfer_journal.attributes;
+	using static Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.DocumentWithAutomaticNumbering.Attributes;
+	using static Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Folder.Attributes;
 	using Dravodor.JalmeZo.ObjectModel.Data;
 	using Dravodor.JalmeZo.ObjectModel.Data.Views;
-	using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Resources.Strings;
-	using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Preview.Schema;
 	using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer;
-	using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Resources.Strings;
-	using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Resources.StringsUI;
 	using Dravodor.TemplateLibrary;
 	using System;
 	using System.Configuration;
 	using System.Windows.Forms;
 	using System.Runtime.CompilerServices;
 	using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
-	using Dravodor.JalmeZo.ObjectModel.Data.Services;
 
 	/// <summary>
 	/// Вспомогательный класс для поддержки вызова форм настройки информации в типах документов.
@@ -62,7 +53,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Doc
 				null,
 				parentForm,
 				false,
-				FormContext.ShowFieldsFunctionalityAllocation,
+				FormContext.SettingsProvider,
 				out openedObject);
 			openedForm.Form.StartPosition = FormStartPosition.CenterParent;
 

@@ -6,15 +6,12 @@ using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.View;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
 using Dravodor.JalmeZo.ObjectModel.Data.DocumentType;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.DocumentType.FieldEditorControl;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.DocumentType.ChooseFieldForms;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.DocumentType.CategoriesSelectionControl;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.DocumentType.SelectImageControl;
 using System.Drawing;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.DocumentType.DocumentTypeField;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
@@ -32,11 +29,12 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Views;
 using Dravodor.FUIS;
 using Dravodor.TemplateLibrary;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Category;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer.ObjectBox;
-using Dravodor.JalmeZo.ObjectModel.Data.Entities;
 using ObjectPropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
 using ActorPropertyTags = Dravodor.JalmeZo.ApplicationServer.AccessControl.Roles.Schema.PropertyTags;
 using DocumentTypeSchema = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.DocumentType;
+using String = System.String;
+using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema.PropertyTags;
+using StreamCopy = Dravodor.JalmeZo.ApplicationServer.Converters.StreamCopy;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.DocumentType
 {
@@ -404,7 +402,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Doc
 			var form1 = container.ParentForm as IWindowForm;
 			if (form1 != null)
 			{
-				form1.QueryShutdown(ShutdownMode.FormCode);
+				form1.QueryShutdown(ShutdownMode.QuerySaveChanges);
 				form1.Shutdown();
 			}
 		}
@@ -892,7 +890,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Doc
 				// trims any longer earlier content of the stream.
 				image.Save(stream, ImageFormat.Png);
 				stream.Position = 0;
-				using (var pictureStream = objectHolder[PropertyTags.Icon].OpenStream(BinaryStreamAccessMode.Write, false))
+				using (var pictureStream = objectHolder[PropertyTags.Icon].OpenStream(BinaryStreamAccessMode.CreateAndReadWrite, false))
 				{
 					StreamCopy.Perform(stream, pictureStream, 524288);
 					pictureStream.SetLength(stream.Length);
@@ -1528,7 +1526,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Doc
 		{
 			// The type is saved before the field dialog opens. New fields are children of it and
 			// need its stored id. A failed save cancels the action.
-			if(ObjectSite.SaveObject() == ActionStatus.Fail)
+			if(ObjectSite.SaveObject() == ActionStatus.Failed)
 			{
 				return;
 			}
@@ -1730,7 +1728,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Doc
 
 		private void _AddFieldButton_Click(object sender, EventArgs e)
 		{
-			if (ObjectSite.SaveObject() == ActionStatus.Fail)
+			if (ObjectSite.SaveObject() == ActionStatus.Failed)
 			{
 				return;
 			}
@@ -1866,7 +1864,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Doc
 
 		private void _EditFieldButton_Click(object sender, EventArgs e)
 		{
-			if (ObjectSite.SaveObject() == ActionStatus.Fail)
+			if (ObjectSite.SaveObject() == ActionStatus.Failed)
 			{
 				return;
 			}
@@ -1943,7 +1941,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Doc
 
 		private void _RemoveFieldButton_Click(object sender, EventArgs e)
 		{
-			if (ObjectSite.SaveObject() == ActionStatus.Fail)
+			if (ObjectSite.SaveObject() == ActionStatus.Failed)
 			{
 				return;
 			}

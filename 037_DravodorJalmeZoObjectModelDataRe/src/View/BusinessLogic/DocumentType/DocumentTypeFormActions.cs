@@ -112,7 +112,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Doc
 					StandardActionNames.ActionSettingAdminView, // action name
 					Resources.ActionCreateNewAdminViewText, // text
 					Resources.ActionCreateNewAdminViewText, // tool tip
-					View.ObjectContainer.Resource.ImageCreateNewView,  // image
+					Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer.Resource.ImageCreateNewView,  // image
 					-1, // order
 					ToolStripItemDisplayStyle.Image, // display style
 					true, // is begin of group

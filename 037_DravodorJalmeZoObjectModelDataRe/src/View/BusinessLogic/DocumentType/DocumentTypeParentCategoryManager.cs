@@ -8,13 +8,15 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Doc
 	using System.Windows.Forms;
 
 	using Dravodor.TemplateLibrary;
-	using Dravodor.JalmeZo.ApplicationServer.Converters.OID;
+	using static Dravodor.JalmeZo.ApplicationServer.Converters.OID;
 	using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema;
 	using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
-	using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Document;
+	using static Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Document;
 	using Dravodor.JalmeZo.ObjectModel.Data;
 	using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.DocumentType.CategoriesSelectionControl;
 	using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer;
+	using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
+	using Categories = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema.Categories;
 
 	#endregion
 

@@ -7,7 +7,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Doc
 	using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer;
 	using Dravodor.JalmeZo.ExternalModules.BusinessLogic;
 	using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
-	using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Folder.Attributes;
+	using static Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Folder.Attributes;
 
 	#endregion
 

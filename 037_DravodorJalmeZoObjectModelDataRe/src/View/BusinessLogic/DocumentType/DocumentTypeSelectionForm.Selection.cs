@@ -1,7 +1,7 @@
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.DocumentType
 {
 	using System.Windows.Forms;
-	using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Folder.Attributes;
+	using static Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Folder.Attributes;
 	using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer.ObjectContainerSelectionForm2;
 
 	public partial class DocumentTypeSelectionForm

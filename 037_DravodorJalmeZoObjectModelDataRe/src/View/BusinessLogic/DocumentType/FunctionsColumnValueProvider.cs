@@ -5,13 +5,12 @@ using System.Collections.Generic;
 using System.Threading;
 using System.Windows.Forms;
 using DS;
-using Dravodor.JalmeZo.ApplicationServer.Converters.OID;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.OID;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.TemplateLibrary;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.StringProcessing.General;
 
 #endregion
 

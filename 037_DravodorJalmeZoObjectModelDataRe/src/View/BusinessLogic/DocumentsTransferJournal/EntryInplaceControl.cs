@@ -4,7 +4,6 @@ using System.Globalization;
 using System.Windows.Forms;
 using N = System.Text.RegularExpressions;
 
-using DS = Dravodor.Net.ApplicationServer.DataStream;
 
 using Converters = Dravodor.JalmeZo.ApplicationServer.Converters;
 using IData = Dravodor.JalmeZo.ObjectModel.Data;
@@ -19,6 +18,7 @@ using FuPanes = Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLog
 
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic;
+using String = System.String;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.DocumentsTransferJournal
 {

@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using Dravodor.JalmeZo.Cryptography;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.DocumentsTransferJournal.Schema;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.DocumentsTransferJournal.WindowsFormsUserInterface;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
@@ -282,7 +281,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Doc
             // The embedded control is asked first; any answer other than Allow stops shutdown
             // before the base form is asked.
             ShutdownStatus status = _EntryInplaceControl.QueryShutdown(shutdownMode);
-            if (status != ShutdownStatus.Allow)
+            if (status != ShutdownStatus.Done)
                 return status;
 
             return base.QueryShutdown(shutdownMode);

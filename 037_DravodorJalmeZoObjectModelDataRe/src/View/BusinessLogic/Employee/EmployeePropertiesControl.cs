@@ -7,7 +7,6 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Employe
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.HierarchicalObjectChooser;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectPropertyValueEditControl;
 using Dravodor.FUIS;
-using Dravodor.TemplateLibrary.Extenders;
 using Dravodor.JalmeZo.ObjectModel.Properties;
 using System;
 using System.Drawing;

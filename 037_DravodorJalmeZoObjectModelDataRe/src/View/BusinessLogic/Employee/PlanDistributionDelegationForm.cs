@@ -11,7 +11,8 @@ using Dravodor.JalmeZo.ExternalModules.BusinessLogic.HumanResources;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectPropertyValueEditControl;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using PropertyTags = Dravodor.JalmeZo.ApplicationServer.AccessControl.Roles.Schema.PropertyTags;
      
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Employee
 {
@@ -150,7 +151,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Emp
 
 			if (usersCategory != null)
 			{
-				_User.Attribute = usersCategory[Folder.Attributes.Documents.Tag];
+				_User.Attribute = usersCategory[Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Folder.Attributes.Documents.Tag];
 				_User.DictionaryOID = UserDictionary.OID;
 				_User.UseObjectModelForm = true;
 			}

@@ -8,7 +8,6 @@ using Dravodor.JalmeZo.ApplicationServer.Messaging;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.TextEditorForm;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.UserGroupControl;
 using Dravodor.JalmeZo.ObjectModel.Data;
-using Dravodor.JalmeZo.ObjectModel.Schema;
 using Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.LimitedSizeAttachedFile;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.FileHandlingSettings.Schema;
 using FileHandlingSettingsSchema = Dravodor.JalmeZo.ExternalModules.BusinessLogic.FileHandlingSettings.Schema.FileHandlingSettings;

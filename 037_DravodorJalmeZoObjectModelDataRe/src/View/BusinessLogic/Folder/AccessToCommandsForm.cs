@@ -2,9 +2,8 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
-using Dravodor.JalmeZo.ApplicationServer.DataStructures;
 
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.AccessToCommands.Schema;
+using static Dravodor.JalmeZo.ExternalModules.BusinessLogic.AccessToCommands.Schema;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.AccessToCommands;
 
 using Dravodor.JalmeZo.ObjectModel.Data;

@@ -6,16 +6,13 @@ using System.Windows.Forms;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.DocumentProject.Reader;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.DocumentProject.Schema;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer;
 using DS;
-using Dravodor.JalmeZo.ObjectModel.Data.Convertors;
-using Dravodor.JalmeZo.ApplicationServer.Converters.RemoteConv;
-using Dravodor.JalmeZo.ApplicationServer.SessionResources;
-using Dravodor.JalmeZo.ObjectModel.Data.Reference;
+using SortOrder = System.Windows.Forms.SortOrder;
+using Document = Dravodor.JalmeZo.ExternalModules.BusinessLogic.DocumentProject.Schema.Document;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Folder
 {

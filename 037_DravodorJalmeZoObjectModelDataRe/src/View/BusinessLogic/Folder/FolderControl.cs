@@ -16,7 +16,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Fol
     using Dravodor.JalmeZo.ApplicationServer.Formatters;
     using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
     using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
-    using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+    using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
     using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Quotas;
     using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.FolderDeployLink;
     using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.FolderDeployWizard;
@@ -519,7 +519,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Fol
         {
             // The folder is saved first, so the dialog works on stored data. If the user cancels
             // the save, the dialog is not opened.
-            if (this.ObjectSite.SaveObject() == ActionStatus.Cancelled)
+            if (this.ObjectSite.SaveObject() == ActionStatus.Ignored)
             {
                 return;
             }
@@ -544,7 +544,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Fol
         {
             // The same save-first rule as the link dialog applies here. A cancelled save aborts
             // the wizard.
-            if (this.ObjectSite.SaveObject() == ActionStatus.Cancelled)
+            if (this.ObjectSite.SaveObject() == ActionStatus.Ignored)
             {
                 return;
             }
@@ -823,10 +823,10 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Fol
             this._ExtendedFolderFlag = this._ExtendedFolderFlagsHelper.ExtendedFolderFlag;
             switch (this._ExtendedFolderFlag)
             {
-                case ExtendedFolderFlagEnum.ShowUnread:
+                case ExtendedFolderFlagEnum.ShowUnreadCount:
                     _ShowUnreadRadioButton.Checked = true;
                     break;
-                case ExtendedFolderFlagEnum.ShowTotal:
+                case ExtendedFolderFlagEnum.ShowContentCount:
                     _ShowTotalRadioButton.Checked = true;
                     break;
                 default:
@@ -1108,16 +1108,16 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Fol
         {
             if (this._ShowUnreadRadioButton.Checked)
             {
-                return ExtendedFolderFlagEnum.ShowUnread;
+                return ExtendedFolderFlagEnum.ShowUnreadCount;
             }
             else if (this._ShowTotalRadioButton.Checked)
             {
-                return ExtendedFolderFlagEnum.ShowTotal;
+                return ExtendedFolderFlagEnum.ShowContentCount;
             }
             
             // With neither count option checked, the state is HideCount. This matches the default
             // branch used when reading the flag.
-            return ExtendedFolderFlagEnum.HideCount;
+            return ExtendedFolderFlagEnum.HideAdditionalData;
         }
 
         /// <summary>
@@ -1469,7 +1469,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Fol
                                     var folderInfo = new FolderHolder(subObj.Id, accesGrants[index], subObj.DisplayName);
                                     
                                     //добавление в контрол списока
-                                    var listViewItem = new ListViewItem(subObj.DisplayName, IconManager.GetIconIndex(subObj.Session, subObj.Category, IconManager.IconTypes.Normal));
+                                    var listViewItem = new ListViewItem(subObj.DisplayName, IconManager.GetIconIndex(subObj.Session, subObj.Category, IconManager.IconTypes.CategoryObject));
                                     listViewItem.Tag = folderInfo;
                                     this._SubfoldersOrderList.Items.Add(listViewItem);
                                 }

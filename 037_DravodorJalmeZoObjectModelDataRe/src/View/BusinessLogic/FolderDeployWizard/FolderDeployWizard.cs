@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.FUIS.Wizard.Blocks;
 using Dravodor.FUIS.Wizard;
+using FinishPage = Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.FolderDeployWizard.Pages.FinishPage;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.FolderDeployWizard
 {

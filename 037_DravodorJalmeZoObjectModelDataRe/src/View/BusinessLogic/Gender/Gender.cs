@@ -2,7 +2,6 @@ using System.Windows.Forms;
 using Dravodor.FUIS.ErrorUI;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
 using Dravodor.JalmeZo.ObjectModel.Data;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Gender.Resources;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Gender
 {

@@ -5,7 +5,7 @@ using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Searching.Dom;
 
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.GroupedViews.Scheme;
+using static Dravodor.JalmeZo.ExternalModules.BusinessLogic.GroupedViews.Scheme;
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.GroupedViews
 {
     /// <summary>
@@ -29,7 +29,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Gro
             {                
                 return null;
             }
-            using (Stream stream = exprAttr.OpenStream(BinaryStreamAccessMode.ReadSequential, false))
+            using (Stream stream = exprAttr.OpenStream(BinaryStreamAccessMode.Read, false))
             {
                 // Uses the same serializer type as Save, so only XML written by Save is expected
                 // here.

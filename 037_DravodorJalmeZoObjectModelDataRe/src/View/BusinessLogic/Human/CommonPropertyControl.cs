@@ -24,6 +24,7 @@ using PropertyType = DS.TPropertyType;
 using Dravodor.JalmeZo.ObjectModel.Properties;
 
 using Forms = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Forms;
+using OID = DS.OID;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Human
 {
@@ -253,7 +254,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Hum
         /// </summary>
         protected override ActionStatus DeleteRoutine()
         {
-            return ActionStatus.Okay;
+            return ActionStatus.Done;
         }
 
         #endregion

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Human.Forms;
 using Dravodor.JalmeZo.ObjectModel.Properties;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Human
@@ -205,7 +204,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Hum
         protected override ActionStatus DeleteRoutine()
         {
             ////// This category can't be deleted safely 
-            return ActionStatus.NameOfMethodNotImplementedStatements;
+            return ActionStatus.Ignored;
         }
 
         #endregion

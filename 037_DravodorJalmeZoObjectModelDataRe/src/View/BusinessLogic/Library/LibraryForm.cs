@@ -8,20 +8,16 @@ using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
 using DS;
 using Dravodor.JalmeZo.ObjectModel.Data.Collections;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.DocumentType.SelectImageControl;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.DocumentType.Scripts;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Category;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.TemplateSet.Edit;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Library.Export;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Library.DocumentTypeContainer;
-using Dravodor.JalmeZo.ObjectModel.Data.Reading;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
 using System.Windows.Forms;
 using Dravodor.TemplateLibrary;
+using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Library
 {
@@ -182,7 +178,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Lib
 			{
 				if (category[ApplicationServer.ObjectDataManagment.Categories.Schema.PropertyTags.Icon].Exists)
 				{
-					using (System.IO.Stream stream = category[ApplicationServer.ObjectDataManagment.Categories.Schema.PropertyTags.Icon].OpenStream(BinaryStreamAccessMode.ReadOnly,true))
+					using (System.IO.Stream stream = category[ApplicationServer.ObjectDataManagment.Categories.Schema.PropertyTags.Icon].OpenStream(BinaryStreamAccessMode.Read,true))
 					{
 						// The stream is rewound to the start before decoding, since
 						// Image.FromStream reads from the current position.
@@ -224,7 +220,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Lib
 				new TableRestrictionHelper(
 					TableRestrictionHelper.RestrictionType.AND,
 					new IRestrictionHelper[] { 
-						new PropertyRestrictionHelper(ApplicationServer.ObjectDataManagment.Schema.PropertyTags.ObjectCategoryOID, ExternalModules.BusinessLogic.Schema.DocumentType.Category.OID,PropertyRestrictionHelper.RestrictionMode.EQ)
+						new PropertyRestrictionHelper(ApplicationServer.ObjectDataManagment.Schema.PropertyTags.ObjectCategoryOID, Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.DocumentType.Category.OID,PropertyRestrictionHelper.RestrictionMode.EQ)
 					}).GetTableRestriction());
 		}
 
@@ -241,7 +237,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Lib
 			// Очищаем текущие колонки
 			_ObjectContainerControl.Columns.Clear();
 			// Adding Category Icon
-			ICategoryDescriptionHolder categoryDescriptionHolder = ObjectHolder.Session.CategoriesManager.GetCategories(new OID[] { ExternalModules.BusinessLogic.Schema.DocumentType.Category.OID })[0];
+			ICategoryDescriptionHolder categoryDescriptionHolder = ObjectHolder.Session.CategoriesManager.GetCategories(new OID[] { Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.DocumentType.Category.OID })[0];
 			if (categoryDescriptionHolder != null)
 			{
 				IAttributeDescriptionHolder adh = categoryDescriptionHolder[ApplicationServer.ObjectDataManagment.Categories.Schema.PropertyTags.Icon];
@@ -570,7 +566,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Lib
 				return;
 
 			//fill out library simple way
-			newObject[ExternalModules.BusinessLogic.Schema.DocumentType.Attributes.Library.Tag].OID = ObjectHolder.Id;
+			newObject[Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.DocumentType.Attributes.Library.Tag].OID = ObjectHolder.Id;
 			OID oid = newObject.Id;
 			// The new document type gets this form's library as its Library attribute before the
 			// view is shown; its Id is then rewritten with _base set to 4, and because OID is read

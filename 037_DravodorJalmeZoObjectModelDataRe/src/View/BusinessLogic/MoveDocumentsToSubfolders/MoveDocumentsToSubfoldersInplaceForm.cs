@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
-using DS = Dravodor.JalmeZo.ApplicationServer.DataStructures;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
@@ -317,7 +316,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Mov
 
                 DS.OID[] isKnownSourceFolders = this.ObjectHolder.Session.ObjectDataManager.GetChildren(
                     new DS.OID[] { MovingDocumentsToSubfolders.Objects.MoveDocumentsToSubfoldersDictionaryOID },
-                    new DS.TPropertyTag[] { ExternalModules.BusinessLogic.Schema.Folder.Attributes.Documents.Tag },
+                    new DS.TPropertyTag[] { Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Folder.Attributes.Documents.Tag },
                     descendantsResHelper);
 
 

@@ -229,7 +229,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Nom
             // The embedded control is asked first. Any answer other than CanShutdown is returned
             // at once, and the base is then not consulted.
             ShutdownStatus ss = _EntryInplaceControl.QueryShutdown(shutdownMode);
-            if (ss != ShutdownStatus.CanShutdown) {
+            if (ss != ShutdownStatus.Done) {
                 return ss;
             }
             return base.QueryShutdown(shutdownMode);

@@ -5,10 +5,10 @@ using System.Windows.Forms;
 
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
-using Dravodor.JalmeZo.ObjectModel.Datatypes;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
+using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Nomenclature
 {
@@ -455,7 +455,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Nom
                 // always has a parent.
                 return ObjectHolder.Session.ObjectDataManager.GetChildrenCount(
                     parent.Id,
-                    Folder.Attributes.Folders.Tag,
+                    Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Folder.Attributes.Folders.Tag,
                     new TableRestrictionHelper(
                             TableRestrictionHelper.EnumCombineFilter.And,
                         new PropertyRestrictionHelper(

@@ -34,7 +34,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Nom
         {
             get
             {
-                return FormContext.Attachments;
+                return FormContext.Inplace;
             }
         }
 

@@ -12,17 +12,18 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Category;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectSelector;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Tree;
 using Dravodor.JalmeZo.ObjectModel.Data.Collections;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
-using Dravodor.JalmeZo.ApplicationServer.Debug;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema;
 using Dravodor.FUIS;
 using DS;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.UserDepartmentForm;
 using System.Configuration;
 using Dravodor.TemplateLibrary;
+using String = System.String;
+using Schema = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
+using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
 
 
 
@@ -428,7 +429,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Nom
 			this._ObjectsTreeViewControl.AppendRootObject(this._DepartmentDictionaryHolder, preload);
 			this._ObjectsTreeViewControl.ExpandedLocationStrings =
 				new string[] {
-				this._DepartmentDictionaryHolder.GetLocationString(LocationStringDetection.SpecifiedServerPlusUndefinedLocalLocationString)
+				this._DepartmentDictionaryHolder.GetLocationString(LocationStringDetection.DetectByAllContainers)
 			};
 					
 			if (! this.IsNew)
@@ -443,9 +444,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Nom
 			DS.OID actAsUserOID = this.ObjectHolder.Session.ActAsUserOID;
 			
 			bool[] checkResult = this.ObjectHolder.Session.AccessControlManager.UserManagment.IsUserInGroups(actAsUserOID,
-				new DS.OID[] {AccessControl.Schema.PublicGroups2.Operators,
+				new DS.OID[] {Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema.PublicGroups2.Operators,
 				              Nomenklature.Schema.Groups.UserGroupOperatorsInDepartment,
-				              AccessControl.Schema.Objects.AdministratorsGroupOID
+				              Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema.Objects.AdministratorsGroupOID
 				});
 			// The results come back in the order of the groups passed in: operators, operators in
 			// department, administrators.
@@ -714,7 +715,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Nom
 			// preview says Continue.
 			ShutdownStatus forceShutdown = this._ObjectContainerControl.FormPreviewQueryShutdown(shutdownMode);
 			
-			if (forceShutdown != ShutdownStatus.Continue)
+			if (forceShutdown != ShutdownStatus.Done)
 				return forceShutdown;
 			
 			return base.QueryShutdown(shutdownMode);

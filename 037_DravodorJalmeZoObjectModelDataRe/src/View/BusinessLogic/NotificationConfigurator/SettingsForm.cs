@@ -3,16 +3,12 @@ using System.Windows.Forms;
 
 using Dravodor.FUIS.ErrorUI;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Relations.Common.Schema;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration.Schema;
-using Dravodor.JalmeZo.ExternalModules.Core.ModuleInfo.Schema.Modules;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
-using Dravodor.JalmeZo.ApplicationServer.Settings;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.LogManager;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.NotificationManager;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.NotificationManager.Schema;

@@ -214,7 +214,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Num
 	  {
 		get
 		{
-		    return Forms.FormContext.ContextedForm;
+		    return Forms.FormContext.Inplace;
 		}
 	  }
 
@@ -222,7 +222,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Num
 	  {
 		get
 		{
-		    return Forms.FormPriority.Standard;
+		    return Forms.FormPriority.Normal;
 		}
 	  }
 	  #endregion

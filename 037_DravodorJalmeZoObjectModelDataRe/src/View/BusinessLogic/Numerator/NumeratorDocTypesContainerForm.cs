@@ -3,28 +3,10 @@ using System.ComponentModel;
 using System.Windows.Forms;
 
 using Dravodor.JalmeZo.ObjectModel.Data;
-using Dravodor.JalmeZo.ObjectModel.Data.Handlers;
-using Dravodor.JalmeZo.ObjectModel.ObjectManager.Schema;
-using Dravodor.FUIS.ComponentConfigurationInfo;
 
-using Dravodor.JalmeZo.ClientServices;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Dialogs;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Dialogs.AttributesDialog;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Dialogs.AttributesDialog.UserCtrl;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Dialogs.AuthorizeOwnershipCtrl;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Classes;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.ServicesAPI;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.ServicesAPI.Preview;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.PluginManager;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Attributes;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Preview;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Classes.ClassProvider;
-using TemplateLibrary.Classes;
-using Dravodor.JalmeZo.ObjectModel.Machine;
 
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer.InplaceForm;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Numerator
@@ -45,12 +27,12 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Num
 		/// <summary>
 		/// Отображаемое имя формы.
 		/// </summary>
-		public static string FormName = Dravodor.JalmeZo.ClientServices.Resources.NumeratorDocTypesFormName;
+		public static string FormName = Resources.NumeratorDocTypesFormName;
 
 		/// <summary>
 		/// Отображаемое описание формы.
 		/// </summary>
-		public static string Description = Dravodor.JalmeZo.ClientServices.Resources.NumeratorDocTypesFormName;
+		public static string Description = Resources.NumeratorDocTypesFormName;
 
 		#endregion Static Members
 

@@ -16,6 +16,9 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.SearchControls.Search
 using ASConverters = Dravodor.JalmeZo.ApplicationServer.Converters;
 using AccessControlPropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.Schema.PropertyTags;
 using VersionAttributes = Dravodor.JalmeZo.ApplicationServer.VersionsManagement.Schema.Object.Attributes;
+using AttributeFormat = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.AttributeFormat;
+using String = System.String;
+using Message = Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Message;
 
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Numerator
@@ -54,7 +57,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Num
                 {
                     DS.OID[] typeOIDs = documentTypes.OIDs;
 
-                    CategoryDescription[] categoryDescriptions = _ObjectHolder.Session.ObjectDataManager.CategoriesManager.GetCategoryDescriptions(typeOIDs, CategoryDescription.Fields.Name | CategoryDescription.Fields.Attributes, AttributeDescription.Fields.DisplayName | AttributeDescription.Fields.Name | AttributeDescription.Fields.Format | AttributeDescription.Fields.ContainedCategoryOID, true);
+                    CategoryDescription[] categoryDescriptions = _ObjectHolder.Session.ObjectDataManager.CategoriesManager.GetCategoryDescriptions(typeOIDs, CategoryDescription.Fields.Name | CategoryDescription.Fields.All, AttributeDescription.Fields.DisplayName | AttributeDescription.Fields.Name | AttributeDescription.Fields.Format | AttributeDescription.Fields.ContainedCategoryOID, true);
 
                     if (categoryDescriptions != null && categoryDescriptions.Length > 0)
                     {
@@ -82,7 +85,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Num
                                                 {
                                                     this._ContextMenu.Items.Add(sortedAttribute[j].DisplayName).Tag = sortedAttribute[j].Name;
                                                 }
-                                                else if (sortedAttribute[j].Format == (int)AttributeFormat.Object || sortedAttribute[j].Format == (int)AttributeFormat.Array)
+                                                else if (sortedAttribute[j].Format == (int)AttributeFormat.ObjectReference || sortedAttribute[j].Format == (int)AttributeFormat.ObjectReferences)
                                                 {
                                                     _SetSecondNestingOfMenu(this._ContextMenu, sortedAttribute[j]);
                                                 }
@@ -156,7 +159,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Num
                 return;
             }
 
-            CategoryDescription[] secondCategoryDescriptions = _ObjectHolder.Session.ObjectDataManager.CategoriesManager.GetCategoryDescriptions(new DS.OID[] { attribute.ContainedCategoryOID }, CategoryDescription.Fields.Name | CategoryDescription.Fields.Attributes, AttributeDescription.Fields.DisplayName | AttributeDescription.Fields.Name | AttributeDescription.Fields.Format | AttributeDescription.Fields.ContainedCategoryOID, true);
+            CategoryDescription[] secondCategoryDescriptions = _ObjectHolder.Session.ObjectDataManager.CategoriesManager.GetCategoryDescriptions(new DS.OID[] { attribute.ContainedCategoryOID }, CategoryDescription.Fields.Name | CategoryDescription.Fields.All, AttributeDescription.Fields.DisplayName | AttributeDescription.Fields.Name | AttributeDescription.Fields.Format | AttributeDescription.Fields.ContainedCategoryOID, true);
 
             if (secondCategoryDescriptions == null || secondCategoryDescriptions.Length == 0 || secondCategoryDescriptions[0] == null)
             {
@@ -187,7 +190,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Num
                             isSecondState = true;
                             break;
                         }
-                        else if (secondSortedAttribute[j].Format == (int)AttributeFormat.Object || secondSortedAttribute[j].Format == (int)AttributeFormat.Array)
+                        else if (secondSortedAttribute[j].Format == (int)AttributeFormat.ObjectReference || secondSortedAttribute[j].Format == (int)AttributeFormat.ObjectReferences)
                         {
                             isSecondState = true;
                             break;
@@ -237,7 +240,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Num
                             {
                                 secondMenu.DropDownItems.Add(sortedAttribute[j].DisplayName).Tag = sortedAttribute[j].Name;
                             }
-                            else if (sortedAttribute[j].Format == (int)AttributeFormat.Object || sortedAttribute[j].Format == (int)AttributeFormat.Array)
+                            else if (sortedAttribute[j].Format == (int)AttributeFormat.ObjectReference || sortedAttribute[j].Format == (int)AttributeFormat.ObjectReferences)
                             {
                                 _SetThirdNestingOfMenu(secondMenu, sortedAttribute[j]);
                             }
@@ -254,7 +257,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Num
                 return;
             }
 
-            CategoryDescription[] secondCategoryDescriptions = _ObjectHolder.Session.ObjectDataManager.CategoriesManager.GetCategoryDescriptions(new DS.OID[] { attribute.ContainedCategoryOID }, CategoryDescription.Fields.Name | CategoryDescription.Fields.Attributes, AttributeDescription.Fields.DisplayName | AttributeDescription.Fields.Name | AttributeDescription.Fields.Format | AttributeDescription.Fields.ContainedCategoryOID, true);
+            CategoryDescription[] secondCategoryDescriptions = _ObjectHolder.Session.ObjectDataManager.CategoriesManager.GetCategoryDescriptions(new DS.OID[] { attribute.ContainedCategoryOID }, CategoryDescription.Fields.Name | CategoryDescription.Fields.All, AttributeDescription.Fields.DisplayName | AttributeDescription.Fields.Name | AttributeDescription.Fields.Format | AttributeDescription.Fields.ContainedCategoryOID, true);
 
             if (secondCategoryDescriptions == null || secondCategoryDescriptions.Length == 0 || secondCategoryDescriptions[0] == null)
             {
@@ -285,7 +288,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Num
                             isThirdState = true;
                             break;
                         }
-                        else if (secondSortedAttribute[j].Format == (int)AttributeFormat.Object || secondSortedAttribute[j].Format == (int)AttributeFormat.Array)
+                        else if (secondSortedAttribute[j].Format == (int)AttributeFormat.ObjectReference || secondSortedAttribute[j].Format == (int)AttributeFormat.ObjectReferences)
                         {
                             isThirdState = true;
                             break;
@@ -335,7 +338,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Num
                             {
                                 thirdMenu.DropDownItems.Add(sortedAttribute[j].DisplayName).Tag = sortedAttribute[j].Name;
                             }
-                            else if (sortedAttribute[j].Format == (int)AttributeFormat.Object || sortedAttribute[j].Format == (int)AttributeFormat.Array)
+                            else if (sortedAttribute[j].Format == (int)AttributeFormat.ObjectReference || sortedAttribute[j].Format == (int)AttributeFormat.ObjectReferences)
                             {
                                 _SetFourthNestingOfMenu(thirdMenu, sortedAttribute[j]);
                             }
@@ -352,7 +355,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Num
                 return;
             }
 
-            CategoryDescription[] secondCategoryDescriptions = _ObjectHolder.Session.ObjectDataManager.CategoriesManager.GetCategoryDescriptions(new DS.OID[] { attribute.ContainedCategoryOID }, CategoryDescription.Fields.Name | CategoryDescription.Fields.Attributes, AttributeDescription.Fields.DisplayName | AttributeDescription.Fields.Name | AttributeDescription.Fields.Format | AttributeDescription.Fields.ContainedCategoryOID, true);
+            CategoryDescription[] secondCategoryDescriptions = _ObjectHolder.Session.ObjectDataManager.CategoriesManager.GetCategoryDescriptions(new DS.OID[] { attribute.ContainedCategoryOID }, CategoryDescription.Fields.Name | CategoryDescription.Fields.All, AttributeDescription.Fields.DisplayName | AttributeDescription.Fields.Name | AttributeDescription.Fields.Format | AttributeDescription.Fields.ContainedCategoryOID, true);
 
             if (secondCategoryDescriptions == null || secondCategoryDescriptions.Length == 0 || secondCategoryDescriptions[0] == null)
             {
@@ -383,7 +386,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Num
                             isFourthState = true;
                             break;
                         }
-                        else if (secondSortedAttribute[j].Format == (int)AttributeFormat.Object || secondSortedAttribute[j].Format == (int)AttributeFormat.Array)
+                        else if (secondSortedAttribute[j].Format == (int)AttributeFormat.ObjectReference || secondSortedAttribute[j].Format == (int)AttributeFormat.ObjectReferences)
                         {
                             isFourthState = true;
                             break;
@@ -432,7 +435,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Num
                             {
                                 fourthMenu.DropDownItems.Add(sortedAttribute[j].DisplayName).Tag = sortedAttribute[j].Name;
                             }
-                            else if (sortedAttribute[j].Format == (int)AttributeFormat.Object || sortedAttribute[j].Format == (int)AttributeFormat.Array)
+                            else if (sortedAttribute[j].Format == (int)AttributeFormat.ObjectReference || sortedAttribute[j].Format == (int)AttributeFormat.ObjectReferences)
                             {
                                 fourthMenu.DropDownItems.Add(sortedAttribute[j].DisplayName).Tag = sortedAttribute[j].Name;
                             }
@@ -504,7 +507,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Num
 
         private bool _IsDictionaryFormat(AttributeDescription attribute)
         {
-            if (attribute.Format != (int)AttributeFormat.Object)
+            if (attribute.Format != (int)AttributeFormat.ObjectReference)
                 return false;
 
             if (!attribute.ContainedCategoryOID.IsEmptyOrUnspecified())
@@ -527,15 +530,15 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Num
             switch ((AttributeFormat)format)
             {
                 case AttributeFormat.Binary:
-                case AttributeFormat.RawBinary:
-                case AttributeFormat.Enum:
-                case AttributeFormat.CategorizedEnum:
+                case AttributeFormat.Text:
+                case AttributeFormat.String:
+                case AttributeFormat.StringMultiLine:
                     return true;
             }
-            if ((AttributeFormat)format == AttributeFormat.CommaSeparatedStringsArray ||
+            if ((AttributeFormat)format == AttributeFormat.Date ||
                 (AttributeFormat)format == AttributeFormat.DateTime ||
-                (AttributeFormat)format == AttributeFormat.Money ||
-                (AttributeFormat)format == AttributeFormat.Float)
+                (AttributeFormat)format == AttributeFormat.Currency ||
+                (AttributeFormat)format == AttributeFormat.Double)
                 return true;
 
             if ((AttributeFormat)format == AttributeFormat.Int32)

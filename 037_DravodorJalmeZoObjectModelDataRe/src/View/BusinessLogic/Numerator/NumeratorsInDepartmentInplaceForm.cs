@@ -1,7 +1,6 @@
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration.Schema;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer.InplaceForm;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Numerator
 {
@@ -31,7 +30,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Num
                 if (ObjectHolder == null)
                     return null;
 
-                return ObjectHolder.Category[Department.Attributes.UsedNumerators.Tag];
+                return ObjectHolder.Category[Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration.Schema.Department.Attributes.UsedNumerators.Tag];
             }
         }
         /// <summary>

@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Structs;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
@@ -17,6 +16,7 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectBrowser;
 using Dravodor.FUIS;
 using Dravodor.FUIS.ErrorUI;
 using DS;
+using PropertySort = DS.PropertySort;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Position
 {
@@ -338,7 +338,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Pos
 		{
 			using (new SystemWaitCursor())
 			{
-				using (IWindowForm form = ((IInfoManagerSupport)user.Category).FormInfoManager.OpenForm(FormContext.ContainsForm, null) as IWindowForm)
+				using (IWindowForm form = ((IInfoManagerSupport)user.Category).FormInfoManager.OpenForm(FormContext.Window, null) as IWindowForm)
 				{
 					IPersistObject persistObj = form as IPersistObject;
 					// Returns quietly when the category's form cannot host a loaded object in a
@@ -432,12 +432,12 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Pos
 				// The position is removed from its parent's "Positions" attribute; errors are
 				// shown and reported as Error instead of thrown.
 				ObjectHolder.Parent.RemoveObjects(ObjectHolder.Parent.Category["Positions"], new IObjectHolder[] { ObjectHolder });
-				return ActionStatus.Complete;
+				return ActionStatus.Done;
 			}
 			catch (Exception e)
 			{
 				ExceptionForm.ShowException(e, string.Format(Resources.PositionFormText, ObjectHolder.DisplayName));
-				return ActionStatus.Error;
+				return ActionStatus.Failed;
 			}
 		}
 	}
@@ -470,7 +470,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Pos
 		{
 			// Only a completed action triggers a refresh; errors and cancels leave the parent as
 			// it is.
-			if (actionStatus == ActionStatus.Complete)
+			if (actionStatus == ActionStatus.Done)
 			{
 				_ParentForm.Control.Refresh();
 			}

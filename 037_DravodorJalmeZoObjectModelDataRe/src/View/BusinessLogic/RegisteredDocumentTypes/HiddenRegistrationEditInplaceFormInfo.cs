@@ -21,7 +21,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Reg
         {
             get
             {
-                return FormContext.InplaceEditing;
+                return FormContext.Inplace;
             }
         }
 
@@ -29,7 +29,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Reg
         {
             get
             {
-                return FormPriority.outofCompetition;
+                return FormPriority.High;
             }
         }
 

@@ -3,7 +3,6 @@ using Dravodor.FUIS.ErrorUI;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.Data.Reporting;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.ThreadRunning;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Reporting
@@ -21,7 +20,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rep
 
 		public ReportViewerHelper(IJalmeZoSession jalmeZoSession)
 		{
-			ReportMode = ReportModeEnum.PreviewReport;
+			ReportMode = ReportModeEnum.Preview;
 			_JalmeZoSession = jalmeZoSession;
 		}
 
@@ -134,7 +133,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rep
 							reportSupport.Report.ContentsRestriction = ContentsRestriction;
 							reportSupport.Report.FileReportOID = FileReportOID;
 
-							if (ReportMode == ReportModeEnum.SaveResultToFile)
+							if (ReportMode == ReportModeEnum.SaveToFile)
 							{
 								_ReportFiles = new string[] { reportSupport.Report.SaveToFile(ReportTempPath, null, ProgressInfo) };
 								return;

@@ -644,5 +644,106 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rou
                 return ResourceManager.GetString("StopRouteQuestion", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Action delete.
+        /// </summary>
+        internal static string ActionDeleteText {
+            get {
+                return ResourceManager.GetString("ActionDeleteText", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Action edit.
+        /// </summary>
+        internal static string ActionEditText {
+            get {
+                return ResourceManager.GetString("ActionEditText", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Ask remove route template.
+        /// </summary>
+        internal static string AskRemoveRouteTemplate {
+            get {
+                return ResourceManager.GetString("AskRemoveRouteTemplate", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Choose script.
+        /// </summary>
+        internal static string ChooseScript {
+            get {
+                return ResourceManager.GetString("ChooseScript", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Delete caption.
+        /// </summary>
+        internal static string DeleteCaption {
+            get {
+                return ResourceManager.GetString("DeleteCaption", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Form name.
+        /// </summary>
+        internal static string FormName {
+            get {
+                return ResourceManager.GetString("FormName", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        /// </summary>
+        internal static System.Drawing.Bitmap ImageDelete {
+            get {
+                object obj = ResourceManager.GetObject("ImageDelete", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Status executed.
+        /// </summary>
+        internal static string StatusExecuted {
+            get {
+                return ResourceManager.GetString("StatusExecuted", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Status executed with error.
+        /// </summary>
+        internal static string StatusExecutedWithError {
+            get {
+                return ResourceManager.GetString("StatusExecutedWithError", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Status execution skipped.
+        /// </summary>
+        internal static string StatusExecutionSkipped {
+            get {
+                return ResourceManager.GetString("StatusExecutionSkipped", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Status not executed.
+        /// </summary>
+        internal static string StatusNotExecuted {
+            get {
+                return ResourceManager.GetString("StatusNotExecuted", resourceCulture);
+            }
+        }
+
     }
 }

@@ -17,7 +17,6 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Routes.Designer.Form;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Routes.RouteProtector;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Routes.SettingSecurityForRouteAndPointForm;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.FacadePanel;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectBrowser;
 using Dravodor.TemplateLibrary;
 using DS;
@@ -131,7 +130,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rou
 
         private string[] _LoadCurrentAttributesForbiddenForModificationFromObject()
         {
-            var prop = ObjectHolder[Routes.Schema.ProtectionAgainstModificationFieldsRoute.Attributes.AttributesForbiddenForModification.Tag];
+            var prop = ObjectHolder[Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.ProtectionAgainstModificationFieldsRoute.Attributes.AttributesForbiddenForModification.Tag];
             // Returns null when the attribute is absent or has no value.
             if (prop != null && prop.Exists)
             {
@@ -148,11 +147,11 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rou
             if(attributesForbiddenForModificationNew != null)
             {
                 string[] oldVal = this._LoadCurrentAttributesForbiddenForModificationFromObject();
-                ProcessValueChanged(Routes.Schema.ProtectionAgainstModificationFieldsRoute.Attributes.AttributesForbiddenForModification.Tag, oldVal, attributesForbiddenForModificationNew);
+                ProcessValueChanged(Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.ProtectionAgainstModificationFieldsRoute.Attributes.AttributesForbiddenForModification.Tag, oldVal, attributesForbiddenForModificationNew);
             }
             else
             {
-                ProcessValueDeleted(Routes.Schema.ProtectionAgainstModificationFieldsRoute.Attributes.AttributesForbiddenForModification.Tag);
+                ProcessValueDeleted(Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.ProtectionAgainstModificationFieldsRoute.Attributes.AttributesForbiddenForModification.Tag);
             }
         }
 
@@ -222,7 +221,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rou
                     {
                         // StartRoute is cleared when the save is cancelled or throws, so that a
                         // later ordinary save is not taken as a request to start the route.
-                        if(ObjectSite.SaveObject() == ActionStatus.Cancel) //Cancel operation if not saved
+                        if(ObjectSite.SaveObject() == ActionStatus.Ignored) //Cancel operation if not saved
                             DefferedSaver.StartRoute = false;
 
                         return;
@@ -285,7 +284,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rou
                     var persistentContainer = this.InplaceFormCollectionContainer as IPersistObject;
                     if (persistentContainer != null && persistentContainer.Dirty && ObjectSite != null)
                     {
-                        if (ObjectSite.SaveObject() == ActionStatus.Cancel)
+                        if (ObjectSite.SaveObject() == ActionStatus.Ignored)
                             return false;
                     }
                     #endregion 
@@ -720,7 +719,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rou
 
             // The executor's display value comes first. _SuggestExecutorName is used only when the
             // attribute or its display value is missing.
-            var executorAttr = ObjectHolder[Routes.Schema.RoutePoint.Attributes.Executor.Tag];
+            var executorAttr = ObjectHolder[Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.RoutePoint.Attributes.Executor.Tag];
             if (executorAttr != null && executorAttr.Exists)
             {
                 var value = executorAttr.ObjectDisplayValue;
@@ -862,9 +861,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rou
             // vetoes the whole shutdown.
             if (_DisposeFormManager && _FormManager != null)
             {
-                if (_FormManager.QueryShutdown(ShutdownMode.Normal) == ShutdownStatus.Cancel)
+                if (_FormManager.QueryShutdown(ShutdownMode.QuerySaveChanges) == ShutdownStatus.UserCancel)
                 {
-                    return ShutdownStatus.Cancel;
+                    return ShutdownStatus.UserCancel;
                 }
                 _FormManager.Shutdown();
                 _FormManager = null;
@@ -933,11 +932,11 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rou
                 // save.
                 if (value.HasValue)
                 {
-                    ModifiedProperties[TagToName(Routes.Schema.RoutePoint.Attributes.LinkedDocument.Tag)] = value;
+                    ModifiedProperties[TagToName(Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.RoutePoint.Attributes.LinkedDocument.Tag)] = value;
                 }
                 else
                 {
-                    ProcessValueDeleted(Routes.Schema.RoutePoint.Attributes.LinkedDocument.Tag);
+                    ProcessValueDeleted(Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.RoutePoint.Attributes.LinkedDocument.Tag);
                 }
 
             }
@@ -1060,11 +1059,11 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rou
                 {
                     // Same rule as LinkedDocument: null deletes, and a non-null value is staged
                     // without being shown by the getter.
-                    ModifiedProperties[TagToName(Routes.Schema.RoutePoint.Attributes.Author.Tag)] = value;
+                    ModifiedProperties[TagToName(Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.RoutePoint.Attributes.Author.Tag)] = value;
                 }
                 else
                 {
-                    ProcessValueDeleted(Routes.Schema.RoutePoint.Attributes.Author.Tag);
+                    ProcessValueDeleted(Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.RoutePoint.Attributes.Author.Tag);
                 }
             }
         }
@@ -1189,11 +1188,11 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rou
                 {
                     // Null deletes the executor. A non-null value is staged in ModifiedProperties
                     // until the save.
-                    ModifiedProperties[TagToName(Routes.Schema.RoutePoint.Attributes.Executor.Tag)] = value;
+                    ModifiedProperties[TagToName(Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.RoutePoint.Attributes.Executor.Tag)] = value;
                 }
                 else
                 {
-                    ProcessValueDeleted(Routes.Schema.RoutePoint.Attributes.Executor.Tag);
+                    ProcessValueDeleted(Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.RoutePoint.Attributes.Executor.Tag);
                 }
             }
         }
@@ -1258,7 +1257,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rou
                 }
                 object res;
                 // Unlike the other getters, the subject reflects an unsaved edit.
-                if (ModifiedProperties.TryGetValue(TagToName(Routes.Schema.RoutePoint.Attributes.Subject.Tag), out res))
+                if (ModifiedProperties.TryGetValue(TagToName(Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.RoutePoint.Attributes.Subject.Tag), out res))
                 {
                     return (string)res;
                 }
@@ -1269,11 +1268,11 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rou
                 // An empty string is treated as null and deletes the subject.
                 if (string.IsNullOrEmpty(value))
                 {
-                    ProcessValueDeleted(Routes.Schema.RoutePoint.Attributes.Subject.Tag);
+                    ProcessValueDeleted(Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.RoutePoint.Attributes.Subject.Tag);
                 }
                 else
                 {
-                    ModifiedProperties[TagToName(Routes.Schema.RoutePoint.Attributes.Subject.Tag)] = value;
+                    ModifiedProperties[TagToName(Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.RoutePoint.Attributes.Subject.Tag)] = value;
                 }
             }
         }
@@ -1307,14 +1306,14 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rou
                 {
                     // DateTime.MinValue is passed as the old value instead of the stored finish
                     // date.
-                    ProcessValueChanged(Routes.Schema.RoutePoint.Attributes.FinishDate.Tag, DateTime.MinValue, value.Value);
+                    ProcessValueChanged(Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.RoutePoint.Attributes.FinishDate.Tag, DateTime.MinValue, value.Value);
                 }
                 else
                 {
                     // Clearing only drops a pending change. It does not delete a stored finish
                     // date, and it raises DirtyChanged with the previous dirty state.
                     bool editStatus = this.Dirty;
-                    ModifiedProperties.Remove(TagToName(Routes.Schema.RoutePoint.Attributes.FinishDate.Tag));
+                    ModifiedProperties.Remove(TagToName(Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.RoutePoint.Attributes.FinishDate.Tag));
                     RaiseDirtyChanged(editStatus);
                 }
             }

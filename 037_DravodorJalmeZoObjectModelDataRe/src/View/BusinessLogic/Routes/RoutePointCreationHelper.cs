@@ -5,22 +5,20 @@ using System.Configuration;
 using System.Windows.Forms;
 using DS;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.FaultHandling.Exceptions;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.Data.ExternalModules;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Utils;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Routes.RouteWizard;
-using Dravodor.JalmeZo.ObjectModel.Utils;
 using Dravodor.JalmeZo.ThreadManagement;
 using Dravodor.FUIS;
 using Dravodor.FUIS.Controls;
 using Dravodor.TemplateLibrary;
-using TemplateLibrary;
 using OID = DS.OID;
+using Route = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.Route;
+using RoutePoint = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.RoutePoint;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Routes
 {

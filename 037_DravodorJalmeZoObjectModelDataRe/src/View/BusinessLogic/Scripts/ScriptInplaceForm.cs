@@ -1,7 +1,6 @@
 using System;
 using Dravodor.JalmeZo.ApplicationServer;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
-using Dravodor.JalmeZo.ApplicationServer.ObjectAndDataPropertyAccessors;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Scripting.ServerSide.Schema;
 using Dravodor.JalmeZo.ObjectModel.Data;

@@ -9,6 +9,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Sta
     using Dravodor.JalmeZo.BusinessLogic.WorkStatistics.Schema;
     using Dravodor.JalmeZo.ApplicationServer.Converters;
     using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
+    using String = System.String;
 
     [System.ComponentModel.ToolboxItem(false), System.ComponentModel.Browsable(false)]
     public partial class Statistic : Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BasePropertiesControl
@@ -74,8 +75,8 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Sta
         protected override void ActivateRoutine()
         {
             base.ActivateRoutine();
-            this._StatisticUserGroupEditControl.Initialize(this.ObjectHolder, WorkStatistics.Schema.OperatorsGroup.OID);
-            DS.TPropertyTag propertyTag = WorkStatistics.Schema.Settings.Attributes.CheckUserActivityTimeout.Tag;
+            this._StatisticUserGroupEditControl.Initialize(this.ObjectHolder, Dravodor.JalmeZo.BusinessLogic.WorkStatistics.Schema.OperatorsGroup.OID);
+            DS.TPropertyTag propertyTag = Dravodor.JalmeZo.BusinessLogic.WorkStatistics.Schema.Settings.Attributes.CheckUserActivityTimeout.Tag;
             IObjectPropertyHolder op = this.ObjectHolder[propertyTag];
 
             // The loaded timeout becomes the baseline for IsTimeSpanInitValueChanged. Its ToString
@@ -90,7 +91,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Sta
 
             this._AdvancedCategorySelectionControl.Session = this.ObjectHolder.Session;
             // Get Document Type
-            DS.OID[] oIDs = base.ObjectHolder.Session.ObjectDataCategoriesManager.GetChildCategories(WorkStatistics.Schema.Document.Category.OID, false);
+            DS.OID[] oIDs = base.ObjectHolder.Session.ObjectDataCategoriesManager.GetChildCategories(Dravodor.JalmeZo.BusinessLogic.WorkStatistics.Schema.Document.Category.OID, false);
             // Document types that are already children of the statistics document category are
             // shown as selected.
             this._AdvancedCategorySelectionControl.SelectedCategoriesOIDs = oIDs;
@@ -148,7 +149,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Sta
             try
             {
 
-                DS.TPropertyTag propertyTag = WorkStatistics.Schema.Settings.Attributes.CheckUserActivityTimeout.Tag;
+                DS.TPropertyTag propertyTag = Dravodor.JalmeZo.BusinessLogic.WorkStatistics.Schema.Settings.Attributes.CheckUserActivityTimeout.Tag;
 
                 // The timeout is written only when the holder exposes the attribute. Any failure,
                 // including text that TimeSpan.Parse rejects, is rethrown with the resource error
@@ -175,7 +176,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Sta
             if (idsChecked.Length > 0)
             {
                 // Now inherite according to all checked types.
-                base.ObjectHolder.Session.ObjectDataCategoriesManager.AppendParentCategories(idsChecked, new DS.OID[] { WorkStatistics.Schema.Document.Category.OID });
+                base.ObjectHolder.Session.ObjectDataCategoriesManager.AppendParentCategories(idsChecked, new DS.OID[] { Dravodor.JalmeZo.BusinessLogic.WorkStatistics.Schema.Document.Category.OID });
 
                 // Update list of checked if something was left after doing operation above. 
                 var allCategories = base.ObjectHolder.Session.CategoriesManager.GetCategories(idsChecked);
@@ -197,7 +198,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Sta
                 // Unchecked types lose that parent. Then, for those in the document type tree,
                 // close attributes that carry a required name but a different OID are collected
                 // for deletion. Attributes with the schema OID itself are kept.
-                base.ObjectHolder.Session.ObjectDataCategoriesManager.RemoveParentCategories(idsUnchecked, new DS.OID[] { WorkStatistics.Schema.Document.Category.OID });
+                base.ObjectHolder.Session.ObjectDataCategoriesManager.RemoveParentCategories(idsUnchecked, new DS.OID[] { Dravodor.JalmeZo.BusinessLogic.WorkStatistics.Schema.Document.Category.OID });
                 // Get all document types
                 var allCategories = base.ObjectHolder.Session.CategoriesManager.GetCategories(idsUnchecked);
                 System.Collections.Generic.List<DS.OID> val = new System.Collections.Generic.List<DS.OID>(idsUnchecked.Length);
@@ -205,12 +206,12 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Sta
                 // Check if attribute still exists
                 DS.OID[] requiredAttributeOIDs = 
                 { 
-                    WorkStatistics.Schema.Document.Attributes.StatisticsEntries.OID, 
-                    WorkStatistics.Schema.Document.Attributes.LastReviewTime.OID  
+                    Dravodor.JalmeZo.BusinessLogic.WorkStatistics.Schema.Document.Attributes.StatisticsEntries.OID, 
+                    Dravodor.JalmeZo.BusinessLogic.WorkStatistics.Schema.Document.Attributes.LastReviewTime.OID  
                 };
                 // Names and OIDs are paired by index, so both arrays must keep the same order and
                 // length.
-                string[] requiredAttributeNames = { WorkStatistics.Schema.Document.Attributes.StatisticsEntries.Name, WorkStatistics.Schema.Document.Attributes.LastReviewTime.Name };
+                string[] requiredAttributeNames = { Dravodor.JalmeZo.BusinessLogic.WorkStatistics.Schema.Document.Attributes.StatisticsEntries.Name, Dravodor.JalmeZo.BusinessLogic.WorkStatistics.Schema.Document.Attributes.LastReviewTime.Name };
                 
                 // Now there is need to remove attribute, if it was only inherited. 
                 for (int i = 0; i < allCategories.Length; i++)

@@ -8,7 +8,7 @@ using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.BusinessLogic;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Department;
+using static Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Department;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.Data.Collections;
 using Dravodor.JalmeZo.ObjectModel.Data.ExternalModules;
@@ -19,6 +19,7 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Tree;
 using Dravodor.JalmeZo.ObjectModel.Properties;
 using Dravodor.FUIS;
 using Dravodor.TemplateLibrary;
+using Objects = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.Objects;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.TemplateOwner
 {

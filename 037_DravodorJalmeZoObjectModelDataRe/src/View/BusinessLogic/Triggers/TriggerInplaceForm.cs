@@ -10,12 +10,12 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Tri
   using Dravodor.JalmeZo.ObjectModel.Data;
 
   using Dravodor.JalmeZo.ApplicationServer.Converters;
-  using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+  using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
   using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
   using Dravodor.JalmeZo.ApplicationServer.Messaging;
-  using Dravodor.JalmeZo.ApplicationServer.Schema;
   using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer;
   using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer.PreviewInplaceContainerForm;
+  using String = System.String;
 
   /// <summary>
   /// Property editor for a trigger's name, on/off state, debug flag, priority and event types. Each

@@ -10,15 +10,15 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Tri
 
   using Dravodor.JalmeZo.ApplicationServer.AsyncTrigger.Schema;
   using Dravodor.JalmeZo.ApplicationServer.Converters;
-  using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+  using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
   using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
   using Dravodor.JalmeZo.ApplicationServer.Messaging;
   using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
   using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
-  using Dravodor.JalmeZo.ApplicationServer.Schema;
   using Dravodor.JalmeZo.ObjectModel.Data;
   using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer;
   using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer.PreviewInplaceContainerForm;
+  using String = System.String;
 
   /// <summary>
   /// Editor for the employees linked to the report-filing trigger. Additions and removals are only
@@ -157,7 +157,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Tri
                         "FolderReports",
                         CategoryPropertyTags.UniqueName ),
                       ObjectPropertyBuilder.Create(
-                        Resource.ReportsFodlerText,
+                        BusinessLogic.Resource.ReportsFodlerText,
                         PropertyTags.DisplayName )
                     } );
                 }

@@ -14,6 +14,7 @@ using DS;
 using Dravodor.FUIS.ErrorUI;
 using Dravodor.TemplateLibrary;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl.AccessDenied;
+using AccessDenied = Dravodor.JalmeZo.ApplicationServer.AccessControl.AccessDenied;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.TypicalTexts
 {

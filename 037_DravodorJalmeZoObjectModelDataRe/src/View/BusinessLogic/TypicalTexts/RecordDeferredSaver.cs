@@ -1,10 +1,12 @@
 using System.Collections.Generic;
 using DS;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.TypicalText.Schema;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
+using OID = DS.OID;
+using Objects = Dravodor.JalmeZo.ExternalModules.BusinessLogic.TypicalText.Schema.Objects;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.TypicalTexts
 {

@@ -197,7 +197,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Typ
 				
 				// The form closes only if it agrees to shut down; the chosen OID is already
 				// stored.
-				if(ShutdownStatus.NotReadyToShutdown != observer.QueryShutdown(ShutdownMode.PermitUserInteraction)) {
+				if(ShutdownStatus.UserCancel != observer.QueryShutdown(ShutdownMode.QuerySaveChanges)) {
 					observer.Shutdown();
 				}
 			}

@@ -3,7 +3,6 @@ using System.Collections;
 
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
-using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces.DataStructures;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.UserDepartmentControl
 {
@@ -59,11 +58,11 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Use
         /// </summary>
         private int _GetSortValue(DS.OID categoryOID)
         {
-            if (OID.Equals(Department.Category.OID, categoryOID))
+            if (OID.Equals(Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Department.Category.OID, categoryOID))
             {
                 return 1;
             }
-            else if (OID.Equals(Employee.Category.OID, categoryOID))
+            else if (OID.Equals(Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Employee.Category.OID, categoryOID))
             {
                 return 2;
             }

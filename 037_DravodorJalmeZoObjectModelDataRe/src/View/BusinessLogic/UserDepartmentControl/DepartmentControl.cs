@@ -14,15 +14,12 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Use
 	using Dravodor.JalmeZo.ObjectModel.Data;
 	using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Category;
 	using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.SearchControls;
-	using Dravodor.JalmeZo.ObjectModel.Menu;
-	using Dravodor.JalmeZo.ObjectModel.Menu.Interfaces;
 	using Dravodor.JalmeZo.ThreadManagement;
 	using Dravodor.FUIS.ErrorUI;
 	using Dravodor.JalmeZo.ExternalModules.BusinessLogic.UsersAndDepartments;
 	using Dravodor.FUIS;
 	using Dravodor.TemplateLibrary;
 
-	using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces;
 	using Conv = Dravodor.JalmeZo.ApplicationServer.Converters;
 	using Schema = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 
@@ -242,7 +239,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Use
 
 
 						Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms.IWindowForm window =
-							(Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms.IWindowForm)((Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.IInfoManagerSupport)editHolder.Category).FormInfoManager.OpenForm(Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms.FormContext.OpenForRead, null);
+							(Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms.IWindowForm)((Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.IInfoManagerSupport)editHolder.Category).FormInfoManager.OpenForm(Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms.FormContext.Window, null);
 
 						if (window == null)
 						{
@@ -428,10 +425,10 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Use
 		};
 
 
-		private static readonly DS.TableRestriction _TABLE_RESTRICTION_NOT_SYSTEM_USER = new Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.TableRestrictionHelper(DS.FuzzyLevel.Exclude, new Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.PropertyRestrictionHelper(_Tag_OBJECT_CATEGORY, Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema.Categories.CategoryUserOID, DS.RestrictionRelOp.RESTRICTION_RELOP_EQ)).GetTableRestriction();
-		private static readonly DS.TableRestriction _TABLE_RESTRICTION_NOT_DEPARTMENT = new Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.TableRestrictionHelper(DS.FuzzyLevel.Exclude, new Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.PropertyRestrictionHelper(Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags.ObjectCategoryOID, Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Department.Category.OID, DS.RestrictionRelOp.RESTRICTION_RELOP_EQ)).GetTableRestriction();
-		private static readonly Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.TableRestrictionHelper _TABLE_RESTRICTION_EMPLOYEE = new Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.TableRestrictionHelper(_RESTRICTION_TYPE_PROPERTY, new Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.PropertyRestrictionHelper(Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags.ObjectCategoryOID, Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Employee.Category.OID, DS.RestrictionRelOp.RESTRICTION_RELOP_EQ));
-		private static readonly Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.TableRestrictionHelper _TABLE_RESTRICTION_COMPLEX_ACTIVE_EMPLOYEE = new Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.TableRestrictionHelper(DS.FuzzyLevel.And, _TABLE_RESTRICTION_EMPLOYEE, Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.EmployeeState.ACTIVE_USER_STATUS_RESTRICT);
+		private static readonly DS.TableRestriction _TABLE_RESTRICTION_NOT_SYSTEM_USER = new Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.TableRestrictionHelper(DS.resNOT.ConstVal, new Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.PropertyRestrictionHelper(_Tag_OBJECT_CATEGORY, Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema.Categories.CategoryUserOID, DS.relopEQ.ConstVal)).GetTableRestriction();
+		private static readonly DS.TableRestriction _TABLE_RESTRICTION_NOT_DEPARTMENT = new Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.TableRestrictionHelper(DS.resNOT.ConstVal, new Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.PropertyRestrictionHelper(Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags.ObjectCategoryOID, Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Department.Category.OID, DS.relopEQ.ConstVal)).GetTableRestriction();
+		private static readonly Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.TableRestrictionHelper _TABLE_RESTRICTION_EMPLOYEE = new Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.TableRestrictionHelper(_RESTRICTION_TYPE_PROPERTY, new Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.PropertyRestrictionHelper(Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags.ObjectCategoryOID, Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Employee.Category.OID, DS.relopEQ.ConstVal));
+		private static readonly Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.TableRestrictionHelper _TABLE_RESTRICTION_COMPLEX_ACTIVE_EMPLOYEE = new Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.TableRestrictionHelper(DS.resAND.ConstVal, _TABLE_RESTRICTION_EMPLOYEE, Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.EmployeeState.ACTIVE_USER_STATUS_RESTRICT);
 
 		private ContextMenuStrip _ContextMenu     = new ContextMenuStrip();
 		private ContextMenuStrip _ContextMenuTree = new ContextMenuStrip();
@@ -871,7 +868,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Use
 					this._TreeView.Nodes.Clear();
 
 					this._FindResultsNode = new TreeNode(Resource.MSG_FIND_RESULTS);
-					this._FindResultsNode.ImageIndex = IconManager.GetIconIndex(this.Session, this.DepartmentDictionary.Category, IconManager.IconTypes.LargeIcon);
+					this._FindResultsNode.ImageIndex = IconManager.GetIconIndex(this.Session, this.DepartmentDictionary.Category, IconManager.IconTypes.CategoryObject);
 					this._FindResultsNode.SelectedImageIndex = this._FindResultsNode.ImageIndex;
 
 					this._TreeView.Nodes.Insert(0, this._FindResultsNode);
@@ -891,11 +888,11 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Use
 
 							if (category != null)
 							{
-								ICO_ID = IconManager.GetIconIndex(this.User.Session, category, IconManager.IconTypes.SmallIcon);
+								ICO_ID = IconManager.GetIconIndex(this.User.Session, category, IconManager.IconTypes.CategoryObject);
 							}
 							else
 							{
-								ICO_ID = IconManager.GetIconIndex(this.User.Session, this.User.Category, IconManager.IconTypes.SmallIcon);
+								ICO_ID = IconManager.GetIconIndex(this.User.Session, this.User.Category, IconManager.IconTypes.CategoryObject);
 							}
 
 							node.ImageIndex = ICO_ID;
@@ -917,7 +914,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Use
 
 					TreeNode userDepartmentNode = null;
 					userDepartmentNode = new TreeNode(this.UserDepartment.DisplayName);
-					int departmentIconIndex = IconManager.GetIconIndex(this.Session, this.UserDepartment.Category, IconManager.IconTypes.SmallIcon);//Departments/ Отделы
+					int departmentIconIndex = IconManager.GetIconIndex(this.Session, this.UserDepartment.Category, IconManager.IconTypes.CategoryObject);//Departments/ Отделы
 					userDepartmentNode.ImageIndex = departmentIconIndex;
 					userDepartmentNode.SelectedImageIndex = departmentIconIndex;
 					userDepartmentNode.Tag = this.UserDepartment;
@@ -931,7 +928,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Use
 					{
 
 						departmentDictionaryNode = new TreeNode(this.DepartmentDictionary.DisplayName);
-						departmentIconIndex = IconManager.GetIconIndex(this.DepartmentDictionary.Session, this.DepartmentDictionary.Category, IconManager.IconTypes.SmallIcon);//Departments/ Отделы
+						departmentIconIndex = IconManager.GetIconIndex(this.DepartmentDictionary.Session, this.DepartmentDictionary.Category, IconManager.IconTypes.CategoryObject);//Departments/ Отделы
 						departmentDictionaryNode.ImageIndex = departmentIconIndex;
 						departmentDictionaryNode.SelectedImageIndex = departmentIconIndex;
 						departmentDictionaryNode.Tag = this.DepartmentDictionary;
@@ -1061,7 +1058,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Use
 						this._AddressBooksDictionary[bookId] = xUserListHolder;
 
 						TreeNode commonAddressBookNode = new TreeNode(displayNames[inx]);
-						int adressBookIndex = IconManager.GetIconIndex(this._Session, categoriesPerbooks[inx], IconManager.IconTypes.SmallIcon);
+						int adressBookIndex = IconManager.GetIconIndex(this._Session, categoriesPerbooks[inx], IconManager.IconTypes.CategoryObject);
 						commonAddressBookNode.ImageIndex = adressBookIndex;
 						commonAddressBookNode.SelectedImageIndex = adressBookIndex;
 						commonAddressBookNode.Tag = xUserListHolder;
@@ -1118,7 +1115,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Use
 
 							var categories = this._Session.CategoriesManager.GetObjectsCategories(new[] { depInfo.Departments[inx].DeparmentOID });
 							var category = categories[0];
-							int iconIndex = IconManager.GetIconIndex(this._Session, category, IconManager.IconTypes.SmallIcon);
+							int iconIndex = IconManager.GetIconIndex(this._Session, category, IconManager.IconTypes.CategoryObject);
 							cnode.ImageIndex = iconIndex;
 							cnode.SelectedImageIndex = iconIndex;
 
@@ -1151,7 +1148,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Use
 
 							var categories = this._Session.CategoriesManager.GetObjectsCategories(new[] { topDepartments[inx].DeparmentOID });
 							var category = categories[0];
-							int iconIndex = IconManager.GetIconIndex(this._Session, category, IconManager.IconTypes.SmallIcon);
+							int iconIndex = IconManager.GetIconIndex(this._Session, category, IconManager.IconTypes.CategoryObject);
 							cnode.ImageIndex = iconIndex;
 							cnode.SelectedImageIndex = iconIndex;
 
@@ -1195,7 +1192,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Use
 								TreeNode cnode = new TreeNode(userLists[inx].DisplayName);
 								cnode.Tag = userLists[inx];
 
-								int iconIndex = IconManager.GetIconIndex(userLists[inx].Session, userLists[inx].Category, IconManager.IconTypes.SmallIcon);
+								int iconIndex = IconManager.GetIconIndex(userLists[inx].Session, userLists[inx].Category, IconManager.IconTypes.CategoryObject);
 								cnode.ImageIndex = iconIndex;
 								cnode.SelectedImageIndex = iconIndex;
 
@@ -1222,7 +1219,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Use
 
 			using (new SystemWaitCursor())
 			{
-				this._ContainerRestriction = new DS.TableRestriction() { RestrictionType = DS.FuzzyLevel.And };
+				this._ContainerRestriction = new DS.TableRestriction() { RestrictionType = DS.resAND.ConstVal };
 
 				List<object> parts = new List<object>();
 
@@ -1364,7 +1361,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Use
 
 						// Object-typed columns would otherwise hold an OID. The rule tells the
 						// container to show the referenced object's display name in that column.
-						if (columns[columnInx].Tag.Type == (int)DS.DataForms.PropertyType.Object)
+						if (columns[columnInx].Tag.Type == (int)DS.ptOID.ConstVal)
 						{
 							this._CurrentContainer.ObjectRules.Add(new DS.TableObjectRule(columnInx, Schema.PropertyTags.DisplayName));
 						}
@@ -1396,7 +1393,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Use
 
 					if (!this._DistributionListsVisiblity)
 					{
-						parts.Add( new TableRestrictionHelper(DS.FuzzyLevel.Exclude, _BuildOrCategoryRestriction(this._DistributionListCategories)).GetRestriction());
+						parts.Add( new TableRestrictionHelper(DS.resNOT.ConstVal, _BuildOrCategoryRestriction(this._DistributionListCategories)).GetRestriction());
 					}
 
 					if (this._TableRestriction != null)
@@ -1426,7 +1423,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Use
 						typeHelpers.Add(_BuildOrCategoryRestriction(categoriesFilter.ToArray()));
 					}
 
-					TableRestrictionHelper helper = new TableRestrictionHelper(DS.FuzzyLevel.Or, typeHelpers.ToArray());
+					TableRestrictionHelper helper = new TableRestrictionHelper(DS.resOR.ConstVal, typeHelpers.ToArray());
 					parts.Add(helper.GetTableRestriction());
 
 					this._ContainerRestriction.Restriction = parts.ToArray();
@@ -1488,7 +1485,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Use
 
 											// Only values typed as multi-valued object lists are
 											// read as OID arrays.
-											if (propertyRestriction.PropertyValue.PropertyTag.Type == (int)(DS.DataForms.PropertyType.Object | DS.DataForms.PropertyType.MultiValue))
+											if (propertyRestriction.PropertyValue.PropertyTag.Type == (int)(DS.ptOID.ConstVal | DS.ptfMultiValue.ConstVal))
 											{
 												DS.OID[] oids = propertyRestriction.PropertyValue.Value.GetMVoidVal();
 												for (int oidInx = 0; oidInx < oids.Length; oidInx++)
@@ -1523,7 +1520,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Use
 															result = new Dictionary<DS.OID, object>();
 														}
 
-														if (propertyRestriction.PropertyValue.PropertyTag.Type == (int)(DS.DataForms.PropertyType.Object | DS.DataForms.PropertyType.MultiValue))
+														if (propertyRestriction.PropertyValue.PropertyTag.Type == (int)(DS.ptOID.ConstVal | DS.ptfMultiValue.ConstVal))
 														{
 															DS.OID[] oids = propertyRestriction.PropertyValue.Value.GetMVoidVal();
 															for (int oidInx = 0; oidInx < oids.Length; oidInx++)
@@ -1620,8 +1617,8 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Use
 			pvCategory.SetMVoidVal(oids);
 
 			var azureObjCategoryoOrNode = new DS.ObjectProperty(Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags.ObjectCategoryOID, pvCategory);
-			azureObjCategoryoOrNode.PropertyTag.Type = (int)(DS.DataForms.PropertyType.Object | DS.DataForms.PropertyType.MultiValue);
-			categoryHelper.Add(new PropertyRestrictionHelper(Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags.ObjectCategoryOID, azureObjCategoryoOrNode, DS.RestrictionRelOp.RESTRICTION_RELOP_EQ));
+			azureObjCategoryoOrNode.PropertyTag.Type = (int)(DS.ptOID.ConstVal | DS.ptfMultiValue.ConstVal);
+			categoryHelper.Add(new PropertyRestrictionHelper(Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags.ObjectCategoryOID, azureObjCategoryoOrNode, DS.relopEQ.ConstVal));
 			return categoryHelper;
 		}
 
@@ -1966,7 +1963,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Use
 
 			string value = string.Empty;
 			DS.OID objOID = Conv.OID.Unspecified;
-			Dravodor.JalmeZo.ExternalModules.BusinessLogic.UsersAndDepartments.SearchFields searchField = Dravodor.JalmeZo.ExternalModules.BusinessLogic.UsersAndDepartments.SearchFields.None;
+			Dravodor.JalmeZo.ExternalModules.BusinessLogic.UsersAndDepartments.SearchFields searchField = Dravodor.JalmeZo.ExternalModules.BusinessLogic.UsersAndDepartments.SearchFields.AllFields;
 			// With no attribute chosen, the edit text is sent with SearchFields.None.
 			if (this._SearchControl.SelectedSearchLine.Attribute == null)
 			{
@@ -1980,7 +1977,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Use
 			{
 				if (DS.TPropertyTagExtensions.IsEquals(this._SearchControl.SelectedSearchLine.Attribute.Tag, Schema.PropertyTags.DisplayName))
 				{
-					searchField = SearchFields.DisplayName;
+					searchField = SearchFields.ByName;
 					if (this._SearchControl.SelectedSearchLine.EditControls != null && _SearchControl.SelectedSearchLine.EditControls.Length > 0)
 					{
 						value = this._SearchControl.SelectedSearchLine.EditControls[0].FormattedValue;
@@ -1990,7 +1987,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Use
 				//description
 				if (DS.TPropertyTagExtensions.IsEquals(this._SearchControl.SelectedSearchLine.Attribute.Tag, Schema.ObjectWithDescription.Attributes.Description.Tag))
 				{
-					searchField = SearchFields.Description;
+					searchField = SearchFields.ByDescription;
 					if (this._SearchControl.SelectedSearchLine.EditControls != null && this._SearchControl.SelectedSearchLine.EditControls.Length > 0)
 					{
 						value = this._SearchControl.SelectedSearchLine.EditControls[0].FormattedValue;
@@ -2001,7 +1998,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Use
 				// send Unspecified when the edit value is not an OID.
 				if (DS.TPropertyTagExtensions.IsEquals(this._SearchControl.SelectedSearchLine.Attribute.Tag, Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Employee.Attributes.Position.Tag))
 				{
-					searchField = SearchFields.Position;
+					searchField = SearchFields.ByPosition;
 					if (this._SearchControl.SelectedSearchLine.EditControls != null
 						&& this._SearchControl.SelectedSearchLine.EditControls.Length > 0
 						&& this._SearchControl.SelectedSearchLine.EditControls[0].Value is DS.OID)
@@ -2012,7 +2009,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Use
 
 				if (DS.TPropertyTagExtensions.IsEquals(this._SearchControl.SelectedSearchLine.Attribute.Tag, Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Department.Attributes.Department.Tag))
 				{
-					searchField = SearchFields.Department;
+					searchField = SearchFields.ByDepartment;
 					if (this._SearchControl.SelectedSearchLine.EditControls != null
 						&& this._SearchControl.SelectedSearchLine.EditControls.Length > 0
 						&& this._SearchControl.SelectedSearchLine.EditControls[0].Value is DS.OID)
@@ -2362,7 +2359,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Use
 			}
 
 			// Table фильтра
-			var _Table = new DS.TableRestriction() { RestrictionType = DS.FuzzyLevel.And, Restriction = new object[values.Length] };
+			var _Table = new DS.TableRestriction() { RestrictionType = DS.resAND.ConstVal, Restriction = new object[values.Length] };
 			var attrs = this.Attributes;
 			// фильтр по строкам
 			for (int inxRow = 0; inxRow < values.Length; inxRow++)
@@ -2372,7 +2369,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Use
 
 				// Attributes come from the Session setter. Columns other than the four handled
 				// names leave null slots.
-				var _TableSub = new DS.TableRestriction() { RestrictionType = DS.FuzzyLevel.Or, Restriction = new object[attrs.Length] };
+				var _TableSub = new DS.TableRestriction() { RestrictionType = DS.resOR.ConstVal, Restriction = new object[attrs.Length] };
 
 				// фильтр по колонкам
 				for (int inxCol = 0; inxCol < attrs.Length; inxCol++)

@@ -3,7 +3,6 @@ using DS;
 using System.Windows.Forms;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
-using Dravodor.JalmeZo.ApplicationServer.ClientObjectModel;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic;
 using Dravodor.TemplateLibrary;

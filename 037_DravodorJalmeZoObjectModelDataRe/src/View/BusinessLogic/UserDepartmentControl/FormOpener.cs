@@ -45,7 +45,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Use
                     // Opens the card in edit context. If the category is not an
                     // IInfoManagerSupport, the cast throws and the error is shown by the handler
                     // below.
-                    using (IWindowForm cardForm = (IWindowForm)((IInfoManagerSupport)objectHolder.Category).FormInfoManager.OpenForm(FormContext.Edit, null))
+                    using (IWindowForm cardForm = (IWindowForm)((IInfoManagerSupport)objectHolder.Category).FormInfoManager.OpenForm(FormContext.Window, null))
                     {
                         if (cardForm == null)
                             return;

@@ -1,4 +1,3 @@
-using DevAge.ComponentModel.Converter;
 using System.Globalization;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.DocumentCard.Cells

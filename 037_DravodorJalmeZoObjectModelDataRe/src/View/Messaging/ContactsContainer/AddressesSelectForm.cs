@@ -5,14 +5,11 @@ using System.ComponentModel;
 using System.Configuration;
 
 
-using Dravodor.JalmeZo.ApplicationServer.AccessControl.Container;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Container;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ObjectModel.Data;
-using Dravodor.JalmeZo.ObjectModel.Data.Descriptions;
 using Dravodor.JalmeZo.ObjectModel.Data.Views;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer;
 
@@ -152,8 +149,8 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.Contact
 
 		public bool MultiSelect
 		{
-			get {return _ObjectContainerInplaceForm.SelectionMode == SelectionModeEnum.Multiple;}
-			set {_ObjectContainerInplaceForm.SelectionMode = value ? SelectionModeEnum.Multiple : SelectionModeEnum.Single;}
+			get {return _ObjectContainerInplaceForm.SelectionMode == SelectionModeEnum.MultiSelect;}
+			set {_ObjectContainerInplaceForm.SelectionMode = value ? SelectionModeEnum.MultiSelect : SelectionModeEnum.SingleSelect;}
 		}
 
 		public Messaging.MailRecipientContainer.IRecipientListControl RecipientListControl

@@ -4,20 +4,14 @@ using System;
 using System.Windows.Forms;
 using System.Collections.Generic;
 using DS;
-using DA = DevAge.Drawing;
 using Dravodor.JalmeZo.ObjectModel.Data;
-using Dravodor.JalmeZo.ObjectModel.Data.ClientExtendedTypes;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Ifaces;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Tree;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Commands;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Kernel;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectBrowser;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
 using Dravodor.JalmeZo.ObjectModel.Data.Messaging.ContactsContainer;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Data;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.SearchControls;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
@@ -26,16 +20,11 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectProperties;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.HierarchicalObjectChooser;
 
 using Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema;
-using Dravodor.JalmeZo.ApplicationServer.Interfaces.ExtendedTypes;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl;
-using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.ContactsFolder.Attributes;
 
 using Schema = Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
-using Tags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.TagsDefinitions;
-using Ifaces = Dravodor.JalmeZo.ApplicationServer.Interfaces;
 using FUIS = Dravodor.FUIS;
-using UIMessage = Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.DevAgeMessageBox;
 
 #endregion
 

@@ -12,6 +12,7 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.ContactsCon
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.MailRecipientContainer.MailTextBox;
 using Dravodor.FUIS;
 using Dravodor.TemplateLibrary;
+using DS;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.MailRecipientContainer
 {
@@ -874,7 +875,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.MailRec
                                     }
                                 }
                                 var denyAccessToInternalAddresses = false;
-                                var attrDmp = this.Session.GetObjectsProperties(new[] { ExternalModules.BusinessLogic.MailLibrary.MailLibrary.Objects.LibraryOID }, new[] { ExternalModules.BusinessLogic.MailLibrary.MailLibrary.Attributes.DenySendToTheInternalAddressesJalmeZo.Tag });
+                                var attrDmp = this.Session.GetObjectsProperties(new[] { JalmeZo.ExternalModules.BusinessLogic.MailLibrary.MailLibrary.Objects.LibraryOID }, new[] { JalmeZo.ExternalModules.BusinessLogic.MailLibrary.MailLibrary.Attributes.DenySendToTheInternalAddressesJalmeZo.Tag });
                                 // The setting is read from the mail library object; when it is
                                 // missing, internal addresses stay available.
                                 if (attrDmp != null && attrDmp.Length > 0 && attrDmp[0][0].Exists)
@@ -1029,7 +1030,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.MailRec
             AddressDescription foundedAddressDescripion = null;
             // For an employee, the JALMEZO address is taken, matched case-insensitively. If
             // several exist, the last one in the list wins because the loop does not stop.
-            if (Session.ObjectDataCategoriesManager.IsObjectBelongsToCategory(objOID, ExternalModules.BusinessLogic.Schema.Employee.Category.OID, false))
+            if (Session.ObjectDataCategoriesManager.IsObjectBelongsToCategory(objOID, JalmeZo.ExternalModules.BusinessLogic.Schema.Employee.Category.OID, false))
             {
                 var addressDescriptions = Session.MessagingManager.GetUsersAddressDescriptions(new[] { objOID });
                 for (var i = 0; i < addressDescriptions[0].Length; i++)

@@ -9,6 +9,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.MailUse
 	using Dravodor.JalmeZo.ObjectModel.Data;
 	using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.SearchControls.SearchBuilder.UI;
 	using Dravodor.FUIS.Controls.AdditionalInformation;
+	using Schema = Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 
 	[System.ComponentModel.ToolboxItem(false)]
 	[System.ComponentModel.Browsable(false)]

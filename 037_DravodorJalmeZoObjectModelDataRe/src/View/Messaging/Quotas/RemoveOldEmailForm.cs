@@ -1,7 +1,7 @@
 using DS;
 using System;
 using System.Collections.Generic;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.Managment.TaskManager.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Quotas;
 using Dravodor.JalmeZo.ObjectModel.Data;

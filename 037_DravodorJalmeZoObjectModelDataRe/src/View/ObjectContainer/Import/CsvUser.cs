@@ -4,7 +4,6 @@ using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
 using DMS = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
-using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces.Data;
 using EMS = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 using EMA = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Human;
 using OC = Dravodor.JalmeZo.ApplicationServer.Converters.OID;

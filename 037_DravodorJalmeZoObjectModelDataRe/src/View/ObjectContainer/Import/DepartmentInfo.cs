@@ -1,4 +1,3 @@
-using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces.Data;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer.Import
 {

@@ -3,9 +3,10 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer.I
 	using System.Collections.Generic;
 	using Dravodor.JalmeZo.ApplicationServer;
 	using Dravodor.JalmeZo.ApplicationServer.Converters;
-	using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+	using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 	using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 	using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
+	using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
 
 
     /// <summary>

@@ -12,13 +12,15 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer.I
     using System.Linq;
     using DS;
     using Dravodor.JalmeZo.ApplicationServer.Converters;
-    using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+    using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
     using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
     using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
     using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
     using TemplateLibrary;
     using OID = DS.OID;
     using OIDHelper = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
+    using String = System.String;
+    using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
 
     internal class ImportedUserInfo {
         private readonly OID OBTELIX_CERTIF_CATEGORY_ID = OIDHelper.FromString("000000044784B9C6B3904345A4CF5AD04B6FF411");

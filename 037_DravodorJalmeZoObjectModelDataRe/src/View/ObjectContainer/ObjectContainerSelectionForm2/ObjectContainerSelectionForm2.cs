@@ -9,10 +9,10 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Folder;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.MenuDispatcher;
 using Dravodor.FUIS;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Tree;
 using OID = DS.OID;
+using String = System.String;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer.ObjectContainerSelectionForm2
 {
@@ -350,7 +350,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer.O
                 _ObjectContainerInplaceForm.SearchPanelVisible = true;
                 _ObjectContainerInplaceForm.ViewsFilterInfoControlVisible = false;
                 // Multi-selection is set again from SelectionMode on every activation.
-                _ObjectContainerInplaceForm.ObjectContainerView.DataGridView.MultiSelect = SelectionMode == SelectionModeEnum.MultiSelection;
+                _ObjectContainerInplaceForm.ObjectContainerView.DataGridView.MultiSelect = SelectionMode == SelectionModeEnum.MultiSelect;
 
                 // A restriction is pushed only when one is set, so the form's own restriction is
                 // otherwise kept.

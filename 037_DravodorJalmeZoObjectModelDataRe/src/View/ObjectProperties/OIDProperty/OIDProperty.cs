@@ -12,9 +12,6 @@ using Dravodor.FUIS.ErrorUI;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ObjectModel.Data;
-using Dravodor.JalmeZo.ObjectModel.Data.Utils;
-using Dravodor.JalmeZo.ObjectModel.Data.Publishing;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Publishing;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectProperties.OIDProperty
 {
@@ -85,7 +82,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectProperties.
                 if (ObjectModelSelectionFormHelper.UseObjectModelForm(propertyDescriptor.ObjectPropertyHolder.Attribute))
                 {
                     ObjectModelSelectionFormHelper form = new ObjectModelSelectionFormHelper(propertyDescriptor.ObjectPropertyHolder.Attribute);
-                    form.SelectionMode = SelectionModeEnum.OneOnly;
+                    form.SelectionMode = SelectionModeEnum.SingleSelect;
                     // The current target is preselected only when the reference exists. Otherwise
                     // the dialog opens with nothing selected.
                     form.SelectedOIDs = propertyDescriptor.ObjectPropertyHolder.Exists ? new OID[] { propertyDescriptor.ObjectPropertyHolder.OID } : null;

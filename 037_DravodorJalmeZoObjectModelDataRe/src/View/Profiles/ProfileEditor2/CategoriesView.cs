@@ -18,9 +18,7 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Category;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Controls;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Reflection;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Profiles.ProfileEditor2
 {

@@ -2,18 +2,9 @@ using System;
 using System.Collections.Generic;
 using Dravodor.JalmeZo.ObjectModel.Data.Profiles;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
-using Dravodor.Net.Dri.Core.Document;
-using DS = Dravodor.Net.Dri.Document;
-using AP = Dravodor.Net.Dri.Archive.Profiles;
-using Dravodor.Net.Common;
-using Dravodor.Net.Dri.Core.Document.PropertyTags.Objects;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.DefaultObjectProvider;
-using Dravodor.Net.Dri.Attribute;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Profiles.ProfileEditor;
 using System.Windows.Forms;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Profiles.Viewers;
 
  namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Profiles.ProfileEditor2
 {

@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using DS;
-using Dravodor.JalmeZo.ApplicationServer.KnownAttributes.Classes;
 using Dravodor.JalmeZo.ApplicationServer.Managment.TaskManager;
 using Dravodor.JalmeZo.ApplicationServer.Managment.TaskManager.Schema;
 using ObjectDataSchema = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;

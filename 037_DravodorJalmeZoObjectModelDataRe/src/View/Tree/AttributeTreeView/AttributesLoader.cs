@@ -8,6 +8,7 @@ using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
 using Dravodor.JalmeZo.ObjectModel.Data;
 
 using OID = DS.OID;
+using Schema = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Tree.AttributeTreeView
 {

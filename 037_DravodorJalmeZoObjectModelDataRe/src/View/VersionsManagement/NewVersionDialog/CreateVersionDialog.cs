@@ -3,7 +3,6 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.VersionsManagemen
     using System;
     using System.Configuration;
     using System.Windows.Forms;
-    using DevAge.Windows.Forms;
     using DS;
     using Dravodor.JalmeZo.ObjectModel.Data;
     using Dravodor.JalmeZo.ObjectModel.Data.Views;

@@ -1,4 +1,5 @@
 using System;
+using DS;
 using DS.Events;
 using Dravodor.JalmeZo.ApplicationServer.Events;
 using Dravodor.JalmeZo.ApplicationServer.Implementation;
@@ -88,7 +89,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.AccessControl.Authentication.Accoun
                 try
                 {
                     var _event = events[i];
-                    if (_event.Info.Discriminator != EventTypeEnum.ObjectModified)
+                    if (_event.Info.Discriminator != EventTypeEnum.eObjectModified)
                     {
                         continue;
                     }

@@ -3,8 +3,6 @@ namespace Dravodor.JalmeZo.ApplicationServer.AccessControl.Authentication.Algori
 	using System;
 	using Dravodor.JalmeZo.ApplicationServer.Implementation;
 
-	using DS = DOD.SessionManagment;
-	using DSA = DOD.SessionAccess;
 
 	#region class Context
 	internal class Context : XInterface, DSA.IContext

@@ -5,7 +5,6 @@ namespace Dravodor.JalmeZo.ApplicationServer.AccessControl.Authentication.Algori
 	using Dravodor.JalmeZo.ApplicationServer.Remoting;
 	using Dravodor.JalmeZo.ThreadManagement;
 	using Dravodor.TemplateLibrary;
-	using DS = DOD.SessionManagment;
 
 	class Registry : IServerAlgorithmsProvider, Dravodor.JalmeZo.ApplicationServer.Events.INotificatable, System.IDisposable
 	{
@@ -105,7 +104,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.AccessControl.Authentication.Algori
 					DS.Events.EventTypeEnum eventType = _event.Info.Discriminator;
 					switch(eventType)
 					{
-						case DS.Events.EventTypeEnum.anChildRefDeleted:
+						case DS.Events.EventTypeEnum.eChildRefDeleted:
 						{
 							DS.OID objectOID = _event.Info.GetaChildRefDeleted( ).ParentObjectId;
 							if(DS.OIDExtensions.IsEquals(_LockedObjectsDictionaryOID, objectOID))
@@ -115,7 +114,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.AccessControl.Authentication.Algori
 							}
 							break;
 						}
-						case DS.Events.EventTypeEnum.anExternalModuleActivated:
+						case DS.Events.EventTypeEnum.eExternalModuleActivated:
 						{
 							DS.OID externalModuleOID = _event.Info.GetaExternalModuleActivated( ).ExternalModuleObjectId;
 							IServerAlgorithmsProvider serverAlgorithmsProvider;
@@ -124,7 +123,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.AccessControl.Authentication.Algori
 							this._ComponentLinkTracker.RegisterComponent(externalModuleOID, serverAlgorithmsProvider);
 							break;
 						}
-						case DS.Events.EventTypeEnum.anExternalModuleDeactivated:
+						case DS.Events.EventTypeEnum.eExternalModuleDeactivated:
 						{
 							DS.OID externalModuleOID = _event.Info.GetaExternalModuleDeactivated( ).ExternalModuleObjectId;
 							this._ComponentLinkTracker.UnregisterComponent(externalModuleOID);

@@ -2,9 +2,6 @@ namespace Dravodor.JalmeZo.ApplicationServer.AccessControl.Authentication.Algori
 {
 	using Dravodor.JalmeZo.ApplicationServer.Implementation;
 	using Dravodor.JalmeZo.ApplicationServer.Licensing;
-	using DS = DOD.SessionManagment;
-	using DSA = DOD.SessionAccess;
-	using FD = JalmeZo;
 
 	#region class Site
 	internal class Site : XInterface, IServerAlgorithmSite
@@ -50,11 +47,11 @@ namespace Dravodor.JalmeZo.ApplicationServer.AccessControl.Authentication.Algori
 		{
 			if(this._WorkingInterfaceCreated)
 			{
-				throw new System.InvalidOperationException(Resource.WorkingInterfaceCreated);
+				throw new System.InvalidOperationException(AccessControl.Resource.WorkingInterfaceCreated);
 			}
 			if(this._BlockedUsers != null && this._BlockedUsers.ContainsKey(userOID))
 			{
-				throw new LicenseViolatedException(Resource.AuthorizingBlockedLicense);
+				throw new LicenseViolatedException(AccessControl.Resource.AuthorizingBlockedLicense);
 			}
 			System.MarshalByRefObject result = this._AccessRoot.CreateWorkingInterface(userOID, this._NetworkAddressOfUserSessionInitiation);
 			this._WorkingInterfaceCreated = true;

@@ -1,6 +1,5 @@
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using AC_Schema = Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema;
-using DS = Dravodor.JalmeZo.ApplicationServer.DatabaseSchema;
 
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;

@@ -1,6 +1,5 @@
 using System;
 
-using Dravodor.JalmeZo.ApplicationServer.Managment.TaskManager.Executor;
 using System.Threading;
 
 namespace Dravodor.JalmeZo.ApplicationServer.Managment.TaskManager.DurationLimit

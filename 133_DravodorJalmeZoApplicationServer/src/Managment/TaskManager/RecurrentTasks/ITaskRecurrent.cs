@@ -1,7 +1,5 @@
 using System;
 
-using DS = DataStructures20;
-using UT = Dravodor.JalmeZo.Utilities;
 
 namespace Dravodor.JalmeZo.ApplicationServer.Managment.TaskManager.RecurrentTasks
 {

@@ -1,4 +1,5 @@
 using System;
+using DS;
 using System.Collections.Generic;
 using TvDb = DS;
 using PropertyTags = Dravodor.JalmeZo.ApplicationServer.Managment.TaskManager.Schema.PropertyTags;

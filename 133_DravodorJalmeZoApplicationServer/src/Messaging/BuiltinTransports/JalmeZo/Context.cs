@@ -9,37 +9,27 @@ using System.Collections.Concurrent;
 
 using Folders = Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Converter = Dravodor.JalmeZo.ApplicationServer.Converters;
-using Converters = Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using OVMProperties = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
-using Funcs = Dravodor.JalmeZo.ApplicationServer.FunctionLibrary;
 using Utils = Dravodor.JalmeZo.ApplicationServer.Utilities;
-using Security = Dravodor.JalmeZo.ApplicationServer.Security;
 
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema;
-using Dravodor.JalmeZo.ApplicationServer.Exceptions;
 using Dravodor.JalmeZo.ApplicationServer.Implementation;
-using Dravodor.JalmeZo.ApplicationServer.MappedStorage;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.FUIS;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
-using Dravodor.JalmeZo.ApplicationServer.Security;
-using Dravodor.JalmeZo.ApplicationServer.ThreadManagement;
 using Dravodor.JalmeZo.ApplicationServer.Messaging;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.AddressBook;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Transport;
-using Dravodor.JalmeZo.ApplicationServer.ObjectsAccessRegistration;
 using AccessControl = Dravodor.JalmeZo.ApplicationServer.AccessControl;
-using Exceptions = Dravodor.JalmeZo.ApplicationServer.Exceptions;
 using XInterface = Dravodor.JalmeZo.ApplicationServer.Implementation.XInterface;
-using DecisionLogic = Dravodor.JalmeZo.ApplicationServer.Implementation.DecisionLogic;
 
 #endregion
 namespace Dravodor.JalmeZo.ApplicationServer.Messaging.BuiltinTransports.JalmeZo
 {
+    using Converters = Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
     internal class Context : Dravodor.JalmeZo.ApplicationServer.Implementation.XInterface, Dravodor.JalmeZo.ApplicationServer.Messaging.Transport.IContext
     {
         private Dravodor.JalmeZo.ApplicationServer.Messaging.Transport.ISite _TransportSite;
@@ -282,14 +272,14 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.BuiltinTransports.JalmeZo
 
                                 ACL acl = new ACL
                                 {
-                                    ChangeOwner = PermissionState.Allow,
-                                    CreateChildren = PermissionState.Allow,
-                                    Delegate = PermissionState.Allow,
-                                    Delete = PermissionState.Allow,
-                                    DeleteChildren = PermissionState.Allow,
-                                    Modify = PermissionState.Allow,
-                                    ModifyAccessRights = PermissionState.Allow,
-                                    Read = PermissionState.Allow
+                                    ChangeOwner = PermissionState.Allowed,
+                                    CreateChildren = PermissionState.Allowed,
+                                    Delegate = PermissionState.Allowed,
+                                    Delete = PermissionState.Allowed,
+                                    DeleteChildren = PermissionState.Allowed,
+                                    Modify = PermissionState.Allowed,
+                                    ModifyAccessRights = PermissionState.Allowed,
+                                    Read = PermissionState.Allowed
                                 };
 
                                 // The recipient becomes owner and receives every right on the copy

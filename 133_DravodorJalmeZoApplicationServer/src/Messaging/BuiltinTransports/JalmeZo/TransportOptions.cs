@@ -9,31 +9,21 @@ using Folders = Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Converter = Dravodor.JalmeZo.ApplicationServer.Converters;
 using Converters = Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using OVMProperties = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
-using Funcs = Dravodor.JalmeZo.ApplicationServer.FunctionLibrary;
 using Utils = Dravodor.JalmeZo.ApplicationServer.Utilities;
-using Security = Dravodor.JalmeZo.ApplicationServer.Security;
 
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema;
-using Dravodor.JalmeZo.ApplicationServer.Exceptions;
 using Dravodor.JalmeZo.ApplicationServer.Implementation;
-using Dravodor.JalmeZo.ApplicationServer.MappedStorage;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.FUIS;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
-using Dravodor.JalmeZo.ApplicationServer.Security;
-using Dravodor.JalmeZo.ApplicationServer.ThreadManagement;
 using Dravodor.JalmeZo.ApplicationServer.Messaging;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.AddressBook;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Transport;
-using Dravodor.JalmeZo.ApplicationServer.ObjectsAccessRegistration;
 using AccessControl = Dravodor.JalmeZo.ApplicationServer.AccessControl;
-using Exceptions = Dravodor.JalmeZo.ApplicationServer.Exceptions;
 using XInterface = Dravodor.JalmeZo.ApplicationServer.Implementation.XInterface;
-using DecisionLogic = Dravodor.JalmeZo.ApplicationServer.Implementation.DecisionLogic;
 
 #endregion
 namespace Dravodor.JalmeZo.ApplicationServer.Messaging.BuiltinTransports.JalmeZo

@@ -2,7 +2,6 @@ using Dravodor.JalmeZo.ApplicationServer.Resources;
 using Dravodor.JalmeZo.ApplicationServer.IO;
 using System.Reflection;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Views;
-using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Views.Sinonims;
 using Dravodor.TemplateLibrary;
 
 namespace Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.AddressBook

@@ -1,5 +1,4 @@
 using System;
-using DS = global::Dravodor.JalmeZo.ApplicationServer.InteropServices;
 using System.Reflection;
 using System.Collections.Generic;
 
@@ -11,7 +10,7 @@ using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl;
 using Dravodor.JalmeZo.ApplicationServer.Resources;
 using Dravodor.JalmeZo.ApplicationServer.VersionControl.Schema;
-using OID = Dravodor.JalmeZo.ApplicationServer.InteropServices.OID;
+using OID = DS.OID;
 using Dravodor.JalmeZo.ApplicationServer.IO;
 
 
@@ -99,17 +98,17 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Quotas
                 // is not set, yet the field mask still lists every field, so those fields are
                 // written as unset.
                 ACL acl = new ACL();
-                acl.Read = PermissionState.Grant;
-                acl.Modify = PermissionState.Empty;
-                acl.Delete = PermissionState.Empty;
-                acl.DeleteChildren = PermissionState.Empty;
-                acl.ChangeOwner = PermissionState.Empty;
-                acl.CreateChildren = PermissionState.Empty;
-                acl.ModifyAccessRights = PermissionState.Empty;
+                acl.Read = PermissionState.Allowed;
+                acl.Modify = PermissionState.Unspecified;
+                acl.Delete = PermissionState.Unspecified;
+                acl.DeleteChildren = PermissionState.Unspecified;
+                acl.ChangeOwner = PermissionState.Unspecified;
+                acl.CreateChildren = PermissionState.Unspecified;
+                acl.ModifyAccessRights = PermissionState.Unspecified;
 
                 identityOIDsList.Add(Objects.ActorsDictionaryOID);
                 aclList.Add(acl);
-                fieldsList.Add(ACL.Fields.Read | ACL.Fields.Modify | ACL.Fields.Delete | ACL.Fields.CreateDeleteChildren |
+                fieldsList.Add(ACL.Fields.Read | ACL.Fields.Modify | ACL.Fields.Delete | ACL.Fields.CreateChildren | ACL.Fields.DeleteChildren |
                                ACL.Fields.ChangeOwner | ACL.Fields.ModifyAccessRights | ACL.Fields.Delegate);
             }
 
@@ -117,18 +116,18 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Quotas
             {
                 // Administrators get every right, Delegate included.
                 ACL acl = new ACL();
-                acl.Read = PermissionState.Grant;
-                acl.Modify = PermissionState.Grant;
-                acl.Delete = PermissionState.Grant;
-                acl.DeleteChildren = PermissionState.Grant;
-                acl.ChangeOwner = PermissionState.Grant;
-                acl.CreateChildren = PermissionState.Grant;
-                acl.ModifyAccessRights = PermissionState.Grant;
-                acl.Delegate = PermissionState.Grant;
+                acl.Read = PermissionState.Allowed;
+                acl.Modify = PermissionState.Allowed;
+                acl.Delete = PermissionState.Allowed;
+                acl.DeleteChildren = PermissionState.Allowed;
+                acl.ChangeOwner = PermissionState.Allowed;
+                acl.CreateChildren = PermissionState.Allowed;
+                acl.ModifyAccessRights = PermissionState.Allowed;
+                acl.Delegate = PermissionState.Allowed;
 
                 identityOIDsList.Add(Objects.AdministratorsGroupOID);
                 aclList.Add(acl);
-                fieldsList.Add(ACL.Fields.Read | ACL.Fields.Modify | ACL.Fields.Delete | ACL.Fields.CreateDeleteChildren |
+                fieldsList.Add(ACL.Fields.Read | ACL.Fields.Modify | ACL.Fields.Delete | ACL.Fields.CreateChildren | ACL.Fields.DeleteChildren |
                                ACL.Fields.ChangeOwner | ACL.Fields.ModifyAccessRights | ACL.Fields.Delegate);
             }
 
@@ -221,7 +220,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Quotas
             var manager = Session.ObjectDataManager.AccessControlManager;
             // Remove inheritance
             if (manager.GetInheritance(objectID))
-                manager.ChangeInheritance(objectID, InheritanceModificationFlags.Empty);
+                manager.ChangeInheritance(objectID, InheritanceModificationFlags.Reset);
         }
         #endregion
 

@@ -5,7 +5,7 @@ using Dravodor.JalmeZo.ApplicationServer.IO;
 using Dravodor.JalmeZo.ApplicationServer.Resources;
 using Dravodor.JalmeZo.ApplicationServer.Managment.TaskManager.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 
 namespace Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Tasks
 {

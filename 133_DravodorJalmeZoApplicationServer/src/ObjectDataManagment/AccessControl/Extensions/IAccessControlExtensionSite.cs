@@ -1,6 +1,5 @@
 using System;
 
-using DS = DataStructures20;
 using SQI = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DatabaseProviderGlue;
 using AR = Dravodor.JalmeZo.ApplicationServer.AccessControl;
 

@@ -1,5 +1,4 @@
 using Dravodor.JalmeZo.ApplicationServer.AccessControl;
-using DS = DataStructures20;
 using Dravodor.JalmeZo.ApplicationServer.Resources;
 using Dravodor.FUIS.Localization;
 

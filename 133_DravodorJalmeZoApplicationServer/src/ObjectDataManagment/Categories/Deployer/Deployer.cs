@@ -7,7 +7,7 @@ using Dravodor.JalmeZo.ApplicationServer.IO;
 using Dravodor.JalmeZo.ApplicationServer.Resources;
 using Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.Transactions;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DatabaseProviderGlue;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.SchemaManagement.Schema;
@@ -81,49 +81,49 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Depl
 
             if (exportAllCategories)
             {
-                _ResetFlags(ref exportFlags, ExportFlags.ExportDependentCategories, ExportFlags.ExportDependentBackwardCategories);
+                _ResetFlags(ref exportFlags, ExportFlags.ForwardDependencies, ExportFlags.BackwardDependencies);
                 categoryOIDs = _CategoriesManager.Categories;
             }
             DS.OID[] allExistedCategories = null;
-            if (_FlagsSpecified(exportFlags, ExportFlags.ExportDependentCategories, ExportFlags.ExportDependentBackwardCategories))
+            if (_FlagsSpecified(exportFlags, ExportFlags.ForwardDependencies, ExportFlags.BackwardDependencies))
             {
                 allExistedCategories = _CategoriesManager.Categories;
                 // When the requested list is as long as the whole catalogue, everything is
                 // exported anyway, so the dependency flags are dropped and the direct path below
                 // is used.
                 if (allExistedCategories.Length == categoryOIDs.Length) // export all categories.
-                    _ResetFlags(ref exportFlags, ExportFlags.ExportDependentCategories, ExportFlags.ExportDependentBackwardCategories);
+                    _ResetFlags(ref exportFlags, ExportFlags.ForwardDependencies, ExportFlags.BackwardDependencies);
             }
 
             // With a dependency flag still set, descriptions are loaded for every category,
             // because dependencies can only be found among the full set; otherwise only the
             // requested ones are loaded.
             CategoryDescription[] descriptions = _CategoriesManager.GetCategoryDescriptions(
-                _FlagsSpecified(exportFlags, ExportFlags.ExportDependentCategories, ExportFlags.ExportDependentBackwardCategories) ? allExistedCategories : categoryOIDs,
+                _FlagsSpecified(exportFlags, ExportFlags.ForwardDependencies, ExportFlags.BackwardDependencies) ? allExistedCategories : categoryOIDs,
                 CategoryDescription.Fields.CategoryOID
                     | CategoryDescription.Fields.CategoryCategoryOID
                     | CategoryDescription.Fields.Name
                     | CategoryDescription.Fields.DisplayAttributeOID
-                    | CategoryDescription.Fields.Comment
+                    | CategoryDescription.Fields.Description
                     | CategoryDescription.Fields.Abstract
                     | CategoryDescription.Fields.ParentCategoryOIDs
-                    | CategoryDescription.Fields.RemoveFlag,
-                AttributeDescription.Fields.AttributeOID
+                    | CategoryDescription.Fields.DisplayName | CategoryDescription.Fields.DefaultCategoryContainer,
+                AttributeDescription.Fields.Format
                     | AttributeDescription.Fields.AttributeCategoryOID
                     | AttributeDescription.Fields.Name
                     | AttributeDescription.Fields.ContainedCategoryOID
                     | AttributeDescription.Fields.Tag
                     | AttributeDescription.Fields.ParentCategoryOID
                     | AttributeDescription.Fields.ViewCategoryOID
-                    | AttributeDescription.Fields.IsClient
-                    | AttributeDescription.Fields.CommentAttributeTag
-                    | AttributeDescription.Fields.DisplayAttributeTag
+                    | AttributeDescription.Fields.Inheritable
+                    | AttributeDescription.Fields.Description
+                    | AttributeDescription.Fields.DisplayName
                     | AttributeDescription.Fields.DictionaryOID,
 				false
                 );
 
             CategoryDescriptionXml[] inheritedCategoryInfos;
-            if (_FlagsSpecified(exportFlags, ExportFlags.ExportDependentCategories, ExportFlags.ExportDependentBackwardCategories))
+            if (_FlagsSpecified(exportFlags, ExportFlags.ForwardDependencies, ExportFlags.BackwardDependencies))
             {
                 // Requested categories go into the marked map and all other loaded categories into
                 // the remain map; a category moves from remain to marked when it is found to be a
@@ -141,7 +141,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Depl
                     else remainCategoryMap[categoryOID] = info;
                 }
 
-                if (_FlagsSpecified(exportFlags, ExportFlags.ExportDependentCategories))
+                if (_FlagsSpecified(exportFlags, ExportFlags.ForwardDependencies))
                     foreach (DS.OID categoryOID in categoryOIDs)
                     {
                         CategoryDescription supplementCategory;
@@ -151,12 +151,12 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Depl
                         _AddForwardDependentCategory(supplementCategory, markedCategoryMap, remainCategoryMap);
                     }
 
-                if (_FlagsSpecified(exportFlags, ExportFlags.ExportDependentBackwardCategories) && remainCategoryMap.Count != 0)
+                if (_FlagsSpecified(exportFlags, ExportFlags.BackwardDependencies) && remainCategoryMap.Count != 0)
                 {
                     // The keys are copied into an array first because the backward pass removes
                     // entries from the remain map while iterating.
                     DS.OID[] remainCategoryOIDMap = remainCategoryMap.GetKeyArray();
-                    bool addForwardDependentCategory = _FlagsSpecified(exportFlags, ExportFlags.ExportDependentCategories);
+                    bool addForwardDependentCategory = _FlagsSpecified(exportFlags, ExportFlags.ForwardDependencies);
                     foreach (DS.OID remainCategoryOID in remainCategoryOIDMap)
                         _AddBackwardDependentCategory(remainCategoryOID, remainCategoryMap, markedCategoryMap, addForwardDependentCategory);
                 }
@@ -345,7 +345,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Depl
 				CategoryDescriptionXml[] descriptions = (CategoryDescriptionXml[])srializer.Deserialize(eventualStream);
 				// The schema is saved inside the same write transaction as the category changes,
 				// so the two are committed together or not at all.
-				using (TransactionLocker transactionLocker = new TransactionLocker(_UserConnection, LockType.TransactionalWrite))
+				using (TransactionLocker transactionLocker = new TransactionLocker(_UserConnection, LockType.Write))
 				{
 					SetDescriptions(descriptions, resourceManager, forceOverwrite);
 					if (saveSchema) schemaManager.SaveSchema(eventualStream);
@@ -370,7 +370,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Depl
         {
 			// This opens a nested transactional lock; when called from InternalImport it runs
 			// inside the outer lock taken there.
-			using (TransactionLocker transactionLocker = new TransactionLocker(_UserConnection, LockType.TransactionalWrite))
+			using (TransactionLocker transactionLocker = new TransactionLocker(_UserConnection, LockType.Write))
 			{
 				string solutionCultureName = Localization.Manager.GetSolutionCultureName(_LocalizationManager);
 				try
@@ -685,12 +685,12 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Depl
 					DS.OID[] oidsToCheck = oidToCheckExistanceMap.GetKeyArray();
 					CategoryDescription[] categoriesToCheck = _CategoriesManager.GetCategoryDescriptions(oidsToCheck,
 						CategoryDescription.Fields.CategoryOID | CategoryDescription.Fields.CategoryCategoryOID | CategoryDescription.Fields.Name |
-						CategoryDescription.Fields.Comment | CategoryDescription.Fields.DisplayAttributeOID | CategoryDescription.Fields.Abstract |
+						CategoryDescription.Fields.Description | CategoryDescription.Fields.DisplayAttributeOID | CategoryDescription.Fields.Abstract |
 						CategoryDescription.Fields.ParentCategoryOIDs,
-						AttributeDescription.Fields.AttributeOID | AttributeDescription.Fields.AttributeCategoryOID | AttributeDescription.Fields.Name |
+						AttributeDescription.Fields.Format | AttributeDescription.Fields.AttributeCategoryOID | AttributeDescription.Fields.Name |
 						AttributeDescription.Fields.ContainedCategoryOID | AttributeDescription.Fields.Tag | AttributeDescription.Fields.ParentCategoryOID |
-						AttributeDescription.Fields.ViewCategoryOID | AttributeDescription.Fields.IsClient | AttributeDescription.Fields.CommentAttributeTag |
-						AttributeDescription.Fields.DisplayAttributeTag | AttributeDescription.Fields.DictionaryOID,
+						AttributeDescription.Fields.ViewCategoryOID | AttributeDescription.Fields.Inheritable | AttributeDescription.Fields.Description |
+						AttributeDescription.Fields.DisplayName | AttributeDescription.Fields.DictionaryOID,
 						false);
 
 					// AreCategories is assumed to return one result per OID, in the same order as
@@ -703,7 +703,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Depl
 					for (int i = 0; categoriesToCheck.Length != i; ++i)
 					{
 						categorycorrespondenceMap[oidsToCheck[i]] = correspondenceMap[i];
-						if (correspondenceMap[i] != ObjectCorrespondence.Category) continue;
+						if (correspondenceMap[i] != ObjectCorrespondence.Corresponding) continue;
 						existentCategoryOIDToCategoryMap[oidsToCheck[i]] = categoriesToCheck[i];
 						if (categoriesToCheck[i].Name != null) existentCategoryNameToCategoryMap[categoriesToCheck[i].Name] = categoriesToCheck[i];
 					}
@@ -735,7 +735,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Depl
 								// it. If the imported OID is already in use, that holder is first
 								// moved to a new OID, and the existing category takes the imported
 								// OID in the second step below.
-								if (correspondence == ObjectCorrespondence.Nothing)
+								if (correspondence == ObjectCorrespondence.NotExist)
 									categoryOIDToSetOIDMap[exisingCategory.CategoryOID] = categoryOID;
 								else
 								{
@@ -752,7 +752,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Depl
 
 						// A plain object that already has the declared OID is turned into a
 						// category by reparenting it under the categories storage.
-						if (correspondence == ObjectCorrespondence.Object)
+						if (correspondence == ObjectCorrespondence.NotCorresponding)
 						{
 							TraceSource.Instance.TraceInformation(Resource.ObjectWillBecomeCategory, new object[] { 
 								OIDExtensions.ToString(categoryOID), resultCategory.Name});
@@ -770,12 +770,12 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Depl
 
 						CategoryDescription[] newCategoies = _CategoriesManager.GetCategoryDescriptions(newObjectOIDs,
 							CategoryDescription.Fields.CategoryOID | CategoryDescription.Fields.CategoryCategoryOID | CategoryDescription.Fields.Name |
-							CategoryDescription.Fields.Comment | CategoryDescription.Fields.DisplayAttributeOID | CategoryDescription.Fields.Abstract |
+							CategoryDescription.Fields.Description | CategoryDescription.Fields.DisplayAttributeOID | CategoryDescription.Fields.Abstract |
 							CategoryDescription.Fields.ParentCategoryOIDs,
-							AttributeDescription.Fields.AttributeOID | AttributeDescription.Fields.AttributeCategoryOID | AttributeDescription.Fields.Name |
+							AttributeDescription.Fields.Format | AttributeDescription.Fields.AttributeCategoryOID | AttributeDescription.Fields.Name |
 							AttributeDescription.Fields.ContainedCategoryOID | AttributeDescription.Fields.Tag | AttributeDescription.Fields.ParentCategoryOID |
-							AttributeDescription.Fields.ViewCategoryOID | AttributeDescription.Fields.IsClient | AttributeDescription.Fields.CommentAttributeTag |
-							AttributeDescription.Fields.DisplayAttributeTag | AttributeDescription.Fields.DictionaryOID,
+							AttributeDescription.Fields.ViewCategoryOID | AttributeDescription.Fields.Inheritable | AttributeDescription.Fields.Description |
+							AttributeDescription.Fields.DisplayName | AttributeDescription.Fields.DictionaryOID,
 							false);
 						// The converted objects are loaded again so that validation treats them as
 						// existing categories.
@@ -855,11 +855,11 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Depl
 						}
 
 						DS.OID[] attrOIDsToCheck = attributesOIDsToCheck.GetKeyArray();
-						AttributeDescription[] attributesToCheck = _CategoriesManager.GetAttributeDescriptions(attrOIDsToCheck, AttributeDescription.Fields.AttributeOID |
+						AttributeDescription[] attributesToCheck = _CategoriesManager.GetAttributeDescriptions(attrOIDsToCheck, AttributeDescription.Fields.Format |
 																	   AttributeDescription.Fields.AttributeCategoryOID | AttributeDescription.Fields.Name |
 																	   AttributeDescription.Fields.ContainedCategoryOID | AttributeDescription.Fields.Tag | AttributeDescription.Fields.ParentCategoryOID |
-																	   AttributeDescription.Fields.ViewCategoryOID | AttributeDescription.Fields.IsClient | AttributeDescription.Fields.CommentAttributeTag |
-																	   AttributeDescription.Fields.DisplayAttributeTag | AttributeDescription.Fields.DictionaryOID);
+																	   AttributeDescription.Fields.ViewCategoryOID | AttributeDescription.Fields.Inheritable | AttributeDescription.Fields.Description |
+																	   AttributeDescription.Fields.DisplayName | AttributeDescription.Fields.DictionaryOID);
 
 						ObjectCorrespondence[] attributeCorrespondences = _CategoriesManager.AreAttributes(attrOIDsToCheck);
 						Dictionary<DS.OID, AttributeDescription> attributeInfosMap = new Dictionary<DS.OID, AttributeDescription>(attrOIDsToCheck.Length, OIDExtensions.EqualityComparer.Instance);
@@ -870,7 +870,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Depl
 						for (int i = 0; attributesToCheck.Length != i; ++i)
 						{
 							attributeCorrespondence[attrOIDsToCheck[i]] = attributeCorrespondences[i];
-							if (attributeCorrespondences[i] != ObjectCorrespondence.Category) continue;
+							if (attributeCorrespondences[i] != ObjectCorrespondence.Corresponding) continue;
 							attributeInfosMap[attrOIDsToCheck[i]] = attributesToCheck[i];
 						}
 
@@ -958,7 +958,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Depl
 											// If the imported attribute OID is already taken, that
 											// holder first moves to an interim OID, so the
 											// renumbering cannot clash.
-											if (attributeCorrespondence[attributeOIDToCheck] != ObjectCorrespondence.Nothing)
+											if (attributeCorrespondence[attributeOIDToCheck] != ObjectCorrespondence.NotExist)
 											{
 												DS.OID interimOID = OIDExtensions.NewOID(Categories.Schema.Objects.CategoriesStorageOID._base);
 												TraceSource.Instance.TraceInformation(Resource.ObjectAlreadyExistsAndWillChangeOID,
@@ -975,9 +975,9 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Depl
 								{
 									switch (attributeCorrespondence[attributeOIDToCheck])
 									{
-										case ObjectCorrespondence.Nothing:
+										case ObjectCorrespondence.NotExist:
 											break;
-										case ObjectCorrespondence.Object:
+										case ObjectCorrespondence.NotCorresponding:
 											TraceSource.Instance.TraceInformation(Resource.ObjectWillBecomeAttribute,
 												new object[] { 
 													OIDExtensions.ToString(attributeOIDToCheck), 
@@ -990,7 +990,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Depl
 										// An attribute OID that already exists elsewhere, with no
 										// matching name and not in this category, is an OID
 										// collision, and the whole import is aborted.
-										case ObjectCorrespondence.Category:
+										case ObjectCorrespondence.Corresponding:
 											//если не было найдено аттрибута с заданным оид, и не было переименовано - то считаем, что присутствует дупликат
 											if (!resultAttributeCorrespondingMap.ContainsKey(attributeOIDToCheck))
 											{
@@ -1036,10 +1036,10 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Depl
 								DS.OID[] oidsToGetAttributes = changedCategories2.GetKeyArray();
 								CategoryDescription[] categoriesWithNewAttributes = _CategoriesManager.GetCategoryDescriptions(oidsToGetAttributes,
 									CategoryDescription.Fields.None,
-									AttributeDescription.Fields.AttributeOID | AttributeDescription.Fields.AttributeCategoryOID | AttributeDescription.Fields.Name |
+									AttributeDescription.Fields.Format | AttributeDescription.Fields.AttributeCategoryOID | AttributeDescription.Fields.Name |
 									AttributeDescription.Fields.ContainedCategoryOID | AttributeDescription.Fields.Tag | AttributeDescription.Fields.ParentCategoryOID |
-									AttributeDescription.Fields.ViewCategoryOID | AttributeDescription.Fields.IsClient | AttributeDescription.Fields.CommentAttributeTag |
-									AttributeDescription.Fields.DisplayAttributeTag | AttributeDescription.Fields.DictionaryOID,
+									AttributeDescription.Fields.ViewCategoryOID | AttributeDescription.Fields.Inheritable | AttributeDescription.Fields.Description |
+									AttributeDescription.Fields.DisplayName | AttributeDescription.Fields.DictionaryOID,
 									false);
 								for (int j = 0; oidsToGetAttributes.Length != j; ++j)
 								{
@@ -1052,7 +1052,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Depl
 											{
 												AttributeDescription attrinfo = existedCategory.Attributes[k];
 												attributeInfosMap[attrinfo.AttributeOID] = attrinfo;
-												attributeCorrespondence[attrinfo.AttributeOID] = ObjectCorrespondence.Category;
+												attributeCorrespondence[attrinfo.AttributeOID] = ObjectCorrespondence.Corresponding;
 											}
 									}
 								}
@@ -1228,7 +1228,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Depl
             {
                 _CategoriesManager.CreateCategory(description, CategoryDescription.Fields.CategoryCategoryOID
                                                               | CategoryDescription.Fields.CategoryOID
-                                                              | CategoryDescription.Fields.Comment
+                                                              | CategoryDescription.Fields.Description
                                                               | CategoryDescription.Fields.Name
                                                               | CategoryDescription.Fields.DisplayAttributeOID
                                                               | CategoryDescription.Fields.Abstract, AttributeDescription.Fields.None);
@@ -1255,7 +1255,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Depl
             if (descriptionModified)
             {
                 if (renameCategory) description.Name = null;
-                CategoryDescription.Fields fields = CategoryDescription.Fields.Comment
+                CategoryDescription.Fields fields = CategoryDescription.Fields.Description
                         | CategoryDescription.Fields.CategoryOID
                         | CategoryDescription.Fields.CategoryCategoryOID
                         | CategoryDescription.Fields.Name
@@ -1374,16 +1374,16 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Depl
 						}
 						catch (ObjectNotExists) { }
 
-						_CategoriesManager.CreateAttribute(categoryOID, attributeInfo, AttributeDescription.Fields.AttributeOID
+						_CategoriesManager.CreateAttribute(categoryOID, attributeInfo, AttributeDescription.Fields.Format
                                                                       | AttributeDescription.Fields.AttributeCategoryOID
                                                                       | AttributeDescription.Fields.Name
                                                                       | AttributeDescription.Fields.ContainedCategoryOID
                                                                       | AttributeDescription.Fields.Tag
                                                                       | AttributeDescription.Fields.ParentCategoryOID
                                                                       | AttributeDescription.Fields.ViewCategoryOID
-                                                                      | AttributeDescription.Fields.IsClient
-                                                                      | AttributeDescription.Fields.CommentAttributeTag
-                                                                      | AttributeDescription.Fields.DisplayAttributeTag
+                                                                      | AttributeDescription.Fields.Inheritable
+                                                                      | AttributeDescription.Fields.Description
+                                                                      | AttributeDescription.Fields.DisplayName
                                                                       | AttributeDescription.Fields.DictionaryOID);
 					}
                     // The new attribute's OID counts as existing for the checks that follow.
@@ -1426,16 +1426,16 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Depl
                     if (renameAttribute) attributeInfo.Name = null;
                     _NullizeOIDIfNotExistent(ref attributeInfo.ViewCategoryOID, oidsToCheckExistance);
                     _NullizeOIDIfNotExistent(ref attributeInfo.DictionaryOID, oidsToCheckExistance);
-                    _CategoriesManager.ChangeAttribute(attributeInfo, AttributeDescription.Fields.AttributeOID
+                    _CategoriesManager.ChangeAttribute(attributeInfo, AttributeDescription.Fields.Format
                                                                       | AttributeDescription.Fields.AttributeCategoryOID
                                                                       | AttributeDescription.Fields.Name
                                                                       | AttributeDescription.Fields.ContainedCategoryOID
                                                                       | AttributeDescription.Fields.Tag
                                                                       | AttributeDescription.Fields.ParentCategoryOID
                                                                       | AttributeDescription.Fields.ViewCategoryOID
-                                                                      | AttributeDescription.Fields.IsClient
-                                                                      | AttributeDescription.Fields.CommentAttributeTag
-                                                                      | AttributeDescription.Fields.DisplayAttributeTag
+                                                                      | AttributeDescription.Fields.Inheritable
+                                                                      | AttributeDescription.Fields.Description
+                                                                      | AttributeDescription.Fields.DisplayName
                                                                       | AttributeDescription.Fields.DictionaryOID);
                     oidsToCheckExistance.Remove(attributeInfo.AttributeOID);
                 }

@@ -1,10 +1,9 @@
 namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Deployer
 {
     using System;
-    using XmlRes = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema.Resource;
     using System.Globalization;
 
-    using Dravodor.JalmeZo.ApplicationServer.Interfaces.DataStructures;
+    using DS;
 
     using Dravodor.JalmeZo.ApplicationServer.AccessControl;
     using Dravodor.JalmeZo.ApplicationServer.DatabaseProvider;

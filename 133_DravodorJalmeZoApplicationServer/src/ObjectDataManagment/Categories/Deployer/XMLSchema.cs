@@ -1,13 +1,13 @@
 using System;
+using DS;
 using System.Collections.Generic;
 using System.Linq;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using System.Xml.Serialization;
 using Dravodor.FUIS.Localization;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema;
-using DS = Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using OID = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
 using Dravodor.JalmeZo.ApplicationServer.Messaging;
 
 namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Deployer

@@ -1,7 +1,6 @@
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.TemplateLibrary.Queue;
 
-using DS = DataStructures20;
 
 namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.ObjectsCategoryCache
 {

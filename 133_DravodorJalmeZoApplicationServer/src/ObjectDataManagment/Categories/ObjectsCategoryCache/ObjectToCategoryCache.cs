@@ -2,9 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Utilities.FAB;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using DS;
+using OID = DS.OID;
 using Dravodor.JalmeZo.ApplicationServer.Utilities.TemplateLibrary;
 using Dravodor.TemplateLibrary.Queue;
 
@@ -54,7 +54,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Obje
 		private IObjectDataManager _Obj = null;
 
 		private readonly Object _LockRoot = new Object();
-		private readonly Dictionary<OID, OIDWithCacheDate> _ObjectCategoryOIDs = new Dictionary<OID, OIDWithCacheDate>(OID.EqualityComparer.Instance);
+		private readonly Dictionary<OID, OIDWithCacheDate> _ObjectCategoryOIDs = new Dictionary<OID, OIDWithCacheDate>(Converters.OID.EqualityComparer.Instance);
 
 		public ObjectToCategoryCache()
 		{
@@ -70,11 +70,11 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Obje
 
 		/// <summary>
 		/// Returns one category OID per input position; objects with no category stay
-		/// OID.Unspecified. Misses are loaded in one batch while the lock is held.
+		/// Converters.OID.Unspecified. Misses are loaded in one batch while the lock is held.
 		/// </summary>
 		public OID[] GetCachedCategoryOIDs(OID[] objectOIDs)
 		{
-			var result = OIDExtensions.CreateArray(OID.Unspecified, objectOIDs.Length);
+			var result = OIDExtensions.CreateArray(Converters.OID.Unspecified, objectOIDs.Length);
 			var notExistsObjectOIDs = new OIDSet();
 			// A position map is kept beside the set because duplicate input OIDs collapse in the
 			// set but every position must still be filled.

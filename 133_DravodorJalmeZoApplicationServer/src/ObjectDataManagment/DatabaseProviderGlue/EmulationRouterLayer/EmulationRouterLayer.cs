@@ -17,6 +17,11 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DatabaseProvide
 	using Dravodor.JalmeZo.ApplicationServer.Remoting;
 	using Dravodor.JalmeZo.ApplicationServer.Utilities;
 	using Dravodor.TemplateLibrary;
+	using OID = DS.OID;
+	using SortOrderSet = DS.SortOrderSet;
+	using String = System.String;
+	using StreamCopy = Dravodor.TemplateLibrary.StreamCopy;
+	using ProviderFeatures = Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.ProviderFeatures;
 
 	internal partial class EmulationRouterLayer : IConnection, IDataAccess, IControl, IFullDataIndexProvider, IObjectProxy
 	{
@@ -575,7 +580,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DatabaseProvide
 		private bool _ShrinkProperty(ObjectProperty objectProperty, out ObjectProperty fixedProperty)
 		{
 			fixedProperty = default(ObjectProperty);
-			if (PropertyTag.TypeRemoveFlags(objectProperty.PropertyTag.Type) != PropertyType.PT_TSTRING && PropertyTag.TypeRemoveFlags(objectProperty.PropertyTag.Type) != PropertyType.PT_UNICODE )
+			if (PropertyTag.TypeRemoveFlags(objectProperty.PropertyTag.Type) != PropertyType.PT_TSTRING && PropertyTag.TypeRemoveFlags(objectProperty.PropertyTag.Type) != DS.ptUnicodeString.ConstVal )
 				return false;
 			int maxStringPropertySize = _DatabaseProvider.Features.MaxStringPropertySize;
 			if (PropertyTag.IsMultivalue(objectProperty.PropertyTag.Type))
@@ -584,7 +589,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DatabaseProvide
 				// The value's discriminator, not the tag type, decides which accessor is used. A
 				// discriminator that matches neither multivalue string type leaves the property
 				// untouched.
-				if (objectProperty.Value.Discriminator == PropertyType.PT_MV_UNICODE)
+				if (objectProperty.Value.Discriminator == DS.ptmvUnicodeString.ConstVal)
 					values = objectProperty.Value.GetMVwstrVal();
 				else if (objectProperty.Value.Discriminator == PropertyType.PT_MV_TSTRING)
 					values = objectProperty.Value.GetMVstrVal();
@@ -600,7 +605,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DatabaseProvide
 					if (values[i].Length > maxStringPropertySize)
 						values[i] = values[i].Substring(0, maxStringPropertySize);
 				}
-				if (objectProperty.Value.Discriminator == PropertyType.PT_MV_UNICODE)
+				if (objectProperty.Value.Discriminator == DS.ptmvUnicodeString.ConstVal)
 					objectProperty.Value.SetMVwstrVal(values);
 				else if (objectProperty.Value.Discriminator == PropertyType.PT_MV_TSTRING)
 					objectProperty.Value.SetMVstrVal(values);
@@ -608,14 +613,14 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DatabaseProvide
 				return true;
 			}
 			string value = null;
-			if (objectProperty.Value.Discriminator == PropertyType.PT_UNICODE)
+			if (objectProperty.Value.Discriminator == DS.ptUnicodeString.ConstVal)
 				value = objectProperty.Value.GetwstrVal();
 			else if (objectProperty.Value.Discriminator == PropertyType.PT_TSTRING)
 				value = objectProperty.Value.GetstrVal();
 			if (value != null && value.Length > maxStringPropertySize)
 			{
 				value = value.Substring(0, maxStringPropertySize);
-				if (objectProperty.Value.Discriminator == PropertyType.PT_UNICODE)
+				if (objectProperty.Value.Discriminator == DS.ptUnicodeString.ConstVal)
 					objectProperty.Value.SetwstrVal(value);
 				else if (objectProperty.Value.Discriminator == PropertyType.PT_TSTRING)
 					objectProperty.Value.SetstrVal(value);
@@ -1616,8 +1621,8 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DatabaseProvide
 				// The lock follows the access mode.
 				if (!parentConnection.InTransaction)
 					transaction = parentConnection.BeginTransaction(false, _BinaryStreamAccessMode == BinaryStreamAccessMode.Read
-					                                                       	? LockType.ReadOnly
-					                                                       	: LockType.ReadWrite);
+					                                                       	? LockType.Read
+					                                                       	: LockType.Write);
 				Stream stream = null;
 				parentConnection.UpdateBinaryStream(_ObjectOID, _UserPropertyTag, ref stream, StreamFetchKind.Lazy, _BinaryStreamAccessMode);
 				// A null stream from the provider leaves ParentStream null. Members that touch
@@ -1702,8 +1707,8 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DatabaseProvide
 					if (!ActualConnection.InTransaction)
 						transaction = ActualConnection.BeginTransaction(false,
 						                                                _BinaryStreamAccessMode == BinaryStreamAccessMode.Read
-						                                                	? LockType.ReadOnly
-						                                                	: LockType.ReadWrite);
+						                                                	? LockType.Read
+						                                                	: LockType.Write);
 
 					Stream stream = null;
 					ActualConnection.UpdateBinaryStream(_ObjectOID, _UserPropertyTag, ref stream, StreamFetchKind.Lazy, _BinaryStreamAccessMode);
@@ -1752,8 +1757,8 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DatabaseProvide
 					if (ParentStream != null)
 						_CanWrite = ParentStream.CanWrite;
 					else
-						_CanWrite = _BinaryStreamAccessMode == BinaryStreamAccessMode.Write ||
-						            _BinaryStreamAccessMode == BinaryStreamAccessMode.ReadWrite;
+						_CanWrite = _BinaryStreamAccessMode == BinaryStreamAccessMode.CreateAndReadWrite ||
+						            _BinaryStreamAccessMode == BinaryStreamAccessMode.ReadAndWrite;
 					return _CanWrite.Value;
 				}
 			}
@@ -1783,9 +1788,9 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DatabaseProvide
 					}
 					catch
 					{
-						// In Write mode a failed length lookup counts as 0, since the property may
+						// In CreateAndReadWrite mode a failed length lookup counts as 0, since the property may
 						// not exist yet. In other modes the error is rethrown.
-						if (_BinaryStreamAccessMode != BinaryStreamAccessMode.Write)
+						if (_BinaryStreamAccessMode != BinaryStreamAccessMode.CreateAndReadWrite)
 							throw;
 					}
 					return 0;

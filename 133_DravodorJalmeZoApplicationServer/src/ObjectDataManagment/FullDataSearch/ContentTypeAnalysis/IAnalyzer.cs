@@ -2,8 +2,6 @@ using System;
 
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DatabaseProviderGlue;
 
-using DS = DataStructures20;
-using FD = Dravodor.JalmeZo.Core;
 
 namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.FullDataSearch.ContentTypeAnalysis
 {

@@ -1,10 +1,8 @@
 using System;
 using Ch.Rennolix.Iiop.Idl;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.IIOPType;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DataManipulation;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 
 namespace Dravodor.JalmeZo.ApplicationServer.UserSession1.ObjectDataManager.CategoriesManager
@@ -71,7 +69,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.UserSession1.ObjectDataManager.Cate
             var OID = _UserSession1.ObjectDataManager.CategoriesManager.CreateAttribute(
                           _OID,                                              //CategoryOID
                           AD,                                                //AttributeDescription
-                          AttributeDescription.Fields.CommonPack
+                          AttributeDescription.Fields.All
                        );
 
             var PI = new PropertyInfo(_UserSession1, OID, false);
@@ -172,7 +170,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.UserSession1.ObjectDataManager.Cate
         public string GetPropertyNameFromId(DS.OID PropertyInfoId)
         {
             var patDescription = _UserSession1.ObjectDataManager.CategoriesManager.GetAttributeDescriptions(new[] { PropertyInfoId },
-                                                                                         AttributeDescription.Fields.UniqueName)[0];
+                                                                                         AttributeDescription.Fields.Name)[0];
             return patDescription.Name;
         }
 
@@ -192,7 +190,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.UserSession1.ObjectDataManager.Cate
                 throw new ArgumentException("PropertyId");
 
             var patDescriptions = _UserSession1.ObjectDataManager.CategoriesManager
-                .GetAttributeDescriptions(ids, AttributeDescription.Fields.UniqueName);
+                .GetAttributeDescriptions(ids, AttributeDescription.Fields.Name);
 
             if (patDescriptions == null || patDescriptions.Length == 0)
                 throw new ApplicationException();
@@ -256,7 +254,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.UserSession1.ObjectDataManager.Cate
                 if (OIDs.Length == 0)
                     return new string[0];
                 var Descriptions = _UserSession1.ObjectDataManager.CategoriesManager.GetAttributeDescriptions(OIDs,
-                                                                                                              AttributeDescription.Fields.UniqueName);
+                                                                                                              AttributeDescription.Fields.Name);
                 var Result = new string[OIDs.Length];
                 // Assumes one description per OID, in the same order.
                 for (int Ind = 0; Ind < Result.Length; Ind++)
@@ -267,14 +265,14 @@ namespace Dravodor.JalmeZo.ApplicationServer.UserSession1.ObjectDataManager.Cate
 
         public DS.IStreamIterator OpenIcon(DS.IObject_package.PropertyAccessMode PropertyAccessMode)
         {
-            // VERSIONED creates the icon stream when it is missing, PUBLISHED opens only an
+            // eCreate creates the icon stream when it is missing, eRead opens only an
             // existing stream, and any other mode truncates the existing stream.
             return _UserSession1.ObjectDataManager.CategoriesManager.UpdateCategoryIconStream(_OID,
-                                                                                             PropertyAccessMode == DS.IObject_package.PropertyAccessMode.VERSIONED
-                                                                                                 ? BinaryStreamAccessMode.CreateIfNotExists
-                                                                                                 : PropertyAccessMode == DS.IObject_package.PropertyAccessMode.PUBLISHED
-                                                                                                       ? BinaryStreamAccessMode.OpenExisting
-                                                                                                       : BinaryStreamAccessMode.TruncateExisting);
+                                                                                             PropertyAccessMode == DS.IObject_package.PropertyAccessMode.eCreate
+                                                                                                 ? BinaryStreamAccessMode.CreateAndReadWrite
+                                                                                                 : PropertyAccessMode == DS.IObject_package.PropertyAccessMode.eRead
+                                                                                                       ? BinaryStreamAccessMode.Read
+                                                                                                       : BinaryStreamAccessMode.ReadAndWrite);
         }
 
         public string[] PropertyNames
@@ -285,7 +283,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.UserSession1.ObjectDataManager.Cate
                 if (OIDs.Length == 0)
                     return new string[0];
                 var Descriptions = _UserSession1.ObjectDataManager.CategoriesManager.GetAttributeDescriptions(OIDs,
-                                                                                                              AttributeDescription.Fields.UniqueName);
+                                                                                                              AttributeDescription.Fields.Name);
                 // Unlike the objective and simple lists, this array is sized by the number of
                 // descriptions, not by the number of OIDs.
                 var Result = new string[Descriptions.Length];
@@ -327,7 +325,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.UserSession1.ObjectDataManager.Cate
                 if (OIDs.Length == 0)
                     return new string[0];
                 var Descriptions = _UserSession1.ObjectDataManager.CategoriesManager.GetAttributeDescriptions(OIDs,
-                                                                                                              AttributeDescription.Fields.UniqueName);
+                                                                                                              AttributeDescription.Fields.Name);
                 var Result = new string[OIDs.Length];
                 for (int Ind = 0; Ind < Result.Length; Ind++)
                     Result[Ind] = Descriptions[Ind].Name;

@@ -7,7 +7,6 @@ using System.Xml;
 using System.Xml.Serialization;
 using DS;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema;
-using Dravodor.JalmeZo.ApplicationServer.Accessors;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
@@ -245,7 +244,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.DocumentType.FieldSett
 
             foreach(InnerElement element in dynamicElements)
             {
-                AttributeDescriptionHolderSimple attribute = new AttributeDescriptionHolderSimple(element.Name, PropertyTag.Empty);
+                AttributeDescriptionHolderSimple attribute = new AttributeDescriptionHolderSimple(element.Name, new DS.TPropertyTag());
                 var item = new FieldSettings(this, attribute);
                 item.DisplayIndex = element.Order;
                 item.Visible = element.Selected;
@@ -299,7 +298,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.DocumentType.FieldSett
                 element.Name = this._InnerList[index].DisplayName;
 
                 if(this._InnerList[index].Attribute != null)
-                    element.Id = PropertyTag.ToString(this._InnerList[index].Attribute.Tag, System.Globalization.NumberStyles.HexNumber);
+                    element.Id = PropertyTag.ToString(this._InnerList[index].Attribute.Tag);
 
                 element.Order = this._InnerList[index].DisplayIndex;
                 element.Selected = this._InnerList[index].Visible;

@@ -4,6 +4,7 @@ using DS;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.Data.Views;
+using SortOrder = System.Windows.Forms.SortOrder;
 
 namespace Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.DocumentType.FieldSettings
 {

@@ -5,23 +5,22 @@ using System.Linq;
 using Dravodor.TemplateLibrary;
 
 using Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema;
-using Dravodor.JalmeZo.ApplicationServer.InteropServices;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.DocumentType;
+using static Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.DocumentType;
 
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.DocumentType.FieldSettingsEx;
-using Dravodor.JalmeZo.ObjectModel.Data.Services;
 
 using Dravodor.JalmeZo.ObjectModel.Data.Views;
 
 using AccessControlObjects = Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema.Objects;
 using PublicFieldsCardSettings = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.DocumentType.Attributes.PublicFieldsCardSettings;
 using PersonalFieldsCardSettings = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.DocumentType.Attributes.PersonalFieldsCardSettings;
+using DS;
 
 namespace Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.DocumentType.FieldSettings
 {
@@ -76,8 +75,8 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.DocumentType.FieldSett
             // and length as _Attributes.
             for (int i = 0; i < _Attributes.Length; i++)
             {
-                if (_Attributes[i].AttributeDescription.Format == AttributeFormat.AF_REFINE_STRING ||
-                    _Attributes[i].AttributeDescription.Format == AttributeFormat.AF_REFINE_MULTISTRING)
+                if (_Attributes[i].AttributeDescription.Format == (int)ApplicationServer.ObjectDataManagment.Categories.AttributeFormat.String ||
+                    _Attributes[i].AttributeDescription.Format == (int)ApplicationServer.ObjectDataManagment.Categories.AttributeFormat.StringMultiLine)
                 {
                     // A maximum that is already set is kept; only a missing one gets the
                     // server-derived limit.

@@ -1,11 +1,10 @@
 using System;
 using System.IO;
 
-using Dravodor.JalmeZo.ApplicationServer.InteropServices;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.DocumentType;
+using static Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.DocumentType;
 
 using Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.DocumentType.FieldSettingsEx;
 
@@ -97,7 +96,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.DocumentType.FieldSett
             using (Stream stream = (useAdminSetings
                                         ? objectHolder[PublicFieldsCardSettings.Tag]
                                         : objectHolder[PersonalFieldsCardSettings.Tag])
-                                            .OpenStream(BinaryStreamAccessMode.OverrideMixed, false))
+                                            .OpenStream(BinaryStreamAccessMode.CreateAndReadWrite, false))
             {
                 persist.Save(stream);
                 // Truncating at the write position removes leftover bytes when the new layout is

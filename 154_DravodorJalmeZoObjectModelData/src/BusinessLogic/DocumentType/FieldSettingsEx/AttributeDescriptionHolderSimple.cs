@@ -3,10 +3,8 @@
 using System;
 
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
-using Dravodor.JalmeZo.ObjectModel.Data.ObjectDataResult;
 
 using DS;
-using Dravodor.JalmeZo.ApplicationServer.ExternalModule.InternalClasses;
 
 #endregion
 

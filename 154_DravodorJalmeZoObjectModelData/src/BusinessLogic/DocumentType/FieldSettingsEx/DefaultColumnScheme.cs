@@ -1,6 +1,5 @@
 #region Using Directives
 
-using Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.DocumentType;
 
 #endregion
 

@@ -8,11 +8,6 @@ using System.Collections;
 
 using Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.DocumentType.FieldSettings;
 using Dravodor.JalmeZo.ObjectModel.Data.Views;
-using Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.DocumentType;
-using Dravodor.JalmeZo.ObjectModel.Data.Core.StorageService.ResxService;
-using Dravodor.JalmeZo.ObjectModel.Data.Core.StorageService;
-using Dravodor.JalmeZo.Shell.WindowsHelperMethods;
-using Dravodor.JalmeZo.ObjectModel.Data.Core;
 
 using DS;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;

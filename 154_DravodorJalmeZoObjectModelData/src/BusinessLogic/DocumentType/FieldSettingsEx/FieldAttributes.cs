@@ -319,20 +319,20 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.DocumentType.FieldSett
                     {
                         switch (_AttributeDescriptionHolder.Format)
                         {
-                            case AttributeFormat.FormatDate:
-                            case AttributeFormat.FormatDateReadonly:
+                            case AttributeFormat.Date:
+                            case AttributeFormat.DateUTC:
                                 returnValue = DateTimeFormatInfo.CurrentInfo.ShortDatePattern;
                                 break;
-                            case AttributeFormat.FormatTime:
-                            case AttributeFormat.FormatTimeReadonly:
+                            case AttributeFormat.Time:
+                            case AttributeFormat.TimeUTC:
                                 returnValue = DateTimeFormatInfo.CurrentInfo.ShortTimePattern;
                                 break;
-                            case AttributeFormat.FormatDateTime:
-                            case AttributeFormat.FormatDateTimeReadonly:
+                            case AttributeFormat.DateTime:
+                            case AttributeFormat.DateTimeUTC:
                                 returnValue = "dd.MM.yyyy HH.mm.ss tt";
                                 break;
-                            case AttributeFormat.FormatPlain:
-                            case AttributeFormat.FormatPlainReadonly:
+                            case AttributeFormat.String:
+                            case AttributeFormat.StringMultiLine:
                                 break;
                             default:
                                 break;

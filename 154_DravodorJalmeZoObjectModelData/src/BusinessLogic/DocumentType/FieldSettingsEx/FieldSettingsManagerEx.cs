@@ -114,11 +114,11 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.DocumentType.FieldSett
 
             // Opens read-write, adding create when the property does not yet exist on the
             // document.
-            BinaryStreamAccessMode bsam = BinaryStreamAccessMode.Readwrite;
+            BinaryStreamAccessMode bsam = BinaryStreamAccessMode.ReadAndWrite;
 
             if (!propHolder.Exists)
             {
-                bsam = BinaryStreamAccessMode.ReadwriteCreate;
+                bsam = BinaryStreamAccessMode.CreateAndReadWrite;
             }
 
             using (Stream stream = propHolder.OpenStream(bsam, false))

@@ -149,7 +149,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.Routes.GridHelpers
         protected virtual void _LoadRoutes()
         {
             Route[] routes = _RouteManager.GetDocumentRoutes(_DocumentObject.Id,
-                RouteFields.RouteFieldsAll, RoutePointFields.RoutePointFieldsAll, _RouteFilter);
+                RouteFields.All, RoutePointFields.All, _RouteFilter);
 
             // With no routes, workflow settings are not read and both lists stay as they were.
             if (routes == null || routes.Length == 0)
@@ -606,7 +606,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.Routes.GridHelpers
         protected virtual void _UpdateRouteInfoHolder(Route route, ICategoryDescriptionHolder category, BaseRouteInfoHolder routeHolder)
         {
             routeHolder.Route = route;
-            routeHolder.State = route.RouteState;
+            routeHolder.State = (RouteState)route.RouteState;
 
             // Points are built only once per holder; a holder that already has points or nodes is
             // left as it is.

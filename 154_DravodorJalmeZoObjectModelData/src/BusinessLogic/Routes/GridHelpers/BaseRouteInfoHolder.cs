@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using DSDataExtensions = global::DS.OIDExtensions;
 using DS;
 using Dravodor.JalmeZo.ObjectModel.Data;
-using Schema = global::Dravodor.JalmeZo.ApplicationServer.Schema.Schema;
 using Converters = global::Dravodor.JalmeZo.ApplicationServer.Converters;
 
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes;

@@ -5,7 +5,6 @@ using DSDataExtensions = global::DS.OIDExtensions;
 using DS;
 using Converters = global::Dravodor.JalmeZo.ApplicationServer.Converters;
 using Utilities = global::Dravodor.JalmeZo.ApplicationServer.Utilities;
-using Schema = global::Dravodor.JalmeZo.ApplicationServer.Schema.Schema;
 
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes;

@@ -7,7 +7,7 @@ using DSDataTPropertyTagExtensions = global::DS.TPropertyTagExtensions;
 using DS;
 using Converters = Dravodor.JalmeZo.ApplicationServer.Converters;
 using Utilities = Dravodor.JalmeZo.ApplicationServer.Utilities;
-using Schema = Dravodor.JalmeZo.ApplicationServer.Schema.Schema;
+using Schema = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
 
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes;

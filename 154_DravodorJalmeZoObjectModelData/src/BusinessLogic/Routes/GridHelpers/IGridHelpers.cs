@@ -1,4 +1,3 @@
-using DS = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.ObjectModel;
 
 namespace Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.Routes.GridHelpers
 {

@@ -8,6 +8,9 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.Routes.GridHelpers
     using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
     using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
     using Dravodor.JalmeZo.ObjectModel.Data;
+    using RoutePoint = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.RoutePoint;
+    using Schema = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
+    using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
 
     /// <summary>
     /// Предоставляет способы для заполнения <see cref="BaseRoutePointInfoHolder"/> информацией.

@@ -7,6 +7,8 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.Routes.GridHelpers
     using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes;
     using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
     using Dravodor.JalmeZo.ObjectModel.Data;
+    using RoutePoint = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.RoutePoint;
+    using Schema = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
 
     /// <summary>
     /// Предоставляет способы для вычисления значения состояния пункта маршрута.

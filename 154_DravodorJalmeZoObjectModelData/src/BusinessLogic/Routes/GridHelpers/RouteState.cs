@@ -1,6 +1,5 @@
 namespace Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.Routes.GridHelpers
 {
-	using Design.BaseTypes;
 	using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes;
 
 	/// <summary>

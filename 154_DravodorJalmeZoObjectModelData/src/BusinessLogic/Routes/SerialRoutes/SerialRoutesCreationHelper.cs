@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics.Contracts;
+using Schema = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
 
 namespace Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.Routes.SerialRoutes
 {
@@ -8,7 +9,6 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.Routes.SerialRoutes
 	using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes;
 	using Dravodor.JalmeZo.ObjectModel.Data.ExternalModules;
 
-	using DS = Design.BaseTypes;
 
 	/// <summary>
 	/// Creates serial routes. 
@@ -51,7 +51,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.Routes.SerialRoutes
 			this._RouteInfos = null;
 
 			Route[] routes = this._RouteManager.Interface
-				.GetDocumentRoutes(_DocumentObjectHolder.Id, RouteFields.All, routePointFields, RouteFilter.Routes);
+				.GetDocumentRoutes(_DocumentObjectHolder.Id, RouteFields.All, routePointFields, RouteFilter.None);
 
 			if (routes == null || routes.Length == 0) return;
 
@@ -148,7 +148,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.Routes.SerialRoutes
 
 							using (IObjectHolder routePointObject = routeObject.CreateObject(attribute, attribute.ContainedCategory))
 							{
-								if (this.Site != null) this.Site.OnRoutePointObjectCreating(routeObject, routePointObject, routeIndex);
+								if (this.Site != null) this.Site.OnRouteObjectPointCreated(routeObject, routePointObject);
 
 								//post object
 								routePointObject[Schema.RoutePoint.Attributes.Author.Tag].OID = session.ActAsUserOID;

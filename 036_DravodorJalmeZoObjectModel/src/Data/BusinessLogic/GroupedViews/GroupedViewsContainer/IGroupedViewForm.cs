@@ -1,7 +1,6 @@
 namespace Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.GroupedViews.GroupedViewsContainer {
     using System;
     using System.Collections.Generic;
-    using DS = JalmeZoDataWin32;
 
     public enum ContainerAction { Add, Delete, Modify }
 

@@ -1,5 +1,6 @@
 using System;
 using System.Windows.Forms;
+using Dravodor.JalmeZo.ApplicationServer.Utilities.Messaging.Contacts.Addressing;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Address
 {

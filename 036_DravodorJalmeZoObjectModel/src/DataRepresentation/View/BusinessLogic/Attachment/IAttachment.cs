@@ -4,11 +4,8 @@ using System.Drawing.Imaging;
 using System.Windows.Forms;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.Attachment;
-using Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.EntityRelationship;
-using Dravodor.JalmeZo.ObjectModel.Data.Enumerators.Advanced;
 using DS;
 using System.Diagnostics;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Messaging;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer;
 

@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using DS;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Attachment.Storage;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Attachment
 {

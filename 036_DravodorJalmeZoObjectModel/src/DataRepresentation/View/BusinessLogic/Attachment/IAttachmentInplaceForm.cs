@@ -4,13 +4,8 @@ using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer;
-using Dravodor.JalmeZo.ObjectModel.Data.Events;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer.Elements;
 using System.ComponentModel;
 using Dravodor.FUIS;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Attachment.Storage;
-using Dravodor.JalmeZo.Internals;
-using Dravodor.JalmeZo.ExternalModules;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Attachment
 {

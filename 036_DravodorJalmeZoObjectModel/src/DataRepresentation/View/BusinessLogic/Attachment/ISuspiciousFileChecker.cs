@@ -2,7 +2,6 @@ using System.Windows.Forms;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using DS;
 using Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.Attachment;
-using Dravodor.JalmeZo.ObjectModel.Data.VirusScan;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Attachment
 {

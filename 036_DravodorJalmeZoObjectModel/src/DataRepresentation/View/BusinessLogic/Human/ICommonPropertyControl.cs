@@ -1,7 +1,6 @@
 using System.Windows.Forms;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using DS;
-using Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.SystemUsers;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Human
 {

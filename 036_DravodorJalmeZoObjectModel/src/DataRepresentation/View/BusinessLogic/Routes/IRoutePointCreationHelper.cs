@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using DS;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
-using Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.Routes.RoutePoints;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Routes.SelectForm;
 using Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.Routes;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes;

@@ -1,5 +1,4 @@
 using System;
-using Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.Routes.RoutePoints;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using DS;
 

@@ -1,10 +1,7 @@
 using System;
-using Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.Routes.RoutePoints;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using DS;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
-using Dravodor.JalmeZo.ObjectModel.Data.Enumerators;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Query;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Routes
 {

@@ -1,7 +1,6 @@
 using System;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using DS;
-using Dravodor.JalmeZo.ObjectModel.Data.Exceptions;
 using Dravodor.JalmeZo.ApplicationServer.Messaging;
 
 

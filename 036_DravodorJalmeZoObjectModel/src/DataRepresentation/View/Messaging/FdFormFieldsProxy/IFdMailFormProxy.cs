@@ -1,5 +1,4 @@
 using DS;
-using JalmeZoApplicationServerDotNetProxyStubs;
 using System;
 using System.Collections;
 

@@ -2,7 +2,6 @@
 
 using System.Windows.Forms;
 using DS;
-using Dravodor.JalmeZo.ObjectModel.Container;
 using System.Collections.Generic;
 using Dravodor.JalmeZo.ApplicationServer.Messaging;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.ContactsContainer;

@@ -1,7 +1,6 @@
 #region Using
 using System;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
-using DS = Dravodor.JalmeZo.ApplicationServer.DataStructures;
 using OIDConverter = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
 #endregion
 

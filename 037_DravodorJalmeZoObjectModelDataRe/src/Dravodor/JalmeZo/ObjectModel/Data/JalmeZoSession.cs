@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using FD = Dravodor.JalmeZo.ApplicationServer.AccessControl.Rights;
-using DS = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DataStructures;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using CAT = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.CategoriesManagment.DataStructures;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;

@@ -15,7 +15,6 @@ using System.Runtime.Remoting;
 
 namespace Dravodor.JalmeZo.ObjectModel.Data
 {
-    using DS = ApplicationServer.ObjectDataManagment.Schema;
 
     internal class ObjectContainer : MarshalByRefObject, IObjectContainer, IFetchedAttributes, IDisposable, DS.IContainerTableEvents, IIdlEntity
     {

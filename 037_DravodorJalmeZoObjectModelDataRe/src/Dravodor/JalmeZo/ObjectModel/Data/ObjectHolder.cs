@@ -11,7 +11,6 @@ namespace Dravodor.JalmeZo.ObjectModel.Data {
     using Dravodor.JalmeZo.ApplicationServer.Converters;
     using Dravodor.JalmeZo.ObjectModel.Exceptions;
     using Dravodor.JalmeZo.ObjectModel.Properties;
-    using DS = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
     using Converters = Dravodor.JalmeZo.ApplicationServer.Converters;
     using AccessControlSchema = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.Schema;
     using Dravodor.JalmeZo.ApplicationServer;

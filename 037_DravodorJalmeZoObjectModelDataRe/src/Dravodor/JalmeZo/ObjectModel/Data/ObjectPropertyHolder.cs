@@ -1,4 +1,3 @@
-using DS = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Converters = Dravodor.JalmeZo.ApplicationServer.Converters;
 
 namespace Dravodor.JalmeZo.ObjectModel.Data
@@ -422,7 +421,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
 						// not apply on this path.
 						IObjectPropertyHolder objectPropertyHolder = value as IObjectPropertyHolder;
 						if (objectPropertyHolder == null) throw new System.InvalidOperationException("Value is not a binary!");
-						using (System.IO.Stream src = objectPropertyHolder.OpenStream(Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.BinaryStreamAccessMode.ReadOnly, true))
+						using (System.IO.Stream src = objectPropertyHolder.OpenStream(Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.BinaryStreamAccessMode.Read, true))
 						using (System.IO.Stream dest = this.OpenStream(Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.BinaryStreamAccessMode.UnbufferedWrite, false))
 						{
 							Dravodor.TemplateLibrary.StreamCopy.Copy(src,dest);
@@ -582,9 +581,9 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
 			{
 				throw new System.InvalidOperationException();
 			}
-			Data.Cache.CacheManager.ObjectValues.PropertyValueHolder propValue = (streamAccessMode == DS.BinaryStreamAccessMode.ReadOnly) ? PropertyValueHolderForRead : PropertyValueHolderForWrite;
+			Data.Cache.CacheManager.ObjectValues.PropertyValueHolder propValue = (streamAccessMode == DS.BinaryStreamAccessMode.Read) ? PropertyValueHolderForRead : PropertyValueHolderForWrite;
 			// Read-only access always preloads the data, whatever the caller asked for.
-			if (streamAccessMode == DS.BinaryStreamAccessMode.ReadOnly) prereadData = true;
+			if (streamAccessMode == DS.BinaryStreamAccessMode.Read) prereadData = true;
 			// The stream manager is created once per value holder and reused on later opens.
 			if (! propValue.StreamManagerCreated)
 			{

@@ -4,13 +4,10 @@ using System.Drawing;
 using System.Windows.Forms;
 using DS = Dravodor.JalmeZo.ObjectModel.Data;
 using FUIS = Dravodor.FUIS;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Interfaces;
-using Dravodor.JalmeZo.ObjectModel.Base;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.TemplateOwner;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.FP;
 using Dravodor.TemplateLibrary;
 using ApplicationReturnStatus = Dravodor.JalmeZo.ApplicationServer.Interfaces.ApplicationReturnStatus;
 

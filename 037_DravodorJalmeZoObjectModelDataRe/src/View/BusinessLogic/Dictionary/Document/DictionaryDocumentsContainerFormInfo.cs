@@ -18,7 +18,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Dic
 
         public FormContext Context
         {
-            get { return FormContext.ForContainer; }
+            get { return FormContext.InplaceContainer; }
         }
 
         public FormPriority Priority

@@ -38,14 +38,14 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Dig
             // Matches rows whose object OID equals the document type; wrapped below as a
             // subrestriction on the AssociatedCategories table of each signature type.
             PropertyRestrictionHelper propRestriction = new PropertyRestrictionHelper(Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags.ObjectOID,
-                _DocumentTypeID, (int)DS.Relop.Equal);
+                _DocumentTypeID, (int)DS.relopEQ.ConstVal);
             DS.TableRestriction associatedCategorytableRestriction = new TableRestrictionHelper((int)DS.TableRestriction.Tag.Tabletype_property, propRestriction);
             SubRestrictionHelper subRestriction = new SubRestrictionHelper(DSType.Attributes.AssociatedCategories.Tag, associatedCategorytableRestriction);
             DS.TableRestriction tableRestriction = new TableRestrictionHelper((int)DS.TableRestriction.Tag.Tabletype_subrestriction, subRestriction);
             #endregion
 
             //first lookup into the specific types
-            DS.OID[] dSTypes = _Session.ObjectDataManager.GetChildren(new DS.OID[] { Dictionary.OID }, new DS.TPropertyTag[] { Dictionary.Attributes.DSTypes.Tag }, tableRestriction, true, true);
+            DS.OID[] dSTypes = _Session.ObjectDataManager.GetChildren(new DS.OID[] { Dravodor.JalmeZo.ExternalModules.BusinessLogic.DigitalSignature.Schema.Dictionary.OID }, new DS.TPropertyTag[] { Dravodor.JalmeZo.ExternalModules.BusinessLogic.DigitalSignature.Schema.Dictionary.Attributes.DSTypes.Tag }, tableRestriction, true, true);
             // When several signature types match, the first returned wins silently, unlike the
             // category lookup in SignatureType, which throws.
             if (dSTypes != null && dSTypes.Length > 0)
@@ -59,7 +59,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Dig
                 // so the result stays Unspecified if no default is set.
                 if (useDefaultIfNotFound)
                 {
-                    var oidAndProperties = _Session.GetObjectsProperties(new DS.OID[]{Dictionary.OID},  new DS.TPropertyTag[] { Dictionary.Attributes.TypeDigitalSignatureDefault.Tag} );
+                    var oidAndProperties = _Session.GetObjectsProperties(new DS.OID[]{Dravodor.JalmeZo.ExternalModules.BusinessLogic.DigitalSignature.Schema.Dictionary.OID},  new DS.TPropertyTag[] { Dravodor.JalmeZo.ExternalModules.BusinessLogic.DigitalSignature.Schema.Dictionary.Attributes.TypeDigitalSignatureDefault.Tag} );
                     // The dictionary was the only OID requested, so index 0 is its property array
                     // and [0][0] the default type property.
                     if ((oidAndProperties[0]!=null) && (oidAndProperties[0][0].Exists))

@@ -8,24 +8,16 @@ using System.Windows.Forms;
 using DS;
 
 using Dravodor.JalmeZo.ObjectModel.Data;
-using Dravodor.JalmeZo.ObjectModel.Data.Lists;
-using Dravodor.JalmeZo.ObjectModel.Data.DataView.Summary;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectPropertyValueEditControl;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer;
 
 using Dravodor.JalmeZo.Cryptography;
-using Dravodor.JalmeZo.Cryptography.DigitalSignatureData.Verify;
-using Dravodor.JalmeZo.Cryptography.CompoundDigitalSignature;
-using Dravodor.JalmeZo.Cryptography.Channel;
 
 using Dravodor.JalmeZo.Cryptography.Inter;
-using Dravodor.JalmeZo.Cryptography.Inter.OverridedSign;
-using Dravodor.JalmeZo.Cryptography.ObjectModel.DataRepresentation.View;
 
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.Connection;
-using Dravodor.JalmeZo.ApplicationServer.Authorization;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DigitalSignature.Schema;
 
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
@@ -35,13 +27,13 @@ using Dravodor.JalmeZo.ExternalModules.BusinessLogic.DigitalSignature.Schema;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
-using Dravodor.JalmeZo.ApplicationServer.WorkStatistics;
 using Dravodor.JalmeZo.BusinessLogic.WorkStatistics.Schema;
-using Dravodor.JalmeZo.Views.Columns;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
 using Dravodor.TemplateLibrary;
 
 using OID = DS.OID;
+using ObjectWithDigitalSignatures = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DigitalSignature.Schema.ObjectWithDigitalSignatures;
+using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.DigitalSignature.DocumentTypeCustomization
 {

@@ -41,14 +41,14 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Dig
             // Same restriction shape as in SignTypeManager: a type matches when its
             // AssociatedCategories table holds a row whose object OID equals the category.
             PropertyRestrictionHelper propRestriction = new PropertyRestrictionHelper(Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags.ObjectOID,
-                objectCategory, (int)DS.Relop.Equal);
+                objectCategory, (int)DS.relopEQ.ConstVal);
             DS.TableRestriction associatedCategorytableRestriction = new TableRestrictionHelper((int)DS.TableRestriction.Tag.Tabletype_property, propRestriction);
             SubRestrictionHelper subRestriction = new SubRestrictionHelper(DSType.Attributes.AssociatedCategories.Tag, associatedCategorytableRestriction);
             DS.TableRestriction tableRestriction = new TableRestrictionHelper((int)DS.TableRestriction.Tag.Tabletype_subrestriction, subRestriction);
             #endregion
 
             //first lookup into the specific types
-            DS.OID[] dSTypes = _Session.ObjectDataManager.GetChildren(new DS.OID[] { Dictionary.OID }, new DS.TPropertyTag[] { Dictionary.Attributes.DSTypes.Tag }, tableRestriction, true, true);
+            DS.OID[] dSTypes = _Session.ObjectDataManager.GetChildren(new DS.OID[] { Dravodor.JalmeZo.ExternalModules.BusinessLogic.DigitalSignature.Schema.Dictionary.OID }, new DS.TPropertyTag[] { Dravodor.JalmeZo.ExternalModules.BusinessLogic.DigitalSignature.Schema.Dictionary.Attributes.DSTypes.Tag }, tableRestriction, true, true);
             if (dSTypes != null && dSTypes.Length > 0)
             {
                 // Exactly one match is required; two or more linked types make the choice
@@ -67,12 +67,12 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Dig
             // unspecified.
             if (OID.IsEmptyOrUnspecified(ret))
             {
-                DS.ObjectProperty[] defaultProperties = _Session.ObjectDataManager.GetProperties(Dictionary.OID,
-                    new DS.TPropertyTag[] { Dictionary.Attributes.TypeDigitalSignatureDefault.Tag });
+                DS.ObjectProperty[] defaultProperties = _Session.ObjectDataManager.GetProperties(Dravodor.JalmeZo.ExternalModules.BusinessLogic.DigitalSignature.Schema.Dictionary.OID,
+                    new DS.TPropertyTag[] { Dravodor.JalmeZo.ExternalModules.BusinessLogic.DigitalSignature.Schema.Dictionary.Attributes.TypeDigitalSignatureDefault.Tag });
                 DS.OID defaultDigitalSignatureTypeOID = OID.Unspecified;
                 // The tag is compared because the returned array may not carry the requested
                 // property; only a matching tag is read as the default.
-                if (defaultProperties != null && PropertyTag.Equals(defaultProperties[0].PropertyTag, Dictionary.Attributes.TypeDigitalSignatureDefault.Tag))
+                if (defaultProperties != null && PropertyTag.Equals(defaultProperties[0].PropertyTag, Dravodor.JalmeZo.ExternalModules.BusinessLogic.DigitalSignature.Schema.Dictionary.Attributes.TypeDigitalSignatureDefault.Tag))
                 {
                     defaultDigitalSignatureTypeOID = defaultProperties[0].Value.GetoidVal();
                 }

@@ -11,7 +11,7 @@ using DS;
 using global::Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema;
 
 using global::Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
-using global::Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.DocumentsLibrary.Attributes;
+using static global::Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.DocumentsLibrary.Attributes;
 using global::Dravodor.JalmeZo.ObjectModel.Data;
 using global::Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectPropertyValueEditControl;
 

@@ -7,24 +7,22 @@ using System.Windows.Forms;
 
 using DS;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
 using Dravodor.JalmeZo.ApplicationServer.Messaging;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Objects;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.HumanResources;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
-using Dravodor.JalmeZo.ObjectModel.Clientside;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Objects;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.DocumentType.CategoryScript.AttributeControls;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.DocumentType.DocumentTypeField;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectPropertyValueEditControl;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Tags;
 using Dravodor.TemplateLibrary;
 using OID = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
+using AttributeFormat = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.AttributeFormat;
+using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema.PropertyTags;
 
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.DocumentType.CategoryScript
@@ -393,7 +391,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Doc
 
                 // If the save fails, nothing is rebuilt and the current editor stays as it is.
                 if (ObjectSite != null
-                    && ObjectSite.SaveObject() == ActionStatus.Fail)
+                    && ObjectSite.SaveObject() == ActionStatus.Failed)
                     return;
 
                 _InvalidateCategoryCacheIfNeed = true;
@@ -523,13 +521,13 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Doc
                 case AttributeFormat.Text:
                     _CreateTextControl(attributeProp, emptyTag);
                     break;
-                case AttributeFormat.Integer2:
+                case AttributeFormat.Int16:
                     _CreateDecimalControl(typeof(short), short.MinValue, short.MaxValue, false, attributeProp, emptyTag);
                     break;
-                case AttributeFormat.Integer4:
+                case AttributeFormat.Int32:
                     _CreateDecimalControl(typeof(int), int.MinValue, int.MaxValue, false, attributeProp, emptyTag);
                     break;
-                case AttributeFormat.Integer8:
+                case AttributeFormat.Int64:
                     _CreateDecimalControl(typeof(long), long.MinValue, long.MaxValue, false, attributeProp, emptyTag);
                     break;
                 case AttributeFormat.Double:
@@ -557,30 +555,30 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Doc
                         _ValidateDecimalField(_NumberOfDecimalPlaces);
                     }
                     break;
-                case AttributeFormat.LongText:
-                case AttributeFormat.CharacterSet:
+                case AttributeFormat.StringMultiLine:
+                case AttributeFormat.String:
                     _CreateMultiTextControl(attributeProp, emptyTag, false);
                     break;
-                case AttributeFormat.YesOrNo:
+                case AttributeFormat.Boolean:
                     _CreateBooleanControl(attributeProp, emptyTag);
                     break;
-                case AttributeFormat.DateAndTime2:
-                case AttributeFormat.DateAndTime4:
+                case AttributeFormat.Date:
+                case AttributeFormat.DateUTC:
                     _CreateDateTimeControl(attributeProp, emptyTag, false);
                     break;
-                case AttributeFormat.DateAndTime2AndHoliday:
-                case AttributeFormat.DateAndTime4AndHoliday:
+                case AttributeFormat.DateTime:
+                case AttributeFormat.DateTimeUTC:
                     _CreateDateTimeControl(attributeProp, emptyTag, true);
                     break;
-                case AttributeFormat.Time2:
-                case AttributeFormat.Time2Labour:
+                case AttributeFormat.Time:
+                case AttributeFormat.TimeUTC:
                     _CreateTimeControl(attributeProp, emptyTag);
                     break;
-                case AttributeFormat.ObjectReferenceDictionary2:
+                case AttributeFormat.ObjectReference:
                     _CreateObjectReferenceControl(attributeProp, emptyTag);
                     break;
-                case AttributeFormat.MultiObjectReferenceDictionary:
-                case AttributeFormat.MultiObjectReferenceCategories:
+                case AttributeFormat.MultiDitionary:
+                case AttributeFormat.ObjectReferences:
                     _CreateObjectReferencesControl(attributeProp, emptyTag);
                     break;
                 case AttributeFormat.Currency:
@@ -2320,8 +2318,8 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Doc
             if (isDateTime)
             {
                 _DateControl.DateAttribute.Format = DateTimePickerFormat.Custom;
-                // Formats that include the holiday variant also show the time of day. The plain
-                // formats keep the picker's default format.
+                // Date-and-time formats also show the time of day. The date-only formats keep
+                // the picker's default format.
                 _DateControl.DateAttribute.CustomFormat = "dd.MM.yy HH:mm:ss";
             }
 
@@ -2546,8 +2544,8 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Doc
                 switch (_CurrentAttributeDescriptionHolder.Format)
                 {
                     case AttributeFormat.MultiText:
-                    case AttributeFormat.CharacterSet:
-                    case AttributeFormat.LongText:
+                    case AttributeFormat.String:
+                    case AttributeFormat.StringMultiLine:
                         // Проверка на ссылку на другой документ.
                         if (!_NewMultiStringFromParent.Equals(_IsFromParentDocument) || _ChangedParentValue)
                         {
@@ -2645,9 +2643,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Doc
                         }
                         break;
 
-                    case AttributeFormat.Integer2:
-                    case AttributeFormat.Integer4:
-                    case AttributeFormat.Integer8:
+                    case AttributeFormat.Int16:
+                    case AttributeFormat.Int32:
+                    case AttributeFormat.Int64:
                     case AttributeFormat.Double:
                     case AttributeFormat.Currency:
                         // Проверка на ссылку на другой документ.
@@ -2747,7 +2745,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Doc
                         }
                         break;
 
-                    case AttributeFormat.YesOrNo:
+                    case AttributeFormat.Boolean:
                         // Проверка на ссылку на другой документ.
                         if (!_NewBoolFromParent.Equals(_IsFromParentDocument) || _ChangedParentValue)
                         {
@@ -2796,10 +2794,10 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Doc
                         }
 
                         break;
-                    case AttributeFormat.DateAndTime2:
-                    case AttributeFormat.DateAndTime2AndHoliday:
-                    case AttributeFormat.DateAndTime4:
-                    case AttributeFormat.DateAndTime4AndHoliday:
+                    case AttributeFormat.Date:
+                    case AttributeFormat.DateTime:
+                    case AttributeFormat.DateUTC:
+                    case AttributeFormat.DateTimeUTC:
                         // Проверка на ссылку на другой документ.
                         if (!_NewDateFromParent.Equals(_IsFromParentDocument) || _ChangedParentValue)
                         {
@@ -2868,8 +2866,8 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Doc
                             }
                         }
                         break;
-                    case AttributeFormat.Time2:
-                    case AttributeFormat.Time2Labour:
+                    case AttributeFormat.Time:
+                    case AttributeFormat.TimeUTC:
                         // Проверка на ссылку на другой документ.
                         if (!_NewTimeFromParent.Equals(_IsFromParentDocument) || _ChangedParentValue)
                         {
@@ -2921,7 +2919,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Doc
                             }
                         }
                         break;
-                    case AttributeFormat.ObjectReferenceDictionary2:
+                    case AttributeFormat.ObjectReference:
                         // Проверка на ссылку на другой документ.
                         if (!_NewOIDFromParent.Equals(_IsFromParentDocument) || _ChangedParentValue)
                         {
@@ -3035,8 +3033,8 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Doc
                         }
                         break;
 
-                    case AttributeFormat.MultiObjectReferenceCategories:
-                    case AttributeFormat.MultiObjectReferenceDictionary:
+                    case AttributeFormat.ObjectReferences:
+                    case AttributeFormat.MultiDitionary:
                         if (!_NewMultiOIDFromParent.Equals(_IsFromParentDocument) || _ChangedParentValue)
                         {
                             _ChangedParentValue = false;

@@ -15,7 +15,7 @@ using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Views.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.DocumentLibrary;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration.Schema.Document.Attributes;
+using static Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration.Schema.Document.Attributes;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.Data.DocumentType;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;

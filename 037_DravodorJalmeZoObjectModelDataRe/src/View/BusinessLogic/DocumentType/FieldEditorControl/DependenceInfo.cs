@@ -2,11 +2,9 @@ using System;
 using System.ComponentModel;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using System.Windows.Forms;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer.Cells;
 using Dravodor.JalmeZo.ObjectModel.Data.Views;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ObjectModel.Data.DocumentType;
-using DS = DocumentServices.Modules.Models.WorkflowModel;
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.DocumentType.FieldEditorControl
 {
     /// <summary>

@@ -4,7 +4,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Doc
     using System.Collections.Generic;
     using DS;
     using Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema;
-    using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.DocumentType.Attributes;
+    using static Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.DocumentType.Attributes;
     using Dravodor.JalmeZo.ObjectModel.Data;
     using Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.DocumentType.FieldSettings;
     using Dravodor.JalmeZo.ObjectModel.Data.Views;

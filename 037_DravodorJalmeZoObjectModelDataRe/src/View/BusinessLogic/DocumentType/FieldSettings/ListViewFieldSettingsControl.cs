@@ -62,7 +62,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Doc
         {
             ListViewItem lvItem = new ListViewItem();
             lvItem.Tag = fieldSettings;
-            lvItem.ImageIndex = IconManager.GetIconIndex(_FieldSettingsHelper.JalmeZoSession, fieldSettings.Attribute.AttributeCategory, IconManager.IconTypes.Search);
+            lvItem.ImageIndex = IconManager.GetIconIndex(_FieldSettingsHelper.JalmeZoSession, fieldSettings.Attribute.AttributeCategory, IconManager.IconTypes.CategoryObject);
             lvItem.Checked = fieldSettings.Visible;
             lvItem.Text = fieldSettings.DisplayName;
             _ListView_DocumentFields.Items.Add(lvItem);

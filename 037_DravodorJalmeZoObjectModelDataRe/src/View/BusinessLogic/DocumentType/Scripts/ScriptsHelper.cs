@@ -7,14 +7,14 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Doc
     using System.Text;
     using System.Text.RegularExpressions;
     using Dravodor.JalmeZo.ApplicationServer.Converters;
-    using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+    using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
     using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
     using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
     using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
     using Dravodor.JalmeZo.ApplicationServer.Scripting.ServerSide.Schema;
     using Dravodor.JalmeZo.ObjectModel.Data;
     using CategoriesSchema = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema;
-    using DS = DocumentServices.Modules.Models.WorkflowModel;
+    using String = System.String;
 
     /// <summary>
     /// Helper for creating script for document type
@@ -250,9 +250,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Doc
             DS.OID[] attachments = jalmeZoSession.ObjectDataManager.GetChildren(
                 new DS.OID[] { scriptOID },
                 new DS.TPropertyTag[] { Message.PR_MESSAGE_ATTACHMENTS },
-                new TableRestrictionHelper(DS.ResourceRelationType.RESOURCE_OR,
-                    new ContentRestrictionHelper(PropertyTags.DisplayName, FormInfoFileName, DS.FuzzyLevel.FL_FULLSTRING),
-                    new ContentRestrictionHelper(PropertyTags.DisplayName, FormFileName, DS.FuzzyLevel.FL_FULLSTRING)).GetTableRestriction(),
+                new TableRestrictionHelper(DS.resOR.ConstVal,
+                    new ContentRestrictionHelper(PropertyTags.DisplayName, FormInfoFileName, DS.flFullString.ConstVal),
+                    new ContentRestrictionHelper(PropertyTags.DisplayName, FormFileName, DS.flFullString.ConstVal)).GetTableRestriction(),
                 true, true);
             
             if (attachments == null || attachments.Length == 0)
@@ -326,8 +326,8 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Doc
             return category.Session.ObjectDataManager.GetChildren(
                     new DS.OID[] { category.Id },
                     new DS.TPropertyTag[] { CategoriesSchema.PropertyTags.Scripts.Tag },
-                    new TableRestrictionHelper(DS.ResourceRelationType.RESOURCE_CONTENT,
-                        new ContentRestrictionHelper(PropertyTags.DisplayName, DefaultScriptName, DS.FuzzyLevel.FL_FULLSTRING)).GetTableRestriction(),
+                    new TableRestrictionHelper(DS.resContent.ConstVal,
+                        new ContentRestrictionHelper(PropertyTags.DisplayName, DefaultScriptName, DS.flFullString.ConstVal)).GetTableRestriction(),
                     true, true);
         }
     }

@@ -10,7 +10,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Doc
     using Dravodor.JalmeZo.ObjectModel.Data.Views;
     using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer;
     using CategoriesSchema = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema;
-    using DS = DocumentServices.Modules.Models.WorkflowModel;
+    using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
 
     /// <summary>
     /// Dialog listing the document types from the type dictionary with a checkbox column;
@@ -86,25 +86,25 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Doc
                 PropertyRestrictionHelper abstractPropertyRestrictionHelper = new PropertyRestrictionHelper(
                     CategoriesSchema.PropertyTags.Abstract,
                     false,
-                    DS.RelationalOperator.RELOP_EQ);
+                    DS.relopEQ.ConstVal);
 
                 TableRestrictionHelper abstractFalsePropertyTableRestrictionHelper = new TableRestrictionHelper(
-                    DS.ResourceRelationType.RESOURCE_PROPERTY,
+                    DS.resProperty.ConstVal,
                     abstractPropertyRestrictionHelper);
 
                 ExistRestrictionHelper existAbstrPropRestrictionHelper = new ExistRestrictionHelper(
                     CategoriesSchema.PropertyTags.Abstract);
 
                 TableRestrictionHelper existAbstrPropTableRestrictionHelper = new TableRestrictionHelper(
-                    DS.ResourceRelationType.RESOURCE_EXIST,
+                    DS.resExist.ConstVal,
                     existAbstrPropRestrictionHelper);
 
                 TableRestrictionHelper notOrTableRestrictionHelper = new TableRestrictionHelper(
-                    DS.ResourceRelationType.RESOURCE_NOT,
+                    DS.resNOT.ConstVal,
                     existAbstrPropTableRestrictionHelper);
 
                 TableRestrictionHelper orTableRestrictionHelper = new TableRestrictionHelper(
-                    DS.ResourceRelationType.RESOURCE_OR,
+                    DS.resOR.ConstVal,
                     abstractFalsePropertyTableRestrictionHelper,
                     notOrTableRestrictionHelper);
 

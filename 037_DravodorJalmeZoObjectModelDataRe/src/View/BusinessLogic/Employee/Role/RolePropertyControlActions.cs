@@ -7,7 +7,6 @@ using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.TemplateOwner;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Role.OptionalRole;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using System.Windows.Forms;
 using System.Drawing;

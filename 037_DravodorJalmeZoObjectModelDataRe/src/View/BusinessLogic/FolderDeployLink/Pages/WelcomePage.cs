@@ -1,7 +1,6 @@
 using System.Windows.Forms;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Interfaces;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 using Dravodor.JalmeZo.ObjectModel.Data;
 
@@ -65,7 +64,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Fol
             DS.OID[] privateFoldersOIDs = _JalmeZoSession.MessagingManager.GetUsersPrivateFolders(userOIDs);
             DS.OID[] publicFoldersOIDs = _JalmeZoSession.MessagingManager.GetUsersPublicFolders(userOIDs);
 
-            DS.TPropertyTag[] propertyTagS = new DS.TPropertyTag[] { Folder.Attributes.Folders.Tag };
+            DS.TPropertyTag[] propertyTagS = new DS.TPropertyTag[] { Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Folder.Attributes.Folders.Tag };
             // The restriction keeps only children whose object OID equals folderOID, so a
             // non-empty result means one of the user's folders links to the chosen folder.
             PropertyRestrictionHelper referencedObjectOIDPropertyRestrictionHelper = new PropertyRestrictionHelper(ApplicationServer.ObjectDataManagment.Schema.PropertyTags.ObjectOID, folderOID, DataRelation.Or);

@@ -46,7 +46,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Fol
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.Finished = true;
             this.Name = "FinishPage";
-            this.PageLayout = Dravodor.FUIS.Wizard.PageLayout.WhiteBackground;
+            this.PageLayout = Dravodor.FUIS.Wizard.PageLayout.Exterior;
             this.ResumeLayout(false);
         }
 

@@ -10,16 +10,16 @@ using OID = DS.OID;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.GroupedViews.GroupedViewsContainer;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Category;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.DocumentType.SelectImageControl;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectPropertyValueEditControl;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectPropertyValueEditorControl;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.SearchControls;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.SearchControls.SearchBuilder.UI;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.GroupedViews.Scheme;
+using static Dravodor.JalmeZo.ExternalModules.BusinessLogic.GroupedViews.Scheme;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.VirtualContainers.Schema;
 using Dravodor.FUIS.ErrorUI;
+using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.VirtualContainers.Schema.PropertyTags;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.GroupedViews.GroupedView
 {
@@ -276,8 +276,8 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Gro
                     return;
                 _ObjectReferenceValueEditorControl.Attribute = groupedViewCategory[Dravodor.JalmeZo.ExternalModules.BusinessLogic.GroupedViews.Scheme.GrouppedViewContainer.Attributes.GroupedViews.Tag];
                 _ObjectReferenceValueEditorControl.DisplayAttributeTag = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags.DisplayName;
-                _ObjectReferenceValueEditorControl.DictionaryContainerHierarchy = Folder.Attributes.Folders.Tag;
-                _ObjectReferenceValueEditorControl.DictionaryContainerContents = Folder.Attributes.Folders.Tag;
+                _ObjectReferenceValueEditorControl.DictionaryContainerHierarchy = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Folder.Attributes.Folders.Tag;
+                _ObjectReferenceValueEditorControl.DictionaryContainerContents = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Folder.Attributes.Folders.Tag;
 
                 _ObjectReferenceValueEditorControl.DictionaryOID = ObjectHolder.Parent.Id;
 
@@ -434,13 +434,13 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Gro
                 {
                     if (!((ISessionHolder)ObjectHolder).Session.UserPublicRootOID.IsEmptyOrUnspecified())
                     {
-                        availableStartPoints[((ISessionHolder)ObjectHolder).Session.UserPublicRootOID] = Folder.Attributes.Folders.Tag;
+                        availableStartPoints[((ISessionHolder)ObjectHolder).Session.UserPublicRootOID] = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Folder.Attributes.Folders.Tag;
                         formShouldToExpandOid = ((ISessionHolder)ObjectHolder).Session.UserPublicRootOID;
                     }
 
                     if (!((ISessionHolder)ObjectHolder).Session.UserPrivateRootOID.IsEmptyOrUnspecified())
                     {
-                        availableStartPoints[((ISessionHolder)ObjectHolder).Session.UserPrivateRootOID] = Folder.Attributes.Folders.Tag;
+                        availableStartPoints[((ISessionHolder)ObjectHolder).Session.UserPrivateRootOID] = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Folder.Attributes.Folders.Tag;
                         // The public root is preferred for initial expansion; the private root is
                         // used only when no public root exists.
                         if (formShouldToExpandOid.IsEmpty())

@@ -8,15 +8,11 @@ using System.Windows.Forms;
 using System.Configuration;
 
 using STD=Dravodor.JalmeZo.ObjectModel.Data;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Settings;
 using Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.GroupedViews.GroupedViewsContainer;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.GroupedViews.Scheme;
+using static Dravodor.JalmeZo.ExternalModules.BusinessLogic.GroupedViews.Scheme;
 using Dravodor.JalmeZo.ObjectModel.Data;
-using Dravodor.JalmeZo.ObjectModel.Data.Containers;
-using Dravodor.JalmeZo.ObjectModel.Data.Containers.CacheContainer;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.FilterContainer;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
 using FUIS = Dravodor.FUIS;
@@ -657,7 +653,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Gro
         public void CreateNewReport()
         {
 
-            if (ObjectSite.SaveObject() == ActionStatus.Cancelled)
+            if (ObjectSite.SaveObject() == ActionStatus.Ignored)
             {
                 return;
             }

@@ -2,10 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using Dravodor.TemplateLibrary;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.GroupedViews.Scheme;
+using static Dravodor.JalmeZo.ExternalModules.BusinessLogic.GroupedViews.Scheme;
 using Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.GroupedViews.GroupedViewsContainer;
 using Dravodor.JalmeZo.ApplicationServer.Utilities.Events;
 using Dravodor.JalmeZo.ObjectModel.Data;
+using DS;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.GroupedViews.GroupedViewsContainer
 {
@@ -135,7 +136,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Gro
             foreach (KeyValuePair<IGroupedViewControl, object> controlPair in controlsToUpdate)
             {
                 int currentIndex = controlPair.Key.SelectedRowIndex;
-                controlPair.Key.Reload(ContainerAction.Reload);
+                controlPair.Key.Reload(ContainerAction.Modify);
             }
 
         }

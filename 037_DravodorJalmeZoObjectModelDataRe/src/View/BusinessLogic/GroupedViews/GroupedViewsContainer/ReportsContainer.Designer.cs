@@ -19,12 +19,11 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Gro
 	using Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.GroupedViews.GroupedViewsContainer;
 
 	using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.GroupedViews.GroupedViewsContainer.SettingsManager;
-	using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.GroupedViews.GroupedViewsContainer.GroupedViewControl;
 
     using FUIS = Dravodor.FUIS;
 	using Dravodor.TemplateLibrary;
 
-	using Dravodor.JalmeZo.ApplicationServer.Converters.OID;
+	using static Dravodor.JalmeZo.ApplicationServer.Converters.OID;
 	using Dravodor.JalmeZo.ThreadManagement;
 
 	[System.ComponentModel.DesignerCategory("Code")]

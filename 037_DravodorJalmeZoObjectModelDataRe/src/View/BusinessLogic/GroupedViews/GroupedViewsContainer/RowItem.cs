@@ -11,6 +11,8 @@ using TimePeriodEnum = Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Busi
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
 using OID = DS.OID;
 using OIDConverter = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
+using AttributeFormat = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.AttributeFormat;
+using String = System.String;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.GroupedViews.GroupedViewsContainer
 {
@@ -51,7 +53,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Gro
         SortedValue[] sortedValues = _PropertiesToSortedValues(_Session, tag, propertyValue);
 
 
-        if (propertyValue.Property.Discriminator == DS.PropertyDiscriminator.PropertyDiscriminator_tlstime)
+        if (propertyValue.Property.Discriminator == DS.ptTime.ConstVal)
         {
           // File time is converted to a local calendar date before it is bucketed, so grouping
           // follows the local day, not the UTC one.
@@ -120,7 +122,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Gro
         return new SortedValue[0];
       switch (tag.Type)
       {
-        case DS.PropertyType.PropertyType_object:
+        case DS.ptOID.ConstVal:
           OID oid = propertyValue.Property.GetoidVal();
           string[] formattedValues = session.GetObjectsDisplayNames(new OID[] { oid });
           List<SortedValue> formattedValues2 = new List<SortedValue>();
@@ -139,7 +141,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Gro
 
           return formattedValues2.ToArray();
 
-        case DS.PropertyType.PropertyType_Mobject:
+        case DS.ptmvOID.ConstVal:
           List<SortedValue> multiFormattedValue = new List<SortedValue>();
           List<OID> apValues = new List<OID>();
           if (propertyValue.Exists)
@@ -171,7 +173,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Gro
         default:
           List<SortedValue> formattedValues3 = new List<SortedValue>();
           SortedValue sortedValue3 = new SortedValue();
-          sortedValue3.Value = ObjectPropertyFormatter.ToString(new ObjectProperty(tag, propertyValue.Property), AttributeFormat.FullAttributeFormat);
+          sortedValue3.Value = ObjectPropertyFormatter.ToString(new ObjectProperty(tag, propertyValue.Property), AttributeFormat.DateTime);
           formattedValues3.Add(sortedValue3);
           return formattedValues3.ToArray();
       }
@@ -240,10 +242,10 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Gro
         if (!Value.Exists)
         {
           var existRestr = new ExistRestrictionHelper(Tag);
-          var innerRestr = new TableRestrictionHelper(DS.TRelOp.TRelOp_not, existRestr);
+          var innerRestr = new TableRestrictionHelper(DS.resNOT.ConstVal, existRestr);
           return innerRestr.GetTableRestriction();
         }
-        if (Value.Property.Discriminator == DS.PropertyDiscriminator.PropertyDiscriminator_tlstime)
+        if (Value.Property.Discriminator == DS.ptTime.ConstVal)
         {
           // A date without a known period falls back to Unknown.
           var value = TimePeriodEnum.Unknown;
@@ -251,18 +253,18 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Gro
             value = DisplayValue.TimePeriod.Value;
           return _DateTimeHelper.GetRestriction(Value, value, Tag);
         }
-        if (Tag.Type == DS.PropertyType.PropertyType_Mobject && ValueIndex.HasValue)
+        if (Tag.Type == DS.ptmvOID.ConstVal && ValueIndex.HasValue)
         {
           // For a multi-object value, the filter matches only the single OID this node grouped on,
           // chosen by ValueIndex.
           var restr = new PropertyRestrictionHelper(Tag, Value.Property.GetMVoidVal()[ValueIndex.Value]);
-          var troper = new TableRestrictionHelper(DS.TRelOp.TRelOp_and, restr);
+          var troper = new TableRestrictionHelper(DS.resAND.ConstVal, restr);
           return troper.GetTableRestriction();
         }
         else
         {
           var restr = new PropertyRestrictionHelper(Tag, Value.Property);
-          var troper = new TableRestrictionHelper(DS.TRelOp.TRelOp_and, restr);
+          var troper = new TableRestrictionHelper(DS.resAND.ConstVal, restr);
           return troper.GetTableRestriction();
         }
       }

@@ -100,7 +100,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Not
         public bool InstallCommands(ViewContext viewContext, IViewSite viewSite, ISelectionContext selectionContext, IToolStripProvider toolStripProvider) {
             // Only the browser view gets these commands. Returning false for any other view leaves
             // that view untouched.
-            if(viewContext != ViewContext.Browser)
+            if(viewContext != ViewContext.ObjectBrowser)
                 return false;
             if(_InstalledContexts.ContainsKey(viewContext))
 		        return true;

@@ -7,6 +7,8 @@ using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Coordination.Schema;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using ExternalRouteSchema = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.RoutePoint;
+using OID = DS.OID;
+using Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.Routes.GridHelpers;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Routes.InplaceForm
 {

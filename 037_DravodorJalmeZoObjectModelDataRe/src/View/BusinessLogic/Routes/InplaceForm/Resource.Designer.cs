@@ -255,5 +255,123 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rou
                 return ResourceManager.GetString("Unnamed", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Route route state closed.
+        /// </summary>
+        internal static string RouteRouteStateClosed {
+            get {
+                return ResourceManager.GetString("RouteRouteStateClosed", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Route route state executing.
+        /// </summary>
+        internal static string RouteRouteStateExecuting {
+            get {
+                return ResourceManager.GetString("RouteRouteStateExecuting", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Route route state not started.
+        /// </summary>
+        internal static string RouteRouteStateNotStarted {
+            get {
+                return ResourceManager.GetString("RouteRouteStateNotStarted", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Route state agree.
+        /// </summary>
+        internal static string RouteStateAgree {
+            get {
+                return ResourceManager.GetString("RouteStateAgree", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Route state closed.
+        /// </summary>
+        internal static string RouteStateClosed {
+            get {
+                return ResourceManager.GetString("RouteStateClosed", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Route state executed.
+        /// </summary>
+        internal static string RouteStateExecuted {
+            get {
+                return ResourceManager.GetString("RouteStateExecuted", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Route state executing.
+        /// </summary>
+        internal static string RouteStateExecuting {
+            get {
+                return ResourceManager.GetString("RouteStateExecuting", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Route state not agree.
+        /// </summary>
+        internal static string RouteStateNotAgree {
+            get {
+                return ResourceManager.GetString("RouteStateNotAgree", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Route state not delivered.
+        /// </summary>
+        internal static string RouteStateNotDelivered {
+            get {
+                return ResourceManager.GetString("RouteStateNotDelivered", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Route state not examined.
+        /// </summary>
+        internal static string RouteStateNotExemained {
+            get {
+                return ResourceManager.GetString("RouteStateNotExemained", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Route state not examined and time out.
+        /// </summary>
+        internal static string RouteStateNotExemainedAndTimeOut {
+            get {
+                return ResourceManager.GetString("RouteStateNotExemainedAndTimeOut", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Route state take off.
+        /// </summary>
+        internal static string RouteStateTakeOff {
+            get {
+                return ResourceManager.GetString("RouteStateTakeOff", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Route state time out.
+        /// </summary>
+        internal static string RouteStateTimeOut {
+            get {
+                return ResourceManager.GetString("RouteStateTimeOut", resourceCulture);
+            }
+        }
+
     }
 }

@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using System.Windows.Forms;
 
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.ActionModeInformation;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.ActionExecution;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer;
 using ObjectContainerResource = Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer.Resource;

@@ -94,7 +94,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rou
       {
         switch (events[i].Info.Discriminator)
         {
-          case DS.Events.EventTypeEnum.ChildRefCopied:
+          case DS.Events.EventTypeEnum.eChildRefCopied:
             var childRefCopiedEventData = events[i].Info.GetaChildRefCopied();
             // A link change between two shown route points is handled here as a point refresh and
             // kept away from EventTranslator. Any other event, including these types when a
@@ -120,7 +120,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rou
             }
             break;
 
-          case DS.Events.EventTypeEnum.ChildRefDeleted:
+          case DS.Events.EventTypeEnum.eChildRefDeleted:
             var childRefDeletedEventData = events[i].Info.GetaChildRefDeleted();
             if (childRefDeletedEventData.ParentObjectCategory.Discriminator
               && childRefDeletedEventData.ObjectCategory.Discriminator
@@ -200,9 +200,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rou
       {
         if (this._DataHolderUpdate.RowsContainsKey(objectOIDs[i]))
         {
-          // An ObjectDeleted event removes a shown point whatever its container. A plain unlink
+          // An eChildRemoved event removes a shown point whatever its container. A plain unlink
           // counts only when it leaves the RoutePoints of a route whose row is shown.
-          if (events[i].Info.Discriminator == DS.Events.EventTypeEnum.ObjectDeleted ||
+          if (events[i].Info.Discriminator == DS.Events.EventTypeEnum.eChildRemoved ||
             (ApplicationServerConverters.PropertyTag.Equals(containerTags[i], Route.Attributes.RoutePoints.Tag)
             && this._DataHolderUpdate.RowsContainsKey(parentOIDs[i])
             && this._Categories.IsOrInheritedFrom(parentCategoryOIDs[i], Route.Category.OID)))

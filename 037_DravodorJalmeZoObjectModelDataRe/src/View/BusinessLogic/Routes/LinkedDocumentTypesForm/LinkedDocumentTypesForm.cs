@@ -5,6 +5,7 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
 using Dravodor.JalmeZo.ObjectModel.Data;
+using Route = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.Route;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Routes.LinkedDocumentTypesForm {
 

@@ -43,7 +43,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rou
             // The helper sits under the stage list and shows the selected stage's category name.
             this._SelectedItemWarningControlHelper = new AdditionalInformationControlHelper(this._SplitContainer2.Panel2);
             // Applying font to label showing  warning message.
-            FontApplier.ApplyFont(_SelectedItemWarningControlHelper.GetAdditionalInformationControl(AdditionalInformationImageType.WithOutImage));
+            FontApplier.ApplyFont(_SelectedItemWarningControlHelper.GetAdditionalInformationControl(AdditionalInformationImageType.Information));
         }
 
         /// <summary>
@@ -138,7 +138,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rou
                 try
                 {
                     this._SelectedRoutePointDescriptor = listBoxGridItem.Tag as RoutePointDescriptor;
-                    this._SelectedItemWarningControlHelper.Show(AdditionalInformationImageType.WithOutImage);
+                    this._SelectedItemWarningControlHelper.Show(AdditionalInformationImageType.Information);
                     this._SelectedItemWarningControlHelper.DefaultMessage = this._SelectedRoutePointDescriptor.RoutePointCategory.DisplayName;
                     if (listBoxGridItem.Checked)
                     {

@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Routes.RouteWizard.Properties;
 using Dravodor.JalmeZo.ObjectModel.Properties;
 using Dravodor.FUIS;
 using Dravodor.FUIS.ErrorUI;

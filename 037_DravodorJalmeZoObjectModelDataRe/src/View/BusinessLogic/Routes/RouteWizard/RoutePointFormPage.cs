@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using Dravodor.FUIS;
 using Wizard = Dravodor.FUIS.Wizard;
-using DS=Dravodor.JalmeZo.ApplicationServer.Interfaces.DependencyStructure;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
@@ -56,7 +55,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rou
 				{
 					//Icon:
 					ICategoryDescriptionHolder routePointCategory = _RouteWizard.RoutePointsCategory;
-					Int32 ix = IconManager.GetIconIndex(routePointCategory.Session, routePointCategory, IconManager.IconTypes.Unspecified);
+					Int32 ix = IconManager.GetIconIndex(routePointCategory.Session, routePointCategory, IconManager.IconTypes.CategoryObject);
 					if (ix >= 0)
 					{
 						// The category icon is used only when the icon manager finds one; a
@@ -75,9 +74,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rou
 					}
 
 					//Get the Form Info to use:
-					FormContext fc = FormContext.New | FormContext.Existing;
+					FormContext fc = FormContext.Inplace | FormContext.Window;
 					IFormInfo[] fis = routePointCategory.FormInfoManager.GetFormInfos(fc, true);
-					_InplaceForm = _RouteWizard.Session.ViewSite.CreateInplaceFormCollectionContainer(ViewContext.Main);
+					_InplaceForm = _RouteWizard.Session.ViewSite.CreateInplaceFormCollectionContainer(ViewContext.InplaceForm);
 					_InplaceForm.InstallFormInfos(routePointCategory, fis, fc, _RouteWizard.Session);
 					ViewSite viewSite = new ViewSite();    //To not be null, because if it's null, we cannot send edit-events.
 					viewSite.ContextForm = null;    //Don't send events to the wizard.
@@ -325,27 +324,27 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rou
 		public ActionStatus SaveObject()
 		{
 			// Nothing has been loaded, so there is nothing to save.
-			if (_InplaceForm == null) return ActionStatus.None;
+			if (_InplaceForm == null) return ActionStatus.Ignored;
 
 			OnBeforeSave(EventArgs.Empty);
 			IPersistObject persistObject = _InplaceForm as IPersistObject;
 			// SaveChanges and the after-save events only follow a save that was not cancelled;
 			// Success is returned even on a cancel or when the form cannot persist.
 			if (persistObject != null &&
-				persistObject.Save() != ActionStatus.Canceled)
+				persistObject.Save() != ActionStatus.Ignored)
 			{
 				((DS.ITransactiveEntity)_RoutePointObject).SaveChanges();
 				OnAfterSave(EventArgs.Empty);
 				persistObject.SaveCompleted();
 				OnAfterSaveCompleted(EventArgs.Empty);
 			}
-			return ActionStatus.Success;
+			return ActionStatus.Done;
 		}
 
 		public ActionStatus DeleteObject()
 		{
 			// This page never deletes its route point.
-			return ActionStatus.None;
+			return ActionStatus.Ignored;
 		}
 
 		/// <summary>
@@ -433,7 +432,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rou
 			{
 				// The form is asked to shut down before it is shut down; the result of the query
 				// is not used.
-				_InplaceForm.QueryShutdown(ShutdownMode.WindowsShutDown);
+				_InplaceForm.QueryShutdown(ShutdownMode.QuerySaveChanges);
 				_InplaceForm.Shutdown();
 				_InplaceForm = null;
 				_PersistObject = null;

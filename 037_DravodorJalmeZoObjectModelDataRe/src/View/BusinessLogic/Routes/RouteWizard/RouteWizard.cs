@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using System.Resources;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.Data.ExternalModules;
-using Dravodor.JalmeZo.ObjectModel.Data.ExternalModules.Interfaces;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.UserDepartmentControl;
 using Dravodor.JalmeZo.ObjectModel.Properties;
 
@@ -16,6 +15,7 @@ using Dravodor.JalmeZo.ApplicationServer;
 using DS;
 using AddressDescription2 = Dravodor.JalmeZo.ApplicationServer.Messaging.AddressDescription2;
 using MessagingSchema = Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
+using Schema = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Routes.RouteWizard
 {
@@ -997,7 +997,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rou
         {
             get
             {
-                return RoutePointsRelationDirectionEnum.Forward;
+                return RoutePointsRelationDirectionEnum.InSeries;
             }
             set
             {

@@ -4,13 +4,13 @@ using System.Linq;
 using System.Windows.Forms;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.UserDepartmentControl.Control2;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes;
-using Dravodor.TemplateLibrary.Iterators;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 using Dravodor.TemplateLibrary;
 using Dravodor.JalmeZo.ObjectModel.Data.ExternalModules;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
+using String = System.String;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Routes.RouteWizard {
     [System.ComponentModel.ToolboxItem( false )]
@@ -19,7 +19,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rou
 
         private IRouteWizard _RouteWizard;
         private bool _ShowAccessRightsError;
-        private JalmeZo.ApplicationServer.AttributeTransmission.DS.OID[] _UsersCanNotRead;
+        private DS.OID[] _UsersCanNotRead;
         private bool _PageInitialized;
         private bool _NeedToLoadSettings;
 
@@ -122,22 +122,22 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rou
             get {
                 // Serial is tested before Parallel; with neither checked the mode is Custom.
                 if ( _RadioButton_Serial.Checked ) {
-                    return RoutePointArrangeMode.Consistently;
+                    return RoutePointArrangeMode.AllPointsSerial;
                     }
                 if ( _RadioButton_Parallel.Checked ) {
-                    return RoutePointArrangeMode.Parallel;
+                    return RoutePointArrangeMode.AllPointsParallel;
                     }
-                return RoutePointArrangeMode.Custom;
+                return RoutePointArrangeMode.AllPointsCustom;
                 }
             set {
                 switch ( value ) {
-                    case RoutePointArrangeMode.Parallel:
+                    case RoutePointArrangeMode.AllPointsParallel:
                         _RadioButton_Parallel.Checked = true;
                         break;
-                    case RoutePointArrangeMode.Consistently:
+                    case RoutePointArrangeMode.AllPointsSerial:
                         _RadioButton_Serial.Checked = true;
                         break;
-                    case RoutePointArrangeMode.Custom:
+                    case RoutePointArrangeMode.AllPointsCustom:
                         _RadioButton_Custom.Checked = true;
                         break;
                     // Values outside the three known modes leave the current radio selection
@@ -157,14 +157,14 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rou
 
                 //Users and addresses selected as operation performers &
                 //users of selected groups of addresses
-                ApplicationServer.AttributeTransmission.DS.OID[] selectedSelectedActorsOIDs = RouteActorsControl.SelectedItems;
+                DS.OID[] selectedSelectedActorsOIDs = RouteActorsControl.SelectedItems;
                 if ( selectedSelectedActorsOIDs != null && selectedSelectedActorsOIDs.Length > 0 ) {
                     // Hidden users are subtracted after groups are expanded, so a hidden user is
                     // removed even when reached only through a group.
-                    List<ApplicationServer.AttributeTransmission.DS.OID> selectedHiddenUsers = new List<ApplicationServer.AttributeTransmission.DS.OID>( RouteActorsControl.HiddenUsers );
+                    List<DS.OID> selectedHiddenUsers = new List<DS.OID>( RouteActorsControl.HiddenUsers );
                     // processedGroups is shared across the whole recursive expansion. Each group
                     // is expanded at most once, which ends cycles between groups.
-                    Dictionary<ApplicationServer.AttributeTransmission.DS.OID, object> processedGroups = new Dictionary<ApplicationServer.AttributeTransmission.DS.OID, object>( OID.EqualityComparer.Instance );
+                    Dictionary<DS.OID, object> processedGroups = new Dictionary<DS.OID, object>( OID.EqualityComparer.Instance );
                     selectedSelectedActorsOIDs = _GetUsersFromActors( selectedSelectedActorsOIDs, processedGroups ).ToList( )
                         .Subtract( selectedHiddenUsers, OID.EqualityComparer.Instance );
                     if ( selectedSelectedActorsOIDs != null ) {
@@ -192,25 +192,25 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rou
         /// expanded recursively. Any other category is dropped. Keys are unique, so a user reached
         /// twice appears once.
         /// </summary>
-        private ApplicationServer.AttributeTransmission.DS.OID[] _GetUsersFromActors( ApplicationServer.AttributeTransmission.DS.OID[] selectedActorsOIDs, Dictionary<ApplicationServer.AttributeTransmission.DS.OID, object> processedGroups ) {
+        private DS.OID[] _GetUsersFromActors( DS.OID[] selectedActorsOIDs, Dictionary<DS.OID, object> processedGroups ) {
             //Получаем все категории объектов
             ICategoryDescriptionHolder[] categoriesArr = _RouteWizard.Session.CategoriesManager.GetObjectsCategories( selectedActorsOIDs );
-            Dictionary<ApplicationServer.AttributeTransmission.DS.OID, object> groupsDictionary = new Dictionary<ApplicationServer.AttributeTransmission.DS.OID, object>( OID.EqualityComparer.Instance );
-            Dictionary<ApplicationServer.AttributeTransmission.DS.OID, object> executorsDictionary = new Dictionary<ApplicationServer.AttributeTransmission.DS.OID, object>( OID.EqualityComparer.Instance );
+            Dictionary<DS.OID, object> groupsDictionary = new Dictionary<DS.OID, object>( OID.EqualityComparer.Instance );
+            Dictionary<DS.OID, object> executorsDictionary = new Dictionary<DS.OID, object>( OID.EqualityComparer.Instance );
 
             //Разделяем объекты
             for ( int i = 0; i < categoriesArr.Length; i++ ) {
                 ICategoryDescriptionHolder categoryDescriptionHolder = categoriesArr[ i ];
                 // categoriesArr is read by the same index as selectedActorsOIDs, so the categories
                 // must come back in input order.
-                ApplicationServer.AttributeTransmission.DS.OID currentOID = selectedActorsOIDs[ i ];
+                DS.OID currentOID = selectedActorsOIDs[ i ];
 
-                if ( categoryDescriptionHolder.IsOrInheritedFrom( Employee.Category.OID ) ) {
+                if ( categoryDescriptionHolder.IsOrInheritedFrom( Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Employee.Category.OID ) ) {
                     executorsDictionary[ currentOID ] = null; //User
                     continue;
                     }
 
-                if ( categoryDescriptionHolder.IsOrInheritedFrom( Department.Category.OID ) ) {
+                if ( categoryDescriptionHolder.IsOrInheritedFrom( Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Department.Category.OID ) ) {
                     executorsDictionary[ currentOID ] = null; //Department
                     continue;
                     }
@@ -224,18 +224,18 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rou
                 }
             //Получаем содержимое группы
             if ( groupsDictionary.Count > 0 ) {
-                ApplicationServer.AttributeTransmission.DS.OID[] groupsArray = groupsDictionary.GetKeyArray( );
+                DS.OID[] groupsArray = groupsDictionary.GetKeyArray( );
                 Dravodor.JalmeZo.ObjectModel.Data.IPropertyValueHolder[][] groupsProperties = _RouteWizard.Session.GetObjectsProperties( groupsArray, new[] { AddressBookFolder.Attributes.Records.Tag } );
                 for ( int i = 0; i < groupsArray.Length; i++ ) {
                     // A group without an existing Records value is neither expanded nor marked as
                     // processed.
                     if ( groupsProperties[ i ] != null && groupsProperties[ i ].Length > 0 && groupsProperties[ i ][ 0 ].Exists ) {
-                        ApplicationServer.AttributeTransmission.DS.OID groupOID = groupsArray[ i ];
+                        DS.OID groupOID = groupsArray[ i ];
                         // The group is marked before recursing, so a nested reference back to it
                         // is skipped.
                         processedGroups[ groupOID ] = null;
 
-                        ApplicationServer.AttributeTransmission.DS.OID[] usersFromGroup = _GetUsersFromActors( groupsProperties[ i ][ 0 ].Property.GetMVoidVal( ), processedGroups );
+                        DS.OID[] usersFromGroup = _GetUsersFromActors( groupsProperties[ i ][ 0 ].Property.GetMVoidVal( ), processedGroups );
                         executorsDictionary.FillDictionary( usersFromGroup );
                         }
                     }
@@ -255,7 +255,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rou
             // The author is appended to the control's hidden users so the control does not offer
             // them. This relies on HiddenUsers being non-null.
             if ( _RouteWizard != null && !_RouteWizard.CanCreatePointToMySelf ) {
-                JalmeZo.ApplicationServer.AttributeTransmission.DS.OID[] hiddenUsers = RouteActorsControl.HiddenUsers;
+                DS.OID[] hiddenUsers = RouteActorsControl.HiddenUsers;
                 Array.Resize( ref hiddenUsers, hiddenUsers.Length + 1 );
                 hiddenUsers[ hiddenUsers.Length - 1 ] = _RouteWizard.Session.ActAsUserOID;
                 RouteActorsControl.HiddenUsers = hiddenUsers;
@@ -298,11 +298,11 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rou
                     return;
                     }
                 try {
-                    var userOids = new List<JalmeZo.ApplicationServer.AttributeTransmission.DS.OID>( );
+                    var userOids = new List<DS.OID>( );
                     for ( int i = 0; i < SelectedExecutors.Length; i++ ) {
                         RoutePointExecutor executor = SelectedExecutors[ i ];
                         // Executors with an empty or unspecified id are not sent for the check.
-                        if ( !ApplicationServer.AttributeTransmission.DS.OIDExtensions.IsEmptyOrUnspecified( executor.ExecutorID ) ) {
+                        if ( !DS.OIDExtensions.IsEmptyOrUnspecified( executor.ExecutorID ) ) {
                             userOids.Add( executor.ExecutorID );
                             }
                         }

@@ -1,17 +1,15 @@
 using System;
 using System.Windows.Forms;
-using DS = Dravodor.JalmeZo.ApplicationServer.DataTypes;
 using DC = Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.DataTypes;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
-using Dravodor.JalmeZo.ObjectModel.Enum.BusinessLogic.Route;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectPropertyValueEditControl;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Coordination.Schema;
 using symbols = Dravodor.JalmeZo.ApplicationServer.Scripting.ServerSide.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
+using DS;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Routes.Scripts
 {

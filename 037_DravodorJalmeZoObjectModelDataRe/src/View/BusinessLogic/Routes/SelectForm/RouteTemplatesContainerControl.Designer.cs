@@ -1,4 +1,3 @@
-using DS = FussCommon.LockedDataStructures;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Routes.SelectForm
 {

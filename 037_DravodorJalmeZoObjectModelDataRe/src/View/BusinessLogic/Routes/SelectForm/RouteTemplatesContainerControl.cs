@@ -8,12 +8,10 @@ using Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.Routes;
 using Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.Routes.SelectForm;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
 using Dravodor.FUIS;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Forms;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.TemplateLibrary;
 using Dravodor.FUIS.ErrorUI;
-using DS = FussCommon.LockedDataStructures;
 using Schema = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 using ExternalRoutes = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
@@ -299,7 +297,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rou
       DS.PropertySort propertySort = new DS.PropertySort();
       propertySort.SetPropertyTag(ApplicationServer.ObjectDataManagment.Schema.PropertyTags.DisplayName);
       // Rows are sorted by display name in ascending order.
-      _ObjectContainerControl.ObjectContainer.SortOrders.Add( new DS.SortOrder(propertySort, DS.TableDirection.Ascending));
+      _ObjectContainerControl.ObjectContainer.SortOrders.Add( new DS.SortOrder(propertySort, DS.TABLE_SORT_ASCEND.ConstVal));
       TableRestrictionHelper tableRestrictionHelper = RouteTemplatesContainerHelper.GetRouteTemplatesContainerRestriction(this._DocumentTypeOID);
       // When no restriction is defined for the document type, an empty restriction is used and
       // every template in the holder is shown.

@@ -9,7 +9,6 @@ using System.Windows.Forms;
 //project references
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.Messaging;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DataStructures;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
@@ -31,7 +30,8 @@ using Dravodor.TemplateLibrary;
 using Action = Dravodor.FUIS.Action;
 using Converters = Dravodor.JalmeZo.ApplicationServer.Converters;
 using OID = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DataStructures.OID;
-using DS = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DataStructures;
+using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
+using DS;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.UserDepartmentControl.Control2
 {
@@ -1031,22 +1031,22 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Use
 
                 if (PropertyTags.DisplayName.IsEquals(tag))
                 {
-                    sf = SearchFields.FullName;
+                    sf = SearchFields.ByName;
                     value = _GetSearchText();
                 }
                 if (ObjectWithDescription.Attributes.Description.Tag.IsEquals(tag))
                 {
-                    sf = SearchFields.Description;
+                    sf = SearchFields.ByDescription;
                     value = _GetSearchText();
                 }
-                if (Employee.Attributes.Position.Tag.IsEquals(tag))
+                if (Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Employee.Attributes.Position.Tag.IsEquals(tag))
                 {
-                    sf = SearchFields.Position;
+                    sf = SearchFields.ByPosition;
                     oidValue = _GetSearchOID();
                 }
                 if (Department.Attributes.Department.Tag.IsEquals(tag))
                 {
-                    sf = SearchFields.Department;
+                    sf = SearchFields.ByDepartment;
                     oidValue = _GetSearchOID();
                 }
             }

@@ -1,9 +1,8 @@
-using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces;
 
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Employee.Attributes;
+using static Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Employee.Attributes;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.UserDepartmentControl.Control2.Favorites;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.UserDepartmentControl.Control2

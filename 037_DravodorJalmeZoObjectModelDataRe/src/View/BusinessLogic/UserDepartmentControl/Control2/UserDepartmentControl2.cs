@@ -1,25 +1,18 @@
-using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces;
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Forms;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Interfaces;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.UsersAndDepartments;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.UserDepartmentControl.Control2.ObjectDatas;
 using Dravodor.JalmeZo.ObjectModel.Data;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Data;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.UsersAndDepartments;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.UsersAndDepartments.CustomPropertyControl;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Category;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Data.ObjectDescriptionControl;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.UserControls;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Ui.UserDepartmentControl2;
-using Dravodor.JalmeZo.ObjectModel.Interfaces;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.UserDepartmentControl.Control2;
 using Dravodor.TemplateLibrary;
+using DS;
+using SortOrder = System.Windows.Forms.SortOrder;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.UserDepartmentControl.Control2
 {
@@ -114,10 +107,10 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Use
         private int _GetSortValue(DS.OID categoryOID)
         {
             // Departments are always first
-            if (Dravodor.JalmeZo.ApplicationServer.Converters.OID.Equals(Department.Category.OID, categoryOID)) return 1;
+            if (Dravodor.JalmeZo.ApplicationServer.Converters.OID.Equals(Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Department.Category.OID, categoryOID)) return 1;
 
             // Then comes employees
-            if (Dravodor.JalmeZo.ApplicationServer.Converters.OID.Equals(Employee.Category.OID, categoryOID)) return 2;
+            if (Dravodor.JalmeZo.ApplicationServer.Converters.OID.Equals(Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Employee.Category.OID, categoryOID)) return 2;
 
             // Other users are last
             return 3;
@@ -219,12 +212,12 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Use
             // finishes.
             IconIndexDepartment = -1;
             ICategoryDescriptionHolder[] categories =
-                session.CategoriesManager.GetCategories(new DS.OID[] { Department.Category.OID });
+                session.CategoriesManager.GetCategories(new DS.OID[] { Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Department.Category.OID });
             // A missing department category makes construction fail, so a built cache always has
             // the department icon looked up.
-            if (categories == null || categories.Length == 0 || categories[0] == null) throw new ApplicationException("Category not found: " + Department.Category.OID.ToStringRepresentation());
+            if (categories == null || categories.Length == 0 || categories[0] == null) throw new ApplicationException("Category not found: " + Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Department.Category.OID.ToStringRepresentation());
             IconIndexDepartment = IconManager.GetIconIndex(session, categories[0],
-                                                           IconManager.IconTypes.ClassicIcon);
+                                                           IconManager.IconTypes.CategoryObject);
         }
 
         #endregion

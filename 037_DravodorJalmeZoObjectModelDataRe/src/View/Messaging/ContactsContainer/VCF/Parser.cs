@@ -8,7 +8,6 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.Contact
     using SDC = Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.MailUser;
     using SDUA = Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.UserAddress;
     using SDO = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
-    using DS = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 
     /// <summary>
     /// Parses vcf to ObjectProperty.

@@ -1,6 +1,5 @@
 using System;
 
-using DS = Dravodor.JalmeZo.ObjectModel.Data.Schema;
 
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.ContactsContainer;
 

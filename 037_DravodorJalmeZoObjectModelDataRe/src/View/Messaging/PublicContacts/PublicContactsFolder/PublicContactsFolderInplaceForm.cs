@@ -19,7 +19,6 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl;
 using Dravodor.TemplateLibrary;
 
-using DS = Dravodor.JalmeZo.ObjectModel.Data.Schema;
 using MessagingLibWS = Dravodor.JalmeZo.ApplicationServer.Messaging;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.PublicContacts.PublicContactsFolder
@@ -344,7 +343,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.PublicC
                 }
 
                 DS.OID[] selectedOIDs =
-                    chooseContactsForm.ActorsListEx.SelectionProvider.GetSelectedOIDs()
+                    SelectionProviderHelper.GetSelectedOIDs(chooseContactsForm.ActorsListEx.SelectionProvider)
                         .ToArray();
 
                 if (selectedOIDs.Length == 0)

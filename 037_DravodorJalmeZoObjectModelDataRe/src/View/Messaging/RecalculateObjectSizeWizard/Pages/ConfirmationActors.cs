@@ -6,7 +6,6 @@ using Dravodor.FUIS.Wizard.Blocks;
 using Dravodor.JalmeZo.ApplicationServer.Messaging;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer;
 using Dravodor.JalmeZo.ObjectModel.Data;
-using Dravodor.JalmeZo.ApplicationServer.DataAccess;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation;

@@ -1,6 +1,5 @@
 using Dravodor.FUIS.ActionProgress;
 using Dravodor.FUIS.Wizard;
-using Dravodor.JalmeZo.ApplicationServer.DataAccess;
 using Dravodor.JalmeZo.ApplicationServer.Messaging;
 using Dravodor.FUIS.Wizard.Blocks;
 using Dravodor.JalmeZo.ObjectModel.Data;

@@ -3,7 +3,6 @@ using DS;
 using Dravodor.FUIS.ActionProgress;
 using Dravodor.FUIS.Wizard;
 using Dravodor.FUIS.Wizard.Blocks;
-using Dravodor.JalmeZo.ApplicationServer.DataAccess;
 using Dravodor.JalmeZo.ApplicationServer.Messaging;
 using Dravodor.JalmeZo.ObjectModel.Data;
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using DS;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl;
-using Dravodor.JalmeZo.ApplicationServer.DataAccess;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 using Dravodor.JalmeZo.ObjectModel.Data;
@@ -10,7 +9,6 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation;
 using Dravodor.FUIS.Wizard;
 using Dravodor.FUIS.Wizard.Blocks;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer;
-using Dravodor.JalmeZo.ApplicationServer.TypesSystem;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.RecalculateObjectSizeWizard.Pages
 {

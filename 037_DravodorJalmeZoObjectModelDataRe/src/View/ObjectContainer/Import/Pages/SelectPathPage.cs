@@ -7,7 +7,6 @@ using System.Text;
 using System.Windows.Forms;
 using Dravodor.JalmeZo.ObjectModel.CsvConverter;
 using Dravodor.JalmeZo.ObjectModel.Data;
-using DS = Dravodor.JalmeZo.ApplicationServer.ObjectModelTypes;
 
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema;

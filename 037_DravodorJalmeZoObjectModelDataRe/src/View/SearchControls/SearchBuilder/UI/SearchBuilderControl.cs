@@ -5,17 +5,14 @@ using System.Windows.Forms;
 using System.Windows.Forms.Layout;
 using System.ComponentModel;
 
-using Dravodor.FUIS.Application;
 using Dravodor.FUIS.ErrorUI;
 
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Searching.Dom;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.Data.Searching.SearchBuilder;
-using Dravodor.JalmeZo.ObjectModel.Data.Searching.SearchBuilder.SearchBuilderExpressions;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ApplicationSettings.ProcessorAcceleration;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.SearchControls.SearchBuilder.UI.ValueEditors;
 using Dravodor.JalmeZo.ObjectModel.Data.Searching;
-using Dravodor.JalmeZo.ObjectModel.Data.Searching.SearchBuilder.SearchBuilderExpressions.Expressions;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.HumanResources;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;

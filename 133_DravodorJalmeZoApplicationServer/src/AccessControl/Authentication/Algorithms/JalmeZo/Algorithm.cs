@@ -1,8 +1,6 @@
 namespace Dravodor.JalmeZo.ApplicationServer.AccessControl.Authentication.Algorithms.JalmeZo
 {
 	using Dravodor.JalmeZo.ApplicationServer.Implementation;
-	using DSA = DOD.SessionAccess;
-	using FD = JalmeZo;
 
 	#region class Algorithm
 	internal class Algorithm : XInterface, IServerAlgorithm

@@ -3,7 +3,6 @@ using System.Configuration;
 using Dravodor.JalmeZo.ApplicationServer.Implementation;
 using Dravodor.JalmeZo.ApplicationServer.Connection;
 using omg.org.CORBA;
-using DSA = DOD.SessionAccess;
 
 namespace Dravodor.JalmeZo.ApplicationServer.AccessControl.Authentication.Algorithms.ProcessMonitor
 {

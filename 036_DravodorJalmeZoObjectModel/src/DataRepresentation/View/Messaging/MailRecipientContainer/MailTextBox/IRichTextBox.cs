@@ -3,7 +3,6 @@
 using System.Collections.Generic;
 using System.Windows.Forms;
 using Dravodor.JalmeZo.ApplicationServer.Messaging;
-using Dravodor.JalmeZo.ObjectModel.Container;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Routes.RouteDesignerForm;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.MailRecipientContainer.MailTextBox;
 

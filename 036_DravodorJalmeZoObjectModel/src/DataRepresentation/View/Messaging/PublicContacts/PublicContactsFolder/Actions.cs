@@ -1,4 +1,4 @@
-using Dravodor.JalmeZo.DataStructures;
+using DS;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.PublicContacts.PublicContactsFolder
 {

@@ -1,6 +1,5 @@
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ObjectModel.Data.Searching.SearchBuilder.Dom;
-using DS=Dravodor.JalmeZo.DataSystem.JalmeZoCommon;
 
 namespace Dravodor.JalmeZo.ObjectModel.Data.Searching
 {

@@ -1,3 +1,4 @@
+using DS;
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.DocumentType.DocumentTypeField.ACL
 {
     using System;
@@ -13,6 +14,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Doc
     using Dravodor.JalmeZo.ObjectModel.Properties;
     using Dravodor.TemplateLibrary;
     using AccessControl = Dravodor.JalmeZo.ApplicationServer.AccessControl;
+    using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema.PropertyTags;
 
     /// <page includeResourcesOf="DataRepresentation/View/BusinessLogic/DocumentType/DocumentTypeField/ACL/DocumentTypeFieldACLForm.cs" />
     [Browsable(false)]
@@ -168,7 +170,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Doc
                 DS.OID actorOID = actorsOID[i];
                 // inheritedACL is parallel to actorsOID, so the index i links each actor to its
                 // ACL. Actors without loaded info, such as the administrator, are dropped.
-                if (_ActorOIDToActorInfo.ContainsKey(actorOID) && (inheritedACL[i].Read == PermissionState.Allow))
+                if (_ActorOIDToActorInfo.ContainsKey(actorOID) && (inheritedACL[i].Read == PermissionState.Allowed))
                 {
                     canReadActors.Add(actorOID);
                 }
@@ -179,7 +181,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Doc
 
             foreach (var item in _InitializedActorsOIDsCanRead)
             {
-                _ActorOIDToPermissionLevel[item.Key] = PermissionLevel.Read;
+                _ActorOIDToPermissionLevel[item.Key] = PermissionLevel.Reviewer;
             }
         }
 
@@ -204,7 +206,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Doc
 
                 foreach (DS.OID actorOID in _ActorOIDToPermissionLevel.GetKeyArray())
                 {
-                    _ActorOIDToPermissionLevel[actorOID] = PermissionLevel.ReadAndWrite;
+                    _ActorOIDToPermissionLevel[actorOID] = PermissionLevel.Editor;
                     _InitializedActorsOIDsCanModify[actorOID] = null;
                 }
 
@@ -259,7 +261,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Doc
                 {
                     if (canReads[i][0])
                     {
-                        _ActorOIDToPermissionLevel[actorsOIDWithoutGroups[i]] = PermissionLevel.ReadAndWrite;
+                        _ActorOIDToPermissionLevel[actorsOIDWithoutGroups[i]] = PermissionLevel.Editor;
                     }
                 }
             }
@@ -270,7 +272,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Doc
             {
                 if (_ActorOIDToPermissionLevel.ContainsKey(actorOID))
                 {
-                    _ActorOIDToPermissionLevel[actorOID] = PermissionLevel.ReadAndWrite;
+                    _ActorOIDToPermissionLevel[actorOID] = PermissionLevel.Editor;
                 }
             }
         }
@@ -384,8 +386,8 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Doc
             {
                 // New actors get ReadAndWrite by default. An actor selected again has its level
                 // overwritten.
-                _ActorOIDToPermissionLevel[actorOID] = PermissionLevel.ReadAndWrite;
-                _AddActorInfoToGrid(_ActorOIDToActorInfo[actorOID], PermissionLevel.ReadAndWrite);
+                _ActorOIDToPermissionLevel[actorOID] = PermissionLevel.Editor;
+                _AddActorInfoToGrid(_ActorOIDToActorInfo[actorOID], PermissionLevel.Editor);
             }
 
             _UpdateExcludeActorsOIDs();
@@ -528,9 +530,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Doc
         {
             switch (permisionLevel)
             {
-                case PermissionLevel.Read:
+                case PermissionLevel.Reviewer:
                     return Resources.Read;
-                case PermissionLevel.ReadAndWrite:
+                case PermissionLevel.Editor:
                     return Resources.ReadAndWrite;
                 default:
                     // Unknown levels show as an empty string.
@@ -557,20 +559,20 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Doc
 
             DataGridViewTextBoxCell textCell = _DataGridViewActors.Rows[rowIndex].Cells[2] as DataGridViewTextBoxCell;
 
-            PermissionLevel currentLevel = PermissionLevel.Read;
+            PermissionLevel currentLevel = PermissionLevel.Reviewer;
             // A missing tag defaults to Read.
             if (textCell != null && textCell.Tag is PermissionLevel)
             {
                 currentLevel = (PermissionLevel)textCell.Tag;
             }
 
-            MenuItem iReadOnly = _ContextMenuForPermisionLevel.MenuItems.Add(_GetPermisionLevelDisplayName(PermissionLevel.Read));
+            MenuItem iReadOnly = _ContextMenuForPermisionLevel.MenuItems.Add(_GetPermisionLevelDisplayName(PermissionLevel.Reviewer));
             iReadOnly.Click += new EventHandler(menuItemRead_Click);
-            iReadOnly.Checked = currentLevel == PermissionLevel.Read;
+            iReadOnly.Checked = currentLevel == PermissionLevel.Reviewer;
 
-            MenuItem iReadAndWrite = _ContextMenuForPermisionLevel.MenuItems.Add(_GetPermisionLevelDisplayName(PermissionLevel.ReadAndWrite));
+            MenuItem iReadAndWrite = _ContextMenuForPermisionLevel.MenuItems.Add(_GetPermisionLevelDisplayName(PermissionLevel.Editor));
             iReadAndWrite.Click += new EventHandler(menuItemReadAndWrite_Click);
-            iReadAndWrite.Checked = currentLevel == PermissionLevel.ReadAndWrite;
+            iReadAndWrite.Checked = currentLevel == PermissionLevel.Editor;
 
             _ContextMenuForPermisionLevel.MenuItems.Add("-");
 
@@ -617,7 +619,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Doc
         /// <param name="e">Аргументы, характерные для события.</param>
         private void menuItemReadAndWrite_Click(object sender, EventArgs e)
         {
-            _SetSelectedRowPermisionLevel(PermissionLevel.ReadAndWrite);
+            _SetSelectedRowPermisionLevel(PermissionLevel.Editor);
             RaiseDirtyChanged(System.EventArgs.Empty);
         }
 
@@ -628,7 +630,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Doc
         /// <param name="e">Аргументы, характерные для события.</param>
         private void menuItemRead_Click(object sender, EventArgs e)
         {
-            _SetSelectedRowPermisionLevel(PermissionLevel.Read);
+            _SetSelectedRowPermisionLevel(PermissionLevel.Reviewer);
             RaiseDirtyChanged(System.EventArgs.Empty);
         }
 
@@ -802,7 +804,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Doc
             {
                 // Inheritance is replaced before removing and adding actors, so that the removals
                 // and additions apply to the object's own ACL.
-                session.Session.ObjectDataManager.AccessControlManager.ChangeInheritance(fieldID, InheritanceModificationFlags.Replace);
+                session.Session.ObjectDataManager.AccessControlManager.ChangeInheritance(fieldID, InheritanceModificationFlags.Reset);
             }
 
             if (actorsOIDToRemove.Length != 0)
@@ -816,7 +818,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Doc
                 List<ACL.Fields> fields = new List<ACL.Fields>();
                 ACL _ACL = new ACL();
 
-                _ACL.Read = PermissionState.Allow;
+                _ACL.Read = PermissionState.Allowed;
                 foreach (DS.OID actorID in actorsOIDToAdd)
                 {
                     acl.Add(_ACL);
@@ -869,7 +871,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Doc
                     actorsReadOIDsChanged = true;
                 }
                 actorsCanReadOIDs.Add(actorOIDtoPermission.Key);
-                if (actorOIDtoPermission.Value == PermissionLevel.ReadAndWrite)
+                if (actorOIDtoPermission.Value == PermissionLevel.Editor)
                 {
                     actorsCanModifyOIDs.Add(actorOIDtoPermission.Key);
                     if (_InitializedActorsOIDsCanModify.ContainsKey(actorOIDtoPermission.Key) == false)

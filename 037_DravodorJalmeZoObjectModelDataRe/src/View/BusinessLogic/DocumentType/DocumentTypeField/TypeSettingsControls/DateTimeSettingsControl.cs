@@ -35,15 +35,15 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Doc
                 {
                     if (this._Format == AttributeFormat.Date)
                     {
-                        return (int)AttributeFormat.DateOutOfUTC;
+                        return (int)AttributeFormat.Date;
                     }
                     else if (this._Format == AttributeFormat.DateTime)
                     {
-                        return (int)AttributeFormat.DateTimeOutOfUTC;
+                        return (int)AttributeFormat.DateTime;
                     }
                     else if (this._Format == AttributeFormat.Time)
                     {
-                        return (int)AttributeFormat.TimeOutOfUTC;
+                        return (int)AttributeFormat.Time;
                     }
                     else
                     {
@@ -67,17 +67,17 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Doc
                 {
                     this._Format = format;
                 }
-                else if (format == AttributeFormat.DateOutOfUTC)
+                else if (format == AttributeFormat.Date)
                 {
                     this._Format = AttributeFormat.Date;
                     isChecked = true;
                 }
-                else if (format == AttributeFormat.DateTimeOutOfUTC)
+                else if (format == AttributeFormat.DateTime)
                 {
                     this._Format = AttributeFormat.DateTime;
                     isChecked = true;
                 }
-                else if (format == AttributeFormat.TimeOutOfUTC)
+                else if (format == AttributeFormat.Time)
                 {
                     this._Format = AttributeFormat.Time;
                     isChecked = true;

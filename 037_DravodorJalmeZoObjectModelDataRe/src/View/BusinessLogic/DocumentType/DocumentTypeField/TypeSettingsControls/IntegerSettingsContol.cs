@@ -136,10 +136,10 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Doc
             _NumberOfDecimalPlacesDirty = false;
             _NumberOfDecimalPlacesInitialValue = _NumberOfDecimalPlaces = -2;
 
-            if(objectHolder[DocumentTypeField.Attributes.NumberOfDecimalPlaces.Tag].Exists)
+            if(objectHolder[Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.DocumentTypeField.Attributes.NumberOfDecimalPlaces.Tag].Exists)
             {
                 _NumberOfDecimalPlacesInitialValue = _NumberOfDecimalPlaces =
-                    objectHolder[DocumentTypeField.Attributes.NumberOfDecimalPlaces.Tag].IntValue;
+                    objectHolder[Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.DocumentTypeField.Attributes.NumberOfDecimalPlaces.Tag].IntValue;
             }
 
             // A stored value outside -1..5 is not shown in the combo box; the getter folds -2 and
@@ -175,7 +175,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Doc
             base.FillObjectHolder(objectHolder);
             // The normalized value is written, so a field that had no value is saved as -1
             // (automatic).
-            objectHolder[DocumentTypeField.Attributes.NumberOfDecimalPlaces.Tag].IntValue = NumberOfDecimalPlaces;
+            objectHolder[Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.DocumentTypeField.Attributes.NumberOfDecimalPlaces.Tag].IntValue = NumberOfDecimalPlaces;
             _NumberOfDecimalPlacesDirty = false;
         }
 

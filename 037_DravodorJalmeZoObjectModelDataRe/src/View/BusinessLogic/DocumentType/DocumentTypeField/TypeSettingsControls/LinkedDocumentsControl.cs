@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
-using DS = Ascon.Polygon.Drawing.Serialization;
 using Categories = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
 using Schema = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using VirtualContainers = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.VirtualContainers;
@@ -14,11 +13,13 @@ using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.VirtualContainers.Schema;
 using DocumentSchema = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Document;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.DocumentTypeField.Attributes;
+using static Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.DocumentTypeField.Attributes;
 using FolderSchema = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Folder;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.DocumentType.DocumentTypeField.Links;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.DocumentCard;
+using DS;
+using OID = DS.OID;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.DocumentType.DocumentTypeField.TypeSettingsControls
 {

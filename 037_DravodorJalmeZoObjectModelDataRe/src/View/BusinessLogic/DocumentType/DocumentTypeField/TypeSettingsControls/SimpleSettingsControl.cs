@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema.PropertyTags;
 using Attributes = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.DocumentTypeField.Attributes;
-using DS = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Structure.DS;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.DocumentType.DocumentTypeField.TypeSettingsControls
 {

@@ -1,6 +1,6 @@
 using System.Xml.Serialization;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.GroupedViews.Scheme.GrouppedViewContainer.Attributes;
+using static Dravodor.JalmeZo.ExternalModules.BusinessLogic.GroupedViews.Scheme.GrouppedViewContainer.Attributes;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using System.IO;
 
@@ -16,7 +16,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Gro
 
     public static void SaveToObjectHolder(IObjectHolder objectHolder, ItemsCollection itemDescriptorCollection)
     {
-      using (var stream = objectHolder[Settings.Tag].OpenStream(BinaryStreamAccessMode.ReadWrite, true))
+      using (var stream = objectHolder[Settings.Tag].OpenStream(BinaryStreamAccessMode.ReadAndWrite, true))
       {
         // The stream is rewritten from the start and then cut to the written length, so a shorter
         // XML leaves no tail of the old content.

@@ -53,7 +53,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Lib
 			this.Finished = true;
 			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
 			this.Name = "FinalPage";
-			this.PageLayout = Dravodor.FUIS.Wizard.PageLayout.Wizard97;
+			this.PageLayout = Dravodor.FUIS.Wizard.PageLayout.Exterior;
             this.ResumeLayout(false);
 
 		}

@@ -65,7 +65,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Lib
 			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
 			this.Controls.Add(this.label1);
 			this.Name = "WelcomePage";
-			this.PageLayout = Dravodor.FUIS.Wizard.PageLayout.Wizard97;
+			this.PageLayout = Dravodor.FUIS.Wizard.PageLayout.Exterior;
 			this.PageTitle = Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.DocumentCard.Resources.A;
 			this.Controls.SetChildIndex(this.label1, 0);
 			this.ResumeLayout(false);

@@ -2,8 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Configuration;
 using Dravodor.JalmeZo.ObjectModel.Data;
-using Dravodor.FUIS.MessageBoxHandler;
-using Dravodor.FUIS.MessageBoxHandler.ResultProviders;
 using Dravodor.FUIS.Wizard;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Library.LibraryStorage.Import

@@ -6,17 +6,16 @@ using Dravodor.JalmeZo.ObjectModel;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation;
 
-using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces.DataStructures;
 using Dravodor.FUIS;
 using Dravodor.JalmeZo.ApplicationServer.Utilities.TemplateLibrary;
 
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer.PreviewInplaceContainerForm;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.RoutesTemplates;
+using static Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.RoutesTemplates;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.TemplateLibrary;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
-using Dravodor.JalmeZo.ApplicationServer.Utilities.DataProvider;
+using Schema = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Routes.Designer.Form
 {

@@ -18,9 +18,7 @@ using Dravodor.JalmeZo.ApplicationServer.IO;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Tree;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Routes.RouteProtector;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Routes.GridHelpers;
 using Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.Routes;
-using Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.Schema;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Routes.InplaceForm.GridHelpers;
 using DS;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Routes.Designer.Control;
@@ -31,21 +29,14 @@ using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation;
 using Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.Routes.GridHelpers;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Routes.Designer.Form;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Category.ObjectPropertiesEditor;
-using Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.Schema;
 using Category = Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.Schema.Category;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.WinForms;
-using Dravodor.JalmeZo.ApplicationServer.Events.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Events;
-using Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.MetadataAccessors;
-using Dravodor.JalmeZo.ObjectModel.Data.Schema;
 using SourceGrid;
 using SourceGrid.Cells;
 using SourceGrid.Cells.Controllers;
 using SourceGrid.Cells.Views;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Routes.Designer;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.AccessControl.InplaceFormAccessControl.InplaceFormAccessControl;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectBrowser;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.HierarchicalObjectChooser;
@@ -55,6 +46,11 @@ using Dravodor.FUIS.ErrorUI;
 using Dravodor.FUIS;
 using Dravodor.TemplateLibrary;
 using OID = DS.OID;
+using String = System.String;
+using Route = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.Route;
+using RoutePoint = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.RoutePoint;
+using PointsStateCalculator = Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.Routes.GridHelpers.PointsStateCalculator;
+using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
 
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Routes.Designer.Form
@@ -833,7 +829,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rou
             get
             {
 				// Проверяем, может ли текущий пользователь выполнять процесс настройки делегирования 
-                bool[] checkFistResult = ObjectHolder.Session.IsUserInGroups(new OID[] { ApplicationServer.AccessControl.Schema.Objects.AdministratorsGroupOID, ExternalModules.BusinessLogic.Routes.Schema.Groups.Objects.GroupSettingOfProtectionOfRoute });
+                bool[] checkFistResult = ObjectHolder.Session.IsUserInGroups(new OID[] { ApplicationServer.AccessControl.Schema.Objects.AdministratorsGroupOID, Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.Groups.Objects.GroupSettingOfProtectionOfRoute });
                 // The result indexes follow the order of the OIDs passed. Membership in either
                 // group makes the security dialog editable.
                 if (checkFistResult[0] || checkFistResult[1])
@@ -997,7 +993,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rou
             OID actAsUserOID = ObjectHolder.Session.ActAsUserOID;
             // IsUserInGroups returns one flag for each OID passed, in the same order, so [0] is
             // the single group asked about.
-            if (ObjectHolder.Session.IsUserInGroups(new OID[] { ExternalModules.BusinessLogic.Routes.Schema.Groups.Objects.GroupRouteViewAllRoutesOID })[0] ||
+            if (ObjectHolder.Session.IsUserInGroups(new OID[] { Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.Groups.Objects.GroupRouteViewAllRoutesOID })[0] ||
 					ObjectHolder.Session.IsUserInGroups(new OID[] { ApplicationServer.AccessControl.Schema.Objects.AdministratorsGroupOID })[0] ||
                         (Author != null && ((OID)Author).IsEquals(actAsUserOID)))
             {
@@ -1537,7 +1533,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rou
 
                     // The property form is forced down before the point is removed, so it does not
                     // keep editing an object that is leaving the route.
-                    _FormsSupport.ShutdownInplaceForm(ShutdownMode.Force);
+                    _FormsSupport.ShutdownInplaceForm(ShutdownMode.SaveChanges);
 
                     // сбросываем последний выбранный элемент
                     _LastSelectedItem = null;
@@ -1957,9 +1953,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rou
             // получаем все категории текущего пользователя
             ICategoryDescriptionHolder[] categoryDescriptionHolder = session.CategoriesManager.GetObjectsCategories(new OID[] { actAsUserOID });
             // если категории нашлись и первая из категория - категория "Сотрудники" - устанавливаем автора точки на себя
-            if (categoryDescriptionHolder != null && categoryDescriptionHolder.Length != 0 && categoryDescriptionHolder[0].IsOrInheritedFrom(ExternalModules.BusinessLogic.Schema.Employee.Category.OID))
+            if (categoryDescriptionHolder != null && categoryDescriptionHolder.Length != 0 && categoryDescriptionHolder[0].IsOrInheritedFrom(Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Employee.Category.OID))
             {
-                newRoutePoint[ExternalModules.BusinessLogic.Routes.Schema.RoutePoint.Attributes.Author.Tag].OID = ObjectHolder.Session.ActAsUserOID;
+                newRoutePoint[Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.RoutePoint.Attributes.Author.Tag].OID = ObjectHolder.Session.ActAsUserOID;
             }
         }
 
@@ -2228,10 +2224,10 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rou
                 // считаем значения ограничений
                 //
                 var attributesValues = ObjectHolder.Session.GetObjectsProperties(new OID[]
-				                                                                 	{ExternalModules.BusinessLogic.Routes.Schema.RoutesRoot.OID},
+				                                                                 	{Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.RoutesRoot.OID},
 				                                                                 new TPropertyTag[]
 				                                                                 	{
-				                                                                 		ExternalModules.BusinessLogic.Routes.Schema.
+				                                                                 		Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.
 				                                                                 			RoutesRoot.Attributes.
 				                                                                 			RoutesVisibleToAllDefaultState.Tag
 				                                                                 	});
@@ -2269,7 +2265,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rou
             //
             try
             {
-                ImageManager.GetImageIndex(ObjectHolder.Session, ObjectHolder.Category, IconManager.IconTypes.ListView);
+                ImageManager.GetImageIndex(ObjectHolder.Session, ObjectHolder.Category, IconManager.IconTypes.CategoryObject);
 
                 // вывод имени на форму
                 _NameTextBox.Text = ObjectHolder.DisplayName;                
@@ -2548,7 +2544,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rou
                 {
                     // нужно сохранить
                     //
-                    case ShutdownStatus.CheckingSavingPossibilityRequired:
+                    case ShutdownStatus.UserWantSaveChanges:
                         // отписываемся что если - грязная - мы все сохраним, эта процедура может запустить
                         // processing так что мы должны подзаняться и сохранением внедренной формы и плохой грязностью
                         //
@@ -2556,18 +2552,17 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rou
 
                         if (_LastSelectedItem != null)
                         {
-                            _FormsSupport.ShutdownInplaceForm(ShutdownMode.Force);
+                            _FormsSupport.ShutdownInplaceForm(ShutdownMode.SaveChanges);
                         }
                     break;
 
                     // можно ли сохранить форму или нет - запрошено системой
                     //
-                    case ShutdownStatus.Allow:
-                    case ShutdownStatus.CheckingSavingPossibilityRequest:
+                    case ShutdownStatus.Done:
                         // если форма для сохранения была выбрана - форма может быть сохранена - сохраняем        
                         if (_LastSelectedItem != null && _FormsSupport.SaveObject() == ActionStatus.Failed)
                         {
-                            return ShutdownStatus.NotAllow;
+                            return ShutdownStatus.UserCancel;
                         }
                         _LastSelectedItem = null;
                         break;
@@ -3024,7 +3019,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rou
             }
 
             // выбираем мой вид, в соответствии с состоянием  
-            PointState pointState = pointStateInfo != null ? pointStateInfo.State : PointState.Initial;
+            PointState pointState = pointStateInfo != null ? pointStateInfo.State : PointState.None;
             // проходим по всем ячейкам шага
             //                                
 
@@ -3088,7 +3083,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rou
 
             // задаем иконку ячейки
             //
-            stepItem.Image = IconManager.ImageList.Images[IconManager.GetIconIndex(ObjectHolder.Session, holder.Category, IconManager.IconTypes.ListView)];
+            stepItem.Image = IconManager.ImageList.Images[IconManager.GetIconIndex(ObjectHolder.Session, holder.Category, IconManager.IconTypes.CategoryObject)];
             stepItem.Tag = holder;
             return stepItem;
         }

@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 
 
-using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces.DataStructures;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Routes.Designer.Control;
 using Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.Routes.GridHelpers;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation;

@@ -522,5 +522,25 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rou
                 return ResourceManager.GetString("XmlFilesMask", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Action route start.
+        /// </summary>
+        internal static string ActionRouteStart_Text {
+            get {
+                return ResourceManager.GetString("ActionRouteStart_Text", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        /// </summary>
+        internal static System.Drawing.Bitmap image_Route_Start {
+            get {
+                object obj = ResourceManager.GetObject("image_Route_Start", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
     }
 }

@@ -3,31 +3,25 @@ using System.Windows.Forms;
 using System.Collections.Generic;
 
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Search;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
 
 using Dravodor.JalmeZo.ObjectModel.Data;
-using Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.StateMachine;
 using Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.Routes;
 
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.StateMachine;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.StateMachine.Schema;
 
 using Dravodor.FUIS;
-using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces.DataStructures;
 using Dravodor.JalmeZo.ApplicationServer.IO;
 using Dravodor.JalmeZo.ApplicationServer.Utilities.TemplateLibrary;
 using Dravodor.TemplateLibrary;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
-using Dravodor.JalmeZo.ApplicationServer.Utilities.StateMachine;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.RoutesTemplates;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.RoutesTable;
-using Dravodor.JalmeZo.ObjectModel.Converters;
+using static Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.RoutesTemplates;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Routes.Designer.Form.ExportWizzard;
 using System.IO;
+using String = System.String;
+using StreamCopy = Dravodor.JalmeZo.ApplicationServer.Converters.StreamCopy;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Routes.Designer.Form
 {

@@ -2,7 +2,6 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rou
 {
   using System;
   using System.Collections;
-  using Dravodor.JalmeZo.ObjectModel.DS;
   using Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.Routes.GridHelpers;
 
   using XPoint = System.Drawing.Point;

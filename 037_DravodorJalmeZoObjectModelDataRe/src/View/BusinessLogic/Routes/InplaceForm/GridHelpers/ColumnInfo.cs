@@ -1,9 +1,9 @@
 using System;
+using DS;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Routes.InplaceForm.GridHelpers
 {
   using System.Windows.Forms;
-  using Dravodor.JalmeZo.ObjectModel.DS;
   using Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.Routes.GridHelpers;
 
   /// <summary>

@@ -21,7 +21,6 @@ using SourceGrid.Cells.Controllers;
 using SourceGrid.Cells.Views;
 using SourceGrid.Cells.Virtual;
 using CellVirtual = SourceGrid.Cells.Virtual.CellVirtual;
-using DS = Dravodor.JalmeZo.ApplicationServer.DataStructures;
 using Cell = SourceGrid.Cells.Cell;
 using ColumnHeader = SourceGrid.Cells.ColumnHeader;
 using GridRow = SourceGrid.Grid.GridRow;
@@ -30,6 +29,8 @@ using ErrorUI = Dravodor.FUIS.ErrorUI;
 using ObjectDataManagment = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using RoutesSchema = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
 using Image = System.Drawing.Image;
+using String = System.String;
+using RouteState = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.RouteState;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Routes.InplaceForm.GridHelpers
 {
@@ -532,7 +533,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rou
                 col2.Value = displayName;
 
                 //Добавить состояние сценария к отображаемому имени.
-                if (routeHolder.Route.RouteState == RouteState.Active)
+                if (routeHolder.Route.RouteState == RouteState.Executing)
                 {
                     var stateString = RoutesStateCalculator.GetRouteStateString(routeHolder.Route.RouteState);
                     col2.Value = String.Format("{0} ({1})", displayName, stateString);
@@ -1120,7 +1121,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rou
 			{
 				RouteInfoHolder rHolder = (RouteInfoHolder)routeHolder;
 				Image image = _GetCategoryImageFromCache(
-					ImageManager.GetImageIndex(_DocumentObject.Session, category, IconManager.IconTypes.Default));
+					ImageManager.GetImageIndex(_DocumentObject.Session, category, IconManager.IconTypes.CategoryObject));
 				rHolder.Image = image;
 			}
 		}
@@ -1144,7 +1145,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rou
 
 			bool expand = false;
 			// New routes start collapsed unless they are active and _ExpandActiveWorkflows is set.
-			if (_ExpandActiveWorkflows && route.RouteState == RouteState.Active)
+			if (_ExpandActiveWorkflows && route.RouteState == RouteState.Executing)
 				expand = true;
 
 			controller.Expanded = expand;
@@ -1162,7 +1163,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rou
 			{
 				((RoutePointInfoHolder)pointHolderResult).PointStateImage =
 					_GetCategoryImageFromCache(ImageManager.GetImageIndex(pointCategory.Session, 
-					pointCategory, IconManager.IconTypes.Default));
+					pointCategory, IconManager.IconTypes.CategoryObject));
 			}
 		}
 

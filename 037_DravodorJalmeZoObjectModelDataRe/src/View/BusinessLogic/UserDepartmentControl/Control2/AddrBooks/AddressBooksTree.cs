@@ -7,7 +7,7 @@ using System.Windows.Forms;
 
     using Dravodor.JalmeZo.ApplicationServer.Messaging;
     using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
-    using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Employee;
+    using static Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Employee;
     using Dravodor.JalmeZo.ExternalModules.BusinessLogic.UsersAndDepartments;
     using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.UserDepartmentControl.Control2.NodeIcons;
     using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.UserDepartmentControl.Control2.NodeNames;

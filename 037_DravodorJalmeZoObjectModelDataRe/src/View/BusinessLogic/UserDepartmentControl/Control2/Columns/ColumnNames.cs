@@ -1,9 +1,9 @@
+using DS;
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.UserDepartmentControl.Control2.Columns
 {
 using System;
 using System.Collections.Generic;
 
-    using Dravodor.JalmeZo.ApplicationServer.InterfaceAdaptingLayer.Schema;
     using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
     using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
     using Dravodor.JalmeZo.ObjectModel.Data;

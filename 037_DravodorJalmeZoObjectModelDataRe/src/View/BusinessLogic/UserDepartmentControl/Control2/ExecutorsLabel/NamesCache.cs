@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces;
 
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ObjectModel.Data;

@@ -1,13 +1,13 @@
 using System;
 using System.Collections.Generic;
 using Converters = Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Interfaces;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Category;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.UserDepartmentControl.Control2.Favorites;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
+using DS;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.UserDepartmentControl.Control2.NodeIcons
 {
@@ -15,7 +15,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Use
   {
     static readonly OID _CategoryFavoriteItemOID = Converters.OID.FromString("000000048869864147AF47E18EEB4A0B96315151");
 
-    private static readonly OID[] _CATEGORIES_IDS = new OID[]{ Department.Category.OID, DepartmentDictionary.Category.OID, 
+    private static readonly OID[] _CATEGORIES_IDS = new OID[]{ Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Department.Category.OID, DepartmentDictionary.Category.OID, 
       Favorites.Schema.FAVORITES_ITEM_CATEGORY_ID, SpecialExecutors.Category.ID, DepartmentHeadsDictionary.Category.ID, 
       DistributionGroup.DISTRIBUTION_GROUPS_DICTIONARY_CATEGORY_ID, GlobalAddressBook.Category.OID,
       AddrBooks.Schema.ContactPersonsDictionaryCategoryID };
@@ -45,7 +45,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Use
 
           // The department dictionary gets an extra object-style icon besides its folder icon.
           if (catHolder.Category.CategoryOID.IsEquals(DepartmentDictionary.Category.OID))
-            IconIndexDepartmentsDictionaryCategoryContainer = IconManager.GetIconIndex(session, catHolder, IconManager.IconTypes.Object);
+            IconIndexDepartmentsDictionaryCategoryContainer = IconManager.GetIconIndex(session, catHolder, IconManager.IconTypes.CategoryContainer);
         }
       }
     }
@@ -56,7 +56,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Use
     /// </summary>
     private int _GetIconIndex(ICategoryDescriptionHolder cat)
     {
-      int index = IconManager.GetIconIndex(_Session, cat, IconManager.IconTypes.Folder);
+      int index = IconManager.GetIconIndex(_Session, cat, IconManager.IconTypes.CategoryContainer);
       
       _CategoryToIndex[cat.Category.CategoryOID] = index;
 

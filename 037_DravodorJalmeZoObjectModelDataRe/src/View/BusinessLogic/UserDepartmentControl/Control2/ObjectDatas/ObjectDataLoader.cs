@@ -4,11 +4,11 @@ using Converters = Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dat = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 using Routes = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
 
-using Dravodor.JalmeZo.ApplicationServer.Interfaces;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.UsersAndDepartments;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.UserDepartmentControl.Control2.Favorites;
+using DS;
 
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.UserDepartmentControl.Control2.ObjectDatas
@@ -310,7 +310,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Use
         case NodeType.ContactFolder:
           return this._GetContacts(nodeData.ID);
         // The global address book cannot be loaded here. It throws like any unknown node type.
-        case NodeType.GlobalAddressBook:
+        case NodeType.ContactFolder:
         default:
           throw new NotSupportedException(nodeType.ToString());
       }

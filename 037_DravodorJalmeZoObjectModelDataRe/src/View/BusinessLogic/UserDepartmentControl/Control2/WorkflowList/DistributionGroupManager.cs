@@ -1,9 +1,9 @@
 using System;
-using Dravodor.JalmeZo.ApplicationServer.Interfaces;
 using Dravodor.JalmeZo.ObjectModel.Data;
-using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.AddressBookFolder.Attributes;
+using static Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.AddressBookFolder.Attributes;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.UserDepartmentControl.Control2.Favorites;
 using System.Windows.Forms;
+using DS;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.UserDepartmentControl.Control2.WorkflowList
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Reflection;
-using DS = Dravodor.JalmeZo.ApplicationServer.DataStructures;
 using OT = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Res = Dravodor.JalmeZo.ApplicationServer.Resources;
 using TraceSource = System.Diagnostics.TraceSource;

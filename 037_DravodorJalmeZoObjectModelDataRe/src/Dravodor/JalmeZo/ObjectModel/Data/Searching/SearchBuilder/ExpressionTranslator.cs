@@ -4,7 +4,6 @@ using System.Globalization;
 using System.IO;
 using System.Threading;
 using System.Xml.Serialization;
-using DS = Dravodor.JalmeZo.ApplicationServer.DataStructures;
 using Converters = Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ObjectModel.Data.Searching.SearchBuilder.Dom;
 using Dravodor.TemplateLibrary;

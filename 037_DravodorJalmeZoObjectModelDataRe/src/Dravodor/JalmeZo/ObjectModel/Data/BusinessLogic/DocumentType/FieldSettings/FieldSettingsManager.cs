@@ -63,9 +63,9 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.DocumentType.FieldSett
 			{
 				Stream stream;
 				if (adminSetings)
-					stream = objectHolder[Attributes.PublicFieldsCardSettings.Tag].OpenStream(BinaryStreamAccessMode.ReadOnly, true);
+					stream = objectHolder[Attributes.PublicFieldsCardSettings.Tag].OpenStream(BinaryStreamAccessMode.Read, true);
 				else
-					stream = objectHolder[Attributes.PersonalFieldsCardSettings.Tag].OpenStream(BinaryStreamAccessMode.ReadOnly, true);
+					stream = objectHolder[Attributes.PersonalFieldsCardSettings.Tag].OpenStream(BinaryStreamAccessMode.Read, true);
 				using (stream)
 				{
 					DocumentFieldSettingsCollection collection = new DocumentFieldSettingsCollection(categoryDescriptionHolder);

@@ -1,7 +1,6 @@
 using System;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
 using Dravodor.JalmeZo.ObjectModel.Data;
-using DS = Dravodor.JalmeZo.ApplicationServer.DataStructures;
 
 namespace Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.DocumentType.FieldSettingsEx
 {

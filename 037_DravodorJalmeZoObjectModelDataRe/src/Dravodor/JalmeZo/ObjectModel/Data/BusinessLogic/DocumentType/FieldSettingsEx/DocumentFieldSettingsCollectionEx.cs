@@ -6,7 +6,6 @@ using System.Xml.Serialization;
 using System.ComponentModel;
 using System.Windows.Forms;
 using System.Globalization;
-using DS = Dravodor.JalmeZo.ApplicationServer.DataStructures;
 using Dravodor.JalmeZo.ObjectModel.Data.Views;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.DocumentType.FieldSettings;

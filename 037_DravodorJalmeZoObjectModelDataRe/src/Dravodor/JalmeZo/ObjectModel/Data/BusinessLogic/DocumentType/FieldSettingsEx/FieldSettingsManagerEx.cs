@@ -65,7 +65,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.DocumentType.FieldSett
 			if (objectPropertyHolder.Exists == false)
 				throw new ArgumentNullException(Resource.NotExistPropertyView, container.Name);
 
-			System.IO.Stream stream = objectPropertyHolder.OpenStream(Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.BinaryStreamAccessMode.ReadOnly, true);
+			System.IO.Stream stream = objectPropertyHolder.OpenStream(Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.BinaryStreamAccessMode.Read, true);
 			try
 			{
 				documentFieldSettingsCollection.Load(stream);

@@ -1,4 +1,3 @@
-using Dravodor.JalmeZo.ObjectModel.Data.Searching.SearchBuilder.XmlPlus;
 
 namespace Dravodor.JalmeZo.ObjectModel.Data.Searching.SearchBuilder.Dom
 {

@@ -77,7 +77,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rou
             this.Controls.Add(this._OpenFolderLinkLabel);
             this.Finished = true;
             this.Name = "FinishPage";
-            this.PageLayout = Dravodor.FUIS.Wizard.PageLayout.DownTop;
+            this.PageLayout = Dravodor.FUIS.Wizard.PageLayout.Exterior;
             this.Controls.SetChildIndex(this._OpenFolderLinkLabel, 0);
             this.ResumeLayout(false);
             this.PerformLayout();

@@ -1,11 +1,8 @@
 using System;
-using DS = Design.BaseTypes;
 using System.Xml.XPath;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Address
 {
-	using DesignByContract;
-	using Dravodor.JalmeZo.ApplicationServer.Design.Logging;
 	using Dravodor.JalmeZo.ApplicationServer.Messaging;
 
 
@@ -42,7 +39,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Add
 					// The Create flag asks the server to allocate identifiers for names it does
 					// not know yet. The order of the names fixes the indexes used below.
 					DS.TPropertyTag[] tags = this._Session.MessagingManager.MAPIMessaging.GetIDsFromNames(
-						GetIDsFromNamesFlags.Create,
+						GetIDsFromNamesFlags.MAPI_CREATE,
 						new MAPINameID[]
 						{
 							Dravodor.JalmeZo.ApplicationServer.Messaging

@@ -4,7 +4,6 @@ using System.Linq;
 
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
 using Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.Routes.RouteProtector;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.AttributeSchema;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Routes.RouteProtector
 {

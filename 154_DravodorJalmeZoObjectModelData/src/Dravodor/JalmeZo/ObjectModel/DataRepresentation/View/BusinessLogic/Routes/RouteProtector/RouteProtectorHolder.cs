@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.AttributeSchema;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Routes.RouteProtector
 {
