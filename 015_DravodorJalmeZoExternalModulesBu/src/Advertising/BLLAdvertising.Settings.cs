@@ -4,7 +4,7 @@ using DS;
 
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 
 using Categories = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema;
 using Attributes = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Advertising.Schema.Settings.Attributes;

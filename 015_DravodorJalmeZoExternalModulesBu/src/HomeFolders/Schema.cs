@@ -1,6 +1,5 @@
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 
-using DS = JalmeZoDotNetProxy.ServerObjects;
 
 namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.HomeFolders
 {

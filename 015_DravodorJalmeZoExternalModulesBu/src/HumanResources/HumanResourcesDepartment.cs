@@ -1,5 +1,4 @@
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using DS = JalmeZoApplicationServerDotNetProxyStubs.Calbevan.zenvonia.jalmezo.ds;
 
 namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.HumanResources
 {

@@ -1,4 +1,3 @@
-using DS = JalmeZoDotNetProxy.ServerObjects;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 
 namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.MovingDocumentsToSubfolders

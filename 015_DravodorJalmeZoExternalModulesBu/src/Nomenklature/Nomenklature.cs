@@ -1,7 +1,8 @@
 using System;
 
-using Dravodor.JalmeZo.DataStructures.Persistent;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
+using DS;
+using OID = DS.OID;
 
 namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Nomenklature
 {

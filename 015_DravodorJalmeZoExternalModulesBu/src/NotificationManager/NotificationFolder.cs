@@ -2,7 +2,6 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.NotificationManager
 {
     using System;
 
-    using DS = JalmeZoApplicationServerDotNetProxyStubs.Calbevan.zenvonia.jalmezo.ds;
 
     using Dravodor.JalmeZo.ApplicationServer.Converters;
 

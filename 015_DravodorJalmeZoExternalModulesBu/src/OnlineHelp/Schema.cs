@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using DS = JalmeZoDotNetProxy.ServerObjects;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 
 namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.OnlineHelp

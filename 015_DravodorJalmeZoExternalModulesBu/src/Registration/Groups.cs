@@ -1,5 +1,6 @@
-using Dravodor.JalmeZo.DataStructures.Persistent;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
+using DS;
+using OID = DS.OID;
 
 namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration
 {

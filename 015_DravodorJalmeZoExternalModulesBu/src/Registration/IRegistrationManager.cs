@@ -1,5 +1,4 @@
 using System;
-using DS = JalmeZoNS;
 
 namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration
 {

@@ -1,5 +1,5 @@
 using System;
-using JalmeZoApplicationServerDotNetProxyStubs.Calbevan.zenvonia.jalmezo.ds;
+using DS;
 
 namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration
 {

@@ -1,6 +1,6 @@
 using System;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
-using JalmeZoApplicationServerDotNetProxyStubs.Calbevan.zenvonia.jalmezo.ds;
+using DS;
 
 namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration
 {

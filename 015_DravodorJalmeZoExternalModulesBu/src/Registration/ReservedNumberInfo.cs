@@ -1,5 +1,4 @@
 using System;
-using JalmeZoApplicationServerDotNetProxyStubs.Calbevan.zenvonia.jalmezo.ds;
 
 namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration
 {

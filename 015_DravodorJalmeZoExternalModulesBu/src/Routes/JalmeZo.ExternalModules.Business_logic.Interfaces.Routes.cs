@@ -4,7 +4,6 @@ using System.Collections;
 using System.Runtime.Serialization;
 using System.Text;
 
-using DS = Dravodor.JalmeZo.ApplicationServer.DataStructures;
 
 namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes
 {

@@ -1,6 +1,5 @@
 namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema
 {
-	using DS = JalmeZoNS;
 
     /// <summary>
     /// Category of the reference list for applying automatic access rights; its settings live in

@@ -1,6 +1,5 @@
 namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema
 {
-	using DS = JalmeZoNS;
 
     /// <summary>
     /// Schema constants for the automatic access rights settings list, whose category name extends

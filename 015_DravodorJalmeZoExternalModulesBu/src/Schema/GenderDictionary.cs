@@ -1,6 +1,5 @@
 using System;
 
-using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces;
 
 namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema
 {

@@ -1,5 +1,4 @@
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using DS = JalmeZoDotNetProxy.ServerObjects;
 
 namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema
 {

@@ -1,4 +1,5 @@
 using System;
+using String = System.String;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
@@ -6,11 +7,10 @@ using Dravodor.JalmeZo.BusinessLogic;
 using Dravodor.JalmeZo.ApplicationServer;
 using DS;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl;
-using Dravodor.JalmeZo.BusinessLogic.UsersManagement;
 using System.IO;
 using System.Security.Cryptography;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using OID = DS.OID;

@@ -89,7 +89,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ApplicationUpdater
         public UpdateState CheckUpdates( ClientInformation clientInformation )
         {
             if ( _PluginArchivator == null )
-                return UpdateState.RestartLater;
+                return UpdateState.UpdateNotReady;
 
             return _PluginArchivator.CheckUpdates( clientInformation );
         }

@@ -494,7 +494,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ApplicationUpdater
             if ( _FolderWatcher.CurrentState == Dravodor.TemplateLibrary.IO.FolderWatcherState.DirectoryChanged ||
                 _Packing )
             {
-                return UpdateState.RestartLater;
+                return UpdateState.UpdateNotReady;
             }
 
             //no updates for x64 yet
@@ -504,14 +504,14 @@ namespace Dravodor.JalmeZo.ApplicationServer.ApplicationUpdater
             string archiveFilePath = _GetArchiveFilePathWithAnyCPU( clientInformation.PlatformType, clientInformation.ClientType );
             if ( string.IsNullOrEmpty( archiveFilePath ) )
             {
-                return UpdateState.NoUpdates;
+                return UpdateState.UpdateNotPresent;
             }
 
             string md5FilePath = _GetMD5ArchiveFilePath( archiveFilePath );
             if ( !File.Exists( md5FilePath ) )
             {
                 TraceSource.Instance.TraceWarning( "Hash file not found: " + md5FilePath );
-                return UpdateState.RestartLater;
+                return UpdateState.UpdateNotReady;
             }
 
             using ( StreamReader sr = File.OpenText( md5FilePath ) )
@@ -522,7 +522,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ApplicationUpdater
                 if ( String.Compare( clientInformation.UpdateMD5Hash, lastUpdateMD5Info ) != 0 )
                     return UpdateState.NeedUpdate;
             }
-            return UpdateState.AppIsUpdated;
+            return UpdateState.UpdateNotNeed;
         }
 
         private string _GetArchiveFilePathWithAnyCPU( string platformType, string clientType )

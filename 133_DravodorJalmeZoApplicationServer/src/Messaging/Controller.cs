@@ -184,9 +184,9 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging
 
 			//Обработчик событий
 			_EventManager = _Session.EventsManager;
-			// An empty event-type list is passed with unlimited timeouts and immediate lifetime
+			// An empty event-type list is passed with unlimited timeouts and transient lifetime
 			// policy. The filter semantics belong to the events manager.
-			_EventManager.SubscribeOnEvents(_EventSubscriptionName, false, TimeSpan.MaxValue, TimeSpan.MaxValue, SubscriptionLifetimePolicy.Immediately, new EventTypeEnum[] { });
+			_EventManager.SubscribeOnEvents(_EventSubscriptionName, false, TimeSpan.MaxValue, TimeSpan.MaxValue, SubscriptionLifetimePolicy.Transient, new EventTypeEnum[] { });
 			_EventManager.NotifyOnNewEvents(_EventSubscriptionName, this);
 
 			// Transports are registered before the spooler exists, because the spooler is only
@@ -919,7 +919,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging
 		public OID[][] GetSpecialMessagingFolders(OID[] userOIDs, params SpecialMessagingFolder[] foldersToGet)
 		{
 			if (foldersToGet == null || foldersToGet.Length == 0)
-				foldersToGet = new[] { SpecialMessagingFolder.PublicProfileFolder, SpecialMessagingFolder.PrivateProfileFolder, SpecialMessagingFolder.SharedProfileFolder, SpecialMessagingFolder.SystemFolder, SpecialMessagingFolder.SynchronizationFolder, SpecialMessagingFolder.DelegateFolder, SpecialMessagingFolder.ArchiveFolder };
+				foldersToGet = new[] { SpecialMessagingFolder.Inbox, SpecialMessagingFolder.Outbox, SpecialMessagingFolder.SentMessages, SpecialMessagingFolder.WasteBasket, SpecialMessagingFolder.Drafts, SpecialMessagingFolder.Contacts, SpecialMessagingFolder.SuggestedContacts };
 
 			var foldersArray = new List<OID[]>();
 			for (int i = 0; i < userOIDs.Length; i++)
@@ -1377,7 +1377,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging
 		ReceiveFolderHolder _LoadReceiveFolderHolder(OID userOID)
 		{
 			// Находим папку сообщений для данного пользователя
-			OID inboundMessagesFolderOID = GetSpecialMessagingFolders(new[] { userOID }, SpecialMessagingFolder.PublicProfileFolder)[0][0];
+			OID inboundMessagesFolderOID = GetSpecialMessagingFolders(new[] { userOID }, SpecialMessagingFolder.Inbox)[0][0];
 
 			// Проверка и, если необходимо, заполнение контейнера для получения ReceiveFolders для текущего пользователя в качестве каталога для которого обнаружен один из как минимум двух элемнтов, дочерних в дереве категорий для категории объекта.
 			lock (_ReceiveFolderOIDs)

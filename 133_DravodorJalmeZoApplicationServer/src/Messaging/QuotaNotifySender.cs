@@ -80,11 +80,11 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging
                     // display name.
                     if (array != null && array.Length == 1 && array[0].Value.Discriminator == DS.ptUnicodeString.ConstVal && !String.IsNullOrEmpty(displayName))
                     {
-                        var oids = this._Msg.GetSpecialMessagingFolders(this._UserOID, SpecialMessagingFolder.Inbox, SpecialMessagingFolder.Root);
+                        var oids = this._Msg.GetSpecialMessagingFolders(this._UserOID, SpecialMessagingFolder.Inbox, SpecialMessagingFolder.WasteBasket);
 
                         string subject = array[0].Value.GetstrVal();
                         // Skips sending if a message with this subject already arrived in the
-                        // user's Inbox or Root within the last day, limiting notices to one per
+                        // user's Inbox or deleted items within the last day, limiting notices to one per
                         // day.
                         var temp = FindMeesageWithSubject(oids, subject);
 
@@ -115,7 +115,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging
                     var array = this._Obj.GetProperties(OIDToAdministrator, new DS.TPropertyTag[] { Schema.Message.PR_SUBJECT });
                     if (array != null && array.Length == 1 && array[0].Value.Discriminator == DS.ptUnicodeString.ConstVal && !String.IsNullOrEmpty(displayName))
                     {
-                        var oids = this._Msg.GetSpecialMessagingFolders(SpecialMessagingFolder.Inbox, SpecialMessagingFolder.Root);
+                        var oids = this._Msg.GetSpecialMessagingFolders(SpecialMessagingFolder.Inbox, SpecialMessagingFolder.WasteBasket);
 
                         string subject = array[0].Value.GetstrVal();
                         var createProps = new List<DS.ObjectProperty>();
@@ -306,7 +306,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging
             return this._Obj.GetChildren(
                 folderOIDs,
                 new DS.TPropertyTag[] { MessagesFolder.Attributes.PR_CONTAINER_CONTENTS.Tag },
-                new TableRestrictionHelper(TableRestrictionLogic.AND,
+                new TableRestrictionHelper(DS.resAND.ConstVal,
                     new ContentRestrictionHelper(Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Message.PR_SUBJECT, subject, 0),
                     new PropertyRestrictionHelper(InboundMessage.PR_MESSAGE_DELIVERY_TIME, this._ServerTime.UTCTime.AddDays(-1), DS.relopGT.ConstVal)).GetTableRestriction());
         }

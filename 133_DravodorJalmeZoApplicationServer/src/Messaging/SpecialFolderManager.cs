@@ -212,7 +212,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging
                     tmp.SpecialMessagingFolders.TryGetValue(SpecialMessagingFolder.Inbox, out retVal);
                     break;
                 case FolderTypeEnum.Outbox:
-                    tmp.SpecialMessagingFolders.TryGetValue(SpecialMessagingFolder.OutBox, out retVal);
+                    tmp.SpecialMessagingFolders.TryGetValue(SpecialMessagingFolder.Outbox, out retVal);
                     break;
                 case FolderTypeEnum.PrivateFolder:
                     retVal = tmp.PrivateFolderOID.HasValue ? tmp.PrivateFolderOID.Value : Converters.OID.Unspecified;

@@ -428,10 +428,10 @@ namespace Dravodor.JalmeZo.ApplicationServer.UserSession1
                     @event.ActingAuthorInfo = @event.AuthorInfo;
                     @event.AuthorSessionID = this.USID;
                     DS.Events.LogoffInfo loggedOffInfo = new DS.Events.LogoffInfo();
-                    // With no recorded kicker, a finalizer-driven close is reported as a server
-                    // kick without a reason. A plain dispose reports a dummy reason.
+                    // With no recorded kicker, a finalizer-driven close is reported as an expired
+                    // session. A plain dispose reports a dummy reason.
                     if (kickedByUser == null && userKickByServerReason == null && disposingByGC)
-                        userKickByServerReason = DS.Events.UserKickByServerReason.eNoneSpecified;
+                        userKickByServerReason = DS.Events.UserKickByServerReason.UserSessionExpired;
                     if (kickedByUser != null)
                         loggedOffInfo.SetUserOID(kickedByUser.Value);
                     else if (userKickByServerReason != null)

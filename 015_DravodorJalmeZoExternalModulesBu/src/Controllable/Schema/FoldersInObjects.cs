@@ -1,4 +1,3 @@
-using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces.DataStructures;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 
 namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Controllable.Schema

@@ -1,4 +1,3 @@
-using DS = JalmeZoApplicationServerDotNetProxyStubs.Calbevan.zenvonia.jalmezo.ds;
 
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 

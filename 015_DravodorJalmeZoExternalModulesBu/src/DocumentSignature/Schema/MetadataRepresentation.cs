@@ -1,7 +1,6 @@
 using System.Collections.Generic;
+using DS;
 
-using Dravodor.JalmeZo.DataStructures.Persistent;
-using Dravodor.JalmeZo.ApplicationServer.Interfaces;
 
 namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.DocumentSignature.Schema
 {

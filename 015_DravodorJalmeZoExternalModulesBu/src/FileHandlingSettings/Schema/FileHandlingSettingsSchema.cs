@@ -1,6 +1,5 @@
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.MailLibrary;
-using DS = JalmeZoDotNetProxy.ServerObjects;
 
 namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.FileHandlingSettings.Schema
 {

@@ -1,6 +1,5 @@
 namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.LimitedSizeAttachedFile.Schema
 {
-	using DS = JalmeZoNS;
 
 	/// <summary>
 	/// Schema constants for the settings reference list that limits attached files: the list

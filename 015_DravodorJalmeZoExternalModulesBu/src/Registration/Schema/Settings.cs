@@ -1,4 +1,3 @@
-using DS = JalmeZoApplicationServerDotNetProxyStubs.Calbevan.zenvonia.jalmezo.ds;
 
 namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration.Schema
 {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 
-using DS = Dravodor.JalmeZo.ApplicationServer.DataStructures;
 
 namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema
 {

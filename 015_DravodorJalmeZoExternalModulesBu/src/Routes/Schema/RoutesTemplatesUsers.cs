@@ -1,6 +1,5 @@
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 
-using DS = JalmeZoApplicationServerDotNetProxyStubs.Calbevan.zenvonia.jalmezo.ds;
 
 namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema
 {

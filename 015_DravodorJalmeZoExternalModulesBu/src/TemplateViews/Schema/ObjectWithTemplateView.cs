@@ -1,6 +1,5 @@
 using System;
 
-using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces.DataStructures;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 
 namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.TemplateViews.Schema

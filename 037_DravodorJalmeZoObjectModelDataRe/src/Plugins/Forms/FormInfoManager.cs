@@ -146,16 +146,6 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
             // instance was created for.
             PluginManagment.AppendCustomFormInfo(
                 new CustomFormInfo(
-                    FormContext.Inplace, FormPriority.AboveHigh,
-                    typeof (View.ObjectProperties.View),
-                    null, View.ObjectProperties.View.UniqueName,
-                    Resource.Object, Resource.ObjectDesc,
-                    new[] {"JalmeZo.System.Object"},
-                    null
-                    ));
-
-            PluginManagment.AppendCustomFormInfo(
-                new CustomFormInfo(
                     FormContext.Inplace, FormPriority.Normal,
                     typeof (View.AccessControl.Users.UserPropertiesControl),
                     "000000042023799A98C247F89C08BDC292F587DE", 
@@ -227,16 +217,6 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
                 );
 
             PluginManagment.AppendCustomFormInfo(
-                new CustomFormInfo(
-                    FormContext.Inplace, FormPriority.Normal,
-                    typeof (View.BusinessLogic.DocumentType.DocumentTypePropertiesControl),
-                    null, "{79707C5C-0E27-401c-ACBD-E849E2B8407B}",
-                    Resource.DocumentType, Resource.DocumentTypeDesc,
-                    new[] {"JalmeZo.Business logic.Document type"},
-                    null
-                    ));
-
-            PluginManagment.AppendCustomFormInfo(
             new CustomFormInfo(
                 FormContext.Inplace, FormPriority.Normal,
                 typeof(View.BusinessLogic.DocumentType.DocumentTypeForm),
@@ -246,7 +226,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
                 Resource.DocumentType, Resource.DocumentTypeDesc,
                 new[] { "JalmeZo.Business logic.Document type", "JalmeZo.System.Category" },
                 null,
-                new[] { "{79707C5C-0E27-401c-ACBD-E849E2B8407B}", DataRepresentation.View.Category.CategoryForm.UniqueName }
+                new[] { "{79707C5C-0E27-401c-ACBD-E849E2B8407B}" }
                 )
             {
                 CustomFormInfoActionInfos = View.BusinessLogic.DocumentType.DocumentTypeFormActions.ActionInfos
@@ -269,40 +249,6 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
                     CustomFormInfoActionInfos = View.BusinessLogic.Library.LibraryFormActions.ActionInfos
                 });
 
-            // Registered for both embedded and window contexts and bound to the "Document types"
-            // attribute of the library category. That attribute is claimed from the generic
-            // container by the rule in GetFormInfos.
-            PluginManagment.AppendCustomFormInfo(
-                new CustomFormInfo(
-                    (FormContext.InplaceContainer | FormContext.Window), FormPriority.Normal,
-                    typeof(View.BusinessLogic.Library.DocumentTypeContainer.DocumentTypeContainerForm),
-                    "00000004ED4D577E0736497F920B8464A723CBDB", null,
-                    View.BusinessLogic.Library.DocumentTypeContainer.DocumentTypeContainerForm.UniqueName,
-                    View.BusinessLogic.Library.Resources.LibraryFormName,
-                    View.BusinessLogic.Library.Resources.LibraryFormName,
-                    new[] { "JalmeZo.Business logic.Documents library" }, 
-                    new[] { "Document types" },
-                    new string[0])
-                {
-                    CustomFormInfoActionInfos = View.ObjectContainer.ObjectContainerInplaceFormActions.ActionInfos
-                });
-
-            PluginManagment.AppendCustomFormInfo(
-                new CustomFormInfo(
-                    (FormContext.InplaceContainer | FormContext.Window), FormPriority.Normal,
-                    typeof (View.BusinessLogic.Library.LibraryStorage.DocumentsLibraryStorageForm),
-                    "00000004ED4D577E0736497F920B8464A723CBDB", null,
-                    View.BusinessLogic.Library.LibraryStorage.DocumentsLibraryStorageForm.UniqueName,
-                    View.BusinessLogic.Library.LibraryStorage.Resources.DocumentsLibraryStorageFormName,
-                    View.BusinessLogic.Library.LibraryStorage.Resources.DocumentsLibraryStorageFormName,
-                    new[] {"JalmeZo.Business logic.Documents library storage"},
-                    new[] {"Libraries"},
-                    new string[0])
-                {
-                    CustomFormInfoActionInfos =
-                        View.BusinessLogic.Library.LibraryStorage.DocumentsLibraryStorageFormActions.ActionInfos
-                });
-
             PluginManagment.AppendCustomFormInfo(
                 new CustomFormInfo(
                     FormContext.Inplace, FormPriority.Normal,
@@ -320,22 +266,6 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
             PluginManagment.AppendCustomFormInfo(
                 new CustomFormInfo(
                     (FormContext.InplaceContainer | FormContext.Window), FormPriority.BelowNormal,
-                    typeof(View.BusinessLogic.PublishedFolder.FolderAccessForm),
-                    "00000004F0DEEA2B686140E48B80930E9F2E2CC8",
-                    null,
-                    View.BusinessLogic.PublishedFolder.FolderAccessForm.UniqueName,
-                    View.BusinessLogic.PublishedFolder.Resources.AccessFormName,
-                    View.BusinessLogic.PublishedFolder.Resources.AccessFormDescription,
-                    new[] { "JalmeZo.Business logic.Publication" }, 
-                    new[] { "Access" },
-                    new string[0])
-                {
-                    CustomFormInfoActionInfos = View.BusinessLogic.PublishedFolder.FolderAccessFormActions.ActionInfos
-                });
-
-            PluginManagment.AppendCustomFormInfo(
-                new CustomFormInfo(
-                    (FormContext.InplaceContainer | FormContext.Window), FormPriority.BelowNormal,
                     typeof(View.BusinessLogic.Library.DictionariesContainer.DictionariesContainerForm),
                     "0000000473573E8CB40C49B8AD6FBD69FF713894",
                     null,
@@ -345,42 +275,6 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
                     new[] { "JalmeZo.Business logic.Documents library" }, 
                     new[] { "Dictionaries" },
                     new string[0])
-                {
-                    CustomFormInfoActionInfos = View.ObjectContainer.ObjectContainerInplaceFormActions.ActionInfos
-                });
-
-            // string.Empty is passed where other entries pass null or an ID. Which of the two the
-            // registry expects here cannot be told from this file.
-            PluginManagment.AppendCustomFormInfo(
-                new CustomFormInfo(
-                    (FormContext.InplaceContainer | FormContext.Window),
-                    FormPriority.BelowNormal,
-                    typeof(View.BusinessLogic.Library.FoldersConatainer.FoldersConatainerForm),
-                    string.Empty,
-                    null,
-                    View.BusinessLogic.Library.FoldersConatainer.FoldersConatainerForm.UniqueName,
-                    View.BusinessLogic.Library.FoldersConatainer.Resources.FoldersConatainerForm,
-                    View.BusinessLogic.Library.FoldersConatainer.Resources.FoldersConatainerForm,
-                    new[] { "JalmeZo.Business logic.Documents library" },
-                     new[] { "Folders" },
-                    new string[0])
-                {
-                    CustomFormInfoActionInfos = View.ObjectContainer.ObjectContainerInplaceFormActions.ActionInfos
-                });
-
-            // Priority is an offset from a named level. Several forms for one category are ordered
-            // by these offsets, e.g. BelowNormal + 250 here and BelowAverage + 50 elsewhere.
-            PluginManagment.AppendCustomFormInfo(
-                new CustomFormInfo(
-                    (FormContext.InplaceContainer | FormContext.Window),
-                    FormPriority.BelowNormal + 250,
-                    typeof(View.BusinessLogic.Library.UsersContainer.UsersContainerForm),
-                    null,
-                    View.BusinessLogic.Library.UsersContainer.UsersContainerForm.UniqueName,
-                    View.BusinessLogic.Library.UsersContainer.Resources.UsersContainerFormName,
-                    View.BusinessLogic.Library.UsersContainer.Resources.UsersContainerFormName,
-                    new[] { "JalmeZo.Business logic.Object with Users groups" }, 
-                    new[] { "Users groups"})
                 {
                     CustomFormInfoActionInfos = View.ObjectContainer.ObjectContainerInplaceFormActions.ActionInfos
                 });
@@ -406,29 +300,6 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
             // This info comes as a ready-made type rather than constructor arguments, so its
             // context, priority and categories are defined there.
             PluginManagment.AppendCustomFormInfo(new View.BusinessLogic.Dictionary.Document.DictionaryDocumentsContainerFormInfo());
-
-            PluginManagment.AppendCustomFormInfo(
-                new CustomFormInfo(FormContext.Inplace, FormPriority.Normal,
-                                   typeof (View.BusinessLogic.DocumentTypeField.DocumentTypeFieldPropertiesControl), null,
-                                   "{74A857B7-70A2-4f94-8FC0-B96CF95B9376}",
-                                   Resource.DocumentTypeField, Resource.DocumentTypeFieldDesc,
-                                   new[] {"JalmeZo.Business logic.Document type field"},
-                                   null)
-                {
-                CustomFormInfoActionInfos = null
-                });
-
-            PluginManagment.AppendCustomFormInfo(
-                new CustomFormInfo(FormContext.Inplace, FormPriority.Normal,
-                                   typeof (View.AttributePropertiesControl),
-                                   null,
-                                   "{FA92809F-FE9C-4125-B977-AAEA2C8D24CA}",
-                                   Resource.CategoryAttribute, Resource.CategoryAttributeDesc,
-                                   new[] { "JalmeZo.System.Attribute" },
-                                   null)
-                {
-                    CustomFormInfoActionInfos = null
-                });
 
             PluginManagment.AppendCustomFormInfo(
                 new CustomFormInfo(
@@ -493,19 +364,6 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
                 {
                     CustomFormInfoActionInfos =
                         View.BusinessLogic.Attachment.AttachmentsInplaceFormActions.ActionInfos
-                });
-
-            PluginManagment.AppendCustomFormInfo(
-                new CustomFormInfo(
-                    (FormContext.Inplace | FormContext.SelectionProvider), FormPriority.BelowNormal,
-                    typeof (View.BusinessLogic.DocumentType.FieldSettings.DocumentCardFieldSettingsInplaceForm),
-                    null, View.BusinessLogic.DocumentType.FieldSettings.DocumentCardFieldSettingsInplaceForm.UniqueName,
-                    Resource.DocumentTypeFieldSettings, Resource.DocumentTypeFieldSettingsDesc,
-                    new[] {"JalmeZo.System.Category"},
-                    null
-                    )
-                {
-                    CustomFormInfoActionInfos = View.BasePropertiesControlActions.ActionInfos
                 });
 
             // The employee form hides the generic document card for the same category.
@@ -676,21 +534,6 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 
             PluginManagment.AppendCustomFormInfo(
                 new CustomFormInfo(
-                    FormContext.Hidden | FormContext.Window,
-                    FormPriority.AboveHigh,
-                    typeof(View.BusinessLogic.UserAndGroupDeleter.DepartmentAccountDeleteDisabler),
-                    null, View.BusinessLogic.UserAndGroupDeleter.DepartmentAccountDeleteDisabler.UniqName,
-                    View.BusinessLogic.UserAndGroupDeleter.Resources.DepartmentAccountDeleteDisablerName,
-                    View.BusinessLogic.UserAndGroupDeleter.Resources.DepartmentAccountDeleteDisablerDesc,
-                    new[] { "JalmeZo.Business logic.Department account" },
-                    null
-                    )
-                {
-                    CustomFormInfoActionInfos = View.BasePropertiesControlActions.ActionInfos
-                });
-
-            PluginManagment.AppendCustomFormInfo(
-                new CustomFormInfo(
                     FormContext.Hidden | FormContext.Window | FormContext.InplaceContainer,
                     FormPriority.AboveHigh,
                     typeof(View.BusinessLogic.UserAndGroupDeleter.UserAndGroupDeleterForm2),
@@ -700,44 +543,6 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
                     new[] { "JalmeZo.Business logic.Employee dictionary" },
                     new[] { "Employees" })
                 {
-                    CustomFormInfoActionInfos = View.BasePropertiesControlActions.ActionInfos
-                });
-
-            PluginManagment.AppendCustomFormInfo(
-                new CustomFormInfo(
-                    (FormContext.InplaceContainer | FormContext.Window), FormPriority.AboveHigh,
-                    typeof(View.BusinessLogic.Employee.ActingActors), 
-                    "0000000404DAFFED4112454ABE97F7820311262C", 
-                    null, 
-                    View.BusinessLogic.Employee.ActingActors.UniqName,
-                    View.BusinessLogic.Employee.ActingActors.FormName, 
-                    View.BusinessLogic.Employee.ActingActors.Description,
-                    new[] { "JalmeZo.System.Access control.Roles.User with acting actors" }, 
-                    new[] { "Acting actors" },
-                    new string[0])
-                {
-                    CustomFormInfoActionInfos = View.BasePropertiesControlActions.ActionInfos
-                });
-
-            PluginManagment.AppendCustomFormInfo(
-                new CustomFormInfo(
-                    (FormContext.InplaceContainer | FormContext.Window), FormPriority.AboveHigh,
-                    typeof(View.BusinessLogic.Department.ActingActors),
-                    "00000004EB3AD320771E4E84AFD37F3A89ADC8EA",
-                    null, 
-                    View.BusinessLogic.Department.ActingActors.UniqueName,
-                    ObjectModel.Properties.Resources.ActingActorsFormName,
-                    ObjectModel.Properties.Resources.ActingActorsDescription,
-                    new[] { "JalmeZo.Business logic.Department" }, 
-                    new[] { "Acting actors" },
-                    new string[0])
-                    {
-                        // The department acting-actors form hides the employee acting-actors form.
-                        // Both are VeryHigh and share the attribute name "Acting actors".
-                        OverridenFromsUniqueNames = new[]
-                                                {
-                                                    View.BusinessLogic.Employee.ActingActors.UniqName,
-                                                },
                     CustomFormInfoActionInfos = View.BasePropertiesControlActions.ActionInfos
                 });
 
@@ -798,21 +603,6 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
                 new CustomFormInfo(
                     (FormContext.Window | FormContext.InplaceContainer),
                     FormPriority.AboveHigh,
-                    typeof(View.BusinessLogic.Numerator.ReservedNumbersInplaceForm),
-                    null, View.BusinessLogic.Numerator.ReservedNumbersInplaceForm.UniqName,
-                    View.BusinessLogic.Numerator.ReservedNumbersInplaceForm.FormName,
-                    View.BusinessLogic.Numerator.ReservedNumbersInplaceForm.Description,
-                    new[] { "JalmeZo.Business logic.Numerator" }, 
-                    new[] { "Reserved numbers" })
-                {
-                    CustomFormInfoActionInfos =
-                        View.ObjectContainer.ObjectContainerInplaceFormActions.ActionInfos
-                });
-
-            PluginManagment.AppendCustomFormInfo(
-                new CustomFormInfo(
-                    (FormContext.Window | FormContext.InplaceContainer),
-                    FormPriority.AboveHigh,
                     typeof(View.BusinessLogic.Numerator.PriorityNumbersInplaceForm),
                     null, View.BusinessLogic.Numerator.PriorityNumbersInplaceForm.UniqName,
                     View.BusinessLogic.Numerator.PriorityNumbersInplaceForm.FormName,
@@ -822,32 +612,6 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
                 {
                     CustomFormInfoActionInfos =
                         View.ObjectContainer.ObjectContainerInplaceFormActions.ActionInfos
-                });
-
-            PluginManagment.AppendCustomFormInfo(
-                new CustomFormInfo(
-                    (FormContext.InplaceContainer | FormContext.Window), FormPriority.Normal,
-                    typeof(View.BusinessLogic.Numerator.ReservedNumberStorageInplaceForm),
-                    null, View.BusinessLogic.Numerator.ReservedNumberStorageInplaceForm.UniqName,
-                    View.BusinessLogic.Numerator.ReservedNumberStorageInplaceForm.FormName,
-                    View.BusinessLogic.Numerator.ReservedNumberStorageInplaceForm.Description,
-                    new[] { "JalmeZo.Business logic.Document registration.Reserved number storage" },
-                    new[] { "Entries" })
-                {
-                    CustomFormInfoActionInfos = View.BusinessLogic.Numerator.ReservedNumberStorageFormActions.ActionInfos
-                });
-
-            PluginManagment.AppendCustomFormInfo(
-                new CustomFormInfo(
-                FormContext.Inplace, FormPriority.BelowNormal,
-                typeof(View.BusinessLogic.Numerator.ReservedNumberEditorInplaceForm),
-                null, View.BusinessLogic.Numerator.ReservedNumberEditorInplaceForm.UniqName,
-                View.BusinessLogic.Numerator.ReservedNumberEditorInplaceForm.FormName,
-                View.BusinessLogic.Numerator.ReservedNumberEditorInplaceForm.Description,
-                new[] { "JalmeZo.Business logic.Reserved number" }, 
-                null)
-                {
-                    CustomFormInfoActionInfos = View.BasePropertiesControlActions.ActionInfos
                 });
 
             PluginManagment.AppendCustomFormInfo(
@@ -889,19 +653,6 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
                     new[]{ExternalModules.BusinessLogic.Registration.Schema.NumeratorForDocumentsTypes.Attributes.DocumentsTypes.Name})
                 {
                     CustomFormInfoActionInfos = View.ObjectContainer.ObjectContainerInplaceFormActions.ActionInfos
-                });
-
-            PluginManagment.AppendCustomFormInfo(
-                new CustomFormInfo(
-                    FormContext.Inplace, FormPriority.BelowNormal,
-                    typeof(View.BusinessLogic.Numerator.ConnectingInDepartmentsForm),
-                    null, View.BusinessLogic.Numerator.ConnectingInDepartmentsForm.UniqName,
-                    View.BusinessLogic.Numerator.ConnectingInDepartmentsForm.FormName,
-                    View.BusinessLogic.Numerator.ConnectingInDepartmentsForm.Description,
-                    new[] { "JalmeZo.Business logic.Numerator" }, 
-                    null)
-                {
-                    CustomFormInfoActionInfos = View.BasePropertiesControlActions.ActionInfos
                 });
 
             PluginManagment.AppendCustomFormInfo(
@@ -960,20 +711,6 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 
             PluginManagment.AppendCustomFormInfo(
                 new CustomFormInfo(
-                    FormContext.Inplace, FormPriority.BelowNormal + 50,
-                    typeof(View.Profiles.ProfileEditor2.FormsView),
-                    null, View.Profiles.ProfileEditor2.FormsView.UniqName,
-                    View.Profiles.ProfileEditor2.Resources.FormsViewName,
-                    View.Profiles.ProfileEditor2.Resources.FormsViewDesc,
-                    new[] { "JalmeZo.ObjectModel.Profile" },
-                    null)
-                {
-                    CustomFormInfoActionInfos =
-                                           View.BasePropertiesControlActions.ActionInfos
-                });
-
-            PluginManagment.AppendCustomFormInfo(
-                new CustomFormInfo(
                     FormContext.Hidden | FormContext.Window, FormPriority.AboveHigh,
                     typeof(View.Profiles.ProfileEditor2.ProfileFormsController),
                     null, View.Profiles.ProfileEditor2.ProfileFormsController.UniqName,
@@ -996,22 +733,6 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
                 DataRepresentation.View.BusinessLogic.Statistic.Resource.Resource.Name,
                 Resource.StatisticDesc,
                 new[] { "JalmeZo.Business logic.Statistics.Settings" },
-                null,
-                new string[0]
-                )
-            {
-                CustomFormInfoActionInfos = View.BasePropertiesControlActions.ActionInfos
-            });
-
-            PluginManagment.AppendCustomFormInfo(
-            new CustomFormInfo(
-                FormContext.Inplace, FormPriority.Normal,
-                typeof(View.BusinessLogic.ClientStatistic.ClientStatistic),
-                "0000000400A01188E2624CF3874D3301812BC4DE",
-                 null, "DocumentStatistic",
-                DataRepresentation.View.BusinessLogic.Statistic.Resource.Resource.Name,
-                Resource.StatisticDesc,
-                new[] { "JalmeZo.Business logic.Statistics.Entry" },
                 null,
                 new string[0]
                 )
@@ -1054,24 +775,6 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 
             PluginManagment.AppendCustomFormInfo(
                 new CustomFormInfo(
-                    FormContext.Inplace,
-                    FormPriority.BelowNormal,
-                    typeof(View.BusinessLogic.Address.AddressPropertiesControl),
-                    "000000042023799A98C247F89C08BDC292F587DE", 
-                    null, 
-                    View.BusinessLogic.Address.AddressPropertiesControl.UniqueName, 
-                    View.BusinessLogic.Address.Resources.Name,
-                    View.BusinessLogic.Address.Resources.Description,
-                    new[] {"JalmeZo.System.Messaging.User address"},
-                    null,
-                    new string[0]
-                    )
-                {
-                    CustomFormInfoActionInfos = View.BasePropertiesControlActions.ActionInfos
-                });
-
-            PluginManagment.AppendCustomFormInfo(
-                new CustomFormInfo(
                     FormContext.Inplace, FormPriority.Normal,
                     typeof(View.Messaging.MailUser.MailUser), 
                     null, View.Messaging.MailUser.MailUser.UniqueName,
@@ -1104,21 +807,6 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
                                                     ObjectContainerInplaceForm.UniqueName + "\\JalmeZo.System.Messaging.Distribution list\\Mailing addresses"
                                                 },
                     CustomFormInfoActionInfos = View.Messaging.DistributionList.DistributionListActions.ActionInfos
-                });
-
-            PluginManagment.AppendCustomFormInfo(
-                new CustomFormInfo(
-                    FormContext.SelectionProvider, FormPriority.Normal,
-                    typeof(View.Messaging.AddressBooksView.AddressesBookView),
-                    null, View.Messaging.AddressBooksView.AddressesBookView.UniqueName,
-                    View.Messaging.AddressBooksView.Resource.Name,
-                    Resource.AddressBookContainerDesc,
-                    new[] {"JalmeZo.System.Messaging.Address books container"}, 
-                    null)
-                {
-                    CustomFormInfoActionInfos =
-                        View.ObjectContainer.ObjectContainerSelectionForm2.ObjectContainerSelectionForm2Actions.
-                            ActionInfos
                 });
 
             PluginManagment.AppendCustomFormInfo(
@@ -1181,24 +869,6 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 
             PluginManagment.AppendCustomFormInfo(
                 new CustomFormInfo(
-                FormContext.InplaceContainer,  
-                FormPriority.BelowNormal,
-                typeof(View.BusinessLogic.Routes.InplaceForm.RouteInplaceForm3),
-                "000000043829EB13592344B19B17196F4B2F9192", 
-                null,
-                View.BusinessLogic.Routes.InplaceForm.RouteInplaceForm3.UniqName,
-                View.BusinessLogic.Routes.Resources.RouteInplaceForm_Name,
-                View.BusinessLogic.Routes.Resources.RouteInplaceForm_Descrition,
-                new[] { "JalmeZo.Business logic.Routes.Document" },
-                new[] { ExternalModules.BusinessLogic.Routes.Schema.Document.Attributes.Routes.Name },
-                new string[0]
-                )
-                {
-                    CustomFormInfoActionInfos = View.BusinessLogic.Routes.InplaceForm.RouteInplaceForm3Actions.ActionInfos
-                });
-
-            PluginManagment.AppendCustomFormInfo(
-                new CustomFormInfo(
                     FormContext.Inplace, FormPriority.Normal,
                     typeof (View.BusinessLogic.Routes.InplaceForm.Views.RoutesViewsManager), null, View.BusinessLogic.Routes.InplaceForm.Views.RoutesViewsManager.UniqueName,
                     "View.BusinessLogic.Routes.InplaceForm.Views.RoutesViewsManager",
@@ -1212,23 +882,6 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
                 });
 
             PluginManagment.AppendCustomFormInfo(
-                new CustomFormInfo(
-                    FormContext.Inplace , FormPriority.Normal,
-                    typeof(View.BusinessLogic.Routes.Settings.RoutesSettingsForm),
-                    "000000043829EB13592344B19B17196F4B2F9192", 
-                    null,
-                    View.BusinessLogic.Routes.Settings.RoutesSettingsForm.UniqName,
-                    View.BusinessLogic.Routes.Resources.RoutesSettingsForm_Name,
-                    View.BusinessLogic.Routes.Resources.RoutesSettingsForm_Description,
-                    new[] { "JalmeZo.Business logic.Routes.RoutesRoot" },
-                    new[] { "Right to delete routes in the documents" },
-                    new string[0]
-                    )
-                {
-                    CustomFormInfoActionInfos = View.BasePropertiesControlActions.ActionInfos
-                });
-
-            PluginManagment.AppendCustomFormInfo(
             new CustomFormInfo(
                 FormContext.Inplace, FormPriority.Normal,
                 typeof(View.BusinessLogic.Coordination.InplaceForm),
@@ -1238,22 +891,6 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
                 null)
                 {
                     CustomFormInfoActionInfos = View.BasePropertiesControlActions.ActionInfos
-                });
-
-            PluginManagment.AppendCustomFormInfo(
-                new CustomFormInfo(
-                    FormContext.Window | FormContext.SelectionProvider,
-                    FormPriority.Normal,
-                    typeof(View.BusinessLogic.UserDepartmentForm.UserDepartmentInplaceForm),
-                    null, View.BusinessLogic.UserDepartmentForm.UserDepartmentInplaceForm.UniqueName,
-                    View.BusinessLogic.UserDepartmentForm.Resource.Name,
-                    View.BusinessLogic.UserDepartmentForm.Resource.Description,
-                    new[] { "JalmeZo.Business logic.Employee dictionary" },
-                    null,
-                    new[] { DataRepresentation.View.DocumentCard.DocumentCardInplaceForm.UniqueName, View.BusinessLogic.Folder.FolderControl.UniqueName }
-                    )
-                {
-                    CustomFormInfoActionInfos = View.BusinessLogic.UserDepartmentForm.UserDepartmentInplaceFormActions.ActionInfos
                 });
 
             PluginManagment.AppendCustomFormInfo(
@@ -1310,32 +947,6 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 
             PluginManagment.AppendCustomFormInfo(
                 new CustomFormInfo(
-                FormContext.Inplace, FormPriority.Normal,
-                typeof(View.Category.CategoryForm),
-                null, View.Category.CategoryForm.UniqueName,
-                View.Category.Resource.CategoryForm_Name, View.Category.Resource.CategoryForm_Description,
-                new[] { "JalmeZo.System.Category" },
-                null)
-                {
-                    CustomFormInfoActionInfos = View.BasePropertiesControlActions.ActionInfos
-                });
-
-            PluginManagment.AppendCustomFormInfo(
-                new CustomFormInfo(
-                    FormContext.Inplace,
-                    FormPriority.AboveHigh,
-                    typeof(View.BusinessLogic.Department.UpdateView.UpdateView),
-                    null, View.BusinessLogic.Department.UpdateView.UpdateView.UniqueName, 
-                    Resource.UpdateViewsDepartnments, Resource.UpdateViewsDepartnments,
-                    new[] {"JalmeZo.Business logic.Department dictionary"},
-                    null)
-                {
-                    CustomFormInfoActionInfos =
-                        View.BusinessLogic.Department.UpdateView.UpdateViewActions.ActionInfos
-                });
-
-            PluginManagment.AppendCustomFormInfo(
-                new CustomFormInfo(
                     FormContext.Inplace,
                     FormPriority.AboveHigh,
                     typeof(View.BusinessLogic.Folder.FolderControl),
@@ -1347,20 +958,6 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
                     )
                 {
                     CustomFormInfoActionInfos = View.BusinessLogic.Folder.FolderControlActions.ActionInfos
-                });
-
-            PluginManagment.AppendCustomFormInfo(
-            new CustomFormInfo(
-                FormContext.Inplace, FormPriority.Normal,
-                typeof(View.TaskManager.TaskManagerInplaseForm), 
-                null,
-                "461EFA7B-A0E2-4aac-A0ED-ACDECCC83113",
-                DataRepresentation.View.TaskManager.Resource.FormName,
-                DataRepresentation.View.TaskManager.Resource.FormName,
-                new[] { "JalmeZo.System.Task dictionary" }, 
-                null)
-                {
-                    CustomFormInfoActionInfos = View.TaskManager.TaskManagerInplaseFormActions.ActionInfos
                 });
 
             PluginManagment.AppendCustomFormInfo(
@@ -1377,24 +974,6 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
                 )
                 {
                 CustomFormInfoActionInfos = View.BasePropertiesControlActions.ActionInfos
-                });
-
-            PluginManagment.AppendCustomFormInfo(
-                new CustomFormInfo(
-                    FormContext.InplaceContainer,
-                    FormPriority.BelowNormal, typeof (View.BusinessLogic.Department.DepartmentContainer.DepartmentContainerControl),
-                    "00000004222DDD1D490F4553B0274FAEA32BCC0C", null,
-                    View.BusinessLogic.Department.DepartmentContainer.DepartmentContainerControl.UniqueName,
-                    View.BusinessLogic.Department.DepartmentContainer.Resource.DisplayName,
-                    View.BusinessLogic.Department.DepartmentContainer.Resource.DisplayName, new[]
-                        {
-                            "JalmeZo.Business logic.Department", "JalmeZo.Business logic.Department dictionary"
-                        },
-                    new[] {"Departments"},
-                    new string[0])
-                {
-                    CustomFormInfoActionInfos =
-                        View.ObjectContainer.ObjectContainerInplaceFormActions.ActionInfos
                 });
 
             PluginManagment.AppendCustomFormInfo(
@@ -1506,20 +1085,6 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
                 {
                     CustomCommandsExtensionActionInfos =
                         DataRepresentation.View.TaskManager.TaskInplaceFormActions.ActionInfos
-                });
-
-            PluginManagment.AppendCustomFormInfo(
-                new CustomFormInfo(
-                    FormContext.Hidden | FormContext.Window | FormContext.InplaceContainer, 
-                    FormPriority.BelowNormal,
-                    typeof(View.BusinessLogic.Department.DepartmentSmartDeleter.DepartmentContainerDeleter),
-                    null, View.BusinessLogic.Department.DepartmentSmartDeleter.DepartmentContainerDeleter.UniqName,
-                    View.BusinessLogic.Department.DepartmentSmartDeleter.Resources.Name,
-                    View.BusinessLogic.Department.DepartmentSmartDeleter.Resources.Desc,
-                    new[] { "JalmeZo.Business logic.Department", "JalmeZo.Business logic.Department dictionary" },
-                    new[] { "Departments" })
-                {
-                    CustomFormInfoActionInfos = View.BasePropertiesControlActions.ActionInfos
                 });
 
             // Registered for SelectionProvider together with Window. It is a
@@ -1639,20 +1204,6 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
             PluginManagment.AppendCustomFormInfo(
                 new CustomFormInfo(
                     FormContext.Inplace,
-                    FormPriority.Normal,
-                    typeof(View.Messaging.Quotas.GlobalQuotaForm),
-                    null, View.Messaging.Quotas.GlobalQuotaForm.UniqueName,
-                    View.Messaging.Quotas.Resources.GlobalQuotaFormName,
-                    View.Messaging.Quotas.Resources.GlobalQuotaFormDescription,
-                     new[] { "JalmeZo.Messaging.Quotas.Quota storage" },
-                     null)
-                {
-                    CustomFormInfoActionInfos = View.Messaging.Quotas.GlobalQuotaFormActions.ActionInfos
-                });
-
-            PluginManagment.AppendCustomFormInfo(
-                new CustomFormInfo(
-                    FormContext.Inplace,
                     FormPriority.BelowNormal - 40,
                     typeof(View.Messaging.Quotas.RemoveOldEmailForm),
                     null, View.Messaging.Quotas.RemoveOldEmailForm.UniqName,
@@ -1660,24 +1211,6 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
                     View.Messaging.Quotas.Resources.EmailAmountQuotaFormName,
                      new[] { "JalmeZo.Messaging.Quotas.Quota storage" },
                      null)
-                {
-                    CustomFormInfoActionInfos = View.BasePropertiesControlActions.ActionInfos
-                });
-
-            PluginManagment.AppendCustomFormInfo(
-                new CustomFormInfo(
-                    FormContext.Inplace,
-                    FormPriority.BelowNormal,
-                    typeof(View.Messaging.Quotas.UserQuoteForm),
-                    string.Empty, 
-                    View.Messaging.Quotas.Resources.image_Quote,
-                    View.Messaging.Quotas.UserQuoteForm.UniqueName,
-                    View.Messaging.Quotas.Resources.UserQuoteFormName,
-                    View.Messaging.Quotas.Resources.UserQuoteFormDescription,
-                     new[] { "JalmeZo.System.User" },
-                    null,
-                    new string[0]
-                    )
                 {
                     CustomFormInfoActionInfos = View.BasePropertiesControlActions.ActionInfos
                 });
@@ -2096,17 +1629,17 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
                 Dictionary<string, object> validationCategoryInplaceContainerAttrs = new Dictionary<string, object>();
 
                 IAttributeDescriptionHolder[] attributeDescrs = CategoryContext.GetMultiContainerAttributes(
-                    AttributesQueryContext.None, null);
+                    AttributesQueryContext.Contents, null);
                 if (attributeDescrs != null)
                 {
                     List<IAttributeDescriptionHolder> attributeDescrList = new List<IAttributeDescriptionHolder>();
                     for (int i = 0; i < attributeDescrs.Length; i++)
                     {
-                        // Attributes in OID or OIDCollection format are removed from the container
+                        // Single-reference and single-line reference attributes are removed from the container
                         // list and from the validation set. No container clone is made for them,
                         // and no dedicated form can be matched through them.
-                        if (attributeDescrs[i].Format != DS.AttributesFormat.OID &&
-                            attributeDescrs[i].Format != DS.AttributesFormat.OIDCollection)
+                        if (attributeDescrs[i].Format != ApplicationServer.ObjectDataManagment.Categories.AttributeFormat.ObjectReference &&
+                            attributeDescrs[i].Format != ApplicationServer.ObjectDataManagment.Categories.AttributeFormat.ObjectReferencesSingleLine)
                         {
                             attributeDescrList.Add(attributeDescrs[i]);
                             // The validation set holds only the surviving attribute names.
@@ -2318,7 +1851,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
         /// This opens forms for a category only. Either a window wrapping an embedded form
         /// container or the container itself is returned, depending on the context flags.
         /// </summary>
-        public ObjectModel.DataRepresentation.IForm OpenForm(FormContext formContext, ObjectModel.DataRepresentation.IForm parentForm)
+        public IForm OpenForm(FormContext formContext, IForm parentForm)
         {
             if (CategoryContext == null)
             {
@@ -2396,7 +1929,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
                 {
                     InplaceFormCollectionContainerControl inplaceForm =
                         new InplaceFormCollectionContainerControl(
-                            Commands.ViewContext.Window);
+                            Commands.ViewContext.WindowForm);
 
                     DefaultWindowForm windowForm = new DefaultWindowForm(inplaceForm, CategoryContext) { ParentForm = parentForm };
                     // The container's settings are keyed by category name, so all windows for one
@@ -2433,7 +1966,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
                 // The parent form is set on the container here, whereas the selection path sets it
                 // on the wrapping window.
                 InplaceFormCollectionContainerControl inplaceForm =
-                    new InplaceFormCollectionContainerControl(Commands.ViewContext.Inplace)
+                    new InplaceFormCollectionContainerControl(Commands.ViewContext.InplaceForm)
                     {
                         ParentForm = parentForm,
                         SettingsKey = CategoryContext.Name

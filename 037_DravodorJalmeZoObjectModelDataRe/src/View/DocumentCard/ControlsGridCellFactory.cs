@@ -97,7 +97,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.DocumentCard
                 // caught at input rather than on save.
                 case AttributeFormat.NumericDecimal:
                     // для отловки исключения 
-                    if (attribute.Tag.Type == DS.PT_FLOAT)
+                    if (attribute.Tag.Type == DS.ptR4.ConstVal)
                         result = new ControlsGridCellDecimal(typeof(float), float.MaxValue, float.MinValue);
                     else
                         result = new ControlsGridCellDecimal();
@@ -128,14 +128,14 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.DocumentCard
                 case AttributeFormat.DateTimeShortWithTime:
                 case AttributeFormat.DateTimeShortWithTimeWithoutMemos:
                     string dateTimePattern = settingsManager != null ? settingsManager.Settings.DateTimeFormatPattern : null;
-                    result = new ControlsGridCellDateTimePicker(ControlsGridCellDateTimePickerFormat.DateTimeShort, dateTimePattern);
+                    result = new ControlsGridCellDateTimePicker(ControlsGridCellDateTimePickerFormat.DateAndTime, dateTimePattern);
                     break;
 
                 // The general date format never reads a user pattern, even when a settings manager
                 // is given.
                 case AttributeFormat.DataTimeGeneral:
                 case AttributeFormat.DateTimeGeneralWithoutMemos:
-                    result = new ControlsGridCellDateTimePicker(ControlsGridCellDateTimePickerFormat.DateTimeGeneral);
+                    result = new ControlsGridCellDateTimePicker(ControlsGridCellDateTimePickerFormat.Date);
                     break;
 
                 case AttributeFormat.SingleChoice:

@@ -10,6 +10,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.DocumentCard
     using ApplicationServer.UserSettings;
     using FUIS.ControlsGrid.Interface;
     using System.Text;
+    using Converters = Dravodor.JalmeZo.ApplicationServer.Converters;
     
 
     /// <summary>
@@ -45,7 +46,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.DocumentCard
 
             // For an OID property that is not the id tag, the stored OID is returned as it is, not
             // as text.
-            if (documentCardField.Attribute.Tag.Type == DS.PT_OID)
+            if (documentCardField.Attribute.Tag.Type == DS.ptOID.ConstVal)
             {
                 if (Converters.PropertyTag.Equals(
                     documentCardField.Attribute.Tag,
@@ -60,14 +61,14 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.DocumentCard
 
             // String properties are returned in their normalised multiline form, not the raw
             // value.
-            if (documentCardField.Attribute.Tag.Type == DS.PT_STRING8)
+            if (documentCardField.Attribute.Tag.Type == DS.ptString8.ConstVal)
             {
                 return dataObject[documentCardField.Attribute.Tag].NormalizedMultiLineStringValue;
             }
 
             // Binary RTF text is decoded as UTF-8 for display. Other binary formats fall through
             // to the raw Value.
-            if (documentCardField.Attribute.Tag.Type == DS.PT_BINARY &&
+            if (documentCardField.Attribute.Tag.Type == DS.ptBinary.ConstVal &&
                 documentCardField.Attribute.Format ==
                 Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.AttributeFormat.TextStringMultilineRTF)
             {

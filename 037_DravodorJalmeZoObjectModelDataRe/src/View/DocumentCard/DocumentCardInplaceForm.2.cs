@@ -36,6 +36,7 @@ using Dravodor.FUIS.ErrorUI;
 using Dravodor.FUIS.Controls;
 using Dravodor.JalmeZo.Preview;
 using DS;
+using OID = DS.OID;
 
 
 #endregion
@@ -316,7 +317,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.DocumentCard
 						{
 							// Text boxes get a trailing space appended so that the required check
 							// rejects text made only of spaces.
-							TypicalTextResolver.AppendTextBox(textBox, OID.Unspecified);
+							TypicalTextResolver.AppendTextBox(textBox, ApplicationServer.Converters.OID.Unspecified);
 						}
 					}
 					if (documentCardGridField.ControlsGridRow.Edit is ControlsGridCellObjectPropertyValueEdit)
@@ -992,7 +993,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.DocumentCard
 
 			if (dialogResult == DialogResult.Yes)
 			{
-				if (ObjectSite.SaveObject() != ActionStatus.ObjectSaved)
+				if (ObjectSite.SaveObject() != ActionStatus.Done)
 				{
 					return false;
 				}
@@ -1129,12 +1130,12 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.DocumentCard
 								// Names are resolved once more before giving up. A multi-value
 								// field that still fails is not made the focus target, unlike the
 								// other failures.
-								if (referenceControl.ResolveState != ResolveState.IsSuccess)
+								if (referenceControl.ResolveState != ResolveState.Resolved)
 								{
 									referenceControl.ResolveNames();
 								}
 
-								if (referenceControl.ResolveState != ResolveState.IsSuccess)
+								if (referenceControl.ResolveState != ResolveState.Resolved)
 								{
 									result = false;
 
@@ -1420,7 +1421,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.DocumentCard
 						if (oldValue == null && 
 							PropertyTag.TypeRemoveFlags(documentCardField.Attribute.Tag.Type) == 3840)
 						{
-							oldValue = OID.Unspecified;
+							oldValue = ApplicationServer.Converters.OID.Unspecified;
 						}
 						ProcessValueChanged(documentCardField.Attribute.Tag, oldValue, documentCardField.Value);
 					}

@@ -94,7 +94,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.DocumentCard
             try
             {
                 // если не удалось сохранить свойства, то выходим
-                if (objectSite != null && objectSite.SaveObject() == ActionStatus.Fail)
+                if (objectSite != null && objectSite.SaveObject() == ActionStatus.Failed)
                     return;
 
                 // получим все дочерние документы для удаления
@@ -153,9 +153,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.DocumentCard
             IDefaultWindowForm form = viewSite.ContextForm as IDefaultWindowForm;
             if (form != null)
             {
-                // Shutdown is called only when QueryShutdown does not return CanShutdown for the
-                // ViewIsDeleted mode.
-                if (form.QueryShutdown(ShutdownMode.ViewIsDeleted) != ShutdownStatus.CanShutdown)
+                // Shutdown is called only when QueryShutdown is not cancelled for the
+                // ForgetChanges mode.
+                if (form.QueryShutdown(ShutdownMode.ForgetChanges) != ShutdownStatus.UserCancel)
                     form.Shutdown();
             }
         }

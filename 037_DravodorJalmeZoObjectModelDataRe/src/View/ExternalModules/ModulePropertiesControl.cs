@@ -17,6 +17,7 @@
 	using System.Collections.Generic;
   using DS;
   using OID = DS.OID;
+using String = System.String;
 #endregion
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ExternalModules
 {
@@ -975,7 +976,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ExternalModules
     protected override ActionStatus DeleteRoutine()
     {
       this.ObjectHolder.Session.ObjectDataManager.DeleteObjects(ObjectHolder.Id);
-      return ActionStatus.Executed;
+      return ActionStatus.Done;
     }
     
     #endregion

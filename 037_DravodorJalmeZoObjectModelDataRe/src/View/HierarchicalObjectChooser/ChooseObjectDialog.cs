@@ -147,7 +147,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.HierarchicalObjec
 		}
 		public ShutdownStatus QueryShutdown (ShutdownMode shutdownMode)
 		{
-			return ShutdownStatus.Ok;
+			return ShutdownStatus.Done;
 		}
 		public void Shutdown ()
 		{

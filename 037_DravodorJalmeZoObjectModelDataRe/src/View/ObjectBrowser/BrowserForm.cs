@@ -717,7 +717,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectBrowser
 			}
 			// Editors and forms are asked first. A cancel there stops the close unless it is
 			// forced.
-			_InternalShutdown ( e, ShutdownMode.UserClosing );
+			_InternalShutdown ( e, ShutdownMode.QuerySaveChanges );
 			if ( _ForceClose == false && e.Cancel == true )
 				return;
 
@@ -1106,7 +1106,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectBrowser
 
 		public ActionStatus SaveObject ()
 		{
-			ActionStatus actionStatus = ActionStatus.None;
+			ActionStatus actionStatus = ActionStatus.Ignored;
 			try
 			{
 				using ( new SystemWaitCursor() )
@@ -1225,7 +1225,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectBrowser
 		{
 			System.ComponentModel.CancelEventArgs e = new System.ComponentModel.CancelEventArgs ();
 			this._InternalShutdown ( e, shutdownMode );
-			return ( e.Cancel == false ) ? ShutdownStatus.Ok : ShutdownStatus.Cancel;
+			return ( e.Cancel == false ) ? ShutdownStatus.Done : ShutdownStatus.UserCancel;
 		}
 
 		/// <summary>
@@ -1239,7 +1239,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectBrowser
 			{
 				if ( _FormsSupport.CurrentInplaceForm != null )
 				{
-					if ( _FormsSupport.CurrentInplaceForm.QueryShutdown ( shutdownMode ) == ShutdownStatus.Cancel )
+					if ( _FormsSupport.CurrentInplaceForm.QueryShutdown ( shutdownMode ) == ShutdownStatus.UserCancel )
 					{
 						e.Cancel = true;
 						return;
@@ -1253,7 +1253,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectBrowser
 
 			try
 			{
-				if ( _FormManager.QueryShutdown ( shutdownMode ) == ShutdownStatus.Cancel )
+				if ( _FormManager.QueryShutdown ( shutdownMode ) == ShutdownStatus.UserCancel )
 				{
 					e.Cancel = true;
 					return;

@@ -85,7 +85,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectBrowser
 
                         result = SavePersistObject();
 
-                        if (result == ActionStatus.Created || result == ActionStatus.Modified)
+                        if (result == ActionStatus.Done || result == ActionStatus.DoneAndIgnoreOthers)
                         {
                             if (!SaveChanges())
                                 return ActionStatus.Failed;
@@ -159,9 +159,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectBrowser
 
         public virtual ActionStatus DeleteObject()
         {
-            // Returns None, not Failed, and raises no events.
+            // Returns Ignored, not Failed, and raises no events.
             if (!_PersistObject.DeleteAllowed) // False означает что объект был только что создан. или если объект не может быть удален.
-                return ActionStatus.None;
+                return ActionStatus.Ignored;
 
             ActionStatus result = ActionStatus.Failed;
 
@@ -177,7 +177,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectBrowser
                     {
                         result = _PersistObject.Delete();
 
-                        if (result == ActionStatus.Created || result == ActionStatus.Modified)
+                        if (result == ActionStatus.Done || result == ActionStatus.DoneAndIgnoreOthers)
                         {
                             // AfterDelete fires before the commit and DeleteCompleted after it,
                             // the same order as in saving.

@@ -32,7 +32,6 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer
     using DesignActions = Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands.DesignActions;
     using IForm = Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms.IForm;
     using IForm2 = Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms.IForm2;
-    using InplaceForm = Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer.InplaceForm;
 
     #endregion
 

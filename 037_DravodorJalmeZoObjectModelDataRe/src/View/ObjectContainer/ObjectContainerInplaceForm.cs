@@ -77,10 +77,12 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer
         private readonly HashSet<IWindowForm> _CreatedForms = new HashSet<IWindowForm>();
 
         // The controls, caches and state flags that the other parts of this class share.
-        private ObjectContainerControl _ObjectContainerControl;
+        private System.ComponentModel.IContainer components;
+        private ErrorProvider _ErrorProvider;
+        protected ObjectContainerControl _ObjectContainerControl;
         private Panel _SearchPanel;
         private Button _SearchPanelClose;
-        private ExtendedSearchControl _SearchControl;
+        protected ExtendedSearchControl _SearchControl;
         private bool _SearchPanelVisible;
         private DS.TableRestriction? _SearchRestriction;
         private ViewsFilterInfoControl _ViewsFilterInfoControl;
@@ -126,6 +128,11 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer
         /// Уникальный ключ ограничения "пояснения текущего фильтра и сортировки над списком объектов"
         /// </summary>
         private const string RestrictionUniqName = "ObjectContainerInplaceForm";
+
+        /// <summary>
+        /// Unique name of the form in the form registry (blocked and overridden forms refer to it).
+        /// </summary>
+        public static readonly string UniqueName = typeof(ObjectContainerInplaceForm).FullName;
         #endregion
 
         #region Расширенный контрол для работы над наполнением контейнера (например: папка)

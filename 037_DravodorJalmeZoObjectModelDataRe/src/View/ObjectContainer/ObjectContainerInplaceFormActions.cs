@@ -7,6 +7,7 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
 using Dravodor.JalmeZo.ObjectModel.Properties;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectProperties;
+using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer.InplaceForm;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer
 {

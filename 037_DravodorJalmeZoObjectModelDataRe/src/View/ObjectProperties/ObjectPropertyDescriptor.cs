@@ -152,9 +152,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectProperties
 			// objects before the Exists check, so they get a value even when nothing is stored.
 			switch(_ObjectPropertyHolder.Tag.Type & 0x7FFF)
 			{
-				case PropertyTagType.Binary:
+				case DS.ptBinary.ConstVal:
 					return new BinaryProperty(this);
-				case OIDProperty.OIDProperty._PropertyTagType:
+				case DS.ptOID.ConstVal:
 					return new OIDProperty.OIDProperty(this);
 			}
 
@@ -166,21 +166,21 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectProperties
 			// discriminator not listed returns the holder itself.
 			switch(prop.Value.Discriminator)
 			{
-				case PropertyTagType.Boolean:
+				case DS.ptBoolean.ConstVal:
 					return prop.Value.GetbVal();
-				case PropertyTagType.AnsiString:
+				case DS.ptString8.ConstVal:
 					return prop.Value.GetstrVal();
-                case PropertyTagType.WideString:
+                case DS.ptUnicodeString.ConstVal:
 					return prop.Value.GetwstrVal();
-				case PropertyTagType.MultiValueAnsiString:
+				case DS.ptmvString8.ConstVal:
 					return prop.Value.GetMVstrVal();
-				case PropertyTagType.MultiValueWideString:
+				case DS.ptmvUnicodeString.ConstVal:
 					return prop.Value.GetMVwstrVal();
-				case PropertyTagType.MultiValueBinary:
+				case DS.ptmvBinary.ConstVal:
 					return prop.Value.GetMVbinVal();
-				case PropertyTagType.Time:
+				case DS.ptTime.ConstVal:
 					return _ConvertToDateTime(prop.Value.GettVal());
-				case PropertyTagType.MultiValueTime:
+				case DS.ptmvTime.ConstVal:
 				{
 					var vals = prop.Value.GetMVtVal();
 					
@@ -192,13 +192,13 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectProperties
 
 					return res;
 				}
-				case PropertyTagType.MultiValueShort:
+				case DS.ptmvI2.ConstVal:
 					return prop.Value.GetMViVal();
-				case PropertyTagType.MultiValue64BitInt:
+				case DS.ptmvI8.ConstVal:
 					return prop.Value.GetMVliVal();
-				case PropertyTagType.MultiValueInt:
+				case DS.ptmvLong.ConstVal:
 					return prop.Value.GetMVlVal();
-				case PropertyTagType.MultiValueCurrency:
+				case DS.ptmvCurrency.ConstVal:
 				{
 					// Currency is a 64-bit integer scaled by 10,000. For example, 123456 becomes
 					// 12.3456m.
@@ -210,9 +210,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectProperties
 						
 					return res;
 				}
-				case PropertyTagType.MultiValueDouble:
+				case DS.ptmvDouble.ConstVal:
 					return prop.Value.GetMVdblVal();
-				case PropertyTagType.MultiValueFloat:
+				case DS.ptmvR4.ConstVal:
 					return prop.Value.GetMVfVal();
 				default:			
 					return _ObjectPropertyHolder;
@@ -253,12 +253,12 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectProperties
 			{
 				switch(_ObjectPropertyHolder.Tag.Type & 0x7FFF)
 				{
-					case PropertyTagType.Time:				return typeof(DateTime);
-					case PropertyTagType.Boolean:			return typeof(bool);
-					case PropertyTagType.AnsiString:
-					case PropertyTagType.WideString:		return typeof(string);
-					case PropertyTagType.Short:				return typeof(short);
-					case PropertyTagType._64BitInt:
+					case DS.ptTime.ConstVal:				return typeof(DateTime);
+					case DS.ptBoolean.ConstVal:			return typeof(bool);
+					case DS.ptString8.ConstVal:
+					case DS.ptUnicodeString.ConstVal:		return typeof(string);
+					case DS.ptI2.ConstVal:				return typeof(short);
+					case DS.ptI8.ConstVal:
 					{
 						// A 64-bit integer in TimeInterval format is presented as a TimeSpan.
 						if(AttributeFormat == AttributeFormat.TimeInterval)
@@ -266,27 +266,27 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectProperties
 						else
 							return typeof(long);
 					}
-					case PropertyTagType.Int:				return typeof(int);
-					case PropertyTagType.Currency:			return typeof(decimal);
-					case PropertyTagType.Double:			return typeof(double);
-					case PropertyTagType.Float:				return typeof(float);
+					case DS.ptLong.ConstVal:				return typeof(int);
+					case DS.ptCurrency.ConstVal:			return typeof(decimal);
+					case DS.ptDouble.ConstVal:			return typeof(double);
+					case DS.ptR4.ConstVal:				return typeof(float);
 				
-					case PropertyTagType.MultiValueAnsiString:
-					case PropertyTagType.MultiValueWideString:	return typeof(string[]);
-					case PropertyTagType.MultiValueBinary:		return typeof(byte[][]);
-					case PropertyTagType.MultiValueShort:		return typeof(short[]);
-					case PropertyTagType.MultiValue64BitInt:
+					case DS.ptmvString8.ConstVal:
+					case DS.ptmvUnicodeString.ConstVal:	return typeof(string[]);
+					case DS.ptmvBinary.ConstVal:		return typeof(byte[][]);
+					case DS.ptmvI2.ConstVal:		return typeof(short[]);
+					case DS.ptmvI8.ConstVal:
 					{
 						if(AttributeFormat == AttributeFormat.TimeInterval)
 							return typeof(TimeSpan[]);
 						else
 							return typeof(long[]);
 					}
-					case PropertyTagType.MultiValueInt:		return typeof(int[]);
-					case PropertyTagType.MultiValueCurrency:	return typeof(decimal[]);
-					case PropertyTagType.MultiValueDouble:		return typeof(double[]);
-					case PropertyTagType.MultiValueFloat:		return typeof(float[]);
-					case PropertyTagType.Binary:				return typeof(BinaryProperty);
+					case DS.ptmvLong.ConstVal:		return typeof(int[]);
+					case DS.ptmvCurrency.ConstVal:	return typeof(decimal[]);
+					case DS.ptmvDouble.ConstVal:		return typeof(double[]);
+					case DS.ptmvR4.ConstVal:		return typeof(float[]);
+					case DS.ptBinary.ConstVal:				return typeof(BinaryProperty);
 					// Any tag type not listed is presented as a string.
 					default:									return typeof(string);
 				}
@@ -343,7 +343,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectProperties
 
 			// The multi-value bit is tested before the switch, so every multi-value type gets the
 			// shared ArrayConverter whatever its element type.
-			if((propertyTagType & PropertyTagType.MultiValue) != 0)
+			if((propertyTagType & DS.ptfMultiValue.ConstVal) != 0)
 			{
 				if(_ArrayConverter == null)
 					_ArrayConverter = new ArrayConverter();
@@ -353,21 +353,21 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectProperties
 			
 			switch(propertyTagType)
 			{
-				case PropertyTagType.Binary:
+				case DS.ptBinary.ConstVal:
 				{
 					if(_BinaryPropertyConvertor == null)
 						_BinaryPropertyConvertor = new BinaryProperty.Convertor();
 
 					return _BinaryPropertyConvertor;
 				}
-				case OIDProperty.OIDProperty._PropertyTagType:
+				case DS.ptOID.ConstVal:
 				{
 					if(_ObjectPropertyConvertor == null)
 						_ObjectPropertyConvertor = new OIDProperty.OIDProperty.Convertor();
 
 					return _ObjectPropertyConvertor;
 				}
-				case PropertyTagType.Boolean:
+				case DS.ptBoolean.ConstVal:
 				{
 					if(_BoolConverter == null)
 						_BoolConverter = new BoolConverter();
@@ -404,8 +404,8 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectProperties
 			// 15 set therefore gets the base editor.
 			switch(_ObjectPropertyHolder.Tag.Type)
 			{
-				case PropertyTagType.Binary:	return _BinaryPropertyEditor;
-				case OIDProperty.OIDProperty._PropertyTagType:	return _ObjectPropertyEditor;
+				case DS.ptBinary.ConstVal:	return _BinaryPropertyEditor;
+				case DS.ptOID.ConstVal:	return _ObjectPropertyEditor;
 			}
 			
 			return base.GetEditor(editorBaseType);

@@ -117,7 +117,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.SearchControls {
         /// </summary>
         private void _DoSearchButton_Click(object sender, EventArgs e) {
             // Сохранение объекта при запуске поиска
-            if (_VirtualFolderEditPanelControl != null && _VirtualFolderEditPanelControl.Dirty && _ObjectSite != null && _ObjectSite.SaveObject() == ActionStatus.Fault) {
+            if (_VirtualFolderEditPanelControl != null && _VirtualFolderEditPanelControl.Dirty && _ObjectSite != null && _ObjectSite.SaveObject() == ActionStatus.Failed) {
                 // The search does not run when saving the modified folder settings fails.
                 return;
             }
@@ -454,7 +454,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.SearchControls {
                 return _VirtualFolderEditPanelControl.Save();
             }
             // Without a folder panel there is nothing to save, so success is reported.
-            return ActionStatus.Sucsess;
+            return ActionStatus.Done;
         }
         
         public void SaveCompleted() {
@@ -472,7 +472,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.SearchControls {
             if (_VirtualFolderEditPanelControl != null) {
                 _VirtualFolderEditPanelControl.Delete();
             }
-            return ActionStatus.Sucsess;
+            return ActionStatus.Done;
         }
         
         public void DeleteCompleted() {

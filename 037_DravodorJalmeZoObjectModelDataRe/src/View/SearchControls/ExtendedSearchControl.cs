@@ -559,7 +559,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.SearchControls
 			{
 				return this._AdvancedSearchPanelControl.Save();
 			}
-			return ActionStatus.Continue;
+			return ActionStatus.Ignored;
 		}
 
 		public void SaveCompleted()
@@ -584,7 +584,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.SearchControls
 			{
 				this._AdvancedSearchPanelControl.Delete();
 			}
-			return ActionStatus.Continue;
+			return ActionStatus.Ignored;
 		}
 
 		public void DeleteCompleted()

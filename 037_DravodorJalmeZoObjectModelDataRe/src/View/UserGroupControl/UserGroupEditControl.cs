@@ -8,6 +8,7 @@ using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
 using Dravodor.FUIS;
+using String = System.String;
 
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.UserGroupControl

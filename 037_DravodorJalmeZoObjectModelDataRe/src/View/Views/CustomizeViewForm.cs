@@ -1793,7 +1793,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Views
                 this._Dirty = true;
                 this.RaiseDirtyChanged(e);
             }
-            if (this.ObjectSite != null && this.ObjectSite.SaveObject() == ActionStatus.Canceled)
+            if (this.ObjectSite != null && this.ObjectSite.SaveObject() == ActionStatus.Failed)
                 return;
 
             using (CustomizeObjectContainerRestrictionForm form = new CustomizeObjectContainerRestrictionForm(this.ObjectWithView, this.ContainedTag))

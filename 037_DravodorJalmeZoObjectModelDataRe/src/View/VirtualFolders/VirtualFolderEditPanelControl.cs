@@ -126,7 +126,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.VirtualFolders
 		/// Сохраняет изменения представления в объектно -- ориентированном представлении JalmeZoObjectModel.
 		/// </summary>
 		/// <returns>
-		///		ActionStatus.Deffered - действие не выполнено, выполнение действия отложено;
+		///		ActionStatus.Done - действие не выполнено, выполнение действия отложено;
 		///		ActionStatus.Succeded - действие выполнено успешно;
 		///		ActionStatus.Cancelled - действие не выполнено, пользователь отказался;
 		///		ActionStatus.Failed - действие не выполнено.
@@ -223,7 +223,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.VirtualFolders
 						} // Action
 				};
 			defferedSaver.Attach(m_LoadedObject);
-			return ActionStatus.Deffered;
+			return ActionStatus.Done;
 		} // Save()
 
 		/// <summary>

@@ -251,7 +251,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.WorkablingMonitor
             // save fails, the test is abandoned before the user is asked anything.
             if (this.Dirty == true && this.ObjectSite != null)
             {
-                if (this.ObjectSite.SaveObject() == ActionStatus.Error)
+                if (this.ObjectSite.SaveObject() == ActionStatus.Failed)
                 {
                     return;
                 }

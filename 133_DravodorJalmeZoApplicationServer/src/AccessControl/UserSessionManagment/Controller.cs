@@ -565,7 +565,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.AccessControl.UserSessionManagment
 					OID oldestSessionUsid;
 
 					if (_FindMostLastUsedSession(userSessions, out oldestSessionUsid))
-						DisconnectUserSession(oldestSessionUsid, UserKickByServerReason.SessionsLimitExceeded);
+						DisconnectUserSession(oldestSessionUsid, UserKickByServerReason.TotalUserSessionCountExceededTheLimit);
 				}
 			}
 
@@ -578,7 +578,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.AccessControl.UserSessionManagment
 					OID oldestSessionUsid;
 
 					if (_FindMostLastUsedSession(userSessions, out oldestSessionUsid))
-						DisconnectUserSession(oldestSessionUsid, UserKickByServerReason.ConcurrentSessionsLimitExceeded);
+						DisconnectUserSession(oldestSessionUsid, UserKickByServerReason.UserSessionCountForOneUserExceededTheLimit);
 				}
 			}
 
@@ -939,7 +939,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.AccessControl.UserSessionManagment
 				for (int i = 0; i < objects.Length; i++)
 					try
 					{
-						objects[i].KickByServer(UserKickByServerReason.KickedByServer);
+						objects[i].KickByServer(UserKickByServerReason.ServerShutdown);
 					}
 					catch (InvalidOperationException)
 					{ }

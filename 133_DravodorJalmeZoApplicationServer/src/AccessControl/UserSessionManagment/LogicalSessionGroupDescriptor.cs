@@ -49,7 +49,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.AccessControl.UserSessionManagment
 			{
 				IKickable kickable = session as IKickable;
 				if (kickable != null)
-					kickable.KickByServer(UserKickByServerReason.Manual);
+					kickable.KickByServer(UserKickByServerReason.ServerShutdown);
 				else
 					((IDisposable)session).Dispose();
 			}

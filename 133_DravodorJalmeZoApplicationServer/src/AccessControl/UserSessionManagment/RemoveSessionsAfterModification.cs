@@ -39,7 +39,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.AccessControl.UserSessionManagment
 				OID usid = session.USID;
 				// Each session is disconnected separately; if one call throws, the sessions after
 				// it stay open.
-				_SessionsController.DisconnectUserSession(usid, UserKickByServerReason.Disconnect);
+				_SessionsController.DisconnectUserSession(usid, UserKickByServerReason.SecurityIntrusion);
 			}
 		}
 	}

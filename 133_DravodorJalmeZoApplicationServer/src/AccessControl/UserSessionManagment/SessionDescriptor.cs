@@ -291,7 +291,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.AccessControl.UserSessionManagment
 			{
 				try
 				{
-					((IKickable)_Session).KickByServer(UserKickByServerReason.Disconnect);
+					((IKickable)_Session).KickByServer(UserKickByServerReason.UserSessionExpired);
 				}
 				catch (InvalidOperationException)
 				{ throw; }

@@ -1112,13 +1112,13 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.ObjectSizeManipulation
             // Empty or unspecified special folders are skipped. The rest, their contents and the
             // private folder are all marked -1 as new.
             DS.OID[] system = manager.GetSpecialMessagingFolders(userOID, new SpecialMessagingFolder[] {
-                SpecialMessagingFolder.ArchiveFolder,
-                SpecialMessagingFolder.DeletedItemsFolder,
-                SpecialMessagingFolder.InboxFolder,
-                SpecialMessagingFolder.OutboxFolder,
-                SpecialMessagingFolder.SentFolder,
-                SpecialMessagingFolder.DocumentPoolFolder,
-                SpecialMessagingFolder.ContactsDatabaseFolder,
+                SpecialMessagingFolder.Inbox,
+                SpecialMessagingFolder.Outbox,
+                SpecialMessagingFolder.SentMessages,
+                SpecialMessagingFolder.WasteBasket,
+                SpecialMessagingFolder.Drafts,
+                SpecialMessagingFolder.Contacts,
+                SpecialMessagingFolder.SuggestedContacts,
             });
             if (system != null && system.Length != 0)
             {

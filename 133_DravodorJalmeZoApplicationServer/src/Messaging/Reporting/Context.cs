@@ -109,7 +109,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.Reporting
 		/// <param name="recipients">descriptions of recipients (if message recipients should be stored with report message), or null if non are stored</param>
 		void _CreateReportMessage(OID sourceMessageOID, string subject, string body, AddressDescription2[] recipients)
 		{
-            var reportFolder = this._Session.MessagingManager.GetSpecialMessagingFolder(SpecialMessagingFolder.Report);
+            var reportFolder = this._Session.MessagingManager.GetSpecialMessagingFolder(SpecialMessagingFolder.Inbox);
 			var adminName = _Session.ObjectDataManager.GetObjectDisplayName(AccessControl.Schema.Objects.AdministratorUserOID);
 
 			// collect required properties of source message

@@ -78,10 +78,10 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.Spooling
 
       TrackingStatus[] trackingStatusies = new[]
       {
-        TrackingStatus.olRecipTrackStatusDelivered,
-        TrackingStatus.olRecipTrackStatusNotDelivered,
-        TrackingStatus.olRecipTrackStatusRead,
-        TrackingStatus.olRecipTrackStatusUnread
+        TrackingStatus.olTrackingDelivered,
+        TrackingStatus.olTrackingNotDelivered,
+        TrackingStatus.olTrackingRead,
+        TrackingStatus.olTrackingNotRead
       };
       // Properties are read by position below: 0 report tag, 1 recipients, 2 report time, 3 to 5
       // sender address type, address and name.
@@ -115,7 +115,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.Spooling
                                                                     props[0],
                                                                     new[] 
                                                                     { 
-                                                                      SpecialMessagingFolder.Sent, 
+                                                                      SpecialMessagingFolder.SentMessages, 
                                                                       SpecialMessagingFolder.Outbox 
                                                                     });
       // Tracking is applied only when exactly one sent or outbox message matches the report tag;
@@ -176,7 +176,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.Spooling
                 mailAddress.RecipientType =
                   (RecipientType)(addressesProps[i][2].PropertyTag.Type == Recipient.PR_RECIPIENT_TYPE.Type
                                     ? addressesProps[i][2].Value.GetlVal()
-                                    : (int)RecipientType.MAPI_TO);
+                                    : (int)RecipientType.To);
                 inboundRecipients.Add(mailAddress);
               }
             }
@@ -276,7 +276,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.Spooling
               mailAddress.RecipientType =
                 (RecipientType)(fragmentProps[i][5].PropertyTag.Type == Recipient.PR_RECIPIENT_TYPE.Type
                                   ? fragmentProps[i][5].Value.GetlVal()
-                                  : (int)RecipientType.MAPI_TO);
+                                  : (int)RecipientType.To);
 
               List<MailAddressHolder> list = null;
               if (!fragmentAddrHolder.TryGetValue(mailAddress, out list))
@@ -358,9 +358,9 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.Spooling
                 // The overall status is overwritten only while it is not already read, unread or
                 // replied, so a later delivery report does not lower it; the delivery or read
                 // specific status is always written.
-                if (matchedRecipients[j].TrackingStatus != TrackingStatus.olRecipTrackStatusRead
-                    && matchedRecipients[j].TrackingStatus != TrackingStatus.olRecipTrackStatusUnread
-                    && matchedRecipients[j].TrackingStatus != TrackingStatus.olRecipTrackStatusReplied)
+                if (matchedRecipients[j].TrackingStatus != TrackingStatus.olTrackingRead
+                    && matchedRecipients[j].TrackingStatus != TrackingStatus.olTrackingNotRead
+                    && matchedRecipients[j].TrackingStatus != TrackingStatus.olTrackingReplied)
                   tTrackingStatus = Recipient.PR_RECIPIENT_TRACKSTATUS;
 
                 _FillProps( oph, matchedRecipients[j].OID, trackingStatus,

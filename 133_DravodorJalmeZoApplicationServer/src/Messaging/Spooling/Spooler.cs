@@ -360,7 +360,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.Spooling
 			        userOIDs = _Session.AccessControlManager.UserManagment.Users;
 
 				OID[][] specialFolderOIDs = _Session.MessagingManager.GetSpecialMessagingFolders(
-					userOIDs, new SpecialMessagingFolder[]{ SpecialMessagingFolder.Outbound });
+					userOIDs, new SpecialMessagingFolder[]{ SpecialMessagingFolder.Outbox });
 
 				// Maps each user's outbound folder to its owner. It is keyed by folder because the
 				// property results below are indexed by folder.

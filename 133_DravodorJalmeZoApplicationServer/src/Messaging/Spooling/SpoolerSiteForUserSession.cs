@@ -304,13 +304,13 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.Spooling
                                             StringBuilder sb;
                                             switch (to.RecipientType)
                                             {
-                                            case RecipientType.PR_RECIPIENT_TYPE_TO:
+                                            case RecipientType.To:
                                                 sb = displayToSB;
                                                 break;
-                                            case RecipientType.PR_RECIPIENT_TYPE_CC:
+                                            case RecipientType.CC:
                                                 sb = displayCcSB;
                                                 break;
-                                            case RecipientType.PR_RECIPIENT_TYPE_BCC:
+                                            case RecipientType.Bcc:
                                                 sb = displayBccSB;
                                                 break;
                                             default:
@@ -1058,7 +1058,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.Spooling
             // A sent-mail folder chosen for this message overrides the user's default sent items.
             OID sentFolder = ipmSentSentMailOID.HasValue
                 ? ipmSentSentMailOID.Value
-                : _Manager.GetSpecialMessagingFolder(SpecialMessagingFolder.SentItems);
+                : _Manager.GetSpecialMessagingFolder(SpecialMessagingFolder.SentMessages);
 
             _ObjectDataManager.MoveChild(
                 outboxFolder
@@ -1100,9 +1100,9 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.Spooling
                        )
                     {
                         if (
-                              (messageRecipients[x].RecipientType & RecipientType.PR_PURPORTED_RECIP_TYPE_TO) == 0
+                              (messageRecipients[x].RecipientType & RecipientType.To) == 0
                               &&
-                              (messageRecipients[x].RecipientType & RecipientType.PR_PURPORTED_RECIP_TYPE_CC) == 0)
+                              (messageRecipients[x].RecipientType & RecipientType.CC) == 0)
                         {
                             ndrRecipients.Add(messageRecipients[x]);
                         }
@@ -1191,7 +1191,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.Spooling
                 OID sentOID;
 
                 if (session.MessagingManager.TryGetSpecialMessagingFolder(usersToAddToSentFoldersOIDs[idx],
-                    SpecialMessagingFolder.SentItems, out sentOID))
+                    SpecialMessagingFolder.SentMessages, out sentOID))
                 {
                     parentsToAddThisMessage.Add(sentOID);
 

@@ -74,7 +74,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.Tasks
 
                 OID[] folders = _MsgMngr.GetSpecialMessagingFolders(u.UserOID, new SpecialMessagingFolder[]
                 {
-                    SpecialMessagingFolder.ReceivedMailBox, SpecialMessagingFolder.SentMailBox
+                    SpecialMessagingFolder.Inbox, SpecialMessagingFolder.SentMessages
                 });
 
                 // количество

@@ -57,7 +57,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.FullDataSearch
             {
                 // The subscription is persistent and never times out, so events queued while the
                 // server was down are still received.
-                _AdministrativeSession.EventsManager.SubscribeOnEvents(_EventSubscriptionName, false, TimeSpan.MaxValue, TimeSpan.MaxValue, TS.Events.SubscriptionLifetimePolicy.UseResetTimeout, new[] { DS.Events.EventTypeEnum.eObjectModified, DS.Events.EventTypeEnum.eChildCreated, DS.Events.EventTypeEnum.FullDataIndexDisabled, DS.Events.EventTypeEnum.FullDataIndexEnabled });
+                _AdministrativeSession.EventsManager.SubscribeOnEvents(_EventSubscriptionName, false, TimeSpan.MaxValue, TimeSpan.MaxValue, TS.Events.SubscriptionLifetimePolicy.Persistent, new[] { DS.Events.EventTypeEnum.eObjectModified, DS.Events.EventTypeEnum.eChildCreated, DS.Events.EventTypeEnum.FullDataIndexDisabled, DS.Events.EventTypeEnum.FullDataIndexEnabled });
                 _AdministrativeSession.EventsManager.NotifyOnNewEvents(_EventSubscriptionName, this);
             }
             else

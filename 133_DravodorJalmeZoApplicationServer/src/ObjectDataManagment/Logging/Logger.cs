@@ -79,7 +79,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Logging
 				adviseInfos[i] = new DS.IAdviseManager_package.AdviseInfo(events, _ConfigurationObjectIds[i]);
 
 			_EventsManager.SubscribeOnObjectEvents(_EventSubscriptionName, TimeSpan.Zero, TimeSpan.MaxValue,
-				SubscriptionLifetimePolicy.ActivePeriod, adviseInfos);
+				SubscriptionLifetimePolicy.Transient, adviseInfos);
 
 			_EventsManager.NotifyOnNewEvents(_EventSubscriptionName, this);
 		}

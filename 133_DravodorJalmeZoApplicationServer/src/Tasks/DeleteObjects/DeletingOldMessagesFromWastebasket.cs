@@ -90,7 +90,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Tasks.DeleteObjects
                     OID tempMailBoxOID = Converters.OID.Unspecified;
                     // The result is ignored on purpose: if the folder is not found the OID stays
                     // Unspecified and _RemoveMessagesFromFolder skips it.
-                    userSession.MessagingManager.TryGetSpecialMessagingFolder(SpecialMessagingFolder.TempMailbox, out tempMailBoxOID);
+                    userSession.MessagingManager.TryGetSpecialMessagingFolder(SpecialMessagingFolder.Drafts, out tempMailBoxOID);
                     //удалить письма в папке временные
                     _RemoveMessagesFromFolder(objectDataManager, tempMailBoxOID, dateTime, startTime);
 

@@ -32,7 +32,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.LinkedDocuments
             do
             {
                 var linkedDocumentsProperty = jalmeZoSession.GetObjectsProperties(
-                    documentsOIDs, new TPropertyTag[] { Schema.RoutePoint.Attributes.LinkedDocument.Tag });
+                    documentsOIDs, new TPropertyTag[] { Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.RoutePoint.Attributes.LinkedDocument.Tag });
 
                 // If the property result is missing or of the wrong length, the array stays filled
                 // with default identifiers instead of the input.

@@ -82,7 +82,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.NotificationConfigurat
                         },
                         new TPropertyTag[] 
                         { 
-                            Schema.Notification.Attributes.Settings.Tag 
+                            Notification.Attributes.Settings.Tag 
                         });
 
                 if (propertyValues == null || !propertyValues[0][0].Exists)
@@ -170,7 +170,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.NotificationConfigurat
             // Writes the whole list back, replacing the stored settings.
             using (var notificationHolder = this.FolderHolder.Session.OpenObject(StorageNotificationOID))
             {
-                notificationHolder[Schema.Notification.Attributes.Settings.Tag].StringValues = currentNotificationSettings;
+                notificationHolder[Notification.Attributes.Settings.Tag].StringValues = currentNotificationSettings;
                 notificationHolder.SaveChanges();
             }
         }

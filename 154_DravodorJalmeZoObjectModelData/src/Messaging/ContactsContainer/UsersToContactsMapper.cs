@@ -206,8 +206,8 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Messaging.ContactsContainer
         {
             for (int i = 0; i < objectProperty.Length; i++)
             {
-                // Category link OIDs are never copied onto the contact.
-                if (objectProperty[i].PropertyTag.Type == DS.Types.TYPE.E_CATEGORYLINKOID)
+                // Category link OIDs (the source object's category) are never copied onto the contact.
+                if (objectProperty[i].PropertyTag.Id == DS.ptiObjectCategory.ConstVal)
                     continue;
 
                 ObjectPropertyList list = null;
@@ -323,7 +323,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Messaging.ContactsContainer
                 // Message class and object type mark the new object as a contact mail user rather
                 // than an ordinary message.
                 pair.Value.Add(Dravodor.JalmeZo.ApplicationServer.Converters.Properties.ObjectPropertyBuilder.Create("IPM.Contact", MS.Message.PR_MESSAGE_CLASS));
-                pair.Value.Add(Dravodor.JalmeZo.ApplicationServer.Converters.Properties.ObjectPropertyBuilder.Create((Int32)DS.Types.OBJECT.SE_MAILUSER, MS.Object.Attributes.PR_OBJECT_TYPE.Tag));
+                pair.Value.Add(Dravodor.JalmeZo.ApplicationServer.Converters.Properties.ObjectPropertyBuilder.Create((Int32)Dravodor.JalmeZo.ApplicationServer.Messaging.ObjectType.MailUser, MS.Object.Attributes.PR_OBJECT_TYPE.Tag));
 
                 string displayName;
                 if (_DisplayNames.TryGetValue(pair.Key, out displayName))

@@ -16,6 +16,7 @@ using System.Collections.Generic;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation;
 using System.Linq;
 using OID = DS.OID;
+using PropertySort = DS.PropertySort;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ApplicationSettings.DisabledForCreationCategories
 {

@@ -25,6 +25,7 @@ using Dravodor.JalmeZo.ApplicationServer;
 using System.Security.Cryptography;
 using System.Diagnostics;
 using Dravodor.FUIS;
+using OID = DS.OID;
 
 
 #endregion Using

@@ -15,6 +15,7 @@ using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation;
 using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
+using AdditionalInformationImageType = Dravodor.FUIS.Controls.AdditionalInformation.AdditionalInformationImageType;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Calendar
 {

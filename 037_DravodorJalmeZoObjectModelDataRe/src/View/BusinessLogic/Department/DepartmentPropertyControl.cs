@@ -806,13 +806,13 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Dep
                 // so saving an unchanged department never finds itself as a duplicate.
                 if (text.CompareTo(SavedDepartmentDisplayName) != 0)
                 {
-                    TableRestrictionHelper restrictions = new TableRestrictionHelper(TableRestrictionType.And,
+                    TableRestrictionHelper restrictions = new TableRestrictionHelper(DS.resAND.ConstVal,
                                                                                               new
                                                                                                   PropertyRestrictionHelper
                                                                                                   (Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags.
                                                                                                     DisplayName,
                                                                                                text,
-                                                                                               Operator.Eq,
+                                                                                               DS.relopEQ.ConstVal,
                                                                                                RestrictionParametersBuilder
                                                                                                     .Create(
                                                                                                       (int)

@@ -14,6 +14,9 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Digital
 using Dravodor.JalmeZo.Cryptography;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.DigitalSignature.Schema;
 using String = System.String;
+using OID = DS.OID;
+using OIDConverter = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
+using AdditionalInformationImageType = Dravodor.FUIS.Controls.AdditionalInformation.AdditionalInformationImageType;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.DigitalSignature
 {
@@ -450,7 +453,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Dig
 	        OID rootId = _ObjectHolder.Id;
             SignatureHelper helper = new SignatureHelper(_Session);
 
-			Dictionary<OID, OID> allForVerifying = new Dictionary<OID, OID>(OID.EqualityComparer.Instance);
+			Dictionary<OID, OID> allForVerifying = new Dictionary<OID, OID>(OIDConverter.EqualityComparer.Instance);
 			allForVerifying[rootId] = rootId;
 	        OID[] linkedForVerifying = helper.GetSubObjectsForVerifySignature(_ObjectHolder, SignatureType);
 			if (linkedForVerifying.Length > 0)
@@ -939,7 +942,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Dig
 			// and Activate recompute them for a possibly different object.
 			_Initialized = false;
 			_DigitalSignatureAvailable = null;
-			_SignatureType = OID.Unspecified;
+			_SignatureType = OIDConverter.Unspecified;
 			_Session = null;
 			_ObjectHolder = null;
 			_ColumnValueProvider = null;

@@ -4,8 +4,9 @@ using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DigitalSignature;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using DS = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DigitalSignature.Schema;
 using Schema = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DigitalSignature.Schema;
+using OID = DS.OID;
+using OIDConverter = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
 
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.DigitalSignature
@@ -32,7 +33,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Dig
 		private ComboBox _DefaultProvider_ComboBox;
 		#endregion
 
-		private OID _OldDefaultProvider = OID.Unspecified;
+		private OID _OldDefaultProvider = OIDConverter.Unspecified;
 
 		private System.ComponentModel.IContainer components = null;
 
@@ -107,7 +108,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Dig
 	                // being edited, so it cannot be chosen as its own default. Skipped holders are
 	                // disposed here. Added holders stay referenced by the combo box items.
 	                if (!objectHolder.Category.IsOrInheritedFrom(_CategoryName) ||
-						OID.Equals(objectHolder.Id, ObjectHolder.Id))
+						OIDConverter.Equals(objectHolder.Id, ObjectHolder.Id))
 	                {
 	                    objectHolder.Dispose();
 	                }
@@ -155,7 +156,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Dig
 			{
 			    // Choosing the placeholder deletes the default-provider value instead of storing
 			    // an empty reference.
-			    ProcessValueDeleted(DS.PropertyTags.DefaultProvider);
+			    ProcessValueDeleted(Schema.PropertyTags.DefaultProvider);
 			}
 		}
 		#endregion

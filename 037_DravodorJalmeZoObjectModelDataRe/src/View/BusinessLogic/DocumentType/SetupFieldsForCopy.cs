@@ -188,7 +188,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Doc
 				_FieldsContainer.ObjectContainer = session.OpenDetachedObjectsContainer(attributeOIDs.ToArray());
 				PropertySort sort = new PropertySort();
 				sort.SetPropertyTag(PropertyTags.DisplayName);
-				_FieldsContainer.ObjectContainer.SortOrders.Add(new SortOrder(sort, TAsc.Ascend));					
+				_FieldsContainer.ObjectContainer.SortOrders.Add(new SortOrder(sort, DS.TABLE_SORT_ASCEND.ConstVal));					
 				_FieldsContainer.RestrictObjectContainer(new TableRestriction());
 			}
 

@@ -108,11 +108,11 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Fol
             if (this._Folder.Category.IsOrInheritedFrom(FolderWithProjectibleDocuments.CategoryOID))
             {
                 this.categorySelectionControl1.ContainerControl.RestrictObjectContainer(
-                        new TableRestrictionHelper(RestrictionClauseOperator.COAnd,                    
+                        new TableRestrictionHelper(DS.resAND.ConstVal,                    
                             new SubRestrictionHelper(Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema.PropertyTags.ParentCategories,
-                                new TableRestrictionHelper(RestrictionClauseOperator.COAnd,
+                                new TableRestrictionHelper(DS.resAND.ConstVal,
                                     new PropertyRestrictionHelper(Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags.ObjectOID,
-                                        Document.Category.OID, RestrictionRelationOperator.ROEqual)
+                                        Document.Category.OID, DS.relopEQ.ConstVal)
                                             ).GetTableRestriction()
                                                 )
                                                     ).GetTableRestriction());

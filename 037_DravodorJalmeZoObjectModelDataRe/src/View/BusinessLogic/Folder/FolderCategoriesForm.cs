@@ -124,7 +124,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Fol
                                     new ContentRestrictionHelper(
                                         PropertyTags.DisplayName,
                                         _FilterTextBox.Text,
-                                        ContentRestriction.FuzzyLevel.SubString | ContentRestriction.FuzzyLevel.IgnoreCase)
+                                        DS.flSubString.ConstVal | DS.flIgnoreCase.ConstVal)
                                 }).GetTableRestriction());
         }
 

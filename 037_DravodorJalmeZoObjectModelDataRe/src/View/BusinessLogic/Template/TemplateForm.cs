@@ -193,7 +193,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Tem
                 // Counts other templates in the same dictionary with this display name; the
                 // not-equal test on the object's own id keeps a saved template from clashing with
                 // itself.
-                var childrenCount = ObjectHolder.Session.ObjectDataManager.GetChildrenCount(ObjectHolder.Parent.Id, EmployeeTemplateDictionary.Attributes.Templates.Tag, new TableRestrictionHelper(TableRestrictionRestrictionLogicOperation.AND,
+                var childrenCount = ObjectHolder.Session.ObjectDataManager.GetChildrenCount(ObjectHolder.Parent.Id, EmployeeTemplateDictionary.Attributes.Templates.Tag, new TableRestrictionHelper(DS.resAND.ConstVal,
                     new ContentRestrictionHelper(PropertyTags.DisplayName, templateName, 65536),
                     new PropertyRestrictionHelper(PropertyTags.ObjectOID, ObjectHolder.Id, RelationOperators.RELOP_NE)).GetTableRestriction());
 
@@ -249,7 +249,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Tem
             _NameTextBox.Text = NameText;
 
             //Задаём уникальные имена папкам шаблона, у которых их нет
-            var childrenIDs = ObjectHolder.Session.ObjectDataManager.GetChildren(new[] { ObjectHolder.Id }, new[] { EmployeeTemplate.Attributes.RequiredFolders.Tag, EmployeeTemplate.Attributes.DepartmentFolders.Tag, EmployeeTemplate.Attributes.NotificationFolders.Tag, EmployeeTemplate.Attributes.PublicFolders.Tag }, new TableRestrictionHelper(TableRestrictionRestrictionLogicOperation.NOT, new ExistRestrictionHelper(CategoryPropertyTags.UniqueName)).GetTableRestriction(), true, true);
+            var childrenIDs = ObjectHolder.Session.ObjectDataManager.GetChildren(new[] { ObjectHolder.Id }, new[] { EmployeeTemplate.Attributes.RequiredFolders.Tag, EmployeeTemplate.Attributes.DepartmentFolders.Tag, EmployeeTemplate.Attributes.NotificationFolders.Tag, EmployeeTemplate.Attributes.PublicFolders.Tag }, new TableRestrictionHelper(DS.resNOT.ConstVal, new ExistRestrictionHelper(CategoryPropertyTags.UniqueName)).GetTableRestriction(), true, true);
 
             // Null or empty means every template folder already has a unique name and no request
             // follows.

@@ -20,6 +20,8 @@ using Dravodor.JalmeZo.ObjectModel.Properties;
 using Dravodor.FUIS;
 using Dravodor.TemplateLibrary;
 using Objects = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.Objects;
+using OID = DS.OID;
+using OIDConverter = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.TemplateOwner
 {
@@ -45,18 +47,18 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Tem
 		protected DS.OID _DefaultTemplateOID = Objects.UnspecifiedObjectOID;
 		internal readonly InterfaceHolder<IBusinessLogic2> BusinessLogic2 = new InterfaceHolder<IBusinessLogic2>(BusinessLogicExternalModuleName, _BusinessLogicInterfaceName);
 		IObjectPropertyHolder _CurrentTemplateProperty;
-		protected Dictionary<DS.OID, object> _ExistentRoleFolders = new Dictionary<DS.OID, object>(OID.EqualityComparer.Instance);
-		protected Dictionary<DS.OID, object> _ExistentTemplateRoles = new Dictionary<DS.OID, object>(OID.EqualityComparer.Instance);
-		protected Dictionary<DS.OID, object> _ExistentFolders = new Dictionary<DS.OID, object>(OID.EqualityComparer.Instance);
-		protected Dictionary<DS.OID, object> _ExistentPublicFolders = new Dictionary<DS.OID, object>(OID.EqualityComparer.Instance);
-		protected Dictionary<DS.OID, object> _PublicFoldersToAdd = new Dictionary<DS.OID, object>(OID.EqualityComparer.Instance);
-		protected Dictionary<DS.OID, object> _DepartmentFolders = new Dictionary<DS.OID, object>(OID.EqualityComparer.Instance);
-		protected Dictionary<DS.OID, object> _ExistentDepartmentFolders = new Dictionary<DS.OID, object>(OID.EqualityComparer.Instance);
-		protected Dictionary<DS.OID, object> _DepartmentFoldersToAdd = new Dictionary<DS.OID, object>(OID.EqualityComparer.Instance);
+		protected Dictionary<DS.OID, object> _ExistentRoleFolders = new Dictionary<DS.OID, object>(OIDConverter.EqualityComparer.Instance);
+		protected Dictionary<DS.OID, object> _ExistentTemplateRoles = new Dictionary<DS.OID, object>(OIDConverter.EqualityComparer.Instance);
+		protected Dictionary<DS.OID, object> _ExistentFolders = new Dictionary<DS.OID, object>(OIDConverter.EqualityComparer.Instance);
+		protected Dictionary<DS.OID, object> _ExistentPublicFolders = new Dictionary<DS.OID, object>(OIDConverter.EqualityComparer.Instance);
+		protected Dictionary<DS.OID, object> _PublicFoldersToAdd = new Dictionary<DS.OID, object>(OIDConverter.EqualityComparer.Instance);
+		protected Dictionary<DS.OID, object> _DepartmentFolders = new Dictionary<DS.OID, object>(OIDConverter.EqualityComparer.Instance);
+		protected Dictionary<DS.OID, object> _ExistentDepartmentFolders = new Dictionary<DS.OID, object>(OIDConverter.EqualityComparer.Instance);
+		protected Dictionary<DS.OID, object> _DepartmentFoldersToAdd = new Dictionary<DS.OID, object>(OIDConverter.EqualityComparer.Instance);
 		protected Dictionary<string, object> _DepartmentFoldersUniqueNamesToAdd = new Dictionary<string, object>();
-		protected Dictionary<DS.OID, object> _ExistentRoles = new Dictionary<DS.OID, object>(OID.EqualityComparer.Instance);
-		protected Dictionary<DS.OID, object> _ExistentOptionalRoles = new Dictionary<DS.OID, object>(OID.EqualityComparer.Instance);
-		protected Dictionary<DS.OID, object> _OptionalRolesToAdd = new Dictionary<DS.OID, object>(OID.EqualityComparer.Instance);
+		protected Dictionary<DS.OID, object> _ExistentRoles = new Dictionary<DS.OID, object>(OIDConverter.EqualityComparer.Instance);
+		protected Dictionary<DS.OID, object> _ExistentOptionalRoles = new Dictionary<DS.OID, object>(OIDConverter.EqualityComparer.Instance);
+		protected Dictionary<DS.OID, object> _OptionalRolesToAdd = new Dictionary<DS.OID, object>(OIDConverter.EqualityComparer.Instance);
 		CategoriesNamesCollection _VisibleFoldersScheme = new CategoriesNamesCollection();
 
 		string _RequiredFoldersAttributeName;
@@ -155,7 +157,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Tem
 			GetTemplateDictionaryOID();
 
 			// Если это создание нового объекта, то нужно определить OID шаблона по умолчанию
-			if (IsNew && !OID.IsUnspecified(_TemplateDictionaryOID))
+			if (IsNew && !OIDConverter.IsUnspecified(_TemplateDictionaryOID))
 			{
 				GetDefaultTemplate();
 			}
@@ -189,12 +191,12 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Tem
 			// пытаюсь определить тот шаблон, который нужно выбрать
 			OID templateOIDToSelect = Objects.UnspecifiedObjectOID;
 			// если словарь шаблонов определён
-			if (!OID.IsUnspecified(_TemplateDictionaryOID))
+			if (!OIDConverter.IsUnspecified(_TemplateDictionaryOID))
 			{
 				if (IsNew)
 				{
 					// если задан шаблон по умолчанию
-					if (!OID.IsUnspecified(_DefaultTemplateOID))
+					if (!OIDConverter.IsUnspecified(_DefaultTemplateOID))
 						// шаблон по умолчанию
 						templateOIDToSelect = _DefaultTemplateOID;
 				}
@@ -285,7 +287,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Tem
         /// </summary>
         protected void GetTemplateDictionaryOID()
 		{
-			if (!OID.IsUnspecified(_TemplateDictionaryOID))
+			if (!OIDConverter.IsUnspecified(_TemplateDictionaryOID))
 				return;
 
 			using (IObjectHolder serviceDictionaries = ObjectHolder.Session.OpenObject(Objects.ServiceDictionariesOID))
@@ -482,7 +484,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Tem
             {
                 if (!IsNew)
                     return _CurrentTemplateProperty == null || !_CurrentTemplateProperty.Exists;
-                return OID.IsUnspecified(_DefaultTemplateOID);
+                return OIDConverter.IsUnspecified(_DefaultTemplateOID);
             }
 		}
 
@@ -505,7 +507,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Tem
 				if (selectedTemplate == null)
 					return;
 
-				bool defaultTemplateSelected = OID.Equals(selectedTemplate.Id, _DefaultTemplateOID);
+				bool defaultTemplateSelected = OIDConverter.Equals(selectedTemplate.Id, _DefaultTemplateOID);
 				IterateContainer(
 					selectedTemplate[_RequiredFoldersAttributeName],
 					delegate(IObjectHolder objectHolder) { _RequiredFoldersTreeView.AppendRootObject(objectHolder, _VisibleFoldersScheme); },
@@ -578,7 +580,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Tem
 				ProcessValueChanged<DS.OID>(
 					_TemplateAttributeName,
 					_CurrentTemplateProperty != null && _CurrentTemplateProperty.Exists ? _CurrentTemplateProperty.OID : Objects.UnspecifiedObjectOID,
-					OID.IsUnspecified(_TemplateDictionaryOID) ? Objects.UnspecifiedObjectOID : ((IObjectHolder)_TemplateComboBox.SelectedItem).Id);
+					OIDConverter.IsUnspecified(_TemplateDictionaryOID) ? Objects.UnspecifiedObjectOID : ((IObjectHolder)_TemplateComboBox.SelectedItem).Id);
 			}
 		}
 

@@ -95,9 +95,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Typ
                 FODL.IObjectHolder parent = this.ObjectHolder.Parent;
                 DS.OID[] existOids = this.ObjectHolder.Session.ObjectDataManager.GetChildren
                           (new DS.OID[] {parent.Id}, new DS.TPropertyTag[] { this.ObjectHolder.ParentContainerAttribute.Tag },
-                          new TableRestrictionHelper(TPM.RelOp.TPM_REOP_EQ, new IRestrictionHelper[] 
+                          new TableRestrictionHelper(DS.resAND.ConstVal, new IRestrictionHelper[] 
                                        {
-                                           new PropertyRestrictionHelper(PropertyTags.DisplayName, name,TPM.RelOp.TPM_REOP_EQ)
+                                           new PropertyRestrictionHelper(PropertyTags.DisplayName, name,DS.relopEQ.ConstVal)
                                        }).GetTableRestriction(), true, true);
               // A null or empty result means the name is free. A single hit that is this object
               // itself is not a clash. Two or more hits always count as a duplicate.

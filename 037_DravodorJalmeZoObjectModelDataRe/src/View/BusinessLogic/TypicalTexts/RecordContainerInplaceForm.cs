@@ -387,7 +387,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Typ
 
 
             restriction = new TableRestriction();
-            restriction.RestrictionType = TRestrictionType.ResProperty;
+            restriction.RestrictionType = DS.resProperty.ConstVal;
             restriction.Restriction = new object[1];
             var propertyRestriction = new PropertyRestriction();
             propertyRestriction.PropertyTag = Dravodor.JalmeZo.ExternalModules.BusinessLogic.TypicalText.Schema.Text.Attributes.Group.Tag;
@@ -521,11 +521,11 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Typ
 
             // text search is performed only on text itself, but not on "typical text init" field
             TableRestriction newTableRestriction = new TableRestriction();
-            newTableRestriction.RestrictionType = TRestrictionType.ResAnd;
+            newTableRestriction.RestrictionType = DS.resAND.ConstVal;
             newTableRestriction.Restriction = new object[2];
 
             ContentRestriction contentRestriction = new ContentRestriction();
-            contentRestriction.FuzzyLevel = FuzzyLevel.SubString | FuzzyLevel.IgnoreCase;
+            contentRestriction.FuzzyLevel = DS.flSubString.ConstVal | DS.flIgnoreCase.ConstVal;
             contentRestriction.PropertyTag = Dravodor.JalmeZo.ExternalModules.BusinessLogic.TypicalText.Schema.Text.Attributes.Text.Tag;
             contentRestriction.PropertyValue.PropertyTag = contentRestriction.PropertyTag;
             contentRestriction.PropertyValue.Value.SetstrVal(contentFilter);

@@ -59,12 +59,12 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.Contact
 
             // The file-under named property is resolved or created per call; if that fails it
             // stays empty and is skipped.
-            var messagingNames = _Session.Session.MessagingManager.MAPIMessaging.GetIDsFromNames(GetIDsFromNamesFlags.Create, MailUser.NamedProperties.PidLidFileUnder.MAPIName);
+            var messagingNames = _Session.Session.MessagingManager.MAPIMessaging.GetIDsFromNames(GetIDsFromNamesFlags.MAPI_CREATE, ApplicationServer.Messaging.Schema.MailUser.NamedProperties.PidLidFileUnder.MAPIName);
             var pidLidFileUnder = PropertyTag.Empty;
             if (messagingNames != null)
             {
                 pidLidFileUnder = messagingNames[0];
-                pidLidFileUnder.Type = MailUser.NamedProperties.PidLidFileUnder.Type;
+                pidLidFileUnder.Type = ApplicationServer.Messaging.Schema.MailUser.NamedProperties.PidLidFileUnder.Type;
             }
 
             var parentOids = new List<OID>();
@@ -78,7 +78,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.Contact
                 
                 // These properties are added to the stored lists themselves, so calling Save twice
                 // adds them twice.
-                pair.Value.Add(ObjectPropertyBuilder.Create(MailUser.CategoryOID, ApplicationServer.ObjectDataManagment.Schema.PropertyTags.ObjectCategoryOID));
+                pair.Value.Add(ObjectPropertyBuilder.Create(ApplicationServer.Messaging.Schema.MailUser.CategoryOID, ApplicationServer.ObjectDataManagment.Schema.PropertyTags.ObjectCategoryOID));
                 pair.Value.Add(ObjectPropertyBuilder.Create("IPM.Contact", Message.PR_MESSAGE_CLASS));
                 pair.Value.Add(ObjectPropertyBuilder.Create((int)ObjectType.Message, ApplicationServer.Messaging.Schema.Object.Attributes.PR_OBJECT_TYPE.Tag));
                 string displayName = null;
@@ -163,8 +163,8 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.Contact
             {
                 OID[] oids = Sets.GetKeyArray(addressesHelper);
                 var addressProps = _Session.ObjectDataManager.GetProperties(oids,
-                    Address.PR_EMAIL_ADDRESS,
-                    Address.PR_ADDR_TYPE);
+                    ApplicationServer.Messaging.Schema.Address.PR_EMAIL_ADDRESS,
+                    ApplicationServer.Messaging.Schema.Address.PR_ADDR_TYPE);
                 for (int i = 0; i < addressProps.Length; i++)
                 {
                     if (addressProps[i] != null)
@@ -213,8 +213,8 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.Contact
                     && !string.IsNullOrEmpty(((AddressDescription)(help.Address0[0])).Address)
                     && !string.IsNullOrEmpty(((AddressDescription)(help.Address0[0])).Type))
                 {
-                    props.Add(ObjectPropertyBuilder.Create(((AddressDescription)(help.Address0[0])).Address, Address.PR_EMAIL_ADDRESS));
-                    props.Add(ObjectPropertyBuilder.Create(((AddressDescription)(help.Address0[0])).Type, Address.PR_ADDR_TYPE));
+                    props.Add(ObjectPropertyBuilder.Create(((AddressDescription)(help.Address0[0])).Address, ApplicationServer.Messaging.Schema.Address.PR_EMAIL_ADDRESS));
+                    props.Add(ObjectPropertyBuilder.Create(((AddressDescription)(help.Address0[0])).Type, ApplicationServer.Messaging.Schema.Address.PR_ADDR_TYPE));
                 }
                 _AppendProperty(pair.Key, props.ToArray());
 

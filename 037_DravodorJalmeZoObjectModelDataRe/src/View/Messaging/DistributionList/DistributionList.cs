@@ -17,6 +17,7 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
 using Dravodor.JalmeZo.ApplicationServer.Utilities.Messaging.Contacts;
 using Dravodor.TemplateLibrary;
 using Message = Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Message;
+using SortOrder = DS.SortOrder;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.DistributionList
 {
@@ -378,7 +379,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.Distrib
 				// Runs even on the early returns above, so the address book window is closed after
 				// every accept click whether or not anything was added; QueryShutdown lets that
 				// window refuse closing first.
-				if( _WindowForm.QueryShutdown( ShutdownMode.User ) != ShutdownStatus.CantShutdown )
+				if( _WindowForm.QueryShutdown( ShutdownMode.QuerySaveChanges ) != ShutdownStatus.UserCancel )
 				{
 					_WindowForm.Shutdown();
 				}

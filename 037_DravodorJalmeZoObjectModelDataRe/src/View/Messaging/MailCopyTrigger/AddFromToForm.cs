@@ -85,7 +85,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.MailCop
             IWindowForm form = sender as IWindowForm;
             // Picker settings are saved only when the close query allows saving. The picker is
             // shut down either way.
-            if ((sender as IWindowForm).QueryShutdown(ShutdownMode.QueryCloseByUser) == ShutdownStatus.AllowedWithSaving)
+            if ((sender as IWindowForm).QueryShutdown(ShutdownMode.QuerySaveChanges) == ShutdownStatus.Done)
                 persistComponentSettings.SaveComponentSettings();
 
             form.Shutdown();

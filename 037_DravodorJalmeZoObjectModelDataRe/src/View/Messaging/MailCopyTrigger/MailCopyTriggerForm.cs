@@ -9,6 +9,7 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.MailCopyTri
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.DocumentCard;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
 using System.Text;
+using SortOrder = DS.SortOrder;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.MailCopyTrigger
 {

@@ -13,6 +13,7 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.MailRecipie
 using Dravodor.FUIS;
 using Dravodor.TemplateLibrary;
 using DS;
+using String = System.String;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.MailRecipientContainer
 {
@@ -978,7 +979,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.MailRec
             }
 
             // The form closes itself unless its shutdown query is cancelled.
-            if (_WindowForm.QueryShutdown(ShutdownMode.Close) != ShutdownStatus.Cancel)
+            if (_WindowForm.QueryShutdown(ShutdownMode.QuerySaveChanges) != ShutdownStatus.UserCancel)
             {
                 _WindowForm.Shutdown();
             }

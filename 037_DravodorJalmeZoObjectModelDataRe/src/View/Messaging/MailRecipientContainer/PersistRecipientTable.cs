@@ -82,7 +82,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.MailRec
 			if (recipients == null || !recipients.Exists) return;
 
 			TPropertyTag[] propsTags = new TPropertyTag[]{
-				Address.PR_DISPLAY_NAME, Recipient.PR_RECIPIENT_TYPE, Address.PR_ADDR_TYPE, Address.PR_EMAIL_ADDRESS, Recipient.PR_RECIPIENT_ENTRYID_OID
+				ApplicationServer.Messaging.Schema.Address.PR_DISPLAY_NAME, Recipient.PR_RECIPIENT_TYPE, ApplicationServer.Messaging.Schema.Address.PR_ADDR_TYPE, ApplicationServer.Messaging.Schema.Address.PR_EMAIL_ADDRESS, Recipient.PR_RECIPIENT_ENTRYID_OID
 			};
 			using (IObjectContainer children = recipients.OpenChildrenObjectsContainer())
 			{
@@ -216,17 +216,17 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.MailRec
 				parentOIDs.Add(objOID);
 				containerTags.Add(containerTag);
 				prop.AddRange(new ObjectProperty[]{ObjectPropertyBuilder.Create(Recipient.CategoryOID, Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags.ObjectCategoryOID),
-				ObjectPropertyBuilder.Create(addresses[i].Name, Address.PR_DISPLAY_NAME),
+				ObjectPropertyBuilder.Create(addresses[i].Name, ApplicationServer.Messaging.Schema.Address.PR_DISPLAY_NAME),
 				ObjectPropertyBuilder.Create((int)recipientType, Recipient.PR_RECIPIENT_TYPE)
 				});				
 				// Empty type and address are left out rather than stored as empty strings.
 				if (!string.IsNullOrEmpty(addresses[i].Type))
 				{
-					prop.Add(ObjectPropertyBuilder.Create(addresses[i].Type, Address.PR_ADDR_TYPE));
+					prop.Add(ObjectPropertyBuilder.Create(addresses[i].Type, ApplicationServer.Messaging.Schema.Address.PR_ADDR_TYPE));
 				}
 				if (!string.IsNullOrEmpty(addresses[i].Address))
 				{
-					prop.Add(ObjectPropertyBuilder.Create(addresses[i].Address, Address.PR_EMAIL_ADDRESS));
+					prop.Add(ObjectPropertyBuilder.Create(addresses[i].Address, ApplicationServer.Messaging.Schema.Address.PR_EMAIL_ADDRESS));
 				}
 				AddressDescription2 address2 = addresses[i] as AddressDescription2;
 				// Only AddressDescription2 carries a person OID; plain descriptions are saved

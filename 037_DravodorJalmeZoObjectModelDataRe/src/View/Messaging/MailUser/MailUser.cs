@@ -1,3 +1,4 @@
+using OID = DS.OID;
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.MailUser {
 	using System;
 	using System.Collections.Generic;
@@ -585,7 +586,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.MailUse
 			// The named property tag is looked up once, with creation allowed, and cached for
 			// later edits.
 			if (PropertyTag.IsEmpty(this._TFileUnder)) {
-				TPropertyTag[] tTmps = ((ISessionHolder)this.ObjectHolder).Session.MessagingManager.MAPIMessaging.GetIDsFromNames(GetIDsFromNamesFlags.Create, new MAPINameID[] { Schema.MailUser.NamedProperties.PidLidFileUnder.MAPIName });
+				TPropertyTag[] tTmps = ((ISessionHolder)this.ObjectHolder).Session.MessagingManager.MAPIMessaging.GetIDsFromNames(GetIDsFromNamesFlags.MAPI_CREATE, new MAPINameID[] { Schema.MailUser.NamedProperties.PidLidFileUnder.MAPIName });
 
 				if (tTmps != null && tTmps.Length != 0) {
 					this._TFileUnder = tTmps[0];

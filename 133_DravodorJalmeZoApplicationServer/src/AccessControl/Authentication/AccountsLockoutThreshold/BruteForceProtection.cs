@@ -260,14 +260,14 @@ namespace Dravodor.JalmeZo.ApplicationServer.AccessControl.Authentication.Accoun
             {
                 // Only the disable flag is set or cleared; other account options keep their
                 // values.
-                info.AccountOptions |= AccountOptions.UF_ACCOUNTDISABLE;
+                info.AccountOptions |= AccountOptions.Disabled;
             }
             else
             {
-                info.AccountOptions &= ~AccountOptions.UF_ACCOUNTDISABLE;
+                info.AccountOptions &= ~AccountOptions.Disabled;
             }
 
-            _UserManagement.ChangeInfo(info, ChangeUserInfo.CHANGE_USER_INFO_FLAGS);
+            _UserManagement.ChangeInfo(info, ChangeUserInfo.AccountOptions);
         }
     }
 }

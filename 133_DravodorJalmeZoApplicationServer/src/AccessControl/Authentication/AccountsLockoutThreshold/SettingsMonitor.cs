@@ -32,7 +32,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.AccessControl.Authentication.Accoun
             _Settings = settings ?? throw new ArgumentNullException("settings");
 
             //single subscription without expiration and prolog
-            _EventsManager.SubscribeOnEvents(EVENT_KEY, TimeSpan.MaxValue, TimeSpan.MaxValue, SubscriptionLifetimePolicy.SubscriptionConstantlyInitiated, new EventTypeEnum[0]);
+            _EventsManager.SubscribeOnEvents(EVENT_KEY, TimeSpan.MaxValue, TimeSpan.MaxValue, SubscriptionLifetimePolicy.Transient, new EventTypeEnum[0]);
             //our implementation of INotificatable is specified
             _EventsManager.NotifyOnNewEvents(EVENT_KEY, this);
         }

@@ -89,7 +89,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.AccessControl.Authentication.Algori
 
 							bool needForceChange = false;
 
-							if((accountOptions & AccountOptions.MustChangePasswordAtNextLogOn) != 0)
+							if((accountOptions & AccountOptions.ChangePasswordOnNextLogon) != 0)
 							{
 								needForceChange = true;
 								this._NeedChangePassword = true;
@@ -102,10 +102,10 @@ namespace Dravodor.JalmeZo.ApplicationServer.AccessControl.Authentication.Algori
 							if(password == null && this.NeedChangePassword)
 							{
 								this._StepNumber = -1;
-								return DSA.IContext_package.Status.asNeedChangePassword;
+								return DSA.IContext_package.Status.asChangePassword;
 							}
 
-							if((accountOptions & AccountOptions.Inactive) != 0 || password == null)
+							if((accountOptions & AccountOptions.Disabled) != 0 || password == null)
 							{
 								return DSA.IContext_package.Status.asAccountDisabled;
 							}
@@ -135,7 +135,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.AccessControl.Authentication.Algori
 							this._StepNumber = -1;
 							if(this.NeedChangePassword)
 							{
-								return needForceChange ? DSA.IContext_package.Status.asNeedChangePassword : DSA.IContext_package.Status.asSuccessChangePassword;
+								return needForceChange ? DSA.IContext_package.Status.asChangePassword : DSA.IContext_package.Status.asExpired;
 							}
 							TraceSource.Instance.TraceInformation("Authentication.Algorithms.Context _Step1: return asSuccess" + Environment.NewLine);
 

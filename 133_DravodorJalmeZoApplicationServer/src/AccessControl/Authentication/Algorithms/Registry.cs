@@ -83,7 +83,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.AccessControl.Authentication.Algori
 		}
 		private void _SessionSetup()
 		{
-			this._Session.EventsManager.SubscribeOnEvents("AccessControl.Authentication.Algorithms", TimeSpan.MaxValue, TimeSpan.MaxValue, Dravodor.JalmeZo.ApplicationServer.Events.SubscriptionLifetimePolicy.Eternal, new DS.Events.EventTypeEnum[0]);
+			this._Session.EventsManager.SubscribeOnEvents("AccessControl.Authentication.Algorithms", TimeSpan.MaxValue, TimeSpan.MaxValue, Dravodor.JalmeZo.ApplicationServer.Events.SubscriptionLifetimePolicy.Persistent, new DS.Events.EventTypeEnum[0]);
 			this._Session.EventsManager.NotifyOnNewEvents("AccessControl.Authentication.Algorithms", this);
 		}
 		private void _SessionTearDown()

@@ -61,7 +61,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.Routes.GridHelpers
                     Schema.RoutePoint.Attributes.Content.Tag,
                     EDMS_FIELD_DOC_TYPE,
                     Schema.RoutePoint.Attributes.ExecutorExaminationDate.Tag,
-                    Schema.Document.Attributes.AttachedFiles.Tag
+                    Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Document.Attributes.AttachedFiles.Tag
                 })[0];
 
 

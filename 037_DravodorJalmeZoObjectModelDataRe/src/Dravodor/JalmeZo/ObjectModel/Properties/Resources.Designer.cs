@@ -1066,6 +1066,39 @@ namespace Dravodor.JalmeZo.ObjectModel.Properties
 		}
 
 		/// <summary>
+		///   Looks up a localized string similar to Read.
+		/// </summary>
+		internal static string Read
+		{
+			get
+			{
+				return ResourceManager.GetString("Read", resourceCulture);
+			}
+		}
+
+		/// <summary>
+		///   Looks up a localized string similar to Read and write.
+		/// </summary>
+		internal static string ReadAndWrite
+		{
+			get
+			{
+				return ResourceManager.GetString("ReadAndWrite", resourceCulture);
+			}
+		}
+
+		/// <summary>
+		///   Looks up a localized string similar to Remove.
+		/// </summary>
+		internal static string Remove
+		{
+			get
+			{
+				return ResourceManager.GetString("Remove", resourceCulture);
+			}
+		}
+
+		/// <summary>
 		///   Looks up a localized string similar to Role saving error.
 		/// </summary>
 		internal static string RoleSavingError

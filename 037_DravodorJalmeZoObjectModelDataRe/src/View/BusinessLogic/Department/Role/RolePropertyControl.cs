@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
-using DS = Dravodor.JalmeZo.ObjectModel.Data;
 using FUIS = Dravodor.FUIS;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
@@ -259,7 +258,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Dep
             set { }
         }
 
-        public JalmeZo.ObjectModel.Data.OID SelectedTemplateOID
+        public DS.OID SelectedTemplateOID
         {
             get
             {
@@ -277,16 +276,16 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Dep
             }
         }
 
-        public JalmeZo.ObjectModel.Data.OID[] PublicFolders
+        public DS.OID[] PublicFolders
         {
             get
             {
                 if (_PublicFoldersToAdd.Count == 0)
                 {
-                    return new JalmeZo.ObjectModel.Data.OID[0];
+                    return new DS.OID[0];
                 }
 
-                JalmeZo.ObjectModel.Data.OID[] publicFolders = new JalmeZo.ObjectModel.Data.OID[_PublicFoldersToAdd.Count];
+                DS.OID[] publicFolders = new DS.OID[_PublicFoldersToAdd.Count];
                 // Never null: an empty array when no folders were collected, otherwise a copy that
                 // later additions do not change.
                 _PublicFoldersToAdd.Keys.CopyTo(publicFolders, 0);

@@ -34,6 +34,7 @@ using Dravodor.TemplateLibrary;
 using OID = DS.OID;
 using ObjectWithDigitalSignatures = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DigitalSignature.Schema.ObjectWithDigitalSignatures;
 using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
+using AdditionalInformationImageType = Dravodor.FUIS.Controls.AdditionalInformation.AdditionalInformationImageType;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.DigitalSignature.DocumentTypeCustomization
 {

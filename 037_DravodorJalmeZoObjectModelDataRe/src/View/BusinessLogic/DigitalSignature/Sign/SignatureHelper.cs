@@ -284,11 +284,11 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Dig
                                 // sub-records. Attributes of any other type are ignored.
                                 switch (objectsHolder.Tag.Type)
                                 {
-                                    case PropertyTypes.PTypObject:
+                                    case DS.ptOID.ConstVal:
                                         OID oHolder = objectsHolder.OID;
                                         subList.Add(oHolder);
                                         break;
-                                    case PropertyTypes.PTypMultiObject:
+                                    case DS.ptmvOID.ConstVal:
                                         OID[] oidsHolder = objectsHolder.OIDs;
                                         subList.AddRange(oidsHolder);
                                         break;
@@ -345,11 +345,11 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Dig
                         {
                             switch (objectsHolder.Tag.Type)
                             {
-                                case PropertyTypes.PTypObject:
+                                case DS.ptOID.ConstVal:
                                     OID oHolder = objectsHolder.OID;
                                     subObjects.Add(oHolder);
                                     break;
-                                case PropertyTypes.PTypMultiObject:
+                                case DS.ptmvOID.ConstVal:
                                     OID[] oidsHolder = objectsHolder.OIDs;
                                     subObjects.AddRange(oidsHolder);
                                     break;

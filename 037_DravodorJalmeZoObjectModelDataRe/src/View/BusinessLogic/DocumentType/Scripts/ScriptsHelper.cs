@@ -268,13 +268,13 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Doc
             for (int i = 0; i < attachments.Length; i++)
             {
                 // Attachments whose display name is not a PT_STRING8 value are left alone.
-                if (attachmentProps[i][0].Value.Discriminator != (int)PropertyValueDiscriminant.PT_STRING8) continue;
+                if (attachmentProps[i][0].Value.Discriminator != (int)DS.ptString8.ConstVal) continue;
                 string attachmentName = attachmentProps[i][0].Value.GetstrVal();
 
                 if (String.Compare(attachmentName, FormInfoFileName) == 0 || String.Compare(attachmentName, FormFileName) == 0)
                 {
-                    if (attachmentProps[i][1].Value.Discriminator == (int)PropertyValueDiscriminant.PT_SYSTIME &&
-                        attachmentProps[i][2].Value.Discriminator == (int)PropertyValueDiscriminant.PT_SYSTIME)
+                    if (attachmentProps[i][1].Value.Discriminator == (int)DS.ptTime.ConstVal &&
+                        attachmentProps[i][2].Value.Discriminator == (int)DS.ptTime.ConstVal)
                     {
                         // Whatever the names say, modifiedTime holds the generation stamp and
                         // hiddenTime holds the object's modification time. A modification time

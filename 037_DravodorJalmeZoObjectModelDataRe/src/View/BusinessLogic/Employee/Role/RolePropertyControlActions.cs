@@ -225,7 +225,7 @@ internal class RolePropertyControl : TemplateOwner.RolePropertyControl, ICommand
         // Returns the unspecified OID unless the property exists and is tagged as an Id, so a
         // missing or non-reference Template attribute never reaches the service as a real OID.
         if (objectPropertyHolder == null ||
-            objectPropertyHolder.Tag.Type != (int)TagType.Id || !objectPropertyHolder.Exists)
+            objectPropertyHolder.Tag.Type != (int)DS.ptOID.ConstVal || !objectPropertyHolder.Exists)
             return Objects.UnspecifiedObjectOID;
         return objectPropertyHolder.OID;
     }

@@ -253,7 +253,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.VersionsManagemen
 		{
 			MessageBox.Show(Resources.CannotSaveChanges, Resources.SavingChangesCaption,
 					MessageBoxButtons.OK, MessageBoxIcon.Warning);
-			return ActionStatus.Failure;
+			return ActionStatus.Failed;
 		}
 
 		public ActionStatus DeleteObject()

@@ -92,7 +92,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Doc
         {
             get
             {
-                return (short)TagTypeEnumerator.TypeDateTime;
+                return (short)DS.ptTime.ConstVal;
             }
         }
 

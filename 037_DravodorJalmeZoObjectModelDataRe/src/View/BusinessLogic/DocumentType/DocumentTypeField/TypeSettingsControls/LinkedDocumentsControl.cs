@@ -20,6 +20,7 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Documen
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.DocumentCard;
 using DS;
 using OID = DS.OID;
+using OIDConverter = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.DocumentType.DocumentTypeField.TypeSettingsControls
 {
@@ -134,12 +135,12 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Doc
 			if (objectHolder[Categories.Schema.PropertyTags.Dictionary].Exists)
 				_InitializeDictionaryOID = objectHolder[Categories.Schema.PropertyTags.Dictionary].OID;
 			else
-				_InitializeDictionaryOID = OID.Unspecified;
+				_InitializeDictionaryOID = OIDConverter.Unspecified;
 
 			if (objectHolder[Categories.Schema.PropertyTags.ContainedCategory].Exists)
 				_InitializeContainedCategoryOID = objectHolder[Categories.Schema.PropertyTags.ContainedCategory].OID;
 			else
-				_InitializeContainedCategoryOID = OID.Unspecified;
+				_InitializeContainedCategoryOID = OIDConverter.Unspecified;
 
 			// Must run after both initial OIDs are read, since it loads the editor from them.
 			_RefreshControl();
@@ -220,7 +221,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Doc
 				// A folder category without a Documents attribute yields Unspecified, which
 				// callers treat as no category.
 				if (documentsAttribute == null)
-					return OID.Unspecified;
+					return OIDConverter.Unspecified;
 				return documentsAttribute.AttributeDescription.ContainedCategoryOID;
 			}
 		}
