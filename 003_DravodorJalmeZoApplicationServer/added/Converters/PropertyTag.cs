@@ -159,6 +159,11 @@ namespace Dravodor.JalmeZo.ApplicationServer.Converters
 			return Array.ConvertAll(tags, tag => new Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.UserPropertyTag(tag, userOID));
 		}
 
+		public static Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.UserPropertyTag ToUserPropertyTag(DS.TPropertyTag tag, DS.OID userOID)
+		{
+			return new Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.UserPropertyTag(tag, userOID);
+		}
+
 		/// <summary>
 		/// True when the tag has a non-zero id and a value type (one of the DS value types, single
 		/// or multi-value, with or without the multi-user flag).

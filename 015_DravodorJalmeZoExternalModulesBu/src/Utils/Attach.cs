@@ -11,6 +11,7 @@ using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer;
 using OID = DS.OID;
+using String = System.String;
 
 namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Utils
 {
@@ -132,7 +133,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Utils
                 IObjectDataManager obj = session.ObjectDataManager;
                 // Every object in the group is created before any body is uploaded, so bodies go
                 // to objects that already exist.
-                OID[] att = obj.CreateObjectsWithOID(parent, uptags, allIDs.ToArray(), allProps.ToArray());
+                bool[] att = obj.CreateObjectsWithOID(parent, uptags, allIDs.ToArray(), allProps.ToArray());
 
                 for (var jndex = 0; jndex < attachment.Length; jndex++)
                 {
@@ -156,8 +157,8 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Utils
         }
         protected static void _UploadFileBody(IObjectDataManager obj, OID attachID, string sourceFileName, DateTime modificationTime, int bufferSize)
         {
-            // Truncate replaces any existing body. The attachment object must already exist.
-            using (StreamEx attStream = obj.UpdateBinaryStream(attachID, Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Attachment.PR_ATTACH_DATA_BIN, BinaryStreamAccessMode.Truncate))
+            // CreateAndReadWrite replaces any existing body. The attachment object must already exist.
+            using (StreamEx attStream = obj.UpdateBinaryStream(attachID, Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Attachment.PR_ATTACH_DATA_BIN, BinaryStreamAccessMode.CreateAndReadWrite))
             {
                 using (FileStream sourceStream = File.OpenRead(sourceFileName))
                 {
@@ -276,7 +277,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Utils
             {
                 // Any error other than not-found is treated as no body, and an empty file is
                 // written.
-                Boolean isEmpty = props[1].Value.Discriminator == PseudoVarTypes.VT_ERROR && props[1].Value.GetlErr() == ecNotFound;
+                Boolean isEmpty = props[1].Value.Discriminator == DS.ptError.ConstVal && props[1].Value.GetlErr() == ecNotFound;
                 if (isEmpty)
                 {
                     int bufSize = BUFFER_SIZE;

@@ -45,7 +45,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Utils
 
             // The folder category's contents attribute names the category of the documents it
             // contains.
-            AttributeDescription[][] contentAttrs = session.ObjectDataManager.CategoriesManager.GetAttributeDescriptionFromPropertyIds(new OID[] { folderCat}, new short[][] { new short[] { MessagesFolder.PR_CONTAINER_CONTENTS.Id } }, AttributeDescription.Fields.Main);
+            AttributeDescription[][] contentAttrs = session.ObjectDataManager.CategoriesManager.GetAttributeDescriptionFromPropertyIds(new OID[] { folderCat}, new short[][] { new short[] { MessagesFolder.PR_CONTAINER_CONTENTS.Id } }, AttributeDescription.Fields.ContainedCategoryOID);
             if (contentAttrs == null || contentAttrs.Length == 0 || contentAttrs[0] == null || contentAttrs[0].Length == 0 || contentAttrs[0][0] == null)
             {
                 throw new ApplicationException(String.Format("The 'Documents' attribute not found for folder '{0}'", _Folder.ToStringRepresentation()));
@@ -53,7 +53,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Utils
 
             OID docsID = contentAttrs[0][0].ContainedCategoryOID;
 
-            CategoryDescription[] catDescr = session.ObjectDataManager.CategoriesManager.GetCategoryDescriptions(new OID[] { docsID }, CategoryDescription.Fields.Main, AttributeDescription.Fields.Main, true);
+            CategoryDescription[] catDescr = session.ObjectDataManager.CategoriesManager.GetCategoryDescriptions(new OID[] { docsID }, CategoryDescription.Fields.DisplayName | CategoryDescription.Fields.Abstract, AttributeDescription.Fields.None, true);
 
             // The name is recorded before the abstract check, so the exception message can show
             // it.

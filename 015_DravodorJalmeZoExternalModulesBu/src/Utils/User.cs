@@ -9,7 +9,6 @@ using DS;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl;
 using System.IO;
 using System.Security.Cryptography;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
@@ -34,7 +33,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Utils
             Password = password;
             _Session = session;
             EmployeeState = Schema.EmployeeState.States.Active.OID;
-            UserOptions = AccountOptions.AccountMastsChangePassword;
+            UserOptions = AccountOptions.ChangePasswordOnNextLogon;
         }
 
         public String Login
@@ -152,7 +151,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Utils
             usr.AccountOptions = UserOptions;
             usrMgmt.Create(usr);
 
-            Boolean isUserDisabled = ((int)UserOptions & (int)AccountOptions.AccountDisabled) != 0;
+            Boolean isUserDisabled = ((int)UserOptions & (int)AccountOptions.Disabled) != 0;
 
             // Checked after the account is created, so a failing call can still leave an account
             // without a password.

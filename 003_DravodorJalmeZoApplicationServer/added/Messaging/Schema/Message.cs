@@ -64,6 +64,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.Schema
 
 		/// <summary>The OID twins of the entry id tags: same id, OID type 0x0F00.</summary>
 		public static readonly DS.TPropertyTag PR_SENDER_OID = Converters.PropertyTag.FromInt32(0x0C190F00);
+		public static readonly DS.TPropertyTag PR_SENT_REPRESENTING_ENTRYID = Converters.PropertyTag.FromInt32(0x00410102);
 		public static readonly DS.TPropertyTag PR_SENT_REPRESENTING_OID = Converters.PropertyTag.FromInt32(0x00410F00);
 
 		/// <summary>Message-Id values of the References header, one binary value each.</summary>

@@ -5,11 +5,16 @@ namespace Dravodor.JalmeZo.ApplicationServer.ServerSettings.Schema
 	/// <summary>
 	/// The server's settings object, which carries the attributes of the settings categories
 	/// (messaging intervals and the like). No part held its OID or the tools-menu tag; they are
-	/// this build's own.
+	/// this build's own, the same as in the server's startup data (133 resources).
 	/// </summary>
 	public static class Settings
 	{
-		public readonly static DS.OID ObjectID = OID.FromString("00000000FFBD06BF2A5D499EAF0920521A4117BC");
+		public readonly static DS.OID ObjectID = OID.FromString("00000000F3B2872BE2719EE6825BFC487315E059");
+
+		public static class Category
+		{
+			public readonly static DS.OID OID = Converters.OID.FromString("00000004D6E3881BFD6AE54B67593DEA0F688DD4");
+		}
 
 		public static class Attributes
 		{

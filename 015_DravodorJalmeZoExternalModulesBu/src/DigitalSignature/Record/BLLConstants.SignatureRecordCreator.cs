@@ -3,10 +3,10 @@ using System;
 using DS;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
-using Dravodor.JalmeZo.ApplicationServer.Converters;
 using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DigitalSignature.Schema;
 using DigitalSignatureSchema = Dravodor.JalmeZo.ExternalModules.BusinessLogic.DigitalSignature.Schema;
+using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
 
 namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.DigitalSignature.Record
 {
