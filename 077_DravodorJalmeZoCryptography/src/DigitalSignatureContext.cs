@@ -10,11 +10,10 @@ using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DigitalSignature;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DigitalSignature.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Utilities;
-using DS = JalmeZoApplicationServerDotNetProxyStubs;
 using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
 using SignaturePropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DigitalSignature.Schema.PropertyTags;
 using Attributes = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DigitalSignature.Schema.DigitalSignature.Attributes;
@@ -289,7 +288,7 @@ namespace Dravodor.JalmeZo.Cryptography
 
 			#region Условия выборки
 			PropertyRestrictionHelper pr_AuthorRestrictionHelper = new PropertyRestrictionHelper(
-				Attributes.SignatureAuthor.Tag, userID, PropertyRestrictionHelper.RestrictionRelOpEQ);
+				Attributes.SignatureAuthor.Tag, userID, DS.relopEQ.ConstVal);
 
 			// The author and sign-type conditions are each wrapped and then combined in one table
 			// restriction, so a child must match both to be returned.
@@ -297,7 +296,7 @@ namespace Dravodor.JalmeZo.Cryptography
 				4, new IRestrictionHelper[] { pr_AuthorRestrictionHelper });
 
 			PropertyRestrictionHelper pr_PreviousTypeRestrictionHelpe = new PropertyRestrictionHelper(
-				PropertyTag.FromString("0x81ED0F00"), signatureType, PropertyRestrictionHelper.RestrictionRelOpEQ);
+				PropertyTag.FromString("0x81ED0F00"), signatureType, DS.relopEQ.ConstVal);
 
 			TableRestrictionHelper tr_PreviousTypeRestrictionHelpe = new TableRestrictionHelper(
 				4, new IRestrictionHelper[] { pr_PreviousTypeRestrictionHelpe });

@@ -8,8 +8,7 @@ using Dravodor.JalmeZo.ApplicationServer.AccessControl.Roles;
 using System.Collections.Generic;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using System.IO;
-using DS = JalmeZoApplicationServerDotNetProxyStubs;
-using JalmeZoApplicationServerDotNetProxyStubs;
+using DS;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DigitalSignature.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Utilities;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DigitalSignature;
@@ -22,7 +21,7 @@ namespace Dravodor.JalmeZo.Cryptography
 	/// <summary>
 	/// Представляет менеджер цифровой подписи.
 	/// </summary>
-	public sealed class Manager : IManager
+	public sealed class Manager
 	{
 		/// <summary>
 		/// Ассоциированный сеанс работы с сервером JalmeZo.

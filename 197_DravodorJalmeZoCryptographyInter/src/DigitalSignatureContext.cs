@@ -7,12 +7,15 @@ using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.IO;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl.Roles;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DigitalSignature;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DigitalSignature.Schema;
+using String = System.String;
+using IManager = Dravodor.JalmeZo.ApplicationServer.AccessControl.Roles.IManager;
+using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
 
 /* Uses following anothers assemblies:
  *  JalmeZoApplicationServerDotNetProxyStubs.NETFramework.4.0
@@ -459,7 +462,7 @@ namespace Dravodor.JalmeZo.Cryptography.Inter
                 return _VerifySignatureHelper(signatureObjectOID,
                                               (digitalSignatureVerifierContext) =>
                                                   {
-                                                      return digitalSignatureVerifierContext.VerifySignature();
+                                                      return digitalSignatureVerifierContext.VerifySignature().Result;
                                                   });
             }
             else
@@ -485,7 +488,7 @@ namespace Dravodor.JalmeZo.Cryptography.Inter
                 return _VerifySignatureHelper(signatureObjectOID,
                                               (digitalSignatureVerifierContext) =>
                                                   {
-                                                      return digitalSignatureVerifierContext.VerifySignature(textWriter);
+                                                      return digitalSignatureVerifierContext.VerifySignature(textWriter).Result;
                                                   });
             }
             else
@@ -562,7 +565,7 @@ namespace Dravodor.JalmeZo.Cryptography.Inter
                 return _VerifySignatureHelper(signatureObjectOID,
                                               (digitalSignatureVerifierContext) =>
                                                   {
-                                                      return digitalSignatureVerifierContext.ShowVerificationInformation(parentWindow);
+                                                      return digitalSignatureVerifierContext.ShowVerificationInformation(parentWindow).Result;
                                                   });
             }
             else

@@ -3,6 +3,7 @@
 using System;
 using System.Runtime.InteropServices;
 using Dravodor.JalmeZo.Cryptography.Inter;
+using Dravodor.JalmeZo.Cryptography;
 using Dravodor.Logger;
 using System.Diagnostics;
 

@@ -133,6 +133,11 @@ namespace Dravodor.JalmeZo.ApplicationServer.Converters
 			return IsMVFlagSet(type);
 		}
 
+		public static bool IsMultivalue(DS.TPropertyTag tag)
+		{
+			return IsMultivalue(tag.Type);
+		}
+
 		public static short TypeRemoveMUFlag(short type)
 		{
 			return (short)(type & ~DS.ptfMultiUser.ConstVal);
@@ -157,6 +162,11 @@ namespace Dravodor.JalmeZo.ApplicationServer.Converters
 		public static Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.UserPropertyTag[] ToUserPropertyTag(DS.TPropertyTag[] tags, DS.OID userOID)
 		{
 			return Array.ConvertAll(tags, tag => new Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.UserPropertyTag(tag, userOID));
+		}
+
+		public static Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.UserPropertyTag[][] ToUserPropertyTag(DS.TPropertyTag[][] tags, DS.OID userOID)
+		{
+			return Array.ConvertAll(tags, inner => inner == null ? null : ToUserPropertyTag(inner, userOID));
 		}
 
 		public static Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.UserPropertyTag ToUserPropertyTag(DS.TPropertyTag tag, DS.OID userOID)

@@ -17,6 +17,11 @@ namespace Dravodor.JalmeZo.ApplicationServer.Converters
 			return Array.ConvertAll(userTags, userTag => userTag.Tag);
 		}
 
+		public static DS.TPropertyTag[][] ToPropertyTag(this UserPropertyTag[][] userTags)
+		{
+			return Array.ConvertAll(userTags, inner => inner == null ? null : ToPropertyTag(inner));
+		}
+
 		public static UserPropertyTag ToUserPropertyTag(this DS.TPropertyTag tag, DS.OID userOID)
 		{
 			return new UserPropertyTag(tag, userOID);

@@ -19,6 +19,16 @@ namespace Dravodor.JalmeZo.ApplicationServer.Utilities
 			get { return Session.EventsManager; }
 		}
 
+		public ObjectDataManagment.IObjectDataManager ObjectDataManager
+		{
+			get { return Session.ObjectDataManager; }
+		}
+
+		public ObjectDataManagment.Categories.IManager CategoryManager
+		{
+			get { return Session.ObjectDataManager.CategoriesManager; }
+		}
+
 		public CultureInfo SolutionCultureInfo
 		{
 			get { return Session.LocalizationManager.SolutionCultureInfo; }

@@ -8,7 +8,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Implementation
 	/// Forwards progress to a receiver, dropping small position changes and repeated descriptions.
 	/// Descriptions reach only IProgressCallbackEx receivers.
 	/// </summary>
-	public class ProgressCallbackTransmitter : IProgressCallbackEx
+	public class ProgressCallbackTransmitter : IProgressCallbackEx, IDisposable
 	{
 		private bool _IsPositionTransmissionNecessary(float newPosition)
 		{

@@ -1,0 +1,11 @@
+// Stand-in for the outside WIA automation library interop (Interop.WIA, from the Windows component wiaaut.dll),
+// written from the calls of part 145 (Dravodor.ImageScanning). A connected device.
+namespace WIA
+{
+	public interface Device
+	{
+		string DeviceID { get; }
+
+		Properties Properties { get; }
+	}
+}
