@@ -534,6 +534,14 @@ namespace Dravodor.JalmeZo.ApplicationServer.Connection.UI
         }
 
         /// <summary>
+        /// Gives the login control the dialog's font, once the caller has set the font chosen for the application.
+        /// </summary>
+        public void ApplyFontToControl()
+        {
+            control.Font = Font;
+        }
+
+        /// <summary>
         /// Connects silently at first. On failure it either rethrows, or shows the error and then
         /// the dialog. If the user then cancels and the last flag is set, the original exception is
         /// rethrown.
