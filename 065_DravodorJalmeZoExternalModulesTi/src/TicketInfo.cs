@@ -1,6 +1,5 @@
 using System;
 
-using DS = JalmeZoApplicationServerDotNetProxyStubs;
 
 namespace Dravodor.JalmeZo.ExternalModules.TicketAuthentication 
 {

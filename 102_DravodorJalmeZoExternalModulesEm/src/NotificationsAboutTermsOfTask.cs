@@ -1,4 +1,3 @@
-using DS = DocStandard;
 
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 

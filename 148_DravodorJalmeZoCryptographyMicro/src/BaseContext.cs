@@ -1,6 +1,5 @@
 using System;
 using System.Security.Cryptography;
-using Dravodor.JalmeZo.ApplicationServer.InterfaceProxyObjects;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DigitalSignature;
 namespace Dravodor.JalmeZo.Cryptography.Microsoft
 {

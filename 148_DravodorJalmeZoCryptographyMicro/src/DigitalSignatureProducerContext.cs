@@ -1,5 +1,4 @@
 using System;
-using Dravodor.JalmeZo.ApplicationServer.InterfaceProxyObjects;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DigitalSignature;
 
 namespace Dravodor.JalmeZo.Cryptography.Microsoft

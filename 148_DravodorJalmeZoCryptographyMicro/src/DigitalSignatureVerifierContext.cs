@@ -2,9 +2,7 @@ using System;
 using System.IO;
 using System.Security.Cryptography;
 using System.Windows.Forms;
-using Dravodor.JalmeZo.ApplicationServer.InterfaceProxyObjects;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DigitalSignature;
-using Dravodor.JalmeZo.ApplicationServer.Interfaces.Security.SignatureInfo;
 
 namespace Dravodor.JalmeZo.Cryptography.Microsoft
 {

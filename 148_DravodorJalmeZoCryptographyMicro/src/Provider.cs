@@ -1,4 +1,3 @@
-using Dravodor.JalmeZo.ApplicationServer.InterfaceProxyObjects;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DigitalSignature;
 using Dravodor.JalmeZo.Cryptography.Microsoft.Configuration;
 using Dravodor.JalmeZo.Cryptography.Microsoft.UI.Configuration;

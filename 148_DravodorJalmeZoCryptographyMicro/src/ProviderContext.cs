@@ -1,4 +1,3 @@
-using Dravodor.JalmeZo.ApplicationServer.InterfaceProxyObjects;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DigitalSignature;
 
 namespace Dravodor.JalmeZo.Cryptography.Microsoft

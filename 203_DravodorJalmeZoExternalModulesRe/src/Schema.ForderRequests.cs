@@ -1,6 +1,5 @@
 using System;
 using Dravodor.JalmeZo.ExternalModules.Request.Schema;
-using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces;
 using fdaci = Dravodor.JalmeZo.ApplicationServer.Converters;
 
 namespace Dravodor.JalmeZo.ExternalModules.Request.Schema

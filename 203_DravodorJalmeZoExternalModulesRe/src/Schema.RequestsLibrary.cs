@@ -1,4 +1,3 @@
-using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces;
 using fdaci = Dravodor.JalmeZo.ApplicationServer.Converters;
 
 namespace Dravodor.JalmeZo.ExternalModules.Request.Schema

@@ -1,6 +1,5 @@
 namespace Dravodor.JalmeZo.ExternalModules.Request.Schema
 {
-    using DS = global::Dravodor.JalmeZo.ApplicationServer.Interfaces;
     using fdaci = global::Dravodor.JalmeZo.ApplicationServer.Converters;
 
     /// <summary>

@@ -1,5 +1,4 @@
 using System.DirectoryServices;
-using Dravodor.JalmeZo.ApplicationServer.Interfaces;
 
 namespace Dravodor.JalmeZo.ExternalModules.DirectoryIntegration.Interfaces {
     /// <summary>

@@ -1,5 +1,4 @@
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using DC = Dravodor.JalmeZo.ApplicationServer.Interfaces.Schema;
 
 namespace Dravodor.JalmeZo.ExternalModules.DirectoryIntegration.Schema {
     public static class ExternalModule {

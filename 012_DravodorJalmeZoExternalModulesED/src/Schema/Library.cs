@@ -1,4 +1,5 @@
 using DS;
+using OID = DS.OID;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 
 namespace Dravodor.JalmeZo.ExternalModules.EDMS.RecurrentTasks.Schema
@@ -14,7 +15,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RecurrentTasks.Schema
 			/// <summary>
 			/// Идентификатор объекта библиотеки.
 			/// </summary>
-	        public static OID LibraryOID = OID.FromString("00000000F764DFA27C8E4778B0C6322A0247868D");
+	        public static OID LibraryOID = ApplicationServer.Converters.OID.FromString("00000000F764DFA27C8E4778B0C6322A0247868D");
 	    }
 
 		/// <summary>
@@ -27,7 +28,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RecurrentTasks.Schema
 			/// libraries.
 			/// </summary>
 			public const string Name = "JalmeZo.EDMS.Recurrent tasks.Library";
-			public static OID ID = OID.FromString("00000004066CACF4569D4624BCD756C3DEF60DE4");
+			public static OID ID = ApplicationServer.Converters.OID.FromString("00000004066CACF4569D4624BCD756C3DEF60DE4");
 		}
 
 

@@ -1,5 +1,6 @@
 using System;
 using DS;
+using OID = DS.OID;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 
 namespace Dravodor.JalmeZo.ExternalModules.EDMS.RecurrentTasks.Schema
@@ -19,7 +20,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RecurrentTasks.Schema
             /// Fixed identifier of the reminder category; existing data refers to it, so it must
             /// never change.
             /// </summary>
-            public static readonly OID OID = OID.FromString("000000040765F1808E494A639F8451D973564A3C");
+            public static readonly OID OID = ApplicationServer.Converters.OID.FromString("000000040765F1808E494A639F8451D973564A3C");
         }
 
         /// <summary>
@@ -34,7 +35,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RecurrentTasks.Schema
             public static class LinkedDocument
             {
                 public const string Name = "Linked document";
-                public static readonly OID OID = OID.FromString("000000043C8B8F56E466435B847B6F48604AD9E9");
+                public static readonly OID OID = ApplicationServer.Converters.OID.FromString("000000043C8B8F56E466435B847B6F48604AD9E9");
                 /// <summary>
                 /// Tag value is fixed by the stored schema; it is not derived from the OID.
                 /// </summary>
@@ -48,21 +49,21 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RecurrentTasks.Schema
             public static class EDMS_FIELD_DOCUMENT_CONTENT
             {
                 public const string Name = "EDMS_FIELD_DOCUMENT_CONTENT";
-                public static readonly OID OID = OID.FromString("00000004B993DD52A9CC47CF9B5AE7A91D0B602D");
+                public static readonly OID OID = ApplicationServer.Converters.OID.FromString("00000004B993DD52A9CC47CF9B5AE7A91D0B602D");
                 public static readonly TPropertyTag Tag = PropertyTag.FromUInt32(2154102814);
             }
 
             public static class Recipients
             {
                 public const string Name = "Recipients";
-                public static readonly OID OID = OID.FromString("00000004B54A1631BB9E48199A3263D7D2E7FBC2");
+                public static readonly OID OID = ApplicationServer.Converters.OID.FromString("00000004B54A1631BB9E48199A3263D7D2E7FBC2");
                 public static readonly TPropertyTag Tag = PropertyTag.FromUInt32(1745428224);
             }
 
             public static class EDMS_FIELD_DOC_TYPE
             {
                 public const string Name = "EDMS_FIELD_DOC_TYPE";
-                public static readonly OID OID = OID.FromString("000000040B0A1443BD9E4859981E48ABEC0F74B0");
+                public static readonly OID OID = ApplicationServer.Converters.OID.FromString("000000040B0A1443BD9E4859981E48ABEC0F74B0");
                 public static readonly TPropertyTag Tag = PropertyTag.FromUInt32(1353453312);
             }
 
@@ -72,7 +73,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RecurrentTasks.Schema
             public static class EDMS_FIELD_SEND_TO_AUTOR
             {
                 public const string Name = "Send to author";
-                public static readonly OID OID = OID.FromString("0000000434C9CCACE6164962836CBA66EC369CAA");
+                public static readonly OID OID = ApplicationServer.Converters.OID.FromString("0000000434C9CCACE6164962836CBA66EC369CAA");
                 public static readonly TPropertyTag Tag = PropertyTag.FromUInt32(2157969419);
             }
 
@@ -83,7 +84,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RecurrentTasks.Schema
             public static class Author
             {
                 public const string Name = "EDMS_FIELD_WORKER";
-                public static readonly OID OID = OID.FromString("000000049F02DD8FCD9C4F03A1476E00CD04266E");
+                public static readonly OID OID = ApplicationServer.Converters.OID.FromString("000000049F02DD8FCD9C4F03A1476E00CD04266E");
                 public static readonly TPropertyTag Tag = PropertyTag.FromUInt32(1351028480);
             }
 
@@ -93,7 +94,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RecurrentTasks.Schema
             public static class DueDate
             {
                 public const string Name = "Due date";
-                public static readonly OID OID = OID.FromString("000000043400DC773B1348EBA2FE14D9E0F18C4B");
+                public static readonly OID OID = ApplicationServer.Converters.OID.FromString("000000043400DC773B1348EBA2FE14D9E0F18C4B");
                 public static readonly TPropertyTag Tag = PropertyTag.FromUInt32(1792475139);
             }
         }
@@ -109,7 +110,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RecurrentTasks.Schema
             /// </summary>
             public static class Category
             {
-                public static readonly OID OID = OID.FromString("00000004F981B581450543E58EAEF9DE8E783326");
+                public static readonly OID OID = ApplicationServer.Converters.OID.FromString("00000004F981B581450543E58EAEF9DE8E783326");
                 public static readonly string UniqueName = "JalmeZo.EDMS.Reminder.Document";
             }
 
@@ -121,7 +122,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RecurrentTasks.Schema
                 public static class Reminders
                 {
                     public const string Name = "Reminders";
-                    public static readonly OID OID = OID.FromString("0000000448A5FC3FA8164BFC80EAF6ADEE2DFC65");
+                    public static readonly OID OID = ApplicationServer.Converters.OID.FromString("0000000448A5FC3FA8164BFC80EAF6ADEE2DFC65");
                     public static readonly TPropertyTag Tag = PropertyTag.FromUInt32(2217156352);
                 }
             }
@@ -137,7 +138,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RecurrentTasks.Schema
             /// </summary>
             public static class Category
             {
-                public static readonly OID OID = OID.FromString("00000004F6074F7369144614A7D70658788DB01A");
+                public static readonly OID OID = ApplicationServer.Converters.OID.FromString("00000004F6074F7369144614A7D70658788DB01A");
                 public static readonly string UniqueName = "JalmeZo.EDMS.Reminder.Folder";
             }
         }

@@ -1,4 +1,3 @@
-using DS = JalmeZoApplicationServerDotNetProxyStubs;
 
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 
@@ -16,7 +15,7 @@ namespace Dravodor.JalmeZo.ExternalModules.TicketAuthentication.Schema
         public static class Category
         {
             public const string Name = "JalmeZo.Ticket Authentication.Dictionary";
-            public readonly static DS.OID OID = OID.FromString("0000000432BDA954639D4E9DA1A85DF11635632C");
+            public readonly static DS.OID OID = ApplicationServer.Converters.OID.FromString("0000000432BDA954639D4E9DA1A85DF11635632C");
         }
         
         /// <summary>

@@ -1,4 +1,3 @@
-using DS = JalmeZoApplicationServerDotNetProxyStubs;
 
 namespace Dravodor.JalmeZo.ExternalModules.TicketAuthentication.Schema
 {

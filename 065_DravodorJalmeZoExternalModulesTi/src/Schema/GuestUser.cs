@@ -1,4 +1,3 @@
-using DS = JalmeZoApplicationServerDotNetProxyStubs;
 
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 

@@ -1,4 +1,3 @@
-using DS = JalmeZoApplicationServerDotNetProxyStubs;
 
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
@@ -17,7 +16,7 @@ namespace Dravodor.JalmeZo.ExternalModules.TicketAuthentication.Schema
         public static class Category
         {
             public const string Name = "JalmeZo.Ticket Authentication.Ticket";
-            public readonly static DS.OID OID = OID.FromString("00000004F64BD13007D6436D9668271C5AC11CCB");
+            public readonly static DS.OID OID = ApplicationServer.Converters.OID.FromString("00000004F64BD13007D6436D9668271C5AC11CCB");
         }
 
         public static class Attributes
@@ -58,7 +57,7 @@ namespace Dravodor.JalmeZo.ExternalModules.TicketAuthentication.Schema
         public static class Category
         {
             public const string Name = "JalmeZo.Ticket Authentication.Ticket access record";
-            public readonly static DS.OID OID = OID.FromString("000000040C034D49CF434C49B1AC26D6D85A26A7");
+            public readonly static DS.OID OID = ApplicationServer.Converters.OID.FromString("000000040C034D49CF434C49B1AC26D6D85A26A7");
         }
 
         public static class Attributes

@@ -1,4 +1,3 @@
-using DS = JalmeZoApplicationServerDotNetProxyStubs;
 
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 
@@ -15,7 +14,7 @@ namespace Dravodor.JalmeZo.ExternalModules.TicketAuthentication.Schema
         public static class Category
         {
             public const string Name = "JalmeZo.Ticket Authentication.Ticket.Dictionary";
-            public readonly static DS.OID OID = OID.FromString("000000049D61016A5DBA4BDF918B9533D921F828");
+            public readonly static DS.OID OID = ApplicationServer.Converters.OID.FromString("000000049D61016A5DBA4BDF918B9533D921F828");
         }
 
         public static class Attributes

@@ -7,7 +7,7 @@ namespace Dravodor.InternetMail.Mime
     /// <summary>
     /// A multipart entity: its parts are written between boundary lines.
     /// </summary>
-    public class MimeMultiPart : MimeBasePart
+    public class MimeMultiPart : MimeBasePart, IMimeMultiPart
     {
         private static int _BoundaryCount;
         private readonly Collection<MimeBasePart> _Parts = new Collection<MimeBasePart>();
@@ -26,6 +26,11 @@ namespace Dravodor.InternetMail.Mime
         }
 
         public Collection<MimeBasePart> Parts
+        {
+            get { return _Parts; }
+        }
+
+        System.Collections.Generic.IEnumerable<IMimeBasePart> IMimeMultiPart.MimeParts
         {
             get { return _Parts; }
         }

@@ -1,7 +1,6 @@
 namespace Dravodor.JalmeZo.ExternalModules.CryptoCertificatesCenter.Schema
 {
     using Dravodor.JalmeZo.ApplicationServer.Converters;
-    using DS = Dravodor.JalmeZo.ApplicationServer.DataStructures;
 
 	/// <summary>
 	/// Fixed identifiers for the module's library object; other code matches on these exact values,

@@ -1,7 +1,6 @@
 namespace Dravodor.JalmeZo.ExternalModules.CryptoCertificatesCenter.Schema
 {
     using Dravodor.JalmeZo.ApplicationServer.Converters;
-    using DS = Dravodor.JalmeZo.ApplicationServer.DataStructures;
 
 	public static class Tasks
 	{

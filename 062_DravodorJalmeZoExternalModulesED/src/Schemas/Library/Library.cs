@@ -1,4 +1,4 @@
-using Dravodor.JalmeZo.ApplicationServer;
+using Converters = Dravodor.JalmeZo.ApplicationServer.Converters;
 
 namespace Dravodor.JalmeZo.ExternalModules.EDMS.Contacts.Schemas.Library
 {

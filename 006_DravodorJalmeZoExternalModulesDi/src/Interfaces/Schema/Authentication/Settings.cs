@@ -1,8 +1,8 @@
 using System.DirectoryServices;
 using System.DirectoryServices.Protocols;
-using DS=Dravodor.JalmeZo.ExternalModules.DirectoryIntegration.Schema;
+using DS;
+using OID = DS.OID;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Interfaces;
 
 namespace Dravodor.JalmeZo.ExternalModules.DirectoryIntegration.Interfaces.Schema.Authentication {
     public class Settings{
@@ -14,7 +14,7 @@ namespace Dravodor.JalmeZo.ExternalModules.DirectoryIntegration.Interfaces.Schem
         /// OID and name are looked up elsewhere by these exact values.
         /// </summary>
         public static class Category {
-            public static readonly OID OID = OID.FromString( "00000004BDA98C649D5B470F878E234C7D02D4A6"  );
+            public static readonly OID OID = ApplicationServer.Converters.OID.FromString( "00000004BDA98C649D5B470F878E234C7D02D4A6"  );
             public static readonly string Name = "JalmeZo.Directory Integration.Authentication.Settings";
         }
 
@@ -27,7 +27,7 @@ namespace Dravodor.JalmeZo.ExternalModules.DirectoryIntegration.Interfaces.Schem
             public static class CreateAuthenticatedUsersAccountAutomatically {
                 public static readonly string Name = "Create Authenticated Users Account Automatically";
                 public static readonly TPropertyTag Tag = PropertyTag.FromString( "0x81C6000B"  );
-                public static readonly OID OID = OID.FromString("00000004181C327A779C467785EA8D5E03AEBA03");
+                public static readonly OID OID = ApplicationServer.Converters.OID.FromString("00000004181C327A779C467785EA8D5E03AEBA03");
             }
         }
 

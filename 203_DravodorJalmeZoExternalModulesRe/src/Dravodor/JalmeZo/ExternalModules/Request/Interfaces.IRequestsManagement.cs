@@ -1,5 +1,5 @@
 using System;
-using Dravodor.JalmeZo.ApplicationServer.Interfaces;
+using DS;
 
 namespace Dravodor.JalmeZo.ExternalModules.Request
 {
