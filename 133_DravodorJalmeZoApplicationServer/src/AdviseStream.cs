@@ -324,7 +324,7 @@ namespace Dravodor.JalmeZo.ApplicationServer
 			eventToSend.ActingAuthorInfo.AgentId = _RoleManager.ActingUserOID;
 			eventToSend.AuthorSessionID = _USID;
 			DS.Events.ObjectModified oMod = default(DS.Events.ObjectModified);
-			oMod.ModificationInfo = DS.Events.ObjectModificationInfo.Content;
+			oMod.ModificationInfo = DS.Events.ObjectModificationInfo.ePropertiesSet;
 			oMod.ObjectPropertyTags = new [] { _ModifiedPropertyTag };
 			PropertyValue pv = default(PropertyValue);
 			pv.SetlErr(unchecked((int)0x8004010F));

@@ -30,7 +30,7 @@ namespace Dravodor.JalmeZo.ApplicationServer
 		{
 			// Objects whose locks were removed here; shared with later validators so they can
 			// treat those objects as unlocked.
-			Dictionary<DS.OID, Object> UnlockedObjects = new Dictionary<DS.OID, object>(Dravodor.JalmeZo.ApplicationServer.Converters.OID.EqualityComparer.Instance);
+			Dictionary<DS.OID, object> UnlockedObjects = new Dictionary<DS.OID, object>(Dravodor.JalmeZo.ApplicationServer.Converters.OID.EqualityComparer.Instance);
 			using (TransactionLocker transactionLocker = new TransactionLocker(userConnection, DPT.LockType.Write))
 			{
 				#region 1. Удаление искусственной блокировки

@@ -314,7 +314,7 @@ namespace Dravodor.JalmeZo.ApplicationServer
 
 				if (_ExternalModulesManager == null)
 				{
-					_ExternalModulesManager = _ExternalModulesManagerFactory.GetExternalModulesManager(this, _UserConnection.UserOID);
+					_ExternalModulesManager = _ExternalModulesManagerFactory.GetExternalModulesManager((FD.IUserSession)this, _UserConnection.UserOID);
 				}
 			    	
 				return(_ExternalModulesManager);

@@ -116,18 +116,18 @@ namespace Dravodor.FAB.NorleDex
       var listOIDs = new[] {GlobalAddressBook.Attributes.FabFolderPath.Tag, GlobalAddressBook.Attributes.AdditionalFabFolderPaths.Tag};
       // Both tags are read in one call, so objProps[0] is the main folder path and objProps[1] the
       // additional paths; the indexes must follow the order of listOIDs.
-      var objProps = _Obj.GetProperties(Settings.ObjectID, listOIDs);
+      var objProps = _Obj.GetProperties(Dravodor.JalmeZo.ApplicationServer.ServerSettings.Schema.Settings.ObjectID, listOIDs);
       var addressBookFolderPath = string.Empty;
 
       if (objProps != null)
       {
         // A value of any other type counts as unset and leads to the default folder below.
-        if (objProps[0].Value.Discriminator == DataTypes.PT_STRING8)
+        if (objProps[0].Value.Discriminator == DS.ptString8.ConstVal)
           addressBookFolderPath = objProps[0].Value.GetstrVal();
 
         // When the additional paths property is absent or of another type, the list loaded last
         // time is kept unchanged.
-        if (objProps[1].Value.Discriminator == DataTypes.PT_MV_STRING8)
+        if (objProps[1].Value.Discriminator == DS.ptmvString8.ConstVal)
           lock (_LockRoot)
           {
             _AdditionalServerAddressBookFolderPath = AdditionalFoldersManager.GetAllPathes(objProps[1].Value.GetMVstrVal());

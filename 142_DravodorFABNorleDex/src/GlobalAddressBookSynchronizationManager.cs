@@ -222,7 +222,7 @@ namespace Dravodor.FAB.NorleDex
     {
       for (int i = 0; i < objectOIDs.Length; i++)
       {
-        if (objectOIDs[i].IsEquals(Settings.ObjectID))
+        if (objectOIDs[i].IsEquals(Dravodor.JalmeZo.ApplicationServer.ServerSettings.Schema.Settings.ObjectID))
         {
           foreach (var tag in modifiedTags[i])
           {

@@ -44,9 +44,9 @@ namespace Dravodor.FAB.NorleDex
                                    UserAddress.NamedProperties.PidLidPostalAddressId.MAPIName
                                   };
           
-          // CreateNewPropertyID has the named properties registered if they do not exist yet, so
+          // MAPI_CREATE has the named properties registered if they do not exist yet, so
           // IDs are obtained even on first use.
-          var properties = Session.MessagingManager.MAPIMessaging.GetIDsFromNames(GetIDsFromNamesFlags.None | GetIDsFromNamesFlags.CreateNewPropertyID, namedPropertys);
+          var properties = Session.MessagingManager.MAPIMessaging.GetIDsFromNames(GetIDsFromNamesFlags.MAPI_NONE | GetIDsFromNamesFlags.MAPI_CREATE, namedPropertys);
           
           // Any empty tag fails the whole set, because the callers depend on fixed positions.
           if (!Array.TrueForAll(properties, t => !PropertyTag.IsEmpty(t)))

@@ -11,9 +11,15 @@ namespace Dravodor.JalmeZo.ApplicationServer.Host.Tests
     {
         class ParametrizedInstaller : Host.Installer
         {
+            // Set as installutil's "/key=value" arguments end up; Mono's InstallContext does not parse them as .NET does.
             public ParametrizedInstaller(params string[] parameters)
             {
-                Context = new InstallContext(null, parameters);
+                Context = new InstallContext();
+                foreach (string parameter in parameters)
+                {
+                    int equals = parameter.IndexOf('=');
+                    Context.Parameters[parameter.Substring(1, equals - 1)] = parameter.Substring(equals + 1);
+                }
             }
 
             public ServiceInstaller Service => Installers.OfType<ServiceInstaller>().Single();

@@ -96,7 +96,15 @@ namespace DS {
             eSessionCloned,
             
             /// <summary>
-            /// There are 39 members before this one, so it goes out as 39. Adding any member ahead
+            /// Full data indexing was switched on or off. These two carry no event payload (the
+            /// union has no branch for them; SetDefault sets them).
+            /// </summary>
+            eFullDataIndexEnabled,
+            
+            eFullDataIndexDisabled,
+            
+            /// <summary>
+            /// There are 41 members before this one, so it goes out as 41. Adding any member ahead
             /// of it changes that number on the wire.
             /// </summary>
             eLastItem,

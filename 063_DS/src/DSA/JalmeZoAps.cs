@@ -324,7 +324,7 @@ namespace FD {
     
     [RepositoryIDAttribute("IDL:FD/XInterface:1.0")]
     [InterfaceTypeAttribute(IdlTypeInterface.ConcreteInterface)]
-    public interface XInterface : IPingable {
+    public interface XInterface : IPingable, System.IDisposable {
         
         [FromIdlNameAttribute("AddRef")]
         void AddRef();

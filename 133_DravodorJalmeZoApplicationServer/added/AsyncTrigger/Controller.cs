@@ -14,7 +14,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.AsyncTrigger
 	/// batch of events the scripting event manager delivers is passed, in ascending priority, to
 	/// each trigger that processes at least one of the events' types.
 	/// </summary>
-	internal class Controller : DisposableMarshalByRefObject, Events.IEventSubscriber
+	internal class Controller : DisposableMarshalByRefObject, Events.IEventSubscriber, Utilities.Events.IObjectContainerNotifierEx2
 	{
 		private sealed class Entry
 		{
@@ -90,6 +90,33 @@ namespace Dravodor.JalmeZo.ApplicationServer.AsyncTrigger
 		{
 			return Converters.PropertyTag.Equals(property.PropertyTag, tag);
 		}
+
+		#region IObjectContainerNotifierEx2
+
+		// The scripting event manager splits each batch by kind of change; every part carries its
+		// own events, and all of them go to OnEvent.
+
+		public void OnRowsAdded(DS.OID[] parentOIDs, DS.OID[] parentCategoryOIDs, DS.TPropertyTag[] containerTags, DS.OID[] newObjectOIDs, DS.OID[] newObjectCategoryOIDs, DS.Events._Event[] events)
+		{
+			OnEvent(events);
+		}
+
+		public void OnRowsDeleted(DS.OID[] parentOIDs, DS.OID[] parentCategoryOIDs, DS.TPropertyTag[] containerTags, DS.OID[] objectOIDs, DS.OID[] objectCategoryOIDs, DS.Events._Event[] events)
+		{
+			OnEvent(events);
+		}
+
+		public void OnRowsModified(DS.OID[] objectOIDs, DS.OID[] objectCategoryOIDs, DS.TPropertyTag[][] modifiedTags, DS.Events._Event[] events)
+		{
+			OnEvent(events);
+		}
+
+		public void OnNonContainerEvents(DS.Events._Event[] events)
+		{
+			OnEvent(events);
+		}
+
+		#endregion
 
 		#region IEventSubscriber
 

@@ -204,6 +204,14 @@ namespace Dravodor.JalmeZo.ApplicationServer.AsyncTrigger
             throw new JalmeZoException( "The method or operation is not implemented." );
         }
 
+        /// <summary>
+        /// A trigger context holds no values to enumerate, like Get/SetContextValue.
+        /// </summary>
+        public System.Collections.IEnumerator GetEnumerator()
+        {
+            throw new JalmeZoException( "The method or operation is not implemented." );
+        }
+
         #endregion
 
         public void TraceInformation( string message )

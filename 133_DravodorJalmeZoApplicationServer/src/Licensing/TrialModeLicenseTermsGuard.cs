@@ -16,7 +16,6 @@ using System.Runtime.CompilerServices;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DatabaseProviderGlue;
 using System.Globalization;
 using System.Reflection;
-using Dravodor.FAB;
 using Dravodor.JalmeZo.ApplicationServer.Licensing.Modules;
 
 namespace Dravodor.JalmeZo.ApplicationServer.Licensing
@@ -299,7 +298,8 @@ namespace Dravodor.JalmeZo.ApplicationServer.Licensing
                     _Session.ObjectDataManager.UpdateBinaryStream
                     (
                       Schema.Objects.SolutionDataStorage,
-                      Schema.PropertyTags.SolutionDataStorage
+                      Schema.PropertyTags.SolutionDataStorage,
+                      ObjectDataManagment.BinaryStreamAccessMode.Read
                     ),
                     decryptor,
                     CryptoStreamMode.Read
@@ -319,7 +319,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Licensing
                       (
                         Schema.Objects.SolutionDataStorage,
                         Schema.PropertyTags.SolutionDataStorage,
-                        DS::BinaryStreamAccessMode.CreateNew
+                        ObjectDataManagment.BinaryStreamAccessMode.CreateAndReadWrite
                       )
                     )
                     using (ICryptoTransform encryptor = TrialSecretKey.CreateEncryptor())
@@ -489,7 +489,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Licensing
             if (_ExpireDate == DateTime.MinValue)
                 return;
 
-            ExpDate expDate = new ExpDate(Schema.Categories.CategoryObjectOID, _Session);
+            ExpDate expDate = new ExpDate(ObjectDataManagment.Categories.Schema.Categories.CategoryObjectOID, _Session);
 
             string owner_FD = expDate.Owner;
             DateTime date_FD = expDate.Date;

@@ -308,7 +308,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging
 
 		void _RegisterBuiltinTransports()
 		{
-			_TransportHost.RegisterBuiltinTransport(new ProvidersSupplier(_SessionFactory, _Session, _JalmeZoTransportOptions));
+			_TransportHost.RegisterBuiltinTransport(new BuiltinTransports.JalmeZo.ProvidersSupplier(_SessionFactory, _Session, _JalmeZoTransportOptions));
 		}
 
 		public void NotifyServerStarted()
@@ -852,7 +852,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging
 									{
 										for (int i = 0; i < childRemoved.ObjectProperties.Length; i++)
 										{
-											if (childRemoved.ObjectProperties[i].PropertyTag.IsEquals(AccessControl.Schema.PropertyTags.SharedFolder) && childRemoved.ObjectProperties[i].Value.Discriminator == (int)PropertyTypeEnum.PT_OBJECT)
+											if (childRemoved.ObjectProperties[i].PropertyTag.IsEquals(AccessControl.Schema.PropertyTags.SharedFolder) && childRemoved.ObjectProperties[i].Value.Discriminator == DS.ptOID.ConstVal)
 												sharedFolderOID = childRemoved.ObjectProperties[i].Value.GetoidVal();
 										}
 									}
@@ -1258,7 +1258,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging
 
 		internal void LoadViews()
 		{
-			Deployer messagingViewsDeployer = new Deployer(_Session);
+			Schema.Views.Addressbook.Deployer messagingViewsDeployer = new Schema.Views.Addressbook.Deployer(_Session);
 
 			messagingViewsDeployer.Deploy();
 		}
@@ -1400,7 +1400,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging
 			{
 				// A receive folder whose messages-category property is not an object reference is
 				// left out of the category map but stays in ReceiveFolderOIDs.
-				if (newReceiveFolders[i][0].Value.Discriminator == (int)PropertyTypeEnum.PT_OBJECT)
+				if (newReceiveFolders[i][0].Value.Discriminator == DS.ptOID.ConstVal)
 				{
 					containedMessageCategoriesToFolderOIDs[newReceiveFolders[i][0].Value.GetoidVal()] = newReceiveFolderOIDs[i];
 				}

@@ -31,7 +31,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging
 		{
 			var mapProperties = objectDataManager.GetProperties(messageOID, Message.PR_MESSAGE_RECIPIENTS);
 
-			if (mapProperties[0].Value.Discriminator != TPropertyType.PT_MV_OBJECT)
+			if (mapProperties[0].Value.Discriminator != DS.ptmvOID.ConstVal)
 				return new OID[0];
 
 			var recipientsOIDs = mapProperties[0].Value.GetMVoidVal();
@@ -51,7 +51,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging
 			return listRecipientOIDs.ToArray();
 		}
 
-		private static Converters.Restrictions.ContentRestrictionHelper _GetRestrictionHelperForAddressType(string addressType) { return new Converters.Restrictions.ContentRestrictionHelper(Address.PR_ADDR_TYPE, addressType, (uint)Converters.Restrictions.FuzzyLevelEnum.IgnoreCase); }
+		private static Converters.Restrictions.ContentRestrictionHelper _GetRestrictionHelperForAddressType(string addressType) { return new Converters.Restrictions.ContentRestrictionHelper(Address.PR_ADDR_TYPE, addressType, DS.flIgnoreCase.ConstVal); }
 
 		public static AddressDescription GetAddressDescription(ISession session, OID addressOID)
 		{
@@ -102,7 +102,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging
 					trh.Add(_GetRestrictionHelperForAddressType(addressType));
 
 				var strh = new Converters.Restrictions.TableRestrictionHelper(DS.resSubRestriction.ConstVal, new Converters.Restrictions.SubRestrictionHelper(ObjectWithAddresses.AddressHierarchyTag, trh.GetTableRestriction()));
-				return objectDataManager.GetChildren(new OID[] { AccessControl.Schema.Objects.ActorsDictionaryOID }, new TPropertyTag[] { AccessControlSchema.PropertyTags.UserContainer }, strh.GetTableRestriction(), SortOrderSet.Empty);
+				return objectDataManager.GetChildren(new OID[] { AccessControl.Schema.Objects.ActorsDictionaryOID }, new TPropertyTag[] { AccessControlSchema.PropertyTags.UserContainer }, strh.GetTableRestriction(), Converters.SortOrderSet.Empty);
 			}
 			else
 			{
@@ -112,7 +112,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging
 					trh.Add(_GetRestrictionHelperForAddressType(addressType));
 
 				var strh = new Converters.Restrictions.TableRestrictionHelper(DS.resSubRestriction.ConstVal, new Converters.Restrictions.SubRestrictionHelper(MessagingSchema.ObjectWithAddresses.AddressHierarchyTag, trh.GetTableRestriction()));
-				return objectDataManager.GetChildren(new OID[] { AccessControl.Schema.Objects.ActorsDictionaryOID }, new TPropertyTag[] { AccessControlSchema.PropertyTags.UserContainer }, strh.GetTableRestriction(), SortOrderSet.Empty);
+				return objectDataManager.GetChildren(new OID[] { AccessControl.Schema.Objects.ActorsDictionaryOID }, new TPropertyTag[] { AccessControlSchema.PropertyTags.UserContainer }, strh.GetTableRestriction(), Converters.SortOrderSet.Empty);
 			}
 		}
 
@@ -120,7 +120,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging
 		{
 			var mapProperties = objectDataManager.GetProperties(oid, Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.ObjectWithAddresses.AddressHierarchyTag);
 
-			if (mapProperties[0].Value.Discriminator != TPropertyType.PT_MV_OBJECT)
+			if (mapProperties[0].Value.Discriminator != DS.ptmvOID.ConstVal)
 				return new OID[0];
 
 			return mapProperties[0].Value.GetMVoidVal();
@@ -150,7 +150,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging
 		{
 			var mapProperties = objectDataManager.GetProperties(messageOID, Message.PR_MESSAGE_RECIPIENTS);
 
-			if (mapProperties[0].Value.Discriminator != TPropertyType.PT_MV_OBJECT)
+			if (mapProperties[0].Value.Discriminator != DS.ptmvOID.ConstVal)
 				return new RecipientAddressDescription[0];
 
 			return GetRecipientsDescriptions(objectDataManager, mapProperties[0].Value.GetMVoidVal());

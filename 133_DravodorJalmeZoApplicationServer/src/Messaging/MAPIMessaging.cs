@@ -33,7 +33,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging
             if (propNames.Length == 0)
                 throw new ArgumentException("propNames.Length == 0");
 
-            DS.TPropertyTag[] result = new InterPlatform.DualService.Schema.TPropertyTag[propNames.Length];
+            DS.TPropertyTag[] result = new DS.TPropertyTag[propNames.Length];
 
             //Dictionary<PropertySet,Dictionary<Attribute,SameAttributeIndex>>
             Dictionary<string, Dictionary<string, List<int>>> categoryOnAttrOnIndex = new Dictionary<string, Dictionary<string, List<int>>>();
@@ -44,7 +44,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging
             _QueryExistingTags(categoryOnAttrOnIndex, result);
 
             //if found an empty tag, create new ones for all them
-            if ((flags & GetIDsFromNamesFlags.Create) != 0)
+            if ((flags & GetIDsFromNamesFlags.MAPI_CREATE) != 0)
             {
                 categoryOnAttrOnIndex.Clear();
                 // The second pass regroups only the indexes whose tag is still empty, so names
@@ -144,7 +144,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging
                     // For the PropertyId kind the ID string becomes the attribute name.
                     // GetNamesFromIDs turns names starting with "Id:" back into PropertyId, so the
                     // two forms have to agree.
-                    string attrName = propNames[catI].Kind == MAPINameIDKind.PropertyId ? propNames[catI].ID : propNames[catI].Name;
+                    string attrName = propNames[catI].Kind == MAPINameIDKind.MNID_ID ? propNames[catI].ID : propNames[catI].Name;
                     List<int> indexes = null;
                     if (!attrOnIndex.TryGetValue(attrName, out indexes))
                     {
@@ -280,11 +280,11 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging
                         MAPINameID nameId = null;
                         if (attrName.StartsWith("Id:"))
                         {
-                            nameId = new MAPINameID(categoryName, MAPINameIDKind.PropertyId, attrName);
+                            nameId = new MAPINameID(categoryName, MAPINameIDKind.MNID_ID, attrName);
                         }
                         else
                         {
-                            nameId = new MAPINameID(categoryName, MAPINameIDKind.PropertyName, attrName);
+                            nameId = new MAPINameID(categoryName, MAPINameIDKind.MNID_STRING, attrName);
                         }
                         if (tags != null)
                         {

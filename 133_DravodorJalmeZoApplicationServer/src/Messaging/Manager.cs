@@ -148,7 +148,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging {
 			for (int i = 0; i != cnt; i++) {
 				// Non-string address types are skipped. The dictionary keys remove duplicates, so
 				// each type appears once.
-				if (propArr[i][0].Value.Discriminator == VariantTag.String) {
+				if (propArr[i][0].Value.Discriminator == DS.ptString8.ConstVal) {
 					set[propArr[i][0].Value.GetstrVal()] = null; //value of this set is ignored
 				}
 			}
@@ -376,7 +376,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging {
 			// recalculate sizes.
 			if (!_Session.AccessControlManager.UserManagment.IsUserInGroup(
 				userOID, AccessControl.Schema.Objects.AdministratorsGroupOID)) {
-				throw new AccessDenied(Resource.OnlyAdministratorsMayUse);
+				throw new AccessControl.AccessDenied(Resource.OnlyAdministratorsMayUse);
 			}
 			ObjectSizeAndSizeQuotaUpdater updater = new ObjectSizeAndSizeQuotaUpdater(_Session, false);
 			updater.RecalculateObjectSizes(usersOIDs, this);
@@ -501,9 +501,9 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging {
 		public AddressDescription3[] GetCurrentUserAddressDescriptions(UserAddresses userAddresses) {
 			List<OID> usersList = new List<OID>();
 			// Any other value leaves the list empty, which yields an empty result.
-			if (userAddresses == UserAddresses.CurrentUser) {
+			if (userAddresses == UserAddresses.User) {
 				usersList.Add(_Session.AccessControlManager.RoleManager.ActingUserOID);
-			}else if (userAddresses == UserAddresses.UsersCurrentUserCanActAs) {
+			}else if (userAddresses == UserAddresses.CanActAs) {
 				usersList.AddRange(_Session.AccessControlManager.RoleManager.GetUsersCurrentUserCanActAs());
 			}else if (userAddresses == UserAddresses.All){
 				// All lists the acting user first, followed by the users they can act as.
@@ -564,12 +564,12 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging {
 			for (int i = 0; i < users.Length; i++) {
 				// A JALMEZO entry is only added for users whose login was read as a string. Its
 				// name falls back to the login when there is no display name.
-				if (users[i][1].Value.Discriminator == VariantTag.String) {
-					if (users[i][2].Value.Discriminator == VariantTag.String) {
+				if (users[i][1].Value.Discriminator == DS.ptString8.ConstVal) {
+					if (users[i][2].Value.Discriminator == DS.ptString8.ConstVal) {
 						names[usersOIDs[i]] = users[i][2].Value.GetstrVal();
 					}
 					var tmp = new AddressDescription3() {
-						Name = users[i][2].Value.Discriminator == VariantTag.String ? users[i][2].Value.GetstrVal() : users[i][1].Value.GetstrVal(),
+						Name = users[i][2].Value.Discriminator == DS.ptString8.ConstVal ? users[i][2].Value.GetstrVal() : users[i][1].Value.GetstrVal(),
 						Address = users[i][1].Value.GetstrVal(),
 						Type = "JALMEZO",
 						ObjectOID = usersOIDs[i],
@@ -627,14 +627,14 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging {
 				DravodorAddress.Priority);
 
 			for (int i = 0; i < addrdic.Length; i++) {
-				if (addrdic[i] != null && addrdic[i][1].Value.Discriminator == VariantTag.String && addrdic[i][2].Value.Discriminator == VariantTag.String) {
+				if (addrdic[i] != null && addrdic[i][1].Value.Discriminator == DS.ptString8.ConstVal && addrdic[i][2].Value.Discriminator == DS.ptString8.ConstVal) {
 					// An address without an integer priority is ranked as priority 0.
 					int seq = 0;
-					if (addrdic[i][3].Value.Discriminator == VariantTag.Int) {
+					if (addrdic[i][3].Value.Discriminator == DS.ptLong.ConstVal) {
 						seq = addrdic[i][3].Value.GetlVal();
 					}
 					AddressDescription3 tmp = new AddressDescription3() {
-						Name = addrdic[i][0].Value.Discriminator == VariantTag.String ? addrdic[i][0].Value.GetstrVal() : addrdic[i][1].Value.GetstrVal(),
+						Name = addrdic[i][0].Value.Discriminator == DS.ptString8.ConstVal ? addrdic[i][0].Value.GetstrVal() : addrdic[i][1].Value.GetstrVal(),
 						Address = addrdic[i][1].Value.GetstrVal(),
 						Type = addrdic[i][2].Value.GetstrVal(),
 						ObjectOID = addresses[i]
@@ -819,7 +819,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging {
 			ObjectProperty[] addrs = _Session.ObjectDataManager.GetProperties(userOID,
 				ObjectWithAddresses.DefaultAddressTag); 
 			// Returns null when the user has no default address set.
-			if (addrs == null || addrs.Length != 1 || addrs[0].Value.Discriminator == VariantTag.Unspecified) {
+			if (addrs == null || addrs.Length != 1 || addrs[0].Value.Discriminator == DS.ptError.ConstVal) {
 				return null;
 			}
 			OID addrOID = addrs[0].Value.GetoidVal();

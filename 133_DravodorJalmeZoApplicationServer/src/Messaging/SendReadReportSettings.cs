@@ -78,7 +78,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging
 
         private SendReadNonReadReports GetUserPropertySendReadNonReadReports(DS.OID userOID)
         {
-            SendReadNonReadReports retValue = SendReadNonReadReports.DoNotSendFalse;
+            SendReadNonReadReports retValue = SendReadNonReadReports.UseServerSettings;
 
             DS.ObjectProperty[] usSettings = this._Obj.GetProperties(userOID, new DS.TPropertyTag[] { AccessControlSchema.PropertyTags.UserSettings });
 

@@ -181,9 +181,9 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging
 
                 if (readablesIDs.Count > 0)
                 {
-                    // With no settings, or null settings, the default is Always, so receipts are
+                    // With no settings, or null settings, the default is AlwaysSendResponse, so receipts are
                     // sent.
-                    SendReadNonReadReports flagToUse = SendReadNonReadReports.Always;
+                    SendReadNonReadReports flagToUse = SendReadNonReadReports.AlwaysSendResponse;
                     bool doNotSendReadReport = false;
                     if (_SettingsFactory != null)
                     {
@@ -194,11 +194,11 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging
                             doNotSendReadReport = settings.GlobalDoNotSendReadReport;
                         }
                     }
-                    // A user setting other than Undefined overrides the global flag. Any value
-                    // other than Always suppresses the receipt.
-                    if (flagToUse != SendReadNonReadReports.Undefined)
+                    // A user setting other than UseServerSettings overrides the global flag. Any value
+                    // other than AlwaysSendResponse suppresses the receipt.
+                    if (flagToUse != SendReadNonReadReports.UseServerSettings)
                     {
-                        if (flagToUse == SendReadNonReadReports.Always)
+                        if (flagToUse == SendReadNonReadReports.AlwaysSendResponse)
                         {
                             _Msg.SendReadReports(readablesIDs.ToArray(), true);
                         }

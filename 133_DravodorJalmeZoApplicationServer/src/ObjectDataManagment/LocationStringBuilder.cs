@@ -118,13 +118,13 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment {
         // The detection mode chooses which kind of container attributes of the parent's category
         // can form a path step.
         switch (locationStringDetection[i]) {
-          case LocationStringDetection.MultiContainer:
+          case LocationStringDetection.DetectByMultiContainers:
             attributeDescriptions = objectsCategoryDesc[i].MultiContainerAttributes;
             break;
-          case LocationStringDetection.SingleContainer:
+          case LocationStringDetection.DetectBySingleContainers:
             attributeDescriptions = objectsCategoryDesc[i].SingleContainerAttributes;
             break;
-          case LocationStringDetection.Container:
+          case LocationStringDetection.DetectByAllContainers:
             attributeDescriptions = objectsCategoryDesc[i].ContainerAttributes;
             break;
         }
@@ -144,7 +144,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment {
       }
 
       // With the final argument true, parentSets is used index-aligned with objectOIDs below.
-      var parentSets = _ObjectDataManager.GetParents(objectOIDs, Sets.GetKeyArray(destTypeOfPartOf), true);
+      var parentSets = _ObjectDataManager.GetParents(objectOIDs, Dravodor.TemplateLibrary.Sets.GetKeyArray(destTypeOfPartOf), true);
       // В цикле выполнить формирование строки, и определить необходимость рекурсивного вызова для детализации:
       refineDetection.Clear();
       objectOIDsList.Clear();

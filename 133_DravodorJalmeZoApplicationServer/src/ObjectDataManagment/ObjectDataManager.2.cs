@@ -117,7 +117,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment {
 			_ValidateContainerTags(containerPropertyTags, "containerPropertyTags");
 
 			using (TransactionLocker lockedConnection = new TransactionLocker(this._UserConnection, LockType.Read)) {
-				return this._InternalCollectParentAndChildren(
+				return _InternalCollectParentAndChildren(
 					objectOIDs,
 					this._InternalGetChildren(objectOIDs, containerPropertyTags, inculdeTags)
 				);
@@ -425,12 +425,12 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment {
 				// outResults collects every child seen across batches, including virtual ones,
 				// while filteredResults keeps either the restricted array or, when a batch
 				// returned null, its merged set.
-				Sets.FillDictionary(outResults, insertResults);
+				Sets.FillDictionary(outResults, insertResults.Keys);
 
 				if (restrictedResult != null) {
 					Sets.FillDictionary(filteredResults, restrictedResult);
 				} else {
-					Sets.FillDictionary(filteredResults, insertResults);
+					Sets.FillDictionary(filteredResults, insertResults.Keys);
 				}
 
 				i += maxOIDsLength;
@@ -502,7 +502,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment {
 
 				DS.TableRestriction subRestriction = new DS.TableRestriction();
 
-				subRestriction.RestrictionType = DS.RestrictionType.AND;
+				subRestriction.RestrictionType = DS.resAND.ConstVal;
 				// Slot 0 holds the caller's restriction for the whole loop; slot 1 is overwritten
 				// for each filter, so the same AND node is reused.
 				subRestriction.Restriction = new object[2];

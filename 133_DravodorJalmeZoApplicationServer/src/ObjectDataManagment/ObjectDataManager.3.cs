@@ -181,7 +181,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment
         // restriction. Slot 1 is overwritten for each filter, so only the current filter is ever
         // applied.
         TableRestriction srcRest;
-        srcRest.RestrictionType = RestrictionTypeEnum.ComplexAnd;
+        srcRest.RestrictionType = DS.resAND.ConstVal;
         srcRest.Restriction = new object[2] { searchRestriction, null };
 
         foreach (var parent2FilterInfos in virtInfos)
@@ -585,7 +585,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment
         }
 
         Stream backstreamContent = null;
-        locker.Connection.UpdateBinaryStream(objectOID, PropertyTag.ToUserPropertyTag(propertyTag, _UserConnection.UserOID), ref backstreamContent, StreamFetchKind.OpenWithoutReading, binaryStreamAccessMode);
+        locker.Connection.UpdateBinaryStream(objectOID, PropertyTag.ToUserPropertyTag(propertyTag, _UserConnection.UserOID), ref backstreamContent, StreamFetchKind.Detached, binaryStreamAccessMode);
         // The commit happens right after the stream is opened, so the returned stream outlives the
         // transaction.
         locker.CommitTransaction();

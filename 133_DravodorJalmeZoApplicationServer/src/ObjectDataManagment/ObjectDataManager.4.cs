@@ -34,7 +34,7 @@ internal partial class ObjectDataManager:
 			{
 				//droping non access
 				results = locker.Connection.GetObjectProperties(objectOIDs,
-				PropertyTag.ToUserPropertyTag(propertyTags, _UserConnection.UserOID));
+				Converters.PropertyTag.ToUserPropertyTag(propertyTags, _UserConnection.UserOID));
 				var canReadObjects = _AccessManager.CanIReadObjects(objectOIDs);
 
 				_FilterObjectsByReadAccess(canReadObjects, results);
@@ -259,7 +259,7 @@ internal partial class ObjectDataManager:
 			{
 				try
 				{
-					_AccessManager.ValidateModification(Extensions.ContextActionEnum.SetProperties,
+					_AccessManager.ValidateModification(AccessControl.Extensions.ContextActionEnum.SetProperties,
 						objectOIDs, new DS.TPropertyTag[0][]);
 				}
 				catch
@@ -316,12 +316,12 @@ internal partial class ObjectDataManager:
 
 			using (TransactionLocker locker = new TransactionLocker(_UserConnection, LockType.Write))
 			{
-				_AccessManager.ValidateModification(Extensions.ContextActionEnum.DeleteProperties, objectOIDs, propertyTags);
+				_AccessManager.ValidateModification(AccessControl.Extensions.ContextActionEnum.DeleteProperties, objectOIDs, propertyTags);
 
 				var connection = locker.Connection;
 
 				var results = connection.DeleteObjectUserProperties(objectOIDs, 
-					PropertyTag.ToUserPropertyTag(propertyTags, _UserConnection.UserOID));
+					Converters.PropertyTag.ToUserPropertyTag(propertyTags, _UserConnection.UserOID));
 
 				DS.OID[] categoriesResult = _CategoriesManager.GetObjectsCategory(objectOIDs);
 
@@ -337,10 +337,10 @@ internal partial class ObjectDataManager:
 
 						DS.Events.ObjectModified info = new DS.Events.ObjectModified()
 						{
-							ModificationInfo = DS.Events.ObjectModificationInfo.PropertiesModified
+							ModificationInfo = DS.Events.ObjectModificationInfo.ePropertiesDelete
 						};
 
-						info.ModificationInfo = DS.Events.ObjectModificationInfo.PropertiesModified;
+						info.ModificationInfo = DS.Events.ObjectModificationInfo.ePropertiesDelete;
 						info.ObjectId = objectOIDs[i];
 						info.ObjectCategory.SetValueCategory(categoriesResult[i]);
 						info.ObjectPropertyTags = propertyTags[i];
@@ -375,10 +375,10 @@ internal partial class ObjectDataManager:
 
 			using (TransactionLocker locker = new TransactionLocker(_UserConnection, LockType.Write))
 			{
-				_AccessManager.ValidateModification(Extensions.ContextActionEnum.DeleteProperties, objectOIDs, propertyTags);
+				_AccessManager.ValidateModification(AccessControl.Extensions.ContextActionEnum.DeleteProperties, objectOIDs, propertyTags);
 
 				var results = _AccessManager.DeleteObjectProperties(objectOIDs,
-					PropertyTag.ToUserPropertyTag(propertyTags, _UserConnection.UserOID));
+					Converters.PropertyTag.ToUserPropertyTag(propertyTags, _UserConnection.UserOID));
 
 				locker.CommitTransaction();
 
@@ -403,7 +403,7 @@ internal partial class ObjectDataManager:
 			var result = AddChildren(new DS.OID[] { objectOID }, new DS.TPropertyTag[][] { new DS.TPropertyTag[] { containerPropertyTag } },
 				new DS.OID[][][] { new DS.OID[][] { objectOIDsToAdd } })[0];
 
-			if (!PropertyTag.IsMultivalue(containerPropertyTag.Type))
+			if (!Converters.PropertyTag.IsMultivalue(containerPropertyTag.Type))
 				ObjectModificationResult2.ValidateSuccess(new ObjectModificationResult2[] { result });
 		}
 
@@ -432,7 +432,7 @@ internal partial class ObjectDataManager:
 			using (var locker = new TransactionLocker(_UserConnection, LockType.Write))
 			{
 				_ValidateNotVirtualContainers(objectOIDs, containerPropertyTags);
-				_AccessManager.ValidateCreateInObjects(Extensions.ContextActionEnum.AddReferences, objectOIDs, containerPropertyTags);
+				_AccessManager.ValidateCreateInObjects(AccessControl.Extensions.ContextActionEnum.AddReferences, objectOIDs, containerPropertyTags);
 				var results = locker.Connection.AddObjectReferences(objectOIDs, containerPropertyTags, objectOIDsToAdd);
 
 				if (_EventsManager.GenerateEvents && _EventsQueueManager.NeedGenerateEvents)

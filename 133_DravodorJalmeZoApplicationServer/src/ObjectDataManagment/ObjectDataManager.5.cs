@@ -111,7 +111,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment {
 											isNeedThrowContainerException = true;
 											break;
 										}
-										if(OID.Equals(fromOID, Objects.UnspecifiedObjectOID)) {
+										if(OID.Equals(fromOID, Schema.Objects.UnspecifiedObjectOID)) {
 											fromOID = fis[k].Sources[0].SourceOID;
 										} else {
 											if(!OID.Equals(fromOID, fis[k].Sources[0].SourceOID)) {//More than one VC refering VC. 
@@ -123,13 +123,13 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment {
 								}
 								if(isNeedThrowContainerException) {
 									for(int f = 0; f < erResult[i].PropertyResultsArray[u].Length; ++f) {
-										erResult[i].PropertyResultsArray[u][f] = PropertyResult.ContainerNotWritable;
+										erResult[i].PropertyResultsArray[u][f] = PropertyResult.IsVirtualContainer;
 									}
 									areThereVC = true;
 								} else {
 									// If no filter has a source, the removal stays on the parent
 									// itself and needs no regrouping.
-									if(OID.Equals(fromOID, Objects.UnspecifiedObjectOID)) {
+									if(OID.Equals(fromOID, Schema.Objects.UnspecifiedObjectOID)) {
 										fromOID = objectOIDs[i];
 									} else {
 										// The request was redirected to a source object, so its
@@ -336,7 +336,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment {
 				for(int i = 0; i < properties.Length; ++i) {
 					// Properties are converted on behalf of the connected user before storage. The
 					// same converted list is scanned for the category below.
-					userProperties.Add(new List<UserProperty>(properties[i].ObjectProperiesToUserProperties(_UserConnection.UserOID)));
+					userProperties.Add(new List<UserProperty>(Converters.Properties.ObjectProperiesToUserProperties(properties[i], _UserConnection.UserOID)));
 				}
 				var ret = _AccessManager.CreateObjects(parentOIDs, containerPropertyTags, objectOIDs, userProperties);
 
@@ -385,7 +385,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment {
 							cc.ContainerPropertyTag = containerPropertyTags[index];
 							cc.ObjectId = objectOIDs[index];
 							cc.ObjectCategory.SetValueCategory(objectCategories[index]);
-							cc.ObjectPropertyTags = properties[index].ObjectProperiesToPropertyTags();
+							cc.ObjectPropertyTags = Converters.Properties.ObjectProperiesToPropertyTags(properties[index]);
 							cc.ObjectProperties = properties[index];
 							OID.SetNullableCategoryOID(ref cc.ParentObjectCategory, parentCategories[i]);
 							cc.ParentObjectId = parentOIDs[index];

@@ -388,7 +388,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment
 						basicEvent.ActingAuthorInfo.AgentId = _AccessManager.RoleManager.ActingUserOID;
 						basicEvent.AuthorSessionID = _USID;
 						var info = new DS.Events.ObjectModified();
-						info.ModificationInfo = DS.Events.ObjectModificationInfo.Property;
+						info.ModificationInfo = DS.Events.ObjectModificationInfo.ePropertiesSet;
 						for (int i = 0; i < relevantFilteredDestinationObjectsOIDs.Count; i++)
 						{
 							info.ObjectPropertyTags = relevantFilteredDestinationOIDsPropertyTags[i];

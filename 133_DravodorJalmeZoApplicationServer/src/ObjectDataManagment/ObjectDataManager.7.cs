@@ -207,7 +207,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment
                     }
 
                     // Moves out of containers that are not copy-based are left out of the
-                    // operation. Their results are reported later as Skipped, not as failures.
+                    // operation. Their results are reported later as IsVirtualContainer, not as failures.
                     if (atLeastOneNotCopyBased)
                     {
                         at_least_one_was_fixed_by_everything_else = true;
@@ -266,7 +266,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment
 
                 ObjectModificationResult[] resultsNonFixed = null;
                 // Every pair can be dropped as not copy-based. In that case no access call is
-                // made, and every result comes out as Skipped.
+                // made, and every result comes out as IsVirtualContainer.
                 if (sourceParentObjects.Length != 0)
                 {
 
@@ -294,8 +294,8 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment
 
                 ObjectModificationResult[] results;
                 // Results are expanded back to the caller's length. Each dropped pair gets a
-                // default result whose property results are all Skipped. With the index map {0, 2,
-                // 3} and 4 original pairs, results[1] is filled with Skipped entries, and the
+                // default result whose property results are all IsVirtualContainer. With the index map {0, 2,
+                // 3} and 4 original pairs, results[1] is filled with IsVirtualContainer entries, and the
                 // others take resultsNonFixed[0..2] in order.
                 if (at_least_one_was_fixed_by_everything_else)
                 {
@@ -306,7 +306,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment
                     {
                         int fixedSourcesOldIndex = fixedSourcesOldIndeces[i];
                         // There is a gap between the previous surviving index and this one, so the
-                        // pairs in between were dropped and need Skipped placeholders.
+                        // pairs in between were dropped and need IsVirtualContainer placeholders.
                         if (fixedSourcesOldIndex != fixedResultsOldIndex + 1)
                         {
                             for (int k = fixedResultsOldIndex + 1; k < fixedSourcesOldIndex; k++)
@@ -318,7 +318,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment
                                 results[k].PropertyResults = new PropertyResult[oldSourceParentObjectTagsLength];
                                 for (int l = 0; l < results[k].PropertyResults.Length; l++)
                                 {
-                                    results[k].PropertyResults[l] = PropertyResult.Skipped;
+                                    results[k].PropertyResults[l] = PropertyResult.IsVirtualContainer;
                                 }
                             }
                         }
@@ -334,7 +334,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment
                         results[i].PropertyResults = new PropertyResult[oldSourceParentObjectTagsLength];
                         for (int j = 0; j < results[i].PropertyResults.Length; j++)
                         {
-                            results[i].PropertyResults[j] = PropertyResult.Skipped;
+                            results[i].PropertyResults[j] = PropertyResult.IsVirtualContainer;
                         }
                     }
                 }
@@ -359,14 +359,14 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment
                         {
                             for (int j = 0; j < results[i].PropertyResults.Length; j++)
                             {
-                                // Any property result at or above Successful counts as moved. One
+                                // Any property result at or above NoError counts as moved. One
                                 // event pair is built for each moved child, not for each parent
                                 // pair.
-                                if (results[i].PropertyResults[j] >= PropertyResult.Successful)
+                                if (results[i].PropertyResults[j] >= PropertyResult.NoError)
                                 {
                                     // These indices refer to the arrays after the dropping step.
                                     // Dropped pairs always carry a default ObjectResult, so they
-                                    // are skipped here only if that default is not Successful.
+                                    // are skipped here only if that default is not NoError.
                                     sourceParentOids.Add(sourceParentObjects[i]);
                                     destinationParentOids.Add(destinationParentObjects[i]);
                                     sourceParentTags.Add(sourceContainerTags[i]);
@@ -503,7 +503,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment
                         {
                             evObjectModified.ObjectId = oldObjectOIDs[i];
                             Converters.OID.SetNullableCategoryOID(ref evObjectModified.ObjectCategory, allObjectCategories[evObjectModified.ObjectId]); 
-                            evObjectModified.ModificationInfo = ObjectModificationInfo.PropertiesChanged;
+                            evObjectModified.ModificationInfo = ObjectModificationInfo.ePropertiesSet;
                             evObjectModified.ObjectPropertyTags = new TPropertyTag[] { PropertyTags.ObjectOID };
                             // OldAffectedPropertyValues is filled with the new OID.
                             evObjectModified.OldAffectedPropertyValues = new ObjectProperty[] {
@@ -709,7 +709,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment
                         string resultString = String.Empty;
                         // A null value or a formatting failure both give an empty string, never
                         // null.
-                        if (prop.Value.Discriminator != JalmeZoValuesDiscriminator.NullValue)
+                        if (prop.Value.Discriminator != DS.ptError.ConstVal)
                         {
                             try
                             {

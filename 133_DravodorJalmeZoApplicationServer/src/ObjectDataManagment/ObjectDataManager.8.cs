@@ -54,7 +54,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment
 
 		public IValidator CreateDataValidator()
 		{
-			return new Validator(this, _UserSession == null ? null : _UserSession.TransactionManager);
+			return new DataValidation.Validator(this, _UserSession == null ? null : _UserSession.TransactionManager);
 		}
 
 		/// <summary>

@@ -32,7 +32,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Remoting
 
     private static string _EventSubscriptionName = "Dravodor.JalmeZo.ApplicationServer.Remoting.Controller";
     internal class Manager:
-      Dravodor.JalmeZo.ApplicationServer.Utilities.Events.Manager
+      Dravodor.JalmeZo.ApplicationServer.Utilities.Events.Manager, IDisposable
     {
       internal Manager(SessionHolder serverSessionHolder):
         base(serverSessionHolder, Controller._EventSubscriptionName, TraceSource.Instance)
@@ -199,11 +199,11 @@ namespace Dravodor.JalmeZo.ApplicationServer.Remoting
         channelInfo.AdditionalParameters = ChannelInfo.GetDefaultIIOPAdditionalParameters();
         channelInfo.ChannelOID = Messaging.Schema.SeverProtocol.Channel.Objects.DefaultInternetChannelOID;
       }
-      ChannalChangeResult result = ChannalChangeResult.Ok;
+      ChannalChangeResult result = ChannalChangeResult.Done;
       if (!_ValidateDefaultChannalPort(channalInformation.Port))
       {
         // A busy port is reported as a flag, and the channel is then not saved.
-        result |= ChannalChangeResult.PotrAlreadyInUse;
+        result |= ChannalChangeResult.InvalidPort;
       }
       channelInfo.Port = channalInformation.Port;
       // An empty value removes the property, so the listener falls back to its unbound or default
@@ -217,7 +217,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Remoting
       else
         channelInfo.ChannelRegProperties[AdditionPropertiesNames.MachineName] = channalInformation.MachineName;
 
-      if (result == ChannalChangeResult.Ok)
+      if (result == ChannalChangeResult.Done)
       {
         _ConfigManager.AddChannelToServer(channelInfo, false);
       }

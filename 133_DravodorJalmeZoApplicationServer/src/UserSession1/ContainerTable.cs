@@ -5,7 +5,6 @@ using Ch.Rennolix.Iiop.Idl;
 
 namespace Dravodor.JalmeZo.ApplicationServer.UserSession1
 {
-    using CORBA = global::CORBA;
 
     /// <summary>
     /// Server-side table over stored objects. Rows are held only as an OID array that loads on
@@ -116,7 +115,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.UserSession1
 
             // Fast path: a single restriction on ObjectOID is matched directly against the loaded
             // OIDs, with no extra query to the data manager.
-            if (Restriction.RestrictionType == CORBA.eTableRestrictionTypes.TABLE_RESTRICT_PROPERTY &&
+            if (Restriction.RestrictionType == DS.resProperty.ConstVal &&
                 ((object[])Restriction.Restriction).Length == 1)
             {
                 var propertyComparison = (DS.PropertyRestriction)((object[])Restriction.Restriction)[0];
@@ -220,14 +219,14 @@ namespace Dravodor.JalmeZo.ApplicationServer.UserSession1
                     throw new ArgumentException("TableObjectRules[i].ColumnIndex >= Columns.Length");
                 }
 
-                if (Converters.PropertyTag.TypeRemoveFlags(_Columns[TableObjectRuleSeq[i].ColumnIndex].Type) != CORBA.PropertyTypes.ptOID)
+                if (Converters.PropertyTag.TypeRemoveFlags(_Columns[TableObjectRuleSeq[i].ColumnIndex].Type) != DS.ptOID.ConstVal)
                 {
                     throw new ArgumentException("Columns[i].ColumnIndex].Type != DS.ptOID.ConstVal || DS.ptmvOID.ConstVal");
                 }
 
                 // For a multi-OID column, the requested property must be single-valued, because
                 // the results are folded into one array. Boolean is refused here too.
-                if (_Columns[TableObjectRuleSeq[i].ColumnIndex].Type == CORBA.PropertyTypes.ptmvOID)
+                if (_Columns[TableObjectRuleSeq[i].ColumnIndex].Type == DS.ptmvOID.ConstVal)
                 {
                     if (Converters.PropertyTag.IsMVFlagSet(TableObjectRuleSeq[i].RecivePropertyTag.Type))
                     {
@@ -362,14 +361,14 @@ namespace Dravodor.JalmeZo.ApplicationServer.UserSession1
                 {
                     // A null string value is replaced by an error value, so a row never carries a
                     // null string.
-                    if (result[i][j].Value.Discriminator == CORBA.PropertyTypes.ptstrUnicode)
+                    if (result[i][j].Value.Discriminator == DS.ptString8.ConstVal)
                     {
                         if (result[i][j].Value.GetstrVal() == null)
                         {
                             result[i][j].Value.SetlErr(EmptyStringError);
                         }
                     }
-                    else if (result[i][j].Value.Discriminator == CORBA.PropertyTypes.ptwstrUnicode)
+                    else if (result[i][j].Value.Discriminator == DS.ptUnicodeString.ConstVal)
                     {
                         if (result[i][j].Value.GetwstrVal() == null)
                         {
@@ -398,14 +397,14 @@ namespace Dravodor.JalmeZo.ApplicationServer.UserSession1
                 // Single-OID column: each distinct referenced OID is queried once, whatever the
                 // number of rows that share it. The cell is then replaced by the referenced
                 // object's property, tag and all.
-                if (_Columns[rule.ColumnIndex].Type == CORBA.PropertyTypes.ptOID)
+                if (_Columns[rule.ColumnIndex].Type == DS.ptOID.ConstVal)
                 {
                     var oidsToQuery = new List<DS.OID>(result.Length);
                     var oidsIndeces = new Dictionary<DS.OID, int>(Converters.OID.EqualityComparer.Instance);
 
                     for (int j = 0; j < result.Length; ++j)
                     {
-                        if (result[j][rule.ColumnIndex].Value.Discriminator == CORBA.PropertyTypes.ptOID)
+                        if (result[j][rule.ColumnIndex].Value.Discriminator == DS.ptOID.ConstVal)
                         {
                             var oid = result[j][rule.ColumnIndex].Value.GetoidVal();
 
@@ -423,7 +422,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.UserSession1
 
                     for (int j = 0; j < result.Length; ++j)
                     {
-                        if (result[j][rule.ColumnIndex].Value.Discriminator == CORBA.PropertyTypes.ptOID)
+                        if (result[j][rule.ColumnIndex].Value.Discriminator == DS.ptOID.ConstVal)
                         {
                             var oid = result[j][rule.ColumnIndex].Value.GetoidVal();
 
@@ -448,7 +447,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.UserSession1
                         }
                     }
                 }
-                else if (_Columns[rule.ColumnIndex].Type == CORBA.PropertyTypes.ptmvOID)
+                else if (_Columns[rule.ColumnIndex].Type == DS.ptmvOID.ConstVal)
                 {
                     // Multi-OID column: each referenced OID is mapped to the row indexes that
                     // reference it.
@@ -458,7 +457,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.UserSession1
                     {
                         // A row whose value is not a multi-OID list, or whose list is empty, gets
                         // an error marker in this column. Such rows are skipped for the lookup.
-                        if (result[j][rule.ColumnIndex].Value.Discriminator != CORBA.PropertyTypes.ptmvOID)
+                        if (result[j][rule.ColumnIndex].Value.Discriminator != DS.ptmvOID.ConstVal)
                         {
                             result[j][rule.ColumnIndex].PropertyTag.Type = PropertyTypeError;
                             result[j][rule.ColumnIndex].Value.SetlErr(BadPropertyValueError);
@@ -541,7 +540,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.UserSession1
                                 // multi-value flag added, so one row gets one array of values
                                 // taken from its referenced objects.
                                 result[indeces[k]][rule.ColumnIndex].PropertyTag.Type = 
-                                    (short)(rule.RecivePropertyTag.Type | CORBA.PropertyTypes.ptmvBase);
+                                    (short)(rule.RecivePropertyTag.Type | DS.ptfMultiValue.ConstVal);
                                 result[indeces[k]][rule.ColumnIndex].Value = GetMVPropertyValue(
                                     additionalResult, propertyIndeces, rule.RecivePropertyTag.Type);
                             }
@@ -558,7 +557,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.UserSession1
         /// propertyIndeces, taking each entry's first value. The dictionary values are ignored. For
         /// a type not listed in the switch, an empty PropertyValue comes back.
         /// </summary>
-        private static DocsPaWSDataset.Interface.PropertyValue GetMVPropertyValue(DocsPaWSDataset.Interface.ObjectProperty[][] props, 
+        private static DS.PropertyValue GetMVPropertyValue(DS.ObjectProperty[][] props, 
             Dictionary<int, object> propertyIndeces, short type)
         {
             var list = new System.Collections.ArrayList(propertyIndeces.Count);
@@ -568,38 +567,38 @@ namespace Dravodor.JalmeZo.ApplicationServer.UserSession1
                 list.Add(Converters.Properties.PropertyValueHelper.ToObject(props[index.Key][0].Value));
             }
 
-            DocsPaWSDataset.Interface.PropertyValue result = new DocsPaWSDataset.Interface.PropertyValue();
+            DS.PropertyValue result = new DS.PropertyValue();
 
             switch (type)
             {
-                case CORBA.PropertyTypes.ptOID:
-                    result.SetMVoidVal((global::DocsPaWSDataset.Interface.OID[])list.ToArray(typeof(global::DocsPaWSDataset.Interface.OID)));
+                case DS.ptOID.ConstVal:
+                    result.SetMVoidVal((DS.OID[])list.ToArray(typeof(DS.OID)));
                     break;
-                case CORBA.PropertyTypes.ptCurrency:
+                case DS.ptCurrency.ConstVal:
                     result.SetMVcurVal((long[])list.ToArray(typeof(long)));
                     break;
-                case CORBA.PropertyTypes.ptDouble:
+                case DS.ptDouble.ConstVal:
                     result.SetMVdblVal((double[])list.ToArray(typeof(double)));
                     break;
-                case CORBA.PropertyTypes.ptI2:
+                case DS.ptI2.ConstVal:
                     result.SetMViVal((short[])list.ToArray(typeof(short)));
                     break;
-                case CORBA.PropertyTypes.ptI4:
+                case DS.ptI8.ConstVal:
                     result.SetMVliVal((long[])list.ToArray(typeof(long)));
                     break;
-                case CORBA.PropertyTypes.ptLong:
+                case DS.ptLong.ConstVal:
                     result.SetMVlVal((int[])list.ToArray(typeof(int)));
                     break;
-                case CORBA.PropertyTypes.ptSingle:
+                case DS.ptR4.ConstVal:
                     result.SetMVfVal((float[])list.ToArray(typeof(float)));
                     break;
-                case CORBA.PropertyTypes.ptstrUnicode:
+                case DS.ptString8.ConstVal:
                     result.SetMVstrVal((string[])list.ToArray(typeof(string)));
                     break;
-                case CORBA.PropertyTypes.ptSysTime:
+                case DS.ptTime.ConstVal:
                     result.SetMVtVal((long[])list.ToArray(typeof(long)));
                     break;
-                case CORBA.PropertyTypes.ptwstrUnicode:
+                case DS.ptUnicodeString.ConstVal:
                     result.SetMVwstrVal((string[])list.ToArray(typeof(string)));
                     break;
             }
@@ -722,11 +721,11 @@ namespace Dravodor.JalmeZo.ApplicationServer.UserSession1
         {
             switch (bookmark)
             {
-                case CORBA.eBookmarkPositions.BOOKMARK_BEGIN:
+                case DS.IContainerTable_package.BOOKMARK_BEGINNING.ConstVal:
                     return 0;
-                case CORBA.eBookmarkPositions.BOOKMARK_CURRENT:
+                case DS.IContainerTable_package.BOOKMARK_CURRENT.ConstVal:
                     return _TablePosition;
-                case CORBA.eBookmarkPositions.BOOKMARK_END:
+                case DS.IContainerTable_package.BOOKMARK_END.ConstVal:
                     // END resolves to the last row, not one past it. An empty table gives 0.
                     int length = RowCount;
                     if (length == 0)

@@ -212,13 +212,13 @@ namespace Dravodor.JalmeZo.ApplicationServer.UserSession1
     {
       get
       {
-        DS.ObjectProperty[] obprts = _UserSession1.ObjectDataManager.GetProperties(new DS.OID[] { _OID }, new DS.TPropertyTag[] { PropertyTags.UserPassword })[0];
+        DS.ObjectProperty[] obprts = _UserSession1.ObjectDataManager.GetProperties(new DS.OID[] { _OID }, new DS.TPropertyTag[] { AccessControl.Schema.PropertyTags.UserPassword })[0];
 
         // This is true only if the property came back, carries the password tag's own type, and
         // holds a non-empty string. An unset, mistyped or error-valued property reads as no
         // password.
         return (obprts != null && obprts.Length > 0 &&
-          obprts[0].Value.Discriminator == PropertyTags.UserPassword.Type &&
+          obprts[0].Value.Discriminator == AccessControl.Schema.PropertyTags.UserPassword.Type &&
           !string.IsNullOrEmpty(obprts[0].Value.GetstrVal()));
       }
     }
@@ -264,7 +264,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.UserSession1
         // tag type is ptError, leaves a null entry at its index. The result therefore stays
         // index-aligned with ParticipatingGroupOIDs.
         for (Int32 i = 0; i < Properties.Length; i++)
-          if(Properties[i] != null && Properties[i][0].PropertyTag.Type != JalmeZo.DataStorage.TPropertyType.ptError)
+          if(Properties[i] != null && Properties[i][0].PropertyTag.Type != DS.ptError.ConstVal)
             GroupNames[i] = Properties[i][0].Value.GetstrVal();
 
         return GroupNames;
@@ -384,7 +384,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.UserSession1
         AttributeDescription.AttributeOID = _OID;
         // A value with no category (Discriminator false) is stored as the unspecified object OID.
         // The getter turns it back into an empty category through SetNullableCategoryOID.
-        AttributeDescription.ContainedCategoryOID = value.Discriminator ? value.GetValueCategory() : Objects.UnspecifiedObjectOID;
+        AttributeDescription.ContainedCategoryOID = value.Discriminator ? value.GetValueCategory() : ObjectDataManagment.Schema.Objects.UnspecifiedObjectOID;
         _UserSession1.ObjectDataManager.CategoriesManager.ChangeAttribute(AttributeDescription, AttributeDescription.Fields.ContainedCategoryOID);
       }
     }

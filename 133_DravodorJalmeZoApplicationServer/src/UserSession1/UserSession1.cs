@@ -398,7 +398,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.UserSession1
             OID? kickedByUser;
             string effectiveOrigin;
             OID actingUserOID;
-            IManager eventsManager;
+            Events.IManager eventsManager;
             ISender eventsQueueManager;
             // Everything the logoff event needs is snapshotted under the lock before _Kicked is
             // set. The event is then sent outside the lock, so a slow queue never blocks other
@@ -453,7 +453,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.UserSession1
                 }
                 MainTraceSource.Instance.TraceVerbose(Resource.SessionWasClosed, sessionPresenation);
             }
-            Controller.Disconnect(this, disposingByGC);
+            AccessControl.UserSessionManagment.Controller.Disconnect(this, disposingByGC);
             // The non-short-circuit & evaluates both operands; the result is the same as &&
             // because both operands are plain booleans.
             if (sessionsNotificator != null & notifyAboutSession)
@@ -602,6 +602,19 @@ namespace Dravodor.JalmeZo.ApplicationServer.UserSession1
             EventAdviseHelper helper = new EventAdviseHelper(Callback);
             _Advisers[Callback] = helper;
             EventsManagerSimple.AddSubscriber(helper);
+        }
+
+        #endregion
+
+        #region void AdviseOnObjectsEvents(AdviseInfo[] AdviseInfo, DS.IEventsCallback Callback)
+
+        /// <summary>
+        /// Per-object advising is not tracked (see UnadviseFromObjectsEvents), so the callback is
+        /// advised on all events, as by AdviseOnAllEvents.
+        /// </summary>
+        public void AdviseOnObjectsEvents(DS.IAdviseManager_package.AdviseInfo[] AdviseInfo, DS.IEventsCallback Callback)
+        {
+            AdviseOnAllEvents(null, Callback);
         }
 
         #endregion
@@ -1004,7 +1017,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.UserSession1
             {
                 CategoryDescription[] categoryDescs =
                     ObjectDataManager.CategoriesManager.GetCategoryDescriptions(
-                        this.CategoryOIDs, CategoryDescription.Fields.Name
+                        this.CategoryOIDs, CategoryDescription.Fields.Name, AttributeDescription.Fields.None, false
                     );
                 string[] ret = new string[categoryDescs.Length];
                 for (int i = 0; i < categoryDescs.Length; i++)
@@ -1026,7 +1039,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.UserSession1
 
         public DS.PropertyInfoDescription[] CategoryPropertyDescFromPropertyNames(OID[] oidCategories, string[] seqPropertyNames)
         {
-            OID[][] PropertyOIDs = ObjectDataManager.CategoriesManager.GetAttributeOIDs(oidCategories, new string[][] { seqPropertyNames });
+            OID[][] PropertyOIDs = ObjectDataManager.CategoriesManager.GetAttributeOIDs(oidCategories, new string[][] { seqPropertyNames }, true);
             if (PropertyOIDs == null)
                 throw new ApplicationException();
 
@@ -1043,7 +1056,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.UserSession1
 
             CategoryDescription[] categoryDescs =
                 ObjectDataManager.CategoriesManager.GetCategoryDescriptions(
-                    oidCategories, CategoryDescription.Fields.Name
+                    oidCategories, CategoryDescription.Fields.Name, AttributeDescription.Fields.None, false
                 );
 
             // Descriptions are matched to categories through the attribute OID, so the result
@@ -1115,8 +1128,8 @@ namespace Dravodor.JalmeZo.ApplicationServer.UserSession1
 
             ObjectDataManager.SetProperties(
                     oidNewCategory,
-                    new Dravodor.JalmeZo.ApplicationServer.Interfaces.ObjectProperty[] {
-                        ObjectPropertyBuilder.Create(PropertyTag.ToInt32(new Dravodor.JalmeZo.ApplicationServer.Interfaces.TPropertyTag(0x1F00, ContainerTagId)), PropertyTags.DefaultCategoryContainerTag) 
+                    new DS.ObjectProperty[] {
+                        ObjectPropertyBuilder.Create(PropertyTag.ToInt32(new DS.TPropertyTag(0x1F00, ContainerTagId)), ObjectDataManagment.Categories.Schema.PropertyTags.DefaultCategoryContainerTag) 
                     }
                 );
 
@@ -1130,12 +1143,12 @@ namespace Dravodor.JalmeZo.ApplicationServer.UserSession1
         public DS.TPropertyTag GetCategoryContainerTagFromName(string CategoryName)
         {
             OID oidCategory = GetCategoryIdByName(CategoryName);
-            DS.ObjectProperty[][] categoryProperties = ObjectDataManager.GetProperties(new OID[] { oidCategory }, new DS.TPropertyTag[] { PropertyTags.DefaultCategoryContainerTag });
+            DS.ObjectProperty[][] categoryProperties = ObjectDataManager.GetProperties(new OID[] { oidCategory }, new DS.TPropertyTag[] { ObjectDataManagment.Categories.Schema.PropertyTags.DefaultCategoryContainerTag });
             // The property must come back with the same id and type that was asked for. Otherwise
             // the stored int would be read as a tag of the wrong kind.
             if (categoryProperties[0] == null || categoryProperties[0].Length == 0
-                || categoryProperties[0][0].PropertyTag.Id != PropertyTags.DefaultCategoryContainerTag.Id
-                || categoryProperties[0][0].PropertyTag.Type != PropertyTags.DefaultCategoryContainerTag.Type)
+                || categoryProperties[0][0].PropertyTag.Id != ObjectDataManagment.Categories.Schema.PropertyTags.DefaultCategoryContainerTag.Id
+                || categoryProperties[0][0].PropertyTag.Type != ObjectDataManagment.Categories.Schema.PropertyTags.DefaultCategoryContainerTag.Type)
                 throw new JalmeZoException(Resource.GetObjectPropertyError);
             return Dravodor.JalmeZo.ApplicationServer.Converters.PropertyTag.FromInt32(categoryProperties[0][0].Value.GetlVal());
         }
@@ -1203,7 +1216,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.UserSession1
             Dictionary<OID, int> UniqPropertyOIDs;
 
             CategoryDescription[] categoryDescs = ObjectDataManager.CategoriesManager.GetCategoryDescriptions(
-                ObjectDataManager.CategoriesManager.Categories, CategoryDescription.Fields.Name);
+                ObjectDataManager.CategoriesManager.Categories, CategoryDescription.Fields.Name, AttributeDescription.Fields.None, false);
 
             DS.PropertyInfoDescription[] PropertyDescriptionArray;
             // A null or empty ID list means all attributes of all categories. The null inner name
@@ -1211,11 +1224,11 @@ namespace Dravodor.JalmeZo.ApplicationServer.UserSession1
             if (seqPropertyIds == null || seqPropertyIds.Length == 0)
             {
                 string[][] seqPropertyNames = new string[categoryOIDs.Length][];
-                AttributeOIDs = ObjectDataManager.CategoriesManager.GetAttributeOIDs(categoryOIDs, seqPropertyNames);
+                AttributeOIDs = ObjectDataManager.CategoriesManager.GetAttributeOIDs(categoryOIDs, seqPropertyNames, true);
                 UniqPropertyOIDs = AttributeOIDsToCategoryIndices(AttributeOIDs);
                 PropertiesInfo = ObjectDataManager.CategoriesManager.GetAttributeDescriptions(Dravodor.TemplateLibrary.Sets.GetKeyArray<OID, int>(UniqPropertyOIDs),
                     AttributeDescription.Fields.ParentCategoryOID | AttributeDescription.Fields.Name | AttributeDescription.Fields.Tag);
-                categoryDescs = ObjectDataManager.CategoriesManager.GetCategoryDescriptions(categoryOIDs, CategoryDescription.Fields.Name);
+                categoryDescs = ObjectDataManager.CategoriesManager.GetCategoryDescriptions(categoryOIDs, CategoryDescription.Fields.Name, AttributeDescription.Fields.None, false);
                 PropertyDescriptionArray = ConvertAttributeInfoToPropertyInfoDescription(PropertiesInfo);
             }
             else
@@ -1256,7 +1269,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.UserSession1
         {
             OID[] categoryOIDs = ObjectDataManager.CategoriesManager.Categories;
             CategoryDescription[] categoryDescs = ObjectDataManager.CategoriesManager.GetCategoryDescriptions(
-                this.ObjectDataManager.CategoriesManager.Categories, CategoryDescription.Fields.Name);
+                this.ObjectDataManager.CategoriesManager.Categories, CategoryDescription.Fields.Name, AttributeDescription.Fields.None, false);
 
             OID[] PropertyOIDs;
 
@@ -1287,7 +1300,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.UserSession1
                 {
                     seqPropertyNamesArray[i] = seqPropertyNames;
                 }
-                AttributeOIDs = ObjectDataManager.CategoriesManager.GetAttributeOIDs(categoryOIDs, seqPropertyNamesArray);
+                AttributeOIDs = ObjectDataManager.CategoriesManager.GetAttributeOIDs(categoryOIDs, seqPropertyNamesArray, true);
 
                 if (AttributeOIDs == null || AttributeOIDs.Length == 0)
                     throw new JalmeZoException(Dravodor.JalmeZo.ApplicationServer.UserSession1.Resource.GetAttributesError);
@@ -1641,9 +1654,9 @@ namespace Dravodor.JalmeZo.ApplicationServer.UserSession1
 
         public string OIDToString(DS.OID oidId)
         {
-            // The "v1" format is what OIDFromString must be able to parse back from location
+            // The plain form is what OIDFromString must be able to parse back from location
             // strings.
-            return Dravodor.JalmeZo.ApplicationServer.Converters.OID.ToString(oidId, "v1");
+            return Dravodor.JalmeZo.ApplicationServer.Converters.OID.ToString(oidId);
         }
 
         #endregion

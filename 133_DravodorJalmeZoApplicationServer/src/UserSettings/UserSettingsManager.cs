@@ -32,7 +32,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.UserSettings
         {
             // The settings exist only when the stored value is binary; an absent property reads as
             // a different type.
-            get { return _Obj.GetProperties(_UserID, new DS.TPropertyTag[] { PropertyTags.UserSettings })[0].Value.Discriminator == Converters.DataType.PtypBinary; }
+            get { return _Obj.GetProperties(_UserID, new DS.TPropertyTag[] { PropertyTags.UserSettings })[0].Value.Discriminator == DS.ptBinary.ConstVal; }
         }
     }
 }

@@ -163,7 +163,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.VersionUpdaterCallbacks
         private void _Step6(ISession iSession)
         {
             ACL acl = new ACL();
-            acl.AllowedPropertyTagsForChildCreation = new[] { ObjectDataManagment.Categories.Schema.PropertyTags.CategoriesContainer, ObjectWithAttributiveViews.Attributes.UserViews.Tag };
+            acl.AllowedPropertyTagsForChildCreation = new[] { ObjectDataManagment.Categories.Schema.PropertyTags.CategoriesContainer, ObjectDataManagment.Views.Schema.ObjectWithViews.Attributes.UserViews.Tag };
             // Only the list of allowed tags is written, so the other ACL fields set by earlier
             // steps are kept.
             iSession.ObjectDataManager.AccessControlManager.SetACL(ObjectDataManagment.Categories.Schema.Objects.CategoriesStorageOID, AccessControl.Schema.Objects.ActorsDictionaryOID, acl,
@@ -269,7 +269,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.VersionUpdaterCallbacks
         {
             // IDs are created if they are missing, and the result is index-aligned with
             // sourcePropIDs and destinationPropIDs.
-            var ids = _Session.MessagingManager.MAPIMessaging.GetIDsFromNames(Messaging.GetIDsFromNamesFlags.Create, sourcePropIDs);
+            var ids = _Session.MessagingManager.MAPIMessaging.GetIDsFromNames(Messaging.GetIDsFromNamesFlags.MAPI_CREATE, sourcePropIDs);
 
             Dictionary<short, DS.TPropertyTag> namedToStaticTags = new Dictionary<short, DS.TPropertyTag>();
             // A zero ID means the name did not resolve, so that pair is skipped and left

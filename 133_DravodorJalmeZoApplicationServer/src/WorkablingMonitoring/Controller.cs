@@ -14,7 +14,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.WorkablingMonitoring
 	/// Watches the monitoring object and tells the settings loader when one of the settings tags
 	/// changes.
 	/// </summary>
-	class Controller : IObjectContainerNotifierEx
+	class Controller : IEventSubscriber, IObjectContainerNotifierEx, IDisposable
 	{
         Dravodor.JalmeZo.ApplicationServer.ISession _Session;
         /// <summary>

@@ -1,4 +1,4 @@
-using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces;
+using DS;
 
 namespace Dravodor.FAB.NorleDex.AddressBook
 {

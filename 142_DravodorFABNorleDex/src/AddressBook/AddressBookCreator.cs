@@ -1,6 +1,6 @@
 using Dravodor.FAB.Management;
 using System;
-using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces;
+using DS;
 using Props = Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;

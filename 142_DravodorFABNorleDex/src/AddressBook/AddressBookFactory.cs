@@ -1,5 +1,5 @@
 using System;
-using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces;
+using DS;
 
 
 namespace Dravodor.FAB.NorleDex.AddressBook

@@ -1,10 +1,10 @@
 using Dravodor.FAB.Management;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using System;
 using System.Collections.Generic;
-using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces;
+using DS;
 
 namespace Dravodor.FAB.NorleDex.AddressBook
 {
@@ -300,9 +300,9 @@ namespace Dravodor.FAB.NorleDex.AddressBook
          DS.OID[] foldersToSync = this._Obj.GetChildren(new DS.OID[] { this._AddressBooksStorageOID },
             new DS.TPropertyTag[] { GlobalAddressBook.Attributes.AddressBooks.Tag }, 
             new TableRestrictionHelper(
-               DS.TRestrictionType.res_content,
+               DS.resContent.ConstVal,
                new IRestrictionHelper[] { new ContentRestrictionHelper(Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.FAB.Attributes.Name.Tag,
-                  addressBookUniqueName, DS.TFuzzyLevel.fl_fullstring)
+                  addressBookUniqueName, DS.flFullString.ConstVal)
                }
          ));
          if (foldersToSync.Length == 0)

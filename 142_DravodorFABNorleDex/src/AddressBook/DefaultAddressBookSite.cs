@@ -3,7 +3,7 @@ using System.Diagnostics;
 using Dravodor.FAB.NorleDex.ServerAddressBook;
 
 using Dravodor.JalmeZo.ApplicationServer;
-using Dravodor.JalmeZo.ApplicationServer.Interfaces;
+using DS;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 
 namespace Dravodor.FAB.NorleDex.AddressBook

@@ -1,5 +1,5 @@
 using DS;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using System;
 using ObjectDataManagment = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;

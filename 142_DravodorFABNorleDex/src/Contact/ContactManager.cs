@@ -1,14 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using DS;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
-using Dravodor.FAB.NorleDex.Schema.Contact.Attributes;
+using static Dravodor.FAB.NorleDex.Schema.Contact.Attributes;
 using Dravodor.JalmeZo.ApplicationServer.Utilities.Messaging.Contacts;
 using System.Globalization;
-using Dravodor.FAB.NorleDex.Schema.Address;
 
 namespace Dravodor.FAB.NorleDex.Contact
 {
@@ -47,7 +46,7 @@ namespace Dravodor.FAB.NorleDex.Contact
       /// <summary>
       /// Добавить контакты в выбранную адрессную книгу.
       /// </summary>
-      public ContactSimpleData[] AddContacts(Dravodor.JalmeZo.ApplicationServer.Interfaces.OID addressBookOID,
+      public ContactSimpleData[] AddContacts(DS.OID addressBookOID,
          params Dravodor.FAB.Management.Record[] records)
       {
          // Rejects both null and empty input, so callers must skip the call when there is nothing
@@ -102,8 +101,8 @@ namespace Dravodor.FAB.NorleDex.Contact
          return result.ToArray();
       }
 
-      public void RemoveContacts(Dravodor.JalmeZo.ApplicationServer.Interfaces.OID addressBookOID,
-         params Dravodor.JalmeZo.ApplicationServer.Interfaces.OID[] contactsOIDs)
+      public void RemoveContacts(DS.OID addressBookOID,
+         params DS.OID[] contactsOIDs)
       {
          if (contactsOIDs == null || contactsOIDs.Length == 0)
          {

@@ -216,13 +216,13 @@ namespace Dravodor.FAB.NorleDex.Department
     {
       TableRestrictionHelper restrictionHelper
         = new TableRestrictionHelper(
-          TableRestrictionType.And,
+          DS.resAND.ConstVal,
           new IRestrictionHelper[]
           {
             new PropertyRestrictionHelper(
               Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema.PropertyTags.UniqueName, 
               departmentName, 
-              DS.RelationType.Equal)
+              DS.relopEQ.ConstVal)
           });
 
       DS.OID[] oids = _Obj.GetChildren(

@@ -2,8 +2,6 @@ using DS;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 
-using SchemaEmployee = Dravodor.FAB.NorleDex.Schema.Employee;
-using ContactSchema = Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Contact;
 
 namespace Dravodor.FAB.NorleDex.Schema
 {

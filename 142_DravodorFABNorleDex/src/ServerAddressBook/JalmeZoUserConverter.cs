@@ -98,15 +98,15 @@ namespace Dravodor.FAB.NorleDex.ServerAddressBook
                     // Indexes 3, 4 and 5 (organisation, department, position) can hold either an
                     // object reference or some other value. Only references are collected here, to
                     // be resolved to names.
-                    if (userPopertys[3].Value.Discriminator == PropValueDiscriminator.oidVal)
+                    if (userPopertys[3].Value.Discriminator == DS.ptOID.ConstVal)
                     {
                         depertmentOIDsToDisplayNames[userPopertys[3].Value.GetoidVal()] = null;
                     }
-                    if (userPopertys[4].Value.Discriminator == PropValueDiscriminator.oidVal)
+                    if (userPopertys[4].Value.Discriminator == DS.ptOID.ConstVal)
                     {
                         depertmentOIDsToDisplayNames[userPopertys[4].Value.GetoidVal()] = null;
                     }
-                    if (userPopertys[5].Value.Discriminator == PropValueDiscriminator.oidVal)
+                    if (userPopertys[5].Value.Discriminator == DS.ptOID.ConstVal)
                     {
                         depertmentOIDsToDisplayNames[userPopertys[5].Value.GetoidVal()] = null;
                     }
@@ -161,7 +161,7 @@ namespace Dravodor.FAB.NorleDex.ServerAddressBook
                         // Only children whose object category equals the certificate category are
                         // taken from the certificates container.
                         PropertyRestrictionHelper categoryRestriction = new PropertyRestrictionHelper(ObjectPropertyTags.ObjectCategoryOID,
-                            Dravodor.JalmeZo.ApplicationServer.Encryption.Schema.Certificate.Category.OID, (uint)(RES.RELOP.RELOP_EQ));
+                            Dravodor.JalmeZo.ApplicationServer.Encryption.Schema.Certificate.Category.OID, DS.relopEQ.ConstVal);
                         TableRestrictionHelper restrictionHelper = new TableRestrictionHelper(4, categoryRestriction);
                         // This is one server call per user that has a certificates container. The
                         // IDs themselves are filled later, in one batch, by _FillCertificateNames.
@@ -312,7 +312,7 @@ namespace Dravodor.FAB.NorleDex.ServerAddressBook
             ObjectProperty[][] usersProperties = obj.GetProperties(userOIDsNeedToGetAddress.ToArray(), ObjectWithAddresses.AddressHierarchyTag);
             for (int i = 0; i < usersProperties.Length; i++)
             {
-                if (usersProperties[i] != null && usersProperties[i].Length == 1 && usersProperties[i][0].Value.Discriminator == PropValueDiscriminator.MVoidVal)
+                if (usersProperties[i] != null && usersProperties[i].Length == 1 && usersProperties[i][0].Value.Discriminator == DS.ptmvOID.ConstVal)
                 {
                     DS.OID[] adressOIDs = usersProperties[i][0].Value.GetMVoidVal();
                     userOIDsToAddressOIDs[userOIDsNeedToGetAddress[i]] = adressOIDs;
@@ -359,7 +359,7 @@ namespace Dravodor.FAB.NorleDex.ServerAddressBook
             ObjectProperty[][] addresessProperties = obj.GetProperties(addressOIDs.ToArray(), Address.PR_EMAIL_ADDRESS);
             for (int i = 0; i < addresessProperties.Length; i++)
             {
-                if (addresessProperties[i] != null && addresessProperties[i].Length == 1 && addresessProperties[i][0].Value.Discriminator == PropValueDiscriminator.strVal)
+                if (addresessProperties[i] != null && addresessProperties[i].Length == 1 && addresessProperties[i][0].Value.Discriminator == DS.ptString8.ConstVal)
                 {
                     addressOIDToAddress[addressOIDs[i]] = addresessProperties[i][0].Value.GetstrVal();
                 }
@@ -372,7 +372,7 @@ namespace Dravodor.FAB.NorleDex.ServerAddressBook
         /// </summary>
         private static string _GetStringValue(ObjectProperty objectProperty, Dictionary<DS.OID, string> objectOIDToDisplayName)
         {
-            if (objectProperty.Value.Discriminator != PropValueDiscriminator.oidVal)
+            if (objectProperty.Value.Discriminator != DS.ptOID.ConstVal)
             {
                 return string.Empty;
             }
@@ -403,7 +403,7 @@ namespace Dravodor.FAB.NorleDex.ServerAddressBook
             {
                 // An address is skipped entirely unless both the e-mail and the type are strings.
                 // This keeps the two arrays the same length.
-                if (addresessProperties[i] != null && addresessProperties[i].Length == 2 && addresessProperties[i][0].Value.Discriminator == PropValueDiscriminator.strVal && addresessProperties[i][1].Value.Discriminator == PropValueDiscriminator.strVal)
+                if (addresessProperties[i] != null && addresessProperties[i].Length == 2 && addresessProperties[i][0].Value.Discriminator == DS.ptString8.ConstVal && addresessProperties[i][1].Value.Discriminator == DS.ptString8.ConstVal)
                 {
                     string addressString = addresessProperties[i][0].Value.GetstrVal();
                     string type = addresessProperties[i][1].Value.GetstrVal();
@@ -464,7 +464,7 @@ namespace Dravodor.FAB.NorleDex.ServerAddressBook
         /// </summary>
         private static string _GetDepartmentLocationString(IObjectDataManager obj, DS.OID departmentOID)
         {
-            DS.OID[] parentDepertmentOIDs = obj.GetParents(new DS.OID[] { departmentOID }, new DS.TPropertyTag[] { Department.Attributes.Departments.Tag }, default(DS.TableRestriction), false, true);
+            DS.OID[] parentDepertmentOIDs = obj.GetParents(new DS.OID[] { departmentOID }, new DS.TPropertyTag[] { Schema.Department.Attributes.Departments.Tag }, default(DS.TableRestriction), false, true);
             // A department with no parents gives an empty string, not its own name.
             if (parentDepertmentOIDs.Length == 0)
             {
@@ -478,7 +478,7 @@ namespace Dravodor.FAB.NorleDex.ServerAddressBook
             DS.OID[] objectsCategories = obj.CategoriesManager.GetObjectsCategory(objects.ToArray());
             // One target category per object, because the category check compares the two arrays
             // pairwise.
-            bool[] isFolder = obj.CategoriesManager.IsOrInheritedFrom(objectsCategories, objectsCategories.Select(item => Department.Category.OID).ToArray());
+            bool[] isFolder = obj.CategoriesManager.IsOrInheritedFrom(objectsCategories, objectsCategories.Select(item => Schema.Department.Category.OID).ToArray());
             string[] displayNames = obj.GetObjectDisplayNames(objects.ToArray());
             for (int i = displayNames.Length - 1; i >= 0; i--)
             {
@@ -507,7 +507,7 @@ namespace Dravodor.FAB.NorleDex.ServerAddressBook
             {
                 // A certificate is used only if its ID is a string. A missing or non-string type
                 // falls back to the default below.
-                if (certificatesProperties[i] != null && certificatesProperties[i].Length == 2 && certificatesProperties[i][0].Value.Discriminator == PropValueDiscriminator.strVal)
+                if (certificatesProperties[i] != null && certificatesProperties[i].Length == 2 && certificatesProperties[i][0].Value.Discriminator == DS.ptString8.ConstVal)
                 {
                     string certificateId = certificatesProperties[i][0].Value.GetstrVal();
                     DS.OID userOID;
@@ -520,7 +520,7 @@ namespace Dravodor.FAB.NorleDex.ServerAddressBook
                             userOIDToCertificates[userOID] = certificates;
                         }
                         CertificateInfo certificate = new CertificateInfo { ID = certificateId };
-                        if (certificatesProperties[i][1].Value.Discriminator == PropValueDiscriminator.strVal)
+                        if (certificatesProperties[i][1].Value.Discriminator == DS.ptString8.ConstVal)
                         {
                             certificate.Type = certificatesProperties[i][1].Value.GetstrVal();
                         }
@@ -553,11 +553,11 @@ namespace Dravodor.FAB.NorleDex.ServerAddressBook
         /// </summary>
         private static string _GetStringValue(ObjectProperty objectProperty)
         {
-            if (objectProperty.Value.Discriminator == PropValueDiscriminator.strVal)
+            if (objectProperty.Value.Discriminator == DS.ptString8.ConstVal)
             {
                 return _ChangeSemicolonToEscapeSequence(_ChangeNewLineToSpecialSequence(objectProperty.Value.GetstrVal()));
             }
-            else if (objectProperty.Value.Discriminator == PropValueDiscriminator.MVstrVal)
+            else if (objectProperty.Value.Discriminator == DS.ptmvString8.ConstVal)
             {
                 string[] result = objectProperty.Value.GetMVstrVal();
                 string values = string.Empty;

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using DS;
 
 namespace Dravodor.FAB.NorleDex.ServerAddressBook
 {
@@ -352,8 +353,8 @@ namespace Dravodor.FAB.NorleDex.ServerAddressBook
                 if (userOIDs.Count > 0)
                 {
                     // Each address is looked up under the AddressHierarchyTag container, one tag
-                    // per OID. The parents come back aligned with userOIDs.
-                    var parentOIDs = _Obj.GetParents(userOIDs.ToArray(), tags.ToArray());
+                    // per OID. Only direct parents are returned.
+                    var parentOIDs = _Obj.GetParents(userOIDs.ToArray(), tags.ToArray(), default(DS.TableRestriction), true, false);
                     if (parentOIDs != null && parentOIDs.Length > 0)
                     {
                         // This reuses actorIdentities, now indexed like parentOIDs. Only parents
@@ -405,7 +406,7 @@ namespace Dravodor.FAB.NorleDex.ServerAddressBook
 
                 if (parOIDs.Count > 0)
                 {
-                    var userOIDs = _Obj.GetParents(parOIDs.ToArray(), tags.ToArray());
+                    var userOIDs = _Obj.GetParents(parOIDs.ToArray(), tags.ToArray(), default(DS.TableRestriction), true, false);
                     actorIdentities = _AccessManager.WhatAre(userOIDs);
                     // The set may be created here and stay empty if no parent is a user. The Count
                     // check before sending covers that case.
@@ -466,9 +467,9 @@ namespace Dravodor.FAB.NorleDex.ServerAddressBook
         {
             return _Obj.GetChildren(new[] { JalmeZo.ApplicationServer.AccessControl.Schema.Objects.ActorsDictionaryOID }, new[] { JalmeZo.ApplicationServer.AccessControl.Schema.PropertyTags.UserContainer },
                                 new Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.TableRestrictionHelper(
-                                Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.ERestrictionType.Property,
+                                DS.resProperty.ConstVal,
                         new Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.PropertyRestrictionHelper(Schema.Employee.Attributes.Department.Tag, departmentID,
-                        (ulong)Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.ERelationalOperators.eq)).GetTableRestriction()
+                        DS.relopEQ.ConstVal)).GetTableRestriction()
                         );
         }
         #endregion
@@ -481,7 +482,7 @@ namespace Dravodor.FAB.NorleDex.ServerAddressBook
         {
             if (userOIDs == null || userOIDs.Length == 0)
                 return null;
-            return _Obj.GetParents(userOIDs, userOIDs.Select(user => (DS.TPropertyTag)JalmeZo.ApplicationServer.AccessControl.Roles.Schema.PropertyTags.ActingActors).ToArray());
+            return _Obj.GetParents(userOIDs, userOIDs.Select(user => (DS.TPropertyTag)JalmeZo.ApplicationServer.AccessControl.Roles.Schema.PropertyTags.ActingActors).ToArray(), default(DS.TableRestriction), true, false);
         }
     }
 }

@@ -5,15 +5,12 @@ using DS;
 
 using Dravodor.FAB.Management;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl;
-using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
-using Dravodor.JalmeZo.ApplicationServer.Listing.Converters;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
-using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.FAB.Attributes;
+using static Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.FAB.Attributes;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema;
-using Dravodor.JalmeZo.ApplicationServer.Messaging.Addressing;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl.Roles.Schema;
 using Dravodor.TemplateLibrary;
 using OID = DS.OID;
@@ -278,8 +275,8 @@ namespace Dravodor.FAB.NorleDex.ServerAddressBook
             // Создаем словарь существующих пользователей
             var usersSet = new Dictionary<String, OID>();
 
-            var newObjects = new Dictionary<OID, Object>(Dravodor.JalmeZo.ApplicationServer.Converters.OID.EqualityComparer.Instance);
-            var existingObjects = new Dictionary<OID, Object>(Dravodor.JalmeZo.ApplicationServer.Converters.OID.EqualityComparer.Instance);
+            var newObjects = new Dictionary<OID, object>(Dravodor.JalmeZo.ApplicationServer.Converters.OID.EqualityComparer.Instance);
+            var existingObjects = new Dictionary<OID, object>(Dravodor.JalmeZo.ApplicationServer.Converters.OID.EqualityComparer.Instance);
 
             foreach (OID item in _UserManagment.Users)
             {

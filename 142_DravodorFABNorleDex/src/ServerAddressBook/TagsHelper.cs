@@ -12,7 +12,7 @@ using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using EmployeeSchema = Dravodor.FAB.NorleDex.Schema.Employee;
 using DepartmentSchema = Dravodor.FAB.NorleDex.Schema.Department;
 using Schema = Dravodor.FAB.NorleDex.Schema;
-using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.FAB.Attributes;
+using static Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.FAB.Attributes;
 using JalmeZoFABAttributes = Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.FAB.Attributes;
 
 namespace Dravodor.FAB.NorleDex.ServerAddressBook
@@ -32,7 +32,7 @@ namespace Dravodor.FAB.NorleDex.ServerAddressBook
         /// <summary>
         /// Словарь PropertyTag-ов, по пришедшим свойствам которого можно объединить получение свойств для FAB-файла
         /// </summary>
-        private static Dictionary<TPropertyTag, Object> _RequestedPropsTagsForCertificateSet;
+        private static Dictionary<TPropertyTag, object> _RequestedPropsTagsForCertificateSet;
 
         private static readonly TPropertyTag[] _RequestedPropsTagsForAddress =
         {
@@ -42,7 +42,7 @@ namespace Dravodor.FAB.NorleDex.ServerAddressBook
         /// <summary>
         /// Словарь PropertyTag-ов, по пришедшим свойствам которого можно объединить получение свойств для FAB-файла
         /// </summary>
-        private static Dictionary<TPropertyTag, Object> _RequestedPropsTagsForAddressSet;
+        private static Dictionary<TPropertyTag, object> _RequestedPropsTagsForAddressSet;
 
         /// <summary>
         /// Properties requested for each user to build their FAB record; IsUsersTag matches against
@@ -89,7 +89,7 @@ namespace Dravodor.FAB.NorleDex.ServerAddressBook
         /// <summary>
         /// Словарь PropertyTag-ов, по пришедшим свойствам которого можно объединить получение свойств для FAB-файла
         /// </summary>
-        private static Dictionary<TPropertyTag, Object> _RequestedPropsTagsForUsersSet;
+        private static Dictionary<TPropertyTag, object> _RequestedPropsTagsForUsersSet;
 
         /// <summary>
         /// Compares tags with the PropertyTag comparer rather than reference equality.
@@ -103,13 +103,13 @@ namespace Dravodor.FAB.NorleDex.ServerAddressBook
         /// Lazy and without locking: concurrent first calls may each build a dictionary, but they
         /// all hold the same keys, so lookups are unaffected.
         /// </summary>
-        private static Dictionary<TPropertyTag, Object> RequestedPropsTagsForUsersSet
+        private static Dictionary<TPropertyTag, object> RequestedPropsTagsForUsersSet
         {
             get
             {
                 if (_RequestedPropsTagsForUsersSet == null)
                 {
-                    _RequestedPropsTagsForUsersSet = new Dictionary<TPropertyTag, Object>(Dravodor.JalmeZo.ApplicationServer.Converters.PropertyTag.EqualityComparer.Instance);
+                    _RequestedPropsTagsForUsersSet = new Dictionary<TPropertyTag, object>(Dravodor.JalmeZo.ApplicationServer.Converters.PropertyTag.EqualityComparer.Instance);
                     Sets.FillDictionary(_RequestedPropsTagsForUsersSet, _RequestedPropsTagsForUsers);
                 }
 
@@ -117,13 +117,13 @@ namespace Dravodor.FAB.NorleDex.ServerAddressBook
             }
         }
 
-        private static Dictionary<TPropertyTag, Object> RequestedPropsTagsForCertificateSet
+        private static Dictionary<TPropertyTag, object> RequestedPropsTagsForCertificateSet
         {
             get
             {
                 if (_RequestedPropsTagsForCertificateSet == null)
                 {
-                    _RequestedPropsTagsForCertificateSet = new Dictionary<TPropertyTag, Object>(Dravodor.JalmeZo.ApplicationServer.Converters.PropertyTag.EqualityComparer.Instance);
+                    _RequestedPropsTagsForCertificateSet = new Dictionary<TPropertyTag, object>(Dravodor.JalmeZo.ApplicationServer.Converters.PropertyTag.EqualityComparer.Instance);
                     Sets.FillDictionary(_RequestedPropsTagsForCertificateSet, _RequestedPropsTagsForCertificate);
                 }
 
@@ -140,13 +140,13 @@ namespace Dravodor.FAB.NorleDex.ServerAddressBook
 
         }
 
-        private static Dictionary<TPropertyTag, Object> RequestedPropsTagsForAddressSet
+        private static Dictionary<TPropertyTag, object> RequestedPropsTagsForAddressSet
         {
             get
             {
                 if (_RequestedPropsTagsForAddressSet == null)
                 {
-                    _RequestedPropsTagsForAddressSet = new Dictionary<TPropertyTag, Object>(Dravodor.JalmeZo.ApplicationServer.Converters.PropertyTag.EqualityComparer.Instance);
+                    _RequestedPropsTagsForAddressSet = new Dictionary<TPropertyTag, object>(Dravodor.JalmeZo.ApplicationServer.Converters.PropertyTag.EqualityComparer.Instance);
                     Sets.FillDictionary(_RequestedPropsTagsForAddressSet, _RequestedPropsTagsForAddress);
                 }
 
@@ -165,19 +165,19 @@ namespace Dravodor.FAB.NorleDex.ServerAddressBook
         /// <summary>
         /// Словарь PropertyTag-ов, по пришедшим свойствам которого можно объединить получение свойств для FAB-файла
         /// </summary>
-        private static Dictionary<TPropertyTag, Object> _RequestedPropsTagsForDepartment;
+        private static Dictionary<TPropertyTag, object> _RequestedPropsTagsForDepartment;
 
         /// <summary>
         /// Department-side tags; unlike the other sets this one is filled inline rather than from
         /// an array.
         /// </summary>
-        private static Dictionary<TPropertyTag, Object> RequestedPropsTagsForDepartment
+        private static Dictionary<TPropertyTag, object> RequestedPropsTagsForDepartment
         {
             get
             {
                 if (_RequestedPropsTagsForDepartment == null)
                 {
-                    _RequestedPropsTagsForDepartment = new Dictionary<TPropertyTag, Object>(Dravodor.JalmeZo.ApplicationServer.Converters.PropertyTag.EqualityComparer.Instance);
+                    _RequestedPropsTagsForDepartment = new Dictionary<TPropertyTag, object>(Dravodor.JalmeZo.ApplicationServer.Converters.PropertyTag.EqualityComparer.Instance);
                     //Отображаемое имя
                     _RequestedPropsTagsForDepartment[Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags.DisplayName] = null;
                     //Отделы

@@ -13,12 +13,12 @@ namespace Dravodor.JalmeZo.ApplicationServer.AsyncTrigger.Schema
 		{
 			public const string UniqueName = "JalmeZo.System.AsyncTriggers.Triggers dictionary";
 
-			public readonly static DS.OID OID = OIDHelper.FromString("00000004E5822E3A78D74442BC3F18B87EBF79FB");
+			public readonly static DS.OID OID = OIDHelper.FromString("00000004CAB26205275DA3A3DEFE602B18D95A29");
 		}
 
 		public class Dictionary
 		{
-			public readonly static DS.OID OID = OIDHelper.FromString("00000000C7D68DB88BEA42279B29C1A768752038");
+			public readonly static DS.OID OID = OIDHelper.FromString("000000008CB736B7E7E94372EE346E62C3239575");
 		}
 	}
 }

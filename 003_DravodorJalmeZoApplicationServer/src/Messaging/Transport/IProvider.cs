@@ -80,7 +80,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.Transport
 		/// </summary>
 		IContext Logon(ISite transportSite);
 
-		IProvidersSupplier AddressBookProvidersSupplier
+		AddressBook.IProvidersSupplier AddressBookProvidersSupplier
 		{
 			get;
 		}

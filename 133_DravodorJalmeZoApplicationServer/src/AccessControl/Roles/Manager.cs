@@ -60,7 +60,7 @@ class Manager : MarshalByRefObject, IManager
 
          DS.OID[] usersOIDs = userManagment.Users;
 
-         foreach (var p in c.GetChildObjects (usersOIDs, Schema.PropertyTags.ActingActors, true))
+         foreach (var p in c.GetChildObjects (usersOIDs, new[] { Schema.PropertyTags.ActingActors }, true))
          {
             bool isActing = false;
 

@@ -379,7 +379,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.AccessControl.UserSessionManagment
 							// This creates the dictionary object if it is missing, under the
 							// system dictionaries with its display name. Validation errors are
 							// traced and do not stop startup.
-							validator.CategoryValidationMode = CategoryValidationMode.CreateRelationOrIget;
+							validator.CategoryValidationMode = CategoryValidationMode.EqualityOrInheritance;
 							validator.AddValidatableObjects(new ObjectData[]{new ObjectData(Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.Objects.SystemDictionariesOID,
 											Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags.ObjectHierarchy,
 											Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema.Objects.UserSessionsDictionary,
@@ -463,7 +463,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.AccessControl.UserSessionManagment
 
 						TraceSource.Instance.TraceInformation("Removing old client sessions done");
 					}
-					catch (Dravodor.JalmeZo.ApplicationServer.Exceptions.AccessDenied)
+					catch (Dravodor.JalmeZo.ApplicationServer.AccessControl.AccessDenied)
 					{
 						// "Administrator" wasn't defined as UserSessions container owner in the object type
 						TraceSource.Instance.TraceError(Resource.BadUserSessionDictionaryRights);

@@ -17,7 +17,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.AccessControl.UserSessionManagment
 /// Remoting facade over the session controller that checks rights on the user sessions dictionary
 /// before each read or disconnect.
 /// </summary>
-class Manager : MarshalByRefObject, IUserSessionManagment
+class Manager : MarshalByRefObject, IUserSessionManagment, IDisposable
 {
    // Public methods
 

@@ -46,8 +46,8 @@ namespace Dravodor.JalmeZo.ApplicationServer.AsyncTrigger.Schema
             }
            
             // Every category is validated, with all properties in all categories.
-            _Validator.CategoryValidationMode = DD.CategoryValidationMode.ValidateAll;
-            _Validator.PropertiesValidationMode = DD.PropertiesValidationMode.AllInAllCategories;
+            _Validator.CategoryValidationMode = DD.CategoryValidationMode.Equality;
+            _Validator.PropertiesValidationMode = DD.PropertiesValidationMode.Always;
 
 			DS.OID parentOID = TriggersDictionary.Dictionary.OID ;
 			DS.OID categoryOID = TriggersDictionary.Category.OID ;

@@ -41,7 +41,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Managment.TaskManager
                 case RecurrentTypes.Monthly:
                     _UpdateMonthly();
                     break;
-                case RecurrentTypes.Quarterly:
+                case RecurrentTypes.Quarter:
                     _UpdateQuarter();
                     break;
                 case RecurrentTypes.Yearly:

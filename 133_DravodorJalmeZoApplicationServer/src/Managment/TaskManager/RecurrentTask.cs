@@ -134,9 +134,9 @@ namespace Dravodor.JalmeZo.ApplicationServer.Managment.TaskManager
         }
 
 
-        // Hourly tasks, and tasks whose start is already past the finish time, are disabled rather
+        // One-time tasks, and tasks whose start is already past the finish time, are disabled rather
         // than advanced.
-        if ((stopTime == DateTime.MinValue || startTime <= stopTime) && type != RecurrentTypes.RT_Hourly)
+        if ((stopTime == DateTime.MinValue || startTime <= stopTime) && type != RecurrentTypes.Once)
         {
           startTime = reccurentLogicChange.UpdateDate();
           // The newly computed occurrence lands after the finish time, so the task is switched off

@@ -31,8 +31,8 @@ namespace Dravodor.JalmeZo.ApplicationServer.Managment.TaskManager
                 Trace.WriteLine(Resource.TaskManagerValidationStart);
                 // These modes let validation go on when a category reference is invalid or an
                 // object has invalid properties, instead of treating that as a failure.
-                Validator.CategoryValidationMode = CategoryValidationMode.AllowInvalidCategoryRefToBeDeleted;
-                Validator.PropertiesValidationMode = PropertiesValidationMode.AllowObjectWithInvalidProps;
+                Validator.CategoryValidationMode = CategoryValidationMode.EqualityOrInheritance;
+                Validator.PropertiesValidationMode = PropertiesValidationMode.AtObjectCreation;
                 // Each entry gives parent object, the property tag it hangs under, the object's
                 // own OID, its category and its display name. The recurrent tasks root sits under
                 // system dictionaries; the type dictionary and storage sit under the root; each

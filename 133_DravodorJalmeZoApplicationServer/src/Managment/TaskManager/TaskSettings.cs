@@ -28,7 +28,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Managment.TaskManager
                 var res = _Obj.GetProperties(Objects.TaskDictionaryOID, new TPropertyTag[] { PropertyTags.IntervalOfQuestioning });
                 var success = true;
                 TimeSpan ts;
-                if (res != null && res.Length == 1 && res[0].Value.Discriminator == VType.String && TimeSpan.TryParse(res[0].Value.GetstrVal(), out ts))
+                if (res != null && res.Length == 1 && res[0].Value.Discriminator == DS.ptString8.ConstVal && TimeSpan.TryParse(res[0].Value.GetstrVal(), out ts))
                 {
                     lock (_LockRoot)
                     {

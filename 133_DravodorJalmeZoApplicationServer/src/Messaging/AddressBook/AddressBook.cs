@@ -108,6 +108,33 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.AddressBook
             return resolutionResult;
         }
 
+        /// <summary>
+        /// A name resolves to the objects its address-book matches belong to (the ObjectOIDs that
+        /// ResolveNames2 gives) and to the one-off address that ResolveNames gives; it counts as
+        /// resolved when either is found.
+        /// </summary>
+        public bool[] ResolveNames(string[] addressDisplayNames, out OID[][] resolvedAddressOIDs, out AddressDescription[] oneOffAddresses)
+        {
+            AddressDescription2[][] matches;
+            bool[] result = ResolveNames2(addressDisplayNames, out matches);
+            bool[] oneOffResult = ResolveNames(addressDisplayNames, out oneOffAddresses);
+
+            resolvedAddressOIDs = new OID[matches.Length][];
+            for (int i = 0; i < matches.Length; i++)
+            {
+                List<OID> oids = new List<OID>();
+                foreach (AddressDescription2 match in matches[i])
+                {
+                    if (!Converters.OID.IsUnspecified(match.ObjectOID))
+                        oids.Add(match.ObjectOID);
+                }
+                resolvedAddressOIDs[i] = oids.ToArray();
+                result[i] = oids.Count != 0 || oneOffResult[i];
+            }
+
+            return result;
+        }
+
         public bool ResolveName(string addressDisplayName, out AddressDescription oneOffAddress)
         {
             lock (this)

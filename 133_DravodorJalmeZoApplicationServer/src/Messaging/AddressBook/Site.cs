@@ -10,7 +10,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.AddressBook
     /// <summary>
     /// Remoting-visible wrapper handed to providers; Dispose disconnects it from remoting.
     /// </summary>
-    internal class Site : MarshalByRefObject, ISite
+    internal class Site : MarshalByRefObject, ISite, IDisposable
     {
         #region Fields
 

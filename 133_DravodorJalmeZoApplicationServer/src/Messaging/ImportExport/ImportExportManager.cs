@@ -71,25 +71,9 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.ImportExport
             // this block.
             using (Stream s = StreamAccessOptimizer.WrapStream(emlStream))
             {
-                MailMessageStreamLoader mm = new MailMessageStreamLoader(s);
-
-                // A load that reports problems does not stop the import. The raw message is saved
-                // to the bad-messages folder, the reasons are traced, and the partly loaded
-                // message can still be imported.
-                if (mm.LoadExceptions != null && mm.LoadExceptions.Any())
-                {
-                    TraceSource.Instance.TraceError(string.Format("Problem with importing message from eml. Mail message is partially loaded and original is stored in folder '{0}'. Reason: '{1}'", mm.SaveToFile(MailMessageStreamLoader.DefaultPathToStoreBadMessages), mm.LoadExceptionsStringRepresentation));
-                }
-
-                // When nothing could be parsed, the call returns without creating any object and
-                // without throwing. The caller cannot tell this case apart from a successful
-                // import.
-                if (mm.Message == null)
-                {
-                    return;
-                }
-
-                using (MailMessage msg = mm.Message)
+                // A message that cannot be parsed is saved to the bad-messages folder and the
+                // parse error is rethrown, so no object is created for it.
+                using (MailMessage msg = MailMessageStreamLoader.LoadFromStream(s, null))
                 {
                     // The object is created with the plain inbound category so that it has a
                     // category before the saver runs. The saver may replace that category with a
@@ -99,7 +83,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.ImportExport
                         Converters.ObjectPropertyBuilder.Create(Folders.InboundMessage.CategoryOID, OVMProperties.ObjectCategoryOID)
                     });
 
-                    var @object = _Session.OpenLoneObject(messageOID);
+                    var @object = ((DS.IDataStoragesManager)_Session).OpenLoneObject(messageOID);
 
                     try
                 {
@@ -113,7 +97,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.ImportExport
 
                     DS.ObjectProperty messageCategoryProperty = @object.GetPropertyNoThrow(OVMProperties.ObjectCategoryOID);
 
-                    if (messageCategoryProperty.Value.Discriminator == AttributeValueType.oidVal)
+                    if (messageCategoryProperty.Value.Discriminator == DS.ptOID.ConstVal)
                     {
                         messageCategory = messageCategoryProperty.Value.GetoidVal();
                     }
@@ -145,7 +129,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.ImportExport
         {
             // Opening the object by identifier loads the message; the matching Destroy is in the
             // finally below.
-            var @object = _Session.OpenLoneObject(messageOID);
+            var @object = ((DS.IDataStoragesManager)_Session).OpenLoneObject(messageOID);
 
             try
         {
@@ -155,11 +139,11 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.ImportExport
 
             // Message properties are not downloaded here, so only the standard mail content goes
             // into the EML.
-            using (MailMessage message = cl.Load(ExtendedMailMessageFutures.DoNotDownloadProperties))
+            using (MailMessage message = cl.Load(ExtendedMailMessageFutures.None))
             {
                 // A temporary local stream is used because the caller receives it after this
                 // method has returned. For that reason it is deliberately not disposed here.
-                StreamEx mailStream = _Session.CreateStream(StreamKind.TemporaryObjectLocal);
+                StreamEx mailStream = _Session.CreateStream(StreamKind.Auto);
                 message.SaveTo(mailStream);
 
                 // The position is rewound so the caller reads the EML from its first byte instead

@@ -7,6 +7,7 @@ using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Quotas;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
+using Trace = Dravodor.JalmeZo.ApplicationServer.Messaging;
 
 namespace Dravodor.JalmeZo.ApplicationServer.Messaging.ObjectSizeManipulation
 {
@@ -831,11 +832,11 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.ObjectSizeManipulation
             userOIDsProperty.PropertyTag = UserQuota.Attributes.User.Tag;
             userOIDsProperty.PropertyTag.Type = DS.ptmvOID.ConstVal;
             userOIDsProperty.Value.SetMVoidVal(userOIDs);
-            DS.TableRestriction tblRestriction = new TableRestrictionHelper((UInt32)DS.relopEQ.ConstVal, 
+            DS.TableRestriction tblRestriction = new TableRestrictionHelper(DS.resProperty.ConstVal, 
                 new IRestrictionHelper[] 
                 { 
                     new PropertyRestrictionHelper(UserQuota.Attributes.User.Tag, 
-                        userOIDsProperty, (UInt32)DS.relopEQ.ConstVal)
+                        userOIDsProperty, DS.relopEQ.ConstVal)
                 }).GetTableRestriction();
 
             DS.OID[] quotas = this._Session.ObjectDataManager.GetChildren(new DS.OID[]{ QuotaStorage.Objects.QuotaStorageOID }, 

@@ -61,7 +61,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.Spooling
       {
         // move the message
         // recheck if this is a new message
-        if (_MessageObject.TransactionStatus().Discriminator == ITransactiveEntity_package.TransactionStatusEnum.tX_CREATED)
+        if (_MessageObject.TransactionStatus().Discriminator == DS.ITransactiveEntity_package.TransactionStatusEnum.eTransactionStatusNew)
         {
           // this message is not yet submitted, just set the parent
           _MessageObject.ParentObjectOID = categoryTargetFolderOID;

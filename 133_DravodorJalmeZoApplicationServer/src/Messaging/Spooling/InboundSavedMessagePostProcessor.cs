@@ -382,7 +382,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.Spooling
           }
           // Creates or looks up the named flag that marks the sent message as having tracking
           // written; an id of 0 means it could not be resolved and the flag is skipped.
-          DS.TPropertyTag[] tags = session.MessagingManager.MAPIMessaging.GetIDsFromNames(GetIDsFromNamesFlags.Create,
+          DS.TPropertyTag[] tags = session.MessagingManager.MAPIMessaging.GetIDsFromNames(GetIDsFromNamesFlags.MAPI_CREATE,
                                                                                           new [] { Messaging.Schema.Message.NamedProperties.FHaveWrittenTracking.MAPIName });
           if (tags != null && tags.Length == 1 && tags[0].Id != 0)
           {

@@ -36,13 +36,13 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.Spooling
           // recipient updates accumulate on it.
           if (_MailMessage != null) return _MailMessage;
           // not loaded yet
-          DS.IObject messageObject = Session.OpenLoneObject(_MessageOID);
+          DS.IObject messageObject = ((DS.IDataStoragesManager)Session).OpenLoneObject(_MessageOID);
           try
           {
             MailMessageLoader loader = new MailMessageLoader(new DefaultMailMessageLoaderSite(messageObject, Session));
             // A loader result of another type yields null here and the load is retried on the next
             // access.
-            _MailMessage = loader.Load(ExtendedMailMessageFutures.Basic) as ExtendedMailMessageInTransportContext;
+            _MailMessage = loader.Load(ExtendedMailMessageFutures.None) as ExtendedMailMessageInTransportContext;
           }
           finally
           {

@@ -220,7 +220,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.Spooling
 				{
 					// Each user gets a system session with its own transaction. A failure for one
 					// user is logged and the loop moves on to the next.
-					using (ISession userSession = _SessionFactory.CreateSession(userOID, asSystem: true, inTransaction: true))
+					using (ISession userSession = _SessionFactory.CreateSession(userOID, administrative: true, _internal: true))
                         _FlushInboundQueue(userSession, addressTypes, flushInboundQueuesByUserRequest);
 				}
                 catch (QuotaLimitExceededException e)
@@ -277,7 +277,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.Spooling
 			string[] addressTypes = _Controller.GetSupportedAddressTypes(
 				(IProvider transportProvider) =>
 				{
-					return 0 != (transportProvider.Requirements & ProviderRequirements.BackgroundInboundReceive);
+					return 0 != (transportProvider.Requirements & ProviderRequirements.PollInbound);
 				});
 
             if (addressTypes.Length == 0)
@@ -294,7 +294,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.Spooling
 			{
 				// Outbound messages are submitted in a non-system session of their owner, unlike
 				// inbound reception.
-				using (ISession userSession = _SessionFactory.CreateSession(userOID, asSystem: false, inTransaction: true))
+				using (ISession userSession = _SessionFactory.CreateSession(userOID, administrative: false, _internal: true))
 				{
 					for (int i = 0; i < messageOIDs.Length; i++)
 					{
@@ -302,7 +302,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.Spooling
 
 						try
 						{
-							((Manager)userSession.MessagingManager).SpoolerSiteForUserSession.SubmitMessageInternal(messageOIDs[i], asynchronous: false);
+							((Manager)userSession.MessagingManager).SpoolerSiteForUserSession.SubmitMessageInternal(messageOIDs[i], inChainedTransportContext: false);
 
 							TraceSource.Instance.TraceVerbose("Submitting message {0} completed.", messageOIDs[i].ToStringRepresentation());
 						}
@@ -592,25 +592,25 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.Spooling
 
 					lock (_transportContext)
 					{
-						if (0 == (_transportSite.TransportStatus & TransportStatus.Online))
+						if (0 == (_transportSite.TransportStatus & Transport.Status.Available))
 							return;
 
 						lock (_transportContext)
 						{
-							if (0 != (_transportSite.TransportStatus & TransportStatus.Shutdown))
+							if (0 != (_transportSite.TransportStatus & Transport.Status.Offline))
 								return;
 						}
 
-						// Run is sent only when the transport is online and not shutting down.
-						// Online is checked again afterwards because Run can change the status.
-						_transportContext.TransportNotify(TransportNotificationFlags.Run);
+						// BeginInbound is sent only when the transport is available and not offline.
+						// Availability is checked again afterwards because BeginInbound can change the status.
+						_transportContext.TransportNotify(TransportNotificationFlags.BeginInbound);
 
-						if (0 == (_transportSite.TransportStatus & TransportStatus.Online))
+						if (0 == (_transportSite.TransportStatus & Transport.Status.Available))
 							return;
 
 						try
 						{
-							if (0 != (transportProvider.Requirements & ProviderRequirements.BackgroundInboundReceive))
+							if (0 != (transportProvider.Requirements & ProviderRequirements.PollInbound))
 							{
 								int _tickCount1 = Environment.TickCount;
 
@@ -626,17 +626,17 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.Spooling
 									return;
 							}
 
-                            QueueFlushOptions queueFlushOptions = QueueFlushOptions.InboundOnly;
+                            QueueFlushOptions queueFlushOptions = QueueFlushOptions.DownloadInboundMessages;
 
                             if (flushInboundQueuesByUserRequest)
-                                queueFlushOptions |= QueueFlushOptions.Force;
+                                queueFlushOptions |= QueueFlushOptions.FlushByUserRequest;
 
 							_transportContext.FlushQueues(queueFlushOptions);
 
-							if (0 == (_transportSite.TransportStatus & TransportStatus.InboundPending))
+							if (0 == (_transportSite.TransportStatus & Transport.Status.InboundFlush))
 								return;
 
-							_transportContext.TransportNotify(TransportNotificationFlags.InboundPending);
+							_transportContext.TransportNotify(TransportNotificationFlags.BeginInboundFlush);
 
 							int timeout = Environment.TickCount;
 
@@ -646,7 +646,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.Spooling
 
 								_transportContext.StartInboundMessageReception();
 
-							} while (0 != (_transportSite.TransportStatus & TransportStatus.InboundPending));
+							} while (0 != (_transportSite.TransportStatus & Transport.Status.InboundFlush));
 
 							timeout = Environment.TickCount - timeout;
 
@@ -655,16 +655,16 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.Spooling
 						}
 						finally
 						{
-							// Execute is sent on every path after Run, including early returns and
+							// EndInbound is sent on every path after BeginInbound, including early returns and
 							// exceptions.
-							_transportContext.TransportNotify(TransportNotificationFlags.Execute);
+							_transportContext.TransportNotify(TransportNotificationFlags.EndInbound);
 						}
 
-					    TransportStatus transportSiteStatus = _transportSite.TransportStatus;
+					    Transport.Status transportSiteStatus = _transportSite.TransportStatus;
 
-						// Waits on the site until the reload-settings bit clears before the
+						// Waits on the site until the inbound-active bit clears before the
 						// context is logged off and disposed.
-						while ((transportSiteStatus & TransportStatus.ReloadSettings) != 0)
+						while ((transportSiteStatus & Transport.Status.InboundActive) != 0)
 							transportSiteStatus = _transportSite.WaitForTransportStatusChange();
 					}
 				}

@@ -125,7 +125,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.Spooling
             )
             {
                 messageFlags = messageFlags | (MessageFlags)mfoprops[0].Value.GetlVal();
-                messageFlags &= ~MessageFlags.unsent;
+                messageFlags &= ~MessageFlags.MSGFLAG_UNSENT;
             }
             ObjectPropertyList opl = new ObjectPropertyList();
             opl.Add(
@@ -142,7 +142,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.Spooling
                 &&
                     mfoprops[1].PropertyTag.Type == 10
                 &&
-                    mfoprops[1].Value.GetlErr() == Errors.ecNotFound
+                    mfoprops[1].Value.GetlErr() == unchecked((int)0x8004010F)
             )
             {
                 // When a message has no report tag yet, it gets its own OID bytes as the tag.
@@ -400,7 +400,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.Spooling
                                                     actAs.IsEquals(representingUserOID.Value)
                                              )
                                         &&
-                                            !AddressDescription.IsAddressAndTypeEquals(
+                                            !AddressDescription.Equals(
                                                 mailMessageTransported.SentThroughAccountAddress,
                                                 mailMessageTransported.SentRepresentingAddress)
                                         &&
@@ -507,13 +507,13 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.Spooling
                                 }
 
                                 MessageType mt = ExtendedMailMessage.GetMessageType(mailMessageTransported);
-                                // For messages that are not S/MIME and not sent by the
-                                // administrator, the transport-specific sender address is chosen
-                                // for this address type. S/MIME messages keep their sender as it
+                                // For messages that are not read or non-read reports and not sent
+                                // by the administrator, the transport-specific sender address is
+                                // chosen for this address type. Reports keep their sender as it
                                 // is.
                                 if (
-                                        mt != MessageType.IPM_NOTE_SMIME
-                                     && mt != MessageType.IPM_NOTE_SMIME_MULTIPART_SIGNED
+                                        mt != MessageType.ReadReport
+                                     && mt != MessageType.NonReadReport
                                      && !_Session.AccessControlManager.RoleManager.ActingUserOID.IsEquals(
                                           Objects.AdministratorUserOID)
                                 )
@@ -1301,7 +1301,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.Spooling
             var usersFoGettingThisReply = usersThatOwnTheReplies.Intersect(actInThisPostOids,
                             Converters.OID.EqualityComparer.Instance);
 
-            if (usersFoGettingThisReply == null || usersFoGettingThisReply.Count == 0)
+            if (usersFoGettingThisReply == null || usersFoGettingThisReply.Count() == 0)
             {
                 return;
             }

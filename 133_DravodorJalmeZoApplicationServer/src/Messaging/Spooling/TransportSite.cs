@@ -225,7 +225,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.Spooling
 		public void WriteDeliveryReportsAndResponsibility(DS.OID[] recipentOIDs, string[] ndr)
 		{
 			// Prevents deadlock (share violation).
-			if ((TransportStatus & Dravodor.JalmeZo.ApplicationServer.Messaging.Transport.Status.BusyPurgingQueues) != 0)
+			if ((TransportStatus & (Dravodor.JalmeZo.ApplicationServer.Messaging.Transport.Status.InboundFlush | Dravodor.JalmeZo.ApplicationServer.Messaging.Transport.Status.OutboundFlush)) != 0)
 				throw new InvalidOperationException(Resource.WriteDeliveryReportsAndResponsibility_INV_OP);
 			WriteDeliveryReportsAndResponsibilityInternal(Session, recipentOIDs, ndr);
 		}
@@ -276,7 +276,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.Spooling
 
 		public void GetInboundMessageDefaultContainer(out DS.OID messageParentOID, out DS.TPropertyTag messageTag)
 		{
-			messageParentOID = Session.MessagingManager.GetSpecialMessagingFolder(SpecialMessagingFolder.InboxFolder);
+			messageParentOID = Session.MessagingManager.GetSpecialMessagingFolder(SpecialMessagingFolder.Inbox);
 			messageTag = MessagesFolder.PR_CONTAINER_CONTENTS;
 		}
 
@@ -334,7 +334,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.Spooling
 				.CreateObject(messageTag);
 			messageObject.CategoryId = InboundMessage.CategoryOID;
 			messageObject.SetProperty(
-				Converters.Properties.ObjectPropertyBuilder.Create<int>(0, Message.PR_MESSAGE_FLAGS));
+				Converters.Properties.ObjectPropertyBuilder.Create(0, Message.PR_MESSAGE_FLAGS));
 			messageObject.SetProperty(ObjectPropertyBuilder.Create(ContinualTimeSource.GetTime(),
 				Message.PR_CLIENT_SUBMIT_TIME));
 			return messageObject;
@@ -361,31 +361,31 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.Spooling
 
 		public void DefaultFlushQueuesImplementation(Dravodor.JalmeZo.ApplicationServer.Messaging.Transport.QueueFlushOptions options)
 		{
-			// Only sets the busy bits; they are cleared by the PurgingComplete and
-			// TransportThreadStopped notifications.
-			if ((options & QueueFlushOptions.InboundQueues) != 0)
-				AddTransportStatusBits(Status.BusyPurgingInboundQueue);
-			if ((options & QueueFlushOptions.OutboundQueues) != 0)
-				AddTransportStatusBits(Status.BusyPurgingOutboundQueue);
+			// Only sets the flush bits; they are cleared by the EndOutboundFlush and
+			// EndInboundFlush notifications.
+			if ((options & QueueFlushOptions.DownloadInboundMessages) != 0)
+				AddTransportStatusBits(Status.InboundFlush);
+			if ((options & QueueFlushOptions.UploadOutboundMessages) != 0)
+				AddTransportStatusBits(Status.OutboundFlush);
 		}
 		public void DefaultTransportNotifyImplementation(Dravodor.JalmeZo.ApplicationServer.Messaging.Transport.TransportNotificationFlags flags)
 		{
-			// If both OnLine and OffLine are set, OnLine wins; likewise Suspended wins over
-			// Resumed.
-			if ((flags & TransportNotificationFlags.OnLine) != 0)
-				AddTransportStatusBits(Status.OfflineOnLine);
-			else if ((flags & TransportNotificationFlags.OffLine) != 0)
-				RemoveTransportStatusBits(Status.OfflineOnLine);
-			// A stopped transport thread clears only the inbound purge bit; the outbound one waits
-			// for PurgingComplete.
-			if ((flags & TransportNotificationFlags.TransportThreadStopped) != 0)
-				RemoveTransportStatusBits(Status.BusyPurgingInboundQueue);
-			if ((flags & TransportNotificationFlags.Suspended) != 0)
-				AddTransportStatusBits(Status.Suspended);
-			else if ((flags & TransportNotificationFlags.Resumed) != 0)
-				RemoveTransportStatusBits(Status.Suspended);
-			if ((flags & TransportNotificationFlags.PurgingComplete) != 0)
-				RemoveTransportStatusBits(Status.BusyPurgingOutboundQueue);
+			// If both BeginInbound and EndInbound are set, BeginInbound wins; likewise BeginOutbound
+			// wins over EndOutbound.
+			if ((flags & TransportNotificationFlags.BeginInbound) != 0)
+				AddTransportStatusBits(Status.InboundEnabled);
+			else if ((flags & TransportNotificationFlags.EndInbound) != 0)
+				RemoveTransportStatusBits(Status.InboundEnabled);
+			// EndInboundFlush clears only the inbound flush bit; the outbound one waits for
+			// EndOutboundFlush.
+			if ((flags & TransportNotificationFlags.EndInboundFlush) != 0)
+				RemoveTransportStatusBits(Status.InboundFlush);
+			if ((flags & TransportNotificationFlags.BeginOutbound) != 0)
+				AddTransportStatusBits(Status.OutboundEnabled);
+			else if ((flags & TransportNotificationFlags.EndOutbound) != 0)
+				RemoveTransportStatusBits(Status.OutboundEnabled);
+			if ((flags & TransportNotificationFlags.EndOutboundFlush) != 0)
+				RemoveTransportStatusBits(Status.OutboundFlush);
 		}
 
 		#endregion

@@ -83,7 +83,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.Spooling
 		private static void _GetString(DS.ObjectProperty p, ref string s)
 		{
 			// Only an 8-bit string value is taken; any other value type leaves the name null.
-			if (p.Value.Discriminator == DF.TPropValueConst.PT_STRING8)
+			if (p.Value.Discriminator == DS.ptString8.ConstVal)
 				s = p.Value.GetstrVal();
 		}
 		public string Name

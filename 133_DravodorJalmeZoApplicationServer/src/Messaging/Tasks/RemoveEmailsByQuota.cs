@@ -126,7 +126,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.Tasks
             // Ascending order by time puts the oldest messages first, so the first toRemoveCount
             // entries are the ones deleted.
             soS.SortOrders = new SortOrder[1];
-            soS.SortOrders[0].Order = Order.Ascending;
+            soS.SortOrders[0].Order = DS.TABLE_SORT_ASCEND.ConstVal;
             soS.SortOrders[0].SortProperty.SetPropertyTag(sortTag);
 
             // получаем количество сообщений в папке

@@ -232,11 +232,11 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.Versioning
                     // обновляем COD:4713
                     OID[] contacts = session.ObjectDataManager.GetChildren(
                         new OID[] { privateFolders[i] }, new TPropertyTag[] { MessagesFolder.PR_FOLDER_CONTENTS },
-                        new TableRestrictionHelper((int)TableRestrictionConjunction.And, new IRestrictionHelper[] {
+                        new TableRestrictionHelper(DS.resAND.ConstVal, new IRestrictionHelper[] {
                         new ContentRestrictionHelper(
                             MessagesFolder.PR_CONTAINER_CLASS,
                             ObjectPropertyBuilder.Create("IPF.Contact", MessagesFolder.PR_CONTAINER_CLASS),
-                            (Int32)PropertyTableMask.Equals)
+                            DS.flFullString.ConstVal)
                         }).GetTableRestriction());
 
                     // Folders without a contacts child are left unmarked, so they are checked

@@ -91,7 +91,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
                 if (_UsersToGroupsOriginal.TryGetValue(userID, out groupDictionary) && (groupDictionary != null) && groupDictionary.Count > 0)
                 {
                     result = new System.Collections.Generic.Dictionary<DS.OID, Object>(Converters.OID.EqualityComparer.Instance);
-                    TL.Sets.FillDictionary<DS.OID, Object>(result, groupDictionary);
+                    TL.Sets.FillDictionary<DS.OID, Object>(result, groupDictionary.Keys);
                 }
                 return result;
             }

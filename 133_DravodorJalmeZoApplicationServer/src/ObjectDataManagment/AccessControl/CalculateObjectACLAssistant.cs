@@ -19,7 +19,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 		Dictionary<OID, Dictionary<TPropertyTag, List<OID>>> _ObjectsRelation = null;
 		Dictionary<OID, Object> _ProcessedObjects = new Dictionary<OID, Object>(Converters.OID.EqualityComparer.Instance);
 
-		OID _RootObjectOID = null;
+		OID _RootObjectOID;
 		IConnection _Connection = null;
 		Manager _AccessControlManager = null;
 

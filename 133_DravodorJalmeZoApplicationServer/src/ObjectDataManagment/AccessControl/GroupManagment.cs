@@ -56,10 +56,10 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
                 propRestriction.PropertyTag = USchema.PropertyTags.DisplayName;
                 // Substring fuzziness is set for the string type with its flags removed, so the
                 // restriction compares the base property type.
-                propRestriction.Parameters.SetStringFuzzyLevel(FuzzyLevel.SubString, Dravodor.JalmeZo.ApplicationServer.Converters.PropertyTag.TypeRemoveFlags(propRestriction.PropertyTag.Type));
+                propRestriction.Parameters.SetStringFuzzyLevel(DS.flSubString.ConstVal, Dravodor.JalmeZo.ApplicationServer.Converters.PropertyTag.TypeRemoveFlags(propRestriction.PropertyTag.Type));
                 propRestriction.PropertyValue = ObjectPropertyBuilder.Create(name, propRestriction.PropertyTag);
                 TableRestriction restr = new TableRestriction();
-                restr.RestrictionType = (ushort)RestrictionType.PropertyRestriction;
+                restr.RestrictionType = DS.resProperty.ConstVal;
                 restr.Restriction = new object[]
                 {
                     propRestriction
@@ -235,7 +235,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
                 {
                     SortOrderSet sortSet = new SortOrderSet();
                     sortSet.SortOrders = new SortOrder[1];
-                    sortSet.SortOrders[0].Order = XSortOrder.Ascending;
+                    sortSet.SortOrders[0].Order = DS.TABLE_SORT_ASCEND.ConstVal;
                     sortSet.SortOrders[0].SortProperty.SetPropertyTag(PropertyTags.UserLogin);
                     groupOIDs = locker.Connection.GetChildObjects(new OID[] { Objects.ActorsDictionaryOID },
                         new TPropertyTag[] { PropertyTags.GroupContainer }, new TableRestriction(), sortSet);
@@ -320,7 +320,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
             {
                 SortOrderSet sortSet = new SortOrderSet();
                 sortSet.SortOrders = new SortOrder[1];
-                sortSet.SortOrders[0].Order = XSortOrder.Ascending;
+                sortSet.SortOrders[0].Order = DS.TABLE_SORT_ASCEND.ConstVal;
                 sortSet.SortOrders[0].SortProperty.SetPropertyTag(PropertyTags.UserLogin);
                 userOIDs = locker.Connection.GetChildObjects(new OID[] { groupOID },
                     new TPropertyTag[] { PropertyTags.UserContainer }, new TableRestriction(), sortSet);
@@ -345,7 +345,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
             {
                 SortOrderSet sortSet = new SortOrderSet();
                 sortSet.SortOrders = new SortOrder[1];
-                sortSet.SortOrders[0].Order = XSortOrder.Ascending;
+                sortSet.SortOrders[0].Order = DS.TABLE_SORT_ASCEND.ConstVal;
                 sortSet.SortOrders[0].SortProperty.SetPropertyTag(USchema.PropertyTags.DisplayName);
                 groupOIDs = locker.Connection.GetChildObjects(new OID[] { groupOID },
                     new TPropertyTag[] { PropertyTags.GroupContainer }, new TableRestriction(), sortSet);
@@ -373,7 +373,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
                 // when any existing group name contains it, not only on an exact match.
                 if (this.FindGroups(name).Length >= 1)
                     throw new Dravodor.JalmeZo.ApplicationServer.JalmeZoException(string.Format(ObjectDataManagment.Resource.GroupAlreadyExists, name));
-                properties.Add(UserPropertyBuilder.Create(Categories.CategoryGroupOID, USchema.PropertyTags.ObjectCategoryOID));
+                properties.Add(UserPropertyBuilder.Create(ApplicationServer.AccessControl.Schema.Categories.CategoryGroupOID, USchema.PropertyTags.ObjectCategoryOID));
                 properties.Add(UserPropertyBuilder.Create(name, USchema.PropertyTags.DisplayName));
                 if (description != null)
                     properties.Add(UserPropertyBuilder.Create(description, USchema.PropertyTags.Description));
@@ -441,9 +441,9 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
                 ObjectProperty[][] oldProps = locker.Connection.GetObjectProperties(new OID[] { groupOID },
                     new UserPropertyTag[][] { tagsToGet.ToArray() });
                 ObjectModificationResult[] modificationResults = locker.Connection.WriteObjectProperties(new OID[] { groupOID },
-                    new UserProperty[][] { properties.ToArray() }, needReturnOldValues: false);
+                    new UserProperty[][] { properties.ToArray() }, createObjectIfNotExist: false);
                 // Объект был изменен удачно, проверяем надо ли генерировать события
-                if (Events.Manager.NeedGenerateEvents(this._EventsManager) && _EventsQueueManager.NeedGenerateEvents && modificationResults[0].ObjectResult == ObjectModificationResult.eSuccess)
+                if (Events.Manager.NeedGenerateEvents(this._EventsManager) && _EventsQueueManager.NeedGenerateEvents && modificationResults[0].ObjectResult == ObjectResult.NoError)
                 {
                     // Уведомление об изменении объекта
                     List<ObjectProperty> notNullOldPropVals = new List<ObjectProperty>(2);

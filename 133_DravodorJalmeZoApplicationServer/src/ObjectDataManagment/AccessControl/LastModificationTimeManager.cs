@@ -5,7 +5,7 @@ using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.Transactions;
 using Dravodor.JalmeZo.ApplicationServer.Time;
 using Dravodor.TemplateLibrary;
-using static Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DatabaseProviderGlue.UserConnection;
+using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DatabaseProviderGlue;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ApplicationServer.DatabaseProvider;
 
@@ -167,7 +167,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
           using (var iSession = this._SessionFactory.CreateInternalAdministrativeSession())
           {
             Manager accessControlManager = iSession.AccessControlManager as Manager;
-            using (TransactionLocker locker = new TransactionLocker(accessControlManager.Session, LockType.Write))
+            using (TransactionLocker locker = new TransactionLocker(accessControlManager.Connection, LockType.Write))
             {
               // Objects that no longer exist are skipped; if none remain, nothing is written.
               bool[] existenceArray = locker.Connection.GetObjectsExistance(olidsArray);

@@ -30,7 +30,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 				List<_Event> objModifiedEvents = new List<_Event>();
 				UserProperty objModifTimeTag = new UserProperty
 				{
-					UserTag = new UserPropertyTag(Schema.PropertyTags.ObjectModificationTime)
+					UserTag = new UserPropertyTag(ObjectDataManagment.Schema.PropertyTags.ObjectModificationTime)
 				};
 				objModifTimeTag.Value.SettVal(objModifTime);
 				UserProperty[] objModfDateStamp = new UserProperty[] { objModifTimeTag };
@@ -60,9 +60,9 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 					newEvent.ActingAuthorInfo.AgentId = eventNotAccessCon.ActingAuthorInfo.AgentId;
 					newEvent.AuthorSessionID = eventNotAccessCon.AuthorSessionID;
 					ObjectModified om = new ObjectModified();
-					om.ModificationInfo = ObjectModificationInfo.OnlyPropertyValueModified;
+					om.ModificationInfo = ObjectModificationInfo.ePropertiesSet;
 					om.ObjectId = objUNID;
-					om.ObjectPropertyTags = new[] { Schema.PropertyTags.ObjectModificationTime };
+					om.ObjectPropertyTags = new[] { ObjectDataManagment.Schema.PropertyTags.ObjectModificationTime };
 
 					om.ObjectCategory.SetValueCategory(objModified.ObjectCategory.GetValueCategory());
 
@@ -85,10 +85,10 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 
 		private static Dictionary<TPropertyTag, object> _SKIPPED_TAGS = new Dictionary<TPropertyTag, object>(Converters.PropertyTag.EqualityComparer.Instance)
 		{
-			{ Schema.PropertyTags.ObjectSize, null },
-			{ Schema.PropertyTags.ObjectSizeOwn, null },
-			{ Schema.PropertyTags.ObjectReaded, null },
-			{ Schema.PropertyTags.ObjectModificationTime, null }
+			{ ObjectDataManagment.Schema.PropertyTags.ObjectSize, null },
+			{ ObjectDataManagment.Schema.PropertyTags.ObjectSizeOwn, null },
+			{ ObjectDataManagment.Schema.PropertyTags.ObjectReaded, null },
+			{ ObjectDataManagment.Schema.PropertyTags.ObjectModificationTime, null }
 		};
 	}
 }

@@ -36,9 +36,9 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
                 for (int i = 0; i < values.Length; i++)
                 {
                     if (Converters.OID.Equals(objectOIDs[i], newParentOIDs[i]))
-                        throw new ArgumentException(string.Format(Resource.ObjectParentCannotBeItself, Converters.OID.ToString(objectOIDs[i])));
+                        throw new ArgumentException(string.Format(ObjectDataManagment.Resource.ObjectParentCannotBeItself, Converters.OID.ToString(objectOIDs[i])));
                     values[i] = new UserProperty[] {
-                        UserPropertyBuilder.Create(newParentOIDs[i], PropertyTags.ParentObjectOID) };
+                        UserPropertyBuilder.Create(newParentOIDs[i], Schema.PropertyTags.ParentObjectOID) };
                 }
                 locker.Connection.WriteObjectProperties(objectOIDs, values, false);
 
@@ -285,7 +285,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
                         List<OID> parentsList;
                         // The children of an object are the entries that refer to it through the
                         // ParentObjectOID property.
-                        relation.TryGetValue(PropertyTags.ParentObjectOID, out parentsList);
+                        relation.TryGetValue(Schema.PropertyTags.ParentObjectOID, out parentsList);
                         childOIDs = parentsList.ToArray();
                     }
                 }
@@ -459,12 +459,12 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
             {
                 ObjectProperty[][] properties;
                 properties = locker.Connection.GetObjectProperties(new OID[] { objectOID }, new UserPropertyTag[] 
-                    { new UserPropertyTag(PropertyTags.InheritACLFromParent) });
+                    { new UserPropertyTag(Schema.PropertyTags.InheritACLFromParent) });
 
                 // An object with no InheritACLFromParent property is reported as not inheriting.
                 if (properties[0] == null)
                     return false;
-                if (!PropertyTag.Equals(properties[0][0].PropertyTag, PropertyTags.InheritACLFromParent))
+                if (!PropertyTag.Equals(properties[0][0].PropertyTag, Schema.PropertyTags.InheritACLFromParent))
                     return false;
                 // Any non-zero value means the object inherits.
                 return (properties[0][0].Value.GetlVal() == 0 ? false : true);
@@ -500,7 +500,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 
         public OID GetParent(OID objectOID)
         {
-            return this.GetParents(objectOID)[0];
+            return this.GetParents(new[] { objectOID })[0];
         }
 
         public OID[] _InternalGetUsers(OID objectOID, ObjectACLs.ActorsACLsKind actorsACLsType)
@@ -508,7 +508,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
             using (TransactionLocker locker = new TransactionLocker(this.Connection, LockType.Read))
             {
                 OID[] users;
-                ObjectACLs uginfo = this.GetObjectACLUserGroupInformations(objectOID)[0];
+                ObjectACLs uginfo = this.GetObjectACLUserGroupInformations(new[] { objectOID })[0];
 
                 if (uginfo == null)
                     return new OID[0];
@@ -561,7 +561,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
             using (TransactionLocker locker = new TransactionLocker(this.Connection, LockType.Read))
             {
                 OID[] groups;
-                ObjectACLs uginfo = this.GetObjectACLUserGroupInformations(objectOID)[0];
+                ObjectACLs uginfo = this.GetObjectACLUserGroupInformations(new[] { objectOID })[0];
 
                 if (uginfo == null)
                     return new OID[0];
@@ -706,7 +706,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 
                 ACL[] acls = new ACL[actorOIDs.Length];
 
-                ObjectACLs oginfo = this.GetObjectACLUserGroupInformations(objectOID)[0];
+                ObjectACLs oginfo = this.GetObjectACLUserGroupInformations(new[] { objectOID })[0];
                 if (oginfo == null)
                     throw new ObjectNotExists();
 

@@ -17,7 +17,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
         /// </summary>
         public void SetOwner(OID objectOID, OID ownerOID)
         {
-            using (var transactionLocker = new TransactionLocker(Connection, Transactions.LockType.Write))
+            using (var transactionLocker = new TransactionLocker(Connection, DatabaseProvider.Transactions.LockType.Write))
             {
                 // The new owner is checked before any state is read or changed, so an unknown user
                 // fails with nothing modified.
@@ -113,7 +113,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
         /// </summary>
         public bool ChangeInheritance(OID objectOID, InheritanceModificationFlags modification)
         {
-            using (var transactionLocker = new TransactionLocker(Connection, Transactions.LockType.Write))
+            using (var transactionLocker = new TransactionLocker(Connection, DatabaseProvider.Transactions.LockType.Write))
             {
                 ObjectInformation objectInformation = GetObjectACLs(new OID[] { objectOID })[0];
 
@@ -281,7 +281,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
         {
             // Everything, including the rights check, runs under one write lock. Any exception
             // before commit leaves nothing committed.
-            using (var transactionLocker = new TransactionLocker(Connection, Transactions.LockType.Write))
+            using (var transactionLocker = new TransactionLocker(Connection, DatabaseProvider.Transactions.LockType.Write))
             {
                 bool[] result = new bool[actorOIDs.Length];
 

@@ -92,7 +92,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 
                     for (int i = 0; i < removeResults.Length; ++i)
                     {
-                        if (removeResults[i].ObjectResult == ModificationResult.Success)
+                        if (removeResults[i].ObjectResult == ObjectResult.NoError)
                         {
                             for (int j = 0; j < removeResults[i].PropertyResultsArray.Length; ++j)
                             {
@@ -326,7 +326,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
                                 int currentObjectOIDIndex = userPropertyTagsRelativeToObjectOIDOffset[i];
 
                                 // pokud ta která vlastnost byla odstranìna
-                                if (results[currentObjectOIDIndex].ObjectResult == ModificationResult.Success)
+                                if (results[currentObjectOIDIndex].ObjectResult == ObjectResult.NoError)
                                 {
                                     bool anyOneDeleted = false;
                                     List<DS.TPropertyTag> propertyTagsWithoutContainers = new List<DS.TPropertyTag>();
@@ -335,9 +335,9 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
                                     for (int j = 0; j < oldObjectProperties[i].Length; ++j)
                                     {
                                         // A property counts only if its delete succeeded and the
-                                        // old read returned a real type. Unknown and Error mark
+                                        // old read returned a real type. Null and Error mark
                                         // properties that did not exist or could not be read.
-                                        if (results[currentObjectOIDIndex].PropertyResults[j] >= 0 && oldObjectProperties[i][j].PropertyTag.Type != DataStructures.PropertyDataType.Unknown &&
+                                        if (results[currentObjectOIDIndex].PropertyResults[j] >= 0 && oldObjectProperties[i][j].PropertyTag.Type != DS.ptNull.ConstVal &&
                                             oldObjectProperties[i][j].PropertyTag.Type != DS.ptError.ConstVal)
                                         {
                                             DS.OID[] containerOIDs;
@@ -403,7 +403,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
                                 categoriesMap = MakeObjectIDToCategoryOIDDictionary<object>(allOIDs);
 
                                 DS.Events.ObjectModified objectModified = new DS.Events.ObjectModified();
-                                objectModified.ModificationInfo = DS.Events.ObjectModificationInfo.ObjectUpdate;
+                                objectModified.ModificationInfo = DS.Events.ObjectModificationInfo.ePropertiesSet;
                                 for (int i = 0; i < oidsOfObjectFromWhichChildRefsWasRemoved.Count; ++i)
                                 {
                                     objectModified.ObjectPropertyTags = propertyTagsOfObjectFromWhichChildRefsWasRemoved[i];
@@ -610,7 +610,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
                             // Array-typed properties are left out of the old values sent with
                             // ChildRemoved. Type flags are removed first so that flagged array
                             // types are left out as well.
-                            if (PropertyTagConverter.TypeRemoveFlags(desiredPropertyTags[i][j].Tag.Type) != DataStructures.PropertyDataType.JalmeZoArray)
+                            if (PropertyTagConverter.TypeRemoveFlags(desiredPropertyTags[i][j].Tag.Type) != DS.ptBinary.ConstVal)
                                 allPropertyTags.Add(desiredPropertyTags[i][j]);
                         }
 

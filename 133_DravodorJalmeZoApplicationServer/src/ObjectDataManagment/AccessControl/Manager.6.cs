@@ -529,7 +529,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
                                 // loop pass before being added.
                                 DS.Events._Event evtModified = evtBase;
                                 DS.Events.ObjectModified tmpModified = new DS.Events.ObjectModified();
-                                tmpModified.ModificationInfo = DS.Events.ObjectModificationInfo.ModifyProperties;
+                                tmpModified.ModificationInfo = DS.Events.ObjectModificationInfo.ePropertiesSet;
                                 for (int i = 0; i < modifiedCategoryOIDs.Count; i++)
                                 {
                                     tmpModified.ObjectPropertyTags = modifiedAffectedUserTags[i];

@@ -178,7 +178,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
                 // Group is tested before user, so an OID that is both is reported as a group.
                 if (ActorsAssistant.GroupExists(contentOIDs[i])) result[i] = Dravodor.JalmeZo.ApplicationServer.AccessControl.ActorIdentity.Group;
                 else if (ActorsAssistant.UserExists(contentOIDs[i])) result[i] = ActorIdentity.User;
-                else result[i] = ActorIdentity.Unspecified;
+                else result[i] = ActorIdentity.Unknown;
             }
             return result;
         }
@@ -495,7 +495,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
             {
                 if (_ACLInfos[i].ObjectNotExists) _ThrowObjectNotExists(objectOIDs[i]);
                 if (!_ACLInfos[i].CanRead)
-                    throw new AccessDenied(
+                    throw new ApplicationServer.AccessControl.AccessDenied(
                         string.Format(
                             Resource.PermissionsDeniedObjectPropertyGetting
                             , Dravodor.JalmeZo.ApplicationServer.Converters.OID.ToString(objectOIDs[i])

@@ -126,7 +126,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 								}
 								else
 								{
-									tempRealResults[i].ACLs.OwnerOID = Objects.AdministratorUserOID;
+									tempRealResults[i].ACLs.OwnerOID = ApplicationServer.AccessControl.Schema.Objects.AdministratorUserOID;
 								}
 							}
 						}

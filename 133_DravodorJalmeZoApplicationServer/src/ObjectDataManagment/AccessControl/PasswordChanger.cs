@@ -23,7 +23,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 	{
 		#region Constructors
 
-		public PasswordChanger(OID userOID, IUserConnection userConnection, ICryptoProviderInternal cryptoProviderInternal, Manager eventsManager, ISender eventsQueueManager, OID usid, IManager roleManager,
+		public PasswordChanger(OID userOID, IUserConnection userConnection, ICryptoProviderInternal cryptoProviderInternal, Events.Manager eventsManager, ISender eventsQueueManager, OID usid, ApplicationServer.AccessControl.Roles.IManager roleManager,
 			IUserManagmentInternal userManagmentInternal, bool oldModeChange, IRemoveSessionsAfterModification sessionsRemover)
 		{
 			_RSA = (RSACryptoServiceProvider)RSACryptoServiceProvider.Create(ScramblingAlgorithmName);
@@ -48,12 +48,12 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 		private readonly OID _USID;
 		private readonly IUserConnection _UserConnection;
 		private readonly ICryptoProviderInternal _CryptoProviderInternal;
-		private readonly Manager _EventsManager;
+		private readonly Events.Manager _EventsManager;
 		private readonly ISender _EventsQueueManager;
 		private readonly bool _OldModeChange;
 		private readonly IRemoveSessionsAfterModification _SessionsRemover;
 		private bool _AllowChangePassword;
-		private IManager _RoleManager;
+		private ApplicationServer.AccessControl.Roles.IManager _RoleManager;
 		private IUserManagmentInternal _UserManagmentInternal;
 
 		#endregion
@@ -102,7 +102,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 						oldValues.Add(existingProperties[2]);
 						affectedProperties.Add(propertyTags[2].Tag);
 					}
-					if ((userAccountOptions & AccountOptions.AccountDisabled) != AccountOptions.AccountDisabled)
+					if ((userAccountOptions & AccountOptions.Disabled) != AccountOptions.Disabled)
 					{
 						var accountExpireTime = (ContinualTimeSource.GetTime() + UserManagment.AccountExpirationPeriod(_UserConnection));
 						propsToExchange.Add(Converters.Properties.UserPropertyBuilder.Create(accountExpireTime, propertyTags[1].Tag));
@@ -118,7 +118,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 						lockedConnection.Connection.WriteObjectProperties(userOIDs, new UserProperty[][] { propsToExchange.ToArray() }, false);
 						if (_SessionsRemover != null)
 							_SessionsRemover.RemoveUserSessions(_UserOID, lockedConnection.Connection.UserOID);
-						if (Manager.NeedGenerateEvents(_EventsManager))
+						if (Events.Manager.NeedGenerateEvents(_EventsManager))
 						{
 							if (_EventsQueueManager.NeedGenerateEvents)
 							{
@@ -157,7 +157,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 					AccountOptions accountOptions;
 					_UserManagmentInternal.GetUserInfo(_UserOID, out userName, out passwordHash, out fullName, out description, out accountOptions);
 
-					if (AuthenticationAlgorithms.JalmeZo.Hash(new string(Encoding.UTF8.GetChars(_RSA.Decrypt(value, false)))) ==
+					if (Connection.AuthenticationAlgorithms.JalmeZo.Hash(new string(Encoding.UTF8.GetChars(_RSA.Decrypt(value, false)))) ==
 						passwordHash.Replace("{fd}", ""))
 						_AllowChangePassword = true;
 				}

@@ -278,7 +278,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 				if (this._ObjectOIDsToValidateProperties.ContainsKey(ApplicationServer.AccessControl.Schema.Objects.AdministratorUserOID))
 				{
 					propertyValues.Add(UserPropertyBuilder.Create("<DEFAULT_ADMIN_PASSWORD_HASH>", AccessControl.Schema.PropertyTags.UserPassword));
-					propertyValues.Add(UserPropertyBuilder.Create((int)AccountOptions.PasswordCantChange, AccessControl.Schema.PropertyTags.AccountOptions));
+					propertyValues.Add(UserPropertyBuilder.Create((int)ApplicationServer.AccessControl.AccountOptions.UserCannotChangePassword, AccessControl.Schema.PropertyTags.AccountOptions));
 				}
 				propertyValues.Add(UserPropertyBuilder.Create(Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema.Categories.CategoryUserOID, PropertyTags.ObjectCategoryOID));
 

@@ -113,7 +113,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 					Converters.PropertyTag.TypeRemoveFlags(propRestr.PropertyTag.Type));
 				propRestr.PropertyValue = ObjectPropertyBuilder.Create(login, propRestr.PropertyTag);
 				TableRestriction tblRestr = new TableRestriction();
-				tblRestr.RestrictionType = (Int32)FFConst.PropertyRestrictionType.ResProperty;
+				tblRestr.RestrictionType = DS.resProperty.ConstVal;
 				tblRestr.Restriction = new Object[] { propRestr };
 				OID[] userids = transactionLocker.Connection.GetChildObjects(
 					new OID[] { Objects.ActorsDictionaryOID },
@@ -293,7 +293,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 					// так как данный метод является внутренним, то _EventsQueueManager.NeedGenerateEvents = false
 					// нельзя оптимизировать предварительными проверками: потенциально источник активности внутри - триггер
 					// на усмотрение триггера - делать или нет доп. обращения
-					if (_EventsManager.NeedGenerateEvents() && _EventsQueueManager.NeedGenerateEvents)
+					if (Events.Manager.NeedGenerateEvents(_EventsManager) && _EventsQueueManager.NeedGenerateEvents)
 					{
 						_Event event_ = new _Event();
 						event_.AuthorInfo.AgentId = _RoleManager.ActAsUserOID;
@@ -467,7 +467,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 				// так как данный метод является внутренним, то _EventsQueueManager.NeedGenerateEvents = false
 				// нельзя оптимизировать предварительными проверками: потенциально источник активности внутри - триггер
 				// на усмотрение триггера - делать или нет доп. обращения
-				if (_EventsManager.NeedGenerateEvents() && _EventsQueueManager.NeedGenerateEvents)
+				if (Events.Manager.NeedGenerateEvents(_EventsManager) && _EventsQueueManager.NeedGenerateEvents)
 				{
 					var ev = new _Event();
 					ev.AuthorInfo.AgentId = _RoleManager.ActAsUserOID;
@@ -504,9 +504,9 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 			string description;
 			AccountOptions accountOptions;
 			GetUserInfo(_UserConnection.UserOID, out login, out passwordHash, out fullName, out description, out accountOptions);
-			// PasswordNeverChange blocks only users changing their own password. Administrators
+			// UserCannotChangePassword blocks only users changing their own password. Administrators
 			// changing someone else's password skip this check.
-			if ((accountOptions & AccountOptions.PasswordNeverChange) != 0)
+			if ((accountOptions & AccountOptions.UserCannotChangePassword) != 0)
 				throw new ApplicationException(Resource.UserUnableToChangePassword);
 		}
 
@@ -669,7 +669,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 					newValues,
 					false);
 
-				if (_EventsManager.NeedGenerateEvents() && _EventsQueueManager.NeedGenerateEvents && modifResult[0].ObjectResult == ObjectModificationResult.EmType.Ok)
+				if (Events.Manager.NeedGenerateEvents(_EventsManager) && _EventsQueueManager.NeedGenerateEvents && modifResult[0].ObjectResult == ObjectResult.NoError)
 				{
 					ObjectPropsNormalizer.NormalizeObjectProperties(userOIDsToChange, oldUPropTags.ToArray().ToPropertyTag(), null, oldValues, null, true);
 
@@ -887,7 +887,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 				// так как данный метод является внутренним, то _EventsQueueManager.NeedGenerateEvents = false
 				// нельзя оптимизировать предварительными проверками: потенциально источник активности внутри - триггер
 				// на усмотрение триггера - делать или нет доп. обращения
-				if (_EventsManager.NeedGenerateEvents() && _EventsQueueManager.NeedGenerateEvents)
+				if (Events.Manager.NeedGenerateEvents(_EventsManager) && _EventsQueueManager.NeedGenerateEvents)
 				{
 					//*** Обработка событий изменения таблиц для Event Broker'а ***
 					List<_Event> events = new List<_Event>();
@@ -983,7 +983,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 				// так как данный метод является внутренним, то _EventsQueueManager.NeedGenerateEvents = false
 				// нельзя оптимизировать предварительными проверками: потенциально источник активности внутри - триггер
 				// на усмотрение триггера - делать или нет доп. обращения
-				if (_EventsManager.NeedGenerateEvents() && _EventsQueueManager.NeedGenerateEvents)
+				if (Events.Manager.NeedGenerateEvents(_EventsManager) && _EventsQueueManager.NeedGenerateEvents)
 				{
 					//*** Обработка событий изменения таблиц для Event Broker'а ***
 					List<_Event> events = new List<_Event>();
@@ -1041,7 +1041,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 					if (oldValues[i] != null &&
 						PropertyTag.Equals(oldValues[i][1].PropertyTag, PropertyTags.AccountOptions) &&
 						((oldValues[i][1].Value.GetlVal() & (Int32)AccountOptions.PasswordNeverExpires) != 0) &&
-						((oldValues[i][1].Value.GetlVal() & (Int32)AccountOptions.MustChangePassword) == 0))
+						((oldValues[i][1].Value.GetlVal() & (Int32)AccountOptions.ChangePasswordOnNextLogon) == 0))
 						continue;
 
 					//undefined date field

@@ -285,7 +285,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories
             {
                 return transactionLocker.Connection.GetChildObjectsWithDeepLevel(
                 categoryOIDs, new TPropertyTag[] { PropertyTags.ParentCategories },
-                new TableRestrictionHelper(4, new PropertyRestrictionHelper(DSDOC.ObjectDataManagment.AccessControl.Schema.PropertyTags.ParentObjectOID, Objects.CategoriesStorageOID, DS.relopEQ.ConstVal)).GetTableRestriction(), true);
+                new TableRestrictionHelper(4, new PropertyRestrictionHelper(DSDOC.ObjectDataManagment.AccessControl.Schema.PropertyTags.ParentObjectOID, Objects.CategoriesStorageOID, DS.relopEQ.ConstVal)).GetTableRestriction(), true, int.MaxValue, null);
             }
         }
 
@@ -2993,7 +2993,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories
                 ObjectModificationResult[] modResults = _ObjectsProvider.SetProperties(objectOIDs, propertyArrays);
                 for (int i = 0; i < propertyArrays.Length; i++)
                 {
-                    isOk[indexList[i]] = (modResults[i].ObjectResult == OBJECT_RESULT.SUCCESS)
+                    isOk[indexList[i]] = (modResults[i].ObjectResult == ObjectResult.NoError)
                         &&
                         (modResults[i].PropertyResults[0] >= 0);
                 }

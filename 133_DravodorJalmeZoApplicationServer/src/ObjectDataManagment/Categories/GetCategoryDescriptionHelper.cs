@@ -427,7 +427,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories
           ObjectProperty[][] icons = tl.Connection.GetObjectProperties(categoryOIDs, new UserPropertyTag[] { new UserPropertyTag(Categories.Schema.PropertyTags.Icon) });
           for (int i = 0; i < icons.Length; i++)
           {
-            if (icons[i] != null && icons[i][0].Value.Discriminator == PropertyValue.ValuesDiscriminatorBinVal)
+            if (icons[i] != null && icons[i][0].Value.Discriminator == DS.ptBinary.ConstVal)
               coreCategoryDescriptions[i].Icon = icons[i][0].Value.GetbinVal();
           }
         }

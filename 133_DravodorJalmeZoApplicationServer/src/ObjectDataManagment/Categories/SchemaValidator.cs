@@ -176,10 +176,10 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories
 
             // Validate categories
 
-            _Validator.CategoryValidationMode = CategoryValidationMode.Disabled;
-            // Category and property checks are turned off, so only the listed profile dictionary
+            _Validator.CategoryValidationMode = CategoryValidationMode.EqualityOrInheritance;
+            // Category and property checks are relaxed, so only the listed profile dictionary
             // object is created or checked here.
-            _Validator.PropertiesValidationMode = PropertiesValidationMode.Disabled;
+            _Validator.PropertiesValidationMode = PropertiesValidationMode.AtObjectCreation;
 
             OID profileDictionaryOID = ProfileDictionary.OID;
             OID profileDictionaryCategoryOID = ProfileDictionary.Category.OID;

@@ -24,7 +24,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DatabaseProvide
         // подходит. Хвост и апплет тоже запускаются в разных AppDomain-ах.
         private static IConnection _Connection;
         [ThreadStatic]
-        private static ITransaction _Transaction;
+        private static DatabaseProvider.ITransaction _Transaction;
         /// <summary>
         /// This counts the lockers open on this thread; the connection is disposed when it falls
         /// back to zero.

@@ -93,7 +93,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Deployer
         {
           using (var locker = new TransactionLocker(_UserConnection, LockType.Write))
           {
-            DS.OID[] objects = locker.Connection.GetObjectsInContainers();
+            DS.OID[] objects = locker.Connection.GetObjectsInContainers(null, new DS.TableRestriction(), new DS.SortOrderSet());
             var graph = new FileStructure.ObjectsGraph(objects);
 
 
@@ -178,7 +178,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Deployer
               for (int index = 0; index < hugeBinaryProperyObjectOIDList.Count; index++)
               {
                 Stream stream2 = null;
-                locker.Connection.UpdateBinaryStream(hugeBinaryProperyObjectOIDList[index], hugeBinaryProperyUserPropertyTagList[index], ref stream2, StreamFetchKind.StreamFetchKindNone, BinaryStreamAccessMode.Read);
+                locker.Connection.UpdateBinaryStream(hugeBinaryProperyObjectOIDList[index], hugeBinaryProperyUserPropertyTagList[index], ref stream2, StreamFetchKind.AtOnce, BinaryStreamAccessMode.Read);
                 using (stream2)
                 {
                   long streamLength = stream2.Length;
@@ -421,7 +421,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Deployer
                     // A value rejected as too large for the bulk write is written again through a
                     // binary stream. Multivalue properties cannot take that path and are only
                     // traced.
-                    if (propertyResult == PropertyResult.HugeBinaryPropertyTooLongForTransport)
+                    if (propertyResult == PropertyResult.TooBig)
                     {
                       if (PropertyTag.IsMultivalue(property.UserTag.Tag))
                       {
@@ -432,7 +432,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Deployer
                       using (var locker = _CreateImportStreamLocker(false))
                       {
                         Stream stream2 = null;
-                        locker.Connection.UpdateBinaryStream(objectOID, property.UserTag, ref stream2, StreamFetchKind.StreamFetchKindNone, BinaryStreamAccessMode.CreateAndReadWrite);
+                        locker.Connection.UpdateBinaryStream(objectOID, property.UserTag, ref stream2, StreamFetchKind.AtOnce, BinaryStreamAccessMode.CreateAndReadWrite);
                         using (stream2)
                         {
                           byte[] val = property.Value.GetbinVal();
@@ -466,7 +466,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Deployer
                 using (var locker = _CreateImportStreamLocker(false))
                 {
                   Stream dStream = null;
-                  locker.Connection.UpdateBinaryStream(hugeObject.ObjectOID, hugeObject.UserPropertyTag, ref dStream, StreamFetchKind.StreamFetchKindNone, BinaryStreamAccessMode.CreateAndReadWrite);
+                  locker.Connection.UpdateBinaryStream(hugeObject.ObjectOID, hugeObject.UserPropertyTag, ref dStream, StreamFetchKind.AtOnce, BinaryStreamAccessMode.CreateAndReadWrite);
                   using (dStream)
                   {
                     // Copies exactly Size bytes from the dump, leaving the source positioned at

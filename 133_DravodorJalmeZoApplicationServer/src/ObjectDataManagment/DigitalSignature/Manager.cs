@@ -279,7 +279,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DigitalSignatur
     public StreamEx GetObjectSignableData2(DS.OID signableObject, DS.OID authorOID, ref string signatureObjectDisplayName, ref string[] signableObjectAttributeDisplayNames, params string[] attributeNames)
     {
       var result =
-        new StreamExWrapper(Session.CreateStream(StreamKind.Temporary));
+        new StreamExWrapper(Session.CreateStream(StreamKind.Auto));
       GetObjectSignableData(result, signableObject, authorOID, ref signatureObjectDisplayName, ref signableObjectAttributeDisplayNames, attributeNames);
       result.Seek(0, System.IO.SeekOrigin.Begin);
       return result;

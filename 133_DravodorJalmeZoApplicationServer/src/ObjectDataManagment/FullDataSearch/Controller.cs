@@ -57,7 +57,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.FullDataSearch
             {
                 // The subscription is persistent and never times out, so events queued while the
                 // server was down are still received.
-                _AdministrativeSession.EventsManager.SubscribeOnEvents(_EventSubscriptionName, false, TimeSpan.MaxValue, TimeSpan.MaxValue, TS.Events.SubscriptionLifetimePolicy.Persistent, new[] { DS.Events.EventTypeEnum.eObjectModified, DS.Events.EventTypeEnum.eChildCreated, DS.Events.EventTypeEnum.FullDataIndexDisabled, DS.Events.EventTypeEnum.FullDataIndexEnabled });
+                _AdministrativeSession.EventsManager.SubscribeOnEvents(_EventSubscriptionName, false, TimeSpan.MaxValue, TimeSpan.MaxValue, TS.Events.SubscriptionLifetimePolicy.Persistent, new[] { DS.Events.EventTypeEnum.eObjectModified, DS.Events.EventTypeEnum.eChildCreated, DS.Events.EventTypeEnum.eFullDataIndexDisabled, DS.Events.EventTypeEnum.eFullDataIndexEnabled });
                 _AdministrativeSession.EventsManager.NotifyOnNewEvents(_EventSubscriptionName, this);
             }
             else
@@ -421,7 +421,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.FullDataSearch
                                             break;
                                         }
 
-                                        case DS.Events.EventTypeEnum.FullDataIndexEnabled:
+                                        case DS.Events.EventTypeEnum.eFullDataIndexEnabled:
                                         {
                                             // Enabling indexing drops all queued jobs and stops
                                             // the background thread before the rebuild is queued.

@@ -756,7 +756,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DigitalSignatur
 			int baseComparison = thatOID._base.CompareTo(otherOID._base);
 			if (baseComparison != 0)
 				return baseComparison;
-			return thatOID.uid.ToGuid().CompareTo(otherOID.uid.ToGuid());
+			return Converters.DCEUUID.ToGuid(thatOID.uid).CompareTo(Converters.DCEUUID.ToGuid(otherOID.uid));
 		}
 	}
 }

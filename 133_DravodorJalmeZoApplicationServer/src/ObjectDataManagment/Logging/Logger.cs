@@ -28,7 +28,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Logging
 	{
 		private Manager _Manager;
 		private IObjectDataManager _ObjectDataManager;
-		private IManager _EventsManager;
+		private Events.IManager _EventsManager;
 
 		private DS.OID[] _ConfigurationObjectIds;
 
@@ -54,7 +54,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Logging
 
 		private DS.TPropertyTag[] _Columns;
 
-		public Logger(Manager manager, IObjectDataManager objectDataManager, IManager eventsManager,
+		public Logger(Manager manager, IObjectDataManager objectDataManager, Events.IManager eventsManager,
 			DS.OID[] configurationObjectIds)
 		{
 			_Manager = manager;
@@ -277,7 +277,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Logging
             // Delete expired entries
 			if (messageCountIsLimited || messageLifeTimeIsLimited)
 			{
-				using (var trLocker = new TransactionLocker(_ObjectDataManager.AccessControlManager.Connection, LockType.Read))
+				using (var trLocker = new TransactionLocker(((AccessControl.Manager)_ObjectDataManager.AccessControlManager).Connection, LockType.Read))
 				{
 					if (messageCountIsLimited)
 					{
@@ -321,7 +321,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Logging
 								if (remainOIDCount != 0)
 									Array.Resize(ref oidsToDelete, oidsToDelete.Length - remainOIDCount);
 
-								using (var trLocker2 = new TransactionLocker(_ObjectDataManager.AccessControlManager.Connection,
+								using (var trLocker2 = new TransactionLocker(((AccessControl.Manager)_ObjectDataManager.AccessControlManager).Connection,
 									LockType.Write))
 								{
 									_ObjectDataManager.DeleteObjects(oidsToDelete);
@@ -357,7 +357,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Logging
 
 						if (oidsToDelete.Length != 0)
 						{
-							using (var trLocker2 = new TransactionLocker(_ObjectDataManager.AccessControlManager.Connection,
+							using (var trLocker2 = new TransactionLocker(((AccessControl.Manager)_ObjectDataManager.AccessControlManager).Connection,
 								LockType.Write))
 							{
 								_ObjectDataManager.DeleteObjects(oidsToDelete);

@@ -184,7 +184,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.ObjectLocker
 			{
 				IConnection connection = transactionLocker.Connection;
 				List<UserProperty> properties = new List<UserProperty>();
-				properties.Add(UserPropertyBuilder.Create(Categories.CategoryLockedObjectDictionaryOID, PropertyTags.ObjectCategoryOID));
+				properties.Add(UserPropertyBuilder.Create(Schema.Categories.CategoryLockedObjectDictionaryOID, PropertyTags.ObjectCategoryOID));
 
 				// Existing dictionary: the hierarchy reference is re-added and the category
 				// rewritten. The display name is rewritten only when localizable properties need

@@ -173,7 +173,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.PersistentLock
 
                                 ObjectModified objectModified;
                                 objectModified = new ObjectModified();
-                                objectModified.ModificationInfo = ObjectModificationInfo.Modified;
+                                objectModified.ModificationInfo = ObjectModificationInfo.ePropertiesSet;
                                 objectModified.ObjectId = objectOIDs[i];
                                 objectModified.ObjectPropertyTags = new TPropertyTag[] { Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags.UnlockTime };
                                 Converters.OID.SetNullableCategoryOID(ref objectModified.ObjectCategory, objectsCategoryOIDArr[i]);

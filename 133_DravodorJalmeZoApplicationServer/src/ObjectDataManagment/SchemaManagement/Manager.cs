@@ -158,14 +158,14 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.SchemaManagemen
 			// time the schema object is added under it.
 			using (IValidator odmValidator = _ObjectDataManager.CreateDataValidator())
 			{
-				odmValidator.CategoryValidationMode = CategoryValidationMode.Ignore;
-				odmValidator.PropertiesValidationMode = PropertiesValidationMode.Ignore;
+				odmValidator.CategoryValidationMode = CategoryValidationMode.EqualityOrInheritance;
+				odmValidator.PropertiesValidationMode = PropertiesValidationMode.AtObjectCreation;
 
 				odmValidator.AddValidatableObjects(new[]
 				                                   {
 					                                   new ObjectData(Objects.SchemaDictionary,
 						                                   PropertyTags.SchemaGroupHierarchyTag, _GroupOID,
-						                                   Categories.SchemaGroup,
+						                                   Schema.Categories.SchemaGroup,
 						                                   new[] {ObjectPropertyBuilder.Create(_GroupName, OdmSchema.PropertyTags.DisplayName)})
 				                                   });
 				odmValidator.Validate();
@@ -173,7 +173,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.SchemaManagemen
 				odmValidator.AddValidatableObjects(new[]
 				                                   {
 					                                   new ObjectData(_GroupOID, PropertyTags.SchemaHierarchyTag, _SchemaOID,
-						                                   _CategorySchema ? Categories.CategorySchema : Categories.ObjectSchema,
+						                                   _CategorySchema ? Schema.Categories.CategorySchema : Schema.Categories.ObjectSchema,
 						                                   new[]
 						                                   {
 							                                   ObjectPropertyBuilder.Create(_SchemaName,

@@ -191,8 +191,8 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.VirtualContaine
 		private static FilterSource[] _GetFilterSources(DS.ObjectProperty sourcesToNotProcessChildrenProperty, DS.ObjectProperty sourcesToProcessChildrenProperty)
 		{
 			// Get the sources of the filters.
-			DS.OID[] sourcesToNotProcessChildren = sourcesToNotProcessChildrenProperty.Value.Discriminator != PropertyDiscriminator.MultipleVoid ? new DS.OID[0] : sourcesToNotProcessChildrenProperty.Value.GetMVoidVal();
-			DS.OID[] sourcesToProcessChildren = sourcesToProcessChildrenProperty.Value.Discriminator != PropertyDiscriminator.MultipleVoid ? new DS.OID[0] : sourcesToProcessChildrenProperty.Value.GetMVoidVal();
+			DS.OID[] sourcesToNotProcessChildren = sourcesToNotProcessChildrenProperty.Value.Discriminator != DS.ptmvOID.ConstVal ? new DS.OID[0] : sourcesToNotProcessChildrenProperty.Value.GetMVoidVal();
+			DS.OID[] sourcesToProcessChildren = sourcesToProcessChildrenProperty.Value.Discriminator != DS.ptmvOID.ConstVal ? new DS.OID[0] : sourcesToProcessChildrenProperty.Value.GetMVoidVal();
 
 			FilterSource[] sources = new FilterSource[sourcesToNotProcessChildren.Length + sourcesToProcessChildren.Length];
 

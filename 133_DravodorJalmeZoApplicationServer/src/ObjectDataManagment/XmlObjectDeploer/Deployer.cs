@@ -97,7 +97,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.XmlObjectDeploe
 				throw new ArgumentNullException("objectDumpStream");
 			}
 
-			using (TransactionLocker trans = new TransactionLocker(_UserConnection, Transactions.LockType.Write))
+			using (TransactionLocker trans = new TransactionLocker(_UserConnection, DatabaseProvider.Transactions.LockType.Write))
 			{
 				// The cache state is captured before the import so the finally block can restore
 				// it even if the import throws.
@@ -116,7 +116,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.XmlObjectDeploe
 						// The schema manager reads its own buffered wrapper of the dump, and that
 						// same wrapper is later handed to SaveSchema, while the import reads
 						// through separate wrappers.
-						Manager sm = new Manager(_ObjectDataManager, _LocalizationManager, false, resourceManager, tIns);
+						SchemaManagement.Manager sm = new SchemaManagement.Manager(_ObjectDataManager, _LocalizationManager, false, resourceManager, tIns);
 
 						// Data is deployed only when the schema manager reports a need or the
 						// caller forces it; otherwise the transaction is committed with nothing
@@ -168,7 +168,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.XmlObjectDeploe
 				throw new ArgumentException("objectOIDs.Length == 0", "objectOIDs");
 			}
 
-			using (TransactionLocker trans = new TransactionLocker(_UserConnection, Transactions.LockType.Write))
+			using (TransactionLocker trans = new TransactionLocker(_UserConnection, DatabaseProvider.Transactions.LockType.Write))
 			{
 				using (ExportHelper exportHelper = new ExportHelper(_ObjectDataManager))
 				{
@@ -199,7 +199,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.XmlObjectDeploe
 				throw new ArgumentException("objectOIDs.Length == 0");
 			}
 
-			using (TransactionLocker trans = new TransactionLocker(_UserConnection, Transactions.LockType.Write))
+			using (TransactionLocker trans = new TransactionLocker(_UserConnection, DatabaseProvider.Transactions.LockType.Write))
 			{
 				using (ExportHelper exportHelper = new ExportHelper(_ObjectDataManager))
 				{
@@ -284,9 +284,9 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.XmlObjectDeploe
 
 		private const int MIN_STREAM_BEFFER_SIZE = 131072;
 
-		private XmlObjectDeployerFlags _Flags = XmlObjectDeployerFlags.OverwriteGetMember
-				| XmlObjectDeployerFlags.OverwriteSetMemeber
-				| XmlObjectDeployerFlags.Recursive;
+		private XmlObjectDeployerFlags _Flags = XmlObjectDeployerFlags.ObjectsData
+				| XmlObjectDeployerFlags.ObjectsBinaryData
+				| XmlObjectDeployerFlags.ImplicitChildObjects;
 		private int _MaxDeepLevel;
 		private CategoryNameAndAttributeNames[] _CategoryNameAndAttributeNamesToExclude;
 		private Dravodor.JalmeZo.ApplicationServer.Localization.IManager _LocalizationManager;

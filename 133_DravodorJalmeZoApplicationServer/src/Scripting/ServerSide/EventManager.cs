@@ -3,7 +3,7 @@ using Dravodor.JalmeZo.ApplicationServer.Utilities.Events;
 
 namespace Dravodor.JalmeZo.ApplicationServer.Scripting.ServerSide
 {
-    internal class EventManager : Events.Manager
+    internal class EventManager : Utilities.Events.Manager, System.IDisposable
     {
         #region Constructors
 

@@ -68,25 +68,25 @@ namespace Dravodor.JalmeZo.ApplicationServer.Tasks.DeleteObjects
 
             // Architecture hardcode: use knowledge about message marking ("ToBeRemoved" hard coded property).
             var removeStatus = new PropertyRestrictionHelper(Message.ToBeRemoved, true, DS.relopEQ.ConstVal);
-            var removeStatusRestr = new TableRestrictionHelper(TableRestrictionHelper.Operator.AND, removeStatus);
+            var removeStatusRestr = new TableRestrictionHelper(DS.resAND.ConstVal, removeStatus);
 
 
             // Remove all the messages created before the specified time.
             DateTime limitOldDate = DateTime.Now.AddDays(-DAYS_OLD);
 
             var inRemoveOnlyDate = new PropertyRestrictionHelper(PropertyTags.ObjectCreationTime, limitOldDate, DS.relopLT.ConstVal);
-            var inRemoveOnlyDateRestr = new TableRestrictionHelper(TableRestrictionHelper.Operator.AND, inRemoveOnlyDate);
+            var inRemoveOnlyDateRestr = new TableRestrictionHelper(DS.resAND.ConstVal, inRemoveOnlyDate);
 
             // A message qualifies if it is marked ToBeRemoved or is older than the date limit;
             // either condition alone is enough.
-            var allRestriction = new TableRestrictionHelper(TableRestrictionHelper.Operator.OR, removeStatusRestr, inRemoveOnlyDateRestr);
+            var allRestriction = new TableRestrictionHelper(DS.resOR.ConstVal, removeStatusRestr, inRemoveOnlyDateRestr);
 
             var resultRestriction = (TableRestriction)allRestriction;
 
             // The container query may return objects that are not messages, so categories are
             // checked in blocks below.
             OID[] unfilteredSessageSlows = odm.
-                GetObjectsInContainers(new TPropertyTag[] { MessagesFolder.PR_CONTAINER_CONTENTS }, resultRestriction); // one attempt
+                GetObjectsInContainers(new TPropertyTag[] { MessagesFolder.PR_CONTAINER_CONTENTS }, resultRestriction, new SortOrderSet()); // one attempt
 
             if (unfilteredSessageSlows == null || unfilteredSessageSlows.Length == 0)
             {

@@ -16,7 +16,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.AccessControl.Authentication.Accoun
     {
         public const string EVENT_KEY = "AccessControl.Authentication.BruteForceProtection";
 
-        IManager _EventsManager;
+        Events.IManager _EventsManager;
         ISettings _Settings;
 
         object _LockRoot = new object();
@@ -26,7 +26,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.AccessControl.Authentication.Accoun
         /// </summary>
         ThreadPoolQueueWorker _NotificationsProcessor = new ThreadPoolQueueWorker(1);
 
-        public SettingsMonitor(IManager eventsManager, ISettings settings)
+        public SettingsMonitor(Events.IManager eventsManager, ISettings settings)
         {
             _EventsManager = eventsManager ?? throw new ArgumentNullException("eventsManager");
             _Settings = settings ?? throw new ArgumentNullException("settings");

@@ -55,7 +55,7 @@ static class Categories
                                   Resource.UserDescription,
                                   true,
                                   AC_Schema.PropertyTags.UserSession.UserOID,
-                                  Attributes.CategoryObjectReference,
+                                  (int)AttributeFormat.ObjectReference,
                                   AC_Schema.Categories.CategoryUserOID,   // Navigation category
                                   UserSession.CategoryOID
                                   ),
@@ -66,7 +66,7 @@ static class Categories
                                   Resource.USIDDescription,
                                   true,
                                   AC_Schema.PropertyTags.UserSession.USID,
-                                  Attributes.BigText,
+                                  (int)AttributeFormat.Text,
                                   UserPropertyTag.DefaultUserOID,
                                   UserSession.CategoryOID
                                   ),
@@ -77,7 +77,7 @@ static class Categories
                                   Resource.OriginDescription,
                                   true,                                  
                                   AC_Schema.PropertyTags.UserSession.Origin,
-                                  Attributes.BigText,
+                                  (int)AttributeFormat.Text,
                                   UserPropertyTag.DefaultUserOID,
                                   UserSession.CategoryOID
                                   ),
@@ -88,7 +88,7 @@ static class Categories
                                   Resource.CreationTimeDescription,
                                   true,
                                   AC_Schema.PropertyTags.UserSession.CreationTime,
-                                  Attributes.DateAndTime,
+                                  (int)AttributeFormat.DateTime,
                                   UserPropertyTag.DefaultUserOID,
                                   UserSession.CategoryOID
                                   ),
@@ -99,7 +99,7 @@ static class Categories
                                   Resource.LastAccessTimeDescription,
                                   true,
                                   AC_Schema.PropertyTags.UserSession.LastAccessTime,
-                                  Attributes.DateAndTime,
+                                  (int)AttributeFormat.DateTime,
                                   UserPropertyTag.DefaultUserOID,
                                   UserSession.CategoryOID
                                   ),
@@ -110,7 +110,7 @@ static class Categories
                                   Resource.ExpirationTimeDescription,
                                   true,
                                   AC_Schema.PropertyTags.UserSession.ExpirationTime,
-                                  Attributes.DateAndTime,
+                                  (int)AttributeFormat.DateTime,
                                   UserPropertyTag.DefaultUserOID,
                                   UserSession.CategoryOID
                                   ),
@@ -121,7 +121,7 @@ static class Categories
                                   Resource.ActiveDescription,
                                   true,
                                   AC_Schema.PropertyTags.UserSession.Active,
-                                  Attributes.YesNo,
+                                  (int)AttributeFormat.Boolean,
                                   UserPropertyTag.DefaultUserOID,
                                   UserSession.CategoryOID
                                   )
@@ -137,7 +137,7 @@ static class Categories
                                   null,          // Help text
                                   true,          // Is multiple
                                   PropertyTags.ObjectHierarchy,
-                                  Attributes.CategoryObjectReferenceMultiple,
+                                  (int)AttributeFormat.ObjectContainer,
                                   AC_Schema.Categories.UserSessionOID,
                                   UserSessionsDictionary.CategoryOID
                                   )

@@ -46,7 +46,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Managment.TaskManager.RecurrentTask
 				// Once StartProcessTime is past FinishTime the task is disabled rather than
 				// rescheduled.
 				if (FinishTime == DateTime.MinValue || StartProcessTime <= FinishTime) {
-					if (ReccurentType != RecurrentTypes.SetOfRecurrenceTimesInTheDay) {
+					if (ReccurentType != RecurrentTypes.Once) {
 						var newStartTime = reccurentLogic.UpdateDate();
 						NextPlannedTime = newStartTime;
 						// A next start past FinishTime disables the task, so it never runs after

@@ -60,7 +60,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Managment.TaskManager.RecurrentTask
 			{
 				month = props[_Index + 1].Value.GetiVal();
 			}
-			RecurrentTypes type = RecurrentTypes.None;
+			RecurrentTypes type = RecurrentTypes.Once;
 			if (TPropertyTagExtensions.IsEquals(props[_Index + 2].PropertyTag, PropertyTags.TypeOfRecurrent))
 			{
 				type = RecurrentTypesConvertres.GetRecurrentTypeFromOID(props[_Index + 2].Value.GetoidVal());

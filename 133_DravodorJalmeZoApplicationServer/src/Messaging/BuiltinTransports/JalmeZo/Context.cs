@@ -54,7 +54,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.BuiltinTransports.JalmeZo
         public void FlushQueues(QueueFlushOptions options)
         {
             // Only outbound flushes are acted on; an inbound flush request is ignored.
-            if ((options & QueueFlushOptions.Outbound) != 0)
+            if ((options & QueueFlushOptions.UploadOutboundMessages) != 0)
             {
                 _TransportSite.AddTransportStatusBits(Transport.Status.OutboundFlush);
             }
@@ -402,7 +402,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.BuiltinTransports.JalmeZo
 
         public EndMessageResult EndOutboundMessage(DS.OID messageId)
         {
-            return EndMessageResult.None;
+            return EndMessageResult.Done;
         }
 
         public void StartInboundMessageReception()
@@ -479,7 +479,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.BuiltinTransports.JalmeZo
         {
             get
             {
-                return ExtendedMailMessageFutures.Nothing;
+                return ExtendedMailMessageFutures.None;
             }
         }
 

@@ -64,7 +64,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.P
 
                 // Decrypt uses PKCS#1 v1.5 padding (fOAEP false), so the client must encrypt with
                 // the same padding or decryption throws.
-                string oldPswd = AuthenticationAlgorithms.JalmeZo.Hash(new string(Encoding.UTF8.GetChars(this._RSA.Decrypt(value, false))));
+                string oldPswd = Connection.AuthenticationAlgorithms.JalmeZo.Hash(new string(Encoding.UTF8.GetChars(this._RSA.Decrypt(value, false))));
 
                 // The stored hash may carry a "{fd}" marker, which is stripped before comparing
                 // with the freshly computed hash.

@@ -13,6 +13,7 @@ using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.SchemaManagement.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.SchemaManagement;
 using OIDExtensions=Dravodor.JalmeZo.ApplicationServer.Converters.OID;
+using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema.PropertyTags;
 using Dravodor.TemplateLibrary;
 
 namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Deployer
@@ -401,7 +402,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Depl
 					List<string> categoryNames = new List<string>();
 					List<DS.OID> categoriesOIDsToDelete = new List<DS.OID>();
 					List<string[]> attributeNamesToDelete = new List<string[]>();
-					List<DS.OID[]> attributeOIDsToDelete = new List<DS.OID[]>();
+					List<DS.OID[]> attributeOIDsToDeleteByCategory = new List<DS.OID[]>();
 					List<CategoryDescriptionXml> descriptions2 = new List<CategoryDescriptionXml>();
 					// The second pass splits the input: whole categories marked for removal,
 					// attributes marked for removal, and the descriptions that still have to be
@@ -455,7 +456,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Depl
 							// database.
 							categoriesOIDsToDelete.Add(categoryToFindParentOID);
 							attributeNamesToDelete.Add(attributeNamesBuffer.ToArray());
-							attributeOIDsToDelete.Add(attributeOIDsBuffer.ToArray());
+							attributeOIDsToDeleteByCategory.Add(attributeOIDsBuffer.ToArray());
 						}
 						// A category is kept for deployment if anything other than removals is
 						// left in it, or if it names a display attribute. A category whose
@@ -504,7 +505,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Depl
 								categoryOIDToGetChildren = categoriesOIDsToDelete[i];
 							}
 							if (OIDExtensions.IsEmptyOrUnspecified(categoryOIDToGetChildren)) continue;
-							DS.OID[] attributeOIDs = attributeOIDsToDelete[i];
+							DS.OID[] attributeOIDs = attributeOIDsToDeleteByCategory[i];
 							if (attributeOIDs != null && attributeOIDs.Length != 0)
 							{
 								// Removal by the declared attribute OIDs is attempted first and
@@ -539,7 +540,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Depl
 																				tableRestrictionHelper.GetTableRestriction());
 								if (attributeOIDsToDelete != null && attributeOIDsToDelete.Length != 0)
 								{
-									TraceSource.Instance.TraceWarning("Found attributes for removal:" + Environment.NewLine + OIDExtensions.ToString(attributeOIDsToDelete));
+									TraceSource.Instance.TraceWarning("Found attributes for removal:" + Environment.NewLine + string.Join(Environment.NewLine, OIDExtensions.ToStrings(attributeOIDsToDelete)));
 									try
 									{
 										_ObjectDataManager.RemoveChildren(categoryOIDToGetChildren, PropertyTags.AttributesContainer, attributeOIDsToDelete);

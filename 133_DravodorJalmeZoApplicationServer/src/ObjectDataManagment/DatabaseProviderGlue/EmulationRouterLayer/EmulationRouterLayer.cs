@@ -113,7 +113,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DatabaseProvide
                         ref ObjectModificationResult result = ref results[i];
                         var propertyResults = result.PropertyResults = new PropertyResult[objectsToMoveArray[i].Length];
                         for (int j = 0; j < propertyResults.Length; j++)
-                            propertyResults[j] = PropertyResult.PropReferencedEntryDenied;
+                            propertyResults[j] = PropertyResult.AccessDenied;
                         ++objectsWithinRootsIndex;
                     }
                     else
@@ -188,6 +188,14 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DatabaseProvide
             }
         }
 
+        /// <summary>
+        /// Streams of several objects are not emulated; the call goes straight down.
+        /// </summary>
+        public System.Collections.Generic.IEnumerable<Stream> UpdateBinaryStreams(OID[] objectOIDs, UserPropertyTag userPropertyTag, BinaryStreamAccessMode binaryStreamAccessMode)
+        {
+            return _DownLevelConnection.UpdateBinaryStreams(objectOIDs, userPropertyTag, binaryStreamAccessMode);
+        }
+
         #region auxilary
         /// <summary>
         /// The order matters. First, single-operand type 0/1 wrappers are collapsed. Then
@@ -254,11 +262,9 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DatabaseProvide
 			if (restriction.RestrictionType == 0 || restriction.RestrictionType == 1)
 			{
 				// These steps run in a fixed order. Step 0 drops empty nested type 0/1 operands.
-				// Step 1 is defined elsewhere in the partial class. Step 2 flattens nested
-				// operands of the same type. Step 3 merges SubRestrictions on the same tag. Step 4
-				// collapses what is left to a single operand.
+				// Step 2 flattens nested operands of the same type. Step 3 merges SubRestrictions
+				// on the same tag. Step 4 collapses what is left to a single operand.
 				_NormalizeByCriteria0(ref restriction);
-				_NormalizeByCriteria1(ref restriction);
 				_NormalizeByCriteria2(ref restriction);
 				_NormalizeByCriteria3(ref restriction);
 				_NormalizeByCriteria4(ref restriction);
@@ -580,7 +586,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DatabaseProvide
 		private bool _ShrinkProperty(ObjectProperty objectProperty, out ObjectProperty fixedProperty)
 		{
 			fixedProperty = default(ObjectProperty);
-			if (PropertyTag.TypeRemoveFlags(objectProperty.PropertyTag.Type) != PropertyType.PT_TSTRING && PropertyTag.TypeRemoveFlags(objectProperty.PropertyTag.Type) != DS.ptUnicodeString.ConstVal )
+			if (PropertyTag.TypeRemoveFlags(objectProperty.PropertyTag.Type) != DS.ptString8.ConstVal && PropertyTag.TypeRemoveFlags(objectProperty.PropertyTag.Type) != DS.ptUnicodeString.ConstVal )
 				return false;
 			int maxStringPropertySize = _DatabaseProvider.Features.MaxStringPropertySize;
 			if (PropertyTag.IsMultivalue(objectProperty.PropertyTag.Type))
@@ -591,7 +597,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DatabaseProvide
 				// untouched.
 				if (objectProperty.Value.Discriminator == DS.ptmvUnicodeString.ConstVal)
 					values = objectProperty.Value.GetMVwstrVal();
-				else if (objectProperty.Value.Discriminator == PropertyType.PT_MV_TSTRING)
+				else if (objectProperty.Value.Discriminator == DS.ptmvString8.ConstVal)
 					values = objectProperty.Value.GetMVstrVal();
 				if (values == null)
 					return false;
@@ -607,7 +613,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DatabaseProvide
 				}
 				if (objectProperty.Value.Discriminator == DS.ptmvUnicodeString.ConstVal)
 					objectProperty.Value.SetMVwstrVal(values);
-				else if (objectProperty.Value.Discriminator == PropertyType.PT_MV_TSTRING)
+				else if (objectProperty.Value.Discriminator == DS.ptmvString8.ConstVal)
 					objectProperty.Value.SetMVstrVal(values);
 				fixedProperty = objectProperty;
 				return true;
@@ -615,14 +621,14 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DatabaseProvide
 			string value = null;
 			if (objectProperty.Value.Discriminator == DS.ptUnicodeString.ConstVal)
 				value = objectProperty.Value.GetwstrVal();
-			else if (objectProperty.Value.Discriminator == PropertyType.PT_TSTRING)
+			else if (objectProperty.Value.Discriminator == DS.ptString8.ConstVal)
 				value = objectProperty.Value.GetstrVal();
 			if (value != null && value.Length > maxStringPropertySize)
 			{
 				value = value.Substring(0, maxStringPropertySize);
 				if (objectProperty.Value.Discriminator == DS.ptUnicodeString.ConstVal)
 					objectProperty.Value.SetwstrVal(value);
-				else if (objectProperty.Value.Discriminator == PropertyType.PT_TSTRING)
+				else if (objectProperty.Value.Discriminator == DS.ptString8.ConstVal)
 					objectProperty.Value.SetstrVal(value);
 				fixedProperty = objectProperty;
 				return true;
@@ -909,7 +915,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DatabaseProvide
 			}
 		}
 
-		public ITransaction BeginTransaction(bool bulkOperation, LockType transactionLockType)
+		public DatabaseProvider.ITransaction BeginTransaction(bool bulkOperation, LockType transactionLockType)
 		{
 			try
 			{

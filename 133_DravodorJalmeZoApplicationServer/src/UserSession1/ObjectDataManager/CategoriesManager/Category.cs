@@ -4,6 +4,8 @@ using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using Schema = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema;
 
 namespace Dravodor.JalmeZo.ApplicationServer.UserSession1.ObjectDataManager.CategoriesManager
 {
