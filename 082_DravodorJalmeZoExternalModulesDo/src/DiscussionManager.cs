@@ -1,8 +1,9 @@
 using Dravodor.TemplateLibrary;
 using Dravodor.JalmeZo.ApplicationServer;
 using DS;
+using OID = DS.OID;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ExternalModules.DocumentDiscussion.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments;

@@ -3,10 +3,12 @@ using System.Collections.Generic;
 using Dravodor.TemplateLibrary;
 using Dravodor.JalmeZo.ApplicationServer;
 using DS;
+using OID = DS.OID;
+using String = System.String;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ExternalModules.DocumentDiscussion.Schema;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments;
 
 namespace Dravodor.JalmeZo.ExternalModules.DocumentDiscussion

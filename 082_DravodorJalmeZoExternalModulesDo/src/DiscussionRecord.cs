@@ -2,6 +2,8 @@ using System;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using DS;
+using OID = DS.OID;
+using String = System.String;
 namespace Dravodor.JalmeZo.ExternalModules.DocumentDiscussion
 {
    [Serializable]
@@ -38,7 +40,7 @@ namespace Dravodor.JalmeZo.ExternalModules.DocumentDiscussion
 			string[] displayNames = authorUserSession.ObjectDataManager.GetObjectDisplayNames(recipients);
 			// Display names joined with ";", e.g. two recipients give "A;B".
 			To = String.Join(";", displayNames);
-			ToIDs = OID.ToStrings(recipients);
+			ToIDs = Dravodor.JalmeZo.ApplicationServer.Converters.OID.ToStrings(recipients);
 		}
 
       /// <summary>

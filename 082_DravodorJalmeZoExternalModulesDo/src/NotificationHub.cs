@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using DS;
+using OID = DS.OID;
 using System.Threading.Tasks;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using System.Threading;

@@ -1,6 +1,5 @@
 using System;
 using System.Reflection;
-using FDC = Dravodor.JalmeZo.Common;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.Licensing;
 using Dravodor.JalmeZo.ApplicationServer.ExternalModules.Implementation;

@@ -13,7 +13,7 @@ namespace Dravodor.JalmeZo.ExternalModules.DigitalSignature.Components
         {
             // The output name keeps the source file name behind a fresh GUID prefix, so repeated
             // merges in one folder do not overwrite each other.
-            string singleP7SName = "single_" + Guid.NewGuid().ToString().Replace(" - ", string.Empty) + Path.GetFileName(separateP7SFile);
+            string singleP7SName = "single_" + Guid.NewGuid().ToString().Replace("-", string.Empty) + Path.GetFileName(separateP7SFile);
             string resP7S = Path.Combine(Path.GetDirectoryName(separateP7SFile), singleP7SName);
             P7SUtils.Combine(separateP7SFile, dataFile, resP7S);
             return resP7S;

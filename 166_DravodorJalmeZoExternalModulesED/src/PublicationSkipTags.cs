@@ -1,5 +1,5 @@
 using System;
-using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces;
+using DS;
 using Converters = Dravodor.JalmeZo.ApplicationServer.Converters;
 
 namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments

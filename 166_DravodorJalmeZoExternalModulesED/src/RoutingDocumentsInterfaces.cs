@@ -1,5 +1,4 @@
 using System;
-using Dravodor.JalmeZo.ApplicationServer.Interfaces;
 
 namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments
 {

@@ -3,7 +3,6 @@ using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.Implementation;
 using Dravodor.JalmeZo.ApplicationServer.ExternalModules.Implementation;
 using Dravodor.JalmeZo.ExternalModules.MobileID.Licensing;
-using FD = Dravodor.JalmeZo.ApplicationServer.AccessControl;
 using Dravodor.TemplateLibrary;
 using System.Resources;
 using System.Threading;

@@ -1,7 +1,6 @@
 using System;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.ExternalModules.Implementation;
-using FD = Dravodor.JalmeZo.ApplicationServer.AccessControl;
 using Dravodor.JalmeZo.ApplicationServer.Licensing;
 using Dravodor.JalmeZo.ApplicationServer.VersionControl;
 using Dravodor.JalmeZo.ExternalModules.MobileID.Versioning;

@@ -1,5 +1,4 @@
 using System;
-using Dravodor.JalmeZo.ApplicationServer.Interfaces;
 using Dravodor.JalmeZo.ExternalModules.PhysicalPerson.Schema;
 
 namespace Dravodor.JalmeZo.ExternalModules.PhysicalPerson.Interfaces

@@ -1,5 +1,5 @@
 using System;
-using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces;
+using DS;
 
 namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Notifications
 {

@@ -1,5 +1,5 @@
 using Converters = Dravodor.JalmeZo.ApplicationServer.Converters;
-using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces;
+using DS;
 
 namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Schema
 {

@@ -1,5 +1,6 @@
 using Ch.Rennolix.Iiop.Idl;
 using DS;
+using OID = DS.OID;
 using DSA;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl.Authentication;
@@ -57,7 +58,7 @@ namespace Dravodor.JalmeZo.ExternalModules.MobileID.Authentication
 
         private readonly IServerAlgorithmSite _ServerSite;
 
-        private OID _UserID = null;
+        private OID _UserID = default;
         private string _DRFOCode = null;
         private int _StepNumber = 0;
 
@@ -98,7 +99,7 @@ namespace Dravodor.JalmeZo.ExternalModules.MobileID.Authentication
                 return _ServerSite.CreateWorkingInterface(_UserID);
         }
 
-        public IContext_package.Status _Step([ObjectIdlType(IdlTypeObject.AnyType)] ref object data)
+        public DSA.IContext_package.Status _Step([ObjectIdlType(IdlTypeObject.Any)] ref object data)
         {
             try
             {
@@ -116,7 +117,7 @@ namespace Dravodor.JalmeZo.ExternalModules.MobileID.Authentication
                             json = data as string;
 
                         if (string.IsNullOrWhiteSpace(json))
-                            return IContext_package.Status.StatusInvalidData;
+                            return DSA.IContext_package.Status.asFailure;
 
                         string strOperatorCode = string.Empty;
                         string phoneNumber = string.Empty;
@@ -126,14 +127,14 @@ namespace Dravodor.JalmeZo.ExternalModules.MobileID.Authentication
                         string[] s = json.Split(new char[] { ';' });
 
                         if (s == null || s.Length != 2)
-                            return IContext_package.Status.StatusInvalidData;
+                            return DSA.IContext_package.Status.asFailure;
 
                         strOperatorCode = s[0];
                         phoneNumber = s[1];
 
                         _Login(phoneNumber, strOperatorCode);
 
-                        return IContext_package.Status.StatusContinue;
+                        return DSA.IContext_package.Status.asContinue;
 
                     case 1:
                         // Runs on the second _Step call and relies on _Login in step 0 having
@@ -143,8 +144,8 @@ namespace Dravodor.JalmeZo.ExternalModules.MobileID.Authentication
                         if (string.IsNullOrEmpty(_DRFOCode))
                             throw new MobileIDException(Resource.ITNWasNotReceivedErrorMessage);
 
-                        PropertyRestrictionHelper propertyRestriction = new PropertyRestrictionHelper(PropertyTag.FromString("0x7ABF001E"), _DRFOCode, (int)TRelOp.RelopEqual);
-                        TableRestrictionHelper tableRestriction = new TableRestrictionHelper((int)TRelOp.RelopAnd, new IRestrictionHelper[] { propertyRestriction });
+                        PropertyRestrictionHelper propertyRestriction = new PropertyRestrictionHelper(PropertyTag.FromString("0x7ABF001E"), _DRFOCode, relopEQ.ConstVal);
+                        TableRestrictionHelper tableRestriction = new TableRestrictionHelper(resAND.ConstVal, new IRestrictionHelper[] { propertyRestriction });
 
                         var childrens = _ServerSite.AdministrativeSession.ObjectDataManager.GetChildren(new[] { Objects.ActorsDictionaryOID },
                                                                                                         new[] { PropertyTags.UserContainer },
@@ -167,10 +168,10 @@ namespace Dravodor.JalmeZo.ExternalModules.MobileID.Authentication
                         // When several accounts match the tax number, the first child returned is
                         // used.
                         _UserID = childrens[0];
-                        return IContext_package.Status.StatusOK;
+                        return DSA.IContext_package.Status.asSuccess;
                 }
 
-                return IContext_package.Status.StatusInvalidData;
+                return DSA.IContext_package.Status.asFailure;
             }
             catch (Exception e)
             {

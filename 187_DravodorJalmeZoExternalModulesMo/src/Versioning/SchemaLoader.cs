@@ -2,7 +2,6 @@ using Dravodor.JalmeZo.ApplicationServer.VersionControl;
 using Dravodor.JalmeZo.ApplicationServer.ExternalModules.Implementation;
 using Dravodor.JalmeZo.ApplicationServer;
 using System.Reflection;
-using Dravodor.JalmeZo.ApplicationServer.Deployment.ExportImport;
 using Dravodor.JalmeZo.ApplicationServer.IO;
 using Dravodor.JalmeZo.ApplicationServer.Resources;
 using Dravodor.TemplateLibrary;

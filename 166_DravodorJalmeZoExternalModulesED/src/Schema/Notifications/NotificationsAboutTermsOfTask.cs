@@ -1,4 +1,4 @@
-using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces;
+using DS;
 using Converters = Dravodor.JalmeZo.ApplicationServer.Converters;
 
 namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Schema.Notifications
