@@ -2,7 +2,6 @@ using System.Threading;
 
 using Dravodor.JalmeZo.ApplicationServer.ExternalModules.Implementation;
 
-using FD = Dravodor.JalmeZo.ApplicationServer.Interfaces;
 
 namespace RalteVan.ExternalModule
 {

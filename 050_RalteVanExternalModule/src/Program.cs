@@ -1,4 +1,3 @@
-using EXT = Dravodor.JalmeZo.ApplicationServer.Interfaces.ExternalModules;
 using Dravodor.JalmeZo.ApplicationServer.ExternalModules.Implementation;
 
 namespace RalteVan.ExternalModule

@@ -2,9 +2,6 @@ using Dravodor.JalmeZo.ApplicationServer.ExternalModules.Implementation;
 using Dravodor.JalmeZo.ApplicationServer.Utilities;
 using Dravodor.JalmeZo.ApplicationServer.Utilities.Events;
 
-using FD = Dravodor.JalmeZo.ApplicationServer.Interfaces;
-using SchemaEvents = Dravodor.JalmeZo.ApplicationServer.Interfaces.LogicalSchema.Events;
-using ProtocolsEvents = Dravodor.JalmeZo.ApplicationServer.Interfaces.LogicalSchema.ProcessInitiation.Events;
 using Dravodor.TemplateLibrary;
 using RalteVan.ExternalModule.Configuration;
 

@@ -6,10 +6,8 @@ using System.Text;
 
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.ExternalModules.Implementation;
-using Dravodor.JalmeZo.ApplicationServer.Interfaces;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
-using Dravodor.JalmeZo.ApplicationServer.Security;
 using Dravodor.FUIS.Localization;
 using Dravodor.TemplateLibrary;
 
@@ -180,7 +178,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EventLogger
 		/// </summary>
 		private string _FormatValue (DS.ObjectProperty property)
 		{
-			if (property.Value.Discriminator == DS.PValueType.constant_time)
+			if (property.Value.Discriminator == DS.ptTime.ConstVal)
 				return FormatTime (property.Value.GettVal ());
 
 			return "\"" + Dravodor.JalmeZo.ApplicationServer.Formatters.ObjectPropertyFormatter.ToString (property) + "\"";
@@ -209,7 +207,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EventLogger
 			// then prints that event's fields.
 			switch (_event.Info.Discriminator)
 			{
-			case DS.Events.EventTypeEnum.objectModified:
+			case DS.Events.EventTypeEnum.eObjectModified:
 				{
 					DS.Events.ObjectModified objectModified = _event.Info.GetaObjectModified ();
 					_TraceObject ("ObjectId: ", objectModified.ObjectId);
@@ -222,7 +220,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EventLogger
 				}
 				break;
 
-			case DS.Events.EventTypeEnum.groupModified:
+			case DS.Events.EventTypeEnum.eGroupModified:
 				{
 					DS.Events.GroupModified groupModified = _event.Info.GetaGroupModified ();
 					_TraceObject ("ObjectId: ", groupModified.GroupInfo.AgentId);
@@ -231,7 +229,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EventLogger
 				}
 				break;
 
-            case DS.Events.EventTypeEnum.userModified:
+            case DS.Events.EventTypeEnum.eUserModified:
                 {
                     DS.Events.UserModified userModified = _event.Info.GetaUserModified();
                     _TraceObject("ObjectId: ", userModified.UserInfo.AgentId);
@@ -240,23 +238,23 @@ namespace Dravodor.JalmeZo.ExternalModules.EventLogger
                 }
                 break;
 
-            case DS.Events.EventTypeEnum.userCreated:
+            case DS.Events.EventTypeEnum.eUserCreated:
                 _TraceObject ("ObjectId: ", _event.Info.GetaUserCreated ().UserInfo.AgentId);
 				break;
 
-			case DS.Events.EventTypeEnum.userRemoved:
+			case DS.Events.EventTypeEnum.eUserRemoved:
 				_TraceObject ("ObjectId: ", _event.Info.GetaUserRemoved ().UserInfo.AgentId);
 				break;
 
-			case DS.Events.EventTypeEnum.groupCreated:
+			case DS.Events.EventTypeEnum.eGroupCreated:
 				_TraceObject ("ObjectId: ", _event.Info.GetaGroupCreated ().GroupInfo.AgentId);
 				break;
 
-			case DS.Events.EventTypeEnum.groupRemoved:
+			case DS.Events.EventTypeEnum.eGroupRemoved:
 				_TraceObject ("ObjectId: ", _event.Info.GetaGroupRemoved ().GroupInfo.AgentId);
 				break;
 
-			case DS.Events.EventTypeEnum.childCreated:
+			case DS.Events.EventTypeEnum.eChildCreated:
 				{
 					DS.Events.ChildCreated rec = _event.Info.GetaChildCreated ();
 					_TraceObject ("ObjectId: ", rec.ObjectId);
@@ -269,7 +267,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EventLogger
                 }
                 break;
 
-            case DS.Events.EventTypeEnum.childRemoved:
+            case DS.Events.EventTypeEnum.eChildRemoved:
                 {
                     DS.Events.ChildRemoved rec = _event.Info.GetaChildRemoved();
                     _TraceObject("ObjectId: ", rec.ObjectId);
@@ -281,7 +279,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EventLogger
                 }
 				break;
 
-			case DS.Events.EventTypeEnum.childCopied:
+			case DS.Events.EventTypeEnum.eChildCopied:
 				{
 					DS.Events.ChildCopied rec = _event.Info.GetaChildCopied ();
 					_TraceObject ("ObjectId: ", rec.NewObjectId);
@@ -293,12 +291,12 @@ namespace Dravodor.JalmeZo.ExternalModules.EventLogger
 				}
 				break;
 
-			case DS.Events.EventTypeEnum.childMovedTo:
-			case DS.Events.EventTypeEnum.childMovedFrom:
+			case DS.Events.EventTypeEnum.eChildMovedTo:
+			case DS.Events.EventTypeEnum.eChildMovedFrom:
 				{
 					// Both move directions carry the same ChildMoved record, so one block serves
 					// both, and the getter is chosen by the discriminator.
-					DS.Events.ChildMoved rec = _event.Info.Discriminator == DS.Events.EventTypeEnum.childMovedTo ? _event.Info.GetaChildMovedTo () : _event.Info.GetaChildMovedFrom ();
+					DS.Events.ChildMoved rec = _event.Info.Discriminator == DS.Events.EventTypeEnum.eChildMovedTo ? _event.Info.GetaChildMovedTo () : _event.Info.GetaChildMovedFrom ();
 					_TraceObject ("ObjectId: ", rec.ObjectId);
 					_TraceCategory ("ObjectCategory: ", rec.ObjectCategory);
 					_TraceObject ("SourceParentObjectId: ", rec.SourceParentObjectId);
@@ -310,7 +308,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EventLogger
 				}
 				break;
 
-            case DS.Events.EventTypeEnum.childRefCopied:
+            case DS.Events.EventTypeEnum.eChildRefCopied:
                 {
                     DS.Events.ChildRefCopied rec = _event.Info.GetaChildRefCopied();
                     _TraceObject("ObjectId: ", rec.ObjectId);
@@ -321,7 +319,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EventLogger
                 }
 				break;
 
-            case DS.Events.EventTypeEnum.childRefDeleted:
+            case DS.Events.EventTypeEnum.eChildRefDeleted:
                 {
                     DS.Events.ChildRefDeleted rec = _event.Info.GetaChildRefDeleted();
                     _TraceObject("ObjectId: ", rec.ObjectId);
@@ -332,7 +330,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EventLogger
                 }
 				break;
 
-            case DS.Events.EventTypeEnum.objectACLModified:
+            case DS.Events.EventTypeEnum.eObjectACLModified:
                 {
                     DS.Events.ObjectACLModified rec = _event.Info.GetaObjectACLModified();
                     _TraceObject("ObjectId: ", rec.AffectedObjectId);
@@ -349,7 +347,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EventLogger
                 }
                 break;
 
-            case DS.Events.EventTypeEnum.objectDelegatedACLModified:
+            case DS.Events.EventTypeEnum.eObjectDelegatedACLModified:
                 {
                     DS.Events.ObjectDelegatedACLModified rec = _event.Info.GetaObjectDelegatedACLModified();
                     _TraceObject("ObjectId: ", rec.AffectedObjectId);
@@ -366,7 +364,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EventLogger
                 }
                 break;
 
-			case DS.Events.EventTypeEnum.objectACLInheritanceFlagChanged:
+			case DS.Events.EventTypeEnum.eObjectACLInheritanceFlagChanged:
 				{
 					DS.Events.ObjectACLInheritanceFlagChanged rec = _event.Info.GetaObjectACLInheritanceFlagChanged ();
 					_TraceObject ("ObjectId: ", rec.AffectedObjectId);
@@ -376,7 +374,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EventLogger
 				}
 				break;
 
-			case DS.Events.EventTypeEnum.objectACLDelegateeRemoved:
+			case DS.Events.EventTypeEnum.eObjectACLDelegateeRemoved:
 				{
 					DS.Events.ObjectACLDelegateeRemoved rec = _event.Info.GetaObjectACLDelegateeRemoved ();
 					_TraceObject ("ObjectId: ", rec.AffectedObjectId);
@@ -386,7 +384,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EventLogger
 				}
 				break;
 
-			case DS.Events.EventTypeEnum.objectACLParticipatingUserRemoved:
+			case DS.Events.EventTypeEnum.eObjectACLParticipatingUserRemoved:
 				{
 					DS.Events.ObjectACLParticipatingUserRemoved rec = _event.Info.GetaObjectACLParticipatingUserRemoved ();
 					_TraceObject ("ObjectId: ", rec.AffectedObjectId);
@@ -395,7 +393,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EventLogger
 				}
 				break;
 
-			case DS.Events.EventTypeEnum.objectACLParticipatingGroupRemoved:
+			case DS.Events.EventTypeEnum.eObjectACLParticipatingGroupRemoved:
 				{
 					DS.Events.ObjectACLParticipatingGroupRemoved rec = _event.Info.GetaObjectACLParticipatingGroupRemoved ();
 					_TraceObject ("ObjectId: ", rec.AffectedObjectId);
@@ -404,7 +402,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EventLogger
 				}
 				break;
 
-			case DS.Events.EventTypeEnum.objectOwnerChanged:
+			case DS.Events.EventTypeEnum.eObjectOwnerChanged:
 				{
 					DS.Events.ObjectOwnerChanged rec = _event.Info.GetaObjectOwnerChanged ();
 					_TraceObject ("ObjectId: ", rec.AffectedObjectId);
@@ -414,7 +412,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EventLogger
 				}
 				break;
 
-			case DS.Events.EventTypeEnum.objectParentChanged:
+			case DS.Events.EventTypeEnum.eObjectParentChanged:
 				{
 					DS.Events.ObjectParentChanged rec = _event.Info.GetaObjectParentChanged ();
 					_TraceObject ("ObjectId: ", rec.AffectedObjectId);
@@ -426,7 +424,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EventLogger
 				}
 				break;
 
-			case DS.Events.EventTypeEnum.groupChildGroupAdded:
+			case DS.Events.EventTypeEnum.eGroupChildGroupAdded:
 				{
 					DS.Events.GroupChildGroupAdded rec = _event.Info.GetaGroupChildGroupAdded ();
 					_TraceObject ("ObjectId: ", rec.ParentGroupInfo.AgentId);
@@ -434,7 +432,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EventLogger
 				}
 				break;
 
-			case DS.Events.EventTypeEnum.groupChildGroupRemoved:
+			case DS.Events.EventTypeEnum.eGroupChildGroupRemoved:
 				{
 					DS.Events.GroupChildGroupRemoved rec = _event.Info.GetaGroupChildGroupRemoved ();
 					_TraceObject ("ObjectId: ", rec.ParentGroupInfo.AgentId);
@@ -442,7 +440,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EventLogger
 				}
 				break;
 
-			case DS.Events.EventTypeEnum.groupChildUserAdded:
+			case DS.Events.EventTypeEnum.eGroupChildUserAdded:
 				{
 					DS.Events.GroupChildUserAdded rec = _event.Info.GetaGroupChildUserAdded ();
 					_TraceObject ("ObjectId: ", rec.ParentGroupInfo.AgentId);
@@ -450,7 +448,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EventLogger
 				}
 				break;
 
-			case DS.Events.EventTypeEnum.groupChildUserRemoved:
+			case DS.Events.EventTypeEnum.eGroupChildUserRemoved:
 				{
 					DS.Events.GroupChildUserRemoved rec = _event.Info.GetaGroupChildUserRemoved ();
 					_TraceObject ("ObjectId: ", rec.ParentGroupInfo.AgentId);
@@ -458,12 +456,12 @@ namespace Dravodor.JalmeZo.ExternalModules.EventLogger
 				}
 				break;
 
-			case DS.Events.EventTypeEnum.userLoggedIn:
+			case DS.Events.EventTypeEnum.eUserLoggedIn:
 				// Origin is written as is.
 				_Trace ("Origin: ", _event.Info.GetaUserLoggedIn ().Origin);
 				break;
 
-			case DS.Events.EventTypeEnum.userLoggedOff:
+			case DS.Events.EventTypeEnum.eUserLoggedOff:
 				{
 					DS.Events.UserLoggedOff rec = _event.Info.GetaUserLoggedOff ();
 					_Trace ("Origin: ", rec.Origin);
@@ -471,14 +469,14 @@ namespace Dravodor.JalmeZo.ExternalModules.EventLogger
 					// logoff and any other type add nothing after Origin.
 					switch (rec.Info.Discriminator)
 					{
-					case DS.Events.UserLogoffType.normal:
+					case DS.Events.UserLogoffType.InitiatedByUser:
 						break;
 
-					case DS.Events.UserLogoffType.byUser:
+					case DS.Events.UserLogoffType.KickedByAnotherUser:
 						_TraceObject ("KickedByAnotherUser: ", rec.Info.GetUserOID ());
 						break;
 
-					case DS.Events.UserLogoffType.byServer:
+					case DS.Events.UserLogoffType.KickedByServer:
 						_Trace ("KickedByServer: ", rec.Info.GetReason ().ToString ());
 						break;
 
@@ -488,21 +486,21 @@ namespace Dravodor.JalmeZo.ExternalModules.EventLogger
 				}
 				break;
 
-			case DS.Events.EventTypeEnum.dataStorageCreated:
+			case DS.Events.EventTypeEnum.eDataStorageCreated:
 				{
 					DS.Events.DataStorageCreated rec = _event.Info.GetaDataStorageCreated ();
 					_TraceObject ("ObjectId: ", rec.StorageId);
 				}
 				break;
 
-			case DS.Events.EventTypeEnum.dataStorageRemoved:
+			case DS.Events.EventTypeEnum.eDataStorageRemoved:
 				{
 					DS.Events.DataStorageRemoved rec = _event.Info.GetaDataStorageRemoved ();
 					_TraceObject ("ObjectId: ", rec.StorageId);
 				}
 				break;
 
-			case DS.Events.EventTypeEnum.objectModificationStarted:
+			case DS.Events.EventTypeEnum.eObjectModificationStarted:
 				{
 					DS.Events.ObjectModificationStarted rec = _event.Info.GetaObjectModificationStarted ();
 					_TraceObject ("ObjectId: ", rec.AffectedObjectId);
@@ -510,7 +508,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EventLogger
 				}
 				break;
 
-			case DS.Events.EventTypeEnum.objectModificationFinished:
+			case DS.Events.EventTypeEnum.eObjectModificationFinished:
 				{
 					DS.Events.ObjectModificationFinished rec = _event.Info.GetaObjectModificationFinished ();
 					_TraceObject ("ObjectId: ", rec.AffectedObjectId);
@@ -518,19 +516,19 @@ namespace Dravodor.JalmeZo.ExternalModules.EventLogger
 				}
 				break;
 
-			case DS.Events.EventTypeEnum.externalModuleActivated:
+			case DS.Events.EventTypeEnum.eExternalModuleActivated:
 				_TraceObject ("ObjectId: ", _event.Info.GetaExternalModuleActivated ().ExternalModuleObjectId);
 				break;
 
-			case DS.Events.EventTypeEnum.externalModuleDeactivated:
+			case DS.Events.EventTypeEnum.eExternalModuleDeactivated:
 				_TraceObject ("ObjectId: ", _event.Info.GetaExternalModuleDeactivated ().ExternalModuleObjectId);
 				break;
 
-			case DS.Events.EventTypeEnum.sessionCloned:
+			case DS.Events.EventTypeEnum.eSessionCloned:
 				_Trace ("ParentSessionUSID: ", Dravodor.JalmeZo.ApplicationServer.Converters.OID.ToString (_event.Info.GetaSessionCloned ().ParentSessionUSID));
 				break;
 
-			case DS.Events.EventTypeEnum.startTask:
+			case DS.Events.EventTypeEnum.eStartTask:
 				{
 					DS.Events.StartTask rec = _event.Info.GetaStartTask ();
 					_TraceObject ("TaskOID: ", rec.TaskOID);
@@ -542,10 +540,10 @@ namespace Dravodor.JalmeZo.ExternalModules.EventLogger
 				break;
 
 			// These events produce only the common header lines.
-			case DS.Events.EventTypeEnum.stopTask:
+			case DS.Events.EventTypeEnum.eFullDataIndexEnabled:
 				break;
 
-			case DS.Events.EventTypeEnum.schemaChanged:
+			case DS.Events.EventTypeEnum.eFullDataIndexDisabled:
 				break;
 
 			default:
@@ -625,7 +623,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EventLogger
 			{
 				// Properties with an internal tag are left out of the log. When every property is
 				// internal, length stays 0 and the method writes no line.
-				if (properties[i].PropertyTag.Type != DS.PTagType.Internal)
+				if (properties[i].PropertyTag.Type != DS.ptBinary.ConstVal)
 				{
 					if (length != 0)
 						builder.Append (delimiter);

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.Remoting.Lifetime;
 
-using FD = Dravodor.JalmeZo;
 using FUIS = Dravodor.FUIS;
 using DS;
 using DS.Events;
@@ -21,6 +20,7 @@ using Dravodor.JalmeZo.ExternalModules.EventLogger.Important;
 
 
 using Dravodor.JalmeZo.ApplicationServer.Licensing;
+using IManager = Dravodor.JalmeZo.ApplicationServer.Events.IManager;
 
 namespace Dravodor.JalmeZo.ExternalModules.EventLogger
 {
@@ -69,7 +69,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EventLogger
 
 			// An empty type array is passed with maximum timeouts, and the subscription lives
 			// until the last agent unsubscribes.
-			eventManager.SubscribeOnEvents(_SubscriptionName, TimeSpan.MaxValue, TimeSpan.MaxValue, SubscriptionLifetimePolicy.LifetimeUpToLastAgentUnsubscribe, new EventTypeEnum[] { });
+			eventManager.SubscribeOnEvents(_SubscriptionName, TimeSpan.MaxValue, TimeSpan.MaxValue, SubscriptionLifetimePolicy.Persistent, new EventTypeEnum[] { });
 			// The name must match the one passed to RemoveNotificationOnNewEvents and
 			// UnsubscribeFromEvents, or the notification stays registered.
 			eventManager.NotifyOnNewEvents(_SubscriptionName, this);
@@ -225,7 +225,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EventLogger
 		private bool _NeedToSkipEvent(ref _Event eventFromServer)
 		{
 			// Пропускаем все изменения размера объкта
-			if (eventFromServer.Info.Discriminator == EventTypeEnum.ObjectModified)
+			if (eventFromServer.Info.Discriminator == EventTypeEnum.eObjectModified)
 			{
 				// An ObjectModified event is dropped as soon as one changed tag is size, own size
 				// or modification time, even when other properties changed too.

@@ -1,4 +1,3 @@
-using FD = Dravodor.JalmeZo;
 
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.ExternalModules;

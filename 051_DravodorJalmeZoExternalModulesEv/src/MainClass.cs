@@ -21,7 +21,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EventLogger
 		}
 
 		/// <see cref="IMainClass"/>
-		protected override ApplicationServer.ExternalModules.IExternalModule CreateExternalModule()
+		protected override EXT.IExternalModule CreateExternalModule()
 		{
 			return new ExternalModule();
 		}

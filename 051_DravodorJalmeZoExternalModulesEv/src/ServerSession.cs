@@ -1,6 +1,5 @@
 using System;
 
-using FD = Dravodor.JalmeZo;
 using Dravodor.JalmeZo.ApplicationServer.ExternalModules.Implementation;
 using Dravodor.JalmeZo.ApplicationServer.Licensing;
 using Dravodor.JalmeZo.ExternalModules.EventLogger.Important;

@@ -1,13 +1,11 @@
 using System;
-using Dravodor.JalmeZo.ApplicationServer.DataStructures;
 using Sch = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.LockUI.Schema;
-using FD = Dravodor.JalmeZo.ApplicationServer;
 
-using DS = Dravodor.JalmeZo.ApplicationServer.DataStructures;
 using M = Dravodor.JalmeZo.ApplicationServer.Managment;
 
 namespace Dravodor.JalmeZo.ExternalModules.WebXsp
 {
+	using FD = Dravodor.JalmeZo.ApplicationServer;
 	/// <summary>
 	/// Receives object-container notifications and passes lock policy changes on to the web lock
 	/// manager. Only row modifications are handled; additions and deletions are ignored.

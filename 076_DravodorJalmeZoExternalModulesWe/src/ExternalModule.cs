@@ -1,7 +1,6 @@
 using System;
 using System.Security.Permissions;
 using M = Dravodor.JalmeZo.ApplicationServer.Managment;
-using FD = Dravodor.JalmeZo.ApplicationServer;
 using XM = Dravodor.JalmeZo.ApplicationServer.ExternalModules;
 using XMI = Dravodor.JalmeZo.ApplicationServer.ExternalModules.Implementation;
 using Dravodor.JalmeZo.ExternalModules.WebXsp.Licensing;
@@ -9,6 +8,7 @@ using Dravodor.JalmeZo.ExternalModules.WebXsp.IIS;
 
 namespace Dravodor.JalmeZo.ExternalModules.WebXsp
 {
+	using FD = Dravodor.JalmeZo.ApplicationServer;
 	public class ExternalModule : XMI.ExternalModuleBase
 	{
 		public ExternalModule()

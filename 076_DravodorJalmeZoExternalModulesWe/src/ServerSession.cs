@@ -12,8 +12,6 @@ using Dravodor.JalmeZo.ApplicationServer.Utilities;
 using Dravodor.JalmeZo.ApplicationServer.VersionControl;
 using IISConfigurator = Dravodor.JalmeZo.IISConfigurator;
 
-using DS = Dravodor.JalmeZo.ApplicationServer.DataStructures;
-using FD = Dravodor.JalmeZo.ApplicationServer;
 using XSPConfiguration = Dravodor.JalmeZo.ExternalModules.WebXsp.Xsp;
 using System.Diagnostics;
 using Dravodor.JalmeZo.ExternalModules.WebXsp.IIS;
@@ -21,6 +19,7 @@ using Dravodor.JalmeZo.ExternalModules.WebXsp.IIS;
 
 namespace Dravodor.JalmeZo.ExternalModules.WebXsp
 {
+	using FD = Dravodor.JalmeZo.ApplicationServer;
 	/// <summary>
 	/// Server-side session of the module. Its constructor fixes the startup order of the module's
 	/// parts.

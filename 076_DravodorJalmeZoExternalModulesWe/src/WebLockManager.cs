@@ -1,14 +1,12 @@
-using Dravodor.JalmeZo.ApplicationServer.DataStructures;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using Sch = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.LockUI.Schema;
-using DS = Dravodor.JalmeZo.ApplicationServer.DataStructures;
-using FD = Dravodor.JalmeZo.ApplicationServer;
 using M = Dravodor.JalmeZo.ApplicationServer.Managment;
 namespace Dravodor.JalmeZo.ExternalModules.WebXsp
 {
+	using FD = Dravodor.JalmeZo.ApplicationServer;
 	/// <summary>
 	/// Tracks each user's last activity. Every 5 seconds it deletes the IIS-origin sessions of
 	/// users idle longer than Timeout.

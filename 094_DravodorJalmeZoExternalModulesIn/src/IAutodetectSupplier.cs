@@ -1,7 +1,6 @@
+using DS;
 using System;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl;
-using Dravodor.JalmeZo.ApplicationServer.DataSupport;
-using DS = Dravodor.JalmeZo.ApplicationServer.DataSupport;
 using Dravodor.InternetMail.Settings;
 
 namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport
@@ -26,7 +25,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport
     /// <returns>Returns the POP3 and SMTP Settings.</returns>
     /// <exception cref="System.ArgumentException">When the account already exists.</exception>
     /// <exception cref="System.ArgumentNullException">loginWithDomain or emailAddress or password is null.</exception>
-    MailServerAccountSettings Autodetect(string login, string emailAddress, byte[] scrambledPassword, DS.IAsyncProgressCallback progressCallBack);
+    ExternalMailServerAccountSettings Autodetect(string login, string emailAddress, byte[] scrambledPassword, DS.IAsyncProgressCallback progressCallBack);
 
     /// <summary>
     /// Tests the settings for POP3.
@@ -35,7 +34,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport
     /// <param name="scrambledPassword">Enscrambled password.</param>
     /// <param name="settings">The POP3/SMTP settings.</param>
     /// <param name="progressCallBack">For progress and cancelling.</param>
-    void TestSettings(string login, byte[] scrambledPassword, MailServerAccountSettings settings, DS.IProgressCallbackEx progressCallBack);
+    void TestSettings(string login, byte[] scrambledPassword, ExternalMailServerAccountSettings settings, DS.IProgressCallbackEx progressCallBack);
 
     #endregion
 

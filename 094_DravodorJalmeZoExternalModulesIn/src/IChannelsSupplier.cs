@@ -1,5 +1,4 @@
 using System;
-using Dravodor.JalmeZo.ApplicationServer.DataSupport;
 
 namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport
 {

@@ -1,5 +1,4 @@
 using Dravodor.JalmeZo.ApplicationServer.AccessControl;
-using DS = Dravodor.JalmeZo.ApplicationServer.DataSupport;
 
 namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport
 {

@@ -1,5 +1,4 @@
-using DS = Dravodor.JalmeZo.ApplicationServer.DataSupport;
-using Dravodor.JalmeZo.ApplicationServer.DataSupport;
+using DS;
 using Dravodor.JalmeZo.ApplicationServer.Messaging;
 
 namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport

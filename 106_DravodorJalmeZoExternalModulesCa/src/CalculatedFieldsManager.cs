@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Dravodor.JalmeZo.ApplicationServer;
-using DS = Dravodor.JalmeZo.ApplicationServer.DataStructures;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
 using Dravodor.JalmeZo.ApplicationServer.Scripting;
@@ -10,7 +9,11 @@ using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.MathParser;
 using FVariable = Dravodor.MathParser.Variable;
 using SDateTime = System.DateTime;
-using Dravodor.JalmeZo.ApplicationServer.CategoryScript.Schema.Categories;
+using DS;
+using String = System.String;
+using OID = DS.OID;
+using AttributeFormat = Dravodor.JalmeZo.ApplicationServer.Converters.AttributeFormat;
+using static Dravodor.JalmeZo.ApplicationServer.CategoryScript.Schema.Categories;
 using Dravodor.JalmeZo.ExternalModules.CalculatedFields.Schema;
 
 namespace Dravodor.JalmeZo.ExternalModules.CalculatedFields
@@ -59,37 +62,37 @@ namespace Dravodor.JalmeZo.ExternalModules.CalculatedFields
 							// The name is wrapped in quotes so that it matches how fields are
 							// written inside the formula text.
 							dependencVariable.Name = String.Format( "\"{0}\"", nameDependencies[ i ] );
-							if ( dependencies[ i ].PropertyTag.Type == Dravodor.JalmeZo.ApplicationServer.Interfaces.PropertyTagType.PROP_TYPE_SMALL_INTEGER )
+							if ( dependencies[ i ].PropertyTag.Type == DS.ptI2.ConstVal )
 							{
-								dependencVariable.ValueType = VariableType.Integer;
+								dependencVariable.ValueType = VariableType.Int;
 								dependencVariable.Value = dependencies[ i ].Value.GetiVal();
 							}
-							if ( dependencies[ i ].PropertyTag.Type == Dravodor.JalmeZo.ApplicationServer.Interfaces.PropertyTagType.PROP_TYPE_INTEGER )
+							if ( dependencies[ i ].PropertyTag.Type == DS.ptLong.ConstVal )
 							{
-								dependencVariable.ValueType = VariableType.Integer;
+								dependencVariable.ValueType = VariableType.Int;
 								// A 32-bit integer field goes through GetlVal and is cast to int.
 								dependencVariable.Value = (int)dependencies[ i ].Value.GetlVal();
 							}
-							if ( dependencies[ i ].PropertyTag.Type == Dravodor.JalmeZo.ApplicationServer.Interfaces.PropertyTagType.PROP_TYPE_LARGE_INTEGER )
+							if ( dependencies[ i ].PropertyTag.Type == DS.ptI8.ConstVal )
 							{
-								dependencVariable.ValueType = VariableType.Integer;
+								dependencVariable.ValueType = VariableType.Int;
 								dependencVariable.Value = dependencies[ i ].Value.GetliVal();
 							}
-							if ( dependencies[ i ].PropertyTag.Type == Dravodor.JalmeZo.ApplicationServer.Interfaces.PropertyTagType.PROP_TYPE_DOUBLE )
+							if ( dependencies[ i ].PropertyTag.Type == DS.ptDouble.ConstVal )
 							{
-								dependencVariable.ValueType = VariableType.Double;
+								dependencVariable.ValueType = VariableType.Float;
 								dependencVariable.Value = dependencies[ i ].Value.GetdblVal();
 							}
-							if ( dependencies[ i ].PropertyTag.Type == Dravodor.JalmeZo.ApplicationServer.Interfaces.PropertyTagType.PROP_TYPE_CURRENCY )
+							if ( dependencies[ i ].PropertyTag.Type == DS.ptCurrency.ConstVal )
 							{
-								dependencVariable.ValueType = VariableType.Double;
+								dependencVariable.ValueType = VariableType.Float;
 								// Currency is stored as an OLE Automation scaled integer.
 								// FromOACurrency divides it by 10000, so 125000 becomes 12.5.
 								dependencVariable.Value = (double)decimal.FromOACurrency( dependencies[ i ].Value.GetcurVal() );
 							}
-							if ( dependencies[ i ].PropertyTag.Type == Dravodor.JalmeZo.ApplicationServer.Interfaces.PropertyTagType.PROP_TYPE_DATE )
+							if ( dependencies[ i ].PropertyTag.Type == DS.ptTime.ConstVal )
 							{
-								dependencVariable.ValueType = VariableType.DateTime;
+								dependencVariable.ValueType = VariableType.Date;
 								// FromFileTime turns the value into local time. The result is then
 								// cut to midnight, so formulas only see the date part.
 								SDateTime t = SDateTime.FromFileTime( dependencies[ i ].Value.GettVal() );
@@ -103,38 +106,38 @@ namespace Dravodor.JalmeZo.ExternalModules.CalculatedFields
 						// Fills only the combinations listed below. A Double result for an integer
 						// target, or any type that is not listed, returns the property with its
 						// tag set and its value left as constructed.
-						if ( res.ValueType == VariableType.Integer )
+						if ( res.ValueType == VariableType.Int )
 						{
-							if ( attributeTag.Type == Dravodor.JalmeZo.ApplicationServer.Interfaces.PropertyTagType.PROP_TYPE_SMALL_INTEGER )
+							if ( attributeTag.Type == DS.ptI2.ConstVal )
 							{
 								// An Integer result is first unboxed as int, then narrowed or
 								// widened to fit the target type.
 								calculatedValue.Value.SetiVal( (short)(int)res.Value );
 							}
-							if ( attributeTag.Type == Dravodor.JalmeZo.ApplicationServer.Interfaces.PropertyTagType.PROP_TYPE_INTEGER )
+							if ( attributeTag.Type == DS.ptLong.ConstVal )
 							{
 								calculatedValue.Value.SetlVal( (int)res.Value );
 							}
-							if ( attributeTag.Type == Dravodor.JalmeZo.ApplicationServer.Interfaces.PropertyTagType.PROP_TYPE_LARGE_INTEGER )
+							if ( attributeTag.Type == DS.ptI8.ConstVal )
 							{
 								calculatedValue.Value.SetliVal( (long)(int)res.Value );
 							}
-							if ( attributeTag.Type == Dravodor.JalmeZo.ApplicationServer.Interfaces.PropertyTagType.PROP_TYPE_DOUBLE )
+							if ( attributeTag.Type == DS.ptDouble.ConstVal )
 							{
 								calculatedValue.Value.SetdblVal( (int)res.Value );
 							}
-							if ( attributeTag.Type == Dravodor.JalmeZo.ApplicationServer.Interfaces.PropertyTagType.PROP_TYPE_CURRENCY )
+							if ( attributeTag.Type == DS.ptCurrency.ConstVal )
 							{
 								calculatedValue.Value.SetcurVal( decimal.ToOACurrency( (decimal)(int)res.Value ) );
 							}
 						}
-						if ( res.ValueType == VariableType.Double )
+						if ( res.ValueType == VariableType.Float )
 						{
-							if ( attributeTag.Type == Dravodor.JalmeZo.ApplicationServer.Interfaces.PropertyTagType.PROP_TYPE_DOUBLE )
+							if ( attributeTag.Type == DS.ptDouble.ConstVal )
 							{
 								calculatedValue.Value.SetdblVal( (double)res.Value );
 							}
-							if ( attributeTag.Type == Dravodor.JalmeZo.ApplicationServer.Interfaces.PropertyTagType.PROP_TYPE_CURRENCY )
+							if ( attributeTag.Type == DS.ptCurrency.ConstVal )
 							{
 								// ToOACurrency scales by 10000 and rounds to four decimal places,
 								// so 12.34567 is stored as 123457.
@@ -217,7 +220,7 @@ namespace Dravodor.JalmeZo.ExternalModules.CalculatedFields
 		public DS.OID[] TestFormulaForCalculatedField( DS.OID documentTypeOID, DS.TPropertyTag currentAttributeTag, string formula )
 		{
 			List<DS.OID> dependenceAttributesOid = new List<DS.OID>();
-			CategoryDescription d = _Session.ObjectDataManager.CategoriesManager.GetCategoryDescriptions( new DS.OID[] { documentTypeOID }, CategoryDescription.Fields.Attributes, AttributeDescription.Fields.AttributeDataType | AttributeDescription.Fields.ContainedCategoryOID | AttributeDescription.Fields.Format, true )[0];
+			CategoryDescription d = _Session.ObjectDataManager.CategoriesManager.GetCategoryDescriptions( new DS.OID[] { documentTypeOID }, CategoryDescription.Fields.None, AttributeDescription.Fields.Tag | AttributeDescription.Fields.ContainedCategoryOID | AttributeDescription.Fields.Format, true )[0];
 			if (d == null)
 				throw new ApplicationException();
 			AttributeDescription[] attributesOfCat = d.Attributes;
@@ -276,19 +279,19 @@ namespace Dravodor.JalmeZo.ExternalModules.CalculatedFields
 							case AttributeFormat.Formats.LargeInteger:
 							case AttributeFormat.Formats.SmallInteger:
 							case AttributeFormat.Formats.Integer:
-								variable.ValueType = VariableType.Integer;
+								variable.ValueType = VariableType.Int;
 								variable.Value = 1;
 								break;
 							case AttributeFormat.Formats.Floating:
 							case AttributeFormat.Formats.Currency:
-								variable.ValueType = VariableType.Double;
+								variable.ValueType = VariableType.Float;
 								variable.Value = 1.5;
 								break;
 							case AttributeFormat.Formats.Time:
 							case AttributeFormat.Formats.DateTime:
 							case AttributeFormat.Formats.RelativeDateTime:
 							case AttributeFormat.Formats.RelativeTime:
-								variable.ValueType = VariableType.DateTime;
+								variable.ValueType = VariableType.Date;
 								variable.Value = SDateTime.Now;
 								break;
 						}
@@ -299,7 +302,7 @@ namespace Dravodor.JalmeZo.ExternalModules.CalculatedFields
 					{
 						if (String.Compare(name.ToLower(), subAttribute[0].ToLower()) == 0)
 						{
-							CategoryDescription[] containedCat = _Session.ObjectDataManager.CategoriesManager.GetCategoryDescriptions(new DS.OID[] { attributesOfCat[j].ContainedCategoryOID }, CategoryDescription.Fields.Attributes, AttributeDescription.Fields.AttributeDataType | AttributeDescription.Fields.ContainedCategoryOID | AttributeDescription.Fields.Format, true);
+							CategoryDescription[] containedCat = _Session.ObjectDataManager.CategoriesManager.GetCategoryDescriptions(new DS.OID[] { attributesOfCat[j].ContainedCategoryOID }, CategoryDescription.Fields.None, AttributeDescription.Fields.Tag | AttributeDescription.Fields.ContainedCategoryOID | AttributeDescription.Fields.Format, true);
 							if (containedCat != null && containedCat.Length > 0)
 							{
 								if (containedCat[0].Attributes != null && containedCat[0].Attributes.Length > 0)
@@ -339,7 +342,7 @@ namespace Dravodor.JalmeZo.ExternalModules.CalculatedFields
 			// The sample 1.5 makes any expression that involves a floating or currency field come
 			// out Double. Such a formula is rejected for an integer target. An Integer result is
 			// accepted for any target.
-			if (result.ValueType == VariableType.Double)
+			if (result.ValueType == VariableType.Float)
 			{
 				if (Dravodor.JalmeZo.ApplicationServer.Converters.AttributeFormat.GetFormatByTagType(currentAttributeTag.Type) == AttributeFormat.Formats.Integer
 					|| Dravodor.JalmeZo.ApplicationServer.Converters.AttributeFormat.GetFormatByTagType(currentAttributeTag.Type) == AttributeFormat.Formats.SmallInteger

@@ -96,7 +96,7 @@ namespace Dravodor.JalmeZo.ExternalModules.CalculatedFields
         {
             for (int i = 0; i < events.Length; i++)
             {
-                if (events[i].Info.Discriminator == EventTypeEnum.ChildRefCopied)
+                if (events[i].Info.Discriminator == EventTypeEnum.eChildRefCopied)
                 {
                     ChildRefCopied childRefCopied = events[i].Info.GetaChildRefCopied();
 
@@ -142,7 +142,7 @@ namespace Dravodor.JalmeZo.ExternalModules.CalculatedFields
 
                     _RecalculationValueForChildrenDocuments(childRefCopied.DestinationParentObjectId, childRefCopied.NewParentContainerPropertyTag, childRefCopied.DestinationParentObjectCategory.GetValueCategory());
                 }
-                if (events[i].Info.Discriminator == EventTypeEnum.ChildCreated)
+                if (events[i].Info.Discriminator == EventTypeEnum.eChildCreated)
                 {
                     ChildCreated childCreated = events[i].Info.GetaChildCreated();
 
@@ -215,7 +215,7 @@ namespace Dravodor.JalmeZo.ExternalModules.CalculatedFields
                                         // attribute type: 2 short, 3 int, 20 long, 5 double, 6
                                         // currency. Any other pair leaves the property without a
                                         // value.
-                                        if (variable.ValueType == VariableType.INTEGER)
+                                        if (variable.ValueType == VariableType.Int)
                                         {
                                             if (formulaAttributes[0].Tag.Type == 2)
                                                 calculatedProperty.Value.SetiVal((short)variable.Value);
@@ -227,7 +227,7 @@ namespace Dravodor.JalmeZo.ExternalModules.CalculatedFields
                                                 calculatedProperty.Value.SetliVal((long)variable.Value);
                                         }
 
-                                        if (variable.ValueType == VariableType.DOUBLE)
+                                        if (variable.ValueType == VariableType.Float)
                                         {
                                             if (formulaAttributes[0].Tag.Type == 5)
                                                 calculatedProperty.Value.SetdblVal((double)variable.Value);
@@ -347,35 +347,35 @@ namespace Dravodor.JalmeZo.ExternalModules.CalculatedFields
 
                                                             if (oidOnItsDepending.Value[j].Tag.Type == 2)
                                                             {
-                                                                variable.ValueType = VariableType.INTEGER;
+                                                                variable.ValueType = VariableType.Int;
 
                                                                 variable.Value = calculatedProperty[0].Value.GetiVal();
                                                             }
 
                                                             if (oidOnItsDepending.Value[j].Tag.Type == 3)
                                                             {
-                                                                variable.ValueType = VariableType.INTEGER;
+                                                                variable.ValueType = VariableType.Int;
 
                                                                 variable.Value = calculatedProperty[0].Value.GetlVal();
                                                             }
 
                                                             if (oidOnItsDepending.Value[j].Tag.Type == 20)
                                                             {
-                                                                variable.ValueType = VariableType.INTEGER;
+                                                                variable.ValueType = VariableType.Int;
 
                                                                 variable.Value = calculatedProperty[0].Value.GetliVal();
                                                             }
 
                                                             if (oidOnItsDepending.Value[j].Tag.Type == 5)
                                                             {
-                                                                variable.ValueType = VariableType.DOUBLE;
+                                                                variable.ValueType = VariableType.Float;
 
                                                                 variable.Value = calculatedProperty[0].Value.GetdblVal();
                                                             }
 
                                                             if (oidOnItsDepending.Value[j].Tag.Type == 6)
                                                             {
-                                                                variable.ValueType = VariableType.DOUBLE;
+                                                                variable.ValueType = VariableType.Float;
 
                                                                 // Currency comes back from its scaled OLE integer,
                                                                 // so 123400 becomes 12.34, and is then passed on as
@@ -399,7 +399,7 @@ namespace Dravodor.JalmeZo.ExternalModules.CalculatedFields
 
                                                 calculatedProperty.PropertyTag = formulaAttributes[0].Tag;
 
-                                                if (variable.ValueType == VariableType.INTEGER)
+                                                if (variable.ValueType == VariableType.Int)
                                                 {
                                                     if (formulaAttributes[0].Tag.Type == 2)
                                                         calculatedProperty.Value.SetiVal((short)variable.Value);
@@ -411,7 +411,7 @@ namespace Dravodor.JalmeZo.ExternalModules.CalculatedFields
                                                         calculatedProperty.Value.SetliVal((long)variable.Value);
                                                 }
 
-                                                if (variable.ValueType == VariableType.DOUBLE)
+                                                if (variable.ValueType == VariableType.Float)
                                                 {
                                                     if (formulaAttributes[0].Tag.Type == 5)
                                                         calculatedProperty.Value.SetdblVal((double)variable.Value);
@@ -462,7 +462,7 @@ namespace Dravodor.JalmeZo.ExternalModules.CalculatedFields
         {
             for (int i = 0; i < events.Length; i++)
             {
-                if (events[i].Info.Discriminator == EventTypeEnum.ChildRefDeleted)
+                if (events[i].Info.Discriminator == EventTypeEnum.eChildRefDeleted)
                 {
                     ChildRefDeleted childRefDeleted = events[i].Info.GetaChildRefDeleted();
 
@@ -498,7 +498,7 @@ namespace Dravodor.JalmeZo.ExternalModules.CalculatedFields
 
                     _RecalculationValueForChildrenDocuments(childRefDeleted.ParentObjectId, childRefDeleted.ContainerPropertyTag, childRefDeleted.ParentObjectCategory.GetValueCategory());
                 }
-                if (events[i].Info.Discriminator == EventTypeEnum.ChildRemoved)
+                if (events[i].Info.Discriminator == EventTypeEnum.eChildRemoved)
                 {
                     ChildRemoved childRemoved = events[i].Info.GetaChildRemoved();
 
@@ -517,7 +517,7 @@ namespace Dravodor.JalmeZo.ExternalModules.CalculatedFields
             {
                 try
                 {
-                    if (events[i].Info.Discriminator != EventTypeEnum.ObjectModified)
+                    if (events[i].Info.Discriminator != EventTypeEnum.eObjectModified)
                         continue;
 
                     ObjectModified objectModified = events[i].Info.GetaObjectModified();

@@ -3,7 +3,6 @@ using System.Globalization;
 using FD;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.Licensing;
-using Dravodor.JalmeZo.ApplicationServer.ServicesImplementation;
 using Dravodor.JalmeZo.ApplicationServer.Utilities;
 using Dravodor.JalmeZo.ApplicationServer.Utilities.Events;
 using Dravodor.JalmeZo.ExternalModules.CalculatedFields.Versioning;

@@ -2,7 +2,7 @@ namespace Dravodor.JalmeZo.ExternalModules.Oblero
 {
 	using System;
 
-	using OID = Dravodor.JalmeZo.ApplicationServer.OID;
+	using OID = DS.OID;
 	using Dravodor.JalmeZo.ApplicationServer.Converters;
 
     /// <summary>

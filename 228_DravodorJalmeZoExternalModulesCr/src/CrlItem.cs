@@ -1,13 +1,10 @@
 using System;
 using System.IO;
 
-using Dravodor.JalmeZo.ApplicationServer.Tools;
 
 
 using Dravodor.JalmeZo.ApplicationServer;
-using FD = Dravodor.JalmeZo.ApplicationServer.Interfaces;
 
-using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces.DataSchema;
 
 namespace Dravodor.JalmeZo.ExternalModules.CryptoCertificatesCenter
 {

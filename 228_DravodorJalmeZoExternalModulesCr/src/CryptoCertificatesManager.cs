@@ -1,9 +1,4 @@
-using Dravodor.JalmeZo.ApplicationServer.Tools;
 using Dravodor.JalmeZo.ApplicationServer;
-using Dravodor.JalmeZo.ApplicationServer.SchemaNotification;
-using FD = Dravodor.JalmeZo.ApplicationServer.Interfaces;
-using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces.DataSchema;
-using Dravodor.JalmeZo.ApplicationServer.Notification;
 
 namespace Dravodor.JalmeZo.ExternalModules.CryptoCertificatesCenter
 {

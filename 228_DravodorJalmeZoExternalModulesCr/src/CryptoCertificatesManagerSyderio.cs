@@ -1,11 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Dravodor.JalmeZo.ApplicationServer.Tools;
 using Dravodor.JalmeZo.ApplicationServer;
-using Dravodor.JalmeZo.ApplicationServer.SchemaNotification;
-using FD = Dravodor.JalmeZo.ApplicationServer.Interfaces;
-using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces.DataSchema;
 using System.IO;
 
 namespace Dravodor.JalmeZo.ExternalModules.CryptoCertificatesCenter

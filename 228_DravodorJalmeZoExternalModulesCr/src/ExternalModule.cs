@@ -2,11 +2,8 @@ using System.Threading;
 
 using Dravodor.TemplateLibrary;
 using Dravodor.JalmeZo.ApplicationServer;
-using Dravodor.JalmeZo.ApplicationServer.Tools;
-using Dravodor.JalmeZo.ApplicationServer.Interfaces.ExternalModules;
 using Dravodor.JalmeZo.ApplicationServer.ExternalModules.Implementation;
 
-using FD = Dravodor.JalmeZo.ApplicationServer.Interfaces;
 
 namespace Dravodor.JalmeZo.ExternalModules.CryptoCertificatesCenter
 {

@@ -5,9 +5,6 @@ using System.Text;
 using System.Linq;
 
 using Dravodor.JalmeZo.ApplicationServer;
-using Dravodor.JalmeZo.ApplicationServer.Tools;
-using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces.DataSchema;
-using FD = Dravodor.JalmeZo.ApplicationServer.Interfaces;
 
 namespace Dravodor.JalmeZo.ExternalModules.CryptoCertificatesCenter
 {

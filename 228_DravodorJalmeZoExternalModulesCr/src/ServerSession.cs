@@ -2,16 +2,11 @@ using System;
 using System.Threading;
 
 using Dravodor.JalmeZo.ApplicationServer;
-using Dravodor.JalmeZo.ApplicationServer.Tools;
 
-using Dravodor.JalmeZo.ApplicationServer.Interfaces;
-using Dravodor.JalmeZo.ApplicationServer.Interfaces.ExternalModules;
-using Dravodor.JalmeZo.ApplicationServer.SchemaNotification;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 
 using Dravodor.JalmeZo.ApplicationServer.ExternalModules.Implementation;
 
-using FD = Dravodor.JalmeZo.ApplicationServer.Interfaces;
 
 namespace Dravodor.JalmeZo.ExternalModules.CryptoCertificatesCenter
 {

@@ -1,8 +1,6 @@
 using Dravodor.JalmeZo.ApplicationServer;
 
-using FD = Dravodor.JalmeZo.ApplicationServer.Interfaces;
 
-using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces.DataSchema;
 
 namespace Dravodor.JalmeZo.ExternalModules.CryptoCertificatesCenter
 {

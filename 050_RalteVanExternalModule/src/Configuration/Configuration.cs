@@ -3,7 +3,7 @@ using Dravodor.JalmeZo.ApplicationServer.ExternalModules;
 using Dravodor.JalmeZo.ApplicationServer.ExternalModules.Implementation;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.Categories;
+using static Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.Categories;
 using Dravodor.JalmeZo.ApplicationServer.Utilities;
 using Dravodor.JalmeZo.ApplicationServer.VersionControl;
 using Dravodor.TemplateLibrary;
@@ -65,7 +65,7 @@ namespace RalteVan.ExternalModule.Configuration
     #region Fields
     SessionHolder _SessionHolder;
     private IObjectDataManager _ObjectDataManager;
-    private IManager _CategoriesManager;
+    private Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.IManager _CategoriesManager;
     private readonly string _ServerInstanceName;
     #endregion
   }
@@ -348,14 +348,14 @@ namespace RalteVan.ExternalModule.Configuration
 
     private void _UpdateTo1()
     {
-      // Only Read is set to Allow. Applying only the Permissions field leaves the other ACL fields
+      // Only Read is set to Allow. Applying only the Read field leaves the other ACL fields
       // on the storage unchanged.
       Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.ACL ac = new Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.ACL();
-      ac.Read = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.PermissionState.Allow;
+      ac.Read = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.PermissionState.Allowed;
       _Session.ObjectDataManager.AccessControlManager.SetACLs(Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.Objects.UsersPublicFoldersStorageOID,
         new DS.OID[] { Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema.Objects.ActorsDictionaryOID },
         new Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.ACL[] { ac },
-        new Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.ACL.Fields[] { Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.ACL.Fields.Permissions });
+        new Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.ACL.Fields[] { Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.ACL.Fields.Read });
     }
 
     private int _GetVersion(DS.OID objectVersion)
@@ -363,7 +363,7 @@ namespace RalteVan.ExternalModule.Configuration
       DS.ObjectProperty[] op = _Session.ObjectDataManager.GetProperties(objectVersion,
         new DS.TPropertyTag[] { Dravodor.JalmeZo.ApplicationServer.VersionControl.Schema.PropertyTags.Version });
       // A non-numeric or missing value is taken as version 0.
-      if (op[0].Value.Discriminator == DS.DataValue.Tags.Numeric)
+      if (op[0].Value.Discriminator == DS.ptLong.ConstVal)
         return op[0].Value.GetlVal();
 
       return 0;

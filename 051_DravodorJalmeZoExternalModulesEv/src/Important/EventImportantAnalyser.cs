@@ -12,6 +12,7 @@ using System.Threading;
 using Converters = Dravodor.JalmeZo.ApplicationServer.Converters;
 using ObjectDataManagment = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Attachment = Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Attachment;
+using IManager = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.IManager;
 
 namespace Dravodor.JalmeZo.ExternalModules.EventLogger.Important
 {
@@ -226,7 +227,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EventLogger.Important
 			EventTypeEnum evtype = ev.Info.Discriminator; // если switch(ev.Info.Discriminator) - рушится компилятор Sharp
 			switch (evtype)
 			{
-				case EventTypeEnum.ChildCreated:
+				case EventTypeEnum.eChildCreated:
 					{
 						ChildCreated chCre = ev.Info.GetaChildCreated();
 						if (!chCre.ObjectCategory.Discriminator)
@@ -239,7 +240,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EventLogger.Important
 						_CacheReloadRequired = true;
 						break;
 					}
-				case EventTypeEnum.ChildRemoved:
+				case EventTypeEnum.eChildRemoved:
 					{
 						ChildRemoved chRem = ev.Info.GetaChildRemoved();
 						if (!chRem.ObjectCategory.Discriminator)
@@ -254,7 +255,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EventLogger.Important
 						_TraceChildRemoved(ref ev.AuthorSessionID, ref chRem, ref catId, ref userOID, ref actingAuthorOID);
 						break;
 					}
-				case EventTypeEnum.ChildRefDeleted:
+				case EventTypeEnum.eChildRefDeleted:
 					{
 						ChildRefDeleted refDel = ev.Info.GetaChildRefDeleted();
 						if (!refDel.ObjectCategory.Discriminator)
@@ -265,7 +266,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EventLogger.Important
 						_TraceChildRefDeleted(ref ev.AuthorSessionID, ref refDel, ref catId, ref userOID, ref actingAuthorOID);
 						break;
 					}
-				case EventTypeEnum.ChildMoved:
+				case EventTypeEnum.eChildMovedFrom:
 					{
 						ChildMoved movedFrom = ev.Info.GetaChildMovedFrom();
 						if (!movedFrom.ObjectCategory.Discriminator)

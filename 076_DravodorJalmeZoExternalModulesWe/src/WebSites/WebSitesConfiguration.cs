@@ -6,7 +6,6 @@ using System.Reflection;
 
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl;
-using Dravodor.JalmeZo.ApplicationServer.DataModel.Services;
 namespace Dravodor.JalmeZo.ExternalModules.WebXsp.WebSites
 {
     /// <summary>

@@ -1,12 +1,10 @@
 #region Using Directives
 using System.Reflection;
-using DS = Dravodor.JalmeZo.ApplicationServer.DataStructures;
-using FD = Dravodor.JalmeZo.ApplicationServer;
 using M = Dravodor.JalmeZo.ApplicationServer.Managment;
 using AC = Dravodor.JalmeZo.ApplicationServer.AccessControl;
 using System.Security.Cryptography;
 using System.Text;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.Utilities;
 using Dravodor.JalmeZo.ApplicationServer.Implementation;
 using Dravodor.JalmeZo.ApplicationServer.Managment;
@@ -15,6 +13,7 @@ using Dravodor.JalmeZo.ApplicationServer.Managment;
 
 namespace Dravodor.JalmeZo.ExternalModules.WebXsp.Xsp
 {
+	using FD = Dravodor.JalmeZo.ApplicationServer;
 	#region Password helper
 	/// <summary>
 	/// Takes a password RSA-scrambled by the client, encrypts it through the access control manager

@@ -2,8 +2,6 @@ using System.Configuration;
 using XSPIO = Dravodor.JalmeZo.ExternalModules.WebXsp.IO;
 using System.IO;
 using XmlRAW = Dravodor.JalmeZo.ExternalModules.WebXsp.IO.XmlReadAndWrite;
-using FD = Dravodor.JalmeZo.ApplicationServer;
-using DS = Dravodor.JalmeZo.ApplicationServer.DataStructures;
 using M = Dravodor.JalmeZo.ApplicationServer.Managment;
 using ObjectDataManagment = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Schema = Dravodor.JalmeZo.ExternalModules.WebXsp.Schema;
@@ -12,6 +10,7 @@ using Converters = Dravodor.JalmeZo.ApplicationServer.Converters;
 
 namespace Dravodor.JalmeZo.ExternalModules.WebXsp.Xsp
 {
+	using FD = Dravodor.JalmeZo.ApplicationServer;
 	/// <summary>
 	/// Holds the XSP port, kept in the web config file, and the HTTPS settings, stored as
 	/// properties of the settings object.

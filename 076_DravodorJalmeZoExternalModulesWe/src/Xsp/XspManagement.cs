@@ -8,7 +8,6 @@ using System.Text;
 using Microsoft.Win32;
 
 using Dravodor.JalmeZo.ApplicationServer;
-using Dravodor.JalmeZo.ApplicationServer.DataModel.Services;
 using Dravodor.JalmeZo.ExternalModules.WebXsp.WebSites;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl;
 using Dravodor.JalmeZo.ExternalModules.WebXsp.IO;

@@ -1,6 +1,4 @@
 using System;
-using DS = Dravodor.JalmeZo.ApplicationServer.DataSupport;
-using Dravodor.JalmeZo.ApplicationServer.ExternalModules.Client;
 using Dravodor.JalmeZo.ApplicationServer.Messaging;
 
 namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.Interfaces

@@ -1,5 +1,4 @@
 using System;
-using Dravodor.JalmeZo.ApplicationServer.System;
 
 namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.Logger
 {

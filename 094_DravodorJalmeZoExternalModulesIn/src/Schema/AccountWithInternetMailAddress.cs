@@ -1,6 +1,7 @@
 namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.Schema
 {
     using DS;
+    using OID = DS.OID;
     using Dravodor.JalmeZo.ApplicationServer.Converters;
     
     /// <summary>
@@ -21,7 +22,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.Schema
             /// <summary>
             /// Идентификатор категории объектов
             /// </summary>
-            public readonly static OID OID = OID.FromString("000000048902D6033A564CCC937280FF58D09F04");
+            public readonly static OID OID = ApplicationServer.Converters.OID.FromString("000000048902D6033A564CCC937280FF58D09F04");
         }
     }
 }

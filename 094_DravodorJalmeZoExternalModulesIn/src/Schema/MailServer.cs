@@ -2,6 +2,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.Schema
 {
     using Dravodor.JalmeZo.ApplicationServer.Converters;
     using DS;
+    using OID = DS.OID;
 
     /// <summary>
     /// Identifiers of the mail server object and its attributes.
@@ -18,7 +19,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.Schema
             /// <summary>
             /// Идентификатор категории объектов
             /// </summary>
-            public readonly static OID OID = OID.FromString("000000047265886E2CB6496395391690828B5606");
+            public readonly static OID OID = ApplicationServer.Converters.OID.FromString("000000047265886E2CB6496395391690828B5606");
         }
 
         /// <summary>
@@ -29,7 +30,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.Schema
             /// <summary>
             /// Ссылка на корневое хранилище записей сервера транспорта
             /// </summary>
-            public static OID MailServerRootOID = OID.FromString("000000008649EA0377804632A91751112A63AE44");
+            public static OID MailServerRootOID = ApplicationServer.Converters.OID.FromString("000000008649EA0377804632A91751112A63AE44");
         }
 
         public static class Attributes
@@ -180,7 +181,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.Schema
             {
                 public const string Name = "CheckInterval";
                 
-                public readonly static OID OID = OID.FromString("00000004AEC8A59598C841949F70CC3DCED82D45");
+                public readonly static OID OID = ApplicationServer.Converters.OID.FromString("00000004AEC8A59598C841949F70CC3DCED82D45");
 
                 public readonly static TPropertyTag Tag = PropertyTag.FromString("0x84460003");
             }
@@ -192,7 +193,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.Schema
             {
                 public const string Name = "ConnectionTimeout";
                 
-                public readonly static OID OID = OID.FromString("000000047797A51BE97E48B59E4ECF6B99F7C4E8");
+                public readonly static OID OID = ApplicationServer.Converters.OID.FromString("000000047797A51BE97E48B59E4ECF6B99F7C4E8");
                 
                 public readonly static TPropertyTag Tag = PropertyTag.FromString("0x84470003");
             }
@@ -204,7 +205,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.Schema
             {
                 public const string Name = "UploadOnlyUnreaded";
                 
-                public readonly static OID OID = OID.FromString("000000048893D3EEE15B477D85879C159C3C7D7F");
+                public readonly static OID OID = ApplicationServer.Converters.OID.FromString("000000048893D3EEE15B477D85879C159C3C7D7F");
                 
                 public readonly static TPropertyTag Tag = PropertyTag.FromString("0x8448000B");
             }
@@ -216,7 +217,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.Schema
             {
                 public const string Name = "AllowMessageDeletionViaPOP3";
                 
-                public readonly static OID OID = OID.FromString("0000000457F8F3CDC672472C9E11180EB4A88BEE");
+                public readonly static OID OID = ApplicationServer.Converters.OID.FromString("0000000457F8F3CDC672472C9E11180EB4A88BEE");
 
                 public readonly static TPropertyTag Tag = PropertyTag.FromString("0x803E000B");
             }
@@ -228,7 +229,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.Schema
             {
                 public const string Name = "ErrorTimeOut";
                 
-                public readonly static OID OID = OID.FromString("00000004B303A9926CC44E29AC5A485F28D7960A");
+                public readonly static OID OID = ApplicationServer.Converters.OID.FromString("00000004B303A9926CC44E29AC5A485F28D7960A");
                 
                 public readonly static TPropertyTag Tag = PropertyTag.FromString("0xAAA30003");
             }
@@ -240,7 +241,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.Schema
             {
                 public const string Name = "Alternate path to service folder";
                 
-                public readonly static OID OID = OID.FromString("0000000490A6AD6ADFD54867AA16696EE42A5956");
+                public readonly static OID OID = ApplicationServer.Converters.OID.FromString("0000000490A6AD6ADFD54867AA16696EE42A5956");
                 
                 public readonly static TPropertyTag Tag = PropertyTag.FromString("0x80A1001E");
             }
@@ -252,7 +253,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.Schema
             {
                 public const string Name = "Type of logging protocol";
                 
-                public readonly static OID OID = OID.FromString("00000004BA5D512981EB442E8F41FA8998E5E101");
+                public readonly static OID OID = ApplicationServer.Converters.OID.FromString("00000004BA5D512981EB442E8F41FA8998E5E101");
                 
                 public readonly static TPropertyTag Tag = PropertyTag.FromString("0x80A20003");
             }
@@ -264,7 +265,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.Schema
             {
                 public const string Name = "Resend queue timeout";
                 
-                public readonly static OID OID = OID.FromString("00000004FF70DF4CC11647CB88EA3AE8BBC213C7");
+                public readonly static OID OID = ApplicationServer.Converters.OID.FromString("00000004FF70DF4CC11647CB88EA3AE8BBC213C7");
                 
                 public readonly static TPropertyTag Tag = PropertyTag.FromString("0x9C9C0003");
             }
@@ -276,7 +277,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.Schema
             {
                 public const string Name = "Resend queue count";
                 
-                public readonly static OID OID = OID.FromString("000000046138A19A3FDD404EAA21CE17A5818372");
+                public readonly static OID OID = ApplicationServer.Converters.OID.FromString("000000046138A19A3FDD404EAA21CE17A5818372");
                 
                 public readonly static TPropertyTag Tag = PropertyTag.FromString("0x9C9D0003");
             }
@@ -289,7 +290,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.Schema
                 /// </summary>
                 public const string Name = "Allow Delegated Senging";
                 
-                public readonly static OID OID = OID.FromString("000000048D00D62477994C43B441FB26F298FC98");
+                public readonly static OID OID = ApplicationServer.Converters.OID.FromString("000000048D00D62477994C43B441FB26F298FC98");
                 
                 public readonly static TPropertyTag Tag = PropertyTag.FromString("0x9C9E000B");
             }

@@ -3,6 +3,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.Schema
     using Dravodor.JalmeZo.ApplicationServer.Converters;
     using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
     using DS;
+    using OID = DS.OID;
 
     /// <summary>
     /// Plays the role of a namespace. The nested Channel class hides the base Channel name within

@@ -3,6 +3,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.Schema
     using Dravodor.JalmeZo.ApplicationServer.Converters;
     using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
     using DS;
+    using OID = DS.OID;
 
     /// <summary>
     /// Identifiers for inbound SMTP channels. Static members only, nothing is instantiated.
@@ -19,7 +20,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.Schema
             /// <summary>
             /// Идентификатор категории объектов
             /// </summary>
-            public readonly static OID OID = OID.FromString("000000041FD926720ACA46A2BA8F322BBFD12A86");
+            public readonly static OID OID = ApplicationServer.Converters.OID.FromString("000000041FD926720ACA46A2BA8F322BBFD12A86");
         }
 
 
@@ -31,11 +32,11 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.Schema
             /// <summary>
             /// Ссылка на входящий канал по умолчанию
             /// </summary>
-            public static OID DefaultSMTPInboundChannelOID = OID.FromString("000000005B5AAE68CADC4135A198EE216F049176");
+            public static OID DefaultSMTPInboundChannelOID = ApplicationServer.Converters.OID.FromString("000000005B5AAE68CADC4135A198EE216F049176");
             /// <summary>
             /// These fields are static but not readonly, so any code can reassign them at run time.
             /// </summary>
-            public static OID DefaultSMTPSSLInboundChannelOID = OID.FromString("00000000223982D67521402582EBC55BE1462EDC");
+            public static OID DefaultSMTPSSLInboundChannelOID = ApplicationServer.Converters.OID.FromString("00000000223982D67521402582EBC55BE1462EDC");
         }
 
         public static class Attributes

@@ -2,6 +2,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.Schema
 {
     using Dravodor.JalmeZo.ApplicationServer.Converters;
     using DS;
+    using OID = DS.OID;
 
     /// <summary>
     /// Identifiers for the outbound SMTP channel and its attributes.
@@ -18,7 +19,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.Schema
             /// <summary>
             /// Идентификатор категории объектов
             /// </summary>
-            public readonly static OID OID = OID.FromString("000000043F901366CF8A465DA0FEF859F6A469F4");
+            public readonly static OID OID = ApplicationServer.Converters.OID.FromString("000000043F901366CF8A465DA0FEF859F6A469F4");
         }
 
         public static class Objects
@@ -26,7 +27,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.Schema
             /// <summary>
             /// Ссылка на исходящий канал по умолчанию
             /// </summary>
-            public static OID DefaultOutboundChannelOID = OID.FromString("000000001994CFEF3A764856AEE8441219AAD735");
+            public static OID DefaultOutboundChannelOID = ApplicationServer.Converters.OID.FromString("000000001994CFEF3A764856AEE8441219AAD735");
         }
 
         /// <summary>
@@ -51,7 +52,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.Schema
             {
                 public const string Name = "JalmeZo.Messaging.Transports.InternetMail.MailServer.OutboundChannel.AdditionalMailDomain";
 
-                public readonly static OID OID = OID.FromString("000000049A9565F62F3340AAAB6A61FAB7E24DA5");
+                public readonly static OID OID = ApplicationServer.Converters.OID.FromString("000000049A9565F62F3340AAAB6A61FAB7E24DA5");
             }
         }
 

@@ -1,6 +1,7 @@
 namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.Schema
 {
     using DS;
+    using OID = DS.OID;
     using Dravodor.JalmeZo.ApplicationServer.Converters;    
     
     /// <summary>
@@ -11,7 +12,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.Schema
         /// <summary>
         /// The OID of the single settings object.
         /// </summary>
-        public readonly static OID ObjectOID = OID.FromString("0000000087A387D83B4549B6B63DFB022E8D540D");
+        public readonly static OID ObjectOID = ApplicationServer.Converters.OID.FromString("0000000087A387D83B4549B6B63DFB022E8D540D");
 
         public static class Category
         {
@@ -23,7 +24,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.Schema
             /// <summary>
             /// Идентификатор категории объектов
             /// </summary>
-            public readonly static OID OID = OID.FromString("00000004555B7173063E48D5B616CE8F36AD7BB7");
+            public readonly static OID OID = ApplicationServer.Converters.OID.FromString("00000004555B7173063E48D5B616CE8F36AD7BB7");
         }
 
         /// <summary>
@@ -58,7 +59,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.Schema
             {
                 public const string Name = "UploadOnlyUnreaded";
 
-                public readonly static OID OID = OID.FromString("000000048893D3EEE15B477D85879C159C3C7D7F");
+                public readonly static OID OID = ApplicationServer.Converters.OID.FromString("000000048893D3EEE15B477D85879C159C3C7D7F");
 
                 /// <summary>
                 /// This tag ends in 000B, the same suffix as the other flag attributes.
@@ -70,7 +71,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.Schema
             {
                 public const string Name = "AllowMessageDeletionViaPOP3";
 
-                public readonly static OID OID = OID.FromString("0000000457F8F3CDC672472C9E11180EB4A88BEE");
+                public readonly static OID OID = ApplicationServer.Converters.OID.FromString("0000000457F8F3CDC672472C9E11180EB4A88BEE");
 
                 public readonly static TPropertyTag Tag = PropertyTag.FromString("0x803E000B");
             }

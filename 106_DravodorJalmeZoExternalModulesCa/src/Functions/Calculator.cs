@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Dravodor.MathParser;
 using FDSERVER = Dravodor.JalmeZo.ApplicationServer;
-using DS = Dravodor.JalmeZo.DataStructures.Implementation;
 using FDCAT = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
 
 #endregion
@@ -152,7 +151,7 @@ namespace Dravodor.JalmeZo.ExternalModules.CalculatedFields.Functions
                             v.Name = fieldName;
                             // Integer totals are tagged Double here, while the double and currency
                             // branches below use Number.
-                            v.ValueType = VariableType.Double;
+                            v.ValueType = VariableType.Float;
                             // The int accumulator can hold many more short values than a short
                             // could.
                             int sum = 0;
@@ -181,7 +180,7 @@ namespace Dravodor.JalmeZo.ExternalModules.CalculatedFields.Functions
                         {
                             Variable v = new Variable();
                             v.Name = fieldName;
-                            v.ValueType = VariableType.Double;
+                            v.ValueType = VariableType.Float;
                             // The int total is unchecked, so it wraps around on overflow; for
                             // example, two values of 2,000,000,000 sum to -294,967,296.
                             int sum = 0;
@@ -210,7 +209,7 @@ namespace Dravodor.JalmeZo.ExternalModules.CalculatedFields.Functions
                         {
                             Variable v = new Variable();
                             v.Name = fieldName;
-                            v.ValueType = VariableType.Double;
+                            v.ValueType = VariableType.Float;
                             long sum = 0;
                             for (int k = 0; k < longEqualToAttributeTag.Count; k++)
                             {

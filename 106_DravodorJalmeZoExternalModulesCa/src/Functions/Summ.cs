@@ -3,7 +3,6 @@
 using System;
 using Dravodor.MathParser;
 using FDSERVER = Dravodor.JalmeZo.ApplicationServer;
-using DS = Dravodor.JalmeZo.DataStructures.Implementation;
 using FDCAT = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
 
 #endregion
@@ -146,7 +145,7 @@ namespace Dravodor.JalmeZo.ExternalModules.CalculatedFields.Functions
                     case (short)DS.TPropertyFormat.PRONUMBERVALUE:
                     case (short)DS.TPropertyFormat.PROCURRENCEVALUE:
                     case (short)DS.TPropertyFormat.PROPROPSINTVALUE:
-                        v.ValueType = VariableType.Double;
+                        v.ValueType = VariableType.Float;
                         v.Value = 1;
                         break;
                     case (short)DS.TPropertyFormat.PROENUMERATEVALUE:

@@ -6,9 +6,6 @@ using FDSR = Dravodor.JalmeZo.ApplicationServer.Resources;
 using System.Reflection;
 using System.Diagnostics;
 using FDCAT = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
-using FDOM = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Exchange;
-using Dravodor.JalmeZo.ApplicationServer.Utilities.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Utilities.Extensions;
 using Dravodor.TemplateLibrary;
 
 #endregion

@@ -1,5 +1,4 @@
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using DS =  Dravodor.JalmeZo.DotNetProxyApi.Schema.Base;
 
 namespace Dravodor.JalmeZo.ExternalModules.Oblero.Schema
 {

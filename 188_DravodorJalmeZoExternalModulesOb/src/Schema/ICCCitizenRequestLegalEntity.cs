@@ -1,7 +1,6 @@
 namespace Dravodor.JalmeZo.ExternalModules.Oblero.Schema
 {
     using Dravodor.JalmeZo.ApplicationServer.Converters;
-    using DS = Dravodor.JalmeZo.ApplicationServer;
 
     /// <summary>
     /// Запит ЦОС / юридична особа 

@@ -1,7 +1,6 @@
 namespace Dravodor.JalmeZo.ExternalModules.Oblero.Schema
 {
     using Dravodor.JalmeZo.ApplicationServer.Converters;
-    using DS = Dravodor.JalmeZo.ApplicationServer;
 
     /// <summary>
     /// Library category
@@ -27,7 +26,7 @@ namespace Dravodor.JalmeZo.ExternalModules.Oblero.Schema
         {
             public const string UniqueName = @"JalmeZo.Oblero.Library";
 
-            public static readonly DS.OID OID = DS.Converters.OID.FromString("00000004B261C49ED14C4AE6BD22F0E28F4F3CD4");
+            public static readonly DS.OID OID = Dravodor.JalmeZo.ApplicationServer.Converters.OID.FromString("00000004B261C49ED14C4AE6BD22F0E28F4F3CD4");
         }
 
         public static class Attributes
@@ -43,7 +42,7 @@ namespace Dravodor.JalmeZo.ExternalModules.Oblero.Schema
                 /// </summary>
                 public const string Name = @"Server url";
 
-                public static DS.OID OID = DS.Converters.OID.FromString("00000004765039D483CE45C88BC60EB0E377257E");
+                public static DS.OID OID = Dravodor.JalmeZo.ApplicationServer.Converters.OID.FromString("00000004765039D483CE45C88BC60EB0E377257E");
 
                 /// <summary>
                 /// Settings tags occupy 0xD010–0xD014; suffix 001E marks text values.
@@ -59,7 +58,7 @@ namespace Dravodor.JalmeZo.ExternalModules.Oblero.Schema
             {
                 public const string Name = @"Database name";
 
-                public static DS.OID OID = DS.Converters.OID.FromString("00000004D136C2682B784E7792A36BD2D736BB3C");
+                public static DS.OID OID = Dravodor.JalmeZo.ApplicationServer.Converters.OID.FromString("00000004D136C2682B784E7792A36BD2D736BB3C");
                 
                 public static DS.TPropertyTag Tag = PropertyTag.FromString("0xD011001E");
 
@@ -72,7 +71,7 @@ namespace Dravodor.JalmeZo.ExternalModules.Oblero.Schema
             {
                 public const string Name = @"User name";
 
-                public static DS.OID OID = DS.Converters.OID.FromString("0000000411D1D231549E46B4A2F6831112B5CBCA");
+                public static DS.OID OID = Dravodor.JalmeZo.ApplicationServer.Converters.OID.FromString("0000000411D1D231549E46B4A2F6831112B5CBCA");
 
                 public static DS.TPropertyTag Tag = PropertyTag.FromString("0xD012001E");
 
@@ -85,7 +84,7 @@ namespace Dravodor.JalmeZo.ExternalModules.Oblero.Schema
             {
                 public const string Name = @"User password";
 
-                public static DS.OID OID = DS.Converters.OID.FromString("00000004318E778F7E7F449392C001244D3AF680");
+                public static DS.OID OID = Dravodor.JalmeZo.ApplicationServer.Converters.OID.FromString("00000004318E778F7E7F449392C001244D3AF680");
 
                 /// <summary>
                 /// Suffix 0102, unlike the text settings, so the password is stored in a different
@@ -99,7 +98,7 @@ namespace Dravodor.JalmeZo.ExternalModules.Oblero.Schema
             {
                 public const string Name = @"Auto approved document";
 
-                public static DS.OID OID = DS.Converters.OID.FromString("000000043A2C5F2E85514AC5BD359C3974662636");
+                public static DS.OID OID = Dravodor.JalmeZo.ApplicationServer.Converters.OID.FromString("000000043A2C5F2E85514AC5BD359C3974662636");
 
                 /// <summary>
                 /// Suffix 000B marks a yes/no setting.

@@ -1,7 +1,6 @@
 namespace Dravodor.JalmeZo.ExternalModules.Oblero.Schema
 {
     using Dravodor.JalmeZo.ApplicationServer.Converters;
-    using DS = Dravodor.JalmeZo.ApplicationServer;
 
     /// <summary>
     /// Privilege record type; its tags 0x6005–0x6007 lie outside the 0x61xx range of the request

@@ -1,7 +1,6 @@
 namespace Dravodor.JalmeZo.ExternalModules.Oblero.Schema
 {
     using Dravodor.JalmeZo.ApplicationServer.Converters;
-    using DS = Dravodor.JalmeZo.ApplicationServer;
 
     /// <summary>
     /// Record type for a single publication entry, tracking status and error per correspondent.

@@ -1,6 +1,7 @@
 namespace Dravodor.JalmeZo.ExternalModules.CryptoCertificatesCenter.Tasks
 {
     using System;
+    using DS;
 
     internal class TaskManager : Dravodor.TemplateLibrary.DisposableMarshalByRefObject, Dravodor.JalmeZo.ApplicationServer.Managment.TaskManager.ITaskExecutor, System.IDisposable
     {

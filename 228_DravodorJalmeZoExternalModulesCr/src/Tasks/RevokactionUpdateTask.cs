@@ -6,9 +6,7 @@ using System.Net.Cache;
 using Dravodor.TemplateLibrary;
 
 using Dravodor.JalmeZo.ApplicationServer;
-using Dravodor.JalmeZo.ApplicationServer.Tools;
-using Dravodor.JalmeZo.ApplicationServer.Interfaces;
-using Dravodor.JalmeZo.ApplicationServer.Interfaces.DataSchema;
+using DS;
 
 
 namespace Dravodor.JalmeZo.ExternalModules.CryptoCertificatesCenter.Tasks

@@ -2,16 +2,13 @@ using System;
 using System.Reflection;
 
 using Dravodor.JalmeZo.ApplicationServer;
-using Dravodor.JalmeZo.ApplicationServer.Tools;
+using DS;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.Resources;
-using Dravodor.JalmeZo.ApplicationServer.SchemaNotification;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
-using Dravodor.JalmeZo.ApplicationServer.Interfaces.DataSchema;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 
 using Dravodor.JalmeZo.ExternalModules.CryptoCertificatesCenter.Schema;
 
-using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces.DataSchema;
 using Dravodor.JalmeZo.ApplicationServer.IO;
 using Dravodor.JalmeZo.ApplicationServer.ExternalModules.Implementation;
 

@@ -2,6 +2,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.Schema.Addrees
 {
     using Dravodor.JalmeZo.ApplicationServer.Converters;
     using DS;
+    using OID = DS.OID;
 
     /// <summary>
     /// The namespace is Schema.Addreess, so references must use that exact name.
@@ -18,7 +19,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.Schema.Addrees
             /// <summary>
             /// Идентификатор категории объектов
             /// </summary>
-            public readonly static OID ID = OID.FromString("000000047BE4A889B4484924BA8CCFCEE5CF495D");
+            public readonly static OID ID = ApplicationServer.Converters.OID.FromString("000000047BE4A889B4484924BA8CCFCEE5CF495D");
         }
 
         public static class Attributes

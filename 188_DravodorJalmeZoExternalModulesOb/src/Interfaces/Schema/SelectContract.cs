@@ -1,6 +1,4 @@
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Interfaces;
-using DS =  Dravodor.JalmeZo.DotNetProxyApi.Schema.Base;
 
 namespace Dravodor.JalmeZo.ExternalModules.Oblero.Interfaces.Schema
 {
