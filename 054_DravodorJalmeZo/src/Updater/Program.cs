@@ -13,6 +13,7 @@ using Dravodor.JalmeZo.ApplicationServer.Connection;
 using Dravodor.JalmeZo.PluginsUpdater;
 using Dravodor.FUIS;
 using Dravodor.FUIS.ErrorUI;
+using AuthenticationAlgorithms = Dravodor.JalmeZo.ApplicationServer.Connection.AuthenticationAlgorithms;
 
 
 namespace Dravodor.JalmeZo.Updater
@@ -291,7 +292,7 @@ namespace Dravodor.JalmeZo.Updater
 
           // делегат обновления плагинов
           ClientPluginsUpdater pluginsUpdater = new ClientPluginsUpdater(clientInfo);
-          conectionDialog.EnableUpdates(pluginsUpdater);
+          conectionDialog.EnableUpdates(clientInfo);
 
           // Cancelling ends the launch without saving anything.
           if (conectionDialog.ShowDialog() != DialogResult.OK)

@@ -7,8 +7,9 @@ using Dravodor.JalmeZo.ApplicationServer.IO;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
+using String = System.String;
 
 namespace Dravodor.JalmeZo.ExternalModules.EDMS.AttachDeployer
 {
@@ -64,7 +65,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.AttachDeployer
                 _CreateOrModifyAttachment(parentObjectForFile, resourceName, fileAttachedOID);
 
                 /// запись в поток. 
-                using (Stream attachStream = StreamAccessOptimizer.WrapStream(objectDataManager.UpdateBinaryStream(fileAttachedOID, Attachment.PR_ATTACH_DATA_BIN, BinaryStreamAccessMode.RewriteExisting)))
+                using (Stream attachStream = StreamAccessOptimizer.WrapStream(objectDataManager.UpdateBinaryStream(fileAttachedOID, Attachment.PR_ATTACH_DATA_BIN, BinaryStreamAccessMode.CreateAndReadWrite)))
                 {
                     // Copies in 128 KiB (131072-byte) chunks.
                     StreamCopy.Perform(resourceStream, attachStream, 131072);

@@ -1,15 +1,10 @@
 namespace Dravodor.JalmeZo.ExternalModules.EDMS.ExportImportDocumentXML;
 
 using System;
-using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces.DataSets;
-using DS_IDOM = Dravodor.JalmeZo.ApplicationServer.Interfaces.DataSets.IDObjectModel;
-using DS_OM = Dravodor.JalmeZo.ApplicationServer.Interfaces.DataSets.ObjectModel;
 using DSP = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Interfaces;
 using Dravodor.JalmeZo.ApplicationServer.IO;
-using Dravodor.JalmeZo.ApplicationServer.Queries;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Interfaces;
+using String = System.String;
 
 /// <summary> Export documents to XML </summary>
 public static class ExportDocumentXML

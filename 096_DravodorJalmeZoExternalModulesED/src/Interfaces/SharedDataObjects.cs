@@ -1,8 +1,6 @@
 namespace Dravodor.JalmeZo.ExternalModules.EDMS.Interfaces;
 
 using System;
-using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces.DataSets;
-using DS_IDOM = Dravodor.JalmeZo.ApplicationServer.Interfaces.DataSets.IDObjectModel;
 
 #region Business objects
 /// <summary> Report execution </summary>

@@ -7,6 +7,7 @@ using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Routes;
 
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes;
+using String = System.String;
 
 
 namespace Dravodor.JalmeZo.ExternalModules.EDMS.Routes

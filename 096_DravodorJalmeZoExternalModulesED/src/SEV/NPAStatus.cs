@@ -1,4 +1,5 @@
 using System;
+using Dravodor.JalmeZo.ExternalModules.EDMS.ExportImportDocumentXML;
 
 namespace Dravodor.JalmeZo.ExternalModules.EDMS.SEV
 {

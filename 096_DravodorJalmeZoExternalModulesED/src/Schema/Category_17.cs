@@ -1,6 +1,5 @@
 using System;
 
-using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces.Data;
 using Converters = Dravodor.JalmeZo.ApplicationServer.Converters;
 
 namespace Dravodor.JalmeZo.ExternalModules.EDMS.Schema

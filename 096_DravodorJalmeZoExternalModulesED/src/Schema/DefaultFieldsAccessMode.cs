@@ -1,8 +1,8 @@
 namespace Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
 
 using System;
-using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces.DataSets;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
+using String = System.String;
 
 /// <summary> Категория "Режим доступа к полям по умолчанию" </summary>
 public class DefaultFieldsAccessMode

@@ -1,5 +1,5 @@
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using ASInterfaces = Dravodor.JalmeZo.ApplicationServer.Interfaces;
+using ASInterfaces = DS;
 
 namespace Dravodor.JalmeZo.ExternalModules.EDMS.Schema
 {

@@ -1,8 +1,8 @@
 namespace Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
 
 using System;
-using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces.DataSets;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
+using String = System.String;
 
 /// <summary>
 /// CategoryId is a static field that is not readonly, so it can be reassigned at run time.

@@ -1,6 +1,5 @@
-namespace Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
+namespace Dravodor.JalmeZo.ExternalModules.EDMS.Interfaces;
 
-using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces.DataSets;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 
 /// <summary>

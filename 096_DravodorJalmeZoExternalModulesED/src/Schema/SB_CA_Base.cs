@@ -1,8 +1,8 @@
 namespace Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
 
 using System;
-using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces.DataSets;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
+using String = System.String;
 
 /// <summary>
 /// The names in this file do not share a common prefix, so each must be matched exactly as written.

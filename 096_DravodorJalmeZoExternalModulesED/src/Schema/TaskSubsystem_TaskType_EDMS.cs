@@ -1,8 +1,8 @@
 namespace Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
 
 using System;
-using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces.DataSets;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
+using String = System.String;
 
 /// <summary> Категория "Subsystem task. task of the category" EDMS" </summary>
 public class TaskSubsystem_TaskType_EDMS

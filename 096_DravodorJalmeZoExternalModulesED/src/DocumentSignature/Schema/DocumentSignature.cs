@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 
 using Dravodor.JalmeZo.ApplicationServer.Converters;
+using String = System.String;
 
 namespace Dravodor.JalmeZo.ExternalModules.EDMS.DocumentSignature.Schema
 {

@@ -1,5 +1,4 @@
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces;
 
 namespace Dravodor.JalmeZo.ExternalModules.EDMS.DocumentSignature.Schema
 {

@@ -1,7 +1,6 @@
 namespace Dravodor.JalmeZo.ExternalModules.EDMS.Interfaces.ExportImportDocumentXML;
 
 using System;
-using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces.DataSets;
 
 /// <summary>
 /// Implementations are disposable, so callers must dispose them, for example in a using block.

@@ -1,6 +1,7 @@
 using System;
 
 using Dravodor.JalmeZo.ApplicationServer.Converters;
+using String = System.String;
 
 namespace Dravodor.JalmeZo.ExternalModules.EDMS.Library.Schema
 {

@@ -16,7 +16,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.Schema.CitizenRequests
 			/// stored category exactly.
 			/// </summary>
 			public const string Name = "JalmeZo.EDMS.Citizens requests.Dictionary.Delivery descriptions";
-			public static readonly DS.OID OID = OID.FromString("00000004E897339D5A954ED6A915568F550F4FDB");
+			public static readonly DS.OID OID = Dravodor.JalmeZo.ApplicationServer.Converters.OID.FromString("00000004E897339D5A954ED6A915568F550F4FDB");
 		}
 	}
 }

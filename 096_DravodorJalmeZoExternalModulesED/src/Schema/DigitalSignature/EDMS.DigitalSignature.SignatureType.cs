@@ -11,7 +11,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.Schema.DigitalSignature
 		public class Category
 		{
 			public const string Name = "JalmeZo.EDMS.DigitalSignature.DSType";
-			public static readonly DS.OID OID = OID.FromString("000000040BF4CCF75E7045388F879A7309C508B4");
+			public static readonly DS.OID OID = Dravodor.JalmeZo.ApplicationServer.Converters.OID.FromString("000000040BF4CCF75E7045388F879A7309C508B4");
 		}
 
 		public class Attributes

@@ -11,7 +11,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.Schema.DigitalSignature
 		public class Category
 		{
 			public const string Name = "JalmeZo.EDMS.DigitalSignature.Subobject signature";
-			public static readonly DS.OID OID = OID.FromString("0000000472D8B20C4C21449E90FBA0816688D612");
+			public static readonly DS.OID OID = Dravodor.JalmeZo.ApplicationServer.Converters.OID.FromString("0000000472D8B20C4C21449E90FBA0816688D612");
 		}
 
 		public class Attributes

@@ -1,4 +1,3 @@
-using DS = JetBrains.Dss.Core.Types;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 
 namespace Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Document

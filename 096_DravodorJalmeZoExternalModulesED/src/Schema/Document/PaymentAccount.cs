@@ -1,9 +1,9 @@
 namespace Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Document;
 
 using System;
-using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces.DataSets;
 using DSP = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
+using String = System.String;
 
 public static class PaymentAccount
 {

@@ -10,7 +10,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Folders
 		public class Category
 		{
 			public const string UniqueName = "JalmeZo.EDMS.Incoming to department.Folder";
-			public static readonly DS.OID OID = OID.FromString("00000004577E44BEDA42409CAF7BC3B1FA5241A5");
+			public static readonly DS.OID OID = Dravodor.JalmeZo.ApplicationServer.Converters.OID.FromString("00000004577E44BEDA42409CAF7BC3B1FA5241A5");
 		}
 	}
 }

@@ -11,7 +11,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Folders
 		public class Category
 		{
 			public const string UniqueName = "JalmeZo.EDMS.Tasks incoming folder";
-			public static readonly DS.OID OID = OID.FromString("00000004C3C0020D75AC442BB843C84153F02CAD");
+			public static readonly DS.OID OID = Dravodor.JalmeZo.ApplicationServer.Converters.OID.FromString("00000004C3C0020D75AC442BB843C84153F02CAD");
 		}		
 
 		public class Attribute

@@ -11,7 +11,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Folders
 		public class Category
 		{
 			public const string UniqueName = "JalmeZo.EDMS.Tasks outgoing folder";
-			public static readonly DS.OID OID = OID.FromString("00000004975C41C012FE44A097C3D13A15B9979F");
+			public static readonly DS.OID OID = Dravodor.JalmeZo.ApplicationServer.Converters.OID.FromString("00000004975C41C012FE44A097C3D13A15B9979F");
 		}
 
 		public class Attribute

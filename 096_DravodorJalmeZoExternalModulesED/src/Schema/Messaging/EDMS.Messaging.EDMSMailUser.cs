@@ -10,7 +10,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Messaging
 		public class Category
 		{
 			public const string UniqueName = "JalmeZo.EDMS.Messaging.Mail user";
-			public static readonly DS.OID OID = OID.FromString("0000000404C5DAB5D6EB4F309DC1BAA63922BC04");
+			public static readonly DS.OID OID = Dravodor.JalmeZo.ApplicationServer.Converters.OID.FromString("0000000404C5DAB5D6EB4F309DC1BAA63922BC04");
 		}
 		public class Attributes
 		{
@@ -31,7 +31,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Messaging
 				/// 
 				/// Default name EDMS_FIELD_KORRESPONDENT
 				/// </summary>
-				public static readonly DS.OID OID = OID.FromString("00000004F67D5F938C7943539238D6BC363F7F70");
+				public static readonly DS.OID OID = Dravodor.JalmeZo.ApplicationServer.Converters.OID.FromString("00000004F67D5F938C7943539238D6BC363F7F70");
 			}
 		}
 	}

@@ -10,7 +10,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Messaging
 		public class Category
 		{
 			public const string UniqueName = "JalmeZo.EDMS.Messaging.Outbound message";
-			public static readonly DS.OID OID = OID.FromString("000000043982F14DD9334A9884DF7DC22209EC41");
+			public static readonly DS.OID OID = Dravodor.JalmeZo.ApplicationServer.Converters.OID.FromString("000000043982F14DD9334A9884DF7DC22209EC41");
 		}
 	}
 }

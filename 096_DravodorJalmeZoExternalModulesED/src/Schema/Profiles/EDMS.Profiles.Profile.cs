@@ -7,6 +7,6 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Profiles
     /// </summary>
     public static class UserProfile
     {
-        public static readonly DS.OID OID = OID.FromString("0000000096A224E80D1C404287D8D669FDD68549");
+        public static readonly DS.OID OID = Dravodor.JalmeZo.ApplicationServer.Converters.OID.FromString("0000000096A224E80D1C404287D8D669FDD68549");
     }
 }

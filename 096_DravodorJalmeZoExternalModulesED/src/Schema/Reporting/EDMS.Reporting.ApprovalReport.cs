@@ -13,7 +13,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Reporting
 		public class Category
 		{
 			public const string Name = "JalmeZo.EDMS.Reporting.Approval Report";
-			public static readonly DS.OID OID = OID.FromString("00000004B9B90EE52BF4461AB8200B6DD4707858");
+			public static readonly DS.OID OID = Dravodor.JalmeZo.ApplicationServer.Converters.OID.FromString("00000004B9B90EE52BF4461AB8200B6DD4707858");
 			public class Attributes
 			{
 				/// <summary>

@@ -11,7 +11,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Reporting
 		public class Category
 		{
 			public const string Name = "JalmeZo.EDMS.Reporting.Controlable Report";
-			public static readonly DS.OID OID = OID.FromString("00000004AE0F9BEFC22148BD98A035CBCABCA1F8");
+			public static readonly DS.OID OID = Dravodor.JalmeZo.ApplicationServer.Converters.OID.FromString("00000004AE0F9BEFC22148BD98A035CBCABCA1F8");
 		}
 		public class Attributes
 		{
@@ -26,7 +26,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Reporting
 				/// 
 				/// Default name ReportTemplate
 				/// </summary>
-				public static readonly DS.OID OID = OID.FromString("000000044D56B39F96584CF288838C30415BA883");
+				public static readonly DS.OID OID = Dravodor.JalmeZo.ApplicationServer.Converters.OID.FromString("000000044D56B39F96584CF288838C30415BA883");
 				/// <summary>
 				/// 
 				/// Type Binary

@@ -12,7 +12,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Reporting
 		public class Category
 		{
 			public const string Name = "JalmeZo.EDMS.Reporting.Payment account report";
-			public static readonly DS.OID OID = OID.FromString("00000004AFDB06AF2DEF4D6AA790718444A346A4");
+			public static readonly DS.OID OID = Dravodor.JalmeZo.ApplicationServer.Converters.OID.FromString("00000004AFDB06AF2DEF4D6AA790718444A346A4");
 		}
 		public class Attributes
 		{
@@ -23,7 +23,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Reporting
 			public class ReportTemplate
 			{
 				public const string Name = "ReportTemplate";                 
-				public static readonly DS.OID OID = OID.FromString("00000004A7254767D8614F1FACEB99CF658BB1C9");
+				public static readonly DS.OID OID = Dravodor.JalmeZo.ApplicationServer.Converters.OID.FromString("00000004A7254767D8614F1FACEB99CF658BB1C9");
 				/// <summary>
 				/// 
 				/// Type Binary

@@ -10,7 +10,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Reporting
         public static class Category
         {
             public const string Name = "JalmeZo.EDMS.Reporting.Task";
-            public static readonly DS.OID OID = OID.FromString("00000004E1A9E714B2AD4E97BEAF2917037ED711");
+            public static readonly DS.OID OID = Dravodor.JalmeZo.ApplicationServer.Converters.OID.FromString("00000004E1A9E714B2AD4E97BEAF2917037ED711");
         }              
 	}
 }

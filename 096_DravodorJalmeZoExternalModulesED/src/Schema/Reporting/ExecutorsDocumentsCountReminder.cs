@@ -1,5 +1,4 @@
 using System;
-using DS = JetBrains.Dss.Core.Types;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 
 namespace Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Reporting

@@ -1,6 +1,5 @@
 using System;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using DS = Docsvision.Search.ObjectModel;
 
 namespace Dravodor.JalmeZo.ExternalModules.EDMS.Schema.SEV
 {

@@ -11,7 +11,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Settings
 	{
 		public class Category
 		{
-			public static readonly DS.OID OID = OID.FromString("000000043A7FECD0BA6745309DA35AD8E9082DB6");
+			public static readonly DS.OID OID = Dravodor.JalmeZo.ApplicationServer.Converters.OID.FromString("000000043A7FECD0BA6745309DA35AD8E9082DB6");
 			public static readonly string Name = "JalmeZo.EDMS.Settings.Registration";
 		}
 

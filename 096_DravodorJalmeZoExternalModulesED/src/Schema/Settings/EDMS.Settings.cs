@@ -12,12 +12,12 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Settings
 		/// </summary>
 		public class Objects
 		{
-			public static DS.OID OID = OID.FromString("000000008FC7EF41D98748DC91456C1398579B77");
+			public static DS.OID OID = Dravodor.JalmeZo.ApplicationServer.Converters.OID.FromString("000000008FC7EF41D98748DC91456C1398579B77");
 		}
 
 		public class Category
 		{
-			public static readonly DS.OID OID = OID.FromString("00000004DA620D17C9FD46C6947E1708E5860617");
+			public static readonly DS.OID OID = Dravodor.JalmeZo.ApplicationServer.Converters.OID.FromString("00000004DA620D17C9FD46C6947E1708E5860617");
 			public static readonly string Name = "JalmeZo.EDMS.Settings";
 		}
 

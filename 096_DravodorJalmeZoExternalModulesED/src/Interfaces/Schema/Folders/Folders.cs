@@ -1,8 +1,8 @@
 namespace Dravodor.JalmeZo.ExternalModules.EDMS.Interfaces.Schema.Folders;
 
 using System;
-using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces.DataSets;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
+using String = System.String;
 
 /// <summary>
 /// Only Category is nested here, and it holds only static members, so creating an instance adds
