@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using DS = Dravodor.JalmeZo.ApplicationServer.DataStructures;
 using FD = Dravodor.JalmeZo.ApplicationServer;
 using FDB = Dravodor.JalmeZo.ApplicationServer.AccessControl.Authentication;
 using FDI = Dravodor.JalmeZo.ApplicationServer.Implementation;

@@ -1,7 +1,6 @@
 using System;
 using System.Reflection;
 using System.Runtime.Remoting.Lifetime;
-using DS = Dravodor.JalmeZo.ApplicationServer.DataStructures;
 using FD = Dravodor.JalmeZo.ApplicationServer;
 using FDAC = Dravodor.JalmeZo.ApplicationServer.AccessControl;
 using FDR = Dravodor.JalmeZo.ApplicationServer.Resources;

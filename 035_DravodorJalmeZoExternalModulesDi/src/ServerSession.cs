@@ -1,7 +1,6 @@
 using System;
 using System.Globalization;
 using System.Threading;
-using DS = Dravodor.JalmeZo.ApplicationServer.DataStructures;
 using FDR = Dravodor.JalmeZo.ApplicationServer.Resources;
 using FDI = Dravodor.JalmeZo.ApplicationServer.Implementation;
 using FDMI = Dravodor.JalmeZo.ApplicationServer.ExternalModules.Implementation;

@@ -1,23 +1,15 @@
 using System;
 
 using DS;
-using DS.DataStructures;
 using DS.Events;
-using DS.Events.ObjectVisiting;
-using DS.Objects;
 
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.VersionControl;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
-using Dravodor.JalmeZo.ApplicationServer.XmlSchema;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Categories;
-using Dravodor.JalmeZo.ApplicationServer.Converters.ObjectDataManagment;
-using Dravodor.JalmeZo.ApplicationServer.Converters.FaultHandling;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Events;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.Utilities;
 
 using Dravodor.JalmeZo.ExternalModules.History.Schema;
@@ -196,7 +188,7 @@ namespace Dravodor.JalmeZo.ExternalModules.History
         {
             // Only child-removal events can be matched here, because the removed object's category
             // travels inside the event data and cannot be looked up any more.
-            if (@event.Info.Discriminator == EventTypeEnum.ChildRemoved)
+            if (@event.Info.Discriminator == EventTypeEnum.eChildRemoved)
             {
                 var data = @event.Info.GetaChildRemoved();
                 if (data.ObjectCategory.Discriminator)
@@ -224,20 +216,13 @@ namespace Dravodor.JalmeZo.ExternalModules.History
             switch (_event.Info.Discriminator)
             {
                 //ObjectModified
-                case EventTypeEnum.ObjectModified:
-                case EventTypeEnum.PropertiesModified:
-                case EventTypeEnum.PropertyModified:
-                case EventTypeEnum.PropertiesModifiedComplex:
-                case EventTypeEnum.ObjectRenamed:
-                case EventTypeEnum.AclModified:
-                case EventTypeEnum.PropertyAclModified:
-                case EventTypeEnum.PropertyValueVisited:
+                case EventTypeEnum.eObjectModified:
+                case EventTypeEnum.eObjectACLModified:
 
                 //ChildCreated
-                case EventTypeEnum.ChildCreated:
-                case EventTypeEnum.ChildCopied:
-                case EventTypeEnum.ChildRenamed:
-                case EventTypeEnum.ChildRemoved: break;
+                case EventTypeEnum.eChildCreated:
+                case EventTypeEnum.eChildCopied:
+                case EventTypeEnum.eChildRemoved: break;
 
                 default:
                     return false;
@@ -289,7 +274,7 @@ namespace Dravodor.JalmeZo.ExternalModules.History
                 {
                     // A child created under a document is logged against the parent named in the
                     // event.
-                    case EventTypeEnum.ChildCreated:
+                    case EventTypeEnum.eChildCreated:
                         creationDelegatedToChild = true;
                         OID parentOID2 = _event.Info.GetaChildCreated().ObjectId;
                         objectOID.SetValueCategory(parentOID2);
@@ -301,7 +286,7 @@ namespace Dravodor.JalmeZo.ExternalModules.History
 
                     // A modification on a non-document object is retried on its parent in the
                     // access control tree, covering objects held inside a document.
-                    case EventTypeEnum.ObjectModified:
+                    case EventTypeEnum.eObjectModified:
                         modificationDelegatedToParent = true;
                         OID parentOID = _AccessControlManager.GetParent(_event.Info.GetaObjectModified().ObjectId);
                         objectOID.SetValueCategory(parentOID);
@@ -336,7 +321,7 @@ namespace Dravodor.JalmeZo.ExternalModules.History
                 return;
 
             // Modified?
-            if (_event.Info.Discriminator != EventTypeEnum.ObjectModified)
+            if (_event.Info.Discriminator != EventTypeEnum.eObjectModified)
                 return;
 
             ObjectModified data = _event.Info.GetaObjectModified();
@@ -349,7 +334,7 @@ namespace Dravodor.JalmeZo.ExternalModules.History
             {
                 if (PropertyTag.Equals(data.ObjectPropertyTags[i], Settings.Attributes.Enabled.Tag))
                 {
-                    if (data.ModificationInfo == ObjectModificationInfo.Modified)
+                    if (data.ModificationInfo == ObjectModificationInfo.ePropertiesSet)
                     {
                         // A modification of the switch is taken as a toggle of the cached value;
                         // the new value is read from storage only when nothing is cached yet.

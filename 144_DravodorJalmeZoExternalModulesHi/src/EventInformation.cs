@@ -64,7 +64,7 @@ namespace Dravodor.JalmeZo.ExternalModules.History
 
         public EventInformation()
         {
-            FieldModificationType = EventTypeEnum.ObjectModified;
+            FieldModificationType = EventTypeEnum.eObjectModified;
             AdditionalMessages = new List<string>();
         }
     }

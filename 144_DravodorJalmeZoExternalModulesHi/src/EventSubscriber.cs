@@ -89,7 +89,7 @@ namespace Dravodor.JalmeZo.ExternalModules.History
             var ssh = _SSH;
             // The subscription is asked never to expire and to be deleted when its lifetime policy
             // ends.
-            ssh.EventManager.SubscribeOnEvents(_SubscriptionName, TimeSpan.MaxValue, TimeSpan.MaxValue, SubscriptionLifetimePolicy.Delete);
+            ssh.EventManager.SubscribeOnEvents(_SubscriptionName, TimeSpan.MaxValue, TimeSpan.MaxValue, SubscriptionLifetimePolicy.Transient);
             ssh.EventManager.NotifyOnNewEvents(_SubscriptionName, this);
         }
 
@@ -149,7 +149,7 @@ namespace Dravodor.JalmeZo.ExternalModules.History
                                     // events in a loop.
                                     if(!JalmeZoApplicationServer.Converters.OID.Equals(events[i].AuthorSessionID, _USID) && events[i].Info.IsInitalized)
                                     {
-                                        if(events[i].Info.Discriminator == EventTypeEnum.ObjectModified)
+                                        if(events[i].Info.Discriminator == EventTypeEnum.eObjectModified)
                                         {
                                             ObjectModified objectModified = events[i].Info.GetaObjectModified();
                                             // A change to the Enabled attribute of the module's
@@ -314,9 +314,9 @@ namespace Dravodor.JalmeZo.ExternalModules.History
                 {
                     // Reference formats go to the list merged per field by add, delete and copy;
                     // all other formats go to the old-value and new-value pairing.
-                    if (holder.EventInformation.AttributeFormat == (int)ObjectSchema.PropertyFormat.ArrRef
-                        || holder.EventInformation.AttributeFormat == (int)ObjectSchema.PropertyFormat.OneRef
-                        || holder.EventInformation.AttributeFormat == (int)ObjectSchema.PropertyFormat.ArrOID)
+                    if (holder.EventInformation.AttributeFormat == (int)ApplicationServer.ObjectDataManagment.Categories.AttributeFormat.ObjectReferences
+                        || holder.EventInformation.AttributeFormat == (int)ApplicationServer.ObjectDataManagment.Categories.AttributeFormat.ObjectReference
+                        || holder.EventInformation.AttributeFormat == (int)ApplicationServer.ObjectDataManagment.Categories.AttributeFormat.ObjectReferencesSingleLine)
                     {
                         oneRef.Add(holder);
                    }
@@ -370,17 +370,17 @@ namespace Dravodor.JalmeZo.ExternalModules.History
             if (items.Count == 1)
             {
 
-                if (items[0].EventInformation.FieldModificationType == EventTypeEnum.ChildRefAdded)
+                if (items[0].EventInformation.FieldModificationType == EventTypeEnum.eChildRefCopied)
                 {
                     addRefs.AddRange(items);
                 }
 
-                if (items[0].EventInformation.FieldModificationType == EventTypeEnum.ChildRefDeleted)
+                if (items[0].EventInformation.FieldModificationType == EventTypeEnum.eChildRefDeleted)
                 {
                     deletedRefsList.AddRange(items);
                 }
 
-                if (items[0].EventInformation.FieldModificationType == EventTypeEnum.ChildCopiedTo)
+                if (items[0].EventInformation.FieldModificationType == EventTypeEnum.eChildMovedFrom)
                 {
                     copyRefsList.AddRange(items);
                 }
@@ -391,7 +391,7 @@ namespace Dravodor.JalmeZo.ExternalModules.History
             {
                 foreach (var eventItem in items)
                 {
-                    if (eventItem.EventInformation.FieldModificationType == EventTypeEnum.ChildRefAdded)
+                    if (eventItem.EventInformation.FieldModificationType == EventTypeEnum.eChildRefCopied)
                     {
                         if (!addRefsOfOneGroup.ContainsKey(eventItem.EventInformation.FieldName))
                         {
@@ -403,7 +403,7 @@ namespace Dravodor.JalmeZo.ExternalModules.History
                             addRefsOfOneGroup[eventItem.EventInformation.FieldName].Add(eventItem);
                         }
                     }
-                    else if (eventItem.EventInformation.FieldModificationType == EventTypeEnum.ChildRefDeleted)
+                    else if (eventItem.EventInformation.FieldModificationType == EventTypeEnum.eChildRefDeleted)
                     {
                         if (!deletedRefsOneGroup.ContainsKey(eventItem.EventInformation.FieldName))
                         {
@@ -426,7 +426,7 @@ namespace Dravodor.JalmeZo.ExternalModules.History
                             deletedRefsSpecial[parsedEventString].Add(eventItem);
                         }
                     }
-                    else if (eventItem.EventInformation.FieldModificationType == EventTypeEnum.ChildCopiedTo)
+                    else if (eventItem.EventInformation.FieldModificationType == EventTypeEnum.eChildMovedFrom)
                     {
                         if (!copyRefsOfOneGroup.ContainsKey(eventItem.EventInformation.FieldName))
                         {
@@ -532,17 +532,17 @@ namespace Dravodor.JalmeZo.ExternalModules.History
 
             string resourseStringAction = string.Empty;
 
-            if (eventItems[0].EventInformation.FieldModificationType == EventTypeEnum.ChildRefAdded)
+            if (eventItems[0].EventInformation.FieldModificationType == EventTypeEnum.eChildRefCopied)
             {
                 resourseStringAction = Resources.ChildRefCopied;
             }
 
-            if (eventItems[0].EventInformation.FieldModificationType == EventTypeEnum.ChildRefDeleted)
+            if (eventItems[0].EventInformation.FieldModificationType == EventTypeEnum.eChildRefDeleted)
             {
                 resourseStringAction = Resources.ChildRefDeleted;
             }
 
-            if (eventItems[0].EventInformation.FieldModificationType == EventTypeEnum.ChildCopiedTo)
+            if (eventItems[0].EventInformation.FieldModificationType == EventTypeEnum.eChildMovedFrom)
             {
                 resourseStringAction = Resources.ChildRefDeleted;
             }
@@ -599,7 +599,7 @@ namespace Dravodor.JalmeZo.ExternalModules.History
             {
                 var modificationType = items[i].EventInformation.FieldModificationType;
 
-                if (modificationType == EventTypeEnum.ChildRefDeleted)
+                if (modificationType == EventTypeEnum.eChildRefDeleted)
                 {
                     //Обнарудили, что свойство было удалено, значит согласно нашей логике это и есть событие свойство перемещено
                     //значит нужно найти добавление этого свойства
@@ -624,7 +624,7 @@ namespace Dravodor.JalmeZo.ExternalModules.History
                         refRemovedField[items[i].EventInformation.FieldName] = false;
                     }
                 }
-                else if (modificationType == EventTypeEnum.ChildRefAdded)
+                else if (modificationType == EventTypeEnum.eChildRefCopied)
                 {
                     if (!refPlused.ContainsKey(items[i].EventInformation.FieldName))
                     {
@@ -878,7 +878,7 @@ namespace Dravodor.JalmeZo.ExternalModules.History
                         // When the object already has a history entry, author and acting author
                         // are both set to the object owner, or to the administrator if no owner
                         // came back.
-                        if(properties[0].Value.Discriminator != DS.ValType.Unspecified)
+                        if(properties[0].Value.Discriminator != DS.ptError.ConstVal)
                         {
                             DS.OID objectAuthorOID = Auth.Schema.Objects.AdministratorUserOID;
                             if(DS.TPropertyTagExtensions.IsEquals(properties[2].PropertyTag, ObjectDataManager.AccessControl.Schema.PropertyTags.ObjectOwnerOID))
@@ -919,7 +919,7 @@ namespace Dravodor.JalmeZo.ExternalModules.History
                         // A second event for an object created earlier in this batch reuses that
                         // entry instead of creating another.
                         bool fromMap = createdmap.TryGetValue(modifiedObjects[i], out entryOID);
-                        if(!eventInformation.Created && (fromMap || properties[0].Value.Discriminator == DS.ValType.Unspecified))
+                        if(!eventInformation.Created && (fromMap || properties[0].Value.Discriminator == DS.ptError.ConstVal))
                         {
                             if(!fromMap)
                                 entryOID = properties[0].Value.GetoidVal();
@@ -1015,7 +1015,7 @@ namespace Dravodor.JalmeZo.ExternalModules.History
                         {
                             // Result indexes follow the deduplicated list, but failures are looked
                             // up in entryOIDs, which keeps duplicates.
-                            if(entryOIDResults[i].ObjectResult < ObjectDataManager.SingleObjectOperationResult.Success)
+                            if(entryOIDResults[i].ObjectResult < ObjectDataManager.ObjectResult.NoError)
                                 failedOIDs[entryOIDs[i]] = null;
                         }
                     }
@@ -1043,7 +1043,7 @@ namespace Dravodor.JalmeZo.ExternalModules.History
                 // Entries whose creation or update failed get no text appended.
                 if (faultOIDs.ContainsKey(entryOIDs[i])) continue;
 
-                using(var entryAdditionalDataStream = new JalmeZoApplicationServer.IO.StreamExWrapper(ssh.ObjectDataManager.UpdateBinaryStream(entryOIDs[i], Schema.Entry.Attributes.AdditionalData.Tag, ObjectDataManager.BinaryStreamAccessMode.ReplaceOrWrite)))
+                using(var entryAdditionalDataStream = new JalmeZoApplicationServer.IO.StreamExWrapper(ssh.ObjectDataManager.UpdateBinaryStream(entryOIDs[i], Schema.Entry.Attributes.AdditionalData.Tag, ObjectDataManager.BinaryStreamAccessMode.CreateAndReadWrite)))
                 {
                     //Не подготовленный строковый эвент
                     string undevelopedEventString = eventInformations[i].EventString;
@@ -1182,7 +1182,7 @@ namespace Dravodor.JalmeZo.ExternalModules.History
 
             switch(_event.Info.Discriminator)
             {
-            case EventTypeEnum.ChildRefDeleted:
+            case EventTypeEnum.eChildRefDeleted:
                 ChildRefDeleted dstream = _event.Info.GetaChildRefDeleted();
 
                 if(!PropertyTag.Equals(dstream.ContainerPropertyTag, Schema.Document.Attributes.ModificationsHistory.Tag))
@@ -1190,7 +1190,7 @@ namespace Dravodor.JalmeZo.ExternalModules.History
                
                 eventContainer = dstream.ObjectId;
                 break;
-            case EventTypeEnum.ChildCopiedTo:
+            case EventTypeEnum.eChildMovedFrom:
                 var moveStream = _event.Info.GetaChildMovedFrom();
 
                 if(!PropertyTag.Equals(moveStream.OldParentContainerPropertyTag, Schema.Document.Attributes.ModificationsHistory.Tag))

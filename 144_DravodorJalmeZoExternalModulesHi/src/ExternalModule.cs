@@ -4,9 +4,8 @@ using System.Diagnostics;
 using System.IO;
 using System.Reflection;
 
-using JalmeZo.ApplicationServer.External;
+using EXT;
 
-using FD = JalmeZo.ApplicationServer.Common;
 
 using MarshalByRefObject = System.MarshalByRefObject;
 using Dravodor.JalmeZo.ApplicationServer;
@@ -23,6 +22,8 @@ namespace Dravodor.JalmeZo.ExternalModules.History
 	/// </summary>
 	public class ExternalModule : ExternalModuleBase, ISupportedInterfaceNamesProvider
 	{
+		internal const string Name = "History";
+
 		/// <summary>
 		/// Returns a copy of the shared list, so callers cannot add or remove providers; the list
 		/// is filled once per process by the first module constructed.

@@ -2,7 +2,6 @@ using System;
 using Dravodor.JalmeZo.ApplicationServer;
 
 using DS;
-using DS.Properties;
 
 namespace Dravodor.JalmeZo.ExternalModules.History
 {

@@ -36,18 +36,18 @@ namespace Dravodor.JalmeZo.ExternalModules.History
 				{
                     // The ACL is written only when the read permission actually changes, so
                     // repeated calls do no extra writes.
-                    if (acl.Read == PermissionState.Deny)
+                    if (acl.Read == PermissionState.Denied)
                     {
-					    acl.Read = PermissionState.ExplicitAccept;
-						_Session.ObjectDataManager.AccessControlManager.SetACL(oid, Objects.ActorsDictionaryOID, acl, ACL.Fields.DACL);
+					    acl.Read = PermissionState.Allowed;
+						_Session.ObjectDataManager.AccessControlManager.SetACL(oid, Objects.ActorsDictionaryOID, acl, ACL.Fields.Read);
 					}
 				}
 				else
 				{
-                    if (acl.Read != PermissionState.Deny)
+                    if (acl.Read != PermissionState.Denied)
                     {
-					    acl.Read = PermissionState.Deny;
-						_Session.ObjectDataManager.AccessControlManager.SetACL(oid, Objects.ActorsDictionaryOID, acl, ACL.Fields.DACL);
+					    acl.Read = PermissionState.Denied;
+						_Session.ObjectDataManager.AccessControlManager.SetACL(oid, Objects.ActorsDictionaryOID, acl, ACL.Fields.Read);
 					}
 				}
 			}

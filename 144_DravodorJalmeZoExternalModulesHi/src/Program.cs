@@ -1,6 +1,6 @@
 using System.Diagnostics;
 
-using JalmeZo.ApplicationServer.External;
+using EXT;
 using Dravodor.JalmeZo.ApplicationServer.ExternalModules.Implementation;
 
 namespace Dravodor.JalmeZo.ExternalModules.History

@@ -2,15 +2,8 @@ using System;
 using System.Globalization;
 using System.Threading;
 
-using DB = JalmeZo.ApplicationServer.OpenDBInterface;
-using FD = JalmeZo.ApplicationServer.Common;
-using DS = JalmeZo.ApplicationServer.Model.DataServer;
 
-using JalmeZo.ApplicationServer.AccessRights;
-using JalmeZo.ApplicationServer.Comparing;
-using JalmeZo.ApplicationServer.Common;
-using JalmeZo.ApplicationServer.External;
-using JalmeZo.ApplicationServer.Utilities;
+using EXT;
 
 using MarshalByRefObject = System.MarshalByRefObject;
 using Dravodor.JalmeZo.ApplicationServer;

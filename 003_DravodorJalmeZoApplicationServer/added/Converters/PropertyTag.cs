@@ -102,6 +102,14 @@ namespace Dravodor.JalmeZo.ApplicationServer.Converters
 			return "0x" + ToInt32(tag).ToString("X8", CultureInfo.InvariantCulture);
 		}
 
+		/// <summary>
+		/// The text forms of the tags, joined by the separator.
+		/// </summary>
+		public static string ToString(string separator, DS.TPropertyTag[] tags)
+		{
+			return string.Join(separator, Array.ConvertAll(tags, ToString));
+		}
+
 		public static bool Equals(DS.TPropertyTag tag1, DS.TPropertyTag tag2)
 		{
 			return tag1.Type == tag2.Type && tag1.Id == tag2.Id;

@@ -33,5 +33,25 @@ namespace Dravodor.JalmeZo.ApplicationServer.Utilities
 		{
 			get { return Session.LocalizationManager.SolutionCultureInfo; }
 		}
+
+		public string SolutionCultureName
+		{
+			get { return Session.LocalizationManager.SolutionCultureName; }
+		}
+
+		public ObjectDataManagment.AccessControl.IManager ObjectAccessControlManager
+		{
+			get { return Session.ObjectDataManager.AccessControlManager; }
+		}
+
+		public DS.OID USID
+		{
+			get { return Session.USID; }
+		}
+
+		public ITransactionManager TransactionManager
+		{
+			get { return Session.TransactionManager; }
+		}
 	}
 }

@@ -8,6 +8,8 @@ using Dravodor.JalmeZo.ApplicationServer.Utilities;
 
 using DS.Events;
 using PT = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
+using AccessControl = Dravodor.JalmeZo.ApplicationServer.AccessControl;
+using Converters = Dravodor.JalmeZo.ApplicationServer.Converters;
 
 namespace Dravodor.JalmeZo.ExternalModules.History.EventAnalysis
 {
@@ -81,87 +83,87 @@ namespace Dravodor.JalmeZo.ExternalModules.History.EventAnalysis
 
             switch (_event.Info.Discriminator)
             {
-                case EventTypeEnum.eu_ObjectModified:
+                case EventTypeEnum.eObjectModified:
                     eventObject.SetValueCategory(_event.Info.GetaObjectModified().ObjectId);
                     eventObjectCategory = _event.Info.GetaObjectModified().ObjectCategory;
                     return true;
-                case EventTypeEnum.eu_ChildCreated:
+                case EventTypeEnum.eChildCreated:
                     eventObject.SetValueCategory(_event.Info.GetaChildCreated().ParentObjectId);
                     eventObjectCategory = _event.Info.GetaChildCreated().ParentObjectCategory;
                     return true;
-                case EventTypeEnum.eu_ChildRemoved:
+                case EventTypeEnum.eChildRemoved:
                     eventObject.SetValueCategory(_event.Info.GetaChildRemoved().ParentObjectId);
                     eventObjectCategory = _event.Info.GetaChildRemoved().ParentObjectCategory;
                     return true;
-                case EventTypeEnum.eu_ChildRefCopied:
+                case EventTypeEnum.eChildRefCopied:
                     eventObject.SetValueCategory(_event.Info.GetaChildRefCopied().DestinationParentObjectId);
                     eventObjectCategory = _event.Info.GetaChildRefCopied().DestinationParentObjectCategory;
                     return true;
-                case EventTypeEnum.eu_ChildRefDeleted:
+                case EventTypeEnum.eChildRefDeleted:
                     eventObject.SetValueCategory(_event.Info.GetaChildRefDeleted().ParentObjectId);
                     eventObjectCategory = _event.Info.GetaChildRefDeleted().ParentObjectCategory;
                     return true;
-                case EventTypeEnum.eu_ChildCopied:
+                case EventTypeEnum.eChildCopied:
                     eventObject.SetValueCategory(_event.Info.GetaChildCopied().DestinationParentObjectId);
                     eventObjectCategory = _event.Info.GetaChildCopied().DestinationParentObjectCategory;
                     return true;
                 // The move-from half goes to the old parent. The move-to half below goes to the
                 // new parent.
-                case EventTypeEnum.eu_ChildMovedFrom:
+                case EventTypeEnum.eChildMovedFrom:
                     eventObject.SetValueCategory(_event.Info.GetaChildMovedFrom().SourceParentObjectId);
                     eventObjectCategory = _event.Info.GetaChildMovedFrom().SourceParentObjectCategory;
                     return true;
-                case EventTypeEnum.eu_ChildMovedTo:
+                case EventTypeEnum.eChildMovedTo:
                     eventObject.SetValueCategory(_event.Info.GetaChildMovedTo().DestinationParentObjectId);
                     eventObjectCategory = _event.Info.GetaChildMovedTo().DestinationParentObjectCategory;
                     return true;
 
-                case EventTypeEnum.eu_ObjectModificationStarted:
+                case EventTypeEnum.eObjectModificationStarted:
                     eventObject.SetValueCategory(_event.Info.GetaObjectModificationStarted().AffectedObjectId);
                     eventObjectCategory = _event.Info.GetaObjectModificationStarted().AffectedObjectCategory;
                     return true;
 
-                case EventTypeEnum.eu_ObjectModificationFinished:
+                case EventTypeEnum.eObjectModificationFinished:
                     eventObject.SetValueCategory(_event.Info.GetaObjectModificationFinished().AffectedObjectId);
                     eventObjectCategory = _event.Info.GetaObjectModificationFinished().AffectedObjectCategory;
                     return true;
 
-                case EventTypeEnum.eu_ObjectParentChanged:
+                case EventTypeEnum.eObjectParentChanged:
                     eventObject.SetValueCategory(_event.Info.GetaObjectParentChanged().AffectedObjectId);
                     eventObjectCategory = _event.Info.GetaObjectParentChanged().AffectedObjectCategory;
                     return true;
 
-                case EventTypeEnum.eu_ObjectACLModified:
+                case EventTypeEnum.eObjectACLModified:
                     eventObject.SetValueCategory(_event.Info.GetaObjectACLModified().AffectedObjectId);
                     eventObjectCategory = _event.Info.GetaObjectACLModified().AffectedObjectCategory;
                     return true;
 
-                case EventTypeEnum.eu_ObjectDelegatedACLModified:
+                case EventTypeEnum.eObjectDelegatedACLModified:
                     eventObject.SetValueCategory(_event.Info.GetaObjectDelegatedACLModified().AffectedObjectId);
                     eventObjectCategory = _event.Info.GetaObjectDelegatedACLModified().AffectedObjectCategory;
                     return true;
 
-                case EventTypeEnum.eu_ObjectACLInheritanceFlagChanged:
+                case EventTypeEnum.eObjectACLInheritanceFlagChanged:
                     eventObject.SetValueCategory(_event.Info.GetaObjectACLInheritanceFlagChanged().AffectedObjectId);
                     eventObjectCategory = _event.Info.GetaObjectACLInheritanceFlagChanged().AffectedObjectCategory;
                     return true;
 
-                case EventTypeEnum.eu_ObjectACLDelegateeRemoved:
+                case EventTypeEnum.eObjectACLDelegateeRemoved:
                     eventObject.SetValueCategory(_event.Info.GetaObjectACLDelegateeRemoved().AffectedObjectId);
                     eventObjectCategory = _event.Info.GetaObjectACLDelegateeRemoved().AffectedObjectCategory;
                     return true;
 
-                case EventTypeEnum.eu_ObjectACLParticipatingUserRemoved:
+                case EventTypeEnum.eObjectACLParticipatingUserRemoved:
                     eventObject.SetValueCategory(_event.Info.GetaObjectACLParticipatingUserRemoved().AffectedObjectId);
                     eventObjectCategory = _event.Info.GetaObjectACLParticipatingUserRemoved().AffectedObjectCategory;
                     return true;
 
-                case EventTypeEnum.eu_ObjectACLParticipatingGroupRemoved:
+                case EventTypeEnum.eObjectACLParticipatingGroupRemoved:
                     eventObject.SetValueCategory(_event.Info.GetaObjectACLParticipatingGroupRemoved().AffectedObjectId);
                     eventObjectCategory = _event.Info.GetaObjectACLParticipatingGroupRemoved().AffectedObjectCategory;
                     return true;
 
-                case EventTypeEnum.eu_ObjectOwnerChanged:
+                case EventTypeEnum.eObjectOwnerChanged:
                     eventObject.SetValueCategory(_event.Info.GetaObjectOwnerChanged().AffectedObjectId);
                     eventObjectCategory = _event.Info.GetaObjectOwnerChanged().AffectedObjectCategory;
                     return true;
@@ -173,7 +175,7 @@ namespace Dravodor.JalmeZo.ExternalModules.History.EventAnalysis
                     eventObjectCategory.SetValueCategory(AccessControl.Schema.Categories.CategoryActorsDictionaryOID);
                     return true;
 
-                case EventTypeEnum.eu_UserModified:
+                case EventTypeEnum.eUserModified:
                     eventObject.SetValueCategory( _event.Info.GetaUserModified().UserInfo.AgentId );
                     eventObjectCategory.SetValueCategory(AccessControl.Schema.Categories.CategoryUserOID);
                     return true;
@@ -185,30 +187,30 @@ namespace Dravodor.JalmeZo.ExternalModules.History.EventAnalysis
 
                 // Login and logout are filed under the author's own user object, because the event
                 // info carries no other subject.
-                case EventTypeEnum.eu_UserLoggedIn:
-                case EventTypeEnum.eu_UserLoggedOut:
+                case EventTypeEnum.eUserLoggedIn:
+                case EventTypeEnum.eUserLoggedOff:
                     eventObject.SetValueCategory( _event.AuthorInfo.AgentId );
                     eventObjectCategory.SetValueCategory(AccessControl.Schema.Categories.CategoryUserOID);
                     return true;
 
                 // Group membership events are filed under the parent group, always with the group
                 // category.
-                case EventTypeEnum.eu_GroupChildGroupAdded:
+                case EventTypeEnum.eGroupChildGroupAdded:
                     eventObject.SetValueCategory(_event.Info.GetaGroupChildGroupAdded().ParentGroupInfo.AgentId);
                     eventObjectCategory.SetValueCategory(AccessControl.Schema.Categories.CategoryGroupOID);
                     return true;
 
-                case EventTypeEnum.eu_GroupChildGroupRemoved:
+                case EventTypeEnum.eGroupChildGroupRemoved:
                     eventObject.SetValueCategory(_event.Info.GetaGroupChildGroupRemoved().ParentGroupInfo.AgentId);
                     eventObjectCategory.SetValueCategory(AccessControl.Schema.Categories.CategoryGroupOID);
                     return true;
 
-                case EventTypeEnum.eu_GroupChildUserAdded:
+                case EventTypeEnum.eGroupChildUserAdded:
                     eventObject.SetValueCategory(_event.Info.GetaGroupChildUserAdded().ParentGroupInfo.AgentId);
                     eventObjectCategory.SetValueCategory(AccessControl.Schema.Categories.CategoryGroupOID);
                     return true;
 
-                case EventTypeEnum.eu_GroupChildUserRemoved:
+                case EventTypeEnum.eGroupChildUserRemoved:
                     eventObject.SetValueCategory(_event.Info.GetaGroupChildUserRemoved().ParentGroupInfo.AgentId);
                     eventObjectCategory.SetValueCategory(AccessControl.Schema.Categories.CategoryGroupOID);
                     return true;
@@ -223,27 +225,27 @@ namespace Dravodor.JalmeZo.ExternalModules.History.EventAnalysis
                     eventObjectCategory.SetValueCategory(AccessControl.Schema.Categories.CategoryActorsDictionaryOID);
                     return true;
 
-                case EventTypeEnum.eu_GroupModified:
+                case EventTypeEnum.eGroupModified:
                     eventObject.SetValueCategory(_event.Info.GetaGroupModified().GroupInfo.AgentId);
                     eventObjectCategory.SetValueCategory(AccessControl.Schema.Categories.CategoryGroupOID);
                     return true;
 
                 // Storage events set only the object. The category stays as a new, empty
                 // TValueCategory.
-                case EventTypeEnum.eu_DataStorageCreated:
+                case EventTypeEnum.eDataStorageCreated:
                     eventObject.SetValueCategory(_event.Info.GetaDataStorageCreated().StorageId);
                     return true;
 
-                case EventTypeEnum.eu_DataStorageRemoved:
+                case EventTypeEnum.eDataStorageRemoved:
                     eventObject.SetValueCategory(_event.Info.GetaDataStorageRemoved().StorageId);
                     return true;
 
-                case EventTypeEnum.eu_ExternalModuleActivated:
+                case EventTypeEnum.eExternalModuleActivated:
                     eventObject.SetValueCategory(_event.Info.GetaExternalModuleActivated().ExternalModuleObjectId);
                     eventObjectCategory.SetValueCategory(ApplicationServer.ExternalModules.Schema.Categories.CategoryExternalModuleOID);
                     return true;
 
-                case EventTypeEnum.eu_ExternalModuleDeactivated:
+                case EventTypeEnum.eExternalModuleDeactivated:
                     eventObject.SetValueCategory(_event.Info.GetaExternalModuleDeactivated().ExternalModuleObjectId);
                     eventObjectCategory.SetValueCategory(ApplicationServer.ExternalModules.Schema.Categories.CategoryExternalModuleOID);
                     return true;
@@ -276,7 +278,7 @@ namespace Dravodor.JalmeZo.ExternalModules.History.EventAnalysis
             
             switch (_event.Info.Discriminator)
             {
-                case EventTypeEnum.eu_ChildCopied:
+                case EventTypeEnum.eChildCopied:
                     {
                         ChildCopied _info = _event.Info.GetaChildCopied();
 
@@ -285,7 +287,7 @@ namespace Dravodor.JalmeZo.ExternalModules.History.EventAnalysis
                     }
                     break;
 
-                case EventTypeEnum.eu_ChildCreated:
+                case EventTypeEnum.eChildCreated:
                     {
                         ChildCreated _info = _event.Info.GetaChildCreated();
 
@@ -310,7 +312,7 @@ namespace Dravodor.JalmeZo.ExternalModules.History.EventAnalysis
                     }
                     break;
 
-                case EventTypeEnum.eu_ChildMovedTo:
+                case EventTypeEnum.eChildMovedTo:
                     {
                         ChildMoved _info = _event.Info.GetaChildMovedTo();
 
@@ -319,7 +321,7 @@ namespace Dravodor.JalmeZo.ExternalModules.History.EventAnalysis
                     }
                     break;
 
-                case EventTypeEnum.eu_ChildMovedFrom:
+                case EventTypeEnum.eChildMovedFrom:
                     {
                         ChildMoved _info = _event.Info.GetaChildMovedFrom();
 
@@ -339,7 +341,7 @@ namespace Dravodor.JalmeZo.ExternalModules.History.EventAnalysis
                     }
                     break;
 
-                case EventTypeEnum.eu_ChildRefCopied:
+                case EventTypeEnum.eChildRefCopied:
                     {
                         ChildRefCopied _info = _event.Info.GetaChildRefCopied();
 
@@ -356,7 +358,7 @@ namespace Dravodor.JalmeZo.ExternalModules.History.EventAnalysis
                     }
                     break;
 
-                case EventTypeEnum.eu_ChildRefDeleted:
+                case EventTypeEnum.eChildRefDeleted:
                     {
                         ChildRefDeleted _info = _event.Info.GetaChildRefDeleted();
 
@@ -376,7 +378,7 @@ namespace Dravodor.JalmeZo.ExternalModules.History.EventAnalysis
                     }
                     break;
 
-                case EventTypeEnum.eu_ChildRemoved:
+                case EventTypeEnum.eChildRemoved:
                     {
                         ChildRemoved _info = _event.Info.GetaChildRemoved();
 
@@ -390,7 +392,7 @@ namespace Dravodor.JalmeZo.ExternalModules.History.EventAnalysis
                     }
                     break;
 
-                case EventTypeEnum.eu_ObjectModified:
+                case EventTypeEnum.eObjectModified:
                     {
                         DS.Events.ObjectModified _info = _event.Info.GetaObjectModified();
 
@@ -402,7 +404,7 @@ namespace Dravodor.JalmeZo.ExternalModules.History.EventAnalysis
                     }
                     break;
 
-                case EventTypeEnum.eu_GroupChildUserAdded:
+                case EventTypeEnum.eGroupChildUserAdded:
                     {
                         GroupChildUserAdded _info = _event.Info.GetaGroupChildUserAdded();
 
@@ -416,7 +418,7 @@ namespace Dravodor.JalmeZo.ExternalModules.History.EventAnalysis
                     }
                     break;
 
-                case EventTypeEnum.eu_GroupChildUserRemoved:
+                case EventTypeEnum.eGroupChildUserRemoved:
                     {
                         GroupChildUserRemoved _info = _event.Info.GetaGroupChildUserRemoved();
 
@@ -428,7 +430,7 @@ namespace Dravodor.JalmeZo.ExternalModules.History.EventAnalysis
                     }
                     break;
 
-                case EventTypeEnum.eu_GroupChildGroupAdded:
+                case EventTypeEnum.eGroupChildGroupAdded:
                     {
                         GroupChildGroupAdded _info = _event.Info.GetaGroupChildGroupAdded();
 
@@ -440,7 +442,7 @@ namespace Dravodor.JalmeZo.ExternalModules.History.EventAnalysis
                     }
                     break;
 
-                case EventTypeEnum.eu_GroupChildGroupRemoved:
+                case EventTypeEnum.eGroupChildGroupRemoved:
                     {
                         GroupChildGroupRemoved _info = _event.Info.GetaGroupChildGroupRemoved();
 
@@ -509,7 +511,7 @@ namespace Dravodor.JalmeZo.ExternalModules.History.EventAnalysis
 
             switch (_event.Info.Discriminator)
             {
-                case EventTypeEnum.eu_ChildCopied:
+                case EventTypeEnum.eChildCopied:
                     {
                         ChildCopied _info = _event.Info.GetaChildCopied();
 
@@ -520,7 +522,7 @@ namespace Dravodor.JalmeZo.ExternalModules.History.EventAnalysis
                     }
                     break;
 
-                case EventTypeEnum.eu_ChildCreated:
+                case EventTypeEnum.eChildCreated:
                     {
                         ChildCreated _info = _event.Info.GetaChildCreated();
 
@@ -546,7 +548,7 @@ namespace Dravodor.JalmeZo.ExternalModules.History.EventAnalysis
                     }
                     break;
 
-                case EventTypeEnum.eu_ChildMovedTo:
+                case EventTypeEnum.eChildMovedTo:
                     {
                         ChildMoved _info = _event.Info.GetaChildMovedTo();
 
@@ -563,7 +565,7 @@ namespace Dravodor.JalmeZo.ExternalModules.History.EventAnalysis
                     }
                     break;
 
-                case EventTypeEnum.eu_ChildMovedFrom:
+                case EventTypeEnum.eChildMovedFrom:
                     {
                         ChildMoved _info = _event.Info.GetaChildMovedFrom();
 
@@ -585,7 +587,7 @@ namespace Dravodor.JalmeZo.ExternalModules.History.EventAnalysis
                     }
                     break;
 
-                case EventTypeEnum.eu_ChildRefCopied:
+                case EventTypeEnum.eChildRefCopied:
                     {
                         ChildRefCopied _info = _event.Info.GetaChildRefCopied();
 
@@ -599,7 +601,7 @@ namespace Dravodor.JalmeZo.ExternalModules.History.EventAnalysis
                     }
                     break;
 
-                case EventTypeEnum.eu_ChildRefDeleted:
+                case EventTypeEnum.eChildRefDeleted:
                     {
                         ChildRefDeleted _info = _event.Info.GetaChildRefDeleted();
 
@@ -613,7 +615,7 @@ namespace Dravodor.JalmeZo.ExternalModules.History.EventAnalysis
                     }
                     break;
 
-                case EventTypeEnum.eu_ChildRemoved:
+                case EventTypeEnum.eChildRemoved:
                     {
                         ChildRemoved _info = _event.Info.GetaChildRemoved();
 
@@ -624,7 +626,7 @@ namespace Dravodor.JalmeZo.ExternalModules.History.EventAnalysis
                     }
                     break;
 
-                case EventTypeEnum.eu_ObjectModified:
+                case EventTypeEnum.eObjectModified:
                     {
                         DS.Events.ObjectModified _info = _event.Info.GetaObjectModified();
 
@@ -671,7 +673,7 @@ namespace Dravodor.JalmeZo.ExternalModules.History.EventAnalysis
 
 							// bIsNew lets the emitter word the entry as the first setting of the
 							// values, not a change.
-							bool bIsNew = (_info.ModificationInfo == DS.Events.ObjectModificationInfo.omi_New);
+							bool bIsNew = (_info.ModificationInfo == DS.Events.ObjectModificationInfo.ePropertiesSet);
 
                             if (!modificationDelegatedToParent)
                             {
@@ -718,7 +720,7 @@ namespace Dravodor.JalmeZo.ExternalModules.History.EventAnalysis
                     }
                     break;
 
-                case EventTypeEnum.eu_GroupChildUserAdded:
+                case EventTypeEnum.eGroupChildUserAdded:
                     {
                         GroupChildUserAdded _info = _event.Info.GetaGroupChildUserAdded();
                         
@@ -726,7 +728,7 @@ namespace Dravodor.JalmeZo.ExternalModules.History.EventAnalysis
                     }
                     break;
 
-                case EventTypeEnum.eu_GroupChildUserRemoved:
+                case EventTypeEnum.eGroupChildUserRemoved:
                     {
                         GroupChildUserRemoved _info = _event.Info.GetaGroupChildUserRemoved();
 
@@ -734,7 +736,7 @@ namespace Dravodor.JalmeZo.ExternalModules.History.EventAnalysis
                     }
                     break;
 
-                case EventTypeEnum.eu_GroupChildGroupAdded:
+                case EventTypeEnum.eGroupChildGroupAdded:
                     {
                         GroupChildGroupAdded _info = _event.Info.GetaGroupChildGroupAdded();
 
@@ -742,7 +744,7 @@ namespace Dravodor.JalmeZo.ExternalModules.History.EventAnalysis
                     }
                     break;
 
-                case EventTypeEnum.eu_GroupChildGroupRemoved:
+                case EventTypeEnum.eGroupChildGroupRemoved:
                     {
                         GroupChildGroupRemoved _info = _event.Info.GetaGroupChildGroupRemoved();
 

@@ -63,7 +63,7 @@ namespace Dravodor.JalmeZo.ExternalModules.History.EventAnalysis
                     {
                         try
                         {
-                            var objCategoriesInfo = _SessionHolder.CategoryManager.GetCategoryDescriptions(new OID[] { this.CategoryOID }, Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.CategoryDescription.Fields.DisplayName | Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.CategoryDescription.Fields.DisplayAttribute, Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.AttributeDescription.Fields.Tag, true);
+                            var objCategoriesInfo = _SessionHolder.CategoryManager.GetCategoryDescriptions(new OID[] { this.CategoryOID }, Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.CategoryDescription.Fields.DisplayName | Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.CategoryDescription.Fields.DisplayAttributeOID, Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.AttributeDescription.Fields.Tag, true);
                             this._CategoryDisplayName = objCategoriesInfo[0].DisplayName;
                             displayAttributeTag = objCategoriesInfo[0].DisplayAttribute.Tag;
                         }

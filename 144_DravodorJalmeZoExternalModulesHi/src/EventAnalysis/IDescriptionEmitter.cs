@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Dravodor.JalmeZo.ApplicationServer.Interfaces.SelectionTreeEngine;
 
 namespace Dravodor.JalmeZo.ExternalModules.History.EventAnalysis
 {

@@ -3,7 +3,6 @@ using System.Security;
 using System.Security.Permissions;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.Licensing;
-using Dravodor.JalmeZo.ApplicationServer.Utilities.Cryptography;
 using Dravodor.JalmeZo.ExternalModules.History.Interfaces;
 using Dravodor.JalmeZo.ExternalModules.History.Properties;
 using Dravodor.TemplateLibrary;

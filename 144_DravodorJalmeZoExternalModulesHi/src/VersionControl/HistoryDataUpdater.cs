@@ -5,12 +5,10 @@ using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ApplicationServer.VersionControl;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.Utilities;
 using Dravodor.JalmeZo.ExternalModules.History.TraceSources;
 
-using FD = JalmeZo.ApplicationServer.Common;
-using DS = JalmeZo.ApplicationServer.Model.DataServer;
 
 namespace Dravodor.JalmeZo.ExternalModules.History.VersionControl
 {

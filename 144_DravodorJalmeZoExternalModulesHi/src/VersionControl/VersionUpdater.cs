@@ -7,7 +7,6 @@ using Dravodor.JalmeZo.ApplicationServer.VersionControl;
 using Dravodor.JalmeZo.ApplicationServer.Utilities;
 using Dravodor.JalmeZo.ExternalModules.History.Properties;
 using Dravodor.JalmeZo.ExternalModules.History.Schema;
-using EventFormatter = Dravodor.JalmeZo.ApplicationServer.ServerHelpers.EventFormatter;
 using ACL = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.ACL;
 using AccessControlSchema = Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema;
 using EntrySchema = Dravodor.JalmeZo.ExternalModules.History.Schema.Entry;
@@ -133,7 +132,7 @@ namespace Dravodor.JalmeZo.ExternalModules.History.VersionControl
 			// keeps only the rights set explicitly below.
 			if (_SessionHolder.ObjectAccessControlManager.GetInheritance(Settings.Object.OID))
 			{
-				_SessionHolder.ObjectAccessControlManager.ChangeInheritance(Settings.Object.OID, ApplicationServer.ObjectDataManagment.AccessControl.InheritanceModificationFlags.None);
+				_SessionHolder.ObjectAccessControlManager.ChangeInheritance(Settings.Object.OID, ApplicationServer.ObjectDataManagment.AccessControl.InheritanceModificationFlags.Reset);
 			}
 			var actors = _SessionHolder.ObjectAccessControlManager.GetActors(Settings.Object.OID);
 			if (actors.Length > 0)
@@ -151,18 +150,18 @@ namespace Dravodor.JalmeZo.ExternalModules.History.VersionControl
 			}
 			var administratorsGroupInitialAcl = new ACL
 			{
-				ChangeOwner = ApplicationServer.ObjectDataManagment.AccessControl.PermissionState.Granted,
-				CreateChildren = ApplicationServer.ObjectDataManagment.AccessControl.PermissionState.Granted,
-				Delegate = ApplicationServer.ObjectDataManagment.AccessControl.PermissionState.Granted,
-				Delete = ApplicationServer.ObjectDataManagment.AccessControl.PermissionState.Granted,
-				DeleteChildren = ApplicationServer.ObjectDataManagment.AccessControl.PermissionState.Granted,
-				Modify = ApplicationServer.ObjectDataManagment.AccessControl.PermissionState.Granted,
-				ModifyAccessRights = ApplicationServer.ObjectDataManagment.AccessControl.PermissionState.Granted,
-				Read = ApplicationServer.ObjectDataManagment.AccessControl.PermissionState.Granted
+				ChangeOwner = ApplicationServer.ObjectDataManagment.AccessControl.PermissionState.Allowed,
+				CreateChildren = ApplicationServer.ObjectDataManagment.AccessControl.PermissionState.Allowed,
+				Delegate = ApplicationServer.ObjectDataManagment.AccessControl.PermissionState.Allowed,
+				Delete = ApplicationServer.ObjectDataManagment.AccessControl.PermissionState.Allowed,
+				DeleteChildren = ApplicationServer.ObjectDataManagment.AccessControl.PermissionState.Allowed,
+				Modify = ApplicationServer.ObjectDataManagment.AccessControl.PermissionState.Allowed,
+				ModifyAccessRights = ApplicationServer.ObjectDataManagment.AccessControl.PermissionState.Allowed,
+				Read = ApplicationServer.ObjectDataManagment.AccessControl.PermissionState.Allowed
 			};
 			var operatorGroupInitialAcl = new ACL
 			{
-				Read = ApplicationServer.ObjectDataManagment.AccessControl.PermissionState.Granted
+				Read = ApplicationServer.ObjectDataManagment.AccessControl.PermissionState.Allowed
 			};
 			// The two arrays are matched by position: administrators get every field of their full
 			// ACL, while operators have only the Read field written.
@@ -184,7 +183,7 @@ namespace Dravodor.JalmeZo.ExternalModules.History.VersionControl
 					ACL.Fields.Read
 				});
 
-			var entriesFolders = _SessionHolder.ObjectDataManager.GetParents(new[] { EntrySchema.Category.OID }, new[] { ApplicationServer.ObjectDataManagment.Schema.PropertyTags.ObjectCategoryOID });
+			var entriesFolders = _SessionHolder.ObjectDataManager.GetParents(new[] { EntrySchema.Category.OID }, new[] { ApplicationServer.ObjectDataManagment.Schema.PropertyTags.ObjectCategoryOID }, default(DS.TableRestriction), true, true);
 			TraceSources.History.Instance.TraceInformation(Resources.EntriesCount, EventFormatter.Time, entriesFolders.Length);
 			// With no entry folders nothing needs moving, so the version is raised to 3 at once;
 			// the settings rights above are already applied by this point.
@@ -204,7 +203,7 @@ namespace Dravodor.JalmeZo.ExternalModules.History.VersionControl
 				try
 				{
 					_SessionHolder.ObjectAccessControlManager.SetParent(entriesFolders[i], Schema.EntryStorage.Object.OID);
-					_SessionHolder.ObjectAccessControlManager.ChangeInheritance(entriesFolders[i], ApplicationServer.ObjectDataManagment.AccessControl.InheritanceModificationFlags.Inherit);
+					_SessionHolder.ObjectAccessControlManager.ChangeInheritance(entriesFolders[i], ApplicationServer.ObjectDataManagment.AccessControl.InheritanceModificationFlags.Set);
 					// Only data stored at version 2 has its explicit actors removed; for versions
 					// 0 and 1 the folder inherits from the storage and keeps the actors it already
 					// has.

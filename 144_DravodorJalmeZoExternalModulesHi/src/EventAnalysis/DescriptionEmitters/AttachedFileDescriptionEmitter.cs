@@ -4,6 +4,7 @@ namespace Dravodor.JalmeZo.ExternalModules.History.EventAnalysis.DescriptionEmit
     using System.Collections.Generic;
     using DS;
     using Dravodor.JalmeZo.ApplicationServer.Converters;
+    using String = System.String;
     using Dravodor.JalmeZo.ExternalModules.History.EventAnalysis.DescriptionEmitters;
 
     /// <summary>

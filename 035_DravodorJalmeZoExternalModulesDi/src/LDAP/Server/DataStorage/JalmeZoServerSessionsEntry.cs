@@ -6,7 +6,6 @@ using Dravodor.JalmeZo.ExternalModules.DirectoryIntegration.LDAP.Protocol;
 using Dravodor.JalmeZo.ExternalModules.DirectoryIntegration.LDAP.Protocol.Asn1;
 
 using FD = Dravodor.JalmeZo.ApplicationServer;
-using DS = Dravodor.JalmeZo.ApplicationServer.DataStructures;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Formatters;

@@ -5,7 +5,6 @@ using Dravodor.JalmeZo.ExternalModules.DirectoryIntegration.LDAP.Protocol;
 using Dravodor.JalmeZo.ExternalModules.DirectoryIntegration.LDAP.Protocol.Asn1;
 
 using Dravodor.JalmeZo.ApplicationServer;
-using DS = Dravodor.JalmeZo.ApplicationServer.DataStructures;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.Formatters;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
