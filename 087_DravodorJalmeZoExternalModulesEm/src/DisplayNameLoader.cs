@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using DS;
+using OID = DS.OID;
 using Dravodor.TemplateLibrary;
 
 namespace Dravodor.JalmeZo.ExternalModules.EmailNotifications
@@ -20,7 +21,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EmailNotifications
         private object _LockRoot = new object();
 
         // объекты-имена (null - имя не загружено)
-        private Dictionary<OID, string> _IDsToNames = new Dictionary<OID, string>(OID.EqualityComparer.Instance);
+        private Dictionary<OID, string> _IDsToNames = new Dictionary<OID, string>(ApplicationServer.Converters.OID.EqualityComparer.Instance);
 
         // Инициализирует новый объект
         public DisplayNameLoader(IObjectDataManager obj)

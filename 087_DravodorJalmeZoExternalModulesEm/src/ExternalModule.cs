@@ -1,6 +1,5 @@
 using Dravodor.JalmeZo.ApplicationServer.ExternalModules.Implementation;
 using Dravodor.JalmeZo.ApplicationServer;
-using FD = DS;
 using System.Threading;
 
 namespace Dravodor.JalmeZo.ExternalModules.EmailNotifications

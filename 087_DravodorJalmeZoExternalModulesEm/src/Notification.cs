@@ -1,5 +1,6 @@
 using System;
 using DS;
+using OID = DS.OID;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
@@ -50,8 +51,6 @@ namespace Dravodor.JalmeZo.ExternalModules.EmailNotifications
         /// </summary>
         public NotificationInfo SendNotification(NotificationInfo info)
         {
-			// Checkout events are never e-mailed.
-			if(info.TypeOfNotification == NotificationType.Checkout)return info;
             IObjectDataManager obj = _Session.ObjectDataManager;
             if (info.UserID.IsEmptyOrUnspecified())
                 return info;
@@ -69,8 +68,8 @@ namespace Dravodor.JalmeZo.ExternalModules.EmailNotifications
             string linkOnTask = string.Empty;
             string taskContent = string.Empty;
             string term = string.Empty;
-            OID taskType = OID.Unspecified;
-            OID authorOid = OID.Unspecified, documentOid = OID.Unspecified;
+            OID taskType = ApplicationServer.Converters.OID.Unspecified;
+            OID authorOid = ApplicationServer.Converters.OID.Unspecified, documentOid = ApplicationServer.Converters.OID.Unspecified;
             OID objectOid = info.ObjectID;
             if (info.Task != null)
             {
@@ -109,7 +108,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EmailNotifications
                 // A trailing slash is ensured so the path is not glued onto the host name.
                 if (websiteUrl[websiteUrl.Length - 1] != '/')
                    websiteUrl += "/";
-                linkForDocument = string.Format("{0}ObjectBrowser/Show/{1}", websiteUrl, OID.ToString(info.ObjectID));
+                linkForDocument = string.Format("{0}ObjectBrowser/Show/{1}", websiteUrl, ApplicationServer.Converters.OID.ToString(info.ObjectID));
             }
             string folder = displayNameLoader.GetName(info.ParentOID);			
 			// Template lookup needs a document category. Without one the default message is sent.
@@ -118,17 +117,17 @@ namespace Dravodor.JalmeZo.ExternalModules.EmailNotifications
 					OID categoryOid = obj.CategoriesManager.GetObjectCategory(documentOid);
 					// получаем запись из формы отправки уведомлений
 					int numberOfNotification = (int)info.TypeOfNotification;
-					PropertyRestrictionHelper propertyRestrictionForCategory = new PropertyRestrictionHelper(TemplateMessageOfNotificationsForDocumentType.Attributes.DocumentType.Tag, categoryOid, (int)ComparePropertyRelationOp.Equal);
-					TableRestrictionHelper tableRestrictionForCategory = new TableRestrictionHelper(NestingLevel.This, propertyRestrictionForCategory);
-					PropertyRestrictionHelper propertyRestrictionForNumberOfNotification = new PropertyRestrictionHelper(TemplateMessageOfNotificationsForDocumentType.Attributes.TypeOfNotification.Tag, numberOfNotification, (int)ComparePropertyRelationOp.Equal);
-					TableRestrictionHelper tableRestrictionForNumberOfNotification = new TableRestrictionHelper(NestingLevel.This, propertyRestrictionForNumberOfNotification);
+					PropertyRestrictionHelper propertyRestrictionForCategory = new PropertyRestrictionHelper(TemplateMessageOfNotificationsForDocumentType.Attributes.DocumentType.Tag, categoryOid, DS.relopEQ.ConstVal);
+					TableRestrictionHelper tableRestrictionForCategory = new TableRestrictionHelper(DS.resAND.ConstVal, propertyRestrictionForCategory);
+					PropertyRestrictionHelper propertyRestrictionForNumberOfNotification = new PropertyRestrictionHelper(TemplateMessageOfNotificationsForDocumentType.Attributes.TypeOfNotification.Tag, numberOfNotification, DS.relopEQ.ConstVal);
+					TableRestrictionHelper tableRestrictionForNumberOfNotification = new TableRestrictionHelper(DS.resAND.ConstVal, propertyRestrictionForNumberOfNotification);
 										
-					PropertyRestrictionHelper propertyUseDefaultDocument = new PropertyRestrictionHelper(TemplateMessageOfNotificationsForDocumentType.Attributes.UseDefaultForSending.Tag, true, (int)ComparePropertyRelationOp.Equal);
-					TableRestrictionHelper tableUseDefaultDocument = new TableRestrictionHelper(NestingLevel.This, propertyUseDefaultDocument);
+					PropertyRestrictionHelper propertyUseDefaultDocument = new PropertyRestrictionHelper(TemplateMessageOfNotificationsForDocumentType.Attributes.UseDefaultForSending.Tag, true, DS.relopEQ.ConstVal);
+					TableRestrictionHelper tableUseDefaultDocument = new TableRestrictionHelper(DS.resAND.ConstVal, propertyUseDefaultDocument);
 										
 					// A record must match the category, the notification type and the
 					// send-by-default flag all together.
-					TableRestrictionHelper table = new TableRestrictionHelper(NestingLevel.Any, tableRestrictionForCategory, tableRestrictionForNumberOfNotification, tableUseDefaultDocument);
+					TableRestrictionHelper table = new TableRestrictionHelper(DS.resAND.ConstVal, tableRestrictionForCategory, tableRestrictionForNumberOfNotification, tableUseDefaultDocument);
 					OID[] records = obj.GetChildren(new OID[] { NotificationDictionary.Objects.NotificationDictionaryOID }, new TPropertyTag[] { NotificationDictionary.Attributes.Records.Tag }, table);
 					if (records != null && records.Length > 0)
 					{

@@ -1,14 +1,11 @@
 using Dravodor.JalmeZo.ApplicationServer.ExternalModules;
-using Dravodor.JalmeZo.ApplicationServer.Exceptions;
-using Dravodor.JalmeZo.ApplicationServer.Constants;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using DS;
+using OID = DS.OID;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using System.Collections.Generic;
 using System;
-using Dravodor.JalmeZo.ApplicationServer.Listing;
-using Dravodor.JalmeZo.ApplicationServer.Listing.Expressions;
 using System.Text;
 
 namespace Dravodor.JalmeZo.ExternalModules.EmailNotifications
@@ -141,7 +138,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EmailNotifications
                             TPropertyTag tag = dictionaryTypes[name];
                             // Only reference attributes can be followed. Any other type falls
                             // through and the macro is cleared.
-                            if (tag.Type.TypeRemoveMUFlag() == (short)TPropertyType.PROP_TYPE_OBJECT)
+                            if (ApplicationServer.Converters.PropertyTag.TypeRemoveMUFlag(tag.Type) == DS.ptOID.ConstVal)
                             {
                                 var property = obj.GetProperties(objectOID, new TPropertyTag[]{ tag });
                                 if (property != null && property.Length > 0 && property[0].PropertyTag.IsEquals(tag))
@@ -196,49 +193,49 @@ namespace Dravodor.JalmeZo.ExternalModules.EmailNotifications
             // stays empty.
             if (property != null && property.Length > 0 && property[0].PropertyTag.IsEquals(tag))
             {
-                switch (tag.Type.TypeRemoveMUFlag())
+                switch (ApplicationServer.Converters.PropertyTag.TypeRemoveMUFlag(tag.Type))
                 {
-                    case (short)TPropertyType.PROP_TYPE_BOOLEAN:
+                    case DS.ptBoolean.ConstVal:
                             result = Resources.NoText;
                             if (property[0].Value.GetbVal())
                                 result = Resources.YesText;
                         break;
-                    case (short)TPropertyType.PROP_TYPE_CURRENCY:
+                    case DS.ptCurrency.ConstVal:
                         // The OLE Automation currency value is a 64-bit integer scaled by 10000.
                         // For example, 123450 becomes 12.345.
                         double dblcurVal = decimal.ToDouble(decimal.FromOACurrency(property[0].Value.GetcurVal()));
                         // Numbers and dates are formatted with the current culture.
                         result = dblcurVal.ToString();
                         break;
-                    case (short)TPropertyType.PROP_TYPE_OBJECT:
+                    case DS.ptOID.ConstVal:
                         OID oidVal = property[0].Value.GetoidVal();
                         result = obj.GetObjectDisplayName(oidVal);
                         break;
-                    case (short)TPropertyType.PROP_TYPE_DOUBLE:
+                    case DS.ptDouble.ConstVal:
                         result = property[0].Value.GetdblVal().ToString();
                         break;
-                    case (short)TPropertyType.PROP_TYPE_INTEGER:
+                    case DS.ptI2.ConstVal:
                         result = property[0].Value.GetiVal().ToString();
                         break;
-                    case (short)TPropertyType.PROP_TYPE_LONG_INTEGER:
+                    case DS.ptI8.ConstVal:
                         result = property[0].Value.GetliVal().ToString();
                         break;
-                    case (short)TPropertyType.PROP_TYPE_LONG:
+                    case DS.ptLong.ConstVal:
                         result = property[0].Value.GetlVal().ToString();
                         break;
-                    case (short)TPropertyType.PROP_TYPE_FLOAT:
+                    case DS.ptR4.ConstVal:
                         result = property[0].Value.GetfVal().ToString();
                         break;
-                    case (short)TPropertyType.PROP_TYPE_STRING:
+                    case DS.ptString8.ConstVal:
                         result = property[0].Value.GetstrVal();
                         break;
-                    case (short)TPropertyType.PROP_TYPE_TIME:
+                    case DS.ptTime.ConstVal:
                         // The value is read as a UTC FILETIME and is shown in the server's local
                         // time.
                         var dateTimeVal = DateTime.FromFileTimeUtc(property[0].Value.GettVal()).ToLocalTime();
                         result = dateTimeVal.ToString();
                         break;
-                    case (short)TPropertyType.PROP_TYPE_WSTRING:
+                    case DS.ptUnicodeString.ConstVal:
                         result = property[0].Value.GetwstrVal();
                         break;
                     // Other attribute types give an empty string.

@@ -8,7 +8,6 @@ using Dravodor.JalmeZo.ExternalModules.EmailNotifications.UserNotificationState;
 using Dravodor.JalmeZo.ApplicationServer.VersionControl;
 using Dravodor.JalmeZo.ExternalModules.EmailNotifications.Configuration;
 using Dravodor.JalmeZo.ApplicationServer;
-using FD = DS;
 using Dravodor.JalmeZo.ApplicationServer.ExternalModules;
 using Dravodor.JalmeZo.ApplicationServer.Licensing;
 using Dravodor.JalmeZo.ExternalModules.EmailNotifications.Licensing;
@@ -48,7 +47,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EmailNotifications
         /// This is a private subclass so the base manager can be created with this module's
         /// subscription name.
         /// </summary>
-        private class EventManager : Utilities.Events.Manager
+        private class EventManager : ApplicationServer.Utilities.Events.Manager
         {
             public EventManager(ApplicationServer.Utilities.SessionHolder serverSessionHolder, string subscriptionName, TraceSource traceSource)
                 : base(serverSessionHolder, subscriptionName, traceSource)
@@ -75,7 +74,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EmailNotifications
         /// <param name="internalUserSession">Внутренняя пользовательская сессия.</param>
         /// <param name="externalModuleLS">Строка с параметрами для подключения к серверу баз данных.</param>
         public ServerSession(FD.IUserSession internalUserSession, string externalModuleLS)
-            : base((ISession)internalUserSession, externalModuleLS)
+            : base(internalUserSession, externalModuleLS)
         {
             // check at server start
             using (new ExecutionTimeTrace("ServerSession"))

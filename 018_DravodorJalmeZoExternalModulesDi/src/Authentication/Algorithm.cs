@@ -1,5 +1,4 @@
 using AA = Dravodor.JalmeZo.ApplicationServer.AccessControl.Authentication;
-using DSA = Dravodor.JalmeZo.ApplicationServer.AccessControl.Authentication.DigitalSignature;
 using System;
 
 namespace Dravodor.JalmeZo.ExternalModules.DigitalSignature.Authentication

@@ -1,10 +1,8 @@
 using System;
-using FD = Dravodor.JalmeZo.ApplicationServer;
 using FDI = Dravodor.JalmeZo.ApplicationServer.AccessControl.Authentication;
-using DSA = Dravodor.JalmeZo.ApplicationServer.AccessControl.Authentication.DigitalSignature;
-using DS = Dravodor.JalmeZo.ApplicationServer.DataStructures;
 using Ch.Rennolix.Iiop.Idl;
 using Dravodor.JalmeZo.ApplicationServer.Utilities;
+using DS;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
@@ -22,7 +20,7 @@ namespace Dravodor.JalmeZo.ExternalModules.DigitalSignature.Authentication
 	/// <summary>
 	/// Клиент-серверная реализация реализация контекста аутентификации при помощи подписей.
 	/// </summary>
-	internal class Context : FD.Implementation.XInterface, DSA.IContext
+	internal class Context : ApplicationServer.Implementation.XInterface, DSA.IContext
 	{
 
 		private readonly FDI.IServerAlgorithmSite _ServerSite;
@@ -74,21 +72,21 @@ namespace Dravodor.JalmeZo.ExternalModules.DigitalSignature.Authentication
 							}
 							if (string.IsNullOrWhiteSpace(text))
 							{
-								return DSA.IContext_package.Status.CE_FAILURE;
+								return DSA.IContext_package.Status.asFailure;
 							}
 							// The payload must be exactly "login;signature"; a semicolon inside
 							// either part makes the split count wrong and fails.
 							var strs = text.Split(';');
 							if (strs == null || strs.Length != 2)
 							{
-								return DSA.IContext_package.Status.CE_FAILURE;
+								return DSA.IContext_package.Status.asFailure;
 							}
 
 							_Login = strs[0];
 							// The client sends '*' in place of '=', so the signature's padding is
 							// restored here before verification.
 							_LoginSignature = strs[1].Replace('*', '=');
-							return DSA.IContext_package.Status.CE_CONTINUE;
+							return DSA.IContext_package.Status.asContinue;
 
 						}
 					case 1:
@@ -108,11 +106,11 @@ namespace Dravodor.JalmeZo.ExternalModules.DigitalSignature.Authentication
 							}
 
 							//Производим поиск по заданным критериям
-							var userLoginRestr = new PropertyRestrictionHelper(PropertyTags.UserLogin, _Login, DS.RelOP.RELOP_EQ);
-							var rest = new TableRestrictionHelper(DS.ObjectTypes.FOLDER, userLoginRestr);
+							var userLoginRestr = new PropertyRestrictionHelper(PropertyTags.UserLogin, _Login, DS.relopEQ.ConstVal);
+							var rest = new TableRestrictionHelper(DS.resAND.ConstVal, userLoginRestr);
 
 
-							DS.OID[] users = _ServerSite.AdministrativeSession.ObjectDataManager.GetChildren(new DS.OID[] { FD.AccessControl.Schema.Objects.ActorsDictionaryOID },
+							DS.OID[] users = _ServerSite.AdministrativeSession.ObjectDataManager.GetChildren(new DS.OID[] { ApplicationServer.AccessControl.Schema.Objects.ActorsDictionaryOID },
 								new DS.TPropertyTag[] { PropertyTags.UserContainer },
 								rest
 								);
@@ -123,8 +121,8 @@ namespace Dravodor.JalmeZo.ExternalModules.DigitalSignature.Authentication
 								throw new OM.DigitalSignature.DigitalSignatureException(string.Format(Resource.NoUserFoundErrorMessage, _Login));
 							}
 							//Получаем категорию сертификатов пользователей
-							var userCategoryRestr = new PropertyRestrictionHelper(OM.Schema.PropertyTags.ObjectCategoryOID, Certificate.Category.ID, DS.RelOP.RELOP_EQ);
-							var restUC = new TableRestrictionHelper(DS.ObjectTypes.FOLDER, userCategoryRestr);
+							var userCategoryRestr = new PropertyRestrictionHelper(OM.Schema.PropertyTags.ObjectCategoryOID, Certificate.Category.ID, DS.relopEQ.ConstVal);
+							var restUC = new TableRestrictionHelper(DS.resAND.ConstVal, userCategoryRestr);
 
 							// Only the first user found for the login is used; its certificate
 							// folders are filtered by the certificate category.
@@ -186,12 +184,12 @@ namespace Dravodor.JalmeZo.ExternalModules.DigitalSignature.Authentication
 							// Set only after a match, which is what lets GetWorkingInterface
 							// succeed.
 							_UserID = users[0];
-							return DSA.IContext_package.Status.CE_SUCCESS;
+							return DSA.IContext_package.Status.asSuccess;
 
 						}
 					default:
 						{
-							return DSA.IContext_package.Status.CE_FAILURE;
+							return DSA.IContext_package.Status.asFailure;
 						}
 				}
 

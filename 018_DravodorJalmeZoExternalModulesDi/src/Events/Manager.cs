@@ -1,5 +1,5 @@
 using CO = Dravodor.JalmeZo.ApplicationServer.Utilities;
-using DS = Dravodor.JalmeZo.ApplicationServer.DataStructures;
+using DS;
 using Dravodor.JalmeZo.ApplicationServer.Utilities;
 
 namespace Dravodor.JalmeZo.ExternalModules.DigitalSignature.Events

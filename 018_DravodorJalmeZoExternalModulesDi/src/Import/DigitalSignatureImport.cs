@@ -1,5 +1,5 @@
 using System;
-using DS = Dravodor.JalmeZo.ApplicationServer;
+using DS;
 using System.IO;
 using Dravodor.JalmeZo.ExternalModules.DigitalSignature.Components;
 using Dravodor.JalmeZo.ExternalModules.DigitalSignature.Import.FindFile;
@@ -7,7 +7,6 @@ using Dravodor.JalmeZo.ExternalModules.DigitalSignature.Import.FileCreate;
 using Dravodor.JalmeZo.ExternalModules.DigitalSignature.Import.Sign;
 using Dravodor.JalmeZo.ExternalModules.DigitalSignature.Import.FileRealName;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ExternalModules.DigitalSignature.Import.UserMapping;
 
 namespace Dravodor.JalmeZo.ExternalModules.DigitalSignature.Import
 {
@@ -104,7 +103,7 @@ namespace Dravodor.JalmeZo.ExternalModules.DigitalSignature.Import
                 + ", authorUserID:" + authorUserID.ToStringRepresentation());
         }
 
-        public DS.IO.StreamEx GetDataStreamForUpload()
+        public ApplicationServer.IO.StreamEx GetDataStreamForUpload()
         {
             if (_DataStream != null)
                 throw new ApplicationException("GetDataStreamForUpload already called, only one call allowed");
@@ -112,16 +111,16 @@ namespace Dravodor.JalmeZo.ExternalModules.DigitalSignature.Import
             // same folder.
             _DataFileName = System.IO.Path.Combine(_Folder, string.Format("{0}.dat", Guid.NewGuid().ToString().Replace("-", string.Empty)));
             _DataStream = System.IO.File.Create(_DataFileName);
-            return new DS.IO.StreamExWrapper(_DataStream); 
+            return new ApplicationServer.IO.StreamExWrapper(_DataStream); 
         }
 
-        public DS.IO.StreamEx GetSignatureStreamForUpload()
+        public ApplicationServer.IO.StreamEx GetSignatureStreamForUpload()
         {
             if (_SignStream != null)
                 throw new ApplicationException("GetSignatureStreamForUpload already called, only one call allowed");
             _SignFileName = System.IO.Path.Combine(_Folder, string.Format("{0}.p7s", Guid.NewGuid().ToString().Replace("-", string.Empty)));
             _SignStream = System.IO.File.Create(_SignFileName);
-            return new DS.IO.StreamExWrapper(_SignStream);
+            return new ApplicationServer.IO.StreamExWrapper(_SignStream);
         }
 
         /// <summary>
@@ -162,7 +161,7 @@ namespace Dravodor.JalmeZo.ExternalModules.DigitalSignature.Import
                     if (attachIDs.Length > 1)
                     {
                         string msg = string.Format(Resource.MoreThanOneFilesWithNameFound, fileRealName, _Obj.GetObjectDisplayName(_DocumentID));
-                        string attachIDsStr = string.Join(";", DS.Converters.OID.ToStrings(attachIDs));
+                        string attachIDsStr = string.Join(";", ApplicationServer.Converters.OID.ToStrings(attachIDs));
                         TraceSources.Main.Instance.TraceInformation(string.Format("DigitalSignatureImport Import: attachIDs.Length:{0}, attachIDs:{1} - {2}", attachIDs.Length, attachIDsStr, msg));
                         throw new ApplicationException(msg);
                     }
@@ -185,7 +184,7 @@ namespace Dravodor.JalmeZo.ExternalModules.DigitalSignature.Import
                     Dravodor.JalmeZo.ExternalModules.BusinessLogic.Utils.Attach.UploadFileBody(_Obj, attachID, dataFileToUpload);
                 }
 
-                DS.OID signRecordID = DS.Converters.OID.Unspecified;
+                DS.OID signRecordID = ApplicationServer.Converters.OID.Unspecified;
                 byte[] signature = File.ReadAllBytes(isSinglePackage ? splittedSign : _SignFileName);
                 string signUseName = null;
 

@@ -1,12 +1,12 @@
 using System;
-using DS = Dravodor.JalmeZo.ApplicationServer;
+using DS;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using System.IO;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DigitalSignature.Schema;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Attachments;
+using static Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Attachments;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.Schema;
 using System.Collections.Generic;
@@ -21,12 +21,12 @@ namespace Dravodor.JalmeZo.ExternalModules.DigitalSignature.Mailing
     /// </summary>
     public class MailingManagement : DisposableMarshalByRefObject, IMailingManagement
     {
-        private DS.ISession _UserSession;
+        private ApplicationServer.ISession _UserSession;
 
         private const int _BUFF_SIZE = 1024 * 256;
 
 
-        public MailingManagement(DS.ISession userSession)
+        public MailingManagement(ApplicationServer.ISession userSession)
         {
             _UserSession = userSession;
         }
@@ -44,15 +44,15 @@ namespace Dravodor.JalmeZo.ExternalModules.DigitalSignature.Mailing
                 Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags.ObjectSize,
                 Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DigitalSignature.Schema.ObjectWithDigitalSignatures.Attributes.DigitalSignatures.Tag,
                 Attachment.PR_ATTACH_LONG_PATHNAME,
-                DS.Converters.PropertyTag.FromString("0x613E001E"),
-                DS.Converters.PropertyTag.FromString("0xC3000102"),
+                ApplicationServer.Converters.PropertyTag.FromString("0x613E001E"),
+                ApplicationServer.Converters.PropertyTag.FromString("0xC3000102"),
                 Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Attachments.AttachedFileExtender.Attributes.MainAttachment.Tag,
-                DS.Converters.PropertyTag.FromString("0x2EDF000B") // Tag - Type : 0xB, Id : 0x2EDF
+                ApplicationServer.Converters.PropertyTag.FromString("0x2EDF000B") // Tag - Type : 0xB, Id : 0x2EDF
             };
 
         public DS.OID CreateNewMessageWithSignedFiles(DS.OID documentOID) 
         {
-            DS.OID newMailOID = DS.Converters.OID.Unspecified;
+            DS.OID newMailOID = ApplicationServer.Converters.OID.Unspecified;
             using (Dravodor.JalmeZo.ExternalModules.BusinessLogic.Mailing.IMailingManagement iMailingManagement =
                  (Dravodor.JalmeZo.ExternalModules.BusinessLogic.Mailing.IMailingManagement)_UserSession.ExternalModulesManager.GetExternalModuleInterface("Business logic", typeof(Dravodor.JalmeZo.ExternalModules.BusinessLogic.Mailing.IMailingManagement).FullName)) {
 
@@ -119,7 +119,7 @@ namespace Dravodor.JalmeZo.ExternalModules.DigitalSignature.Mailing
 
                         var attachID = _UserSession.ObjectDataManager.CreateObject(newMailOID, Message.PR_MESSAGE_ATTACHMENTS, props.ToArray());
 
-                        using (var binStream = _UserSession.ObjectDataManager.UpdateBinaryStream(attachID, Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Attachment.PR_ATTACH_DATA_BIN, BinaryStreamAccessMode.Write))
+                        using (var binStream = _UserSession.ObjectDataManager.UpdateBinaryStream(attachID, Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Attachment.PR_ATTACH_DATA_BIN, BinaryStreamAccessMode.CreateAndReadWrite))
                         using (var sourceStream = File.OpenRead(extractedFile))
                             TemplateLibrary.StreamCopy.Copy(sourceStream, binStream);
                     }
@@ -151,8 +151,8 @@ namespace Dravodor.JalmeZo.ExternalModules.DigitalSignature.Mailing
 
                         using (FileStream writeStreamEx = System.IO.File.Create(targetSignFile))
                         {
-                            using (Stream readStreamEx = DS.IO.StreamAccessOptimizer.WrapStream(iDigitalSignatureSinglePackageExport.GetSignatureStreamForDownload()))
-                                DS.Converters.StreamCopy.Perform(readStreamEx, writeStreamEx, _BUFF_SIZE);
+                            using (Stream readStreamEx = ApplicationServer.IO.StreamAccessOptimizer.WrapStream(iDigitalSignatureSinglePackageExport.GetSignatureStreamForDownload()))
+                                ApplicationServer.Converters.StreamCopy.Perform(readStreamEx, writeStreamEx, _BUFF_SIZE);
                             writeStreamEx.Flush();
                         }
                     }
@@ -169,7 +169,7 @@ namespace Dravodor.JalmeZo.ExternalModules.DigitalSignature.Mailing
                         for (int i = 0; i < fileIDs.Length; i++)
                         {
                             var fileName = originalFileNames[i];
-                            Dravodor.JalmeZo.ExternalModules.BusinessLogic.Utils.Attach.DownloadAttach(_UserSession, fileIDs[i], destinationFolder, fileName);
+                            Dravodor.JalmeZo.ExternalModules.BusinessLogic.Utils.Attach.DownloadAttach(_UserSession, fileIDs[i], destinationFolder, fileName, 0);
                         }
                     }
 
@@ -198,7 +198,7 @@ namespace Dravodor.JalmeZo.ExternalModules.DigitalSignature.Mailing
 
             for (int i = 0; i < attachments.Length; i++)
             {
-                DS.OID signID = DS.Converters.OID.Unspecified;
+                DS.OID signID = ApplicationServer.Converters.OID.Unspecified;
 
                 var sigp = _UserSession.ObjectDataManager.GetProperties(attachments[i], new DS.TPropertyTag[]{
                             Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DigitalSignature.Schema.PropertyTags.ObjectDigitalSignatures});
@@ -264,7 +264,7 @@ namespace Dravodor.JalmeZo.ExternalModules.DigitalSignature.Mailing
                             // length.
                             if (sourceSigProps[0].Value.Discriminator == 10 && sourceSigProps[0].Value.GetlErr() == -2147220731)
                                 using (var sourceStream = _UserSession.ObjectDataManager.UpdateBinaryStream(signID, Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DigitalSignature.Schema.DigitalSignature.Attributes.Signature.Tag, BinaryStreamAccessMode.Read))
-                                using (var streamEx = _UserSession.ObjectDataManager.UpdateBinaryStream(attachID, Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Attachment.PR_ATTACH_DATA_BIN, BinaryStreamAccessMode.Write))
+                                using (var streamEx = _UserSession.ObjectDataManager.UpdateBinaryStream(attachID, Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Attachment.PR_ATTACH_DATA_BIN, BinaryStreamAccessMode.CreateAndReadWrite))
                                 {
                                     Dravodor.JalmeZo.ApplicationServer.Converters.StreamCopy.Perform(sourceStream, streamEx, 1024 * 128);
                                     streamEx.SetLength(sourceStream.Length);
@@ -289,7 +289,7 @@ namespace Dravodor.JalmeZo.ExternalModules.DigitalSignature.Mailing
             if (files == null || files.Length == 0)
                 return null;
 
-            var attachProps = _UserSession.ObjectDataManager.GetProperties(files, new DS.TPropertyTag[] { Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Attachment.PR_ATTACH_FILENAME, Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Attachment.PR_ATTACH_LONG_FILENAME, DS.Messaging.Schema.Attachment.PR_ATTACH_HIDDEN });
+            var attachProps = _UserSession.ObjectDataManager.GetProperties(files, new DS.TPropertyTag[] { Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Attachment.PR_ATTACH_FILENAME, Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Attachment.PR_ATTACH_LONG_FILENAME, ApplicationServer.Messaging.Schema.Attachment.PR_ATTACH_HIDDEN });
             if (attachProps != null && attachProps.Length == files.Length)
             {
                 for (int i = 0; i < files.Length; i++)
@@ -336,7 +336,7 @@ namespace Dravodor.JalmeZo.ExternalModules.DigitalSignature.Mailing
         {
             if ((__AllowedDetachedFileSignature == null || __AllowedSingleFileSignature == null))
             {
-                var appProps = _UserSession.ObjectDataManager.GetProperties(Objects.ProvidersDictionary, new DS.TPropertyTag[]{
+                var appProps = _UserSession.ObjectDataManager.GetProperties(ApplicationServer.ObjectDataManagment.DigitalSignature.Schema.Objects.ProvidersDictionary, new DS.TPropertyTag[]{
                 Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DigitalSignature.Schema.PropertyTags.DefaultProvider});
                 if (appProps != null && appProps.Length > 0)
                 {

@@ -6,6 +6,7 @@ using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DigitalSignature.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
+using ObjectWithDigitalSignatures = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DigitalSignature.Schema.ObjectWithDigitalSignatures;
 using Dravodor.JalmeZo.ExternalModules.DigitalSignature.SignatureStatus.Queue.Reload;
 using Dravodor.JalmeZo.ExternalModules.DigitalSignature.SignatureStatus.Queue;
 using Dravodor.TemplateLibrary.Queue;

@@ -11,7 +11,7 @@ namespace Dravodor.JalmeZo.ExternalModules.DigitalSignature.Verify
     /// session and the caller's session.
     /// </summary>
     class SignatureVerifier
-        : DisposableMarshalByRefObject, Dravodor.JalmeZo.ExternalModules.DigitalSignature.Verify.ISignatureVerifier
+        : DisposableMarshalByRefObject, Dravodor.JalmeZo.ExternalModules.DigitalSignature.ISignatureVerifier
     {
         #region private fields
 

@@ -73,13 +73,13 @@ namespace Dravodor.JalmeZo.ExternalModules.DigitalSignature.Verify
                 recPack.OIDs = OID.ToStrings(signatureOIDs);
 
                 // The helper connects as the user the caller acts as, not as the caller's login.
-                string userOID = _SessionUser.AccessControlManager.RoleManager.ActAsUserOID;
+                DS.OID userOID = _SessionUser.AccessControlManager.RoleManager.ActAsUserOID;
                 recPack.ConnectionString = _GetConnectionString(userOID);
 
                 recPack.Serialize(tempFile);
                 string args = "-signverify \"" + tempFile + "\"";
                 Starter starter = new Starter(processorDir, args);
-                if (starter.Start() != StarterResult.OK)
+                if (starter.Start() != 0)
                 {
                     // Only a start failure sets errorDescr. A count mismatch below is just traced
                     // and returns all false.

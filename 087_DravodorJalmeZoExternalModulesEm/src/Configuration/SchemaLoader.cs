@@ -10,7 +10,8 @@ using Dravodor.JalmeZo.ApplicationServer.Resources;
 using Dravodor.JalmeZo.ExternalModules.EmailNotifications.Schema;
 using Dravodor.TemplateLibrary;
 using Library = Dravodor.JalmeZo.ExternalModules.EmailNotifications.Schema.Library.Library;
-using DS = Dravodor.JalmeZo.ApplicationServer.Converters.DatumStorage;
+using DS;
+using OID = DS.OID;
 
 namespace Dravodor.JalmeZo.ExternalModules.EmailNotifications.Configuration
 {
@@ -90,13 +91,13 @@ namespace Dravodor.JalmeZo.ExternalModules.EmailNotifications.Configuration
 
             // Folders at these fixed OIDs are deleted before import, so the XML below can recreate
             // the template and watched-folder structures.
-            DS.OID oldTemplateFolder = OID.FromString("00000004C2DA57CA5CCF4C62A9DB7DF908793FEF");
+            DS.OID oldTemplateFolder = ApplicationServer.Converters.OID.FromString("00000004C2DA57CA5CCF4C62A9DB7DF908793FEF");
             if (_Session.ObjectDataManager.GetExistance(oldTemplateFolder))
             {
                 _Session.ObjectDataManager.DeleteObjects(oldTemplateFolder);
             }
 
-            DS.OID oldWatchedFolders = OID.FromString("00000004AB9F7B1BC16042E39368DA7E68508E8F");
+            DS.OID oldWatchedFolders = ApplicationServer.Converters.OID.FromString("00000004AB9F7B1BC16042E39368DA7E68508E8F");
             if (_Session.ObjectDataManager.GetExistance(oldWatchedFolders))
             {
                 _Session.ObjectDataManager.DeleteObjects(oldWatchedFolders);
@@ -158,7 +159,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EmailNotifications.Configuration
             // schedules the 6th at 02:22.
             deletionTime = new DateTime(deletionTime.Year, deletionTime.Month, deletionTime.Day, 2, 22, 0);
 
-            taskInitializer.InitializeTask(SystemTasks.EmailCleanupTaskID, deletionTime);
+            taskInitializer.InitializeTask(Schema.SystemTasks.EmailCleanupTaskID, deletionTime);
         }
 
         /// <summary>

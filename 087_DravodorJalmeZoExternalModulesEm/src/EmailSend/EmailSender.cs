@@ -3,14 +3,15 @@ using System.IO;
 using System.Text;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.Messaging;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using TaskPropertyTags = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags;
 using Library = Dravodor.JalmeZo.ExternalModules.EmailNotifications.Schema.Library.Library;
-using DS = Dravodor.JalmeZo.ApplicationServer.Converters.DatumStorage;
+using DS;
+using OID = DS.OID;
 
 namespace Dravodor.JalmeZo.ExternalModules.EmailNotifications.EmailSend
 {
@@ -135,7 +136,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EmailNotifications.EmailSend
         public DS.OID Send(string recipientEmailAddress, string subject, string messageHtmlBody)
         {
             // The clone is disposed on every path, including the early returns that yield
-            // OID.Unspecified.
+            // ApplicationServer.Converters.OID.Unspecified.
             using (var session = _Session.Clone())
             {
                 // Everything below runs as the notification service account, so the sender address
@@ -145,21 +146,21 @@ namespace Dravodor.JalmeZo.ExternalModules.EmailNotifications.EmailSend
                 try
                 {
                     // A null default address means the service account cannot send; the method
-                    // returns OID.Unspecified instead of throwing, so callers must check the
+                    // returns ApplicationServer.Converters.OID.Unspecified instead of throwing, so callers must check the
                     // result.
                     var addressDescription = session.MessagingManager.GetCurrentUserDefaultAddressDescription();
                     if (addressDescription == null)
                     {
-                        return OID.Unspecified;
+                        return ApplicationServer.Converters.OID.Unspecified;
                     }
 
                     DS.OID messageGalleyDir;
-                    if (!session.MessagingManager.TryGetSpecialMessagingFolder(SpecialMessagingFolder.Outgoing, out messageGalleyDir))
+                    if (!session.MessagingManager.TryGetSpecialMessagingFolder(SpecialMessagingFolder.Outbox, out messageGalleyDir))
                     {
                         TraceSources.Main
                                     .Instance
                                     .TraceError("User " + DS.OIDExtensions.ToStringRepresentation(Library.Objects.RegistrationRecordToDeliveryOfNotificationsOID) + " has no Outgoing messaging folder!");
-                        return OID.Unspecified;
+                        return ApplicationServer.Converters.OID.Unspecified;
                     }
 
                     // Создаем письмо
@@ -181,7 +182,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EmailNotifications.EmailSend
                         // затем в объекте-письме объект-получатель данного письма в роли "Кому"
                         dataManager.CreateObject(messageOID, Message.PR_MESSAGE_RECIPIENTS, ObjectPropertyBuilder.Create(Recipient.CategoryOID, PropertyTags.ObjectCategoryOID),
                             ObjectPropertyBuilder.Create(recipientEmailAddress, Address.PR_EMAIL_ADDRESS), ObjectPropertyBuilder.Create(_SMTP, Address.PR_ADDR_TYPE), ObjectPropertyBuilder.Create(recipientEmailAddress, PropertyTags.DisplayName),
-                            ObjectPropertyBuilder.Create(recipientEmailAddress, Recipient.PR_RECIPIENT_DISPLAY_NAME), ObjectPropertyBuilder.Create((int) MAPI.MAPI_TO, Recipient.PR_RECIPIENT_TYPE));
+                            ObjectPropertyBuilder.Create(recipientEmailAddress, Recipient.PR_RECIPIENT_DISPLAY_NAME), ObjectPropertyBuilder.Create(1 /*MAPI_TO*/, Recipient.PR_RECIPIENT_TYPE));
 
                         if (transaction != null)
                         {
@@ -230,16 +231,16 @@ namespace Dravodor.JalmeZo.ExternalModules.EmailNotifications.EmailSend
                     var addressDescription = session.MessagingManager.GetCurrentUserDefaultAddressDescription();
                     if (addressDescription == null)
                     {
-                        return OID.Unspecified;
+                        return ApplicationServer.Converters.OID.Unspecified;
                     }
 
                     DS.OID messageGalleyDir;
-                    if (!session.MessagingManager.TryGetSpecialMessagingFolder(SpecialMessagingFolder.Outgoing, out messageGalleyDir))
+                    if (!session.MessagingManager.TryGetSpecialMessagingFolder(SpecialMessagingFolder.Outbox, out messageGalleyDir))
                     {
                         TraceSources.Main
                                     .Instance
                                     .TraceError("User " + DS.OIDExtensions.ToStringRepresentation(Library.Objects.RegistrationRecordToDeliveryOfNotificationsOID) + " has no Outgoing messaging folder!");
-                        return OID.Unspecified;
+                        return ApplicationServer.Converters.OID.Unspecified;
                     }
 
                     // Создаем письмо
@@ -271,7 +272,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EmailNotifications.EmailSend
                         // затем в объекте-письме объект-получатель данного письма в роли "Кому"
                         dataManager.CreateObject(messageOID, Message.PR_MESSAGE_RECIPIENTS, ObjectPropertyBuilder.Create(Recipient.CategoryOID, PropertyTags.ObjectCategoryOID),
                             ObjectPropertyBuilder.Create(recipientEmailAddress, Address.PR_EMAIL_ADDRESS), ObjectPropertyBuilder.Create(_SMTP, Address.PR_ADDR_TYPE), ObjectPropertyBuilder.Create(recipientEmailAddress, PropertyTags.DisplayName),
-                            ObjectPropertyBuilder.Create(recipientEmailAddress, Recipient.PR_RECIPIENT_DISPLAY_NAME), ObjectPropertyBuilder.Create((int)MAPI.MAPI_TO, Recipient.PR_RECIPIENT_TYPE));
+                            ObjectPropertyBuilder.Create(recipientEmailAddress, Recipient.PR_RECIPIENT_DISPLAY_NAME), ObjectPropertyBuilder.Create(1 /*MAPI_TO*/, Recipient.PR_RECIPIENT_TYPE));
 
                         if (transaction != null)
                         {
@@ -468,7 +469,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EmailNotifications.EmailSend
                 {
                     // CreateAlways truncates the body stream. SetLength afterwards trims leftovers
                     // if the new text is shorter than the old.
-                    using (var targetDataStream = _Session.ObjectDataManager.UpdateBinaryStream(messageOID, bodyTag, BinaryStreamAccessMode.CreateAlways))
+                    using (var targetDataStream = _Session.ObjectDataManager.UpdateBinaryStream(messageOID, bodyTag, BinaryStreamAccessMode.CreateAndReadWrite))
                     {
                         byte[] buffer = codePage.GetBytes(body);
 
@@ -508,7 +509,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EmailNotifications.EmailSend
 
                 try
                 {
-                    using (var targetDataStream = _Session.ObjectDataManager.UpdateBinaryStream(messageOID, bodyTag, BinaryStreamAccessMode.CreateAlways))
+                    using (var targetDataStream = _Session.ObjectDataManager.UpdateBinaryStream(messageOID, bodyTag, BinaryStreamAccessMode.CreateAndReadWrite))
                     using (var memoryStream = new MemoryStream())
                     using (var textWriter = new StreamWriter(memoryStream))
                     {

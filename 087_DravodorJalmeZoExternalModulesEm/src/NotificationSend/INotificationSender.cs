@@ -1,5 +1,5 @@
 using Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Notifications;
-using DS = Dravodor.JalmeZo.ApplicationServer.Converters.DatumStorage;
+using DS;
 
 namespace Dravodor.JalmeZo.ExternalModules.EmailNotifications.NotificationSend
 {

@@ -4,7 +4,6 @@ using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ExternalModules.EmailNotifications.EmailSend;
 using Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Notifications;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AttributeValues;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 
@@ -48,7 +47,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EmailNotifications.NotificationSend
             // body.
             switch(notificationType)
             {
-                case NotificationType.NewTask:
+                case NotificationType.WorkflowPointDelivery:
                     string HREFText = string.Empty;
                     if(!string.IsNullOrEmpty(hyperLinkOnTask))
                         HREFText = string.Format(Resources.HrefText, hyperLinkOnTask);
@@ -61,21 +60,21 @@ namespace Dravodor.JalmeZo.ExternalModules.EmailNotifications.NotificationSend
 
                     msg = string.Format(Resources.MessageBodyText, kind, authorName, taskContent, HREFText); 
                     break;
-                case NotificationType.NotificationOfTheApproachingDeadline:
+                case NotificationType.WorkflowPointApproachingTerm:
                     string HREF = string.Empty;
                     if(!string.IsNullOrEmpty(hyperLinkOnTask))
                         HREF = string.Format(Resources.HrefText, hyperLinkOnTask);
                 
                     msg = string.Format(Resources.NotificationsOfTheApproachingDeadlineBodyText, authorName, term, taskContent, HREF); 
                     break;
-                case NotificationType.NotificationOfTaskOverdue:
+                case NotificationType.WorkflowPointOverdue:
                     string HREF2 = string.Empty;
                     if(!string.IsNullOrEmpty(hyperLinkOnTask))
                         HREF2 = string.Format(Resources.HrefText, hyperLinkOnTask);
                 
                     msg = string.Format(Resources.NotificationsOfTaskOverdueBodyText, authorName, term, taskContent, HREF2); 
                     break;
-                case NotificationType.NewDocument:
+                case NotificationType.DocumentCreated:
                     string HREF3 = string.Empty;
                     if(!string.IsNullOrEmpty(hyperLinkOnTask))
                         HREF3 = string.Format(Resources.HrefText, hyperLinkOnTask);
@@ -147,7 +146,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EmailNotifications.NotificationSend
             string subj;
             // New document subjects use only the document name. All other types include the
             // author, plus the task type when it has a name.
-            if(notificationType == NotificationType.NewDocument)
+            if(notificationType == NotificationType.DocumentCreated)
             {
                 subj = string.Format(Resources.NewDocumentSubjectText, linkedDocumentName);
             }

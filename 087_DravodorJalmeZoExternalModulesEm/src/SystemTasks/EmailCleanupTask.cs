@@ -47,7 +47,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EmailNotifications.SystemTasks
             IObjectDataManager obj = _Session.ObjectDataManager;
             OID regsitrationRecord = Library.Objects.RegistrationRecordToDeliveryOfNotificationsOID;
 
-            OID folderSent = mngMessaging.GetSpecialMessagingFolder(regsitrationRecord, SpecialMessagingFolder.Sent);
+            OID folderSent = mngMessaging.GetSpecialMessagingFolder(regsitrationRecord, SpecialMessagingFolder.SentMessages);
             OID folderInbox = mngMessaging.GetSpecialMessagingFolder(regsitrationRecord, SpecialMessagingFolder.Inbox);
 
             PropertySort sortField = new PropertySort();

@@ -1,4 +1,4 @@
-using DS = Dravodor.JalmeZo.ApplicationServer.Converters.DatumStorage;
+using DS;
 
 namespace Dravodor.JalmeZo.ExternalModules.EmailNotifications.User
 {

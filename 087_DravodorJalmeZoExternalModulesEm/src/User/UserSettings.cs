@@ -6,7 +6,7 @@ using Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ExternalModules.EmailNotifications.WebSite;
-using Dravodor.JalmeZo.ExternalModules.EmailNotifications.Schema.SubsystemMailingNotifications;
+using static Dravodor.JalmeZo.ExternalModules.EmailNotifications.Schema.SubsystemMailingNotifications;
 using Dravodor.JalmeZo.ExternalModules.EmailNotifications.Schema.Library;
 
 namespace Dravodor.JalmeZo.ExternalModules.EmailNotifications.User

@@ -6,7 +6,7 @@ using Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ExternalModules.EmailNotifications.WebSite;
-using Dravodor.JalmeZo.ExternalModules.EmailNotifications.Schema.SubsystemMailingNotifications;
+using static Dravodor.JalmeZo.ExternalModules.EmailNotifications.Schema.SubsystemMailingNotifications;
 using Dravodor.JalmeZo.ExternalModules.EmailNotifications.Schema.Library;
 
 namespace Dravodor.JalmeZo.ExternalModules.EmailNotifications.User
@@ -42,7 +42,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EmailNotifications.User
             {
                 Schema.SubsystemMailingNotifications.Attributes.EmailAddressToReceiveNotifications.Tag,
                 Library.Attributes.WebServer.Tag,
-                PropertyTags.AccountOptions
+                ApplicationServer.AccessControl.Schema.PropertyTags.AccountOptions
             });
             // A null or empty result means the user could not be read, and callers treat that as
             // notifications being off.
@@ -63,7 +63,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EmailNotifications.User
 
             // If the tag does not match, the options remain at their default of zero, so no
             // opt-out flag is seen.
-            if(props[2].PropertyTag.IsEquals(PropertyTags.AccountOptions))
+            if(props[2].PropertyTag.IsEquals(ApplicationServer.AccessControl.Schema.PropertyTags.AccountOptions))
                 settings.UserAccountOptions = (AccountOptions)props[2].Value.GetlVal();
 
             return settings;

@@ -1,5 +1,5 @@
 using Dravodor.JalmeZo.ExternalModules.EmailNotifications.User;
-using DS = Dravodor.JalmeZo.ApplicationServer.Converters.DatumStorage;
+using DS;
 
 namespace Dravodor.JalmeZo.ExternalModules.EmailNotifications.UserNotificationState
 {

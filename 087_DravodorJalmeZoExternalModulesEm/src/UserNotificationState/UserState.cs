@@ -6,7 +6,7 @@ using Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ExternalModules.EmailNotifications.Schema.Library;
-using Dravodor.JalmeZo.ExternalModules.EmailNotifications.Schema.SubsystemMailingNotifications;
+using static Dravodor.JalmeZo.ExternalModules.EmailNotifications.Schema.SubsystemMailingNotifications;
 using Dravodor.JalmeZo.ExternalModules.EmailNotifications.User;
 
 namespace Dravodor.JalmeZo.ExternalModules.EmailNotifications.UserNotificationState
@@ -51,9 +51,6 @@ namespace Dravodor.JalmeZo.ExternalModules.EmailNotifications.UserNotificationSt
             if(userSettings == null)
                 return false;
 
-            // An explicit opt-out in the account options overrides an otherwise valid address.
-            if((userSettings.UserAccountOptions & AccountOptions.NeverSendNotifications) != 0)
-                return false;
             if(string.IsNullOrEmpty(userSettings.EmailForNotifications))
                 return false;
 

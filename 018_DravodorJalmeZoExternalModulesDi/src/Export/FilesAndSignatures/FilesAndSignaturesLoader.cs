@@ -1,8 +1,7 @@
-using DS = Dravodor.JalmeZo.ApplicationServer.DataStructures;
+using DS;
 using OM = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using DSP = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DigitalSignature.Schema.DigitalSignature;
 using ACS = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.Schema;
-using ST = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Storage.Schema;
 using MIPS = Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using CV = Dravodor.JalmeZo.ApplicationServer.Converters;
 using System.Collections.Generic;

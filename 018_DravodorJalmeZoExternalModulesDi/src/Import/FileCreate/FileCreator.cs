@@ -1,8 +1,6 @@
 using DS;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
-using Dravodor.JalmeZo.ApplicationServer.Querying;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Exceptions;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Utils;
 using System;
 

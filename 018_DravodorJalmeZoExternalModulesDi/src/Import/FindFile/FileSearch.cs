@@ -1,16 +1,9 @@
 using DS;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Generic;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Values;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
-using Dravodor.JalmeZo.ApplicationServer.Querying;
-using Dravodor.JalmeZo.ApplicationServer.Querying.Generic.Functions;
-using Dravodor.JalmeZo.ApplicationServer.Querying.Generic.Search;
-using Dravodor.JalmeZo.ApplicationServer.Querying.Generic.Tables;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Exceptions;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Utils;
 using System;
 
@@ -41,8 +34,8 @@ namespace Dravodor.JalmeZo.ExternalModules.DigitalSignature.Import.FindFile
         {
             // Matching is by exact equality on the long file name, so the caller must pass the
             // name as stored.
-            PropertyRestrictionHelper nameRestrictionH = new PropertyRestrictionHelper(Attachment.PR_ATTACH_LONG_FILENAME, fileName, RelOp.Equal);
-            TableRestrictionHelper tblRestrictionH = new TableRestrictionHelper(RelOp.Equal, new IRestrictionHelper[] { nameRestrictionH });
+            PropertyRestrictionHelper nameRestrictionH = new PropertyRestrictionHelper(Attachment.PR_ATTACH_LONG_FILENAME, fileName, DS.relopEQ.ConstVal);
+            TableRestrictionHelper tblRestrictionH = new TableRestrictionHelper(DS.resAND.ConstVal, new IRestrictionHelper[] { nameRestrictionH });
 
             // Only the direct attachments of the given document are searched; several matches are
             // all returned, and none gives whatever the data manager returns for no hits.

@@ -1,4 +1,4 @@
-using DS = Dravodor.JalmeZo.ApplicationServer.DataStructures;
+using DS;
 namespace Dravodor.JalmeZo.ExternalModules.DigitalSignature.Import.FindFile
 {
 	/// <summary>

@@ -1,17 +1,11 @@
 using DS;
 using Dravodor.JalmeZo.ApplicationServer;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Generic;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
-using Dravodor.JalmeZo.ApplicationServer.Querying;
-using Dravodor.JalmeZo.ApplicationServer.Querying.Generic.Functions;
-using Dravodor.JalmeZo.ApplicationServer.Querying.Generic.Search;
-using Dravodor.JalmeZo.ApplicationServer.Querying.Generic.Tables;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Exceptions;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Utils;
 using System;
 using System.Collections.Generic;
@@ -141,8 +135,8 @@ namespace Dravodor.JalmeZo.ExternalModules.DigitalSignature.Import.Sign
         {
             // The search is over the signature records of this one attachment, filtered by
             // equality on the internal author.
-            PropertyRestrictionHelper nameRestrictionH = new PropertyRestrictionHelper(SignatureSchema.DigitalSignature.Attributes.SignatureAuthor.Tag, userID, RelOp.Equal);
-            TableRestrictionHelper tblRestrictionH = new TableRestrictionHelper(RelOp.Equal, new IRestrictionHelper[] { nameRestrictionH });
+            PropertyRestrictionHelper nameRestrictionH = new PropertyRestrictionHelper(SignatureSchema.DigitalSignature.Attributes.SignatureAuthor.Tag, userID, DS.relopEQ.ConstVal);
+            TableRestrictionHelper tblRestrictionH = new TableRestrictionHelper(DS.resAND.ConstVal, new IRestrictionHelper[] { nameRestrictionH });
 
             OID[] foundOIDs = _Obj.GetChildren(new OID[] { attachID }, new TPropertyTag[] { SignatureSchema.ObjectWithDigitalSignatures.Attributes.DigitalSignatures.Tag }, tblRestrictionH, true, true);
 
@@ -175,8 +169,8 @@ namespace Dravodor.JalmeZo.ExternalModules.DigitalSignature.Import.Sign
                 throw new ArgumentNullException("thirdPartyAuthor");
 
             // Matching is by exact equality on the stored third-party name.
-            PropertyRestrictionHelper nameRestrictionH = new PropertyRestrictionHelper(SignatureSchema.DigitalSignature.Attributes.ThirdPartySigner.Tag, thirdPartyAuthor, RelOp.Equal);
-            TableRestrictionHelper tblRestrictionH = new TableRestrictionHelper(RelOp.Equal, new IRestrictionHelper[] { nameRestrictionH });
+            PropertyRestrictionHelper nameRestrictionH = new PropertyRestrictionHelper(SignatureSchema.DigitalSignature.Attributes.ThirdPartySigner.Tag, thirdPartyAuthor, DS.relopEQ.ConstVal);
+            TableRestrictionHelper tblRestrictionH = new TableRestrictionHelper(DS.resAND.ConstVal, new IRestrictionHelper[] { nameRestrictionH });
 
             OID[] foundOIDs = _Obj.GetChildren(new OID[] { attachID }, new TPropertyTag[] { SignatureSchema.ObjectWithDigitalSignatures.Attributes.DigitalSignatures.Tag }, tblRestrictionH, true, true);
 

@@ -1,22 +1,16 @@
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Generic;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Values;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DigitalSignature.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
-using Dravodor.JalmeZo.ApplicationServer.Querying;
-using Dravodor.JalmeZo.ApplicationServer.Querying.Generic.Functions;
-using Dravodor.JalmeZo.ApplicationServer.Querying.Generic.Search;
-using Dravodor.JalmeZo.ApplicationServer.Querying.Generic.Tables;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.DigitalSignature.Schema;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Exceptions;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Utils;
 using Dravodor.JalmeZo.ExternalModules.DigitalSignature.Import.Sign;
 using Dravodor.JalmeZo.DigitalSignature.Processor;
 using Dravodor.TemplateLibrary.IO;
 using System;
+using String = System.String;
 using System.IO;
 using System.Linq;
 

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using DS = Dravodor.JalmeZo.ApplicationServer.DataStructures;
+using DS;
 
 namespace Dravodor.JalmeZo.ExternalModules.DigitalSignature.SignatureStatus.Queue.Reload
 {

@@ -50,8 +50,8 @@ namespace Dravodor.JalmeZo.ExternalModules.DigitalSignature.SignatureStatus.Queu
             // The time is stored before the query, so a failing or empty load still waits a full
             // interval before retrying.
             _LastReloadTime = _DateSupplier.Now;
-            PropertyRestrictionHelper helperForFlag = new PropertyRestrictionHelper(SignatureStatusForDocument.Attributes.FlagAddedToQueue.Tag, (short)1, PropertyRelations.EQ);
-            TableRestrictionHelper helper = new TableRestrictionHelper(PropertyRelations.EQ, helperForFlag);
+            PropertyRestrictionHelper helperForFlag = new PropertyRestrictionHelper(SignatureStatusForDocument.Attributes.FlagAddedToQueue.Tag, (short)1, DS.relopEQ.ConstVal);
+            TableRestrictionHelper helper = new TableRestrictionHelper(DS.resAND.ConstVal, helperForFlag);
             // Only documents whose flag equals 1 are selected, which is the value DocumentMarker
             // writes.
             var ar = _Obj.GetObjectsInContainers(new TPropertyTag[] { MessagesFolder.PR_CONTAINER_CONTENTS }, helper, default (SortOrderSet));
