@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using Dravodor.JalmeZo.ObjectModel.Data;
+using Dravodor.FUIS.Controls.AdditionalInformation;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation
 {

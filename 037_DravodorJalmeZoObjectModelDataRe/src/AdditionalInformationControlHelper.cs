@@ -1,4 +1,5 @@
 using System.Windows.Forms;
+using Dravodor.FUIS.Controls.AdditionalInformation;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation
 {

@@ -6,6 +6,7 @@ using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ObjectModel.Data.Collections;
 using DS;
 using OID = DS.OID;
+using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation
 {
@@ -57,7 +58,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation
                 if (attribute == null)
                     selectionHelper.MultiSelect = false;
                 else
-                    selectionHelper.MultiSelect = attribute.Tag.IsMultivalue();
+                    selectionHelper.MultiSelect = PropertyTag.IsMultivalue(attribute.Tag.Type);
                 selectionHelper.BrowserForm.ShowModal();
                 // A cancelled dialog gives null, and the tree is left as it was.
                 if (!selectionHelper.SelectionOccured)
@@ -79,7 +80,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation
 
         private static string GetLocationString(IObjectHolder objectHolder)
         {
-            return objectHolder.GetLocationString(LocationStringDetection.ContainingObjects);
+            return objectHolder.GetLocationString(LocationStringDetection.DetectByAllContainers);
         }
     }
 

@@ -171,9 +171,8 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rou
 			IRouteManager routeManager = this._RouteManager.Interface;
 			IObjectHolder docHolder = this._DocumentObjectHolder;
 			
-			// Routes with a goal point are excluded, so they never enter the dictionary or the
-			// chain.
-			Route[]	routes = routeManager.GetDocumentRoutes(docHolder.Id, RouteFields.All, routePointFields, RouteFilter.All & ~(RouteFilter.WithGoalPoint));						
+			// All routes of the document are fetched.
+			Route[]	routes = routeManager.GetDocumentRoutes(docHolder.Id, RouteFields.All, routePointFields, RouteFilter.None);						
 			if (routes == null || routes.Length == 0)
 				return;
 			
@@ -299,7 +298,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rou
 								using (IObjectHolder routePointHolder = routeHolder.CreateObject(routePointsAttributeHolder, routePointsAttributeHolder.ContainedCategory)) 
 								{																
 									if (this.Site != null)											
-										this.Site.OnRoutePointObjectCreating(routeHolder, routePointHolder, routeInfosIndex);
+										this.Site.OnRouteObjectPointCreated(routeHolder, routePointHolder);
 									
 									routePointHolder[Schema.RoutePoint.Attributes.Author.Tag].OID = session.ActAsUserOID;																					
 									routePointHolder.SaveChanges();

@@ -9,14 +9,13 @@ using System.Windows.Forms;
 using DS;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl;
-using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
 using Dravodor.JalmeZo.ApplicationServer.Licensing;
 using Dravodor.JalmeZo.ApplicationServer.Messaging;
 using Dravodor.JalmeZo.ApplicationServer.UserSettings;
 using Dravodor.JalmeZo.Client.LockUI;
 using Dravodor.JalmeZo.Client.Properties;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Folder.Attributes;
+using static Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Folder.Attributes;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.Data.Collections;
 using Dravodor.JalmeZo.ObjectModel.Data.LockUI;
@@ -34,6 +33,7 @@ using Action = Dravodor.FUIS.Action;
 using BrowserForm = Dravodor.JalmeZo.UserHelp.BrowserForm;
 using OID = DS.OID;
 using Dravodor.FUIS.ErrorUI;
+using Form = System.Windows.Forms.Form;
 
 namespace Dravodor.JalmeZo.Client
 {
@@ -267,7 +267,7 @@ namespace Dravodor.JalmeZo.Client
 
                         // A user with no login cannot get an ActAsLogin connection string, so that
                         // user is skipped.
-                        if (propVals[0].Value.Discriminator == PropType.Unspecified)
+                        if (propVals[0].Value.Discriminator == ptError.ConstVal)
                             continue;
 
                         ActAsUserInfo ai = new ActAsUserInfo();
@@ -276,13 +276,13 @@ namespace Dravodor.JalmeZo.Client
                         ai.ConnectionString = Dravodor.JalmeZo.ApplicationServer.Connection.ConnectionString.Merge(ConnectionString, String.Format("{0}={1}", "ActAsLogin", propVals[0].Value.GetstrVal()));
                         // The display name falls back to the login when the user has no display
                         // name.
-                        if (propVals[1].Value.Discriminator != PropType.Unspecified)
+                        if (propVals[1].Value.Discriminator != ptError.ConstVal)
                             ai.DisplayName = propVals[1].Value.GetstrVal();
                         else
                             ai.DisplayName = propVals[0].Value.GetstrVal();
-                        if (propVals[2].Value.Discriminator != PropType.Unspecified)
+                        if (propVals[2].Value.Discriminator != ptError.ConstVal)
                             ai.PublicFolderOID = propVals[2].Value.GetoidVal();
-                        if (propVals[3].Value.Discriminator != PropType.Unspecified)
+                        if (propVals[3].Value.Discriminator != ptError.ConstVal)
                             ai.PrivateFolderOID = propVals[3].Value.GetoidVal();
 
                         actAsUserInfos.Add(ai);
@@ -304,13 +304,13 @@ namespace Dravodor.JalmeZo.Client
                 // privateRoot stays open after this block because the inbox selection at the end
                 // of this method uses it.
                 privateRoot.SetRoot();
-                browserForm.ObjectsTree.AppendRootObject(privateRoot);
+                browserForm.ObjectsTree.AppendRootObject(privateRoot, null);
                 RootOIDOnDisplayName[privateRoot.Id] = privateRoot.DisplayName;
             }
 
             if (!Dravodor.JalmeZo.ApplicationServer.Converters.OID.IsUnspecified(JalmeZoSession.UserPublicRootOID))
             {
-                browserForm.ObjectsTree.AppendRoot(JalmeZoSession);
+                browserForm.ObjectsTree.AppendRoot(JalmeZoSession, null);
                 // The main public root is keyed by its OID but shown under the session's
                 // UniqueName, which was set above to the root object's display name.
                 RootOIDOnDisplayName[JalmeZoSession.UserPublicRootOID] = JalmeZoSession.UniqueName;
@@ -324,7 +324,7 @@ namespace Dravodor.JalmeZo.Client
                     {
                         IObjectHolder rootFolder = JalmeZoSession.OpenObject(rootOID);
                         rootFolder.SetRoot();
-                        browserForm.ObjectsTree.AppendRootObject(rootFolder);
+                        browserForm.ObjectsTree.AppendRootObject(rootFolder, null);
                         RootOIDOnDisplayName[rootFolder.Id] = rootFolder.DisplayName;
                     }
                 }
@@ -344,7 +344,7 @@ namespace Dravodor.JalmeZo.Client
                     s.InfoManagerProvider = new InfoManagerProvider();
                     _Sessions[s] = null;
                     s.RootObjectId = ai.PrivateFolderOID;
-                    browserForm.ObjectsTree.AppendRoot(s);
+                    browserForm.ObjectsTree.AppendRoot(s, null);
                 }
                 if (!Dravodor.JalmeZo.ApplicationServer.Converters.OID.IsEmptyOrUnspecified(ai.PublicFolderOID))
                 {
@@ -355,7 +355,7 @@ namespace Dravodor.JalmeZo.Client
                     s.InfoManagerProvider = new InfoManagerProvider();
                     _Sessions[s] = null;
                     s.RootObjectId = ai.PublicFolderOID;
-                    browserForm.ObjectsTree.AppendRoot(s);
+                    browserForm.ObjectsTree.AppendRoot(s, null);
                 }
             }
 
@@ -395,7 +395,7 @@ namespace Dravodor.JalmeZo.Client
                                         s.InfoManagerProvider = new InfoManagerProvider();
                                         _Sessions[s] = null;
                                         s.RootObjectId = oidArchivePublicFolder;
-                                        browserForm.ObjectsTree.AppendRoot(s);
+                                        browserForm.ObjectsTree.AppendRoot(s, null);
 
                                         RootOIDOnDisplayName[oidArchivePublicFolder] = s.UniqueName;
                                     }
@@ -410,7 +410,7 @@ namespace Dravodor.JalmeZo.Client
                                     s.InfoManagerProvider = new InfoManagerProvider();
                                     _Sessions[s] = null;
                                     s.RootObjectId = oidArchivePrivateFolder;
-                                    browserForm.ObjectsTree.AppendRoot(s);
+                                    browserForm.ObjectsTree.AppendRoot(s, null);
 
                                     RootOIDOnDisplayName[oidArchivePrivateFolder] = s.UniqueName;
                                 }
@@ -511,8 +511,8 @@ namespace Dravodor.JalmeZo.Client
                     String publicRootDisplayName = publicRoot.DisplayName;
                     String locationString = String.Format("{0}/{1}", publicRootDisplayName, Dravodor.JalmeZo.ApplicationServer.Converters.OID.ToString(publicRoot.Id));
 
-                    PropertyRestrictionHelper taskInboxNameRestriction = new PropertyRestrictionHelper(Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema.PropertyTags.UniqueName, "TaskInbox", RelOp.Equal);
-                    TableRestrictionHelper taskInboxNameRestrictionHelper = new TableRestrictionHelper(RelOp.Equal, taskInboxNameRestriction);
+                    PropertyRestrictionHelper taskInboxNameRestriction = new PropertyRestrictionHelper(Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema.PropertyTags.UniqueName, "TaskInbox", relopEQ.ConstVal);
+                    TableRestrictionHelper taskInboxNameRestrictionHelper = new TableRestrictionHelper(resAND.ConstVal, taskInboxNameRestriction);
 
                     OID[] childIds = JalmeZoSession.ObjectDataManager.GetChildren(new[] { publicRoot.Id }, new[] { Folders.Tag }, taskInboxNameRestrictionHelper);
                     if (childIds != null && childIds.Length > 0)
@@ -561,7 +561,7 @@ namespace Dravodor.JalmeZo.Client
                     message = String.Format(Dravodor.JalmeZo.Client.Resources.FolderNameContainsInvalidSymbols, privateFolderName);
                 }
 
-                OID privateInboxFolderOID = JalmeZoSession.GetSpecialMessagingFolder(SpecialMessagingFolder.PrivateInbox);
+                OID privateInboxFolderOID = JalmeZoSession.GetSpecialMessagingFolder(SpecialMessagingFolder.Inbox);
 
                 // The location has the form name/rootOID/tag/inboxOID, which the tree resolves
                 // segment by segment.
@@ -596,7 +596,7 @@ namespace Dravodor.JalmeZo.Client
         /// </summary>
         private String _GetBrowserFormText(IJalmeZoSession session, String serverDisplayName, UserInfo userInfo)
         {
-            String name = Dravodor.JalmeZo.ApplicationServer.ProductName.GetProductInfo(session.Session, ProductInfoFields.Name);
+            String name = Dravodor.JalmeZo.ApplicationServer.ProductName.GetProductInfo(session.Session, ProductInfoFields.ProductName);
 
             String expireDateString = session.GetLicenseValue(_LICENSE_EXPIRE_KEY);
             String licenseOwner = session.GetLicenseValue(_LICENSE_OWNER_KEY);
@@ -1010,13 +1010,13 @@ namespace Dravodor.JalmeZo.Client
         /// </summary>
         internal ShutdownStatus TryShutdown()
         {
-            ShutdownStatus shutdownStatus = ShutdownStatus.ContinueShutdown;
+            ShutdownStatus shutdownStatus = ShutdownStatus.Done;
             if (_BrowserForm != null)
             {
                 Boolean hide = _BrowserForm.HideOnClose;
                 _BrowserForm.HideOnClose = false;
-                shutdownStatus = _BrowserForm.QueryShutdown(ShutdownMode.DueToUserClosing);
-                if (shutdownStatus == ShutdownStatus.CancelShutdown)
+                shutdownStatus = _BrowserForm.QueryShutdown(ShutdownMode.QuerySaveChanges);
+                if (shutdownStatus == ShutdownStatus.UserCancel)
                 {
                     _BrowserForm.HideOnClose = hide;
                     return shutdownStatus;
@@ -1025,8 +1025,8 @@ namespace Dravodor.JalmeZo.Client
             }
             else if (_FormManager != null)
             {
-                shutdownStatus = _FormManager.QueryShutdown(ShutdownMode.DueToUserClosing);
-                if (shutdownStatus == ShutdownStatus.CancelShutdown)
+                shutdownStatus = _FormManager.QueryShutdown(ShutdownMode.QuerySaveChanges);
+                if (shutdownStatus == ShutdownStatus.UserCancel)
                 {
                     return shutdownStatus;
                 }

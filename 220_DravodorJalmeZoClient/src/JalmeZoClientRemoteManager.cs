@@ -1,9 +1,7 @@
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.TemplateLibrary;
-using Dravodor.JalmeZo.ApplicationServer.UI.Connection;
 using System;
 
-using DS = Dravodor.JalmeZo.ObjectModel.Data;
 namespace Dravodor.JalmeZo.Client
 {
     /// <summary>

@@ -40,6 +40,10 @@ using Dravodor.FUIS.Settings;
 using Dravodor.TemplateLibrary;
 
 using DS;
+using String = System.String;
+using Form = System.Windows.Forms.Form;
+using Culture = Dravodor.JalmeZo.ApplicationServer.UserSettings.Culture;
+using ProcessorAcceleration = Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ApplicationSettings.ProcessorAcceleration;
 
 namespace Dravodor.JalmeZo.Client
 {
@@ -1053,7 +1057,7 @@ namespace Dravodor.JalmeZo.Client
             // run TryShutdown.
             foreach (var itemBrowserFormHolder in exitClientCommands)
             {
-                if ((ShutdownStatus) itemBrowserFormHolder.Value.TryShutdown() == ShutdownStatus.Failure)
+                if ((ShutdownStatus) itemBrowserFormHolder.Value.TryShutdown() == ShutdownStatus.UserCancel)
                 {
                     return false;
                 }
@@ -1352,10 +1356,10 @@ namespace Dravodor.JalmeZo.Client
                 {
                     switch (userSettings.Culture.CultureSource)
                     {
-                        case Culture.CultureSourceType.CultureFromJalmeZoSolution:
+                        case Culture.CultureSourceType.FromServer:
                             newCultureInfo = new System.Globalization.CultureInfo(jalmeZoSession.Session.LocalizationManager.SolutionCultureName);
                             break;
-                        case Culture.CultureSourceType.SpecifiedByUser:
+                        case Culture.CultureSourceType.SetByUser:
                             newCultureInfo = new System.Globalization.CultureInfo(userSettings.Culture.UserCultureName);
                             break;
 

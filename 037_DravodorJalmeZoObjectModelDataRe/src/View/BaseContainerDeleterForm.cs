@@ -154,7 +154,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View
 			exec.ProgressString = Resources.ProgressString;
 			try
 			{
-				exec.ExecuteWithProgressForm(containerForm.ObjectContainerView.Control, containerForm.ObjectContainerView.Control, 
+				exec.ExecuteWithProgressForm(containerForm.ObjectContainerView.Control, 
 				delegate()
 				{
 					OID[] actor2DeleteArray = actors2delete.ToArray();

@@ -23,9 +23,12 @@ using Dravodor.FUIS;
 using Dravodor.FUIS.ErrorUI;
 using Dravodor.JalmeZo.ApplicationServer.IO;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.WordTemplates;
-using EXT = Dravodor.JalmeZo.ExternalModules.BusinessLogic;
 using FolderSchema = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using ObjectSchema = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
+using Schema = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
+using SortOrder = DS.SortOrder;
+using PropertySort = DS.PropertySort;
+using Resources = Dravodor.JalmeZo.ObjectModel.Properties.Resources;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Reporting.Schema;
 using Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.Folder;
@@ -1037,8 +1040,8 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View
 
 		/// <summary>
 		/// An owned form manager is asked first, and it can veto the close. On Close with unsaved
-		/// changes the user chooses: Yes saves and returns CannotContinue, No discards and returns
-		/// CloseCompleted, and Cancel aborts. Default mode saves without asking.
+		/// changes the user chooses: Yes saves and returns UserWantSaveChanges, No discards and returns
+		/// UserWantForgetChanges, and Cancel aborts. SaveChanges mode saves without asking.
 		/// </summary>
 		public virtual ShutdownStatus QueryShutdown(ShutdownMode shutdownMode)
 		{
@@ -1066,16 +1069,16 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View
 							{
 								return ShutdownStatus.UserCancel;
 							}
-							result = ShutdownStatus.UserCancel;
+							result = ShutdownStatus.UserWantSaveChanges;
 							break;
 						case DialogResult.No:
-							result = ShutdownStatus.CloseCompleted;
+							result = ShutdownStatus.UserWantForgetChanges;
 							break;
 						case DialogResult.Cancel:
 							return ShutdownStatus.UserCancel;
 					}
 				}
-				else if (shutdownMode == ShutdownMode.Default && ObjectSite.SaveObject() == ActionStatus.Failed)
+				else if (shutdownMode == ShutdownMode.SaveChanges && ObjectSite.SaveObject() == ActionStatus.Failed)
 				{
 					return ShutdownStatus.UserCancel;
 				}
@@ -1371,7 +1374,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View
 
 			SaveRoutine();
 
-			return ActionStatus.Performed;
+			return ActionStatus.Done;
 		}
 
 		/// <summary>
@@ -2495,7 +2498,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View
 
             var reportsTagFormProgressBar = catWithReports[ObjectWithReports.Attributes.Templates.Tag];
 
-			var selfForm = FormManager.OpenFormEx(((ISessionHolder)ObjectHolder).Session, reportsTagFormProgressBar, currentObjectHolderOID, catWithReports, this, false, FormContext.SelectionProvider);
+			var selfForm = FormManager.OpenFormEx(((ISessionHolder)ObjectHolder).Session, reportsTagFormProgressBar, currentObjectHolderOID, catWithReports, this, false, FormContext.Window | FormContext.SelectionProvider);
 			var selecterProvider = selfForm as ISelectionProvider2;
 			if (selecterProvider == null)
 			{
@@ -2518,7 +2521,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View
 		/// <summary>
 		/// Single-select takes the first selected index. Multi-select walks the selected indexes
 		/// until a negative one is returned. The chooser form is closed only when its QueryShutdown
-		/// neither cancels nor says CannotContinue.
+		/// neither cancels nor reports the changes saved.
 		/// </summary>
 		private void selectionProvider_SelectedObjectsChoosed(object sender, CancelEventArgs e)
 		{
@@ -2529,7 +2532,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View
 
 				if (selectedProvider != null)
 				{
-					if (_SelectionModeEnum == SelectionModeEnum.Singleselect)
+					if (_SelectionModeEnum == SelectionModeEnum.SingleSelect)
 					{
 						_SelectedTemplateOIDs.Add(selectedProvider.GetObjectOID(selectedProvider.GetFirstSelectedIndex()));
 					}
@@ -2552,7 +2555,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View
 				{
 					var shutdownMode = selfUserForm.QueryShutdown(ShutdownMode.QuerySaveChanges);
 				    if (shutdownMode != ShutdownStatus.UserCancel
-				        && shutdownMode != ShutdownStatus.UserCancel)
+				        && shutdownMode != ShutdownStatus.UserWantSaveChanges)
 				    {
 				        selfUserForm.Shutdown();
 				    }
@@ -2754,7 +2757,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View
                 var savedObjectOID = ObjectHolder.Id;
                 var savedSnapshot = ((ISessionHolder)ObjectHolder).Session;
 
-                defaultForm.QueryShutdown(ShutdownMode.Shutdown);
+                defaultForm.QueryShutdown(ShutdownMode.ForgetChanges);
                 defaultForm.Shutdown();
 
                 var windowForm = formManager.OpenForm(savedSnapshot, null, savedObjectOID, null, false);

@@ -1,6 +1,7 @@
 using System.Windows.Forms;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
 using Dravodor.JalmeZo.ObjectModel.Properties;
+using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View
 {

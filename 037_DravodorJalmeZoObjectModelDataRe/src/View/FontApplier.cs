@@ -1,9 +1,10 @@
 using System.Drawing;
 using System.Windows.Forms;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ApplicationSettings.ProcessorAcceleration;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View
 {
+    using Settings = ApplicationSettings.ProcessorAcceleration.Settings;
+
     /// <summary>
     /// Applies the interface text size chosen in the application settings
     /// (InterfaceElementsTextSize, in points) to forms, controls and tool strips.

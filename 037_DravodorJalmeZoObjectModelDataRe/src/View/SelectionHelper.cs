@@ -101,7 +101,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View
 			{
 				// MultiSelect is read here, so a later change takes effect on the next active form
 				// change.
-				provider.SelectionMode = MultiSelect ? SelectionModeEnum.MultiSelect : SelectionModeEnum.Selection;
+				provider.SelectionMode = MultiSelect ? SelectionModeEnum.MultiSelect : SelectionModeEnum.SingleSelect;
 			}
 
 
@@ -235,7 +235,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View
 
 			// QueryShutdown can be cancelled. The window then stays open although the selection is
 			// already marked as made.
-			if (_BrowserForm.QueryShutdown(ShutdownMode.UserClosing) != ShutdownStatus.Canceled)
+			if (_BrowserForm.QueryShutdown(ShutdownMode.QuerySaveChanges) != ShutdownStatus.UserCancel)
 			{
 				_BrowserForm.Shutdown();
 			}

@@ -6,6 +6,9 @@ using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Utilities.TemplateLibrary;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
+using DS;
+using OID = DS.OID;
+using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 
 namespace Dravodor.JalmeZo.Client.NotificatorTray
@@ -47,7 +50,7 @@ namespace Dravodor.JalmeZo.Client.NotificatorTray
         {
             if (startFolderIDs == null || startFolderIDs.Length == 0) throw new ArgumentNullException(nameof(startFolderIDs));
 
-            var result = new Dictionary<OID, FolderInfo>(OID.EqualityComparer.Instance);
+            var result = new Dictionary<OID, FolderInfo>(ApplicationServer.Converters.OID.EqualityComparer.Instance);
 
             var recursionProtector = new OIDSet();
 
@@ -55,7 +58,7 @@ namespace Dravodor.JalmeZo.Client.NotificatorTray
             var names = _Obj.GetObjectDisplayNames(startFolderIDs);
             for (var i = 0; i < startFolderIDs.Length; i++)
             {
-                var root = new FolderInfo(names[i], startFolderIDs[i], OID.Unspecified);
+                var root = new FolderInfo(names[i], startFolderIDs[i], ApplicationServer.Converters.OID.Unspecified);
                 result[root.ID] = root;
             }
 

@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
+using DS;
+using OID = DS.OID;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 
 namespace Dravodor.JalmeZo.Client.NotificatorTray

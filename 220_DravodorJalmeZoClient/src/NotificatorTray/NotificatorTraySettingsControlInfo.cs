@@ -11,7 +11,7 @@ namespace Dravodor.JalmeZo.Client.NotificatorTray
 
         public string Description => Resources.NotifierSettings;
 
-        public FormPriority Priority => FormPriority.Middle;
+        public FormPriority Priority => FormPriority.Normal;
 
         public Image Image => Resources.lightbulb_on;
 

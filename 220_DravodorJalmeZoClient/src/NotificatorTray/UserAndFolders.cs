@@ -5,6 +5,8 @@ using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
 using Dravodor.JalmeZo.ApplicationServer.Utilities.TemplateLibrary;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
+using DS;
+using OID = DS.OID;
 
 namespace Dravodor.JalmeZo.Client.NotificatorTray
 {
@@ -12,8 +14,8 @@ namespace Dravodor.JalmeZo.Client.NotificatorTray
     {
         private ISession _Session;
         private object _LockRoot = new object();
-        private Dictionary<OID, Dictionary<OID, FolderInfo>> _UserToFolders = new Dictionary<OID, Dictionary<OID, FolderInfo>>(OID.EqualityComparer.Instance);
-        private Dictionary<OID, bool> _CategoryIsFolder = new Dictionary<OID, bool>(OID.EqualityComparer.Instance);
+        private Dictionary<OID, Dictionary<OID, FolderInfo>> _UserToFolders = new Dictionary<OID, Dictionary<OID, FolderInfo>>(ApplicationServer.Converters.OID.EqualityComparer.Instance);
+        private Dictionary<OID, bool> _CategoryIsFolder = new Dictionary<OID, bool>(ApplicationServer.Converters.OID.EqualityComparer.Instance);
 
         public UserAndFolders(ISession session)
         {

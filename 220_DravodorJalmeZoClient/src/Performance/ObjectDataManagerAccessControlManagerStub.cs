@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 
-using DS = Dravodor.JalmeZo.ApplicationServer.DataStructures;
 using AC = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl;
 using Dravodor.JalmeZo.ApplicationServer.Logging;
 

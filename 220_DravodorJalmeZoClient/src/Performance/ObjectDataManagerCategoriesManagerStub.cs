@@ -36,7 +36,7 @@ namespace Dravodor.JalmeZo.Client.Performance {
 		/// Property reads are counted too, so each access to Deployer adds one to its statistic,
 		/// even when it is read repeatedly.
 		/// </summary>
-		public IDeployer Deployer {
+		public Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.IDeployer Deployer {
 			get {
 				_Stats.DoStat("Obj.CatMngr.Deployer");
 				return this._Manager.Deployer;

@@ -31,7 +31,7 @@ namespace Dravodor.JalmeZo.Client.Performance
 			return  _Manager.GetOIDById(id);
 		}
 
-		public  Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Features Features
+		public  Dravodor.JalmeZo.ApplicationServer.Features Features
 		{
 			get
 			{

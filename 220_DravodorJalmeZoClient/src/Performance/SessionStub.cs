@@ -22,7 +22,6 @@ using System;
 using System.Threading;
 using AAC;
 using DS.Events;
-using DS.Iterators;
 using EXT;
 
 namespace Dravodor.JalmeZo.Client.Performance
@@ -706,7 +705,7 @@ namespace Dravodor.JalmeZo.Client.Performance
 			return _UserSession.OpenCategory( CategoryID );
 		}
 
-		public IStreamIterator OpenCategoryIcon( string CategoryName, IObject_package.PropertyAccessMode PropertyAccessMode )
+		public IStreamIterator OpenCategoryIcon( string CategoryName, DS.IObject_package.PropertyAccessMode PropertyAccessMode )
 		{
 			_Stats.DoStat( "IUserSession.OpenCategoryIcon" );
 			return _UserSession.OpenCategoryIcon( CategoryName, PropertyAccessMode );
@@ -735,7 +734,7 @@ namespace Dravodor.JalmeZo.Client.Performance
 		/// prefix follows the object the call is forwarded to, not the interface that declares the
 		/// member.
 		/// </summary>
-		public IStreamIterator Serialize( ISerializable_package.SerializeEnum SerializationDirection )
+		public IStreamIterator Serialize( DS.ISerializable_package.SerializeEnum SerializationDirection )
 		{
 			_Stats.DoStat( "IUserSession.Serialize" );
 			return _UserSession.Serialize( SerializationDirection );
@@ -757,7 +756,7 @@ namespace Dravodor.JalmeZo.Client.Performance
 			_UserSession.AdviseOnAllEvents( EventsToAdvise, Callback );
 		}
 
-		public void AdviseOnObjectsEvents( IAdviseManager_package.AdviseInfo[] AdviseInfo, IEventsCallback Callback )
+		public void AdviseOnObjectsEvents( DS.IAdviseManager_package.AdviseInfo[] AdviseInfo, IEventsCallback Callback )
 		{
 			_Stats.DoStat( "IUserSession.AdviseOnObjectsEvents" );
 			_UserSession.AdviseOnObjectsEvents( AdviseInfo, Callback );

@@ -658,44 +658,4 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands
 		#endregion
 	}
 
-	#region Delegates and EventArgs
-	public delegate void CommandsExtSupportCancelEventHandler(Object sender, CommandsExtSupportCancelEventArgs e);
-
-	public class CommandsExtSupportCancelEventArgs : CancelEventArgs
-	{
-		public ViewContext ViewContext;
-		public IViewSite ViewSite;
-		public ISelectionContext SelectionContext;
-		public IToolStripProvider ToolStripProvider;
-		public ICommandsExtensionInfo CommandsExtensionInfo;
-		public ICommandsExtension CommandsExtension;
-
-		public CommandsExtSupportCancelEventArgs(
-			ViewContext viewContext,
-			IViewSite viewSite,
-			ISelectionContext selectionContext,
-			IToolStripProvider toolStripProvider,
-			ICommandsExtensionInfo commandsExtensionInfo,
-			ICommandsExtension commandsExtension
-			)
-			: base(false)
-		{
-			ViewContext = viewContext;
-			ViewSite = viewSite;
-			SelectionContext = selectionContext;
-			ToolStripProvider = toolStripProvider;
-			CommandsExtensionInfo = commandsExtensionInfo;
-			CommandsExtension = commandsExtension;
-		}
-
-		/// <summary>
-		/// Only CommandsExtension is set; every other field stays null.
-		/// </summary>
-		public CommandsExtSupportCancelEventArgs(ICommandsExtension commandsExtension)
-			: base(false)
-		{
-			CommandsExtension = commandsExtension;
-		}
-	}
-	#endregion
 }

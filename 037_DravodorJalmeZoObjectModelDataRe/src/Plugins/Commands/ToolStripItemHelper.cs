@@ -13,7 +13,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands
 		/// </summary>
 		/// <param name="action">Action with settings.</param>
 		/// <returns>ToolStripItem based on action settings, or <c>null</c> if <paramref name="action"/> is <c>null</c>.</returns>
-		public static ToolStripItem CrateToolStripSplitButton(Dravodor.JalmeZo.ObjectModel.DataRepresentation.IAction action)
+		public static ToolStripItem CrateToolStripSplitButton(IAction action)
 		{
 			// A null action gives null. Separators are checked first. Only an IAction2 with at
 			// least one child gets a split button; everything else gets a plain button.
@@ -25,7 +25,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands
 			{
 				return action.CreateToolStripSeparator();
 			}
-			Dravodor.JalmeZo.ObjectModel.DataRepresentation.IAction2 action2 = action as IAction2;
+			IAction2 action2 = action as IAction2;
 			if (action2 == null || action2.ChildActions == null || action2.ChildActions.Length == 0)
 			{
 				return action.CreateToolStripButton();
@@ -41,7 +41,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands
 		/// </summary>
 		/// <param name="action">Action with settings.</param>
 		/// <returns>ToolStripMenuItem based on action settings, or <c>null</c> if <paramref name="action"/> is <c>null</c>.</returns>
-		public static ToolStripItem CrateToolStripSplitMenu(Dravodor.JalmeZo.ObjectModel.DataRepresentation.IAction action)
+		public static ToolStripItem CrateToolStripSplitMenu(IAction action)
 		{
 			// Same rule for menus: only an IMenuAction with children gets a drop-down. An IAction2
 			// that is not a menu action gets a plain menu item.
@@ -53,7 +53,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands
 			{
 				return action.CreateToolStripSeparator();
 			}
-			Dravodor.JalmeZo.ObjectModel.DataRepresentation.IMenuAction menuAction = action as IMenuAction;
+			IMenuAction menuAction = action as IMenuAction;
 			if (menuAction == null || menuAction.ChildActions == null || menuAction.ChildActions.Length == 0)
 			{
 				return action.CreateToolStripMenuItem();
@@ -69,7 +69,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands
 		/// <param name="toolStripDropDownItem">Parent ToolStripDropDownItem item.</param>
 		/// <param name="action">Child action info.</param>
 		/// <returns><paramref name="toolStripDropDownItem">ToolStripDropDownItem item</paramref>.</returns>
-		private static ToolStripDropDownItem _FillToolStripDropDownItem(ToolStripDropDownItem toolStripDropDownItem, Dravodor.JalmeZo.ObjectModel.DataRepresentation.IAction2 action)
+		private static ToolStripDropDownItem _FillToolStripDropDownItem(ToolStripDropDownItem toolStripDropDownItem, IAction2 action)
 		{
 			// Name, text and image are set from the parent action after the item is created, so
 			// they replace whatever the create call set.
@@ -78,7 +78,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands
 			toolStripDropDownItem.Image = action.Image;
 			// Only one level is filled: this loop does not descend into a child's own
 			// ChildActions.
-			foreach (Dravodor.JalmeZo.ObjectModel.DataRepresentation.IAction action2 in action.ChildActions)
+			foreach (IAction action2 in action.ChildActions)
 			{
 				ToolStripItem tsi = null;
 				if (action2.IsSeparator)

@@ -44,7 +44,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 
             // The holder must also be an ISessionHolder; any other IObjectHolder fails this cast.
             Session = ((ISessionHolder)data).Session;
-            AttachmentSize = data[Message.PR_MESSAGE_SIZE_LONG];
+            AttachmentSize = data[Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Message.PR_MESSAGE_SIZE_LONG];
             AttachmentName = data[Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Attachment.PR_ATTACH_LONG_FILENAME];
 
             IsAttachment = data.Category.IsOrInheritedFrom(Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Attachment.CategoryOID);

@@ -146,6 +146,16 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
             // instance was created for.
             PluginManagment.AppendCustomFormInfo(
                 new CustomFormInfo(
+                    FormContext.Inplace, FormPriority.AboveHigh,
+                    typeof (View.ObjectProperties.View),
+                    null, View.ObjectProperties.View.UniqueName,
+                    Resource.Object, Resource.ObjectDesc,
+                    new[] {"JalmeZo.System.Object"},
+                    null
+                    ));
+
+            PluginManagment.AppendCustomFormInfo(
+                new CustomFormInfo(
                     FormContext.Inplace, FormPriority.Normal,
                     typeof (View.AccessControl.Users.UserPropertiesControl),
                     "000000042023799A98C247F89C08BDC292F587DE", 
@@ -810,6 +820,21 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
                 });
 
             PluginManagment.AppendCustomFormInfo(
+                new CustomFormInfo(
+                    FormContext.SelectionProvider, FormPriority.Normal,
+                    typeof(View.Messaging.AddressBooksView.AddressesBookView),
+                    null, View.Messaging.AddressBooksView.AddressesBookView.UniqueName,
+                    View.Messaging.AddressBooksView.Resource.Name,
+                    Resource.AddressBookContainerDesc,
+                    new[] {"JalmeZo.System.Messaging.Address books container"}, 
+                    null)
+                {
+                    CustomFormInfoActionInfos =
+                        View.ObjectContainer.ObjectContainerSelectionForm2.ObjectContainerSelectionForm2Actions.
+                            ActionInfos
+                });
+
+            PluginManagment.AppendCustomFormInfo(
                 new CustomContainerFormInfo(
                     FormContext.SelectionProvider, FormPriority.Normal,
                     typeof(View.BusinessLogic.DocumentType.DocumentTypeSelectionForm),
@@ -878,18 +903,6 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
                     // The routes views manager hides the generic view customisation form for route
                     // views.
                     OverridenFromsUniqueNames = new[] {ObjectModel.DataRepresentation.View.Views.CustomizeViewForm.UniqueName},
-                    CustomFormInfoActionInfos = View.BasePropertiesControlActions.ActionInfos
-                });
-
-            PluginManagment.AppendCustomFormInfo(
-            new CustomFormInfo(
-                FormContext.Inplace, FormPriority.Normal,
-                typeof(View.BusinessLogic.Coordination.InplaceForm),
-                null, View.BusinessLogic.Coordination.InplaceForm.UniqName,
-                View.BusinessLogic.Coordination.Resources.FormName, View.BusinessLogic.Coordination.Resources.FormDesc,
-                new[] { "JalmeZo.Business logic.Coordination.Coordinate point" }, 
-                null)
-                {
                     CustomFormInfoActionInfos = View.BasePropertiesControlActions.ActionInfos
                 });
 
@@ -1261,7 +1274,6 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 
             // These register application-wide settings pages rather than category forms.
             PluginManagment.AppenGlobalSettingsInfo(new View.ApplicationSettings.ProcessorAcceleration.ProcessorAccelerationSettingsInfo());
-            PluginManagment.AppenGlobalSettingsInfo(new View.ApplicationSettings.Scanner.ScannerControlInfo());
             PluginManagment.AppenGlobalSettingsInfo(new View.ApplicationSettings.Routes.RoutesControlInfo());
             PluginManagment.AppenGlobalSettingsInfo(new View.ApplicationSettings.DistributionDelegated.DistributionDelegatedControlInfo());
             PluginManagment.AppenGlobalSettingsInfo(new View.ApplicationSettings.ClientLocalization.ClientLocalizationControlInfo());

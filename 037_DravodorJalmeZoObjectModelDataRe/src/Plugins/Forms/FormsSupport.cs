@@ -349,7 +349,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
             }
 
             var inplaceFormCategory = _CurrentObject.Category;
-            var formInfos = inplaceFormCategory.FormInfoManager.GetFormInfos(context, append: true);
+            var formInfos = inplaceFormCategory.FormInfoManager.GetFormInfos(context, includeParentCategories: true);
 
             // In container context, forms without the container flag pass on CanInstallForm alone.
             // Container forms must be unbound, or bound to the same attribute name.
@@ -677,7 +677,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
                 {
                     if (_WorkStatisticsCollector != null)
                     {
-                        DS.OID parentOID = Objects.UnspecifiedObjectOID;
+                        DS.OID parentOID = ApplicationServer.ObjectDataManagment.Schema.Objects.UnspecifiedObjectOID;
                         try
                         {
                             parentOID = _CurrentObject.Parent.Id;
@@ -876,7 +876,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
                         SynchronizeInvoke(
                             delegate
                             {
-                                _CurrentInplaceForm = _CurrentViewSite.CreateInplaceFormCollectionContainer(ViewContext.Editor);
+                                _CurrentInplaceForm = _CurrentViewSite.CreateInplaceFormCollectionContainer(ViewContext.InplaceForm);
                             });
                     }
                     return _CurrentInplaceForm;
@@ -997,7 +997,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
                 if (_ObjectSite != this)
                     throw;
 
-                ExceptionForm.ShowException(ExceptionHelper.GetExceptionMessage(exception),
+                ExceptionForm.ShowException(ExceptionHelper.GetExceptionMessage(exception, currentObject.Session),
                                             exception.ToString(),
                                             Resource.SavingExceptionCaption);
                 return ActionStatus.Failed;

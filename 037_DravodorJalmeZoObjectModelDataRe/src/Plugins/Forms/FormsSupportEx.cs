@@ -5,6 +5,7 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
 
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Category;
+using DS;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 {

@@ -10,7 +10,7 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.OnlineHelp.Schema;
+using static Dravodor.JalmeZo.ExternalModules.BusinessLogic.OnlineHelp.Schema;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Category;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectBrowser;
 using Dravodor.JalmeZo.ObjectModel.Properties;
@@ -461,7 +461,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 				actionSaveClose.Visible = false;
 
 				// Save-and-close is shown only when the control lives in a standalone form window.
-				if (this._ViewContext == ViewContext.ViewFormWindow)
+				if (this._ViewContext == ViewContext.WindowForm)
 					actionSaveClose.Visible = true;
 			}
 
@@ -552,7 +552,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 			    _InitializeDesignModeActions();
 				// The close command and the help entry are merged only when the control runs in a
 				// standalone form window.
-				if (this._ViewContext == ViewContext.ViewFormWindow)
+				if (this._ViewContext == ViewContext.WindowForm)
 				{
 					this._AddMenuItem(actionClose, fileItem, insertIndex);
 
@@ -670,7 +670,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 			var session = this.CurrentObject != null ? CurrentObject.Session : null;
 			if (String.IsNullOrEmpty(url))
 			{
-				url = Dravodor.JalmeZo.ApplicationServer.ProductName.GetProductInfo(session.Session, ProductInfoFields.URLServerPath);
+				url = Dravodor.JalmeZo.ApplicationServer.ProductName.GetProductInfo(session.Session, ProductInfoFields.UserDocumentationURL);
 			}
 
 			HelpManager.ShowHelp(this, url, session);

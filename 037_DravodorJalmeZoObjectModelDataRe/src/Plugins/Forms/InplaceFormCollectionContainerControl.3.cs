@@ -10,7 +10,7 @@ using Dravodor.FUIS.Controls;
 using Dravodor.FUIS.ErrorUI;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Folder;
+using static Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Folder;
 using Dravodor.JalmeZo.ObjectModel;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation;
@@ -22,7 +22,6 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Folder;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectBrowser;
 using Dravodor.JalmeZo.ThreadManagement;
 using Dravodor.TemplateLibrary;
-using Rm = Dravodor.JalmeZo.ObjectModel.Resource;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 {
@@ -105,7 +104,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 			// through the application server.
 			using (new SystemWaitCursor())
 			{
-				if (_ViewContext == ViewContext.SeparateWindow)
+				if (_ViewContext == ViewContext.WindowForm)
 				{
 					IWindowForm windowForm = _ViewSite.ContextForm as IWindowForm;
 					if (windowForm != null)

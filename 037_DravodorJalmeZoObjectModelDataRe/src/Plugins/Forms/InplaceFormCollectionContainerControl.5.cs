@@ -224,7 +224,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 
 			_VisibleStateForAttachmentListViewDocumentCardListView(true);
 
-			int idxICon = IconManager.GetIconIndex(CurrentObject.Session, CurrentObject.Category);
+			int idxICon = IconManager.GetIconIndex(CurrentObject.Session, CurrentObject.Category, IconManager.IconTypes.CategoryObject);
 
 			_DocumentCardListView.Items.Add(Resource.Card, idxICon);
 		}
@@ -314,7 +314,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 															});
 					// Attachments flagged hidden are left out unless IgnoreHiddenAttach is set; a
 					// missing or absent flag counts as visible.
-					foreach (IObjectHolder item in container.QueryObjects())
+					foreach (IObjectHolder item in container.QueryObjects(0, false))
 					{
 						IObjectPropertyHolder objPropHolder = item[Attachment.PR_ATTACH_HIDDEN];
 

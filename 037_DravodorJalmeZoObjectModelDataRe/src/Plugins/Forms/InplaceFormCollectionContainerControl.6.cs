@@ -25,9 +25,6 @@ using Dravodor.TemplateLibrary;
 using SourceGrid;
 using FUIS = Dravodor.FUIS;
 using TemplatesLib = Dravodor.TemplateLibrary;
-using ActionBarHostFacade = Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ActionBarHostFacade;
-using InfoFlowDocTreeForm = Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.InfoFlowDocTreeForm;
-using InformationEventArgs = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Interfaces.InformationEventArgs;
 using Attachment = Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Attachment.Attachment;
 
 

@@ -16,7 +16,6 @@ using Dravodor.JalmeZo.ThreadManagement;
 using Dravodor.FUIS;
 using Dravodor.TemplateLibrary;
 using Microsoft.VisualBasic;
-using StringWriter=Dravodor.JalmeZo.ObjectModel.Utils.StringWriter;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 {

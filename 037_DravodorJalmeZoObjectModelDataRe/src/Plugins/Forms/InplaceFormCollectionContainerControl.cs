@@ -5,7 +5,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.FUIS.ErrorUI;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.DocumentType;
+using static Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.DocumentType;
 using Dravodor.FUIS;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.DocumentType.FieldSettings;
@@ -85,7 +85,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 
         private bool _ContentsRestrictionChanged = false;
         private TableRestriction? _ContentsRestriction = null;
-        private OID _UserGroupFilter = null;
+        private OID _UserGroupFilter = Dravodor.JalmeZo.ApplicationServer.Converters.OID.Unspecified;
 
         private FilePreviewHandlerHostControl _FilePreviewHandlerHostControl;
         private QuestionFilePreviewControl _QuestionFilePreviewControl;

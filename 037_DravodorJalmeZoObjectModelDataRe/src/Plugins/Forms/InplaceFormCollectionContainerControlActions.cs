@@ -64,7 +64,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
                     actionInfoList.Add(actionDesignerMode);
 
                 var actionClose = new ActionInfo(StandardActionNames.ActionCloseForm, Resource.Exit,
-                    Resource.Exit,  Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.UserDepartmentForm.Resource.ImageCloseForm, -1, ToolStripItemDisplayStyle.ImageAndText,
+                    Resource.Exit,  Dravodor.JalmeZo.ObjectModel.Properties.Resources.ImageCloseForm, -1, ToolStripItemDisplayStyle.ImageAndText,
                     false, StandardMenuNames.MenuItemFile, null, false, Shortcut.None, 20);
                     actionInfoList.Add(actionClose);
 

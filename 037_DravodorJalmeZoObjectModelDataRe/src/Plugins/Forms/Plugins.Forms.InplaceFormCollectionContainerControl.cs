@@ -5,7 +5,6 @@ using DataRepresentation = Dravodor.JalmeZo.ObjectModel.DataRepresentation;
 using DevAge.Drawing;
 using DevAge.Drawing.VisualElements;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms.Settings;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
 using patches = Dravodor.FUIS.WindowsFormsPatches;
 

@@ -1081,5 +1081,14 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms {
                 return ResourceManager.GetString("UserGroupDesc", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Saving error.
+        /// </summary>
+        internal static string SavingExceptionCaption {
+            get {
+                return ResourceManager.GetString("SavingExceptionCaption", resourceCulture);
+            }
+        }
     }
 }

@@ -2,7 +2,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Drawing.Drawing2D;
-using Dravodor.FUIS.ButtonsWithMenu;  //For toolstrip editor - checking whether the control is in designer mode
 using Dravodor.FUIS;
 using Dravodor.JalmeZo.ObjectModel.Properties;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ApplicationSettings.ProcessorAcceleration;

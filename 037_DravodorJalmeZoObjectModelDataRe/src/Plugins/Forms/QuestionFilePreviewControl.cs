@@ -18,7 +18,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 			InitializeComponent();
 
 			// Read once per control; later setting changes do not affect existing instances.
-			var textSize = Settings.Default.InterfaceElementsTextSize;
+			var textSize = View.ApplicationSettings.ProcessorAcceleration.Settings.Default.InterfaceElementsTextSize;
 
 			// Sizes below 9, including 0, keep the designer font from resources.
 			if ( textSize == 0 || textSize < 9 )

@@ -246,11 +246,12 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Check.
+        ///   Looks up a localized resource of type System.Drawing.Bitmap.
         /// </summary>
-        internal static string Check {
+        internal static System.Drawing.Bitmap Check {
             get {
-                return ResourceManager.GetString("Check", resourceCulture);
+                object obj = ResourceManager.GetObject("Check", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
             }
         }
         
@@ -647,11 +648,12 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Uncheck.
+        ///   Looks up a localized resource of type System.Drawing.Bitmap.
         /// </summary>
-        internal static string Uncheck {
+        internal static System.Drawing.Bitmap Uncheck {
             get {
-                return ResourceManager.GetString("Uncheck", resourceCulture);
+                object obj = ResourceManager.GetObject("Uncheck", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
             }
         }
         
@@ -744,5 +746,41 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic {
             }
         }
 
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Department....
+        /// </summary>
+        internal static string MoveActorChooseDepartmentText {
+            get {
+                return ResourceManager.GetString("MoveActorChooseDepartmentText", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Choose the department to move the selected employees to.
+        /// </summary>
+        internal static string MoveActorNoDepartmentText {
+            get {
+                return ResourceManager.GetString("MoveActorNoDepartmentText", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Move to: {0}.
+        /// </summary>
+        internal static string MoveActorTargetDepartmentText {
+            get {
+                return ResourceManager.GetString("MoveActorTargetDepartmentText", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The employees already belong to this department.
+        /// </summary>
+        internal static string MoveActorSameDepartmentText {
+            get {
+                return ResourceManager.GetString("MoveActorSameDepartmentText", resourceCulture);
+            }
+        }
     }
 }

@@ -288,7 +288,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic
 			{
 				if (ObjectTree.Count == 1)
 				{
-					SelectedAttributeBranch cib;
+					ISelectedItem cib;
 					cib = ObjectTree[0];
 					
 					if (cib.ContainerAttribute == null)

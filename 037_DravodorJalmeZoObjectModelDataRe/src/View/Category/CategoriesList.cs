@@ -113,7 +113,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Category
 
 			_ListChildCategories.SmallImageList = IconManager.ImageList;
 
-            IJalmeZoObjectHolder category = sessionHolder.CategoriesManager.FindCategories("JalmeZo.System.Category")[0];
+            ICategoryDescriptionHolder category = sessionHolder.CategoriesManager.FindCategories("JalmeZo.System.Category")[0];
 
 			IPropertyValueHolder[][] allProperties = sessionHolder.GetObjectsProperties(
 				_AllCategories.ToArray(),
@@ -185,7 +185,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Category
 					}
 					if (Icon != null)
 					{
-						newItem.ImageIndex = IconManager.GetIconIndex(sessionHolder, newItem.CategoryOID, Icon, IconManager.IconTypes.ImageList);
+						newItem.ImageIndex = IconManager.GetIconIndex(sessionHolder, newItem.CategoryOID, Icon, IconManager.IconTypes.CategoryObject);
 					}
 					else
 						newItem.ImageIndex = 0;

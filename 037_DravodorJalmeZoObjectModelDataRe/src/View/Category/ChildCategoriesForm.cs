@@ -230,7 +230,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Category
 				{
 					using (IObjectContainer objectsContainer = hidenRulePropHolder.OpenChildrenObjectsContainer())
 					{
-						formCetegories.Initialize(parentObject.Session, objectsContainer.GetObjectOIDs());
+						formCetegories.Initialize(parentObject.Session, objectsContainer.GetObjectOIDs(objectsContainer.Count, false));
 					}
 				}
 				else if (containerAttribute.ContainedCategory == null)

@@ -17,6 +17,10 @@ using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer;
 using Dravodor.FUIS.ErrorUI;
 using AttributeResources = Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Attribute.Resources;
+using SchemaPropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
+using AccessControlPropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.Schema.PropertyTags;
+using CategoryPropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema.PropertyTags;
+using Document = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Document;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.DocumentCard
 {
@@ -80,12 +84,12 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.DocumentCard
             // инициализация ширины колонок
             int width = this.Width - 40;
             _ParentsContainerControl.Columns.Clear();
-            _ParentsContainerControl.Columns.Add(category[PropertyTags.ObjectCategoryOID]);
+            _ParentsContainerControl.Columns.Add(category[SchemaPropertyTags.ObjectCategoryOID]);
             IFieldSettings fieldSettingsGridView;
-            fieldSettingsGridView = _ParentsContainerControl.Columns.Add(category[PropertyTags.DisplayName]) as IFieldSettings;
+            fieldSettingsGridView = _ParentsContainerControl.Columns.Add(category[SchemaPropertyTags.DisplayName]) as IFieldSettings;
             fieldSettingsGridView.Width = width / 2;
             fieldSettingsGridView.Resizable = true;
-            fieldSettingsGridView = _ParentsContainerControl.Columns.Add(category[PropertyTags.ParentObjectOID]) as IFieldSettings;
+            fieldSettingsGridView = _ParentsContainerControl.Columns.Add(category[AccessControlPropertyTags.ParentObjectOID]) as IFieldSettings;
             fieldSettingsGridView.Width = width / 2;
             fieldSettingsGridView.Resizable = true;
 
@@ -429,17 +433,19 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.DocumentCard
 
             // инициализация ширины колонок
             _DocumentsObjectContainerControl.Columns.Clear();
-            _DocumentsObjectContainerControl.Columns.Add(systemCategory[PropertyTags.Icon]);
-            _DocumentsObjectContainerControl.Columns.Add(systemCategory[PropertyTags.DisplayName]);
+            _DocumentsObjectContainerControl.Columns.Add(systemCategory[CategoryPropertyTags.Icon]);
+            _DocumentsObjectContainerControl.Columns.Add(systemCategory[SchemaPropertyTags.DisplayName]);
             // The subject column comes from the message category and is shown for every row.
             _DocumentsObjectContainerControl.Columns.Add(mailCategory[Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Message.PR_SUBJECT]);
-            _DocumentsObjectContainerControl.Columns.Add(systemCategory[PropertyTags.ObjectOwnerOID]);
-            _DocumentsObjectContainerControl.Columns.Add(systemCategory[ PropertyTags.ObjectCreationTime ]);
-            _DocumentsObjectContainerControl.Columns.Add(systemCategory[PropertyTags.ObjectModificationTime]);
+            _DocumentsObjectContainerControl.Columns.Add(systemCategory[AccessControlPropertyTags.ObjectOwnerOID]);
+            _DocumentsObjectContainerControl.Columns.Add(systemCategory[ SchemaPropertyTags.ObjectCreationTime ]);
+            _DocumentsObjectContainerControl.Columns.Add(systemCategory[SchemaPropertyTags.ObjectModificationTime]);
             // Column 1, the display name, takes up the remaining width.
             _DocumentsObjectContainerControl.Columns[1].DataGridViewColumn.AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
+            // Rebuild: the messaging column value provider that drew message-state icons is not in
+            // this part, so rows keep the default provider and messages show their category icon.
             _DocumentsObjectContainerControl.ColumnValueProvider
-                = new Messaging.ColumnValueProvider(_DocumentsObjectContainerControl.DefaultColumnValueProvider);
+                = _DocumentsObjectContainerControl.DefaultColumnValueProvider;
 
             
         }

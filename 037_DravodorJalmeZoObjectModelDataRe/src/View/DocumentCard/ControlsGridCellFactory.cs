@@ -40,15 +40,15 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.DocumentCard
             // the name followed by a colon, such as "Author:".
             switch (attribute.Format)
             {
-                case AttributeFormat.DataTimeGeneral:
-                case AttributeFormat.SingleChoice:
-                case AttributeFormat.DateTimeTime:
-                case AttributeFormat.DateTimeShortWithTime:
-                case AttributeFormat.DateTimeGeneralWithoutMemos:
-                case AttributeFormat.DateTimeTimeWithoutMemos:
-                case AttributeFormat.DateTimeShortWithTimeWithoutMemos:
-                case AttributeFormat.MultiChoice:
-                case AttributeFormat.MultiChoiceTypedLink:
+                case AttributeFormat.Date:
+                case AttributeFormat.ObjectReference:
+                case AttributeFormat.Time:
+                case AttributeFormat.DateTime:
+                case AttributeFormat.DateUTC:
+                case AttributeFormat.TimeUTC:
+                case AttributeFormat.DateTimeUTC:
+                case AttributeFormat.ObjectReferences:
+                case AttributeFormat.MultiDitionary:
                     return new ControlsGridCellLinkLabel(attribute.DisplayName + ":");
                 default:
                     return new ControlsGridCellLabel(attribute.DisplayName + ":");
@@ -76,12 +76,12 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.DocumentCard
 
             switch (attribute.Format)
             {
-                case AttributeFormat.TextString:
+                case AttributeFormat.String:
                     result = new ControlsGridCellTextBox();
                     break;
 
-                case AttributeFormat.TextStringMultiline:
-                case AttributeFormat.TextStringMultilineRTF:
+                case AttributeFormat.StringMultiLine:
+                case AttributeFormat.Text:
                     result = new ControlsGridCellTextBoxMultiLine();
                     break;
 
@@ -89,13 +89,13 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.DocumentCard
                     result = new ControlsGridCellCheckBox();
                     break;
 
-                case AttributeFormat.NumericDecimalMonetary:
+                case AttributeFormat.Currency:
                     result = new ControlsGridCellCurrency();
                     break;
 
                 // Float attributes get float limits, so a value that would overflow a float is
                 // caught at input rather than on save.
-                case AttributeFormat.NumericDecimal:
+                case AttributeFormat.Double:
                     // для отловки исключения 
                     if (attribute.Tag.Type == DS.ptR4.ConstVal)
                         result = new ControlsGridCellDecimal(typeof(float), float.MaxValue, float.MinValue);
@@ -103,51 +103,51 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.DocumentCard
                         result = new ControlsGridCellDecimal();
                     break;
 
-                // Each integer format is limited to its own CLR range; for example NumericWord
+                // Each integer format is limited to its own CLR range; for example Int16
                 // allows only -32768 to 32767.
-                case AttributeFormat.NumericWord:
+                case AttributeFormat.Int16:
                     result = new ControlsGridCellDecimal(typeof(Int16), Int16.MaxValue, Int16.MinValue);
                     break;
 
-                case AttributeFormat.NumericInteger:
+                case AttributeFormat.Int32:
                     result = new ControlsGridCellDecimal(typeof(Int32), Int32.MaxValue, Int32.MinValue);
                     break;
 
-                case AttributeFormat.NumericLong:
+                case AttributeFormat.Int64:
                     result = new ControlsGridCellDecimal(typeof(Int64), Int64.MaxValue, Int64.MinValue);
                     break;
 
-                case AttributeFormat.DateTimeTime:
-                case AttributeFormat.DateTimeTimeWithoutMemos:
+                case AttributeFormat.Time:
+                case AttributeFormat.TimeUTC:
                     // With no settings manager the pattern is null and the picker uses its own
                     // default format.
                     string timePattern = settingsManager != null ? settingsManager.Settings.TimeFormatPattern : null;
                     result = new ControlsGridCellDateTimePicker(ControlsGridCellDateTimePickerFormat.Time, timePattern);
                     break;
 
-                case AttributeFormat.DateTimeShortWithTime:
-                case AttributeFormat.DateTimeShortWithTimeWithoutMemos:
+                case AttributeFormat.DateTime:
+                case AttributeFormat.DateTimeUTC:
                     string dateTimePattern = settingsManager != null ? settingsManager.Settings.DateTimeFormatPattern : null;
                     result = new ControlsGridCellDateTimePicker(ControlsGridCellDateTimePickerFormat.DateAndTime, dateTimePattern);
                     break;
 
                 // The general date format never reads a user pattern, even when a settings manager
                 // is given.
-                case AttributeFormat.DataTimeGeneral:
-                case AttributeFormat.DateTimeGeneralWithoutMemos:
+                case AttributeFormat.Date:
+                case AttributeFormat.DateUTC:
                     result = new ControlsGridCellDateTimePicker(ControlsGridCellDateTimePickerFormat.Date);
                     break;
 
-                case AttributeFormat.SingleChoice:
+                case AttributeFormat.ObjectReference:
                     result = new ControlsGridCellObjectPropertyValueEdit(attribute);
                     break;
 
-                case AttributeFormat.MultiChoice:
-                case AttributeFormat.MultiChoiceTypedLink:
+                case AttributeFormat.ObjectReferences:
+                case AttributeFormat.MultiDitionary:
                     result = new ControlsGridCellObjectPropertyMultiValueEdit(attribute);
                     break;
 
-                case AttributeFormat.Position:
+                case AttributeFormat.ChildDocument:
                     result = new ControlsGridCellObjectPropertySubDocument(attribute);
                     break;
 

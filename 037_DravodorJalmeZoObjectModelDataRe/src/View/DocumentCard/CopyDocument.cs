@@ -10,6 +10,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.DocumentCard
 	using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 
 	using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
+	using AttributeFormat = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.AttributeFormat;
+	using ObjectWithAttachedFile = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.ObjectWithAttachedFile;
+	using ObjectWithDigitalSignatures = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DigitalSignature.Schema.ObjectWithDigitalSignatures;
 
 	/// <summary>
 	/// Copies chosen fields, attached files and nested elements from one document into another.
@@ -74,7 +77,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.DocumentCard
 							// assigned as a plain value.
 							attachedFileOIDs = sourceField.OIDs;
 						}
-						else if (sourceAttribute.Format == AttributeFormat.ObjectOIDSetElementID)
+						else if (sourceAttribute.Format == AttributeFormat.ObjectContainer)
 						{
 							// Element sets are also recreated as new child objects; the attribute
 							// is kept so its contained category is known later.

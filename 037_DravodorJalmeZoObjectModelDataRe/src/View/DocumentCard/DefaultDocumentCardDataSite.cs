@@ -70,7 +70,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.DocumentCard
             // to the raw Value.
             if (documentCardField.Attribute.Tag.Type == DS.ptBinary.ConstVal &&
                 documentCardField.Attribute.Format ==
-                Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.AttributeFormat.TextStringMultilineRTF)
+                Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.AttributeFormat.Text)
             {
                 return Encoding.UTF8.GetString(dataObject[documentCardField.Attribute.Tag].BinaryValue);
             }

@@ -112,8 +112,8 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.DocumentCard
       if (!newField.Hidden)
       {
         // еще два частных случая
-        if (attribute.Format == DS.PropFormat.PT_MV_UNICODE || attribute.Format == DS.PropFormat.PT_UNICODE ||
-            attribute.Format == DS.PropFormat.PT_MV_TSTRING || attribute.Format == DS.PropFormat.txtMV_ANSI)
+        if (attribute.Format == Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.AttributeFormat.StringMultiLine ||
+            attribute.Format == Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.AttributeFormat.Text)
         {
           int numberOfLines = DocumentsLibraryHelper.GetNumberOfLinesInMultilineField(attribute.Session);
           if (numberOfLines != 0)

@@ -37,6 +37,8 @@ using Dravodor.FUIS.Controls;
 using Dravodor.JalmeZo.Preview;
 using DS;
 using OID = DS.OID;
+using AttributeFormat = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.AttributeFormat;
+using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
 
 
 #endregion
@@ -723,7 +725,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.DocumentCard
 
 		private void _ActionCopyLink_Perform()
 		{
-            Clipboard.SetText(OID.ToString(ObjectHolder.Id));
+            Clipboard.SetText(Dravodor.JalmeZo.ApplicationServer.Converters.OID.ToString(ObjectHolder.Id));
 		}
 
 		private void _ActionShowAllParents_Perform()
@@ -1266,7 +1268,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.DocumentCard
 			// rejected.
 			if (field != null && documentCardField.ValueRequired && field.ControlsGridRow.Edit.IsEmpty)
 			{
-				if (field.Attribute.Format == AttributeFormat.Reference || field.Attribute.Format == AttributeFormat.SubDocument || field.Attribute.Format == AttributeFormat.FlagedReference)
+				if (field.Attribute.Format == AttributeFormat.ObjectReference || field.Attribute.Format == AttributeFormat.ChildDocument || field.Attribute.Format == AttributeFormat.ObjectReferences)
 				{
 					SetError(field, Resources.NotSelectValue);
 				}
@@ -1387,7 +1389,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.DocumentCard
                             ? new byte[0]
                             : Encoding.UTF8.GetBytes((string)documentCardField.Value));
 				}
-				else if (documentCardField.Attribute.Format == AttributeFormat.String || documentCardField.Attribute.Format == AttributeFormat.Enum)
+				else if (documentCardField.Attribute.Format == AttributeFormat.String || documentCardField.Attribute.Format == AttributeFormat.StringMultiLine)
 				{
 					object oldValue;
 

@@ -186,6 +186,15 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.DocumentCard {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to .
+        /// </summary>
+        internal static string DefaultImageKey {
+            get {
+                return ResourceManager.GetString("DefaultImageKey", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Ищет локализованную строку, похожую на Document card view panel..
         /// </summary>
         internal static string DocumentCardInplaceFormDesc {

@@ -6,7 +6,6 @@ using System.ComponentModel.Design;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
 using static Dravodor.JalmeZo.ApplicationServer.EventLogDictionary.Schema;
-using Resource = Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.EventLog.EventLogInformationForm.Resource;
 using Dravodor.JalmeZo.ApplicationServer;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.EventLog
@@ -127,7 +126,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.EventLog
                     EventLogInformationForm.ActionCopyName,
                     Resource.CopyMessage, Resource.CopyMessage, Resource.imageCopy,
                     -1, ToolStripItemDisplayStyle.Image, true,
-                    StandardMenuNames.MenuItemFile);
+                    StandardMenuNames.MenuItemFile, null, true, Shortcut.None, -1);
 
                 ret.Add(info);
 

@@ -34,14 +34,14 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ExternalModules
         public class ColumnValueProvider : IColumnValueProvider
         {
             private IColumnValueProvider _ColumnValueProviderBase;
-            private ObjectContainerControl _ObjectContainer;
+            private IObjectContainerView _ObjectContainer;
 
             /// <summary>
             /// Initializes a new instance of the <see cref="ColumnValueProvider"/> class.
             /// </summary>
             /// <param name="columnValueProviderBase">The base class of the column value provider.</param>
             /// <param name="containerControl">The container control.</param>
-            public ColumnValueProvider(IColumnValueProvider columnValueProviderBase, ObjectContainerControl containerControl)
+            public ColumnValueProvider(IColumnValueProvider columnValueProviderBase, IObjectContainerView containerControl)
             {
                 // The container is required. The base provider is stored as given, and every
                 // member except the three custom columns forwards to it.
@@ -357,7 +357,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ExternalModules
                 // current values. The using block releases the holder once the buttons are set.
                 using (IObjectHolder objectHolder = ((ISessionHolder)(ObjectContainerView.ObjectContainer.ContainerAttribute)).Session.OpenObject(selection[0]))
                 {
-                    string connectionString = objectHolder[_ConnectionStringAttributeName];
+                    string connectionString = objectHolder[_ConnectionStringAttributeName].StringValue;
 
                     ExternalModuleInformation.StartupTypeEnum startupType = ModulePropertiesControl.GetEnumValue<ExternalModuleInformation.StartupTypeEnum>(
                         objectHolder[_StartupTypeAttributeName],
@@ -635,7 +635,8 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ExternalModules
                     DS.OID[] schemaGroups = ((ISessionHolder)(this.ObjectHolder)).Session.ObjectDataManager.
                         GetChildren(new DS.OID[] { Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.SchemaManagement.Schema.Objects.SchemaDictionary },
                                     new DS.TPropertyTag[] { Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.SchemaManagement.Schema.
-                                        PropertyTags.SchemaGroupHierarchyTag });
+                                        PropertyTags.SchemaGroupHierarchyTag },
+                                    new DS.TableRestriction());
 
                     // The delete call is skipped when no schema groups are returned, whether the
                     // result is null or empty.

@@ -643,7 +643,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ExternalModules
 
       // A new object has no stored status or startup type, so the fallbacks are Stopped and
       // Automatic. For existing objects a missing value shows as Undefined.
-      this._Status = this._GetEnumValue(_StatusAttributeName, this.IsNew ? ExternalModuleInformation.StatusEnum.Stopped : ExternalModuleInformation.StatusEnum.Undefined);
+      this._Status = this._GetEnumValue(_StatusAttributeName, this.IsNew ? ExternalModuleInformation.StatusEnum.Stopped : ExternalModuleInformation.StatusEnum.Unrecognized);
       this._StatusValueLabel.Text = GetStatusString(this._Status);
 
       this._StartupType = this._GetEnumValue(_StartupTypeAttributeName, this.IsNew ? ExternalModuleInformation.StartupTypeEnum.Automatic : ExternalModuleInformation.StartupTypeEnum.Undefined);
@@ -702,18 +702,18 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ExternalModules
     public static bool CanStart(ExternalModuleInformation.StartupTypeEnum startupType, ExternalModuleInformation.StatusEnum status)
     {
       // An Undefined status enables every command, because the real state is unknown.
-      return (status == ExternalModuleInformation.StatusEnum.Stopped || status == ExternalModuleInformation.StatusEnum.Undefined)
+      return (status == ExternalModuleInformation.StatusEnum.Stopped || status == ExternalModuleInformation.StatusEnum.Unrecognized)
         && startupType != ExternalModuleInformation.StartupTypeEnum.Disabled;
     }
 
     public static bool CanStop(ExternalModuleInformation.StartupTypeEnum startupType, ExternalModuleInformation.StatusEnum status)
     {
-      return status == ExternalModuleInformation.StatusEnum.Started || status == ExternalModuleInformation.StatusEnum.Undefined;
+      return status == ExternalModuleInformation.StatusEnum.Started || status == ExternalModuleInformation.StatusEnum.Unrecognized;
     }
 
     public static bool CanRestart(ExternalModuleInformation.StartupTypeEnum startupType, ExternalModuleInformation.StatusEnum status)
     {
-      return (status == ExternalModuleInformation.StatusEnum.Started || status == ExternalModuleInformation.StatusEnum.Undefined) 
+      return (status == ExternalModuleInformation.StatusEnum.Started || status == ExternalModuleInformation.StatusEnum.Unrecognized) 
         && startupType != ExternalModuleInformation.StartupTypeEnum.Disabled;
     }
 
@@ -1134,7 +1134,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ExternalModules
         this._UniqueNameTextBox.Text = autoconfig.UniqueName;
         this._ConnectionUrlMask = autoconfig.ConnectionUrlMask;
         this._FilePathTextBox.Text = autoconfig.RelativePath;
-        if (autoconfig.ModuleType != ExternalModuleInformation.ModuleTypeEnum.Undefined)
+        if (autoconfig.ModuleType != ExternalModuleInformation.ModuleTypeEnum.Unknown)
         {
           // The module type's integer value is used directly as the combo index.
           int typeIndex = (int)autoconfig.ModuleType;
@@ -1348,7 +1348,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ExternalModules
 
         // Unknown values share the Undefined text.
         default:
-        case ExternalModuleInformation.StatusEnum.Undefined:
+        case ExternalModuleInformation.StatusEnum.Unrecognized:
           return Resources.StatusUnrecognized;
       }
     }

@@ -101,15 +101,15 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.LockedObjects
                 _ContainerForm = (IObjectContainerInplaceForm)mainFormView.InplaceForm;
 
                 IAction act = _ContainerForm.ActionManager.FindAction(
-                    InplaceForm.Actions.AppendReferences);
+                    ObjectContainer.InplaceForm.Actions.AppendReferences);
                 if (act != null) act.Visible = false;
  
                 act = _ContainerForm.ActionManager.FindAction(
-                    InplaceForm.Actions.DeleteObjectsReferences);
+                    ObjectContainer.InplaceForm.Actions.DeleteObjectsReferences);
                 if (act != null) act.Visible = false;
 
                 act = _ContainerForm.ActionManager.FindAction(
-                    InplaceForm.Actions.Separator);
+                    ObjectContainer.InplaceForm.Actions.Separator);
                 if (act != null) act.Visible = false;
 
                 _ContainerForm.ObjectContainerView.SelectionChanged += new EventHandler(ObjectContainerView_SelectionChanged);
@@ -274,7 +274,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.LockedObjects
             if (_InstalledContext.ContainsKey(viewContext))
                 return true;
 
-            if (viewContext != ViewContext.ObjectSelectionBaseView)
+            if (viewContext != ViewContext.InplaceForm)
                 return false;
             
             _InstalledContext[viewContext] = null;

@@ -23,7 +23,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.LockedObjects
                 ActionInfo actionUnlock =
                     new ActionInfo(LockedObjectsForm.ActionUnlockName, Resources.ActionUnlockText, Resources.ActionUnlockDesc,
                     Resources.Unlock, -1, ToolStripItemDisplayStyle.ImageAndText, true, StandardMenuNames.MenuItemFile,
-                    null, true, Shortcut.None, IconVisibility.True);
+                    null, true, Shortcut.None, -1);
                 actionInfos.Add(actionUnlock);
 
                 return actionInfos.ToArray(); ;

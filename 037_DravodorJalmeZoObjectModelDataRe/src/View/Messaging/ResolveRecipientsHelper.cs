@@ -6,6 +6,7 @@ using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.MailRecipientContainer;
 using System.Windows.Forms;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.MailRecipientContainer.MailTextBox;
+using MailTextBox = Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.MailRecipientContainer.MailTextBox;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging
 {

@@ -13,6 +13,7 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Tree;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ApplicationSettings;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
+using Dravodor.JalmeZo.ObjectModel.Settings;
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectBrowser
 {
 	/// <summary>
@@ -102,7 +103,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectBrowser
 
 			_Settings = new BrowserSettings ();
 
-			_CommandsSupport = new CommandsExtSupport ( this, this, ViewContext.Explorer, this );
+			_CommandsSupport = new CommandsExtSupport ( this, this, ViewContext.ObjectBrowser, this );
 			_FormsSupport = new FormsSupport ( _ObjectsTreeViewControl, this,this, null);
 			// The editor fills the content panel. This must be set before it is added below, so it
 			// takes the space left by the tree and splitter.
@@ -188,7 +189,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectBrowser
 				}
 			}
 
-			String productName = Dravodor.JalmeZo.ApplicationServer.ProductName.GetProductInfo ( null, Dravodor.JalmeZo.ApplicationServer.ProductInfoFields.Name );
+			String productName = Dravodor.JalmeZo.ApplicationServer.ProductName.GetProductInfo ( null, Dravodor.JalmeZo.ApplicationServer.ProductInfoFields.ProductName );
 			// A missing or blank product name falls back to the generic server-management caption.
 			String caption = String.IsNullOrWhiteSpace ( productName ) ? String.Format ( MainResource.ServersManagement, Dravodor.JalmeZo.ApplicationServer.ProductName.Name ) : String.Format ( MainResource.ProductNamePattern, productName );
 			this.Text = caption;
@@ -277,7 +278,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectBrowser
 			{
 				if ( view != null && view.FormInfo != null && view.InplaceForm != null )
 				{
-					if ( view.WasActivated && ( view.FormInfo.Context & ViewContext.FolderContainer ) != 0 )
+					if ( view.WasActivated && ( view.FormInfo.Context & FormContext.InplaceContainer ) != 0 )
 					{
 						DS.TPropertyTag containerTag = ServerConverters.PropertyTag.Empty;
 						// A tag from IFormInfoContainerTag wins. The inplace container attribute
@@ -652,7 +653,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectBrowser
 				{
 					// A node is used as the parent only when exactly one container attribute
 					// allows creation. Otherwise the user has to select a container node.
-					IAttributeDescriptionHolder[] attributes = parentObjectNode.Object.Category.GetMultiContainerAttributes ( AttributesQueryContext.CreateNewObject,
+					IAttributeDescriptionHolder[] attributes = parentObjectNode.Object.Category.GetMultiContainerAttributes ( AttributesQueryContext.Hierarchy,
 						parentObjectNode.CategoryAttributesToShow );
 					if ( attributes.Length != 1 )
 						throw new Exception ( MainResource.SelectObjectContainer );
@@ -1028,7 +1029,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectBrowser
 			get
 			{
 				IAttributeDescriptionHolder attribute = this._ObjectsTreeViewControl.SelectedObjectContainerAttribute;
-				if ( attribute == null || attribute.Format != ApplicationServer.Attributes.AttributeFormat.Container )
+				if ( attribute == null || attribute.Format != ApplicationServer.ObjectDataManagment.Categories.AttributeFormat.ObjectContainer )
 					return false;
 				// The explicit override applies only after the selection is confirmed to be a
 				// container attribute. It can never enable creation elsewhere.
@@ -1036,7 +1037,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectBrowser
 					return _CreateNewObjectEnabled.Value;
 				// Containers of the generic object category or of the document category never
 				// allow creation through this command.
-				if ( attribute.Format != ApplicationServer.Attributes.AttributeFormat.Container ||
+				if ( attribute.Format != ApplicationServer.ObjectDataManagment.Categories.AttributeFormat.ObjectContainer ||
 					attribute.ContainedCategory == null ||
 					ServerConverters.OID.Equals ( attribute.ContainedCategory.Id, ApplicationServer.ObjectDataManagment.Categories.Schema.Categories.CategoryObjectOID ) == true ||
 					ServerConverters.OID.Equals ( attribute.ContainedCategory.Id, Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Document.Category.OID ) == true )
@@ -1906,7 +1907,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectBrowser
 			{
 				if ( session != null )
 				{
-					url = JalmeZo.ApplicationServer.ProductName.GetProductInfo ( session.Session, ApplicationServer.ProductInfoFields.Url );
+					url = JalmeZo.ApplicationServer.ProductName.GetProductInfo ( session.Session, ApplicationServer.ProductInfoFields.ProductSite );
 				}
 				// Only null reaches the built-in defaults. An empty product URL from the server is
 				// passed through as is.

@@ -75,7 +75,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectBrowser
                 {
                     // Reached with a null session only if url is whitespace but not empty, which
                     // throws and is swallowed below, giving a null result.
-                    url = ApplicationServer.ProductName.GetProductInfo(session.Session, ApplicationServer.ProductInfoFields.DefaultDocumentationURI);
+                    url = ApplicationServer.ProductName.GetProductInfo(session.Session, ApplicationServer.ProductInfoFields.UserDocumentationURL);
                 }
                 if (!string.IsNullOrWhiteSpace(url))
                 {

@@ -9,6 +9,7 @@ using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl;
 using Dravodor.FUIS;
 using DS;
+using AccessDenied = Dravodor.JalmeZo.ApplicationServer.AccessControl.AccessDenied;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectBrowser
 {

@@ -268,7 +268,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer
             {
                 // Always multi-object, and setting a mode throws. AreAllSelected, ResetSelection
                 // and ContentsRestriction also throw NotSupportedException.
-                return SelectionModeEnum.MultiObjects;
+                return SelectionModeEnum.MultiSelect;
             }
             set
             {

@@ -250,7 +250,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer
 						// main category icons should be used instead; see if this object is a category
 						if (rowObject.Session.CategoriesManager.IsObjectBelongToCategory(rowObject.Id, Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema.Categories.CategoryCategoryOID))
 							cat = rowObject.Session.CategoriesManager.GetCategories(new DS.OID[] { rowObject.Id })[0];
-					int index = Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Category.IconManager.GetIconIndex(rowObject.Session, cat, Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Category.IconManager.IconTypes.EdgeIcon);
+					int index = Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Category.IconManager.GetIconIndex(rowObject.Session, cat, Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Category.IconManager.IconTypes.CategoryObject);
 					System.Drawing.Bitmap source = new System.Drawing.Bitmap(Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Category.IconManager.ImageList.Images[index]);
 					// The colour key makes IconManager.BackColor pixels transparent while the icon
 					// is copied into a new bitmap. The grid receives the copy; source is not

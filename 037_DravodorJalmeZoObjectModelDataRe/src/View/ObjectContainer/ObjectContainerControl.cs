@@ -1017,7 +1017,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer
                 return;
 
             TableRestriction mainRestrict = new TableRestriction();
-            mainRestrict.RestrictionType = TableRestrictionType.And;
+            mainRestrict.RestrictionType = DS.resAND.ConstVal;
 
             TableRestriction[] restrictions = Sets.GetValueArray(this.Restrictions);
             List<object> restrictions1 = new List<object>();
@@ -1422,7 +1422,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer
             if (this.FormPreviewVisible == false)
                 return ShutdownStatus.Done;
 
-            ShutdownStatus state = this.FormPreviewQueryShutdown(ShutdownMode.NormalShutdown);
+            ShutdownStatus state = this.FormPreviewQueryShutdown(ShutdownMode.QuerySaveChanges);
 
             switch (state)
             {
@@ -1430,7 +1430,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer
                     return state;
                 // Pending changes are saved before the forced close; a save error is shown but the
                 // preview is still closed.
-                case ShutdownStatus.ChangesPresented:
+                case ShutdownStatus.UserWantSaveChanges:
                     {
                         try
                         {
@@ -1481,7 +1481,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer
                 formsSupport = _FormsSupport;
             }
             if (formsSupport != null)
-                formsSupport.ShutdownInplaceForm(ShutdownMode.Force);
+                formsSupport.ShutdownInplaceForm(ShutdownMode.ForgetChanges);
         }
 
         private void _UpdatePreviewStatus()

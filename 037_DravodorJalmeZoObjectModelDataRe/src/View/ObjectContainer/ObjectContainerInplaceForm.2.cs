@@ -13,6 +13,7 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.SearchControls;
 using Dravodor.FUIS;
 using Dravodor.FUIS.ErrorUI;
 using Action = Dravodor.FUIS.Action;
+using AccessDenied = Dravodor.JalmeZo.ApplicationServer.AccessControl.AccessDenied;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer
 {
@@ -484,7 +485,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer
 					return;
 			}
 			
-			DS.OID[] objOIDs = ChooseReportForObject(SelectionModeEnum.Single);
+			DS.OID[] objOIDs = ChooseReportForObject(SelectionModeEnum.SingleSelect);
 			
 			if (objOIDs == null || objOIDs.Length == 0)
 				return;
@@ -517,7 +518,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer
 						list.Add(item.Value);
 					}
 					
-					filter = new DS.TableRestriction(DS.RestrictionOperator.And, list.ToArray());
+					filter = new DS.TableRestriction(DS.resAND.ConstVal, list.ToArray());
 				}
 			}
 			

@@ -22,7 +22,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer
     using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
     using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
     using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Reporting.Schema;
-    using Dravodor.JalmeZo.ExternalModules.BusinessLogic.AccessToCommands.Schema;
+    using static Dravodor.JalmeZo.ExternalModules.BusinessLogic.AccessToCommands.Schema;
     using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Folder;
 
     public partial class ObjectContainerInplaceForm : BasePropertiesControl,
@@ -208,7 +208,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer
 
         protected virtual void _FillNewObjectHolder(IObjectHolder newObject)
         {
-            newObject[PropertyTags.ObjectReaded].BoolValue = true;
+            newObject[ApplicationServer.ObjectDataManagment.Schema.PropertyTags.ObjectReaded].BoolValue = true;
         }
 
         /// <summary>
@@ -424,7 +424,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer
                 {
                     // The choose button is shown only when the hosting context has the
                     // ObjectSelection flag set. Without a host it is always hidden.
-                    actionChooseSelectedObjects.Visible = (this.InplaceFormCollectionContainer.FormContext & FormContextType.ObjectSelection) != 0;
+                    actionChooseSelectedObjects.Visible = (this.InplaceFormCollectionContainer.FormContext & FormContext.SelectionProvider) != 0;
                 }
                 else
                 {

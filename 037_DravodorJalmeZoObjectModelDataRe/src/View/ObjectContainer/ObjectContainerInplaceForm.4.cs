@@ -383,7 +383,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer
         {
             // Date-time and OID attributes are searchable only for these two tag types; all other
             // formats are always searchable.
-            if (attr.Format == PropertyFormat.ttiDateTime || attr.Format == PropertyFormat.ttiOID)
+            if (attr.Format == ApplicationServer.ObjectDataManagment.Categories.AttributeFormat.DateTime || attr.Format == ApplicationServer.ObjectDataManagment.Categories.AttributeFormat.ObjectReference)
             {
                 if (attr.Tag.Type != 30 && attr.Tag.Type != 31)
                     return false;
@@ -878,8 +878,8 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer
                             && !PropertyTag.Equals(ApplicationServer.ObjectDataManagment.Schema.PropertyTags.ObjectOID, tag)
                             && !PropertyTag.Equals(ApplicationServer.ObjectDataManagment.Schema.PropertyTags.ObjectModificationTime, tag)
                             && !PropertyTag.Equals(ApplicationServer.ObjectDataManagment.Schema.PropertyTags.DisplayName, tag)
-                            && !PropertyTag.Equals(ExternalModules.BusinessLogic.Schema.StandartFieldSettings.Attributes.PR_FLAG_ICON.Tag, tag)
-                            && !PropertyTag.Equals(ExternalModules.BusinessLogic.Schema.StandartFieldSettings.Attributes.PR_HAS_ATTACH.Tag, tag))
+                            && !PropertyTag.Equals(JalmeZo.ExternalModules.BusinessLogic.Schema.StandartFieldSettings.Attributes.PR_FLAG_ICON.Tag, tag)
+                            && !PropertyTag.Equals(JalmeZo.ExternalModules.BusinessLogic.Schema.StandartFieldSettings.Attributes.PR_HAS_ATTACH.Tag, tag))
                         {
                             _ObjectContainerControl.Columns.Add(category.CloseAttributes[i]);
                         }
@@ -893,8 +893,8 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer
                     IDataGridViewFieldSettings displayNameColumn = _ObjectContainerControl.Columns.Insert(0, category[ApplicationServer.ObjectDataManagment.Schema.PropertyTags.DisplayName]);
                     ((IFieldSettings)displayNameColumn).Width = 160;
 
-                    IAttributeDescriptionHolder flagIconAttribute = category[ExternalModules.BusinessLogic.Schema.StandartFieldSettings.Attributes.PR_FLAG_ICON.Tag];
-                    IAttributeDescriptionHolder hasAttachAttribute = category[ExternalModules.BusinessLogic.Schema.StandartFieldSettings.Attributes.PR_HAS_ATTACH.Tag];
+                    IAttributeDescriptionHolder flagIconAttribute = category[JalmeZo.ExternalModules.BusinessLogic.Schema.StandartFieldSettings.Attributes.PR_FLAG_ICON.Tag];
+                    IAttributeDescriptionHolder hasAttachAttribute = category[JalmeZo.ExternalModules.BusinessLogic.Schema.StandartFieldSettings.Attributes.PR_HAS_ATTACH.Tag];
                     if (hasAttachAttribute != null)
                         ((IFieldSettings)_ObjectContainerControl.Columns.Insert(0, hasAttachAttribute)).Resizable = false;
                     if (flagIconAttribute != null)

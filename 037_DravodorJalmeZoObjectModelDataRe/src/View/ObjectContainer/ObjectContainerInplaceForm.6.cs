@@ -14,7 +14,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer
     using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema;
     using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Logging.Schema;
     using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Views.Schema;
-    using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Views.Schema.ObjectWithViews;
+    using static Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Views.Schema.ObjectWithViews;
     using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
     using Dravodor.JalmeZo.ObjectModel.Data;
     using Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.LinkedDocuments;
@@ -29,7 +29,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer
     using Dravodor.JalmeZo.ThreadManagement;
     using Dravodor.FUIS;
     using Dravodor.FUIS.ErrorUI;
-    using DesignActions = Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands.DesignActions;
+    using Converters = Dravodor.JalmeZo.ApplicationServer.Converters;
+    using Categories = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema.Categories;
+    using View = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Views.Schema.View;
     using IForm = Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms.IForm;
     using IForm2 = Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms.IForm2;
 
@@ -213,7 +215,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer
 
         protected virtual void OpenOrChooseSelectedObjects()
         {
-            if (this.SelectionMode == SelectionModeEnum.Open)
+            if (this.SelectionMode == SelectionModeEnum.None)
                 OpenSelectedObjects();
             else
                 ChooseSelectedObjects();
@@ -556,7 +558,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer
         {
             if (this._SearchRestriction.HasValue)
             {
-                _ObjectContainerControl.Restrictions.Remove(this.RestrictionUniqName);
+                _ObjectContainerControl.Restrictions.Remove(RestrictionUniqName);
 
                 if (needReload)
                     MonitoredThreadPoolLocalized.QueueUserWorkItem(a =>
@@ -755,7 +757,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer
                 }
                 if (cdh != null)
                     return Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Category.IconManager.GetIcon(
-                        IconManager.GetIconIndex(cdh.Session, cdh, IconManager.IconTypes.MediumIcon));
+                        IconManager.GetIconIndex(cdh.Session, cdh, IconManager.IconTypes.CategoryContainer));
                 return null;
             }
             set { }

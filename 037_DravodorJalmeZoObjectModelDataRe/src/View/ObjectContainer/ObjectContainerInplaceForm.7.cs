@@ -6,7 +6,6 @@ using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.SearchControls;
-using Resource = Dravodor.JalmeZo.ObjectModel.Properties.Resource;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
 using Dravodor.TemplateLibrary;
 using String = System.String;
@@ -211,7 +210,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer
             // base save prompt cannot appear after the preview has already refused.
             ShutdownStatus result = _ObjectContainerControl.FormPreviewQueryShutdown(shutdownMode);
 
-            if (result == ShutdownStatus.CanceledByMe)
+            if (result == ShutdownStatus.UserCancel)
                 return result;
 
             return base.QueryShutdown(shutdownMode);

@@ -16,15 +16,15 @@ using System.Configuration;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.VirtualFolders;
 using Dravodor.JalmeZo.ObjectModel.Data.Searching;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using VersioningAttributes = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.Attributes.VersioningAttributes;
 using System.Linq;
 using System.ComponentModel;
 using DS;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Folder;
+using static Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Folder;
 using Dravodor.FUIS;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.PersistentLock;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl;
 using Dravodor.JalmeZo.ThreadManagement;
+using ErrorUI = Dravodor.FUIS.ErrorUI;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer
 {
@@ -130,9 +130,10 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer
         private const string RestrictionUniqName = "ObjectContainerInplaceForm";
 
         /// <summary>
-        /// Unique name of the form in the form registry (blocked and overridden forms refer to it).
+        /// Unique name of the form in the form registry (blocked and overridden forms refer to it,
+        /// also as a literal, e.g. "JalmeZo.System.Object.ObjectContainerInplaceForm\\Category\\Attribute").
         /// </summary>
-        public static readonly string UniqueName = typeof(ObjectContainerInplaceForm).FullName;
+        public static readonly string UniqueName = "JalmeZo.System.Object.ObjectContainerInplaceForm";
         #endregion
 
         #region Расширенный контрол для работы над наполнением контейнера (например: папка)
@@ -714,7 +715,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer
                 // The preview is shut down and the deleted objects are dropped from the pending
                 // read-flag list before deletion. This keeps the preview and read marking from
                 // touching objects that are about to be removed.
-                _ObjectContainerControl.FormPreviewQueryShutdown(ShutdownMode.ExternalShutdown);
+                _ObjectContainerControl.FormPreviewQueryShutdown(ShutdownMode.ForgetChanges);
                 if (_ObjectContainerControl.FormsSupport != null)
                 {
                     _ObjectContainerControl.FormsSupport.RemoveFromOIDsToSetReadFlags(objectsToRemove);

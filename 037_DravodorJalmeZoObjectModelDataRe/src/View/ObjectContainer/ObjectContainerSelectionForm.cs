@@ -102,7 +102,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer
                     if (contextForm == null)
                         return;
 
-                    if (contextForm.QueryShutdown(ShutdownMode.NormalForm) != ShutdownStatus.UserCancel)
+                    if (contextForm.QueryShutdown(ShutdownMode.QuerySaveChanges) != ShutdownStatus.UserCancel)
                     {
                         contextForm.Shutdown();
                     }
@@ -118,7 +118,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer
         {
             IAction action = _FindActionByName(ActionCloseFormName);
             if (action != null)
-                action.Visible = ViewContext == ViewContext.MainWindow;
+                action.Visible = ViewContext == ViewContext.WindowForm;
 
             base.UpdateActionsButtons();
         }

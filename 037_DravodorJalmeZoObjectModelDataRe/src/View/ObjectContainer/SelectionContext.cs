@@ -786,7 +786,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer
                     }
                     
                     _DataGridView.Columns.Insert( index, fieldSettings.DataGridViewColumn);
-                    var eargs = new DataGridViewFieldSettingsCollectionChangedEventArgs( fieldSettings, DataGridViewFieldSettingsCollectionChangedEventArgsEnum.New );
+                    var eargs = new DataGridViewFieldSettingsCollectionChangedEventArgs( fieldSettings, DataGridViewFieldSettingsCollectionChangedEventArgsEnum.Added );
                     this.RaiseCollectionChanged(eargs);
 
                     return fieldSettings;

@@ -235,17 +235,17 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer
                     this._SelectionMode = value;
                     switch (value)
                     {
-                        case SelectionModeEnum.MultipleItemsSelection:
+                        case SelectionModeEnum.MultiSelect:
                             {
                                 this._ObjectContainerControl.DataGridView.MultiSelect = true;
                                 break;
                             }
-                        case SelectionModeEnum.MultipleRangesSelection:
+                        case SelectionModeEnum.None:
                             {
                                 this._ObjectContainerControl.DataGridView.MultiSelect = true;
                                 break;
                             }
-                        case SelectionModeEnum.SingleItemSelection:
+                        case SelectionModeEnum.SingleSelect:
                             {
                                 this._ObjectContainerControl.DataGridView.MultiSelect = false;
                                 break;

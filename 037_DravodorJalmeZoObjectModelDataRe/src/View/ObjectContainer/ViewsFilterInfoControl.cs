@@ -77,7 +77,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer
 				{
 					_TextExist = true;
 
-					Size textSize = GdiTextUtils.MeasureText(Rectangle.Empty, _ViewNameLabel.Font, TextFormatFlags.SingleLine, value);
+					Size textSize = GdiTextUtils.MeasureText(Rectangle.Empty, _ViewNameLabel.Font, (int)TextFormatFlags.SingleLine, value);
 
 					// The measured text plus 23 pixels of padding is remembered for OnSizeChanged.
 					// For text measuring 300 in a 400-wide strip, this stores 323 and the label

@@ -6,6 +6,7 @@ using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectProperties.OIDProperty;
+using AttributeFormat = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.AttributeFormat;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectProperties
 {
@@ -67,7 +68,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectProperties
 		AttributeFormat _AttributeFormat;
 
 		/// <summary>
-		/// Represents the format of the attribute of the property (for example: AttributeFormat.Currency, AttributeFormat.DateTimeUsInternational)
+		/// Represents the format of the attribute of the property (for example: AttributeFormat.Currency, AttributeFormat.DateTimeUTC)
 		/// </summary>
 		public AttributeFormat AttributeFormat { get { return _AttributeFormat; } }
 
@@ -99,7 +100,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectProperties
 		/// <param name="categoryName">The category name of the attribute associated with the property</param>
 		/// <param name="advancedFeatures">The descriptor advanced process features</param>
 		public ObjectPropertyDescriptor(AttributeDescription attribute, ObjectDescriptor objectDescriptor, string categoryName, AdvancedFeaturesEnum advancedFeatures)
-			: base(_FormatPropertyName(attribute, advancedFeatures), new Attribute[] { new DescriptionAttribute(attribute.Description) })
+			: base(_FormatPropertyName(attribute, advancedFeatures), new System.Attribute[] { new DescriptionAttribute(attribute.Description) })
 		{
 			_AttributeFormat = (AttributeFormat)attribute.Format;
 			// The holder is looked up once by tag and kept for the descriptor's lifetime.
@@ -228,9 +229,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectProperties
 		{
 			switch(_AttributeFormat)
 			{
-				case AttributeFormat.DateTimeFilename:
-				case AttributeFormat.DateTimeUsInternational:
-				case AttributeFormat.DateTimeEuropenInternational: return DateTime.FromFileTimeUtc(time);
+				case AttributeFormat.DateUTC:
+				case AttributeFormat.TimeUTC:
+				case AttributeFormat.DateTimeUTC: return DateTime.FromFileTimeUtc(time);
 			}
 
 			return DateTime.FromFileTime(time).ToLocalTime();
@@ -261,7 +262,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectProperties
 					case DS.ptI8.ConstVal:
 					{
 						// A 64-bit integer in TimeInterval format is presented as a TimeSpan.
-						if(AttributeFormat == AttributeFormat.TimeInterval)
+						if(AttributeFormat == AttributeFormat.TimeSpan)
 							return typeof(TimeSpan);
 						else
 							return typeof(long);
@@ -277,7 +278,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectProperties
 					case DS.ptmvI2.ConstVal:		return typeof(short[]);
 					case DS.ptmvI8.ConstVal:
 					{
-						if(AttributeFormat == AttributeFormat.TimeInterval)
+						if(AttributeFormat == AttributeFormat.TimeSpan)
 							return typeof(TimeSpan[]);
 						else
 							return typeof(long[]);

@@ -48,7 +48,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectPropertyVal
 		public ObjectDescriptor[] GetObjects(DS.OID userGroupFilter)
 		{
 			var items = this._UsersAndDepartmentsManager.SearchUsers(
-				JalmeZo.ExternalModules.BusinessLogic.UsersAndDepartments.SearchFields.Unknown,
+				JalmeZo.ExternalModules.BusinessLogic.UsersAndDepartments.SearchFields.AllFields,
 				null,
 				ApplicationServer.Converters.OID.Unspecified,
 				userGroupFilter);

@@ -167,7 +167,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectPropertyVal
             InSelectionMode = true;
             try
             {
-                if (!DictionaryOID.IsEmptyOrUnspecified() && DictionaryContainerContents.Type != 0)
+                if (UseObjectModelForm == true && !_ObjectModelFormDictionaryOID.IsEmptyOrUnspecified())
+                    _ChooseWithObjectModelForm();
+                else if (!DictionaryOID.IsEmptyOrUnspecified() && DictionaryContainerContents.Type != 0)
                     _ChooseFromDictionary();
                 else
                     _ChooseFromTree();
@@ -332,6 +334,41 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectPropertyVal
                 if (selected.Length != 0)
                     SelectionObjectOIDs = selected;
             }
+        }
+
+        /// <summary>
+        /// True makes ChooseObject open the dictionary's own selection window (the form the object
+        /// model registers for it, as ObjectModelSelectionFormHelper shows it) instead of the plain
+        /// list or tree; null or false keep the plain choice. Needs a dictionary: DictionaryOID,
+        /// or the attribute's.
+        /// Written for the rebuild from its callers (037's TypicalTexts and Employee forms, parts
+        /// 080, 099 and 223).
+        /// </summary>
+        [DefaultValue(null)]
+        public bool? UseObjectModelForm { get; set; }
+
+        private OID _ObjectModelFormDictionaryOID
+        {
+            get
+            {
+                if (!DictionaryOID.IsEmptyOrUnspecified())
+                    return DictionaryOID;
+                return Attribute == null ? Dravodor.JalmeZo.ApplicationServer.Converters.OID.Unspecified : Attribute.AttributeDescription.DictionaryOID;
+            }
+        }
+
+        private void _ChooseWithObjectModelForm()
+        {
+            ObjectContainer.ObjectModelSelectionFormHelper helper = new ObjectContainer.ObjectModelSelectionFormHelper(Attribute);
+            helper.DictionaryOID = _ObjectModelFormDictionaryOID;
+            helper.SelectionMode = SelectionMode;
+            helper.SelectedOIDs = SelectionObjectOIDs;
+            helper.Text = Attribute.DisplayName;
+            helper.SettingsKey = GetType().FullName;
+
+            OID[] selected = helper.ShowForm();
+            if (selected != null && selected.Length != 0)
+                SelectionObjectOIDs = selected;
         }
 
         private void _ChooseFromTree()

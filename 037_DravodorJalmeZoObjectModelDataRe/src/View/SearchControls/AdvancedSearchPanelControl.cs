@@ -15,6 +15,7 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.SearchControls.Search
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.VirtualFolders;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Searching;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Searching.Dom;
+using ExpressionTranslator = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Searching.ExpressionTranslator;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.SearchControls {
     /// <summary>
@@ -102,7 +103,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.SearchControls {
                 return;
             }
             // Отношения между критериями поиска устанавливаются по умолчанию
-            _SearchBuilderControl.ConditionUnionFlags = SearchBuilderConditionUnionFlags.Default;
+            _SearchBuilderControl.ConditionUnionFlags = SearchBuilderConditionUnionFlags.PreferAnd;
         }
         
         private System.Nullable<TableRestriction> _CreateTableRestriction(){

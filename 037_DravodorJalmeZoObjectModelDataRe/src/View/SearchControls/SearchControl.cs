@@ -18,6 +18,8 @@ using Dravodor.JalmeZo.ApplicationServer.ServerSettings.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.SearchControls {
+	using Settings = Dravodor.JalmeZo.ApplicationServer.ServerSettings.Schema.Settings;
+
 	public partial class SearchControl : UserControl, ISearchControl, IPersistComponentSettings {
 		/// <summary>
 		/// Attribute formats offered in the field list without further checks; binary attributes
@@ -27,20 +29,20 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.SearchControls {
 		private static readonly Dictionary<AttributeFormat, object> _AvailableAttrFormats =
 			(Dictionary<AttributeFormat, object>)Sets.CreateDictionary(
 				new AttributeFormat[] {
-					AttributeFormat.afObjectReference,
-					AttributeFormat.afPersonReference,
-					AttributeFormat.afInteger,
-					AttributeFormat.afBoolean,
-					AttributeFormat.afCurrency,
-					AttributeFormat.afDocumentReference,
-					AttributeFormat.afEnum,
-					AttributeFormat.afDateTime,
-					AttributeFormat.afString,
-					AttributeFormat.afAttachment,
-					AttributeFormat.afImage,
-					AttributeFormat.afGuid,
-					AttributeFormat.afDouble,
-					AttributeFormat.afDate
+					AttributeFormat.ObjectReference,
+					AttributeFormat.ObjectReferencesSingleLine,
+					AttributeFormat.Int32,
+					AttributeFormat.Boolean,
+					AttributeFormat.Currency,
+					AttributeFormat.ObjectReferences,
+					AttributeFormat.Int16,
+					AttributeFormat.DateTime,
+					AttributeFormat.String,
+					AttributeFormat.StringMultiLine,
+					AttributeFormat.Text,
+					AttributeFormat.Int64,
+					AttributeFormat.Double,
+					AttributeFormat.Date
 				});
 
 		#region ISearchControl
@@ -298,7 +300,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.SearchControls {
 					_FullDataSearchTags.AddRange(SearchControlSite.Session.ObjectDataManager.FullDataSearchTagsCollection.Tags);
 				}
 			}
-			return attributeDescriptionHolder.Format == AttributeFormat.afBinary && _FullDataSearchTags.ContainsKey(attributeDescriptionHolder.Tag);
+			return attributeDescriptionHolder.Format == AttributeFormat.Binary && _FullDataSearchTags.ContainsKey(attributeDescriptionHolder.Tag);
 		}
 
 		protected override bool ProcessDialogKey(Keys keyData) {
@@ -422,7 +424,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.SearchControls {
 		/// </summary>
 		public TableRestriction? Restriction {
 			get {
-				TableRestriction restr = new TableRestriction(TRelOperator.ROP_AND, null);
+				TableRestriction restr = new TableRestriction(resAND.ConstVal, null);
 				List<object> restr2 = new List<object>();
 				bool retValue = false;
 

@@ -51,7 +51,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.TaskManager
             {
                 // The tree context only builds the menu item that GetContextMenuCommands returns.
                 // It returns true even when the action is not found.
-                case ViewContext.ObjectsTree:
+                case ViewContext.ObjectBrowser:
                     FUIS.Action action = _FindFUISActionByName(TaskInplaceForm.ActionRunNowName);
                     if (action != null)
                     {
@@ -60,7 +60,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.TaskManager
                     return true;
 
 
-                case ViewContext.MainWindow:
+                case ViewContext.WindowForm:
                     if (toolStripProvider == null)
                         return true;
 
@@ -150,7 +150,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.TaskManager
         {
             // Only the object tree with a selected object gets a context menu entry. It returns
             // true with null items when the menu item was never created.
-            if (viewContext != ViewContext.ObjectsTree || selectionContext[0] == null || selectionContext[0].Object == null)
+            if (viewContext != ViewContext.ObjectBrowser || selectionContext[0] == null || selectionContext[0].Object == null)
             {
                 contextMenuItems = null;
                 return false;

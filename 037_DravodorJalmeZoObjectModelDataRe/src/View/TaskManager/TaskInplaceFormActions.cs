@@ -34,7 +34,11 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.TaskManager
                     -1,
                     ToolStripItemDisplayStyle.ImageAndText,
                     true,
-                    Plugins.StandardMenuNames.MenuItemFile);
+                    Plugins.StandardMenuNames.MenuItemFile,
+                    null,
+                    true,
+                    Shortcut.None,
+                    -1);
 
                 results.Add(actionRunNow);
 

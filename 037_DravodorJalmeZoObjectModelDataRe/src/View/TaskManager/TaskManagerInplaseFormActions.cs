@@ -34,7 +34,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.TaskManager
                     true,
                     Plugins.StandardMenuNames.MenuItemFile,
                     null,
-                    true);
+                    true,
+                    Shortcut.None,
+                    -1);
 
                 results.Add(actionExport);
 

@@ -6,6 +6,7 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using DS;
+using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
 using System.ComponentModel;
 using System.Windows.Forms;
 
@@ -67,6 +68,53 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.UserAndGroupDelet
         public event DeleteingACLEntityEventHandler DeleteingUser;
 
 		#region Helper methods
+
+        /// <summary>
+        /// Deletes the selection of a registered container itself, through the user or group
+        /// management of the access control manager (so the server sees a user or group deletion,
+        /// not a plain object removal), and cancels the container's own deletion. Containers not
+        /// registered keep their own deletion.
+        /// Written for the rebuild (the handler was missing): from RegisterForm, RemoveObjects and
+        /// the user and group property forms' DeleteRoutine.
+        /// </summary>
+        private void _ContainerForm_BeforeDeleteSelectedObjects(object sender, CancelEventArgs e)
+        {
+            IObjectContainerInplaceForm containerForm = sender as IObjectContainerInplaceForm;
+            DeleteMethod deleteMethod;
+            if (containerForm == null || !this._FoundForms.TryGetValue(containerForm, out deleteMethod) || deleteMethod == DeleteMethod.None)
+            {
+                return;
+            }
+
+            e.Cancel = true;
+
+            List<OID> actors2delete = SelectionProviderHelper.GetSelectedOIDs(containerForm.ObjectContainerView.Selection);
+            if (actors2delete.Count == 0)
+            {
+                return;
+            }
+
+            if (MessageBox.Show(Resources.DeleteConfirmation, Resources.MsgBoxCaption, MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation) != DialogResult.Yes)
+            {
+                return;
+            }
+
+            IJalmeZoSession session = ((ISessionHolder)this.ObjectHolder).Session;
+            ObjectDeleter deleter;
+            if (deleteMethod == DeleteMethod.User)
+            {
+                deleter = delegate(OID oid) { session.AccessControlManager.UserManagment.Delete(oid); };
+            }
+            else
+            {
+                deleter = delegate(OID oid) { session.AccessControlManager.GroupManagment.Delete(oid); };
+            }
+
+            this.RemoveObjects(containerForm, deleter, deleteMethod, actors2delete);
+
+            // The deleted entries leave the list.
+            containerForm.Reload();
+        }
 
         /// <summary>
         /// Производит удаление объектов. В том случае, если объект является ACL, оно
@@ -253,7 +301,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.UserAndGroupDelet
 
         #region Fields
 
-        public static string UniqName = Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Forms.UserAndGroupDeleterForm.UniqueName;
+        public static string UniqName = Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.UserAndGroupDeleter.Forms.UserAndGroupDeleterForm.UniqueName;
 
         /// <summary>
         /// Зарегистрированные формы, которые нужно привязать к текущей реализации

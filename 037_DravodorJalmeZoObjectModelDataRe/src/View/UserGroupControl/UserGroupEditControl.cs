@@ -82,7 +82,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.UserGroupControl
 					{
 						// Both casts throw InvalidCastException if the category or the returned
 						// form has another type. A null form returns quietly.
-						using(IWindowForm propForm = (IWindowForm)((IInfoManagerSupport)holder.Category).FormInfoManager.OpenForm(FormContext.PropObjectForm, null))
+						using(IWindowForm propForm = (IWindowForm)((IInfoManagerSupport)holder.Category).FormInfoManager.OpenForm(FormContext.Window, null))
 						{
 							if (propForm == null)
 								return;

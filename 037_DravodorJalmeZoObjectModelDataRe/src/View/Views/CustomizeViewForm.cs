@@ -21,6 +21,7 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation;
 using Dravodor.JalmeZo.ObjectModel.Properties;
 using FieldAttributes = Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.DocumentType.FieldSettingsEx.FieldAttributes;
 using String = System.String;
+using Categories = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema.Categories;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Views
 {
@@ -183,7 +184,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Views
             {
                 if (this._Dictionaryes.Count == 0)
                 {
-                    PropertyRestrictionHelper opProperty = new PropertyRestrictionHelper(JalmeZo.ExternalModules.BusinessLogic.Schema.DocumentType.Attributes.SearchPriority.Tag, (Int32)JalmeZo.ExternalModules.BusinessLogic.Schema.DocumentType.Attributes.SearchPriority.Dictionaries, (Int32)ApplicationServer.Search.RelationalOperator.Equality);
+                    PropertyRestrictionHelper opProperty = new PropertyRestrictionHelper(JalmeZo.ExternalModules.BusinessLogic.Schema.DocumentType.Attributes.SearchPriority.Tag, (Int32)Dravodor.JalmeZo.ObjectModel.Data.Library.SearchPriority.Dictionary, DS.relopEQ.ConstVal);
                     this._LoadCategoriesLists(this._Dictionaryes, new DS.TableRestriction(0, new object[] { opProperty.GetRestriction() }));
                 }
                 return this._Dictionaryes;
@@ -196,7 +197,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Views
             {
                 if (this._Documents.Count == 0)
                 {
-                    PropertyRestrictionHelper opProperty = new PropertyRestrictionHelper(JalmeZo.ExternalModules.BusinessLogic.Schema.DocumentType.Attributes.SearchPriority.Tag, (Int32)JalmeZo.ExternalModules.BusinessLogic.Schema.DocumentType.Attributes.SearchPriority.Documents, (Int32)ApplicationServer.Search.RelationalOperator.Equality);
+                    PropertyRestrictionHelper opProperty = new PropertyRestrictionHelper(JalmeZo.ExternalModules.BusinessLogic.Schema.DocumentType.Attributes.SearchPriority.Tag, (Int32)Dravodor.JalmeZo.ObjectModel.Data.Library.SearchPriority.DocumentType, DS.relopEQ.ConstVal);
                     this._LoadCategoriesLists(this._Documents, new DS.TableRestriction(0, new object[] { opProperty.GetRestriction() }));
                 }
                 return this._Documents;
@@ -206,7 +207,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Views
         protected override void Init(Data.IObjectHolder objectHolder, Dravodor.JalmeZo.ObjectModel.DataRepresentation.IObjectSite objectSite, Boolean creation)
         {
             base.Init(objectHolder, objectSite, creation);
-            this._IsAttributedMode = objectHolder.Parent.Category.IsOrInheritedFrom(ObjectWithAttributiveViews.Category.OID);
+            this._IsAttributedMode = objectHolder.Parent.Category.IsOrInheritedFrom(ObjectWithViews.Category.OID);
         }
 
         /// <summary>
@@ -228,8 +229,8 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Views
             }
 
             // 1.Определяем режим работы дефольного окна
-            if ((PropertyTag.Equals(objectHolder.ParentContainerAttribute.Tag, ObjectWithAttributiveViews.Attributes.Views.Tag)
-                || PropertyTag.Equals(objectHolder.ParentContainerAttribute.Tag, ObjectWithAttributiveViews.Attributes.UserViews.Tag)))
+            if ((PropertyTag.Equals(objectHolder.ParentContainerAttribute.Tag, ObjectWithViews.Attributes.Views.Tag)
+                || PropertyTag.Equals(objectHolder.ParentContainerAttribute.Tag, ObjectWithViews.Attributes.UserViews.Tag)))
             {
                 if (!this._IsAttributedMode)
                 {
@@ -243,7 +244,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Views
                         AttributeComboItem docCombo = null;
                         foreach (Data.IAttributeDescriptionHolder attrDescr in ObjectHolder.Parent.Category.Attributes)
                         {
-                            if (attrDescr != null && attrDescr.Tag.Type == (Int16)ApplicationServer.StorageAndTypes.PropertyTypeEnum.PtObject)
+                            if (attrDescr != null && attrDescr.Tag.Type == DS.ptOID.ConstVal)
                             {
                                 if (PropertyTag.Equals(attrDescr.Tag, JalmeZo.ExternalModules.BusinessLogic.Schema.Folder.Attributes.Documents.Tag))
                                 {
@@ -388,7 +389,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Views
                 this._FiledToolStripDropDownButton.DropDownItems[1].Tag = CategoryesViewListContent.DocumentsAndDictionaryes;
                 this._FiledToolStripDropDownButton.DropDownItems[2].Tag = CategoryesViewListContent.Documents;
                 this._FiledToolStripDropDownButton.DropDownItems[3].Tag = CategoryesViewListContent.All;
-                this._FiledToolStripDropDownButton.DropDownItems[4].Tag = CategoryesViewListContent.Categories;
+                this._FiledToolStripDropDownButton.DropDownItems[4].Tag = CategoryesViewListContent.Dictionaryes;
                 this._Activating = false;
             }
         }
@@ -431,7 +432,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Views
                 return;
             this._UpdateFieldSettings(e.ChangedField);
 
-            if (e.Action == ObjectContainer.DataGridViewFieldSettingsCollectionChangedEventArgsEnum.FieldRemoved && e.ChangedField != null)
+            if (e.Action == ObjectContainer.DataGridViewFieldSettingsCollectionChangedEventArgsEnum.Removed && e.ChangedField != null)
                 if (_AttributeTreeViewControl.TreeView.Nodes != null && _AttributeTreeViewControl.TreeView.Nodes.Count > 0)
                 {
                     for (int i = 0; i < _AttributeTreeViewControl.TreeView.Nodes.Count; i++)
@@ -609,11 +610,11 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Views
                     new PropertyRestrictionHelper(
                         ApplicationServer.ObjectDataManagment.Schema.PropertyTags.ObjectCategoryOID, 
                         folderId,
-                        (Int32)ApplicationServer.Search.RelationalOperator.Equality);
+                        DS.relopEQ.ConstVal);
 
                 TableRestrictionHelper restriction = 
                     new TableRestrictionHelper(
-                        (Int32)ApplicationServer.Search.RelationalOperator.Equality,
+                        DS.resAND.ConstVal,
                         new IRestrictionHelper[] {folderIdRestriction });
 
                 #endregion
@@ -622,7 +623,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Views
 
                 DS.OID[] folderOids = this.ObjectHolder.Session.ObjectDataManager.GetObjectsInContainers(
                     new DS.TPropertyTag[] { JalmeZo.ExternalModules.BusinessLogic.Schema.Folder.Attributes.Folders.Tag },
-                    restriction.GetTableRestriction());
+                    restriction.GetTableRestriction(), new DS.SortOrderSet());
 
                 #endregion
 
@@ -633,7 +634,8 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Views
 
                     DS.OID[] userViewOids = this.ObjectHolder.Session.ObjectDataManager.GetChildren(
                         folderOids,
-                        new DS.TPropertyTag[] { ObjectWithAttributiveViews.Attributes.UserViews.Tag });
+                        new DS.TPropertyTag[] { ObjectWithViews.Attributes.UserViews.Tag },
+                        new DS.TableRestriction());
 
                     #endregion
 
@@ -677,16 +679,16 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Views
                 parentHolder.Id, 
                 this.ObjectHolder.ParentContainerAttribute.Tag, 
                 new TableRestrictionHelper(
-                    (Int32)ApplicationServer.Search.LogicalOperator.And,
+                    DS.resAND.ConstVal,
                     new IRestrictionHelper[] { 
                         new PropertyRestrictionHelper(
                             ApplicationServer.ObjectDataManagment.Schema.PropertyTags.DisplayName, 
                             newName, 
-                            (int)ApplicationServer.Search.RelationalOperator.Equality),
+                            DS.relopEQ.ConstVal),
                         new PropertyRestrictionHelper(
                             Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Views.Schema.UserView.Attributes.User.Tag,
                             this.ObjectHolder.Session.ActingUserOID,
-                            (int)(ApplicationServer.Search.RelationalOperator.Equality))
+                            DS.relopEQ.ConstVal)
                     }).GetTableRestriction()
                 );
         }
@@ -1181,7 +1183,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Views
                         Dravodor.TemplateLibrary.Sets.FillDictionary<DS.OID, CategoryLVitem>(cLVItems, Dravodor.TemplateLibrary.Sets.GetKeyArray<DS.OID, CategoryLVitem>(this.DocumentsAndDictionaryes),
                             Dravodor.TemplateLibrary.Sets.GetValueArray<DS.OID, CategoryLVitem>(this.DocumentsAndDictionaryes));
 
-                    if (this._CategoryesViewListContent == CategoryesViewListContent.Categories)
+                    if (this._CategoryesViewListContent == CategoryesViewListContent.Dictionaryes)
                         Dravodor.TemplateLibrary.Sets.FillDictionary<DS.OID, CategoryLVitem>(cLVItems, Dravodor.TemplateLibrary.Sets.GetKeyArray<DS.OID, CategoryLVitem>(this.AllCategories),
                             Dravodor.TemplateLibrary.Sets.GetValueArray<DS.OID, CategoryLVitem>(this.AllCategories));
 
@@ -1252,7 +1254,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Views
                 {
                     if (categoryesToAdd[i] != null && categoryesToAdd[i].Category != null)
                     {
-                        IconManager.IconTypes iconType = IconManager.IconTypes.Normal;
+                        IconManager.IconTypes iconType = IconManager.IconTypes.CategoryObject;
                         categoryesToAdd[i].ImageIndex = IconManager.GetIconIndex(ObjectHolder.Session, categoryesToAdd[i].Category, iconType);
                         categoryesToAdd[i].Text = categoryesToAdd[i].ToString();
                         categoryesToAdd[i].ToolTipText = categoryesToAdd[i].ToString();
@@ -1631,7 +1633,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Views
                 {
                     if (this.ObjectHolder.Parent.Category.IsOrInheritedFrom(Categories.CategoryAttributeOID))
                     {
-                        DS.OID wasteBasketOid = this.Session.GetSpecialMessagingFolder(SpecialMessagingFolder.Wastebasket);
+                        DS.OID wasteBasketOid = this.Session.GetSpecialMessagingFolder(SpecialMessagingFolder.WasteBasket);
                         this._WasteBasket = this.ObjectHolder.Session.OpenObject(wasteBasketOid);
                         Data.IAttributeDescriptionHolder containerAttributeDescr = this._WasteBasket.Category[MessagesFolder.PR_CONTAINER_CONTENTS];
 
@@ -1830,7 +1832,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Views
             if (this._ViewInformation == null || this._Activating ) return;
             this._ViewInformation.ColumnSizeMode = this._ColumnAutosizeModeCheckBox.Checked
                 ? ColumnSizeMode.Fill
-                : ColumnSizeMode.NoControl;
+                : ColumnSizeMode.None;
             this._ReloadAutoSizeFill();
             this._Dirty = true;
             this.RaiseDirtyChanged(e);

@@ -7,6 +7,7 @@ using Dravodor.JalmeZo.ObjectModel;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.DocumentType;
 using Dravodor.JalmeZo.ObjectModel.Data.Views;
+using FieldSettingsEx = Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.DocumentType.FieldSettingsEx;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Views
 {
@@ -106,7 +107,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Views
         if (string.IsNullOrEmpty(valueFormat) == false
           ||
           (this._FieldSettings.Attribute != null
-           && this._FieldSettings.Attribute.Tag.Type == AttributeType.DateTime))
+           && this._FieldSettings.Attribute.Tag.Type == DS.ptTime.ConstVal))
         {
           this._FormatComboBox.Enabled = true;
           foreach (var format in FieldSettingsEx.FieldAttributes.DictionaryDateTimePatterns)
@@ -123,8 +124,8 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Views
           // A stored pattern that is not among the known ones, or an empty format on a date
           // attribute, shows a single custom entry. The setter clears the list before each fill,
           // so it is not added twice.
-          this._FormatComboBox.Items.Add(DataRepresentation.Resource.CustomFormat);
-          this._FormatComboBox.SelectedItem = DataRepresentation.Resource.CustomFormat;
+          this._FormatComboBox.Items.Add(Resource.CustomFormat);
+          this._FormatComboBox.SelectedItem = Resource.CustomFormat;
         }
         else
         {
@@ -220,7 +221,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Views
       if (string.IsNullOrEmpty(this._CaptionTextBox.Text.Trim()))
       {
         this._ErrorProvider.SetIconPadding(this._CaptionTextBox, 0);
-        this._ErrorProvider.SetError(this._CaptionTextBox, DataRepresentation.Resource.ErrorText);
+        this._ErrorProvider.SetError(this._CaptionTextBox, Resource.ErrorText);
         _EmptyTextBox = false;
         OnTextChanging();
       }
@@ -269,7 +270,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Views
       // The custom entry is a plain string, not a DateTimeFormatItem, so it is excluded before the
       // cast. With it or nothing selected, the stored ValueFormat is kept.
       if (this._FormatComboBox.SelectedItem != null
-        && object.Equals(this._FormatComboBox.SelectedItem, DataRepresentation.Resource.CustomFormat) == false)
+        && object.Equals(this._FormatComboBox.SelectedItem, Resource.CustomFormat) == false)
       {
         this._FieldSettings.ValueFormat = ((DateTimeFormatItem)this._FormatComboBox.SelectedItem).Format;
       }

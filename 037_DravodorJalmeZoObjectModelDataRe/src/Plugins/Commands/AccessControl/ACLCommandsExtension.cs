@@ -228,7 +228,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands.Acces
             _ContextMenuActionConfigObjectACL = acl.CreateToolStripMenuItem();
          }
          // The form context returns false, after the context-menu item has already been created.
-         if (viewContext == ViewContext.ContextForm)
+         if (viewContext == ViewContext.InplaceForm)
          {
             return false;
          }

@@ -4,10 +4,9 @@ using System.Windows.Forms;
 using Dravodor.FUIS;
 using Dravodor.FUIS.Controls;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation;
-using ED = Dravodor.JalmeZo.ApplicationServer.AccessControl.ObjectModel;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Employee;
+using static Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Employee;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
 
@@ -26,6 +25,11 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands.Acces
 		public ICommandsExtension Create()
 		{
 			return new ACLCommandsExtension();
+		}
+
+		public IActionInfo[] ActionInfos
+		{
+			get { return ACLCommandsExtensionActions.ActionInfos; }
 		}
 
 		public Image Icon

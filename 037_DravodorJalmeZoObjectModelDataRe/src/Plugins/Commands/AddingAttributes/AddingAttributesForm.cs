@@ -11,6 +11,7 @@ using Dravodor.FUIS.ErrorUI;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
 using String = System.String;
+using Schema = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands.AddingAttributes
 {
@@ -275,7 +276,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands.Addin
 						cellCollection[(Int32)ColumnNames.AttributeChecked].Value = false;
 						cellCollection[(Int32)ColumnNames.AttributeDisplayName].Value = attributeDescriptionHolder.DisplayName;
 						cellCollection[(Int32)ColumnNames.AttributeUniqueName].Value = attributeDescriptionHolder.Name;
-						cellCollection[(Int32)ColumnNames.AttributeFormat].Value = ApplicationServer.Converters.AttributeFormat.ToString(attributeDescriptionHolder.AttributeDescription.Format);
+						cellCollection[(Int32)ColumnNames.AttributeFormat].Value = ApplicationServer.Converters.AttributeFormat.ToString(attributeDescriptionHolder.Format);
 						cellCollection[(Int32)ColumnNames.AttributeDescription].Value = attributeDescriptionHolder.AttributeDescription.Description;
 						cellCollection[(Int32)ColumnNames.AttributePropertyTag].Value = PropertyTag.ToString(attributeDescriptionHolder.Tag);
 						cellCollection[(Int32)ColumnNames.CategoryDisplayName].Value = attributeDescriptionHolder.ParentCategory;

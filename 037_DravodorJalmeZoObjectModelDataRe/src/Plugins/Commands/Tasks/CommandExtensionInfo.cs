@@ -9,9 +9,17 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands.Tasks
 		/// <summary>
 		/// Returns a new command instance on each call.
 		/// </summary>
-		public DataRepresentation.Plugins.ICommandsExtension Create()
+		public ICommandsExtension Create()
 		{
 			return new CommandExtension();
+		}
+
+		/// <summary>
+		/// The command builds its own run-now action, so it declares none here.
+		/// </summary>
+		public IActionInfo[] ActionInfos
+		{
+			get { return null; }
 		}
 
 		public System.Drawing.Image Icon

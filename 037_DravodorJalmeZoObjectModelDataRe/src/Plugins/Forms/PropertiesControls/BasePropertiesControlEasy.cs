@@ -7,6 +7,7 @@ using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.TemplateLibrary;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema;
+using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms.PropertiesControls
 {

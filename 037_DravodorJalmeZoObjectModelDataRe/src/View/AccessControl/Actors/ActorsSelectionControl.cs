@@ -294,7 +294,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl.Act
 			BitMaskRestrictionHelper bmRestr =
 				new BitMaskRestrictionHelper( Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema.PropertyTags.AccountOptions, 0, AcfDisabled );
 			TableRestrictionHelper tblRestr =
-				new TableRestrictionHelper( (uint)TableRestrictionOpCode.Not, bmRestr );
+				new TableRestrictionHelper( DS.resNOT.ConstVal, bmRestr );
 			return tblRestr.GetTableRestriction();
 		}
 		/// <summary>

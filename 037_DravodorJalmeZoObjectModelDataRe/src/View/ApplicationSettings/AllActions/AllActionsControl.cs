@@ -66,7 +66,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ApplicationSettin
         {
             using (new SystemWaitCursor())
             {
-                IFormInfo[] fis = PluginManagment.GetFormInfo(FormContext.Unsetted, null, null);
+                IFormInfo[] fis = PluginManagment.GetFormInfo(FormContext.All, null, null);
                 Dictionary<string, object[]> dicData = new Dictionary<string, object[]>();
                 
                 IActionInfo[] actionInfos = InplaceFormCollectionContainerControlActions.ActionInfos;
@@ -255,7 +255,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ApplicationSettin
                                     else
                                         settings.HiddenActions = null;
 
-                                    using (Stream stream = session.UserSettings.UpdateUserSettings(BinaryStreamAccessMode.Write).WrapStream())
+                                    using (Stream stream = session.UserSettings.UpdateUserSettings(BinaryStreamAccessMode.ReadAndWrite).WrapStream())
                                     {
                                         UserSettingsData.SaveToStream(settings, stream);
                                         // Truncates to the written length so bytes from a longer

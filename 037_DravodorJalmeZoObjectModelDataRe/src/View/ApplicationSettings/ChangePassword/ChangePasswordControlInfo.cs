@@ -33,7 +33,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ApplicationSettin
         /// <include file="../../CodeDoc/IUIInfo.xml" path='doc/members/member[@name="Priority"]/IUIInfo/*' />
         public FormPriority Priority
         {
-            get { return FormPriority.DefaultImportant; }
+            get { return FormPriority.High; }
         }
 
         /// <include file="../../CodeDoc/IUIInfo.xml" path='doc/members/member[@name="Image"]/IUIInfo/*' />

@@ -102,13 +102,13 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ApplicationSettin
             _ComboBoxCultureNames.SelectedIndexChanged -= _ComboBoxCultureNames_SelectedIndexChanged;
             switch (_CultureSettings.CultureSource)
             {
-                case ApplicationServer.UserSettings.Culture.CultureSourceType.ByServer:
+                case ApplicationServer.UserSettings.Culture.CultureSourceType.FromServer:
                     _RadioButtonByServer.Checked = true;
                     break;
-                case ApplicationServer.UserSettings.Culture.CultureSourceType.ByClientOS:
+                case ApplicationServer.UserSettings.Culture.CultureSourceType.CurrentSystemSettings:
                     _RadioButtonByClientOS.Checked = true;
                     break;
-                case ApplicationServer.UserSettings.Culture.CultureSourceType.CheckManually:
+                case ApplicationServer.UserSettings.Culture.CultureSourceType.SetByUser:
                     _RadioButtonCheckManually.Checked = true;
                     break;
                 // An unknown source leaves the radio buttons as they are.
@@ -178,21 +178,21 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ApplicationSettin
 
         private void _RadioButtonByServer_CheckedChanged(object sender, EventArgs e)
         {
-            _CultureSettings.CultureSource = Dravodor.JalmeZo.ApplicationServer.UserSettings.Culture.CultureSourceType.ByServer;
+            _CultureSettings.CultureSource = Dravodor.JalmeZo.ApplicationServer.UserSettings.Culture.CultureSourceType.FromServer;
             Dirty = true;
             _FireDirtyChanged();
         }
 
         private void _RadioButtonByClientOS_CheckedChanged(object sender, EventArgs e)
         {
-            _CultureSettings.CultureSource = Dravodor.JalmeZo.ApplicationServer.UserSettings.Culture.CultureSourceType.ByClientOS;
+            _CultureSettings.CultureSource = Dravodor.JalmeZo.ApplicationServer.UserSettings.Culture.CultureSourceType.CurrentSystemSettings;
             Dirty = true;
             _FireDirtyChanged();
         }
 
         private void _RadioButtonCheckManually_CheckedChanged(object sender, EventArgs e)
         {
-            _CultureSettings.CultureSource = Dravodor.JalmeZo.ApplicationServer.UserSettings.Culture.CultureSourceType.CheckManually;
+            _CultureSettings.CultureSource = Dravodor.JalmeZo.ApplicationServer.UserSettings.Culture.CultureSourceType.SetByUser;
             Dirty = true;
             _FireDirtyChanged();
         }

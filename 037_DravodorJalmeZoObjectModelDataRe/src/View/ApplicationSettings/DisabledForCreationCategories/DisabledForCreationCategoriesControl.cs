@@ -17,6 +17,8 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation;
 using System.Linq;
 using OID = DS.OID;
 using PropertySort = DS.PropertySort;
+using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
+using Categories = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema.Categories;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ApplicationSettings.DisabledForCreationCategories
 {
@@ -117,13 +119,13 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ApplicationSettin
 
             // Two restrictions are joined with OR: types that fail the abstract bitmask test, or
             // types whose search priority is 1000 or more.
-            PropertyRestrictionHelper abstractRestriction = new PropertyRestrictionHelper(_ABSTRACTTAG, true, ResConstants.RELOP.BITMASKNOTEQ);
-            TableRestrictionHelper emptyDocTypeRestriction = new TableRestrictionHelper(ResConstants.TABLERESTRICTIONTYPE.AND, new IRestrictionHelper[] { abstractRestriction });
+            PropertyRestrictionHelper abstractRestriction = new PropertyRestrictionHelper(_ABSTRACTTAG, true, relopNE.ConstVal);
+            TableRestrictionHelper emptyDocTypeRestriction = new TableRestrictionHelper(resAND.ConstVal, new IRestrictionHelper[] { abstractRestriction });
 
-            PropertyRestrictionHelper searchPriority = new PropertyRestrictionHelper(DocumentType.Attributes.SearchPriority.Tag, 1000, ResConstants.RELOP.GE);
-            TableRestrictionHelper searchPriorityRestriction = new TableRestrictionHelper(ResConstants.TABLERESTRICTIONTYPE.AND, new IRestrictionHelper[] { searchPriority });
+            PropertyRestrictionHelper searchPriority = new PropertyRestrictionHelper(DocumentType.Attributes.SearchPriority.Tag, 1000, relopGE.ConstVal);
+            TableRestrictionHelper searchPriorityRestriction = new TableRestrictionHelper(resAND.ConstVal, new IRestrictionHelper[] { searchPriority });
 
-            TableRestrictionHelper allRestriction = new TableRestrictionHelper(ResConstants.TABLERESTRICTIONTYPE.OR, new IRestrictionHelper[] { emptyDocTypeRestriction, searchPriorityRestriction });
+            TableRestrictionHelper allRestriction = new TableRestrictionHelper(resOR.ConstVal, new IRestrictionHelper[] { emptyDocTypeRestriction, searchPriorityRestriction });
 
             IObjectContainer documentTypes = _Session.OpenObject(DocumentTypeDictionary.Object.OID)[Folder.Attributes.Folders.Tag].OpenChildrenObjectsContainer();
             documentTypes.Restriction = allRestriction;
@@ -133,12 +135,12 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ApplicationSettin
 
             _FixedTypesDocuments.ObjectContainer = documentTypes;
 
-            documentTypes.SortOrders.Add(new DS.SortOrder(sort, (short)DS.ResConstants.CURTABLEORDER.ASCEND));
+            documentTypes.SortOrders.Add(new DS.SortOrder(sort, DS.TABLE_SORT_ASCEND.ConstVal));
 
             _FixedTypesDocuments.RestrictObjectContainer(new TableRestriction?(allRestriction));
             // The provider is given every OID of the expanded container before the checked
             // categories are assigned, and the grid is reloaded after both.
-            _ValueProvider.Initialize(_Session, documentTypes.GetObjectOIDs((int)ResConstants.ROWTYPE.EXPANDED, true));
+            _ValueProvider.Initialize(_Session, documentTypes.GetObjectOIDs(documentTypes.Count, true));
 
             if (OIDs != null && OIDs.Length != 0)
             {

@@ -49,7 +49,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ApplicationSettin
 		{
 			get
 			{
-				return Dravodor.JalmeZo.ObjectModel.Resource.row_preferences;
+				return Resource.row_preferences;
 			}
 		}
 

@@ -219,7 +219,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Att
                     System.Drawing.Icon icon = null;
                     // Embedded objects show the icon of the referenced object's category. By-value
                     // and by-reference files use the extension icon below.
-                    if (IsAttachmentCategory && (AttachMethod != AttachMethod.afByValue && AttachMethod != AttachMethod.afByReference))
+                    if (IsAttachmentCategory && (AttachMethod != AttachMethod.ByValue && AttachMethod != AttachMethod.ByReference))
                     {
                         IObjectPropertyHolder attachDataObjHolder = _ObjectHolder[Attachment_Schema.PR_ATTACH_DATA_OBJ];
                         if (attachDataObjHolder != null && attachDataObjHolder.Exists)
@@ -264,7 +264,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Att
                 {
                     string fileName = _GetCurrentFileName();
                     string extension = Path.GetExtension(fileName);
-                    _LargeImage = Dravodor.FUIS.Shell.IconExtractor.GetIcon(extension).ToBitmap();
+                    _LargeImage = Dravodor.FUIS.Shell.IconExtractor.GetIcon(extension, false).ToBitmap();
                 }
                 return _LargeImage;
             }
@@ -328,13 +328,13 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Att
             AttachMethod attachMethod = AttachMethod;
             // An undefined attach method is treated as by value, so the attachment opens as a
             // file.
-            if (attachMethod == AttachMethod.afUndefined)
+            if (attachMethod == AttachMethod.None)
             {
-                attachMethod = AttachMethod.afByValue;
+                attachMethod = AttachMethod.ByValue;
             }
             // Embedded-object attachments and non-attachment objects open in a form. Only by-value
             // and by-reference attachments go through a temp file.
-            if (IsAttachmentCategory && (attachMethod != AttachMethod.afByValue && attachMethod != AttachMethod.afByReference))
+            if (IsAttachmentCategory && (attachMethod != AttachMethod.ByValue && attachMethod != AttachMethod.ByReference))
             {
                 IObjectPropertyHolder attachDataObjHolder = base.ObjectHolder[Attachment_Schema.PR_ATTACH_DATA_OBJ];
                 if (attachDataObjHolder != null && attachDataObjHolder.Exists)

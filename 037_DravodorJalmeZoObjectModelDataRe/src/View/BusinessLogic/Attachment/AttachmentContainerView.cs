@@ -112,7 +112,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Att
 
             // Builds "PR_ATTACH_HIDDEN equals false". The PropertyValue tag is set to the
             // restriction's own tag so both name the same property.
-            DS.PropertyRestriction hiddenRestriction;
+            DS.PropertyRestriction hiddenRestriction = new DS.PropertyRestriction();
             hiddenRestriction.PropertyTag = Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Attachment.PR_ATTACH_HIDDEN;
             hiddenRestriction.relop = (byte)DS.relopEQ.ConstVal;
             hiddenRestriction.PropertyValue = new DS.ObjectProperty();

@@ -718,7 +718,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Att
         {
             // Commands are installed only for toolbars; other contexts return false so the caller
             // does not treat them as handled.
-            if (viewContext != ViewContext.ViewToolbar && viewContext != ViewContext.InplaceFormToolbar)
+            if (viewContext != ViewContext.ObjectBrowser && viewContext != ViewContext.InplaceForm)
                 return false;
             this._AttachmentContainerView.ViewSite = viewSite;
             this._AttachmentContainerView.ViewContext = viewContext;

@@ -31,6 +31,7 @@ using Dravodor.JalmeZo.ObjectModel.Properties;
 using Dravodor.FUIS;
 using Dravodor.TemplateLibrary;
 using String = System.String;
+using Resources = Dravodor.JalmeZo.ObjectModel.Properties.Resources;
 
 
 #endregion
@@ -815,9 +816,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Dep
                                                                                                DS.relopEQ.ConstVal,
                                                                                                RestrictionParametersBuilder
                                                                                                     .Create(
-                                                                                                      (int)
-                                                                                                      TablePropertyRestrictionFlags
-                                                                                                        .IgnoreCase)));
+                                                                                                      DS.flIgnoreCase.ConstVal)));
                     // A department with the same display name, ignoring case, anywhere under the
                     // departments folder blocks the save and marks the text box.
                     if (ObjectHolder.Session.ObjectDataManager.GetChildren(new DS.OID[] { DepartmentDictionary.Folder.OID }, new DS.TPropertyTag[] { Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Department.Attributes.Departments.Tag }, restrictions, false).Length > 0)
@@ -902,7 +901,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Dep
                     if (frm == null || persistObject == null)
                         return;
 
-                    FormObjectSite formSite = new FormObjectSite(frm, user, this);
+                    Position.FormObjectSite formSite = new Position.FormObjectSite(frm, user, this);
 
                     frm.SetSite(ViewSite);
                     persistObject.LoadObject(user, user.ParentContainerAttribute, formSite);
@@ -930,7 +929,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Dep
             // Retrieval and argument errors mean the service is not running, so a plain warning
             // that deletion or creation is not allowed is shown; any other exception is shown in
             // full.
-            if ((exception is InterfaceRetrievingError) || (exception is ArgumentException) || (exception is ArgumentNullException))
+            if ((exception is EXT.InterfaceRetrievingError) || (exception is ArgumentException) || (exception is ArgumentNullException))
                 ShowWarning(deletion ? Resources.DepartmentManagementBusinessLogicNotStartedDeletionNotAllowed : Resources.DepartmentManagementBusinessLogicNotStartedCreationNotAllowed);
             else
                 ShowException(exception);

@@ -194,7 +194,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Dep
             return;
 
 
-          OID[] selectedOids = chooser.ActorsListEx.SelectionProvider.GetSelectedOIDs().ToArray();
+          OID[] selectedOids = SelectionProviderHelper.GetSelectedOIDs(chooser.ActorsListEx.SelectionProvider).ToArray();
           DS.ObjectProperty _Parent = Converters.Properties.
                                       ObjectPropertyBuilder.
                                       Create( _DepartmentOID,

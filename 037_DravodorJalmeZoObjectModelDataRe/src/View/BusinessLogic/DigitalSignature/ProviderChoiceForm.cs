@@ -149,7 +149,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Dig
 				ProcessValueChanged<OID>( _DefaultProvidersName,
 				                          !( defaultProvidersProperty == null || !defaultProvidersProperty.Exists)
 				                          	? defaultProvidersProperty.OID
-				                          	: ObjectDataManagment.Schema.Objects.UnspecifiedObjectOID,
+				                          	: ApplicationServer.ObjectDataManagment.Schema.Objects.UnspecifiedObjectOID,
 				                          ((IObjectHolder)_DefaultProvider_ComboBox.SelectedItem).Id );
 			}
 			else

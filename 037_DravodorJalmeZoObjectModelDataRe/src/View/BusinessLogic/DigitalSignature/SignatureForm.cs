@@ -10,6 +10,7 @@ using Dravodor.JalmeZo.Cryptography.Inter;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.DigitalSignature.Creation;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.FUIS.ErrorUI;
+using DigitalSignatureContext = Dravodor.JalmeZo.Cryptography.Inter.DigitalSignatureContext;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.DigitalSignature
 {
@@ -93,7 +94,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Dig
                 // A cryptography failure carrying the DefaultProvider status flag is ignored
                 // without a message. Every other failure, cryptographic or not, is reported with
                 // the same configuration error text.
-                if ((cex.Status & CryptographyStatus.DefaultProvider) == 0)
+                if ((cex.Status & ExceptionStatus.DisplayingNotRequired) == 0)
                 {
                     ExceptionForm.ShowException(Resource.ErrorShowConfigUI, cex.ToString(),
                         Resource.Caption);

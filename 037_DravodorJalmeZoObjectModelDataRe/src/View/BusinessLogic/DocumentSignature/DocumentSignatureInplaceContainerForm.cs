@@ -1,4 +1,4 @@
-using System;
+﻿using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
@@ -34,7 +34,7 @@ using OID = DS.OID;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.DocumentSignature
 {
-    public class DocumentSignatureInplaceContainerForm : PreviewInplaceContainerForm.PreviewInplaceContainerForm, IRouteWizardSite
+    public class DocumentSignatureInplaceContainerForm : ObjectContainer.PreviewInplaceContainerForm.PreviewInplaceContainerForm, IRouteWizardSite
     {
         public static string UniqueName = typeof(DocumentSignatureInplaceContainerForm).FullName;
         private ICategoryDescriptionHolder _CategorySignature;
@@ -189,11 +189,11 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Doc
             {
                 OID userOID = ObjectHolder.Session.ActAsUserOID;
                 PropertyRestrictionHelper authorRestriction =
-                    new PropertyRestrictionHelper(SignatureAuthor.Tag, userOID, RelOperation.EQ);
+                    new PropertyRestrictionHelper(SignatureAuthor.Tag, userOID, DS.relopEQ.ConstVal);
                 PropertyRestrictionHelper documentRestriction =
                     new PropertyRestrictionHelper(Dravodor.JalmeZo.ExternalModules.BusinessLogic.DocumentSignature.Schema.Signature.Attributes.Document.Tag,
-                        ObjectHolder.Id, RelOperation.EQ);
-                TableRestrictionHelper tableRestriction = new TableRestrictionHelper(BoolOperationResult.OpenAnd, new IRestrictionHelper[] { authorRestriction, documentRestriction });
+                        ObjectHolder.Id, DS.relopEQ.ConstVal);
+                TableRestrictionHelper tableRestriction = new TableRestrictionHelper(DS.resAND.ConstVal, new IRestrictionHelper[] { authorRestriction, documentRestriction });
                 int count = ObjectHolder.Session.ObjectDataManager.GetChildrenCount(Dravodor.JalmeZo.ExternalModules.BusinessLogic.DocumentSignature.Schema.SignaturesStorage.Objects.EntryStorage, Dravodor.JalmeZo.ExternalModules.BusinessLogic.DocumentSignature.Schema.SignaturesStorage.Attributes.Entries.Tag, tableRestriction.GetTableRestriction());
                 // A user may sign a document only once. Signature records live in the shared entry
                 // storage, so this counts the entries whose author is the acting user and whose
@@ -224,7 +224,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Doc
                     // Only a transaction started here is committed; an outer one stays with its
                     // owner, so the save and the link to the container commit or fail together
                     // with it.
-                    using (ITransaction transaction = ObjectHolder.Session.TransactionManager.BeginTransactionIfNotExist())
+                    using (ApplicationServer.ITransaction transaction = ObjectHolder.Session.TransactionManager.BeginTransactionIfNotExist())
                     {
                         // сохраняем изменения
                         newRecord.SaveChanges();
@@ -259,7 +259,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Doc
 
                         _RouteWizard.DepartmentControl.MultiSelect = true;
                         // Only members of the signing authority group can be chosen as signers.
-                        _RouteWizard.DepartmentControl.TableRestriction = ObjectReferenceEditorBaseControl.GetUserGroupRestriction(AuthorityDocumentsSign.OID, ObjectHolder.Session);
+                        _RouteWizard.DepartmentControl.RestrictUserGroup = AuthorityDocumentsSign.OID;
                         _RouteWizard.CanCreatePointToMySelf = true;
                         _RouteWizard.RoutePointsCategory = ObjectContainerControl.ObjectContainer.ContainerAttribute.ContainedCategory;
                         _RouteWizard.RoutePointContainerAttribute = SignEntryStorage.Category[Dravodor.JalmeZo.ExternalModules.BusinessLogic.DocumentSignature.Schema.SignaturesStorage.Attributes.Entries.Tag];

@@ -28,6 +28,7 @@ using System.Drawing.Imaging;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Views;
 using Dravodor.FUIS;
 using Dravodor.TemplateLibrary;
+using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.DocumentType.SelectImageControl;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Category;
 using ObjectPropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
 using ActorPropertyTags = Dravodor.JalmeZo.ApplicationServer.AccessControl.Roles.Schema.PropertyTags;
@@ -808,7 +809,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Doc
 				_FolderSelectedImage = _GetIcon(folderObjectHolder);
 				if (_FolderSelectedImage == null)
 				{
-					_FolderSelectedImage = Resource.folder;
+					_FolderSelectedImage = Folder.Resource.folder;
 				}
 				
 				_FolderToolStripMenuItem.Image = IconManager.ResizeIconAndFixTransparency(_FolderSelectedImage, 16, 16);
@@ -830,7 +831,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Doc
 					documentTypeIcon.Position = 0;
 					try
 					{
-						return IconManager.LoadNativeIcon(documentTypeIcon);
+						return IconManager.LoadNativeIcon(new BinaryReader(documentTypeIcon).ReadBytes((int)documentTypeIcon.Length));
 					}
 					catch
 					{

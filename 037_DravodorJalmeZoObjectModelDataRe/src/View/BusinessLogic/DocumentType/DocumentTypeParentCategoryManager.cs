@@ -335,7 +335,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Doc
 			// The current set becomes the new baseline, so Dirty turns false and both the add and
 			// remove lists become empty.
 			_InitializedParentCategoriesOIDs.Clear();
-			Sets.FillDictionary(_InitializedParentCategoriesOIDs, _ParentCategoriesOIDs);
+			Sets.FillDictionary(_InitializedParentCategoriesOIDs, _ParentCategoriesOIDs.Keys);
 		}
 		
 		public void Clear()

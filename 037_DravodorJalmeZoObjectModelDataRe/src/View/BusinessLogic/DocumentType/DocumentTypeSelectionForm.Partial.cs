@@ -12,7 +12,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Doc
 	#endregion
 
 	[Browsable(false), ToolboxItem(false)]
-	public partial class DocumentTypeSelectionForm : View.ObjectContainer.ObjectContainerSelectionForm2.ObjectContainerSelectionForm2
+	public partial class DocumentTypeSelectionForm : ObjectContainer.ObjectContainerSelectionForm2.ObjectContainerSelectionForm2
 	{
 		/// <summary>
 		/// The form opens on folder contents by default.

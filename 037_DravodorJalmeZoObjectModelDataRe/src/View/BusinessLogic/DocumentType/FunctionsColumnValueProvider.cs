@@ -88,7 +88,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Doc
       {
         // Marking the key as handled keeps the grid from also processing the space itself.
         e.Handled = true;
-        _SelectCategoriesItems(_ObjectContainerControl.Selection.GetSelectedOIDs().ToArray());
+        _SelectCategoriesItems(SelectionProviderHelper.GetSelectedOIDs(_ObjectContainerControl.Selection).ToArray());
       }
     }
 

@@ -743,5 +743,50 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Doc
                 return ResourceManager.GetString("YouMustSaveDocumentTypeText", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Выбор изображения.
+        /// </summary>
+        internal static string SelectImageFormText {
+            get {
+                return ResourceManager.GetString("SelectImageFormText", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Обзор....
+        /// </summary>
+        internal static string SelectImageBrowseText {
+            get {
+                return ResourceManager.GetString("SelectImageBrowseText", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Текущее.
+        /// </summary>
+        internal static string SelectImageCurrentText {
+            get {
+                return ResourceManager.GetString("SelectImageCurrentText", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to ОК.
+        /// </summary>
+        internal static string SelectImageOKText {
+            get {
+                return ResourceManager.GetString("SelectImageOKText", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Отмена.
+        /// </summary>
+        internal static string SelectImageCancelText {
+            get {
+                return ResourceManager.GetString("SelectImageCancelText", resourceCulture);
+            }
+        }
     }
 }

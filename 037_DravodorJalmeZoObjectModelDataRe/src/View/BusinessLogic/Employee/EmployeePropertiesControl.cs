@@ -8,6 +8,7 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.HierarchicalObjectCho
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectPropertyValueEditControl;
 using Dravodor.FUIS;
 using Dravodor.JalmeZo.ObjectModel.Properties;
+using Resources = Dravodor.JalmeZo.ObjectModel.Properties.Resources;
 using System;
 using System.Drawing;
 using DS;
@@ -28,7 +29,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Emp
 	[System.ComponentModel.ToolboxItem(false)]
     public partial class EmployeePropertiesControl : BasePropertiesControl, IEmployeePropertiesControl
 	{
-        public static readonly string UniqueName = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.Forms.Employee.UniqueName;
+        public static readonly string UniqueName = Forms.Employee.UniqueName;
 
 	    private const string _PositionAttributeName = "Position";
         private const string _ManagerAttributeName = "Manager";

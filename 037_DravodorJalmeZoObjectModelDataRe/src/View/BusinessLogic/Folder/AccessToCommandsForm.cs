@@ -33,22 +33,22 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Fol
             {
                 int mask = accessValue;
 
-                if ((accessValue & (int)AccessToCommandsConsts.BlockedDeletingDocuments) != 0)
+                if ((accessValue & (int)AccessToCommandsEnum.BlockedDeletingDocuments) != 0)
                 {
                     this._BlockedDeletingDocumentsCheckBox.Checked = true;
                 }
 
-                if ((mask & (int)AccessToCommandsConsts.BlockedDeletingSubfolders) != 0)
+                if ((mask & (int)AccessToCommandsEnum.BlockedDeletingFolder) != 0)
                 {
                     this._BlockedDeletingSubfoldersCheckBox.Checked = true;
                 }
 
-                if ((mask & (int)AccessToCommandsConsts.BlockedCreatingDocuments) != 0)
+                if ((mask & (int)AccessToCommandsEnum.BlockedCreatingDocuments) != 0)
                 {
                     this._BlockedCreatingDocumentsCheckBox.Checked = true;
                 }
 
-                if ((mask & (int)AccessToCommandsConsts.BlockedCreatingSubfolders) != 0)
+                if ((mask & (int)AccessToCommandsEnum.BlockedCreatingSubfolders) != 0)
                 {
                     this._BlockedCreatingSubfoldersCheckBox.Checked = true;
                 }

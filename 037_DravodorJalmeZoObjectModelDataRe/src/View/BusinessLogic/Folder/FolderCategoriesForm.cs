@@ -118,7 +118,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Fol
             // single-condition And restriction.
             _CategoriesContainer.RestrictObjectContainer(
                    new TableRestrictionHelper(
-                       TableRestriction.RestrictionType.And,
+                       DS.resAND.ConstVal,
                        new IRestrictionHelper[]
                                 {
                                     new ContentRestrictionHelper(
@@ -184,7 +184,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Fol
             resources.ApplyResources(this._CategoriesContainer, "_CategoriesContainer");
             this._CategoriesContainer.IsHorizontalSplitterMoved = false;
             this._CategoriesContainer.IsVerticalSplitterMoved = false;
-            this._CategoriesContainer.LinkedDocumentParentOID = ((Dravodor.JalmeZo.ObjectModel.Data.DataStructures.OID)(resources.GetObject("_CategoriesContainer.LinkedDocumentParentOID")));
+            this._CategoriesContainer.LinkedDocumentParentOID = ((DS.OID)(resources.GetObject("_CategoriesContainer.LinkedDocumentParentOID")));
             this._CategoriesContainer.Name = "_CategoriesContainer";
             this._CategoriesContainer.ObjectContainerInplaceFormSizeWithPreview = new System.Drawing.Size(0, 0);
             this._CategoriesContainer.SaveSettings = false;

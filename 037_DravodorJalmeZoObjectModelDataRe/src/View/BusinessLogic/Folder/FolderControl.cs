@@ -654,7 +654,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Fol
                 if (inpacePresenter.WasActivated)
                     continue;
 
-                if ((inpacePresenter.FormInfo.Context & ViewContext.Advanced) == ViewContext.Advanced)
+                if ((inpacePresenter.FormInfo.Context & FormContext.Hidden) == FormContext.Hidden)
                     continue;
 
                 documentPresenter = inpacePresenter;

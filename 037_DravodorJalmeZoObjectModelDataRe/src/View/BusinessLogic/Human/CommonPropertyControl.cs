@@ -12,18 +12,13 @@ using DS;
 
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
 
-using AccessRightPermission = Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema.Permission;
-using BusinessLogicAccessRights = Dravodor.JalmeZo.ExternalModules.BusinessLogic.AccessControl.BusinessLogicAccessRights;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
 
-using DateTimeRounding = Dravodor.JalmeZo.ApplicationServer.Converters.NumericConvertions.DateTimeRounding;
 using PropertyTag = Dravodor.JalmeZo.ApplicationServer.Converters.PropertyTag;
-using PropertyType = DS.TPropertyType;
 using Dravodor.JalmeZo.ObjectModel.Properties;
 
-using Forms = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Forms;
 using OID = DS.OID;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Human

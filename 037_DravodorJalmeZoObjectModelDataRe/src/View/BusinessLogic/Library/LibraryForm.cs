@@ -17,7 +17,9 @@ using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
 using System.Windows.Forms;
 using Dravodor.TemplateLibrary;
+using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.DocumentType.SelectImageControl;
 using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
+using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Library.DocumentTypeContainer;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Library
 {
@@ -100,7 +102,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Lib
 
 		private void _ActionExportLibrary_Perform()
 		{
-			using (Export.Wizard wizard = new Wizard(ObjectHolder))
+			using (Export.Wizard wizard = new Export.Wizard(ObjectHolder))
 			{
 				wizard.ShowDialog();
 			}
@@ -218,9 +220,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Lib
 			//2.Restriction
 			_ObjectContainerControl.RestrictObjectContainer(
 				new TableRestrictionHelper(
-					TableRestrictionHelper.RestrictionType.AND,
+					DS.resAND.ConstVal,
 					new IRestrictionHelper[] { 
-						new PropertyRestrictionHelper(ApplicationServer.ObjectDataManagment.Schema.PropertyTags.ObjectCategoryOID, Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.DocumentType.Category.OID,PropertyRestrictionHelper.RestrictionMode.EQ)
+						new PropertyRestrictionHelper(ApplicationServer.ObjectDataManagment.Schema.PropertyTags.ObjectCategoryOID, Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.DocumentType.Category.OID,DS.relopEQ.ConstVal)
 					}).GetTableRestriction());
 		}
 

@@ -307,11 +307,11 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Mov
                 PropertyRestrictionHelper testFoldersCollision = new PropertyRestrictionHelper(
                     MovingDocumentsToSubfolders.CategorySourceFolderSettings.Attributes.SourceFolder.Tag,
                     sourceFolder,
-                    ComparisonOperator.Eq);
+                    DS.relopEQ.ConstVal);
 
                 // Asks the job dictionary for its children whose SourceFolder equals the chosen
                 // folder, that is, every job already bound to this folder.
-                TableRestrictionHelper descendantsResHelper = new TableRestrictionHelper((int)RestrictionLogicalOperator.And,
+                TableRestrictionHelper descendantsResHelper = new TableRestrictionHelper(DS.resAND.ConstVal,
                     testFoldersCollision);
 
                 DS.OID[] isKnownSourceFolders = this.ObjectHolder.Session.ObjectDataManager.GetChildren(

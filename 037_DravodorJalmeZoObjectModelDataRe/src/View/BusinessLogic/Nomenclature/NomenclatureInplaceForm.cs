@@ -457,11 +457,11 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Nom
                     parent.Id,
                     Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Folder.Attributes.Folders.Tag,
                     new TableRestrictionHelper(
-                            TableRestrictionHelper.EnumCombineFilter.And,
+                            DS.resAND.ConstVal,
                         new PropertyRestrictionHelper(
                         PropertyTags.DisplayName,
                         _TextBoxName.Text,
-                        PropertyRestrictionHelper.EnumPropertyRestrictionOperation.Equal)).GetTableRestriction());
+                        DS.relopEQ.ConstVal)).GetTableRestriction());
             }
             else
             {

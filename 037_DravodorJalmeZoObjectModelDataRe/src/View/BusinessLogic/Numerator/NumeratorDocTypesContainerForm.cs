@@ -76,7 +76,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Num
 			}
 			base.UpdateActionsButtons();
 
-			IAction previewAction = FindActionByName(Actions.PreviewManageButton);
+			IAction previewAction = FindActionByName(ObjectContainer.InplaceForm.Actions.PreviewManageButton);
 
 			if (previewAction != null)
 			{
@@ -85,7 +85,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Num
 
 			// Create-object is both disabled and hidden, so a shortcut or menu bound to the action
 			// cannot fire it while it is out of sight.
-			IAction createDocumentAction = FindActionByName(Actions.CreateObject);
+			IAction createDocumentAction = FindActionByName(ObjectContainer.InplaceForm.Actions.CreateObject);
 			if (createDocumentAction != null)
 			{
 				createDocumentAction.Enabled = false;

@@ -42,7 +42,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Num
 
             base.UpdateActionsButtons();
 
-            Plugins.Commands.IAction action = _FindActionByName(Actions.PreviewManageButton);
+            Plugins.Commands.IAction action = _FindActionByName(ObjectContainer.InplaceForm.Actions.PreviewManageButton);
             if (action != null)
                 action.Visible = false;
 

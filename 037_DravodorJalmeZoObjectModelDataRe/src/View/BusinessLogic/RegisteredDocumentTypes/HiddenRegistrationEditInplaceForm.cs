@@ -387,6 +387,12 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Reg
         
             public void EditingControlShowing(DataGridViewEditingControlShowingEventArgs e){}
 
+            public void CellClick(IObjectHolder rowObject, IDataGridViewFieldSettings columnFieldSettings, DataGridViewCellEventArgs e){}
+
+            public void CellMouseMove(IObjectHolder rowObject, IDataGridViewFieldSettings columnFieldSettings, DataGridViewCellMouseEventArgs e){}
+
+            public void MouseMove(DataGridView dataGridView, MouseEventArgs e){}
+
             #endregion
         }
         #endregion

@@ -87,5 +87,13 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Reg
         {
             get { return UniqueName; }
         }
+
+        /// <summary>
+        /// The form has the actions of every properties page and no others.
+        /// </summary>
+        public Plugins.Commands.IActionInfo[] ActionInfos
+        {
+            get { return BasePropertiesControlActions.ActionInfos; }
+        }
     }
 }

@@ -27,7 +27,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rep
         /// Stays Unspecified until a row is confirmed or Initialize finds exactly one template.
         /// </summary>
         private DS.OID _GetSelectionTemplate = OID.Unspecified;
-        private TempleateCount _TemplateCount = TempleateCount.Zero;
+        private TempleateCount _TemplateCount = TempleateCount.None;
         ICategoryDescriptionHolder _CategoryReport;
         ICategoryDescriptionHolder _CategorySystem;
 
@@ -167,16 +167,16 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rep
                         Dravodor.JalmeZo.ApplicationServer.ProductName.Name,
                         MessageBoxButtons.OK,
                         MessageBoxIcon.Warning);
-                    _TemplateCount = TempleateCount.Zero;
+                    _TemplateCount = TempleateCount.None;
                     break;
 
                 case 1:
                     _GetSelectionTemplate = objectHolder1[Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Folder.Attributes.DocumentTemplates.Tag].OIDs[0];
-                    _TemplateCount = TempleateCount.OnlyOne;
+                    _TemplateCount = TempleateCount.One;
                     break;
 
                 default:
-                    _TemplateCount = TempleateCount.Many;
+                    _TemplateCount = TempleateCount.MoreThanOne;
                     break;
             }
         }

@@ -745,5 +745,41 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rou
             }
         }
 
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Start of the route.
+        /// </summary>
+        internal static string RunRoutesPageTitle {
+            get {
+                return ResourceManager.GetString("RunRoutesPageTitle", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The route is ready. It can be started at once or later..
+        /// </summary>
+        internal static string RunRoutesPageDescription {
+            get {
+                return ResourceManager.GetString("RunRoutesPageDescription", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Start the route now.
+        /// </summary>
+        internal static string RunRoutesPageStartRoute {
+            get {
+                return ResourceManager.GetString("RunRoutesPageStartRoute", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Saving the route.
+        /// </summary>
+        internal static string ProgressPageDescription {
+            get {
+                return ResourceManager.GetString("ProgressPageDescription", resourceCulture);
+            }
+        }
     }
 }

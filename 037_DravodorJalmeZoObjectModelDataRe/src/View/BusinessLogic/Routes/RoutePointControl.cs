@@ -103,7 +103,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rou
             var protHelper = new RoutePointProtectorHelper(this.ObjectHolder.Session,
                                                            this._LoadCurrentAttributesForbiddenForModification());
 
-            using (SettingSecurityForRouteAndPointForm settingSecurityForRouteAndPointForm = new SettingSecurityForRouteAndPointForm(protHelper.RouteProtectorHolder))
+            using (SettingSecurityForRouteAndPointForm.SettingSecurityForRouteAndPointForm settingSecurityForRouteAndPointForm = new SettingSecurityForRouteAndPointForm.SettingSecurityForRouteAndPointForm(protHelper.RouteProtectorHolder))
             {
                 settingSecurityForRouteAndPointForm.Text = Resources.SettingUpSecurityForPointText;
                 DialogResult drState = settingSecurityForRouteAndPointForm.ShowDialog();

@@ -247,7 +247,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rou
 
 					IObjectHolder newObject = null;
 					_RoutePointForm = FormManager.CreateNewForm( RoutePointObject ?? RouteObject,
-						nextPointAttr, RoutePointsCategory, null, doNotConcatinateInitialData: false, newCreatedObject: out newObject );
+						nextPointAttr, RoutePointsCategory, null, out newObject );
 
 					// A point supplied by the caller is kept, and the newly created object is
 					// adopted only when there is none. The adopted object is not marked for

@@ -38,7 +38,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Sta
                 return;
             }
 
-            WorkStatistics.WorkStatisticsEntries sevents = WorkStatistics.WorkStatisticsEntries.Deserialize(op.BinaryValue);
+            Dravodor.JalmeZo.BusinessLogic.WorkStatistics.WorkStatisticsEntries sevents = Dravodor.JalmeZo.BusinessLogic.WorkStatistics.WorkStatisticsEntries.Deserialize(op.BinaryValue);
             if (sevents == null || sevents.Entries == null || sevents.Entries.Length == 0)
             {
                 return;

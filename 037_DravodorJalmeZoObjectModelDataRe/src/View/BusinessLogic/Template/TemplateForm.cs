@@ -195,7 +195,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Tem
                 // itself.
                 var childrenCount = ObjectHolder.Session.ObjectDataManager.GetChildrenCount(ObjectHolder.Parent.Id, EmployeeTemplateDictionary.Attributes.Templates.Tag, new TableRestrictionHelper(DS.resAND.ConstVal,
                     new ContentRestrictionHelper(PropertyTags.DisplayName, templateName, 65536),
-                    new PropertyRestrictionHelper(PropertyTags.ObjectOID, ObjectHolder.Id, RelationOperators.RELOP_NE)).GetTableRestriction());
+                    new PropertyRestrictionHelper(PropertyTags.ObjectOID, ObjectHolder.Id, DS.relopNE.ConstVal)).GetTableRestriction());
 
                 // Any match at all, even one, rejects the name.
                 if (childrenCount != 0)

@@ -101,9 +101,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Tri
       if( this._AddedUserOIDs != null && this._AddedUserOIDs.Count > 0 )
       {
         var folders =
-          this.ObjectHolder.Session.MessagingManager.GetSpecialMessagingFolders(
-            this._AddedUserOIDs.ToArray(),
-            SpecialMessagingFolder.FolderReports );
+          Array.ConvertAll(
+            this.ObjectHolder.Session.MessagingManager.GetUsersPrivateFolders( this._AddedUserOIDs.ToArray() ),
+            userFolder => new[] { userFolder } );
 
         if( folders != null && folders.Length != 0 )
         {
@@ -120,10 +120,10 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Tri
               var uniqueNameHelper = new PropertyRestrictionHelper(
                 CategoryPropertyTags.UniqueName,
                 "FolderReports",
-                RelationOp.EQ );
+                DS.relopEQ.ConstVal );
 
               var tableRestriction = new TableRestrictionHelper(
-                TableType.OBJECT_CHILD_TABLE,
+                DS.resAND.ConstVal,
                 uniqueNameHelper );
 
               DSOID[] reportsFolders =
@@ -184,9 +184,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Tri
       if( this._UserHowDeleteOIDs != null && this._UserHowDeleteOIDs.Count > 0 )
       {
         var folders =
-          this.ObjectHolder.Session.MessagingManager.GetSpecialMessagingFolders(
-            this._UserHowDeleteOIDs.ToArray(),
-            SpecialMessagingFolder.FolderReports );
+          Array.ConvertAll(
+            this.ObjectHolder.Session.MessagingManager.GetUsersPrivateFolders( this._UserHowDeleteOIDs.ToArray() ),
+            userFolder => new[] { userFolder } );
 
         if( folders != null && folders.Length != 0 )
         {
@@ -222,14 +222,14 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Tri
     /// </summary>
     protected override void UpdateActionsButtons()
     {
-      var createAction = this._FindActionByName( InplaceForm.Actions.CreateObject );
+      var createAction = this._FindActionByName( ObjectContainer.InplaceForm.Actions.CreateObject );
 
       if( createAction != null )
       {
         createAction.Visible = false;
       }
 
-      var addAction = this._FindActionByName( InplaceForm.Actions.AppendReferences );
+      var addAction = this._FindActionByName( ObjectContainer.InplaceForm.Actions.AppendReferences );
 
       if( addAction != null )
       {
@@ -237,7 +237,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Tri
       }
 
       var applyAction =
-        this._FindActionByName( InplaceForm.Actions.ChooseSelectedObjects );
+        this._FindActionByName( ObjectContainer.InplaceForm.Actions.ChooseSelectedObjects );
 
       if( applyAction != null )
       {

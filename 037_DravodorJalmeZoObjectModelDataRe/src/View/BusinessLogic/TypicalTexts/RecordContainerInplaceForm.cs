@@ -391,7 +391,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Typ
             restriction.Restriction = new object[1];
             var propertyRestriction = new PropertyRestriction();
             propertyRestriction.PropertyTag = Dravodor.JalmeZo.ExternalModules.BusinessLogic.TypicalText.Schema.Text.Attributes.Group.Tag;
-            propertyRestriction.relop = ConstValue.relop.EQ;
+            propertyRestriction.relop = (byte)DS.relopEQ.ConstVal;
             propertyRestriction.PropertyValue.PropertyTag = propertyRestriction.PropertyTag;
             propertyRestriction.PropertyValue.Value = new PropertyValue();
             propertyRestriction.PropertyValue.Value.SetoidVal((OID)_ComboBoxTextGroup.Value);

@@ -241,9 +241,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Typ
 
 			var restriction =
 				new TableRestrictionHelper(
-					InterfaceStyle.Intersect,
+					DS.resAND.ConstVal,
 					new PropertyRestrictionHelper(
-						PropertyTags.DisplayName, name, RestrictionCompareOperatorCode.CompareEqual));
+						PropertyTags.DisplayName, name, DS.relopEQ.ConstVal));
 			return this.ObjectHolder.Session.ObjectDataManager.GetChildrenCount(
 				Dravodor.JalmeZo.ExternalModules.BusinessLogic.TypicalText.Schema.Objects.TextGroupsDictionary,
 				GroupsDictionary.Attributes.GroupsHierarchy.Tag, restriction.GetTableRestriction());

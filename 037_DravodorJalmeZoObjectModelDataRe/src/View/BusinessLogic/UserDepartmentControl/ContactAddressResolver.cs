@@ -69,7 +69,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Use
                     {
                         using (EmailAddressesView chooseAddressForm = new EmailAddressesView(addresses))
                         {
-                            chooseAddressForm.Text = string.Format(AddressBooksView.Resource.ChooseAddressFormCaption, displayName);
+                            chooseAddressForm.Text = string.Format(Messaging.AddressBooksView.Resource.ChooseAddressFormCaption, displayName);
                             chooseAddressForm.StartPosition = FormStartPosition.CenterParent;
                             if (chooseAddressForm.ShowDialog(parent) == DialogResult.OK)
                             {

@@ -2514,7 +2514,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Use
 			// 
 			// _ContainerListView
 			// 
-			this._ContainerListView.DisabledItems = new Dravodor.JalmeZo.ApplicationServer.Interfaces.OID[0];
+			this._ContainerListView.DisabledItems = new DS.OID[0];
 			resources.ApplyResources(this._ContainerListView, "_ContainerListView");
 			this._ContainerListView.Filter = false;
 			this._ContainerListView.MultiSelect = false;

@@ -1,3 +1,4 @@
+using DevAge.ComponentModel.Converter;
 using System.Globalization;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.DocumentCard.Cells

@@ -1,6 +1,9 @@
 using System;
+using DevAge.Windows.Forms;
 using Dravodor.FUIS.ControlsGrid;
+using DevAge.ComponentModel.Validator;
 using System.Windows.Forms;
+using SourceGrid;
 using System.Globalization;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.DocumentCard.Cells

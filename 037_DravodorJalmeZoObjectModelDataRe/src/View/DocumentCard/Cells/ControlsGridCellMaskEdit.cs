@@ -1,5 +1,6 @@
 using System;
 using System.Windows.Forms;
+using DevAge.Windows.Forms;
 using Dravodor.FUIS.ControlsGrid;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.DocumentCard.Cells

@@ -305,7 +305,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.Contact
 		{
 			// The check box column is always inserted at index 0, which is why the single-select
 			// branch hides Columns[0].
-			IFieldSettings	settings	= _ObjectContainerInplaceForm.ObjectContainerView.Columns.Insert(0, null, typeof(DataGridViewCheckBoxColumn));
+			IFieldSettings	settings	= _ObjectContainerInplaceForm.ObjectContainerView.Columns.Insert(0, (IAttributeDescriptionHolder)null, typeof(DataGridViewCheckBoxColumn));
 			settings.Resizable						= false;
 			settings.Width							= 24;
 			// In single-select mode the column still exists but is hidden; SelectedOIDs then reads

@@ -110,7 +110,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.Contact
             if (category == null)
                 return;
 
-            _InplaceContainerInfoAttribute = category[Contacts.Name];
+            _InplaceContainerInfoAttribute = category[ApplicationServer.Messaging.Schema.ContactsFolder.Attributes.Contacts.Name];
         }
 
         public override void InitNewObject(IObjectHolder newObject, IAttributeDescriptionHolder contextContainerAttribute, IObjectSite objectSite)

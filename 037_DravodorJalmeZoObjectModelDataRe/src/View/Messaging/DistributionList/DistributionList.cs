@@ -243,7 +243,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.Distrib
 		{
 			using( new FUIS.SystemWaitCursor() )
 			using( IObjectHolder parentOH = ( ( ISessionHolder )ObjectHolder ).Session.OpenObject( Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.AddressBookContainer.OID ) )
-			using( _WindowForm = ( IWindowForm ) parentOH.Category.FormInfoManager.OpenForm( Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms.FormContext.FormContextNew, null ) )
+			using( _WindowForm = ( IWindowForm ) parentOH.Category.FormInfoManager.OpenForm( Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms.FormContext.Window, null ) )
 			{
 				if( _WindowForm == null )
 					return;
@@ -277,7 +277,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.Distrib
 								_AddressBookView = ifv.InplaceForm as IAddressBookView;
 								if( _AddressBookView != null )
 								{
-									OID ofid = ( ( ISessionHolder )ObjectHolder ).Session.GetSpecialMessagingFolder( SpecialMessagingFolder.CONTACTS );
+									OID ofid = ( ( ISessionHolder )ObjectHolder ).Session.GetSpecialMessagingFolder( SpecialMessagingFolder.Contacts );
 
 									// The contacts folder is offered as an extra address book only
 									// when the session has one.
@@ -366,7 +366,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.Distrib
 					// direction keeps the grid ordered as it was before adding.
 					if( _DataGridView.SortedColumn != null )
 					{
-						_DataGridView.Sort( _DataGridView.SortedColumn, _DataGridView.SortOrder == SortOrder.Ascending ? System.ComponentModel.ListSortDirection.Ascending : System.ComponentModel.ListSortDirection.Descending );
+						_DataGridView.Sort( _DataGridView.SortedColumn, _DataGridView.SortOrder == System.Windows.Forms.SortOrder.Ascending ? System.ComponentModel.ListSortDirection.Ascending : System.ComponentModel.ListSortDirection.Descending );
 					}
 
 					_Dirty = true;
@@ -457,7 +457,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.Distrib
 
 			if( objectCategoryOID.IsEquals( Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.DistributionList.CategoryOID ) )
 			{
-				type = (byte)ObjectItemType.otDistributionList;
+				type = 8; // MAPI_DISTLIST, beside ObjectType.MailUser in the same MAPI object type table
 				ad = new AddressDescription( "Unknown", "MAPIPDL", ( ( ISessionHolder )ObjectHolder ).Session.GetObjectsDisplayNames( new OID[] { objectOID } )[ 0 ] );
 			}
 			else if( ( ( ISessionHolder )ObjectHolder ).Session.CategoriesManager.IsOrInheritedFrom( objectCategoryOID, Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema.Categories.CategoryUserOID ) )
@@ -468,12 +468,12 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.Distrib
 				string _displayName = string.Empty;
 
 				// An empty login stays empty; an empty display name falls back to the login.
-				if( op[ 0 ].Value.Discriminator != TSecondClassKind.sckEmpty )
+				if( op[ 0 ].Value.Discriminator != ptError.ConstVal )
 				{
 					_login = op[ 0 ].Value.GetstrVal();
 				}
 
-				if( op[ 1 ].Value.Discriminator != TSecondClassKind.sckEmpty )
+				if( op[ 1 ].Value.Discriminator != ptError.ConstVal )
 				{
 					_displayName = op[ 1 ].Value.GetstrVal();
 				}
@@ -488,14 +488,14 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.Distrib
 			{
 				// A contact outside the personal contacts folder is marked as a mail user; inside
 				// it, type keeps the caller's value.
-				if( !parentOID.IsEquals( ( ( ISessionHolder )ObjectHolder ).Session.GetSpecialMessagingFolder( SpecialMessagingFolder.CONTACTS ) ) )
+				if( !parentOID.IsEquals( ( ( ISessionHolder )ObjectHolder ).Session.GetSpecialMessagingFolder( SpecialMessagingFolder.Contacts ) ) )
 				{
-					type = (byte)ObjectItemType.otMailUser;
+					type = (byte)ObjectType.MailUser;
 				}
 
 				mah.Load( objectOID );
 
-				ad = mah.GetFirstAddress( ContactAddressIndex.Address1 );
+				ad = mah.GetFirstAddress( 0 );
 			}
 			return ad;
 		}
@@ -598,7 +598,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.Distrib
 				// With several rows selected, only the first selected member is opened.
 				if( oids != null && oids.Count > 0 )
 					using( IObjectHolder oh = ( ( ISessionHolder )ObjectHolder ).Session.OpenObject( oids[ 0 ] ) )
-					using( IWindowForm a = ( IWindowForm )oh.Category.FormInfoManager.OpenForm( Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms.FormContext.FormContextEdit, null ) )
+					using( IWindowForm a = ( IWindowForm )oh.Category.FormInfoManager.OpenForm( Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms.FormContext.Window, null ) )
 					{
 						if( a == null )
 							return;

@@ -275,20 +275,20 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.MailCop
             if (e.Column == _LvwColumnSorter.SortColumn)
             {
                 // Переопределяем порядок сортировки.
-                if (_LvwColumnSorter.Order == SortOrder.Ascending)
+                if (_LvwColumnSorter.Order == System.Windows.Forms.SortOrder.Ascending)
                 {
-                    _LvwColumnSorter.Order = SortOrder.Descending;
+                    _LvwColumnSorter.Order = System.Windows.Forms.SortOrder.Descending;
                 }
                 else
                 {
-                    _LvwColumnSorter.Order = SortOrder.Ascending;
+                    _LvwColumnSorter.Order = System.Windows.Forms.SortOrder.Ascending;
                 }
             }
             else
             {
                 // Устанавливаем номер столбца, по которому будет выполняться сортировка.
                 _LvwColumnSorter.SortColumn = e.Column;
-                _LvwColumnSorter.Order = SortOrder.Ascending;
+                _LvwColumnSorter.Order = System.Windows.Forms.SortOrder.Ascending;
             }
 
             // Выполняем сортировку с новыми параметрами сортировки.

@@ -95,16 +95,16 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.MailRec
             // represented sender whose address or type differ.
             this._RecipientControlOnBenaf.Visible = false;
 
-            this._RecipientControlOnBenaf.SetMailField(MailField.OnBehalfOf);
-            _MailFieldToControls[MailField.OnBehalfOf] = this._RecipientControlOnBenaf;
+            this._RecipientControlOnBenaf.SetMailField(MailField.OnBenaf);
+            _MailFieldToControls[MailField.OnBenaf] = this._RecipientControlOnBenaf;
             this._RecipientControlTo.SetMailField(MailField.To);
             _MailFieldToControls[MailField.To] = this._RecipientControlTo;
             this._RecipientControlFrom.SetMailField(MailField.From);
             _MailFieldToControls[MailField.From] = this._RecipientControlFrom;
             this._RecipientControlCopy.SetMailField(MailField.Copy);
             _MailFieldToControls[MailField.Copy] = this._RecipientControlCopy;
-            this._RecipientControlBCopy.SetMailField(MailField.BlindCopy);
-            _MailFieldToControls[MailField.BlindCopy] = this._RecipientControlBCopy;
+            this._RecipientControlBCopy.SetMailField(MailField.BCopy);
+            _MailFieldToControls[MailField.BCopy] = this._RecipientControlBCopy;
 
             // Handlers are wired by position, in _AdviseEvents and in
             // RichTextBox_MouseRightButtonDown. The order is 0 copy, 1 paste, 2 cut, 3 separator,
@@ -263,7 +263,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.MailRec
                                 var memberWasFounded = false;
                                 foreach (var existMember in richTextBox.Items)
                                 {
-                                    var foundedMember = existMember.Tag;
+                                    var foundedMember = existMember.Tag as AddressDescription;
                                     // A member counts as present when an item with the same
                                     // address, compared case-insensitively, already exists. A
                                     // distribution list on either side never counts as a match, so
@@ -360,7 +360,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.MailRec
                                 var memberWasFounded = false;
                                 foreach (var existMember in richTextBox.Items)
                                 {
-                                    var foundedMember = existMember.Tag;
+                                    var foundedMember = existMember.Tag as AddressDescription;
                                     if (foundedMember != null && String.Compare(foundedMember.Address, member.Address, true) == 0 && !(String.Compare(foundedMember.Type, "MAPIPDL") == 0 || String.Compare(member.Type, "MAPIPDL") == 0))
                                     {
                                         memberWasFounded = true;
@@ -462,7 +462,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.MailRec
                     // объект категории "Группа рассылки"
                     if (objHolder.Category.IsOrInheritedFrom(ApplicationServer.Messaging.Schema.DistributionList.CategoryOID))
                     {
-                        using (var form = (IWindowForm)((IInfoManagerSupport)objHolder.Category).FormInfoManager.OpenForm(FormContext.Properties, null))
+                        using (var form = (IWindowForm)((IInfoManagerSupport)objHolder.Category).FormInfoManager.OpenForm(FormContext.Window, null))
                         {
                             if (form == null)
                             {
@@ -777,7 +777,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.MailRec
             {
                 using (var adrBookContainerHolder = Session.OpenObject(ApplicationServer.Messaging.Schema.AddressBookContainer.OID))
                 {
-                    _WindowForm = (IWindowForm)((IInfoManagerSupport)adrBookContainerHolder.Category).FormInfoManager.OpenForm(FormContext.AllContacts, null);
+                    _WindowForm = (IWindowForm)((IInfoManagerSupport)adrBookContainerHolder.Category).FormInfoManager.OpenForm(FormContext.Window, null);
                     try
                     {
                         if (_WindowForm == null)
@@ -821,7 +821,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.MailRec
                                             // The personal address book is added under the acting
                                             // user's display name. The public book below uses its
                                             // own display name.
-                                            var myAdrBookOID = Session.GetSpecialMessagingFolder(SpecialMessagingFolder.AddressBook);
+                                            var myAdrBookOID = Session.GetSpecialMessagingFolder(SpecialMessagingFolder.Contacts);
                                             if (!myAdrBookOID.IsEmptyOrUnspecified())
                                             {
                                                 var addWabContainer = _AddressBookView.AdditionalAddressBooks;
@@ -831,7 +831,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.MailRec
                                                 wabContainer.ContainerTag = ApplicationServer.Messaging.Schema.AddressBookFolder.Attributes.Folders.Tag;
                                                 addWabContainer.Add(wabContainer);
                                             }
-                                            var sharedAdrBookOID = Session.GetSpecialMessagingFolder(SpecialMessagingFolder.PublicAddressBook);
+                                            var sharedAdrBookOID = Session.GetSpecialMessagingFolder(SpecialMessagingFolder.SuggestedContacts);
                                             if (!sharedAdrBookOID.IsEmptyOrUnspecified())
                                             {
                                                 var addWabContainer = _AddressBookView.AdditionalAddressBooks;
@@ -1004,7 +1004,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.MailRec
                     RecipientListControlFrom.RichTextBox.Items.Add(itemSender);
                     // CompareTo is a case-sensitive, culture-aware comparison, so addresses
                     // differing only in case count as different.
-                    if (!(itemSender.Tag.Address.CompareTo(itemSentRepresenting.Tag.Address) == 0 && itemSender.Tag.Type.CompareTo(itemSentRepresenting.Tag.Type) == 0))
+                    if (!(((AddressDescription)itemSender.Tag).Address.CompareTo(((AddressDescription)itemSentRepresenting.Tag).Address) == 0 && ((AddressDescription)itemSender.Tag).Type.CompareTo(((AddressDescription)itemSentRepresenting.Tag).Type) == 0))
                     {
                         _RecipientControlOnBenaf.Visible = true;
                         RecipientListControlOnBenaf.RichTextBox.Items.Add(itemSentRepresenting);
@@ -1028,12 +1028,21 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.MailRec
 
         private RichEditItem _CreateItemFromOID(DS.OID objOID)
         {
+            return CreateItemFromOID(Session, objOID);
+        }
+
+        /// <summary>
+        /// The recipient item of an object: an employee's JALMEZO address, otherwise the object's
+        /// own address; null when it has none. Also used by the address book view.
+        /// </summary>
+        internal static RichEditItem CreateItemFromOID(IJalmeZoSession session, DS.OID objOID)
+        {
             AddressDescription foundedAddressDescripion = null;
             // For an employee, the JALMEZO address is taken, matched case-insensitively. If
             // several exist, the last one in the list wins because the loop does not stop.
-            if (Session.ObjectDataCategoriesManager.IsObjectBelongsToCategory(objOID, JalmeZo.ExternalModules.BusinessLogic.Schema.Employee.Category.OID, false))
+            if (session.ObjectDataCategoriesManager.IsObjectBelongsToCategory(objOID, JalmeZo.ExternalModules.BusinessLogic.Schema.Employee.Category.OID, false))
             {
-                var addressDescriptions = Session.MessagingManager.GetUsersAddressDescriptions(new[] { objOID });
+                var addressDescriptions = session.MessagingManager.GetUsersAddressDescriptions(new[] { objOID });
                 for (var i = 0; i < addressDescriptions[0].Length; i++)
                 {
                     if (String.Compare(addressDescriptions[0][i].Type, "JALMEZO", true) == 0)
@@ -1044,9 +1053,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.MailRec
                 }
 
             }
-            else if (Session.MessagingManager.GetAddressDescriptions(new[] { objOID }).Length > 0)
+            else if (session.MessagingManager.GetAddressDescriptions(new[] { objOID }).Length > 0)
             {
-                foundedAddressDescripion = Session.MessagingManager.GetAddressDescriptions(new[] { objOID })[0];
+                foundedAddressDescripion = session.MessagingManager.GetAddressDescriptions(new[] { objOID })[0];
             }
             // An address whose ToString is empty is treated as not found, so the caller leaves the
             // field unchanged.
@@ -1528,7 +1537,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.MailRec
             {
                 return;
             }
-            var oidContactObject = Session.GetSpecialMessagingFolder(SpecialMessagingFolder.AddressBook);         // новый контакт
+            var oidContactObject = Session.GetSpecialMessagingFolder(SpecialMessagingFolder.Contacts);         // новый контакт
             if (oidContactObject.IsEmptyOrUnspecified())
             {
                 return;
@@ -1538,7 +1547,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.MailRec
                 // The new contact's category comes from the folder's contents attribute.
                 using (var contactHolder = contactFolderHolder.CreateObject(contactFolderHolder.Category[ApplicationServer.Messaging.Schema.MessagesFolder.PR_CONTAINER_CONTENTS], contactFolderHolder.Category[ApplicationServer.Messaging.Schema.MessagesFolder.PR_CONTAINER_CONTENTS].ContainedCategory))
                 {
-                    using (var addContactForm = (IWindowForm)((IInfoManagerSupport)contactHolder.Category).FormInfoManager.OpenForm(FormContext.New, null))
+                    using (var addContactForm = (IWindowForm)((IInfoManagerSupport)contactHolder.Category).FormInfoManager.OpenForm(FormContext.Window, null))
                     {
                         if (addContactForm == null)
                         {
@@ -1558,7 +1567,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.MailRec
                                     var mailUserView = formViews[0].InplaceForm as View.Messaging.MailUser.MailUser;
                                     if (mailUserView != null)
                                     {
-                                        mailUserView.EmailAddress = item.Tag;
+                                        mailUserView.EmailAddress = (AddressDescription)item.Tag;
                                     }
                                 }
                             }

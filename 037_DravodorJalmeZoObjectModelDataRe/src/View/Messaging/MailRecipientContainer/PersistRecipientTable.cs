@@ -131,7 +131,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.MailRec
 							case RecipientType.CC:
 								copyAddresses.Add(address);
 								break;
-							case RecipientType.BCC:
+							case RecipientType.Bcc:
 								bCopyAddresses.Add(address);
 								break;
 						}
@@ -191,7 +191,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.MailRec
 			// Order matters only for the order of creation: To, then CC, then BCC.
 			_ProcessDescriptions(objectOID, containerTag, RecipientType.To, parentOIDs, containerTags, props, this.ToAddresses);
 			_ProcessDescriptions(objectOID, containerTag, RecipientType.CC, parentOIDs, containerTags, props, this.CopyAddresses);
-			_ProcessDescriptions(objectOID, containerTag, RecipientType.BCC, parentOIDs, containerTags, props, this.BCopyAddresses);
+			_ProcessDescriptions(objectOID, containerTag, RecipientType.Bcc, parentOIDs, containerTags, props, this.BCopyAddresses);
 			// CreateObjects is called once with parallel arrays; entry i of parentOIDs,
 			// containerTags and props describes one recipient.
 			if (parentOIDs.Count != 0)

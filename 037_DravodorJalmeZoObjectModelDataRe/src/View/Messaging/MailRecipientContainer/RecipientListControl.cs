@@ -16,7 +16,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.MailRec
 	{
 		#region Fields
 
-		private MailField _MailField = MailField.Undefined;
+		private MailField _MailField = MailField.None;
 
 		private int _OriginalLabelYLocation;
 

@@ -11,6 +11,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.MailUse
 	using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.SearchControls.SearchBuilder.UI;
 	using Dravodor.FUIS.Controls.AdditionalInformation;
 	using Schema = Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
+	using OID = DS.OID;
 
 	[System.ComponentModel.ToolboxItem(false)]
 	[System.ComponentModel.Browsable(false)]

@@ -28,5 +28,6 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer.I
         public const string ActionCreateNewGeneralViewName = "ActionCreateNewGeneralView";
         public const string ActionDeleteActiveViewName = "ActionDeleteActiveView";
         public const string ActionDeleteUserViews = "ActionDeleteUserViews";
+        public const string Separator = "Separator";
     }
 }

@@ -778,7 +778,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer.O
                     if (form == null)
                         return;
                     // The form closes only when the shutdown query is not cancelled.
-                    if (form.QueryShutdown(ShutdownMode.FormClosing) != ShutdownStatus.ShutdownCanceled)
+                    if (form.QueryShutdown(ShutdownMode.QuerySaveChanges) != ShutdownStatus.UserCancel)
                     {
                         form.Shutdown();
                     }
@@ -925,7 +925,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer.O
             var shutdownStatus = FormsSupport.ShutdownInplaceForm(shutdownMode);
             // Only the default and commit statuses go on to the base check. Any other status from
             // the inplace form, such as a cancel, is returned unchanged.
-            if (shutdownStatus != ShutdownStatus.ShutdownDefault && shutdownStatus != ShutdownStatus.ShutdownCommit && shutdownStatus != ShutdownStatus.ShutdownInPlaceFormCommited)
+            if (shutdownStatus != ShutdownStatus.Done && shutdownStatus != ShutdownStatus.UserWantSaveChanges && shutdownStatus != ShutdownStatus.UserWantForgetChanges)
                 return shutdownStatus;
             return base.QueryShutdown(shutdownMode);
         }

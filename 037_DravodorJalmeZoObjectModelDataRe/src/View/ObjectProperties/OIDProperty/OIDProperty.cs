@@ -12,6 +12,7 @@ using Dravodor.FUIS.ErrorUI;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ObjectModel.Data;
+using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectProperties.OIDProperty
 {

@@ -56,8 +56,8 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Profiles.ProfileE
       // The column tags carry the query context that the click handler casts and records for each
       // attribute. Column 1 is the tree view and column 2 is the content list, so these indices
       // must follow the column order set in InitializeComponent.
-      _AttributesDataGridView.Columns[1].Tag = AttributesQueryContext.TreeView;     // set the column tag to appropriate attribute query context
-      _AttributesDataGridView.Columns[2].Tag = AttributesQueryContext.Content;      // set the column tag to appropriate attribute query context
+      _AttributesDataGridView.Columns[1].Tag = AttributesQueryContext.Hierarchy;     // set the column tag to appropriate attribute query context
+      _AttributesDataGridView.Columns[2].Tag = AttributesQueryContext.Contents;      // set the column tag to appropriate attribute query context
     }
 
     #endregion
@@ -252,7 +252,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Profiles.ProfileE
     {
       if (cCategory == null) throw new ArgumentNullException("cCategory");
 
-      ListViewItem newItem = new ListViewItem(cCategory.DisplayName, IconManager.GetIconIndex(ObjectHolder.Session, cCategory, IconManager.IconTypes.SmallIcons));
+      ListViewItem newItem = new ListViewItem(cCategory.DisplayName, IconManager.GetIconIndex(ObjectHolder.Session, cCategory, IconManager.IconTypes.CategoryObject));
       newItem.Tag = cCategory;
 
       _CategoriesListView.Items.Add(newItem);
@@ -272,8 +272,8 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Profiles.ProfileE
         {
           for (int i = 0; i < atts.Length; i++)
           {
-            pr.RemoveAttribute(removedEntry.Key, atts[i], AttributesQueryContext.Content);
-            pr.RemoveAttribute(removedEntry.Key, atts[i], AttributesQueryContext.TreeView);
+            pr.RemoveAttribute(removedEntry.Key, atts[i], AttributesQueryContext.Contents);
+            pr.RemoveAttribute(removedEntry.Key, atts[i], AttributesQueryContext.Hierarchy);
           }
         }
       }
@@ -287,7 +287,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Profiles.ProfileE
           {
             // Hidden is stored by removing the attribute from that context, and any other
             // visibility is added with that value.
-            if (queryContextEntry.Value == Visibility.Hidden)
+            if (queryContextEntry.Value == Visibility.Invisible)
             {
               pr.RemoveAttribute(attributeEntry.Key, queryContextEntry.Key);
             }
@@ -499,8 +499,8 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Profiles.ProfileE
               // int, is negative. Each call passes a single attribute, so only element 0 of the
               // result is read.
               int rowId = _AttributesDataGridView.Rows.Add(new object[] { atHolder.DisplayName,
-                    (int)_Profile.IsAttributesDisplayable(AttributesQueryContext.TreeView, categoryHolder, new IAttributeDescriptionHolder[] { atHolder })[0] < 0,
-                    (int)_Profile.IsAttributesDisplayable(AttributesQueryContext.Content, categoryHolder, new IAttributeDescriptionHolder[] { atHolder })[0] < 0 });
+                    (int)_Profile.IsAttributesDisplayable(AttributesQueryContext.Hierarchy, categoryHolder, new IAttributeDescriptionHolder[] { atHolder })[0] < 0,
+                    (int)_Profile.IsAttributesDisplayable(AttributesQueryContext.Contents, categoryHolder, new IAttributeDescriptionHolder[] { atHolder })[0] < 0 });
 
               _AttributesDataGridView.Rows[rowId].Tag = atHolder;
             }
@@ -542,7 +542,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Profiles.ProfileE
 
       // Assumes a category is still selected in the list. Rows only exist while one is selected,
       // because changing the selection clears and refills the grid.
-      _ModifyAttribute((_CategoriesListView.SelectedItems[0].Tag as ICategoryDescriptionHolder), (_AttributesDataGridView.Rows[e.RowIndex].Tag as IAttributeDescriptionHolder), (AttributesQueryContext)_AttributesDataGridView.Columns[e.ColumnIndex].Tag, (currentValue ? Visibility.Hidden : Visibility.Visible));
+      _ModifyAttribute((_CategoriesListView.SelectedItems[0].Tag as ICategoryDescriptionHolder), (_AttributesDataGridView.Rows[e.RowIndex].Tag as IAttributeDescriptionHolder), (AttributesQueryContext)_AttributesDataGridView.Columns[e.ColumnIndex].Tag, (currentValue ? Visibility.Invisible : Visibility.Visible));
 
       RaiseDirtyChanged(EventArgs.Empty);
     }

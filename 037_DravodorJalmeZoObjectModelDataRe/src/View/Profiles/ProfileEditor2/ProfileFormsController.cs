@@ -72,7 +72,7 @@ using System.Windows.Forms;
 						{
 							return _Profile;
 						}
-						using (System.IO.Stream stream = ObjectHolder.Session.ProfilesManager.OpenProfileData (ObjectHolder.Id, BinaryStreamAccessMode.ReadOnly))
+						using (System.IO.Stream stream = ObjectHolder.Session.ProfilesManager.OpenProfileData (ObjectHolder.Id, BinaryStreamAccessMode.Read))
 						{
 							_Profile.Load (stream);
 						}
@@ -121,7 +121,7 @@ using System.Windows.Forms;
 				{
 					ObjectHolder.Session.ObjectDataManager.DeleteProperties (new DS.OID[] {ObjectHolder.Id}, new DS.TPropertyTag[][] {new DS.TPropertyTag[] {ProfileBodyTag}});
 				}
-				using (System.IO.Stream stream = ObjectHolder["Profile body"].OpenStream (BinaryStreamAccessMode.Create, false))
+				using (System.IO.Stream stream = ObjectHolder["Profile body"].OpenStream (BinaryStreamAccessMode.CreateAndReadWrite, false))
 				{
 					CurrentProfile.Save (stream);
 				}

@@ -223,7 +223,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.RecurrentTasks.Re
 			try
 			{
 				// _IsActivetedForm is raised only while the start picker is set during activation.
-				// _RefreshNextDate uses it to force a recompute for a new Alltimes rule even when
+				// _RefreshNextDate uses it to force a recompute for a new Once rule even when
 				// its cache matches.
 				_IsActivetedForm = true;
 				_DateTimePicker_StratTime.Value = _StartTime;
@@ -284,7 +284,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.RecurrentTasks.Re
                             	objectContainer.FetchedAttributes.Clear();
 								objectContainer.FetchedAttributes.Add(ObjectDataSchema.PropertyTags.DisplayName);
                                 objectContainer.AutoDisposeQueryObjects = false;
-                            _TypesOfRecurrentsCache = objectContainer.QueryObjects();
+                            _TypesOfRecurrentsCache = objectContainer.QueryObjects(objectContainer.Count, false);
                         }
                     }
                 }
@@ -447,9 +447,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.RecurrentTasks.Re
 							ObjectHolder[PropertyTags.StartTime].DateValue = _ReccurentDaily.ExcutionDate;
 							break;
 
-						case RecurrentTypes.Alltimes:
+						case RecurrentTypes.Once:
 							DateTime iExcutionDate = _ReccurentDaily.ExcutionDate;
-							// Alltimes keeps the cached start date and takes only the time of day
+							// Once keeps the cached start date and takes only the time of day
 							// from the daily editor.
 							_StartTime = new DateTime(_StartTime.Year, _StartTime.Month, _StartTime.Day, iExcutionDate.Hour, iExcutionDate.Minute, iExcutionDate.Second);
 							_DateTimePicker_StratTime.Value = _StartTime;
@@ -512,11 +512,11 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.RecurrentTasks.Re
 				switch (_GetCurrentSelectedTypeOfRecurrent())
 				{
 					case RecurrentTypes.Daily:
-						// For Daily and Alltimes the label uses _StartTime, which is updated only
+						// For Daily and Once the label uses _StartTime, which is updated only
 						// on save, not the current picker value.
 						return String.Format(Resources.FormatedNameDaily, _ComboBox_TypeOfRecurrent.SelectedItem, _StartTime.ToString(CultureInfo.CurrentCulture.DateTimeFormat.FullDateTimePattern));
 
-					case RecurrentTypes.Alltimes:
+					case RecurrentTypes.Once:
 						return String.Format(Resources.FormatedNameDaily, _ComboBox_TypeOfRecurrent.SelectedItem, _StartTime.ToString(CultureInfo.CurrentCulture.DateTimeFormat.LongTimePattern));
 
 					case RecurrentTypes.Weekly:
@@ -654,7 +654,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.RecurrentTasks.Re
 				{
 					// Daily is not listed because its editor writes straight into the start
 					// picker, so _IsStartTimeDirty covers it.
-					case RecurrentTypes.Alltimes: return _ReccurentDaily.Dirty;
+					case RecurrentTypes.Once: return _ReccurentDaily.Dirty;
 					case RecurrentTypes.Weekly: return _ReccurentWeekly.Dirty;
 					case RecurrentTypes.Monthly: return _ReccurentMonthly.Dirty;
 					case RecurrentTypes.Quarter: return _ReccurentQuarter.Dirty;
@@ -813,7 +813,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.RecurrentTasks.Re
 
 					break;
 
-				case RecurrentTypes.Alltimes:
+				case RecurrentTypes.Once:
 					_ReccurentDaily.FullDate = false;
 					heightDifferent = 28;
 
@@ -921,7 +921,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.RecurrentTasks.Re
 
 			switch (rt)
 			{
-				case RecurrentTypes.Alltimes:
+				case RecurrentTypes.Once:
 					DateTime inDate = _ReccurentDaily.ExcutionDate;
 					data = new DateTime(_StartTime.Year, _StartTime.Month, _StartTime.Day, inDate.Hour, inDate.Minute, inDate.Second);
 					break;
@@ -953,9 +953,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.RecurrentTasks.Re
 			}
 
 			// The server is asked only when an input changes, which stops the ValueChanged loop.
-			// The extra term forces one recompute for a new Alltimes rule during activation.
+			// The extra term forces one recompute for a new Once rule during activation.
 			if (_CahsedRecurrentTypes != rt || _CahsedStartTime != data || _CahsedDay != day || _CahsedMonth != month || 
-				_IsActivetedForm && (rt == RecurrentTypes.Alltimes) && IsNew)
+				_IsActivetedForm && (rt == RecurrentTypes.Once) && IsNew)
 			{
 				DateTime dt = ObjectHolder.Session.Session.ReccurentTaskManager.GetNextReccurentDateFromCurrentDate(data, day, month, rt);
 				_CahsedRecurrentTypes = rt;

@@ -8,7 +8,7 @@ using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
 using Dravodor.JalmeZo.ObjectModel.Data;
 
 using OID = DS.OID;
-using Schema = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
+using Schema = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Tree.AttributeTreeView
 {

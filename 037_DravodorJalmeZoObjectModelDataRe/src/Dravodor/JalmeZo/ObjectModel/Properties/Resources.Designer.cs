@@ -800,6 +800,14 @@ namespace Dravodor.JalmeZo.ObjectModel.Properties
 			}
 		}
 
+		internal static System.Drawing.Bitmap ImageCloseForm
+		{
+			get
+			{
+				return ((System.Drawing.Bitmap)(ResourceManager.GetObject("ImageCloseForm", resourceCulture)));
+			}
+		}
+
 		internal static System.Drawing.Bitmap ImageCreateNew
 		{
 			get
@@ -988,6 +996,17 @@ namespace Dravodor.JalmeZo.ObjectModel.Properties
 			get
 			{
 				return ResourceManager.GetString("NumeratorsFormName", resourceCulture);
+			}
+		}
+
+		/// <summary>
+		///   Looks up a localized string similar to The object "{0}" is locked by the user "{1}"..
+		/// </summary>
+		internal static string ObjectLockedByUser
+		{
+			get
+			{
+				return ResourceManager.GetString("ObjectLockedByUser", resourceCulture);
 			}
 		}
 

@@ -8,7 +8,6 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.TemplateOwner;
 using Dravodor.TemplateLibrary;
-using ApplicationReturnStatus = Dravodor.JalmeZo.ApplicationServer.Interfaces.ApplicationReturnStatus;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Department.Role
 {
@@ -84,7 +83,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Dep
         {
             // In the business-logic context, no commands are installed and the tool strip provider
             // is not stored.
-            if (viewContext == ViewContext.BusinessLogic)
+            if (viewContext == ViewContext.NoContext)
             {
                 return false;
             }
@@ -111,7 +110,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Dep
                 {
                     DS.OID departmentOID = this.ObjectHolder.Id;
 
-                    JalmeZo.ObjectModel.BusinessLogic2.Interface.DepartmentManagement.UpdateDepartment(departmentOID);
+                    BusinessLogic2.Interface.DepartmentManagement.UpdateDepartment(departmentOID);
                 }
                 catch (Exception ex)
                 {
@@ -210,7 +209,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Dep
 
                 using (IObjectContainer templatesContainer = templateHierarchyProperty.OpenChildrenObjectsContainer())
                 {
-                    templatesContainer.ReSetFetchedAttributes();
+                    templatesContainer.ReSetFetchedAttributes(new DS.TPropertyTag[0]);
 
                     templatesContainer.AutoDisposeQueryObjects = true;
 

@@ -39,9 +39,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Dig
             // subrestriction on the AssociatedCategories table of each signature type.
             PropertyRestrictionHelper propRestriction = new PropertyRestrictionHelper(Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags.ObjectOID,
                 _DocumentTypeID, (int)DS.relopEQ.ConstVal);
-            DS.TableRestriction associatedCategorytableRestriction = new TableRestrictionHelper((int)DS.TableRestriction.Tag.Tabletype_property, propRestriction);
+            DS.TableRestriction associatedCategorytableRestriction = new TableRestrictionHelper(DS.resProperty.ConstVal, propRestriction);
             SubRestrictionHelper subRestriction = new SubRestrictionHelper(DSType.Attributes.AssociatedCategories.Tag, associatedCategorytableRestriction);
-            DS.TableRestriction tableRestriction = new TableRestrictionHelper((int)DS.TableRestriction.Tag.Tabletype_subrestriction, subRestriction);
+            DS.TableRestriction tableRestriction = new TableRestrictionHelper(DS.resSubRestriction.ConstVal, subRestriction);
             #endregion
 
             //first lookup into the specific types

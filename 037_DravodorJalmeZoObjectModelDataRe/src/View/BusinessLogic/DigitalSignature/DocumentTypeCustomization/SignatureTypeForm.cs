@@ -155,7 +155,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Dig
             }
 
             IDataGridViewFieldSettings checkColumnSettings =
-                _FieldsContainer.Columns.Add(null, typeof(DataGridViewCheckBoxColumn));
+                _FieldsContainer.Columns.Add((IAttributeDescriptionHolder)null, typeof(DataGridViewCheckBoxColumn));
             checkColumnSettings.DataGridViewColumn.AutoSizeMode = DataGridViewAutoSizeColumnMode.None;
             checkColumnSettings.Width = 24;
             // The checkbox column is ThreeState, so a cell can show an indeterminate state besides
@@ -475,7 +475,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Dig
             {
                 OID[] subobjectsSig = objectSignatureHolder.OIDs;
 
-                if (subobjectsSig.Contains(DSType.Attributes.SubObjectFiles.OID,
+                if (subobjectsSig.Contains(DSType.Objects.SubObjectFilesID,
                     Dravodor.JalmeZo.ApplicationServer.Converters.OID.EqualityComparer.Instance))
                 {
                     _SignEachFileInitial = true;
@@ -950,12 +950,12 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Dig
                 if (_CheckBoxSignEachFile.Checked)
                 {
                     ObjectHolder.AddObjects(DSType.Attributes.SubobjectsSignature.Tag,
-                        new OID[] { DSType.Attributes.SubObjectFiles.OID });
+                        new OID[] { DSType.Objects.SubObjectFilesID });
                 }
                 else
                 {
                     ObjectHolder.RemoveObjects(DSType.Attributes.SubobjectsSignature.Tag,
-                        new OID[] { DSType.Attributes.SubObjectFiles.OID });
+                        new OID[] { DSType.Objects.SubObjectFilesID });
                 }
             }
         }

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
-using Dravodor.JalmeZo.Cryptography.Inter;
+using Dravodor.JalmeZo.Cryptography;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.DigitalSignature.Schema;
 using Dravodor.JalmeZo.ObjectModel.Data;
 
@@ -42,9 +42,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Dig
             // AssociatedCategories table holds a row whose object OID equals the category.
             PropertyRestrictionHelper propRestriction = new PropertyRestrictionHelper(Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags.ObjectOID,
                 objectCategory, (int)DS.relopEQ.ConstVal);
-            DS.TableRestriction associatedCategorytableRestriction = new TableRestrictionHelper((int)DS.TableRestriction.Tag.Tabletype_property, propRestriction);
+            DS.TableRestriction associatedCategorytableRestriction = new TableRestrictionHelper(DS.resProperty.ConstVal, propRestriction);
             SubRestrictionHelper subRestriction = new SubRestrictionHelper(DSType.Attributes.AssociatedCategories.Tag, associatedCategorytableRestriction);
-            DS.TableRestriction tableRestriction = new TableRestrictionHelper((int)DS.TableRestriction.Tag.Tabletype_subrestriction, subRestriction);
+            DS.TableRestriction tableRestriction = new TableRestrictionHelper(DS.resSubRestriction.ConstVal, subRestriction);
             #endregion
 
             //first lookup into the specific types
@@ -76,15 +76,15 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Dig
                 {
                     defaultDigitalSignatureTypeOID = defaultProperties[0].Value.GetoidVal();
                 }
-                else if (_Session.ObjectDataManager.GetExistance(DSType.Attributes.Files.OID))
+                else if (_Session.ObjectDataManager.GetExistance(DSType.Objects.FilesID))
                 {
-                    defaultDigitalSignatureTypeOID = DSType.Attributes.Files.OID;
+                    defaultDigitalSignatureTypeOID = DSType.Objects.FilesID;
                 }
                 else
                 {
                     // Last resort; if DocumentOnlyFiles does not exist either, the result stays
                     // Unspecified.
-                    DS.OID defaultDocumentOnlyAttachment = DSType.Attributes.DocumentOnlyFiles.OID;
+                    DS.OID defaultDocumentOnlyAttachment = DSType.Objects.DocumentOnlyFilesID;
                     if (_Session.ObjectDataManager.GetExistance(defaultDocumentOnlyAttachment))
                         defaultDigitalSignatureTypeOID = defaultDocumentOnlyAttachment;
                 }

@@ -14,7 +14,6 @@ using Dravodor.JalmeZo.ObjectModel.Data.Views;
 using Dravodor.JalmeZo.ObjectModel.Data.DocumentType;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using AttributeDescription = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.AttributeDescription;
-using AttributeTypes = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AttributeTypes;
 using PropertyTag = DS.TPropertyTag;
 using OID = DS.OID;
 using ButtonsClickArgs = Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.DocumentType.DocumentTypeField.TypeSettingsControls.TypeSettingsHelper.ButtonsClickArgs;

@@ -318,9 +318,6 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Doc
             IAttributeDescriptionHolder[] sortedAttributes = SortAttribyteByDisplayName(attributes);
             foreach (IAttributeDescriptionHolder item in sortedAttributes)
             {
-                // Attributes that cannot be shown as a field are skipped and do not use up an
-                // index.
-                if (DocumentFieldSettingsCollection.FieldSettings.IsAttributeFullfilToFiledSettings(item))
                 {
                     IFieldSettings fieldSettings = fieldSettingsCollection.Add(item);
                     // Indices run upward from the start value: three attributes added from 4 get

@@ -67,7 +67,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Doc
 
             // Column order is relied on below: 0 is the checkbox, 1 the category OID, and 2 the
             // display name that is sorted on.
-            IDataGridViewFieldSettings checkboxColumnSettings = _DocTypesContainerControl.Columns.Add(null, typeof(DataGridViewCheckBoxColumn));
+            IDataGridViewFieldSettings checkboxColumnSettings = _DocTypesContainerControl.Columns.Add((Dravodor.JalmeZo.ObjectModel.Data.IAttributeDescriptionHolder)null, typeof(DataGridViewCheckBoxColumn));
             checkboxColumnSettings.DataGridViewColumn.AutoSizeMode = DataGridViewAutoSizeColumnMode.AllCellsExceptHeader;
             checkboxColumnSettings.Resizable = false;
             _DocTypesContainerControl.Columns.Add(categoryDescriptionHolder[PropertyTags.ObjectCategoryOID]);

@@ -394,7 +394,7 @@ internal class RolePropertyControl : TemplateOwner.RolePropertyControl, ICommand
     {
         // In the universal view context no toolbar is taken, so the update button never appears
         // there.
-        if (viewContext == ViewContext.Universal)
+        if (viewContext == ViewContext.NoContext)
             return false;
 
         _ToolStripProvider = toolStripProvider;

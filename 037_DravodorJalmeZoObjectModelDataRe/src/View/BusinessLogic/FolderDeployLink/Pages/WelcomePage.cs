@@ -67,8 +67,8 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Fol
             DS.TPropertyTag[] propertyTagS = new DS.TPropertyTag[] { Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Folder.Attributes.Folders.Tag };
             // The restriction keeps only children whose object OID equals folderOID, so a
             // non-empty result means one of the user's folders links to the chosen folder.
-            PropertyRestrictionHelper referencedObjectOIDPropertyRestrictionHelper = new PropertyRestrictionHelper(ApplicationServer.ObjectDataManagment.Schema.PropertyTags.ObjectOID, folderOID, DataRelation.Or);
-            TableRestrictionHelper tableRestrictionHelper = new TableRestrictionHelper(DataRelation.Or, new IRestrictionHelper[] { referencedObjectOIDPropertyRestrictionHelper });
+            PropertyRestrictionHelper referencedObjectOIDPropertyRestrictionHelper = new PropertyRestrictionHelper(ApplicationServer.ObjectDataManagment.Schema.PropertyTags.ObjectOID, folderOID, DS.relopEQ.ConstVal);
+            TableRestrictionHelper tableRestrictionHelper = new TableRestrictionHelper(DS.resOR.ConstVal, new IRestrictionHelper[] { referencedObjectOIDPropertyRestrictionHelper });
 
             for (int i = 0; i < userOIDs.Length; i++)
             {

@@ -19,6 +19,7 @@ using static Dravodor.JalmeZo.ExternalModules.BusinessLogic.GroupedViews.Scheme;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.VirtualContainers.Schema;
 using Dravodor.FUIS.ErrorUI;
+using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.DocumentType.SelectImageControl;
 using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.VirtualContainers.Schema.PropertyTags;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.GroupedViews.GroupedView
@@ -245,7 +246,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Gro
                 if (ObjectHolder[GropedView.Attributes.Image.Tag].Exists)
                 {
                     using (Stream fs =
-                                    ObjectHolder[GropedView.Attributes.Image.Tag].OpenStream()
+                                    ObjectHolder[GropedView.Attributes.Image.Tag].OpenStream(ApplicationServer.ObjectDataManagment.BinaryStreamAccessMode.Read, true)
                         )
                     {
                         fs.Position = 0;

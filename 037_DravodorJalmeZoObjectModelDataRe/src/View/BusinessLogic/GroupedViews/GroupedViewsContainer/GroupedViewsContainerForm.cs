@@ -78,7 +78,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Gro
                     _MenuStrip = toolStipProviderOfMainForm.MainMenu;
                 }
 
-                ViewSite viewSite = new ViewSite();
+                DataRepresentation.ViewSite viewSite = new DataRepresentation.ViewSite();
                 viewSite.ServerCultureInfo = Session.ServerCultureInfo;
                 viewSite.ContextForm = this;
                 _SelectionContext = new GroupedViewsContainerFormSelectionContext();

@@ -257,13 +257,13 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Gro
         {
           // For a multi-object value, the filter matches only the single OID this node grouped on,
           // chosen by ValueIndex.
-          var restr = new PropertyRestrictionHelper(Tag, Value.Property.GetMVoidVal()[ValueIndex.Value]);
+          var restr = new PropertyRestrictionHelper(Tag, Value.Property.GetMVoidVal()[ValueIndex.Value], DS.relopEQ.ConstVal);
           var troper = new TableRestrictionHelper(DS.resAND.ConstVal, restr);
           return troper.GetTableRestriction();
         }
         else
         {
-          var restr = new PropertyRestrictionHelper(Tag, Value.Property);
+          var restr = new PropertyRestrictionHelper(Tag, Value.Property, DS.relopEQ.ConstVal);
           var troper = new TableRestrictionHelper(DS.resAND.ConstVal, restr);
           return troper.GetTableRestriction();
         }

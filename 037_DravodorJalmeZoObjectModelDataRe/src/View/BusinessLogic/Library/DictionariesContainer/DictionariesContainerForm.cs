@@ -57,7 +57,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Lib
 
             // The create action is enabled only once the form is no longer new; if the action
             // manager or the action is missing, nothing changes.
-            IAction action = _FindActionByName(InplaceForm.Actions.CreateObject);
+            IAction action = _FindActionByName(View.ObjectContainer.InplaceForm.Actions.CreateObject);
             if (action != null)
             {
                 action.Enabled = !IsNew;

@@ -46,6 +46,11 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rou
     private static ImageList _ImageList;
 
     /// <summary>
+    /// Index of the attachment (paper clip) image, the last one added above.
+    /// </summary>
+    internal const int AttachmentImageIndex = 12;
+
+    /// <summary>
     /// Возвращает набор изображений.
     /// </summary>
     internal static ImageList ImageList

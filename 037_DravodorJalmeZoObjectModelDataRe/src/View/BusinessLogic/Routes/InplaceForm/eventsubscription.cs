@@ -4,7 +4,6 @@ using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Routes.InplaceForm.GridHelpers;
 using Dravodor.TemplateLibrary;
 using _Event = DS.Events._Event;
-using _Class = DS._Class;
 using System;
 using System.Collections.Generic;
 using System.Linq;

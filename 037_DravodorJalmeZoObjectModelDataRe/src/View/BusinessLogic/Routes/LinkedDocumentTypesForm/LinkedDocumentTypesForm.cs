@@ -13,7 +13,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rou
     /// In-place list of a route's linked document types. The create action is kept hidden in every
     /// hook that updates action buttons.
     /// </summary>
-    public class LinkedDocumentTypesForm : ObjectContainerInplaceForm {
+    public partial class LinkedDocumentTypesForm : ObjectContainerInplaceForm {
 
         #region .ctor
 
@@ -28,7 +28,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rou
         #region IInplaceForm
 
         protected override void InitializeActionsButtons( ) {
-            var actionCreateObject = _FindActionByName( InplaceForm.Actions.CreateObject );
+            var actionCreateObject = _FindActionByName( ObjectContainer.InplaceForm.Actions.CreateObject );
             if ( actionCreateObject != null ) {
                 // Hidden before the base call here; the other two hooks hide it after their base
                 // call, so base updates cannot leave it visible.
@@ -38,14 +38,14 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rou
             }
         protected override void UpdateActionsButtons( ) {
             base.UpdateActionsButtons( );
-            var actionCreateObject = _FindActionByName( InplaceForm.Actions.CreateObject );
+            var actionCreateObject = _FindActionByName( ObjectContainer.InplaceForm.Actions.CreateObject );
             if ( actionCreateObject != null ) {
                 actionCreateObject.Visible = false;
                 }
             }
         protected override void _UpdateActionsVisibility( bool containerByObjectReferences, bool isObjectCreationInContainerAllowed ) {
             base._UpdateActionsVisibility( containerByObjectReferences, isObjectCreationInContainerAllowed );
-            var actionCreateObject = _FindActionByName( InplaceForm.Actions.CreateObject );
+            var actionCreateObject = _FindActionByName( ObjectContainer.InplaceForm.Actions.CreateObject );
             if ( actionCreateObject != null ) {
                 actionCreateObject.Visible = false;
                 }

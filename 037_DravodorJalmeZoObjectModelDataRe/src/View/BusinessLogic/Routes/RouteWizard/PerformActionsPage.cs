@@ -11,7 +11,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rou
 	/// <summary>
 	/// Displays wizard page with described actions executed in the route wizard
 	/// </summary>
-	public partial class PerformActionsPage : Dravodor.FUIS.Wizard.Page
+	public partial class PerformActionsPage : Dravodor.FUIS.Wizard.Page, Dravodor.FUIS.ActionProgress.INotificatable
 	{
 		#region Fields
 		/// <summary>
@@ -41,7 +41,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rou
 			this._RouteWizard.CancelEnabled = this._RouteWizard.NextEnabled = this._RouteWizard.BackEnabled = false;
 			try
 			{
-				this._RouteWizard.PerformActions();//perform all actions related to the wizard
+				this._RouteWizard.PerformActions(this);//perform all actions related to the wizard
 			}
 			catch (Exception ex)
 			{
@@ -56,5 +56,32 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rou
 		}
 		#endregion
 
+		#region INotificatable: the page's own label and progress bar show the progress
+
+		string Dravodor.FUIS.ActionProgress.INotificatable.Description
+		{
+			get { return this.ActionDescriptionLabel.Text; }
+			set { this.ActionDescriptionLabel.Text = value; }
+		}
+
+		double Dravodor.FUIS.ActionProgress.INotificatable.Progress
+		{
+			get { return this.ProgressBar.Value; }
+			set { this.ProgressBar.Value = (int)Math.Max(this.ProgressBar.Minimum, Math.Min(this.ProgressBar.Maximum, value)); }
+		}
+
+		bool Dravodor.FUIS.ActionProgress.INotificatable.CanEstimate
+		{
+			get { return this.ProgressBar.Style != ProgressBarStyle.Marquee; }
+			set { this.ProgressBar.Style = value ? ProgressBarStyle.Blocks : ProgressBarStyle.Marquee; }
+		}
+
+		bool Dravodor.FUIS.ActionProgress.INotificatable.CanCancel
+		{
+			get { return false; }
+			set { }
+		}
+
+		#endregion
 	}
 }

@@ -78,7 +78,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rou
 					IFormInfo[] fis = routePointCategory.FormInfoManager.GetFormInfos(fc, true);
 					_InplaceForm = _RouteWizard.Session.ViewSite.CreateInplaceFormCollectionContainer(ViewContext.InplaceForm);
 					_InplaceForm.InstallFormInfos(routePointCategory, fis, fc, _RouteWizard.Session);
-					ViewSite viewSite = new ViewSite();    //To not be null, because if it's null, we cannot send edit-events.
+					DataRepresentation.ViewSite viewSite = new DataRepresentation.ViewSite();    //To not be null, because if it's null, we cannot send edit-events.
 					viewSite.ContextForm = null;    //Don't send events to the wizard.
 					viewSite.ServerCultureInfo = _RouteWizard.Session.ServerCultureInfo;
 					_InplaceForm.SetSite(viewSite);

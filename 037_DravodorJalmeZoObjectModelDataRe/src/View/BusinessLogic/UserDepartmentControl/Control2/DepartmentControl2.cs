@@ -29,7 +29,7 @@ using Dravodor.FUIS.ErrorUI;
 using Dravodor.TemplateLibrary;
 using Action = Dravodor.FUIS.Action;
 using Converters = Dravodor.JalmeZo.ApplicationServer.Converters;
-using OID = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DataStructures.OID;
+using OID = DS.OID;
 using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
 using DS;
 
@@ -419,14 +419,14 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Use
 
             StringCollection expandedNodes = new StringCollection();
             nodeLocationHelper.BuildExpandedLocationStrings(
-                parentNode: null,
-                currentNodes: _TreeView.Nodes,
-                locations: ref expandedNodes);
+                node: null,
+                nodesCollection: _TreeView.Nodes,
+                strCol: ref expandedNodes);
 
             StringBuilder selectedNodeLocation = new StringBuilder();
             nodeLocationHelper.BuildNodeLocationString(
                 node: _TreeView.SelectedNode,
-                nodeLocation: ref selectedNodeLocation);
+                strBuilder: ref selectedNodeLocation);
 
             _Settings.DepartmentExpandedNodes = expandedNodes;
             _Settings.DepartmentSelectedNode = selectedNodeLocation.ToString();
@@ -510,10 +510,10 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Use
             _AddressBooksTree = new AddressBooksTree(
                 session: Session,
                 usersAndDepartmentsManager: _DepartmentCache.UsersAndDepartmentsManager,
-                treeView: _TreeView,
+                tree: _TreeView,
                 nodeNamesManager: _NodeNamesManager,
                 nodeIconsManager: _NodeIconsManager,
-                dummyNodeName: _DUMMY_NODE);
+                dummyNode: _DUMMY_NODE);
             _ContactAddressResolver2 = new ContactAddressResolver2();
 
             _InitMenu();
@@ -636,7 +636,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Use
             if (!uad.DepartmentID.IsEmptyOrUnspecified())
             {
                 DeparmentInfo di = _DepartmentCache.UsersAndDepartmentsManager.GetDepartment(
-                    depOID: uad.DepartmentID,
+                    departmentID: uad.DepartmentID,
                     restrictUserGroup: RestrictUserGroup);
 
                 _AddDepartmentNode(_TreeView.Nodes, di);
@@ -812,7 +812,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Use
                     {
                         OID depOID = data.ID;
                         DeparmentInfo info = _DepartmentCache.UsersAndDepartmentsManager.GetDepartment(
-                            depOID: depOID,
+                            departmentID: depOID,
                             restrictUserGroup: RestrictUserGroup);
 
                         if (info == null)
@@ -832,7 +832,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Use
                     else if (data.DataType == NodeType.DepartmentDictionary)
                     {
                         DeparmentInfo rootInfo = _DepartmentCache.UsersAndDepartmentsManager.GetDepartment(
-                            depOID: DepartmentDictionary.Folder.OID,
+                            departmentID: DepartmentDictionary.Folder.OID,
                             restrictUserGroup: RestrictUserGroup);
 
                         if (rootInfo == null)
@@ -908,7 +908,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Use
             if (_NamesCache.Count == 0)
             {
                 _NamesCache.Add(
-                    oids: oids,
+                    ids: oids,
                     session: Session);
             }
 
@@ -1044,7 +1044,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Use
                     sf = SearchFields.ByPosition;
                     oidValue = _GetSearchOID();
                 }
-                if (Department.Attributes.Department.Tag.IsEquals(tag))
+                if (Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Department.Attributes.Department.Tag.IsEquals(tag))
                 {
                     sf = SearchFields.ByDepartment;
                     oidValue = _GetSearchOID();
@@ -1053,9 +1053,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Use
 
             //search in users
             UserInfo[] users = _DepartmentCache.UsersAndDepartmentsManager.SearchUsers(
-                type: sf,
-                searchString: value,
-                oidValue: oidValue,
+                searchFields: sf,
+                searchText: value,
+                valueOID: oidValue,
                 restrictUserGroup: RestrictUserGroup);
 
             //fill list view with results
@@ -1112,9 +1112,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Use
 
                     AddressDescription2[] ads;
                     if (_ContactAddressResolver2.ChooseAddress(
-                        parentControl: this,
+                        parent: this,
                         contact: data.Contact,
-                        addresses: out ads))
+                        addrDescr: out ads))
                     {
                         _AddAddressDescriptions(data.ID, ads);
                     }

@@ -7,6 +7,7 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.UserDep
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.UserDepartmentControl.Control2
 {
+    using Department = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Employee.Attributes.Department;
   public class NodeData
   {
     public NodeData(NodeType nodeType, DS.OID id)

@@ -367,7 +367,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.PublicC
 
                     if (((ISessionHolder)ObjectHolder).Session.CategoriesManager.IsObjectBelongToCategory(
                         oid,
-                        Categories.CategoryUserOID))
+                        Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema.Categories.CategoryUserOID))
                     {
                         actorsListItemType = ActorsListItemType.User;
                     }

@@ -16,6 +16,7 @@ using Dravodor.JalmeZo.ObjectModel.Data.Searching;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.HumanResources;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
+using AttributeFormat = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.AttributeFormat;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.SearchControls.SearchBuilder.UI
 {
@@ -369,11 +370,11 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.SearchControls.Se
         }
 
         /// <summary>
-        /// Password fields are never offered for searching.
+        /// Binary fields are never offered for searching.
         /// </summary>
         private bool _IsConsideredAttribute(IAttributeDescriptionHolder attribute)
         {
-            return attribute.Format != AttributeFormat.Password;
+            return attribute.Format != AttributeFormat.Binary;
         }
 
         private void _LoadData()
@@ -686,14 +687,14 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.SearchControls.Se
                 _ConditionComboBox.Items.AddRange(_ExpressionBuilder.AvailableOperations);
                 switch (_ExpressionBuilder.LeftExpressionFormat)
                 {
-                    case AttributeFormat.Group:
-                    case AttributeFormat.SingleList:
-                    case AttributeFormat.MultiList:
-                    case AttributeFormat.RouteWithStates:
-                    case AttributeFormat.User:
-                    case AttributeFormat.UserList:
-                    case AttributeFormat.UserOrGroup:
-                    case AttributeFormat.UserOrGroupList:
+                    case AttributeFormat.ObjectReference:
+                    case AttributeFormat.ObjectReferences:
+                    case AttributeFormat.ObjectContainer:
+                    case AttributeFormat.ObjectParent:
+                    case AttributeFormat.ObjectReferencesSingleLine:
+                    case AttributeFormat.LinkedDocumentsSingleLine:
+                    case AttributeFormat.MultiDitionary:
+                    case AttributeFormat.ChildDocument:
                         {
                             var attrDescr = SearchRestrictionBuilder.ResolveAttributeFromFieldReferenceExpression(Session, _ExpressionBuilder.LeftExpression as FieldReferenceExpression);
                             if (attrDescr != null && attrDescr.AttributeDescription != null)
@@ -917,7 +918,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.SearchControls.Se
         /// </summary>
         private void _ResetConditionUnionRadioButtons()
         {
-            if ((_ConditionUnionFlags & SearchBuilderConditionUnionFlags.Or) != 0)
+            if ((_ConditionUnionFlags & SearchBuilderConditionUnionFlags.PreferOr) != 0)
             {
                 _ConditionUnionOrRadioButton.Checked = true;
             }

@@ -6,6 +6,7 @@ using System.IO;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.GroupedViews.GroupedViewsContainer.SettingsManager
 {
+  using Settings = Dravodor.JalmeZo.ExternalModules.BusinessLogic.GroupedViews.Scheme.GrouppedViewContainer.Attributes.Settings;
   public class SettingsLoader
   {
     /// <summary>

@@ -38,7 +38,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Lib
         {
         }
 
-        public void Perform(ActionProgress.INotificatable actionProgressNotificatable)
+        public void Perform(FUIS.ActionProgress.INotificatable actionProgressNotificatable)
         {
             // _FileName is set by the text box on the earlier page, which the wizard sequence
             // places before this one.

@@ -12,6 +12,7 @@ using AutoSizeMode = SourceGrid.AutoSizeMode;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Routes.Designer.Control
 {
+    using Position = SourceGrid.Position;
   /// <summary>
   /// Hosts a SourceGrid where column 0 is the start marker and the last column the end marker;
   /// steps and arrow columns sit between them, one row per item slot.

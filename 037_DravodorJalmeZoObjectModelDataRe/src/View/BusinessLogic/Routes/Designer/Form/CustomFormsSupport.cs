@@ -9,7 +9,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rou
     /// </summary>
     internal class CustomFormsSupport : FormsSupport
     {
-        internal CustomFormsSupport(ObjectModel.DataRepresentation.ISelectionContext selectionContext, IViewSite viewSite, IObjectSite objectSite,  Control formContainer)
+        internal CustomFormsSupport(ObjectModel.DataRepresentation.ISelectionContext selectionContext, IViewSite viewSite, IObjectSite objectSite,  System.Windows.Forms.Control formContainer)
                 : base(selectionContext, viewSite,objectSite, formContainer)   
         { 
         }

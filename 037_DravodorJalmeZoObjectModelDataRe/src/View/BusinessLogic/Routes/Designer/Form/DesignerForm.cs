@@ -29,7 +29,6 @@ using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation;
 using Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.Routes.GridHelpers;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Routes.Designer.Form;
-using Category = Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.Schema.Category;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Events;
 using SourceGrid;
@@ -55,6 +54,7 @@ using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Sche
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Routes.Designer.Form
 {
+    using Position = SourceGrid.Position;
     /// <summary>
     /// <para>Класс предоставляет пользователю редактор маршрутов в виде таблицы.</para>
     /// <para>Класс наследуется от класса <see cref="Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BaseControlForm"/>.</para>

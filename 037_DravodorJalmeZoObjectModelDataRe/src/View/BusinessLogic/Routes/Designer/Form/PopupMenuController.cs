@@ -12,6 +12,7 @@ using SourceGrid;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Routes.Designer.Form
 {
+    using Position = SourceGrid.Position;
     /// <summary>
     /// Grid cell controller that selects the clicked cell and then opens a shared context menu on
     /// right-click.

@@ -34,6 +34,7 @@ using RouteState = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.RouteSt
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Routes.InplaceForm.GridHelpers
 {
+    using Position = SourceGrid.Position;
 	/// <summary>
 	/// Grid of a document's routes, with point rows grouped under each route row. _Rows maps both
 	/// route and point OIDs to their grid rows.
@@ -535,7 +536,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rou
                 //Добавить состояние сценария к отображаемому имени.
                 if (routeHolder.Route.RouteState == RouteState.Executing)
                 {
-                    var stateString = RoutesStateCalculator.GetRouteStateString(routeHolder.Route.RouteState);
+                    var stateString = RoutesStateCalculator.GetRouteStateString((Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.Routes.GridHelpers.RouteState)routeHolder.Route.RouteState);
                     col2.Value = String.Format("{0} ({1})", displayName, stateString);
                 }
 
@@ -723,7 +724,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rou
 				_GridControl[rowIndex, 1].Image = image;
 
 			if (pointHolder.HasAttachment)
-				_GridControl[rowIndex, 0].Image = _GetCategoryImageFromCache((int)IconManager.ImageIndexes.PaperClip);
+				_GridControl[rowIndex, 0].Image = _GetCategoryImageFromCache(ImageManager.AttachmentImageIndex);
 
 			// The point state value is used directly as an image index.
 			_GridControl[rowIndex, 2].Image = _GetCategoryImageFromCache((int)pointHolder.PointState);

@@ -1,6 +1,6 @@
 using Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.Routes.GridHelpers;
 using System.Drawing;
-using SourceGrid.Grid;
+using GridRow = SourceGrid.Grid.GridRow;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Routes.InplaceForm.GridHelpers
 {

@@ -5,7 +5,7 @@ using SourceGrid.Cells.Controllers;
 using Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.Routes.GridHelpers;
 using SourceGrid.Cells;
 using DevAge.Drawing.VisualElements;
-using SourceGrid.Grid;
+using GridRow = SourceGrid.Grid.GridRow;
 using Dravodor.TemplateLibrary;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Routes.InplaceForm.GridHelpers

@@ -12,6 +12,7 @@ using Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.Routes.GridHelpers;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Routes.InplaceForm.GridHelpers
 {
+    using Position = SourceGrid.Position;
     /// <summary>
     /// Tool tip controller helper.
     /// </summary>

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using SourceGrid.Cells.Views;
 using Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.Routes.GridHelpers;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes;
-using RouteState = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.RouteState;
+using RouteState = Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.Routes.GridHelpers.RouteState;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Routes.InplaceForm.GridHelpers
 {

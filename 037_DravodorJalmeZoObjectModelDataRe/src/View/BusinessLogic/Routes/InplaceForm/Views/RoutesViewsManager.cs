@@ -21,7 +21,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rou
 
 			_DataHolder = new DataHolder(_SourceGrid, null);
 
-			this.ApplyFont();
+			FontApplier.ApplyFont(this);
 		}
 
 		#region LocalDeclarations

@@ -98,7 +98,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Use
     /// </summary>
     private ObjectData[] _GetDepartmentHeads(OID restrictUserGroup)
     {
-      GenericObject[] genObjs = _DepartmentCache.UsersAndDepartmentsManager.GetGenericDictionaryRecords(Routes.DepartmentHeadsDictionary.DictionaryID);
+      GenericObject[] genObjs = _DepartmentCache.UsersAndDepartmentsManager.GetGenericDictionaryRecords(Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.DepartmentHeadsDictionary.DictionaryID);
       return this._GetFromGeneric(genObjs);
     }
 
@@ -110,7 +110,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Use
 
     private ObjectData[] _GetSpecialExecutors(OID restrictUserGroup)
     {
-      GenericObject[] genObjs = _DepartmentCache.UsersAndDepartmentsManager.GetGenericDictionaryRecords(Routes.SpecialExecutors.DictionaryID);
+      GenericObject[] genObjs = _DepartmentCache.UsersAndDepartmentsManager.GetGenericDictionaryRecords(Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.SpecialExecutors.DictionaryID);
       return this._GetFromGeneric(genObjs);
     }
 
@@ -310,7 +310,6 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Use
         case NodeType.ContactFolder:
           return this._GetContacts(nodeData.ID);
         // The global address book cannot be loaded here. It throws like any unknown node type.
-        case NodeType.ContactFolder:
         default:
           throw new NotSupportedException(nodeType.ToString());
       }

@@ -33,7 +33,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Use
         _Results = list.ToArray();
     }
 
-    public ObjectData[] Load(NodeData nodeData, Dravodor.JalmeZo.ApplicationServer.Interfaces.OID restrictUserGroup)
+    public ObjectData[] Load(NodeData nodeData, DS.OID restrictUserGroup)
     {
       return _Results;
     }

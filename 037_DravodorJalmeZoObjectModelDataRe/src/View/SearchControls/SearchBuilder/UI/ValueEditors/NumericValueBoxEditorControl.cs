@@ -57,7 +57,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.SearchControls.Se
         {
             NDaysExpression ndays = (NDaysExpression)expression;
             
-            if(ndays.Operation == OperationSign.Plus)
+            if(ndays.Operation == OperationSign.Positive)
                 _OperationButton.Text = "+";
             else
                 _OperationButton.Text = "-";
@@ -88,9 +88,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.SearchControls.Se
             if (regex.IsMatch(_TextBox.Text) && int.TryParse(_TextBox.Text, out value))
             {
                 if (_OperationButton.Text == "+")
-                    _OperationSing = OperationSign.Plus;
+                    _OperationSing = OperationSign.Positive;
                 else
-                    _OperationSing = OperationSign.Minus;
+                    _OperationSing = OperationSign.Negative;
 
                 // Example: "45" with "-" on the button gives Minus and 45 days.
                 _TimeSpan = new TimeSpan(value, 0, 0, 0);

@@ -10,6 +10,8 @@ using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Searching;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectPropertyValueEditControl;
+using AttributeFormat = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.AttributeFormat;
+using ExpressionTranslator = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Searching.ExpressionTranslator;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.SearchControls.SearchBuilder.UI.ValueEditors
 {
@@ -126,7 +128,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.SearchControls.Se
                 switch (attribute.Format)
                 {
                     case AttributeFormat.ObjectReference:
-                    case AttributeFormat.PhoneNumber:
+                    case AttributeFormat.ObjectReferencesSingleLine:
                         // For reference and phone formats, a non-id value is text the user typed.
                         // It is restored as formatted text without resolving, and a non-string
                         // value fails the cast.

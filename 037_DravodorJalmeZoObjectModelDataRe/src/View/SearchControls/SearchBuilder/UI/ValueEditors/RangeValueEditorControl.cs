@@ -38,15 +38,15 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.SearchControls.Se
 					{
 						switch (preprocessor.Attribute.Format)
 						{
-							case AttributeFormat.Integer:
-							case AttributeFormat.Long:
-							case AttributeFormat.Float:
+							case AttributeFormat.Int32:
+							case AttributeFormat.Int64:
+							case AttributeFormat.Int16:
 							case AttributeFormat.Double:
-							case AttributeFormat.Money:
+							case AttributeFormat.InformationSize:
 							case AttributeFormat.Currency:
-							case AttributeFormat.Decimal:
-							case AttributeFormat.Percent:
-							case AttributeFormat.Number:
+							case AttributeFormat.Int32Hex:
+							case AttributeFormat.Int16Hex:
+							case AttributeFormat.Int64Hex:
 								preprocessor.Value = string.Empty;
 								break;
 							default:
@@ -82,15 +82,15 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.SearchControls.Se
 					{
 						switch (preprocessor.Attribute.Format)
 						{
-							case AttributeFormat.Integer:
-							case AttributeFormat.Long:
-							case AttributeFormat.Float:
+							case AttributeFormat.Int32:
+							case AttributeFormat.Int64:
+							case AttributeFormat.Int16:
 							case AttributeFormat.Double:
-							case AttributeFormat.Money:
+							case AttributeFormat.InformationSize:
 							case AttributeFormat.Currency:
-							case AttributeFormat.Decimal:
-							case AttributeFormat.Percent:
-							case AttributeFormat.Number:
+							case AttributeFormat.Int32Hex:
+							case AttributeFormat.Int16Hex:
+							case AttributeFormat.Int64Hex:
 								preprocessor.Value = string.Empty;
 								break;
 							default:

@@ -67,11 +67,11 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.SearchControls.Se
 			{
 				return new NumericValueBoxEditorControl();
 			}
-			// An explicit Format wins. Only undefined falls back to the attribute's own format.
+			// An explicit Format wins. Only the unset (default) format falls back to the attribute's own format.
 			// With no attribute either, the default branch yields an adapter with a null
 			// Attribute.
 			AttributeFormat? format = Format;
-			if (format == AttributeFormat.undefined && this.Attribute != null)
+			if (format == default(AttributeFormat) && this.Attribute != null)
 			{
 				format = this.Attribute.Format;
 			}
@@ -83,7 +83,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.SearchControls.Se
 					}
 				case AttributeFormat.String:
 				case AttributeFormat.ObjectReference:
-				case AttributeFormat.Guid:
+				case AttributeFormat.StringMultiLine:
 					{
 						return new TextValueEditorControl();
 					}
@@ -155,7 +155,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.SearchControls.Se
 					{
 						Attribute = this.Attribute,
 					};
-				case AttributeFormat.TextReference:
+				case AttributeFormat.Text:
 				default:
 					{
 						return new ObjectPropertyControlHolderAdapter()
@@ -171,7 +171,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.SearchControls.Se
 		#region #	Static Helper Methods										#
 
 		/// <summary>
-		/// True only for FullTextData or TextReference attributes. A null attribute gives false.
+		/// True only for Binary or Text attributes. A null attribute gives false.
 		/// </summary>
 		public static bool IsCompleteAttributeDependency(IAttributeDescriptionHolder attribute)
 		{
@@ -181,8 +181,8 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.SearchControls.Se
 			}
 			AttributeFormat format = attribute.Format;
 			return
-				format == AttributeFormat.FullTextData ||
-				format == AttributeFormat.TextReference;
+				format == AttributeFormat.Binary ||
+				format == AttributeFormat.Text;
 		}
 
 		#endregion

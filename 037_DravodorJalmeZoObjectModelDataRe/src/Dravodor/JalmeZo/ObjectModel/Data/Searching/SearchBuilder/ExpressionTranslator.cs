@@ -8,6 +8,10 @@ using Converters = Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ObjectModel.Data.Searching.SearchBuilder.Dom;
 using Dravodor.TemplateLibrary;
 
+using BinaryOperator = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Searching.Dom.BinaryOperator;
+using DateTimeRelativeness = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Searching.Dom.DateTimeRelativeness;
+using MultiOperator = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Searching.Dom.MultiOperator;
+using UnaryOperator = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Searching.Dom.UnaryOperator;
 namespace Dravodor.JalmeZo.ObjectModel.Data.Searching.SearchBuilder
 {
 	/// <summary>

@@ -1,3 +1,5 @@
+using BinaryOperator = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Searching.Dom.BinaryOperator;
+
 namespace Dravodor.JalmeZo.ObjectModel.Data.Searching.SearchBuilder.Dom
 {
     /// <summary>

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 
+using MultiOperator = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Searching.Dom.MultiOperator;
 namespace Dravodor.JalmeZo.ObjectModel.Data.Searching.SearchBuilder.Dom
 {
     /// <summary>

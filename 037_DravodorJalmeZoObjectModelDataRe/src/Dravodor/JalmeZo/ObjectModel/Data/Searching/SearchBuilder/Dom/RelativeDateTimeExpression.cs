@@ -1,5 +1,6 @@
 using System;
 
+using DateTimeRelativeness = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Searching.Dom.DateTimeRelativeness;
 namespace Dravodor.JalmeZo.ObjectModel.Data.Searching.SearchBuilder.Dom
 {
     public class RelativeDateTimeExpression : Expression , IEquatable<RelativeDateTimeExpression>

@@ -1,3 +1,5 @@
+using UnaryOperator = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Searching.Dom.UnaryOperator;
+
 namespace Dravodor.JalmeZo.ObjectModel.Data.Searching.SearchBuilder.Dom
 {
     /// <summary>
