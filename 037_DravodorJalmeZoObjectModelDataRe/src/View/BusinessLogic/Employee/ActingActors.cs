@@ -1,17 +1,27 @@
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Employee
 {
+    using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer;
+
     /// <summary>
-    /// Identity of the "Acting actors" inplace form of a user (the persons who act on behalf of
-    /// the user, attribute "Acting actors" of the category "User with acting actors").
-    /// The form itself stands in no part of the recovered sources and is not registered; only its
-    /// name is kept, so that code which looks the form up by name (the user properties form)
-    /// compiles and simply finds no such form.
+    /// The persons who act on behalf of a user (attribute "Acting actors" of the category "User
+    /// with acting actors"), shown as an object list. The container attribute comes from the
+    /// form's registration. Internal: plug-ins name the department form of the same name
+    /// (<see cref="Department.ActingActors"/>), and both namespaces are open in some of them.
     /// </summary>
-    internal static class ActingActors
+    [System.ComponentModel.ToolboxItem(false)]
+    [System.ComponentModel.Browsable(false)]
+    internal class ActingActors : ObjectContainerInplaceForm
     {
         /// <summary>
-        /// Unique name of the form.
+        /// Identity and display texts under which the host registers this form.
         /// </summary>
-        public const string UniqName = "JalmeZo.Business logic.Employee.ActingActors";
+        public static string UniqName = typeof(ActingActors).FullName;
+        public static string FormName = Dravodor.JalmeZo.ObjectModel.Properties.Resources.ActingActorsFormName;
+        public static string Description = Dravodor.JalmeZo.ObjectModel.Properties.Resources.ActingActorsDescription;
+
+        protected override string FormUniqueName
+        {
+            get { return UniqName; }
+        }
     }
 }

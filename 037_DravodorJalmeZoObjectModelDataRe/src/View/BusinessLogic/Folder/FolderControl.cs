@@ -526,7 +526,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Fol
 
             try
             {
-                using (var form = new FolderDeployLink(this.ObjectHolder.Session, this.ObjectHolder.Id, this._IsDictionary))
+                using (var form = new BusinessLogic.FolderDeployLink.FolderDeployLink(this.ObjectHolder.Session, this.ObjectHolder.Id, this._IsDictionary))
                 {
                     form.ShowDialog();
                 }

@@ -129,5 +129,23 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Fol
                 return ResourceManager.GetString("IsMissingUniqueNameErrorText", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The wizard gives the chosen users their own copy of the folder “{0}”; users who are no longer chosen lose their copy..
+        /// </summary>
+        internal static string WelcomePageDescription {
+            get {
+                return ResourceManager.GetString("WelcomePageDescription", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Choose the users who should have the folder..
+        /// </summary>
+        internal static string SelectActorsDescription {
+            get {
+                return ResourceManager.GetString("SelectActorsDescription", resourceCulture);
+            }
+        }
     }
 }

@@ -534,6 +534,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Gro
 			}
 		}
 		
+		/// <summary>
+		///   Looks up a localized string similar to Count.
+		/// </summary>
 		internal static string CountColumnHeaderText
 		{
 			get
@@ -551,6 +554,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Gro
 			}
 		}
 		
+		/// <summary>
+		///   Looks up a localized string similar to New grouped view.
+		/// </summary>
 		internal static string CreateNewGrouping
 		{
 			get
@@ -559,6 +565,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Gro
 			}
 		}
 		
+		/// <summary>
+		///   Looks up a localized string similar to Create.
+		/// </summary>
 		internal static string CreateNewText
 		{
 			get
@@ -567,6 +576,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Gro
 			}
 		}
 		
+		/// <summary>
+		///   Looks up a localized string similar to Delete the selected grouped view.
+		/// </summary>
 		internal static string DeleteDesc
 		{
 			get
@@ -575,6 +587,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Gro
 			}
 		}
 		
+		/// <summary>
+		///   Looks up a localized string similar to Delete the selected grouped view?.
+		/// </summary>
 		internal static string DeleteQuestionText
 		{
 			get
@@ -592,6 +607,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Gro
 			}
 		}
 		
+		/// <summary>
+		///   Looks up a localized string similar to Delete.
+		/// </summary>
 		internal static string DeleteText
 		{
 			get
@@ -618,6 +636,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Gro
 			}
 		}
 		
+		/// <summary>
+		///   Looks up a localized string similar to Friday.
+		/// </summary>
 		internal static string FridayText
 		{
 			get
@@ -626,6 +647,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Gro
 			}
 		}
 		
+		/// <summary>
+		///   Looks up a localized string similar to Last month.
+		/// </summary>
 		internal static string LastMounthText
 		{
 			get
@@ -634,6 +658,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Gro
 			}
 		}
 		
+		/// <summary>
+		///   Looks up a localized string similar to Last week.
+		/// </summary>
 		internal static string LastWeekText
 		{
 			get
@@ -669,6 +696,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Gro
 			}
 		}
 		
+		/// <summary>
+		///   Looks up a localized string similar to Loading data....
+		/// </summary>
 		internal static string LoadingDataText
 		{
 			get
@@ -677,6 +707,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Gro
 			}
 		}
 		
+		/// <summary>
+		///   Looks up a localized string similar to Loading....
+		/// </summary>
 		internal static string LoadingText
 		{
 			get
@@ -685,6 +718,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Gro
 			}
 		}
 		
+		/// <summary>
+		///   Looks up a localized string similar to Monday.
+		/// </summary>
 		internal static string MondayText
 		{
 			get
@@ -693,6 +729,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Gro
 			}
 		}
 		
+		/// <summary>
+		///   Looks up a localized string similar to No objects.
+		/// </summary>
 		internal static string NoObjectsText
 		{
 			get
@@ -701,6 +740,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Gro
 			}
 		}
 		
+		/// <summary>
+		///   Looks up a localized string similar to Older.
+		/// </summary>
 		internal static string OldTetx
 		{
 			get
@@ -709,6 +751,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Gro
 			}
 		}
 		
+		/// <summary>
+		///   Looks up a localized string similar to (not set).
+		/// </summary>
 		internal static string PropertyNotSetText
 		{
 			get
@@ -744,6 +789,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Gro
 			}
 		}
 		
+		/// <summary>
+		///   Looks up a localized string similar to Saturday.
+		/// </summary>
 		internal static string SaturdayText
 		{
 			get
@@ -752,6 +800,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Gro
 			}
 		}
 		
+		/// <summary>
+		///   Looks up a localized string similar to Show container.
+		/// </summary>
 		internal static string ShowContainerMenuItemText
 		{
 			get
@@ -760,6 +811,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Gro
 			}
 		}
 		
+		/// <summary>
+		///   Looks up a localized string similar to Sunday.
+		/// </summary>
 		internal static string SundayText
 		{
 			get
@@ -768,6 +822,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Gro
 			}
 		}
 		
+		/// <summary>
+		///   Looks up a localized string similar to Three weeks ago.
+		/// </summary>
 		internal static string ThreeWeeksAgoText
 		{
 			get
@@ -776,6 +833,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Gro
 			}
 		}
 		
+		/// <summary>
+		///   Looks up a localized string similar to Thursday.
+		/// </summary>
 		internal static string ThursdayText
 		{
 			get
@@ -784,6 +844,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Gro
 			}
 		}
 		
+		/// <summary>
+		///   Looks up a localized string similar to Today.
+		/// </summary>
 		internal static string ToDayText
 		{
 			get
@@ -792,6 +855,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Gro
 			}
 		}
 		
+		/// <summary>
+		///   Looks up a localized string similar to Tomorrow.
+		/// </summary>
 		internal static string TomorrowText
 		{
 			get
@@ -809,6 +875,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Gro
 			}
 		}
 		
+		/// <summary>
+		///   Looks up a localized string similar to Total.
+		/// </summary>
 		internal static string TotalContText
 		{
 			get
@@ -817,6 +886,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Gro
 			}
 		}
 		
+		/// <summary>
+		///   Looks up a localized string similar to Tuesday.
+		/// </summary>
 		internal static string TuesdayText
 		{
 			get
@@ -825,6 +897,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Gro
 			}
 		}
 		
+		/// <summary>
+		///   Looks up a localized string similar to Two weeks ago.
+		/// </summary>
 		internal static string TwoWeeksAgoText
 		{
 			get
@@ -833,6 +908,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Gro
 			}
 		}
 		
+		/// <summary>
+		///   Looks up a localized string similar to Wednesday.
+		/// </summary>
 		internal static string WednesdayText
 		{
 			get
@@ -841,6 +919,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Gro
 			}
 		}
 		
+		/// <summary>
+		///   Looks up a localized string similar to There are no grouped views yet. Create one.
+		/// </summary>
 		internal static string WelcomeViewText
 		{
 			get
@@ -849,6 +930,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Gro
 			}
 		}
 		
+		/// <summary>
+		///   Looks up a localized string similar to Yesterday.
+		/// </summary>
 		internal static string YesterdayText
 		{
 			get

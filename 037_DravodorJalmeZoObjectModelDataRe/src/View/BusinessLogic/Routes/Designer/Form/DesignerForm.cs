@@ -1083,9 +1083,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rou
                     StartRoute();                     
                 }
 				
-				// When hosted in RouteInplaceForm3, the stop action of that form becomes available
-				// right after a start.
-				RouteInplaceForm3 routeInplaceForm3 = ViewSite.ContextForm as RouteInplaceForm3;
+				// When hosted in a route form (RouteInplaceForm3 in the original; no part holds it), the
+				// stop action of that form becomes available right after a start.
+				BasePropertiesControl routeInplaceForm3 = ViewSite.ContextForm as BasePropertiesControl;
 
 				if (routeInplaceForm3 != null)
 				{
@@ -3025,7 +3025,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rou
 
             // если есть возможность задать внешний вид - делаем это
             //
-            CellInformation cellInformation = _DesignerControl.Grid[stepItem.RowIndex, stepItem.Step.ColumnIndex] as CellInformation;
+            SourceGrid.Cells.Cell cellInformation = _DesignerControl.Grid[stepItem.RowIndex, stepItem.Step.ColumnIndex] as SourceGrid.Cells.Cell;
             IView pointView = ViewsHolder.GetPointCellView(pointState);
             // The word-wrap setting of the current view is carried over, so replacing the state
             // view does not change how the text wraps.
