@@ -146,7 +146,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
             // instance was created for.
             PluginManagment.AppendCustomFormInfo(
                 new CustomFormInfo(
-                    FormContext.EditPlugIn, FormPriority.VeryHigh,
+                    FormContext.Inplace, FormPriority.AboveHigh,
                     typeof (View.ObjectProperties.View),
                     null, View.ObjectProperties.View.UniqueName,
                     Resource.Object, Resource.ObjectDesc,
@@ -156,7 +156,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 
             PluginManagment.AppendCustomFormInfo(
                 new CustomFormInfo(
-                    FormContext.EditPlugIn, FormPriority.Normal,
+                    FormContext.Inplace, FormPriority.Normal,
                     typeof (View.AccessControl.Users.UserPropertiesControl),
                     "000000042023799A98C247F89C08BDC292F587DE", 
                     null, 
@@ -175,7 +175,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 
             PluginManagment.AppendCustomFormInfo(
                 new CustomFormInfo(
-                    FormContext.EditPlugIn, FormPriority.BelowNormal,
+                    FormContext.Inplace, FormPriority.BelowNormal,
                     typeof (View.AccessControl.Users.UserMembershipInGroupsControl),
                     "000000044DDE1C0949B64CCAAFE51E5C170CDB27", 
                     null, 
@@ -192,7 +192,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 
             PluginManagment.AppendCustomFormInfo(
                 new CustomFormInfo(
-                    FormContext.EditPlugIn, FormPriority.BelowNormal,
+                    FormContext.Inplace, FormPriority.BelowNormal,
                     typeof (View.AccessControl.Users.UserEntryPointsControl),
                     null, 
                     "{9B23FE6D-5F08-4d4e-8EF3-51FCA4AB5E61}",
@@ -203,7 +203,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 
             PluginManagment.AppendCustomFormInfo(
                 new CustomFormInfo(
-                    FormContext.CategoryInplace, FormPriority.Normal,
+                    FormContext.InplaceContainer, FormPriority.Normal,
                     typeof (View.AccessControl.Groups.GroupPropertiesControl),
                     "000000044DDE1C0949B64CCAAFE51E5C170CDB27",
                     null, 
@@ -228,7 +228,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 
             PluginManagment.AppendCustomFormInfo(
                 new CustomFormInfo(
-                    FormContext.EditPlugIn, FormPriority.Normal,
+                    FormContext.Inplace, FormPriority.Normal,
                     typeof (View.BusinessLogic.DocumentType.DocumentTypePropertiesControl),
                     null, "{79707C5C-0E27-401c-ACBD-E849E2B8407B}",
                     Resource.DocumentType, Resource.DocumentTypeDesc,
@@ -238,7 +238,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 
             PluginManagment.AppendCustomFormInfo(
             new CustomFormInfo(
-                FormContext.EditPlugIn, FormPriority.Normal,
+                FormContext.Inplace, FormPriority.Normal,
                 typeof(View.BusinessLogic.DocumentType.DocumentTypeForm),
                 "00000004ED4D577E0736497F920B8464A723CBDB",
                 null, 
@@ -254,7 +254,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 
             PluginManagment.AppendCustomFormInfo(
                 new CustomFormInfo(
-                    FormContext.EditPlugIn, FormPriority.Normal,
+                    FormContext.Inplace, FormPriority.Normal,
                     typeof (View.BusinessLogic.Library.LibraryForm),
                     "00000004ED4D577E0736497F920B8464A723CBDB", 
                     null,
@@ -274,7 +274,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
             // container by the rule in GetFormInfos.
             PluginManagment.AppendCustomFormInfo(
                 new CustomFormInfo(
-                    (FormContext.CategoryInplace | FormContext.CategoryWindow), FormPriority.Normal,
+                    (FormContext.InplaceContainer | FormContext.Window), FormPriority.Normal,
                     typeof(View.BusinessLogic.Library.DocumentTypeContainer.DocumentTypeContainerForm),
                     "00000004ED4D577E0736497F920B8464A723CBDB", null,
                     View.BusinessLogic.Library.DocumentTypeContainer.DocumentTypeContainerForm.UniqueName,
@@ -289,7 +289,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 
             PluginManagment.AppendCustomFormInfo(
                 new CustomFormInfo(
-                    (FormContext.CategoryInplace | FormContext.CategoryWindow), FormPriority.Normal,
+                    (FormContext.InplaceContainer | FormContext.Window), FormPriority.Normal,
                     typeof (View.BusinessLogic.Library.LibraryStorage.DocumentsLibraryStorageForm),
                     "00000004ED4D577E0736497F920B8464A723CBDB", null,
                     View.BusinessLogic.Library.LibraryStorage.DocumentsLibraryStorageForm.UniqueName,
@@ -305,7 +305,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 
             PluginManagment.AppendCustomFormInfo(
                 new CustomFormInfo(
-                    FormContext.EditPlugIn, FormPriority.Normal,
+                    FormContext.Inplace, FormPriority.Normal,
                     typeof (View.BusinessLogic.GroupedViews.GroupedView.GroupedViewForm),
                     null,
                     View.BusinessLogic.GroupedViews.GroupedView.GroupedViewForm.UniqueName,
@@ -319,7 +319,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 
             PluginManagment.AppendCustomFormInfo(
                 new CustomFormInfo(
-                    (FormContext.CategoryInplace | FormContext.CategoryWindow), FormPriority.BelowNormal,
+                    (FormContext.InplaceContainer | FormContext.Window), FormPriority.BelowNormal,
                     typeof(View.BusinessLogic.PublishedFolder.FolderAccessForm),
                     "00000004F0DEEA2B686140E48B80930E9F2E2CC8",
                     null,
@@ -335,7 +335,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 
             PluginManagment.AppendCustomFormInfo(
                 new CustomFormInfo(
-                    (FormContext.CategoryInplace | FormContext.CategoryWindow), FormPriority.BelowNormal,
+                    (FormContext.InplaceContainer | FormContext.Window), FormPriority.BelowNormal,
                     typeof(View.BusinessLogic.Library.DictionariesContainer.DictionariesContainerForm),
                     "0000000473573E8CB40C49B8AD6FBD69FF713894",
                     null,
@@ -353,8 +353,8 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
             // registry expects here cannot be told from this file.
             PluginManagment.AppendCustomFormInfo(
                 new CustomFormInfo(
-                    (FormContext.CategoryInplace | FormContext.CategoryWindow),
-                    FormPriority.BelowAverage,
+                    (FormContext.InplaceContainer | FormContext.Window),
+                    FormPriority.BelowNormal,
                     typeof(View.BusinessLogic.Library.FoldersConatainer.FoldersConatainerForm),
                     string.Empty,
                     null,
@@ -372,7 +372,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
             // by these offsets, e.g. BelowNormal + 250 here and BelowAverage + 50 elsewhere.
             PluginManagment.AppendCustomFormInfo(
                 new CustomFormInfo(
-                    (FormContext.CategoryInplace | FormContext.CategoryWindow),
+                    (FormContext.InplaceContainer | FormContext.Window),
                     FormPriority.BelowNormal + 250,
                     typeof(View.BusinessLogic.Library.UsersContainer.UsersContainerForm),
                     null,
@@ -390,7 +390,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
             // either name affects only that registration.
             PluginManagment.AppendCustomFormInfo(
                 new CustomFormInfo(
-                    FormContext.EditPlugIn, FormPriority.VeryHigh,
+                    FormContext.Inplace, FormPriority.AboveHigh,
                     typeof(View.BusinessLogic.Folder.FolderControl),
                     null,
                     View.BusinessLogic.Dictionary.DictionaryFolderForm.UniqueName,
@@ -408,7 +408,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
             PluginManagment.AppendCustomFormInfo(new View.BusinessLogic.Dictionary.Document.DictionaryDocumentsContainerFormInfo());
 
             PluginManagment.AppendCustomFormInfo(
-                new CustomFormInfo(FormContext.EditPlugIn, FormPriority.Normal,
+                new CustomFormInfo(FormContext.Inplace, FormPriority.Normal,
                                    typeof (View.BusinessLogic.DocumentTypeField.DocumentTypeFieldPropertiesControl), null,
                                    "{74A857B7-70A2-4f94-8FC0-B96CF95B9376}",
                                    Resource.DocumentTypeField, Resource.DocumentTypeFieldDesc,
@@ -419,7 +419,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
                 });
 
             PluginManagment.AppendCustomFormInfo(
-                new CustomFormInfo(FormContext.EditPlugIn, FormPriority.Normal,
+                new CustomFormInfo(FormContext.Inplace, FormPriority.Normal,
                                    typeof (View.AttributePropertiesControl),
                                    null,
                                    "{FA92809F-FE9C-4125-B977-AAEA2C8D24CA}",
@@ -432,7 +432,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 
             PluginManagment.AppendCustomFormInfo(
                 new CustomFormInfo(
-                    FormContext.EditPlugIn, FormPriority.Normal,
+                    FormContext.Inplace, FormPriority.Normal,
                     typeof (View.BusinessLogic.DocumentType.DocumentTypeField.DocumentTypeFieldForm),
                     "0000000473573E8CB40C49B8AD6FBD69FF713894",
                     null, 
@@ -448,7 +448,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
                 });
 
             PluginManagment.AppendCustomFormInfo(
-                new CustomFormInfo((FormContext.CategoryInplace | FormContext.CategoryWindow), FormPriority.Normal,
+                new CustomFormInfo((FormContext.InplaceContainer | FormContext.Window), FormPriority.Normal,
                                    typeof(View.BusinessLogic.DocumentType.DocumentTypeField.ACL.DocumentTypeFieldACLForm),
                                    string.Empty,
                                    null,
@@ -467,7 +467,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
             // IInplaceContainerInfo, GetFormInfos clones it once per eligible container attribute.
             PluginManagment.AppendCustomFormInfo(
                 new CustomContainerFormInfo(
-                    FormContext.CategoryInplace, FormPriority.Highest,
+                    FormContext.InplaceContainer, FormPriority.MainView,
                     typeof(View.ObjectContainer.ObjectContainerInplaceForm),
                     null,
                     View.ObjectContainer.ObjectContainerInplaceForm.UniqueName,
@@ -482,7 +482,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 
             PluginManagment.AppendCustomFormInfo(
                 new CustomFormInfo(
-                    (FormContext.CategoryInplace | FormContext.CategoryWindow), FormPriority.BelowNormal + 250,
+                    (FormContext.InplaceContainer | FormContext.Window), FormPriority.BelowNormal + 250,
                     typeof(View.BusinessLogic.Attachment.AttachmentsInplaceForm),
                     null,
                     View.BusinessLogic.Attachment.AttachmentsInplaceForm.UniqName,
@@ -497,7 +497,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 
             PluginManagment.AppendCustomFormInfo(
                 new CustomFormInfo(
-                    (FormContext.EditPlugIn | FormContext.SelectionProvider), FormPriority.BelowNormal,
+                    (FormContext.Inplace | FormContext.SelectionProvider), FormPriority.BelowNormal,
                     typeof (View.BusinessLogic.DocumentType.FieldSettings.DocumentCardFieldSettingsInplaceForm),
                     null, View.BusinessLogic.DocumentType.FieldSettings.DocumentCardFieldSettingsInplaceForm.UniqueName,
                     Resource.DocumentTypeFieldSettings, Resource.DocumentTypeFieldSettingsDesc,
@@ -511,7 +511,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
             // The employee form hides the generic document card for the same category.
             PluginManagment.AppendCustomFormInfo(
                 new CustomFormInfo(
-                    FormContext.EditPlugIn, FormPriority.BelowAverage - 1,
+                    FormContext.Inplace, FormPriority.BelowNormal - 1,
                     typeof (View.BusinessLogic.Employee.EmployeePropertiesControl),
                     "000000042023799A98C247F89C08BDC292F587DE", null,
                     View.BusinessLogic.Employee.EmployeePropertiesControl.UniqueName,
@@ -533,7 +533,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 
             PluginManagment.AppendCustomFormInfo(
                 new CustomFormInfo(
-                    FormContext.EditPlugIn, FormPriority.BelowAverage,
+                    FormContext.Inplace, FormPriority.BelowNormal,
                     typeof(View.BusinessLogic.Employee.Role.RolePropertyControl),
                     null, "{498FCF76-B647-489e-B3CC-359187B70253}",
                     Resource.Role, Resource.RoleDesc,
@@ -546,7 +546,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 
             PluginManagment.AppendCustomFormInfo(
                 new CustomFormInfo(
-                    FormContext.EditPlugIn, FormPriority.BelowAverage + 50, 
+                    FormContext.Inplace, FormPriority.BelowNormal + 50, 
                     typeof(View.BusinessLogic.Human.CommonPropertyControl),
                     "000000042023799A98C247F89C08BDC292F587DE",
                     null, View.BusinessLogic.Human.CommonPropertyControl.UniqueName,
@@ -561,7 +561,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 
             PluginManagment.AppendCustomFormInfo(
                 new CustomFormInfo(
-                    FormContext.EditPlugIn, FormPriority.BelowAverage + 150, 
+                    FormContext.Inplace, FormPriority.BelowNormal + 150, 
                     typeof(View.BusinessLogic.Human.ContactsPropertyControl),
                     "000000042023799A98C247F89C08BDC292F587DE",
                     null, View.BusinessLogic.Human.ContactsPropertyControl.UniqueName,
@@ -576,7 +576,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 
             PluginManagment.AppendCustomFormInfo(
             new CustomFormInfo(
-                FormContext.EditPlugIn, FormPriority.Normal,
+                FormContext.Inplace, FormPriority.Normal,
                 typeof(View.BusinessLogic.Department.DepartmentPropertyControl),
                 "00000004222DDD1D490F4553B0274FAEA32BCC0C",
                 null, "{D2810844-EA19-4398-B2DB-F435A13786DE}",
@@ -591,7 +591,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 
             PluginManagment.AppendCustomFormInfo(
                 new CustomFormInfo(
-                    FormContext.EditPlugIn, FormPriority.BelowAverage,
+                    FormContext.Inplace, FormPriority.BelowNormal,
                     typeof(View.BusinessLogic.Position.PositionPropertyControl),
                     null,
                     "{644A99FF-D2CB-4d7d-A362-68E29304FC11}",
@@ -605,7 +605,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 
             PluginManagment.AppendCustomFormInfo(
                 new CustomFormInfo(
-                    FormContext.EditPlugIn, FormPriority.BelowAverage - 1,  
+                    FormContext.Inplace, FormPriority.BelowNormal - 1,  
                     typeof(View.BusinessLogic.Department.Role.RolePropertyControl),
                     null, "{8AA29B91-111A-4d75-89F7-79E55E16B259}",
                     Resource.DepartmentFolders, Resource.DepartmentFoldersDesc,
@@ -618,7 +618,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 
             PluginManagment.AppendCustomFormInfo(
                 new CustomFormInfo(
-                    FormContext.CategoryInplace, FormPriority.BelowAverage,
+                    FormContext.InplaceContainer, FormPriority.BelowNormal,
                     typeof(View.ExternalModules.ExternalModulesPropertiesControl),
                     string.Empty,
                     null, "{A25FDCF5-2336-4763-A21B-C7DB7BFA418F}",
@@ -633,7 +633,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 
             PluginManagment.AppendCustomFormInfo(
                 new CustomFormInfo(
-                    FormContext.EditPlugIn, FormPriority.Normal,
+                    FormContext.Inplace, FormPriority.Normal,
                     typeof(View.ExternalModules.ModulePropertiesControl), 
                     null,
                     "{232FD621-14FB-4904-824B-99624E4A0C3A}",
@@ -647,8 +647,8 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 
             PluginManagment.AppendCustomFormInfo(
                 new CustomFormInfo(
-                    FormContext.NoCategory | FormContext.CategoryWindow,
-                    FormPriority.VeryHigh,
+                    FormContext.Hidden | FormContext.Window,
+                    FormPriority.AboveHigh,
                     typeof(DataRepresentation.View.LockedObjects.LockedObjectsForm),
                     null, DataRepresentation.View.LockedObjects.LockedObjectsForm.UniqName,
                     DataRepresentation.View.LockedObjects.Resources.Name,
@@ -662,8 +662,8 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 
             PluginManagment.AppendCustomFormInfo(
                 new CustomFormInfo(
-                    FormContext.NoCategory | FormContext.CategoryWindow | FormContext.CategoryInplace,
-                    FormPriority.VeryHigh,
+                    FormContext.Hidden | FormContext.Window | FormContext.InplaceContainer,
+                    FormPriority.AboveHigh,
                     typeof(DataRepresentation.View.UserAndGroupDeleter.UserAndGroupDeleterForm),
                     null, DataRepresentation.View.UserAndGroupDeleter.UserAndGroupDeleterForm.UniqName,
                     DataRepresentation.View.UserAndGroupDeleter.Resources.Name,
@@ -676,8 +676,8 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 
             PluginManagment.AppendCustomFormInfo(
                 new CustomFormInfo(
-                    FormContext.NoCategory | FormContext.CategoryWindow,
-                    FormPriority.VeryHigh,
+                    FormContext.Hidden | FormContext.Window,
+                    FormPriority.AboveHigh,
                     typeof(View.BusinessLogic.UserAndGroupDeleter.DepartmentAccountDeleteDisabler),
                     null, View.BusinessLogic.UserAndGroupDeleter.DepartmentAccountDeleteDisabler.UniqName,
                     View.BusinessLogic.UserAndGroupDeleter.Resources.DepartmentAccountDeleteDisablerName,
@@ -691,8 +691,8 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 
             PluginManagment.AppendCustomFormInfo(
                 new CustomFormInfo(
-                    FormContext.NoCategory | FormContext.CategoryWindow | FormContext.CategoryInplace,
-                    FormPriority.VeryHigh,
+                    FormContext.Hidden | FormContext.Window | FormContext.InplaceContainer,
+                    FormPriority.AboveHigh,
                     typeof(View.BusinessLogic.UserAndGroupDeleter.UserAndGroupDeleterForm2),
                     null, View.BusinessLogic.UserAndGroupDeleter.UserAndGroupDeleterForm2.UniqName,
                     DataRepresentation.View.UserAndGroupDeleter.Resources.Name,
@@ -705,7 +705,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 
             PluginManagment.AppendCustomFormInfo(
                 new CustomFormInfo(
-                    (FormContext.CategoryInplace | FormContext.CategoryWindow), FormPriority.VeryHigh,
+                    (FormContext.InplaceContainer | FormContext.Window), FormPriority.AboveHigh,
                     typeof(View.BusinessLogic.Employee.ActingActors), 
                     "0000000404DAFFED4112454ABE97F7820311262C", 
                     null, 
@@ -721,7 +721,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 
             PluginManagment.AppendCustomFormInfo(
                 new CustomFormInfo(
-                    (FormContext.CategoryInplace | FormContext.CategoryWindow), FormPriority.VeryHigh,
+                    (FormContext.InplaceContainer | FormContext.Window), FormPriority.AboveHigh,
                     typeof(View.BusinessLogic.Department.ActingActors),
                     "00000004EB3AD320771E4E84AFD37F3A89ADC8EA",
                     null, 
@@ -746,7 +746,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
             // both.
             PluginManagment.AppendCustomFormInfo(
                 new CustomFormInfo(
-                    FormContext.CategoryInplace | FormContext.CategoryWindow, FormPriority.BelowAverage,
+                    FormContext.InplaceContainer | FormContext.Window, FormPriority.BelowNormal,
                     typeof(View.BusinessLogic.Numerator.NumeratorEditorInplaceForm),
                     null, View.BusinessLogic.Numerator.NumeratorEditorInplaceForm.UniqName,
                     View.BusinessLogic.Numerator.NumeratorEditorInplaceForm.FormName,
@@ -766,7 +766,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 
             PluginManagment.AppendCustomFormInfo(
                 new CustomFormInfo(
-                    FormContext.CategoryWindow | FormContext.CategoryInplace,
+                    FormContext.Window | FormContext.InplaceContainer,
                     FormPriority.BelowNormal,
                     typeof(View.BusinessLogic.Numerator.NumeratorsInDepartmentInplaceForm),
                     null, View.BusinessLogic.Numerator.NumeratorsInDepartmentInplaceForm.UniqName,
@@ -781,7 +781,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 
             PluginManagment.AppendCustomFormInfo(
                 new CustomFormInfo(
-                    FormContext.CategoryWindow | FormContext.CategoryInplace,
+                    FormContext.Window | FormContext.InplaceContainer,
                     FormPriority.BelowNormal,
                     typeof(View.BusinessLogic.Numerator.NumeratorsInplaceForm),
                     null, View.BusinessLogic.Numerator.NumeratorsInplaceForm.UniqName,
@@ -796,8 +796,8 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 
             PluginManagment.AppendCustomFormInfo(
                 new CustomFormInfo(
-                    (FormContext.CategoryWindow | FormContext.CategoryInplace),
-                    FormPriority.VeryHigh,
+                    (FormContext.Window | FormContext.InplaceContainer),
+                    FormPriority.AboveHigh,
                     typeof(View.BusinessLogic.Numerator.ReservedNumbersInplaceForm),
                     null, View.BusinessLogic.Numerator.ReservedNumbersInplaceForm.UniqName,
                     View.BusinessLogic.Numerator.ReservedNumbersInplaceForm.FormName,
@@ -811,8 +811,8 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 
             PluginManagment.AppendCustomFormInfo(
                 new CustomFormInfo(
-                    (FormContext.CategoryWindow | FormContext.CategoryInplace),
-                    FormPriority.VeryHigh,
+                    (FormContext.Window | FormContext.InplaceContainer),
+                    FormPriority.AboveHigh,
                     typeof(View.BusinessLogic.Numerator.PriorityNumbersInplaceForm),
                     null, View.BusinessLogic.Numerator.PriorityNumbersInplaceForm.UniqName,
                     View.BusinessLogic.Numerator.PriorityNumbersInplaceForm.FormName,
@@ -826,7 +826,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 
             PluginManagment.AppendCustomFormInfo(
                 new CustomFormInfo(
-                    (FormContext.CategoryInplace | FormContext.CategoryWindow), FormPriority.Normal,
+                    (FormContext.InplaceContainer | FormContext.Window), FormPriority.Normal,
                     typeof(View.BusinessLogic.Numerator.ReservedNumberStorageInplaceForm),
                     null, View.BusinessLogic.Numerator.ReservedNumberStorageInplaceForm.UniqName,
                     View.BusinessLogic.Numerator.ReservedNumberStorageInplaceForm.FormName,
@@ -839,7 +839,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 
             PluginManagment.AppendCustomFormInfo(
                 new CustomFormInfo(
-                FormContext.EditPlugIn, FormPriority.BelowAverage,
+                FormContext.Inplace, FormPriority.BelowNormal,
                 typeof(View.BusinessLogic.Numerator.ReservedNumberEditorInplaceForm),
                 null, View.BusinessLogic.Numerator.ReservedNumberEditorInplaceForm.UniqName,
                 View.BusinessLogic.Numerator.ReservedNumberEditorInplaceForm.FormName,
@@ -852,7 +852,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 
             PluginManagment.AppendCustomFormInfo(
                 new CustomFormInfo(
-                FormContext.EditPlugIn, FormPriority.BelowAverage,
+                FormContext.Inplace, FormPriority.BelowNormal,
                 typeof(View.BusinessLogic.Numerator.PriorityNumberEditorInplaceForm),
                 null, View.BusinessLogic.Numerator.PriorityNumberEditorInplaceForm.UniqName,
                 View.BusinessLogic.Numerator.PriorityNumberEditorInplaceForm.FormName,
@@ -865,7 +865,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 
             PluginManagment.AppendCustomFormInfo(
                 new CustomFormInfo(
-                    FormContext.CategoryInplace | FormContext.CategoryWindow, FormPriority.BelowAverage,
+                    FormContext.InplaceContainer | FormContext.Window, FormPriority.BelowNormal,
                     typeof(View.BusinessLogic.Numerator.NumeratorEditorInplaceForm),
                     null, View.BusinessLogic.Numerator.NumeratorEditorInplaceForm.UniqName,
                     View.BusinessLogic.Numerator.NumeratorEditorInplaceForm.FormName,
@@ -880,7 +880,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
             // rename in the schema carries over.
             PluginManagment.AppendCustomFormInfo(
                 new CustomFormInfo(
-                    FormContext.CategoryInplace, FormPriority.BelowNormal,
+                    FormContext.InplaceContainer, FormPriority.BelowNormal,
                     typeof(View.BusinessLogic.Numerator.NumeratorDocTypesContainerForm),
                     null, View.BusinessLogic.Numerator.NumeratorDocTypesContainerForm.UniqName,
                     View.BusinessLogic.Numerator.NumeratorDocTypesContainerForm.FormName,
@@ -893,7 +893,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 
             PluginManagment.AppendCustomFormInfo(
                 new CustomFormInfo(
-                    FormContext.EditPlugIn, FormPriority.BelowNormal,
+                    FormContext.Inplace, FormPriority.BelowNormal,
                     typeof(View.BusinessLogic.Numerator.ConnectingInDepartmentsForm),
                     null, View.BusinessLogic.Numerator.ConnectingInDepartmentsForm.UniqName,
                     View.BusinessLogic.Numerator.ConnectingInDepartmentsForm.FormName,
@@ -906,7 +906,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 
             PluginManagment.AppendCustomFormInfo(
                 new CustomFormInfo(
-                    FormContext.EditPlugIn, FormPriority.VeryHigh,
+                    FormContext.Inplace, FormPriority.AboveHigh,
                     typeof(View.DocumentCard.FolderCardInplaceForm),
                     null, View.DocumentCard.FolderCardInplaceForm.UniqName,
                     View.DocumentCard.FolderCardInplaceForm.FormName,
@@ -920,7 +920,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 
             PluginManagment.AppendCustomFormInfo(
                 new CustomFormInfo(
-                    FormContext.EditPlugIn, FormPriority.BelowAverage,
+                    FormContext.Inplace, FormPriority.BelowNormal,
                     typeof(View.Profiles.DictionaryForm),
                     null, "{18E1A3B6-9EE4-4429-9FFB-24031D0C6625}",
                     View.Profiles.Resources.DictionaryFormName,
@@ -933,7 +933,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 
             PluginManagment.AppendCustomFormInfo(
                 new CustomFormInfo(
-                    FormContext.EditPlugIn, FormPriority.BelowNormal,
+                    FormContext.Inplace, FormPriority.BelowNormal,
                     typeof(View.Profiles.UserForm),
                     null, "{06DE6E39-1342-4adc-B3B2-E91E10B1C340}",
                     View.Profiles.Resources.UserFormName,
@@ -946,7 +946,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 
             PluginManagment.AppendCustomFormInfo(
                 new CustomFormInfo(
-                    FormContext.EditPlugIn, FormPriority.BelowAverage,
+                    FormContext.Inplace, FormPriority.BelowNormal,
                 typeof(View.Profiles.ProfileEditor2.CategoriesView),
                 null, View.Profiles.ProfileEditor2.CategoriesView.UniqName,
                 View.Profiles.ProfileEditor2.Resources.CategoriesViewName,
@@ -960,7 +960,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 
             PluginManagment.AppendCustomFormInfo(
                 new CustomFormInfo(
-                    FormContext.EditPlugIn, FormPriority.BelowAverage + 50,
+                    FormContext.Inplace, FormPriority.BelowNormal + 50,
                     typeof(View.Profiles.ProfileEditor2.FormsView),
                     null, View.Profiles.ProfileEditor2.FormsView.UniqName,
                     View.Profiles.ProfileEditor2.Resources.FormsViewName,
@@ -974,7 +974,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 
             PluginManagment.AppendCustomFormInfo(
                 new CustomFormInfo(
-                    FormContext.NoCategory | FormContext.CategoryWindow, FormPriority.VeryHigh,
+                    FormContext.Hidden | FormContext.Window, FormPriority.AboveHigh,
                     typeof(View.Profiles.ProfileEditor2.ProfileFormsController),
                     null, View.Profiles.ProfileEditor2.ProfileFormsController.UniqName,
                     View.Profiles.Resources.EditorName,
@@ -988,7 +988,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 
             PluginManagment.AppendCustomFormInfo(
             new CustomFormInfo(
-                FormContext.EditPlugIn, FormPriority.Normal,
+                FormContext.Inplace, FormPriority.Normal,
                 typeof(View.BusinessLogic.Statistic.Statistic),
                 "0000000400A01188E2624CF3874D3301812BC4DE",
                  null, 
@@ -1005,7 +1005,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 
             PluginManagment.AppendCustomFormInfo(
             new CustomFormInfo(
-                FormContext.EditPlugIn, FormPriority.Normal,
+                FormContext.Inplace, FormPriority.Normal,
                 typeof(View.BusinessLogic.ClientStatistic.ClientStatistic),
                 "0000000400A01188E2624CF3874D3301812BC4DE",
                  null, "DocumentStatistic",
@@ -1023,7 +1023,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
             // addition to the usual arguments.
             PluginManagment.AppendCustomFormInfo(
             new CustomFormInfoUserGroup(
-                FormContext.EditPlugIn, FormPriority.BelowNormal,
+                FormContext.Inplace, FormPriority.BelowNormal,
                 typeof(View.BusinessLogic.Statistic.StatisticsContainerInplaceFrom),
                 null,
                 new[] { OperatorsGroup.OID, ApplicationServer.AccessControl.Schema.Objects.AdministratorsGroupOID },
@@ -1039,7 +1039,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 
             PluginManagment.AppendCustomFormInfo(
             new CustomFormInfo(
-                FormContext.EditPlugIn, FormPriority.Normal,
+                FormContext.Inplace, FormPriority.Normal,
                 typeof(View.BusinessLogic.Gender.Gender),
                 null,
                 "{6553D334-81FA-4898-96A7-5C25314523AA}",
@@ -1054,7 +1054,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 
             PluginManagment.AppendCustomFormInfo(
                 new CustomFormInfo(
-                    FormContext.EditPlugIn,
+                    FormContext.Inplace,
                     FormPriority.BelowNormal,
                     typeof(View.BusinessLogic.Address.AddressPropertiesControl),
                     "000000042023799A98C247F89C08BDC292F587DE", 
@@ -1072,7 +1072,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 
             PluginManagment.AppendCustomFormInfo(
                 new CustomFormInfo(
-                    FormContext.EditPlugIn, FormPriority.Normal,
+                    FormContext.Inplace, FormPriority.Normal,
                     typeof(View.Messaging.MailUser.MailUser), 
                     null, View.Messaging.MailUser.MailUser.UniqueName,
                     View.Messaging.MailUser.Resource.Name,
@@ -1089,7 +1089,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 
             PluginManagment.AppendCustomFormInfo(
                 new CustomFormInfo(
-                    FormContext.EditPlugIn, FormPriority.Normal,
+                    FormContext.Inplace, FormPriority.Normal,
                     typeof(View.Messaging.DistributionList.DistributionList),
                     null, View.Messaging.DistributionList.DistributionList.UniqueName, 
                     View.Messaging.DistributionList.Resource.Name,
@@ -1108,7 +1108,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 
             PluginManagment.AppendCustomFormInfo(
                 new CustomFormInfo(
-                    FormContext.SearchForm, FormPriority.Normal,
+                    FormContext.SelectionProvider, FormPriority.Normal,
                     typeof(View.Messaging.AddressBooksView.AddressesBookView),
                     null, View.Messaging.AddressBooksView.AddressesBookView.UniqueName,
                     View.Messaging.AddressBooksView.Resource.Name,
@@ -1123,7 +1123,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 
             PluginManagment.AppendCustomFormInfo(
                 new CustomContainerFormInfo(
-                    FormContext.SearchForm, FormPriority.Normal,
+                    FormContext.SelectionProvider, FormPriority.Normal,
                     typeof(View.BusinessLogic.DocumentType.DocumentTypeSelectionForm),
                     null,
                     View.BusinessLogic.DocumentType.DocumentTypeSelectionForm.UniqueName,
@@ -1139,7 +1139,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 
             PluginManagment.AppendCustomFormInfo(
                 new CustomFormInfo(
-                FormContext.EditPlugIn, FormPriority.BelowAverage,
+                FormContext.Inplace, FormPriority.BelowNormal,
                 typeof(View.RecurrentTasks.RecurrentTaskForm),
                 null, "{36DA49CE-8C74-4CAA-8ACF-DCEFC973F7F5}", 
                 View.RecurrentTasks.Resources.RecurrentTaskFormName,
@@ -1153,7 +1153,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 
             PluginManagment.AppendCustomFormInfo(
                 new CustomFormInfo(
-                FormContext.EditPlugIn, FormPriority.BelowAverage,
+                FormContext.Inplace, FormPriority.BelowNormal,
                 typeof(View.RecurrentTasks.StartOfScriptTaskForm),
                 null, View.RecurrentTasks.StartOfScriptTaskForm.UniqueName,
                 View.RecurrentTasks.Resources.ScriptTaskFormName, 
@@ -1167,7 +1167,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 
             PluginManagment.AppendCustomFormInfo(
                 new CustomFormInfo(
-                FormContext.EditPlugIn, FormPriority.BelowAverage,
+                FormContext.Inplace, FormPriority.BelowNormal,
                 typeof(View.RecurrentTasks.SystemTaskForm),
                 null, View.RecurrentTasks.SystemTaskForm.UniqName, 
                 View.RecurrentTasks.Resources.SystemTaskFormName,
@@ -1181,8 +1181,8 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 
             PluginManagment.AppendCustomFormInfo(
                 new CustomFormInfo(
-                FormContext.CategoryInplace,  
-                FormPriority.BelowAverage,
+                FormContext.InplaceContainer,  
+                FormPriority.BelowNormal,
                 typeof(View.BusinessLogic.Routes.InplaceForm.RouteInplaceForm3),
                 "000000043829EB13592344B19B17196F4B2F9192", 
                 null,
@@ -1199,7 +1199,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 
             PluginManagment.AppendCustomFormInfo(
                 new CustomFormInfo(
-                    FormContext.EditPlugIn, FormPriority.Normal,
+                    FormContext.Inplace, FormPriority.Normal,
                     typeof (View.BusinessLogic.Routes.InplaceForm.Views.RoutesViewsManager), null, View.BusinessLogic.Routes.InplaceForm.Views.RoutesViewsManager.UniqueName,
                     "View.BusinessLogic.Routes.InplaceForm.Views.RoutesViewsManager",
                     "Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Routes", new[] {"JalmeZo.Business logic.Routes.Route.View"},
@@ -1213,7 +1213,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 
             PluginManagment.AppendCustomFormInfo(
                 new CustomFormInfo(
-                    FormContext.EditPlugIn , FormPriority.Normal,
+                    FormContext.Inplace , FormPriority.Normal,
                     typeof(View.BusinessLogic.Routes.Settings.RoutesSettingsForm),
                     "000000043829EB13592344B19B17196F4B2F9192", 
                     null,
@@ -1230,7 +1230,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 
             PluginManagment.AppendCustomFormInfo(
             new CustomFormInfo(
-                FormContext.EditPlugIn, FormPriority.Normal,
+                FormContext.Inplace, FormPriority.Normal,
                 typeof(View.BusinessLogic.Coordination.InplaceForm),
                 null, View.BusinessLogic.Coordination.InplaceForm.UniqName,
                 View.BusinessLogic.Coordination.Resources.FormName, View.BusinessLogic.Coordination.Resources.FormDesc,
@@ -1242,7 +1242,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 
             PluginManagment.AppendCustomFormInfo(
                 new CustomFormInfo(
-                    FormContext.CategoryWindow | FormContext.SearchForm,
+                    FormContext.Window | FormContext.SelectionProvider,
                     FormPriority.Normal,
                     typeof(View.BusinessLogic.UserDepartmentForm.UserDepartmentInplaceForm),
                     null, View.BusinessLogic.UserDepartmentForm.UserDepartmentInplaceForm.UniqueName,
@@ -1258,7 +1258,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 
             PluginManagment.AppendCustomFormInfo(
                 new CustomFormInfo(
-                FormContext.EditPlugIn, FormPriority.Normal,
+                FormContext.Inplace, FormPriority.Normal,
                 typeof(View.BusinessLogic.TypicalTexts.RecordInplaceForm),
                 "000000049BDE4B80C5DC41C2AF9B5A7A9C5A22DD", 
                 null,
@@ -1275,7 +1275,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 
             PluginManagment.AppendCustomFormInfo(
                 new CustomFormInfo(
-                FormContext.EditPlugIn, FormPriority.Normal,
+                FormContext.Inplace, FormPriority.Normal,
                 typeof(View.BusinessLogic.TypicalTexts.GroupInplaceForm),
                 null, View.BusinessLogic.TypicalTexts.GroupInplaceForm.UniqueName,
                 View.BusinessLogic.TypicalTexts.Resource.TypicalTextGroupInplaceFormName,
@@ -1289,7 +1289,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 
             PluginManagment.AppendCustomFormInfo(
                 new CustomFormInfo(
-                FormContext.EditPlugIn, FormPriority.Normal,
+                FormContext.Inplace, FormPriority.Normal,
                 typeof(View.BusinessLogic.TypicalTexts.RecordContainerInplaceForm),
                 "000000049BDE4B80C5DC41C2AF9B5A7A9C5A22DD", null,
                 View.BusinessLogic.TypicalTexts.RecordContainerInplaceForm.UniqueName,
@@ -1310,7 +1310,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 
             PluginManagment.AppendCustomFormInfo(
                 new CustomFormInfo(
-                FormContext.EditPlugIn, FormPriority.Normal,
+                FormContext.Inplace, FormPriority.Normal,
                 typeof(View.Category.CategoryForm),
                 null, View.Category.CategoryForm.UniqueName,
                 View.Category.Resource.CategoryForm_Name, View.Category.Resource.CategoryForm_Description,
@@ -1322,8 +1322,8 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 
             PluginManagment.AppendCustomFormInfo(
                 new CustomFormInfo(
-                    FormContext.EditPlugIn,
-                    FormPriority.VeryHigh,
+                    FormContext.Inplace,
+                    FormPriority.AboveHigh,
                     typeof(View.BusinessLogic.Department.UpdateView.UpdateView),
                     null, View.BusinessLogic.Department.UpdateView.UpdateView.UniqueName, 
                     Resource.UpdateViewsDepartnments, Resource.UpdateViewsDepartnments,
@@ -1336,8 +1336,8 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 
             PluginManagment.AppendCustomFormInfo(
                 new CustomFormInfo(
-                    FormContext.EditPlugIn,
-                    FormPriority.VeryHigh,
+                    FormContext.Inplace,
+                    FormPriority.AboveHigh,
                     typeof(View.BusinessLogic.Folder.FolderControl),
                     null, View.BusinessLogic.Folder.FolderControl.UniqueName,
                     View.BusinessLogic.Folder.Resource.FormName,
@@ -1351,7 +1351,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 
             PluginManagment.AppendCustomFormInfo(
             new CustomFormInfo(
-                FormContext.EditPlugIn, FormPriority.Normal,
+                FormContext.Inplace, FormPriority.Normal,
                 typeof(View.TaskManager.TaskManagerInplaseForm), 
                 null,
                 "461EFA7B-A0E2-4aac-A0ED-ACDECCC83113",
@@ -1365,7 +1365,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 
             PluginManagment.AppendCustomFormInfo(
                 new CustomFormInfo(
-                FormContext.EditPlugIn, FormPriority.Normal,
+                FormContext.Inplace, FormPriority.Normal,
                 typeof(View.Views.CustomizeViewForm),
                 "00000004BB1DF32775C843E98C6479A38618B6D1", 
                 null, View.Views.CustomizeViewForm.UniqueName,
@@ -1381,8 +1381,8 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 
             PluginManagment.AppendCustomFormInfo(
                 new CustomFormInfo(
-                    FormContext.CategoryInplace,
-                    FormPriority.BelowAverage, typeof (View.BusinessLogic.Department.DepartmentContainer.DepartmentContainerControl),
+                    FormContext.InplaceContainer,
+                    FormPriority.BelowNormal, typeof (View.BusinessLogic.Department.DepartmentContainer.DepartmentContainerControl),
                     "00000004222DDD1D490F4553B0274FAEA32BCC0C", null,
                     View.BusinessLogic.Department.DepartmentContainer.DepartmentContainerControl.UniqueName,
                     View.BusinessLogic.Department.DepartmentContainer.Resource.DisplayName,
@@ -1399,7 +1399,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 
             PluginManagment.AppendCustomFormInfo(
                 new CustomFormInfo(
-                    FormContext.EditPlugIn, FormPriority.Normal,
+                    FormContext.Inplace, FormPriority.Normal,
                     typeof(View.BusinessLogic.Numerator.ManagerUpdatingNumerators),
                     null, View.BusinessLogic.Numerator.ManagerUpdatingNumerators.UniqueName,
                     View.BusinessLogic.Numerator.Resources.AutoNumberingNumeratorsFormName,
@@ -1412,7 +1412,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 
             PluginManagment.AppendCustomFormInfo(
                 new CustomFormInfo(
-                    FormContext.EditPlugIn, FormPriority.Normal,
+                    FormContext.Inplace, FormPriority.Normal,
                     typeof(View.Messaging.PublicContacts.PublicContactsFolder.PublicContactsFolderInplaceForm),
                     null, View.Messaging.PublicContacts.PublicContactsFolder.PublicContactsFolderInplaceForm.UniqueName,
                     View.Messaging.PublicContacts.PublicContactsFolder.Resources.PublicContactsFolderInplaceFormName,
@@ -1428,7 +1428,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
             // category/attribute name format used for overrides.
             PluginManagment.AppendCustomFormInfo(
                 new CustomFormInfo(
-                    FormContext.CategoryInplace, FormPriority.BelowAverage,
+                    FormContext.InplaceContainer, FormPriority.BelowNormal,
                     typeof(View.Messaging.ContactsContainer.InplaceForm),
                     null, View.Messaging.ContactsContainer.InplaceForm.UniqueName,
                     View.Messaging.ContactsContainer.Resources.InplaceFormName,
@@ -1448,7 +1448,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
             // UniqueName among its names.
             PluginManagment.AppendCustomFormInfo(
                 new CustomFormInfo(
-                    FormContext.CategoryInplace, FormPriority.BelowAverage,
+                    FormContext.InplaceContainer, FormPriority.BelowNormal,
                     typeof(View.Messaging.PublicContacts.ContactsContainer.InplaceForm),
                     null, View.Messaging.PublicContacts.ContactsContainer.InplaceForm.UniqueName,
                     View.Messaging.PublicContacts.ContactsContainer.Resources.InplaceFormName,
@@ -1467,7 +1467,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 
             PluginManagment.AppendCustomFormInfo(
                 new CustomFormInfo(
-                    FormContext.EditPlugIn, FormPriority.Normal,
+                    FormContext.Inplace, FormPriority.Normal,
                     typeof (DataRepresentation.View.DocumentCard.DocumentCardInplaceForm),
                     DataRepresentation.View.DocumentCard.Resources.image_document_16,
                     DataRepresentation.View.DocumentCard.DocumentCardInplaceForm.UniqueName,
@@ -1481,7 +1481,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 
             PluginManagment.AppendCustomFormInfo(
             new CustomFormInfo(
-                FormContext.EditPlugIn, FormPriority.Normal,
+                FormContext.Inplace, FormPriority.Normal,
                 typeof(View.BusinessLogic.Dictionary.DictionaryDocumentForm),
                 View.BusinessLogic.Dictionary.Resources.image_Dictionary_Document_16,
                 DataRepresentation.View.BusinessLogic.Dictionary.DictionaryDocumentForm.UniqueName,
@@ -1510,8 +1510,8 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 
             PluginManagment.AppendCustomFormInfo(
                 new CustomFormInfo(
-                    FormContext.NoCategory | FormContext.CategoryWindow | FormContext.CategoryInplace, 
-                    FormPriority.BelowAverage,
+                    FormContext.Hidden | FormContext.Window | FormContext.InplaceContainer, 
+                    FormPriority.BelowNormal,
                     typeof(View.BusinessLogic.Department.DepartmentSmartDeleter.DepartmentContainerDeleter),
                     null, View.BusinessLogic.Department.DepartmentSmartDeleter.DepartmentContainerDeleter.UniqName,
                     View.BusinessLogic.Department.DepartmentSmartDeleter.Resources.Name,
@@ -1522,10 +1522,10 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
                     CustomFormInfoActionInfos = View.BasePropertiesControlActions.ActionInfos
                 });
 
-            // Registered for SearchForm together with UserDepartmentGroupSelectionForm. It is a
+            // Registered for SelectionProvider together with Window. It is a
             // candidate for the dedicated selection window chosen in OpenForm.
             PluginManagment.AppendCustomFormInfo(new CustomFormInfo(
-                FormContext.SearchForm | FormContext.UserDepartmentGroupSelectionForm,
+                FormContext.SelectionProvider | FormContext.Window,
                 FormPriority.Normal, typeof(View.BusinessLogic.SelectDepartmentDialog),
                                                 null, typeof(View.BusinessLogic.SelectDepartmentDialog).FullName,
                                                 "DataRepresentation.View.BusinessLogic.SelectDepartmentDialog",
@@ -1537,7 +1537,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
             // Two selection containers share the same type under different names, one for
             // dictionaries bound to "Documents" and one for library storage.
             PluginManagment.AppendCustomFormInfo(
-                new CustomContainerFormInfo(FormContext.SearchForm, FormPriority.Normal,
+                new CustomContainerFormInfo(FormContext.SelectionProvider, FormPriority.Normal,
                                             typeof(View.ObjectContainer.ObjectContainerSelectionForm2.ObjectContainerSelectionForm2),
                                             null,
                                             typeof(View.ObjectContainer.ObjectContainerSelectionForm2.ObjectContainerSelectionForm2).
@@ -1552,7 +1552,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
                     });
 
             PluginManagment.AppendCustomFormInfo(
-                new CustomContainerFormInfo(FormContext.SearchForm, FormPriority.Normal,
+                new CustomContainerFormInfo(FormContext.SelectionProvider, FormPriority.Normal,
                                             typeof(View.ObjectContainer.ObjectContainerSelectionForm2.ObjectContainerSelectionForm2),
                                             null,
                                             View.ObjectContainer.ObjectContainerSelectionForm2.ObjectContainerSelectionForm2.UniqueName,
@@ -1566,7 +1566,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
                     });
 
             PluginManagment.AppendCustomFormInfo(
-                new CustomContainerFormInfo(FormContext.SearchForm, FormPriority.BelowAverage,
+                new CustomContainerFormInfo(FormContext.SelectionProvider, FormPriority.BelowNormal,
                                             typeof(View.ObjectContainer.ObjectContainerSelectionForm),
                                             null,
                                             typeof(View.ObjectContainer.ObjectContainerSelectionForm).FullName,
@@ -1584,7 +1584,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
             // this file. Such names match only if a form actually carries that exact name.
             PluginManagment.AppendCustomFormInfo(
                 new CustomFormInfo(
-                    FormContext.EditPlugIn, FormPriority.Normal,
+                    FormContext.Inplace, FormPriority.Normal,
                     typeof(View.BusinessLogic.Routes.Scripts.ScriptRoutePointInplaceForm), null,
                     View.BusinessLogic.Routes.Scripts.ScriptRoutePointInplaceForm.UniqName,
                     View.BusinessLogic.Routes.Scripts.Resources.FormName,
@@ -1604,7 +1604,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 
             PluginManagment.AppendCustomFormInfo(
             new CustomFormInfo(
-                FormContext.EditPlugIn, FormPriority.Normal,
+                FormContext.Inplace, FormPriority.Normal,
                 typeof(View.BusinessLogic.Routes.Designer.Form.DesignerForm),
                 "000000043829EB13592344B19B17196F4B2F9192",
                 null, 
@@ -1620,8 +1620,8 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 
             PluginManagment.AppendCustomFormInfo(
             new CustomFormInfo(
-                (FormContext.CategoryInplace | FormContext.CategoryWindow),
-                FormPriority.BelowAverage + 50,
+                (FormContext.InplaceContainer | FormContext.Window),
+                FormPriority.BelowNormal + 50,
                 typeof(View.BusinessLogic.Routes.Designer.Form.RoutesTemplatesForm),
                 "000000043829EB13592344B19B17196F4B2F9192", null,
                 View.BusinessLogic.Routes.Designer.Form.RoutesTemplatesForm.UniqueName,
@@ -1638,7 +1638,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 
             PluginManagment.AppendCustomFormInfo(
                 new CustomFormInfo(
-                    FormContext.EditPlugIn,
+                    FormContext.Inplace,
                     FormPriority.Normal,
                     typeof(View.Messaging.Quotas.GlobalQuotaForm),
                     null, View.Messaging.Quotas.GlobalQuotaForm.UniqueName,
@@ -1652,8 +1652,8 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 
             PluginManagment.AppendCustomFormInfo(
                 new CustomFormInfo(
-                    FormContext.EditPlugIn,
-                    FormPriority.BelowAverage - 40,
+                    FormContext.Inplace,
+                    FormPriority.BelowNormal - 40,
                     typeof(View.Messaging.Quotas.RemoveOldEmailForm),
                     null, View.Messaging.Quotas.RemoveOldEmailForm.UniqName,
                     View.Messaging.Quotas.Resources.EmailAmountQuotaFormName,
@@ -1666,7 +1666,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 
             PluginManagment.AppendCustomFormInfo(
                 new CustomFormInfo(
-                    FormContext.EditPlugIn,
+                    FormContext.Inplace,
                     FormPriority.BelowNormal,
                     typeof(View.Messaging.Quotas.UserQuoteForm),
                     string.Empty, 
@@ -1684,7 +1684,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 
             PluginManagment.AppendCustomFormInfo(
                 new CustomFormInfo(
-                FormContext.EditPlugIn,
+                FormContext.Inplace,
                 FormPriority.BelowNormal,
                 typeof(View.EventLog.EventLogInformationForm),
                 View.Messaging.Quotas.Resources.image_Quote,
@@ -1699,7 +1699,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 
             PluginManagment.AppendCustomFormInfo(
                 new CustomFormInfo(
-                    (FormContext.CategoryInplace | FormContext.CategoryWindow), FormPriority.BelowNormal,
+                    (FormContext.InplaceContainer | FormContext.Window), FormPriority.BelowNormal,
                     typeof(View.BusinessLogic.GroupedViews.GroupedViewsContainer.GroupedViewsContainerForm),
                     string.Empty, null,
                     View.BusinessLogic.GroupedViews.GroupedViewsContainer.GroupedViewsContainerForm.UniqueName,
@@ -1737,7 +1737,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 
             PluginManagment.AppendCustomFormInfo(
                 new CustomFormInfo(
-                    FormContext.EditPlugIn, FormPriority.Normal,
+                    FormContext.Inplace, FormPriority.Normal,
                     typeof(View.Encryption.CertificateForm), 
                     null, View.Encryption.CertificateForm.UniqName,
                     View.Encryption.Resource.FormName, View.Encryption.Resource.FormName,
@@ -1750,7 +1750,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 
             PluginManagment.AppendCustomFormInfo(
                 new CustomFormInfo(
-                    FormContext.EditPlugIn, FormPriority.Normal,
+                    FormContext.Inplace, FormPriority.Normal,
                     typeof(View.Localization.LocalizationForm), "00000004F957103B2BC74020AFA4FD4EC2B2C5E6",
                     null,
                     View.Localization.LocalizationForm.UniqueName,
@@ -1765,7 +1765,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 
             PluginManagment.AppendCustomFormInfo(
                 new CustomFormInfo(
-                    FormContext.EditPlugIn,
+                    FormContext.Inplace,
                     FormPriority.Normal, 
                     typeof(View.FileStreamMode.FileStreamSettingsForm),
                     null, null, "FileStreamSettingsForm",
@@ -1781,7 +1781,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 
             PluginManagment.AppendCustomFormInfo(
                 new CustomFormInfo(
-                FormContext.EditPlugIn, FormPriority.BelowAverage,
+                FormContext.Inplace, FormPriority.BelowNormal,
                 typeof(View.Messaging.MailCopyTrigger.MailCopyTriggerForm),
                 null, View.Messaging.MailCopyTrigger.MailCopyTriggerForm.UniqueName, 
                 View.Messaging.MailCopyTrigger.Resources.Name,
@@ -1800,7 +1800,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 			
 			PluginManagment.AppendCustomFormInfo(
             new CustomFormInfo(
-                FormContext.EditPlugIn,
+                FormContext.Inplace,
                 FormPriority.Normal,
                 typeof(View.AccessControl.PasswordPolicy.PasswordPolicyControl),
                 null,
@@ -1817,7 +1817,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 
             PluginManagment.AppendCustomFormInfo(
                 new CustomFormInfo(
-                    FormContext.EditPlugIn, FormPriority.BelowNormal,
+                    FormContext.Inplace, FormPriority.BelowNormal,
                     typeof (View.BusinessLogic.DocumentType.CategoryScript.DefaultValueForm),
                     "0000000436916DC4BB7246F2A3D780F7840373F5",
                     null, View.BusinessLogic.DocumentType.CategoryScript.DefaultValueForm.UniqueName,
@@ -1831,12 +1831,12 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
                     CustomFormInfoActionInfos = View.BasePropertiesControlActions.ActionInfos
                 });
 
-            // Registered with NoCategory, so it also appears in category-less queries. For
+            // Registered as Hidden, so it is installed but not shown as a tab. For
             // GetFormInfos it never claims attributes from the generic container.
             PluginManagment.AppendCustomFormInfo(
                 new CustomFormInfo(
-                    FormContext.NoCategory | FormContext.CategoryInplace,
-                    FormPriority.VeryHigh,
+                    FormContext.Hidden | FormContext.InplaceContainer,
+                    FormPriority.AboveHigh,
                     typeof (View.BusinessLogic.Library.CreateLibraryPhantomForm),
                     null, View.BusinessLogic.Library.CreateLibraryPhantomForm.UniqueName,
                     View.BusinessLogic.Library.CreateLibraryPhantomForm.UniqueName, string.Empty,
@@ -1850,7 +1850,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 
             PluginManagment.AppendCustomFormInfo(
                 new CustomFormInfo(
-                    FormContext.EditPlugIn, FormPriority.Normal,
+                    FormContext.Inplace, FormPriority.Normal,
                     typeof(View.BusinessLogic.Employee.PlanDistributionDelegationForm), 
                     "0000000404DAFFED4112454ABE97F7820311262C",
                     null, View.BusinessLogic.Employee.PlanDistributionDelegationForm.UniqueName,
@@ -1867,7 +1867,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
             // This is restricted by a group OID list holding only the administrators group.
             PluginManagment.AppendCustomFormInfo(
                 new CustomFormInfoUserGroup(
-                    FormContext.CategoryInplace, FormPriority.BelowAverage,
+                    FormContext.InplaceContainer, FormPriority.BelowNormal,
                     typeof(View.BusinessLogic.Routes.LinkedDocumentTypesForm.LinkedDocumentTypesForm),
                     null, new[] {ApplicationServer.AccessControl.Schema.Objects.AdministratorsGroupOID}, string.Empty,
                     View.BusinessLogic.Routes.LinkedDocumentTypesForm.LinkedDocumentTypesForm.UniqueName,
@@ -1881,7 +1881,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
                 });
 
             PluginManagment.AppendCustomFormInfo(
-                new CustomFormInfo(FormContext.EditPlugIn,
+                new CustomFormInfo(FormContext.Inplace,
                                    FormPriority.Normal, typeof(View.BusinessLogic.FileHandlingSettings.FileHandlingSettingsForm),
                                    null,
                                    View.BusinessLogic.FileHandlingSettings.FileHandlingSettingsForm.UniqueName,
@@ -1898,7 +1898,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
                     });
 
             PluginManagment.AppendCustomFormInfo(new CustomFormInfo(
-                FormContext.EditPlugIn,
+                FormContext.Inplace,
                 FormPriority.Normal, typeof(View.BusinessLogic.FileHandlingSettings.DocTypeAllowedFileExtensionsForm),
                 null, "FileHandlingSettings.DocTypeAllowedFileExtensionsForm",
                 View.BusinessLogic.FileHandlingSettings.Resource.DocTypeFormName,
@@ -1914,7 +1914,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 
             PluginManagment.AppendCustomFormInfo(
                 new CustomFormInfo(
-                    FormContext.EditPlugIn, FormPriority.Normal,
+                    FormContext.Inplace, FormPriority.Normal,
                     typeof (View.BusinessLogic.Template.TemplateForm),
                     null, View.BusinessLogic.Template.TemplateForm.UniqueName,
                     View.BusinessLogic.Template.Resources.TemplateFormName,
@@ -1930,7 +1930,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
             // exactly that name.
             PluginManagment.AppendCustomFormInfo(
                 new CustomFormInfo(
-                    FormContext.EditPlugIn, FormPriority.BelowAverage,
+                    FormContext.Inplace, FormPriority.BelowNormal,
                     typeof (View.BusinessLogic.Triggers.TriggerMoveReportToFolderInplaceForm),
                     null, View.BusinessLogic.Triggers.TriggerMoveReportToFolderInplaceForm.UniqueName,
                     View.BusinessLogic.Resource.EmployeesText,
@@ -1954,7 +1954,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 
             PluginManagment.AppendCustomFormInfo(
                 new CustomFormInfo(
-                    FormContext.EditPlugIn, FormPriority.Normal,
+                    FormContext.Inplace, FormPriority.Normal,
                     typeof(View.BusinessLogic.Triggers.TriggerInplaceForm),
                     null, View.BusinessLogic.Triggers.TriggerInplaceForm.UniqueName,
                     View.BusinessLogic.Resource.TriggerText,
@@ -1973,7 +1973,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
                 });
 
             PluginManagment.AppendCustomFormInfo(new CustomFormInfo(
-                                                    FormContext.EditPlugIn, FormPriority.Normal,
+                                                    FormContext.Inplace, FormPriority.Normal,
                                                     typeof (View.BusinessLogic.Scripts.ScriptInplaceForm), null,
                                                     View.BusinessLogic.Scripts.ScriptInplaceForm.UniqueName,
                                                     View.BusinessLogic.Resource.ScriptText,
@@ -1991,7 +1991,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
             // displayability checks by that name apply to both registrations.
             PluginManagment.AppendCustomFormInfo(
                 new CustomFormInfo(
-                    FormContext.EditPlugIn,
+                    FormContext.Inplace,
                     FormPriority.Normal, typeof (View.BusinessLogic.NotificationConfigurator.SettingsForm),
                     null, null,
                     DataRepresentation.View.BusinessLogic.Library.LibraryForm.UniqueName,
@@ -2007,7 +2007,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 
             PluginManagment.AppendCustomFormInfo(
                 new CustomFormInfo(
-                FormContext.EditPlugIn, FormPriority.Normal,
+                FormContext.Inplace, FormPriority.Normal,
                 typeof(ObjectModel.DataRepresentation.View.WorkablingMonitoring.WorkablingMonitoringControl),
                 null,
                 ObjectModel.DataRepresentation.View.WorkablingMonitoring.WorkablingMonitoringControl.UniqueName,
@@ -2022,7 +2022,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 
             PluginManagment.AppendCustomFormInfo(
         new CustomFormInfo(
-            FormContext.EditPlugIn, FormPriority.Normal,
+            FormContext.Inplace, FormPriority.Normal,
             typeof(View.BusinessLogic.MoveDocumentsToSubfolders.MoveDocumentsToSubfoldersInplaceForm),
             null,
             ObjectModel.DataRepresentation.View.BusinessLogic.MoveDocumentsToSubfolders.MoveDocumentsToSubfoldersInplaceForm.UniqName,
@@ -2086,27 +2086,27 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
                 }
             }
 
-            // This branch runs when the requested context contains CategoryInplace, even combined
+            // This branch runs when the requested context contains InplaceContainer, even combined
             // with other flags. It applies the blocked-forms list, the configuration check, the
             // override set and per-attribute container expansion.
-            if ((formContext & FormContext.CategoryInplace) != 0)
+            if ((formContext & FormContext.InplaceContainer) != 0)
             {
                 List<IFormInfo> list = new List<IFormInfo>();
 
                 Dictionary<string, object> validationCategoryInplaceContainerAttrs = new Dictionary<string, object>();
 
                 IAttributeDescriptionHolder[] attributeDescrs = CategoryContext.GetMultiContainerAttributes(
-                    AttributesQueryContext.None, null);
+                    AttributesQueryContext.Contents, null);
                 if (attributeDescrs != null)
                 {
                     List<IAttributeDescriptionHolder> attributeDescrList = new List<IAttributeDescriptionHolder>();
                     for (int i = 0; i < attributeDescrs.Length; i++)
                     {
-                        // Attributes in OID or OIDCollection format are removed from the container
+                        // Single-reference and single-line reference attributes are removed from the container
                         // list and from the validation set. No container clone is made for them,
                         // and no dedicated form can be matched through them.
-                        if (attributeDescrs[i].Format != DS.AttributesFormat.OID &&
-                            attributeDescrs[i].Format != DS.AttributesFormat.OIDCollection)
+                        if (attributeDescrs[i].Format != ApplicationServer.ObjectDataManagment.Categories.AttributeFormat.ObjectReference &&
+                            attributeDescrs[i].Format != ApplicationServer.ObjectDataManagment.Categories.AttributeFormat.ObjectReferencesSingleLine)
                         {
                             attributeDescrList.Add(attributeDescrs[i]);
                             // The validation set holds only the surviving attribute names.
@@ -2118,12 +2118,12 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
                 }
 
                 // This collects the attribute names claimed by dedicated, non-container embedded
-                // forms that are not overridden and not NoCategory. Generic container clones are
+                // forms that are not overridden and not Hidden. Generic container clones are
                 // then skipped for exactly these attributes.
                 var disabledCategoryInplaceContainerAttrs = new Dictionary<string, object>();
                 for (int i = 0; i < formInfos.Length; i++)
                 {
-                    if ((formInfos[i].Context & FormContext.CategoryInplace) == 0)
+                    if ((formInfos[i].Context & FormContext.InplaceContainer) == 0)
                         continue;
                     if (formInfos[i] is IInplaceContainerInfo)
                         continue;
@@ -2137,9 +2137,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
                     string[] inplaceContainerAttributeNames = formInfos[i].GetCategoryAttributeNames(CategoryContext.Name);
                     if (inplaceContainerAttributeNames == null || inplaceContainerAttributeNames.Length == 0)
                         continue;
-                    // Forms that also work without a category do not claim attributes. The generic
+                    // Hidden forms do not claim attributes. The generic
                     // container can still be cloned for the attributes they name.
-                    if ((formInfos[i].Context & FormContext.NoCategory) != 0)
+                    if ((formInfos[i].Context & FormContext.Hidden) != 0)
                         continue;
 
                     for (int j = 0; j < inplaceContainerAttributeNames.Length; j++)
@@ -2163,9 +2163,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
                     if (!CategoryContext.Session.Configuration.IsFormsDisplayable(formContext, new string[] { formInfo.UniqueName })[0])
                         continue;
 
-                    // Forms registered without CategoryInplace pass straight through, after the
+                    // Forms registered without InplaceContainer pass straight through, after the
                     // blocked, override and displayable checks.
-                    if ((formInfo.Context & FormContext.CategoryInplace) == 0)
+                    if ((formInfo.Context & FormContext.InplaceContainer) == 0)
                     {
                         list.Add(formInfo);
                         continue;
@@ -2318,7 +2318,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
         /// This opens forms for a category only. Either a window wrapping an embedded form
         /// container or the container itself is returned, depending on the context flags.
         /// </summary>
-        public ObjectModel.DataRepresentation.IForm OpenForm(FormContext formContext, ObjectModel.DataRepresentation.IForm parentForm)
+        public IForm OpenForm(FormContext formContext, IForm parentForm)
         {
             if (CategoryContext == null)
             {
@@ -2329,9 +2329,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 
             // The department/group selection path first looks for a single dedicated selection
             // window before falling back to the generic container window.
-            if ((formContext & FormContext.UserDepartmentGroupSelectionForm) != 0)
+            if ((formContext & FormContext.Window) != 0)
             {
-                IFormInfo[] windowForms = GetFormInfos(FormContext.UserDepartmentGroupSelectionForm, true);
+                IFormInfo[] windowForms = GetFormInfos(FormContext.Window, true);
 
                 if (windowForms != null)
                 {
@@ -2346,13 +2346,13 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
                     // ВАЖНО!
                     {
                         // The selection, window and embedded flags are stripped. A candidate is
-                        // accepted only by some other flag the caller asked for, e.g. SearchForm.
+                        // accepted only by some other flag the caller asked for, e.g. SelectionProvider.
                         FormContext newFormContext = formContext;
 
                         // Удаляем лишние флаги контекста
-                        newFormContext &= ~FormContext.UserDepartmentGroupSelectionForm;
-                        newFormContext &= ~FormContext.CategoryWindow;
-                        newFormContext &= ~FormContext.CategoryInplace;
+                        newFormContext &= ~FormContext.Window;
+                        newFormContext &= ~FormContext.Window;
+                        newFormContext &= ~FormContext.InplaceContainer;
 
                         // If the caller passed nothing besides the stripped flags, no dedicated
                         // window is chosen and the generic window path below is used.
@@ -2388,15 +2388,15 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 
                 // A selection request combined with any of these flags gets a new window hosting
                 // an embedded form collection. Any other combination throws below.
-                if ((formContext & FormContext.CategoryWindow) != 0 ||
-                    (formContext & FormContext.CategoryInplace) != 0 ||
-                    (formContext & FormContext.SearchForm) != 0 ||
-                    (formContext & FormContext.CategoryInplaceSearchFrom) != 0 ||
+                if ((formContext & FormContext.Window) != 0 ||
+                    (formContext & FormContext.InplaceContainer) != 0 ||
+                    (formContext & FormContext.SelectionProvider) != 0 ||
+                    (formContext & FormContext.SelectionProvider) != 0 ||
                     (formContext & FormContext.SelectionProvider) != 0)
                 {
                     InplaceFormCollectionContainerControl inplaceForm =
                         new InplaceFormCollectionContainerControl(
-                            Commands.ViewContext.Window);
+                            Commands.ViewContext.WindowForm);
 
                     DefaultWindowForm windowForm = new DefaultWindowForm(inplaceForm, CategoryContext) { ParentForm = parentForm };
                     // The container's settings are keyed by category name, so all windows for one
@@ -2405,7 +2405,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 
                     // The selection flag is removed before collecting forms, so the registry is
                     // queried only with the remaining window and embedded flags.
-                    IFormInfo[] inplaceFormInfos = GetFormInfos(formContext & ~FormContext.UserDepartmentGroupSelectionForm, true);
+                    IFormInfo[] inplaceFormInfos = GetFormInfos(formContext & ~FormContext.Window, true);
 
                     IJalmeZoSession session = CategoryDescriptionHolder.Session;
                     Trace.WriteLine(string.Format(
@@ -2413,7 +2413,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
                         "CategoryDescriptionHolder:{0} ({1})", CategoryDescriptionHolder.Name, CategoryDescriptionHolder));
                     // Forms are installed after the window wraps the container. The window
                     // returned already holds the populated container.
-                    inplaceForm.InstallFormInfos(CategoryDescriptionHolder, inplaceFormInfos, formContext & ~FormContext.UserDepartmentGroupSelectionForm, session);
+                    inplaceForm.InstallFormInfos(CategoryDescriptionHolder, inplaceFormInfos, formContext & ~FormContext.Window, session);
 
                     return windowForm;
                 }
@@ -2422,18 +2422,18 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
             }
 
             // Without the selection flag the embedded container itself is returned, not a window.
-            // UserGroupSelectionForm is accepted only on this path.
-            if ((formContext & FormContext.CategoryWindow) != 0 ||
-                (formContext & FormContext.CategoryInplace) != 0 ||
-                (formContext & FormContext.SearchForm) != 0 ||
-                (formContext & FormContext.CategoryInplaceSearchFrom) != 0 ||
+            // SelectionProvider is accepted only on this path.
+            if ((formContext & FormContext.Window) != 0 ||
+                (formContext & FormContext.InplaceContainer) != 0 ||
                 (formContext & FormContext.SelectionProvider) != 0 ||
-                (formContext & FormContext.UserGroupSelectionForm) != 0)
+                (formContext & FormContext.SelectionProvider) != 0 ||
+                (formContext & FormContext.SelectionProvider) != 0 ||
+                (formContext & FormContext.SelectionProvider) != 0)
             {
                 // The parent form is set on the container here, whereas the selection path sets it
                 // on the wrapping window.
                 InplaceFormCollectionContainerControl inplaceForm =
-                    new InplaceFormCollectionContainerControl(Commands.ViewContext.Inplace)
+                    new InplaceFormCollectionContainerControl(Commands.ViewContext.InplaceForm)
                     {
                         ParentForm = parentForm,
                         SettingsKey = CategoryContext.Name
@@ -2448,7 +2448,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
                 return inplaceForm;
             }
 
-            // This is reached when none of the recognised flags is set, e.g. EditPlugIn alone.
+            // This is reached when none of the recognised flags is set, e.g. Inplace alone.
             throw new ArgumentException(string.Format("Unknown form context (part2): {0}", formContext));
         }
     }

@@ -356,5 +356,41 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Num
                 return ResourceManager.GetString("SettingForUpdateNumerators", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Number.
+        /// </summary>
+        internal static string ReservedNumberNumberText {
+            get {
+                return ResourceManager.GetString("ReservedNumberNumberText", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Used.
+        /// </summary>
+        internal static string ReservedNumberUsedText {
+            get {
+                return ResourceManager.GetString("ReservedNumberUsedText", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Document.
+        /// </summary>
+        internal static string ReservedNumberDocumentText {
+            get {
+                return ResourceManager.GetString("ReservedNumberDocumentText", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Numerator.
+        /// </summary>
+        internal static string ReservedNumberNumeratorText {
+            get {
+                return ResourceManager.GetString("ReservedNumberNumeratorText", resourceCulture);
+            }
+        }
     }
 }
