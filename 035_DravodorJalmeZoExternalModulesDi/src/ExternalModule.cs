@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using FD = Dravodor.JalmeZo.ApplicationServer;
 using FDB = Dravodor.JalmeZo.ApplicationServer.AccessControl.Authentication;
 using FDI = Dravodor.JalmeZo.ApplicationServer.Implementation;
 using FDM = Dravodor.JalmeZo.ApplicationServer.ExternalModules;
@@ -14,6 +13,7 @@ using FT = Dravodor.TemplateLibrary;
 
 namespace Dravodor.JalmeZo.ExternalModules.DirectoryIntegration
 {
+	using FD = Dravodor.JalmeZo.ApplicationServer;
 	public class ExternalModule : FDMI.ExternalModuleBase, LDAPS.IConnectionFactory, FDM.ISupportedInterfaceNamesProvider
 	{
 		private Dravodor.JalmeZo.ExternalModules.DirectoryIntegration.LDAP.Protocol.Server.Server _LDAPServer;
@@ -46,7 +46,7 @@ namespace Dravodor.JalmeZo.ExternalModules.DirectoryIntegration
 		}
 
 		protected override FDMI.ServerSessionBase CreateServerSession(
-			FD.IUserSession internalSession
+			global::FD.IUserSession internalSession
 			, string locationString)
 		{
 			// The licence is checked before the session is built, so an unlicensed server gets an

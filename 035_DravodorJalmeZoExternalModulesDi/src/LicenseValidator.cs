@@ -1,9 +1,9 @@
 using System;
-using FD = Dravodor.JalmeZo.ApplicationServer;
 
 
 namespace Dravodor.JalmeZo.ExternalModules.DirectoryIntegration
 {
+	using FD = Dravodor.JalmeZo.ApplicationServer;
 
 	internal class LicenseValidator
 	{

@@ -24,7 +24,7 @@ namespace Dravodor.JalmeZo.ExternalModules.DirectoryIntegration
 		/// Creates instance of directory integration external module
 		/// </summary>
 		/// <returns>JalmeZo external module</returns>
-		protected override FDM.IExternalModule CreateExternalModule()
+		protected override EXT.IExternalModule CreateExternalModule()
 		{
 			return new ExternalModule();
 		}

@@ -1,7 +1,6 @@
 using System;
 using System.Reflection;
 using System.Runtime.Remoting.Lifetime;
-using FD = Dravodor.JalmeZo.ApplicationServer;
 using FDAC = Dravodor.JalmeZo.ApplicationServer.AccessControl;
 using FDR = Dravodor.JalmeZo.ApplicationServer.Resources;
 using FDC = Dravodor.JalmeZo.ApplicationServer.Converters;
@@ -10,6 +9,7 @@ using FT = Dravodor.TemplateLibrary;
 
 namespace Dravodor.JalmeZo.ExternalModules.DirectoryIntegration
 {
+	using FD = Dravodor.JalmeZo.ApplicationServer;
 	internal static class SchemaValidator
 	{
 		/// <summary>
@@ -57,7 +57,7 @@ namespace Dravodor.JalmeZo.ExternalModules.DirectoryIntegration
 
 						// Must run after the import in the same transaction, since it links the
 						// category that the import creates under the group category.
-						session.ObjectDataManager.CategoriesManager.AppendParentCategories(FDAC.Schema.Categories.CategoryGroupOID, new FD.DataStructures.OID[] { UserGroupCategory.OID });
+						session.ObjectDataManager.CategoriesManager.AppendParentCategories(FDAC.Schema.Categories.CategoryGroupOID, new DS.OID[] { UserGroupCategory.OID });
 
 						transaction.Commit();
 						transactionSponsor.Close();

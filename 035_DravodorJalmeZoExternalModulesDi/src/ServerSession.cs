@@ -5,7 +5,6 @@ using FDR = Dravodor.JalmeZo.ApplicationServer.Resources;
 using FDI = Dravodor.JalmeZo.ApplicationServer.Implementation;
 using FDMI = Dravodor.JalmeZo.ApplicationServer.ExternalModules.Implementation;
 using FDA = Dravodor.JalmeZo.ApplicationServer;
-using FD = Dravodor.JalmeZo.ApplicationServer;
 using FDC = Dravodor.JalmeZo.ApplicationServer.Connection;
 using REM = System.Runtime.Remoting;
 using LDAPC = Dravodor.JalmeZo.ExternalModules.DirectoryIntegration.LDAP.Client;
@@ -14,6 +13,7 @@ using FDL = Dravodor.JalmeZo.ApplicationServer.Licensing;
 
 namespace Dravodor.JalmeZo.ExternalModules.DirectoryIntegration
 {
+	using FD = Dravodor.JalmeZo.ApplicationServer;
 	internal class ServerSession : FDMI.ServerSessionBase
 	{
 		private DS.DCEUUID _ServerUID;
@@ -23,7 +23,7 @@ namespace Dravodor.JalmeZo.ExternalModules.DirectoryIntegration
 		private bool _Disposed;
 
 
-		public override MarshalByRefObject GetInterface(FD.IUserSession userSession, string interfaceName)
+		public override MarshalByRefObject GetInterface(global::FD.IUserSession userSession, string interfaceName)
 		{
 			// Unlike the other interfaces, this returns the module's single shared provider
 			// instead of a new object.
@@ -57,7 +57,7 @@ namespace Dravodor.JalmeZo.ExternalModules.DirectoryIntegration
 			}
 		}
 
-		public FD.IUserSession Login(string login, string password)
+		public global::FD.IUserSession Login(string login, string password)
 		{
 			// Builds a connection string of the form
 			// "AuthenticationAlgorithm=JalmeZo;Login=…;Password=…". Values are inserted as they
@@ -72,7 +72,7 @@ namespace Dravodor.JalmeZo.ExternalModules.DirectoryIntegration
 				, InternalUserSession.AccessRoot);
 		}
 
-		public ServerSession(FD.IUserSession internalUserSession, string externalModuleLS, ExternalModule externalModule)
+		public ServerSession(global::FD.IUserSession internalUserSession, string externalModuleLS, ExternalModule externalModule)
 			: base(internalUserSession, externalModuleLS)
 		{
 			FD.ISession session = (FD.ISession)internalUserSession;
@@ -82,7 +82,7 @@ namespace Dravodor.JalmeZo.ExternalModules.DirectoryIntegration
 			Thread.CurrentThread.CurrentCulture = cultureInfo;
 			Thread.CurrentThread.CurrentUICulture = cultureInfo;
 			_ExternalModule = externalModule;
-			FD.IAccessRoot accessRoot = internalUserSession.AccessRoot;
+			global::FD.IAccessRoot accessRoot = internalUserSession.AccessRoot;
 			_ServerUID = accessRoot.ServerUID;
 			_ServerName = accessRoot.ServerName;
 			// Registered before the schema install. If the install throws, the entry stays until

@@ -1,9 +1,9 @@
 using System;
-using FD = Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.ExternalModules.Implementation;
 
 namespace Dravodor.JalmeZo.ExternalModules.TicketAuthentication
 {
+	using FD = Dravodor.JalmeZo.ApplicationServer;
 	///<summary>
 	/// Represent  basic information and functionlity about this exteranl module.
 	/// This class must be inherited from Dravodor.JalmeZo.ApplicationServer.ExternalModules.Implementation.ExternalModuleBase
@@ -35,7 +35,7 @@ namespace Dravodor.JalmeZo.ExternalModules.TicketAuthentication
 		/// <returns>New external module session</returns>
 		protected override FD.ExternalModules.Implementation.ServerSessionBase
 			CreateServerSession(
-			FD.IUserSession internalSession, string locationString)
+			global::FD.IUserSession internalSession, string locationString)
 		{
 			// The session is cast without a check, so any IUserSession passed here must also
 			// implement ISession.

@@ -1,4 +1,3 @@
-using FD = Dravodor.JalmeZo.ApplicationServer;
 using System;
 
 using Dravodor.JalmeZo.ApplicationServer;
@@ -16,6 +15,7 @@ using Dravodor.JalmeZo.ExternalModules.TicketAuthentication.Versioning;
 
 namespace Dravodor.JalmeZo.ExternalModules.TicketAuthentication
 {
+	using FD = Dravodor.JalmeZo.ApplicationServer;
 	///<summary>
 	/// Represents a specific server side session.
 	///</summary>
@@ -33,7 +33,7 @@ namespace Dravodor.JalmeZo.ExternalModules.TicketAuthentication
 		/// <param name="interfaceName">Specified interface name</param>
 		/// <returns>Instance of marshalable object.</returns>
 		public override MarshalByRefObject GetInterface(
-			Dravodor.JalmeZo.ApplicationServer.IUserSession userSession, string interfaceName)
+			global::FD.IUserSession userSession, string interfaceName)
 		{
 			if (interfaceName == typeof(IModuleLicensing).FullName)
 			{
@@ -69,7 +69,7 @@ namespace Dravodor.JalmeZo.ExternalModules.TicketAuthentication
 		/// </summary>
 		/// <param name="internalUserSession">JalmeZo native user session object</param>
 		/// <param name="externalModuleLS">Connection string for connection with this object from a client side</param>
-		public ServerSession(Dravodor.JalmeZo.ApplicationServer.IUserSession internalUserSession, string externalModuleLS, ExternalModule externalModule)
+		public ServerSession(global::FD.IUserSession internalUserSession, string externalModuleLS, ExternalModule externalModule)
 			: base(internalUserSession, externalModuleLS)
 		{
 			FD.ISession jalmeZoSession = (FD.ISession)internalUserSession;

@@ -1,15 +1,14 @@
-using DS = DObjectSpace;
-using FD = Dravodor.JalmeZo.ApplicationServer;
 using System;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
 using Dravodor.JalmeZo.ExternalModules.TicketAuthentication.Schema;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 
 namespace Dravodor.JalmeZo.ExternalModules.TicketAuthentication
 {
+	using FD = Dravodor.JalmeZo.ApplicationServer;
     /// <summary>
     /// Hook called before a routed task is delivered; sends a ticket mail when the executor is an
     /// external mail recipient.

@@ -1,11 +1,9 @@
-using DS = DObjectSpace;
-using FD = Dravodor.JalmeZo.ApplicationServer;
 using FG = Dravodor.JalmeZo.ApplicationServer.Messaging;
 using System;
 using System.Collections.Generic;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
@@ -13,9 +11,13 @@ using Dravodor.JalmeZo.ExternalModules.TicketAuthentication.Schema;
 using Dravodor.TemplateLibrary;
 using Dravodor.JalmeZo.ApplicationServer.Messaging;
 using Dravodor.JalmeZo.ApplicationServer.Connection;
+using static DS.OIDExtensions;
+using static DS.TPropertyTagExtensions;
+using String = System.String;
 
 namespace Dravodor.JalmeZo.ExternalModules.TicketAuthentication
 {
+	using FD = Dravodor.JalmeZo.ApplicationServer;
     /// <summary>
     /// Builds an outbound message with a ticket connection link for the task's recipient and
     /// submits it.
@@ -39,7 +41,7 @@ namespace Dravodor.JalmeZo.ExternalModules.TicketAuthentication
             DS.OID linkedDocumentID = OID.Unspecified;
             // Collects the task and linked document IDs; the set is read before the ticket is
             // created.
-            Dictionary<DS.OID, object> objects = new Dictionary<DObjectSpace.OID, object>(OID.EqualityComparer.Instance);
+            Dictionary<DS.OID, object> objects = new Dictionary<DS.OID, object>(OID.EqualityComparer.Instance);
             objects[_TaskID] = null;
 
             DS.ObjectProperty[] propertes =
@@ -65,7 +67,7 @@ namespace Dravodor.JalmeZo.ExternalModules.TicketAuthentication
                     Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.CategoryDescription[] ctgDescrs =
                         _Session.ObjectDataManager.CategoriesManager.GetObjectsCategoryDescription(new DS.OID[]{linkedDocumentID},
                             Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.CategoryDescription.Fields.DisplayName, 
-                            Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.AttributeDescription.Fields.Type, 
+                            Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.AttributeDescription.Fields.Tag, 
                             true);
 
                     if(ctgDescrs != null && ctgDescrs.Length > 0
@@ -120,7 +122,7 @@ namespace Dravodor.JalmeZo.ExternalModules.TicketAuthentication
                     // first we create empty message in Outbox folder
                     outbox = OID.NewOID(specialOutbox._base);
 
-                    List<DS.ObjectProperty> messageProperties = new List<DObjectSpace.ObjectProperty>();
+                    List<DS.ObjectProperty> messageProperties = new List<DS.ObjectProperty>();
                     // Message OID shares the outbox's base, so it is created in the same storage
                     // as the outbox folder.
                     messageProperties.Add(ObjectPropertyBuilder.Create(OutboundMessage.CategoryOID, PropertyTags.ObjectCategoryOID));
@@ -145,7 +147,7 @@ namespace Dravodor.JalmeZo.ExternalModules.TicketAuthentication
                     messageProperties.Add(ObjectPropertyBuilder.Create(_Session.UTCTime.ToLocalTime(), InboundMessage.PR_MESSAGE_DELIVERY_TIME));
 
                     // object type as message
-                    messageProperties.Add(ObjectPropertyBuilder.Create((int)FD.ObjectDataManagment.TDBObjectType.Message, FG.Schema.Object.Attributes.PR_OBJECT_TYPE.Tag));
+                    messageProperties.Add(ObjectPropertyBuilder.Create((int)FG.ObjectType.Message, FG.Schema.Object.Attributes.PR_OBJECT_TYPE.Tag));
 
                     // search key for outlook view based initialization
 
@@ -154,7 +156,7 @@ namespace Dravodor.JalmeZo.ExternalModules.TicketAuthentication
                     messageProperties.Add(ObjectPropertyBuilder.Create(searchKeyVal, FG.Schema.Object.Attributes.PR_SEARCH_KEY.Tag));
 
                     // message importance
-                    messageProperties.Add(ObjectPropertyBuilder.Create((int)FD.MessagingManagment.Importance.Normal, Message.PR_IMPORTANCE));
+                    messageProperties.Add(ObjectPropertyBuilder.Create((int)FG.MessageImportance.Medium, Message.PR_IMPORTANCE));
                     
                     // codepage for message
                     System.Text.Encoding cp1251 = System.Text.Encoding.GetEncoding(1251);
@@ -178,16 +180,16 @@ namespace Dravodor.JalmeZo.ExternalModules.TicketAuthentication
                         (DS.OID)outbox, messageProperties.ToArray());
 
                     // create specified recipient
-                    List<DS.ObjectProperty> recipientProperties = new List<DObjectSpace.ObjectProperty>();
+                    List<DS.ObjectProperty> recipientProperties = new List<DS.ObjectProperty>();
 
                     recipientProperties.Add(ObjectPropertyBuilder.Create(Recipient.CategoryOID, PropertyTags.ObjectCategoryOID));
                     recipientProperties.Add(ObjectPropertyBuilder.Create(addressDescription.Address, Address.PR_EMAIL_ADDRESS));
                     recipientProperties.Add(ObjectPropertyBuilder.Create(addressDescription.Type, Address.PR_ADDR_TYPE));
                     recipientProperties.Add(ObjectPropertyBuilder.Create((string)addressDescription.Name, Address.PR_DISPLAY_NAME));
 
-                    recipientProperties.Add(ObjectPropertyBuilder.Create((int)FD.MessagingManagment.TRecipientType.MAPI_TO, Recipient.PR_RECIPIENT_TYPE));
+                    recipientProperties.Add(ObjectPropertyBuilder.Create(1 /*MAPI_TO*/, Recipient.PR_RECIPIENT_TYPE));
                     
-                    recipientProperties.Add(ObjectPropertyBuilder.Create((int)FD.ObjectDataManagment.TDBObjectType.MailUser, FG.Schema.Object.Attributes.PR_OBJECT_TYPE.Tag));
+                    recipientProperties.Add(ObjectPropertyBuilder.Create((int)FG.ObjectType.MailUser, FG.Schema.Object.Attributes.PR_OBJECT_TYPE.Tag));
 
                     recipientProperties.Add(ObjectPropertyBuilder.Create(System.Text.Encoding.ASCII.GetBytes(String.Format("{0}:{1}", addressDescription.Type.ToUpperInvariant(), addressDescription.Address)), FG.Schema.Object.Attributes.PR_SEARCH_KEY.Tag));
 
@@ -228,7 +230,7 @@ namespace Dravodor.JalmeZo.ExternalModules.TicketAuthentication
                                 displayName = userExProperties[2].Value.GetstrVal();
                             }
 
-                            List<DS.ObjectProperty> properties = new List<DObjectSpace.ObjectProperty>();
+                            List<DS.ObjectProperty> properties = new List<DS.ObjectProperty>();
                             properties.Add(ObjectPropertyBuilder.Create(email, Message.PR_SENDER_EMAIL_ADDRESS));
                             properties.Add(ObjectPropertyBuilder.Create(addrType, Message.PR_SENDER_ADDRTYPE));
                             properties.Add(ObjectPropertyBuilder.Create(displayName, Message.PR_SENDER_NAME));

@@ -1,18 +1,19 @@
-using DS = DObjectSpace;
-using FD = Dravodor.JalmeZo.ApplicationServer;
 using System;
 
 using Dravodor.JalmeZo.ApplicationServer.Implementation;
 using System.Collections.Specialized;
 using Dravodor.JalmeZo.ApplicationServer.Connection;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ExternalModules.TicketAuthentication.Authentication;
 using Dravodor.JalmeZo.ExternalModules.TicketAuthentication.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.TemplateLibrary;
+using static DS.TPropertyTagExtensions;
+using Ticket = Dravodor.JalmeZo.ExternalModules.TicketAuthentication.Authentication.Ticket;
 
 namespace Dravodor.JalmeZo.ExternalModules.TicketAuthentication
 {
+	using FD = Dravodor.JalmeZo.ApplicationServer;
     /// <summary>
     /// Issues tickets and builds the connection string an external client uses to sign in with one.
     /// </summary>

@@ -230,9 +230,8 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.Routing.Utils
             string userName = _Obj.GetObjectDisplayName(this._UserID);
             string namePattern;
             var catOID = _GetRouteCategoryFromRouteType(_RouteType, out namePattern);
-            // The name pattern takes the author's display name as {0}; patterns with a {1}
-            // placeholder would throw a FormatException here, as only one argument is supplied.
-            string name = string.Format(namePattern, userName);
+            // The name pattern takes the document's display name as {0} and the author's as {1}.
+            string name = string.Format(namePattern, _Obj.GetObjectDisplayName(DocumentID), userName);
             properties.Add(ObjectPropertyBuilder.Create(catOID, PropertyTags.ObjectCategoryOID));
             properties.Add(ObjectPropertyBuilder.Create(name, PropertyTags.DisplayName));
             properties.Add(ObjectPropertyBuilder.Create(DocumentID, BusinessLogic.Routes.Schema.Route.Attributes.LinkedDocument.Tag));

@@ -61,7 +61,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.Routing.Utils
             else
             {
                 // Add the new points to all points of the route, which are the last in the route
-                var childrenCounts = _Obj.GetChildrenCount(routePoints, BusinessLogic.Routes.Schema.RoutePoint.Attributes.NextRoutePoints.Tag.CreateArray(routePoints.Length), true);
+                var childrenCounts = _Obj.GetChildrenCount(routePoints, TPropertyTagExtensions.CreateArray(BusinessLogic.Routes.Schema.RoutePoint.Attributes.NextRoutePoints.Tag, routePoints.Length), true);
                 List<OID> lastRoutPoints = new List<OID>();
                 for (int i = 0; i < routePoints.Length; i++)
                 {

@@ -1,4 +1,5 @@
 using System;
+using DS;
 using Sch = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.LockUI.Schema;
 
 using M = Dravodor.JalmeZo.ApplicationServer.Managment;
@@ -33,7 +34,7 @@ namespace Dravodor.JalmeZo.ExternalModules.WebXsp
 			// indexed by i.
 			for (int i = 0; i < events.Length; i++)
 			{
-				if (events[i].Info.Discriminator == DS.Events.EventTypeEnum.ObjectModified)
+				if (events[i].Info.Discriminator == DS.Events.EventTypeEnum.eObjectModified)
 				{
 					// Only changes to the lock policy object matter here. A null tag set for an
 					// event is skipped.

@@ -19,7 +19,7 @@ namespace Dravodor.JalmeZo.ExternalModules.WebXsp
 			System.Threading.Thread.CurrentThread.CurrentUICulture = System.Threading.Thread.CurrentThread.CurrentCulture;
 			FD.AssembliesVersionInheritance.Activate();
 		}
-		protected override XMI.ServerSessionBase CreateServerSession(M.IUserSession internalSession, string locationString)
+		protected override XMI.ServerSessionBase CreateServerSession(global::FD.IUserSession internalSession, string locationString)
 		{
 			// A server session is created only after the licence check passes. Otherwise the
 			// exception stops session creation.

@@ -12,17 +12,17 @@ namespace Dravodor.JalmeZo.ExternalModules.WebXsp
 	internal class IISController
 	{
 
-		private readonly M.IUserSession _Session;
+		private readonly global::FD.IUserSession _Session;
 		private readonly IO.PathLocator _PathLocator;
 		private readonly WebSites.WebSitesConfiguration _WebSitesConfiguration;
 		private readonly IIS.WebSiteManagement _WebsiteManagement;
 		
 
-		public IISController(M.IUserSession session)
+		public IISController(global::FD.IUserSession session)
 		{
 			this._Session = session;
 			this._PathLocator = new IO.PathLocator(session.AccessRoot.ServerName, IISConfigurator.WebSiteConfigurator.IISRootFolder);
-			this._WebSitesConfiguration = new WebSites.WebSitesConfiguration(session, this._PathLocator.WebSiteDirectoryPath);
+			this._WebSitesConfiguration = new WebSites.WebSitesConfiguration((ApplicationServer.ISession)session, this._PathLocator.WebSiteDirectoryPath);
 			this._WebsiteManagement = new IIS.WebSiteManagement(this._PathLocator, this._WebSitesConfiguration);
 		}
 		public IIS.WebSiteManagement WebSitesManagement

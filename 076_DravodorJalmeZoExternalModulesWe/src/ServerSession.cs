@@ -11,6 +11,7 @@ using Dravodor.JalmeZo.ApplicationServer.ExternalModules.Implementation;
 using Dravodor.JalmeZo.ApplicationServer.Utilities;
 using Dravodor.JalmeZo.ApplicationServer.VersionControl;
 using IISConfigurator = Dravodor.JalmeZo.IISConfigurator;
+using IUserSession = FD.IUserSession;
 
 using XSPConfiguration = Dravodor.JalmeZo.ExternalModules.WebXsp.Xsp;
 using System.Diagnostics;
@@ -50,7 +51,7 @@ namespace Dravodor.JalmeZo.ExternalModules.WebXsp
 				//
 				// Setup internal mechanism
 				//
-				this._SessionHolder = new Dravodor.JalmeZo.ApplicationServer.Utilities.SessionHolder(internalUserSession);
+				this._SessionHolder = new Dravodor.JalmeZo.ApplicationServer.Utilities.SessionHolder((FD.ISession)internalUserSession);
 
 
 				//
@@ -127,7 +128,7 @@ namespace Dravodor.JalmeZo.ExternalModules.WebXsp
 		/// </summary>
 		public override MarshalByRefObject GetInterface(IUserSession userSession, string interfaceName)
 		{
-			FD.ISession session = userSession;
+			FD.ISession session = (FD.ISession)userSession;
 
 			if (interfaceName == typeof(IModuleLicensing).FullName)
 			{

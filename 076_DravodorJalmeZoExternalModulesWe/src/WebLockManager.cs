@@ -1,4 +1,5 @@
 using System;
+using DS;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
@@ -80,10 +81,10 @@ namespace Dravodor.JalmeZo.ExternalModules.WebXsp
 							#region Construct restrictions
 							FD.Converters.Restrictions.PropertyRestrictionHelper propOriginRestriction
 								= new FD.Converters.Restrictions.PropertyRestrictionHelper(FD.AccessControl.Schema.PropertyTags.UserSession.UserOID
-									, listOfInactiveUser[t]
-									, DS.TRestrictionOp.EQ);
+									, FD.Converters.Properties.PropertyValueBuilder.Create(listOfInactiveUser[t])
+									, DS.relopEQ.ConstVal);
 							FD.Converters.Restrictions.TableRestrictionHelper finalRestriction
-								= new FD.Converters.Restrictions.TableRestrictionHelper(DS.TRestrictionOp.EQ
+								= new FD.Converters.Restrictions.TableRestrictionHelper(DS.relopEQ.ConstVal
 									, new FD.Converters.Restrictions.IRestrictionHelper[]
 										{
 											propOriginRestriction
@@ -103,7 +104,7 @@ namespace Dravodor.JalmeZo.ExternalModules.WebXsp
 										// Only sessions whose origin contains w3wp.exe, the IIS
 										// worker process, are deleted. The same user's other
 										// sessions remain.
-										if (userProperty[o][0].PropertyTag.IsEquals(FD.AccessControl.Schema.PropertyTags.UserSession.Origin) && userProperty[o][0].Value.GetwstrVal().Contains("w3wp.exe"))
+										if (userProperty[o][0].PropertyTag.IsEquals(FD.AccessControl.Schema.PropertyTags.UserSession.Origin) && userProperty[o][0].Value.GetstrVal().Contains("w3wp.exe"))
 											sessionsForDelete.Add(userSessions[o]);
 									}
 								}

@@ -12,7 +12,7 @@ using SDateTime = System.DateTime;
 using DS;
 using String = System.String;
 using OID = DS.OID;
-using AttributeFormat = Dravodor.JalmeZo.ApplicationServer.Converters.AttributeFormat;
+using AttributeFormat = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.AttributeFormat;
 using static Dravodor.JalmeZo.ApplicationServer.CategoryScript.Schema.Categories;
 using Dravodor.JalmeZo.ExternalModules.CalculatedFields.Schema;
 
@@ -274,23 +274,26 @@ namespace Dravodor.JalmeZo.ExternalModules.CalculatedFields
 						dependenceAttributesOid.Add(attributesOfCat[j].AttributeOID);
 						FVariable variable = new FVariable();
 						variable.Name = String.Format("\"{0}\"", name);
-						switch (attributesOfCat[j].Format)
+						switch ((AttributeFormat)attributesOfCat[j].Format)
 						{
-							case AttributeFormat.Formats.LargeInteger:
-							case AttributeFormat.Formats.SmallInteger:
-							case AttributeFormat.Formats.Integer:
+							case AttributeFormat.Int64:
+							case AttributeFormat.Int64Hex:
+							case AttributeFormat.Int16:
+							case AttributeFormat.Int16Hex:
+							case AttributeFormat.Int32:
+							case AttributeFormat.Int32Hex:
 								variable.ValueType = VariableType.Int;
 								variable.Value = 1;
 								break;
-							case AttributeFormat.Formats.Floating:
-							case AttributeFormat.Formats.Currency:
+							case AttributeFormat.Double:
+							case AttributeFormat.Currency:
 								variable.ValueType = VariableType.Float;
 								variable.Value = 1.5;
 								break;
-							case AttributeFormat.Formats.Time:
-							case AttributeFormat.Formats.DateTime:
-							case AttributeFormat.Formats.RelativeDateTime:
-							case AttributeFormat.Formats.RelativeTime:
+							case AttributeFormat.Time:
+							case AttributeFormat.DateTime:
+							case AttributeFormat.DateTimeUTC:
+							case AttributeFormat.TimeUTC:
 								variable.ValueType = VariableType.Date;
 								variable.Value = SDateTime.Now;
 								break;
@@ -344,9 +347,9 @@ namespace Dravodor.JalmeZo.ExternalModules.CalculatedFields
 			// accepted for any target.
 			if (result.ValueType == VariableType.Float)
 			{
-				if (Dravodor.JalmeZo.ApplicationServer.Converters.AttributeFormat.GetFormatByTagType(currentAttributeTag.Type) == AttributeFormat.Formats.Integer
-					|| Dravodor.JalmeZo.ApplicationServer.Converters.AttributeFormat.GetFormatByTagType(currentAttributeTag.Type) == AttributeFormat.Formats.SmallInteger
-					|| Dravodor.JalmeZo.ApplicationServer.Converters.AttributeFormat.GetFormatByTagType(currentAttributeTag.Type) == AttributeFormat.Formats.LargeInteger)
+				if (Dravodor.JalmeZo.ApplicationServer.Converters.AttributeFormat.GetFormatByTagType(currentAttributeTag.Type) == AttributeFormat.Int32
+					|| Dravodor.JalmeZo.ApplicationServer.Converters.AttributeFormat.GetFormatByTagType(currentAttributeTag.Type) == AttributeFormat.Int16Hex
+					|| Dravodor.JalmeZo.ApplicationServer.Converters.AttributeFormat.GetFormatByTagType(currentAttributeTag.Type) == AttributeFormat.Int64)
 				{
 					throw new ApplicationException(Resource.TypeResultingValueNotMatchTypeAttributeErrorText);
 				}

@@ -1,18 +1,14 @@
 using DS;
 using DS.Events;
-using FD = Dravodor.JalmeZo.ExternalModules.TransferClasses;
-using FI = Dravodor.JalmeZo.ExternalModules.TransferInterfaces;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.ExternalModules.Implementation;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Events;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.ExternalEvents;
 using Dravodor.JalmeZo.ExternalModules.EDMS;
 using Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Schema;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Searches;
-using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags;
+using static Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ExternalModules.PushNotifications.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
@@ -47,7 +43,7 @@ namespace Dravodor.JalmeZo.ExternalModules.PushNotifications
         {
             switch ((EventTypeEnum)serverEvent.Info.Discriminator)
             {
-                case EventTypeEnum.UserModified:
+                case EventTypeEnum.eUserModified:
                     // Every token of the modified user is dropped, so each device must register
                     // again before it gets pushes.
                     _TokenHelper.RemoveAllTokens(serverEvent.Info.GetaUserModified().UserInfo.AgentId);

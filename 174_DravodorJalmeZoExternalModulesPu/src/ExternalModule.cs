@@ -1,6 +1,5 @@
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.ExternalModules.Implementation;
-using FD = Dravodor.JalmeZo.ExternalModules.TransferClasses;
 using System.Threading;
 
 namespace Dravodor.JalmeZo.ExternalModules.PushNotifications

@@ -3,7 +3,7 @@ using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Notifications;
-using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags;
+using static Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags;
 using Dravodor.JalmeZo.ExternalModules.PushNotifications.Models;
 using System;
 
@@ -49,7 +49,7 @@ namespace Dravodor.JalmeZo.ExternalModules.PushNotifications
         {
             switch (info.TypeOfNotification)
             {
-                case NotificationType.NewTask:
+                case NotificationType.WorkflowPointDelivery:
                     // Nothing is sent when the builder returns false, which happens when the task
                     // properties cannot be read.
                     if (_MessageBuilder.NewTask(info.ObjectID, out string titleNewTask, out string bodyNewTask))
@@ -57,19 +57,19 @@ namespace Dravodor.JalmeZo.ExternalModules.PushNotifications
                         _NotificationSender.Send(titleNewTask, bodyNewTask, ClickAction.None, info.ParentOID, info.CategoryObjectID, info.ObjectID, "task", info.UserID);
                     }
                     break;
-                case NotificationType.NewDeadlineTask:
+                case NotificationType.WorkflowPointApproachingTerm:
                     if (_MessageBuilder.NewDeadlineTask(info.ObjectID, out string titleNewDeadlineTask, out string bodyNewDeadlineTask))
                     {
                         _NotificationSender.Send(titleNewDeadlineTask, bodyNewDeadlineTask, ClickAction.None, info.ParentOID, info.CategoryObjectID, info.ObjectID, "task", info.UserID);
                     }
                     break;
-                case NotificationType.ExpiredTask:
+                case NotificationType.WorkflowPointOverdue:
                     if (_MessageBuilder.ExpiredTask(info.ObjectID, out string titleExpiredTask, out string bodyExpiredTask))
                     {
                         _NotificationSender.Send(titleExpiredTask, bodyExpiredTask, ClickAction.None, info.ParentOID, info.CategoryObjectID, info.ObjectID, "task", info.UserID);
                     }
                     break;
-                case NotificationType.NewDocument:
+                case NotificationType.DocumentCreated:
                     // The document builder always returns true, so a document notification is
                     // always sent.
                     if (_MessageBuilder.NewDocument(info.ObjectID, info.ParentOID, info.CategoryObjectID, out string titleNewDocument, out string bodyNewDocument))
@@ -77,7 +77,7 @@ namespace Dravodor.JalmeZo.ExternalModules.PushNotifications
                         _NotificationSender.Send(titleNewDocument, bodyNewDocument, ClickAction.None, info.ParentOID, info.CategoryObjectID, info.ObjectID, "document", info.UserID);
                     }
                     break;
-                case NotificationType.NewMail:
+                case NotificationType.NewEmail:
                     if (_MessageBuilder.NewMail(info.ObjectID, out string titleNewMail, out string bodyNewMail))
                     {
                         _NotificationSender.Send(titleNewMail, bodyNewMail, ClickAction.None, info.ParentOID, info.CategoryObjectID, info.ObjectID, "mail", info.UserID);

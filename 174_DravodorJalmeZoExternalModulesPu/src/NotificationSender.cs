@@ -1,5 +1,7 @@
 using Dravodor.JalmeZo.ApplicationServer;
+using DS;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
+using OID = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
 using Dravodor.JalmeZo.ExternalModules.PushNotifications.Models;
 using Newtonsoft.Json;
 using System;

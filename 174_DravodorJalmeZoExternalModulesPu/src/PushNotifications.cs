@@ -1,9 +1,9 @@
+using DS;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.TemplateLibrary.Logging;
+using OID = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
 using Dravodor.TemplateLibrary;
 using System;
 using ISession = Dravodor.JalmeZo.ApplicationServer.ISession;
-using FIO = Dravodor.JalmeZo.ApplicationServer.Indexator.FileIndexInfo.OID;
 
 namespace Dravodor.JalmeZo.ExternalModules.PushNotifications
 {

@@ -2,15 +2,18 @@ using DS;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
-using Dravodor.JalmeZo.ExternalModules.PushNotifications.Schema.Token.Attributes;
+using static Dravodor.JalmeZo.ExternalModules.PushNotifications.Schema.Token.Attributes;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using Dravodor.JalmeZo.ExternalModules.PushNotifications.Schema;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl;
+using Token = Dravodor.JalmeZo.ExternalModules.PushNotifications.Schema.Token.Attributes.Token;
+using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
+using Objects = Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema.Objects;
 
 namespace Dravodor.JalmeZo.ExternalModules.PushNotifications
 {
@@ -40,8 +43,8 @@ namespace Dravodor.JalmeZo.ExternalModules.PushNotifications
 
             _ValidateUserID(userID);
 
-            PropertyRestrictionHelper adrProp = new PropertyRestrictionHelper(Token.Tag, token);
-            TableRestrictionHelper filterHelper = new TableRestrictionHelper(OPERATION.RES_AND, adrProp);
+            PropertyRestrictionHelper adrProp = new PropertyRestrictionHelper(Token.Tag, token, DS.relopEQ.ConstVal);
+            TableRestrictionHelper filterHelper = new TableRestrictionHelper(DS.resAND.ConstVal, adrProp);
             DS.OID[] allIDs = _ServerSession.ObjectDataManager.GetChildren(new DS.OID[] { userID }, new TPropertyTag[] { Schema.TokenDictionary.Attributes.Tokens.Tag }, filterHelper);
             if (allIDs != null && allIDs.Length != 0)
                 _ServerSession.ObjectDataManager.RemoveChildren(userID, Schema.TokenDictionary.Attributes.Tokens.Tag, allIDs);
@@ -108,8 +111,8 @@ namespace Dravodor.JalmeZo.ExternalModules.PushNotifications
 
             _ValidateUserID(userID);
 
-            PropertyRestrictionHelper adrProp = new PropertyRestrictionHelper(Token.Tag, token);
-            TableRestrictionHelper filterHelper = new TableRestrictionHelper(OPERATION.RES_AND, adrProp);
+            PropertyRestrictionHelper adrProp = new PropertyRestrictionHelper(Token.Tag, token, DS.relopEQ.ConstVal);
+            TableRestrictionHelper filterHelper = new TableRestrictionHelper(DS.resAND.ConstVal, adrProp);
             DS.OID[] IDs = _ServerSession.ObjectDataManager.GetChildren(new DS.OID[] { userID }, new TPropertyTag[] { Schema.TokenDictionary.Attributes.Tokens.Tag }, filterHelper);
             _ServerSession.ObjectDataManager.RemoveChildren(userID, Schema.TokenDictionary.Attributes.Tokens.Tag, IDs);
         }
@@ -127,7 +130,7 @@ namespace Dravodor.JalmeZo.ExternalModules.PushNotifications
                 throw new ArgumentNullException("User not exist");
 
             ActorIdentity[] actorIdentity = _ServerSession.AccessControlManager.WhatAre(new DS.OID[] { oID });
-            if (actorIdentity == null || actorIdentity.Length == 0 || actorIdentity[0] != ActorIdentity.USER)
+            if (actorIdentity == null || actorIdentity.Length == 0 || actorIdentity[0] != ActorIdentity.User)
                 throw new ApplicationException("Object is not user");
 
             if (!_UserSession.AccessControlManager.RoleManager.ActAsUserOID.IsEquals(oID) && !_ServerSession.AccessControlManager.UserManagment.IsUserInGroup(_UserSession.AccessControlManager.RoleManager.ActAsUserOID, Objects.AdministratorsGroupOID))

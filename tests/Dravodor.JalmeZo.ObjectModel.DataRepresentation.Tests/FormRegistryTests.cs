@@ -6,6 +6,9 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer;
 using Xunit;
 
+// Every test class starts FormInfoManager's static constructor; under Mono two classes doing that at once fail, so they run one after another.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Tests
 {
     public class FormRegistryTests

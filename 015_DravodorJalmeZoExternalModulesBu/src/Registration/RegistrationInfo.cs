@@ -1,34 +1,15 @@
 using System;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
-using DS;
 
 namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration
 {
     /// <summary>
     /// Registration data in which each setter also records its field in Fields, so readers can tell
-    /// which values were really assigned.
+    /// which values were really assigned. Fields, OID, Date, DepartmentOID and RegistratorOID come
+    /// from RegistrationRecordInfo.
     /// </summary>
     [Serializable]
-    public class RegistrationInfo
+    public class RegistrationInfo : RegistrationRecordInfo
     {
-        /// <summary>
-        /// Setting a property only adds its flag; nothing here ever clears a flag.
-        /// </summary>
-        public RegistrationInfoFields Fields;
-
-        public OID OID
-        {
-            get
-            {
-                return _OID;
-            }
-            set
-            {
-                _OID = value;
-                Fields |= RegistrationInfoFields.OID;
-            }
-        }        
-        
         public string FormattedNumber
         {
             get
@@ -42,7 +23,11 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration
             }
         }
 
-        public int Number
+        /// <summary>
+        /// The numerator value; it hides the record's text number, which stays reachable through a
+        /// cast to RegistrationRecordInfo. Both set the Number flag.
+        /// </summary>
+        public new int Number
         {
             get
             {
@@ -55,61 +40,27 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration
             }
         }
 
-        public DateTime Date
+        /// <summary>
+        /// The registration records of the document.
+        /// </summary>
+        public RegistrationRecordInfo[] RegistrationRecordInfo
         {
             get
             {
-                return _Date;
+                return _RegistrationRecordInfo;
             }
             set
             {
-                // Assigning DateTime.MinValue is ignored, so the old date and its flag both stay
-                // as they were.
-                if (value == DateTime.MinValue)
-                    return;
-                else
-                {
-                    _Date = value;
-                    Fields |= RegistrationInfoFields.Date;
-                }
+                _RegistrationRecordInfo = value;
+                Fields |= RegistrationInfoFields.RegistrationRecordInfo;
             }
         }
 
-        public OID DepartmentOID
-        {
-            get
-            {
-                return _DepartmentOID;
-            }
-            set
-            {
-                _DepartmentOID = value;
-                Fields |= RegistrationInfoFields.DepartmentOID;
-            }
-        }
-
-
-        public OID RegistratorOID
-        {
-            get
-            {
-                return _RegistratorOID;
-            }
-            set
-            {
-                _RegistratorOID = value;
-                Fields |= RegistrationInfoFields.Registrator;
-            }
-        }
-
-        private OID _OID = Objects.UnspecifiedObjectOID;
         protected string _FormattedNumber = string.Empty;
         /// <summary>
         /// -1 stands for a number that has not been assigned.
         /// </summary>
         protected int _Number = -1;
-        protected DateTime _Date = DateTime.MinValue;
-        private OID _DepartmentOID = Objects.UnspecifiedObjectOID;
-        private OID _RegistratorOID = Objects.UnspecifiedObjectOID;
+        private RegistrationRecordInfo[] _RegistrationRecordInfo;
     }
 }

@@ -20,7 +20,29 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration
         Number = 0x00008,
         Date = 0x00010,
         DepartmentOID = 0x00020,
-        Registrator = 0x00040
+        Registrator = 0x00040,
+        /// <summary>
+        /// The document's registration records (RegistrationInfo.RegistrationRecordInfo), each
+        /// with its number, date, department and registrator.
+        /// </summary>
+        RegistrationRecordInfo = 0x00080,
+        /// <summary>
+        /// Request flags without a RegistrationInfo field of their own.
+        /// </summary>
+        LinkedDocument = 0x00100,
+        Direction = 0x00200,
+        /// <summary>
+        /// Other names of the same flags.
+        /// </summary>
+        RegistrationDepartment = DepartmentOID,
+        RegistratorOID = Registrator,
+        RegRecord = RegistrationRecordInfo,
+        RegRecordDepartment = RegistrationRecordInfo,
+        /// <summary>
+        /// Everything a registered document stores: number, date, department, registrator and its
+        /// registration records.
+        /// </summary>
+        AllRegInfo = Number | Date | DepartmentOID | Registrator | RegistrationRecordInfo
     }
     #endregion
 }

@@ -44,33 +44,33 @@ namespace Dravodor.JalmeZo.ExternalModules.TicketAuthentication.Authentication
 						if (data != null)
 							Email = data as String;
 						if (String.IsNullOrWhiteSpace(Email))
-							return DSA.IContext_package.Status.sFailure;
+							return DSA.IContext_package.Status.asFailure;
 						String result = (String)data;
 						// Looked up through the administrative session, since the caller is not
 						// signed in yet.
 						var Ticket = new Ticket(this._ServerSite.AdministrativeSession, result);
 						// An empty ID means no ticket or more than one ticket matches the e-mail.
 						if (Ticket.ID.IsEmptyOrUnspecified())
-							return DSA.IContext_package.Status.sFailure;
+							return DSA.IContext_package.Status.asFailure;
 						this._Ticket = Ticket;
-						return DSA.IContext_package.Status.sContinue;
+						return DSA.IContext_package.Status.asContinue;
 					case 1:
 						this._StepNumber = 2;
 						String Password = null;
 						if (data != null)
 							Password = data as String;
 						if (String.IsNullOrWhiteSpace(Password))
-							return DSA.IContext_package.Status.sFailure;
+							return DSA.IContext_package.Status.asFailure;
 						if (this._Ticket == null)
-							return DSA.IContext_package.Status.sFailure;
+							return DSA.IContext_package.Status.asFailure;
 						if (this._Ticket.ID.IsEmptyOrUnspecified())
-							return DSA.IContext_package.Status.sFailure;
+							return DSA.IContext_package.Status.asFailure;
 						this._Ticket.Password = Password;
 						if (!this._Ticket.AccessAllowed)
-							return DSA.IContext_package.Status.sFailure;
-						return DSA.IContext_package.Status.sSuccess;
+							return DSA.IContext_package.Status.asFailure;
+						return DSA.IContext_package.Status.asSuccess;
 					default:
-						return DSA.IContext_package.Status.sFailure;
+						return DSA.IContext_package.Status.asFailure;
 				}
 			}
 			catch (Exception e)

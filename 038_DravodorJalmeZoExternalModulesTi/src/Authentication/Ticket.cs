@@ -5,8 +5,8 @@ using System.Security;
 using DS;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Comparers;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using String = System.String;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ExternalModules.TicketAuthentication.Schema;
@@ -46,7 +46,7 @@ namespace Dravodor.JalmeZo.ExternalModules.TicketAuthentication.Authentication
 		{
 			var Result = ApplicationServer.Converters.OID.Unspecified;
 			var EmailEqualRestrictionHelper = new ContentRestrictionHelper(Schema.Ticket.Attributes.TicketName.Tag, this._Email, 65536);
-			var EmailTableRestriction = new TableRestrictionHelper(DS.TableRestriction.Type.And_Content, EmailEqualRestrictionHelper);			
+			var EmailTableRestriction = new TableRestrictionHelper(DS.resAND.ConstVal, EmailEqualRestrictionHelper);			
 			var Tickets = this._Session.ObjectDataManager.GetChildren(new DS.OID[] { TicketDictionary.ObjectID }, new DS.TPropertyTag[] { TicketDictionary.Attributes.Tickets.Tag }, EmailTableRestriction);
 			if ((Tickets == null) || (Tickets.Length == 0))
 				return Result;
@@ -84,7 +84,7 @@ namespace Dravodor.JalmeZo.ExternalModules.TicketAuthentication.Authentication
 						// Any access record whose identifier matches the code counts; only the
 						// first match is checked for expiry.
 						var Restriction = new ContentRestrictionHelper(TicketAccessRecord.Attributes.AccessIdentifier.Tag, this.Password, 65536);
-						var TableRestriction = new TableRestrictionHelper(DS.TableRestriction.Type.And_Content, Restriction);
+						var TableRestriction = new TableRestrictionHelper(DS.resAND.ConstVal, Restriction);
 						var AccessRecords = this._Session.ObjectDataManager.GetChildren(new DS.OID[] { this.ID }, new DS.TPropertyTag[] { Schema.Ticket.Attributes.AccessRecords.Tag }, TableRestriction);
 						if ((AccessRecords != null) && (AccessRecords.Length > 0))
 						{

@@ -1,8 +1,6 @@
 using System;
 using DS;
 using FD;
-using EDMS.RD.Interfaces;
-using TA.Interfaces;
 using Dravodor.JalmeZo.ApplicationServer.Licensing;
 
 namespace Dravodor.JalmeZo.ExternalModules.TicketAuthentication.Authentication
@@ -433,7 +431,7 @@ namespace Dravodor.JalmeZo.ExternalModules.TicketAuthentication.Authentication
     /// <param name="CategoryName">Имя категории.</param>
     /// <param name="PropertyAccessMode">Модификатор доступа к свойству.</param>
     /// <returns>Контейнер для категории CategoryID.</returns>
-    public IStreamIterator OpenCategoryIcon(string CategoryName, IObject_package.PropertyAccessMode PropertyAccessMode)
+    public IStreamIterator OpenCategoryIcon(string CategoryName, DS.IObject_package.PropertyAccessMode PropertyAccessMode)
     {
       return ((ICategoriesManager)_UserSession).OpenCategoryIcon(CategoryName, PropertyAccessMode);
     }
@@ -468,7 +466,7 @@ namespace Dravodor.JalmeZo.ExternalModules.TicketAuthentication.Authentication
 
     #region ISerializable Members
 
-    public IStreamIterator Serialize(ISerializable_package.SerializeEnum SerializationDirection)
+    public IStreamIterator Serialize(DS.ISerializable_package.SerializeEnum SerializationDirection)
     {
       return ((ISerializable)_UserSession).Serialize(SerializationDirection);
     }
@@ -495,7 +493,7 @@ namespace Dravodor.JalmeZo.ExternalModules.TicketAuthentication.Authentication
       ((IAdviseManager)_UserSession).AdviseOnAllEvents(EventsToAdvise, Callback);
     }
 
-    public void AdviseOnObjectsEvents(IAdviseManager_package.AdviseInfo[] AdviseInfo, IEventsCallback Callback)
+    public void AdviseOnObjectsEvents(DS.IAdviseManager_package.AdviseInfo[] AdviseInfo, IEventsCallback Callback)
     {
       ((IAdviseManager)_UserSession).AdviseOnObjectsEvents(AdviseInfo, Callback);
     }

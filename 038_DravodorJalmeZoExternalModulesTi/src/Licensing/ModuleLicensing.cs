@@ -2,7 +2,6 @@ using System;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.TemplateLibrary;
 using Dravodor.JalmeZo.ApplicationServer.Licensing;
-using Dravodor.JalmeZo.ApplicationServer.Interfaces;
 
 namespace Dravodor.JalmeZo.ExternalModules.TicketAuthentication.Licensing
 {

@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
 using DS;
-using Dravodor.JalmeZo.ApplicationServer.ByteStreamConnector.Utilities;
 using Dravodor.JalmeZo.ApplicationServer.IO;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.XmlDataTransfer;
 
 namespace Dravodor.JalmeZo.ExternalModules.TicketAuthentication.Schema
 {

@@ -1,5 +1,3 @@
-using DS = DObjectSpace;
-using FD = Dravodor.JalmeZo.ApplicationServer;
 using System;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.Managment.TaskManager;
@@ -8,6 +6,7 @@ using Dravodor.JalmeZo.ExternalModules.TicketAuthentication.TraceSources;
 using Dravodor.TemplateLibrary;
 namespace Dravodor.JalmeZo.ExternalModules.TicketAuthentication.ServerTasks
 {
+	using FD = Dravodor.JalmeZo.ApplicationServer;
 	/// <summary>
 	/// Runs scheduled server tasks for this module; only expired ticket deletion is supported.
 	/// </summary>
@@ -17,7 +16,7 @@ namespace Dravodor.JalmeZo.ExternalModules.TicketAuthentication.ServerTasks
 
 		private FD.ISession _Session;
 
-		public TaskManager(FD.IUserSession userSession)
+		public TaskManager(global::FD.IUserSession userSession)
 		{
 			_Session = (FD.ISession)userSession;
 		}

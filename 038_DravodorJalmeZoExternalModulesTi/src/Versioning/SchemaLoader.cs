@@ -1,9 +1,7 @@
-using DS = DObjectSpace;
-using FD = Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.ExternalModules.Implementation;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Utilities;
@@ -13,6 +11,7 @@ using Resource = Dravodor.JalmeZo.ExternalModules.TicketAuthentication.Resource;
 
 namespace Dravodor.JalmeZo.ExternalModules.TicketAuthentication.Versioning
 {
+	using FD = Dravodor.JalmeZo.ApplicationServer;
 	/// <summary>
 	/// Represents an initial load or upgade schema of external module
 	/// </summary>
@@ -60,7 +59,7 @@ namespace Dravodor.JalmeZo.ExternalModules.TicketAuthentication.Versioning
 			else if (session.ObjectDataManager.GetObjectDisplayName(GuestUser.GuestUserID) != Dravodor.JalmeZo.ExternalModules.TicketAuthentication.Resource.GuestUserDisplayName)
 			{
 				System.Collections.Generic.List<DS.ObjectProperty> properties =
-					new System.Collections.Generic.List<DObjectSpace.ObjectProperty>();
+					new System.Collections.Generic.List<DS.ObjectProperty>();
 
 				properties.Add(ObjectPropertyBuilder.Create(Dravodor.JalmeZo.ExternalModules.TicketAuthentication.Resource.GuestUserDisplayName, Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags.DisplayName));
 				properties.Add(ObjectPropertyBuilder.Create("Ticket authentication account", Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema.PropertyTags.UserLogin));

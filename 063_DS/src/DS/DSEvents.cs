@@ -108,6 +108,12 @@ namespace DS {
             /// of it changes that number on the wire.
             /// </summary>
             eLastItem,
+            eu_ActorsDictionaryModified = 42,
+            eu_GroupsDictionaryModified = 43,
+            eu_ActiveDirectoryConnectionModified = 44,
+            eu_InternalADConnectionModified = 45,
+            eu_ExternalModuleInstalled = 46,
+            eu_ExternalModuleUninstalled = 47,
         }
         
         [SerializableAttribute()]

@@ -58,7 +58,7 @@ namespace Dravodor.JalmeZo.ExternalModules.CalculatedFields.Functions
 
             // Only the first returned description is used, since exactly one category OID was
             // requested.
-            FDCAT.CategoryDescription[] cateirs = session.ObjectDataManager.CategoriesManager.GetCategoryDescriptions(new DS.OID[] { docTypeOID }, FDCAT.CategoryDescription.Fields.ALL, FDCAT.AttributeDescription.Fields.ALL, true);
+            FDCAT.CategoryDescription[] cateirs = session.ObjectDataManager.CategoriesManager.GetCategoryDescriptions(new DS.OID[] { docTypeOID }, FDCAT.CategoryDescription.Fields.All, FDCAT.AttributeDescription.Fields.All, true);
             if (cateirs == null || cateirs.Length == 0 || cateirs[0].Attributes==null || cateirs[0].Attributes.Length==0)
             {
                 return null;
@@ -91,7 +91,7 @@ namespace Dravodor.JalmeZo.ExternalModules.CalculatedFields.Functions
                 return null;
             }
 
-            FDCAT.CategoryDescription[] newCateirs = session.ObjectDataManager.CategoriesManager.GetCategoryDescriptions(new DS.OID[] { containedCategory }, FDCAT.CategoryDescription.Fields.ALL, FDCAT.AttributeDescription.Fields.ALL, true);
+            FDCAT.CategoryDescription[] newCateirs = session.ObjectDataManager.CategoriesManager.GetCategoryDescriptions(new DS.OID[] { containedCategory }, FDCAT.CategoryDescription.Fields.All, FDCAT.AttributeDescription.Fields.All, true);
             if (newCateirs == null || newCateirs.Length == 0 || newCateirs[0].Attributes == null || newCateirs[0].Attributes.Length == 0)
             {
                 return null;
@@ -130,7 +130,7 @@ namespace Dravodor.JalmeZo.ExternalModules.CalculatedFields.Functions
             // through to the null at the end.
             switch (foundContainedAttribute.Tag.Type)
             {
-                case (short)DS.TPropertyType.PT_INT16:
+                case DS.ptI2.ConstVal:
                     {
                         List<short> shortEqualsToAttributeTag = new List<short>();
                         for (int k = 0; k < properties.Length; k++)
@@ -149,8 +149,8 @@ namespace Dravodor.JalmeZo.ExternalModules.CalculatedFields.Functions
                         {
                             Variable v = new Variable();
                             v.Name = fieldName;
-                            // Integer totals are tagged Double here, while the double and currency
-                            // branches below use Number.
+                            // Integer totals are tagged Float and handed over as double, like the double and
+                            // currency branches below.
                             v.ValueType = VariableType.Float;
                             // The int accumulator can hold many more short values than a short
                             // could.
@@ -160,12 +160,12 @@ namespace Dravodor.JalmeZo.ExternalModules.CalculatedFields.Functions
                                 sum += shortEqualsToAttributeTag[k];
                             }
 
-                            v.Value = sum;
+                            v.Value = (double)sum;
                             return v;
                         }
                     }
                     break;
-                case (short)DS.TPropertyType.PT_LONG:
+                case DS.ptLong.ConstVal:
                     {
                         List<int> intEqualToAttributeTag = new List<int>();
                         for (int k = 0; k < properties.Length; k++)
@@ -189,12 +189,12 @@ namespace Dravodor.JalmeZo.ExternalModules.CalculatedFields.Functions
                                 sum += intEqualToAttributeTag[k];
                             }
 
-                            v.Value = sum;
+                            v.Value = (double)sum;
                             return v;
                         }
                     }
                     break;
-                case (short)DS.TPropertyType.PT_I8:
+                case DS.ptI8.ConstVal:
                     {
                         List<long> longEqualToAttributeTag = new List<long>();
                         for (int k = 0; k < properties.Length; k++)
@@ -216,12 +216,12 @@ namespace Dravodor.JalmeZo.ExternalModules.CalculatedFields.Functions
                                 sum += longEqualToAttributeTag[k];
                             }
 
-                            v.Value = sum;
+                            v.Value = (double)sum;
                             return v;
                         }
                     }
                     break;
-                case (short)DS.TPropertyType.PT_DOUBLE:
+                case DS.ptDouble.ConstVal:
                     {
                         List<double> doubleEqualsToAttributeTag = new List<double>();
                         for (int k = 0; k < properties.Length; k++)
@@ -236,7 +236,7 @@ namespace Dravodor.JalmeZo.ExternalModules.CalculatedFields.Functions
                         {
                             Variable v = new Variable();
                             v.Name = fieldName;
-                            v.ValueType = VariableType.Number;
+                            v.ValueType = VariableType.Float;
                             double sum = 0;
                             for (int k = 0; k < doubleEqualsToAttributeTag.Count; k++)
                             {
@@ -248,7 +248,7 @@ namespace Dravodor.JalmeZo.ExternalModules.CalculatedFields.Functions
                         }
                     }
                     break;
-                case (short)DS.TPropertyType.PT_CY:
+                case DS.ptCurrency.ConstVal:
                     {
                         List<double> curEqualsToAttributeTag = new List<double>();
                         for (int k = 0; k < properties.Length; k++)
@@ -265,7 +265,7 @@ namespace Dravodor.JalmeZo.ExternalModules.CalculatedFields.Functions
                         {
                             Variable v = new Variable();
                             v.Name = fieldName;
-                            v.ValueType = VariableType.Number;
+                            v.ValueType = VariableType.Float;
                             double sum = 0;
                             for (int k = 0; k < curEqualsToAttributeTag.Count; k++)
                             {

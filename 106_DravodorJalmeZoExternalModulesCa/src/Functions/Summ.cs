@@ -85,7 +85,7 @@ namespace Dravodor.JalmeZo.ExternalModules.CalculatedFields.Functions
             //Evaluate function called by test button
             if (_TestFunction)
             {
-                FDCAT.CategoryDescription[] cateirs = _Session.ObjectDataManager.CategoriesManager.GetCategoryDescriptions(new DS.OID[] { _DocumentTypeOID }, FDCAT.CategoryDescription.Fields.ALL, FDCAT.AttributeDescription.Fields.ALL, true);
+                FDCAT.CategoryDescription[] cateirs = _Session.ObjectDataManager.CategoriesManager.GetCategoryDescriptions(new DS.OID[] { _DocumentTypeOID }, FDCAT.CategoryDescription.Fields.All, FDCAT.AttributeDescription.Fields.All, true);
                 if (cateirs == null || cateirs.Length == 0 || cateirs[0].Attributes == null || cateirs[0].Attributes.Length == 0)
                 {
                     throw new ApplicationException(String.Format(Resource.UnableToParse, functionText));
@@ -114,7 +114,7 @@ namespace Dravodor.JalmeZo.ExternalModules.CalculatedFields.Functions
                     return null;
                 }
 
-                FDCAT.CategoryDescription[] newCateirs = _Session.ObjectDataManager.CategoriesManager.GetCategoryDescriptions(new DS.OID[] { containedCategory }, FDCAT.CategoryDescription.Fields.ALL, FDCAT.AttributeDescription.Fields.ALL, true);
+                FDCAT.CategoryDescription[] newCateirs = _Session.ObjectDataManager.CategoriesManager.GetCategoryDescriptions(new DS.OID[] { containedCategory }, FDCAT.CategoryDescription.Fields.All, FDCAT.AttributeDescription.Fields.All, true);
                 if (newCateirs == null || newCateirs.Length == 0 || newCateirs[0].Attributes==null || newCateirs[0].Attributes.Length==0)
                 {
                     throw new ApplicationException(String.Format(Resource.UnableToParse, functionText));
@@ -142,16 +142,11 @@ namespace Dravodor.JalmeZo.ExternalModules.CalculatedFields.Functions
                 // still returned.
                 switch (foundContainedAttribute.Format)
                 {
-                    case (short)DS.TPropertyFormat.PRONUMBERVALUE:
-                    case (short)DS.TPropertyFormat.PROCURRENCEVALUE:
-                    case (short)DS.TPropertyFormat.PROPROPSINTVALUE:
+                    case (int)FDCAT.AttributeFormat.Double:
+                    case (int)FDCAT.AttributeFormat.Currency:
+                    case (int)FDCAT.AttributeFormat.Int32:
                         v.ValueType = VariableType.Float;
-                        v.Value = 1;
-                        break;
-                    case (short)DS.TPropertyFormat.PROENUMERATEVALUE:
-                    case (short)DS.TPropertyFormat.PROENUMERATELINK:
-                        v.ValueType = VariableType.Number;
-                        v.Value = 1.5;
+                        v.Value = 1.0;
                         break;
                     default: break;
                 }

@@ -1,5 +1,4 @@
 using System;
-using DSA = Dravodor.JalmeZo.ApplicationServer.DataStructures.AccessControl.Authentication;
 using FDAA = Dravodor.JalmeZo.ApplicationServer.AccessControl.Authentication;
 
 

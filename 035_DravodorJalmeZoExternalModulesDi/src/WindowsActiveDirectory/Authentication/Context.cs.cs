@@ -238,7 +238,7 @@ namespace Dravodor.JalmeZo.ExternalModules.DirectoryIntegration.WindowsActiveDir
 														{
 															userInfo.Login = this._Login;
 														}
-														userInfo.AccountOptions = AccountOptions.AccountEnabled;
+														userInfo.AccountOptions = AccountOptions.None;
 
 														if (domainDirectoryContext != null)
 														{
@@ -347,7 +347,7 @@ namespace Dravodor.JalmeZo.ExternalModules.DirectoryIntegration.WindowsActiveDir
 						// disabled.
 						if (this._AccessAllowedDecision
 								&& (this._ServerSite.AdministrativeSession.AccessControlManager.UserManagment.GetUserInfos(new[] { this._UserOID })[0].AccountOptions
-								& AccountOptions.AccountDisabled) != 0)
+								& AccountOptions.Disabled) != 0)
 							this._AccessAllowedDecision = false;
 					}
 					finally
@@ -419,7 +419,7 @@ namespace Dravodor.JalmeZo.ExternalModules.DirectoryIntegration.WindowsActiveDir
 											this._NegotiateStreamAuthenticateAsServerAsyncCallback,
 											new AuthenticateAsServerAsyncState(null, negotiateStream, ntlmInformationGatherer));
 
-										return DSA.IContext_package.Status.WaitX;
+										return DSA.IContext_package.Status.asContinue;
 									}
 
 									if (data is string)
@@ -442,7 +442,7 @@ namespace Dravodor.JalmeZo.ExternalModules.DirectoryIntegration.WindowsActiveDir
 									this._NegotiateStreamAuthenticateAsServerAsyncCallback,
 									new AuthenticateAsServerAsyncState(dataPipe, negotiateStream, ntlmInformationGatherer));
 
-								return DSA.IContext_package.Status.WaitX;
+								return DSA.IContext_package.Status.asContinue;
 							}
 						}
 
@@ -462,13 +462,13 @@ namespace Dravodor.JalmeZo.ExternalModules.DirectoryIntegration.WindowsActiveDir
 							{
 								this._StepNumber = 2;
 
-								return this._AccessAllowed ? DSA.IContext_package.Status.OK : DSA.IContext_package.Status.Defined;
+								return this._AccessAllowed ? DSA.IContext_package.Status.asSuccess : DSA.IContext_package.Status.asFailure;
 							}
 						}
 
 					default:
 						{
-							return DSA.IContext_package.Status.Defined;
+							return DSA.IContext_package.Status.asFailure;
 						}
 				}
 			}

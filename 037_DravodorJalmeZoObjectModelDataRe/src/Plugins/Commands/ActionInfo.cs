@@ -1,4 +1,4 @@
-using Dravodor.FUIS;
+﻿using Dravodor.FUIS;
 using System.Xml.Serialization;
 using System.Windows.Forms;
 using System.Drawing;
@@ -19,7 +19,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands
 		/// <summary>
 		/// Like default constructor, but with specifying action properties.
 		/// </summary>
-		public ActionInfo(string name, string text, string description, Image image, int mergeIndex, ToolStripItemDisplayStyle displayStyle, bool visibleInToolbar, string actionMenuPath, IActionInfo[] subActions, bool canHideCommand, Shortcut actionShortcut, int menuMergeIndex)
+		public ActionInfo(string name, string text, string description, Image image, int mergeIndex = -1, ToolStripItemDisplayStyle displayStyle = ToolStripItemDisplayStyle.ImageAndText, bool visibleInToolbar = true, string actionMenuPath = null, IActionInfo[] subActions = null, bool canHideCommand = false, Shortcut actionShortcut = Shortcut.None, int menuMergeIndex = -1)
 		{
 			// Copies each argument into its property unchanged. Nothing is checked, so a null
 			// name, text or sub-action array is stored as null.

@@ -142,6 +142,15 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.TaskManager {
         }
         
         /// <summary>
+        ///   Ищет локализованную строку, похожую на Интервал проверки задач (мин.):.
+        /// </summary>
+        internal static string IntervalLabel {
+            get {
+                return ResourceManager.GetString("IntervalLabel", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Ищет локализованную строку, похожую на Ручной запуск задач.
         /// </summary>
         internal static string Name {

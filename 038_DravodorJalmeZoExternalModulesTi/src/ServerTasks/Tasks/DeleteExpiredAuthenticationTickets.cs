@@ -26,11 +26,11 @@ namespace Dravodor.JalmeZo.ExternalModules.TicketAuthentication.ServerTasks.Task
 			// Matches access records by ExpireDate against the current local time minus one day;
 			// the meaning of the relation code 1 is defined by PropertyRestrictionHelper.
 			var ExpireDateRH = new PropertyRestrictionHelper(TicketAccessRecord.Attributes.ExpireDate.Tag, System.DateTime.Now.AddDays(-1), 1); 
-			var DateRestriction = new TableRestrictionHelper(TableRestriction.Type.And_Property, ExpireDateRH);
+			var DateRestriction = new TableRestrictionHelper(DS.resAND.ConstVal, ExpireDateRH);
 			var SubRestriction = new SubRestrictionHelper(Ticket.Attributes.AccessRecords.Tag, DateRestriction);  
 			// Selects only tickets having at least one access record matching the date
 			// restriction, so tickets without such records are never touched.
-			var Tickets = this._Session.ObjectDataManager.GetChildren(new OID[] { TicketDictionary.ObjectID }, new TPropertyTag[] { TicketDictionary.Attributes.Tickets.Tag }, new TableRestrictionHelper(TableRestriction.Type.And_SubRestriction, SubRestriction).GetTableRestriction());
+			var Tickets = this._Session.ObjectDataManager.GetChildren(new OID[] { TicketDictionary.ObjectID }, new TPropertyTag[] { TicketDictionary.Attributes.Tickets.Tag }, new TableRestrictionHelper(DS.resAND.ConstVal, SubRestriction).GetTableRestriction());
 			// Nothing matched, so the run still reports success without calling the delete
 			// methods.
 			if ((Tickets == null) || (Tickets.Length == 0))

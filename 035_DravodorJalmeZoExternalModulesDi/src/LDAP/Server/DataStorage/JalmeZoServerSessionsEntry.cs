@@ -5,13 +5,13 @@ using System.Text;
 using Dravodor.JalmeZo.ExternalModules.DirectoryIntegration.LDAP.Protocol;
 using Dravodor.JalmeZo.ExternalModules.DirectoryIntegration.LDAP.Protocol.Asn1;
 
-using FD = Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Formatters;
 
 namespace Dravodor.JalmeZo.ExternalModules.DirectoryIntegration.LDAP.Server.DataStorage
 {
+	using FD = Dravodor.JalmeZo.ApplicationServer;
 	/// <summary>
 	/// Directory level that exposes each connected server session as an entry named
 	/// "ServerName=...,ServerUID=...".

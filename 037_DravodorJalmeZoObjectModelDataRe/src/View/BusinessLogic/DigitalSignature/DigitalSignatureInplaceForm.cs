@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
+using DS;
 using Dravodor.JalmeZo.Cryptography.Inter;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.Data.Views;
@@ -15,6 +16,7 @@ using Dravodor.JalmeZo.Cryptography;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.DigitalSignature.Schema;
 using String = System.String;
 using OID = DS.OID;
+using DigitalSignatureContext = Dravodor.JalmeZo.Cryptography.Inter.DigitalSignatureContext;
 using OIDConverter = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
 using AdditionalInformationImageType = Dravodor.FUIS.Controls.AdditionalInformation.AdditionalInformationImageType;
 
@@ -187,9 +189,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Dig
             }
             catch (CryptographyException exception)
             {
-                // Exceptions flagged Silingnt are swallowed without any dialog. Every other
+                // Exceptions flagged DisplayingNotRequired are swallowed without any dialog. Every other
                 // failure is reported to the user.
-                if ((exception.Status & CryptographyExceptionStatus.Silingnt) == 0)
+                if ((exception.Status & ExceptionStatus.DisplayingNotRequired) == 0)
                 {
                     Dravodor.FUIS.ErrorUI.ExceptionForm.ShowException(exception.Message, exception.ToString(), Text);
                 }
@@ -646,7 +648,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Dig
 				throw new InvalidOperationException("categories == null || categories.Length < 2");
 			}
 
-			var imgColumn = ObjectContainerView.Columns.Add(null, typeof(DataGridViewImageColumn));
+			var imgColumn = ObjectContainerView.Columns.Add((IAttributeDescriptionHolder)null, typeof(DataGridViewImageColumn));
 
 			imgColumn.Width = 20;
 			imgColumn.Resizable = false;
@@ -742,7 +744,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Dig
 
 			if (SignatureType.IsEmptyOrUnspecified())
 			{
-				WarningControlHelper.Show(Sign.Resource.CannotDetermineDSType, AdditionalInformationImageType.Warning);
+				WarningControlHelper.Show(Resource.CannotDetermineDSType, AdditionalInformationImageType.Warning);
 				return;
 			}
 			WarningControlHelper.CreateHidden();
@@ -783,7 +785,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Dig
 			}
 		    catch (CryptographyException exception)
 		    {
-                if ((exception.Status & CryptographyExceptionStatus.Silingnt) == 0)
+                if ((exception.Status & ExceptionStatus.DisplayingNotRequired) == 0)
                 {
                     Dravodor.FUIS.ErrorUI.ExceptionForm.ShowException(exception.Message, exception.ToString(), Text);
                 }
@@ -824,7 +826,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Dig
 			}
             catch (CryptographyException exception)
             {
-                if ((exception.Status & CryptographyExceptionStatus.Silingnt) == 0)
+                if ((exception.Status & ExceptionStatus.DisplayingNotRequired) == 0)
                 {
                     Dravodor.FUIS.ErrorUI.ExceptionForm.ShowException(exception.Message, exception.ToString(), Text);
                 }
@@ -905,7 +907,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Dig
 
 		#region Methods from original IDigitalSignatureInplaceForm
 
-		protected override bool ImportEnabled
+		protected virtual bool ImportEnabled
 		{
 			get
 			{

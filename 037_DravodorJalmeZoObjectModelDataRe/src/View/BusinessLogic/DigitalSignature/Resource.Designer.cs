@@ -333,6 +333,46 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Dig
                 return ResourceManager.GetString("ObjectIsNew", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        /// </summary>
+        internal static System.Drawing.Bitmap ImageUnknown {
+            get {
+                object obj = ResourceManager.GetObject("ImageUnknown", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        /// </summary>
+        internal static System.Drawing.Bitmap ImageValid {
+            get {
+                object obj = ResourceManager.GetObject("ImageValid", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        /// </summary>
+        internal static System.Drawing.Bitmap ImageInvalid {
+            get {
+                object obj = ResourceManager.GetObject("ImageInvalid", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        /// </summary>
+        internal static System.Drawing.Bitmap ImageChecking {
+            get {
+                object obj = ResourceManager.GetObject("ImageChecking", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
 
     }
 }

@@ -199,7 +199,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Doc
       // The Delete key reaches the same delete action as the toolbar, which is hidden in
       // UpdateActionsButtons.
       if (e.KeyCode == Keys.Delete)
-        ActionDeleteObjectsReferences_Perform(sender, e);      
+        ActionDeleteObjectsReferences_Perform();      
     }
 
     protected override void InitializeActionsButtons()
@@ -421,7 +421,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Doc
     /// </summary>
     public void DoRegisterDocument(object sender, EventArgs e)
     {
-      ActionCreateObject_Perform(sender, e);
+      ActionCreateObject_Perform();
     }
 
     #endregion //Protected Methods   

@@ -12,9 +12,7 @@ using ObjectModelInterfaces = Dravodor.JalmeZo.ObjectModel;
 using InAppData = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Exts = Dravodor.JalmeZo.ExternalModules.BusinessLogic;
 using OSIS = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.Objects;
-using VSIS = Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Schema;
 using FUIS = Dravodor.FUIS;
-using FuPanes = Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.FormUserPanes;
 
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic;

@@ -124,5 +124,13 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Nom
             // Null for every category, including the one listed in CategoryNames.
             return null;
         }
+
+        /// <summary>
+        /// Действия формы: стандартные действия формы свойств.
+        /// </summary>
+        public Plugins.Commands.IActionInfo[] ActionInfos
+        {
+            get { return BasePropertiesControlActions.ActionInfos; }
+        }
     }
 }

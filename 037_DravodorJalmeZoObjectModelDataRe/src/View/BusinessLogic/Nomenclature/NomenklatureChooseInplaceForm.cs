@@ -236,7 +236,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Nom
 			string folderName = this._NumericUpDownYear.Value.ToString();
 			DS.OID selectedDepartment = this._CurrentSelectedDepartment;
 
-			using (IObjectHolder departmentHolder = ((ISessionHolder)this.ObjectHolder).Session.OpenObject(selectedDepartment, null))
+			using (IObjectHolder departmentHolder = ((ISessionHolder)this.ObjectHolder).Session.OpenObject(selectedDepartment, (IAttributeDescriptionHolder[])null))
 			{
 				IObjectHolder nomenkFolder = this._GetNomenclatureFolder(departmentHolder, folderName);
 				try
@@ -444,8 +444,8 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Nom
 			DS.OID actAsUserOID = this.ObjectHolder.Session.ActAsUserOID;
 			
 			bool[] checkResult = this.ObjectHolder.Session.AccessControlManager.UserManagment.IsUserInGroups(actAsUserOID,
-				new DS.OID[] {Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema.PublicGroups2.Operators,
-				              Nomenklature.Schema.Groups.UserGroupOperatorsInDepartment,
+				new DS.OID[] {Dravodor.JalmeZo.ExternalModules.BusinessLogic.Nomenklature.Schema.Groups.UserGroupOperators,
+				              Dravodor.JalmeZo.ExternalModules.BusinessLogic.Nomenklature.Schema.Groups.UserGroupOperatorsInDepartment,
 				              Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema.Objects.AdministratorsGroupOID
 				});
 			// The results come back in the order of the groups passed in: operators, operators in
@@ -464,7 +464,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Nom
 			{
 				// enable creation, deleting of nomenklatures
 				// enable root
-				this._DepartmentDictionaryHolder = this.ObjectHolder.Session.OpenObject(Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.DepartmentDictionary.Folder.OID, null);
+				this._DepartmentDictionaryHolder = this.ObjectHolder.Session.OpenObject(Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.DepartmentDictionary.Folder.OID, (IAttributeDescriptionHolder[])null);
 				this._ModificationAllowed = true;
 			}
 			else
@@ -480,11 +480,11 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Nom
 				// SetRoot.
 				if (userProperties[0] != null && userProperties[0][0].Exists)
 				{
-					this._DepartmentDictionaryHolder = this.ObjectHolder.Session.OpenObject(userProperties[0][0].Property.GetoidVal(), null);
+					this._DepartmentDictionaryHolder = this.ObjectHolder.Session.OpenObject(userProperties[0][0].Property.GetoidVal(), (IAttributeDescriptionHolder[])null);
 				}
 				else
 				{
-					this._DepartmentDictionaryHolder = this.ObjectHolder.Session.OpenObject(Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.DepartmentDictionary.Folder.OID, null);
+					this._DepartmentDictionaryHolder = this.ObjectHolder.Session.OpenObject(Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.DepartmentDictionary.Folder.OID, (IAttributeDescriptionHolder[])null);
 				}
 			}
 			// Marks the opened holder as the tree root before it is appended in

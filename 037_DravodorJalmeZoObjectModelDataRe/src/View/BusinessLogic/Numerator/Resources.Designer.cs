@@ -392,5 +392,77 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Num
                 return ResourceManager.GetString("ReservedNumberNumeratorText", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Name.
+        /// </summary>
+        internal static string NumeratorNameText {
+            get {
+                return ResourceManager.GetString("NumeratorNameText", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Unique name.
+        /// </summary>
+        internal static string NumeratorUniqueNameText {
+            get {
+                return ResourceManager.GetString("NumeratorUniqueNameText", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Current number.
+        /// </summary>
+        internal static string NumeratorNumberText {
+            get {
+                return ResourceManager.GetString("NumeratorNumberText", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Number format.
+        /// </summary>
+        internal static string NumeratorNumberFormatText {
+            get {
+                return ResourceManager.GetString("NumeratorNumberFormatText", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Insert field.
+        /// </summary>
+        internal static string NumeratorInsertFieldText {
+            get {
+                return ResourceManager.GetString("NumeratorInsertFieldText", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Turned on.
+        /// </summary>
+        internal static string NumeratorTurnedOnText {
+            get {
+                return ResourceManager.GetString("NumeratorTurnedOnText", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Use for automatic registration.
+        /// </summary>
+        internal static string NumeratorAutoRegistrationText {
+            get {
+                return ResourceManager.GetString("NumeratorAutoRegistrationText", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Document types.
+        /// </summary>
+        internal static string NumeratorDocumentTypesText {
+            get {
+                return ResourceManager.GetString("NumeratorDocumentTypesText", resourceCulture);
+            }
+        }
     }
 }

@@ -152,7 +152,23 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Pub
                 return ResourceManager.GetString("UseParentAccessRights2", resourceCulture);
             }
         }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Добавить....
+        /// </summary>
+        internal static string AddActors {
+            get {
+                return ResourceManager.GetString("AddActors", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Удалить.
+        /// </summary>
+        internal static string RemoveActors {
+            get {
+                return ResourceManager.GetString("RemoveActors", resourceCulture);
+            }
+        }
     }
 }
-
-#pragma warning restore 1591

@@ -1001,7 +1001,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Use
 			using (IObjectHolder owh = this._Session.OpenObject(Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.AddressBookContainer.OID))
 			{
 				// The dictionary serves as a set, so a book that is both listed in the container
-				// and returned as the EDMS folder or the distribution-group dictionary gets one
+				// and is the global address book or the distribution-group dictionary gets one
 				// node.
 				var addressBooks = new Dictionary<DS.OID, object>(Conv.OID.EqualityComparer.Instance);
 
@@ -1015,7 +1015,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Use
 					}
 				}
 
-				DS.OID commonAddressBookID = this._Session.GetSpecialMessagingFolder(Dravodor.JalmeZo.ApplicationServer.Messaging.SpecialMessagingFolder.EDMS);
+				DS.OID commonAddressBookID = Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.GlobalAddressBook.Objects.GlobalAddressBookOID;
 				if (!DS.OIDExtensions.IsEmptyOrUnspecified(commonAddressBookID))
 				{
 					addressBooks[commonAddressBookID] = null;// GAL

@@ -58,6 +58,67 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.Quotas 
             }
         }
         
+        /// <summary>
+        ///   Looks up a localized string similar to Mailbox size limit, MB (0 means no limit):.
+        /// </summary>
+        internal static string DataStorageSizeLimitText {
+            get {
+                return ResourceManager.GetString("DataStorageSizeLimitText", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The mailbox size limit that applies to every user without a quota of his own..
+        /// </summary>
+        internal static string GlobalQuotaFormDescription {
+            get {
+                return ResourceManager.GetString("GlobalQuotaFormDescription", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Quotas.
+        /// </summary>
+        internal static string GlobalQuotaFormName {
+            get {
+                return ResourceManager.GetString("GlobalQuotaFormName", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Recalculate object sizes.
+        /// </summary>
+        internal static string RecalcSizeMaster {
+            get {
+                return ResourceManager.GetString("RecalcSizeMaster", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The mailbox size limit of the user..
+        /// </summary>
+        internal static string UserQuoteFormDescription {
+            get {
+                return ResourceManager.GetString("UserQuoteFormDescription", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Mail quota.
+        /// </summary>
+        internal static string UserQuoteFormName {
+            get {
+                return ResourceManager.GetString("UserQuoteFormName", resourceCulture);
+            }
+        }
+        
+        internal static System.Drawing.Bitmap image_FolderRefresh {
+            get {
+                object obj = ResourceManager.GetObject("image_FolderRefresh", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
         internal static System.Drawing.Icon icon_delete_mail_recycle {
             get {
                 object obj = ResourceManager.GetObject("icon_delete_mail_recycle", resourceCulture);

@@ -93,5 +93,23 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Profiles.ProfileE
                 return ResourceManager.GetString("SelectCats", resourceCulture);
             }
         }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Forms.
+        /// </summary>
+        internal static string FormsViewName {
+            get {
+                return ResourceManager.GetString("FormsViewName", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Forms shown or hidden by the profile.
+        /// </summary>
+        internal static string FormsViewDesc {
+            get {
+                return ResourceManager.GetString("FormsViewDesc", resourceCulture);
+            }
+        }
     }
 }

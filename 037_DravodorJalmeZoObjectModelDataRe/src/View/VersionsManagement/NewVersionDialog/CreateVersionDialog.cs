@@ -143,7 +143,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.VersionsManagemen
 
             // Index 0 makes the tick box the first column; the selection properties read from the
             // providers wrapping this grid.
-            containerView.ObjectContainerView.Columns.Insert(0, null, typeof(DataGridViewCheckBoxColumn));
+            containerView.ObjectContainerView.Columns.Insert(0, (IAttributeDescriptionHolder)null, typeof(DataGridViewCheckBoxColumn));
 
             IDataGridViewFieldSettings fieldSetting = containerView.ObjectContainerView.Columns[0];
             fieldSetting.Resizable = false;

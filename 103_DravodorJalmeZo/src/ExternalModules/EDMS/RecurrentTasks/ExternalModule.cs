@@ -1,11 +1,10 @@
 using System;
-using FD = Dravodor.JalmeZo.ApplicationServer;
-using DS = Dravodor.JalmeZo.ApplicationServer.DataStructures;
+using DS;
 using Dravodor.JalmeZo.ApplicationServer.Managment.TaskManager;
 using Dravodor.JalmeZo.ApplicationServer;
 using SchemaReminder = Dravodor.JalmeZo.ExternalModules.EDMS.RecurrentTasks.Schema.Reminder;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.VersionControl;
 using System.Threading;
@@ -25,7 +24,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RecurrentTasks
             // the first message below is formatted.
             System.Threading.Thread.CurrentThread.CurrentUICulture = System.Threading.Thread.CurrentThread.CurrentCulture;
 
-            FD.AssembliesVersionInheritance.Activate();
+            ApplicationServer.AssembliesVersionInheritance.Activate();
 
             TraceSources.Main.Instance.TraceInformation(Resource.CreatingExternalModule, "EDMS.Recurrent tasks");
         }
@@ -35,21 +34,21 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RecurrentTasks
         {
             // An unlicensed session marks the reminder category abstract before throwing, so no
             // reminder can be created. A licensed session clears the flag again.
-            if (Licensing.CheckLicense((FD.ISession)internalSession) == false)
+            if (Licensing.CheckLicense((ApplicationServer.ISession)internalSession) == false)
             {
-                _AbstractApplyToRecurrentTask((FD.ISession)internalSession, true);
+                _AbstractApplyToRecurrentTask((ApplicationServer.ISession)internalSession, true);
                 throw new ApplicationException(Resource.LicenseViolation);
             }
 
-            _AbstractApplyToRecurrentTask((FD.ISession)internalSession, false);
+            _AbstractApplyToRecurrentTask((ApplicationServer.ISession)internalSession, false);
 
             return new ServerSession(internalSession, locationString);
         }
 
         //==========================================================================
-        private void _AbstractApplyToRecurrentTask(FD.ISession session, bool setAbstract)
+        private void _AbstractApplyToRecurrentTask(ApplicationServer.ISession session, bool setAbstract)
         {
-            DS.ObjectProperty[] properties = session.ObjectDataManager.GetProperties(SchemaReminder.Category.OID, FD.ObjectDataManagment.Categories.Schema.PropertyTags.Abstract);
+            DS.ObjectProperty[] properties = session.ObjectDataManager.GetProperties(SchemaReminder.Category.OID, ApplicationServer.ObjectDataManagment.Categories.Schema.PropertyTags.Abstract);
 
             // A null result means the category has no readable Abstract property, and nothing is
             // changed. An empty, non-null array would fail on the index below.
@@ -60,14 +59,14 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RecurrentTasks
 
             // A value that is not returned under the Abstract tag counts as not abstract, so the
             // flag is then written whenever setAbstract is true.
-            if (properties[0].PropertyTag.IsEquals(FD.ObjectDataManagment.Categories.Schema.PropertyTags.Abstract))
+            if (properties[0].PropertyTag.IsEquals(ApplicationServer.ObjectDataManagment.Categories.Schema.PropertyTags.Abstract))
             {
 				isAbstract = properties[0].Value.GetbVal();
             }
 
             if (isAbstract != setAbstract)
             {
-                DS.ObjectProperty property = ObjectPropertyBuilder.Create(setAbstract, FD.ObjectDataManagment.Categories.Schema.PropertyTags.Abstract);
+                DS.ObjectProperty property = ObjectPropertyBuilder.Create(setAbstract, ApplicationServer.ObjectDataManagment.Categories.Schema.PropertyTags.Abstract);
                 session.ObjectDataManager.SetProperties(SchemaReminder.Category.OID, property);
 			}
         }

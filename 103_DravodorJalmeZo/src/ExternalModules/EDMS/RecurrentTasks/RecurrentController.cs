@@ -2,17 +2,17 @@ using System;
 using System.Collections.Generic;
 using System.Threading;
 using System.Globalization;
+using DS;
 using Dravodor.JalmeZo.ApplicationServer;
-using FD = Dravodor.JalmeZo.ApplicationServer.DataStructures;
 using Dravodor.JalmeZo.ApplicationServer.Utilities;
 using Dravodor.JalmeZo.ApplicationServer.Utilities.Events;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
-using Dravodor.JalmeZo.ExternalModules.EDMS.Components;
 using Dravodor.JalmeZo.ExternalModules.EDMS.RecurrentTasks.Schema;
 using SchemaReminder = Dravodor.JalmeZo.ExternalModules.EDMS.RecurrentTasks.Schema.Reminder;
 using System.Linq;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Events;
+using PropertiesRequest = Dravodor.JalmeZo.ExternalModules.EDMS.Components.PropertiesRequest;
 
 namespace Dravodor.JalmeZo.ExternalModules.EDMS.RecurrentTasks
 {
@@ -94,7 +94,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RecurrentTasks
         /// Deletes the reminder only if it still exists and either it was detached from the very
         /// document it links to, or it was removed from a folder by the user who owns it.
         /// </summary>
-        private void _ProcessReminderRemove(FD.OID reminderObject, FD.OID userWhoRemoved, FD.OID parentWhereRemoved, FD.TPropertyTag containerTag)
+        private void _ProcessReminderRemove(DS.OID reminderObject, DS.OID userWhoRemoved, DS.OID parentWhereRemoved, DS.TPropertyTag containerTag)
         {
             if (!_Session.ObjectDataManager.GetExistance(reminderObject))
             {
@@ -105,7 +105,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RecurrentTasks
 
             if (containerTag.IsEquals(Reminder.Document.Attribute.Reminders.Tag))
             {
-                FD.ObjectProperty prop;
+                DS.ObjectProperty prop;
                 // The linked document must equal the parent the row was removed from. Removing the
                 // reminder from some other document's list leaves it in place.
                 if (new PropertiesRequest(reminderObject, _Session.ObjectDataManager, Reminder.Attributes.LinkedDocument.Tag).TryGetPropertyValue(Reminder.Attributes.LinkedDocument.Tag, out prop)
@@ -131,17 +131,17 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RecurrentTasks
             }
         }
 
-        public void OnNonContainerEvents(FD.Events._Event[] events)
+        public void OnNonContainerEvents(DS.Events._Event[] events)
         {
         }
 
         public void OnRowsAdded(
-            FD.OID[] parentOIDs,
-            FD.OID[] parentCategoryOIDs,
-            FD.TPropertyTag[] containerTags,
-            FD.OID[] newObjectOIDs,
-            FD.OID[] newObjectCategoryOIDs,
-            FD.Events._Event[] events
+            DS.OID[] parentOIDs,
+            DS.OID[] parentCategoryOIDs,
+            DS.TPropertyTag[] containerTags,
+            DS.OID[] newObjectOIDs,
+            DS.OID[] newObjectCategoryOIDs,
+            DS.Events._Event[] events
             )
         {
         }
@@ -151,12 +151,12 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RecurrentTasks
         /// index i, so events must be at least as long as objectOIDs.
         /// </summary>
         public void OnRowsDeleted(
-            FD.OID[] parentOIDs,
-            FD.OID[] parentCategoryOIDs,
-            FD.TPropertyTag[] containerTags,
-            FD.OID[] objectOIDs,
-            FD.OID[] objectCategoryOIDs,
-            FD.Events._Event[] events
+            DS.OID[] parentOIDs,
+            DS.OID[] parentCategoryOIDs,
+            DS.TPropertyTag[] containerTags,
+            DS.OID[] objectOIDs,
+            DS.OID[] objectCategoryOIDs,
+            DS.Events._Event[] events
             )
         {
             // Set before the try block, so a failure here escapes to the caller instead of being
@@ -172,9 +172,9 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RecurrentTasks
                 {
                     var sEvent = events[i];
                     var evType = sEvent.Info.Discriminator;
-                    if (evType == FD.Events.EventTypeEnum.ObjectMoved
-                        || evType == FD.Events.EventTypeEnum.ObjectLinked
-                        || evType == FD.Events.EventTypeEnum.ObjectDeleted
+                    if (evType == DS.Events.EventTypeEnum.eChildMovedFrom
+                        || evType == DS.Events.EventTypeEnum.eChildRefDeleted
+                        || evType == DS.Events.EventTypeEnum.eChildRemoved
                         )
                     {
                         var containerTag = containerTags[i];
@@ -232,10 +232,10 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RecurrentTasks
         }
 
         public void OnRowsModified(
-            FD.OID[] objectOIDs,
-            FD.OID[] objectCategoryOIDs,
-            FD.TPropertyTag[][] modifiedTags,
-            FD.Events._Event[] events
+            DS.OID[] objectOIDs,
+            DS.OID[] objectCategoryOIDs,
+            DS.TPropertyTag[][] modifiedTags,
+            DS.Events._Event[] events
             )
         {
         }

@@ -1,10 +1,8 @@
 using System;
-using FD = Dravodor.JalmeZo.ApplicationServer;
 using SchemaReminder = Dravodor.JalmeZo.ExternalModules.EDMS.RecurrentTasks.Schema.Reminder;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
-using DS = Dravodor.JalmeZo.ApplicationServer.DataStructures;
 using Dravodor.JalmeZo.ApplicationServer.Managment.TaskManager;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.Utilities;
 using Dravodor.JalmeZo.ApplicationServer.VersionControl;
@@ -16,12 +14,12 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RecurrentTasks
 {
     public class ServerSession : ServerSessionBase
     {
-        private readonly FD.ISession _Session;
+        private readonly ApplicationServer.ISession _Session;
         private readonly string _ServerInstanceName;
         private RecurrentController _RecurrentController;
         private TaskNotifier _TaskNotifier;
 
-        public FD.ISession Session
+        public ApplicationServer.ISession Session
         {
             get
             {
@@ -36,9 +34,9 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RecurrentTasks
             // The order matters. The dependent modules must be running before the schema update,
             // and the controller subscribes through the "Business logic" module once it is
             // running.
-            using (new FD.ExecutionTimeTrace("ServerSession"))
+            using (new ApplicationServer.ExecutionTimeTrace("ServerSession"))
             {
-                _Session = (FD.ISession)internalUserSession;
+                _Session = (ApplicationServer.ISession)internalUserSession;
 
                 // Constructed only for its side effects; the instance is not kept.
                 SessionHolder sh = new SessionHolder(_Session);
@@ -81,7 +79,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RecurrentTasks
         public override MarshalByRefObject GetInterface(FD.IUserSession userSession, string interfaceName)
         {
             if (interfaceName == typeof(ITaskExecutor).FullName)
-                return new TaskManager(userSession.UserId, (FD.ISession)userSession, _TaskNotifier);
+                return new TaskManager(userSession.UserId, (ApplicationServer.ISession)userSession, _TaskNotifier);
 
             if (interfaceName == typeof(IRecurrentTaskNotification).FullName)
                 return _TaskNotifier;

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Dravodor.JalmeZo.ApplicationServer;
 using DS;
+using OID = DS.OID;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.Resources;
 using Dravodor.JalmeZo.ApplicationServer.Managment.TaskManager;
@@ -15,8 +16,11 @@ using Dravodor.JalmeZo.ApplicationServer.Managment.TaskManager.Schema;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Interfaces;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.TemplateLibrary;
+using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
+using RoutePoint = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.RoutePoint;
+using Route = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.Route;
 
 namespace Dravodor.JalmeZo.ExternalModules.EDMS.RecurrentTasks
 {
@@ -87,7 +91,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RecurrentTasks
 		private void _CreateRecurrentTaskRoute(OID taskOID)
 		{
 			IObjectDataManager objectDataManager = this._Session.ObjectDataManager;
-			TPropertyTag plannedStartTimePropertyTag = PropertyTags.LastPlannedStartTime;
+			TPropertyTag plannedStartTimePropertyTag = ApplicationServer.Managment.TaskManager.Schema.PropertyTags.LastPlannedStartTime;
 			// The library setting TaskTermIsActivationDate decides which planned time is the
 			// deadline. Only an explicit false switches from the last planned start time to the
 			// next one; a missing property keeps the last one.
@@ -98,7 +102,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RecurrentTasks
 					Schema.Library.Attributes.TaskTermIsActivationDate.Tag)
 				&& !libraryObjectArray[0].Value.GetbVal())
 			{
-				plannedStartTimePropertyTag = PropertyTags.NextPlannedStartTime;
+				plannedStartTimePropertyTag = ApplicationServer.Managment.TaskManager.Schema.PropertyTags.NextPlannedStartTime;
 			}
 			// The reminder properties are read by position. The code below indexes this array from
 			// 0 to 9, so adding, removing or reordering tags here means changing every index that
@@ -130,7 +134,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RecurrentTasks
 				throw new ApplicationException("Owner not found");
 			}
 			OID autorOID = reminderObjectArray[2].Value.GetoidVal();
-			OID lincedDocumentOID = OID.Unspecified;
+			OID lincedDocumentOID = ApplicationServer.Converters.OID.Unspecified;
 			// With no linked document, the reminder itself becomes the document the tasks and the
 			// route are tied to.
 			if (!reminderObjectArray[0].PropertyTag.IsEquals(Schema.Reminder.Attributes.LinkedDocument.Tag))
@@ -189,7 +193,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RecurrentTasks
 						{
 							executorsID = new OID[] { autorOID };
 						}
-						OID taskTypeOID = OID.Unspecified;
+						OID taskTypeOID = ApplicationServer.Converters.OID.Unspecified;
 						if (PropertyTag.Equals(
 							reminderObjectArray[4].PropertyTag, Schema.Reminder.Attributes.EDMS_FIELD_DOC_TYPE.Tag))
 						{
@@ -208,7 +212,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RecurrentTasks
 						{
 							isSendToAutor = reminderObjectArray[6].Value.GetbVal();
 						}
-						OID routePointAuthorOID = OID.Unspecified;
+						OID routePointAuthorOID = ApplicationServer.Converters.OID.Unspecified;
 						if (PropertyTag.Equals(reminderObjectArray[7].PropertyTag,
 							RoutePoint.Attributes.Author.Tag))
 						{
@@ -308,7 +312,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RecurrentTasks
                     ObjectPropertyBuilder.Create(EDMS.Schema.Routes.Execution.Category.OID, PropertyTags.ObjectCategoryOID)
 				};
 				TPropertyTag routeElementsStorageTag = RoutesStorage.Attributes.Routes.Tag;
-				OID routeElementsStorageOID = OID.Unspecified;
+				OID routeElementsStorageOID = ApplicationServer.Converters.OID.Unspecified;
 				routeElementsStorageOID =
 					((IRouteStorageManager)session.ExternalModulesManager.GetExternalModuleInterface(
 					"Business logic", typeof(IRouteStorageManager).FullName)
@@ -318,14 +322,14 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RecurrentTasks
 				// Any non-empty route point author that differs from the owner signs the tasks in
 				// place of the owner.
 				isRouteExecutorIsAnotherPerson =
-					!OID.Equals(autorOID, routePointAuthorOID) && !OID.IsEmptyOrUnspecified(
+					!ApplicationServer.Converters.OID.Equals(autorOID, routePointAuthorOID) && !ApplicationServer.Converters.OID.IsEmptyOrUnspecified(
 					routePointAuthorOID);
 				// The approval point is actually created only when its category exists, it was
 				// asked for, and the route point author is a different, non-empty user.
 				bool isViseExecutionPointCreated = isViseOfExecutionCategoryExists && isViseExecution
-					&& !OID.Equals(autorOID, routePointAuthorOID)
-					&& !OID.IsEmptyOrUnspecified(routePointAuthorOID);
-				OID tmpViseExecPointOID = OID.Unspecified;
+					&& !ApplicationServer.Converters.OID.Equals(autorOID, routePointAuthorOID)
+					&& !ApplicationServer.Converters.OID.IsEmptyOrUnspecified(routePointAuthorOID);
+				OID tmpViseExecPointOID = ApplicationServer.Converters.OID.Unspecified;
 				if (isViseExecutionPointCreated)
 				{
 					ObjectProperty[] viseExecutionPointProperties = new ObjectProperty[]
@@ -361,7 +365,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RecurrentTasks
 					}
 					taskInfo.Executor = executorsID[i];
 					// With no document type set, the task type falls back to Examination.
-					if (OID.IsEmptyOrUnspecified(taskTypeOID))
+					if (ApplicationServer.Converters.OID.IsEmptyOrUnspecified(taskTypeOID))
 					{
 						taskInfo.TaskType = Documents.Task.TaskType.Examination;
 					}
@@ -382,7 +386,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RecurrentTasks
 					taskInfo.LinkedDocument = lincedDocumentOID;
 					taskInfo.LinkedDocuments = new OID[] { lincedDocumentOID };
 					taskInfo.Text = text;
-					OID tmpTaskOID = OID.Unspecified;
+					OID tmpTaskOID = ApplicationServer.Converters.OID.Unspecified;
 					// Если создается согласующий пункт, то все задачи вешаем в его перечень маршрутных пунктов.
 					if (isViseExecutionPointCreated)
 					{

@@ -237,5 +237,59 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Doc
                 return ResourceManager.GetString("YouHaveSpecifiedCalculatedValueText", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Date.
+        /// </summary>
+        internal static string DateText {
+            get {
+                return ResourceManager.GetString("DateText", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Not set.
+        /// </summary>
+        internal static string NotSetValueText {
+            get {
+                return ResourceManager.GetString("NotSetValueText", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Now.
+        /// </summary>
+        internal static string NowText {
+            get {
+                return ResourceManager.GetString("NowText", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Time.
+        /// </summary>
+        internal static string TimeText {
+            get {
+                return ResourceManager.GetString("TimeText", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Today.
+        /// </summary>
+        internal static string TodayText {
+            get {
+                return ResourceManager.GetString("TodayText", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Value.
+        /// </summary>
+        internal static string ValueText {
+            get {
+                return ResourceManager.GetString("ValueText", resourceCulture);
+            }
+        }
     }
 }

@@ -16,7 +16,6 @@ using Dravodor.JalmeZo.ObjectModel.Data;
 using AttributeDescription = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.AttributeDescription;
 using PropertyTag = DS.TPropertyTag;
 using OID = DS.OID;
-using ButtonsClickArgs = Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.DocumentType.DocumentTypeField.TypeSettingsControls.TypeSettingsHelper.ButtonsClickArgs;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.DocumentType.FieldEditorControl
 {

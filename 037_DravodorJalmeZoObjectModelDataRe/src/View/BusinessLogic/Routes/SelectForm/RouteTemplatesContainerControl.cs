@@ -54,7 +54,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rou
     #region IRouteTemplatesContainerControl members
     // private
     IJalmeZoSession _Session = null;
-    DS.OID _DocumentTypeOID = null;
+    DS.OID _DocumentTypeOID = default(DS.OID);
     IObjectContainer _ObjectContainer;
     /// <summary>
     /// Department of current user.

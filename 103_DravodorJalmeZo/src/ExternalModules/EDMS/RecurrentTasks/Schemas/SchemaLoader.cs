@@ -8,19 +8,20 @@ using Dravodor.JalmeZo.ExternalModules.EDMS.RecurrentTasks.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Resources;
 using Dravodor.JalmeZo.ApplicationServer.IO;
 using DS;
+using OID = DS.OID;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Library.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Managment.TaskManager.Schema;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.Logging;
 using Dravodor.JalmeZo.ApplicationServer.Managment.TaskManager;
 using Dravodor.TemplateLibrary.IO;
 using Dravodor.TemplateLibrary;
-using Dravodor.JalmeZo.ApplicationServer.Services;
+using SortOrderSet = DS.SortOrderSet;
 
 namespace Dravodor.JalmeZo.ExternalModules.EDMS.RecurrentTasks.Schemas
 {
@@ -185,7 +186,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RecurrentTasks.Schemas
 		private void _DeploySchema()
 		{
 			TraceSources.Main.Instance.TraceInformation(Resource.DeploySchemaStarted, DateTime.Now);
-			OID tmpTemplateOID = OID.FromString("00000004C2DA57CA5CCF4C62A9DB7DF908793FEF");
+			OID tmpTemplateOID = ApplicationServer.Converters.OID.FromString("00000004C2DA57CA5CCF4C62A9DB7DF908793FEF");
 			// If this object exists, it is deleted before the import so that the import below
 			// recreates it.
 			if (_Session.ObjectDataManager.GetExistance(tmpTemplateOID))

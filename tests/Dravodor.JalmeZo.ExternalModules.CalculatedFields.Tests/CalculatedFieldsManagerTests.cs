@@ -1,0 +1,88 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.Remoting.Messaging;
+using System.Runtime.Remoting.Proxies;
+using Dravodor.JalmeZo.ApplicationServer;
+using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
+using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
+using Dravodor.JalmeZo.ExternalModules.CalculatedFields;
+using Dravodor.JalmeZo.ExternalModules.CalculatedFields.Schema;
+using Xunit;
+using OIDs = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
+
+public class CalculatedFieldsManagerTests
+{
+	static readonly DS.OID Category = OIDs.FromString("00000004000000000000000000000000000000C1");
+	static readonly DS.OID Attribute = OIDs.FromString("00000004000000000000000000000000000000A1");
+	static readonly DS.TPropertyTag Total = new DS.TPropertyTag(DS.ptDouble.ConstVal, unchecked((short)0x9A10));
+
+	// The server session the module is handed: its object data manager holds the formula stored on
+	// the calculated attribute and the category's attributes; the category has no server scripts.
+	static ICalculatedFieldsManager NewManager(string formula, params AttributeDescription[] attributes)
+	{
+		var data = new Fake<IObjectDataManager>((name, a) =>
+		{
+			if (name == "GetProperties")
+			{
+				var property = new DS.ObjectProperty { PropertyTag = new DS.TPropertyTag(DS.ptError.ConstVal, 0) };
+				if (DS.OIDExtensions.IsEquals((DS.OID)a[0], Attribute))
+				{
+					property.PropertyTag = CalculatedField.Attributes.Formula.Tag;
+					property.Value.SetstrVal(formula);
+				}
+				return new[] { property };
+			}
+			if (name == "get_CategoriesManager")
+				return new Fake<IManager>((n, b) => new[] { new CategoryDescription { Attributes = attributes } }).Object;
+			throw new NotSupportedException(name);
+		});
+		var session = new Fake<ISession>((name, a) => name == "get_ObjectDataManager" ? data.Object : throw new NotSupportedException(name));
+		var type = typeof(Dravodor.JalmeZo.ExternalModules.CalculatedFields.ExternalModule).Assembly.GetType("Dravodor.JalmeZo.ExternalModules.CalculatedFields.CalculatedFieldsManager");
+		return (ICalculatedFieldsManager)Activator.CreateInstance(type, session.Object);
+	}
+
+	[Fact]
+	public void FormulaIsWorkedOutFromTheFieldsItDependsOn()
+	{
+		var price = new DS.ObjectProperty { PropertyTag = new DS.TPropertyTag(DS.ptCurrency.ConstVal, 1) };
+		price.Value.SetcurVal(decimal.ToOACurrency(12.5m));
+		var quantity = new DS.ObjectProperty { PropertyTag = new DS.TPropertyTag(DS.ptLong.ConstVal, 2) };
+		quantity.Value.SetlVal(4);
+
+		DS.ObjectProperty result = NewManager("\"Price\" * \"Quantity\" + 1")
+			.GetCalculatedValueForField(Category, Attribute, Total, new[] { price, quantity }, new[] { "Price", "Quantity" });
+
+		Assert.True(DS.TPropertyTagExtensions.IsEquals(Total, result.PropertyTag));
+		Assert.Equal(51.0, result.Value.GetdblVal());
+	}
+
+	[Fact]
+	public void FractionalFormulaIsRefusedForAnIntegerField()
+	{
+		var manager = NewManager(null,
+			new AttributeDescription { DisplayName = "Price", Format = (int)AttributeFormat.Currency, AttributeOID = Attribute },
+			new AttributeDescription { DisplayName = "Quantity", Format = (int)AttributeFormat.Int32, AttributeOID = Category });
+		var integer = new DS.TPropertyTag(DS.ptLong.ConstVal, 3);
+
+		DS.OID[] dependencies = manager.TestFormulaForCalculatedField(Category, integer, "\"Quantity\" * 2 + \"Quantity\"");
+		Assert.Equal(2, dependencies.Length);
+		Assert.True(DS.OIDExtensions.IsEquals(Category, dependencies[1]));
+		Assert.Throws<ApplicationException>(() => manager.TestFormulaForCalculatedField(Category, integer, "\"Price\" * \"Quantity\""));
+		Assert.Throws<ApplicationException>(() => manager.TestFormulaForCalculatedField(Category, integer, "\"Weight\" * 2"));
+	}
+
+	class Fake<T> : RealProxy
+	{
+		readonly Func<string, object[], object> _Handler;
+
+		public Fake(Func<string, object[], object> handler) : base(typeof(T)) { _Handler = handler; }
+
+		public T Object { get { return (T)GetTransparentProxy(); } }
+
+		public override IMessage Invoke(IMessage message)
+		{
+			var call = (IMethodCallMessage)message;
+			return new ReturnMessage(_Handler(call.MethodName, call.InArgs), null, 0, call.LogicalCallContext, call);
+		}
+	}
+}
