@@ -7,7 +7,7 @@ using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.Formatters;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.DocumentTypeField;
+using Attributes = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.DocumentTypeField.Attributes;
 using Dravodor.TemplateLibrary;
 
 namespace Dravodor.JalmeZo.Reporting.Templates
@@ -278,20 +278,10 @@ namespace Dravodor.JalmeZo.Reporting.Templates
             /* Получение описание категории
              */
             CategoryDescription[] categoryDescriptions = _Session.ObjectDataManager.CategoriesManager.GetCategoryDescriptions(new OID[] { categories[0] },
-                                                                                                                CategoryDescription.Fields.Attributes
-                                                                                                                | CategoryDescription.Fields.AttributeCategories
-                                                                                                                | CategoryDescription.Fields.AttributeChilds
-                                                                                                                | CategoryDescription.Fields.AttributeFormat
-                                                                                                                | CategoryDescription.Fields.AttributeOID
-                                                                                                                | CategoryDescription.Fields.AttributeTag
-                                                                                                                | CategoryDescription.Fields.AttributeUniqueName,
+                                                                                                                CategoryDescription.Fields.Name,
                                                                                                                 AttributeDescription.Fields.Name
-                                                                                                                | AttributeDescription.Fields.Categories
-                                                                                                                | AttributeDescription.Fields.Childs
                                                                                                                 | AttributeDescription.Fields.Format
-                                                                                                                | AttributeDescription.Fields.OID
-                                                                                                                | AttributeDescription.Fields.Tag
-                                                                                                                | AttributeDescription.Fields.UniqueName,
+                                                                                                                | AttributeDescription.Fields.Tag,
                                                                                                                 true);
 
             if (categoryDescriptions == null || categoryDescriptions.Length == 0
@@ -330,7 +320,7 @@ namespace Dravodor.JalmeZo.Reporting.Templates
                         return value;
                     }
                     // Если атрибутом контейнером является многозначный атрибут, то попытаться получить его значения через обжекто менеджер
-                    if (attribute.Tag.Type == MVPropertyTypes.MVoid)
+                    if (attribute.Tag.Type == ptmvOID.ConstVal)
                     {
                         List<OID> resList = new List<OID>();
                         TableRestriction tableRestriction = new TableRestriction();
@@ -362,7 +352,7 @@ namespace Dravodor.JalmeZo.Reporting.Templates
 
                 // Only the configured container attribute gets filtered children; other
                 // multi-valued attributes keep their stored value.
-                if (attribute.Tag.Type == MVPropertyTypes.MVoid && _ContainerTag.IsEquals(attribute.Tag) && _ContentsRestriction.Restriction != null)
+                if (attribute.Tag.Type == ptmvOID.ConstVal && _ContainerTag.IsEquals(attribute.Tag) && _ContentsRestriction.Restriction != null)
                 {
                     OID[] containerChildren = _Session.ObjectDataManager.GetChildren(new OID[] { objectOID },
                                                                                 new TPropertyTag[] { _ContainerTag },
@@ -381,7 +371,7 @@ namespace Dravodor.JalmeZo.Reporting.Templates
                 /*  Определенный атрибут - ссылка на другой объект. 
                     Проделать действия для этого атрибута, что и для всех остальных
                 */
-                if (attribute.Tag.Type == Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.VPropertyTypes.OID
+                if (attribute.Tag.Type == ptOID.ConstVal
                     && attributeUniqueNames.Length > 1)
                 {
                     // When fewer categories than attributes remain, the next call gets an empty

@@ -1,4 +1,4 @@
-using Dravodor.JalmeZo.ExternalModules.TicketAuthentication.Schema.Dictionary;
+using static Dravodor.JalmeZo.ExternalModules.TicketAuthentication.Schema.Dictionary;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
 using System;
 using System.ComponentModel;

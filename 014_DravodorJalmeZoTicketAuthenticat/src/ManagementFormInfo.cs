@@ -17,7 +17,7 @@ namespace Dravodor.JalmeZo.TicketAuthentication.Plugin
 
         public FormContext Context
         {
-            get { return FormContext.ObjectContainerInplace; }
+            get { return FormContext.InplaceContainer; }
         }
 
         public FormPriority Priority

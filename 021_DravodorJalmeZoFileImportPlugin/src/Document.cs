@@ -5,13 +5,14 @@ using System.IO;
 using DS;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.IO;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
-using Dravodor.JalmeZo.FileImport.Plugin.Schema.FileDetails;
+using static Dravodor.JalmeZo.FileImport.Plugin.Schema.FileDetails;
 using OID = DS.OID;
+using Attributes = Dravodor.JalmeZo.FileImport.Plugin.Schema.FileDetails.Attributes;
 
 namespace Dravodor.JalmeZo.FileImport.Plugin
 {
@@ -134,7 +135,7 @@ namespace Dravodor.JalmeZo.FileImport.Plugin
 		public void UpdateFile(OID fileToUpdateID, string fullFileName)
 		{
 			//write BIN property
-			using (StreamEx streamEx = _Session.ObjectDataManager.UpdateBinaryStream(fileToUpdateID, Attachment.PR_ATTACH_DATA_BIN, BinaryStreamAccessMode.ReadWrite))
+			using (StreamEx streamEx = _Session.ObjectDataManager.UpdateBinaryStream(fileToUpdateID, Attachment.PR_ATTACH_DATA_BIN, BinaryStreamAccessMode.ReadAndWrite))
 			{
 				using (FileStream fsStream = File.OpenRead(fullFileName))
 				{

@@ -3,7 +3,7 @@ using System;
 using DS;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
-using Dravodor.JalmeZo.FileImport.Plugin.Schema.FileDetails;
+using static Dravodor.JalmeZo.FileImport.Plugin.Schema.FileDetails;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 
 namespace Dravodor.JalmeZo.FileImport.Plugin
@@ -64,7 +64,7 @@ namespace Dravodor.JalmeZo.FileImport.Plugin
 				OID parentFolderCategory = _Session.ObjectDataManager.CategoriesManager.GetObjectCategory(_Folder);
 				//get "PR_CONTAINER_CONTENTS" and extention "Attributes"
 				 AttributeDescription[][] descriptions = _Session.ObjectDataManager.CategoriesManager.GetAttributeDescriptionFromPropertyIds(new[] { parentFolderCategory },
-					 new[] { new[] { MessagesFolder.PR_CONTAINER_CONTENTS.Id } }, AttributeDescription.Fields.OID|AttributeDescription.Fields.ContainedCategoryOID);
+					 new[] { new[] { MessagesFolder.PR_CONTAINER_CONTENTS.Id } }, AttributeDescription.Fields.Tag|AttributeDescription.Fields.ContainedCategoryOID);
 				// Throws when the folder's category has no contents attribute describing contained
 				// documents.
 				if (descriptions == null || descriptions.Length == 0 || descriptions[0] == null || descriptions[0].Length == 0 || descriptions[0][0] == null)
@@ -73,8 +73,8 @@ namespace Dravodor.JalmeZo.FileImport.Plugin
 				OID documentOID = descriptions[0][0].ContainedCategoryOID;
 				
 				CategoryDescription[] categoryDescriptions = _Session.ObjectDataManager.CategoriesManager.GetCategoryDescriptions(new [] { documentOID }, 
-					CategoryDescription.Fields.Abstract|CategoryDescription.Fields.DisplayName|CategoryDescription.Fields.OID, 
-					AttributeDescription.Fields.OID|AttributeDescription.Fields.ContainedCategoryOID, true);
+					CategoryDescription.Fields.Abstract|CategoryDescription.Fields.DisplayName|CategoryDescription.Fields.CategoryOID, 
+					AttributeDescription.Fields.Tag|AttributeDescription.Fields.ContainedCategoryOID, true);
 				_DocumentCategoryName = categoryDescriptions[0].DisplayName;
 				// Abstract categories cannot be instantiated, so import stops here with the
 				// category name in the message.

@@ -7,6 +7,7 @@ using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
+using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
 
 namespace Dravodor.JalmeZo.FileImport.Plugin
 {
@@ -40,7 +41,7 @@ namespace Dravodor.JalmeZo.FileImport.Plugin
 		/// </summary>
 		private void _ProcessCache(OID[] documents)
 		{
-			OID[] docAttachments = _Session.ObjectDataManager.GetChildren(documents, new [] { ExternalModules.BusinessLogic.Schema.Document.Attributes.AttachedFiles.Tag }, null, true, true);
+			OID[] docAttachments = _Session.ObjectDataManager.GetChildren(documents, new [] { ExternalModules.BusinessLogic.Schema.Document.Attributes.AttachedFiles.Tag }, default(TableRestriction), true, true);
 			if (docAttachments == null || docAttachments.Length == 0)
 				return;
 			ObjectProperty[][] properties = _Session.ObjectDataManager.GetProperties(docAttachments, new [] { Attachment.PR_ATTACH_LONG_FILENAME, PropertyTags.ObjectModificationTime});

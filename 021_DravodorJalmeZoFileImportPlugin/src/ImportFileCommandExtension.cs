@@ -5,12 +5,9 @@ using Dravodor.FUIS.ErrorUI;
 using System.Windows.Forms;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
-using object_ = Dravodor.JalmeZo.ObjectModel.Data.Object;
-using IObject_ = Dravodor.JalmeZo.ObjectModel.Data.IObject;
 using Drawing = System.Drawing;
 using Action = Dravodor.FUIS.Action;
 using Plugins = Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
-using Resource = Dravodor.JalmeZo.FileImport.Plugin.Properties.Resources;
 
 namespace Dravodor.JalmeZo.FileImport.Plugin
 {
@@ -60,7 +57,7 @@ namespace Dravodor.JalmeZo.FileImport.Plugin
         public bool InstallCommands(ViewContext viewContext, IViewSite viewSite, ISelectionContext selectionContext, Plugins.IToolStripProvider toolStripProvider)
         {
             // Commands are installed only for folder views.
-            if (viewContext != ViewContext.Folder)
+            if (viewContext != ViewContext.ObjectBrowser)
                 return false;
 
             // Repeat calls for an installed context return true without adding a second menu item.

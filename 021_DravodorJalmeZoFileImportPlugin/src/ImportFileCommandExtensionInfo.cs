@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Resource = Dravodor.JalmeZo.FileImport.Plugin.Properties.Resources;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
 
@@ -16,6 +15,18 @@ namespace Dravodor.JalmeZo.FileImport.Plugin
         public ICommandsExtension Create()
         {
             return new ImportFileCommandExtension();
+        }
+
+        #endregion
+
+        #region ICommandsInfo Members
+
+        /// <summary>
+        /// The extension builds its own import action, so it declares none here.
+        /// </summary>
+        public IActionInfo[] ActionInfos
+        {
+            get { return null; }
         }
 
         #endregion

@@ -13,6 +13,7 @@ using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.HumanResources;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 using Dravodor.JalmeZo.ObjectModel.Data;
+using Dravodor.JalmeZo.ObjectModel.DataRepresentation;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
@@ -507,7 +508,7 @@ namespace Dravodor.JalmeZo.FileImport.Plugin
 		{
 			get
 			{
-				return FormContext.InplaceForm;
+				return FormContext.Inplace;
 			}
 		}
 
@@ -515,7 +516,7 @@ namespace Dravodor.JalmeZo.FileImport.Plugin
 		{
 			get
 			{
-				return FormPriority.Highest;
+				return FormPriority.AboveHigh;
 			}
 		}
 

@@ -2,7 +2,6 @@ using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectBrowser;
-using Dravodor.JalmeZo.ObjectModel.Errors;
 using System.Windows.Forms;
 
 
@@ -30,7 +29,7 @@ namespace Dravodor.JalmeZo.OIDFinder.Plugin {
         /// Any other status skips the refresh; the status is always returned unchanged.
         /// </summary>
         private ActionStatus _RefreshParentForm(ActionStatus actionStatus) {
-            if (actionStatus == ActionStatus.Success)
+            if (actionStatus == ActionStatus.Done)
                 _ParentForm.Control.Refresh();
             return actionStatus;
         }

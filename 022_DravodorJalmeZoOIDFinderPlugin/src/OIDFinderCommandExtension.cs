@@ -11,10 +11,8 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectBrowser;
-using Dravodor.JalmeZo.ObjectModel.Errors;
 using Dravodor.FUIS;
 
-using ObjectId = Dravodor.JalmeZo.ObjectModel.ObjectType.ObjectId;
 
 namespace Dravodor.JalmeZo.OIDFinder.Plugin {
     /// <summary>

@@ -7,10 +7,8 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation;
 using System.Windows.Forms;
 using DS;
 using omg.org.CORBA;
-using com.ibm.OBV;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectBrowser;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Document;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Tree;
 using Dravodor.FUIS.ErrorUI;
@@ -325,7 +323,7 @@ namespace Dravodor.JalmeZo.BackForward.Plugin
             ToolStripMenuItem item = new ToolStripMenuItem(
             string.IsNullOrEmpty(obj2add.ContainerAttributeName) ? obj2add.DisplayName :
             obj2add.DisplayName + "\\" + obj2add.ContainerAttributeName,            
-            IconManager.ImageList.Images[IconManager.GetIconIndex(obj2add.Session, categories[0], IconManager.IconTypes.Standard)]);
+            IconManager.ImageList.Images[IconManager.GetIconIndex(obj2add.Session, categories[0], IconManager.IconTypes.CategoryObject)]);
 
             item.ImageTransparentColor = IconManager.BackColor;
 
@@ -400,7 +398,7 @@ namespace Dravodor.JalmeZo.BackForward.Plugin
             public string DisplayName = string.Empty;
             public string ContainerAttributeName = string.Empty;
             public string CategoryName = string.Empty;
-            public DS.OID OID = Schema.Objects.UnspecifiedObjectOID;
+            public DS.OID OID = ApplicationServer.ObjectDataManagment.Schema.Objects.UnspecifiedObjectOID;
 
 
             #region IDisposable Members

@@ -31,6 +31,9 @@ namespace Dravodor.JalmeZo.ExternalModules.DirectoryIntegration
 		{
 			_ServerSessions = new Dictionary<DS.DCEUUID, WeakReference>();
 			_AuthenticationAlgorithmsProvider = new AuthenticationAlgorithmsProvider();
+			_LDAPServer = new LDAPS.Server();
+			_LDAPServer.ConnectionFactory = this;
+			_LDAPServer.Start();
 
 			TraceSource.Instance.TraceInformation(Resource.DirectoryIntegrationStarted);
 		}

@@ -71,7 +71,7 @@ namespace Dravodor.JalmeZo.ServerManagement.Plugin
             {
                 for (int index = 0; index < PROTECTED_CATEGORIES.Length; index++)
                 {
-                    if (_Acc.GetACL(PROTECTED_CATEGORIES[index], ApplicationServer.AccessControl.Schema.Objects.ActorsDictionaryOID).Read == PermissionState.Allow)
+                    if (_Acc.GetACL(PROTECTED_CATEGORIES[index], ApplicationServer.AccessControl.Schema.Objects.ActorsDictionaryOID).Read == PermissionState.Allowed)
                     {
                         return false;
                     }
@@ -96,10 +96,10 @@ namespace Dravodor.JalmeZo.ServerManagement.Plugin
                         // Only categories that do not already allow Read are written, and only the
                         // Read field is set, so other permissions on existing entries stay as they
                         // are.
-                        if (_Acc.GetACL(PROTECTED_CATEGORIES[index], ApplicationServer.AccessControl.Schema.Objects.ActorsDictionaryOID).Read != PermissionState.Allow)
+                        if (_Acc.GetACL(PROTECTED_CATEGORIES[index], ApplicationServer.AccessControl.Schema.Objects.ActorsDictionaryOID).Read != PermissionState.Allowed)
                         {
                             ACL acl = new ACL();
-                            acl.Read = PermissionState.Allow;
+                            acl.Read = PermissionState.Allowed;
                             ACL.Fields fields = ACL.Fields.Read;
                             _Acc.SetACL(PROTECTED_CATEGORIES[index], ApplicationServer.AccessControl.Schema.Objects.ActorsDictionaryOID, acl, fields);
                         }

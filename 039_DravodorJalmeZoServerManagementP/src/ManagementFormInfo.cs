@@ -19,12 +19,12 @@ namespace Dravodor.JalmeZo.ServerManagement.Plugin
 
         public FormContext Context
         {
-            get { return FormContext.Toolbar; }
+            get { return FormContext.Inplace; }
         }
 
         public FormPriority Priority
         {
-            get { return FormPriority.Primary; }
+            get { return FormPriority.High; }
         }
 
         /// <summary>

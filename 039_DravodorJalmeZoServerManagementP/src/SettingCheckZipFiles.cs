@@ -4,9 +4,9 @@ using System.Windows.Forms;
 using Dravodor.TemplateLibrary;
 
 using Dravodor.JalmeZo.ObjectModel.Data;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ManagementSettings;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.ServerLibraries.Attributes;
+using static Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.ServerLibraries.Attributes;
 using Dravodor.JalmeZo.ServerManagement.Plugin;
 
 namespace Dravodor.JalmeZo.ServerManagement.Plugin

@@ -1,8 +1,8 @@
 using System;
 using System.Windows.Forms;
 
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.GroupedViews.Scheme;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.HomeFolders.Schema;
+using static Dravodor.JalmeZo.ExternalModules.BusinessLogic.GroupedViews.Scheme;
+using static Dravodor.JalmeZo.ExternalModules.BusinessLogic.HomeFolders.Schema;
 
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ManagementSettings;

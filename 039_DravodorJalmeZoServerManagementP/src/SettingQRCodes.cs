@@ -5,8 +5,8 @@ using System.Windows.Forms;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.QRCodes;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ManagementSettings;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.ServerLibraries.Attributes;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.ServerLibraries.Attributes;
 
 namespace Dravodor.JalmeZo.ServerManagement.Plugin
 {

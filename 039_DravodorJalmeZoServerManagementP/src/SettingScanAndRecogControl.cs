@@ -2,7 +2,7 @@ using Dravodor.TemplateLibrary;
 using System.Windows.Forms;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ManagementSettings;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.ServerLibraries.Attributes;
+using static Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.ServerLibraries.Attributes;
 using Dravodor.JalmeZo.ServerManagement.Plugin;
 
 namespace Dravodor.JalmeZo.ServerManagement.Plugin

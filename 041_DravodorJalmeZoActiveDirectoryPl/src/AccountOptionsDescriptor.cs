@@ -28,13 +28,13 @@ namespace Dravodor.JalmeZo.ActiveDirectory.Plugin
 		public override String ToString()
 		{
 			String result = String.Empty;
-			if ((Options & AccountOptions.ChangePwdOnNextLogon) == AccountOptions.ChangePwdOnNextLogon)
+			if ((Options & AccountOptions.ChangePasswordOnNextLogon) == AccountOptions.ChangePasswordOnNextLogon)
 				result += String.Format("{0}{1} ", Resources.ChangePwdOnNextLogon, ";");
-			if ((Options & AccountOptions.PasswordChangeDisabled) == AccountOptions.PasswordChangeDisabled)
+			if ((Options & AccountOptions.UserCannotChangePassword) == AccountOptions.UserCannotChangePassword)
 				result += String.Format("{0}{1} ", Resources.PasswordChangeDisabled, ";");
-			if ((Options & AccountOptions.PasswordNotExpired) == AccountOptions.PasswordNotExpired)
+			if ((Options & AccountOptions.PasswordNeverExpires) == AccountOptions.PasswordNeverExpires)
 				result += String.Format("{0}{1} ", Resources.PasswordNotExpired, ";");
-			if ((Options & AccountOptions.AccountDisabled) == AccountOptions.AccountDisabled)
+			if ((Options & AccountOptions.Disabled) == AccountOptions.Disabled)
 				result += String.Format("{0}{1} ", Resources.AccountDisabled, ";");
 			return result.Trim();
 		}
@@ -46,13 +46,13 @@ namespace Dravodor.JalmeZo.ActiveDirectory.Plugin
 		public String TollTopToString()
 		{
 			String result = String.Empty;
-			if ((Options & AccountOptions.ChangePwdOnNextLogon) == AccountOptions.ChangePwdOnNextLogon)
+			if ((Options & AccountOptions.ChangePasswordOnNextLogon) == AccountOptions.ChangePasswordOnNextLogon)
 				result += String.Format("{0}{1}\r", Resources.ChangePwdOnNextLogon, ";");
-			if ((Options & AccountOptions.PasswordChangeDisabled) == AccountOptions.PasswordChangeDisabled)
+			if ((Options & AccountOptions.UserCannotChangePassword) == AccountOptions.UserCannotChangePassword)
 				result += String.Format("{0}{1}\r", Resources.PasswordChangeDisabled, ";");
-			if ((Options & AccountOptions.PasswordNotExpired) == AccountOptions.PasswordNotExpired)
+			if ((Options & AccountOptions.PasswordNeverExpires) == AccountOptions.PasswordNeverExpires)
 				result += String.Format("{0}{1}\r", Resources.PasswordNotExpired, ";");
-			if ((Options & AccountOptions.AccountDisabled) == AccountOptions.AccountDisabled)
+			if ((Options & AccountOptions.Disabled) == AccountOptions.Disabled)
 				result += String.Format("{0}{1}\r", Resources.AccountDisabled, ";");
 			return result.Trim();
 		}

@@ -23,10 +23,10 @@ namespace Dravodor.JalmeZo.ActiveDirectory.Plugin
             // Runs after InitializeComponent so the controls it works on already exist.
             FontApplier.ApplyFont(this);
 			 //=====включение/выключение галочек======
-			_ChangePwdOnNextLogonCheckBox.Checked = (accountOptions & AccountOptions.ChangePwdOnNextLogon) == AccountOptions.ChangePwdOnNextLogon;
-			_PasswordChangeDisabledCheckBox.Checked = (accountOptions & AccountOptions.PasswordChangeDisabled) == AccountOptions.PasswordChangeDisabled;
-			_PasswordNotExpiredCheckBox.Checked = (accountOptions & AccountOptions.PasswordNotExpired) == AccountOptions.PasswordNotExpired;
-            _AccountDisabledCheckBox.Checked = (accountOptions & AccountOptions.AccountDisabled) == AccountOptions.AccountDisabled;
+			_ChangePwdOnNextLogonCheckBox.Checked = (accountOptions & AccountOptions.ChangePasswordOnNextLogon) == AccountOptions.ChangePasswordOnNextLogon;
+			_PasswordChangeDisabledCheckBox.Checked = (accountOptions & AccountOptions.UserCannotChangePassword) == AccountOptions.UserCannotChangePassword;
+			_PasswordNotExpiredCheckBox.Checked = (accountOptions & AccountOptions.PasswordNeverExpires) == AccountOptions.PasswordNeverExpires;
+            _AccountDisabledCheckBox.Checked = (accountOptions & AccountOptions.Disabled) == AccountOptions.Disabled;
 		}
 
 		#endregion Constructors 

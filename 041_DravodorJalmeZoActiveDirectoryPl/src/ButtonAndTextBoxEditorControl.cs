@@ -60,13 +60,13 @@ namespace Dravodor.JalmeZo.ActiveDirectory.Plugin
 					//считываем значения галочек с формы.
 					currentValue = 0;
 					if (accountSettingsForm.UserMustChangePasswordAtNextLogon)
-						currentValue |= AccountOptions.ChangePwdOnNextLogon;
+						currentValue |= AccountOptions.ChangePasswordOnNextLogon;
 					if (accountSettingsForm.UserCannotChangePassword)
-						currentValue |= AccountOptions.PasswordChangeDisabled;
+						currentValue |= AccountOptions.UserCannotChangePassword;
 					if (accountSettingsForm.PasswordNeverExpires)
-						currentValue |= AccountOptions.PasswordNotExpired;
+						currentValue |= AccountOptions.PasswordNeverExpires;
 					if (accountSettingsForm.AccountIsDisabled)
-						currentValue |= AccountOptions.AccountDisabled;
+						currentValue |= AccountOptions.Disabled;
 
 					// The Value setter marks the edit as changed, refreshes the text and dirties
 					// the grid cell before AfterButtonClick fires.

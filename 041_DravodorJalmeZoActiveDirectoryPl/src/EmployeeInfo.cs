@@ -27,7 +27,7 @@ namespace Dravodor.JalmeZo.ActiveDirectory.Plugin
             {
                 FullName = name,
                 Login = login,
-                AccountOptions = AccountOptions.ChangePwdOnNextLogon
+                AccountOptions = AccountOptions.ChangePasswordOnNextLogon
             };
 			// OIDs and the FMail code are stored exactly as passed; none is checked for null.
 			_DepartmentOID = departmentOID; 

@@ -6,15 +6,13 @@ using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.XDocuments;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms.Documents;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Messaging;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 using Dravodor.AdministratorWizard.UI.Users;
-using Dravodor.JalmeZo.ApplicationServer.Setup.Schema;
 using System.Windows.Forms;
 using Dravodor.AdministratorWizard.UI;
+using String = System.String;
 
 namespace Dravodor.AdministratorWizard.UI
 {

@@ -1,4 +1,4 @@
-using DS = Dravodor.JalmeZo.Cryptography;
+
 using OIDConverter = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
 
 namespace Dravodor.JalmeZo.DigitalSignature

@@ -7,7 +7,6 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
 using DS;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Objects;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
 using Dravodor.JalmeZo.ObjectModel.Data;
 
@@ -135,7 +134,7 @@ namespace Dravodor.JalmeZo.Clipboard.Plugin
             DS.OID[] objectIds = null;
             this.GetClipboardOIDs(out objectIds);
                                                         
-            IManager accessManager = currentSelectedItem.Object.Session.ObjectDataManager.AccessControlManager;
+            Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.IManager accessManager = currentSelectedItem.Object.Session.ObjectDataManager.AccessControlManager;
 
             OID currentObjectId = currentSelectedItem.Object.Id;
             
@@ -201,7 +200,7 @@ namespace Dravodor.JalmeZo.Clipboard.Plugin
         }
 
 
-        private void _InitAccessRights(IManager accessManager, OID currentObjectId)
+        private void _InitAccessRights(Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.IManager accessManager, OID currentObjectId)
         {
             // Each query takes a one-element array, so element 0 is the answer for
             // currentObjectId.
@@ -284,7 +283,7 @@ namespace Dravodor.JalmeZo.Clipboard.Plugin
         /// </summary>
         public bool InstallCommands(ViewContext viewContext, IViewSite viewSite, ISelectionContext selectionContext, IToolStripProvider toolStripProvider)
         {
-            if (viewContext != ViewContext.ObjectTreeView)
+            if (viewContext != ViewContext.ObjectBrowser)
             {
                 return false;
             }
@@ -376,7 +375,7 @@ namespace Dravodor.JalmeZo.Clipboard.Plugin
                 if (this._CurrentSelectionContext[0].ContainerAttribute == null)
                 {
                     Dravodor.JalmeZo.ObjectModel.Data.IAttributeDescriptionHolder[] containerAttributes =
-                    this._CurrentSelectionContext[0].Object.Category.GetMultiContainerAttributes( AttributesQueryContext.EvenHiddenAttributes, null);
+                    this._CurrentSelectionContext[0].Object.Category.GetMultiContainerAttributes( AttributesQueryContext.Contents, null);
                     if (containerAttributes.Length == 1)
                     {
                         containerAttribute = containerAttributes[0];

@@ -142,5 +142,59 @@ namespace Dravodor.JalmeZo.Clipboard.Plugin {
                 return ResourceManager.GetString("PasteText", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The view settings of the target will be overwritten. Continue?.
+        /// </summary>
+        internal static string Overwrite {
+            get {
+                return ResourceManager.GetString("Overwrite", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Paste copy.
+        /// </summary>
+        internal static string PasteCopyText {
+            get {
+                return ResourceManager.GetString("PasteCopyText", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Paste folder copy.
+        /// </summary>
+        internal static string PasteFolderCopyText {
+            get {
+                return ResourceManager.GetString("PasteFolderCopyText", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Paste link.
+        /// </summary>
+        internal static string PasteLinkText {
+            get {
+                return ResourceManager.GetString("PasteLinkText", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Paste route copy.
+        /// </summary>
+        internal static string PasteRouteCopyText {
+            get {
+                return ResourceManager.GetString("PasteRouteCopyText", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Paste view.
+        /// </summary>
+        internal static string PasteViewText {
+            get {
+                return ResourceManager.GetString("PasteViewText", resourceCulture);
+            }
+        }
     }
 }

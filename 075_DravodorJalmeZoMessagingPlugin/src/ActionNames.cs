@@ -1,4 +1,3 @@
-using Dravodor.FUIS.Commands;
 
 namespace Dravodor.JalmeZo.Messaging.Plugin
 {

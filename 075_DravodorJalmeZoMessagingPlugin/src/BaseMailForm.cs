@@ -30,6 +30,9 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Tree;
 using Dravodor.FUIS;
 using Dravodor.FUIS.ErrorUI;
 using Dravodor.FUIS.Controls.AdditionalInformation;
+using AdditionalInformationControlHelper = Dravodor.FUIS.Controls.AdditionalInformation.AdditionalInformationControlHelper;
+using AdditionalInformationControl = Dravodor.FUIS.Controls.AdditionalInformation.AdditionalInformationControl;
+using AttachmentsInplaceForm = Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Attachment.Forms.AttachmentsInplaceForm;
 
 namespace Dravodor.JalmeZo.Messaging.Plugin
 {
@@ -237,7 +240,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin
 
             try
             {
-                OID wastebasketFolderOID = ObjectHolder.Session.GetSpecialMessagingFolder(SpecialMessagingFolder.Wastebasket);
+                OID wastebasketFolderOID = ObjectHolder.Session.GetSpecialMessagingFolder(SpecialMessagingFolder.WasteBasket);
                 // Without a wastebasket folder the move cannot happen. The exception is caught
                 // below and shown to the user, and nothing is moved.
                 if (wastebasketFolderOID.IsEmptyOrUnspecified())
@@ -251,8 +254,8 @@ namespace Dravodor.JalmeZo.Messaging.Plugin
                 // If openned in browser, close form
                 IDefaultWindowForm browserForm = ViewSite.ContextForm as IDefaultWindowForm;
                 // The browser window is shut down only when QueryShutdown does not return
-                // AllowsShutdown.
-                if (browserForm != null && browserForm.QueryShutdown(ShutdownMode.UserClosing) != ShutdownStatus.AllowsShutdown)
+                // Done.
+                if (browserForm != null && browserForm.QueryShutdown(ShutdownMode.QuerySaveChanges) != ShutdownStatus.Done)
                 {
                     browserForm.Shutdown();
                 }
@@ -361,7 +364,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin
                     return;
                 }
 
-                if (ObjectSite.SaveObject() == ActionStatus.ActionFailed)
+                if (ObjectSite.SaveObject() == ActionStatus.Failed)
                 {
                     return;
                 }
@@ -477,7 +480,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin
             // For messages located not in wastebasket box, show
             moveToWastebasket.Visible = true;
 
-            OID wastebasket = ObjectHolder.Session.GetSpecialMessagingFolder(SpecialMessagingFolder.Wastebasket); 
+            OID wastebasket = ObjectHolder.Session.GetSpecialMessagingFolder(SpecialMessagingFolder.WasteBasket); 
             if (ObjectHolder.Parent != null && ObjectHolder.Parent.Id.IsEquals(wastebasket))
             {
                 moveToWastebasket.Visible = false;
@@ -500,7 +503,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin
             {
                 _SetVisibilityToReplyForwardButtons(true, true);
             }
-            else if (buttonsToShow == ReplyForwardHelper.ReplyForwardButtonsEnum.No)
+            else if (buttonsToShow == ReplyForwardHelper.ReplyForwardButtonsEnum.None)
             {
                 _SetVisibilityToReplyForwardButtons(false, false);
             }
@@ -600,7 +603,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin
 			if (!Activated)
 			{
 				// Invalidate loaded properties
-				ObjectHolder.ReSetFetchedAttributes();
+				ObjectHolder.ReSetFetchedAttributes(new DS.TPropertyTag[0]);
 				_MailRecipientsContainer.Activate();
 			}
 
@@ -640,7 +643,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin
 
 			// A new message with no body gets an empty editor, and its subject is not loaded.
 			// Every other case loads both the body and the subject.
-			if(IsNew && BaseMailMessageHelper.DetectBodyType(ObjectHolder) == BodyType.NoBody)
+			if(IsNew && BaseMailMessageHelper.DetectBodyType(ObjectHolder) == BodyType.None)
 			{
 				_BodyControl.InitNew(ObjectHolder);
 			}
@@ -763,7 +766,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin
                     loadedObject.Category, 
                     this, 
                     false, 
-                    FormContext.OpenedOnUserRequest);
+                    FormContext.Window);
 
                 IDefaultWindowForm defaultWindow = windowForm as IDefaultWindowForm;
                 // Nothing is shown if the opened window is not a default window or has no active
@@ -1046,6 +1049,16 @@ namespace Dravodor.JalmeZo.Messaging.Plugin
 			set { _SubjectControl.Subject.Text = value; }
         }
 
+        internal Label SubjectLabel
+        {
+			get { return _SubjectControl.SubjectLabel; }
+        }
+
+        internal SubjectRichTextBox SubjectRichTextBox
+        {
+			get { return _SubjectControl.Subject; }
+        }
+
         /// <summary>
         /// Gets or sets string representing all recipients in TO field
         /// </summary>
@@ -1179,7 +1192,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin
         /// <returns>Returns value of the importance</returns>
         protected virtual MessageImportance _MessageImportance()
         {
-            return MessageImportance.Normal;
+            return MessageImportance.Medium;
         }
 
         /// <summary>
@@ -1211,7 +1224,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin
                 }
 
                 IObjectPropertyHolder priority = ObjectHolder[Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Message.PR_IMPORTANCE];
-                MessageImportance currentPriorityValue = MessageImportance.Normal;
+                MessageImportance currentPriorityValue = MessageImportance.Medium;
                 // Each option falls back to a default when its attribute has no value: Normal
                 // importance, false for the reports, and 0 for sensitivity. The value is passed as
                 // the old value to ProcessValueChanged, so the change is tracked.

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Forms;
-using Dravodor.JalmeZo.ApplicationServer.Converters.OID;
 using Dravodor.JalmeZo.ApplicationServer.Messaging;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Dravodor.JalmeZo.ObjectModel.Data;
@@ -52,13 +51,13 @@ namespace Dravodor.JalmeZo.Messaging.Plugin
 			base.ActivateRoutine();
 
 			OID[] arrSpecialOIDs = Session.GetSpecialMessagingFolders(
-				SpecialMessagingFolder.OutboundMessageFolder,
-				SpecialMessagingFolder.UnsentMessageFolder,
-				SpecialMessagingFolder.SentMessageFolder,
-				SpecialMessagingFolder.InboundMessageFolder,
-				SpecialMessagingFolder.DeletedMessagesFolder,
-				SpecialMessagingFolder.JunkMessagesFolder,
-				SpecialMessagingFolder.DraftOutboundMessagesFolder);
+				SpecialMessagingFolder.Outbox,
+				SpecialMessagingFolder.Contacts,
+				SpecialMessagingFolder.SentMessages,
+				SpecialMessagingFolder.Inbox,
+				SpecialMessagingFolder.WasteBasket,
+				SpecialMessagingFolder.SuggestedContacts,
+				SpecialMessagingFolder.Drafts);
 
 			if ((arrSpecialOIDs != null) && (0 < arrSpecialOIDs.Length))
 			{
@@ -111,7 +110,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin
 
 			((ITransactiveEntity)ObjectHolder.Parent).SaveChanges();
 
-			return ActionStatus.OperationSuccessfulComplete;
+			return ActionStatus.Done;
 		}
 
 		#endregion //Implemetation IDefaultWindowForm

@@ -29,7 +29,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin
 		{
 			get
 			{
-				return FormContext.Application;
+				return FormContext.Inplace;
 			}
 		}
 
@@ -41,7 +41,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin
 			get
 			{
 				// Core priority, unlike the Low priority used by the inbound message view.
-				return FormPriority.Core;
+				return FormPriority.High;
 			}
 		}
 

@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel;
 using Dravodor.JalmeZo.ObjectModel.Data;
-using Dravodor.JalmeZo.UIXObjects.ExternalModules.Messaging;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.MailRecipientContainer;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
 

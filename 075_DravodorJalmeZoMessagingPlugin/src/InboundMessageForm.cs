@@ -3,7 +3,6 @@ using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
-using Dravodor.JalmeZo.ObjectModel.Schema;
 using System.Text;
 
 namespace Dravodor.JalmeZo.Messaging.Plugin
@@ -77,7 +76,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin
 			IObjectPropertyHolder ophMessageImportance = ObjectHolder[Message.PR_IMPORTANCE];
 			if (ophMessageImportance.Exists)
 				return (MessageImportance)ophMessageImportance.IntValue;
-			return MessageImportance.Normal;
+			return MessageImportance.Medium;
 		}
 
 		/// <summary>

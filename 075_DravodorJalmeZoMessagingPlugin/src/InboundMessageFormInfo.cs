@@ -86,7 +86,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin
 		{
 			get
 			{
-				return FormContext.Application;
+				return FormContext.Inplace;
 			}
 		}
 

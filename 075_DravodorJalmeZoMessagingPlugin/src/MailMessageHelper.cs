@@ -1,34 +1,11 @@
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;
-using Dravodor.JalmeZo.ApplicationServer.Concrete;
 using Dravodor.JalmeZo.ApplicationServer.Messaging;
-using Dravodor.JalmeZo.ApplicationServer.Messaging.Enumerations;
 using Dravodor.JalmeZo.Messaging.Plugin.MessagesContainer;
-using Dravodor.JalmeZo.ObjectModel.Application;
-using Dravodor.JalmeZo.ObjectModel.Common;
-using Dravodor.JalmeZo.ObjectModel.Common.Extensions;
-using Dravodor.JalmeZo.ObjectModel.Constants;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Scheme.ObjectScheme;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Services;
 using Dravodor.JalmeZo.ObjectModel.Data;
-using Dravodor.JalmeZo.UIXObjects.ExternalModules.Messaging;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectBrowser;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectProviderMultiColumnContainer;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectProviderMultiColumnContainer.ObjectBrowser;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.ExternalModules;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.View;
-using Dravodor.JalmeZo.ObjectModel.Exceptions;
-using Dravodor.JalmeZo.ObjectModel.Application.ApplicationDB;
-using Dravodor.JalmeZo.Messaging.Plugin.mailMessageData;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Scheme.SchemeElements;
-using Dravodor.JalmeZo.UI.Dialogs;
-using Dravodor.JalmeZo.ObjectModel.Attachments;
-using Dravodor.JalmeZo.ObjectModel.Common.DocumentGenerator;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Scheme.Public;
-using Dravodor.JalmeZo.ObjectModel.XmlSerializing;
-using Dravodor.JalmeZo.ObjectModel.Application.ExternalModules;
 using System.Configuration;
 
 namespace Dravodor.JalmeZo.Messaging.Plugin {

@@ -118,7 +118,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin
             {
                 // The shutdown query runs before Shutdown so open forms can respond to the exit
                 // first.
-                _FormManager.QueryShutdown(ShutdownMode.Exit);
+                _FormManager.QueryShutdown(ShutdownMode.QuerySaveChanges);
                 _FormManager.Shutdown();
             }
             else

@@ -11,22 +11,18 @@ using Dravodor.JalmeZo.Messaging.MailMessageAdapting.Convertion;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Specialized;
 using Dravodor.JalmeZo.Messaging.Plugin.BodyEditor;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging;
 using Dravodor.JalmeZo.Messaging.Plugin.Tracking;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Object;
 using Dravodor.JalmeZo.ApplicationServer.ServerSettings.Schema;
 using Dravodor.JalmeZo.ApplicationServer.UserSettings.Mail;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.MailLibrary;
 using Dravodor.JalmeZo.Messaging.Plugin.Exceptions;
 using Dravodor.JalmeZo.Messaging.Plugin.OtherAddress;
 using Dravodor.JalmeZo.Messaging.Plugin.Recipient;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Collections;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
-using DS = JalmeZoApplicationServerDotNetProxyStubs;
 using IPersistObject = Dravodor.JalmeZo.ObjectModel.DataRepresentation.IPersistObject;
 using Message = Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Message;
 using Dravodor.JalmeZo.ThreadManagement;
@@ -34,11 +30,12 @@ using Dravodor.TemplateLibrary;
 using Dravodor.JalmeZo.Messaging.Plugin.Properties;
 using Dravodor.JalmeZo.ObjectModel;
 using Dravodor.FUIS;
-using Dravodor.JalmeZo.ApplicationServer.UserSettings.Common;
 using Dravodor.JalmeZo.ObjectModel.Data.UserSettings.Mail;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Common;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.MailRecipientContainer.MailTextBox;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.MailRecipientContainer;
+using String = System.String;
+using MailTextBox = Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.MailRecipientContainer.MailTextBox;
+using MailLibrary = Dravodor.JalmeZo.ExternalModules.BusinessLogic.MailLibrary.MailLibrary;
 
 namespace Dravodor.JalmeZo.Messaging.Plugin
 {
@@ -146,15 +143,15 @@ namespace Dravodor.JalmeZo.Messaging.Plugin
                 if (flags.Exists)
                 {
                     // The unsent flag is added to any existing flags, not written in their place.
-                    flags.IntValue = flags.IntValue | (int)MessageFlags.mfUnsent;
+                    flags.IntValue = flags.IntValue | (int)MessageFlags.MSGFLAG_UNSENT;
                 }
                 else
                 {
-                    flags.IntValue = (int)MessageFlags.mfUnsent;
+                    flags.IntValue = (int)MessageFlags.MSGFLAG_UNSENT;
                 }
 
                 //Set the object type as 'message'
-                this.ObjectHolder[JalmeZo.ApplicationServer.Messaging.Schema.Object.Attributes.PR_OBJECT_TYPE.Tag].IntValue = (int)JalmeZoObjectType.Message;
+                this.ObjectHolder[JalmeZo.ApplicationServer.Messaging.Schema.Object.Attributes.PR_OBJECT_TYPE.Tag].IntValue = (int)ApplicationServer.Messaging.ObjectType.Message;
 
                 //Set to readed
                 ObjectHolder[PropertyTags.ObjectReaded].BoolValue = true;
@@ -403,9 +400,9 @@ namespace Dravodor.JalmeZo.Messaging.Plugin
             // the first is appended. The flag is set only after a successful append, so a user
             // without a default signature is queried again each time a document loads.
             DS.OID[] signture = ObjectHolder.Session.ObjectDataManager.GetChildren(new DS.OID[] { ObjectHolder.Session.UserPrivateRootOID }, 
-                                    new DS.TPropertyTag[] { UserFoldersStorage.Attributes.Signatures.Tag }, 
-                                    new JalmeZo.ApplicationServer.Converters.Restrictions.TableRestrictionHelper((int)JalmeZo.ApplicationServer.Messaging.Schema.ObjectContainer.TableRestrictionsFlag.trfAndComplexityLevel, 
-                                            new JalmeZo.ApplicationServer.Converters.Restrictions.IRestrictionHelper[] { new JalmeZo.ApplicationServer.Converters.Restrictions.PropertyRestrictionHelper(Signature.Attributes.Default.Tag, true, (int)JalmeZo.ApplicationServer.Messaging.Schema.ObjectContainer.PropertyRestrictionsFlag.prfEqualityFlag) }).GetTableRestriction(), true, true);
+                                    new DS.TPropertyTag[] { ApplicationServer.Messaging.Schema.UserFoldersStorage.Attributes.Signatures.Tag }, 
+                                    new JalmeZo.ApplicationServer.Converters.Restrictions.TableRestrictionHelper(DS.resAND.ConstVal, 
+                                            new JalmeZo.ApplicationServer.Converters.Restrictions.IRestrictionHelper[] { new JalmeZo.ApplicationServer.Converters.Restrictions.PropertyRestrictionHelper(ApplicationServer.Messaging.Schema.Signature.Attributes.Default.Tag, true, DS.relopEQ.ConstVal) }).GetTableRestriction(), true, true);
             if (signture != null && signture.Length > 0)
             {
                 using (IObjectHolder objectHolder = ObjectHolder.OpenObject(null, signture[0]))
@@ -534,10 +531,10 @@ namespace Dravodor.JalmeZo.Messaging.Plugin
             // only when both its address and its type are non-empty.
             if (ReplyInfo != null && ReplyInfo.RecipientFrom != null && !string.IsNullOrEmpty(ReplyInfo.RecipientFrom.Address) && !string.IsNullOrEmpty(ReplyInfo.RecipientFrom.Type))
             {
-                defaultRecipient = new MailTextBox.RichEditItem2 { Tag = ReplyInfo.RecipientFrom, IsUnderlined = true };
+                defaultRecipient = new MailTextBox.RichEditItem { Tag = ReplyInfo.RecipientFrom, IsUnderlined = true };
             }
             else if (userDefaultAddress != null)
-                defaultRecipient = new MailTextBox.RichEditItem2 { Tag = userDefaultAddress, IsUnderlined = true };
+                defaultRecipient = new MailTextBox.RichEditItem { Tag = userDefaultAddress, IsUnderlined = true };
 
             // Clearing first keeps the menu from growing with duplicate entries when this method
             // runs more than once.
@@ -593,7 +590,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin
                 {
                     //Адрес по умолчанию для пользователя не указан
                     //Выбираем первый адрес, полученный в этом методе
-                    defaultRecipient = new MailTextBox.RichEditItem2 { Tag = addresses3[0], IsUnderlined = true };
+                    defaultRecipient = new MailTextBox.RichEditItem { Tag = addresses3[0], IsUnderlined = true };
                 }
                 else
                 {
@@ -602,7 +599,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin
                     // A JALMEZO default is replaced by the first address from the list, but only
                     // when internal sending is denied.
                     if (defaultAddress != null && defaultAddress.Type == "JALMEZO" && onlyInternalSend)
-                        defaultRecipient = new MailTextBox.RichEditItem2 { Tag = addresses3[0], IsUnderlined = true };
+                        defaultRecipient = new MailTextBox.RichEditItem { Tag = addresses3[0], IsUnderlined = true };
                 }
 
                 //Проверяем, если возможно, то присваиваем адрес
@@ -673,7 +670,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin
                 return;
             }
             _SetAddressToSendAccountProperty(address3);
-            MailTextBox.RichEditItem2 address = new MailTextBox.RichEditItem2 { Tag = address3, IsUnderlined = true };
+            MailTextBox.RichEditItem address = new MailTextBox.RichEditItem { Tag = address3, IsUnderlined = true };
             
             MailContainer.RecipientListControlFrom.RichTextBox.Items.Clear();
             MailContainer.RecipientListControlFrom.RichTextBox.Items.Add(address);
@@ -718,7 +715,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin
 
         protected override void InstallCommands()
         {
-            if (ViewContext == ViewContext.Detached)
+            if (ViewContext == ViewContext.NoContext)
                 return;
 
             // Commands are not installed on detached views or when there is no status strip.
@@ -803,7 +800,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin
             {
                 using (IObjectHolder rootObject = Session.OpenObject(Session.UserPrivateRootOID))
                 {
-                    using(IWindowForm form = (IWindowForm)rootObject.Category.FormInfoManager.OpenForm(FormContext.ModalWindow, null))
+                    using(IWindowForm form = (IWindowForm)rootObject.Category.FormInfoManager.OpenForm(FormContext.Window, null))
                     {
                         if(form == null)
                             return;
@@ -852,11 +849,11 @@ namespace Dravodor.JalmeZo.Messaging.Plugin
             }
             using (IObjectHolder root2 = Session.OpenObject(Session.UserPrivateRootOID))
             {
-                root2.ReSetFetchedAttributes(new DS.TPropertyTag[] { UserFoldersStorage.Attributes.Signatures.Tag });
+                root2.ReSetFetchedAttributes(new DS.TPropertyTag[] { ApplicationServer.Messaging.Schema.UserFoldersStorage.Attributes.Signatures.Tag });
                 // The container is stored in a field so it stays alive after root2 is disposed. It
                 // is replaced each time the drop-down opens and is disposed only in Shutdown.
-                _Container = root2[UserFoldersStorage.Attributes.Signatures.Tag].OpenChildrenObjectsContainer();
-                _Container.ReSetFetchedAttributes(new DS.TPropertyTag[]{Signature.Attributes.Priority.Tag, Signature.Attributes.Body.Tag, PropertyTags.DisplayName});
+                _Container = root2[ApplicationServer.Messaging.Schema.UserFoldersStorage.Attributes.Signatures.Tag].OpenChildrenObjectsContainer();
+                _Container.ReSetFetchedAttributes(new DS.TPropertyTag[]{ApplicationServer.Messaging.Schema.Signature.Attributes.Priority.Tag, ApplicationServer.Messaging.Schema.Signature.Attributes.Body.Tag, PropertyTags.DisplayName});
 
                 // SortedDictionary enumerates by ascending key, so the menu lists signatures from
                 // the lowest priority number to the highest.
@@ -865,9 +862,9 @@ namespace Dravodor.JalmeZo.Messaging.Plugin
                 int undefinedPriority = 100;
                 foreach (IObjectHolder holder in _Container.QueryObjects(0, true))
                 {
-                    if (holder[Signature.Attributes.Priority.Tag].Exists)
+                    if (holder[ApplicationServer.Messaging.Schema.Signature.Attributes.Priority.Tag].Exists)
                     {
-                        sortedSignatures[holder[Signature.Attributes.Priority.Tag].IntValue] = holder;
+                        sortedSignatures[holder[ApplicationServer.Messaging.Schema.Signature.Attributes.Priority.Tag].IntValue] = holder;
                     }
                     else
                     {
@@ -889,7 +886,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin
                         // ToolStripItem_Click passes a null Tag to _AppendSignature, which ignores
                         // it. A signature without a body therefore shows up in the menu but
                         // appends nothing.
-                        if (item.Value[Signature.Attributes.Body.Tag] != null && item.Value[Signature.Attributes.Body.Tag].Exists)
+                        if (item.Value[ApplicationServer.Messaging.Schema.Signature.Attributes.Body.Tag] != null && item.Value[ApplicationServer.Messaging.Schema.Signature.Attributes.Body.Tag].Exists)
                         {
                             menuItem.Tag = item.Value;
                         }
@@ -904,7 +901,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin
                     foreach (KeyValuePair<int, IObjectHolder> item in sortedSignatures)
                     {
                         ToolStripMenuItem menuItem = new ToolStripMenuItem(item.Value.DisplayName);
-                        if (item.Value[Signature.Attributes.Body.Tag] != null && item.Value[Signature.Attributes.Body.Tag].Exists)
+                        if (item.Value[ApplicationServer.Messaging.Schema.Signature.Attributes.Body.Tag] != null && item.Value[ApplicationServer.Messaging.Schema.Signature.Attributes.Body.Tag].Exists)
                         {
                             menuItem.Tag = item.Value;
                         }
@@ -936,9 +933,9 @@ namespace Dravodor.JalmeZo.Messaging.Plugin
             // full HTML. Any other body type appends nothing.
             switch (BodyControl.BodyType)
             {
-                case JalmeZo.ApplicationServer.UserSettings.Mail.BodyType.RichText:
+                case JalmeZo.ApplicationServer.UserSettings.Mail.BodyType.Rtf:
                     {
-                        string plainText = _GetPlainTextFromHtml(signature[Signature.Attributes.Body.Tag].BinaryValue);
+                        string plainText = _GetPlainTextFromHtml(signature[ApplicationServer.Messaging.Schema.Signature.Attributes.Body.Tag].BinaryValue);
                         BodyControl.AppendSignature(plainText);
                     }
                     break;
@@ -988,14 +985,14 @@ namespace Dravodor.JalmeZo.Messaging.Plugin
                 if (String.IsNullOrEmpty(_BodyCharset))
                 {
                     _BodyCharset = _DefaultBodyCharset;
-                    DS.ObjectProperty[] oPRefResults = ObjectHolder.Session.ObjectDataManager.GetProperties(Settings.ObjectID, new DS.TPropertyTag[] { MessagingSettings.Attributes.MessageBodyEncoding.Tag});
+                    DS.ObjectProperty[] oPRefResults = ObjectHolder.Session.ObjectDataManager.GetProperties(ApplicationServer.ServerSettings.Schema.Settings.ObjectID, new DS.TPropertyTag[] { MessagingSettings.Attributes.MessageBodyEncoding.Tag});
                     if (oPRefResults != null)
                     {
                         if (oPRefResults.Length > 0)
                         {
                             // Only STRING8 values are read. Other property types keep the default
                             // charset.
-                            if (oPRefResults[0].Value.Discriminator == ObjectModel.DataRepresentation.SDK.PropertyType.STRING8)
+                            if (oPRefResults[0].Value.Discriminator == DS.ptString8.ConstVal)
                             {
                                 String charsetName = oPRefResults[0].Value.GetstrVal();
                                 if (!String.IsNullOrEmpty(charsetName))
@@ -1290,11 +1287,11 @@ namespace Dravodor.JalmeZo.Messaging.Plugin
             // result is Medium.
             if(maxAction != null && maxAction.Checked)
             {
-                messageImportance = MessageImportance.Max;
+                messageImportance = MessageImportance.High;
             }
             if(minAction != null && minAction.Checked)
             {
-                messageImportance = MessageImportance.Min;
+                messageImportance = MessageImportance.Low;
             }
             return messageImportance;
         }
@@ -1388,7 +1385,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin
              }
              // The old and new values are passed so the change is tracked. A missing value counts
              // as Medium.
-             this.ProcessValueChanged<int>(Message.PR_IMPORTANCE, (int)importance, actionMin.Checked ? (int)MessageImportance.Min : (int)MessageImportance.Medium);
+             this.ProcessValueChanged<int>(Message.PR_IMPORTANCE, (int)importance, actionMin.Checked ? (int)MessageImportance.Low : (int)MessageImportance.Medium);
          }
 
         private void _ActionPriorityMax_Perform()
@@ -1414,7 +1411,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin
             {
                 importance = (MessageImportance)importanceHolder.IntValue;
             }
-            this.ProcessValueChanged<int>(Message.PR_IMPORTANCE, (int)importance, actionMax.Checked ? (int)MessageImportance.Max : (int)MessageImportance.Medium);
+            this.ProcessValueChanged<int>(Message.PR_IMPORTANCE, (int)importance, actionMax.Checked ? (int)MessageImportance.High : (int)MessageImportance.Medium);
         }
 
         protected override void _UpdateImportanceButtonsState(MessageImportance importance)
@@ -1427,7 +1424,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin
                 // Importance values other than Min, Max and Medium leave the buttons unchanged.
                 default:
                     break;
-                case MessageImportance.Min:
+                case MessageImportance.Low:
                     {
                         if(actionMax != null)
                         {
@@ -1439,7 +1436,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin
                         }
                         break;
                     }
-                case MessageImportance.Max:
+                case MessageImportance.High:
                     {
                         if(actionMax != null)
                         {
@@ -1576,7 +1573,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin
                     // again if the user declines the prompt.
                     ReadOnly = true;
 
-                    if (form != null && form.QueryShutdown(ShutdownMode.PromptUser) == ShutdownStatus.Allow)
+                    if (form != null && form.QueryShutdown(ShutdownMode.QuerySaveChanges) == ShutdownStatus.Done)
                         form.Shutdown();
                 }
             }

@@ -164,7 +164,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin
 
         public FormContext Context
         {
-            get { return FormContext.Edit; }
+            get { return FormContext.Inplace; }
         }
 
         public FormPriority Priority

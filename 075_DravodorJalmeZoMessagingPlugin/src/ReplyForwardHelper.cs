@@ -5,7 +5,6 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Dravodor.FUIS.Controls;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation;
-using Dravodor.JalmeZo.ObjectModel.Schema;
 using DS;
 
 namespace Dravodor.JalmeZo.Messaging.Plugin

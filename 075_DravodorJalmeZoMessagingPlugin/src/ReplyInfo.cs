@@ -1,7 +1,5 @@
 using Dravodor.JalmeZo.ApplicationServer.Messaging;
 using Dravodor.JalmeZo.ObjectModel.Data;
-using Dravodor.JalmeZo.Messaging.Plugin.mailMessageData;
-using GenericDataDeorator;
 
 namespace Dravodor.JalmeZo.Messaging.Plugin
 {

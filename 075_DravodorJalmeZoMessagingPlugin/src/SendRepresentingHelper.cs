@@ -9,6 +9,7 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectBrowser;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Tree;
+using DS;
 
 namespace Dravodor.JalmeZo.Messaging.Plugin
 {

@@ -93,6 +93,11 @@ internal class SubjectControl : UserControl
 	private Panel _LabelPanel;
 	private Label _LabelSubject;
 
+	internal Label SubjectLabel
+	{
+		get { return _LabelSubject; }
+	}
+
 	private System.Drawing.Point _OriginalSubjectLocation;
 }
 }

@@ -5,6 +5,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin
 	using System.Windows.Forms;
 	using System.ComponentModel;
 	using Dravodor.FUIS.Controls;
+	using Dravodor.FUIS.Controls.RichTextBoxExtended;
 
 	/// <summary>
 	/// Subject text box. Copy, cut and paste go through its own handlers, and paste inserts plain

@@ -9,7 +9,6 @@ using System.Data;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
-using Dravodor.JalmeZo.ApplicationServer.UserRoleManagement;
 using Dravodor.TemplateLibrary.IO;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.HumanResources;
 using Dravodor.TemplateLibrary;

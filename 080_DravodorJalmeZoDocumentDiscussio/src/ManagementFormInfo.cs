@@ -6,27 +6,25 @@ using System.Linq;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Library;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Library.DocumentTypeContainer;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.PublishedFolder;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Users;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.ObjectExplorer;
 using Dravodor.JalmeZo.ExternalModules.DocumentDiscussion;
 using Dravodor.JalmeZo.ExternalModules.DocumentDiscussion.Schema;
 
 namespace Dravodor.JalmeZo.DocumentDiscussion.Plugin
 {
 	/// <summary>
-	/// Describes the discussion management page and replaces the listed forms in the designer
+	/// Describes the discussion management page and replaces the listed forms in the inplace
 	/// context.
 	/// </summary>
 	public class ManagementFormInfo : IFormInfoOverride
 	{
 		#region IExtensionContextInfo Members
 
-		public FormContext Context { get { return FormContext.Designer; } }
+		public FormContext Context { get { return FormContext.Inplace; } }
 
-		public FormPriority Priority { get { return FormPriority.Default; } }
+		public FormPriority Priority { get { return FormPriority.Normal; } }
 
 		public IForm CreateInstance()
 		{

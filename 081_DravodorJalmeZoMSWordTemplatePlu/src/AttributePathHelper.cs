@@ -2,9 +2,7 @@ using System;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Tree.AttributeTreeView;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.General.Dictionaries.TPropertyTag;
 using System.ComponentModel;
-using Dravodor.TemplateLibrary.Content;
 using Dravodor.TemplateLibrary;
 using System.Xml.Serialization;
 
@@ -98,7 +96,7 @@ namespace Dravodor.JalmeZo.MSWordTemplate.Plugin
             set;
         }
 
-        public Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.General.Dictionaries.TPropertyTag.TPropertyTag Tag
+        public DS.TPropertyTag Tag
         {
             get;
             set;

@@ -6,9 +6,7 @@ using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Tree.AttributeTreeView;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ApplicationSettings.ProcessorAcceleration;
-using DS=Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.General.Dictionaries.TPropertyTag;
 using System.Drawing;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Data.Trustees;
 
 namespace Dravodor.JalmeZo.MSWordTemplate.Plugin
 {

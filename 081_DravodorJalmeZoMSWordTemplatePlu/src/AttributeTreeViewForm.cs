@@ -5,9 +5,10 @@ using System.Windows.Forms;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
 using System.Collections.Specialized;
-using Dravodor.JalmeZo.ObjectModel.Metadata;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Tree;
+using AttributeFormat = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.AttributeFormat;
+using AttributeTreeView = Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Tree.AttributeTreeView;
 
 namespace Dravodor.JalmeZo.MSWordTemplate.Plugin
 {
@@ -132,13 +133,13 @@ namespace Dravodor.JalmeZo.MSWordTemplate.Plugin
             {
                 this._AttributeTreeViewControl2._InsertNameFieldCheckBox.Enabled = true;
 
-                if (_AttributeTreeViewControl2.SelectedAttribute.Format == AttributeFormatEnum.SumInWords ||
-                            _AttributeTreeViewControl2.SelectedAttribute.Format == AttributeFormatEnum.Gross)
+                if (_AttributeTreeViewControl2.SelectedAttribute.Format == AttributeFormat.Int32 ||
+                            _AttributeTreeViewControl2.SelectedAttribute.Format == AttributeFormat.Double)
                 {
                     _AttributeTreeViewControl2._CheckBox_NumbersInWords.Visible = true;
                 }
 
-                if (_AttributeTreeViewControl2.SelectedAttribute.Format == AttributeFormatEnum.SumOfMoney)
+                if (_AttributeTreeViewControl2.SelectedAttribute.Format == AttributeFormat.Currency)
                 {
                     _AttributeTreeViewControl2._CheckBox_NumbersInWords.Visible = true;
                     _AttributeTreeViewControl2._InsertСurrencySymbolСheckBox.Visible = true;
@@ -149,8 +150,8 @@ namespace Dravodor.JalmeZo.MSWordTemplate.Plugin
                 // decides whether to reload it. If none of the three tests matches, the last
                 // assignment leaves the box hidden.
                 if (_AttributeTreeViewControl2._FormatDateTimeComboBox.Visible =
-                    _AttributeTreeViewControl2.SelectedAttribute.Format == AttributeFormatEnum.Date ||
-                    _AttributeTreeViewControl2.SelectedAttribute.Format == AttributeFormatEnum.DateOnly)
+                    _AttributeTreeViewControl2.SelectedAttribute.Format == AttributeFormat.Date ||
+                    _AttributeTreeViewControl2.SelectedAttribute.Format == AttributeFormat.DateUTC)
                 {
                     _AttributeTreeViewControl2._FormatDateTimeComboBox.ReloadItems(_AttributeTreeViewControl2.SelectedAttribute.Format);
                     // The preset format and the preset index are meant to agree. Assigning
@@ -160,8 +161,8 @@ namespace Dravodor.JalmeZo.MSWordTemplate.Plugin
                     _AttributeTreeViewControl2._FormatDateTimeComboBox.SelectedIndex = 1;
                 }
                 else if (_AttributeTreeViewControl2._FormatDateTimeComboBox.Visible =
-                    _AttributeTreeViewControl2.SelectedAttribute.Format == AttributeFormatEnum.NumberAndDate ||
-                    _AttributeTreeViewControl2.SelectedAttribute.Format == AttributeFormatEnum.NumberAndDateOnly)
+                    _AttributeTreeViewControl2.SelectedAttribute.Format == AttributeFormat.DateTime ||
+                    _AttributeTreeViewControl2.SelectedAttribute.Format == AttributeFormat.DateTimeUTC)
                 {
                     _AttributeTreeViewControl2._FormatDateTimeComboBox.ReloadItems(_AttributeTreeViewControl2.SelectedAttribute.Format);
                     this.CustomFormat = "dd.MM.yyyy HH:mm:ss tt";
@@ -171,8 +172,8 @@ namespace Dravodor.JalmeZo.MSWordTemplate.Plugin
                     _AttributeTreeViewControl2._FormatDateTimeComboBox.SelectedIndex = 7;
                 }
                 else if (_AttributeTreeViewControl2._FormatDateTimeComboBox.Visible =
-                    _AttributeTreeViewControl2.SelectedAttribute.Format == AttributeFormatEnum.Time ||
-                    _AttributeTreeViewControl2.SelectedAttribute.Format == AttributeFormatEnum.TimeOnly)
+                    _AttributeTreeViewControl2.SelectedAttribute.Format == AttributeFormat.Time ||
+                    _AttributeTreeViewControl2.SelectedAttribute.Format == AttributeFormat.TimeUTC)
                 {
                     _AttributeTreeViewControl2._FormatDateTimeComboBox.ReloadItems(_AttributeTreeViewControl2.SelectedAttribute.Format);
                     // Taken from the current culture's long time pattern, so the default follows

@@ -8,11 +8,9 @@ using System.Windows.Forms;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
-using Dravodor.JalmeZo.ApplicationServer.Exceptions;
 using Dravodor.JalmeZo.ApplicationServer.IO;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Interfaces;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Reporting;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Reporting.Schema;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Utils;
@@ -35,6 +33,8 @@ using Dravodor.FUIS.ErrorUI;
 using Dravodor.TemplateLibrary;
 using Dravodor.TemplateLibrary.IO;
 using Word = Microsoft.Office.Interop.Word;
+using Attachment = Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Attachment;
+using DS;
 
 namespace Dravodor.JalmeZo.MSWordTemplate.Plugin
 {
@@ -98,8 +98,50 @@ namespace Dravodor.JalmeZo.MSWordTemplate.Plugin
 			catch (Exception ex)
 			{
 				ExceptionForm.ShowException(
-					ExceptionHelper.GetExceptionMessage(ex), ex.ToString(), Resources.ConvertToPDFExtensionName);
+					ExceptionHelper.GetExceptionMessage(ex, this.Session), ex.ToString(), Resources.ConvertToPDFExtensionName);
 			}
+		}
+		/// <summary>
+		/// Compares the one selected attachment with another Word file of the document, chosen in
+		/// SelectingFileForComparisonForm: both are downloaded into a temp folder and Word shows
+		/// the differences of the selected file against the chosen one in a new document. COM
+		/// errors reach ActionPerform, which reports them.
+		/// </summary>
+		void _ActionCompareWord_Perform()
+		{
+			ISelectionProvider3 sel1 = _AttachFormGetter.AttachmentForm.AttachmentContainerView.ObjectContainerView.Selection;
+			int idx1 = sel1.GetFirstSelectedIndex();
+			if (idx1 < 0)
+				return;
+			DS.OID revisedID = sel1.GetObjectOID(idx1);
+			DS.OID originalID;
+			using (SelectingFileForComparisonForm form = new SelectingFileForComparisonForm(this.Session.Session, ObjectHolder.Id, revisedID))
+			{
+				FontApplier.ApplyFont(form);
+				if (form.ShowDialog(this) != DialogResult.OK)
+					return;
+				originalID = form.FileForComparisonOID;
+			}
+			if (originalID.IsEmptyOrUnspecified())
+				return;
+
+			var names = this.Session.GetObjectsProperties(new DS.OID[] { originalID, revisedID }, new DS.TPropertyTag[] { Attachment.PR_ATTACH_LONG_FILENAME });
+			string tempDirectory = TempFolder.CreateTempFolder("Dravodor-On-Line", "WORD_COMPARE");
+			// Each file gets its own folder, so two attachments of the same name do not collide.
+			string originalFile = Attach.DownloadAttach(this.Session.Session, originalID, Directory.CreateDirectory(Path.Combine(tempDirectory, "1")).FullName,
+				names[0][0].Property.GetstrVal(), 0);
+			string revisedFile = Attach.DownloadAttach(this.Session.Session, revisedID, Directory.CreateDirectory(Path.Combine(tempDirectory, "2")).FullName,
+				names[1][0].Property.GetstrVal(), 0);
+
+			Word.ApplicationClass app = new Word.ApplicationClass();
+			object readOnly = true;
+			object originalName = originalFile;
+			object revisedName = revisedFile;
+			Word.Document original = app.Documents.Open(ref originalName, ReadOnly: ref readOnly);
+			Word.Document revised = app.Documents.Open(ref revisedName, ReadOnly: ref readOnly);
+			app.CompareDocuments(original, revised);
+			app.Visible = true;
+			app.Activate();
 		}
 		/// <summary>
 		/// Downloads each selected Word or Excel attachment, converts it to PDF, and adds the PDF
@@ -381,7 +423,7 @@ namespace Dravodor.JalmeZo.MSWordTemplate.Plugin
 				// append-references item, or at the end if that item is absent.
 				if ((action.MergeIndex == -1) || (action.MergeIndex > _Provider.MainToolStrip.Items.Count))
 				{
-					int idx = _Provider.MainToolStrip.Items.IndexOfKey(InplaceForm.Actions.AppendReferences);
+					int idx = _Provider.MainToolStrip.Items.IndexOfKey(Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer.InplaceForm.Actions.AppendReferences);
 					if (idx >= 0)
 						_Provider.MainToolStrip.Items.Insert(idx, _InsertFromTemplateButton);
 					else
@@ -501,7 +543,7 @@ namespace Dravodor.JalmeZo.MSWordTemplate.Plugin
 			catch (Exception ex)
 			{
 				ExceptionForm.ShowException(
-					ExceptionHelper.GetExceptionMessage(ex), ex.ToString(), Resources.FillTemplateExtensionName);
+					ExceptionHelper.GetExceptionMessage(ex, this.Session), ex.ToString(), Resources.FillTemplateExtensionName);
 			}
 		}
 
@@ -521,9 +563,9 @@ namespace Dravodor.JalmeZo.MSWordTemplate.Plugin
 				for (int i1 = 0; i1 < attachIDs.Length; i1++)
 				{
 					PropertyRestrictionHelper restr2 = new PropertyRestrictionHelper(
-						ReportWinWord.Attributes.TemplateFileName.Tag, disNames[i1], DS.RelOp.RelopEqual);
+						ReportWinWord.Attributes.TemplateFileName.Tag, disNames[i1], DS.relopEQ.ConstVal);
 					TableRestrictionHelper tabRestr = new TableRestrictionHelper(
-						DS.TableRestrictoinType.RESTRICTION_AND, new IRestrictionHelper[] { restr2 });
+						DS.resAND.ConstVal, new IRestrictionHelper[] { restr2 });
 					var childIDs = objMgr.GetChildren(new DS.OID[] { ObjectHolder.CategoryId },
 						new DS.TPropertyTag[] { ObjectWithReports.Attributes.Templates.Tag },
 						tabRestr, true, true);
@@ -579,7 +621,7 @@ namespace Dravodor.JalmeZo.MSWordTemplate.Plugin
 										using (FileStream stream = File.Open(fileName, FileMode.Open, FileAccess.Read))
 										{
 											using (Stream writeStream = StreamAccessOptimizer.WrapStream(objMgr.UpdateBinaryStream
-												(attachIDs[i1], Attachment.PR_ATTACH_DATA_BIN, BinaryStreamAccessMode.Write)))
+												(attachIDs[i1], Attachment.PR_ATTACH_DATA_BIN, BinaryStreamAccessMode.ReadAndWrite)))
 											{
 												Dravodor.TemplateLibrary.StreamCopy.Copy(stream, writeStream);
 												// The attachment stream is cut to the new length so
@@ -638,7 +680,7 @@ namespace Dravodor.JalmeZo.MSWordTemplate.Plugin
 			{
                 IReportViewerHelper reportViewer = ViewSite.BusinessLogic.CreateReportViewer(((ISessionHolder)ObjectHolder).Session);
 
-				reportViewer.ReportMode = ReportModeEnum.InAttachment;
+				reportViewer.ReportMode = ReportModeEnum.SaveToFile;
 				reportViewer.ReportTemplateOID = templateOID;
 				reportViewer.SourceDataObject = ObjectHolder;
 				reportViewer.ParentForm = this;
@@ -652,7 +694,7 @@ namespace Dravodor.JalmeZo.MSWordTemplate.Plugin
 				using (FileStream stream = File.Open(files[0], FileMode.Open, FileAccess.Read))
 				{
 					using (Stream writeStream = StreamAccessOptimizer.WrapStream(
-						((ISessionHolder)this.ObjectHolder).Session.ObjectDataManager.UpdateBinaryStream(fileReportOID, Attachment.PR_ATTACH_DATA_BIN, BinaryStreamAccessMode.Write)))
+						((ISessionHolder)this.ObjectHolder).Session.ObjectDataManager.UpdateBinaryStream(fileReportOID, Attachment.PR_ATTACH_DATA_BIN, BinaryStreamAccessMode.ReadAndWrite)))
 					{
 						Dravodor.TemplateLibrary.StreamCopy.Copy(stream, writeStream);
 						writeStream.SetLength(stream.Length);
@@ -692,7 +734,7 @@ namespace Dravodor.JalmeZo.MSWordTemplate.Plugin
 		{
 			if (!this._OperationAllowed())
 				return;
-			DS.OID[] oids = this.ChooseReportForObject(SelectionModeEnum.One);
+			DS.OID[] oids = this.ChooseReportForObject(SelectionModeEnum.SingleSelect);
 			if ((oids == null) || (oids.Length == 0))
 				return;
 			DS.OID templateOID = oids[0];
@@ -721,7 +763,7 @@ namespace Dravodor.JalmeZo.MSWordTemplate.Plugin
 			}
 			// The object is saved before any action so that server-side operations see the current
 			// data. If the save fails, the action is aborted.
-			if (this.ObjectSite.SaveObject() == Dravodor.JalmeZo.ObjectModel.DataRepresentation.ActionStatus.Error)
+			if (this.ObjectSite.SaveObject() == Dravodor.JalmeZo.ObjectModel.DataRepresentation.ActionStatus.Failed)
 				return false;
 			if (DocumentLockedInformer.Show(ObjectHolder, null))
 				return false;
@@ -823,7 +865,7 @@ namespace Dravodor.JalmeZo.MSWordTemplate.Plugin
 			}
 			catch (Exception ex)
 			{
-				ExceptionForm.ShowException(ExceptionHelper.GetExceptionMessage(ex), ex.ToString(), Resources.ErrorOccured);
+				ExceptionForm.ShowException(ExceptionHelper.GetExceptionMessage(ex, this.Session), ex.ToString(), Resources.ErrorOccured);
 			}
 		}
 	}

@@ -4,8 +4,6 @@ using System.Drawing;
 using System.Linq;
 using Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Attributes;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Collections;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
@@ -19,8 +17,8 @@ namespace Dravodor.JalmeZo.MSWordTemplate.Plugin
 		/// changes the key this extension is registered under.
 		/// </summary>
 		public static readonly string UniqueNameConvertToPDF = typeof(ConvertToPDFPhantomForm).FullName;
-		public FormContext Context { get { return FormContext.ExtensionAction; } }
-		public FormPriority Priority { get { return FormPriority.TopMenu; } }
+		public FormContext Context { get { return FormContext.Hidden | FormContext.Inplace; } }
+		public FormPriority Priority { get { return FormPriority.Normal; } }
 		public IForm CreateInstance()
 		{
 			return new ConvertToPDFPhantomForm();

@@ -23,18 +23,15 @@ namespace Dravodor.JalmeZo.MSWordTemplate.Plugin
 			switch(format)
 			{
 				case AttributeFormat.Date:
-				case AttributeFormat.EditableDate:
+				case AttributeFormat.DateUTC:
 					_LoadItems(FieldAttributes.DictionaryDatePatterns);
 					break;
 				case AttributeFormat.Time:
-				case AttributeFormat.EditableTime:
+				case AttributeFormat.TimeUTC:
 					_LoadItems(FieldAttributes.DictionaryTimePatterns);
 					break;
 				case AttributeFormat.DateTime:
-				case AttributeFormat.EditableDateTime:
-					break;
-				case AttributeFormat.DateTimeLongTime:
-				case AttributeFormat.EditableDateTimeLongTime:
+				case AttributeFormat.DateTimeUTC:
 					_LoadItems(FieldAttributes.DictionaryDateTimePatterns);
 					break;
 			}

@@ -8,8 +8,9 @@ using System.Windows.Forms;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Tree.AttributeTreeView;
-using Dravodor.JalmeZo.ObjectModel.Interfaces;
 using Dravodor.JalmeZo.Reporting.Templates;
+using AttributeFormat = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.AttributeFormat;
+using AttributeTreeView = Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Tree.AttributeTreeView;
 
 namespace Dravodor.JalmeZo.MSWordTemplate.Plugin
 { 
@@ -130,7 +131,7 @@ namespace Dravodor.JalmeZo.MSWordTemplate.Plugin
                 // format stays.
                 CustomFormat = null;
 
-                if (_AttributeTreeViewControl2.SelectedAttribute.Format == AttributeFormat.TDateTimeAsDate)
+                if (_AttributeTreeViewControl2.SelectedAttribute.Format == AttributeFormat.Date)
                 {
                     _AttributeTreeViewControl2._FormatDateTimeComboBox.Visible = true;
                     _AttributeTreeViewControl2._FormatDateTimeComboBox.ReloadItems(_AttributeTreeViewControl2.SelectedAttribute.Format);
@@ -151,7 +152,7 @@ namespace Dravodor.JalmeZo.MSWordTemplate.Plugin
                         CustomFormat = "MMMd M yyyy";
                     }
                }
-                else if (_AttributeTreeViewControl2.SelectedAttribute.Format == AttributeFormat.TDateTimeAsDateTime)
+                else if (_AttributeTreeViewControl2.SelectedAttribute.Format == AttributeFormat.DateTime)
                 {
                     _AttributeTreeViewControl2._FormatDateTimeComboBox.Visible = true;
                     _AttributeTreeViewControl2._FormatDateTimeComboBox.ReloadItems(_AttributeTreeViewControl2.SelectedAttribute.Format);
@@ -168,7 +169,7 @@ namespace Dravodor.JalmeZo.MSWordTemplate.Plugin
                     }
 
                 }
-                else if (_AttributeTreeViewControl2.SelectedAttribute.Format == AttributeFormat.TDateTimeAsTime)
+                else if (_AttributeTreeViewControl2.SelectedAttribute.Format == AttributeFormat.Time)
                 {
                     _AttributeTreeViewControl2._FormatDateTimeComboBox.Visible = true;
                     _AttributeTreeViewControl2._FormatDateTimeComboBox.ReloadItems(_AttributeTreeViewControl2.SelectedAttribute.Format);

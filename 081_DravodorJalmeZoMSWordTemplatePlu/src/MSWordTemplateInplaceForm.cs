@@ -18,6 +18,7 @@ using Dravodor.JalmeZo.ApplicationServer;
 
 using Microsoft.Office.Core;
 using DS;
+using SortOrderSet = DS.SortOrderSet;
 
 namespace Dravodor.JalmeZo.MSWordTemplate.Plugin
 {
@@ -180,6 +181,84 @@ namespace Dravodor.JalmeZo.MSWordTemplate.Plugin
         }
 
         /// <summary>
+        /// The template document open in Word, found among Word's documents by its full name;
+        /// null without a Word session or when the document is no longer open.
+        /// </summary>
+        private MSWord.Document GetCurrentDocument()
+        {
+            if (this._WordSession == null || !this._WordSession.SessionStarted || string.IsNullOrEmpty(this._CurrentDocumentFullName))
+                return null;
+            foreach (MSWord.Document doc in this._WordSession.WordApp.Documents)
+            {
+                if (doc.FullName == this._CurrentDocumentFullName)
+                    return doc;
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// Subscribes the form to the events of the session's Word application: saving of the
+        /// template, switching of Word windows (the toolbar follows the template) and Word's quit.
+        /// </summary>
+        private void AdviseOnWordEvents()
+        {
+            MSWord.ApplicationEvents4_Event wordEvents = (MSWord.ApplicationEvents4_Event)this._WordSession.WordApp;
+            wordEvents.DocumentBeforeSave += this.wordAppEvent_DocumentBeforeSave;
+            wordEvents.WindowActivate += this.wordAppEvent_WindowActivateDeactivate;
+            wordEvents.WindowDeactivate += this.wordAppEvent_WindowActivateDeactivate;
+            wordEvents.Quit += this.wordAppEvent_Quit;
+        }
+
+        /// <summary>
+        /// Adds the plug-in's toolbar to Word with the buttons that insert a field and a parent
+        /// field into the template; the buttons are hooked up once per session.
+        /// </summary>
+        private void _AddToolBar()
+        {
+            CommandBar toolBar = this._WordSession.AddToolbar(Resources.ToolbarName);
+            if (this._InsertFieldButton == null)
+            {
+                this._InsertFieldButton = this._WordSession.AddButton(toolBar, MsoButtonStyle.msoButtonCaption, Resources.InsertField_Text, null);
+                this._InsertFieldButton.Click += this.OnInsertField;
+            }
+            if (this._InsertParentFieldNutton == null)
+            {
+                this._InsertParentFieldNutton = this._WordSession.AddButton(toolBar, MsoButtonStyle.msoButtonCaption, Resources.InserParentField_Text, null);
+                this._InsertParentFieldNutton.Click += this.OnInsertParentField;
+            }
+        }
+
+        /// <summary>
+        /// Creates the template document in a new temp folder under templateName (".docx" is added
+        /// to a name without an extension): a copy of sourceFileName when one is given, otherwise
+        /// a blank Word document. Its field settings start empty in the .xml file beside it.
+        /// </summary>
+        private MSWord.Document CreateNewTemplate(string templateName, string sourceFileName = null)
+        {
+            if (this._WordSession == null || this._WordSession.WordApp == null)
+                return null;
+            if (string.IsNullOrEmpty(System.IO.Path.GetExtension(templateName)))
+                templateName += ".docx";
+            string fileName = System.IO.Path.Combine(Dravodor.TemplateLibrary.IO.TempFolder.CreateTempFolder("Dravodor-On-Line", "WORD"), templateName);
+            MSWord.Document doc;
+            if (string.IsNullOrEmpty(sourceFileName))
+            {
+                doc = this._WordSession.OpenDocument(null, true);
+                object name = fileName;
+                doc.SaveAs2(ref name);
+            }
+            else
+            {
+                System.IO.File.Copy(sourceFileName, fileName);
+                doc = this._WordSession.OpenDocument(fileName, false);
+            }
+            this._CurrentDocumentFullName = doc.FullName;
+            this._WordTemplateManager.Clear();
+            this._WordTemplateManager.Save(this.XMLFileFullName);
+            return doc;
+        }
+
+        /// <summary>
         /// Intercepts saves of the template being edited. Only that document is handled; other
         /// documents open in the same Word instance are ignored.
         /// </summary>
@@ -267,7 +346,7 @@ namespace Dravodor.JalmeZo.MSWordTemplate.Plugin
             {
                 long fileLength = fs.Length;
                 using (System.IO.Stream s = attachment[Attachment.PR_ATTACH_DATA_BIN].
-                    OpenStream(ApplicationServer.ObjectDataManagment.BinaryStreamAccessMode.OpenWrite, false))
+                    OpenStream(ApplicationServer.ObjectDataManagment.BinaryStreamAccessMode.ReadAndWrite, false))
                 {
                     StreamCopy.Perform(fs, s, 0x10000);
                     s.SetLength(fileLength);
@@ -316,7 +395,7 @@ namespace Dravodor.JalmeZo.MSWordTemplate.Plugin
                 if (act != null)
                 {
                     int idx = ObjectModel.DataRepresentation.View.Category.IconManager.GetIconIndex(
-                        this.ObjectHolder.Session, this.ObjectHolder.Category, ObjectModel.DataRepresentation.View.Category.IconManager.IconTypes.CategoryOriginalIcon);
+                        this.ObjectHolder.Session, this.ObjectHolder.Category, ObjectModel.DataRepresentation.View.Category.IconManager.IconTypes.CategoryObject);
                     act.Image = ObjectModel.DataRepresentation.View.Category.IconManager.ImageList.Images[idx];
                 }
             }
@@ -561,7 +640,7 @@ namespace Dravodor.JalmeZo.MSWordTemplate.Plugin
                     System.Windows.Forms.MessageBox.Show("Не найден контейнер вложенных файлов");
                     return null;
                 }
-                this._AttachmentList = this._AttachmentContainer.QueryObjects(OpenMode.OpenAccessModeRead, false);
+                this._AttachmentList = this._AttachmentContainer.QueryObjects(0, false);
                 return this._AttachmentList;
             }
         }
@@ -775,7 +854,7 @@ namespace Dravodor.JalmeZo.MSWordTemplate.Plugin
                         {
                             using (System.IO.FileStream fs = System.IO.File.OpenWrite(fileName))
                             {
-                                using (System.IO.Stream stm = StreamAccessOptimizer.WrapStream(this.ObjectHolder.Session.ObjectDataManager.UpdateBinaryStream(templateFile.Id, Attachment.PR_ATTACH_DATA_BIN, ApplicationServer.ObjectDataManagment.BinaryStreamAccessMode.OpenRead)))
+                                using (System.IO.Stream stm = StreamAccessOptimizer.WrapStream(this.ObjectHolder.Session.ObjectDataManager.UpdateBinaryStream(templateFile.Id, Attachment.PR_ATTACH_DATA_BIN, ApplicationServer.ObjectDataManagment.BinaryStreamAccessMode.Read)))
                                     StreamCopy.Perform(stm, fs, 0xFFFF);
                             }
                         }
@@ -783,7 +862,7 @@ namespace Dravodor.JalmeZo.MSWordTemplate.Plugin
                             throw new ApplicationException(Resources.MissingTemplateDocFile);
                     }
                     deleteAfterClose = true;
-                    if (this.ReportMode == ReportModeEnum.MultiReportEdit)
+                    if (this.ReportMode == ReportModeEnum.SaveToFile)
                         deleteAfterClose = false;
                     doc = _WordSession.OpenDocument(fileName, false);
                     _CurrentDocumentFullName = doc.FullName;
@@ -795,7 +874,7 @@ namespace Dravodor.JalmeZo.MSWordTemplate.Plugin
                 {
                     using (System.IO.FileStream fs = System.IO.File.OpenWrite(this.XMLFileFullName))
                     {
-                        using (System.IO.Stream stm = StreamAccessOptimizer.WrapStream(this.ObjectHolder.Session.ObjectDataManager.UpdateBinaryStream(settingsTemplateFile.Id, Attachment.PR_ATTACH_DATA_BIN, ApplicationServer.ObjectDataManagment.BinaryStreamAccessMode.OpenRead)))
+                        using (System.IO.Stream stm = StreamAccessOptimizer.WrapStream(this.ObjectHolder.Session.ObjectDataManager.UpdateBinaryStream(settingsTemplateFile.Id, Attachment.PR_ATTACH_DATA_BIN, ApplicationServer.ObjectDataManagment.BinaryStreamAccessMode.Read)))
                             StreamCopy.Perform(stm, fs, 0xFFFF);
                     }
                     this._WordTemplateManager.Load(this.XMLFileFullName);
@@ -1047,24 +1126,24 @@ namespace Dravodor.JalmeZo.MSWordTemplate.Plugin
             {
                 switch (shutdownMode)
                 {
-                    case ShutdownMode.Default:
+                    case ShutdownMode.QuerySaveChanges:
                         if (this.Dirty)
                         {
                             DialogResult result = MessageBox.Show(this, Resources.SaveChanges_Question, this.Text, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Warning);
                             if (result == DialogResult.Cancel)
-                                return ShutdownStatus.Incomplete;
+                                return ShutdownStatus.UserCancel;
                             if (result == DialogResult.Yes)
                             {
                                 this._CloseCurrentWordDocument(true);
                                 if (this.ObjectSite.SaveObject() == ActionStatus.Failed)
-                                    return ShutdownStatus.Incomplete;
+                                    return ShutdownStatus.UserCancel;
                             }
                         }
                         goto default;
-                    case ShutdownMode.SaveObject:
+                    case ShutdownMode.SaveChanges:
                         this._CloseCurrentWordDocument(true);
                         if (this.ObjectSite.SaveObject() == ActionStatus.Failed)
-                            return ShutdownStatus.Incomplete;
+                            return ShutdownStatus.UserCancel;
                         goto default;
                     default:
                         if (this._WordSession.WordApp != null && this._WordSession.SessionStarted)
@@ -1072,7 +1151,7 @@ namespace Dravodor.JalmeZo.MSWordTemplate.Plugin
                             this._CloseCurrentWordDocument(false);
                             this._WordSession.EndSession(this._WordSession.WordApp.Documents.Count == 0);
                         }
-                        return ShutdownStatus.Ok;
+                        return ShutdownStatus.Done;
                 }
             }
             else
@@ -1203,15 +1282,36 @@ namespace Dravodor.JalmeZo.MSWordTemplate.Plugin
             switch (sortOrder)
             {
                 case FieldSortOrder.Ascending:
-                    return (short)DS.SortOrderDirection.Ascending;
+                    return DS.TABLE_SORT_ASCEND.ConstVal;
                 case FieldSortOrder.Descending:
-                    return (short)DS.SortOrderDirection.Descending;
+                    return DS.TABLE_SORT_DESCEND.ConstVal;
                 default:
                     throw new ApplicationException("Invalid sort order direction");
             }
         }
 
-
+        /// <summary>
+        /// Fills the template's form fields: each field of the settings gets the value of its
+        /// attribute path, read by the extractor with the field's options (numbers in words,
+        /// format, currency symbol), in every form field of the document that carries one of its
+        /// names.
+        /// </summary>
+        private void _FillTemplateFields(MSWord.Document templateDoc, ValueExtractor2 valueExtractor)
+        {
+            WordDocumentHelper documentHelper = new WordDocumentHelper(templateDoc);
+            documentHelper.DontTruncateLongStrings = this._WordTemplateManager.DontTruncateLongStrings;
+            foreach (FieldInfo fieldInfo in this._WordTemplateManager.TemplateFieldSettings.Fields)
+            {
+                string value = valueExtractor.GetValue(fieldInfo.CategoriesUniqueNames, fieldInfo.AttributeUniqueNames,
+                    fieldInfo.NumbersInWords, fieldInfo.CustomFormat, fieldInfo.InsertCurrencySymbol);
+                foreach (string fieldName in fieldInfo.TemplateFieldNames)
+                {
+                    MSWord.FormField field = documentHelper.GetFieldByName(fieldName);
+                    if (field != null)
+                        documentHelper.FillField(field, value);
+                }
+            }
+        }
 
         /// <summary>
         /// Fills every table recorded in the template settings. For each table it finds the key
@@ -1362,7 +1462,7 @@ namespace Dravodor.JalmeZo.MSWordTemplate.Plugin
 
                             // Object-valued attributes are sorted by the display name of the
                             // referenced object, not by the reference itself.
-                            if (row.Value.Tag.Type == (short)ApplicationServer.ObjectDataManagment.PropertyDataType.Object)
+                            if (row.Value.Tag.Type == DS.ptOID.ConstVal)
                             {
                                 var ObjectTag = new DS.ObjectSortTag(row.Value.Tag, ApplicationServer.ObjectDataManagment.Schema.PropertyTags.DisplayName);
                                 sortOrder.SortOrders[i].SortProperty.SetObjectPropertyTag(ObjectTag);
@@ -2033,7 +2133,7 @@ namespace Dravodor.JalmeZo.MSWordTemplate.Plugin
                 frm.Session = this.Session;
                 frm.AttributeTreeViewControl2.AppendAttributes(
                     attributeContainedCategory);
-                Microsoft.Office.Interop.Word.Application app = _WordSession.WordApp;
+                Microsoft.Office.Interop.Word.Application app = (Microsoft.Office.Interop.Word.Application)_WordSession.WordApp;
                 frm.ShowDialog();
                 if (frm.DialogResult != DialogResult.OK)
                 {
@@ -2064,7 +2164,7 @@ namespace Dravodor.JalmeZo.MSWordTemplate.Plugin
                 frm.Session = this.Session;
                 frm.AttributeTreeViewControl2.AppendAttributes(
                     attributeContainedCategory);
-                Microsoft.Office.Interop.Word.Application app = _WordSession.WordApp;
+                Microsoft.Office.Interop.Word.Application app = (Microsoft.Office.Interop.Word.Application)_WordSession.WordApp;
                 frm.ShowDialog();
                 if (frm.DialogResult != DialogResult.OK)
                 {

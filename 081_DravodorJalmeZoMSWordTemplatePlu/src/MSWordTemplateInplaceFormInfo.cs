@@ -33,7 +33,7 @@ namespace Dravodor.JalmeZo.MSWordTemplate.Plugin
         /// </summary>
         public FormContext Context
         {
-            get { return FormContext.InplaceForm; }
+            get { return FormContext.Inplace; }
         }
 
         /// <summary>

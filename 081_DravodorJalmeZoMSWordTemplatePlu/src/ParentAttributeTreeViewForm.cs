@@ -13,6 +13,9 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Tree.AttributeTreeVie
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using System.Configuration;
 using Dravodor.JalmeZo.ObjectModel;
+using OID = DS.OID;
+using String = System.String;
+using AttributeFormat = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.AttributeFormat;
 
 namespace Dravodor.JalmeZo.MSWordTemplate.Plugin {
     /// <summary>
@@ -82,16 +85,16 @@ namespace Dravodor.JalmeZo.MSWordTemplate.Plugin {
 
             if (this._AttributeTreeViewControl2.SelectedAttribute != null) {
                 _AttributeTreeViewControl2._InsertNameFieldCheckBox.Enabled = true;
-                if (_AttributeTreeViewControl2.SelectedAttribute.Format == PropertyTags.FormatValueConstants.PTCurrency ||
-                    _AttributeTreeViewControl2.SelectedAttribute.Format == PropertyTags.FormatValueConstants.PTFixedPointNumber ||
-                    _AttributeTreeViewControl2.SelectedAttribute.Format == PropertyTags.FormatValueConstants.PTRational) {
+                if (_AttributeTreeViewControl2.SelectedAttribute.Format == AttributeFormat.Currency ||
+                    _AttributeTreeViewControl2.SelectedAttribute.Format == AttributeFormat.Int32 ||
+                    _AttributeTreeViewControl2.SelectedAttribute.Format == AttributeFormat.Double) {
                     _AttributeTreeViewControl2._CheckBox_NumbersInWords.Visible = true;
                     _AttributeTreeViewControl2._InsertСurrencySymbolСheckBox.Visible = true;
                 }
                 // Each switch sets Visible from its own format test, so a later switch would hide
                 // the combo again. Returning after a match is what keeps it visible for date,
                 // date-time and time attributes.
-                switch (_AttributeTreeViewControl2._FormatDateTimeComboBox.Visible = (_AttributeTreeViewControl2.SelectedAttribute.Format == PropertyTags.FormatValueConstants.PTDate)) {
+                switch (_AttributeTreeViewControl2._FormatDateTimeComboBox.Visible = (_AttributeTreeViewControl2.SelectedAttribute.Format == AttributeFormat.Date)) {
                     case true:
                         _AttributeTreeViewControl2._FormatDateTimeComboBox.ReloadItems(_AttributeTreeViewControl2.SelectedAttribute.Format);
                         CustomFormat = "MMMd M yyyy";
@@ -102,14 +105,14 @@ namespace Dravodor.JalmeZo.MSWordTemplate.Plugin {
                         _AttributeTreeViewControl2._FormatDateTimeComboBox.SelectedIndex = 1;
                         return;
                 }
-                switch (_AttributeTreeViewControl2._FormatDateTimeComboBox.Visible = (_AttributeTreeViewControl2.SelectedAttribute.Format == PropertyTags.FormatValueConstants.PTDateTime)) {
+                switch (_AttributeTreeViewControl2._FormatDateTimeComboBox.Visible = (_AttributeTreeViewControl2.SelectedAttribute.Format == AttributeFormat.DateTime)) {
                     case true:
                         _AttributeTreeViewControl2._FormatDateTimeComboBox.ReloadItems(_AttributeTreeViewControl2.SelectedAttribute.Format);
                         CustomFormat = "dd.MM.yyyy HH:mm:ss tt";
                         _AttributeTreeViewControl2._FormatDateTimeComboBox.SelectedIndex = 7;
                         return;
                 }
-                switch (_AttributeTreeViewControl2._FormatDateTimeComboBox.Visible = (_AttributeTreeViewControl2.SelectedAttribute.Format == PropertyTags.FormatValueConstants.PTTime)) {
+                switch (_AttributeTreeViewControl2._FormatDateTimeComboBox.Visible = (_AttributeTreeViewControl2.SelectedAttribute.Format == AttributeFormat.Time)) {
                     case true:
                         _AttributeTreeViewControl2._FormatDateTimeComboBox.ReloadItems(_AttributeTreeViewControl2.SelectedAttribute.Format);
                         CustomFormat = System.Globalization.DateTimeFormatInfo.CurrentInfo.LongTimePattern;

@@ -9,6 +9,10 @@ using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
+using OID = DS.OID;
+using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
+using ObjectWithAttachedFile = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.ObjectWithAttachedFile;
+using Document = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.Document;
 
 namespace Dravodor.JalmeZo.MSWordTemplate.Plugin {
     public partial class SelectingFileForComparisonForm : Form {
@@ -27,10 +31,10 @@ namespace Dravodor.JalmeZo.MSWordTemplate.Plugin {
         private void SelectingFileForComparisonForm_Load(object sender, EventArgs e) {
             // Only attachments whose extension equals .doc or .docx are offered; the two tests are
             // joined by an Or restriction.
-            PropertyRestrictionHelper prhFileExtensionBefore2007 = new PropertyRestrictionHelper(Attachment.PR_ATTACH_EXTENSION, ".doc", (int)RelopValues.RELOP_EQ);
-            PropertyRestrictionHelper prhFileExtension2007AndAfter = new PropertyRestrictionHelper(Attachment.PR_ATTACH_EXTENSION, ".docx", (int)RelopValues.RELOP_EQ);
+            PropertyRestrictionHelper prhFileExtensionBefore2007 = new PropertyRestrictionHelper(Attachment.PR_ATTACH_EXTENSION, ".doc", DS.relopEQ.ConstVal);
+            PropertyRestrictionHelper prhFileExtension2007AndAfter = new PropertyRestrictionHelper(Attachment.PR_ATTACH_EXTENSION, ".docx", DS.relopEQ.ConstVal);
 
-            TableRestrictionHelper trh = new TableRestrictionHelper((uint)TableRestrictionType.Or, prhFileExtensionBefore2007,
+            TableRestrictionHelper trh = new TableRestrictionHelper(DS.resOR.ConstVal, prhFileExtensionBefore2007,
                 prhFileExtension2007AndAfter);
 
             OID[] fileOIDs = _Session.ObjectDataManager.GetChildren(new OID[] { _DocumentOID }, new TPropertyTag[] { ObjectWithAttachedFile.Attributes.AttachedFiles.Tag }, trh);

@@ -5,14 +5,13 @@ using Dravodor.JalmeZo.MSWordTemplate.Plugin.Properties;
 using Dravodor.JalmeZo.MSWordTemplate.Plugin;
 using Dravodor.JalmeZo.ObjectModel;
 using Dravodor.JalmeZo.ObjectModel.Data;
-using Dravodor.JalmeZo.ObjectModel.Data.Configuration.Client;
-using Dravodor.JalmeZo.ObjectModel.Data.Filtering;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Tree.AttributeTreeView;
 using Drawing = System.Drawing;
 using System.Configuration;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
+using AttributeFormat = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.AttributeFormat;
 
 namespace Dravodor.JalmeZo.MSWordTemplate.Plugin
 {
@@ -142,7 +141,7 @@ namespace Dravodor.JalmeZo.MSWordTemplate.Plugin
 				// Cleared so that an attribute that is not a date or time gets no format when it
 				// is checked.
 				CustomFormat = null;
-				_AttributeTreeViewControl2._FormatDateTimeComboBox.Visible = (boolean = _AttributeTreeViewControl2.SelectedAttribute.Format == Attributes.DataValueFormat.Date);
+				_AttributeTreeViewControl2._FormatDateTimeComboBox.Visible = (boolean = _AttributeTreeViewControl2.SelectedAttribute.Format == AttributeFormat.Date);
 				if (boolean)
 				{
 					_AttributeTreeViewControl2._FormatDateTimeComboBox.ReloadItems(_AttributeTreeViewControl2.SelectedAttribute.Format);
@@ -163,7 +162,7 @@ namespace Dravodor.JalmeZo.MSWordTemplate.Plugin
 				}
 				else
 				{
-					_AttributeTreeViewControl2._FormatDateTimeComboBox.Visible = (boolean = _AttributeTreeViewControl2.SelectedAttribute.Format == Attributes.DataValueFormat.DateTime);
+					_AttributeTreeViewControl2._FormatDateTimeComboBox.Visible = (boolean = _AttributeTreeViewControl2.SelectedAttribute.Format == AttributeFormat.DateTime);
 					if (boolean)
 					{
 						_AttributeTreeViewControl2._FormatDateTimeComboBox.ReloadItems(_AttributeTreeViewControl2.SelectedAttribute.Format);
@@ -180,7 +179,7 @@ namespace Dravodor.JalmeZo.MSWordTemplate.Plugin
 					}
 					else
 					{
-						_AttributeTreeViewControl2._FormatDateTimeComboBox.Visible = (boolean = _AttributeTreeViewControl2.SelectedAttribute.Format == Attributes.DataValueFormat.Time);
+						_AttributeTreeViewControl2._FormatDateTimeComboBox.Visible = (boolean = _AttributeTreeViewControl2.SelectedAttribute.Format == AttributeFormat.Time);
 						if (boolean)
 						{
 							_AttributeTreeViewControl2._FormatDateTimeComboBox.ReloadItems(_AttributeTreeViewControl2.SelectedAttribute.Format);
@@ -334,7 +333,7 @@ namespace Dravodor.JalmeZo.MSWordTemplate.Plugin
 				tableFieldSettings.BackColor =  columnField.BackColor;
 				tableFieldSettings.Alignment = columnField.Alignment;
 				tableFieldSettings.SortIndex = columnField.SortIndex;
-				tableFieldSettings.SortOrder = columnField.SortOrder;
+				tableFieldSettings.SortOrder = (Dravodor.JalmeZo.Reporting.Templates.FieldSortOrder)columnField.SortOrder;
 				
 				// Holds the format of the last selected date or time attribute; it is null for
 				// other attribute types.
@@ -434,7 +433,7 @@ namespace Dravodor.JalmeZo.MSWordTemplate.Plugin
 						fieldSettings.DisplayIndex = columnField.DisplayIndex;
 						fieldSettings.DisplayFlags = columnField.DisplayFlags;
 						fieldSettings.SortIndex = columnField.SortIndex;
-						fieldSettings.SortOrder = columnField.SortOrder;
+						fieldSettings.SortOrder = (Dravodor.JalmeZo.Reporting.Templates.FieldSortOrder)columnField.SortOrder;
 						fieldSettings.Width = columnField.Width;
 						_FieldSettings[columnField.DisplayIndex] = fieldSettings;
 					}

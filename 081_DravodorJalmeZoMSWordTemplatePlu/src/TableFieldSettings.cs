@@ -6,7 +6,6 @@ using Dravodor.JalmeZo.ObjectModel.Data.Views;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.TemplateLibrary;
 using Dravodor.JalmeZo.ApplicationServer.Formatters;
-using Dravodor.JalmeZo.ApplicationServer.Displayers;
 using Dravodor.JalmeZo.ObjectModel;
 
 using System.Xml.Serialization;

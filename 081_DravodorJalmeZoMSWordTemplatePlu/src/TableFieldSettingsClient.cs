@@ -4,8 +4,6 @@ using System.Windows.Forms;
 using System.Xml.Serialization;
 using Dravodor.JalmeZo.ObjectModel;
 using Dravodor.JalmeZo.ObjectModel.Data;
-using Dravodor.JalmeZo.ObjectModel.Data.Attributes;
-using Dravodor.JalmeZo.ObjectModel.Data.Configuration.Client;
 using Dravodor.JalmeZo.ObjectModel.Data.Views;
 
 namespace Dravodor.JalmeZo.MSWordTemplate.Plugin
@@ -137,11 +135,11 @@ namespace Dravodor.JalmeZo.MSWordTemplate.Plugin
 		{
 			get
 			{
-				return SortOrder;
+				return (SortOrder)SortOrder;
 			}
 			set
 			{
-				SortOrder = value;
+				SortOrder = (Dravodor.JalmeZo.Reporting.Templates.FieldSortOrder)value;
 			}
 		}
 

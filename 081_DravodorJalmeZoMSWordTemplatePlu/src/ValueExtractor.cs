@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Interfaces;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using DS;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
@@ -10,6 +9,8 @@ using Dravodor.JalmeZo.ObjectModel;
 using Dravodor.Formatters.СуммаПрописью;
 using Dravodor.JalmeZo.ApplicationServer.Formatters;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
+using OID = DS.OID;
+using SortOrderSet = DS.SortOrderSet;
 
 namespace Dravodor.JalmeZo.MSWordTemplate.Plugin
 {
@@ -65,8 +66,8 @@ namespace Dravodor.JalmeZo.MSWordTemplate.Plugin
 			// than by their raw values.
 			switch (attr.Tag.Type)
 			{
-				case PropertyTypeCodes.PvtObject:
-				case PropertyTypeCodes.PvtMvObject:
+				case ptOID.ConstVal:
+				case ptmvOID.ConstVal:
 					return _GetObjectsDisplayNamesArray(_ToOIDs(oidsProps));
 				default:
 					return _ToStringArray(oidsProps, attr, false);
@@ -84,8 +85,8 @@ namespace Dravodor.JalmeZo.MSWordTemplate.Plugin
 
 			switch (attr.Tag.Type)
 			{
-				case PropertyTypeCodes.PvtObject:
-				case PropertyTypeCodes.PvtMvObject:
+				case ptOID.ConstVal:
+				case ptmvOID.ConstVal:
 					return _GetObjectsDisplayNames(_ToOIDs(oidsProps));
 				default:
 					return _ToString(oidsProps, attr, numbersInWords);
@@ -100,8 +101,8 @@ namespace Dravodor.JalmeZo.MSWordTemplate.Plugin
 
 			switch (attr.Tag.Type)
 			{
-				case PropertyTypeCodes.PvtObject:
-				case PropertyTypeCodes.PvtMvObject:
+				case ptOID.ConstVal:
+				case ptmvOID.ConstVal:
 					return _ToOIDs(properties);
 				default:
 					// Table data needs object rows, so any other attribute type is reported
@@ -177,8 +178,8 @@ namespace Dravodor.JalmeZo.MSWordTemplate.Plugin
 
 				switch (attribute.Tag.Type)
 				{
-					case PropertyTypeCodes.PvtObject:
-					case PropertyTypeCodes.PvtMvObject:
+					case ptOID.ConstVal:
+					case ptmvOID.ConstVal:
 						if (properies != null)
 						{
 							// Each object reached becomes the input of the next step in the chain,
@@ -222,10 +223,10 @@ namespace Dravodor.JalmeZo.MSWordTemplate.Plugin
 					var property = properties[i][0].Property;
 					switch (property.Discriminator)
 					{
-						case PropertyTypeCodes.PvtObject:
+						case ptOID.ConstVal:
 							result.Add(properties[i][0].Property.GetoidVal());
 							break;
-						case PropertyTypeCodes.PvtMvObject:
+						case ptmvOID.ConstVal:
 							result.AddRange(properties[i][0].Property.GetMVoidVal());
 							break;
 						default:
@@ -233,7 +234,7 @@ namespace Dravodor.JalmeZo.MSWordTemplate.Plugin
 					}
 				}
 				else 
-					result.Add(OID.Unspecified);
+					result.Add(Dravodor.JalmeZo.ApplicationServer.Converters.OID.Unspecified);
 			}
 			return result.ToArray();
 		}
@@ -249,10 +250,10 @@ namespace Dravodor.JalmeZo.MSWordTemplate.Plugin
 					var property = properties[i][0].Property;
 					switch (property.Discriminator)
 					{
-						case PropertyTypeCodes.PvtObject:
+						case ptOID.ConstVal:
 							result[i] = _GetObjectsDisplayNames(new OID[] { properties[i][0].Property.GetoidVal() });
 							break;
-						case PropertyTypeCodes.PvtMvObject:
+						case ptmvOID.ConstVal:
 							result[i] = _GetObjectsDisplayNames(properties[i][0].Property.GetMVoidVal());
 							break;
 						default:
@@ -264,13 +265,13 @@ namespace Dravodor.JalmeZo.MSWordTemplate.Plugin
 								{
 									// Integer kinds are written in words in neuter gender; any
 									// other type falls back to the attribute's regular format.
-									case PropertyTypeCodes.PvtInt: result[i] = Число.Пропись((int)p.Value.GetiVal(), РодЧисло.Средний); break;
-									case PropertyTypeCodes.PvtLong: result[i] = Число.Пропись(p.Value.GetliVal(), РодЧисло.Средний); break;
-									case PropertyTypeCodes.PvtLongInt: result[i] = Число.Пропись(p.Value.GetlVal(), РодЧисло.Средний); break;
+									case ptI2.ConstVal: result[i] = Число.Пропись((int)p.Value.GetiVal(), РодЧисло.Средний); break;
+									case ptI8.ConstVal: result[i] = Число.Пропись(p.Value.GetliVal(), РодЧисло.Средний); break;
+									case ptLong.ConstVal: result[i] = Число.Пропись(p.Value.GetlVal(), РодЧисло.Средний); break;
 									// Currency values arrive in OLE Automation form and are
 									// converted with Decimal.FromOACurrency before being written
 									// in words as hryvnia.
-									case PropertyTypeCodes.PvtCurrency: result[i] = Сумма.Пропись(Decimal.FromOACurrency(p.Value.GetcurVal()), Валюта.Гривны); break;
+									case ptCurrency.ConstVal: result[i] = Сумма.Пропись(Decimal.FromOACurrency(p.Value.GetcurVal()), Валюта.Гривны); break;
 									default:
 										result[i] = ObjectPropertyFormatter.ToString(p, attribute.Format);
 										break;

@@ -3,20 +3,20 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Threading;
 
-using Global = Dravodor.JalmeZo.ObjectModel.Global;
 
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.Data.Collections;
 
-using Dravodor.JalmeZo.ApplicationServer.Displayers;
 using Dravodor.JalmeZo.ApplicationServer.Formatters;
 
 using DS;
 
 using Dravodor.Formatters;
 using Dravodor.TemplateLibrary;
+using AttributeFormat = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.AttributeFormat;
+using СуммаПрописью = Dravodor.Formatters.СуммаПрописью;
 
 namespace Dravodor.JalmeZo.MSWordTemplate.Plugin
 {
@@ -91,13 +91,13 @@ namespace Dravodor.JalmeZo.MSWordTemplate.Plugin
             {
                 if (propHolder != null && propHolder.Attribute != null)
                 {
-                    if (propHolder.Attribute.Format == Global.FormatFlags.IsBoolean)
+                    if (propHolder.Attribute.Format == AttributeFormat.Boolean)
                     {
                         propAttribute = propHolder.Attribute;
                         resultValue.SetbVal(false);
                         return resultValue;
                     }
-                    else if (propHolder.Tag.Type == TPropertyTag.Container)
+                    else if (propHolder.Tag.Type == ptmvOID.ConstVal)
                     {
                         using (IObjectContainer propHolderChildren = propHolder.OpenChildrenObjectsContainer())
                         {
@@ -120,7 +120,7 @@ namespace Dravodor.JalmeZo.MSWordTemplate.Plugin
                 }
                 return resultValue;
             }
-            else if (propHolder.Tag.Type == TPropertyTag.Container && _ContainerTag.IsEquals(propHolder.Tag) && _ContentsRestriction.Restriction != null)
+            else if (propHolder.Tag.Type == ptmvOID.ConstVal && _ContainerTag.IsEquals(propHolder.Tag) && _ContentsRestriction.Restriction != null)
             {
                 var resultChildren = _Session.ObjectDataManager.GetChildren(new OID[] { startObject.Id }, new TPropertyTag[] { _ContainerTag }, _ContentsRestriction, true, true);
                 if (resultChildren != null)
@@ -136,7 +136,7 @@ namespace Dravodor.JalmeZo.MSWordTemplate.Plugin
 
             // An object-link step with more path left moves on to the linked object; its temporary
             // holder is disposed after the recursive read.
-            if (propHolder.Tag.Type == TPropertyTag.Object && attribNamesPath.Length > 1)
+            if (propHolder.Tag.Type == ptOID.ConstVal && attribNamesPath.Length > 1)
             {
                 String[] path = new String[attribNamesPath.Length - 1];
 
@@ -238,16 +238,16 @@ namespace Dravodor.JalmeZo.MSWordTemplate.Plugin
 
                 switch (prop.Value.Discriminator)
                 {
-                    case TPropertyTag.Integer:
+                    case ptI2.ConstVal:
                         result = СуммаПрописью.Число.Пропись(prop.Value.GetiVal(), СуммаПрописью.РодЧисло.Средний);
                         break;
-                    case TPropertyTag.Long:
+                    case ptI8.ConstVal:
                         result = СуммаПрописью.Число.Пропись(prop.Value.GetliVal(), СуммаПрописью.РодЧисло.Средний);
                         break;
-                    case TPropertyTag.Bytes:
+                    case ptLong.ConstVal:
                         result = СуммаПрописью.Число.Пропись(prop.Value.GetlVal(), СуммаПрописью.РодЧисло.Средний);
                         break;
-                    case TPropertyTag.Currency:
+                    case ptCurrency.ConstVal:
                         Decimal d = Decimal.FromOACurrency(prop.Value.GetcurVal());
                         // OA currency holds four decimal places; rounding to two gives, for
                         // example, 12.3456 to 12.35.
@@ -265,7 +265,7 @@ namespace Dravodor.JalmeZo.MSWordTemplate.Plugin
 
                 ObjectProperty prop = new ObjectProperty(attribute.Tag, propValue);
 
-                if (attribute.Format == Global.FormatFlags.IsCurrency)
+                if (attribute.Format == AttributeFormat.Currency)
                 {
                     long change = prop.Value.GetcurVal();
                     Decimal d = Decimal.FromOACurrency(change);
@@ -292,7 +292,7 @@ namespace Dravodor.JalmeZo.MSWordTemplate.Plugin
                     }
                     else
                     {
-                        if (attribute.Format == Global.FormatFlags.IsBoolean)
+                        if (attribute.Format == AttributeFormat.Boolean)
                         {
                             if (prop.Value.GetbVal())
                             {
@@ -326,18 +326,18 @@ namespace Dravodor.JalmeZo.MSWordTemplate.Plugin
             PropertyValue propValue = _GetValue(attributeUniqueNames, _ObjectHolder, out attribute);
 
             // A void value, for example a missing attribute, gives an empty string.
-            if (propValue.Discriminator != TPropertyTag.Void)
+            if (propValue.Discriminator != 0)
             {
                 switch (propValue.Discriminator)
                 {
-                    case TPropertyTag.Object:
+                    case ptOID.ConstVal:
                         String[] strs = _Session.GetObjectsDisplayNames(new OID[] {propValue.GetoidVal()});
                         if (strs != null && strs.Length == 1)
                         {
                             result = strs[0];
                         }
                         break;
-                    case TPropertyTag.Container:
+                    case ptmvOID.ConstVal:
                         // Container names are joined with "; ", skipping blank names.
                         String[] arrProperties = _Session.GetObjectsDisplayNames(propValue.GetMVoidVal());
                         if (arrProperties != null)
@@ -383,7 +383,7 @@ namespace Dravodor.JalmeZo.MSWordTemplate.Plugin
             IAttributeDescriptionHolder attrHolder;
             PropertyValue propValue = _GetValue(attributeUniqueNames, _ObjectHolder, out attrHolder);
 
-            if (propValue.Discriminator == TPropertyTag.Container)
+            if (propValue.Discriminator == ptmvOID.ConstVal)
             {
                 result = propValue.GetMVoidVal();
             }

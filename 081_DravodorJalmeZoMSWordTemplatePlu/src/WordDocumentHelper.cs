@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using Dravodor.JalmeZo.ApplicationServer.Interfaces.CS;
 using Dravodor.JalmeZo.Reporting;
 using Microsoft.Office.Interop.Word;
 using Convertors = Dravodor.JalmeZo.ApplicationServer.Converters;
@@ -101,6 +100,37 @@ namespace Dravodor.JalmeZo.MSWordTemplate.Plugin
         }
 
         #endregion //Работа с таблицами
+
+        #region Работа с полями
+
+        /// <summary>
+        /// The form field of the document with the given name; null if there is none.
+        /// </summary>
+        public FormField GetFieldByName(string name)
+        {
+            foreach (FormField field in _Document.FormFields)
+            {
+                if (field.Name == name)
+                    return field;
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// Name for a new form field: FieldNamePrefix and the first number, from 1, that no field
+        /// of the document uses yet.
+        /// </summary>
+        public string GetNextFreeFieldName()
+        {
+            for (int i = 1; ; i++)
+            {
+                string name = FieldNamePrefix + i;
+                if (GetFieldByName(name) == null)
+                    return name;
+            }
+        }
+
+        #endregion //Работа с полями
 
         /// <summary>
         /// Получение подстроки не длиннее MAX_STRING_LENGTH

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using Dravodor.JalmeZo.ApplicationServer.Interfaces.CS;
 using Dravodor.JalmeZo.Reporting;
 using Dravodor.JalmeZo.Reporting.Templates;
 using Word = Microsoft.Office.Interop.Word;

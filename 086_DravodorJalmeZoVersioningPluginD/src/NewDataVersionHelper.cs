@@ -4,14 +4,14 @@ using System.IO;
 
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
 using Dravodor.JalmeZo.ApplicationServer.Utilities;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.TemplateLibrary;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
-using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Approval;
+using static Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Approval;
 using DS;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
@@ -21,7 +21,7 @@ using OIDHelper = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
 
 namespace Dravodor.JalmeZo.Versioning.Plugin.Data {
     public class NewDataVersionHelper : IDisposable {
-        private const uint MultiValuedOidType = 7936;
+        private const short MultiValuedOidType = 7936;
 
         private IObjectContainer _ProjectContainer;
         private IObjectContainer _UserContainer;
@@ -277,7 +277,7 @@ namespace Dravodor.JalmeZo.Versioning.Plugin.Data {
             // The tag type is switched so that the value can hold a list of OIDs. This lets the
             // restriction match either of the two categories below.
             category.PropertyTag.Type = MultiValuedOidType;
-            category.Value.SetMVoidVal(new OID[] {Signature.Category.OID, EDMS_Approval.Category.OID});
+            category.Value.SetMVoidVal(new OID[] {Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Approval.Signature.Category.OID, EDMS_Approval.Category.OID});
 
             IObjectPropertyHolder projectAttachments = DocumentObject[Message.PR_MESSAGE_ATTACHMENTS];
             if (projectAttachments != null) {

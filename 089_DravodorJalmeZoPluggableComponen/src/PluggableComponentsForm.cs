@@ -66,7 +66,7 @@ namespace Dravodor.JalmeZo.PluggableComponents.Plugin
           return;
 
         for (int i = 0; i < values.Length; i++)
-          if (values[i].Status == ExternalModuleInformation.StatusEnum.Ready)
+          if (values[i].Status == ExternalModuleInformation.StatusEnum.Started)
             externalModulsInfo.Add(values[i]);
 
         if (externalModulsInfo.Count == 0)
@@ -92,11 +92,11 @@ namespace Dravodor.JalmeZo.PluggableComponents.Plugin
                 {
                   // Applied options start ticked; enabled and disabled ones both start unticked,
                   // so the grid does not tell them apart.
-                  case PluggableOptionState.Applyed: values2.Add(CheckState.Checked);
+                  case PluggableOptionState.Applied: values2.Add(CheckState.Checked);
                     break;
-                  case PluggableOptionState.Enable: values2.Add(CheckState.Unchecked);
+                  case PluggableOptionState.NotApplied: values2.Add(CheckState.Unchecked);
                     break;
-                  case PluggableOptionState.Disable: values2.Add(CheckState.Unchecked);
+                  case PluggableOptionState.Unspecified: values2.Add(CheckState.Unchecked);
                     break;
                 }
                 values2.Add(option.Name);
@@ -167,7 +167,7 @@ namespace Dravodor.JalmeZo.PluggableComponents.Plugin
           IPluggableOption option = _ComponentsGridView.Rows[i].Tag as IPluggableOption;
           if ((Object)option == null) continue;
           // Already applied options are skipped so Apply runs only for real changes.
-          if (option.Status == PluggableOptionState.Applyed) continue;
+          if (option.Status == PluggableOptionState.Applied) continue;
 
           option.Apply();
         }
@@ -184,7 +184,7 @@ namespace Dravodor.JalmeZo.PluggableComponents.Plugin
           if ((Object)option == null) continue;
           // Only options in the Applyed state are removed, so unticked rows that were never
           // applied are left alone.
-          if (option.Status == PluggableOptionState.Disable || option.Status == PluggableOptionState.Enable) continue;
+          if (option.Status == PluggableOptionState.Unspecified || option.Status == PluggableOptionState.NotApplied) continue;
 
           option.Remove();
         }
@@ -226,14 +226,14 @@ namespace Dravodor.JalmeZo.PluggableComponents.Plugin
         if ((Object)option != null)
         {
           Boolean check = false;
-          if (option.Status == PluggableOptionState.Applyed) check = true;
+          if (option.Status == PluggableOptionState.Applied) check = true;
           before.Add(check);
         }
       }
 
       // Dirty is true only when the ticked pattern differs from the statuses loaded from the
       // server, so ticking a box and unticking it again clears the flag.
-      _Dirty = !Sets.IsEquals<Boolean>(before, after);
+      _Dirty = !Sets.IsEquals<Boolean>(before.ToArray(), after.ToArray());
       RaiseDirtyChanged(new EventArgs());
     }
 
@@ -258,11 +258,11 @@ namespace Dravodor.JalmeZo.PluggableComponents.Plugin
         {
           // Statuses are updated locally after save so the next dirty check compares against the
           // saved state; an unticked row becomes Enable even if it was Disable before.
-          option.Status = PluggableOptionState.Applyed;
+          option.Status = PluggableOptionState.Applied;
         }
         else
         {
-          option.Status = PluggableOptionState.Enable;
+          option.Status = PluggableOptionState.NotApplied;
         }
       }
       _Dirty = false;

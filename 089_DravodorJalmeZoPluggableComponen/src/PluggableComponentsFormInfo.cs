@@ -29,7 +29,7 @@ namespace Dravodor.JalmeZo.PluggableComponents.Plugin
 
         public FormContext Context
         {
-            get { return FormContext.Fenced; }
+            get { return FormContext.Inplace; }
         }
 
         public string Description

@@ -1,5 +1,4 @@
 using System;
-using ExternalModule = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Interfaces;
 
 namespace Dravodor.JalmeZo.EDMS.Plugins
 {

@@ -18,7 +18,7 @@ namespace Dravodor.JalmeZo.DigitalSignature.Plugin
         {
             get
             {
-                return FormContext.PropertyPageForm;
+                return FormContext.Inplace;
             }
         }
 

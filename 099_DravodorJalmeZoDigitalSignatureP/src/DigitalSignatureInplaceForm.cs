@@ -14,7 +14,6 @@ using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DigitalSignature.Sc
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ApplicationServer.UserSettings;
 using Dravodor.JalmeZo.Cryptography;
-using Dravodor.JalmeZo.DigitalSignature.Client.Sign;
 using Dravodor.JalmeZo.DigitalSignature.Plugin.Extract;
 using Dravodor.JalmeZo.DigitalSignature.Plugin.Verification;
 using Dravodor.JalmeZo.DigitalSignature.Sign;
@@ -24,10 +23,8 @@ using Dravodor.JalmeZo.ExternalModules.DigitalSignature;
 using Dravodor.JalmeZo.ExternalModules.DigitalSignature.Mailing;
 using Dravodor.JalmeZo.ExternalModules.DigitalSignature.Schema;
 using Dravodor.JalmeZo.ObjectModel.Data;
-using Dravodor.JalmeZo.ObjectModel.Data.Schema;
 using Dravodor.JalmeZo.ObjectModel.Data.Views;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.GUI.ErrorValidation;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
@@ -40,6 +37,16 @@ using Dravodor.FUIS;
 using Dravodor.FUIS.Controls.AdditionalInformation;
 using Dravodor.FUIS.ErrorUI;
 using Dravodor.TemplateLibrary;
+using String = System.String;
+using Object = System.Object;
+using DS;
+using StreamCopy = Dravodor.JalmeZo.ApplicationServer.Converters.StreamCopy;
+using AdditionalInformationControlHelper = Dravodor.FUIS.Controls.AdditionalInformation.AdditionalInformationControlHelper;
+using Groups = Dravodor.JalmeZo.ExternalModules.DigitalSignature.Schema.Groups;
+using DisplayFlags = Dravodor.JalmeZo.ObjectModel.Data.Views.DisplayFlags;
+using Dravodor.JalmeZo.Cryptography.Inter;
+using AccessDenied = Dravodor.JalmeZo.ApplicationServer.AccessControl.AccessDenied;
+using OID = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
 
 namespace Dravodor.JalmeZo.DigitalSignature.Plugin
 {
@@ -85,7 +92,7 @@ namespace Dravodor.JalmeZo.DigitalSignature.Plugin
 
     private IObjectContainer _SignaturesContainer = null;
 
-    private SignatureState _CheckState = SignatureState.Unknown;
+    private SignatureState _CheckState = SignatureState.None;
 
     private bool _Initialized = false;
 
@@ -279,7 +286,7 @@ namespace Dravodor.JalmeZo.DigitalSignature.Plugin
     {
       get
       {
-        SignatureState value = SignatureState.Unknown;
+        SignatureState value = SignatureState.None;
         lock (this)
         {
           value = _CheckState;
@@ -669,7 +676,7 @@ namespace Dravodor.JalmeZo.DigitalSignature.Plugin
       if (base.ObjectSite is not null)
       {
         ActionStatus saveStatus = base.ObjectSite.SaveObject();
-        if (saveStatus == ActionStatus.OperationCanceled)
+        if (saveStatus == ActionStatus.Ignored)
           return;
 
         // Dropped without disposing so the next read opens a fresh container that includes any new
@@ -691,7 +698,7 @@ namespace Dravodor.JalmeZo.DigitalSignature.Plugin
         }
 
 
-        Dravodor.JalmeZo.DigitalSignature.Sign.Manager signatureManager = new Dravodor.JalmeZo.DigitalSignature.Client.Sign.Manager(_Session);
+        Dravodor.JalmeZo.DigitalSignature.Sign.Manager signatureManager = new Dravodor.JalmeZo.DigitalSignature.Sign.Manager(_Session);
         DS.OID signatureType = _SignatureType;
         var manager = new SignatureTypeForRegistrable(_Session.ObjectDataManager);
         // Registrable documents may map to a different signature type than the one tied to the
@@ -715,7 +722,7 @@ namespace Dravodor.JalmeZo.DigitalSignature.Plugin
       catch (CryptographyException e)
       {
         // A refusal to choose a certificate is a user cancel and is not reported as an error.
-        if (((CryptographyStatus)(e.Status) & CryptographyStatus.UserRefuseToSelectCertificateException) == 0)
+        if (((ExceptionStatus)(e.Status) & ExceptionStatus.DisplayingNotRequired) == 0)
           ExceptionForm.ShowException(e.Message, e.ToString(), this.Text);
       }
       catch (AccessDenied e)
@@ -759,14 +766,14 @@ namespace Dravodor.JalmeZo.DigitalSignature.Plugin
       if (base.ObjectSite != null)
       {
         ActionStatus saveStatus = base.ObjectSite.SaveObject();
-        if (saveStatus == ActionStatus.OperationCanceled)
+        if (saveStatus == ActionStatus.Ignored)
           return;
       }
       _InitializProvider();
 
       try
       {
-        if (!Dravodor.JalmeZo.DigitalSignature.Client.Sign.Manager.CheckDigitalSignaturePrerequisties(_Session))
+        if (!Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.DigitalSignature.Sign.SignatureDialogsHelper.CheckDigitalSignaturePrerequisties(_Session))
         {
           return;
         }
@@ -785,7 +792,7 @@ namespace Dravodor.JalmeZo.DigitalSignature.Plugin
       }
       catch (CryptographyException e)
       {
-        if (((CryptographyStatus)(e.Status) & CryptographyStatus.UserRefuseToSelectCertificateException) == 0)
+        if (((ExceptionStatus)(e.Status) & ExceptionStatus.DisplayingNotRequired) == 0)
           ExceptionForm.ShowException(e.Message, e.ToString(), this.Text);
       }
       catch (Exception e)
@@ -812,7 +819,7 @@ namespace Dravodor.JalmeZo.DigitalSignature.Plugin
       _DisposeVerifier();
       _DisposeObjectContainer();
       // Reset after disposal so SignaturesValid sees no completed check and starts a new one.
-      CheckState = SignatureState.Unknown;
+      CheckState = SignatureState.None;
       FullCheckPerformed = false;
     }
 
@@ -826,7 +833,7 @@ namespace Dravodor.JalmeZo.DigitalSignature.Plugin
           {
             // The verifier checks the objects present when it is created; after the set changes it
             // has to be rebuilt through _DisposeAll.
-            DS.OID[] verifyTargetOIDs = SignaturesContainer.GetObjectOIDs(ObjectContainerQueryType.OnlyObjects, true);
+            DS.OID[] verifyTargetOIDs = SignaturesContainer.GetObjectOIDs(0, true);
 
             var verifier = new Verifier(_Session.Session, verifyTargetOIDs);
             _Verifier = verifier;
@@ -984,9 +991,9 @@ namespace Dravodor.JalmeZo.DigitalSignature.Plugin
       catch (Exception) { }
 
       //! подпись
-      base.ObjectContainerView.Columns.Add(null, typeof(DataGridViewImageColumn)).Width = 20;
+      base.ObjectContainerView.Columns.Add((IAttributeDescriptionHolder)null, typeof(DataGridViewImageColumn)).Width = 20;
       base.ObjectContainerView.Columns[0].Resizable = false;
-      base.ObjectContainerView.Columns[0].DisplayFlags = DisplayFlags.NonSortable;
+      base.ObjectContainerView.Columns[0].DisplayFlags = DisplayFlags.Icon;
       base.ObjectContainerView.Columns[0].DisplayImage = Resource.ImageCategory;
       base.ObjectContainerView.Columns[0].DisplayName = Resource.FlagIconDisplayName;
 
@@ -1072,7 +1079,7 @@ namespace Dravodor.JalmeZo.DigitalSignature.Plugin
       // tries again.
       if (_Initialized)
         return;
-      Dravodor.JalmeZo.DigitalSignature.Sign.Manager signatureManager = new Dravodor.JalmeZo.DigitalSignature.Client.Sign.Manager(_ObjectHolder.Session);
+      Dravodor.JalmeZo.DigitalSignature.Sign.Manager signatureManager = new Dravodor.JalmeZo.DigitalSignature.Sign.Manager(_ObjectHolder.Session);
       try
       {
         signatureManager.Initialize(base.ObjectHolder);
@@ -1156,7 +1163,7 @@ namespace Dravodor.JalmeZo.DigitalSignature.Plugin
         if (base.ObjectSite != null)
         {
           ActionStatus saveStatus = base.ObjectSite.SaveObject();
-          if (saveStatus == ActionStatus.OperationCanceled)
+          if (saveStatus == ActionStatus.Ignored)
             return;
         }
 
@@ -1286,7 +1293,7 @@ namespace Dravodor.JalmeZo.DigitalSignature.Plugin
       try
       {
         using (System.IO.Stream userSettings =
-          StreamAccessOptimizer.WrapStream(base.Session.Session.UserSettings.UpdateUserSettings(JalmeZo.ApplicationServer.ObjectDataManagment.BinaryStreamAccessMode.ReadOnly)))
+          StreamAccessOptimizer.WrapStream(base.Session.Session.UserSettings.UpdateUserSettings(JalmeZo.ApplicationServer.ObjectDataManagment.BinaryStreamAccessMode.Read)))
         {
           userSettingsData = UserSettingsData.LoadFromStream(userSettings);
         }
@@ -1306,7 +1313,7 @@ namespace Dravodor.JalmeZo.DigitalSignature.Plugin
       if (userSettingsData.DigitalSignature.Dirty)
       {
         using (System.IO.Stream userSettings =
-          StreamAccessOptimizer.WrapStream(base.Session.Session.UserSettings.UpdateUserSettings(JalmeZo.ApplicationServer.ObjectDataManagment.BinaryStreamAccessMode.ReadWrite)))
+          StreamAccessOptimizer.WrapStream(base.Session.Session.UserSettings.UpdateUserSettings(JalmeZo.ApplicationServer.ObjectDataManagment.BinaryStreamAccessMode.ReadAndWrite)))
         {
           UserSettingsData.SaveToStream(userSettingsData, userSettings);
           // The stream is truncated at the write position; without it a shorter payload would
@@ -1498,7 +1505,7 @@ namespace Dravodor.JalmeZo.DigitalSignature.Plugin
       if (base.ObjectSite != null)
       {
         ActionStatus saveStatus = base.ObjectSite.SaveObject();
-        if (saveStatus == ActionStatus.OperationCanceled)
+        if (saveStatus == ActionStatus.Ignored)
           return;
       }
 
@@ -1527,7 +1534,7 @@ namespace Dravodor.JalmeZo.DigitalSignature.Plugin
         }
 
 
-        Dravodor.JalmeZo.DigitalSignature.Sign.Manager signatureManager = new Dravodor.JalmeZo.DigitalSignature.Client.Sign.Manager(_Session);
+        Dravodor.JalmeZo.DigitalSignature.Sign.Manager signatureManager = new Dravodor.JalmeZo.DigitalSignature.Sign.Manager(_Session);
 
         for (Int32 i = 0; i < selectedObjects.Count; i++)
         {
@@ -1561,7 +1568,7 @@ namespace Dravodor.JalmeZo.DigitalSignature.Plugin
       }
       catch (CryptographyException e)
       {
-        if (((CryptographyStatus)(e.Status) & CryptographyStatus.UserRefuseToSelectCertificateException) == 0)
+        if (((ExceptionStatus)(e.Status) & ExceptionStatus.DisplayingNotRequired) == 0)
           ExceptionForm.ShowException(e.Message, e.ToString(), this.Text);
       }
       catch (AccessDenied e)

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
-using Dravodor.Common;
-using Dravodor.JalmeZo.DigitalSignature.Plugin.Properties;
 using Dravodor.JalmeZo.ObjectModel;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
@@ -41,7 +39,7 @@ namespace Dravodor.JalmeZo.DigitalSignature.Plugin
         /// </summary>
         public FormContext Context
         {
-            get { return FormContext.Application; }
+            get { return FormContext.Inplace; }
         }
 
         public FormPriority Priority

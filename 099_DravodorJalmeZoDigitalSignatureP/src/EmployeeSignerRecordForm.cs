@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using DS;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
-using Dravodor.JalmeZo.DigitalSignature.Plugin.Properties;
 using Dravodor.JalmeZo.ExternalModules.DigitalSignature.Schema;
 
 using Dravodor.JalmeZo.ObjectModel.Data;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
-using Dravodor.JalmeZo.DigitalSignature.Plugin.Properties;
 using Dravodor.JalmeZo.ObjectModel;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
@@ -36,12 +35,12 @@ namespace Dravodor.JalmeZo.DigitalSignature.Plugin
         /// </summary>
         public FormContext Context
         {
-            get { return FormContext.ObjectContainer; }
+            get { return FormContext.Inplace; }
         }
 
         public FormPriority Priority
         {
-            get { return FormPriority.Standard; }
+            get { return FormPriority.Normal; }
         }
 
         /// <summary>

@@ -4,13 +4,8 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.IO;
 using Dravodor.JalmeZo.ObjectModel.Data;
-using Dravodor.JalmeZo.ObjectModel.Data.Types;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
-using Dravodor.JalmeZo.ObjectModel.ExternalAttributes;
-using Dravodor.JalmeZo.ObjectModel.Interfaces.Data;
-using Dravodor.JalmeZo.ObjectModel.Library;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.EmployeeDictionary;
-using Dravodor.JalmeZo.ObjectModel.Container.Command;
+using static Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.EmployeeDictionary;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.HumanResources;
 
 namespace Dravodor.JalmeZo.DigitalSignature.Plugin

@@ -4,15 +4,7 @@ using System.Windows.Forms;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Library;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.DictionaryItemForm;
-using Dravodor.JalmeZo.ObjectModel.ExternalAttributes;
-using Dravodor.JalmeZo.ObjectModel.Interfaces.Data;
-using Dravodor.JalmeZo.ObjectModel.Container.View.Common.TextSearchControl;
-using Dravodor.JalmeZo.ObjectModel.Data.Types;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.EmployeeDictionary;
-using Dravodor.JalmeZo.ExternalModules.Document.Schema.TypesExt;
-using Dravodor.JalmeZo.ObjectModel.Container.Common;
-using Dravodor.JalmeZo.ObjectModel.Data.Types.DescriptionHolders;
+using static Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.EmployeeDictionary;
 
 namespace Dravodor.JalmeZo.DigitalSignature.Plugin
 {

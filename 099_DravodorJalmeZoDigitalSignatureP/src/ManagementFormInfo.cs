@@ -22,7 +22,7 @@ namespace Dravodor.JalmeZo.DigitalSignature.Plugin
 		{
 			get
 			{
-				return FormContext.Library;
+				return FormContext.Inplace;
 			}
 		}
 
@@ -30,7 +30,7 @@ namespace Dravodor.JalmeZo.DigitalSignature.Plugin
 		{
 			get
 			{
-				return FormPriority.Secondary;
+				return FormPriority.BelowNormal;
 			}
 		}
 

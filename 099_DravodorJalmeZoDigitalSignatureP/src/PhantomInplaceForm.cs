@@ -4,13 +4,13 @@ using System.Windows.Forms;
 using DS;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DigitalSignature.Schema;
-using Dravodor.JalmeZo.DigitalSignature.Client.Sign;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer;
+using Dravodor.JalmeZo.DigitalSignature.Sign;
 
 namespace Dravodor.JalmeZo.DigitalSignature.Plugin
 {

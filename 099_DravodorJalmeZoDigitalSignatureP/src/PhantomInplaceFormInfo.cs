@@ -16,8 +16,8 @@ namespace Dravodor.JalmeZo.DigitalSignature.Plugin
     public class PhantomInplaceFormInfo : IFormInfo, ICommandsInfo
     {
         public static readonly string UniqueName = typeof(PhantomInplaceForm).FullName;
-        public FormContext Context { get { return FormContext.ContainerInplace; } }
-        public FormPriority Priority { get { return FormPriority.Max; } }
+        public FormContext Context { get { return FormContext.InplaceContainer; } }
+        public FormPriority Priority { get { return FormPriority.AboveHigh; } }
         public IForm CreateInstance()
         { return new PhantomInplaceForm(); }
         /// <summary>

@@ -149,7 +149,7 @@ namespace Dravodor.JalmeZo.DigitalSignature.Plugin
 
         public JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms.FormContext Context
         {
-            get { return JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms.FormContext.PropertyView; }
+            get { return JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms.FormContext.Inplace; }
         }
 
         public JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms.FormPriority Priority

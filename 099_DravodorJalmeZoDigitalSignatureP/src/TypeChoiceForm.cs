@@ -143,12 +143,12 @@ namespace Dravodor.JalmeZo.DigitalSignature.Plugin
 
         public FormContext Context
         {
-            get { return FormContext.Default; }
+            get { return FormContext.Inplace; }
         }
 
         public FormPriority Priority
         {
-            get { return FormPriority.Default; }
+            get { return FormPriority.Normal; }
         }
 
         public IForm CreateInstance()

@@ -5,6 +5,8 @@ using Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using System.Linq;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
+using RoutePoint = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.RoutePoint;
+using Employee = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Employee;
 
 namespace Dravodor.JalmeZo.DocumentDiscussion.Plugin.Data
 {

@@ -85,14 +85,14 @@ namespace Dravodor.JalmeZo.Messaging.Plugin
             // The order of checks matters. An RTF body marked in sync wins over HTML, HTML wins
             // over compressed RTF, and plain text is used only when nothing richer exists.
             if (PR_RTF_IN_SYNC.Exists && PR_RTF_IN_SYNC.BoolValue)
-                return BodyType.Rft; //Даное тело письма является Rft
+                return BodyType.Rtf; //Даное тело письма является Rft
             else if (PR_HTML.Exists) // Данное тело является Html
                 return BodyType.Html;
             else if (PR_RTF_COMPRESSED.Exists) //Дочерний элемент является rft
-                return BodyType.Rft;
+                return BodyType.Rtf;
             else if (PR_BODY.Exists) //Дочерний элемент является текстом
                 return BodyType.PlainText;
-            return BodyType.TypeNotDefined; // else - тип тела не определен.
+            return BodyType.None; // else - тип тела не определен.
         }
 
         public static Stream OpenBodyStream(IObjectHolder messageHolder, BodyType bodyType, 
@@ -104,13 +104,13 @@ namespace Dravodor.JalmeZo.Messaging.Plugin
                 case BodyType.PlainText:
                     child = messageHolder[Message.PR_BODY];
                     break;
-                case BodyType.Rft:
+                case BodyType.Rtf:
                     child = messageHolder[Message.PR_RTF_COMPRESSED];
                     break;
                 case BodyType.Html:
                     child = messageHolder[Message.PR_HTML];
                     break;
-                case BodyType.TypeNotDefined:
+                case BodyType.None:
                     break;
                 
                 default:
@@ -120,7 +120,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin
             // owns the returned stream and must dispose it.
             if (child == null || !child.Exists)
                 return null;
-            return child.OpenStream(binaryStreamAccessMode);
+            return child.OpenStream(binaryStreamAccessMode, false);
         }
 
         /// <summary>
@@ -160,7 +160,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin
                             OutputEncoding = resultEncoding,
                         };
                         break;
-                    case BodyType.Rft:
+                    case BodyType.Rtf:
                         textConverter = new RtfToHtml();
                         break;
                     case BodyType.Html:
@@ -176,7 +176,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin
                             };
                         }
                         break;
-                    case BodyType.TypeNotDefined:
+                    case BodyType.None:
                         break;
 
                     default:
@@ -248,7 +248,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin
 
             // The body type is checked after the conversion call, so the temporary stream is
             // always created and filled first. An undefined type still returns an empty string.
-            if (bodyType == BodyType.TypeNotDefined)
+            if (bodyType == BodyType.None)
                 return string.Empty;
             htmlStream.Position = 0;
             // Reading uses the encoding reported by ConvertBodyToHtml when there is one, and
@@ -271,8 +271,8 @@ namespace Dravodor.JalmeZo.Messaging.Plugin
                 case BodyType.PlainText:
                 // An RTF request is written as plain text into PR_BODY. All other body forms are
                 // then deleted, so DetectBodyType will report PlainText afterwards.
-                case BodyType.Rft:
-                    using (var stream = PR_BODY.OpenStream(BinaryStreamAccessMode.CreateUpdate))
+                case BodyType.Rtf:
+                    using (var stream = PR_BODY.OpenStream(BinaryStreamAccessMode.CreateAndReadWrite, false))
                     {
                         using (var writer = new StreamWriter(stream, encoding))
                         {
@@ -291,7 +291,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin
                         PR_HTML.DeleteValue();
                     break;
                 case BodyType.Html:
-                    using (var stream = PR_HTML.OpenStream(BinaryStreamAccessMode.CreateUpdate))
+                    using (var stream = PR_HTML.OpenStream(BinaryStreamAccessMode.CreateAndReadWrite, false))
                     {
                         using (var writer = new StreamWriter(stream, encoding))
                         {
@@ -599,7 +599,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin
                                             System.Net.WebUtility.HtmlEncode(PR_CLIENT_SUBMIT_TIME.Exists ? PR_CLIENT_SUBMIT_TIME.DateValue.ToString() : Resources.Unknown),
                                             sourceBody);
 
-            using (var stream = destinationHolder[Message.PR_HTML].OpenStream(BinaryStreamAccessMode.CreateUpdate))
+            using (var stream = destinationHolder[Message.PR_HTML].OpenStream(BinaryStreamAccessMode.CreateAndReadWrite, false))
             {
                 //Сообщение пишется в кодировке UTF-8, поэтому ставится соходная кодировка сообщения
                 stream.SetLength(0);
@@ -785,7 +785,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin
                             Attachment.PR_RENDERING_POSITION,
                             Attachment.PR_ATTACH_CONTENT_ID);
 
-                var attaches = attachments.QueryObjects();
+                var attaches = attachments.QueryObjects(0, false);
                 for (int i = 0; i < attaches.Length; i++)
                 {
                     var PR_ATTACH_HIDDEN = attaches[i][Attachment.PR_ATTACH_HIDDEN];
@@ -833,7 +833,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin
                             Attachment.PR_RENDERING_POSITION,
                             Attachment.PR_ATTACH_CONTENT_ID);
 
-                var attaches = attachments.QueryObjects();
+                var attaches = attachments.QueryObjects(0, false);
                 for (int i = 0; i < attaches.Length; i++)
                 {
                     OID oid = attaches[i].Id;

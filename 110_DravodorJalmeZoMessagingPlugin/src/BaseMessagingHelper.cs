@@ -4,10 +4,6 @@ using Dravodor.JalmeZo.ApplicationServer.Messaging;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Dravodor.JalmeZo.ObjectModel;
 using Dravodor.JalmeZo.ObjectModel.Data;
-using Dravodor.JalmeZo.ObjectModel.Schema;
-using Dravodor.FUIS.Helpers;
-using Dravodor.JalmeZo.Messaging.MailMessageAdapting.Interfaces;
-using MessageToMailAdapter = Dravodor.JalmeZo.Messaging.MailMessageAdapting.MessageToMailAdapter;
 using System.Diagnostics;
 using Dravodor.TemplateLibrary;
 using Dravodor.JalmeZo.Messaging.MailMessageAdapting;
@@ -80,7 +76,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin
                     return null;
                 if (_DraftsFolder == null)
                 {
-                    OID draftMessagesFolderOID = _JalmeZoSession.GetSpecialMessagingFolder(SpecialMessagingFolder.DraftMessages);
+                    OID draftMessagesFolderOID = _JalmeZoSession.GetSpecialMessagingFolder(SpecialMessagingFolder.Drafts);
                     // A missing drafts folder throws, while the contacts folder below is opened
                     // without any check on its id.
                     if (draftMessagesFolderOID.IsEmptyOrUnspecified())
@@ -99,7 +95,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin
                     return null;
                 if (_ContactsFolder == null)
                 {
-                    OID contactsFolderOID = _JalmeZoSession.GetSpecialMessagingFolder(SpecialMessagingFolder.AddressBook);
+                    OID contactsFolderOID = _JalmeZoSession.GetSpecialMessagingFolder(SpecialMessagingFolder.Contacts);
                     _ContactsFolder = _JalmeZoSession.OpenObject(contactsFolderOID);
                 }
                 return _ContactsFolder;
@@ -202,7 +198,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin
             if (!message[OutboundMessage.LinkedMessageOID].Exists || !message[OutboundMessage.ReplyType].Exists)
                 return;
             var replyType = (ReplyType)message[OutboundMessage.ReplyType].IntValue;
-            if (replyType == ReplyType.NotReplied)
+            if (replyType == ReplyType.None)
                 return;
             var linkedMessageOID = message[OutboundMessage.LinkedMessageOID].OID;
             // The linked message is opened and disposed here; the outbound message itself stays

@@ -4,16 +4,13 @@ namespace Dravodor.JalmeZo.Messaging.Plugin
     using System.Configuration;
     using System.Diagnostics.CodeAnalysis;
 
-    using DS = TD.SandDataStructures;
 
     using Dravodor.JalmeZo.ApplicationServer;
-    using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
     using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
     using Dravodor.JalmeZo.ApplicationServer.Messaging;
     using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
     using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
     using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.VirtualContainers;
-    using Dravodor.JalmeZo.ApplicationServer.Searching.Schema;
     using Dravodor.JalmeZo.ApplicationServer.UserSettings.Mail;
     using Dravodor.JalmeZo.Messaging.MailMessageAdapting;
     using Dravodor.JalmeZo.ObjectModel.Data;

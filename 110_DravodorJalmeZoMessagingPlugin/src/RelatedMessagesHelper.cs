@@ -3,16 +3,14 @@ namespace Dravodor.JalmeZo.Messaging.Plugin
     using System;
     using System.Globalization;
 
-    using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
     using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
     using Dravodor.JalmeZo.ApplicationServer.Messaging;
     using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
     using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
     using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.VirtualContainers;
-    using Dravodor.JalmeZo.ApplicationServer.Searching.Schema;
     using Dravodor.JalmeZo.ObjectModel.Data;
+    using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 
-    using DS = TD.SandDataStructures;
 
     /// <summary>
     /// RelatedMessagesHelper
@@ -38,12 +36,12 @@ namespace Dravodor.JalmeZo.Messaging.Plugin
         {
             // The match uses the localized folder name, so finding the folder depends on the
             // current resource culture.
-            PropertyRestrictionHelper restr1 = new PropertyRestrictionHelper(PropertyTags.DisplayName, Resources.RelatedMessagesFolderName, RelOp.EQ);
-            TableRestrictionHelper tableRestr1 = new TableRestrictionHelper(TableOp.And, new PropertyRestrictionHelper[] { restr1 });
+            PropertyRestrictionHelper restr1 = new PropertyRestrictionHelper(PropertyTags.DisplayName, Resources.RelatedMessagesFolderName, DS.relopEQ.ConstVal);
+            TableRestrictionHelper tableRestr1 = new TableRestrictionHelper(DS.resAND.ConstVal, new PropertyRestrictionHelper[] { restr1 });
 
             // The code relies on the OIDs coming back in the order requested: index 0 is Sent
             // Items and index 1 is Inbound Messages.
-            var specialFolders = _Session.GetSpecialMessagingFolders(SpecialMessagingFolder.SentItems, SpecialMessagingFolder.InboundMessages);
+            var specialFolders = _Session.GetSpecialMessagingFolders(SpecialMessagingFolder.SentMessages, SpecialMessagingFolder.Inbox);
             var sentFolderOid = specialFolders[0];
             var inFolderOid = specialFolders[1];
 
@@ -109,14 +107,14 @@ namespace Dravodor.JalmeZo.Messaging.Plugin
                 // A new restriction is built on every access. It ORs six categories: inbound and
                 // outbound messages, each as plain, signed and encrypted. Reports and other
                 // objects do not match.
-                PropertyRestrictionHelper restr1 = new PropertyRestrictionHelper(PropertyTags.ObjectCategoryOID, InboundMessage.CategoryOID, RelOp.EQ);
-                PropertyRestrictionHelper restr2 = new PropertyRestrictionHelper(PropertyTags.ObjectCategoryOID, InboundMessageDigitallySigned.Category.OID, RelOp.EQ);
-                PropertyRestrictionHelper restr3 = new PropertyRestrictionHelper(PropertyTags.ObjectCategoryOID, InboundMessageEncrypted.Category.OID, RelOp.EQ);
-                PropertyRestrictionHelper restr4 = new PropertyRestrictionHelper(PropertyTags.ObjectCategoryOID, OutboundMessage.CategoryOID, RelOp.EQ);
-                PropertyRestrictionHelper restr5 = new PropertyRestrictionHelper(PropertyTags.ObjectCategoryOID, OutboundMessageDigitallySigned.Category.OID, RelOp.EQ);
-                PropertyRestrictionHelper restr6 = new PropertyRestrictionHelper(PropertyTags.ObjectCategoryOID, OutboundMessageEncrypted.Category.OID, RelOp.EQ);
+                PropertyRestrictionHelper restr1 = new PropertyRestrictionHelper(PropertyTags.ObjectCategoryOID, InboundMessage.CategoryOID, DS.relopEQ.ConstVal);
+                PropertyRestrictionHelper restr2 = new PropertyRestrictionHelper(PropertyTags.ObjectCategoryOID, InboundMessageDigitallySigned.Category.OID, DS.relopEQ.ConstVal);
+                PropertyRestrictionHelper restr3 = new PropertyRestrictionHelper(PropertyTags.ObjectCategoryOID, InboundMessageEncrypted.Category.OID, DS.relopEQ.ConstVal);
+                PropertyRestrictionHelper restr4 = new PropertyRestrictionHelper(PropertyTags.ObjectCategoryOID, OutboundMessage.CategoryOID, DS.relopEQ.ConstVal);
+                PropertyRestrictionHelper restr5 = new PropertyRestrictionHelper(PropertyTags.ObjectCategoryOID, OutboundMessageDigitallySigned.Category.OID, DS.relopEQ.ConstVal);
+                PropertyRestrictionHelper restr6 = new PropertyRestrictionHelper(PropertyTags.ObjectCategoryOID, OutboundMessageEncrypted.Category.OID, DS.relopEQ.ConstVal);
 
-                return new TableRestrictionHelper(TableOp.Or, new PropertyRestrictionHelper[] { restr1, restr2, restr3, restr4, restr5, restr6 });
+                return new TableRestrictionHelper(DS.resOR.ConstVal, new PropertyRestrictionHelper[] { restr1, restr2, restr3, restr4, restr5, restr6 });
             }
         }
 
@@ -141,10 +139,10 @@ namespace Dravodor.JalmeZo.Messaging.Plugin
             DS.ObjectProperty prop = new DS.ObjectProperty(Message.References, val);
 
             // Restriction condition : object references are the same and the objects are messages.
-            PropertyRestrictionHelper restr1 = new PropertyRestrictionHelper(Message.References, prop, RelOp.EQ);
+            PropertyRestrictionHelper restr1 = new PropertyRestrictionHelper(Message.References, prop, DS.relopEQ.ConstVal);
 
             // A match needs both a message category and an equal References value.
-            return (DS.TableRestriction)new TableRestrictionHelper(TableOp.And, new IRestrictionHelper[] { MessageCategoryRestrict, restr1 });
+            return (DS.TableRestriction)new TableRestrictionHelper(DS.resAND.ConstVal, new IRestrictionHelper[] { MessageCategoryRestrict, restr1 });
         }
 
         /// <summary>
@@ -170,17 +168,16 @@ namespace Dravodor.JalmeZo.Messaging.Plugin
             ContentRestrictionHelper restr1 = new ContentRestrictionHelper(
                 Message.PR_CONVERSATION_TOPIC,
                 strCleanedSubject,
-                StringMatch.CONTENT_PREFIX,
-                ContentFlags.INSENSITIVE);
+                DS.flPrefix.ConstVal | DS.flIgnoreCase.ConstVal);
 
             // Matching is a case-insensitive prefix on the conversation topic, so "plan" also
             // matches "Plan review". The message-category condition must also hold.
-            DS.TableRestriction[] restrictions = new DS.TableRestriction[]
+            IRestrictionHelper[] restrictions = new IRestrictionHelper[]
                                                      {
-                                                         MessageCategoryRestrict.GetTableRestriction(), restr1.GetTableRestriction()
+                                                         MessageCategoryRestrict, restr1
                                                      };
 
-            return new TableRestrictionHelper(TableOp.And, restrictions).GetTableRestriction();
+            return new TableRestrictionHelper(DS.resAND.ConstVal, restrictions).GetTableRestriction();
         }
 
         /// <summary>
@@ -197,7 +194,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin
             MessageVerb value =
                 propHolderValue.Exists && Enum.IsDefined(typeof(MessageVerb), propHolderValue.IntValue)
                     ? (MessageVerb)propHolderValue.IntValue
-                    : MessageVerb.NotDefined;
+                    : default(MessageVerb);
 
             // Get date of execution, if no date specified - get modification time
             string strDateTime = string.Empty;
@@ -224,10 +221,10 @@ namespace Dravodor.JalmeZo.Messaging.Plugin
             {
                 // Reply and ReplyToAll share the same hint text. Only these verbs and Forward
                 // produce any text.
-                case MessageVerb.Reply:
-                case MessageVerb.ReplyToAll:
+                case MessageVerb.NOTEIVERB_REPLYTOSENDER:
+                case MessageVerb.NOTEIVERB_REPLYTOALL:
                     return string.Format(Resources.ReplyHintText, strDateTime);
-                case MessageVerb.Forward:
+                case MessageVerb.NOTEIVERB_FORWARD:
                     return string.Format(Resources.ForwardHintText, strDateTime);
                 default:
                     return string.Empty;

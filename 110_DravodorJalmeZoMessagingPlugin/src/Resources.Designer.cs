@@ -129,5 +129,279 @@ namespace Dravodor.JalmeZo.Messaging.Plugin {
                 return ResourceManager.GetString("WorkWithEmailOnlyFromClient", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to &lt;b&gt;Attachments:&lt;/b&gt; {0}&lt;br/&gt;.
+        /// </summary>
+        internal static string Attachments {
+            get {
+                return ResourceManager.GetString("Attachments", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to From....
+        /// </summary>
+        internal static string ButtunFromText {
+            get {
+                return ResourceManager.GetString("ButtunFromText", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Messages to print: {0}.
+        /// </summary>
+        internal static string CountFormat {
+            get {
+                return ResourceManager.GetString("CountFormat", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to A default signature already exists. Make this signature the default one?.
+        /// </summary>
+        internal static string DefaultSignatureAlredyExist {
+            get {
+                return ResourceManager.GetString("DefaultSignatureAlredyExist", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Write a message to the selected contact.
+        /// </summary>
+        internal static string EmailToUserDesc {
+            get {
+                return ResourceManager.GetString("EmailToUserDesc", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Write a message.
+        /// </summary>
+        internal static string EmailToUserText {
+            get {
+                return ResourceManager.GetString("EmailToUserText", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to &lt;b&gt;From:&lt;/b&gt; {0}&lt;br/&gt;.
+        /// </summary>
+        internal static string From {
+            get {
+                return ResourceManager.GetString("From", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to &lt;html&gt;&lt;head&gt;&lt;style type="text/css"&gt;div.pagebreak {0}&lt;/style&gt;&lt;/head&gt;&lt;body&gt;{1}&lt;/body&gt;&lt;/html&gt;.
+        /// </summary>
+        internal static string MessaegeHtmlHeader {
+            get {
+                return ResourceManager.GetString("MessaegeHtmlHeader", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to &lt;div&gt;{0}&lt;/div&gt;.
+        /// </summary>
+        internal static string MessageTag {
+            get {
+                return ResourceManager.GetString("MessageTag", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to &lt;div class="pagebreak"&gt;{0}&lt;/div&gt;.
+        /// </summary>
+        internal static string MessageTagPageBreak {
+            get {
+                return ResourceManager.GetString("MessageTagPageBreak", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to &lt;html&gt;&lt;head&gt;&lt;style type="text/css"&gt;body {0}&lt;/style&gt;&lt;/head&gt;&lt;body&gt;&lt;b&gt;{1}&lt;/b&gt;&lt;hr/&gt;{2}{3}{4}{5}{6}&lt;hr/&gt;{7}&lt;/body&gt;&lt;/html&gt;.
+        /// </summary>
+        internal static string MessageWithFullHtml {
+            get {
+                return ResourceManager.GetString("MessageWithFullHtml", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to &lt;b&gt;{0}&lt;/b&gt;&lt;hr/&gt;{1}{2}{3}{4}{5}&lt;hr/&gt;{6}.
+        /// </summary>
+        internal static string MessageWithHeader {
+            get {
+                return ResourceManager.GetString("MessageWithHeader", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to A signature with this name already exists..
+        /// </summary>
+        internal static string NameAlreadyExist {
+            get {
+                return ResourceManager.GetString("NameAlreadyExist", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The name cannot be empty..
+        /// </summary>
+        internal static string NameCannotBeEmpty {
+            get {
+                return ResourceManager.GetString("NameCannotBeEmpty", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Sender.
+        /// </summary>
+        internal static string OnlyOneEmailCaption {
+            get {
+                return ResourceManager.GetString("OnlyOneEmailCaption", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Only one sender address can be chosen..
+        /// </summary>
+        internal static string OnlyOneEmailMessage {
+            get {
+                return ResourceManager.GetString("OnlyOneEmailMessage", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to &lt;b&gt;Sent:&lt;/b&gt; {0}&lt;br/&gt;.
+        /// </summary>
+        internal static string Sent {
+            get {
+                return ResourceManager.GetString("Sent", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Set the number of the message to print..
+        /// </summary>
+        internal static string SetPagesToPrint {
+            get {
+                return ResourceManager.GetString("SetPagesToPrint", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Move the signature down.
+        /// </summary>
+        internal static string SignatureMoveDownDescription {
+            get {
+                return ResourceManager.GetString("SignatureMoveDownDescription", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Move the signature up.
+        /// </summary>
+        internal static string SignatureMoveUpDescription {
+            get {
+                return ResourceManager.GetString("SignatureMoveUpDescription", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Signature of outgoing messages.
+        /// </summary>
+        internal static string SignaturePropertiesControlDescription {
+            get {
+                return ResourceManager.GetString("SignaturePropertiesControlDescription", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Signature.
+        /// </summary>
+        internal static string SignaturePropertiesControlName {
+            get {
+                return ResourceManager.GetString("SignaturePropertiesControlName", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Signatures of outgoing messages.
+        /// </summary>
+        internal static string SignaturesContainerInplaceFormDescription {
+            get {
+                return ResourceManager.GetString("SignaturesContainerInplaceFormDescription", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Signatures.
+        /// </summary>
+        internal static string SignaturesContainerInplaceFormName {
+            get {
+                return ResourceManager.GetString("SignaturesContainerInplaceFormName", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to &lt;b&gt;Subject:&lt;/b&gt; {0}&lt;br/&gt;.
+        /// </summary>
+        internal static string Subject {
+            get {
+                return ResourceManager.GetString("Subject", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to &lt;b&gt;To:&lt;/b&gt; {0}&lt;br/&gt;.
+        /// </summary>
+        internal static string To {
+            get {
+                return ResourceManager.GetString("To", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        /// </summary>
+        internal static System.Drawing.Bitmap Down {
+            get {
+                object obj = ResourceManager.GetObject("Down", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        /// </summary>
+        internal static System.Drawing.Bitmap EmailToUser {
+            get {
+                object obj = ResourceManager.GetObject("EmailToUser", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        /// </summary>
+        internal static System.Drawing.Bitmap ImageSignature {
+            get {
+                object obj = ResourceManager.GetObject("ImageSignature", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        /// </summary>
+        internal static System.Drawing.Bitmap Up {
+            get {
+                object obj = ResourceManager.GetObject("Up", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
     }
 }

@@ -2,16 +2,13 @@ using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 
-using Dravodor.JalmeZo.ApplicationServer.LogicalObjectModelModification;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema;
-using Dravodor.JalmeZo.ExternalModules.EDMS.Templates;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Folders;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Folder;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.ObjectCard;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
 
 namespace Dravodor.JalmeZo.EDMS.Plugins

@@ -33,13 +33,13 @@ namespace Dravodor.JalmeZo.EDMS.Plugins
 
         public FormContext Context
         {
-            get { return FormContext.Card; }
+            get { return FormContext.Inplace; }
         }
         
         public FormPriority Priority
         {
             // The host uses this priority to choose between forms that claim the same categories.
-            get { return FormPriority.QuiteSuitable; }
+            get { return FormPriority.Normal; }
         }
 
         public IForm CreateInstance()

@@ -24,7 +24,7 @@ namespace Dravodor.JalmeZo.MobileID.Plugin
         public FormContext Context
         {
             // The panel is shown inside the in-place form collection container.
-            get { return FormContext.InplaceFormCollectionContainer; }
+            get { return FormContext.Inplace; }
         }
         //----------------------------------------------------
         public FormPriority Priority

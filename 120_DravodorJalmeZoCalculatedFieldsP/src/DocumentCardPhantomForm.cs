@@ -369,7 +369,7 @@ namespace Dravodor.JalmeZo.CalculatedFields.Plugin
                                 // PropertyValue.
                                 switch (depField.Attribute.Format)
                                 {
-                                    case AttributeFormat.Integer:
+                                    case AttributeFormat.Int16:
                                         // These casts unbox, so the field value must be boxed as
                                         // exactly this type (short here, then int, long, decimal,
                                         // DateTime). Any other type throws InvalidCastException,
@@ -378,11 +378,11 @@ namespace Dravodor.JalmeZo.CalculatedFields.Plugin
                                         prop.Value.SetiVal((short)depField.Value);
                                         break;
 
-                                    case AttributeFormat.NumberLong:
+                                    case AttributeFormat.Int32:
                                         prop.Value.SetlVal((int)depField.Value);
                                         break;
 
-                                    case AttributeFormat.NumberLongLong:
+                                    case AttributeFormat.Int64:
                                         prop.Value.SetliVal((long)depField.Value);
                                         break;
 
@@ -401,7 +401,7 @@ namespace Dravodor.JalmeZo.CalculatedFields.Plugin
                                         break;
 
                                     case AttributeFormat.Date:
-                                    case AttributeFormat.LongDateTime:
+                                    case AttributeFormat.DateTime:
                                         DateTime dateValue = (DateTime)depField.Value;
                                         // Date and LongDateTime values are taken as local time and
                                         // converted to a UTC-based FILETIME. The Utc formats below
@@ -410,8 +410,8 @@ namespace Dravodor.JalmeZo.CalculatedFields.Plugin
                                         prop.Value.SettVal(dateValue.ToFileTime());
                                         break;
 
-                                    case AttributeFormat.UtcDate:
-                                    case AttributeFormat.UtcDateTime:
+                                    case AttributeFormat.DateUTC:
+                                    case AttributeFormat.DateTimeUTC:
                                         DateTime utcDateValue = (DateTime)depField.Value;
                                         prop.Value.SettVal(utcDateValue.ToFileTimeUtc());
                                         break;
@@ -444,17 +444,17 @@ namespace Dravodor.JalmeZo.CalculatedFields.Plugin
                             // value unchanged.
                             switch (calcField.Attribute.Format)
                             {
-                                case AttributeFormat.Integer:
+                                case AttributeFormat.Int16:
                                     short shortValue = resultProperty.Value.GetiVal();
                                     calcField.Value = shortValue;
                                     break;
 
-                                case AttributeFormat.NumberLong:
+                                case AttributeFormat.Int32:
                                     int intValue = resultProperty.Value.GetlVal();
                                     calcField.Value = intValue;
                                     break;
 
-                                case AttributeFormat.NumberLongLong:
+                                case AttributeFormat.Int64:
                                     long llValue = resultProperty.Value.GetliVal();
                                     calcField.Value = llValue;
                                     break;
@@ -691,7 +691,7 @@ namespace Dravodor.JalmeZo.CalculatedFields.Plugin
         public FormContext Context
         {
             // Instances are created for the background document card preview.
-            get { return FormContext.BackgroundDcPreview; }
+            get { return FormContext.Hidden; }
         }
 
         /// <summary>

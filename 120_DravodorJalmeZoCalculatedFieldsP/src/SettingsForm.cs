@@ -5,17 +5,15 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using DS;
+using OID = DS.OID;
+using AttributeFormat = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.AttributeFormat;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Interfaces;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Container;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema;
-using Dravodor.JalmeZo.ApplicationServer.Search.Expression;
 using Dravodor.JalmeZo.CalculatedFields.Plugin.Controls;
 using Dravodor.JalmeZo.ExternalModules.CalculatedFields;
 using Dravodor.JalmeZo.ExternalModules.CalculatedFields.Schema;
 using Dravodor.JalmeZo.ObjectModel;
-using Dravodor.JalmeZo.ObjectModel.CategoryDescription;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
@@ -168,7 +166,7 @@ namespace Dravodor.JalmeZo.CalculatedFields.Plugin
             if (_DocumentTypeInplaceForm != null && _DocumentTypeInplaceForm.Dirty)
             {
                 // When the save is cancelled the panel stays as it is and nothing is rebuilt.
-                if (ObjectSite != null && ObjectSite.SaveObject() == ActionStatus.Cancelled) return;
+                if (ObjectSite != null && ObjectSite.SaveObject() == ActionStatus.Failed) return;
 
                 _InvalidateCategoryCacheIfNeed = true;
                 _IsActivated = false;
@@ -247,8 +245,8 @@ namespace Dravodor.JalmeZo.CalculatedFields.Plugin
 
             AttributeFormat attrFormat = _CurrentAttributeDescriptionHolder.Format;
 
-            if (attrFormat == AttributeFormat.SmallInt || attrFormat == AttributeFormat.Int || attrFormat == AttributeFormat.Decimal
-                || attrFormat == AttributeFormat.Money || attrFormat == AttributeFormat.DateTime)
+            if (attrFormat == AttributeFormat.Int16 || attrFormat == AttributeFormat.Int32 || attrFormat == AttributeFormat.Double
+                || attrFormat == AttributeFormat.Currency || attrFormat == AttributeFormat.DateTime)
             {
                 _Formula = string.Empty;
                 _NumericValue = true;
@@ -279,20 +277,20 @@ namespace Dravodor.JalmeZo.CalculatedFields.Plugin
                             if (property != null && property.Length > 0 && property[0].Hidden)
                                 continue;
 
-                            if (attributesHolders[iter].Format == AttributeFormat.Int ||
-                                attributesHolders[iter].Format == AttributeFormat.SmallInt ||
-                                attributesHolders[iter].Format == AttributeFormat.Decimal ||
-                                attributesHolders[iter].Format == AttributeFormat.Money ||
+                            if (attributesHolders[iter].Format == AttributeFormat.Int32 ||
+                                attributesHolders[iter].Format == AttributeFormat.Int16 ||
+                                attributesHolders[iter].Format == AttributeFormat.Double ||
+                                attributesHolders[iter].Format == AttributeFormat.Currency ||
                                 attributesHolders[iter].Format == AttributeFormat.DateTime)
                             {
                                 atributes[attributesHolders[iter].DisplayName] = null;
                             }
-                            else if (attributesHolders[iter].Format == AttributeFormat.String || attributesHolders[iter].Format == AttributeFormat.Memo ||
-                                attributesHolders[iter].Format == AttributeFormat.Text || attributesHolders[iter].Format == AttributeFormat.ComputedString)
+                            else if (attributesHolders[iter].Format == AttributeFormat.String || attributesHolders[iter].Format == AttributeFormat.StringMultiLine ||
+                                attributesHolders[iter].Format == AttributeFormat.Text || attributesHolders[iter].Format == AttributeFormat.MultiString)
                             {
                                 // Text fields may be used only when the target is SmallInt, Int or
                                 // Decimal; Money and DateTime targets leave them out.
-                                if (_CurrentAttributeDescriptionHolder.Format != AttributeFormat.Money && _CurrentAttributeDescriptionHolder.Format != AttributeFormat.DateTime)
+                                if (_CurrentAttributeDescriptionHolder.Format != AttributeFormat.Currency && _CurrentAttributeDescriptionHolder.Format != AttributeFormat.DateTime)
                                 {
                                     atributes[attributesHolders[iter].DisplayName] = null;
                                 }
@@ -308,10 +306,10 @@ namespace Dravodor.JalmeZo.CalculatedFields.Plugin
                                     AttributeDescription2[] subProperty = ObjectHolder.Session.CategoriesManager.GetAttributesDescription2(new IAttributeDescriptionHolder[] { subAttributesHolders[subIter] });
                                     if (subProperty != null && subProperty.Length > 0 && subProperty[0].Hidden)
                                         continue;
-                                    if (subAttributesHolders[subIter].Format == AttributeFormat.Int ||
-                                        subAttributesHolders[subIter].Format == AttributeFormat.SmallInt ||
-                                        subAttributesHolders[subIter].Format == AttributeFormat.Decimal ||
-                                        subAttributesHolders[subIter].Format == AttributeFormat.Money ||
+                                    if (subAttributesHolders[subIter].Format == AttributeFormat.Int32 ||
+                                        subAttributesHolders[subIter].Format == AttributeFormat.Int16 ||
+                                        subAttributesHolders[subIter].Format == AttributeFormat.Double ||
+                                        subAttributesHolders[subIter].Format == AttributeFormat.Currency ||
                                         subAttributesHolders[subIter].Format == AttributeFormat.DateTime)
                                     {
                                         attribs.Add(subAttributesHolders[subIter].DisplayName);

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Drawing;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Common;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
@@ -21,12 +20,12 @@ namespace Dravodor.JalmeZo.CalculatedFields.Plugin
 
         public FormContext Context
         {
-            get { return FormContext.Designer; }
+            get { return FormContext.Inplace; }
         }
 
         public FormPriority Priority
         {
-            get { return FormPriority.Attribute; }
+            get { return FormPriority.Normal; }
         }
 
         #endregion

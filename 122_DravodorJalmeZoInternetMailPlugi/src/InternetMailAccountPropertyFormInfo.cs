@@ -21,7 +21,7 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin
 		/// <returns>Form context <see cref="Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms.FormContext">FormContext</see>.</returns>
 		public FormContext Context
 		{
-			get { return FormContext.DesignProperty; }
+			get { return FormContext.Inplace; }
 		}
 
 		/// <summary>
@@ -32,7 +32,7 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin
 		{
 			// Ranked AbovePriority4, higher than the AbovePriority0 used by the POP3 channel form
 			// info.
-			get { return FormPriority.AbovePriority4; } // More than standard
+			get { return FormPriority.AboveNormal; } // More than standard
 		}
 
 		/// <summary>

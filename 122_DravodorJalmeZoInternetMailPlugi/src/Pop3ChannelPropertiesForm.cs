@@ -4,10 +4,8 @@ using System.ComponentModel;
 using System.Drawing;
 
 using Dravodor.InternetMail;
-using Dravodor.JalmeZo.ApplicationServer.ConfigurationManagement;
 using Dravodor.JalmeZo.ExternalModules.InternetMail.Transport;
 using Dravodor.JalmeZo.ObjectModel.Data;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Plugins.Forms;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Category;
 
 namespace Dravodor.JalmeZo.InternetMail.Plugin
@@ -80,11 +78,11 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin
 			{
 				// POP3 and SecurePOP3 share the plain POP3 port. Only SecuredPOP gets the
 				// SecuredPOP3 port, and any other value falls back to POP3.
-				case ChannelType.POP3:
-				case ChannelType.SecurePOP3:
+				case ChannelType.PLAIN:
+				case ChannelType.STARTTLS:
 					SetPort((int)StandardPortNumbers.POP3);
 					break;
-				case ChannelType.SecuredPOP:
+				case ChannelType.Secure:
 					SetPort((int)StandardPortNumbers.SecuredPOP3);
 					break;
 				default:
@@ -145,7 +143,7 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin
 		{
 			// Ignores the passed values and always offers these three types, in this order.
 			base.PopulateChannelTypeComboBox
-				(ChannelType.POP3, ChannelType.SecuredPOP, ChannelType.SecurePOP3);
+				(ChannelType.PLAIN, ChannelType.Secure, ChannelType.STARTTLS);
 		}
 
 		/// <summary>

@@ -22,7 +22,7 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin
 		/// <returns>form context</returns>
 		public FormContext Context
 		{
-			get { return FormContext.DesignProperty; }
+			get { return FormContext.Inplace; }
 		}
 
 		/// <summary>
@@ -32,7 +32,7 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin
 		public FormPriority Priority
 		{
 			// AbovePriority0, lower than the AbovePriority4 of the mail account form info.
-			get { return FormPriority.AbovePriority0; }
+			get { return FormPriority.High; }
 		}
 
 		/// <summary>

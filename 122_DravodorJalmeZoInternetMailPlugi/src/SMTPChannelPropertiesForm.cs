@@ -15,10 +15,8 @@ using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Category;
-using Dravodor.JalmeZo.ApplicationServer.Interfaces;
-using Dravodor.JalmeZo.ApplicationServer.Messaging.Interfaces;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
 using Dravodor.JalmeZo.ApplicationServer.Messaging;
 using Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.Schema;
@@ -292,11 +290,11 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin
 		#region OnChannelTypeComboBoxSelectedIndexChanged()
 		protected override void OnChannelTypeComboBoxSelectedIndexChanged( Dravodor.InternetMail.ChannelType newValue )
 		{
-			if( newValue == Dravodor.InternetMail.ChannelType.TCP )
+			if( newValue == Dravodor.InternetMail.ChannelType.PLAIN )
 				SetPort( 25 );
-			else if( newValue == Dravodor.InternetMail.ChannelType.SECURE )
+			else if( newValue == Dravodor.InternetMail.ChannelType.Secure )
 				SetPort( 465 );
-			else if( newValue == Dravodor.InternetMail.ChannelType.SUBMISSION || newValue == Dravodor.InternetMail.ChannelType.SUBMISSION_SECURE )
+			else if( newValue == Dravodor.InternetMail.ChannelType.STARTTLS || newValue == (Dravodor.InternetMail.ChannelType.STARTTLS | Dravodor.InternetMail.ChannelType.Secure) )
 				SetPort( 587 );
 		}
 		#endregion
@@ -308,7 +306,7 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin
 		#region PopulateChannelTypeComboBox()
 		protected override void PopulateChannelTypeComboBox( params object[] values )
 		{
-			base.PopulateChannelTypeComboBox( new object[] { Dravodor.InternetMail.ChannelType.TCP, Dravodor.InternetMail.ChannelType.SECURE, Dravodor.InternetMail.ChannelType.SUBMISSION, Dravodor.InternetMail.ChannelType.SUBMISSION_SECURE } );
+			base.PopulateChannelTypeComboBox( new object[] { Dravodor.InternetMail.ChannelType.PLAIN, Dravodor.InternetMail.ChannelType.Secure, Dravodor.InternetMail.ChannelType.STARTTLS, (Dravodor.InternetMail.ChannelType.STARTTLS | Dravodor.InternetMail.ChannelType.Secure) } );
 		}
 		#endregion
 
@@ -403,7 +401,7 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin
 		#region IFormInfo Members
 		public JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms.FormContext Context
 		{
-			get { return FormContext.ToolWindow; }
+			get { return FormContext.Inplace; }
 		}
 
 		public IForm CreateInstance( )
@@ -443,7 +441,7 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin
 
 		public FormPriority Priority
 		{
-			get { return FormPriority.Min; }
+			get { return FormPriority.Low; }
 		}
 
 		public string[] GetCategoryAttributeNames( string categoryName )

@@ -13,6 +13,7 @@ using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ExternalModules.InternetMail.Transport;
 using Dravodor.JalmeZo.ApplicationServer.ExternalModules;
+using String = System.String;
 
 namespace Dravodor.JalmeZo.InternetMail.Plugin
 {
@@ -71,7 +72,7 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin
                 this.Enabled = false;
                 return;
             }
-            if (module.Status != ExternalModuleInformation.StatusEnum.Found)
+            if (module.Status != ExternalModuleInformation.StatusEnum.Started)
             {
                 MessageBox.Show(Resource.ExternalModuleNotStarted, MessageBoxCaption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 this.Enabled = false;
@@ -101,8 +102,8 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin
                 {
                     channelType = propHolder.ShortValue;
                 }
-                _Type = ChannelType.Standart;
-                ChannelType localType = ChannelType.Standart;
+                _Type = ChannelType.PLAIN;
+                ChannelType localType = ChannelType.PLAIN;
 
                 if (Enum.IsDefined(typeof(ChannelType), channelType))
                 {
@@ -153,7 +154,7 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin
                         _LastSelectedSSL = _ChannelSertificateComboBox.SelectedItem as SertificateDescriptionItem;
                         
                     }
-                    else if (_Type == ChannelType.Tsl)
+                    else if (_Type == ChannelType.STARTTLS)
                     {
                         _LastSelectedTSL = _ChannelSertificateComboBox.SelectedItem as SertificateDescriptionItem;
                     }
@@ -236,7 +237,7 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin
             }
             using (IObjectContainer siblingsContainer = parent[ObjectHolder.ParentContainerAttribute.Tag].OpenChildrenObjectsContainer())
             {
-                IObjectHolder[] siblings = siblingsContainer.QueryObjects(QueryObjectsFlags.None, false);
+                IObjectHolder[] siblings = siblingsContainer.QueryObjects(0, false);
 
                 int index = siblings.Length;
                 string name2 = String.Format(GetName(), ++index);
@@ -368,7 +369,7 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin
                 // The cast assumes the type combo box always has a selection. This handler also
                 // fires while the certificate list is bound.
                 if ((ChannelType)_ChannelTypeComboBox.SelectedItem == ChannelType.Secure
-                    || (ChannelType)_ChannelTypeComboBox.SelectedItem == ChannelType.Tsl)
+                    || (ChannelType)_ChannelTypeComboBox.SelectedItem == ChannelType.STARTTLS)
                 {
                     _ErrorProvider.SetError(_ChannelSertificateComboBox, Resource.SertificateDoseNotSet);
                     _ErrorProvider.SetIconPadding(_ChannelSertificateComboBox, -32);
@@ -391,7 +392,7 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin
                 _LastSelectedSSL = desc;
                 return;
             }
-            if ((ChannelType)_ChannelTypeComboBox.SelectedItem == ChannelType.Tsl)
+            if ((ChannelType)_ChannelTypeComboBox.SelectedItem == ChannelType.STARTTLS)
             {
                 _LastSelectedTSL = desc;
             }
@@ -455,7 +456,7 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin
                 if (_ChannelSertificateComboBox.SelectedItem == null)
                 {
                     if ((ChannelType)_ChannelTypeComboBox.SelectedItem == ChannelType.Secure
-                        || (ChannelType)_ChannelTypeComboBox.SelectedItem == ChannelType.Tsl)
+                        || (ChannelType)_ChannelTypeComboBox.SelectedItem == ChannelType.STARTTLS)
                     {
                         _ErrorProvider.SetError(_ChannelSertificateComboBox, Resource.SertificateDoseNotSet);
                         _ErrorProvider.SetIconPadding(_ChannelSertificateComboBox, -32);
@@ -483,7 +484,7 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin
             if (name != this.ObjectHolder.DisplayName)
             {
                 IObjectHolder objHoldParent = this.ObjectHolder.Parent;
-                return this.ObjectHolder.Session.ObjectDataManager.GetChildrenCount(objHoldParent.Id, this.ObjectHolder.ParentContainerAttribute.Tag, new TableRestrictionHelper((int)TableType.Objects, new PropertyRestrictionHelper(Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags.DisplayName, name, RestrictionRelationType.Equal)).GetTableRestriction());
+                return this.ObjectHolder.Session.ObjectDataManager.GetChildrenCount(objHoldParent.Id, this.ObjectHolder.ParentContainerAttribute.Tag, new TableRestrictionHelper(DS.resAND.ConstVal, new PropertyRestrictionHelper(Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags.DisplayName, name, DS.relopEQ.ConstVal)).GetTableRestriction());
             }
             return 0;
         }
@@ -526,8 +527,8 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin
         /// </summary>
         private void UpdateSertificateFields(ChannelType serverChannelType)
         {
-            bool isStandart = serverChannelType == ChannelType.Standart;
-            bool isZeroIndividual = serverChannelType == ChannelType.ZeroIndividual;
+            bool isStandart = serverChannelType == ChannelType.PLAIN;
+            bool isZeroIndividual = serverChannelType == ChannelType.PLAIN;
 
             _ChannelSertificateLable.Enabled =
             _ChannelSertificateComboBox.Enabled =
@@ -553,7 +554,7 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin
                         _ChannelSertificateComboBox.SelectedItem = _LastSelectedSSL;
                         return;
                     }
-                    if ((ChannelType)_ChannelTypeComboBox.SelectedItem == ChannelType.Tsl)
+                    if ((ChannelType)_ChannelTypeComboBox.SelectedItem == ChannelType.STARTTLS)
                     {
                         _ChannelSertificateComboBox.SelectedItem = _LastSelectedTSL;
                         return;
@@ -580,7 +581,7 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin
             _ChannelTypeComboBox.Enabled = isEnableChannel;
             // The certificate controls stay under the type's control when the type is Standart.
             // Otherwise this would re-enable them for a channel type that has no certificate.
-            if (_Type != ChannelType.Standart)
+            if (_Type != ChannelType.PLAIN)
             {
                 _ChannelSertificateComboBox.Enabled = isEnableChannel;
                 _RemoveSertificateButton.Enabled = isEnableChannel;

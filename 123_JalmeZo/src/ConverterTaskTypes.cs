@@ -15,38 +15,40 @@ namespace JalmeZo {
                     
                     /// <summary>
                     /// Maps a web task type to a routing task type and route type. It returns false
-                    /// for unmapped types, leaving the task type at its default and the route type
-                    /// at RT_UNDEFINED.
+                    /// for unmapped types, leaving the task type and the route type at their
+                    /// defaults.
                     /// </summary>
                     public static bool ConverterTaskTypesToSEV(WebApi.Interfaces.Routes.TaskTypes taskType, out ExternalModules.EDMS.Routing.Utils.TaskTypes taskTypeSEV, out ExternalModules.EDMS.Routing.Utils.RouteTypes routeTypesSEV) {
                         taskTypeSEV = default(ExternalModules.EDMS.Routing.Utils.TaskTypes);
-                        routeTypesSEV = ExternalModules.EDMS.Routing.Utils.RouteTypes.RT_UNDEFINED;
+                        routeTypesSEV = default(ExternalModules.EDMS.Routing.Utils.RouteTypes);
                         switch (taskType) {
-                            case WebApi.Interfaces.Routes.TaskTypes.TT_Forpublishspecialists:
-                                taskTypeSEV = ExternalModules.EDMS.Routing.Utils.TaskTypes.TT_ACQUAINTANCE;
-                                routeTypesSEV = ExternalModules.EDMS.Routing.Utils.RouteTypes.RT_ACQUAINTANCE;
+                            case WebApi.Interfaces.Routes.TaskTypes.Approval:
+                                taskTypeSEV = ExternalModules.EDMS.Routing.Utils.TaskTypes.Approval;
+                                routeTypesSEV = ExternalModules.EDMS.Routing.Utils.RouteTypes.ApprovalRoute;
                                 return true;
-                            case WebApi.Interfaces.Routes.TaskTypes.TT_Forapprovalspecialists:
-                                taskTypeSEV = ExternalModules.EDMS.Routing.Utils.TaskTypes.TT_EXAMINATION;
-                                routeTypesSEV = ExternalModules.EDMS.Routing.Utils.RouteTypes.RT_EXAMINATION;
+                            case WebApi.Interfaces.Routes.TaskTypes.Signature:
+                                taskTypeSEV = ExternalModules.EDMS.Routing.Utils.TaskTypes.Signature;
+                                routeTypesSEV = ExternalModules.EDMS.Routing.Utils.RouteTypes.SignatureRoute;
                                 return true;
-                            case WebApi.Interfaces.Routes.TaskTypes.TT_Forsigningandapprovalofthemanagers:
-                                taskTypeSEV = ExternalModules.EDMS.Routing.Utils.TaskTypes.TT_CO_SIGNING;
-                                routeTypesSEV = ExternalModules.EDMS.Routing.Utils.RouteTypes.RT_CO_SIGNING;
+                            case WebApi.Interfaces.Routes.TaskTypes.Resolution:
+                                taskTypeSEV = ExternalModules.EDMS.Routing.Utils.TaskTypes.Resolution;
+                                routeTypesSEV = ExternalModules.EDMS.Routing.Utils.RouteTypes.ExecutionRoute;
                                 return true;
-                            case WebApi.Interfaces.Routes.TaskTypes.TT_Forexecution:
-                                taskTypeSEV = ExternalModules.EDMS.Routing.Utils.TaskTypes.TT_APPROVAL;
-                                routeTypesSEV = ExternalModules.EDMS.Routing.Utils.RouteTypes.RT_APPROVAL;
+                            case WebApi.Interfaces.Routes.TaskTypes.Registration:
+                                taskTypeSEV = ExternalModules.EDMS.Routing.Utils.TaskTypes.Registration;
+                                routeTypesSEV = ExternalModules.EDMS.Routing.Utils.RouteTypes.RegistrationRoute;
                                 return true;
-                            case WebApi.Interfaces.Routes.TaskTypes.TT_Forreviewing:
-                                taskTypeSEV = ExternalModules.EDMS.Routing.Utils.TaskTypes.TT_RESOLVE;
-                                // Several task types share RT_APPROVAL, so the route type alone
-                                // does not identify the task type.
-                                routeTypesSEV = ExternalModules.EDMS.Routing.Utils.RouteTypes.RT_APPROVAL;
+                            case WebApi.Interfaces.Routes.TaskTypes.ExecutionAutoClose:
+                                taskTypeSEV = ExternalModules.EDMS.Routing.Utils.TaskTypes.ExecutionAutoClose;
+                                routeTypesSEV = ExternalModules.EDMS.Routing.Utils.RouteTypes.ExecutionRoute;
                                 return true;
-                            case WebApi.Interfaces.Routes.TaskTypes.TT_Forperformedtheapproval:
-                                taskTypeSEV = ExternalModules.EDMS.Routing.Utils.TaskTypes.TT_APPROVAL_PERFORMED;
-                                routeTypesSEV = ExternalModules.EDMS.Routing.Utils.RouteTypes.RT_APPROVAL;
+                            case WebApi.Interfaces.Routes.TaskTypes.ExecutionHandClosing:
+                                taskTypeSEV = ExternalModules.EDMS.Routing.Utils.TaskTypes.ExecutionManualClose;
+                                routeTypesSEV = ExternalModules.EDMS.Routing.Utils.RouteTypes.ExecutionRoute;
+                                return true;
+                            case WebApi.Interfaces.Routes.TaskTypes.ExecutionExamination:
+                                taskTypeSEV = ExternalModules.EDMS.Routing.Utils.TaskTypes.Examination;
+                                routeTypesSEV = ExternalModules.EDMS.Routing.Utils.RouteTypes.ExecutionRoute;
                                 return true;
                             default:
                                 return false;
@@ -54,21 +56,21 @@ namespace JalmeZo {
                     }
                     
                     /// <summary>
-                    /// A narrower mapping that accepts only the three types routed as approval in
+                    /// A narrower mapping that accepts only the three execution types of
                     /// ConverterTaskTypesToSEV. Every other type returns false with the default
                     /// task type.
                     /// </summary>
                     public static bool ConverterTaskTypesForResolutionToSEV(WebApi.Interfaces.Routes.TaskTypes taskType, out ExternalModules.EDMS.Routing.Utils.TaskTypes taskTypeSEV) {
                         taskTypeSEV = default(ExternalModules.EDMS.Routing.Utils.TaskTypes);
                         switch (taskType) {
-                            case WebApi.Interfaces.Routes.TaskTypes.TT_Forexecution:
-                                taskTypeSEV = ExternalModules.EDMS.Routing.Utils.TaskTypes.TT_APPROVAL;
+                            case WebApi.Interfaces.Routes.TaskTypes.ExecutionAutoClose:
+                                taskTypeSEV = ExternalModules.EDMS.Routing.Utils.TaskTypes.ExecutionAutoClose;
                                 return true;
-                            case WebApi.Interfaces.Routes.TaskTypes.TT_Forreviewing:
-                                taskTypeSEV = ExternalModules.EDMS.Routing.Utils.TaskTypes.TT_RESOLVE;
+                            case WebApi.Interfaces.Routes.TaskTypes.ExecutionHandClosing:
+                                taskTypeSEV = ExternalModules.EDMS.Routing.Utils.TaskTypes.ExecutionManualClose;
                                 return true;
-                            case WebApi.Interfaces.Routes.TaskTypes.TT_Forperformedtheapproval:
-                                taskTypeSEV = ExternalModules.EDMS.Routing.Utils.TaskTypes.TT_APPROVAL_PERFORMED;
+                            case WebApi.Interfaces.Routes.TaskTypes.ExecutionExamination:
+                                taskTypeSEV = ExternalModules.EDMS.Routing.Utils.TaskTypes.Examination;
                                 return true;
                             default:
                                 return false;

@@ -101,14 +101,14 @@ namespace JalmeZo {
                         // of the folder is returned.
                         if (!string.IsNullOrWhiteSpace(searchText)) {
                             // Search is a case-insensitive prefix match on the route point
-                            // content. The crfCI and crfSW flags set this, so "inv" matches
+                            // content. The flIgnoreCase and flPrefix levels set this, so "inv" matches
                             // "Invoice ...".
-                            ApplicationServer.Converters.Restrictions.ContentRestrictionHelper restrictionContent = new ApplicationServer.Converters.Restrictions.ContentRestrictionHelper(BusinessLogic.Routes.Schema.RoutePoint.Attributes.Content.Tag, searchText, (DS.ContentRestrictionFlag.crfCI | DS.ContentRestrictionFlag.crfSW));
-                            restriction = ((DS.TableRestriction)(new ApplicationServer.Converters.Restrictions.TableRestrictionHelper(DS.LogicalOperator.loOR, restrictionContent)));
+                            ApplicationServer.Converters.Restrictions.ContentRestrictionHelper restrictionContent = new ApplicationServer.Converters.Restrictions.ContentRestrictionHelper(BusinessLogic.Routes.Schema.RoutePoint.Attributes.Content.Tag, searchText, (DS.flIgnoreCase.ConstVal | DS.flPrefix.ConstVal));
+                            restriction = ((DS.TableRestriction)(new ApplicationServer.Converters.Restrictions.TableRestrictionHelper(DS.resOR.ConstVal, restrictionContent)));
                         }
                         DS.SortOrderSet sort = new DS.SortOrderSet();
                         sort.SortOrders = new DS.SortOrder[1];
-                        sort.SortOrders[0].Order = DS.SortOrderType.soASC;
+                        sort.SortOrders[0].Order = DS.TABLE_SORT_ASCEND.ConstVal;
                         sort.SortOrders[0].SortProperty.SetPropertyTag(BusinessLogic.Routes.Schema.RoutePoint.Attributes.StartDate.Tag);
                         DS.OID[] subOIDs = this._ObjectDataManager.GetChildren(new DS.OID[] {
                                     folderOID}, new DS.TPropertyTag[] {

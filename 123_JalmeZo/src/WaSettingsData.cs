@@ -97,7 +97,7 @@ namespace JalmeZo {
                     public static Dravodor.JalmeZo.ApplicationServer.UserSettings.UserSettingsData GetUserSettingsData(ApplicationServer.ISession session) {
                         Dravodor.JalmeZo.ApplicationServer.UserSettings.UserSettingsData dataProfile;
                         try {
-                            using (System.IO.Stream stream = ApplicationServer.IO.StreamAccessOptimizer.WrapStream(session.UserSettings.UpdateUserSettings(Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.BinaryStreamAccessMode.READ))) {
+                            using (System.IO.Stream stream = ApplicationServer.IO.StreamAccessOptimizer.WrapStream(session.UserSettings.UpdateUserSettings(Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.BinaryStreamAccessMode.Read))) {
                                 dataProfile = Dravodor.JalmeZo.ApplicationServer.UserSettings.UserSettingsData.LoadFromStream(stream);
                             }
                         }
@@ -109,7 +109,7 @@ namespace JalmeZo {
                     }
                     
                     public static void SaveUserSettingsData(ApplicationServer.ISession session, Dravodor.JalmeZo.ApplicationServer.UserSettings.UserSettingsData userSettingsData) {
-                        using (System.IO.Stream stream = ApplicationServer.IO.StreamAccessOptimizer.WrapStream(session.UserSettings.UpdateUserSettings(Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.BinaryStreamAccessMode.READWRITE))) {
+                        using (System.IO.Stream stream = ApplicationServer.IO.StreamAccessOptimizer.WrapStream(session.UserSettings.UpdateUserSettings(Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.BinaryStreamAccessMode.ReadAndWrite))) {
                             Dravodor.JalmeZo.ApplicationServer.UserSettings.UserSettingsData.SaveToStream(userSettingsData, stream);
                             // The stream is truncated at the end of the new data, so leftover
                             // bytes from a longer earlier profile are not kept.

@@ -2,9 +2,6 @@ namespace Dravodor.JalmeZo.QRCodes.Plugin.Data
 {
     using System;
     using DS;
-    using DS.Utils;
-    using Dravodor.JalmeZo.ApplicationServer.Security;
-    using Dravodor.JalmeZo.DigitalSignature.Client.Sign;
     using Dravodor.JalmeZo.DigitalSignature.Sign;
     using Dravodor.JalmeZo.ObjectModel.Data;
 
@@ -32,7 +29,7 @@ namespace Dravodor.JalmeZo.QRCodes.Plugin.Data
             // Fails before any signing work when the current user has no licence for digital
             // signatures.
             new SignatureLicense(this._Session).ValidateLicensedEDSCurrentUser();
-            Dravodor.JalmeZo.DigitalSignature.Client.Sign.Manager manager = new Dravodor.JalmeZo.DigitalSignature.Client.Sign.Manager(this._Session);
+            Dravodor.JalmeZo.DigitalSignature.Sign.Manager manager = new Dravodor.JalmeZo.DigitalSignature.Sign.Manager(this._Session);
             // The manager is initialised for this document before its signature type is looked up.
             manager.Initialize(document);
             OID signatureType = manager.GetSignatureTypeForObject(document);

@@ -6,7 +6,6 @@ namespace Dravodor.JalmeZo.QRCodes.Plugin.Data
     using Dravodor.JalmeZo.ApplicationServer.IO;
     using Dravodor.JalmeZo.ExternalModules;
     using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Utils;
-    using Dravodor.JalmeZo.ExternalModules.EDMS.DigitalSign;
     using Dravodor.JalmeZo.ExternalModules.EDMS.SEV;
     using Dravodor.JalmeZo.ObjectModel.Data;
     using Dravodor.JalmeZo.ObjectModel.DataRepresentation;

@@ -1,25 +1,22 @@
 using System;
+using Message = Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Message;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
 using System.Windows.Forms;
 using DS;
+using OID = DS.OID;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.InformationExchange.Service;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Interfaces;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
-using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Interfaces;
-using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Security;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Wizards;
 using Dravodor.FUIS;
 using Dravodor.FUIS.ErrorUI;
 using Dravodor.TemplateLibrary;
 using Microsoft.Reporting.WinForms;
-using ReportsTest;
 
 namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin
 {
@@ -181,7 +178,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin
                     {
                         // An XOBJECT-format attribute holds several names. Any other format gives
                         // a single name.
-                        if (ph.Attribute.Format == DataFormat.XOBJECT)
+                        if (ph.Attribute.Format == Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.AttributeFormat.MultiString)
                         {
                             rdlcFileNames = ph.StringValues;
                         }
@@ -197,7 +194,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin
                                                                   Data = {
                                                                              {
                                                                                  "extended info",
-                                                                                 string.Format(Resource.AttrNotSetMessage, OID.ToString(ReportFolderId),
+                                                                                 string.Format(Resource.AttrNotSetMessage, Dravodor.JalmeZo.ApplicationServer.Converters.OID.ToString(ReportFolderId),
                                                                                                PropertyTag.ToString(reportFileNamesTag)) + "\t"
                                                                              }
                                                                          }
@@ -214,7 +211,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin
                                                                       Data = {
                                                                                  {
                                                                                      "extended info",
-                                                                                     string.Format(Resource.ExtInfoFileNotFound, OID.ToString(ReportFolderId),
+                                                                                     string.Format(Resource.ExtInfoFileNotFound, Dravodor.JalmeZo.ApplicationServer.Converters.OID.ToString(ReportFolderId),
                                                                                                    PropertyTag.ToString(reportFileNamesTag)) + "\t"
                                                                                  }
                                                                              }
@@ -226,7 +223,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin
                     for (int i = 0; i < rdlcFileNames.Length; i++)
                     {
                         IObjectHolder file2 = GetAttachFile(attachments, rdlcFileNames[i]);
-                        streams[i] = file2[Attachment.PR_ATTACH_DATA_BIN].OpenStream(BinaryStreamAccessMode.READ, false);
+                        streams[i] = file2[Attachment.PR_ATTACH_DATA_BIN].OpenStream(BinaryStreamAccessMode.Read, false);
                         if (streams[i] == null)
                         {
                             throw new ApplicationException(string.Format(Resource.CouldNotLoadFile_Msg, rdlcFileNames[i]))
@@ -234,7 +231,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin
                                                                       Data = {
                                                                                  {
                                                                                      "extended info",
-                                                                                     string.Format(Resource.ExtInfoFileNotFound, OID.ToString(ReportFolderId),
+                                                                                     string.Format(Resource.ExtInfoFileNotFound, Dravodor.JalmeZo.ApplicationServer.Converters.OID.ToString(ReportFolderId),
                                                                                                    PropertyTag.ToString(reportFileNamesTag)) + "\t"
                                                                                  }
                                                                              }

@@ -17,13 +17,13 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin
         {
             var restriction1 = new PropertyRestrictionHelper(PropertyTags.CitizensRequests_Request.EDMS_FIELD_DATE_CREATION,
                 startDate,
-                PropertyRestrictionHelper.BooleanOperationType.Ge);
+                DS.relopGE.ConstVal);
 
             var restriction2 = new PropertyRestrictionHelper(PropertyTags.CitizensRequests_Request.EDMS_FIELD_DATE_CREATION,
                 endDate,
-                PropertyRestrictionHelper.BooleanOperationType.Le);
+                DS.relopLE.ConstVal);
 
-            return new TableRestrictionHelper(TableRestrictionHelper.BooleanOperationType.And, new IRestrictionHelper[] { restriction1, restriction2 });
+            return new TableRestrictionHelper(DS.resAND.ConstVal, new IRestrictionHelper[] { restriction1, restriction2 });
         }
 
         /// <summary>
@@ -32,9 +32,9 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin
         public static IRestrictionHelper GetRestrictActiveTask()
         {
             var restriction = new ExistRestrictionHelper(PropertyTags.CA_Task.EDMS_FIELD_DATE_FINISH_DEADLINE_REAL);
-            var restriction2 = new TableRestrictionHelper(TableRestrictionHelper.BooleanOperationType.Exist
+            var restriction2 = new TableRestrictionHelper(DS.resExist.ConstVal
                 , new IRestrictionHelper[] { restriction });
-            return new TableRestrictionHelper(TableRestrictionHelper.BooleanOperationType.Not, new IRestrictionHelper[] { restriction2 });
+            return new TableRestrictionHelper(DS.resNOT.ConstVal, new IRestrictionHelper[] { restriction2 });
         }
 
         
@@ -45,9 +45,9 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin
         public static IRestrictionHelper GetRestrictNonReportedTask()
         {
             var restriction = new ExistRestrictionHelper(PropertyTags.CA_Task.EDMS_FIELD_REPORT_DATE);
-            var restriction2 = new TableRestrictionHelper(TableRestrictionHelper.BooleanOperationType.Exist
+            var restriction2 = new TableRestrictionHelper(DS.resExist.ConstVal
                 , new IRestrictionHelper[] { restriction });
-            return new TableRestrictionHelper(TableRestrictionHelper.BooleanOperationType.Not, new IRestrictionHelper[] { restriction2 });
+            return new TableRestrictionHelper(DS.resNOT.ConstVal, new IRestrictionHelper[] { restriction2 });
         }
     }
 }

@@ -1,4 +1,6 @@
 using System;
+using Objects = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema.Objects;
+using Folder = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Folder;
 using System.Collections.Generic;
 using System.Windows.Forms;
 
@@ -71,7 +73,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin
             // The checkbox column goes in at index 0 with a fixed width of 24, so it stays the
             // first column and the name column fills the rest.
             IDataGridViewFieldSettings aCheckBoxFieldSettings =
-                _ObjectContainerControl.Columns.Insert(0, null, typeof(DataGridViewCheckBoxColumn));
+                _ObjectContainerControl.Columns.Insert(0, (IAttributeDescriptionHolder)null, typeof(DataGridViewCheckBoxColumn));
             aCheckBoxFieldSettings.Resizable = false;
             aCheckBoxFieldSettings.Width = 24;
 
@@ -90,12 +92,12 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin
         private DS.TableRestriction GetDocumentTypesRestriction()
         {
             DS.TableRestriction restriction = new DS.TableRestriction();
-            restriction.RestrictionType = RestrictionType.And;
+            restriction.RestrictionType = DS.resAND.ConstVal;
 
             // restrict categories in the object container
             {
                 DS.TableRestriction objectContainer_Restriction = new DS.TableRestriction();
-                objectContainer_Restriction.RestrictionType = RestrictionType.Or;
+                objectContainer_Restriction.RestrictionType = DS.resOR.ConstVal;
 
                 DS.OID[] categoryOIDs = DocumentTypesContainer.GetObjectOIDs(0, true);
 
@@ -122,18 +124,18 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin
                         new PropertyRestrictionHelper(
                             DravodorSchema.PropertyTags.ObjectOID,
                             restrictedCategoryOIDsList[i],
-                            DS.TRelOp.rop_Equal).GetRestriction();
+                            DS.relopEQ.ConstVal).GetRestriction();
                 }
 
                 PropertyRestrictionHelper propertyRestriction =
                     new PropertyRestrictionHelper(
                         Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema.PropertyTags.Abstract,
                         true,
-                        DS.TRelOp.rop_Equal);
+                        DS.relopEQ.ConstVal);
 
                 TableRestrictionHelper tableRestriction =
                     new TableRestrictionHelper(
-                        RestrictionType.Not, propertyRestriction);
+                        DS.resNOT.ConstVal, propertyRestriction);
 
                 restriction.Restriction = new object[] { objectContainer_Restriction, tableRestriction.GetTableRestriction() };
             }

@@ -15,7 +15,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin
             var newStartDate = new DateTime(fromDate.Year, fromDate.Month, fromDate.Day, 0, 0, 0);
             return new PropertyRestrictionHelper(PropertyTags.CA_IncomingLetter.EDMS_FIELD_DATE_CREATION,
                 newStartDate,
-                PropertyRestrictionHelper.BooleanOperationType.Ge);
+                DS.relopGE.ConstVal);
         }
 
         public static IRestrictionHelper GetTableRestrictionEndDate(DateTime toDate)
@@ -25,7 +25,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin
             var newEndDate = new DateTime(toDate.Year, toDate.Month, toDate.Day, 23, 59, 59);
             return new PropertyRestrictionHelper(PropertyTags.CA_IncomingLetter.EDMS_FIELD_DATE_CREATION,
                 newEndDate,
-                PropertyRestrictionHelper.BooleanOperationType.Le);
+                DS.relopLE.ConstVal);
         }
 
         /// <summary>
@@ -35,7 +35,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin
         {
             DS.OID categoryId = CitizensRequests_Request.CategoryId;
             return new PropertyRestrictionHelper(ObjectPropertyTags.ObjectCategoryOID,
-                categoryId, PropertyRestrictionHelper.BooleanOperationType.Eq);
+                categoryId, DS.relopEQ.ConstVal);
         }
     }
 }

@@ -6,7 +6,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin
 {
     public class ExecutorDescription
     {
-        private DS.OID _OID = null;
+        private DS.OID _OID;
 
         private string _DisplayName = null;
 
@@ -48,13 +48,13 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin
           int iResult = string.Compare(x.DisplayName, y.DisplayName);
 
           // Same id: the name comparison alone decides.
-          if (OID.Equals(x.ID, y.ID)) return iResult;
+          if (Dravodor.JalmeZo.ApplicationServer.Converters.OID.Equals(x.ID, y.ID)) return iResult;
           // Names differ by ordinal equality, so the culture comparison result is used even if it
           // is zero.
           if (!string.Equals(x.DisplayName, y.DisplayName)) return iResult;
 
-          string sX = OID.ToString(x.ID);
-          string sY = OID.ToString(y.ID);
+          string sX = Dravodor.JalmeZo.ApplicationServer.Converters.OID.ToString(x.ID);
+          string sY = Dravodor.JalmeZo.ApplicationServer.Converters.OID.ToString(y.ID);
 
           return string.Compare(sX, sY);
         }

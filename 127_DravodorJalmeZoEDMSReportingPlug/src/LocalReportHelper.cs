@@ -54,7 +54,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin
                             && reportTemplate.StringValue.ToLower().Equals(objectHolders[i][Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Attachment.PR_ATTACH_LONG_FILENAME].StringValue.ToLower()))
                         {
                             IObjectPropertyHolder fileData = objectHolders[i][Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Attachment.PR_ATTACH_DATA_BIN];
-                            return fileData.OpenStream(ApplicationServer.ObjectDataManagment.BinaryStreamAccessMode.eReadOnly, true);
+                            return fileData.OpenStream(ApplicationServer.ObjectDataManagment.BinaryStreamAccessMode.Read, true);
                         }
                     }
                     // The using block disposes the container before this exception leaves the

@@ -8,6 +8,8 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer;
 using DS;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation;
 using System.Text;
+using OID = DS.OID;
+using String = System.String;
 
 namespace Dravodor.JalmeZo.DuplicateFix.Plugin
 {
@@ -15,8 +17,8 @@ namespace Dravodor.JalmeZo.DuplicateFix.Plugin
     {
         private IColumnValueProvider _ColumnValueProviderBase;
 
-        internal Dictionary<OID, object> _SelectedItems = new Dictionary<OID, object>(OID.EqualityComparer.Instance);
-        private Dictionary<OID, UsageInfo> _CountValue = new Dictionary<OID, UsageInfo>(OID.EqualityComparer.Instance);
+        internal Dictionary<OID, object> _SelectedItems = new Dictionary<OID, object>(Dravodor.JalmeZo.ApplicationServer.Converters.OID.EqualityComparer.Instance);
+        private Dictionary<OID, UsageInfo> _CountValue = new Dictionary<OID, UsageInfo>(Dravodor.JalmeZo.ApplicationServer.Converters.OID.EqualityComparer.Instance);
 
         public ColumnValueProvider(IColumnValueProvider columnValueProviderBase, Dictionary<OID, UsageInfo> countValue)
         {
@@ -140,7 +142,7 @@ namespace Dravodor.JalmeZo.DuplicateFix.Plugin
             else this.Name = this.ID.ToStringRepresentation();
 
             // Documents without a parent keep OID.Unspecified.
-            ParentID = OID.Unspecified;
+            ParentID = Dravodor.JalmeZo.ApplicationServer.Converters.OID.Unspecified;
             if (document.Parent != null)
             {
                 ParentID = document.Parent.Id;

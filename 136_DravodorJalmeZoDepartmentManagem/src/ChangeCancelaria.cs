@@ -8,20 +8,18 @@ using System.Windows.Forms;
 using DS;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Interfaces;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Interfaces;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.ToNumber;
-using Dravodor.JalmeZo.ObjectModel.Constants;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectPropertyValueEditControl;
-using Dravodor.JalmeZo.ObjectModel.Present;
-using Dravodor.JalmeZo.ObjectModel.Present.Forms;
 using Dravodor.TemplateLibrary;
 using OID = DS.OID;
+using PropertyTags = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags;
+using Employee = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Employee;
 
 namespace Dravodor.JalmeZo.DepartmentManagement.Plugin
 {
@@ -136,8 +134,8 @@ namespace Dravodor.JalmeZo.DepartmentManagement.Plugin
             // _FindInDepartment.
             PropertyRestrictionHelper dep =
                 new PropertyRestrictionHelper(ApplicationServer.ObjectDataManagment.Schema.PropertyTags.ObjectOID,
-                                              ObjectHolder.Id, Relational.NotEqual);
-            TableRestrictionHelper rest = new TableRestrictionHelper(Logical.And, dep);
+                                              ObjectHolder.Id, DS.relopNE.ConstVal);
+            TableRestrictionHelper rest = new TableRestrictionHelper(DS.resAND.ConstVal, dep);
             _ChanceryDepartment.ContentsRestriction = rest;
             if (ObjectHolder[PropertyTags.Department_EDMS.CancelariaDepartment].Exists)
             {
@@ -235,10 +233,10 @@ namespace Dravodor.JalmeZo.DepartmentManagement.Plugin
                 ((Dravodor.JalmeZo.ObjectModel.Data.ISessionHolder)ObjectHolder).Session.ObjectDataManager.GetChildren(new[] {EmployeeDictionary.ID},
                                                                    new TPropertyTag[] {EmployeeDictionary.Attributes.Employees.Tag},
                                                                    new TableRestrictionHelper(
-                                                                           Logical.And,
+                                                                           DS.resAND.ConstVal,
                                                                            new PropertyRestrictionHelper(
                                                                                Employee.Attributes.Department.Tag, departmentOID,
-                                                                               Relational.Equal)).
+                                                                               DS.relopEQ.ConstVal)).
                     GetTableRestriction(), true, true);
             OID[] registratorsInCurrentDepartmentOIDs =
                 Sets.Intersect(registratorsOIDs, empOIDs).ToArray();
@@ -574,10 +572,10 @@ namespace Dravodor.JalmeZo.DepartmentManagement.Plugin
                     ((Dravodor.JalmeZo.ObjectModel.Data.ISessionHolder)this.ObjectHolder).Session.ObjectDataManager.GetChildren(new[] { Groups.Registers },
                                                                    new TPropertyTag[] { ApplicationServer.AccessControl.Schema.PropertyTags.UserContainer },
                                                                    new TableRestrictionHelper(
-                                                                           Logical.And,
+                                                                           DS.resAND.ConstVal,
                                                                            new PropertyRestrictionHelper(
                                                                                Employee.Attributes.Department.Tag, this.ObjectHolder.Id,
-                                                                               Relational.Equal)).
+                                                                               DS.relopEQ.ConstVal)).
                     GetTableRestriction(), true, true);
                 return ((empOIDs != null) && (empOIDs.Length != 0));
             }

@@ -5,10 +5,6 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
-using Dravodor.JalmeZo.ApplicationServer.UtilitaryServicesProxies;
-using Dravodor.JalmeZo.ApplicationServer.MetadataRepository.Helpers;
-using Dravodor.JalmeZo.ObjectModel.Constants.Schema;
-using Dravodor.JalmeZo.ObjectModel.Communication;
 using System.Collections.Generic;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation;
 
@@ -23,12 +19,12 @@ namespace Dravodor.JalmeZo.DepartmentManagement.Plugin
         #region IExtensionContextInfo Members
         public FormContext Context
         {
-            get { return FormContext.Modal; }  // This dialog is modal to any window that calls it (owner approach)
+            get { return FormContext.Inplace; }
         }
 
         public FormPriority Priority
         {
-            get { return FormPriority.Medium; }
+            get { return FormPriority.Normal; }
         }
 
         public IForm CreateInstance()

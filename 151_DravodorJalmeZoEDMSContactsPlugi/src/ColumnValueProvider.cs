@@ -1,13 +1,10 @@
 using System;
 using System.Windows.Forms;
 using Dravodor.JalmeZo.ObjectModel.Data;
-using Dravodor.JalmeZo.EDMS.Common.Schema;
-using Dravodor.JalmeZo.ObjectModel.Data.DataViews;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.DocumentCard;
 
-using DS = Dravodor.JalmeZo.DataStructures;
 
 namespace Dravodor.JalmeZo.EDMS.Contacts.Plugin
 {
@@ -115,7 +112,7 @@ namespace Dravodor.JalmeZo.EDMS.Contacts.Plugin
             if(_Tags == null)
             {
                 _Tags = session.MessagingManager.MAPIMessaging.GetIDsFromNames(
-                    ApplicationServer.Messaging.GetIDsFromNamesFlags.Create, new ApplicationServer.Messaging.MAPINameID[]{
+                    ApplicationServer.Messaging.GetIDsFromNamesFlags.MAPI_CREATE, new ApplicationServer.Messaging.MAPINameID[]{
                     ApplicationServer.Messaging.Schema.MailUser.NamedProperties.EmailEmailAddress.MAPIName,
                     ApplicationServer.Messaging.Schema.MailUser.NamedProperties.Email2EmailAddress.MAPIName,
                     ApplicationServer.Messaging.Schema.MailUser.NamedProperties.Email3EmailAddress.MAPIName});

@@ -11,13 +11,11 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using DocumentManager = Dravodor.JalmeZo.ObjectModel.Data.Document.Document;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Preview;
 using System.Configuration;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer.InplaceForm;
+using Actions = Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer.InplaceForm.Actions;
 
-using DS = Dravodor.JalmeZo.DataStructures;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.ContactsContainer;
 using Dravodor.JalmeZo.EDMS.Contacts.Plugin.MoveContactsWizard;
 using System.ComponentModel;
@@ -416,12 +414,12 @@ namespace Dravodor.JalmeZo.EDMS.Contacts.Plugin
 
         Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms.FormContext Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms.IFormInfo.Context
         {
-            get { return Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms.FormContext.DocumentCardInplace; }
+            get { return Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms.FormContext.Inplace; }
         }
 
         Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms.FormPriority Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms.IFormInfo.Priority
         {
-            get { return FormPriority.Preferred; }
+            get { return FormPriority.High; }
         }
 
         Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms.IForm Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms.IFormInfo.CreateInstance()

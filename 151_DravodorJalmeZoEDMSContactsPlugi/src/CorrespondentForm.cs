@@ -1,11 +1,11 @@
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.DocumentCard;
 
-using DS = Dravodor.JalmeZo.DataStructures;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
+using PropertyTags = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags;
 using System.Windows.Forms;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Messaging;
 using System.Security.AccessControl;
@@ -96,9 +96,9 @@ namespace Dravodor.JalmeZo.EDMS.Contacts.Plugin
                 folderOID = ObjectHolder.Session.ObjectDataManager.AccessControlManager.GetParent(ObjectHolder.Id);
 
             DS.ObjectProperty property = ObjectPropertyBuilder.Create(value, valueTag);
-            DS.ContentRestriction valueRestriction = new DS.ContentRestriction(DS.TAbulkRelOp.aboEQ, valueTag, property);
+            DS.ContentRestriction valueRestriction = new DS.ContentRestriction(DS.flFullString.ConstVal, valueTag, property);
 
-            DS.TableRestriction restriction = new DS.TableRestriction(DS.TAulTableRestriction.atrAND, new object[] { valueRestriction });
+            DS.TableRestriction restriction = new DS.TableRestriction(DS.resAND.ConstVal, new object[] { valueRestriction });
             DS.OID[] childOIDs = ObjectHolder.Session.ObjectDataManager.GetChildren(new DS.OID[]{ folderOID},
                 new DS.TPropertyTag[] {Dictionary.Attributes.Documents.Tag}, restriction, true);
             int count = 0;

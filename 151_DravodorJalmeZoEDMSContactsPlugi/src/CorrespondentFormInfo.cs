@@ -20,12 +20,12 @@ namespace Dravodor.JalmeZo.EDMS.Contacts.Plugin
 
         public FormContext Context
         {
-            get { return FormContext.InplaceForm; }
+            get { return FormContext.Inplace; }
         }
 
         public Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms.FormPriority Priority
         {
-            get { return Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms.FormPriority.Medium; }
+            get { return Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms.FormPriority.Normal; }
         }
 
         public Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms.IForm CreateInstance()

@@ -3,12 +3,14 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 
 using DS;
+using OID = DS.OID;
+using String = System.String;
 using Dravodor.FUIS.ErrorUI;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.Messaging;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Utilities.Messaging.Contacts;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Dictionary.Attributes;
+using static Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Dictionary.Attributes;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
 using Dravodor.JalmeZo.Messaging.MailMessageAdapting;
 using Dravodor.JalmeZo.Messaging.Plugin.Recipient;
@@ -51,7 +53,7 @@ namespace Dravodor.JalmeZo.EDMS.Contacts.Plugin
 
                 // This is the Documents attribute of the current object's category. It is null
                 // while no object is bound.
-                return this.ObjectHolder.Category[Documents.Tag];
+                return this.ObjectHolder.Category[Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Dictionary.Attributes.Documents.Tag];
             }
         }
 
@@ -89,7 +91,7 @@ namespace Dravodor.JalmeZo.EDMS.Contacts.Plugin
             IJalmeZoSession s = this.ObjectHolder.Session;
 			       
             // Проверяем доступность папки Черновики.
-            OID draftsFolders = s.GetSpecialMessagingFolder(SpecialMessagingFolder.Draft);
+            OID draftsFolders = s.GetSpecialMessagingFolder(SpecialMessagingFolder.Drafts);
             // Without a Drafts folder the user is warned, and neither the selection nor the
             // pending link list is touched.
             if (draftsFolders.IsEmptyOrUnspecified())
@@ -116,7 +118,7 @@ namespace Dravodor.JalmeZo.EDMS.Contacts.Plugin
             List<OID> okKorr = new List<OID>();            
             // Maps a main contact back to the first selected correspondent that names it. For
             // example, if A and B both point to C, then usersMap[C] = A and usersIDs = [C, C].
-            Dictionary<OID, OID> usersMap = new Dictionary<OID, OID>(OID.EqualityComparer.Instance);
+            Dictionary<OID, OID> usersMap = new Dictionary<OID, OID>(Dravodor.JalmeZo.ApplicationServer.Converters.OID.EqualityComparer.Instance);
             List<OID>  usersIDs = new List<OID>();
             List<OID>  usersNotFoundIDs = new List<OID>();
             
@@ -176,7 +178,7 @@ namespace Dravodor.JalmeZo.EDMS.Contacts.Plugin
                                 {
                                     // The correspondent taken from usersMap is added once for each
                                     // occurrence of the contact in usersIDs.
-                                    OID korrID = OID.Unspecified;
+                                    OID korrID = Dravodor.JalmeZo.ApplicationServer.Converters.OID.Unspecified;
                                     if (usersMap.TryGetValue(usersIDs[i], out korrID))
                                         usersNotFoundIDs.Add(korrID);
                                 }

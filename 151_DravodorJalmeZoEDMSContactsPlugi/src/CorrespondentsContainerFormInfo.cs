@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using DS;
+using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Dictionary.Document;
@@ -34,7 +35,7 @@ namespace Dravodor.JalmeZo.EDMS.Contacts.Plugin
         /// </summary>
         public FormContext Context
         {
-            get { return FormContext.InplaceContainerForm; }
+            get { return FormContext.InplaceContainer; }
         }
 
         /// <summary>
@@ -42,7 +43,7 @@ namespace Dravodor.JalmeZo.EDMS.Contacts.Plugin
         /// </summary>
         public Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms.FormPriority Priority
         {
-            get { return Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms.FormPriority.Medium; }
+            get { return Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms.FormPriority.Normal; }
         }
 
         /// <summary>

@@ -6,6 +6,7 @@ using Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using DS;
+using OID = DS.OID;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 
@@ -23,7 +24,7 @@ namespace Dravodor.JalmeZo.EDMS.Contacts.Plugin
         /// Correspondent value as last loaded or saved. ProcessObjectReferenceValueChanged uses it
         /// as the baseline for edits.
         /// </summary>
-        private OID _CompanyInitialValueOID = OID.Unspecified;
+        private OID _CompanyInitialValueOID = Dravodor.JalmeZo.ApplicationServer.Converters.OID.Unspecified;
         
         public MailUser2()
         {
@@ -93,7 +94,7 @@ namespace Dravodor.JalmeZo.EDMS.Contacts.Plugin
             {
                 // The baseline is reset on each load and stays Unspecified when the correspondent
                 // attribute is empty.
-                this._CompanyInitialValueOID = OID.Unspecified;
+                this._CompanyInitialValueOID = Dravodor.JalmeZo.ApplicationServer.Converters.OID.Unspecified;
                 if (_Company.Value != null)
                     this._CompanyInitialValueOID = (OID)_Company.Value;
                 

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
+using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
 using System.Drawing;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.MailUser;
@@ -25,7 +26,7 @@ namespace Dravodor.JalmeZo.EDMS.Contacts.Plugin
 		/// </summary>
         public FormContext Context
 		{
-			get { return FormContext.InplaceForm; }
+			get { return FormContext.Inplace; }
 		}
 
 		/// <summary>
@@ -33,7 +34,7 @@ namespace Dravodor.JalmeZo.EDMS.Contacts.Plugin
 		/// </summary>
 		public Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms.FormPriority Priority
 		{
-			get { return Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms.FormPriority.Medium; }
+			get { return Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms.FormPriority.Normal; }
 		}
 
         /// <summary>

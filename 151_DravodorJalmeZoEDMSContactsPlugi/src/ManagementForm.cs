@@ -8,7 +8,6 @@ namespace Dravodor.JalmeZo.EDMS.Contacts.Plugin
     using Dravodor.JalmeZo.ApplicationServer.Converters;
     using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
 
-    using DS = Dravodor.JalmeZo.DatabaseSchema;
 
     /// <summary>
     /// Property tab for the counterparty library holding the duplicate-check switch. It is

@@ -25,7 +25,7 @@ namespace Dravodor.JalmeZo.EDMS.Contacts.Plugin
         /// </summary>
         public static readonly string UniqueName = "EDMSContactsLibrary.ManagementForm";
 
-        public FormContext Context { get { return FormContext.Library; } }
+        public FormContext Context { get { return FormContext.Inplace; } }
 
         public FormPriority Priority { get { return FormPriority.Normal; } }
         

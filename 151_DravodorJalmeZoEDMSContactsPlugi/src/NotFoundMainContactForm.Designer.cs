@@ -62,7 +62,7 @@ namespace Dravodor.JalmeZo.EDMS.Contacts.Plugin
             resources.ApplyResources(this._ObjectContainerControl, "_ObjectContainerControl");
             this._ObjectContainerControl.IsHorizontalSplitterMoved = false;
             this._ObjectContainerControl.IsVerticalSplitterMoved = false;
-            this._ObjectContainerControl.LinkedDocumentParentOID = ((Dravodor.JalmeZo.DatabaseSchema.OID)(resources.GetObject("_ObjectContainerControl.LinkedDocumentParentOID")));
+            this._ObjectContainerControl.LinkedDocumentParentOID = ((DS.OID)(resources.GetObject("_ObjectContainerControl.LinkedDocumentParentOID")));
             this._ObjectContainerControl.Name = "_ObjectContainerControl";
             this._ObjectContainerControl.ObjectContainerInplaceFormSizeWithPreview = new System.Drawing.Size(0, 0);
             this._ObjectContainerControl.SaveSettings = false;

@@ -6,11 +6,12 @@ namespace Dravodor.JalmeZo.EDMS.Contacts.Plugin
     using Dravodor.JalmeZo.ApplicationServer.Converters;
     using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema;
     using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
+    using Categories = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema.Categories;
+    using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
     using Dravodor.JalmeZo.ObjectModel.Data;
     using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
     using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer;
 
-    using DS = Dravodor.JalmeZo.DatabaseSchema;
 
     public partial class NotFoundMainContactForm : Form
     {

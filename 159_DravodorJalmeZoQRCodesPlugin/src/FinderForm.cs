@@ -8,6 +8,8 @@ using Dravodor.JalmeZo.ObjectModel.Data;
 using DS;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
 using Dravodor.FUIS;
+using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
+using Document = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Document;
 
 namespace Dravodor.JalmeZo.QRCodes.Plugin {
 	/// <summary>

@@ -105,7 +105,7 @@ namespace Dravodor.JalmeZo.QRCodes.Plugin
 
             // When SelectedAction is SAVE_CLIPBOARD the save-to-record option is forced and the
             // whole action group is locked, so this overrides _ActionValue.
-            if (SelectedAction == PDFActions.SAVE_CLIPBOARD)
+            if (SelectedAction == PDFActions.SaveToClipboard)
             {
                 _SaveToCardRadioButton.Checked = true;
                 _ActionsGroupBox.Enabled = false;

@@ -36,13 +36,13 @@ namespace Dravodor.JalmeZo.QRCodes.Plugin
             bool busLogic = true;
             GeneratePDFSettingsForm settingsForm = new GeneratePDFSettingsForm(documentHolder, qrSettings, _FilesSelector, 
                 _Settings.FooterOnEachPage, _Settings.Action, _Settings.NotDisplayTextOnCode, _Settings.AddListOfApproval, _Settings.QRCodesForAllDigitalSigns, busLogic, orgName);
-            PDFActions action = PDFActions.OpenDocument;
+            PDFActions action = PDFActions.OpenFile;
             // Any other preset value is ignored and the form keeps the action restored from
             // settings.
-            if (SelectedAction == PDFActions.SaveToCard)
+            if (SelectedAction == PDFActions.AttachToDocumentCard)
             {
                 settingsForm.SelectedAction = SelectedAction;
-                action = PDFActions.SaveToCard;
+                action = PDFActions.AttachToDocumentCard;
             }
 
             // Anything but OK returns null and leaves saved settings untouched.
@@ -68,7 +68,7 @@ namespace Dravodor.JalmeZo.QRCodes.Plugin
                 // Stored codes: 0 open, 1 clipboard, 2 e-mail, 3 save to card, 4 save to card and
                 // delete source file.
                 _Settings.Action = 0;
-                action = PDFActions.OpenDocument;
+                action = PDFActions.OpenFile;
             }
             else if (saveToClipboard)
             {
@@ -83,12 +83,12 @@ namespace Dravodor.JalmeZo.QRCodes.Plugin
             else if (saveToCard)
             {
                 _Settings.Action = 3;
-                action = PDFActions.SaveToCard;
+                action = PDFActions.AttachToDocumentCard;
                 // Delete-base-file counts only with save to card; it turns code 3 into 4.
                 if (deleteBaseFile)
                 {
                     _Settings.Action = 4;
-                    action = PDFActions.SaveToCardAndDeleteFile;
+                    action = PDFActions.AttachToDocumentCardAndDeleteBase;
                 }
             }
 

@@ -143,7 +143,7 @@ namespace Dravodor.JalmeZo.QRCodes.Plugin
             try
             {
                 var edmsExternalModuleInfo = Session.ExternalModuleManager.GetExternalModuleByName("EDMS");
-                if (edmsExternalModuleInfo != null && edmsExternalModuleInfo.Status == ExternalModuleInformation.StatusEnum.Active)
+                if (edmsExternalModuleInfo != null && edmsExternalModuleInfo.Status == ExternalModuleInformation.StatusEnum.Started)
                 {
                     _EDMS_Module_Active = true;
                 }
@@ -219,7 +219,7 @@ namespace Dravodor.JalmeZo.QRCodes.Plugin
             // The object is saved first so the printed code reflects a stored object; cancelling
             // the save cancels the print.
             if (this._ObjectHolder == null || this._ObjectSite == null) return;
-            if (this._ObjectSite.SaveObject() == ActionStatus.Cancel)
+            if (this._ObjectSite.SaveObject() == ActionStatus.Ignored)
                 return;
             //Читаем последние настройки.
             _QRPosition = (Position)_Settings.Position;
@@ -337,7 +337,7 @@ namespace Dravodor.JalmeZo.QRCodes.Plugin
             {
                 // Each PDF action saves the object first, and a cancelled save stops it. When no
                 // object site exists, it runs without saving.
-                if (this.ObjectSite != null && this.ObjectSite.SaveObject() == ActionStatus.Cancel)
+                if (this.ObjectSite != null && this.ObjectSite.SaveObject() == ActionStatus.Ignored)
                     return;
                 var orgName = new OrgName(this.Session).OrganizationName;
                 var supply = new FileDigitSignPreload(this.Session.Session);
@@ -405,7 +405,7 @@ namespace Dravodor.JalmeZo.QRCodes.Plugin
         {
             try
             {
-                if (this.ObjectSite != null && this.ObjectSite.SaveObject() == ActionStatus.Cancel)
+                if (this.ObjectSite != null && this.ObjectSite.SaveObject() == ActionStatus.Ignored)
                     return;
 
                 var nameComposer = new UniqFileNameComposer();
@@ -432,7 +432,7 @@ namespace Dravodor.JalmeZo.QRCodes.Plugin
         {
             try
             {
-                if (this.ObjectSite != null && this.ObjectSite.SaveObject() == ActionStatus.Cancel)
+                if (this.ObjectSite != null && this.ObjectSite.SaveObject() == ActionStatus.Ignored)
                     return;
                 var nameComposer = new UniqFileNameComposer();
                 var qrActivation = (IBaseControlWithQuietActivation)this;
@@ -468,7 +468,7 @@ namespace Dravodor.JalmeZo.QRCodes.Plugin
                     MessageBox.Show(this.Parent, Resource.DocumentSignGroupMembershipRequired, Resource.SignAndAddPDFWithDigitalSign, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     return false;
                 }
-                if (this.ObjectSite != null && this.ObjectSite.SaveObject() == ActionStatus.Cancel)
+                if (this.ObjectSite != null && this.ObjectSite.SaveObject() == ActionStatus.Ignored)
                     return false;
 
                 var templateData = new TemplateFill(this.Session, this.ViewSite, this);

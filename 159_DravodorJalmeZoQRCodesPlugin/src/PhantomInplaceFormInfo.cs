@@ -26,7 +26,7 @@ namespace Dravodor.JalmeZo.QRCodes.Plugin
             // Always the main context, so the form info is offered for the main window.
             get
             {
-                return FormContext.Main;
+                return FormContext.Inplace;
             }
         }
 
@@ -40,7 +40,7 @@ namespace Dravodor.JalmeZo.QRCodes.Plugin
             {
                 // Lowest priority: any other form info registered for the same context is chosen
                 // ahead of this one.
-                return FormPriority.Min;
+                return FormPriority.Low;
             }
         }
 

@@ -27,7 +27,7 @@ namespace Dravodor.JalmeZo.QRCodes.Plugin
         {
             // Only the main window gets the command; other contexts report that nothing was
             // installed.
-            if (viewContext != ViewContext.MainWindow)
+            if (viewContext != ViewContext.ObjectBrowser)
                 return false;
 
             // A repeat call for an installed context keeps the first view site and selection.

@@ -3,20 +3,14 @@ using Dravodor.JalmeZo.Messaging.CryptoPlugin;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
-using Dravodor.JalmeZo.ApplicationServer.Crypto;
 using Dravodor.JalmeZo.ApplicationServer.Messaging;
-using Dravodor.JalmeZo.ApplicationServer.Types;
 using Dravodor.TemplateLibrary;
-using Dravodor.InternetMail.Utils;
 using Dravodor.InternetMail.Mail;
-using Dravodor.InternetMail.Message;
-using Dravodor.InternetMail.Interfaces.Crypto;
 using Dravodor.InternetMail;
 using Dravodor.InternetMail.Mime;
 using Dravodor.JalmeZo.Messaging.Plugin;
 
 using System.Windows.Forms;
-using Dravodor.JalmeZo.Messaging.Plugin.EncryptionSignature;
 using Dravodor.JalmeZo.ObjectModel;
 using Dravodor.JalmeZo.Messaging.CryptoPlugin.Interfaces;
 

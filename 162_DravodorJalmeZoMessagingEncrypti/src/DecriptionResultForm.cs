@@ -5,7 +5,6 @@ using System.Windows.Forms;
 
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
-using Dravodor.JalmeZo.ApplicationServer.Types;
 using Dravodor.TemplateLibrary;
 
 namespace Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin

@@ -7,7 +7,6 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
 using Dravodor.JalmeZo.Messaging.Plugin;
-using Dravodor.JalmeZo.Messaging.Plugin.EncryptionSignature;
 
 using System.Drawing;
 using System.Windows.Forms;
@@ -39,7 +38,7 @@ namespace Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin
             /// Now we react only on the creation of the separate 
             /// outbound message form
             /// </summary>
-            get { return FormContext.DocumentLoaded; }
+            get { return FormContext.Inplace; }
         }
 
         public FormPriority Priority

@@ -70,7 +70,7 @@ namespace Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin
                 if (!plugins[0].CanEncrypt && !plugins[0].CanSign)
                     continue;
 
-                CryptoProviderFPK provider = new CryptoProviderFPK(libraries[i]);
+                BRADADEX.CryptoProviderBRADADEX provider = new BRADADEX.CryptoProviderBRADADEX(libraries[i]);
                 provider.Name = plugins[0].DisplayName;
                 provider.Description = plugins[0].CommandName;
 

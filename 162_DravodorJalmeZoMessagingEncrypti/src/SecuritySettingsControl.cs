@@ -5,11 +5,9 @@ using System.Drawing;
 using System.Windows.Forms;
 using Dravodor.JalmeZo.ApplicationServer.Messaging;
 using Dravodor.JalmeZo.ObjectModel.Data.UserSettings.Mail;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Data;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.GlobalSettings;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ApplicationSettings;
-using Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin.Properties;
 
 namespace Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin
 {
@@ -55,7 +53,7 @@ namespace Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin
             // Assigning Checked raises CheckedChanged when the value differs. The sign and encrypt
             // handlers then write the same value back into MailSettings, so loading does not
             // change those settings.
-            _CheckBoxSaveEncrypted.Checked = Properties.Settings.Default.SaveEncrypted;
+            _CheckBoxSaveEncrypted.Checked = Settings.Default.SaveEncrypted;
             _CheckBoxSignMessages.Checked = _MailUserSettingsHelper.MailSettings.DefaultSign;
             _CheckBoxEncryptMessages.Checked = _MailUserSettingsHelper.MailSettings.DefaultEncrypt;
 
@@ -87,8 +85,8 @@ namespace Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin
             // The two stores are saved separately: mail user settings through the helper, and
             // SaveEncrypted through the application settings file.
             _MailUserSettingsHelper.SaveSettings();
-            Properties.Settings.Default.SaveEncrypted = _CheckBoxSaveEncrypted.Checked;
-            Properties.Settings.Default.Save();
+            Settings.Default.SaveEncrypted = _CheckBoxSaveEncrypted.Checked;
+            Settings.Default.Save();
         }
 
         void _SecurityButton_Click(object sender, EventArgs e)

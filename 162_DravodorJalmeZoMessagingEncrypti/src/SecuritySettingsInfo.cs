@@ -32,7 +32,7 @@ namespace Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin
 
         public FormPriority Priority
         {
-            get { return FormPriority.GlobalSecurity; }
+            get { return FormPriority.Normal; }
         }
 
         public System.Drawing.Image Image

@@ -1,20 +1,9 @@
 using System;
-using DS = Dravodor.JalmeZo.ApplicationServiceDotNetStub;
-using FD = Dravodor.JalmeZo.Tools.Operations;
 
-using Dravodor.JalmeZo.ObjectModel.Interfaces.Schema;
 using Dravodor.JalmeZo.ObjectModel.Data;
-using Dravodor.JalmeZo.ApplicationServer.Interfaces.Global;
 using Dravodor.JalmeZo.ApplicationServer.Messaging;
-using Dravodor.JalmeZo.ApplicationServer.Interfaces.ServiceAPI;
-using Dravodor.JalmeZo.ApplicationServer.Interfaces.Security;
-using Dravodor.JalmeZo.ApplicationServer.Interfaces.Exceptions;
-using Dravodor.JalmeZo.ObjectModel.Attributes;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Commands;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.IO;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Modules;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectBrowser;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
 
@@ -88,7 +77,7 @@ namespace Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin
                 {
                     MessageBox.Show(Resource.UnableToSaveCryptedMessages,
                         "BrimeTro", MessageBoxButtons.OK, MessageBoxIcon.Warning);
-                    return ActionStatus.asError;
+                    return ActionStatus.Failed;
                 }
             }
 
@@ -106,7 +95,7 @@ namespace Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin
                 // Encryption is skipped when the base save failed. The holder's own SaveChanges
                 // completes the save only after encryption succeeds.
                 if (
-                        (result != ActionStatus.asError)
+                        (result != ActionStatus.Failed)
                         && _DoEncryptMessage()
                     )
                 { //Криптование не показало ошибок - можно завершить транзакцию
@@ -124,7 +113,7 @@ namespace Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin
             }
 
             //Отмечаем ошибку операции сохранения
-            return ActionStatus.asError;
+            return ActionStatus.Failed;
         }
 
         public bool InitializeEncryption(string address, AddressDescription from, AddressDescription[] to)
@@ -165,7 +154,7 @@ namespace Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin
                 ) // показываем форму с ошибкой и спрашиваем разрешения на дальнейшее сохранение
             {
                 // отменяем дальнейшее сохранение
-                return ActionStatus.asError;
+                return ActionStatus.Failed;
             }
 
             return base.SavePersistObject();

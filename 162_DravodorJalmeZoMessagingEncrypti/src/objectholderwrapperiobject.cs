@@ -1,14 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Dravodor.JalmeZo.ObjectModel.Data;
-using Dravodor.JalmeZo.ObjectModel.Interfaces.Schema;
-using Dravodor.JalmeZo.ObjectModel.Interfaces.Security;
-using Dravodor.JalmeZo.ApplicationServer.Interfaces.Security;
-using Dravodor.JalmeZo.ApplicationServer.Interfaces.Messaging;
-using Dravodor.JalmeZo.ApplicationServer.Interfaces.ServiceAPI;
-using Dravodor.JalmeZo.ApplicationServer.Interfaces.Exceptions;
-using FD = Dravodor.JalmeZo.Tools.Operations;
-using DS = Dravodor.JalmeZo.ApplicationServiceDotNetStub;
 
 namespace Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin
 {
@@ -197,13 +189,13 @@ namespace Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin
         }
 
         /// <summary>
-        /// A value whose discriminator is subjNone counts as absent and raises PropertyNotExist.
+        /// A value whose discriminator is ptError counts as absent and raises PropertyNotExist.
         /// GetPropertyNoThrow returns the same value as is.
         /// </summary>
         public DS.ObjectProperty GetProperty(DS.TPropertyTag PropertyTag)
         {
             DS.ObjectProperty prop = _ObjectHolder[PropertyTag].Property;
-            if ((DS.SubjectType)prop.Value.Discriminator == DS.SubjectType.subjNone)
+            if (prop.Value.Discriminator == DS.ptError.ConstVal)
                 throw new DS.PropertyNotExist();
             return prop;
         }
@@ -230,7 +222,7 @@ namespace Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin
                     DS.PropertyValue val;
                     // An ObjectOID the session left empty is filled with the OID that was asked
                     // for, so the caller still gets the child's id back.
-                    if (DS.TPropertyTagExtensions.IsEquals(tag, ApplicationServer.ObjectDataManagment.Schema.PropertyTags.ObjectOID) && (DS.SubjectType)properties[i][j].Property.Discriminator == DS.SubjectType.subjNone)
+                    if (DS.TPropertyTagExtensions.IsEquals(tag, ApplicationServer.ObjectDataManagment.Schema.PropertyTags.ObjectOID) && properties[i][j].Property.Discriminator == DS.ptError.ConstVal)
                     {
                         val = new DS.PropertyValue();
                         val.SetoidVal(Objects[i]);
@@ -239,7 +231,7 @@ namespace Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin
                     {
                         // The tag sent back carries the type of the value actually returned, which
                         // may differ from the type requested.
-                        tag.Type = (DS.SubjectType)properties[i][j].Property.Discriminator;
+                        tag.Type = properties[i][j].Property.Discriminator;
                         val = properties[i][j].Property;
                     }
 
@@ -292,16 +284,16 @@ namespace Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin
 
             switch (AccessMode)
             {
-                case DS.IObject_package.PropertyAccessMode.pamReadWrite:
-                    accessMode = ApplicationServer.ObjectDataManagment.BinaryStreamAccessMode.ReadWrite;
+                case DS.IObject_package.PropertyAccessMode.eWrite:
+                    accessMode = ApplicationServer.ObjectDataManagment.BinaryStreamAccessMode.ReadAndWrite;
                     break;
 
-                case DS.IObject_package.PropertyAccessMode.pamRead:
+                case DS.IObject_package.PropertyAccessMode.eRead:
                     accessMode = ApplicationServer.ObjectDataManagment.BinaryStreamAccessMode.Read;
                     break;
 
-                case DS.IObject_package.PropertyAccessMode.pamWrite:
-                    accessMode = ApplicationServer.ObjectDataManagment.BinaryStreamAccessMode.Write;
+                case DS.IObject_package.PropertyAccessMode.eCreate:
+                    accessMode = ApplicationServer.ObjectDataManagment.BinaryStreamAccessMode.CreateAndReadWrite;
                     break;
             }
 
@@ -418,6 +410,11 @@ namespace Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin
             _ObjectHolder.Ping();
         }
 
+        public void Dispose()
+        {
+            _ObjectHolder.Dispose();
+        }
+
         public bool ACLInherited
         {
             get { throw new NotImplementedException(); }
@@ -529,7 +526,7 @@ namespace Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin
 
         public string LocationString
         {
-            get { return _ObjectHolder.GetLocationString(); }
+            get { return _ObjectHolder.GetLocationString(ApplicationServer.ObjectDataManagment.LocationStringDetection.DetectByAllContainers); }
         }
 
         public void AddFilterSource(DS.OID SourceObjectOID, bool ProcessSubObjects)

@@ -2,22 +2,14 @@ using System;
 using System.Windows.Forms;
 
 using Dravodor.JalmeZo.ApplicationServer;
-using Dravodor.JalmeZo.ObjectModel.Services;
-using Dravodor.JalmeZo.ObjectModel.Storage;
-using Dravodor.JalmeZo.ApplicationServer.DataStorage;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.NamespaceAndSchemaClasses;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Structure.Domains;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
-using Dravodor.JalmeZo.ObjectModel.Actions;
 using Dravodor.JalmeZo.ObjectModel;
-using Dravodor.JalmeZo.ObjectModel.TemplateEngine;
 using Dravodor.TemplateLibrary;
 using Dravodor.JalmeZo.Cryptography;
-using Dravodor.JalmeZo.Cryptography.Extensions;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DigitalSignature.Schema;
+using DS;
+using Converters = Dravodor.JalmeZo.ApplicationServer.Converters;
 
-using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces;
-using Dravodor.JalmeZo.ApplicationServer.Interfaces;
 
 
 namespace Dravodor.JalmeZo.Vchasno.Plugin {

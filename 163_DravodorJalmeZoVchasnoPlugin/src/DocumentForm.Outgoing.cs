@@ -7,13 +7,10 @@ using DS;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
-using Dravodor.JalmeZo.ApplicationServer.Plugins.Modules.ElectronicDocuments.Schema;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Extensibility.Forms;
 
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.Cryptography;
 using Dravodor.JalmeZo.ObjectModel.Data;
-using Dravodor.JalmeZo.ObjectModel.Extensibility.Forms;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
@@ -30,6 +27,13 @@ using Dravodor.JalmeZo.ExternalModules.Vchasno.Interfaces;
 using Dravodor.FUIS;
 using Dravodor.FUIS.ErrorUI;
 using Dravodor.TemplateLibrary;
+using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
+using SortOrder = System.Windows.Forms.SortOrder;
+using Message = Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Message;
+using InplaceForm = Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer.InplaceForm;
+using Dravodor.JalmeZo.ObjectModel.DataRepresentation;
+using ObjectWithAttachedFile = Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.ObjectWithAttachedFile;
+using Multiside = Dravodor.JalmeZo.ExternalModules.Vchasno.Schema.Multiside;
 
 
 namespace Dravodor.JalmeZo.Vchasno.Plugin
@@ -234,7 +238,7 @@ namespace Dravodor.JalmeZo.Vchasno.Plugin
         /// </summary>
         protected override void ShowFormPreview(Orientation? orientation)
         {
-            base.ShowFormPreview();
+            base.ShowFormPreview(null);
         }
 
         public override bool DeleteAllowed
@@ -264,7 +268,7 @@ namespace Dravodor.JalmeZo.Vchasno.Plugin
             {
                 // The document is saved first so the server-side reads below see the operator's
                 // current edits. If the user cancels the save, nothing is sent.
-                if (ObjectSite.SaveObject() == ActionStatus.CancelledByUser)    
+                if (ObjectSite.SaveObject() == ActionStatus.Ignored)    
                     return;
 
                 // Any exception thrown by the department settings check aborts the send before

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 
 using DS;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema;
-using Dravodor.JalmeZo.ObjectModel.Extensibility.Forms;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
@@ -32,7 +31,7 @@ namespace Dravodor.JalmeZo.Vchasno.Plugin
         {
             get
             {
-                return FormContext.DocumentInplace;
+                return FormContext.Inplace;
             }
         }
 
@@ -40,7 +39,7 @@ namespace Dravodor.JalmeZo.Vchasno.Plugin
         {
             get
             {
-                return FormPriority.Default;
+                return FormPriority.Normal;
             }
         }
 

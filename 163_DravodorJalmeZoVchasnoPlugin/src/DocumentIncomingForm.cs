@@ -21,6 +21,8 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
 using Dravodor.FUIS;
 using Dravodor.FUIS.Controls.AdditionalInformation;
 using Dravodor.FUIS.ErrorUI;
+using AdditionalInformationControlHelper = Dravodor.FUIS.Controls.AdditionalInformation.AdditionalInformationControlHelper;
+using OID = DS.OID;
 
 namespace Dravodor.JalmeZo.Vchasno.Plugin
 {
@@ -80,7 +82,7 @@ namespace Dravodor.JalmeZo.Vchasno.Plugin
 			// If the save fails, the status is not re-read and the buttons keep their previous
 			// state.
 			if (ObjectSite != null)
-				if (ObjectSite.SaveObject() == ActionStatus.Failure)
+				if (ObjectSite.SaveObject() == ActionStatus.Failed)
 					return;
 			
 			_UpdateInheritanceSettings();
@@ -268,7 +270,7 @@ namespace Dravodor.JalmeZo.Vchasno.Plugin
 			try
 			{
 				if (ObjectSite != null)
-					if (ObjectSite.SaveObject() == ActionStatus.Failure)
+					if (ObjectSite.SaveObject() == ActionStatus.Failed)
 						return;
 					
 				ObjectProperty[] oProps = ObjectHolder.Session.ObjectDataManager.GetProperties(ObjectHolder.Id, new TPropertyTag[] {BaseDocumentIncoming.Attributes.File.Tag});
@@ -279,15 +281,15 @@ namespace Dravodor.JalmeZo.Vchasno.Plugin
 				
 				OID OIDItem = oProps[0].Value.GetoidVal();
 				OID[] oAllDigitalSignatures = ObjectHolder.Session.ObjectDataManager.GetChildren(new OID[1] {OIDItem}, 
-				                                                               new TPropertyTag[] { ObjectWithDigitalSignatures.Attributes.DigitalSignatures.Tag});
+				                                                               new TPropertyTag[] { ObjectWithDigitalSignatures.Attributes.DigitalSignatures.Tag}, new TableRestriction());
 				
 				if (oAllDigitalSignatures == null || oAllDigitalSignatures.Length == 0)
 					throw new JalmeZoException(Resource.NoDigitalSignaturesFoundText);
 				
-				OID idCertificate = OID.Unspecified;
-				OID idStamp = OID.Unspecified;
+				OID idCertificate = Dravodor.JalmeZo.ApplicationServer.Converters.OID.Unspecified;
+				OID idStamp = Dravodor.JalmeZo.ApplicationServer.Converters.OID.Unspecified;
 				
-				using (ChooseDigitalSignaturesForm chooseDigitalSignaturesForm = new ChooseDigitalSignaturesForm(ObjectHolder.Session.Session, oAllDigitalSignatures, OID.Unspecified, OID.Unspecified))
+				using (ChooseDigitalSignaturesForm chooseDigitalSignaturesForm = new ChooseDigitalSignaturesForm(ObjectHolder.Session.Session, oAllDigitalSignatures, Dravodor.JalmeZo.ApplicationServer.Converters.OID.Unspecified, Dravodor.JalmeZo.ApplicationServer.Converters.OID.Unspecified))
 				{
 					// Cancelling the chooser ends the action without contacting the service.
 					if (chooseDigitalSignaturesForm.ShowDialog() != DialogResult.OK)
@@ -324,7 +326,7 @@ namespace Dravodor.JalmeZo.Vchasno.Plugin
 			try
 			{
 				if (ObjectSite != null)
-					if (ObjectSite.SaveObject() == ActionStatus.Failure)
+					if (ObjectSite.SaveObject() == ActionStatus.Failed)
 						return;
 				
 				RejectDocumentForm rejectDocumentForm = new RejectDocumentForm();
@@ -359,7 +361,7 @@ namespace Dravodor.JalmeZo.Vchasno.Plugin
 			try
 			{
 				if (ObjectSite != null)
-					if (ObjectSite.SaveObject() == ActionStatus.Failure)
+					if (ObjectSite.SaveObject() == ActionStatus.Failed)
 						return;
 				
 				bool yetChanged = false;
@@ -395,7 +397,7 @@ namespace Dravodor.JalmeZo.Vchasno.Plugin
 			try
 			{
 				if (ObjectSite != null)
-					if (ObjectSite.SaveObject() == ActionStatus.Failure)
+					if (ObjectSite.SaveObject() == ActionStatus.Failed)
 						return;
 					
 				ObjectProperty[] oProps = ObjectHolder.Session.ObjectDataManager.GetProperties(ObjectHolder.Id, new TPropertyTag[] {BaseDocumentIncoming.Attributes.File.Tag});
@@ -404,15 +406,15 @@ namespace Dravodor.JalmeZo.Vchasno.Plugin
 				
 				OID OIDItem = oProps[0].Value.GetoidVal();
 				OID[] oAllDigitalSignatures = ObjectHolder.Session.ObjectDataManager.GetChildren(new OID[1] {OIDItem}, 
-				                                                               new TPropertyTag[] { ObjectWithDigitalSignatures.Attributes.DigitalSignatures.Tag});
+				                                                               new TPropertyTag[] { ObjectWithDigitalSignatures.Attributes.DigitalSignatures.Tag}, new TableRestriction());
 				
 				if (oAllDigitalSignatures == null || oAllDigitalSignatures.Length == 0)
 					throw new JalmeZoException(Resource.NoDigitalSignaturesFoundText);
 				
-				OID idCertificate = OID.Unspecified;
-				OID idStamp = OID.Unspecified;
+				OID idCertificate = Dravodor.JalmeZo.ApplicationServer.Converters.OID.Unspecified;
+				OID idStamp = Dravodor.JalmeZo.ApplicationServer.Converters.OID.Unspecified;
 				
-				using (ChooseDigitalSignaturesForm chooseDigitalSignaturesForm = new ChooseDigitalSignaturesForm(ObjectHolder.Session.Session, oAllDigitalSignatures, OID.Unspecified, OID.Unspecified))
+				using (ChooseDigitalSignaturesForm chooseDigitalSignaturesForm = new ChooseDigitalSignaturesForm(ObjectHolder.Session.Session, oAllDigitalSignatures, Dravodor.JalmeZo.ApplicationServer.Converters.OID.Unspecified, Dravodor.JalmeZo.ApplicationServer.Converters.OID.Unspecified))
 				{
 					if (chooseDigitalSignaturesForm.ShowDialog() != DialogResult.OK)
 						return;

@@ -26,12 +26,12 @@ namespace Dravodor.JalmeZo.Vchasno.Plugin
         public static readonly string UniqueName = typeof(DocumentIncomingForm).FullName;
 
 		public FormContext Context {
-			get { return FormContext.ContainerArea; }
+			get { return FormContext.Window; }
 		}
 		
 		public FormPriority Priority {
 			// Places the panel 100 above the standard controls in the priority ordering.
-			get { return FormPriority.StandardControls + 100; }
+			get { return FormPriority.Normal + 100; }
 		}
 		
 		public IForm CreateInstance()
@@ -61,7 +61,7 @@ namespace Dravodor.JalmeZo.Vchasno.Plugin
 		}
 		
 		public string[] CategoryNames {
-			get { return new string[] {BaseDocumentIncoming.Schema.Name};}
+			get { return new string[] {BaseDocumentIncoming.Category.Name};}
 		}
 
 		public string[] GetCategoryAttributeNames(string categoryName)

@@ -34,7 +34,7 @@ namespace Dravodor.JalmeZo.Vchasno.Plugin
         public FormContext Context
         {
             // The form is shown for a single object instance, not for a list or a category.
-            get { return FormContext.Object; }
+            get { return FormContext.Inplace; }
         }
 
         /// <summary>
@@ -42,7 +42,7 @@ namespace Dravodor.JalmeZo.Vchasno.Plugin
         /// </summary>
         public FormPriority Priority
         {
-            get { return FormPriority.Medium; }
+            get { return FormPriority.Normal; }
         }
 
         /// <summary>

@@ -9,7 +9,7 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectPropertyValueEd
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ExternalModules.Vchasno.Schema.Multiside;
-using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags;
+using Kontragent = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags.Kontragent;
 using Dravodor.JalmeZo.ExternalModules.Vchasno.Schema;
 
 namespace Dravodor.JalmeZo.Vchasno.Plugin

@@ -12,7 +12,6 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.DocumentCard;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Views.AttributeViewFactory;
 
 namespace Dravodor.JalmeZo.Vchasno.Plugin
 {
@@ -23,12 +22,12 @@ namespace Dravodor.JalmeZo.Vchasno.Plugin
     {
         public FormContext Context
         {
-            get { return FormContext.PropertiesInternal; }
+            get { return FormContext.Inplace; }
         }
 
         public FormPriority Priority
         {
-            get { return FormPriority.LowPriority; }
+            get { return FormPriority.Low; }
         }
 
         public IForm CreateInstance()

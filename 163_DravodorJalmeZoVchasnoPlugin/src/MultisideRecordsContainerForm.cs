@@ -69,7 +69,7 @@ namespace Dravodor.JalmeZo.Vchasno.Plugin
             {
                 // The owning document is saved first; any status other than Error lets creation go
                 // ahead, Error stops it.
-                if (ObjectSite.SaveObject() != ActionStatus.Error)
+                if (ObjectSite.SaveObject() != ActionStatus.Failed)
                 {
                     base.CreateObject();
                 }

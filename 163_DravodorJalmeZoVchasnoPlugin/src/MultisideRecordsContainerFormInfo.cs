@@ -28,12 +28,12 @@ namespace Dravodor.JalmeZo.Vchasno.Plugin
 
         public FormContext Context
         {
-            get { return FormContext.FormView; }
+            get { return FormContext.InplaceContainer; }
         }
 
         public FormPriority Priority
         {
-            get { return FormPriority.MediumPriority; }
+            get { return FormPriority.Normal; }
         }
 
         public IForm CreateInstance()

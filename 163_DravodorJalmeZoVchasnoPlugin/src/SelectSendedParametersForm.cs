@@ -11,6 +11,10 @@ using Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
 using Dravodor.JalmeZo.ExternalModules.Vchasno.Interfaces;
 using Dravodor.TemplateLibrary;
 using Dravodor.FUIS;
+using ObjectWithDigitalSignatures = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DigitalSignature.Schema.ObjectWithDigitalSignatures;
+using Department = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Department;
+using PropertyTags = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags;
+using Dictionaries = Dravodor.JalmeZo.ExternalModules.Vchasno.Schema.Dictionaries;
 
 namespace Dravodor.JalmeZo.Vchasno.Plugin
 {
@@ -159,7 +163,7 @@ namespace Dravodor.JalmeZo.Vchasno.Plugin
                 FileComboBoxItem FileItem = (FileComboBoxItem)_FileComboBox.SelectedItem;
                 OID[] DigitalSignatures = _Session.ObjectDataManager.GetChildren(
                     new OID[] { FileItem.FileOID },
-                    new TPropertyTag[] { ObjectWithDigitalSignatures.Attributes.DigitalSignatures.Tag });
+                    new TPropertyTag[] { ObjectWithDigitalSignatures.Attributes.DigitalSignatures.Tag }, new TableRestriction());
 
                 if (DigitalSignatures == null || DigitalSignatures.Length == 0)
                     return;
@@ -339,7 +343,7 @@ namespace Dravodor.JalmeZo.Vchasno.Plugin
                 FileComboBoxItem FileItem = (FileComboBoxItem)_FileComboBox.SelectedItem;
                 OID[] DigitalSignatures = _Session.ObjectDataManager.GetChildren(
                     new OID[] { FileItem.FileOID },
-                    new TPropertyTag[] { ObjectWithDigitalSignatures.Attributes.DigitalSignatures.Tag });
+                    new TPropertyTag[] { ObjectWithDigitalSignatures.Attributes.DigitalSignatures.Tag }, new TableRestriction());
 
                 if (DigitalSignatures == null || DigitalSignatures.Length == 0)
                 {
@@ -489,7 +493,7 @@ namespace Dravodor.JalmeZo.Vchasno.Plugin
             FileComboBoxItem FileItem = (FileComboBoxItem)_FileComboBox.SelectedItem;
             OID[] DigitalSignatures = _Session.ObjectDataManager.GetChildren(
                 new OID[] { FileItem.FileOID },
-                new TPropertyTag[] { ObjectWithDigitalSignatures.Attributes.DigitalSignatures.Tag });
+                new TPropertyTag[] { ObjectWithDigitalSignatures.Attributes.DigitalSignatures.Tag }, new TableRestriction());
 
             if (DigitalSignatures == null || DigitalSignatures.Length == 0)
                 return;

@@ -17,10 +17,10 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DigitalSignature.Schema;
 
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
+using PropertyTags = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags;
 
 namespace Dravodor.JalmeZo.Vchasno.Plugin
 {
-    using DS = JalmeZoApplicationServerDotNetProxyStubs.ApplicationServer.DomainSpecific;
 
     #region Plugin form
 
@@ -371,7 +371,7 @@ namespace Dravodor.JalmeZo.Vchasno.Plugin
                 var fileBody = arrFileBodies[0].Value.GetoidVal();
                 // The signatures offered come from the file body the record points to, not from
                 // the record itself.
-                var digitalSignatures = ((ISessionHolder)ObjectHolder).Session.ObjectDataManager.GetChildren(new[] { fileBody }, new[] { ObjectWithDigitalSignatures.Attributes.DigitalSignatures.Tag });
+                var digitalSignatures = ((ISessionHolder)ObjectHolder).Session.ObjectDataManager.GetChildren(new[] { fileBody }, new[] { ObjectWithDigitalSignatures.Attributes.DigitalSignatures.Tag }, new DS.TableRestriction());
                 if (digitalSignatures == null || digitalSignatures.Length == 0)
                 {
                     throw new ApplicationServer.JalmeZoException(Resource.NoDigitalSignaturesFoundText);
@@ -413,7 +413,7 @@ namespace Dravodor.JalmeZo.Vchasno.Plugin
             }
             catch (Exception ex)
             {
-                ErrorUI.ExceptionForm.ShowException(ex, Resource.AddSignatureText);
+                Dravodor.FUIS.ErrorUI.ExceptionForm.ShowException(ex, Resource.AddSignatureText);
             }
         }
 
@@ -448,7 +448,7 @@ namespace Dravodor.JalmeZo.Vchasno.Plugin
             }
             catch (Exception ex)
             {
-                ErrorUI.ExceptionForm.ShowException(ex.Message, ex.ToString(), Resource.RejectDocument);
+                Dravodor.FUIS.ErrorUI.ExceptionForm.ShowException(ex.Message, ex.ToString(), Resource.RejectDocument);
             }
         }
 
@@ -670,7 +670,7 @@ namespace Dravodor.JalmeZo.Vchasno.Plugin
         {
             get
             {
-                return FormContext.Properties;
+                return FormContext.Inplace;
             }
         }
 

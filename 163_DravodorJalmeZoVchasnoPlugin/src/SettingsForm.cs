@@ -5,25 +5,12 @@ using System.Windows.Forms;
 
 using DS;
 
-using Dravodor.ApplicationServer.Utils;
-using Dravodor.JalmeZo.ApplicationServer.Interfaces;
-using Dravodor.JalmeZo.Client.ObjectModelProxy;
 using Dravodor.JalmeZo.Cryptography;
 using Dravodor.JalmeZo.ObjectModel;
-using Dravodor.JalmeZo.ObjectModel.Constructions;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectPropertyValueEditControl;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectPropertyValueEditControl.PresentationSource;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.UnifiedServices.Commands;
-using Dravodor.JalmeZo.ObjectModel.Descriptors;
-using Dravodor.JalmeZo.ObjectModel.Extensions;
-using Dravodor.JalmeZo.ObjectModel.Extensions.Context.Content;
-using Dravodor.JalmeZo.ObjectModel.Proxy;
-using Dravodor.JalmeZo.ObjectModel.Queries;
-using Dravodor.JalmeZo.ObjectModel.Queries.Criterions;
-using Dravodor.JalmeZo.ObjectModel.SystemElements;
 using Dravodor.JalmeZo.ExternalModules.Vchasno.Schema;
 
 using Dravodor.TemplateLibrary;

@@ -22,7 +22,7 @@ namespace Dravodor.JalmeZo.Vchasno.Plugin
         /// </summary>
         public static readonly string UniqueName = typeof(SettingsForm).FullName;
 
-        public FormContext Context { get { return FormContext.Properties; } }
+        public FormContext Context { get { return FormContext.Inplace; } }
         public FormPriority Priority { get { return FormPriority.Normal; } }
 
         public Image Icon

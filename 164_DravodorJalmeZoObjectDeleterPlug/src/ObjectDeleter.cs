@@ -2,12 +2,10 @@ using System;
 using System.Collections.Generic;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Interfaces;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
 using System.Windows.Forms;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Interfaces;
 using Dravodor.JalmeZo.ObjectDeleter.Plugin.Wizard;
 using Dravodor.FUIS;
 using FUIS = Dravodor.FUIS;
@@ -58,7 +56,7 @@ namespace Dravodor.JalmeZo.ObjectDeleter.Plugin
            
             // Other view contexts get no command. Returning false reports that nothing was
             // installed.
-            if (viewContext != ViewContext.GUI)
+            if (viewContext != ViewContext.ObjectBrowser)
                 return false;
 
 

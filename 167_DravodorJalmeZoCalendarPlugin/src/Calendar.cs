@@ -5,7 +5,7 @@ using DDay.iCal.Serialization;
 using DDay.iCal.Serialization.iCalendar.Components;
 using Dravodor.JalmeZo.ApplicationServer.IO;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Calendar.Attributes;
+using static Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Calendar.Attributes;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.TemplateLibrary;
 using System;
@@ -61,7 +61,7 @@ namespace Dravodor.JalmeZo.Calendar.Plugin
 
         public void Save()
         {
-            using (Stream stream = this._ObjectHolder[BodyOfTheCalendar.Tag].OpenStream(BinaryStreamAccessMode.Create, false))
+            using (Stream stream = this._ObjectHolder[BodyOfTheCalendar.Tag].OpenStream(BinaryStreamAccessMode.CreateAndReadWrite, false))
             {
                 ((iCalObjectSerializer)new iCalendarSerializer(this._Calendar)).Serialize(stream, Encoding.UTF8);
                 // Cuts off any bytes past the newly written text, so leftovers from a longer

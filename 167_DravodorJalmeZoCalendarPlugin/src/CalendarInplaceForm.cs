@@ -7,15 +7,14 @@ using DDay.iCal;
 using DDay.iCal.Components;
 using DDay.iCal.DataTypes;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.CalendarObject;
+using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
 using Dravodor.FUIS;
 using Dravodor.FUIS.Controls.AdditionalInformation;
-using DS=Dravodor.JalmeZo.ApplicationServer;
 using DateTime=System.DateTime;
 
 namespace Dravodor.JalmeZo.Calendar.Plugin
@@ -108,7 +107,7 @@ namespace Dravodor.JalmeZo.Calendar.Plugin
         /// <summary>
         /// Month calendar control.
         /// </summary>
-        private ww_monthcal ww_monthcal;
+        private Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Calendar.ww_monthcal ww_monthcal;
 
         /// <summary>
         /// Name text box.
@@ -438,7 +437,7 @@ namespace Dravodor.JalmeZo.Calendar.Plugin
         private void _NameTextBox_TextChanged(object sender, EventArgs e)
         {
             this.UpdateErrorProvider(this._NameTextBox.Text);
-            this.ProcessValueChanged(PropertyTags.DisplayName, _InitialDisplayName, this._NameTextBox.Text);
+            this.ProcessValueChanged(Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags.DisplayName, _InitialDisplayName, this._NameTextBox.Text);
         }
 
         private void UpdateErrorProvider(string text)
@@ -942,7 +941,7 @@ namespace Dravodor.JalmeZo.Calendar.Plugin
             this._NameTextBox = new System.Windows.Forms.TextBox();
             this._LabelName = new System.Windows.Forms.Label();
             this._ErrorProvider = new System.Windows.Forms.ErrorProvider(this.components);
-            this.ww_monthcal = new ww_monthcal();
+            this.ww_monthcal = new Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Calendar.ww_monthcal();
             ((System.ComponentModel.ISupportInitialize)(this._ErrorProvider)).BeginInit();
             this.SuspendLayout();
             // 
@@ -978,9 +977,9 @@ namespace Dravodor.JalmeZo.Calendar.Plugin
             this.ww_monthcal.Holidays = new System.DateTime[0];
             this.ww_monthcal.HolidEvent = System.Drawing.Color.Lime;
             this.ww_monthcal.Name = "ww_monthcal";
-            this.ww_monthcal.SelectionMode = Dravodor.JalmeZo.Calendar.Plugin.ww_monthcal.SMode.Day;
+            this.ww_monthcal.SelectionMode = Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Calendar.ww_monthcal.SMode.Day;
             this.ww_monthcal.Start = new System.DateTime(2011, 9, 28, 16, 23, 31, 680);
-            this.ww_monthcal.SELCHANGE += new ww_monthcal.SELECTION_CHANGE(this.ww_monthcal_SELCHANGE);
+            this.ww_monthcal.SELCHANGE += new Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Calendar.ww_monthcal.SELECTION_CHANGE(this.ww_monthcal_SELCHANGE);
             this.ww_monthcal.MouseDoubleClick += new System.Windows.Forms.MouseEventHandler(this.ww_monthcal_MouseDoubleClick);
             // 
             // CalendarInplaceForm

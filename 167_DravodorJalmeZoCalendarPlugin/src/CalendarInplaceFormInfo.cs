@@ -17,8 +17,8 @@ namespace Dravodor.JalmeZo.Calendar.Plugin
         {
             get
             {
-                // The form is offered only in the Portal context.
-                return Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms.FormContext.Portal;
+                // The form is offered in the inplace context.
+                return Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms.FormContext.Inplace;
             }
         }
 

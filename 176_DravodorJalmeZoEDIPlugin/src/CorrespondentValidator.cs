@@ -1,5 +1,4 @@
 using System;
-using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces;
 using ODM = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 
 namespace Dravodor.JalmeZo.EDI.Plugin
@@ -21,15 +20,15 @@ namespace Dravodor.JalmeZo.EDI.Plugin
         /// correspondent's display name in errorMessage. errorMessage stays null on success. A null
         /// or empty array throws ArgumentNullException.
         /// </summary>
-        public bool Validate(DS::OID[] corrIDs, out string errorMessage)
+        public bool Validate(DS.OID[] corrIDs, out string errorMessage)
         {
             errorMessage = null;
 
             if (corrIDs == null || corrIDs.Length == 0)
                 throw new ArgumentNullException("corrIDs");
 
-            DS::ObjectProperty[][] props =
-                _Obj.GetProperties(corrIDs, new DS::TPropertyTag[] { ADSchema::PropertyTags.Kontragent.EDMS_FIELD_PERSONAL_ID_CODE });
+            DS.ObjectProperty[][] props =
+                _Obj.GetProperties(corrIDs, new DS.TPropertyTag[] { ADSchema::PropertyTags.Kontragent.EDMS_FIELD_PERSONAL_ID_CODE });
 
             // props is read by the same index as corrIDs, so GetProperties must return one entry
             // per ID in request order.
@@ -40,10 +39,10 @@ namespace Dravodor.JalmeZo.EDI.Plugin
 
                 /* Проверим, что корреспондент вообще существует */
                 if (corrProps == null)
-                    throw new ODM::ObjectNotExists(DS::OIDExtensions.ToStringRepresentation(corrId));
+                    throw new ODM::ObjectNotExists(DS.OIDExtensions.ToStringRepresentation(corrId));
 
                 /* Проверим, что свойство EDMS_FIELD_PERSONAL_ID_CODE != null */
-                if (!DS::TPropertyTagExtensions.IsEquals(corrProps[0].PropertyTag, ADSchema::PropertyTags.Kontragent.EDMS_FIELD_PERSONAL_ID_CODE))
+                if (!DS.TPropertyTagExtensions.IsEquals(corrProps[0].PropertyTag, ADSchema::PropertyTags.Kontragent.EDMS_FIELD_PERSONAL_ID_CODE))
                 {
                     // The display name is fetched only on failure, so success costs a single
                     // server call.

@@ -3,7 +3,6 @@ using System.Windows.Forms;
 
 using Dravodor.JalmeZo.ExternalModules.EDI;
 
-using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces;
 using Doc = Dravodor.JalmeZo.ObjectModel;
 using FUIS = Dravodor.FUIS;
 
@@ -219,11 +218,11 @@ namespace Dravodor.JalmeZo.EDI.Plugin
             }
         }
 
-        protected override void DoDeleteSelectedObjects(bool moveToWasteBasket, params DS::OID[] objectOIDs)
+        protected override void DoDeleteSelectedObjects(bool moveToWasteBasket, params DS.OID[] objectOIDs)
         {
         }
 
-        protected override void DoMoveSelectedObjectsToFolder(DS::OID destinationFolderOID, params DS::OID[] objectOIDs)
+        protected override void DoMoveSelectedObjectsToFolder(DS.OID destinationFolderOID, params DS.OID[] objectOIDs)
         {
         }
 
@@ -238,7 +237,7 @@ namespace Dravodor.JalmeZo.EDI.Plugin
         {
             try
             {
-                if (ObjectSite.SaveObject() == Doc::DataRepresentation.ActionStatus.Error)
+                if (ObjectSite.SaveObject() == Doc::DataRepresentation.ActionStatus.Failed)
                     return;
                 var sender = new Send.Sender(ObjectHolder.Session);
                 if (!sender.Send(Parent, ObjectHolder))

@@ -1,6 +1,5 @@
 using System.Drawing;
 using System.Windows.Forms;
-using Dravodor.JalmeZo.ApplicationServer.Interfaces;
 using Dravodor.JalmeZo.ExternalModules.EDI.Schema;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
@@ -25,7 +24,7 @@ namespace Dravodor.JalmeZo.EDI.Plugin
         /// </summary>
         public FormContext Context
         {
-            get { return FormContext.TabPage; }
+            get { return FormContext.Inplace; }
         }
 
         public FormPriority Priority

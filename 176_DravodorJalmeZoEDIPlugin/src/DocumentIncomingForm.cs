@@ -5,7 +5,6 @@ using System.ComponentModel;
 
 using Dravodor.FUIS;
 using Dravodor.FUIS.ErrorUI;
-using Dravodor.JalmeZo.ApplicationServer.Interfaces;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ExternalModules.EDI.Schema;
 using Dravodor.JalmeZo.ExternalModules.EDI;
@@ -14,6 +13,7 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
+using SignOnClient = Dravodor.JalmeZo.EDI.Plugin.Send.SignOnClient;
 namespace Dravodor.JalmeZo.EDI.Plugin
 {
     //--------------------------------
@@ -287,7 +287,7 @@ namespace Dravodor.JalmeZo.EDI.Plugin
             // message, and an unavailable site skips the save.
             try
             {
-                if (ObjectSite!=null && ObjectSite.SaveObject() == ActionStatus.ActionFailed)
+                if (ObjectSite!=null && ObjectSite.SaveObject() == ActionStatus.Failed)
                 {
                     return;
                 }
@@ -334,7 +334,7 @@ namespace Dravodor.JalmeZo.EDI.Plugin
             {
                 // As with approval, the object is saved first and a failed save cancels the
                 // rejection.
-                if (ObjectSite != null && ObjectSite.SaveObject() == ActionStatus.ActionFailed)
+                if (ObjectSite != null && ObjectSite.SaveObject() == ActionStatus.Failed)
                 {
                     return;
                 }

@@ -1,7 +1,7 @@
 namespace Dravodor.JalmeZo.EDI.Plugin
 {
-    using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
-    using Dravodor.JalmeZo.ExternalModules.EDI.Schema.DocumentTypeExtender.Attributes;
+    using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+    using static Dravodor.JalmeZo.ExternalModules.EDI.Schema.DocumentTypeExtender.Attributes;
     using Dravodor.JalmeZo.ObjectModel.Data;
     using Dravodor.JalmeZo.ObjectModel.DataRepresentation;
     using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
@@ -138,12 +138,12 @@ namespace Dravodor.JalmeZo.EDI.Plugin
 
             // The button is only installed on embedded edit or select cards. Other contexts return
             // true without setting _Installed, so a later call can still install.
-            if (viewContext == ViewContext.EmbeddedEditCard || viewContext == ViewContext.EmbeddedSelectCard)
+            if (viewContext == ViewContext.InplaceForm || viewContext == ViewContext.WindowForm)
             {
                 IInplaceFormCollectionContainer inplaceCollectionContainer = selectionContext as IInplaceFormCollectionContainer;
                 // Search forms get no button. _Installed stays false here as well.
                 if (inplaceCollectionContainer != null
-                    && ((inplaceCollectionContainer.FormContext & InplaceFormContext.Search) != 0))
+                    && ((inplaceCollectionContainer.FormContext & FormContext.SelectionProvider) != 0))
                 {
                     return true;
                 }

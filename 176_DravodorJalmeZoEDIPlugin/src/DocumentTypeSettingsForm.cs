@@ -4,12 +4,13 @@ using System.Windows.Forms;
 
 using DS;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
-using Dravodor.JalmeZo.ApplicationServer.Interfaces.Search;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer;
 using Dravodor.FUIS.ErrorUI;
+using PropertySort = DS.PropertySort;
+using SortOrder = DS.SortOrder;
 
 namespace Dravodor.JalmeZo.EDI.Plugin
 {
@@ -156,10 +157,10 @@ namespace Dravodor.JalmeZo.EDI.Plugin
             // carry the universal-template flag, so a code kept on a type that switched to the
             // universal template does not count as taken.
             TableRestrictionHelper templateCodeUsedRestrictionHelper =
-                  new TableRestrictionHelper(DS.ECombinationType.etAnd, new IRestrictionHelper[]
+                  new TableRestrictionHelper(DS.resAND.ConstVal, new IRestrictionHelper[]
                   {
-                     new PropertyRestrictionHelper(Dravodor.JalmeZo.ExternalModules.EDI.Schema.DocumentTypeExtender.Attributes.TemplateCode.Tag, templateCode, ERelOp.etEqual),
-                     new TableRestrictionHelper(DS.ECombinationType.etNot, new IRestrictionHelper[]
+                     new PropertyRestrictionHelper(Dravodor.JalmeZo.ExternalModules.EDI.Schema.DocumentTypeExtender.Attributes.TemplateCode.Tag, templateCode, DS.relopEQ.ConstVal),
+                     new TableRestrictionHelper(DS.resNOT.ConstVal, new IRestrictionHelper[]
                         {
                            new ExistRestrictionHelper(Dravodor.JalmeZo.ExternalModules.EDI.Schema.DocumentTypeExtender.Attributes.UseUniversalTemplate.Tag)
                         })
@@ -324,7 +325,7 @@ namespace Dravodor.JalmeZo.EDI.Plugin
 
             PropertySort sort = new PropertySort();
             sort.SetPropertyTag(PropertyTags.DisplayName);
-            this._DocumentTypeFields.ObjectContainer.SortOrders.Add(new SortOrder(sort, ESortOrder.soAscend));
+            this._DocumentTypeFields.ObjectContainer.SortOrders.Add(new SortOrder(sort, DS.TABLE_SORT_ASCEND.ConstVal));
 
             this._DocumentTypeFields.RestrictObjectContainer(new DS.TableRestriction());
          }
@@ -405,7 +406,7 @@ namespace Dravodor.JalmeZo.EDI.Plugin
             throw new InvalidOperationException("categories == null || categories.Length == 0");
          }
 
-         IDataGridViewFieldSettings fieldSettings = this._DocumentTypeFields.Columns.Add(null, typeof(DataGridViewCheckBoxColumn));
+         IDataGridViewFieldSettings fieldSettings = this._DocumentTypeFields.Columns.Add((IAttributeDescriptionHolder)null, typeof(DataGridViewCheckBoxColumn));
          fieldSettings.DataGridViewColumn.AutoSizeMode = DataGridViewAutoSizeColumnMode.None;
          fieldSettings.Width = 24;
          fieldSettings.Resizable = false;

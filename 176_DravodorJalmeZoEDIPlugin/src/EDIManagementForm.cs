@@ -11,7 +11,7 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema;
 using Dravodor.JalmeZo.ObjectModel.Data;
-using Dravodor.JalmeZo.ExternalModules.EDI.Schema.Library.Attributes;
+using static Dravodor.JalmeZo.ExternalModules.EDI.Schema.Library.Attributes;
 
 namespace Dravodor.JalmeZo.EDI.Plugin
 {

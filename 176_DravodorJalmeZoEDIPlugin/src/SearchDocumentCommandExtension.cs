@@ -118,7 +118,7 @@ namespace Dravodor.JalmeZo.EDI.Plugin
 
     public bool InstallCommands(ViewContext viewContext, IViewSite viewSite, ISelectionContext selectionContext, IToolStripProvider toolStripProvider)
     {
-      if (viewContext != ViewContext.ObjectCatalogView)
+      if (viewContext != ViewContext.ObjectBrowser)
         return false;
 
       // The entry is added before anything is installed, so a later call for the same context

@@ -11,8 +11,8 @@ using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.FUIS;
 using Dravodor.TemplateLibrary.IO;
-using Dravodor.JalmeZo.ExternalModules.EDI.Schema.Settings;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Employee;
+using static Dravodor.JalmeZo.ExternalModules.EDI.Schema.Settings;
+using static Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Employee;
 using Converters = Dravodor.JalmeZo.ApplicationServer.Converters;
 using System.IO;
 using Dravodor.JalmeZo.ApplicationServer.Utilities.TemplateLibrary;
@@ -102,12 +102,12 @@ namespace Dravodor.JalmeZo.EDI.Plugin
             this._ParentDocID = Converters.OID.Unspecified;
 
             // Exact match on the unique file name, wrapped as a Set inside an And restriction.
-            var restrictName = new PropertyRestrictionHelper(BaseRecord.Attributes.ResultUniqueFileName.Tag, this._NameTextBox.Text, RestrictionOperator.RELOP_EQ);
-            var tableRestrName = new TableRestrictionHelper(TableRestrictionType.RESTRICTION_Set, new[] { restrictName });
-            var tableRestr = new TableRestrictionHelper(TableRestrictionType.RESTRICTION_And, new[] { tableRestrName });
+            var restrictName = new PropertyRestrictionHelper(BaseRecord.Attributes.ResultUniqueFileName.Tag, this._NameTextBox.Text, DS.relopEQ.ConstVal);
+            var tableRestrName = new TableRestrictionHelper(DS.resProperty.ConstVal, new[] { restrictName });
+            var tableRestr = new TableRestrictionHelper(DS.resAND.ConstVal, new[] { tableRestrName });
 
             var obj = _Session.ObjectDataManager;
-            var recIDs = obj.GetObjectsInContainers(new[] { DocumentOutgoing.Attributes.Records.Tag }, tableRestr);
+            var recIDs = obj.GetObjectsInContainers(new[] { DocumentOutgoing.Attributes.Records.Tag }, tableRestr, new DS.SortOrderSet());
             if (recIDs == null || recIDs.Length == 0)
             {
                 this._DocumentTextBox.Text = Resource.NoDispatchRecordsFoundText;

@@ -19,6 +19,8 @@ using System.Collections.Generic;
 using Dravodor.JalmeZo.ApplicationServer.Utilities.TemplateLibrary;
 using System.Diagnostics;
 using Dravodor.TemplateLibrary;
+using PropertySort = DS.PropertySort;
+using SortOrder = DS.SortOrder;
 
 
 namespace Dravodor.JalmeZo.EDI.Plugin
@@ -98,21 +100,21 @@ namespace Dravodor.JalmeZo.EDI.Plugin
 				{
 					#region Find Records
 					//=== Restrict from date
-					var restrF = new PropertyRestrictionHelper(PropertyTags.ObjectCreationTime, fromDate, RestrictionOperator.RELOP_GE);
-					var tableRestF = new TableRestrictionHelper(TableRestrictionType.RESTRICTION_Set, new[] { restrF });
+					var restrF = new PropertyRestrictionHelper(PropertyTags.ObjectCreationTime, fromDate, DS.relopGE.ConstVal);
+					var tableRestF = new TableRestrictionHelper(DS.resProperty.ConstVal, new[] { restrF });
 
 					//=== Restrict to date
-					var restrT = new PropertyRestrictionHelper(PropertyTags.ObjectCreationTime, toDate, RestrictionOperator.RELOP_LE);
-					var tableRestT = new TableRestrictionHelper(TableRestrictionType.RESTRICTION_Set, new[] { restrT });
+					var restrT = new PropertyRestrictionHelper(PropertyTags.ObjectCreationTime, toDate, DS.relopLE.ConstVal);
+					var tableRestT = new TableRestrictionHelper(DS.resProperty.ConstVal, new[] { restrT });
 
 					//=== And Restr
-					var tableAndRestr = new TableRestrictionHelper(TableRestrictionType.RESTRICTION_And, new[] { tableRestF, tableRestT });
+					var tableAndRestr = new TableRestrictionHelper(DS.resAND.ConstVal, new[] { tableRestF, tableRestT });
 
 					//=== Sort settings
 					PropertySort sort = new PropertySort();
 					sort.SetPropertyTag(PropertyTags.ObjectCreationTime);
 					// Ascending by creation time, so records are processed oldest first.
-					SortOrderSet sortSet = new SortOrderSet(0, 0, new[] { new SortOrder(sort, TableSortOrder.TABLE_SORT_ASCEND) });
+					SortOrderSet sortSet = new SortOrderSet(0, 0, new[] { new SortOrder(sort, DS.TABLE_SORT_ASCEND.ConstVal) });
 
 					//=== Find records
 					var recIDs = _Obj.GetObjectsInContainers(new[] { DocumentOutgoing.Attributes.Records.Tag }, tableAndRestr, sortSet);			

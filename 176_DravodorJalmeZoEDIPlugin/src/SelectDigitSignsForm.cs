@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using DS = Dravodor.JalmeZo.ObjectModel;
 
 namespace Dravodor.JalmeZo.EDI.Plugin
 {

@@ -6,7 +6,6 @@ namespace Dravodor.JalmeZo.EDI.Plugin
     using Dravodor.JalmeZo.ExternalModules.EDI;
 
     using ATL = Dravodor.JalmeZo.ApplicationServer.Converters;
-    using DS = Dravodor.JalmeZo.ObjectModel;
     using TL = Dravodor.JalmeZo.ApplicationServer.Utilities.TemplateLibrary;
 
     public partial class SendForm : Form

@@ -7,7 +7,6 @@ namespace Dravodor.JalmeZo.EDI.Plugin
 
     using Dravodor.JalmeZo.ExternalModules.EDI;
 
-    using DS = Dravodor.JalmeZo.ObjectModel;
 
     public partial class SendForm2 : Form
     {

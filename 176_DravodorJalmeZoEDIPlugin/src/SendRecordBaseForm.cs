@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
 using Dravodor.JalmeZo.ObjectModel.Data;
@@ -10,6 +9,7 @@ using Dravodor.FUIS;
 using Dravodor.JalmeZo.ExternalModules.EDI.Schema;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema;
+using String = System.String;
 
 namespace Dravodor.JalmeZo.EDI.Plugin
 {
@@ -159,7 +159,7 @@ namespace Dravodor.JalmeZo.EDI.Plugin
 
             // IsUserInGroups returns one flag for each OID passed in, and index 0 matches the
             // administrators group, the only one asked.
-            bool isAdmin = this.ObjectHolder.Session.IsUserInGroups(new DS.OID[] { Objects.AdministratorsGroupOID })[0];
+            bool isAdmin = this.ObjectHolder.Session.IsUserInGroups(new DS.OID[] { Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema.Objects.AdministratorsGroupOID })[0];
 
             // The action may be missing when there is no action manager, so both flags are set
             // only when it is found.
@@ -504,7 +504,7 @@ namespace Dravodor.JalmeZo.EDI.Plugin
         {
             get
             {
-                return Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms.FormContext.RenderingForm;
+                return Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms.FormContext.Inplace;
             }
         }
 

@@ -14,6 +14,9 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectPropertyValueEd
 using Dravodor.JalmeZo.ExternalModules.EDI;
 using SchemaEDI = Dravodor.JalmeZo.ExternalModules.EDI.Schema;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
+using String = System.String;
+using DS;
+using OID = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
 
 namespace Dravodor.JalmeZo.EDI.Plugin
 {
@@ -356,11 +359,11 @@ namespace Dravodor.JalmeZo.EDI.Plugin
                 var restrictEDRPOU = new ApplicationServer.Converters.Restrictions.PropertyRestrictionHelper(
                     SchemaEDI.Settings.Edrpou.Tag,
                     propDepEDRPOU,
-                    DS.TRestrictionStatement.Equal);
+                    DS.relopEQ.ConstVal);
                 var restrictEnabled = new ApplicationServer.Converters.Restrictions.PropertyRestrictionHelper(
                     SchemaEDI.Settings.IntegrationEnabled.Tag,
                     true,
-                    DS.TRestrictionStatement.Equal);
+                    DS.relopEQ.ConstVal);
                 var restrictTable = new ApplicationServer.Converters.Restrictions.TableRestrictionHelper(
                     0,
                     restrictEDRPOU,
@@ -610,12 +613,12 @@ namespace Dravodor.JalmeZo.EDI.Plugin
     {
         public static readonly string UniqueName = typeof(SettingsForm).FullName;
         public FormContext Context
-        { get { return FormContext.MainDataView; } }
+        { get { return FormContext.Inplace; } }
         /// <summary>
         /// Raises this form above the default priority in its context.
         /// </summary>
         public FormPriority Priority
-        { get { return FormPriority.Default + 50; } }
+        { get { return FormPriority.Normal + 50; } }
 
         public System.Drawing.Image Icon
         { get { return null; } }

@@ -160,7 +160,7 @@ namespace Dravodor.JalmeZo.AttachmentsSaverTrigger.Plugin
                     // relies on this order.
                     _actorsListSelectedUsers.Items.Add(new ActorsListItem(
                             displayDicts[i],
-                            ActorsListItemType.Employee,
+                            ActorsListItemType.User,
                             _initialSelectedUserOids[i]));
                 }
             }
@@ -281,7 +281,7 @@ namespace Dravodor.JalmeZo.AttachmentsSaverTrigger.Plugin
                 List<OID> _currentSelectedOids = new List<OID>();
                 for (int i = 0; i < _actorsListSelectedUsers.Items.Count; i++)
                 {
-                    _currentSelectedOids.Add((_actorsListSelectedUsers.Items[i].Tag as OID));
+                    _currentSelectedOids.Add(((OID)_actorsListSelectedUsers.Items[i].Tag));
                 }
 
                 // The difference is taken by set membership. An employee in both lists is neither
@@ -405,10 +405,10 @@ namespace Dravodor.JalmeZo.AttachmentsSaverTrigger.Plugin
             {
                 for (int i = 0; i < _actorsListSelectedUsers.Items.Count; i++)
                 {
-                    exOids.Add(_actorsListSelectedUsers.Items[i].Tag as OID);
+                    exOids.Add((OID)_actorsListSelectedUsers.Items[i].Tag);
                 }
                 dlg.ActorsListEx.HideActors(exOids.ToArray());
-                dlg.ActorsListEx.ActorsVisibility = Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl.ActorsListEx.ActorsVisibilityEnum.GotRights;
+                dlg.ActorsListEx.ActorsVisibility = Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl.ActorsListEx.ActorsVisibilityEnum.User;
                 dlg.ActorsListEx.FilterCategoryOID = Employee.Category.OID;
                 dlg.ActorsListEx.Load(ObjectHolder.Session);
                 dlg.ActorsListEx.HideAdministrator = false;
@@ -417,7 +417,7 @@ namespace Dravodor.JalmeZo.AttachmentsSaverTrigger.Plugin
                 {
                     return;
                 }
-                OID[] oids = dlg.ActorsListEx.SelectionProvider.GetSelectedOIDs().ToArray();
+                OID[] oids = SelectionProviderHelper.GetSelectedOIDs(dlg.ActorsListEx.SelectionProvider).ToArray();
 
                 if (oids.Length == 0)
                 {
@@ -441,7 +441,7 @@ namespace Dravodor.JalmeZo.AttachmentsSaverTrigger.Plugin
                     Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl.ActorsListItem item =
                         new Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl.ActorsListItem(
                             name,
-                            ActorsListItemType.Employee,
+                            ActorsListItemType.User,
                             actorOID);
                     _actorsListSelectedUsers.Items.Add(item);
                 }
@@ -578,14 +578,14 @@ namespace Dravodor.JalmeZo.AttachmentsSaverTrigger.Plugin
         #region Members
         public FormContext Context
         {
-            get { return FormContext.ObjectPropertiesPage; }
+            get { return FormContext.Inplace; }
         }
 
         public FormPriority Priority
         {
-            // Overridden priority makes this page replace the default properties page for objects
+            // High priority puts this page ahead of the default properties page for objects
             // in the trigger's category.
-            get { return FormPriority.Overridden; }
+            get { return FormPriority.High; }
         }
         #endregion Members
 

@@ -53,7 +53,7 @@ namespace Dravodor.JalmeZo.QRCodes.UI
 			get
 			{
 				// Falls back to Open when no button is checked.
-				PDFActions action = PDFActions.Open;
+				PDFActions action = PDFActions.OpenFile;
 				foreach( RadioButton rb in _RadioButtons)
 				{
 					if( rb.Checked)
@@ -64,9 +64,9 @@ namespace Dravodor.JalmeZo.QRCodes.UI
 				}
 				// AddToCardWithSourceFileDelete has no button of its own; it is AddToCard plus the
 				// delete box, ignored while the box is hidden.
-				if( action == PDFActions.AddToCard && _DeleteCheckBox.Checked && !DeleteBaseFileHidden)
+				if( action == PDFActions.AttachToDocumentCard && _DeleteCheckBox.Checked && !DeleteBaseFileHidden)
 				{
-					action = PDFActions.AddToCardWithSourceFileDelete;
+					action = PDFActions.AttachToDocumentCardAndDeleteBase;
 				}
 				return action;
 			}
@@ -75,7 +75,7 @@ namespace Dravodor.JalmeZo.QRCodes.UI
 				PDFActions action = value;
 				// Split the combined action back into the AddToCard button and the delete box; the
 				// box stays unchecked when hidden.
-				if( action == PDFActions.AddToCardWithSourceFileDelete)
+				if( action == PDFActions.AttachToDocumentCardAndDeleteBase)
 				{
 					if( DeleteBaseFileHidden)
 					{
@@ -85,7 +85,7 @@ namespace Dravodor.JalmeZo.QRCodes.UI
 					{
 						_DeleteCheckBox.Checked = true;
 					}
-					action = PDFActions.AddToCard;
+					action = PDFActions.AttachToDocumentCard;
 				}
 
 				foreach( RadioButton rb in _RadioButtons)
@@ -152,7 +152,7 @@ namespace Dravodor.JalmeZo.QRCodes.UI
 			this._SaveToCardRadioButton.Name = "_SaveToCardRadioButton";
 			this._SaveToCardRadioButton.TabStop = true;
 			this._SaveToCardRadioButton.UseVisualStyleBackColor = true;
-			this._SaveToCardRadioButton.Tag = PDFActions.AddToCard;
+			this._SaveToCardRadioButton.Tag = PDFActions.AttachToDocumentCard;
 			// 
 			// _OpenRadioButton
 			// 
@@ -161,21 +161,21 @@ namespace Dravodor.JalmeZo.QRCodes.UI
 			this._OpenRadioButton.Name = "_OpenRadioButton";
 			this._OpenRadioButton.TabStop = true;
 			this._OpenRadioButton.UseVisualStyleBackColor = true;
-			this._OpenRadioButton.Tag = PDFActions.Open;
+			this._OpenRadioButton.Tag = PDFActions.OpenFile;
 			// 
 			// _SaveToClipboardRadioButton
 			// 
 			resources.ApplyResources( this._SaveToClipboardRadioButton, "_SaveToClipboardRadioButton");
 			this._SaveToClipboardRadioButton.Name = "_SaveToClipboardRadioButton";
 			this._SaveToClipboardRadioButton.UseVisualStyleBackColor = true;
-			this._SaveToClipboardRadioButton.Tag = PDFActions.CopyToClipboard;
+			this._SaveToClipboardRadioButton.Tag = PDFActions.SaveToClipboard;
 			// 
 			// _SendByMailRadioButton
 			// 
 			resources.ApplyResources( this._SendByMailRadioButton, "_SendByMailRadioButton");
 			this._SendByMailRadioButton.Name = "_SendByMailRadioButton";
 			this._SendByMailRadioButton.UseVisualStyleBackColor = true;
-			this._SendByMailRadioButton.Tag = PDFActions.SendByMail;
+			this._SendByMailRadioButton.Tag = PDFActions.SendByEmail;
 			// 
 			// _ActionsGroupBox
 			// 

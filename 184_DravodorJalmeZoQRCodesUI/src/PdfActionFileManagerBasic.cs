@@ -46,12 +46,12 @@ namespace Dravodor.JalmeZo.QRCodes.UI
 		/// </summary>
 		public void DoActions( PDFActions actionToPerform, string destPDFFileName, OID sourceFileID)
 		{
-			if( actionToPerform == PDFActions.Open)
+			if( actionToPerform == PDFActions.OpenFile)
 			{
 				// Если выбрано откырыть
 				System.Diagnostics.Process.Start( destPDFFileName);
 			}
-			else if( actionToPerform == PDFActions.CopyToClipboard)
+			else if( actionToPerform == PDFActions.SaveToClipboard)
 			{
 				// Копировать в буфер обмена
 				System.Windows.Forms.Clipboard.Clear();
@@ -59,13 +59,13 @@ namespace Dravodor.JalmeZo.QRCodes.UI
 				// rather than as text.
 				System.Windows.Forms.Clipboard.SetFileDropList( new StringCollection(){ destPDFFileName});
 			}
-			else if( actionToPerform == PDFActions.SendByMail)
+			else if( actionToPerform == PDFActions.SendByEmail)
 			{
 				// Оправка по почте
 				_SendByMail( destPDFFileName, sourceFileID);
 			}
-			else if( actionToPerform == PDFActions.AddToCard ||
-				actionToPerform == PDFActions.AddToCardWithSourceFileDelete)
+			else if( actionToPerform == PDFActions.AttachToDocumentCard ||
+				actionToPerform == PDFActions.AttachToDocumentCardAndDeleteBase)
 			{
 				// Ищем компонент который показывает вложения.
 				IInplaceFormView[] forms = _InplaceFormCollectionContainer.FindFormView( AttachmentsInplaceForm.UniqName);
@@ -84,7 +84,7 @@ namespace Dravodor.JalmeZo.QRCodes.UI
 					{
 						attachForm.AttachmentContainerView.Attachments.Add( destPDFFileName, true);
 
-						if( actionToPerform == PDFActions.AddToCardWithSourceFileDelete)
+						if( actionToPerform == PDFActions.AttachToDocumentCardAndDeleteBase)
 						{
 							_NeedDeleteSourceFile = true;
 							_SourceFileOID = sourceFileID;

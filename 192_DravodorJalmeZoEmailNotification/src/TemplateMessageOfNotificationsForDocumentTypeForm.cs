@@ -1,11 +1,9 @@
 using DS;
-using Dravodor.Dbms.ObjectManager.SQL.Filtering;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
-using Dravodor.JalmeZo.ApplicationServer.Schema;
 using Dravodor.JalmeZo.ExternalModules.EmailNotifications.Schema;
-using Dravodor.JalmeZo.ExternalModules.EmailNotifications.Schema.TemplateMessageOfNotificationsForDocumentType;
+using Attributes = Dravodor.JalmeZo.ExternalModules.EmailNotifications.Schema.TemplateMessageOfNotificationsForDocumentType.Attributes;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
@@ -289,16 +287,16 @@ namespace Dravodor.JalmeZo.EmailNotifications.Plugin
                     var typeNotificationItem = (TypeNotificationItem)_TypeNotificationComboBox.SelectedItem;
                     var typeNotificationValue = typeNotificationItem.Value;
 
-                    var docTypeOidRestriction = new PropertyRestrictionHelper(TemplateMessageOfNotificationsForDocumentType.Attributes.DocumentType.Tag, docTypeOID, RelationshipOperator.Equal);
-                    var firstStageRestriction = new TableRestrictionHelper(RestrictionType.And, docTypeOidRestriction);
+                    var docTypeOidRestriction = new PropertyRestrictionHelper(TemplateMessageOfNotificationsForDocumentType.Attributes.DocumentType.Tag, docTypeOID, DS.relopEQ.ConstVal);
+                    var firstStageRestriction = new TableRestrictionHelper(DS.resAND.ConstVal, docTypeOidRestriction);
 
-                    var typeNotificationRestriction = new PropertyRestrictionHelper(TemplateMessageOfNotificationsForDocumentType.Attributes.TypeOfNotification.Tag, typeNotificationValue, RelationshipOperator.Equal);
-                    var secondStageRestriction =  new TableRestrictionHelper(RestrictionType.And, typeNotificationRestriction);
+                    var typeNotificationRestriction = new PropertyRestrictionHelper(TemplateMessageOfNotificationsForDocumentType.Attributes.TypeOfNotification.Tag, typeNotificationValue, DS.relopEQ.ConstVal);
+                    var secondStageRestriction =  new TableRestrictionHelper(DS.resAND.ConstVal, typeNotificationRestriction);
 
-                    var useDefaultRestriction = new PropertyRestrictionHelper(TemplateMessageOfNotificationsForDocumentType.Attributes.UseDefaultForSending.Tag, true, RelationshipOperator.Equal);
-                    var thirdStageRestriction = new TableRestrictionHelper(RestrictionType.And, useDefaultRestriction);
+                    var useDefaultRestriction = new PropertyRestrictionHelper(TemplateMessageOfNotificationsForDocumentType.Attributes.UseDefaultForSending.Tag, true, DS.relopEQ.ConstVal);
+                    var thirdStageRestriction = new TableRestrictionHelper(DS.resAND.ConstVal, useDefaultRestriction);
 
-                    var restrictionAll = new TableRestrictionHelper(RestrictionType.And, new IRestrictionHelper[] { firstStageRestriction, secondStageRestriction, thirdStageRestriction });
+                    var restrictionAll = new TableRestrictionHelper(DS.resAND.ConstVal, new IRestrictionHelper[] { firstStageRestriction, secondStageRestriction, thirdStageRestriction });
 
                     // The search looks among the records of the notification dictionary for
                     // entries with the same document type and event that are already marked as
@@ -357,7 +355,7 @@ namespace Dravodor.JalmeZo.EmailNotifications.Plugin
 
         public FormContext Context
         {
-            get { return FormContext.ObjectForm; }
+            get { return FormContext.Inplace; }
         }
 
         public FormPriority Priority

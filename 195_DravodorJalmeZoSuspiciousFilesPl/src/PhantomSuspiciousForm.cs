@@ -5,7 +5,7 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.ServerLibraries;
+using static Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.ServerLibraries;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
@@ -94,7 +94,7 @@ namespace Dravodor.JalmeZo.SuspiciousFiles.Plugin
 
         public FormPriority Priority
         {
-            get { return FormPriority.Max; }
+            get { return FormPriority.Low; }
         }
 
         public IForm CreateInstance()

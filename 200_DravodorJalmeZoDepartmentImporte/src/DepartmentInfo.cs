@@ -2,10 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-using Dravodor.Utilities;
-using Dravodor.Diagnostics;
-using Dravodor.JalmeZo.Interfaces;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
+using String = System.String;
 
 namespace Dravodor.JalmeZo.DepartmentImporter.Plugin
 {

@@ -3,8 +3,6 @@ using System.Linq;
 
 using Dravodor.JalmeZo.DigitalSignature;
 
-using DS = JalmeZoApplicationServerDotNetProxy.DDTypes;
-using DST = JalmeZoApplicationServerDotNetProxy.DDFinalTypes;
 
 
 namespace Dravodor.JalmeZo.DigitalSignature.Plugin {

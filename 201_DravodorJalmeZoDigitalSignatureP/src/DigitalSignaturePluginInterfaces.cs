@@ -1,7 +1,6 @@
 using System;
 using Dravodor.JalmeZo.DigitalSignature;
 
-using DS = JalmeZoApplicationServerDotNetProxy.DDTypes;
 
 
 namespace Dravodor.JalmeZo.DigitalSignature.Plugin {

@@ -1,5 +1,6 @@
 using System;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
+using String = System.String;
 
 namespace Dravodor.JalmeZo.GenderApplyer.Plugin
 {

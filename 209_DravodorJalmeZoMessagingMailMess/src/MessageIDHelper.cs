@@ -1,4 +1,5 @@
 using System;
+using System.Net;
 using System.Text;
 
 namespace Dravodor.JalmeZo.Messaging.MailMessageAdapting
@@ -9,6 +10,14 @@ namespace Dravodor.JalmeZo.Messaging.MailMessageAdapting
 	/// </summary>
 	public static class MessageIDHelper
 	{
+		/// <summary>
+		/// The report tag of a new message: its Internet message id, the given id at this host.
+		/// </summary>
+		public static byte[] CreateMessageIDByte(string id)
+		{
+			return Encoding.ASCII.GetBytes("<" + id + "@" + Dns.GetHostName() + ">");
+		}
+
 		public static string DecodeMessageIDFromBytes(byte[] reportTag)
 		{
 			foreach (byte b in reportTag)

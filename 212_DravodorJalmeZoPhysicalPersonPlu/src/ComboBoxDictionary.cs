@@ -6,7 +6,6 @@ using DS;
 using Dravodor.JalmeZo.ExternalModules.PhysicalPerson.Schema;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Filters;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
 using Dravodor.JalmeZo.ObjectModel.Data.Collections;
 using Dravodor.FUIS.ErrorUI;
@@ -194,9 +193,9 @@ namespace Dravodor.JalmeZo.PhysicalPerson.Plugin
                             container.FetchedAttributes.Clear();
                             container.FetchedAttributes.Add(displayTitle);
 
-                            PropertySort sort = new PropertySort();
+                            DS.PropertySort sort = new DS.PropertySort();
                             sort.SetPropertyTag(displayTitle.Tag);
-                            container.SortOrders.Add(new SortOrder(sort, 0));
+                            container.SortOrders.Add(new DS.SortOrder(sort, 0));
 
                             // Empty text means no restriction, so the whole list is loaded;
                             // otherwise a case-insensitive substring match on the display name is
@@ -205,13 +204,13 @@ namespace Dravodor.JalmeZo.PhysicalPerson.Plugin
                             {
                                 container.Restriction =
                                     new TableRestrictionHelper(
-                                        (int)ResTable.RestrictionType.RES_CONTENT,
+                                        DS.resContent.ConstVal,
                                         new IRestrictionHelper[]{
                                             new ContentRestrictionHelper(
-                                                PropertyTags.DisplayName,
+                                                Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags.DisplayName,
                                                 Text,
-                                                (int)(ResContent.FuzzyLevel.FL_SUBSTRING |
-                                                ResContent.FuzzyLevel.FL_IGNORECASE))}).GetTableRestriction();
+                                                (int)(DS.flSubString.ConstVal |
+                                                DS.flIgnoreCase.ConstVal))}).GetTableRestriction();
                             }
 
                             OID[] containedOIDs = container.GetObjectOIDs(0, true);

@@ -4,16 +4,14 @@ using System.ComponentModel;
 using System.Windows.Forms;
 
 using Dravodor.JalmeZo.ObjectModel.Data;
-using Dravodor.JalmeZo.ObjectModel.Primitives;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
+using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
 
-using Dravodor.JalmeZo.ApplicationServer.Converters.Descriptions;
 
-using DS = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 
 using Dravodor.JalmeZo.ExternalModules.PhysicalPerson.Schema;
 namespace Dravodor.JalmeZo.PhysicalPerson.Plugin

@@ -25,7 +25,7 @@ namespace Dravodor.JalmeZo.PhysicalPerson.Plugin
         /// </summary>
         public FormContext Context
         {
-            get { return FormContext.DocumentCard; }
+            get { return FormContext.Inplace; }
         }
 
         /// <summary>
@@ -66,6 +66,14 @@ namespace Dravodor.JalmeZo.PhysicalPerson.Plugin
             {
                 return Resources.note.ToBitmap();
             }
+        }
+
+        /// <summary>
+        /// The card form offers the actions of the properties control it extends.
+        /// </summary>
+        public Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands.IActionInfo[] ActionInfos
+        {
+            get { return Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BasePropertiesControlActions.ActionInfos; }
         }
 
         #endregion

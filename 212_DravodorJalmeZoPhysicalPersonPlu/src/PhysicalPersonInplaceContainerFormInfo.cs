@@ -1,5 +1,7 @@
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
+using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
+using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer;
 
 namespace Dravodor.JalmeZo.PhysicalPerson.Plugin
 {
@@ -110,6 +112,18 @@ namespace Dravodor.JalmeZo.PhysicalPerson.Plugin
       // The same two attribute names are returned for every category; the argument is not
       // consulted, so any value, including null, gives this list.
       return new string[] { "Physical perons correspondents", "Records" };
+    }
+
+    #endregion
+
+    #region ICommandsInfo Members
+
+    /// <summary>
+    /// The container form offers the actions of the object container form it extends.
+    /// </summary>
+    public IActionInfo[] ActionInfos
+    {
+      get { return ObjectContainerInplaceFormActions.ActionInfos; }
     }
 
     #endregion

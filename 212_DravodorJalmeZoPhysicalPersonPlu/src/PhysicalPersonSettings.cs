@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using CE;
 using DS;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ExternalModules.PhysicalPerson.Schema;
@@ -120,7 +119,7 @@ namespace Dravodor.JalmeZo.PhysicalPerson.Plugin
         /// </summary>
         protected override void SaveRoutine()
         {
-            _SaveCheckBoxData(_CheckBox_CreatePP, PropertyTags.ObligatoryFieldsForСreation);
+            _SaveCheckBoxData(_CheckBox_CreatePP, PropertyTags.ObligatoryFieldsForCreation);
             _SaveCheckBoxData(_CheckBox_ChangePP, PropertyTags.ObligatoryFieldsForEditing);
             _SaveCheckBoxData(_CheckBox_DeletePP, PropertyTags.ObligatoryFieldsAtADelete);
 
@@ -145,7 +144,7 @@ namespace Dravodor.JalmeZo.PhysicalPerson.Plugin
             // does not report loading as a user edit.
             _fReloadData = true;
 
-            _FillDataCheckBox(_CheckBox_CreatePP, PropertyTags.ObligatoryFieldsForСreation);
+            _FillDataCheckBox(_CheckBox_CreatePP, PropertyTags.ObligatoryFieldsForCreation);
             _FillDataCheckBox(_CheckBox_ChangePP, PropertyTags.ObligatoryFieldsForEditing);
             _FillDataCheckBox(_CheckBox_DeletePP, PropertyTags.ObligatoryFieldsAtADelete);
 
@@ -166,7 +165,7 @@ namespace Dravodor.JalmeZo.PhysicalPerson.Plugin
             if (objectProperties != null && objectProperties[0] != null && objectProperties[0][0] != null && objectProperties[0][0].Exists)
             {
                 PropertyValue propertyValue = objectProperties[0][0].Property;
-                if (propertyValue.Discriminator == PT.PT_BOOLEAN)
+                if (propertyValue.Discriminator == DS.ptBoolean.ConstVal)
                 {
                     checkBoxWithDirtyState.InitializeValue = objectProperties[0][0].Property.GetbVal();
                     return;

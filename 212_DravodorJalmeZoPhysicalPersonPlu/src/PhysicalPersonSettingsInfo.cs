@@ -22,7 +22,7 @@ namespace Dravodor.JalmeZo.PhysicalPerson.Plugin
         /// </summary>
         public FormContext Context
         {
-            get { return FormContext.DocumentCard; }
+            get { return FormContext.Inplace; }
         }
 
         /// <summary>
@@ -63,6 +63,14 @@ namespace Dravodor.JalmeZo.PhysicalPerson.Plugin
                 // No icon is supplied; the form is shown without an image.
                 return null;
             }
+        }
+
+        /// <summary>
+        /// The card form offers the actions of the properties control it extends.
+        /// </summary>
+        public Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands.IActionInfo[] ActionInfos
+        {
+            get { return Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BasePropertiesControlActions.ActionInfos; }
         }
 
         #endregion

@@ -1,17 +1,10 @@
 using System;
 using System.Windows.Forms;
 
-using Dravodor.JalmeZo.ApplicationServer.Interfaces;
 using Dravodor.JalmeZo.ObjectModel.Data;
-using Dravodor.JalmeZo.ObjectModel.Schema;
-using Dravodor.JalmeZo.ObjectModel.System;
 using Dravodor.JalmeZo.ExternalModules.PhysicalPerson.Interfaces;
-using Dravodor.JalmeZo.ExternalModules.PhysicalPerson.Interfaces.Extensibility;
 using Dravodor.JalmeZo.ExternalModules.PhysicalPerson.Schema;
-using DS=Dallarel.DocumentStorage.Interfaces;
 
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Interfaces.Extensibility;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Interfaces.UI.Forms;
 
 using Dravodor.FUIS;
 using Dravodor.FUIS.ErrorUI;
@@ -69,7 +62,7 @@ namespace Dravodor.JalmeZo.PhysicalPerson.Plugin
             {
                 // A negative padding draws the icon inside the control's own bounds.
                 errorProvider.SetIconPadding(_ComboBox_ChangeReason, -34);
-                errorProvider.SetError(_ComboBox_ChangeReason, Properties.Resources.SelectChangeReason);
+                errorProvider.SetError(_ComboBox_ChangeReason, Resources.SelectChangeReason);
                 return false;
             }
             errorProvider.SetError(_ComboBox_ChangeReason, string.Empty);
@@ -81,7 +74,7 @@ namespace Dravodor.JalmeZo.PhysicalPerson.Plugin
             if (string.IsNullOrEmpty(_TextBox_NumberDocument.Text))
             {
                 errorProvider.SetIconPadding(_TextBox_NumberDocument, -17);
-                errorProvider.SetError(_TextBox_NumberDocument, Properties.Resources.InputNumberDocument);
+                errorProvider.SetError(_TextBox_NumberDocument, Resources.InputNumberDocument);
                 return false;
             }
             errorProvider.SetError(_TextBox_NumberDocument, string.Empty);
@@ -151,10 +144,10 @@ namespace Dravodor.JalmeZo.PhysicalPerson.Plugin
                                 phisicalPersonsContainer.FetchedAttributes.Clear();
                                 phisicalPersonsContainer.FetchedAttributes.Add(displayAttribute);
                                 // create SortOrder using NameAttribure
-                                var propertySort = new PropertySort();
+                                var propertySort = new DS.PropertySort();
                                 propertySort.SetPropertyTag(displayAttribute.Tag);
 
-                                var sortOrder = new SortOrder(propertySort, SortOrderDirection.Ascending);
+                                var sortOrder = new DS.SortOrder(propertySort, DS.TABLE_SORT_ASCEND.ConstVal);
                                 phisicalPersonsContainer.SortOrders.Add(sortOrder);
 
                                 // Query all objects of the container
@@ -172,13 +165,13 @@ namespace Dravodor.JalmeZo.PhysicalPerson.Plugin
                         {
                             // Errors while reading the dictionary are reported here; the outer
                             // catch covers opening it and clearing the items.
-                            ExceptionForm.ShowException(exp, Properties.Resources.DictionaryReasonException);
+                            ExceptionForm.ShowException(exp, Resources.DictionaryReasonException);
                         }
                     }
                 }
                 catch (Exception exp)
                 {
-                    ExceptionForm.ShowException(exp, Properties.Resources.DictionaryReasonException);
+                    ExceptionForm.ShowException(exp, Resources.DictionaryReasonException);
                 }
             }
         }
@@ -199,7 +192,7 @@ namespace Dravodor.JalmeZo.PhysicalPerson.Plugin
             {
                 var proprty = values[0][0].Property;
 
-                if (proprty.Discriminator == DS.TPropertyValueType.pvtBOOLEAN) 
+                if (proprty.Discriminator == DS.ptBoolean.ConstVal) 
                 {
                     // With the setting on, the detail fields open and OK stays disabled until a
                     // typed document number or a changed reason re-runs both checks.

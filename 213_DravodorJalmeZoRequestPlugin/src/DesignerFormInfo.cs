@@ -2,8 +2,6 @@ using System;
 using System.Drawing;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Routes.Designer.Form;
-using Dravodor.JalmeZo.ObjectModel.Schema.Container;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Routes;
 using Dravodor.JalmeZo.ExternalModules.Request.Schema;
 
 namespace Dravodor.JalmeZo.Request.Plugin
@@ -27,7 +25,7 @@ namespace Dravodor.JalmeZo.Request.Plugin
 
         public FormPriority Priority
         {
-            get { return FormPriority.Default; }
+            get { return FormPriority.Normal; }
         }
 
         public IForm CreateInstance()
@@ -91,6 +89,13 @@ namespace Dravodor.JalmeZo.Request.Plugin
                                "JalmeZo.System.Object.ObjectContainerInplaceForm\\JalmeZo.Business logic.Routes.Route\\Next routes",
                            };
             }
+        }
+        /// <summary>
+        /// The route designer offers the actions of the properties control it extends, as the data representation registers it.
+        /// </summary>
+        public Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands.IActionInfo[] ActionInfos
+        {
+            get { return Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BasePropertiesControlActions.ActionInfos; }
         }
     }
 }

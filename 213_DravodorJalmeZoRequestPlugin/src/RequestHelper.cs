@@ -1,10 +1,8 @@
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
-using Dravodor.JalmeZo.ObjectModel.Data.Restrictions;
-using Dravodor.JalmeZo.ObjectModel.Data.Schema;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Department;
+using static Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Department;
 using Dravodor.JalmeZo.ExternalModules.Request.Schema;
 
 namespace Dravodor.JalmeZo.Request.Plugin

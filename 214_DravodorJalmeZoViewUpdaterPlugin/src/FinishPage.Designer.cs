@@ -53,7 +53,7 @@ namespace Dravodor.JalmeZo.ViewUpdater.Plugin.Wizard.Pages
             this.Finished = true;
             this.Font = null;
             this.Name = "FinishPage";
-            this.PageLayout = Dravodor.FUIS.Wizard.PageLayout.TitleAndDescription;
+            this.PageLayout = Dravodor.FUIS.Wizard.PageLayout.Interior;
             this.ValidatePage += new System.ComponentModel.CancelEventHandler(this.FinishPage_ValidatePage);
             this.Controls.SetChildIndex(this._CheckBox_Again, 0);
             this.ResumeLayout(false);

@@ -16,7 +16,7 @@ namespace Dravodor.JalmeZo.SmartClient {
     public ISession GetServerSession(ref string connectionString) {
       ISession session = null;
       try {
-        session = Connector.Connect(connectionString);
+        session = (ISession)Connector.Connect(connectionString);
       }
       catch (PasswordChangeRequestedException) {
         using (Dialog dialog = new Dialog()) {
@@ -26,7 +26,7 @@ namespace Dravodor.JalmeZo.SmartClient {
           if (dialog.ShowDialog() != DialogResult.OK) {
             throw new AccessDenied(Resource.AccessDenied);
           }
-          session = dialog.UserSession;
+          session = (ISession)dialog.UserSession;
           // The caller's connection string is replaced with the one from the dialog, since the
           // login may have changed.
           connectionString = dialog.Control.ConnectionString;

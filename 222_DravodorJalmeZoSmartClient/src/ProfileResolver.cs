@@ -26,7 +26,9 @@ namespace Dravodor.JalmeZo.SmartClient {
     /// connected session, the user's default profile is used; without one, the user picks among the
     /// available profiles, or the manager's default applies when there are none.
     /// </summary>
-    public bool GetProfileId(IJalmeZoSession session, out DS.OID profileId) {
+    public bool GetProfileId(IJalmeZoSession session, out DS.OID profileId, out DateTime modificationTime) {
+      // The profile's own modification time is not known here; as in DefaultProfileResolver, now.
+      modificationTime = DateTime.UtcNow;
       try {
         if (OID.IsEmptyOrUnspecified(_ResolvedProfile) &&
         session.Connected && !_ProfileIsResolved) {

@@ -127,7 +127,7 @@ namespace Dravodor.JalmeZo.SmartClient
 				
 			}
 
-			_BrowserForm.ObjectsTree.AppendRoot(jalmeZoSession);
+			_BrowserForm.ObjectsTree.AppendRoot(jalmeZoSession, null);
 			_BrowserForm.ObjectsTree.SelectedObject = jalmeZoSession.OpenObject(selectedId);
 		}
 
@@ -274,7 +274,7 @@ namespace Dravodor.JalmeZo.SmartClient
 
 					if (jalmeZoSession != null)
 					{
-						_BrowserForm.ObjectsTree.AppendRoot(jalmeZoSession);
+						_BrowserForm.ObjectsTree.AppendRoot(jalmeZoSession, null);
 
 						// Only the server matching the command-line connection string gets its
 						// root location, "display name/root OID", queued for expansion; reading
@@ -320,16 +320,16 @@ namespace Dravodor.JalmeZo.SmartClient
 						if (dialog.ShowDialog() != DialogResult.OK)
 							return;
 
-						if (_ShowSplashScreen) _SplashScreenManager.ShowSplashScreen();
+						if (_ShowSplashScreen) _SplashScreenManager.ShowSplashScreen(false, typeof(Program).Assembly.GetName().Version);
 
-						ISession userSession = dialog.UserSession;
+						ISession userSession = (ISession)dialog.UserSession;
 						IJalmeZoSession jalmeZoSession = 
 							new JalmeZoSession(userSession,
 											string.Format("{0} ({1})", dialog.Control.ServerDisplayNameNormalized, dialog.Control.Login),
 											dialog.Control.ConnectionString,
 											new ProfileResolver());
 
-						_BrowserForm.ObjectsTree.AppendRoot(jalmeZoSession);
+						_BrowserForm.ObjectsTree.AppendRoot(jalmeZoSession, null);
 					}
 				}
 				else
@@ -345,13 +345,13 @@ namespace Dravodor.JalmeZo.SmartClient
 				{
 					// The first attempt uses the connection string as given; any failure falls
 					// back to the login dialog prefilled with that string.
-					ISession userSession = Dravodor.JalmeZo.ApplicationServer.Connection.Connector.Connect(connectionString);
+					ISession userSession = (ISession)Dravodor.JalmeZo.ApplicationServer.Connection.Connector.Connect(connectionString);
 					IJalmeZoSession jalmeZoSession = 
 						new JalmeZoSession(userSession, strServerDisplayName, connectionString,
 											new ProfileResolver());
 					jalmeZoSession.AddConnectionProvider(_ConnectionProvider);
 
-					_BrowserForm.ObjectsTree.AppendRoot(jalmeZoSession);
+					_BrowserForm.ObjectsTree.AppendRoot(jalmeZoSession, null);
 					nodeStr = strServerDisplayName + "/" + Dravodor.JalmeZo.ApplicationServer.Converters.OID.ToString(jalmeZoSession.RootObjectId);
 				}
 				catch (Exception)
@@ -368,14 +368,14 @@ namespace Dravodor.JalmeZo.SmartClient
 						if (dialog.ShowDialog() != DialogResult.OK)
 							return;
 
-						ISession userSession = dialog.UserSession;
+						ISession userSession = (ISession)dialog.UserSession;
 						IJalmeZoSession jalmeZoSession =
 							new JalmeZoSession(userSession,
 											string.Format("{0} ({1})", dialog.Control.ServerDisplayNameNormalized, dialog.Control.Login),
 											dialog.Control.ConnectionString,
 											new ProfileResolver());
 
-						_BrowserForm.ObjectsTree.AppendRoot(jalmeZoSession);
+						_BrowserForm.ObjectsTree.AppendRoot(jalmeZoSession, null);
 					}
 				}
 			}
@@ -463,7 +463,7 @@ namespace Dravodor.JalmeZo.SmartClient
 			{
 				_SplashScreenManager = new Dravodor.JalmeZo.ObjectModel.SplashScreen.SplashScreenManager();
 				_SplashScreenManager.SplashScreen = new Dravodor.JalmeZo.ObjectModel.Splash();
-				_SplashScreenManager.ShowSplashScreen();
+				_SplashScreenManager.ShowSplashScreen(false, typeof(Program).Assembly.GetName().Version);
 			}
 
 			try

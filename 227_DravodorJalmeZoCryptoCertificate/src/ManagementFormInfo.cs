@@ -24,8 +24,8 @@ namespace Dravodor.JalmeZo.CryptoCertificatesCenter.Plugin
 		/// <summary>
 		/// Gets the context of form.
 		/// </summary>
-		/// <value>Value <see cref="FormContext.Object"/>. Used to create new <see cref="ManagementForm"/> object.</value>
-		public FormContext Context { get { return FormContext.Object; } }
+		/// <value>Value <see cref="FormContext.Inplace"/>. Used to create new <see cref="ManagementForm"/> object.</value>
+		public FormContext Context { get { return FormContext.Inplace; } }
 
 		/// <summary>
 		/// Gets the priority of form.

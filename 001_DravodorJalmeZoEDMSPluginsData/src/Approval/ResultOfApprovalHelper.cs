@@ -3,7 +3,6 @@
 using System;
 using System.Collections.Generic;
 
-using DS = Dravodor.JalmeZo.ApplicationServer.Converters;
 using Restrictions = Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
 
 using DocumentProjectAttributes = Dravodor.JalmeZo.ExternalModules.BusinessLogic.DocumentProject.Schema.Document.Attributes;
@@ -11,7 +10,7 @@ using RoutesAttributes = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.S
 using RoutePoint = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.RoutePoint;
 
 using Dravodor.JalmeZo.ObjectModel.Data;
-using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Approval;
+using static Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Approval;
 
 #endregion
 
@@ -43,7 +42,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Data.Approval
         {
             // The dictionary is used as a set keyed by OID equality. If GetChildCategories also
             // returns the root category, it is still stored only once.
-            var mapCategories = new Dictionary<DS.OID, Object>(DS.OID.EqualityComparer.Instance);
+            var mapCategories = new Dictionary<DS.OID, Object>(Dravodor.JalmeZo.ApplicationServer.Converters.OID.EqualityComparer.Instance);
             // The root approval category is always included, so the result is never empty, even
             // when it has no children.
             mapCategories[EDMS_Approval.Category.OID] = null;
@@ -108,7 +107,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Data.Approval
                             new Restrictions.PropertyRestrictionHelper(
                             Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags.ObjectCategoryOID,
                             this._ApprovalCategories[i],
-                            DS.ObjectProperty.MatchMode.Equal
+                            DS.relopEQ.ConstVal
                         );
                         //
                         orList.Add(orRestriction);
@@ -116,7 +115,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Data.Approval
 
                     Restrictions.TableRestrictionHelper orTableRestriction =
                         new Restrictions.TableRestrictionHelper(
-                            Restrictions.RelationalBooleanOperator.OR
+                            DS.resOR.ConstVal
                             , orList.ToArray()
                         );
                     //
@@ -137,7 +136,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Data.Approval
                     Restrictions.PropertyRestrictionHelper authorRestriction = new Restrictions.PropertyRestrictionHelper(
                         RoutePoint.Attributes.Author.Tag,
                         docAuthorOID,
-                        DS.ObjectProperty.MatchMode.Equal
+                        DS.relopEQ.ConstVal
                     );
 
                     andList.Add(authorRestriction);
@@ -150,7 +149,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Data.Approval
                 // the list is empty and the AND holds no conditions.
                 Restrictions.TableRestrictionHelper andTableRestriction =
                 new Restrictions.TableRestrictionHelper(
-                    Restrictions.RelationalBooleanOperator.AND
+                    DS.resAND.ConstVal
                     , andList.ToArray()
                 );
                 //

@@ -1,13 +1,12 @@
 using System;
-using Dravodor.JalmeZo.ApplicationServer.DStorage;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema;
 using Dravodor.JalmeZo.ExternalModules.EDMS;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Interfaces;
-using Dravodor.JalmeZo.ExternalModules.EDMS.ProjectDocuments.Schema;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.Data.ExternalModules;
 using OID=DS.OID;
+using DocumentProjectState = Dravodor.JalmeZo.ExternalModules.EDMS.DocumentProjectState;
 using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema.PropertyTags;
 
 namespace Dravodor.JalmeZo.EDMS.Plugins.Data.DocumentProject
@@ -40,12 +39,12 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Data.DocumentProject
                     // the name of the parent folder.
                     if ( _DocumentObjectHolder.IsNew )
                     {
-                        // A new document placed directly in the "Projects" folder counts as
-                        // Complement, and every other new document counts as Project.
+                        // A new document placed directly in the "Projects" folder is a project the
+                        // current user is creating; every other new document is not a project.
                         if ( GetParentFolderUniqName() == FOLDER_NAME_PROJECTS )
-                            __ProjectState = DocumentProjectState.Complement;
+                            __ProjectState = DocumentProjectState.CreatingProject | DocumentProjectState.ProjectIsCreatedByMe;
                         else
-                            __ProjectState = DocumentProjectState.Project;
+                            __ProjectState = DocumentProjectState.NotInProject;
                     }
                     else
                     {

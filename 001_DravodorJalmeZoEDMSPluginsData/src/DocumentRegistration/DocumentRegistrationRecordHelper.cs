@@ -1,6 +1,5 @@
 using System;
 using DS;
-using Dravodor.JalmeZo.ApplicationServer.DStorage;
 using Dravodor.JalmeZo.EDMS.Plugins.DocumentRegistration;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration;

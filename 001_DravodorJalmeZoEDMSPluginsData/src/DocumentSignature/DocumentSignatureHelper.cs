@@ -61,18 +61,16 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Data.DocumentSignature
         // person.
         OID userOID = _DocumentObjectHolder.Session.ActAsUserOID;
 
-        // With ErrorWhenInvalidAttributes, a bad attribute in the filter is reported instead of
-        // silently matching nothing.
         PropertyRestrictionHelper sad = new PropertyRestrictionHelper(
           Signature.Attributes.SignatureAuthor.Tag,
           userOID,
-          (uint) (FilteringRelationOperationType.Equal | FilteringRelationOperationType.ErrorWhenInvalidAttributes)
+          DS.relopEQ.ConstVal
           );
 
         PropertyRestrictionHelper sd = new PropertyRestrictionHelper(
           Signature.Attributes.Document.Tag,
           _DocumentObjectHolder.Id,
-          (uint) (FilteringRelationOperationType.Equal | FilteringRelationOperationType.ErrorWhenInvalidAttributes)
+          DS.relopEQ.ConstVal
           );
 
         // Both restrictions are combined into one table filter; this works only if the combination

@@ -19,6 +19,11 @@ namespace DS
 			return result;
 		}
 
+		public static bool IsMultiValue(this TPropertyTag tag)
+		{
+			return PropertyTagConverter.IsMultivalue(tag.Type);
+		}
+
 		public static bool IsEquals(this TPropertyTag tag, TPropertyTag other)
 		{
 			return PropertyTagConverter.Equals(tag, other);

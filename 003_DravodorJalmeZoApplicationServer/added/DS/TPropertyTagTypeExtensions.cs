@@ -14,11 +14,6 @@ namespace DS
 			return PropertyTagConverter.IsEmpty(tag);
 		}
 
-		public static bool IsMultiValue(this TPropertyTag tag)
-		{
-			return PropertyTagConverter.IsMultivalue(tag.Type);
-		}
-
 		public static short TypeRemoveFlags(this TPropertyTag tag)
 		{
 			return PropertyTagConverter.TypeRemoveFlags(tag.Type);

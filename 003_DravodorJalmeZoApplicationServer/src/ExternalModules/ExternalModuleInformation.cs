@@ -100,7 +100,21 @@ namespace Dravodor.JalmeZo.ApplicationServer.ExternalModules
 			/// The module is stopped.
 			/// </summary>
 			, Stopped
+			/// <summary>
+			/// The module's assembly is missing (the administrator console shows it apart).
+			/// </summary>
+			, NoAssembly
 		};
+
+		/// <summary>
+		/// Names of the module object's attributes, as the client's module views read them.
+		/// </summary>
+		public static class Attibutes
+		{
+			public const string StartupType = "Startup type";
+			public const string ModuleStatus = "Status";
+			public const string Category = "Category";
+		}
 		
 		#region Members
 		/// <summary>

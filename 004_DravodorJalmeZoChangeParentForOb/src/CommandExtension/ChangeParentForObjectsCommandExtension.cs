@@ -15,7 +15,6 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.ViewSupport;
 
 namespace Dravodor.JalmeZo.ChangeParentForObjects.Plugin.CommandExtension
 {
@@ -51,7 +50,7 @@ namespace Dravodor.JalmeZo.ChangeParentForObjects.Plugin.CommandExtension
         {
             // The command is installed only for container controls; every other view context is
             // declined.
-            if (viewContext != ViewContext.ContainerControlContext)
+            if (viewContext != ViewContext.InplaceForm)
                 return false;
 
             this._CurrentSelectionContext = selectionContext;
@@ -100,7 +99,7 @@ namespace Dravodor.JalmeZo.ChangeParentForObjects.Plugin.CommandExtension
             // category has exactly one multi-container attribute; with zero or several it is
             // hidden.
             if (selectionContext[0].ContainerAttribute == null) {
-                IAttributeDescriptionHolder[] containers = selectionContext[0].Object.Category.GetMultiContainerAttributes(Dravodor.JalmeZo.ObjectModel.Data.AttributesQueryContext.IntoHolders, null);
+                IAttributeDescriptionHolder[] containers = selectionContext[0].Object.Category.GetMultiContainerAttributes(Dravodor.JalmeZo.ObjectModel.Data.AttributesQueryContext.Contents, null);
                 if (containers.Length != 1) {
                     if (this._ActionChangeParentForObjects != null) {
                         this._ActionChangeParentForObjects.Visible = false;

@@ -1,7 +1,6 @@
 using System;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
-using Dravodor.JalmeZo.ApplicationServer.TransactionProcessors;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 using Dravodor.JalmeZo.ExternalModules.InternetMail.Transport;
 using Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.Schema.Addreess;
@@ -10,8 +9,7 @@ using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.Data.ExternalModules;
 using Dravodor.InternetMail.Authentication;
 using Dravodor.InternetMail.Settings;
-using Dravodor.InternetMail.Transport;
-using Dravodor.InternetMail.Transport.ChannelProviders;
+using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
 
 namespace Dravodor.JalmeZo.InternetMail.Plugin.InternetMailAccountProperty
 {
@@ -144,7 +142,7 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin.InternetMailAccountProperty
 				{
 					// Only Priority is fetched for the children, which keeps the query small.
 					container.ReSetFetchedAttributes(Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Address.Priority);
-					foreach (var child in container.QueryObjects(0))
+					foreach (var child in container.QueryObjects(0, false))
 					{
 						var priorityAttr = child[Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Address.Priority];
 						if (priorityAttr != null && priorityAttr.Exists)

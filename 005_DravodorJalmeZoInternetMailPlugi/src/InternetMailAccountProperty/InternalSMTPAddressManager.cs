@@ -1,5 +1,5 @@
 using System;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
@@ -7,6 +7,7 @@ using Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.Schema.Addreess;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.FUIS.Util;
 using Dravodor.TemplateLibrary;
+using SMTPAddressNormalizer = Dravodor.InternetMail.Address.SMTPAddressNormalizer;
 
 namespace Dravodor.JalmeZo.InternetMail.Plugin.InternetMailAccountProperty
 {
@@ -198,7 +199,7 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin.InternetMailAccountProperty
 				// Sorts by Priority in direction 0, and the first result is taken as the address.
 				container.SortOrders.Add(new DS.SortOrder(prioritySort, 0));
 
-				var internalSMTPAddresses = container.QueryObjects(0);
+				var internalSMTPAddresses = container.QueryObjects(0, false);
 				if (internalSMTPAddresses != null && internalSMTPAddresses.Length > 0)
 					return GetEmailAddress(internalSMTPAddresses[0]);
 			}
@@ -208,7 +209,7 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin.InternetMailAccountProperty
 
 		private static DS.TableRestriction _GetInternalSMTPAddressRestriction()
 		{
-			return new TableRestrictionHelper(DS.ResType.ResAnd, new[] { new PropertyRestrictionHelper(PropertyTags.ObjectCategoryOID, InternalAccount.Category.OID, DS.RelOp.Equal) });
+			return new TableRestrictionHelper(DS.resAND.ConstVal, new[] { new PropertyRestrictionHelper(PropertyTags.ObjectCategoryOID, InternalAccount.Category.OID, DS.relopEQ.ConstVal) });
 		}
 
 		/// <summary>
@@ -225,7 +226,7 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin.InternetMailAccountProperty
 			using (var container = holder.OpenChildrenObjectsContainer())
 			{
 				container.Restriction = _GetInternalSMTPAddressRestriction();
-				var objs = container.QueryObjects(0);
+				var objs = container.QueryObjects(0, false);
 				if (objs.Length > 0)
 				{
 					_ObjectHolder.RemoveObjects(AddressHierarchyAttributeDescriptionHolder, objs);

@@ -1,5 +1,4 @@
 using Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema;
-using Dravodor.JalmeZo.ApplicationServer.Director.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 using Dravodor.JalmeZo.ExternalModules.InternetMail.Transport;
@@ -7,6 +6,7 @@ using Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.Schema.Addreess;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.Data.ExternalModules;
 using Dravodor.TemplateLibrary;
+using PropertyTags = Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema.PropertyTags;
 
 namespace Dravodor.JalmeZo.InternetMail.Plugin.InternetMailAccountProperty
 {

@@ -34,7 +34,7 @@ WriteLiteral("\r\n");
 
             
             #line 3 "..\..\Plugin\BusinessLogic\MailControls\Views\_AddressEditorsControl.cshtml"
- if (Model.EditMode == JalmeZo.Web.Models.EditMode.ReadOnly)
+ if (Model.EditMode == JalmeZo.Web.Models.EditMode.ViewOnly)
 {
 
             

@@ -18,7 +18,7 @@ WriteLiteral("\r\n");
             
             #line 1 "..\..\Views\Buttons\_SignMessageButton.cshtml"
   
-    if(Model.EditMode == JalmeZo.Web.Models.EditMode.DisplayOnly)
+    if(Model.EditMode == JalmeZo.Web.Models.EditMode.ViewOnly)
     {
             return;
     }

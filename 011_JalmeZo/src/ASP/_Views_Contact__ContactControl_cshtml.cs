@@ -77,7 +77,7 @@ namespace ASP
 			Write(JalmeZo.Web.MailControls.Views.Contact.Resource.Birthday);
 			WriteLiteral("</span>\n\t\t\t\t\t\t\t</div>\n\t\t\t\t\t\t\t<div class=\"contact-field-row-cell-editor\">\n");
 			var birthDayEditorSettings = JalmeZo.Web.SimpleControls.Helpers.SimpleControlSettingsBuilder.Create(Model, JalmeZo.Web.MailControls.Models.Contact.ContactPartialDocumentCardInfo.FormUniqueName, Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.MailUser.Attributes.PR_BIRTHDAY.Tag);
-			birthDayEditorSettings.Format = JalmeZo.Web.SimpleControls.Types.SimpleControl.DateTime.TimeFormat.ShortDate;
+			birthDayEditorSettings.Format = (int)Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.AttributeFormat.Date;
 			JalmeZo.Web.SimpleControls.Helpers.SimpleControlHelper.SimpleControl(Html, birthDayEditorSettings);
 			WriteLiteral("\n\t\t\t\t\t\t\t</div>\n\t\t\t\t\t\t</div>\n\n\t\t\t\t\t</div>\n\t\t\t\t</fieldset>\n\t\t\t</div>\n\t\t\t<div class=\"col-xs-12 col-md-6\" style=\"padding-left: 15px;\">\n\t\t\t\t<fieldset class=\"groupBox\" style=\"height: 180px;\">\n\t\t\t\t\t<label class=\"groupBox-label\">");
 			Write(JalmeZo.Web.MailControls.Views.Contact.Resource.BusinessInfo);

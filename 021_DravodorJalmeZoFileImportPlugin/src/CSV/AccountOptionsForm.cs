@@ -19,25 +19,25 @@ namespace Dravodor.JalmeZo.FileImport.Plugin.CSV {
     }
 
     /// <summary>
-    /// Runs after the caller has set Options, and only the InitiallyDisabled flag sets the
+    /// Runs after the caller has set Options, and only the Disabled flag sets the
     /// checkbox. Setting Checked raises CheckedChanged, which writes the same bit back into
     /// _Options.
     /// </summary>
     void AccountOptionsForm_Load(object sender, EventArgs e) {
       _CheckBoxDisableAccount.Checked = false;
-      if ((_Options & AccountOptions.InitiallyDisabled) != 0) {
+      if ((_Options & AccountOptions.Disabled) != 0) {
         _CheckBoxDisableAccount.Checked = true;
       }
     }
 
     /// <summary>
-    /// Only the InitiallyDisabled bit changes here; every other bit of _Options keeps its value.
+    /// Only the Disabled bit changes here; every other bit of _Options keeps its value.
     /// </summary>
     void _CheckBoxDisableAccount_CheckedChanged(object sender, EventArgs e) {
       if (_CheckBoxDisableAccount.Checked) {
-        _Options |= AccountOptions.InitiallyDisabled;
+        _Options |= AccountOptions.Disabled;
       } else {
-        _Options &= ~AccountOptions.InitiallyDisabled;
+        _Options &= ~AccountOptions.Disabled;
       }
     }
 

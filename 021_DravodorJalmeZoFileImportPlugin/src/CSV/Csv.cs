@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
-using DS = Toolbox.DataSources;
 using Dravodor.TemplateLibrary.CSV;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using System.Collections;

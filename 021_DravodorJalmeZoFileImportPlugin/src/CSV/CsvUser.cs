@@ -5,16 +5,16 @@ using System.Security.Cryptography;
 using System.Text;
 using System.Windows.Forms;
 using DS;
+using OID = DS.OID;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
-using Dravodor.JalmeZo.ApplicationServer.Schema;
 using Dravodor.JalmeZo.BusinessLogic;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 using Dravodor.JalmeZo.ObjectModel.Data;
-using Dravodor.JalmeZo.ObjectModel.Interfaces;
 using Dravodor.TemplateLibrary;
+using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
 
 namespace Dravodor.JalmeZo.FileImport.Plugin.CSV
 {
@@ -31,7 +31,7 @@ private readonly IJalmeZoSession _Session;  // сессия текущего п�
 /// Объект OID категории контейнера сертификатов ЭП
 /// </summary>
 /// <remarks>Обязательно для заполнения для корректного импорта сертификатов ЭП</remarks>
-public OID ObtelixCertificateCategory{ get; set; }  = OID.Unspecified;
+public OID ObtelixCertificateCategory{ get; set; }  = Dravodor.JalmeZo.ApplicationServer.Converters.OID.Unspecified;
 
 public BusinessLogic.IBusinessLogic2 BusinessLogic2{ get ; set ; }
 
@@ -91,7 +91,7 @@ public void SetFullName(string name, TPropertyTag tag)
 }
 
 /// <summary>Карточка сотрудника</summary>
-OID _Template = OID.Unspecified;
+OID _Template = Dravodor.JalmeZo.ApplicationServer.Converters.OID.Unspecified;
 TPropertyTag _TemplateTag;
 public OID Template
 {
@@ -106,7 +106,7 @@ public void SetTemplate(OID template, TPropertyTag tag)
 }
 
 /// <summary>Отдел сотрудника</summary>
-OID _Department = OID.Unspecified;
+OID _Department = Dravodor.JalmeZo.ApplicationServer.Converters.OID.Unspecified;
 TPropertyTag _DepartmentTag;
 public OID Department
 {
@@ -121,7 +121,7 @@ public void SetDepartment(OID department, TPropertyTag tag)
 }
 
 /// <summary>Должность сотрудника</summary>
-OID _Position = OID.Unspecified;
+OID _Position = Dravodor.JalmeZo.ApplicationServer.Converters.OID.Unspecified;
 TPropertyTag _PositionTag;
 public OID Position
 {
@@ -160,7 +160,7 @@ public void SetManager(OID manager, TPropertyTag tag)
     _ManagerTag = tag;
     _TagsForExistingProps[tag] = null;
 }
-OID _Manager = OID.Unspecified;
+OID _Manager = Dravodor.JalmeZo.ApplicationServer.Converters.OID.Unspecified;
 TPropertyTag _ManagerTag;
 
 /// <summary> Название ключа эп, привязанного к этому сотруднику </summary>
@@ -237,7 +237,7 @@ public OID Create(AccountOptions accountOptions, out UserInfo createdUserInfo)
         throw new ApplicationException(Resource.NoUserNameColumn);
     }
 
-    var newUserOID = OID.NewOID();
+    var newUserOID = Dravodor.JalmeZo.ApplicationServer.Converters.OID.NewOID();
     var userInfo = new UserInfo();
     userInfo.Login = Login;
     userInfo.FullName = FullName;
@@ -295,7 +295,7 @@ private void _SetSimpleProperties(OID userID, bool fromCreation)
     if (!fromCreation)
     {
         var tagsForSearch = new Dictionary<TPropertyTag, object>(PropertyTag.EqualityComparer.Instance);
-        Sets.FillDictionary(tagsForSearch, _TagsForExistingProps);
+        Sets.FillDictionary(tagsForSearch, _TagsForExistingProps.Keys);
         if (AdditionalProperties != null)
         {
             for (var i = 0; i < AdditionalProperties.Length; i++)
@@ -340,7 +340,7 @@ private void _SetSimpleProperties(OID userID, bool fromCreation)
             var userInfo = new UserInfo();
             userInfo.UserOID = userID;
             userInfo.Login = Login;
-            _Session.AccessControlManager.UserManagment.ChangeInfo(userInfo, ChangeUserInfo.ChangeLogin);
+            _Session.AccessControlManager.UserManagment.ChangeInfo(userInfo, ChangeUserInfo.Login);
         }
     }
 
@@ -374,23 +374,23 @@ private void _SetSimpleProperties(OID userID, bool fromCreation)
     }
 
     //должность
-    if (!OID.IsEmptyOrUnspecified(Position))
+    if (!Dravodor.JalmeZo.ApplicationServer.Converters.OID.IsEmptyOrUnspecified(Position))
     {
         _CheckForEquals(foundProps, Properties.ObjectPropertyBuilder.Create(Position, _PositionTag), propsForAdding);
     }
 
   //состояние
-    if (!OID.IsEmptyOrUnspecified(State))
+    if (!Dravodor.JalmeZo.ApplicationServer.Converters.OID.IsEmptyOrUnspecified(State))
     {
         _CheckForEquals(foundProps, Properties.ObjectPropertyBuilder.Create(State, Employee.Attributes.State.Tag), propsForAdding);
     }
     //менеджер
-    if (!OID.IsEmptyOrUnspecified(Manager))
+    if (!Dravodor.JalmeZo.ApplicationServer.Converters.OID.IsEmptyOrUnspecified(Manager))
     {
        _CheckForEquals(foundProps, Properties.ObjectPropertyBuilder.Create(Manager, _ManagerTag), propsForAdding);
     }
     //отдел
-    if (!OID.IsEmptyOrUnspecified(Department))
+    if (!Dravodor.JalmeZo.ApplicationServer.Converters.OID.IsEmptyOrUnspecified(Department))
     {
        _CheckForEquals(foundProps, Properties.ObjectPropertyBuilder.Create(Department, _DepartmentTag), propsForAdding);
     }
@@ -398,7 +398,7 @@ private void _SetSimpleProperties(OID userID, bool fromCreation)
     //сертификат
     if (!string.IsNullOrWhiteSpace(Certificate))
     {
-        if (OID.IsEmptyOrUnspecified(ObtelixCertificateCategory))
+        if (Dravodor.JalmeZo.ApplicationServer.Converters.OID.IsEmptyOrUnspecified(ObtelixCertificateCategory))
         {
             throw new ApplicationException(Resource.WrongCertificateField);
         }
@@ -438,7 +438,7 @@ private void _SetSimpleProperties(OID userID, bool fromCreation)
 
     }
 
-    if (fromCreation && OID.IsEmptyOrUnspecified(Template))
+    if (fromCreation && Dravodor.JalmeZo.ApplicationServer.Converters.OID.IsEmptyOrUnspecified(Template))
     { // если нет указания на карточку - устанавливаем карточку сотрудника
         _CheckForEquals(foundProps, Properties.ObjectPropertyBuilder.Create(Employee.Category.OID, PropertyTags.ObjectCategoryOID), propsForAdding);
     }
@@ -450,13 +450,13 @@ private void _SetSimpleProperties(OID userID, bool fromCreation)
         _Session.ObjectDataManager.SetProperties(userID, propertiesForAddingAsArray);
     }
     //карточка
-    if (!OID.IsEmptyOrUnspecified(Template))
+    if (!Dravodor.JalmeZo.ApplicationServer.Converters.OID.IsEmptyOrUnspecified(Template))
     {
         bool found = false;
         PropertyValue val;
         if (foundProps.TryGetValue(_TemplateTag, out val))
         {
-            found = OID.Equals(val.GetoidVal(), Template);
+            found = Dravodor.JalmeZo.ApplicationServer.Converters.OID.Equals(val.GetoidVal(), Template);
         }
         if (!found) // если такого значения нет
         {

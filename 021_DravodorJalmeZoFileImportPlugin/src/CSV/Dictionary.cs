@@ -1,9 +1,11 @@
 using System.Collections.Generic;
 using DS;
+using OID = DS.OID;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
+using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
 
 namespace Dravodor.JalmeZo.FileImport.Plugin.CSV
 {
@@ -13,7 +15,7 @@ namespace Dravodor.JalmeZo.FileImport.Plugin.CSV
 internal class Dictionary
 {
     private static Dictionary<OID, Dictionary<string, OID>> _DictionariesCache =
-        new Dictionary<OID, Dictionary<string, OID>>(OID.EqualityComparer.Instance);
+        new Dictionary<OID, Dictionary<string, OID>>(Dravodor.JalmeZo.ApplicationServer.Converters.OID.EqualityComparer.Instance);
     /// <summary>
     /// Получает объект внутри заданного объекта по имени. Если объекта не существует - создает новый с указанным именем.
     /// </summary>
@@ -24,7 +26,7 @@ internal class Dictionary
     public static OID GetRecordByName
         (ISession session, OID dictionaryFolder,string displayName, OID containedCategoryOID)
     {
-        OID recordOID = OID.Unspecified;
+        OID recordOID = Dravodor.JalmeZo.ApplicationServer.Converters.OID.Unspecified;
 
         Dictionary<string, OID> dict;
         if (!_DictionariesCache.TryGetValue(dictionaryFolder, out dict))
@@ -66,7 +68,7 @@ internal class Dictionary
 
     private static OID CreateRecord(ISession session, OID parentOID, OID containedCategoryOID, string displayName)
     {
-        OID recordOID = OID.Unspecified;
+        OID recordOID = Dravodor.JalmeZo.ApplicationServer.Converters.OID.Unspecified;
 
         recordOID = session.ObjectDataManager.CreateObject(parentOID, Folder.Attributes.Documents.Tag,
              Properties.ObjectPropertyBuilder.Create(containedCategoryOID, PropertyTags.ObjectCategoryOID),

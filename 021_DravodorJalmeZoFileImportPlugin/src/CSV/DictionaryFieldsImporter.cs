@@ -1,9 +1,9 @@
 using System;
 using System.Collections.Generic;
 using DS;
+using OID = DS.OID;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ObjectModel.Data;
-using Dravodor.JalmeZo.ObjectModel.Interfaces;
 using Dravodor.TemplateLibrary;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 
@@ -42,19 +42,19 @@ public DictionaryFieldsImporter(IJalmeZoSession session, ICategoryDescriptionHol
 public OID GetRecord(TPropertyTag tag, string recordName)
 {
     if (string.IsNullOrWhiteSpace(recordName))
-        return OID.Unspecified;
+        return Dravodor.JalmeZo.ApplicationServer.Converters.OID.Unspecified;
 
     if (tag.Type != OIDPropertyType)
         throw new ArgumentException(string.Format("{0} not OID type", tag.ToStringRepresentation()), "tag");
     var attributeFieldDescription = _Category[tag];
     if (attributeFieldDescription == null)
-        return OID.Unspecified;
+        return Dravodor.JalmeZo.ApplicationServer.Converters.OID.Unspecified;
     if (!attributeFieldDescription.ContainedCategory.IsOrInheritedFrom(DictionaryDocument.Category.OID))
-        return OID.Unspecified;
+        return Dravodor.JalmeZo.ApplicationServer.Converters.OID.Unspecified;
 
     var dictionaryFolder = attributeFieldDescription.AttributeDescription.DictionaryOID;
     if (dictionaryFolder.IsEmptyOrUnspecified())
-        return OID.Unspecified;
+        return Dravodor.JalmeZo.ApplicationServer.Converters.OID.Unspecified;
 
     return Dictionary.GetRecordByName
         (_Session.Session, dictionaryFolder, recordName, attributeFieldDescription.ContainedCategory.Id);

@@ -1,6 +1,5 @@
 using System.Drawing;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.DataExchange;
 using Dravodor.JalmeZo.FileImport.Plugin.CSV.Pages;
 using Dravodor.FUIS.Wizard.Blocks;
 

@@ -8,7 +8,6 @@ using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
 using DS;
 using Dravodor.FUIS.Controls;
-using Dravodor.FUIS.Controls.ControlArgs;
 using Dravodor.FUIS.Wizard;
 using Dravodor.FUIS.Wizard.Blocks;
 using Control = System.Windows.Forms.Control;

@@ -6,7 +6,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
@@ -16,8 +16,9 @@ using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.TemplateLibrary;
 
-using DS = Dravodor.JalmeZo.DataStructures;
 using AccessControlManagerModule = Dravodor.JalmeZo.ApplicationServer.AccessControl;
+using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
+using String = System.String;
 
 #endregion
 
@@ -146,8 +147,8 @@ namespace Dravodor.JalmeZo.FileImport.Plugin.CSV
                 {
                     Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Employee.Category.OID
                 },
-                CategoryDescription.Fields.ObjectCategoryOID | CategoryDescription.Fields.LocalizedAttributes,
-                AttributeDescription.Fields.LocalizedName,
+                CategoryDescription.Fields.CategoryOID | CategoryDescription.Fields.DisplayName,
+                AttributeDescription.Fields.Name | AttributeDescription.Fields.DisplayName | AttributeDescription.Fields.Tag,
                 true);
             if (categories == null)
             {
@@ -229,13 +230,13 @@ namespace Dravodor.JalmeZo.FileImport.Plugin.CSV
             // users without an employee number
             var certificateRestriction = new ExistRestrictionHelper(Employee.Attributes.EmployeeNumber.Tag);
             // r2 to r3 select users where the employee number does not exist.
-            var r2 = new TableRestrictionHelper(EMSTableRestrictionKind.emstabrestExist,
+            var r2 = new TableRestrictionHelper(DS.resExist.ConstVal,
                 new IRestrictionHelper[]
                 {
                     certificateRestriction
                 });
 
-            var r3 = new TableRestrictionHelper(EMSTableRestrictionKind.emstabrestNot,
+            var r3 = new TableRestrictionHelper(DS.resNOT.ConstVal,
                 new IRestrictionHelper[]
                 {
                     r2
@@ -243,10 +244,10 @@ namespace Dravodor.JalmeZo.FileImport.Plugin.CSV
 
             // certificates of the certificate category
             var r4 = new PropertyRestrictionHelper(PropertyTags.ObjectCategoryOID, this.OBTELIX_CERTIF_CATEGORY_ID,
-                PropertyRestriction.emspropresRelop.emspropresEQ);
+                DS.relopEQ.ConstVal);
 
             // r4 to r7 select users with at least one certificate in the category.
-            var r5 = new TableRestrictionHelper(EMSTableRestrictionKind.emstabrestProperty,
+            var r5 = new TableRestrictionHelper(DS.resProperty.ConstVal,
                 new IRestrictionHelper[]
                 {
                     r4
@@ -255,14 +256,14 @@ namespace Dravodor.JalmeZo.FileImport.Plugin.CSV
             var r6 = new SubRestrictionHelper(PropertyTags.Certificates, r5);
 
             // users having such certificates
-            var r7 = new TableRestrictionHelper(EMSTableRestrictionKind.emstabrestSubRestrict,
+            var r7 = new TableRestrictionHelper(DS.resSubRestriction.ConstVal,
                 new IRestrictionHelper[]
                 {
                     r6
                 });
 
             // Both conditions must hold.
-            var r1 = new TableRestrictionHelper(EMSTableRestrictionKind.emstabrestAnd,
+            var r1 = new TableRestrictionHelper(DS.resAND.ConstVal,
                 new IRestrictionHelper[]
                 {
                     r3, r7

@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using Dravodor.JalmeZo.FileImport.Plugin.ExportWizard.Pages;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer;
 using Dravodor.FUIS.Wizard;
+using InfoPage = Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Routes.Designer.Form.ExportWizzard.Pages.InfoPage;
 
 namespace Dravodor.JalmeZo.FileImport.Plugin.ExportWizard
 {
@@ -73,7 +74,7 @@ namespace Dravodor.JalmeZo.FileImport.Plugin.ExportWizard
     public ProgressPage ProgressPage { get; protected set; }
     public InfoPage InfoPage { get; protected set; }
 
-    Dravodor.JalmeZo.FileImport.Plugin.Settings _Settings = new Dravodor.JalmeZo.FileImport.Plugin.Settings();
+    Settings _Settings = new Settings();
 
     /// <summary>
     /// A null exportType lets the user choose it on SelectPage. The pages must exist before
@@ -94,7 +95,7 @@ namespace Dravodor.JalmeZo.FileImport.Plugin.ExportWizard
 
       SelectFilePage = new SelectPathPage();
       ProgressPage = new Pages.ProgressPage();
-      InfoPage = new Pages.InfoPage();
+      InfoPage = new InfoPage();
       
       InitializeComponent();
 

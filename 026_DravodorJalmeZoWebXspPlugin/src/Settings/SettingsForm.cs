@@ -2,7 +2,7 @@ namespace Dravodor.JalmeZo.WebXsp.Plugin.Settings
 {
     using Dravodor.JalmeZo.ApplicationServer.ExternalModules;
     using Dravodor.JalmeZo.ExternalModules.WebXsp.IIS;
-    using Dravodor.JalmeZo.ExternalModules.WebXsp.Schema.Settings;
+    using static Dravodor.JalmeZo.ExternalModules.WebXsp.Schema.Settings;
     using Dravodor.JalmeZo.ObjectModel.Data;
     using Dravodor.JalmeZo.ObjectModel.Data.ExternalModules;
     using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
@@ -84,8 +84,8 @@ namespace Dravodor.JalmeZo.WebXsp.Plugin.Settings
                     // constructor runs.
                     _AdditionalInformationHelper = new AdditionalInformationControlHelper(this.Parent);
 
-                    _AdditionalInformationHelper.GetAdditionalInformationControl(AdditionalInformationImageType.WarningDotNetOnly).ApplyFont();
-                    _AdditionalInformationHelper.GetAdditionalInformationControl(AdditionalInformationImageType.WarningUIOnly).ApplyFont();
+                    FontApplier.ApplyFont(_AdditionalInformationHelper.GetAdditionalInformationControl(AdditionalInformationImageType.Warning));
+                    FontApplier.ApplyFont(_AdditionalInformationHelper.GetAdditionalInformationControl(AdditionalInformationImageType.Warning));
                 }
 
                 return _AdditionalInformationHelper;
@@ -142,7 +142,7 @@ namespace Dravodor.JalmeZo.WebXsp.Plugin.Settings
                 }
                 if (certificateEnginePluginInformation != null)
                 {
-                    if (certificateEnginePluginInformation.Status == ExternalModuleInformation.StatusEnum.Loaded)
+                    if (certificateEnginePluginInformation.Status == ExternalModuleInformation.StatusEnum.Started)
                     {
                         this._IITSettingsGroupBox.Visible = true;
                         IObjectPropertyHolder opvUrlCAsJson = this.ObjectHolder[Attributes.URLCACertificates_p7b.Tag];
@@ -245,7 +245,7 @@ namespace Dravodor.JalmeZo.WebXsp.Plugin.Settings
             {
                 // The WarningDotNetOnly image is used when management stays enabled and
                 // WarningUIOnly when it is disabled.
-                this.AdditionalInformationHelper.Show(errorMessage, enableManaement ? AdditionalInformationImageType.WarningDotNetOnly : AdditionalInformationImageType.WarningUIOnly);
+                this.AdditionalInformationHelper.Show(errorMessage, enableManaement ? AdditionalInformationImageType.Warning : AdditionalInformationImageType.Warning);
             }
             else
             {
@@ -594,7 +594,7 @@ namespace Dravodor.JalmeZo.WebXsp.Plugin.Settings
             ProgressExecutor progressExecutor = new ProgressExecutor();
             progressExecutor.Text = this.Text;
             progressExecutor.ProgressString = string.Format(Resources.WebServerInformation, Resources.ApplySettings);
-            progressExecutor.ProgressForm.Form.ApplyFont();
+            FontApplier.ApplyFont(progressExecutor.ProgressForm.Form);
             progressExecutor.ExecuteWithProgressForm(
                 this,
                 delegate ()
@@ -608,13 +608,13 @@ namespace Dravodor.JalmeZo.WebXsp.Plugin.Settings
                             // The intermediate Stopping state is set only when the server is not
                             // already stopped or stopping, so the buttons are disabled while Stop
                             // runs.
-                            if ((IISServerState == IISServerState.Stoped || IISServerState == IISServerState.Stopping) == false)
+                            if ((IISServerState == IISServerState.Stopped || IISServerState == IISServerState.Stopping) == false)
                             {
                                 IISServerState = IISServerState.Stopping;
                             }
 
                             this._WebSiteManagement.Interface.Stop();
-                            IISServerState = IISServerState.Stoped;
+                            IISServerState = IISServerState.Stopped;
                         }
 
                         if (bind != null)
@@ -632,7 +632,7 @@ namespace Dravodor.JalmeZo.WebXsp.Plugin.Settings
                         if (serverOperation.HasFlag(ServerOperation.Start))
                         {
 
-                            IISServerState = IISServerState.Startuping;
+                            IISServerState = IISServerState.Starting;
                             this._WebSiteManagement.Interface.Start();
                             this._ReloadIISServerState();
                         }
@@ -642,7 +642,7 @@ namespace Dravodor.JalmeZo.WebXsp.Plugin.Settings
                         ExceptionForm.ShowException(ex, this.Text);
                         // Any failure in stop, rebind or start leaves the displayed state as
                         // Stopped, whatever the real server state is.
-                        IISServerState = IISServerState.Stoped;
+                        IISServerState = IISServerState.Stopped;
                     }
                 });
         }
@@ -739,20 +739,20 @@ namespace Dravodor.JalmeZo.WebXsp.Plugin.Settings
                     this._ServerStatePictureBox.Image = Resources.WEbServiceStared;
                     this._ServerStateLabel.Text = Resources.Started;
                     break;
-                case IISServerState.Stoped:
+                case IISServerState.Stopped:
                     this._StartButton.Enabled = true;
                     this._StopButton.Enabled = false;
                     this._RestartButton.Enabled = false;
                     this._ServerStatePictureBox.Image = Resources.WEbServiceStoped;
                     this._ServerStateLabel.Text = Resources.Stopped;
                     break;
-                case IISServerState.Startuping:
+                case IISServerState.Starting:
                 case IISServerState.Stopping:
                     this._StartButton.Enabled = false;
                     this._StopButton.Enabled = false;
                     this._RestartButton.Enabled = false;
                     this._ServerStatePictureBox.Image = Resources.WEbServiceRuning;
-                    this._ServerStateLabel.Text = this._IISServerState == IISServerState.Startuping ? Resources.Starting : Resources.Stopping;
+                    this._ServerStateLabel.Text = this._IISServerState == IISServerState.Starting ? Resources.Starting : Resources.Stopping;
                     break;
             }
         }

@@ -18,12 +18,12 @@ namespace Dravodor.JalmeZo.WebXsp.Plugin.Settings
 
         public FormContext Context
         {
-            get { return FormContext.SetMenu; }
+            get { return FormContext.Inplace; }
         }
 
         public FormPriority Priority
         {
-            get { return FormPriority.Default; }
+            get { return FormPriority.Normal; }
         }
 
         public IForm CreateInstance()

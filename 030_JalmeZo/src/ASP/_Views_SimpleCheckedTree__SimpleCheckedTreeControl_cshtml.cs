@@ -10,7 +10,6 @@ namespace ASP
     using System.Web.Mvc;
     using System.Web.Mvc.Ajax;
     using System.Web.Mvc.Html;
-    using System.Web.Optimization;
     using System.Web.Routing;
     using System.Web.Script.Serialization;
     using System.Web.Security;
@@ -24,7 +23,6 @@ namespace ASP
     
     #line default
     #line hidden
-    using JalmeZo.Web.Tree.Views.SimpleCheckedTree;
     
     #line 2 "..\..\..\Web.Tree\Views\SimpleCheckedTree\_SimpleCheckedTreeControl.cshtml"
     using Dravodor.JalmeZo.ApplicationServer.Converters;
@@ -32,10 +30,7 @@ namespace ASP
     #line default
     #line hidden
     using Dravodor.JalmeZo.ObjectModel.Data;
-    using Dravodor.JalmeZo.ObjectModel.Lists;
-    using Dravodor.JalmeZo.ObjectModel.TypeSystem.Interfaces;
     using JalmeZo.Web.Extenders;
-    using JalmeZo.Web.Tree.LocalizationResources;
     using JalmeZo.Web.Tree.Models.Tree;
     using JalmeZo.Web.Tree.Views.Tree;
     
@@ -48,8 +43,6 @@ namespace ASP
     #line hidden
     using System.Web.Routing;
     
-    using WebMatrix.Data;
-    using WebMatrix.WebData;
     
     #line 11 "..\..\..\Web.Tree\Views\SimpleCheckedTree\_SimpleCheckedTreeControl.cshtml"
     using Microsoft.CSharp;

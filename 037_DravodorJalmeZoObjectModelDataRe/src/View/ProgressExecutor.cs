@@ -9,7 +9,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View
     /// properties pass through to the form, so the work method can report progress and poll the
     /// stop button. As an IProgressInfo it passes the step counting on to the form too.
     /// </summary>
-    public class ProgressExecutor : IProgressExecutor, IProgressInfo
+    public partial class ProgressExecutor : IProgressExecutor, IProgressInfo
     {
         private readonly ProgressForm _ProgressForm = new ProgressForm();
 

@@ -64,7 +64,11 @@ namespace Dravodor.JalmeZo.ServerManagement.Plugin.Folders
 
       private void _ButtonFolderAdd_Click(object sender, EventArgs e)
       {
-         var form = new Folders.Add.FolderDeployWizard.FolderDeployWizard(_Session);
+         // The deploy wizard of the data representation works on one chosen folder.
+         var folders = new FoldersSelector(_Session).SelectFolders(this, Resources.SelectFolderForOperation, ApplicationServer.Converters.OID.Unspecified);
+         if (folders == null || folders.Length == 0)
+            return;
+         var form = new ObjectModel.DataRepresentation.View.BusinessLogic.FolderDeployWizard.FolderDeployWizard(_Session, folders[0]);
          form.ShowDialog(this);
       }
    }

@@ -1,7 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.LockUI.Schema.Policy;
+using static Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.LockUI.Schema.Policy;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;

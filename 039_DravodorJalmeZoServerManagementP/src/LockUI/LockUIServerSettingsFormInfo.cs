@@ -16,7 +16,7 @@ namespace Dravodor.JalmeZo.ServerManagement.Plugin.LockUI
 
       public FormContext Context
       {
-         get { return FormContext.ServerManagement; }
+         get { return FormContext.Inplace; }
       }
 
       public FormPriority Priority

@@ -7,7 +7,6 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
-using Dravodor.JalmeZo.ObjectModel.FUIS;
 using Dravodor.FUIS.ErrorUI;
 
 namespace Dravodor.JalmeZo.ActiveDirectory.Plugin.CommandExtension {
@@ -49,7 +48,7 @@ namespace Dravodor.JalmeZo.ActiveDirectory.Plugin.CommandExtension {
 
         public bool InstallCommands(ViewContext viewContext, IViewSite viewSite, ISelectionContext selectionContext, IToolStripProvider toolStripProvider) {
             // Only the documents view gets the command; for any other view this returns false.
-            if (viewContext != ViewContext.DocumentsView)
+            if (viewContext != ViewContext.ObjectBrowser)
                 return false;
 
             // Installs once per view context; the dictionary is used only as a set, so repeat

@@ -46,7 +46,7 @@ namespace ASP
             
             #line 5 "..\..\Views\DigitalSignature\Buttons\_CheckDigitalSignatureButton.cshtml"
   
-    if (Model.EditMode == EditMode.Show || Model.IsNew)
+    if (Model.EditMode == EditMode.ViewOnly || Model.IsNew)
         return;
 
     var id = (Model.ObjectOID + ObjectWithDigitalSignatures.Attributes.DigitalSignatures.Tag.ToStringRepresentation()).GetHashCode().ToString("X");

@@ -37,7 +37,7 @@ namespace ASP
             #line 5 "..\..\Views\DigitalSignature\Buttons\_DigitalSignatureButton.cshtml"
   
     var jalmeZoSession = ViewBag.JalmeZoSession as IJalmeZoSession;
-    if (Model.EditMode == EditMode.Show)
+    if (Model.EditMode == EditMode.ViewOnly)
         return;
 
     if (!Model.IsNew)

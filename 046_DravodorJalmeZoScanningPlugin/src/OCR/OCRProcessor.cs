@@ -6,6 +6,7 @@ using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.ExternalModules;
 using Dravodor.JalmeZo.ApplicationServer.IO;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Scanning;
+using OID = DS.OID;
 
 namespace Dravodor.JalmeZo.Scanning.Plugin.OCR
 {

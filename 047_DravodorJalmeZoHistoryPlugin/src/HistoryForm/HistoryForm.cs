@@ -7,8 +7,8 @@ using System.Windows.Forms;
 
 using Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema;
 using Dravodor.JalmeZo.ExternalModules.History.Schema;
-using Dravodor.JalmeZo.History.Plugin.Data;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
+using ApplicationSettings = Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ApplicationSettings;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.FUIS.ErrorUI;
 
@@ -264,7 +264,7 @@ namespace Dravodor.JalmeZo.History.Plugin.HistoryForm
         protected override Dravodor.JalmeZo.ObjectModel.DataRepresentation.ActionStatus DeleteRoutine()
         {
             ((ISessionHolder)ObjectHolder).Session.ObjectDataManager.DeleteObjects(new DS.OID[]{ObjectHolder.Id});
-            return Dravodor.JalmeZo.ObjectModel.DataRepresentation.ActionStatus.Success;
+            return Dravodor.JalmeZo.ObjectModel.DataRepresentation.ActionStatus.Done;
         }
 
         private void _DataGridView_CellFormatting(object sender, DataGridViewCellFormattingEventArgs e)

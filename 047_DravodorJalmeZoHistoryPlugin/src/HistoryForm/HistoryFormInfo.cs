@@ -21,7 +21,7 @@ namespace Dravodor.JalmeZo.History.Plugin.HistoryForm
 
         public FormContext Context
         {
-            get { return FormContext.Object; }
+            get { return FormContext.Inplace; }
         }
 
         public FormPriority Priority

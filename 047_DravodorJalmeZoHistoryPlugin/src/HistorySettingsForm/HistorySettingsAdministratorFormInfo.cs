@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using DS;
 using Dravodor.JalmeZo.ExternalModules.History;
+using Schema = Dravodor.JalmeZo.ExternalModules.History.Schema;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.AdministratorForm;
 
 namespace Dravodor.JalmeZo.History.Plugin.HistorySettingsForm

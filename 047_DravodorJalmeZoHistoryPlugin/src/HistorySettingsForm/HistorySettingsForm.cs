@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
@@ -9,6 +9,7 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
 using DS;
 using Dravodor.JalmeZo.ExternalModules.History;
+using Schema = Dravodor.JalmeZo.ExternalModules.History.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using OID = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
 

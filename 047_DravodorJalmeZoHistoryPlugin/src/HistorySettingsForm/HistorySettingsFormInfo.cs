@@ -19,7 +19,7 @@ namespace Dravodor.JalmeZo.History.Plugin.HistorySettingsForm
 	    {
 	        get
 	        {
-	            return FormContext.Personal;
+	            return FormContext.Inplace;
 	        }
 	    }
 
@@ -27,7 +27,7 @@ namespace Dravodor.JalmeZo.History.Plugin.HistorySettingsForm
 	    {
 	        get
 	        {
-	            return FormPriority.DefaultExtension;
+	            return FormPriority.Normal;
 	        }
 	    }
 

@@ -7,17 +7,14 @@ using DS;
 using Dravodor.AdministratorWizard.UI.Properties;
 using Dravodor.JalmeZo.ObjectModel;
 using Dravodor.JalmeZo.ObjectModel.Data;
-using Dravodor.JalmeZo.ObjectModel.Data.Keys;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Controls;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.DataSets;
 using Dravodor.FUIS.ErrorUI;
 using Dravodor.FUIS.HelpLink;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Employee;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.DocumentsLibrary.Attributes;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
+using static Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Employee;
+using static Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.DocumentsLibrary.Attributes;
 
 namespace Dravodor.AdministratorWizard.UI.Actors
 {
@@ -60,7 +57,7 @@ namespace Dravodor.AdministratorWizard.UI.Actors
             // The built-in administrator is hidden unless the session itself acts as that
             // administrator.
             _ActorsListEx.HideAdministrator = !ralteVanAdministrativeSession.JalmeZoSession.ActAsUserOID.IsEquals(JalmeZo.ApplicationServer.AccessControl.Schema.Objects.AdministratorUserOID);
-            _ActorsListEx.SelectionProvider.SelectionMode = SelectionModeEnum.MultiSelection;
+            _ActorsListEx.SelectionProvider.SelectionMode = SelectionModeEnum.MultiSelect;
 
             _ActorsListEx.Load(_RalteVanAdministrativeSession.JalmeZoSession);
             _ActorsListEx.SelectionProvider.SelectedObjectsChoosed += new CancelEventHandler(SelectionProvider_SelectedObjectsChoosed);
@@ -142,24 +139,24 @@ namespace Dravodor.AdministratorWizard.UI.Actors
             {
                 case ActrosType.User:
                     _ToolStripItemAdd.Text = _AddActorToolStripButton.Text = Resources.AddUser;
-                    _ToolStripItemAdd.Image = _AddActorToolStripButton.Image = Resources.user1_add;
+                    _ToolStripItemAdd.Image = _AddActorToolStripButton.Image = Properties.Resources.user1_add;
                     _ToolStripItemEdit.Text = _EditActorToolStripButton.Text = Resources.EditUser;
-                    _ToolStripItemEdit.Image = _EditActorToolStripButton.Image = Resources.user1_edit;
+                    _ToolStripItemEdit.Image = _EditActorToolStripButton.Image = Properties.Resources.user1_edit;
                     _ToolStripItemDelete.Text = _DeleteActorToolStripButton.Text = Resources.DeleteUser;
-                    _ToolStripItemDelete.Image = _DeleteActorToolStripButton.Image = Resources.user1_delete;
+                    _ToolStripItemDelete.Image = _DeleteActorToolStripButton.Image = Properties.Resources.user1_delete;
 
-                    _ActorsListEx.ActorsVisibility = ActorsListEx.ActorsVisibilityEnum.OnlyUsers;
+                    _ActorsListEx.ActorsVisibility = ActorsListEx.ActorsVisibilityEnum.User;
                     break;
 
                 default:
                     _ToolStripItemAdd.Text = _AddActorToolStripButton.Text = Resources.AddGroup;
-                    _ToolStripItemAdd.Image = _AddActorToolStripButton.Image = Resources.users4_add;
+                    _ToolStripItemAdd.Image = _AddActorToolStripButton.Image = Properties.Resources.users4_add;
                     _ToolStripItemEdit.Text = _EditActorToolStripButton.Text = Resources.EditGroup;
-                    _ToolStripItemEdit.Image = _EditActorToolStripButton.Image = Resources.users4_edit;
+                    _ToolStripItemEdit.Image = _EditActorToolStripButton.Image = Properties.Resources.users4_edit;
                     _ToolStripItemDelete.Text = _DeleteActorToolStripButton.Text = Resources.DeleteGroup;
-                    _ToolStripItemDelete.Image = _DeleteActorToolStripButton.Image = Resources.users4_delete;
+                    _ToolStripItemDelete.Image = _DeleteActorToolStripButton.Image = Properties.Resources.users4_delete;
 
-                    _ActorsListEx.ActorsVisibility = ActorsListEx.ActorsVisibilityEnum.OnlyGroups;
+                    _ActorsListEx.ActorsVisibility = ActorsListEx.ActorsVisibilityEnum.Group;
                     break;
             }
 

@@ -55,12 +55,12 @@ namespace Dravodor.AdministratorWizard.UI.Departments
             // 
             // _DepartmentActorsList
             // 
-            this._DepartmentActorsList.ActorsVisibility = Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl.ActorsListEx.ActorsVisibilityEnum.Users;
+            this._DepartmentActorsList.ActorsVisibility = Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl.ActorsListEx.ActorsVisibilityEnum.User;
             resources.ApplyResources(this._DepartmentActorsList, "_DepartmentActorsList");
             this._DepartmentActorsList.HideAdministrator = true;
             this._DepartmentActorsList.HideAdministratorsGroup = true;
             this._DepartmentActorsList.Name = "_DepartmentActorsList";
-            this._DepartmentActorsList.SelectionMode = Dravodor.JalmeZo.ObjectModel.DataRepresentation.SelectionModeEnum.One;
+            this._DepartmentActorsList.SelectionMode = Dravodor.JalmeZo.ObjectModel.DataRepresentation.SelectionModeEnum.SingleSelect;
             this._DepartmentActorsList.ShowFilter = false;
             // 
             // _ToolStrip

@@ -4,13 +4,10 @@ using System.Drawing;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Tree;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.FUIS.ErrorUI;
-using Dravodor.JalmeZo.ObjectModel.Fiels;
 using Dravodor.JalmeZo.ObjectModel.Data.Collections;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Department;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Employee.Actors;
 using Dravodor.FUIS.HelpLink;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.SelectDepartment;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic;
 using Dravodor.JalmeZo.ObjectModel.Data.Exceptions;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
@@ -22,8 +19,9 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.UserAnd
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
 using System.ComponentModel;
 using System.Configuration;
-using Dravodor.JalmeZo.ApplicationServer.Interfaces.ObjectModel.SchemaConstructor;
 using Dravodor.FUIS;
+using DS;
+using OID = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
 
 namespace Dravodor.AdministratorWizard.UI.Departments
 {
@@ -564,7 +562,7 @@ namespace Dravodor.AdministratorWizard.UI.Departments
                 // Create new employee
                 using (IWindowForm createdForm = _DravodorAdministrativeSession.FormManager.CreateNewForm(
                     _ObjectsTreeViewControl.SelectedObject,
-                    CategoryEmployeeDictionary[BusinessLogic.Schema.EmployeeDictionary.Attributes.Employees.Tag],
+                    CategoryEmployeeDictionary[Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.EmployeeDictionary.Attributes.Employees.Tag],
                     null,
                     null, false, out newObject))
                 {
@@ -584,7 +582,7 @@ namespace Dravodor.AdministratorWizard.UI.Departments
                     // Если форма отображена успешно - устанавливаем отделение для вновь создаваемого сотрудника
                     if (newObject != null)
                     {
-                        newObject[BusinessLogic.Schema.Employee.Attributes.Department.Tag].OID = _ObjectsTreeViewControl.SelectedObject.Id;
+                        newObject[Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Employee.Attributes.Department.Tag].OID = _ObjectsTreeViewControl.SelectedObject.Id;
                     }
 
                     // Открытие формы сотрудника. Показываем сотрудника
@@ -649,7 +647,7 @@ namespace Dravodor.AdministratorWizard.UI.Departments
         {
             // Selection mode is set before loading so the list starts with the expected mode on
             // every reload.
-            _DepartmentActorsList.SelectionProvider.SelectionMode = SelectionModeEnum.ALL;
+            _DepartmentActorsList.SelectionProvider.SelectionMode = SelectionModeEnum.MultiSelect;
 
             // Bug #15196: Не очищается панель с описанием объекта управления доступом при переходе в другое подразделение
             _DepartmentActorsList.DepartmentObject = _ObjectsTreeViewControl.SelectedObject;

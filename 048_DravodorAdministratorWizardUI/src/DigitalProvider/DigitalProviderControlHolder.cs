@@ -4,9 +4,9 @@ namespace Dravodor.AdministratorWizard.UI.DigitalProvider
     using System.Windows.Forms;
 
     using Dravodor.AdministratorWizard.UI.SettingsControls;
-    using Dravodor.JalmeZo.DigitalSignature.Sign;
     using Dravodor.AdministratorWizard;
     using Dravodor.TemplateLibrary;
+    using Dravodor.JalmeZo.DigitalSignature.Sign;
 
     public class DigitalProviderControlHolder : BaseSettingsControlHolder
     {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Forms;
 
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Interfaces;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
@@ -75,7 +74,7 @@ namespace Dravodor.AdministratorWizard.UI.DocumentsLibrary
             this._CommandsSupport = new CommandsExtSupport(
                this,
                 provider,
-                ViewContext.ViewMenu,
+                ViewContext.ObjectBrowser,
                 _DravodorAdministrativeSession.JalmeZoSession.ViewSite
             );
         }
@@ -135,7 +134,7 @@ namespace Dravodor.AdministratorWizard.UI.DocumentsLibrary
                 IAttributeDescriptionHolder attribute = this._ObjectsTreeViewControl.SelectedObjectContainerAttribute;
                 // The container check comes before the stored override, so setting the property to
                 // true never enables creation while the selection lacks a container attribute.
-                if (attribute == null || attribute.Format != (int)Dravodor.JalmeZo.ObjectModel.Data.AttributeFormat.af_Container)
+                if (attribute == null || attribute.Format != Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.AttributeFormat.ObjectContainer)
                 {
                     return false;
                 }
@@ -147,7 +146,7 @@ namespace Dravodor.AdministratorWizard.UI.DocumentsLibrary
 
                 // Without an override, creation is refused when the contained category is unknown,
                 // is the base object category or is the document category.
-                if (attribute == null || attribute.Format != (int)Dravodor.JalmeZo.ObjectModel.Data.AttributeFormat.af_Container ||
+                if (attribute == null || attribute.Format != Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.AttributeFormat.ObjectContainer ||
                     attribute.ContainedCategory == null ||
                     OID.Equals(attribute.ContainedCategory.Id, ObjectCategories.CategoryObjectOID) ||
                     OID.Equals(attribute.ContainedCategory.Id, DocumentCategory.OID))
@@ -396,7 +395,7 @@ namespace Dravodor.AdministratorWizard.UI.DocumentsLibrary
                 }
                 else
                 {
-                    IAttributeDescriptionHolder[] attributes = selectedObjectTreeNode.Object.Category.GetMultiContainerAttributes(AttributesQueryContext.BrowserView, selectedObjectTreeNode.CategoryAttributesToShow);
+                    IAttributeDescriptionHolder[] attributes = selectedObjectTreeNode.Object.Category.GetMultiContainerAttributes(AttributesQueryContext.Hierarchy, selectedObjectTreeNode.CategoryAttributesToShow);
                     // An object node must show exactly one multi-container attribute in the
                     // browser view, otherwise it is unclear where the new object belongs.
                     if (attributes.Length != 1)

@@ -70,19 +70,19 @@ namespace Dravodor.AdministratorWizard.UI.ExternalModules
                     {
                         // The raw property value is converted to the enum first, then
                         // ModuleProperty maps it to display text.
-                        var enumValue = ModuleProperty.GetEnumValue<ModuleInfo.StartupTypeEnum>(rowObject[ModuleInfo.Attibutes.StartupType]);
+                        var enumValue = ModuleProperty.GetEnumValue<ModuleInfo.StartupTypeEnum>(rowObject[ModuleInfo.Attibutes.StartupType], ModuleInfo.StartupTypeEnum.Undefined);
                         return ModuleProperty.GetStartupTypeString(enumValue);
                     }
                 case ModuleInfo.Attibutes.ModuleStatus:
                     {
-                        var enumValue = ModuleProperty.GetEnumValue<ModuleInfo.StatusEnum>(rowObject[ModuleInfo.Attibutes.ModuleStatus]);
+                        var enumValue = ModuleProperty.GetEnumValue<ModuleInfo.StatusEnum>(rowObject[ModuleInfo.Attibutes.ModuleStatus], ModuleInfo.StatusEnum.Unrecognized);
                         return ModuleProperty.GetStatusString(enumValue);
                     }
                 case ModuleInfo.Attibutes.Category:
                     {
                         // Modules whose status is NoAssembly keep the wrapped provider's category
                         // value; every other status gets the component_red icon.
-                        if (ModuleProperty.GetEnumValue<ModuleInfo.StatusEnum>(rowObject[ModuleInfo.Attibutes.ModuleStatus]) == ModuleInfo.StatusEnum.NoAssembly)
+                        if (ModuleProperty.GetEnumValue<ModuleInfo.StatusEnum>(rowObject[ModuleInfo.Attibutes.ModuleStatus], ModuleInfo.StatusEnum.Unrecognized) == ModuleInfo.StatusEnum.NoAssembly)
                             return _ColumnValueProviderBase.QueryCellValue(rowObject, columnFieldSettings, e);
 
                         System.Drawing.Icon ico = new System.Drawing.Icon(typeof(IconManager), @"Icons.component_red.ico");

@@ -3,15 +3,14 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Diagnostics;
 using System.IO;
-using DravodorAdministratorWizardUI = Dravodor.JalmeZo.ObjectModel.ExternalModules.Resource;
 
-using DS = Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.FUIS.ErrorUI;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ObjectModel;
+using String = System.String;
 
 namespace Dravodor.AdministratorWizard.UI.ExternalModules
 {
@@ -140,7 +139,7 @@ namespace Dravodor.AdministratorWizard.UI.ExternalModules
 
                     if (Dravodor.JalmeZo.ApplicationServer.Converters.PropertyTag.Equals(property.PropertyTag, DravodorAdministratorWizardUI.PropertyTags.UniqueName))
                     {
-                        installedModules.Add((property.Value as DS.PropVariant).GetwstrVal());
+                        installedModules.Add(property.Value.GetwstrVal());
                     }
                 }
             }

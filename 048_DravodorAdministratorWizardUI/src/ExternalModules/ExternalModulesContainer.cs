@@ -40,7 +40,7 @@ namespace Dravodor.AdministratorWizard.UI.ExternalModules
 			// handler, column provider, look flag and link handler below are then never set.
 			if (_DravodorAdministrativeSession == null) return;
 
-			_ObjectHolder = _DravodorAdministrativeSession.JalmeZoSession.OpenObject(AW.DravodorAdministratorWizardUI.OIDs.ExternalModulesDictionaryOID);
+			_ObjectHolder = _DravodorAdministrativeSession.JalmeZoSession.OpenObject(AW.UI.DravodorAdministratorWizardUI.OIDs.ExternalModulesDictionaryOID);
 			if (_ObjectHolder == null) return;
 
 			_LoadExternalModulesContainer();
@@ -137,7 +137,7 @@ namespace Dravodor.AdministratorWizard.UI.ExternalModules
 			if (_CategorySystem != null && _CategoryReport != null)
 			{
 				_ObjectContainerControl.Columns.Add(_CategorySystem[D.ObjectDataManagment.Schema.PropertyTags.ObjectCategoryOID]);
-				_ObjectContainerControl.Columns.Add(_CategoryReport[AW.DravodorAdministratorWizardUI.PropertyTags.PR_DISPLAY_NAME]);
+				_ObjectContainerControl.Columns.Add(_CategoryReport[AW.UI.DravodorAdministratorWizardUI.PropertyTags.PR_DISPLAY_NAME]);
 				_ObjectContainerControl.Columns.Add(_CategoryAttribute["Status"]);
 
 				// Column 1 takes the width left after the Status column; column 0 is not counted.
@@ -151,7 +151,7 @@ namespace Dravodor.AdministratorWizard.UI.ExternalModules
 				);
 			}
 
-			_ObjectContainerControl.ObjectContainer = _ObjectHolder[AW.DravodorAdministratorWizardUI.PropertyTags.External_Modules_Tag].OpenChildrenObjectsContainer();
+			_ObjectContainerControl.ObjectContainer = _ObjectHolder[AW.UI.DravodorAdministratorWizardUI.PropertyTags.External_Modules_Tag].OpenChildrenObjectsContainer();
 		}
 
 		private void _LoadCategory()
@@ -205,7 +205,7 @@ namespace Dravodor.AdministratorWizard.UI.ExternalModules
 				);
 
 				D.ExternalModules.ExternalModuleInformation.StatusEnum status = ModuleProperty.GetEnumValue<D.ExternalModules.ExternalModuleInformation.StatusEnum>(
-					sessionHolder["Status"], D.ExternalModules.ExternalModuleInformation.StatusEnum.Undefined
+					sessionHolder["Status"], D.ExternalModules.ExternalModuleInformation.StatusEnum.Unrecognized
 				);
 
 				_RestartToolStripButton.Enabled = ModuleProperty.CanRestart(startupType, status);

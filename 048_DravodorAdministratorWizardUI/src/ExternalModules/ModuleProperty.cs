@@ -35,7 +35,7 @@ namespace Dravodor.AdministratorWizard.UI.ExternalModules
 			// Starting and Stopping allow neither start, stop nor restart. Disabled blocks start
 			// and restart.
 			return (status == D.ExternalModules.ExternalModuleInformation.StatusEnum.Stopped ||
-			        status == D.ExternalModules.ExternalModuleInformation.StatusEnum.Undefined) &&
+			        status == D.ExternalModules.ExternalModuleInformation.StatusEnum.Unrecognized) &&
 			       startupType != D.ExternalModules.ExternalModuleInformation.StartupTypeEnum.Disabled;
 		}
 
@@ -45,20 +45,20 @@ namespace Dravodor.AdministratorWizard.UI.ExternalModules
 			// Stop ignores the startup type, so a Disabled module that reports Started can still
 			// be stopped.
 			return (status == D.ExternalModules.ExternalModuleInformation.StatusEnum.Started ||
-			        status == D.ExternalModules.ExternalModuleInformation.StatusEnum.Undefined);
+			        status == D.ExternalModules.ExternalModuleInformation.StatusEnum.Unrecognized);
 		}
 
 		public static bool CanRestart(D.ExternalModules.ExternalModuleInformation.StartupTypeEnum startupType,
 			D.ExternalModules.ExternalModuleInformation.StatusEnum status)
 		{
 			return ((status == D.ExternalModules.ExternalModuleInformation.StatusEnum.Started) ||
-			        (status == D.ExternalModules.ExternalModuleInformation.StatusEnum.Undefined)) &&
+			        (status == D.ExternalModules.ExternalModuleInformation.StatusEnum.Unrecognized)) &&
 			       startupType != D.ExternalModules.ExternalModuleInformation.StartupTypeEnum.Disabled;
 		}
 
 		public static string GetStatusString(D.ExternalModules.ExternalModuleInformation.StatusEnum status)
 		{
-			// Undefined and any other value map to the unrecognized string.
+			// Unrecognized and any other value map to the unrecognized string.
 			switch (status)
 			{
 				case D.ExternalModules.ExternalModuleInformation.StatusEnum.Started:

@@ -31,7 +31,7 @@ namespace Dravodor.AdministratorWizard.UI.Home {
 			this._ManagementPanel = new System.Windows.Forms.Panel();
 			this._NavigationListControl = new Dravodor.AdministratorWizard.UI.NavigationList.NavigationListControl();
 			this._SupportPanel2 = new System.Windows.Forms.Panel();
-			this._BannerPanel = new Dravodor.AdministratorWizard.UI.Home.BannerPanel();
+			this._BannerPanel = new Dravodor.AdministratorWizard.UI.BannerPanel();
 			this._ProductNameLabel = new System.Windows.Forms.Label();
 			this._LogoPictureBox = new System.Windows.Forms.PictureBox();
 			this._ManagementPanel.SuspendLayout();
@@ -133,7 +133,7 @@ namespace Dravodor.AdministratorWizard.UI.Home {
 		protected System.Windows.Forms.Label _ProductNameLabel;
 		protected System.Windows.Forms.PictureBox _LogoPictureBox;
 		protected System.Windows.Forms.Panel _ManagementPanel;
-		protected Dravodor.AdministratorWizard.UI.Home.BannerPanel _BannerPanel;
+		protected Dravodor.AdministratorWizard.UI.BannerPanel _BannerPanel;
 		protected System.Windows.Forms.Panel _SupportPanel2;
 		protected NavigationList.NavigationListControl _NavigationListControl;
 	}

@@ -2,7 +2,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using Dravodor.AdministratorWizard.UI.SettingsControls;
 using Dravodor.JalmeZo.ObjectModel.Data;
-using Dravodor.JalmeZo.ObjectModel.Data.Schema;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer;
 
 namespace Dravodor.AdministratorWizard.UI.LockedObjects {

@@ -6,7 +6,6 @@ using Dravodor.AdministratorWizard.UI.ExternalModules;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ObjectModel;
 using Dravodor.JalmeZo.ObjectModel.Data;
-using Dravodor.JalmeZo.ObjectModel.Data.Utils;
 
 using Dravodor.AdministratorWizard.UI.NavigationList;
 using Dravodor.AdministratorWizard.UI.Departments;
@@ -28,12 +27,11 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.AdministratorForm;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.MainForm;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Commands;
-using Dravodor.JalmeZo.Feedback;
 using DS;
 
+using Dravodor.JalmeZo.Feedback;
 using OID = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
+using String = System.String;
 
 namespace Dravodor.AdministratorWizard.UI.MainForm
 {
@@ -602,7 +600,7 @@ namespace Dravodor.AdministratorWizard.UI.MainForm
             this._BrowserForm.ServerCultureInfo = this._JalmeZoAdministrativeSession.JalmeZoSession.ServerCultureInfo;
             this._BrowserForm.CreateNewObjectEnabled = true;
             this._BrowserForm.ShowAdditionalOptions = true;
-            this._BrowserForm.ObjectsTree.AppendRoot(this._JalmeZoAdministrativeSession.JalmeZoSession);
+            this._BrowserForm.ObjectsTree.AppendRoot(this._JalmeZoAdministrativeSession.JalmeZoSession, null);
 
             // The saved OID is applied only if it parses, is specified and still exists on the
             // server. A parse failure leaves it Unspecified, and the browser opens at the root.

@@ -17,6 +17,8 @@ using Dravodor.FUIS.ErrorUI;
 using Dravodor.FUIS.HelpLink;
 using Microsoft.VisualBasic.Devices;
 using Keyboard = Microsoft.VisualBasic.Devices.Keyboard;
+using OID = DS.OID;
+using SortOrder = System.Windows.Forms.SortOrder;
 
 
 namespace Dravodor.AdministratorWizard.UI.RoutesTemplate
@@ -356,17 +358,17 @@ namespace Dravodor.AdministratorWizard.UI.RoutesTemplate
       resources.ApplyResources(toolStrip1, "toolStrip1");
       toolStrip1.Name = "toolStrip1";
 
-      _CreateToolStripButton.Image = Resources.CreateNew;
+      _CreateToolStripButton.Image = Properties.Resources.CreateNew;
       resources.ApplyResources(_CreateToolStripButton, "_CreateToolStripButton");
       _CreateToolStripButton.Name = "_CreateToolStripButton";
       _CreateToolStripButton.Click += _CreateToolStripButton_Click;
 
-      _EditToolStripButton.Image = Resources.branch_edit2;
+      _EditToolStripButton.Image = Properties.Resources.branch_edit2;
       resources.ApplyResources(_EditToolStripButton, "_EditToolStripButton");
       _EditToolStripButton.Name = "_EditToolStripButton";
       _EditToolStripButton.Click += _EditToolStripButton_Click;
 
-      _DeleteToolStripButton.Image = Resources.delete2;
+      _DeleteToolStripButton.Image = Properties.Resources.delete2;
       resources.ApplyResources(_DeleteToolStripButton, "_DeleteToolStripButton");
       _DeleteToolStripButton.Name = "_DeleteToolStripButton";
       _DeleteToolStripButton.Click += _DeleteToolStripButton_Click;

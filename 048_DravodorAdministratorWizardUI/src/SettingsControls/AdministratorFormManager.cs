@@ -106,7 +106,7 @@ namespace Dravodor.AdministratorWizard.UI.SettingsControls
         return;
       // Only one OID is requested, so the first entry is its category.
       var categoryDescription = _JalmeZoSession.CategoriesManager.GetObjectsCategories(new[] { administratorFormInfo.ObjectOID })[0];
-      var formsInfo = PluginManagment.GetFormInfo(FormContext.Form, new[] { categoryDescription.Name }, null);
+      var formsInfo = PluginManagment.GetFormInfo(FormContext.Inplace, new[] { categoryDescription.Name }, null);
       // The form is shown only when exactly one form is registered for the category. With none or
       // several, nothing is shown.
       if (formsInfo == null || formsInfo.Length != 1)

@@ -2,7 +2,6 @@ using System;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation;
 using System.ComponentModel;
-using Dravodor.JalmeZo.ObjectModel.Data.EditableObjects;
 
 namespace Dravodor.AdministratorWizard.UI.SettingsControls
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Dravodor.AdministratorWizard.UI.NavigationList;
-using Dravodor.AdministratorWizard.ValidationCorrection.UI;
 using Dravodor.JalmeZo.ApplicationServer.Connection.UI;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.AdministratorForm;
 

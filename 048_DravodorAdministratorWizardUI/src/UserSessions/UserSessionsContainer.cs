@@ -7,7 +7,8 @@ using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation;
 using Dravodor.FUIS.HelpLink;
-using Dravodor.FUIS.CommonControlLibrary.Dialogs;
+using SortOrder = System.Windows.Forms.SortOrder;
+using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
 
 namespace Dravodor.AdministratorWizard.UI.UserSessions
 {

@@ -12,15 +12,14 @@ namespace Dravodor.AdministratorWizard.UI.Users
 	using Dravodor.JalmeZo.ObjectModel.Data.Views;
 	using Dravodor.JalmeZo.ObjectModel.DataRepresentation;
 	using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
-	using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Services;
 	using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.UserAndGroupDeleter;
 	using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer;
 	using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 	using Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema;
-	using Dravodor.JalmeZo.ApplicationServer.Services.CreateSession;
-	using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Employee;
 	using Dravodor.FUIS.ErrorUI;
 	using Dravodor.FUIS.HelpLink;
+	using SortOrder = System.Windows.Forms.SortOrder;
+	using Attributes = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Employee.Attributes;
 
 	public class UsersControl : UserControl, IHelpLink
 	{
@@ -96,11 +95,11 @@ namespace Dravodor.AdministratorWizard.UI.Users
 			else
 			{
 				var restrictionHelper = new Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.TableRestrictionHelper(
-					Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.RestrictionHelperFoldType.Content,
+					DS.resContent.ConstVal,
 					new Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.ContentRestrictionHelper(
 						JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags.DisplayName,
 						this._FilterTextBox.Text,
-						Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.ContentRestrictionHelperMatch.SubString | Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.ContentRestrictionHelperMatch.CaseInsensetive));
+						DS.flSubString.ConstVal | DS.flIgnoreCase.ConstVal));
 
 				this.Restriction = restrictionHelper.GetTableRestriction();
 			}
@@ -115,10 +114,10 @@ namespace Dravodor.AdministratorWizard.UI.Users
             
 			var restriccionDisabled = new Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.BitMaskRestrictionHelper(
 				JalmeZo.ApplicationServer.AccessControl.Schema.PropertyTags.AccountOptions,
-                Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.RestrictionHelperBitMask.And, bitFlagDisabled);
+                DS.bmtNEZ.ConstVal, bitFlagDisabled);
 
             var restriccionDisabledName = new Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.TableRestrictionHelper(
-                Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.RestrictionHelperFoldType.BitMask, restriccionDisabled);
+                DS.resBitMask.ConstVal, restriccionDisabled);
 
             int usersCountAll = _DravodorAdministrativeSession.JalmeZoSession.ObjectDataManager.GetChildrenCount(
                 JalmeZo.ApplicationServer.AccessControl.Schema.Objects.ActorsDictionaryOID,
@@ -128,10 +127,10 @@ namespace Dravodor.AdministratorWizard.UI.Users
             // отключенные учетные записи
 			var restriccionEnabled = new Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.BitMaskRestrictionHelper(
 				JalmeZo.ApplicationServer.AccessControl.Schema.PropertyTags.AccountOptions,
-                Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.RestrictionHelperBitMask.Not, bitFlagDisabled);
+                DS.bmtEQZ.ConstVal, bitFlagDisabled);
 
             var restriccionEnabledName = new Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.TableRestrictionHelper(
-                Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.RestrictionHelperFoldType.BitMask, restriccionEnabled);
+                DS.resBitMask.ConstVal, restriccionEnabled);
                 
 
             int usersCountFree = _DravodorAdministrativeSession.JalmeZoSession.ObjectDataManager.GetChildrenCount(

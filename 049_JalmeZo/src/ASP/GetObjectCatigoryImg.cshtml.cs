@@ -13,8 +13,6 @@ namespace ASP {
     using DS;
     using Dravodor.JalmeZo.ObjectModel.Data;
     using JalmeZo.Web;
-    using JalmeZo.Web.Extensions;
-    using JalmeZo.Web.Interfaces;
 
 
 

@@ -13,8 +13,7 @@ namespace ASP {
     using Dravodor.JalmeZo.ApplicationServer.Converters;
     using Dravodor.JalmeZo.ObjectModel.Data;
     using JalmeZo.Web;
-    using JalmeZo.Web.Extensions;
-    using JalmeZo.Web.Interfaces;
+    using OID = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
 
 
 

@@ -12,11 +12,6 @@ namespace ASP
     using JalmeZo.Web.ObjectContainer;
     using JalmeZo.Web.Oblero.Models;
     using Dravodor.JalmeZo.ApplicationServer.Converters;
-    using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Interfaces.DataAnalisis;
-    using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Interfaces.FolderHierarchy;
-    using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Interfaces.PersonManagement;
-    using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Interfaces.SystemObjects;
-    using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Interfaces.VariantValue;
     using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
     using Dravodor.JalmeZo.ExternalModules.EDMS.Interfaces;
     using JalmeZo.Web.Extenders;

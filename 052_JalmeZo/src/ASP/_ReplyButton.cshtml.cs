@@ -15,10 +15,7 @@ namespace ASP
     using System.Web.UI;
     using JalmeZo.Web.Oblero;
     using Dravodor.JalmeZo.ApplicationServer.Converters;
-    using Dravodor.JalmeZo.ApplicationServer.UserSettings.Common;
     using Dravodor.JalmeZo.ApplicationServer.UserSettings.WebClient;
-    using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Interfaces.DataAnalisis;
-    using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Interfaces.PersonManagement;
     using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
     using Dravodor.JalmeZo.ExternalModules.EDMS.Interfaces;
     using Dravodor.JalmeZo.ObjectModel.Data;
@@ -27,7 +24,6 @@ namespace ASP
     using JalmeZo.Web.Oblero.Views;
     using JalmeZo.Web.Extenders;
     using JalmeZo.Web.Models;
-    using JalmeZo.Web.Models.Containers;
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("RazorGenerator", "2.0.0.0")]
     [System.Web.WebPages.PageVirtualPathAttribute("~/Views/_ReplyButton.cshtml")]

@@ -12,7 +12,6 @@ namespace ASP
     using System.Web.Security;
     using System.Web.UI;
     using JalmeZo.Web.Oblero.Views;
-    using JalmeZo.Web.Oblero.Views.SendDialogs;
     using JalmeZo.Web.Oblero.Models;
     using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
     using JalmeZo.Web.ObjectContainer.Models.ObjectContainer;

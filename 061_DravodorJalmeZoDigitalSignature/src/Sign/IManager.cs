@@ -1,10 +1,6 @@
   using System;
 
-  using Dravodor.JalmeZo.ApplicationServer.Security.Schema;
-  using Dravodor.JalmeZo.ApplicationServer.Security.Data.Search;
-  using Dravodor.JalmeZo.ApplicationServer.Security;
   using Dravodor.JalmeZo.ObjectModel.Data;
-  using Dravodor.JalmeZo.Cryptography.Interfaces;
 
   namespace Dravodor.JalmeZo.DigitalSignature.Sign
   {

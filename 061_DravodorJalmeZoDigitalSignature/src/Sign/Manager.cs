@@ -25,8 +25,8 @@ namespace Dravodor.JalmeZo.DigitalSignature.Sign
         /// <summary>
         /// Optimization dictionary. It is cache for signature types.
         /// </summary>
-        private readonly Dictionary<DSC::OID, DSC::OID> _CacheIDToSignTypeID
-            = new Dictionary<DSC::OID, DSC::OID>(Converter.EqualityComparer.Instance);
+        private readonly Dictionary<DS.OID, DS.OID> _CacheIDToSignTypeID
+            = new Dictionary<DS.OID, DS.OID>(Converter.EqualityComparer.Instance);
 
         private DSC.DigitalSignatureContext _Context;
         private DSC.Providers.IProviderAbility _ProviderAbility;
@@ -53,10 +53,10 @@ namespace Dravodor.JalmeZo.DigitalSignature.Sign
 
         #region IManager2 Members
 
-        public DSC::OID GetSignatureTypeForObject(IObjectHolder objectForSign)
+        public DS.OID GetSignatureTypeForObject(IObjectHolder objectForSign)
         {
 
-            DSC::OID result;
+            DS.OID result;
 
             // The cache key is the category id, not the object id, so the first object of a
             // category fixes the result for every later object of that category, registrable or
@@ -68,7 +68,7 @@ namespace Dravodor.JalmeZo.DigitalSignature.Sign
 
                 // An empty type must fail here, before the registrable lookup and before it can be
                 // cached.
-                if (DSC::OIDExtensions.IsEmptyOrUnspecified(result))
+                if (DS.OIDExtensions.IsEmptyOrUnspecified(result))
                     throw new DSC.CryptographyException(Resource.CannotDetermineDSType);
 
                 SignatureTypeForRegistrable signatureTypeRegistrableManager = new SignatureTypeForRegistrable(_Session.ObjectDataManager);
@@ -84,9 +84,9 @@ namespace Dravodor.JalmeZo.DigitalSignature.Sign
         /// With showUI false the multi-key setting and the wait cursor are skipped, and exactly one
         /// helper signs on this manager's own context.
         /// </summary>
-        public SignResult[] Sign(IObjectHolder objectForSign, DSC.OID signatureType, bool showUI, params DSC::OID[] skipObjectsIDs)
+        public SignResult[] Sign(IObjectHolder objectForSign, DS.OID signatureType, bool showUI, params DS.OID[] skipObjectsIDs)
         {
-            if (DSC::OIDExtensions.IsEmptyOrUnspecified(signatureType))
+            if (DS.OIDExtensions.IsEmptyOrUnspecified(signatureType))
             {
                 signatureType = GetSignatureTypeForObject(objectForSign);
             }
@@ -104,7 +104,7 @@ namespace Dravodor.JalmeZo.DigitalSignature.Sign
             }
         }
 
-        private SignatureHelper _CreateSignatureHelper(IObjectHolder objectForSign, DSC.OID signatureType, DSC.OID[] skipObjectsIDs)
+        private SignatureHelper _CreateSignatureHelper(IObjectHolder objectForSign, DS.OID signatureType, DS.OID[] skipObjectsIDs)
         {
             Initialize(objectForSign);
 
@@ -116,7 +116,7 @@ namespace Dravodor.JalmeZo.DigitalSignature.Sign
         /// Builds its own context for the given session, so the provider key path and password set
         /// here never reach this manager's shared Context.
         /// </summary>
-        private SignatureHelper _CreateSignatureHelper(IJalmeZoSession userSession, IObjectHolder objectForSign, DSC.OID signatureType, DSC.OID[] skipObjectsIDs, string privateKeyPath, string privateKeyPassword )
+        private SignatureHelper _CreateSignatureHelper(IJalmeZoSession userSession, IObjectHolder objectForSign, DS.OID signatureType, DS.OID[] skipObjectsIDs, string privateKeyPath, string privateKeyPassword )
         {
             var context = _InitializeWithAnotherSession(userSession, objectForSign);
             var provider = context.Provider as DSC.IProvider3;
@@ -133,9 +133,9 @@ namespace Dravodor.JalmeZo.DigitalSignature.Sign
         }
 
 
-        public virtual SignResult[] Sign(IObjectHolder objectForSign, DSC.OID signatureType, params DSC.OID[] skipObjectsIDs)
+        public virtual SignResult[] Sign(IObjectHolder objectForSign, DS.OID signatureType, params DS.OID[] skipObjectsIDs)
         {
-            if (DSC::OIDExtensions.IsEmptyOrUnspecified(signatureType))
+            if (DS.OIDExtensions.IsEmptyOrUnspecified(signatureType))
             {
                 signatureType = GetSignatureTypeForObject(objectForSign);
             }
@@ -166,7 +166,7 @@ namespace Dravodor.JalmeZo.DigitalSignature.Sign
 
                         // The current user reuses the shared Context. The key is assigned after
                         // the helper is built, and it stays on that provider for later calls.
-                        if (DSC::OIDExtensions.IsEquals(_Session.ActAsUserOID, context.SignerInfos[i].UserOID))
+                        if (DS.OIDExtensions.IsEquals(_Session.ActAsUserOID, context.SignerInfos[i].UserOID))
                         {
                             signatureHelper = _CreateSignatureHelper(objectForSign, signatureType, skipObjectsIDs);
                             var provider = Context.Provider as DSC.IProvider3;
@@ -216,7 +216,7 @@ namespace Dravodor.JalmeZo.DigitalSignature.Sign
             }
         }
 
-        public virtual bool ShowDigitalSignatureCreationForm(IObjectHolder objectForSign, DSC::OID signatureType)
+        public virtual bool ShowDigitalSignatureCreationForm(IObjectHolder objectForSign, DS.OID signatureType)
         {
             throw new NotImplementedException("This digital signature manager is only for using in Web-interface");
         }
@@ -302,14 +302,14 @@ namespace Dravodor.JalmeZo.DigitalSignature.Sign
             }
         }
 
-        public SignData[] GetSignData(IObjectHolder objectForSign, DSC::OID signatureType, params DSC.OID[] skipObjectsIDs)
+        public SignData[] GetSignData(IObjectHolder objectForSign, DS.OID signatureType, params DS.OID[] skipObjectsIDs)
         {
             var signatureHelper = _CreateSignatureHelper(objectForSign, signatureType, skipObjectsIDs);
             var signatureInfo = new SignatureInfoHolder(objectForSign.Id, signatureType);
             return signatureHelper.GetSignData(signatureInfo);
         }
 
-        public void WriteSign(IObjectHolder objectForSign, DSC::OID signatureType, SignData[] signData)
+        public void WriteSign(IObjectHolder objectForSign, DS.OID signatureType, SignData[] signData)
         {
             // A null skip list is passed on as is, so SignatureHelper has to accept null.
             var signatureHelper = _CreateSignatureHelper(objectForSign, signatureType, null);

@@ -57,13 +57,13 @@ namespace Dravodor.JalmeZo.DigitalSignature.Sign
         /// <param name="documentObjectHolder">The document object holder.</param>
         /// <param name="digitalSignatureType">Type of the digital signature.</param>
         /// <returns></returns>
-        public static DSC::OID[] GetObjectsForVerifySignature(IObjectHolder documentObjectHolder, DSC::OID digitalSignatureType)
+        public static DS.OID[] GetObjectsForVerifySignature(IObjectHolder documentObjectHolder, DS.OID digitalSignatureType)
         {
-            var objects = new List<DSC::OID>();
+            var objects = new List<DS.OID>();
             objects.Add(documentObjectHolder.Id);
 
             var helper = new SignatureHelper(((ISessionHolder)documentObjectHolder).Session);
-            DSC::OID[] subObjectIds = helper.GetSubObjectsForVerifySignature(documentObjectHolder, digitalSignatureType);
+            DS.OID[] subObjectIds = helper.GetSubObjectsForVerifySignature(documentObjectHolder, digitalSignatureType);
 
             if (subObjectIds != null && subObjectIds.Length > 0)
                 objects.AddRange(subObjectIds);

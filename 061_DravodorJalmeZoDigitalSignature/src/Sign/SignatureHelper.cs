@@ -7,7 +7,7 @@ using DS;
 using OID = DS.OID;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DigitalSignature;
@@ -38,7 +38,7 @@ namespace Dravodor.JalmeZo.DigitalSignature.Sign
         IManager2 _SignManager;
         IObjectHolder _ParentObjectForDescription;
         OID _SignatureTypeForDescription;
-        Dictionary<OID, Object> _SkipObjects;
+        Dictionary<OID, object> _SkipObjects;
 
         #region simple verify/signature
         /// <summary>
@@ -96,25 +96,25 @@ namespace Dravodor.JalmeZo.DigitalSignature.Sign
             PropertyRestrictionHelper userRestriction = new PropertyRestrictionHelper(
                 Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DigitalSignature.Schema.DigitalSignature.Attributes.SignatureAuthor.Tag,
                 userID,
-                DataRelationOpType.EQ);
+                DS.relopEQ.ConstVal);
 
             TableRestrictionHelper usersTableRestriction = new TableRestrictionHelper(
-                DataRelationOpType.EQ,
+                DS.resProperty.ConstVal,
                 userRestriction);
 
             PropertyRestrictionHelper objectDSTypeRestriction = new PropertyRestrictionHelper(
                 ObjectDigitalSignature.Attributes.DSType.Tag,
                 signatureType,
-                DataRelationOpType.EQ);
+                DS.relopEQ.ConstVal);
 
             TableRestrictionHelper objectDSTypeTableRestriction = new TableRestrictionHelper(
-                DataRelationOpType.EQ,
+                DS.resProperty.ConstVal,
                 objectDSTypeRestriction);
 
             // Both conditions must hold: the signature was written by this user and is of this
             // signature type.
             TableRestrictionHelper compositeRestriction = new TableRestrictionHelper(
-                DataRelComposite.EAnd,
+                DS.resAND.ConstVal,
                 usersTableRestriction,
                 objectDSTypeTableRestriction);
 
@@ -422,11 +422,11 @@ namespace Dravodor.JalmeZo.DigitalSignature.Sign
                                     // objects; any other attribute type is ignored.
                                     switch (attribute.Tag.Type)
                                     {
-                                        case PropertyTypeTags.Object:
+                                        case DS.ptOID.ConstVal:
                                             OID oidVal = attribute.OID;
                                             valueOIDs.Add(oidVal);
                                             break;
-                                        case PropertyTypeTags.MultiObject:
+                                        case DS.ptmvOID.ConstVal:
                                             OID[] multiOIDVal = attribute.OIDs;
                                             valueOIDs.AddRange(multiOIDVal);
                                             break;
@@ -542,11 +542,11 @@ namespace Dravodor.JalmeZo.DigitalSignature.Sign
                                     List<OID> valueOIDs = new List<OID>();
                                     switch (attribute.Tag.Type)
                                     {
-                                        case PropertyTypeTags.Object:
+                                        case DS.ptOID.ConstVal:
                                             OID oidVal = attribute.OID;
                                             valueOIDs.Add(oidVal);
                                             break;
-                                        case PropertyTypeTags.MultiObject:
+                                        case DS.ptmvOID.ConstVal:
                                             OID[] multiOIDVal = attribute.OIDs;
                                             valueOIDs.AddRange(multiOIDVal);
                                             break;
@@ -606,11 +606,11 @@ namespace Dravodor.JalmeZo.DigitalSignature.Sign
                             {
                                 switch (attribute.Tag.Type)
                                 {
-                                    case PropertyTypeTags.Object:
+                                    case DS.ptOID.ConstVal:
                                         OID oidVal = attribute.OID;
                                         subObjectList.Add(oidVal);
                                         break;
-                                    case PropertyTypeTags.MultiObject:
+                                    case DS.ptmvOID.ConstVal:
                                         OID[] multiOIDVal = attribute.OIDs;
                                         subObjectList.AddRange(multiOIDVal);
                                         break;

@@ -5,7 +5,6 @@ using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DigitalSignature.Sc
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using DS;
-using Dravodor.JalmeZo.ApplicationServer.AccessControlManagment;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 
@@ -39,7 +38,7 @@ namespace Dravodor.JalmeZo.DigitalSignature.Sign
             {
                 // The cast throws if the manager is not IManager2; a null manager means the user
                 // is not licensed.
-                IManager2 signManager = (IManager2)this._Session.ObjectDataManager.DigitalSignatureManager;
+                Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DigitalSignature.IManager2 signManager = (Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DigitalSignature.IManager2)this._Session.ObjectDataManager.DigitalSignatureManager;
                 if (signManager == null) return false;
                 return signManager.IsUserLicensedToUseDigitalSignature();
             }
@@ -63,10 +62,10 @@ namespace Dravodor.JalmeZo.DigitalSignature.Sign
 
         public bool TryValidateLicensedEDSCurrentUser(out string errorMessage)
         {
-            errorMessage = String.Empty;
+            errorMessage = string.Empty;
             if (!IsLicensedEDSCurrentUser)
             {
-                errorMessage = Dravodor.FUIS.Properties.Resource.YouAreNotInLicensedEDSUsers;
+                errorMessage = Resource.YouAreNotInLicensedEDSUsers;
                 return false;
             }
 
@@ -77,7 +76,7 @@ namespace Dravodor.JalmeZo.DigitalSignature.Sign
         {
             if (!IsLicensedEDSCurrentUser)
             {
-                throw new ApplicationException(Dravodor.FUIS.Properties.Resource.YouAreNotInLicensedEDSUsers);
+                throw new ApplicationException(Resource.YouAreNotInLicensedEDSUsers);
             }
         }
 

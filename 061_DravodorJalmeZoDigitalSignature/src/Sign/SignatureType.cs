@@ -5,9 +5,7 @@
   using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
   using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
   using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
-  using Dravodor.JalmeZo.ApplicationServer.Security;
-  using Dravodor.JalmeZo.ApplicationServer.Security.Schema;
-  using Dravodor.JalmeZo.ApplicationServer.Security.Schema.Enums;
+  using DS;
   using Dravodor.JalmeZo.Cryptography;
   using Dravodor.JalmeZo.ExternalModules.BusinessLogic.DigitalSignature.Schema;
   using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration.Schema;
@@ -48,15 +46,15 @@
               // The restriction matches signature types whose associated-categories table holds a
               // row with this exact category OID.
               PropertyRestrictionHelper restrObjectCategory =
-                  new PropertyRestrictionHelper(PropertyTags.ObjectOID, objectCategory, DS.TRestrOp.roEQ);
+                  new PropertyRestrictionHelper(PropertyTags.ObjectOID, objectCategory, DS.relopEQ.ConstVal);
 
               TableRestrictionHelper restrTable = new TableRestrictionHelper(
-                  DS.TRestrOp.roEQ, new IRestrictionHelper[] { restrObjectCategory });
+                  DS.resProperty.ConstVal, new IRestrictionHelper[] { restrObjectCategory });
 
               SubRestrictionHelper restrSub = new SubRestrictionHelper(DSType.Attributes.AssociatedCategories.Tag, restrTable);
 
               TableRestrictionHelper tableRestrictionHelper = new TableRestrictionHelper(
-                  DS.TRestrOp.roRES_AND, new IRestrictionHelper[] { restrSub });
+                  DS.resAND.ConstVal, new IRestrictionHelper[] { restrSub });
 
               IObjectDataManager objMgr = _Session.ObjectDataManager;
 
@@ -144,7 +142,7 @@
               if (_Obj.CategoriesManager.IsOrInheritedFrom(objectCategoryID, Document.Category.OID))
               {
                   // Проверяем, что документ еще не зарегистрирован
-                  if (_Obj.GetChildrenCount(objectID, Document.Attributes.RegistrationRecords.Tag) == 0)
+                  if (_Obj.GetChildrenCount(objectID, Document.Attributes.RegistrationRecords.Tag, new DS.TableRestriction()) == 0)
                   {
                       // Документ только создается.
                       // Учет регистрационных данных сбивает расчет хеш-суммы.

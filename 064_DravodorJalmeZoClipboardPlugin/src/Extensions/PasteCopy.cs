@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation;
+using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
 using System.Windows.Forms;
 using Dravodor.FUIS;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
@@ -240,7 +241,7 @@ namespace Dravodor.JalmeZo.Clipboard.Plugin.Extensions
             catch (Exception ex)
             {
                 // Failures are shown in an error dialog rather than passed to the caller.
-                Dravodor.FUIS.ErrorUI.ExceptionForm.ShowException(Dravodor.JalmeZo.ObjectModel.DataRepresentation.Exceptions.ExceptionHelper.GetExceptionMessage(ex), ex.ToString(), Dravodor.JalmeZo.Clipboard.Plugin.Resources.Caption);
+                Dravodor.FUIS.ErrorUI.ExceptionForm.ShowException(Dravodor.JalmeZo.ObjectModel.DataRepresentation.Exceptions.ExceptionHelper.GetExceptionMessage(ex, this._CurrentSelectionContext[0].Object.Session), ex.ToString(), Dravodor.JalmeZo.Clipboard.Plugin.Resources.Caption);
             }
 
 

@@ -1,5 +1,6 @@
 using System;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation;
+using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
 using System.Windows.Forms;
 using Dravodor.FUIS;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
@@ -22,7 +23,7 @@ namespace Dravodor.JalmeZo.Clipboard.Plugin.Extensions
         /// empty array in that place.
         /// </summary>
         static readonly TPropertyTag[] _EXCLUDED_TAGS = new TPropertyTag[] { ExternalModules.BusinessLogic.Schema.Folder.Attributes.Documents.Tag,
-                                                                            ApplicationServer.ObjectDataManagment.Views.Schema.ObjectWithStoredViews.Attributes.UserViews.Tag,
+                                                                            ApplicationServer.ObjectDataManagment.Views.Schema.ObjectWithViews.Attributes.UserViews.Tag,
                                                                             ExternalModules.BusinessLogic.Schema.Publication.BasePublication.Attributes.Access.Tag };
 
        

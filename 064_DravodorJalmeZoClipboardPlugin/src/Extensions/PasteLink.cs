@@ -7,7 +7,6 @@ using DS;
 using Dravodor.FUIS;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
-using Dravodor.JalmeZo.Interfaces;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Exceptions;
@@ -33,7 +32,7 @@ namespace Dravodor.JalmeZo.Clipboard.Plugin.Extensions
     /// <summary>
     /// Starts as the unspecified object until a cut with a non-empty selection has been seen.
     /// </summary>
-    private OID _ParentOID = Objects.UnspecifiedObjectOID;
+    private OID _ParentOID = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.Objects.UnspecifiedObjectOID;
 
     #region IClipboardExtension Members
 
@@ -124,7 +123,7 @@ namespace Dravodor.JalmeZo.Clipboard.Plugin.Extensions
         {
           // Any failure from the server call is shown in a dialog rather than thrown to the menu
           // host.
-          ErrorUI.ExceptionForm.ShowException(ExceptionHelper.GetExceptionMessage(ex, null), ex.ToString(), Resources.Caption);
+          Dravodor.FUIS.ErrorUI.ExceptionForm.ShowException(ExceptionHelper.GetExceptionMessage(ex, null), ex.ToString(), Resources.Caption);
         }
       }
     }

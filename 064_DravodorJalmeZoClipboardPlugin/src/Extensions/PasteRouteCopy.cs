@@ -77,7 +77,7 @@ namespace Dravodor.JalmeZo.Clipboard.Plugin.Extensions
       OID oid = oids[0];
       using (var o = _CurrentSelectionContext[0].Object.Session.OpenObject(oid))
       {
-        if (o.Category == null || !o.Category.IsOrInheritedFrom(Route.Category.OID))
+        if (o.Category == null || !o.Category.IsOrInheritedFrom(Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.Route.Category.OID))
           return false;
       }
 
@@ -114,7 +114,7 @@ namespace Dravodor.JalmeZo.Clipboard.Plugin.Extensions
           }
           catch (Exception ex)
           {
-            ErrorUI.ExceptionForm.ShowException(ex, "JalmeZo");
+            Dravodor.FUIS.ErrorUI.ExceptionForm.ShowException(ex, "JalmeZo");
           }
         }
       }

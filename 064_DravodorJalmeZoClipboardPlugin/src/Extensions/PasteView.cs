@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using DS;
+using OID = DS.OID;
 
 using Dravodor.FUIS;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
@@ -115,7 +116,7 @@ namespace Dravodor.JalmeZo.Clipboard.Plugin.Extensions
         }
         catch (Exception ex)
         {
-          ErrorUI.ExceptionForm.ShowException(ex, Resources.Caption);
+          Dravodor.FUIS.ErrorUI.ExceptionForm.ShowException(ex, Resources.Caption);
         }
       }
     }
@@ -131,16 +132,16 @@ namespace Dravodor.JalmeZo.Clipboard.Plugin.Extensions
       {
         switch (srcProp.Attribute.Tag.Type)
         {
-          case MAPIProptypes.PT_MV_STRING8:
+          case PropertyTag.PT_MV_STRING8:
             dstProp.StringValues = srcProp.StringValues;
             break;
           // Binary values with that error code on the source are copied as streams in 131072-byte
           // blocks; all others are assigned directly.
-          case MAPIProptypes.PT_BINARY:
+          case PropertyTag.PT_BINARY:
             if (srcProp.ErrorValue == unchecked((int)0x80040305))
             {
               using (var srcStm = srcProp.OpenStream(BinaryStreamAccessMode.Read, true))
-              using (var dstStm = dstProp.OpenStream(BinaryStreamAccessMode.Advanced, false))
+              using (var dstStm = dstProp.OpenStream(BinaryStreamAccessMode.CreateAndReadWrite, false))
                 StreamCopy.Perform(srcStm, dstStm, 131072);
             }
             else

@@ -1,4 +1,5 @@
 using JalmeZo.Web.Extenders;
+using DS;
 using JalmeZo.Web.Controllers;
 using System;
 using System.Web.Mvc;

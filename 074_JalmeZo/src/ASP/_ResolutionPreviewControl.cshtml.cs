@@ -16,9 +16,6 @@ namespace ASP
     using System.Web.Security;
     using System.Web.UI;
     using System.Web.WebPages;
-    using Dravodor.JalmeZo.ApplicationServer.Interfaces;
-    using JalmeZo.Web.Interfaces;
-    using JalmeZo.Web.Models.Main;
     using JalmeZo.Web.Routes;
     using JalmeZo.Web.Routes.Views.Resolution;
     using JalmeZo.Web.SimpleControls.Model;

@@ -3,7 +3,6 @@
 namespace ASP
 {
     #line 1 "..\..\Views\RoutePoint\_RoutePointAlternative.cshtml"
-    using JalmeZo.Web.Controls.Buttons;
     
     #line default
     #line hidden

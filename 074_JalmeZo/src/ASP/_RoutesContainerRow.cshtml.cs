@@ -21,9 +21,8 @@ namespace ASP
     
     #line default
     #line hidden
-    using JalmeZo.Web.ObjectContainer.Models.BaseItems;
     using JalmeZo.Web.ObjectContainer.Models.EasyContainer;
-    using JalmeZo.Web.SimpleControls.Interfaces;
+    using JalmeZo.Web.SimpleControls.Model;
     using JalmeZo.Web.ObjectContainer.Models;
     using System.Web.UI.HtmlControls;
     
@@ -44,7 +43,6 @@ namespace ASP
     
     #line default
     #line hidden
-    using JalmeZo.Web.DocumentCard.Interfaces.Utils;
     
     #line 6 "..\..\Views\Route\_RoutesContainerRow.cshtml"
     using Resources = global::JalmeZo.Web.Routes.Views.Route.Resources;
@@ -57,24 +55,16 @@ namespace ASP
     
     #line default
     #line hidden
-    using JalmeZo.Web.DocumentCard.Interfaces.Utils;
-    using JalmeZo.Web.DocumentCard.Interfaces.Utils;
-    using JalmeZo.Web.SimpleControls.Interfaces;
-    using JalmeZo.Web.Interfaces;
+    using JalmeZo.Web.SimpleControls.Model;
     using JalmeZo.Web.Dictionaries;
-    using JalmeZo.Web.ObjectContainer.Interfaces;
     using JalmeZo.Web.DocumentCard.Controllers;
     using JalmeZo.Web.SimpleControls.Controllers;
     using JalmeZo.Web.DocumentCard.Models.DocumentCard;
-    using JalmeZo.Web.SimpleControls.Models;
     using Dravodor.JalmeZo.ApplicationServer.UserSettings;
     using Dravodor.JalmeZo.ApplicationServer.UserSettings.WebClient;
     using Dravodor.JalmeZo.ObjectModel.Data;
     using JalmeZo.Web.Extenders;
     using JalmeZo.Web.Helpers;
-    using Dravodor.JalmeZo.EDMS.Plugins.Data.Kind;
-    using DALNOFEN.Infopanel.DataModelDataRepresentation.Html.SearchObjects.Page;
-    using DALNOFEN.Infopanel.DataModelDataRepresentation.Html.SearchObjects;
     using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Category;
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("RazorGenerator", "2.0.0.0")]

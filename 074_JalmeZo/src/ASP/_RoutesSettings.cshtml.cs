@@ -13,8 +13,6 @@ namespace ASP
     using System.Web.Routing;
     using System.Web.Security;
     using System.Web.UI;
-    using WebMatrix.Data;
-    using WebGrease.Css.Extensions;
     using JalmeZo.Web;
     using JalmeZo.Web.Dictionaries;
     using JalmeZo.Web.Extenders;

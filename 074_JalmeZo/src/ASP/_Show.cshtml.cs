@@ -24,7 +24,6 @@ namespace ASP
     
     #line default
     #line hidden
-    using JalmeZo.Web.Interfaces;
     using JalmeZo.Web.Routes;
     using JalmeZo.Web.Routes.Models.Route;
     using JalmeZo.Web.Routes.Models.RoutePoint;
@@ -35,7 +34,6 @@ namespace ASP
     using JalmeZo.Web.SimpleControls.Model;
     
     #line 12 "..\..\Views\RoutePoint\_Show.cshtml"
-    using Dravodor.JalmeZo.DigitalSignature.Model;
     
     #line default
     #line hidden

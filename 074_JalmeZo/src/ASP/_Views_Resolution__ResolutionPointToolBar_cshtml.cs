@@ -41,8 +41,6 @@ namespace ASP
     using System.Web.Optimization;
     using System.Web.Routing;
     using System.Web.Security;
-    using WebMatrix.Data;
-    using WebMatrix.WebData;
     using Microsoft.CSharp.RuntimeBinder;
     using JalmeZo.Web.Extenders;
     using DS;

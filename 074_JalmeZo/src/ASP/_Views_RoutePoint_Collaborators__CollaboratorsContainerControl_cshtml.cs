@@ -17,11 +17,9 @@ namespace ASP {
     using Dravodor.JalmeZo.ObjectModel.Data;
     using JalmeZo.Web.Helpers;
     using JalmeZo.Web.Models;
-    using JalmeZo.Web.ObjectContainer.Helper;
     using JalmeZo.Web.ObjectContainer.Views.ObjectContainer.Buttons;
     using JalmeZo.Web.Routes.Models.RoutePoint;
     using JalmeZo.Web.Routes.Models.RoutePoint.Collaborators;
-    using JalmeZo.Web.Routes.Views.RoutePoint.Collaborators;
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("RazorGenerator", "2.0.0.0")]
     [System.Web.WebPages.PageVirtualPathAttribute("~/Views/RoutePoint/Collaborators/_CollaboratorsContainerControl.cshtml")]

@@ -14,19 +14,14 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
 using Dravodor.JalmeZo.Messaging.Plugin.Accounts;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer;
 using Dravodor.TemplateLibrary;
-using Dravodor.JalmeZo.ObjectModel.Data.Folder;
 using Dravodor.JalmeZo.ObjectModel.Data.Views;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.SearchOption;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.InformationBand;
 
-using Resource = Dravodor.JalmeZo.Messaging.Plugin.Resource.Accounts.AdvancedMailAccountsListForm;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Messaging.Impl;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Category;
-using Dravodor.JalmeZo.ApplicationServer.Messaging.Impl.ObjectContainers;
+using SortOrder = System.Windows.Forms.SortOrder;
 namespace Dravodor.JalmeZo.Messaging.Plugin.Accounts
 {
     [System.ComponentModel.ToolboxItem(false)]
@@ -305,7 +300,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.Accounts
             {
                 // Any open preview of the selected account is shut before it is removed from the
                 // container.
-                _ObjectContainerControl.FormPreviewQueryShutdown(ShutdownMode.ParentShutdown);
+                _ObjectContainerControl.FormPreviewQueryShutdown(ShutdownMode.ForgetChanges);
                 _ObjectContainerControl.ForceShutdownFormPreview();
                 itemOID = _ObjectContainerControl.Selection.GetObjectOID(_ObjectContainerControl.Selection.GetFirstSelectedIndex());
                 // A non-administrator may only remove external POP or IMAP mailboxes. Any other

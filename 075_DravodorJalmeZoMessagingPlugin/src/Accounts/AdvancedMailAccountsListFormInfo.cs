@@ -8,8 +8,6 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Toolbars;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Util.UI.Menus;
 
 namespace Dravodor.JalmeZo.Messaging.Plugin.Accounts
 {
@@ -23,12 +21,12 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.Accounts
 
 		public FormContext Context
 		{
-			get { return FormContext.MessageSettings; }
+			get { return FormContext.Inplace; }
 		}
 
 		public FormPriority Priority
 		{
-			get { return FormPriority.MessageSettings; }
+			get { return FormPriority.Normal; }
 		}
 
 		public IForm CreateInstance()

@@ -4,8 +4,6 @@ using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectBrowser;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Properties;
-using Dravodor.JalmeZo.ObjectModel.Interfaces;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.GlobalSettings;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
 using System.Windows.Forms;
@@ -40,13 +38,13 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.Accounts
 		{
 			get
 			{
-				// Fallback for sites without IFormManagerSite2: Global, FolderNavigation and
-				// MessageEditor.
+				// Fallback for sites without IFormManagerSite2: window, inplace and inplace
+				// container forms.
 				if (_FormManagerSite2 == null)
-					return FormContext.Global | FormContext.FolderNavigation | FormContext.MessageEditor;
+					return FormContext.Window | FormContext.Inplace | FormContext.InplaceContainer;
 
-				// MessageEditor is always added, whatever context the wrapped site reports.
-				return _FormManagerSite2.FormContext | Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms.FormContext.MessageEditor;
+				// Window is always added, whatever context the wrapped site reports.
+				return _FormManagerSite2.FormContext | Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms.FormContext.Window;
 			}
 		}
 

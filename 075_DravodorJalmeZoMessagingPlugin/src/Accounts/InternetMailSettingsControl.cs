@@ -10,8 +10,6 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.GlobalSettings;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ApplicationSettings;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectBrowser;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Properties;
-using Dravodor.JalmeZo.ObjectModel.Interfaces;
 using Dravodor.FUIS;
 
 namespace Dravodor.JalmeZo.Messaging.Plugin.Accounts
@@ -58,7 +56,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.Accounts
 				{
 					// Opens the address form of the user the session acts as. A form that is not
 					// an IWindowForm ends the call silently.
-					IWindowForm form = ((IInfoManagerSupport)user.Category).FormInfoManager.OpenForm(FormContext.Global | FormContext.MessageSettings, null) as IWindowForm;
+					IWindowForm form = ((IInfoManagerSupport)user.Category).FormInfoManager.OpenForm(FormContext.Window, null) as IWindowForm;
 					if (form == null)
 						return;
 					var site = new WindowFormObjectSite(form, user);
@@ -108,7 +106,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.Accounts
 
 		public FormPriority Priority
 		{
-			get { return FormPriority.Standard; }
+			get { return FormPriority.Normal; }
 		}
 
 

@@ -31,7 +31,6 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.BodyEditor
     using Dravodor.FUIS;
     using Dravodor.FUIS.ErrorUI;
 
-    using IStream = Dravodor.JalmeZo.DSProxy.IStream;
     using ThreadManagement;
 
     using Dravodor.JalmeZo.ObjectModel.DataRepresentation;
@@ -41,6 +40,9 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.BodyEditor
     using Dravodor.TemplateLibrary;
     using Dravodor.FUIS.CHMDecompiler;
     using System.Threading;
+    using StreamCopy = Dravodor.JalmeZo.ApplicationServer.Converters.StreamCopy;
+    using Settings = Dravodor.JalmeZo.ApplicationServer.ServerSettings.Schema.Settings;
+    using String = System.String;
 
     [Browsable(false)]
     [ToolboxItem(false)]
@@ -88,7 +90,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.BodyEditor
 
             BodyType = BodyType.Html;
 
-            _ToolStripMailFormatComboBox.Items.Add((BodyTypeWrapperForComboBox)BodyType.Undefined);
+            _ToolStripMailFormatComboBox.Items.Add((BodyTypeWrapperForComboBox)BodyType.None);
             _ToolStripMailFormatComboBox.Items.Add((BodyTypeWrapperForComboBox)BodyType.PlainText);
             _ToolStripMailFormatComboBox.Items.Add((BodyTypeWrapperForComboBox)BodyType.Rtf);
             _ToolStripMailFormatComboBox.Items.Add((BodyTypeWrapperForComboBox)BodyType.Html);
@@ -921,14 +923,14 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.BodyEditor
             _ToolStripMailFormatComboBox.Enabled = !value;
             if (value)
             {
-                if (!_ToolStripMailFormatComboBox.Items.Contains((BodyTypeWrapperForComboBox)BodyType.Undefined))
-                    _ToolStripMailFormatComboBox.Items.Add((BodyTypeWrapperForComboBox)BodyType.Undefined);
+                if (!_ToolStripMailFormatComboBox.Items.Contains((BodyTypeWrapperForComboBox)BodyType.None))
+                    _ToolStripMailFormatComboBox.Items.Add((BodyTypeWrapperForComboBox)BodyType.None);
                 if (!_ToolStripMailFormatComboBox.Items.Contains((BodyTypeWrapperForComboBox)BodyType.Rtf))
                     _ToolStripMailFormatComboBox.Items.Add((BodyTypeWrapperForComboBox)BodyType.Rtf);
             }
             else
             {
-                _ToolStripMailFormatComboBox.Items.Remove((BodyTypeWrapperForComboBox)BodyType.Undefined);
+                _ToolStripMailFormatComboBox.Items.Remove((BodyTypeWrapperForComboBox)BodyType.None);
                 _ToolStripMailFormatComboBox.Items.Remove((BodyTypeWrapperForComboBox)BodyType.Rtf);
             }
             BodyType = BodyType;
@@ -1018,7 +1020,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.BodyEditor
         public void InitNew(IObjectHolder sourceObject)
         {
             _ObjectHolder = sourceObject;
-            if (BodyType == BodyType.Undefined)
+            if (BodyType == BodyType.None)
                 BodyType = BodyType.Html;
             _CreateEditor(BodyType);
 
@@ -1093,7 +1095,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.BodyEditor
                 propHolder = sourceObject[Message.PR_RTF_COMPRESSED];
             if (BodyType == BodyType.PlainText)
                 propHolder = sourceObject[Message.PR_BODY];
-            if (BodyType == BodyType.Undefined)
+            if (BodyType == BodyType.None)
                 BodyType = BodyType.Html;
 
             ReadOnly = readOnly;
@@ -1358,7 +1360,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.BodyEditor
                         Attachment.PR_ATTACH_DATA_BIN
                     });
 
-                IObjectHolder[] objs = container.QueryObjects(TableQueryMode.Snapshot, false);
+                IObjectHolder[] objs = container.QueryObjects(0, false);
 
                 string tempFolder = string.Empty;
 
@@ -1470,7 +1472,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.BodyEditor
                 case BodyType.Rtf:
                     CreateHtmlEditor();
                     break;
-                case BodyType.Undefined:
+                case BodyType.None:
                     break;
             }
         }
@@ -1485,10 +1487,10 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.BodyEditor
                 try
                 {
                     _BodyType = value;
-                    if (_BodyType == BodyType.Undefined)
+                    if (_BodyType == BodyType.None)
                         _BodyType = BodyType.Html;
 
-                    if (value != BodyType.Undefined)
+                    if (value != BodyType.None)
                     {
                         _ToolStripMailFormatComboBox.SelectedItem = (BodyTypeWrapperForComboBox)value;
                         _SetToolBarMode(value);
@@ -1537,7 +1539,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.BodyEditor
                     case BodyType.Html:
                         s = _HtmlEditor.GetDocumentSource();
                          break;
-                    case BodyType.Undefined:
+                    case BodyType.None:
                          break;
                 }
 
@@ -1573,7 +1575,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.BodyEditor
                 case BodyType.Html:
                     Disposable.TryDisposeAndClear(ref _HtmlEditor);
                     break;
-                case BodyType.Undefined:
+                case BodyType.None:
                     break;
             }
             _ToolStripContainer1.ContentPanel.Controls.Clear();
@@ -1585,7 +1587,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.BodyEditor
             {
                 container.Restriction = InlaineImagesRestriction;
                 var attachments = container.QueryObjects(
-                    TableQueryMode.Snapshot,
+                    0,
                     false).Where(
                         a => a[Attachment.PR_ATTACH_HIDDEN].Exists && a[Attachment.PR_ATTACH_CONTENT_ID].Exists);
 
@@ -1600,23 +1602,23 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.BodyEditor
                 if (_InlaineImagesRestriction.Restriction == null)
                 {
                     TableRestrictionHelper content = new TableRestrictionHelper(
-                                        TableRestrictionHelper.RelOp.RES_EXIST,
+                                        DS.resExist.ConstVal,
                                             new IRestrictionHelper[]
                                             {
                                                 new ExistRestrictionHelper(Attachment.PR_ATTACH_CONTENT_ID)
                                             });
 
                     TableRestrictionHelper hidden = new TableRestrictionHelper(
-                                    TableRestrictionHelper.RelOp.RES_PROPERTY,
+                                    DS.resProperty.ConstVal,
                                     new IRestrictionHelper[] { 
                                         new PropertyRestrictionHelper(
                                             Attachment.PR_ATTACH_HIDDEN,
                                             true, 
-                                            RelopOperator.Equal)
+                                            DS.relopEQ.ConstVal)
                                     });
 
                     TableRestrictionHelper combined = new TableRestrictionHelper(
-                        TableRestrictionHelper.RelOp.RES_AND,
+                        DS.resAND.ConstVal,
                         new IRestrictionHelper[] { hidden, content });
 
                     _InlaineImagesRestriction = combined.GetTableRestriction();
@@ -1643,7 +1645,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.BodyEditor
             {
                 case BodyType.PlainText:
                     using (Stream bodyStream = body.OpenStream(
-                        BinaryStreamAccessMode.ReadWrite,
+                        BinaryStreamAccessMode.ReadAndWrite,
                         false))
                     {
                         bodyStream.SetLength(0);
@@ -1683,7 +1685,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.BodyEditor
                     break;
                 case BodyType.Rtf:
                     using (Stream bodyStream = body.OpenStream(
-                        BinaryStreamAccessMode.ReadWrite,
+                        BinaryStreamAccessMode.ReadAndWrite,
                         false))
                     {
                         bodyStream.SetLength(0);
@@ -2100,7 +2102,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.BodyEditor
                     imagesSaved = ProcessImages();
 
                 using (Stream stream = property.OpenStream(
-                    BinaryStreamAccessMode.ReadWrite,
+                    BinaryStreamAccessMode.ReadAndWrite,
                     false))
                 {
                     stream.SetLength(0);
@@ -2211,7 +2213,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.BodyEditor
                                 attachment[Attachment.PR_ATTACH_EXTENSION].StringValue = extension;
 
                                 using (Stream stream = attachment[Attachment.PR_ATTACH_DATA_BIN].OpenStream(
-                                    BinaryStreamAccessMode.ReadWrite,
+                                    BinaryStreamAccessMode.ReadAndWrite,
                                     false))
                                 {
                                     stream.Position = 0;

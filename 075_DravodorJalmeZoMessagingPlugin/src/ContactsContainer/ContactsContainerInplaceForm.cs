@@ -15,7 +15,6 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.Address;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.Address.AbstractFilter;
 using Dravodor.JalmeZo.ApplicationServer.Messaging;
 using Dravodor.JalmeZo.ApplicationServer.Utilities.Messaging.DistributionLists;
 using Dravodor.JalmeZo.ApplicationServer.Utilities.Messaging.Contacts;
@@ -235,7 +234,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.ContactsContainer
             IJalmeZoSession session;
             SendRepresentingHelper.GetLoggedInUserSessionAndFormManager(ObjectHolder, ViewSite, out session);
 
-            OID outboundFolder = session.GetSpecialMessagingFolder(SpecialMessagingFolder.OutboundFolder);
+            OID outboundFolder = session.GetSpecialMessagingFolder(SpecialMessagingFolder.Outbox);
             
             using (IObjectHolder outbound = session.OpenObject(outboundFolder))
             {

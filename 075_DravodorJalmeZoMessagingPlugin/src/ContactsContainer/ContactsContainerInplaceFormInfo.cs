@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 
-using Dravodor.JalmeZo.Client.Resources;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
@@ -20,12 +19,12 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.ContactsContainer
         public FormContext Context
         {
             // Used for object forms in a non-single container context.
-            get { return FormContext.Object | FormContext.NonSingleContainer; }
+            get { return FormContext.InplaceContainer; }
         }
 
         public FormPriority Priority
         {
-            get { return FormPriority.VeryHigh10; }
+            get { return FormPriority.AboveHigh; }
         }
 
         public IForm CreateInstance()

@@ -14,9 +14,11 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.GlobalSettings
     using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
     using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
     using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ApplicationSettings;
-    using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
     using Dravodor.JalmeZo.ApplicationServer.Messaging;
     using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
+    using BodyType = Dravodor.JalmeZo.ApplicationServer.UserSettings.Mail.BodyType;
+    using MailSettings = Dravodor.JalmeZo.ApplicationServer.UserSettings.Mail.MailSettings;
+    using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 
     [Browsable(false)]
     [ToolboxItem(false)]
@@ -91,13 +93,13 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.GlobalSettings
 
                 switch (_MailSettings.SendReadNonReadReports)
                 {
-                    case SendReadNonReadReports.Default:
+                    case SendReadNonReadReports.UseServerSettings:
                         _UseServerSettingsRadioButton.Checked = true;
                         break;
-                    case SendReadNonReadReports.Send:
+                    case SendReadNonReadReports.AlwaysSendResponse:
                         _AlwaysSendResponseRadioButton.Checked = true;
                         break;
-                    case SendReadNonReadReports.DoNotSend:
+                    case SendReadNonReadReports.NeverSendResponse:
                         _NeverSendResponseRadioButton.Checked = true;
                         break;
                 }
@@ -144,7 +146,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.GlobalSettings
                 using (IObjectHolder privateRoot = _JalmeZoSession.OpenObject(_JalmeZoSession.UserPrivateRootOID))
                 {
                     using (IWindowForm form =
-                           (IWindowForm)privateRoot.Category.FormInfoManager.OpenForm(FormContext.PersistentObjectForm, null))
+                           (IWindowForm)privateRoot.Category.FormInfoManager.OpenForm(FormContext.Window, null))
                     {
                         if (form == null)
                             return;
@@ -479,7 +481,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.GlobalSettings
 
             Dirty = true;
 
-            _MailSettings.SendReadNonReadReports = SendReadNonReadReports.Default;
+            _MailSettings.SendReadNonReadReports = SendReadNonReadReports.UseServerSettings;
         }
 
         private void _AlwaysSendResponseRadioButton_CheckedChanged(object sender, System.EventArgs e)
@@ -492,7 +494,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.GlobalSettings
 
             Dirty = true;
 
-            _MailSettings.SendReadNonReadReports = SendReadNonReadReports.Send;
+            _MailSettings.SendReadNonReadReports = SendReadNonReadReports.AlwaysSendResponse;
         }
 
         private void _NeverSendResponseRadioButton_CheckedChanged(object sender, System.EventArgs e)
@@ -505,7 +507,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.GlobalSettings
 
             Dirty = true;
 
-            _MailSettings.SendReadNonReadReports = SendReadNonReadReports.DoNotSend;
+            _MailSettings.SendReadNonReadReports = SendReadNonReadReports.NeverSendResponse;
         }
 
         private void _DoNotNotifyNewMessagesСheckBox_CheckedChanged(object sender, System.EventArgs e)

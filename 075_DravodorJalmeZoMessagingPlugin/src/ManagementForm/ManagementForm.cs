@@ -1,22 +1,19 @@
 using DS;
 using Dravodor.JalmeZo.ApplicationServer;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
-using Dravodor.JalmeZo.ApplicationServer.Interfaces.ObjectDataManagment.Categories;
-using Dravodor.JalmeZo.ApplicationServer.Interfaces.Session;
-using Dravodor.JalmeZo.ApplicationServer.Messaging.Interfaces.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ServerSettings.Schema;
 using Dravodor.JalmeZo.ObjectModel;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
-using Dravodor.JalmeZo.ObjectModel.Exceptions;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.MailLibrary;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Forms;
+using MailLibrary = Dravodor.JalmeZo.ExternalModules.BusinessLogic.MailLibrary.MailLibrary;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 
 namespace Dravodor.JalmeZo.Messaging.Plugin.ManagementForm
 {
@@ -60,7 +57,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.ManagementForm
             // The results come back in the same order as the tags, so index 0 is the batch size, 1
             // the inbound interval and 2 the outbound interval. The index checks below depend on
             // this order.
-            var properties = Session.GetObjectProperties(Settings.ObjectID, new TPropertyTag[] {
+            var properties = Session.GetObjectProperties(ApplicationServer.ServerSettings.Schema.Settings.ObjectID, new TPropertyTag[] {
                 MessagingSettings.Attributes.NumberOfEmailsDownloadedAtOnce.Tag,
                 MessagingSettings.Attributes.InboundMessagesPollingInterval.Tag,
                 MessagingSettings.Attributes.OutboundMessagesPollingInterval.Tag });
@@ -312,7 +309,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.ManagementForm
                 newProperties.Add(ObjectPropertyBuilder.Create(newOutboxCheckIntervalSeconds, MessagingSettings.Attributes.OutboundMessagesPollingInterval.Tag));
 
             if (newProperties.Count > 0)
-                Session.ObjectDataManager.SetProperties(Settings.ObjectID, newProperties.ToArray());
+                Session.ObjectDataManager.SetProperties(ApplicationServer.ServerSettings.Schema.Settings.ObjectID, newProperties.ToArray());
 
             // Category links are changed only when the switch differs from its baseline. Toggling
             // it on and back off causes no change.

@@ -4,35 +4,18 @@ using System.Collections.Generic;
 using DS;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl;
 using Dravodor.JalmeZo.ApplicationServer.Messaging;
-using Dravodor.JalmeZo.Messaging.Plugin.ROSession;
 using Dravodor.JalmeZo.Messaging.Plugin.Reports;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
 using Dravodor.JalmeZo.Messaging.Plugin.DisablingVisibilityMailFolders.Wizard;
 using System.Windows.Forms;
-using Dravodor.DocumentImmersion.JalmeZo.Plugin.Library.Controls;
-using Dravodor.Libs.JalmeZo;
 using System.Runtime.ExceptionServices;
 
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Objects;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
-using Dravodor.JalmeZo.ObjectModel.View.TreeViews.Interfaces.Structures;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
-using Dravodor.JalmeZo.ApplicationServer.Objects.Schema;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Controls.Interfaces.Specialized.Common;
 using Dravodor.JalmeZo.Messaging.Plugin.ManagementForm;
 using Dravodor.JalmeZo.Messaging.Plugin.Interfaces;
-using Dravodor.JalmeZo.Messaging.Plugin.PublishedFolder;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Dialogs.Interfaces;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms.Interfaces;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Interfaces;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Interfaces.Specialized.Common;
-using Dravodor.JalmeZo.ObjectModel.Protocols;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Controls.Interfaces.Specialized.Categories;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Forms.Interfaces;
-using Dravodor.JalmeZo.ObjectModel.Data.Schema;
-using Dravodor.JalmeZo.ObjectModel.Data.Wrappers;
 
 namespace Dravodor.JalmeZo.Messaging.Plugin.ManagementForm
 {
@@ -57,7 +40,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.ManagementForm
         /// </summary>
         public FormContext Context
         {
-            get { return FormContext.Modal; }
+            get { return FormContext.Inplace; }
         }
 
         /// <summary>
@@ -65,7 +48,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.ManagementForm
         /// </summary>
         public FormPriority Priority
         {
-            get { return FormPriority.Common; }
+            get { return FormPriority.Normal; }
         }
 
         /// <summary>

@@ -4,23 +4,22 @@ using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer.PreviewInplaceContainerForm;
-using Dravodor.JalmeZo.ObjectModel.Constants.Reality;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
 using DS;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using System.Drawing;
 using System.Windows.Forms;
-using Dravodor.JalmeZo.Messaging.Plugin.DefaultLayout;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer.InplaceForm;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
-using Dravodor.JalmeZo.Messaging.Plugin.SendMessageForm;
 using Dravodor.JalmeZo.Messaging.Plugin.Printing;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
-using Dravodor.JalmeZo.ApplicationServer.Interfaces;
-using Dravodor.JalmeZo.ObjectModel.Data.SearchObjects;
 using Dravodor.TemplateLibrary;
+using String = System.String;
+using OID = DS.OID;
+using Message = Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Message;
+using SortOrderSet = DS.SortOrderSet;
 
 namespace Dravodor.JalmeZo.Messaging.Plugin.MessagesContainer
 {
@@ -139,7 +138,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.MessagesContainer
           _SetEnabledPropertyToReplyForwardButtons( true, true );
         }
         else
-            if( buttonsToShow == ReplyForwardHelper.ReplyForwardButtonsEnum.Hide )
+            if( buttonsToShow == ReplyForwardHelper.ReplyForwardButtonsEnum.None )
         {
           _SetEnabledPropertyToReplyForwardButtons( false, false );
         }
@@ -478,17 +477,17 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.MessagesContainer
       {
         //Create restrictions for removing objects
         TableRestrictionHelper restrictionHelper =
-              new TableRestrictionHelper( RelOp.And,
+              new TableRestrictionHelper( DS.resAND.ConstVal,
                                            //Take messages with read recipent requested
-                                           new PropertyRestrictionHelper( Message.PR_READ_RECEIPT_REQUESTED, true, RelOp.PropEqual ),
+                                           new PropertyRestrictionHelper( Message.PR_READ_RECEIPT_REQUESTED, true, DS.relopEQ.ConstVal ),
 
                                            //Take messages that weren't readed
-                                           new TableRestrictionHelper( RelOp.Or,
-                                                                        new PropertyRestrictionHelper( PropertyTags.ObjectReaded, false, RelOp.PropEqual ),
+                                           new TableRestrictionHelper( DS.resOR.ConstVal,
+                                                                        new PropertyRestrictionHelper( PropertyTags.ObjectReaded, false, DS.relopEQ.ConstVal ),
 
                                                                         //Take messages than not have read attribute.
                                                                         //It is important because attribute object readed doesn't exist in object until it's set first time.
-                                                                        new TableRestrictionHelper( RelOp.Not,
+                                                                        new TableRestrictionHelper( DS.resNOT.ConstVal,
                                                                                                      new ExistRestrictionHelper( PropertyTags.ObjectReaded ) ) ) );
 
         // RestrictObjects returns indexes into the array passed in, not OIDs, so each match is

@@ -1,14 +1,11 @@
 using System;
 using System.Collections.Generic;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Interfaces;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
-using Dravodor.JalmeZo.ApplicationServer.Schema;
 using Dravodor.JalmeZo.Messaging.Plugin;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.Data.Collections;
-using Dravodor.JalmeZo.ObjectModel.Data.Providers;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer;
 
 namespace Dravodor.JalmeZo.Messaging.Plugin.MessagesContainer
@@ -81,7 +78,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.MessagesContainer
             // An unknown index, a missing one, or either read-message index all fall back to the
             // read flag. The enum check runs first, and -1 is also caught if the enum does not
             // define it.
-            if(!IsIconIndexExist((MessageIconIndex)index) || index == -1 || index == (int)MessageIconIndex.ReadMessage || index == (int)MessageIconIndex.ReadMessage2)
+            if(!IsIconIndexExist((MessageIconIndex)index) || index == -1 || index == (int)MessageIconIndex.ReadMail || index == (int)MessageIconIndex.UnreadMail)
             {
                 bool isRead = false;
                 
@@ -92,13 +89,13 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.MessagesContainer
                 }
                 if (isRead)
                 {
-                    if(_StateToImageCache.TryGetValue(MessageIconIndex.ReadMessage, out image))
+                    if(_StateToImageCache.TryGetValue(MessageIconIndex.ReadMail, out image))
                     {
                         return image;
                     }
                     image = Resource.ImageReadedMessage;
                     // Both read-message indices share the single ReadMessage cache slot.
-                    _StateToImageCache[MessageIconIndex.ReadMessage] = image;
+                    _StateToImageCache[MessageIconIndex.ReadMail] = image;
                 }
                 else
                 {
@@ -117,41 +114,41 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.MessagesContainer
                 // null and are not cached, so they are looked up again on each call.
                 switch ((MessageIconIndex) index)
                 {
-                    case MessageIconIndex.ReceiveReport:
+                    case MessageIconIndex.RepliedMail:
                         image = Resource.ImageMailReply;
-                        _StateToImageCache[MessageIconIndex.ReceiveReport] = image;
+                        _StateToImageCache[MessageIconIndex.RepliedMail] = image;
                         break;
-                    case MessageIconIndex.ForwardReport:
+                    case MessageIconIndex.ForwardedMail:
                         image = Resource.ImageMailForward;
-                        _StateToImageCache[MessageIconIndex.ForwardReport] = image;
+                        _StateToImageCache[MessageIconIndex.ForwardedMail] = image;
                         break;
-                    case MessageIconIndex.DeliveryRecipientRecipient:
+                    case MessageIconIndex.DeliveryRecipient:
                         image = Resource.ImageDeliveryRecipient;
-                        _StateToImageCache[MessageIconIndex.DeliveryRecipientRecipient] = image;
+                        _StateToImageCache[MessageIconIndex.DeliveryRecipient] = image;
                         break;
-                    case MessageIconIndex.DeliveryReportNegative:
+                    case MessageIconIndex.NonDeliveryRecipient:
                         image = Resource.ImageNonDeliveryRecipient;
-                        _StateToImageCache[MessageIconIndex.DeliveryReportNegative] = image;
+                        _StateToImageCache[MessageIconIndex.NonDeliveryRecipient] = image;
                         break;
-                    case MessageIconIndex.ReadReportNegative:
+                    case MessageIconIndex.NonReadRecipient:
                         image = Resource.ImageNonReadRecipient;
-                        _StateToImageCache[MessageIconIndex.ReadReportNegative] = image;
+                        _StateToImageCache[MessageIconIndex.NonReadRecipient] = image;
                         break;
-                    case MessageIconIndex.ReadReportRecipient:
+                    case MessageIconIndex.ReadRecipient:
                         image = Resource.ImageReadRecipient;
-                        _StateToImageCache[MessageIconIndex.ReadReportRecipient] = image;
+                        _StateToImageCache[MessageIconIndex.ReadRecipient] = image;
                         break;
-                    case MessageIconIndex.RecallReport_FreeMail:
+                    case MessageIconIndex.Recall_FMail:
                         image = Resource.ImageRecall_FMail;
-                        _StateToImageCache[MessageIconIndex.RecallReport_FreeMail] = image;
+                        _StateToImageCache[MessageIconIndex.Recall_FMail] = image;
                         break;
-                    case MessageIconIndex.RecallReport_StatutoryMail:
+                    case MessageIconIndex.Recall_SMail:
                         image = Resource.ImageRecall_SMail;
-                        _StateToImageCache[MessageIconIndex.RecallReport_StatutoryMail] = image;
+                        _StateToImageCache[MessageIconIndex.Recall_SMail] = image;
                         break;
-                    case MessageIconIndex.RecipientStatutoryMail:
+                    case MessageIconIndex.RecipientMail:
                         image = Resource.ImageRecipientMail;
-                        _StateToImageCache[MessageIconIndex.RecipientStatutoryMail] = image;
+                        _StateToImageCache[MessageIconIndex.RecipientMail] = image;
                         break;
                     case MessageIconIndex.RemoteMail:
                         image = Resource.ImageRemoteMail;

@@ -10,7 +10,6 @@ using Dravodor.JalmeZo.ApplicationServer.Messaging;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
-using Dravodor.JalmeZo.JalmeZoAppServer;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
@@ -22,6 +21,10 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.MailRecipie
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.MailRecipientContainer.MailTextBox;
 using Dravodor.FUIS;
 using OID = DS.OID;
+using Object = System.Object;
+using Message = System.Windows.Forms.Message;
+using String = System.String;
+using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
 
 namespace Dravodor.JalmeZo.Messaging.Plugin.OtherAddress {
   public class OtherEmailAddressForm : Form {
@@ -117,7 +120,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.OtherAddress {
     {
       using(new SystemWaitCursor()) {
         using(IObjectHolder objectHolder = _Session.OpenObject(AddressBookContainer.OID)) {
-          using (_WindowForm = (IWindowForm)((IInfoManagerSupport)objectHolder.Category).FormInfoManager.OpenForm(FormContext.AdRessBookForMailDialog, null)) {
+          using (_WindowForm = (IWindowForm)((IInfoManagerSupport)objectHolder.Category).FormInfoManager.OpenForm(FormContext.Window | FormContext.SelectionProvider, null)) {
             if(_WindowForm == null)
               return;
             IPersistObject pobj = _WindowForm as IPersistObject;
@@ -150,14 +153,14 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.OtherAddress {
                       //Show only distribution lists and contacts
                       OID contactCategoryOID = ApplicationServer.Converters.OID.FromString("00000004965CE00B9254467DA7CD989FE6875E15");
                       TableRestrictionHelper trHelper = new TableRestrictionHelper(
-                                                            RelationalOperator.OR,
+                                                            DS.resOR.ConstVal,
                                                             new TableRestrictionHelper(
-                                                              RelationalOperator.AND,
-                                                              new PropertyRestrictionHelper(PropertyTags.ObjectCategoryOID, DistributionList.CategoryOID, RelationalOperator.EQ)
+                                                              DS.resAND.ConstVal,
+                                                              new PropertyRestrictionHelper(PropertyTags.ObjectCategoryOID, DistributionList.CategoryOID, DS.relopEQ.ConstVal)
                                                               ),
                                                             new TableRestrictionHelper(
-                                                              RelationalOperator.AND,
-                                                              new PropertyRestrictionHelper(PropertyTags.ObjectCategoryOID, contactCategoryOID, RelationalOperator.EQ)
+                                                              DS.resAND.ConstVal,
+                                                              new PropertyRestrictionHelper(PropertyTags.ObjectCategoryOID, contactCategoryOID, DS.relopEQ.ConstVal)
                                                               )
                                                             );
                       _AddressBookView.Restriction = trHelper.GetTableRestriction();
@@ -201,7 +204,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.OtherAddress {
       }
       // The address book closes even when no item could be made from the selection, unless its
       // shutdown is blocked.
-      if (_WindowForm.QueryShutdown(ShutdownMode.WindowClosing) != ShutdownStatus.Blocked)
+      if (_WindowForm.QueryShutdown(ShutdownMode.QuerySaveChanges) != ShutdownStatus.UserCancel)
         _WindowForm.Shutdown();
     }
 

@@ -7,11 +7,8 @@ using System.Windows.Forms;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Dravodor.JalmeZo.ApplicationServer.UserSettings.Mail;
 using Dravodor.JalmeZo.ObjectModel.Data;
-using Dravodor.JalmeZo.ObjectModel.Interfaces;
 using Dravodor.JalmeZo.Messaging.Plugin.Interfaces;
 using Dravodor.JalmeZo.Messaging.Plugin.BodyEditor;
-using Dravodor.JalmeZo.Messaging.MailMessageAdapting.Interfaces;
-using Dravodor.JalmeZo.ApplicationServer.Interfaces;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.Messaging.MailMessageAdapting;
 using System.IO;
@@ -19,6 +16,7 @@ using System.Net;
 using System.Drawing;
 using System.Linq.Expressions;
 using DS;
+using Message = Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Message;
 
 namespace Dravodor.JalmeZo.Messaging.Plugin.Printing
 {

@@ -9,36 +9,17 @@ using System.Security.Cryptography.X509Certificates;
 
 using DS;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl;
-using Dravodor.JalmeZo.ApplicationServer.Objects;
-using Dravodor.JalmeZo.ApplicationServer.Objects.Schema;
-using Dravodor.JalmeZo.ApplicationServer.Categories;
-using Dravodor.JalmeZo.ApplicationServer.Rules;
 using Dravodor.JalmeZo.ApplicationServer.Messaging;
-using Dravodor.JalmeZo.Messaging.Plugin.ROSession;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Objects;
 using Dravodor.JalmeZo.ObjectModel.Data;
-using Dravodor.JalmeZo.ObjectModel.MenuCommands;
 using System.Diagnostics;
-using Dravodor.Libs.JalmeZo;
 using System.Runtime.ExceptionServices;
 using System.Net.Security;
 
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
-using Dravodor.JalmeZo.Objects.Formatting;
 using Dravodor.JalmeZo.Messaging.Plugin.Interfaces;
 using Dravodor.JalmeZo.Messaging.MailMessageAdapting;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Tools.Exceptions;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Controls.Interfaces.Common.Events;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Controls.Interfaces.Specialized;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Controls.Interfaces.Specialized.Common;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Controls.Interfaces.Specialized.Tables;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.DataLink;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Dialogs.Interfaces;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Forms.Interfaces;
-using Dravodor.JalmeZo.ObjectModel.Logger.Interfaces;
-using Dravodor.JalmeZo.ObjectModel.ThreadManagement;
 
 namespace Dravodor.JalmeZo.Messaging.Plugin.Reports
 {
@@ -95,7 +76,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.Reports
         /// </summary>
         public FormContext Context
         {
-            get { return FormContext.Modal; }
+            get { return FormContext.Inplace; }
         }
 
         /// <summary>
@@ -103,7 +84,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.Reports
         /// </summary>
         public FormPriority Priority
         {
-            get { return FormPriority.Common; }
+            get { return FormPriority.Normal; }
         }
 
         /// <summary>
@@ -207,7 +188,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.Reports
         /// </summary>
         public FormContext Context
         {
-            get { return FormContext.Modal; }
+            get { return FormContext.Inplace; }
         }
 
         /// <summary>
@@ -215,7 +196,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.Reports
         /// </summary>
         public FormPriority Priority
         {
-            get { return FormPriority.Common; }
+            get { return FormPriority.Normal; }
         }
 
         /// <summary>
@@ -314,7 +295,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.Reports
         /// </summary>
         public FormContext Context
         {
-            get { return FormContext.Modal; }
+            get { return FormContext.Inplace; }
         }
 
         /// <summary>
@@ -322,7 +303,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.Reports
         /// </summary>
         public FormPriority Priority
         {
-            get { return FormPriority.Common; }
+            get { return FormPriority.Normal; }
         }
 
         /// <summary>
@@ -421,7 +402,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.Reports
         /// </summary>
         public FormContext Context
         {
-            get { return FormContext.Modal; }
+            get { return FormContext.Inplace; }
         }
 
         /// <summary>
@@ -429,7 +410,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.Reports
         /// </summary>
         public FormPriority Priority
         {
-            get { return FormPriority.Common; }
+            get { return FormPriority.Normal; }
         }
 
         /// <summary>

@@ -22,7 +22,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.Signature
         /// </returns>
         public FormContext Context
         {
-            get { return FormContext.File; }
+            get { return FormContext.Inplace; }
         }
 
         /// <returns>
@@ -30,7 +30,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.Signature
         /// </returns>
         public FormPriority Priority
         {
-            get { return FormPriority.L; }
+            get { return FormPriority.Low; }
         }
 
         public IForm CreateInstance()

@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using DS;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
@@ -16,6 +15,8 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer;
 
 using OID = DS.OID;
 using TemplateLibrary = Dravodor.TemplateLibrary;
+using SortOrder = System.Windows.Forms.SortOrder;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 
 
 namespace Dravodor.JalmeZo.Messaging.Plugin.Signature

@@ -17,7 +17,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.Signature
 
         public FormContext Context
         {
-            get { return FormContext.InplaceObjectForm; }
+            get { return FormContext.InplaceContainer; }
         }
 
         public FormPriority Priority

@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer;
+using Object = System.Object;
 
 namespace Dravodor.JalmeZo.Messaging.Plugin.Tracking
 {
@@ -75,12 +76,12 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.Tracking
             // recipient row.
             if (e.ColumnIndex == _ColumnIndexDeliveryTime)
             {
-                return TrackingHelper.FormatStringDateString(rowObject, Recipient.PR_RECIPIENT_TRACKSTATUS_DELIVERY, Recipient.PR_RECIPIENT_TRACKSTATUS_TIME_DELIVERY);
+                return TrackingHelper.FormatStringDateString(rowObject, ApplicationServer.Messaging.Schema.Recipient.PR_RECIPIENT_TRACKSTATUS_DELIVERY, ApplicationServer.Messaging.Schema.Recipient.PR_RECIPIENT_TRACKSTATUS_TIME_DELIVERY);
             }
             // Builds the read cell text from the read status and read time.
             if (e.ColumnIndex == _ColumnIndexReadTime)
             {
-                return TrackingHelper.FormatStringDateString(rowObject, Recipient.PR_RECIPIENT_TRACKSTATUS_READ, Recipient.PR_RECIPIENT_TRACKSTATUS_TIME_READ);
+                return TrackingHelper.FormatStringDateString(rowObject, ApplicationServer.Messaging.Schema.Recipient.PR_RECIPIENT_TRACKSTATUS_READ, ApplicationServer.Messaging.Schema.Recipient.PR_RECIPIENT_TRACKSTATUS_TIME_READ);
             }
             // All other columns keep the default value.
             return BaseProvider.QueryCellValue(rowObject, columnFieldSettings, e);

@@ -1,4 +1,4 @@
-namespace Dravodor.JalmeZo.Messaging.Plugin.Tracking
+﻿namespace Dravodor.JalmeZo.Messaging.Plugin.Tracking
 {
     /// <summary>
     ///   Класс ресурса со строгой типизацией для поиска локализованных строк и т.д.
@@ -120,6 +120,51 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.Tracking
             get
             {
                 return ResourceManager.GetString("TrackingFormName", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Delivered.
+        /// </summary>
+        internal static string DeliveryStatus {
+            get {
+                return ResourceManager.GetString("DeliveryStatus", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Not Delivered.
+        /// </summary>
+        internal static string NonDeliveryStatus {
+            get {
+                return ResourceManager.GetString("NonDeliveryStatus", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Not Read.
+        /// </summary>
+        internal static string NonReadStatus {
+            get {
+                return ResourceManager.GetString("NonReadStatus", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Read.
+        /// </summary>
+        internal static string ReadStatus {
+            get {
+                return ResourceManager.GetString("ReadStatus", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Replied.
+        /// </summary>
+        internal static string RepliedStatus {
+            get {
+                return ResourceManager.GetString("RepliedStatus", resourceCulture);
             }
         }
     }

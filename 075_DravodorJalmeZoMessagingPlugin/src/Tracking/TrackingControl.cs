@@ -3,7 +3,6 @@ using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.Messaging.Plugin.Interfaces.Tracking;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Messages.Tracking;
 using OID = DS.OID;
 
 namespace Dravodor.JalmeZo.Messaging.Plugin.Tracking
@@ -51,7 +50,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.Tracking
         /// <param name="session">Сессия для получения категорий.</param>
         void _InitializeView(IJalmeZoSession session)
         {
-            var displayCategories = session.CategoriesManager.GetCategories(new OID[] { Recipient.CategoryOID });
+            var displayCategories = session.CategoriesManager.GetCategories(new OID[] { ApplicationServer.Messaging.Schema.Recipient.CategoryOID });
             // If the recipient category is unavailable, no columns are added, but the container is
             // still assigned.
             if (displayCategories == null || displayCategories.Length == 0 || displayCategories[0] == null) return;

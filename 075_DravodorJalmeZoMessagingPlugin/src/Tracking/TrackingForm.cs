@@ -1,12 +1,12 @@
 using System;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Presentation;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
 using System.Drawing;
 using System.Windows.Forms;
 using Dravodor.TemplateLibrary;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
+using Message = Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Message;
 
 namespace Dravodor.JalmeZo.Messaging.Plugin.Tracking
 {

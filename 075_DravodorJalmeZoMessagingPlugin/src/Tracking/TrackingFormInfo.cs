@@ -17,13 +17,13 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.Tracking
 
         public FormContext Context
         {
-            get { return FormContext.EntityPropertiesForm; }
+            get { return FormContext.Inplace; }
         }
 
         public FormPriority Priority
         {
             // Ranks above normal pages such as the user folder storage page.
-            get { return FormPriority.Higher; }
+            get { return FormPriority.High; }
         }
 
         public IForm CreateInstance()

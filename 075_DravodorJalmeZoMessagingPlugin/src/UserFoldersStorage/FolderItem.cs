@@ -11,6 +11,7 @@ using System.Windows.Forms;
 using System.Drawing;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
+using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
 
 namespace Dravodor.JalmeZo.Messaging.Plugin.UserFoldersStorage
 {
@@ -263,18 +264,18 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.UserFoldersStorage
 
 			// A message counts as unread when ObjectReaded is false or not set at all.
 			DS.TableRestriction restriction = new TableRestrictionHelper(
-				DS.TableRestrictionType.RES_OR,
+				DS.resOR.ConstVal,
 				new IRestrictionHelper[]
            {
                new PropertyRestrictionHelper
                (
                    PropertyTags.ObjectReaded,
                    false,
-                   DS.RelationOperation.REL_EQ
+                   DS.relopEQ.ConstVal
                ),
                new TableRestrictionHelper
                (
-                   DS.TableRestrictionType.RES_NOT,
+                   DS.resNOT.ConstVal,
                    new IRestrictionHelper[]
                    {
                        new ExistRestrictionHelper

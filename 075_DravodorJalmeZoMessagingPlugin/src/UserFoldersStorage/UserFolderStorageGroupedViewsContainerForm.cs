@@ -1,18 +1,18 @@
 using System;
 using Dravodor.JalmeZo.ObjectModel.Data;
-using Dravodor.JalmeZo.ObjectModel.Data.Search;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.GroupedViews.GroupedViewsContainer;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.GroupedViews.Scheme;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
 using t_PropId = System.Int32;
 using OID = DS.OID;
 using ObjectProperty = DS.ObjectProperty;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ApplicationServer.VersionControl.Schema;
+using String = System.String;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ExternalModules.BusinessLogic.GroupedViews.Scheme;
 
 namespace Dravodor.JalmeZo.Messaging.Plugin.UserFoldersStorage
 {

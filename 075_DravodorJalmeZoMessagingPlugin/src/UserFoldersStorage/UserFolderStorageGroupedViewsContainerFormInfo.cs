@@ -1,10 +1,10 @@
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.GroupedViews.Scheme;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.GroupedViews.GroupedViewsContainer;
 using System.Drawing;
+using static Dravodor.JalmeZo.ExternalModules.BusinessLogic.GroupedViews.Scheme;
 
 namespace Dravodor.JalmeZo.Messaging.Plugin.UserFoldersStorage
 {
@@ -21,7 +21,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.UserFoldersStorage
 		{
 			get
 			{
-				return FormContext.BrowserForm;
+				return FormContext.InplaceContainer | FormContext.Window;
 			}
 		}
 
@@ -29,7 +29,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.UserFoldersStorage
 		{
 			get
 			{
-				return FormPriority.Common;
+				return FormPriority.Normal;
 			}
 		}
 

@@ -4,7 +4,6 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
-using Dravodor.JalmeZo.ApplicationServer.FileSystem.Schema;
 using System.Collections.Generic;
 using FormInfo = Dravodor.JalmeZo.Messaging.Plugin.UserFoldersStorage.UserFoldersStorageForm;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
@@ -18,7 +17,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.UserFoldersStorage
         /// <summary>
         /// Opens as an entity properties page at normal priority. The tracking page uses Higher.
         /// </summary>
-        public FormContext Context { get { return FormContext.EntityPropertiesForm; } }
+        public FormContext Context { get { return FormContext.Inplace; } }
         public FormPriority Priority { get { return FormPriority.Normal; } }
 
         public IForm CreateInstance()

@@ -68,9 +68,9 @@ namespace JalmeZo.WebApi.Controllers
             GetAttachBody getAttacheBody = new GetAttachBody();
             HttpResponseMessage result = new HttpResponseMessage(HttpStatusCode.OK);
             string fileName = null;
-            // fileName is filled by the call through ref; this action ignores it and always sends
+            // fileName is filled by the call through out; this action ignores it and always sends
             // octet-stream with no file name.
-            Stream stream = getAttacheBody.GetStreamAttach(session.Session, attachOID, ref fileName);
+            Stream stream = getAttacheBody.GetStreamAttach(session.Session, attachOID, out fileName);
 
             // The stream is handed to the response content, which owns it and disposes it when the
             // response is disposed.
@@ -97,7 +97,7 @@ namespace JalmeZo.WebApi.Controllers
             GetAttachBody getAttacheBody = new GetAttachBody();
             HttpResponseMessage result = new HttpResponseMessage(HttpStatusCode.OK);
             string fileName = null;
-            Stream stream = getAttacheBody.GetStreamAttach(session.Session, attachOID, ref fileName);
+            Stream stream = getAttacheBody.GetStreamAttach(session.Session, attachOID, out fileName);
             // fileName comes back from GetStreamAttach; if it stays null, ToLower throws and the
             // filter answers 500.
             string mimeType = MimeMapping.GetMimeMapping(fileName.ToLower());

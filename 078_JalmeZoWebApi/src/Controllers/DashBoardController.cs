@@ -53,7 +53,7 @@ namespace JalmeZo.WebApi.Controllers
                     pushNotifications.AddToken(deviceName, token, userOID);
                 }
             // count defaults to 50 when the query omits it; no range is enforced here.
-            DashBoardLoader dashBoardLoader = new DashBoardLoader(session, count: count);
+            DashBoardLoader dashBoardLoader = new DashBoardLoader(session, countObj: count);
             var dashBoardInfo = dashBoardLoader.GetDashBoardInfo();
             return Ok(dashBoardInfo);
         }

@@ -15,6 +15,8 @@ using System.Web.Http;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
+using DS;
+using OID = DS.OID;
 
 namespace JalmeZo.WebApi.Controllers
 {
@@ -226,8 +228,8 @@ namespace JalmeZo.WebApi.Controllers
             // The search matches children whose field equals FieldValue exactly, with the value
             // passed as a string; wrapping it in a table restriction with Equal is the form
             // GetChildren accepts as a filter.
-            PropertyRestrictionHelper propertyRestriction = new PropertyRestrictionHelper(fieldTag, info.FieldValue, RestrictionRelop.Equal);
-            TableRestrictionHelper tableRestriction = new TableRestrictionHelper(RestrictionRelop.Equal, propertyRestriction);
+            PropertyRestrictionHelper propertyRestriction = new PropertyRestrictionHelper(fieldTag, info.FieldValue, DS.relopEQ.ConstVal);
+            TableRestrictionHelper tableRestriction = new TableRestrictionHelper(DS.resProperty.ConstVal, propertyRestriction);
 
             // Only direct children of the one folder under the one container tag are searched, not
             // nested folders.
@@ -471,7 +473,7 @@ namespace JalmeZo.WebApi.Controllers
 
             DS.OID[] foundElements = _SessionsManager
                 .GetSession(userClaim)
-                .Session.ObjectDataManager.GetChildren(new DS.OID[] { folderOID }, new DS.TPropertyTag[] { tag });
+                .Session.ObjectDataManager.GetChildren(folderOID, tag);
 
             List<GenericObject> children = new List<GenericObject>();
 

@@ -5,7 +5,6 @@ namespace Dravodor.JalmeZo.MSWordTemplate.Plugin.AttachForm
     using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
     using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
     using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Attachment;
-    using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ContainerWithPreview;
     using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer;
 
     /// <summary>

@@ -8,7 +8,6 @@ namespace Dravodor.JalmeZo.MSWordTemplate.Plugin.AttachFromTemplate
 
     using Dravodor.JalmeZo.ApplicationServer.Converters;
     using Dravodor.JalmeZo.ApplicationServer.IO;
-    using Dravodor.JalmeZo.ApplicationServer.Exceptions;
     using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
     using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
     using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Reporting;
@@ -20,7 +19,6 @@ namespace Dravodor.JalmeZo.MSWordTemplate.Plugin.AttachFromTemplate
     using Dravodor.JalmeZo.ObjectModel.DataRepresentation;
     using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
     using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Attachment;
-    using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ContainerWithPreview;
     using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer;
     using Dravodor.TemplateLibrary.IO;
 
@@ -215,9 +213,9 @@ namespace Dravodor.JalmeZo.MSWordTemplate.Plugin.AttachFromTemplate
 
             // Создаем обработчик отчета, чтобы работать с новым механизмом вставки файлового отчета.
             IReportViewerHelper reportViewer = _ViewSite.BusinessLogic.CreateReportViewer(_DocumentHolder.Session);
-            // FILE_V2 mode with an unspecified FileReportOID makes the viewer produce new files
+            // SaveToFile mode with an unspecified FileReportOID makes the viewer produce new files
             // rather than overwrite an existing report.
-            reportViewer.ReportMode = ReportModeEnum.FILE_V2;
+            reportViewer.ReportMode = ReportModeEnum.SaveToFile;
             reportViewer.ReportTemplateOID = templateOID;
             reportViewer.SourceDataObject = _DocumentHolder;
             reportViewer.ParentForm = _ParentForm;

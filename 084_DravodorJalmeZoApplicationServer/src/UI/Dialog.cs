@@ -18,7 +18,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Connection.UI
     /// Sign-in form that connects on a background thread; on success it closes with OK and
     /// UserSession holds the session.
     /// </summary>
-    public class Dialog : Form
+    public partial class Dialog : Form
     {
 
         #region Проверка обновлений

@@ -13,14 +13,15 @@ using JalmeZo.Web.SimpleControls.Model;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
 using Dravodor.JalmeZo.BusinessLogic.WorkStatistics;
-using Dravodor.JalmeZo.Common;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Attachments;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Document;
+using static Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Attachments;
+using static Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Document;
 using Dravodor.JalmeZo.ExternalModules.WebXsp;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.DocumentType.FieldSettings;
 using Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.DocumentType.FieldSettingsEx;
 using Dravodor.JalmeZo.ObjectModel.Data.Views;
+using OID = DS.OID;
+using String = System.String;
 
 namespace JalmeZo.Web.DocumentCard.Helpers
 {

@@ -10,14 +10,11 @@ namespace ASP
     using System.Web.Security;
     using System.Web.UI;
     using JalmeZo.Web.Extenders;
-    using Dravodor.JalmeZo.ApplicationServer.Interfaces;
-    using Dravodor.JalmeZo.ObjectModel.Interfaces;
     using JalmeZo.Web.Helpers;
     using JalmeZo.Web.Models;
-    using Dravodor.JalmeZoApplicationServer.DotNetProxyStubs;
     using System.Web.WebPages;
     using JalmeZo.Web.View;
-    using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Interfaces;
+    using JalmeZo.Web.ObjectForm;
     using JalmeZo.Web.ObjectForm.Views.ObjectForm;
 
     [System.CodeDom.Compiler.GeneratedCodeAttribute("RazorGenerator", "2.0.0.0")]

@@ -45,7 +45,7 @@ namespace JalmeZo.Web.ObjectForm.Controllers
             try
             {
                 var partialModel = _InitializeShowData(_GetLinkedDocument(id), id);
-                partialModel.ViewMode = ViewMode.Document;
+                partialModel.ViewMode = ViewMode.View;
                 return View("Show", partialModel);
             }
             catch (Exception e)
@@ -63,7 +63,7 @@ namespace JalmeZo.Web.ObjectForm.Controllers
             try
             {
                 var partialModel = _InitializeShowData(id, id);
-                partialModel.ViewMode = ViewMode.Control;
+                partialModel.ViewMode = ViewMode.ControlView;
                 return View("ShowControl", partialModel);
             }
             catch (Exception e)
@@ -82,7 +82,7 @@ namespace JalmeZo.Web.ObjectForm.Controllers
             {
                 ModelState.Clear();
                 var partialModel = _InitializeShowData(showLinkedDocument ? _GetLinkedDocument(id) : id, id);
-                partialModel.ViewMode = ViewMode.PartialForm;
+                partialModel.ViewMode = ViewMode.PartialView;
                 partialModel.AdditionalPrefix = prefix;
                 partialModel.IsMobile = is_mobile.GetValueOrDefault();
                 return PartialView("_Show", partialModel);
@@ -103,8 +103,8 @@ namespace JalmeZo.Web.ObjectForm.Controllers
             {
                 var partialModel = _InitializeShowData(id, id);
                 partialModel.AdditionalPrefix = "dialogPref";
-                partialModel.ViewMode = ViewMode.PartialForm;
-                partialModel.EditMode = EditMode.OnlyEdit;
+                partialModel.ViewMode = ViewMode.PartialView;
+                partialModel.EditMode = EditMode.EditOnly;
                 return PartialView("_Show", partialModel);
             }
             catch (Exception e)
@@ -146,7 +146,7 @@ namespace JalmeZo.Web.ObjectForm.Controllers
         {
             _InitializeViewBag();
             PartialFormModel model = _CreateInternal(parentObjectOID, tag, categoryOID);
-            model.ViewMode = ViewMode.Document;
+            model.ViewMode = ViewMode.View;
             return View("_Show", model);
         }
 
@@ -155,7 +155,7 @@ namespace JalmeZo.Web.ObjectForm.Controllers
         {
             _InitializeViewBag();
             PartialFormModel model = _CreateInternal(parentObjectOID, tag, categoryOID);
-            model.ViewMode = ViewMode.PartialForm;
+            model.ViewMode = ViewMode.PartialView;
             return PartialView("_Show", model);
         }
 
@@ -437,11 +437,11 @@ namespace JalmeZo.Web.ObjectForm.Controllers
                 if (partialFormModel.GetPartialPropertyBoolValue(SystemCommandsNames.FormUniqueName, "CloseWindow").GetValueOrDefault())
                     return CloseCurrentForm();
 
-                if (partialFormModel.ViewMode == ViewMode.Document)
+                if (partialFormModel.ViewMode == ViewMode.View)
                 {
                     return PartialView("_RedirectOpenForm", partialFormModel.ObjectOID);
                 }
-                if (partialFormModel.ViewMode == ViewMode.Control)
+                if (partialFormModel.ViewMode == ViewMode.ControlView)
                 {
                     return PartialView("_RedirectOpenFormControl", partialFormModel.ObjectOID);
                 }

@@ -37,13 +37,13 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.DocumentRegistration
 				{
 					// The true argument takes a numerator lock that must be released by
 					// UnlockNumerator in the finally block.
-					registrationInfo.Number = registrationRecordInfo.Number = Site.RegistrationManager.GetNewRegistrationInfo(
+					((RegistrationRecordInfo)registrationInfo).Number = registrationRecordInfo.Number = Site.RegistrationManager.GetNewRegistrationInfo(
 						Site.CategoryOID, true ).ToString();
 
 					numeratorLocked = true;
 				}
 				else
-					registrationInfo.Number = registrationRecordInfo.Number = Site.RegistrationNumber;
+					((RegistrationRecordInfo)registrationInfo).Number = registrationRecordInfo.Number = Site.RegistrationNumber;
 
 				// The record entry is attached before RegisterDocuments so both are written in one
 				// call.

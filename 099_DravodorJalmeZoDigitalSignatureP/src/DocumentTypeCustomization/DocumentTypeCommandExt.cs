@@ -49,13 +49,13 @@ namespace Dravodor.JalmeZo.DigitalSignature.Plugin.DocumentTypeCustomization
 
       // Only plain and container views get the button; other view contexts return true without
       // installing, so a later call can still install.
-      if (viewContext == ViewContext.NonContainer || viewContext == ViewContext.Container)
+      if (viewContext == ViewContext.InplaceForm || viewContext == ViewContext.WindowForm)
       {
         {// Проверяем что мы находимся в режиме вложенной формы - в этом случае ничего не добавляем
           IInplaceFormCollectionContainer context = selectionContext as IInplaceFormCollectionContainer;
           // Nested in-place forms get no button, and _Installed stays false, so the check runs
           // again on the next call.
-          if (context != null && (context.FormContext & FormPlacement.NestedInplace) != 0)
+          if (context != null && (context.FormContext & FormContext.InplaceContainer) != 0)
             return true;
         }
 

@@ -4,6 +4,7 @@ using DS;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.DigitalSignature.Schema;
+using OID = DS.OID;
 
 namespace Dravodor.JalmeZo.DigitalSignature.Plugin.DocumentTypeCustomization
 {
@@ -24,17 +25,17 @@ namespace Dravodor.JalmeZo.DigitalSignature.Plugin.DocumentTypeCustomization
         /// </summary>
         public OID GetAssociatedSignatureType(bool useDefaultIfNotFound)
         {
-            OID result = OID.Unspecified;
+            OID result = Dravodor.JalmeZo.ApplicationServer.Converters.OID.Unspecified;
             // Builds the filter inside out: ObjectOID equals the document type, applied as a
             // sub-restriction over each DSType's AssociatedCategories table.
             PropertyRestrictionHelper phrlp = new PropertyRestrictionHelper(
                 Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags.ObjectOID,
-                this._DocumentTypeID);
-            TableRestrictionHelper tableRestr1 = new TableRestrictionHelper(Dravodor.JalmeZo.ApplicationServer.Data.MAPI.MAPIDefs.ResOperator.RES_PROPERTY,
+                this._DocumentTypeID, DS.relopEQ.ConstVal);
+            TableRestrictionHelper tableRestr1 = new TableRestrictionHelper(DS.resProperty.ConstVal,
                 phrlp);
             SubRestrictionHelper subRestr = new SubRestrictionHelper(DSType.Attributes.AssociatedCategories.Tag,
                 (DS.TableRestriction)tableRestr1);
-            TableRestrictionHelper tableRestr2 = new TableRestrictionHelper(Dravodor.JalmeZo.ApplicationServer.Data.MAPI.MAPIDefs.ResOperator.RES_SUBRESTRICTION,
+            TableRestrictionHelper tableRestr2 = new TableRestrictionHelper(DS.resSubRestriction.ConstVal,
                 subRestr);
             // Searches only the DSTypes children of the dictionary; inherited links and groups are
             // included in the match.
@@ -42,7 +43,7 @@ namespace Dravodor.JalmeZo.DigitalSignature.Plugin.DocumentTypeCustomization
                                                  new OID[] { Dictionary.OID },
                                                  new TPropertyTag[] { Dictionary.Attributes.DSTypes.Tag },
                                                  (DS.TableRestriction)tableRestr2, 
-                                                 checkInheritLinks: true, checkGroups: true);
+                                                 true, true);
             // When several signature types link the same document type, the first one returned
             // wins.
             if (dsTypeObjects != null && dsTypeObjects.Length > 0)

@@ -29,6 +29,12 @@ using Dravodor.JalmeZo.ObjectModel.Data.Views;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer;
+using ObjectPropertyValueEditControl = Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectPropertyValueEditControl;
+using AdditionalInformationControlHelper = Dravodor.FUIS.Controls.AdditionalInformation.AdditionalInformationControlHelper;
+using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
+using PropertySort = DS.PropertySort;
+using SortOrder = DS.SortOrder;
+using String = System.String;
 
 using OID = global::DS.OID;
 
@@ -229,7 +235,7 @@ namespace Dravodor.JalmeZo.DigitalSignature.Plugin.DocumentTypeCustomization
             {
                 // A three-state check box column with a fixed 24-pixel width and no resizing. The
                 // remaining column widths come from the fill column.
-                var checkboxColumnSettings = _FieldsContainer.Columns.Add( null, typeof( DataGridViewCheckBoxColumn ) );
+                var checkboxColumnSettings = _FieldsContainer.Columns.Add( (IAttributeDescriptionHolder)null, typeof( DataGridViewCheckBoxColumn ) );
                 checkboxColumnSettings.DataGridViewColumn.AutoSizeMode = DataGridViewAutoSizeColumnMode.None;
                 checkboxColumnSettings.Width = 24;
                 checkboxColumnSettings.Resizable = false;
@@ -311,9 +317,9 @@ namespace Dravodor.JalmeZo.DigitalSignature.Plugin.DocumentTypeCustomization
 
                 _WarningControlHelper = new AdditionalInformationControlHelper( this );
 
-                FontApplier.ApplyFont( _WarningControlHelper.GetAdditionalInformationControl( AdditionalInformationImageType.Lock ) );
+                FontApplier.ApplyFont( _WarningControlHelper.GetAdditionalInformationControl( AdditionalInformationImageType.Warning ) );
 
-                _WarningControlHelper.Show( warningMessage, AdditionalInformationImageType.Lock );
+                _WarningControlHelper.Show( warningMessage, AdditionalInformationImageType.Warning );
             }
 
             // The file check boxes take their enabled state from this flag in
@@ -467,12 +473,12 @@ namespace Dravodor.JalmeZo.DigitalSignature.Plugin.DocumentTypeCustomization
         private void _LoadFields()
         {
             // Проверим, если не все категории определились (получили имена если необходимо и мы были в реле), то разрешим.
-            if ( _DocumentTypes.ResolveState != ObjectPropertyValueEditControl.ResolveState.NotDefined )
+            if ( _DocumentTypes.ResolveState != ObjectPropertyValueEditControl.ResolveState.Resolved )
             {
                 _DocumentTypes.ResolveNames();
 
                 // Не всё получилось разрешить.
-                if ( _DocumentTypes.ResolveState != ObjectPropertyValueEditControl.ResolveState.NotDefined )
+                if ( _DocumentTypes.ResolveState != ObjectPropertyValueEditControl.ResolveState.Resolved )
                 {
                     // Дадим возможность пользователю продолжить выбор категорий.
                     return;
@@ -515,7 +521,7 @@ namespace Dravodor.JalmeZo.DigitalSignature.Plugin.DocumentTypeCustomization
 
                 PropertySort sort = new PropertySort();
                 sort.SetPropertyTag( PropertyTags.DisplayName );
-                _FieldsContainer.ObjectContainer.SortOrders.Add( new SortOrder( sort, (Int16)SortOrderType.Ascending ) );
+                _FieldsContainer.ObjectContainer.SortOrders.Add( new SortOrder( sort, (Int16)DS.TABLE_SORT_ASCEND.ConstVal ) );
                 _FieldsContainer.RestrictObjectContainer( new TableRestriction() );
             }
 
@@ -704,12 +710,12 @@ namespace Dravodor.JalmeZo.DigitalSignature.Plugin.DocumentTypeCustomization
                 }
 
                 // Проверим, если не все категории определились (получили имена если необходимо и мы были в реле), то разрешим.
-                if ( !_IsProtectedRecord && _DocumentTypes.ResolveState != ObjectPropertyValueEditControl.ResolveState.NotDefined )
+                if ( !_IsProtectedRecord && _DocumentTypes.ResolveState != ObjectPropertyValueEditControl.ResolveState.Resolved )
                 {
                     _DocumentTypes.ResolveNames();
 
                     // Не всё получилось разрешить.
-                    if ( _DocumentTypes.ResolveState != ObjectPropertyValueEditControl.ResolveState.NotDefined )
+                    if ( _DocumentTypes.ResolveState != ObjectPropertyValueEditControl.ResolveState.Resolved )
                     {
                         // Дадим возможность пользователю продолжить выбор категорий.
                         return false;
@@ -757,7 +763,7 @@ namespace Dravodor.JalmeZo.DigitalSignature.Plugin.DocumentTypeCustomization
             get
             {
                 // Проверим, если не все категории определились (получили имена если необходимо и мы были в реле), то разрешим.
-                if ( _DocumentTypes.ResolveState != ObjectPropertyValueEditControl.ResolveState.NotDefined )
+                if ( _DocumentTypes.ResolveState != ObjectPropertyValueEditControl.ResolveState.Resolved )
                 {
                     return true;
                 }

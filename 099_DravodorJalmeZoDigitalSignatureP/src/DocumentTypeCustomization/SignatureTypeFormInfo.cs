@@ -3,7 +3,6 @@ using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
-using Dravodor.JalmeZo.ObjectModel.Fuis;
 using System.Drawing;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
 
@@ -24,7 +23,7 @@ namespace Dravodor.JalmeZo.DigitalSignature.Plugin.DocumentTypeCustomization
 
         public FormPriority Priority
         {
-            get { return FormPriority.Default; }
+            get { return FormPriority.Normal; }
         }
 
         #endregion

@@ -4,22 +4,13 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
 //
-using Dravodor.JalmeZo.ApplicationServer.Archive;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ObjectModel.ObjectCardEdition;
-using Dravodor.JalmeZo.ObjectModel.ObjectCardEdition.Edition;
 using Dravodor.JalmeZo.ApplicationServer.Encryption.Schema;
-using Dravodor.JalmeZo.ApplicationServer.Encryption.Schema.Extractor;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectView.PropertyValues;
-using Dravodor.JalmeZo.SchemaManagment.Objects.Service.Default.DataRepresentation.Tiles.TileGroup;
-using Dravodor.JalmeZo.SchemaManagment.Schema.Service.Default;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DigitalSignature;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DigitalSignature.BusinessLogic;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DigitalSignature.Schema;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Interfaces;
 
 namespace Dravodor.JalmeZo.DigitalSignature.Plugin.Extract
 {

@@ -11,29 +11,13 @@ using Dravodor.JalmeZo.ObjectModel;
 using Dravodor.JalmeZo.Cryptography;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ApplicationServer;
-using Dravodor.JalmeZo.ObjectModel.Data.Types;
-using Dravodor.JalmeZo.SchemaManagment.Config;
-using Dravodor.JalmeZo.SchemaManagment.Objects;
-using Dravodor.JalmeZo.ObjectModel.Data.Operations;
-using Dravodor.JalmeZo.ObjectModel.Data.Operations.Templated;
-using Dravodor.JalmeZo.ApplicationServer.Archive;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ObjectModel.ObjectCardEdition;
-using Dravodor.JalmeZo.ObjectModel.ObjectCardEdition.Edition;
 using Dravodor.JalmeZo.ApplicationServer.Encryption.Schema;
-using Dravodor.JalmeZo.ApplicationServer.Encryption.Schema.Extractor;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectView.PropertyValues;
-using Dravodor.JalmeZo.SchemaManagment.Objects.Service.Default.DataRepresentation.Tiles.TileGroup;
-using Dravodor.JalmeZo.SchemaManagment.Schema.Service.Default;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DigitalSignature;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DigitalSignature.BusinessLogic;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DigitalSignature.Schema;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Interfaces;
-using Dravodor.JalmeZo.SchemaManagment.Data;
-using Dravodor.JalmeZo.DigitalSignature.Plugin.Interfaces.OperationsDataStructures;
 
 using DS;
 
@@ -71,7 +55,7 @@ namespace Dravodor.JalmeZo.DigitalSignature.Plugin.Verification
 		public SignatureState GetState(DS.OID objId, out string descriptionText)
 		{
 			// An id with no stored result reports Unknown with empty text.
-			SignatureState state = SignatureState.Unknown;
+			SignatureState state = SignatureState.None;
 			descriptionText = string.Empty;
 
 			VerificationInfo verificationInfo;
@@ -157,7 +141,7 @@ namespace Dravodor.JalmeZo.DigitalSignature.Plugin.Verification
 				if (null == _Signatures)
 					return;
 
-				SignatureState complexCheckState = SignatureState.Unknown;
+				SignatureState complexCheckState = SignatureState.None;
 				int i = 0;
 				for (; i < _Signatures.Length; i++)
 				{
@@ -170,16 +154,16 @@ namespace Dravodor.JalmeZo.DigitalSignature.Plugin.Verification
 					lock (States)
 					{
 						VerificationInfo verificationInfo = new VerificationInfo();
-						verificationInfo.State = SignatureState.Checking;
+						verificationInfo.State = SignatureState.CheckProcessing;
 						States.SetState(signatureId, verificationInfo);
 					}
 					if (null != OnSignatureVerifyStarting)
 					{
-						OnSignatureVerifyStarting(this, new SignatureVerifyEventArgs(signatureId, SignatureState.Checking));
+						OnSignatureVerifyStarting(this, new SignatureVerifyEventArgs(signatureId, SignatureState.CheckProcessing));
 					}
 
 					DateTime timeStamp = DateTime.MinValue;
-					SignatureState state = SignatureState.Unknown;
+					SignatureState state = SignatureState.None;
 					string description = null;
 
 					try

@@ -9,29 +9,13 @@ using Dravodor.JalmeZo.ObjectModel;
 using Dravodor.JalmeZo.Cryptography;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ApplicationServer;
-using Dravodor.JalmeZo.ObjectModel.Data.Types;
-using Dravodor.JalmeZo.SchemaManagment.Config;
-using Dravodor.JalmeZo.SchemaManagment.Objects;
-using Dravodor.JalmeZo.ObjectModel.Data.Operations;
-using Dravodor.JalmeZo.ObjectModel.Data.Operations.Templated;
-using Dravodor.JalmeZo.ApplicationServer.Archive;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ObjectModel.ObjectCardEdition;
-using Dravodor.JalmeZo.ObjectModel.ObjectCardEdition.Edition;
 using Dravodor.JalmeZo.ApplicationServer.Encryption.Schema;
-using Dravodor.JalmeZo.ApplicationServer.Encryption.Schema.Extractor;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectView.PropertyValues;
-using Dravodor.JalmeZo.SchemaManagment.Objects.Service.Default.DataRepresentation.Tiles.TileGroup;
-using Dravodor.JalmeZo.SchemaManagment.Schema.Service.Default;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DigitalSignature;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DigitalSignature.BusinessLogic;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DigitalSignature.Schema;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Interfaces;
-using Dravodor.JalmeZo.SchemaManagment.Data;
-using Dravodor.JalmeZo.DigitalSignature.Plugin.Interfaces.OperationsDataStructures;
 
 using DS;
 
@@ -100,7 +84,7 @@ namespace Dravodor.JalmeZo.DigitalSignature.Plugin.Verification
 						if (string.IsNullOrEmpty(toolTipText))
 							toolTipText = Resource.SignatureInvalid;
 						break;
-					case SignatureState.Checking:
+					case SignatureState.CheckProcessing:
 						toolTipText = Resource.SignatureChecking;
 						break;
 				}
@@ -192,7 +176,7 @@ namespace Dravodor.JalmeZo.DigitalSignature.Plugin.Verification
 			{
 				// Clicks are ignored while the overall check is running or has not produced a
 				// result. This early return also skips the base click handling.
-				if (_DigitalSignatureInplaceForm.CheckState == SignatureState.Checking || _DigitalSignatureInplaceForm.CheckState == SignatureState.Unknown)
+				if (_DigitalSignatureInplaceForm.CheckState == SignatureState.CheckProcessing || _DigitalSignatureInplaceForm.CheckState == SignatureState.None)
 				{
 					return;
 				}

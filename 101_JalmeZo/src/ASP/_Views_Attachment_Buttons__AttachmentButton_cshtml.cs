@@ -11,7 +11,6 @@ namespace ASP
     using System.Web.UI;
     using System.Web.WebPages;
     using System.Web.Mvc;
-    using JalmeZo.Web.Attachment.Resources.Content.JavaScript;
     
     #line 2 "..\..\Views\Attachment\Buttons\_AttachmentButton.cshtml"
     using Dravodor.JalmeZo.ObjectModel.Data;
@@ -28,8 +27,6 @@ namespace ASP
     using JalmeZo.Web.Models;
     using JalmeZo.Web.ObjectContainer.Models.ObjectContainer;
     using JalmeZoWeb = JalmeZo.Web;
-    using global::Resources;
-    using global::Resources.LocalizedMessages;
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("RazorGenerator", "2.0.0.0")]
     [System.Web.WebPages.PageVirtualPathAttribute("~/Views/Attachment/Buttons/_AttachmentButton.cshtml")]

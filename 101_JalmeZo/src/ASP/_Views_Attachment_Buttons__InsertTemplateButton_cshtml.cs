@@ -13,12 +13,9 @@ namespace ASP
     using DS;
     using Dravodor.JalmeZo.ApplicationServer.UserSettings.WebClient;
     using JalmeZo.Web;
-    using JalmeZo.Web.Attachment.Resources.Content.JavaScript;
     using JalmeZo.Web.Models;
     using JalmeZo.Web.ObjectContainer.Models.ObjectContainer;
     using JalmeZoWeb = JalmeZo.Web;
-    using global::Resources;
-    using global::Resources.LocalizedMessages;
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("RazorGenerator", "2.0.0.0")]
     [System.Web.WebPages.PageVirtualPathAttribute("~/Views/Attachment/Buttons/_InsertTemplateButton.cshtml")]

@@ -1,9 +1,6 @@
 using System;
 using Dravodor.JalmeZo.ObjectModel.Data;
-using Dravodor.JalmeZo.ObjectModel.Plugins.SearchObject;
 using Dravodor.JalmeZo.ObjectModel.Data.Messaging;
-using Dravodor.JalmeZo.ObjectModel.Plugins.Containers;
-using Dravodor.JalmeZo.ObjectModel.Plugins.SearchObject.Filter;
 using Dravodor.JalmeZo.Messaging.Plugin.MailingContainer;
 
 namespace Dravodor.JalmeZo.Messaging.Plugin.MessagesContainer

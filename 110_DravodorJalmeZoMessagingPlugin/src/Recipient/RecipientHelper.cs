@@ -53,7 +53,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.Recipient
             if (destinationObject == null) return;
             AddressDescription2 senderAddress = SenderAddressDescriptionHelper.GetAddressDescriptionInformationSimple(_MessageHolder);
             if (senderAddress == null) return;
-            CreateRecipient(destinationObject, RecipientType.MailTo, senderAddress);
+            CreateRecipient(destinationObject, RecipientType.To, senderAddress);
         }
 
         /// <summary>
@@ -106,7 +106,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.Recipient
             if (descr != null && !descr.ObjectOID.IsEmptyOrUnspecified() && _MessageHolder.Session.ObjectDataManager.GetExistance(descr.ObjectOID))
                 recipientHolder[Recipient.PR_RECIPIENT_ENTRYID_OID].OID = descr.ObjectOID;
 
-            recipientHolder[Attachment.PR_OBJECT_TYPE].IntValue = ObsoleteJalmeZoObjectType.MAPI_MAILUSER;
+            recipientHolder[Attachment.PR_OBJECT_TYPE].IntValue = (int)ApplicationServer.Messaging.ObjectType.MailUser;
             recipientHolder[Recipient.PR_RECIPIENT_TYPE].IntValue = (int)recipientType;
         }
 
@@ -125,7 +125,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.Recipient
             RecipientType recipientType;
             AddressDescription2 addressDescription = _GetAddressDescriptionFromRecipientHolder(recipientHolder, out recipientType);
             if (addressDescription == null || string.IsNullOrEmpty(addressDescription.Type) ||
-                string.IsNullOrEmpty(addressDescription.Address) || recipientType != RecipientType.MailCC && recipientType != RecipientType.MailTo)
+                string.IsNullOrEmpty(addressDescription.Address) || recipientType != RecipientType.CC && recipientType != RecipientType.To)
                 return;
             if (string.IsNullOrEmpty(addressDescription.Name))
                 addressDescription.Name = addressDescription.Address;

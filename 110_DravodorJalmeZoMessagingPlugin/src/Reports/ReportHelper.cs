@@ -1,11 +1,9 @@
 namespace Dravodor.JalmeZo.Messaging.Plugin.Reports
 {
     using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
-    using Dravodor.JalmeZo.ApplicationServer.Searching.Schema;
     using Dravodor.JalmeZo.Messaging.MailMessageAdapting;
     using Dravodor.JalmeZo.ObjectModel.Data;
 
-    using DS = TD.SandDataStructures;
     using MessAdpt = Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting;
 
     /// <summary>
@@ -73,7 +71,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.Reports
                     return MessageType.NonDeliveryReport;
                 }
 
-                return MessageType.None;
+                return MessageType.Message;
             }
         }
 

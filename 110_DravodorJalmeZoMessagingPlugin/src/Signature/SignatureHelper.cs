@@ -6,9 +6,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.Signature
     using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
     using Dravodor.JalmeZo.Messaging.MailMessageAdapting;
     using Dravodor.JalmeZo.ObjectModel.Data;
-    using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Schema;
 
-    using DS = TD.SandDataStructures;
 
     /// <summary>
     /// Signature helper class
@@ -42,15 +40,15 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.Signature
                     parent.Id,
                     _SignatureHolder.ParentContainerAttribute.Tag,
                     new TableRestrictionHelper(
-                        TableOp.And,
+                        DS.resAND.ConstVal,
                         new PropertyRestrictionHelper(
                             Signature.Attributes.Default.Tag,
                             true,
-                            RelOp.EQ),
+                            DS.relopEQ.ConstVal),
                         new PropertyRestrictionHelper(
                             PropertyTags.ObjectOID,
                             _SignatureHolder.Id,
-                            RelOp.NE)).GetTableRestriction()) > 0;
+                            DS.relopNE.ConstVal)).GetTableRestriction()) > 0;
             }
         }
 

@@ -6,7 +6,6 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.Tracking
     using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
     using Dravodor.JalmeZo.ObjectModel.Data;
 
-    using DS = TD.SandDataStructures;
 
     /// <summary>
     /// TrackingHelper class

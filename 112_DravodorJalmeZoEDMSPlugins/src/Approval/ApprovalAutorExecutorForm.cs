@@ -4,8 +4,9 @@ using Dravodor.JalmeZo.EDMS.Plugins.Routes;
 
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 
-using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Documents;
+using static Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Documents;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
+using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
 
 namespace Dravodor.JalmeZo.EDMS.Plugins.Approval
 {

@@ -3,7 +3,6 @@ using System.Linq;
 using System.Drawing;
 using Dravodor.JalmeZo.ObjectModel;
 using Dravodor.JalmeZo.EDMS.Plugins.Routes.ExecutionAuthorExecutorForm;
-using Dravodor.JalmeZo.ActionAgent.Plugins;
 
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
@@ -41,7 +40,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Approval
         /// </summary>
         public FormContext Context
         {
-            get { return FormContext.ExternalModule; }
+            get { return FormContext.Inplace; }
         }
         /// <summary>
         /// Приоритет формы

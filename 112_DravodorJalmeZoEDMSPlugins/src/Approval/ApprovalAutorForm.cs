@@ -3,9 +3,8 @@ using System.ComponentModel;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
-using Dravodor.JalmeZo.EDMS.Plugins.Objects;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
-using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Documents;
+using static Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Documents;
 using Dravodor.JalmeZo.ObjectModel;
 using Dravodor.JalmeZo.ObjectModel.Data.ExternalModules;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration;
@@ -13,6 +12,7 @@ using Dravodor.JalmeZo.EDMS.Plugins.Interfaces.Approval.Registration;
 using Dravodor.JalmeZo.EDMS.Plugins.Routes;
 
 using DD = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Documents;
+using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
 
 namespace Dravodor.JalmeZo.EDMS.Plugins.Approval
 {
@@ -43,7 +43,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Approval
 		protected override void InitializeActionsButtons()
 		{
 			base.InitializeActionsButtons();
-			RenameAction( ActionNames.ActionNotifyPointClosed
+			RenameAction( Dravodor.JalmeZo.EDMS.Plugins.Routes.ActionNames.ActionNotifyPointClosed
 				, Resources.ActionNotifyPointClosedTextForApprovalAuthorForm
 				, Resources.ActionNotifyPointClosedTextForApprovalAuthorForm );
 		}

@@ -10,11 +10,14 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Approval
     /// </summary>
     public class ApprovalAutorFormInfo : IFormInfoOverride
     {
+        /// <summary>Actions of the form (the IFormInfo of this object model also describes them).</summary>
+        public Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands.IActionInfo[] ActionInfos => ApprovalBaseFormActions.ActionInfos;
+
         public FormContext Context
         {
             get
             {
-                return FormContext.FormsList;
+                return FormContext.Inplace;
             }
         }
         public IForm CreateInstance()
@@ -51,7 +54,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Approval
         {
             get
             {
-                return FormPriority.Higher;
+                return FormPriority.High;
             }
         }
 

@@ -10,7 +10,6 @@ using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DigitalSignature.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Sql;
 
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 
@@ -50,13 +49,14 @@ using Dravodor.FUIS;
 using Dravodor.FUIS.ErrorUI;
 using Dravodor.JalmeZo.Cryptography;
 using Dravodor.JalmeZo.DigitalSignature;
-using Dravodor.JalmeZo.DigitalSignature.Client;
-using Dravodor.JalmeZo.DigitalSignature.Client.Sign;
 using Dravodor.JalmeZo.DigitalSignature.Plugin;
 using Dravodor.JalmeZo.EDMS.Plugins.Data.Routes;
 using Dravodor.JalmeZo.EDMS.Plugins.Routes;
 using Dravodor.JalmeZo.EDMS.Plugins.Routes.PointAgreeNotify;
 using Dravodor.TemplateLibrary;
+using RoutePoint = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.RoutePoint;
+using PropertyTags = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags;
+using AccessDenied = Dravodor.JalmeZo.ApplicationServer.AccessControl.AccessDenied;
 
 
 namespace Dravodor.JalmeZo.EDMS.Plugins.Approval
@@ -373,6 +373,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Approval
             }
 
             _IsCurrentUserExecutor = null;
+            _UserInfo = null;
 
             if (_SignatureChecker != null)
             {
@@ -402,13 +403,13 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Approval
         {
             base.UpdateActionsButtons();
             
-            IAction actionAgreeByDigitalSign = _FindActionByName(ActionNames.ActionNoAgree);
+            IAction actionAgreeByDigitalSign = _FindActionByName(Dravodor.JalmeZo.EDMS.Plugins.Routes.ActionNames.ActionNoAgree);
             if (actionAgreeByDigitalSign != null)
             {
                 actionAgreeByDigitalSign.Visible = IsVisibleAgreeButtons;
             }
             
-            IAction actionNotAgree = _FindActionByName(ActionNames.ActionAgree);
+            IAction actionNotAgree = _FindActionByName(Dravodor.JalmeZo.EDMS.Plugins.Routes.ActionNames.ActionAgree);
             if (actionNotAgree != null)
             {
                 actionNotAgree.Visible = IsVisibleAgreeButtons;
@@ -433,7 +434,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Approval
 
             var executionToDepartment = IsExecutionToDepartment;
 
-            IAction actionToExexution = _FindActionByName(ActionNames.ActionToExecution);
+            IAction actionToExexution = _FindActionByName(Dravodor.JalmeZo.EDMS.Plugins.Routes.ActionNames.ActionToExecution);
             if (actionToExexution != null)
             {
                 actionToExexution.Visible = executionToDepartment;
@@ -449,7 +450,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Approval
             _UpdateActionButtonsSignature();
 
             var actionCopyAttachmentsInRoutePoint =
-                _FindActionByName(ActionNames.ActionCopyAttachmentsInRoutePoint);
+                _FindActionByName(Dravodor.JalmeZo.EDMS.Plugins.Routes.ActionNames.ActionCopyAttachmentsInRoutePoint);
 
             // A derived form can hide the copy button completely by overriding
             // VisibleActionCopyAttachmentsInRoutePoint.
@@ -583,7 +584,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Approval
                 val = _SignatureChecker.SignaturesValid;
             }
 
-            IAction actionAgreeByDigitalSign = _FindActionByName(ActionNames.ActionAgree);
+            IAction actionAgreeByDigitalSign = _FindActionByName(Dravodor.JalmeZo.EDMS.Plugins.Routes.ActionNames.ActionAgree);
             if (actionAgreeByDigitalSign != null)
             {
                 actionAgreeByDigitalSign.Enabled = val;
@@ -807,7 +808,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Approval
 
             // A cancelled save returns false before anything is signed or marked done. The caller
             // then leaves without committing the transaction.
-            if (ObjectSite.SaveObject() == ActionStatus.Canceled)
+            if (ObjectSite.SaveObject() == ActionStatus.Failed)
                 return sucess;
             // Setting this makes IsCurrentUserExcutor return false from now on, so the agree
             // buttons no longer treat this user as the pending executor.
@@ -821,7 +822,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Approval
             {
                 // Signing runs after SaveCompleted, so it signs the saved state of the point. It
                 // passes an empty array, not null, for the last argument.
-                new Dravodor.JalmeZo.DigitalSignature.Client.Sign.Manager(((ISessionHolder)ObjectHolder).Session).Sign(ObjectHolder, CurrentDigitalSignatureType, false, new OID[0]);
+                new Dravodor.JalmeZo.DigitalSignature.Sign.Manager(((ISessionHolder)ObjectHolder).Session).Sign(ObjectHolder, CurrentDigitalSignatureType, false, new OID[0]);
                 if(_ClosePointAfterExecutorReport)
                     ReallyClosePoint();
             }
@@ -843,7 +844,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Approval
                 var ret = false;
                 try
                 {
-                    var signManager = new Dravodor.JalmeZo.DigitalSignature.Client.Sign.Manager(((ISessionHolder)ObjectHolder).Session);
+                    var signManager = new Dravodor.JalmeZo.DigitalSignature.Sign.Manager(((ISessionHolder)ObjectHolder).Session);
                     signManager.Initialize(ObjectHolder);
                     signManager.TestSign();
                     ret = true;
@@ -852,7 +853,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Approval
                 {
                     // A missing certificate is not reported as an error, but the property still
                     // returns false, so the action stops without a message.
-                    if ((cex.Status & CryptographyStatus.NoCertificates) == 0)
+                    if ((cex.Status & Dravodor.JalmeZo.Cryptography.Inter.ExceptionStatus.DisplayingNotRequired) == 0)
                     {
                         ExceptionForm.ShowException(cex.Message, cex.ToString(), Text);
                     }
@@ -919,7 +920,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Approval
                         }
                         using (IObjectHolder doc = this.Session.OpenObject(_RoutePointHolder.LinkedDocument.Value))
                         {
-                            Dravodor.JalmeZo.DigitalSignature.Client.Sign.Manager man = new Dravodor.JalmeZo.DigitalSignature.Client.Sign.Manager(this.Session);
+                            Dravodor.JalmeZo.DigitalSignature.Sign.Manager man = new Dravodor.JalmeZo.DigitalSignature.Sign.Manager(this.Session);
                             // TestSign runs first, so a missing or broken certificate fails before
                             // Sign touches the document.
                             man.TestSign();
@@ -1009,7 +1010,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Approval
             }
             catch (CryptographyException cex)
             {
-                if ((cex.Status & CryptographyStatus.NoCertificates) == 0)
+                if ((cex.Status & Dravodor.JalmeZo.Cryptography.Inter.ExceptionStatus.DisplayingNotRequired) == 0)
                 {
                     ExceptionForm.ShowException(cex.Message, cex.ToString(), Text);
                 }
@@ -1052,7 +1053,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Approval
 
                         // The point moves to finished for the user only when the save actually
                         // stored data.
-                        if (ObjectSite.SaveObject() == ActionStatus.Saved)
+                        if (ObjectSite.SaveObject() == ActionStatus.Done)
                         {
                             using (IAssistManager mngr = (IAssistManager)Session.ExternalModuleManager.GetExternalModuleInterface("EDMS", typeof(IAssistManager).FullName))
                             {
@@ -1079,7 +1080,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Approval
             }
             catch (CryptographyException cex)
             {
-                if ((cex.Status & CryptographyStatus.NoCertificates) == 0)
+                if ((cex.Status & Dravodor.JalmeZo.Cryptography.Inter.ExceptionStatus.DisplayingNotRequired) == 0)
                 {
                     ExceptionForm.ShowException(cex.Message, cex.ToString(), Text);
                 }
@@ -1121,7 +1122,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Approval
 
                 // A Restricted answer to QueryShutdown keeps the window open, for example when it
                 // has unsaved changes elsewhere.
-                if (routeWindow != null && routeWindow.QueryShutdown(default(ShutdownMode)) != ShutdownStatus.Restricted)
+                if (routeWindow != null && routeWindow.QueryShutdown(default(ShutdownMode)) != ShutdownStatus.UserCancel)
                 {
                     routeWindow.Shutdown();
                 }
@@ -1134,7 +1135,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Approval
                 {
                     var routeWindow = routeWndForm.ParentForm as IDefaultWindowForm;
 
-                    if (routeWindow != null && routeWindow.QueryShutdown(default(ShutdownMode)) != ShutdownStatus.Restricted)
+                    if (routeWindow != null && routeWindow.QueryShutdown(default(ShutdownMode)) != ShutdownStatus.UserCancel)
                     {
                         routeWindow.Shutdown();
                     }
@@ -1280,7 +1281,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Approval
                 // The message is cleared before the type changes and set again afterwards, so the
                 // new image and text are shown together.
                 WarningMessage = string.Empty;
-                WarningMessageType = Dravodor.FUIS.Controls.AdditionalInformation.AdditionalInformationImageType.Info;
+                WarningMessageType = Dravodor.FUIS.Controls.AdditionalInformation.AdditionalInformationImageType.Information;
                 WarningMessage = Resources.SignatureCheck_Valid;
                 return;
             }
@@ -1292,9 +1293,9 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Approval
                     WarningMessageType = Dravodor.FUIS.Controls.AdditionalInformation.AdditionalInformationImageType.Warning;
                     WarningMessage = Resources.SignatureCheck_Invalid;
                     break;
-                case SignatureState.InProgress:
+                case SignatureState.CheckProcessing:
                     WarningMessage = string.Empty;
-                    WarningMessageType = Dravodor.FUIS.Controls.AdditionalInformation.AdditionalInformationImageType.NoImage;
+                    WarningMessageType = Dravodor.FUIS.Controls.AdditionalInformation.AdditionalInformationImageType.Information;
                     WarningMessage = Resources.SignatureChecking;
                     break;
                 // The unset state clears the message completely instead of leaving an earlier one
@@ -1333,7 +1334,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Approval
             {
                 try
                 {
-                    new Dravodor.JalmeZo.DigitalSignature.Client.Sign.Manager(((ISessionHolder)ObjectHolder).Session).Initialize(ObjectHolder);
+                    new Dravodor.JalmeZo.DigitalSignature.Sign.Manager(((ISessionHolder)ObjectHolder).Session).Initialize(ObjectHolder);
                 }
                 catch (CryptographyException)
                 {
@@ -1446,7 +1447,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Approval
             {
                 // The card is saved before the point is handed back to the executor. A cancelled
                 // save leaves the assignment unchanged.
-                if (ObjectSite.SaveObject() == ActionStatus.Canceled)
+                if (ObjectSite.SaveObject() == ActionStatus.Failed)
                     return;
 
                 _DoAssistComplete();
@@ -1473,28 +1474,98 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Approval
             base.ActionPerform(actionUniqueName);
             switch (actionUniqueName)
             {
-                case ActionNames.ActionAgree:
+                case Dravodor.JalmeZo.EDMS.Plugins.Routes.ActionNames.ActionAgree:
                     ActionAgree_Perform();
                     break;
-                case ActionNames.ActionNoAgree:
+                case Dravodor.JalmeZo.EDMS.Plugins.Routes.ActionNames.ActionNoAgree:
                     ActionNotAgree_Perform();
                     break;
                 // This literal must match actionAssistCompleteName in _UpdateActionAssistComplete.
                 case "ActionActionAssistComplete":
                     _ActionAssistComplete_Perform();
                     break;
-                case ActionNames.ActionToExecution:
+                case Dravodor.JalmeZo.EDMS.Plugins.Routes.ActionNames.ActionToExecution:
                     ActionToExecution_Perform();
                     break;
-                case ActionNames.ActionNotifyPointClosed:
+                case Dravodor.JalmeZo.EDMS.Plugins.Routes.ActionNames.ActionNotifyPointClosed:
                     _PointAgreeNotifyActionsManager.ActionNotifyPointClosed_Perform();
                     break;
-                case ActionNames.ActionCopyAttachmentsInRoutePoint:
+                case Dravodor.JalmeZo.EDMS.Plugins.Routes.ActionNames.ActionCopyAttachmentsInRoutePoint:
                     ActionCopyAttachmentsInRoutePoint_Perform();
                     break;
             }
         }
         #endregion Methods 
+
+        #region Signature types, user data, examination
+
+        /// <summary>Signature type of the author of an approval task (as in ApprovalAutorExecutorForm).</summary>
+        public static readonly OID APPROVAL_SIGN_TYPE_AS_AUTHOR = Dravodor.JalmeZo.DigitalSignature.SignatureTypes.TaskExecution;
+
+        /// <summary>Signature type of the executor of an approval task (as in ApprovalAutorExecutorForm).</summary>
+        public static readonly OID APPROVAL_SIGN_TYPE_AS_EXECUTOR = Dravodor.JalmeZo.DigitalSignature.SignatureTypes.ApprovalReport;
+
+        /// <summary>Signature type of the author of an execution task (as in BaseAuthorExecutorForm).</summary>
+        public static readonly OID TASK_SIGN_TYPE_AS_AUTHOR = Dravodor.JalmeZo.DigitalSignature.SignatureTypes.TaskExecution;
+
+        /// <summary>Signature type of the executor of an execution task (as in BaseAuthorExecutorForm).</summary>
+        public static readonly OID TASK_SIGN_TYPE_AS_EXECUTOR = Dravodor.JalmeZo.DigitalSignature.SignatureTypes.ExecutorReport;
+
+        private Dravodor.JalmeZo.ExternalModules.EDMS.Interfaces.UserInfo _UserInfo;
+
+        /// <summary>
+        /// Fields of the current user's EDMS data that the form reads through <see cref="UserInfo"/>.
+        /// </summary>
+        protected virtual Dravodor.JalmeZo.ExternalModules.EDMS.Interfaces.UserInfoFields UserInfoFields
+        {
+            get { return Dravodor.JalmeZo.ExternalModules.EDMS.Interfaces.UserInfoFields.None; }
+        }
+
+        /// <summary>
+        /// The current user's EDMS data (the fields of <see cref="UserInfoFields"/>), read once per form.
+        /// </summary>
+        protected Dravodor.JalmeZo.ExternalModules.EDMS.Interfaces.UserInfo UserInfo
+        {
+            get
+            {
+                if (_UserInfo == null)
+                {
+                    using (var user = (Dravodor.JalmeZo.ExternalModules.EDMS.Interfaces.IUser)Session.ExternalModuleManager.GetExternalModuleInterface(
+                        "EDMS", typeof(Dravodor.JalmeZo.ExternalModules.EDMS.Interfaces.IUser).FullName))
+                    {
+                        _UserInfo = user.GetInfo(UserInfoFields);
+                    }
+                }
+                return _UserInfo;
+            }
+        }
+
+        /// <summary>
+        /// The executor has examined the task: the examination date is set and saved once, by the
+        /// executor. Returns whether the task now counts as examined.
+        /// </summary>
+        protected virtual bool ExamineExecutor()
+        {
+            if (IsExecutorExamined)
+                return true;
+            if (!IsCurrentUserExcutor)
+                return false;
+
+            ProcessValueChanged(RoutePoint.Attributes.ExecutorExaminationDate.Tag, DateTime.MinValue,
+                ((ISessionHolder)ObjectHolder).Session.Session.UTCTime.ToLocalTime());
+            return ObjectSite.SaveObject() != ActionStatus.Failed;
+        }
+
+        /// <summary>
+        /// The route point's signatures were checked: the agree button and the warning follow the result.
+        /// </summary>
+        private void _SignatureChecker_OnSignaturesVerified(object sender, Dravodor.JalmeZo.DigitalSignature.Plugin.SignaturesVerifyEventArgs e)
+        {
+            _UpdateActionButtonsSignature();
+        }
+
+        #endregion
+
         /// <summary>
         /// Освободить все занятые ресурсы.
         /// </summary>

@@ -7,6 +7,9 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Approval
 {
     public class ApprovalExecutorFormInfo : IFormInfoOverride
     {
+        /// <summary>Actions of the form (the IFormInfo of this object model also describes them).</summary>
+        public Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands.IActionInfo[] ActionInfos => ApprovalBaseFormActions.ActionInfos;
+
         #region Properties implementation
         /// <summary>
         /// Уникальное имя формы, которое переопределяется формой
@@ -24,7 +27,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Approval
         /// </summary>
         public FormContext Context
         {
-            get { return FormContext.ForJalmeZoApplication; }
+            get { return FormContext.Inplace; }
         }
 
         /// <summary>
@@ -35,7 +38,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Approval
         {
             // Sits 150 above the default application priority, so this form ranks above forms left
             // at the default.
-            get { return FormPriority.ApplictionFormDefaultValue + 150; }
+            get { return FormPriority.Normal + 150; }
         }
 
         /// <summary>

@@ -4,6 +4,7 @@ using System.ComponentModel;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using DS;
+using SortOrder = DS.SortOrder;
 
 namespace Dravodor.JalmeZo.EDMS.Plugins.Approval
 {
@@ -155,7 +156,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Approval
 			// _ClearItems, so the container must not dispose them.
 			this._ObjectContainer.AutoDisposeQueryObjects = false;
 
-			this._ObjectsInContainer = this._ObjectContainer.QueryObjects();
+			this._ObjectsInContainer = this._ObjectContainer.QueryObjects(0, true);
 
 			this.Items.AddRange(this._ObjectsInContainer);
 

@@ -8,36 +8,25 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
-using ObjectDataManagmentUtils = Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectDataManagment;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectPropertyValueEditControl;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Coordination.Schema;
 using Dravodor.JalmeZo.EDMS.Plugins.Routes;
-using Dravodor.JalmeZo.ApplicationServer.PeopleManagement;
 using Dravodor.JalmeZo.EDMS.Plugins.Routes.BaseAuthorExecutorForm;
 using Dravodor.JalmeZo.EDMS.Plugins.Approval.Registration;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration;
 using Dravodor.JalmeZo.Cryptography;
-using Dravodor.JalmeZo.DigitalSignature.Client.JalmeZo;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using DS;
 using Dravodor.TemplateLibrary.IO;
 using Dravodor.TemplateLibrary;
 using Dravodor.JalmeZo.ExternalModules;
-using MigraDoc.DocumentObjectModel;
-using Dravodor.JalmeZo.ApplicationServer.BlackBox;
 using Dravodor.JalmeZo.Messaging.Plugin.Interfaces;
-using Dravodor.JalmeZo.ExternalModules.EmailNotifications.Interfaces;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Interfaces;
 using Dravodor.JalmeZo.DigitalSignature;
-using Dravodor.JalmeZo.DigitalSignature.Plugin.Interfaces;
-using Dravodor.JalmeZo.ApplicationServer.Interfaces.FileStore;
-using Dravodor.JalmeZo.ApplicationServer.Interfaces;
-using Dravodor.JalmeZo.Messaging.MailMessageAdapting.Interfaces;
-using Dravodor.JalmeZo.ApplicationServer.Server;
-using Dravodor.JalmeZo.QRCodes.Plugin.Interfaces;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.UserDepartmentForm;
-using Dravodor.FUIS.Forms;
+using PropertyTags = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags;
+using IAction = Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands.IAction;
 
 namespace Dravodor.JalmeZo.EDMS.Plugins.Approval
 {
@@ -170,7 +159,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Approval
 			base.InitializeActionsButtons();
 			// The Agree action is relabelled as Registration. If there is no action manager or no
 			// such action, the default label stays.
-			IAction action = this._FindActionByName(ActionNames.ActionAgree);
+			IAction action = this._FindActionByName(Dravodor.JalmeZo.EDMS.Plugins.Routes.ActionNames.ActionAgree);
 			if (action != null)
 			{
 				action.Text = Resources.ActionRegistration;
@@ -250,13 +239,13 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Approval
 			}
 			else if (base.IsNew == true)
 			{
-				this._TaskType.Value = Documents.Task.TaskType.Registration;
+				this._TaskType.Value = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Documents.Task.TaskType.Registration;
 			}
 		}
 
 		protected override void ResolveTaskType()
 		{
-			this._TaskType.Value = Documents.Task.TaskType.Registration;
+			this._TaskType.Value = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Documents.Task.TaskType.Registration;
 		}
 
 		protected override void InitializeControls()

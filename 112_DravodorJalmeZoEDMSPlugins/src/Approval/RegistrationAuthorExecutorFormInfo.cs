@@ -17,12 +17,12 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Approval
 
 		public FormContext Context
 		{
-			get { return FormContext.DefaultShelf; }
+			get { return FormContext.Inplace; }
 		}
 
 		public FormPriority Priority
 		{
-			get { return FormPriority.System; }
+			get { return FormPriority.Normal; }
 		}
 
 		public IForm CreateInstance()

@@ -4,29 +4,16 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using DS;
-using DS.Extensions.Text;
 
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Managers;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ObjectModel;
-using Dravodor.JalmeZo.ObjectModel.Common;
-using Dravodor.JalmeZo.ObjectModel.Common.Factories;
-using Dravodor.JalmeZo.ObjectModel.Common.Objects;
-using Dravodor.JalmeZo.ObjectModel.Common.Plugins;
-using Dravodor.JalmeZo.ObjectModel.Common.Security;
-using Dravodor.JalmeZo.ObjectModel.Common.ViewSite;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.ViewSite;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.DocumentRegistration;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.EDMS;
-using Dravodor.JalmeZo.ObjectModel.Extension.OID.Collections;
-using Dravodor.JalmeZo.ObjectModel.Extension.OID.Factories;
 
 using Dravodor.JalmeZo.EDMS.Plugins.Approval.Registration;
-using Dravodor.JalmeZo.EDMS.Plugins.Approval.ResourcesLibrary;
 using Dravodor.JalmeZo.EDMS.Plugins.Routes;
 
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Coordination.Schema;

@@ -2,9 +2,7 @@
 
 
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
-using Dravodor.JalmeZo.Forms.RegistrationForm.Plugins;
 using System.Drawing;
-using Dravodor.JalmeZo.Forms.RegistrationForm;
 
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
 
@@ -17,6 +15,9 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Approval
 	/// </summary>
 	public class RegistrationFormInfo : IFormInfoOverride
 	{
+	    /// <summary>Actions of the form (the IFormInfo of this object model also describes them).</summary>
+	    public Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands.IActionInfo[] ActionInfos => ApprovalBaseFormActions.ActionInfos;
+
 		/// <summary>
 		/// Fixed literal, unlike the type-derived key of the contact editor, so renaming the form
 		/// class leaves the registered key unchanged.
@@ -27,7 +28,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Approval
 
 		public FormContext Context
 		{
-			get { return FormContext.Form; }
+			get { return FormContext.Inplace; }
 		}
 
 		public FormPriority Priority

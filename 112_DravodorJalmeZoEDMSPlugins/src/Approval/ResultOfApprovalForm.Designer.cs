@@ -31,7 +31,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Approval
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(ResultOfApprovalForm));
             this._GroupBox = new System.Windows.Forms.GroupBox();
             this._SplitContainer = new System.Windows.Forms.SplitContainer();
-            this._ComboBoxContainerView_Version = new Dravodor.JalmeZo.EDMS.Plugins.ComboBoxContainerView(this.components);
+            this._ComboBoxContainerView_Version = new Dravodor.JalmeZo.EDMS.Plugins.Approval.ComboBoxContainerView(this.components);
             this._Label_Version = new System.Windows.Forms.Label();
             this._ObjectContainerControl = new Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer.ObjectContainerControl();
             this._GroupBox.SuspendLayout();

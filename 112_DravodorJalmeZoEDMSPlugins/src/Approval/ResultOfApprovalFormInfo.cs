@@ -23,13 +23,13 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Approval
         {
             // Opened in the context of a single object, for the two signature categories listed in
             // CategoryNames.
-            get { return FormContext.Object; }
+            get { return FormContext.Inplace; }
         }
 
         ///<summary>Form priority.</summary>
         public FormPriority Priority
         {
-            get { return FormPriority.Highest; }
+            get { return FormPriority.High; }
         }
 
         ///<summary>Creates an instance of the form.</summary>

@@ -2,8 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 using DS;
-using Dravodor.JalmeZo.EDMS.Plugins.Routes.ResultOfApproval;
-using Dravodor.JalmeZo.EDMS.UI;
 using Dravodor.JalmeZo.ObjectModel;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
@@ -16,7 +14,7 @@ using Dravodor.JalmeZo.EDMS.Plugins.Routes;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Coordination.Schema;
 using Dravodor.JalmeZo.ExternalModules.EDMS.DocumentSignature.Schema;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
-using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Documents;
+using static Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Documents;
 using Dravodor.JalmeZo.QRCodes.Plugin;
 using Dravodor.JalmeZo.QRCodes.Plugin.Data;
 using Dravodor.JalmeZo.QRCodes.Plugin.Data.EncodedImage;
@@ -29,6 +27,7 @@ using Dravodor.JalmeZo.ExternalModules.EDMS.QRCodes.Schema;
 using Dravodor.FUIS.ErrorUI;
 using Dravodor.JalmeZo.EDMS.Plugins.Routes.AccompliceInplaceForm;
 using Dravodor.TemplateLibrary;
+using Groups = Dravodor.JalmeZo.ExternalModules.EDMS.DocumentSignature.Schema.Groups;
 
 namespace Dravodor.JalmeZo.EDMS.Plugins.Approval
 {
@@ -238,9 +237,9 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Approval
             // license value keeps it off.
             if (!string.IsNullOrEmpty(barcodingLicenseValue) && bool.TryParse(barcodingLicenseValue, out barcodingAvailable) && barcodingAvailable && IsCurrentUserExcutor)
             {
-                IPropertyValueHolder[] props = Session.GetObjectProperties(GlobalSettings.ObjectID,
+                IPropertyValueHolder[] props = Session.GetObjectProperties(Dravodor.JalmeZo.ExternalModules.EDMS.QRCodes.Schema.GlobalSettings.ObjectID,
                                                              new DS.TPropertyTag[] {
-                                                                GlobalSettings.Attributes.ShowSignAndPDFGenerateCommand.Tag
+                                                                Dravodor.JalmeZo.ExternalModules.EDMS.QRCodes.Schema.GlobalSettings.Attributes.ShowSignAndPDFGenerateCommand.Tag
                                                              });
                 // If the global setting is missing, the command stays hidden even when licensed.
                 if (props != null && props.Length > 0 && props[0].Exists)
@@ -278,7 +277,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Approval
             base.InitializeActionsButtons();
             // The agree action is relabelled as signing. Its text and description are the same
             // string.
-            IAction item = _FindActionByName(ActionNames.ActionAgree);
+            IAction item = _FindActionByName(Dravodor.JalmeZo.EDMS.Plugins.Routes.ActionNames.ActionAgree);
             if (item != null)
                 item.Text = item.Description = Resources.SignPerform;
         }

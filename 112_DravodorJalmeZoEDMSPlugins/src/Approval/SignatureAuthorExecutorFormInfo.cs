@@ -30,14 +30,14 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Approval
 		/// </summary>
         public FormContext Context
         {
-            get { return FormContext.Document; }
+            get { return FormContext.Inplace; }
         }
 		/// <summary>
 		/// Приоритет формы
 		/// </summary>
         public FormPriority Priority
         {
-            get { return FormPriority.Default; }
+            get { return FormPriority.Normal; }
         }
 
         /// <summary>

@@ -30,7 +30,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Approval
             // The chained assignment gives the text and the description the same value.
             ActionAgree.Text = ActionAgree.Description = Resources.Signed;
 
-            RenameAction(ActionNames.ActionNotifyPointClosed, Resources.ActionNotifyPointClosedTextForSignatureAuthorForm, Resources.ActionNotifyPointClosedTextForSignatureAuthorForm);
+            RenameAction(Dravodor.JalmeZo.EDMS.Plugins.Routes.ActionNames.ActionNotifyPointClosed, Resources.ActionNotifyPointClosedTextForSignatureAuthorForm, Resources.ActionNotifyPointClosedTextForSignatureAuthorForm);
         }
 
         #region FormTypeDecomposition
@@ -85,7 +85,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Approval
             }
 
             // Signers are limited to the document-signing group for new and existing tasks alike.
-            _Executor.ContentsRestriction = ObjectReferenceEditorBaseControl.GetUserGroupRestriction(ExternalModules.BusinessLogic.DocumentSignature.Schema.Groups.AuthorityDocumentsSign.OID, ObjectHolder.Session);
+            _Executor.ContentsRestriction = Dravodor.JalmeZo.ObjectModel.Data.Restriction.UsersAndGroups.GetUserGroupRestriction(ExternalModules.BusinessLogic.DocumentSignature.Schema.Groups.AuthorityDocumentsSign.OID, ObjectHolder.Session);
         }
 
         private void _HideResultOfApproval()

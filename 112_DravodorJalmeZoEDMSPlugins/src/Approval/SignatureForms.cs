@@ -8,6 +8,9 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Approval
 {
     public class SignatureExecutorFormInfo : IFormInfoOverride, IFormInfo, IExtensionContextInfo
     {
+        /// <summary>Actions of the form (the IFormInfo of this object model also describes them).</summary>
+        public Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands.IActionInfo[] ActionInfos => ApprovalBaseFormActions.ActionInfos;
+
         #region IFormInfoOverride Members
 
         /// <summary>
@@ -25,7 +28,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Approval
 
         public FormContext Context
         {
-            get { return FormContext.Object; }
+            get { return FormContext.Inplace; }
         }
 
         public FormPriority Priority
@@ -89,6 +92,9 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Approval
 
     public class SignatureAutorFormInfo : IFormInfoOverride, IFormInfo, IExtensionContextInfo
     {
+        /// <summary>Actions of the form (the IFormInfo of this object model also describes them).</summary>
+        public Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands.IActionInfo[] ActionInfos => ApprovalBaseFormActions.ActionInfos;
+
         #region IFormInfoOverride Members
 
         public string[] OverridenFromsUniqueNames
@@ -102,7 +108,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Approval
 
         public FormContext Context
         {
-            get { return FormContext.Object; }
+            get { return FormContext.Inplace; }
         }
 
         public FormPriority Priority

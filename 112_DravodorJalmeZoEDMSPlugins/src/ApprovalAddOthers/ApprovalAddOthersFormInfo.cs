@@ -24,7 +24,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.ApprovalAddOthers
         ///<summary>Form context.</summary>
         public FormContext Context
         {
-            get { return FormContext.Object; }
+            get { return FormContext.Inplace; }
         }
 
         ///<summary>Form priority.</summary>

@@ -20,7 +20,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Assistants
         #region IFormInfo
         public FormContext Context
         {
-            get{return FormContext.ModifyDocumentCard;}
+            get{return FormContext.Inplace;}
         }
 
         public FormPriority Priority

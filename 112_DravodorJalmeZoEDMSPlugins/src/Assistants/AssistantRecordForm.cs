@@ -14,6 +14,7 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.DocumentCard;
 using Dravodor.FUIS;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Assistants;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
+using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
 
 namespace Dravodor.JalmeZo.EDMS.Plugins.Assistants
 {
@@ -95,7 +96,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Assistants
                 // The record is saved first. A cancelled save aborts the action, so no group
                 // change is made for an unsaved record.
                 var saveStatus = base.ObjectSite.SaveObject();
-                if (saveStatus == ActionStatus.Cancel)
+                if (saveStatus == ActionStatus.Failed)
                     return;
                 
                 // ответственный представителя

@@ -13,13 +13,9 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
-using Dravodor.JalmeZo.ObjectModel.Search;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using System.Windows.Forms;
 using Dravodor.JalmeZo.EDMS.Plugins;
-using JalmeZoApplicationServerDotNetProxyStubs;
-using JalmeZoApplicationServerDotNetProxyStubs.Available;
-using JalmeZoApplicationServerDotNetProxyStubs.Available.Stubs;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectPropertyValueEditControl;
 
 namespace Dravodor.JalmeZo.EDMS.Plugins.Assistants
@@ -49,7 +45,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Assistants
         #region  Члены IFormInfo
         public FormContext Context
         {
-            get { return FormContext.ExternalModule; }
+            get { return FormContext.Inplace; }
         }
 
         public FormPriority Priority

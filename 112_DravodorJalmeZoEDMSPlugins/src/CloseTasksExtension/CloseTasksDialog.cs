@@ -98,7 +98,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.CloseTasksExtension
             // The order of these Add calls fixes the column indices used throughout. 0 is the
             // tick, 1 the category image, 2 the executor, 3 the report date, 4 the report text, 5
             // the document content and 6 the deadline.
-            field = this._ObjectContainer.Columns.Add(null, typeof(DataGridViewCheckBoxColumn));
+            field = this._ObjectContainer.Columns.Add((IAttributeDescriptionHolder)null, typeof(DataGridViewCheckBoxColumn));
             field.DataGridViewColumn.AutoSizeMode = DataGridViewAutoSizeColumnMode.AllCellsExceptHeader;
 
             this._ObjectContainer.Columns.Add(

@@ -58,7 +58,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.CloseTasksExtension
                     // Only tasks without a real finish date are offered, so tasks already closed
                     // never reach the dialog and are not stamped a second time.
                     taskContainer.Restriction = new TableRestrictionHelper(
-                            TableRestrictionHelper.RestrictionOperation.Not,
+                            DS.resNOT.ConstVal,
                             new ExistRestrictionHelper(PropertyTags.CA_Task.EDMS_FIELD_DATE_FINISH_DEADLINE_REAL)).
                         GetTableRestriction();
 
@@ -142,7 +142,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.CloseTasksExtension
         {
             // The command is offered only in document and document collection views; returning
             // false tells the host nothing was installed here.
-            if (viewContext != ViewContext.DocumentView && viewContext != ViewContext.DocumentCollectionView)
+            if (viewContext != ViewContext.InplaceForm && viewContext != ViewContext.ObjectBrowser)
             {
                 return false;
             }

@@ -19,6 +19,7 @@ using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectPropertyValueEditControl;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.UserDepartmentForm;
 using Attributes = Dravodor.JalmeZo.ExternalModules.EDMS.Controllable.Schema.Controllable.Attributes;
+using Employee = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Employee;
 namespace Dravodor.JalmeZo.EDMS.Plugins.Controllable
 {
     [System.ComponentModel.ToolboxItem(false)]
@@ -71,7 +72,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Controllable
             if (_WarningControlHelper == null)
             {
                 _WarningControlHelper = new AdditionalInformationControlHelper(Parent);
-                _WarningControlHelper.GetAdditionalInformationControl(AdditionalInformationImageType.Information).ApplyFont();
+                Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.FontApplier.ApplyFont(_WarningControlHelper.GetAdditionalInformationControl(AdditionalInformationImageType.Information));
             }
         }
 
@@ -173,7 +174,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Controllable
                 // call.
                 if (_MonitorUsers == null)
                 {
-                    _MonitorUsers = _UsersAndDepartmentsManager2.SearchUsers(SearchFields.Any, null,
+                    _MonitorUsers = _UsersAndDepartmentsManager2.SearchUsers(SearchFields.AllFields, null,
                                                                       OID.Unspecified, Groups.Monitors);
                 }
              
@@ -203,7 +204,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Controllable
         public InplaceForm()
         {
             this.InitializeComponent();
-            this.ApplyFont();
+            Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.FontApplier.ApplyFont(this);
         }
 
 

@@ -36,7 +36,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Controllable
 		{
 			get
 			{
-				return FormContext.ObjectView;
+				return FormContext.Inplace;
 			}
 		}
 
@@ -44,7 +44,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Controllable
 		{
 			get
 			{
-				return FormPriority.Middle;
+				return FormPriority.Normal;
 			}
 		}
 

@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using System.Windows.Forms.Layout;
-using DS = JalmeZoApplicationServerDotNetProxyStubs;
 using GuiDS = Dravodor.JalmeZo.ObjectModel.DataRepresentation;
 using GuiView = Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
 using ExternalModules = Dravodor.JalmeZo.ExternalModules;

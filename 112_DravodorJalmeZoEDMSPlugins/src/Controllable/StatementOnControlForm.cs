@@ -4,7 +4,6 @@ using System.Windows.Forms.Layout;
 using GuiDS = Dravodor.JalmeZo.ObjectModel.DataRepresentation;
 using GuiView = Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
 using ExternalModules = Dravodor.JalmeZo.ExternalModules;
-using DS = JalmeZoApplicationServerDotNetProxyStubs;
 using Dravodor.FUIS.Controls.AdditionalInformation;
 using Dravodor.TemplateLibrary;
 using Dravodor.JalmeZo.ObjectModel.Data;
@@ -202,7 +201,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Controllable
                     // The group search runs at most once per activation; ActivateRoutine resets
                     // _MonitorUsers to null so a reopened form searches again.
                     if (this._UsersAndDepartmentsManager2 != null && this._MonitorUsers == null) {
-                        this._MonitorUsers = this._UsersAndDepartmentsManager2.SearchUsers(ExternalModules.BusinessLogic.UsersAndDepartments.SearchFields.None, null, JalmeZo.ApplicationServer.Converters.OID.Unspecified, ExternalModules.EDMS.Schema.Groups.Monitors);
+                        this._MonitorUsers = this._UsersAndDepartmentsManager2.SearchUsers(ExternalModules.BusinessLogic.UsersAndDepartments.SearchFields.AllFields, null, JalmeZo.ApplicationServer.Converters.OID.Unspecified, ExternalModules.EDMS.Schema.Groups.Monitors);
                     }
 
                     if (this._MonitorUsers != null && this._MonitorUsers.Length == 1 && this._MonitorUsers[0] != null) {

@@ -39,7 +39,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Controllable
         {
             get
             {
-                return ObjectModel.DataRepresentation.Plugins.Forms.FormPriority.Plugin750;
+                return ObjectModel.DataRepresentation.Plugins.Forms.FormPriority.BelowNormal;
             }
         }
 

@@ -1,10 +1,8 @@
 using System.ComponentModel;
 using System.Windows.Forms;
-using Dravodor.JalmeZo.ObjectModel.DravodorDataAccess;
 using Dravodor.JalmeZo.ObjectModel;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Grid;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
 using Dravodor.JalmeZo.ObjectModel.Data;
 

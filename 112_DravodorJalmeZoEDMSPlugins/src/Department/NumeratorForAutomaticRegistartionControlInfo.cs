@@ -7,6 +7,9 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Department
 {
     public class NumeratorForAutomaticRegistartionControlInfo : IFormInfoOverride
     {
+        /// <summary>Actions of the form (the IFormInfo of this object model also describes them).</summary>
+        public Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands.IActionInfo[] ActionInfos => null;
+
         /// <summary>
         /// The full type name of the control, so the registered name always tracks the control
         /// class.
@@ -18,7 +21,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Department
         /// </summary>
         public string[] OverridenFromsUniqueNames { get { return null; } }
 
-        public FormContext Context { get { return FormContext.Custom; } }
+        public FormContext Context { get { return FormContext.InplaceContainer; } }
 
         public FormPriority Priority { get { return FormPriority.Normal; } }
 

@@ -17,7 +17,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.DocumentExecution
         /// <seealso cref="Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms.FormContext"/>
         public Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms.FormContext Context
         {
-            get { return Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms.FormContext.EDMSDocumentUI; }
+            get { return Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms.FormContext.Inplace; }
         }
 
         /// <summary>

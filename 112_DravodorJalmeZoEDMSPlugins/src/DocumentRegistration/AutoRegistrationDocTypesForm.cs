@@ -6,50 +6,31 @@ using System.Windows.Forms.Design;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration.Schema;
 using Dravodor.JalmeZo.ObjectModel.Data;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Controls.Objects;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Exceptions;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Forms;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Managers;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Extensions;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer;
-using Dravodor.JalmeZo.ObjectModel.Events;
-using Dravodor.JalmeZo.ObjectModel.Serialization;
-using Dravodor.JalmeZo.ObjectModel.ObjectsSearchingModel.Criterions;
-using DS = Dravodor.JalmeZo.ApplicationServer.Converters.DataStructs;
-using SS = Dravodor.JalmeZo.EDMS.Schema;
-using FS = Dravodor.JalmeZo.Framework.Schema;
-using Dravodor.JalmeZo.ObjectModel.Data.Defines;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Controls;
 using System.Collections.Generic;
 using TL = Dravodor.TemplateLibrary;
 using System;
-using Dravodor.JalmeZo.ObjectModel.Searching;
 
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer.PreviewInplaceContainerForm;
 
 using System.Linq;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Controls.Objects.TabViews;
 using PO = Dravodor.JalmeZo.ObjectModel;
-using QSCr = Dravodor.JalmeZo.ObjectModel.ObjectsSearchingModel.Criterions;
 
-using Dravodor.FUIS.CommonUI.InputDataUI;
 
-using Dravodor.JalmeZo.ObjectModel.Data.PropertyHolder;
-using SR = Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectRegistration;
 
 
 
 using Dravodor.JalmeZo.EDMS.Plugins.Data.DocumentProject;
 
 
-using Dravodor.JalmeZo.ExternalModules.EmailNotifications.Interfaces;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Selector;
 
 using Dravodor.FUIS.ErrorUI;
+using InplaceForm = Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer.InplaceForm;
 
 
 namespace Dravodor.JalmeZo.EDMS.Plugins.DocumentRegistration

@@ -27,7 +27,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.DocumentRegistration
             get
             {
                 // The form is declared for the edit context.
-                return FormContext.Edit;
+                return FormContext.Inplace;
             }
         }
 

@@ -4,7 +4,6 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
 
 using JalmeZoview = Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
-using EDMSviewRegistr = Dravodor.JalmeZo.ExternalModules.EDMS.DataRepresentation.View.DocumentRegistration;
 
 namespace Dravodor.JalmeZo.EDMS.Plugins.DocumentRegistration
 {
@@ -14,6 +13,9 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.DocumentRegistration
     /// </summary>
     public class HiddenRegistrationFormInfo : IFormInfo
     {
+        /// <summary>Actions of the form (the IFormInfo of this object model also describes them).</summary>
+        public Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands.IActionInfo[] ActionInfos => null;
+
         /// <summary>
         /// Уникальное имя типа формы
         /// </summary>
@@ -26,7 +28,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.DocumentRegistration
         {
             get
             {
-                return FormContext.ForJalmeZoApplication;
+                return FormContext.Hidden | FormContext.Inplace;
             }
         }
 
@@ -37,7 +39,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.DocumentRegistration
         {
             get
             {
-                return FormPriority.ApplictionFormDefaultValue;
+                return FormPriority.Normal;
             }
         }
 

@@ -3,26 +3,20 @@ using System.Windows.Forms;
 using Dravodor.JalmeZo.Cryptography;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.DigitalSignature;
-using Dravodor.JalmeZo.ApplicationServer.Converters.OID;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.OID;
 using System.ComponentModel;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Category;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Forms;
-using Dravodor.JalmeZo.ObjectModel.Rights;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
-using Dravodor.JalmeZo.ObjectModel.Static;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration.Schema;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Registration;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.DocumentCard;
-using Dravodor.JalmeZo.ObjectModel.Exceptions;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Document.Schema;
 using Dravodor.JalmeZo.EDMS.Plugins.Documents;
 using Dravodor.TemplateLibrary;
-using Dravodor.JalmeZo.ApplicationServer.Schema;
 using DS;
 
 namespace Dravodor.JalmeZo.EDMS.Plugins.DocumentRegistration
@@ -38,7 +32,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.DocumentRegistration
         private IInplaceFormView _DocumentForm;
         private bool _DocumentFormSubcribed = false;
         private IDocumentCardInplaceForm _DocumentCardForm;
-        private RegistrationHelper _RegistrationHelper;
+        private Documents.RegistrationHelper _RegistrationHelper;
 
         public override System.Windows.Forms.Control Control
         {
@@ -136,7 +130,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.DocumentRegistration
             // Guards against creating a second helper for the same card.
             if (null == _RegistrationHelper)
             {
-                _RegistrationHelper = new RegistrationHelper(this.ObjectHolder, _DocumentCardForm, "RegistrationDocumentPhantomForm");
+                _RegistrationHelper = new Documents.RegistrationHelper(this.ObjectHolder, _DocumentCardForm, "RegistrationDocumentPhantomForm");
 
                 System.Diagnostics.Trace.WriteLine("RegistrationDocumentPhantomForm: _RegistrationHelper created for " +
                     " id:" + this.ObjectHolder.Id.ToStringRepresentation() + " (" + this.ObjectHolder.Category.Name + ")");

@@ -20,13 +20,13 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.DocumentRegistration
         {
             // Creation only, without Editing. This matches Init, which returns at once for
             // existing objects.
-            get { return FormContext.Internal | FormContext.Creation; }
+            get { return FormContext.Hidden | FormContext.Inplace; }
         }
 
         public FormPriority Priority
         {
             // Highest priority among forms of the category.
-            get { return FormPriority.Highest; }
+            get { return FormPriority.High; }
         }
 
         public IForm CreateInstance()

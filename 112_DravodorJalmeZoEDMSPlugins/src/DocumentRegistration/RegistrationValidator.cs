@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using DS = Declarative.Services;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.DocumentRegistration;

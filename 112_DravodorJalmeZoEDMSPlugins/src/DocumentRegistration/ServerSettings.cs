@@ -1,6 +1,5 @@
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
-using Dravodor.JalmeZo.Kernel.BusinessLogic.ToolInterface;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Settings;
 
 namespace Dravodor.JalmeZo.EDMS.Plugins.DocumentRegistration

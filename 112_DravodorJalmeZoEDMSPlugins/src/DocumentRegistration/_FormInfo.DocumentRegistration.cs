@@ -1,28 +1,15 @@
-using Dravodor.JalmeZo.IPI.Dialogs;
-using Dravodor.JalmeZo.ObjectModel.Static;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.CategoryAttributes;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
-using Dravodor.JalmeZo.ObjectModel.ForSerialization;
 using System.Collections.Generic;
-using Dravodor.JalmeZo.ApplicationServer.UserAccounts;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
-using Dravodor.JalmeZo.ObjectModel.Globalization;
-using Dravodor.JalmeZo.ObjectModel.Rights;
 using System.Windows;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Category.Search;
-using Dravodor.JalmeZo.ObjectModel.Exceptions;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Forms;
 using Dravodor.JalmeZo.ObjectModel.Data;
-using Dravodor.JalmeZo.ApplicationServer.Schema;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.DocumentCard;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Document.Schema;
-using Dravodor.JalmeZo.ObjectModel.Client;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Registration;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 
 namespace Dravodor.JalmeZo.EDMS.Plugins.DocumentRegistration
@@ -43,7 +30,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.DocumentRegistration
         public FormContext Context
         {
             // Attaches the form both when a card of the category is created and when it is edited.
-            get { return FormContext.Internal | FormContext.Creation | FormContext.Editing; }
+            get { return FormContext.Hidden | FormContext.Inplace; }
         }
 
         public FormPriority Priority

@@ -3,18 +3,16 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Configuration;
 using System.Windows.Forms;
-using ApplicationServerDotNetProxyStubs;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.PersistentLock;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.Cryptography;
 using Dravodor.JalmeZo.DigitalSignature;
 using Dravodor.JalmeZo.DigitalSignature.Sign;
 using Dravodor.JalmeZo.ExternalModules.EDMS.DocumentSignature.Schema;
-using Dravodor.JalmeZo.ExternalModules.EDMS.StoragesOfDocumentSignatures.Schema;
 using Dravodor.JalmeZo.EDMS.Plugins.Data.DocumentSignature;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Exceptions;
@@ -227,7 +225,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.DocumentSignature
                         var id = ObjectHolder.Id;
                         using (var objectHolder = Session.OpenObject(id))
                         {
-                            var manager = new Dravodor.JalmeZo.DigitalSignature.Client.Sign.Manager(
+                            var manager = new Dravodor.JalmeZo.DigitalSignature.Sign.Manager(
                                 Session);
                             manager.TestSign();
                             manager.Sign(objectHolder, OID.Unspecified, false);
@@ -238,7 +236,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.DocumentSignature
                 {
                     // A removed card is taken as the user cancelling, so it returns without
                     // showing an error.
-                    if (!ex.Status.HasFlag(CryptographyStatus.CardRemovedError))
+                    if (!ex.Status.HasFlag(Dravodor.JalmeZo.Cryptography.Inter.ExceptionStatus.DisplayingNotRequired))
                         ExceptionForm.ShowException(ex.Message, ex.ToString(), Text);
                     return;
                 }
@@ -249,7 +247,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.DocumentSignature
                 }
                 catch (Exception ex)
                 {
-                    ExceptionForm.ShowException(ex.GetExceptionMessage(Session), ex.ToString(),
+                    ExceptionForm.ShowException(Dravodor.JalmeZo.ObjectModel.DataRepresentation.Exceptions.ExceptionHelper.GetExceptionMessage(ex, Session), ex.ToString(),
                                                 Resource.ActionSignDescription);
                     return;
                 }
@@ -268,7 +266,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.DocumentSignature
                 }
                 catch (JalmeZoObjectLockedException exception)
                 {
-                    UIException.ShowJalmeZoObjectLockedException(ObjectHolder.Session, exception,
+                    Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.UIException.ShowJalmeZoObjectLockedException(ObjectHolder.Session, exception,
                                                                  Resource.AccessDenied);
                 }
                 catch (AccessDenied exception)
@@ -300,7 +298,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.DocumentSignature
                         var id = ObjectHolder.Id;
                         using (var objectHolder = Session.OpenObject(id))
                         {
-                            var manager = new Dravodor.JalmeZo.DigitalSignature.Client.
+                            var manager = new Dravodor.JalmeZo.DigitalSignature.
                                 Sign.Manager(Session);
                             manager.TestSign();
                             manager.Sign(objectHolder, OID.Unspecified, false);
@@ -309,7 +307,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.DocumentSignature
                 }
                 catch (CryptographyException ex)
                 {
-                    if (!ex.Status.HasFlag(CryptographyStatus.CardRemovedError))
+                    if (!ex.Status.HasFlag(Dravodor.JalmeZo.Cryptography.Inter.ExceptionStatus.DisplayingNotRequired))
                         ExceptionForm.ShowException(ex.Message, ex.ToString(), Text);
                     return;
                 }
@@ -320,7 +318,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.DocumentSignature
                 }
                 catch (Exception ex)
                 {
-                    ExceptionForm.ShowException(ex.GetExceptionMessage(Session), ex.ToString(),
+                    ExceptionForm.ShowException(Dravodor.JalmeZo.ObjectModel.DataRepresentation.Exceptions.ExceptionHelper.GetExceptionMessage(ex, Session), ex.ToString(),
                                                 Resource.ActionSignDescription);
                     return;
                 }
@@ -376,7 +374,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.DocumentSignature
                 }
                 catch (JalmeZoObjectLockedException exception)
                 {
-                    UIException.ShowJalmeZoObjectLockedException(ObjectHolder.Session, exception,
+                    Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.UIException.ShowJalmeZoObjectLockedException(ObjectHolder.Session, exception,
                                                                  Resource.AddingEntries);
                 }
                 finally

@@ -8,7 +8,6 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
 using System.Drawing;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer;
 using System.Windows.Forms;
-using Dravodor.JalmeZo.ApplicationServer.Interfaces;
 using Dravodor.JalmeZo.ExternalModules.EDMS.DocumentSignature.Schema;
 
 namespace Dravodor.JalmeZo.EDMS.Plugins.DocumentSignature
@@ -29,7 +28,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.DocumentSignature
 
         public FormContext Context
         {
-            get { return FormContext.Under_EDMS; }
+            get { return FormContext.InplaceContainer; }
         }
 
         public IForm CreateInstance()
@@ -49,7 +48,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.DocumentSignature
 
         public FormPriority Priority
         {
-            get { return FormPriority.Highest; }
+            get { return FormPriority.High; }
         }
 
         #endregion

@@ -3,9 +3,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 
 using Dravodor.TemplateLibrary;
-using Dravodor.JalmeZo.EDMS.Plugins.Data.Security;
 
-using Dravodor.JalmeZo.ApplicationServer.Interfaces.ExternalModules.PhysicalPerson;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
 
 using Dravodor.JalmeZo.ExternalModules.EDMS.DocumentSignature.Schema;
@@ -20,11 +18,9 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.UserDepartmentForm;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectPropertyValueEditControl;
 using DS;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectPropertyValueValidation;
 
 using Dravodor.JalmeZo.EDMS.Plugins.Data.DocumentSignature;
 
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Interfaces.Users;
 
 using Dravodor.JalmeZo.EDMS.Plugins.Data;
 
@@ -261,8 +257,8 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.DocumentSignature
                     // The cast assumes an author is selected; the value can be null if the
                     // selection is cleared.
                     OID AuthorOID = (OID)_Author.Value;
-                    PropertyRestrictionHelper AuthorHelper = new PropertyRestrictionHelper(Signature.Attributes.SignatureAuthor.Tag, AuthorOID, RelationalOperations.Eq);
-                    TableRestrictionHelper documentSignaturesHelper = new TableRestrictionHelper(Quantifiers.All, AuthorHelper);
+                    PropertyRestrictionHelper AuthorHelper = new PropertyRestrictionHelper(Signature.Attributes.SignatureAuthor.Tag, AuthorOID, DS.relopEQ.ConstVal);
+                    TableRestrictionHelper documentSignaturesHelper = new TableRestrictionHelper(DS.resAND.ConstVal, AuthorHelper);
                     // Finds signatures among the document's signature list whose author equals the
                     // chosen author.
                     OID[] signautres = Session.ObjectDataManager.GetChildren(new OID[] { DocumentSignatureOID }, new TPropertyTag[] { DocumentWithSignature.Attributes.DocumentSignatures.Tag }, documentSignaturesHelper);

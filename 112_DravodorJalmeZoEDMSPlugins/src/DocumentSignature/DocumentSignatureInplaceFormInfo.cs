@@ -49,7 +49,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.DocumentSignature
         public FormPriority Priority
         {
             // Lowest priority lets any other in-place form for this category take precedence.
-            get { return FormPriority.Lowest; }
+            get { return FormPriority.Low; }
         }
 
         #endregion

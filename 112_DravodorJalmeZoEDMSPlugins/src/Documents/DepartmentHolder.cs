@@ -1,4 +1,3 @@
-using DS = Dravodor.JalmeZo.ApplicationServer.DataStructures;
 
 namespace Dravodor.JalmeZo.EDMS.Plugins.Documents
 {

@@ -1,10 +1,8 @@
 using System;
 using FUIS = Dravodor.FUIS;
-using DS = global::Dravodor.JalmeZo.ApplicationServer.Schema;
 using Converters = Dravodor.JalmeZo.ApplicationServer.Converters;
 using ObjectModel = Dravodor.JalmeZo.ObjectModel;
 using System.Windows.Forms;
-using Attributes = Dravodor.JalmeZo.ObjectModel.Data.Attributes;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
 using Data = Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Interfaces;
@@ -15,6 +13,7 @@ using TemplateLibrary = global::Dravodor.TemplateLibrary;
 namespace Dravodor.JalmeZo.EDMS.Plugins.Documents
 {
     using Schema = global::Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
+    using Data = Dravodor.JalmeZo.ObjectModel.Data;
 
     /// <summary>
     /// Форма для документов, подчиненных от общего документа подсистемы.

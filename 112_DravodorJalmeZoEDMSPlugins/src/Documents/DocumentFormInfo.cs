@@ -12,6 +12,9 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Documents
     /// </summary>
     class DocumentFormInfo : IFormInfoOverride
     {
+        /// <summary>Actions of the form (the IFormInfo of this object model also describes them).</summary>
+        public Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands.IActionInfo[] ActionInfos => DocumentFormActions.ActionInfos;
+
         /// <summary>
         /// Уникальное имя формы, которое переопределяется формой
         /// <seealso cref="IFormInfoOverride"/>
@@ -34,7 +37,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Documents
         {
             get
             {
-                return FormContext.ForJalmeZoApplication;
+                return FormContext.Inplace;
             }
         }
 
@@ -46,7 +49,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Documents
         {
             get
             {
-                return FormPriority.ApplictionFormDefaultValue;
+                return FormPriority.Normal;
             }
         }
 

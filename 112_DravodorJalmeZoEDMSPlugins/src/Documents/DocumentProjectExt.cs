@@ -7,7 +7,6 @@ using Dravodor.JalmeZo.ExternalModules.PhysicalPerson.Interfaces;
 using Dravodor.JalmeZo.ObjectModel;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.Data.ExternalModules;
-using Dravodor.JalmeZo.ObjectModel.Data.Interfaces;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
@@ -17,7 +16,8 @@ using Dravodor.TemplateLibrary;
 using Dravodor.JalmeZo.ApplicationServer.VersionsManagement.Schema;
 using Dravodor.JalmeZo.Versioning.Plugin.Documents.Forms.NewVersionDialog;
 using Dravodor.JalmeZo.Versioning.Plugin.VersionsManagement.NewVersionDialog;
-using DS = JalmeZoDomainServices.JalmeZoDomainServices;
+using DocumentProjectState = Dravodor.JalmeZo.ExternalModules.EDMS.DocumentProjectState;
+using IDocumentProjectManagement2 = Dravodor.JalmeZo.ExternalModules.EDMS.IDocumentProjectManagement2;
 
 namespace Dravodor.JalmeZo.EDMS.Plugins.Documents
 {
@@ -35,7 +35,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Documents
     {
       // Only workspace and search views get the button; without a main toolbar there is nowhere to
       // place it, so installation is refused.
-      if ((viewContext != ViewContext.Workspace && viewContext != ViewContext.Search) ||
+      if ((viewContext != ViewContext.ObjectBrowser && viewContext != ViewContext.WindowForm) ||
            toolStripProvider.MainToolStrip == null)
         return false;
 
@@ -242,13 +242,13 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Documents
         if (!__ProjectState.HasValue)
         {
           // A new object has no server state yet, so its state is inferred from the folder it is
-          // created in: "Projects" means chief performer, any other folder means consideration.
+          // created in: "Projects" means a project the current user creates, any other folder means no project.
           if (_ObjectHolder.IsNew)
           {
             if (this.GetParentFolderUniqName() == FOLDER_NAME_PROJECTS)
-              __ProjectState = DocumentProjectState.PROJECT_STATE_CHIEF_PERFORMER;
+              __ProjectState = DocumentProjectState.CreatingProject | DocumentProjectState.ProjectIsCreatedByMe;
             else
-              __ProjectState = DocumentProjectState.PROJECT_STATE_CONSIDERATION;
+              __ProjectState = DocumentProjectState.NotInProject;
           }
           else
           using (InterfaceHolder<IDocumentProjectManagement2> 

@@ -13,6 +13,9 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Documents
   /// </summary>
   public class DocumentProjectExtInfo : ICommandsExtensionInfo, IExtensionContextInfo
   {
+      /// <summary>Actions of the form (the IFormInfo of this object model also describes them).</summary>
+      public Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands.IActionInfo[] ActionInfos => null;
+
     /// <summary>
     /// Objects of this category, or of categories derived from it, get the command.
     /// </summary>

@@ -2,23 +2,22 @@ using System;
 using System.Windows.Forms;
 using System.ComponentModel;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.DocumentCard;
-using Dravodor.JalmeZo.EDMS.Plugins.Documents.Forms.Registration;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Interfaces;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
 using Dravodor.JalmeZo.ObjectModel.Data.ExternalModules;
 using DS;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema;
 using System.Linq;
-using Dravodor.JalmeZo.ExternalModules.EDMS.Recurrent_tasks.Interfaces;
 using Dravodor.JalmeZo.ExternalModules.EDMS;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation;
 using Dravodor.TemplateLibrary;
+using DocumentProjectState = Dravodor.JalmeZo.ExternalModules.EDMS.DocumentProjectState;
 
 namespace Dravodor.JalmeZo.EDMS.Plugins.Documents
 {

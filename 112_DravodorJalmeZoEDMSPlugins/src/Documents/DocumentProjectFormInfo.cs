@@ -28,13 +28,13 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Documents
 
         public ObjectModelPluginsForms.FormContext Context
         {
-            get { return ObjectModelPluginsForms.FormContext.ReplacedTheDefaultForm; }
+            get { return ObjectModelPluginsForms.FormContext.Inplace; }
         }
 
         public ObjectModelPluginsForms.FormPriority Priority
         {
             // High priority. The name "Hight" is the member name used by the plugin library.
-            get { return ObjectModelPluginsForms.FormPriority.Hight; }
+            get { return ObjectModelPluginsForms.FormPriority.High; }
         }
 
         public ObjectModelPluginsForms.IForm CreateInstance()

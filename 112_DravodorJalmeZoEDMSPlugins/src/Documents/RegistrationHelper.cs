@@ -10,6 +10,7 @@ using Dravodor.JalmeZo.ObjectModel.Data.ExternalModules;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.DocumentCard;
 using Dravodor.FUIS;
 using Dravodor.TemplateLibrary;
+using Schema = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration.Schema;
 
 namespace Dravodor.JalmeZo.EDMS.Plugins.Documents
 {

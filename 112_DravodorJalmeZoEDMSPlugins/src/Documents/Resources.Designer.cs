@@ -412,5 +412,32 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Documents {
                 return ResourceManager.GetString("Unspecified", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Выберите подразделение, номер которого будет зарезервирован.
+        /// </summary>
+        internal static string DepartmentSelectionForm_Text {
+            get {
+                return ResourceManager.GetString("DepartmentSelectionForm_Text", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to ОК.
+        /// </summary>
+        internal static string DepartmentSelectionForm_OK {
+            get {
+                return ResourceManager.GetString("DepartmentSelectionForm_OK", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Отмена.
+        /// </summary>
+        internal static string DepartmentSelectionForm_Cancel {
+            get {
+                return ResourceManager.GetString("DepartmentSelectionForm_Cancel", resourceCulture);
+            }
+        }
     }
 }

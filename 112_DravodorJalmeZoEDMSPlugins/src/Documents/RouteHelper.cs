@@ -13,6 +13,7 @@ using Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.Routes;
 using Dravodor.FUIS;
 using Dravodor.TemplateLibrary;
 using OIDConverter = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
+using RoutePoint = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.RoutePoint;
 
 namespace Dravodor.JalmeZo.EDMS.Plugins.Documents
 {
@@ -181,7 +182,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Documents
             try
             {
               ExternalModuleInformation ticketAuthenticationModuleInfo = session.ExternalModuleManager.GetExternalModuleByName("TicketAuthentication");
-              if (ticketAuthenticationModuleInfo != null && ticketAuthenticationModuleInfo.Status == ExternalModuleInformation.StatusEnum.Enable)
+              if (ticketAuthenticationModuleInfo != null && ticketAuthenticationModuleInfo.Status == ExternalModuleInformation.StatusEnum.Started)
                 showAddressBook = true;
             }
             catch (Dravodor.JalmeZo.ApplicationServer.ExternalModules.NotFound )
@@ -267,7 +268,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Documents
             }
             catch (ShutdownFormException)
             {
-              routePointForm.QueryShutdown(ShutdownMode.Forced);
+              routePointForm.QueryShutdown(ShutdownMode.ForgetChanges);
               routePointForm.Shutdown();
             }
 

@@ -153,7 +153,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.DocumentsTransferJournal
       // The inner control answers first; any status other than Undefined overrides the base form,
       // and only Undefined falls through to the base decision.
       ShutdownStatus shutdownStatus = _EntryInplaceControl.QueryShutdown(shutdownMode);
-      if (shutdownStatus != ShutdownStatus.Undefined)
+      if (shutdownStatus != ShutdownStatus.Done)
         return shutdownStatus;
 
       return base.QueryShutdown(shutdownMode);
@@ -234,13 +234,13 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.DocumentsTransferJournal
     #region IFormInfo Members
     public FormContext Context
     {
-      get { return FormContext.ObjectView; }
+      get { return FormContext.Inplace; }
     }
 
 
     public FormPriority Priority
     {
-      get { return FormPriority.Default; }
+      get { return FormPriority.Normal; }
     }
 
 

@@ -7,7 +7,6 @@ using DS;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.PersistentLock;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
-using Dravodor.JalmeZo.ApplicationServer.Security.AccessManagement;
 using Dravodor.JalmeZo.EDMS.Plugins.Controllable;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 using Dravodor.JalmeZo.ExternalModules.EDMS.DocumentsTransferJournal.Schema;
@@ -23,6 +22,7 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Routes.
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer.PreviewInplaceContainerForm;
 using Dravodor.JalmeZo.EDMS.Plugins;
 using Dravodor.TemplateLibrary;
+using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
 
 namespace Dravodor.JalmeZo.EDMS.Plugins.DocumentsTransferJournal
 {
@@ -357,7 +357,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.DocumentsTransferJournal
                 }
                 catch (JalmeZoObjectLockedException ex)
                 {
-                    UIException.ShowJalmeZoObjectLockedException(((ISessionHolder)ObjectHolder).Session, ex, Resources.AddingEntries);
+                    Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.UIException.ShowJalmeZoObjectLockedException(((ISessionHolder)ObjectHolder).Session, ex, Resources.AddingEntries);
                 }
                 finally
                 {
@@ -456,7 +456,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.DocumentsTransferJournal
                     throw new InvalidOperationException("Opened form not supports ISelectionProvider2 interface.");
                 // Only one case may be chosen, since the handler files the document into the first
                 // selected case only.
-                selectionProvider2.SelectionMode = SelectionModeEnum.OneObject;
+                selectionProvider2.SelectionMode = SelectionModeEnum.SingleSelect;
                 selectionProvider2.SelectedObjectsChoosed += new CancelEventHandler(selectionProvider2_SelectedObjectsChoosed);
                 form.ShowModal();
             }
@@ -487,7 +487,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.DocumentsTransferJournal
             // dictionary stays open for another choice.
             if (!Dravodor.JalmeZo.ApplicationServer.Converters.OID.IsEmptyOrUnspecified(result))
             {
-                if (form.QueryShutdown(ShutdownMode.CanCancel) != ShutdownStatus.Cancel)
+                if (form.QueryShutdown(ShutdownMode.QuerySaveChanges) != ShutdownStatus.UserCancel)
                     form.Shutdown();
                 // The selection is reset before Reload and set afterwards, so the newly created
                 // record ends up selected.
@@ -510,11 +510,11 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.DocumentsTransferJournal
             {
                 //Применяем рестрикт, для нахождения записей, в которые добавлен данный файл
                 c.Restriction = new Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.TableRestrictionHelper(
-                    Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.ActionOverTables.And,
+                    DS.resAND.ConstVal,
                     new Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.IRestrictionHelper[]
                     {
                         new Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.PropertyRestrictionHelper(Dravodor.JalmeZo.ExternalModules.EDMS.Nomenklature.Schema.Record.Attributes.Affair.Tag,
-                        selectObjectOID, Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.ConditionType.EqualsOf)
+                        selectObjectOID, DS.relopEQ.ConstVal)
                     }).GetTableRestriction();
                 // Any single match is enough to refuse; zero matches allow filing.
                 if (c.Count > 0) return false;
@@ -537,7 +537,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.DocumentsTransferJournal
             });
             // The case must have an OID-valued Department; its value becomes the department of the
             // new record.
-            if (nomenProps == null || nomenProps[0].Value.Discriminator != TSymbolPropertyBaseDiscriminatorValues.OidProperty)
+            if (nomenProps == null || nomenProps[0].Value.Discriminator != DS.ptOID.ConstVal)
             {
                 MessageBox.Show(Dravodor.JalmeZo.EDMS.Plugins.DocumentsTransferJournal.Resources.NomenclatureNotFind, Dravodor.JalmeZo.EDMS.Plugins.DocumentsTransferJournal.Resources.SelecetOfNomenclatureOfAffair, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 return Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.Objects.UnspecifiedObjectOID;
@@ -546,7 +546,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.DocumentsTransferJournal
             IObjectHolder newObj = null;
             try
             {
-                using (IWindowForm form = ((IInfoManagerSupport)CategoryNomanclatureEntry).FormInfoManager.OpenForm(FormContext.CreateNew, this) as IWindowForm)
+                using (IWindowForm form = ((IInfoManagerSupport)CategoryNomanclatureEntry).FormInfoManager.OpenForm(FormContext.Window, this) as IWindowForm)
                 {
                     IPersistObject obj = form as IPersistObject;
                     if (form == null || obj == null)

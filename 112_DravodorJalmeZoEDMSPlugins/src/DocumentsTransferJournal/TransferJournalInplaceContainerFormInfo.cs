@@ -34,12 +34,12 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.DocumentsTransferJournal
 
         public FormContext Context
         {
-            get { return FormContext.InplaceForm; }
+            get { return FormContext.InplaceContainer; }
         }
 
         public FormPriority Priority
         {
-            get { return FormPriority.InplaceForm; }
+            get { return FormPriority.Normal; }
         }
 
         public IForm CreateInstance()

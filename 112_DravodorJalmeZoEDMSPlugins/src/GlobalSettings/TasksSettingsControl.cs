@@ -7,7 +7,6 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ApplicationSettings;
 using System.Windows.Forms;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Schema;
-using DS = Dravodor.JalmeZo.ApplicationServer.DataStructures;
 using Dravodor.FUIS;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.UserDepartmentForm;
@@ -18,11 +17,11 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectPropertyValueEd
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 using Dravodor.JalmeZo.ExternalModules.EmailNotifications.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using System.Text.RegularExpressions;
 using Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Schema.Library.Schema;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema;
-using Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema.WellKnownObjects;
+using Objects = Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema.Objects;
 
 namespace Dravodor.JalmeZo.EDMS.Plugins.GlobalSettings
 {
@@ -444,7 +443,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.GlobalSettings
                     Regex regex = new Regex(pattern, RegexOptions.IgnoreCase | RegexOptions.Compiled | RegexOptions.Singleline);
                     if (regex.Matches(email).Count == 0)
                     {
-                        _ErrorProvider.SetError(_EmailTextBox, Properties.Resources.NotValidEmailAddressText);
+                        _ErrorProvider.SetError(_EmailTextBox, Resources.NotValidEmailAddressText);
                         valid = false;
                     }
                 }
@@ -455,7 +454,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.GlobalSettings
                 {
                     if (!_RedirectTasksToUserControl.ResolveValue())
                     {
-                        _ErrorProvider.SetError(_RedirectTasksToUserControl, Properties.Resources.NotValidRedirectUser);
+                        _ErrorProvider.SetError(_RedirectTasksToUserControl, Resources.NotValidRedirectUser);
                         valid = false;
                     }
                 }

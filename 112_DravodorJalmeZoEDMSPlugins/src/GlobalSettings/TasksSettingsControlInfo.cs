@@ -20,7 +20,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.GlobalSettings
 	    /// <summary>
 	    /// Sorting priority for the settings list.
 	    /// </summary>
-	    public FormPriority Priority => FormPriority.EmailAdapter;
+	    public FormPriority Priority => FormPriority.Normal;
 
 	    public Image Image => Resources.image_TaskSettings;
 

@@ -6,6 +6,7 @@ using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.Data.Views;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer;
+using TPropertyTag = DS.TPropertyTag;
 
 namespace Dravodor.JalmeZo.EDMS.Plugins.Korrespondent
 {
@@ -24,6 +25,18 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Korrespondent
         public void EditingControlShowing(DataGridViewEditingControlShowingEventArgs e)
         {
             this._BaseColumnValueProvider.EditingControlShowing(e);
+        }
+        public void CellClick(IObjectHolder rowObject, IDataGridViewFieldSettings columnFieldSettings, DataGridViewCellEventArgs e)
+        {
+            this._BaseColumnValueProvider.CellClick(rowObject, columnFieldSettings, e);
+        }
+        public void CellMouseMove(IObjectHolder rowObject, IDataGridViewFieldSettings columnFieldSettings, DataGridViewCellMouseEventArgs e)
+        {
+            this._BaseColumnValueProvider.CellMouseMove(rowObject, columnFieldSettings, e);
+        }
+        public void MouseMove(DataGridView dataGridView, MouseEventArgs e)
+        {
+            this._BaseColumnValueProvider.MouseMove(dataGridView, e);
         }
         public void CacheData(int firstRow, int lastRow, IObjectHolder[] cachedObjects)
         {
@@ -90,7 +103,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Korrespondent
                 // The Create flag asks for the named-property IDs to be created if they do not yet
                 // exist.
                 this._Tags = session.Session.MessagingManager.MAPIMessaging.GetIDsFromNames(
-                    GetIDsFromNamesFlags.Create,
+                    GetIDsFromNamesFlags.MAPI_CREATE,
                     MailUser.NamedProperties.EmailEmailAddress.MAPIName,
                     MailUser.NamedProperties.Email2EmailAddress.MAPIName,
                     MailUser.NamedProperties.Email3EmailAddress.MAPIName

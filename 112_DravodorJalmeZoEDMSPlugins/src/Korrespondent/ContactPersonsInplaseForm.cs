@@ -5,7 +5,6 @@ using System.Drawing;
 using DS;
 using Dravodor.FUIS;
 using Dravodor.JalmeZo.EDMS.Plugins.Korrespondent;
-using Dravodor.JalmeZo.EDMS.Plugins.Korrespondent.Properties;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Messaging;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
@@ -17,6 +16,7 @@ using Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 using PropertyTags = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags;
+using AddressBook = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.AddressBook;
 
 namespace Dravodor.JalmeZo.EDMS.Plugins.Korrespondent
 {

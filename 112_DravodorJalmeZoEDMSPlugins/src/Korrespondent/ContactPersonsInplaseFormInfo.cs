@@ -2,7 +2,6 @@
 
 
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
-using Dravodor.JalmeZo.Forms.Inplase.ContactPersonsInplase.Plugins;
 using System.Drawing;
 
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
@@ -17,6 +16,9 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Korrespondent
 	/// </summary>
 	public class ContactPersonsInplaseFormInfo : IFormInfo, IExtensionContextInfo
 	{
+	    /// <summary>Actions of the form (the IFormInfo of this object model also describes them).</summary>
+	    public Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands.IActionInfo[] ActionInfos => null;
+
 		/// <summary>
 		/// Derived from the form type's full name, so renaming or moving that class changes the key
 		/// the host registers this entry under.
@@ -27,7 +29,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Korrespondent
 
 		FormContext IFormInfo.Context
 		{
-			get { return FormContext.Inplase; }
+			get { return FormContext.InplaceContainer; }
 		}
 
 		FormPriority IFormInfo.Priority

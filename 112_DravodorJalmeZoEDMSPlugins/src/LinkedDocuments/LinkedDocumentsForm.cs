@@ -3,19 +3,17 @@ using System.Diagnostics;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces.Types;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer.InplaceForm;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.RoutingDocuments;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl.AccessDenied;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Exceptions;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer.PreviewInplaceContainerForm;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Document;
+using static Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Document;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
 using Dravodor.FUIS;
 using Dravodor.FUIS.ErrorUI;
@@ -332,7 +330,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.LinkedDocuments
                     // The object is saved before documents are chosen. Only a connection error
                     // stops the action; any other status carries on.
                     ActionStatus actionStatus = ObjectSite.SaveObject();
-                    if (actionStatus == ActionStatus.ConnectionError)
+                    if (actionStatus == ActionStatus.Failed)
                         return;
                     Trace.WriteLine("LinkedDocumentsForm._ActionAppendReference2_Perform - ObjectSite.SaveObject done " + DS.OIDExtensions.ToStringRepresentation(ObjectHolder.Id) + " (" + ObjectHolder.Category.Name + ")");
                 }

@@ -29,7 +29,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.LinkedDocuments
         /// </summary>
         FormContext IFormInfo.Context
         {
-            get { return FormContext.Unspecified; }
+            get { return FormContext.InplaceContainer; }
         }
 
 		/// <summary>

@@ -72,7 +72,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Mailing
 				var htmlPropertyHolder = MessageHolder[Message.PR_HTML];
 				if (htmlPropertyHolder != null)
 				{
-					using (StreamExWrapper bodyStream = new StreamExWrapper(htmlPropertyHolder.OpenStream(BinaryStreamAccessMode.ReadWrite, true)))
+					using (StreamExWrapper bodyStream = new StreamExWrapper(htmlPropertyHolder.OpenStream(BinaryStreamAccessMode.ReadAndWrite, true)))
 					{
 						String syn = _Body;
 						// Truncates the old HTML so a shorter body leaves no tail of the previous
@@ -113,7 +113,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Mailing
 				Array.ForEach(
 					value,
 					(ad) => RecipientHelper.CreateRecipient(MessageHolder,
-					RecipientType.MainRecipient, ad)
+					RecipientType.To, ad)
 				);
 			}
 		}

@@ -376,7 +376,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Mailing
         }
 
         // пошук адресата, якщо кнопку було натиснуто
-        private void MailRecipientsContainer_AddressBookShowing(object sender, MailRecipientContainer.AddressBookShowingCancelEventArgs e)
+        private void MailRecipientsContainer_AddressBookShowing(object sender, Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.MailRecipientContainer.AddressBookShowingCancelEventArgs e)
         {
             // The user's own contacts are found as the contacts folder under the first private
             // entry point of the acting user. Only the first match at each level is used.
@@ -392,7 +392,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Mailing
                 {
                     // Added only when both the entry point and its contacts folder exist.
                     e.Form.AdditionalAddressBooks.Add(
-                        new ContactsContainer.AddressBookContainerInfo()
+                        new Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.ContactsContainer.AddressBookContainerInfo()
                         {
                             DisplayName = userObjectName,
                             Object = _ObjectHolder.Session.OpenObject(personalContainers[0]),
@@ -410,7 +410,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Mailing
                 // exist, the linked correspondent wins over the outgoing list, which wins over the
                 // incoming correspondent.
                 e.Form.SelectedAddressBookOID = korrespondent.OID;
-                e.Form.AdditionalAddressBooks.Add(new ContactsContainer.AddressBookContainerInfo() { Object = _ObjectHolder.Session.OpenObject(korrespondent.OID), ContainerTag = PropertyTags.Kontragent.EDMS_FIELD_CONTACT_PERSONS });
+                e.Form.AdditionalAddressBooks.Add(new Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.ContactsContainer.AddressBookContainerInfo() { Object = _ObjectHolder.Session.OpenObject(korrespondent.OID), ContainerTag = PropertyTags.Kontragent.EDMS_FIELD_CONTACT_PERSONS });
             }
 
             // Reuses the variable for the outgoing-letter list. Every correspondent in it becomes
@@ -425,7 +425,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Mailing
 
                 for (int i = 0; i < contactPersonsOID.Length; i++)
                 {
-                    e.Form.AdditionalAddressBooks.Add(new ContactsContainer.AddressBookContainerInfo() { Object = _ObjectHolder.Session.OpenObject(contactPersonsOID[i]), ContainerTag = PropertyTags.Kontragent.EDMS_FIELD_CONTACT_PERSONS });
+                    e.Form.AdditionalAddressBooks.Add(new Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.ContactsContainer.AddressBookContainerInfo() { Object = _ObjectHolder.Session.OpenObject(contactPersonsOID[i]), ContainerTag = PropertyTags.Kontragent.EDMS_FIELD_CONTACT_PERSONS });
                 }
             }
 
@@ -441,7 +441,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Mailing
 
                 for (int i = 0; i < contactPersonsOID.Length; i++)
                 {
-                    e.Form.AdditionalAddressBooks.Add(new ContactsContainer.AddressBookContainerInfo() { Object = _ObjectHolder.Session.OpenObject(contactPersonsOID[i]), ContainerTag = PropertyTags.Kontragent.EDMS_FIELD_CONTACT_PERSONS });
+                    e.Form.AdditionalAddressBooks.Add(new Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.ContactsContainer.AddressBookContainerInfo() { Object = _ObjectHolder.Session.OpenObject(contactPersonsOID[i]), ContainerTag = PropertyTags.Kontragent.EDMS_FIELD_CONTACT_PERSONS });
                 }
             }
 

@@ -20,6 +20,7 @@ using Dravodor.JalmeZo.DigitalSignature.Plugin;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.SEV;
 using Dravodor.JalmeZo.ExternalModules.EDMS.ExportImportDocumentXML;
+using Dravodor.JalmeZo.ExternalModules.EDMS.Interfaces.ExportImportDocumentXML;
 
 using Dravodor.JalmeZo.Messaging.Plugin;
 using Dravodor.JalmeZo.Messaging.Plugin.MessagesContainer;
@@ -38,6 +39,8 @@ using Dravodor.FUIS;
 using Dravodor.FUIS.ErrorUI;
 
 using Action = Dravodor.FUIS.Action;
+using Message = Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Message;
+using StreamCopy = Dravodor.TemplateLibrary.StreamCopy;
 
 
 namespace Dravodor.JalmeZo.EDMS.Plugins.Mailing
@@ -463,7 +466,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Mailing
                             {
                                 using (IObjectHolder newAttachment = mail.CreateObject(attachmentsProp.Attribute, signatureCategoryDescr))
                                 {
-                                    using (Stream stream = newAttachment[Attachment.PR_ATTACH_DATA_BIN].OpenStream(BinaryStreamAccessMode.Write, false))
+                                    using (Stream stream = newAttachment[Attachment.PR_ATTACH_DATA_BIN].OpenStream(BinaryStreamAccessMode.CreateAndReadWrite, false))
                                     {
                                         using (FileStream fStream = File.OpenRead(file))
                                         {
@@ -595,7 +598,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Mailing
                                         {
                                             using (IObjectHolder newAttachment = mail.CreateObject(attachmentsProp.Attribute, attachment.Category))
                                             {
-                                                using (Stream destStream = newAttachment[Attachment.PR_ATTACH_DATA_BIN].OpenStream(BinaryStreamAccessMode.Write, false))
+                                                using (Stream destStream = newAttachment[Attachment.PR_ATTACH_DATA_BIN].OpenStream(BinaryStreamAccessMode.CreateAndReadWrite, false))
                                                 {
                                                     StreamCopy.Copy(srcStream, destStream);
                                                 }
@@ -647,7 +650,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Mailing
                 IObjectHolder mail = this.NewMailObject;
                 if (mail == null) return;
 
-                using (InterfaceHolder<IExportImportDocumentXML> iv = new InterfaceHolder<IExportImportDocumentXML>(this.ObjectHolder.Session, "EDMS", typeof(Dravodor.JalmeZo.ExternalModules.EDMS.ExportImportDocumentXML.IExportImportDocumentXML).FullName))
+                using (InterfaceHolder<IExportImportDocumentXML> iv = new InterfaceHolder<IExportImportDocumentXML>(this.ObjectHolder.Session, "EDMS", typeof(Dravodor.JalmeZo.ExternalModules.EDMS.Interfaces.ExportImportDocumentXML.IExportImportDocumentXML).FullName))
                 {
                     // The file name is the GeneratedFileName format with the record id. For
                     // example, an id whose string form is "<id>" gives
@@ -776,7 +779,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Mailing
         {
             get
             {
-                return FormContext.ViewPort;
+                return FormContext.InplaceContainer;
             }
         }
 
@@ -784,7 +787,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Mailing
         {
             get
             {
-                return FormPriority.Tabbed + 50;
+                return FormPriority.Normal + 50;
             }
         }
 

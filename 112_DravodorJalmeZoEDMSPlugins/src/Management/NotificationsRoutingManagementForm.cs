@@ -11,7 +11,6 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Library;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.PublishedFolder;
-using Dravodor.JalmeZo.ObjectModel.Modules.Plugins;
 using Dravodor.JalmeZo.ExternalModules.EmailNotifications.Schema.Library;
 using Library = Dravodor.JalmeZo.ExternalModules.EmailNotifications.Schema.Library.Library;
 
@@ -239,7 +238,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Management
                 {
                     using (var mailAddressObject = ObjectHolder.Session.OpenObject(Library.Objects.RegistrationRecordToDeliveryOfNotificationsOID))
                     {
-                        using (IWindowForm propertiesForm = (IWindowForm)mailAddressObject.Category.FormInfoManager.OpenForm(FormContext.Properties, null))
+                        using (IWindowForm propertiesForm = (IWindowForm)mailAddressObject.Category.FormInfoManager.OpenForm(FormContext.Window, null))
                         {
                             if (propertiesForm == null)
                             {

@@ -28,7 +28,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Management
 
         public FormContext Context
         {
-            get { return FormContext.Management; }
+            get { return FormContext.Inplace; }
         }
 
         public FormPriority Priority

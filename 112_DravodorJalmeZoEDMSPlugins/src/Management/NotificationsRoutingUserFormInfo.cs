@@ -17,12 +17,12 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Management
         public FormContext Context
         {
             // The form is offered only in the library context.
-            get { return FormContext.Library; }
+            get { return FormContext.Inplace; }
         }
 
         public FormPriority Priority
         {
-            get { return FormPriority.Highest; }
+            get { return FormPriority.High; }
         }
 
         public IForm CreateInstance()

@@ -14,9 +14,9 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Management {
 	/// </summary>
 	public class RoutingDocumentsManagementFormInfo: IFormInfoOverride
 	{
-		public FormContext Context => FormContext.Control;
+		public FormContext Context => FormContext.Inplace;
 
-		public FormPriority Priority => FormPriority.Default;
+		public FormPriority Priority => FormPriority.Normal;
 
 		public IForm CreateInstance()
 		{

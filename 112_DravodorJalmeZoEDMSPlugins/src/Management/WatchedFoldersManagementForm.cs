@@ -2,10 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Forms;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Interfaces.Schema;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.DocumentRoutes;
 using Dravodor.JalmeZo.ObjectModel.Data;
-using Dravodor.JalmeZo.ObjectModel.Data.Context;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
@@ -16,7 +13,6 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer.Previ
 using DocumentsLibrary = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.DocumentsLibrary;
 using DocumentsLibraryStorage = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.DocumentsLibraryStorage;
 using DS;
-using Dravodor.JalmeZo.ObjectModel.Data.Structures;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Tree;
 using Dravodor.JalmeZo.EDMS.Plugins.Properties;
 using Library = Dravodor.JalmeZo.ExternalModules.EmailNotifications.Schema.Library.Library;
@@ -104,7 +100,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Management {
 
     public class WatchedFoldersManagementFormInfo : IFormInfo
 	{
-        public FormContext Context => FormContext.PropertyViewForm;
+        public FormContext Context => FormContext.InplaceContainer;
 
         /// <summary>
         /// A raw numeric priority rather than a named FormPriority value.

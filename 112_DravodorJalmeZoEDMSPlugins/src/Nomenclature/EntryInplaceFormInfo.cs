@@ -28,7 +28,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Nomenclature
 		public FormContext Context
 		{
 			// The form applies to objects only.
-			get { return FormContext.Object; }
+			get { return FormContext.Inplace; }
 		}
 
 		/// <summary>
@@ -36,7 +36,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Nomenclature
 		/// </summary>
 		public FormPriority Priority
 		{
-			get { return FormPriority.Default; }
+			get { return FormPriority.Normal; }
 		}
 
 		/// <summary>

@@ -13,6 +13,7 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
 using Dravodor.FUIS.ErrorUI;
 using Action = Dravodor.FUIS.Action;
+using Folder = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Folder;
 
 namespace Dravodor.JalmeZo.EDMS.Plugins.Nomenclature
 {
@@ -176,7 +177,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Nomenclature
 			catch (Exception exc)
 			{
 				// Errors are shown, not rethrown. SaveCompleted still clears the check afterwards.
-				ExceptionForm.ShowException(exc.GetExceptionMessage(), exc.ToString(), Text);
+				ExceptionForm.ShowException(Dravodor.JalmeZo.ObjectModel.DataRepresentation.Exceptions.ExceptionHelper.GetExceptionMessage(exc, ObjectHolder.Session), exc.ToString(), Text);
 			}
 		}
 

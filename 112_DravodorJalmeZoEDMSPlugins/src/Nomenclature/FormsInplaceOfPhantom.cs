@@ -6,7 +6,6 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Nomenclature
     using System.Text;
     using System.Windows.Forms;
     using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
-    using Dravodor.JalmeZo.ApplicationServer.Interfaces;
     using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
     using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
     using Dravodor.JalmeZo.ObjectModel;
@@ -15,6 +14,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Nomenclature
     using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
     using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
     using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
+    using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
 
     /// <summary>
     /// Информация о действиях и форме.
@@ -31,7 +31,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Nomenclature
             get
             {
                 // form-object
-                return FormContext.ObjectControl;
+                return FormContext.Hidden | FormContext.Inplace;
             }
         }
 
@@ -43,7 +43,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Nomenclature
             get
             {
                 // default priority
-                return FormPriority.Default;
+                return FormPriority.Normal;
             }
         }
 
@@ -166,9 +166,9 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Nomenclature
                 var actionDeleteDocInFolder =
                     new ActionInfo(
                         ActionNames.ActionDeleteDocumentInFolder
-                        , Properties.Resources.ActionDeleteDocumentInFolder_Text
-                        , Properties.Resources.ActionDeleteDocumentInFolder_Description
-                        , Properties.Resources.image_folder_document_delete
+                        , Resources.ActionDeleteDocumentInFolder_Text
+                        , Resources.ActionDeleteDocumentInFolder_Description
+                        , Resources.image_folder_document_delete
                         , -1
                         , ToolStripItemDisplayStyle.ImageAndText
                         , true
@@ -289,7 +289,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Nomenclature
               // restriction on DisplayName. A count above zero means the name is already taken.
               var countOfEqualsFolders = connection.ObjectDataManager.GetChildrenCount(parentHolder.Id, Folder.Attributes.Folders.Tag,
                   new TableRestrictionHelper(0,
-                      new PropertyRestrictionHelper(PropertyTags.DisplayName, _TextBoxName.Text, RelOp.Equal)).GetTableRestriction());
+                      new PropertyRestrictionHelper(PropertyTags.DisplayName, _TextBoxName.Text, DS.relopEQ.ConstVal)).GetTableRestriction());
 
                     
                     if (countOfEqualsFolders > 0)
@@ -326,14 +326,14 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Nomenclature
           // The length is read after normalisation, so a name made only of spaces counts as empty.
           if(errorTextBox.TextLength == 0)
             {
-                _ErrorProviderForm.SetError(errorTextBox, Properties.Resources.ErrorName);
+                _ErrorProviderForm.SetError(errorTextBox, Resources.ErrorName);
                // Если имя пустое 
                 return false;
             }
             else if (WhereThereSuchName() > 0)
 
             {
-                _ErrorProviderForm.SetError(errorTextBox, Properties.Resources.NameIsSuch);
+                _ErrorProviderForm.SetError(errorTextBox, Resources.NameIsSuch);
                 // Если имя не уникальное
                 return false;
             }
@@ -367,7 +367,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Nomenclature
                 // A negative padding shifts the error icon 30 pixels left, so it overlaps the text
                 // box instead of sitting to its right.
                 _ErrorProviderForm.SetIconPadding(errorTextBox, -30);
-                _ErrorProviderForm.SetError(errorTextBox, Properties.Resources.ErrorIndex);
+                _ErrorProviderForm.SetError(errorTextBox, Resources.ErrorIndex);
                 // Если индекс пустой 
                 return false;
             }
@@ -573,7 +573,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Nomenclature
             // means an error and the flag goes false.
             if ((_DateTimeEnding.Value < _DateTimeBegining.Value) && _DateTimeEnding.Checked && _DateTimeBegining.Checked)
             {
-                _ErrorProviderForm.SetError(_DateTimeBegining, Properties.Resources.ErrorDateBeginMaxDateEnd);
+                _ErrorProviderForm.SetError(_DateTimeBegining, Resources.ErrorDateBeginMaxDateEnd);
                 _ErrorDateBeginDateEnd = false;
             }
             else
@@ -595,7 +595,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Nomenclature
             if ((_DateTimeEnding.Value < _DateTimeBegining.Value) && _DateTimeEnding.Checked && _DateTimeBegining.Checked)
             {
                 _ErrorProviderForm.SetIconPadding(_DateTimeEnding, -30);
-                _ErrorProviderForm.SetError(_DateTimeEnding, Properties.Resources.ErrorDateBeginMaxDateEnd);
+                _ErrorProviderForm.SetError(_DateTimeEnding, Resources.ErrorDateBeginMaxDateEnd);
                 _ErrorDateBeginDateEnd = false;
             }
             else

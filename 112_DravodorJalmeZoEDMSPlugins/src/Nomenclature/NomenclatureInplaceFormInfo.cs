@@ -25,7 +25,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Nomenclature
         /// </summary>
         public FormContext Context
         {
-            get { return FormContext.InplaceForm; }
+            get { return FormContext.Inplace; }
         }
 
         /// <summary>

@@ -25,6 +25,7 @@ using SchemaFolder = Dravodor.JalmeZo.ExternalModules.EDMS.Nomenklature.Schema.F
 using SchemaGroups = Dravodor.JalmeZo.ExternalModules.EDMS.Nomenklature.Schema.Groups;
 using SchemaNomenclature = Dravodor.JalmeZo.ExternalModules.EDMS.Nomenklature.Schema.Nomenclature;
 using SchemaObjectWithNomenklature = Dravodor.JalmeZo.ExternalModules.EDMS.Nomenklature.Schema.ObjectWithNomenklature;
+using String = System.String;
 
 namespace Dravodor.JalmeZo.EDMS.Plugins.Nomenclature
 {
@@ -319,7 +320,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Nomenclature
 				}
 
 				// Choosing is offered only in single-selection mode.
-				if (SelectionMode == SelectionModeEnum.Single)
+				if (SelectionMode == SelectionModeEnum.SingleSelect)
 				{
 					if (_IsBoolOperators)
 					{
@@ -445,7 +446,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Nomenclature
 			_ObjectsTreeViewControl.AppendRootObject(_DepartmentDictionaryHolder, customCategoiesNamesCollection);
 			_ObjectsTreeViewControl.ExpandedLocationStrings = new string[]
             {
-				_DepartmentDictionaryHolder.GetLocationString(LocationStringDetection.Recursively)
+				_DepartmentDictionaryHolder.GetLocationString(LocationStringDetection.DetectByAllContainers)
 			};
 
 			if (!IsNew)
@@ -654,8 +655,8 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Nomenclature
 			{
 				using (IObjectContainer container = objectProperty.OpenChildrenObjectsContainer())
 				{
-                    PropertyRestrictionHelper displayNameProp = new PropertyRestrictionHelper(PropertyTags.DisplayName, folderName, DS.RelOp.Equal);
-                    TableRestrictionHelper restrictionHelperist = new TableRestrictionHelper(DS.TableRestrictionOp.And, new IRestrictionHelper[] { displayNameProp });
+                    PropertyRestrictionHelper displayNameProp = new PropertyRestrictionHelper(PropertyTags.DisplayName, folderName, DS.relopEQ.ConstVal);
+                    TableRestrictionHelper restrictionHelperist = new TableRestrictionHelper(DS.resAND.ConstVal, new IRestrictionHelper[] { displayNameProp });
 
                     container.Restriction = restrictionHelperist.GetTableRestriction();
 
@@ -730,7 +731,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Nomenclature
 		{
 			ShutdownStatus status = _ObjectContainerControl.FormPreviewQueryShutdown(shutdownMode);
 
-			if (status != ShutdownStatus.None)
+			if (status != ShutdownStatus.Done)
 			{
 				return status;
 			}

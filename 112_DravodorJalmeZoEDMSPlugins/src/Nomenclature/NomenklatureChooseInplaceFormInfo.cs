@@ -18,7 +18,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Nomenclature
         {
             get
             {
-                return FormContext.Tab;
+                return FormContext.Inplace;
             }
         }
 

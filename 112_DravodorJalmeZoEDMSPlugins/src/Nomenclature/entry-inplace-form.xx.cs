@@ -19,6 +19,7 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
 using Dravodor.FUIS;
 using Dravodor.FUIS.ErrorUI;
 using Dravodor.TemplateLibrary;
+using String = System.String;
 
 #endregion
 
@@ -259,7 +260,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Nomenclature
 			// The embedded control is asked first. The base is consulted only when the control
 			// answers Deactivate; any other answer is returned as is.
 			ShutdownStatus shutdownStatus = _EntryInplaceControl.QueryShutdown(shutdownMode);
-			if (ShutdownStatus.Deactivate != shutdownStatus)
+			if (ShutdownStatus.Done != shutdownStatus)
 				return shutdownStatus;
 			return base.QueryShutdown(shutdownMode);
 		}

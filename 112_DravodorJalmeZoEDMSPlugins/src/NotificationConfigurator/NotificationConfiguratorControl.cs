@@ -16,6 +16,9 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
 
 using Dravodor.TemplateLibrary;
+using String = System.String;
+using EmployeeTemplate = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.EmployeeTemplate;
+using PropertyTags = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags;
 
 namespace Dravodor.JalmeZo.EDMS.Plugins.NotificationConfigurator {
 	/// <summary>
@@ -208,7 +211,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.NotificationConfigurator {
 			for (int i = 0; i < properties.Length; i++) {
 				// properties[i] must line up with freeFolders[i]. A property with no value is
 				// skipped.
-				if(properties[i][0].Value.Discriminator != DS.ValueType.none && OID.Equals(properties[i][0].Value.GetoidVal(), oID)) {
+				if(properties[i][0].Value.Discriminator != DS.ptNull.ConstVal && OID.Equals(properties[i][0].Value.GetoidVal(), oID)) {
 					((ISessionHolder)ObjectHolder).Session.ObjectDataManager.RemoveChild(oID, EmployeeTemplate.Attributes.NotificationFolders.Tag, freeFolders[i]);
 				}
 			}

@@ -10,8 +10,11 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.NotificationConfigurator {
     /// Registers the notification configurator control for the notifications dictionary category.
     /// </summary>
     public class NotificationConfiguratorControlInfo : IFormInfo {
+        /// <summary>Actions of the form (the IFormInfo of this object model also describes them).</summary>
+        public Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands.IActionInfo[] ActionInfos => null;
+
         public FormContext Context {
-            get { return FormContext.DataRepresentation; }
+            get { return FormContext.Inplace; }
         }
         
         public FormPriority Priority {

@@ -7,7 +7,6 @@ using Dravodor.JalmeZo.ObjectModel.Data;
 using DS;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer;
 using Dravodor.JalmeZo.ObjectModel.Data.Views;
-using Dravodor.UIS.Localization;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation;
 
 namespace Dravodor.JalmeZo.EDMS.Plugins.ObjectsSelectionForm

@@ -4,8 +4,6 @@ using System.ComponentModel;
 using DS;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.DocumentCard;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Commands;
-using Dravodor.JalmeZo.ObjectModel.Commands;
 using Dravodor.JalmeZo.ObjectModel.Data;
 
 namespace Dravodor.JalmeZo.EDMS.Plugins.ProjectAutoSendToRegistration

@@ -22,10 +22,10 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.ProjectAutoSendToRegistration
         #region IFormInfo Members
 
         public FormContext Context
-        { get { return FormContext.Card; } }
+        { get { return FormContext.Inplace; } }
 
         public FormPriority Priority
-        { get { return FormPriority.None; } }
+        { get { return FormPriority.Normal; } }
 
         public Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms.IForm CreateInstance()
         {

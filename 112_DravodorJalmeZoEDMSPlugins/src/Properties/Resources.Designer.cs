@@ -215,5 +215,30 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Properties {
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Нумератор для автоматической регистрации.
+        /// </summary>
+        internal static string NumeratorForAutomaticRegistartionControl_Text {
+            get {
+                return ResourceManager.GetString("NumeratorForAutomaticRegistartionControl_Text", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Нумераторы, по которым документы подразделения регистрируются автоматически.
+        /// </summary>
+        internal static string NumeratorForAutomaticRegistartionControl_Description {
+            get {
+                return ResourceManager.GetString("NumeratorForAutomaticRegistartionControl_Description", resourceCulture);
+            }
+        }
+        
+        internal static System.Drawing.Bitmap image_Numerator {
+            get {
+                object obj = ResourceManager.GetObject("image_Numerator", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
     }
 }

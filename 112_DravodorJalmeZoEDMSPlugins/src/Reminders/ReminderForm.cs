@@ -16,6 +16,10 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.RecurrentTasks.Recurr
 using PP = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
 using RT = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Reminder.Attributes;
 using Task = Dravodor.JalmeZo.ApplicationServer.Managment.TaskManager.Schema.PropertyTags;
+using OID = DS.OID;
+using RoutePoint = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.RoutePoint;
+using Groups = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Groups;
+using Objects = Dravodor.JalmeZo.ApplicationServer.Managment.TaskManager.Schema.Objects;
 
 
 namespace Dravodor.JalmeZo.EDMS.Plugins.Reminders {
@@ -25,7 +29,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Reminders {
 		private int _OldDueDate;
 		private bool _SendToAuthor;
 		private bool _DirtyCheckedSentToAuthor;
-		private OID _AuthorInitialValueOID = OID.Unspecified;
+		private OID _AuthorInitialValueOID = Dravodor.JalmeZo.ApplicationServer.Converters.OID.Unspecified;
 		private OID[] _UsersToSend = new OID[0];
 
 		public ReminderForm() {
@@ -36,14 +40,14 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Reminders {
 		}
 
 		private void _InitializeControls() {
-			timeSpanEditControl1.Filter = Dravodor.FUIS.TimeSpanControl.TimeSpanEditTypeEnum.Hours | Dravodor.FUIS.TimeSpanControl.TimeSpanEditTypeEnum.Days | Dravodor.FUIS.TimeSpanControl.TimeSpanEditTypeEnum.Weeks;
+			timeSpanEditControl1.Filter = Dravodor.FUIS.TimeSpanControl.TimeSpanEditTypeEnum.Time | Dravodor.FUIS.TimeSpanControl.TimeSpanEditTypeEnum.Days | Dravodor.FUIS.TimeSpanControl.TimeSpanEditTypeEnum.Weeks;
 			_Author.Attribute = ObjectHolder.Category[RoutePoint.Attributes.Author.Tag];
 			_Author.FormManager = FormManager;
 			_Author.DictionaryOID = UserDictionary.OID;
 
 			// Both rights must exist for the author to be editable and the send-to-author box to
 			// be shown; the result array is read by position in the order of the request.
-			var rights = this.ObjectHolder.Session.ObjectDataManager.GetExistance( new[] { Groups.UserGroupSendTaskBehalfAnotherPerson, RoutePoint.ViseOfExecution.Category.OID } );
+			var rights = this.ObjectHolder.Session.ObjectDataManager.GetExistance( new[] { Groups.UserGroupSendTaskBehalfAnotherPerson, Dravodor.JalmeZo.ExternalModules.EDMS.Schema.RoutePoint.ViseOfExecution.Category.OID } );
 			var alloved = rights[0] && rights[1];
 
 			_Author.Enabled = alloved;
@@ -276,7 +280,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Reminders {
 				}
 			}
 
-			_AuthorInitialValueOID = OID.Unspecified;
+			_AuthorInitialValueOID = Dravodor.JalmeZo.ApplicationServer.Converters.OID.Unspecified;
 			if( _Author.Value != null ) {
 				_AuthorInitialValueOID = (OID)_Author.Value;
 			}
@@ -316,7 +320,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Reminders {
 		}
 
 		#region Task type
-		private OID _TaskTypeInitialValueOID = OID.Unspecified;
+		private OID _TaskTypeInitialValueOID = Dravodor.JalmeZo.ApplicationServer.Converters.OID.Unspecified;
 
 		private void _InitializeTaskTypeValue() {
 			_TaskType.Attribute = ObjectHolder.Category[RT.EDMS_FIELD_DOC_TYPE.Tag];
@@ -403,7 +407,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Reminders {
 		private void _TaskType_OnValueChanged( object sender, EventArgs e ) {
 			_TaskTypeValueChanged();
 			var oid = (OID)_TaskType.Value;
-			Settings.TaskType = OID.ToString( oid );
+			Settings.TaskType = Dravodor.JalmeZo.ApplicationServer.Converters.OID.ToString( oid );
 		}
 
 		private void _TaskTypeValueChanged() {
@@ -579,7 +583,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Reminders {
 		}
 
 		private void _ButtonRecipients_Click( object sender, EventArgs e ) {
-			var dialog = ObjectHolder.Session.ViewSite.CreateFormManager().OpenForm( ObjectHolder.Session, null, OID.FromString( "00000000BDA8D091A0AD462B8264065C6FFB760A" ) );
+			var dialog = ObjectHolder.Session.ViewSite.CreateFormManager().OpenForm( ObjectHolder.Session, null, Dravodor.JalmeZo.ApplicationServer.Converters.OID.FromString( "00000000BDA8D091A0AD462B8264065C6FFB760A" ), null, false );
 			var provider = dialog as ISelectionProvider2;
 			provider.SelectionMode = SelectionModeEnum.MultiSelect;
 
@@ -609,7 +613,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Reminders {
 			}
 			var twForm = sender as IWindowForm;
 			// Casting sender again here; the same cast is already held in twForm.
-			if( ( sender as IWindowForm ).QueryShutdown( ShutdownMode.UserClosing ) == ShutdownStatus.SaveLayoutAndCloseForm )
+			if( ( sender as IWindowForm ).QueryShutdown( ShutdownMode.QuerySaveChanges ) == ShutdownStatus.Done )
 				setting2.SaveComponentSettings();
 			twForm.Shutdown();
 
@@ -624,10 +628,10 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Reminders {
 		public void LoadComponentSettings() {
 			// The stored type string is turned back into an OID; an empty or unspecified result
 			// leaves the current value alone.
-			var oid = OID.FromString( Settings.TaskType );
+			var oid = Dravodor.JalmeZo.ApplicationServer.Converters.OID.FromString( Settings.TaskType );
 
 			// A remembered task type is applied only to a new reminder and only when it is set.
-			if( IsNew && !OID.IsEmptyOrUnspecified( oid ) ) {
+			if( IsNew && !Dravodor.JalmeZo.ApplicationServer.Converters.OID.IsEmptyOrUnspecified( oid ) ) {
 				_TaskType.Value = oid;
 			}
 		}
@@ -644,7 +648,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Reminders {
 		/// </summary>
 		public void SaveComponentSettings() {
 			// Saves the current task type as the default for the next reminder.
-			Settings.TaskType = OID.ToString( (OID)_TaskType.Value );
+			Settings.TaskType = Dravodor.JalmeZo.ApplicationServer.Converters.OID.ToString( (OID)_TaskType.Value );
 			Settings.Save();
 		}
 

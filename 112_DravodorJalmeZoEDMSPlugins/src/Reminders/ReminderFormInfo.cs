@@ -8,7 +8,6 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms.Form;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.DocumentCard;
 
@@ -36,7 +35,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Reminders
 		{
 			get
 			{
-				return FormContext.CategoryCard;
+				return FormContext.Inplace;
 			}
 		}
 

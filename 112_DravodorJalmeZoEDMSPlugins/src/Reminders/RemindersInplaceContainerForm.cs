@@ -19,6 +19,7 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer.Inpla
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer.PreviewInplaceContainerForm;
 
 using Dravodor.TemplateLibrary;
+using Folder = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Folder;
 
 namespace Dravodor.JalmeZo.EDMS.Plugins.Reminders
 {

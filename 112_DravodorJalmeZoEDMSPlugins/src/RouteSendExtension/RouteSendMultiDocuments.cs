@@ -578,7 +578,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.RouteSendExtension
         /// </summary>
         public FormContext Context
         {
-            get { return FormContext.ForPropertiesControl; }
+            get { return FormContext.Inplace; }
         }
 
         /// <summary>
@@ -586,7 +586,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.RouteSendExtension
         /// </summary>
         public FormPriority Priority
         {
-            get { return FormPriority.PropertiesControl; }
+            get { return FormPriority.Normal; }
         }
 
         /// <summary>

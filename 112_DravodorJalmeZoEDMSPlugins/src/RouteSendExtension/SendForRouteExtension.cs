@@ -10,13 +10,12 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Types;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Routes;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Routes.InplaceForm;
 using Dravodor.TemplateLibrary;
 using Dravodor.JalmeZo.ObjectModel.Data.ExternalModules;
 using Dravodor.JalmeZo.ObjectModel.Data;
-using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Approval;
+using static Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Approval;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Routes;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
 using Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Schema;
@@ -24,10 +23,10 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Exceptions;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Interfaces;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration.Schema;
-using Dravodor.JalmeZo.DigitalSignature.Client.Sign;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
 using OID = DS.OID;
 using ConvertersOID = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
+using Employee = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Employee;
 
 namespace Dravodor.JalmeZo.EDMS.Plugins.RouteSendExtension
 {
@@ -231,7 +230,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.RouteSendExtension
         private void _DigitalSignDocument()
         {
             IObjectHolder objectHolder = _RouteHelper.Object;
-            Manager manager = new Manager(objectHolder.Session);
+            var manager = new Dravodor.JalmeZo.DigitalSignature.Sign.Manager(objectHolder.Session);
             manager.TestSign();
             manager.Sign(objectHolder, ConvertersOID.Unspecified, true, new OID[0]);
 
@@ -252,7 +251,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.RouteSendExtension
                 return false;
 
             // Сохранение объекта.
-            if (_Site != null && _Site.SaveObject() == ActionStatus.Failure)
+            if (_Site != null && _Site.SaveObject() == ActionStatus.Failed)
                 return false;
             
             if (_RouteHelper.Object != null && _RouteHelper.Object.IsNew)
@@ -895,7 +894,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.RouteSendExtension
         public bool InstallCommands(ViewContext viewContext, IViewSite viewSite, ISelectionContext selectionContext, IToolStripProvider toolStripProvider)
         {
             // По контексту формы
-            if (viewContext == ViewContext.FormView || viewContext == ViewContext.MainMenuAndToolbars)
+            if (viewContext == ViewContext.WindowForm || viewContext == ViewContext.NoContext)
             {
                 // Without a main tool strip nothing is installed and the context is not recorded,
                 // so a later call can try again.
@@ -1434,10 +1433,10 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.RouteSendExtension
             catch (Dravodor.JalmeZo.Cryptography.CryptographyException exc)
             {
                 // A cryptography error is shown to the user only when its status lacks the
-                // DoNotShowToServerAutomaticExceptionReports flag; otherwise it is swallowed
+                // DisplayingNotRequired flag; otherwise it is swallowed
                 // silently. This catch must stay before the general Exception catch, or it would
                 // never be reached.
-                if ((exc.Status & Cryptography.CryptographyStatusCode.DoNotShowToServerAutomaticExceptionReports) != Cryptography.CryptographyStatusCode.DoNotShowToServerAutomaticExceptionReports)
+                if ((exc.Status & Dravodor.JalmeZo.Cryptography.Inter.ExceptionStatus.DisplayingNotRequired) != Dravodor.JalmeZo.Cryptography.Inter.ExceptionStatus.DisplayingNotRequired)
                 {
                     Dravodor.FUIS.ErrorUI.ExceptionForm.ShowException(exc.Message, exc.ToString(), Dravodor.JalmeZo.EDMS.Plugins.Resource.ErrorOccured);
                 }

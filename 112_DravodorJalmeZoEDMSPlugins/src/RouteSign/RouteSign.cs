@@ -39,8 +39,8 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.RouteSign
             // unusable signing setup fails at construction, before any route is processed.
             if (_SignAll)
             {
-                var signManager = new Dravodor.JalmeZo.DigitalSignature.Client.Sign.Manager(_Session);
-                signManager.Initialize();
+                var signManager = new Dravodor.JalmeZo.DigitalSignature.Sign.Manager(_Session);
+                signManager.Initialize(null);
                 signManager.TestSign();
             }
         }
@@ -55,7 +55,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.RouteSign
         public void SignRoutePoints(OID route)
         {
             var streamManager = _Session;
-            var signManager = new Dravodor.JalmeZo.DigitalSignature.Client.Sign.Manager(_Session);
+            var signManager = new Dravodor.JalmeZo.DigitalSignature.Sign.Manager(_Session);
 
             IPropertyValueHolder[][] properties = streamManager.GetObjectsProperties(
                 new OID[] { route },

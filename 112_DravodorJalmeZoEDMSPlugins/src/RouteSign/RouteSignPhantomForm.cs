@@ -135,7 +135,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.RouteSign
         public FormContext Context
         {
             // The flags are combined, so the form is tied to a session and shown in the manager.
-            get { return FormContext.DependSession | FormContext.ForManager; }
+            get { return FormContext.Hidden | FormContext.Inplace; }
         }
 
         /// <summary>
@@ -143,7 +143,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.RouteSign
         /// </summary>
         public FormPriority Priority
         {
-            get { return FormPriority.Middle; }
+            get { return FormPriority.Normal; }
         }
 
         /// <summary>

@@ -12,15 +12,18 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Routes {
     /// document card form.
     /// </summary>
     public class ExecutionAuthorFormInfo : IFormInfoOverride {
+        /// <summary>Actions of the form (the IFormInfo of this object model also describes them).</summary>
+        public Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands.IActionInfo[] ActionInfos => Dravodor.JalmeZo.EDMS.Plugins.Approval.ApprovalBaseFormActions.ActionInfos;
+
         // Public properties
         public FormContext Context {
-            get { return FormContext.DataRepresentation; }
+            get { return FormContext.Inplace; }
         }
 
         public FormPriority Priority {
             // Lowest priority, so any other form registered for the same category is preferred
             // over this one.
-            get { return FormPriority.Lowest; }
+            get { return FormPriority.Low; }
         }
 
         public IForm CreateInstance() {

@@ -8,19 +8,19 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Category;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Routes;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Plugins.Forms;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Dravodor.FUIS.ErrorUI;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Interfaces;
-using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Documents;
+using static Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Documents;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.Messaging;
 using Dravodor.JalmeZo.EDMS.Plugins.Approval;
 using Dravodor.JalmeZo.ObjectModel.Data.Views;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Plugins;
 using System.Globalization;
+using OID = DS.OID;
+using TPropertyTag = DS.TPropertyTag;
 
 namespace Dravodor.JalmeZo.EDMS.Plugins.Routes
 {
@@ -168,7 +168,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Routes
 			{
 				// Adds the right to close a task of any person to whatever the base form requests,
 				// so UserInfo.CloseTaskOfAnyPersonMember can be evaluated below.
-				return base.UserInfoFields | UserInfoFields.CloseTaskOfAnyPerson;
+				return base.UserInfoFields | UserInfoFields.CloseTaskOfAnyPersonMember;
 			}
 		}
 
@@ -271,9 +271,9 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Routes
 				return Resources.ExecutionExecutorForm_Text;
 			}
 		}
-		protected override void SaveCoordinationData(OID oidResult)
+		protected override bool SaveCoordinationData(OID oidResult)
 		{
-			base.SaveCoordinationData(oidResult);
+			return base.SaveCoordinationData(oidResult);
 		}
 
 		private void _ReloadForm()
@@ -385,7 +385,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Routes
 			}
 			bool cancel = ReportDate == null;
 			// The close action is relabelled with the same null-date rule as QueryClosePoint.
-			RenameAction(ActionNames.ActionRoutePointClose, cancel ? Resources.ActionCancelText : Resources.ActionCloseText, cancel ? Resources.ActionCancelDesc : Resources.ActionCloseDesc);
+			RenameAction(Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Routes.ActionNames.ActionRoutePointClose, cancel ? Resources.ActionCancelText : Resources.ActionCloseText, cancel ? Resources.ActionCancelDesc : Resources.ActionCloseDesc);
 		}
 
 		protected virtual bool DateTimePickerReportDateEnabled
@@ -528,7 +528,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Routes
 				return this.UserInfo.CloseTaskOfAnyPersonMember? true : EnabledFormNormal;
 			}
 		}
-		public override string WarningMessage
+		public new string WarningMessage
 		{
 			get
 			{

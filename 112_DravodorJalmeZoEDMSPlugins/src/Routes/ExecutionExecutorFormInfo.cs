@@ -11,6 +11,9 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Routes
     /// </summary>
     public class ExecutionExecutorFormInfo : IFormInfo
     {
+        /// <summary>Actions of the form (the IFormInfo of this object model also describes them).</summary>
+        public Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands.IActionInfo[] ActionInfos => Dravodor.JalmeZo.EDMS.Plugins.Approval.ApprovalBaseFormActions.ActionInfos;
+
         #region Properties implementation
 
         /// <summary>
@@ -19,7 +22,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Routes
         /// </summary>
         public FormContext Context
         {
-            get { return FormContext.ForJalmeZoApplication; }
+            get { return FormContext.Inplace; }
         }
 
         /// <summary>
@@ -30,7 +33,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Routes
         {
             // Uses the priority level for forms specialized for object classes, not the default
             // application level the other descriptions use.
-            get { return FormPriority.ApplictionFormSpecializedForObjectClasses; }
+            get { return FormPriority.High; }
         }
 
         /// <summary>

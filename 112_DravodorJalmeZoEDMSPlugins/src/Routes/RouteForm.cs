@@ -5,12 +5,13 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Routes.
 using System;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
-using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Routes.BaseRoute.Attributes;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.FUIS;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.DocumentCard;
 using Action = Dravodor.FUIS.Action;
+using PropertyTags = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags;
+using RoutePoint = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.RoutePoint;
 
 namespace Dravodor.JalmeZo.EDMS.Plugins.Routes
 {

@@ -27,7 +27,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Routes
 			get
 			{
 				// This form is offered when a card is opened.
-				return FormContext.OpenCard;
+				return FormContext.Inplace;
 			}
 		}
 		#endregion
@@ -38,7 +38,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Routes
 		/// <value>Приоритет формы.</value>
 		public FormPriority Priority
 		{
-			get { return FormPriority.Default; }
+			get { return FormPriority.Normal; }
 		}
 		#endregion
 		
@@ -125,7 +125,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Routes
 		public string[] CategoryNames
 		{
 			// The form applies only to the Route category.
-			get { return new string[]{Route.CategoryName}; }
+			get { return new string[]{Route.Category.Name}; }
 		}
 		#endregion
 
@@ -197,7 +197,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Routes
 				ActionInfo showAllParentsActionInfo = new ActionInfo(ActionNames.ActionShowAllParentsName,
 					Resources.ShowParentsText,
 					Resources.ShowParentsText,
-					global::Dravodor.JalmeZo.EDMS.Plugins.Resources.image_find,
+					global::Dravodor.JalmeZo.EDMS.Plugins.Routes.Resources.image_find,
 					-1,
 					ToolStripItemDisplayStyle.ImageAndText,
 					false,

@@ -13,18 +13,15 @@ using Dravodor.JalmeZo.ApplicationServer.AccessControl;
 using Dravodor.JalmeZo.Cryptography;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
-using Dravodor.JalmeZo.ApplicationServer.Calling;
-using Dravodor.JalmeZo.ApplicationServer.Calling.Facets;
-using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.SEV.Integration;
+using static Dravodor.JalmeZo.ExternalModules.EDMS.Schema.SEV.Integration;
 using Dravodor.JalmeZo.ExternalModules.EDMS.SEV;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ControlUtils;
 using Dravodor.TemplateLibrary;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectPropertyValueEditControl;
 
-using Dravodor.JalmeZo.ExternalModules.EDMS.SEV.ReceiptTypeMapping;
-using Dravodor.JalmeZo.ApplicationServer.BaseAuxTypes;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
 using System.Security.Cryptography.X509Certificates;
+using OID = DS.OID;
+using Schema = Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
 
 namespace Dravodor.JalmeZo.EDMS.Plugins.SEV
 {
@@ -72,7 +69,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.SEV
 
             _Enabled = false;
 
-            _UseOtherDepartmentID = OID.Unspecified;
+            _UseOtherDepartmentID = Dravodor.JalmeZo.ApplicationServer.Converters.OID.Unspecified;
             _ChildNPAEnabled = false;
             _ParentNPAID = null;
 
@@ -458,7 +455,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.SEV
             }
             else
             {
-                _UseOtherDepartmentID = OID.Unspecified;
+                _UseOtherDepartmentID = Dravodor.JalmeZo.ApplicationServer.Converters.OID.Unspecified;
             }
 
             _PasswordDirty = false;

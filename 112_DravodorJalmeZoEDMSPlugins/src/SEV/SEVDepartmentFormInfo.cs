@@ -24,7 +24,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.SEV
 
         public FormContext Context
         {
-            get { return FormContext.Input; }
+            get { return FormContext.Inplace; }
         }
 
         public FormPriority Priority

@@ -12,10 +12,7 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer.Inpla
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
 using Dravodor.FUIS.ErrorUI;
 using Dravodor.JalmeZo.EDMS.Plugins.Mailing;
-using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Signing;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer;
-using Dravodor.JalmeZo.ExternalModules.Mailing;
-using Dravodor.JalmeZo.ObjectModel.Data.Color;
 
 namespace Dravodor.JalmeZo.EDMS.Plugins.SEV
 {
@@ -177,7 +174,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.SEV
             try
             {
                 //сохраняем объект
-                if (ObjectSite.SaveObject() == ActionStatus.Abort)
+                if (ObjectSite.SaveObject() == ActionStatus.Failed)
                 {
                     return;
                 }
@@ -200,7 +197,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.SEV
                 {
                     //проверяем можно ли отправлять документ
                     ReadyValidationResult validationResult = sev.DocumentReadyForSend2(ObjectHolder.Id);
-                    if (validationResult.Result != DocumentCheckResult.Normal)
+                    if (validationResult.Result != Dravodor.JalmeZo.ExternalModules.EDMS.ExportImportDocumentXML.DocumentCheckResult.Success)
                     {
                         MessageBox.Show(this, validationResult.Message, Text, MessageBoxButtons.OK,
                                         MessageBoxIcon.Information);

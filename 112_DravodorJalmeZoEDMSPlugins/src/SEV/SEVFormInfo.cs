@@ -27,7 +27,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.SEV
 
         public FormContext Context
         {
-            get { return FormContext.Output; }
+            get { return FormContext.InplaceContainer; }
         }
 
         /// <summary>

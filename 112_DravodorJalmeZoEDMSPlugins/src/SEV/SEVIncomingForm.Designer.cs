@@ -40,7 +40,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.SEV
 	        // _PictureBox
 	        // 
 	        resources.ApplyResources(this._PictureBox, "_PictureBox");
-	        this._PictureBox.Image = global::Dravodor.JalmeZo.EDMS.Plugins.SEV.Resource.ImageSEV;
+	        this._PictureBox.Image = global::Dravodor.JalmeZo.EDMS.Plugins.Resource.ImageSEV;
 	        this._PictureBox.Name = "_PictureBox";
 	        this._PictureBox.TabStop = false;
 	        // 

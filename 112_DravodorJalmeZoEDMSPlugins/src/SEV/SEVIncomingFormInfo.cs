@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 
-using DS = Dravodor.JalmeZo.ObjectModel;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
@@ -22,7 +21,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.SEV
         {
             get
             {
-                return FormContext.Document;
+                return FormContext.Inplace;
             }
         }
 

@@ -83,7 +83,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.SEV
             this._ErrorProvider.SetError(this.pictureBox1, resources.GetString("pictureBox1.Error"));
             this._ErrorProvider.SetIconAlignment(this.pictureBox1, ((System.Windows.Forms.ErrorIconAlignment)(resources.GetObject("pictureBox1.IconAlignment"))));
             this._ErrorProvider.SetIconPadding(this.pictureBox1, ((int)(resources.GetObject("pictureBox1.IconPadding"))));
-            this.pictureBox1.Image = global::Dravodor.JalmeZo.EDMS.Plugins.SEV.Resource.ImageSendDocumentToSEV;
+            this.pictureBox1.Image = global::Dravodor.JalmeZo.EDMS.Plugins.Resource.ImageSendDocumentToSEV;
             this.pictureBox1.Name = "pictureBox1";
             this.pictureBox1.TabStop = false;
             // 

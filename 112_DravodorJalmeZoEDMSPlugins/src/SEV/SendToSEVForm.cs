@@ -9,8 +9,8 @@ using Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.SEV;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectPropertyValueEditControl;
-using Dravodor.JalmeZo.EDMS.UI;
 using System.Linq;
+using Folder = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Folder;
 
 namespace Dravodor.JalmeZo.EDMS.Plugins.SEV
 {

@@ -1,4 +1,3 @@
-using DS = JalmeZoDomainServices.JalmeZoDomainServices;
 using Dravodor.JalmeZo.ObjectModel.Data;
 
 namespace Dravodor.JalmeZo.EDMS.Plugins.SEV
@@ -6,7 +5,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.SEV
   /// <summary>
   /// Pairs a user id with a display name that is resolved once, in the constructor.
   /// </summary>
-  internal class UserHolder
+  public class UserHolder
   {
     /// <summary>
     /// Конструктор

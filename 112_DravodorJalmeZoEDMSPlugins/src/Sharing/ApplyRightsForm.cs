@@ -1,12 +1,10 @@
 using System;
 using System.Windows.Forms;
 using Dravodor.JalmeZo.ExternalModules.EDMS;
-using Dravodor.JalmeZo.ObjectModel.Session;
 using Dravodor.FUIS.ErrorUI;
 using DS;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.FUIS;
-using Dravodor.FUIS.VisualChoiceControl;
 
 namespace Dravodor.JalmeZo.EDMS.Plugins.Sharing
 {

@@ -7,7 +7,6 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.PublishedFolder;
-using Dravodor.JalmeZo.ObjectModel.Schema.Categories.Objects;
 
 namespace Dravodor.JalmeZo.EDMS.Plugins.Sharing
 {

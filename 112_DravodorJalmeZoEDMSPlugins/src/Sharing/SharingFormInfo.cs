@@ -31,7 +31,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Sharing
             get
             {
                 // The flags are combined so the form is offered in either context.
-                return FormContext.ObjectSite | FormContext.ObjectContainerOverView;
+                return FormContext.Inplace;
             }
         }
 
@@ -39,7 +39,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Sharing
         {
             get
             {
-                return FormPriority.LesNormal;
+                return FormPriority.Normal;
             }
         }
 

@@ -17,7 +17,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.TasksPanel
 	{
 		#region IFormInfo Members
 
-		public FormContext Context { get { return FormContext.ObjectSite; } }
+		public FormContext Context { get { return FormContext.Inplace; } }
 
 		public FormPriority Priority { get { return FormPriority.Normal; } }
 

@@ -1,24 +1,18 @@
 using DS;
-using DS.Utils;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Search;
-using Dravodor.JalmeZo.ApplicationServer.Search;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
 using Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Schema.TransferToAnotherExecutor;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Routes;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Interfaces;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Forms;
-using Dravodor.JalmeZo.ApplicationServer.Converters.OID;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Schema;
-using Dravodor.JalmeZo.ObjectModel.Data.Objects;
-using Dravodor.JalmeZo.ObjectModel.Data.PropertyValues;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.OID;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using RoutePoint = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.RoutePoint;
 
 namespace Dravodor.JalmeZo.EDMS.Plugins.TransferToAnotherExecutor
 {
@@ -88,7 +82,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.TransferToAnotherExecutor
 
             var _Manager = Session.ObjectDataManager.CategoriesManager;
             var _ChildCategories = _Manager.GetChildCategories(RoutePoint.Category.OID, false);
-            var _Descriptions = _Manager.GetCategoryDescriptions(_ChildCategories, CategoryDescription.Fields.Tag | CategoryDescription.Fields.Name | CategoryDescription.Fields.OID | CategoryDescription.Fields.Abstract);
+            var _Descriptions = _Manager.GetCategoryDescriptions(_ChildCategories, CategoryDescription.Fields.DisplayName | CategoryDescription.Fields.Name | CategoryDescription.Fields.CategoryOID | CategoryDescription.Fields.Abstract | CategoryDescription.Fields.ParentCategoryOIDs, AttributeDescription.Fields.None, false);
             if (null == _Descriptions && _Descriptions.Length == 0)
                 return;
 

@@ -1,8 +1,5 @@
 using DS;
-using DS.Utils;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Search;
-using Dravodor.JalmeZo.ApplicationServer.Search;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
 using Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Schema.TransferToAnotherExecutor;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
@@ -14,7 +11,7 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
-using Dravodor.JalmeZo.ApplicationServer.Converters.OID;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.OID;
 
 namespace Dravodor.JalmeZo.EDMS.Plugins.TransferToAnotherExecutor
 {
@@ -29,7 +26,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.TransferToAnotherExecutor
         /// class changes it.
         /// </summary>
         public static readonly string UniqueName = typeof(TransferToAnotherExecutorForm).FullName;
-        public FormContext Context => FormContext.None;
+        public FormContext Context => FormContext.Inplace;
 
         public FormPriority Priority => FormPriority.Normal;
         

@@ -63,7 +63,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Triggers
 
         private void _EmployeesControl_OnResolveStateChanged(object sender, System.EventArgs e)
         {
-            if (this._EmployeesControl.Value != null && this._EmployeesControl.ResolveState == ResolveState.NAMES_RESOLVED)
+            if (this._EmployeesControl.Value != null && this._EmployeesControl.ResolveState == ResolveState.Resolved)
             {
                 this._ErrorProvider.SetError(this._EmployeesControl, null);
             }

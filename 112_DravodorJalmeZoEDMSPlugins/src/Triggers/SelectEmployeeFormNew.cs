@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic;
 using Dravodor.JalmeZo.ExternalModules.EDMS.ExportImportDocumentXML;
+using Dravodor.JalmeZo.ExternalModules.EDMS.Interfaces.ExportImportDocumentXML;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.SEV;
 using Dravodor.JalmeZo.ObjectModel;
 using Dravodor.JalmeZo.ObjectModel.Data;
@@ -123,7 +124,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Triggers
                 null,
                 false);
             ISelectionProvider2 provider = employeeForm as ISelectionProvider2;
-            provider.SelectionMode = SelectionModeEnum.MULTI_SELECTION;
+            provider.SelectionMode = SelectionModeEnum.MultiSelect;
             provider.SelectedObjectsChoosed += this.selectionProvider2_SelectedObjectsChoosed;
             employeeForm.ShowModal();
         }
@@ -165,7 +166,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Triggers
             // Settings are saved only if the dictionary form agrees to close. It is shut down
             // either way.
             IWindowForm currentForm = sender as IWindowForm;
-            if (currentForm.QueryShutdown(ShutdownMode.UserClosing) == ShutdownStatus.CanShutdown)
+            if (currentForm.QueryShutdown(ShutdownMode.QuerySaveChanges) == ShutdownStatus.Done)
             {
                 settingsPersist.SaveComponentSettings();
             }

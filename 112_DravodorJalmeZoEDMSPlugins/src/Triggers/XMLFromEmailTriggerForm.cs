@@ -11,8 +11,6 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
 using Dravodor.FUIS.ErrorUI;
 using Dravodor.JalmeZo.Cryptography;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ToolStripСustomise;
-using Dravodor.JalmeZo.EDMS.UI.Utils.DisplayForms;
 using Dravodor.JalmeZo.ObjectModel.Data.Exceptions;
 using System.Collections.Generic;
 using System.Drawing;
@@ -154,12 +152,12 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Triggers
 
         public FormContext Context
         {
-            get { return FormContext.ContextAny; }
+            get { return FormContext.Inplace; }
         }
 
         public FormPriority Priority
         {
-            get { return FormPriority.None; }
+            get { return FormPriority.Normal; }
         }
 
         public IForm CreateInstance()

@@ -3,7 +3,7 @@ using System.Windows.Forms;
 
 using Dravodor.FUIS;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags;
+using static Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Routes;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
 using Dravodor.JalmeZo.ObjectModel.Data;
@@ -69,7 +69,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Vise
                                             // A formatting failure is swallowed and the loop moves
                                             // to the next descriptor. If none succeeds, the base
                                             // value is shown.
-                                            return (new TimeSpanControl.TimeSpanAnalyser(desc.TimeSpan)).ToString();
+                                            return (new Dravodor.FUIS.TimeSpanControl.TimeSpanAnalyser(desc.TimeSpan)).ToString();
                                         }
                                         catch (Exception)
                                         {

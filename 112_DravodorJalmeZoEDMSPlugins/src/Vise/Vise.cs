@@ -4,22 +4,11 @@ using System.Linq;
 using System.Drawing;
 using System.Windows.Forms;
 using Dravodor.JalmeZo.EDMS.Plugins.Data;
-using Dravodor.FUIS.BaseControls.DataControls;
-using Dravodor.JalmeZo.EDMS.DataInterfaces;
-using Dravodor.JalmeZo.EDMS.DataInterfaces.Documents;
 using Dravodor.JalmeZo.EDMS.Plugins.Interfaces;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
-using Dravodor.FUIS.StaticFunctions;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Security;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Language;
-using Dravodor.JalmeZo.DataInterfaces;
-using Dravodor.JalmeZo.DataInterfaces.Documents;
-using Dravodor.JalmeZo.EDMS.DataInterfaces.Routes;
 using Dravodor.JalmeZo.ObjectModel.Data;
-using Dravodor.JalmeZo.ObjectModel.Precompiled;
-using Dravodor.JalmeZo.ObjectModel.Security;
 namespace Dravodor.JalmeZo.EDMS.Plugins.Vise
 {
 	#region ImplementationForWholeData
@@ -33,14 +22,14 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Vise
 
 		public FormContext Context
 		{
-			get { return FormContext.Stub; }
+			get { return FormContext.Inplace; }
 		}
 
 		public FormPriority Priority
 		{
 			// The two forms differ here: this form has priority LevelSix, the signature form
 			// LevelZero.
-			get { return FormPriority.LevelSix; }
+			get { return FormPriority.Normal; }
 		}
 
 		public IForm CreateInstance()
@@ -152,12 +141,12 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Vise
 
         public FormContext Context
         {
-            get { return FormContext.Stub; }
+            get { return FormContext.Inplace; }
         }
 
         public FormPriority Priority
         {
-            get { return FormPriority.LevelZero; }
+            get { return FormPriority.Normal; }
         }
 
         public IForm CreateInstance()

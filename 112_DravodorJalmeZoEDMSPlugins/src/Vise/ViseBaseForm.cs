@@ -5,7 +5,7 @@ using Dravodor.JalmeZo.EDMS.Plugins.RouteSign;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
 using Dravodor.JalmeZo.EDMS.Plugins.Routes;
@@ -23,6 +23,8 @@ using System.Collections.Generic;
 using System.Configuration;
 using DS;
 using Action = Dravodor.FUIS.Action;
+using Route = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.Route;
+using RoutePoint = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.RoutePoint;
 
 namespace Dravodor.JalmeZo.EDMS.Plugins.Vise
 {
@@ -1142,7 +1144,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Vise
 		{
 			get
 			{
-				return ExecutionAuthorExecutorForm.ExecutionAuthorExecutorFormInfo.UniqueName;
+				return Dravodor.JalmeZo.EDMS.Plugins.Routes.ExecutionAuthorExecutorForm.ExecutionAuthorExecutorFormInfo.UniqueName;
 			}
 		}
 

@@ -28,16 +28,13 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Routes;
 
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer;
 
-using Dravodor.JalmeZo.ObjectModel.LoadClauses;
-using Dravodor.JalmeZo.ObjectModel.SaveOptions;
-using Dravodor.JalmeZo.ObjectModel.UI.Editors;
 
 using Dravodor.TemplateLibrary.Attributes;
+using RoutePoint = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.RoutePoint;
+using Resource = Dravodor.JalmeZo.EDMS.Plugins.Vise.Resource;
 
 namespace Dravodor.JalmeZo.EDMS.Plugins.Vise
 {
-	using NotifyImage = global::Dravodor.JalmeZo.ObjectModel.Data.Attributes.CA_Event_Notify.IImageHolder<Image>;
-	using NotifyValue = global::Dravodor.JalmeZo.ObjectModel.Data.Attributes.CA_Event_Notify.IValueHolder;
 
 	/// <summary>
 	/// Binds the form to its template, which is set up through the preload form.
@@ -153,7 +150,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Vise
 		{
 			get
 			{
-				return ExecutionAuthorExecutorForm.ExecutionAuthorExecutorFormInfo.UniqueName;
+				return Dravodor.JalmeZo.EDMS.Plugins.Routes.ExecutionAuthorExecutorForm.ExecutionAuthorExecutorFormInfo.UniqueName;
 			}
 		}
 
@@ -349,10 +346,10 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Vise
 		}
 		public FormContext Context
 		{
-			get { return FormContext.Simple; }
+			get { return FormContext.Inplace; }
 		}
 
-		public FormPriority Priority { get { return FormPriority.Lowest; } }
+		public FormPriority Priority { get { return FormPriority.Low; } }
 
 		/// <summary>Создаем экземпляр плагина(формы)</summary>
 		public IForm CreateInstance()
@@ -363,16 +360,16 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Vise
 		public IFormInfo Clone() { return null; }
 
 		/// <summary>Иконка плагина(формы)</summary>
-		public System.Drawing.Image Icon { get { return global::Dravodor.JalmeZo.EDMS.Plugins.Resource.image_ViseOfApproval; } }
+		public System.Drawing.Image Icon { get { return Resource.image_ViseOfApproval; } }
 
 		/// <summary>Уникальное имя плагина(формы)</summary>
 		public string UniqueName { get { return ViseOfApprovalForm.UniqueName; } }
 
 		/// <summary>Имя плагина(формы)</summary>
-		public string Name { get { return Dravodor.JalmeZo.EDMS.Plugins.Resource.ViseOfApprovalFormName; } }
+		public string Name { get { return Resource.ViseOfApprovalFormName; } }
 
 		/// <summary>Описание плагина(формы)</summary>
-		public string Description { get { return Dravodor.JalmeZo.EDMS.Plugins.Resource.ViseOfApprovalFormDescription; } }
+		public string Description { get { return Resource.ViseOfApprovalFormDescription; } }
 
 		/// <summary>Список уникальных имен категорий к которым подключается данный плагин(форма) (плагин(форма) редактирует объекты только этой категории)</summary>
 		public string[] CategoryNames

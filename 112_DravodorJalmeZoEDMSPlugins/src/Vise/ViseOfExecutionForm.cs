@@ -3,13 +3,14 @@ using System.Drawing;
 using System.Windows.Forms;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.ObjectContainer;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Routes;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.TemplateLibrary;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
+using PropertyTags = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags;
+using OID = DS.OID;
 
 
 namespace Dravodor.JalmeZo.EDMS.Plugins.Vise
@@ -150,7 +151,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Vise
             base.InitializeActionsButtons();
 
             // Only the label and description of the close action change; the base action is kept.
-            RenameAction(ActionNames.ActionRoutePointClose, Resource.ViseOfExecutionForm_ActionCloseText, Resource.ViseOfExecutionForm_ActionCloseDesc);
+            RenameAction(Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Routes.ActionNames.ActionRoutePointClose, Resource.ViseOfExecutionForm_ActionCloseText, Resource.ViseOfExecutionForm_ActionCloseDesc);
         }
 
         #endregion

@@ -19,12 +19,12 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Vise
         public FormContext Context
         {
             // The form is offered for a related child collection, not for the object itself.
-            get { return FormContext.RelatedToChildsCollection; }
+            get { return FormContext.Inplace; }
         }
 
         public FormPriority Priority
         {
-            get { return FormPriority.Standart; }
+            get { return FormPriority.Normal; }
         }
 
         public IForm CreateInstance()

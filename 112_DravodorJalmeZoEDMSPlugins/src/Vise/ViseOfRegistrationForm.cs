@@ -7,17 +7,18 @@ using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.ObjectContainer;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Routes;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.UserDepartmentForm;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.UserForms;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectPropertyValueEditControl;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.WorkFlow;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.TemplateLibrary;
 using Dravodor.JalmeZo.ObjectModel.Data.Views;
+using PropertyTags = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags;
+using RoutePoint = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.RoutePoint;
+using Groups = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Groups;
+using OID = DS.OID;
 
 
 namespace Dravodor.JalmeZo.EDMS.Plugins.Vise
@@ -66,7 +67,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Vise
             get
             {
                 // A stored display name wins. Otherwise the form's own name is shown.
-                if (ObjectHolder != null && ObjectHolder[PropertyTags.DisplayName].Exists)
+                if (ObjectHolder != null && ObjectHolder[Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags.DisplayName].Exists)
                     return base.CurrentDisplayName;
 
                 return Resource.ViseOfRegistrationFormName;
@@ -113,17 +114,17 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Vise
         {
             base.InitializeActionsButtons();
 
-            RenameAction(ActionNames.ActionRoutePointClose, Resource.ViseOfRegistrationForm_ActionCloseText, Resource.ViseOfRegistrationForm_ActionCloseDescription);
+            RenameAction(Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Routes.ActionNames.ActionRoutePointClose, Resource.ViseOfRegistrationForm_ActionCloseText, Resource.ViseOfRegistrationForm_ActionCloseDescription);
             // Text and description use the same resource.
             RenameAction(Routes.ActionNames.ActionNotifyStepClosed, Resource.ActionNotifyStepClosedTextForViseOfRegistration, Resource.ActionNotifyStepClosedTextForViseOfRegistration);
             RenameAction(Routes.ActionNames.ActionNotifyPointClosed, Resource.ActionNotifyPointClosedTextForViseOfRegistration, Resource.ActionNotifyPointClosedTextForViseOfRegistration);
             // Add, edit and delete are hidden, since the registration task is managed through the
             // registrar editor.
-            IAction actionAdd = _FindActionByName(ActionNames.ActionAdd);
+            IAction actionAdd = _FindActionByName(Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Routes.ActionNames.ActionAdd);
             if (actionAdd != null) actionAdd.Visible = false;
-            IAction actionEdit = _FindActionByName(ActionNames.ActionEdit);
+            IAction actionEdit = _FindActionByName(Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Routes.ActionNames.ActionEdit);
             if (actionEdit != null) actionEdit.Visible = false;
-            IAction actionDelete = _FindActionByName(ActionNames.ActionDelete);
+            IAction actionDelete = _FindActionByName(Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Routes.ActionNames.ActionDelete);
             if (actionDelete != null) actionDelete.Visible = false;
         }
 
@@ -136,11 +137,11 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Vise
             base.UpdateActionsButtons();
 
             // Hidden again after the base update, so they stay hidden whatever that call sets.
-            IAction actionAdd = _FindActionByName(ActionNames.ActionAdd);
+            IAction actionAdd = _FindActionByName(Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Routes.ActionNames.ActionAdd);
             if (actionAdd != null) actionAdd.Visible = false;
-            IAction actionEdit = _FindActionByName(ActionNames.ActionEdit);
+            IAction actionEdit = _FindActionByName(Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Routes.ActionNames.ActionEdit);
             if (actionEdit != null) actionEdit.Visible = false;
-            IAction actionDelete = _FindActionByName(ActionNames.ActionDelete);
+            IAction actionDelete = _FindActionByName(Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Routes.ActionNames.ActionDelete);
             if (actionDelete != null) actionDelete.Visible = false;
         }
 
@@ -208,7 +209,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Vise
             {
                 // With no executor stored, the baseline is Unspecified, which is the same value
                 // Dirty uses for an empty editor.
-                _RecorderInitialValueOID = OID.Unspecified;
+                _RecorderInitialValueOID = Dravodor.JalmeZo.ApplicationServer.Converters.OID.Unspecified;
             }
             _Recorder.OnValueChanged += new EventHandler(_Recorder_OnValueChanged);
 
@@ -223,7 +224,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Vise
         {
             get
             {
-                OID registratorOID = OID.Unspecified;
+                OID registratorOID = Dravodor.JalmeZo.ApplicationServer.Converters.OID.Unspecified;
                 if (_Recorder.Value != null)
                     registratorOID = (OID)_Recorder.Value;
 
@@ -263,7 +264,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Vise
 
         protected override ICategoryDescriptionHolder ContainedExecutionPointCategory
         {
-            get { return Session.CategoriesManager.GetCategories(new OID[]{Approval.Registration.Category.OID})[0]; }
+            get { return Session.CategoriesManager.GetCategories(new OID[]{Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Approval.Registration.Category.OID})[0]; }
         }
 
         #region Initializing columns of container
@@ -316,7 +317,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Vise
                 RegistrationPointObject[RoutePoint.Attributes.Author.Tag].Value = (OID)_Author.Value;
                 RegistrationPointObject[RoutePoint.Attributes.Executor.Tag].Value = (OID)_Recorder.Value;
                 // The task type is always set to Registration, whatever value it held.
-                RegistrationPointObject[PropertyTags.CA_Task.EDMS_FIELD_DOC_TYPE].Value = Documents.Task.TaskType.Registration;
+                RegistrationPointObject[PropertyTags.CA_Task.EDMS_FIELD_DOC_TYPE].Value = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Documents.Task.TaskType.Registration;
 
                 // Поле Документ использовать в качестве содержимого задания
                 IObjectPropertyHolder resolutionContent = ObjectHolder[Resolution.Attributes.EDMS_FIELD_DOCUMENT_CONTENT.Tag];
@@ -362,7 +363,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Vise
             Disposable.TryDisposeAndClear<ObjectDescriptorGetter>(ref _UserGetter);
             // Disposing and clearing the point means the next access opens or creates it again.
             Disposable.TryDisposeAndClear<IObjectHolder>(ref _RegistrationPointObject);
-            _RecorderInitialValueOID = OID.Unspecified;
+            _RecorderInitialValueOID = Dravodor.JalmeZo.ApplicationServer.Converters.OID.Unspecified;
         }
 
         #endregion
@@ -388,7 +389,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Vise
                 }
                 
                 _RegistrationPointObject = ObjectHolder.CreateObject(ObjectHolder.Category[RoutePoint.Attributes.NextRoutePoints.Tag],
-                    ObjectHolder.Session.CategoriesManager.GetCategories(new OID[]{Approval.Registration.Category.OID})[0]);
+                    ObjectHolder.Session.CategoriesManager.GetCategories(new OID[]{Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Approval.Registration.Category.OID})[0]);
 
                 // Hooked only for a newly created point. An opened point is already linked.
                 _RegistrationPointObject.AfterSave += new AfterSaveObjectHolderEventHandler(_RegistrationPointObject_AfterSave);

@@ -24,17 +24,14 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Routes;
 
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer;
 
-using Dravodor.JalmeZo.ObjectModel.LoadClauses;
-using Dravodor.JalmeZo.ObjectModel.SaveOptions;
 
-using Dravodor.JalmeZo.ObjectModel.UI.Editors;
 
 using Dravodor.TemplateLibrary.Attributes;
+using RoutePoint = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.RoutePoint;
+using Groups = Dravodor.JalmeZo.ExternalModules.EDMS.DocumentSignature.Schema.Groups;
 
 namespace Dravodor.JalmeZo.EDMS.Plugins.Vise
 {
-	using NotifyImage = global::Dravodor.JalmeZo.ObjectModel.Data.Attributes.CA_Event_Notify.IImageHolder<Image>;
-	using NotifyValue = global::Dravodor.JalmeZo.ObjectModel.Data.Attributes.CA_Event_Notify.IValueHolder;
 
 	/// <summary>
 	/// Binds the form to its template, which is set up through the preload form.

@@ -6,25 +6,20 @@ using Dravodor.JalmeZo.ObjectModel.Data;
 using JalmeZo.Web.Application;
 using System.Security.Principal;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema;
-using Dravodor.JalmeZo.ApplicationServer.Categories.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.UserSettings;
 using Dravodor.JalmeZo.ApplicationServer.UserSettings.Culture;
 using Dravodor.JalmeZo.ApplicationServer.UserSettings.WebClient;
 using System;
 using System.Globalization;
-using Dravodor.JalmeZo.ApplicationServer.Helpers;
 using log4net;
 using Dravodor.JalmeZo.ObjectModel.Data.ExternalModules;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.NotificationManager;
 using Dravodor.JalmeZo.ObjectModel.Data.Exceptions;
-using Dravodor.JalmeZo.ApplicationServer.UserSettings.Search;
 using JalmeZo.Web.Helpers;
-using Dravodor.JalmeZo.ApplicationServer.Helpers.Extensions;
 using Dravodor.JalmeZo.ApplicationServer.Connection;
 using Dravodor.JalmeZo.ApplicationServer;
 using DS;
-using DS.Exceptions;
 
 namespace JalmeZo.Web.Controllers
 {
@@ -296,13 +291,13 @@ namespace JalmeZo.Web.Controllers
 
                 switch (culture_settings.CultureSource)
                 {
-                    case CultureSourceType.SystemCulture:
+                    case CultureSourceType.FromServer:
                         // Only the two-letter language of the solution culture is stored, e.g.
                         // "cs-CZ" becomes "cs". A user culture is stored exactly as configured.
                         CultureInfo solution_culture = new CultureInfo(SessionJalmeZo.Session.LocalizationManager.SolutionCultureName);
                         Session["Culture"] = new CultureInfo(solution_culture.TwoLetterISOLanguageName);
                         break;
-                    case CultureSourceType.UserCulture:
+                    case CultureSourceType.SetByUser:
                         Session["Culture"] = new CultureInfo(culture_settings.UserCultureName);
                         break;
                 }

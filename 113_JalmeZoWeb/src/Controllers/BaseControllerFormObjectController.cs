@@ -2,7 +2,7 @@ using JalmeZo.Web.Modules.Forms;
 using JalmeZo.Web.Models;
 using System.Web.Mvc;
 using JalmeZo.Web.Extenders;
-using DS = Dravodor.JalmeZo.ObjectModel.Data;
+using DS;
 
 namespace JalmeZo.Web.Controllers
 {

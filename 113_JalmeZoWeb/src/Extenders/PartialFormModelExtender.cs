@@ -4,7 +4,7 @@ using JalmeZo.Web.Helpers;
 using JalmeZo.Web.Models;
 using System;
 using System.Collections.Generic;
-using DS = Dravodor.JalmeZo.ObjectModel.Data;
+using DS;
 
 namespace JalmeZo.Web.Extenders
 {

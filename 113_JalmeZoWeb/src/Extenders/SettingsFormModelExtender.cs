@@ -1,6 +1,6 @@
 using JalmeZo.Web.Helpers;
 using JalmeZo.Web.Models;
-using DS = Dravodor.JalmeZo.ObjectModel.Data;
+using DS;
 
 namespace JalmeZo.Web.Extenders
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Text;
-using DS = Dravodor.JalmeZo.ObjectModel.Data;
 using System.Runtime.Serialization;
 using System.IO;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.VirtualContainers;

@@ -1,5 +1,4 @@
 using System;
-using IIOPChannel;
 using omg.org.CORBA;
 using DSA;
 

@@ -28,7 +28,7 @@ namespace JalmeZo.Web.Helpers
 		/// <summary>
 		/// Dodá požadovanú velkosť ikony ic informácií, ktoré sú vo jalmezou
 		/// </summary>
-		public static string GetCategoryImageURL(IJalmeZoSession session, OID categoryObjectOID, IconManager.IconTypes iconType = IconManager.IconTypes.Normal, Size? size = null)
+		public static string GetCategoryImageURL(IJalmeZoSession session, OID categoryObjectOID, IconManager.IconTypes iconType = IconManager.IconTypes.CategoryObject, Size? size = null)
 		{
 			if (session == null)
 			{
@@ -42,7 +42,7 @@ namespace JalmeZo.Web.Helpers
 		/// <summary>
 		/// Dodá požadovanú velkosť ikony ic informácií, ktoré sú vo jalmezou
 		/// </summary>
-		public static string GetObjectCategoryImageURL(IJalmeZoSession session, OID objectOID, IconManager.IconTypes iconType = IconManager.IconTypes.Normal, Size? size = null)
+		public static string GetObjectCategoryImageURL(IJalmeZoSession session, OID objectOID, IconManager.IconTypes iconType = IconManager.IconTypes.CategoryObject, Size? size = null)
 		{
 			if (session == null)
 			{
@@ -55,7 +55,7 @@ namespace JalmeZo.Web.Helpers
 		/// <summary>
 		/// Dodá požadovanú velkosť ikony objektu, ktoré sú vo jalmezou
 		/// </summary>
-		public static string GetObjectCategoryImageURL16(IJalmeZoSession session, OID objectOID, IconManager.IconTypes iconType = IconManager.IconTypes.Normal)
+		public static string GetObjectCategoryImageURL16(IJalmeZoSession session, OID objectOID, IconManager.IconTypes iconType = IconManager.IconTypes.CategoryObject)
 		{
 			return GetObjectCategoryImageURL(session, objectOID, iconType, _16x16);
 		}
@@ -67,7 +67,7 @@ namespace JalmeZo.Web.Helpers
 		/// <param name="categoryObjectOID">OID kategórie</param>
 		/// <param name="iconType">Typ ikoniek</param>
 		/// <returns>URL v tvare: ~/Content/CIC/-1851475113-1310955113-2102231916.png</returns>
-		public static string GetCategoryImageURL16(IJalmeZoSession session, OID categoryObjectOID, IconManager.IconTypes iconType = IconManager.IconTypes.Normal)
+		public static string GetCategoryImageURL16(IJalmeZoSession session, OID categoryObjectOID, IconManager.IconTypes iconType = IconManager.IconTypes.CategoryObject)
 		{
 			return GetCategoryImage(session, categoryObjectOID, iconType, _16x16);
 		}
@@ -79,7 +79,7 @@ namespace JalmeZo.Web.Helpers
 		/// <param name="categoryObjectOID">OID kategórie</param>
 		/// <param name="iconType">Typt ikonky</param>
 		/// <returns>URL v tvare: ~/Content/CIC/-1851475113-1310955113-2102231916.png</returns>
-		public static string GetCategoryImageURL32(IJalmeZoSession session, OID categoryObjectOID, IconManager.IconTypes iconType = IconManager.IconTypes.Normal)
+		public static string GetCategoryImageURL32(IJalmeZoSession session, OID categoryObjectOID, IconManager.IconTypes iconType = IconManager.IconTypes.CategoryObject)
 		{
 			return GetCategoryImage(session, categoryObjectOID, iconType, _32x32);
 		}
@@ -92,7 +92,7 @@ namespace JalmeZo.Web.Helpers
 		/// <param name="iconType">Typ ikonky</param>
 		/// <param name="size">Veľkosť</param>
 		/// <returns>URL v tvare: ~/Content/CIC/-1851475113-1310955113-2102231916.png</returns>
-		public static string GetCategoryImage(IJalmeZoSession session, OID categoryObjectOID, IconManager.IconTypes iconType = IconManager.IconTypes.Normal, Size? size = null)
+		public static string GetCategoryImage(IJalmeZoSession session, OID categoryObjectOID, IconManager.IconTypes iconType = IconManager.IconTypes.CategoryObject, Size? size = null)
 		{
 			return GetCategoryImageURL(session, categoryObjectOID, iconType, size);
 		}
@@ -107,7 +107,7 @@ namespace JalmeZo.Web.Helpers
 		/// <param name="categoryDescriptionHolder"></param>
 		/// <param name="iconType"></param>
 		/// <returns></returns>
-		public static string GetImageURL16(ICategoryDescriptionHolder categoryDescriptionHolder, IconManager.IconTypes iconType = IconManager.IconTypes.Normal)
+		public static string GetImageURL16(ICategoryDescriptionHolder categoryDescriptionHolder, IconManager.IconTypes iconType = IconManager.IconTypes.CategoryObject)
 		{
 			return GetImageURL(categoryDescriptionHolder, iconType, _16x16);
 		}
@@ -119,7 +119,7 @@ namespace JalmeZo.Web.Helpers
 		/// <param name="iconType">Typ ikonu</param>
 		/// <param name="size">Velkost ikony</param>
 		/// <returns>URL v tvare: "~/Content/CIC/-1851475113-1310955113-2102231916.png"</returns>
-		public static string GetImageURL(ICategoryDescriptionHolder categoryDescriptionHolder, IconManager.IconTypes iconType = IconManager.IconTypes.Normal, Size? size = null)
+		public static string GetImageURL(ICategoryDescriptionHolder categoryDescriptionHolder, IconManager.IconTypes iconType = IconManager.IconTypes.CategoryObject, Size? size = null)
 		{
 			if (categoryDescriptionHolder == null)
 			{

@@ -257,7 +257,7 @@ namespace JalmeZo.Web.Models
             {
                 if (objectHolder[attributeDescriptionHolder.Tag].Exists)
                 {
-                    if (attributeDescriptionHolder.Format == AttributeFormat.LOCALIZED_MULTISTRING || attributeDescriptionHolder.Format == AttributeFormat.STRING_LIST)
+                    if (attributeDescriptionHolder.Format == AttributeFormat.ObjectReferencesSingleLine || attributeDescriptionHolder.Format == AttributeFormat.LinkedDocumentsSingleLine)
                     {
                         return objectHolder[attributeDescriptionHolder.Tag].OIDs.ToSplitString();
                     }
@@ -266,7 +266,7 @@ namespace JalmeZo.Web.Models
             }
 
             if (objectHolder[attributeDescriptionHolder.Tag].Exists && attributeDescriptionHolder.Tag.Type == _TAG_TYPE_HIST_DATA
-                && attributeDescriptionHolder.Format == AttributeFormat.TEXT_DATA)
+                && attributeDescriptionHolder.Format == AttributeFormat.Text)
             {
                 try
                 {
@@ -478,7 +478,7 @@ namespace JalmeZo.Web.Models
                     objectHolder[tag].DeleteValue();
                 }
             }
-            else if (tag.Type == _TAG_TYPE_OID_LINK_LIST && (format == AttributeFormat.LOCALIZED_MULTISTRING || format == AttributeFormat.STRING_LIST))
+            else if (tag.Type == _TAG_TYPE_OID_LINK_LIST && (format == AttributeFormat.ObjectReferencesSingleLine || format == AttributeFormat.LinkedDocumentsSingleLine))
             {
                 OID[] oidValues = null;
 
@@ -502,7 +502,7 @@ namespace JalmeZo.Web.Models
                     objectHolder[tag].DeleteValue();
                 }
             }
-            else if (tag.Type == _TAG_TYPE_HIST_DATA && format == AttributeFormat.TEXT_DATA)
+            else if (tag.Type == _TAG_TYPE_HIST_DATA && format == AttributeFormat.Text)
             {
                 var strValue = WebTypeConverter.ToString(value);
                 if (!string.IsNullOrEmpty(strValue))

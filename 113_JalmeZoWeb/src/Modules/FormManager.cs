@@ -19,6 +19,7 @@ using JalmeZo.Web.Modules.Settings;
 using JalmeZo.Web.Modules.ToolBar;
 using System;
 using System.Collections.Generic;
+using String = System.String;
 using System.Linq;
 using System.Web;
 

@@ -3,7 +3,6 @@ using JalmeZo.Web.Sessions;
 using Dravodor.JalmeZo.ApplicationServer;
 using System;
 using JalmeZo.Web.User;
-using Dravodor.JalmeZo.ApplicationServer.Security.Schema;
 using DS;
 
 namespace JalmeZo.Web.Modules

@@ -38,7 +38,7 @@ namespace JalmeZo.Web.Sessions
 
     public ISession Login(string token)
     {
-        return Connector.Connect(ConnectionString.Compile(new StringDictionary
+        return (ISession)Connector.Connect(ConnectionString.Compile(new StringDictionary
         {
             {"URL", $"iiop://{_ServerName}:{_ServerPort}/AccessRoot"}
             , {"AuthenticationAlgorithm", _JWT_AUTH}
@@ -92,7 +92,7 @@ namespace JalmeZo.Web.Sessions
       strDictionary["AuthenticationAlgorithm"] = authenticationAlgorithm;
       strDictionary["Login"] = login;
       strDictionary["Password"] = passwordHash;
-      return Connector.Connect(ConnectionString.Compile(strDictionary));
+      return (ISession)Connector.Connect(ConnectionString.Compile(strDictionary));
     }
   }
 }

@@ -1,7 +1,5 @@
 using Dravodor.JalmeZo.ApplicationServer;
-using JalmeZo.Web.Clients;
 using Dravodor.JalmeZo.ApplicationServer.Connection;
-using Dravodor.JalmeZo.ObjectModel.Data.Repository;
 using DS;
 
 namespace JalmeZo.Web.Sessions

@@ -16,7 +16,7 @@ namespace Dravodor.JalmeZo.CalculatedFields.Plugin.Controls
         public CalculatedFieldControl(string formula,  SortedDictionary<string, string[]> attributes)
         {
             InitializeComponent();
-            View.FontApplier.ApplyFont(this);
+            Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.FontApplier.ApplyFont(this);
             _FormulaTextBox.Text = formula;
             if (attributes != null &&
                 attributes.Count > 0)

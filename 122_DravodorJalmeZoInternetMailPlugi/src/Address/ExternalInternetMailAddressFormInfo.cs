@@ -19,12 +19,12 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin.Address
         {
             // The form applies only where both the Properties and Address contexts are set in the
             // flags.
-            get { return FormContext.Properties | FormContext.Address; }
+            get { return FormContext.Inplace; }
         }
 
         public FormPriority Priority
         {
-            get { return FormPriority.Medium; }
+            get { return FormPriority.Normal; }
         }
 
         public IForm CreateInstance()

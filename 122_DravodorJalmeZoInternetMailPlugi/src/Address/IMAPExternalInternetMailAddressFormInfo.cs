@@ -22,7 +22,7 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin.Address
 		/// <see cref="Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.IExtensionContextInfo.Context"/>
 		public FormContext Context
 		{
-			get { return FormContext.InternetMailAccountAddress; }
+			get { return FormContext.Inplace; }
 		}
 
 		/// <see cref="Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.IExtensionContextInfo.Priority"/>
@@ -30,7 +30,7 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin.Address
 		{
 			// Standard priority lets other forms registered for the same context take precedence
 			// over or sit alongside this one.
-			get { return FormPriority.Standard; }
+			get { return FormPriority.Normal; }
 		}
 
 		/// <see cref="Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.IExtensionContextInfo.CreateInstance"/>

@@ -10,33 +10,27 @@ using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.InternetMail.Plugin.InternetMailAccountProperty.AutodetectionWizard.Pages;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel;
-using Dravodor.JalmeZo.ObjectModel.Category;
-using Dravodor.JalmeZo.ObjectModel.Binary;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Schema;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Category;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectPropertyValueEditControl;
-using Dravodor.JalmeZo.ObjectModel.Restrictions;
 using Dravodor.FUIS;
 using Dravodor.FUIS.Controls;
 using Dravodor.FUIS.Controls.AdditionalInformation;
-using Dravodor.FUIS.Controls.ProgressIndicator;
+using AdditionalInformationControlHelper = Dravodor.FUIS.Controls.AdditionalInformation.AdditionalInformationControlHelper;
 using Dravodor.FUIS.Util;
 using Dravodor.TemplateLibrary;
 using Dravodor.JalmeZo.ExternalModules.InternetMail.Transport;
 using Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.Schema.Addreess;
 using Dravodor.TemplateLibrary.Mail;
-using Dravodor.JalmeZo.ObjectModel.Category.Common.OID;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Transport;
-using Dravodor.JalmeZo.ApplicationServer.ObjectManagement.Interfaces;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl;
-using Dravodor.JalmeZo.ApplicationServer.ObjectFinding;
 using AccessControlSchema = Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema;
 using MessagingSchema = Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using MessagingSettings = Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Settings;
 using MailServerSchema = Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.Schema.MailServer;
+using SMTPAddressNormalizer = Dravodor.InternetMail.Address.SMTPAddressNormalizer;
 
 namespace Dravodor.JalmeZo.InternetMail.Plugin.Address
 {

@@ -19,7 +19,7 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin.Address
         /// </summary>
         public FormContext Context
         {
-            get { return FormContext.None; }
+            get { return FormContext.Inplace; }
         }
 
         /// <summary>

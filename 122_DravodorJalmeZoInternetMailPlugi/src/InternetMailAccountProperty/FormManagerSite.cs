@@ -1,5 +1,4 @@
 using System.Windows.Forms;
-using DS = Dravodor.JalmeZo.JalmeZoApplicationServerDotNetProxyStubs;
 using IM = Dravodor.JalmeZo.ExternalModules.InternetMail.Transport;
 using O = Dravodor.JalmeZo.ObjectModel;
 using F = Dravodor.FUIS;
@@ -38,11 +37,11 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin.InternetMailAccountProperty
                 // reported.
                 if( _FormManagerSite2 == null )
                 {
-                    return FF.FormContext.Base;
+                    return FF.FormContext.Window | FF.FormContext.Inplace | FF.FormContext.InplaceContainer;
                 }
 
                 // Keeps the outer site's flags and adds Sub.
-                return _FormManagerSite2.FormContext | FF.FormContext.Sub;
+                return _FormManagerSite2.FormContext | FF.FormContext.Window;
             }
         }
 

@@ -2,12 +2,9 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using Dravodor.JalmeZo.ApplicationServer.Messaging.Objects.Core.PostboxContexts;
-using Dravodor.JalmeZo.ApplicationServer.Messaging.Objects.InternetMail;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Dravodor.JalmeZo.InternetMail.Plugin;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Locations;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
@@ -15,6 +12,7 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl.Users;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Department;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectBrowser;
 using Dravodor.FUIS;
+using Category = Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Category;
 
 namespace Dravodor.JalmeZo.InternetMail.Plugin.InternetMailAccountProperty
 {
@@ -324,7 +322,7 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin.InternetMailAccountProperty
 			using(new SystemWaitCursor())
 			{
 
-				IWindowForm windowForm = ObjectHolder.Category.FormInfoManager.OpenForm(FormContext.OpenedForEditObject, this)
+				IWindowForm windowForm = ObjectHolder.Category.FormInfoManager.OpenForm(FormContext.Window, this)
 					as IWindowForm;
 
 				if (windowForm != null)
@@ -366,7 +364,7 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin.InternetMailAccountProperty
 		private bool _CreateIfNeedAssociatedUserAndSaveObject()
 		{
 			_NeedToCreateLinkedEmployee();
-			if (ObjectSite.SaveObject() == ActionStatus.Cancel)
+			if (ObjectSite.SaveObject() == ActionStatus.Failed)
 				return false;
 
 			_InternetMailAccountPropertyHelper.ReloadAccountObjectHolder();

@@ -18,7 +18,8 @@ using Dravodor.TemplateLibrary;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Category;
-using Dravodor.JalmeZo.ApplicationServer.Messaging.Forms;
+using SortOrder = System.Windows.Forms.SortOrder;
+using AccessDenied = Dravodor.JalmeZo.ApplicationServer.AccessControl.AccessDenied;
 
 namespace Dravodor.JalmeZo.InternetMail.Plugin.InternetMailAccountProperty
 {    
@@ -291,7 +292,7 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin.InternetMailAccountProperty
                 fieldSettings.Resizable = false;
             }
             {
-                IDataGridViewFieldSettings fieldSettings = _ObjectContainerControl.Columns.Add(ContainerAttribute.ContainedCategory[Address.PR_EMAIL_ADDRESS]);
+                IDataGridViewFieldSettings fieldSettings = _ObjectContainerControl.Columns.Add(ContainerAttribute.ContainedCategory[ApplicationServer.Messaging.Schema.Address.PR_EMAIL_ADDRESS]);
                 fieldSettings.DataGridViewColumn.AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;                
                 fieldSettings.DataGridViewColumn.SortMode = DataGridViewColumnSortMode.NotSortable;
                 fieldSettings.DataGridViewColumn.ReadOnly = true;
@@ -299,14 +300,14 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin.InternetMailAccountProperty
             }
 
             {
-                IDataGridViewFieldSettings fieldSettings = _ObjectContainerControl.Columns.Add(ContainerAttribute.ContainedCategory[Address.PR_ADDR_TYPE]);                        
+                IDataGridViewFieldSettings fieldSettings = _ObjectContainerControl.Columns.Add(ContainerAttribute.ContainedCategory[ApplicationServer.Messaging.Schema.Address.PR_ADDR_TYPE]);                        
                 fieldSettings.DataGridViewColumn.SortMode = DataGridViewColumnSortMode.NotSortable;
                 fieldSettings.DataGridViewColumn.ReadOnly = true;
                 fieldSettings.Resizable = false;
             }
 
             {
-                IDataGridViewFieldSettings fieldSettings = _ObjectContainerControl.Columns.Add(ContainerAttribute.ContainedCategory[Address.Priority]);                        
+                IDataGridViewFieldSettings fieldSettings = _ObjectContainerControl.Columns.Add(ContainerAttribute.ContainedCategory[ApplicationServer.Messaging.Schema.Address.Priority]);                        
                 fieldSettings.DataGridViewColumn.SortMode = DataGridViewColumnSortMode.NotSortable;
                 fieldSettings.DataGridViewColumn.ReadOnly = true;
                 fieldSettings.Resizable = false;
@@ -376,8 +377,8 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin.InternetMailAccountProperty
                 // and nextObjectPriority from selectedObject, so the assignments below write each
                 // row's value into the other row. Renaming them without changing the reads would
                 // undo the swap.
-                IObjectPropertyHolder selectedObjectPriority = nextObject[Address.Priority];
-                IObjectPropertyHolder nextObjectPriority = selectedObject[Address.Priority];
+                IObjectPropertyHolder selectedObjectPriority = nextObject[ApplicationServer.Messaging.Schema.Address.Priority];
+                IObjectPropertyHolder nextObjectPriority = selectedObject[ApplicationServer.Messaging.Schema.Address.Priority];
 
                 int index = _ObjectContainerControl.Selection.GetFirstSelectedIndex();
 
@@ -419,8 +420,8 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin.InternetMailAccountProperty
                 if (prevObject == null)
                     return;
 
-                IObjectPropertyHolder prevObjectPriority = prevObject[Address.Priority];
-                IObjectPropertyHolder selectedObjectPriority = selectedObject[Address.Priority];
+                IObjectPropertyHolder prevObjectPriority = prevObject[ApplicationServer.Messaging.Schema.Address.Priority];
+                IObjectPropertyHolder selectedObjectPriority = selectedObject[ApplicationServer.Messaging.Schema.Address.Priority];
 
                 int index = _ObjectContainerControl.Selection.GetFirstSelectedIndex();
 
@@ -465,7 +466,7 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin.InternetMailAccountProperty
             {
                 // The preview form is shut down before removing the child, so that it no longer
                 // shows the account being deleted.
-                _ObjectContainerControl.FormPreviewQueryShutdown(ShutdownMode.ClearFormSite);
+                _ObjectContainerControl.FormPreviewQueryShutdown(ShutdownMode.ForgetChanges);
                 _ObjectContainerControl.ForceShutdownFormPreview();
 
                 accountAddressOID = _ObjectContainerControl.Selection.GetObjectOID(_ObjectContainerControl.Selection.GetFirstSelectedIndex());

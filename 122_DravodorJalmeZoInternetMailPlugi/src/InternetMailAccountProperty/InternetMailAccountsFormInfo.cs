@@ -18,9 +18,9 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin.InternetMailAccountProperty
 	{
 #region IFormInfoBase Members
 
-		public FormContext Context { get { return FormContext.MainForm; } }
+		public FormContext Context { get { return FormContext.Inplace; } }
 
-		public FormPriority Priority { get { return FormPriority.NormalHigh; } }
+		public FormPriority Priority { get { return FormPriority.AboveNormal; } }
 
 		public IForm CreateInstance() { return new InternetMailAccountsForm(); }
 

@@ -285,5 +285,41 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin.ServerSettings {
                 return ResourceManager.GetString("SSLSMTPPortToolTip", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Порт POP3 по умолчанию.
+        /// </summary>
+        internal static string DefaultPOP3Port {
+            get {
+                return ResourceManager.GetString("DefaultPOP3Port", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Порт POP3 SSL по умолчанию.
+        /// </summary>
+        internal static string DefaultPOP3SSLPort {
+            get {
+                return ResourceManager.GetString("DefaultPOP3SSLPort", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Порт SMTP по умолчанию.
+        /// </summary>
+        internal static string DefaultSMTPPort {
+            get {
+                return ResourceManager.GetString("DefaultSMTPPort", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Порт SMTP SSL по умолчанию.
+        /// </summary>
+        internal static string DefaultSMTPSSLPort {
+            get {
+                return ResourceManager.GetString("DefaultSMTPSSLPort", resourceCulture);
+            }
+        }
     }
 }

@@ -26,9 +26,9 @@ namespace Dravodor.JalmeZo.QRCodes.Plugin.Data.BarcodeImage
         /// </summary>
         private static readonly Dictionary<DataImageSize, Size> _BarCodeSizes = new Dictionary<DataImageSize, Size>()
         {
-            { DataImageSize.BarCodeSmall, new System.Drawing.Size(240, 45)},
-            { DataImageSize.BarCodeMiddle, new System.Drawing.Size(340, 65)},
-            { DataImageSize.BarCodeLarge,  new System.Drawing.Size(400, 90)}
+            { DataImageSize.Size2, new System.Drawing.Size(240, 45)},
+            { DataImageSize.Size3, new System.Drawing.Size(340, 65)},
+            { DataImageSize.Size4,  new System.Drawing.Size(400, 90)}
         };
 
         private const double _PAGE_WIDTH_A4 = 595d;

@@ -1,8 +1,5 @@
-using ExCtrl;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Reporting.TextExpressions;
 using Barcode = ZXing;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Reporting.Schema;
-using ExtCtrl.BSProtocol.Common;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.QRCodes;
 
 namespace Dravodor.JalmeZo.QRCodes.Plugin.Data.EncodedImage

@@ -4,13 +4,14 @@ using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using System.IO;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Attachments;
+using static Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Attachments;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.QRCodes.Plugin.Data.OfficeToPDF;
 using Dravodor.JalmeZo.Cryptography;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Reporting.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DigitalSignature.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
+using OID = DS.OID;
 
 namespace Dravodor.JalmeZo.QRCodes.Plugin.Data.FileSelect
 {

@@ -8,6 +8,7 @@ using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DigitalSignature.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.Cryptography;
+using OID = DS.OID;
 
 namespace Dravodor.JalmeZo.QRCodes.Plugin.Data.FileSelect
 {
@@ -23,8 +24,8 @@ namespace Dravodor.JalmeZo.QRCodes.Plugin.Data.FileSelect
         /// </summary>
         private static readonly TPropertyTag[] _DIGIT_SIGN_TAGS = 
             new TPropertyTag[]{
-                                DigitalSignature.Attributes.Signature.Tag, 
-                                DigitalSignature.Attributes.SignatureAuthor.Tag};
+                                Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DigitalSignature.Schema.DigitalSignature.Attributes.Signature.Tag, 
+                                Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DigitalSignature.Schema.DigitalSignature.Attributes.SignatureAuthor.Tag};
         private ISession _Session;
 
         public FileDigitSignPreload(ISession session)
@@ -47,14 +48,14 @@ namespace Dravodor.JalmeZo.QRCodes.Plugin.Data.FileSelect
             List<DigitSigner> result = new List<DigitSigner>();
 
             IObjectDataManager d = _Session.ObjectDataManager;
-            TPropertyTag signatureTag = DigitalSignature.Attributes.Signature.Tag;
+            TPropertyTag signatureTag = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DigitalSignature.Schema.DigitalSignature.Attributes.Signature.Tag;
 
-            DS.SortOrderSet sortOrder = new SortOrderSet();
+            DS.SortOrderSet sortOrder = new DS.SortOrderSet();
             sortOrder.SortOrders = new SortOrder[1];
             // DESC puts the newest signature first so that taking index 0 below picks the last one
             // added.
-            sortOrder.SortOrders[0].Order = loadOnlyLastSignature ? (short)ClassifExtenders.SortOrderFlags.DESC : (short)ClassifExtenders.SortOrderFlags.ASC; // последняя подпись, если такое событие. Впрочем, если откуда-то взялись именно две (или больше) подписи от одного и того же пользователя, здесь будет неопределенность
-            sortOrder.SortOrders[0].SortProperty.SetPropertyTag(PropertyTags.ObjectCreationTime); //как бы загрузка последней подписи по дате их добавления
+            sortOrder.SortOrders[0].Order = loadOnlyLastSignature ? (short)DS.TABLE_SORT_DESCEND.ConstVal : (short)DS.TABLE_SORT_ASCEND.ConstVal; // последняя подпись, если такое событие. Впрочем, если откуда-то взялись именно две (или больше) подписи от одного и того же пользователя, здесь будет неопределенность
+            sortOrder.SortOrders[0].SortProperty.SetPropertyTag(Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags.ObjectCreationTime); //как бы загрузка последней подписи по дате их добавления
 
 
             // All signatures are fetched even when only one is wanted, because the sort is applied
@@ -90,15 +91,15 @@ namespace Dravodor.JalmeZo.QRCodes.Plugin.Data.FileSelect
                     continue; //Если это не подпись
 
                 //ID пользователя, подписавшего документ
-                OID userID = OID.Unspecified;
-                // A missing author leaves userID as OID.Unspecified while the signer is still
+                OID userID = Dravodor.JalmeZo.ApplicationServer.Converters.OID.Unspecified;
+                // A missing author leaves userID as Dravodor.JalmeZo.ApplicationServer.Converters.OID.Unspecified while the signer is still
                 // added.
-                if (propsBundle[1].PropertyTag.IsEquals(DigitalSignature.Attributes.SignatureAuthor.Tag))
+                if (propsBundle[1].PropertyTag.IsEquals(Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DigitalSignature.Schema.DigitalSignature.Attributes.SignatureAuthor.Tag))
                     userID = propsBundle[1].Value.GetoidVal();
 
 
                 byte[] signature = propsBundle[0].Value.GetbinVal();
-                using (IDigitalSignatureVerifierContext dsv = providerContext.CreateDigitalSignatureVerifierContext())
+                using (IDigitalSignatureVerifierContext dsv = providerContext.CreateDigitalSignatureVerifierContext(signature))
                 {
                     // Providers whose verifier does not expose certificate info yield no entry for
                     // this signature.

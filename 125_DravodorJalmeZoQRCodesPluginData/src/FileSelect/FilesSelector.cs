@@ -8,11 +8,12 @@ using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DigitalSignature.Sc
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.Cryptography;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Attachments;
+using static Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Attachments;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Reporting.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 using Dravodor.JalmeZo.QRCodes.Plugin.Data.OfficeToPDF;
+using OID = DS.OID;
 
 namespace Dravodor.JalmeZo.QRCodes.Plugin.Data.FileSelect
 {
@@ -69,9 +70,9 @@ namespace Dravodor.JalmeZo.QRCodes.Plugin.Data.FileSelect
             OID categoryOID = obj.CategoriesManager.GetObjectCategory(documentID);
 
 
-            DS.SortOrderSet sortOrder = new SortOrderSet();
+            DS.SortOrderSet sortOrder = new DS.SortOrderSet();
             sortOrder.SortOrders = new SortOrder[1];
-            sortOrder.SortOrders[0].Order = (short)ClassifExtenders.SortOrderFlags.ASC; // порядок сортировки. На клиенте он тих ASC, ну пусть и тут будет так же.
+            sortOrder.SortOrders[0].Order = (short)DS.TABLE_SORT_ASCEND.ConstVal; // порядок сортировки. На клиенте он тих ASC, ну пусть и тут будет так же.
             // Sorting by file name keeps the returned order the same as the list shown on the
             // client.
             sortOrder.SortOrders[0].SortProperty.SetPropertyTag(Attachment.PR_ATTACH_LONG_FILENAME); // cont_tag_GLOBAL_Name
@@ -93,9 +94,9 @@ namespace Dravodor.JalmeZo.QRCodes.Plugin.Data.FileSelect
                 Attachment.PR_ATTACH_LONG_FILENAME,
                 PREFFERED_FILE_FOR_PDF_GENERATION});
 
-			Dictionary<OID, string> filtered = new Dictionary<OID, string>(OID.EqualityComparer.Instance);
+			Dictionary<OID, string> filtered = new Dictionary<OID, string>(Dravodor.JalmeZo.ApplicationServer.Converters.OID.EqualityComparer.Instance);
 
-            OID prefferedFileID = OID.Unspecified;
+            OID prefferedFileID = Dravodor.JalmeZo.ApplicationServer.Converters.OID.Unspecified;
             string prefferedFileName = null;
 
             for (int i = 0; i < attachOIDs.Length; i++)
@@ -152,12 +153,12 @@ namespace Dravodor.JalmeZo.QRCodes.Plugin.Data.FileSelect
 			foreach (KeyValuePair<OID, string> item in filtered)
 			{
 				PropertyRestrictionHelper filterOnFileName = new PropertyRestrictionHelper(
-					ReportWinWord.Attributes.TemplateFileName.Tag, item.Value, ResultPropertyValueContract.EQUAL);
+					ReportWinWord.Attributes.TemplateFileName.Tag, item.Value, DS.relopEQ.ConstVal);
 
 				// EQUAL keeps templates of subclass categories from matching, so only the
 				// document's own category is searched.
 				TableRestrictionHelper par = new TableRestrictionHelper(
-					ResultPropertyValueContract.EQUAL, //EQUAL для того, что бы избежать захвата шаблонов подчиненных классов
+					DS.resProperty.ConstVal, //EQUAL для того, что бы избежать захвата шаблонов подчиненных классов
 					new[] { filterOnFileName });
 
 				OID[] templateOIDs = obj.GetChildren(

@@ -7,6 +7,7 @@ using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
+using Document = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration.Schema.Document;
 
 namespace Dravodor.JalmeZo.QRCodes.Plugin.Data.PDFCreator
 {
@@ -92,8 +93,8 @@ namespace Dravodor.JalmeZo.QRCodes.Plugin.Data.PDFCreator
 		/// </summary>
 		private static bool _HasRegNumberAttribute( IManager cat, OID categoryID ) {
 			var categoryDescription = cat.GetCategoryDescription( categoryID
-				, CategoryDescription.Fields.Attributes
-				, AttributeDescription.Fields.IsFieldInReadOnlyMode, true);
+				, CategoryDescription.Fields.None
+				, AttributeDescription.Fields.Tag, true);
 
 			if ( categoryDescription == null ) throw new ApplicationException("GetCategoryDescription categoryID: " + categoryID.ToStringRepresentation());
 			var attributes = categoryDescription.Attributes;

@@ -1,8 +1,8 @@
 using DS;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Employee;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.QRCodes.Settings;
+using Employee = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Employee;
+using Settings = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.QRCodes.Settings;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using System;
 

@@ -174,7 +174,7 @@ namespace Dravodor.JalmeZo.QRCodes.Plugin.Data.PDFCreator
                         addListOfApproval, resFullFileName, true, _Settings);
                 }
             }
-            return new PDFResult() { SourceFileID=srcFileInfo.FileID, ResultFileName=resFullFileName, Action=PDFActions.ConvertToPDF };
+            return new PDFResult() { SourceFileID=srcFileInfo.FileID, ResultFileName=resFullFileName, Action=PDFActions.OpenFile };
         }
 
 #endregion

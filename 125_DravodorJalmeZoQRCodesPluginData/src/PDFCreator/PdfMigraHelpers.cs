@@ -1,7 +1,7 @@
 using System;
 
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Tables;
+using MigraDocCore.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel.Tables;
 
 namespace Dravodor.JalmeZo.QRCodes.Plugin.Data.PDFCreator
 {
@@ -14,7 +14,7 @@ namespace Dravodor.JalmeZo.QRCodes.Plugin.Data.PDFCreator
         /// </summary>
         private static readonly Unit _TABLES_PADDING = new Unit(2, UnitType.Point);
 
-        public static Table AddTable( MigraDoc.DocumentObjectModel.Section section)
+        public static Table AddTable( MigraDocCore.DocumentObjectModel.Section section)
         {
             var table = section.AddTable();
             table.LeftPadding = _TABLES_PADDING;

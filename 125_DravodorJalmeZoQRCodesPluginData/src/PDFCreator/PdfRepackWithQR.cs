@@ -12,9 +12,6 @@ using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DigitalSignature.Schema;
 
-using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags;
-using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Approval.Signature;
-using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Approval.EDMS_Approval;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
 
@@ -22,15 +19,18 @@ using PdfSharp.Pdf;
 using PdfSharp.Drawing;
 using PdfSharp.Pdf.IO;
 
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Tables;
-using MigraDoc.DocumentObjectModel.Shapes;
-using MigraDoc.Rendering;
 using Dravodor.JalmeZo.QRCodes.Plugin.Data.EncodedImage;
 using Dravodor.JalmeZo.QRCodes.Plugin.Data.Approval;
 using Dravodor.JalmeZo.QRCodes.Plugin.Data.QRImage;
+using MigraDocCore.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel.Tables;
+using MigraDocCore.DocumentObjectModel.Shapes;
+using MigraDocCore.Rendering;
 
 using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
+using ObjectWithDigitalSignatures = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DigitalSignature.Schema.ObjectWithDigitalSignatures;
+using String = System.String;
+using CA_IncomingLetter = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags.CA_IncomingLetter;
 
 namespace Dravodor.JalmeZo.QRCodes.Plugin.Data.PDFCreator
 {
@@ -168,11 +168,11 @@ namespace Dravodor.JalmeZo.QRCodes.Plugin.Data.PDFCreator
                         var prop = document[CA_IncomingLetter.EDMS_FIELD_DOCUMENT_EXECUTION];
                         if (prop != null && prop.Exists)
                         {
-                            PropertyRestrictionHelper catApprovalRestr = new PropertyRestrictionHelper(PropertyTags.ObjectCategoryOID, Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Approval.Signature.Category.OID, (uint)CompOp._EQ);
-                            PropertyRestrictionHelper catEDMSApprovalRestr = new PropertyRestrictionHelper(PropertyTags.ObjectCategoryOID, Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Approval.EDMS_Approval.Category.OID, (uint)CompOp._EQ);
+                            PropertyRestrictionHelper catApprovalRestr = new PropertyRestrictionHelper(PropertyTags.ObjectCategoryOID, Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Approval.Signature.Category.OID, DS.relopEQ.ConstVal);
+                            PropertyRestrictionHelper catEDMSApprovalRestr = new PropertyRestrictionHelper(PropertyTags.ObjectCategoryOID, Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Approval.EDMS_Approval.Category.OID, DS.relopEQ.ConstVal);
                             // Children matching either approval category are accepted (OR of the
                             // two category restrictions).
-                            TableRestrictionHelper restr = new TableRestrictionHelper((uint)DS.Table.ContentCondition.OR, new IRestrictionHelper[] {
+                            TableRestrictionHelper restr = new TableRestrictionHelper(DS.resOR.ConstVal, new IRestrictionHelper[] {
                                 catApprovalRestr,
                                 catEDMSApprovalRestr
                             });
@@ -195,8 +195,8 @@ namespace Dravodor.JalmeZo.QRCodes.Plugin.Data.PDFCreator
                                     docAuthorOid = docAuthor.OID;
                                     PropertyRestrictionHelper author = new PropertyRestrictionHelper(
                                         Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DigitalSignature.Schema.DigitalSignature.Attributes.SignatureAuthor.Tag,
-                                        docAuthorOid, (uint)CompOp._EQ);
-                                    TableRestrictionHelper dsignTable = new TableRestrictionHelper((uint)DS.Table.ContentCondition._EQ, new IRestrictionHelper[]
+                                        docAuthorOid, DS.relopEQ.ConstVal);
+                                    TableRestrictionHelper dsignTable = new TableRestrictionHelper(DS.resProperty.ConstVal, new IRestrictionHelper[]
                                     {
                                         author
                                     });
@@ -276,7 +276,7 @@ namespace Dravodor.JalmeZo.QRCodes.Plugin.Data.PDFCreator
                                             if (signerInfo != null)
                                             {
                                                 signerInfo.GetSignerCertificateInfoFromSignature(sign,
-                                                    ref signerName, ref signerSN, ref validFrom, ref validUntil);
+                                                    out signerName, out signerSN, out validFrom, out validUntil);
                                             }
                                         }
 
@@ -344,8 +344,8 @@ namespace Dravodor.JalmeZo.QRCodes.Plugin.Data.PDFCreator
                                             PropertyRestrictionHelper author = new PropertyRestrictionHelper(
                                                 Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DigitalSignature.Schema.DigitalSignature.Attributes.SignatureAuthor.Tag,
                                                 performerOid,
-                                                (uint)CompOp._EQ);
-                                            TableRestrictionHelper dsignTable = new TableRestrictionHelper((uint)DS.Table.ContentCondition._EQ,
+                                                DS.relopEQ.ConstVal);
+                                            TableRestrictionHelper dsignTable = new TableRestrictionHelper(DS.resProperty.ConstVal,
                                                 new IRestrictionHelper[] { author });
 
                                             // ЭП исполнителя - подписывающий
@@ -401,7 +401,7 @@ namespace Dravodor.JalmeZo.QRCodes.Plugin.Data.PDFCreator
                                                     if (signerInfo != null)
                                                     {
                                                         signerInfo.GetSignerCertificateInfoFromSignature(sign,
-                                                            ref signerName, ref signerSN, ref validFrom, ref validUntil);
+                                                            out signerName, out signerSN, out validFrom, out validUntil);
                                                     }
                                                 }
 
@@ -432,7 +432,7 @@ namespace Dravodor.JalmeZo.QRCodes.Plugin.Data.PDFCreator
                                         }
                                     }
                                 }
-                                Document doc = new Document();
+                                MigraDocCore.DocumentObjectModel.Document doc = new MigraDocCore.DocumentObjectModel.Document();
 
                                 Section section = doc.AddSection();
                                 // Margins of 1.5 cm on all sides. The four columns total 18 cm,
@@ -496,7 +496,7 @@ namespace Dravodor.JalmeZo.QRCodes.Plugin.Data.PDFCreator
                                                 string imgPath = Path.Combine(tempDir, fileName);
                                                 System.IO.File.WriteAllBytes(imgPath, dataImg.Image);
                                                 var cell = row.Cells[1];
-                                                var image = cell.AddImage(imgPath);
+                                                var image = cell.AddImage(MigraDocCore.DocumentObjectModel.MigraDoc.DocumentObjectModel.Shapes.ImageSource.FromFile(imgPath));
                                                 // The image is 50 pt square, and the text paragraph
                                                 // below is indented 54 pt, leaving a 4 pt gap. The
                                                 // Through wrap style lets that text share the

@@ -3,9 +3,9 @@ using Dravodor.JalmeZo.QRCodes.Plugin.Data.EncodedImage;
 using Dravodor.JalmeZo.QRCodes.Plugin.Data.FileSelect;
 using Dravodor.JalmeZo.QRCodes.Plugin.Data.PDFCreator;
 using Dravodor.JalmeZo.QRCodes.Plugin.Data.QRImage;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Shapes;
-using MigraDoc.DocumentObjectModel.Tables;
+using MigraDocCore.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel.Shapes;
+using MigraDocCore.DocumentObjectModel.Tables;
 using PdfSharp.Pdf;
 using PdfSharp.Pdf.IO;
 using System;
@@ -167,7 +167,7 @@ namespace Dravodor.JalmeZo.QRCodes.Plugin.Data.PDFWithDigitalSignSheet
                             Paragraph p = tableRow.Cells[(int)Column.QR].AddParagraph();
                             p.Format.Alignment = ParagraphAlignment.Center;
 
-                            Image im = p.AddImage(tempFileName);
+                            Image im = p.AddImage(MigraDocCore.DocumentObjectModel.MigraDoc.DocumentObjectModel.Shapes.ImageSource.FromFile(tempFileName));
 
                             im.Width = 50;
                             im.Height = 50;
@@ -189,7 +189,7 @@ namespace Dravodor.JalmeZo.QRCodes.Plugin.Data.PDFWithDigitalSignSheet
                 }
             }
 
-            MigraDoc.Rendering.PdfDocumentRenderer ecpSheetRenderer = new MigraDoc.Rendering.PdfDocumentRenderer(true) { Document = document };
+            MigraDocCore.Rendering.PdfDocumentRenderer ecpSheetRenderer = new MigraDocCore.Rendering.PdfDocumentRenderer(true) { Document = document };
 
             // The GUID file name lets concurrent repacks share the temp folder.
             string fileName = Path.Combine(tempPDFFolder, Guid.NewGuid().ToString() + ".pdf");

@@ -1,5 +1,5 @@
 using DS;
-using Dravodor.JalmeZo.ApplicationServer.Converters.OID;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.OID;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.Utilities.TemplateLibrary;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;

@@ -1,8 +1,8 @@
 using DS;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.DocumentsLibrary;
+using static Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.DocumentsLibrary;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.QRCodes;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.ServerLibraries;
+using static Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.ServerLibraries;
 using Dravodor.JalmeZo.ExternalModules.EDMS.QRCodes.Schema;
 using Dravodor.JalmeZo.QRCodes.Plugin.Data.EncodedImage;
 using System;
@@ -20,7 +20,7 @@ namespace Dravodor.JalmeZo.QRCodes.Plugin.Data.QRImage
         bool _UseBarCodeFormatForRegistationCode;
         bool _GeneratePDFAndAddQRCodes;
 
-        DataImageSize _Size = DataImageSize.SmallQRCode;
+        DataImageSize _Size = DataImageSize.Size2;
 
         bool _Loaded;
 
@@ -43,7 +43,7 @@ namespace Dravodor.JalmeZo.QRCodes.Plugin.Data.QRImage
             if ( list1 == null ) { throw new Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.ObjectNotExists($"LibraryOfTheServerOID: {DocumentsLibraryObjects.LibraryOfTheServerOID.ToStringRepresentation()}"); }
 
             // Only stored values 2 to 4 are accepted. Anything else falls back to the small size.
-            _Size = DataImageSize.SmallQRCode;
+            _Size = DataImageSize.Size2;
             if ( list1[0].PropertyTag.IsEquals(ServerLibrariesAttributes.QRCodeSize.Tag) )
             {
                 short s = list1[0].Value.GetiVal();

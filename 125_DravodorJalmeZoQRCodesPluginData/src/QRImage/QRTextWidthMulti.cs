@@ -16,12 +16,12 @@ namespace Dravodor.JalmeZo.QRCodes.Plugin.Data.QRImage
 
         public static double GetRegistrationQRTextWidthMulti(DataImageSize qrSize)
         {
-            return qrSize == DataImageSize.BigQRCode ? REG_WIDTH_MULTIPLICATOR_LARGE : REG_WIDTH_MULTIPLICATOR_SMALL_AND_MEDIUM;
+            return qrSize == DataImageSize.Size4 ? REG_WIDTH_MULTIPLICATOR_LARGE : REG_WIDTH_MULTIPLICATOR_SMALL_AND_MEDIUM;
         }
 
         public static double GetSignatureQRTextWidthMulti(DataImageSize qrSize)
         {
-            return qrSize == DataImageSize.BigQRCode ? SIGN_WIDTH_MULTIPLICATOR_LARGE : SIGN_WIDTH_MULTIPLICATOR_SMALL_AND_MEDIUM;
+            return qrSize == DataImageSize.Size4 ? SIGN_WIDTH_MULTIPLICATOR_LARGE : SIGN_WIDTH_MULTIPLICATOR_SMALL_AND_MEDIUM;
         }
     }
 }

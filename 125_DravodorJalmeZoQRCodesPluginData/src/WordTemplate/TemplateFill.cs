@@ -3,12 +3,11 @@ namespace Dravodor.JalmeZo.QRCodes.Plugin.Data.WordTemplate
     using System;
     using System.IO;
     using DS;
-    using DS.Utils;
     using Dravodor.JalmeZo.ApplicationServer;
     using Dravodor.JalmeZo.ApplicationServer.Converters;
     using Dravodor.JalmeZo.ApplicationServer.IO;
     using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
-    using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Reporting.Schema.ReportWinWord;
+    using static Dravodor.JalmeZo.ExternalModules.BusinessLogic.Reporting.Schema.ReportWinWord;
     using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Utils;
     using Dravodor.JalmeZo.ExternalModules.BusinessLogic.WordTemplates;
     using Dravodor.JalmeZo.ObjectModel.Data;
@@ -42,7 +41,7 @@ namespace Dravodor.JalmeZo.QRCodes.Plugin.Data.WordTemplate
             using (IWordTemplateManager templateManager = (IWordTemplateManager)this._Session.ExternalModuleManager.GetExternalModuleInterface(
                 "Business logic",
                 typeof(IWordTemplateManager).FullName))
-            using (Stream stream2 = StreamAccessOptimizer.WrapStream(templateManager.FillTemplate(documentID, templateID, PropertyTag.Empty)))
+            using (Stream stream2 = StreamAccessOptimizer.WrapStream(templateManager.FillTemplate(documentID, templateID, PropertyTag.Empty, new DS.TableRestriction())))
             {
                 string path = Path.Combine(destFolder, templateFileName);
                 using (FileStream stream3 = File.Create(path))
@@ -81,7 +80,7 @@ namespace Dravodor.JalmeZo.QRCodes.Plugin.Data.WordTemplate
             }
             if (useClientEngine)
             {
-                str = Attach.DownloadAttach(objectDataManager, sourceFile.FileID, tempPDFFolder, sourceFile.FileName);
+                str = Attach.DownloadAttach(objectDataManager, sourceFile.FileID, tempPDFFolder, sourceFile.FileName, 0);
                 this._InsertAttachmentFromTemplateOld(sourceFile.TemplateID, str, documentID);
             }
             else
@@ -92,14 +91,14 @@ namespace Dravodor.JalmeZo.QRCodes.Plugin.Data.WordTemplate
                 {
                     try
                     {
-                        Stream stream = StreamAccessOptimizer.WrapStream(templateManager.FillTemplate2(documentID, sourceFile.TemplateID, sourceFile.FileID, PropertyTag.Empty));
+                        Stream stream = StreamAccessOptimizer.WrapStream(templateManager.FillTemplate2(documentID, sourceFile.TemplateID, sourceFile.FileID, PropertyTag.Empty, new DS.TableRestriction()));
                         try
                         {
                             // A null stream means the server could not fill this file, so the
                             // client-side path is used instead.
                             if (stream == null)
                             {
-                                str = Attach.DownloadAttach(objectDataManager, sourceFile.FileID, tempPDFFolder, sourceFile.FileName);
+                                str = Attach.DownloadAttach(objectDataManager, sourceFile.FileID, tempPDFFolder, sourceFile.FileName, 0);
                                 this._InsertAttachmentFromTemplateOld(sourceFile.TemplateID, str, documentID);
                             }
                             else
@@ -126,7 +125,7 @@ namespace Dravodor.JalmeZo.QRCodes.Plugin.Data.WordTemplate
                     }
                     catch (NotSupportedFormatException)
                     {
-                        str = Attach.DownloadAttach(objectDataManager, sourceFile.FileID, tempPDFFolder, sourceFile.FileName);
+                        str = Attach.DownloadAttach(objectDataManager, sourceFile.FileID, tempPDFFolder, sourceFile.FileName, 0);
                         this._InsertAttachmentFromTemplateOld(sourceFile.TemplateID, str, documentID);
                     }
                 }
@@ -147,7 +146,7 @@ namespace Dravodor.JalmeZo.QRCodes.Plugin.Data.WordTemplate
             using (IObjectHolder holder = this._Session.OpenObject(documentID))
             {
                 IReportViewerHelper reportViewer = this._ViewSite.BusinessLogic.CreateReportViewer(this._Session);
-                reportViewer.ReportMode = ReportModeEnum.ReportModeWinWord3;
+                reportViewer.ReportMode = ReportModeEnum.SaveToFile;
                 reportViewer.ReportTemplateOID = templateOID;
                 reportViewer.SourceDataObject = holder;
                 reportViewer.ParentForm = this._ParentForm;

@@ -1,20 +1,24 @@
 using System;
+using RoutePoint = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.RoutePoint;
+using Route = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.Route;
+using Document = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.Document;
+using SortOrderSet = DS.SortOrderSet;
+using PropertyTags = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags;
 using System.Collections.Generic;
 using System.Linq;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Routes;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.Utilities.TemplateLibrary;
-using Dravodor.JalmeZo.ApplicationServer.Utilities.TemplateUtilities;
 using Dravodor.JalmeZo.EDMS.Reporting.Plugin.BaseReport2;
-using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Routes;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 using Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Schema;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
-using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Approval;
+using static Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Approval;
+using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Routes;
+using Signature = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Approval.Signature;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.Data.Reporting;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
@@ -114,7 +118,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ApprovalReport
             sortOrderCreationDate.SortOrders = new DS.SortOrder[1];
             // The sort order is applied to the route points query, oldest creation date first.
             sortOrderCreationDate.SortOrders[0].SortProperty = sortDocCreationDate;
-            sortOrderCreationDate.SortOrders[0].Order = (uint)SORTORDER.SORTORDER_ASCEND;
+            sortOrderCreationDate.SortOrders[0].Order = DS.TABLE_SORT_ASCEND.ConstVal;
             IPropertyValueHolder[][] DocProperty = _Session.GetObjectsProperties(
                                                                 new[] { _SourceDataObjectHolder.Id }
                                                                 , new[]{PropertyTags.CA_OutgoingLetter.PR_DISPLAY_NAME

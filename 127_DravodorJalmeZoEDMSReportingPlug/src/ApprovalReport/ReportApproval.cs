@@ -6,22 +6,15 @@ using DS;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.EDMS.Reporting.Plugin.Control;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessProcesses.Schema;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
 using Dravodor.JalmeZo.ObjectModel;
 using Dravodor.JalmeZo.ObjectModel.Data;
-using Dravodor.JalmeZo.ObjectModel.Data.Query;
 using Dravodor.JalmeZo.ObjectModel.Data.Reporting;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
 using Dravodor.FUIS.ErrorUI;
 using Dravodor.FUIS;
-using Dravodor.FUIS.SumTotalGrid.Extensions.Json;
-using Dravodor.FUIS.SumTotalGrid.Extensions.Json.Data;
-using Dravodor.FUIS.SumTotalGrid.Filtering;
-using Dravodor.FUIS.SumTotalGrid.Table;
-using Dravodor.FUIS.SumTotalGrid.Table.Parts;
 using Microsoft.Reporting.WinForms;
 
 namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ApprovalReport

@@ -31,7 +31,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ApprovalReport
             get
             {
                 // The form is offered in the catalog list context.
-                return FormContext.CatalogList;
+                return FormContext.Inplace;
             }
         }
 
@@ -45,7 +45,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ApprovalReport
             {
                 // Highest priority, so this form is ranked first among forms offered for the same
                 // context.
-                return FormPriority.Highest;
+                return FormPriority.High;
             }
         }
 

@@ -2,22 +2,20 @@ using System;
 using System.IO;
 using System.Text;
 using System.Windows.Forms;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Routes;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Utilities.TemplateLibrary;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
-using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Approval;
+using static Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Approval;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
-using Dravodor.JalmeZo.ObjectModel.Util;
 using DS;
 
 namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.BaseReport2

@@ -16,8 +16,8 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.BaseReport2
             // Stays Unspecified when no attachment matches; callers must check for that value.
             AttachID = ApplicationServer.Converters.OID.Unspecified;
             IRestrictionHelper rHelper = new PropertyRestrictionHelper(Attachment.PR_ATTACH_LONG_FILENAME, fileName,
-                                                                       (uint) TABLE_RESTRICTION_RElOP.RELOP_EQ);
-            TableRestrictionHelper rHelperContatner = new TableRestrictionHelper((uint) TABLE_RESTRICTION_RElOP.RELOP_EQ,
+                                                                       DS.relopEQ.ConstVal);
+            TableRestrictionHelper rHelperContatner = new TableRestrictionHelper(DS.resProperty.ConstVal,
                                                                              rHelper);
             DS.OID[] oAttachIDs = session.ObjectDataManager.GetChildren(new[] { reportID },
                                                                         new[] { Message.PR_MESSAGE_ATTACHMENTS },

@@ -42,7 +42,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.BaseReportForm
             resources.ApplyResources(this._AssignedType, "_AssignedType");
             this._AssignedType.IsHorizontalSplitterMoved = false;
             this._AssignedType.IsVerticalSplitterMoved = false;
-            this._AssignedType.LinkedDocumentParentOID = ((Dravodor.JalmeZo.ApplicationServer.DataStructures.OID)(resources.GetObject("_AssignedType.LinkedDocumentParentOID")));
+            this._AssignedType.LinkedDocumentParentOID = ((DS.OID)(resources.GetObject("_AssignedType.LinkedDocumentParentOID")));
             this._AssignedType.Name = "_AssignedType";
             this._AssignedType.ObjectContainerInplaceFormSizeWithPreview = new System.Drawing.Size(0, 0);
             this._AssignedType.SaveSettings = false;

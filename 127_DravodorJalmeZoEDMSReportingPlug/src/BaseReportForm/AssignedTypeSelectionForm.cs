@@ -9,7 +9,6 @@ using System;
 using System.ComponentModel;
 using System.Linq;
 using System.Windows.Forms;
-using DS = Dravodor.JalmeZo.ApplicationServer.DataStructures;
 
 namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.BaseReportForm
 {
@@ -46,7 +45,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.BaseReportForm
             // still bound below.
             if (_CategoryTaskTypesDictionary != null)
             {
-                IDataGridViewFieldSettings ch = _AssignedType.Columns.Add(null, typeof(DataGridViewCheckBoxColumn));
+                IDataGridViewFieldSettings ch = _AssignedType.Columns.Add((IAttributeDescriptionHolder)null, typeof(DataGridViewCheckBoxColumn));
                 ch.DataGridViewColumn.AutoSizeMode = DataGridViewAutoSizeColumnMode.AllCellsExceptHeader;
                 ch.Resizable = false;
 
@@ -91,7 +90,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.BaseReportForm
                 if (SelectionProvider == null)
                     return new DS.OID[] { };
 
-                return SelectionProvider.GetSelectedOIDs().ToArray();
+                return Dravodor.JalmeZo.ObjectModel.DataRepresentation.SelectionProviderHelper.GetSelectedOIDs(SelectionProvider).ToArray();
             }
             set
             {

@@ -17,7 +17,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.BaseReportForm
 		{
 			get
 			{
-				return FormContext.PropertiesControl;
+				return FormContext.Inplace;
 			}
 		}
 

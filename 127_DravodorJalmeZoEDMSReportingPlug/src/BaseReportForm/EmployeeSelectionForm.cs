@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using Dravodor.JalmeZo.ApplicationServer.Utilities.TemplateLibrary;
 using Dravodor.JalmeZo.ObjectModel.Data;
-using Dravodor.JalmeZo.ObjectModel.Data.Proxy;
 using DS;
 
 namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.BaseReportForm

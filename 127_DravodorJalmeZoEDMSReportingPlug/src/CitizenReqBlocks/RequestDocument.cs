@@ -1,8 +1,7 @@
 using System;
+using DS;
 using System.Collections.Generic;
 
-using Dravodor.JalmeZo.ApplicationServer.DataStructures;
-using DS = Dravodor.JalmeZo.ApplicationServer.DataStructures;
 
 using Schema = Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
 using PersonSchema = Dravodor.JalmeZo.ExternalModules.PhysicalPerson.Schema;

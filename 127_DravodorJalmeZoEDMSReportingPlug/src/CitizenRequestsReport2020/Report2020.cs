@@ -1,16 +1,14 @@
 using System;
+using DS;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 
-using DS = Dravodor.System.StorageManagment.DataStorageInterface;
-using DALE = Dravodor.System.DataAccessLayer.Exceptions;
 
 using EDMSI = Dravodor.JalmeZo.ExternalModules.EDMS.Interfaces;
 using FCR = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.CitizenRequests;
 
 using FTL = Dravodor.TemplateLibrary;
-using FTLE = Dravodor.TemplateLibrary.Exceptions;
 using FLF = Dravodor.JalmeZo.EDMS.Reporting.Plugin.CitizenReqBlocks.Codifiers;
 
 namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.CitizenRequestsReport2020
@@ -135,7 +133,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.CitizenRequestsReport2020
                 // are returned.
                 Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.TableRestrictionHelper tableRestrictionHelper =
                     new Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.TableRestrictionHelper(
-                    DS.LogicalOperator.And, new Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.IRestrictionHelper[] 
+                    DS.resAND.ConstVal, new Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.IRestrictionHelper[] 
                     { 
                         tableRestrictionStartDate,
                         tableRestrictionEndDate

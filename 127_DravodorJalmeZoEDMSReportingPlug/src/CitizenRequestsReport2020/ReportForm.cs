@@ -7,17 +7,10 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 
-using Dravodor.JalmeZo.ApplicationServer.DataRepresentation.Static;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Cache;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Qualification;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AttributePanel;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AttributePanel.Common;
-using Dravodor.JalmeZo.ObjectModel.VersionManager;
 using Dravodor.FUIS;
 using Dravodor.FUIS.ErrorUI;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectPanel;
 
 using Microsoft.Office.Interop.Excel;
 using Workbook = Microsoft.Office.Interop.Excel.Workbook;
@@ -392,7 +385,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.CitizenRequestsReport2020
     private void InitializeComponent()
     {
       System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(ReportForm));
-      this._ReportPeriod = new Dravodor.JalmeZo.EDMS.Reporting.Plugin.CitizenRequestsReport2020.ReportPeriodControl();
+      this._ReportPeriod = new Dravodor.JalmeZo.EDMS.Reporting.Plugin.ReportPeriodControl();
       this._LabelProgress = new System.Windows.Forms.Label();
       this._ButtonStop = new System.Windows.Forms.Button();
       this._BackgroundWorker = new System.ComponentModel.BackgroundWorker();

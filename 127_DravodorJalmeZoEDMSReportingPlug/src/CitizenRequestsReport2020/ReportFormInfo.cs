@@ -34,7 +34,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.CitizenRequestsReport2020
 
     public FormContext Context
     {
-      get { return FormContext.MDIChild; }
+      get { return FormContext.Window; }
     }
 
     public FormPriority Priority

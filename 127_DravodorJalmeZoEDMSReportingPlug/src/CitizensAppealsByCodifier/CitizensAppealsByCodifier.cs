@@ -1,11 +1,10 @@
 using System;
+using DS;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
 using System.Text;
 using System.Windows.Forms;
-using Dravodor.JalmeZo.ApplicationServer.DataReadMechanism;
-using Dravodor.JalmeZo.ApplicationServer.Interfaces;
 using Dravodor.JalmeZo.EDMS.Reporting.Plugin.BaseReport2;
 using Dravodor.JalmeZo.EDMS.Reporting.Plugin.CitizensAppealsByCodifier.ReportSettings;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Utils;
@@ -202,7 +201,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.CitizensAppealsByCodifier
         {
             // Attachments are read and created under ObjectHolder.Id, so the object is saved
             // first. A failed save stops the action.
-            if (ObjectSite.SaveObject() == ActionStatus.Failure)
+            if (ObjectSite.SaveObject() == ActionStatus.Failed)
             {
                 return;
             }
@@ -350,7 +349,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.CitizensAppealsByCodifier
         /// </summary>
         protected override void _ActionSaveReport_Perform(object sender, System.EventArgs e)
         {
-            if (ObjectSite.SaveObject() == ActionStatus.Failure)
+            if (ObjectSite.SaveObject() == ActionStatus.Failed)
             {
                 return;
             }

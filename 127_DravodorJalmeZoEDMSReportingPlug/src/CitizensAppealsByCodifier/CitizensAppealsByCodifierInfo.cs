@@ -20,7 +20,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.CitizensAppealsByCodifier
             get
             {
                 // The form is offered in the OOP context with neutral priority.
-                return FormContext.OOP;
+                return FormContext.Inplace;
             }
         }
 
@@ -31,7 +31,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.CitizensAppealsByCodifier
         {
             get
             {
-                return FormPriority.Neutral;
+                return FormPriority.Normal;
             }
         }
 

@@ -2,6 +2,8 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ClassificationReportsByType
 {
     #region New Using
     using System;
+    using Message = Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Message;
+    using String = System.String;
     using System.Collections.Generic;
     using System.ComponentModel;
     using System.ComponentModel.Design;
@@ -18,14 +20,13 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ClassificationReportsByType
     using Dravodor.JalmeZo.ObjectModel.Data;
     using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
     using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
-    using DS = Dravodor.JalmeZo.ObjectModel.Data.DataStructs;
     using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
     using Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
     using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
     using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Reporting;
     using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
     using Dravodor.FUIS;
-    using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+    using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
     using Dravodor.JalmeZo.ApplicationServer.Converters;
     using Dravodor.JalmeZo.EDMS.Reporting.Plugin.ClassificationReportsByType.FieldSetting;
     using Dravodor.TemplateLibrary;
@@ -219,7 +220,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ClassificationReportsByType
             // The same file name fills the display name and every file-name property. The
             // extension is given with its leading dot.
             objProps.AddRange(_CreateAttachmentNameProps(fileName, ".xsl"));
-            objProps.Add(ObjectPropertyBuilder.Create((int)Dravodor.JalmeZo.ApplicationServer.Messaging.AttachmentType.AttachByValue, Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Attachment.PR_ATTACH_METHOD));
+            objProps.Add(ObjectPropertyBuilder.Create((int)Dravodor.JalmeZo.Messaging.MailMessageAdapting.AttachMethod.ByValue, Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Attachment.PR_ATTACH_METHOD));
             objProps.Add(ObjectPropertyBuilder.Create(body, Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Attachment.PR_ATTACH_DATA_BIN));
 
             DateTime date = jalmeZoSession.UTCTime;
@@ -392,7 +393,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ClassificationReportsByType
                     //Находим все документы, являющиеся данными типами документов
                     this._DocumentOIDs = this._Session.ObjectDataManager.GetObjectsInContainers(
                                     new DS.TPropertyTag[] { Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Folder.Attributes.Documents.Tag },
-                                    resrtiction);
+                                    resrtiction, default(DS.SortOrderSet));
 
                     // No matching documents replaces the page with a message. The return skips the
                     // code that enables saving below.
@@ -779,13 +780,13 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ClassificationReportsByType
         {
             int result = 0;
 
-            PropertyRestrictionHelper dictionaryRecordRestriction = new PropertyRestrictionHelper(tagDictionaryField, dictionartRecordOID, TableRestrictionType.And);
+            PropertyRestrictionHelper dictionaryRecordRestriction = new PropertyRestrictionHelper(tagDictionaryField, dictionartRecordOID, DS.relopEQ.ConstVal);
 
-            DS.TableRestriction tblRestriction = new TableRestrictionHelper(TableRestrictionType.And, dictionaryRecordRestriction).GetTableRestriction();
+            DS.TableRestriction tblRestriction = new TableRestrictionHelper(DS.resAND.ConstVal, dictionaryRecordRestriction).GetTableRestriction();
 
             // RestrictObjects returns the indexes of matching entries in _DocumentOIDs. A null or
             // empty result counts as 0.
-            int[] indexes = this._Session.ObjectDataManager.RestrictObjects(this._DocumentOIDs, tblRestriction);
+            int[] indexes = this._Session.ObjectDataManager.RestrictObjects(this._DocumentOIDs, tblRestriction, default(DS.SortOrderSet));
 
             if (indexes != null && indexes.Length > 0)
             {
@@ -807,7 +808,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ClassificationReportsByType
                     data = new PropertyRestrictionHelper(
                     Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags.ObjectCategoryOID,
                     this._DocumentTypes[i],
-                    TableRestrictionType.And);
+                    DS.resAND.ConstVal);
                 }
 
                 this._RestrictionsDocumentTypes.Add(data);
@@ -821,7 +822,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ClassificationReportsByType
             if (this._TagDictionaryFieldRestriction == null)
             {
                 this._TagDictionaryFieldRestriction = new TableRestrictionHelper(
-                    TableRestrictionType.Or,
+                    DS.resOR.ConstVal,
                         new ExistRestrictionHelper(tagDictionaryField)
                     );
             }
@@ -834,7 +835,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ClassificationReportsByType
             return new PropertyRestrictionHelper(
                 Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags.CA_IncomingLetter.EDMS_FIELD_DATE_CREATION,
                 this._DateTimePickerStart.Value,
-                TableRestrictionType.GreaterOrEqual
+                DS.relopGE.ConstVal
                 );
         }
         //Создает ограничения на конечную дату
@@ -843,7 +844,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ClassificationReportsByType
             return new PropertyRestrictionHelper(
                 Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags.CA_IncomingLetter.EDMS_FIELD_DATE_CREATION,
                 new DateTime(this._DateTimePickerEnd.Value.Year, this._DateTimePickerEnd.Value.Month, this._DateTimePickerEnd.Value.Day, 23, 59, 59),
-                TableRestrictionType.LessOrEqual
+                DS.relopLE.ConstVal
                 );
         }
         //Создает окончательное ограничение
@@ -859,7 +860,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ClassificationReportsByType
 
             DS.TableRestriction tblRestriction = (
             new TableRestrictionHelper(
-            TableRestrictionType.And,
+            DS.resAND.ConstVal,
             trts.ToArray())).GetTableRestriction();
 
             return tblRestriction;

@@ -15,8 +15,8 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ClassificationReportsByType
   /// on its toolbar and File menu.
   /// </summary>
   public class ClassificationReportsByTypeInfo: IFormInfo
-  {            public FormContext Context { get { return global::Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms.FormContext.AtDesktop; } }
-    public FormPriority Priority { get { return global::Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms.FormPriority.Default; } }
+  {            public FormContext Context { get { return global::Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms.FormContext.Window; } }
+    public FormPriority Priority { get { return global::Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms.FormPriority.Normal; } }
     public IForm CreateInstance() { return new ClassificationReportsByType(); }
     /// <summary>
     /// Returns null rather than a copy.

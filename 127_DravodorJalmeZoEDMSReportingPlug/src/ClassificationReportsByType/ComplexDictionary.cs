@@ -1,7 +1,10 @@
 using System;
+using PropertyTags = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags;
+using Folder = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Folder;
 using System.Collections.Generic;
 using System.Linq;
 using DS;
+using OID = DS.OID;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
@@ -31,7 +34,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ClassificationReportsByType
     {
       // The dictionary itself is included with the child folders, so its own record is also read
       // and kept if its code is an integer.
-      Dictionary<OID, object> rootGroups = new Dictionary<OID, object>(OID.EqualityComparer.Instance);
+      Dictionary<OID, object> rootGroups = new Dictionary<OID, object>(Dravodor.JalmeZo.ApplicationServer.Converters.OID.EqualityComparer.Instance);
       rootGroups[_DictionaryID] = null;
       OID[] items = _Session.ObjectDataManager.GetChildren(new OID[] { _DictionaryID }, new TPropertyTag[] { Folder.Attributes.Folders.Tag }, default(TableRestriction), false, true);
       if ((items != null) && (items.Length != 0))

@@ -1,6 +1,8 @@
 using System;
+using PropertyTags = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags;
 using System.Collections.Generic;
 using DS;
+using OID = DS.OID;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
@@ -77,7 +79,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ClassificationReportsByType
     public override int GetHashCode()
     {
       // Hash and equality both use the record ID, never the code.
-      return OID.GetHashCode(_RecordID);
+      return Dravodor.JalmeZo.ApplicationServer.Converters.OID.GetHashCode(_RecordID);
     }
 
     public override bool Equals(object obj)

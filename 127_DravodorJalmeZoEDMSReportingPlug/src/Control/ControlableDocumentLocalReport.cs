@@ -2,7 +2,6 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.Control
 {
     using System;
     using System.Collections.Generic;
-    using DS = Dravodor.JalmeZo.ObjectModel.Data;
     using Schema = Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
     using DocumentType = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.DocumentType;
     using Routes = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes;

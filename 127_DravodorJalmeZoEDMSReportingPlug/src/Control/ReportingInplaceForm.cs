@@ -4,9 +4,7 @@ using System;
 using System.Windows.Forms;
 using System.ComponentModel;
 using System.Collections.Generic;
-using DataDescriptors = Dravodor.JalmeZo.ObjectModel.Data.DataDescriptors;
 using DataRepresentationPluginsInterfaces = Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
-using DS = Dravodor.JalmeZo.ObjectModel.Data;
 using IO = System.IO;
 using Dravodor.FUIS.ErrorUI;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
@@ -17,6 +15,8 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
 
 namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.Control
 {
+    using DS = Dravodor.JalmeZo.ObjectModel.Data;
+
     #region Reporting in place form informer.
 
     /// <summary>
@@ -32,7 +32,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.Control
         {
             get
             {
-                return DataRepresentationPluginsInterfaces.Forms.FormContext.InPlace;
+                return DataRepresentationPluginsInterfaces.Forms.FormContext.Inplace;
             }
         }
 

@@ -1,6 +1,9 @@
 namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.Control
 {
 	using System;
+	using PropertyTags = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags;
+	using Object = System.Object;
+	using String = System.String;
 	using System.Windows.Forms;
 	using System.Configuration;
 	using Dravodor.JalmeZo.ObjectModel.Data;
@@ -233,9 +236,9 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.Control
 		{
 			get
 			{
-				return new TableRestrictionHelper(DS.TableRestriction.OpCodes.And,
-					new TableRestrictionHelper(DS.TableRestriction.OpCodes.Property,
-					new PropertyRestrictionHelper(PropertyTags.ObjectCategoryOID, CA_Task.CategoryId, DS.RelationalOp.Equal)
+				return new TableRestrictionHelper(DS.resAND.ConstVal,
+					new TableRestrictionHelper(DS.resProperty.ConstVal,
+					new PropertyRestrictionHelper(Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags.ObjectCategoryOID, CA_Task.CategoryId, DS.relopEQ.ConstVal)
 					));
 			}
 		}
@@ -247,15 +250,15 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.Control
 		{
 			get
 			{
-				return new TableRestrictionHelper(DS.TableRestriction.OpCodes.And,
-					new TableRestrictionHelper(DS.TableRestriction.OpCodes.Or,
-						new PropertyRestrictionHelper(Controllable.Attributes.Control.Tag, StatusControl.Control, DS.RelationalOp.Equal),
-						new PropertyRestrictionHelper(Controllable.Attributes.Control.Tag, StatusControl.ToControl, DS.RelationalOp.Equal),
-						new PropertyRestrictionHelper(Controllable.Attributes.Control.Tag, StatusControl.TakenOffFromControl, DS.RelationalOp.Equal)
+				return new TableRestrictionHelper(DS.resAND.ConstVal,
+					new TableRestrictionHelper(DS.resOR.ConstVal,
+						new PropertyRestrictionHelper(Controllable.Attributes.Control.Tag, StatusControl.Control, DS.relopEQ.ConstVal),
+						new PropertyRestrictionHelper(Controllable.Attributes.Control.Tag, StatusControl.ToControl, DS.relopEQ.ConstVal),
+						new PropertyRestrictionHelper(Controllable.Attributes.Control.Tag, StatusControl.TakenOffFromControl, DS.relopEQ.ConstVal)
 						),
 					//задача по категории// 
-					new TableRestrictionHelper(DS.TableRestriction.OpCodes.Property,
-						new PropertyRestrictionHelper(PropertyTags.ObjectCategoryOID, CA_Task.CategoryId, DS.RelationalOp.Equal)
+					new TableRestrictionHelper(DS.resProperty.ConstVal,
+						new PropertyRestrictionHelper(Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags.ObjectCategoryOID, CA_Task.CategoryId, DS.relopEQ.ConstVal)
 					));
 			}
 		}

@@ -1,20 +1,16 @@
 using System;
+using System.Runtime.InteropServices;
+using String = System.String;
 using System.Collections.Generic;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
 using Dravodor.TemplateLibrary;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Common;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
 using Dravodor.JalmeZo.ObjectModel.Data;
-using Dravodor.JalmeZo.EDMS.Reporting.Plugin.TasksWithCheckedTimeExecution;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Document.Attributes;
+using static Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Document.Attributes;
 using EDMSPropertyTags = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags.CA_Task;
-using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Enums;
 using Dravodor.JalmeZo.EDMS.Reporting.Plugin.PerformingDiscipline;
-using Dravodor.JalmeZo.ApplicationServer.Interfaces;
-using Dravodor.JalmeZo.ExternalModules.PhysicalPerson.Schema.NativeProperties;
 using Dravodor.JalmeZo.EDMS.Reporting.Plugin.BaseReportForm;
-using ICommandExtensions = Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.ICommandExtensions;
 
 namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ExecutionControlDocuments
 {
@@ -121,21 +117,21 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ExecutionControlDocuments
     {
       // Both bounds are strict (Gt and Lt), so a deadline exactly equal to dateStart or dateFinish
       // is excluded.
-      var restrictionDateStart = new PropertyRestrictionHelper(EDMSPropertyTags.EDMS_FIELD_DATE_FINISH_DEADLINE, dateStart, RelationOperationCode.Gt);
-      var restrictionDateFinish = new PropertyRestrictionHelper(EDMSPropertyTags.EDMS_FIELD_DATE_FINISH_DEADLINE, dateFinish, RelationOperationCode.Lt);
+      var restrictionDateStart = new PropertyRestrictionHelper(EDMSPropertyTags.EDMS_FIELD_DATE_FINISH_DEADLINE, dateStart, DS.relopGT.ConstVal);
+      var restrictionDateFinish = new PropertyRestrictionHelper(EDMSPropertyTags.EDMS_FIELD_DATE_FINISH_DEADLINE, dateFinish, DS.relopLT.ConstVal);
 
       var autorRestriction = new List<PropertyRestrictionHelper> { };
       // Each person adds two alternatives to the Or group, so N people yield 2N restrictions.
       for (int i = 0; i < authorOIDs.Length; i++)
       {
-        var workerRestriction = new PropertyRestrictionHelper(EDMSPropertyTags.EDMS_FIELD_WORKER, authorOIDs[i], RelationOperationCode.Equal);
-        var executorRestriction = new PropertyRestrictionHelper(EDMSPropertyTags.EDMS_FIELD_EXECUTOR, authorOIDs[i], RelationOperationCode.Equal);
+        var workerRestriction = new PropertyRestrictionHelper(EDMSPropertyTags.EDMS_FIELD_WORKER, authorOIDs[i], DS.relopEQ.ConstVal);
+        var executorRestriction = new PropertyRestrictionHelper(EDMSPropertyTags.EDMS_FIELD_EXECUTOR, authorOIDs[i], DS.relopEQ.ConstVal);
         autorRestriction.Add(workerRestriction);
         autorRestriction.Add(executorRestriction);
       }
 
-      var tableRestriction = new TableRestrictionHelper(LogicalOperationCode.Or, autorRestriction.ToArray());
-      var res = new TableRestrictionHelper(LogicalOperationCode.And, restrictionDateStart, restrictionDateFinish, tableRestriction);
+      var tableRestriction = new TableRestrictionHelper(DS.resOR.ConstVal, autorRestriction.ToArray());
+      var res = new TableRestrictionHelper(DS.resAND.ConstVal, restrictionDateStart, restrictionDateFinish, tableRestriction);
 
       return ((ISessionHolder)ObjectHolder).Session.ObjectDataManager.GetChildren(foldersControlOID, new[] { ExternalModules.BusinessLogic.Schema.Folder.Attributes.Documents.Tag }, (DS.TableRestriction)res, true, true);
     }
@@ -177,11 +173,103 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ExecutionControlDocuments
     }
 
     /// <summary>
+    /// Формирует отчёт: задания из папок контроля подразделения пользователя, срок которых попадает в
+    /// период и исполнитель или работник которых выбран (без выбора - сам пользователь), выводятся по
+    /// строке на задание в первую таблицу шаблона Template.doc (вторая строка таблицы - образец, она
+    /// удаляется); с выбранными типами документов - только задания этих типов. Период и автор
+    /// пишутся в закладки шаблона.
+    /// </summary>
+    private void _ActionGenerateReport_Perform()
+    {
+      IJalmeZoSession session = ((ISessionHolder)ObjectHolder).Session;
+      object wordApp = null;
+      try
+      {
+        DS.OID[] employees = SelectedEmployees != null && SelectedEmployees.Length > 0 ? SelectedEmployees : new[] { session.ActAsUserOID };
+        DS.OID[] tasks = _GetChildrenDocumentInControlFolder(employees, _GetControlFolder(), reportPeriodControl1.From, reportPeriodControl1.To);
+        IPropertyValueHolder[][] values = session.GetObjectsProperties(tasks,
+          EDMSPropertyTags.EDMS_FIELD_LINKED_DOCUMENT, EDMSPropertyTags.EDMS_FIELD_DOC_TYPE, EDMSPropertyTags.EDMS_FIELD_EXECUTOR,
+          EDMSPropertyTags.EDMS_FIELD_DATE_FINISH_DEADLINE, EDMSPropertyTags.EDMS_FIELD_WORKER, EDMSPropertyTags.EDMS_FIELD_DOCUMENT_CONTENT,
+          EDMSPropertyTags.PR_SUBJECT, EDMSPropertyTags.EDMS_FIELD_MARK, EDMSPropertyTags.EDMS_FIELD_EXECUTOR_REPORT,
+          EDMSPropertyTags.EDMS_FIELD_DATE_FINISH_DEADLINE_REAL);
+
+        DS.OID templateId = _GetTemplateFile();
+        string folder = Dravodor.TemplateLibrary.IO.TempFolder.CreateTempFolder("Dravodor-On-Line", "EDMSReporting");
+        object fileName = ExternalModules.BusinessLogic.Utils.Attach.DownloadAttach(session.Session, templateId, folder, _FileTemplateName, 0);
+        object missing = Type.Missing;
+
+        Microsoft.Office.Interop.Word.ApplicationClass word = new Microsoft.Office.Interop.Word.ApplicationClass();
+        wordApp = word;
+        Microsoft.Office.Interop.Word.Document document = word.Documents.Open(ref fileName, ref missing, ref missing, ref missing, ref missing, ref missing,
+          ref missing, ref missing, ref missing, ref missing, ref missing, ref missing, ref missing, ref missing, ref missing, ref missing);
+        _SetBookmark(document, _FieldStartDateBookMark, String.Format("{0:dd.MM.yyyy}", reportPeriodControl1.From));
+        _SetBookmark(document, _FieldEndDateBookMark, String.Format("{0:dd.MM.yyyy}", reportPeriodControl1.To));
+        _SetBookmark(document, _AuthorBookMark, session.GetObjectDisplayName(session.ActAsUserOID));
+
+        Microsoft.Office.Interop.Word.Table table = document.Tables[1];
+        Microsoft.Office.Interop.Word.Row patternRow = table.Rows[2];
+        for (int i = 0; i < values.Length; i++)
+        {
+          IPropertyValueHolder[] task = values[i];
+          // With document types chosen, only tasks of those types are listed.
+          if (SelectedDocTypes != null && SelectedDocTypes.Length > 0
+              && (!task[1].Exists || !Array.Exists(SelectedDocTypes, d => OID.Equals(d, task[1].Property.GetoidVal()))))
+            continue;
+          // Columns in the order _PR_REGINFO, _IndexDoc, _ExecutorAndFinishDate, _Korrespondent, _Content,
+          // _ContentTask, _MarkExecution, _Report, _Control.
+          string[] cells = {
+            _ReferenceName(session, task[0]), _ReferenceName(session, task[1]),
+            (_ReferenceName(session, task[2]) + " " + _DateText(task[3])).Trim(), _ReferenceName(session, task[4]),
+            _Text(task[5]), _Text(task[6]), _Text(task[7]), _Text(task[8]), _DateText(task[9]) };
+          WordRow row = new WordRow(table.Rows.Add(ref missing));
+          for (int c = 0; c < cells.Length; c++)
+            row.SetCellValue(c + 1, cells[c]);
+        }
+        patternRow.Delete();
+        word.Visible = true;
+      }
+      catch (COMException se)
+      {
+        if (se.ErrorCode == IncomingLetterEx.IncomingLetterExForm.REGDB_E_CLASSNOTREG)
+          throw new ApplicationServer.JalmeZoException(IncomingLetterEx.Resource.MsOfficeErrorNotFound);
+        throw new ApplicationServer.JalmeZoException(IncomingLetterEx.Resource.MsWordError);
+      }
+      finally
+      {
+        if (wordApp != null)
+          Marshal.ReleaseComObject(wordApp);
+      }
+    }
+
+    private static void _SetBookmark(Microsoft.Office.Interop.Word.Document document, string name, string text)
+    {
+      if (!document.Bookmarks.Exists(name))
+        return;
+      object bookmarkName = name;
+      document.Bookmarks.Item(ref bookmarkName).Range.Text = text;
+    }
+
+    private static string _ReferenceName(IJalmeZoSession session, IPropertyValueHolder value)
+    {
+      return value.Exists ? session.GetObjectDisplayName(value.Property.GetoidVal()) : string.Empty;
+    }
+
+    private static string _Text(IPropertyValueHolder value)
+    {
+      return value.Exists ? Convert.ToString(Dravodor.JalmeZo.ApplicationServer.Converters.Properties.PropertyValueHelper.ToObject(value.Property)) : string.Empty;
+    }
+
+    private static string _DateText(IPropertyValueHolder value)
+    {
+      return value.Exists ? String.Format("{0:dd.MM.yyyy}", DateTime.FromFileTime(value.Property.GettVal()).ToLocalTime()) : string.Empty;
+    }
+
+    /// <summary>
     /// Метод вызова формы выбора типов документов для отчета.
     /// </summary>
     private void _ActionSelectDocTypes_Perform()
     {
-      DocTypesForm form = new PerformingDiscipline.DocTypesForm(((ISessionHolder)ObjectHolder).Session, SelectedDocTypes);
+      PerformingDiscipline.DocTypesForm form = new PerformingDiscipline.DocTypesForm(((ISessionHolder)ObjectHolder).Session, SelectedDocTypes);
       if (form.ShowDialog() != System.Windows.Forms.DialogResult.OK)
         return;
       SelectedDocTypes = form.SelectedDocTypes;

@@ -1,16 +1,11 @@
 using System.Collections.Generic;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Interfaces;
 using Dravodor.JalmeZo.EDMS.Reporting.Plugin.BaseReportForm;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Document.Attributes;
-using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Enums;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Common;
+using static Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Document.Attributes;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.DocumentCard;
-using Dravodor.JalmeZo.ObjectModel.Parameter;
 using EDMSPropertyTags = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags.CA_Task;
-using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Attributes;
 
 namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ExecutionControlDocuments
 {
@@ -45,7 +40,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ExecutionControlDocuments
 
     public Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms.FormContext Context
     {
-      get { return Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms.FormContext.EditDocument; }
+      get { return Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms.FormContext.Inplace; }
     }
 
     public Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms.FormPriority Priority

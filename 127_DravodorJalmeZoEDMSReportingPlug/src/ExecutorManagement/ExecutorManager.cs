@@ -1,6 +1,8 @@
 namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ExecutorManagement
 {
 	using System;
+	using RoutePoint = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.RoutePoint;
+	using Object = System.Object;
 	using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
 	using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
 	using Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
@@ -11,6 +13,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ExecutorManagement
 	using System.Collections.Generic;
 
 	using OIDHelper = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
+	using Routes = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Routes;
 	using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
 	using EdmsPropertyTags = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags;
 	using RegistrationRecord = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration.Schema.RegistrationRecord;
@@ -84,11 +87,11 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ExecutorManagement
             // One equality test per document type joined by OR; with no types passed the OR has no
             // operands.
             var docTypeRestr = new TableRestriction();
-            docTypeRestr.RestrictionType = RestrictionType.TABLE_OR;
+            docTypeRestr.RestrictionType = DS.resOR.ConstVal;
             docTypeRestr.Restriction = new object[documentTypesOIDs.Length];
             for (int index = 0; index < documentTypesOIDs.Length; index++)
             {
-                ((object[])docTypeRestr.Restriction)[index] = new PropertyRestrictionHelper(PropertyTags.ObjectCategoryOID, documentTypesOIDs[index], RestrictionRelationOp.RelEQ).GetRestriction();
+                ((object[])docTypeRestr.Restriction)[index] = new PropertyRestrictionHelper(PropertyTags.ObjectCategoryOID, documentTypesOIDs[index], DS.relopEQ.ConstVal).GetRestriction();
             }
 
             TableRestriction regRestrict;
@@ -97,12 +100,12 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ExecutorManagement
             if (!OIDHelper.IsEmptyOrUnspecified(departmentId))
             {
                 var departmentRestrict = new PropertyRestrictionHelper();
-                departmentRestrict = new PropertyRestrictionHelper(RegistrationRecord.Attributes.RegDepartment.Tag, departmentId, RestrictionRelationOp.RelEQ);            
+                departmentRestrict = new PropertyRestrictionHelper(RegistrationRecord.Attributes.RegDepartment.Tag, departmentId, DS.relopEQ.ConstVal);            
 
-                regRestrict = (TableRestriction)new TableRestrictionHelper(RestrictionType.TABLE_AND, new IRestrictionHelper[]
+                regRestrict = (TableRestriction)new TableRestrictionHelper(DS.resAND.ConstVal, new IRestrictionHelper[]
                 {
-                    new PropertyRestrictionHelper(RegistrationRecord.Attributes.RegDate.Tag, minRegDate, RestrictionRelationOp.RelGE),
-                    new PropertyRestrictionHelper(RegistrationRecord.Attributes.RegDate.Tag, maxRegDate, RestrictionRelationOp.RelLE),
+                    new PropertyRestrictionHelper(RegistrationRecord.Attributes.RegDate.Tag, minRegDate, DS.relopGE.ConstVal),
+                    new PropertyRestrictionHelper(RegistrationRecord.Attributes.RegDate.Tag, maxRegDate, DS.relopLE.ConstVal),
                     departmentRestrict
                 });
             }
@@ -110,10 +113,10 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ExecutorManagement
             {
                 // Both date bounds are inclusive: a document registered exactly at minRegDate or
                 // maxRegDate is included.
-                regRestrict = (TableRestriction)new TableRestrictionHelper(RestrictionType.TABLE_AND, new IRestrictionHelper[]
+                regRestrict = (TableRestriction)new TableRestrictionHelper(DS.resAND.ConstVal, new IRestrictionHelper[]
                 {
-                    new PropertyRestrictionHelper(RegistrationRecord.Attributes.RegDate.Tag, minRegDate, RestrictionRelationOp.RelGE),
-                    new PropertyRestrictionHelper(RegistrationRecord.Attributes.RegDate.Tag, maxRegDate, RestrictionRelationOp.RelLE)                    
+                    new PropertyRestrictionHelper(RegistrationRecord.Attributes.RegDate.Tag, minRegDate, DS.relopGE.ConstVal),
+                    new PropertyRestrictionHelper(RegistrationRecord.Attributes.RegDate.Tag, maxRegDate, DS.relopLE.ConstVal)                    
                 });
             }
 
@@ -124,13 +127,13 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ExecutorManagement
             subRestrict.Restriction = (TableRestriction)regRestrict;
 
             TableRestriction regExtendRestrict = new TableRestriction();
-            regExtendRestrict.RestrictionType = RestrictionType.RES_SUBRESTRICTION;
+            regExtendRestrict.RestrictionType = DS.resSubRestriction.ConstVal;
             regExtendRestrict.Restriction = new object[] { subRestrict };
 
             // A document must match one of the types and have a registration record that satisfies
             // the date and department conditions.
             TableRestriction finalRestrict = new TableRestriction();
-            finalRestrict.RestrictionType = RestrictionType.TABLE_AND;
+            finalRestrict.RestrictionType = DS.resAND.ConstVal;
             finalRestrict.Restriction = new object[2];            
             ((object[])finalRestrict.Restriction)[0] = docTypeRestr;
             ((object[])finalRestrict.Restriction)[1] = regExtendRestrict;
@@ -254,13 +257,13 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ExecutorManagement
             TableRestriction executorsRestrict = new TableRestriction();
             if (executorOIDs != null && executorOIDs.Length != 0)
             {                
-                executorsRestrict.RestrictionType = RestrictionType.TABLE_OR;
+                executorsRestrict.RestrictionType = DS.resOR.ConstVal;
                 executorsRestrict.Restriction = new object[executorOIDs.Length];
                 for (int i = 0; i < executorOIDs.Length; i++)
                 {
                     ((object[])executorsRestrict.Restriction)[i] =
                         new PropertyRestrictionHelper(EdmsPropertyTags.CA_Task.EDMS_FIELD_EXECUTOR, executorOIDs[i],
-                        RestrictionRelationOp.RelEQ).GetRestriction();
+                        DS.relopEQ.ConstVal).GetRestriction();
                 }
             }
 
@@ -279,17 +282,17 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ExecutorManagement
             // Lower bound is the current server time converted to local time, so deadlines already
             // passed are excluded.
             var minDateRestrict = new PropertyRestrictionHelper(EdmsPropertyTags.CA_Task.EDMS_FIELD_DATE_FINISH_DEADLINE,
-                Session.Session.UTCTime.ToLocalTime(),RestrictionRelationOp.RelGE);
+                Session.Session.UTCTime.ToLocalTime(),DS.relopGE.ConstVal);
 
-            var maxDateRestrict = new PropertyRestrictionHelper(EdmsPropertyTags.CA_Task.EDMS_FIELD_DATE_FINISH_DEADLINE, plusTerm, RestrictionRelationOp.RelLE);            
+            var maxDateRestrict = new PropertyRestrictionHelper(EdmsPropertyTags.CA_Task.EDMS_FIELD_DATE_FINISH_DEADLINE, plusTerm, DS.relopLE.ConstVal);            
 
             // Besides the date window a point must be of a task category, active and not yet
             // reported.
-            TableRestrictionHelper datesRestricts = new TableRestrictionHelper(RestrictionType.TABLE_AND,
+            TableRestrictionHelper datesRestricts = new TableRestrictionHelper(DS.resAND.ConstVal,
                 new IRestrictionHelper[] { minDateRestrict, maxDateRestrict, _GetPointCategoryRestrict, CommonRestricts.GetRestrictActiveTask(), CommonRestricts.GetRestrictNonReportedTask() });
 
             TableRestriction pointsRestrict = new TableRestriction();
-            pointsRestrict.RestrictionType = RestrictionType.TABLE_AND;
+            pointsRestrict.RestrictionType = DS.resAND.ConstVal;
             pointsRestrict.Restriction = new object[] { _GetExecutorsRestrict(executorOIDs), datesRestricts.GetRestriction() };
 
             // Null rather than an empty array is returned when no routes exist; GetTasksInfo
@@ -315,14 +318,14 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ExecutorManagement
             // Deadline at or before the current local time; a deadline exactly at now counts as
             // overdue here and as approaching in the reminder query.
             PropertyRestrictionHelper minDateRestrict = new PropertyRestrictionHelper(EdmsPropertyTags.CA_Task.EDMS_FIELD_DATE_FINISH_DEADLINE,
-                Session.Session.UTCTime.ToLocalTime(), RestrictionRelationOp.RelLE);
+                Session.Session.UTCTime.ToLocalTime(), DS.relopLE.ConstVal);
             
 
-            TableRestrictionHelper datesRestricts = new TableRestrictionHelper(RestrictionType.TABLE_AND,
+            TableRestrictionHelper datesRestricts = new TableRestrictionHelper(DS.resAND.ConstVal,
                 new IRestrictionHelper[] { minDateRestrict, _GetPointCategoryRestrict, CommonRestricts.GetRestrictActiveTask(), CommonRestricts.GetRestrictNonReportedTask() });
 
             TableRestriction pointsRestrict = new TableRestriction();
-            pointsRestrict.RestrictionType = RestrictionType.TABLE_AND;
+            pointsRestrict.RestrictionType = DS.resAND.ConstVal;
             pointsRestrict.Restriction = new object[] { _GetExecutorsRestrict(executorOIDs), datesRestricts.GetRestriction() };
 
             OID[] allRoutes = GetAllRoutes(documentOIDs);
@@ -355,10 +358,10 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ExecutorManagement
 
                 for (int i = 0; i < unicCategories.Length; i++)
                 {
-                    restricts.Add(new PropertyRestrictionHelper(PropertyTags.ObjectCategoryOID, unicCategories[i], RestrictionRelationOp.RelEQ));
+                    restricts.Add(new PropertyRestrictionHelper(PropertyTags.ObjectCategoryOID, unicCategories[i], DS.relopEQ.ConstVal));
                 }
 
-                _PointCategoryRestrict = new TableRestrictionHelper(RestrictionType.TABLE_OR, restricts.ToArray());
+                _PointCategoryRestrict = new TableRestrictionHelper(DS.resOR.ConstVal, restricts.ToArray());
 
                 return _PointCategoryRestrict;
             }

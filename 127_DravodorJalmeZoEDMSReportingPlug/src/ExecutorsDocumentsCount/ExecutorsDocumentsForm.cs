@@ -2,21 +2,14 @@ using System;
 using System.Windows.Forms;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Actions;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
 
 
-using DS = Dravodor.JalmeZo.ObjectModel.DataStructures;
-using Dravodor.JalmeZo.Schema.Common;
-using Dravodor.JalmeZo.Schema.ManagingDocuments;
-using Dravodor.JalmeZo.Schema.Subsystems;
 using Dravodor.FUIS;
 using Dravodor.FUIS.ErrorUI;
 using Dravodor.TemplateLibrary;
-using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Reporting.ExecutorsDocumentsCount;
-using File = Dravodor.JalmeZo.ApplicationServer.Interfaces.ContentManagement.File;
+using static Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Reporting.ExecutorsDocumentsCount;
 using Microsoft.Reporting.WinForms;
-using Dravodor.JalmeZo.Localization;
 namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ExecutorsDocumentsCount
 {
     /// <summary>
@@ -369,13 +362,13 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ExecutorsDocumentsCount
         {
             get
             {
-                return FormContext.Report;
+                return FormContext.Inplace;
             }
         }
 
         public FormPriority Priority
         {
-            get { return FormPriority.RelativeToName; }
+            get { return FormPriority.Normal; }
         }
 
         public IForm CreateInstance()

@@ -2,18 +2,10 @@ using System;
 using System.Windows.Forms;
 using Dravodor.JalmeZo.EDMS.Reporting.Plugin.ExecutorManagement;
 
-using DS = Dravodor.JalmeZo.ObjectModel.DataStructures;
-using FW = Dravodor.JalmeZo.ObjectModel.DataStructures.ClientFramework;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Actions;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Actions.PropertyActions;
-using Dravodor.JalmeZo.Schema.Common;
-using Dravodor.JalmeZo.Schema.ManagingDocuments;
-using Dravodor.JalmeZo.Schema.Subsystems;
 using Dravodor.FUIS.ErrorUI;
-using Dravodor.JalmeZo.Localization;
-using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Reporting.ExecutorsDocumentsCountDetail;
+using static Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Reporting.ExecutorsDocumentsCountDetail;
 using Microsoft.Reporting.WinForms;
 using System.Collections.Generic;
 
@@ -393,13 +385,13 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ExecutorsDocumentsDetail
         {
             get
             {
-                return FormContext.Report;
+                return FormContext.Inplace;
             }
         }
          
         public FormPriority Priority
         {
-            get { return FormPriority.RelativeToName; }
+            get { return FormPriority.Normal; }
         }
         
         public IForm CreateInstance()

@@ -1,13 +1,14 @@
 using System;
+using String = System.String;
 using System.ComponentModel;
 using System.Windows.Forms;
 using DS;
+using OID = DS.OID;
 using Dravodor.FUIS.ErrorUI;
 using Dravodor.FUIS;
 using Microsoft.Reporting.WinForms;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
 using Dravodor.JalmeZo.EDMS.Reporting.Plugin.ExecutorManagement;
-using Dravodor.JalmeZo.ObjectModel.EDMS.RoutingDocuments.DataRepresentation;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 
@@ -167,7 +168,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ExecutorsDocumentsReminder
                     // The dictionary lookup uses a key built from both the identifier and the name
                     // taken from the report parameters, so both must match what the query put into
                     // ExecutorsDict.
-                    ExecutorDescription executor = new ExecutorDescription( OID.FromString(executorIdParameter.Values[0]), executorName);
+                    ExecutorDescription executor = new ExecutorDescription( Dravodor.JalmeZo.ApplicationServer.Converters.OID.FromString(executorIdParameter.Values[0]), executorName);
 
                     // For a report type other than these two, Value stays unset.
                     switch (ReportType)

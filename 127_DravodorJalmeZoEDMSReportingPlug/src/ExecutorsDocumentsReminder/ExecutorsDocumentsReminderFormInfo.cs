@@ -3,11 +3,8 @@ using System.Collections.Generic;
 using System.Drawing;
 using DS;
 using Dravodor.JalmeZo.EDMS.Reporting.Plugin.ExecutorManagement;
-using Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Schema.Executor;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.ObjectSelectionForms;
-using Dravodor.JalmeZo.ObjectModel.EDMS.RoutingDocuments.DataRepresentation;
 using Microsoft.Reporting.WinForms;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
@@ -28,7 +25,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ExecutorsDocumentsReminder
         /// </summary>
         public FormContext Context
         {
-            get { return FormContext.Indicators; }
+            get { return FormContext.Inplace; }
         }
 
         #endregion

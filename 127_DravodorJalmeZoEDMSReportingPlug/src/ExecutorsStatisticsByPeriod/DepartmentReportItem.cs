@@ -1,5 +1,4 @@
 using Dravodor.JalmeZo.ApplicationServer;
-using Dravodor.JalmeZo.ApplicationServer.Plugins.EDMS.Tasks.TasksStatisticsReport;
 using System;
 
 namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ExecutorsStatisticsByPeriod

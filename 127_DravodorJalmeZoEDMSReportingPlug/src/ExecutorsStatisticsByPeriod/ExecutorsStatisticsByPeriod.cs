@@ -1,4 +1,6 @@
 using DS;
+using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
+using SortOrderSet = DS.SortOrderSet;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
@@ -24,6 +26,8 @@ using OID = DS.OID;
 
 namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ExecutorsStatisticsByPeriod
 {
+  using Control = System.Windows.Forms.Control;
+
   /// <summary>
   /// Report form that lists route tasks started within a chosen period and renders them through an
   /// HTML template stored as an attachment of the report object.
@@ -159,7 +163,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ExecutorsStatisticsByPeriod
     {
       // The settings attachments hang off ObjectHolder.Id, so the object is saved first. A
       // cancelled save aborts generation.
-      if (this.ObjectSite.SaveObject() == ActionStatus.Canceled)
+      if (this.ObjectSite.SaveObject() == ActionStatus.Failed)
         return;
       OID htmlAttachID;
       OID xmlAttachID;
@@ -186,7 +190,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ExecutorsStatisticsByPeriod
       // Widens the start to the beginning of its day. For example, 15 Mar 14:30 becomes 15 Mar
       // 00:00:00.
       DateTime dateTime = new DateTime(fromDate.Year, fromDate.Month, fromDate.Day, 0, 0, 0);
-      return (IRestrictionHelper) new PropertyRestrictionHelper(RoutePoint.Attributes.StartDate.Tag, dateTime, ComparisonMode.GreaterOrEqual);
+      return (IRestrictionHelper) new PropertyRestrictionHelper(RoutePoint.Attributes.StartDate.Tag, dateTime, DS.relopGE.ConstVal);
     }
 
     private IRestrictionHelper _GetTableRestrictionEndDateTask(
@@ -195,7 +199,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ExecutorsStatisticsByPeriod
       // Widens the end to the last whole second of its day. For example, 15 Mar 09:10 becomes 15
       // Mar 23:59:59.
       DateTime dateTime = new DateTime(toDate.Year, toDate.Month, toDate.Day, 23, 59, 59);
-      return (IRestrictionHelper) new PropertyRestrictionHelper(RoutePoint.Attributes.StartDate.Tag, dateTime, ComparisonMode.LessOrEqual);
+      return (IRestrictionHelper) new PropertyRestrictionHelper(RoutePoint.Attributes.StartDate.Tag, dateTime, DS.relopLE.ConstVal);
     }
 
     private TableRestriction _CreateTableRestriction(
@@ -205,7 +209,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ExecutorsStatisticsByPeriod
       if (restrictionHelper != null && restrictionHelper.Length > 0)
         restrictionHelperList.AddRange((IEnumerable<IRestrictionHelper>) restrictionHelper);
       // All helpers are joined with AND. With no helpers, an empty conjunction is built.
-      return new TableRestrictionHelper(RelationType.Conjunction, restrictionHelperList.ToArray()).GetTableRestriction();
+      return new TableRestrictionHelper(DS.resAND.ConstVal, restrictionHelperList.ToArray()).GetTableRestriction();
     }
 
     /// <summary>
@@ -375,7 +379,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ExecutorsStatisticsByPeriod
 
     protected override void _ActionSaveReport_Perform(object sender, EventArgs e)
     {
-      if (this.ObjectSite.SaveObject() == ActionStatus.Canceled)
+      if (this.ObjectSite.SaveObject() == ActionStatus.Failed)
         return;
       using (SaveFileDialog saveFileDialog = new SaveFileDialog())
       {

@@ -13,7 +13,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ExecutorsStatisticsByPeriod
   /// </summary>
   public class ExecutorsStatisticsByPeriodInfo : IFormInfo, IExtensionContextInfo, ICommandsInfo
   {
-    public FormContext Context => FormContext.Report;
+    public FormContext Context => FormContext.Inplace;
 
     public FormPriority Priority => FormPriority.Normal;
 

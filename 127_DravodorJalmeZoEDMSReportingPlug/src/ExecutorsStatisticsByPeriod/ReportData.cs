@@ -2,11 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using DS;
+using OID = DS.OID;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.TemplateLibrary;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Task;
 
 namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ExecutorsStatisticsByPeriod
 {
@@ -25,13 +25,13 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ExecutorsStatisticsByPeriod
         /// Информация по подразделениям.
         /// </summary>
         private Dictionary<OID, DepartmentReportItem> _DepartmentInfo =
-                new Dictionary<OID, DepartmentReportItem>(OID.EqualityComparer.Instance);
+                new Dictionary<OID, DepartmentReportItem>(Dravodor.JalmeZo.ApplicationServer.Converters.OID.EqualityComparer.Instance);
 
         /// <summary>
         /// Подразделения для указанных сотрудников.
         /// </summary>
         private Dictionary<OID, OID> _UserToDepartment =
-                new Dictionary<OID, OID>(OID.EqualityComparer.Instance);
+                new Dictionary<OID, OID>(Dravodor.JalmeZo.ApplicationServer.Converters.OID.EqualityComparer.Instance);
 
         /// <summary>
         /// Создает экземпляр данных для отчета.
@@ -78,7 +78,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ExecutorsStatisticsByPeriod
                 }
                 else
                 {
-                    departmentId = OID.Unspecified;
+                    departmentId = Dravodor.JalmeZo.ApplicationServer.Converters.OID.Unspecified;
                 }
                 _UserToDepartment[info.ExecutorID] = departmentId;
             }

@@ -204,6 +204,23 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.IncomingLetterEx
         }
 
         /// <summary>
+        /// Записывает значение в поле формы Word с заданным именем
+        /// </summary>
+        private void _SetFieldValue(Word.FormFields wordFields, string fieldName, string value)
+        {
+            object name = fieldName;
+            wordFields.Item(ref name).Result = value;
+        }
+
+        /// <summary>
+        /// Записывает дату в поле формы Word в виде дд.ММ.гггг
+        /// </summary>
+        private void _SetFieldValue(Word.FormFields wordFields, string fieldName, DateTime value)
+        {
+            this._SetFieldValue(wordFields, fieldName, String.Format("{0:dd.MM.yyyy}", value));
+        }
+
+        /// <summary>
         /// Резолюции
         /// </summary>
         public ResolutionRow[] Resolutions

@@ -9,7 +9,6 @@ using DS;
 
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Utils;
 using Dravodor.JalmeZo.ObjectModel.Data;
-using Dravodor.JalmeZo.ObjectModel.HostApplication;
 using Dravodor.JalmeZo.ObjectModel.Data.Reporting;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
 using Dravodor.TemplateLibrary.IO;

@@ -25,7 +25,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.IncomingLetterEx
         /// </summary>
         public FormContext Context
         {
-            get { return FormContext.ObjectDataRepresentationForm | FormContext.ObjectDataEditForm; }
+            get { return FormContext.Inplace | FormContext.Inplace; }
         }
 
         /// <summary>
@@ -33,7 +33,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.IncomingLetterEx
         /// </summary>
         public FormPriority Priority
         {
-            get { return FormPriority.Default; }
+            get { return FormPriority.Normal; }
         }
 
         /// <summary>

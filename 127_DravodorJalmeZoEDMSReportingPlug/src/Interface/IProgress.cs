@@ -2,7 +2,6 @@ using System;
 using DS;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Storage;
 using Dravodor.JalmeZo.EDMS.Reporting.Plugin.ExecutorManagement;
 using OID = DS.OID;
 

@@ -27,7 +27,6 @@ using Dravodor.FUIS.ErrorUI;
 
 
 
-using Dravodor.JalmeZo.ObjectModel.Render.Office.Impl.Word.WDCommon;
 
 
 
@@ -35,11 +34,9 @@ using Dravodor.JalmeZo.ApplicationServer.Converters;
 
 using Dravodor.FUIS;
 
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Data;
 
 using Dravodor.JalmeZo.ObjectModel.Data.Exceptions;
 
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Exceptions;
 
 using Dravodor.JalmeZo.ExternalModules.EDMS.Interfaces;
 
@@ -51,15 +48,13 @@ using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 
 using Dravodor.TemplateLibrary;
 
-using Dravodor.FUIS.Progress.Impl;
 
-using Dravodor.FUIS.Progress;
 
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
 
-using Dravodor.JalmeZo.EDMS.Reporting.Plugin.Schema;
 
 using Dravodor.JalmeZo.EDMS.Reporting.Plugin.BaseReportForm;
+using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms.PropertiesControls;
 
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 
@@ -459,12 +454,12 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.OutgoingLetters
 
                         //  ищем этот файл в настройках отчетов
                         DS.TableRestriction findRestiction = new Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.TableRestrictionHelper(
-                            DS.TableType.Normal,
+                            DS.resAND.ConstVal,
                             new Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.IRestrictionHelper[] 
                             {   new Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.PropertyRestrictionHelper(
                                     AttachedFile.Attributes.FileName.Tag,
                                     rdlcFileName, 
-                                    DS.TableType.Normal)
+                                    DS.relopEQ.ConstVal)
                             }).GetTableRestriction();
 
                         // Attached files are filtered by exact file name; when several match, the
@@ -493,7 +488,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.OutgoingLetters
                                 {
                                     // The definition must be loaded from the stream before it is
                                     // disposed at the end of this block.
-                                    using (System.IO.Stream rdlcFileStream = holder[Attachment.PR_ATTACH_DATA_BIN].OpenStream(Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.BinaryStreamAccessMode.Read))
+                                    using (System.IO.Stream rdlcFileStream = holder[Attachment.PR_ATTACH_DATA_BIN].OpenStream(Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.BinaryStreamAccessMode.Read, true))
                                     {
                                         _ReportViewer.LocalReport.LoadReportDefinition(rdlcFileStream);
 

@@ -11,7 +11,6 @@ using Dravodor.JalmeZo.ObjectModel.Data;
 
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
 
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Filters;
 
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
 
@@ -23,7 +22,6 @@ using DS;
 
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
 
-using Dravodor.JalmeZo.EDMS.Reporting.Plugin.Schema;
 
 
 
@@ -55,7 +53,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.OutgoingLetters
         {
 
             // Registers the form among plugin forms rather than object property forms.
-            get { return FormContext.Plugins; }
+            get { return FormContext.Inplace; }
 
         }
 

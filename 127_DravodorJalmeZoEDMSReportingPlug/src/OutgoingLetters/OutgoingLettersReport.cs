@@ -1,4 +1,6 @@
 using System;
+using Folder = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Folder;
+using SortOrderSet = DS.SortOrderSet;
 
 using System.Collections.Generic;
 
@@ -91,7 +93,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.OutgoingLetters
             SortOrderSet sort = new SortOrderSet();
             PropertySort property = new PropertySort();
             property.SetPropertyTag(Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags.CA_OutgoingLetter.EDMS_FIELD_DATE_CREATION);
-            sort.SortOrders = new SortOrder[] { new SortOrder() { SortProperty = property, Order = SortOrderType.Ascending } };
+            sort.SortOrders = new SortOrder[] { new SortOrder() { SortProperty = property, Order = DS.TABLE_SORT_ASCEND.ConstVal } };
             DS.OID[] result1 = _Session.ObjectDataManager.GetChildren(
                 sourceFolders,
                 new TPropertyTag[] { Folder.Attributes.Documents.Tag },
@@ -195,7 +197,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.OutgoingLetters
             using (IPhysicalPersonManager pp = (IPhysicalPersonManager)_Session.ExternalModuleManager.GetExternalModuleInterface(
                     PHYSICAL_MODULE_NAME, typeof(IPhysicalPersonManager).FullName))
             {
-                var addressTitles = pp.GetFormattedPhysicalPersonAddress(addressPlurs, PhysicalPersonAddressFormat.CityCountryIndex);
+                var addressTitles = pp.GetFormattedPhysicalPersonAddress(addressPlurs, PhysicalPersonAddressFormat.Settlement | PhysicalPersonAddressFormat.Region | PhysicalPersonAddressFormat.PostIndex);
                 for (int i = 0; i < addressPlurs.Length; i++)
                 {
                     if (!string.IsNullOrEmpty(addressTitles[i]))

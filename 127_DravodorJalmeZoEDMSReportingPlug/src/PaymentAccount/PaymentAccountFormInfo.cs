@@ -22,7 +22,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.PaymentAccount
         /// </summary>
         public Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms.FormContext Context
         {
-            get { return Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms.FormContext.EntryPoint; }
+            get { return Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms.FormContext.Inplace; }
         }
 
         /// <summary>

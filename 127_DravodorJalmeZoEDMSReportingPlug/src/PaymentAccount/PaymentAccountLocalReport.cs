@@ -4,7 +4,7 @@ using System.IO;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Document;
+using static Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Document;
 using Dravodor.JalmeZo.ObjectModel.Data;
 
 namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.PaymentAccount

@@ -1,4 +1,6 @@
 using System;
+using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
+using SortOrder = System.Windows.Forms.SortOrder;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
@@ -90,7 +92,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.PerformingDiscipline
             if (!ShowAbstractCategories)
             {
                 PropertyRestrictionHelper abstractPropertyRestriction = new PropertyRestrictionHelper(CategoriesSchema.
-                    PropertyTags.Abstract, false, RelationOperation.Equal);
+                    PropertyTags.Abstract, false, DS.relopEQ.ConstVal);
                 TableRestrictionHelper li1 = new TableRestrictionHelper(PropertyRestrictionType, new
                     IRestrictionHelper[] { abstractPropertyRestriction });
                 ExistRestrictionHelper abstractExistProperty = new ExistRestrictionHelper(CategoriesSchema.

@@ -30,7 +30,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.PerformingDiscipline
         {
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(PerformingDisciplineForm));
             this._IncludeOnlyOverdueCheckBox = new System.Windows.Forms.CheckBox();
-            this.reportPeriodControl1 = new Dravodor.JalmeZo.EDMS.Reporting.Plugin.ReportPeriodControl();
+            this.reportPeriodControl1 = new Dravodor.JalmeZo.EDMS.Reporting.Plugin.PerformingDiscipline.ReportPeriodControl();
             this.SuspendLayout();
             // 
             // _IncludeOnlyOverdueCheckBox

@@ -1,11 +1,15 @@
 using System;
+using Human = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Human;
+using RoutePoint = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.RoutePoint;
+using PropertySort = DS.PropertySort;
+using Employee = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Employee;
+using Object = System.Object;
 using System.Collections.Generic;
 using System.Text;
 using System.Windows.Forms;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using DS;
-using Dravodor.JalmeZo.ObjectModel.Extensions;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
 using Dravodor.FUIS;
 using Dravodor.FUIS.ErrorUI;
@@ -102,14 +106,14 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.PerformingDiscipline
                         OID[] parentObjectOIDs = new OID[] { Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema.Objects.ActorsDictionaryOID };
                         TPropertyTag[] linkPropertyTags = new TPropertyTag[] { Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema.PropertyTags.UserContainer };
 
-                        var objectCategoryRestrictionHelper = new PropertyRestrictionHelper(Tags.ObjectCategoryOID, Employee.Category.OID, Relop.RELOP_EQ);
+                        var objectCategoryRestrictionHelper = new PropertyRestrictionHelper(Tags.ObjectCategoryOID, Employee.Category.OID, DS.relopEQ.ConstVal);
                         // The first argument is passed as a raw 4, while the per-employee
                         // restriction below uses Tables.TABLE_AND.
                         var restrictionHelper = new TableRestrictionHelper(4, new IRestrictionHelper[] { objectCategoryRestrictionHelper });
 
                         PropertySort sortProperty = new PropertySort();
                         sortProperty.SetPropertyTag(Tags.DisplayName);
-                        SortOrderSet sortOrderSet = new SortOrderSet(0, 0, new DS.SortOrder[] { new DS.SortOrder(sortProperty, (short)TableSortOrder.TABLE_SORT_ASCEND) });
+                        SortOrderSet sortOrderSet = new SortOrderSet(0, 0, new DS.SortOrder[] { new DS.SortOrder(sortProperty, (short)DS.TABLE_SORT_ASCEND.ConstVal) });
                         
                         OID[] children = ((ISessionHolder)ObjectHolder).Session.ObjectDataManager.GetChildren(parentObjectOIDs, linkPropertyTags, restrictionHelper, sortOrderSet, true);
                         if (children != null && children.Length > 0)
@@ -168,17 +172,17 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.PerformingDiscipline
                     {
                         #region employee restriction helper
                         OID objemployee = employeeList[i];
-                        PropertyRestrictionHelper startDateRestrictionHelper = new PropertyRestrictionHelper(RoutePoint.Attributes.StartDate.Tag, reportPeriodControl1.From, Relop.RELOP_GE);
+                        PropertyRestrictionHelper startDateRestrictionHelper = new PropertyRestrictionHelper(RoutePoint.Attributes.StartDate.Tag, reportPeriodControl1.From, DS.relopGE.ConstVal);
                         // Both bounds test StartDate, so a task is chosen by when it started
                         // within the period and not by when it finished. Both bounds are
                         // inclusive.
-                        PropertyRestrictionHelper finishDateRestrictionHelper = new PropertyRestrictionHelper(RoutePoint.Attributes.StartDate.Tag, reportPeriodControl1.To, Relop.RELOP_LE);
-                        PropertyRestrictionHelper executorRestrictionHelper = new PropertyRestrictionHelper(RoutePoint.Attributes.Executor.Tag, objemployee, Relop.RELOP_EQ);
-                        TableRestrictionHelper rpRH = new TableRestrictionHelper(Tables.TABLE_AND, new IRestrictionHelper[] { startDateRestrictionHelper, finishDateRestrictionHelper, executorRestrictionHelper });
+                        PropertyRestrictionHelper finishDateRestrictionHelper = new PropertyRestrictionHelper(RoutePoint.Attributes.StartDate.Tag, reportPeriodControl1.To, DS.relopLE.ConstVal);
+                        PropertyRestrictionHelper executorRestrictionHelper = new PropertyRestrictionHelper(RoutePoint.Attributes.Executor.Tag, objemployee, DS.relopEQ.ConstVal);
+                        TableRestrictionHelper rpRH = new TableRestrictionHelper(DS.resAND.ConstVal, new IRestrictionHelper[] { startDateRestrictionHelper, finishDateRestrictionHelper, executorRestrictionHelper });
 
                         PropertySort sortProperty = new PropertySort();
                         sortProperty.SetPropertyTag(RoutePoint.Attributes.StartDate.Tag);
-                        SortOrderSet sortOrderSet = new SortOrderSet(0, 0, new DS.SortOrder[] { new DS.SortOrder(sortProperty, (short)TableSortOrder.TABLE_SORT_ASCEND) });
+                        SortOrderSet sortOrderSet = new SortOrderSet(0, 0, new DS.SortOrder[] { new DS.SortOrder(sortProperty, (short)DS.TABLE_SORT_ASCEND.ConstVal) });
                         #endregion
 
                         DS.OID[] routeOIDs = ((ISessionHolder)ObjectHolder).Session.ObjectDataManager.GetObjectsInContainers(new TPropertyTag[] { Route.Attributes.RoutePoints.Tag }, rpRH, sortOrderSet);

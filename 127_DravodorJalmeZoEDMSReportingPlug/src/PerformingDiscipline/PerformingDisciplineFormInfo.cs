@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Impl;
 using System.Windows.Forms;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
@@ -31,7 +30,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.PerformingDiscipline
 
         public FormContext Context
         {
-            get { return FormContext.DataObjectProperties; }
+            get { return FormContext.Inplace; }
         }
 
         public FormPriority Priority

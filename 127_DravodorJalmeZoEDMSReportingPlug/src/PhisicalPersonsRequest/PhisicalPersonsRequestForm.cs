@@ -1,4 +1,5 @@
 using System;
+using Message = Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Message;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
@@ -11,8 +12,8 @@ using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Dravodor.JalmeZo.EDMS.Reporting.Plugin.BaseReportForm;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Interfaces;
-using Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Schema.Executions;
-using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Reporting.PhisicalPersonsRequests;
+using static Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Schema.Executions;
+using static Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Reporting.PhisicalPersonsRequests;
 using Dravodor.JalmeZo.ExternalModules.PhysicalPerson.Interfaces;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.Data.ExternalModules;
@@ -155,7 +156,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.PhisicalPersonsRequest
             Dictionary<DS.OID, string> employee2name = new Dictionary<DS.OID, string>(Dravodor.JalmeZo.ApplicationServer.Converters.OID.EqualityComparer.Instance);
             {
                 DS.OID[] empls = ObjectHolder.Session.ObjectDataManager.GetChildren(new DS.OID[] { Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.EmployeeDictionary.ID },
-                    new DS.TPropertyTag[] { Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.EmployeeDictionary.Attributes.Employees.Tag }, null, true, true);
+                    new DS.TPropertyTag[] { Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.EmployeeDictionary.Attributes.Employees.Tag }, new DS.TableRestriction(), true, true);
 
                 string[] empls_names = ObjectHolder.Session.ObjectDataManager.GetObjectDisplayNames(empls);
 
@@ -239,19 +240,19 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.PhisicalPersonsRequest
                     // Each document row holds its five values in the order they were requested:
                     // registration number, creation date, content, author and task list. The
                     // indexes 0 to 4 below depend on that order.
-                    if (Properties[j][0].Value.Discriminator == (uint)DS.PropertyType.PT_STRING8)
+                    if (Properties[j][0].Value.Discriminator == (uint)DS.ptString8.ConstVal)
                         regNumber = Properties[j][0].Value.GetstrVal();
 
-                    if (Properties[j][1].Value.Discriminator == (uint)DS.PropertyType.PT_SYSTIME)
+                    if (Properties[j][1].Value.Discriminator == (uint)DS.ptTime.ConstVal)
                     {
                         DateTime time = DateTime.FromFileTimeUtc(Properties[j][1].Value.GettVal());
                         dateIncoming = time.ToShortDateString();
                     }
 
-                    if (Properties[j][2].Value.Discriminator == (uint)DS.PropertyType.PT_STRING8)
+                    if (Properties[j][2].Value.Discriminator == (uint)DS.ptString8.ConstVal)
                         content = Properties[j][2].Value.GetstrVal();
 
-                    if (Properties[j][3].Value.Discriminator == (uint)DS.PropertyType.PT_OID)
+                    if (Properties[j][3].Value.Discriminator == (uint)DS.ptOID.ConstVal)
                     {
                         DS.OID oidEntity = Properties[j][3].Value.GetoidVal();
 
@@ -261,12 +262,12 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.PhisicalPersonsRequest
                             // The address is fetched one requester at a time, and the first
                             // formatted entry is taken.
                             address = physPersonInterface.GetFormattedPhysicalPersonAddress(new DS.OID[] {oidEntity}, 
-                                PhysicalPersonAddressFormat.FormattedPhysicalPersonAddressLevel1)[0];
+                                PhysicalPersonAddressFormat.FullAddress)[0];
                         }
                     }
 
                     DS.OID[] tasks = null;
-                    if (Properties[j][4].Value.Discriminator != (uint) DS.PropertyType.PT_ERROR)
+                    if (Properties[j][4].Value.Discriminator != (uint) DS.ptError.ConstVal)
                         tasks = Properties[j][4].Value.GetMVoidVal();
 
                     if (tasks != null)
@@ -293,7 +294,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.PhisicalPersonsRequest
                             // some types are selected. A task with no type passes. GenerateReport
                             // refuses to run with an empty selection, so this filter always
                             // applies there.
-                            if (taskProps[i][3].Value.Discriminator == (uint)DS.PropertyType.PT_OID
+                            if (taskProps[i][3].Value.Discriminator == (uint)DS.ptOID.ConstVal
                                 && _SourceAssignedType.SelectedAssignedTypes != null
                                 && _SourceAssignedType.SelectedAssignedTypes.Length != 0)
                             {
@@ -323,7 +324,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.PhisicalPersonsRequest
                                 continue;
                             }
 
-                            if (taskProps[i][1].Value.Discriminator == (uint)DS.PropertyType.PT_SYSTIME)
+                            if (taskProps[i][1].Value.Discriminator == (uint)DS.ptTime.ConstVal)
                             {
                                 // The task deadline is read with FromFileTime, which already gives
                                 // local time. The creation date above is read with
@@ -332,7 +333,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.PhisicalPersonsRequest
                                 DateTime time = DateTime.FromFileTime(taskProps[i][1].Value.GettVal()).ToLocalTime();
                                 switch (mode)
                                 {
-                                    case ReportType.ReminderAboutExpiration:
+                                    case ReportType.Reminder:
                                         {
                                             // The deadline must be strictly after now and strictly
                                             // before _DeadlineDate. With a reminder value of 3, a
@@ -363,7 +364,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.PhisicalPersonsRequest
                                 }
                             }
 
-                            if (taskProps[i][2].Value.Discriminator == (uint)DS.PropertyType.PT_STRING8)
+                            if (taskProps[i][2].Value.Discriminator == (uint)DS.ptString8.ConstVal)
                                 results = taskProps[i][2].Value.GetstrVal();
 
                             // The grouped row is built before the executor check, so it exists
@@ -382,7 +383,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.PhisicalPersonsRequest
                                 controlInformation.DateExecutionInfo = dateExecution;
                             }
 
-                            if (taskProps[i][0].Value.Discriminator == (uint)DS.PropertyType.PT_OID)
+                            if (taskProps[i][0].Value.Discriminator == (uint)DS.ptOID.ConstVal)
                             {
                                 DS.OID tagOID = taskProps[i][0].Value.GetoidVal();
 
@@ -512,26 +513,26 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.PhisicalPersonsRequest
             PropertyRestrictionHelper restEarlierDate = new PropertyRestrictionHelper(
                 Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags.CitizensRequests_Request.EDMS_FIELD_DATE_CREATION, 
                 _DateTimePickerBeginOfPeriod.Value,
-                RelOp.RELOP_GE);
+                DS.relopGE.ConstVal);
 
             PropertyRestrictionHelper restLaterDate = new PropertyRestrictionHelper(
                 Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags.CitizensRequests_Request.EDMS_FIELD_DATE_CREATION, 
                 _DateTimePickerEndOfPeriod.Value,
-                RelOp.RELOP_LE);
+                DS.relopLE.ConstVal);
 
             ExistRestrictionHelper restExistDateClosed = new ExistRestrictionHelper(
                 Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags.CitizensRequests_Request.EDMS_FIELD_DATE_CLOSED);
 
-            TableRestrictionHelper restDateClosed = new TableRestrictionHelper(DS.TableRestriction.FuzzyOp.FL_SUBSTRING,
+            TableRestrictionHelper restDateClosed = new TableRestrictionHelper(DS.flSubString.ConstVal,
                                                                              new IRestrictionHelper[] { restExistDateClosed });
 
-            TableRestrictionHelper restDatePeriodForRequests = new TableRestrictionHelper(DS.TableRestriction.FuzzyOp.FL_PREFIX,
+            TableRestrictionHelper restDatePeriodForRequests = new TableRestrictionHelper(DS.flPrefix.ConstVal,
                                                                              new IRestrictionHelper[] { restDateClosed });
 
             SubRestrictionHelper docsRestrictions = null;
 
             int modeRadioButton = -1;
-            if (mode == ReportType.ReminderAboutExpiration)
+            if (mode == ReportType.Reminder)
                 modeRadioButton = 0;
             else
                 if (mode == ReportType.ExpiredWithGroupingByExecutor)
@@ -554,14 +555,14 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.PhisicalPersonsRequest
                         PropertyRestrictionHelper restFinishDeadline_Now = new PropertyRestrictionHelper(
                             Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags.CA_Task.EDMS_FIELD_DATE_FINISH_DEADLINE, 
                             DateTime.UtcNow.ToLocalTime(),
-                            RelOp.RELOP_GE);
+                            DS.relopGE.ConstVal);
 
                         PropertyRestrictionHelper restFinishDeadline =
                             new PropertyRestrictionHelper(
                             Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags.CA_Task.
-                            EDMS_FIELD_DATE_FINISH_DEADLINE, _DeadlineDate, RelOp.RELOP_LE);
+                            EDMS_FIELD_DATE_FINISH_DEADLINE, _DeadlineDate, DS.relopLE.ConstVal);
 
-                        TableRestrictionHelper restDeadline = new TableRestrictionHelper(DS.TableRestriction.FuzzyOp.FL_FULLSTRING,
+                        TableRestrictionHelper restDeadline = new TableRestrictionHelper(DS.flFullString.ConstVal,
                                                                              new IRestrictionHelper[]
                                                                                {
                                                                                    restFinishDeadline_Now, restFinishDeadline,
@@ -578,9 +579,9 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.PhisicalPersonsRequest
                         PropertyRestrictionHelper restFinishDeadline =
                             new PropertyRestrictionHelper(
                             Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags.CA_Task.
-                            EDMS_FIELD_DATE_FINISH_DEADLINE, DateTime.Now, RelOp.RELOP_LE);
+                            EDMS_FIELD_DATE_FINISH_DEADLINE, DateTime.Now, DS.relopLE.ConstVal);
 
-                        TableRestrictionHelper restDeadline = new TableRestrictionHelper(DS.TableRestriction.FuzzyOp.FL_FULLSTRING,
+                        TableRestrictionHelper restDeadline = new TableRestrictionHelper(DS.flFullString.ConstVal,
                                                                              new IRestrictionHelper[]
                                                                                {
                                                                                    restFinishDeadline,
@@ -602,7 +603,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.PhisicalPersonsRequest
 
             // FL_FULLSTRING is used here to join all four conditions. The same operator joins the
             // task conditions above.
-            TableRestrictionHelper restRoot = new TableRestrictionHelper(DS.TableRestriction.FuzzyOp.FL_FULLSTRING,
+            TableRestrictionHelper restRoot = new TableRestrictionHelper(DS.flFullString.ConstVal,
                                                                          new IRestrictionHelper[]
                                                                                {
                                                                                    restEarlierDate, restLaterDate,
@@ -626,7 +627,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.PhisicalPersonsRequest
             {
                 container.ReSetFetchedAttributes(new DS.TPropertyTag[] { Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Attachment.PR_ATTACH_LONG_FILENAME });
 
-                IObjectHolder[] attachments = container.QueryObjects(IsTableView.TableView, false);
+                IObjectHolder[] attachments = container.QueryObjects(0, false);
 
                 IObjectHolder selectedAttach = null;
                 using (IObjectHolder report = ObjectHolder.Session.OpenObject(ReportSubsystem_Folder.OID))
@@ -708,7 +709,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.PhisicalPersonsRequest
                         };
                     }
                     else
-                        return selectedAttach[Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Attachment.PR_ATTACH_DATA_BIN].OpenStream(ApplicationServer.ObjectDataManagment.BinaryStreamAccessMode.READ, false);
+                        return selectedAttach[Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Attachment.PR_ATTACH_DATA_BIN].OpenStream(ApplicationServer.ObjectDataManagment.BinaryStreamAccessMode.Read, false);
                 }
             }
         }
@@ -796,7 +797,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.PhisicalPersonsRequest
 
                     switch (TypeOfReport)
                     {
-                        case ReportType.ReminderAboutExpiration:
+                        case ReportType.Reminder:
                             controlInfoRoot.ReportTypeText = Resource.ReportReminderText;
                             break;
                         case ReportType.ExpiredWithGroupingByExecutor:

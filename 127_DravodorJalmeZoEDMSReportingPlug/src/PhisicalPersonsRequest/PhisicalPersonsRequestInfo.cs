@@ -16,7 +16,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.PhisicalPersonsRequest
         /// </summary>
         public Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms.FormContext Context
         {
-            get { return Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms.FormContext.EntryPoint; }
+            get { return Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms.FormContext.Inplace; }
         }
 
         /// <summary>

@@ -1,12 +1,7 @@
 using System.Windows.Forms;
 using Excel = Microsoft.Office.Interop.Excel;
-using Dravodor.JalmeZo.ApplicationServer.Proxy.Proxy;
 using Dravodor.JalmeZo.ExternalModules.PhysicalPerson.Interfaces;
-using Dravodor.JalmeZo.ObjectModel.Interfaces;
-using Dravodor.JalmeZo.ObjectModel.ObjectModelEnum.BaseAttributes;
 using Microsoft.Office.Interop.Word;
-using Dravodor.TemplateLibrary.Reporter;
-using WindowsFormApplicationExcel;
 using MessageBox = System.Windows.Forms.MessageBox;
 
 

@@ -150,7 +150,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.QuarterlyReport
                         // format string. If the dialog was never opened, the lazily created
                         // settings object supplies its own values.
                         document.HeaderAggregatedDataOfAppealsReceivedByTheExecutiveCommitteeAlravanCityCouncilIn = 
-                            String.Format(Dravodor.JalmeZo.EDMS.Reporting.Plugin.QuarterlyReport.Resource.AggregatedDataOfAppealsReceivedByTheExecutiveCommitteeAlravanCityCouncilIn, ReportSetting._ReportTitle);
+                            String.Format(Dravodor.JalmeZo.EDMS.Reporting.Plugin.QuarterlyReport.Resource.AggregatedDataOfAppealsReceivedByTheExecutiveCommitteeIzyumskyCityCouncilIn, ReportSetting._ReportTitle);
 					
 					   ((QuaterlyDocumentLocalReport)report).Generate(
 						   session,

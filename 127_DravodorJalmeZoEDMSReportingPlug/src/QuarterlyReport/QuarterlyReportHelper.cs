@@ -1,7 +1,7 @@
 using System;
+using Folder = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Folder;
 using System.Collections.Generic;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
-using Dravodor.JalmeZo.ApplicationServer.MetadataManagment.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Utilities.TemplateLibrary;
@@ -87,7 +87,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.QuarterlyReport
 	  /// <returns>Количество документов</returns>
 	  public int GetDocumnetCount( DS.TPropertyTag tag, DS.OID valueOID)
 	  {
-		 return GetDocumnetCount(new PropertyRestrictionHelper(tag, valueOID));
+		 return GetDocumnetCount(new PropertyRestrictionHelper(tag, valueOID, DS.relopEQ.ConstVal));
 	  }
 
 	  /// <summary>
@@ -95,7 +95,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.QuarterlyReport
 	  /// </summary>
 	  public int GetDocumnetCountByPersonallyFileld()
 	  {
-		  return GetDocumnetCount(new PropertyRestrictionHelper(Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags.CitizensRequests_Request.PersonalReception,true));
+		  return GetDocumnetCount(new PropertyRestrictionHelper(Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags.CitizensRequests_Request.PersonalReception,true, DS.relopEQ.ConstVal));
 	  }
 	  /// <summary>
 		/// Количество документов попавших под фильтр 
@@ -129,8 +129,8 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.QuarterlyReport
 			List<IRestrictionHelper> restrictionCollectionHelper = new List<IRestrictionHelper>();
 			// Every query is limited to the creation date range, with both ends inclusive (start
 			// >= date <= end). Extra restrictions are combined with AND.
-			restrictionCollectionHelper.Add(new PropertyRestrictionHelper(Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags.CitizensRequests_Request.EDMS_FIELD_DATE_CREATION, _StartDate, ResourceRelation.REL_GE));
-			restrictionCollectionHelper.Add(new PropertyRestrictionHelper(Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags.CitizensRequests_Request.EDMS_FIELD_DATE_CREATION, _EndDate, ResourceRelation.REL_LE));
+			restrictionCollectionHelper.Add(new PropertyRestrictionHelper(Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags.CitizensRequests_Request.EDMS_FIELD_DATE_CREATION, _StartDate, DS.relopGE.ConstVal));
+			restrictionCollectionHelper.Add(new PropertyRestrictionHelper(Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags.CitizensRequests_Request.EDMS_FIELD_DATE_CREATION, _EndDate, DS.relopLE.ConstVal));
 
 			// задаем дополнительне ограниченя
 			if ( restrictionHelper != null && restrictionHelper.Length > 0 )
@@ -138,7 +138,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.QuarterlyReport
 				restrictionCollectionHelper.AddRange(restrictionHelper);
 			}
 
-			return new TableRestrictionHelper(ResourceCombinationType.RES_AND, restrictionCollectionHelper.ToArray()).GetTableRestriction();
+			return new TableRestrictionHelper(DS.resAND.ConstVal, restrictionCollectionHelper.ToArray()).GetTableRestriction();
 		}
 	  
 		/// <summary>
@@ -149,7 +149,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.QuarterlyReport
 		{
 		   DS.OID[] docs = _Session.ObjectDataManager.GetChildren( _SourceFolderIDs, 
 															   new DS.TPropertyTag[] { Folder.Attributes.Documents.Tag }, 
-															   _CreateTableRestriction(new PropertyRestrictionHelper( tag, valueOID)), 
+															   _CreateTableRestriction(new PropertyRestrictionHelper( tag, valueOID, DS.relopEQ.ConstVal)), 
 															   true, 
 															   true );
 		   
@@ -178,7 +178,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.QuarterlyReport
 		/// </summary>
 		public int GetDocumnetCountWidthSubRestriction( DS.TPropertyTag subTag,DS.TPropertyTag tag, DS.OID valueOID  )
 		{
-			return GetDocumnetCount(new SubRestrictionHelper(subTag, new TableRestrictionHelper(ResourceCombinationType.RES_AND, new PropertyRestrictionHelper(tag,valueOID)).GetTableRestriction()));
+			return GetDocumnetCount(new SubRestrictionHelper(subTag, new TableRestrictionHelper(DS.resAND.ConstVal, new PropertyRestrictionHelper(tag,valueOID, DS.relopEQ.ConstVal)).GetTableRestriction()));
 		}
 
 
@@ -191,11 +191,11 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.QuarterlyReport
 			List<IRestrictionHelper> restrictionHelpers = new List<IRestrictionHelper>();
 			foreach ( string item in values )
 			{
-				restrictionHelpers.Add(new PropertyRestrictionHelper(tag, item));
+				restrictionHelpers.Add(new PropertyRestrictionHelper(tag, item, DS.relopEQ.ConstVal));
 			}
 
 			// Matches documents where the sub-object at subTag has any one of the given values.
-			return GetDocumnetCount(new SubRestrictionHelper(subTag, new TableRestrictionHelper(ResourceCombinationType.RES_OR, restrictionHelpers.ToArray()).GetTableRestriction()));
+			return GetDocumnetCount(new SubRestrictionHelper(subTag, new TableRestrictionHelper(DS.resOR.ConstVal, restrictionHelpers.ToArray()).GetTableRestriction()));
 		}
 		public int GetDocumnetCountWidthSubRestriction(DS.TPropertyTag subTag, DS.OID objectOID,DS.TPropertyTag tag, params string[] values)
 		{
@@ -204,13 +204,13 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.QuarterlyReport
 
 			List<IRestrictionHelper> restrictionHelpers = new List<IRestrictionHelper>();
 			// This OID condition is combined with OR alongside the values, not with AND.
-			restrictionHelpers.Add(new PropertyRestrictionHelper(Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags.ObjectOID, objectOID));
+			restrictionHelpers.Add(new PropertyRestrictionHelper(Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags.ObjectOID, objectOID, DS.relopEQ.ConstVal));
 			foreach ( string item in values )
 			{
-				restrictionHelpers.Add(new PropertyRestrictionHelper(tag, item));
+				restrictionHelpers.Add(new PropertyRestrictionHelper(tag, item, DS.relopEQ.ConstVal));
 			}
 
-			return GetDocumnetCount(new SubRestrictionHelper(subTag, new TableRestrictionHelper(ResourceCombinationType.RES_OR, restrictionHelpers.ToArray()).GetTableRestriction()));
+			return GetDocumnetCount(new SubRestrictionHelper(subTag, new TableRestrictionHelper(DS.resOR.ConstVal, restrictionHelpers.ToArray()).GetTableRestriction()));
 		}
 
 	}

@@ -20,7 +20,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.QuarterlyReport
 			get
 			{
 				// The form is offered only when an object is opened for editing or viewing.
-				return FormContext.EditObject | FormContext.ShowObject;
+				return FormContext.Inplace | FormContext.Inplace;
 			}
 		}
 

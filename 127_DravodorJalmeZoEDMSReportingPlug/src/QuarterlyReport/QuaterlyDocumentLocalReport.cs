@@ -3,27 +3,18 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using OID = DS.OID;
 using Dravodor.JalmeZo.ObjectModel;
 using Dravodor.JalmeZo.ObjectModel.Data;
-using Dravodor.JalmeZo.ObjectModel.Transaction;
-using Dravodor.JalmeZo.ObjectModel.Extensions;
-using Dravodor.JalmeZo.ObjectModel.Enumerations;
-using Dravodor.JalmeZo.ApplicationServer.Interfaces.Extensions;
 
-using Dravodor.FUIS.Administration.Forms;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Interfaces;
-using Dravodor.JalmeZo.ApplicationServer.Interfaces.Synchronizing;
-using Dravodor.JalmeZo.ApplicationServer.Interfaces.Versioning;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
 using Dravodor.JalmeZo.EDMS.Reporting.Plugin.ReportEngine;
 using ft = Dravodor.JalmeZo.ExternalModules.PhysicalPerson.Schema.PropertyTags;
 using ps = Dravodor.JalmeZo.ExternalModules.PhysicalPerson.Schema;
-using docStreams = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Streams;
-using dm = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Interfaces.DocumentManager;
 using bs = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 using cr = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.CitizenRequests;
 using edms = Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
-using Dravodor.JalmeZo.EDMS.Reporting.Plugin.Converter.Utilities;
 
 using System.Windows.Forms;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
@@ -158,8 +149,8 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.QuarterlyReport
                 1,
                 new IRestrictionHelper[] 
                     {
-                        new PropertyRestrictionHelper(edms.PropertyTags.CitizensRequests_Request.PersonalReception, true, IndividualRelationType.And),
-                        new PropertyRestrictionHelper(edms.PropertyTags.CitizensRequests_Request.CitizenRequestForm, edms.CitizenRequests.RequestForm.PersonalReception, IndividualRelationType.And)
+                        new PropertyRestrictionHelper(edms.PropertyTags.CitizensRequests_Request.PersonalReception, true, DS.relopEQ.ConstVal),
+                        new PropertyRestrictionHelper(edms.PropertyTags.CitizensRequests_Request.CitizenRequestForm, edms.CitizenRequests.RequestForm.PersonalReception, DS.relopEQ.ConstVal)
                     })
             };
 
@@ -260,7 +251,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.QuarterlyReport
                                 0,
                                 new IRestrictionHelper[] 
                                 {
-                                    new PropertyRestrictionHelper(ft.Gender, Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Gender.Male.OID, IndividualRelationType.And),
+                                    new PropertyRestrictionHelper(ft.Gender, Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Gender.Male.OID, DS.relopEQ.ConstVal),
                                 }))
                         })
             };
@@ -280,7 +271,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.QuarterlyReport
                                 0,
                                 new IRestrictionHelper[] 
                                 {
-                                    new PropertyRestrictionHelper(ft.Gender, Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Gender.Female.OID, IndividualRelationType.And),
+                                    new PropertyRestrictionHelper(ft.Gender, Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Gender.Female.OID, DS.relopEQ.ConstVal),
                                 }))
                         })
             };

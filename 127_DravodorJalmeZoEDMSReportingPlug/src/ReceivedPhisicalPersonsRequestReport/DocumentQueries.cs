@@ -1,8 +1,8 @@
 using System;
+using Folder = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Folder;
+using CitizenRequests = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.CitizenRequests;
 using System.Linq;
 using System.Collections.Generic;
-using Dravodor.JalmeZo.EDMS.Reporting.Plugin.Resources;
-using DS = Dravodor.JalmeZo.ApplicationServer.DataStructures;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
 
 using Dravodor.JalmeZo.ApplicationServer;
@@ -14,8 +14,6 @@ using Dravodor.JalmeZo.ApplicationServer.Utilities.TemplateLibrary;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 using Dravodor.JalmeZo.ExternalModules.PhysicalPerson.Schema;
-using Dravodor.JalmeZo.ApplicationServer.Converters.ConverterUtilities;
-using Dravodor.JalmeZo.ApplicationServer.Engines;
 
 using PropertyTags = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags;
 using ObjectDataManagment = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
@@ -89,7 +87,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ReceivedPhisicalPersonsRequestR
             if (_StartDateFirstRestriction == null)
                 _StartDateFirstRestriction = new PropertyRestrictionHelper(
                  PropertyTags.CitizensRequests_Request.EDMS_FIELD_DATE_CREATION,
-                 new DateTime(this.Year1, 01, 01), DS.TRestrictionRelops.RELOP_GE);
+                 new DateTime(this.Year1, 01, 01), DS.relopGE.ConstVal);
 
             return _StartDateFirstRestriction;
         }
@@ -99,7 +97,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ReceivedPhisicalPersonsRequestR
             if (_EndDateFirstRestriction == null)
                 _EndDateFirstRestriction = new PropertyRestrictionHelper(
                 PropertyTags.CitizensRequests_Request.EDMS_FIELD_DATE_CREATION,
-                new DateTime(this.Year1, 12, 31, 23, 59, 59), DS.TRestrictionRelops.RELOP_LE);
+                new DateTime(this.Year1, 12, 31, 23, 59, 59), DS.relopLE.ConstVal);
             return _EndDateFirstRestriction;
         }
 
@@ -108,7 +106,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ReceivedPhisicalPersonsRequestR
             if (_StartDateSecondRestriction == null)
                 _StartDateSecondRestriction = new PropertyRestrictionHelper(
                  PropertyTags.CitizensRequests_Request.EDMS_FIELD_DATE_CREATION,
-                 new DateTime(this.Year2, 01, 01), DS.TRestrictionRelops.RELOP_GE);
+                 new DateTime(this.Year2, 01, 01), DS.relopGE.ConstVal);
 
             return _StartDateSecondRestriction;
         }
@@ -118,7 +116,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ReceivedPhisicalPersonsRequestR
             if (_EndDateSecondRestriction == null)
                 _EndDateSecondRestriction = new PropertyRestrictionHelper(
                 PropertyTags.CitizensRequests_Request.EDMS_FIELD_DATE_CREATION,
-                new DateTime(this.Year2, 12, 31, 23, 59, 59), DS.TRestrictionRelops.RELOP_LE);
+                new DateTime(this.Year2, 12, 31, 23, 59, 59), DS.relopLE.ConstVal);
             return _EndDateSecondRestriction;
         }
 
@@ -129,7 +127,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ReceivedPhisicalPersonsRequestR
             if (restrictionHelper != null && restrictionHelper.Length > 0)
                 restrictions.AddRange(restrictionHelper);
 
-            return new TableRestrictionHelper(RestrictionParameters.RES_AND, restrictions.ToArray()).GetTableRestriction();
+            return new TableRestrictionHelper(DS.resAND.ConstVal, restrictions.ToArray()).GetTableRestriction();
         }
 
         private void _AddDateRestr(IList<IRestrictionHelper> restrictions, int year)
@@ -175,14 +173,14 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ReceivedPhisicalPersonsRequestR
 
             var prop = new DS.ObjectProperty();
             prop.PropertyTag = ObjectDataManagment.Schema.PropertyTags.ObjectCategoryOID;
-            prop.PropertyTag.Type = DS.TPropertyTypes.PROP_TYPE_MV_BINARY;
+            prop.PropertyTag.Type = DS.ptmvBinary.ConstVal;
 
             prop.Value.SetMVoidVal(pageSubdivisionsAndIncomingOID.ToArray());
 
             DS.PropertyRestriction propRestr = new DS.PropertyRestriction();
             propRestr.PropertyTag = ObjectDataManagment.Schema.PropertyTags.ObjectCategoryOID;
             propRestr.PropertyValue = prop;
-            propRestr.relop = DS.TRestrictionRelops.RELOP_EQ;
+            propRestr.relop = DS.relopEQ.ConstVal;
             var restr = new PropertyRestrictionHelper();
             restr.Restriction = propRestr;
             return restr;
@@ -236,7 +234,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ReceivedPhisicalPersonsRequestR
             this._AddCategoryRestr(restrict);
 
             var restriction = new PropertyRestrictionHelper(PropertyTags.CitizensRequests_Request.CitizenRequestForm,
-                CitizenRequests.RequestForm.ByEmail, DS.TRestrictionRelops.RELOP_EQ);
+                CitizenRequests.RequestForm.ByEmail, DS.relopEQ.ConstVal);
             restrict.Add(restriction);
 
             this._AddDateRestr(restrict, year);
@@ -251,10 +249,10 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ReceivedPhisicalPersonsRequestR
 
             this._AddCategoryRestr(restrict);
             this._AddDateRestr(restrict, year);
-            var restriction = new TableRestrictionHelper(RestrictionParameters.RES_OR,
-                new PropertyRestrictionHelper(PropertyTags.CitizensRequests_Request.PersonalReception, true, DS.TRestrictionRelops.RELOP_EQ),
+            var restriction = new TableRestrictionHelper(DS.resOR.ConstVal,
+                new PropertyRestrictionHelper(PropertyTags.CitizensRequests_Request.PersonalReception, true, DS.relopEQ.ConstVal),
                 new PropertyRestrictionHelper(PropertyTags.CitizensRequests_Request.CitizenRequestForm,
-                CitizenRequests.RequestForm.PersonalReception, DS.TRestrictionRelops.RELOP_EQ)
+                CitizenRequests.RequestForm.PersonalReception, DS.relopEQ.ConstVal)
             );
             restrict.Add(restriction);
 
@@ -269,7 +267,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ReceivedPhisicalPersonsRequestR
             this._AddDateRestr(restrict, year);
 
             var restriction = new PropertyRestrictionHelper(PropertyTags.CitizensRequests_Request.CitizenRequestForm,
-                CitizenRequests.RequestForm.ViaExecutivePerson, DS.TRestrictionRelops.RELOP_EQ);
+                CitizenRequests.RequestForm.ViaExecutivePerson, DS.relopEQ.ConstVal);
             restrict.Add(restriction);
 
             var restr = this._CreateTableRestriction(restrict.ToArray());
@@ -283,7 +281,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ReceivedPhisicalPersonsRequestR
             this._AddDateRestr(restrict, year);
 
             var restriction = new PropertyRestrictionHelper(PropertyTags.CitizensRequests_Request.CitizenRequestForm,
-                CitizenRequests.RequestForm.AuthoritiesWithPower, DS.TRestrictionRelops.RELOP_EQ);
+                CitizenRequests.RequestForm.AuthoritiesWithPower, DS.relopEQ.ConstVal);
             restrict.Add(restriction);
 
             var restr = this._CreateTableRestriction(restrict.ToArray());
@@ -297,7 +295,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ReceivedPhisicalPersonsRequestR
             this._AddDateRestr(restrict, year);
 
             var restriction = new PropertyRestrictionHelper(PropertyTags.CitizensRequests_Request.CitizenRequestForm,
-                CitizenRequests.RequestForm.ViaMedia, DS.TRestrictionRelops.RELOP_EQ);
+                CitizenRequests.RequestForm.ViaMedia, DS.relopEQ.ConstVal);
             restrict.Add(restriction);
             var restr = this._CreateTableRestriction(restrict.ToArray());
             return this._GetDocumentsCount(restr);
@@ -310,7 +308,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ReceivedPhisicalPersonsRequestR
             this._AddDateRestr(restrict, year);
 
             var restriction = new PropertyRestrictionHelper(PropertyTags.CitizensRequests_Request.CitizenRequestForm,
-                CitizenRequests.RequestForm.ViaOtherAgenciesInstitutionsOrganizations, DS.TRestrictionRelops.RELOP_EQ);
+                CitizenRequests.RequestForm.ViaOtherAgenciesInstitutionsOrganizations, DS.relopEQ.ConstVal);
             restrict.Add(restriction);
 
             var restr = this._CreateTableRestriction(restrict.ToArray());
@@ -324,7 +322,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ReceivedPhisicalPersonsRequestR
             this._AddDateRestr(restrict, year);
 
             var restriction = new PropertyRestrictionHelper(PropertyTags.CitizensRequests_Request.DeliveryDescription,
-                type, DS.TRestrictionRelops.RELOP_EQ);
+                type, DS.relopEQ.ConstVal);
             restrict.Add(restriction);
 
             var restr = this._CreateTableRestriction(restrict.ToArray());
@@ -338,7 +336,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ReceivedPhisicalPersonsRequestR
             this._AddDateRestr(restrict, year);
 
             var restriction = new PropertyRestrictionHelper(PropertyTags.CitizensRequests_Request.CitizenRequestType,
-                requestType, DS.TRestrictionRelops.RELOP_EQ);
+                requestType, DS.relopEQ.ConstVal);
             restrict.Add(restriction);
 
             var restr = this._CreateTableRestriction(restrict.ToArray());
@@ -351,11 +349,11 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ReceivedPhisicalPersonsRequestR
             this._AddCategoryRestr(restrict);
             this._AddDateRestr(restrict, year);
 
-            var restriction = new TableRestrictionHelper(RestrictionParameters.RES_AND,
+            var restriction = new TableRestrictionHelper(DS.resAND.ConstVal,
                 new SubRestrictionHelper(PropertyTags.CitizensRequests_Request.CITIZEN_REQUEST_AUTHOR,
-                    new TableRestrictionHelper(RestrictionParameters.RES_AND,
+                    new TableRestrictionHelper(DS.resAND.ConstVal,
                     new PropertyRestrictionHelper(PhysicalPerson.Schema.PropertyTags.Gender,
-                    Gender.Male.OID, DS.TRestrictionRelops.RELOP_EQ)).GetTableRestriction())
+                    Gender.Male.OID, DS.relopEQ.ConstVal)).GetTableRestriction())
             );
             restrict.Add(restriction);
 
@@ -369,11 +367,11 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ReceivedPhisicalPersonsRequestR
             this._AddCategoryRestr(restrict);
             this._AddDateRestr(restrict, year);
 
-            var restriction = new TableRestrictionHelper(RestrictionParameters.RES_AND,
+            var restriction = new TableRestrictionHelper(DS.resAND.ConstVal,
                 new SubRestrictionHelper(PropertyTags.CitizensRequests_Request.CITIZEN_REQUEST_AUTHOR,
-                    new TableRestrictionHelper(RestrictionParameters.RES_AND,
+                    new TableRestrictionHelper(DS.resAND.ConstVal,
                  new PropertyRestrictionHelper(PhysicalPerson.Schema.PropertyTags.Gender,
-                 Gender.Female.OID, DS.TRestrictionRelops.RELOP_EQ)).GetTableRestriction())
+                 Gender.Female.OID, DS.relopEQ.ConstVal)).GetTableRestriction())
             );
             restrict.Add(restriction);
 
@@ -388,7 +386,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ReceivedPhisicalPersonsRequestR
             this._AddDateRestr(restrict, year);
 
             var restriction = new PropertyRestrictionHelper(PropertyTags.CitizensRequests_Request.CitizenRequestCharacteristic,
-                type, DS.TRestrictionRelops.RELOP_EQ);
+                type, DS.relopEQ.ConstVal);
             restrict.Add(restriction);
 
             var restr = this._CreateTableRestriction(restrict.ToArray());
@@ -403,7 +401,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ReceivedPhisicalPersonsRequestR
 
             var restriction = new PropertyRestrictionHelper(
                 PropertyTags.CitizensRequests_Request.DeliveryAspect,
-                typeAspect, DS.TRestrictionRelops.RELOP_EQ);
+                typeAspect, DS.relopEQ.ConstVal);
             restrict.Add(restriction);
 
             var restr = this._CreateTableRestriction(restrict.ToArray());
@@ -417,13 +415,13 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ReceivedPhisicalPersonsRequestR
             this._AddDateRestr(restrict, year);
 
             var restr = new PropertyRestrictionHelper(
-                PhysicalPerson.Schema.PropertyTags.Status, statusOID, DS.TRestrictionRelops.RELOP_EQ);
+                PhysicalPerson.Schema.PropertyTags.Status, statusOID, DS.relopEQ.ConstVal);
             restrict.Add(restr);
 
             var restriction = new SubRestrictionHelper(PropertyTags.CitizensRequests_Request.CITIZEN_REQUEST_AUTHOR,
-                new TableRestrictionHelper(RestrictionParameters.RES_AND,
+                new TableRestrictionHelper(DS.resAND.ConstVal,
                 new PropertyRestrictionHelper(PhysicalPerson.Schema.PropertyTags.Status,
-                statusOID, DS.TRestrictionRelops.RELOP_EQ)).GetTableRestriction());
+                statusOID, DS.relopEQ.ConstVal)).GetTableRestriction());
             restrict.Add(restriction);
 
             var tableRestr = this._CreateTableRestriction(restrict.ToArray());
@@ -437,9 +435,9 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ReceivedPhisicalPersonsRequestR
             this._AddDateRestr(restrict, year);
 
             var restriction = new SubRestrictionHelper(PropertyTags.CitizensRequests_Request.CITIZEN_REQUEST_AUTHOR,
-                new TableRestrictionHelper(RestrictionParameters.RES_AND,
+                new TableRestrictionHelper(DS.resAND.ConstVal,
                 new PropertyRestrictionHelper(PhysicalPerson.Schema.PropertyTags.CategoryOfPhysicalPerson,
-                categoryOID, DS.TRestrictionRelops.RELOP_EQ)).GetTableRestriction());
+                categoryOID, DS.relopEQ.ConstVal)).GetTableRestriction());
             restrict.Add(restriction);
 
             var tableRestr = this._CreateTableRestriction(restrict.ToArray());
@@ -453,7 +451,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ReceivedPhisicalPersonsRequestR
             this._AddDateRestr(restrict, year);
 
             var restriction = new PropertyRestrictionHelper(PropertyTags.CitizensRequests_Request.CitizenRequestResult,
-                resultOID, DS.TRestrictionRelops.RELOP_EQ);
+                resultOID, DS.relopEQ.ConstVal);
             restrict.Add(restriction);
 
             var restr = this._CreateTableRestriction(restrict.ToArray());
@@ -472,15 +470,15 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ReceivedPhisicalPersonsRequestR
             {
                 var restriction1 = new PropertyRestrictionHelper(
                                 _NewTagCodifier,
-                                codifierOID, DS.TRestrictionRelops.RELOP_EQ);
+                                codifierOID, DS.relopEQ.ConstVal);
                 restrict.Add(restriction1);
             }
             else
             {
                 var restriction2 = new SubRestrictionHelper(PropertyTags.CitizensRequests_Request.CitizenRequestCodifiers,
-                    new TableRestrictionHelper(RestrictionParameters.RES_AND,
+                    new TableRestrictionHelper(DS.resAND.ConstVal,
                     new PropertyRestrictionHelper(PropertyTags.CitizensRequests_ViewDictionary_Codifier.Codifier,
-                    codificator, DS.TRestrictionRelops.RELOP_EQ)).GetTableRestriction());
+                    codificator, DS.relopEQ.ConstVal)).GetTableRestriction());
                 restrict.Add(restriction2);
             }
             restriction = this._CreateTableRestriction(restrict.ToArray());

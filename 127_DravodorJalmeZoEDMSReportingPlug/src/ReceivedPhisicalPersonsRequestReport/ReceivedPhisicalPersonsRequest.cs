@@ -1,4 +1,5 @@
 using System;
+using Report = Dravodor.JalmeZo.EDMS.Reporting.Plugin.ReceivedPhisicalPersonsRequestReport.FieldSetting.Report;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
@@ -68,7 +69,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ReceivedPhisicalPersonsRequestR
 			FontApplier.ApplyFont(this);
 
 			//Запрашиваемое значение размера шрифта
-			int textSize = Settings.Default.InterfaceElementsTextSize;
+			int textSize = Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ApplicationSettings.ProcessorAcceleration.Settings.Default.InterfaceElementsTextSize;
 			// The font size is capped at 12, so every larger setting gets the same splitter offset
 			// as 12.
 			if (textSize > 12)//Выбранное пользователем значение размера шрифта

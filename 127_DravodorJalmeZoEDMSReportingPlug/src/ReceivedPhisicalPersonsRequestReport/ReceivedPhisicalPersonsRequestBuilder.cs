@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
 
-using Dravodor.JalmeZo.Utilities;
-using Dravodor.JalmeZo.Client.ExternalModules;
-using Dravodor.JalmeZo.ApplicationServer.Interfaces;
 using Dravodor.FUIS;
 using Dravodor.JalmeZo.ObjectModel;
 using Dravodor.JalmeZo.ApplicationServer;

@@ -22,7 +22,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ReceivedPhisicalPersonsRequestR
 		{
 			get
 			{
-				return FormContext.EDS_SystemSettingsGroup;
+				return FormContext.SettingsProvider;
 			}
 		}
 

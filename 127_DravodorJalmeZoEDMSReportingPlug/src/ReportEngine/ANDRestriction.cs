@@ -1,5 +1,4 @@
 using System.Xml.Serialization;
-using DS = JalmeZoApplicationServerDotNetProxyStubs.DataStructures;
 
 namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ReportEngine
 {
@@ -27,7 +26,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ReportEngine
             {
                 objRestrictions[i] = RestrictionsName[i];
             }
-            return new DS.TableRestriction(TablesRestrictionRelop.TRelopAnd, objRestrictions);
+            return new DS.TableRestriction(DS.resAND.ConstVal, objRestrictions);
         } 
     }
 }

@@ -1,5 +1,4 @@
 using System.Xml.Serialization;
-using DS = JalmeZoApplicationServerDotNetProxyStubs.DataStructures;
 using PC = Dravodor.JalmeZo.ApplicationServer.Converters;
 
 namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ReportEngine
@@ -30,7 +29,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ReportEngine
                 objRestrictions[i] = RestrictionsName[i];
             }
 
-            return new DS.TableRestriction(TablesRestrictionRelop.TRelopOr, objRestrictions); 
+            return new DS.TableRestriction(DS.resOR.ConstVal, objRestrictions); 
         }
 
         #endregion

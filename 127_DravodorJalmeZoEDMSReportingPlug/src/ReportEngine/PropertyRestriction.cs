@@ -1,7 +1,5 @@
 using System;
 using System.Xml.Serialization;
-using JalmeZoApplicationServerDotNetProxyStubs;
-using DS = JalmeZoApplicationServerDotNetProxyStubs.DataStructures;
 using PC = Dravodor.JalmeZo.ApplicationServer.Converters;
 using SRH = Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
 
@@ -89,12 +87,12 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ReportEngine
                 {
                     switch (_DSRelop)
                     {
-                        case (int)SRH.Relop.RelopGE:
+                        case (int)DS.relopGE.ConstVal:
                             {
                                 _Relop = Relop.RelopGE;
                                 break;
                             }
-                        case (int)SRH.Relop.RelopEQ:
+                        case (int)DS.relopEQ.ConstVal:
                             {
                                 _Relop = Relop.RelopEQ;
                                 break;

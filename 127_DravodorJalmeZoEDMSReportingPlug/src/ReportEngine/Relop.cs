@@ -4,15 +4,12 @@ using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.EDMS.Reporting.Plugin;
 using Dravodor.JalmeZo.EDMS.Reporting.Plugin.CitizenReqBlocks.Codifiers;
 using Dravodor.JalmeZo.EDMS.Reporting.Plugin.Control;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessProcesses.Schema;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Extras.ExecutorManagement;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
 using Dravodor.JalmeZo.ExternalModules.PhysicalPerson.Schema;
 using Dravodor.JalmeZo.ObjectModel;
 using Dravodor.JalmeZo.ObjectModel.Data;
-using Dravodor.JalmeZo.ObjectModel.Schema;
 using Dravodor.FUIS;
 
 namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ReportEngine

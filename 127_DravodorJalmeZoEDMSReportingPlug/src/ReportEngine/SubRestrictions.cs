@@ -1,6 +1,5 @@
 using System;
 using System.Xml.Serialization;
-using DS = JalmeZoApplicationServerDotNetProxyStubs.DataStructures;
 using PC = Dravodor.JalmeZo.ApplicationServer.Converters;
 using SRH = Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
 
@@ -60,14 +59,14 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ReportEngine
                 {
                     switch (_DSRelop)
                     {
-                        case (int)SRH.Relop.RelopGE:
+                        case (int)DS.relopGE.ConstVal:
                             {
                                 // The result is cached in _Relop, so later changes to DSRelop are
                                 // not seen by this getter once it has been read.
                                 _Relop = Relop.RelopGE;
                                 break;
                             }
-                        case (int)SRH.Relop.RelopEQ:
+                        case (int)DS.relopEQ.ConstVal:
                             {
                                 _Relop = Relop.RelopEQ;
                                 break;
@@ -122,7 +121,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ReportEngine
             DS.TableRestriction restriction = new DS.TableRestriction(DSRelop, objRestrictions); 
             DS.SubRestriction sr = new DS.SubRestriction(Tag, restriction);
 
-            return new DS.TableRestriction(TablesRestrictionRelop.TRelopSubRestriction, new object[] {sr});
+            return new DS.TableRestriction(DS.resSubRestriction.ConstVal, new object[] {sr});
         } 
         #endregion
     }

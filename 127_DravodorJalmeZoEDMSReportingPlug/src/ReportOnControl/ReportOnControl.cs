@@ -1,4 +1,5 @@
 using System;
+using String = System.String;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
@@ -7,12 +8,9 @@ using System.Windows.Forms;
 using DS;
 
 using Dravodor.JalmeZo.ObjectModel.Data;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Actions.ActionCategories;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Pagination;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.DocumentType.SelectDocumentTypesForm;
-using Dravodor.JalmeZo.ObjectModel.ObjectKinds;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 
 using OID = DS.OID;
@@ -20,8 +18,6 @@ using EDMS_Schema = Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
 using Controllable_Schema = Dravodor.JalmeZo.ExternalModules.EDMS.Controllable.Schema;
 using ODM_Schema = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using BusinessLogic_Schema = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
-using Dravodor.JalmeZo.EDMS.Controllable.Arm.JalmeZoPlugin.PluginImplementation.WPFControl.ASTF;
-using Dravodor.JalmeZo.Plugin.SubMenu;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
 using Dravodor.TemplateLibrary;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
@@ -184,27 +180,27 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ReportOnControl
             {
                 for (int i = 0; i < _employees.Length; i++)
                 {
-                    listRestrictionHelperEmployees.Add(new PropertyRestrictionHelper(EDMS_Schema.PropertyTags.CA_Task.EDMS_FIELD_EXECUTOR, _employees[i], RelationOpType.REL_EQ));
+                    listRestrictionHelperEmployees.Add(new PropertyRestrictionHelper(EDMS_Schema.PropertyTags.CA_Task.EDMS_FIELD_EXECUTOR, _employees[i], DS.relopEQ.ConstVal));
                 }
             }
 
             // Both bounds are inclusive; the end value carries the picker's time of day, so tasks
             // due later that day may fall outside.
-            TableRestrictionHelper restrictionDueDate = new TableRestrictionHelper((int)RestrictionType.RES_AND,
+            TableRestrictionHelper restrictionDueDate = new TableRestrictionHelper((int)DS.resAND.ConstVal,
                 new IRestrictionHelper[] {
                             new PropertyRestrictionHelper(EDMS_Schema.PropertyTags.CA_Task.EDMS_FIELD_DATE_FINISH_DEADLINE , _begin,
-                                RelationOpType.REL_GE),
+                                DS.relopGE.ConstVal),
                             new PropertyRestrictionHelper(EDMS_Schema.PropertyTags.CA_Task.EDMS_FIELD_DATE_FINISH_DEADLINE , _end,
-                                RelationOpType.REL_LE),
+                                DS.relopLE.ConstVal),
                 });
 
-            TableRestrictionHelper restrictionEmployee = new TableRestrictionHelper((int)RestrictionType.RES_OR, listRestrictionHelperEmployees.ToArray());
+            TableRestrictionHelper restrictionEmployee = new TableRestrictionHelper((int)DS.resOR.ConstVal, listRestrictionHelperEmployees.ToArray());
 
             List<IRestrictionHelper> list = new List<IRestrictionHelper>();
             list.Add(restrictionDueDate);
             list.Add(restrictionEmployee);
 
-            TableRestrictionHelper table = new TableRestrictionHelper((int)RestrictionType.RES_AND, list.ToArray());
+            TableRestrictionHelper table = new TableRestrictionHelper((int)DS.resAND.ConstVal, list.ToArray());
 
             // Documents are searched under every collected folder at once; the two trailing flags
             // are passed as given.
@@ -222,7 +218,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ReportOnControl
             // An empty result also clears any report left from an earlier run.
             if (documents.Length == 0)
             {
-                MessageBox.Show(this, Resource.NoFindedRecords, Resource.FormName, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                MessageBox.Show(this, Dravodor.JalmeZo.EDMS.Reporting.Plugin.Resource.NoFindedRecords, Resource.FormName, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 _ReportViewer.Clear();
                 return;
             }

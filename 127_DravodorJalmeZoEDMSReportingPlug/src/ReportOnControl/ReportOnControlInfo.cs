@@ -6,7 +6,6 @@ using System.Drawing;
 using Dravodor.FUIS.Localization;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Attributes;
 using System.Windows.Forms;
 
 
@@ -19,11 +18,11 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ReportOnControl {
         #region IFormInfo Members
 
         public FormContext Context {
-            get { return FormContext.SessionContext; }
+            get { return FormContext.Inplace; }
         }
 
         public FormPriority Priority {
-            get { return FormPriority.Medium; }
+            get { return FormPriority.Normal; }
         }
 
         public IForm CreateInstance() {

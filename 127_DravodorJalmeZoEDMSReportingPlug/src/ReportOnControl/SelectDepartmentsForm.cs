@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using Dravodor.FUIS.Localization;
-using Dravodor.JalmeZo.ApplicationServer.EDMSInterfaces;
-using Dravodor.JalmeZo.ApplicationServer.Interfaces;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 using Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments;
@@ -11,7 +9,6 @@ using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.Data.Collections;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Tree;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Controls;
 using View = Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
 using DS;
 
@@ -114,7 +111,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ReportOnControl
       // control build nodes at every level, so that _SetCheckedNodes can reach nested departments.
       _ObjectContainerControl.TreeView.CollapseAll();
 
-      _ObjectContainerControl.ExpandedLocationStrings = new string[] { fdepartament.GetLocationString(LocationStringDetection.ThisSession) };
+      _ObjectContainerControl.ExpandedLocationStrings = new string[] { fdepartament.GetLocationString(LocationStringDetection.DetectBySingleContainers) };
     }
 
     /// <summary>

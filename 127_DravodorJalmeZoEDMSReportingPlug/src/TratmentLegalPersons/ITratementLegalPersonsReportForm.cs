@@ -1,14 +1,12 @@
 using System.Windows.Forms;
 using DS;
 using Dravodor.JalmeZo.EDMS.Reporting.Plugin.Control;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessProcesses.Schema;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.Data.Reporting;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
 using Dravodor.FUIS.ErrorUI;
-using Dravodor.FUIS.SumTotalGrid.Table;
 using Microsoft.Office.Interop.Word;
 using Task=System.Threading.Tasks.Task;
 

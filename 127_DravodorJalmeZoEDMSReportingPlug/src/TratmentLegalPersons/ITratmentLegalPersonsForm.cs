@@ -3,16 +3,12 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using DS;
 using Dravodor.FUIS.ErrorUI;
-using Dravodor.Fuis.ViewModel.Enums;
 using Dravodor.JalmeZo.EDMS.Reporting.Plugin.ReportEngine;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessProcesses.Schema;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
 using Dravodor.FUIS;
-using Dravodor.FUIS.SumTotalGrid.Extensions.Creators;
-using EC = Dravodor.FUIS.SumTotalGrid.Extensions.Creators;
 
 namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.TratmentLegalPersons
 {

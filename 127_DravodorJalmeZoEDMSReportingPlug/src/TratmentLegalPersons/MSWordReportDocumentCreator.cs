@@ -1,14 +1,9 @@
 using System;
 using System.Collections.Generic;
-using Dravodor.FUIS.Diagnostics;
 
-using Dravodor.FUIS.Errors.Exceptions;
 using System.Windows.Forms;
 
-using Dravodor.FUIS.GUIMaster;
 
-using Dravodor.FUIS.EventArg.SearchObjectForm;
-using Dravodor.FUIS.Controls.SearchObjectForm;
 
 using Microsoft.Office.Interop.Word;
 using Dravodor.JalmeZo.EDMS.Reporting.Plugin.Interface;

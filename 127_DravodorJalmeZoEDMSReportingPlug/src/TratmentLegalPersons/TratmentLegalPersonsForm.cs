@@ -1,4 +1,5 @@
 using System;
+using String = System.String;
 using System.Collections.Generic;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
@@ -15,14 +16,17 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.TratmentLegalPersons
     using Dravodor.JalmeZo.EDMS.Reporting.Plugin.BaseReportForm;
     using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
     using Dravodor.JalmeZo.ExternalModules.EDMS.Interfaces;
-    using Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Schema.Executions.DocumentWithTasksPanel.Attributes;
+    using static Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Schema.Executions;
     using Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
-    using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Reporting.TratementLegalPersonsReminder;
+    using static Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Reporting.TratementLegalPersonsReminder;
     using Dravodor.JalmeZo.ObjectModel.Data.ExternalModules;
     using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
-    using Dravodor.JalmeZo.ApplicationServer.Interfaces;
     using System.Windows.Forms;
     using DS;
+    using Message = Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Message;
+    using PropertyTags = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags;
+    using Folder = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Folder;
+    using Category = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Reporting.TratementLegalPersonsReminder.Category;
 
     /// <summary>
     /// Summary description for TratmentLegalPersonsForm.
@@ -142,7 +146,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.TratmentLegalPersons
                             {
                                 { "extended info", string.Format(
                                     Resource.AttrNotSetMessage, 
-                                    OID.ToString(ReportSubsystem_Folder.OID),
+                                    Dravodor.JalmeZo.ApplicationServer.Converters.OID.ToString(ReportSubsystem_Folder.OID),
                                     PropertyTag.ToString(Category.Attributes.RdlcFileWithGroup.Tag)) + "\t"
                                 }
                             }
@@ -157,7 +161,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.TratmentLegalPersons
                             {
                                 { "extended info", string.Format(
                                     Resource.AttrNotSetMessage, 
-                                    OID.ToString(ReportSubsystem_Folder.OID),
+                                    Dravodor.JalmeZo.ApplicationServer.Converters.OID.ToString(ReportSubsystem_Folder.OID),
                                     PropertyTag.ToString(Category.Attributes.RdlcFileWithoutGroup.Tag)) + "\t"
                                 }
                             }
@@ -208,7 +212,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.TratmentLegalPersons
                             {
                                 { "extended info", string.Format(
                                     Resource.ExtInfoFileNotFound,
-                                    OID.ToString(ReportSubsystem_Folder.OID),
+                                    Dravodor.JalmeZo.ApplicationServer.Converters.OID.ToString(ReportSubsystem_Folder.OID),
                                     PropertyTag.ToString(this.TypeOfReport == ReportType.ExpiredWithGroupingByExecutor
                                         ? Category.Attributes.RdlcFileWithGroup.Tag
                                         : Category.Attributes.RdlcFileWithoutGroup.Tag)) + "\t"
@@ -218,7 +222,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.TratmentLegalPersons
                     }
                     
                     // Открываем его
-                    return fileObject[Attachment.PR_ATTACH_DATA_BIN].OpenStream(BinaryStreamAccessMode.ReadOnly, false);
+                    return fileObject[Attachment.PR_ATTACH_DATA_BIN].OpenStream(BinaryStreamAccessMode.Read, false);
                 }
             }
         }
@@ -410,7 +414,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.TratmentLegalPersons
             bool hasValid, isSecond;
             OID[] tasksOidsArray;
             List<ControlInformation> tempDocFields = new List<ControlInformation>();
-            var employeesOidToDisplayNameDictionary = new Dictionary<OID, string>(OID.EqualityComparer.Instance);
+            var employeesOidToDisplayNameDictionary = new Dictionary<OID, string>(Dravodor.JalmeZo.ApplicationServer.Converters.OID.EqualityComparer.Instance);
 
             {
                 // Заполняем employeesDictionary
@@ -492,24 +496,24 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.TratmentLegalPersons
                 _ProgressBar.Value = i;
                 // Any column whose type does not match stays an empty string rather than failing
                 // the row.
-                if (reportData[i][0].Value.Discriminator == PropertyType.PT_STRING8)
+                if (reportData[i][0].Value.Discriminator == DS.ptString8.ConstVal)
                 {
                     number = reportData[i][0].Value.GetstrVal();
                 }
-                if (reportData[i][1].Value.Discriminator == PropertyType.PT_SYSTIME)
+                if (reportData[i][1].Value.Discriminator == DS.ptTime.ConstVal)
                 {
                     // The creation date is read as a UTC file time.
                     DateTime tmpDate = System.DateTime.FromFileTimeUtc(reportData[i][1].Value.GettVal());
                     dateIncoming = tmpDate.ToShortDateString();
                 }
-                if (reportData[i][2].Value.Discriminator == PropertyType.PT_STRING8)
+                if (reportData[i][2].Value.Discriminator == DS.ptString8.ConstVal)
                 {
                     content = reportData[i][2].Value.GetstrVal();
                 }
-                if (reportData[i][3].Value.Discriminator == PropertyType.PT_OID)
+                if (reportData[i][3].Value.Discriminator == DS.ptOID.ConstVal)
                 {
                     OID tmpO = reportData[i][3].Value.GetoidVal();
-                    if (!OID.IsEmptyOrUnspecified(tmpO))
+                    if (!Dravodor.JalmeZo.ApplicationServer.Converters.OID.IsEmptyOrUnspecified(tmpO))
                     {
                         korrespondent = ObjectHolder.Session.ObjectDataManager.GetObjectDisplayName(tmpO);
                     }
@@ -518,7 +522,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.TratmentLegalPersons
                 // A PT_ERROR discriminator means the document has no execution list. Such a
                 // document skips the task loop and keeps isSecond true, so outside grouping mode
                 // it still gets a row at 640 with empty task columns.
-                tasksOidsArray = reportData[i][4].Value.Discriminator != PropertyType.PT_ERROR ? reportData[i][4].Value.GetMVoidVal() : null;
+                tasksOidsArray = reportData[i][4].Value.Discriminator != DS.ptError.ConstVal ? reportData[i][4].Value.GetMVoidVal() : null;
                 if (tasksOidsArray != null)
                 {
                     // Task columns by index: 0 is the executor, 1 the deadline, 2 the resolution
@@ -547,7 +551,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.TratmentLegalPersons
                         // A task whose type is not a PT_OID is not filtered by type at all.
                         // GenerateReport refuses to run with no types selected, so the null and
                         // empty checks here only guard direct calls.
-                        if (taskData[k][3].Value.Discriminator == PropertyType.PT_OID
+                        if (taskData[k][3].Value.Discriminator == DS.ptOID.ConstVal
                             && _SourceAssignedType.SelectedAssignedTypes != null
                             && _SourceAssignedType.SelectedAssignedTypes.Length != 0)
                         {
@@ -555,7 +559,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.TratmentLegalPersons
                             var c = 0;
                             for (; c < _SourceAssignedType.SelectedAssignedTypes.Length; c++)
                             {
-                                if (OID.Equals(oidTask, _SourceAssignedType.SelectedAssignedTypes[c]))
+                                if (Dravodor.JalmeZo.ApplicationServer.Converters.OID.Equals(oidTask, _SourceAssignedType.SelectedAssignedTypes[c]))
                                 {
                                     break;
                                 }
@@ -583,12 +587,12 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.TratmentLegalPersons
                         // server. This check repeats the deadline test per task, because a
                         // document matched by one qualifying task still brings back all of its
                         // tasks.
-                        if (taskData[k][1].Value.Discriminator == PropertyType.PT_SYSTIME)
+                        if (taskData[k][1].Value.Discriminator == DS.ptTime.ConstVal)
                         {
                             // The deadline is read as a file time and then shifted to local time,
                             // so that it can be compared with DateTime.Now below.
                             DateTime deadline = System.DateTime.FromFileTime(taskData[k][1].Value.GettVal()).ToLocalTime();
-                            if (mode == ReportType.Valid)
+                            if (mode == ReportType.Reminder)
                             {
                                 // Valid mode keeps only deadlines strictly after now and strictly
                                 // before _DeadlineDate. _DeadlineDate is set by _GetRestriction,
@@ -620,7 +624,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.TratmentLegalPersons
                             // the report with an empty execution date.
                             dateExecution = string.Empty;
                         }
-                        if (taskData[k][2].Value.Discriminator == PropertyType.PT_STRING8)
+                        if (taskData[k][2].Value.Discriminator == DS.ptString8.ConstVal)
                         {
                             resolution = taskData[k][2].Value.GetstrVal();
                         }
@@ -640,10 +644,10 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.TratmentLegalPersons
                             docF.DateExecutionInfo = dateExecution;
                             docF.ResolutionInfo = resolution;
                         }
-                        if (taskData[k][0].Value.Discriminator == PropertyType.PT_OID)
+                        if (taskData[k][0].Value.Discriminator == DS.ptOID.ConstVal)
                         {
                             OID tmpO = taskData[k][0].Value.GetoidVal();
-                            if (!OID.IsEmptyOrUnspecified(tmpO))
+                            if (!Dravodor.JalmeZo.ApplicationServer.Converters.OID.IsEmptyOrUnspecified(tmpO))
                             {
                                 // When executors are selected, only tasks of those executors
                                 // count. isSecond is false after every miss and true on the match,
@@ -652,7 +656,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.TratmentLegalPersons
                                 {
                                     for (int n = 0; n < selectedActors.Length; ++n)
                                     {
-                                        if (OID.Equals(tmpO, selectedActors[n]))
+                                        if (Dravodor.JalmeZo.ApplicationServer.Converters.OID.Equals(tmpO, selectedActors[n]))
                                         {
                                             if (mode == ReportType.ExpiredWithGroupingByExecutor)
                                             {
@@ -750,8 +754,8 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.TratmentLegalPersons
 
         private TableRestrictionHelper _GetRestriction(ReportType mode)
         {
-            PropertyRestrictionHelper fromDate = new PropertyRestrictionHelper(PropertyTags.CitizensRequests_Request.EDMS_FIELD_DATE_CREATION, this._DateTimePickerBeginOfPeriod.Value, RestrictionProperty.RELOP.ge);
-            PropertyRestrictionHelper toDate = new PropertyRestrictionHelper(PropertyTags.CitizensRequests_Request.EDMS_FIELD_DATE_CREATION, this._DateTimePickerEndOfPeriod.Value, RestrictionProperty.RELOP.le);
+            PropertyRestrictionHelper fromDate = new PropertyRestrictionHelper(PropertyTags.CitizensRequests_Request.EDMS_FIELD_DATE_CREATION, this._DateTimePickerBeginOfPeriod.Value, DS.relopGE.ConstVal);
+            PropertyRestrictionHelper toDate = new PropertyRestrictionHelper(PropertyTags.CitizensRequests_Request.EDMS_FIELD_DATE_CREATION, this._DateTimePickerEndOfPeriod.Value, DS.relopLE.ConstVal);
             
             ExistRestrictionHelper notClosedDocument = new ExistRestrictionHelper(PropertyTags.CitizensRequests_Request.EDMS_FIELD_DATE_CLOSED);
             TableRestrictionHelper uncloseDocument = new TableRestrictionHelper(8, new IRestrictionHelper[] { notClosedDocument });
@@ -763,7 +767,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.TratmentLegalPersons
             int docCase = -1;
             switch ((ReportType)mode)
             {
-                case ReportType.Valid:
+                case ReportType.Reminder:
                     docCase = 0;
                     break;
                 case ReportType.ExpiredWithGroupingByExecutor:
@@ -782,9 +786,9 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.TratmentLegalPersons
                     // filtering.
                     this._DeadlineDate = DateTime.Now.AddDays((decimal.ToDouble(this._NumericUpDownDeadlineReminders.Value) + 1d));
                     {
-                        PropertyRestrictionHelper deadlineOfTaskCompleteFrom = new PropertyRestrictionHelper(PropertyTags.CA_Task.EDMS_FIELD_DATE_FINISH_DEADLINE, System.DateTime.Now, RestrictionProperty.RELOP.ge);
-                        PropertyRestrictionHelper deadlineOfTaskCompleteTo = new PropertyRestrictionHelper(PropertyTags.CA_Task.EDMS_FIELD_DATE_FINISH_DEADLINE, this._DeadlineDate, RestrictionProperty.RELOP.le);
-                        TableRestrictionHelper activeNotCloseTasks = new TableRestrictionHelper(TableRestriction.AND, new IRestrictionHelper[]
+                        PropertyRestrictionHelper deadlineOfTaskCompleteFrom = new PropertyRestrictionHelper(PropertyTags.CA_Task.EDMS_FIELD_DATE_FINISH_DEADLINE, System.DateTime.Now, DS.relopGE.ConstVal);
+                        PropertyRestrictionHelper deadlineOfTaskCompleteTo = new PropertyRestrictionHelper(PropertyTags.CA_Task.EDMS_FIELD_DATE_FINISH_DEADLINE, this._DeadlineDate, DS.relopLE.ConstVal);
+                        TableRestrictionHelper activeNotCloseTasks = new TableRestrictionHelper(DS.resAND.ConstVal, new IRestrictionHelper[]
 											{
 												deadlineOfTaskCompleteFrom, 
                                                 deadlineOfTaskCompleteTo, CommonRestricts.GetRestrictActiveTask(), CommonRestricts.GetRestrictNonReportedTask()
@@ -797,8 +801,8 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.TratmentLegalPersons
                     {
                         // The grouped and ungrouped expired reports share one query. They differ
                         // only in how the rows are assembled afterwards.
-                        PropertyRestrictionHelper deadlineOfTaskComplete = new PropertyRestrictionHelper(PropertyTags.CA_Task.EDMS_FIELD_DATE_FINISH_DEADLINE, System.DateTime.Now, RestrictionProperty.RELOP.le);
-                        TableRestrictionHelper activeNotCloseTasks = new TableRestrictionHelper(TableRestriction.AND, new IRestrictionHelper[]
+                        PropertyRestrictionHelper deadlineOfTaskComplete = new PropertyRestrictionHelper(PropertyTags.CA_Task.EDMS_FIELD_DATE_FINISH_DEADLINE, System.DateTime.Now, DS.relopLE.ConstVal);
+                        TableRestrictionHelper activeNotCloseTasks = new TableRestrictionHelper(DS.resAND.ConstVal, new IRestrictionHelper[]
 											{
 												deadlineOfTaskComplete, CommonRestricts.GetRestrictActiveTask(), CommonRestricts.GetRestrictNonReportedTask()
 											});
@@ -816,7 +820,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.TratmentLegalPersons
             // A document must be created inside the chosen period, must pass the closed-state
             // restriction, and must have at least one task that matches the mode-specific task
             // restriction.
-            return new TableRestrictionHelper(TableRestriction.AND,
+            return new TableRestrictionHelper(DS.resAND.ConstVal,
                 new IRestrictionHelper[] 
                         { fromDate, toDate, activeNotClosedDocument, activeTaskSub });
         }

@@ -2,16 +2,14 @@ using System.Collections.Generic;
 
 using System.Windows.Forms;
 
-using DS = JalmeZoApplicationServerDotNetProxyStubs.DataStructures;
 using PC = Dravodor.JalmeZo.ApplicationServer.Converters;
 using JalmeZoObjectModel = Dravodor.JalmeZo.ObjectModel;
 using JalmeZoObjectModelDataRepresentation = Dravodor.JalmeZo.ObjectModel.DataRepresentation;
 using DataRepresentation = Dravodor.JalmeZo.ObjectModel.DataRepresentation;
 
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation;
-using Dravodor.JalmeZo.Common;
 
-using DSS = JalmeZoApplicationServerDotNetProxyStubs.DataStructures;
+using DSS = DS;
 
 namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.TratmentLegalPersons
 {
@@ -25,7 +23,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.TratmentLegalPersons
 
         public DataRepresentation.Plugins.Forms.FormContext Context
         {
-            get { return DataRepresentation.Plugins.Forms.FormContext.ReportingSetup; }
+            get { return DataRepresentation.Plugins.Forms.FormContext.Inplace; }
         }
 
         public DataRepresentation.Plugins.Forms.FormPriority Priority

@@ -5,17 +5,10 @@ namespace ASP
     #line hidden
     using Dravodor.JalmeZo.ApplicationServer.Messaging;
     using JalmeZo.Web.Helpers;
-    using JalmeZo.Web.Interfaces.Models;
-    using JalmeZo.Web.MailControls.Common;
-    using JalmeZo.Web.MailControls.Interfaces.ModelHolder;
     using JalmeZo.Web.MailControls.Models;
     using JalmeZo.Web.Models;
-    using JalmeZo.Web.Models.FileSystem;
     using JalmeZo.Web.ObjectContainer.Extenders;
     using JalmeZo.Web.ObjectContainer.Models.EasyContainer;
-    using JalmeZo.Web.SimpleControls.Interfaces.Enums;
-    using JalmeZo.Web.SimpleControls.Interfaces.Models;
-    using Dravodor.InternetMail.Interfaces.Service;
     using System;
     using System.Linq;
     using System.Web;
@@ -51,7 +44,6 @@ namespace ASP
     #line hidden
     
     #line 7 "..\..\Views\Contact\_DistributionListRow.cshtml"
-    using ML = JalmeZo.Web.MailControls.Common.MailControlConstants;
     
     #line default
     #line hidden

@@ -5,17 +5,10 @@ namespace ASP
     #line hidden
     using Dravodor.JalmeZo.ApplicationServer.Messaging;
     using JalmeZo.Web.Helpers;
-    using JalmeZo.Web.Interfaces.Models;
-    using JalmeZo.Web.MailControls.Common;
-    using JalmeZo.Web.MailControls.Interfaces.ModelHolder;
     using JalmeZo.Web.MailControls.Models;
     using JalmeZo.Web.Models;
-    using JalmeZo.Web.Models.FileSystem;
     using JalmeZo.Web.ObjectContainer.Extenders;
     using JalmeZo.Web.ObjectContainer.Models.EasyContainer;
-    using JalmeZo.Web.SimpleControls.Interfaces.Enums;
-    using JalmeZo.Web.SimpleControls.Interfaces.Models;
-    using Dravodor.InternetMail.Interfaces.Service;
     using System;
     using System.Net;
     using System.Web;
@@ -45,7 +38,6 @@ namespace ASP
     #line hidden
     
     #line 5 "..\..\Views\InboundMessage\Buttons\_ForwardButton.cshtml"
-    using JalmeZo.Web.Mail.Views.MessagingFolder;
     
     #line default
     #line hidden

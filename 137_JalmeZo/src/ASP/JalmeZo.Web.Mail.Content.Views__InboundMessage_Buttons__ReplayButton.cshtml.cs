@@ -15,7 +15,6 @@ namespace ASP
     using System.Web.WebPages;
     using Dravodor.JalmeZo.ApplicationServer.UserSettings.WebClient;
     using JalmeZo.Web.Models;
-    using JalmeZo.Web.Mail.Views.MessagingFolder;
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("RazorGenerator", "2.0.0.0")]
     [System.Web.WebPages.PageVirtualPathAttribute("~/Views/InboundMessage/Buttons/_ReplayButton.cshtml")]
@@ -29,7 +28,7 @@ namespace ASP
             
             #line 8 "..\..\Views\InboundMessage\Buttons\_ReplayButton.cshtml"
   
-    if (Model.EditMode != EditMode.View)
+    if (Model.EditMode != EditMode.ViewOnly)
     {
         return;
     }

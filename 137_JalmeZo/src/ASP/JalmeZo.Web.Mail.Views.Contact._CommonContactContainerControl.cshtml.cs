@@ -12,10 +12,6 @@ namespace ASP {
     using System.Web.WebPages;
     using System.Web.WebPages.Html;
     using System.Web.WebPages.Scope;
-    using Dravodor.JalmeZo.ObjectModel.Interfaces.ExtensionMethods;
-    using JalmeZo.Web.SimpleControls.Interfaces;
-    using JalmeZo.Web.ObjectContainer.Resource;
-    using JalmeZo.Web.Interfaces;
     
     
     /// <summary>
@@ -96,7 +92,7 @@ namespace ASP {
             WriteLiteral("\n");
             
             #line 10 "..\..\Views\Contact\_CommonContactContainerControl.cshtml"
- if (Model.RenderMode == JalmeZo.Web.Models.RenderMode.ToolBarOnly)
+ if (Model.RenderMode == JalmeZo.Web.Models.RenderMode.ToolbarOnly)
 {
 
             

@@ -12,17 +12,14 @@ namespace ASP
     using System.Web.UI;
     using System.Web.WebPages;
     using JalmeZo.Web.ObjectContainer.Models.ObjectContainer;
-    using JalmeZo.Web.Mail.Views.MessagingFolder;
     using Dravodor.JalmeZo.ApplicationServer.UserSettings.WebClient;
     
     #line 2 "..\..\Views\MessagingFolder\Buttons\_CreateButton.cshtml"
-    using Dravodor.JalmeZo.ObjectModel.Interfaces;
     
     #line default
     #line hidden
     
     #line 3 "..\..\Views\MessagingFolder\Buttons\_CreateButton.cshtml"
-    using Dravodor.JalmeZo.ObjectModel.Interfaces.MembersFilter;
     
     #line default
     #line hidden
@@ -34,109 +31,91 @@ namespace ASP
     #line hidden
     
     #line 5 "..\..\Views\MessagingFolder\Buttons\_CreateButton.cshtml"
-    using Dravodor.Communications;
     
     #line default
     #line hidden
     
     #line 6 "..\..\Views\MessagingFolder\Buttons\_CreateButton.cshtml"
-    using Dravodor.Communications.Interfaces;
     
     #line default
     #line hidden
     
     #line 7 "..\..\Views\MessagingFolder\Buttons\_CreateButton.cshtml"
-    using Dravodor.FUIS.Common.Logging;
     
     #line default
     #line hidden
     
     #line 8 "..\..\Views\MessagingFolder\Buttons\_CreateButton.cshtml"
-    using Dravodor.FUIS.DotNetProxyStubs;
     
     #line default
     #line hidden
     
     #line 9 "..\..\Views\MessagingFolder\Buttons\_CreateButton.cshtml"
-    using Dravodor.FUIS.Interfaces;
     
     #line default
     #line hidden
     
     #line 10 "..\..\Views\MessagingFolder\Buttons\_CreateButton.cshtml"
-    using Dravodor.FUIS.Interfaces.ApplicationService;
     
     #line default
     #line hidden
     
     #line 11 "..\..\Views\MessagingFolder\Buttons\_CreateButton.cshtml"
-    using Dravodor.FUIS.Interfaces.Transport;
     
     #line default
     #line hidden
     
     #line 12 "..\..\Views\MessagingFolder\Buttons\_CreateButton.cshtml"
-    using Dravodor.FUIS.Net.Transfer;
     
     #line default
     #line hidden
     
     #line 13 "..\..\Views\MessagingFolder\Buttons\_CreateButton.cshtml"
-    using Dravodor.FUIS.Net.Transport;
     
     #line default
     #line hidden
     
     #line 14 "..\..\Views\MessagingFolder\Buttons\_CreateButton.cshtml"
-    using Dravodor.FUIS.ObjectManager.Client.Interfaces;
     
     #line default
     #line hidden
     
     #line 15 "..\..\Views\MessagingFolder\Buttons\_CreateButton.cshtml"
-    using Dravodor.FUIS.TemplateEngine.Export;
     
     #line default
     #line hidden
     
     #line 16 "..\..\Views\MessagingFolder\Buttons\_CreateButton.cshtml"
-    using Dravodor.FUIS.TemplateEngine.Export.Interfaces;
     
     #line default
     #line hidden
     
     #line 17 "..\..\Views\MessagingFolder\Buttons\_CreateButton.cshtml"
-    using Dravodor.FUIS.TemplateEngine.Import;
     
     #line default
     #line hidden
     
     #line 18 "..\..\Views\MessagingFolder\Buttons\_CreateButton.cshtml"
-    using Dravodor.FUIS.TemplateEngine.Import.Interfaces;
     
     #line default
     #line hidden
     
     #line 19 "..\..\Views\MessagingFolder\Buttons\_CreateButton.cshtml"
-    using Dravodor.FUIS.XmlModel.Export;
     
     #line default
     #line hidden
     
     #line 20 "..\..\Views\MessagingFolder\Buttons\_CreateButton.cshtml"
-    using Dravodor.FUIS.XmlModel.Export.Interfaces;
     
     #line default
     #line hidden
     
     #line 21 "..\..\Views\MessagingFolder\Buttons\_CreateButton.cshtml"
-    using Dravodor.FUIS.XmlModel.Import;
     
     #line default
     #line hidden
     
     #line 22 "..\..\Views\MessagingFolder\Buttons\_CreateButton.cshtml"
-    using Dravodor.FUIS.XmlModel.Import.Interfaces;
     
     #line default
     #line hidden
@@ -153,7 +132,6 @@ namespace ASP
     #line hidden
     
     #line 25 "..\..\Views\MessagingFolder\Buttons\_CreateButton.cshtml"
-    using Dravodor.FUIS.TemplateEngine;
     
     #line default
     #line hidden

@@ -16,7 +16,6 @@ namespace ASP
     using System.Web.UI;
     using System.Web.WebPages;
     using System.Web.WebPages.Html;
-    using JalmeZo.Web.Mail.Views.MessagingFolder;
     
     #line 1 "..\..\Views\MessagingFolder\Buttons\_ForwardButton.cshtml"
     
@@ -24,37 +23,31 @@ namespace ASP
     #line hidden
     
     #line 2 "..\..\Views\MessagingFolder\Buttons\_ForwardButton.cshtml"
-    using Dravodor.JalmeZo.ApplicationServer.FrontendTypes;
     
     #line default
     #line hidden
     
     #line 3 "..\..\Views\MessagingFolder\Buttons\_ForwardButton.cshtml"
-    using Dravodor.JalmeZo.ApplicationServer.Interfaces;
     
     #line default
     #line hidden
     
     #line 4 "..\..\Views\MessagingFolder\Buttons\_ForwardButton.cshtml"
-    using Dravodor.JalmeZo.ApplicationServer.DAO.Metadata.Types;
     
     #line default
     #line hidden
     
     #line 5 "..\..\Views\MessagingFolder\Buttons\_ForwardButton.cshtml"
-    using JalmeZo.Web.Infrastructure.Types;
     
     #line default
     #line hidden
     
     #line 6 "..\..\Views\MessagingFolder\Buttons\_ForwardButton.cshtml"
-    using JalmeZo.Web.CollectionViewer;
     
     #line default
     #line hidden
     
     #line 7 "..\..\Views\MessagingFolder\Buttons\_ForwardButton.cshtml"
-    using JalmeZo.Web.DynamicContent;
     
     #line default
     #line hidden

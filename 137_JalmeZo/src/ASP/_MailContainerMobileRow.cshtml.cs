@@ -24,41 +24,14 @@ namespace ASP
     using JalmeZo.Web.Mail;
     using JalmeZo.Web.Mail.Helpers;
             using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
-            using Dravodor.JalmeZo.ObjectModel.Logic;
             using Dravodor.JalmeZo.ObjectModel;
-    using Dravodor.JalmeZo.ObjectModel.Extenders;
-    using Dravodor.JalmeZo.ObjectModel.Interfaces;
     using Dravodor.JalmeZo.ObjectModel.Data;
-    using JalmeZo.Web.Exceptions;
-    using JalmeZo.Web.Applications;
     using JalmeZo.Web.Extenders;
     using JalmeZo.Web.Helpers;
-    using DS.Dravodor.JalmeZo.ApplicationServer.Interfaces;
-    using JalmeZo.Web.InformationSource;
-    using JalmeZo.Web.Localization;
     using JalmeZo.Web.Models;
-    using JalmeZo.Web.Mvc;
-    using JalmeZo.Web.Mvc.Interfaces;
-    using JalmeZo.Web.Mvc.ModelBinders;
-    using JalmeZo.Web.Mvc.ModelFactories;
-    using JalmeZo.Web.Mvc.Models;
-    using JalmeZo.Web.Mvc.Models.ObjectContainerModels;
-    using JalmeZo.Web.Mvc.Models.PluginModels;
-    using JalmeZo.Web.Mvc.Versioning;
-    using JalmeZo.Web.Mvc.ViewRenderer;
-    using JalmeZo.Web.Mvc.WebControlHelpers.Extenders;
-    using JalmeZo.Web.Mvc.WebControlHelpers.WebControlHelpersImpl;
-    using JalmeZo.Web.ObjectChanger;
     using JalmeZo.Web.ObjectContainer;
     using JalmeZo.Web.ObjectContainer.Extenders;
-    using JalmeZo.Web.ObjectContainer.Models;
     using JalmeZo.Web.ObjectContainer.Models.ObjectContainer;
-    using JalmeZo.Web.ObjectContainer.ObjectContainerPlugins;
-    using JalmeZo.Web.ObjectContainer.Views;
-    using JalmeZo.Web.Storage;
-    using JalmeZo.Web.Storage.ChangeLog;
-    using JalmeZo.Web.ObjectContainer.Forms;
-    using JalmeZo.Web.Plugins;
 
 #line default
 #line hidden

@@ -19,9 +19,7 @@ namespace ASP
 #line hidden
     using JalmeZo.Web.Extenders;
     using JalmeZo.Web.Helpers;
-    using JalmeZo.Web.Localization;
     using JalmeZo.Web.Models;
-    using JalmeZo.Web.Models.FormElementModels.ObjectContainerFilter;
 
 #line 3 "JalmeZo.Web.Mail/Views/OutboundMessage/Buttons/_MailSettingsButton.cshtml"
    using JalmeZo.Web.Mail.Views.OutboundMessage.Buttons;
@@ -43,37 +41,12 @@ namespace ASP
 #line default
 #line hidden
     using JalmeZo.Web.Mail;
-    using Dravodor.JalmeZo.ObjectModel.Interfaces;
     using Dravodor.JalmeZo.ObjectModel.Data;
-    using JalmeZo.Web.Exceptions;
-    using JalmeZo.Web.Applications;
     using JalmeZo.Web.Extenders;
     using JalmeZo.Web.Helpers;
-    using DS.Dravodor.JalmeZo.ApplicationServer.Interfaces;
-    using JalmeZo.Web.InformationSource;
-    using JalmeZo.Web.Localization;
     using JalmeZo.Web.Models;
-    using JalmeZo.Web.Mvc;
-    using JalmeZo.Web.Mvc.Interfaces;
-    using JalmeZo.Web.Mvc.ModelBinders;
-    using JalmeZo.Web.Mvc.ModelFactories;
-    using JalmeZo.Web.Mvc.Models;
-    using JalmeZo.Web.Mvc.Models.ObjectContainerModels;
-    using JalmeZo.Web.Mvc.Models.PluginModels;
-    using JalmeZo.Web.Mvc.Versioning;
-    using JalmeZo.Web.Mvc.ViewRenderer;
-    using JalmeZo.Web.Mvc.WebControlHelpers.Extenders;
-    using JalmeZo.Web.Mvc.WebControlHelpers.WebControlHelpersImpl;
-    using JalmeZo.Web.ObjectChanger;
     using JalmeZo.Web.ObjectContainer;
     using JalmeZo.Web.ObjectContainer.Extenders;
-    using JalmeZo.Web.ObjectContainer.Models;
-    using JalmeZo.Web.ObjectContainer.ObjectContainerPlugins;
-    using JalmeZo.Web.ObjectContainer.Views;
-    using JalmeZo.Web.Storage;
-    using JalmeZo.Web.Storage.ChangeLog;
-    using JalmeZo.Web.ObjectContainer.Forms;
-    using JalmeZo.Web.Plugins;
 
 #line default
 #line hidden

@@ -12,8 +12,6 @@ namespace ASP
     using System.Web.Routing;
     using System.Web.WebPages;
     using System.Web.WebPages.Html;
-    using System.Web.WebPages.Scopes;
-    using Dravodor.FUIS.MVC.Helpers;
     
     #line 4 "Views/Contact/Buttons/_CreateButton.cshtml"
     using JalmeZo.Web.Mail.Views.Contact;

@@ -18,10 +18,8 @@ namespace ASP {
     using JalmeZo.Web.Mail.Models;
     using JalmeZo.Web.Mail.Views.OutboundMessage.Buttons;
     using JalmeZo.Web.Models;
-    using JalmeZo.Web.UrlGenerator;
     using JalmeZo.Web.Mail.Models.OutboundMessage;
 
-    using ApplicationParts=JalmeZo.Web.UrlGenerator.ApplicationParts;
 
     [GeneratedCode("RazorGenerator", "2.0.0.0")]
     [PageVirtualPathAttribute("~/Views/OutboundMessage/Buttons/_SendButton.cshtml")]
@@ -29,7 +27,7 @@ namespace ASP {
         public _Views_OutboundMessage_Buttons__SendButton_cshtml() {
         }
         public override void Execute() {
-            if (((JalmeZo.Web.Models.PartialFormModel)(this.Model)).EditMode == JalmeZo.Web.Models.EditMode.ReadOnly) {
+            if (((JalmeZo.Web.Models.PartialFormModel)(this.Model)).EditMode == JalmeZo.Web.Models.EditMode.ViewOnly) {
                 return;
             }
 

@@ -13,8 +13,6 @@ namespace ASP
     using System.Web.WebPages;
     using JalmeZo.Web.Helpers;
     using JalmeZo.Web.Extenders;
-    using JalmeZo.Web.Controls;
-    using Dravodor.JalmeZo.Base.ConfigurationSettings.Interfaces;
     using JalmeZo.Web.ObjectContainer.Models.ObjectContainer;
     using JalmeZo.Web.MailControls.Models.Signature;
     using System.Web.WebPages.Html;

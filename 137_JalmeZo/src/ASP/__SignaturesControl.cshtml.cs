@@ -11,8 +11,6 @@ namespace ASP
     using System.Web.WebPages;
     using DS;
     using JalmeZo.Web.Helpers;
-    using JalmeZo.Web.Controls;
-    using Dravodor.JalmeZo.Base.ConfigurationSettings.Interfaces;
     using JalmeZo.Web.ObjectContainer.Models.ObjectContainer;
     using JalmeZo.Web.MailControls.Models.Signature;
     using System.Web.WebPages.Html;

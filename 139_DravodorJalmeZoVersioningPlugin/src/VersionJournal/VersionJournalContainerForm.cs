@@ -2,8 +2,7 @@ namespace Dravodor.JalmeZo.Versioning.Plugin.VersionJournal {
     using System;
     using System.Collections.Generic;
     using System.Windows.Forms;
-    using Dravodor.JalmeZo.ApplicationServer.VersionsManagement.Schema.Object;
-    using Dravodor.JalmeZo.EDMS.Plugins.CommonFunctions.Versions;
+    using static Dravodor.JalmeZo.ApplicationServer.VersionsManagement.Schema.Object;
     using Dravodor.JalmeZo.ObjectModel.Data;
     using Dravodor.JalmeZo.ObjectModel.DataRepresentation;
     using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
@@ -12,11 +11,10 @@ namespace Dravodor.JalmeZo.Versioning.Plugin.VersionJournal {
     using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer.PreviewInplaceContainerForm;
     using Dravodor.JalmeZo.Versioning.Plugin.Documents.Forms.NewVersionDialog;
     using Dravodor.JalmeZo.Versioning.Plugin.VersionsManagement.NewVersionDialog;
-    using Dravodor.JalmeZoApplicationServerDotNetProxy.DSP;
     using Dravodor.FUIS;
-    using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.ObjectDefinition;
     using System.Configuration;
     using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer.InplaceForm;
+    using Actions = Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer.InplaceForm.Actions;
 
     /// <summary>
     /// Version history tab for a document. It adds the create-new-version action and hides the
@@ -192,7 +190,7 @@ namespace Dravodor.JalmeZo.Versioning.Plugin.VersionJournal {
             }
 
             if ((decision == DialogResult.Yes) &&
-                (ObjectSite.SaveObject() != ActionStatus.SaveSuccess)) {
+                (ObjectSite.SaveObject() != ActionStatus.Done)) {
                 return false; //break action
             }
 
@@ -304,7 +302,7 @@ namespace Dravodor.JalmeZo.Versioning.Plugin.VersionJournal {
 
         public Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms.FormContext Context {
             get {
-                return Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms.FormContext.ObjectContainer;
+                return Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms.FormContext.InplaceContainer;
             }
         }
 

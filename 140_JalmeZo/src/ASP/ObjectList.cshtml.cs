@@ -14,15 +14,8 @@ namespace ASP
     using System.Web.Security;
     using System.Web.UI;
     using System.Web.WebPages;
-    using Dravodor.JalmeZo.ApplicationServer.UserSettings.Attributes;
-    using Dravodor.JalmeZo.ApplicationServer.UserSettings.Types;
     using Dravodor.JalmeZo.ApplicationServer.UserSettings.WebClient;
     using Dravodor.JalmeZo.ObjectModel.Data;
-    using Dravodor.JalmeZo.ObjectModel.Interfaces;
-    using Dravodor.JalmeZo.ObjectModel.Interfaces.Enums;
-    using Dravodor.JalmeZo.ObjectModel.Types;
-    using Dravodor.JalmeZo.Utils;
-    using Dravodor.JalmeZo.Utils.ControlPanel;
     using Dravodor.TemplateLibrary;
     using JalmeZo.Web.ObjectContainer.Models.ObjectContainer;
     

@@ -10,28 +10,21 @@ namespace ASP
     using System.Web.UI;
     using System.Web.WebPages;
     using System.Windows.Forms;
-    using JalmeZo.Web.Enums;
     using JalmeZo.Web.Helpers;
     using JalmeZo.Web.Tree;
-    using JalmeZo.Web.Connector;
     using JalmeZo.Web.Models;
-    using JalmeZo.Web.TreeControl;
-    using JalmeZo.Web.Interfaces;
     using System.Web.Http;
     using System.Web.Mvc;
     using System.Web.Mvc.Ajax;
     using System.Web.Mvc.Html;
     using System.Web.Optimization;
     using System.Web.Routing;
-    using Dravodor.JalmeZo.ObjectModel.Interfaces;
     
     #line 3 "..\..\Views\ObjectContainer\Show.cshtml"
     using JalmeZo.Web.ObjectContainer.Views.ObjectContainer.View;
     
     #line default
     #line hidden
-    using JalmeZo.Web.Project.Views.Project.MainTemplate;
-    using JalmeZo.Web.Helpers.Html;
 
     [System.CodeDom.Compiler.GeneratedCodeAttribute("RazorGenerator", "2.0.0.0")]
     [System.Web.WebPages.PageVirtualPathAttribute("~/Views/ObjectContainer/Show.cshtml")]

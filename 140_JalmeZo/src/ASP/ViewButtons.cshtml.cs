@@ -11,20 +11,15 @@ namespace ASP
     using System.Web.UI;
     using System.Web.WebPages;
     using System.Windows.Forms;
-    using JalmeZo.Web.Enums;
     using JalmeZo.Web.Helpers;
     using JalmeZo.Web.Tree;
-    using JalmeZo.Web.Connector;
     using JalmeZo.Web.Models;
-    using JalmeZo.Web.TreeControl;
-    using JalmeZo.Web.Interfaces;
     using System.Web.Http;
     using System.Web.Mvc;
     using System.Web.Mvc.Ajax;
     using System.Web.Mvc.Html;
     using System.Web.Optimization;
     using System.Web.Routing;
-    using Dravodor.JalmeZo.ObjectModel.Interfaces;
     
     #line 1 "..\..\Views\ObjectContainer\View\Buttons\_ViewButtons.cshtml"
     using JalmeZo.Web.ObjectContainer.Views.ObjectContainer.View;
@@ -33,7 +28,6 @@ namespace ASP
     #line hidden
     
     #line 3 "..\..\Views\ObjectContainer\View\Buttons\_ViewButtons.cshtml"
-    using JalmeZo.Web.Helpers.Html;
     
     #line default
     #line hidden

@@ -7,7 +7,6 @@ namespace ASP
     
     #line default
     #line hidden
-    using System.Data.Objects.DataClasses;
     using System.IO;
     using System.Security;
     using System.Web;

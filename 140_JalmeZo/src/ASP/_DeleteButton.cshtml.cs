@@ -1,7 +1,6 @@
 namespace ASP
 {
     using System;
-    using System.Data.Objects.DataClasses;
     using System.IO;
     using System.Security;
     using System.Web;

@@ -15,7 +15,6 @@ namespace ASP
     using System.Web.UI;
     using JalmeZo.Web.ObjectContainer;
     using JalmeZo.Web.ObjectContainer.Models.ObjectContainer;
-    using JalmeZo.Web.ObjectContainer.Models.ObjectContainer.Buttons;
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("RazorGenerator", "2.0.0.0")]
     [System.Web.WebPages.PageVirtualPathAttribute("~/Views/ObjectContainer/_PagedListItem.cshtml")]

@@ -3,8 +3,6 @@
 namespace ASP
 {
     using System;
-    using JalmeZo.Web.Mvc.GZipHtml;
-    using JalmeZo.Web.Mvc.Extenders;
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("RazorGenerator", "2.0.0.0")]
     [System.Web.WebPages.PageVirtualPathAttribute("~/Views/ObjectContainer/Buttons/_RefreshButton.cshtml")]

@@ -3,8 +3,6 @@
 namespace ASP
 {
     using System;
-    using JalmeZo.Web.Mvc.GZipHtml;
-    using JalmeZo.Web.Mvc.Extenders;
     using Dravodor.JalmeZo.ApplicationServer.UserSettings.WebClient;
     using JalmeZo.Web.Helpers;
     using JalmeZo.Web.Extenders;

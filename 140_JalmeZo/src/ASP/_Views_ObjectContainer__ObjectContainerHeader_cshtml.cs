@@ -9,37 +9,14 @@ namespace ASP {
     using System.Web.UI;
     using System.Web.WebPages;
     using System.Web.WebPages.Html;
-    using Dravodor.JalmeZo.ApplicationServer.Blob;
     using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
-    using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.BatchSetting;
-    using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DynamicProperties;
-    using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.OrderInfo;
-    using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Query;
     using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
-    using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.Preview;
-    using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.SecurityModel;
-    using Dravodor.JalmeZo.ApplicationServer.Settings;
-    using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Controllers;
     using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
-    using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.ArchiveModule;
-    using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Attachments;
-    using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Directories;
-    using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.DMSCommand;
-    using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Folders;
-    using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Message;
-    using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Reminders;
-    using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Rules;
-    using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.SecretObjectKey;
-    using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.StandartFieldSettings;
-    using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Task;
-    using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.TransmitMessage;
-    using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.UserSettings;
+    using static Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.StandartFieldSettings;
+    using static Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Attachments;
     using DS;
-    using JalmeZo.Web.Blob.Models.BlobUpload.Recalls;
-    using JalmeZo.Web.Dialogs.Models;
     using JalmeZo.Web.Extenders;
     using JalmeZo.Web.ObjectContainer.Models.ObjectContainer;
-    using JalmeZo.Web.TreeModel.Models.Tree;
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("RazorGenerator", "2.0.0.0")]
     [System.Web.WebPages.PageVirtualPathAttribute("~/Views/ObjectContainer/_ObjectContainerHeader.cshtml")]

@@ -51,6 +51,14 @@ namespace Dravodor.InternetMail.Address
 		}
 
 		/// <summary>
+		/// Makes the specified text usable as (part of) an address: transliterated, without invalid characters.
+		/// </summary>
+		public static string Normalize(string address)
+		{
+			return string.IsNullOrEmpty(address) ? address : TransliterateFromRussianToEnglish(address);
+		}
+
+		/// <summary>
 		/// Transliterates the specified address from russian to english.
 		/// </summary>
 		/// <param name="address">The address.</param>

@@ -28,6 +28,10 @@ namespace Dravodor.InternetMail.Authentication
         UserPass = APOP,
         SIMPLE = 64,
         Apop = SIMPLE,
-        DRAVODOR_MD5 = 128
+        DRAVODOR_MD5 = 128,
+        DIGEST_MD5 = 256,
+        DigestMd5 = DIGEST_MD5,
+        SSL = 512,
+        OAuth2 = 1024
     }
 }

@@ -5,5 +5,6 @@ namespace Dravodor.InternetMail.CryptoProviders
     /// </summary>
     public interface IEncryptionProvider
     {
+        void Encrypt(string email, string password, EncryptionOptions options);
     }
 }

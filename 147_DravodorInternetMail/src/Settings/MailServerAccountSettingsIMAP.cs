@@ -1,11 +1,12 @@
 namespace Dravodor.InternetMail.Settings
 {
     /// <summary>
-    /// A mail account read over IMAP: its address, server and login.
+    /// A mail account read over IMAP and sent through SMTP: its address, servers and logins.
     /// </summary>
     public class MailServerAccountSettingsIMAP
     {
         private readonly ServerConnectionSettingsIMAP _IMAP = new ServerConnectionSettingsIMAP();
+        private readonly ServerConnectionSettings _SMTP = new ServerConnectionSettings();
 
         public string MailAddress { get; set; }
 
@@ -15,5 +16,12 @@ namespace Dravodor.InternetMail.Settings
         }
 
         public string IMAPLogin { get; set; }
+
+        public ServerConnectionSettings SMTP
+        {
+            get { return _SMTP; }
+        }
+
+        public string SMTPLogin { get; set; }
     }
 }

@@ -1,3 +1,5 @@
+using Dravodor.InternetMail.Authentication;
+
 namespace Dravodor.InternetMail.Settings
 {
     /// <summary>
@@ -12,5 +14,7 @@ namespace Dravodor.InternetMail.Settings
         public bool UseSSLConnection { get; set; }
 
         public bool CheckCertificateRevocation { get; set; }
+
+        public AuthenticationType AuthenticationType { get; set; }
     }
 }

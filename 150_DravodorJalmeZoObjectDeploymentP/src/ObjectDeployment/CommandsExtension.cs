@@ -82,7 +82,7 @@ namespace Dravodor.JalmeZo.ObjectDeployment.Plugin.ObjectDeployment
 		#region ICommandsExtension Members
 
 		public bool InstallCommands(ViewContext viewContext, IViewSite viewSite, ISelectionContext selectionContext, IToolStripProvider toolStripProvider) {
-			if (viewContext != ViewContext.Table) {
+			if (viewContext != ViewContext.ObjectBrowser) {
 				return false;
 			}
 
@@ -159,7 +159,7 @@ namespace Dravodor.JalmeZo.ObjectDeployment.Plugin.ObjectDeployment
 				return false;
 			}
 
-			if (viewContext != ViewContext.Table) {
+			if (viewContext != ViewContext.ObjectBrowser) {
 				return false;
 			}
 
@@ -202,9 +202,9 @@ namespace Dravodor.JalmeZo.ObjectDeployment.Plugin.ObjectDeployment
 						// Opens the settings object with only the one tag it reads, and disposes
 						// it straight away. A missing property hides the main menu item. The
 						// context item is not affected.
-						using (IObjectHolder settingsObject = session.OpenObject(ServerSettings.Schema.Settings.ObjectID, new TPropertyTag[] { ServerSettings.Schema.Settings.Attributes.DisplayAdditionalTechnicalToolsInToolsMenu.Tag })) {
+						using (IObjectHolder settingsObject = session.OpenObject(Dravodor.JalmeZo.ApplicationServer.ServerSettings.Schema.Settings.ObjectID, new TPropertyTag[] { Dravodor.JalmeZo.ApplicationServer.ServerSettings.Schema.Settings.Attributes.DisplayAdditionalTechnicalToolsInToolsMenu.Tag })) {
 							bool displayAdditionalTechnicalToolsInToolsMenu = false;
-							IObjectPropertyHolder displayProperty = settingsObject[ServerSettings.Schema.Settings.Attributes.DisplayAdditionalTechnicalToolsInToolsMenu.Tag];
+							IObjectPropertyHolder displayProperty = settingsObject[Dravodor.JalmeZo.ApplicationServer.ServerSettings.Schema.Settings.Attributes.DisplayAdditionalTechnicalToolsInToolsMenu.Tag];
 							if (displayProperty != null && displayProperty.Exists) {
 								displayAdditionalTechnicalToolsInToolsMenu = displayProperty.BoolValue;
 							}
@@ -231,7 +231,7 @@ namespace Dravodor.JalmeZo.ObjectDeployment.Plugin.ObjectDeployment
 		#endregion
 
 		private bool _IsActionEnabled(ViewContext viewContext, ISelectionContext selectionContext) {
-			if (viewContext != ViewContext.Table) {
+			if (viewContext != ViewContext.ObjectBrowser) {
 				return false;
 			}
 

@@ -28,7 +28,7 @@ namespace Dravodor.JalmeZo.ObjectDeployment.Plugin.ObjectDeployment
 
 		public OID ObjectID;
 		public IXmlObjectDeployer Deployer;
-		public IDeployer CategoryDeployer;
+		public Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.IDeployer CategoryDeployer;
 
 		public IObjectHolder ObjectHolder;
 
@@ -128,7 +128,7 @@ namespace Dravodor.JalmeZo.ObjectDeployment.Plugin.ObjectDeployment
 			// 
 			// Wizard
 			// 
-			this.AllowClose = global::Dravodor.FUIS.Wizard.AllowClose.Always;
+			this.AllowClose = global::Dravodor.FUIS.Wizard.AllowClose.AlwaysAllow;
 			resources.ApplyResources(this, "$this");
 			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
 			this.Name = "Wizard";

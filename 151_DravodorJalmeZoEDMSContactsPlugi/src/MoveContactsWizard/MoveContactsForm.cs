@@ -9,7 +9,6 @@ namespace Dravodor.JalmeZo.EDMS.Contacts.Plugin.MoveContactsWizard
     using Dravodor.JalmeZo.ObjectModel.Data;
     using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
 
-    using DS = Dravodor.JalmeZo.DatabaseSchema;
 
     public partial class MoveContactsForm : Dravodor.FUIS.Wizard.Master
     {

@@ -22,7 +22,6 @@ namespace ASP
     #line hidden
     
     #line 2 "..\..\Views\DocumentRegistration\_DocumentRegistrationContainerControl.cshtml"
-    using JalmeZo.Web.EDMS.Views.DocumentRegistration;
     
     #line default
     #line hidden

@@ -26,7 +26,6 @@ namespace ASP
     #line hidden
     
     #line 3 "..\..\Views\DocumentRegistration\_DocumentRegistrationControl.cshtml"
-    using JalmeZo.Web.EDMS.Views.DocumentRegistration;
     
     #line default
     #line hidden

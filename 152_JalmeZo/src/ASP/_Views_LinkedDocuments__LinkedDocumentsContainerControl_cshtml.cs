@@ -12,7 +12,6 @@ namespace ASP
     using System.Web.UI;
     using System.Web.WebPages;
     using DS;
-    using JalmeZo.Web.EDMS.Views.LinkedDocuments;
     using JalmeZo.Web.Extenders;
     using JalmeZo.Web.Helpers;
     using JalmeZo.Web.ObjectContainer.Models;
@@ -58,7 +57,6 @@ namespace ASP
     #line hidden
     
     #line 8 "..\..\Views\LinkedDocuments\_LinkedDocumentsContainerControl.cshtml"
-    using JalmeZo.Web.EDMS.Views.LinkedDocuments;
     
     #line default
     #line hidden

@@ -8,7 +8,6 @@ namespace ASP
     using System.Web.Security;
     using System.Web.UI;
     using System.Web.WebPages;
-    using JalmeZo.Web.EDMS.Views.Resolution;
     using Microsoft.CSharp.RuntimeBinder;
     using System.Web.Mvc;
     using System.Web.Mvc.Ajax;

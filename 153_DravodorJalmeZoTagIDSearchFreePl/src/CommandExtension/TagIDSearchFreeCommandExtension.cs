@@ -9,7 +9,7 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
 using Dravodor.JalmeZo.ApplicationServer;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Images;
+using ServerSettings = Dravodor.JalmeZo.ApplicationServer.ServerSettings;
 
 using DS;
 
@@ -55,12 +55,12 @@ namespace Dravodor.JalmeZo.TagIDSearchFree.Plugin.CommandExtension
         #region ICommandsExtension Members
 
         /// <summary>
-        /// Only the Menu context is handled. Returning true tells the caller the context was taken,
+        /// Only the ObjectBrowser context is handled. Returning true tells the caller the context was taken,
         /// even when nothing could be added.
         /// </summary>
         public bool InstallCommands(ViewContext viewContext, IViewSite viewSite, ISelectionContext selectionContext, IToolStripProvider toolStripProvider)
         {
-            if (ViewContext.Menu != viewContext )
+            if (ViewContext.ObjectBrowser != viewContext )
                 return false;
 
             if (_InstalledContexts.ContainsKey(viewContext))

@@ -357,7 +357,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Views
 
                 // Multi-value attributes cannot be shown as list columns here and are left out, as
                 // are tags the caller asked to ignore.
-                if (DS.TPropertyTagTypeExtensions.IsMultiValue(documentTypeFieldDescription.AttributeDescription.Tag) ||
+                if (DS.TPropertyTagExtensions.IsMultiValue(documentTypeFieldDescription.AttributeDescription.Tag) ||
                     ignoredProperties.ContainsKey(documentTypeFieldDescription.AttributeDescription.Tag))
                 {
                     continue;

@@ -42,8 +42,8 @@ namespace Dravodor.JalmeZo.QRCodes.Plugin.FromTemplate
 
             DS.OID docCatOID = dm.CategoriesManager.GetObjectCategory(documentID);
 
-            var isReportWinWord = new PropertyRestrictionHelper(PropertyTags.ObjectCategoryOID, ReportWinWord.Category.OID, RelOp.Equal);
-            var restrInCat = new TableRestrictionHelper(TableRestrictionType.And, isReportWinWord);
+            var isReportWinWord = new PropertyRestrictionHelper(PropertyTags.ObjectCategoryOID, ReportWinWord.Category.OID, DS.relopEQ.ConstVal);
+            var restrInCat = new TableRestrictionHelper(DS.resAND.ConstVal, isReportWinWord);
 
             DS.OID[] templateIDs = dm.GetChildren(docCatOID, ObjectWithReports.Attributes.Templates.Tag, restrInCat);
             // Returns null, not an empty array, when the category has no Word templates. If every
@@ -72,8 +72,8 @@ namespace Dravodor.JalmeZo.QRCodes.Plugin.FromTemplate
                 string fileName = propsFromOneTemplate[0].Value.GetstrVal();
                 DS.OID templateID = templateIDs[i];
 
-                var fileWithTemplate = new PropertyRestrictionHelper(Attachment.PR_ATTACH_LONG_FILENAME, fileName, RelOp.Equal);
-                var restrFile = new TableRestrictionHelper(TableRestrictionType.And, fileWithTemplate);
+                var fileWithTemplate = new PropertyRestrictionHelper(Attachment.PR_ATTACH_LONG_FILENAME, fileName, DS.relopEQ.ConstVal);
+                var restrFile = new TableRestrictionHelper(DS.resAND.ConstVal, fileWithTemplate);
                 DS.OID[] tempFileInProp = dm.GetChildren(templateID, ObjectWithAttachedFile.Attributes.AttachedFiles.Tag, restrFile);
                 // A template whose named file is not attached aborts the whole listing instead of
                 // being skipped.

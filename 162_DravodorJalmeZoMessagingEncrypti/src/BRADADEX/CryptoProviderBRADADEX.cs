@@ -55,7 +55,7 @@ namespace Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin.BRADADEX
             // CryptoPluginTypeToStirng for Signature.
             CryptoProvidersHelper.InstallPluginOptions(objectToApply,
                 string.Format("{0}---{1}", _CryptoPluginLibraryWrapper.LibraryDLLName,
-                              CryptoPluginWrapper.CryptoPluginTypeToStirng(CryptoPluginTypes.Signature)));
+                              CryptoPluginWrapper.CryptoPluginTypeToStirng(CryptoPluginTypes.Sign)));
             // ProviderName is set on the helper itself, not on the message, so the last provider
             // marked overwrites it.
             CryptoProvidersHelper.ProviderName = _CryptoPluginLibraryWrapper.LibraryDLLName;
@@ -70,7 +70,7 @@ namespace Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin.BRADADEX
             // Same format as signing, but it carries the Encryption type string.
             CryptoProvidersHelper.InstallPluginOptions(objectToApply,
                 string.Format("{0}---{1}", _CryptoPluginLibraryWrapper.LibraryDLLName,
-                              CryptoPluginWrapper.CryptoPluginTypeToStirng(CryptoPluginTypes.Encryption)));
+                              CryptoPluginWrapper.CryptoPluginTypeToStirng(CryptoPluginTypes.Encrypt)));
             CryptoProvidersHelper.ProviderName = _CryptoPluginLibraryWrapper.LibraryDLLName;
         }
 
@@ -166,7 +166,7 @@ namespace Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin.BRADADEX
                     {
                         // Each key is added at most once in this method; Dictionary.Add would
                         // throw on a repeat.
-                        exParams.Add(ShowSettingsParamNames.CyrtoLibraryUserMailAddressHex, addressProperties[0].Property.GetstrVal());
+                        exParams.Add(ShowSettingsParamNames.EMAIL, addressProperties[0].Property.GetstrVal());
                         break;
                     }
                 }
@@ -175,20 +175,20 @@ namespace Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin.BRADADEX
 
             IPropertyValueHolder departmentHolder = propValueHolders[0][1];
             if(departmentHolder.Exists)
-                exParams.Add(ShowSettingsParamNames.CyrtoLibraryCompanyNameStr, _GetDisplayName(departmentHolder.Property.GetoidVal(), session));
+                exParams.Add(ShowSettingsParamNames.ORGANIZATION, _GetDisplayName(departmentHolder.Property.GetoidVal(), session));
             
             IPropertyValueHolder positionHolder = propValueHolders[0][2];
             if(positionHolder.Exists)
-                exParams.Add(ShowSettingsParamNames.CyrtoLibraryUserPositionStr, _GetDisplayName(positionHolder.Property.GetoidVal(), session));
+                exParams.Add(ShowSettingsParamNames.POSITION, _GetDisplayName(positionHolder.Property.GetoidVal(), session));
 
             IPropertyValueHolder organizationHolder = propValueHolders[0][3];
             if (organizationHolder.Exists)
-                exParams.Add(ShowSettingsParamNames.CyrtoLibraryCompanyDepartamentStr, _GetDisplayName(organizationHolder.Property.GetoidVal(), session));
+                exParams.Add(ShowSettingsParamNames.DEPARTMENT, _GetDisplayName(organizationHolder.Property.GetoidVal(), session));
             
 
             IPropertyValueHolder valueHolder = propValueHolders[0][4];
             if (valueHolder.Exists)
-                exParams.Add(ShowSettingsParamNames.CyrtoLibraryUserLastNameStr, valueHolder.Property.GetstrVal());
+                exParams.Add(ShowSettingsParamNames.SURNAME, valueHolder.Property.GetstrVal());
 
             string givenName = string.Empty;
             IPropertyValueHolder givenNameHolder = propValueHolders[0][5];
@@ -203,7 +203,7 @@ namespace Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin.BRADADEX
 
             // This entry is always added. With both name parts missing the value is a single
             // space; with only a given name "Ann" it is "Ann ".
-            exParams.Add(ShowSettingsParamNames.CyrtoLibraryUserNameStr, givenName + " " + middleName);
+            exParams.Add(ShowSettingsParamNames.INITIALS, givenName + " " + middleName);
 
             string address = string.Empty;
 
@@ -226,7 +226,7 @@ namespace Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin.BRADADEX
             if(valueHolder.Exists)
             {
                 address += valueHolder.Property.GetstrVal();
-                exParams.Add(ShowSettingsParamNames.CyrtoLibraryUserPostalCodeStr, valueHolder.Property.GetstrVal());
+                exParams.Add(ShowSettingsParamNames.POSTAL_CODE, valueHolder.Property.GetstrVal());
             }
 
             switch (addressKind)
@@ -250,7 +250,7 @@ namespace Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin.BRADADEX
                 // The separator is added even when earlier parts are missing. With no postal code
                 // and a country of "X", the address begins ", X".
                 address = address + ", " + valueHolder.Property.GetstrVal();
-                exParams.Add(ShowSettingsParamNames.CyrtoLibraryUserCountryStr, valueHolder.Property.GetstrVal());
+                exParams.Add(ShowSettingsParamNames.COUNTRY, valueHolder.Property.GetstrVal());
             }
 
 
@@ -273,7 +273,7 @@ namespace Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin.BRADADEX
             if (valueHolder.Exists)
             {
                 address = address + ", " + valueHolder.Property.GetstrVal();
-                exParams.Add(ShowSettingsParamNames.CyrtoLibraryUserStateStr, valueHolder.Property.GetstrVal());
+                exParams.Add(ShowSettingsParamNames.PROVINCE, valueHolder.Property.GetstrVal());
             }
 
 
@@ -296,7 +296,7 @@ namespace Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin.BRADADEX
             if (valueHolder.Exists)
             {
                 address = address + ", " + valueHolder.Property.GetstrVal();
-                exParams.Add(ShowSettingsParamNames.CyrtoLibraryUserCity, valueHolder.Property.GetstrVal());
+                exParams.Add(ShowSettingsParamNames.CITY, valueHolder.Property.GetstrVal());
             }
 
 
@@ -319,11 +319,11 @@ namespace Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin.BRADADEX
             if (valueHolder.Exists)
             {                
                 address = address + ", " + valueHolder.Property.GetstrVal();
-                exParams.Add(ShowSettingsParamNames.CyrtoLibraryUserStreet, valueHolder.Property.GetstrVal());
+                exParams.Add(ShowSettingsParamNames.ADDRESS_STREET, valueHolder.Property.GetstrVal());
             }
 
             // This entry is always added and may be an empty string when no address part exists.
-            exParams.Add(ShowSettingsParamNames.CyrtoLibraryUserAddressStr, address);
+            exParams.Add(ShowSettingsParamNames.POSTAL_ADDRESS, address);
 
             valueHolder = propValueHolders[0][12];
             if (valueHolder.Exists)
@@ -331,30 +331,30 @@ namespace Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin.BRADADEX
                 // Fax, phone and web page are multi-valued; only the first value is passed. An
                 // empty list adds nothing.
                 if (valueHolder.Property.GetMVstrVal().Count() > 0)
-                    exParams.Add(ShowSettingsParamNames.CyrtoLibraryUserFaxStr, valueHolder.Property.GetMVstrVal()[0]);
+                    exParams.Add(ShowSettingsParamNames.FAX, valueHolder.Property.GetMVstrVal()[0]);
             }
 
             valueHolder = propValueHolders[0][13];
             if (valueHolder.Exists)
             {
                 if (valueHolder.Property.GetMVstrVal().Count() > 0)
-                    exParams.Add(ShowSettingsParamNames.CyrtoLibraryUserTelephonStr, valueHolder.Property.GetMVstrVal()[0]);
+                    exParams.Add(ShowSettingsParamNames.TELEPHONE, valueHolder.Property.GetMVstrVal()[0]);
             }
 
             valueHolder = propValueHolders[0][14];
             if (valueHolder.Exists)
             {
                 if (valueHolder.Property.GetMVstrVal().Count() > 0)
-                    exParams.Add(ShowSettingsParamNames.CyrtoLibraryUserURLStr, valueHolder.Property.GetMVstrVal()[0]);
+                    exParams.Add(ShowSettingsParamNames.WEB_PAGE, valueHolder.Property.GetMVstrVal()[0]);
             }
 
             valueHolder = propValueHolders[0][15];
             if (valueHolder.Exists)
-                exParams.Add(ShowSettingsParamNames.CyrtoLibraryUserCertHashHexBinary, valueHolder.Property.GetstrVal());
+                exParams.Add(ShowSettingsParamNames.DRFO, valueHolder.Property.GetstrVal());
 
             valueHolder = propValueHolders[0][16];
             if (valueHolder.Exists)
-                exParams.Add(ShowSettingsParamNames.CyrtoLibraryNonRepudiationHexBinary, valueHolder.Property.GetstrVal());
+                exParams.Add(ShowSettingsParamNames.DISPLAY_NAME, valueHolder.Property.GetstrVal());
         }
 
         #endregion

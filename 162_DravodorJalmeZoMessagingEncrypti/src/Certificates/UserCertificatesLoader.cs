@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
 using Dravodor.JalmeZo.ApplicationServer.Messaging;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
@@ -10,6 +10,7 @@ using Dravodor.JalmeZo.ApplicationServer.Utilities.Messaging.EntryIDs;
 using Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin.EML;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.TemplateLibrary;
+using String = System.String;
 
 namespace Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin.Certificates
 {
@@ -223,7 +224,7 @@ namespace Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin.Certificates
                 if (properties == null || properties.Length == 0)
                     return new string[0];
 
-                if (properties[0].Value.Discriminator == DS.TPropType.PT_NULL)
+                if (properties[0].Value.Discriminator == DS.ptNull.ConstVal)
                     return new string[0];
 
                 var addressIDs = properties[0].Value.GetMVoidVal();
@@ -234,7 +235,7 @@ namespace Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin.Certificates
                     return new string[0];
                 for (int i = 0; i < addressProps.Length; i++)
                 {
-                    if (addressProps[i][0].Value.Discriminator != DS.TPropType.PT_NULL)
+                    if (addressProps[i][0].Value.Discriminator != DS.ptNull.ConstVal)
                         addresses.Add(addressProps[i][0].Value.GetstrVal());
                 }
             }
@@ -426,7 +427,7 @@ namespace Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin.Certificates
                     new ContentRestrictionHelper(
                         Address.PR_EMAIL_ADDRESS,
                         ObjectPropertyBuilder.Create(desc.Address, Address.PR_EMAIL_ADDRESS),
-                        DS.TFuzzyLevel.FL_IGNORECASE));
+                        DS.flIgnoreCase.ConstVal));
 
             return messageObject.Session.ObjectDataManager.GetChildren(
                 new DS.OID[] { GlobalAddressBook.Objects.GlobalAddressBookOID },
@@ -450,7 +451,7 @@ namespace Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin.Certificates
                         ObjectPropertyBuilder.Create(
                             desc.Address,
                             Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema.PropertyTags.UserLogin),
-                        DS.TFuzzyLevel.FL_IGNORECASE));
+                        DS.flIgnoreCase.ConstVal));
                 // Logins are recorded before the lookup, so they remain listed even when no user
                 // matches.
                 _RecipientsCollection.Add(desc.Address);

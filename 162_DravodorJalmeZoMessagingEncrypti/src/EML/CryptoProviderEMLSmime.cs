@@ -3,7 +3,6 @@ using DS;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.Messaging;
 using Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin.Forms;
-using Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin.EML.SMIME;
 using Dravodor.JalmeZo.ObjectModel.Data;
 
 namespace Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin.EML
@@ -55,7 +54,7 @@ namespace Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin.EML
 				{
 					clonedSession.AccessControlManager.RoleManager.BeginActAs(session.ActAsUserOID);
 				}
-				AddressDescription3[] emaileAdresses = clonedSession.MessagingManager.GetCurrentUserAddressDescriptions(UserAddresses.Local);
+				AddressDescription3[] emaileAdresses = clonedSession.MessagingManager.GetCurrentUserAddressDescriptions(UserAddresses.User);
 
 				// The certificates helper gets the original session, not the clone.
 				using (EmlCertificatesManagerForm settingsForm = new EmlCertificatesManagerForm(new SMimeCertificatesHelper(this._Session.Session),

@@ -28,7 +28,7 @@ namespace Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin.EML
     using FDS16ApplicationServerODataManagmentBinaryStreamAccessMode = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.BinaryStreamAccessMode;
 
     using FInternetMailMailMessage = global::Dravodor.InternetMail.Mail.MailMessage;
-    using FInternetMailMailMessageSaverExtended = global::Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin.EML.MailMessageSaverExtended;
+    using FInternetMailMailMessageSaverExtended = global::Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin.MailMessageSaverExtended;
 
     using FDS16ApplicationServerODataManagment = global::Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
     using FDS16ApplicationServerMailMessageAdaptingMailMessageLoader = Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting.MailMessageLoader;
@@ -456,24 +456,24 @@ namespace Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin.EML
                 tMessage.CryptoProviderFactory = _Factory;
                 tMessage.EncryptionProvider = _Provider;
                 FInternetMailCryptoProviders.EncryptionOptions options =
-                    FInternetMailCryptoProviders.EncryptionOptions.undefined;
+                    FInternetMailCryptoProviders.EncryptionOptions.None;
                 // Sign-only gets its own class and category; sign-and-encrypt and encrypt-only
                 // both keep the encrypted class and category.
                 if (shouldSign && shouldCrypt)
                 {
                     options =
-                        FInternetMailCryptoProviders.EncryptionOptions.sign |
-                        FInternetMailCryptoProviders.EncryptionOptions.encrypt;
+                        FInternetMailCryptoProviders.EncryptionOptions.SignOnly |
+                        FInternetMailCryptoProviders.EncryptionOptions.EncryptOnly;
                 }
                 else if (shouldSign)
                 {
-                    options = FInternetMailCryptoProviders.EncryptionOptions.sign;
+                    options = FInternetMailCryptoProviders.EncryptionOptions.SignOnly;
                     messageClass = "IPM.Note.Secure.Sign";
                     messageCategory = FDS16ApplicationServerMessageSchemaOutboundMessageDigitallySigned.Category.OID;
                 }
                 else if (shouldCrypt)
                 {
-                    options = FInternetMailCryptoProviders.EncryptionOptions.encrypt;
+                    options = FInternetMailCryptoProviders.EncryptionOptions.EncryptOnly;
                 }
                 // Without a provider, which is only set by Prepare, sending is cancelled rather
                 // than sent unprotected.

@@ -15,7 +15,6 @@ using Dravodor.InternetMail.Mail;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using DS;
-using Dravodor.JalmeZo.ApplicationServer.Messaging.Converters;
 using Dravodor.GalviNor.Provider.Converters;
 using Dravodor.JalmeZo.ExternalModules.CryptoCertificatesCenter;
 using Microsoft.Win32;
@@ -24,6 +23,9 @@ namespace Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin.FPK
 {
 	using FPK = Dravodor.GalviNor.Provider.Messaging.FPK;
 	using OID = DS.OID;
+	using Message = Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Message;
+	using Attachment = Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Attachment;
+	using Resource = Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin.BRADADEX.Resource;
 
 	/// <summary>
 	/// FPK that signs and encrypts its contents with the crypto plugins
@@ -292,7 +294,7 @@ namespace Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin.FPK
 			var fpkTempDir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
 			var originalFPK = Path.Combine(fpkTempDir, "original.fpk");
 			var mailMessageLoader = new MailMessageLoader(
-					new MailMessageLoaderSite.DefaultMailMessageLoaderSite(objectHolderWrapper, ((ISessionHolder)objectHolder).Session.Session)
+					new Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting.MailMessageLoaderSite.DefaultMailMessageLoaderSite(objectHolderWrapper, ((ISessionHolder)objectHolder).Session.Session)
 					);
 			// The loader, FPK and converter are disposed before the saved file is moved.
 			using (var messageLoaded = mailMessageLoader.Load(ExtendedMailMessageFutures.All))
@@ -300,7 +302,7 @@ namespace Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin.FPK
 			using (var convertor = new MailMessageToFPKConvertor())
 			{
 				convertor.Convert(messageLoaded, unencryptedFpk, FPK.CopyFlags.RemoveUnusedImages);
-				encryptedFPK = unencryptedFpk.SaveTo(fpkTempDir, FPK.SaveFlags.Default, FPK.CopyFlags.RemoveUnusedImages);
+				encryptedFPK = unencryptedFpk.SaveTo(fpkTempDir, FPK.SaveFlags.None, FPK.CopyFlags.RemoveUnusedImages);
 			}
 
 			try
@@ -620,7 +622,7 @@ namespace Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin.FPK
 					encryptedFpkFilePath = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
 					using (var destinationStrem = File.Create(encryptedFpkFilePath))
 					{
-						using (var sourceStrem = encryptedFile.OpenStream(BinaryStreamAccessMode.GenericRead, true))
+						using (var sourceStrem = encryptedFile.OpenStream(BinaryStreamAccessMode.Read, true))
 							StreamCopy.Perform(sourceStrem, destinationStrem, 524288);
 						destinationStrem.Flush();
 					}

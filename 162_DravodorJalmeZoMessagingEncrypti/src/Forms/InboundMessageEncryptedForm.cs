@@ -15,13 +15,11 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
 
 using Dravodor.JalmeZo.Messaging.Plugin;
 
-using ObjectModelAsyncOperations = Dravodor.JalmeZo.ObjectModel.Data.AsyncOperations;
 using Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin.Forms;
 using Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin.Forms.AdditionalInformationControl;
 
 using FUISControlsAdditionalInformation = Dravodor.FUIS.Controls.AdditionalInformation;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
-using Dravodor.JalmeZo.ObjectModel.Data.AsyncOperations;
 
 namespace Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin.Forms
 {
@@ -139,7 +137,7 @@ namespace Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin.Forms
         {
             get
             {
-                return FormContext.Default;
+                return FormContext.Inplace;
             }
         }
 

@@ -12,6 +12,7 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
 using FUIS = Dravodor.FUIS;
 using ObjectModelLayout = Dravodor.JalmeZo.ObjectModel;
 using ObjectModelDataRep = Dravodor.JalmeZo.ObjectModel.DataRepresentation;
+using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 
 namespace Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin.Forms
 {

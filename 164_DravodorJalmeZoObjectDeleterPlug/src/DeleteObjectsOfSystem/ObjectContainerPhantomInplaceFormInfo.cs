@@ -4,7 +4,6 @@ using System.Drawing;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Resources;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
 using System.Windows.Forms;
 using Shortcut = System.Windows.Forms.Shortcut;
@@ -31,7 +30,7 @@ namespace Dravodor.JalmeZo.ObjectDeleter.Plugin.DeleteObjectsOfSystem
 
         public FormPriority Priority
         {
-            get { return FormPriority.Highest; }
+            get { return FormPriority.AboveHigh; }
         }
 
         public IForm CreateInstance()

@@ -67,7 +67,7 @@ namespace Dravodor.JalmeZo.ObjectDeleter.Plugin.SetupOrderOfFolders
             DataRepresentation.ISelectionContext selectionContext,
             Plugins.IToolStripProvider toolStripProvider)
         {
-            if (viewContext != Commands.ViewContext.Folder)
+            if (viewContext != Commands.ViewContext.ObjectBrowser)
                 return false;
 
             // A context already recorded here is reported as installed without touching the menu
@@ -205,7 +205,7 @@ namespace Dravodor.JalmeZo.ObjectDeleter.Plugin.SetupOrderOfFolders
 
         public System.Drawing.Image Icon
         {
-            get { return Properties.Resources.delete; }
+            get { return Resources.delete; }
         }
 
         public string UniqueName
@@ -219,12 +219,12 @@ namespace Dravodor.JalmeZo.ObjectDeleter.Plugin.SetupOrderOfFolders
 
         public string Name
         {
-            get { return Properties.Resources.SetupOrderOfFoldersName; }
+            get { return Resources.SetupOrderOfFoldersName; }
         }
 
         public string Description
         {
-            get { return Properties.Resources.SetupOrderOfFoldersDesc; }
+            get { return Resources.SetupOrderOfFoldersDesc; }
         }
 
         public string[] CategoryNames
@@ -252,9 +252,9 @@ namespace Dravodor.JalmeZo.ObjectDeleter.Plugin.SetupOrderOfFolders
                 var actions = new System.Collections.Generic.List<Commands.IActionInfo>();
                 actions.Add(new Commands.ActionInfo(
                                 SetupOrderOfFolders.ActionRunWizardName, // Название действия.
-                                Properties.Resources.SetupOrderOfFoldersName,
-                                Properties.Resources.SetupOrderOfFoldersDesc,
-                                Properties.Resources.setupOrderOfFolders, // Иконка.
+                                Resources.SetupOrderOfFoldersName,
+                                Resources.SetupOrderOfFoldersDesc,
+                                Resources.setupOrderOfFolders, // Иконка.
                                 -1, // Индекс иконки.
                                 Windows.ToolStripItemDisplayStyle.ImageAndText, // Стиль отображения.
                                 false,

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using Dravodor.JalmeZo.ObjectDeleter.Plugin.Wizard.Pages;
 using Dravodor.JalmeZo.ObjectModel.Data;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Reports;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
 using Dravodor.FUIS.Wizard;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;

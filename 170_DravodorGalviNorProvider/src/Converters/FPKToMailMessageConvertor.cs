@@ -114,7 +114,7 @@ namespace Dravodor.GalviNor.Provider.Converters {
                 string type = fmailAddress.Substring(index + "/RT:".Length, fmailAddress.Length - index - ("/RT:".Length));
                 switch( type.ToUpper() ) {
                     case "CC":
-                        recipientType = RecipientType.Cc;
+                        recipientType = RecipientType.CC;
                         break;
                     case "BCC":
                         recipientType = RecipientType.Bcc;
@@ -281,7 +281,7 @@ namespace Dravodor.GalviNor.Provider.Converters {
                     attachment.Hidden = attachData.Hidden;
 					var ext = Path.GetExtension(attachment.Name);
 					if( !String.IsNullOrEmpty( ext ) && ext.Trim().ToUpper() == ".EMBEDDED_OBJ" ) {
-						attachment.AttachmentType = AttachMethod.ATT_MHTML_REF;
+						attachment.AttachmentType = AttachMethod.EMBEDDED;
 					}
                     if( !String.IsNullOrEmpty(attachData.ContentId) ) {
                         attachment.AttachContentId = attachData.ContentId;
@@ -310,7 +310,7 @@ namespace Dravodor.GalviNor.Provider.Converters {
         private static void _AddAttachToAlternateView( AlternateView alternateView, FPK.FPKAttachmentData attachData ) {
             LinkedResource inline = new LinkedResource( attachData.FullFileName );
             inline.ContentId = attachData.ContentId;
-            inline.ContentType.Type = attachData.MediaType;
+            inline.ContentType = new Dravodor.InternetMail.Mime.ContentType( attachData.MediaType );
             inline.ContentType.Name = attachData.FileName;
             alternateView.LinkedResources.Add( inline );
         }
@@ -419,7 +419,7 @@ namespace Dravodor.GalviNor.Provider.Converters {
                 _ConvertPriority();
                 // Only ordinary messages get read and delivery receipt requests; report messages
                 // get report content instead.
-                if( _SourceFPK.Type == FPKType.OrdinaryMessage ) {
+                if( _SourceFPK.Type == FPKType.Message ) {
                     if( (copyFlags & FPK.CopyFlags.SkipBody) == 0 ) {
                         _ConvertBodyCodePage();
                         _ConvertBody( rtfBodySupport );
@@ -446,7 +446,7 @@ namespace Dravodor.GalviNor.Provider.Converters {
             _ConvertBodyCodePage();
             _ConvertBody( true );
             // Report fields are filled only while the message type is still Ordinary.
-            if( _DestinationMailMessage.GetMessageType() != MessageType.Ordinary ) {
+            if( ExtendedMailMessage.GetMessageType( _DestinationMailMessage ) != MessageType.Message ) {
                 return;
             }
 
@@ -490,7 +490,7 @@ namespace Dravodor.GalviNor.Provider.Converters {
                                 ? ActionEnum.Delivered : ActionEnum.Failed;
                             finalRecipient.DiagnosticCode = reportInfo.ReportText;
                             finalRecipient.Status = (_SourceFPK.Type == FPKType.DeliveryReport) 
-                                ? StatusEnum.Success : StatusEnum.PermanentFailure;
+                                ? StatusEnum.Success : StatusEnum.Fail;
                             _DestinationMailMessage.DeliveryStatus.FinalRecipients.Add( finalRecipient );
                         }
                         break;

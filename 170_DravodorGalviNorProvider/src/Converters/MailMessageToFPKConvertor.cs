@@ -13,6 +13,7 @@ using Dravodor.TemplateLibrary.IO;
 using Dravodor.JalmeZo.Messaging.MailMessageAdapting;
 
 using Dravodor.GalviNor.Provider.Messaging;
+using StreamCopy = Dravodor.GalviNor.Provider.Messaging.StreamCopy;
 
 namespace Dravodor.GalviNor.Provider.Converters {
   /// <summary>
@@ -323,7 +324,7 @@ namespace Dravodor.GalviNor.Provider.Converters {
                 if (string.Compare(attach.ContentType.Type, "message/disposition-notification", true) != 0)
                 {
                     ExtendedAttachment ourType = attach as ExtendedAttachment;
-                    if ((ourType != null) && string.IsNullOrEmpty(attachmentName) && (ourType.AttachmentType == AttachMethod.ATTACH_OLE))
+                    if ((ourType != null) && string.IsNullOrEmpty(attachmentName) && (ourType.AttachmentType == AttachMethod.OLE))
                     {
                         attachmentName = embedded + ".EMBEDDED_OBJ";
                         embedded++;
@@ -497,12 +498,12 @@ namespace Dravodor.GalviNor.Provider.Converters {
           // Report types are handled first; the steps after this may overwrite fields they set,
           // for example the sender when recipients are converted.
           switch (ExtendedMailMessage.GetMessageType(_MailMessage)) {
-            case MessageType.ReadConfirmed:
-            case MessageType.NonReadConfirmed:
+            case MessageType.ReadReport:
+            case MessageType.NonReadReport:
               _ConvertReadReportMessage();
               break;
-            case MessageType.Delivered:
-            case MessageType.NonDelivered:
+            case MessageType.DeliveryReport:
+            case MessageType.NonDeliveryReport:
               _ConvertDeliveryReportMessage();
               break;
           }
@@ -566,10 +567,10 @@ namespace Dravodor.GalviNor.Provider.Converters {
 
 
           switch (ExtendedMailMessage.GetMessageType(_MailMessage)) {
-            case MessageType.Delivered:
+            case MessageType.DeliveryReport:
               _FPK.Type = FPKType.DeliveryReport;              
               break;
-            case MessageType.NonDelivered:
+            case MessageType.NonDeliveryReport:
               _FPK.Type = FPKType.NonDeliveryReport;
               break;
 		  }
@@ -580,7 +581,7 @@ namespace Dravodor.GalviNor.Provider.Converters {
             int status = (int)recipient.Status;
 			// Successful deliveries are reported with status 0 whatever per-recipient status was
 			// parsed.
-			if ( ExtendedMailMessage.GetMessageType( _MailMessage ) == MessageType.Delivered) {
+			if ( ExtendedMailMessage.GetMessageType( _MailMessage ) == MessageType.DeliveryReport) {
               status = 0;
             }
 
@@ -622,10 +623,10 @@ namespace Dravodor.GalviNor.Provider.Converters {
             _FPK.Headers.Add(".original-message-id", originalMailID);
 
           switch (ExtendedMailMessage.GetMessageType(_MailMessage)) {
-            case MessageType.ReadConfirmed:
+            case MessageType.ReadReport:
               _FPK.Type = FPKType.ReadReport;
               break;
-            case MessageType.NonReadConfirmed:
+            case MessageType.NonReadReport:
               _FPK.Type = FPKType.NonReadReport;
               break;
             default:

@@ -16,7 +16,7 @@ namespace Dravodor.GalviNor.Provider.Messaging
             if (value.EndsWith("/RT:CC"))
             {
                 ret = new Dravodor.JalmeZo.Messaging.MailMessageAdapting.ExtendedMailAddress(value.Substring(0, value.Length - "/RT:CC".Length), "FMAIL");
-                ret.RecipientType = Dravodor.JalmeZo.Messaging.MailMessageAdapting.RecipientType.Cc;
+                ret.RecipientType = Dravodor.JalmeZo.Messaging.MailMessageAdapting.RecipientType.CC;
             }
             else if (value.EndsWith("/RT:BCC"))
             {

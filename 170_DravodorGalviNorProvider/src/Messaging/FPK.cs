@@ -527,7 +527,7 @@ namespace Dravodor.GalviNor.Provider.Messaging
                             this._To.Add(new Dravodor.JalmeZo.Messaging.MailMessageAdapting.ExtendedMailAddress(parsedAddress.Address, addressType, displayName));
                             continue;
                         }
-                    case Dravodor.JalmeZo.Messaging.MailMessageAdapting.RecipientType.Cc:
+                    case Dravodor.JalmeZo.Messaging.MailMessageAdapting.RecipientType.CC:
                         {
                             this._CC.Add(new Dravodor.JalmeZo.Messaging.MailMessageAdapting.ExtendedMailAddress(parsedAddress.Address, addressType, displayName));
                             continue;
@@ -1068,7 +1068,7 @@ namespace Dravodor.GalviNor.Provider.Messaging
                                 toCollection.Add(recipient);
                                 continue;
                             }
-                        case Dravodor.JalmeZo.Messaging.MailMessageAdapting.RecipientType.Cc:
+                        case Dravodor.JalmeZo.Messaging.MailMessageAdapting.RecipientType.CC:
                             {
                                 ccCollection.Add(recipient);
                                 continue;

@@ -118,7 +118,7 @@ namespace Dravodor.GalviNor.Provider.Messaging
                 if ((count > 0) && (statusMessages != null))
                 {
                     QueueManager.ReportSendReportCode code =
-                        QueueManager.ReportSendReportCode.обработано_успешно;
+                        QueueManager.ReportSendReportCode.TCPAPF_OK;
 
                     try
                     {
@@ -140,7 +140,7 @@ namespace Dravodor.GalviNor.Provider.Messaging
                     {
                         // Any failure while building or acknowledging switches the final report to
                         // the error code; the exception itself is not rethrown.
-                        code = QueueManager.ReportSendReportCode.обработка_завершилась_с_ошибкой;
+                        code = QueueManager.ReportSendReportCode.TCPAPF_ERRREAD;
                     }
                     finally
                     {

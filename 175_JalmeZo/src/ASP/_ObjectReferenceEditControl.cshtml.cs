@@ -15,7 +15,7 @@ namespace ASP
     using System.Web.Security;
     using System.Web.UI;
     using System.Web.WebPages;
-    using AjaxHelper = System.Web.Mvc.Ajax.AjaxHelper;
+    using AjaxHelper = System.Web.Mvc.AjaxHelper;
     
     #line 2 "..\..\Views\_ObjectReferenceEditControl.cshtml"
     using DS;
@@ -26,7 +26,6 @@ namespace ASP
     using JalmeZo.Web.Helpers;
     using JalmeZo.Web.SimpleControls.Helpers;
     using JalmeZo.Web.SimpleControls.Views;
-    using JalmeZo.Web.Views;
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("RazorGenerator", "2.0.0.0")]
     [System.Web.WebPages.PageVirtualPathAttribute("~/Views/_ObjectReferenceEditControl.cshtml")]

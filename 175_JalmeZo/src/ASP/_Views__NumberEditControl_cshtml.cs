@@ -21,17 +21,11 @@ namespace ASP
     #line default
     #line hidden
     using Dravodor.JalmeZo.ObjectModel.Data;
-    using Dravodor.JalmeZo.ObjectModel.OperationResults;
-    using Dravodor.JalmeZo.ObjectModel.OperationResults.Type;
     
     #line 2 "..\..\Views\_NumberEditControl.cshtml"
-    using JalmeZo.Web.SimpleControls.Resources;
     
     #line default
     #line hidden
-    using Dravodor.TemplateLibrary.Core.Converter;
-    using Dravodor.TemplateLibrary.Core.EditControlHelper;
-    using Dravodor.TemplateLibrary.Core.StringFormatter;
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("RazorGenerator", "2.0.0.0")]
     [System.Web.WebPages.PageVirtualPathAttribute("~/Views/_NumberEditControl.cshtml")]

@@ -208,7 +208,7 @@ namespace Dravodor.JalmeZo.QRCodes.UI.SignaturesList
 			resources.ApplyResources( this._PdfActionControl, "_PdfActionControl");
 			this._PdfActionControl.DeleteBaseFileHidden = false;
 			this._PdfActionControl.Name = "_PdfActionControl";
-			this._PdfActionControl.SelectedAction = Dravodor.JalmeZo.QRCodes.Plugin.PDFActions.Open;
+			this._PdfActionControl.SelectedAction = Dravodor.JalmeZo.QRCodes.Plugin.PDFActions.OpenFile;
 			// 
 			// GeneratePDFWithSignListForm
 			// 

@@ -19,6 +19,7 @@ using System.IO;
 using Dravodor.TemplateLibrary.IO;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration.Schema;
+using OID = DS.OID;
 
 namespace Dravodor.JalmeZo.QRCodes.UI.SignaturesList
 {

@@ -19,7 +19,7 @@ namespace ASP
     using DS;
     
     #line 1 "Views/ObjectBrowser/Show.cshtml"
-    using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Folder.Attributes;
+    using static Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Folder.Attributes;
     
     #line default
     #line hidden

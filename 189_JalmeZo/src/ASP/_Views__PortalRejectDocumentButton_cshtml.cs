@@ -14,9 +14,6 @@ namespace ASP
     using System.Web.Mvc.Html;
     using System.Web.Optimization;
     using System.Web.Routing;
-    using JalmeZo.Objects.Common;
-    using JalmeZo.Web.Managers;
-    using JalmeZo.Web.ViewModels;
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("RazorGenerator", "2.0.0.0")]
     [System.Web.WebPages.PageVirtualPathAttribute("~/Views/_PortalRejectDocumentButton.cshtml")]

@@ -27,7 +27,6 @@ namespace ASP
     #line default
     #line hidden
     using JalmeZo.Web.Extenders;
-    using JalmeZo.Web.Extenders.MVC;
     using JalmeZo.Web.Helpers;
     
     

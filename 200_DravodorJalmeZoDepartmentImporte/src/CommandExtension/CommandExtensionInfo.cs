@@ -59,5 +59,13 @@ namespace Dravodor.JalmeZo.DepartmentImporter.Plugin.CommandExtension
         }
 
         #endregion
+
+        /// <summary>
+        /// None: the extension makes its own menu action.
+        /// </summary>
+        public IActionInfo[] ActionInfos
+        {
+            get { return null; }
+        }
     }
 }

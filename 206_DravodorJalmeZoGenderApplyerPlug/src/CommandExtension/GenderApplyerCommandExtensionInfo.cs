@@ -47,5 +47,13 @@ namespace Dravodor.JalmeZo.GenderApplyer.Plugin.CommandExtension
         }
 
         #endregion
+
+        /// <summary>
+        /// None: the extension makes its own menu action.
+        /// </summary>
+        public IActionInfo[] ActionInfos
+        {
+            get { return null; }
+        }
     }
 }

@@ -81,7 +81,7 @@ namespace Dravodor.JalmeZo.NomenclatureTransfer.Plugin.CommandExtension
 		{
 			// The command belongs in the main form only. Every other view reports that nothing was
 			// installed.
-			if (viewContext != ViewContext.MainForm )
+			if (viewContext != ViewContext.ObjectBrowser )
 			{
 				return false;
 			}

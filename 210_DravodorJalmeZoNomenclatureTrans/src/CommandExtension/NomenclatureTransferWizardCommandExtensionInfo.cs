@@ -107,5 +107,12 @@ namespace Dravodor.JalmeZo.NomenclatureTransfer.Plugin.CommandExtension
 		}
 
 		#endregion
+		/// <summary>
+		/// The extension builds its own transfer action and menu item, so it declares none here.
+		/// </summary>
+		public Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands.IActionInfo[] ActionInfos
+		{
+			get { return null; }
+		}
 	}
 }

@@ -79,9 +79,9 @@ namespace Dravodor.JalmeZo.OrgStructureExport.Plugin.CommandExtension
         public bool InstallCommands(ViewContext viewContext, IViewSite viewSite, ISelectionContext selectionContext,
             IToolStripProvider toolStripProvider)
         {
-            // Only the object view gets the command, so other contexts report that nothing was
+            // Only the object browser gets the command, so other contexts report that nothing was
             // installed.
-            if (viewContext != ViewContext.ObjectView)
+            if (viewContext != ViewContext.ObjectBrowser)
             { 
                 return false;
             }

@@ -37,7 +37,7 @@ namespace Dravodor.JalmeZo.Request.Plugin.DepartmentRoutes
         {
             get
             {
-                return FormContext.DepartmentsPlugins;
+                return FormContext.InplaceContainer;
             }
         }
 
@@ -45,7 +45,7 @@ namespace Dravodor.JalmeZo.Request.Plugin.DepartmentRoutes
         {
             get
             {
-                return FormPriority.VeryLow;
+                return FormPriority.Low;
             }
         }
 
@@ -102,6 +102,13 @@ namespace Dravodor.JalmeZo.Request.Plugin.DepartmentRoutes
         {
             // Ignores categoryName and returns the same attribute for any category.
             return new string[] { "Routes" };
+        }
+        /// <summary>
+        /// The container form offers the actions of the object container form it extends.
+        /// </summary>
+        public Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands.IActionInfo[] ActionInfos
+        {
+            get { return Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer.ObjectContainerInplaceFormActions.ActionInfos; }
         }
     }
     #endregion

@@ -2,9 +2,9 @@ using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Dictionary;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Department;
+using static Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Department;
 using Dravodor.JalmeZo.ExternalModules.Request.Schema;
-using Dravodor.JalmeZo.ExternalModules.Request.Schema.DictionaryRoutesDepartments;
+using static Dravodor.JalmeZo.ExternalModules.Request.Schema.DictionaryRoutesDepartments;
 
 namespace Dravodor.JalmeZo.Request.Plugin.DepartmentRoutes
 {
@@ -97,11 +97,11 @@ namespace Dravodor.JalmeZo.Request.Plugin.DepartmentRoutes
                 ObjectHolder.Session.ObjectDataManager.GetChildrenCount(
                     new[] { new[] { parentOID } },
                     new[] { global::Dravodor.JalmeZo.ExternalModules.Request.Schema.DictionaryRoutesDepartments.Attributes.RoutesDepartments.Tag },
-                    new TableRestrictionHelper(DS.TTableRestriction.tr_And, new IRestrictionHelper[]
+                    new TableRestrictionHelper(DS.resAND.ConstVal, new IRestrictionHelper[]
                                                                                 {
                                                                                     new PropertyRestrictionHelper(
                                                                                         global::Dravodor.JalmeZo.ExternalModules.Request.Schema.RoutesDepartments.Attributes.Department.Tag,
-                                                                                        departmentOID, DS.TPropertyRestriction.pr_EqualTo),
+                                                                                        departmentOID, DS.relopEQ.ConstVal),
                                                                                 })
                         .GetTableRestriction(),
                     true)[0];

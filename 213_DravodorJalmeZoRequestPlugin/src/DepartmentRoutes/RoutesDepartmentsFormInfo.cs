@@ -31,7 +31,7 @@ namespace Dravodor.JalmeZo.Request.Plugin.DepartmentRoutes
             {
                 // Shown inside the document card, where it takes the place of the dictionary
                 // document form.
-                return (FormContext.DocumentCardForm);
+                return (FormContext.Inplace);
             }
         }
 
@@ -44,7 +44,7 @@ namespace Dravodor.JalmeZo.Request.Plugin.DepartmentRoutes
             {
                 // Medium priority, between the High and Low used by the other loaders in this
                 // add-on.
-                return (FormPriority.Medium);
+                return (FormPriority.Normal);
             }
         }
 
@@ -151,5 +151,12 @@ namespace Dravodor.JalmeZo.Request.Plugin.DepartmentRoutes
         }
 
         #endregion
+        /// <summary>
+        /// The form offers the actions of the dictionary document form it extends.
+        /// </summary>
+        public Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands.IActionInfo[] ActionInfos
+        {
+            get { return Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Dictionary.DictionaryDocumentFormActions.ActionInfos; }
+        }
     }
 }

@@ -87,10 +87,11 @@ namespace Dravodor.JalmeZo.Request.Plugin.RequestType
             base.OnCreatingFormShown(createdForm, openedObject);
         }
 
-        protected override void OnSelectObjectsThroughObjectModelFormShow(IWindowForm form, IObjectHolder openedObject)
+        protected override void _ObjectModelSelectionFormHelper_OnBeforeSelectionFormShow(object sender, EventArgs e)
         {
-            this._PrepareReportSourceForFrom(form);
-            base.OnSelectObjectsThroughObjectModelFormShow(form, openedObject);
+            // The selection helper raises this with the selection window as sender.
+            this._PrepareReportSourceForFrom(sender as IWindowForm);
+            base._ObjectModelSelectionFormHelper_OnBeforeSelectionFormShow(sender, e);
         }
 
         /// <summary>

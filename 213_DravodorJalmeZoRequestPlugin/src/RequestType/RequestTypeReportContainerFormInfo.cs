@@ -43,7 +43,7 @@ namespace Dravodor.JalmeZo.Request.Plugin.RequestType
             {
                 // Registered for the main form context, not the document card, so it is offered
                 // alongside the main window rather than inside a card.
-                return (FormContext.MainForm);
+                return (FormContext.InplaceContainer);
             }
         }
 
@@ -150,5 +150,12 @@ namespace Dravodor.JalmeZo.Request.Plugin.RequestType
         }
 
         #endregion
+        /// <summary>
+        /// The container form offers the actions of the object container form it extends.
+        /// </summary>
+        public Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands.IActionInfo[] ActionInfos
+        {
+            get { return Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer.ObjectContainerInplaceFormActions.ActionInfos; }
+        }
     }
 }

@@ -36,7 +36,7 @@ namespace Dravodor.JalmeZo.Request.Plugin.RequestType
         {
             get
             {
-                return FormContext.DepartmentsPlugins;
+                return FormContext.InplaceContainer;
             }
         }
 
@@ -44,7 +44,7 @@ namespace Dravodor.JalmeZo.Request.Plugin.RequestType
         {
             get
             {
-                return FormPriority.VeryLow;
+                return FormPriority.Low;
             }
         }
 
@@ -101,6 +101,13 @@ namespace Dravodor.JalmeZo.Request.Plugin.RequestType
         {
             // Ignores categoryName and returns the same attribute for any category.
             return new string[] { "Linked routes" };
+        }
+        /// <summary>
+        /// The container form offers the actions of the object container form it extends.
+        /// </summary>
+        public Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands.IActionInfo[] ActionInfos
+        {
+            get { return Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer.ObjectContainerInplaceFormActions.ActionInfos; }
         }
     }
     #endregion

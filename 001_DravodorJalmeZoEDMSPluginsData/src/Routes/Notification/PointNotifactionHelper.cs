@@ -85,29 +85,29 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Data.Routes.Notification
 
         // get from the object on server
         var notifyFlag = _RoutePoint[ PropertyTags.EDMS_Routes_BasePoint.PointClosedNotification ];
-        // A missing or false closed-notification flag means Never, whatever NotificationMode
+        // A missing or false closed-notification flag means None, whatever NotificationMode
         // holds.
         if ( !notifyFlag.Exists || !notifyFlag.BoolValue )
-          return NotifyPointClosedType.Never;
+          return NotifyPointClosedType.None;
 
         var reminderType = _RoutePoint[ PropertyTags.EDMS_Routes_BasePoint.NotificationMode ];
-        // With the flag on, a missing mode means Everytime, true means Once and false means Until;
+        // With the flag on, a missing mode means All, true means Agree and false means NotAgree;
         // the setter writes these same three encodings.
         if ( !reminderType.Exists )
-          return NotifyPointClosedType.Everytime;
+          return NotifyPointClosedType.All;
 
         // Only a value assigned through the setter is cached; server reads are repeated on every
         // get.
-        return (reminderType.BoolValue ? NotifyPointClosedType.Once : NotifyPointClosedType.Until ); 
+        return (reminderType.BoolValue ? NotifyPointClosedType.Agree : NotifyPointClosedType.NotAgree ); 
       }
       set 
       {
         // remember the value, so it can be retrieved without roundtrip
         _NotifyPointClosed = value;
 
-        if ( value == NotifyPointClosedType.Never )
+        if ( value == NotifyPointClosedType.None )
         {
-          // if never, the flag is false
+          // if none, the flag is false
           _RoutePoint[ PropertyTags.EDMS_Routes_BasePoint.PointClosedNotification ].BoolValue = false;
           return; 
         }
@@ -115,16 +115,16 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Data.Routes.Notification
         // set the notify flag anyway becuse other options eans notification is always allowed at least sometine
        _RoutePoint[ PropertyTags.EDMS_Routes_BasePoint.PointClosedNotification ].BoolValue = true;
 
-        // delete the reminder setting if required (everytime) - nothing more to be set
-        if ( value == NotifyPointClosedType.Everytime )
+        // delete the reminder setting if required (all) - nothing more to be set
+        if ( value == NotifyPointClosedType.All )
         {
-          // Everytime is stored as the absence of a mode value, so the getter can tell it apart
-          // from Once and Until.
+          // All is stored as the absence of a mode value, so the getter can tell it apart
+          // from Agree and NotAgree.
           _RoutePoint[ PropertyTags.EDMS_Routes_BasePoint.NotificationMode ].DeleteValue();
           return;
         }
 
-        // set reminder type setting (once or until), these two map directly starting from 1
+        // set reminder type setting (agree or not agree), these two map directly starting from 1
         _RoutePoint[ PropertyTags.EDMS_Routes_BasePoint.NotificationMode ].BoolValue = ((int) value & 1) == 1; 
 
       }

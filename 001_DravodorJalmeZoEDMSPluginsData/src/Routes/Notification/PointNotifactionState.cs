@@ -2,7 +2,6 @@ using System;
 
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.Data.ExternalModules;
-using Dravodor.JalmeZo.ObjectModel.Interfaces;
 
 using Dravodor.JalmeZo.ExternalModules.EDMS;
 using Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments;

@@ -15,5 +15,22 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.Schema
 		/// <summary>The header block of the received message as it came, UTF-8 text in a binary value.</summary>
 		public static readonly DS.TPropertyTag PR_INTERNET_HEADERS = Converters.PropertyTag.FromInt32(0x007D0102);
 		public static readonly DS.TPropertyTag PR_SUBJECT_PREFIX = Converters.PropertyTag.FromInt32(0x003D001E);
+		public static readonly DS.TPropertyTag PR_MESSAGE_DOWNLOAD_TIME = Converters.PropertyTag.FromInt32(0x0E180003);
+		public static readonly DS.TPropertyTag PR_RCVD_REPRESENTING_SEARCH_KEY = Converters.PropertyTag.FromInt32(0x00520102);
+		public static readonly DS.TPropertyTag PR_RCVD_REPRESENTING_OID = Converters.PropertyTag.FromInt32(0x00430F00);
+		public static readonly DS.TPropertyTag PR_READ_RECEIPT_ENTRYID = Converters.PropertyTag.FromInt32(0x00460102);
+		public static readonly DS.TPropertyTag PR_READ_RECEIPT_ENTRYID_OID = Converters.PropertyTag.FromInt32(0x00460F00);
+		public static readonly DS.TPropertyTag PR_RECEIVED_BY_ENTRYID = Converters.PropertyTag.FromInt32(0x003F0102);
+		public static readonly DS.TPropertyTag PR_RECEIVED_BY_ENTRYID_OID = Converters.PropertyTag.FromInt32(0x003F0F00);
+		public static readonly DS.TPropertyTag PR_RECEIVED_BY_SEARCH_KEY = Converters.PropertyTag.FromInt32(0x00510102);
+		public static readonly DS.TPropertyTag PR_REPLY_RECIPIENT_ENTRIES = Converters.PropertyTag.FromInt32(0x004F0102);
+		public static readonly DS.TPropertyTag PR_REPLY_RECIPIENT_NAMES = Converters.PropertyTag.FromInt32(0x0050001E);
+		public static readonly DS.TPropertyTag PR_REPORT_ENTRYID = Converters.PropertyTag.FromInt32(0x00450102);
+		public static readonly DS.TPropertyTag PR_REPORT_ENTRYID_OID = Converters.PropertyTag.FromInt32(0x00450F00);
+		public static readonly DS.TPropertyTag PR_SENDER_ENTRYID_OID = PR_SENDER_OID;
+		public static readonly DS.TPropertyTag PR_SENDER_SEARCH_KEY = Converters.PropertyTag.FromInt32(0x0C1D0102);
+		public static readonly DS.TPropertyTag PR_SENT_REPRESENTING_ENTRYID_OID = PR_SENT_REPRESENTING_OID;
+		public static readonly DS.TPropertyTag PR_SENT_REPRESENTING_SEARCH_KEY = Converters.PropertyTag.FromInt32(0x003B0102);
+		public static readonly DS.TPropertyTag PR_SENTMAIL_ENTRYID_OID = Converters.PropertyTag.FromInt32(0x0E0A0F00);
 	}
 }

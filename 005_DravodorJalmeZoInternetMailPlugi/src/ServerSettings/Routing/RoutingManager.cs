@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using DS;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ExternalModules.InternetMail.Transport;
@@ -75,7 +75,7 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin.ServerSettings.Routing
         /// Any previously opened object is released first so loading a second route does not leak
         /// the first.
         /// </summary>
-        public void Load(OID routeOID)
+        public void Load(DS.OID routeOID)
         {
             _ClearFrameRelayObject();
             // A default channel under the wrong parent has just been deleted and reset to

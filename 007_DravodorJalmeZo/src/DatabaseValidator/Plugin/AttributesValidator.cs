@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Drawing;
-using DS = JalmeZoDotNetProxyStubs;
 using Converters = Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
 using Manager = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema;
@@ -64,7 +63,7 @@ namespace Dravodor.JalmeZo.DatabaseValidator.Plugin {
         private string _GetObjectDisplayName(DS.OID objId, DS.ObjectProperty propDN) {
             // A missing display name property or an empty value falls back to the OID's string
             // form, so messages always name the object.
-            if(propDN.PropertyTag.Type == DS.TPropertyType.fePropTypeError || string.IsNullOrEmpty(propDN.Value.GetstrVal())) return Dravodor.JalmeZo.ApplicationServer.Converters.OID.ToString(objId);
+            if(propDN.PropertyTag.Type == DS.ptError.ConstVal || string.IsNullOrEmpty(propDN.Value.GetstrVal())) return Dravodor.JalmeZo.ApplicationServer.Converters.OID.ToString(objId);
             return propDN.Value.GetstrVal();
         }
 
@@ -101,7 +100,7 @@ namespace Dravodor.JalmeZo.DatabaseValidator.Plugin {
                 string curDN = _GetObjectDisplayName(curOid, catProps[i][1]);
                 // A category with no unique name is skipped, so it never enters displayNames or
                 // the duplicate check below.
-                if(catProps[i][2].PropertyTag.Type == DS.TPropertyType.fePropTypeError) { err.Add(string.Format(Resources.ATTRSUNIQNAMEISEMPTY, curDN)); continue; }
+                if(catProps[i][2].PropertyTag.Type == DS.ptError.ConstVal) { err.Add(string.Format(Resources.ATTRSUNIQNAMEISEMPTY, curDN)); continue; }
                 string curUN = catProps[i][2].Value.GetwstrVal();
                 
                 if(string.IsNullOrEmpty(curUN)) { err.Add(string.Format(Resources.ATTRSUNIQNAMEISEMPTY, curDN)); continue; }
@@ -153,13 +152,13 @@ namespace Dravodor.JalmeZo.DatabaseValidator.Plugin {
                     // An attribute is invalid if its PropertyId is missing or zero, or its unique
                     // name is missing or empty. Such attributes are still entered in the id table
                     // if they have a type.
-                    if(attrProps[j][3].PropertyTag.Type == DS.TPropertyType.fePropTypeError || attrProps[j][2].PropertyTag.Type == DS.TPropertyType.fePropTypeError || attrProps[j][3].Value.GetiVal() == 0 ||
+                    if(attrProps[j][3].PropertyTag.Type == DS.ptError.ConstVal || attrProps[j][2].PropertyTag.Type == DS.ptError.ConstVal || attrProps[j][3].Value.GetiVal() == 0 ||
                         string.IsNullOrEmpty(attrProps[j][2].Value.GetwstrVal()))
                         err.Add(string.Format(Resources.ATTRSCATHASINVATTR, _GetObjectDisplayName(catOids[i], catProps[i][1]), _GetObjectDisplayName(curAttrOid, attrProps[j][1])));
                     short tag = 0;
-                    if(attrProps[j][3].PropertyTag.Type != DS.TPropertyType.fePropTypeError) tag = attrProps[j][3].Value.GetiVal();
+                    if(attrProps[j][3].PropertyTag.Type != DS.ptError.ConstVal) tag = attrProps[j][3].Value.GetiVal();
                     short id = 0;
-                    if(attrProps[j][4].PropertyTag.Type != DS.TPropertyType.fePropTypeError) id = attrProps[j][4].Value.GetiVal();
+                    if(attrProps[j][4].PropertyTag.Type != DS.ptError.ConstVal) id = attrProps[j][4].Value.GetiVal();
                     // Attributes without a property type (missing or zero) are left out of the id
                     // clash check.
                     if(id == 0) continue;
@@ -200,7 +199,7 @@ namespace Dravodor.JalmeZo.DatabaseValidator.Plugin {
         }
 
         //Table<AttributeCategory, List<Attribute>>
-        private Dictionary<DS.OID, List<DS.OID>> _CategoriesToAttributesMap = new Dictionary<JalmeZoDotNetProxyStubs.OID, List<JalmeZoDotNetProxyStubs.OID>>();
+        private Dictionary<DS.OID, List<DS.OID>> _CategoriesToAttributesMap = new Dictionary<DS.OID, List<DS.OID>>();
         private int _LastLinkErrorMessageIndex;
         /// <summary>
         /// Relinks each recorded attribute: it is copied into its category's attributes container,

@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Xml.Serialization;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Converters = Dravodor.JalmeZo.ApplicationServer.Converters;
-using DS = JalmeZoDotNetProxyStubs;
 using ManagerS = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema;
 using ManagerC = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
 using ObjSchema = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
@@ -70,9 +69,9 @@ namespace Dravodor.JalmeZo.DatabaseValidator.Plugin {
             var employeeCategory = cats[0]; var departmentCategory = cats[3]; var documentTypeCategory = cats[1];
             _RepairEmplViewCategory = cats[2];
             _RepairDepViewCategory = cats[4];
-            DS.TableRestriction restr = new Converters.Restrictions.TableRestrictionHelper(DS.TTableRestrictionType.feTblRestrPropertyPresent,
+            DS.TableRestriction restr = new Converters.Restrictions.TableRestrictionHelper(DS.resProperty.ConstVal,
                 new Converters.Restrictions.IRestrictionHelper[] {
-                    new Converters.Restrictions.PropertyRestrictionHelper(ObjSchema.PropertyTags.ObjectCategoryOID, documentTypeCategory.Id, DS.TRelop.feRelopEqual)
+                    new Converters.Restrictions.PropertyRestrictionHelper(ObjSchema.PropertyTags.ObjectCategoryOID, documentTypeCategory.Id, DS.relopEQ.ConstVal)
                 }).GetTableRestriction();
             DS.OID[] docTypeCategoriesOids = session.ObjectDataManager.GetChildren(new DS.OID[] { categoriesStorageOids }, new DS.TPropertyTag[] { ManagerS.PropertyTags.CategoriesContainer }, restr, true, true);
             cats = session.CategoriesManager.GetCategories(docTypeCategoriesOids);
@@ -122,8 +121,8 @@ namespace Dravodor.JalmeZo.DatabaseValidator.Plugin {
             }
         }
 
-        List<DS.OID> _OIDs2Repair1 = new List<JalmeZoDotNetProxyStubs.OID>();
-        List<DS.OID> _OIDs2Repair2 = new List<JalmeZoDotNetProxyStubs.OID>();
+        List<DS.OID> _OIDs2Repair1 = new List<DS.OID>();
+        List<DS.OID> _OIDs2Repair2 = new List<DS.OID>();
         
         public bool CanRepair {
             get { return _OIDs2Repair1.Count > 0 || _OIDs2Repair2.Count > 0; }
@@ -138,7 +137,7 @@ namespace Dravodor.JalmeZo.DatabaseValidator.Plugin {
             _Errors = null;
             _Result = true;
             DS.TPropertyTag tag = Converters.PropertyTag.FromUInt32(0x000F0F00);
-            List<DS.ObjectProperty[]> props = new List<JalmeZoDotNetProxyStubs.ObjectProperty[]>();
+            List<DS.ObjectProperty[]> props = new List<DS.ObjectProperty[]>();
             for(int i = 0; i < _OIDs2Repair1.Count; i++) props.Add(new DS.ObjectProperty[] { Converters.Properties.ObjectPropertyBuilder.Create(_RepairEmplViewCategory.Id, tag) });
             for(int i = 0; i < _OIDs2Repair2.Count; i++) props.Add(new DS.ObjectProperty[] { Converters.Properties.ObjectPropertyBuilder.Create(_RepairDepViewCategory.Id, tag) });
             // Appends the department OIDs to the employee list in place. A second Repair without a

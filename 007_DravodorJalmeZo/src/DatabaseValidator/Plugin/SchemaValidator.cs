@@ -119,7 +119,7 @@ namespace Dravodor.JalmeZo.DatabaseValidator.Plugin
 
 						// Only files loaded as they are can be compared; other load modes are
 						// reported as a warning and skipped, without failing the result.
-						if (fileDescription.LoadMode != SchemaFileLoadMode.AsItIs)
+						if (fileDescription.LoadMode != LoadMode.CategoryXmlDeployer)
 						{
 							_Warnings.Add(string.Format(Resources.SCHEMAVALIDATOR_VERIFYNOTSUPPORTED, fileDescription.FileName));
 							continue;

@@ -85,7 +85,7 @@ namespace Dravodor.JalmeZo.DatabaseValidator.Plugin {
         public string AttributeCategoryOID {
             // The standard attribute category is left out of the XML. When the element is absent
             // on read, the setter is not called and the field keeps its value.
-            get { if(Converters.OID.Equals(AttributeDescription.AttributeCategoryOID, Schema.Categories.CategoryAttributeOID)) return null; 
+            get { if(Converters.OID.Equals(AttributeDescription.AttributeCategoryOID, Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema.Categories.CategoryAttributeOID)) return null; 
                 return SerializationHelper.ToString(AttributeDescription.AttributeCategoryOID); }
             set { AttributeDescription.AttributeCategoryOID = SerializationHelper.OIDFromString(value); }
         }
@@ -156,7 +156,7 @@ namespace Dravodor.JalmeZo.DatabaseValidator.Plugin {
         public string CategoryCategoryOID {
             // The standard category-of-category OID is left out of the XML, the same way as for
             // attributes.
-            get { if(Converters.OID.Equals(CategoryDescription.CategoryCategoryOID, Schema.Categories.CategoryCategoryOID)) return null; return SerializationHelper.ToString(CategoryDescription.CategoryCategoryOID); }
+            get { if(Converters.OID.Equals(CategoryDescription.CategoryCategoryOID, Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema.Categories.CategoryCategoryOID)) return null; return SerializationHelper.ToString(CategoryDescription.CategoryCategoryOID); }
             set { CategoryDescription.CategoryCategoryOID = SerializationHelper.OIDFromString(value); }
         }
 

@@ -72,8 +72,8 @@ namespace Dravodor.JalmeZo.DatabaseValidator.Plugin {
           return;
       }
       DS.TableRestriction restriction =
-        new TableRestrictionHelper(DS.TRestrop.Eq,
-          new PropertyRestrictionHelper(Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags.ObjectCategoryOID, categories[0].Id, DS.TRestrop.Eq)
+        new TableRestrictionHelper(DS.resProperty.ConstVal,
+          new PropertyRestrictionHelper(Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags.ObjectCategoryOID, categories[0].Id, DS.relopEQ.ConstVal)
           ).GetTableRestriction();
       IObjectPropertyHolder usersProp = session.OpenObject(Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema.Objects.ActorsDictionaryOID)["Users"];
       // Without a Users property the check fails with no error text, and _Errors keeps its earlier

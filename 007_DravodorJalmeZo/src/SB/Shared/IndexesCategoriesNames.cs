@@ -1,4 +1,3 @@
-using Dravodor.JalmeZo.ApplicationServer.Relations;
 
 namespace Dravodor.JalmeZo.SB.Shared
 {

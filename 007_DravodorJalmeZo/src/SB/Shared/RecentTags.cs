@@ -6,7 +6,6 @@ namespace Dravodor.JalmeZo.SB.Shared
     using Dravodor.JalmeZo.Solutions.Shared.Interfaces;
     using Dravodor.JalmeZo.SB.Shared.Interfaces;
     using System;
-    using DS = Dravodor.JalmeZo.ApplicationServer.DataStructures;
     using System.Collections.Generic;
 
     public class RecentTags : IBasicPropertiesInfo, IFolderPropertiesInfo, IUserPropertiesInfo, ITaskPropertiesInfo, IResolutionPropertiesInfo, IDepartmentPropertiesInfo, IUsersSubsystem, IProjectsSubsystem, IUserTaskSubsystemPropertiesInfo, IUserProjectSubsystemPropertiesInfo, INumeratorPropertiesInfo, IRegistrationRecordPropertiesInfo

@@ -4,21 +4,17 @@ using System.Drawing;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.DataExchange;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Employee;
+using static Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Employee;
 using Dravodor.JalmeZo.ObjectModel.Data;
-using Dravodor.JalmeZo.ObjectModel.Data.DataValue;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
 using Dravodor.TemplateLibrary.CSV;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema;
-using Dravodor.TemplateLibrary.Excellite;
 using Dravodor.JalmeZo.FileImport.Plugin.Schema;
 using DS;
 using Dravodor.FUIS.ActionProgress;
 using Dravodor.FUIS.Controls;
-using Dravodor.FUIS.Controls.ControlArgs;
 using Dravodor.FUIS.Wizard;
 namespace Dravodor.JalmeZo.FileImport.Plugin.CSV.Pages
 {

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using System.Windows.Forms.Layout;
 using Dravodor.FUIS.Wizard;
 
-using Dravodor.FUIS.Controls.ControlArgs;
 
 namespace Dravodor.JalmeZo.FileImport.Plugin.CSV.Pages
 {

@@ -7,11 +7,11 @@ using System.Text;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Employee;
+using static Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Employee;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.TemplateLibrary.CSV;
 using System.Windows.Forms;
-using Dravodor.FUIS.Controls.ControlArgs;
+using Attributes = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Employee.Attributes;
 
 
 namespace Dravodor.JalmeZo.FileImport.Plugin.CSV.Pages

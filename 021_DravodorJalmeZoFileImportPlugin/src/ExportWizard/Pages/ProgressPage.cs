@@ -13,19 +13,16 @@ using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.Data.Views;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer;
-using Dravodor.JalmeZo.ObjectModel.BusinessLogic;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Mastering.ObjectFinder;
-using Dravodor.JalmeZo.ApplicationServer.DataAccess.StructureConstructors;
 using Dravodor.TemplateLibrary;
 using Dravodor.TemplateLibrary.CSV;
 using System.IO;
 using System.ComponentModel;
-using Dravodor.TemplateLibrary.Integration;
 using Dravodor.FUIS.ActionProgress;
 using System.Diagnostics;
 using Dravodor.FUIS.Wizard.Blocks;
+using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
 
 namespace Dravodor.JalmeZo.FileImport.Plugin.ExportWizard.Pages
 {
@@ -148,7 +145,7 @@ namespace Dravodor.JalmeZo.FileImport.Plugin.ExportWizard.Pages
 
             DS.OID[] parentOIDs = exportWizzard.ObjectContainerControl.ObjectContainer.Session.ObjectDataManager.GetChildren(
                                 selectionOIDs,
-                                new TPropertyTag[] { Document.Attributes.AttachedFiles.Tag },
+                                new TPropertyTag[] { ExternalModules.BusinessLogic.Schema.Document.Attributes.AttachedFiles.Tag },
                                 default(TableRestriction),
                                 true, true);
             if (parentOIDs == null || parentOIDs.Length < 1)
@@ -308,7 +305,7 @@ namespace Dravodor.JalmeZo.FileImport.Plugin.ExportWizard.Pages
                                 }
                                 if (ph != null && ph.Exists)
                                 {
-                                    if (ph.Tag.Type == DS.TPropertyType.oid
+                                    if (ph.Tag.Type == DS.ptOID.ConstVal
                                         && ph.ObjectDisplayValue.Exists)
                                     {
                                         // The object's own OID is written as OID text rather than
@@ -321,12 +318,12 @@ namespace Dravodor.JalmeZo.FileImport.Plugin.ExportWizard.Pages
 
                                         switch (ph.ObjectDisplayValue.Property.Discriminator)
                                         {
-                                            case DS.TPropertyType.str: rows.Add(ph.ObjectDisplayValue.Property.GetstrVal()); break;
-                                            case DS.TPropertyType.wstr: rows.Add(ph.ObjectDisplayValue.Property.GetwstrVal()); break;
+                                            case DS.ptString8.ConstVal: rows.Add(ph.ObjectDisplayValue.Property.GetstrVal()); break;
+                                            case DS.ptUnicodeString.ConstVal: rows.Add(ph.ObjectDisplayValue.Property.GetwstrVal()); break;
                                             default: break;
                                         }
                                     }
-                                    else if (ph.Tag.Type == DS.TPropertyType.oidArray && ph.Exists)
+                                    else if (ph.Tag.Type == DS.ptmvOID.ConstVal && ph.Exists)
                                     {
                                         // Multi-object values use DisplayName, unless both the
                                         // column and the property's attribute name a category

@@ -37,7 +37,7 @@ namespace Dravodor.JalmeZo.FileImport.Plugin.ImportWizard.Pages
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.Finished = true;
             this.Name = "FinishPage";
-            this.PageLayout = Dravodor.FUIS.Wizard.PageLayout.finish;
+            this.PageLayout = Dravodor.FUIS.Wizard.PageLayout.Exterior;
             this.ResumeLayout(false);
 
         }

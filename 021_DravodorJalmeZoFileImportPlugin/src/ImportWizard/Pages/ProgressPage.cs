@@ -5,7 +5,6 @@ using System.Threading;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using DS;
 using Dravodor.FUIS.ActionProgress;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Interfaces;
 
 namespace Dravodor.JalmeZo.FileImport.Plugin.ImportWizard.Pages
 {
@@ -45,7 +44,7 @@ namespace Dravodor.JalmeZo.FileImport.Plugin.ImportWizard.Pages
         {
             // The wizard cannot be closed during the import, but cancel stays available; progress
             // has no estimate.
-            Master.AllowClose = AllowClose.Never;
+            Master.AllowClose = AllowClose.Ask;
             Master.CancelEnabled = true;
 
             // The handler removes itself when the wizard closes and disposes the import.

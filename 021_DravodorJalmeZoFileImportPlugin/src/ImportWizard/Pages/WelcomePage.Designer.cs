@@ -52,7 +52,7 @@ namespace Dravodor.JalmeZo.FileImport.Plugin.ImportWizard.Pages
       this.Controls.Add(this._LinkLabel);
       this.Controls.Add(this._Label);
       this.Name = "WelcomePage";
-      this.PageLayout = Dravodor.FUIS.Wizard.PageLayout.Welcome;
+      this.PageLayout = Dravodor.FUIS.Wizard.PageLayout.Exterior;
       this.Controls.SetChildIndex(this._Label, 0);
       this.Controls.SetChildIndex(this._LinkLabel, 0);
       this.ResumeLayout(false);

@@ -191,7 +191,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectBrowser
 
 			String productName = Dravodor.JalmeZo.ApplicationServer.ProductName.GetProductInfo ( null, Dravodor.JalmeZo.ApplicationServer.ProductInfoFields.ProductName );
 			// A missing or blank product name falls back to the generic server-management caption.
-			String caption = String.IsNullOrWhiteSpace ( productName ) ? String.Format ( MainResource.ServersManagement, Dravodor.JalmeZo.ApplicationServer.ProductName.Name ) : String.Format ( MainResource.ProductNamePattern, productName );
+			String caption = String.IsNullOrWhiteSpace ( productName ) ? String.Format ( MainResource.ServersManagement, Dravodor.JalmeZo.ApplicationServer.ProductName.Name ) : String.Format ( MainResource.ProductNamePattern, productName, Dravodor.JalmeZo.ApplicationServer.ProductName.Name );
 			this.Text = caption;
 		}
 

@@ -88,7 +88,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer
         private ViewsFilterInfoControl _ViewsFilterInfoControl;
         private VirtualFolderStateVisualizationPanel _VirtualFolderStateVisualizationPanel;
         private readonly System.ComponentModel.Design.ServiceContainer _ServiceContainer = new System.ComponentModel.Design.ServiceContainer();
-        private ToolStripSplitButton _ActionAdjustViewMenu;
+        protected ToolStripSplitButton _ActionAdjustViewMenu;
         private ToolStripMenuItem _ToolStripItemSetupCurrentView;
         private ToolStripMenuItem _ToolStripItemCreateNewView;
         private ToolStripMenuItem _ToolStripItemCreateNewGeneralView;

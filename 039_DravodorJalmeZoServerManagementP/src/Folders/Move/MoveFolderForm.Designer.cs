@@ -148,7 +148,7 @@ namespace Dravodor.JalmeZo.ServerManagement.Plugin.Folders.Move
       // _PictureBoxLogo
       // 
       resources.ApplyResources(this._PictureBoxLogo, "_PictureBoxLogo");
-      this._PictureBoxLogo.Image = global::Dravodor.JalmeZo.ServerManagement.Plugin.Properties.Resources.folder_out;
+      this._PictureBoxLogo.Image = global::Dravodor.JalmeZo.ServerManagement.Plugin.Resources.folder_out;
       this._PictureBoxLogo.Name = "_PictureBoxLogo";
       this._PictureBoxLogo.TabStop = false;
       // 

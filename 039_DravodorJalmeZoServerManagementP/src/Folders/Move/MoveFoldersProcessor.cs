@@ -277,9 +277,9 @@ namespace Dravodor.JalmeZo.ServerManagement.Plugin.Folders.Move
 			// bool[] - признак того что в папке есть документы или подпапки
 			out bool[] foundFolderEmpty)
 		{
-			var resrUniqNameFolder = new PropertyRestrictionHelper(Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema.PropertyTags.UniqueName, searchFolderUniqName, TRestrictionRelOp.EQ);
+			var resrUniqNameFolder = new PropertyRestrictionHelper(Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema.PropertyTags.UniqueName, searchFolderUniqName, DS.relopEQ.ConstVal);
 
-			var resrAll = new TableRestrictionHelper(TRestrictionAndOr.And, new IRestrictionHelper[] { resrUniqNameFolder });
+			var resrAll = new TableRestrictionHelper(DS.resAND.ConstVal, new IRestrictionHelper[] { resrUniqNameFolder });
 
 			foundFolderEmpty = null;
 			foundFolderNames = null;

@@ -5,12 +5,10 @@ using Dravodor.JalmeZo.ObjectModel;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
-using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Objects;
-using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Objects.Properties;
-using Dravodor.JalmeZo.MailMessageAdapting.Messaging.Holders;
 using FUIS = Dravodor.FUIS;
 using Dravodor.JalmeZo.Messaging.Plugin.DisablingVisibilityMailFolders.Wizard;
 using Dravodor.JalmeZo.Messaging.Plugin.DisablingVisibilityMailFolders;
+using Object = System.Object;
 
 namespace Dravodor.JalmeZo.Messaging.Plugin.DisablingVisibilityMailFolders.CommandExtension
 {
@@ -150,9 +148,9 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.DisablingVisibilityMailFolders.Comma
 
         public bool InstallCommands(ObjectModel.DataRepresentation.Plugins.Commands.ViewContext viewContext, IViewSite viewSite, ISelectionContext selectionContext, ObjectModel.DataRepresentation.Plugins.IToolStripProvider toolStripProvider)
         {
-            // Commands are installed only for the tree view. Other contexts report that nothing
+            // Commands are installed only for the object browser. Other contexts report that nothing
             // was installed.
-            if (viewContext != ObjectModel.DataRepresentation.Plugins.Commands.ViewContext.TreeView)
+            if (viewContext != ObjectModel.DataRepresentation.Plugins.Commands.ViewContext.ObjectBrowser)
             {
                 return false;
             }

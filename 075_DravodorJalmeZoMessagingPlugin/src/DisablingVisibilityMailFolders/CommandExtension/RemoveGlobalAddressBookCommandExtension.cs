@@ -8,6 +8,7 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Dravodor.FUIS;
+using Object = System.Object;
 
 namespace Dravodor.JalmeZo.Messaging.Plugin.DisablingVisibilityMailFolders.CommandExtension
 {
@@ -139,7 +140,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.DisablingVisibilityMailFolders.Comma
         public bool InstallCommands(ViewContext viewContext, IViewSite viewSite,
             ISelectionContext selectionContext, IToolStripProvider toolStripProvider)
         {
-            if (viewContext != ViewContext.ExplorerView)
+            if (viewContext != ViewContext.ObjectBrowser)
                 return false;
 
             if (_InstalledContexts.ContainsKey(viewContext))

@@ -226,7 +226,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.MessagesContainer.Folder
                         return null;
 
                     // Opened on first read and kept until Dispose, which disposes and clears it.
-                    var drafsOID = _ObjectHolder.Session.GetSpecialMessagingFolder(SpecialMessagingFolder.Draft);
+                    var drafsOID = _ObjectHolder.Session.GetSpecialMessagingFolder(SpecialMessagingFolder.Drafts);
                     _Drafts = _ObjectHolder.Session.OpenObject(drafsOID);
                     return _Drafts;
                 }
@@ -258,7 +258,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.MessagesContainer.Folder
 
                 if (_NeedToDisposeFormManager)
                 {
-                    _FormManager.QueryShutdown(ShutdownMode.Exit);
+                    _FormManager.QueryShutdown(ShutdownMode.QuerySaveChanges);
                     _FormManager.Shutdown();
                 }
                 else

@@ -1,12 +1,5 @@
 using Dravodor.JalmeZo.ObjectModel.Data;
-using Dravodor.JalmeZo.ObjectModel.Common.Attributes;
-using Dravodor.JalmeZo.ObjectModel.Common;
-using Dravodor.JalmeZo.Plugin.Gui;
-using Dravodor.JalmeZo.ObjectModel.Scripting;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectProviderMultiColumnContainer;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectProviderMultiColumnContainer.ObjectBrowser;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
-using Dravodor.JalmeZo.ObjectModel.Application;
 
 namespace Dravodor.JalmeZo.Messaging.Plugin.MessagesContainer.Folder
 {

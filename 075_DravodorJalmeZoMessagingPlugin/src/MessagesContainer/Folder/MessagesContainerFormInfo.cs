@@ -22,7 +22,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.MessagesContainer.Folder
         {
             // Both contexts are set as flags, so the plugin applies in object containers and in
             // result manager forms.
-            get { return FormContext.ObjectContaner | FormContext.ResultManagerForm; }
+            get { return FormContext.InplaceContainer; }
         }
 
         /// <summary>
@@ -30,7 +30,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.MessagesContainer.Folder
         /// </summary>
         public FormPriority Priority
         {
-            get { return FormPriority.Standard; }
+            get { return FormPriority.Normal; }
         }
 
         /// <summary>

@@ -1,11 +1,7 @@
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
-using Dravodor.JalmeZo.UI.Controls.Messaging.MailRecipientContainer;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Views;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectProviderMultiColumnContainer;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands.Actions;
 
 namespace Dravodor.JalmeZo.Messaging.Plugin.MessagesContainer.MailingContainer
 {

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using System.Configuration;
 
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Context;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using ConvRestr = Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation;
@@ -14,6 +13,7 @@ using OM = Dravodor.JalmeZo.ObjectModel.Data;
 using VIEW = Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
 using MAIL = Dravodor.JalmeZo.Messaging.Plugin.MailingContainer;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
+using String = System.String;
 
 namespace Dravodor.JalmeZo.Messaging.Plugin.MessagesContainer.MailingContainer
 {
@@ -140,7 +140,7 @@ public class InplaceForm : BaseMessagingContainer, MAIL.IMailingInplaceContainer
 		// The record is saved before its Id is used to create the message. A failed save stops
 		// here, and without an ObjectSite no save is attempted.
 		if ((this.ObjectSite != null) 
-			&& (this.ObjectSite.SaveObject() == ActionStatus.Fail))
+			&& (this.ObjectSite.SaveObject() == ActionStatus.Failed))
 			return;
 		
 		// Собираем выбранные вложения
@@ -193,7 +193,7 @@ public class InplaceForm : BaseMessagingContainer, MAIL.IMailingInplaceContainer
 	private void _CreateNewMessage(bool copyWithAttach)
 	{
 		if ((this.ObjectSite != null)
-			&& (this.ObjectSite.SaveObject() == ActionStatus.Fail))
+			&& (this.ObjectSite.SaveObject() == ActionStatus.Failed))
 			return;
 		
 		using (new Dravodor.FUIS.SystemWaitCursor())
@@ -211,7 +211,7 @@ public class InplaceForm : BaseMessagingContainer, MAIL.IMailingInplaceContainer
 				BaseMailMessageHelper.CopyAttaches(this.ObjectHolder, newMessageObjectHolder, true);
 			}
 			//вызов события
-			MAIL.NewMailEventArgs e = new MAIL.NewMailEventArgs(newMessageObjectHolder, MAIL.MessageCreationType.BlankPage, outboundMessageForm);
+			MAIL.NewMailEventArgs e = new MAIL.NewMailEventArgs(newMessageObjectHolder, MAIL.MessageCreationType.None, outboundMessageForm);
 			OnNewMailCreated(e);
 			// A cancelled message is never shown, never linked to this record, and does not
 			// replace _NewMailObject.
@@ -399,7 +399,7 @@ public class InplaceForm : BaseMessagingContainer, MAIL.IMailingInplaceContainer
 
 					selectionHelper.MultiSelect = true;
 					selectionHelper.BrowserForm.ObjectsTree.ExpandedLocationStrings = new string[]{folderHolder.GetLocationString(
-						ApplicationServer.ObjectDataManagment.LocationStringDetection.ByTargetObjectPresence)};
+						ApplicationServer.ObjectDataManagment.LocationStringDetection.DetectByAllContainers)};
 					selectionHelper.BrowserForm.ShowModal();
 					
 					// Returning on cancel also skips SaveComponentSettings below.
@@ -652,12 +652,12 @@ public class InplaceForm : BaseMessagingContainer, MAIL.IMailingInplaceContainer
 	         new ConvRestr.PropertyRestrictionHelper(
                 ApplicationServer.ObjectDataManagment.Schema.PropertyTags.ObjectCategoryOID, 
                  ApplicationServer.Messaging.Schema.InboundMessage.CategoryOID, 
-                     (uint)DS.ResRelOp.RELOP_EQ),
+                     DS.relopEQ.ConstVal),
              };
              
            ConvRestr.TableRestrictionHelper tbRestriction = 
              	new ConvRestr.TableRestrictionHelper(
-                	(long)DS.TableRestrictionType.RESTRICTION_AND, restrictions);
+                	DS.resAND.ConstVal, restrictions);
              
            return tbRestriction.GetTableRestriction();     
 	     	}
@@ -675,12 +675,12 @@ public class InplaceForm : BaseMessagingContainer, MAIL.IMailingInplaceContainer
      			new ConvRestr.PropertyRestrictionHelper(
                 	ApplicationServer.ObjectDataManagment.Schema.PropertyTags.ObjectCategoryOID, 
                 	ApplicationServer.Messaging.Schema.OutboundMessage.CategoryOID, 
-                	(uint)DS.ResRelOp.RELOP_EQ)
+                	DS.relopEQ.ConstVal)
              };
              
            ConvRestr.TableRestrictionHelper tbRestriction = 
              	new ConvRestr.TableRestrictionHelper(
-                	(long)DS.TableRestrictionType.RESTRICTION_AND,
+                	DS.resAND.ConstVal,
                 	restrictions);
              
            return tbRestriction.GetTableRestriction();

@@ -3,8 +3,6 @@ using System.Linq;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Components;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectControl;
 
 namespace Dravodor.JalmeZo.Messaging.Plugin.MessagesContainer.MailingContainer
 {

@@ -1,7 +1,6 @@
 using System;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Components;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
 
 namespace Dravodor.JalmeZo.Messaging.Plugin.MessagesContainer.MailingContainer
@@ -16,12 +15,12 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.MessagesContainer.MailingContainer
 
         public FormContext Context
         {
-            get { return FormContext.Container; }
+            get { return FormContext.InplaceContainer; }
         }
 
         public FormPriority Priority
         {
-            get { return FormPriority.Internal; }
+            get { return FormPriority.Normal; }
         }
 
         public IForm CreateInstance()

@@ -1,22 +1,10 @@
 using System.Drawing;
 using System.Windows.Forms;
-using Dravodor.Fui.Controls.ObjectViewer;
-using LocalFiles = Dravodor.JalmeZo.Messaging.Plugin.Properties.Resources;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
-using Dravodor.Fui.Data.Controls.View.Menu;
 using System.Xml.Serialization;
-using Dravodor.JalmeZo.ObjectModel.Common.XmlSerializing;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands.Actions;
-using Dravodor.JalmeZo.ObjectModel.Constants;
-using Dravodor.JalmeZo.ObjectModel.Application;
-using Dravodor.JalmeZo.ObjectModel.Application.ApplicationDB;
-using Dravodor.JalmeZo.ObjectModel.Common.Extensions;
-using Dravodor.JalmeZo.ObjectModel.Scanning;
-using Dravodor.JalmeZo.UI;
-using Dravodor.JalmeZo.UIXObjects.ExternalModules.Messaging;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.MailRecipientContainer;
 
 namespace Dravodor.JalmeZo.Messaging.Plugin.MessagesContainer.MailingContainer 

@@ -1,8 +1,6 @@
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
 using System.ComponentModel;
-using Dravodor.JalmeZo.ObjectModel.Common;
-using Dravodor.JalmeZo.ObjectModel.Common.Attributes;
 
 namespace Dravodor.JalmeZo.Messaging.Plugin.MessagesContainer.MailingContainer
 {

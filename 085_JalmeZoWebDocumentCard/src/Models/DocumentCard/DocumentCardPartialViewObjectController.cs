@@ -13,8 +13,10 @@ using JalmeZo.Web.Modules;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 using Dravodor.JalmeZo.ApplicationServer;
+using DS;
+using OID = DS.OID;
+using String = System.String;
 
-using DS = Dravodor.JalmeZo.ObjectModel.Data;
 
 namespace JalmeZo.Web.DocumentCard.Models.DocumentCard
 {
@@ -109,9 +111,9 @@ namespace JalmeZo.Web.DocumentCard.Models.DocumentCard
                 parentOID = _PartialFormModel.JalmeZoSession.ObjectDataManager.AccessControlManager.GetParent(_PartialFormModel.ObjectHolder.Id);
             }
             var tmpValue = Dravodor.JalmeZo.ApplicationServer.Converters.Properties.ObjectPropertyBuilder.Create(value, Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags.DisplayName);
-            var propertyRestriction = new DS.ContentRestriction(PropertyRelationalOperator.Eqaul, Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags.DisplayName, tmpValue);
-            var tableRestriction = new DS.TableRestriction(DS.TableLogicalOperator.And, propertyRestriction);
-            var findChilds = _PartialFormModel.JalmeZoSession.ObjectDataManager.GetChildren(new OID[] { parentOID }, new TPropertyTag[] { Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Dictionary.Attributes.Documents.Tag }, tableRestriction, true);
+            var propertyRestriction = new Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.ContentRestrictionHelper(Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags.DisplayName, tmpValue, DS.flFullString.ConstVal);
+            var tableRestriction = new Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.TableRestrictionHelper(DS.resAND.ConstVal, propertyRestriction).GetTableRestriction();
+            var findChilds = _PartialFormModel.JalmeZoSession.ObjectDataManager.GetChildren(new OID[] { parentOID }, new TPropertyTag[] { Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Dictionary.Attributes.Documents.Tag }, tableRestriction);
             Int32 count = 0;
             // A null result from the lookup counts as no matches.
             if (findChilds != null)

@@ -46,7 +46,6 @@ namespace JalmeZo.Web.ObjectForm.Views.FormNotFound {
     #line hidden
     
     #line 9 "..\..\Views\FormNotFound\_FormNotFound.cshtml"
-    using JalmeZoApplicationServerDotNetProxy;
     
     #line default
     #line hidden
@@ -64,7 +63,6 @@ namespace JalmeZo.Web.ObjectForm.Views.FormNotFound {
     #line hidden
     
     #line 13 "..\..\Views\FormNotFound\_FormNotFound.cshtml"
-    using JalmeZo.Web.Proxy;
     
     #line default
     #line hidden
@@ -75,7 +73,6 @@ namespace JalmeZo.Web.ObjectForm.Views.FormNotFound {
     #line hidden
     
     #line 15 "..\..\Views\FormNotFound\_FormNotFound.cshtml"
-    using Dravodor.JalmeZo.ApplicationServer.Interfaces;
     
     #line default
     #line hidden
@@ -92,7 +89,6 @@ namespace JalmeZo.Web.ObjectForm.Views.FormNotFound {
     #line hidden
     
     #line 18 "..\..\Views\FormNotFound\_FormNotFound.cshtml"
-    using JalmeZo.Web.ObjectForm.Generators;
     
     #line default
     #line hidden

@@ -15,13 +15,8 @@ namespace JalmeZo.Web.ObjectForm.Views.ObjectForm {
     using System.Web.UI;
     using System.Web.WebPages;
     using JalmeZo.Web;
-    using JalmeZo.Web.Core;
     using JalmeZo.Web.ObjectForm.Controllers;
-    using JalmeZo.Web.Resources;
     using Dravodor.JalmeZo.ObjectModel.Data.Exceptions;
-    using Dravodor.JalmeZo.ObjectModel.Interfaces.Types;
-    using Dravodor.JalmeZo.ObjectModel.Security;
-    using Resources;
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("MvcRazorClassGenerator", "1.0")]
     [System.Web.WebPages.PageVirtualPathAttribute("~/Views/ObjectForm/_Error.cshtml")]
@@ -212,13 +207,8 @@ namespace JalmeZo.Web.ObjectForm.Views.ObjectForm {
     using System.Web.UI;
     using System.Web.WebPages;
     using JalmeZo.Web;
-    using JalmeZo.Web.Core;
     using JalmeZo.Web.ObjectForm.Controllers;
-    using JalmeZo.Web.Resources;
     using Dravodor.JalmeZo.ObjectModel.Data.Exceptions;
-    using Dravodor.JalmeZo.ObjectModel.Interfaces.Types;
-    using Dravodor.JalmeZo.ObjectModel.Security;
-    using Resources;
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("MvcRazorClassGenerator", "1.0")]
     [System.Web.WebPages.PageVirtualPathAttribute("~/Views/ObjectForm/_ShowError.cshtml")]
@@ -298,12 +288,8 @@ namespace JalmeZo.Web.ObjectForm.Views.ObjectForm {
     using System.Web.UI;
     using System.Web.WebPages;
     using JalmeZo.Web;
-    using JalmeZo.Web.Core;
     using JalmeZo.Web.Models;
     using JalmeZo.Web.ObjectForm.Controllers;
-    using JalmeZo.Web.Resources;
-    using Dravodor.JalmeZo.ObjectModel.Interfaces.Types;
-    using Resources;
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("MvcRazorClassGenerator", "1.0")]
     [System.Web.WebPages.PageVirtualPathAttribute("~/Views/ObjectForm/ShowControl.cshtml")]
@@ -355,10 +341,7 @@ namespace JalmeZo.Web.ObjectForm.Views.ObjectForm {
     using System.Web.UI;
     using System.Web.WebPages;
     using JalmeZo.Web.ObjectForm.Controllers;
-    using JalmeZo.Web.Core;
     using JalmeZo.Web.Models;
-    using JalmeZo.Web.Resources;
-    using Dravodor.JalmeZo.ObjectModel.Interfaces.Types;
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("MvcRazorClassGenerator", "1.0")]
     [System.Web.WebPages.PageVirtualPathAttribute("~/Views/ObjectForm/Show.cshtml")]

@@ -47,7 +47,6 @@ namespace JalmeZo.Web.ObjectForm.Views.ObjectForm {
     #line hidden
     
     #line 10 "..\..\Views\ObjectForm\_RedirectOpenFormControl.cshtml"
-    using JalmeZoApplicationServerDotNetProxy;
     
     #line default
     #line hidden
@@ -65,7 +64,6 @@ namespace JalmeZo.Web.ObjectForm.Views.ObjectForm {
     #line hidden
     
     #line 14 "..\..\Views\ObjectForm\_RedirectOpenFormControl.cshtml"
-    using JalmeZo.Web.Proxy;
     
     #line default
     #line hidden
@@ -76,7 +74,6 @@ namespace JalmeZo.Web.ObjectForm.Views.ObjectForm {
     #line hidden
     
     #line 16 "..\..\Views\ObjectForm\_RedirectOpenFormControl.cshtml"
-    using Dravodor.JalmeZo.ApplicationServer.Interfaces;
     
     #line default
     #line hidden
@@ -93,7 +90,6 @@ namespace JalmeZo.Web.ObjectForm.Views.ObjectForm {
     #line hidden
     
     #line 19 "..\..\Views\ObjectForm\_RedirectOpenFormControl.cshtml"
-    using JalmeZo.Web.ObjectForm.Generators;
     
     #line default
     #line hidden

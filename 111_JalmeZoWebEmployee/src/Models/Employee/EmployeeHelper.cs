@@ -13,6 +13,7 @@ using JalmeZo.Web.Models;
 using System.Collections.Generic;
 using DS;
 using EmployeeSchema = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Employee;
+using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
 
 #endregion
 

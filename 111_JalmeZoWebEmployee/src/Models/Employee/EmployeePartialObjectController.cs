@@ -24,7 +24,7 @@ namespace JalmeZo.Web.Employee.Models.Employee
 		{
 			// This must be set before base.BeforeLoad runs, so the base load already sees the card
 			// in show mode.
-			_PartialFormModel.EditMode = EditMode.Show;
+			_PartialFormModel.EditMode = EditMode.ViewOnly;
 			base.BeforeLoad();
 			// This runs after base.BeforeLoad, which is where FormInfosHolders would be filled in.
 			_HideAttachmentForm();

@@ -22,7 +22,7 @@ namespace JalmeZo.Web.Employee.Models.Employee
 		public override void BeforeLoad()
 		{
 			// The mode is set before base.BeforeLoad so the base load sees show mode.
-			_PartialFormModel.EditMode = EditMode.Show;
+			_PartialFormModel.EditMode = EditMode.ViewOnly;
 			base.BeforeLoad();
 		}
 	}

@@ -4,10 +4,7 @@ using Dravodor.TemplateLibrary;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.Data.ExternalModules;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration;
-using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.SharedObjects;
-using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.DirectoryRecords;
 using Dravodor.JalmeZo.EDMS.Plugins.Interfaces.Approval.Registration;
-using Dravodor.JalmeZo.EDMS.Plugins.Objects;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
 

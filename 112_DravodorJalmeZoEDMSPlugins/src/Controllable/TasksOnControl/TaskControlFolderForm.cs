@@ -132,11 +132,11 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Controllable.TasksOnControl
                 // Before saving, typed names are resolved once. Saving is refused while the names
                 // remain unresolved.
                 if ((_UsersControl != null) &&
-                    (_UsersControl.ResolveState != ResolveState.Successfull))
+                    (_UsersControl.ResolveState != ResolveState.Resolved))
                 {
                     _UsersControl.ResolveNames();
 
-                    if (_UsersControl.ResolveState != ResolveState.Successfull)
+                    if (_UsersControl.ResolveState != ResolveState.Resolved)
                     {
                         return false;
                     }
@@ -177,13 +177,13 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Controllable.TasksOnControl
 
             // The editor's value is used when names resolved or the editor is not empty. A null or
             // empty result deletes the executors attribute.
-            if (_UsersControl.ResolveState == ResolveState.Successfull)
+            if (_UsersControl.ResolveState == ResolveState.Resolved)
             {
-                newValue = _UsersControl.Value;
+                newValue = (DS.OID[])_UsersControl.Value;
             }
             else if ((_UsersControl.Empty == false))
             {
-                newValue = _UsersControl.Value;
+                newValue = (DS.OID[])_UsersControl.Value;
             }
 
             if ((newValue != null) && (newValue.Length > 0))
@@ -205,7 +205,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Controllable.TasksOnControl
             base.SaveCompleted();
 
             // After a save, the current values become the baseline for later change tracking.
-            _ExecutorsInitial = _UsersControl.Value;
+            _ExecutorsInitial = (DS.OID[])_UsersControl.Value;
             _ClosedTasksPeriodDaysInitial = (int)_NumericUpDownDays.Value;
         }
 

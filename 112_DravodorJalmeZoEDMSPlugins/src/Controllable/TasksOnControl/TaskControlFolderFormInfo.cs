@@ -33,7 +33,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Controllable.TasksOnControl
         {
             get
             {
-                return FormPriority.Plugin2000;
+                return FormPriority.Low;
             }
         }
 

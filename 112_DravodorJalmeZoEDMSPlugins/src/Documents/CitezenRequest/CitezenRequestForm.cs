@@ -29,6 +29,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Documents.CitezenRequest
     using ObjectDataManagment = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
     using PropertyTags = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags;
     using Schema = Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
+    using Folder = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Folder;
 
     /// <summary>
     /// Форма карточки документа обращение граждан.
@@ -188,7 +189,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Documents.CitezenRequest
             DS.OID authorOfRequest = this._GetRequestAuthorName(out requestAuthorName);
             if (OID.IsEmptyOrUnspecified(authorOfRequest) || string.IsNullOrEmpty(requestAuthorName))
             {
-                MessageBox.Show(Resources.TheFieldApplicantNotInstalled, Documents.Resources.CaptionMessageBox,
+                MessageBox.Show(Resources.TheFieldApplicantNotInstalled, Dravodor.JalmeZo.EDMS.Plugins.Documents.Resources.CaptionMessageBox,
                                 MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 return;
             }
@@ -201,7 +202,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Documents.CitezenRequest
                     // A new folder has no server id to search under.
                     if (parent.IsNew)
                     {
-                        MessageBox.Show(Resources.CannotSearchInNotSavedFolder, Documents.Resources.CaptionMessageBox,
+                        MessageBox.Show(Resources.CannotSearchInNotSavedFolder, Dravodor.JalmeZo.EDMS.Plugins.Documents.Resources.CaptionMessageBox,
                                         MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                         return;
                     }
@@ -233,13 +234,10 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Documents.CitezenRequest
                                                                                                     .
                                                                                                     CITIZEN_REQUEST_AUTHOR,
                                                                                                 authorOfRequest,
-                                                                                                (int)
-                                                                                                DS.Restrictions.Equal),
+                                                                                                DS.relopEQ.ConstVal),
                                                                   new PropertyRestrictionHelper(ObjectDataManagment.Schema.PropertyTags.ObjectOID,
                                                                                                 this.ObjectHolder.Id,
-                                                                                                (int)
-                                                                                                DS.Restrictions.
-                                                                                                    NotEqual)
+                                                                                                DS.relopNE.ConstVal)
                                                               }).
                                 GetTableRestriction();
                         if (foundCitezenRequests.Count > 0)
@@ -304,7 +302,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Documents.CitezenRequest
                         }
                         else
                         {
-                            MessageBox.Show(Resources.SorryRequerstNotFound, Documents.Resources.CaptionMessageBox,
+                            MessageBox.Show(Resources.SorryRequerstNotFound, Dravodor.JalmeZo.EDMS.Plugins.Documents.Resources.CaptionMessageBox,
                                             MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                         }
                     }
@@ -476,7 +474,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Documents.CitezenRequest
                     using (IPhysicalPersonManager manager = (IPhysicalPersonManager)base.ObjectHolder.Session.Session.ExternalModulesManager.GetExternalModuleInterface("Physical person subsystem", typeof(IPhysicalPersonManager).FullName))
                     {
                         // One person is passed in, so only the first formatted address is read.
-                        string[] value = manager.GetFormattedPhysicalPersonAddress(new DS.OID[] { personID }, PhysicalPersonAddressFormat.WithIndex);
+                        string[] value = manager.GetFormattedPhysicalPersonAddress(new DS.OID[] { personID }, PhysicalPersonAddressFormat.PostIndexFullAddress);
                         field.Value = value[0];
                     }
                 }
@@ -639,7 +637,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Documents.CitezenRequest
                         TableRestrictionHelper restrictionAuthorAndDate = _GetAuthorAndDateRestriction(authorOID);
                         DS.SortOrderSet dateSortOfCitezenRequests = new DS.SortOrderSet();
                         dateSortOfCitezenRequests.SortOrders = new DS.SortOrder[1];
-                        dateSortOfCitezenRequests.SortOrders[0].Order = DS.SortOrderEnum.Ascending;
+                        dateSortOfCitezenRequests.SortOrders[0].Order = DS.TABLE_SORT_ASCEND.ConstVal;
                         dateSortOfCitezenRequests.SortOrders[0].SortProperty.SetPropertyTag(Schema.PropertyTags.CitizensRequests_Request.EDMS_FIELD_DATE_CREATION);
                         DS.OID[] foundRequests = ObjectHolder.Session.ObjectDataManager.GetChildren(new DS.OID[] { currentFolderID }, 
                             new[] { Folder.Attributes.Documents.Tag }, 
@@ -780,10 +778,10 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Documents.CitezenRequest
                 dateFilterStart = dateFilterStart.AddMonths(-2);
             }
             DateTime currTime = DateTime.Now;
-            PropertyRestrictionHelper restrictionAuthorOID = new PropertyRestrictionHelper(Schema.PropertyTags.CitizensRequests_Request.CITIZEN_REQUEST_AUTHOR, requestAuthorOID, (int)DS.Restrictions.Equal);
-            PropertyRestrictionHelper restrictionDateLow = new PropertyRestrictionHelper(Schema.PropertyTags.CitizensRequests_Request.EDMS_FIELD_DATE_CREATION, dateFilterStart, (int)DS.Restrictions.GreaterOrEqual);
-            PropertyRestrictionHelper restrictionDateHigh = new PropertyRestrictionHelper(Schema.PropertyTags.CitizensRequests_Request.EDMS_FIELD_DATE_CREATION, currTime, (int)DS.Restrictions.LowerOrEqual);
-            return new TableRestrictionHelper((int)DS.Combine.And, new IRestrictionHelper[] { restrictionAuthorOID, restrictionDateLow, restrictionDateHigh });
+            PropertyRestrictionHelper restrictionAuthorOID = new PropertyRestrictionHelper(Schema.PropertyTags.CitizensRequests_Request.CITIZEN_REQUEST_AUTHOR, requestAuthorOID, DS.relopEQ.ConstVal);
+            PropertyRestrictionHelper restrictionDateLow = new PropertyRestrictionHelper(Schema.PropertyTags.CitizensRequests_Request.EDMS_FIELD_DATE_CREATION, dateFilterStart, DS.relopGE.ConstVal);
+            PropertyRestrictionHelper restrictionDateHigh = new PropertyRestrictionHelper(Schema.PropertyTags.CitizensRequests_Request.EDMS_FIELD_DATE_CREATION, currTime, DS.relopLE.ConstVal);
+            return new TableRestrictionHelper(DS.resAND.ConstVal, new IRestrictionHelper[] { restrictionAuthorOID, restrictionDateLow, restrictionDateHigh });
         }
 
         protected void _InitFields_Personal_Reception()

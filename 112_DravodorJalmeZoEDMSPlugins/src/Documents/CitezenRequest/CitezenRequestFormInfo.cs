@@ -28,7 +28,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Documents.CitezenRequest
 		{
 			get
 			{
-				return FormContext.ExternalPlugin;
+				return FormContext.Inplace;
 			}
 		}
 

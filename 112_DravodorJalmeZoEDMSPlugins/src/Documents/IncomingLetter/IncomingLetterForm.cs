@@ -3,21 +3,16 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
-using DS = Dravodor.JalmeZo.DataStream;
 
 using Dravodor.JalmeZo.EDMS.Plugins.Documents.Forms;
 using Dravodor.JalmeZo.EDMS.Plugins.Documents.Forms.SelectDocuments;
 using Dravodor.FUIS;
-using Dravodor.FUIS.SpecializedControls.ObjectContainer;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.Data.ExternalModules;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Helpers;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms.FormControls;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.DocumentCard;
-using Dravodor.JalmeZo.ObjectModel.Security.Permissions;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Interfaces;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Library.Schema;
@@ -27,6 +22,9 @@ using Dravodor.TemplateLibrary;
 using Dravodor.JalmeZo.EDMS.Plugins.SEV;
 using Dravodor.JalmeZo.EDMS.Plugins.SEV.Duplicates;
 using Dravodor.JalmeZo.EDMS.Plugins.Documents.CitezenRequest;
+using Folder = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Folder;
+using PropertyTags = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags;
+using Document = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration.Schema.Document;
 
 namespace Dravodor.JalmeZo.EDMS.Plugins.Documents.IncomingLetter
 {
@@ -62,7 +60,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Documents.IncomingLetter
         {
             try
             {
-                if (ObjectSite.SaveObject() == Dravodor.JalmeZo.ObjectModel.DataRepresentation.ActionStatus.Canceled)
+                if (ObjectSite.SaveObject() == Dravodor.JalmeZo.ObjectModel.DataRepresentation.ActionStatus.Failed)
                 {
                     return;
                 }
@@ -279,7 +277,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Documents.IncomingLetter
         {
             // The base handles every action first; the reply runs after it.
             base.ActionPerform(actionUniqueName);
-            if (actionUniqueName == ActionNames.ActionReply)
+            if (actionUniqueName == Dravodor.JalmeZo.EDMS.Plugins.Documents.CitezenRequest.ActionNames.ActionReply)
             {
                 _ActionReply_Perform();
                 return;

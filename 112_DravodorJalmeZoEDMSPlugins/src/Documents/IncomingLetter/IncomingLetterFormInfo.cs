@@ -13,8 +13,6 @@ using Dravodor.JalmeZo.ExternalModules.EDMS.Interfaces;
 
 using Dravodor.JalmeZo.EDMS.Plugins.Documents.CitezenRequest;
 using Dravodor.JalmeZo.EDMS.Plugins.Documents.Forms;
-using Dravodor.JalmeZo.EDMS.Plugins.Documents.Constants;
-using Dravodor.FUIS.ObjectSelect.Providers.Documents;
 
 using EDMSCitReq = Dravodor.JalmeZo.EDMS.Plugins.Documents.CitezenRequest;
 
@@ -47,7 +45,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Documents.IncomingLetter
 
         public FormContext Context
         {
-            get { return FormContext.DataForm; }
+            get { return FormContext.Inplace; }
         }
 
         public FormPriority Priority
@@ -124,7 +122,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Documents.IncomingLetter
                 // The reply action appears in the File menu with image and text.
                 // ActionNames.ActionReply must match the name IncomingLetterForm.ActionPerform
                 // checks.
-                var actionReply = new ActionInfo(ActionNames.ActionReply, EDMSCitReq.Resources.ActionReply,
+                var actionReply = new ActionInfo(Dravodor.JalmeZo.EDMS.Plugins.Documents.CitezenRequest.ActionNames.ActionReply, EDMSCitReq.Resources.ActionReply,
                                                     EDMSCitReq.Resources.ActionReply,
                                                     EDMSCitReq.Resources.image_Mail,
                                                     3, ToolStripItemDisplayStyle.ImageAndText, true,

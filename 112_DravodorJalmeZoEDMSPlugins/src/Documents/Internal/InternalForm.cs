@@ -3,11 +3,8 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using DS;
 using Dravodor.JalmeZo.ApplicationServer;
-using Dravodor.JalmeZo.EDMS.UI;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Interfaces;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Interfaces;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Controls;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.DocumentCard;
@@ -184,7 +181,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Documents.Internal
 
             // A direct send of a memo still in the project state needs registration records.
             // Without them the user is told why, and nothing is sent.
-            if (calledByUserDirectly == true && (this.ProjectState & Dravodor.JalmeZo.EDMS.Plugins.Documents.ProjectState.Project) != 0)
+            if (calledByUserDirectly == true && (this.ProjectState & Dravodor.JalmeZo.ExternalModules.EDMS.DocumentProjectState.CreatingProject) != 0)
             {
                 if (!ObjectHolder[Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration.Schema.Document.Attributes.RegistrationRecords.Tag].Exists)
                 {
@@ -271,7 +268,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Documents.Internal
                 string errors = string.Empty;
                 for (int i = 0; i < results.Length; i++)
                 {
-                    if (results[i].ResultErrorCode != Dravodor.JalmeZo.ExternalModules.EDMS.Interfaces.ErrorCode.NoError)
+                    if (results[i].ResultErrorCode != Dravodor.JalmeZo.ExternalModules.EDMS.Interfaces.ErrorCode.Success)
                     {
                         errors += results[i].ErrorDescription + "\r";
                     }

@@ -4,16 +4,12 @@ using System.Drawing;
 using System.Windows.Forms;
 using DS;
 using Dravodor.JalmeZo.ApplicationServer;
-using Dravodor.JalmeZo.EDMS.UI;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Interfaces;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Controls;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Forms;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Utils.o12Application;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.DocumentCard;
 using Dravodor.FUIS.ErrorUI;
 
@@ -32,7 +28,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Documents.Internal
                 DocumentCardInplaceForm.UniqueName, DocumentProjectForm.UniqueName
             };
 
-        public FormContext Context => FormContext.DocumentCard;
+        public FormContext Context => FormContext.Inplace;
 
         public FormPriority Priority => FormPriority.Normal;
 

@@ -5,7 +5,6 @@ using DS;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Interfaces;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Controls;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.DocumentCard;
 

@@ -3,11 +3,9 @@ using System.Drawing;
 using System.Windows.Forms;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Forms;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Utils.o12Application;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.DocumentCard;
 
 namespace Dravodor.JalmeZo.EDMS.Plugins.Documents.OutgoingLetter
@@ -29,7 +27,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Documents.OutgoingLetter
 
         #region IFormInfo Members
 
-        public FormContext Context => FormContext.DocumentCard;
+        public FormContext Context => FormContext.Inplace;
 
         public FormPriority Priority => FormPriority.Normal;
 

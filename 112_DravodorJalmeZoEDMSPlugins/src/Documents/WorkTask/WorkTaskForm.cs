@@ -1,6 +1,5 @@
 using System.ComponentModel;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Controls;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.DocumentCard;
 
 namespace Dravodor.JalmeZo.EDMS.Plugins.Documents.WorkTask

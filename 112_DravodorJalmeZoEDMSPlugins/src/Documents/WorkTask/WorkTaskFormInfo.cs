@@ -1,16 +1,10 @@
 using System.Collections.Generic;
 using System.Drawing;
 using Dravodor.JalmeZo.ApplicationServer;
-using Dravodor.JalmeZo.ApplicationServer.Interfaces;
 using Dravodor.JalmeZo.EDMS.Plugins.Documents.OutgoingLetter;
-using Dravodor.JalmeZo.EDMS.UI;
-using Dravodor.JalmeZo.EDMS.UI.Utils;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Forms;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Utils;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Utils.o12Application;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.DocumentCard;
 
 namespace Dravodor.JalmeZo.EDMS.Plugins.Documents.WorkTask
@@ -33,7 +27,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Documents.WorkTask
 
         #region IFormInfo Members
 
-        public FormContext Context => FormContext.DocumentCard;
+        public FormContext Context => FormContext.Inplace;
 
         public FormPriority Priority => FormPriority.Normal;
 

@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;
-using Dravodor.JalmeZo.EDMS.Plugins.Particles.Workflows;
 using Dravodor.JalmeZo.ObjectModel.Data;
 
 namespace Dravodor.JalmeZo.EDMS.Plugins.Management.RoutingManagement

@@ -3,7 +3,7 @@ using System.IO;
 using System.Resources;
 using System.Windows.Forms;
 using DS;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
 using Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Schema.Library.Schema;
 using Dravodor.JalmeZo.ObjectModel;

@@ -4,7 +4,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Management.RoutingManagement
     using System.ComponentModel;
     using System.Diagnostics;
     using System.Windows.Forms;
-    using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+    using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
     using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
     using Dravodor.JalmeZo.ObjectModel.Data;
     using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;

@@ -4,12 +4,14 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Management.RoutingManagement
     using System.ComponentModel;
     using System.Windows.Forms;
     using DS;
-    using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+    using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
     using Dravodor.JalmeZo.ApplicationServer.Managment.TaskManager.Schema;
     using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
     using Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Schema;
-    using Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Schema.Library.Schema.Library;
+    using static Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Schema.Library.Schema.Library;
     using Dravodor.JalmeZo.ObjectModel.Data;
+    using Objects = Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Schema.Objects;
+    using Library = Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Schema.Library.Schema.Library;
 
     /// <summary>
     /// Settings panel for automatic closing of manually processed tasks. The enabled flag is

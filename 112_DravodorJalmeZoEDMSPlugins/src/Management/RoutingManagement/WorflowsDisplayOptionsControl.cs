@@ -2,7 +2,7 @@ using System;
 using System.Windows.Forms;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectBrowser;
 using System.Diagnostics;
 

@@ -5,10 +5,8 @@ using System.Drawing;
 using System.Diagnostics;
 using System.Linq;
 using System.Windows.Forms;
-using Dravodor.FUIS.InterfaceResources;
 using Dravodor.JalmeZo.ObjectModel;
 using Dravodor.JalmeZo.ObjectModel.Data;
-using Dravodor.JalmeZo.ObjectModel.Data.UI;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
@@ -21,13 +19,13 @@ using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.PersistentLock;
-using Dravodor.JalmeZo.ApplicationServer.Search;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.HumanResources;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
 using Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Schema;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Search;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.RouteComponents;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.UserDepartmentForm;
+using OID = DS.OID;
+using SortOrder = System.Windows.Forms.SortOrder;
+using InplaceForm = Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer.InplaceForm;
 
 namespace Dravodor.JalmeZo.EDMS.Plugins.Routes.AccompliceInplaceForm {
 /// <summary>
@@ -397,7 +395,7 @@ public class AdditionalApproversForm: ObjectContainerInplaceForm {
 
             var selection = new ObjectModelSelectionFormHelper(containerAttributeDescription);
 
-            selection.SelectionMode = SelectionModeEnum.Multiply;
+            selection.SelectionMode = SelectionModeEnum.MultiSelect;
 
             // Current approvers are passed in so the picker opens with them already selected. With
             // no values, the picker's default is kept.
@@ -405,8 +403,14 @@ public class AdditionalApproversForm: ObjectContainerInplaceForm {
                 selection.SelectedOIDs = containerAttribute.OIDs;
             selection.DictionaryOID = UserDictionary.OID;
 
+            // (this object model's selection helper has no Restriction: it is set on its window)
             if (UserRestriction != null)
-                selection.Restriction = UserRestriction.Value;
+                selection.OnBeforeSelectionFormShow += (s, e) =>
+                {
+                    var provider = s as Dravodor.JalmeZo.ObjectModel.DataRepresentation.ISelectionProvider2;
+                    if (provider != null)
+                        provider.ContentsRestriction = UserRestriction.Value;
+                };
 
             // The handler is attached only around this single ShowForm call.
             selection.OnBeforeSelectionFormShow += DepartmentSelectionFormShow.BeforeSelectionFormShowHelper;

@@ -23,7 +23,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Routes.AccompliceInplaceForm {
         /// </summary>
         public FormContext Context {
             get {
-                return FormContext.FED;
+                return FormContext.InplaceContainer;
             }
         }
 
@@ -32,7 +32,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Routes.AccompliceInplaceForm {
         /// </summary>
         public FormPriority Priority {
             get {
-                return FormPriority.Priority01;
+                return FormPriority.High;
             }
         }
 

@@ -3,15 +3,12 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using DS;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl;
-using Dravodor.JalmeZo.ExternalModules.EDMS.Interfaces.Exchange.DocumentFlow;
-using Dravodor.JalmeZo.ExternalModules.EDMS.Interfaces.Exchange.Routes.Parameters;
 using Dravodor.JalmeZo.ObjectModel;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.UserDepartmentForm;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.DocumentSupport;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.HumanResources;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
@@ -19,7 +16,8 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation;
 using System.ComponentModel;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
-using Dravodor.JalmeZo.ExternalModules.RoutingDocuments.Interfaces.Exchange.Schema;
+using RoutePoint = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.RoutePoint;
+using SortOrder = System.Windows.Forms.SortOrder;
 
 namespace Dravodor.JalmeZo.EDMS.Plugins.Routes.AccompliceInplaceForm
 {
@@ -48,7 +46,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Routes.AccompliceInplaceForm
         {
             get
             {
-                return global::Dravodor.JalmeZo.EDMS.Plugins.Resources.IconUsers;
+                return global::Dravodor.JalmeZo.EDMS.Plugins.Routes.Resources.IconUsers;
             }
             set
             {
@@ -447,7 +445,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Routes.AccompliceInplaceForm
             ObjectModelSelectionFormHelper objectsSelectionFormHelper =
             new ObjectModelSelectionFormHelper(attribute)
             {
-                SelectionMode = SelectionModeEnum.Multiselected
+                SelectionMode = SelectionModeEnum.MultiSelect
             };
 
             // Existing recipients are preselected so that the form opens with the current choice.
@@ -458,8 +456,14 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Routes.AccompliceInplaceForm
             
             // A group filter is applied only when one is set, otherwise all users of the
             // dictionary are offered.
+            // (this object model's selection helper has no UserGroup: the filter is set on its window)
             if(!OIDExtensions.IsEmptyOrUnspecified(UserGroupFilter))
-                objectsSelectionFormHelper.UserGroup = UserGroupFilter;
+                objectsSelectionFormHelper.OnBeforeSelectionFormShow += (s, e) =>
+                {
+                    var filter = s as Dravodor.JalmeZo.ObjectModel.DataRepresentation.ISelectionProviderFilterByUserGroup;
+                    if (filter != null)
+                        filter.UserGroupFilter = UserGroupFilter;
+                };
 
             objectsSelectionFormHelper.OnBeforeSelectionFormShow +=
                 new EventHandler(DepartmentSelectionFormShow.BeforeSelectionFormShowHelper);
@@ -511,7 +515,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Routes.AccompliceInplaceForm
                 }
                 catch (Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.PersistentLock.JalmeZoObjectLockedException exLockObj)
                 {
-                    ObjectModel.Data.UIException.ShowJalmeZoObjectLockedException(ObjectHolder.Session, exLockObj, Resources.AccessDenied);
+                    Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.UIException.ShowJalmeZoObjectLockedException(ObjectHolder.Session, exLockObj, Resources.AccessDenied);
                 }
                 catch (Dravodor.JalmeZo.ApplicationServer.AccessControl.AccessDenied exc)
                 {

@@ -16,7 +16,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Routes.AccompliceInplaceForm
         #region Реализация интерфейса IFormInfo
         public FormContext Context
         {
-            get { return FormContext.DocumentEditor; }
+            get { return FormContext.InplaceContainer; }
         }
 
         public FormPriority Priority
@@ -92,7 +92,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Routes.AccompliceInplaceForm
                         CollaboratorsInplaceForm.ActionAddCollaboratorsName,
                         Resources.ActionAddCollaboratorsText,
                         Resources.ActionAddCollaboratorsText,
-                        global::Dravodor.JalmeZo.EDMS.Plugins.Resources.ImageAddUsers,
+                        global::Dravodor.JalmeZo.EDMS.Plugins.Routes.Resources.ImageAddUsers,
                         -1,
                         System.Windows.Forms.ToolStripItemDisplayStyle.ImageAndText,
                         true,
@@ -108,7 +108,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Routes.AccompliceInplaceForm
                         CollaboratorsInplaceForm.ActionDeleteCollaboratorsName,
                         Resources.ActionDeleteCollaboratorsText,
                         Resources.ActionDeleteCollaboratorsText,
-                        global::Dravodor.JalmeZo.EDMS.Plugins.Resources.ImageDeleteUsers,
+                        global::Dravodor.JalmeZo.EDMS.Plugins.Routes.Resources.ImageDeleteUsers,
                         -1,
                         System.Windows.Forms.ToolStripItemDisplayStyle.Image,
                         true,

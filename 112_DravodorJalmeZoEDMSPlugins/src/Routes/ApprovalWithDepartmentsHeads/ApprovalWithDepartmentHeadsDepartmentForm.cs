@@ -10,7 +10,6 @@ using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.ApprovalWithDepHeads;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
-using OID = Dravodor.JalmeZo.ApplicationServer.DataStore.OID;
 using Dravodor.JalmeZo.EDMS.Plugins.Properties;
 
 #endregion
@@ -121,7 +120,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Routes.ApprovalWithDepartmentsHeads
 			_CheckBoxDontProcessToParentDepartment.Name = "_CheckBoxDontProcessToParentDepartment";
 			_CheckBoxDontProcessToParentDepartment.UseVisualStyleBackColor = true;
 			resources.ApplyResources(_PictureBox, "_PictureBox");
-			_PictureBox.Image = Resources.approval_with_department_heads;
+			_PictureBox.Image = Properties.Resources.approval_with_department_heads;
 			_PictureBox.Name = "_PictureBox";
 			_PictureBox.TabStop = false;
 			resources.ApplyResources(this, "$this");

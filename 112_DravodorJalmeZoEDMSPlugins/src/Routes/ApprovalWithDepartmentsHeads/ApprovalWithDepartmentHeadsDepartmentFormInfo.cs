@@ -4,12 +4,12 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema;
-using Dravodor.JalmeZo.ApplicationServer.DataStore;
 using Dravodor.JalmeZo.EDMS.Plugins.Properties;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
+using OID = DS.OID;
 
 #endregion
 
@@ -44,13 +44,13 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Routes.ApprovalWithDepartmentsHeads
 
 		public FormContext Context
 		{
-			get { return FormContext.Object; }
+			get { return FormContext.Inplace; }
 		}
 
 		public FormPriority Priority
 		{
 			// Registered with CSharpFormPriority, unlike the route point form's Default.
-			get { return FormPriority.CSharpFormPriority; }
+			get { return FormPriority.Normal; }
 		}
 
 		public IForm CreateInstance()

@@ -11,7 +11,6 @@ using Dravodor.JalmeZo.EDMS.Plugins.Properties;
 using Dravodor.JalmeZo.EDMS.Plugins.Routes.PointAgreeNotify;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
 using Dravodor.JalmeZo.ExternalModules.EDMS.RecurrentTasks.Schema;
-using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.AgreeWithVisas;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
@@ -104,7 +103,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Routes.ApprovalWithDepartmentsHeads
 			// against.
 			_ContentTextBox.Text = _OldContent = content;
 
-			_EstimateSpanControl.Filter = TimeSpanEditTypeEnum.Days | TimeSpanEditTypeEnum.Weeks | TimeSpanEditTypeEnum.Unlimited;
+			_EstimateSpanControl.Filter = TimeSpanEditTypeEnum.Days | TimeSpanEditTypeEnum.Weeks | TimeSpanEditTypeEnum.WithoutTerm;
 
 			// -1 marks a missing due date, 0 means unlimited, and a positive value is a number of
 			// days.
@@ -196,7 +195,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Routes.ApprovalWithDepartmentsHeads
 			else if (dueDate == 0)
 			{
 				_OldDueDate = dueDate;
-				_EstimateSpanControl.SelectedSpanType = TimeSpanEditTypeEnum.Unlimited;
+				_EstimateSpanControl.SelectedSpanType = TimeSpanEditTypeEnum.WithoutTerm;
 			}
 			else
 			{

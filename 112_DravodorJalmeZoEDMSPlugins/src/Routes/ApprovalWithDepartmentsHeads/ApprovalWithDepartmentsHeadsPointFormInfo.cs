@@ -4,11 +4,9 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
-using Dravodor.JalmeZo.EDMS.Plugins.Approval.Schema;
 using Dravodor.JalmeZo.EDMS.Plugins.Properties;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
 using Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Interfaces;
-using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.AgreeWithVisas;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
@@ -35,12 +33,12 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Routes.ApprovalWithDepartmentsHeads
 
 		public FormContext Context
 		{
-			get { return FormContext.Object; }
+			get { return FormContext.Inplace; }
 		}
 
 		public FormPriority Priority
 		{
-			get { return FormPriority.Default; }
+			get { return FormPriority.Normal; }
 		}
 
 		public IForm CreateInstance()

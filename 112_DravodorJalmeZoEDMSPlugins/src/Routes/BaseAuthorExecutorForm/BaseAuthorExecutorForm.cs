@@ -13,8 +13,6 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Routes.BaseAuthorExecutorForm
     using Dravodor.FUIS.TimeSpanControl;
     using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
     using Dravodor.JalmeZo.ExternalModules.EDMS.Routes;
-    using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.WarningsControl;
-    using Dravodor.JalmeZo.ApplicationServer.Schema.Classes;
     using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectPropertyValueEditControl;
     using Dravodor.JalmeZo.ApplicationServer.Messaging;
     using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.MailRecipientContainer;
@@ -29,22 +27,29 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Routes.BaseAuthorExecutorForm
     using Dravodor.JalmeZo.EDMS.Plugins.RouteSendExtension;
     using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Routes.InplaceForm;
     using Dravodor.FUIS;
-    using Dravodor.TemplateLibrary.Data;
     using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
-    using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Documents.Task;
+    using static Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Documents.Task;
     using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
     using Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
     using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Routes;
     using Dravodor.JalmeZo.EDMS.Plugins.Approval;
     using Dravodor.JalmeZo.ExternalModules.EDMS.Controllable.Schema;
-    using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.ProtectorVariables;
     using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Routes.RouteProtector;
-    using Dravodor.JalmeZo.ApplicationServer.Schema;
-    using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags;
-    using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Approval;
-    using Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Schema.RoutePoints;
+    using static Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags;
+    using static Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Approval;
     using Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Schema.TransferToAnotherExecutor;
     using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
+    using Resources = Dravodor.JalmeZo.EDMS.Plugins.Routes.Resources;
+    using Signature = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Approval.Signature;
+    using Registration = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Approval.Registration;
+    using EDMS_Routes_BasePoint = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags.EDMS_Routes_BasePoint;
+    using RoutePoint = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.RoutePoint;
+    using EDMS_Routes_ExecutionPoint = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags.EDMS_Routes_ExecutionPoint;
+    using EDMS_Routes_VisePoint = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags.EDMS_Routes_VisePoint;
+    using Department = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Department;
+    using CA_Task = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags.CA_Task;
+    using ActionNames = Dravodor.JalmeZo.EDMS.Plugins.Routes.ActionNames;
+    using Resource = Dravodor.JalmeZo.EDMS.Plugins.Resource;
 
     [ToolboxItem(false)]
     [System.ComponentModel.Browsable(false)]  
@@ -1073,7 +1078,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Routes.BaseAuthorExecutorForm
                 if (docDate != DateTime.MinValue)
                 {
                     DateTime terminDate = docDate + new TimeSpan(iTerm, 0, 0, 0);
-                    this._EstimateSpanControl.SelectedSpanType = TimeSpanEditTypeEnum.SpanFinalDateAndTime;
+                    this._EstimateSpanControl.SelectedSpanType = TimeSpanEditTypeEnum.LongDate;
                     this._EstimateSpanControl.DateTimeValue = terminDate;
                     return;
                 }
@@ -1125,7 +1130,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Routes.BaseAuthorExecutorForm
             {
                 DateTimeCorrectionDescriptor dtInfo = new DateTimeCorrectionDescriptor();
 
-                dtInfo.Context = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.RouteManagerEventType.Create;
+                dtInfo.Context = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.RouteManagerEventType.OnAfterPointsStarted;
                 dtInfo.SrcTag  = RoutePoint.Attributes.StartDate.Tag;
                 dtInfo.DstTag  = RoutePoint.Attributes.EstimatedFinishDate.Tag;
 
@@ -1186,7 +1191,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Routes.BaseAuthorExecutorForm
             this._TextBoxContentsExecutionExecutor.TextBox.MaxLength = max;
             base.TypicalTextResolver.AppendTextBox(this._TextBoxExecutionAuthorContents.TextBox, Dravodor.JalmeZo.ExternalModules.EDMS.Schema.TypicalText.Groups.Task.ID);
 
-            this._ResponsibleExecutorInformationControl.Update(Resources.YouAreResponsibleExecutorText, Dravodor.FUIS.Controls.AdditionalInformation.AdditionalInformationImageType.None);
+            this._ResponsibleExecutorInformationControl.Update(Resources.YouAreResponsibleExecutorText, Dravodor.FUIS.Controls.AdditionalInformation.AdditionalInformationImageType.Information);
         }
 
         private bool IsAuthorControlsEnabled
@@ -1302,7 +1307,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Routes.BaseAuthorExecutorForm
                 // "close" after that. QueryClosePoint asks the matching question.
                 bool cancel = !this.ReportDate.HasValue;
 
-                base.RenameAction(ActionNames.ActionRoutePointClose, cancel ? Resources.ActionCancelText : Resources.ActionCloseText, cancel ? Resources.ActionCancelDesc : Resources.ActionCloseDesc);
+                base.RenameAction(ObjectModel.DataRepresentation.View.BusinessLogic.Routes.ActionNames.ActionRoutePointClose, cancel ? Resources.ActionCancelText : Resources.ActionCloseText, cancel ? Resources.ActionCancelDesc : Resources.ActionCloseDesc);
             
                 // Есть права только для удаления задачи
                 RoutePointProtectorHelper protectorHelper = new RoutePointProtectorHelper(ObjectHolder);
@@ -1324,7 +1329,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Routes.BaseAuthorExecutorForm
 
                 bool disableCancelAction = !protectorHelper.CanIModifyAttributeRoutePoint(RouteProtectorVariables.CancelingTask);
                 
-                IAction cancelAction = this._FindActionByName(ActionNames.ActionRoutePointClose);
+                IAction cancelAction = this._FindActionByName(ObjectModel.DataRepresentation.View.BusinessLogic.Routes.ActionNames.ActionRoutePointClose);
 
                 if ((disableCancelAction) && (cancelAction != null))
                 {
@@ -1342,7 +1347,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Routes.BaseAuthorExecutorForm
         private void _LoadEstimateSpan()
         {
             this._EstimateSpanControl.DateTimeValue = new DateTime(DateTime.Today.Year, DateTime.Today.Month, DateTime.Today.Day, 23, 59, 59);
-            this._EstimateSpanControl.SelectedSpanType = TimeSpanEditTypeEnum.TimeSpan;
+            this._EstimateSpanControl.SelectedSpanType = TimeSpanEditTypeEnum.Days;
 
             this._EstimatedFinishSpanInitialValue = default(TimeSpan);
             this._EstimatedFinishDateInitialValue = default(DateTime);
@@ -1645,13 +1650,13 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Routes.BaseAuthorExecutorForm
 
         /// <summary>
         /// The three concrete execution-point categories have a fixed task type, so their selector
-        /// is locked. Other categories derived from ExecutionPointBase keep the loaded type and
+        /// is locked. Other route point categories keep the loaded type and
         /// stay editable.
         /// </summary>
         protected virtual void ResolveTaskType()
         {
 
-            if (base.ObjectHolder.Category.IsOrInheritedFrom(ExecutionPointBase.Category.OID))
+            if (base.ObjectHolder.Category.IsOrInheritedFrom(BasicPoint.Category.OID))
             {
                 if (DS.OIDExtensions.IsEquals(base.ObjectHolder.CategoryId, ExaminationPoint.Category.OID))
                 {
@@ -1893,7 +1898,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Routes.BaseAuthorExecutorForm
                         // Only the first chosen address is used.
                         AddressDescription2 addrDesc = addresses[0];
                         this._ExecutorAddress = new RoutePointExecutor(addrDesc, session);
-                        this._SuggestExecutorName = this._ExecutorAddress.ExecutorAddress.Name;
+                        this._SuggestExecutorName = this._ExecutorAddress.ToString();
                     }
                     else
                     {
@@ -2985,7 +2990,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Routes.BaseAuthorExecutorForm
             // 
             resources.ApplyResources(this._EstimateSpanControl, "_EstimateSpanControl");
             this._EstimateSpanControl.Name = "_EstimateSpanControl";
-            this._EstimateSpanControl.SelectedSpanType = Dravodor.FUIS.TimeSpanControl.TimeSpanEditTypeEnum.TimeSpan;
+            this._EstimateSpanControl.SelectedSpanType = Dravodor.FUIS.TimeSpanControl.TimeSpanEditTypeEnum.Days;
             // 
             // _LabelTaskType
             // 

@@ -12,6 +12,9 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Routes.CopyReferencePoint
     using Dravodor.JalmeZo.EDMS.Plugins.Routes.AccompliceInplaceForm;
 
     using EDMS_Routes_CopyReferencePoint = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags.EDMS_Routes_CopyReferencePoint;
+    using String = System.String;
+    using RoutePoint = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.RoutePoint;
+    using Folder = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Folder;
 
     /// <summary>
     /// Ссылка задачи на копию документа.

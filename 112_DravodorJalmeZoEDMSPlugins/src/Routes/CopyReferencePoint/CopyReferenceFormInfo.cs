@@ -25,7 +25,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Routes.CopyReferencePoint
             get
             {
                 // The form is shown as a data control inside the object view.
-                return FormContext.DataControl;
+                return FormContext.Inplace;
             }
         }
 
@@ -39,7 +39,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Routes.CopyReferencePoint
             {
                 // Main priority lets this form take precedence over other forms registered for the
                 // same category.
-                return FormPriority.Main;
+                return FormPriority.Normal;
             }
         }
 

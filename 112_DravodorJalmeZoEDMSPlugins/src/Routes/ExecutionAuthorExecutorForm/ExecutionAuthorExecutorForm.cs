@@ -1,9 +1,7 @@
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Common;
 using DS;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Extensions;
 using Dravodor.JalmeZo.EDMS.Plugins.Routes.BaseAuthorExecutorForm;
 
 namespace Dravodor.JalmeZo.EDMS.Plugins.Routes.ExecutionAuthorExecutorForm

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Extensions;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.DocumentCard;
 using Dravodor.JalmeZo.EDMS.Plugins.Routes.BaseAuthorExecutorForm;
@@ -23,13 +22,13 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Routes.ExecutionAuthorExecutorForm
         
 		public FormContext Context
 		{
-			get { return FormContext.RouteStepMechanism; }
+			get { return FormContext.Inplace; }
 		}
 
 		public FormPriority Priority
 		{
 			// Maximum priority lets this form replace the document card form for execution points.
-			get { return FormPriority.Max; }
+			get { return FormPriority.High; }
 		}
 
 		public IForm CreateInstance()

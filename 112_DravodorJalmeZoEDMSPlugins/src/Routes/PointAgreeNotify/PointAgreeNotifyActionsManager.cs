@@ -11,6 +11,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Routes.PointAgreeNotify
     using System;
     using System.Collections.Generic;
     using System.Windows.Forms;
+    using Object = System.Object;
 
     /// <summary>
     /// Keeps the "notify when step closed" split button and its two sub-items in step with the
@@ -75,7 +76,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Routes.PointAgreeNotify
         /// </summary>
         public void UpdateActionButtons(Boolean isNotificationsVisible, Boolean isNotificationsEnabled)
         {
-            var actionNotifyPointClosed = _FindActionByName(ActionNames.ActionNotifyPointClosed);
+            var actionNotifyPointClosed = _FindActionByName(Dravodor.JalmeZo.EDMS.Plugins.Routes.ActionNames.ActionNotifyPointClosed);
             if (actionNotifyPointClosed != null)
             {
                 actionNotifyPointClosed.Visible = isNotificationsVisible;
@@ -124,7 +125,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Routes.PointAgreeNotify
         /// </summary>
         private void _ResetActionNotifyPointClosedDescription()
         {
-            var action = _FindActionByName(ActionNames.ActionNotifyPointClosed);
+            var action = _FindActionByName(Dravodor.JalmeZo.EDMS.Plugins.Routes.ActionNames.ActionNotifyPointClosed);
             if (_NotifyByResultAgree != null && _NotifyByResultNotAgree != null && action != null)
             {
                 if (!_NotifyByResultAgree.Checked && _NotifyByResultNotAgree.Checked)
@@ -154,7 +155,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Routes.PointAgreeNotify
         /// </summary>
         private void _SetImageForNotifyButton()
         {
-            var action = _FindActionByName(ActionNames.ActionNotifyPointClosed);
+            var action = _FindActionByName(Dravodor.JalmeZo.EDMS.Plugins.Routes.ActionNames.ActionNotifyPointClosed);
             if (action == null)
             {
                 return;
@@ -229,11 +230,11 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Routes.PointAgreeNotify
             NotifyPointClosedType notifyPointClosed = 0;
             if (_NotifyByResultAgree.Checked == true)
             {
-                notifyPointClosed |= NotifyPointClosedType.AgreedPoint;
+                notifyPointClosed |= NotifyPointClosedType.Agree;
             }
             if (_NotifyByResultNotAgree.Checked == true)
             {
-                notifyPointClosed |= NotifyPointClosedType.DisagreedPoint;
+                notifyPointClosed |= NotifyPointClosedType.NotAgree;
             }
             return notifyPointClosed;
         }
@@ -244,15 +245,15 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Routes.PointAgreeNotify
         /// </summary>
         private void _SetNotifyPointClosedButtonsState(NotifyPointClosedType notifyPointClosed)
         {
-            _NotifyByResultAgree.Checked = ((notifyPointClosed & NotifyPointClosedType.AgreedPoint) == NotifyPointClosedType.AgreedPoint);
+            _NotifyByResultAgree.Checked = ((notifyPointClosed & NotifyPointClosedType.Agree) == NotifyPointClosedType.Agree);
             if (_MenuNotifyByResultAgree != null)
             {
-                _MenuNotifyByResultAgree.Checked = ((notifyPointClosed & NotifyPointClosedType.AgreedPoint) == NotifyPointClosedType.AgreedPoint);
+                _MenuNotifyByResultAgree.Checked = ((notifyPointClosed & NotifyPointClosedType.Agree) == NotifyPointClosedType.Agree);
             }
-            _NotifyByResultNotAgree.Checked = ((notifyPointClosed & NotifyPointClosedType.DisagreedPoint) == NotifyPointClosedType.DisagreedPoint);
+            _NotifyByResultNotAgree.Checked = ((notifyPointClosed & NotifyPointClosedType.NotAgree) == NotifyPointClosedType.NotAgree);
             if (_MenuNotifyByResultNotAgree != null)
             {
-                _MenuNotifyByResultNotAgree.Checked = ((notifyPointClosed & NotifyPointClosedType.DisagreedPoint) == NotifyPointClosedType.DisagreedPoint);
+                _MenuNotifyByResultNotAgree.Checked = ((notifyPointClosed & NotifyPointClosedType.NotAgree) == NotifyPointClosedType.NotAgree);
             }
         }
 
@@ -301,7 +302,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Routes.PointAgreeNotify
             }
             if (_ToolStripProvider != null && _ToolStripProvider.MainToolStrip != null)
             {
-                var actionNotifyPointClosed = _FindActionByName(ActionNames.ActionNotifyPointClosed);
+                var actionNotifyPointClosed = _FindActionByName(Dravodor.JalmeZo.EDMS.Plugins.Routes.ActionNames.ActionNotifyPointClosed);
                 if (actionNotifyPointClosed != null)
                 {
                     var actionNotifyPointClosed2 = (actionNotifyPointClosed as IAction2);
@@ -311,7 +312,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Routes.PointAgreeNotify
                         // If an item with this key already exists, the new split button is kept in
                         // the field but never added to the toolbar. Its sub-items are also never
                         // created, so the toolbar item fields stay null.
-                        if (_ToolStripProvider.MainToolStrip.Items.ContainsKey(ActionNames.ActionNotifyPointClosed) == false)
+                        if (_ToolStripProvider.MainToolStrip.Items.ContainsKey(Dravodor.JalmeZo.EDMS.Plugins.Routes.ActionNames.ActionNotifyPointClosed) == false)
                         {
                             _ToolStripProvider.MainToolStrip.Items.Insert(_ToolStripProvider.MainToolStrip.Items.Count, _ActionNotifyPointClosed);
                             var mainSubToolStripButtonCollection = new List<ToolStripMenuItem>();
@@ -326,7 +327,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Routes.PointAgreeNotify
                     }
                 }
                 var menu = _ToolStripProvider.MainMenu;
-                var actionNotifyPointClosedInMenu = _FindFUISActionByName(ActionNames.ActionNotifyPointClosed);
+                var actionNotifyPointClosedInMenu = _FindFUISActionByName(Dravodor.JalmeZo.EDMS.Plugins.Routes.ActionNames.ActionNotifyPointClosed);
                 if (menu != null && actionNotifyPointClosedInMenu != null && actionNotifyPointClosedInMenu.MenuPath != null)
                 {
                     var menuContainers = menu.Items.Find(actionNotifyPointClosedInMenu.MenuPath.Name, true);
@@ -335,7 +336,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Routes.PointAgreeNotify
                         var menuContainer = (menuContainers[0] as ToolStripMenuItem);
                         if (menuContainer != null)
                         {
-                            if (menuContainer.DropDownItems.ContainsKey(ActionNames.ActionNotifyPointClosed) == false)
+                            if (menuContainer.DropDownItems.ContainsKey(Dravodor.JalmeZo.EDMS.Plugins.Routes.ActionNames.ActionNotifyPointClosed) == false)
                             {
                                 _MenuActionNotifyPointClosed = actionNotifyPointClosedInMenu.CreateToolStripMenuItem();
                                 // A MenuMergeIndex of -1, or an index beyond the end of the menu,
@@ -363,7 +364,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Routes.PointAgreeNotify
                                 // instance created it. This reuses that item and its sub-items by
                                 // name, so this instance keeps it in sync instead of adding a
                                 // second copy.
-                                _MenuActionNotifyPointClosed = ((ToolStripMenuItem)menuContainer.DropDownItems[ActionNames.ActionNotifyPointClosed]);
+                                _MenuActionNotifyPointClosed = ((ToolStripMenuItem)menuContainer.DropDownItems[Dravodor.JalmeZo.EDMS.Plugins.Routes.ActionNames.ActionNotifyPointClosed]);
                                 if (_MenuActionNotifyPointClosed != null && _MenuActionNotifyPointClosed.DropDownItems != null)
                                 {
                                     if (_MenuActionNotifyPointClosed.DropDownItems.ContainsKey(MenuNotifyByResultAgreeName))
@@ -499,13 +500,13 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Routes.PointAgreeNotify
                 // The mode flag is true only for approval-only. For example, AgreedPoint passes
                 // true as the third argument, and DisagreedPoint passes false.
                 Boolean disallowPointResultAgreeNotification = false;
-                if (value == NotifyPointClosedType.AgreedPoint)
+                if (value == NotifyPointClosedType.Agree)
                 {
                     disallowPointResultAgreeNotification = true;
                 }
                 // AnyResult is stored by deleting the mode property rather than writing a value to
                 // it.
-                if (value == NotifyPointClosedType.AnyResult)
+                if (value == NotifyPointClosedType.All)
                 {
                     _ProcessValueChangedHost.ProcessValueDeleted(PropertyTags.EDMS_Routes_BasePoint.NotificationMode);
                 }
@@ -576,7 +577,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Routes.PointAgreeNotify
                     var notifyPointClosed = _PointNotifactionHelper2.LoadSettings();
                     // When notifications are on by default, the remembered choice is ignored and
                     // both results are notified.
-                    NotifyPointClosed = enabledByDefault ? NotifyPointClosedType.AnyResult : notifyPointClosed;
+                    NotifyPointClosed = enabledByDefault ? NotifyPointClosedType.All : notifyPointClosed;
                     _SetNotifyPointClosedButtonsState(NotifyPointClosed);
                     _ResetActionNotifyPointClosedDescription();
                     saveSettings = true;

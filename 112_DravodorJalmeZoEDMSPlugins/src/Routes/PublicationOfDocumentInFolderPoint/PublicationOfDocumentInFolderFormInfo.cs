@@ -25,14 +25,14 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Routes.PublicationOfDocumentInFolderPoin
 
         public FormContext Context
         {
-            get { return FormContext.RouteStepMechanism; }
+            get { return FormContext.Inplace; }
         }
 
         public FormPriority Priority
         {
             // Maximum priority so this form wins over the forms it overrides in the route step
             // context.
-            get { return FormPriority.Max; }
+            get { return FormPriority.High; }
         }
 
         public IForm CreateInstance()

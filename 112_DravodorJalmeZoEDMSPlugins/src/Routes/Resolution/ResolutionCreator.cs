@@ -5,6 +5,7 @@ using Dravodor.JalmeZo.EDMS.Plugins.Documents;
 using Dravodor.JalmeZo.EDMS.Plugins.RouteSendExtension;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
 using Dravodor.TemplateLibrary;
+using Schema = Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
 
 namespace Dravodor.JalmeZo.EDMS.Plugins.Routes.Resolution
 {
@@ -90,7 +91,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Routes.Resolution
         {
             try
             {
-                Helper.ShowRouteFormWithVise(Schema.Resolution.Category.OID, Schema.Routes.Execution.Category.OID);
+                Dravodor.JalmeZo.EDMS.Plugins.RouteSendExtension.SendForRouteExtension.ShowRouteFormWithVise(Helper, Schema.Resolution.Category.OID, Schema.Routes.Execution.Category.OID);
             }
             finally
             {

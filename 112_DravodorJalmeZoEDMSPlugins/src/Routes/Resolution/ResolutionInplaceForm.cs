@@ -18,18 +18,16 @@ using Dravodor.JalmeZo.ObjectModel.Data.Views;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
-using JalmeZoApplicationServerDotNetProxyStubs;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.UserDepartmentForm;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectPropertyValueEditControl;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Routes;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.StatusRepresentation;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
-using Dravodor.JalmeZo.ExternalModules.EDMS.Interfaces.CustomLogic;
 
 using Dravodor.JalmeZo.EDMS.Plugins.Vise;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
 using Dravodor.JalmeZo.EDMS.Plugins.Interfaces.Routes.Resolution;
+using ActionNames = Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Routes.ActionNames;
 
 #endregion
     
@@ -511,7 +509,9 @@ using Dravodor.JalmeZo.EDMS.Plugins.Interfaces.Routes.Resolution;
             ShowContent = _Settings.ShowContent;
 
             // The toggle's checked state is kept in step with the stored setting.
-            var action = _FindFUISActionByName(ActionShowContentName).With(o => o.Checked = _Settings.ShowContent);
+            var action = _FindFUISActionByName(ActionShowContentName);
+            if (action != null)
+                action.Checked = _Settings.ShowContent;
 
             base.LoadComponentSettings();
         }

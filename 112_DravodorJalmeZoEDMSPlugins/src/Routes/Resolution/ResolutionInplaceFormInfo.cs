@@ -26,7 +26,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Routes.Resolution
         /// </summary>
         public FormContext Context
         {
-            get { return FormContext.View; }
+            get { return FormContext.Inplace; }
         }
 
         /// <summary>

@@ -4,15 +4,14 @@ using DS;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands.Managing;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
 
 namespace Dravodor.JalmeZo.EDMS.Plugins.Routes.Resolution
 {
     using Dravodor.JalmeZo.EDMS.Plugins.License;
-    using Dravodor.JalmeZo.EDMS.Plugins.PluginsManaging;
     using Interfaces.Routes.Resolution;
+    using InplaceForm = Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer.InplaceForm;
 
     /// <summary>
     /// Форма, показывающая список элементов контейнера в том же окне, которе и ее родительская форма.
@@ -20,7 +19,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Routes.Resolution
     /// </summary>
     [ToolboxItem(false)]
     [Browsable(false)]
-    public class ResolutionsInplaceContainerForm : PreviewInplaceContainerForm.PreviewInplaceContainerForm, IResolutionsInplaceContainerForm
+    public class ResolutionsInplaceContainerForm : Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer.PreviewInplaceContainerForm.PreviewInplaceContainerForm, IResolutionsInplaceContainerForm
     {
         #region Поля
 

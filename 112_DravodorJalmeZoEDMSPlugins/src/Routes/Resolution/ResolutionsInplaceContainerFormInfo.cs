@@ -26,7 +26,7 @@ using Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
 
         public FormContext Context
         {
-            get { return FormContext.View; }
+            get { return FormContext.InplaceContainer; }
         }
 
         public FormPriority Priority

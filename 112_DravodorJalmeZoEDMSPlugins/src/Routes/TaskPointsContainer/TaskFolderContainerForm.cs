@@ -10,7 +10,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Routes.TaskPointsContainer
     using Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Schema;
     using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
     using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema;
-    using Dravodor.JalmeZo.EDMS.Plugins.Tasks.Applied;
+    using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema.PropertyTags;
 
     /// <summary>
     /// Контейнер с задачами.

@@ -15,7 +15,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Routes.TaskPointsContainer
         {
             get
             {
-                return FormContext.EmbeddedView;
+                return FormContext.InplaceContainer;
             }
         }
 

@@ -131,7 +131,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.SEV.NPA
                 DT::ActionStatus saveStatus = ObjectSite.SaveObject();
                 // Every action saves the card first; Discarded means the user cancelled the save
                 // prompt, and the action stops without changes.
-                if (DT::ActionStatus.Discarded == saveStatus)
+                if (DT::ActionStatus.Failed == saveStatus)
                 {
                     return;	//была нажначата отмена сохранения, выходим
                 }
@@ -185,7 +185,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.SEV.NPA
             {
                //сохранить сначала локальные изменения
                 DT::ActionStatus saveStatus = ObjectSite.SaveObject();
-                if (DT::ActionStatus.Discarded == saveStatus)
+                if (DT::ActionStatus.Failed == saveStatus)
                 {
                     return;	//была нажначата отмена сохранения, выходим
                 }
@@ -247,7 +247,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.SEV.NPA
             {
                 //сохранить сначала локальные изменения
                 DT::ActionStatus saveStatus = ObjectSite.SaveObject();
-                if (DT::ActionStatus.Discarded == saveStatus)
+                if (DT::ActionStatus.Failed == saveStatus)
                 {
                     return;	//была нажначата отмена сохранения, выходим
                 }
@@ -313,7 +313,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.SEV.NPA
                 if (_Revoked) return;
                 //сохранить сначала локальные изменения
                 DT::ActionStatus saveStatus = ObjectSite.SaveObject();
-                if (DT::ActionStatus.Discarded == saveStatus)
+                if (DT::ActionStatus.Failed == saveStatus)
                 {
                     return;	//была нажначата отмена сохранения, выходим
                 }
@@ -404,7 +404,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.SEV.NPA
             {
                 //сохранить сначала локальные изменения
                 DT::ActionStatus saveStatus = ObjectSite.SaveObject();
-                if (DT::ActionStatus.Discarded == saveStatus)
+                if (DT::ActionStatus.Failed == saveStatus)
                 {
                     return;	//была нажначата отмена сохранения, выходим
                 }
@@ -433,7 +433,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.SEV.NPA
             {
                 //сохранить сначала локальные изменения
                 DT::ActionStatus saveStatus = ObjectSite.SaveObject();
-                if (DT::ActionStatus.Discarded == saveStatus)
+                if (DT::ActionStatus.Failed == saveStatus)
                 {
                     return;	//была нажначата отмена сохранения, выходим
                 }
@@ -479,7 +479,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.SEV.NPA
             {
                 //сохранить сначала локальные изменения
                 DT::ActionStatus saveStatus = ObjectSite.SaveObject();
-                if (DT::ActionStatus.Discarded == saveStatus)
+                if (DT::ActionStatus.Failed == saveStatus)
                 {
                     return;	//была нажначата отмена сохранения, выходим
                 }

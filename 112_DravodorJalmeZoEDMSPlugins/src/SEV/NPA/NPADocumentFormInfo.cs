@@ -84,7 +84,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.SEV.NPA
             get
             {
                 // Offered only in the document card context.
-                return FormContext.DocumentCard;
+                return FormContext.Inplace;
             }
         }
 

@@ -1,4 +1,3 @@
-using Dravodor.JalmeZo.ApplicationServer.Security.Schema;
 using DS;
 
 namespace JalmeZo.Web.Modules.Forms

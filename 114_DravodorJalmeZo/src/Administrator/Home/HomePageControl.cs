@@ -25,21 +25,21 @@ namespace Dravodor.JalmeZo.Administrator.Home
             _LogoPictureBox.Image = Resources.Logo;
 
             // название продукта
-            string productName = Dravodor.JalmeZo.ApplicationServer.ProductName.GetProductInfo(null, ProductInfoFields.Name);
+            string productName = Dravodor.JalmeZo.ApplicationServer.ProductName.GetProductInfo(null, ProductInfoFields.ProductName);
             if (!string.IsNullOrWhiteSpace(productName))
             {
                 _ProductNameLabel.Text = string.Format(Resources.ProductNamePattern, productName);
             }
 
             // адрес сайта
-            string site = Dravodor.JalmeZo.ApplicationServer.ProductName.GetProductInfo(null, ProductInfoFields.Site);
+            string site = Dravodor.JalmeZo.ApplicationServer.ProductName.GetProductInfo(null, ProductInfoFields.ProductSite);
             if (!string.IsNullOrWhiteSpace(site))
             {
                 _SiteLinkLabel.Text = site;
             }
 
             // адрес форума
-            string forum = Dravodor.JalmeZo.ApplicationServer.ProductName.GetProductInfo(null, ProductInfoFields.Forum);
+            string forum = Dravodor.JalmeZo.ApplicationServer.ProductName.GetProductInfo(null, ProductInfoFields.ProductForum);
             if (!string.IsNullOrWhiteSpace(forum))
             {
                 // The forum address goes in Tag, not Text, so the label keeps its designer caption

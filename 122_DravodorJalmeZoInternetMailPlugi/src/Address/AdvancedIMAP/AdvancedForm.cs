@@ -4,7 +4,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl;
-using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Settings;
+using static Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Settings;
 using Dravodor.JalmeZo.ExternalModules.InternetMail.Transport;
 using Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.Schema.Addreess;
 using Dravodor.JalmeZo.ObjectModel.Data;
@@ -18,9 +18,9 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin.Address.AdvancedIMAP
 {
   public class AdvancedFormInfo : IFormInfo
   {
-    public FormContext Context => FormContext.Category;
+    public FormContext Context => FormContext.Inplace;
 
-    public FormPriority Priority => FormPriority.Medium;
+    public FormPriority Priority => FormPriority.Normal;
 
     public IForm CreateInstance() => new AdvancedForm();
 
@@ -194,7 +194,7 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin.Address.AdvancedIMAP
           _ChannelTypeToSMTPPort = new Dictionary<ChannelType, int>();
           _ChannelTypeToSMTPPort[ChannelType.None] = 25;
           _ChannelTypeToSMTPPort[ChannelType.Ssl] = 465;
-          _ChannelTypeToSMTPPort[ChannelType.Tls] = 587;
+          _ChannelTypeToSMTPPort[ChannelType.STARTTLS] = 587;
           _ChannelTypeToSMTPPort[ChannelType.Tls1block] = 110;
         }
         return _ChannelTypeToSMTPPort;

@@ -1,7 +1,8 @@
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
 using Dravodor.JalmeZo.ObjectModel.Data.ExternalModules;
 using ISecuritySupplier = Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.ISecuritySupplier;
-using Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.Schema.Addreess.ExternalIMAPAccount.Attributes;
+using static Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.Schema.Addreess.ExternalIMAPAccount.Attributes;
+using Category = Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Category;
 
 namespace Dravodor.JalmeZo.InternetMail.Plugin.Address.AdvancedIMAP
 {

@@ -18,7 +18,7 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin.Address.AdvancedIMAP
     {
       get
       {
-        return FormContext.Root;
+        return FormContext.Inplace;
       }
     }
 
@@ -26,7 +26,7 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin.Address.AdvancedIMAP
     {
       get
       {
-        return FormPriority.Pop3;
+        return FormPriority.High;
       }
     }
 

@@ -8,7 +8,7 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
 using System.Drawing;
 using Dravodor.JalmeZo.ObjectModel.Data;
-using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Settings;
+using static Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Settings;
 using Dravodor.InternetMail.Authentication;
 
 namespace Dravodor.JalmeZo.InternetMail.Plugin.Address.AdvancedPOP3
@@ -144,7 +144,7 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin.Address.AdvancedPOP3
                         case AuthenticationType.Plain:
                             this._ComboBoxAuthType.SelectedIndex = 4;
                             break;
-                        case AuthenticationType.CramMd5:
+                        case AuthenticationType.CramMD5:
                             this._ComboBoxAuthType.SelectedIndex = 2;
                             break;
                         case AuthenticationType.DigestMd5:
@@ -550,13 +550,13 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin.Address.AdvancedPOP3
             switch (_ComboBoxAuthType.SelectedIndex)
             {
                 case 0:
-                    _ProcessValueChangeOnAuthType(AuthenticationType.Undefined);
+                    _ProcessValueChangeOnAuthType(AuthenticationType.None);
                     break;
                 case 1:
                     _ProcessValueChangeOnAuthType(AuthenticationType.Apop);
                     break;
                 case 2:
-                    _ProcessValueChangeOnAuthType(AuthenticationType.CramMd5);
+                    _ProcessValueChangeOnAuthType(AuthenticationType.CramMD5);
                     break;
                 case 3:
                     _ProcessValueChangeOnAuthType(AuthenticationType.Login);

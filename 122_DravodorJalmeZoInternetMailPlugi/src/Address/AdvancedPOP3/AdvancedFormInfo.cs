@@ -20,7 +20,7 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin.Address.AdvancedPOP3
         {
             get
             {
-                return FormContext.FormsCollectionWindow;
+                return FormContext.Inplace;
             }
         }
 
@@ -28,7 +28,7 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin.Address.AdvancedPOP3
         {
             get
             {
-                return FormPriority.Normal_2000;
+                return FormPriority.Low;
             }
         }
 

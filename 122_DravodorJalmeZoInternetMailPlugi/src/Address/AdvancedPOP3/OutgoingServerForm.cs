@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using Dravodor.JalmeZo.ApplicationServer.ObjectHolders.OrganizationModule;
 using Dravodor.JalmeZo.ExternalModules.InternetMail.Transport;
 using Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.Schema.Addreess;
 using Dravodor.JalmeZo.ObjectModel;
@@ -11,10 +10,9 @@ using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.Data.ExternalModules;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Search;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.SubView;
 using Dravodor.InternetMail.Authentication;
 using Dravodor.TemplateLibrary;
+using Category = Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Category;
 
 namespace Dravodor.JalmeZo.InternetMail.Plugin.Address.AdvancedPOP3
 {

@@ -16,7 +16,7 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin.Address.AdvancedPOP3
       #region Form placement
       public FormContext Context
       {
-         get { return FormContext.Properties; }
+         get { return FormContext.Inplace; }
       }
 
       public FormPriority Priority

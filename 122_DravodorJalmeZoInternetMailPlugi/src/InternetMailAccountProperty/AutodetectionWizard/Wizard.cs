@@ -4,8 +4,6 @@ using System.ComponentModel;
 using System.Configuration;
 using System.Drawing;
 using System.Windows.Forms;
-using Dravodor.JalmeZo.ApplicationServer.Interfaces;
-using Dravodor.JalmeZo.ApplicationServer.Interfaces.Resource;
 using Dravodor.JalmeZo.InternetMail.Plugin;
 using Dravodor.JalmeZo.InternetMail.Plugin.InternetMailAccountProperty.AutodetectionWizard.Pages;
 using Dravodor.JalmeZo.InternetMail.Plugin.Address;
@@ -148,7 +146,7 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin.InternetMailAccountProperty.Autod
 		/// <summary>
 		/// See <see cref="IPersistObject.Save"/> method in <see cref="IPersistObject"/> interface.
 		/// </summary>
-		public ActionStatus Save() { return ActionStatus.Success; }
+		public ActionStatus Save() { return ActionStatus.Done; }
 
 		/// <summary>
 		/// See <see cref="IPersistObject.SaveCompleted"/> method in <see cref="IPersistObject"/> interface.
@@ -163,7 +161,7 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin.InternetMailAccountProperty.Autod
 		/// <summary>
 		/// See <see cref="IPersistObject.Delete"/> method in <see cref="IPersistObject"/> interface.
 		/// </summary>
-		public ActionStatus Delete() { return ActionStatus.Success; }
+		public ActionStatus Delete() { return ActionStatus.Done; }
 
 		/// <summary>
 		/// See <see cref="IPersistObject.DeleteCompleted"/> method in <see cref="IPersistObject"/> interface.
@@ -195,7 +193,7 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin.InternetMailAccountProperty.Autod
 		public ShutdownStatus QueryShutdown( ShutdownMode shutdownMode )
 		{
 			// The wizard never blocks shutdown.
-			return ShutdownStatus.CanShutdown;
+			return ShutdownStatus.Done;
 		}
 
 		/// <summary>

@@ -17,12 +17,12 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin.InternetMailAccountProperty.Autod
 		/// <summary>
 		/// See <see cref="IExtensionContextInfo.Context"/> property in <see cref="IExtensionContextInfo"/> interface.
 		/// </summary>
-		public FormContext Context { get { return FormContext.NoPreference | FormContext.ToolWindow; } }
+		public FormContext Context { get { return FormContext.Wizard; } }
 
 		/// <summary>
 		/// See <see cref="IExtensionContextInfo.Priority"/> property in <see cref="IExtensionContextInfo"/> interface.
 		/// </summary>
-		public FormPriority Priority { get { return FormPriority.NoPreference; } }
+		public FormPriority Priority { get { return FormPriority.Automatic; } }
 
 		#endregion
 

@@ -6,7 +6,7 @@ using Dravodor.JalmeZo.ApplicationServer.AccessControl;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
-using Dravodor.JalmeZo.DataStructures;
+using DS;
 using Dravodor.JalmeZo.ExternalModules.InternetMail.Transport;
 using Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.Schema.Addreess;
 using Dravodor.JalmeZo.ObjectModel.Data;
@@ -54,7 +54,7 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin.InternetMailAccountProperty.Autod
             }
             if (!string.IsNullOrEmpty(emailAddress))
             {
-                _SetValue(newObject, Address.PR_EMAIL_ADDRESS, emailAddress);
+                _SetValue(newObject, ApplicationServer.Messaging.Schema.Address.PR_EMAIL_ADDRESS, emailAddress);
             }
             if (settings.IMAP.Port != 0)
             {
@@ -93,11 +93,11 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin.InternetMailAccountProperty.Autod
                 _SetValue(newObject, ExternalIMAPAccount.Attributes.SmtpLogin.Tag, settings.SMTPLogin);
             }
 
-            _SetValue(newObject, Address.PR_ADDR_TYPE, "SMTP");
+            _SetValue(newObject, ApplicationServer.Messaging.Schema.Address.PR_ADDR_TYPE, "SMTP");
             // Priority is computed from the sibling addresses under the parent, so it must run
             // before this object is saved among them.
             int priority = CalculatePriority(settingsObject.Parent);
-            _SetValue(newObject, Address.Priority, priority);
+            _SetValue(newObject, ApplicationServer.Messaging.Schema.Address.Priority, priority);
 
             // The revocation flag is only ever set here, never cleared, so an earlier true value
             // survives when the check is off.
@@ -119,11 +119,11 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin.InternetMailAccountProperty.Autod
                     if (isNew)
                     {
                         ACL acl = new ACL();
-                        acl.Read = PermissionState.Allow;
-                        acl.Modify = PermissionState.Allow;
-                        acl.DeleteChildren = PermissionState.Allow;
-                        acl.Delete = PermissionState.Allow;
-                        acl.CreateChildren = PermissionState.Allow;
+                        acl.Read = PermissionState.Allowed;
+                        acl.Modify = PermissionState.Allowed;
+                        acl.DeleteChildren = PermissionState.Allowed;
+                        acl.Delete = PermissionState.Allowed;
+                        acl.CreateChildren = PermissionState.Allowed;
                         // Gives the parent object full rights on the new account.
                         newObject.Session.ObjectDataManager.AccessControlManager.ResetACLs(newObject.Id, new []{newObject.Parent.Id}, new []{acl});
                     }
@@ -174,10 +174,10 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin.InternetMailAccountProperty.Autod
                 {
                     // Limits the fetched attributes to the priority so the query loads only what
                     // the loop reads.
-                    addressHierarchyContainer.ReSetFetchedAttributes(Address.Priority);
+                    addressHierarchyContainer.ReSetFetchedAttributes(ApplicationServer.Messaging.Schema.Address.Priority);
                     foreach (IObjectHolder oh in addressHierarchyContainer.QueryObjects(0, false))
                     {
-                        IObjectPropertyHolder prioProp = oh[Address.Priority];
+                        IObjectPropertyHolder prioProp = oh[ApplicationServer.Messaging.Schema.Address.Priority];
                         if (prioProp != null && prioProp.Exists)
                         {
                             priority = Math.Max(priority, prioProp.IntValue);

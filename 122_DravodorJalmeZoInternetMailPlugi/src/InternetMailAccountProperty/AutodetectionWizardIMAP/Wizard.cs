@@ -6,12 +6,12 @@ using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.Schema.Addreess;
 using Dravodor.JalmeZo.InternetMail.Plugin.Address;
 using Dravodor.JalmeZo.InternetMail.Plugin.InternetMailAccountProperty.AutodetectionWizardIMAP.Pages;
+using ResultsPage = Dravodor.JalmeZo.InternetMail.Plugin.InternetMailAccountProperty.AutodetectionWizard.Pages.ResultsPage;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Category;
-using DS = Dravodor.JalmeZo.DataStructures;
 
 namespace Dravodor.JalmeZo.InternetMail.Plugin.InternetMailAccountProperty.AutodetectionWizardIMAP
 {
@@ -139,7 +139,7 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin.InternetMailAccountProperty.Autod
         /// </summary>
         public ActionStatus Save()
         {
-            return ActionStatus.Ok;
+            return ActionStatus.Done;
         }
 
         public void SaveCompleted()
@@ -153,7 +153,7 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin.InternetMailAccountProperty.Autod
 
         public ActionStatus Delete()
         {
-            return ActionStatus.Ok;
+            return ActionStatus.Done;
         }
 
         public void DeleteCompleted()
@@ -174,7 +174,7 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin.InternetMailAccountProperty.Autod
 
         public ShutdownStatus QueryShutdown(ShutdownMode shutdownMode)
         {
-            return ShutdownStatus.Ok;
+            return ShutdownStatus.Done;
         }
 
         public void Shutdown()

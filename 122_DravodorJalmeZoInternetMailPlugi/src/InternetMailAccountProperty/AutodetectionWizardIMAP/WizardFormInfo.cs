@@ -14,12 +14,12 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin.InternetMailAccountProperty.Autod
 
         public FormContext Context
         {
-            get { return FormContext.DefaultConfigurationSection | FormContext.Property; }
+            get { return FormContext.Wizard; }
         }
 
         public FormPriority Priority
         {
-            get { return FormPriority.PulginManagerSetupForm; }
+            get { return FormPriority.Normal; }
         }
 
         public IForm CreateInstance()

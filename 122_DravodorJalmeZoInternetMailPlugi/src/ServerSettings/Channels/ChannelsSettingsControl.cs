@@ -271,13 +271,13 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin.ServerSettings.Channels
         }
         private void _SaveSMTPData( )
         {
-            _SaveData( ExternalModules.InternetMail.Transport.ChannelType.SMTP,
+            _SaveData( ChannelType.SMTP,
                 this.UseSMTP, this.UseSMTPDirty, _SMTPChannelSettingsControl );
         }
 
         private void _SavePOP3Data( )
         {
-            _SaveData( ExternalModules.InternetMail.Transport.ChannelType.POP3,
+            _SaveData( ChannelType.POP3,
                 this.UsePOP3, this.UsePOP3Dirty, _POP3ChannelSettingsControl );
         }
 
@@ -285,7 +285,7 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin.ServerSettings.Channels
         /// When a channel is on, each port is saved or deleted on its own. When a channel is off,
         /// both ports are deleted, but only if the checkbox was actually changed by the user.
         /// </summary>
-        private void _SaveData( IM.ChannelType channelType, bool use, bool useDirty,
+        private void _SaveData( ChannelType channelType, bool use, bool useDirty,
             ChannelSettingsControl channelSettingsControl )
         {
             if( use )
@@ -304,7 +304,7 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin.ServerSettings.Channels
             }
         }
 
-        private void _SaveData( IM.ChannelType channelType, ChannelSettingsControl channelSettingsControl )
+        private void _SaveData( ChannelType channelType, ChannelSettingsControl channelSettingsControl )
         {
             // An unchecked port removes its stored default. A checked port is saved with an empty
             // certificate, because only the SSL port carries one.

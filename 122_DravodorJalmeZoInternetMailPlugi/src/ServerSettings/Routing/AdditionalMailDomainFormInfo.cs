@@ -17,7 +17,7 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin.ServerSettings.Routing
     {
       // Routing context with High priority decides where and in what order the host creates this
       // panel.
-      get { return FormContext.Routing; }
+      get { return FormContext.Inplace; }
     }
 
     /// <summary>

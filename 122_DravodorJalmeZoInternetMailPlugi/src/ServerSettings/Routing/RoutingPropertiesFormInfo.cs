@@ -17,7 +17,7 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin.ServerSettings.Routing
     {
       // Registered in the same Routing context and at the same High priority as the sender-domain
       // panel.
-      get { return FormContext.Routing; }
+      get { return FormContext.Inplace; }
     }
 
     /// <summary>

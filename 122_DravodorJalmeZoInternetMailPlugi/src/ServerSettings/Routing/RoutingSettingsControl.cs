@@ -5,7 +5,6 @@ using System.Windows.Forms.Layout;
 using Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.Interfaces;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.FUIS.Controls;
-using Dravodor.FUIS.Layout;
 using Dravodor.FUIS.Util;
 
 namespace Dravodor.JalmeZo.InternetMail.Plugin.ServerSettings.Routing

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 
-using Dravodor.JalmeZo.ApplicationServer.ComponentAssemblyLoader;
 using Dravodor.JalmeZo.ObjectModel;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
@@ -29,12 +28,12 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin.ServerSettings.SettingsForm
         {
             // The panel is offered from a list context, and its priority marks it as a possible
             // choice rather than a forced one.
-            get { return (FormContext)FormContext.FromList; }
+            get { return (FormContext)FormContext.Inplace; }
         }
 
         public Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms.FormPriority Priority
         {
-            get { return (FormPriority)FormPriority.Possible; }
+            get { return (FormPriority)FormPriority.Normal; }
         }
 
         public Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms.IForm CreateInstance()

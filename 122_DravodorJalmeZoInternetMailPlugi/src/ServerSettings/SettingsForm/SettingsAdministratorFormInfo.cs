@@ -4,7 +4,6 @@ using System.Resources;
 using System.Runtime.CompilerServices;
 using DS;
 using Dravodor.JalmeZo.ApplicationServer;
-using Dravodor.JalmeZo.ApplicationServer.Security;
 using Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.Schema;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.AdministratorForm;
 using Dravodor.FUIS.ErrorUI;

@@ -101,7 +101,7 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin.ServerSettings.SettingsForm
         // A missing attribute counts as DISABLE. First and last values then match, so nothing is
         // written unless the user changes the mode.
         _TypeOfLoggingProtocolLastValue =
-            _TypeOfLoggingProtocolFirstValue = (int) LoggerModeEnum.DISABLE;
+            _TypeOfLoggingProtocolFirstValue = (int) LoggerModeEnum.None;
       }
 
        _RefreshLogsControls((LoggerModeEnum) _TypeOfLoggingProtocolFirstValue);
@@ -168,23 +168,23 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin.ServerSettings.SettingsForm
 
     private void _RefreshLogsControls( LoggerModeEnum loggerMode )
     {
-      if (loggerMode == LoggerModeEnum.DISABLE)
+      if (loggerMode == LoggerModeEnum.None)
       {
         _TypeLoggingProtocolComboBox.SelectedIndex = 0; 
         _LoggingMessageBodyCheckBox.Checked = _LoggingMessageBodyCheckBox.Enabled = false;
       }
-      else if ((loggerMode & LoggerModeEnum.SINGLE_FILE_MODE) != 0)
+      else if ((loggerMode & LoggerModeEnum.SingleFile) != 0)
       {
          // A mode with neither file flag nor DISABLE leaves the selection as it was.
          _TypeLoggingProtocolComboBox.SelectedIndex = 1;
       }
-      else if ((loggerMode & LoggerModeEnum.MULTIPLE_FILE_MODE) != 0)
+      else if ((loggerMode & LoggerModeEnum.FilePerSession) != 0)
       {
         _TypeLoggingProtocolComboBox.SelectedIndex = 2;
       }
 
       // The body box follows the LOG_MESSAGE_BODY flag for every mode, including DISABLE.
-      _LoggingMessageBodyCheckBox.Checked = (loggerMode & LoggerModeEnum.LOG_MESSAGE_BODY) != 0;
+      _LoggingMessageBodyCheckBox.Checked = (loggerMode & LoggerModeEnum.IncludeMessegeData) != 0;
     }
 
     private void _AdviseOnControlEvents()
@@ -267,7 +267,7 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin.ServerSettings.SettingsForm
           // LOG_MESSAGE_BODY + 2. The item order added in _FillTypeLoggingProtocolComboBox must
           // therefore stay disabled, single file, multiple files.
           _TypeOfLoggingProtocolLastValue =
-              (int) LoggerModeEnum.LOG_MESSAGE_BODY + selectedIndex;
+              (int) LoggerModeEnum.IncludeMessegeData + selectedIndex;
         }
         else
         {

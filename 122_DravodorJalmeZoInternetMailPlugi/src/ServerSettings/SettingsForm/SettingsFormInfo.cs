@@ -17,12 +17,12 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin.ServerSettings.SettingsForm
 
         public FormContext Context
         {
-            get { return FormContext.Edit; }
+            get { return FormContext.InplaceContainer; }
         }
 
         public FormPriority Priority
         {
-            get { return FormPriority.Regular; }
+            get { return FormPriority.Normal; }
         }
         #endregion
 

@@ -1,4 +1,4 @@
-using Dravodor.JalmeZo.ApplicationServer.DataStructures;
+using DS;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 
 using Schema = Dravodor.JalmeZo.ExternalModules.EDMS.Schema;

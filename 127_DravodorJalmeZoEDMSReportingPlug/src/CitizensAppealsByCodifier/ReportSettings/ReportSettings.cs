@@ -7,7 +7,6 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.CitizensAppealsByCodifier.Repor
     using Dravodor.JalmeZo.ApplicationServer.Converters;
     using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
     using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
-    using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces;
     using EDMSSchema = Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
     using ODMSchema = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
     #endregion
@@ -180,10 +179,10 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.CitizensAppealsByCodifier.Repor
             // Matches a row of the CitizenRequestCodifiers table whose ObjectOID equals the
             // codifier; the subrestriction accepts a request when any of its codifier rows
             // matches, so a request listed under several codifiers counts for each of them.
-            PropertyRestrictionHelper contentReferenceRestriction = new PropertyRestrictionHelper(ODMSchema.PropertyTags.ObjectOID, codifierID, (int)DS.RelationalOp.Eq);
-            TableRestrictionHelper subRestriction = new TableRestrictionHelper((int)DS.RestrictionType.Property, new IRestrictionHelper[] { contentReferenceRestriction });
+            PropertyRestrictionHelper contentReferenceRestriction = new PropertyRestrictionHelper(ODMSchema.PropertyTags.ObjectOID, codifierID, (int)DS.relopEQ.ConstVal);
+            TableRestrictionHelper subRestriction = new TableRestrictionHelper((int)DS.resProperty.ConstVal, new IRestrictionHelper[] { contentReferenceRestriction });
             SubRestrictionHelper tableRestriction = new SubRestrictionHelper(EDMSSchema.PropertyTags.CitizensRequests_Request.CitizenRequestCodifiers, (DS.TableRestriction)subRestriction);
-            TableRestrictionHelper tableRestrictionHelper = new TableRestrictionHelper((int)DS.RestrictionType.Subrestriction, new IRestrictionHelper[] { tableRestriction });
+            TableRestrictionHelper tableRestrictionHelper = new TableRestrictionHelper((int)DS.resSubRestriction.ConstVal, new IRestrictionHelper[] { tableRestriction });
             return tableRestrictionHelper;
         }
 
@@ -192,7 +191,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.CitizensAppealsByCodifier.Repor
             // Time of day is dropped from fromDate so the range always starts at midnight; with
             // Ge, a fromDate of 14:30 still counts appeals created earlier that day.
             System.DateTime dateCreationFrom = new DateTime(fromDate.Year, fromDate.Month, fromDate.Day, 0, 0, 0);
-            return new PropertyRestrictionHelper(EDMSSchema.PropertyTags.CA_IncomingLetter.EDMS_FIELD_DATE_CREATION, dateCreationFrom, (int)DS.RelationalOp.Ge);
+            return new PropertyRestrictionHelper(EDMSSchema.PropertyTags.CA_IncomingLetter.EDMS_FIELD_DATE_CREATION, dateCreationFrom, (int)DS.relopGE.ConstVal);
         }
 
         private IRestrictionHelper _GetTableRestrictionEndDate(DateTime toDate)
@@ -200,12 +199,12 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.CitizensAppealsByCodifier.Repor
             // The upper bound is 23:59:59 with Le, so a creation time in the final second's
             // fraction (for example 23:59:59.5) falls outside the range.
             System.DateTime dateCreationTo = new DateTime(toDate.Year, toDate.Month, toDate.Day, 23, 59, 59);
-            return new PropertyRestrictionHelper(EDMSSchema.PropertyTags.CA_IncomingLetter.EDMS_FIELD_DATE_CREATION, dateCreationTo, (int)DS.RelationalOp.Le);
+            return new PropertyRestrictionHelper(EDMSSchema.PropertyTags.CA_IncomingLetter.EDMS_FIELD_DATE_CREATION, dateCreationTo, (int)DS.relopLE.ConstVal);
         }
 
         private IRestrictionHelper _GetAppealFormRestrict(DS.OID appealFormID)
         {
-            return new PropertyRestrictionHelper(EDMSSchema.PropertyTags.CitizensRequests_Request.CitizenRequestForm, appealFormID, (int)DS.RelationalOp.Eq);
+            return new PropertyRestrictionHelper(EDMSSchema.PropertyTags.CitizensRequests_Request.CitizenRequestForm, appealFormID, (int)DS.relopEQ.ConstVal);
         }
 
         private DS.TableRestriction _CreateTableRestriction(params IRestrictionHelper[] restrictionHelper)
@@ -217,7 +216,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.CitizensAppealsByCodifier.Repor
             }
 
             // All restrictions are joined with And; an empty input gives an And with no operands.
-            return new TableRestrictionHelper((int)DS.RestrictionType.And, helpers.ToArray()).GetTableRestriction();
+            return new TableRestrictionHelper((int)DS.resAND.ConstVal, helpers.ToArray()).GetTableRestriction();
         }
 
         private int _GetDocumentsByDateCodifierAndForm(Dravodor.JalmeZo.ObjectModel.Data.IJalmeZoSession session, DS.OID folderID, DS.OID appealFormID, IRestrictionHelper[] restrs)

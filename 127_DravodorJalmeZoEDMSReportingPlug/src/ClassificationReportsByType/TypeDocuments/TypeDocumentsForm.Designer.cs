@@ -2,7 +2,6 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ClassificationReportsByType.Typ
 {
 	using System.Diagnostics;
 	using System.Windows.Forms;
-	using Dravodor.FUIS.ResourceLoaderSpace;
 	using System.Resources;
 
 	partial class TypeDocumentsForm

@@ -1,6 +1,7 @@
 namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ClassificationReportsByType.TypeDocuments
 {
 	using System;
+	using String = System.String;
 	using System.Linq;
 	using System.Collections.Generic;
 	using System.Data;
@@ -17,17 +18,15 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ClassificationReportsByType.Typ
 	using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
 	using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
 	using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
-	using Dravodor.JalmeZo.ObjectModel.DataRepresentation.State;
-	using Dravodor.JalmeZo.ObjectModel.DataRepresentation.State.Forms;
 	using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
 	using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer;
 	using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer.InplaceForm;
 	using Dravodor.TemplateLibrary;
-	using Resource = Dravodor.JalmeZo.EDMS.Reporting.Plugin.ClassificationReportsByType.Properties.Resources;
+	using Resource = Dravodor.JalmeZo.EDMS.Reporting.Plugin.ClassificationReportsByType.Resource;
 	using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 	using DS;
 	using OID = DS.OID;
-	using Attributes = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Reporting.ClassificationReportsByType.Attributes;
+	using ReportAttributes = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Reporting.ClassificationReportsByType.Attributes;
 	using Converters = Dravodor.JalmeZo.ApplicationServer.Converters;
 	using ObjectDataManagment = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 	using BusinessLogic = Dravodor.JalmeZo.ExternalModules.BusinessLogic;
@@ -58,7 +57,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ClassificationReportsByType.Typ
                     return null;
                 }
 
-				var docTypeAttribute = ObjectHolder.Category[Attributes.DocumentTypes.Tag];
+				var docTypeAttribute = ObjectHolder.Category[ReportAttributes.DocumentTypes.Tag];
 				return docTypeAttribute;
 			}
 		}
@@ -69,8 +68,8 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ClassificationReportsByType.Typ
 
             _AdviseOnControlsEvents();
 
-			var docTypeHolder = ObjectHolder[Attributes.DocumentTypes.Tag];
-			var dictionaryHolder = ObjectHolder[Attributes.TagDictionaryField.Tag];
+			var docTypeHolder = ObjectHolder[ReportAttributes.DocumentTypes.Tag];
+			var dictionaryHolder = ObjectHolder[ReportAttributes.TagDictionaryField.Tag];
 			if (dictionaryHolder != null && dictionaryHolder.Exists)
 			{
 				// The dictionary field is stored as an integer form of the property tag, which is
@@ -473,7 +472,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ClassificationReportsByType.Typ
                     return true;
                 }
 
-                IObjectPropertyHolder documentTypes = ObjectHolder[Attributes.DocumentTypes.Tag];
+                IObjectPropertyHolder documentTypes = ObjectHolder[ReportAttributes.DocumentTypes.Tag];
                 return documentTypes == null || !documentTypes.Exists;
             }
         }
@@ -539,7 +538,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ClassificationReportsByType.Typ
         public override void AppendObjectsReferences()
         {
             int oldCountDocumentTypes = 0;
-            var oldDocTypeHolder = ObjectHolder[Attributes.DocumentTypes.Tag];
+            var oldDocTypeHolder = ObjectHolder[ReportAttributes.DocumentTypes.Tag];
             if (oldDocTypeHolder != null && oldDocTypeHolder.Exists)
             {
                 oldCountDocumentTypes = oldDocTypeHolder.OIDs.Length;
@@ -552,7 +551,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ClassificationReportsByType.Typ
         public override void DeleteSelectedObjects()
         {
             int oldCountDocumentTypes = 0;
-            var oldDocTypeHolder = ObjectHolder[Attributes.DocumentTypes.Tag];
+            var oldDocTypeHolder = ObjectHolder[ReportAttributes.DocumentTypes.Tag];
             if (oldDocTypeHolder != null && oldDocTypeHolder.Exists)
             {
                 oldCountDocumentTypes = oldDocTypeHolder.OIDs.Length;
@@ -571,11 +570,11 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ClassificationReportsByType.Typ
         /// </summary>
         private void ResetObjectHolder(int oldCountDocumentTypes)
         {
-            ObjectHolder.Session.CacheManager.ResetProperties(ObjectHolder.Id, new[] { Attributes.DocumentTypes.Tag });
+            ObjectHolder.Session.CacheManager.ResetProperties(ObjectHolder.Id, new[] { ReportAttributes.DocumentTypes.Tag });
 
             int newCountDocumentTypes = 0;
-            var newDocTypeHolder = ObjectHolder[Attributes.DocumentTypes.Tag];
-            newDocTypeHolder = ObjectHolder[Attributes.DocumentTypes.Tag];
+            var newDocTypeHolder = ObjectHolder[ReportAttributes.DocumentTypes.Tag];
+            newDocTypeHolder = ObjectHolder[ReportAttributes.DocumentTypes.Tag];
             if (newDocTypeHolder != null && newDocTypeHolder.Exists)
             {
                 newCountDocumentTypes = newDocTypeHolder.OIDs.Length;
@@ -585,7 +584,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ClassificationReportsByType.Typ
             if (!oldCountDocumentTypes.Equals(newCountDocumentTypes))
             {
                 // Удаляем атрибут с полем сравенения и обнуляем переменные.
-                ObjectHolder.Session.ObjectDataManager.DeleteProperties(new[] {ObjectHolder.Id}, new[] { new TPropertyTag[] { Attributes.TagDictionaryField.Tag } });
+                ObjectHolder.Session.ObjectDataManager.DeleteProperties(new[] {ObjectHolder.Id}, new[] { new TPropertyTag[] { ReportAttributes.TagDictionaryField.Tag } });
                 // A default tag matches no field, so nothing is preselected when the list is
                 // rebuilt.
                 _FirstValueTag = new TPropertyTag();
@@ -609,7 +608,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ClassificationReportsByType.Typ
 
                 //// Обнуление кэша нужно, чтобы быстрее обновился интерфейс,
                 //// в случае удаления неподходящего атрибута.
-                ObjectHolder.Session.CacheManager.ResetProperties(ObjectHolder.Id, new[] { Attributes.TagDictionaryField.Tag });
+                ObjectHolder.Session.CacheManager.ResetProperties(ObjectHolder.Id, new[] { ReportAttributes.TagDictionaryField.Tag });
             }
         }
 		#endregion // Methods
@@ -634,7 +633,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ClassificationReportsByType.Typ
 				{
 					ObjectHolder.Session.ObjectDataManager.SetProperties(ObjectHolder.Id, new ObjectProperty[]	
 					{
-						Converters.Properties.ObjectPropertyBuilder.Create(PropertyTag.ToInt32(holder.AttributeDescription.Tag), Attributes.TagDictionaryField.Tag)
+						Converters.Properties.ObjectPropertyBuilder.Create(PropertyTag.ToInt32(holder.AttributeDescription.Tag), ReportAttributes.TagDictionaryField.Tag)
 					});
 					_FirstValueTag = holder.AttributeDescription.Tag;
 					_FirstValue = holder;

@@ -7,7 +7,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ClassificationReportsByType.Typ
 	using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
 	using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer;
 	using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer.InplaceForm;
-	using Resource = Dravodor.JalmeZo.EDMS.Reporting.Plugin.ClassificationReportsByType.Properties.Resources;
+	using Resource = Dravodor.JalmeZo.EDMS.Reporting.Plugin.ClassificationReportsByType.Resource;
 	using Dravodor.JalmeZo.EDMS.Reporting.Plugin.ClassificationReportsByType;
 
 	/// <summary>
@@ -22,12 +22,12 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ClassificationReportsByType.Typ
 
 		public FormContext Context
 		{
-			get { return FormContext.Redactor; }
+			get { return FormContext.Inplace; }
 		}
 
 		public FormPriority Priority
 		{
-			get { return FormPriority.FromPlugin; }
+			get { return FormPriority.Normal; }
 		}
 
 		public IForm CreateInstance()

@@ -1,9 +1,11 @@
 using System;
+using String = System.String;
 using System.Collections.Generic;
 using System.Text;
 using System.IO;
 using System.Xml.Serialization;
 using DS;
+using OID = DS.OID;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 
 namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ExecutorsStatisticsByPeriod.ReportSettings
@@ -78,7 +80,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ExecutorsStatisticsByPeriod.Rep
         internal Dictionary<OID, object> GetDocumentTypes()
         {
             // Values are always null; the dictionary is used as a set of type identifiers.
-            Dictionary<OID, Object> dict = new Dictionary<OID, object>(OID.EqualityComparer.Instance);
+            Dictionary<OID, Object> dict = new Dictionary<OID, object>(Dravodor.JalmeZo.ApplicationServer.Converters.OID.EqualityComparer.Instance);
             if (DocumentTypes != null && DocumentTypes.Length > 0)
             {
                 foreach (string strid in DocumentTypes)
@@ -89,7 +91,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ExecutorsStatisticsByPeriod.Rep
                     {
                         continue;
                     }
-                    OID docid = OID.FromString(strid);
+                    OID docid = Dravodor.JalmeZo.ApplicationServer.Converters.OID.FromString(strid);
                     // An indexer assignment rather than Add, so duplicate identifiers in the
                     // settings do not throw.
                     dict[docid] = null;

@@ -12,6 +12,7 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer;
 using Dravodor.JalmeZo.Versioning.Plugin.VersionsManagement.NewVersionDialog.Helpers;
 using Dravodor.TemplateLibrary;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
+using Attachment = Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Attachment;
 
 namespace Dravodor.JalmeZo.Versioning.Plugin.VersionsManagement.NewVersionDialog
 {
@@ -129,7 +130,7 @@ namespace Dravodor.JalmeZo.Versioning.Plugin.VersionsManagement.NewVersionDialog
 			IDataGridViewFieldSettings settings = attachmentContainerView.ObjectContainerView.Columns.Add(systemCat["Icon"], typeof(DataGridViewImageColumn));
 			settings.Width = 20;
 			settings.Resizable = false;
-			settings.DisplayFlags = DisplayFlags.IconCelOnly;
+			settings.DisplayFlags = DisplayFlags.Icon;
 
 			//Name
 			settings =
@@ -371,7 +372,7 @@ namespace Dravodor.JalmeZo.Versioning.Plugin.VersionsManagement.NewVersionDialog
 
 			// The checkbox column has no field and is inserted at index 0, so it ends up first in
 			// each list, ahead of the columns added by _LoadAttachementsView.
-			containerView.ObjectContainerView.Columns.Insert(0, null, typeof(DataGridViewCheckBoxColumn));
+			containerView.ObjectContainerView.Columns.Insert(0, (IAttributeDescriptionHolder)null, typeof(DataGridViewCheckBoxColumn));
 
 			IDataGridViewFieldSettings settings = containerView.ObjectContainerView.Columns[0];
 			settings.Resizable = false;

@@ -12,7 +12,6 @@ using System.Web.Mvc;
 using System.Web.Script.Serialization;
 using OID = DS.OID;
 using DSExtensions = DS.OIDExtensions;
-using FDSessionExtensions = Dravodor.JalmeZo.ObjectModel.Data.JalmeZoSessionExtensions;
 
 namespace JalmeZo.Web.Tree.Models.Tree
 {
@@ -144,7 +143,7 @@ namespace JalmeZo.Web.Tree.Models.Tree
                var icon = ImageManagerHelper.GetCategoryImageURL(
                   jalmeZoSession,
                   categoryOIDs[index],
-                  IconManager.IconTypes.Normal, iconSize);
+                  IconManager.IconTypes.CategoryObject, iconSize);
 
                // Entries that do not implement IJsTreeData keep the display name and category icon
                // but are still serialized into additionalData.
@@ -193,7 +192,7 @@ namespace JalmeZo.Web.Tree.Models.Tree
                   icon = Url.Content(ImageManagerHelper.GetCategoryImageURL(
                      jalmeZoSession,
                      categoryOIDs[index],
-                     IconManager.IconTypes.Normal, iconSize))
+                     IconManager.IconTypes.CategoryObject, iconSize))
                };
                list.Add(jsonNode);
             }

@@ -3,7 +3,6 @@
 using System;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.FUIS.Wizard.Blocks;
-using Dravodor.JalmeZo.ObjectModel.Interfaces;
 using System.Collections.Generic;
 
 #endregion

@@ -1,11 +1,9 @@
 #region Using Directives
 
 using Dravodor.TemplateLibrary;
-using Dravodor.JalmeZo.ApplicationServer.Objects;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.FUIS.Wizard.Blocks;
-using Dravodor.JalmeZo.ObjectModel.Interfaces;
 
 #endregion
 

@@ -2,7 +2,6 @@
 
 using Dravodor.FUIS.Wizard;
 using Dravodor.FUIS.Wizard.Blocks;
-using Dravodor.JalmeZo.ObjectModel.Interfaces;
 
 #endregion
 

@@ -98,7 +98,7 @@ namespace Dravodor.JalmeZo.ObjectDeployment.Plugin.ObjectDeployment.Pages
                             using (System.IO.Stream stream = System.IO.File.Open(_Wizard.SchemeDumpFileName, System.IO.FileMode.Create, System.IO.FileAccess.Write))
                             using (Dravodor.JalmeZo.ApplicationServer.IO.StreamEx outSteramEx = new Dravodor.JalmeZo.ApplicationServer.IO.StreamExWrapper(new System.IO.BufferedStream(stream)))
                             {
-                                _Wizard.CategoryDeployer.Export(outSteramEx, ExportFlags.None, exportedCategories);
+                                _Wizard.CategoryDeployer.Export(outSteramEx, ExportFlags.WithoutDependencies, exportedCategories);
                                 // The completion marker is written before the wrappers are
                                 // disposed.
                                 outSteramEx.WriteDataComplete();
@@ -124,8 +124,8 @@ namespace Dravodor.JalmeZo.ObjectDeployment.Plugin.ObjectDeployment.Pages
                             // With implicit children a Backup export is done; otherwise only the
                             // chosen objects are exported.
                             XmlObjectDeployerFlags flags = _Wizard.ImplicitChildren
-                                ? XmlObjectDeployerFlags.Backup
-                                : XmlObjectDeployerFlags.ThisObjectsOnly;
+                                ? XmlObjectDeployerFlags.All | XmlObjectDeployerFlags.ImplicitChildObjects
+                                : XmlObjectDeployerFlags.All;
 
                             // Zero is passed when no depth limit is enabled.
                             int deploymentMaxDeepLevel = 0;
@@ -196,7 +196,7 @@ namespace Dravodor.JalmeZo.ObjectDeployment.Plugin.ObjectDeployment.Pages
             _Wizard = (Wizard)Master;
             // Cancel is enabled and closing the wizard is blocked while the action runs.
             _Wizard.CancelEnabled = true;
-            Master.AllowClose = Dravodor.FUIS.Wizard.AllowClose.None;
+            Master.AllowClose = Dravodor.FUIS.Wizard.AllowClose.Ask;
         }
 
         #endregion

@@ -54,7 +54,7 @@ namespace Dravodor.JalmeZo.ObjectDeployment.Plugin.ObjectDeployment.Pages
                 // and display name columns.
                 ICategoryDescriptionHolder categoryDescriptionHolder = _Wizard.ObjectHolder.Session.CategoriesManager.FindCategories(new string[] { "JalmeZo.System.Category" })[0];
 
-                IColumnDescriptionHolder columnDescriptionHolder;
+                IDataGridViewFieldSettings columnDescriptionHolder;
 
                 //colselected
                 _ExcludedCategoriesContainer.Columns.Add((IAttributeDescriptionHolder)null, typeof(DataGridViewCheckBoxColumn));

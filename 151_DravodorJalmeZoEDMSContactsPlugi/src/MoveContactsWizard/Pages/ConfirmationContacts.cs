@@ -58,7 +58,7 @@ namespace Dravodor.JalmeZo.EDMS.Contacts.Plugin.MoveContactsWizard.Pages
                     // Выводим подтверждение:
                     // Какое количество контактов будет перемещено и в какую точку.
 
-                    var currentPlace      = this._ObjectHolder.Session.GetObjectsDisplayNames(new DatabaseSchema.OID[] { this._ObjectHolder.Id, oidCorrespondent });
+                    var currentPlace      = this._ObjectHolder.Session.GetObjectsDisplayNames(new DS.OID[] { this._ObjectHolder.Id, oidCorrespondent });
                     // The id order sets the placeholders: {0} is the current owner and {1} is the
                     // chosen correspondent.
                     result[0] = result[0] + string.Format(Resource.MoveContactsInCorrespondent, currentPlace[0], currentPlace[1]);

@@ -53,7 +53,7 @@ namespace Dravodor.JalmeZo.EDMS.Contacts.Plugin.MoveContactsWizard.Pages
             this.Controls.Add(this._CheckBox_Again);
             this.Finished = true;
             this.Name = "FinishPage";
-            this.PageLayout = Dravodor.FUIS.Wizard.PageLayout.Intermediate;
+            this.PageLayout = Dravodor.FUIS.Wizard.PageLayout.Interior;
             this.ShowPage += new Dravodor.FUIS.Wizard.Page.ShowEventHandler(this.FinishPage_ShowPage);
             this.ValidatePage += new System.ComponentModel.CancelEventHandler(this.FinishPage_ValidatePage);
             this.Controls.SetChildIndex(this._CheckBox_Again, 0);

@@ -3,11 +3,9 @@ namespace Dravodor.JalmeZo.EDMS.Contacts.Plugin.MoveContactsWizard.Pages
     using System.ComponentModel;
     using System.Windows.Forms;
 
-    using Dravodor.JalmeZo.ExternalModules.EDMS.Plugins.CommandProcessor;
     using Dravodor.JalmeZo.ObjectModel.Data;
     using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
 
-    using DS = Dravodor.JalmeZo.DatabaseSchema;
     using Dravodor.JalmeZo.ApplicationServer.Converters;
     using Dravodor.JalmeZo.EDMS.Contacts.Plugin.MoveContactsWizard.Pages;
 

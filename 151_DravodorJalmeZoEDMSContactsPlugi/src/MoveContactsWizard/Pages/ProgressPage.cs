@@ -4,13 +4,12 @@ namespace Dravodor.JalmeZo.EDMS.Contacts.Plugin.MoveContactsWizard.Pages
     using System.Linq;
 
     using Dravodor.JalmeZo.ApplicationServer.Converters;
-    using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+    using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
     using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Messaging;
     using Dravodor.JalmeZo.ObjectModel.Data;
     using Dravodor.FUIS.Wizard.Blocks;
     using Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
 
-    using DS = Dravodor.JalmeZo.DatabaseSchema;
 
     /// <summary>
     /// Страничка, позволяющая показывать прогресс выполнения действия.

@@ -6,8 +6,8 @@ using System.Windows.Forms;
 using Dravodor.FUIS.Wizard;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Interfaces;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
+using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer;
@@ -29,7 +29,7 @@ namespace Dravodor.JalmeZo.EDMS.Contacts.Plugin.MoveContactsWizard.Pages
 
         bool _Loaded = false;
 
-        DS.TPropertyTag PR_DISPLAY_NAME = Converters.PropertyTag.FromUInt32(0x3001001e);
+        DS.TPropertyTag PR_DISPLAY_NAME = ApplicationServer.Converters.PropertyTag.FromUInt32(0x3001001e);
 
 
         public SelectContacts(IObjectHolder objectHolder)

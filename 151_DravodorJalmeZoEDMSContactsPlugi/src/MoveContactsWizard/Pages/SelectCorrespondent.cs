@@ -9,8 +9,8 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Data;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
+using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
 using Dravodor.JalmeZo.ObjectModel;
 
 namespace Dravodor.JalmeZo.EDMS.Contacts.Plugin.MoveContactsWizard.Pages
@@ -29,7 +29,7 @@ namespace Dravodor.JalmeZo.EDMS.Contacts.Plugin.MoveContactsWizard.Pages
 
         bool _Loaded = false;
 
-        DS.TPropertyTag PR_DISPLAY_NAME = Converters.PropertyTag.FromUInt32(0x3001001e);
+        DS.TPropertyTag PR_DISPLAY_NAME = ApplicationServer.Converters.PropertyTag.FromUInt32(0x3001001e);
 
 
         public SelectCorrespondent(IObjectHolder objectHolder)
@@ -144,7 +144,7 @@ namespace Dravodor.JalmeZo.EDMS.Contacts.Plugin.MoveContactsWizard.Pages
         /// </summary>
         private void MasterNextEnabled()
         {
-            if (Converters.OID.Equals(this._ObjectHolder.Id, this.CorrespondentOID))
+            if (ApplicationServer.Converters.OID.Equals(this._ObjectHolder.Id, this.CorrespondentOID))
             {
                 this.Master.NextEnabled = false;
                 this._ErrorText.Visible = true;

@@ -5,7 +5,7 @@ using System.Security.Cryptography.X509Certificates;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl;
@@ -16,6 +16,7 @@ using Dravodor.InternetMail.Mime;
 using Dravodor.InternetMail.PgpCryptoProvider;
 using Dravodor.InternetMail.SMimeCryptoProvider;
 using Org.BouncyCastle.Bcpg.OpenPgp;
+using String = System.String;
 
 
 namespace Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin.EML.CryptoProviders {

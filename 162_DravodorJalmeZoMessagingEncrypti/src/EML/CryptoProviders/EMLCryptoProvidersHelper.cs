@@ -4,13 +4,15 @@ using System.Linq;
 using DS;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.IO;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl;
 using System.IO;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
+using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
+using Objects = Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema.Objects;
 
 namespace Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin.EML.CryptoProviders
 {
@@ -69,7 +71,7 @@ namespace Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin.EML.CryptoProvid
 			// the acting user.
 			var filenameRestrict = new PropertyRestriction {
 				PropertyTag = restrictTag,
-				relop = TRelop.EQ,
+				relop = DS.relopEQ.ConstVal,
 				PropertyValue = new ObjectProperty {
 					PropertyTag = restrictTag,
 				}
@@ -77,7 +79,7 @@ namespace Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin.EML.CryptoProvid
 			filenameRestrict.PropertyValue.Value.SetstrVal(restrictName);
 
 			var certRestrict = new TableRestriction {
-				RestrictionType = TRestrictionType.Property,
+				RestrictionType = DS.resProperty.ConstVal,
 				Restriction = new object[] { filenameRestrict }
 			};
 			return session.ObjectDataManager.GetChildren(
@@ -100,12 +102,12 @@ namespace Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin.EML.CryptoProvid
 			if (session == null || storageOID.IsEmptyOrUnspecified()) {
 				return null;
 			}
-			// The stream is opened in Write mode, and the callers also read from it.
+			// The stream is opened for reading and writing; the callers read from it too.
 			return
 				session.ObjectDataManager.UpdateBinaryStream(
 					storageOID,
 					Attachment.PR_ATTACH_DATA_BIN,
-					BinaryStreamAccessMode.Write
+					BinaryStreamAccessMode.ReadAndWrite
 				).WrapStream();
 		}
 
@@ -147,24 +149,24 @@ namespace Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin.EML.CryptoProvid
 			// administrator entry set below applies.
 			session.ObjectDataManager.AccessControlManager.ChangeInheritance(
 				fileOid,
-				InheritanceModificationFlags.RemoveInheritedAces
+				InheritanceModificationFlags.Reset
 			);
 			// give administrator full privileges for this object
 			var acl = new ACL {
-				Read = PermissionState.Allow,
-				Modify = PermissionState.Allow,
-				CreateChildren = PermissionState.Allow,
-				Delete = PermissionState.Allow,
-				DeleteChildren = PermissionState.Allow,
-				ChangeOwner = PermissionState.Allow,
-				ModifyAccessRights = PermissionState.Allow,
-				Delegate = PermissionState.Allow,
+				Read = PermissionState.Allowed,
+				Modify = PermissionState.Allowed,
+				CreateChildren = PermissionState.Allowed,
+				Delete = PermissionState.Allowed,
+				DeleteChildren = PermissionState.Allowed,
+				ChangeOwner = PermissionState.Allowed,
+				ModifyAccessRights = PermissionState.Allowed,
+				Delegate = PermissionState.Allowed,
 			};
 			session.ObjectDataManager.AccessControlManager.SetACL(
 						fileOid,
 						Objects.AdministratorUserOID,
 						acl,
-						ACL.Fields.AllFields
+						ACL.Fields.All
 			);
 			return fileOid;
 		}

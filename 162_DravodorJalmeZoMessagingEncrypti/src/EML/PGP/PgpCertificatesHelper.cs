@@ -11,7 +11,6 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using Dravodor.JalmeZo.ApplicationServer.Interfaces.Objects;
 using DS;
 
 

@@ -23,11 +23,11 @@ namespace Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin.Forms.Additional
 			switch (imageType)
 			{
 				case AdditionalInformationImageType.Information:
-					this.pictureBox1.Image = global::Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin.Resources.certificate_ok;
+					this.pictureBox1.Image = global::Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin.Forms.Resources.certificate_ok;
 					this._BackColor = this.BackColor = SystemColors.Info;
 					break;
 				case AdditionalInformationImageType.Error:
-					this.pictureBox1.Image = global::Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin.Resources.certificate_error;
+					this.pictureBox1.Image = global::Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin.Forms.Resources.certificate_error;
 					this._BackColor = this.BackColor = SystemColors.Info;
 					break;
 			}

@@ -1,6 +1,5 @@
 using System.ComponentModel;
 using System.Windows.Forms;
-using Dravodor.JalmeZo.ObjectDeleter.Plugin.SetupOrderOfFolders.Properties;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectDeleter.Plugin.SetupOrderOfFolders.Wizard.Pages;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;

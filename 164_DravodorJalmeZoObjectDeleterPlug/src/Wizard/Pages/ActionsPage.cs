@@ -1,8 +1,6 @@
 using System;
-using Dravodor.JalmeZo.ApplicationServer.Exceptions;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ObjectModel.Data;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Security;
 using Dravodor.FUIS.ActionProgress;
 using Dravodor.FUIS.Wizard;
 using System.Linq;

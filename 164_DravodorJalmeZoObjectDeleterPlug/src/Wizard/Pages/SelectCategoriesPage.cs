@@ -1,18 +1,13 @@
 using System;
 using System.Windows.Forms;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Tools;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
 using Dravodor.JalmeZo.ObjectModel.Data;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Reports;
 using Dravodor.FUIS.Wizard;
-using Dravodor.FUIS.Wizard.Pages;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Category;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation;
-using Dravodor.JalmeZo.ApplicationServer.Exceptions;
 using System.Runtime.Remoting.Contexts;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
-using Dravodor.JalmeZo.ApplicationServer.Exceptions.ObjectDataManager;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
 
 namespace Dravodor.JalmeZo.ObjectDeleter.Plugin.Wizard.Pages
@@ -87,18 +82,18 @@ namespace Dravodor.JalmeZo.ObjectDeleter.Plugin.Wizard.Pages
             // A category matches when its unique name or its display name contains the text,
             // ignoring case.
             var restriction = new Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.TableRestrictionHelper(
-                DS.ECMObjectManager.TnsRESTR.OR_,
+                DS.resOR.ConstVal,
                 new[]
                 {
                     new Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.ContentRestrictionHelper(
                         PropertyTags.UniqueName, 
                         this._FilterTextBox.Text, 
-                        DS.ECMObjectManager.TnsFL.StringNoCaseSubstringMatch),
+                        DS.flSubString.ConstVal | DS.flIgnoreCase.ConstVal),
                     
                     new Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.ContentRestrictionHelper(
                         Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags.DisplayName, 
                         this._FilterTextBox.Text, 
-                        DS.ECMObjectManager.TnsFL.StringNoCaseSubstringMatch)
+                        DS.flSubString.ConstVal | DS.flIgnoreCase.ConstVal)
                 });
 
             this._CategoryObjectContainer.ContainerControl.RestrictObjectContainer(restriction.GetTableRestriction());

@@ -1,8 +1,6 @@
 using System.Windows.Forms;
 using Dravodor.FUIS.Wizard;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Interfaces;
-using Dravodor.FUIS.Wizard.Pages;
 #pragma warning disable 108,114
 
 namespace Dravodor.JalmeZo.ObjectDeleter.Plugin.Wizard.Pages
@@ -46,7 +44,7 @@ namespace Dravodor.JalmeZo.ObjectDeleter.Plugin.Wizard.Pages
             this.Controls.Add(this.label1);
             this.Controls.Add(this._PictureBox);
             this.Name = "StartPage";
-            this.PageLayout = Dravodor.FUIS.Wizard.PageLayout.Welcome;
+            this.PageLayout = Dravodor.FUIS.Wizard.PageLayout.Exterior;
             this.Controls.SetChildIndex(this._PictureBox, 0);
             this.Controls.SetChildIndex(this.label1, 0);
             ((System.ComponentModel.ISupportInitialize)(this._PictureBox)).EndInit();

@@ -5,10 +5,10 @@ using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.Helpers;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.Classes;
 
 using DS;
+using OID = DS.OID;
+using SortOrderSet = DS.SortOrderSet;
 
 namespace Dravodor.JalmeZo.ObjectDeleter.Plugin.Wizard.Pages {
     /// <summary>
@@ -49,10 +49,10 @@ namespace Dravodor.JalmeZo.ObjectDeleter.Plugin.Wizard.Pages {
 
                     //get objects in category
                     IRestrictionHelper[] restrictions = new IRestrictionHelper[] { 
-            new PropertyRestrictionHelper(PropertyTags.ObjectCategoryOID, categories[categoryIndex], (TRelation)TRelOp.EQ),
+            new PropertyRestrictionHelper(PropertyTags.ObjectCategoryOID, categories[categoryIndex], DS.relopEQ.ConstVal),
           };
 
-                    TableRestrictionHelper restrHelper = new TableRestrictionHelper(TType_AND_OR.OP_AND, restrictions);
+                    TableRestrictionHelper restrHelper = new TableRestrictionHelper(DS.resAND.ConstVal, restrictions);
 
                     OID[] objectsInCategory = wizard.Session.ObjectDataManager.GetObjectsInContainers(null,
                                                                                                         restrHelper.GetTableRestriction(),

@@ -36,7 +36,7 @@ namespace Dravodor.JalmeZo.EDI.Plugin.Send.SignOnClient
 
 			// Begin must come first, since it fixes the document and the confirm type that the
 			// downloaded bodies are built from.
-			documentAcceptanceClient.Begin(documentID, KvtTypes.Confirm, string.Empty);
+			documentAcceptanceClient.Begin(documentID, KvtTypes.Accept, string.Empty);
 
 			var dsp = new DigitalSignProducer(_Session);
 			// The XML body and the Kvt body are each signed separately, and each signature goes to

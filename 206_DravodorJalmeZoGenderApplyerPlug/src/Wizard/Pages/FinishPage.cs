@@ -68,7 +68,7 @@ namespace Dravodor.JalmeZo.GenderApplyer.Plugin.Wizard.Pages
             this.Controls.Add(this._CheckBox_Again);
             this.Finished = true;
             this.Name = "FinishPage";
-            this.PageLayout = Dravodor.FUIS.Wizard.PageLayout.Standard;
+            this.PageLayout = Dravodor.FUIS.Wizard.PageLayout.Interior;
             this.ShowPage += new Dravodor.FUIS.Wizard.Page.ShowEventHandler(this.FinishPage_ShowPage);
             this.ValidatePage += new System.ComponentModel.CancelEventHandler(this.FinishPage_ValidatePage);
             this.Controls.SetChildIndex(this._CheckBox_Again, 0);

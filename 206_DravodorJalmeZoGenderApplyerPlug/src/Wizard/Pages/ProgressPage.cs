@@ -9,7 +9,6 @@ using Dravodor.FUIS.ActionProgress;
 using Dravodor.FUIS.Wizard;
 using Dravodor.FUIS.Wizard.Blocks;
 
-using DS = Dravodor.JalmeZo.ApplicationServer.DataStructures;
 
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ExternalModules.PhysicalPerson.Schema;
@@ -17,12 +16,12 @@ using Dravodor.JalmeZo.ExternalModules.PhysicalPerson.Schema;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using String = System.String;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
 
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 
-using ExtModules = Dravodor.JalmeZo.ApplicationServer.ExtensionModules;
 
 
 namespace Dravodor.JalmeZo.GenderApplyer.Plugin.Wizard.Pages
@@ -166,12 +165,12 @@ namespace Dravodor.JalmeZo.GenderApplyer.Plugin.Wizard.Pages
             // already given a gender are never returned, so running the wizard again only touches
             // the rest.
             _Restriction = new TableRestrictionHelper(
-                RestrictionType.AND,
+                DS.resAND.ConstVal,
                 new PropertyRestrictionHelper(Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags.ObjectCategoryOID,
                     Dravodor.JalmeZo.ExternalModules.PhysicalPerson.Schema.PhysicalPerson.Category.OID,
-                    (int)relop.RELOP_EQ),
+                    DS.relopEQ.ConstVal),
                 new TableRestrictionHelper(
-                    RestrictionType.NOT,
+                    DS.resNOT.ConstVal,
                     new ExistRestrictionHelper(Dravodor.JalmeZo.ExternalModules.PhysicalPerson.Schema.PropertyTags.Gender))
             ).GetTableRestriction();
 

@@ -86,7 +86,7 @@ namespace Dravodor.JalmeZo.GenderApplyer.Plugin.Wizard.Pages
             this.Controls.Add(this._Label);
             this.Font = null;
             this.Name = "WelcomePage";
-            this.PageLayout = Dravodor.FUIS.Wizard.PageLayout.Standard;
+            this.PageLayout = Dravodor.FUIS.Wizard.PageLayout.Interior;
             this.ShowPage += new Dravodor.FUIS.Wizard.Page.ShowEventHandler(this.WelcomePage_ShowPage);
             this.Controls.SetChildIndex(this._Label, 0);
             this.ResumeLayout(false);

@@ -50,7 +50,7 @@ namespace Dravodor.JalmeZo.ManagerDocumentsProjects.Plugin.Wizard.Pages
             this.Controls.Add(this._CheckBox_Again);
             this.Finished = true;
             this.Name = "FinishPage";
-            this.PageLayout = FUIS.Wizard.PageLayout.Finish;
+            this.PageLayout = FUIS.Wizard.PageLayout.Exterior;
             this.ValidatePage += new System.ComponentModel.CancelEventHandler(this.FinishPage_ValidatePage);
             this.Controls.SetChildIndex(this._CheckBox_Again, 0);
             this.ResumeLayout(false);

@@ -7,7 +7,6 @@ using Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.FUIS.ActionProgress;
 using Dravodor.FUIS.Wizard.Blocks;
-using Dravodor.JalmeZo.ApplicationServer.Delegates;
 
 namespace Dravodor.JalmeZo.ManagerDocumentsProjects.Plugin.Wizard.Pages
 {
@@ -87,7 +86,7 @@ namespace Dravodor.JalmeZo.ManagerDocumentsProjects.Plugin.Wizard.Pages
         /// </summary>
         public void Perform(INotificatable actionProgressNotificatable)
         {
-            DS.OID[] participants = _ManagerDocumentsProjects.SelectRouteActors.SelectedActors;
+            DS.OID[] participants = _ManagerDocumentsProjects.SelectRouteActors.RouteActorsControl.SelectedItems;
             DS.TPropertyTag[] projectTag = { PropertyTags.User_ProjectSubsystem.Projects };
             // projects[i] holds the requested properties of participants[i].
             DS.ObjectProperty[][] projects = _JalmeZoSession.ObjectDataManager.GetProperties(participants, projectTag);
@@ -102,7 +101,7 @@ namespace Dravodor.JalmeZo.ManagerDocumentsProjects.Plugin.Wizard.Pages
                 if (PropertyTag.Equals(projects[i][0].PropertyTag, PropertyTags.User_ProjectSubsystem.Projects))
                 {
                     selectedProjects.Add(projects[i][0].Value.GetoidVal());
-                    selectedTags.Add(new DS.TPropertyTag[] { PropertyTags.Folder.DocumentTypesAvailableToCreate });
+                    selectedTags.Add(new DS.TPropertyTag[] { ExternalModules.BusinessLogic.Schema.Folder.Attributes.DocumentTypesAvailableToCreate.Tag });
                     // The same category array is used for every project. It is wrapped in an outer
                     // array so that it lines up with the single tag at the same index.
                     var list = new[] { _ManagerDocumentsProjects.SelectedDocuments };

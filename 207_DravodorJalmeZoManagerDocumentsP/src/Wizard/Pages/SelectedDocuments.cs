@@ -2,7 +2,6 @@ using System;
 using System.Resources;
 using System.ComponentModel;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Lists;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
 using DocumentProjectSchema = Dravodor.JalmeZo.ExternalModules.BusinessLogic.DocumentProject.Schema;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
@@ -38,7 +37,7 @@ namespace Dravodor.JalmeZo.ManagerDocumentsProjects.Plugin.Wizard.Pages
             // using the operator values exactly as given.
             int boolOperator = 4;
             const int operand = 4;
-            var categoryByRooles = new PropertyRestrictionHelper(PropertyTags.Category.ParentCategories, DocumentProjectSchema.Document.Category.OID, operand);
+            var categoryByRooles = new PropertyRestrictionHelper(ApplicationServer.ObjectDataManagment.Categories.Schema.PropertyTags.ParentCategories, DocumentProjectSchema.Document.Category.OID, operand);
             var restrictionHelper = new TableRestrictionHelper(boolOperator, new IRestrictionHelper[] { categoryByRooles });
             var restriction = restrictionHelper.GetTableRestriction();
             // The restriction and sort must be applied before UpdateControl so the refreshed list
@@ -113,7 +112,7 @@ namespace Dravodor.JalmeZo.ManagerDocumentsProjects.Plugin.Wizard.Pages
             this.Controls.Add(this._CategorySelectionControl);
             this.Name = "SelectedDocuments";
             resources.ApplyResources(this, "$this");
-            this.PageLayout = FUIS.Wizard.PageLayout.ScrollableControl;
+            this.PageLayout = FUIS.Wizard.PageLayout.Interior;
             this.ShowPage += new FUIS.Wizard.Page.ShowEventHandler(this.SelectedDocuments_ShowPage);
             this.ValidatedPage += new System.EventHandler(this.SelectedDocuments_ValidatedPage);
             this.Controls.SetChildIndex(this._CategorySelectionControl, 0);

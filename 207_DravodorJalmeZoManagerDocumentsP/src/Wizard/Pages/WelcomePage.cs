@@ -47,7 +47,7 @@ namespace Dravodor.JalmeZo.ManagerDocumentsProjects.Plugin.Wizard.Pages
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.Controls.Add(this._Label);
             this.Name = "WelcomePage";
-            this.PageLayout = FUIS.Wizard.PageLayout.Finish;
+            this.PageLayout = FUIS.Wizard.PageLayout.Exterior;
             this.ShowPage += new FUIS.Wizard.Page.ShowEventHandler(this.WelcomePage_ShowPage);
             this.Controls.SetChildIndex(this._Label, 0);
             this.ResumeLayout(false);

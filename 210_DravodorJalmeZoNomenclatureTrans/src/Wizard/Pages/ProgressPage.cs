@@ -3,6 +3,7 @@ using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration.Schema;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
+using Document = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration.Schema.Document;
 using Dravodor.FUIS.ActionProgress;
 using Dravodor.FUIS.Wizard.Blocks;
 
@@ -163,12 +164,12 @@ namespace Dravodor.JalmeZo.NomenclatureTransfer.Plugin.Wizard.Pages
                 new PropertyRestrictionHelper(
                     Document.Attributes.RegDate.Tag,
                     wizard.DataTime_From,
-                    CmpOps.GreaterEqual));
+                    DS.relopGE.ConstVal));
             tableRestrictionList.Add(
                 new PropertyRestrictionHelper(
                     Document.Attributes.RegDate.Tag,
                     wizard.DataTime_To,
-                    CmpOps.LessEqual));
+                    DS.relopLE.ConstVal));
             // не перемещаем в работе документы
             if (wizard.DoNotMoveDocumentsWhichAreInWork)
             {
@@ -177,15 +178,15 @@ namespace Dravodor.JalmeZo.NomenclatureTransfer.Plugin.Wizard.Pages
                 // finished.
                 tableRestrictionList.Add(
                     new TableRestrictionHelper(
-                        BoolOps.Not,
+                        DS.resNOT.ConstVal,
                         new SubRestrictionHelper[] {
                             new SubRestrictionHelper(
                                 Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.Document.Attributes.Routes.Tag,
                                 new TableRestrictionHelper(
-                                    BoolOps.And,
+                                    DS.resAND.ConstVal,
                                     new ExistRestrictionHelper(Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.Route.Attributes.StartDate.Tag),
                                     new TableRestrictionHelper(
-                                        BoolOps.Not,
+                                        DS.resNOT.ConstVal,
                                         new ExistRestrictionHelper(Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.Route.Attributes.FinishDate.Tag)
                                     )
                                 )
@@ -200,7 +201,7 @@ namespace Dravodor.JalmeZo.NomenclatureTransfer.Plugin.Wizard.Pages
                 new DS.OID[] { wizard.Folder.Id },
                 new DS.TPropertyTag[] { Folder.Attributes.Documents.Tag },
                 new TableRestrictionHelper(
-                    BoolOps.And,
+                    DS.resAND.ConstVal,
                     tableRestrictionList.ToArray()).GetTableRestriction(),
                 true,
                 true);

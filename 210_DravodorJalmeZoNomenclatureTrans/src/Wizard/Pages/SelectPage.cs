@@ -93,7 +93,7 @@ namespace Dravodor.JalmeZo.NomenclatureTransfer.Plugin.Wizard.Pages
             using (IObjectHolder nomenclatureDepartment = _Wizard.JalmeZoSession.OpenObject(DepartmentDictionary.Folder.OID))
             {
                 IWindowForm departmentForm =
-                    (IWindowForm)(((IInfoManagerSupport)nomenclatureDepartment.Category).FormInfoManager.OpenForm(FormContext.BrowserForm, null));
+                    (IWindowForm)(((IInfoManagerSupport)nomenclatureDepartment.Category).FormInfoManager.OpenForm(FormContext.Window, null));
 
                 if (departmentForm == null)
                     return;
@@ -115,7 +115,7 @@ namespace Dravodor.JalmeZo.NomenclatureTransfer.Plugin.Wizard.Pages
                 ISelectionProvider2 selectionProviderNomenklature = departmentSelectionProvider as ISelectionProvider2;
                 if(selectionProviderNomenklature == null)
                     throw new InvalidOperationException("Opened form not supports ISelectionProvider2 interface.");
-                selectionProviderNomenklature.SelectionMode = SelectionModeEnum.SingleSelection;
+                selectionProviderNomenklature.SelectionMode = SelectionModeEnum.SingleSelect;
                 // The handler must be attached before ShowModal, which returns only after the form
                 // closes.
                 departmentSelectionProvider.SelectedObjectsChoosed += new CancelEventHandler(selectionProviderNomenklature_SelectedObjectsChoosed);
@@ -237,10 +237,10 @@ namespace Dravodor.JalmeZo.NomenclatureTransfer.Plugin.Wizard.Pages
                 )
                 return;
 
-            // If a shutdown interceptor cancels the close, nothing is changed and the form stays
+            // If the user cancels the close, nothing is changed and the form stays
             // open.
-            if (form.QueryShutdown(ShutdownMode.Normal) !=
-                ShutdownStatus.CanceledByIntercept)
+            if (form.QueryShutdown(ShutdownMode.QuerySaveChanges) !=
+                ShutdownStatus.UserCancel)
             {
                 if (_Wizard.Nomenklature != null)
                 {

@@ -11,10 +11,9 @@ using System.Xml.Serialization;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Schema = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Types;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
 using Dravodor.JalmeZo.ObjectModel.Data;
@@ -22,6 +21,12 @@ using Dravodor.FUIS.ActionProgress;
 using Dravodor.FUIS.Wizard.Blocks;
 using Dravodor.JalmeZo.BusinessLogic;
 using Dravodor.JalmeZo.ExternalModules;
+using DS;
+using OID = DS.OID;
+using String = System.String;
+using PropertyTags = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags;
+using Employee = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Employee;
+using EmployeeTemplate = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.EmployeeTemplate;
 
 namespace Dravodor.JalmeZo.OrgStructureExport.Plugin.Wizard.Pages
 {
@@ -48,10 +53,10 @@ namespace Dravodor.JalmeZo.OrgStructureExport.Plugin.Wizard.Pages
         public readonly TPropertyTag EmployeeFolder = PropertyTag.FromUInt32(0x665F0040);
         public TPropertyTag DelegateRight           = PropertyTag.FromUInt32(0x361E0040);
 
-        public static readonly OID UserDictionaryOID       = OID.FromString("00000000BDA8D091A0AD462B8264065C6FFB760A");
-        public static readonly OID DepartmentDictionaryOID = OID.FromString("00000000F2D25111C72C4CC290187F45BD552F1B");
-        public static readonly OID PositionDictionaryOID   = OID.FromString("00000000B2D76CF7005F4487BB1029939C938A50");
-        public static readonly OID PositionCategoryOID     = OID.FromString("000000041B100714620C4563A98E20F689B02FDA");
+        public static readonly OID UserDictionaryOID       = ApplicationServer.Converters.OID.FromString("00000000BDA8D091A0AD462B8264065C6FFB760A");
+        public static readonly OID DepartmentDictionaryOID = ApplicationServer.Converters.OID.FromString("00000000F2D25111C72C4CC290187F45BD552F1B");
+        public static readonly OID PositionDictionaryOID   = ApplicationServer.Converters.OID.FromString("00000000B2D76CF7005F4487BB1029939C938A50");
+        public static readonly OID PositionCategoryOID     = ApplicationServer.Converters.OID.FromString("000000041B100714620C4563A98E20F689B02FDA");
 
         public const string DISPLAY_NAME               = "Display name";
         public const string IDENTIFIER                 = "Identifier";
@@ -128,33 +133,33 @@ namespace Dravodor.JalmeZo.OrgStructureExport.Plugin.Wizard.Pages
             {
                 get
                 {
-                    return OID.ToString(CancelariaDepartment);
+                    return ApplicationServer.Converters.OID.ToString(CancelariaDepartment);
                 }
                 set
                 {
-                    CancelariaDepartment = OID.FromString(value);
+                    CancelariaDepartment = ApplicationServer.Converters.OID.FromString(value);
                 }
             }
             public string TemplateDepartmentAsString
             {
                 get
                 {
-                    return OID.ToString(TemplateDepartment);
+                    return ApplicationServer.Converters.OID.ToString(TemplateDepartment);
                 }
                 set
                 {
-                    TemplateDepartment = OID.FromString(value);
+                    TemplateDepartment = ApplicationServer.Converters.OID.FromString(value);
                 }
             }
             public string IdentifierAsString
             {
                 get
                 {
-                    return OID.ToString(Identifier);
+                    return ApplicationServer.Converters.OID.ToString(Identifier);
                 }
                 set
                 {
-                    Identifier = OID.FromString(value);
+                    Identifier = ApplicationServer.Converters.OID.FromString(value);
                 }
             }
         }
@@ -178,44 +183,44 @@ namespace Dravodor.JalmeZo.OrgStructureExport.Plugin.Wizard.Pages
             {
                 get
                 {
-                    return OID.ToString(Identifier);
+                    return ApplicationServer.Converters.OID.ToString(Identifier);
                 }
                 set
                 {
-                    Identifier = OID.FromString(value);
+                    Identifier = ApplicationServer.Converters.OID.FromString(value);
                 }
             }
             public string TemplateAsString
             {
                 get
                 {
-                    return OID.ToString(Template);
+                    return ApplicationServer.Converters.OID.ToString(Template);
                 }
                 set
                 {
-                    Template = OID.FromString(value);
+                    Template = ApplicationServer.Converters.OID.FromString(value);
                 }
             }
             public string PositionAsString
             {
                 get
                 {
-                    return OID.ToString(Position);
+                    return ApplicationServer.Converters.OID.ToString(Position);
                 }
                 set
                 {
-                    Position = OID.FromString(value);
+                    Position = ApplicationServer.Converters.OID.FromString(value);
                 }
             }
             public string DepartmentAsString
             {
                 get
                 {
-                    return OID.ToString(Department);
+                    return ApplicationServer.Converters.OID.ToString(Department);
                 }
                 set
                 {
-                    Department = OID.FromString(value);
+                    Department = ApplicationServer.Converters.OID.FromString(value);
                 }
             }
             /// <summary>
@@ -226,11 +231,11 @@ namespace Dravodor.JalmeZo.OrgStructureExport.Plugin.Wizard.Pages
             {
                 get
                 {
-                    return OID.ToStrings(ActingActors.ToArray());
+                    return ApplicationServer.Converters.OID.ToStrings(ActingActors.ToArray());
                 }
                 set
                 {
-                    OID[] oidsArray = OID.FromStrings(value);
+                    OID[] oidsArray = ApplicationServer.Converters.OID.FromStrings(value);
                     for (int i = 0; i < oidsArray.Length; i++)
                     {
                         ActingActors.Add(oidsArray[i]);
@@ -249,11 +254,11 @@ namespace Dravodor.JalmeZo.OrgStructureExport.Plugin.Wizard.Pages
             {
                 get
                 {
-                    return OID.ToString(Identifier);
+                    return ApplicationServer.Converters.OID.ToString(Identifier);
                 }
                 set
                 {
-                    Identifier = OID.FromString(value);
+                    Identifier = ApplicationServer.Converters.OID.FromString(value);
                 }
             }
         }
@@ -353,7 +358,7 @@ namespace Dravodor.JalmeZo.OrgStructureExport.Plugin.Wizard.Pages
                     
                  // Children arrive in batches of up to 10, and the loop ends on the first empty
                  // batch.
-                 while ((arrayOfObjectHolders = childDepartments.QueryObjects(10)).Length != 0)
+                 while ((arrayOfObjectHolders = childDepartments.QueryObjects(10, false)).Length != 0)
                  {
                      for (int i = 0; i < arrayOfObjectHolders.Length; i++)
                      {
@@ -379,7 +384,7 @@ namespace Dravodor.JalmeZo.OrgStructureExport.Plugin.Wizard.Pages
                 {
                     IObjectContainer container = attribute.OpenChildrenObjectsContainer();
                     IObjectHolder[] arrayOfObjectHolders = null;
-                    while ((arrayOfObjectHolders = container.QueryObjects(10)).Length != 0)
+                    while ((arrayOfObjectHolders = container.QueryObjects(10, false)).Length != 0)
                     {
                         for (int i = 0; i < arrayOfObjectHolders.Length; i++)
                         {
@@ -428,7 +433,7 @@ namespace Dravodor.JalmeZo.OrgStructureExport.Plugin.Wizard.Pages
                 {
                     IObjectContainer container = attribute.OpenChildrenObjectsContainer();
                     IObjectHolder[] arrayOfObjectHolders = null;
-                    while ((arrayOfObjectHolders = container.QueryObjects(10)).Length != 0)
+                    while ((arrayOfObjectHolders = container.QueryObjects(10, false)).Length != 0)
                     {
                         for (int i = 0; i < arrayOfObjectHolders.Length; i++)
                         {
@@ -453,7 +458,7 @@ namespace Dravodor.JalmeZo.OrgStructureExport.Plugin.Wizard.Pages
                     IObjectContainer container = attribute.OpenChildrenObjectsContainer();
 
                     IObjectHolder[] arrayOfObjectHolders = null;
-                    while ((arrayOfObjectHolders = container.QueryObjects(10)).Length != 0)
+                    while ((arrayOfObjectHolders = container.QueryObjects(10, false)).Length != 0)
                     {
                         for (int i = 0; i < arrayOfObjectHolders.Length; i++)
                         {
@@ -481,7 +486,7 @@ namespace Dravodor.JalmeZo.OrgStructureExport.Plugin.Wizard.Pages
             actionProgressNotificatable.Description = Resource.CreateDepartment + dept.DisplayName;
             // A department with no identifier, or one already on the server, is not created, but
             // its children are still walked and its chancellery link is still applied.
-            if (!OID.IsEmptyOrUnspecified(dept.Identifier) && !_JalmeZoSession.ObjectDataManager.GetExistance(dept.Identifier))
+            if (!ApplicationServer.Converters.OID.IsEmptyOrUnspecified(dept.Identifier) && !_JalmeZoSession.ObjectDataManager.GetExistance(dept.Identifier))
             {
                 _BusinessLogic.DepartmentManagement.Create(parentOID, dept.Identifier, Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Department.Category.OID, dept.TemplateDepartment, dept.DisplayName);
                 // Create is followed by Change so the new department also receives the public
@@ -504,7 +509,7 @@ namespace Dravodor.JalmeZo.OrgStructureExport.Plugin.Wizard.Pages
             // already existed.
             List<ObjectProperty> attributesToSet = new List<ObjectProperty>();
 
-            if (!OID.IsEmptyOrUnspecified(dept.CancelariaDepartment))
+            if (!ApplicationServer.Converters.OID.IsEmptyOrUnspecified(dept.CancelariaDepartment))
             {
                 attributesToSet.Add(ObjectPropertyBuilder.Create(dept.CancelariaDepartment, PropertyTags.Department_EDMS.CancelariaDepartment));
             }
@@ -525,8 +530,8 @@ namespace Dravodor.JalmeZo.OrgStructureExport.Plugin.Wizard.Pages
         {
             OID[] publicFolders = null;
 
-            ObjectProperty[] properties = _JalmeZoSession.ObjectDataManager.GetProperties(templateDepartment, PropertyTags.DepartmentTemplate.PublicFolders);
-            if (properties[0].PropertyTag.Type == TPropertyTag.PropertyType.PT_MV_OBJECT)
+            ObjectProperty[] properties = _JalmeZoSession.ObjectDataManager.GetProperties(templateDepartment, ExternalModules.BusinessLogic.Schema.DepartmentTemplate.Attributes.PublicFolders.Tag);
+            if (properties[0].PropertyTag.Type == DS.ptmvOID.ConstVal)
             {
                 publicFolders = properties[0].Value.GetMVoidVal();
             }
@@ -584,7 +589,7 @@ namespace Dravodor.JalmeZo.OrgStructureExport.Plugin.Wizard.Pages
                 actionProgressNotificatable.Description = Resource.CreatePosition + usersAndDepartmentsCollection.AllPositions[i].DisplayName;
                 // Positions without an identifier, and positions that already exist, are left as
                 // they are. Existing objects are never updated from the file.
-                if (!OID.IsEmptyOrUnspecified(usersAndDepartmentsCollection.AllPositions[i].Identifier))
+                if (!ApplicationServer.Converters.OID.IsEmptyOrUnspecified(usersAndDepartmentsCollection.AllPositions[i].Identifier))
                 {
                     if (!_JalmeZoSession.ObjectDataManager.GetExistance(usersAndDepartmentsCollection.AllPositions[i].Identifier))
                     {
@@ -613,7 +618,7 @@ namespace Dravodor.JalmeZo.OrgStructureExport.Plugin.Wizard.Pages
             for (int i = 0; i < usersAndDepartmentsCollection.AllUsers.Count; i++)
             {
                 actionProgressNotificatable.Description = Resource.CreateUser + usersAndDepartmentsCollection.AllUsers[i].DisplayName;
-                if (!OID.IsEmptyOrUnspecified(usersAndDepartmentsCollection.AllUsers[i].Identifier))
+                if (!ApplicationServer.Converters.OID.IsEmptyOrUnspecified(usersAndDepartmentsCollection.AllUsers[i].Identifier))
                 {
                     if (!_JalmeZoSession.ObjectDataManager.GetExistance(usersAndDepartmentsCollection.AllUsers[i].Identifier))
                     {
@@ -664,11 +669,11 @@ namespace Dravodor.JalmeZo.OrgStructureExport.Plugin.Wizard.Pages
                         // Department and position are linked only if they exist on the server by
                         // now, so a link to an object absent from both the server and the file is
                         // dropped.
-                        if (!OID.IsEmptyOrUnspecified(usersAndDepartmentsCollection.AllUsers[i].Department) && _JalmeZoSession.ObjectDataManager.GetExistance(usersAndDepartmentsCollection.AllUsers[i].Department))
+                        if (!ApplicationServer.Converters.OID.IsEmptyOrUnspecified(usersAndDepartmentsCollection.AllUsers[i].Department) && _JalmeZoSession.ObjectDataManager.GetExistance(usersAndDepartmentsCollection.AllUsers[i].Department))
                         {
                             attributesToSet.Add(ObjectPropertyBuilder.Create(usersAndDepartmentsCollection.AllUsers[i].Department, Employee.Attributes.Department.Tag));
                         }
-                        if (!OID.IsEmptyOrUnspecified(usersAndDepartmentsCollection.AllUsers[i].Position) && _JalmeZoSession.ObjectDataManager.GetExistance(usersAndDepartmentsCollection.AllUsers[i].Position))
+                        if (!ApplicationServer.Converters.OID.IsEmptyOrUnspecified(usersAndDepartmentsCollection.AllUsers[i].Position) && _JalmeZoSession.ObjectDataManager.GetExistance(usersAndDepartmentsCollection.AllUsers[i].Position))
                         {
                             attributesToSet.Add(ObjectPropertyBuilder.Create(usersAndDepartmentsCollection.AllUsers[i].Position, Employee.Attributes.Position.Tag));
                         }
@@ -735,7 +740,7 @@ namespace Dravodor.JalmeZo.OrgStructureExport.Plugin.Wizard.Pages
                     {
                         // Only folders whose first property is a string contribute a name, so the
                         // result can be shorter than the folder list.
-                        if (allFolders[i][0].PropertyTag.Type == TPropertyTag.PropertyType.PT_TSTRING)
+                        if (allFolders[i][0].PropertyTag.Type == DS.ptUnicodeString.ConstVal)
                         {
                             listOfUniqueNames.Add(allFolders[i][0].Value.GetwstrVal());
                         }

@@ -13,7 +13,7 @@ using Dravodor.FUIS;
 namespace Dravodor.JalmeZo.DatabaseValidator.Plugin.CommandExtension
 {
 	/// <summary>
-	/// Adds the database validator command to the Tools menu of the composition view.
+	/// Adds the database validator command to the Tools menu of the object browser.
 	/// </summary>
 	public class ValidatorWizardCommandExtension : ICommandsExtension2
 	{
@@ -54,12 +54,12 @@ namespace Dravodor.JalmeZo.DatabaseValidator.Plugin.CommandExtension
 		#region ICommandsExtension Members
 
 		/// <summary>
-		/// Only the composition view is handled. A repeat call for an installed context returns
+		/// Only the object browser is handled. A repeat call for an installed context returns
 		/// true without touching the menu.
 		/// </summary>
 		public bool InstallCommands(ViewContext viewContext, IViewSite viewSite, ISelectionContext selectionContext, IToolStripProvider toolStripProvider)
 		{
-			if (viewContext != ViewContext.Composition)
+			if (viewContext != ViewContext.ObjectBrowser)
 				return false;
 			if (_InstalledContexts.ContainsKey(viewContext))
 				return true;

@@ -8,7 +8,6 @@ using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
 
-using Dravodor.JalmeZo.DatabaseValidator.Plugin.Properties;
 using Dravodor.JalmeZo.DatabaseValidator.Plugin.WizardConvertingDifferentTypesOfFields.Pages;
 
 using Dravodor.FUIS.Wizard;

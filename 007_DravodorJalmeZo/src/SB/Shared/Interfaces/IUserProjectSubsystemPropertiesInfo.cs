@@ -1,5 +1,4 @@
-using DS = Dravodor.JalmeZo.DirectoryServicesProxyStubs;
-using Dravodor.JalmeZo.DirectoryServicesProxyStubs;
+using DS;
 using Dravodor.JalmeZo.Solutions.Shared.Interfaces;
 
 namespace Dravodor.JalmeZo.SB.Shared.Interfaces

@@ -1,4 +1,4 @@
-using Dravodor.JalmeZo.DirectoryServicesProxyStubs;
+using DS;
 
 namespace Dravodor.JalmeZo.SB.Shared.Interfaces
 {

@@ -1,4 +1,3 @@
-using DS = Dravodor.JalmeZo.DirectoryServicesProxyStubs;
 
 namespace Dravodor.JalmeZo.Solutions.Shared.Interfaces
 {

@@ -1,5 +1,4 @@
 using System;
-using DS = Dravodor.JalmeZo.DirectoryServicesProxyStubs;
 
 namespace Dravodor.JalmeZo.Solutions.Shared.Interfaces
 {

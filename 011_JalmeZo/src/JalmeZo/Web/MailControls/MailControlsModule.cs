@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using JalmeZo.Web.Models.Cards;
 using JalmeZo.Web.Modules;
 using JalmeZo.Web.Modules.Forms;
 using JalmeZo.Web.MailControls.Helpers;

@@ -1,8 +1,6 @@
 using System;
 using Dravodor.JalmeZo.ObjectModel.Data;
-using Dravodor.JalmeZo.ObjectModel.Data.Reference;
 using JalmeZo.Web.Modules;
-using JalmeZo.Web.Modules.Attributes;
 
 namespace JalmeZo.Web.ImageManager
 {

@@ -4,11 +4,9 @@ using System.Drawing;
 using System.Windows.Forms;
 using Dravodor.JalmeZo.ObjectModel;
 using Dravodor.JalmeZo.ObjectModel.Data;
-using Dravodor.JalmeZo.ApplicationServer.Contexts;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl;
 using Dravodor.JalmeZo.Messaging.Plugin.DisablingVisibilityMailFolders.CommandExtension;
-using Dravodor.FUIS.Windows.Forms.Layout;
 
 
 namespace Dravodor.JalmeZo.Messaging.Plugin.DisablingVisibilityMailFolders.Wizard.Pages

@@ -1,19 +1,14 @@
 using System;
 using System.Windows.Forms;
 using Dravodor.JalmeZo.ObjectModel;
-using Dravodor.FUIS.Windows.Forms.Layout;
 using Dravodor.JalmeZo.ObjectModel.Data;
-using Dravodor.FUIS.Windows.Forms.Layout;
 using Dravodor.JalmeZo.Messaging.Plugin.DisablingVisibilityMailFolders.CommandExtension;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
-using Dravodor.JalmeZo.ApplicationServer.Contexts;
-using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Objects;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.SortDeclarations;
 
 
 namespace Dravodor.JalmeZo.Messaging.Plugin.DisablingVisibilityMailFolders.Wizard.Pages

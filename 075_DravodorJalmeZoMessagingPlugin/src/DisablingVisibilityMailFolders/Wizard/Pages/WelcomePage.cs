@@ -3,12 +3,9 @@ using System.Windows.Forms;
 using System.Collections.Generic;
 using Dravodor.JalmeZo.ObjectModel;
 using Dravodor.JalmeZo.ObjectModel.Data;
-using Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema.Objects;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Employee;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema;
-using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Objects;
 using FUIS = Dravodor.FUIS;
 
 

@@ -21,7 +21,7 @@ namespace Dravodor.JalmeZo.EDMS.RecurrentTasks.Plugin
 		{
 			get
 			{
-				return FormContext.Regular;
+				return FormContext.Inplace;
 			}
 		}
 
@@ -29,7 +29,7 @@ namespace Dravodor.JalmeZo.EDMS.RecurrentTasks.Plugin
 		{
 			get
 			{
-				return FormPriority.Default;
+				return FormPriority.Normal;
 			}
 		}
 

@@ -32,13 +32,13 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Interfaces.Approval.Registration
 
 				if ( useNumerator )
 				{
-					registrationInfo.Number = Site.RegistrationManager.Interface.GetNewRegistrationInfo(
+					((RegistrationRecordInfo)registrationInfo).Number = Site.RegistrationManager.Interface.GetNewRegistrationInfo(
 						Site.CategoryOID, true ).ToString();
 
 					numeratorLocked = true;
 				}
 				else
-					registrationInfo.Number = Site.RegistrationNumber;
+					((RegistrationRecordInfo)registrationInfo).Number = Site.RegistrationNumber;
 
 				Site.RegistrationManager.Interface.RegisterDocuments( new DS.OID[] { Site.DocumentOID }, new RegistrationInfo[] { registrationInfo } );
 				success = true;

@@ -16,8 +16,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Interfaces.Routes.Resolution
         public static string DefaultResolutionText(IObjectContainer executorsContainer)
         {
             var result = new StringBuilder();
-            IObjectHolder[] pointExecutors = executorsContainer.QueryObjects(queryMode: QueryMode.RETRIEVE_FOR_SHOWING,
-                                                                             withSrcObjects: true);
+            IObjectHolder[] pointExecutors = executorsContainer.QueryObjects(0, true);
             for (int i = 0; i < pointExecutors.Length; i++)
             {
                 IObjectPropertyHolder executor = pointExecutors[i][RoutePoint.Attributes.Executor.Tag];

@@ -1,6 +1,5 @@
 using JalmeZo.Web.Attachment.Models;
 using JalmeZo.Web.Attachment.Models.Attachment;
-using JalmeZo.Web.Interfaces;
 using JalmeZo.Web.Modules;
 using JalmeZo.Web.Notify.Models.NotifyObject;
 using System;

@@ -90,7 +90,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Documents.CitezenRequest.DoubletCitizenR
                     // stays until then.
                     using (IObjectHolder objectHolder = this._ParentHolder.Session.OpenObject(citizenRequestOID))
                     {
-                        using (var form = (IWindowForm)objectHolder.Category.FormInfoManager.OpenForm(FormContext.DocumentEdit, null))
+                        using (var form = (IWindowForm)objectHolder.Category.FormInfoManager.OpenForm(FormContext.Window, null))
                         {
                             if (form == null)
                             {

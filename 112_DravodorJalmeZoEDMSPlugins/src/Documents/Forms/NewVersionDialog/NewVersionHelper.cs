@@ -21,13 +21,11 @@ using OIDConverter = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
 
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.DocumentCard;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Attachment;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Document;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.VersionsManagement.NewVersionDialog;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
 
-using Dravodor.JalmeZo.ExternalModules.EDMS.BusinessLogic;
 
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 
 using DS;
@@ -355,9 +353,9 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Documents.Forms.NewVersionDialog {
 					OID[] preferredChildren = this.DocumentObject.Session.ObjectDataManager.GetChildren(routes,
 					                                                                                    new DS.TPropertyTag[] { Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.Route.Attributes.RoutePoints.Tag },
 					                                                                                    new Restrictions.TableRestrictionHelper(0,
-					                                                                                                                    new Restrictions.PropertyRestrictionHelper(DM_DELO.ObjectCategoryOID, filter, FLT_OP.Or),
+					                                                                                                                    new Restrictions.PropertyRestrictionHelper(DM_DELO.ObjectCategoryOID, filter, DS.relopEQ.ConstVal),
 					                                                                                                                    new Restrictions.ExistRestrictionHelper(Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.RoutePoint.Attributes.FinishDate.Tag),
-					                                                                                                                    new Restrictions.PropertyRestrictionHelper(Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.RoutePoint.Attributes.Author.Tag, this.DocumentObject.Session.ActAsUserOID, RELOP.Equal)).GetTableRestriction(),
+					                                                                                                                    new Restrictions.PropertyRestrictionHelper(Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.RoutePoint.Attributes.Author.Tag, this.DocumentObject.Session.ActAsUserOID, DS.relopEQ.ConstVal)).GetTableRestriction(),
 					                                                                                    true, true);
 					
 					// The user container is left unset when no route point matches, and the user

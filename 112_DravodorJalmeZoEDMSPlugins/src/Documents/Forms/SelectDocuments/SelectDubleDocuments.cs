@@ -2,21 +2,11 @@
 
 using System.Windows.Forms;
 
-using DS = Dravodor.JalmeZo.DataStream;
-using DSDat = Dravodor.JalmeZo.DataStream.Data;
 
 using Dravodor.FUIS;
-using Dravodor.FUIS.ObjectSelect;
-using Dravodor.FUIS.ObjectSelect.Interfaces;
-using Dravodor.FUIS.ObjectSelect.Providers;
-using Dravodor.FUIS.ObjectSelect.Providers.Schemas;
 
-using Dravodor.JalmeZo.ObjectModel.ObjectPropertyInfo;
 using Dravodor.JalmeZo.ObjectModel.Data;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.FormRepresentation;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms.FormControls;
-using Dravodor.JalmeZo.ObjectModel.Security.Rights;
 
 using Dravodor.JalmeZo.EDMS.Plugins.Documents;
 using Dravodor.JalmeZo.EDMS.Plugins.Documents.Forms;

@@ -13,14 +13,14 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Category;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer;
 using Dravodor.FUIS.DataGridUI;
 
-using DS = Dravodor.JalmeZo.ExternalModules.DataSchema.Interfaces;
 using CA_IncLetterType = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags.CA_IncomingLetter;
 using CA_OutLetterTags = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags.CA_OutgoingLetter;
 using CA_OutLetterType = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.CA_OutgoingLetter;
-using Resource = Dravodor.JalmeZo.EDMS.Plugins.Documents.Forms.SelectDocuments.Resources.FormSelectDocumentsResources;
 
 namespace Dravodor.JalmeZo.EDMS.Plugins.Documents.Forms.SelectDocuments
 {
+    using Resource = Dravodor.JalmeZo.EDMS.Plugins.Documents.Forms.SelectDocuments.Resources.FormSelectDocumentsResources;
+    using DS;
     /// <summary>
     /// Форма для выбора регистрируемых документов
     /// </summary>
@@ -295,7 +295,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Documents.Forms.SelectDocuments
                 // -1 means nothing is selected. The resulting Unspecified OID is filtered out by
                 // the menu handler before any card is opened.
                 if ( index == -1 )
-                    return OID.Unspecified;
+                    return Dravodor.JalmeZo.ApplicationServer.Converters.OID.Unspecified;
 
                 return _ObjectContainerControl.Selection.GetObjectOID(index);
             }
@@ -326,7 +326,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Documents.Forms.SelectDocuments
             #region Открываем карточку документа
             IForm form = _FormManager.OpenForm(_Session, null, doc, null, false);
             // The card is modal, so this handler does not return until the card is closed.
-            form.ShowModal();
+            ((IWindowForm)form).ShowModal();
             #endregion
         }
 

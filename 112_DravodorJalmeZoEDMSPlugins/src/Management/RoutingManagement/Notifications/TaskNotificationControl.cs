@@ -139,8 +139,8 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Management.RoutingManagement.Notificatio
 
 			// Controls are filled before _Subcribe, so loading raises no handler and nothing
 			// loaded is reported to HostForm as a change.
-			_CheckBoxMarkAsUnRead.Checked = ((_ReminderMethod & ReminderMethod.MarkAsUnread) != 0);
-			_CheckBoxSentSimpleNotification.Checked = ((_ReminderMethod & ReminderMethod.SendSimpleMessage) != 0);
+			_CheckBoxMarkAsUnRead.Checked = ((_ReminderMethod & ReminderMethod.MarkAsNonRead) != 0);
+			_CheckBoxSentSimpleNotification.Checked = ((_ReminderMethod & ReminderMethod.SimpleReminderTask) != 0);
 
 
 			// Интервал оповещений (в минутах)
@@ -288,13 +288,13 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Management.RoutingManagement.Notificatio
 			// Пометить как непрочтенные
 			if (_CheckBoxMarkAsUnRead.Checked)
 			{
-				currentReminderMethod |= ReminderMethod.MarkAsUnread;
+				currentReminderMethod |= ReminderMethod.MarkAsNonRead;
 			}
 
 			// Отправить почтовую напоминалку
 			if (_CheckBoxSentSimpleNotification.Checked)
 			{
-				currentReminderMethod |= ReminderMethod.SendSimpleMessage;
+				currentReminderMethod |= ReminderMethod.SimpleReminderTask;
 			}
 			return currentReminderMethod;
 		}

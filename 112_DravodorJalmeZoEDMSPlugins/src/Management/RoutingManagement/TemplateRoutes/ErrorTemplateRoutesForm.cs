@@ -8,6 +8,7 @@ using Dravodor.JalmeZo.ApplicationServer.AccessControl;
 
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
+using DS;
 
 namespace Dravodor.JalmeZo.EDMS.Plugins.Management.RoutingManagement.TemplateRoutes
 {

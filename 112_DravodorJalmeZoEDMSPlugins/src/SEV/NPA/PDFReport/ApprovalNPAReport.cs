@@ -1,9 +1,9 @@
 using System;
 using System.Linq;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Tables;
-using MigraDoc.Rendering;
+using MigraDocCore.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel.Tables;
+using MigraDocCore.Rendering;
 using OID = DS.OID;
 
 namespace Dravodor.JalmeZo.EDMS.Plugins.SEV.NPA.PDFReport

@@ -9,8 +9,6 @@ using ObjectProperty = DS.ObjectProperty;
 
 using ObjectDataManagmentPropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.Schema.PropertyTags;
 
-using Dravodor.JalmeZo.ObjectModel.Interfaces;
-using Dravodor.JalmeZo.ApplicationServer.Interfaces;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 
 using EmployeeAttributes = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Employee.Attributes;

@@ -44,7 +44,7 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin.InternetMailAccountProperty.Autod
 			this.Controls.Add( this._CheckBoxAdvancedSettings );
 			this.Finished = true;
 			this.Name = "ResultsPage";
-			this.PageLayout = Dravodor.FUIS.Wizard.PageLayout.Short;
+			this.PageLayout = Dravodor.FUIS.Wizard.PageLayout.Interior;
 			this.Controls.SetChildIndex( this._CheckBoxAdvancedSettings, 0 );
 			this.ResumeLayout( false );
 			this.PerformLayout();

@@ -8,7 +8,6 @@ using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.Messaging;
 using Dravodor.JalmeZo.ObjectModel.Data;
-using Dravodor.JalmeZo.ObjectModel.Collections;
 using Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.Schema.Addreess;
 using Dravodor.JalmeZo.ExternalModules.InternetMail.Transport;
 using System.Security.Cryptography;
@@ -45,7 +44,7 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin.InternetMailAccountProperty.Autod
 				_SetValue(mailSettingsObject, ExternalPop3Account.Attributes.SmtpServerAddress.Tag, settings.SMTP.Address);
 
 			if (!string.IsNullOrEmpty(emailAddress))
-				_SetValue(mailSettingsObject, Address.PR_EMAIL_ADDRESS, emailAddress);
+				_SetValue(mailSettingsObject, ApplicationServer.Messaging.Schema.Address.PR_EMAIL_ADDRESS, emailAddress);
 
 			// A port of 0 means "not set", so the stored port is not overwritten with it.
 			if (settings.POP3.Port != 0)
@@ -76,13 +75,13 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin.InternetMailAccountProperty.Autod
 					_SetValue(mailSettingsObject, ExternalPop3Account.Attributes.SmtpLogin.Tag, settings.SMTPLogin);
 			}
 
-			_SetValue(mailSettingsObject, Address.PR_ADDR_TYPE, "SMTP");
+			_SetValue(mailSettingsObject, ApplicationServer.Messaging.Schema.Address.PR_ADDR_TYPE, "SMTP");
 
 			// The priority comes from the sibling addresses under the parent, so it is one higher
 			// than any that exist at this point.
 			var priority = CalculatePriority(settingsObject.Parent);
 
-			_SetValue(mailSettingsObject, Address.Priority, priority);
+			_SetValue(mailSettingsObject, ApplicationServer.Messaging.Schema.Address.Priority, priority);
 
 			if (saveChanges)
 			{
@@ -157,11 +156,11 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin.InternetMailAccountProperty.Autod
 				using (var addressContainer = addressHierarchyTag.OpenChildrenObjectsContainer())
 				{
 					// Only Priority is fetched for the children, to keep the query small.
-					addressContainer.ReSetFetchedAttributes(Address.Priority);
+					addressContainer.ReSetFetchedAttributes(ApplicationServer.Messaging.Schema.Address.Priority);
 
 					foreach (var entry in addressContainer.QueryObjects(0, false))
 					{
-						var priorityHolder = entry[Address.Priority];
+						var priorityHolder = entry[ApplicationServer.Messaging.Schema.Address.Priority];
 						if (priorityHolder != null && priorityHolder.Exists)
 							result = Math.Max(result, priorityHolder.IntValue);
 					}

@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using Dravodor.JalmeZo.InternetMail.Plugin.Interfaces;
 using Dravodor.FUIS.Wizard;
 using Dravodor.InternetMail.Settings;
 

@@ -4,8 +4,6 @@ using System.Security.Authentication;
 using System.Security.Cryptography;
 using System.Text;
 using System.Threading;
-using Dravodor.JalmeZo.InternetMail.Plugin.Interfaces;
-using Dravodor.JalmeZo.ObjectModel.Interfaces;
 using Dravodor.FUIS.ActionProgress;
 using Dravodor.FUIS.Localization;
 using Dravodor.FUIS.Wizard;

@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using DS;
 using Dravodor.JalmeZo.ApplicationServer.IO;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
-using Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.Schema.DKIM;
+using static Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.Schema.DKIM;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.TextEditorForm;
 using Dravodor.TemplateLibrary;
@@ -96,7 +96,7 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin.ServerSettings.SettingsForm.DKIM
         // is replaced immediately, before OK is pressed.
         using ( var fileStreamino = File.Open( open.FileName, FileMode.Open, FileAccess.Read ) )
         {
-          using ( var jalmeZoStreamino = StreamAccessOptimizer.WrapStream( _ObjectHolder.Session.ObjectDataManager.UpdateBinaryStream( _ObjectHolder.Id, Attributes.PrivateKey.Tag, BinaryStreamAccessMode.OverWrite ) ) )
+          using ( var jalmeZoStreamino = StreamAccessOptimizer.WrapStream( _ObjectHolder.Session.ObjectDataManager.UpdateBinaryStream( _ObjectHolder.Id, Attributes.PrivateKey.Tag, BinaryStreamAccessMode.CreateAndReadWrite ) ) )
           {
             StreamCopy.Copy( fileStreamino, jalmeZoStreamino );
             // Trims the stream to the file length so that a shorter new key leaves no trailing

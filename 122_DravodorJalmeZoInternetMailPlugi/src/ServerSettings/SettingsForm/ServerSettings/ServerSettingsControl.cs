@@ -3,13 +3,9 @@ using System.Windows.Forms;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
 using Dravodor.JalmeZo.ObjectModel.Data;
-using Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.Schema.Interface;
-using Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.Schema.MailServer.Attributes;
-using Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.Schema.Channel.Attributes;
-using Dravodor.JalmeZo.InternetMail.Plugin.Common;
+using static Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.Schema.MailServer.Attributes;
 using Dravodor.JalmeZo.InternetMail.Plugin.ServerSettings.Routing;
 using Dravodor.JalmeZo.InternetMail.Plugin.ServerSettings.Channels;
-using Dravodor.JalmeZo.InternetMail.Plugin.ServerSettings.ChannelSshSetting;
 using Dravodor.JalmeZo.ExternalModules.InternetMail.Transport;
 using Dravodor.FUIS.HelpLink;
 namespace Dravodor.JalmeZo.InternetMail.Plugin.ServerSettings.SettingsForm.ServerSettings

@@ -1,17 +1,10 @@
 using System;
 using System.Windows.Forms;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Exports;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
-using Dravodor.FUIS.Wizard2003;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
-using Dravodor.JalmeZo.JalmeZoSolutionServices.SessionServices;
 using Dravodor.JalmeZo.ObjectModel.Data;
-using Dravodor.JalmeZo.InternetMail.Plugin.Common;
 using Dravodor.JalmeZo.InternetMail.Plugin.ServerSettings;
-using Dravodor.JalmeZo.ExternalModules.Messaging.Schema.Attributes;
-using Dravodor.JalmeZo.InternetMail.Plugin.Certificate;
-using Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.Schema.Interface;
 
 
 namespace Dravodor.JalmeZo.InternetMail.Plugin.ServerSettings.SettingsForm.ServerSettings

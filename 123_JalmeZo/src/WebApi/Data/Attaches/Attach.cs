@@ -1,6 +1,6 @@
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using JalmeZo.WebApi.Data.Mails;
@@ -67,7 +67,7 @@ namespace JalmeZo.WebApi.Data.Attaches
 
             // The body is copied in 256 KB chunks (262144 bytes) into the attachment data property
             // after the object exists, so the object is created before its content is written.
-            using (var attachBodyStream = _ObjectDataManager.UpdateBinaryStream (oidAttachment, Attachment.PR_ATTACH_DATA_BIN, BinaryStreamAccessMode.Write))
+            using (var attachBodyStream = _ObjectDataManager.UpdateBinaryStream (oidAttachment, Attachment.PR_ATTACH_DATA_BIN, BinaryStreamAccessMode.CreateAndReadWrite))
                 StreamCopy.Perform (
                   body,
                   attachBodyStream,

@@ -5,6 +5,7 @@ using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using JalmeZo.WebApi.Data.Resourses;
 using System;
 using System.IO;
+using DS;
 
 namespace JalmeZo.WebApi.Data.Attaches
 {
@@ -34,7 +35,7 @@ namespace JalmeZo.WebApi.Data.Attaches
             // this specific code and is then read through a stream opened for reading.
             if (props[1].PropertyTag.IsEquals (Attachment.PR_ATTACH_DATA_BIN)) {
                 return new MemoryStream (props[1].Value.GetbinVal ());
-            } else if (props[1].Value.Discriminator == DS.PropertyValueType.Error) {
+            } else if (props[1].Value.Discriminator == DS.ptError.ConstVal) {
                 if (props[1].Value.GetlErr () == -2147220731) {
                     try {
                         return StreamAccessOptimizer.WrapStream (manager.UpdateBinaryStream (attachID, Attachment.PR_ATTACH_DATA_BIN, BinaryStreamAccessMode.Read));

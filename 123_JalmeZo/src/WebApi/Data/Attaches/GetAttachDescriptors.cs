@@ -7,6 +7,7 @@ using JalmeZo.WebApi.Data.Resourses;
 using JalmeZo.WebApi.Interfaces.Attaches;
 using System;
 using System.Collections.Generic;
+using DS;
 
 namespace JalmeZo.WebApi.Data.Attaches
 {

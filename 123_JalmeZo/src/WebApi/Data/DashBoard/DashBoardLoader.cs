@@ -7,7 +7,6 @@ using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
 using JalmeZo.WebApi.Data.Delegate;
 using JalmeZo.WebApi.Data.Mails;
-using JalmeZo.WebApi.Data.Reference;
 using JalmeZo.WebApi.Data.Resourses;
 using JalmeZo.WebApi.Data.Settings;
 using JalmeZo.WebApi.Data.Tasks;
@@ -18,6 +17,10 @@ using System;
 using System.Linq;
 
 using ObjectDataManagmentSchema = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
+using PropertyTags = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags;
+using Folder = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Folder;
+using OID = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
+using DS;
 
 namespace JalmeZo.WebApi.Data.DashBoard
 {
@@ -104,7 +107,7 @@ namespace JalmeZo.WebApi.Data.DashBoard
             // folders exist.
             if (taskFolders[0].PropertyTag.IsEquals (PropertyTags.User_TaskSubsystem.TaskInbox)) {
                 var incomingFolder = taskFolders [0].Value.GetoidVal ();
-                taskBoard.IncomingCount = _ObjectDataManager.GetChildrenCount (incomingFolder, Folder.Attributes.Documents.Tag);
+                taskBoard.IncomingCount = _ObjectDataManager.GetChildrenCount (incomingFolder, Folder.Attributes.Documents.Tag, default(DS.TableRestriction));
                 taskBoard.DeadlineTask = _GetDeadlineTask (incomingFolder, out int count);
                 taskBoard.DeadlineTaskCount = count;
                 taskBoard.NewTasks = _GetNewTask (incomingFolder, out int countN);
@@ -116,19 +119,19 @@ namespace JalmeZo.WebApi.Data.DashBoard
             // default.
             if (taskFolders[1].PropertyTag.IsEquals (PropertyTags.User_TaskSubsystem.TaskInboxFinished)) {
                 var incomingFinishedFolder = taskFolders [1].Value.GetoidVal ();
-                taskBoard.IncomingFinishedCount = _ObjectDataManager.GetChildrenCount (incomingFinishedFolder, Folder.Attributes.Documents.Tag);
+                taskBoard.IncomingFinishedCount = _ObjectDataManager.GetChildrenCount (incomingFinishedFolder, Folder.Attributes.Documents.Tag, default(DS.TableRestriction));
             }
 
             if (taskFolders[2].PropertyTag.IsEquals (PropertyTags.User_TaskSubsystem.TaskOutBox)) {
                 var outgoingFolder = taskFolders [2].Value.GetoidVal ();
-                taskBoard.OutgoingCount = _ObjectDataManager.GetChildrenCount (outgoingFolder, Folder.Attributes.Documents.Tag);
+                taskBoard.OutgoingCount = _ObjectDataManager.GetChildrenCount (outgoingFolder, Folder.Attributes.Documents.Tag, default(DS.TableRestriction));
             }
 
 
 
             if (taskFolders[3].PropertyTag.IsEquals (PropertyTags.User_TaskSubsystem.TaskOutBoxFinished)) {
                 var outgoingFinishedFolder = taskFolders [3].Value.GetoidVal ();
-                taskBoard.OutgoingFinishedCount = _ObjectDataManager.GetChildrenCount (outgoingFinishedFolder, Folder.Attributes.Documents.Tag);
+                taskBoard.OutgoingFinishedCount = _ObjectDataManager.GetChildrenCount (outgoingFinishedFolder, Folder.Attributes.Documents.Tag, default(DS.TableRestriction));
             }
 
 
@@ -143,16 +146,16 @@ namespace JalmeZo.WebApi.Data.DashBoard
             // 4 is excluded.
             PropertyRestrictionHelper prRes1 = new PropertyRestrictionHelper (PropertyTags.CA_Task.EDMS_FIELD_DATE_FINISH_DEADLINE,
                 DateTime.Now.AddDays (3),
-                RelationOp.LessThan);
-            TableRestrictionHelper tRes1 = new TableRestrictionHelper (RestrictionBooleanOp.None, prRes1);
+                DS.relopLT.ConstVal);
+            TableRestrictionHelper tRes1 = new TableRestrictionHelper (DS.resAND.ConstVal, prRes1);
 
             PropertyRestrictionHelper prRes2 = new PropertyRestrictionHelper (PropertyTags.CA_Task.EDMS_FIELD_DATE_FINISH_DEADLINE,
                 DateTime.Now,
-                RelationOp.GreaterThan);
-            TableRestrictionHelper tRes2 = new TableRestrictionHelper (RestrictionBooleanOp.None, prRes2);
+                DS.relopGT.ConstVal);
+            TableRestrictionHelper tRes2 = new TableRestrictionHelper (DS.resAND.ConstVal, prRes2);
 
             // Both bounds must hold, so AND joins the two single-property restrictions.
-            TableRestrictionHelper tRes6 = new TableRestrictionHelper (RestrictionBooleanOp.AND, tRes1, tRes2);
+            TableRestrictionHelper tRes6 = new TableRestrictionHelper (DS.resAND.ConstVal, tRes1, tRes2);
 
             var taskTable = _ObjectDataManager.GetChildren (new DS.OID[] { incomingFolder }, new DS.TPropertyTag[] { Folder.Attributes.Documents.Tag }, tRes6);
 
@@ -177,7 +180,7 @@ namespace JalmeZo.WebApi.Data.DashBoard
                 new SpecialMessagingFolder [2]
                 {
                     SpecialMessagingFolder.Inbox,
-                    SpecialMessagingFolder.SentItems
+                    SpecialMessagingFolder.SentMessages
                 });
 
             // Exactly two results are required so both indexes below are valid.
@@ -188,13 +191,13 @@ namespace JalmeZo.WebApi.Data.DashBoard
             // A folder reported as Unspecified is skipped and its counts keep their defaults
             // instead of being queried.
             if (!mailFolders[0].IsEquals (OID.Unspecified)) {
-                mailBoard.InboundCount = _ObjectDataManager.GetChildrenCount (mailFolders[0], Folder.Attributes.Documents.Tag);
+                mailBoard.InboundCount = _ObjectDataManager.GetChildrenCount (mailFolders[0], Folder.Attributes.Documents.Tag, default(DS.TableRestriction));
                 mailBoard.NewMails = _GetNewMail (mailFolders [0], out int count);
                 mailBoard.InboundNewCount = count;
             }
 
             if (!mailFolders[1].IsEquals (OID.Unspecified)) {
-                mailBoard.SentCount = _ObjectDataManager.GetChildrenCount (mailFolders[1], Folder.Attributes.Documents.Tag);
+                mailBoard.SentCount = _ObjectDataManager.GetChildrenCount (mailFolders[1], Folder.Attributes.Documents.Tag, default(DS.TableRestriction));
             }
 
             return mailBoard;
@@ -208,21 +211,21 @@ namespace JalmeZo.WebApi.Data.DashBoard
             PropertyRestrictionHelper prRes1 = new PropertyRestrictionHelper (
                     ObjectDataManagmentSchema.PropertyTags.ObjectReaded,
                     false,
-                    RelationOp.EqualTo);
+                    DS.relopEQ.ConstVal);
 
             TableRestrictionHelper trRes1 = new TableRestrictionHelper (
-                RestrictionBooleanOp.None,
+                DS.resAND.ConstVal,
                 prRes1);
 
             ExistRestrictionHelper erRes1 = new ExistRestrictionHelper (
                 ObjectDataManagmentSchema.PropertyTags.ObjectReaded);
 
             TableRestrictionHelper trRes2 = new TableRestrictionHelper (
-                RestrictionBooleanOp.NOT,
+                DS.resNOT.ConstVal,
                 erRes1);
 
             TableRestrictionHelper trRes = new TableRestrictionHelper (
-                RestrictionBooleanOp.OR,
+                DS.resOR.ConstVal,
                 trRes1,
                 trRes2);
 
@@ -245,21 +248,21 @@ namespace JalmeZo.WebApi.Data.DashBoard
             PropertyRestrictionHelper prRes1 = new PropertyRestrictionHelper (
                     ObjectDataManagmentSchema.PropertyTags.ObjectReaded,
                     false,
-                    RelationOp.EqualTo);
+                    DS.relopEQ.ConstVal);
 
             TableRestrictionHelper trRes1 = new TableRestrictionHelper (
-                RestrictionBooleanOp.None,
+                DS.resAND.ConstVal,
                 prRes1);
 
             ExistRestrictionHelper erRes1 = new ExistRestrictionHelper (
                 ObjectDataManagmentSchema.PropertyTags.ObjectReaded);
 
             TableRestrictionHelper trRes2 = new TableRestrictionHelper (
-                RestrictionBooleanOp.NOT,
+                DS.resNOT.ConstVal,
                 erRes1);
 
             TableRestrictionHelper trRes = new TableRestrictionHelper (
-                RestrictionBooleanOp.OR,
+                DS.resOR.ConstVal,
                 trRes1,
                 trRes2);
 

@@ -5,6 +5,8 @@ using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using JalmeZo.WebApi.Data.Resourses;
 using JalmeZo.WebApi.Interfaces.Documents;
 using DS;
+using OID = DS.OID;
+using String = System.String;
 using System;
 using System.Linq;
 using System.Text;
@@ -108,51 +110,51 @@ namespace JalmeZo.WebApi.Data.Documents
         /// </summary>
         private object GetObjectFromProperty(ObjectProperty objectProperty, FieldDescription fieldDescription)
         {
-            // The multi-value flag is removed first, so multi-value scalars match the single-value
+            // The multi-user flag is removed first, so multi-user properties match the plain
             // cases here.
-            switch (objectProperty.Value.Discriminator.TypeRemoveMUFlag())
+            switch ((short)(objectProperty.Value.Discriminator & ~DS.ptfMultiUser.ConstVal))
             {
-                case Type.Object: // oid
+                case DS.ptOID.ConstVal: // oid
                     return Session.ObjectDataManager.GetObjectDisplayName (objectProperty.Value.GetoidVal ());
 
-                case Type.Bool: //bool
+                case DS.ptBoolean.ConstVal: //bool
                     return objectProperty.Value.GetbVal();
 
-                case Type.Currency: //decimal
+                case DS.ptCurrency.ConstVal: //decimal
                     // Currency is stored as a scaled 64-bit OLE value; FromOACurrency divides by
                     // 10000, so 123450 becomes 12.345.
                     return Decimal.FromOACurrency(objectProperty.Value.GetcurVal());
 
-                case Type.R8: //double
+                case DS.ptDouble.ConstVal: //double
                     return objectProperty.Value.GetdblVal();
                     
-                case Type.Int: //int
+                case DS.ptI2.ConstVal: //int
 
                     return objectProperty.Value.GetiVal();
 
-                case Type.I8: //long
+                case DS.ptI8.ConstVal: //long
                     return objectProperty.Value.GetliVal();
 
-                case Type.Long: //long
+                case DS.ptLong.ConstVal: //long
                     return objectProperty.Value.GetlVal();
 
-                case Type.R4: //float
+                case DS.ptR4.ConstVal: //float
                     return objectProperty.Value.GetfVal();
 
-                case Type.Char: //string
+                case DS.ptString8.ConstVal: //string
                     return objectProperty.Value.GetstrVal();
 
-                case Type.FileTime: //DateTime
+                case DS.ptTime.ConstVal: //DateTime
                     // File times are returned raw, not converted to DateTime.
                     return objectProperty.Value.GettVal();
 
-                case Type.Text: //string
+                case DS.ptUnicodeString.ConstVal: //string
                     return objectProperty.Value.GetwstrVal();
 
-                case Type.Variant: //string
-                    // Only HTML fields are decoded, as UTF-8 bytes; other variants fall through to
+                case DS.ptBinary.ConstVal: //string
+                    // Only Text-format fields are decoded, as UTF-8 bytes; other variants fall through to
                     // null.
-                    if (fieldDescription.Format == FieldDescription.FieldFormat.HTML)
+                    if (fieldDescription.Format == FieldFormat.Text)
                     {
                         byte[] binVal = objectProperty.Value.GetbinVal();
                         return Encoding.UTF8.GetString(binVal);
@@ -160,7 +162,7 @@ namespace JalmeZo.WebApi.Data.Documents
 
                     break;
                     
-                case Type.Multi_Object: 
+                case DS.ptmvOID.ConstVal: 
                     // Several referenced objects are shown as one string joined by "; ".
                     return string.Join("; ", Session.ObjectDataManager.GetObjectDisplayNames (objectProperty.Value.GetMVoidVal ()));
             }

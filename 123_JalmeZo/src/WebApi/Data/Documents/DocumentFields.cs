@@ -52,7 +52,7 @@ namespace JalmeZo.WebApi.Data.Documents
                 if (_VisibleAngSupportedField == null)
                 {
                     _VisibleAngSupportedField = new List<FieldDescription>();
-                    foreach (var field in AllFieldDescriptions.Where(x => x.Hidden == false && x.Format != FieldFormat.None).ToList()) 
+                    foreach (var field in AllFieldDescriptions.Where(x => x.Hidden == false && x.Format != FieldFormat.NotSupported).ToList()) 
                     {
                          // Fields in the fixed exclusion list are dropped even when visible and of
                          // a known format.
@@ -95,8 +95,8 @@ namespace JalmeZo.WebApi.Data.Documents
             // object-name fields that have no Max of their own.
             this.MaxStringPropertySize = Session.ObjectDataManager.Features.MaxStringPropertySize - 2;
             
-            var categoriesPropertyTags = (ODM.Categories.CategoryDescription.Fields.AttributeDescriptions | ODM.Categories.CategoryDescription.Fields.CategoryOID);
-            var catGetAttrsOptions = new ODM.Categories.AttributeDescription.Fields[1] { ODM.Categories.AttributeDescription.Fields.Format | ODM.Categories.AttributeDescription.Fields.DisplayName | ODM.Categories.AttributeDescription.Fields.Tag | ODM.Categories.AttributeDescription.Fields.AttributeOID };
+            var categoriesPropertyTags = (ODM.Categories.CategoryDescription.Fields.CategoryOID);
+            var catGetAttrsOptions = new ODM.Categories.AttributeDescription.Fields[1] { ODM.Categories.AttributeDescription.Fields.Format | ODM.Categories.AttributeDescription.Fields.DisplayName | ODM.Categories.AttributeDescription.Fields.Tag };
             ODM.Categories.CategoryDescriptionForObjects[] categoryForObjects = Session.ObjectDataManager.CategoriesManager.GetCategoryDescriptionForObjects(new DS.OID[1] { OID }, categoriesPropertyTags, catGetAttrsOptions[0], true);
             // Exactly one category description is expected for the single OID passed in; anything
             // else aborts construction.
@@ -213,75 +213,50 @@ namespace JalmeZo.WebApi.Data.Documents
 
                 switch (attributes[i].Format)
                 {
-                    case ODM.Categories.AttributeFormat.Char_STR:
-                        field.Format = FieldFormat.Char_STR;
+                    case (int)ODM.Categories.AttributeFormat.String:
+                        field.Format = FieldFormat.String;
                         if (field.Maximum == null) 
                         {
                             field.Maximum = MaxStringPropertySize;
                         }
                         break;
-                    case ODM.Categories.AttributeFormat.MakeObjectName:
-                        field.Format = FieldFormat.MakeObjectName;
-                        if (field.Maximum == null)
-                        {
-                            field.Maximum = MaxStringPropertySize;
-                        }
+                    case (int)ODM.Categories.AttributeFormat.Boolean:
+                        field.Format = FieldFormat.Boolean;
                         break;
-                    case ODM.Categories.AttributeFormat.Checkbox:
-                        field.Format = FieldFormat.Checkbox;
+                    case (int)ODM.Categories.AttributeFormat.Double:
+                        field.Format = FieldFormat.Double;
                         break;
-                    case ODM.Categories.AttributeFormat.Decimal_Number:
-                        field.Format = FieldFormat.Decimal_Number;
+                    case (int)ODM.Categories.AttributeFormat.Int32:
+                        field.Format = FieldFormat.Int32;
                         break;
-                    case ODM.Categories.AttributeFormat.Integer:
-                        field.Format = FieldFormat.Integer;
+                    case (int)ODM.Categories.AttributeFormat.MultiDitionary:
+                        field.Format = FieldFormat.MultiDitionary;
                         break;
-                    case ODM.Categories.AttributeFormat.Large_Integer:
-                        field.Format = FieldFormat.Large_Integer;
+                    case (int)ODM.Categories.AttributeFormat.ObjectReference:
+                        field.Format = FieldFormat.ObjectReference;
                         break;
-                    case ODM.Categories.AttributeFormat.Dropdown_List:
-                        field.Format = FieldFormat.Dropdown_List;
+                    case (int)ODM.Categories.AttributeFormat.ObjectReferences:
+                        field.Format = FieldFormat.ObjectReferences;
                         break;
-                    case ODM.Categories.AttributeFormat.Single_Value_Reference:
-                        field.Format = FieldFormat.Single_Value_Reference;
+                    case (int)ODM.Categories.AttributeFormat.ObjectReferencesSingleLine:
+                        field.Format = FieldFormat.ObjectReferencesSingleLine;
                         break;
-                    case ODM.Categories.AttributeFormat.ObjectExtensionCategories:
-                        field.Format = FieldFormat.ObjectExtensionCategories;
+                    case (int)ODM.Categories.AttributeFormat.LinkedDocumentsSingleLine:
+                        field.Format = FieldFormat.LinkedDocumentsSingleLine;
                         break;
-                    case ODM.Categories.AttributeFormat.MultipleValueReference:
-                        field.Format = FieldFormat.MultipleValueReference;
-                        break;
-                    case ODM.Categories.AttributeFormat.MultipleValueReferenceWithoutWorkflowExtension:
-                        field.Format = FieldFormat.MultipleValueReferenceWithoutWorkflowExtension;
-                        break;
-                    case ODM.Categories.AttributeFormat.MultipleValueReferenceWithoutDaa:
-                        field.Format = FieldFormat.MultipleValueReferenceWithoutDaa;
-                        break;
-                    case ODM.Categories.AttributeFormat.TelNumber:
-                        field.Format = FieldFormat.TelNumber;
-                        break;
-                    case ODM.Categories.AttributeFormat.DateTime:
+                    case (int)ODM.Categories.AttributeFormat.DateTime:
                         field.Format = FieldFormat.DateTime;
                         break;
-                    case ODM.Categories.AttributeFormat.Date:
+                    case (int)ODM.Categories.AttributeFormat.Date:
                         field.Format = FieldFormat.Date;
                         break;
-                    case ODM.Categories.AttributeFormat.Time:
+                    case (int)ODM.Categories.AttributeFormat.Time:
                         field.Format = FieldFormat.Time;
-                        break;
-                    case ODM.Categories.AttributeFormat.DurationInDays:
-                        field.Format = FieldFormat.DurationInDays;
-                        break;
-                    case ODM.Categories.AttributeFormat.FilePath:
-                        field.Format = FieldFormat.FilePath;
-                        break;
-                    case ODM.Categories.AttributeFormat.HyperLink:
-                        field.Format = FieldFormat.HyperLink;
                         break;
                     // Formats not listed map to None and are then left out of
                     // VisibleAndSupportedField.
                     default:
-                        field.Format = FieldFormat.None;
+                        field.Format = FieldFormat.NotSupported;
                         break;
                 }
                 AllFieldDescriptions.Add(field);

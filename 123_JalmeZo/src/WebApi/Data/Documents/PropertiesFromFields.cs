@@ -39,7 +39,7 @@ namespace JalmeZo.WebApi.Data.Documents
                 {
                     // The value must be a string holding a valid non-empty OID; anything else
                     // throws with the tag and the text.
-                    case (short)DS.ObjectType.InternalStringRep: //для проверки полей
+                    case DS.ptOID.ConstVal: //для проверки полей
                         {
                             string strVal = (string)field.Value;
                             OID refVal = OIDHelper.ToOIDWithoutException(strVal);
@@ -48,12 +48,12 @@ namespace JalmeZo.WebApi.Data.Documents
                             processedField = DSConverters.Properties.ObjectPropertyBuilder.Create(refVal, propertyTag);
                             break;
                         }
-                    case (short)DS.ObjectType.BOOL:
+                    case DS.ptBoolean.ConstVal:
                         {
                             processedField = DSConverters.Properties.ObjectPropertyBuilder.Create((bool)field.Value, propertyTag);
                             break;
                         }
-                    case (short)DS.ObjectType.CURRENCY:
+                    case DS.ptCurrency.ConstVal:
                         {//у DSConverter нет конвертера для double
                             object propVal = field.Value;
                             string propValAsStr;
@@ -108,7 +108,7 @@ namespace JalmeZo.WebApi.Data.Documents
                             processedField = DSConverters.Properties.ObjectPropertyBuilder.Create(dVal, propertyTag);
                             break;
                         }
-                    case (short)DS.ObjectType.DOUBLE:
+                    case DS.ptDouble.ConstVal:
                         {
                             object propVal = field.Value;
                             string propValAsStr;
@@ -146,7 +146,7 @@ namespace JalmeZo.WebApi.Data.Documents
 
                             break;
                         }
-                    case (short)DS.ObjectType.SHORT:
+                    case DS.ptI2.ConstVal:
                         {
                             object propVal = field.Value;
                             string propValAsStr;
@@ -183,7 +183,7 @@ namespace JalmeZo.WebApi.Data.Documents
                             }
                             break;
                         }
-                    case (short)DS.ObjectType.LARGE_INTEGER:
+                    case DS.ptI8.ConstVal:
                         {
                             string strVal = field.Value as string;
                             long longResult;
@@ -201,7 +201,7 @@ namespace JalmeZo.WebApi.Data.Documents
                                 break;
                             }
                         }
-                    case (short)DS.ObjectType.INT:
+                    case DS.ptLong.ConstVal:
                         {
                             string strVal = field.Value as string;
                             int intResult;
@@ -218,7 +218,7 @@ namespace JalmeZo.WebApi.Data.Documents
                                 break;
                             }
                         }
-                    case (short)DS.ObjectType.FLOAT:
+                    case DS.ptR4.ConstVal:
                         {
                             string strVal = field.Value as string;
                             float floatResult;
@@ -233,22 +233,22 @@ namespace JalmeZo.WebApi.Data.Documents
                                 break;
                             }
                         }
-                    case (short)ODM.ObjectsData.ObjectDataDefine.TAG_OBJ_TYPE_STRING:
+                    case DS.ptString8.ConstVal:
                         {
                             processedField = DSConverters.Properties.ObjectPropertyBuilder.Create((string)field.Value, propertyTag);
                             break;
                         }
-                    case (short)ODM.ObjectsData.ObjectDataDefine.TAG_OBJ_TYPE_STRING_PTR:
+                    case DS.ptUnicodeString.ConstVal:
                         {
                             processedField = DSConverters.Properties.ObjectPropertyBuilder.Create((string)field.Value, propertyTag);
                             break;
                         }
-                    case (short)DS.ObjectType.DATETIME:
+                    case DS.ptTime.ConstVal:
                         {
                             processedField = DSConverters.Properties.ObjectPropertyBuilder.Create((DateTime)field.Value, propertyTag);
                             break;
                         }
-                    case (short)DS.ObjectType.MVOID:
+                    case DS.ptmvOID.ConstVal:
                         {
                             // The value must be a JSON array of OID strings; each is converted
                             // with OIDHelper.ToOID.

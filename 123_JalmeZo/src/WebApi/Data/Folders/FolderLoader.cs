@@ -4,6 +4,9 @@ using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using JalmeZo.WebApi.Interfaces.Folders;
 using DS;
+using OID = DS.OID;
+using SortOrderSet = DS.SortOrderSet;
+using String = System.String;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using System;
 using System.Collections.Generic;
@@ -94,7 +97,7 @@ namespace JalmeZo.WebApi.Data.Folders
             sortOrderSet.SortOrders = new SortOrder[1];
             // The server sorts by creation time ascending; the Reverse below turns this into
             // newest first before paging, so a page of 0..9 is the ten newest.
-            sortOrderSet.SortOrders[0].Order = SortOrder.OrderType.Ascend;
+            sortOrderSet.SortOrders[0].Order = DS.TABLE_SORT_ASCEND.ConstVal;
             sortOrderSet.SortOrders[0].SortProperty.SetPropertyTag(EdmsPropertyTags.Object.CreationTime);
 
             OID[] childrenOIDFolder = _Session.ObjectDataManager.GetChildren(new[] { folderID },
@@ -180,7 +183,7 @@ namespace JalmeZo.WebApi.Data.Folders
 
             SortOrderSet sortOrderSet = new SortOrderSet();
             sortOrderSet.SortOrders = new SortOrder[1];
-            sortOrderSet.SortOrders[0].Order = SortOrder.OrderType.Ascend;
+            sortOrderSet.SortOrders[0].Order = DS.TABLE_SORT_ASCEND.ConstVal;
             sortOrderSet.SortOrders[0].SortProperty.SetPropertyTag(PropertyTags.DisplayName);
 
             OID[] childrenSubFolderOID = _Session.ObjectDataManager.GetChildren(new[] { foldersID },
@@ -202,9 +205,9 @@ namespace JalmeZo.WebApi.Data.Folders
                 OID currentSubFolderCategoryID = _Session.ObjectDataManager.CategoriesManager.GetObjectCategory(childrenSubFolderOID[i]);
                 subFolder.IsDictionary = _Session.ObjectDataManager.CategoriesManager.IsOrInheritedFrom(currentSubFolderCategoryID, Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Dictionary.Category.OID);
                 subFolder.CountDocuments = _Session.ObjectDataManager.GetChildrenCount(childrenSubFolderOID[i],
-                                                    Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Folder.Attributes.Documents.Tag);
+                                                    Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Folder.Attributes.Documents.Tag, default(TableRestriction));
                 subFolder.CountFolders = _Session.ObjectDataManager.GetChildrenCount(childrenSubFolderOID[i],
-                                                    MessagesFolder.PR_FOLDER_CONTENTS);
+                                                    MessagesFolder.PR_FOLDER_CONTENTS, default(TableRestriction));
                 subFolders.Add(subFolder);
             }
 
@@ -213,24 +216,24 @@ namespace JalmeZo.WebApi.Data.Folders
 
         /// <summary>
         /// Order matters: the first matching base category wins, so a category inheriting from
-        /// several is typed by the earliest check. Route points and tasks both map to Route;
-        /// anything unmatched is Undefined.
+        /// several is typed by the earliest check. Route points and tasks both map to Task;
+        /// anything unmatched is None.
         /// </summary>
         private TypeDocument _CheckTypesDocuments(OID categoryID)
         {
 
             if (_Session.ObjectDataManager.CategoriesManager.IsOrInheritedFrom(categoryID, Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Routes.BasicPoint.Category.OID))
             {
-                return TypeDocument.Route;
+                return TypeDocument.Task;
             }
 
             if (_Session.ObjectDataManager.CategoriesManager.IsOrInheritedFrom(categoryID, Dravodor.JalmeZo.ExternalModules.EDMS.Schema.CA_Task.CategoryId))
             {
-                return TypeDocument.Route;
+                return TypeDocument.Task;
             }
             if (_Session.ObjectDataManager.CategoriesManager.IsOrInheritedFrom(categoryID, Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.DictionaryDocument.Category.OID))
             {
-                return TypeDocument.Dictionary; 
+                return TypeDocument.DictionaryRecord; 
             }
             if (_Session.ObjectDataManager.CategoriesManager.IsOrInheritedFrom(categoryID, Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Document.Category.OID))
             {
@@ -255,22 +258,22 @@ namespace JalmeZo.WebApi.Data.Folders
 
             if (_Session.ObjectDataManager.CategoriesManager.IsOrInheritedFrom(categoryID, ReadReport.Category.OID))
             {
-                return TypeDocument.Report;
+                return TypeDocument.ReportMessage;
             }
             if (_Session.ObjectDataManager.CategoriesManager.IsOrInheritedFrom(categoryID, UnreadReport.Category.OID))
             {
-                return TypeDocument.Report;
+                return TypeDocument.ReportMessage;
             }
             if (_Session.ObjectDataManager.CategoriesManager.IsOrInheritedFrom(categoryID, DeliveryReport. Category.OID))
             {
-                return TypeDocument.Report;
+                return TypeDocument.ReportMessage;
             }
             if (_Session.ObjectDataManager.CategoriesManager.IsOrInheritedFrom(categoryID, NondeliveryReport.Category.OID))
             {
-                return TypeDocument.Report;
+                return TypeDocument.ReportMessage;
             }
 
-            return TypeDocument.Undefined;
+            return TypeDocument.None;
         }
 
     }

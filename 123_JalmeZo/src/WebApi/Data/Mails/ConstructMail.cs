@@ -6,7 +6,7 @@ namespace JalmeZo.WebApi.Data.Mails
     using System.Text;
     using Dravodor.JalmeZo.ApplicationServer;
     using Dravodor.JalmeZo.ApplicationServer.Converters;
-    using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+    using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
     using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
     using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
     using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
@@ -19,7 +19,8 @@ namespace JalmeZo.WebApi.Data.Mails
     using Interfaces.Mails;
     using ObjectPropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
     using Attributes = Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Object.Attributes;
-
+    using DS;
+    using OID = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
     public class ConstructMail
     {
         private ISession _Session;
@@ -145,7 +146,7 @@ namespace JalmeZo.WebApi.Data.Mails
                 props.Add(ObjectPropertyBuilder.Create(1, Message.PR_IMPORTANCE));
                 props.Add(ObjectPropertyBuilder.Create("IPM.Note", Message.PR_MESSAGE_CLASS));
 
-                props.Add(ObjectPropertyBuilder.Create(MapiObjectType.MAPI_MESSAGE, Attributes.PR_OBJECT_TYPE.Tag));
+                props.Add(ObjectPropertyBuilder.Create((int)ObjectType.Message, Attributes.PR_OBJECT_TYPE.Tag));
 
                 var search_key = OID.ToByteArray(Object);
                 props.Add(ObjectPropertyBuilder.Create(search_key, Attributes.PR_SEARCH_KEY.Tag));

@@ -10,6 +10,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using AddressDescription = JalmeZo.WebApi.Interfaces.Mails.AddressDescription;
+using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
 
 namespace JalmeZo.WebApi.Data.Mails
 {
@@ -43,8 +44,8 @@ namespace JalmeZo.WebApi.Data.Mails
         public RecipientsAddressesFolders[] GetMailAddressesFolders()
         {
             List<RecipientsAddressesFolders> result = new List<RecipientsAddressesFolders>();
-            var folders = this._Session.MessagingManager.GetSpecialMessagingFolders(new SpecialMessagingFolder[] { SpecialMessagingFolder.AddressBookGAL ,
-                                                                                                                                  SpecialMessagingFolder.AddressBook });
+            var folders = this._Session.MessagingManager.GetSpecialMessagingFolders(new SpecialMessagingFolder[] { SpecialMessagingFolder.SuggestedContacts ,
+                                                                                                                                  SpecialMessagingFolder.Contacts });
             var objectsWithGAL = this._Session.ObjectDataManager.GetChildren(new OID[] { Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.AddressBookContainer.OID },
                                                                                                 new TPropertyTag[] { MessagesFolder.PR_FOLDER_CONTENTS }, default(TableRestriction), true);
             // names and childCount are fetched in one call each for this array, so names[i] and
@@ -84,7 +85,7 @@ namespace JalmeZo.WebApi.Data.Mails
             List<ContactRecord> result = new List<ContactRecord>();
             SortOrderSet sortOrderSet = new SortOrderSet();
             sortOrderSet.SortOrders = new SortOrder[1];
-            sortOrderSet.SortOrders[0].Order = SortOrder.SortOrderEnum.soAscending;
+            sortOrderSet.SortOrders[0].Order = DS.TABLE_SORT_ASCEND.ConstVal;
             sortOrderSet.SortOrders[0].SortProperty.SetPropertyTag(PropertyTags.DisplayName);
 
             TableRestriction tableRestriction = default(TableRestriction);
@@ -94,20 +95,20 @@ namespace JalmeZo.WebApi.Data.Mails
             if (!String.IsNullOrWhiteSpace(searchText))
             {
                 ContentRestrictionHelper contentRestrictionHelperDisplayName = new ContentRestrictionHelper(PropertyTags.DisplayName, searchText, 65537);
-                TableRestrictionHelper trueTableRestrictionHelperDisplayName = new TableRestrictionHelper(RestrictionType.restrictionTRUE, contentRestrictionHelperDisplayName);
+                TableRestrictionHelper trueTableRestrictionHelperDisplayName = new TableRestrictionHelper(DS.resAND.ConstVal, contentRestrictionHelperDisplayName);
 
                 ContentRestrictionHelper contentRestrictionHelperEmail1 = new ContentRestrictionHelper(MailUser.Attributes.Email1EmailAddress.Tag, searchText, 65537);
-                TableRestrictionHelper trueTableRestrictionHelperEmail1 = new TableRestrictionHelper(RestrictionType.restrictionTRUE, contentRestrictionHelperEmail1);
+                TableRestrictionHelper trueTableRestrictionHelperEmail1 = new TableRestrictionHelper(DS.resAND.ConstVal, contentRestrictionHelperEmail1);
 
                 ContentRestrictionHelper contentRestrictionHelperEmail2 = new ContentRestrictionHelper(MailUser.Attributes.Email2EmailAddress.Tag, searchText, 65537);
-                TableRestrictionHelper trueTableRestrictionHelperEmail2 = new TableRestrictionHelper(RestrictionType.restrictionTRUE, contentRestrictionHelperEmail2);
+                TableRestrictionHelper trueTableRestrictionHelperEmail2 = new TableRestrictionHelper(DS.resAND.ConstVal, contentRestrictionHelperEmail2);
 
                 ContentRestrictionHelper contentRestrictionHelperEmail3 = new ContentRestrictionHelper(MailUser.Attributes.Email3EmailAddress.Tag, searchText, 65537);
-                TableRestrictionHelper trueTableRestrictionHelperEmail3 = new TableRestrictionHelper(RestrictionType.restrictionTRUE, contentRestrictionHelperEmail3);
+                TableRestrictionHelper trueTableRestrictionHelperEmail3 = new TableRestrictionHelper(DS.resAND.ConstVal, contentRestrictionHelperEmail3);
 
                 // A contact matches when the text is found in its display name or in any of its
                 // three e-mail addresses.
-                tableRestriction = new TableRestrictionHelper(RestrictionType.restrictionOR, trueTableRestrictionHelperDisplayName, trueTableRestrictionHelperEmail1, trueTableRestrictionHelperEmail2, trueTableRestrictionHelperEmail3);
+                tableRestriction = new TableRestrictionHelper(DS.resOR.ConstVal, trueTableRestrictionHelperDisplayName, trueTableRestrictionHelperEmail1, trueTableRestrictionHelperEmail2, trueTableRestrictionHelperEmail3);
             }
 
             OID[] actors = this._Session.ObjectDataManager.GetChildren(parents, new TPropertyTag[] { Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Folder.Attributes.Documents.Tag }, tableRestriction, sortOrderSet);
@@ -252,7 +253,7 @@ namespace JalmeZo.WebApi.Data.Mails
             // The OID comparer makes two OIDs for the same object fall into one group.
             Dictionary<OID, List<AddressDescription>> dict = new Dictionary<OID, List<AddressDescription>>(Dravodor.JalmeZo.ApplicationServer.Converters.OID.EqualityComparer.Instance);
 
-            var addresses = this._Session.MessagingManager.GetCurrentUserAddressDescriptions(UserAddresses.fuaOther | UserAddresses.fuaPersonal);
+            var addresses = this._Session.MessagingManager.GetCurrentUserAddressDescriptions(UserAddresses.All);
             var defaultAddress = this._Session.MessagingManager.GetCurrentUserDefaultAddressDescription();
 
 

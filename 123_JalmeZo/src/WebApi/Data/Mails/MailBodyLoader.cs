@@ -62,11 +62,11 @@ namespace JalmeZo.WebApi.Data.Mails
             {
                 bodyStream = new MemoryStream(properties[1].Value.GetbinVal());
             }
-            else if (properties[1].Value.Discriminator == TValue.eValueDiscriminator.vtlErr && properties[1].Value.GetlErr() == PropertyErrorCode)
+            else if (properties[1].Value.Discriminator == ptError.ConstVal && properties[1].Value.GetlErr() == PropertyErrorCode)
             {
                 try
                 {
-                    bodyStream = this._ObjectDataManager.UpdateBinaryStream(OID, Message.PR_HTML, BinaryStreamAccessMode.bsamReadOnly).WrapStream();
+                    bodyStream = this._ObjectDataManager.UpdateBinaryStream(OID, Message.PR_HTML, BinaryStreamAccessMode.Read).WrapStream();
                 }
                 catch
                 {
@@ -84,11 +84,11 @@ namespace JalmeZo.WebApi.Data.Mails
                 {
                     bodyStream = new MemoryStream(properties[2].Value.GetbinVal());
                 }
-                else if (properties[2].Value.Discriminator == TValue.eValueDiscriminator.vtlErr && properties[2].Value.GetlErr() == PropertyErrorCode)
+                else if (properties[2].Value.Discriminator == ptError.ConstVal && properties[2].Value.GetlErr() == PropertyErrorCode)
                 {
                     try
                     {
-                        bodyStream = this._ObjectDataManager.UpdateBinaryStream(OID, Message.PR_RTF_COMPRESSED, BinaryStreamAccessMode.bsamReadOnly).WrapStream();
+                        bodyStream = this._ObjectDataManager.UpdateBinaryStream(OID, Message.PR_RTF_COMPRESSED, BinaryStreamAccessMode.Read).WrapStream();
                     }
                     catch
                     {
@@ -106,20 +106,20 @@ namespace JalmeZo.WebApi.Data.Mails
                 {
                     bodyStream = new MemoryStream(properties[3].Value.GetbinVal());
                 }
-                else if (properties[3].Value.Discriminator == TValue.eValueDiscriminator.vtlErr && properties[3].Value.GetlErr() == PropertyErrorCode)
+                else if (properties[3].Value.Discriminator == ptError.ConstVal && properties[3].Value.GetlErr() == PropertyErrorCode)
                 {
                     try
                     {
-                        bodyStream = this._ObjectDataManager.UpdateBinaryStream(OID, Message.PR_BODY, BinaryStreamAccessMode.bsamReadOnly).WrapStream();
+                        bodyStream = this._ObjectDataManager.UpdateBinaryStream(OID, Message.PR_BODY, BinaryStreamAccessMode.Read).WrapStream();
                     }
                     catch
                     {
-                        bodyType = BodyType.Empty;
+                        bodyType = BodyType.None;
                     }
                 }
                 else
                 {
-                    bodyType = BodyType.Empty;
+                    bodyType = BodyType.None;
                 }
             }
 
@@ -130,7 +130,7 @@ namespace JalmeZo.WebApi.Data.Mails
                 this._AttachmentsOIDs = properties[4].Value.GetMVoidVal();
             }
 
-            // BodyType.Empty matches no case, so the body string keeps its earlier value.
+            // BodyType.None matches no case, so the body string keeps its earlier value.
             switch (bodyType)
             {
                 case BodyType.PlainText:
@@ -277,12 +277,12 @@ namespace JalmeZo.WebApi.Data.Mails
                     {
                         data = System.Convert.ToBase64String(properties[i][1].Value.GetbinVal());
                     }
-                    else if (properties[i][1].Value.Discriminator == TValue.eValueDiscriminator.vtlErr && properties[i][1].Value.GetlErr() == PropertyErrorCode)
+                    else if (properties[i][1].Value.Discriminator == ptError.ConstVal && properties[i][1].Value.GetlErr() == PropertyErrorCode)
                     {
                         Stream strData = this._ObjectDataManager.UpdateBinaryStream(
                                                                 this._AttachmentsOIDs[i],
                                                                 Attachment.PR_ATTACH_DATA_BIN,
-                                                                BinaryStreamAccessMode.bsamReadOnly).WrapStream();
+                                                                BinaryStreamAccessMode.Read).WrapStream();
                         using (MemoryStream ms = new MemoryStream())
                         {
                             strData.CopyTo(ms);

@@ -31,7 +31,7 @@ namespace JalmeZo.WebApi.Data.Mails
         /// </summary>
         public void MoveMailtoBasket(OID[] mails, OID folderID)
         {
-            OID[] folders = this._Session.MessagingManager.GetSpecialMessagingFolders(new SpecialMessagingFolder[] { SpecialMessagingFolder.Wastebasket });
+            OID[] folders = this._Session.MessagingManager.GetSpecialMessagingFolders(new SpecialMessagingFolder[] { SpecialMessagingFolder.WasteBasket });
             // An empty or unspecified wastebasket OID is treated as missing so mails are never
             // moved into it.
             if (folders == null || folders.Length < 1 || folders[0].IsEmptyOrUnspecified())

@@ -12,6 +12,7 @@ namespace JalmeZo.WebApi.Data.Mails
     using Interfaces.Mails;
     using Attaches;
     using IPM_Note = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags.IPM_Note;
+    using DS;
 
     public class MailLoader : IDisposable
     {

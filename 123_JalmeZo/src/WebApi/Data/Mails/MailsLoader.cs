@@ -17,6 +17,7 @@ namespace JalmeZo.WebApi.Data.Mails
     using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
     using IPM_Note = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags.IPM_Note;
     using ObjectPropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
+    using DS;
 
     public class MailsLoader
     {
@@ -58,7 +59,7 @@ namespace JalmeZo.WebApi.Data.Mails
         /// <param name="searchText">Value optional filter for subject and sender name.</param>
         public MailDescriptor[] LoadSentLetters(int offset, int count, string searchText)
         {
-            var folderOIDS = _Session.MessagingManager.GetSpecialMessagingFolders(SpecialMessagingFolder.SentItems);
+            var folderOIDS = _Session.MessagingManager.GetSpecialMessagingFolders(SpecialMessagingFolder.SentMessages);
             if (folderOIDS == null || folderOIDS.Length != 1 || folderOIDS[0].IsEquals(Dravodor.JalmeZo.ApplicationServer.Converters.OID.Unspecified))
                 throw new ArgumentNullException(string.Format(Resource.FolderNotFound, "Sent"));
 

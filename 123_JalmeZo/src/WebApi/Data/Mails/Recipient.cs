@@ -6,7 +6,7 @@ namespace JalmeZo.WebApi.Data.Mails
     using Dravodor.JalmeZo.ApplicationServer.Converters;
     using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
     using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
-    using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+    using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
     using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
     using Dravodor.JalmeZo.Messaging.MailMessageAdapting;
     using Interfaces.Mails;
@@ -36,7 +36,7 @@ namespace JalmeZo.WebApi.Data.Mails
             var recipienttpye = (int)recipientType;
 
             Properties.Add(ObjectPropertyBuilder.Create(recipienttpye, Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Recipient.PR_RECIPIENT_TYPE));
-            Properties.Add(ObjectPropertyBuilder.Create(MapiObjectType.MAPI_MAILUSER, Attributes.PR_OBJECT_TYPE.Tag));
+            Properties.Add(ObjectPropertyBuilder.Create((int)Dravodor.JalmeZo.ApplicationServer.Messaging.ObjectType.MailUser, Attributes.PR_OBJECT_TYPE.Tag));
             Properties.Add(ObjectPropertyBuilder.Create(Encoding.ASCII.GetBytes(string.Format("{0}:{1}", addr.Type.ToUpperInvariant(), addr.Address)), Attributes.PR_SEARCH_KEY.Tag));
             _Obj.CreateObject(_MessageID, Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Message.PR_MESSAGE_RECIPIENTS, Properties.ToArray());
         }

@@ -8,46 +8,7 @@ namespace JalmeZo.WebApi.Data.Resourses {
     // с помощью такого средства, как ResGen или Visual Studio.
     // Чтобы добавить или удалить член, измените свой файл ResX и снова запустите ResGen
     // с параметром /str или перестройте свой проект VS.
-    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "16.0.0.0")]
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-    [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
-    public class Resource {
-        
-        private static global::System.Resources.ResourceManager resourceMan;
-        
-        private static global::System.Globalization.CultureInfo resourceCulture;
-        
-        [global::System.Diagnostics.CodeAnalysis.SuppressMessageAttribute("Microsoft.Performance", "CA1811:AvoidUncalledPrivateCode")]
-        internal Resource() {
-        }
-        
-        /// <summary>
-        ///   Возвращает кэшированный экземпляр ResourceManager, использованный этим классом.
-        /// </summary>
-        [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
-        public static global::System.Resources.ResourceManager ResourceManager {
-            get {
-                if (object.ReferenceEquals(resourceMan, null)) {
-                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("JalmeZo.WebApi.Data.Resourses.Resource", typeof(Resource).Assembly);
-                    resourceMan = temp;
-                }
-                return resourceMan;
-            }
-        }
-        
-        /// <summary>
-        ///   Перезаписывает свойство CurrentUICulture текущего потока для всех
-        ///   обращений к ресурсу с помощью этого класса ресурса со строгой типизацией.
-        /// </summary>
-        [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
-        public static global::System.Globalization.CultureInfo Culture {
-            get {
-                return resourceCulture;
-            }
-            set {
-                resourceCulture = value;
-            }
-        }
+    internal partial class Resource {
         
         /// <summary>
         ///   Поиск локализованной строки, похожей на Unknown format message {0}.
@@ -86,24 +47,6 @@ namespace JalmeZo.WebApi.Data.Resourses {
         }
         
         /// <summary>
-        ///   Поиск локализованной строки, похожей на Session is null..
-        /// </summary>
-        public static string SessionIsNull {
-            get {
-                return ResourceManager.GetString("SessionIsNull", resourceCulture);
-            }
-        }
-        
-        /// <summary>
-        ///   Ищет локализованную строку, похожую на Ошибка загрузки объекта {0}. .
-        /// </summary>
-        public static string ObjectError {
-            get {
-                return ResourceManager.GetString("ObjectError", resourceCulture);
-            }
-        }
-        
-        /// <summary>
         ///   Ищет локализованную строку, похожую на Ошибка загрузки объекта. .
         /// </summary>
         public static string ObjectError2 {
@@ -112,49 +55,5 @@ namespace JalmeZo.WebApi.Data.Resourses {
             }
         }
         
-        /// <summary>
-        ///   Ищет локализованную строку, похожую на Обьект не суествует. .
-        /// </summary>
-        public static string ObjectNotExist {
-            get {
-                return ResourceManager.GetString("ObjectNotExist", resourceCulture);
-            }
-        }
-        
-        /// <summary>
-        ///   Ищет локализованную строку, похожую на Поле from не заполнено .
-        /// </summary>
-        public static string FromIsNull {
-            get {
-                return ResourceManager.GetString("FromIsNull", resourceCulture);
-            }
-        }
-        
-        /// <summary>
-        ///   Ищет локализованную строку, похожую на Обьект не найден .
-        /// </summary>
-        public static string ObjectNotFounds {
-            get {
-                return ResourceManager.GetString("ObjectNotFounds", resourceCulture);
-            }
-        }
-        
-        /// <summary>
-        ///   Ищет локализованную строку, похожую на Получатели не указаны .
-        /// </summary>
-        public static string RecipientsIsNull {
-            get {
-                return ResourceManager.GetString("RecipientsIsNull", resourceCulture);
-            }
-        }
-        
-        /// <summary>
-        ///   Ищет локализованную строку, похожую на Папка {0} не найдена .
-        /// </summary>
-        public static string FolderNotFound {
-            get {
-                return ResourceManager.GetString("FolderNotFound", resourceCulture);
-            }
-        }
     }
 }

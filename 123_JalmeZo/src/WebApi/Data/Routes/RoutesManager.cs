@@ -6,8 +6,9 @@ using BL = Dravodor.JalmeZo.ExternalModules.BusinessLogic;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Routing.Utils;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
-using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags;
+using static Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags;
 using Dravodor.JalmeZo.ObjectModel.Data;
+using Restriction = Dravodor.JalmeZo.ObjectModel.Data.Restriction;
 using Route = Dravodor.JalmeZo.ExternalModules.EDMS.Routing.Utils.Route;
 using RoutePoint = Dravodor.JalmeZo.ExternalModules.EDMS.Routing.Utils.RoutePoint;
 using DS_RoutePoint = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.RoutePoint;
@@ -23,11 +24,13 @@ using WebApiTaskTypes = JalmeZo.WebApi.Interfaces.Routes.TaskTypes;
 
 using JalmeZo.WebApi.Data.Resourses;
 using Dravodor.JalmeZo.ApplicationServer;
-using Dravodor.JalmeZo.ApplicationServer.MailMessaging;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Interfaces;
-using Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Schema.Executions;
+using static Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Schema.Executions;
 using ApplicationServerPropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
+using CA_Task = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags.CA_Task;
+using Document = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Document;
+using Employee = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Employee;
 
 namespace JalmeZo.WebApi.Data.Routes
 {
@@ -111,9 +114,9 @@ namespace JalmeZo.WebApi.Data.Routes
             var route = new Route(this._Session.ObjectDataManager,
               this._Session.TransactionManager,
               this._UserID,
-              defaultMultirouteOID: default(OID),
-              type: sevRouteType,
-              docOID: documentOID);
+              routeID: default(OID),
+              routeType: sevRouteType,
+              documentID: documentOID);
 
             // executors, content and dealLineDays are parallel arrays indexed by executor. content
             // and dealLineDays must hold at least executors.Length items, or the loop throws
@@ -122,14 +125,14 @@ namespace JalmeZo.WebApi.Data.Routes
             for (var i = 0; i < executors.Length; i++)
             {
                 var executor = executors[i];
-                // routeOID is left as default because the point has no route yet. It joins the
+                // pointID is left as default because the point is new. It joins the
                 // route through AddStep below.
                 var rp = new RoutePoint(
                     this._Session.ObjectDataManager,
-                    routeOID: default(OID),
-                    docOID: documentOID,
-                    type: sevTaskType,
-                    executorPerson: executor,
+                    pointID: default(OID),
+                    documentID: documentOID,
+                    taskType: sevTaskType,
+                    executorID: executor,
                     content: content[i]);
 
                 //установка срока исполнения
@@ -163,17 +166,17 @@ namespace JalmeZo.WebApi.Data.Routes
             var route = new Route(_Session.ObjectDataManager,
                _Session.TransactionManager,
                _UserID,
-               defaultMultirouteOID: default(OID),
-               type: RouteTypes.OnePass,
-               docOID: documentOID);
+               routeID: default(OID),
+               routeType: RouteTypes.RouteForDocuments,
+               documentID: documentOID);
 
             //Добавление автора маршрута к АЛГОРИТМУ РАБОТЫ ДОКУМЕНТА
             var authorRoutePoint = new RoutePoint(
                 _Session.ObjectDataManager,
-                routeOID: default(OID),
-                docOID: documentOID,
-                type: DS_TaskTypes.Signing,
-                executorPerson: author,
+                pointID: default(OID),
+                documentID: documentOID,
+                taskType: DS_TaskTypes.Signature,
+                executorID: author,
                 content: string.Empty);
             
             // The author's signing point is added as its own step first. Its content is an empty
@@ -194,10 +197,10 @@ namespace JalmeZo.WebApi.Data.Routes
 
                 var resolutionRoutePoint = new RoutePoint(
                     _Session.ObjectDataManager,
-                    routeOID: default(OID),
-                    docOID: documentOID,
-                    type: resolutionDSTaskType,
-                    executorPerson: executors[i],
+                    pointID: default(OID),
+                    documentID: documentOID,
+                    taskType: resolutionDSTaskType,
+                    executorID: executors[i],
                     content: content[i]);
 
                 routePoints[i] = resolutionRoutePoint;
@@ -225,23 +228,22 @@ namespace JalmeZo.WebApi.Data.Routes
             // therefore be fully copied into web objects inside it.
             using (var routeManager = (IRouteManager)_Session
               .ExternalModulesManager
-              .GetExternalModuleInterface(ExModule.ModulesSupportedTypes.BusinessLogic,
+              .GetExternalModuleInterface("Business logic",
                 typeof(IRouteManager).FullName))
             {
                 //Результирующий маршрут
                 var resultList = new System.Collections.Generic.List<WEB_API.Routes.RouteDescription>();
 
                 // Members of the group that may view all routes get every route through
-                // RouteFilter.Default. Other users see only routes that are active, not archived
-                // and not function-check routes.
+                // RouteFilter.None. Other users see only active routes.
                 var filter = _Session.AccessControlManager.UserManagment.IsUserInGroup(
                     _Session.AccessControlManager.RoleManager.ActAsUserOID,
                     RouteGroups.Objects.GroupRouteViewAllRoutesOID)
-                    ? RouteFilter.Default
-                    : RouteFilter.OnlyActiveRoutes | RouteFilter.OnlyNotArchiveRouter | RouteFilter.OnlyNotFunctionCheckRouter;
+                    ? RouteFilter.None
+                    : RouteFilter.ActiveRoutes;
 
                 //маршруты отправки объекта в обработку
-                var routes = routeManager.GetDocumentRoutes(documentOID, RouteFields.ALL, RoutePointFields.ALL ,filter);
+                var routes = routeManager.GetDocumentRoutes(documentOID, RouteFields.All, RoutePointFields.All ,filter);
 
                 //маршруты отсутствует
                 if (routes == null || routes.Length == 0) return resultList.ToArray();
@@ -318,7 +320,7 @@ namespace JalmeZo.WebApi.Data.Routes
         {
             using (var routeManager = (IRouteManager)_Session
                   .ExternalModulesManager
-                  .GetExternalModuleInterface(ExModule.ModulesSupportedTypes.BusinessLogic,
+                  .GetExternalModuleInterface("Business logic",
                     typeof(IRouteManager).FullName))
             {
                 // The route is built from the template by the route module. This class adds no
@@ -335,9 +337,9 @@ namespace JalmeZo.WebApi.Data.Routes
         public WEB_API.Routes.AvailableRoutes GetAvailableRoutes(OID documentOID)
         {
             var result = new WEB_API.Routes.AvailableRoutes();
-            // Flags start at Empty and are OR-ed in below. A document outside the document and
-            // sendable categories returns Empty with no template lists set.
-            result.AvailableRouteTypes = WebApiTaskTypes.Empty;
+            // Flags start at None and are OR-ed in below. A document outside the document and
+            // sendable categories returns None with no template lists set.
+            result.AvailableRouteTypes = WebApiTaskTypes.None;
 
             //OID категории документа
             var catDocumentOID = _Session.ObjectDataManager.CategoriesManager.GetObjectCategory(documentOID);
@@ -347,7 +349,7 @@ namespace JalmeZo.WebApi.Data.Routes
             _Session.ObjectDataManager.CategoriesManager.IsOrInheritedFrom(catDocumentOID, this.CATEGORY_DOCUMENT_CAN_BE_SEND))
             {
                 //отправка документа
-                result.AvailableRouteTypes |= WebApiTaskTypes.DocumentSending;
+                result.AvailableRouteTypes |= WebApiTaskTypes.SendOnRoutes;
 
                 //На согласование
                 if (_Session.ObjectDataManager.CategoriesManager.IsOrInheritedFrom(catDocumentOID, this.CATEGORY_DOCUMENT_CAN_BE_SEND_APPROVAL))
@@ -355,43 +357,43 @@ namespace JalmeZo.WebApi.Data.Routes
                     // Approval, signing, registration, closing, hand closing and examination
                     // depend only on the document category. Resolution also requires the acting
                     // user to be in the resolution group.
-                    result.AvailableRouteTypes |= WebApiTaskTypes.DocumentApproving;
+                    result.AvailableRouteTypes |= WebApiTaskTypes.Approval;
                 }
                 //Подписание
                 if (_Session.ObjectDataManager.CategoriesManager.IsOrInheritedFrom(catDocumentOID, this.CATEGORY_DOCUMENT_CAN_BE_SEND_SIGNATURE))
                 {
-                    result.AvailableRouteTypes |= WebApiTaskTypes.DocumentSigning;
+                    result.AvailableRouteTypes |= WebApiTaskTypes.Signature;
                 }
                 //Резолюция
                 if (_Session.ObjectDataManager.CategoriesManager.IsOrInheritedFrom(catDocumentOID, ResolutionDocument.Category.OID)
                     && _Session.AccessControlManager.UserManagment.IsUserInGroup(_Session.AccessControlManager.RoleManager.ActAsUserOID,
                         EDMSGroups.CanSetResolution))
                 {
-                    result.AvailableRouteTypes |= WebApiTaskTypes.DocumentSettingResolution;
+                    result.AvailableRouteTypes |= WebApiTaskTypes.Resolution;
                 }
                 //На регистрацию
                 if (_Session.ObjectDataManager.CategoriesManager.IsOrInheritedFrom(catDocumentOID, this.CATEGORY_DOCUMENT_CAN_BE_SEND_REGISTRATION))
                 {
-                    result.AvailableRouteTypes |= WebApiTaskTypes.DocumentRegistration;
+                    result.AvailableRouteTypes |= WebApiTaskTypes.Registration;
                 }
                 //Закрытие
                 if (_Session.ObjectDataManager.CategoriesManager.IsOrInheritedFrom(catDocumentOID, ExecutionAutoClose.Category.OID))
                 {
-                    result.AvailableRouteTypes |= WebApiTaskTypes.DocumentClosing;
+                    result.AvailableRouteTypes |= WebApiTaskTypes.ExecutionAutoClose;
                 }
                 //Ручное закрытие
                 if (_Session.ObjectDataManager.CategoriesManager.IsOrInheritedFrom(catDocumentOID, ExecutionHandClosing.Category.OID))
                 {
-                    result.AvailableRouteTypes |= WebApiTaskTypes.DocumentHandClosing;
+                    result.AvailableRouteTypes |= WebApiTaskTypes.ExecutionHandClosing;
                 }
                 //Рассмотрение
                 if (_Session.ObjectDataManager.CategoriesManager.IsOrInheritedFrom(catDocumentOID, Examination.Category.OID))
                 {
-                    result.AvailableRouteTypes |= WebApiTaskTypes.DocumentExamining;
+                    result.AvailableRouteTypes |= WebApiTaskTypes.ExecutionExamination;
                 }
 
                 //шаблоны маршрутов
-                var routeTemplateMoid = _Session.ObjectDataManager.GetChildren(RoutesTemplates.OID, new[] { RoutesTemplates.Attributes.Routes.Tag });
+                var routeTemplateMoid = _Session.ObjectDataManager.GetChildren(RoutesTemplates.OID, RoutesTemplates.Attributes.Routes.Tag);
 
                 // маршрутов найдено
                 if (routeTemplateMoid != null && routeTemplateMoid.Length > 0)
@@ -417,14 +419,14 @@ namespace JalmeZo.WebApi.Data.Routes
                 }
 
                 // пользовательские маршруты
-                using (var routeManager = (IRouteManager3)_Session.ExternalModulesManager.GetExternalModuleInterface(ExModule.ModulesSupportedTypes.BusinessLogic, typeof(IRouteManager3).FullName))
+                using (var routeManager = (IRouteManager3)_Session.ExternalModulesManager.GetExternalModuleInterface("Business logic", typeof(IRouteManager3).FullName))
                 {
                     // This folder comes from the route module and holds the templates of the
                     // current user.
                     var userRouteTemplatesFolderOID = routeManager.GetUserRouteTemplatesFolder();
 
                     //шаблоны маршрутов
-                    var userRouteTemplatesMoid = _Session.ObjectDataManager.GetChildren(userRouteTemplatesFolderOID, new[] { RoutesTemplates.Attributes.Routes.Tag });
+                    var userRouteTemplatesMoid = _Session.ObjectDataManager.GetChildren(userRouteTemplatesFolderOID, RoutesTemplates.Attributes.Routes.Tag);
 
                     // маршрутов найдено
                     if (userRouteTemplatesMoid != null && userRouteTemplatesMoid.Length > 0)
@@ -445,7 +447,7 @@ namespace JalmeZo.WebApi.Data.Routes
                 }
 
                 // маршруты департамента
-                var departmentRouteTemplatesMoid = _Session.ObjectDataManager.GetChildren(this.DepartmentID, new[] { RoutesTemplates.Attributes.Routes.Tag });
+                var departmentRouteTemplatesMoid = _Session.ObjectDataManager.GetChildren(this.DepartmentID, RoutesTemplates.Attributes.Routes.Tag);
 
                 // маршрутов найдено
                 if (departmentRouteTemplatesMoid != null && departmentRouteTemplatesMoid.Length > 0)
@@ -486,19 +488,19 @@ namespace JalmeZo.WebApi.Data.Routes
             switch (routeType)
             {
                 #region отправка на подпись
-                case WebApiTaskTypes.DocumentSigning:
+                case WebApiTaskTypes.Signature:
                     routeGroupOID = SignatureGroups.AuthorityDocumentsSign.OID;
                     break;
                 #endregion
 
                 #region Отправка на регистрацию
-                case WebApiTaskTypes.DocumentRegistration:
+                case WebApiTaskTypes.Registration:
                     routeGroupOID = EDMSGroups.Registers;
                     break;
                 #endregion
 
                 #region Резолюция
-                case WebApiTaskTypes.DocumentSettingResolution:
+                case WebApiTaskTypes.Resolution:
                     routeGroupOID = EDMSGroups.CanSetResolution;
                     break;
                     #endregion
@@ -565,7 +567,7 @@ namespace JalmeZo.WebApi.Data.Routes
                     // The user interface module is disposed right after its Department value is
                     // read.
                     using (var user = (IUser)_Session.ExternalModulesManager
-                                                     .GetExternalModuleInterface(ExModule.ModulesSupportedTypes.EDMS,
+                                                     .GetExternalModuleInterface("EDMS",
                                                                                typeof(IUser).FullName))
                     {
                         _DepartmentID = user.Department;

@@ -3,8 +3,8 @@ using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
 using System;
-using DS = Dravodor.JalmeZo.DesktopSocket;
 using FschemaMO = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
+using RoutePoint = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.RoutePoint;
 
 namespace JalmeZo.WebApi.Data.Tasks
 {

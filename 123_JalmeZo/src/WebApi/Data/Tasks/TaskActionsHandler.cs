@@ -1,12 +1,11 @@
 using System;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
-using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Documents.Task;
+using static Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Documents.Task;
 using JalmeZo.WebApi.Interfaces.Tasks;
-using DS = Dravodor.JalmeZo.DesktopSocket;
 
 namespace JalmeZo.WebApi.Data.Tasks
 {
@@ -25,7 +24,7 @@ namespace JalmeZo.WebApi.Data.Tasks
 
             switch (taskActionDescriptor.Actions)
             {
-                case TaskActions.ConfirmExecution:
+                case TaskActions.Close:
                     {
                         if (!this.IsAuthor)
                         {
@@ -39,7 +38,7 @@ namespace JalmeZo.WebApi.Data.Tasks
 
                         return true;
                     }
-                case TaskActions.BackToExecution:
+                case TaskActions.Cansel:
                     {
                         if (!this.IsAuthor)
                         {
@@ -53,7 +52,7 @@ namespace JalmeZo.WebApi.Data.Tasks
 
                         return true;
                     }
-                case TaskActions.FinishExecution:
+                case TaskActions.ForExecutionAutomaticClosing:
                     {
                         if (!this.IsExecutor)
                         {
@@ -65,7 +64,7 @@ namespace JalmeZo.WebApi.Data.Tasks
                         }
                         return true;
                     }
-                case TaskActions.SendReport:
+                case TaskActions.ForExecutionManualClosing:
                     {
                         if (!this.IsExecutor)
                         {
@@ -77,7 +76,7 @@ namespace JalmeZo.WebApi.Data.Tasks
                         }
                         return true;
                     }
-                case TaskActions.CheckByAllExecutors:
+                case TaskActions.Examination:
                     {
                         if (!this.IsExecutor)
                         {
@@ -89,7 +88,7 @@ namespace JalmeZo.WebApi.Data.Tasks
                         }
                         return true;
                     }
-                case TaskActions.Sign:
+                case TaskActions.Signing:
                     {
                         if (!this.IsExecutor)
                         {
@@ -105,7 +104,7 @@ namespace JalmeZo.WebApi.Data.Tasks
                         }
                         return true;
                     }
-                case TaskActions.Register:
+                case TaskActions.Registration:
                     {
                         if (!this.IsExecutor)
                         {
@@ -121,7 +120,7 @@ namespace JalmeZo.WebApi.Data.Tasks
                         }
                         return true;
                     }
-                case TaskActions.Resolute:
+                case TaskActions.Resolution:
                     {
                         if (!this.IsExecutor)
                         {
@@ -137,7 +136,7 @@ namespace JalmeZo.WebApi.Data.Tasks
                         }
                         return true;
                     }
-                case TaskActions.Approve:
+                case TaskActions.Approval:
                     {
                         if (!this.IsExecutor)
                         {
@@ -153,7 +152,7 @@ namespace JalmeZo.WebApi.Data.Tasks
                         }
                         return true;
                     }
-                case TaskActions.ExecutionStart:
+                case TaskActions.SaveReport:
                     {
                         if (!this.IsExecutor)
                         {
@@ -161,7 +160,7 @@ namespace JalmeZo.WebApi.Data.Tasks
                         }
                         return true;
                     }
-                case TaskActions.ExaminationStart:
+                case TaskActions.SaveContent:
                     {
                         if (!this.IsAuthor)
                         {
@@ -191,62 +190,62 @@ namespace JalmeZo.WebApi.Data.Tasks
 
             switch (taskActionDescriptor.Actions)
             {
-                case TaskActions.ConfirmExecution:
+                case TaskActions.Close:
                     {
                         this.ClosePoint();
                         break;
                     }
-                case TaskActions.BackToExecution:
+                case TaskActions.Cansel:
                     {
                         this.ClosePoint();
                         break;
                     }
-                case TaskActions.FinishExecution:
+                case TaskActions.ForExecutionAutomaticClosing:
                     {
                         this.SetReportText(taskActionDescriptor.TextResult);
                         this.SetReportDate();
                         break;
                     }
-                case TaskActions.SendReport:
+                case TaskActions.ForExecutionManualClosing:
                     {
                         this.SetReportText(taskActionDescriptor.TextResult);
                         this.SetReportDate();
                         break;
                     }
-                case TaskActions.CheckByAllExecutors:
+                case TaskActions.Examination:
                     {
                         this.ExamineTaskByExecutor();
                         break;
                     }
-                case TaskActions.Sign:
+                case TaskActions.Signing:
                     {
                         this.SetReportText(taskActionDescriptor.TextResult);
                         this.ProcessCoordinationResultSet(taskActionDescriptor.Result);
                         break;
                     }
-                case TaskActions.Register:
+                case TaskActions.Registration:
                     {
                         this.SetReportText(taskActionDescriptor.TextResult);
                         throw new ApplicationException(Resourses.Resource.RegistrationActionNotImplemented);
                     }
-                case TaskActions.Resolute:
+                case TaskActions.Resolution:
                     {
                         this.SetReportText(taskActionDescriptor.TextResult);
                         this.ProcessCoordinationResultSet(taskActionDescriptor.Result);
                         break;
                     }
-                case TaskActions.Approve:
+                case TaskActions.Approval:
                     {
                         this.SetReportText(taskActionDescriptor.TextResult);
                         this.ProcessCoordinationResultSet(taskActionDescriptor.Result);
                         break;
                     }
-                case TaskActions.ExecutionStart:
+                case TaskActions.SaveReport:
                     {
                         this.SetReportText(taskActionDescriptor.TextResult);
                         break;
                     }
-                case TaskActions.ExaminationStart:
+                case TaskActions.SaveContent:
                     {
                         this.SetContentText(taskActionDescriptor.TextResult);
                         break;
@@ -265,12 +264,12 @@ namespace JalmeZo.WebApi.Data.Tasks
 
             switch (result)
             {
-                case TaskActionsResult.Approved:
+                case TaskActionsResult.True:
                     {
                         coordinationResultOID = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Coordination.Schema.Result.AgreeOID;
                         break;
                     }
-                case TaskActionsResult.Rejected:
+                case TaskActionsResult.False:
                     {
                         coordinationResultOID = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Coordination.Schema.Result.NotAgreeOID;
                         break;

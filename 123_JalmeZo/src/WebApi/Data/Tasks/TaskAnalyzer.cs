@@ -1,9 +1,8 @@
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Documents.Task;
+using static Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Documents.Task;
 using JalmeZo.WebApi.Interfaces.Tasks;
 using System;
-using DS = Dravodor.JalmeZo.DesktopSocket;
 
 namespace JalmeZo.WebApi.Data.Tasks
 {
@@ -118,12 +117,12 @@ namespace JalmeZo.WebApi.Data.Tasks
                 {
                     if (this.ReportDate == DateTime.MinValue)
                     {
-                        result |= TaskActions.ConfirmExecution;
+                        result |= TaskActions.Close;
                     }
 
                     if (this.ReportDate != DateTime.MinValue)
                     {
-                        result |= TaskActions.BackToExecution;
+                        result |= TaskActions.Cansel;
                     }
                 }
 
@@ -134,37 +133,37 @@ namespace JalmeZo.WebApi.Data.Tasks
                 {
                     if (DS.OIDExtensions.IsEquals(this.Type, TaskType.Approval))
                     {
-                        result |= TaskActions.Approve;
+                        result |= TaskActions.Approval;
                     }
 
                     if (DS.OIDExtensions.IsEquals(this.Type, TaskType.ExecutionAutoClose))
                     {
-                        result |= TaskActions.FinishExecution;
+                        result |= TaskActions.ForExecutionAutomaticClosing;
                     }
 
                     if (DS.OIDExtensions.IsEquals(this.Type, TaskType.Execution))
                     {
-                        result |= TaskActions.SendReport;
+                        result |= TaskActions.ForExecutionManualClosing;
                     }
 
                     if (DS.OIDExtensions.IsEquals(this.Type, TaskType.Examination))
                     {
-                        result |= TaskActions.CheckByAllExecutors;
+                        result |= TaskActions.Examination;
                     }
 
                     if (DS.OIDExtensions.IsEquals(this.Type, TaskType.Registration))
                     {
-                        result |= TaskActions.Register;
+                        result |= TaskActions.Registration;
                     }
 
                     if (DS.OIDExtensions.IsEquals(this.Type, TaskType.Resolution))
                     {
-                        result |= TaskActions.Resolute;
+                        result |= TaskActions.Resolution;
                     }
 
                     if (DS.OIDExtensions.IsEquals(this.Type, TaskType.Signing))
                     {
-                        result |= TaskActions.Sign;
+                        result |= TaskActions.Signing;
                     }
                 }
 

@@ -1,14 +1,13 @@
 namespace Dravodor.JalmeZo.Versioning.Plugin.VersionsManagement.NewVersionDialog.Helpers {
     using System;
-    using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.ObjectDefinition;
     using Dravodor.JalmeZo.ObjectModel.Data;
     using Dravodor.JalmeZo.ObjectModel.DataRepresentation;
     using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
     using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Attachment;
     using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer;
-    using Dravodor.JalmeZoApplicationServerDotNetProxy.DSP;
     using System.Windows.Forms;
     using Dravodor.TemplateLibrary;
+    using EmptyControl = Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.VersionsManagement.NewVersionDialog.Helpers.EmptyControl;
 
     /// <summary>
     /// Hosts the in-place preview form for the file selected in the new-version dialog. It acts as
@@ -45,7 +44,7 @@ namespace Dravodor.JalmeZo.Versioning.Plugin.VersionsManagement.NewVersionDialog
             _FormsSupport.BeforeInstallForm += this._FormsSupport_BeforeInstallForm;
             // This is a static setting, so it affects every FormsSupport instance and not only
             // this one.
-            FormsSupport.InplaceFromShutdownMode = ShutdownMode.SaveChangesWithoutAsking;
+            FormsSupport.InplaceFromShutdownMode = ShutdownMode.SaveChanges;
 
             // The preview starts in the no-files state until a selection arrives.
             _ShowWarningInFormsContainer(Resources.NoFiles);
@@ -165,7 +164,7 @@ namespace Dravodor.JalmeZo.Versioning.Plugin.VersionsManagement.NewVersionDialog
         }
 
         void _ShutdownForm() {
-            _FormsSupport.ShutdownInplaceForm(ShutdownMode.SaveChangesWithoutAsking);
+            _FormsSupport.ShutdownInplaceForm(ShutdownMode.SaveChanges);
         }
 
         #region IDisposable Members
@@ -208,7 +207,7 @@ namespace Dravodor.JalmeZo.Versioning.Plugin.VersionsManagement.NewVersionDialog
                 Resources.SavingChangesCaption, 
                 System.Windows.Forms.MessageBoxButtons.OK, 
                 System.Windows.Forms.MessageBoxIcon.Warning);
-            return ActionStatus.SaveFailed;
+            return ActionStatus.Failed;
         }
 
         public ActionStatus DeleteObject() {

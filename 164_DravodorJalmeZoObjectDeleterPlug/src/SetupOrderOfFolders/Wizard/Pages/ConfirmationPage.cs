@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 
-using Dravodor.JalmeZo.ObjectDeleter.Plugin.SetupOrderOfFolders.Properties;
 using Dravodor.FUIS.Wizard.Blocks;
 
 namespace Dravodor.JalmeZo.ObjectDeleter.Plugin.SetupOrderOfFolders.Wizard.Pages

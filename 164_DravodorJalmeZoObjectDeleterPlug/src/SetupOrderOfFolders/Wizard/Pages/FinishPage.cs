@@ -45,7 +45,7 @@ namespace Dravodor.JalmeZo.ObjectDeleter.Plugin.SetupOrderOfFolders.Wizard.Pages
             this.AutoScaleMode = AutoScaleMode.Font;
             this.Finished = true;
             this.Name = "FinishPage";
-            this.PageLayout = Dravodor.FUIS.Wizard.PageLayout.House;
+            this.PageLayout = Dravodor.FUIS.Wizard.PageLayout.Exterior;
             this.ResumeLayout(false);
         }
         #endregion

@@ -200,7 +200,7 @@ namespace Dravodor.JalmeZo.ObjectDeleter.Plugin.SetupOrderOfFolders.Wizard.Pages
             this.Controls.Add(this._ResetOrderFoldersRadioButton);
             this.Controls.Add(this._SetupOrderFoldersRadioButton);
             this.Name = "SelectModePage";
-            this.PageLayout = Dravodor.FUIS.Wizard.PageLayout.House;
+            this.PageLayout = Dravodor.FUIS.Wizard.PageLayout.Exterior;
             this.ValidatedPage += new System.EventHandler(this.SelectModePage_ValidatedPage);
             this.Controls.SetChildIndex(this._SetupOrderFoldersRadioButton, 0);
             this.Controls.SetChildIndex(this._ResetOrderFoldersRadioButton, 0);

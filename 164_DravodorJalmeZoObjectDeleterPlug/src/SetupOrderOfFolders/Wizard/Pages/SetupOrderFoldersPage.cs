@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using DS;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Category;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Wizard;
 using Dravodor.FUIS.Wizard;
 using Dravodor.TemplateLibrary;
 using Converters = Dravodor.JalmeZo.ApplicationServer.Converters;
@@ -216,7 +215,7 @@ namespace Dravodor.JalmeZo.ObjectDeleter.Plugin.SetupOrderOfFolders.Wizard.Pages
 						{
 							IObjectHolder folder = folders[i];
 							ListViewItem item = new ListViewItem(folder.DisplayName,
-								IconManager.GetIconIndex(folder.Session, folder.Category, IconManager.IconTypes.Small));
+								IconManager.GetIconIndex(folder.Session, folder.Category, IconManager.IconTypes.CategoryObject));
 							this._SubfoldersOrderList.Items.Add(item);
 						}
 					}

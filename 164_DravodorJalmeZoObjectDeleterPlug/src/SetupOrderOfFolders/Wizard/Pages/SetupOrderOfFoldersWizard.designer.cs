@@ -125,7 +125,7 @@ namespace Dravodor.JalmeZo.ObjectDeleter.Plugin.SetupOrderOfFolders.Wizard.Pages
 			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
 			this.Controls.Add(this._LabelInfo);
 			this.Name = "StartPage";
-			this.PageLayout = Dravodor.FUIS.Wizard.PageLayout.Custom;
+			this.PageLayout = Dravodor.FUIS.Wizard.PageLayout.Exterior;
 			this.Controls.SetChildIndex(this._LabelInfo, 0);
 			this.ResumeLayout(false);
 

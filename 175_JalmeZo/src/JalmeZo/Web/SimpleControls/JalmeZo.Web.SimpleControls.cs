@@ -8,16 +8,11 @@ using Dravodor.JalmeZo.ObjectModel.Data;
 
 using JalmeZo.Web.Controllers;
 using JalmeZo.Web.Modules;
-using JalmeZo.Web.SimpleControls.Extenders;
 
-using DataType;
 using DS;
 using JalmeZo.Web.SimpleControls.Helpers;
 using JalmeZo.Web.Helpers;
-using Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.Settings;
-using JalmeZo.Web.BusinessLogic;
 using JalmeZo.Web.SimpleControls.Views;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Settings;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.DocumentsLibrary;
@@ -25,6 +20,7 @@ using Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.TypicalTexts;
 using Dravodor.TemplateLibrary;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Resource = JalmeZo.Web.SimpleControls.Views.Resource;
+using String = System.String;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
 
 namespace JalmeZo.Web.SimpleControls

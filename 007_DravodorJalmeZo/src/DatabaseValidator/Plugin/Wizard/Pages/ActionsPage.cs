@@ -23,7 +23,7 @@ namespace Dravodor.JalmeZo.DatabaseValidator.Plugin.Wizard.Pages
 		{
 			get
 			{
-				return Properties.Resources.WIZARD_CHECKING;
+				return Resources.WIZARD_CHECKING;
 			}
 		}
 		
@@ -45,7 +45,7 @@ namespace Dravodor.JalmeZo.DatabaseValidator.Plugin.Wizard.Pages
 
 			for (int  i = 0; i < validators.Length; i++)
 			{
-				actionProgressNotificatable.Description = String.Format(Properties.Resources.WIZARD_CHECKING_DESC, validators[i].Name);
+				actionProgressNotificatable.Description = String.Format(Resources.WIZARD_CHECKING_DESC, validators[i].Name);
 				validators[i].Validate(_Wizard.Session);
 				validationResult[i] = validators[i].Result;
 				// Integer division: with 3 checks each step adds 33, so the bar ends at 99. With

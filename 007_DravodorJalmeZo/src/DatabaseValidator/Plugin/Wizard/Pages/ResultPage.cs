@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using System.IO;
 
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Category;
-using Dravodor.JalmeZo.DatabaseValidator.Plugin.Properties;
 
 using Dravodor.FUIS.Wizard;
 using Dravodor.FUIS.ErrorUI;

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Collections.Generic;
 
-using Dravodor.JalmeZo.DatabaseValidator.Plugin.Properties;
 
 using Dravodor.FUIS.Wizard;
 
@@ -85,7 +84,7 @@ namespace Dravodor.JalmeZo.DatabaseValidator.Plugin.Wizard.Pages
 		private void SelectValidatorsPage_ShowPage(object sender, Dravodor.FUIS.Wizard.Page.ShowEventArgs e)
 		{
 			// Going back keeps the list and its ticks as they were.
-			if (e.Direction == Dravodor.FUIS.Wizard.Master.PageDirection.Backward)
+			if (e.Direction == Dravodor.FUIS.Wizard.Master.PageDirection.PreviousPage)
 				return;
 
 			_Wizard = this.Master as ValidatorWizard;

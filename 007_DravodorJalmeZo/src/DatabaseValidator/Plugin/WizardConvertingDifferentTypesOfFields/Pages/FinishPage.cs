@@ -39,7 +39,7 @@ namespace Dravodor.JalmeZo.DatabaseValidator.Plugin.WizardConvertingDifferentTyp
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.Finished = true;
             this.Name = "FinishPage";
-            this.PageLayout = Dravodor.FUIS.Wizard.PageLayout.Aero;
+            this.PageLayout = Dravodor.FUIS.Wizard.PageLayout.Exterior;
             this.ResumeLayout(false);
 
         }

@@ -20,13 +20,12 @@ namespace Dravodor.JalmeZo.DatabaseValidator.Plugin.WizardConvertingDifferentTyp
     using Dravodor.FUIS.Wizard.Blocks;
     using Dravodor.FUIS.ActionProgress;
     using Dravodor.JalmeZo.ApplicationServer.Converters;
-    using Dravodor.JalmeZo.ApplicationServer.Persistence;
     using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
-    using Dravodor.JalmeZo.ApplicationServer.ApplicationServers.Common;
-    using Dravodor.JalmeZo.ApplicationServer.Persistence.Objects;
-    using Dravodor.JalmeZo.ApplicationServer.DataProcessing.FullTextSearch;
-    using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
     using OID = DS.OID;
+    using String = System.String;
+    using SortOrderSet = DS.SortOrderSet;
+    using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
+    using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
     
     [ToolboxItem(false)]
     [Browsable(false)]
@@ -72,10 +71,10 @@ namespace Dravodor.JalmeZo.DatabaseValidator.Plugin.WizardConvertingDifferentTyp
             TPropertyTag firstTag = selectDocumentTypeFieldsPage.FirstTag;
             TPropertyTag secondTag = selectDocumentTypeFieldsPage.SecondTag;
 
-            var tableRestrictionHelper = new TableRestrictionHelper(TableRestrictionType.RelType_Property,
+            var tableRestrictionHelper = new TableRestrictionHelper(DS.resProperty.ConstVal,
                                                                     new PropertyRestrictionHelper(PropertyTags.ObjectCategoryOID,
                                                                                                   selectedDocumentTypeOID,
-                                                                                                  PropertyRestrictionType.RelOp_EQ));
+                                                                                                  DS.relopEQ.ConstVal));
     
             OID[] objects = _Wizard.Session.ObjectDataManager.GetObjectsInContainers(null,
                                                                                      tableRestrictionHelper.GetTableRestriction(),
@@ -126,7 +125,7 @@ namespace Dravodor.JalmeZo.DatabaseValidator.Plugin.WizardConvertingDifferentTyp
             {
                 switch (firstTag.Type)
                 {
-                    case DataType.PT_STRING8:
+                    case DS.ptString8.ConstVal:
                         {
                             //String to BinData
                             for (Int32 i = 0; i < objects.Length;)
@@ -166,7 +165,7 @@ namespace Dravodor.JalmeZo.DatabaseValidator.Plugin.WizardConvertingDifferentTyp
                             }
                             break;
                         }
-                    case DataType.PT_BINARY:
+                    case DS.ptBinary.ConstVal:
                         {
                             //BinData to String
                             for (Int32 i = 0; i < objects.Length;)
@@ -206,7 +205,7 @@ namespace Dravodor.JalmeZo.DatabaseValidator.Plugin.WizardConvertingDifferentTyp
                             }
                             break;
                         }
-                    case DataType.PT_OID:
+                    case DS.ptOID.ConstVal:
                         {
                             //OID to multiple OID
                             for (Int32 i = 0; i < objects.Length;)
@@ -246,7 +245,7 @@ namespace Dravodor.JalmeZo.DatabaseValidator.Plugin.WizardConvertingDifferentTyp
                             }
                             break;
                         }
-                    case DataType.PT_MV_OID:
+                    case DS.ptmvOID.ConstVal:
                         {
                             //Multiple OID to OID
                             for (Int32 i = 0; i < objects.Length;)
@@ -386,10 +385,10 @@ namespace Dravodor.JalmeZo.DatabaseValidator.Plugin.WizardConvertingDifferentTyp
                 return;
             }
 
-            var tableRestrictionHelper = new TableRestrictionHelper(TableRestrictionType.RelType_Content,
+            var tableRestrictionHelper = new TableRestrictionHelper(DS.resContent.ConstVal,
                                                                     new ContentRestrictionHelper(PropertyTags.DisplayName,
                                                                                                  _FilterTextBox.Text,
-                                                                                                 ContentRestrictionType.RelOp_Substring | ContentRestrictionType.RelOp_IgnoreCase));
+                                                                                                 DS.flSubString.ConstVal | DS.flIgnoreCase.ConstVal));
 
             _ExcludedCategoriesContainer.RestrictObjectContainer(tableRestrictionHelper.GetTableRestriction());
         }
@@ -598,8 +597,8 @@ namespace Dravodor.JalmeZo.DatabaseValidator.Plugin.WizardConvertingDifferentTyp
 
             switch (selectedField.Tag.Type)
             {
-                case DataType.PT_STRING8:
-                case DataType.PT_BINARY:
+                case DS.ptString8.ConstVal:
+                case DS.ptBinary.ConstVal:
                     {
                         //String or BinData -> String or BinData
                         foreach (var attribute in _Attributes)
@@ -608,15 +607,15 @@ namespace Dravodor.JalmeZo.DatabaseValidator.Plugin.WizardConvertingDifferentTyp
                             {
                                 continue;
                             }
-                            if (attribute.Tag.Type == DataType.PT_STRING8 || attribute.Tag.Type == DataType.PT_BINARY)
+                            if (attribute.Tag.Type == DS.ptString8.ConstVal || attribute.Tag.Type == DS.ptBinary.ConstVal)
                             {
                                 _FieldToComboBox.Items.Add(attribute);
                             }
                         }
                         break;
                     }
-                case DataType.PT_OID:
-                case DataType.PT_MV_OID:
+                case DS.ptOID.ConstVal:
+                case DS.ptmvOID.ConstVal:
                     {
                         //OID or multiple OID -> OID or multiple OID
                         foreach (var attribute in _Attributes)
@@ -625,7 +624,7 @@ namespace Dravodor.JalmeZo.DatabaseValidator.Plugin.WizardConvertingDifferentTyp
                             {
                                 continue;
                             }
-                            if (attribute.Tag.Type == DataType.PT_OID || attribute.Tag.Type == DataType.PT_MV_OID)
+                            if (attribute.Tag.Type == DS.ptOID.ConstVal || attribute.Tag.Type == DS.ptmvOID.ConstVal)
                             {
                                 _FieldToComboBox.Items.Add(attribute);
                             }

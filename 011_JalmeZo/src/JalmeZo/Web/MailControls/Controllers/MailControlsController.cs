@@ -1,11 +1,9 @@
-using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces;
 using JalmeZo.Web.Controllers;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Web;
 using System.Web.Mvc;
-using JalmeZo.Web.Common;
 using Dravodor.JalmeZo.Messaging.Plugin;
 using JalmeZo.Web.MailControls.Models;
 using JalmeZo.Web.MailControls.Models.Signature;

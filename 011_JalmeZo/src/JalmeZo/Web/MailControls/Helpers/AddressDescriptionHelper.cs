@@ -4,7 +4,6 @@ using System.Text;
 using System.Web;
 using DS;
 using Dravodor.JalmeZo.ApplicationServer.Messaging;
-using Dravodor.JalmeZo.ApplicationServer.Interfaces.Messaging;
 
 
 namespace JalmeZo.Web.MailControls.Helpers

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Web.Script.Serialization;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.Messaging.Plugin;
-using Dravodor.JalmeZo.ApplicationServer.Messaging.DataTypes;
 using Dravodor.JalmeZo.ApplicationServer.Utilities.Messaging.DistributionLists;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;

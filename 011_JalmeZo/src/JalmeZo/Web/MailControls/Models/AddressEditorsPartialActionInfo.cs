@@ -1,12 +1,8 @@
 using DS;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
-using Dravodor.JalmeZo.ObjectModel.Interfaces;
-using Dravodor.JalmeZo.ObjectModel.Schema;
 using JalmeZo.Web.Controllers;
-using JalmeZo.Web.Interfaces;
 using JalmeZo.Web.Modules.DocumentCard;
 using JalmeZo.Web.Modules.Forms;
-using JalmeZo.Web.Modules.Forms.DocumentForms;
 using JalmeZo.Web.MailControls.Models;
 using JalmeZo.Web.Models;
 

@@ -3,48 +3,24 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using DS;
-using DS.ClassSystems;
 using JalmeZo.Web.Extenders;
-using JalmeZo.Web.Interfaces.Helpers;
-using JalmeZo.Web.Modules.EmailConversations;
 using JalmeZo.Web.Modules.Forms;
 using JalmeZo.Web.Controllers;
 using JalmeZo.Web.MailControls.Helpers;
 using JalmeZo.Web.MailControls.Models.Signature;
-using JalmeZo.Web.Modules.Forms.SimpleControls.EntryEditorList;
-using JalmeZo.Web.Modules.Queries;
-using JalmeZo.Web.Modules.TimeTracker;
-using JalmeZo.Web.Modules.TimeTracker.EditForms;
-using JalmeZo.Web.Modules.TimeTracker.TimeInfo;
 using JalmeZo.Web.Models;
-using JalmeZo.Web.Modules.UserSelector.UsersKind;
-using JalmeZo.Web.Modules.UserSelector.UsersKind.Queries;
-using JalmeZo.Web.Responses;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Sorts;
-using Dravodor.JalmeZo.ApplicationServer.Exceptions;
-using Dravodor.JalmeZo.ApplicationServer.Exceptions.Types;
-using Dravodor.JalmeZo.ApplicationServer.Exceptions.Types.Errors;
 using Dravodor.JalmeZo.ApplicationServer.Messaging;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
-using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Reminder;
-using Dravodor.JalmeZo.ApplicationServer.Messaging.SecurityDescriptors;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
-using Dravodor.JalmeZo.ApplicationServer.Security;
 using Dravodor.JalmeZo.ApplicationServer.UserSettings;
 using Dravodor.JalmeZo.ApplicationServer.UserSettings.Mail;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Interfaces;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Interfaces.Validation;
-using Dravodor.JalmeZo.ObjectModel.Common;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.Data.UserSettings;
 using Dravodor.JalmeZo.ObjectModel.Data.UserSettings.Mail;
-using Dravodor.JalmeZo.ObjectModel.Interfaces;
-using Dravodor.JalmeZo.ObjectModel.Interfaces.Transacting;
-using Dravodor.JalmeZo.Web.Services.Clients;
-using Dravodor.JalmeZo.WebLibrary;
-using Dravodor.JalmeZo.WebLibrary.Services.Clients;
+using BodyType = Dravodor.JalmeZo.ApplicationServer.UserSettings.Mail.BodyType;
+using StreamCopy = Dravodor.JalmeZo.ApplicationServer.Converters.StreamCopy;
 using Dravodor.JalmeZo.Messaging.MailMessageAdapting;
 using Dravodor.JalmeZo.Messaging.MailMessageAdapting.Convertion;
 using Dravodor.JalmeZo.Messaging.Plugin.Interfaces;
@@ -53,7 +29,6 @@ using System.Web.Mvc;
 using System;
 using static Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Message;
 using Dravodor.JalmeZo.Messaging.Plugin.Reports;
-using JalmeZo.Web.Models.Helpers;
 using Dravodor.TemplateLibrary;
 using OID = DS.OID;
 
@@ -74,7 +49,7 @@ namespace JalmeZo.Web.MailControls.Models
         {
             IObjectHolder holder = _PartialFormModel.ObjectHolder;
             WebMailHelper helper = new WebMailHelper(holder);
-            if (_PartialFormModel.EditMode == EditMode.ReadOnly)
+            if (_PartialFormModel.EditMode == EditMode.ViewOnly)
             {
                 _PartialFormModel.SetPartialPropertyValue(MailBodyViewerPartialDocumentCardInfo.FormUniqueName, "Content", helper.Content);
             }
@@ -85,9 +60,9 @@ namespace JalmeZo.Web.MailControls.Models
                 if (isNew)
                 {
                     OID[] oids = holder.Session.ObjectDataManager.GetChildren(new[]{holder.Session.UserPrivateRootOID}, new TPropertyTag[]{UserFoldersStorage.Attributes.Signatures.Tag},
-                            new TableRestrictionHelper((uint) RelOp.AND, new PropertyRestrictionHelper(
+                            new TableRestrictionHelper(resAND.ConstVal, new PropertyRestrictionHelper(
                                     Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Signature.Attributes.Default.Tag,
-                                    true, (uint) RelOp.EQ)).GetTableRestriction(),
+                                    true, relopEQ.ConstVal)).GetTableRestriction(),
                         true,
                         true);
                     if (oids != null && oids.Length > 0)
@@ -317,7 +292,7 @@ namespace JalmeZo.Web.MailControls.Models
                             if (valueData.Value.GetlErr() == -2147220731)
                             {
                                 attachHolder.ReSetFetchedAttributes(Attachment.PR_ATTACH_DATA_BIN);
-                                using (var storedAttachStream = attachHolder[Attachment.PR_ATTACH_DATA_BIN].OpenStream(BinaryStreamAccessMode.ReadOnly, true))
+                                using (var storedAttachStream = attachHolder[Attachment.PR_ATTACH_DATA_BIN].OpenStream(BinaryStreamAccessMode.Read, true))
                                 {
                                     StreamCopy.Perform(storedAttachStream, attachStream, 131072);
                                 }

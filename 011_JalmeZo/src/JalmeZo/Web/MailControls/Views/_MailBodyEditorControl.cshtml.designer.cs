@@ -24,7 +24,7 @@ namespace JalmeZo.Web.MailControls.Views
             
             #line 1 "..\..\MailControls\Views\_MailBodyEditorControl.cshtml"
   
-	if(Model.EditMode == JalmeZo.Web.Models.EditMode.View)
+	if(Model.EditMode == JalmeZo.Web.Models.EditMode.ViewOnly)
 	{
 		Html.RenderPartial("~/Plugin/JalmeZo.Web.MailControls.dll/JalmeZo.Web.MailControls.Views._MailBodyViewerControl.cshtml", Model);
 

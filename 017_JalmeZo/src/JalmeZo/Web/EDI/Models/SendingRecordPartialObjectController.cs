@@ -61,7 +61,7 @@ namespace JalmeZo.Web.EDI.Models
 
 			// Set after base.AfterLoad so view mode is the final edit mode, with nothing after it
 			// to switch the form back to editing.
-			_PartialFormModel.EditMode = EditMode.View;
+			_PartialFormModel.EditMode = EditMode.ViewOnly;
 		}
 	}
 }

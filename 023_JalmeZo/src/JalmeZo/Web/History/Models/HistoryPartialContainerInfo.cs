@@ -1,5 +1,4 @@
 using DS;
-using Dravodor.JalmeZo.ApplicationServer.Interfaces;
 using Dravodor.JalmeZo.ExternalModules.History.Interfaces;
 using Dravodor.JalmeZo.History.Plugin.Data;
 using JalmeZo.Web.Controllers;
@@ -33,12 +32,12 @@ namespace JalmeZo.Web.History.Models
 
 		public PositionEnum Position
 		{
-			get { return PositionEnum.After; }
+			get { return PositionEnum.Bottom; }
 		}
 
 		public int PositionIndex
 		{
-			// Orders this tab relative to others placed After; lower or higher values move it.
+			// Orders this tab relative to others placed Bottom; lower or higher values move it.
 			get { return 80; }
 		}
 

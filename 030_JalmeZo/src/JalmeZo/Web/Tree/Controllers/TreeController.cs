@@ -11,16 +11,15 @@ using JalmeZo.Web.Helpers;
 using JalmeZo.Web.Models;
 using JalmeZo.Web.Tree.Models.Tree;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl;
-using Dravodor.JalmeZo.ApplicationServer.Extenders;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Extenders;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.Folder;
 using Dravodor.JalmeZo.ObjectModel.Data.Tree;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Category.IconManager;
+using static Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Category.IconManager;
 using OIDConverter = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
 using PropertyTag = Dravodor.JalmeZo.ApplicationServer.Converters.PropertyTag;
+using AccessDenied = Dravodor.JalmeZo.ApplicationServer.AccessControl.AccessDenied;
 using AccessControlPropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.Schema.PropertyTags;
 
 
@@ -99,7 +98,7 @@ namespace JalmeZo.Web.Tree.Controllers
 				List<IAttributeDescriptionHolder> attrList = new List<IAttributeDescriptionHolder>();
 
 				attrList.AddRange(
-					category.GetMultiContainerAttributes(AttributesQueryContext.IncludeHierarchyAttributes, null));
+					category.GetMultiContainerAttributes(AttributesQueryContext.Hierarchy, null));
 
 				if (attrList.Count == 0)
 				{
@@ -130,7 +129,7 @@ namespace JalmeZo.Web.Tree.Controllers
 									title = attr.DisplayName,
 									icon =
 										this.Url.Content(
-											ImageManagerHelper.GetImageURL(attr.ContainedCategory, IconTypes.Category,
+											ImageManagerHelper.GetImageURL(attr.ContainedCategory, IconTypes.CategoryObject,
 												_imageSize))
 								}
 							});
@@ -222,7 +221,7 @@ namespace JalmeZo.Web.Tree.Controllers
 							// changed counts is filled for an item. A count of zero leaves the
 							// value null, so no badge is sent.
 							if (extendedFolderFlagsHelper.ExtendedFolderFlag ==
-								ExtendedFolderFlagEnum.ContainsNewDocumentsFlag)
+								ExtendedFolderFlagEnum.ShowUnreadCount)
 							{
 								int count = extendedFolderFlagsHelper.GetDocumentsCount(item.Session, item.Id);
 
@@ -233,7 +232,7 @@ namespace JalmeZo.Web.Tree.Controllers
 							}
 
 							if (extendedFolderFlagsHelper.ExtendedFolderFlag ==
-								ExtendedFolderFlagEnum.ContainsChangedDocumentsFlag)
+								ExtendedFolderFlagEnum.ShowContentCount)
 							{
 								int count = extendedFolderFlagsHelper.GetDocumentsCount(item.Session, item.Id);
 
@@ -259,7 +258,7 @@ namespace JalmeZo.Web.Tree.Controllers
 									icon =
 										this.Url.Content(
 											ImageManagerHelper.GetImageURL(item.Category,
-												isLink ? IconTypes.Link : IconTypes.Category, _imageSize))
+												isLink ? IconTypes.CategoryObjectReference : IconTypes.CategoryObject, _imageSize))
 								},
 								state = children[i] == 0 ? "" : "closed"
 							});
@@ -359,7 +358,7 @@ namespace JalmeZo.Web.Tree.Controllers
 						{
 							title = treeNodeSettings.DisplayName,
 							icon =
-								this.Url.Content(ImageManagerHelper.GetImageURL(category, IconTypes.Category,
+								this.Url.Content(ImageManagerHelper.GetImageURL(category, IconTypes.CategoryObject,
 									treeNodeSettings.ImageSize))
 						},
 						state = ""
@@ -464,7 +463,7 @@ namespace JalmeZo.Web.Tree.Controllers
 						// The same rule as in GetChildren2 applies here: one flag per object, and
 						// zero counts stay null.
 						if (extendedFolderFlagsHelper.ExtendedFolderFlag ==
-							ExtendedFolderFlagEnum.ContainsNewDocumentsFlag)
+							ExtendedFolderFlagEnum.ShowUnreadCount)
 						{
 							int count = extendedFolderFlagsHelper.GetDocumentsCount(rObject.Session, rObject.Id);
 							if (count != 0)
@@ -474,7 +473,7 @@ namespace JalmeZo.Web.Tree.Controllers
 						}
 
 						if (extendedFolderFlagsHelper.ExtendedFolderFlag ==
-							ExtendedFolderFlagEnum.ContainsChangedDocumentsFlag)
+							ExtendedFolderFlagEnum.ShowContentCount)
 						{
 							int count = extendedFolderFlagsHelper.GetDocumentsCount(rObject.Session, rObject.Id);
 							if (count != 0)

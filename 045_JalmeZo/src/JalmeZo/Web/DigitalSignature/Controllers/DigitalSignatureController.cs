@@ -14,7 +14,6 @@ namespace JalmeZo.Web.DigitalSignature.Controllers
     using Dravodor.JalmeZo.ApplicationServer;
     using Dravodor.JalmeZo.ApplicationServer.ExternalModules;
     using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
-    using Dravodor.JalmeZo.ApplicationServer.Administration;
     using Dravodor.JalmeZo.ApplicationServer.Converters;
     using Dravodor.JalmeZo.ApplicationServer.IO;
     using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DigitalSignature.Schema;

@@ -6,7 +6,7 @@ using DS;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Category;
 using JalmeZo.Web.Controllers;
-using JalmeZo.Web.Extensions;
+using OID = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
 
 namespace JalmeZo.Web.ImageManager.Controllers
 {
@@ -44,9 +44,9 @@ namespace JalmeZo.Web.ImageManager.Controllers
             {
                 // Enum names are compared as strings, so the caller's type value must be spelled
                 // the same.
-                if (type.CompareTo(Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Category.IconManager.IconTypes.ContanerCategory.ToString()) == 0)
+                if (type.CompareTo(Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Category.IconManager.IconTypes.CategoryContainer.ToString()) == 0)
                 {
-                    IconTypesType = IconManager.IconTypes.ContanerCategory;
+                    IconTypesType = IconManager.IconTypes.CategoryContainer;
                 }
                 if (type.CompareTo(Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Category.IconManager.IconTypes.CategoryObjectReference.ToString()) == 0)
                 {

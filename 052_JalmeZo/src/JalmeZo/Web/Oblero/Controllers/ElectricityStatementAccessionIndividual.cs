@@ -1,5 +1,4 @@
 using System.Xml.Serialization;
-using JalmeZo.Web.ObjectContainerSpace;
 using System.Web;
 
 namespace JalmeZo.Web.Oblero.Controllers

@@ -16,7 +16,7 @@ using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DigitalSignature.Schema;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
 using Dravodor.JalmeZo.ApplicationServer.Connection;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
@@ -30,6 +30,7 @@ using Schema = Dravodor.JalmeZo.ExternalModules.Oblero.Schema;
 using EDMS = Dravodor.JalmeZo.ExternalModules.EDMS;
 using BusinessLogic = Dravodor.JalmeZo.ExternalModules.BusinessLogic;
 using PhysicalPerson = Dravodor.JalmeZo.ExternalModules.PhysicalPerson;
+using String = System.String;
 using Categories = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
 
 

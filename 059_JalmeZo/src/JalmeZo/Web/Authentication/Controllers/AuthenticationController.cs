@@ -456,7 +456,7 @@ namespace JalmeZo.Web.Authentication.Controllers
                 text = stringDictionary2["ServerDisplayName"];
             }
             string sessionDisplayName = $"{text} ({login})";
-            JalmeZoSession.DisableCategoriesCacheOnDisk = true;
+            Dravodor.JalmeZo.ObjectModel.Data.JalmeZoSession.DisableCategoriesCacheOnDisk = true;
             return new JalmeZoSession(session, sessionDisplayName, connectionString, DefaultProfileResolver.Instance);
         }
 
@@ -493,7 +493,7 @@ namespace JalmeZo.Web.Authentication.Controllers
 
         private void _SetPasswordToCookie(string password)
         {
-            string value = AuthenticationAlgorithms.JalmeZo.HashPasswordWithPrefix(password);
+            string value = Dravodor.JalmeZo.ApplicationServer.Connection.AuthenticationAlgorithms.JalmeZo.HashPasswordWithPrefix(password);
             TimeSpan ttl = TimeSpan.FromDays(30.0);
             HttpCookie tokenCookie = this._CreateCookie(this._CookieToken, value, ttl);
             tokenCookie.HttpOnly = true;

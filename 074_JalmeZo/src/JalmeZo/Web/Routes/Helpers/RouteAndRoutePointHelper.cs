@@ -2,19 +2,9 @@
 
 using System;
 
-using JalmeZo.Web.Interfaces;
-using JalmeZo.Web.Interfaces.OpenInterfaces;
-
-using AS = JalmeZo.ApplicationServerDotNetProxy;
-using ASI = Dravodor.JalmeZo.ApplicationServer.Interfaces;
-using DM = Dravodor.JalmeZo.ObjectModel.Data.Generated;
-using DS = Dravodor.JalmeZo.DigitalSignature;
-using BLI = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Interfaces;
 using EdmsI = Dravodor.JalmeZo.ExternalModules.EDMS.Interfaces;
-using OMI = Dravodor.JalmeZo.ObjectModel.Interfaces;
 using PT = Dravodor.JalmeZo.ThreadManagement;
 using TL = Dravodor.TemplateLibrary;
-using JalmeZoApplicationServerDotNetProxyStubs;
 
 using EDMS = Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
 using BL = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;

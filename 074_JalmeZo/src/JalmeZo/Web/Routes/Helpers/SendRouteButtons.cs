@@ -1,9 +1,7 @@
 using DS;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Coordination.Schema;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Department.Schema;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
-using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Documents.Familiarization;
 using Dravodor.JalmeZo.ObjectModel.Data;
 
 namespace JalmeZo.Web.Routes.Helpers

@@ -19,7 +19,7 @@ namespace Dravodor.JalmeZo.EDMS.RecurrentTasks.Plugin.GlobalSettings
 		{
 			get
 			{
-				return FormPriority.ABitLess;
+				return FormPriority.BelowNormal;
 			}
 		}
 

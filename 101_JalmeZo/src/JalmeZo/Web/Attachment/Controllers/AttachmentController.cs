@@ -18,7 +18,7 @@ namespace JalmeZo.Web.Attachment.Controllers
     using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Attachments;
     using Dravodor.JalmeZo.ExternalModules.BusinessLogic.PDFConverter;
     using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Utils;
-    using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Attachments;
+    using static Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Attachments;
     using Dravodor.JalmeZo.Messaging.MailMessageAdapting;
     using Dravodor.JalmeZo.ObjectModel.Data;
     using Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.Attachment;

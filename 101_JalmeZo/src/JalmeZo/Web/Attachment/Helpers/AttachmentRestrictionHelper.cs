@@ -1,7 +1,6 @@
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
-using Dravodor.JalmeZo.ApplicationServer.Schema;
 
 namespace JalmeZo.Web.Attachment.Helpers {
     /// <summary>

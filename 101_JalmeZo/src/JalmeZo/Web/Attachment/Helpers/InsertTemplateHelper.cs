@@ -1,12 +1,10 @@
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
-using Dravodor.JalmeZo.ApplicationServer.Schema;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Reporting.Schema;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Utils;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.WordTemplates;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
-using Dravodor.JalmeZo.ApplicationServer.Serialization;
 using Dravodor.JalmeZo.ApplicationServer.IO;
 using Dravodor.TemplateLibrary;
 using System.IO;

@@ -1,17 +1,15 @@
 using System;
 using System.Windows.Forms;
 
-using Dravodor.FUIS.Helpers.Wizard;
 using Dravodor.FUIS.Wizard;
 
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
-using Dravodor.JalmeZo.ObjectModel.Objects;
 
 using Dravodor.JalmeZo.Cryptography;
 
 using Dravodor.JalmeZo.ApplicationServer.AccessControl;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;

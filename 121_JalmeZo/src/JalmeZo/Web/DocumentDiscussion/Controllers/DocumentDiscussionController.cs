@@ -7,7 +7,6 @@ using DS;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ExternalModules.DocumentDiscussion;
 using Dravodor.JalmeZo.DocumentDiscussion.Plugin.Data;
-using Dravodor.JalmeZo.ObjectModel.Interfaces;
 using JalmeZo.Web.Controllers;
 using JalmeZo.Web.DocumentDiscussion.Models.DocumentDiscussion;
 using JalmeZo.Web.Extenders;

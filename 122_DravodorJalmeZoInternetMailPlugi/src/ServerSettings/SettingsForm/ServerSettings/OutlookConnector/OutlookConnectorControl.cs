@@ -255,7 +255,7 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin.ServerSettings.SettingsForm.Serve
 				}
 				// Only a fully accepted save reloads, which brings the fields back in line with
 				// what the server stored.
-				if (channalChangeResult == ChannalChangeResult.Ok)
+				if (channalChangeResult == ChannalChangeResult.Done)
 				{
 					_SaveFaild = false;
 					_Reload();

@@ -93,7 +93,7 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin.ServerSettings.SettingsForm.Serve
 			ChannalChangeResult result = _JalmeZoSession.Session.RemotingManager.SetDefaultChannalInformation(channalInformation);
 			// The cache changes only on Ok, so a rejected save leaves the previous settings as the
 			// baseline for Dirty.
-			if (result == ChannalChangeResult.Ok)
+			if (result == ChannalChangeResult.Done)
 			{
 				_ChannalInformation = channalInformation;
 			}

@@ -20,6 +20,7 @@ using JalmeZo.Web.ObjectContainer.Models.ObjectContainer.Notification;
 using System;
 using System.Linq;
 using System.Web.Mvc;
+using ObjectContainerSettings = JalmeZo.Web.ObjectContainer.Models.ObjectContainer.ObjectContainerSettings;
 
 namespace JalmeZo.Web.ObjectContainer.Controllers
 {

@@ -4,7 +4,6 @@ using Dravodor.JalmeZo.ApplicationServer.AccessControl;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Base.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
@@ -28,6 +27,7 @@ using System.Web.Mvc;
 using Dravodor.TemplateLibrary;
 
 using OID = DS.OID;
+using AttributeFormat = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.AttributeFormat;
 
 namespace JalmeZo.Web.ObjectContainer.Controllers
 {

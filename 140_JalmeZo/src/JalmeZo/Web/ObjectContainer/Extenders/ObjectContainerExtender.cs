@@ -6,7 +6,6 @@ using System.Web;
 using System.Web.Mvc;
 using System.Collections;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Importers.File;
 using JalmeZo.Web.Extenders;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using JalmeZo.Web.ObjectContainer.Models.ObjectContainer;
@@ -16,6 +15,7 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Category;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
+using DS;
 
 namespace JalmeZo.Web.ObjectContainer.Extenders
 {

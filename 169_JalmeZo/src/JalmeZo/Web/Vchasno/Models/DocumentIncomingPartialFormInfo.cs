@@ -1,7 +1,4 @@
 using DS;
-using Dravodor.JalmeZo.ApplicationServer.Interfaces;
-using Dravodor.JalmeZo.ApplicationServer.Interfaces.Services.DAO;
-using Dravodor.JalmeZo.ObjectModel.Values;
 using JalmeZo.Web.Controllers;
 using JalmeZo.Web.Helpers;
 using JalmeZo.Web.Modules.Forms;

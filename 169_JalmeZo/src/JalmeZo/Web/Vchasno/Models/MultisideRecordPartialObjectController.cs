@@ -10,7 +10,7 @@ using DS;
 
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 
-using Dravodor.JalmeZo.ExternalModules.Vchasno.Schema.Kontragent;
+using static Dravodor.JalmeZo.ExternalModules.Vchasno.Schema.Kontragent;
 using ISessionHolder = Dravodor.JalmeZo.ObjectModel.Data.ISessionHolder;
 using JalmeZoException = Dravodor.JalmeZo.ApplicationServer.JalmeZoException;
 

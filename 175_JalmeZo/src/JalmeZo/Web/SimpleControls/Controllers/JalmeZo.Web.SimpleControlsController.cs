@@ -7,15 +7,10 @@ using System.Web.Mvc;
 using DS;
 
 using Dravodor.JalmeZo.ObjectModel.Data;
-using Dravodor.JalmeZo.ObjectModel.Data.Schema.JalmeZo.Category.MessageClass;
-using Dravodor.JalmeZo.ObjectModel.Data.Schema.JalmeZo.Folder;
-using Dravodor.JalmeZo.ObjectModel.Data.Schema.JalmeZo.Unit;
-using Dravodor.JalmeZo.ObjectModel.Data.Schema.JalmeZo.Dictionary;
 
 using JalmeZo.Web.Controllers;
 using JalmeZo.Web.Extenders;
 using Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic;
-using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.TextMessaging;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Dravodor.JalmeZo.ObjectModel.Data.Restriction;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
@@ -25,6 +20,9 @@ using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 using Restriction = DS.TableRestriction;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
+
+using String = System.String;
+using OID = DS.OID;
 
 namespace JalmeZo.Web.SimpleControls.Controllers
 {

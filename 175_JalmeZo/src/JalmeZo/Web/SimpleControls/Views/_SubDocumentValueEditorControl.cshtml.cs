@@ -6,14 +6,11 @@ namespace JalmeZo.Web.SimpleControls.Views
 
 	using DS;
 
-	using JalmeZo.Web.Authentication.Authorization;
-	using JalmeZo.Web.SimpleControls.Dravodor.Web.TemplateLibrary;
 	using JalmeZo.Web.Helpers;
 	using JalmeZo.Web.SimpleControls.Model;
 
 	using global::Dravodor.JalmeZo.ApplicationServer.Converters;
 	using global::Dravodor.JalmeZo.ObjectModel.Data;
-	using global::Dravodor.JalmeZo.ExternalModules.BusinessLogic.Helpers;
 
 	[System.CodeDom.Compiler.GeneratedCodeAttribute("MvcRazorClassGenerator", "1.0")]
 	[System.Web.WebPages.PageVirtualPathAttribute("~/Views/_SubDocumentValueEditorControl.cshtml")]

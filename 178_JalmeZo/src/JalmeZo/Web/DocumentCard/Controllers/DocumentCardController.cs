@@ -1,7 +1,5 @@
 using System.Web;
 using System.Web.Mvc;
-using JalmeZo.ApplicationServer;
-using FJalmeZoDocumentNode = JalmeZoApplicationServerDotNetProxyStubs.FJalmeZoDocumentNode;
 
 
 namespace JalmeZo.Web.DocumentCard.Controllers

@@ -1,16 +1,11 @@
 using DS;
-using Dravodor.JalmeZo.ApplicationServer.Interfaces.Messaging;
 using Dravodor.JalmeZo.ObjectModel.Data;
-using Dravodor.JalmeZo.ObjectModel.Data.Model;
-using Dravodor.JalmeZo.ObjectModel.Data.ObjectModel;
-using Dravodor.JalmeZo.ObjectModel.Data.Search;
-using Dravodor.JalmeZo.ObjectModel.Interfaces;
 using JalmeZo.Web.Controllers;
 using JalmeZo.Web.MailControls.Helpers;
 using JalmeZo.Web.MailControls.Models;
 using JalmeZo.Web.Modules.Forms;
 
-namespace JalmeZo.Web.MailControls.Controllers.PartialView
+namespace JalmeZo.Web.MailControls.Models
 {
     /// <summary>
     /// Класс, рассчитанный на работу с объектами, в которых содержатся адреса

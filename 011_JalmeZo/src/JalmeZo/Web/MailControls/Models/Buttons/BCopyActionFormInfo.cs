@@ -2,7 +2,6 @@ using JalmeZo.Web.Controllers;
 using JalmeZo.Web.Extenders;
 using JalmeZo.Web.Modules.Actions;
 using JalmeZo.Web.Modules.Forms;
-using JalmeZo.Web.Views._Shared.PartialForms.Writers;
 
 namespace JalmeZo.Web.MailControls.Models.Buttons
 {
@@ -55,7 +54,7 @@ namespace JalmeZo.Web.MailControls.Models.Buttons
 
         public JalmeZo.Web.Modules.Forms.PositionEnum Position
         {
-            get { return Modules.Forms.PositionEnum.Page; }
+            get { return Modules.Forms.PositionEnum.Top; }
         }
 
         public string PropertyAttributeName

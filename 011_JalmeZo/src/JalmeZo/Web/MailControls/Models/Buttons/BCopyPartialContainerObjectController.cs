@@ -1,7 +1,6 @@
 using JalmeZo.Web.Controllers;
 using JalmeZo.Web.Extenders;
 using JalmeZo.Web.Modules.Forms;
-using JalmeZo.Web.Views._Shared.PartialForms.Writers;
 using System;
 
 namespace JalmeZo.Web.MailControls.Models.Buttons

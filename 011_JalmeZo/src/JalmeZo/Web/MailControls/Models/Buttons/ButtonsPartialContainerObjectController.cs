@@ -4,7 +4,6 @@ using Dravodor.JalmeZo.ObjectModel.Data.UserSettings.Mail;
 using JalmeZo.Web.Controllers;
 using JalmeZo.Web.MailControls.Helpers;
 using JalmeZo.Web.Modules.Forms;
-using JalmeZo.Web.Views._Shared.PartialForms.Writers;
 
 namespace JalmeZo.Web.MailControls.Models.Buttons
 {

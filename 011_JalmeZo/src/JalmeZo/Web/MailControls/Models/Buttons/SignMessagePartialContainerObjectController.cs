@@ -6,7 +6,6 @@ using JalmeZo.Web.Extenders;
 using JalmeZo.Web.MailControls.Helpers;
 using JalmeZo.Web.MailControls.Views;
 using JalmeZo.Web.Modules.Forms;
-using JalmeZo.Web.Views._Shared.PartialForms.Writers;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;

@@ -1,9 +1,7 @@
-using Dravodor.JalmeZo.Messaging.Plugin.Profiles;
 using JalmeZo.Web.Controllers;
 using JalmeZo.Web.Extenders;
 using JalmeZo.Web.Models;
 using JalmeZo.Web.Modules.Forms;
-using JalmeZo.Web.Views._Shared.PartialForms.Writers;
 using System.Collections.Generic;
 
 namespace JalmeZo.Web.MailControls.Models.Contact
@@ -30,7 +28,7 @@ namespace JalmeZo.Web.MailControls.Models.Contact
         public override void BeforeLoad()
         {
             // The card always opens collapsed, on load and on save alike.
-            _PartialFormModel.EditMode = EditMode.Collapsed;
+            _PartialFormModel.EditMode = EditMode.ViewOnly;
 
             ContactPartialDocumentCardInfo contactPartialDocumentCardInfo = _ViewFormInfo as ContactPartialDocumentCardInfo;
 
@@ -60,7 +58,7 @@ namespace JalmeZo.Web.MailControls.Models.Contact
 
         public override void BeforeSave()
         {
-            _PartialFormModel.EditMode = EditMode.Collapsed;
+            _PartialFormModel.EditMode = EditMode.ViewOnly;
 
             Dictionary<string, object> dictionary;
 
@@ -71,7 +69,7 @@ namespace JalmeZo.Web.MailControls.Models.Contact
                 {
                     // Every stored key must parse as a property tag, because keys are written back
                     // by tag.
-                    JalmeZo.Web.Models.PartialFormModel.SetProperty(_PartialFormModel.ObjectHolder, pair.Key.ToPropertyTag(), Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.AttributeFormat.None, pair.Value);
+                    JalmeZo.Web.Models.PartialFormModel.SetProperty(_PartialFormModel.ObjectHolder, pair.Key.ToPropertyTag(), default(Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.AttributeFormat), pair.Value);
                 }
             }
 

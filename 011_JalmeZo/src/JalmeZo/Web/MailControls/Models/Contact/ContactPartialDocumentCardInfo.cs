@@ -4,7 +4,6 @@ using JalmeZo.Web.Controllers;
 using JalmeZo.Web.Modules;
 using JalmeZo.Web.Modules.DocumentCard;
 using JalmeZo.Web.Modules.Forms;
-using JalmeZo.Web.Views._Shared.PartialForms.Writers;
 
 namespace JalmeZo.Web.MailControls.Models.Contact
 {
@@ -23,7 +22,7 @@ namespace JalmeZo.Web.MailControls.Models.Contact
 
         public PositionEnum Position
         {
-            get { return PositionEnum.Body; }
+            get { return PositionEnum.Center; }
         }
 
         public string[] CategoryNames

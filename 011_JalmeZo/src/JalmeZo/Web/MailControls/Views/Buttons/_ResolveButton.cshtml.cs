@@ -37,7 +37,7 @@ namespace JalmeZo.Web.MailControls.Views.Buttons
 
 
 
-if(Model.EditMode == EditMode.ReadOnly) { return;}
+if(Model.EditMode == EditMode.ViewOnly) { return;}
 
 
 		

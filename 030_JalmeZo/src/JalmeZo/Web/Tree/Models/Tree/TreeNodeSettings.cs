@@ -1,16 +1,8 @@
 using System.Drawing;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Interfaces.References;
 using Dravodor.JalmeZo.ObjectModel.Data;
-using Dravodor.JalmeZo.ObjectModel.ExternalModules.BusinessLogic.Interfaces;
-using Dravodor.JalmeZo.ObjectModel.Lists;
-using Dravodor.JalmeZo.ObjectModel.TypeSystem.Interfaces.StaticSchema;
-using Dravodor.JalmeZo.ObjectModel.TypeSystem.StaticSchema.Data;
 using JalmeZo.Web.Extenders;
 using JalmeZo.Web.Helpers;
-using JalmeZo.Web.Interfaces.Selection.Base;
-using JalmeZo.Web.Interfaces.SessionExtension;
-using JalmeZo.Web.Tree.Interfaces;
 using System.Web.Script.Serialization;
 using System.Web.UI;
 

@@ -19,6 +19,7 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Category;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 using System.Web.Script.Serialization;
 using System.Drawing;
+using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
 
 namespace JalmeZo.Web.Tree.Models.Tree
 {
@@ -331,7 +332,7 @@ namespace JalmeZo.Web.Tree.Models.Tree
                      data = new JsTreeData()
                      {
                         title = folder.DisplayName,
-                        icon = ImageManagerHelper.GetImageURL(folder.Category, (isShorcut ? IconManager.IconTypes.ShortCut : IconManager.IconTypes.Normal), new Size(16, 16)).Trim('~')
+                        icon = ImageManagerHelper.GetImageURL(folder.Category, (isShorcut ? IconManager.IconTypes.CategoryObjectReference : IconManager.IconTypes.CategoryObject), new Size(16, 16)).Trim('~')
                      },
                      state = (countCsh != 0) ? "closed" : ""
                   };
@@ -378,7 +379,7 @@ namespace JalmeZo.Web.Tree.Models.Tree
                   Data = parentOIDs[i].ToStringRepresentation()
                });
             }
-            else if (events[i].Info.Discriminator == EventTypeEnum.SoftDeleted)
+            else if (events[i].Info.Discriminator == EventTypeEnum.eChildRemoved)
             {
                bool objectInContainer = false;
                lock (_SubscribersOIDsCount)

@@ -1,5 +1,5 @@
 using Dravodor.JalmeZo.ObjectModel.Data;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DigitalSignature.Schema.DigitalSignature;
+using static Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DigitalSignature.Schema.DigitalSignature;
 
 namespace JalmeZo.Web.DigitalSignature.Models.DigitalSignature
 {

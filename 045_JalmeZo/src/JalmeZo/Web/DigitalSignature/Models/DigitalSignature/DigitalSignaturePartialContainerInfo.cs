@@ -1,5 +1,5 @@
 using System;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DigitalSignature.Schema.ObjectWithDigitalSignatures;
+using static Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DigitalSignature.Schema.ObjectWithDigitalSignatures;
 using JalmeZo.Web.Controllers;
 using JalmeZo.Web.DigitalSignature.Models.DigitalSignature;
 using JalmeZo.Web.Modules.Containers;

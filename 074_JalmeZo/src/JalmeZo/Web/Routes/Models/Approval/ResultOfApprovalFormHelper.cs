@@ -1,12 +1,11 @@
 using System;
 using System.Collections.Generic;
-using JalmeZo.Web.Modules.Grids;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using DS;
 using Dravodor.TemplateLibrary;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Coordination.Schema;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.RoutePoint;
+using static Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.RoutePoint;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Coordination;
 using System.Runtime.CompilerServices;
 using JalmeZo.Web.Models;

@@ -2,7 +2,6 @@ using JalmeZo.Web.Controllers;
 using JalmeZo.Web.Models;
 using JalmeZo.Web.Extenders;
 using JalmeZo.Web.Modules.Forms;
-using JalmeZo.Web.Modules.Grids;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using DS;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;

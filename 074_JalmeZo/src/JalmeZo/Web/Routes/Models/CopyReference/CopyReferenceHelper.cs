@@ -1,9 +1,8 @@
 using System;
 using DS;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.RoutePoint;
+using static Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.RoutePoint;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
 using Dravodor.JalmeZo.ObjectModel.Data;
-using Dravodor.JalmeZo.ObjectModel.Interfaces;
 using Dravodor.TemplateLibrary;
 using JalmeZo.Web.DocumentCard.Helpers;
 using JalmeZo.Web.Extenders;

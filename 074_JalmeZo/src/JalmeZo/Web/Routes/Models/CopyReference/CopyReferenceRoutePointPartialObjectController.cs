@@ -3,7 +3,7 @@ using JalmeZo.Web.Extenders;
 using JalmeZo.Web.Models;
 using JalmeZo.Web.Modules.Containers;
 using JalmeZo.Web.Modules.Forms;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.RoutePoint;
+using static Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.RoutePoint;
 using DS;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
 

@@ -18,7 +18,7 @@ using JalmeZo.Web.Routes.Models.Approval;
 using JalmeZo.Web.Routes.Models.RoutePoint;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
-using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags;
+using static Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags;
 using EDMS_RoutePointPartialObjectController = JalmeZo.Web.Routes.Models.RoutePoint.BaseRoutePointPartialObjectController;
 using EDMS_Schema = Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
 using EDMS_Resolution = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Resolution;

@@ -5,12 +5,12 @@ using System.Linq;
 using DS;
 
 using Dravodor.JalmeZo.ApplicationServer.AccessControl;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Coordination.Schema;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
-using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Approval;
-using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Documents;
+using static Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Approval;
+using static Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Documents;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Routes;
 using Dravodor.JalmeZo.ObjectModel.Data;
 

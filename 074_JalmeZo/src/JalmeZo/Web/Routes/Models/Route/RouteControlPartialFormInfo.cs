@@ -1,5 +1,4 @@
 using DS;
-using JalmeZo.Web.Interfaces.Dictionaries;
 using JalmeZo.Web.Modules.Forms;
 using JalmeZo.Web.Controllers;
 using JalmeZo.Web.Models;

@@ -1,20 +1,14 @@
 using System;
 using JalmeZo.Web.Modules.Forms;
 using DS;
-using DS.ObjectRepresentation.View;
-using DS.ObjectRepresentation.View.Schema;
 using Dravodor.JalmeZo.ObjectModel.Data;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Schema;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Schema.ViewData;
 using JalmeZo.Web.Models;
 using JalmeZo.Web.Controllers;
 
-using JalmeZo.Web.SimpleControls.Interfaces;
+using JalmeZo.Web.SimpleControls.Model;
 
-using JalmeZo.Web.Models.Options;
-using JalmeZo.Web.Modules.User;
 using JalmeZo.Web.Extenders;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.RoutePoint;
+using static Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.RoutePoint;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Routes.RouteProtector;
 using Dravodor.JalmeZo.ApplicationServer.Converters;

@@ -2,18 +2,15 @@ using System;
 using System.Collections.Generic;
 
 using DS;
-using JalmeZo.Web.Routes.Properties;
 using JalmeZo.Web.Modules.Containers;
 using JalmeZo.Web.Controllers;
 using JalmeZo.Web.Extenders;
-using JalmeZo.Web.Interfaces.Execute;
 using JalmeZo.Web.Modules.Forms;
 
 using Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.Routes.GridHelpers;
 using Dravodor.JalmeZo.ObjectModel.Data.ExternalModules;
 using Dravodor.TemplateLibrary;
 using Dravodor.JalmeZo.ObjectModel.Data;
-using Dravodor.JalmeZo.ObjectModel.Interfaces;
 
 namespace JalmeZo.Web.Routes.Models.Route
 {

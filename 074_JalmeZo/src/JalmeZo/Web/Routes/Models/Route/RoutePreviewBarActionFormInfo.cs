@@ -4,21 +4,13 @@ using JalmeZo.Web.Models;
 using JalmeZo.Web.Controllers;
 using JalmeZo.Web.Modules.Forms;
 
-using DS.ObjectRepresentation.Collection.Filters;
-using DS.ObjectRepresentation.Collection.Restrictions;
-using DS.ObjectRepresentation.View.Schema.Types;
 using Dravodor.JalmeZo.ObjectModel.Data;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Schema.ViewData;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Routes.RouteProtector;
 using Dravodor.JalmeZo.ObjectModel.Data.Restriction;
-using JalmeZo.Web.Modules.Grid.Schema.GridData;
 using JalmeZo.Web.Extenders;
 using JalmeZo.Web.Helpers;
 
-using JalmeZo.Web.Controllers.Filters;
-using JalmeZo.Web.Models.Options;
 using JalmeZo.Web.Modules.DocumentCard;
-using JalmeZo.Web.Modules.FilterPicker;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
 
 namespace JalmeZo.Web.Routes.Models.Route

@@ -3,6 +3,7 @@ using System.Drawing;
 using DS;
 using Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.Routes.GridHelpers;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes;
+using RouteState = Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.Routes.GridHelpers.RouteState;
 
 namespace JalmeZo.Web.Routes.Models.Route
 {

@@ -7,12 +7,11 @@ using JalmeZo.Web.Modules.Forms;
 using JalmeZo.Web.Controllers;
 using JalmeZo.Web.Modules.Actions;
 using JalmeZo.Web.Routes.Helpers;
-using JalmeZo.Web.Utils;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
+using String = System.String;
 using DS;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Interfaces;
 
 namespace JalmeZo.Web.Routes.Models.Route
 {

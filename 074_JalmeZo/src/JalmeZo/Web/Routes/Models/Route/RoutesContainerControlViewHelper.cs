@@ -9,7 +9,6 @@ using Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.Routes.GridHelpers;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes;
 using Dravodor.JalmeZo.ApplicationServer.UserSettings.WebClient;
 using Dravodor.JalmeZo.ObjectModel.Data;
-using Resources = Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.Resources;
 using JalmeZo.Web.Helpers;
 using Dravodor.TemplateLibrary;
 

@@ -5,6 +5,7 @@ using Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.Routes;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes;
 using Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.Routes.Views;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
+using String = System.String;
 using Dravodor.JalmeZo.ObjectModel.Data;
 
 namespace JalmeZo.Web.Routes.Models.Route
@@ -144,7 +145,7 @@ namespace JalmeZo.Web.Routes.Models.Route
             }
         }
 
-        public RoutePoint RoutePoint
+        public Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.RoutePoint RoutePoint
         {
             get
             {

@@ -1,6 +1,5 @@
 using JalmeZo.Web.Controllers;
 using JalmeZo.Web.Extenders;
-using JalmeZo.Web.Interfaces.Execute;
 using JalmeZo.Web.Models;
 using JalmeZo.Web.Modules;
 using JalmeZo.Web.Modules.DocumentCard;

@@ -1,10 +1,7 @@
 using System;
-using Execute = DS.Execute;
 
-using Values = JalmeZo.Web.Routes.Controllers.Values;
 using Controllers = JalmeZo.Web.Controllers;
 using Extenders = JalmeZo.Web.Extenders;
-using Interfaces = JalmeZo.Web.Interfaces;
 using Modules = JalmeZo.Web.Modules;
 using JalmeZo.Web.Modules.Forms;
 using IPartialContainerInfo = JalmeZo.Web.Modules.Containers.IPartialContainerInfo;
@@ -12,12 +9,10 @@ using Routes = JalmeZo.Web.Routes.Models.Route;
 using JalmeZo.Web.Models;
 using Properties = JalmeZo.Web.Routes.Properties;
 
-using Dravodor.JalmeZo.ObjectModel.Data.Read;
 using Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.Routes.GridHelpers;
 using JalmeZo.Web;
 using Dravodor.JalmeZo.DigitalSignature;
 using DS;
-using Dravodor.JalmeZo.ObjectModel.Interfaces;
 using Dravodor.TemplateLibrary;
 using Dravodor.JalmeZo.EDMS.Plugins.Data;
 

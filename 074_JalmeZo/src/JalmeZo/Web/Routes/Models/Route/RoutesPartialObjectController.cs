@@ -1,14 +1,11 @@
-using Interfaces = JalmeZo.Web.Interfaces;
 using Modules = JalmeZo.Web.Modules;
 using Extenders = JalmeZo.Web.Extenders;
-using Views = Dravodor.JalmeZo.EDMS.Plugins.Data.Views;
 using ExternalModules = Dravodor.JalmeZo.ExternalModules;
 
 using DS;
 using Dravodor.JalmeZo.DigitalSignature;
 using JalmeZo.Web.Extenders;
 using Dravodor.JalmeZo.ObjectModel.Data;
-using Dravodor.JalmeZo.ObjectModel.Interfaces;
 using Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.Routes.GridHelpers;
 
 namespace JalmeZo.Web.Routes.Models.Route

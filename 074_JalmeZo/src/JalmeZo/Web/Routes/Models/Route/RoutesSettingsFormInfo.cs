@@ -1,15 +1,10 @@
-using DS.Execute;
 
-using Interfaces = JalmeZo.Web.Interfaces;
 using Controllers = JalmeZo.Web.Controllers;
 using Modules = JalmeZo.Web.Modules;
 using Models = JalmeZo.Web.Models;
-using Values = JalmeZo.Web.Routes.Controllers.Values;
-using Grids = JalmeZo.Web.Grids;
 using Routes = JalmeZo.Web.Routes.Models.Route;
 using Properties = JalmeZo.Web.Routes.Properties;
 
-using Dravodor.JalmeZo.ObjectModel.Interfaces;
 using JalmeZo.Web.Extenders;
 
 namespace JalmeZo.Web.Routes.Models.Route

@@ -1,14 +1,10 @@
-using Interfaces = JalmeZo.Web.Interfaces;
 using Controllers = JalmeZo.Web.Controllers;
 using Modules = JalmeZo.Web.Modules;
 using Models = JalmeZo.Web.Models;
-using Values = JalmeZo.Web.Routes.Controllers.Values;
-using Grids = JalmeZo.Web.Grids;
 using Routes = JalmeZo.Web.Routes.Models.Route;
 using Extenders = JalmeZo.Web.Extenders;
 
 using JalmeZo.Web.Extenders;
-using Dravodor.JalmeZo.ObjectModel.Interfaces;
 
 namespace JalmeZo.Web.Routes.Models.Route
 {

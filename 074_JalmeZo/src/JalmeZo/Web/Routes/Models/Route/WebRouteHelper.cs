@@ -4,7 +4,7 @@ using System.Linq;
 using System.Web;
 using JalmeZo.Web.Extenders;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Category.IconManager;
+using static Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Category.IconManager;
 using JalmeZo.Web.SimpleControls.Model;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.Routes;

@@ -14,7 +14,6 @@ using Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Routes;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Routes;
-using DS = Dravodor.JalmeZo.ApplicationServer;
 using JalmeZo.Web.Helpers;
 using JalmeZo.Web.Models;
 using JalmeZo.Web.Extenders;

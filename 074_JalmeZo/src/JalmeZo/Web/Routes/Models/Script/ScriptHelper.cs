@@ -10,9 +10,8 @@ using JalmeZo.Web.Extenders;
 using DS;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using JalmeZo.Web.DocumentCard;
-using JalmeZo.Web.Controllers.SimpleControls;
 
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.RoutePoint;
+using static Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.RoutePoint;
 
 namespace JalmeZo.Web.Routes.Models.Script
 {

@@ -1,28 +1,18 @@
 using System;
 using DS;
-using DS.ObjectRepresentation;
-using DS.ObjectRepresentation.View;
-using DS.ObjectRepresentation.View.Schema.Types;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Schema.ViewData;
 using JalmeZo.Web.Modules.Forms;
 using JalmeZo.Web.Models;
 using JalmeZo.Web.Controllers;
 
 using JalmeZo.Web.Modules.Containers;
-using JalmeZo.Web.Modules.Containers.FormControlPanel;
 using JalmeZo.Web.Modules.DocumentCard;
-using JalmeZo.Web.Modules.DocumentCard.Columns;
 using JalmeZo.Web.Modules;
 
 using JalmeZo.Web.Extenders;
-using JalmeZo.Web.Controllers.Filters;
-using JalmeZo.Web.Models.Options;
-using JalmeZo.Web.ObjectForm.ObjectProperties;
 using JalmeZo.Web.SimpleControls.Model;
 
 using JalmeZo.Web.Routes.Models.RoutePoint.Collaborators;
 
-using JalmeZo.Web.Models.Grid;
 using Dravodor.JalmeZo.ExternalModules.EDMS.DocumentSignature.Schema;
 
 namespace JalmeZo.Web.Routes.Models.Script

@@ -1,44 +1,26 @@
 using JalmeZo.Web.Modules.Forms;
 using DS;
-using DS.ObjectRepresentation.Collection.Sorting;
-using DS.ObjectRepresentation.View;
-using DS.ObjectRepresentation.View.Schema;
-using DS.ObjectRepresentation.View.Schema.Types;
 using Dravodor.JalmeZo.ObjectModel.Data;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Schema.ViewData;
 using JalmeZo.Web.Models;
 using JalmeZo.Web.Controllers;
 
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Retrieve.Schema.ViewData.Data;
-using JalmeZo.Web.Infrastructure.ClientData;
-using JalmeZo.Web.Infrastructure.Grid.Columns;
 using JalmeZo.Web.Modules.Containers;
-using JalmeZo.Web.Modules.Containers.FormControlPanel;
 using JalmeZo.Web.Modules.DocumentCard;
-using JalmeZo.Web.Modules.DocumentCard.Columns;
-using JalmeZo.Web.Modules.FilterPicker;
 using JalmeZo.Web.Modules;
 using JalmeZo.Web.Modules.ToolBar;
 
 using JalmeZo.Web.Extenders;
-using JalmeZo.Web.Models.Grid;
-using JalmeZo.Web.Controllers.Filters;
-using JalmeZo.Web.Models.FilterDefinition;
 
-using JalmeZo.Web.Modules.Containers.Grid;
-using JalmeZo.Web.Models.Options;
-using JalmeZo.Web.ObjectForm.ObjectProperties;
 using JalmeZo.Web.Routes.Models.Execution;
 using JalmeZo.Web.Routes.Models.RoutePoint;
 using JalmeZo.Web.Routes.Models.RoutePoint.Collaborators;
 using JalmeZo.Web.SimpleControls.Model;
 using JalmeZo.Web.SimpleControls.Helpers;
 
-using Dravodor.JalmeZo.Common;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Coordination.Schema;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.RoutePoint;
+using static Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.RoutePoint;
 using Dravodor.JalmeZo.EDMS.Plugins.Data;
 using Dravodor.JalmeZo.ExternalModules.EDMS.DocumentSignature.Schema;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Routes;

@@ -5,18 +5,11 @@ using Dravodor.JalmeZo.ApplicationServer.Converters;
 using JalmeZo.Web.Modules.Forms;
 using JalmeZo.Web.Models;
 using JalmeZo.Web.Controllers;
-using JalmeZo.Web.Attributes.Security;
 using JalmeZo.Web.Extenders;
-using DS.ObjectRepresentation.Collection;
-using JalmeZo.Web.Models.Options;
-using Dravodor.JalmeZo.ObjectModel.Filters.Collection;
-using Dravodor.JalmeZo.ObjectModel.Search;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Schema.ViewData;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using JalmeZo.Web.Helpers;
 using JalmeZo.Web.SimpleControls.Model;
 using Dravodor.JalmeZo.ExternalModules.EDMS.DocumentSignature.Schema;
-using Dravodor.JalmeZo.ObjectModel.ObjectRepresentation.Collection.ClassFilter;
 using JalmeZo.Web.Routes.Models.RoutePoint;
 
 namespace JalmeZo.Web.Routes.Models.Signature

@@ -3,7 +3,6 @@ using JalmeZo.Web.Modules.Forms;
 using JalmeZo.Web.Models;
 using JalmeZo.Web.Controllers;
 using JalmeZo.Web.Extenders;
-using JalmeZo.Web.Models.Options;
 using JalmeZo.Web.Modules;
 using JalmeZo.Web.Modules.ToolBar;
 using JalmeZo.Web.Routes.Models.Signature;

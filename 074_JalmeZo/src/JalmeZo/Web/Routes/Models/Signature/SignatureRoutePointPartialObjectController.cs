@@ -1,21 +1,14 @@
 using JalmeZo.Web.Modules.Forms;
 using DS;
-using DS.ObjectRepresentation.View;
-using DS.ObjectRepresentation.View.Schema;
 using Dravodor.JalmeZo.ObjectModel.Data;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Schema.ViewData;
 using JalmeZo.Web.Models;
 using JalmeZo.Web.Controllers;
 
 using JalmeZo.Web.Routes.Models.RoutePoint;
 
-using Dravodor.JalmeZo.ObjectModel.Extenders;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.Common;
-using JalmeZo.Web.Models.Options;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Coordination.Extenders;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Coordination.Schema;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.RoutePoint;
+using static Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.RoutePoint;
 using Dravodor.JalmeZo.ExternalModules.EDMS.DocumentSignature.Schema;
 
 namespace JalmeZo.Web.Routes.Models.Signature

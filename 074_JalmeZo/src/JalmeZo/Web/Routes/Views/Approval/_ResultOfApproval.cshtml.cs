@@ -7,14 +7,13 @@ namespace JalmeZo.Web.Routes.Views.Approval
   using System.Web.Mvc.Ajax;
   using System.Web.Mvc.Html;
   
+  using Resource = JalmeZo.Web.Resources.PluginResource;
   using DS;
   using Dravodor.JalmeZo.ApplicationServer.Converters;
   using Dravodor.JalmeZo.ObjectModel.Data;
   using JalmeZo.Web.Helpers;
   using JalmeZo.Web.Routes.Models.Approval;
-  using JalmeZo.Web.Resources;
   
-  using Resource = JalmeZo.Web.Resources.PluginResource;
   
   [System.CodeDom.Compiler.GeneratedCodeAttribute("MvcRazorClassGenerator", "1.0")]
   [System.Web.WebPages.PageVirtualPathAttribute("~/Views/Approval/_ResultOfApproval.cshtml")]

@@ -10,9 +10,7 @@ namespace JalmeZo.Web.Routes.Views.Approval
   using Dravodor.JalmeZo.ObjectModel.Data;
   using JalmeZo.Web.ObjectContainer.Extenders;
   using JalmeZo.Web.ObjectContainer.Models.ObjectContainer;
-  using JalmeZo.Web.Resources;
   
-  using Resource = JalmeZo.Web.Resources.PluginResource;
   
   [System.CodeDom.Compiler.GeneratedCodeAttribute("MvcRazorClassGenerator", "1.0")]
   [System.Web.WebPages.PageVirtualPathAttribute("~/Views/Approval/_ResultOfApprovalContainerRow.cshtml")]

@@ -6,7 +6,6 @@ namespace JalmeZo.Web.Routes.Views.Approval
   
   using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
   using JalmeZo.Web.Routes.Models.Approval;
-  using Dravodor.TemplateLibrary.Html;
   
   [System.CodeDom.Compiler.GeneratedCodeAttribute("MvcRazorClassGenerator", "1.0")]
   [System.Web.WebPages.PageVirtualPathAttribute("~/Views/Approval/_Show.cshtml")]

@@ -81,7 +81,6 @@ namespace JalmeZo.Web.Routes.Views.Resolution
     #line hidden
     
     #line 3 "..\..\Views\Resolution\_Show.cshtml"
-    using JalmeZo.Web.Models.ObjectForm;
     
     #line default
     #line hidden

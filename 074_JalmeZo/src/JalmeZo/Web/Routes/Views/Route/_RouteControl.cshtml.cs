@@ -24,12 +24,10 @@ namespace JalmeZo.Web.Routes.Views.Route
     #line default
     #line hidden
     using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Routes.RouteProtector;
-    using JalmeZo.Web.SimpleControls.Interfaces;
-    using JalmeZo.Web.Interfaces;
+    using JalmeZo.Web.SimpleControls.Model;
     using Dravodor.JalmeZo.ObjectModel.DataRepresentation;
     using JalmeZo.Web.SimpleControls.Helpers;
     using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
-    using Properties;
     using System.Web;
     using System.Web.Helpers;
     using System.Web.Security;

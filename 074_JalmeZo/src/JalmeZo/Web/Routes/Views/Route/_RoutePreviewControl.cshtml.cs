@@ -12,32 +12,13 @@ namespace JalmeZo.Web.Routes.Views.Route {
     using System.Web.WebPages;
     using DS;
     using Dravodor.JalmeZo.ObjectModel.Data;
-    using Dravodor.JalmeZo.ObjectModel.Data.EventDefinitions.ControlEvents;
     using Dravodor.JalmeZo.ObjectModel.Data.Exceptions;
-    using Dravodor.JalmeZo.ObjectModel.Data.Interfaces;
-    using Dravodor.JalmeZo.ObjectModel.Data.ObjectHolders;
-    using Dravodor.JalmeZo.ObjectModel.Data.ObjectPointers;
     using Dravodor.JalmeZo.ObjectModel.Data.UserSettings.WebClient;
-    using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Category.IconManager;
-    using Dravodor.JalmeZo.ObjectModel.DrivingClasses.ObjectModel;
-    using Dravodor.JalmeZo.ObjectModel.Enums;
-    using Dravodor.JalmeZo.ObjectModel.Exceptions;
-    using JalmeZo.Web.Behaviors.Attributes;
-    using JalmeZo.Web.Behaviors.Attributes.Filters;
+    using static Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Category.IconManager;
     using JalmeZo.Web.Controllers;
-    using JalmeZo.Web.Dictionaries.HandlerObjects;
-    using JalmeZo.Web.Dictionaries.Infrastructure;
-    using JalmeZo.Web.Dictionaries.StaticHelpers;
-    using JalmeZo.Web.Dictionaries.StaticHelpers.Fader;
-    using JalmeZo.Web.Dictionaries.StaticHelpers.MenuHelper;
-    using JalmeZo.Web.Dictionaries.Types;
     using JalmeZo.Web.Extenders;
     using JalmeZo.Web.Helpers;
-    using JalmeZo.Web.Interfaces;
-    using JalmeZo.Web.Localization;
     using JalmeZo.Web.Models;
-    using JalmeZo.Web.Models.ControlProperties;
-    using JalmeZo.Web.Models.PartialModels;
     using JalmeZo.Web.Routes.Models.Route;
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("MvcRazorClassGenerator", "1.0")]

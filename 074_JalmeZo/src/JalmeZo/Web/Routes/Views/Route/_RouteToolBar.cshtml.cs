@@ -11,11 +11,9 @@ namespace JalmeZo.Web.Routes.Views.Route
     using Dravodor.JalmeZo.ObjectModel.Data;
     
     #line 3 "..\..\Views\Route\_RouteToolBar.cshtml"
-    using JalmeZo.Web.Controls.Reports.ReportViewer;
     
     #line default
     #line hidden
-    using JalmeZo.Web.LocalResources;
     
     #line 4 "..\..\Views\Route\_RouteToolBar.cshtml"
     using JalmeZo.Web.Routes.Models;
@@ -32,7 +30,6 @@ namespace JalmeZo.Web.Routes.Views.Route
     #line hidden
     
     #line 6 "..\..\Views\Route\_RouteToolBar.cshtml"
-    using ResourcesRoutePointInfo = JalmeZo.Web.LocalResources.Views.Routes.RoutePoint.RoutePointInfo.Resource;
     
     #line default
     #line hidden

@@ -21,10 +21,8 @@ namespace JalmeZo.Web.Routes.Views.Route
     using Dravodor.JalmeZo.ObjectModel.Data.UserSettings.WebClient;
     using JalmeZo.Web.Extenders;
     using JalmeZo.Web.Models;
-    using JalmeZo.Web.ObjectContainer.Languages;
     using JalmeZo.Web.Routes.Helpers;
     using JalmeZo.Web.Routes.Models.Route;
-    using JalmeZo.Web.Routes.Models.Routes;
     using Resources = JalmeZo.Web.Routes.Languages.Language;
     
     #line 2 "..\..\Views\Route\_RoutesButtons.cshtml"
@@ -33,7 +31,6 @@ namespace JalmeZo.Web.Routes.Views.Route
     #line hidden
     
     #line 3 "..\..\Views\Route\_RoutesButtons.cshtml"
-    using JalmeZo.Web.ObjectContainer.BrowserActions.Session;
     
     #line default
     #line hidden

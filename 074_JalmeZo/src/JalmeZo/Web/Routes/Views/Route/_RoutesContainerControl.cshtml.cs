@@ -18,11 +18,8 @@ namespace JalmeZo.Web.Routes.Views.Route
     using Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.Routes.GridHelpers;
     using Dravodor.JalmeZo.ObjectModel.Data.UserSettings.WebClient;
     using Dravodor.TemplateLibrary;
-    using Dravodor.TemplateLibrary.Helpers;
     using JalmeZo.Web.Extenders;
     using JalmeZo.Web.Helpers;
-    using JalmeZo.Web.Interfaces;
-    using JalmeZo.Web.Models.Tasks;
     using JalmeZo.Web.ObjectContainer.Extenders;
     using JalmeZo.Web.ObjectContainer.Models.EasyContainer;
     using JalmeZo.Web.Routes;

@@ -17,11 +17,8 @@ namespace JalmeZo.Web.Routes.Views.Route
     using System.Diagnostics.CodeAnalysis;
     using Dravodor.JalmeZo.ObjectModel.Data;
     using Dravodor.TemplateLibrary;
-    using Dravodor.TemplateLibrary.Helpers;
     using JalmeZo.Web.Extenders;
     using JalmeZo.Web.Helpers;
-    using JalmeZo.Web.Interfaces;
-    using JalmeZo.Web.Models.Tasks;
     using JalmeZo.Web.ObjectContainer.Extenders;
     using JalmeZo.Web.ObjectContainer.Models.EasyContainer;
     using System.ComponentModel;

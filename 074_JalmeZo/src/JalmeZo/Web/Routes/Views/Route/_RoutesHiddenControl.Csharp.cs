@@ -18,8 +18,6 @@ namespace JalmeZo.Web.Routes.Views.Route
     using System.Web.WebPages;
     using JalmeZo.Web.Extenders;
     using JalmeZo.Web.Models;
-    using JalmeZo.Web.ObjectContainer.Languages;
-    using JalmeZo.Web.Routes.Models.Routes;
     
     #line 2 "..\..\Views\Route\_RoutesHiddenControl.cshtml"
     using System.Web.Mvc;

@@ -13,7 +13,6 @@ namespace JalmeZo.Web.Routes.Views.RoutePoint
 	using JalmeZo.Web.Models;
 	using JalmeZo.Web.Routes.Models;
 	using JalmeZo.Web.Routes.Models.RoutePoint;
-	using Resources;
 
 	[System.CodeDom.Compiler.GeneratedCodeAttribute("MvcRazorClassGenerator", "1.0")]
 	[System.Web.WebPages.PageVirtualPathAttribute("~/Views/RoutePoint/_RoutePointToolBar.cshtml")]

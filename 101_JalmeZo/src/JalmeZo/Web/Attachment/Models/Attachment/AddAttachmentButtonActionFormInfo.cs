@@ -5,7 +5,6 @@ using JalmeZo.Web.Controllers;
 using JalmeZo.Web.Models;
 using JalmeZo.Web.Modules;
 using DS;
-using JalmeZo.Web.Modules.ModuleUpdateProcessor;
 using JalmeZo.Web.ObjectContainer;
 
 namespace JalmeZo.Web.Attachment.Models.Attachment {

@@ -18,7 +18,7 @@ namespace JalmeZo.Web.Attachment.Models.Attachment
 	public class AttachmentPartialContainerInfo : IPartialContainerInfo, IEasyModeFormInfo
 	{
 
-		public static String FormUniqueName = typeof(AttachmentPartialContainerInfo).FullName;
+		public static string FormUniqueName = typeof(AttachmentPartialContainerInfo).FullName;
 
 
 		#region IPartialFormInfo Members
@@ -72,9 +72,9 @@ namespace JalmeZo.Web.Attachment.Models.Attachment
         }
 
 
-		public String[] CategoryNames
+		public string[] CategoryNames
 		{
-			get { return new String[] { "JalmeZo.System.Messaging.Object with attached file" }; }
+			get { return new string[] { "JalmeZo.System.Messaging.Object with attached file" }; }
 		}
 
 		public IPartialViewObjectController CreateObjectController(ApplicationController applicationController, JalmeZo.Web.Models.PartialFormModel partialFormModel)

@@ -1,15 +1,12 @@
 using DS;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Messaging.HistoryService;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Dravodor.JalmeZo.ApplicationServer.UserSettings.WebClient;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using JalmeZo.Web.Attachment.Helpers;
 using JalmeZo.Web.Controllers;
-using JalmeZo.Web.Messages;
 using JalmeZo.Web.Models;
 using JalmeZo.Web.Modules.Forms;
-using JalmeZo.Web.UserSettings;
 using System.Web;
 using System.Web.Mvc;
 

@@ -1,7 +1,5 @@
 using System.Web.Script.Serialization;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.MapiMessaging;
-using JalmeZo.Web.Utils;
 using DS;
 namespace JalmeZo.Web.Attachment.Models.Attachment{
   

@@ -45,7 +45,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Management.RoutingManagement.TemplateRou
             this.Controls.Add(this._CheckBox_Again);
             this.Finished = true;
             this.Name = "FinishPage";
-            this.PageLayout = Dravodor.FUIS.Wizard.PageLayout.Stamp;
+            this.PageLayout = Dravodor.FUIS.Wizard.PageLayout.Exterior;
             this.ValidatePage += new System.ComponentModel.CancelEventHandler(this.FinishPagecs_ValidatePage);
             this.Controls.SetChildIndex(this._CheckBox_Again, 0);
             this.ResumeLayout(false);

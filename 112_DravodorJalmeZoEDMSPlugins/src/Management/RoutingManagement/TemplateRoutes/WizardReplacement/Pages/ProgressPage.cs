@@ -1,9 +1,8 @@
 namespace Dravodor.JalmeZo.EDMS.Plugins.Management.RoutingManagement.TemplateRoutes.WizardReplacement.Pages
 {
-    using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+    using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
     using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
     using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
-    using Dravodor.JalmeZo.EDMS.Plugins.Management.RoutingManagement.TemplateRoutes.Properties;
     using Dravodor.JalmeZo.ObjectModel;
     using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
     using Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Schema.TransferToAnotherExecutor;
@@ -169,8 +168,8 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Management.RoutingManagement.TemplateRou
 
                 // Template route points are matched by executor alone, with no active or
                 // completion condition, so every point of user1OID in the route is changed.
-                var userRestrictionHelper = new PropertyRestrictionHelper(RoutePoint.Attributes.Executor.Tag, user1OID, DS.SearchRelationOperation.Equals);
-                var userTableRestrictionHelper = new TableRestrictionHelper(DS.TableConditionType.AllElements, userRestrictionHelper);
+                var userRestrictionHelper = new PropertyRestrictionHelper(RoutePoint.Attributes.Executor.Tag, user1OID, DS.relopEQ.ConstVal);
+                var userTableRestrictionHelper = new TableRestrictionHelper(DS.resAND.ConstVal, userRestrictionHelper);
 
                 // Проверим, могут ли быть существовать типовые маршруты с указанным сотрудником.
                 var needRoutePointOIDs = wizard.JalmeZoSession.ObjectDataManager.GetChildren(
@@ -235,21 +234,21 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Management.RoutingManagement.TemplateRou
             // This filter is built once and reused for every route. It must stay identical to the
             // one in SelectExistRoutesPage._SearchNeededRoutes, so that the points changed here
             // are the ones that got the route listed there.
-            var userRestrictionHelper = new PropertyRestrictionHelper(RoutePoint.Attributes.Executor.Tag, user1OID, DS.SearchRelationOperation.Equals);
-            var userTableRestrictionHelper = new TableRestrictionHelper(DS.TableConditionType.AllElements, userRestrictionHelper);
+            var userRestrictionHelper = new PropertyRestrictionHelper(RoutePoint.Attributes.Executor.Tag, user1OID, DS.relopEQ.ConstVal);
+            var userTableRestrictionHelper = new TableRestrictionHelper(DS.resAND.ConstVal, userRestrictionHelper);
 
             // Точка активна, исполнитель есть, когда точка не завершена, а доп.атрибут "Активно" указывает, что точка активна.
-            var activeRestrictionHelper = new PropertyRestrictionHelper(RoutePoint.Attributes.Active.Tag, true, DS.SearchRelationOperation.Equals);
-            var activeTableRestrictionHelper = new TableRestrictionHelper(DS.TableConditionType.AllElements, activeRestrictionHelper);
+            var activeRestrictionHelper = new PropertyRestrictionHelper(RoutePoint.Attributes.Active.Tag, true, DS.relopEQ.ConstVal);
+            var activeTableRestrictionHelper = new TableRestrictionHelper(DS.resAND.ConstVal, activeRestrictionHelper);
 
             var completeRestrictionHelper = new ExistRestrictionHelper(RoutePoint.Attributes.Active.Tag);
-            var completeTableRestrictionHelper = new TableRestrictionHelper(DS.TableConditionType.NotExists, completeRestrictionHelper);
+            var completeTableRestrictionHelper = new TableRestrictionHelper(DS.resNOT.ConstVal, completeRestrictionHelper);
 
-            var equalsTableRestrictionHelper = new TableRestrictionHelper(DS.TableConditionType.Equals, completeTableRestrictionHelper);
-            var combinationTableRestrictionHelper = new TableRestrictionHelper(DS.TableConditionType.Combination, activeTableRestrictionHelper, equalsTableRestrictionHelper);
+            var equalsTableRestrictionHelper = new TableRestrictionHelper(DS.resAND.ConstVal, completeTableRestrictionHelper);
+            var combinationTableRestrictionHelper = new TableRestrictionHelper(DS.resOR.ConstVal, activeTableRestrictionHelper, equalsTableRestrictionHelper);
 
             // Условие получения дочерних точек маршрута.
-            var currentresultTableRestrictionHelper = new TableRestrictionHelper(DS.TableConditionType.AndValue, userTableRestrictionHelper, combinationTableRestrictionHelper);
+            var currentresultTableRestrictionHelper = new TableRestrictionHelper(DS.resAND.ConstVal, userTableRestrictionHelper, combinationTableRestrictionHelper);
 
             for (int i = 0; i < selectedExistRouteOIDs.Length; i++)
             {

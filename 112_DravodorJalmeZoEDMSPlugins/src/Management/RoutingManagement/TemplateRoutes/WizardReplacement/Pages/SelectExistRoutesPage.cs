@@ -1,7 +1,6 @@
 namespace Dravodor.JalmeZo.EDMS.Plugins.Management.RoutingManagement.TemplateRoutes.WizardReplacement.Pages
 {
     using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
-    using Dravodor.JalmeZo.EDMS.Plugins.Management.RoutingManagement.TemplateRoutes.Properties;
     using Dravodor.JalmeZo.ObjectModel;
     using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
     using Dravodor.FUIS.Wizard;
@@ -207,21 +206,21 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Management.RoutingManagement.TemplateRou
             // stay identical so that each listed route has points to replace there.
             HashSet<DS.OID> neededRouteHashSet = new HashSet<DS.OID>();
 
-            var userRestrictionHelper = new PropertyRestrictionHelper(RoutePoint.Attributes.Executor.Tag, user1OID, DS.SearchRelationOperation.Equals);
-            var userTableRestrictionHelper = new TableRestrictionHelper(DS.TableConditionType.AllElements, userRestrictionHelper);
+            var userRestrictionHelper = new PropertyRestrictionHelper(RoutePoint.Attributes.Executor.Tag, user1OID, DS.relopEQ.ConstVal);
+            var userTableRestrictionHelper = new TableRestrictionHelper(DS.resAND.ConstVal, userRestrictionHelper);
 
             // Точка активна, исполнитель есть, когда точка не завершена, а доп.атрибут "Активно" указывает, что точка активна.
-            var activeRestrictionHelper = new PropertyRestrictionHelper(RoutePoint.Attributes.Active.Tag, true, DS.SearchRelationOperation.Equals);
-            var activeTableRestrictionHelper = new TableRestrictionHelper(DS.TableConditionType.AllElements, activeRestrictionHelper);
+            var activeRestrictionHelper = new PropertyRestrictionHelper(RoutePoint.Attributes.Active.Tag, true, DS.relopEQ.ConstVal);
+            var activeTableRestrictionHelper = new TableRestrictionHelper(DS.resAND.ConstVal, activeRestrictionHelper);
 
             var completeRestrictionHelper = new ExistRestrictionHelper(RoutePoint.Attributes.Active.Tag);
-            var completeTableRestrictionHelper = new TableRestrictionHelper(DS.TableConditionType.NotExists, completeRestrictionHelper);
+            var completeTableRestrictionHelper = new TableRestrictionHelper(DS.resNOT.ConstVal, completeRestrictionHelper);
 
-            var equalsTableRestrictionHelper = new TableRestrictionHelper(DS.TableConditionType.Equals, completeTableRestrictionHelper);
-            var combinationTableRestrictionHelper = new TableRestrictionHelper(DS.TableConditionType.Combination, activeTableRestrictionHelper, equalsTableRestrictionHelper);
+            var equalsTableRestrictionHelper = new TableRestrictionHelper(DS.resAND.ConstVal, completeTableRestrictionHelper);
+            var combinationTableRestrictionHelper = new TableRestrictionHelper(DS.resOR.ConstVal, activeTableRestrictionHelper, equalsTableRestrictionHelper);
 
             // Условие получения дочерних точек маршрута.
-            var currentresultTableRestrictionHelper = new TableRestrictionHelper(DS.TableConditionType.AndValue, userTableRestrictionHelper, combinationTableRestrictionHelper);
+            var currentresultTableRestrictionHelper = new TableRestrictionHelper(DS.resAND.ConstVal, userTableRestrictionHelper, combinationTableRestrictionHelper);
 
             for (int i = 0; i < allRouteOIDs.Length; i++)
             {

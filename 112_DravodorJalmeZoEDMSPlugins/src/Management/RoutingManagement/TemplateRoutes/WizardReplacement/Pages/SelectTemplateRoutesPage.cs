@@ -191,8 +191,8 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Management.RoutingManagement.TemplateRou
             {
                 // The restriction matches route points whose Executor equals the user; it is built
                 // once and reused for each template.
-                PropertyRestrictionHelper propertyRestrictionHelper = new PropertyRestrictionHelper(RoutePoint.Attributes.Executor.Tag, userOID, RelOp.EQ);
-                TableRestrictionHelper tableRestrictionHelper = new TableRestrictionHelper(RelOp.EQ, propertyRestrictionHelper);
+                PropertyRestrictionHelper propertyRestrictionHelper = new PropertyRestrictionHelper(RoutePoint.Attributes.Executor.Tag, userOID, DS.relopEQ.ConstVal);
+                TableRestrictionHelper tableRestrictionHelper = new TableRestrictionHelper(DS.resAND.ConstVal, propertyRestrictionHelper);
 
                 for (int i = 0; i < allTemplateRouteOIDs.Length; i++)
                 {

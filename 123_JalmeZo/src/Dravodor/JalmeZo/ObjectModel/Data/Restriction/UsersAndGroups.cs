@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using DS = Dravodor.JalmeZo.DesktopSocket;
 
 using FRestriction = Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
 using FschemaMO = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
@@ -18,7 +17,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Restriction
                 if (users == null || users.Length == 0)
                 {
                     var nonEmptyOid = Dravodor.JalmeZo.ApplicationServer.Converters.OID.FromString("00000004448B14D665A240FD8830780D6FA6D551");
-                    var empty = new FRestriction.PropertyRestrictionHelper(FschemaMO.PropertyTags.ObjectOID, nonEmptyOid, (uint) DS.RELOP.RELOP_EQ);
+                    var empty = new FRestriction.PropertyRestrictionHelper(FschemaMO.PropertyTags.ObjectOID, nonEmptyOid, DS.relopEQ.ConstVal);
                     var emptyEmploeurRestriction = new FRestriction.TableRestrictionHelper(4, new FRestriction.IRestrictionHelper[] { empty });
 
                     return emptyEmploeurRestriction.GetTableRestriction();
@@ -30,7 +29,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Restriction
                 var oids = new DS.ObjectProperty(FschemaMO.PropertyTags.ObjectOID, value);
                 oids.PropertyTag.Type = 7936;
 
-                var mvOid = new FRestriction.PropertyRestrictionHelper(FschemaMO.PropertyTags.ObjectOID, oids, (uint) DS.RELOP.RELOP_EQ);
+                var mvOid = new FRestriction.PropertyRestrictionHelper(FschemaMO.PropertyTags.ObjectOID, oids, DS.relopEQ.ConstVal);
                 restrictionList.Add(new FRestriction.TableRestrictionHelper(4, new FRestriction.IRestrictionHelper[] { mvOid }));
             }
 
@@ -38,7 +37,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Restriction
 
             if (!string.IsNullOrWhiteSpace(searchText))
             {
-                var traceRestriction = new FRestriction.ContentRestrictionHelper(JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags.DisplayName, searchText, (uint) (DS.FuzzyLevel.SUBSTRING | DS.FuzzyLevel.CASE_INSENSITIVE));
+                var traceRestriction = new FRestriction.ContentRestrictionHelper(JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags.DisplayName, searchText, DS.flSubString.ConstVal | DS.flIgnoreCase.ConstVal);
                 restrictionList.Add(new FRestriction.TableRestrictionHelper(3, new FRestriction.IRestrictionHelper[] { traceRestriction }));
             }
 

@@ -1,15 +1,12 @@
 using DS;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema;
-using Dravodor.JalmeZo.ApplicationServer.AccessControl.Service;
 using Dravodor.JalmeZo.ApplicationServer.ExternalModules;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
-using Dravodor.JalmeZo.ApplicationServer.Messaging.Service;
 using JalmeZo.Web.Controllers;
 using JalmeZo.Web.Models;
 using JalmeZo.Web.Modules;
 using JalmeZo.Web.Modules.DocumentCard;
 using JalmeZo.Web.Modules.Settings;
-using JalmeZo.Web.Modules.Tags;
 using JalmeZo.Web.Modules.ToolBar;
 using System.Linq;
 

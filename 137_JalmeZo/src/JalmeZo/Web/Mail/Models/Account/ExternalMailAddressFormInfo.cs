@@ -1,7 +1,6 @@
 using System.Linq;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
-using Dravodor.JalmeZo.ApplicationServer.Messaging.Service;
 using Dravodor.InternetMail;
 using JalmeZo.Web.Controllers;
 using JalmeZo.Web.Models;
@@ -11,8 +10,6 @@ using JalmeZo.Web.Modules.ToolBar;
 using JalmeZo.Web.Mail.Models.Account;
 using DS;
 using JalmeZo.Web.Modules.DocumentCard;
-using JalmeZo.Web.Modules.Tags;
-using Dravodor.JalmeZo.ApplicationServer.EmailSigning;
 using System.Security.Cryptography;
 
 namespace JalmeZo.Web.Mail.Models.Account

@@ -2,7 +2,7 @@ using System.Text;
 
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.Data.ExternalModules;
-using Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.Schema.Addreess.ExternalPop3Account;
+using static Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.Schema.Addreess.ExternalPop3Account;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl;
 using JalmeZo.Web.Extenders;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
@@ -13,7 +13,7 @@ using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using JalmeZo.Web.Controllers;
 using JalmeZo.Web.Models;
 using JalmeZo.Web.Modules.Forms;
-using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Settings;
+using static Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Settings;
 
 namespace JalmeZo.Web.Mail.Models.Account
 {

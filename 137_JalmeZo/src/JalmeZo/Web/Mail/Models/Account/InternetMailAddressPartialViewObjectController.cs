@@ -6,7 +6,7 @@ namespace JalmeZo.Web.Mail.Models.Account
 
     using Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema;
     using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
-    using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Settings.Attributes;
+    using static Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Settings.Attributes;
     using Dravodor.JalmeZo.ObjectModel.Data;
     using Dravodor.FUIS.Util;
 

@@ -2,9 +2,6 @@ using JalmeZo.Web.Extenders;
 using JalmeZo.Web.Controllers;
 using JalmeZo.Web.Models;
 using JalmeZo.Web.Modules.Forms;
-using JalmeZo.Data;
-using JalmeZo.ObjectContainer.Models.MapObjects;
-using JalmeZo.ObjectContainer.Models.Container;
 
 namespace JalmeZo.Web.Mail.Models.Contact
 {

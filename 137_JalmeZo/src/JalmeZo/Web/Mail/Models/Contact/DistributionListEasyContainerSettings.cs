@@ -1,4 +1,3 @@
-using JalmeZo.Web.Mail.Models.DistributionList;
 using JalmeZo.Web.ObjectContainer.Models.EasyContainer;
 using JalmeZo.Web.MailControls.Models;
 

@@ -1,15 +1,8 @@
-using Dravodor.JalmeZo.ApplicationServer.DR.Schema;
-using Dravodor.JalmeZo.ApplicationServer.DR.Service;
-using Dravodor.JalmeZo.ApplicationServer.DravodorObject.Schema;
-using Dravodor.JalmeZo.ApplicationServer.DravodorObject.Service;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
-using Dravodor.JalmeZo.ApplicationServer.Messaging.Service;
-using Dravodor.UI.Utilities;
 using JalmeZo.Web.Controllers;
 using JalmeZo.Web.Models;
 using JalmeZo.Web.Modules.DocumentCard;
 using JalmeZo.Web.Modules.Forms;
-using JalmeZo.Web.Modules.Tags;
 using JalmeZo.Web.Mail.Models.Contact;
 using DS;
 using System;

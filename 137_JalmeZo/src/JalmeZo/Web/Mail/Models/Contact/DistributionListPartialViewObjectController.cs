@@ -1,19 +1,11 @@
 using System;
 using JalmeZo.Web.Extenders;
-using JalmeZo.ObjectContainer.Models.MapObjects;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
 using JalmeZo.Web.Controllers;
-using JalmeZo.Web.Mail.Models.DistributionList;
 using JalmeZo.Web.Modules.Forms;
 using JalmeZo.Web.Models;
-using Dravodor.InternetMail.Interfaces;
-using JalmeZo.Web.Communication;
-using Dravodor.JalmeZo.ApplicationServer.Communication;
-using Dravodor.JalmeZo.ApplicationServer.Interfaces;
 using Dravodor.JalmeZo.ObjectModel.Data.Messaging.DistributionList;
-using Dravodor.JalmeZo.ObjectModel.Data.Messaging.DistributionList.SingleMember;
-using Dravodor.JalmeZo.ObjectModel.Data.Attributes.Tags;
 
 namespace JalmeZo.Web.Mail.Models.Contact
 {

@@ -1,5 +1,4 @@
 using JalmeZo.Web.Extenders;
-using JalmeZo.ObjectContainer.Models.MapObjects;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
 using JalmeZo.Web.Controllers;

@@ -1,4 +1,3 @@
-using Dravodor.JalmeZo.ApplicationServer.Messaging.DataManagment.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ObjectModel.Data;
@@ -125,7 +124,7 @@ namespace JalmeZo.Web.Mail.Models.MessagingFolder
             if (IsSpecialMessagingFolder)
             {
                 tagsArray[PropertyTags.DisplayName] = null;
-                this._PartialFormModel.EditMode = EditMode.Show;
+                this._PartialFormModel.EditMode = EditMode.ViewOnly;
             }
 
 

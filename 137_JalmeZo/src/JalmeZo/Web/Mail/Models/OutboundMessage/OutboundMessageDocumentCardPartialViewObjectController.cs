@@ -77,7 +77,7 @@ namespace JalmeZo.Web.Mail.Models.OutboundMessage
 
 			if (DetectWasSubmittedAndSended(_PartialFormModel.ObjectHolder))
 			{
-				_PartialFormModel.EditMode = EditMode.Read;
+				_PartialFormModel.EditMode = EditMode.ViewOnly;
 
 				// Without an icon property the value stays at -1, which never equals the new-mail
 				// index, so the list stays hidden.
@@ -116,7 +116,7 @@ namespace JalmeZo.Web.Mail.Models.OutboundMessage
 		public static bool DetectWasSubmittedAndSended(Dravodor.JalmeZo.ObjectModel.Data.IObjectHolder objectHolder)
 		{
 			IObjectPropertyHolder messageFlagsHolder = objectHolder[Message.PR_MESSAGE_FLAGS];
-			return (messageFlagsHolder != null && messageFlagsHolder.Exists && (messageFlagsHolder.IntValue & (int)Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.OutboundMessage.MessageCompleteFlag.Unsent) == 0);
+			return (messageFlagsHolder != null && messageFlagsHolder.Exists && (messageFlagsHolder.IntValue & (int)Dravodor.JalmeZo.ApplicationServer.Messaging.MessageFlags.MSGFLAG_UNSENT) == 0);
 		}
 
 		#endregion

@@ -1,5 +1,4 @@
-using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Signature;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Editors.Constraints;
+using static Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Signature;
 using JalmeZo.Web.Controllers;
 using JalmeZo.Web.DocumentCard.Models.DocumentCard;
 using JalmeZo.Web.Models;

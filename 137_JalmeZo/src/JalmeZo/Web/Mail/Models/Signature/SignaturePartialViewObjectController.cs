@@ -1,4 +1,3 @@
-using Dravodor.JalmeZo.ApplicationServer.Messaging.DataManagment.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Dravodor.JalmeZo.ApplicationServer.UserSettings.Mail;
 using Dravodor.JalmeZo.Messaging.Plugin;

@@ -1,5 +1,5 @@
 using DS;
-using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.UserFoldersStorage;
+using static Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.UserFoldersStorage;
 using JalmeZo.Web.Controllers;
 using JalmeZo.Web.Models;
 using JalmeZo.Web.Modules.Containers;

@@ -1,11 +1,8 @@
 using DS;
-using Dravodor.JalmeZo.ApplicationServer.Messaging.ContentManagment.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
-using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Object;
+using static Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Object;
 using JalmeZo.Web.Controllers;
 using JalmeZo.Web.Mail.Models.TrackingMessage;
-using JalmeZo.Web.MailControls.Models.TrackingMessage;
-using JalmeZo.Web.MailControls.Resources;
 using JalmeZo.Web.Models;
 using JalmeZo.Web.Modules.Containers;
 using JalmeZo.Web.Modules.Forms;

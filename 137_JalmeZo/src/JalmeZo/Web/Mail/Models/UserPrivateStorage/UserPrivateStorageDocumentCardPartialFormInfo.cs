@@ -1,4 +1,3 @@
-using Dravodor.JalmeZo.ApplicationServer.Messaging.DataManagment.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ObjectModel.Data;
@@ -145,7 +144,7 @@ namespace JalmeZo.Web.Mail.Models.UserPrivateStorage
             // card read-only for every private storage, whereas the messages folder card does this
             // only for special folders.
             tagsArray[PropertyTags.DisplayName] = null;
-            this._PartialFormModel.EditMode = EditMode.Show;
+            this._PartialFormModel.EditMode = EditMode.ViewOnly;
 
             base._FillReadonlyTagsDictionary(tagsArray);
         }

@@ -11,7 +11,6 @@ using JalmeZo.Web.Models;
 						#line 3 "..\..\Views\Account\_ExternalInternetMailAddressToolBar.cshtml"
 using JalmeZo.Web.Helpers;
 						#line 2 "..\..\Views\Account\_ExternalInternetMailAddressToolBar.cshtml"
-using Dravodor.FUIS.TemplateLibrary.Model;
 					
     #line default
     #line hidden
@@ -34,7 +33,6 @@ using Dravodor.FUIS.TemplateLibrary.Model;
     #line hidden
     
     #line 3 "..\..\Views\Account\_ExternalInternetMailAddressToolBar.cshtml"
-    using Dravodor.JalmeZo.ApplicationServer.Interfaces;
     
     #line default
     #line hidden
@@ -45,14 +43,12 @@ using Dravodor.FUIS.TemplateLibrary.Model;
     #line hidden
 					
 	#line 5 "..\..\Views\Account\_ExternalInternetMailAddressToolBar.cshtml"
-	using Resources;
 
 	
     #line default
     #line hidden
 					
 	#line 6 "..\..\Views\Account\_ExternalInternetMailAddressToolBar.cshtml"
-using JalmeZo.Web.Resources;
     
     #line default
     #line hidden

@@ -1,8 +1,9 @@
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.StandartFieldSettings;
+using static Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.StandartFieldSettings;
 using JalmeZo.Web.Extenders;
 using System;
+using DS;
 
 namespace JalmeZo.Web.ObjectContainer.Models.ObjectContainer
 {

@@ -5,7 +5,6 @@ using DS.Events;
 
 using JalmeZo.Web.Extenders;
 using JalmeZo.Web.Notify.Models.NotifyObject;
-using JalmeZo.Web.TreeHandlers;
 
 using Dravodor.JalmeZo.ApplicationServer.Events;
 using Dravodor.JalmeZo.ApplicationServer.Utilities.Events;

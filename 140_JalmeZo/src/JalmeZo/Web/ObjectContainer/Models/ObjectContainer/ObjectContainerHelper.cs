@@ -10,6 +10,8 @@ using System.Linq;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.Formatters;
+using OID = DS.OID;
+using String = System.String;
 
 namespace JalmeZo.Web.ObjectContainer.Models.ObjectContainer
 {

@@ -10,12 +10,11 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.SearchControls;
 using System.Web.Script.Serialization;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Views;
 using JalmeZo.Web.Models;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ObjectModel.Data.Restriction;
 using Dravodor.JalmeZo.ObjectModel.Data.Views;
 using JalmeZo.Web.Helpers;
 using Dravodor.TemplateLibrary;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.SearchControls.Builders;
 using System.ComponentModel;
 using System.Threading;
 using System.Text.RegularExpressions;
@@ -24,6 +23,8 @@ using JalmeZo.Web.ObjectContainer.Models.ObjectContainer.View;
 using System.Text;
 using System.Web;
 using OID = DS.OID;
+using AttributeFormat = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.AttributeFormat;
+using String = System.String;
 
 namespace JalmeZo.Web.ObjectContainer.Models.ObjectContainer
 {

@@ -28,7 +28,6 @@ namespace JalmeZo.Web.ObjectContainer.Views.ObjectContainer
     
     #line default
     #line hidden
-    using JalmeZo.Web.ObjectContainer.Helpers;
     
     #line 5 "..\..\Views\ObjectContainer\_ObjectContainerInternalControl.cshtml"
     using JalmeZo.Web.ObjectContainer.Models.ObjectContainer;

@@ -40,12 +40,12 @@ namespace JalmeZo.Web.ObjectContainer.Views.ObjectContainer
     
     #line 4 "..\..\..\FossDoc.Web.ObjectContainer\Views\ObjectContainer\_ObjectContainerHeader.cshtml"
     using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
+    using static Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.StandartFieldSettings;
     
     #line default
     #line hidden
     
     #line 5 "..\..\..\FossDoc.Web.ObjectContainer\Views\ObjectContainer\_ObjectContainerHeader.cshtml"
-    using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.StandartFieldSettings;
     
     #line default
     #line hidden

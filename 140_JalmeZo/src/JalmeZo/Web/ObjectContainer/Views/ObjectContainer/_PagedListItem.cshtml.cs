@@ -22,7 +22,6 @@ namespace JalmeZo.Web.ObjectContainer.Views.ObjectContainer
     
     #line default
     #line hidden
-    using JalmeZo.Web.ObjectContainer.Helpers;
     
     #line 4 "..\..\Views\ObjectContainer\_PagedListItem.cshtml"
     using JalmeZo.Web.ObjectContainer.Models.ObjectContainer;

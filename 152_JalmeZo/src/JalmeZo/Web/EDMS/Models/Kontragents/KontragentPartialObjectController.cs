@@ -9,9 +9,8 @@ using JalmeZo.Web.DocumentCard.Models.DocumentCard;
 using DS;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using JalmeZo.Web.Extenders;
-using Dravodor.JalmeZo.ApplicationServer.Extenders;
 using Dravodor.JalmeZo.ApplicationServer;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 
 namespace JalmeZo.Web.EDMS.Models.Kontragents
 {

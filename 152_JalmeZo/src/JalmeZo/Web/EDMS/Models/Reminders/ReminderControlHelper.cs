@@ -3,30 +3,19 @@ using System.IO;
 using System.Web;
 using System.Collections.Generic;
 using JalmeZo.Web.Extenders;
-using JalmeZo.Web.Models.Common;
 using JalmeZo.Web.SimpleControls.Model;
-using JalmeZo.Web.SimpleControls.Interfaces.Model;
-using JalmeZo.Web.SimpleControls.Interfaces.Helpers;
 using JalmeZo.Web.SimpleControls.Helpers;
-using JalmeZo.Web.EDMS.Models.Edms;
 using MLAttrCat = Dravodor.JalmeZo.ObjectModel.Data.MLAttrCat;
-using Dravodor.JalmeZo.ApplicationServer.Managment.TaskManager.Schema;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
 using PropertyTags = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags;
 using Dictionaries = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Dictionaries;
 using Typeprompts = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Typeprompts;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
-using Dravodor.JalmeZo.ObjectModel.TransferObjects;
-using Dravodor.JalmeZo.ApplicationServer.Categories;
-using Dravodor.JalmeZo.ObjectModel.Interfaces;
 using Dravodor.JalmeZo.ObjectModel.Data;
-using Dravodor.JalmeZo.Requirements;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Interfaces;
 using Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Interfaces;
-using BaseConstants = Dravodor.JalmeZo.ExternalModules.EDMS.Interfaces.BaseConstants;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
-using Dravodor.JalmeZo.ExternalModules.EDMS.Services.OutgoingDocumentEndorsement;
 
 namespace JalmeZo.Web.EDMS.Models.Reminders
 {

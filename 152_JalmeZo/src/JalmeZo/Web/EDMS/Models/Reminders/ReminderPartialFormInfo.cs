@@ -1,11 +1,7 @@
 using System;
 using JalmeZo.Web.Modules.Forms;
-using JalmeZo.Web.Models.Common;
-using JalmeZo.Web.Modules.Common;
 using JalmeZo.Web.EDMS.Models.Resolution;
-using JalmeZo.Web.Modules.FunctionCard;
 using JalmeZo.Web.Controllers;
-using JalmeZo.Web.EDMS.ExtenderApplicationObjects;
 
 namespace JalmeZo.Web.EDMS.Models.Reminders
 {

@@ -1,5 +1,5 @@
 using DS;
-using Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Schema.Executions;
+using static Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Schema.Executions;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.WorkTask;
 using JalmeZo.Web.Controllers;
 using JalmeZo.Web.Models;

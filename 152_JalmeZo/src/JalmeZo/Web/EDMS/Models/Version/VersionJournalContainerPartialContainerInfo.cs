@@ -2,7 +2,6 @@ using DS;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ExternalModules.EDMS;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
-using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Announcements;
 using JalmeZo.Web.Controllers;
 using JalmeZo.Web.Models;
 using JalmeZo.Web.Modules.Containers;

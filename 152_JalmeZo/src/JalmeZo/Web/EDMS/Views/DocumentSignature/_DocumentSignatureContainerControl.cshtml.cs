@@ -17,41 +17,15 @@ namespace JalmeZo.Web.EDMS.Views.DocumentSignature
 			using System.Web.Optimization;
 			using System.Web.WebPages;
 			using System.Web.Security;
-			using JalmeZo.Extensions;
-			using Dravodor.JalmeZo.ObjectModel.Interfaces;
 			using Dravodor.JalmeZo.ObjectModel.Data;
 			using JalmeZo.Web.Models;
 			using JalmeZo.Web.Helpers;
-			using JalmeZo.Web.Interfaces;
-			using JalmeZo.Web.Interfaces.CustomExtension;
-			using Dravodor.JalmeZo.CoreObjects.ClientServer.Standart.NewsFeed.Interfaces;
-			using Dravodor.JalmeZo.CoreObjects.ClientServer.Standart.MyProfile.Interfaces;
 			using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 			using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
-			using Dravodor.JalmeZo.Bpm;
 			using Dravodor.JalmeZo.ObjectModel;
 			using Dravodor.JalmeZo.ExternalModules.EDMS.Interfaces;
-			using Dravodor.ClientServer.ProductModel.Categories;
-			using Dravodor.ClientServer.ProductModel32.Categories.Views.Modules.Bpm.TaskMail;
-			using Dravodor.ClientServer.ProductModel32.Categories.Controllers.Modules.Bpm.TaskMail;
-			using Dravodor.JalmeZo.CoreObjects.BusinessLogic.Standart.Sample;
-			using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Interfaces.Observer;
-			using Dravodor.JalmeZo.CoreObjects.Standart.TaskMail.TasksFolder.Interfaces;
-			using Dravodor.JalmeZo.MailManager.Interfaces;
-			using Dravodor.JalmeZo.CoreObjects.ClientServer;
-			using Dravodor.JalmeZo.CoreObjects.ClientServer.Basic.Task.Interfaces;
-			using Dravodor.JalmeZo.CoreObjects.ClientServer.Standart.MessagingComponent.Interfaces;
-			using Dravodor.JalmeZo.CoreObjects.Standart.OrganizationAdministration.PersonalDeskAttributes.Interfaces;
-			using Dravodor.JalmeZo.CoreObjects.ClientServer32.CustomModules;
-			using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Interfaces;
-			using Dravodor.JalmeZo.CoreObjects.Schema.PropertyTags;
 			
-			using JalmeZo.Web.EDMS.Helpers;
-			using Dravodor.JalmeZo.CustomContainerManager.Helpers.Helpers;
 			using JalmeZo.Web.EDMS.Models.DocumentSignature;
-			using JalmeZo.Web.EDMS.Helpers;
-			using Dravodor.JalmeZo.CustomContainerManager.Helpers.Helpers;
-			using Dravodor.JalmeZo.CustomContainerManager.Helpers.Helpers;
 			using JalmeZo.Web.EDMS.Models.DocumentSignature;
 	
 	#line default

@@ -7,15 +7,12 @@ namespace JalmeZo.Web.EDMS.Views.DocumentSignature
 	using System.Web.UI;
 	using System.Web.WebPages;
 	using JalmeZo.Web.DocumentCard;
-	using JalmeZo.Web.DocumentCard.Extenders;
 	using JalmeZo.Web.DocumentCard.Helpers;
 	using JalmeZo.Web.EDMS.Models.DocumentSignature;
 	using JalmeZo.Web.Extenders;
 	using JalmeZo.Web.Helpers;
 	using JalmeZo.Web.Models;
-	using JalmeZo.Web.Models.Tiles.Helpers;
 	using JalmeZo.Web.SimpleControls;
-	using JalmeZo.Web.SimpleControls.Extenders;
 	using JalmeZo.Web.SimpleControls.Helpers;
 
 	[System.CodeDom.Compiler.GeneratedCodeAttribute("MvcRazorClassGenerator", "1.0")]

@@ -17,34 +17,14 @@ namespace JalmeZo.Web.EDMS.Views.Mailing
 			using System.Web.Optimization;
 			using System.Web.WebPages;
 			using System.Web.Security;
-			using JalmeZo.Extensions;
 			using Dravodor.JalmeZo.ExternalModules.EDMS.Interfaces;
-			using Dravodor.JalmeZo.ObjectModel.Interfaces;
 			using Dravodor.JalmeZo.ObjectModel.Data;
 			using Dravodor.JalmeZo.ObjectModel.Data.UserSettings.WebClient;
 			using JalmeZo.Web.Models;
 			using JalmeZo.Web.Helpers;
-			using JalmeZo.Web.Interfaces;
-			using JalmeZo.Web.Models.DocumentViewer;
-			using JalmeZo.Web.Models.Schedule;
-			using JalmeZo.Web.Models.MyProfile;
-			using Dravodor.JalmeZo.CustomContainerManager.Helpers.Helpers;
-			using Dravodor.JalmeZo.MailManager.Interfaces;
-			using Dravodor.JalmeZo.CoreObjects.Standart.Interfaces.Controllers;
-			using Dravodor.JalmeZo.CoreObjects.ClientServer.Standart.Common.Interfaces;
-			using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Interfaces;
 			using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
-			using Dravodor.JalmeZo.CoreObjects.Standart.TaskMail.TasksFolder.Interfaces;
-			using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Accesses;
-			using Dravodor.JalmeZo.CoreObjects.Schema.DatabaseTables;
-			using Dravodor.JalmeZo.CoreObjects.Schema.PropertyTags;
-			using Dravodor.JalmeZo.CoreObjects.ServiceInterfaces;
 			using Dravodor.JalmeZo.ObjectModel;
 			using JalmeZo.Web.EDMS.Models.Mailing;
-			using JalmeZo.Web.EDMS.Helpers;
-			using Dravodor.JalmeZo.CustomContainerManager.Helpers.Helpers;
-			using Dravodor.JalmeZo.CustomContainerManager.Helpers.Helpers;
-			using Dravodor.JalmeZo.CustomContainerManager.Helpers.Helpers;
 			using JalmeZo.Web.EDMS.Models.Mailing;
 	
 	#line default

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using JalmeZo.Web.Modules.Forms;
-using JalmeZo.ApplicationServer;
 using JalmeZo.Web.Controllers;
 using JalmeZo.Web.Models;
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Web;
 using JalmeZo.Web.Modules.Forms;
-using JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using JalmeZo.Web.Controllers;
 using JalmeZo.Web.Models;

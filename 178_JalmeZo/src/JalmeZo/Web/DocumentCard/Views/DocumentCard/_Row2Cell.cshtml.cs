@@ -46,7 +46,6 @@ namespace JalmeZo.Web.DocumentCard.Views.DocumentCard
     #line hidden
     
     #line 9 "..\..\Views\DocumentCard\_Row2Cell.cshtml"
-    using System.Web.Mvc.Resource;
     
     #line default
     #line hidden
@@ -126,7 +125,6 @@ namespace JalmeZo.Web.DocumentCard.Views.DocumentCard
     using System.Web.Mvc;
     using System.Web.Mvc.Ajax;
     using System.Web.Mvc.Html;
-    using System.Web.Mvc.Resource;
     using System.Web.Routing;
     using System.Web.Security;
     using System.Web.UI;

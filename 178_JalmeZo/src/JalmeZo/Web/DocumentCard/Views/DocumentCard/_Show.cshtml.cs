@@ -47,7 +47,6 @@ namespace JalmeZo.Web.DocumentCard.Views.DocumentCard
     #line hidden
     
     #line 9 "..\..\Views\DocumentCard\_Show.cshtml"
-    using System.Web.Mvc.Resource;
     
     #line default
     #line hidden
@@ -75,7 +74,6 @@ namespace JalmeZo.Web.DocumentCard.Views.DocumentCard
     #line hidden
     
     #line 14 "..\..\Views\DocumentCard\_Show.cshtml"
-    using JalmeZo.Web.DocumentCard.Extenders;
     
     #line default
     #line hidden
@@ -125,12 +123,10 @@ namespace JalmeZo.Web.DocumentCard.Views.DocumentCard
     using System.Web.Mvc;
     using System.Web.Mvc.Ajax;
     using System.Web.Mvc.Html;
-    using System.Web.Mvc.Resource;
     using System.Web.Routing;
     using System.Web.Security;
     using System.Web.UI;
     using System.Web.WebPages;
-    using JalmeZo.Web.DocumentCard.Extenders;
     using JalmeZo.Web.DocumentCard.Helpers;
     using JalmeZo.Web.DocumentCard.Models.DocumentCard;
     using JalmeZo.Web.Extenders;
@@ -158,7 +154,7 @@ WriteLiteral("\r\n");
             
             #line 19 "..\..\Views\DocumentCard\_Show.cshtml"
   
-    var webClient = ViewBag.WebClientSettings as Dravodor.JalmeZo.ObjectModel.Data.UserSettings.WebClient.WebClientSettings;
+    var webClient = ViewBag.WebClientSettings as Dravodor.JalmeZo.ApplicationServer.UserSettings.WebClient.WebClientSettings;
     var ObjectDocumentCardHelper = new DocumentCardHelper(Model.JalmeZoSession, Model);
     var visibleInOrderTags = ObjectDocumentCardHelper.VisibleTagsInOrder;
     var documentCardID = "documentCard" + Model.Prefix;
@@ -168,7 +164,7 @@ WriteLiteral("\r\n");
             #line hidden
             
             #line 24 "..\..\Views\DocumentCard\_Show.cshtml"
-     if (webClient.LiteModePosition == Dravodor.JalmeZo.ObjectModel.Data.UserSettings.WebClient.LiteModePositionEnum.BeforeDocumentCard)
+     if (webClient.LiteModePosition == Dravodor.JalmeZo.ApplicationServer.UserSettings.WebClient.LiteModePositionEnum.BeforeCard)
     {
         foreach (var partial in ObjectDocumentCardHelper.LiteViewPartials)
         {
@@ -330,7 +326,7 @@ WriteLiteral("\t\t</div>\r\n\t</div>\r\n");
 
             
             #line 67 "..\..\Views\DocumentCard\_Show.cshtml"
-     if (webClient.LiteModePosition == Dravodor.JalmeZo.ObjectModel.Data.UserSettings.WebClient.LiteModePositionEnum.AfterDocumentCard)
+     if (webClient.LiteModePosition == Dravodor.JalmeZo.ApplicationServer.UserSettings.WebClient.LiteModePositionEnum.AfterCard)
     {
         foreach (var partial in ObjectDocumentCardHelper.LiteViewPartials)
         {

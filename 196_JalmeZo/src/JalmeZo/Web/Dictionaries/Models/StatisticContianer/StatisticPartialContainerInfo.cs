@@ -1,24 +1,15 @@
-using Dravodor.JalmeZo.BusinessLogic.WorkStatistics.Schema.Document;
 using Microsoft.CSharp.RuntimeBinder;
+using static Dravodor.JalmeZo.BusinessLogic.WorkStatistics.Schema.Document;
 using System;
 using System.Web;
-using Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.EDMS.GetObject;
 using Dravodor.JalmeZo.ObjectModel.Data;
-using Dravodor.JalmeZo.BusinessLogic.WorkStatistics.Workspace;
 using DS;
 using JalmeZo.Web.Extenders;
 using JalmeZo.Web.Models;
-using Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.EDMS;
 using JalmeZo.Web.Controllers;
-using JalmeZo.Web.Attributes;
 using Dravodor.JalmeZo.ApplicationServer;
 using JalmeZo.Web.Dictionaries.Controllers;
-using JalmeZo.Web.Html;
-using JalmeZo.Web.Models.Buttons;
-using JalmeZo.Web.Html.Buttons;
 using JalmeZo.Web.DocumentCard.Models.DocumentCard;
-using Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.EDMS.CreateObjects;
-using JalmeZo.Web.ContainerTree.Models.DocumentCardContainerControl;
 using JalmeZo.Web.Modules.Forms;
 
 namespace JalmeZo.Web.Dictionaries.Models.StatisticContianer

@@ -3,26 +3,15 @@ using JalmeZo.Web.Models;
 using JalmeZo.Web.Modules.Forms;
 using Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.TypicalTexts;
 using Dravodor.JalmeZo.ApplicationServer;
-using Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.EDMS.CreateObjects;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.TypicalText.Schema.TextGroup;
 using DS;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using JalmeZo.Web.Extenders;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.TypicalText.Schema.TextDictionary;
+using static Dravodor.JalmeZo.ExternalModules.BusinessLogic.TypicalText.Schema.TextDictionary;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.TypicalText;
 using JalmeZo.Web.Controllers;
-using JalmeZo.Web.Attributes;
-using JalmeZo.Web.Html;
-using JalmeZo.Web.Models.Buttons;
 using JalmeZo.Web.Dictionaries.Controllers;
 using System.Web.Mvc;
 using System.Web;
-using Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.EDMS;
-using Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.EDMS.GetObject;
-using Dravodor.JalmeZo.ApplicationServer.Document;
-using Dravodor.JalmeZo.ApplicationServer.Handlers;
-using JalmeZo.Web.FileHandlers;
-using JalmeZo.Web.Modules.Tabs;
 
 namespace JalmeZo.Web.Dictionaries.Models.TypicalText
 {

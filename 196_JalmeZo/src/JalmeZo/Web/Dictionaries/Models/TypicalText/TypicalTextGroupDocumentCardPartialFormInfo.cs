@@ -4,17 +4,13 @@ using JalmeZo.Web.Modules.Forms;
 using Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.TypicalTexts;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.EDMS.CreateObjects;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.TypicalText.Schema.TextDictionary;
+using static Dravodor.JalmeZo.ExternalModules.BusinessLogic.TypicalText.Schema.TextDictionary;
 using DS;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using JalmeZo.Web.Extenders;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.TypicalText;
 using JalmeZo.Web.Controllers;
-using JalmeZo.Web.Attributes;
 using JalmeZo.Web.Dictionaries.Controllers;
-using Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.EDMS;
-using Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.EDMS.GetObject;
 
 namespace JalmeZo.Web.Dictionaries.Models.TypicalText
 {

@@ -15,37 +15,20 @@ namespace JalmeZo.Web.Dictionaries.Views.EmployeeSelectContianer
     using System.Web.Security;
     using System.Web.UI;
     using System.Web.WebPages;
-    using DevExpress.Utils;
-    using DevExpress.Web;
-    using DevExpress.Web.ASPxClasses;
-    using DevExpress.Web.ASPxEditors;
-    using DevExpress.Web.ASPxGridView;
-    using DevExpress.Web.ASPxCallback;
-    using DevExpress.Web.ASPxTabControl;
-    using DevExpress.Web.ASPxUploadControl;
     using DS;
     using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
-    using Dravodor.JalmeZo.ExternalModules.BusinessLogic.UniversalClasses;
     using Dravodor.JalmeZo.ObjectModel;
     using Dravodor.JalmeZo.ObjectModel.Data;
-    using Dravodor.JalmeZo.ObjectModel.ObjectSelectors;
-    using JalmeZo.Web.Attributes;
     using JalmeZo.Web.Dictionaries;
     using JalmeZo.Web.Dictionaries.Controllers;
     using JalmeZo.Web.Dictionaries.Models;
-    using JalmeZo.Web.Dictionaries.Models.EmployeeSelectContianer;
     using JalmeZo.Web.Extenders;
     using JalmeZo.Web.Helpers;
-    using JalmeZo.Web.Module.Dictionaries.Models;
     using JalmeZo.Web.ObjectContainer;
     using JalmeZo.Web.ObjectContainer.Controllers;
-    using JalmeZo.Web.ObjectContainer.Helpers;
     using JalmeZo.Web.ObjectContainer.Models.ObjectContainer;
-    using JalmeZo.Web.ObjectContainer.ObjectForms;
     using JalmeZo.Web.Tree.Controllers;
-    using JalmeZo.Web.Tree.CustomActionResult;
     using JalmeZo.Web.Tree.Models;
-    using JalmeZo.Web.Tree.ObjectForms;
     
     #line 2 "../../Views/EmployeeSelectContianer/_Show.cshtml"
     using Dravodor.JalmeZo.ExternalModules.BusinessLogic.HumanResources;
@@ -55,11 +38,9 @@ namespace JalmeZo.Web.Dictionaries.Views.EmployeeSelectContianer
     using Resources = JalmeZo.Web.Tree.Resources.JavaScript;
     
     #line 3 "../../Views/EmployeeSelectContianer/_Show.cshtml"
-    using Dravodor.JalmeZo.ExternalModules.EDMS.ObjectForms;
     
     #line default
     #line hidden
-    using JalmeZo.Web.ObjectContainer.Resources;
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("MvcRazorClassGenerator", "1.0")]
     [System.Web.WebPages.PageVirtualPathAttribute("~/Views/EmployeeSelectContianer/_Show.cshtml")]

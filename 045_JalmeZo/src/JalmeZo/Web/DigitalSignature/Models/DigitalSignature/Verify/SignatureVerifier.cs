@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-using DS = Dravodor.JalmeZo.DigitalSignature;
+using Dravodor.JalmeZo.DigitalSignature;
 using JalmeZo.Web.Modules.SessionObjects;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.Data.ExternalModules;
@@ -160,8 +160,8 @@ namespace JalmeZo.Web.DigitalSignature.Models.DigitalSignature.Verify
                         if (_SignatureVerifierCache.TryGetValue(signatureOIDs[index], out signatureVerifierInfo))
                         {
                             signatureVerifierInfo.State = status[index]
-                                ? DS.SignatureState.Valid
-                                : DS.SignatureState.Invalid;
+                                ? SignatureState.Valid
+                                : SignatureState.Invalid;
                             signatureVerifierInfos.Add(signatureVerifierInfo);
                         }
                     }
@@ -176,7 +176,7 @@ namespace JalmeZo.Web.DigitalSignature.Models.DigitalSignature.Verify
                         SignatureVerifierInfo signatureVerifierInfo;
                         if (_SignatureVerifierCache.TryGetValue(signatureOIDs[index], out signatureVerifierInfo))
                         {
-                            signatureVerifierInfo.State = DS.SignatureState.Invalid;
+                            signatureVerifierInfo.State = SignatureState.Invalid;
                             signatureVerifierInfo.Description = ex.Message;
                             signatureVerifierInfos.Add(signatureVerifierInfo);
                         }
@@ -305,8 +305,8 @@ namespace JalmeZo.Web.DigitalSignature.Models.DigitalSignature.Verify
 
                 // Checking and Unknown both mean no final Valid or Invalid result has been written
                 // yet.
-                if (signatureVerifierInfo.State == DS.SignatureState.Checking ||
-                    signatureVerifierInfo.State == DS.SignatureState.Unknown)
+                if (signatureVerifierInfo.State == SignatureState.Checking ||
+                    signatureVerifierInfo.State == SignatureState.Unknown)
                 {
                     return false;
                 }

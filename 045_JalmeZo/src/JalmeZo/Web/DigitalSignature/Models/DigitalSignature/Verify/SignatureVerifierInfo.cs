@@ -1,6 +1,6 @@
 using System;
 
-using DS = Dravodor.JalmeZo.DigitalSignature;
+using Dravodor.JalmeZo.DigitalSignature;
 
 
 namespace JalmeZo.Web.DigitalSignature.Models.DigitalSignature.Verify
@@ -29,7 +29,7 @@ namespace JalmeZo.Web.DigitalSignature.Models.DigitalSignature.Verify
         /// <summary>
         /// Статус ЭЦП.
         /// </summary>
-        public DS.SignatureState State { get; set; }
+        public SignatureState State { get; set; }
         
 
         /// <summary>
@@ -43,13 +43,13 @@ namespace JalmeZo.Web.DigitalSignature.Models.DigitalSignature.Verify
                 // Unknown image.
                 switch (State)
                 {
-                    case DS.SignatureState.Valid: 
+                    case SignatureState.Valid: 
                         return "Valid.png";
-                    case DS.SignatureState.Invalid:
+                    case SignatureState.Invalid:
                         return "Invalid.png";
-                    case DS.SignatureState.Checking:
+                    case SignatureState.Checking:
                         return "Checking.png";
-                    case DS.SignatureState.Unknown:
+                    case SignatureState.Unknown:
                     default:
                         return "Unknown.png";
                 }
@@ -73,13 +73,13 @@ namespace JalmeZo.Web.DigitalSignature.Models.DigitalSignature.Verify
 
                 switch (State)
                 {
-                    case DS.SignatureState.Valid:
+                    case SignatureState.Valid:
                         return Resource.SignatureValid;
-                    case DS.SignatureState.Invalid:
+                    case SignatureState.Invalid:
                         return Resource.SignatureInvalid;
-                    case DS.SignatureState.Checking:
+                    case SignatureState.Checking:
                         return Resource.SignatureChecking;
-                    case DS.SignatureState.Unknown:
+                    case SignatureState.Unknown:
                     default:
                         return Resource.SignatureNotChecked;
                 }

@@ -4,7 +4,6 @@ using System.Web.Mvc;
 using DS;
 
 using Dravodor.JalmeZo.ObjectModel.Data;
-using Dravodor.JalmeZo.ObjectModel.Schema;
 
 using JalmeZo.Web.Models;
 using JalmeZo.Web.Modules;

@@ -15,11 +15,10 @@ namespace JalmeZo.Web.Attachment.Views.Attachment.Buttons {
     using DS;
     using Dravodor.JalmeZo.ObjectModel.Data;
     using Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.LimitedSizeAttachedFile;
-    using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Common;
 
     [System.CodeDom.Compiler.GeneratedCodeAttribute("MvcRazorClassGenerator", "1.0")]
     [System.Web.WebPages.PageVirtualPathAttribute("~/Views/Attachment/Buttons/_AddAttachmentButton.cshtml")]
-    public class _Page_Views_Attachment_Buttons__AddAttachmentButton_cshtml : System.Web.Mvc.WebViewPage<Models.PartialFormModel> {
+    public class _Page_Views_Attachment_Buttons__AddAttachmentButton_cshtml : System.Web.Mvc.WebViewPage<JalmeZo.Web.Models.PartialFormModel> {
         public _Page_Views_Attachment_Buttons__AddAttachmentButton_cshtml() {
         }
         protected System.Web.HttpApplication ApplicationInstance {

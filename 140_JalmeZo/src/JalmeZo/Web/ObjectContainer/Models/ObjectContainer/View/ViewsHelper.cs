@@ -49,7 +49,7 @@ namespace JalmeZo.Web.ObjectContainer.Models.ObjectContainer.View
     private readonly Dictionary<OID, object> _Dictionaryes = new Dictionary<OID, object>(Dravodor.JalmeZo.ApplicationServer.Converters.OID.EqualityComparer.Instance);
     private readonly Dictionary<OID, object> _Documents = new Dictionary<OID, object>(Dravodor.JalmeZo.ApplicationServer.Converters.OID.EqualityComparer.Instance);
 
-    public ViewsHelper(IJalmeZoSession jalmeZoSession, OID viewOID, CategoryesViewListContent categoryesViewContentType = CategoryesViewListContent.Default)
+    public ViewsHelper(IJalmeZoSession jalmeZoSession, OID viewOID, CategoryesViewListContent categoryesViewContentType = CategoryesViewListContent.Current)
     {
       _JalmeZoSession = jalmeZoSession;
       _ViewObject = _JalmeZoSession.OpenObject(viewOID);
@@ -229,7 +229,7 @@ namespace JalmeZo.Web.ObjectContainer.Models.ObjectContainer.View
 					Name = _ViewObject.DisplayName,
 					ObjectOID = _ViewObject.Id.ToStringRepresentation(),
 					CategoriesOIDs = cats,
-					CategoriesType = CategoryesViewListContent.Default,
+					CategoriesType = CategoryesViewListContent.Current,
 					Fields = fields,
 					ShowHiddenAttribute = false,
 					DefaultView = defaultView,

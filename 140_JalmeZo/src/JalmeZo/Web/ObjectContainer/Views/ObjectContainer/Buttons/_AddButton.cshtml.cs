@@ -11,8 +11,6 @@ namespace JalmeZo.Web.ObjectContainer.Views.ObjectContainer.Buttons {
     using System.Web.Routing;
     using System.Web.Security;
     using System.Web.UI;
-    using WebMatrix.Data;
-    using WebGrease;
     using Microsoft.CSharp.RuntimeBinder;
     using System.Runtime.CompilerServices;
     using System.CodeDom.Compiler;
@@ -21,8 +19,6 @@ namespace JalmeZo.Web.ObjectContainer.Views.ObjectContainer.Buttons {
     using DS;
     using JalmeZo.Web.Extenders;
     using Dravodor.JalmeZo.ApplicationServer.Converters;
-    using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Folder.Attributes;
-    using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Folder.Schema;
     using JalmeZo.Web.Helpers;
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("MvcRazorClassGenerator", "1.0")]

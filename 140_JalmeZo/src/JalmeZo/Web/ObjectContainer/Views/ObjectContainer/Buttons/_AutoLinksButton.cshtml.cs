@@ -10,8 +10,6 @@ namespace JalmeZo.Web.ObjectContainer.Views.ObjectContainer.Buttons {
     using System.Web.Routing;
     using System.Web.Security;
     using System.Web.UI;
-    using WebMatrix.Data;
-    using WebGrease;
     using Microsoft.CSharp.RuntimeBinder;
     using System.Runtime.CompilerServices;
     using System.CodeDom.Compiler;

@@ -105,7 +105,6 @@ namespace JalmeZo.Web.ObjectContainer.Views.ObjectContainer.Buttons
     #line hidden
     
     #line 18 "..\..\Views\ObjectContainer\Buttons\_DeleteButton.cshtml"
-    using JalmeZo.Web.ObjectContainer.Content.images;
     
     #line default
     #line hidden
@@ -123,49 +122,40 @@ namespace JalmeZo.Web.ObjectContainer.Views.ObjectContainer.Buttons
     #line hidden
     
     #line 21 "..\..\Views\ObjectContainer\Buttons\_DeleteButton.cshtml"
-    using JalmeZo.Web.ObjectContainer.Views.ObjectContainer.DialogSendMessage;
     
     #line default
     #line hidden
     
     #line 22 "..\..\Views\ObjectContainer\Buttons\_DeleteButton.cshtml"
-    using JalmeZo.Web.ObjectContainer.Views.ObjectContainer.NameColumn;
     
     #line default
     #line hidden
     
     #line 23 "..\..\Views\ObjectContainer\Buttons\_DeleteButton.cshtml"
-    using JalmeZo.Web.ObjectContainer.Views.ObjectContainer.Navigator;
     
     #line default
     #line hidden
     
     #line 24 "..\..\Views\ObjectContainer\Buttons\_DeleteButton.cshtml"
-    using JalmeZo.Web.ObjectContainer.Views.ObjectContainer.Pagination;
     
     #line default
     #line hidden
     
     #line 25 "..\..\Views\ObjectContainer\Buttons\_DeleteButton.cshtml"
-    using JalmeZo.Web.ObjectContainer.Views.ObjectContainer.SearchPanel;
     
     #line default
     #line hidden
     
     #line 26 "..\..\Views\ObjectContainer\Buttons\_DeleteButton.cshtml"
-    using JalmeZo.Web.ObjectContainer.Views.ObjectContainer.WorkflowResolutionMenu;
     using System.Web;
     using System.Web.Mvc;
     using System.Web.Mvc.Ajax;
     using System.Web.Mvc.Html;
     using System.Web.Routing;
     
-    using Dravodor.JalmeZo.ObjectModel.DomainModel;
     
     using JalmeZo.Web.ObjectContainer;
-    using JalmeZo.Web.ObjectContainer.Content.images;
     using JalmeZo.Web.ObjectContainer.Models.ObjectContainer;
-    using JalmeZo.Web.ObjectContainer.Views.ObjectContainer.DialogSendMessage;
     using JalmeZo.Web.Models;
     
     [System.Web.WebPages.PageVirtualPathAttribute("~/Views/ObjectContainer/Buttons/_DeleteButton.cshtml")]

@@ -10,9 +10,6 @@ namespace JalmeZo.Web.ObjectContainer.Views.ObjectContainer.View
     using System.Web.UI;
     using System.Web.WebPages;
     using Dravodor.JalmeZo.ObjectModel.Data;
-    using Dravodor.JalmeZo.Template.Library.Common;
-    using Dravodor.JalmeZo.Template.Library.Definitions;
-    using Dravodor.JalmeZo.Template.Library.Templates;
     using JalmeZo.Web.Extenders;
 
     [System.CodeDom.Compiler.GeneratedCodeAttribute("MvcRazorClassGenerator", "1.0")]

@@ -9,9 +9,6 @@ namespace JalmeZo.Web.ObjectContainer.Views.ObjectContainer.View.Buttons
     using System.Web.UI;
     using System.Web.WebPages;
     using Dravodor.JalmeZo.ObjectModel.Data;
-    using Dravodor.JalmeZo.Template.Library.Common;
-    using Dravodor.JalmeZo.Template.Library.Definitions;
-    using Dravodor.JalmeZo.Template.Library.Templates;
 
     [System.CodeDom.Compiler.GeneratedCodeAttribute("MvcRazorClassGenerator", "1.0")]
     [System.Web.WebPages.PageVirtualPathAttribute("~/Views/ObjectContainer/View/Buttons/_ViewButtons.cshtml")]

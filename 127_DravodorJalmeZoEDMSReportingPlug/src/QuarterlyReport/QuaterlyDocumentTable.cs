@@ -1,0 +1,117 @@
+namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.QuarterlyReport
+{
+	/// <summary>
+	/// One row of the quarterly report's QuarterlyDocumentTable data set: the header and every count of
+	/// the report as text, filled by QuaterlyDocumentLocalReport.
+	/// </summary>
+	public class QuaterlyDocumentTable
+	{
+		public string HeaderExecutiveCommitteeAlravanCityCouncil { get; set; }
+		public string ReceivedMail { get; set; }
+		public string OnThePersonalReception { get; set; }
+		public string ThroughOfTheAuthorizedPerson { get; set; }
+		public string ThroughAuthoritiesWithPower { get; set; }
+		public string ThroughTheMedia { get; set; }
+		public string FromOtherAgenciesInstitutionsOrganizations { get; set; }
+		public string Personally { get; set; }
+		public string AllAppealsInFormArrivals { get; set; }
+		public string Primary { get; set; }
+		public string Re { get; set; }
+		public string Doublet { get; set; }
+		public string Repeated { get; set; }
+		public string Bulk { get; set; }
+		public string AllAppealsOnTheGroundsOfReceipt { get; set; }
+		public string OfferComment { get; set; }
+		public string RequestMotion { get; set; }
+		public string Complaint { get; set; }
+		public string AllAppealsByViews { get; set; }
+		public string Male { get; set; }
+		public string Female { get; set; }
+		public string AllAppealsByGenderLabels { get; set; }
+		public string Individual { get; set; }
+		public string TotalCollective { get; set; }
+		public string InTheCollectiveSignatures { get; set; }
+		public string Anonymous { get; set; }
+		public string TotalDownloadsForSubject { get; set; }
+		public string Telegram { get; set; }
+		public string Letter { get; set; }
+		public string Oral { get; set; }
+		public string AllAppealsByType { get; set; }
+		public string WarVeterans { get; set; }
+		public string ChildrenOfWar { get; set; }
+		public string HandicappedTheGreatPatrioticWar { get; set; }
+		public string DisabledVeterans { get; set; }
+		public string Combatants { get; set; }
+		public string VeteranLabour { get; set; }
+		public string DisabilityGroupI { get; set; }
+		public string DisabilityGroupII { get; set; }
+		public string DisabilityGroupIII { get; set; }
+		public string DisabledChildren { get; set; }
+		public string SingleMothers { get; set; }
+		public string MothersHeroines { get; set; }
+		public string Families { get; set; }
+		public string PersonsAffectedByTheChernobylDisaster { get; set; }
+		public string LiquidatorsOftheChernobylAccident { get; set; }
+		public string HeroesOfUkraine { get; set; }
+		public string HeroesOfTheSovietUnion { get; set; }
+		public string HeroesOfSocialistLabor { get; set; }
+		public string Children { get; set; }
+		public string OtherCategories { get; set; }
+		public string AllAppealsByCategoryAuthors { get; set; }
+		public string Seniors { get; set; }
+		public string Employees { get; set; }
+		public string Peasants { get; set; }
+		public string EmployeesOfPublicSector { get; set; }
+		public string StateEmployees { get; set; }
+		public string Militaries { get; set; }
+		public string Entrepreneurs { get; set; }
+		public string Unemployeds { get; set; }
+		public string PupilsStudents { get; set; }
+		public string ServingInReligiousOrganizations { get; set; }
+		public string PersonalitiesWhoLackTheWill { get; set; }
+		public string Others { get; set; }
+		public string TotalHitsOnTheSocialStatusOfTheirAuthors { get; set; }
+		public string Positively { get; set; }
+		public string Rejected { get; set; }
+		public string Clarified { get; set; }
+		public string TreatmentReturnedToTheAuthor { get; set; }
+		public string AppealSenttoTheProper { get; set; }
+		public string TreatmentIsNotSubjectToReviewInAccordanceWithArticles { get; set; }
+		public string TotalHitsOnTheirOutcome { get; set; }
+		public string IndustrialPolicy { get; set; }
+		public string AgriculturalPolicyAndLandRelations { get; set; }
+		public string TransportAndCommunications { get; set; }
+		public string EconomicPricingInvestment { get; set; }
+		public string FinancialTaxAndCustomsPolicy { get; set; }
+		public string SocialProtection { get; set; }
+		public string JobAndSalary { get; set; }
+		public string HealthProtection { get; set; }
+		public string Utilities { get; set; }
+		public string HousingPolicy { get; set; }
+		public string EnvironmentAndNaturalResources { get; set; }
+		public string LawEnforcementAndPolicing { get; set; }
+		public string FamiliesChildrenYouth { get; set; }
+		public string CultureAndHeritageTourism { get; set; }
+		public string EducationScience { get; set; }
+		public string InformationPolicyMedia { get; set; }
+		public string ActivitiesOfCivicAssociationsReligionAndInterfaithRelations { get; set; }
+		public string ActivitiesOfASUAndUWandCMU { get; set; }
+		public string ActivitiesOfCentralBodiesOfExecutivePower { get; set; }
+		public string ActivitiesOfLocalExecutiveBodies { get; set; }
+		public string TheActivitiesOfLocalAuthorities { get; set; }
+		public string DefenseSovereigntyInterstateAndInternationalRelations { get; set; }
+		public string NationBuildingTheAdministrativeTerritorial { get; set; }
+		public string Corruption { get; set; }
+		public string OtherCodificator { get; set; }
+		public string TreatmentAreNotSubjectToReview { get; set; }
+		public string Agriculture { get; set; }
+		public string TradeAndCatering { get; set; }
+		public string EconomicReform { get; set; }
+		public string ReligiousQuestions { get; set; }
+		public string DomesticServices { get; set; }
+		public string ReturnOfSavingsAndDeposits { get; set; }
+		public string RewardingCitizenshipPardon { get; set; }
+		public string StateSovereigntyAndInternationalRelations { get; set; }
+		public string TheArmedForcesMATNationalGuardBorderTroopsAndCustomsAuthorities { get; set; }
+	}
+}

@@ -1,0 +1,1 @@
+<%@ Application Codebehind="Global.asax.cs" Inherits="JalmeZo.Web.Site.MvcApplication" Language="C#" %>

@@ -1,0 +1,44 @@
+// Stand-in for the Microsoft Word primary interop assembly (Microsoft.Office.Interop.Word), which no package here serves;
+// written from the callers in parts 127, 125 and 081. The object model is declared as interfaces, as in the interop assembly;
+// Word itself is a COM server that is not installed here, so creating the application fails as it does on a machine
+// without Office: COMException with REGDB_E_CLASSNOTREG, which the callers report to the user.
+namespace Microsoft.Office.Interop.Word
+{
+    using System.Runtime.InteropServices;
+
+    [ComImport, Guid("0002096B-0000-0000-C000-000000000046")]
+    public interface _Document
+    {
+        Application Application { get; }
+
+        string FullName { get; }
+
+        int CompatibilityMode { get; }
+
+        Range Content { get; }
+
+        Tables Tables { get; }
+
+        FormFields FormFields { get; }
+
+        Bookmarks Bookmarks { get; }
+
+        Sections Sections { get; }
+
+        PageSetup PageSetup { get; }
+
+        void Activate();
+
+        void Save();
+
+        void SaveAs2([Optional] ref object FileName, [Optional] ref object FileFormat, [Optional] ref object LockComments, [Optional] ref object Password, [Optional] ref object AddToRecentFiles, [Optional] ref object WritePassword, [Optional] ref object ReadOnlyRecommended, [Optional] ref object EmbedTrueTypeFonts, [Optional] ref object SaveNativePictureFormat, [Optional] ref object SaveFormsData, [Optional] ref object SaveAsAOCELetter, [Optional] ref object Encoding, [Optional] ref object InsertLineBreaks, [Optional] ref object AllowSubstitutions, [Optional] ref object LineEnding, [Optional] ref object AddBiDiMarks, [Optional] ref object CompatibilityMode);
+
+        void Close([Optional] ref object SaveChanges, [Optional] ref object OriginalFormat, [Optional] ref object RouteDocument);
+
+        void ExportAsFixedFormat(string OutputFileName, WdExportFormat ExportFormat, [Optional] bool OpenAfterExport,
+            [Optional] WdExportOptimizeFor OptimizeFor, [Optional] WdExportRange Range,
+            [Optional] int From, [Optional] int To, [Optional] WdExportItem Item, [Optional] bool IncludeDocProps, [Optional] bool KeepIRM,
+            [Optional] WdExportCreateBookmarks CreateBookmarks, [Optional] bool DocStructureTags,
+            [Optional] bool BitmapMissingFonts, [Optional] bool UseISO19005_1, [Optional] ref object FixedFormatExtClassPtr);
+    }
+}

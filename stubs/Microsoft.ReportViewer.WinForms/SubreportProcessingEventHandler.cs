@@ -1,0 +1,5 @@
+// Stand-in for Microsoft Report Viewer (Microsoft.Reporting.WinForms), which no package here serves; written from the callers in part 127.
+namespace Microsoft.Reporting.WinForms
+{
+    public delegate void SubreportProcessingEventHandler(object sender, SubreportProcessingEventArgs e);
+}

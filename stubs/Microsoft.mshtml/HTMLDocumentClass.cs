@@ -1,0 +1,119 @@
+// Stand-in for mshtml.HTMLDocumentClass of the MSHTML interop assembly: an HTML document held as an HtmlAgilityPack
+// tree, whose elements are handed out as IHTMLElement. Written for the HTML editor stand-in (stubs/HtmlEditor).
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using HtmlAgilityPack;
+
+namespace mshtml
+{
+    public class HTMLDocumentClass : IHTMLDocument2
+    {
+        private readonly HtmlDocument _Document = new HtmlDocument();
+
+        public HTMLDocumentClass(string html)
+        {
+            _Document.OptionOutputOriginalCase = true;
+            _Document.LoadHtml(html ?? string.Empty);
+        }
+
+        public IHTMLElement body
+        {
+            get
+            {
+                HtmlNode node = _Document.DocumentNode.Descendants("body").FirstOrDefault();
+                return node == null ? null : new Element(this, node);
+            }
+        }
+
+        public IHTMLElementCollection all
+        {
+            get { return new Collection(_Document.DocumentNode.Descendants().Where(n => n.NodeType == HtmlNodeType.Element).Select(n => new Element(this, n)).ToList()); }
+        }
+
+        public IHTMLElementCollection images
+        {
+            get { return new Collection(_Document.DocumentNode.Descendants("img").Select(n => new Element(this, n)).ToList()); }
+        }
+
+        /// <summary>The document's HTML source, as it stands after the changes made through its elements.</summary>
+        public string OuterHtml
+        {
+            get
+            {
+                using (StringWriter writer = new StringWriter())
+                {
+                    _Document.Save(writer);
+                    return writer.ToString();
+                }
+            }
+        }
+
+        private class Collection : IHTMLElementCollection
+        {
+            private readonly List<Element> _Items;
+
+            public Collection(List<Element> items)
+            {
+                _Items = items;
+            }
+
+            public int length
+            {
+                get { return _Items.Count; }
+            }
+
+            public IEnumerator GetEnumerator()
+            {
+                return _Items.GetEnumerator();
+            }
+        }
+
+        private class Element : IHTMLElement
+        {
+            private readonly HTMLDocumentClass _Owner;
+            private readonly HtmlNode _Node;
+
+            public Element(HTMLDocumentClass owner, HtmlNode node)
+            {
+                _Owner = owner;
+                _Node = node;
+            }
+
+            public string id
+            {
+                get { return _Node.GetAttributeValue("id", string.Empty); }
+            }
+
+            public string innerText
+            {
+                get { return WebUtility.HtmlDecode(_Node.InnerText); }
+                set { _Node.InnerHtml = WebUtility.HtmlEncode(value ?? string.Empty).Replace("\r\n", "<br>").Replace("\n", "<br>"); }
+            }
+
+            public string innerHTML
+            {
+                get { return _Node.InnerHtml; }
+                set { _Node.InnerHtml = value ?? string.Empty; }
+            }
+
+            public object document
+            {
+                get { return _Owner; }
+            }
+
+            public object getAttribute(string strAttributeName, int lFlags)
+            {
+                HtmlAttribute attribute = _Node.Attributes[strAttributeName];
+                return attribute == null ? null : WebUtility.HtmlDecode(attribute.Value);
+            }
+
+            public void setAttribute(string strAttributeName, object AttributeValue, int lFlags)
+            {
+                _Node.SetAttributeValue(strAttributeName, AttributeValue == null ? string.Empty : AttributeValue.ToString());
+            }
+        }
+    }
+}

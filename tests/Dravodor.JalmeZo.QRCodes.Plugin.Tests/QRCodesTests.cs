@@ -1,0 +1,47 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.QRCodes;
+using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
+using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
+using Dravodor.JalmeZo.QRCodes.Plugin.Data.QRImage;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Dravodor.JalmeZo.QRCodes.Plugin.Tests
+{
+    public class QRCodesTests
+    {
+        [Fact]
+        public void DocumentCategoryOffersTheQRCodesPhantomForm()
+        {
+            // The client scans its Plugins folder; here the test folder holds the plug-in's dll, which must not be
+            // loaded before the scan (the scan skips assemblies already loaded).
+            PluginManagment.PluginsPath = AppDomain.CurrentDomain.BaseDirectory;
+            var names = PluginManagment.GetFormInfo(FormContext.Inplace, new[] { "JalmeZo.Business logic.Document" }, null)
+                .Select(info => info.UniqueName);
+            Assert.Contains("Dravodor.JalmeZo.QRCodes.Plugin.PhantomInplaceForm", names);
+        }
+
+        [Fact]
+        public void SignatureCodeReadsBackAsSignerSerialAndValidity()
+        {
+            var image = new QRImageCreator().CreateImageWithDigitalSignatureInformation(DataImageSize.Size3, 0, 0,
+                "Ivanov I.I.", "01AB", new DateTime(2024, 1, 2), new DateTime(2025, 1, 2));
+            using (var bitmap = new Bitmap(new MemoryStream(image.Image)))
+            {
+                var result = new ZXing.BarcodeReader().Decode(bitmap);
+                Assert.Equal("Ivanov I.I.; 01AB; 02.01.2024-02.01.2025", result.Text);
+            }
+        }
+
+        [Fact]
+        public void NoRegistrationCodeWithoutNumberAndDate()
+        {
+            Assert.Null(new QRImageCreator().CreateImageWithRegistrationInformation(DataImageSize.Size2, 0, 0,
+                Dravodor.JalmeZo.ApplicationServer.Converters.OID.Unspecified, null, DateTime.MinValue));
+        }
+    }
+}

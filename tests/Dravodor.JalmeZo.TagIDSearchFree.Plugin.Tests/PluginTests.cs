@@ -1,0 +1,20 @@
+using System;
+using System.Linq;
+using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
+using Xunit;
+
+namespace Dravodor.JalmeZo.TagIDSearchFree.Plugin.Tests
+{
+    public class PluginTests
+    {
+        [Fact]
+        public void ObjectsOfferTheTagIdSearchCommand()
+        {
+            // The client scans its Plugins folder; here the test folder holds the plug-in's dll.
+            PluginManagment.PluginsPath = AppDomain.CurrentDomain.BaseDirectory;
+            var names = PluginManagment.GetCommandsExtensionInfo(new[] { "JalmeZo.System.Object" }, null)
+                .Select(info => info.UniqueName);
+            Assert.Contains("{1C8B3943-9246-48e8-AF03-FEF0CB49BAEB}", names);
+        }
+    }
+}
