@@ -116,7 +116,7 @@ def resx(items):
 def main(parts):
     for part in parts:
         embedded = []
-        for designer in sorted(glob.glob(os.path.join(part, '**', '*.Designer.cs'), recursive=True)):
+        for designer in sorted(glob.glob(os.path.join(part, '**', '*.[Dd]esigner.cs'), recursive=True)):
             with open(designer, encoding='utf-8-sig') as f:
                 manifest, items = parse(f.read())
             if not manifest or 'ComponentResourceManager' in manifest:

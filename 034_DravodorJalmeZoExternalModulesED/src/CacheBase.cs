@@ -1,11 +1,13 @@
 using System;
 using System.Collections.Generic;
 using Dravodor.JalmeZo.ApplicationServer;
-using Dravodor.JalmeZo.ApplicationServer.Converters.OID;
+using DS;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Events;
 using Dravodor.JalmeZo.ApplicationServer.Utilities;
 using System.Diagnostics;
 
+using OID = DS.OID;
+using Converters = Dravodor.JalmeZo.ApplicationServer.Converters;
 namespace Dravodor.JalmeZo.ExternalModules.EDMS.Components
 {
     /// <summary>
@@ -18,7 +20,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.Components
         /// subclass code touching it must lock it too.
         /// </summary>
         protected Dictionary<OID, object> _ObjectsDictionary =
-            new Dictionary<OID, object>(new EqualityComparer());
+            new Dictionary<OID, object>(Converters.OID.EqualityComparer.Instance);
 
         public CacheBase(ISession session, string logPrefix, TraceSource traceSource)
             : base(session, logPrefix, traceSource)

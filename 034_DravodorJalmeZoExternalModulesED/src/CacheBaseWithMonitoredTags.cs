@@ -3,7 +3,6 @@ using System.Diagnostics;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.Utilities;
-using Dravodor.JalmeZo.ApplicationServer.Converters.OID;
 
 namespace Dravodor.JalmeZo.ExternalModules.EDMS.Components
 {

@@ -1,20 +1,19 @@
 using System;
 using System.Collections.Generic;
 using Dravodor.JalmeZo.ApplicationServer;
-using Dravodor.JalmeZo.ApplicationServer.Converters.OID;
 using DS;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.TemplateLibrary;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Property;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl;
 using Dravodor.JalmeZo.ApplicationServer.Utilities;
 using Dravodor.JalmeZo.ApplicationServer.Logging;
-using Dravodor.JalmeZo.ApplicationServer.Converters.PropValue;
-using DS.Services;
 
+using OID = DS.OID;
+using Converters = Dravodor.JalmeZo.ApplicationServer.Converters;
+using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
 namespace Dravodor.JalmeZo.ExternalModules.EDMS.Components
 {
     /// <summary>
@@ -29,7 +28,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.Components
         private Dictionary<OID, bool> _ObjectsToInheritance;
         private ISession _Session = null;
         private bool _CategoriesExtracted = false;
-        private OID _CategoryForInheritanceCheck = null;
+        private OID _CategoryForInheritanceCheck = Converters.OID.Empty;
         public CategoryExtractor(ISession session, OID categoryForInheritanceCheck)
         {
             _Session = session;
@@ -43,7 +42,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.Components
             _CategoriesExtracted = false;
             if (_ObjectsToCategory == null)
             {
-                _ObjectsToCategory = new Dictionary<OID, OID>(OID.EqualityComparer.Instance);
+                _ObjectsToCategory = new Dictionary<OID, OID>(Converters.OID.EqualityComparer.Instance);
             }
 
             for (int i = 0; i < objectsForCheck.Length; i++)
@@ -51,7 +50,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.Components
                 OID id = objectsForCheck[i];
                 // Duplicate IDs collapse to one key; the category stays null until extraction
                 // runs.
-                _ObjectsToCategory[id] = null;
+                _ObjectsToCategory[id] = Converters.OID.Empty;
             }
         }
 
@@ -90,8 +89,8 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.Components
             }
             // One server call checks every category; the reference category is repeated so both
             // arrays have the same length and pair up by index.
-            bool[] inheritance = _Session.ObjectDataManager.CategoriesManager.IsOrInheritedFrom(categories, _CategoryForInheritanceCheck.CreateArray(categories.Length));
-            _ObjectsToInheritance = new Dictionary<OID, bool>(OID.EqualityComparer.Instance);
+            bool[] inheritance = _Session.ObjectDataManager.CategoriesManager.IsOrInheritedFrom(categories, OIDExtensions.CreateArray(_CategoryForInheritanceCheck, categories.Length));
+            _ObjectsToInheritance = new Dictionary<OID, bool>(Converters.OID.EqualityComparer.Instance);
             for (int i = 0; i < objectsIDs.Length; i++)
             {
                 _ObjectsToInheritance[objectsIDs[i]] = inheritance[i];
@@ -131,7 +130,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.Components
             {
                 if (_ObjectsToCategory == null)
                 {
-                    _ObjectsToCategory = new Dictionary<OID, OID>(OID.EqualityComparer.Instance);
+                    _ObjectsToCategory = new Dictionary<OID, OID>(Converters.OID.EqualityComparer.Instance);
                 }
                 return _ObjectsToCategory;
             }

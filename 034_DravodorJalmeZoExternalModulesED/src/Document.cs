@@ -1,9 +1,9 @@
 using Dravodor.JalmeZo.ApplicationServer;
 using DS;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
-using Dravodor.JalmeZo.ApplicationServer.Converters.OID;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 
+using OID = DS.OID;
 namespace Dravodor.JalmeZo.ExternalModules.EDMS.Components
 {
     public class Document : ObjectWithOIDAndSession

@@ -1,6 +1,5 @@
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Events.Client;
 
 namespace Dravodor.JalmeZo.ExternalModules.EDMS.Components
 {

@@ -2,7 +2,6 @@ using System.Linq;
 using System.Collections.Generic;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Events.Client;
 
 namespace Dravodor.JalmeZo.ExternalModules.EDMS.Components
 {

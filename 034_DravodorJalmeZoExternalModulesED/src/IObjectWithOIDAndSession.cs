@@ -1,4 +1,3 @@
-using DS = Dravodor.JalmeZo.ApplicationServer.DomainSpecific;
 
 namespace Dravodor.JalmeZo.ExternalModules.EDMS.Components
 {

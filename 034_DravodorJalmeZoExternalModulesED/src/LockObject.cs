@@ -2,9 +2,10 @@ using System;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using DS;
-using Dravodor.JalmeZo.ApplicationServer.Converters.OID;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 
+using OID = DS.OID;
+using Converters = Dravodor.JalmeZo.ApplicationServer.Converters;
 namespace Dravodor.JalmeZo.ExternalModules.EDMS.Components
 {
     public class LockObject
@@ -65,7 +66,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.Components
                         lockOwnerInfo = propLockerName.Value.GetstrVal();
                     else
                         //свойства нет, в качестве отображения будет OID владельца
-                        lockOwnerInfo = OID.ToString(lockOwnerID);
+                        lockOwnerInfo = Converters.OID.ToString(lockOwnerID);
                 }
                 else
                 {

@@ -3,6 +3,7 @@ using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl;
 using DS;
 
+using OID = DS.OID;
 namespace Dravodor.JalmeZo.ExternalModules.EDMS.Components
 {
     /// <summary>

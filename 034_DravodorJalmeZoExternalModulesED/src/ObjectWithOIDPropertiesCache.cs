@@ -3,9 +3,9 @@ using System.Collections.Generic;
 using DS;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
-using Dravodor.JalmeZo.ApplicationServer.Converters.OID;
-using Dravodor.JalmeZo.ApplicationServer.Converters.PropertyTag;
 
+using OID = DS.OID;
+using PropertyTag = Dravodor.JalmeZo.ApplicationServer.Converters.PropertyTag;
 namespace Dravodor.JalmeZo.ExternalModules.EDMS.Components
 {
     /// <summary>

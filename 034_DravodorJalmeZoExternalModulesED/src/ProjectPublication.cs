@@ -1,10 +1,11 @@
 using System.Collections.Generic;
 using System.Linq;
 using Dravodor.JalmeZo.ApplicationServer;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.DocumentProject.Schema.PublicationDictionary;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.DocumentProject.Schema;
 
+using static Dravodor.JalmeZo.ExternalModules.BusinessLogic.DocumentProject.Schema.PublicationDictionary;
+using DS;
 namespace Dravodor.JalmeZo.ExternalModules.EDMS.Components
 {
     public class ProjectPublication

@@ -2,10 +2,11 @@ using System;
 using System.Collections.Generic;
 using DS;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
-using Dravodor.JalmeZo.ApplicationServer.Converters.PropertyTag;
-using Dravodor.JalmeZo.ApplicationServer.Converters.OID;
 using Dravodor.JalmeZo.ApplicationServer;
 
+using OID = DS.OID;
+using Converters = Dravodor.JalmeZo.ApplicationServer.Converters;
+using PropertyTag = Dravodor.JalmeZo.ApplicationServer.Converters.PropertyTag;
 namespace Dravodor.JalmeZo.ExternalModules.EDMS.Components
 {
     /// <summary>
@@ -44,7 +45,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.Components
         {
             // A null property array means the object does not exist.
             if (objectProps == null)
-                throw new ObjectNotExists(String.Format("Object {0} does not exist!", OID.ToString(_ObjectID)));
+                throw new ObjectNotExists(String.Format("Object {0} does not exist!", Converters.OID.ToString(_ObjectID)));
             
             for (int i = 0; i < propTags.Length; i++)
             {
@@ -117,8 +118,8 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.Components
         public bool TryGetValue(TPropertyTag tag, out OID oidValue)
         {
             RequestProperties();
-            // On a miss the out value is OID.Unspecified, never the caller's value.
-            oidValue = OID.Unspecified;
+            // On a miss the out value is Converters.OID.Unspecified, never the caller's value.
+            oidValue = Converters.OID.Unspecified;
             ObjectProperty prop;
             if (_Props.TryGetValue(tag, out prop))
             {

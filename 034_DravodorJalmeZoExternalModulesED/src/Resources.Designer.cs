@@ -149,6 +149,96 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.Components {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to OutboxFolder.
+        /// </summary>
+        internal static string OutboxFolder {
+            get {
+                return ResourceManager.GetString("OutboxFolder", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to InboxFolder.
+        /// </summary>
+        internal static string InboxFolder {
+            get {
+                return ResourceManager.GetString("InboxFolder", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to InternalFolder.
+        /// </summary>
+        internal static string InternalFolder {
+            get {
+                return ResourceManager.GetString("InternalFolder", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to CitizenRequestsFolder.
+        /// </summary>
+        internal static string CitizenRequestsFolder {
+            get {
+                return ResourceManager.GetString("CitizenRequestsFolder", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to InboxFolderForRegistration.
+        /// </summary>
+        internal static string InboxFolderForRegistration {
+            get {
+                return ResourceManager.GetString("InboxFolderForRegistration", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to IncomingToDepartment.
+        /// </summary>
+        internal static string IncomingToDepartment {
+            get {
+                return ResourceManager.GetString("IncomingToDepartment", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to FromOtherDepartmentsFolder.
+        /// </summary>
+        internal static string FromOtherDepartmentsFolder {
+            get {
+                return ResourceManager.GetString("FromOtherDepartmentsFolder", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to DepartmentToSearchForRelatedDocuments.
+        /// </summary>
+        internal static string DepartmentToSearchForRelatedDocuments {
+            get {
+                return ResourceManager.GetString("DepartmentToSearchForRelatedDocuments", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to DefaultRegistrator.
+        /// </summary>
+        internal static string DefaultRegistrator {
+            get {
+                return ResourceManager.GetString("DefaultRegistrator", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Folder {0} not found for department {1}: {2}.
+        /// </summary>
+        internal static string FolderWithNameByTagNotFound {
+            get {
+                return ResourceManager.GetString("FolderWithNameByTagNotFound", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to ObjIsNotEmployee.
         /// </summary>
         internal static string ObjIsNotEmployee {

@@ -7,6 +7,9 @@ using Dravodor.JalmeZo.ApplicationServer.Messaging;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.Utilities.TemplateLibrary;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Interfaces;
+using OID = DS.OID;
+using Converters = Dravodor.JalmeZo.ApplicationServer.Converters;
+using String = System.String;
 namespace Dravodor.JalmeZo.ExternalModules.EDMS.Components.DepartmentManagement
 {
     /// <summary>
@@ -22,7 +25,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.Components.DepartmentManagement
             : base(departmentID, session)
         {
             string sMsg = String.Format(
-                "Department.ctor - ID={0}", OID.ToString(departmentID));
+                "Department.ctor - ID={0}", Converters.OID.ToString(departmentID));
             TraceSources.Main.Instance.TraceInformation(sMsg);
         }
         /// <summary>
@@ -214,7 +217,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.Components.DepartmentManagement
         }
         public DS.OID LinkedUserInboxFolder
         {
-            get { return _Session.MessagingManager.GetSpecialMessagingFolder(LinkedUser, ApplicationServer.Messaging.SpecialMessagingFolder.ForExaminationOnDesk); }
+            get { return _Session.MessagingManager.GetSpecialMessagingFolder(LinkedUser, ApplicationServer.Messaging.SpecialMessagingFolder.Inbox); }
         }
         /// <summary>
         /// Reads the same tag and resource as IncomingToDepartment.
@@ -391,7 +394,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.Components.DepartmentManagement
         {
             DS.OID result = this.GetFolderIDsFromUniqueNames(folderUniqueName)[0];
             // Both empty and Unspecified results count as not found.
-            if (OID.IsEmptyOrUnspecified(result))
+            if (Converters.OID.IsEmptyOrUnspecified(result))
             {
                 throw new KeyNotFoundException();
             }
@@ -441,9 +444,9 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.Components.DepartmentManagement
                 restrictionProperties[0] = ApplicationServer.AccessControl.Schema.PropertyTags.UserContainer;
 
                 List<IRestrictionHelper> list = new List<IRestrictionHelper>();
-                list.Add(new PropertyRestrictionHelper(ApplicationServer.ObjectDataManagment.Schema.PropertyTags.ObjectCategoryOID, Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Employee.Category.OID, DS.TRelOp.relEQ));
-                list.Add(new PropertyRestrictionHelper(Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Employee.Attributes.Department.Tag, ID, DS.TRelOp.relEQ));
-                return _ObjectDataManagement.GetChildren(restrictionObjects, restrictionProperties, new TableRestrictionHelper(DS.TTableRestrictionAction.taAND, list.ToArray()).GetTableRestriction());
+                list.Add(new PropertyRestrictionHelper(ApplicationServer.ObjectDataManagment.Schema.PropertyTags.ObjectCategoryOID, Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Employee.Category.OID, Converters.PropertyTag.RELOP_EQ));
+                list.Add(new PropertyRestrictionHelper(Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Employee.Attributes.Department.Tag, ID, Converters.PropertyTag.RELOP_EQ));
+                return _ObjectDataManagement.GetChildren(restrictionObjects, restrictionProperties, new TableRestrictionHelper(Converters.PropertyTag.RES_AND, list.ToArray()).GetTableRestriction());
             }
         }
 

@@ -12,6 +12,8 @@ using Dravodor.JalmeZo.ExternalModules.EDMS.Interfaces;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
 using Dravodor.TemplateLibrary;
 using System;
+using OID = DS.OID;
+using Converters = Dravodor.JalmeZo.ApplicationServer.Converters;
 namespace Dravodor.JalmeZo.ExternalModules.EDMS.Components.DepartmentManagement
 {
     /// <summary>
@@ -29,7 +31,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.Components.DepartmentManagement
         private DepartmentsCache(ISession session, ApplicationServer.Utilities.TagSet monitoredTags)
             : base(session, monitoredTags, "DepartmentsCache", TraceSources.Main.Instance)
         {
-            _TraceInfo("ctor for session: USID={0}", OID.ToString(session.USID));
+            _TraceInfo("ctor for session: USID={0}", Converters.OID.ToString(session.USID));
         }
         protected override bool _RaiseOldOnEvent
         {
@@ -77,15 +79,14 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.Components.DepartmentManagement
                 AttributeDescription[] separators =
                     session.ObjectDataManager.CategoriesManager.GetCategoriesAttributeDescriptions(
                     _MONITORED_BASE_DEPARTMENT_CATEGORIES,
-                    AttributeDescription.Fields.PropertyId |
-                    AttributeDescription.Fields.Type);
+                    AttributeDescription.Fields.Tag);
 
                 if (separators != null)
                 {
                     foreach (AttributeDescription attributeDescription in separators)
                     {
                         if ((attributeDescription != null)
-                            && DS.TPropertyTagExtensions.IsContainerTag(attributeDescription.Tag))
+                            && DS.TPropertyTagTypeExtensions.IsContainerTag(attributeDescription.Tag))
                         {
                             monitoredTags.Add(attributeDescription.Tag);
                         }
@@ -115,7 +116,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.Components.DepartmentManagement
         }
         protected void _ProcessDepartmentModified(DS.OID objectID)
         {
-            var message = string.Format("DepartmentsCache.Department modified and will be removed from cache:department ID={0}", OID.ToString(objectID));
+            var message = string.Format("DepartmentsCache.Department modified and will be removed from cache:department ID={0}", Converters.OID.ToString(objectID));
             TraceSources.Main.Instance.TraceInformation(message);
             _RemoveObjectFromCache(objectID);
         }
@@ -123,7 +124,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.Components.DepartmentManagement
         {
             // Eviction happens only when the changed object's category equals the Department
             // category exactly, and at least one changed tag is monitored.
-            if (serverEvent.Info.Discriminator == DS.Events.EventTypeEnum.eteObjectModified)
+            if (serverEvent.Info.Discriminator == DS.Events.EventTypeEnum.eObjectModified)
             {
                 DS.Events.ObjectModified info = serverEvent.Info.GetaObjectModified();
                 // ObjectCategory can be null if object was physically deleted
@@ -143,7 +144,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.Components.DepartmentManagement
                 }
             }
             // A child copied into a monitored container of a department evicts that department.
-            if (serverEvent.Info.Discriminator == DS.Events.EventTypeEnum.eteChildRefCopied)
+            if (serverEvent.Info.Discriminator == DS.Events.EventTypeEnum.eChildRefCopied)
             {// технолог или орг.структура добавлен в существующий отдел или копируется
                 DS.Events.ChildRefCopied info = serverEvent.Info.GetaChildRefCopied();
                 if (info.DestinationParentObjectCategory.Discriminator &&
@@ -157,7 +158,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.Components.DepartmentManagement
                 }
             }
             // A child removed from a monitored container of a department evicts that department.
-            if (serverEvent.Info.Discriminator == DS.Events.EventTypeEnum.eteChildRefDeleted)
+            if (serverEvent.Info.Discriminator == DS.Events.EventTypeEnum.eChildRefDeleted)
             {//технолог или орг.структура удален в существующий отдел или 
                 //если удален отдел то он будет в кеше, а не в дочерних 
                 DS.Events.ChildRefDeleted info = serverEvent.Info.GetaChildRefDeleted();

@@ -1,5 +1,4 @@
 using System;
-using DS = Dravodor.JalmeZo.ApplicationServer.DomainSpecific;
 
 namespace Dravodor.JalmeZo.ExternalModules.EDMS.Components.DepartmentManagement
 {

@@ -29,11 +29,11 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.Components.DepartmentManagement
 			ACL acl = _Session.ObjectDataManager.AccessControlManager.GetACL(_Folder, Objects.ActorsDictionaryOID);
 
 			// Already allowed means nothing is written, so repeated calls are cheap.
-			if (acl.DeleteChildren == PermissionState.Allow)
+			if (acl.DeleteChildren == PermissionState.Allowed)
 				return;
 
 			ACL newAcl = new ACL();
-			newAcl.DeleteChildren = PermissionState.Allow;
+			newAcl.DeleteChildren = PermissionState.Allowed;
 			// Only the DeleteChildren field is written; other fields of the new ACL are not
 			// applied.
 			_Session.ObjectDataManager.AccessControlManager.SetACL(_Folder, Objects.ActorsDictionaryOID, newAcl, ACL.Fields.DeleteChildren);

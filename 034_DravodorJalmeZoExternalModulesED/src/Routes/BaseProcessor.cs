@@ -65,7 +65,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.Components.Routes
 						categories.Add(categoryOID);
 					}
 
-				bool[] flags = evContext.Session.CategoryManager.IsOrInheritedFrom(obs.ToArray(), categories.ToArray());
+				bool[] flags = evContext.Session.ObjectDataManager.CategoriesManager.IsOrInheritedFrom(obs.ToArray(), categories.ToArray());
 
 				List<DS.OID> resultsObs = new List<DS.OID>();
 				for (int i = 0; i < pointsOIDs2.Count; i++)
@@ -98,7 +98,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.Components.Routes
 
 					for (int j = 0; j < obs.Length; j++)
 						obs[j] = points[i].CategoryOID;
-					bool[] flags = evContext.Session.CategoryManager.IsOrInheritedFrom(obs, categoryOID);
+					bool[] flags = evContext.Session.ObjectDataManager.CategoriesManager.IsOrInheritedFrom(obs, categoryOID);
 
 					for (int j = 0; j < flags.Length; j++)
 						if (flags[j])

@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using DS;
+using OID = DS.OID;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl;
 using Dravodor.JalmeZo.ApplicationServer.Converters;

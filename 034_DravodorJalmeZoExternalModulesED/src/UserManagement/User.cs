@@ -4,6 +4,7 @@ using System.Linq;
 using DS;
 using Dravodor.JalmeZo.ApplicationServer;
 
+using OID = DS.OID;
 namespace Dravodor.JalmeZo.ExternalModules.EDMS.Components.UserManagement
 {
   public class User : ObjectWithOIDPropertiesCache, Interfaces.IUser, IDisposable, IDiscardable
@@ -168,7 +169,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.Components.UserManagement
       {
         var ret = ApplicationServer.Converters.OID.Unspecified;
         try { ret = _GetSpecificObjectID(Schema.PropertyTags.User_TaskSubsystem.TaskInbox); }
-        catch (KeyNotFoundException) { ret = _GetMessagingFolder(ApplicationServer.Messaging.SpecialMessagingFolder.TaskInbox); }
+        catch (KeyNotFoundException) { ret = _GetMessagingFolder(ApplicationServer.Messaging.SpecialMessagingFolder.Inbox); }
         return ret;
       }
     }
@@ -178,7 +179,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.Components.UserManagement
       {
         var ret = ApplicationServer.Converters.OID.Unspecified;
         try { ret = _GetSpecificObjectID(Schema.PropertyTags.User_TaskSubsystem.TaskInboxFinished); }
-        catch (KeyNotFoundException) { ret = _GetMessagingFolder(ApplicationServer.Messaging.SpecialMessagingFolder.ArchiveInbox); }
+        catch (KeyNotFoundException) { ret = _GetMessagingFolder(ApplicationServer.Messaging.SpecialMessagingFolder.SentMessages); }
         return ret;
       }
     }
@@ -188,7 +189,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.Components.UserManagement
       {
         var ret = ApplicationServer.Converters.OID.Unspecified;
         try { ret = _GetSpecificObjectID(Schema.PropertyTags.User_TaskSubsystem.TaskOutBox); }
-        catch (KeyNotFoundException) { ret = _GetMessagingFolder(ApplicationServer.Messaging.SpecialMessagingFolder.TaskOutBox); }
+        catch (KeyNotFoundException) { ret = _GetMessagingFolder(ApplicationServer.Messaging.SpecialMessagingFolder.Outbox); }
         return ret;
       }
     }
@@ -202,7 +203,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.Components.UserManagement
       {
         var ret = ApplicationServer.Converters.OID.Unspecified;
         try { ret = _GetSpecificObjectID(Schema.PropertyTags.User_TaskSubsystem.TaskOutBoxFinished); }
-        catch (KeyNotFoundException) { ret = _GetMessagingFolder(ApplicationServer.Messaging.SpecialMessagingFolder.ArchiveInbox); }
+        catch (KeyNotFoundException) { ret = _GetMessagingFolder(ApplicationServer.Messaging.SpecialMessagingFolder.SentMessages); }
         return ret;
       }
     }
@@ -384,19 +385,19 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.Components.UserManagement
 				return new DS.OID[0];
 
 			OID employeeID;
-			if (hProps[0].Value.Discriminator != PropertyValue.PropertyValueType.Unspecified)
+			if (hProps[0].Value.Discriminator != DS.ptError.ConstVal)
 				employeeID = hProps[0].Value.GetoidVal();
 			else
 				return new DS.OID[0];
 			
 			OID userEntryPoint;
-			if (hProps[1].Value.Discriminator != PropertyValue.PropertyValueType.Unspecified)
+			if (hProps[1].Value.Discriminator != DS.ptError.ConstVal)
 				userEntryPoint = hProps[1].Value.GetoidVal();
 			else
 				return new DS.OID[0];
 
       var departmentID = ApplicationServer.Converters.OID.Unspecified;
-      if (hProps[2].Value.Discriminator != PropertyValue.PropertyValueType.Unspecified)
+      if (hProps[2].Value.Discriminator != DS.ptError.ConstVal)
 				departmentID = hProps[2].Value.GetoidVal();
 
 			OID[] parserParent = null;
@@ -422,7 +423,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.Components.UserManagement
 				notificationFoldersTAGs[i] = BusinessLogic.Schema.EmployeeTemplate.Attributes.NotificationFolders.Tag;
 
 
-			var employeePointerFolderID = Session.ObjectDataManager.GetChildren(parserParent, notificationFoldersTAGs);
+			var employeePointerFolderID = Session.ObjectDataManager.GetChildren(parserParent, notificationFoldersTAGs, new DS.TableRestriction());
 
 			if (employeePointerFolderID.Length == 0)
 				return new DS.OID[0];
@@ -447,7 +448,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.Components.UserManagement
 			// code relies on notificationFolders lining up by index with employeePointerFolderID.
 			for (int index = 0; index < notificationFolders.Length; index++)
 			{
-				if (notificationFolders[index][0].Value.Discriminator != PropertyValue.PropertyValueType.Unspecified)
+				if (notificationFolders[index][0].Value.Discriminator != DS.ptError.ConstVal)
 				{
 					if(availableFolderGroups == null)
 						availableFolderGroups = new List<string>();
@@ -479,7 +480,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.Components.UserManagement
 			// change the result.
 			for(int i = 0; i < userFolders.Length; i++)
 			{
-				if (userFolders[i] != null && userFolders[i][0].Value.Discriminator != PropertyValue.PropertyValueType.Unspecified &&
+				if (userFolders[i] != null && userFolders[i][0].Value.Discriminator != DS.ptError.ConstVal &&
 									 availableFolderGroups.Contains(userFolders[i][0].Value.GetwstrVal()))
 				{
 					templateFolderIDs.Add(userFolderID[i]);
@@ -501,9 +502,9 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.Components.UserManagement
         _MessagingFolders = new Dictionary<ApplicationServer.Messaging.SpecialMessagingFolder, OID>();
         var arrayReq = new[]
         {
-          ApplicationServer.Messaging.SpecialMessagingFolder.TaskInbox,
-          ApplicationServer.Messaging.SpecialMessagingFolder.TaskOutBox,
-          ApplicationServer.Messaging.SpecialMessagingFolder.ArchiveInbox,
+          ApplicationServer.Messaging.SpecialMessagingFolder.Inbox,
+          ApplicationServer.Messaging.SpecialMessagingFolder.Outbox,
+          ApplicationServer.Messaging.SpecialMessagingFolder.SentMessages,
         };
         var arrayRet = _Session.MessagingManager.GetSpecialMessagingFolders(_ObjectID, arrayReq);
         for (int i = 0; i < arrayReq.Length; i++)

@@ -13,13 +13,14 @@ using Dravodor.JalmeZo.ApplicationServer.Utilities;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Interfaces;
 using Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Schema;
-using Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Schema.Utilities;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
-using Dravodor.JalmeZo.ExternalModules.EDMS.TaskManagement.Schema;
 using Dravodor.TemplateLibrary;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 
+using OID = DS.OID;
+using Converters = Dravodor.JalmeZo.ApplicationServer.Converters;
+using Employee = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Employee;
 namespace Dravodor.JalmeZo.ExternalModules.EDMS.Components.UserManagement
 {
     /// <summary>
@@ -36,7 +37,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.Components.UserManagement
         private UsersCache(ISession session, TagSet monitoredTags)
             : base(session, monitoredTags, "UsersCache", TraceSources.Main.Instance)
         {
-            _TraceInfo("ctor for session: USID={0}", OID.ToString(session.USID));
+            _TraceInfo("ctor for session: USID={0}", Converters.OID.ToString(session.USID));
         }
 
         /// <summary>
@@ -92,7 +93,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.Components.UserManagement
                 };
                 // Only container attributes of the subsystem categories are monitored, so a change
                 // inside any of these sub-structures drops the cached user.
-                AttributeDescription[] subsystemsAttrs = categoriesManager.GetCategoriesAttributeDescriptions(subsystemCategories, AttributeDescription.Fields.PublishState | AttributeDescription.Fields.DirectStableTag);
+                AttributeDescription[] subsystemsAttrs = categoriesManager.GetCategoriesAttributeDescriptions(subsystemCategories, AttributeDescription.Fields.Tag);
                 if (subsystemsAttrs != null)
                 {
                     foreach (AttributeDescription attr in subsystemsAttrs)
@@ -127,14 +128,14 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.Components.UserManagement
         /// Refuses to cache an object that is not in the employee category; the check runs before
         /// the User is built.
         /// </summary>
-        protected override Object _CreateNewObject(OID objectID)
+        protected override object _CreateNewObject(DS.OID objectID)
         {
             User.CheckEmployeeCategory(objectID, _Session);
             return new User(objectID, _Session);
         }
 
 
-        public IUser GetUser(OID userID)
+        public IUser GetUser(DS.OID userID)
         {
             return (IUser)this.GetObject(userID);
         }
@@ -143,9 +144,9 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.Components.UserManagement
         /// Invalidation only removes the entry; the next GetUser reloads it lazily through
         /// _CreateNewObject.
         /// </summary>
-        protected void _ProcessUserModified(OID userID, String description)
+        protected void _ProcessUserModified(DS.OID userID, string description)
         {
-            _TraceInfo("User modified and will be removed from cache:user ID={0} - {1}", OID.ToString(userID), description);
+            _TraceInfo("User modified and will be removed from cache:user ID={0} - {1}", Converters.OID.ToString(userID), description);
             _RemoveObjectFromCache(userID);
         }
 

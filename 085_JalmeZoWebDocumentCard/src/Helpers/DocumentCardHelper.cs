@@ -380,8 +380,8 @@ namespace JalmeZo.Web.DocumentCard.Helpers
 
         /// <summary>
         /// Sorts partial infos into top, center and bottom lists. Lite-view infos are kept out of
-        /// these lists and collected only in LiteViewPartials. Positions other than the three
-        /// listed are ignored.
+        /// these lists and collected only in LiteViewPartials. Before/TopLeft/TopRight go with
+        /// top, Right with center.
         /// </summary>
         private void                                                                                     _InitializeAdditionalPartials()
         {
@@ -398,9 +398,13 @@ namespace JalmeZo.Web.DocumentCard.Helpers
                 switch (partialInfo.Position)
                 {
                     case PositionEnum.Top:
+                    case PositionEnum.Before:
+                    case PositionEnum.TopLeft:
+                    case PositionEnum.TopRight:
                         topPartials[partialInfo] = null;
                         break;
                     case PositionEnum.Center:
+                    case PositionEnum.Right:
                         centerPartials[partialInfo] = null;
                         break;
                     case PositionEnum.Bottom:

@@ -28,6 +28,8 @@ namespace JalmeZo.Web.Models
         /// <summary>
         /// Object will be in edit mode only without lock object (without possibility to discard changes or save)
         /// </summary>
-        EditOnlyWithoutLockObject
+        EditOnlyWithoutLockObject,
+        SelectMode,
+        MultiSelectMode
     }
 }

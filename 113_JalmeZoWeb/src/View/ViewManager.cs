@@ -135,9 +135,13 @@ namespace JalmeZo.Web.View
       switch (position)
       {
         case PositionEnum.Top:
+        case PositionEnum.Before:
+        case PositionEnum.TopLeft:
+        case PositionEnum.TopRight:
           _TopActions.Add(renderFormInfo);
           break;
         case PositionEnum.Center:
+        case PositionEnum.Right:
           _MiddleActions.Add(renderFormInfo);
           break;
         case PositionEnum.Bottom:
@@ -151,9 +155,13 @@ namespace JalmeZo.Web.View
       switch (formInfoHolder.Position)
       {
         case PositionEnum.Top:
+        case PositionEnum.Before:
+        case PositionEnum.TopLeft:
+        case PositionEnum.TopRight:
           _TopForms.Add(renderFormInfo);
           break;
         case PositionEnum.Center:
+        case PositionEnum.Right:
           _MiddleForms.Add(renderFormInfo);
           break;
         case PositionEnum.Bottom:

@@ -6,22 +6,17 @@ using System.Threading.Tasks;
 
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
-using Dravodor.JalmeZo.ApplicationServer.Tasks;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
-using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Documents;
-using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Resolution;
-using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Routes.Execution;
-using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Routes.Examination;
-using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.TaskReporting;
-using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.TaskResults;
-using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Tasks;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Interfaces;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Components.UserManagement;
 
 using Dravodor.TemplateLibrary;
+using OID = DS.OID;
+using Converters = Dravodor.JalmeZo.ApplicationServer.Converters;
+using String = System.String;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 namespace Dravodor.JalmeZo.ExternalModules.EDMS.Components.Routes.AllPoints
 {
     public class RouteProcessor
@@ -44,7 +39,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.Components.Routes.AllPoints
 
                     string sFormat = string.Empty;
                     string resultDisplayNameName = string.Empty;
-                    Dictionary<DS.OID, DS.OID> autors = new Dictionary<DS.OID, DS.OID>(OID.EqualityComparer.Instance);
+                    Dictionary<DS.OID, DS.OID> autors = new Dictionary<DS.OID, DS.OID>(Converters.OID.EqualityComparer.Instance);
                     bool prepare = false;
                     bool isHasResolution = false;
                     DS.OID resolver = new DS.OID();
@@ -123,11 +118,11 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.Components.Routes.AllPoints
                                     // The WithPrepare pattern takes two arguments, the executor's
                                     // name then the author's name. The plain pattern takes only
                                     // the executor's name.
-                                    resultDisplayNameName = String.Format(sFormat, executorUser.Name, authorUser.Name);
+                                    resultDisplayNameName = String.Format(sFormat, executorUser.GetInfo(UserInfoFields.Name).Name, authorUser.GetInfo(UserInfoFields.Name).Name);
                                 }
                                 else
                                 {
-                                    resultDisplayNameName = String.Format(sFormat, executorUser.Name);
+                                    resultDisplayNameName = String.Format(sFormat, executorUser.GetInfo(UserInfoFields.Name).Name);
                                 }
 
                                 break;
@@ -144,7 +139,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.Components.Routes.AllPoints
                     }
 
                     // эмуляция множества - != таски могут сы одного и того же типа
-                    Dictionary<DS.OID, DS.OID> taskTypes = new Dictionary<DS.OID, DS.OID>(OID.EqualityComparer.Instance);
+                    Dictionary<DS.OID, DS.OID> taskTypes = new Dictionary<DS.OID, DS.OID>(Converters.OID.EqualityComparer.Instance);
                     DS.OID taskType = new DS.OID();
                     for (int i = 0; i < routeElements.Length; i++)
                     {
@@ -182,7 +177,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.Components.Routes.AllPoints
                     String[] strings = session.ObjectDataManager.GetObjectDisplayNames(keys);
                     if (prepare)
                     {
-                        string authorName = users.GetUser(author).Name;
+                        string authorName = users.GetUser(author).GetInfo(UserInfoFields.Name).Name;
                         // Only the first display name is used. Which author that is depends on
                         // dictionary order, so with several distinct authors the choice is not
                         // tied to point order.

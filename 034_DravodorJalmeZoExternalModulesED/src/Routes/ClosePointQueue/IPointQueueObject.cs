@@ -1,5 +1,4 @@
 using Dravodor.TemplateLibrary.Queue;
-using DS = Dravodor.JalmeZo.ApplicationServer.DomainSpecific;
 
 namespace Dravodor.JalmeZo.ExternalModules.EDMS.Components.Routes.ClosePointQueue
 {

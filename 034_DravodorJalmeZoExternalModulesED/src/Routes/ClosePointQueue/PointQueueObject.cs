@@ -5,6 +5,7 @@ using Dravodor.JalmeZo.ApplicationServer.AccessControl;
 using Dravodor.JalmeZo.ApplicationServer.Events;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using DS;
+using OID = DS.OID;
 
 namespace Dravodor.JalmeZo.ExternalModules.EDMS.Components.Routes.ClosePointQueue
 {

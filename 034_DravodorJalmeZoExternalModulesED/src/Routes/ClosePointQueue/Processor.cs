@@ -6,6 +6,7 @@ using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes;
 using DS;
 using Dravodor.JalmeZo.ApplicationServer.ExternalModules;
 
+using OID = DS.OID;
 namespace Dravodor.JalmeZo.ExternalModules.EDMS.Components.Routes.ClosePointQueue
 {
     /// <summary>

@@ -121,7 +121,7 @@ namespace JalmeZo.Web.ObjectForm.Views.Buttons {
             #line 25 "..\..\Views\Buttons\_EditButton.cshtml"
   
   // Если режим формы "Просмотр", "Выборка", "Выборка множественная"
-  if (Model.EditMode == EditMode.ViewMode || Model.EditMode == EditMode.SelectMode || Model.EditMode == EditMode.MultiSelectMode)
+  if (Model.EditMode == EditMode.ViewOnly || Model.EditMode == EditMode.SelectMode || Model.EditMode == EditMode.MultiSelectMode)
 	return;
 
 	var prefix = Model.Prefix;
@@ -130,7 +130,7 @@ namespace JalmeZo.Web.ObjectForm.Views.Buttons {
 	var buttonBeginEditID = prefix + "button-beginEdit";
 	var buttonEndEditID = prefix + "button-endEdit";
 	var hiddenID = prefix + "hidden";
-	var withoutLockObjectEnable = Model.EditMode == EditMode.EditMode || Model.EditMode == EditMode.FindMode;
+	var withoutLockObjectEnable = Model.EditMode == EditMode.EditOnly || Model.EditMode == EditMode.EditOnlyWithoutLockObject;
 	
 	if ((Model.IsNew && Model.EditMode != EditMode.MultiSelectMode) || withoutLockObjectEnable)
 	{
@@ -337,7 +337,7 @@ WriteLiteral("\',\r\n\t\t\tWithoutLockObject : ");
 
             
             #line 74 "..\..\Views\Buttons\_EditButton.cshtml"
-                          Write((Model.EditMode == EditMode.FindMode).ToJSBoolean());
+                          Write((Model.EditMode == EditMode.EditOnlyWithoutLockObject).ToJSBoolean());
 
             
             #line default

@@ -16,6 +16,10 @@ namespace JalmeZo.Web.Modules.Forms
         /// <summary>
         /// Bottom
         /// </summary>
-        Bottom
+        Bottom,
+        Before,
+        Right,
+        TopLeft,
+        TopRight
     }
 }
