@@ -10,7 +10,7 @@ namespace CallaTia {
   /// </summary>
   [RepositoryIDAttribute("IDL:CallaTia/IDocumentTemplate:1.0")]
   [InterfaceTypeAttribute(IdlTypeInterface.ConcreteInterface)]
-  public interface IDocumentTemplate : IStorable, INameable, FD.XInterface, IIdlEntity {
+  public interface IDocumentTemplate : DS.IStorable, INameable, FD.XInterface, IIdlEntity {
     /// <summary>
     /// Unlike the other string members in this file, this property is marked WideChar(false), so it
     /// travels as a narrow IDL string rather than a wide one. Switching it to WideChar(true)

@@ -169,7 +169,7 @@ namespace CallaTia.IDocument_package {
 	[global::System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Auto)]
 	[IdlUnionAttribute()]
 	[RepositoryIDAttribute("IDL:CallaTia/IDocument/TFieldValue:1.0")]
-	public struct TFieldValue : ISerializable, IIdlEntity {
+	public struct TFieldValue : global::System.Runtime.Serialization.ISerializable, IIdlEntity {
 		private bool m_initalized;
 		private TFieldValueType m_discriminator;
 		private PropertyValue m_SimpleValue;
@@ -393,7 +393,7 @@ namespace CallaTia {
 
 	[InterfaceTypeAttribute((Ch.Rennolix.Iiop.Idl.IdlTypeInterface)(0))]
 	[RepositoryIDAttribute("IDL:CallaTia/IAttachedFile:1.0")]
-	public interface IAttachedFile : CallaTia.IStorable, FD.XInterface, IIdlEntity {
+	public interface IAttachedFile : DS.IStorable, FD.XInterface, IIdlEntity {
 		[WideCharAttribute(true)]
 		[FromIdlNameAttribute("DisplayName")]
 		[StringValueAttribute()]
@@ -511,7 +511,7 @@ namespace CallaTia {
 
 	[InterfaceTypeAttribute((Ch.Rennolix.Iiop.Idl.IdlTypeInterface)(0))]
 	[RepositoryIDAttribute("IDL:CallaTia/IDocument:1.0")]
-	public interface IDocument : CallaTia.IStorable, FD.XInterface, IIdlEntity {
+	public interface IDocument : DS.IStorable, FD.XInterface, IIdlEntity {
 		/// <summary>
 		/// Named _GetType so it does not hide object.GetType. FromIdlName keeps the remote
 		/// operation name "GetType".

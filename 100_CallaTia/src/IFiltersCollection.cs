@@ -14,10 +14,10 @@ namespace CallaTia {
     /// and DeleteFilter.
     /// </summary>
     [FromIdlNameAttribute("CreateFilter")]
-    CallaTia.IFilter CreateFilter();
+    DS.IFilter CreateFilter();
     
     [FromIdlNameAttribute("OpenFilter")]
-    CallaTia.IFilter OpenFilter([WideCharAttribute(true)] [StringValueAttribute()] string LocationString);
+    DS.IFilter OpenFilter([WideCharAttribute(true)] [StringValueAttribute()] string LocationString);
     
     [FromIdlNameAttribute("DeleteFilter")]
     void DeleteFilter([WideCharAttribute(true)] [StringValueAttribute()] string LocationString);

@@ -8,7 +8,7 @@ namespace CallaTia {
   /// <summary>Interface mapping for IDL interface 'IUserSettings'.</summary>
   [RepositoryIDAttribute("IDL:CallaTia/IUserSettings:1.0")]
   [InterfaceTypeAttribute(IdlTypeInterface.normal_interface)]
-  public interface IUserSettings : CallaTia.IStorable {
+  public interface IUserSettings : DS.IStorable {
     
     /// <summary>
     /// Read-write location string for the public root. OpenPublicFoldersRoot opens that folder

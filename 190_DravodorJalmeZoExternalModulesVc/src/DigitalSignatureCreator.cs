@@ -1,13 +1,14 @@
 using Dravodor.JalmeZo.ApplicationServer;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DigitalSignature.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.DigitalSignature.Schema;
 using System.Collections.Generic;
-using DS = Dravodor.JalmeZo.ApplicationServer.DataStructures;
 
 namespace Dravodor.JalmeZo.ExternalModules.Vchasno
 {
+    using DigitalSignature = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DigitalSignature.Schema.DigitalSignature;
+    using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
     /// <summary>
     /// Класс для создания цифровой подписи
     /// </summary>

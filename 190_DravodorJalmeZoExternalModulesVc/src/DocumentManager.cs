@@ -1,17 +1,15 @@
 using System;
+using DS;
 using System.Net.Http;
 using System.Net;
 using System.Text;
 
 using Dravodor.JalmeZo.ApplicationServer;
-using Dravodor.JalmeZo.ApplicationServer.DataStructures;
 using Dravodor.JalmeZo.ExternalModules.Vchasno.Interfaces;
-using FD = Dravodor.JalmeZo.ApplicationServer.UserSession;
-using DS = Dravodor.JalmeZo.ApplicationServer.DataStructures;
 using Dravodor.JalmeZo.ExternalModules.Vchasno.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.TemplateLibrary;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 
 namespace Dravodor.JalmeZo.ExternalModules.Vchasno
 {
@@ -38,7 +36,7 @@ namespace Dravodor.JalmeZo.ExternalModules.Vchasno
             IWebRequestFactory webReqFactoryForSendAndDownload, Department.IDepartmentFactory departmentFactory)
         {
             _AdminSession = adminSession;
-            _UserSession = userSession;
+            _UserSession = (Dravodor.JalmeZo.ApplicationServer.ISession)userSession;
 
             _WebReqFactoryForSendAndDownload = webReqFactoryForSendAndDownload;
 

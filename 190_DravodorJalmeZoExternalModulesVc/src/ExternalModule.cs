@@ -4,7 +4,6 @@ namespace Dravodor.JalmeZo.ExternalModules.Vchasno
   using System.Threading;
   using Dravodor.JalmeZo.ApplicationServer;
   using Dravodor.JalmeZo.ApplicationServer.ExternalModules.Implementation;
-  using FD = Dravodor.JalmeZo.ApplicationServer.Interfaces;
 
   /// <summary>Класс-реализация внешнего модуля сервера "Вчасно".</summary>
   public class ExternalModule : ExternalModuleBase

@@ -23,7 +23,6 @@ namespace Dravodor.JalmeZo.ExternalModules.Vchasno
   using Dravodor.JalmeZo.ExternalModules.Vchasno.Versioning;
   using Dravodor.JalmeZo.ExternalModules.Vchasno.Queue.DeliveryFail;
   using Dravodor.TemplateLibrary.Queue;
-  using FD = Dravodor.JalmeZo.ApplicationServer.Interfaces;
   using ISession = ApplicationServer.ISession;
   using Interfaces;
 

@@ -1,6 +1,7 @@
 namespace Dravodor.JalmeZo.ExternalModules.Vchasno
 {
   using System;
+  using DS;
   using System.Collections.Generic;
   using System.IO;
   using Dravodor.JalmeZo.ApplicationServer;
@@ -9,7 +10,6 @@ namespace Dravodor.JalmeZo.ExternalModules.Vchasno
   using Dravodor.TemplateLibrary.IO;
   using Dravodor.JalmeZo.ExternalModules.DigitalSignature.Import.Sign;
   using Dravodor.JalmeZo.ExternalModules.DigitalSignature.Components.Multi;
-  using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces.DataStructs;
 
   /// <summary>
   /// Downloads the document's signature archive and adds, as new signature records on the file,
@@ -156,7 +156,7 @@ namespace Dravodor.JalmeZo.ExternalModules.Vchasno
         return true;
 
       var sig = new SplitMultiSignatures();
-      sig.Load(signBody, UserSignerReaderMode.TAKE_FIRST_SIGNATURE);
+      sig.Load(signBody, UserSignerReaderMode.Person);
       var digests = sig.GetDigests();
 
       // An unparseable stored signature is traced with the document, file and record IDs plus its
@@ -169,7 +169,7 @@ namespace Dravodor.JalmeZo.ExternalModules.Vchasno
       var digest1 = digests[0];
 
       var sigOther = new SplitMultiSignatures();
-      sigOther.Load(signBodyOther, UserSignerReaderMode.TAKE_FIRST_SIGNATURE);
+      sigOther.Load(signBodyOther, UserSignerReaderMode.Person);
       var digestsOther = sigOther.GetDigests();
       if (digestsOther == null || digestsOther.Length == 0)
       {

@@ -1,12 +1,9 @@
 using System;
-using FD = Dravodor.JalmeZo.ApplicationServer.Managment.TaskManager;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.Managment.TaskManager;
 using Dravodor.JalmeZo.ExternalModules.Vchasno.Schema;
 using Dravodor.JalmeZo.ExternalModules.Vchasno.Tasks;
 using Dravodor.JalmeZo.ExternalModules.Vchasno.Department;
-using Creation = Dravodor.JalmeZo.ApplicationServer.Interfaces.Creation;
-using Access = Dravodor.JalmeZo.ApplicationServer.Interfaces.Access;
 using Dravodor.TemplateLibrary;
 
 namespace Dravodor.JalmeZo.ExternalModules.Vchasno
@@ -49,7 +46,7 @@ namespace Dravodor.JalmeZo.ExternalModules.Vchasno
             }
 
             // Any OID other than the two known task IDs is rejected.
-            throw new FD.TaskNotSupportedException(taskOID);
+            throw new TaskNotSupportedException(taskOID);
         }
         #endregion
     }

@@ -1,21 +1,18 @@
-using FD = Dravodor.JalmeZo.ApplicationServer.ExternalModules;
-using DS = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
-using Bag = Dravodor.JalmeZo.ApplicationServer.ExternalModules.Bag;
 using MSchema = Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Dravodor.TemplateLibrary;
-using Dravodor.JalmeZo.ApplicationServer.Messaging.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Dravodor.JalmeZo.VelveLin.FMSchema;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.VelveLin.Address.Converters;
 
 
 using System;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using System.Collections.Generic;
 using Dravodor.GalviNor.Provider;
+using FPKProcessor = Dravodor.GalviNor.Provider.FPKProcessor;
 
 namespace Dravodor.JalmeZo.VelveLin
 {
@@ -79,8 +76,8 @@ namespace Dravodor.JalmeZo.VelveLin
 				parentOID,
 				ObjectWithAddresses.AddressHierarchyTag,
 				new DS.ObjectProperty[] { 
-					ObjectPropertyBuilder.Create( string.IsNullOrEmpty(displayName)? string.Empty : displayName, DS.Schema.PropertyTags.DisplayName ),
-					ObjectPropertyBuilder.Create( FMSchema.Address.Category.OID, DS.Schema.PropertyTags.ObjectCategoryOID ),
+					ObjectPropertyBuilder.Create( string.IsNullOrEmpty(displayName)? string.Empty : displayName, Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags.DisplayName ),
+					ObjectPropertyBuilder.Create( FMSchema.Address.Category.OID, Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags.ObjectCategoryOID ),
 					ObjectPropertyBuilder.Create( addrType, MSchema.Address.PR_ADDR_TYPE ),
 					ObjectPropertyBuilder.Create( address, MSchema.Address.PR_EMAIL_ADDRESS ),
 					ObjectPropertyBuilder.Create( locationString, FMSchema.Address.Attributes.LocationString.Tag ),
@@ -156,7 +153,7 @@ namespace Dravodor.JalmeZo.VelveLin
 				for(int i = 0; i < objKeys.Length; i++)
 				{
 					if(objKeys[i] == null ||
-						objKeys[i][0].Value.Discriminator != DS.ObjectPropertyValue.Discriminators.str)
+						objKeys[i][0].Value.Discriminator != DS.ptString8.ConstVal)
 					{
 						// Objects whose prefix is missing or not a string are dropped from
 						// selectedObjects and get no entry in propValues, yet selectedObjectOIDs
@@ -205,7 +202,7 @@ namespace Dravodor.JalmeZo.VelveLin
 			{
 				if(addFMailPropsVals[i] == null)
 					continue;
-				if(addFMailPropsVals[i][0].Value.Discriminator != DS.ObjectPropertyValue.Discriminators.str)
+				if(addFMailPropsVals[i][0].Value.Discriminator != DS.ptString8.ConstVal)
 					continue;
 				// Only a leading match qualifies, but Replace below rewrites every occurrence. For
 				// example, with oldPrefix "A" and newPrefix "B", the address "A/AB" becomes
@@ -220,7 +217,7 @@ namespace Dravodor.JalmeZo.VelveLin
 				// the stored address records are written, so an exception here leaves earlier
 				// boxes already renamed in the mail system while every stored address keeps its
 				// old value.
-				if(addFMailPropsVals[i][1].Value.Discriminator == DS.ObjectPropertyValue.Discriminators.str)
+				if(addFMailPropsVals[i][1].Value.Discriminator == DS.ptString8.ConstVal)
 					ChangeBoxAddress(addFMailPropsVals[i][1].Value.GetstrVal(), newAddrSrt);
 			}
 			//
@@ -253,7 +250,7 @@ namespace Dravodor.JalmeZo.VelveLin
 				new DS.ObjectProperty[] {
 					ObjectPropertyBuilder.Create(
 						string.IsNullOrEmpty(displayName)? string.Empty : displayName,
-						DS.Schema.PropertyTags.DisplayName),
+						Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags.DisplayName),
 					ObjectPropertyBuilder.Create( address, MSchema.Address.PR_EMAIL_ADDRESS ),
 					ObjectPropertyBuilder.Create( locationString, FMSchema.Address.Attributes.LocationString.Tag ),
 					ObjectPropertyBuilder.Create(boxName, FMSchema.Address.Attributes.BoxName.Tag)
@@ -781,7 +778,7 @@ namespace Dravodor.JalmeZo.VelveLin
 				new DS.OID[] { parentFolderOID },
 				new DS.TPropertyTag[] { MSchema.AddressBookFolder.Attributes.Folders.Tag },
 				new TableRestrictionHelper( 3, new IRestrictionHelper[] {
-					new ContentRestrictionHelper( DS.Categories.Schema.PropertyTags.UniqueName, levelValue, FuzzyLevels.IgnoreCase )} ).GetTableRestriction() );
+					new ContentRestrictionHelper( Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema.PropertyTags.UniqueName, levelValue, FuzzyLevels.IgnoreCase )} ).GetTableRestriction() );
 			// Folder names are matched without regard to case, and the first match is used when
 			// there are duplicates.
 			if ( children == null || children.Length < 1 )

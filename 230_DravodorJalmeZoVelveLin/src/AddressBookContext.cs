@@ -7,7 +7,6 @@ namespace Dravodor.JalmeZo.VelveLin {
 	using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
 	using Types = Dravodor.JalmeZo.ApplicationServer.Messaging.AddressBook;
 	using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
-	using DS = FD;
 
 	using FD;
 	using Dravodor.JalmeZo.ApplicationServer.Implementation;
@@ -200,7 +199,7 @@ namespace Dravodor.JalmeZo.VelveLin {
 						result[j][i].ObjectOID=contactOIDs[i];
 						// Contacts without an email address keep only their OID; type and name
 						// stay unset.
-						if(!String.IsNullOrEmpty(oneOffResult[i][0].Value.GetstrVal()))
+						if(!string.IsNullOrEmpty(oneOffResult[i][0].Value.GetstrVal()))
 						{
 							result[j][i].Address=oneOffResult[i][0].Value.GetstrVal();
 							result[j][i].Type=oneOffResult[i][1].Value.GetstrVal();

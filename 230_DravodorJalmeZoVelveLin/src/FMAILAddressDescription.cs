@@ -1,6 +1,5 @@
 namespace Dravodor.JalmeZo.VelveLin {
 	using Dravodor.JalmeZo.ApplicationServer.Messaging;
-	using DS=FD;
 
 	/// <summary>
 	/// Internal-format address that also carries a box name and a flag that turns off both receipt

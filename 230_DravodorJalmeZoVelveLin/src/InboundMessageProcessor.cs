@@ -1,6 +1,5 @@
 namespace Dravodor.JalmeZo.VelveLin {
 	using System;
-	using DS = FD;
 	using GalviNor.Provider.Converters;
 	using GalviNor.Provider.Messaging;
 	using JalmeZo.ApplicationServer;
@@ -8,7 +7,7 @@ namespace Dravodor.JalmeZo.VelveLin {
 	using Dravodor.JalmeZo.ApplicationServer.Utilities;
 	using Dravodor.JalmeZo.ApplicationServer.Messaging;
 	using JalmeZo.ApplicationServer.Converters;
-	using JalmeZo.ApplicationServer.Converters.Properties;
+	using static JalmeZo.ApplicationServer.Converters.Properties;
 	using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
 	using Dravodor.JalmeZo.ApplicationServer.Messaging.Transport;
 	using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
@@ -42,11 +41,11 @@ namespace Dravodor.JalmeZo.VelveLin {
 		/// Searches Inbox and Drafts for a message whose package id equals fpkId and returns the
 		/// first hit, or null when nothing matches.
 		/// </summary>
-		private DS.OID? _FindGalviNorMessageWithFPKId(String fpkId)
+		private DS.OID? _FindGalviNorMessageWithFPKId(string fpkId)
 		{
 			var session=_Site.Session;
 			var rootMessageFolders=session.MessagingManager.GetSpecialMessagingFolders(SpecialMessagingFolder.Inbox, 
-			                                                                                         SpecialMessagingFolder.DraftsFolder);
+			                                                                                         SpecialMessagingFolder.Drafts);
 			//If we have somewhere to send report on, just look if it is there.
 			var likeExpression=new Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.TableRestrictionHelper(TableOperator.And);
 			likeExpression.Add(new Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.ContentRestrictionHelper(FMSchema.Message.Attributes.FPK_ID.Tag, fpkId, SearchOptions.None));
@@ -90,17 +89,17 @@ namespace Dravodor.JalmeZo.VelveLin {
 						&& index[0]!=null)
 					{
 						AddressDescription userDesc = index[0];
-						if(!String.IsNullOrEmpty(userDesc.Address))
+						if(!string.IsNullOrEmpty(userDesc.Address))
 						{
 							objectProperties.Add(ObjectPropertyBuilder.Create(userDesc.Address, Msgs.Message.PR_RECEIVED_BY_EMAIL_ADDRESS));
 							objectProperties.Add(ObjectPropertyBuilder.Create(userDesc.Address, Msgs.Message.PR_RCVD_REPRESENTING_EMAIL_ADDRESS));
 						}
-						if(!String.IsNullOrEmpty(userDesc.Type))
+						if(!string.IsNullOrEmpty(userDesc.Type))
 						{
 							objectProperties.Add(ObjectPropertyBuilder.Create(userDesc.Type, Msgs.Message.PR_RECEIVED_BY_ADDRTYPE));
 							objectProperties.Add(ObjectPropertyBuilder.Create(userDesc.Type, Msgs.Message.PR_RCVD_REPRESENTING_ADDRTYPE));
 						}
-						if(!String.IsNullOrEmpty(userDesc.Name))
+						if(!string.IsNullOrEmpty(userDesc.Name))
 						{
 							objectProperties.Add(ObjectPropertyBuilder.Create(userDesc.Name, Msgs.Message.PR_RECEIVED_BY_NAME));
 							objectProperties.Add(ObjectPropertyBuilder.Create(userDesc.Name, Msgs.Message.PR_RCVD_REPRESENTING_NAME));
@@ -110,13 +109,13 @@ namespace Dravodor.JalmeZo.VelveLin {
 					}
 				}//Clear reference to Address descriptions array
 
-                var statusTag = default(String);
-				String subject=fpk.Subject;
+                var statusTag = default(string);
+				string subject=fpk.Subject;
 				if(isReport)
 				{
 					// For not-read and undeliverable reports the original sent message is
 					// attached.
-					Boolean isUnreadedReport=(fpk.Type==FPKType.UnreadedReport||fpk.Type==FPKType.UndeliverableReport);
+					Boolean isUnreadedReport=(fpk.Type==FPKType.NonReadReport||fpk.Type==FPKType.NonDeliveryReport);
 					//Do we have mail message, that we sent before?
 					var reportedMessageOID=_FindGalviNorMessageWithFPKId(fpk.ID);
 					if(reportedMessageOID.HasValue)
@@ -138,19 +137,19 @@ namespace Dravodor.JalmeZo.VelveLin {
 					DS.OID reportOID;
 					switch(fpk.Type)
 					{
-						case FPKType.DeliveredReport:
+						case FPKType.DeliveryReport:
 							reportOID=Msgs.DeliveryReport.Category.OID;
 							statusTag=Resource.RTS_Delivered;
 							break;
-						case FPKType.UndeliverableReport:
+						case FPKType.NonDeliveryReport:
 							statusTag=Resource.RTS_Undeliverable;
 							reportOID=Msgs.NondeliveryReport.Category.OID;
 							break;
-						case FPKType.UnreadedReport:
+						case FPKType.NonReadReport:
 							reportOID=Msgs.UnreadReport.Category.OID;
 							statusTag=Resource.RTS_NotRead;
 							break;
-						case FPKType.ReadedReport:
+						case FPKType.ReadReport:
 							reportOID=Msgs.ReadReport.Category.OID;
 							statusTag=Resource.RTS_Read;
 							break;
@@ -210,7 +209,7 @@ namespace Dravodor.JalmeZo.VelveLin {
 					{
 						inboundMessage.SetProperty(
 							ObjectPropertyBuilder.Create(
-								String.Concat(statusTag, ": ", subject), Msgs.Message.PR_SUBJECT)
+								string.Concat(statusTag, ": ", subject), Msgs.Message.PR_SUBJECT)
 							);
 					}
 				}
@@ -218,7 +217,7 @@ namespace Dravodor.JalmeZo.VelveLin {
 				{
 					if(digitalySignedType.HasValue)
 					{
-                        String messageClass = _Session.MessagingManager.MAPIMessaging.GetCategoryMessageClass(digitalySignedType.Value);
+                        string messageClass = _Session.MessagingManager.MAPIMessaging.GetCategoryMessageClass(digitalySignedType.Value);
 						//Add DigitalyOrEncrypted category.
 						ObjectPropertyList list=new ObjectPropertyList();
 						list.Add(
@@ -233,7 +232,7 @@ namespace Dravodor.JalmeZo.VelveLin {
 								1://Encrypted, thus it is trusted.
 								2,//Digital Signed.
 									PropertyTag.FromString("0x40F10003")));
-						if(!String.IsNullOrEmpty(messageClass)) {
+						if(!string.IsNullOrEmpty(messageClass)) {
 							list.Add(ObjectPropertyBuilder.Create(messageClass, Msgs.Message.PR_MESSAGE_CLASS));
 						}
 						inboundMessage.SetProperties(list.ToArray());

@@ -1,7 +1,5 @@
 using Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Transport;
-using FD = Dravodor.JalmeZo.ApplicationServer.Interfaces;
-using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces.ObjectDataManagment;
 using MAS = Dravodor.JalmeZo.ApplicationServer.Messaging;
 
 namespace Dravodor.JalmeZo.VelveLin

@@ -1,15 +1,14 @@
 using System;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using System.Collections.Generic;
 using System.IO;
 using System.Runtime.InteropServices;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
 using Dravodor.JalmeZo.ApplicationServer.Messaging;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Transport;
-using Dravodor.JalmeZo.ApplicationServer.Messaging.Transport.Component;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.VelveLin.GalviNorConfiguration;
@@ -18,7 +17,6 @@ using Dravodor.GalviNor.Provider.Messaging;
 using Dravodor.InternetMail.Mail;
 using Dravodor.TemplateLibrary.IO;
 using FPK = Dravodor.GalviNor.Provider.Messaging.FPK;
-using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces.ObjectDataManagment;
 using MAS = Dravodor.JalmeZo.ApplicationServer.Messaging;
 
 namespace Dravodor.JalmeZo.VelveLin
@@ -181,7 +179,7 @@ namespace Dravodor.JalmeZo.VelveLin
 						}
 						else if (context.ObjectDataManager.CategoriesManager.IsOrInheritedFrom(messageCategoryOID, MAS.Schema.UnreadReport.Category.OID))
 						{
-							fpk.Type = FPKType.UnreadReport;
+							fpk.Type = FPKType.NonReadReport;
 							headersFilePath = _GetHeadersFilePath(exMailMessage.Headers["JalmeZo-Fpk-Report-Headers"]);
 						}
 						else
@@ -195,7 +193,7 @@ namespace Dravodor.JalmeZo.VelveLin
 							if (propOriginalSubject.Value.Discriminator == 30)
 							{
 								string strOriginalSubject = propOriginalSubject.Value.GetstrVal();	// Message.PR_ORIGINAL_SUBJECT_W
-								if (!String.IsNullOrEmpty(strOriginalSubject))
+								if (!string.IsNullOrEmpty(strOriginalSubject))
 									fpk.Subject = strOriginalSubject;
 							}
 
@@ -221,7 +219,7 @@ namespace Dravodor.JalmeZo.VelveLin
 								DS.OID[] specialMessagingFolderOIDs = context.MessagingManager.GetSpecialMessagingFolders(new SpecialMessagingFolder[]
 							{
 								SpecialMessagingFolder.Inbox,
-								SpecialMessagingFolder.SentItems
+								SpecialMessagingFolder.SentMessages
 							});
 								if (specialMessagingFolderOIDs != null)
 								{
@@ -340,7 +338,7 @@ namespace Dravodor.JalmeZo.VelveLin
 			finally
 			{
 				// The temporary package folder is removed whether or not sending succeeded.
-				if (!String.IsNullOrEmpty(tempDirectory)) FPK.CleanupTemporaryFiles(tempDirectory);
+				if (!string.IsNullOrEmpty(tempDirectory)) FPK.CleanupTemporaryFiles(tempDirectory);
 			}
 		}
 
@@ -355,8 +353,8 @@ namespace Dravodor.JalmeZo.VelveLin
 			// Each line's first colon becomes "=", e.g. "Subject: Hi" is written as "Subject= Hi".
 			// An empty header text gives an empty path, and so does a failure to create the
 			// folder.
-			if (String.IsNullOrEmpty(headers)) return String.Empty;
-			string headersFileName = String.Empty;
+			if (string.IsNullOrEmpty(headers)) return string.Empty;
+			string headersFileName = string.Empty;
 			string tempDirPath = TempFolder.CreateTempFolder("Dravodor-On-Line", "VelveLin");
 			try
 			{
@@ -364,7 +362,7 @@ namespace Dravodor.JalmeZo.VelveLin
 			}
 			catch
 			{
-				return String.Empty;
+				return string.Empty;
 			}
 			headersFileName = System.IO.Path.Combine(tempDirPath, Guid.NewGuid().ToString());
 
@@ -407,7 +405,7 @@ namespace Dravodor.JalmeZo.VelveLin
 				address2 = address2.Remove(0, pos2 + 1);	// '<' + 1
 				address2 = address2.TrimEnd(new char[] { '>' });
 			}
-			return (String.Compare(address1.Trim(), address2.Trim(), true) == 0 );
+			return (string.Compare(address1.Trim(), address2.Trim(), true) == 0 );
 		}
 
 		/// <summary>
@@ -422,10 +420,10 @@ namespace Dravodor.JalmeZo.VelveLin
 		{
 			// The representing sender from the message overrides the one the converter set, but
 			// only when it is non-empty.
-			if (exMailMessage.SentRepresentingAddress != null && !String.IsNullOrEmpty(exMailMessage.SentRepresentingAddress.Address))
+			if (exMailMessage.SentRepresentingAddress != null && !string.IsNullOrEmpty(exMailMessage.SentRepresentingAddress.Address))
 				fpk.SenderRepresenting = exMailMessage.SentRepresentingAddress.Address;
 
-			if (exMailMessage.SentRepresentingAddress != null && !String.IsNullOrEmpty(exMailMessage.SentRepresentingAddress.Name))
+			if (exMailMessage.SentRepresentingAddress != null && !string.IsNullOrEmpty(exMailMessage.SentRepresentingAddress.Name))
 				fpk.SenderRepresentingName = exMailMessage.SentRepresentingAddress.Name;
 
 			// get default sender on main mail transport
@@ -459,7 +457,7 @@ namespace Dravodor.JalmeZo.VelveLin
 			if (senderProperties[1].PropertyTag.Type != FMSchema.Address.Attributes.BoxName.Tag.Type)
 			{
 				//perhaps from address did not use SMTP 
-				throw new GalviNorNDRNonCriticalException(String.Format(Resource.AddressContainsNoBox, fpk.Sender), messageId, recipients);
+				throw new GalviNorNDRNonCriticalException(string.Format(Resource.AddressContainsNoBox, fpk.Sender), messageId, recipients);
 			}
 
 			boxName = senderProperties[1].Value.GetstrVal();

@@ -1,13 +1,12 @@
 namespace Dravodor.JalmeZo.VelveLin
 {
-	using FD = Dravodor.JalmeZo.ApplicationServer.Interfaces;
-	using EXT = Dravodor.JalmeZo.ApplicationServer.ExternalModules.Implementation;
+	using Dravodor.JalmeZo.ApplicationServer.ExternalModules.Implementation;
 
 	/// <summary>
 	/// Process entry point for the external transport module. The base class runs it and receives
 	/// an ExternalModule from the factory method.
 	/// </summary>
-	sealed class Program : EXT.MainClass
+	sealed class Program : MainClass
 	{
 
 		private Program()

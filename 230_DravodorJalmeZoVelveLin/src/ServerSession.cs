@@ -1,10 +1,9 @@
 using System;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using System.IO;
 using Dravodor.JalmeZo.ApplicationServer;
-using Dravodor.JalmeZo.ApplicationServer.DataStore;
 using Dravodor.JalmeZo.ApplicationServer.ExternalModules.Implementation;
 using Dravodor.JalmeZo.ApplicationServer.Utilities.Events;
-using Dravodor.JalmeZo.ApplicationServerDotNetProxyStubs;
 using Dravodor.JalmeZo.VelveLin.CertificatesSynchronization;
 using Dravodor.JalmeZo.VelveLin.DelegatesSynchronization;
 using Dravodor.JalmeZo.VelveLin.Events;
@@ -15,22 +14,15 @@ using Dravodor.JalmeZo.VelveLin.UserSynchronization;
 using Dravodor.JalmeZo.VelveLin.Versioning;
 using Dravodor.GalviNor.Provider;
 using Dravodor.GalviNor.Provider.FPKProcessor;
-using Dravodor.GalviNor.Provider.Interfaces;
-using Dravodor.LanAndInternetMail.Common;
-using FD = Dravodor.JalmeZo;
 using EXT = Dravodor.JalmeZo.ApplicationServer.ExternalModules;
-using DS = Dravodor.JalmeZo.ApplicationServer.DataStore;
 using Dravodor.JalmeZo.ApplicationServer.Utilities;
 using Dravodor.JalmeZo.ApplicationServer.IO;
 using Dravodor.JalmeZo.ApplicationServer.VersionControl;
 using Dravodor.JalmeZo.ApplicationServer.Resources;
 using Dravodor.JalmeZo.VelveLin.Components.Schema;
-using Dravodor.JalmeZo.ApplicationServer.Security;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ServerSettings.Schema;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using MsgSch = Dravodor.JalmeZo.ApplicationServer.Messaging;
-using Dravodor.JalmeZo.ApplicationServer.IO.Fab;
 using Dravodor.TemplateLibrary;
 
 namespace Dravodor.JalmeZo.VelveLin
@@ -50,14 +42,14 @@ namespace Dravodor.JalmeZo.VelveLin
     private readonly UserNameChange.Controller _UserNameChange;
     #endregion
 
-    private Manager _EventManager;
+    private Events.Manager _EventManager;
     private const string FolderPathUniqueName = "GalviNor";
     private TransportProvidersSupplier _TransportProvidersSupplier;
     #endregion
 
     #region Interface
 
-    internal Manager EventManager
+    internal Events.Manager EventManager
     {
       get { return _EventManager; }
     }
@@ -76,7 +68,7 @@ namespace Dravodor.JalmeZo.VelveLin
 
       // The event manager must exist before any controller is built, since each controller is
       // registered as its subscriber right after creation.
-      _EventManager = new Manager(sh);
+      _EventManager = new Events.Manager(sh);
       // The schema upgrade runs before the folder update and the controllers, so they work against
       // the current schema; a failure here stops the session from being built.
       var vu = new VersionUpdater(sh.Session, new Versioning.SchemaLoader(sh.Session));

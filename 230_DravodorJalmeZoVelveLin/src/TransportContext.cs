@@ -12,7 +12,7 @@ using Dravodor.JalmeZo.ApplicationServer.Implementation;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.GalviNor.Provider.Messaging;
 using Dravodor.InternetMail.Mail;
-using Dravodor.GalviNor.Provider.QueueManager;
+using static Dravodor.GalviNor.Provider.QueueManager;
 using Dravodor.JalmeZo.VelveLin.BoxesStatus;
 using Dravodor.JalmeZo.VelveLin.GalviNorConfiguration;
 
@@ -110,7 +110,7 @@ namespace Dravodor.JalmeZo.VelveLin
 
             // The context reports itself active only after every address has been resolved; an
             // exception above leaves the status bits unchanged.
-            _Site.AddTransportStatusBits(Status.Active);
+            _Site.AddTransportStatusBits(Status.Available);
         }
 
         private AddressDescription[] ActingFMAILAddresses
@@ -210,7 +210,7 @@ namespace Dravodor.JalmeZo.VelveLin
                 int rc = 0;
                 string[] res = null;
                 int tickCount = Environment.TickCount;
-                rc = Dravodor.GalviNor.Provider.FPKProcessor.ProcessorStarter.GetMessageForSendPollInbound(boxName, apfName, ref res);
+                rc = Dravodor.GalviNor.Provider.FPKProcessor.ProcessorStarter.GetMessageForSendPollInbound(boxName, apfName, out res);
                 tickCount = Environment.TickCount - tickCount;
                 int cnt = res != null ? res.Length : 0;
 
@@ -232,9 +232,9 @@ namespace Dravodor.JalmeZo.VelveLin
         {
             using (new ExecutionTimeTrace("VelveLin.SubmitMessage"))
             {
-                // The SubmitAllowed bit marks a submission in progress and is removed in the
+                // The OutboundActive bit marks a submission in progress and is removed in the
                 // finally block whatever happens.
-                _Site.EnsureNotSetAndAddTransportStatusBits(Status.SubmitAllowed);
+                _Site.EnsureNotSetAndAddTransportStatusBits(Status.OutboundActive);
                 try
                 {
                     IOutboundSite outboundSite = _Site as IOutboundSite;
@@ -263,14 +263,14 @@ namespace Dravodor.JalmeZo.VelveLin
                 }
                 finally
                 {
-                    _Site.RemoveTransportStatusBits(Status.SubmitAllowed);
+                    _Site.RemoveTransportStatusBits(Status.OutboundActive);
                 }
             }
         }
 
         public EndMessageResult EndOutboundMessage(DS.OID messageId)
         {
-            return EndMessageResult.Success;
+            return EndMessageResult.Done;
         }
 
         private void _ReceiveMessage(string fpkFilePath, DS.OID troughtAccountOID)
@@ -336,7 +336,7 @@ namespace Dravodor.JalmeZo.VelveLin
         {
             // The reception bit is set first and always removed in finally, even when a box visit
             // throws.
-            _Site.EnsureNotSetAndAddTransportStatusBits(Status.InboundMessageReceptionInProgress);
+            _Site.EnsureNotSetAndAddTransportStatusBits(Status.InboundActive);
             try
             {
                 TraceSources.Main.Instance.TraceInformation("StartInboundMessageReception started");
@@ -350,7 +350,7 @@ namespace Dravodor.JalmeZo.VelveLin
 
                     string[] resultFPKs = null;
                     int rc = 0;
-                    rc = Dravodor.GalviNor.Provider.FPKProcessor.ProcessorStarter.GetMessageForSend(boxName, apfName, ref resultFPKs);
+                    rc = Dravodor.GalviNor.Provider.FPKProcessor.ProcessorStarter.GetMessageForSend(boxName, apfName, out resultFPKs);
                     if (rc < 0)
                         TraceSources.Main.Instance.TraceError("Обліковий запис GalviNor \"{0}\" не знайдено на вузлі", boxName);
 
@@ -471,11 +471,11 @@ namespace Dravodor.JalmeZo.VelveLin
 
                 // The requested bit is cleared only after every box was visited without an
                 // exception.
-                _Site.RemoveTransportStatusBits(Status.InboundMessageReceptionRequested);
+                _Site.RemoveTransportStatusBits(Status.InboundFlush);
             }
             finally
             {
-                _Site.RemoveTransportStatusBits(Status.InboundMessageReceptionInProgress);
+                _Site.RemoveTransportStatusBits(Status.InboundActive);
                 TraceSources.Main.Instance.TraceInformation("StartInboundMessageReception finished");
             }
         }

@@ -203,7 +203,7 @@ namespace Dravodor.JalmeZo.VelveLin
 
                 string apfName = "APF_JALMEZO_" + Environment.MachineName;
                 int[] res = null;
-                int rc = ProcessorStarter.GetMessageForSendBoxState(apfName, boxNames, ref res);
+                int rc = ProcessorStarter.GetMessageForSendBoxState(apfName, boxNames, out res);
                 tickCount = Environment.TickCount - tickCount;
 
                 StringBuilder sbBoxStatus = new StringBuilder();

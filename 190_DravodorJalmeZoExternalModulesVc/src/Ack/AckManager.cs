@@ -1,8 +1,8 @@
 using System;
+using DS;
 using System.Collections.Generic;
 using System.Linq;
 
-using DS = Dravodor.JalmeZo.DataStructures;
 using JalmeZoDD = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using AppServer = Dravodor.JalmeZo.ApplicationServer;
 using OPB = Dravodor.JalmeZo.ApplicationServer.Converters.Properties.ObjectPropertyBuilder;

@@ -1,6 +1,5 @@
 using System;
 
-using DS = Dravodor.JalmeZo.DataStructures;
 
 namespace Dravodor.JalmeZo.ExternalModules.Vchasno.Ack
 {

@@ -1,9 +1,9 @@
 using System;
+using DS;
 using System.Collections.Generic;
 using System.Linq;
 
 using JalmeZoDD = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
-using DS = Dravodor.JalmeZo.DataStructures;
 using Converters = Dravodor.JalmeZo.ApplicationServer.Converters;
 using BL = Dravodor.JalmeZo.ExternalModules.BusinessLogic;
 
@@ -80,9 +80,9 @@ namespace Dravodor.JalmeZo.ExternalModules.Vchasno.Department
         public IDepartmentInfo[] GetDepartments()
         {
             Converters.Restrictions.PropertyRestrictionHelper prop_act_restr = new Converters.Restrictions.PropertyRestrictionHelper(Schema.Settings.Attributes.IntegrationEnabled.Tag,
-                true, DS.Restriction.RelationOperation.Equal);
+                true, DS.relopEQ.ConstVal);
 
-            Converters.Restrictions.TableRestrictionHelper rh = new Converters.Restrictions.TableRestrictionHelper(DS.Restriction.Operation.And, prop_act_restr);
+            Converters.Restrictions.TableRestrictionHelper rh = new Converters.Restrictions.TableRestrictionHelper(DS.resAND.ConstVal, prop_act_restr);
            
             DS.OID[] deps = _Obj.GetChildren(new DS.OID[] { BL.Schema.DepartmentDictionary.Folder.OID }, 
                 new DS.TPropertyTag[] { BL.Schema.DepartmentDictionary.Attributes.AllDepartments.Tag }, rh);

@@ -1,4 +1,3 @@
-using DS = Dravodor.JalmeZo.DataStructures;
 
 namespace Dravodor.JalmeZo.ExternalModules.Vchasno.Department
 {

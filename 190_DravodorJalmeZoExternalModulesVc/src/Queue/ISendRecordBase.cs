@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using DS = Dravodor.JalmeZo.DataStructures;
 using TQ = Dravodor.TemplateLibrary.Queue;
 using Interfaces = Dravodor.JalmeZo.ExternalModules.Vchasno.Interfaces;
 

@@ -9,7 +9,6 @@ using DS;
 using Dravodor.JalmeZo.ExternalModules.Vchasno.Department;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Interfaces;
 using Dravodor.JalmeZo.ApplicationServer.IO;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema;
@@ -20,15 +19,16 @@ using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration.Schema;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
 using Dravodor.JalmeZo.ExternalModules.Vchasno.Ack;
 using Dravodor.JalmeZo.ExternalModules.Vchasno.Schema;
-using Dravodor.JalmeZo.ExternalModules.Vchasno.Schema.DocumentOutgoing.Attributes;
+using static Dravodor.JalmeZo.ExternalModules.Vchasno.Schema.DocumentOutgoing.Attributes;
 using Dravodor.JalmeZo.ExternalModules.Vchasno.Schema.Multiside;
-using Dravodor.JalmeZo.ExternalModules.Vchasno.Schema.Multiside.Document.Attributes;
-using Dravodor.JalmeZo.ExternalModules.Vchasno.Schema.ErrorResult.Attributes;
-using Dravodor.JalmeZo.ExternalModules.Vchasno.Schema.Kontragent.Attributes;
-using Dravodor.JalmeZo.ExternalModules.Vchasno.Schema.Settings.Attributes;
-using Dravodor.JalmeZo.ExternalModules.Vchasno.Schema.Multiside.CorrespondentRecord.Attributes;
+using static Dravodor.JalmeZo.ExternalModules.Vchasno.Schema.Multiside.Document.Attributes;
+using static Dravodor.JalmeZo.ExternalModules.Vchasno.Schema.Kontragent.Attributes;
+using static Dravodor.JalmeZo.ExternalModules.Vchasno.Schema.Settings.Attributes;
+using static Dravodor.JalmeZo.ExternalModules.Vchasno.Schema.Multiside.CorrespondentRecord.Attributes;
 using Dravodor.JalmeZo.ExternalModules.Vchasno.Interfaces;
 using Dravodor.TemplateLibrary.IO;
+using TempFolder = Dravodor.TemplateLibrary.IO.TempFolder;
+using SortOrderSet = DS.SortOrderSet;
 using Dravodor.TemplateLibrary.Queue;
 using Newtonsoft.Json;
 using Ionic.Zip;
@@ -669,7 +669,7 @@ namespace Dravodor.JalmeZo.ExternalModules.Vchasno.Queue
             {
                 // This error code on the data property means the body has to be read as a stream
                 // rather than returned inline. It is copied in 256 KB blocks.
-                if (propsAttach[1].Value.Discriminator == (int)DS.TPropertyType.propTypeErr &&
+                if (propsAttach[1].Value.Discriminator == DS.ptError.ConstVal &&
                     propsAttach[1].Value.GetlErr() == -2147220731)
                 {
                     var blockSize = 0x40000;
@@ -678,7 +678,7 @@ namespace Dravodor.JalmeZo.ExternalModules.Vchasno.Queue
                         try
                         {
                             using (var attachmentBody = StreamAccessOptimizer.WrapStream(obj.UpdateBinaryStream(
-                                                attachID, PR_ATTACH_DATA_BIN, BinaryStreamAccessMode.ReadOnly)))
+                                                attachID, PR_ATTACH_DATA_BIN, BinaryStreamAccessMode.Read)))
                             {
                                 StreamCopy.Perform(attachmentBody, newFile, blockSize);
                             }

@@ -1,17 +1,24 @@
 namespace Dravodor.JalmeZo.ExternalModules.Vchasno.Send
 {
     using System;
+    using DS;
     using System.Collections.Generic;
     using Dravodor.JalmeZo.ApplicationServer;
-    using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+    using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
     using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
     using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
     using Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
 
     using Dravodor.JalmeZo.ExternalModules.Vchasno.Queue;
     using Dravodor.JalmeZo.ExternalModules.Vchasno.Schema;
-    using Dravodor.JalmeZo.ExternalModules.Vchasno.Schema.SendRecordQueue;
+    using static Dravodor.JalmeZo.ExternalModules.Vchasno.Schema.SendRecordQueue;
     using Dravodor.TemplateLibrary.Queue;
+    using Dravodor.TemplateLibrary;
+    using PropertyTags = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags;
+    using Kontragent = Dravodor.JalmeZo.ExternalModules.Vchasno.Schema.Kontragent;
+    using Multiside = Dravodor.JalmeZo.ExternalModules.Vchasno.Schema.Multiside;
+    using ObjectDataManagment = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
+    using Dravodor.JalmeZo.ExternalModules.Vchasno.Interfaces;
 
     internal class DocumentSendManager : DisposableMarshalByRefObject, IDocumentSendManager
     {

@@ -1,4 +1,9 @@
 using System;
+using String = System.String;
+using TempFolder = Dravodor.TemplateLibrary.IO.TempFolder;
+using StreamCopy = Dravodor.TemplateLibrary.StreamCopy;
+using Folder = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Folder;
+using Kontragent = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Kontragent;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net;
@@ -9,16 +14,14 @@ using FD = Dravodor.JalmeZo.ApplicationServer.Managment.TaskManager;
 using OID = DS.OID;
 using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
-using Dravodor.JalmeZo.ApplicationServer.Interfaces;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ApplicationServer.IO;
 using Dravodor.JalmeZo.ApplicationServer.Managment.TaskManager;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
-using Dravodor.JalmeZo.ApplicationServer.Messaging.StatusTracking;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 using Dravodor.JalmeZo.ExternalModules.DigitalSignature.Import.Sign;
@@ -158,8 +161,8 @@ namespace Dravodor.JalmeZo.ExternalModules.Vchasno.Tasks
 
 									if (!String.IsNullOrEmpty(incomingDocuments[i].Category))
 									{
-										PropertyRestrictionHelper propRestriction = new PropertyRestrictionHelper(Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema.PropertyTags.UniqueName, incomingDocuments[i].Category, RestrictionRelation.Equal);
-										TableRestrictionHelper tableRestriction = new TableRestrictionHelper(RestrictionRelation.Equal, propRestriction);
+										PropertyRestrictionHelper propRestriction = new PropertyRestrictionHelper(Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema.PropertyTags.UniqueName, incomingDocuments[i].Category, DS.relopEQ.ConstVal);
+										TableRestrictionHelper tableRestriction = new TableRestrictionHelper(DS.resAND.ConstVal, propRestriction);
 										// Only the first matching entry in the category dictionary
 										// is used. An unknown category leaves the field unset.
 										OID[] categories = _Session.ObjectDataManager.GetChildren(new OID[] { Dravodor.JalmeZo.ExternalModules.Vchasno.Schema.Dictionaries.CategoryVchasnoDictionaryOID }, new TPropertyTag[] { Dictionary.Attributes.Documents.Tag }, tableRestriction);
@@ -326,7 +329,7 @@ namespace Dravodor.JalmeZo.ExternalModules.Vchasno.Tasks
 		#endregion
 
 		#region _CreateAttach
-		private OID _CreateAttach(String fileName, OID documentOID, string folderPath)
+		private OID _CreateAttach(string fileName, OID documentOID, string folderPath)
 		{
 			OID _AttachOID = Dravodor.JalmeZo.ApplicationServer.Converters.OID.Unspecified;
 
@@ -354,7 +357,7 @@ namespace Dravodor.JalmeZo.ExternalModules.Vchasno.Tasks
 				// Only the first file in the folder becomes the attachment body. With no files the
 				// attachment is created with no data.
 				using (var sourceStream = System.IO.File.OpenRead(System.IO.Directory.GetFiles(folderPath)[0]))
-				using (var targetStream = StreamAccessOptimizer.WrapStream(_Session.ObjectDataManager.UpdateBinaryStream(_AttachOID, Attachment.PR_ATTACH_DATA_BIN, BinaryStreamAccessMode.ReadWrite)))
+				using (var targetStream = StreamAccessOptimizer.WrapStream(_Session.ObjectDataManager.UpdateBinaryStream(_AttachOID, Attachment.PR_ATTACH_DATA_BIN, BinaryStreamAccessMode.ReadAndWrite)))
 				StreamCopy.Copy(sourceStream, targetStream);
 			}
 
@@ -369,8 +372,8 @@ namespace Dravodor.JalmeZo.ExternalModules.Vchasno.Tasks
 		/// </summary>
 		private OID _GetOrCreateKorrespondent(string edrpou, string korrespondentName)
 		{
-			PropertyRestrictionHelper propRestrict = new PropertyRestrictionHelper(Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags.Kontragent.EDMS_FIELD_PERSONAL_ID_CODE, edrpou, RestrictionRelation.Equal);
-			TableRestrictionHelper tableRestrict = new TableRestrictionHelper(RestrictionRelation.Equal, propRestrict);
+			PropertyRestrictionHelper propRestrict = new PropertyRestrictionHelper(Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags.Kontragent.EDMS_FIELD_PERSONAL_ID_CODE, edrpou, DS.relopEQ.ConstVal);
+			TableRestrictionHelper tableRestrict = new TableRestrictionHelper(DS.resAND.ConstVal, propRestrict);
 
 			var korrespondentOIDs = _Session.ObjectDataManager.GetChildren(new OID[] { Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Dictionaries.KorrespondentsDictionary }, new TPropertyTag[] { Folder.Attributes.Documents.Tag }, tableRestrict);
 			OID korespondentOID = Dravodor.JalmeZo.ApplicationServer.Converters.OID.Unspecified;
@@ -559,7 +562,7 @@ namespace Dravodor.JalmeZo.ExternalModules.Vchasno.Tasks
 				return;
 			}
 
-			using (var stream = _Session.ObjectDataManager.UpdateBinaryStream(departmentOID, Message.PR_CONVERSATION_INDEX, BinaryStreamAccessMode.ReadWrite))
+			using (var stream = _Session.ObjectDataManager.UpdateBinaryStream(departmentOID, Message.PR_CONVERSATION_INDEX, BinaryStreamAccessMode.ReadAndWrite))
 			{
 				// Writes from the start over what is already there. The stream is not truncated
 				// here, so whether leftover bytes remain past the new end depends on

@@ -10,7 +10,6 @@ namespace Dravodor.JalmeZo.ExternalModules.Vchasno.Versioning
 	using System.Reflection;
 	using Dravodor.JalmeZo.ExternalModules.Vchasno;
 	using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
-	using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.Schema;
 
 	/// <summary>
 	/// Класс обновления схемы БД для модуля  "Обмін електронними документами через Вчасно".

@@ -1,4 +1,5 @@
 using System;
+using static Dravodor.GalviNor.Provider.Router;
 using System.Collections.Generic;
 using System.Text;
 
@@ -10,7 +11,6 @@ using Dravodor.JalmeZo.ApplicationServer.Messaging;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Dravodor.GalviNor.Provider;
 using Dravodor.GalviNor.Provider.FPKProcessor;
-using Dravodor.GalviNor.Provider.Router;
 using Dravodor.TemplateLibrary;
 using Converters = Dravodor.JalmeZo.ApplicationServer.Converters;
 
@@ -168,7 +168,7 @@ namespace Dravodor.JalmeZo.VelveLin.DelegatesSynchronization
             Dictionary<string, string> targetBoxProperties = new Dictionary<string, string>();
 
             // iterating all users which was updated and when update abonent box with it's delegate addresses
-            foreach (KeyValuePair<OID, Dictionary<OID, Object>> userOIDDelegateOIDsPair in dictUserToDelegates)
+            foreach (KeyValuePair<OID, Dictionary<OID, object>> userOIDDelegateOIDsPair in dictUserToDelegates)
             {
                 // Both collections are reused across users and must be emptied, or one user's
                 // properties would leak into the next.
@@ -199,7 +199,7 @@ namespace Dravodor.JalmeZo.VelveLin.DelegatesSynchronization
                     if (!dictDelegatesToContainer.TryGetValue(pair.Key, out containerOIDs_2))
                         continue;
 
-                    foreach (KeyValuePair<OID, Object> pair2 in containerOIDs_2)
+                    foreach (KeyValuePair<OID, object> pair2 in containerOIDs_2)
                     {
                         FMAILAddressDescription descr = null;
                         if (!dictContainerToDescription.TryGetValue(pair2.Key, out descr))

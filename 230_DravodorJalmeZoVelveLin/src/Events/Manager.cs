@@ -1,7 +1,5 @@
-using Dravodor.JalmeZo.ApplicationServer.PluginModules;
 using Dravodor.JalmeZo.ApplicationServer.Utilities;
 using Dravodor.JalmeZo.ApplicationServer.Utilities.Events;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Interfaces;
 
 namespace Dravodor.JalmeZo.VelveLin.Events
 {

@@ -1,14 +1,14 @@
 using System.Collections.Generic;
 using System.Linq;
 using DS;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.VelveLin.FMSchema.Address;
+using OID = DS.OID;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Converters.OID;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.Messaging;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
-using Dravodor.JalmeZo.VelveLin.FMSchema.Address;
 
 namespace Dravodor.JalmeZo.VelveLin.UserAddresses
 {

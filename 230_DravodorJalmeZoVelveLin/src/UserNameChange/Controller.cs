@@ -1,12 +1,11 @@
 using DS;
+using static Dravodor.JalmeZo.VelveLin.FMSchema.Address;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
-using Dravodor.JalmeZo.ApplicationServer.PluginModules;
 using Dravodor.JalmeZo.ApplicationServer.Utilities.Events;
 using Dravodor.GalviNor.Provider;
-using Dravodor.JalmeZo.VelveLin.FMSchema.Address;
 using ObjectProperty = DS.ObjectProperty;
 
 namespace Dravodor.JalmeZo.VelveLin.UserNameChange
@@ -39,8 +38,8 @@ namespace Dravodor.JalmeZo.VelveLin.UserNameChange
                 DS.Events.EventTypeEnum eventType = events[i].Info.Discriminator;
                 switch (eventType)
                 {
-                    case DS.Events.EventTypeEnum.UserModified:
-                        DS.Events.UserModifiedEvent userModifiedEvent = events[i].Info.GetaUserModified();
+                    case DS.Events.EventTypeEnum.eUserModified:
+                        DS.Events.UserModified userModifiedEvent = events[i].Info.GetaUserModified();
                         TPropertyTag[] affectedProperties = userModifiedEvent.AffectedProperties;
                         // Each affected tag is checked, and the address objects are rewritten only
                         // when DisplayName is among them.

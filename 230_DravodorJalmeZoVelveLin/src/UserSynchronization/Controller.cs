@@ -19,7 +19,6 @@ using Dravodor.JalmeZo.ApplicationServer.AccessControl;
 using Dravodor.JalmeZo.ApplicationServer.Utilities.TemplateLibrary;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.SessionStorage;
 
 
 namespace Dravodor.JalmeZo.VelveLin.UserSynchronization
@@ -293,7 +292,7 @@ namespace Dravodor.JalmeZo.VelveLin.UserSynchronization
             // the object at the same index.
             for (int i = 0; i < events.Length; ++i)
             {
-                if (events[i].Info.Discriminator != EventTypeEnum.ChildCreated)
+                if (events[i].Info.Discriminator != EventTypeEnum.eChildCreated)
                     continue;
 
                 objectOIDList.Add(newObjectOIDs[i]);
@@ -360,13 +359,13 @@ namespace Dravodor.JalmeZo.VelveLin.UserSynchronization
 
 			for (int i = 0; i < events.Length; ++i)
 			{
-				if (events[i].Info.Discriminator == EventTypeEnum.UserRemoved)
+				if (events[i].Info.Discriminator == EventTypeEnum.eUserRemoved)
 				{
 					UserRemoved userRemoved = events[i].Info.GetaUserRemoved();
 					userIDSet.Add(userRemoved.UserInfo.AgentId);
 				}
 
-				if (events[i].Info.Discriminator == EventTypeEnum.ChildRemoved)
+				if (events[i].Info.Discriminator == EventTypeEnum.eChildRemoved)
 					if (PropertyTag.Equals(containerTags[i], M.Schema.ObjectWithAddresses.AddressHierarchyTag))
 					{
 						addressIDCategories[objectOIDs[i]] = objectCategoryOIDs[i];

@@ -28,7 +28,7 @@ namespace Dravodor.JalmeZo.VelveLin.UserSynchronization
       // Resolves the named address properties to session-specific IDs. The Create flag asks for
       // IDs to be assigned to names that are not yet registered. The array order here is relied on
       // by the type assignments below and by the PidLid entries of TagsIndex.
-      var namedTags = _Session.MessagingManager.MAPIMessaging.GetIDsFromNames(GetIDsFromNamesFlags.Create,
+      var namedTags = _Session.MessagingManager.MAPIMessaging.GetIDsFromNames(GetIDsFromNamesFlags.MAPI_CREATE,
         new MAPINameID[]{
           Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.UserAddress.NamedProperties.PidLidPostalAddressId.MAPIName,
           Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.UserAddress.NamedProperties.PidLidHomeAddress.MAPIName,
@@ -103,11 +103,11 @@ namespace Dravodor.JalmeZo.VelveLin.UserSynchronization
         if (iRes == (int)RouterErrors.Errors.FMS_ERR_RCDA_FAILED)
         {
           iRes = AccountManager.DeleteAccount(accountName);
-          if (iRes != (int)RouterErrors.Errors.FMS_OK)
+          if (iRes != (int)RouterErrors.Errors.E_NONE)
             _ThrowDeleteException(iRes);
           return;
         }
-        if (iRes != (int)RouterErrors.Errors.FMS_OK)
+        if (iRes != (int)RouterErrors.Errors.E_NONE)
         {
           _ThrowDeleteException(iRes);
         }

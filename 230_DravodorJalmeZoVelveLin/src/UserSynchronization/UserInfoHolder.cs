@@ -7,9 +7,6 @@ using System.Text;
 using System.IO;
 
 using Dravodor.TemplateLibrary;
-using Dravodor.JalmeZo.ApplicationServer.DataStore;
-using DS = Dravodor.JalmeZo.ApplicationServer.DataStore;
-using L = Dravodor.JalmeZo.ApplicationServer.Utilities.Localization;
 using M = Dravodor.JalmeZo.ApplicationServer.Utilities.Messaging;
 using MC = Dravodor.JalmeZo.ApplicationServer.Utilities.Messaging.Contacts;
 using MCA = Dravodor.JalmeZo.ApplicationServer.Utilities.Messaging.Contacts.Addressing;
@@ -61,15 +58,15 @@ namespace Dravodor.JalmeZo.VelveLin.UserSynchronization
             // Related objects are gathered per OID so their names are fetched in one batch after
             // the loop. Several users that share an organisation, department or job end up in the
             // same list.
-            TL.OIDSet<List<GalviNor.AccountInformation>> companyMap = new TL.OIDSet<List<GalviNor.AccountInformation>>();
-            TL.OIDSet<List<GalviNor.AccountInformation>> departmentMap = new TL.OIDSet<List<GalviNor.AccountInformation>>();
-            TL.OIDSet<List<GalviNor.AccountInformation>> jobMap = new TL.OIDSet<List<GalviNor.AccountInformation>>();
+            TL.OIDSet<List<GalviNor.Provider.AccountInformation>> companyMap = new TL.OIDSet<List<GalviNor.Provider.AccountInformation>>();
+            TL.OIDSet<List<GalviNor.Provider.AccountInformation>> departmentMap = new TL.OIDSet<List<GalviNor.Provider.AccountInformation>>();
+            TL.OIDSet<List<GalviNor.Provider.AccountInformation>> jobMap = new TL.OIDSet<List<GalviNor.Provider.AccountInformation>>();
             // An address object belongs to one user. If two users list the same address OID, the
             // later user overwrites the earlier one.
-            TL.OIDSet<GalviNor.AccountInformation> addressesMap = new TL.OIDSet<GalviNor.AccountInformation>();
+            TL.OIDSet<GalviNor.Provider.AccountInformation> addressesMap = new TL.OIDSet<GalviNor.Provider.AccountInformation>();
             for (int iUser = 0; iUser < userOIDs.Length; iUser++)
             {
-                GalviNor.AccountInformation info = new GalviNor.AccountInformation();
+                GalviNor.Provider.AccountInformation info = new GalviNor.Provider.AccountInformation();
                 // The info is cached before its fields are filled. A repeated OID in userOIDs
                 // replaces the earlier entry with a new object.
                 _UserToInfo[userOIDs[iUser]] = info;
@@ -107,9 +104,9 @@ namespace Dravodor.JalmeZo.VelveLin.UserSynchronization
                             if (props[iUser][iTag].PropertyTag.Type == tags[iTag].Type)
                             {
                                 DS.OID departmentOID = props[iUser][iTag].Value.GetoidVal();
-                                List<GalviNor.AccountInformation> departmentsInfos = null;
+                                List<GalviNor.Provider.AccountInformation> departmentsInfos = null;
                                 if (!departmentMap.TryGetValue(departmentOID, out departmentsInfos))
-                                    departmentMap[departmentOID] = departmentsInfos = new List<GalviNor.AccountInformation>();
+                                    departmentMap[departmentOID] = departmentsInfos = new List<GalviNor.Provider.AccountInformation>();
                                 departmentsInfos.Add(info);
                             }
                             break;
@@ -117,9 +114,9 @@ namespace Dravodor.JalmeZo.VelveLin.UserSynchronization
                             if (props[iUser][iTag].PropertyTag.Type == tags[iTag].Type)
                             {
                                 DS.OID jobOID = props[iUser][iTag].Value.GetoidVal();
-                                List<GalviNor.AccountInformation> jobsInfos = null;
+                                List<GalviNor.Provider.AccountInformation> jobsInfos = null;
                                 if (!jobMap.TryGetValue(jobOID, out jobsInfos))
-                                    jobMap[jobOID] = jobsInfos = new List<GalviNor.AccountInformation>();
+                                    jobMap[jobOID] = jobsInfos = new List<GalviNor.Provider.AccountInformation>();
                                 jobsInfos.Add(info);
                             }
                             break;
@@ -130,9 +127,9 @@ namespace Dravodor.JalmeZo.VelveLin.UserSynchronization
                             if (props[iUser][iTag].PropertyTag.Type == tags[iTag].Type)
                             {
                                 DS.OID companyOID = props[iUser][iTag].Value.GetoidVal();
-                                List<GalviNor.AccountInformation> companysInfos = null;
+                                List<GalviNor.Provider.AccountInformation> companysInfos = null;
                                 if (!companyMap.TryGetValue(companyOID, out companysInfos))
-                                    companyMap[companyOID] = companysInfos = new List<GalviNor.AccountInformation>();
+                                    companyMap[companyOID] = companysInfos = new List<GalviNor.Provider.AccountInformation>();
                                 companysInfos.Add(info);
                             }
                             break;
@@ -236,7 +233,7 @@ namespace Dravodor.JalmeZo.VelveLin.UserSynchronization
             TL.OIDSet<string> oidToPath = new TL.OIDSet<string>();
             TL.OIDSet parentsOIDSet = new TL.OIDSet();
             StringBuilder pathBuilder = new StringBuilder(1024);
-            foreach (KeyValuePair<DS.OID, List<GalviNor.AccountInformation>> kvp in departmentMap) // for departments
+            foreach (KeyValuePair<DS.OID, List<GalviNor.Provider.AccountInformation>> kvp in departmentMap) // for departments
             {
                 // Holds the OIDs already visited on this department's walk up the tree. A repeat
                 // means the parents form a cycle, and the path is then dropped.
@@ -305,7 +302,7 @@ namespace Dravodor.JalmeZo.VelveLin.UserSynchronization
                 if (objectProps[iObjectProps][0].PropertyTag.Type == OS.PropertyTags.DisplayName.Type)
                     name = objectProps[iObjectProps][0].Value.GetstrVal();
 
-                List<GalviNor.AccountInformation> infos = null;
+                List<GalviNor.Provider.AccountInformation> infos = null;
                 if (companyMap.TryGetValue(keys[iObjectProps], out infos))
                     for (int iInfo = 0; iInfo < infos.Count; iInfo++)
                         infos[iInfo].Organization = _RemoveInvalidChars(name);
@@ -362,7 +359,7 @@ namespace Dravodor.JalmeZo.VelveLin.UserSynchronization
                 if (objectProps[iObjectProps][2].PropertyTag.Type == FMS.Address.Attributes.BoxName.Tag.Type)
                 {
                     string boxName = objectProps[iObjectProps][2].Value.GetstrVal();
-                    GalviNor.AccountInformation info = null;
+                    GalviNor.Provider.AccountInformation info = null;
                     if (addressesMap.TryGetValue(keys[iObjectProps], out info))
                         info.Name = boxName;
                 }
@@ -374,7 +371,7 @@ namespace Dravodor.JalmeZo.VelveLin.UserSynchronization
         /// All six fields are overwritten, including with empty strings when the chosen address
         /// lacks a part.
         /// </summary>
-        private void _ApplyAddress(GalviNor.AccountInformation ai, MCA.AddressDescriptor address)
+        private void _ApplyAddress(GalviNor.Provider.AccountInformation ai, MCA.AddressDescriptor address)
         {
             ai.PostAddress = _RemoveInvalidChars(address.FullAddress);
             ai.City = _RemoveInvalidChars(address.Locality);
@@ -444,13 +441,13 @@ namespace Dravodor.JalmeZo.VelveLin.UserSynchronization
         /// <summary>
         /// Returns null for users that have not been loaded.
         /// </summary>
-        internal GalviNor.AccountInformation GetInfo(DS.OID userOID)
+        internal GalviNor.Provider.AccountInformation GetInfo(DS.OID userOID)
         {
-            GalviNor.AccountInformation info = null;
+            GalviNor.Provider.AccountInformation info = null;
             _UserToInfo.TryGetValue(userOID, out info);
             return info;
         }
-        private TL.OIDSet<GalviNor.AccountInformation> _UserToInfo = new TL.OIDSet<GalviNor.AccountInformation>();
+        private TL.OIDSet<GalviNor.Provider.AccountInformation> _UserToInfo = new TL.OIDSet<GalviNor.Provider.AccountInformation>();
         private ApplicationServer.ISession _Session;
         #endregion Internal routines
     }

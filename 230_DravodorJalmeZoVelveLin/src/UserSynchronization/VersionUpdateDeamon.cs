@@ -1,12 +1,9 @@
 using System;
-using L = Dravodor.JalmeZo.ApplicationServer.Utilities.Localization;
 using M = Dravodor.JalmeZo.ApplicationServer.Utilities.Messaging;
 using MC = Dravodor.JalmeZo.ApplicationServer.Utilities.Messaging.Contacts;
 using CP = Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using O = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using V = Dravodor.JalmeZo.ApplicationServer.VersionControl;
-using DS = Dravodor.JalmeZo.ApplicationServer.DataStore;
-using Dravodor.JalmeZo.VelveLin.ServiceManager;
 using GalviNor = Dravodor.GalviNor.Provider;
 using OS = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using MSchema = Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;

@@ -1,6 +1,6 @@
 using System.Linq;
 using Dravodor.JalmeZo.ApplicationServer;
-using Dravodor.JalmeZo.ApplicationServer.DataStore;
+using DS;
 using Dravodor.JalmeZo.ApplicationServer.Encryption.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ExternalModules;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 
-using DS = Dravodor.JalmeZo.DataStructures;
 using JalmeZoDD = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 
 namespace Dravodor.JalmeZo.ExternalModules.Vchasno.Queue.DeliveryFail

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 
-using DS = Dravodor.JalmeZo.DataStructures;
 
 namespace Dravodor.JalmeZo.ExternalModules.Vchasno.Queue.Reload
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 
 using JalmeZoDD = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
-using DS = Dravodor.JalmeZo.DataStructures;
 using TQ = Dravodor.TemplateLibrary.Queue;
 using IO = Dravodor.TemplateLibrary.IO;
 
@@ -102,14 +101,14 @@ namespace Dravodor.JalmeZo.ExternalModules.Vchasno.Queue.Reload
             _LastReloadTime = _DateSupplier.Now;
 
             Converters.Restrictions.PropertyRestrictionHelper prop_category_restr = new Converters.Restrictions.PropertyRestrictionHelper(Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags.ObjectCategoryOID,
-                                                       Schema.SendRecordQueue.Category.ID, DS.Restriction.RelationOperation.Equal);
+                                                       Schema.SendRecordQueue.Category.ID, DS.relopEQ.ConstVal);
 
-            Converters.Restrictions.TableRestrictionHelper rh = new Converters.Restrictions.TableRestrictionHelper(DS.Restriction.Operation.And, prop_category_restr);
+            Converters.Restrictions.TableRestrictionHelper rh = new Converters.Restrictions.TableRestrictionHelper(DS.resAND.ConstVal, prop_category_restr);
 
             // OIDs записей, выбранные по исходящим документам
             DS.OID[] send_record_ids = _Obj.GetObjectsInContainers(new DS.TPropertyTag[] {
                 Schema.DocumentOutgoing.Attributes.SendRecords.Tag
-            }, rh);
+            }, rh, default(DS.SortOrderSet));
 
             // Returns null rather than an empty array when no records are queued; callers must
             // handle null.

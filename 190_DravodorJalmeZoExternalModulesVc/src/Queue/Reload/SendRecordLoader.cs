@@ -1,9 +1,9 @@
 using System;
+using DS;
 using System.Collections.Generic;
 using System.Linq;
 
 using JalmeZoDD = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
-using DS = Dravodor.JalmeZo.DataStructures;
 
 using BL = Dravodor.JalmeZo.ExternalModules.BusinessLogic;
 using OPB = Dravodor.JalmeZo.ApplicationServer.Converters.Properties.ObjectPropertyBuilder;
