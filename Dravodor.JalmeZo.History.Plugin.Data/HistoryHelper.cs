@@ -1,5 +1,5 @@
 // The history shown for an object, as the web history tab (JalmeZo.Web.History) reads it; no part held this
-// namespace. Same rules as the WinForms history plug-in's own HistoryHelper (047).
+// namespace; the WinForms history plug-in (047) uses it too.
 using System;
 using System.Data;
 using System.IO;

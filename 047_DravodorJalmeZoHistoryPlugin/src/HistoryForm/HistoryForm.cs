@@ -12,6 +12,8 @@ using ApplicationSettings = Dravodor.JalmeZo.ObjectModel.DataRepresentation.View
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.FUIS.ErrorUI;
 
+using HistoryHelper = Dravodor.JalmeZo.History.Plugin.Data.HistoryHelper;
+
 namespace Dravodor.JalmeZo.History.Plugin.HistoryForm
 {
     [ToolboxItem(false)]
