@@ -8,7 +8,7 @@ runner=$(ls -d "${NUGET_PACKAGES:-$HOME/.nuget/packages}"/xunit.runner.console/2
 mkdir -p build/test-results
 rm -f build/test-results/*
 status=0
-for project in $(dotnet sln JalmeZo.sln list | tr '\\' / | grep '^tests/.*\.csproj$'); do
+for project in $(dotnet sln JalmeZo.sln list | tr '\\' / | grep '^tests/.*\.Tests\.csproj$'); do
   name=$(basename "$project" .csproj)
   dll="build/$name/$name.dll"
   [ -f "$dll" ] || { echo "missing $dll"; touch "build/test-results/$name.missing"; status=1; continue; }

@@ -61,7 +61,7 @@ def comment_text(lines):
 
 def parse(source):
     """(manifest name, [(name, kind, value)]) of a designer class."""
-    m = re.search(r'ResourceManager\(((?:"[^"]*"\s*\+\s*)*"[^"]*")', source)
+    m = re.search(r'ResourceManager\(\s*((?:"[^"]*"\s*\+\s*)*"[^"]*")', source)
     if not m:
         return None, []
     manifest = ''.join(re.findall(r'"([^"]*)"', m.group(1)))

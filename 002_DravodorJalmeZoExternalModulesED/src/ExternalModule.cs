@@ -1,7 +1,5 @@
 using System;
 using System.Threading;
-using FD = Dravodor.JalmeZo.ApplicationServer.FD;
-using JalmeZo.ApplicationServerDotNetProxyStubs.Interface;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.ExternalModules.Implementation;
 

@@ -6,6 +6,7 @@ namespace Dravodor.JalmeZo.Cryptography.VegaCom
     using Dravodor.TemplateLibrary.IO;
     using VegaCOM;
     using VegaOCSPCLI;
+    using static DS.TPropertyTagExtensions;
     using OD = DS;
     using ODM = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DigitalSignature;
     using System.IO;

@@ -75,7 +75,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments
 					var eventInfo = events[index];
 					// Only property-set events are handled; any other kind of event at this index
 					// is skipped.
-					if (eventInfo.Info.Discriminator != DS.Events.EventTypeEnum.SetPropertiesScopeEvent) continue;
+					if (eventInfo.Info.Discriminator != DS.Events.EventTypeEnum.eObjectModified) continue;
 
 					// This passes the whole batch, not the current index, so the settings cache is
 					// cleared again for every property-set event in the batch.

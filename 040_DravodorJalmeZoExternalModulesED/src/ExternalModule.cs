@@ -1,12 +1,9 @@
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Calendars20;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes;
-using Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Calendars;
 using Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Routes;
 using Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Tasks.Coloring;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.ExternalModules.Implementation;
 using System.Threading;
-using FD = Dravodor.JalmeZo.ApplicationServer.Interfaces;
 
 namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments
 {

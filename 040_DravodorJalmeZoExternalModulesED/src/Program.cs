@@ -1,6 +1,5 @@
-using Component.Interface;
+using EXT;
 using Dravodor.JalmeZo.ApplicationServer.ExternalModules.Implementation;
-using FD = Dravodor.JalmeZo.ApplicationServer.Interfaces;
 
 namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments
 {

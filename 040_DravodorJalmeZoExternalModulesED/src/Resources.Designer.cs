@@ -238,5 +238,59 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments {
                 return ResourceManager.GetString("ValidatingExternalModulesInformation", resourceCulture);
             }
         }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Документ добавлен в папку..
+        /// </summary>
+        internal static string GoodStatus {
+            get {
+                return ResourceManager.GetString("GoodStatus", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на У исполнителя {0} не указано подразделение..
+        /// </summary>
+        internal static string NotDepartmentExecutor {
+            get {
+                return ResourceManager.GetString("NotDepartmentExecutor", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Папка &quot;{0}&quot; не найдена среди папок исполнителя {1}..
+        /// </summary>
+        internal static string NotFolderExecutor {
+            get {
+                return ResourceManager.GetString("NotFolderExecutor", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Папка &quot;{0}&quot; не найдена среди папок подразделения исполнителя {1}..
+        /// </summary>
+        internal static string NotFolderInDepartmentExecutor {
+            get {
+                return ResourceManager.GetString("NotFolderInDepartmentExecutor", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на У исполнителя {0} нет точки входа (корневой папки)..
+        /// </summary>
+        internal static string NotRootFolder {
+            get {
+                return ResourceManager.GetString("NotRootFolder", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на У подразделения {0} нет корневой папки..
+        /// </summary>
+        internal static string NotRootFolderInDepartment {
+            get {
+                return ResourceManager.GetString("NotRootFolderInDepartment", resourceCulture);
+            }
+        }
     }
 }

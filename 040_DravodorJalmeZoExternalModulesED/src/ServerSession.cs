@@ -1,9 +1,6 @@
 using System;
 
-using ReportsManagement = Dravodor.JalmeZo.ApplicationServer.Managment.Reports;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Calendars20;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes;
-using Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Calendars;
 using Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Notifications;
 using Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Routes;
 using Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Routes.Notifications;
@@ -12,7 +9,6 @@ using Dravodor.JalmeZo.ApplicationServer.ExternalModules.Implementation;
 using Dravodor.JalmeZo.ApplicationServer.Managment.TaskManager;
 using Dravodor.JalmeZo.ApplicationServer.Utilities;
 using Dravodor.TemplateLibrary;
-using FD = Dravodor.JalmeZo.ApplicationServer.Interfaces;
 
 namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments
 {

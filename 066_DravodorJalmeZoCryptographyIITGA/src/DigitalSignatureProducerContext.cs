@@ -8,7 +8,7 @@ using DS;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
 using Dravodor.JalmeZo.ApplicationServer.IO;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
@@ -17,6 +17,10 @@ using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DigitalSignature;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DigitalSignature.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ExternalModules;
+using String = System.String;
+using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DigitalSignature.Schema.PropertyTags;
+using Categories = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DigitalSignature.Schema.Categories;
+using Objects = Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema.Objects;
 
 using OID = DS.OID;
 using ObjectDataManagment = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
@@ -182,9 +186,9 @@ namespace Dravodor.JalmeZo.Cryptography.IIT.GARRANIA {
 			rec.Delete = PermissionState.Allowed;
 			rec.Read = PermissionState.Allowed;
 			ACL.Fields allaceFields =
-				ACL.Fields.Trustee_Modify | ACL.Fields.Trustee_Delete 
-				| ACL.Fields.Trustee_CreateChildren | ACL.Fields.Trustee_DeleteChildren 
-				| ACL.Fields.Trustee_Read;
+				ACL.Fields.Modify | ACL.Fields.Delete 
+				| ACL.Fields.CreateChildren | ACL.Fields.DeleteChildren 
+				| ACL.Fields.Read;
 
 			session.ObjectDataManager.AccessControlManager.SetACL(
 				signatureID,
@@ -215,12 +219,12 @@ namespace Dravodor.JalmeZo.Cryptography.IIT.GARRANIA {
 				//Соберем ограничение поиска подписей по типу
 				var exclTableRestr =
 					new TableRestrictionHelper(
-						DS.RestrictionTableKind.Exclusion, 
+						DS.resAND.ConstVal, 
 						new IRestrictionHelper[] { 
 							new PropertyRestrictionHelper(
 								ObjectDataManagment.Schema.PropertyTags.ObjectCategoryOID,
 								ObjectDataManagment.DigitalSignature.Schema.Categories.SingleFileObjectDigitialSignature,
-								DS.RelationOperation.RELOP_EQ)
+								DS.relopEQ.ConstVal)
 						})
 						;
 
@@ -237,7 +241,7 @@ namespace Dravodor.JalmeZo.Cryptography.IIT.GARRANIA {
 					new OID[] { fileID },
 					new TPropertyTag[] { ObjectWithDigitalSignatures.Attributes.DigitalSignatures.Tag },
 					exclTableRestr,
-					enableRestrictionForFirstLevelOnly:true
+					true
 					);
 
 				if (fileContentDigitalSigs == null || fileContentDigitalSigs.Length == 0) {
@@ -320,7 +324,7 @@ namespace Dravodor.JalmeZo.Cryptography.IIT.GARRANIA {
 								signTag,
 								BinaryStreamAccessMode.Read)
 								)) {
-							StreamCopy.Perform(strBody, destFile);
+							StreamCopy.Perform(strBody, destFile, 131072);
 						}
 					} catch ( PropertyNotExist ex ){
 						throw new CryptographyException(String.Format(Resources.CannotSignEmptyFile, attachName), ex);

@@ -6,6 +6,7 @@ using DS;
 
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
+using String = System.String;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
 using Dravodor.JalmeZo.ApplicationServer.IO;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
@@ -194,7 +195,7 @@ namespace Dravodor.JalmeZo.Cryptography.IIT.GARRANIA {
 						)
 					)) {
 					using (Stream destFile = File.Create(tempPathSignFile)) {
-						StreamCopy.Perform(signature, destFile);
+						StreamCopy.Perform(signature, destFile, 131072);
 					}
 				}
 
@@ -263,7 +264,7 @@ namespace Dravodor.JalmeZo.Cryptography.IIT.GARRANIA {
 							)
 						)) {
 						using (Stream destFile = File.Create(tempPathSignFile)) {
-							StreamCopy.Perform(signature, destFile);
+							StreamCopy.Perform(signature, destFile, 131072);
 						}
 					}
 				}

@@ -9,6 +9,7 @@ namespace Dravodor.JalmeZo.Cryptography.IIT.GARRANIA
     using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
     using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
     using Dravodor.JalmeZo.ApplicationServer.Converters;
+    using String = System.String;
     using Dravodor.TemplateLibrary.IO;
 
     internal class FileVerifier : InitializeEUSignCP
@@ -106,7 +107,7 @@ namespace Dravodor.JalmeZo.Cryptography.IIT.GARRANIA
         {
             Boolean result = true;
             Int32 bufferSize = 128 * 1024;
-            using (Stream attachBodyStream = _Session.ObjectDataManager.UpdateBinaryStream(fileID, Attachment.PR_ATTACH_DATA_BIN, BinaryStreamAccessMode.@readonly).WrapStream())
+            using (Stream attachBodyStream = _Session.ObjectDataManager.UpdateBinaryStream(fileID, Attachment.PR_ATTACH_DATA_BIN, BinaryStreamAccessMode.Read).WrapStream())
             {
                 using (Stream unvrapedFileStream = File.OpenRead(fileForCompare))
                 {

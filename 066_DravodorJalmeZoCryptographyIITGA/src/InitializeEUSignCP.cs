@@ -6,12 +6,14 @@ namespace Dravodor.JalmeZo.Cryptography.IIT.GARRANIA
     using System.Diagnostics;
     using DS;
     using Dravodor.JalmeZo.ApplicationServer.Converters;
+    using String = System.String;
     using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DigitalSignature.Schema.Providers.IIT;
     using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
     using Dravodor.TemplateLibrary.IO;
     using Dravodor.JalmeZo.ApplicationServer;
     using System.Security.Cryptography;
     using EUSignCP;
+    using Dravodor.JalmeZo.Cryptography.Inter;
 
     public class InitializeEUSignCP
     {

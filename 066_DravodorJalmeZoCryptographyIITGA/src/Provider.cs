@@ -59,7 +59,7 @@ namespace Dravodor.JalmeZo.Cryptography.IIT.GARRANIA
       // not saved by this call alone.
       if (userSettingsData.DigitalSignature.Dirty)
       {
-        using (System.IO.Stream aStream = Dravodor.JalmeZo.ApplicationServer.IO.StreamAccessOptimizer.WrapStream(_Site.Session.Session.UserSettings.UpdateUserSettings(Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.BinaryStreamAccessMode.Write)))
+        using (System.IO.Stream aStream = Dravodor.JalmeZo.ApplicationServer.IO.StreamAccessOptimizer.WrapStream(_Site.Session.Session.UserSettings.UpdateUserSettings(Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.BinaryStreamAccessMode.ReadAndWrite)))
         {
           Dravodor.JalmeZo.ApplicationServer.UserSettings.UserSettingsData.SaveToStream(userSettingsData, aStream);
           // Truncates to what was just written, so a shorter new payload leaves no stale tail from

@@ -8,6 +8,7 @@ using System.Runtime.InteropServices;
 #endregion
 
 [assembly: AssemblyCompany("DRAVODOR, Ltd.")]
+[assembly: AssemblyProduct("JalmeZo Application Server")]
 [assembly: AssemblyCopyright("Copyright ©Dravodor, 2009")]
 [assembly: ComVisible(false)]
 [assembly: AssemblyVersion("2.2.2.3")]

@@ -682,7 +682,7 @@ namespace Dravodor.JalmeZo.ApplicationServer
 				try
 				{
 					DS.OID[] allObjectOIDs = locker.Connection.GetObjectsInContainers(null, default(DS.TableRestriction), default(DS.SortOrderSet));
-					Trace.WriteLine(string.Format(Resource.ConvertingWillBeForObjects, allObjectOIDs.Length));
+					Trace.WriteLine(string.Format(Resource.ConvertingWillBeForObjects, allObjectOIDs.Length, "custom serialization"));
 					// Same batching as the full conversion. For example, 4500 objects are
 					// processed as 2000, 2000 and 500, with progress traced after each chunk.
 					int batch = 2000;
@@ -732,7 +732,7 @@ namespace Dravodor.JalmeZo.ApplicationServer
 				try
 				{
 					DS.OID[] allObjectOIDs = locker.Connection.GetObjectsInContainers(null, default(DS.TableRestriction), default(DS.SortOrderSet));
-					Trace.WriteLine(string.Format(Resource.ConvertingWillBeForObjects, allObjectOIDs.Length));
+					Trace.WriteLine(string.Format(Resource.ConvertingWillBeForObjects, allObjectOIDs.Length, "custom serialization"));
 					System.Runtime.Serialization.IFormatter formatter = ILA.DataSerialization.DeserializationFormatter.CreateInstance();
 					// Objects are processed in chunks of at most 2000 inside one transaction. For
 					// example, 4500 objects go as 2000, 2000 and 500. The buffer is shrunk to 500

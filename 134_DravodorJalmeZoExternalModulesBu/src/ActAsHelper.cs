@@ -56,7 +56,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic
 				{
 					try
 					{
-						newSSH.RoleManager.BeginActAs(userOID);
+						newSSH.Session.AccessControlManager.RoleManager.BeginActAs(userOID);
 					}
 					catch (Exception deadnessOfProgrammer)
 					{
@@ -75,7 +75,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic
 						// reported without hiding the callback's exception from OnActAsError.
 						try
 						{
-							newSSH.RoleManager.EndActAs();
+							newSSH.Session.AccessControlManager.RoleManager.EndActAs();
 
 						}
 						catch (Exception someError)

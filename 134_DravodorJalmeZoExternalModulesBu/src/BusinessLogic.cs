@@ -3,10 +3,7 @@ using Ch.Rennolix.Iiop.Idl;
 using BL = Dravodor.JalmeZo.BusinessLogic.BusinessLogic2;
 using ACL = Dravodor.JalmeZo.ApplicationServer.AccessControl;
 using ACLRoles = Dravodor.JalmeZo.ApplicationServer.AccessControl.Roles;
-using AppSchema = Dravodor.JalmeZo.ApplicationServer.Schema;
 
-using TPD = Dravodor.JalmeZo.ApplicationServer.Transactions.ParticipantDescriptors;
-using JalmeZo.Messaging.Server;
 using Dravodor.InternetMail;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
@@ -126,7 +123,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic
       multivalued.PropertyTag = ApplicationServer.ObjectDataManagment.AccessControl.Schema.PropertyTags.ParentObjectOID;
       // The In operator takes a multivalued operand, so the single-valued parent tag is widened
       // into a list of all parents at this level.
-      multivalued.PropertyTag.Type |= DS.TPropertyType.MultiValued;
+      multivalued.PropertyTag.Type |= DS.ptfMultiValue.ConstVal;
       multivalued.Value.SetMVoidVal(allOIDs.ToArray());
 
       // All three conditions must hold. The Exist check stops objects with no inherit flag from
@@ -137,11 +134,11 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic
       {
         new PropertyRestrictionHelper(
           ApplicationServer.ObjectDataManagment.AccessControl.Schema.PropertyTags.ParentObjectOID,
-          multivalued, DS.TRelOp.In),
+          multivalued, DS.relopEQ.ConstVal),
         new ExistRestrictionHelper(ApplicationServer.ObjectDataManagment.AccessControl.Schema.PropertyTags.InheritACLFromParent),
         new PropertyRestrictionHelper(
           ApplicationServer.ObjectDataManagment.AccessControl.Schema.PropertyTags.InheritACLFromParent, 
-          0, DS.TRelOp.Ne),
+          0, DS.relopNE.ConstVal),
       });
 
       // A null container searches without limiting to particular containers; the sort order is

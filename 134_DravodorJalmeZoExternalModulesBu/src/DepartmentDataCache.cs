@@ -2,11 +2,11 @@ using System;
 using System.Collections.Generic;
 
 using Dravodor.JalmeZo.ApplicationServer.Utilities.Events;
-using Dravodor.JalmeZo.ApplicationServer.Interfaces.Events;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 
 using DS;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
+using OID = DS.OID;
 using Dravodor.JalmeZo.ApplicationServer;
 
 namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic

@@ -1,7 +1,7 @@
 using System;
 
-using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces.DataStructures;
 
+using DS;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;

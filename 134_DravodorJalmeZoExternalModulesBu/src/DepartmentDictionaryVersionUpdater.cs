@@ -2,8 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
+using DS;
 using Dravodor.JalmeZo.ApplicationServer.VersionControl;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
+using OID = DS.OID;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
 using ObjectPropertyBuilder = Dravodor.JalmeZo.ApplicationServer.Converters.Properties.ObjectPropertyBuilder;
 
@@ -51,7 +53,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic
             // Reads the flat AllDepartments list that version 5 fills, so this step must run after
             // _UpgradeTo5.
             var departments = session.ObjectDataManager.GetChildren(new[] { DepartmentDictionary.Folder.OID },
-                                           new[] { DepartmentDictionary.Attributes.AllDepartments.Tag }, default(JalmeZo.TableRestriction));
+                                           new[] { DepartmentDictionary.Attributes.AllDepartments.Tag }, default(DS.TableRestriction));
             if (departments != null && departments.Length > 0)
             {
                 // Existing group names, case-insensitive under the current culture, so "Sales" and
@@ -71,7 +73,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic
                         string departmentName = session.ObjectDataManager.GetObjectDisplayName(departments[id]);
                         // The GroupName resource is a format string that takes the display name as
                         // {0}.
-                        string groupName = string.Format(Resources.Resource.GroupName, departmentName);
+                        string groupName = string.Format(Resource.GroupName, departmentName);
                         if (keys.ContainsKey(groupName))
                         {
                             // такая группа существует!!!
@@ -92,8 +94,8 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic
 
                         // Selects employees whose Department attribute equals this department;
                         // those need the department set by the version 3 step.
-                        var restrPart = new PropertyRestrictionHelper(Employee.Attributes.Department.Tag, departments[id], JalmeZo.TRestOp.Eq);
-                        var restriction = new TableRestrictionHelper(JalmeZo.TRestOp.And, new[] {restrPart});
+                        var restrPart = new PropertyRestrictionHelper(Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Employee.Attributes.Department.Tag, departments[id], DS.relopEQ.ConstVal);
+                        var restriction = new TableRestrictionHelper(DS.resAND.ConstVal, new[] {restrPart});
                         
                         var oids = versionUpdater.Session.ObjectDataManager.GetChildren(new[]{HumanResources.UserDictionary.OID}, 
                             new [] {Folder.Attributes.Documents.Tag}, restriction);
@@ -115,7 +117,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic
             // The final false argument is passed on as given; the Departments children of the
             // folder are then added to AllDepartments.
             var allDepartments = versionUpdater.Session.ObjectDataManager.GetChildren(new[] { DepartmentDictionary.Folder.OID },
-                                           new[] { DepartmentDictionary.Attributes.Departments.Tag }, default(JalmeZo.TableRestriction), false);
+                                           new[] { DepartmentDictionary.Attributes.Departments.Tag }, default(DS.TableRestriction), false);
             // With no departments there is nothing to register, so the completion trace is not
             // written either.
             if (allDepartments == null || allDepartments.Length == 0)
@@ -136,12 +138,12 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic
 
         private void _UpgradeTo3(IVersionUpdaterContext versionUpdater)
         {
-            TraceSources.Main.Instance.TraceInformation(Resources.Resource.StartConvertingAsociatedUsers);
+            TraceSources.Main.Instance.TraceInformation(Resource.StartConvertingAsociatedUsers);
 
             // Reads only the departments directly under the folder, then copies each one's
             // LinkedEmployee back into that employee's Department attribute.
             var roots = versionUpdater.Session.ObjectDataManager.GetChildren(new[] {Schema.DepartmentDictionary.Folder.OID},
-                                           new[] { Schema.DepartmentDictionary.Attributes.Departments.Tag }, default(JalmeZo.TableRestriction), false);
+                                           new[] { Schema.DepartmentDictionary.Attributes.Departments.Tag }, default(DS.TableRestriction), false);
             if (roots == null || roots.Length == 0)
                 return;
 
@@ -157,7 +159,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic
                     {
                         var oid = props[i][0].Value.GetoidVal();
                         helper.AddProperties(oid, 
-                                            new [] {ObjectPropertyBuilder.Create(roots[i], Employee.Attributes.Department.Tag)});
+                                            new [] {ObjectPropertyBuilder.Create(roots[i], Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Employee.Attributes.Department.Tag)});
                     }
                 }
                 // Collected property changes are written once here, before the holder is disposed.
@@ -165,7 +167,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic
             }
 
 
-            TraceSources.Main.Instance.TraceInformation(Resources.Resource.FinishConvertingAsociatedUsers);
+            TraceSources.Main.Instance.TraceInformation(Resource.FinishConvertingAsociatedUsers);
         }
 
         private void _UpgradeTo2(IVersionUpdaterContext versionUpdater)
@@ -237,15 +239,15 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic
             get { return 6; }
         }
 
-        public JalmeZo.TPropertyTag VersionTag
+        public DS.TPropertyTag VersionTag
         {
             get { return ApplicationServer.VersionControl.Schema.PropertyTags.Version; }
         }
 
-        public JalmeZo.TPropertyTag VersionOldTag
+        public DS.TPropertyTag VersionOldTag
         {
             // No older version tag is used.
-            get { return default(JalmeZo.TPropertyTag); }
+            get { return default(DS.TPropertyTag); }
         }
     }
 }

@@ -2,16 +2,15 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 
+using DS;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Electronic;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Utilities.Events;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 
-using DS = Dravodor.JalmeZo.ApplicationServer.DataTypesExtension;
 using ObjectPropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
 
 namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic

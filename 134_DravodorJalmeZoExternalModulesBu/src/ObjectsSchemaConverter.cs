@@ -5,22 +5,21 @@ using System.Text;
 using System.IO;
 using DS;
 using Dravodor.JalmeZo.ApplicationServer;
-using Dravodor.JalmeZo.ApplicationServer.ExceptionHandling;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
+using StreamCopy = Dravodor.JalmeZo.ApplicationServer.Converters.StreamCopy;
+using SortOrderSet = DS.SortOrderSet;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
 using Dravodor.JalmeZo.ApplicationServer.IO;
-using Dravodor.JalmeZo.ApplicationServer.Transactions;
 using Dravodor.TemplateLibrary;
 using Dravodor.JalmeZo.ApplicationServer.Utilities;
 using Dravodor.JalmeZo.ApplicationServer.Resources;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DataValidation;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ApplicationServer.VersionControl;
 using System.Runtime.Remoting.Messaging;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.SynchronizationObjects;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.VirtualContainers;
 using OID = DS.OID;
 using AttributeFormat = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.AttributeFormat;
@@ -177,10 +176,10 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic
             // Existence is read once, when the converter is built. Later steps use and update
             // these flags instead of querying again.
             bool[] existance = _SSH.ObjectDataManager.GetExistance(new OID[] {
-                BusinessLogic.Schema.Objects.DocumentTypesDictionaryOID,
-                BusinessLogic.Schema.Objects.DocumentTypesDictionaryFilterOID,
-                BusinessLogic.Schema.Objects.FieldsDictionaryOID,
-                BusinessLogic.Schema.Objects.CommonObjectsOID
+                Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Objects.DocumentTypesDictionaryOID,
+                Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Objects.DocumentTypesDictionaryFilterOID,
+                Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Objects.FieldsDictionaryOID,
+                Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Objects.CommonObjectsOID
             });
 
             _DocumentTypesDictionaryExists = existance[0];
@@ -262,8 +261,8 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic
         {
             _ValidateObjectCategories(new OID[] 
             { 
-                BusinessLogic.Schema.Objects.DocumentTypesDictionaryOID, 
-                BusinessLogic.Schema.Objects.CommonObjectsOID
+                Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Objects.DocumentTypesDictionaryOID, 
+                Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Objects.CommonObjectsOID
             },
             new OID[] 
             {
@@ -277,7 +276,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic
             });
 
             ObjectProperty[] convertTag = _SSH.ObjectDataManager.GetProperties(
-                BusinessLogic.Schema.Objects.DocumentTypesDictionaryFilterOID,
+                Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Objects.DocumentTypesDictionaryFilterOID,
                 new TPropertyTag[] { VersionControl.Schema.PropertyTags.Version });
 
             // The filter is rebuilt when its version property is missing or below
@@ -302,7 +301,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic
 
                 if (update)
                 {
-                    _SSH.ObjectDataManager.DeleteObjects(new OID[] { BusinessLogic.Schema.Objects.DocumentTypesDictionaryFilterOID });
+                    _SSH.ObjectDataManager.DeleteObjects(new OID[] { Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Objects.DocumentTypesDictionaryFilterOID });
 
                     _DocumentTypesDictionaryFilterExists = false;
                 }
@@ -310,8 +309,8 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic
 
             if (_DocumentTypesDictionaryFilterExists)
             {
-                FilterInfo filterInfo = _SSH.VirtualContainerManager.GetFilterInfo(
-                    BusinessLogic.Schema.Objects.DocumentTypesDictionaryFilterOID);
+                FilterInfo filterInfo = _SSH.ObjectDataManager.VirtualContainersManager.GetFilterInfo(
+                    Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Objects.DocumentTypesDictionaryFilterOID);
 
                 // An existing filter is kept only if it uses the document type hierarchy tag and
                 // reads the categories storage without its children. Otherwise it is deleted and
@@ -344,31 +343,31 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic
 
                 if (!_DocumentTypesDictionaryFilterExists)
                 {
-                    _SSH.ObjectDataManager.DeleteObjects(new OID[] { BusinessLogic.Schema.Objects.DocumentTypesDictionaryFilterOID });
+                    _SSH.ObjectDataManager.DeleteObjects(new OID[] { Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Objects.DocumentTypesDictionaryFilterOID });
                 }
             }
 
             if (!_DocumentTypesDictionaryFilterExists)
             {
                 TableRestrictionHelper restriction = new TableRestrictionHelper(
-                    TableRestrictionHelper.RestrictionType.OR,
+                    DS.resOR.ConstVal,
                     new IRestrictionHelper[] 
                     {
                         new PropertyRestrictionHelper(
                             PropertyTags.ObjectCategoryOID,
                             Schema.DocumentType.Category.OID,
-                            TPropertyValueExtensions.RelationType.Equal)
+                            DS.relopEQ.ConstVal)
                     });
 
                 // The recreated filter lists every category of the document type category directly
                 // from the categories storage. It is stamped with the current filter version so
                 // later runs keep it.
-                _SSH.ObjectDataManager.VirtualContainersManager.CreateFilter(BusinessLogic.Schema.Objects.DocumentTypesDictionaryOID,
-                    new FilterInfo(BusinessLogic.Schema.Objects.DocumentTypesDictionaryFilterOID, Resource.DocumentTypesFilterName, _DocumentTypeHierarchyTag,
+                _SSH.ObjectDataManager.VirtualContainersManager.CreateFilter(Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Objects.DocumentTypesDictionaryOID,
+                    new FilterInfo(Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Objects.DocumentTypesDictionaryFilterOID, Resource.DocumentTypesFilterName, _DocumentTypeHierarchyTag,
                         new RestrictionContent(RestrictionContent.RestrictionFormat.Table, restriction.GetTableRestriction()), new FilterSource[] { new FilterSource(Categories.Schema.Objects.CategoriesStorageOID, false) }));
 
                 ObjectProperty filterVersionProperty = ObjectPropertyBuilder.Create(DOCUMENTS_TYPES_DICTIONARY_FILTER_VERSION, VersionControl.Schema.PropertyTags.Version);
-                _SSH.ObjectDataManager.SetProperties(BusinessLogic.Schema.Objects.DocumentTypesDictionaryFilterOID, new ObjectProperty[] { filterVersionProperty });
+                _SSH.ObjectDataManager.SetProperties(Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Objects.DocumentTypesDictionaryFilterOID, new ObjectProperty[] { filterVersionProperty });
             }
 
             return;
@@ -398,12 +397,12 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic
             {
                 _SSH.ObjectDataManager.AddChildren(new OID[] { Objects.ServiceDictionariesOID },
                     new TPropertyTag[][] { new TPropertyTag[] { PropertyTags.ObjectHierarchy } },
-                    new OID[][][] { new OID[][] { new OID[] { BusinessLogic.Schema.Objects.DocumentTypesDictionaryOID } } });
+                    new OID[][][] { new OID[][] { new OID[] { Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Objects.DocumentTypesDictionaryOID } } });
 
                 _SSH.ObjectDataManager.RemoveChildren(
                     new OID[] { Objects.SystemDictionariesOID },
                     new TPropertyTag[][] { new TPropertyTag[] { PropertyTags.ObjectHierarchy } },
-                    new OID[][][] { new OID[][] { new OID[] { BusinessLogic.Schema.Objects.DocumentTypesDictionaryOID } } });
+                    new OID[][][] { new OID[][] { new OID[] { Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Objects.DocumentTypesDictionaryOID } } });
             }
 
             if (!_DocumentTypesDictionaryExists)
@@ -411,7 +410,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic
                 _SSH.ObjectDataManager.CreateObjectWithOID(
                     Objects.ServiceDictionariesOID,
                     PropertyTags.ObjectHierarchy,
-                    BusinessLogic.Schema.Objects.DocumentTypesDictionaryOID,
+                    Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Objects.DocumentTypesDictionaryOID,
                     new ObjectProperty[] {
                         ObjectPropertyBuilder.Create(Resource.DocumentTypes, PropertyTags.DisplayName),
                     });
@@ -421,14 +420,14 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic
             {
                 // The validator creates the common objects container under the root if it is
                 // missing, and leaves its properties unchecked.
-                validator.CategoryValidationMode = CategoryValidationMode.ForceApplyForDependenceObjects;
-                validator.PropertiesValidationMode = PropertiesValidationMode.ValidateNothing;
+                validator.CategoryValidationMode = CategoryValidationMode.EqualityOrInheritance;
+                validator.PropertiesValidationMode = PropertiesValidationMode.AtObjectCreation;
 
                 validator.AddValidatableObjects(new ObjectData[] { 
                     new ObjectData(
                         Objects.RootObjectOID,
                         PropertyTags.ObjectHierarchy,
-                        BusinessLogic.Schema.Objects.CommonObjectsOID,
+                        Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Objects.CommonObjectsOID,
                         Categories.Schema.Categories.CategoryObjectOID,
                         new ObjectProperty[] {
                             ObjectPropertyBuilder.Create(Resource.CommonObjectsDisplayName, PropertyTags.DisplayName) 
@@ -451,7 +450,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic
             {
                 // The old fields dictionary is deleted together with the converted objects, before
                 // the old schema is removed.
-                _OIDsToDelete[BusinessLogic.Schema.Objects.FieldsDictionaryOID] = null;
+                _OIDsToDelete[Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Objects.FieldsDictionaryOID] = null;
             }
 
             if (_OIDsToDelete.Count != 0)
@@ -480,7 +479,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic
                     PropertyTags.ObjectHierarchy,
                     new ObjectProperty[] { ObjectPropertyBuilder.Create(Resource.ObjectsNotconvertingByBusinesslogic, PropertyTags.DisplayName) });
 
-                _SSH.ObjectDataManager.MoveChildren(new OID[] { BusinessLogic.Schema.Objects.DocumentTypesDictionaryOID },
+                _SSH.ObjectDataManager.MoveChildren(new OID[] { Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Objects.DocumentTypesDictionaryOID },
                     new TPropertyTag[] { _DocumentTypeHierarchyTag },
                     new OID[] { logObjectsContainer }, new TPropertyTag[] { PropertyTags.ObjectHierarchy },
                     new OID[][] { Sets.GetKeyArray(_OIDsToMoveToTrash) });
@@ -500,8 +499,8 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic
 
             using (IValidator validator = _SSH.ObjectDataManager.CreateDataValidator())
             {
-                validator.CategoryValidationMode = CategoryValidationMode.ForceApplyForDependenceObjects;
-                validator.PropertiesValidationMode = PropertiesValidationMode.ValidateNothing;
+                validator.CategoryValidationMode = CategoryValidationMode.EqualityOrInheritance;
+                validator.PropertiesValidationMode = PropertiesValidationMode.AtObjectCreation;
 
                 validator.AddValidatableObjects(new ObjectData[] {
                     new ObjectData(
@@ -688,7 +687,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic
                 return;
             }
 
-            if (!_SSH.ObjectDataManager.GetExistance(BusinessLogic.Schema.Objects.DocumentTypesDictionaryOID))
+            if (!_SSH.ObjectDataManager.GetExistance(Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Objects.DocumentTypesDictionaryOID))
             {
                 return;
             }
@@ -735,11 +734,11 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic
                 }
             }
 
-            OID[] documentTypeOIDs = _SSH.ObjectDataManager.GetChildren(new OID[] { BusinessLogic.Schema.Objects.DocumentTypesDictionaryOID },
+            OID[] documentTypeOIDs = _SSH.ObjectDataManager.GetChildren(new OID[] { Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Objects.DocumentTypesDictionaryOID },
                 new TPropertyTag[] { _DocumentTypeHierarchyTag },
-                new TableRestrictionHelper(TableRestrictionHelper.RestrictionType.OR,
+                new TableRestrictionHelper(DS.resOR.ConstVal,
                     new IRestrictionHelper[] {
-                        new PropertyRestrictionHelper(Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.Schema.PropertyTags.ParentObjectOID, Categories.Schema.Objects.CategoriesStorageOID, TPropertyValueExtensions.RelationType.NotEqual)
+                        new PropertyRestrictionHelper(Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.Schema.PropertyTags.ParentObjectOID, Categories.Schema.Objects.CategoriesStorageOID, DS.relopNE.ConstVal)
                     }).GetTableRestriction());
 
             if (documentTypeOIDs.Length != 0)
@@ -747,7 +746,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic
                 TPropertyTag[] documentTypeSample = new TPropertyTag[] 
                 { 
                     PropertyTags.DisplayName,
-                    BusinessLogic.Schema.PropertyTags.MessageClassTag,
+                    Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.PropertyTags.MessageClassTag,
                     _DocumentTypeSubdocumentsVisibleTag, 
                     _DocumentTypeRegistrationEnabledTag, 
                     _DocumentTypeSearchPriorityTag, 
@@ -771,7 +770,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic
 
                 for (int i = 0; i < documentTypeOIDs.Length; ++i)
                 {
-                    if (documentTypes[i] != null && PropertyTag.Equals(documentTypes[i][1].PropertyTag, BusinessLogic.Schema.PropertyTags.MessageClassTag))
+                    if (documentTypes[i] != null && PropertyTag.Equals(documentTypes[i][1].PropertyTag, Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.PropertyTags.MessageClassTag))
                     {
                         string messageClass = documentTypes[i][1].Value.GetstrVal();
 
@@ -809,7 +808,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic
 
                     // Without a string message class a document type cannot be matched to
                     // documents, so it is sent to the trash container instead of being converted.
-                    if (documentTypes[i][1].Value.Discriminator != BusinessLogic.Schema.PropertyTags.MessageClassTag.Type)
+                    if (documentTypes[i][1].Value.Discriminator != Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.PropertyTags.MessageClassTag.Type)
                     {
                         _AddObjectLogMessage(documentTypeOIDs[i], Resource.DocumentType,
                             Resource.DocumentSentToContainer);
@@ -843,8 +842,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic
                         categoryDescription.ParentCategoryOIDs = new OID[] { _DocumentCategoryOID };
 
                         OID newOID = _SSH.CategoryManager.CreateCategory(categoryDescription,
-                            CategoryDescription.Fields.ParentCategories | CategoryDescription.Fields.Categories |
-                            CategoryDescription.Fields.ViewCategory | CategoryDescription.Fields.Exportability | CategoryDescription.Fields.Importability,
+                            CategoryDescription.Fields.ParentCategoryOIDs | CategoryDescription.Fields.CategoryCategoryOID,
                             AttributeDescription.Fields.None);
 
                         // A script body that comes back as an error value with this code, instead
@@ -1014,7 +1012,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic
 
                             for (int i = 0; i < oidCategories.Length; ++i)
                             {
-                                if (oidCategories[i] == ObjectCorrespondence.CorrespondCategory)
+                                if (oidCategories[i] == ObjectCorrespondence.Corresponding)
                                 {
                                     lazyConvertInternalDictionaryOIDs[oidsToCheck[i]] = null;
                                 }
@@ -1051,8 +1049,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic
                             OID newFieldOID = _SSH.CategoryManager.CreateAttribute(attributeDescription.ParentCategoryOID,
                                 attributeDescription,
                                 AttributeDescription.Fields.Name | AttributeDescription.Fields.Tag |
-                                AttributeDescription.Fields.Format | AttributeDescription.Fields.ViewCategory |
-                                AttributeDescription.Fields.Exportability | AttributeDescription.Fields.Importability);
+                                AttributeDescription.Fields.Format | AttributeDescription.Fields.ViewCategoryOID);
 
                             OID processedOID;
 
@@ -1223,7 +1220,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic
         {
             using (Stream source = _SSH.ObjectDataManager.UpdateBinaryStream(sourceOID, tag, BinaryStreamAccessMode.Read))
             {
-                using (Stream destination = _SSH.ObjectDataManager.UpdateBinaryStream(destinationOID, tag, BinaryStreamAccessMode.Recreate))
+                using (Stream destination = _SSH.ObjectDataManager.UpdateBinaryStream(destinationOID, tag, BinaryStreamAccessMode.CreateAndReadWrite))
                 {
                     // The copy uses a 128 KiB buffer. The destination length is then set to the
                     // source length so the result matches the source exactly.
@@ -1242,13 +1239,13 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic
                 fieldOIDs, 
                 new TPropertyTag[] 
                 { 
-                    BusinessLogic.Schema.PropertyTags.MessageClassTag, 
+                    Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.PropertyTags.MessageClassTag, 
                     PropertyTags.DisplayName,
                     PropertyTags.Description,
-                    BusinessLogic.Schema.PropertyTags.FieldTagTag,
-                    BusinessLogic.Schema.PropertyTags.FieldTypeTag,
-                    BusinessLogic.Schema.PropertyTags.FieldUsedDictionaryTag,
-                    BusinessLogic.Schema.PropertyTags.FieldUsedFolderTag
+                    Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.PropertyTags.FieldTagTag,
+                    Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.PropertyTags.FieldTypeTag,
+                    Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.PropertyTags.FieldUsedDictionaryTag,
+                    Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.PropertyTags.FieldUsedFolderTag
                 });
         }
 
@@ -1287,7 +1284,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic
                     displayName = string.Format(Resource.FieldWithoutName, unnamedFieldIndex++);
                 }
 
-                if (fieldProperties[fieldIndex] == null || fieldProperties[fieldIndex][3].Value.Discriminator != BusinessLogic.Schema.PropertyTags.FieldTagTag.Type)
+                if (fieldProperties[fieldIndex] == null || fieldProperties[fieldIndex][3].Value.Discriminator != Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.PropertyTags.FieldTagTag.Type)
                 {
                     // Once one field of a container cannot be converted, the whole container is
                     // taken off the delete list and sent to the trash container instead. This
@@ -1313,8 +1310,8 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic
                     }
                     else
                     {
-                        int fieldTypeNumber = fieldProperties[fieldIndex][4].Value.Discriminator == BusinessLogic.Schema.PropertyTags.FieldTypeTag.Type ?
-                            fieldProperties[fieldIndex][4].Value.GetlVal() : (int)AttributeFormat.Unspecified;
+                        int fieldTypeNumber = fieldProperties[fieldIndex][4].Value.Discriminator == Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.PropertyTags.FieldTypeTag.Type ?
+                            fieldProperties[fieldIndex][4].Value.GetlVal() : 0;
                         //Прямой кастинг критичен, т.к. он еще используется и в AttributeFormat :(
                         if (!Converters.AttributeFormat.IsValid((AttributeFormat)fieldTypeNumber))
                         {
@@ -1322,25 +1319,25 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic
                             // DocumentReferenceByLink instead of being treated as unknown.
                             if (fieldTypeNumber == 1202)
                             {//проверяем, может ли преобразоваться устаревший формат в новый
-                                fieldTypeNumber = (int)AttributeFormat.DocumentReferenceByLink;
+                                fieldTypeNumber = (int)AttributeFormat.ObjectReferences;
                             }
                             else
                             {//невалидный тип, тогда подбираем UNSPECIFIED, а формат можем определить по типу тега.
-                                fieldTypeNumber = (int)AttributeFormat.Unspecified;
+                                fieldTypeNumber = 0;
                             }
                         }
 
-                        string fieldMessageClass = fieldProperties[fieldIndex][0].Value.Discriminator == BusinessLogic.Schema.PropertyTags.MessageClassTag.Type ?
+                        string fieldMessageClass = fieldProperties[fieldIndex][0].Value.Discriminator == Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.PropertyTags.MessageClassTag.Type ?
                             fieldProperties[fieldIndex][0].Value.GetstrVal() : null;
 
-                        if (fieldTypeNumber == (int)AttributeFormat.DocumentAttachments && fieldMessageClass == null)
+                        if (fieldTypeNumber == (int)AttributeFormat.ObjectContainer && fieldMessageClass == null)
                         {
                             _AddObjectLogMessage(fieldOIDs[i], string.Format(Resource.FieldAttachedDocuments, logPrefix),
                                                  oldContainerOID, Resource.MAPIMessageClassMissed);
                         }
                         // A field with no format whose tag type is 7936 cannot get a format
                         // derived from its tag. Its container is therefore sent to the trash.
-                        if (fieldTypeNumber == (int)AttributeFormat.Unspecified && fieldTag.Type == 7936)
+                        if (fieldTypeNumber == 0 && fieldTag.Type == 7936)
                         {
                             _OIDsToDelete.Remove(oldContainerOID);
                             _OIDsToMoveToTrash[oldContainerOID] = null;
@@ -1356,11 +1353,11 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic
 
                             switch ((AttributeFormat)fieldTypeNumber)
                             {
-                                case AttributeFormat.ParentObject:
-                                case AttributeFormat.DocumentAttachments:
+                                case AttributeFormat.ObjectParent:
+                                case AttributeFormat.ObjectContainer:
                                     {
                                         string fieldDescription = fieldTypeNumber ==
-                                            (int)AttributeFormat.ParentObject ? Resource.ParentObject : Resource.AttachedObjects;
+                                            (int)AttributeFormat.ObjectParent ? Resource.ParentObject : Resource.AttachedObjects;
 
                                         OID messageClassOID;
 
@@ -1381,7 +1378,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic
                                             fieldOrContainerCategoryOID = _DocumentCategoryOID;
                                         }
 
-                                        if (fieldProperties[fieldIndex][5].Value.Discriminator == BusinessLogic.Schema.PropertyTags.FieldUsedDictionaryTag.Type)
+                                        if (fieldProperties[fieldIndex][5].Value.Discriminator == Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.PropertyTags.FieldUsedDictionaryTag.Type)
                                         {
                                             viewCategoryOID = fieldProperties[fieldIndex][5].Value.GetoidVal();
 
@@ -1417,8 +1414,8 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic
                                         }
                                     }
                                     break;
-                                case AttributeFormat.DocumentReferenceByID:
-                                    if (fieldProperties[fieldIndex][5].Value.Discriminator == BusinessLogic.Schema.PropertyTags.FieldUsedDictionaryTag.Type)
+                                case AttributeFormat.ObjectReference:
+                                    if (fieldProperties[fieldIndex][5].Value.Discriminator == Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.PropertyTags.FieldUsedDictionaryTag.Type)
                                     {
                                         referenceFolderOID = fieldProperties[fieldIndex][5].Value.GetoidVal();
                                     }
@@ -1454,8 +1451,8 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic
 
                                     fieldOrContainerCategoryOID = _DocumentCategoryOID;
                                     break;
-                                case AttributeFormat.DocumentReferenceByLink:
-                                    if (fieldProperties[fieldIndex][5].Value.Discriminator == BusinessLogic.Schema.PropertyTags.FieldUsedDictionaryTag.Type)
+                                case AttributeFormat.ObjectReferences:
+                                    if (fieldProperties[fieldIndex][5].Value.Discriminator == Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.PropertyTags.FieldUsedDictionaryTag.Type)
                                     {
                                         viewCategoryOID = fieldProperties[fieldIndex][5].Value.GetoidVal();
                                         OID newMessageClassOID;
@@ -1485,7 +1482,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic
                                                              containerOID, Resource.NotContainUsingDictionary_Document);
                                     }
 
-                                    if (fieldProperties[fieldIndex][6].Value.Discriminator == BusinessLogic.Schema.PropertyTags.FieldUsedFolderTag.Type)
+                                    if (fieldProperties[fieldIndex][6].Value.Discriminator == Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.PropertyTags.FieldUsedFolderTag.Type)
                                     {
                                         referenceFolderOID = fieldProperties[fieldIndex][6].Value.GetoidVal();
                                     }
@@ -1497,7 +1494,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic
 
                                     fieldOrContainerCategoryOID = _DocumentCategoryOID;
                                     break;
-                                case AttributeFormat.Unspecified:
+                                case (AttributeFormat)0:
                                     // With no stored format, the format is derived from the type
                                     // of the field tag and logged, so the resulting format is
                                     // visible afterwards.
@@ -1533,8 +1530,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic
                             {
                                 OID newFieldsOID = _SSH.CategoryManager.CreateAttribute(containerOID, newFieldDescription,
                                     AttributeDescription.Fields.Name | AttributeDescription.Fields.Tag |
-                                    AttributeDescription.Fields.Format | AttributeDescription.Fields.ViewCategory |
-                                    AttributeDescription.Fields.Exportability | AttributeDescription.Fields.Importability);
+                                    AttributeDescription.Fields.Format | AttributeDescription.Fields.ViewCategoryOID);
 
                                 // An old field shared by several containers becomes a separate
                                 // attribute in each one. Only the first new OID is remembered, and
@@ -1570,8 +1566,8 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic
             TPropertyTag folderMessageClassesTag = PropertyTag.FromUInt32(0xF01A101E);
 
             OID[] folderOIDs = _SSH.ObjectDataManager.GetObjectsInContainers(null,
-                new TableRestrictionHelper(TableRestrictionHelper.RestrictionType.AND, new IRestrictionHelper[] {
-                    new PropertyRestrictionHelper(PropertyTags.ObjectCategoryOID, _FolderCategoryOID, TPropertyValueExtensions.RelationType.Equal),
+                new TableRestrictionHelper(DS.resAND.ConstVal, new IRestrictionHelper[] {
+                    new PropertyRestrictionHelper(PropertyTags.ObjectCategoryOID, _FolderCategoryOID, DS.relopEQ.ConstVal),
                     new ExistRestrictionHelper(folderMessageClassesTag)
                 }).GetTableRestriction(), default(SortOrderSet));
 
@@ -1764,11 +1760,9 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic
                 categoryDescription.ParentCategoryOIDs = new OID[] { Categories.Schema.Categories.CategoryObjectOID };
 
                 OID newOID = _SSH.CategoryManager.CreateCategory(categoryDescription,
-                    CategoryDescription.Fields.ParentCategories | CategoryDescription.Fields.Categories | CategoryDescription.Fields.ViewCategory |
-                    CategoryDescription.Fields.Exportability | CategoryDescription.Fields.Importability,
+                    CategoryDescription.Fields.ParentCategoryOIDs | CategoryDescription.Fields.CategoryCategoryOID,
                     AttributeDescription.Fields.Name | AttributeDescription.Fields.Tag | AttributeDescription.Fields.Format |
-                    AttributeDescription.Fields.ViewCategory | AttributeDescription.Fields.Exportability | 
-                    AttributeDescription.Fields.Importability);
+                    AttributeDescription.Fields.ViewCategoryOID);
 
                 // The dictionary's fields are returned so the caller can load their properties and
                 // create them in the new categories.
@@ -1814,14 +1808,14 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic
             // Folders and old document types also carry a message class. They are excluded here
             // because they are converted separately.
             OID[] containerOIDs = _SSH.ObjectDataManager.GetObjectsInContainers(null,
-                new TableRestrictionHelper(TableRestrictionHelper.RestrictionType.AND, new IRestrictionHelper[] {
-                new ExistRestrictionHelper(BusinessLogic.Schema.PropertyTags.MessageClassTag),
-                new PropertyRestrictionHelper(PropertyTags.ObjectCategoryOID, _FolderCategoryOID, TPropertyValueExtensions.RelationType.NotEqual),
-                new PropertyRestrictionHelper(PropertyTags.ObjectCategoryOID, _DocumentTypeCategoryOID, TPropertyValueExtensions.RelationType.NotEqual),
+                new TableRestrictionHelper(DS.resAND.ConstVal, new IRestrictionHelper[] {
+                new ExistRestrictionHelper(Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.PropertyTags.MessageClassTag),
+                new PropertyRestrictionHelper(PropertyTags.ObjectCategoryOID, _FolderCategoryOID, DS.relopNE.ConstVal),
+                new PropertyRestrictionHelper(PropertyTags.ObjectCategoryOID, _DocumentTypeCategoryOID, DS.relopNE.ConstVal),
             }).GetTableRestriction(), default(SortOrderSet));
 
             ObjectProperty[][] containerProperties = _SSH.ObjectDataManager.GetProperties(
-                containerOIDs, new TPropertyTag[] { PropertyTags.ObjectCategoryOID, BusinessLogic.Schema.PropertyTags.MessageClassTag });
+                containerOIDs, new TPropertyTag[] { PropertyTags.ObjectCategoryOID, Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.PropertyTags.MessageClassTag });
 
             List<OID> documentOIDs = new List<OID>();
             List<ObjectProperty[]> updateDocumentProperties = new List<ObjectProperty[]>();
@@ -1833,7 +1827,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic
                 // Objects are converted only when both their category and their message class read
                 // back with the expected value types.
                 if (containerProperties[i] != null && containerProperties[i][0].Value.Discriminator ==
-                    PropertyTags.ObjectCategoryOID.Type && containerProperties[i][1].Value.Discriminator == BusinessLogic.Schema.PropertyTags.MessageClassTag.Type)
+                    PropertyTags.ObjectCategoryOID.Type && containerProperties[i][1].Value.Discriminator == Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.PropertyTags.MessageClassTag.Type)
                 {
                     OID destinationCategoryOID;
 

@@ -2,7 +2,6 @@ using System.Diagnostics;
 
 namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic
 {
-    using EXT = ApplicationServer.ExternalModules;
     using Implementation = ApplicationServer.ExternalModules.Implementation;
 
     /// <summary>

@@ -6,15 +6,10 @@ using System.Threading;
 using Dravodor.TemplateLibrary;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.ExternalModules.Implementation;
-using Dravodor.JalmeZo.BackOffice.Interfaces;
 using Dravodor.JalmeZo.ApplicationServer.Managment.TaskManager;
 using Dravodor.JalmeZo.BusinessLogic.WorkStatistics;
 using Dravodor.JalmeZo.ApplicationServer.Utilities;
-using Dravodor.JalmeZo.ApplicationServer.ExternalModules.BusinessLogic.DocumentsLibrary;
-using FD = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.ObjectOperations.ExternalSessionInterface;
-using EXT = Dravodor.JalmeZo.ApplicationServer.ExternalModules;
 using VCS = Dravodor.JalmeZo.ApplicationServer.VersionControl.Schema;
-using JalmeZoExternalModulesBusinessLogicInterfaces;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Licensing;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Licensing.WorkStatistics;
 using Dravodor.JalmeZo.BusinessLogic.WorkStatistics.Schema;
@@ -96,7 +91,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic
 
             // Most controllers below register with this manager through AddSubscriber, so it has
             // to exist before any of them.
-            _EventManager = new Events.Manager((ISessionHolder)holder);
+            _EventManager = new Events.Manager(holder);
 
             _DepartmentManagement2Controller = new global::Dravodor.JalmeZo.BusinessLogic.BusinessLogic2.DepartmentManagement2.Controller(session);
             _EventManager.AddSubscriber(_DepartmentManagement2Controller);
@@ -371,21 +366,21 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic
                 {
                     var acl = new Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.ACL()
                     {
-                        ChangeOwner = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.PermissionState.Allow
+                        ChangeOwner = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.PermissionState.Allowed
                         ,
-                        CreateChildren = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.PermissionState.Allow
+                        CreateChildren = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.PermissionState.Allowed
                         ,
-                        Delegate = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.PermissionState.Allow
+                        Delegate = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.PermissionState.Allowed
                         ,
-                        Delete = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.PermissionState.Allow
+                        Delete = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.PermissionState.Allowed
                         ,
-                        DeleteChildren = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.PermissionState.Allow
+                        DeleteChildren = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.PermissionState.Allowed
                         ,
-                        Modify = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.PermissionState.Allow
+                        Modify = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.PermissionState.Allowed
                         ,
-                        ModifyAccessRights = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.PermissionState.Allow
+                        ModifyAccessRights = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.PermissionState.Allowed
                         ,
-                        Read = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.PermissionState.Allow
+                        Read = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.PermissionState.Allowed
                     };
 
                     var am = session.ObjectDataManager.AccessControlManager;
@@ -395,7 +390,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic
                         // Inheritance is changed before the explicit ACL is set on each object,
                         // and ResetACLs then grants the current user every permission listed
                         // above, Delete and DeleteChildren included.
-                        am.ChangeInheritance(objectOID, Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.InheritanceModificationFlags.NoModifyAccessRight);
+                        am.ChangeInheritance(objectOID, Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.InheritanceModificationFlags.Reset);
                         am.ResetACLs(objectOID, new[] { session.AccessControlManager.CurrentUserOID }, new[] { acl });
                     }
                 }

@@ -8,19 +8,13 @@ using System.Security.Cryptography.X509Certificates;
 using Dravodor.TemplateLibrary;
 
 using Dravodor.JalmeZo.ApplicationServer;
-using Dravodor.JalmeZo.ApplicationServer.Reports;
 using Dravodor.JalmeZo.ApplicationServer.VersionControl;
 using Dravodor.JalmeZo.ApplicationServer.ExternalModules;
-using Dravodor.JalmeZo.ApplicationServer.TemplateManagement;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Tables;
 
-using Dravodor.JalmeZo.JalmeZoApplicationServerReports;
 
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
-using Org2005BusinesLogic = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Organization2005;
-using Org2000BusinesLogic = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Organization2000;
 
 namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic
 {
@@ -34,7 +28,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic
         /// </summary>
         public static string[] EmptyStringArray = new string[0];
 
-        public static string GetPropertyStringValue(JalmeZo.PropertyValue property)
+        public static string GetPropertyStringValue(DS.PropertyValue property)
         {
             return ApplicationServer.Converters.Properties.GetPropertyStringValue(property);
         }
@@ -42,7 +36,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic
         /// Returns an empty string instead of throwing when the value can't be converted to a
         /// string.
         /// </summary>
-        public static string GetPropertyStringValueSafe(JalmeZo.PropertyValue property)
+        public static string GetPropertyStringValueSafe(DS.PropertyValue property)
         {
             try
             {
@@ -54,7 +48,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic
             }
         }
 
-        public static string[] GetPropertyStringValues(JalmeZo.PropertyValue property)
+        public static string[] GetPropertyStringValues(DS.PropertyValue property)
         {
             return ApplicationServer.Converters.Properties.GetPropertyStringValues(property);
         }
@@ -62,26 +56,26 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic
         /// <summary>
         /// Возвращает имена объектов-детей, отсортированных по указанному свойству имени
         /// </summary>
-        public static string[] GetObjectNames(JalmeZo.IDataStoragesManager DataStoragesManager, JalmeZo.IObject Object,
-            JalmeZo.TPropertyTag Hierarchy, JalmeZo.TPropertyTag NameTag)
+        public static string[] GetObjectNames(DS.IDataStoragesManager DataStoragesManager, DS.IObject Object,
+            DS.TPropertyTag Hierarchy, DS.TPropertyTag NameTag)
         {
             // The table is created outside the try; if creating it throws, there is nothing to
             // destroy.
-            JalmeZo.IContainerTable containerTable = Object.GetContainerTable(Hierarchy);
+            DS.IContainerTable containerTable = Object.GetContainerTable(Hierarchy);
             try
             {
                 // A single column, so P[i][0] below is always the name.
-                containerTable.Columns = new JalmeZo.TPropertyTag[] { NameTag };
+                containerTable.Columns = new DS.TPropertyTag[] { NameTag };
 
-                JalmeZo.SortOrderSet SOS;
-                SOS.SortOrders = new JalmeZo.SortOrder[1];
-                SOS.SortOrders[0].Order = JalmeZo.TSortOrder.Ascend;
+                DS.SortOrderSet SOS = new DS.SortOrderSet();
+                SOS.SortOrders = new DS.SortOrder[1];
+                SOS.SortOrders[0].Order = DS.TABLE_SORT_ASCEND.ConstVal;
                 SOS.SortOrders[0].SortProperty.SetPropertyTag(NameTag);
                 containerTable.SetSortOrder(SOS);
 
                 List<string> objectNames = new List<string>();
 
-                JalmeZo.ObjectProperty[][] P;
+                DS.ObjectProperty[][] P;
 
                 for (; ; )
                 {
@@ -93,10 +87,10 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic
 
                     for (int i = 0; i < P.Length; i++)
                     {
-                        JalmeZo.ObjectProperty OP = P[i][0];
+                        DS.ObjectProperty OP = P[i][0];
                         // Rows whose name came back as an error are left out, so the result can be
                         // shorter than the number of children.
-                        if (OP.PropertyTag.Type != JalmeZo.TPropertyType.Error)
+                        if (OP.PropertyTag.Type != DS.ptError.ConstVal)
                             objectNames.Add(GetPropertyStringValue(OP.Value));
                     }
                 }
@@ -112,26 +106,26 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic
         /// <summary>
         /// возвращает идентификатор объекта-ребенка по имени
         /// </summary>
-        public static JalmeZo.OID GetObjectOIDByName(JalmeZo.IObject Object, JalmeZo.TPropertyTag Hierarchy,
-            string Name, JalmeZo.TPropertyTag NameTag)
+        public static DS.OID GetObjectOIDByName(DS.IObject Object, DS.TPropertyTag Hierarchy,
+            string Name, DS.TPropertyTag NameTag)
         {
-            JalmeZo.IContainerTable containerTable = Object.GetContainerTable(Hierarchy);
+            DS.IContainerTable containerTable = Object.GetContainerTable(Hierarchy);
             try
             {
                 // Only the tag listed here is read and returned as an OID.
-                containerTable.Columns = new JalmeZo.TPropertyTag[]
+                containerTable.Columns = new DS.TPropertyTag[]
                 {
-                    new JalmeZo.TPropertyTag(3840, -4083)
+                    new DS.TPropertyTag(3840, -4083)
                 };
 
-                JalmeZo.PropertyRestriction OR = new JalmeZo.PropertyRestriction();
+                DS.PropertyRestriction OR = new DS.PropertyRestriction();
                 OR.PropertyValue.PropertyTag = OR.PropertyTag = NameTag;
-                OR.relop = JalmeZo.TRestOp.Eq;
+                OR.relop = DS.relopEQ.ConstVal;
                 OR.PropertyValue.Value.SetwstrVal(Name);
 
-                containerTable.Restrict(new JalmeZo.TableRestriction(JalmeZo.TRestOp.And, new object[] { OR }));
+                containerTable.Restrict(new DS.TableRestriction(DS.resAND.ConstVal, new object[] { OR }));
 
-                JalmeZo.ObjectProperty[][] OPA;
+                DS.ObjectProperty[][] OPA;
                 OPA = containerTable.QueryRows(1, false);
 
                 // Exactly one match is required; none throws an ArgumentException. QueryRows(1)
@@ -139,12 +133,12 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic
                 if (OPA.Length == 0 || OPA.Length != 1)
                     throw new ArgumentException();
 
-                JalmeZo.ObjectProperty OP;
+                DS.ObjectProperty OP;
 
                 OP = OPA[0][0];
 
                 // A row whose value came back as an error is treated like no match.
-                if (OP.PropertyTag.Type == JalmeZo.TPropertyType.Error)
+                if (OP.PropertyTag.Type == DS.ptError.ConstVal)
                     throw new ArgumentException();
 
                 return OP.Value.GetoidVal();
@@ -155,32 +149,32 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic
             }
         }
 
-        public static string GetObjectLocationStringByName(JalmeZo.IDataStoragesManager DataStoragesManager, JalmeZo.IObject Object,
-            JalmeZo.TPropertyTag Hierarchy, string Name, JalmeZo.TPropertyTag NameTag)
+        public static string GetObjectLocationStringByName(DS.IDataStoragesManager DataStoragesManager, DS.IObject Object,
+            DS.TPropertyTag Hierarchy, string Name, DS.TPropertyTag NameTag)
         {
             // Throws ArgumentException when the name is not found.
-            JalmeZo.OID oid = GetObjectOIDByName(Object, Hierarchy, Name, NameTag);
+            DS.OID oid = GetObjectOIDByName(Object, Hierarchy, Name, NameTag);
 
             return DataStoragesManager.LocationStringFromOID(oid);
         }
 
-        public static string[] GetLocationStrings(JalmeZo.IDataStoragesManager DataStoragesManager, JalmeZo.IObject Object,
-            JalmeZo.TPropertyTag Hierarchy, JalmeZo.TPropertyTag NameTag)
+        public static string[] GetLocationStrings(DS.IDataStoragesManager DataStoragesManager, DS.IObject Object,
+            DS.TPropertyTag Hierarchy, DS.TPropertyTag NameTag)
         {
             // No columns are set, so the first column of each row is expected to be the OID; it is
             // read through GetoidVal without a type check.
-            JalmeZo.IContainerTable containerTable = Object.GetContainerTable(Hierarchy);
+            DS.IContainerTable containerTable = Object.GetContainerTable(Hierarchy);
             try
             {
-                JalmeZo.SortOrderSet SOS;
-                SOS.SortOrders = new JalmeZo.SortOrder[1];
-                SOS.SortOrders[0].Order = JalmeZo.TSortOrder.Ascend;
+                DS.SortOrderSet SOS = new DS.SortOrderSet();
+                SOS.SortOrders = new DS.SortOrder[1];
+                SOS.SortOrders[0].Order = DS.TABLE_SORT_ASCEND.ConstVal;
                 SOS.SortOrders[0].SortProperty.SetPropertyTag(NameTag);
                 containerTable.SetSortOrder(SOS);
 
                 List<string> locationStrings = new List<string>();
 
-                JalmeZo.ObjectProperty[][] P;
+                DS.ObjectProperty[][] P;
 
                 for (; ; )
                 {
@@ -191,7 +185,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic
 
                     for (int i = 0; i < P.Length; i++)
                     {
-                        JalmeZo.ObjectProperty[] RowProps = P[i];
+                        DS.ObjectProperty[] RowProps = P[i];
                         locationStrings.Add(DataStoragesManager.LocationStringFromOID(RowProps[0].Value.GetoidVal()));
                     }
                 }
@@ -211,28 +205,28 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic
         /// <param name="Object">The object.</param>
         /// <param name="Hierarchy">The hierarchy.</param>
         /// <param name="NameTag">The name tag.</param>
-        public static CallaTia.TLocationStringAndName[] GetLocationStringsAndNames(JalmeZo.IDataStoragesManager DataStoragesManager, JalmeZo.IObject Object,
-            JalmeZo.TPropertyTag Hierarchy, JalmeZo.TPropertyTag NameTag)
+        public static CallaTia.TLocationStringAndName[] GetLocationStringsAndNames(DS.IDataStoragesManager DataStoragesManager, DS.IObject Object,
+            DS.TPropertyTag Hierarchy, DS.TPropertyTag NameTag)
         {
             return GetLocationStringsAndNames(DataStoragesManager, Object, Hierarchy, NameTag, null);
         }
 
-        public static CallaTia.TLocationStringAndName[] GetLocationStringsAndNames(JalmeZo.IDataStoragesManager DataStoragesManager, JalmeZo.IObject Object,
-            JalmeZo.TPropertyTag Hierarchy, JalmeZo.TPropertyTag NameTag, JalmeZo.TableRestriction? TableRestriction)
+        public static CallaTia.TLocationStringAndName[] GetLocationStringsAndNames(DS.IDataStoragesManager DataStoragesManager, DS.IObject Object,
+            DS.TPropertyTag Hierarchy, DS.TPropertyTag NameTag, DS.TableRestriction? TableRestriction)
         {
-            JalmeZo.IContainerTable containerTable = Object.GetContainerTable(Hierarchy);
+            DS.IContainerTable containerTable = Object.GetContainerTable(Hierarchy);
             try
             {
                 // Two columns: [0] is read as the OID, [1] is the name.
-                containerTable.Columns = new JalmeZo.TPropertyTag[]
+                containerTable.Columns = new DS.TPropertyTag[]
                 {
-                    new JalmeZo.TPropertyTag(3840, -4083),
+                    new DS.TPropertyTag(3840, -4083),
                     NameTag
                 };
 
-                JalmeZo.SortOrderSet SOS;
-                SOS.SortOrders = new JalmeZo.SortOrder[1];
-                SOS.SortOrders[0].Order = JalmeZo.TSortOrder.Ascend;
+                DS.SortOrderSet SOS = new DS.SortOrderSet();
+                SOS.SortOrders = new DS.SortOrder[1];
+                SOS.SortOrders[0].Order = DS.TABLE_SORT_ASCEND.ConstVal;
                 SOS.SortOrders[0].SortProperty.SetPropertyTag(NameTag);
                 containerTable.SetSortOrder(SOS);
 
@@ -242,7 +236,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic
 
                 List<CallaTia.TLocationStringAndName> locationStrings = new List<CallaTia.TLocationStringAndName>();
 
-                JalmeZo.ObjectProperty[][] P;
+                DS.ObjectProperty[][] P;
 
                 for (; ; )
                 {
@@ -253,7 +247,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic
 
                     for (int i = 0; i < P.Length; i++)
                     {
-                        JalmeZo.ObjectProperty[] RowProps = P[i];
+                        DS.ObjectProperty[] RowProps = P[i];
 
                         CallaTia.TLocationStringAndName item;
                         item.LocationString =
@@ -261,8 +255,8 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic
 
                         // A missing name becomes an empty string, so the row is still returned
                         // with its location.
-                        if (RowProps[1].PropertyTag.Type != JalmeZo.TPropertyType.Error)
-                            item.Name = GetPropertyStringValue((JalmeZo.PropertyValue)RowProps[1].Value);
+                        if (RowProps[1].PropertyTag.Type != DS.ptError.ConstVal)
+                            item.Name = GetPropertyStringValue((DS.PropertyValue)RowProps[1].Value);
                         else
                             item.Name = string.Empty;
 

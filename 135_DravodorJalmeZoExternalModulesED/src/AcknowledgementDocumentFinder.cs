@@ -1,12 +1,12 @@
 using System;
-using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces.ObjectData;
+using DS;
+using OID = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
 using Dravodor.TemplateLibrary.Queue;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.SEV;
-using Dravodor.JalmeZo.ExternalModules.EDMS.SEV.Schema;
 
 
 namespace Dravodor.JalmeZo.ExternalModules.EDMS.SEV
@@ -45,18 +45,18 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.SEV
        /// <param name="msgID"></param>
        /// <param name="ackRecordID">Запис квитанції(повер. параметр)</param>
        /// <returns>ID документа з msgID або порожній ID якщо документ не знайдено.</returns>
-       public Dravodor.JalmeZo.ApplicationServer.Interfaces.ObjectData.OID FindDocument(string msgID, out Dravodor.JalmeZo.ApplicationServer.Interfaces.ObjectData.OID ackRecordID)
+       public DS.OID FindDocument(string msgID, out DS.OID ackRecordID)
        {
            // The out value stays Unspecified on every "not found" path, so callers can test it
            // instead of the return value.
            ackRecordID = OID.Unspecified;
            ContentRestrictionHelper contentRestriction =
               new ContentRestrictionHelper(TagMsgID, msgID, 65536);
-           TableRestrictionHelper restriction = new TableRestrictionHelper((Dravodor.JalmeZo.ApplicationServer.Interfaces.ObjectData.ListLanguageChoice.ListInOneLanguage | Dravodor.JalmeZo.ApplicationServer.Interfaces.ObjectData.ListLanguageChoice.ReturnNames),
+           TableRestrictionHelper restriction = new TableRestrictionHelper(DS.resContent.ConstVal,
                contentRestriction);
 
            // Only the acknowledgements container is searched, for records whose msg_id matches.
-           var records = _Obj.GetObjectsInContainers(new[] { AcknowledgementsTag }, restriction);
+           var records = _Obj.GetObjectsInContainers(new[] { AcknowledgementsTag }, restriction, default(DS.SortOrderSet));
            if (records == null || records.Length == 0)
            {
                _Trace.Error("AcknowledgementDocumentFinder.FindDocument запис з msgID=" + msgID + " не знайдено");
@@ -104,17 +104,17 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.SEV
        /// <summary>
        /// Тег на який накладаємо обмеження для msgID
        /// </summary>
-       public Dravodor.JalmeZo.ApplicationServer.Interfaces.ObjectData.TPropertyTag TagMsgID { get; set; }
+       public DS.TPropertyTag TagMsgID { get; set; }
 
        /// <summary>
        /// Тег зі списком квиотанцій
        /// </summary>
-       public Dravodor.JalmeZo.ApplicationServer.Interfaces.ObjectData.TPropertyTag AcknowledgementsTag { get; set; }
+       public DS.TPropertyTag AcknowledgementsTag { get; set; }
 
        /// <summary>
        /// Категорія яка є базовою для документів
        /// </summary>
-       public Dravodor.JalmeZo.ApplicationServer.Interfaces.ObjectData.OID DocumentBaseCategoryID { get; set; }
+       public DS.OID DocumentBaseCategoryID { get; set; }
        #endregion
    }
 }

@@ -2,10 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Dravodor.TemplateLibrary.Queue;
-using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces.ObjectData;
+using DS;
+using OID = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
-using Dravodor.JalmeZo.ExternalModules.EDMS.SEV.Schema;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.SEV;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.Schema;
 using Dravodor.JalmeZo.ExternalModules.EDMS.SEV.NPAProject;
@@ -188,19 +188,19 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.SEV
             AckCategoryRejectedID = AcknowledgementRejected.Category.ID;
             AckCategorySentID = AcknowledgementDocumentSent.Category.ID;
 
-            AckDateAcceptedTag = Acknowledgement.Attributes.Accepted.Tag;
-            AckDateClosedTag = Acknowledgement.Attributes.Closed.Tag;
-            AckDateDeliveredTag = Acknowledgement.Attributes.Delivered.Tag;
+            AckDateAcceptedTag = Schema.SEV.Acknowledgement.Attributes.Accepted.Tag;
+            AckDateClosedTag = Schema.SEV.Acknowledgement.Attributes.Closed.Tag;
+            AckDateDeliveredTag = Schema.SEV.Acknowledgement.Attributes.Delivered.Tag;
             AckDateRegisteredTag = AcknowledgementRegistration.Attributes.Reg_date.Tag;
             AckRegistrationNumberTag = AcknowledgementRegistration.Attributes.Reg_number.Tag;
-            AckDateRejectedTag = Acknowledgement.Attributes.Rejected.Tag;
+            AckDateRejectedTag = Schema.SEV.Acknowledgement.Attributes.Rejected.Tag;
 
-            AckOrgNameTag = Acknowledgement.Attributes.OrganizationName.Tag;
-            AckOrgIDTag = Acknowledgement.Attributes.OrganizationID.Tag;
-            AckErrorCodeTag = Acknowledgement.Attributes.ErrorCode.Tag;
-            AckErrorTextTag = Acknowledgement.Attributes.ErrorText.Tag;
-            AckMsgIDTag = Acknowledgement.Attributes.Msg_id.Tag;
-            AckMsgDateTag = Acknowledgement.Attributes.Msg_Date.Tag;
+            AckOrgNameTag = Schema.SEV.Acknowledgement.Attributes.OrganizationName.Tag;
+            AckOrgIDTag = Schema.SEV.Acknowledgement.Attributes.OrganizationID.Tag;
+            AckErrorCodeTag = Schema.SEV.Acknowledgement.Attributes.ErrorCode.Tag;
+            AckErrorTextTag = Schema.SEV.Acknowledgement.Attributes.ErrorText.Tag;
+            AckMsgIDTag = Schema.SEV.Acknowledgement.Attributes.Msg_id.Tag;
+            AckMsgDateTag = Schema.SEV.Acknowledgement.Attributes.Msg_Date.Tag;
         }
         
         /// <summary>
@@ -236,7 +236,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.SEV
         /// <param name="messageID">id сообщения, на которое формируется квитанция</param>
         /// <param name="resultType">Тип квитанції</param>
         /// <returns>Заголовок квитанции</returns>
-        private Schema.Header _PrepareAcknowledgement(string messageID, Ack_type resultType)
+        private Header _PrepareAcknowledgement(string messageID, Ack_type resultType)
         {
             // All four sender and recipient values are required unless DontValidateSEVParameters
             // is set. With the flag set, empty values pass straight into the header.
@@ -284,7 +284,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.SEV
         /// </summary>
         /// <param name="document">Проект</param>
         /// <returns>Квитанция по проекту</returns>
-        public Schema.Header PrepareNPACreated(NPAProject.NPADocument document)
+        public Header PrepareNPACreated(NPAProject.NPADocument document)
         {
             if (document == null)
                 throw new ArgumentNullException("document");
@@ -305,7 +305,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.SEV
         /// </summary>
         /// <param name="document">Проект</param>
         /// <returns>Квитанция по проекту</returns>
-        public Schema.Header PrepareNPARevoked(NPAProject.NPADocument document, string revokeMessage)
+        public Header PrepareNPARevoked(NPAProject.NPADocument document, string revokeMessage)
         {
             if (document == null)
                 throw new ArgumentNullException("document");
@@ -322,7 +322,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.SEV
         /// </summary>
         /// <param name="document">Проект</param>
         /// <returns>Квитанция по проекту</returns>
-        public Schema.Header PrepareNPAStageClose(NPAProject.NPADocument document, int stage, string stateRegNumber, DateTime stateRegDate)
+        public Header PrepareNPAStageClose(NPAProject.NPADocument document, int stage, string stateRegNumber, DateTime stateRegDate)
         {
             if (document == null)
                 throw new ArgumentNullException("document");
@@ -340,7 +340,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.SEV
         /// <param name="document">Проект</param>
         /// <param name="dueDate">Новый срок окончания</param>
         /// <returns>Квитанция по проекту</returns>
-        public Schema.Header PrepareNPADueDate(NPAProject.NPADocument document, DateTime dueDate)
+        public Header PrepareNPADueDate(NPAProject.NPADocument document, DateTime dueDate)
         {
             if (document == null)
                 throw new ArgumentNullException("document");
@@ -359,7 +359,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.SEV
         /// <param name="regDate">Дата регистрации</param>
         /// <param name="regNumber">Регистрационный номер</param>
         /// <returns>Квитанция о регистрации</returns>
-        public Schema.Header PrepareRegistered(string messageID, DateTime regDate, string regNumber)
+        public Header PrepareRegistered(string messageID, DateTime regDate, string regNumber)
         {
             // A registration receipt always carries one successful result, code 0 and text "OK",
             // next to the registration number and date.
@@ -380,7 +380,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.SEV
         /// <param name="messageID">id сообщения, на которое формируется квитанция</param>
         /// <param name="rejectComment">Комментарий отказа в регистрации</param>
         /// <returns>Квитанция о отказе в регистрации</returns>
-        public Schema.Header PrepareRejected(string messageID, string rejectComment)
+        public Header PrepareRejected(string messageID, string rejectComment)
         {
             // A rejection uses error code 0 as well. The reason is carried only in the error text.
             Header res = _PrepareAcknowledgement(messageID, Ack_type.Rejected);           
@@ -396,7 +396,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.SEV
         /// </summary>
         /// <param name="messageID">id сообщения, на которое формируется квитанция</param>
         /// <returns>Квитанция о доставке</returns>
-        public Schema.Header PrepareDelivered(string messageID)
+        public Header PrepareDelivered(string messageID)
         {
             Header res = _PrepareAcknowledgement(messageID, Ack_type.Delivered);
             AckResult ackres = new AckResult();
@@ -411,7 +411,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.SEV
         /// </summary>
         /// <param name="messageID">id сообщения, на которое формируется квитанция</param>
         /// <returns>Квитанция о приемке</returns>
-        public Schema.Header PrepareAccepted(string messageID)
+        public Header PrepareAccepted(string messageID)
         {
             Header res = _PrepareAcknowledgement(messageID, Ack_type.Accepted);
             AckResult ackres = new AckResult();
@@ -425,7 +425,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.SEV
         /// Находит запись квитанции по msgID и выставляет ей необходимые свойства
         /// </summary>
         /// <param name="msg">Квитанция содержащая msgID документа.</param>
-        public void CreateAcknowledgementInDocument(Schema.Header msg)
+        public void CreateAcknowledgementInDocument(Header msg)
         {
             // The message must carry a receipt with a msg_id. Otherwise an exception is thrown,
             // because the lookup needs that id.
@@ -459,7 +459,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.SEV
         /// only if the order check allows it, and all properties are written in a single
         /// SetProperties call at the end.
         /// </summary>
-        private void _UpdateRecord(Schema.Header document, DS.OID recordID)
+        private void _UpdateRecord(Header document, DS.OID recordID)
         {
             var currentCatID = _Obj.CategoriesManager.GetObjectCategory(recordID);
             var props = new List<DS.ObjectProperty>();
@@ -613,7 +613,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.SEV
         /// </summary>
         /// <param name="document">Документ</param>
         /// <param name="queueRecordID">Повідомлення яке відправлено. Квитанція не буде створено для цього запису, однак буде виконане оновлення</param>
-        public void ApplyAcknowledgementDocumentSent(Schema.Header document, DS.OID queueRecordID)
+        public void ApplyAcknowledgementDocumentSent(Header document, DS.OID queueRecordID)
         {
             // The sent queue record is updated in place rather than creating a new child record.
             // The same properties are used as for a new Sent receipt.
@@ -630,7 +630,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.SEV
         /// <param name="document">Документ</param>
         /// <param name="documentID">Документ у який зсилається квитанція, яка буде створено</param>
         /// <returns>Повертає ID квитанції</returns>
-        public DS.OID CreateAcknowledgementDocumentSent(Schema.Header document, DS.OID documentID)
+        public DS.OID CreateAcknowledgementDocumentSent(Header document, DS.OID documentID)
         {
             // Creates the Sent receipt as a child of the document, in the acknowledgements
             // container.
@@ -643,7 +643,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.SEV
         /// are non-blank. The record is marked as read, so a new outgoing receipt does not appear
         /// as unread.
         /// </summary>
-        private DS.ObjectProperty[] _GetPropsForAcknowledgementDocumentSent(Schema.Header document)
+        private DS.ObjectProperty[] _GetPropsForAcknowledgementDocumentSent(Header document)
         {
             List<DS.ObjectProperty> props = new List<DS.ObjectProperty>();
             var orgName = string.Empty;
@@ -682,7 +682,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.SEV
         /// <param name="documentID">Документ у який зсилається квитанція, яка буде створено</param>
         /// <param name="errorText">Текст помилки</param>
         /// <returns>Повертає ID квитанції</returns>
-        public DS.OID CreateNotAcknowledgementDocumentSent(Schema.Header document, DS.OID documentID, string errorText)
+        public DS.OID CreateNotAcknowledgementDocumentSent(Header document, DS.OID documentID, string errorText)
         {
             DS.ObjectProperty[] props = _GetPropsForNotAcknowledgementDocumentSent(document, errorText);
             return _Obj.CreateObject(documentID, AcknowledgementsTag, props);
@@ -711,7 +711,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.SEV
         /// Same layout as the Sent receipt, but with the Rejected category and display text. The
         /// error text is added only when it is not empty.
         /// </summary>
-        private DS.ObjectProperty[] _GetPropsForNotAcknowledgementDocumentSent(Schema.Header document, string errorText)
+        private DS.ObjectProperty[] _GetPropsForNotAcknowledgementDocumentSent(Header document, string errorText)
         {
             List<DS.ObjectProperty> props = new List<DS.ObjectProperty>();
             var orgName = string.Empty;

@@ -1,5 +1,5 @@
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.SEV;

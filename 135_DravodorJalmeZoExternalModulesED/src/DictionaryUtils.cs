@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
@@ -10,6 +10,7 @@ using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 using DS;
 using OID = DS.OID;
 using OIDHelper = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
+using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
 
 
 namespace Dravodor.JalmeZo.ExternalModules.EDMS.SEV
@@ -154,11 +155,11 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.SEV
         // Matches the contact-person unique name case-insensitively, nested under the
         // contact-persons sub-table of each record.
         var subRestriction = new ContentRestrictionHelper(Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema.PropertyTags.UniqueName, contactsSearchCode,
-            TableRestriction.ContentFzStringMask.CaseInsensetive);
-        var innerRestrictions = new TableRestrictionHelper(TableRestriction.ResType.and,
+            flIgnoreCase.ConstVal);
+        var innerRestrictions = new TableRestrictionHelper(resAND.ConstVal,
             new IRestrictionHelper[] {subRestriction});
         var subRestrictions = new SubRestrictionHelper(Schema.PropertyTags.Kontragent.EDMS_FIELD_CONTACT_PERSONS, innerRestrictions);
-        var resRestriction = new TableRestrictionHelper(TableRestriction.ResType.res,
+        var resRestriction = new TableRestrictionHelper(resSubRestriction.ConstVal,
             new IRestrictionHelper[] {subRestrictions});
         var foundIDs = _Obj.GetChildren(new[] {dictionaryOID}, new[] {BusinessLogic.Schema.Dictionary.Attributes.Documents.Tag}, resRestriction);
         // With several matches only the first returned child is used.
@@ -179,9 +180,9 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.SEV
 
     public OID GetRecordByName(OID dictionaryID, string displayName, TPropertyTag displayNameTag)
     {
-      var strDisplayNameProp = displayName.Create(displayNameTag);
-      var displayNameRes = new ContentRestriction(ContentRestriction.ResRelop.equal, displayNameTag, strDisplayNameProp);
-      var res = new TableRestriction(TableRestriction.ResType.and, displayNameRes);
+      var strDisplayNameProp = ObjectPropertyBuilder.Create(displayName, displayNameTag);
+      var displayNameRes = new ContentRestrictionHelper(displayNameTag, strDisplayNameProp, flFullString.ConstVal);
+      var res = new TableRestrictionHelper(resAND.ConstVal, displayNameRes);
       var children = _Obj.GetChildren(
         new[] { dictionaryID }, 
         new[] { BusinessLogic.Schema.Dictionary.Attributes.Documents.Tag }, 
@@ -208,7 +209,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.SEV
                       new []{categoryOID}, 
                       new[]{new[] {tag.Id}}, 
                       AttributeDescription.Fields.ContainedCategoryOID
-                      | AttributeDescription.Fields.CategoryOID
+                      | AttributeDescription.Fields.ParentCategoryOID
                       | AttributeDescription.Fields.DictionaryOID);
       
       if(categoryAttributesDesc == null)
@@ -239,7 +240,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.SEV
       var documentsTag = BusinessLogic.Schema.Dictionary.Attributes.Documents.Tag;
       // по его категории выясняем какой тип папки можно создавать в нем
       var dictionaryCategory = _Obj.CategoriesManager.GetObjectCategory(dictionaryID);
-      var availableTypes = _Obj.GetChildren(dictionaryID, Folder.Attributes.DocumentTypesAvailableToCreate.Tag);
+      var availableTypes = _Obj.GetChildren(dictionaryID, BusinessLogic.Schema.Folder.Attributes.DocumentTypesAvailableToCreate.Tag);
       // A single allowed document type fixes the record category; with none or several, the
       // category's contained type for the Documents attribute is used instead.
       if (availableTypes != null && availableTypes.Length == 1)
@@ -252,7 +253,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.SEV
                       new[] { dictionaryCategory },
                       new[] { new[] { documentsTag.Id } },
                       AttributeDescription.Fields.ContainedCategoryOID
-                      | AttributeDescription.Fields.CategoryOID
+                      | AttributeDescription.Fields.ParentCategoryOID
                       | AttributeDescription.Fields.DictionaryOID);
         if (categoryAttributesDesc != null && categoryAttributesDesc.Length > 0 &&
             categoryAttributesDesc[0] != null && categoryAttributesDesc[0].Length > 0)
@@ -264,15 +265,15 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.SEV
       }
 
       var createData = new List<ObjectProperty>();
-      createData.Add(documentCategory.Create(PropertyTags.ObjectCategoryOID));
+      createData.Add(ObjectPropertyBuilder.Create(documentCategory, PropertyTags.ObjectCategoryOID));
       // When the display name is blank the unique code stands in as the name; if both are blank
       // only the category is written.
       if (string.IsNullOrWhiteSpace(recordName))
         recordName = recordUniqueName;
       if (!string.IsNullOrWhiteSpace(recordName))
-        createData.Add(recordName.Create(PropertyTags.DisplayName));
+        createData.Add(ObjectPropertyBuilder.Create(recordName, PropertyTags.DisplayName));
       if (!string.IsNullOrWhiteSpace(recordUniqueName))
-        createData.Add(recordUniqueName.Create(Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema.PropertyTags.UniqueName));
+        createData.Add(ObjectPropertyBuilder.Create(recordUniqueName, Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema.PropertyTags.UniqueName));
 
       // The record is created as a child under the dictionary's Documents attribute.
       _Obj.CreateObjectWithOID(dictionaryID, documentsTag, recordID, createData.ToArray());

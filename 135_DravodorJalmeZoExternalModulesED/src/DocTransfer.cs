@@ -4,7 +4,6 @@ using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DigitalSignature.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
-using Dravodor.JalmeZo.ApplicationServer.Storages;
 using System.Xml;
 using System.Xml.Serialization;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.DigitalSignature.Schema;
@@ -12,10 +11,11 @@ using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.SEV;
 using Dravodor.TemplateLibrary;
 using System.IO;
 using System.Linq;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.IO;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Helpers;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
+using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
+using StreamCopy = Dravodor.TemplateLibrary.StreamCopy;
 
 namespace Dravodor.JalmeZo.ExternalModules.EDMS.SEV
 {
@@ -110,7 +110,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.SEV
             dseq.Add(ObjectPropertyBuilder.Create(attFileName, PropertyTags.DisplayName));
             // The attachment is marked as stored by value; its bytes are written into the record
             // itself below.
-            dseq.Add(ObjectPropertyBuilder.Create((int)AttachmentMethod.afByValue, Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Attachment.PR_ATTACH_METHOD));
+            dseq.Add(ObjectPropertyBuilder.Create((int)Dravodor.JalmeZo.Messaging.MailMessageAdapting.AttachMethod.ByValue, Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Attachment.PR_ATTACH_METHOD));
 
             string ext = Path.GetExtension(attFileName);
             // A name without an extension adds no extension property.
@@ -122,14 +122,14 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.SEV
             // In-memory bytes take precedence over PreloadedFileName; with neither, the attachment
             // is created without content.
             if (Value != null && Value.Length > 0)
-                using (var s = obj.UpdateBinaryStream(attachmentId, Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Attachment.PR_ATTACH_DATA_BIN, BinaryStreamAccessMode.Write))
+                using (var s = obj.UpdateBinaryStream(attachmentId, Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Attachment.PR_ATTACH_DATA_BIN, BinaryStreamAccessMode.ReadAndWrite))
                 {
                     ((Stream)s).Position = 0;
                     using (var ms = new MemoryStream(Value))
                         StreamCopy.Copy(ms, (Stream)s);
                 }
             else if (this.PreloadedFileName != null)
-                using (var s = obj.UpdateBinaryStream(attachmentId, Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Attachment.PR_ATTACH_DATA_BIN, BinaryStreamAccessMode.Write))
+                using (var s = obj.UpdateBinaryStream(attachmentId, Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Attachment.PR_ATTACH_DATA_BIN, BinaryStreamAccessMode.ReadAndWrite))
                 {
                     ((Stream)s).Position = 0;
                     // The preloaded file is streamed rather than loaded whole, for files too large

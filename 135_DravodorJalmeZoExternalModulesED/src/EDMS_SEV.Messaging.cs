@@ -7,18 +7,17 @@ using System.Xml.Serialization;
 using System.Xml.Schema;
 using System.Reflection;
 
-using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces;
-using Dravodor.JalmeZo.ApplicationServer.Interfaces;
+using DS;
 using OID = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
 using OMTPropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DigitalSignature.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Utilities.TemplateLibrary;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
-using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.SEV.Messaging.InitiativeDocumentSendingExt;
 using AttachmentExt = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.SEV.AttachmentExt;
+using PropertyTags = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags;
 
 using Dravodor.TemplateLibrary;
 using Dravodor.TemplateLibrary.IO;
@@ -315,14 +314,14 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.SEV {
                     if (string.IsNullOrEmpty(TempFolder))
                         throw new ApplicationException("SEV.Document.TempFolder property must be specified if used AddFilesWithoutBody option");
 
-                    string loadedFile = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Utils.Attach.DownloadAttach(obj, attaches[i], TempFolder, null);
+                    string loadedFile = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Utils.Attach.DownloadAttach(obj, attaches[i], TempFolder, null, 0);
                     docTransferData.PreloadedFileName = loadedFile;
                 }
                 else
                 {
                     try
                     {
-                        using (var s = obj.UpdateBinaryStream(attaches[i], Attachment.PR_ATTACH_DATA_BIN, BinaryStreamAccessMode.ReadOnly))
+                        using (var s = obj.UpdateBinaryStream(attaches[i], Attachment.PR_ATTACH_DATA_BIN, BinaryStreamAccessMode.Read))
                         {
                             using (MemoryStream mstr = new MemoryStream())
                             {
@@ -411,7 +410,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.SEV {
                 usersSet.Add(digitalSignatureAuthorUsersIDs);
             }
 
-            DS.OID[] signRecIDs = obj.GetChildren(new[] { attachID }, new[] { ObjectWithDigitalSignatures.Attributes.DigitalSignatures.Tag });
+            DS.OID[] signRecIDs = obj.GetChildren(new[] { attachID }, new[] { ObjectWithDigitalSignatures.Attributes.DigitalSignatures.Tag }, new DS.TableRestriction());
 
             // With no signature records and digitalSignNotRequired false, execution falls through.
             // The loop below then runs over the result, and if an author list was given, the check
@@ -509,7 +508,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.SEV {
                 _Confident = value;
                 // Any flag other than noConfident marks the created record with the classified
                 // security type. Reading the flag throws if value is null.
-                if (_Confident.flag != ConfidentFlag.noConfident)
+                if (_Confident.flag != ConfidentFlag.NonRestrictedAccess)
                 {
                     DS.OID classifiedTypeID = OID.FromString("0000000058C1631ED9CA419CB020B2C84F4A52BE");
                     _PropsForCreation[PropertyTags.CA_IncomingLetter.EDMS_FIELD_SECURITY_TYPE] = ObjectPropertyBuilder.Create(classifiedTypeID, PropertyTags.CA_IncomingLetter.EDMS_FIELD_SECURITY_TYPE);

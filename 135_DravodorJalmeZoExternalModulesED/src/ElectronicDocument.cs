@@ -9,17 +9,14 @@ using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration.Schema;
 using Dravodor.TemplateLibrary;
 using Dravodor.JalmeZo.ExternalModules.EDMS.DocumentSignature.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
-using Dravodor.JalmeZo.ApplicationServer.TransferModel;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Document;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.DocumentProject.Schema;
 using Dravodor.JalmeZo.ApplicationServer.VersionsManagement.Schema;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
-using Dravodor.JalmeZo.ApplicationServer.TransferModelMonitoring;
 using Dravodor.TemplateLibrary.Queue;
 using System.Xml.Serialization;
-using Dravodor.TemplateLibrary.Document.XML;
 using Dravodor.JalmeZo.ExternalModules.EDMS.SEV.HeaderLoader;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
@@ -28,6 +25,12 @@ using Dravodor.JalmeZo.ApplicationServer.VersionsManagement;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.SEV;
 using Dravodor.JalmeZo.ExternalModules.EDMS.SEV.NPAProject;
 using Dravodor.JalmeZo.ExternalModules.EDMS.SEV.Duplicate;
+using DS;
+using OID = DS.OID;
+using String = System.String;
+using PropertyTags = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags;
+using RoutePoint = Dravodor.JalmeZo.ExternalModules.EDMS.Routing.Utils.RoutePoint;
+using StreamCopy = Dravodor.TemplateLibrary.StreamCopy;
 
 namespace Dravodor.JalmeZo.ExternalModules.EDMS.SEV
 {
@@ -233,7 +236,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.SEV
                     ackMgr = new AcknowledgementManager(_Obj, _Trace);
                 }
                 ackMgr.CreateAcknowledgementInDocument(document);
-                return OID.Unspecified;
+                return ApplicationServer.Converters.OID.Unspecified;
             }
 
             Document doc = document.Document;
@@ -245,9 +248,9 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.SEV
                 throw new ApplicationException(Resources.DocumentNodeNotFoundInXML);
             }
 
-            OID categoryID = OID.Unspecified;
+            OID categoryID = ApplicationServer.Converters.OID.Unspecified;
             ObjectProperty prop;
-            if (doc.PropertiesForCreation.TryGetValue(PropertyTags.ObjectCategoryOID, out prop))
+            if (doc.PropertiesForCreation.TryGetValue(ApplicationServer.ObjectDataManagment.Schema.PropertyTags.ObjectCategoryOID, out prop))
             {
                 categoryID = prop.Value.GetoidVal();
             }
@@ -268,18 +271,18 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.SEV
                     // properties stays in effect.
                     if (documentInExps.ForcedCategoryID.Length == OID_LENGTH)
                     {
-                        OID forcedCategoryID = OID.FromString(documentInExps.ForcedCategoryID);
+                        OID forcedCategoryID = ApplicationServer.Converters.OID.FromString(documentInExps.ForcedCategoryID);
                         // The forced category also overwrites the category property, so the object
                         // is created in the same category that drives the branching below.
-                        doc.PropertiesForCreation[PropertyTags.ObjectCategoryOID] = ObjectPropertyBuilder.Create(forcedCategoryID, PropertyTags.ObjectCategoryOID);
+                        doc.PropertiesForCreation[ApplicationServer.ObjectDataManagment.Schema.PropertyTags.ObjectCategoryOID] = ObjectPropertyBuilder.Create(forcedCategoryID, ApplicationServer.ObjectDataManagment.Schema.PropertyTags.ObjectCategoryOID);
                         categoryID = forcedCategoryID;
                     }
                 }
             }
 
             bool isProject = false;
-            OID linkedIncomingDocumentID = OID.Unspecified;
-            OID responseOnReportingDocumentID = OID.Unspecified;
+            OID linkedIncomingDocumentID = ApplicationServer.Converters.OID.Unspecified;
+            OID responseOnReportingDocumentID = ApplicationServer.Converters.OID.Unspecified;
 
             if (categoryID.IsEquals(IncomingLetterCategoryID))
             {
@@ -295,7 +298,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.SEV
                     && !string.IsNullOrWhiteSpace(document.from_organization))
                 {
                     string department = document.from_department;
-                    OID correspondentID = _Dictionary.FindOrCreateRecord(OID.Unspecified, document.from_org_id, document.from_organization,
+                    OID correspondentID = _Dictionary.FindOrCreateRecord(ApplicationServer.Converters.OID.Unspecified, document.from_org_id, document.from_organization,
                         IncomingLetterCategoryID, PropertyTags.CA_IncomingLetter.EDMS_FIELD_KORRESPONDENT, department);
                     var checkProps = _Obj.GetProperties(correspondentID, ApplicationServer.ObjectDataManagment.Categories.Schema.PropertyTags.UniqueName);
                     // A tag mismatch in slot 0 means the correspondent record exists but has no
@@ -320,7 +323,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.SEV
 
                 if (!string.IsNullOrWhiteSpace(doc.kind))
                 {
-                    OID incomingTypeID = _Dictionary.FindOrCreateRecord(OID.Unspecified, null, doc.kind,
+                    OID incomingTypeID = _Dictionary.FindOrCreateRecord(ApplicationServer.Converters.OID.Unspecified, null, doc.kind,
                         IncomingLetterCategoryID, PropertyTags.CA_IncomingLetter.EDMS_FIELD_INCOMING_TYPE);
                     if (!incomingTypeID.IsEmptyOrUnspecified())
                     {
@@ -584,7 +587,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.SEV
                         if (documents != null && documents.Length > 0)
                         {
                             const int LIMIT = 5;
-                            var documentIDs = OID.ToStrings(documents).Take(LIMIT).ToArray();
+                            var documentIDs = ApplicationServer.Converters.OID.ToStrings(documents).Take(LIMIT).ToArray();
                             doc.PropertiesForCreation[IncomingLetterExt.Attributes.PossibleDuplicateDocument.Tag] = ObjectPropertyBuilder.Create(true, IncomingLetterExt.Attributes.PossibleDuplicateDocument.Tag);
                             doc.PropertiesForCreation[IncomingLetterExt.Attributes.PossibleDuplicateDocumentsIDs.Tag] = ObjectPropertyBuilder.Create(documentIDs, IncomingLetterExt.Attributes.PossibleDuplicateDocumentsIDs.Tag);
                         }
@@ -621,7 +624,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.SEV
 
             if (document.TaskList != null && document.TaskList.Length > 0)
             {
-                route = new Dravodor.JalmeZo.ExternalModules.EDMS.Routing.Utils.Route(_Obj, _Trans, _CurrentUserFactory.UserID, OID.Unspecified,  RouteTypes.Registration, newDocumentID);
+                route = new Dravodor.JalmeZo.ExternalModules.EDMS.Routing.Utils.Route(_Obj, _Trans, _CurrentUserFactory.UserID, ApplicationServer.Converters.OID.Unspecified,  RouteTypes.RegistrationRoute, newDocumentID);
                 List<RoutePoint> allPoints = new List<RoutePoint>();
 
                 for (int taskIndex = 0; taskIndex < document.TaskList.Length; taskIndex++)
@@ -821,14 +824,14 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.SEV
                 return;
             }
 			ObjectProperty[][] props = _Obj.GetProperties(recordIDs, new[] { 
-				PropertyTags.DisplayName,
+				ApplicationServer.ObjectDataManagment.Schema.PropertyTags.DisplayName,
 				Schema.SEV.Correspondent.OrganizationId.Tag
 					});
 			for(int i=0; i<recordIDs.Length;i++)
 			{
 				var p = props[i];
 				if (p!=null &&
-					p[0].PropertyTag.IsEquals(PropertyTags.DisplayName) &&
+					p[0].PropertyTag.IsEquals(ApplicationServer.ObjectDataManagment.Schema.PropertyTags.DisplayName) &&
 					p[1].PropertyTag.IsEquals(Schema.SEV.Correspondent.OrganizationId.Tag))
 				{
 					string name = p[0].Value.GetstrVal();
@@ -844,7 +847,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.SEV
 
         private OID _GetLinkedDocument(Document doc)
         {
-            OID linkedDocumentID = OID.Unspecified;
+            OID linkedDocumentID = ApplicationServer.Converters.OID.Unspecified;
             if (doc.Addressee == null || doc.Addressee.Length == 0)
             {
                 return linkedDocumentID;
@@ -875,7 +878,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.SEV
                     {
                         try
                         {
-                            OID declaredOID = OID.FromString(idnumber);
+                            OID declaredOID = ApplicationServer.Converters.OID.FromString(idnumber);
                             if (_Obj.GetExistance(declaredOID))
                             {
                                 return declaredOID;
@@ -936,7 +939,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.SEV
             }
 
             
-            OID recordId = OID.Unspecified;
+            OID recordId = ApplicationServer.Converters.OID.Unspecified;
             Dictionary<TPropertyTag, ObjectProperty> propsForCreation = new Dictionary<TPropertyTag, ObjectProperty>(PropertyTag.EqualityComparer.Instance);
             // An existing physical person is found by identifier number. The number is stored only
             // on a new record, and other properties update an existing one.
@@ -1021,8 +1024,8 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.SEV
             // author is set.
             if (propsForCreation.Count > 0)
             {
-                propsForCreation[PropertyTags.ObjectCategoryOID] = 
-                    ObjectPropertyBuilder.Create(PhysicalPerson.Schema.PhysicalPerson.Category.OID, PropertyTags.ObjectCategoryOID);
+                propsForCreation[ApplicationServer.ObjectDataManagment.Schema.PropertyTags.ObjectCategoryOID] = 
+                    ObjectPropertyBuilder.Create(PhysicalPerson.Schema.PhysicalPerson.Category.OID, ApplicationServer.ObjectDataManagment.Schema.PropertyTags.ObjectCategoryOID);
             }
             else //Пропускаем остальную обработку, если информации об авторе обращения не задано
             {
@@ -1064,7 +1067,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.SEV
             {
                 return;
             }
-            OID recordID = _Dictionary.FindOrCreateRecord(OID.Unspecified, null, recordName,
+            OID recordID = _Dictionary.FindOrCreateRecord(ApplicationServer.Converters.OID.Unspecified, null, recordName,
                         PhysicalPerson.Schema.PhysicalPerson.Category.OID, propTagInPhysicalPersionRecord);
             if (!recordID.IsEmptyOrUnspecified())
             {
@@ -1084,7 +1087,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.SEV
 
             // Question categories can repeat. The keys of this dictionary remove duplicate records
             // before they are stored as one multi-value property.
-            Dictionary<OID, object> codifierRecords = new Dictionary<OID, object>(OID.EqualityComparer.Instance);
+            Dictionary<OID, object> codifierRecords = new Dictionary<OID, object>(ApplicationServer.Converters.OID.EqualityComparer.Instance);
 
             for (int index = 0; index < fields.Length; index++)
             {
@@ -1092,7 +1095,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.SEV
                 if (field.uniqueName == FIELD_TYPE_OF_APPEAL)
                 {
                     OID recordID =
-                        _Dictionary.FindOrCreateRecord(OID.Unspecified, field.valueID, field.Value,
+                        _Dictionary.FindOrCreateRecord(ApplicationServer.Converters.OID.Unspecified, field.valueID, field.Value,
                             Schema.CitizensRequests_Request.CategoryId, PropertyTags.CitizensRequests_Request.CitizenRequestType);
                     if (!recordID.IsEmptyOrUnspecified())
                     {
@@ -1108,7 +1111,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.SEV
                 if (field.uniqueName == FIELD_HOW_TO_RESPOND)
                 {
                     OID recordID =
-                        _Dictionary.FindOrCreateRecord(OID.Unspecified, field.valueID, field.Value,
+                        _Dictionary.FindOrCreateRecord(ApplicationServer.Converters.OID.Unspecified, field.valueID, field.Value,
                             Schema.CitizensRequests_Request.CategoryId, PropertyTags.CitizensRequests_Request.HowToRespond);
                     if (!recordID.IsEmptyOrUnspecified())
                     {
@@ -1119,7 +1122,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.SEV
                 if (field.uniqueName == FIELD_QUESTION)
                 {
                     OID recordID =
-                        _Dictionary.FindOrCreateRecord(OID.Unspecified, field.valueID, field.Value,
+                        _Dictionary.FindOrCreateRecord(ApplicationServer.Converters.OID.Unspecified, field.valueID, field.Value,
                             Schema.CitizensRequests_Request.CategoryId, PropertyTags.CitizensRequests_Request.CitizenRequestCodifiers);
                     if (!recordID.IsEmptyOrUnspecified())
                     {
@@ -1129,7 +1132,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.SEV
                 if (field.uniqueName == FIELD_APPEAL_CHARACTERISTICS)
                 {
                     OID recordID =
-                        _Dictionary.FindOrCreateRecord(OID.Unspecified, field.valueID, field.Value,
+                        _Dictionary.FindOrCreateRecord(ApplicationServer.Converters.OID.Unspecified, field.valueID, field.Value,
                             Schema.CitizensRequests_Request.CategoryId, PropertyTags.CitizensRequests_Request.CitizenRequestCharacteristic);
                     if (!recordID.IsEmptyOrUnspecified())
                     {
@@ -1149,7 +1152,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.SEV
                 if (field.uniqueName == FIELD_APPEAL_FORM)
                 {
                     OID recordID = 
-                        _Dictionary.FindOrCreateRecord(OID.Unspecified, field.valueID, field.Value,
+                        _Dictionary.FindOrCreateRecord(ApplicationServer.Converters.OID.Unspecified, field.valueID, field.Value,
                             Schema.CitizensRequests_Request.CategoryId, PropertyTags.CitizensRequests_Request.CitizenRequestForm);
                     if (!recordID.IsEmptyOrUnspecified())
                     {
@@ -1219,7 +1222,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.SEV
                         ApplicationServer.ObjectDataManagment.AccessControl.Schema.PropertyTags.ObjectOwnerOID,
 						BusinessLogic.Registration.Schema.Document.Attributes.Registrator.Tag,
                         PropertyTags.CA_OutgoingLetter.EDMS_FIELD_RESPONSIBLE_EXECUTOR,
-                        PropertyTags.ObjectCategoryOID,
+                        ApplicationServer.ObjectDataManagment.Schema.PropertyTags.ObjectCategoryOID,
                         PropertyTags.CA_OutgoingLetter.EDMS_FIELD_DOCUMENT_CONTENT,
                         BusinessLogic.Registration.Schema.Document.Attributes.RegNumber.Tag,
                         BusinessLogic.Registration.Schema.Document.Attributes.RegDate.Tag,
@@ -1250,12 +1253,12 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.SEV
             }
 
             DocType doctype = DocType.Outgoing;
-            OID definedKindID = OID.Unspecified;
+            OID definedKindID = ApplicationServer.Converters.OID.Unspecified;
             string kind = string.Empty;
             // A slot holds the requested property only when its tag matches the requested tag.
             // Every positional read below checks the tag first and treats a mismatch as "property
             // not set".
-            if (properties[3].PropertyTag.IsEquals(PropertyTags.ObjectCategoryOID))
+            if (properties[3].PropertyTag.IsEquals(ApplicationServer.ObjectDataManagment.Schema.PropertyTags.ObjectCategoryOID))
             {
                 definedKindID = properties[3].Value.GetoidVal();
                 ObjectProperty[] p2 = _Obj.GetProperties(definedKindID, ApplicationServer.ObjectDataManagment.Schema.PropertyTags.DisplayName);
@@ -1781,7 +1784,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.SEV
                 for (int i = 0; i < sign.Length; i++)
                 {
                     DateTime signTime = DateTime.MinValue;
-                    OID userID = OID.Unspecified;
+                    OID userID = ApplicationServer.Converters.OID.Unspecified;
                     if (p[i][0].PropertyTag.IsEquals(DocumentSignature.Schema.Signature.Attributes.SignatureAuthor.Tag))
                     {
                         userID = p[i][0].Value.GetoidVal();

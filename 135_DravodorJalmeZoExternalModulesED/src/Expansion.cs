@@ -1,15 +1,12 @@
 using System;
 using System.Xml.Serialization;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
 using System.Xml;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.SEV;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Helpers;
-using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.CA_IncomingLetter_SequenceLinks;
-using Dravodor.JalmeZo.ApplicationServer.Storages;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 
 namespace Dravodor.JalmeZo.ExternalModules.EDMS.SEV

@@ -2,7 +2,6 @@ using DS;
 
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
-using Dravodor.JalmeZo.ExternalModules.EDMS.Routing;
 using Dravodor.JalmeZo.ExternalModules.EDMS.SEV;
 
 namespace Dravodor.JalmeZo.ExternalModules.EDMS.SEV

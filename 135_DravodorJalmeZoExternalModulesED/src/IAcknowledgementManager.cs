@@ -2,7 +2,6 @@ using System;
 
 using DS;
 
-using Dravodor.JalmeZo.ExternalModules.EDMS.Routing;
 using Dravodor.JalmeZo.ExternalModules.EDMS.SEV.NPAProject;
 
 namespace Dravodor.JalmeZo.ExternalModules.EDMS.SEV

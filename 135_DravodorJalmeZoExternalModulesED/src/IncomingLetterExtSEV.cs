@@ -3,7 +3,7 @@ using System.Xml.Serialization;
 using DS;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Interfaces;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 namespace Dravodor.JalmeZo.ExternalModules.EDMS.SEV
 {
   [Serializable]

@@ -1,11 +1,10 @@
 using System;
 using System.Xml.Serialization;
 using Dravodor.JalmeZo.ApplicationServer.Utilities.TemplateLibrary;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.TemplateLibrary;
 using SevSchema = Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
-using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 
 namespace Dravodor.JalmeZo.ExternalModules.EDMS.SEV

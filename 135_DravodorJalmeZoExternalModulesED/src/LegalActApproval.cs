@@ -4,13 +4,12 @@ using System.Xml;
 using System.Xml.Serialization;
 using System.Xml.Schema;
 
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DigitalSignature.Schema;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
-using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.SEV.Messaging.InitiativeDocumentSendingExt;
-using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.SEV.AttachmentExt;
+using static Dravodor.JalmeZo.ExternalModules.EDMS.Schema.SEV.AttachmentExt;
 using Dravodor.TemplateLibrary.IO;
 
 namespace Dravodor.JalmeZo.ExternalModules.EDMS.SEV

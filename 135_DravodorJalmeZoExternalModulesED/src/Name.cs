@@ -4,6 +4,7 @@ using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using DS;
+using String = System.String;
 
 namespace Dravodor.JalmeZo.ExternalModules.EDMS.SEV
 {

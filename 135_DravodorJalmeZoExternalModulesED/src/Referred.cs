@@ -1,8 +1,7 @@
 using System;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using System.Xml;
 using System.Xml.Serialization;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Documents.Schema;
 
 namespace Dravodor.JalmeZo.ExternalModules.EDMS.SEV
 {

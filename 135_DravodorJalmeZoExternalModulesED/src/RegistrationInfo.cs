@@ -2,6 +2,8 @@ using System;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using DS;
+using OID = DS.OID;
+using String = System.String;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration.Schema;
 
 namespace Dravodor.JalmeZo.ExternalModules.EDMS.SEV
@@ -23,20 +25,20 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.SEV
             DS.ObjectProperty[] props = session.ObjectDataManager.GetProperties(
                 documentID,
                 new DS.TPropertyTag[] { 
-                    Document.Attributes.RegNumber.Tag,  
-                    Document.Attributes.RegDate.Tag
+                    BusinessLogic.Registration.Schema.Document.Attributes.RegNumber.Tag,  
+                    BusinessLogic.Registration.Schema.Document.Attributes.RegDate.Tag
                 }
             );
             // A null result means the document does not exist.
             if (props == null) throw new ObjectNotExist();
 
-            if (props[0].PropertyTag.IsEquals(Document.Attributes.RegNumber.Tag))
+            if (props[0].PropertyTag.IsEquals(BusinessLogic.Registration.Schema.Document.Attributes.RegNumber.Tag))
             {
                 this.RegNumber = props[0].Value.GetstrVal();
             }
             else throw new ApplicationException(String.Format("Document {0} has no RegNumber property", documentID.ToStringRepresentation()));
 
-            if (props[1].PropertyTag.IsEquals(Document.Attributes.RegDate.Tag))
+            if (props[1].PropertyTag.IsEquals(BusinessLogic.Registration.Schema.Document.Attributes.RegDate.Tag))
             {
                 // The stored value is a Windows file time. FromFileTime already returns local
                 // time, so ToLocalTime leaves it as local.

@@ -2,9 +2,9 @@ using System;
 using System.Collections.Generic;
 using DS;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.Document.Attributes;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.Route.Attributes;
-using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.SEV.XMLTask.Attributes;
+using static Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.Document.Attributes;
+using static Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.Route.Attributes;
+using static Dravodor.JalmeZo.ExternalModules.EDMS.Schema.SEV.XMLTask.Attributes;
 
 namespace Dravodor.JalmeZo.ExternalModules.EDMS.SEV
 {
@@ -53,7 +53,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.SEV
 
             // Only the document's direct Routes children are read; a document with no routes
             // leaves Tasks null.
-            OID[] rootIDs = _Obj.GetChildren(ID, Routes.Tag);
+            OID[] rootIDs = _Obj.GetChildren(ID, BusinessLogic.Routes.Schema.Document.Attributes.Routes.Tag);
             if(rootIDs != null && rootIDs.Length > 0)
             {
                 // GetProperties returns one row per requested ID in the same order, so

@@ -2,13 +2,13 @@ using System;
 using System.Collections.Generic;
 using DS;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.Document.Attributes;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.Route.Attributes;
+using static Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.Document.Attributes;
+using static Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.Route.Attributes;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
-using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags;
+using static Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.SEV;
-using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.SEV.Protocol.Attributes;
-using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.SEV.XMLTask.Attributes;
+using static Dravodor.JalmeZo.ExternalModules.EDMS.Schema.SEV.XMLTask.Attributes;
+using CA_IncomingLetter = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags.CA_IncomingLetter;
 
 namespace Dravodor.JalmeZo.ExternalModules.EDMS.SEV
 {

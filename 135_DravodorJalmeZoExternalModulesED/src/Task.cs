@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Xml.Serialization;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Routing.Utils;
 
@@ -211,12 +211,12 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.SEV
                     }
 
                     var routePoint = new RoutePoint(
-                        session: obj,
-                        taskID: default(DS.OID),
+                        obj: obj,
+                        pointID: default(DS.OID),
                         documentID: documentID,
-                        taskType: Routing.Utils.TaskTypes.Simple,
-                        assignee: executorID,
-                        description: description);
+                        taskType: Routing.Utils.TaskTypes.ExecutionManualClose,
+                        executorID: executorID,
+                        content: description);
                     // The task-level deadline is used, not the executor's own deadline. It can be
                     // DateTime.MinValue if never set.
                     routePoint.TermDate = this.deadline;

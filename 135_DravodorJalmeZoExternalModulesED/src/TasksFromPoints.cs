@@ -61,7 +61,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.SEV
             TableRestrictionHelper routeRestr = _GetActiveRoutesRestr();
             OID[] routes = _Obj.GetChildren(
                 new OID[] { documentID },
-                new TPropertyTag[] { Document.Attributes.Routes.Tag },
+                new TPropertyTag[] { BusinessLogic.Routes.Schema.Document.Attributes.Routes.Tag },
                 routeRestr);
 
             // A document with no running routes gives null, with no points query made.
@@ -85,15 +85,15 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.SEV
         private TableRestrictionHelper _GetActiveRoutesRestr()
         {
             var rdStart = new ExistRestrictionHelper(Route.Attributes.StartDate.Tag);
-            var orStart = new TableRestrictionHelper(BinOp.Exist, new IRestrictionHelper[] { rdStart });
+            var orStart = new TableRestrictionHelper(resExist.ConstVal, new IRestrictionHelper[] { rdStart });
 
             var rdFinish = new ExistRestrictionHelper(Route.Attributes.FinishDate.Tag);
-            var orFinish = new TableRestrictionHelper(BinOp.Exist, new IRestrictionHelper[] { rdFinish });
+            var orFinish = new TableRestrictionHelper(resExist.ConstVal, new IRestrictionHelper[] { rdFinish });
 
-            var orProp = new TableRestrictionHelper(BinOp.Not, new IRestrictionHelper[] { orFinish });
+            var orProp = new TableRestrictionHelper(resNOT.ConstVal, new IRestrictionHelper[] { orFinish });
 
             // Result: StartDate exists AND NOT FinishDate exists.
-            return new TableRestrictionHelper(BinOp.And, new IRestrictionHelper[] { orStart, orProp });
+            return new TableRestrictionHelper(resAND.ConstVal, new IRestrictionHelper[] { orStart, orProp });
         }
 
         /// <summary>
@@ -102,8 +102,8 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.SEV
         private TableRestrictionHelper _GetActivePointRestr()
         {
             // A point qualifies only when its Active flag equals true.
-            var pRestr = new PropertyRestrictionHelper(RoutePoint.Attributes.Active.Tag, true, RelOp.Eq);
-            return new TableRestrictionHelper(BinOp.Property, new IRestrictionHelper[] { pRestr });
+            var pRestr = new PropertyRestrictionHelper(RoutePoint.Attributes.Active.Tag, true, relopEQ.ConstVal);
+            return new TableRestrictionHelper(resProperty.ConstVal, new IRestrictionHelper[] { pRestr });
         }
 
         /// <summary>
@@ -155,11 +155,11 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.SEV
                     // One query per point is made for the executor's organisation code and display
                     // name; an executor missing either one is skipped.
                     ObjectProperty[] execProp = _Obj.GetProperties(executorID,
-                        new TPropertyTag[] { Correspondent.OrganizationId.Tag,
+                        new TPropertyTag[] { Schema.SEV.Correspondent.OrganizationId.Tag,
                              PropertyTags.DisplayName });
 
                     if(execProp != null && execProp.Length != 0 &&
-                    execProp[0].PropertyTag.IsEquals(Correspondent.OrganizationId.Tag) &&
+                    execProp[0].PropertyTag.IsEquals(Schema.SEV.Correspondent.OrganizationId.Tag) &&
                     execProp[1].PropertyTag.IsEquals(PropertyTags.DisplayName))
                     {
                         string execOrgID = execProp[0].Value.GetwstrVal();

@@ -1,12 +1,9 @@
 using System;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.SEV;
-using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.CitizensRequests_Request_SequenceLinks;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Documents.Schema;
-using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.CA_IncomingLetter_SequenceLinks;
 using System.Xml.Serialization;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 

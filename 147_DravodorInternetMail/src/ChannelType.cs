@@ -25,6 +25,8 @@ namespace Dravodor.InternetMail
         SSL_465Port = Secure,
         /// <summary>The fourth SMTP connection kind of the advanced account forms (default port 110).</summary>
         TLS_110Port = 4,
-        Tls1block = TLS_110Port
+        Tls1block = TLS_110Port,
+        /// <summary>A server channel of the mail transport module (182) whose kind is not set yet.</summary>
+        Anonymous = 8
     }
 }

@@ -37,6 +37,15 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments
         Unspecified = 0,
         InboxFolder = 1,
         OutboxFolder = 2,
+        // The kinds of folder the routing module (040) records when it delivers a task; only
+        // UserActionFolder entries are redirected to a user's substitute (040 TaskRedirect).
+        TaskInbox = 3,
+        TaskOutbox = 4,
+        TaskInArchive = 5,
+        UserTask = 6,
+        OutgoingTask = 7,
+        Department = 8,
+        UserActionFolder = 9,
     }
 
     /// <summary>

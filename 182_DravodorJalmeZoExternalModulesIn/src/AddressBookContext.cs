@@ -14,6 +14,7 @@ using Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.ServerAddresses;
 using Dravodor.TemplateLibrary;
 using Dravodor.JalmeZo.ExternalModules.InternetMail.Transport;
 using Dravodor.TemplateLibrary.Mail;
+using UserAddresses = Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.ServerAddresses.UserAddresses;
 
 namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport
 {

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 using AAC;
 using DS;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
@@ -55,7 +55,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport
 				PropertyRestrictionHelper propertyRestrict = new PropertyRestrictionHelper();
 				propRestrict.PropertyTag              = PropertyTags.ObjectCategoryOID;
 				propRestrict.PropertyValue.PropertyTag= PropertyTags.ObjectCategoryOID;
-				propRestrict.PropertyValue.PropertyTag.Type = (DS.TObjectPropertyType)0x1F00;
+				propRestrict.PropertyValue.PropertyTag.Type = (short)0x1F00;
 				propRestrict.PropertyValue.Value.SetMVoidVal(mailAddrCatsOIDs);
 				propRestrict.relop                    = 4;
 				tableRestrict.Restriction = new object[]{propRestrict};
@@ -79,16 +79,16 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport
 					// Only addresses whose SMTP server property points to this channel and whose
 					// e-mail is a string are changed; others are skipped.
 					if(props[i].Length == 0 ||  
-						props[i][2].Value.Discriminator != DS.TObjectPropertyPrimitiveType.ObjectType || 
+						props[i][2].Value.Discriminator != DS.ptOID.ConstVal || 
 						!OIDExtensions.IsEquals(channelOID, props[i][2].Value.GetoidVal()) ||
-						props[i][0].Value.Discriminator != TObjectPropertyPrimitiveType.NULLSTR)
+						props[i][0].Value.Discriminator != DS.ptString8.ConstVal)
 					{
 						continue;
 					}
 
 					string addressStr	= props[i][0].Value.GetstrVal();
 					string displayName	= string.Empty;
-					if(props[i][1].Value.Discriminator == TObjectPropertyPrimitiveType.NULLSTR)
+					if(props[i][1].Value.Discriminator == DS.ptString8.ConstVal)
 						displayName = props[i][1].Value.GetstrVal();
 					
 					Dravodor.InternetMail.Mail.MailAddress oldMailAddress = new Dravodor.InternetMail.Mail.MailAddress(addressStr, displayName);

@@ -3,7 +3,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using Dravodor.JalmeZo.ApplicationServer;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.ExternalModules;
 using Dravodor.JalmeZo.ApplicationServer.ExternalModules.Implementation;
 using Dravodor.JalmeZo.ApplicationServer.Licensing;
@@ -22,7 +22,7 @@ using Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.Licensing;
 using Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.Logger;
 using Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.MailServer;
 using Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.OutboundMessagesController;
-using Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.Schema.MailServer;
+using static Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.Schema.MailServer;
 using Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.ServerAddresses;
 using Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.FileSystem;
 using Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.Tasks;
@@ -30,13 +30,10 @@ using Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.Versioning;
 using Dravodor.TemplateLibrary;
 using DS;
 using DS.Events;
-using FD = Dravodor.JalmeZo.ApplicationServer.JalmeZoDataStructures;
-using EXT = Dravodor.JalmeZo.ApplicationServer.ExternalModules;
 using SHS = Dravodor.JalmeZo.ApplicationServer.ServerSettings;
 using MASMA = Dravodor.JalmeZo.Messaging.MailMessageAdapting;
 using TMS = Dravodor.JalmeZo.ApplicationServer.Managment.TaskManager.Schema;
 using System.Configuration;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Interfaces;
 using Dravodor.InternetMail.Settings;
 
 namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport
@@ -103,7 +100,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport
         /// <summary>
         /// For sending
         /// </summary>
-        private OutboundMessagesController _OutboundMessagesController;
+        private OutboundMessagesController.OutboundMessagesController _OutboundMessagesController;
         
         /// <summary>
         /// For receiving
@@ -243,7 +240,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport
             // Index 4 matches the fifth tag requested above, AlternatePathToServiceFolder. Every
             // values[n] in this method depends on the order of that tag array, so reordering the
             // array breaks all of them.
-            if (values[4].Value.Discriminator == ObjectPropertyValue.Discriminators.String)
+            if (values[4].Value.Discriminator == DS.ptString8.ConstVal)
             {
                 var path = values[4].Value.GetstrVal();
                 if (Directory.Exists(path))
@@ -279,7 +276,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport
                 _UpdateServerAddressBookPath(string.IsNullOrEmpty(_PathHelper.AddressBooksPath));
             }
             // CheckInterval
-            if (values[0].Value.Discriminator == ObjectPropertyValue.Discriminators.Long)
+            if (values[0].Value.Discriminator == DS.ptLong.ConstVal)
             {
                 // The stored value is in seconds; for example, 600 gives 00:10:00, which is the
                 // same as the default used when the property is missing or has another type.
@@ -305,7 +302,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport
             }
 
             // ConnectionTimeout
-            if (values[1].Value.Discriminator == ObjectPropertyValue.Discriminators.Long)
+            if (values[1].Value.Discriminator == DS.ptLong.ConstVal)
             {
                 // Seconds as well; the fallback of 10 seconds applies whenever the property is not
                 // stored as a Long.
@@ -331,7 +328,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport
             }
 
             // UploadOnlyUnreaded
-            if (values[2].Value.Discriminator == ObjectPropertyValue.Discriminators.Bool)
+            if (values[2].Value.Discriminator == DS.ptBoolean.ConstVal)
             {
                 bool uploadOnlyUnreaded = values[2].Value.GetbVal();
 
@@ -355,7 +352,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport
             }
 
             // AllowMessageDeletionViaPOP3
-            if (values[3].Value.Discriminator == ObjectPropertyValue.Discriminators.Bool)
+            if (values[3].Value.Discriminator == DS.ptBoolean.ConstVal)
             {
                 bool allowMessageDeletionViaPOP3 = values[3].Value.GetbVal();
 
@@ -379,7 +376,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport
             }
 
             // TypeOfLoggingProtocol
-            if (values[5].Value.Discriminator == ObjectPropertyValue.Discriminators.Long)
+            if (values[5].Value.Discriminator == DS.ptLong.ConstVal)
             {
                 int typeOfLogging = values[5].Value.GetlVal();
 
@@ -404,7 +401,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport
 
 
             // ErrorTimeOut
-            if (values[6].Value.Discriminator == ObjectPropertyValue.Discriminators.Long)
+            if (values[6].Value.Discriminator == DS.ptLong.ConstVal)
             {
                 int errorTimeOut = values[6].Value.GetlVal();
 
@@ -431,7 +428,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport
             _LoggerSMTPPOP3.Initialize((LoggerModeEnum)this.TypeOfLoggingProtocol, _PathHelper.LogsPath);
 
             // QueueResendCount
-            if (values[7].Value.Discriminator == ObjectPropertyValue.Discriminators.Long)
+            if (values[7].Value.Discriminator == DS.ptLong.ConstVal)
             {
                 int queueResendCount = values[7].Value.GetlVal();
 
@@ -455,7 +452,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport
             }
 
             // QueueResendTime
-            if (values[8].Value.Discriminator == ObjectPropertyValue.Discriminators.Long)
+            if (values[8].Value.Discriminator == DS.ptLong.ConstVal)
             {
                 int queueResendTime = values[8].Value.GetlVal();
 
@@ -481,7 +478,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport
             }
 
             // AllowDelegatedSendingMessages
-            if (values[9].Value.Discriminator == ObjectPropertyValue.Discriminators.Bool)
+            if (values[9].Value.Discriminator == DS.ptBoolean.ConstVal)
             {
                 var allowDelegatedSendingMessages = values[9].Value.GetbVal();
 
@@ -602,7 +599,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport
                                     _NtlmSupported = true;
                                     return true;
                                 }
-                                catch (EXT.AlreadyStarted)
+                                catch (AlreadyStarted)
                                 {
                                     _NtlmSupported = true;
                                     return true;
@@ -774,7 +771,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport
             // The archiving task's folder is overwritten with the current logs path only when that
             // property could be read; an Error discriminator means the property is absent, and it
             // is then left alone.
-            if ((properties != null) && properties.Length > 0 && properties[0].Value.Discriminator != ObjectPropertyValue.Discriminators.Error)
+            if ((properties != null) && properties.Length > 0 && properties[0].Value.Discriminator != DS.ptError.ConstVal)
             {
                 _Session.ObjectDataManager.SetProperties(
                     TMS.Objects.InternetMailLogsArchivingTask,
@@ -833,13 +830,13 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport
         /// <summary>
         /// Module for sending messages.
         /// </summary>
-        public OutboundMessagesController OutboundMessagesController
+        public OutboundMessagesController.OutboundMessagesController OutboundMessagesController
         {
             get
             {
                 // These controllers are created lazily and without locking, so concurrent first
                 // access could build two instances.
-                return _OutboundMessagesController ?? (_OutboundMessagesController = new OutboundMessagesController(this));
+                return _OutboundMessagesController ?? (_OutboundMessagesController = new OutboundMessagesController.OutboundMessagesController(this));
             }
         }
 

@@ -1,20 +1,14 @@
 using System;
-using DS = Dravodor.JalmeZo.ApplicationServer;
+using DS;
 using Ch.Rennolix.Iiop.Idl;     // RemoteException
 using Dravodor.JalmeZo.ApplicationServer.Connection;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.Messaging;
-using Dravodor.JalmeZo.ApplicationServer.Messaging.Messages;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Transport;
-using Dravodor.JalmeZo.ApplicationServer.Messaging.Utilities;
 using Dravodor.InternetMail.Mail;
-using Dravodor.InternetMail.Server.ConfigurationTypes;
-using Dravodor.InternetMail.Server.Objects;
-using Dravodor.InternetMail.Server.SMTP;
 using Dravodor.InternetMail.SMTP.Client;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting;
-using FD = Dravodor.JalmeZo.ApplicationServer;
 using SIO = System.IO;
 
 namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport
@@ -23,7 +17,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport
 	/// Transport context for one logon to a messaging site. It carries at most one pending inbound
 	/// mail, set through SetContext, and delivers it when inbound reception is started.
 	/// </summary>
-	class TransportContext : DS.Implementation.XInterface, IContext2
+	class TransportContext : ApplicationServer.Implementation.XInterface, IContext2
     {
         private readonly ISite _Site;
         private readonly ServerSession _ServerSession;
@@ -36,7 +30,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport
         internal TransportContext(ISite site, ServerSession serverSession)
         {
             _Site = site;
-            _Site.AddTransportStatusBits(Status.SiteCallInTransport);
+            _Site.AddTransportStatusBits(Status.Available);
 
             _ServerSession = serverSession;
         }
@@ -90,7 +84,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport
                 inboundMessageObject.SaveChanges();
 
                 _MessageToReceive.SendResult = new SendResult(
-                    _MessageToReceive.RecipientAddress.Address, "OK", 250);
+                    _MessageToReceive.RecipientAddress.Address, "OK", 250, null);
             }
             catch (Exception exception)
             {
@@ -100,7 +94,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport
                 // null. That is caught separately so the bad-folder save still runs.
                 try
                 {                    
-                    _MessageToReceive.SendResult = new SendResult(_MessageToReceive.RecipientAddress.Address, exception.Message, 500);
+                    _MessageToReceive.SendResult = new SendResult(_MessageToReceive.RecipientAddress.Address, exception.Message, 500, null);
                 }
                 catch (Exception sendEx)
                 {
@@ -144,7 +138,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport
         private void _PrepareInboundMessageProps(MailMessage message, AddressDescription2 rcwdAccount, DS.IObject inboundMessageObject)
         {
             if (inboundMessageObject.GetPropertyNoThrow(InboundMessage.PR_MESSAGE_DELIVERY_TIME).Value.Discriminator == 
-                DS.ObjectPropertyValueDiscriminators.Nil)
+                DS.ptNull.ConstVal)
             {
                 // UtcNow is used only when the saved mail carried no delivery time.
                 inboundMessageObject.SetProperty(ObjectPropertyBuilder.Create(DateTime.UtcNow, InboundMessage.PR_MESSAGE_DELIVERY_TIME));
@@ -189,12 +183,12 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport
         /// </summary>
         public void StartInboundMessageReception()
         {
-            _Site.EnsureNotSetAndAddTransportStatusBits(Status.OpenInbound);
+            _Site.EnsureNotSetAndAddTransportStatusBits(Status.InboundActive);
             try
             {
                 if (_MessageToReceive == null)
                 {
-                    _Site.RemoveTransportStatusBits(Status.StartedByTransport);
+                    _Site.RemoveTransportStatusBits(Status.InboundFlush);
                     return;
                 }
 
@@ -208,7 +202,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport
             }
             finally
             {
-                _Site.RemoveTransportStatusBits(Status.OpenInbound);
+                _Site.RemoveTransportStatusBits(Status.InboundActive);
             }
         }
 
@@ -219,7 +213,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport
 
             // The external account check runs only when the ExternalPop3Account flag is set, and
             // only after the default flush.
-            if ((options & QueueFlushOptions.ExternalPop3Account) != 0)
+            if ((options & QueueFlushOptions.DownloadInboundMessages) != 0)
             {
                 _CheckExternalAccount();
             }
@@ -231,7 +225,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport
         /// </summary>
         private void _CheckExternalAccount() //before call session must be logged!!!
         {
-            System.Collections.Generic.List<FD.OID> oids = new System.Collections.Generic.List<FD.OID>();
+            System.Collections.Generic.List<DS.OID> oids = new System.Collections.Generic.List<DS.OID>();
             oids.Add(_Site.ActAsUserIdentity.Id);
             if (_Site.UserActsAsAnotherUser)
             {
@@ -254,9 +248,9 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport
         /// without IOutboundSite, are logged and not rethrown, so the caller gets no failure
         /// signal.
         /// </summary>
-        public void SubmitMessage(FD.OID messageId, SubmitOptions options)
+        public void SubmitMessage(DS.OID messageId, SubmitOptions options)
         {
-            _Site.EnsureNotSetAndAddTransportStatusBits(Status.OpenOutbound);
+            _Site.EnsureNotSetAndAddTransportStatusBits(Status.OutboundActive);
             try
             {
                 IOutboundSite outboundSite = _Site as IOutboundSite;
@@ -271,16 +265,16 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport
             }
             finally
             {
-                _Site.RemoveTransportStatusBits(Status.OpenOutbound);
+                _Site.RemoveTransportStatusBits(Status.OutboundActive);
             }
         }
 
-        public EndMessageResult EndOutboundMessage(FD.OID messageId)
+        public EndMessageResult EndOutboundMessage(DS.OID messageId)
         {
-            return EndMessageResult.Success;
+            return EndMessageResult.Done;
         }
 
-        public void CancelOutboundMessage(FD.OID messageId)
+        public void CancelOutboundMessage(DS.OID messageId)
         {
         }
 

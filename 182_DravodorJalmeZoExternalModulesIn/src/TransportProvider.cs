@@ -1,5 +1,4 @@
 using System;
-using Dravodor.JalmeZo.ApplicationServer.Messaging.AddressBook;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Transport;
 
@@ -36,7 +35,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport
 		{
 			get
 			{
-				return ProviderRequirements.SeparateProcess;
+				return ProviderRequirements.None;
 			}
 		}
 
@@ -53,7 +52,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport
 		{
             get
             {
-                return TransportPriority.Invisible;                
+                return TransportPriority.Lowest;                
             }
 		}
 
@@ -77,10 +76,10 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport
 
         public ExtendedMailMessageFutures SupportedMessageTransferFutures
         {
-            get { return ExtendedMailMessageFutures.ReceiptRequested; }
+            get { return ExtendedMailMessageFutures.None; }
         }
 
-        public void PrepareInboundReception(ISession session, OID[] users)
+        public void PrepareInboundReception(ISession session, global::DS.OID[] users)
         {
                          
         }        

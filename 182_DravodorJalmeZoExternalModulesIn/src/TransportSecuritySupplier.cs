@@ -22,19 +22,19 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport
 
         #region ISecuritySupplier Members
 
-        public ApplicationServer.AccessControl.IPasswordChanger QueryExternalAccountPop3PwdSecurePropertyChanger(ApplicationServer.OID accountOid)
+        public ApplicationServer.AccessControl.IPasswordChanger QueryExternalAccountPop3PwdSecurePropertyChanger(DS.OID accountOid)
         {
             return new ExternalAccountPasswordChanger(_ServerSession, accountOid,
                 Schema.Addreess.ExternalPop3Account.Attributes.Pop3Password.Tag);
         }
 
-        public ApplicationServer.AccessControl.IPasswordChanger QueryExternalAccountSmtpPwdSecurePropertyChanger(ApplicationServer.OID accountOid)
+        public ApplicationServer.AccessControl.IPasswordChanger QueryExternalAccountSmtpPwdSecurePropertyChanger(DS.OID accountOid)
         {
             return new ExternalAccountPasswordChanger(_ServerSession, accountOid,
                 Schema.Addreess.ExternalPop3Account.Attributes.SmtpPassword.Tag);
         }
 
-        public ApplicationServer.AccessControl.IPasswordChanger QueryExternalAccountIMAPPwdSecurePropertyChanger(ApplicationServer.OID accountOid)
+        public ApplicationServer.AccessControl.IPasswordChanger QueryExternalAccountIMAPPwdSecurePropertyChanger(DS.OID accountOid)
         {
             return new ExternalAccountPasswordChanger(_ServerSession, accountOid,
                 Schema.Addreess.ExternalIMAPAccount.Attributes.IMAPPassword.Tag);

@@ -20,8 +20,9 @@ namespace Dravodor.JalmeZo.ThreadManagement
     {
       return ThreadPool.QueueUserWorkItem(_ =>
       {
-        // This sets the name on the pool thread the item runs on.
-        Thread.CurrentThread.Name = name;
+        // This sets the name on the pool thread the item runs on. A thread's name can be set only
+        // once, so a reused pool thread keeps the name it was given first.
+        try { Thread.CurrentThread.Name = name; } catch (InvalidOperationException) { }
         // Pool threads are reused, so removal in finally is what keeps the registry limited to
         // active items.
         ThreadMonitor.Add(Thread.CurrentThread);

@@ -31,6 +31,11 @@ namespace Dravodor.JalmeZo.Cryptography.Inter
         /// <summary>
         /// Неверный аргумент
         /// </summary>
-        InvalidArgument = 8
+        InvalidArgument = 8,
+
+        /// <summary>
+        /// Закрытый ключ не найден или не прочитан (IIT, 066)
+        /// </summary>
+        PrivateKeyNotFound = 16
     }
 }

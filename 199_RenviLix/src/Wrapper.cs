@@ -10,7 +10,7 @@ using System.Diagnostics;
 
 namespace RenviLix
 {
-	public class Wrapper : IDisposable
+	public partial class Wrapper : IDisposable
 	{
 		private bool disposed;
 		private IntPtr hPluginModule;

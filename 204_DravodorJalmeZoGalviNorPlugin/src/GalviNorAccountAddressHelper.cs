@@ -145,7 +145,7 @@ namespace Dravodor.JalmeZo.GalviNor.Plugin
         // data loaded above is kept.
         try
         {
-          var accountInformations = _GalviNorAccountHelper.AccountManager.GetAccountInformation(new[] { AccountName }, Dravodor.GalviNor.Provider.AccountInformation.Fields.Email);
+          var accountInformations = _GalviNorAccountHelper.AccountManager.GetAccountInformation(new[] { AccountName }, Dravodor.GalviNor.Provider.AccountInformation.Fields.Name);
           // Only the first result is read, matching the single account name requested.
           if(accountInformations[0] != null)
             EmailAddress = accountInformations[0].Email;

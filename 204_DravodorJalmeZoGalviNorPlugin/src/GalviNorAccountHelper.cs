@@ -4,7 +4,6 @@ using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.VelveLin;
 using Dravodor.JalmeZo.VelveLin.FMSchema;
 using Dravodor.JalmeZo.ObjectModel.Data.ExternalModules;
-using Dravodor.JalmeZo.VelveLin.FMSchema.AddressCategory;
 
 using Dravodor.TemplateLibrary;
 using Dravodor.GalviNor.Provider;

@@ -17,7 +17,7 @@ using Dravodor.JalmeZo.VelveLin.FMSchema.BusinessLogic.Department;
 using Dravodor.JalmeZo.ApplicationServer.ExternalModules;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
 using Dravodor.JalmeZo.ApplicationServer.Utilities.TemplateLibrary;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
@@ -34,6 +34,10 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Human;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer;
 using FMSchema = Dravodor.JalmeZo.VelveLin.FMSchema;
 using OID = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
+using AdditionalInformationControlHelper = Dravodor.FUIS.Controls.AdditionalInformation.AdditionalInformationControlHelper;
+using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
+using Object = System.Object;
+using Dravodor.JalmeZo.GalviNor.Plugin.SmoothRepresentation.FriendlyBlob;
 
 namespace Dravodor.JalmeZo.GalviNor.Plugin
 {
@@ -330,9 +334,9 @@ namespace Dravodor.JalmeZo.GalviNor.Plugin
                 hObject.Session.CacheManager.ResetProperties(addressOIDs[i],
                         new TPropertyTag[]{
                                 FMSchema.Address.Attributes.BoxName.Tag,
-                                ObjectWithAddresses.PR_DISPLAY_NAME,
-                                ObjectWithAddresses.PR_ADDR_TYPE,
-                                ObjectWithAddresses.PR_EMAIL_ADDRESS,
+                                Address.PR_DISPLAY_NAME,
+                                Address.PR_ADDR_TYPE,
+                                Address.PR_EMAIL_ADDRESS,
 						FMSchema.Address.Attributes.LocationString.Tag,
 						FMSchema.Address.Attributes.DoNotReceiveAndDeliverMail.Tag,
 		});
@@ -345,11 +349,11 @@ namespace Dravodor.JalmeZo.GalviNor.Plugin
 						addressOIDs,
 						new TPropertyTag[]{ PropertyTags.ObjectCategoryOID,
 								FMSchema.Address.Attributes.BoxName.Tag,
-								ObjectWithAddresses.PR_DISPLAY_NAME,
-								ObjectWithAddresses.PR_ADDR_TYPE,
-								ObjectWithAddresses.PR_EMAIL_ADDRESS,
+								Address.PR_DISPLAY_NAME,
+								Address.PR_ADDR_TYPE,
+								Address.PR_EMAIL_ADDRESS,
 								FMSchema.Address.Attributes.LocationString.Tag,
-								ObjectWithAddresses.EmailAddressLinkedToGalviNorAddress,						   
+								Address.EmailAddressLinkedToGalviNorAddress,						   
 								FMSchema.Address.Attributes.DoNotReceiveAndDeliverMail.Tag
 		});
 			if (addressesProperties == null)
@@ -386,7 +390,7 @@ namespace Dravodor.JalmeZo.GalviNor.Plugin
 					if (addressesProperties[i][6].Exists)
 					{
 						DS.OID emailObjectOID = addressesProperties[i][6].Property.GetoidVal();
-						IPropertyValueHolder[][] emailAddressProps = hObject.Session.GetObjectsProperties(new[] { emailObjectOID }, new[] { ObjectWithAddresses.PR_EMAIL_ADDRESS });
+						IPropertyValueHolder[][] emailAddressProps = hObject.Session.GetObjectsProperties(new[] { emailObjectOID }, new[] { Address.PR_EMAIL_ADDRESS });
 						if (emailAddressProps != null && emailAddressProps[0][0].Exists)
 						{
 							emailAddress = GetStringValue(emailAddressProps[0][0]);
@@ -682,7 +686,7 @@ namespace Dravodor.JalmeZo.GalviNor.Plugin
 			switch (pItemMenu)
 			{
 				case "C":
-					routeLevel = RouteLevel.Country;
+					routeLevel = RouteLevel.C;
 					break;
 				case "ADMD":
 					routeLevel = RouteLevel.ADMD;
@@ -691,10 +695,10 @@ namespace Dravodor.JalmeZo.GalviNor.Plugin
 					routeLevel = RouteLevel.PRMD;
 					break;
 				case "ORG":
-					routeLevel = RouteLevel.Organization;
+					routeLevel = RouteLevel.ORG;
 					break;
 				case "OU":
-					routeLevel = RouteLevel.OrganizationalUnit;
+					routeLevel = RouteLevel.OU;
 					break;
 			}
 
@@ -738,7 +742,7 @@ namespace Dravodor.JalmeZo.GalviNor.Plugin
 					GalviNorAddressBuilder addressBuilder = new GalviNorAddressBuilder(sDepartmentName);
 					switch (addressBuilder.LastRoutLevel)
 					{
-						case RouteLevel.Country:
+						case RouteLevel.C:
 							switch (routeLevel)
 							{
 								case RouteLevel.ADMD:
@@ -747,10 +751,10 @@ namespace Dravodor.JalmeZo.GalviNor.Plugin
 								case RouteLevel.PRMD:
 									sDepartmentName = GalviNorAddressBuilder.GeneratorAddress(addressBuilder.C, "_", name, string.Empty, string.Empty, string.Empty);
 									break;
-								case RouteLevel.Organization:
+								case RouteLevel.ORG:
 									sDepartmentName = GalviNorAddressBuilder.GeneratorAddress(addressBuilder.C, "_", "_", name, string.Empty, string.Empty);
 									break;
-								case RouteLevel.OrganizationalUnit:
+								case RouteLevel.OU:
 									sDepartmentName = GalviNorAddressBuilder.GeneratorAddress(addressBuilder.C, "_", "_", "_", name, string.Empty);
 									break;
 							}
@@ -761,10 +765,10 @@ namespace Dravodor.JalmeZo.GalviNor.Plugin
 								case RouteLevel.PRMD:
 									sDepartmentName = GalviNorAddressBuilder.GeneratorAddress(addressBuilder.C, addressBuilder.ADMD, name, string.Empty, string.Empty, string.Empty);
 									break;
-								case RouteLevel.Organization:
+								case RouteLevel.ORG:
 									sDepartmentName = GalviNorAddressBuilder.GeneratorAddress(addressBuilder.C, addressBuilder.ADMD, "_", name, string.Empty, string.Empty);
 									break;
-								case RouteLevel.OrganizationalUnit:
+								case RouteLevel.OU:
 									sDepartmentName = GalviNorAddressBuilder.GeneratorAddress(addressBuilder.C, addressBuilder.ADMD, "_", "_", name, string.Empty);
 									break;
 							}
@@ -772,17 +776,17 @@ namespace Dravodor.JalmeZo.GalviNor.Plugin
 						case RouteLevel.PRMD:
 							switch (routeLevel)
 							{
-								case RouteLevel.Organization:
+								case RouteLevel.ORG:
 									sDepartmentName = GalviNorAddressBuilder.GeneratorAddress(addressBuilder.C, addressBuilder.ADMD, addressBuilder.PRMD, name, string.Empty, string.Empty);
 									break;
-								case RouteLevel.OrganizationalUnit:
+								case RouteLevel.OU:
 									sDepartmentName = GalviNorAddressBuilder.GeneratorAddress(addressBuilder.C, addressBuilder.ADMD, addressBuilder.PRMD, "_", name, string.Empty);
 									break;
 							}
 							break;
 						// From ORG the only deeper level is OU, so the chosen level is not checked
 						// here.
-						case RouteLevel.Organization:
+						case RouteLevel.ORG:
 							sDepartmentName = GalviNorAddressBuilder.GeneratorAddress(addressBuilder.C, addressBuilder.ADMD, addressBuilder.PRMD, addressBuilder.ORG, name, string.Empty);
 							break;
 					}
@@ -1010,7 +1014,7 @@ namespace Dravodor.JalmeZo.GalviNor.Plugin
 							{
 								name = this._GalviNorAccountHelper.AccountManager.MakeValidGalviNorAccountName(name);
 							}
-							return GalviNorAddressBuilder.CombaineMaxLevel(this._GalviNorAccountHelper.AccountAddress.ParentAddress, name, RouteLevel.OrganizationalUnit);
+							return GalviNorAddressBuilder.CombaineMaxLevel(this._GalviNorAccountHelper.AccountAddress.ParentAddress, name, RouteLevel.OU);
 						}
 					}
 					return _GalviNorAccountHelper.AccountAddress.Address;
@@ -1077,7 +1081,7 @@ namespace Dravodor.JalmeZo.GalviNor.Plugin
 			this._CommonPropertyControl = base.FindInplaceForm<ICommonPropertyControl>(Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Human.Forms.Common.UniqueName, out this._CommonPropertyControlView);
 			this._ContactsPropertyControl = base.FindInplaceForm<IContactsPropertyControl>(Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Human.Forms.Contacts.UniqueName, out this._ContactsPropertyControlView);
 			this._EmployeePropertiesControl = base.FindInplaceForm<IEmployeePropertiesControl>(Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Employee.Forms.Employee.UniqueName, out this._EmployeePropertiesControlView);
-			this._AddressPropertiesControl = base.FindInplaceForm<IAddressPropertiesControl>(Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Address.Forms.Address.UniqueName, out this._AddressPropertiesControlView);
+			this._AddressPropertiesControl = base.FindInplaceForm<IAddressPropertiesControl>(Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Address.AddressPropertiesControl.UniqueName, out this._AddressPropertiesControlView);
 			this._ActingActorsControl = base.FindInplaceForm<IActingActors>(ActingActors.UniqueName, out this._ActingActorsControlView);
 
 			if (this._AddressPropertiesControl != null)
@@ -1858,7 +1862,7 @@ namespace Dravodor.JalmeZo.GalviNor.Plugin
 						IPropertyValueHolder[][] nssEMAIL = hObject.Session.GetObjectsProperties(	
 							new DS.OID[] { addressesOIDs[i] },
 							new TPropertyTag[] { 
-								ObjectWithAddresses.EmailAddressLinkedToGalviNorAddress
+								Address.EmailAddressLinkedToGalviNorAddress
 							}
 							);
                         holderWithLinkedAddress = addressesOIDs[i];
@@ -1877,16 +1881,16 @@ namespace Dravodor.JalmeZo.GalviNor.Plugin
                     {
                         List<ObjectProperty> props = new List<ObjectProperty>();
                         props.Add(ObjectPropertyBuilder.Create(Address.CategoryOID, PropertyTags.ObjectCategoryOID));
-                        props.Add(ObjectPropertyBuilder.Create(_TextBox_Email.Text, ObjectWithAddresses.PR_EMAIL_ADDRESS));
-                        props.Add(ObjectPropertyBuilder.Create("SMTP", ObjectWithAddresses.PR_ADDR_TYPE));
+                        props.Add(ObjectPropertyBuilder.Create(_TextBox_Email.Text, Address.PR_EMAIL_ADDRESS));
+                        props.Add(ObjectPropertyBuilder.Create("SMTP", Address.PR_ADDR_TYPE));
                         linkedAddress = hObject.Session.ObjectDataManager.CreateObject(hObject.Id, Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.ObjectWithAddresses.AddressHierarchyTag, props.ToArray());
 			            hObject.Session.ObjectDataManager.SetProperties(holderWithLinkedAddress,
-				            ObjectPropertyBuilder.Create(linkedAddress, Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.ObjectWithAddresses.EmailAddressLinkedToGalviNorAddress));
+				            ObjectPropertyBuilder.Create(linkedAddress, Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Address.EmailAddressLinkedToGalviNorAddress));
                     }
                     else
                     {
 			            hObject.Session.ObjectDataManager.SetProperties(linkedAddress,
-				            ObjectPropertyBuilder.Create(_TextBox_Email.Text, ObjectWithAddresses.PR_EMAIL_ADDRESS));
+				            ObjectPropertyBuilder.Create(_TextBox_Email.Text, Address.PR_EMAIL_ADDRESS));
                     }
 				}
                 else
@@ -1896,7 +1900,7 @@ namespace Dravodor.JalmeZo.GalviNor.Plugin
                     if (!OID.IsEmptyOrUnspecified(linkedAddress))
                     {
                         hObject.Session.ObjectDataManager.RemoveChild(holderWithLinkedAddress,
-                        		ObjectWithAddresses.EmailAddressLinkedToGalviNorAddress, linkedAddress);
+                        		Address.EmailAddressLinkedToGalviNorAddress, linkedAddress);
                         hObject.Session.ObjectDataManager.RemoveChild(hObject.Id, ObjectWithAddresses.AddressHierarchyTag, linkedAddress);
                     }
                 }
@@ -1958,7 +1962,7 @@ namespace Dravodor.JalmeZo.GalviNor.Plugin
 		    Dictionary<DS.OID, object> allDepartmentsWithChildOIDs = new Dictionary<DS.OID, object>(OID.EqualityComparer.Instance);
 
             DS.OID[] children = this.ObjectHolder.Session.ObjectDataManager.GetChildren(new DS.OID[] { this.ObjectHolder.Id }, 
-                				new TPropertyTag[] { Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Department.Attributes.Departments.Tag });
+                				new TPropertyTag[] { Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Department.Attributes.Departments.Tag }, default(DS.TableRestriction));
 
             for (Int32 i = 0; i < children.Length; i++)
             {
@@ -1967,7 +1971,7 @@ namespace Dravodor.JalmeZo.GalviNor.Plugin
             allDepartmentsWithChildOIDs[this.ObjectHolder.Id] = null;
 
             DS.OID[] parents = this.ObjectHolder.Session.ObjectDataManager.GetParents(Sets.GetKeyArray(allDepartmentsWithChildOIDs), 
-                new TPropertyTag[] { Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Employee.Attributes.Department.Tag });
+                new TPropertyTag[] { Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Employee.Attributes.Department.Tag }, default(DS.TableRestriction), true, false);
 
             for (Int32 i = 0; i < parents.Length; i++)
             {
@@ -1978,16 +1982,16 @@ namespace Dravodor.JalmeZo.GalviNor.Plugin
 
 			Int32[] departmentsWithChildAddShort = this.ObjectHolder.Session.ObjectDataManager.RestrictObjects(departmentsWithChildOIDs,
 				new TableRestrictionHelper(
-					TableRestrictionType.Or,
+					DS.resOR.ConstVal,
 					new SubRestrictionHelper(ObjectWithAddresses.AddressHierarchyTag,
 						new TableRestrictionHelper(
-							TableRestrictionType.And,
-							new ContentRestrictionHelper(ObjectWithAddresses.PR_ADDR_TYPE, "FMAIL"),
-							new ContentRestrictionHelper(ObjectWithAddresses.PR_EMAIL_ADDRESS, prefix, TableRestriction.FullString + TableRestriction.CaseInsensitive)
+							DS.resAND.ConstVal,
+							new ContentRestrictionHelper(Address.PR_ADDR_TYPE, "FMAIL", DS.flFullString.ConstVal),
+							new ContentRestrictionHelper(Address.PR_EMAIL_ADDRESS, prefix, DS.flFullString.ConstVal + DS.flIgnoreCase.ConstVal)
 						)
 					),
-					new ContentRestrictionHelper(ObjectWithGalviNorAddressPrefix.Attributes.PrefixGalviNorAddress.Tag, prefix, TableRestriction.FullString + TableRestriction.CaseInsensitive)
-				).GetTableRestriction()
+					new ContentRestrictionHelper(ObjectWithGalviNorAddressPrefix.Attributes.PrefixGalviNorAddress.Tag, prefix, DS.flFullString.ConstVal + DS.flIgnoreCase.ConstVal)
+				).GetTableRestriction(), default(DS.SortOrderSet)
 			);
 			List<DS.OID> objects = new List<DS.OID>(departmentsWithChildAddShort.Length);
 			// RestrictObjects returns positions in the input array, not OIDs, so they are mapped
@@ -2010,8 +2014,8 @@ namespace Dravodor.JalmeZo.GalviNor.Plugin
 				_GalviNorAccountHelper.AddressCategory))
 			{
 				pAddress[FMSchema.Address.Attributes.BoxName.Tag].StringValue = boxName;
-				pAddress[ObjectWithAddresses.PR_ADDR_TYPE].StringValue = addrType;
-				pAddress[ObjectWithAddresses.PR_EMAIL_ADDRESS].StringValue = addr;
+				pAddress[Address.PR_ADDR_TYPE].StringValue = addrType;
+				pAddress[Address.PR_EMAIL_ADDRESS].StringValue = addr;
 				pAddress[PropertyTags.DisplayName].StringValue = displayName;
 				pAddress[FMSchema.Address.Attributes.LocationString.Tag].StringValue = this._AddressLocationString;
 				pAddress.SaveChanges();
@@ -2047,7 +2051,7 @@ namespace Dravodor.JalmeZo.GalviNor.Plugin
 						IPropertyValueHolder[][] nssEMAIL = ObjectHolder.Session.GetObjectsProperties(	
 							new DS.OID[] { addressesOIDs[i] },
 							new TPropertyTag[] { 
-								ObjectWithAddresses.EmailAddressLinkedToGalviNorAddress
+								Address.EmailAddressLinkedToGalviNorAddress
 							}
 							);
                         linkedAddress = addressesOIDs[i];
@@ -2196,10 +2200,10 @@ namespace Dravodor.JalmeZo.GalviNor.Plugin
 				{
                     usersAndGroups = this.ObjectHolder.Session.ObjectDataManager.GetChildren(new DS.OID[] {Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Objects.UsersAndGroupsDictionaryOID},
 						new TPropertyTag[]{PropertyTags.ObjectCategoryOID},
-						new TableRestrictionHelper(  TableRestrictionType.Or,
+						new TableRestrictionHelper(  DS.resOR.ConstVal,
 									new SubRestrictionHelper(ObjectWithAddresses.AddressHierarchyTag,
-										new TableRestrictionHelper(  TableRestrictionType.And,
-											new PropertyRestrictionHelper(FMSchema.Address.Attributes.BoxName.Tag, this._GalviNorAccountComboBox.Text,TableRestriction.FullString)))
+										new TableRestrictionHelper(  DS.resAND.ConstVal,
+											new PropertyRestrictionHelper(FMSchema.Address.Attributes.BoxName.Tag, this._GalviNorAccountComboBox.Text,DS.relopEQ.ConstVal)))
 									).GetTableRestriction(),true, true);
 				}
 
@@ -2230,10 +2234,10 @@ namespace Dravodor.JalmeZo.GalviNor.Plugin
 				{
 					usersAndGroups = this.ObjectHolder.Session.ObjectDataManager.GetChildren(new DS.OID[] { Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Objects.UsersAndGroupsDictionaryOID },
 						new TPropertyTag[] { PropertyTags.ObjectCategoryOID },
-						new TableRestrictionHelper(TableRestrictionType.Or,
+						new TableRestrictionHelper(DS.resOR.ConstVal,
 									new SubRestrictionHelper(ObjectWithAddresses.AddressHierarchyTag,
-										new TableRestrictionHelper(TableRestrictionType.And,
-											new PropertyRestrictionHelper(ObjectWithAddresses.PR_EMAIL_ADDRESS, this._TextBox_FullAddress.Address, TableRestriction.FullString)))
+										new TableRestrictionHelper(DS.resAND.ConstVal,
+											new PropertyRestrictionHelper(Address.PR_EMAIL_ADDRESS, this._TextBox_FullAddress.Address, DS.relopEQ.ConstVal)))
 									).GetTableRestriction(), true, true);
 				}
 
@@ -2471,7 +2475,7 @@ namespace Dravodor.JalmeZo.GalviNor.Plugin
 
 		private DS.OID _FindDepartmentByName(string name)
 		{
-			DS.OID[] children = this.ObjectHolder.Session.ObjectDataManager.GetChildren(new DS.OID[] { Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.DepartmentDictionary.Folder.OID }, new TPropertyTag[] { Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.DepartmentDictionary.Attributes.Departments.Tag });
+			DS.OID[] children = this.ObjectHolder.Session.ObjectDataManager.GetChildren(new DS.OID[] { Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.DepartmentDictionary.Folder.OID }, new TPropertyTag[] { Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.DepartmentDictionary.Attributes.Departments.Tag }, default(DS.TableRestriction));
 			if (children == null || children.Length == 0)
 			{
 				return OID.Unspecified;
@@ -2567,7 +2571,7 @@ namespace Dravodor.JalmeZo.GalviNor.Plugin
 			{
 				return 0;
 			}
-			return this.ObjectHolder.Session.ObjectDataManager.GetChildrenCount(this.ObjectHolder.Id, Department.Attributes.Departments.Tag);
+			return this.ObjectHolder.Session.ObjectDataManager.GetChildrenCount(this.ObjectHolder.Id, Department.Attributes.Departments.Tag, default(DS.TableRestriction));
 		}
 
 		private int _GetEmployeesInThisDepartmentCount()

@@ -1,36 +1,20 @@
 using System;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Schema;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Schema.ObjectContainerInplaceForm;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Schema.ObjectContainerInplaceForm.Objects;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Containers;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Forms;
 using Dravodor.JalmeZo.ApplicationServer.Messaging;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
-using Dravodor.JalmeZo.ApplicationServer.Messaging.Transports;
-using Dravodor.JalmeZo.ApplicationServer.Messaging.Address;
-using DS = Dravodor.JalmeZo.DataAccess;
 using Dravodor.FUIS;
-using Dravodor.FUIS.Forms;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Plugins.Commands;
 using System.Windows.Forms;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.FUIS.Controls;
 using Dravodor.GalviNor.Provider;
-using Dravodor.GalviNor.Protocol;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Department;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
-using Dravodor.JalmeZo.Transport;
 using Dravodor.JalmeZo.VelveLin.Address.Converters;
 using Dravodor.JalmeZo.VelveLin.FMSchema;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
 using Dravodor.JalmeZo.VelveLin;
-using Dravodor.JalmeZo.ApplicationServer.Interfaces;
-using Dravodor.GalviNor.Provider.ConnectionInstance;
-using Dravodor.JalmeZo.ApplicationServer.Configuration;
-using Dravodor.JalmeZo.ApplicationServer.Services;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.WfProcessMgmt.Workflow;
+using String = System.String;
 
 namespace Dravodor.JalmeZo.GalviNor.Plugin
 {
@@ -182,11 +166,11 @@ namespace Dravodor.JalmeZo.GalviNor.Plugin
                 objectOIDs,
                 new DS.TPropertyTag[] { ObjectWithAddresses.AddressHierarchyTag },
                 new TableRestrictionHelper(
-                        Dravodor.JalmeZo.ApplicationServer.Persistence.DataProperties.RuleCondition.Operator.And,
+                        DS.resAND.ConstVal,
                         new ContentRestrictionHelper(
                             Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Address.PR_ADDR_TYPE,
                             "FMAIL",
-                            DS.MagicValues.StringPropertyConstraints.FullString)
+                            DS.flFullString.ConstVal)
                    ).GetTableRestriction(),
                 true,
                 true);

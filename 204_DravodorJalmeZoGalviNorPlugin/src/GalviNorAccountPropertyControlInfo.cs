@@ -21,7 +21,7 @@ namespace Dravodor.JalmeZo.GalviNor.Plugin
 		{
 			get
 			{
-				return JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms.FormContext.Properties;
+				return JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms.FormContext.Inplace;
 			}
 		}
 
@@ -29,7 +29,7 @@ namespace Dravodor.JalmeZo.GalviNor.Plugin
 		{
 			get
 			{
-				return JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms.FormPriority.DefaultOverride1;
+				return JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms.FormPriority.AboveNormal;
 			}
 		}
 

@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Interfaces;
 using Dravodor.JalmeZo.VelveLin;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
@@ -12,6 +11,7 @@ using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.Data.ExternalModules;
 using Dravodor.GalviNor.Provider;
 using CategorySchema = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema;
+using FMSchema = Dravodor.JalmeZo.VelveLin.FMSchema;
 
 namespace Dravodor.JalmeZo.GalviNor.Plugin
 {

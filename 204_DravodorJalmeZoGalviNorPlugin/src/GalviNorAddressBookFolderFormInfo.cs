@@ -2,9 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Schema.ObjectContainerInplaceForm.Objects;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Schema.ObjectContainerInplaceForm;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Schema;
 namespace Dravodor.JalmeZo.GalviNor.Plugin
 {
     /// <summary>
@@ -25,7 +22,7 @@ namespace Dravodor.JalmeZo.GalviNor.Plugin
         {
             get
             {
-                return JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms.FormContext.ObjectsContainer;
+                return JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms.FormContext.Inplace;
             }
         }
 
@@ -33,7 +30,7 @@ namespace Dravodor.JalmeZo.GalviNor.Plugin
         {
             get
             {
-                return JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms.FormPriority.Default;
+                return JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms.FormPriority.Normal;
             }
         }
 

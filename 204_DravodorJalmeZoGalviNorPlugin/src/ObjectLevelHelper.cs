@@ -16,31 +16,31 @@ namespace Dravodor.JalmeZo.GalviNor.Plugin
         public RouteLevel GetObjectLevel(IObjectHolder objectHolder)
         {
             // Cached hits are checked in level order. An Id is stored in at most one dictionary.
-            if (objectHolder == null) return RouteLevel.Unlevel;
+            if (objectHolder == null) return RouteLevel.Unknown;
 
-            if (_C.ContainsKey(objectHolder.Id)) return RouteLevel.AttributeC;
-            if (_ADMD.ContainsKey(objectHolder.Id)) return RouteLevel.AttributeADMD;
-            if (_PRMD.ContainsKey(objectHolder.Id)) return RouteLevel.AttributePRMD;
-            if (_ORG.ContainsKey(objectHolder.Id)) return RouteLevel.AttributeORG;
-            if (_OU.ContainsKey(objectHolder.Id)) return RouteLevel.AttributeOU;
-            if (_PN.ContainsKey(objectHolder.Id)) return RouteLevel.AttributePN;
+            if (_C.ContainsKey(objectHolder.Id)) return RouteLevel.C;
+            if (_ADMD.ContainsKey(objectHolder.Id)) return RouteLevel.ADMD;
+            if (_PRMD.ContainsKey(objectHolder.Id)) return RouteLevel.PRMD;
+            if (_ORG.ContainsKey(objectHolder.Id)) return RouteLevel.ORG;
+            if (_OU.ContainsKey(objectHolder.Id)) return RouteLevel.OU;
+            if (_PN.ContainsKey(objectHolder.Id)) return RouteLevel.PN;
 
             // Unlevel results are not cached, so they are recomputed on every call.
             var toRet = _GetObjectLevelRecursive(objectHolder, 0);
 
             switch (toRet)
             {
-                case RouteLevel.AttributeC: _C[objectHolder.Id] = null;
+                case RouteLevel.C: _C[objectHolder.Id] = null;
                     break;
-                case RouteLevel.AttributeADMD: _ADMD[objectHolder.Id] = null;
+                case RouteLevel.ADMD: _ADMD[objectHolder.Id] = null;
                     break;
-                case RouteLevel.AttributePRMD: _PRMD[objectHolder.Id] = null;
+                case RouteLevel.PRMD: _PRMD[objectHolder.Id] = null;
                     break;
-                case RouteLevel.AttributeORG: _ORG[objectHolder.Id] = null;
+                case RouteLevel.ORG: _ORG[objectHolder.Id] = null;
                     break;
-                case RouteLevel.AttributeOU: _OU[objectHolder.Id] = null;
+                case RouteLevel.OU: _OU[objectHolder.Id] = null;
                     break;
-                case RouteLevel.AttributePN: _PN[objectHolder.Id] = null;
+                case RouteLevel.PN: _PN[objectHolder.Id] = null;
                     break;
             }
 
@@ -50,12 +50,12 @@ namespace Dravodor.JalmeZo.GalviNor.Plugin
         /// <summary>
         /// The dictionaries act as sets of OIDs, one per level. The values are always null.
         /// </summary>
-        private Dictionary<Dravodor.JalmeZo.DataAccess.OID, object> _C = new Dictionary<Dravodor.JalmeZo.DataAccess.OID, object>(OID.EqualityComparer.Instance);
-        private Dictionary<Dravodor.JalmeZo.DataAccess.OID, object> _ADMD = new Dictionary<Dravodor.JalmeZo.DataAccess.OID, object>(OID.EqualityComparer.Instance);
-        private Dictionary<Dravodor.JalmeZo.DataAccess.OID, object> _PRMD = new Dictionary<Dravodor.JalmeZo.DataAccess.OID, object>(OID.EqualityComparer.Instance);
-        private Dictionary<Dravodor.JalmeZo.DataAccess.OID, object> _ORG = new Dictionary<Dravodor.JalmeZo.DataAccess.OID, object>(OID.EqualityComparer.Instance);
-        private Dictionary<Dravodor.JalmeZo.DataAccess.OID, object> _OU = new Dictionary<Dravodor.JalmeZo.DataAccess.OID, object>(OID.EqualityComparer.Instance);
-        private Dictionary<Dravodor.JalmeZo.DataAccess.OID, object> _PN = new Dictionary<Dravodor.JalmeZo.DataAccess.OID, object>(OID.EqualityComparer.Instance);
+        private Dictionary<DS.OID, object> _C = new Dictionary<DS.OID, object>(OID.EqualityComparer.Instance);
+        private Dictionary<DS.OID, object> _ADMD = new Dictionary<DS.OID, object>(OID.EqualityComparer.Instance);
+        private Dictionary<DS.OID, object> _PRMD = new Dictionary<DS.OID, object>(OID.EqualityComparer.Instance);
+        private Dictionary<DS.OID, object> _ORG = new Dictionary<DS.OID, object>(OID.EqualityComparer.Instance);
+        private Dictionary<DS.OID, object> _OU = new Dictionary<DS.OID, object>(OID.EqualityComparer.Instance);
+        private Dictionary<DS.OID, object> _PN = new Dictionary<DS.OID, object>(OID.EqualityComparer.Instance);
 
         /// <summary>
         /// Walks up the tree counting the steps until the parent is the global address book. A
@@ -66,11 +66,11 @@ namespace Dravodor.JalmeZo.GalviNor.Plugin
         {
             // Stops after seven steps, which guards against deep or cyclic parent chains. Levels
             // of 6 and above map to Unlevel anyway.
-            if (level == 7) return RouteLevel.Unlevel;
+            if (level == 7) return RouteLevel.Unknown;
 
             // Any non-folder in the chain, including an ancestor, makes the whole result Unlevel.
-            if (!objectHolder.Category.IsOrInheritedFrom(AddressBookFolder.Category.OID)) return RouteLevel.Unlevel;
-            if (objectHolder.Parent == null) return RouteLevel.Unlevel;
+            if (!objectHolder.Category.IsOrInheritedFrom(AddressBookFolder.Category.OID)) return RouteLevel.Unknown;
+            if (objectHolder.Parent == null) return RouteLevel.Unknown;
 
             if (OID.Equals(objectHolder.Parent.Id, GlobalAddressBook.Objects.GlobalAddressBookOID))
                 return _GetRouteLevel(level);
@@ -83,13 +83,13 @@ namespace Dravodor.JalmeZo.GalviNor.Plugin
         {
             switch (level)
             {
-                case 0: return RouteLevel.AttributeC;
-                case 1: return RouteLevel.AttributeADMD;
-                case 2: return RouteLevel.AttributePRMD;
-                case 3: return RouteLevel.AttributeORG;
-                case 4: return RouteLevel.AttributeOU;
-                case 5: return RouteLevel.AttributePN;
-                default: return RouteLevel.Unlevel;
+                case 0: return RouteLevel.C;
+                case 1: return RouteLevel.ADMD;
+                case 2: return RouteLevel.PRMD;
+                case 3: return RouteLevel.ORG;
+                case 4: return RouteLevel.OU;
+                case 5: return RouteLevel.PN;
+                default: return RouteLevel.Unknown;
             }
         }
 

@@ -44,7 +44,7 @@ namespace Dravodor.JalmeZo.VelveLin
         /// Смена адреса InfoStore\SecurityGroup, с учетом SMTP\Dravodor Mail типов адресов.
         /// Брандмауэр SMTP (исходящие сообщения) меняется соответствующе.
         /// </summary>
-        void RenameEmailAddress(DS.OID objectOID, string oldEMailAddress, string newEmailAddress);
+        void RenameEmailAddress(DS.OID objectOID, string boxName, string oldEMailAddress, string newEmailAddress);
 
         /// <summary>
         /// Generates the email address.

@@ -9,6 +9,9 @@ namespace Dravodor.JalmeZo.Messaging.MailMessageAdapting
         ReadReport          = 0x00000001,
         NonReadReport       = 0x00000002,
         DeliveryReport      = 0x00000003,
-        NonDeliveryReport   = 0x00000004
+        NonDeliveryReport   = 0x00000004,
+        // Asked for by the mail transport module (182) for messages the application itself made;
+        // GetMessageType tells no message so.
+        ApplicationGenerated = 0x00000005
     }
 }

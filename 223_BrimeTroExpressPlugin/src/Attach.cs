@@ -1,10 +1,8 @@
 using System;
-using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces;
-using DSM = Dravodor.JalmeZo.ApplicationServer.Messaging.Interfaces;
+using DS;
 using FDOMD = Dravodor.JalmeZo.ObjectModel.Data;
 using FDSMS = Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using FDOD = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
-using FDOMC = Dravodor.JalmeZo.ObjectModel.Constants;
 
 namespace BrimeTro.Express.Plugin
 {

@@ -1,9 +1,7 @@
 using System;
-using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces;
 using FDOD = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using FDRHR = Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
 using FDSMS = Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
-using FDOMC = Dravodor.JalmeZo.ObjectModel.Constants;
 
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
 using FDSC = BrimeTro.ExternalModule.Schema.CorrespondentOBTELIX;
@@ -49,8 +47,8 @@ namespace BrimeTro.Express.Plugin
             // Phrase match on the host id selects the organisation among the contents of the
             // correspondents dictionary.
             var propertyRestriction = new FDRHR.PropertyRestrictionHelper(FDSC.Attributes.IdHost.Tag, orgID,
-                FDOMC.ConstraintType.CONSTR_TYPE_PHRASE);
-            var tableRestriction = new FDRHR.TableRestrictionHelper(FDOMC.ConstraintType.CONSTR_TYPE_AND, new FDRHR.IRestrictionHelper[]
+                DS.relopEQ.ConstVal);
+            var tableRestriction = new FDRHR.TableRestrictionHelper(DS.resAND.ConstVal, new FDRHR.IRestrictionHelper[]
             {
                 propertyRestriction
             });
@@ -64,8 +62,8 @@ namespace BrimeTro.Express.Plugin
                 var firstOrgItem = orgFolder[0];
 
                 var partyFields = new FDRHR.PropertyRestrictionHelper(FDSD.ContactOBTELIX.Attributes.IdMailbox.Tag, orgDepartmentID,
-                    FDOMC.ConstraintType.CONSTR_TYPE_PHRASE);
-                var mailFilter = new FDRHR.TableRestrictionHelper(FDOMC.ConstraintType.CONSTR_TYPE_AND, new FDRHR.IRestrictionHelper[]
+                    DS.relopEQ.ConstVal);
+                var mailFilter = new FDRHR.TableRestrictionHelper(DS.resAND.ConstVal, new FDRHR.IRestrictionHelper[]
                 {
                     partyFields
                 });

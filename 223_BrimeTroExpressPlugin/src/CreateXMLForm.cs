@@ -4,9 +4,7 @@ using System.Windows.Forms;
 
 using Dravodor.JalmeZo.ObjectModel.Data;
 using BrimeTro.Client.Components;
-using Dravodor.JalmeZo.Utilities;
 using Dravodor.FUIS.ErrorUI;
-using Dravodor.JalmeZo.ObjectModel.Documents;
 
 namespace BrimeTro.Express.Plugin
 {

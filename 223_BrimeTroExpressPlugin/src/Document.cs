@@ -2,13 +2,8 @@ using System;
 
 using FDRHR = Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
 using FDSD = BrimeTro.ExternalModule.Schema;
-using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces;
 using FDSMS = Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
-using FDOMC = Dravodor.JalmeZo.ObjectModel.Constants;
 using FDOMD = Dravodor.JalmeZo.ObjectModel.Data;
-using FDEDOM = Dravodor.JalmeZo.ExternalModules.EDMS.ObjectModel;
-using FDED = Dravodor.JalmeZo.ExternalModules.EDMS.Data;
-using FDBLM = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Messaging.Interfaces;
 
 namespace BrimeTro.Express.Plugin
 {

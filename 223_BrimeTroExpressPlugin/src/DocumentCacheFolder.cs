@@ -1,6 +1,6 @@
 using System;
+using DS;
 using System.IO;
-using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces;
 
 namespace BrimeTro.Express.Plugin
 {

@@ -3,7 +3,7 @@ using System.IO;
 using DS;
 using Dravodor.JalmeZo.ApplicationServer.Messaging;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 
 namespace BrimeTro.Express.Plugin
 {
@@ -25,7 +25,7 @@ namespace BrimeTro.Express.Plugin
 		/// Finds or creates the attachment's cache folder and its files subfolder. It loads the
 		/// cached XML document only when the file is already there.
 		/// </summary>
-		public CachedDocumentInfo GetCachedDocumentInfo(Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.IAttach attach)
+		public CachedDocumentInfo GetCachedDocumentInfo(IAttach attach)
 		{
 			string obtelixFolderPath = _GetOBTELIXFolder();
 
@@ -84,7 +84,7 @@ namespace BrimeTro.Express.Plugin
 		/// the message is already in the cache or not.
 		/// </summary>
 		/// <param name="attach">The document which should be removed from the cache.</param>
-		public void ClearCachedDocument(Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.IAttach attach)
+		public void ClearCachedDocument(IAttach attach)
 		{
 			string obtelixFolderPath = _GetOBTELIXFolder();
 

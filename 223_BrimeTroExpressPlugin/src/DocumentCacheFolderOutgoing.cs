@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces;
 using FDOD = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 
 namespace BrimeTro.Express.Plugin

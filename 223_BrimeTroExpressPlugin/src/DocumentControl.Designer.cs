@@ -1,5 +1,4 @@
 using BrimeTro.Client.Components;
-using BrimeTro.Client.Components.Upload;
 
 namespace BrimeTro.Express.Plugin
 {

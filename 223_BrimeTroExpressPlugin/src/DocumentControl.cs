@@ -1,16 +1,10 @@
 using System;
 using System.Diagnostics;
 using System.Windows.Forms;
-using DS = BrimeTro.Document.Service.Objects;
 
-using Dravodor.JalmeZo.ApplicationServer.Interfaces;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Interfaces;
 using Dravodor.JalmeZo.ExternalModules.EDMS.SEV;
 using Dravodor.JalmeZo.ObjectModel;
-using BrimeTro.Client.Business.Components;
-using BrimeTro.Client.Business.Object;
 using BrimeTro.Client.Components;
-using BrimeTro.Client.Components.Upload;
 using Dravodor.FUIS.ErrorUI;
 
 using BrimeTro.Express.Plugin.Ack;
@@ -61,7 +55,7 @@ namespace BrimeTro.Express.Plugin
             _LabelFrom.Text = String.Format(Resource.FromOrg, Document.FromOrganization);
             
             // Zprava o prijeti
-            if ( Document.MessageType == MsgType.NoDocument)
+            if ( Document.MessageType == MsgType.Acknowledgement)
             {
                 // An acknowledgement has no registration data, files or reply, so those parts are
                 // hidden.

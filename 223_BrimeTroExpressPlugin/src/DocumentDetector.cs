@@ -1,5 +1,5 @@
 using System;
-using DS = Dravodor.JalmeZo.ObjectModel.Data;
+using OMD = Dravodor.JalmeZo.ObjectModel.Data;
 using FSchema = Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 
 namespace BrimeTro.Express.Plugin
@@ -10,16 +10,16 @@ namespace BrimeTro.Express.Plugin
     /// </summary>
     internal class DocumentDetector : IDocumentDetector
     {
-        private readonly DS.IObjectHolder _EmailHolder;
-        private readonly DS.IJalmeZoSession _Session;
+        private readonly OMD.IObjectHolder _EmailHolder;
+        private readonly OMD.IJalmeZoSession _Session;
 
-        public DocumentDetector(DS.IObjectHolder emailHolder)
+        public DocumentDetector(OMD.IObjectHolder emailHolder)
         {
             // Keeps the holder and its session so attachments can be loaded later.
             _EmailHolder = emailHolder ?? throw new ArgumentNullException("emailHolder");
             // The holder must also implement ISessionHolder; otherwise the cast throws
             // InvalidCastException.
-            _Session = ((DS.ISessionHolder)emailHolder).Session;
+            _Session = ((OMD.ISessionHolder)emailHolder).Session;
         }
 
         /// <summary>

@@ -14,7 +14,7 @@ namespace BrimeTro.Express.Plugin
     {
 		public FormContext Context
 		{
-			get { return FormContext.Inbound; }
+			get { return FormContext.Inplace; }
 		}
 
 		public FormPriority Priority

@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Globalization;
 using System.Windows.Forms;
+using DS;
 
 using BrimeTro.Client.Components;
 using Dravodor.JalmeZo.ApplicationServer.Licensing;

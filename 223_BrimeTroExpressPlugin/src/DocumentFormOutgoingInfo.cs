@@ -22,7 +22,7 @@ namespace BrimeTro.Express.Plugin
 		public static readonly string UniqueName = typeof(DocumentFormOutgoing).FullName;
 
 		#region IFormInfo Members
-		public FormContext Context { get { return FormContext.Normal; } }
+		public FormContext Context { get { return FormContext.Inplace; } }
 		public FormPriority Priority { get { return FormPriority.AboveNormal; } }
 
 		public IForm CreateInstance()

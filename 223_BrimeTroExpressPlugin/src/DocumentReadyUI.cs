@@ -58,7 +58,7 @@ namespace BrimeTro.Express.Plugin
 
 			errorMessage = msg;
 
-			using (ConfirmNoDigitalSignatureForm dialog = new ConfirmNoDigitalSignatureForm())
+			using (Dravodor.JalmeZo.EDI.Plugin.ConfirmNoDigitalSignatureForm dialog = new Dravodor.JalmeZo.EDI.Plugin.ConfirmNoDigitalSignatureForm())
 			{
 				// Display the number of unsigned attachments on the form
 				dialog.ErrorMessage = msg;

@@ -2,7 +2,7 @@ using System;
 using DS;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.Licensing;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.Messaging;
@@ -18,7 +18,7 @@ namespace BrimeTro.Express.Plugin
 		private IObjectDataManager _Obj;
 		private int _MaxAllowed;
 
-		private OID _FolderID;
+		private DS.OID _FolderID;
 		private DateTime _ServerDate;
 		/// <summary>
 		/// Limit is reached, please use other activation
@@ -34,7 +34,7 @@ namespace BrimeTro.Express.Plugin
 			if (session == null) { throw new ArgumentNullException("session"); }
 
 			this._ServerDate = session.UTCTime.ToLocalTime();
-			this._FolderID = session.MessagingManager.GetSpecialMessagingFolder(SpecialMessagingFolder.Sent);
+			this._FolderID = session.MessagingManager.GetSpecialMessagingFolder(SpecialMessagingFolder.SentMessages);
 
 			this._Obj = session.ObjectDataManager;
 			this._MaxAllowed = maxAllowed;

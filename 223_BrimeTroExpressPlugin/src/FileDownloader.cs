@@ -21,7 +21,7 @@ namespace BrimeTro.Express.Plugin
             _Obj = obj;
         }
 
-        public string Download(DS.OID attachID, string folder, string fileName, DS.IProgressCallback2 progress)
+        public string Download(DS.OID attachID, string folder, string fileName, IProgressCallback2 progress)
         {
             if (attachID.IsEmptyOrUnspecified())
                 throw new ArgumentException("attachID.IsEmptyOrUnspecified()", "attachID");
@@ -49,7 +49,7 @@ namespace BrimeTro.Express.Plugin
             return actualFileFullPath;
         }
 
-        private string _DownloadAttach(DS.OID attachID, string destinationFolderPath, string downloadFileName, int blockSize, DS.IProgressCallback2 progress)
+        private string _DownloadAttach(DS.OID attachID, string destinationFolderPath, string downloadFileName, int blockSize, IProgressCallback2 progress)
         {
             Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.IObjectDataManager obj = this._Obj;
 
@@ -76,7 +76,7 @@ namespace BrimeTro.Express.Plugin
                 data = opa[1].Value.GetbinVal();
                 File.WriteAllBytes(filePathToSave, data);
             }
-            else if (opa[1].Value.Discriminator == DataValue.MPV_ERROR && opa[1].Value.GetlErr() == unchecked((int)0x80040305))
+            else if (opa[1].Value.Discriminator == ptError.ConstVal && opa[1].Value.GetlErr() == unchecked((int)0x80040305))
             {
                 // The default block is 25 * 1024 = 25,600 bytes.
                 int blockLength = 25 * 1024;
@@ -86,7 +86,7 @@ namespace BrimeTro.Express.Plugin
                 {
                     try
                     {
-                        using (Stream st = StreamAccessOptimizer.WrapStream(obj.UpdateBinaryStream(attachID, Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Attachment.PR_ATTACH_DATA_BIN, global::Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.BinaryStreamAccessMode.BINARY_STREAM_CONVERTER_DEFAULT)))
+                        using (Stream st = StreamAccessOptimizer.WrapStream(obj.UpdateBinaryStream(attachID, Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Attachment.PR_ATTACH_DATA_BIN, global::Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.BinaryStreamAccessMode.Read)))
                         {
                             long totalLength = st.Length;
                             long currentPosition = 0;

@@ -6,7 +6,7 @@ namespace BrimeTro.Express.Plugin
     /// <summary>
     /// Never requests cancellation and ignores progress; for callers that need a non-null callback.
     /// </summary>
-    class ProgressCallback2Stub : DS.IProgressCallback2
+    class ProgressCallback2Stub : IProgressCallback2
     {
         #region IProgressCallback2 Members
 
@@ -33,7 +33,7 @@ namespace BrimeTro.Express.Plugin
     /// Shows the download percentage in a label. Shutdown detaches the controls and requests
     /// cancellation, so a running download stops at its next block.
     /// </summary>
-    class ProgressCallbackForDocumentFound : DS.IProgressCallback2, IShutDown
+    class ProgressCallbackForDocumentFound : IProgressCallback2, IShutDown
     {
         /// <summary>
         /// Volatile so that the download thread sees a cancel set from the UI thread without taking

@@ -6,7 +6,6 @@ namespace BrimeTro.Express.Plugin
     using Dravodor.JalmeZo.ObjectModel.Data;
     using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectPropertyValueEditControl;
     using ICategoryDescriptionHolder = Dravodor.JalmeZo.ObjectModel.Data.ICategoryDescriptionHolder;
-    using IEntityDescriptionHolder = Dravodor.JalmeZo.ObjectModel.Data.IEntityDescriptionHolder;
 
     public partial class SelectCorrespondentForm : Form
     {

@@ -8,7 +8,7 @@ namespace BrimeTro.Express.Plugin
   [Flags]
   enum ValidationControls
     {
-    Unspecified = 0,
+    None = 0,
     Correspondent = 0x01,
     RegNumber = 0x02,
     RegDate = 0x04,

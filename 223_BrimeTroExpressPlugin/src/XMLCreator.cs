@@ -150,7 +150,7 @@ namespace BrimeTro.Express.Plugin {
 
             var addr = new Addressee
                            {
-                               type = Dravodor.JalmeZo.ExternalModules.EDMS.SEV.DocType.DocToInfo,
+                               type = Dravodor.JalmeZo.ExternalModules.EDMS.SEV.DocType.Outgoing,
                                Organization = recipient
                            };
             document.Addressee = new[] {addr};

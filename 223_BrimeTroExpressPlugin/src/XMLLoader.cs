@@ -91,7 +91,7 @@ namespace BrimeTro.Express.Plugin {
 
             // Receipts carry no files of their own; their text is built from resources according
             // to the receipt type.
-            if (newDoc.MessageType == MsgType.MsgtyAck) {
+            if (newDoc.MessageType == MsgType.Acknowledgement) {
                 Acknowledgement ack = hdr.Acknowledgement;
                 if (ack == null) {
                     throw new ApplicationException(Resource.AckNodeEmpty);
@@ -104,16 +104,16 @@ namespace BrimeTro.Express.Plugin {
                 String content = String.Empty;
 
                 switch (ackType) {
-                    case Ack_type.AckDelivered:
-                    case Ack_type.AckAccepted:
-                    case Ack_type.AckClosed:
-                    case Ack_type.AckOBTELIXPortalSended:
-                    case Ack_type.AckOBTELIXPortalAccepted:
+                    case Ack_type.Delivered:
+                    case Ack_type.Accepted:
+                    case Ack_type.Closed:
+                    case Ack_type.OBTELIXPortalSended:
+                    case Ack_type.OBTELIXPortalAccepted:
                         // Receipt types without extra data share one generic text built from the
                         // display name and the receipt's msg_id.
                         content = String.Format(Resource.GenericAckContent, ackDisplayName, ackMsg);
                         break;
-                    case Ack_type.AckRegistered: {
+                    case Ack_type.Registered: {
                         RegNumber regNumber = ack.RegNumber;
                         if (regNumber == null) {
                             throw new ApplicationException(Resource.AckRegNumberNodeEmpty);
@@ -122,7 +122,7 @@ namespace BrimeTro.Express.Plugin {
                                                 regNumber.regdate, ackMsg);
                         break;
                     }
-                    case Ack_type.AckRejected: {
+                    case Ack_type.Rejected: {
                         // A rejection without an AckResult still produces text, with code 0 and
                         // empty error text; only the first result is used.
                         Int32 errorcode = 0;
@@ -216,25 +216,25 @@ namespace BrimeTro.Express.Plugin {
             // ReSharper disable SwitchStatementMissingSomeCases
             String ackDisplayName = Resource.AckUnknown;
             switch (ackType) {
-                case Ack_type.AckDelivered:
+                case Ack_type.Delivered:
                     ackDisplayName = Resource.AckDelivered;
                     break;
-                case Ack_type.AckAccepted:
+                case Ack_type.Accepted:
                     ackDisplayName = Resource.AckAccepted;
                     break;
-                case Ack_type.AckRegistered:
+                case Ack_type.Registered:
                     ackDisplayName = Resource.AckRegistered;
                     break;
-                case Ack_type.AckRejected:
+                case Ack_type.Rejected:
                     ackDisplayName = Resource.AckRejected;
                     break;
-                case Ack_type.AckClosed:
+                case Ack_type.Closed:
                     ackDisplayName = Resource.AckClosed;
                     break;
-                case Ack_type.AckOBTELIXPortalAccepted:
+                case Ack_type.OBTELIXPortalAccepted:
                     ackDisplayName = Resource.AckOBTELIXPortalAccepted;
                     break;
-                case Ack_type.AckOBTELIXPortalSended:
+                case Ack_type.OBTELIXPortalSended:
                     ackDisplayName = Resource.AckOBTELIXPortalSended;
                     break;
             }

@@ -18,21 +18,17 @@ namespace BrimeTro.Plugin
 	using Dravodor.JalmeZo.ObjectModel.DataRepresentation;
 	using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
 	using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
-	using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.DataViews;
 	using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
 	using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
 	using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer;
-	using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer.DetailViewContainerForm;
-	using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer.ListViewContainerForm;
 	using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer.PreviewInplaceContainerForm;
 	using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer.InplaceForm;
-	using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer.Xml;
+	using InplaceForm = Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer.InplaceForm;
+	using PropertyTags = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags;
 	using Dravodor.FUIS;
 	using Dravodor.FUIS.ErrorUI;
-	using Dravodor.JalmeZo.ObjectModel.Data.Schema;
 	using Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
-	using Dravodor.JalmeZo.ObjectModel.Schema;
-	using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Document.Attributes;
+	using static Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Document.Attributes;
 
 
 
@@ -361,7 +357,7 @@ namespace BrimeTro.Plugin
 					return;					
 				}
 				
-				var rejForm = new BrimeTro.Client.Components.RejectDocumentForm();
+				var rejForm = new Dravodor.JalmeZo.EDI.Plugin.RejectDocumentForm();
 				
 				if(rejForm.ShowDialog(Parent) !=  DialogResult.OK)
 				{
@@ -407,7 +403,7 @@ namespace BrimeTro.Plugin
 		{
 			try
 			{	
-				if (ObjectSite.SaveObject () == ActionStatus.ClosedUnsaved) 
+				if (ObjectSite.SaveObject () == ActionStatus.Failed) 
 				{
 					return;
 				}
@@ -486,7 +482,7 @@ namespace BrimeTro.Plugin
 		{
 			try
 			{
-				if (ObjectSite.SaveObject () == ActionStatus.ClosedUnsaved) 
+				if (ObjectSite.SaveObject () == ActionStatus.Failed) 
 				{
 					return;
 				}
@@ -607,7 +603,7 @@ namespace BrimeTro.Plugin
 						// Delivered and accepted acknowledgements are always written. After them
 						// comes either a rejected one or, if the document is registered, a
 						// registered one.
-						string xmlBody = man.GenerateAcknowledgementXML(docOid, BrimeTro.ExternalModule.AcknowledgementTypes.Delivered, null);
+						string xmlBody = man.GenerateAcknowledgementXML(docOid, BrimeTro.ExternalModule.AcknowledgementTypes.Delivery, null);
 					
 						_SaveXMLToFile(fileName, xmlBody);
 					}
@@ -616,7 +612,7 @@ namespace BrimeTro.Plugin
 					{
 						string fileName = Path.Combine(resFolder, String.Format("ack.accepted.document.{0}.xml", docOid.ToStringRepresentation()));
 						
-						string xmlBody = man.GenerateAcknowledgementXML(docOid, BrimeTro.ExternalModule.AcknowledgementTypes.Accepted, null);
+						string xmlBody = man.GenerateAcknowledgementXML(docOid, BrimeTro.ExternalModule.AcknowledgementTypes.Acceptance, null);
 					
 						_SaveXMLToFile(fileName, xmlBody);
 					}
@@ -625,7 +621,7 @@ namespace BrimeTro.Plugin
 					{
 						string fileName = Path.Combine(resFolder, String.Format("ack.rejected.document.{0}.xml", docOid.ToStringRepresentation()));
 						
-						string xmlBody = man.GenerateAcknowledgementXML(docOid, BrimeTro.ExternalModule.AcknowledgementTypes.Rejected, rejectText);
+						string xmlBody = man.GenerateAcknowledgementXML(docOid, BrimeTro.ExternalModule.AcknowledgementTypes.Rejection, rejectText);
 					    
 						_SaveXMLToFile(fileName, xmlBody);
 					}
@@ -639,7 +635,7 @@ namespace BrimeTro.Plugin
 						{
 							string fileName = Path.Combine(resFolder, String.Format("ack.registered.document.{0}.xml", docOid.ToStringRepresentation()));
 							
-							string xmlBody = man.GenerateAcknowledgementXML(docOid, BrimeTro.ExternalModule.AcknowledgementTypes.Registered, rejectText);
+							string xmlBody = man.GenerateAcknowledgementXML(docOid, BrimeTro.ExternalModule.AcknowledgementTypes.Registration, rejectText);
 						    
 							_SaveXMLToFile(fileName, xmlBody);
 						}

@@ -13,9 +13,7 @@ namespace BrimeTro.Plugin
 	using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
 	using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
 	using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
-	using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Schems;
 	using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer;
-	using Dravodor.JalmeZo.ObjectModel.Schema;
 
 	/// <summary>
     /// Информация о форме.
@@ -32,12 +30,12 @@ namespace BrimeTro.Plugin
 		
 		public FormContext Context 
 		{
-			get { return FormContext.ObjectContainer; }
+			get { return FormContext.InplaceContainer; }
 		}
 		
 		public FormPriority Priority 
 		{
-			get { return FormPriority.Standard; }
+			get { return FormPriority.Normal; }
 		}
 		
 		public IForm CreateInstance()

@@ -19,14 +19,14 @@ namespace BrimeTro.Plugin
 				throw new ArgumentNullException("result");
 			}
 			
-			if(result.Result == DocumentSendCheckResult.Succeeded)
+			if(result.Result == DocumentSendCheckResult.Success)
 			{
 				return true;
 			}
 			
-			if(result.Result == DocumentSendCheckResult.NoDigitalSignature)
+			if(result.Result == DocumentSendCheckResult.DigitalSignaturesNotFoundForSomeFiles)
 			{
-				var confirmForm = new BrimeTro.Client.Components.ConfirmNoDigitalSignatureForm();
+				var confirmForm = new Dravodor.JalmeZo.EDI.Plugin.ConfirmNoDigitalSignatureForm();
 				confirmForm.ErrorMessage = result.Message;
 				
 				if(confirmForm.ShowDialog(parentWindow) != DialogResult.OK)

@@ -3,9 +3,10 @@ using System;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl;
 using Dravodor.JalmeZo.ApplicationServer.ExternalModules;
-using DS = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
+using IManager = Dravodor.JalmeZo.ApplicationServer.ExternalModules.IManager;
+using ODM = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 
 
@@ -13,10 +14,13 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
 
 using Dravodor.JalmeZo.BusinessLogic;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
+using Numerator = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Numerator;
+using DepartmentTemplate = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.DepartmentTemplate;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration.Schema;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Utils;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
 using Dravodor.JalmeZo.ExternalModules.EDMS.ExportImportDocumentXML;
+using Dravodor.JalmeZo.ExternalModules.EDMS.Interfaces.ExportImportDocumentXML;
 
 using BrimeTro.ExternalModule;
 using BrimeTro.ExternalModule.StartSettings;
@@ -40,7 +44,7 @@ namespace BrimeTro.Plugin
         /// <summary>
         /// Менеджер
         /// </summary>
-        readonly DS.IObjectDataManager _Obj;
+        readonly ODM.IObjectDataManager _Obj;
         /// <summary>
         /// Менеджер зовнішніх модулів
         /// </summary>
@@ -115,8 +119,8 @@ namespace BrimeTro.Plugin
             string categoryName = _Obj.GetObjectDisplayName( categoryID );
             DS.ObjectProperty[] numeratorProps = new DS.ObjectProperty[] 
             {
-                ObjectPropertyBuilder.Create( categoryName, DS.Schema.PropertyTags.DisplayName    ),
-                ObjectPropertyBuilder.Create( Numerator.Category.OID, DS.Schema.PropertyTags.ObjectCategoryOID ),
+                ObjectPropertyBuilder.Create( categoryName, ODM.Schema.PropertyTags.DisplayName    ),
+                ObjectPropertyBuilder.Create( Numerator.Category.OID, ODM.Schema.PropertyTags.ObjectCategoryOID ),
                 ObjectPropertyBuilder.Create( 1, Numerator.Attributes.Number.Tag ) ,
                 ObjectPropertyBuilder.Create( true, NumeratorForDocumentsTypes.Attributes.TurnedOn.Tag ) ,
                 ObjectPropertyBuilder.Create( new DS.OID[] { categoryID }, NumeratorForDocumentsTypes.Attributes.DocumentsTypes.Tag )
@@ -190,7 +194,7 @@ namespace BrimeTro.Plugin
             if( settings.DepartmentsPath == null || settings.DepartmentsPath.Length == 0 )
                 throw new ArgumentException( "settings.DepartmentsPath", "settings" );
 
-            DS.IObjectDataManager obj = _Session.ObjectDataManager;
+            ODM.IObjectDataManager obj = _Session.ObjectDataManager;
 
             // Setup stops if the clerk user already exists, because that identifier is fixed and
             // setting up again would clash with it.
@@ -206,8 +210,8 @@ namespace BrimeTro.Plugin
                 // identifier strings below.
                 if(settings.DigitalSignatureProviderID.Length!=40)
                     throw new ArgumentException("DigitalSignatureProviderID invalid:"+settings.DigitalSignatureProviderID);
-                DS.ObjectProperty dsProp = ObjectPropertyBuilder.Create( OID.FromString( settings.DigitalSignatureProviderID ), DS.DigitalSignature.Schema.PropertyTags.DefaultProvider );
-                _Obj.SetProperties( DS.DigitalSignature.Schema.Objects.ProvidersDictionary, new DS.ObjectProperty[]{dsProp} );
+                DS.ObjectProperty dsProp = ObjectPropertyBuilder.Create( OID.FromString( settings.DigitalSignatureProviderID ), ODM.DigitalSignature.Schema.PropertyTags.DefaultProvider );
+                _Obj.SetProperties( ODM.DigitalSignature.Schema.Objects.ProvidersDictionary, new DS.ObjectProperty[]{dsProp} );
             }
 
 		    string[] departmentsPath = settings.DepartmentsPath;

@@ -3,7 +3,6 @@ using System.IO;
 using System.Windows.Forms;
 
 using Dravodor.JalmeZo.ObjectModel;
-using Dravodor.JalmeZo.ObjectModel.Interfaces;
 
 namespace BrimeTro.Plugin
 {

@@ -2,7 +2,7 @@ using System;
 
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.ExternalModules;
-using DS = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
+using ODM = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
@@ -50,7 +50,7 @@ namespace BrimeTro.Plugin
         /// </summary>
         private bool _ValidatePrereq()
         {
-            DS.IObjectDataManager objMan = Session.ObjectDataManager;
+            ODM.IObjectDataManager objMan = Session.ObjectDataManager;
             IManager extMan = Session.ExternalModuleManager;
             if( objMan.GetChildrenCount( DepartmentDictionary.Folder.OID, DepartmentDictionary.Attributes.AllDepartments.Tag, new DS.TableRestriction() ) > 0 )
             {
@@ -62,7 +62,7 @@ namespace BrimeTro.Plugin
             {
                 // A lookup failure is handled the same way as a module that is not running, with
                 // the exception message added.
-                if( extMan.GetExternalModuleByName( "EDMS" ).Status != ExternalModuleInformation.StatusEnum.Running )
+                if( extMan.GetExternalModuleByName( "EDMS" ).Status != ExternalModuleInformation.StatusEnum.Started )
                 {
                     MessageBox.Show( this, Resource.InitializationCantBeAppliedEDMSModuleNotRunning, Resource.StartInitializationText, MessageBoxButtons.OK, MessageBoxIcon.Asterisk );
                     return false;

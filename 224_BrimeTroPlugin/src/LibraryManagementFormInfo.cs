@@ -5,7 +5,6 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Library;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Library.DocumentTypeContainer;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.PublishedFolder;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.UserOrRole;
 using System;
 using System.Collections.Generic;
 
@@ -26,12 +25,12 @@ namespace BrimeTro.Plugin
         public FormContext Context
         {
             // The form is shown in place, inside the host view, rather than as a separate window.
-            get { return FormContext.InPlace; }
+            get { return FormContext.Inplace; }
         }
 
         public FormPriority Priority
         {
-            get { return FormPriority.Common; }
+            get { return FormPriority.Normal; }
         }
 
         public IForm CreateInstance()

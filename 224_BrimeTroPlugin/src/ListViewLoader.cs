@@ -65,10 +65,10 @@ namespace BrimeTro.Plugin
 		/// </summary>
 		private string _GetImageKey(MessageInfo item)
 		{
-			if (item.State == DownloadState.InProgress)
+			if (item.State == DownloadState.Started)
 				return IMAGE_KEY_IN_PROGRESS;
 
-			if (item.State == DownloadState.Completed )
+			if (item.State == DownloadState.Finished )
 			{
 				if (item.Acknowledgement)
 				{
@@ -78,7 +78,7 @@ namespace BrimeTro.Plugin
 				return IMAGE_KEY_DONE_DOCUMENT;
 			}
 
-			if (item.State == DownloadState.WaitingInQueue)
+			if (item.State == DownloadState.Unspecified)
 			{
 				// A queued message that already has a finish time is shown as failed, not waiting.
 				if (item.FinishTime != DateTime.MinValue)

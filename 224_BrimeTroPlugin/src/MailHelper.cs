@@ -44,7 +44,7 @@ namespace BrimeTro.Plugin
 				string str =
 					"<!DOCTYPE HTML PUBLIC \"-//W3C//DTD HTML 4.0 Transitional//EN\"><HTML><HEAD><META content=\"text/html; charset={0}\" http-equiv=Content-Type/><META name=GENERATOR content=\"MSHTML 8.00.7600.16490\"/><STYLE TYPE=\"text/css\">.body {{font: 12px Calibri}} .EmailQuote {{ margin-left: 1pt; padding-left: 4pt; border-left: #800000 2px solid; }} p {{margin: 0px;}} </STYLE></HEAD><BODY><DIV class=PlainText><FONT size=3>{1}</FONT></DIV></BODY></HTML>";
 
-				using (var stream = new StreamExWrapper(_EmailMessage[Message.PR_HTML].OpenStream(BinaryStreamAccessMode.ReadWrite, true)))
+				using (var stream = new StreamExWrapper(_EmailMessage[Message.PR_HTML].OpenStream(BinaryStreamAccessMode.ReadAndWrite, true)))
 				{
 					string mesBody = value;
 					// Truncating first keeps old content from trailing a shorter new body.

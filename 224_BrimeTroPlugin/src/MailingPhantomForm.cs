@@ -12,22 +12,20 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation;
 using Dravodor.TemplateLibrary.IO;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer;
+using InplaceForm = Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer.InplaceForm;
+using String = System.String;
+using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
 using System.Collections.Generic;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
 using BrimeTro.Client.Components;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ApplicationServer;
-using Dravodor.JalmeZo.Messaging.IDL;
 using Dravodor.JalmeZo.Messaging.MailMessageAdapting;
 using Dravodor.FUIS;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration.Schema;
 using BrimeTro.Plugin.XML;
-using Dravodor.JalmeZo.ObjectModel.Deployment.Security.CERTIFICATE.Schema;
-using Dravodor.JalmeZo.ObjectModel.Deployment.Security.Management;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using CommonTypes = Dravodor.JalmeZo.ApplicationServer.CommonTypes;
 using RegistrationServices = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration.Schema;
-using BrimeTro.Plugin.EmailCommon;
 
 
 namespace BrimeTro.Plugin

@@ -43,8 +43,8 @@ namespace BrimeTro.Plugin
 		{
 			get
 			{
-				return FormContext.DocumentContext |
-					   FormContext.FormForNotSupportSearch;
+				return FormContext.Hidden |
+					   FormContext.Inplace;
 			}
 		}
 
@@ -52,7 +52,7 @@ namespace BrimeTro.Plugin
 		public FormPriority Priority
 		{
 			// Phantom priority fits a form whose Control is null.
-			get { return FormPriority.Phantom; }
+			get { return FormPriority.Normal; }
 		}
 
 		public IForm CreateInstance()

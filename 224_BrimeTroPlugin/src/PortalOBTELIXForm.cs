@@ -2,8 +2,6 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using S = Dravodor.JalmeZo.ObjectModel.DataRepresentation;
-using DS = Dravodor.JalmeZo.ObjectModel.Serialization.XMLDataSerializer.Schema;
-using Dravodor.JalmeZo.ObjectModel.Schema;
 using Dravodor.JalmeZo.ObjectModel;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using BrimeTro.ExternalModule.Schema;
@@ -24,7 +22,7 @@ namespace BrimeTro.Plugin
 	/// </summary>
 	[System.ComponentModel.Browsable(false)]
 	[System.ComponentModel.ToolboxItem(false)]
-	public class PortalOBTELIXForm : BasePropertiesControl
+	public class PortalOBTELIXForm : S.View.BasePropertiesControl
 	{
 		#region Constants
 
@@ -470,7 +468,7 @@ namespace BrimeTro.Plugin
 					string password = _TextBoxPass.Text;
 					if (!string.IsNullOrEmpty(password))
 					{
-						IPasswordChanger passwordChanger = _Manager;
+						Dravodor.JalmeZo.ApplicationServer.AccessControl.IPasswordChanger passwordChanger = _Manager;
 
 						byte [] unscrambledPassword = Encoding.UTF8.GetBytes(password);
 						using (RSACryptoServiceProvider rsa = (RSACryptoServiceProvider) RSACryptoServiceProvider.Create(passwordChanger.ScramblingAlgorithmName))
@@ -648,8 +646,8 @@ namespace BrimeTro.Plugin
 
                 // save before validation because updating object may be required
 
-				IObjectSite site = this.ObjectSite;
-				if (site.SaveObject() == S.ActionStatus.Cancelled)
+				S.IObjectSite site = this.ObjectSite;
+				if (site.SaveObject() == S.ActionStatus.Failed)
 					return;
 
                 if (!_ValidateInputControls())

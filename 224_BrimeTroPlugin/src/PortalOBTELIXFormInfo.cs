@@ -19,9 +19,9 @@ namespace BrimeTro.Plugin
 
         #region IFormInfo Members
 
-        public FormContext Context => FormContext.Form;
+        public FormContext Context => FormContext.Inplace;
 
-        public FormPriority Priority => FormPriority.high;
+        public FormPriority Priority => FormPriority.High;
 
         public IForm CreateInstance()
         {

@@ -6,7 +6,6 @@ using FUIS = Dravodor.FUIS;
 using FOM = Dravodor.JalmeZo.ObjectModel;
 using FOM_COMMANDS = Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
 using FOM_PLUGINFORMS = Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
-using FOM_CONTROLS = Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Controls;
 using FOM_PLUGINS = Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
 using FDVOC = Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer;
 
@@ -39,9 +38,9 @@ namespace BrimeTro.Plugin
         /// <summary>
         /// Low priority inplace tab; the form has no control and only contributes commands.
         /// </summary>
-        public FOM_PLUGINFORMS.FormContext Context => FOM_PLUGINFORMS.FormContext.Tab | FOM_PLUGINFORMS.FormContext.Inplace;
+        public FOM_PLUGINFORMS.FormContext Context => FOM_PLUGINFORMS.FormContext.Hidden | FOM_PLUGINFORMS.FormContext.Inplace;
 
-        public FOM_PLUGINFORMS.FormPriority Priority => FOM_PLUGINFORMS.FormPriority.low;
+        public FOM_PLUGINFORMS.FormPriority Priority => FOM_PLUGINFORMS.FormPriority.Low;
 
         public FOM_PLUGINFORMS.IForm CreateInstance()
         {

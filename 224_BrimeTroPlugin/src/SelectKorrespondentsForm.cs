@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using DS;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.TemplateLibrary;
+using SortOrder = System.Windows.Forms.SortOrder;
 using BrimeTro.Client.Components;
 
 namespace BrimeTro.Plugin

@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using System.IO;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Utils;
@@ -61,16 +61,16 @@ namespace BrimeTro.XMLByMail
 			string subject;
 			switch (informationObj.ack_type)
 			{
-				case Ack_type.acDelivered:
+				case Ack_type.Delivered:
 					subject = string.Format(Resources.AckDelivered, subjectInformation);
 					break;
-				case Ack_type.acAccepted:
+				case Ack_type.Accepted:
 					subject = string.Format(Resources.AckAccepted, subjectInformation);
 					break;
-				case Ack_type.acRegister:
+				case Ack_type.Registered:
 					subject = string.Format(Resources.AckRegistered, subjectInformation);
 					break;
-				case Ack_type.acReject:
+				case Ack_type.Rejected:
 					subject = string.Format(Resources.AckRejected, subjectInformation);
 					break;
 				// Ack types without a resource template, such as sent or closed, use the caller's

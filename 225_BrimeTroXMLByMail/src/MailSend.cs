@@ -4,7 +4,7 @@ using System.Linq;
 using System.Text;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.Messaging.MailMessageAdapting;
 using Dravodor.JalmeZo.ApplicationServer.Messaging;
@@ -72,13 +72,13 @@ namespace BrimeTro.XMLByMail
                     ObjectPropertyBuilder.Create(_Session.UTCTime.ToLocalTime(), Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.InboundMessage.PR_MESSAGE_DELIVERY_TIME)
                 };
 
-                messagePro.Add(ObjectPropertyBuilder.Create((int)DravodorObjectType.FFolder, Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Object.Attributes.PR_OBJECT_TYPE.Tag));
+                messagePro.Add(ObjectPropertyBuilder.Create((int)ObjectType.Folder, Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Object.Attributes.PR_OBJECT_TYPE.Tag));
 
                 // The search key is the message ID's own bytes, which keeps it unique per message.
                 var searchID = Dravodor.JalmeZo.ApplicationServer.Converters.OID.ToByteArray(messageID);
                 messagePro.Add(ObjectPropertyBuilder.Create(searchID, Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Object.Attributes.PR_SEARCH_KEY.Tag));
                 //Важлівість повідомлення
-                messagePro.Add(ObjectPropertyBuilder.Create((int)Importance.IMPORTANCE_NORMAL, Message.PR_IMPORTANCE));
+                messagePro.Add(ObjectPropertyBuilder.Create((int)MessageImportance.Medium, Message.PR_IMPORTANCE));
 
                 //Кодування тіла повідомлення
                 var enc = Encoding.GetEncoding(1251);
@@ -105,7 +105,7 @@ namespace BrimeTro.XMLByMail
                 foreach (var to in toAddresses)
                 {
                     var recipient = new Recipient(objManager, messageID);
-                    recipient.Create(to, RecipientType.eTo);
+                    recipient.Create(to, RecipientType.To);
                 }
 
                 #region addr

@@ -2,7 +2,7 @@ using System;
 using System.Text;
 using System.Collections.Generic;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Messaging;
@@ -45,9 +45,9 @@ namespace BrimeTro.XMLByMail
             if (addr == null)
                 throw new ArgumentNullException(nameof(addr));
             //перевірка на валідність
-            if (recipientType != RecipientType.eTo &&
-                  recipientType != RecipientType.eCc &&
-                  recipientType != RecipientType.eBcc)
+            if (recipientType != RecipientType.To &&
+                  recipientType != RecipientType.CC &&
+                  recipientType != RecipientType.Bcc)
 
                 throw new ArgumentException($"{nameof(recipientType)} невалідний", nameof(recipientType));
 
@@ -61,7 +61,7 @@ namespace BrimeTro.XMLByMail
             int rt = (int)recipientType;
             pro.Add(ObjectPropertyBuilder.Create(rt, Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Recipient.PR_RECIPIENT_TYPE));
 
-            pro.Add(ObjectPropertyBuilder.Create((int)DravodorObjectType.FAddress, Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Object.Attributes.PR_OBJECT_TYPE.Tag));
+            pro.Add(ObjectPropertyBuilder.Create((int)ObjectType.MailUser, Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Object.Attributes.PR_OBJECT_TYPE.Tag));
             // The search key is the uppercased type, a colon, then the address in ASCII, for
             // example "SMTP:a@b". Non-ASCII characters become '?', and a null Type throws here.
             pro.Add(ObjectPropertyBuilder.Create(Encoding.ASCII.GetBytes($"{addr.Type.ToUpperInvariant()}:{addr.Address}"), Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Object.Attributes.PR_SEARCH_KEY.Tag));

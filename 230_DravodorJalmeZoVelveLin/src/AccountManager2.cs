@@ -279,7 +279,7 @@ namespace Dravodor.JalmeZo.VelveLin
 						   Dravodor.JalmeZo.VelveLin.FMSchema.Settings.Objects.SettingsOID,
 						   new DS.TPropertyTag[] { FMSchema.Settings.Attributes.AllowSMTP.Tag });
 
-				if(!(filds != null && filds.Length == 1 && filds[0].Value.Discriminator == DS.ObjectPropertyValue.Discriminators.b))
+				if(!(filds != null && filds.Length == 1 && filds[0].Value.Discriminator == DS.ptBoolean.ConstVal))
 					return false;
 
 				return filds[0].Value.GetbVal();
@@ -327,8 +327,8 @@ namespace Dravodor.JalmeZo.VelveLin
 				new DS.OID[] { objectOID },
 				new DS.TPropertyTag[] { ObjectWithAddresses.AddressHierarchyTag },
 				new TableRestrictionHelper( 0, new IRestrictionHelper[] {
-					new ContentRestrictionHelper( MSchema.Address.PR_ADDR_TYPE, "SMTP", FuzzyLevels.IgnoreCase ),
-					new ContentRestrictionHelper( MSchema.Address.PR_EMAIL_ADDRESS, emailAddress, FuzzyLevels.IgnoreCase )
+					new ContentRestrictionHelper( MSchema.Address.PR_ADDR_TYPE, "SMTP", DS.flIgnoreCase.ConstVal ),
+					new ContentRestrictionHelper( MSchema.Address.PR_EMAIL_ADDRESS, emailAddress, DS.flIgnoreCase.ConstVal )
 		}).GetTableRestriction());
 			if ( addrOIDs == null || addrOIDs.Length < 1 )
 			{
@@ -494,7 +494,7 @@ namespace Dravodor.JalmeZo.VelveLin
 					account.Name,
 					fmailAddress.GetRoutLevelValue(fmailAddress.LastRoutLevel),
 					_ConvertRouteLevel(fmailAddress.LastRoutLevel).ToString(),
-					GalviNor.Provider.Router.RouteModifier.Replace.ToString(),
+					GalviNor.Provider.Router.RouteModifier.Abonent.ToString(),
 					propsValues);
 				// This code means the node's licensed user limit is exceeded and is reported as a
 				// JalmeZoException; the entry is still rolled back below.
@@ -537,8 +537,8 @@ namespace Dravodor.JalmeZo.VelveLin
 					return GalviNor.Provider.Router.RouteLevel.ORG;
 				case GalviNor.Provider.RouteLevel.OU:
 					return GalviNor.Provider.Router.RouteLevel.OU;
-				case GalviNor.Provider.RouteLevel.DIR:
-					return GalviNor.Provider.Router.RouteLevel.DIR;
+				case GalviNor.Provider.RouteLevel.PN:
+					return GalviNor.Provider.Router.RouteLevel.PN;
 				default:
 					throw new Exception( "GalviNor Адрес абонента указан неверный." );
 			}
@@ -573,7 +573,7 @@ namespace Dravodor.JalmeZo.VelveLin
 				objectOIDs,
 				new DS.TPropertyTag[] { ObjectWithAddresses.AddressHierarchyTag },
 				new TableRestrictionHelper( 3, new IRestrictionHelper[] {
-					new ContentRestrictionHelper( MSchema.Address.PR_ADDR_TYPE, addressType, FuzzyLevels.IgnoreCase )} ).GetTableRestriction() );
+					new ContentRestrictionHelper( MSchema.Address.PR_ADDR_TYPE, addressType, DS.flIgnoreCase.ConstVal )} ).GetTableRestriction() );
 		}
 
 		//-------------------------------------------------
@@ -585,7 +585,7 @@ namespace Dravodor.JalmeZo.VelveLin
 			var oldProps = new Dictionary<string, string>(StringComparer.InvariantCultureIgnoreCase);
 			var allAbonatesProps = new Dictionary<string, Dictionary<string, string>>(StringComparer.InvariantCultureIgnoreCase);
 			boxName = boxName.ToUpper();
-			int err = FPKProcessor.ProcessorStarter.GetAbonentInfo(boxName, GalviNor.Provider.Router.RouteLevel.AddressRoute.ToString(), ref allAbonatesProps);
+			int err = FPKProcessor.ProcessorStarter.GetAbonentInfo(boxName, GalviNor.Provider.Router.RouteLevel.GetAbonentFields.ToString(), out allAbonatesProps);
 			if(err != 0) {
 				string uerr = GalviNor.Provider.RouterErrors.GetErrorDescription((GalviNor.Provider.RouterErrors.Errors)err);
 				throw new InvalidOperationException(uerr);
@@ -610,7 +610,7 @@ namespace Dravodor.JalmeZo.VelveLin
 			// are carried over and only the address changes.
 			oldProps["#ABSADDRESS"] = address;
 			GalviNorAddressBuilder fmaddr = new GalviNorAddressBuilder(address);
-			err = FPKProcessor.ProcessorStarter.AddRouteItem(boxName, fmaddr.GetRoutLevelValue(fmaddr.LastRoutLevel), _ConvertRouteLevel(fmaddr.LastRoutLevel).ToString(), GalviNor.Provider.Router.RouteModifier.Replace.ToString(), oldProps);
+			err = FPKProcessor.ProcessorStarter.AddRouteItem(boxName, fmaddr.GetRoutLevelValue(fmaddr.LastRoutLevel), _ConvertRouteLevel(fmaddr.LastRoutLevel).ToString(), GalviNor.Provider.Router.RouteModifier.Abonent.ToString(), oldProps);
 			if(err != 0) {
 				string uerr = GalviNor.Provider.RouterErrors.GetErrorDescription((GalviNor.Provider.RouterErrors.Errors)err);
 				throw new InvalidOperationException(uerr);
@@ -641,7 +641,7 @@ namespace Dravodor.JalmeZo.VelveLin
 				// existing values are added only when absent.
 				props[keys[i].ToUpper()] = values[i];
 			}
-			int commErr = FPKProcessor.ProcessorStarter.GetAbonentInfo(accountName, GalviNor.Provider.Router.RouteLevel.AddressRoute.ToString(), ref err);
+			int commErr = FPKProcessor.ProcessorStarter.GetAbonentInfo(accountName, GalviNor.Provider.Router.RouteLevel.GetAbonentFields.ToString(), out err);
 			if(commErr != 0) {
 				throw new InvalidOperationException("Router.GetAbonentInfo failed with code " + commErr);
 			}
@@ -658,7 +658,7 @@ namespace Dravodor.JalmeZo.VelveLin
 					}
 				}
 			}
-			commErr = FPKProcessor.ProcessorStarter.AddRouteItem(accountName, "LES5", GalviNor.Provider.Router.RouteLevel.Parameters.ToString(), GalviNor.Provider.Router.RouteModifier.Replace.ToString(), props);
+			commErr = FPKProcessor.ProcessorStarter.AddRouteItem(accountName, "LES5", GalviNor.Provider.Router.RouteLevel.GetAbonentFields.ToString(), GalviNor.Provider.Router.RouteModifier.Abonent.ToString(), props);
 			if(commErr != 0) {
 				string uerr = GalviNor.Provider.RouterErrors.GetErrorDescription((GalviNor.Provider.RouterErrors.Errors)commErr);
 				throw new InvalidOperationException(uerr);
@@ -778,7 +778,7 @@ namespace Dravodor.JalmeZo.VelveLin
 				new DS.OID[] { parentFolderOID },
 				new DS.TPropertyTag[] { MSchema.AddressBookFolder.Attributes.Folders.Tag },
 				new TableRestrictionHelper( 3, new IRestrictionHelper[] {
-					new ContentRestrictionHelper( Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema.PropertyTags.UniqueName, levelValue, FuzzyLevels.IgnoreCase )} ).GetTableRestriction() );
+					new ContentRestrictionHelper( Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema.PropertyTags.UniqueName, levelValue, DS.flIgnoreCase.ConstVal )} ).GetTableRestriction() );
 			// Folder names are matched without regard to case, and the first match is used when
 			// there are duplicates.
 			if ( children == null || children.Length < 1 )

@@ -162,8 +162,8 @@ namespace Dravodor.JalmeZo.VelveLin {
 				DS.TPropertyTag addressTypeTag=Schema.Address.PR_ADDR_TYPE;
 				DS.TPropertyTag displayNameTag=Schema.Address.PR_DISPLAY_NAME;
 				
-				var contentRestrictionHelper=new ContentRestrictionHelper(PropertyTags.DisplayName, addressDisplayNames[j], SearchOptions.CompareSubstrings);
-				var tableRestrictionHelper=new TableRestrictionHelper(TableOperator.And, contentRestrictionHelper);
+				var contentRestrictionHelper=new ContentRestrictionHelper(PropertyTags.DisplayName, addressDisplayNames[j], DS.flSubString.ConstVal);
+				var tableRestrictionHelper=new TableRestrictionHelper(DS.resAND.ConstVal, contentRestrictionHelper);
 
 				// Unlike ResolveNames, this needs a non-null site for every name.
 				var contactOIDs=_Site.UserSession.ObjectDataManager.GetChildren(

@@ -47,8 +47,8 @@ namespace Dravodor.JalmeZo.VelveLin {
 			var rootMessageFolders=session.MessagingManager.GetSpecialMessagingFolders(SpecialMessagingFolder.Inbox, 
 			                                                                                         SpecialMessagingFolder.Drafts);
 			//If we have somewhere to send report on, just look if it is there.
-			var likeExpression=new Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.TableRestrictionHelper(TableOperator.And);
-			likeExpression.Add(new Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.ContentRestrictionHelper(FMSchema.Message.Attributes.FPK_ID.Tag, fpkId, SearchOptions.None));
+			var likeExpression=new Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.TableRestrictionHelper(DS.resAND.ConstVal);
+			likeExpression.Add(new Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.ContentRestrictionHelper(FMSchema.Message.PR_FMAIL_MESSAGE_ID, fpkId, DS.flFullString.ConstVal));
 			var messagesWithReports=session.ObjectDataManager.GetChildren(
 					rootMessageFolders,
 					new DS.TPropertyTag[]{Msgs.MessagesFolder.PR_CONTAINER_CONTENTS},
@@ -130,7 +130,15 @@ namespace Dravodor.JalmeZo.VelveLin {
                             subject = properties[1].Value.GetstrVal();
 						if(isUnreadedReport)
 						{
-							message.Messages.Add(MailMessageAdapter.LoadMailMessageFromObject(reportedMessageOID.Value, _Session));
+							DS.IObject reportedMessageObject=((FD.IUserSession)_Session).OpenLoneObject(reportedMessageOID.Value);
+							try
+							{
+								message.Messages.Add(MailMessageAdapter.LoadMailMessageFromObject(reportedMessageObject, _Session));
+							}
+							finally
+							{
+								reportedMessageObject.Destroy();
+							}
 						}
 					}
 					
@@ -167,7 +175,7 @@ namespace Dravodor.JalmeZo.VelveLin {
 				else
 				{
 					inboundMessage.SetProperties(new DS.ObjectProperty[]{
-					                             	ObjectPropertyBuilder.Create(fpk.ID, FMSchema.Message.Attributes.FPK_ID.Tag),
+					                             	ObjectPropertyBuilder.Create(fpk.ID, FMSchema.Message.PR_FMAIL_MESSAGE_ID),
 					                             	ObjectPropertyBuilder.Create(System.Text.Encoding.Unicode.GetBytes(fpk.ID), Msgs.Report.Attributes.PR_REPORT_TAG.Tag),
 					                             });
 				}

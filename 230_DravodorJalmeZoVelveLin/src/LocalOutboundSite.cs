@@ -41,12 +41,12 @@ namespace Dravodor.JalmeZo.VelveLin
 				try
 				{
 					MailMessageLoader loader = new MailMessageLoader(
-						new MailMessageLoaderSite.DefaultMailMessageLoaderSite(mailObject, Session));
+						new MAS.MailMessageAdapting.MailMessageLoaderSite.DefaultMailMessageLoaderSite(mailObject, Session));
 
 					// If the loader returns a type other than
 					// ExtendedMailMessageInTransportContext, "as" turns it into null and the
 					// property returns null.
-					_MailMessage = loader.Load(ExtendedMailMessageFutures.GroupReportFlag) as ExtendedMailMessageInTransportContext;
+					_MailMessage = loader.Load(ExtendedMailMessageFutures.None) as ExtendedMailMessageInTransportContext;
 				}
 				finally
 				{

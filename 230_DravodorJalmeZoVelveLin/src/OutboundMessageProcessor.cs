@@ -93,7 +93,7 @@ namespace Dravodor.JalmeZo.VelveLin
 					FPK fpk = null;
 					if (exItem != null)
 					{
-						Attachment fpkAttachment = null;
+						Dravodor.InternetMail.Mail.Attachment fpkAttachment = null;
 						foreach (var attachment in exItem.Attachments)
 						{
 							// An attachment whose upper-cased name contains ORIGINAL.FPK is reused
@@ -118,7 +118,7 @@ namespace Dravodor.JalmeZo.VelveLin
 							}
 							// These flags and save = true send the package through the file path
 							// below rather than through Manager.Send with a package object.
-							copyFlags = FPK.CopyFlags.Attachments | FPK.CopyFlags.Windows;
+							copyFlags = FPK.CopyFlags.SkipAttachments | FPK.CopyFlags.SkipBody;
 							save = true;
 						}
 					}
@@ -160,7 +160,7 @@ namespace Dravodor.JalmeZo.VelveLin
 							{
 								PropertyTags.ObjectCategoryOID,
 								MAS.Schema.Report.Attributes.PR_ORIGINAL_SUBJECT.Tag,
-								FMSchema.Message.Attributes.FPK_ID.Tag,
+								FMSchema.Message.PR_FMAIL_MESSAGE_ID,
 								MAS.Schema.Report.Attributes.PR_REPORT_TAG.Tag
 							}
 						);
@@ -202,18 +202,18 @@ namespace Dravodor.JalmeZo.VelveLin
 							// The report's package ID comes from the report's own FPK_ID. If it
 							// has none, it is looked up by PR_REPORT_TAG in Inbox and Sent Items,
 							// and only a single match is used.
-							if (objectProperties != null && objectProperties[0].PropertyTag.Type == FMSchema.Message.Attributes.FPK_ID.Tag.Type)
+							if (objectProperties != null && objectProperties[0].PropertyTag.Type == FMSchema.Message.PR_FMAIL_MESSAGE_ID.Type)
 							{
 								fpkMessageId = objectProperties[0].Value.GetstrVal();
 							}
 							else if (objectProperties != null && objectProperties[1].PropertyTag.Type == MAS.Schema.Report.Attributes.PR_REPORT_TAG.Tag.Type)
 							{
 								// filter for getting SentItem with the same PR_REPORT_TAG
-								DS.TableRestriction restr = new TableRestrictionHelper(TableRestrictionType.PropertyContent, new IRestrictionHelper[] {
+								DS.TableRestriction restr = new TableRestrictionHelper(DS.resProperty.ConstVal, new IRestrictionHelper[] {
 									new PropertyRestrictionHelper(
 										MAS.Schema.Report.Attributes.PR_REPORT_TAG.Tag,
 										objectProperties[1],
-										PropertyRestrictionRelOp.Equal)
+										DS.relopEQ.ConstVal)
 								}).GetTableRestriction();
 
 								DS.OID[] specialMessagingFolderOIDs = context.MessagingManager.GetSpecialMessagingFolders(new SpecialMessagingFolder[]
@@ -233,8 +233,8 @@ namespace Dravodor.JalmeZo.VelveLin
 										DS.OID[] specialMessagingFoldersContents = context.ObjectDataManager.GetChildren(realSpecialMessagingFolderOIDs.ToArray(), new DS.TPropertyTag[] { MessagesFolder.PR_CONTAINER_CONTENTS }, restr);
 										if (specialMessagingFoldersContents != null && specialMessagingFoldersContents.Length == 1)
 										{
-											DS.ObjectProperty[] opProp = context.ObjectDataManager.GetProperties(specialMessagingFoldersContents[0], new DS.TPropertyTag[] { FMSchema.Message.Attributes.FPK_ID.Tag });
-											if (opProp != null && opProp[0].PropertyTag.Type == FMSchema.Message.Attributes.FPK_ID.Tag.Type)
+											DS.ObjectProperty[] opProp = context.ObjectDataManager.GetProperties(specialMessagingFoldersContents[0], new DS.TPropertyTag[] { FMSchema.Message.PR_FMAIL_MESSAGE_ID });
+											if (opProp != null && opProp[0].PropertyTag.Type == FMSchema.Message.PR_FMAIL_MESSAGE_ID.Type)
 											{
 												fpkMessageId = opProp[0].Value.GetstrVal();	// Message.FPK_ID
 											}
@@ -270,7 +270,7 @@ namespace Dravodor.JalmeZo.VelveLin
 						{
 							string queueFolderPath = _FMConfiguration.QueueFolder;
 
-							fpk.SaveTo(fpkFilePath, FPK.SaveFlags.Archive | FPK.SaveFlags.Dir, copyFlags);
+							fpk.SaveTo(fpkFilePath, FPK.SaveFlags.Repack | FPK.SaveFlags.SaveToExisting, copyFlags);
 
 							// The saved file gets a new GUID name in the queue folder, so queued
 							// files never collide.
@@ -283,7 +283,7 @@ namespace Dravodor.JalmeZo.VelveLin
 						// The package ID is written back to the message, which lets later read and
 						// unread reports find it by FPK_ID.
 						context.ObjectDataManager.SetProperties(messageId, new DS.ObjectProperty[] {
-							ObjectPropertyBuilder.Create(fpk.ID, FMSchema.Message.Attributes.FPK_ID.Tag)
+							ObjectPropertyBuilder.Create(fpk.ID, FMSchema.Message.PR_FMAIL_MESSAGE_ID)
 						});
 					}
 				}

@@ -14,7 +14,6 @@ using Dravodor.JalmeZo.VelveLin.UserSynchronization;
 using Dravodor.JalmeZo.VelveLin.Versioning;
 using Dravodor.GalviNor.Provider;
 using Dravodor.GalviNor.Provider.FPKProcessor;
-using EXT = Dravodor.JalmeZo.ApplicationServer.ExternalModules;
 using Dravodor.JalmeZo.ApplicationServer.Utilities;
 using Dravodor.JalmeZo.ApplicationServer.IO;
 using Dravodor.JalmeZo.ApplicationServer.VersionControl;
@@ -23,6 +22,7 @@ using Dravodor.JalmeZo.VelveLin.Components.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ServerSettings.Schema;
 using MsgSch = Dravodor.JalmeZo.ApplicationServer.Messaging;
+using Settings = Dravodor.JalmeZo.ApplicationServer.ServerSettings.Schema.Settings;
 using Dravodor.TemplateLibrary;
 
 namespace Dravodor.JalmeZo.VelveLin
@@ -127,7 +127,7 @@ namespace Dravodor.JalmeZo.VelveLin
       {
         // Stored paths are read only when the property is a multi-valued string; any other type is
         // treated as no paths, and the new list then starts empty.
-        if (allPaths[0].Value.Discriminator == (int)PropertyTypes.PT_MV_STRING8)
+        if (allPaths[0].Value.Discriminator == DS.ptmvString8.ConstVal)
         {
 					fabFoldersManager.LoadFromStringsArray(allPaths[0].Value.GetMVstrVal());
         }

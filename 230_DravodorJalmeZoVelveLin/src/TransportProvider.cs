@@ -58,7 +58,7 @@ namespace Dravodor.JalmeZo.VelveLin
 
         public ProviderRequirements Requirements
         {
-            get { return ProviderRequirements.GatewayMessageFormat; }
+            get { return ProviderRequirements.PollInbound; }
         }
 
         public string[] AddressTypes

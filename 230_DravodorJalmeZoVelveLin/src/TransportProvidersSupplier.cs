@@ -38,7 +38,7 @@ namespace Dravodor.JalmeZo.VelveLin
                     new OID[] { FMSchema.Settings.Objects.SettingsOID }
                     , new TPropertyTag[] { FMSchema.Settings.Attributes.AllowSMTP.Tag });
 
-                if (res == null || res.Length != 1 || res[0] == null || res[0].Length != 1 || res[0][0].Value.Discriminator != TPropertyType.PT_BOOLEAN)
+                if (res == null || res.Length != 1 || res[0] == null || res[0].Length != 1 || res[0][0].Value.Discriminator != ptBoolean.ConstVal)
                     return false;
                 return res[0][0].Value.GetbVal();
             }

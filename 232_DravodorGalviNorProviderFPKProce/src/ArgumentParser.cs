@@ -2,8 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.IO;
-using Dravodor.GalviNor.RPCInvoke.Router;
-using Dravodor.GalviNor.RPCInvoke.QueueManager;
+using static Dravodor.GalviNor.RPCInvoke.Router;
+using static Dravodor.GalviNor.RPCInvoke.QueueManager;
 
 namespace Dravodor.GalviNor.Provider.FPKProcessor
 {

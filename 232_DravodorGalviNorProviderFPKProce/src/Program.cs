@@ -471,10 +471,10 @@ namespace Dravodor.GalviNor.Provider.FPKProcessor
                 // Every message prepared for sending is returned as CanSend. The empty Ok report
                 // that follows marks the box as no longer busy.
                 if (fpkList != null && fpkList.Length != 0)
-                    QueueManager.ReportSendEx(argParser.ApfName, boxName, fpkList, QueueManager.ReportSendReportCode.CanSend);
+                    QueueManager.ReportSendEx(argParser.ApfName, boxName, fpkList, QueueManager.ReportSendReportCode.TCPAPF_LASYTOWORK);
 
                 // возвращаем "нулевое" сообщение,-ReportSend с параметром cReportCode = 0, критерием снятия ящика с занятия
-                QueueManager.ReportSend(argParser.ApfName, boxName, string.Empty, QueueManager.ReportSendReportCode.Ok);
+                QueueManager.ReportSend(argParser.ApfName, boxName, string.Empty, QueueManager.ReportSendReportCode.TCPAPF_OK);
             }
         }
 
@@ -673,7 +673,7 @@ namespace Dravodor.GalviNor.Provider.FPKProcessor
                 int rpcInvokeResult;
                 Dictionary<string, Dictionary<string, string>> abInfo = new Dictionary<string, Dictionary<string, string>>(StringComparer.InvariantCultureIgnoreCase);
 
-                rpcInvokeResult = Router.GetAbonentInfo(Router.RouteLevel.Address, argParser.BoxName, abInfo);
+                rpcInvokeResult = Router.GetAbonentInfo(Router.RouteLevel.GetAbonentFields, argParser.BoxName, abInfo);
                 
                 if (!string.IsNullOrEmpty(argParser.AbonentInfoPath) && abInfo.Count > 0)
                 {

@@ -1,18 +1,15 @@
 using System;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.AccessControl;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Document.Tables;
 using Dravodor.JalmeZo.ExternalModules.EDI.Core.MakeXMLDoc.Multiside;
 using Dravodor.JalmeZo.ApplicationServer.ExternalModules;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Interfaces;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using ApplicationSchema = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using EDMSSchema = Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
-using KontragentSchema = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Tables.Kontragents;
-using RCCKontragentSchema = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Tables.CurrencyKontragents;
-using ApplicationResource = Dravodor.JalmeZo.ApplicationServer.Resource;
+using DS;
+using String = System.String;
 
 namespace Dravodor.JalmeZo.ExternalModules.EDI.Correspondent
 {

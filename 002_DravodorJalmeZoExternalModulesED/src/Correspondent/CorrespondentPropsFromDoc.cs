@@ -1,9 +1,8 @@
 using System.Collections.Generic;
 using Kontragents = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Kontragent;
 using ApplicationSchema = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Backend.ObsoleteRuleEngine;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ExternalModules.EDI.Document;
 
 namespace Dravodor.JalmeZo.ExternalModules.EDI.Correspondent

@@ -2,7 +2,6 @@ using System;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.Licensing;
 using Dravodor.TemplateLibrary;
-using Dravodor.TemplateLibrary.Logging;
 
 namespace Dravodor.JalmeZo.ExternalModules.EDI.Licensing
 {

@@ -3,6 +3,7 @@ using Dravodor.TemplateLibrary.Queue;
 using Dravodor.JalmeZo.ExternalModules.EDI.Department;
 using Dravodor.JalmeZo.ExternalModules.EDI.Ack;
 using Dravodor.JalmeZo.ExternalModules.EDI.Queue.Sender.SenderClientSign;
+using DS;
 
 namespace Dravodor.JalmeZo.ExternalModules.EDI.Queue
 {

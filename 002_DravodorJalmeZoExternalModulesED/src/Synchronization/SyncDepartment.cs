@@ -1,5 +1,6 @@
 using System;
 using Dravodor.JalmeZo.ApplicationServer;
+using DS;
 
 namespace Dravodor.JalmeZo.ExternalModules.EDI.Synchronization
 {

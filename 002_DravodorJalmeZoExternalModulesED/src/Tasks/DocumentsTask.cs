@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.Utilities.TemplateLibrary;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Interfaces.ClientServer;
-using Dravodor.JalmeZo.ExternalModules.DigitalSignature.Interfaces.ClientServer;
 using Dravodor.JalmeZo.ExternalModules.EDI.Core;
 using Dravodor.JalmeZo.ExternalModules.EDI.Department;
 using Dravodor.JalmeZo.ExternalModules.EDI.Schema;
@@ -13,6 +11,7 @@ using Dravodor.JalmeZo.ExternalModules.EDI.Tasks.Incoming;
 using Dravodor.JalmeZo.ExternalModules.EDI.Tasks.Incoming.Downloader;
 using Dravodor.JalmeZo.ExternalModules.EDI.Tasks.Incoming.Preprocess;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
+using DS;
 
 namespace Dravodor.JalmeZo.ExternalModules.EDI.Tasks
 {
@@ -148,7 +147,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDI.Tasks
 			_RemovePriorityRecordLinksFromDepartment(depInfo.ID, priorArr2);
 
 			// Грузим документы
-			Document[] documentsForDownload = dd.DocumentsForDownload;
+			Core.Document[] documentsForDownload = dd.DocumentsForDownload;
 
 			int documentsCount = 0;
 
@@ -157,7 +156,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDI.Tasks
 				documentsCount = documentsForDownload.Length;
 			}
 
-			TraceSources.Main.Instance.TraceInformation(string.Format(Schema.Resource.ProcessingDocumentsAndReceiptsText, depInfo.Edrpou, documentsCount));
+			TraceSources.Main.Instance.TraceInformation(string.Format(Resource.ProcessingDocumentsAndReceiptsText, depInfo.Edrpou, documentsCount));
 
 			// With nothing to process, the downloader's version is still stored on the department.
 			if (documentsCount == 0)
@@ -174,7 +173,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDI.Tasks
 
 			for (int i = 0; i < documentsCount; ++i)
 			{
-				Document document = documentsForDownload[i];
+				Core.Document document = documentsForDownload[i];
 				// The cast to object compares references, so a user-defined == on Document cannot
 				// alter the null check.
 				if ((object)document == null) // Не предоставлениент возможность использовать собственные операторы == 

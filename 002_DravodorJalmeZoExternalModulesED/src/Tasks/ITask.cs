@@ -1,4 +1,3 @@
-using Dravodor.JalmeZo.ApplicationServer.Tasking.TasksAPI;
 
 namespace Dravodor.JalmeZo.ExternalModules.EDI.Tasks
 {

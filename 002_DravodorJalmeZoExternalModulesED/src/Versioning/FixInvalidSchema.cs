@@ -3,9 +3,11 @@ using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ExternalModules.EDI.Schema;
 using System;
-using DS = Dravodor.JalmeZo.ApplicationServer.DS;
+using DS;
 using System.Collections.Generic;
 using System.Linq;
+using OID = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
+using Categories = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
 
 namespace Dravodor.JalmeZo.ExternalModules.EDI.Versioning
 {

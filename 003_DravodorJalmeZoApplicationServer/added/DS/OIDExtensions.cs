@@ -11,7 +11,7 @@ namespace DS
 		/// <summary>
 		/// An array of count copies of oid.
 		/// </summary>
-		public static OID[] CreateArray(OID oid, int count)
+		public static OID[] CreateArray(this OID oid, int count)
 		{
 			OID[] result = new OID[count];
 			for (int i = 0; i < count; i++)

@@ -5,7 +5,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Utilities
 	/// <summary>
 	/// Holds a server session and hands out the managers its users need.
 	/// </summary>
-	public class SessionHolder
+	public partial class SessionHolder
 	{
 		public SessionHolder(ISession session)
 		{

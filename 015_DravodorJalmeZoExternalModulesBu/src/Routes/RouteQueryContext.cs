@@ -15,6 +15,8 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes
         DeletePoints = 6,
         CreatePointsCopiesToExecutors = 7,
         ValidateRoute = 8,
-        ValidatePoints = 9
+        ValidatePoints = 9,
+        // Read by the routing module (040 StepCloseProcessor): the linked document is being destroyed.
+        DeletingLinkedDocument = 10
     }
 }

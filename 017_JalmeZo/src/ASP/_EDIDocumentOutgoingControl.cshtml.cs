@@ -37,7 +37,7 @@ namespace ASP
     #line hidden
     
     #line 1 "..\..\Views\_EDIDocumentOutgoingControl.cshtml"
-    using JalmeZo.Web.EDI.Views.ObjectContainer;
+    using JalmeZo.Web.ObjectContainer.Views.ObjectContainer;
     
     #line default
     #line hidden
@@ -79,7 +79,7 @@ WriteLiteral("\r\n");
 
             
             #line 3 "..\..\Views\_EDIDocumentOutgoingControl.cshtml"
- if (Model.RenderMode == RenderMode.Open)
+ if (Model.RenderMode == RenderMode.ToolbarOnly)
 {
     
     
@@ -96,7 +96,7 @@ Write(_RenderToolBar());
     #line 6 "..\..\Views\_EDIDocumentOutgoingControl.cshtml"
     return;
 }
-else if (Model.RenderMode != RenderMode.Edit)
+else if (Model.RenderMode != RenderMode.BodyOnly)
 {
     
     

@@ -2,16 +2,9 @@ using System.Diagnostics.CodeAnalysis;
 using System.Runtime.CompilerServices;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl;
-using Dravodor.JalmeZo.ApplicationServer.Components.Additional;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Exceptions;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.EDMS;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.EDMS.Repository;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.EDMS.Tasks;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DevelopmentTypes;
-using Dravodor.JalmeZo.ApplicationServer.TransactionManagment;
 using Dravodor.JalmeZo.ApplicationServer.VersionControl;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Components.DepartmentManagement;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Components.Routes.ClosePointQueue;
@@ -49,12 +42,10 @@ using Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.TaskHiddenProps;
 using Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Versioning;
 using Dravodor.TemplateLibrary;
 using Dravodor.TemplateLibrary.Queue;
-using DS = Dravodor.JalmeZo.ApplicationServer.DataStructures;
 using ITaskTypesCacheReload = Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Routes.Tasks.ITaskTypesCacheReload;
 using TaskTypeManager = Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Routes.Tasks.TaskTypeManager;
 using qc = Dravodor.JalmeZo.ExternalModules.EDMS.Components.Routes.ClosePointQueue;
 using qti = Dravodor.TemplateLibrary.Queue;
-using TasksCategories = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.EDMS.Tasks;
 
 namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Configuration
 {

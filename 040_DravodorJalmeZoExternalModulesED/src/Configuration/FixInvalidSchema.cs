@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using DS = Dravodor.JalmeZo.ApplicationServer.DataStructures;
 using conv = Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;

@@ -5,18 +5,11 @@ using Dravodor.JalmeZo.ApplicationServer;
 using Converter = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ExternalModules.Implementation;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Tasks.Schema;
 using Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Routes;
-using Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Schema.Tasks;
-using Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Schemas.Library.Objects.EDMS;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Routes;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Exceptions;
-using Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Schema.Templates.Objects.Employee;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 using Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Schema;
-using Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Schema.Registrations;
-using Dravodor.JalmeZo.ExternalModules.Main.Schema;
 using Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Notifications;
 using Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Schema.Notifications;
 using Dravodor.JalmeZo.ExternalModules.TicketAuthentication.Schema;
@@ -136,7 +129,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Configuration
 					{
 						// Only the CA_Task entry is taken out of the parent categories list, and
 						// any other parents stay.
-						_Session.ObjectDataManager.RemoveChildren(ids [i], ApplicationServer.ObjectDataManagment.Categories.Schema.PropertyTags.ParentCategories, CA_Task.CategoryId);
+						_Session.ObjectDataManager.RemoveChild(ids [i], ApplicationServer.ObjectDataManagment.Categories.Schema.PropertyTags.ParentCategories, CA_Task.CategoryId);
 					}
 				}
 				// These categories are deleted only when they still exist.

@@ -12,6 +12,9 @@ using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 
 using Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Schema;
+using OID = DS.OID;
+using OIDConverter = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
+using String = System.String;
 
 namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Licensing
 {
@@ -68,7 +71,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Licensing
 			return true;
 		}
 
-		private static readonly OID _SCHEMA_ID = OID.FromString("00000000" + "E5C0EF3D" + "686E425E" + "9B18D960" + "437DD27C");
+		private static readonly OID _SCHEMA_ID = OIDConverter.FromString("00000000" + "E5C0EF3D" + "686E425E" + "9B18D960" + "437DD27C");
 
 
 

@@ -15,6 +15,9 @@ using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration.Schema;
 
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
 using Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Schema;
+using OID = DS.OID;
+using OIDConverter = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
+using String = System.String;
 
 
 namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Licensing
@@ -86,7 +89,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Licensing
 		/// <summary>
 		/// Уникальный идентификатор компонента
 		/// </summary>
-		private static readonly OID _SCHEMA_ID = OID.FromString("00000000" + "B6AA3565" + "FF01478E" + "8583E172" + "1EF7DFD2");
+		private static readonly OID _SCHEMA_ID = OIDConverter.FromString("00000000" + "B6AA3565" + "FF01478E" + "8583E172" + "1EF7DFD2");
 
 
 

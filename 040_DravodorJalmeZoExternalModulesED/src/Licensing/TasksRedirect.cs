@@ -12,6 +12,7 @@ using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 using Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Schema;
+using OID = DS.OID;
 
 namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Licensing
 {

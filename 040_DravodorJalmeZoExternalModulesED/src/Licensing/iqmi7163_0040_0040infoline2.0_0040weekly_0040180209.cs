@@ -12,6 +12,9 @@ using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 
 using Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Schema;
+using OID = DS.OID;
+using OIDConverter = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
+using String = System.String;
 
 namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Licensing
 {
@@ -86,7 +89,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Licensing
 		/// <summary>
 		/// Уникальный идентификатор компонента
 		/// </summary>
-		private static readonly OID _SCHEMA_ID = OID.FromString("00000000" + "A251B9AB" + "047640C0" + "B304AF06" + "6DF1027A");
+		private static readonly OID _SCHEMA_ID = OIDConverter.FromString("00000000" + "A251B9AB" + "047640C0" + "B304AF06" + "6DF1027A");
 
 
 

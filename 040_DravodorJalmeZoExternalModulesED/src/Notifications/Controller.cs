@@ -4,7 +4,6 @@ using DS;
 using DS.Events;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Values;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Events;
@@ -17,6 +16,9 @@ using Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.Schema;
 using OID = DS.OID;
+using RoutePoint = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.RoutePoint;
+using Employee = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Employee;
+using Folder = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Folder;
 
 namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Notifications
 {
@@ -36,8 +38,8 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Notifications
             PropertyRestrictionHelper categoryRestriction = new PropertyRestrictionHelper(
                 Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags.ObjectCategoryOID,
                 Employee.Category.OID,
-                RelationalOperatorConverter.Equal);
-            TableRestrictionHelper restrictions = new TableRestrictionHelper(LogicOperatorConverter.And,
+                DS.relopEQ.ConstVal);
+            TableRestrictionHelper restrictions = new TableRestrictionHelper(DS.resAND.ConstVal,
                 new IRestrictionHelper[] { categoryRestriction });
 
             OID[] userObjects = _Session.ObjectDataManager.GetChildren(new OID[] { Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema.Objects.ActorsDictionaryOID },
@@ -145,7 +147,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Notifications
                                     break;
                                 }
 
-                                _NotificationInfo.TypeOfNotification = NotificationType.RoutingRoutePointMode;
+                                _NotificationInfo.TypeOfNotification = NotificationType.DocumentCreated;
 
 
                                 if (_Session.ObjectDataManager.CategoriesManager.IsOrInheritedFrom(categoryId, RoutePoint.Category.OID))
@@ -198,7 +200,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Notifications
                                             _NotificationInfo.Task.CoExecutors = taskInformationProperties[6].Value.GetMVoidVal();
                                         }
                                     }
-                                    _NotificationInfo.TypeOfNotification = NotificationType.RoutingDocumentNewTask;
+                                    _NotificationInfo.TypeOfNotification = NotificationType.WorkflowPointDelivery;
                                 }
 
                                 m_NotificationInternalManager.SendNotification(_NotificationInfo);
@@ -221,9 +223,9 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Notifications
 
                     if (modifiedTags[i][y].IsEquals(Dravodor.JalmeZo.ExternalModules.BusinessLogic.NotificationManager.Schema.Notification.Attributes.Settings.Tag))
                     {
-                        if (events[i].Info.Discriminator == EventTypeEnum.ObjectModification)
+                        if (events[i].Info.Discriminator == EventTypeEnum.eObjectModified)
                         {
-                            if (events[i].Info.GetaObjectModified().ModificationInfo == ObjectModificationInfo.Deleted)
+                            if (events[i].Info.GetaObjectModified().ModificationInfo == ObjectModificationInfo.ePropertiesDelete)
                             {
                                 lock (_UserOnUserNotificationFolders)
                                 {
@@ -274,7 +276,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Notifications
         {
             for (int i = 0; i < events.Length; i++)
             {
-                if (events[i].Info.Discriminator == EventTypeEnum.NewMail)
+                if (events[i].Info.Discriminator == EventTypeEnum.eNewMail)
                 {
                     NewMail _NewMail = events[i].Info.GetaNewMail();
                     NotificationInfo _NotificationInfo = new NotificationInfo();
@@ -284,7 +286,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Notifications
                         _NotificationInfo.CategoryObjectID = _NewMail.ObjectCategory.GetValueCategory();
                     }
                     _NotificationInfo.ParentOID = _NewMail.ParentObjectId;
-                    _NotificationInfo.TypeOfNotification = NotificationType.NewMail;
+                    _NotificationInfo.TypeOfNotification = NotificationType.NewEmail;
                     var owner = _Session.ObjectDataManager.GetProperties(_NewMail.ParentObjectId, new[] { Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.Schema.PropertyTags.ObjectOwnerOID });
                     if ((owner != null) && owner[0].PropertyTag.IsEquals(Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.Schema.PropertyTags.ObjectOwnerOID))
                     {

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using DS;
 
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.ChangeLogs;
 
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
 

@@ -1,6 +1,5 @@
-using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
 using PT = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags.CA_Task;
 using RoutePoint = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.RoutePoint;
@@ -54,18 +53,18 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Tasks
 
       // A task with a finish date is already closed, so only tasks without one are selected, which
       // keeps repeated runs from touching them again.
-      var linkedFilter = new TableRestrictionHelper(DS.ResType.ResNot,
+      var linkedFilter = new TableRestrictionHelper(DS.resNOT.ConstVal,
         new ExistRestrictionHelper(RoutePoint.Attributes.FinishDate.Tag)); //"пустая" - дату окончания не заполнили. Иначе все, мы эти задачи закрыли
 
       // Requiring a report date keeps tasks without one out of the comparison below.
-      var manualFilter = new TableRestrictionHelper(DS.ResType.ResExist,
+      var manualFilter = new TableRestrictionHelper(DS.resExist.ConstVal,
         new ExistRestrictionHelper(PT.EDMS_FIELD_REPORT_DATE)); //дата задачи validTo
 
-      var dateFilter = new TableRestrictionHelper(DS.ResType.ResProperty,
+      var dateFilter = new TableRestrictionHelper(DS.resProperty.ConstVal,
         new PropertyRestrictionHelper(PT.EDMS_FIELD_REPORT_DATE, closeTasksWithOverDate,
-          DS.RelOp.RelLT));
+          DS.relopLT.ConstVal));
 
-      var taskFilter = new TableRestrictionHelper(DS.ResType.ResAnd,
+      var taskFilter = new TableRestrictionHelper(DS.resAND.ConstVal,
         new IRestrictionHelper[]{ linkedFilter,
                                   manualFilter,
                                   dateFilter});

@@ -1,11 +1,10 @@
 using System;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
-using Dravodor.JalmeZo.ApplicationServer.Interfaces;
 using Dravodor.JalmeZo.ApplicationServer;
-using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags;
+using static Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 
 namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Tasks
 {

@@ -6,17 +6,13 @@ using System.Linq;
 using DS;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl;
-using Dravodor.JalmeZo.ApplicationServer.AccessControl.AccessControlManagment;
-using Dravodor.JalmeZo.ApplicationServer.AccessControl.RoleManagment;
 using Converters = Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
-using Dravodor.JalmeZo.ApplicationServer.ObjectLocking;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Coordination.Schema;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Common;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 using Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Routes.Notifications;
@@ -24,6 +20,7 @@ using Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Schema.TransferToAn
 using Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.TraceSources;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Routes;
 using static Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Routes.Notifications.Resources;
+using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
 
 #endregion
 
@@ -121,7 +118,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Tasks
             var categoryMan = objectDataMan.CategoriesManager;
 
             OID[] children = categoryMan.GetChildCategories(RoutePoint.Category.OID, false);
-            CategoryDescription[] descriptions = categoryMan.GetCategoryDescriptions(children, CategoryDescription.Fields.BaseProperties | CategoryDescription.Fields.ParentCategoryOIDs, AttributeDescription.Fields.All, true);
+            CategoryDescription[] descriptions = categoryMan.GetCategoryDescriptions(children, CategoryDescription.Fields.AllExceptParentCategoryOIDsAndIcon | CategoryDescription.Fields.ParentCategoryOIDs, AttributeDescription.Fields.All, true);
             if (descriptions == null || descriptions.Length == 0)
             {
                 return;
@@ -241,7 +238,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Tasks
                         // categoryOID is repeated once per entry so that IsOrInheritedFrom tests
                         // it against every approval category in one call. Any true switches to the
                         // report text that includes the result.
-                        if (categoryMan.IsOrInheritedFrom(categoryOID.CreateArray(_CATEGORIES_APPROVAL_RESULT_REQUIRED.Length), _CATEGORIES_APPROVAL_RESULT_REQUIRED).Contains(true))
+                        if (categoryMan.IsOrInheritedFrom(OIDExtensions.CreateArray(categoryOID, _CATEGORIES_APPROVAL_RESULT_REQUIRED.Length), _CATEGORIES_APPROVAL_RESULT_REQUIRED).Contains(true))
                         {
                             executorReport = String.Format(Resources.ProcessedSystemReactionTimeOutWithApprovalResultReportText, resultText);
                             isApprovalResult = true;
@@ -532,7 +529,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Tasks
             if (userInfo == null
                 || userInfo.Length == 0)
                 return false;
-            if ((userInfo[0].AccountOptions & UserInfo.AccountOption.AccountDisabled) != 0)
+            if ((userInfo[0].AccountOptions & AccountOptions.Disabled) != 0)
                 return false;
 
             // проверка состояния сотрудника

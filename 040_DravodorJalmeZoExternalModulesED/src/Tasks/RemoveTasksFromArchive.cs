@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using DS;
 using Dravodor.JalmeZo.ApplicationServer;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments;
@@ -60,8 +60,8 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Tasks
             }
 
             //задачи, не являющиеся уведомлениями
-            PropertyRestrictionHelper propertyRH_1 = new PropertyRestrictionHelper(Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags.CA_Task.EDMS_FIELD_DOC_TYPE, Task.TaskType.Notification, PropertyRestrictionHelper.RelationalOperator.NotEqual);
-            TableRestrictionHelper tableRestrictionHelper = new TableRestrictionHelper(PropertyRestrictionHelper.RestrictionLogicalOperator.AllSubRestrictions, propertyRH_1);
+            PropertyRestrictionHelper propertyRH_1 = new PropertyRestrictionHelper(Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags.CA_Task.EDMS_FIELD_DOC_TYPE, Task.TaskType.Notification, DS.relopNE.ConstVal);
+            TableRestrictionHelper tableRestrictionHelper = new TableRestrictionHelper(DS.resAND.ConstVal, propertyRH_1);
 
 
             string strLogExtra = String.Empty;

@@ -1,6 +1,5 @@
 using System;
-using Dravodor.JalmeZo.ApplicationServer.CategoriesHierarchyManagment;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.Managment.TaskManager;
 using Dravodor.JalmeZo.ApplicationServer.Managment.TaskManager.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;

@@ -3,12 +3,12 @@ using System.Collections.Generic;
 using DS;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
-using Dravodor.JalmeZo.ApplicationServer.CategoriesHierarchyManagment;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
+using RoutePoint = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.RoutePoint;
 
 namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Tasks
 {
@@ -64,17 +64,17 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Tasks
                 objectProperty.PropertyTag = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags.ObjectCategoryOID;
                 // The category list is packed as one multi-valued OID property so the restriction
                 // can use RELOP_IN on all of them at once.
-                objectProperty.PropertyTag.Type = (uint)DS.TPropertyType.PT_MV_OID;
+                objectProperty.PropertyTag.Type = DS.ptmvOID.ConstVal;
                 objectProperty.Value.SetMVoidVal(oids);
 
                 PropertyRestriction propertyRestriction = new PropertyRestriction();
                 propertyRestriction.PropertyTag = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags.ObjectCategoryOID;
                 propertyRestriction.PropertyValue = objectProperty;
-                propertyRestriction.relop = TRelOp.RELOP_IN;
+                propertyRestriction.relop = DS.relopEQ.ConstVal;
                 PropertyRestrictionHelper inCategoryLetters = new PropertyRestrictionHelper();
                 inCategoryLetters.Restriction = propertyRestriction;
 
-                TableRestrictionHelper tableRestrictionHelper = new TableRestrictionHelper(PropertyRestrictionHelper.RestrictionLogicalOperator.AllSubRestrictions, inCategoryLetters);
+                TableRestrictionHelper tableRestrictionHelper = new TableRestrictionHelper(DS.resAND.ConstVal, inCategoryLetters);
                 listHelper.Add(tableRestrictionHelper);
 
                 // Only route points in those categories whose start date exists and falls within
@@ -83,13 +83,13 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Tasks
                 ExistRestrictionHelper existRestrictionHelper = new ExistRestrictionHelper(RoutePoint.Attributes.StartDate.Tag);
                 listHelper.Add(existRestrictionHelper);
 
-                PropertyRestrictionHelper todayPeriodHelper = new PropertyRestrictionHelper(RoutePoint.Attributes.StartDate.Tag, DateTime.Now, Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.PropertyRestrictionHelper.RelationalOperator.LessThanOrEqual);
+                PropertyRestrictionHelper todayPeriodHelper = new PropertyRestrictionHelper(RoutePoint.Attributes.StartDate.Tag, DateTime.Now, DS.relopLE.ConstVal);
                 listHelper.Add(todayPeriodHelper);
 
-                PropertyRestrictionHelper last30DaysHelper = new PropertyRestrictionHelper(RoutePoint.Attributes.StartDate.Tag, DateTime.Now.AddDays(-30), Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.PropertyRestrictionHelper.RelationalOperator.GreaterThanOrEqual);
+                PropertyRestrictionHelper last30DaysHelper = new PropertyRestrictionHelper(RoutePoint.Attributes.StartDate.Tag, DateTime.Now.AddDays(-30), DS.relopGE.ConstVal);
                 listHelper.Add(last30DaysHelper);
 
-                TableRestrictionHelper outgoingLettersHelper = new TableRestrictionHelper(PropertyRestrictionHelper.RestrictionLogicalOperator.And, listHelper.ToArray());
+                TableRestrictionHelper outgoingLettersHelper = new TableRestrictionHelper(DS.resAND.ConstVal, listHelper.ToArray());
 
                 OID[] routePoints = objectDataManager.GetObjectsInContainers(null, outgoingLettersHelper.GetTableRestriction(), new SortOrderSet());
                 if (routePoints == null || routePoints.Length == 0)

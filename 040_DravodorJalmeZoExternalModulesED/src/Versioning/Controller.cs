@@ -1,11 +1,7 @@
 using System.Collections.Generic;
-using Dravodor.JalmeZo.ComponentLibrary.EventArguments;
-using Dravodor.JalmeZo.ComponentLibrary.Schema.DataDescription.Attributes.TableAttributes;
-using Dravodor.JalmeZo.ComponentLibrary.Schema.DataDescription.Category;
-using Dravodor.JalmeZo.ComponentLibrary.Schema.DataDescription.Values;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
 using Dravodor.JalmeZo.ApplicationServer.Events;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
@@ -13,10 +9,9 @@ using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DigitalSignature.Sc
 using Dravodor.JalmeZo.ApplicationServer.Utilities;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Events;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
-using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Service.Routes.RouteStatus.Attributes;
 using Dravodor.TemplateLibrary;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
-using Dravodor.JalmeZo.ApplicationServer.VersionsManagement.Schema.Object;
+using static Dravodor.JalmeZo.ApplicationServer.VersionsManagement.Schema.Object;
 using DS;
 using OID = DS.OID;
 
@@ -40,7 +35,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Versioning
 		{
 			for (var index = 0; index < events.Length; index++)
 			{
-				if (events[index].Info.Discriminator != DS.Events.EventTypeEnum.SetPropertiesScopeEvent) continue;
+				if (events[index].Info.Discriminator != DS.Events.EventTypeEnum.eObjectModified) continue;
 
 				var objModifiedInfo = events[index].Info.GetaObjectModified();
 
@@ -80,8 +75,8 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Versioning
 					int projectPreviousVersion = projectCurrentVersion - 1;
 
 					var versionJournals = om.GetChildren(new[] { projectID }, new[] { Attributes.VersionsJournal.Tag },
-							new TableRestrictionHelper((int)FuzzyCompareMode.EQ,
-								new PropertyRestrictionHelper(Attributes.Version.Tag, projectPreviousVersion))
+							new TableRestrictionHelper(DS.resProperty.ConstVal,
+								new PropertyRestrictionHelper(Attributes.Version.Tag, projectPreviousVersion, DS.relopEQ.ConstVal))
 									.GetTableRestriction());
 					if (versionJournals == null) return;
 					// The work goes ahead only when exactly one journal entry matches the previous
@@ -118,7 +113,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Versioning
 							// Signatures under the route points are collected here and deleted
 							// later in the transaction.
 							var digitalSignarures = om.GetChildren(pointsOIDArray,
-									new[] { ObjectWithDigitalSignatures.Attributes.DigitalSignatures.Tag });
+									new[] { ObjectWithDigitalSignatures.Attributes.DigitalSignatures.Tag }, default(TableRestriction));
 
 							if (digitalSignarures != null && digitalSignarures.Length != 0)
 							{
@@ -132,7 +127,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Versioning
 					{
 						var attachmentsOIDs = properties[2].Value.GetMVoidVal();
 						var messageDigitalSignarures = om.GetChildren(attachmentsOIDs,
-								new[] { ObjectWithDigitalSignatures.Attributes.DigitalSignatures.Tag });
+								new[] { ObjectWithDigitalSignatures.Attributes.DigitalSignatures.Tag }, default(TableRestriction));
 
 						if (messageDigitalSignarures != null && messageDigitalSignarures.Length != 0)
 						{

@@ -32,13 +32,13 @@ WriteLiteral("\r\n");
             #line 4 "..\..\Views\_PublishingToOnlineDocumentsControl.cshtml"
   
     JalmeZo.Web.Models.RenderMode renderMode = Model.RenderMode;
-    if (renderMode == JalmeZo.Web.Models.RenderMode.Toolbar)
+    if (renderMode == JalmeZo.Web.Models.RenderMode.ToolbarOnly)
     {
         Write(_RenderToolBar());
 
         return;
     }
-    else if (renderMode != JalmeZo.Web.Models.RenderMode.Edit)
+    else if (renderMode != JalmeZo.Web.Models.RenderMode.BodyOnly)
     {
         Write(_RenderToolBar());
         WriteLiteral("\t<div");

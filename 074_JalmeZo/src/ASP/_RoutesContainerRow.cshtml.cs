@@ -177,7 +177,7 @@ Write(Html.EasyContainerSelectRowInput(Model));
 
 		var columnSettings = new EasyColumnSettings() 
 		{
-			Type = EasyColumnSettingsType.Data,
+			Type = EasyColumnSettingsType.Text,
 			Width = Model.Columns.Sum(column => column.Width) - Model.Columns[0].Width - Model.Columns[1].Width,
 			Attributes = "colspan='" + viewHelper.RouteRowColspanCount + "' " + title + " class='RouteCellTitle'"
 		};
@@ -186,7 +186,7 @@ Write(Html.EasyContainerSelectRowInput(Model));
 #line hidden
             
             #line 40 "..\..\Views\Route\_RoutesContainerRow.cshtml"
-   Write(Html.EasyContainerTextCellControl2(columnSettings, viewHelper.Route.DisplayName));
+   Write(Html.EasyContainerTextCellControl2(columnSettings, viewHelper.Route.DisplayName, false));
 
 	} 
 	else 
@@ -198,7 +198,7 @@ Write(Html.EasyContainerSelectRowInput(Model));
 #line hidden
             
             #line 45 "..\..\Views\Route\_RoutesContainerRow.cshtml"
-   Write(Html.EasyContainerTextCellControl(Model.Columns[columnIndex]));
+   Write(Html.EasyContainerTextCellControl(Model.Columns[columnIndex], string.Empty));
 
 		columnIndex++;
 

@@ -60,7 +60,7 @@ namespace ASP
     if(ViewBag.IsCurrentUserGuest is bool && ((bool)ViewBag.IsCurrentUserGuest))
         return;            
 
-    if(Model.EditMode == JalmeZo.Web.Models.EditMode.DenyEdit || Model.IsNew || Model.SaveToMemory)
+    if(Model.EditMode == JalmeZo.Web.Models.EditMode.ViewOnly || Model.IsNew || Model.SaveToMemory)
         return;
 
     using(var routePointObject = Model.JalmeZoSession.OpenObject(Model.ObjectOID.ToOID()))

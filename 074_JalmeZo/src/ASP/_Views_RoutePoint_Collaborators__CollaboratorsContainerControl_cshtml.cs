@@ -20,6 +20,7 @@ namespace ASP {
     using JalmeZo.Web.ObjectContainer.Views.ObjectContainer.Buttons;
     using JalmeZo.Web.Routes.Models.RoutePoint;
     using JalmeZo.Web.Routes.Models.RoutePoint.Collaborators;
+    using Resources = JalmeZo.Web.Routes.Resources;
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("RazorGenerator", "2.0.0.0")]
     [System.Web.WebPages.PageVirtualPathAttribute("~/Views/RoutePoint/Collaborators/_CollaboratorsContainerControl.cshtml")]
@@ -332,7 +333,7 @@ WriteLiteral("\n");
 
 WriteLiteral("\n");
 
- if (Model.ObjectContainerSettings.RenderMode == RenderMode.ToolBarOnly)
+ if (Model.ObjectContainerSettings.RenderMode == RenderMode.ToolbarOnly)
  {
 	Write(_RenderToolBar());
 	return;
@@ -340,7 +341,7 @@ WriteLiteral("\n");
 
 WriteLiteral("\n");
 
- if (Model.ObjectContainerSettings.RenderMode != RenderMode.ContentOnly)
+ if (Model.ObjectContainerSettings.RenderMode != RenderMode.BodyOnly)
  {
 	Write(_RenderToolBar());
 

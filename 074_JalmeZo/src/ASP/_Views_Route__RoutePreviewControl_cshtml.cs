@@ -68,7 +68,7 @@ WriteLiteral(" class=\"form-part-title\"");
 WriteLiteral(">\r\n\t\t\t\t<img");
 
 WriteAttribute("src", Tuple.Create(" src=\"", 1021), Tuple.Create("\"", 1126)
-, Tuple.Create(Tuple.Create("", 1027), Tuple.Create<System.Object, System.Int32>(Url.Content(ImageManagerHelper.GetCategoryImageURL16(session ,openingHolder.CategoryId, IconManager.IconTypes.Standard))
+, Tuple.Create(Tuple.Create("", 1027), Tuple.Create<System.Object, System.Int32>(Url.Content(ImageManagerHelper.GetCategoryImageURL16(session ,openingHolder.CategoryId, IconManager.IconTypes.CategoryObject))
 , 1027), false)
 );
 

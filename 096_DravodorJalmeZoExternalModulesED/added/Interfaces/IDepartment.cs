@@ -1,5 +1,6 @@
 // No part defined it; written from its callers in 112 (IncomingLetterForm, CitezenRequestForm, NPADocumentForm) and 127,
-// which get it from the "EDMS" module and read the department's folders, and from its implementation 034 Department.
+// which get it from the "EDMS" module and read the department's folders, and from its implementation 034 Department;
+// the incoming and registration folders and the member list are read by 040 (routing module) through 034's DepartmentsCache.
 using System;
 
 namespace Dravodor.JalmeZo.ExternalModules.EDMS.Interfaces
@@ -23,5 +24,14 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.Interfaces
 
 		/// <summary>Folder of the department's citizen requests.</summary>
 		DS.OID CitizenRequestsFolder { get; }
+
+		/// <summary>Folder of the tasks incoming to the department.</summary>
+		DS.OID IncomingToDepartment { get; }
+
+		/// <summary>Inbox folder for documents sent for registration.</summary>
+		DS.OID InboxFolderForRegistrationFolder { get; }
+
+		/// <summary>The department's employees.</summary>
+		DS.OID[] Users { get; }
 	}
 }

@@ -40,7 +40,7 @@ namespace ASP
             
             #line 4 "..\..\Views\Attachment\Buttons\_AttachmentButton.cshtml"
 
-            		if (this.Model.EditMode == EditMode.ReadOnly) {
+            		if (this.Model.EditMode == EditMode.ViewOnly) {
             			return;
             		}
 
@@ -56,7 +56,7 @@ WriteLiteral("\n");
             		string[] allowedFileExtensions = null;
             		using (var helper = new LimitedSizeAttachedFileHelper(jalmeZoSession))
             		using (var objectHolder = jalmeZoSession.OpenObject(this.Model.ObjectOID))
-            			helper.GetAllowedFileExtensions(objectHolder.CategoryId);
+            			allowedFileExtensions = helper.GetAllowedFileExtensions(objectHolder.CategoryId);
             		var acceptAttribute = allowedFileExtensions == null ? string.Empty : "." + string.Join(",.", allowedFileExtensions);
 
             		var htmlFormElementID = this.Model.ObjectOID + "_" + this.Model.Tag + "_hiddenContainerID";

@@ -27,7 +27,7 @@ namespace ASP
             
             #line 3 "..\..\Views\Attachment\Buttons\_DownloadAttachmentsButton.cshtml"
 
-                  if (this.Model.EditMode == EditMode.ReadOnly) {
+                  if (this.Model.EditMode == EditMode.ViewOnly) {
                     return;
                   }
 

@@ -29,7 +29,7 @@ namespace ASP
             
             #line 3 "..\..\Views\Attachment\Buttons\_InsertTemplateButton.cshtml"
 
-                  if (this.Model.EditMode == EditMode.ReadOnly) {
+                  if (this.Model.EditMode == EditMode.ViewOnly) {
                     return;
                   }
                   var attachmentButton = this.Model.ObjectOID + "-button-insert-Template";

@@ -22,7 +22,7 @@ namespace ASP {
             
             #line 2 "..\..\Resources\Views\Attachment\Buttons\_SetMainAttachmentButton.cshtml"
 
-if(Model.EditMode == JalmeZo.Web.Models.EditMode.View) return;
+if(Model.EditMode == JalmeZo.Web.Models.EditMode.ViewOnly) return;
 
             #line default
             #line hidden

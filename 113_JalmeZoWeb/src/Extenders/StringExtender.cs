@@ -170,7 +170,8 @@ namespace JalmeZo.Web.Extenders
         public override Type BindToType(string assemblyName, string typeName)
         {
             string name = new System.Reflection.AssemblyName(assemblyName).Name;
-            if (name != null && name.StartsWith("Dravodor", StringComparison.OrdinalIgnoreCase))
+            // The restriction types of 063 stand in the assembly DS in this build.
+            if (name != null && (name.StartsWith("Dravodor", StringComparison.OrdinalIgnoreCase) || name == "DS"))
                 return null;
 
             if (name == "mscorlib")

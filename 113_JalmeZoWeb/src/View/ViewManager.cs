@@ -138,13 +138,21 @@ namespace JalmeZo.Web.View
         case PositionEnum.Before:
         case PositionEnum.TopLeft:
         case PositionEnum.TopRight:
+        case PositionEnum.TopWide:
           _TopActions.Add(renderFormInfo);
           break;
         case PositionEnum.Center:
         case PositionEnum.Right:
+        case PositionEnum.Left:
+        case PositionEnum.Page:
+        case PositionEnum.Content:
+        case PositionEnum.DocumentCard:
+        case PositionEnum.NotSelected:
           _MiddleActions.Add(renderFormInfo);
           break;
         case PositionEnum.Bottom:
+        case PositionEnum.BottomCenter:
+        case PositionEnum.Hide:
           _BottomActions.Add(renderFormInfo);
           break;
       }
@@ -158,13 +166,21 @@ namespace JalmeZo.Web.View
         case PositionEnum.Before:
         case PositionEnum.TopLeft:
         case PositionEnum.TopRight:
+        case PositionEnum.TopWide:
           _TopForms.Add(renderFormInfo);
           break;
         case PositionEnum.Center:
         case PositionEnum.Right:
+        case PositionEnum.Left:
+        case PositionEnum.Page:
+        case PositionEnum.Content:
+        case PositionEnum.DocumentCard:
+        case PositionEnum.NotSelected:
           _MiddleForms.Add(renderFormInfo);
           break;
         case PositionEnum.Bottom:
+        case PositionEnum.BottomCenter:
+        case PositionEnum.Hide:
           _BottomForms.Add(renderFormInfo);
           break;
       }

@@ -35,14 +35,21 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment
 		}
 
 		/// <summary>
-		/// Creates the object, with no parent and no properties, when it does not exist yet; a created
+		/// Creates the object, with no parent, no properties and its own rights, when it does not exist yet; a created
 		/// object joins the set of objects whose properties are validated.
 		/// </summary>
 		protected void _TryCreateObject(DS.OID objectOID)
 		{
 			if (_Exists(objectOID))
 				return;
-			_AccessControlManager.CreateObject(null, null, objectOID, new List<UserProperty>());
+			using (var locker = new TransactionLocker(_Connection, LockType.Write))
+			{
+				_AccessControlManager.CreateObject(null, null, objectOID, new List<UserProperty>());
+				// Its rights: owned by the validating user, inheriting from the parent it is given later.
+				new ObjectInformation(InheritanceModificationFlags.Set, locker.Connection.UserOID, Schema.Objects.UnspecifiedObjectOID)
+					.ACLs.Serialize(objectOID, locker.Connection);
+				locker.CommitTransaction();
+			}
 			_ObjectOIDsToValidateProperties[objectOID] = null;
 		}
 
@@ -56,7 +63,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment
 		}
 
 		/// <summary>
-		/// Places the object in the container of its parent and writes the properties given: always when
+		/// Places the object in the container of its parent (its parent, when it has none yet) and writes the properties given: always when
 		/// <paramref name="validateExistingProperties"/> is set, otherwise only for an object whose
 		/// properties are validated (one created by this validator or unlocked before it ran).
 		/// </summary>
@@ -78,6 +85,11 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment
 				}
 				locker.CommitTransaction();
 			}
+
+			// An object made by _TryCreateObject has no parent yet: the container it is placed in is its parent.
+			var accessManager = (AccessControl.IManager)_AccessControlManager;
+			if (Converters.OID.IsEmptyOrUnspecified(accessManager.GetParent(objectOID)))
+				accessManager.SetParent(objectOID, parentOID);
 
 			if (properties != null && properties.Count != 0 &&
 				(validateExistingProperties || _ObjectOIDsToValidateProperties.ContainsKey(objectOID)))

@@ -88,7 +88,8 @@ namespace Dravodor.JalmeZo.ApplicationServer.CryptoProviders
             }
         }
 
-        static byte[] _InternalPrivateKey = Encoding.ASCII.GetBytes("<RSAKeyValue>INTERNAL_RSA_KEY_PLACEHOLDER</RSAKeyValue>");
+        // A 1024-bit key generated for this build: the source held only a placeholder where the key stands.
+        static byte[] _InternalPrivateKey = Encoding.ASCII.GetBytes("<RSAKeyValue><Modulus>6x2iGX58nnsxCiSnT/kNfcNEoRLvTRGYfRmtE+EXZh8dc3gPi8LOgXbigjS8UaB+JG6rDmsjxowGnBLB95gB/iAdXetwlTeFKa0szqIeHSKy1XWTLlo8TWC12waVOHaih9O5smuU4D3HGrLhCtgz77wLSauw8OcLJbqWvWPtkK8=</Modulus><Exponent>AQAB</Exponent><P>/pITgSf3Y8cKwsE1Wz4I8pbLXF78uDUFzpFGIgCPPITLoNYBLmrFEJVTkywncateEvwJSqf3YzaYC1zzmcwLtQ==</P><Q>7G+XoLTZW+mRsO+X0HvFPRBwLjKEOsciSZmOXgS9gNYllxrRJPCW0DfaESwdLATuQ/BvnAb3em7gEBFzVLvRUw==</Q><DP>oFnhAUzsbqQUqiJLeqKzviKwDAolA98aPkiRtZ9GmidHoJLMgbFtWgnFcAGzAs2f3zN0otr0YEEmOpodM3YstQ==</DP><DQ>7FPiqKT8Ok3t7YCfK6n7jbz3lIWz/Bh9ojmVv05XqQbkTfRlJtpAtOGO2+lPQ2euTURwGvIvvjZDSmxW7lRJtw==</DQ><InverseQ>3WqhMqM9qnxITpex8g1RUUpn99oWuXysJ7Uw0QqOprTbPjnwi2l9OTa6z5IcG93FnmzcZYzOGKnsWr02eY6KAA==</InverseQ><D>0tFDZDCydThpBHtROrhKjJXml7dus2Avpxy6wLR4Uq1brwnchqkqmZOMDsxSf6607N3+q3MOJR2xX4jCO8wlG4xTRcDRqrz37Zm5w2XxE4mCwYSjgGSwc73USwmlSuxbcIRHXgjaqgDkaNc7dONK3dvyAahk4IakkUXA2aVyh+E=</D></RSAKeyValue>");
 
         static RSACryptoServiceProvider RSAInternal
         {

@@ -5,12 +5,11 @@ using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
 using System.Diagnostics;
 using Dravodor.JalmeZo.ApplicationServer;
 using DS;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.AccessToCommands.Schema;
+using static Dravodor.JalmeZo.ExternalModules.BusinessLogic.AccessToCommands.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Resources;
 using Dravodor.JalmeZo.ApplicationServer.Utilities;
 using Dravodor.JalmeZo.ApplicationServer.IO;
-using Dravodor.JalmeZo.ApplicationServer.Web;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Dictionary;
+using static Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Dictionary;
 
 namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.AccessToCommands
 {

@@ -3,9 +3,9 @@ using System.Reflection;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
 using Dravodor.JalmeZo.ApplicationServer.Utilities;
 using Dravodor.JalmeZo.ApplicationServer.Resources;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Employee;
+using static Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Employee;
 using Dravodor.JalmeZo.ApplicationServer.ServerSettings.Schema;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Advertising.Schema.Settings;
+using static Dravodor.JalmeZo.ExternalModules.BusinessLogic.Advertising.Schema.Settings;
 using Dravodor.JalmeZo.ApplicationServer.IO;
 
 namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Advertising

@@ -2,12 +2,11 @@ using System.Collections.Generic;
 using DS;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using OID = DS.OID;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
-using Dravodor.JalmeZo.ApplicationServer.Schema.Converters;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Attachments;
+using static Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Attachments;
 using Dravodor.TemplateLibrary;
-using Dravodor.TemplateLibrary.Security;
 
 namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Attachments
 {
@@ -43,7 +42,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Attachments
             {
                 throw new JalmeZoException(string.Format(Resource.NoAttachesFoundInDocument, documentID.ToStringRepresentation()));
             }
-            attachMarkedDict = new Dictionary<OID, bool>(OID.EqualityComparer.Instance);
+            attachMarkedDict = new Dictionary<OID, bool>(ApplicationServer.Converters.OID.EqualityComparer.Instance);
             props = obj.GetProperties(attaches, new[] { AttachedFileExtender.Attributes.MainAttachment.Tag });
             isAttachToDelete = false;
             for (int i = 0; i < attaches.Length; ++i)

@@ -7,7 +7,7 @@ using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
 using Dravodor.JalmeZo.ApplicationServer.Resources;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Attachments;
+using static Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Attachments;
 
 namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Attachments
 {

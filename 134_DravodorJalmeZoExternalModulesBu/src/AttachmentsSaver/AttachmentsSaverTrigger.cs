@@ -12,11 +12,13 @@ namespace AttachmentsSaver
 	using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 	using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
 	using Dravodor.JalmeZo.ApplicationServer.Utilities.Events;
+	using Dravodor.JalmeZo.ApplicationServer.Events;
 	using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 
 	using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Utils;
 	using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 	using Dravodor.JalmeZo.ApplicationServer.Converters;
+	using OID = DS.OID;
 	using Dravodor.TemplateLibrary;
 
 	/// <summary>
@@ -86,7 +88,7 @@ namespace AttachmentsSaver
 		/// </summary>
 		public Dictionary<OID, object> _GetSourceObjects()
 		{
-			Dictionary<OID, object> dictSourceFolders = new Dictionary<OID, object>(OID.EqualityComparer.Instance);
+			Dictionary<OID, object> dictSourceFolders = new Dictionary<OID, object>(Dravodor.JalmeZo.ApplicationServer.Converters.OID.EqualityComparer.Instance);
 			OID[] folderOIDs = this._Session.ObjectDataManager.GetChildren(this._Context.TriggerOID, Dravodor.JalmeZo.ApplicationServer.AsyncTrigger.Schema.Trigger.Attributes.EventsSource.Tag);
 			if ((folderOIDs != null) && (folderOIDs.Length > 0))
 			{
@@ -131,7 +133,7 @@ namespace AttachmentsSaver
 			for (Int32 i = 0; i < events.Length; ++i)
 			{
 				_Event ev = events[i];
-				if (ev.Info.Discriminator == EventTypeEnum.NewMail)
+				if (ev.Info.Discriminator == EventTypeEnum.eNewMail)
 				{
 					if (lstMessages == null)
 					{
@@ -198,7 +200,7 @@ namespace AttachmentsSaver
 			{
 				// Stays Unspecified for messages skipped before this point, so their logs are
 				// named with the unspecified id.
-				OID messageID = OID.Unspecified;
+				OID messageID = Dravodor.JalmeZo.ApplicationServer.Converters.OID.Unspecified;
 				List<string> log = new List<string>();
 
 				try
@@ -224,7 +226,7 @@ namespace AttachmentsSaver
 						continue;
 					}
 
-					OID categoryOID = OID.Unspecified;
+					OID categoryOID = Dravodor.JalmeZo.ApplicationServer.Converters.OID.Unspecified;
 					// не можем получить категорию сообщения - дальше
 					if (!TPropertyTagExtensions.IsEquals(msgProps[1].PropertyTag, Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags.ObjectCategoryOID))
 					{
@@ -239,7 +241,7 @@ namespace AttachmentsSaver
 					}
 
 					OID[] attachmentsIDs = null;
-					OID attachmentID = OID.Unspecified;
+					OID attachmentID = Dravodor.JalmeZo.ApplicationServer.Converters.OID.Unspecified;
 					if (TPropertyTagExtensions.IsEquals(msgProps[0].PropertyTag, Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Message.PR_MESSAGE_ATTACHMENTS))
 					{
 						attachmentsIDs = msgProps[0].Value.GetMVoidVal();

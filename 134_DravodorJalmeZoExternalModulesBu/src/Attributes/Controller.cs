@@ -1,28 +1,19 @@
 using System;
-using DS = Dravodor.JalmeZo.ApplicationServer.DataStructures;
-using NT = Dravodor.JalmeZo.ApplicationServer.DataStructures.NotifierType;
 using AS = Dravodor.JalmeZo.ApplicationServer.Utilities.Events;
-using DM = Dravodor.JalmeZo.ApplicationServer.DataModel;
 using OMS = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using OMC = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
 using ACS = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.Schema;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.DataRecord.Views.Where;
 
+using DS;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.DocumentsLibrary.Attributes;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.DataRecord.Tables;
+using static Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.DocumentsLibrary.Attributes;
 
 using Dravodor.JalmeZo.ApplicationServer;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.DataRecord.Views.Selection;
-using Dravodor.JalmeZo.ApplicationServer.Converters.DataStructures;
 using System.IO;
 using System.Xml.Serialization;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.DocumentsLibrary.ImportExport;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.BaseCategories;
-using Dravodor.JalmeZo.ApplicationServer.DataStructures;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.TaskExecutors.CalendarExportImportExecutor;
 
 using ManagementSchema = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using ManagementAccessSchema = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.Schema;
@@ -38,7 +29,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Attributes
 	/// <summary>
 	/// Class describing controller for category attributes.
 	/// </summary>
-	public class Controller : AS.IObjectContainerNotifierEx
+	public class Controller : AS.IObjectContainerNotifierEx, System.IDisposable
 	{
 		ApplicationServer.ISession _Session;
 
@@ -72,7 +63,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Attributes
 				{
 					// Only object creation events inside an attribute container, for objects whose
 					// category is or inherits from the attribute category, are processed.
-					if (events[i].Info.Discriminator != DS.Events.EventTypeEnum.ObjectCreate)
+					if (events[i].Info.Discriminator != DS.Events.EventTypeEnum.eChildCreated)
 					{
 						continue;
 					}

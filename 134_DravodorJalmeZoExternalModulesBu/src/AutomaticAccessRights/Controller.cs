@@ -7,20 +7,16 @@ using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.Utilities;
 using Dravodor.JalmeZo.ApplicationServer.Utilities.Events;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
-using Dravodor.JalmeZo.ApplicationServer.Interfaces.Events;
+using OID = DS.OID;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Access;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl;
 using Dravodor.JalmeZo.ApplicationServer.ServerSettings;
 using Dravodor.JalmeZo.ApplicationServer.Resources;
 using Dravodor.JalmeZo.ApplicationServer.Messaging;
 using Dravodor.JalmeZo.ApplicationServer.IO;
-using Dravodor.JalmeZo.ApplicationServer.Tree;
-using Dravodor.JalmeZo.Base.IPC;
-using Dravodor.JalmeZo.ApplicationServer.Interfaces;
 
 namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.AutomaticAccessRights
 {
@@ -116,8 +112,8 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.AutomaticAccessRights
 					Dravodor.JalmeZo.BusinessLogic.WorkStatistics.Schema.EntryStorage.Object.OID,
 					Registration.Schema.EntryStorage.OID,
 					Routes.Schema.RoutesStorage.OID,
-					OID.FromString("00000000F0DCEF2517B84B00AA35E78D6E4D976C"),
-					OID.FromString("00000000B49A0FE789A04D798DE05124D0D4EAC3")
+					ApplicationServer.Converters.OID.FromString("00000000F0DCEF2517B84B00AA35E78D6E4D976C"),
+					ApplicationServer.Converters.OID.FromString("00000000B49A0FE789A04D798DE05124D0D4EAC3")
 				};
 			TPropertyTag[] containerTags = new TPropertyTag[]{
 					Dravodor.JalmeZo.BusinessLogic.WorkStatistics.Schema.EntryStorage.Attributes.Entries.Tag,
@@ -187,7 +183,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.AutomaticAccessRights
 				System.Collections.Generic.List<OID> identitiesToRemove = new System.Collections.Generic.List<OID>();
 				for (int i = 0; i < actors.Length; i++)
 				{
-					if (actorIdentity[i] == ActorIdentity.Undefined)
+					if (actorIdentity[i] == ActorIdentity.Unknown)
 					{
 						identitiesToRemove.Add(actors[i]);
 					}
@@ -260,7 +256,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.AutomaticAccessRights
 			}
 			for (int i = 0; i < parentOIDs.Length; i++)
 			{
-				if (events[i].Info.Discriminator == EventTypeEnum.ItemAdded)
+				if (events[i].Info.Discriminator == EventTypeEnum.eChildRefCopied)
 				{
 					TPropertyTag parentContainerTag = containerTags[i];
 					// Only multi-value containers that are monitored, not skipped, and whose
@@ -328,7 +324,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.AutomaticAccessRights
 			// One ACL instance is shared by all entries; only Read is set, selected by the Read
 			// field mask.
 			ACL acl = new ACL();
-			acl.Read = PermissionState.Allow;
+			acl.Read = PermissionState.Allowed;
 
 			ACL.Fields aclField = ACL.Fields.Read;
 			for (int i = 0; i < actorsWithoutACL.Count; i++)

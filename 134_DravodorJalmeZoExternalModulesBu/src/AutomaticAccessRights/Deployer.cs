@@ -76,7 +76,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.AutomaticAccessRights
 
 			try
 			{
-				_Session.ObjectDataManager.RemoveChild(BusinessLogic.Schema.Document.Category.OID, PropertyTags.ParentCategories, BusinessLogic.Schema.AutomaticAccessRights.Category.OID);
+				_Session.ObjectDataManager.RemoveChild(Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Document.Category.OID, PropertyTags.ParentCategories, Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.AutomaticAccessRights.Category.OID);
 			}
 			catch (Exception)
 			{

@@ -4,11 +4,13 @@ using System.Reflection;
 using DS;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
+using String = System.String;
+using OID = DS.OID;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Utilities.Events;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 using TraceContainer = Dravodor.JalmeZo.ExternalModules.BusinessLogic.TraceSources.Main;
-using Resource = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Resources;
+using Resource = Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2.Resource;
 
 namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2
 {
@@ -18,7 +20,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2
     /// </summary>
     class DepartmentDataCache : EventControllerBaseNoSubscribe, IDepartmentCache
     {
-        Dictionary<OID, OID> _UserToDepartment = new Dictionary<OID, OID>(OID.EqualityComparer.Instance);
+        Dictionary<OID, OID> _UserToDepartment = new Dictionary<OID, OID>(ApplicationServer.Converters.OID.EqualityComparer.Instance);
         object _SyncRoot = new object();
 
         internal DepartmentDataCache(ISession session)
@@ -43,12 +45,12 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2
 
             // The store is read outside the lock. Two callers may both fetch the value, and the
             // last one to finish writes it to the cache.
-            ObjectProperty[] properties = _Session.ObjectDataManager.GetProperties(user, new TPropertyTag[] { Employee.Attributes.Department.Tag });
+            ObjectProperty[] properties = _Session.ObjectDataManager.GetProperties(user, new TPropertyTag[] { Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Employee.Attributes.Department.Tag });
 
             if (properties == null)
                 throw new DS.ObjectNotExist();
 
-            if (properties[0].PropertyTag.Type == (uint)DBPropertyType.dbError)
+            if (properties[0].PropertyTag.Type == DS.ptError.ConstVal)
             {
                 string userDisplayName = _Session.ObjectDataManager.GetObjectDisplayName(user);
 
@@ -70,7 +72,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2
         /// </summary>
         void _RemoveEmployeeCache(OID userID, OID userCategoryID)
         {
-            if (!_Session.ObjectDataManager.CategoriesManager.IsOrInheritedFrom(userCategoryID, Employee.Category.OID))
+            if (!_Session.ObjectDataManager.CategoriesManager.IsOrInheritedFrom(userCategoryID, Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Employee.Category.OID))
                 return;
 
             lock (_SyncRoot)
@@ -88,8 +90,8 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2
             for (int x = 0; x < parentCategoryOIDs.Length; x++)
             {
                 DS.Events._Event ev = events[x];
-                if (ev.Info.Discriminator == DS.Events.EventTypeEnum.LinkAdded &&
-                    containerTags[x].IsEquals(Employee.Attributes.Department.Tag))
+                if (ev.Info.Discriminator == DS.Events.EventTypeEnum.eChildRefCopied &&
+                    containerTags[x].IsEquals(Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Employee.Attributes.Department.Tag))
                 {
                         _RemoveEmployeeCache(parentOIDs[x], parentCategoryOIDs[x]);
                 }
@@ -116,7 +118,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2
 
                 for (int y = 0; y < modifiedTag.Length; y++)
                 {
-                    if (modifiedTag[y].IsEquals(Employee.Attributes.Department.Tag))
+                    if (modifiedTag[y].IsEquals(Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Employee.Attributes.Department.Tag))
                     {
                         _RemoveEmployeeCache(objectOIDs[x], objectCategoryOIDs[x]);
                     }

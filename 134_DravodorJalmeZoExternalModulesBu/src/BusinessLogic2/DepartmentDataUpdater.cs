@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 
 using Dravodor.JalmeZo.ApplicationServer.Converters;
+using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Utilities;
@@ -12,10 +13,9 @@ using Dravodor.JalmeZo.ApplicationServer.Utilities.TemplateLibrary;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
 using DS;
 using OID = DS.OID;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Backup;
 
 namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2
 {
@@ -47,7 +47,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2
             // per requested name; a missing category shows up as an unspecified OID, checked next.
             this._DepartmentCategoryOID = this._CategoryManager.FindCategories(new string[] { _DepartmentCategoryName })[ 0 ];
 			if ( Dravodor.JalmeZo.ApplicationServer.Converters.OID.IsUnspecified(this._DepartmentCategoryOID) )
-				throw new Exception(string.Format(Resource.CategoryNotFound, _DepartmentCategoryName));
+				throw new Exception(string.Format(Dravodor.JalmeZo.ExternalModules.BusinessLogic.Resource.CategoryNotFound, _DepartmentCategoryName));
 		}
 
 		internal static OID CalculateOrganization(IObjectDataManager objectDataManager, OID departmentOID)
@@ -179,8 +179,8 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2
                             || Dravodor.JalmeZo.ApplicationServer.Converters.OID.Equals(parentOIDs[i], Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.DepartmentDictionary.Folder.OID))
 						{
                             // При DeleteBackupedEvent объект еще находится в подразделении. При существующих правах понадобиться удалить объект...
-                            if (events[i].Info.Discriminator == DS.Events.EventTypeEnum.DeleteBackupedEvent
-                                || events[i].Info.Discriminator == DS.Events.EventTypeEnum.DeleteObjectEvent)
+                            if (events[i].Info.Discriminator == DS.Events.EventTypeEnum.eChildRemoved
+                                || events[i].Info.Discriminator == DS.Events.EventTypeEnum.eChildRemoved)
                                 continue;
                             _ObjectDataManager.RemoveChild(Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.DepartmentDictionary.Folder.OID, Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.DepartmentDictionary.Attributes.AllDepartments.Tag, objectOIDs[i]);
                         }

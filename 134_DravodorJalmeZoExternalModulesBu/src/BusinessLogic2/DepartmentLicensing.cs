@@ -7,7 +7,7 @@ using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 using Dravodor.JalmeZo.BusinessLogic.BusinessLogic2.DepartmentManagement2;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using DS;
 using OID = DS.OID;
 using Dravodor.JalmeZo.ApplicationServer;
@@ -183,9 +183,9 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2
             foundDepartment = Dravodor.JalmeZo.ApplicationServer.Converters.OID.Unspecified;
             PropertyRestrictionHelper propertyRestrictionHelper =
                 new PropertyRestrictionHelper(Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags.DisplayName,
-                    departmentName, TPropertyRestrictionRelationOpEnum.prropEQ);
+                    departmentName, DS.relopEQ.ConstVal);
 
-            TableRestrictionHelper tableRestriction = new TableRestrictionHelper(TTableRestrictionTypeEnum.trAND, new IRestrictionHelper[] { propertyRestrictionHelper });
+            TableRestrictionHelper tableRestriction = new TableRestrictionHelper(DS.resAND.ConstVal, new IRestrictionHelper[] { propertyRestrictionHelper });
 
             // Matches on an exact DisplayName among direct children; when several match, the first
             // one is taken.

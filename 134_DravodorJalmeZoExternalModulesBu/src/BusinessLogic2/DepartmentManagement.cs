@@ -5,11 +5,14 @@ using System.Text;
 using DS;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2.Common;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Department;
+using static Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Department;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
+using SortOrderSet = DS.SortOrderSet;
+using Objects = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.Objects;
+using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
+using OID = DS.OID;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2.EntryPoint;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 using Dravodor.JalmeZo.BusinessLogic;
@@ -46,7 +49,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2
             if (entryPointCreator == null)
                 throw new System.ArgumentNullException("entryPointCreator");
             _EntryPointCreator = entryPointCreator;
-            _TemplateManager = new TemplateManager(_Session, Resource.DepartmentManagementApplyTemplateFallBecauseOfRequiredFolderHasNoUniqueName);
+            _TemplateManager = new TemplateManager(_Session, Dravodor.JalmeZo.ExternalModules.BusinessLogic.Resource.DepartmentManagementApplyTemplateFallBecauseOfRequiredFolderHasNoUniqueName);
             // Tags listed here survive the property wipe in Remove. They hold the lock owner,
             // category, security parents, entry folder link, department membership and linked
             // employee. Those links are either cleaned up explicitly afterwards or must stay for
@@ -61,11 +64,11 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2
             //folder security
             _TagsNotForRemoveChildren[Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.Schema.PropertyTags.ObjectOwnerOID] = null;
             //entry point folder             
-            _TagsNotForRemoveChildren[Attributes.Folder.Tag] = null;
+            _TagsNotForRemoveChildren[Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Department.Attributes.Folder.Tag] = null;
             //live department
-            _TagsNotForRemoveChildren[Attributes.Departments.Tag] = null;
+            _TagsNotForRemoveChildren[Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Department.Attributes.Departments.Tag] = null;
             //linked to employee
-            _TagsNotForRemoveChildren[Attributes.LinkedEmployee.Tag] = null;
+            _TagsNotForRemoveChildren[Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Department.Attributes.LinkedEmployee.Tag] = null;
         }
 
         #endregion
@@ -89,18 +92,18 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2
                 {
                     throw new ArgumentNullException("name");
                 }
-                var nameRestriction = new TableRestrictionHelper(TableRestrictionHelper.AndType,
+                var nameRestriction = new TableRestrictionHelper(DS.resAND.ConstVal,
                     new PropertyRestrictionHelper(PropertyTags.DisplayName, name,
-                    RelationOp.EQ, RestrictionParametersBuilder.Create(ObjectPropertiesCompareFlags.Ci)));
+                    DS.relopEQ.ConstVal, RestrictionParametersBuilder.Create(0x00010000)));
                 // Name uniqueness is checked case-insensitively only among the dictionary folder's
                 // Departments children. The check runs before anything is created, so a duplicate
                 // name leaves no entry point folder behind.
-                OID[] oids = _Session.ObjectDataManager.GetChildren(new[] { Schema.DepartmentDictionary.Folder.OID }, new[] { Attributes.Departments.Tag }, nameRestriction, false);
+                OID[] oids = _Session.ObjectDataManager.GetChildren(new[] { Schema.DepartmentDictionary.Folder.OID }, new[] { Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Department.Attributes.Departments.Tag }, nameRestriction, false);
                 if (oids.Length > 0)
                 {
                     throw new Exception(Resource.RepetitiveNemes);
                 }
-                if (OID.IsEmptyOrUnspecified(categoryOID))
+                if (ApplicationServer.Converters.OID.IsEmptyOrUnspecified(categoryOID))
                 {
                     categoryOID = Schema.Department.Category.OID;
                 }
@@ -135,23 +138,23 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2
                     // The caller's optional public folders are merged in before any references are
                     // added.
                     hf.MergeSelectedPublicFolders(publicFolderOIDs);
-                    var folders = new Dictionary<OID, object>(OID.EqualityComparer.Instance);
+                    var folders = new Dictionary<OID, object>(ApplicationServer.Converters.OID.EqualityComparer.Instance);
                     _TemplateManager.AddPublicFolderReferences(categoryOID, hf.PublicFolders, folders, folderOID, props);
-                    props.Add(ObjectPropertyBuilder.Create(folderOID, Attributes.Folder.Tag));
+                    props.Add(ObjectPropertyBuilder.Create(folderOID, Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Department.Attributes.Folder.Tag));
                     _TemplateManager.ValidateRequiredFolders(oid, categoryOID, folderOID, hf, folders, props);
                 }
-                props.Add(ObjectPropertyBuilder.Create(templateOID, Attributes.Template.Tag));
+                props.Add(ObjectPropertyBuilder.Create(templateOID, Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Department.Attributes.Template.Tag));
                 props.Add(ObjectPropertyBuilder.Create(name, PropertyTags.DisplayName));
                 props.Add(ObjectPropertyBuilder.Create(categoryOID, PropertyTags.ObjectCategoryOID));
                 // Departments placed directly in the dictionary folder get no parent Department
                 // link. Only nested departments point at their parent.
                 if (!parentOID.IsEquals(Schema.DepartmentDictionary.Folder.OID))
                 {
-                    props.Add(ObjectPropertyBuilder.Create(parentOID, Attributes.Department.Tag));
+                    props.Add(ObjectPropertyBuilder.Create(parentOID, Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Department.Attributes.Department.Tag));
                 }
                 // All collected properties are written together when the object is created under
                 // the given OID, as a Departments child of the parent.
-                _Session.ObjectDataManager.CreateObjectWithOID(parentOID, Attributes.Departments.Tag, oid, props.ToArray());
+                _Session.ObjectDataManager.CreateObjectWithOID(parentOID, Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Department.Attributes.Departments.Tag, oid, props.ToArray());
             }
         }
 
@@ -166,15 +169,15 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2
         {
             using (new ExecutionTimeTrace("Business logic.DepartmentManagement.Change"))
             {
-                if (OID.IsEmptyOrUnspecified(categoryOID))
+                if (ApplicationServer.Converters.OID.IsEmptyOrUnspecified(categoryOID))
                 {
                     categoryOID = Schema.Department.Category.OID;
                 }
                 ObjectProperty[] departmentProperties = _Session.ObjectDataManager.GetProperties(oid, new[] 
                 { 
-                    Attributes.Folder.Tag,
+                    Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Department.Attributes.Folder.Tag,
                     PropertyTags.DisplayName,
-                    Attributes.Template.Tag
+                    Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Department.Attributes.Template.Tag
                 });
                 if (departmentProperties == null)
                 {
@@ -183,13 +186,13 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2
                 // Stays unspecified when the department has no stored template. In that case the
                 // previous template is treated as empty.
                 OID secondTemplateOID = Objects.UnspecifiedObjectOID;
-                if (departmentProperties[2].Value.Discriminator == Attributes.Template.Tag.Type)
+                if (departmentProperties[2].Value.Discriminator == Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Department.Attributes.Template.Tag.Type)
                 {
                     secondTemplateOID = departmentProperties[2].Value.GetoidVal();
                 }
                 // The template is read once when the old and new templates are the same or there
                 // is no old one. Otherwise the new template is index 0 and the old one index 1.
-                OID[] ts = OID.Equals(templateOID, secondTemplateOID) || OID.IsUnspecified(secondTemplateOID) ? new[] { templateOID } : new[] { templateOID, secondTemplateOID };
+                OID[] ts = OID.Equals(templateOID, secondTemplateOID) || ApplicationServer.Converters.OID.IsUnspecified(secondTemplateOID) ? new[] { templateOID } : new[] { templateOID, secondTemplateOID };
                 ObjectProperty[][] templates = _Session.ObjectDataManager.GetProperties(ts, new[] 
                 { 
                     Schema.DepartmentTemplate.Attributes.PublicFolders.Tag, 
@@ -198,24 +201,24 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2
                 });
                 // Whether an entry point is needed is decided by the new template (index 0) only.
                 bool createEntryPoint = templates[0][2].PropertyTag.Type == Schema.DepartmentTemplate.Attributes.DefaultEntryPointFolder.Tag.Type;
-                OID folderOID = OID.Unspecified;
+                OID folderOID = ApplicationServer.Converters.OID.Unspecified;
                 // A department without a folder gets one here only if the new template asks for
                 // it. An existing folder OID is reused as is.
-                if (departmentProperties[0].Value.Discriminator == PropertyType.Null)
+                if (departmentProperties[0].Value.Discriminator == DS.ptError.ConstVal)
                 {
                     if (createEntryPoint)
                     {
                         folderOID = _EntryPointCreator.CreateEntryPoint(oid, templateOID, departmentProperties[1]);
                     }
                 }
-                else if (departmentProperties[0].PropertyTag.Type == PropertyType.Oid)
+                else if (departmentProperties[0].PropertyTag.Type == DS.ptOID.ConstVal)
                 {
                     folderOID = departmentProperties[0].Value.GetoidVal();
                 }
                 var newTemplate = new TemplateInformation(templateOID, templates[0][0].GetOIDsValue(), templates[0][1].GetOIDsValue(),
                     null, null);
                 TemplateInformation prevTemplate;
-                if (OID.IsUnspecified(secondTemplateOID))
+                if (ApplicationServer.Converters.OID.IsUnspecified(secondTemplateOID))
                 {
                     prevTemplate = new TemplateInformation();
                 }
@@ -228,11 +231,11 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2
 
                 // Holds the entry folder's current subfolders as a set. Remove/Add use it to tell
                 // which template folders are already present.
-                var prevFolders = new Dictionary<OID, object>(OID.EqualityComparer.Instance);
-                if (!OID.IsEmptyOrUnspecified(folderOID))
+                var prevFolders = new Dictionary<OID, object>(ApplicationServer.Converters.OID.EqualityComparer.Instance);
+                if (!ApplicationServer.Converters.OID.IsEmptyOrUnspecified(folderOID))
                 {
                     ObjectProperty folderPrevFoldersProperty = _Session.ObjectDataManager.GetProperties(folderOID, new[] { Schema.Folder.Attributes.Folders.Tag })[0];
-                    if (folderPrevFoldersProperty.Value.Discriminator == PropertyType.MultiValueObject)
+                    if (folderPrevFoldersProperty.Value.Discriminator == DS.ptmvOID.ConstVal)
                     {
                         Sets.FillDictionary(prevFolders, folderPrevFoldersProperty.Value.GetMVoidVal(), null);
                     }
@@ -265,9 +268,9 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2
                         }
                         // The folder link is written only for a department that had none, meaning
                         // the folder was created just above.
-                        if (departmentProperties[0].Value.Discriminator == PropertyType.Null)
+                        if (departmentProperties[0].Value.Discriminator == DS.ptError.ConstVal)
                         {
-                            departmentProps.Add(ObjectPropertyBuilder.Create(folderOID, Attributes.Folder.Tag));
+                            departmentProps.Add(ObjectPropertyBuilder.Create(folderOID, Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Department.Attributes.Folder.Tag));
                         }
                     }
                     // Required folders are revalidated when the template changed, or when the
@@ -281,16 +284,16 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2
                 {
                     // The new template has no entry point. The department's existing folder is
                     // deleted, and all references from the previous template are removed.
-                    if (departmentProperties[0].Value.Discriminator == PropertyType.Oid)
+                    if (departmentProperties[0].Value.Discriminator == DS.ptOID.ConstVal)
                     {
                         _Session.ObjectDataManager.DeleteObjects(departmentProperties[0].Value.GetoidVal());
                     }
-                    _TemplateManager.RemoveAllFoldersReferences(prevTemplate, oid, categoryOID, Attributes.Folder.Tag);                    
+                    _TemplateManager.RemoveAllFoldersReferences(prevTemplate, oid, categoryOID, Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Department.Attributes.Folder.Tag);                    
                 }
                 // The template link is rewritten only when it differs from the stored one.
                 if (!OID.Equals(templateOID, secondTemplateOID))
                 {
-                    departmentProps.Add(ObjectPropertyBuilder.Create(templateOID, Attributes.Template.Tag));
+                    departmentProps.Add(ObjectPropertyBuilder.Create(templateOID, Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Department.Attributes.Template.Tag));
                 }
                 // Nothing is written when no property changed.
                 if (departmentProps.Count != 0)
@@ -302,16 +305,16 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2
         public void UpdateDepartment(OID oidDepartment)
         {
             ObjectProperty[] res = _Session.ObjectDataManager.GetProperties(oidDepartment, 
-                        new TPropertyTag[]  {Attributes.Template.Tag});
+                        new TPropertyTag[]  {Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Department.Attributes.Template.Tag});
             // A missing department is ignored without error.
             if (res == null)
                 return;
             OID categoryOid = Schema.Department.Category.OID;
             // A returned tag that differs from the requested one means the department has no
             // template.
-            if(!PropertyTag.Equals(Attributes.Template.Tag, res[0].PropertyTag))
+            if(!PropertyTag.Equals(Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Department.Attributes.Template.Tag, res[0].PropertyTag))
             {
-                throw new System.ApplicationException(Resource.TemplateNotSetDepartment);
+                throw new System.ApplicationException(Dravodor.JalmeZo.ExternalModules.BusinessLogic.Resource.TemplateNotSetDepartment);
             }
             OID templateOid = res[0].Value.GetoidVal();
             ObjectProperty[] resTemp = _Session.ObjectDataManager.GetProperties(templateOid,
@@ -354,7 +357,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2
             OID templateOID = departmentProperties[1].Value.GetoidVal();
             //get department folders
             OID[] deptFolders = _Session.ObjectDataManager.GetChildren(new[] { departmentFolder }, 
-                new[] { Schema.Folder.Attributes.Folders.Tag })  ;
+                new[] { Schema.Folder.Attributes.Folders.Tag }, default(DS.TableRestriction))  ;
             // A department folder with no subfolders has nothing to refresh.
             if (deptFolders.Length == 0)
                 return;
@@ -378,7 +381,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2
             for(int i = 0; i < folderProperties.Length; i++)
             {
                 if(folderProperties[i] != null && 
-                    folderProperties[i][0].Value.Discriminator == PropertyType.Wstr)
+                    folderProperties[i][0].Value.Discriminator == DS.ptUnicodeString.ConstVal)
                 {
                     fullName = folderProperties[i][0].Value.GetwstrVal();
                     // Department folders are matched to template folders by unique name. Unmatched
@@ -398,7 +401,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2
                 // Existing views of the matched folders are deleted before the template views are
                 // copied in, so copies do not pile up on each run.
                 OID[] childrenForDelete = _Session.ObjectDataManager.GetChildren(foldersForDelete.ToArray(),
-                    new[] { Schema.Folder.Attributes.Views.Tag }); 
+                    new[] { Schema.Folder.Attributes.Views.Tag }, default(DS.TableRestriction)); 
                 if (childrenForDelete != null && childrenForDelete.Length != 0)
                     _Session.ObjectDataManager.DeleteObjects(childrenForDelete);  
                                 
@@ -434,7 +437,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2
             // Only the required folders and their direct subfolders are scanned. Deeper levels are
             // not included.
             OID[] subfoldersMapi = _Session.ObjectDataManager.GetChildren(mapiFolders,
-                new[] { Schema.Folder.Attributes.Folders.Tag});
+                new[] { Schema.Folder.Attributes.Folders.Tag}, default(DS.TableRestriction));
             List<OID> elements = new List<OID>();
             for(int i = 0; i < mapiFolders.Length; i++)
             {
@@ -493,7 +496,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2
                 return;
             // Stays empty when the entry folder has no subfolders.
             OID[] oids = new OID[0];
-            if (entryPoint[0].Value.Discriminator == PropertyType.MultiValueObject)
+            if (entryPoint[0].Value.Discriminator == DS.ptmvOID.ConstVal)
                 oids = entryPoint[0].Value.GetMVoidVal();
            
             ObjectProperty[][] props = _Session.ObjectDataManager.GetProperties(oids,
@@ -501,7 +504,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2
             Dictionary<string, OID> folderObjects = new Dictionary<string, OID>();
             for (int i = 0; i < props.Length; i++)
             {
-                if(props[i][0].PropertyTag.Type != PropertyType.Null)
+                if(props[i][0].PropertyTag.Type != DS.ptError.ConstVal)
                     folderObjects[props[i][0].Value.GetwstrVal()] = oids[i];
 
             }
@@ -527,28 +530,28 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2
                 if (!_IsCategoryValid(result[1], Schema.Department.Category.OID))
                 {
                     throw new System.ArgumentException(
-                        string.Format(Resource.DepartmentManagementRemovingObjectIsNotDepartment, OID.ToString(oid)));
+                        string.Format(Dravodor.JalmeZo.ExternalModules.BusinessLogic.Resource.DepartmentManagementRemovingObjectIsNotDepartment, ApplicationServer.Converters.OID.ToString(oid)));
                 }
                 if (!_IsCategoryValid(result[0], Schema.Department.Category.OID, Schema.DepartmentDictionary.Category.OID))
                 {
-                    throw new System.ArgumentException(Resource.DepartmentManagementRemovingParentIsNotDepartment);
+                    throw new System.ArgumentException(Dravodor.JalmeZo.ExternalModules.BusinessLogic.Resource.DepartmentManagementRemovingParentIsNotDepartment);
                 }
                 // Employee and sub-department checks run before any deletion, so a refusal leaves
                 // the department untouched.
                 ThrowIfContainsEmployees(false, oid);
                 OID[] subDepartments = _Session.ObjectDataManager.GetChildren(
-                    new[] { oid }, new[] { Attributes.Departments.Tag }, null, false);
+                    new[] { oid }, new[] { Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Department.Attributes.Departments.Tag }, default(DS.TableRestriction), false);
                 if (subDepartments.Length != 0)
                 {
                     _ThrowForSubDepartments(subDepartments);
                 }
                 var oids = new[] { oid };
-                ObjectProperty[][] entryPointProperties = _Session.ObjectDataManager.GetProperties(oids, new TPropertyTag[] { Attributes.Folder.Tag });
-                var folders = new Dictionary<OID, object>(OID.EqualityComparer.Instance);
+                ObjectProperty[][] entryPointProperties = _Session.ObjectDataManager.GetProperties(oids, new TPropertyTag[] { Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Department.Attributes.Folder.Tag });
+                var folders = new Dictionary<OID, object>(ApplicationServer.Converters.OID.EqualityComparer.Instance);
                 for (int i = 0; i < entryPointProperties.Length; i++)
                 {
                     if (entryPointProperties[i] != null 
-                        && entryPointProperties[i][0].Value.Discriminator == PropertyType.Oid)
+                        && entryPointProperties[i][0].Value.Discriminator == DS.ptOID.ConstVal)
                     {                       
                         folders[entryPointProperties[i][0].Value.GetoidVal()] = null;
                     }
@@ -561,9 +564,9 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2
                 }
 
                 // A linked employee user account is deleted with the department.
-                ObjectProperty[] linkedEmployeeProperty = _Session.ObjectDataManager.GetProperties(oid, new[] { Attributes.LinkedEmployee.Tag });
+                ObjectProperty[] linkedEmployeeProperty = _Session.ObjectDataManager.GetProperties(oid, new[] { Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Department.Attributes.LinkedEmployee.Tag });
                 if (linkedEmployeeProperty != null && linkedEmployeeProperty.Length != 0 &&
-                    DS.TPropertyTagExtensions.IsEquals(linkedEmployeeProperty[0].PropertyTag, Attributes.LinkedEmployee.Tag))
+                    DS.TPropertyTagExtensions.IsEquals(linkedEmployeeProperty[0].PropertyTag, Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Department.Attributes.LinkedEmployee.Tag))
                 {
                     OID linkedOID = linkedEmployeeProperty[0].Value.GetoidVal();
                     _Session.AccessControlManager.UserManagment.Delete(linkedOID);
@@ -619,9 +622,9 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2
         {
             if (departmentOIDs == null || departmentOIDs.Length == 0)
                 return;
-            string displayNames = _GetDisplayNamesList(departmentOIDs, Resource.DepartmentManagementDepartmentWithOID);
+            string displayNames = _GetDisplayNamesList(departmentOIDs, Dravodor.JalmeZo.ExternalModules.BusinessLogic.Resource.DepartmentManagementDepartmentWithOID);
             throw new ArgumentException(
-                string.Format(Resource.DepartmentManagementDepartmentStillInDepartment, displayNames));
+                string.Format(Dravodor.JalmeZo.ExternalModules.BusinessLogic.Resource.DepartmentManagementDepartmentStillInDepartment, displayNames));
         }
 
         private void ThrowIfContainsEmployees(bool downLevel, params OID[] oids)
@@ -634,7 +637,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2
                 { Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema.Objects.ActorsDictionaryOID },
                 new[] { Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema.PropertyTags.UserContainer },
                 _GenerateRestriction(Schema.Employee.Attributes.Department.Tag, oids).GetTableRestriction(),
-                new SortOrderSet(0, 0, new SortOrder(propertySort, SortOption.None)));
+                new SortOrderSet(0, 0, new[] { new SortOrder(propertySort, DS.TABLE_SORT_ASCEND.ConstVal) }));
             if (oidsInDepartment.Length != 0)
             {
                 // Only actors of the employee category count. Other actors do not block removal.
@@ -650,10 +653,10 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2
                 }
                 if (employeesOIDs.Count != 0)
                 {
-                    string displayNames = _GetDisplayNamesList(employeesOIDs.ToArray(), Resource.DepartmentManagementEmployeeWithOID);
+                    string displayNames = _GetDisplayNamesList(employeesOIDs.ToArray(), Dravodor.JalmeZo.ExternalModules.BusinessLogic.Resource.DepartmentManagementEmployeeWithOID);
                     throw new System.ArgumentException(
-                        string.Format(downLevel? Resource.DepartmentManagementEmployeesStillInDepartments:
-                        Resource.DepartmentManagementEmployeesStillInDepartment, displayNames));
+                        string.Format(downLevel? Dravodor.JalmeZo.ExternalModules.BusinessLogic.Resource.DepartmentManagementEmployeesStillInDepartments:
+                        Dravodor.JalmeZo.ExternalModules.BusinessLogic.Resource.DepartmentManagementEmployeesStillInDepartment, displayNames));
                 }
             }
         }
@@ -672,13 +675,13 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2
                 if (departmentDisplayName[i] != null)
                 {
                     ObjectProperty tagValue = departmentDisplayName[i][0];
-                    if (tagValue.Value.Discriminator == PropertyType.Str)
+                    if (tagValue.Value.Discriminator == DS.ptString8.ConstVal)
                     {
                         displayNames.Append(tagValue.Value.GetstrVal() + Environment.NewLine);
                     }
                     else
                     {
-                        displayNames.AppendFormat(defaultFormatName, OID.ToString(oidsToGetDisplayName[i]));
+                        displayNames.AppendFormat(defaultFormatName, ApplicationServer.Converters.OID.ToString(oidsToGetDisplayName[i]));
                     }
                 }
             }
@@ -689,16 +692,16 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2
         private static TableRestrictionHelper _GenerateRestriction(TPropertyTag tag, params OID[] values)
         {
             // Builds an OR of equality matches, one for each value.
-            TableRestrictionHelper restrictionHelper = new TableRestrictionHelper(TableRestrictionHelper.OrType, values.Length);
+            TableRestrictionHelper restrictionHelper = new TableRestrictionHelper(DS.resOR.ConstVal, values.Length);
             foreach (OID value in values)
             {
-                restrictionHelper.Add(new PropertyRestrictionHelper(tag, value, RelationOp.EQ));
+                restrictionHelper.Add(new PropertyRestrictionHelper(tag, value, DS.relopEQ.ConstVal));
             }
             return restrictionHelper;
         }
         private bool _IsCategoryValid(OID categoryOID, params OID[] validCategoryOIDs)
         {
-            if (OID.IsUnspecified(categoryOID))
+            if (ApplicationServer.Converters.OID.IsUnspecified(categoryOID))
             {
                 return false;
             }

@@ -39,7 +39,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2
 
 					switch (events[i].Info.Discriminator)
 					{
-						case EventTypeEnum.ChildRefDeleted:
+						case EventTypeEnum.eChildRefDeleted:
 							{
 								ChildRefDeleted childRefDeleted = events[i].Info.GetaChildRefDeleted();
 								this._ProcessReferenceDeleted(
@@ -50,7 +50,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2
 								break;
 							}
 
-						case EventTypeEnum.ChildRemoved:
+						case EventTypeEnum.eChildRemoved:
 							{
 								ChildRemoved childRemoved = events[i].Info.GetaChildRemoved();
 								this._ProcessEmployeeDeleted(
@@ -64,7 +64,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2
 
 						// A move out of a container is handled the same way as a deleted
 						// reference, keyed by the old parent and the old container tag.
-						case EventTypeEnum.ChildMovedFrom:
+						case EventTypeEnum.eChildMovedFrom:
 							{
 								ChildMoved childMovedFrom = events[i].Info.GetaChildMovedFrom();
 								this._ProcessReferenceDeleted(
@@ -94,7 +94,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2
 						continue;
 					}
 
-					if (events[i].Info.Discriminator != EventTypeEnum.ChildModified)
+					if (events[i].Info.Discriminator != EventTypeEnum.eObjectModified)
 					{
 						continue;
 					}
@@ -204,7 +204,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2
 			}
 			// A null display name becomes an empty string, so the folders are renamed to an empty
 			// name or to the bare format text.
-			string userDisplayName = properties[0].Value.Discriminator == Value.Tag._Null
+			string userDisplayName = properties[0].Value.Discriminator == DS.ptError.ConstVal
 				? string.Empty
 				: properties[0].Value.GetstrVal();
 
@@ -212,7 +212,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2
 			// after the display name.
 			List<OID> oidList = new List<OID>(properties.Length - 1);
 			List<ObjectProperty[]> propsList = new List<ObjectProperty[]>(properties.Length - 1);
-			if (properties[1].Value.Discriminator != Value.Tag._Null)
+			if (properties[1].Value.Discriminator != DS.ptError.ConstVal)
 			{
 				oidList.Add(properties[1].Value.GetoidVal());
 				propsList.Add(
@@ -223,7 +223,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2
 					});
 			}
 
-			if (properties[2].Value.Discriminator != Value.Tag._Null)
+			if (properties[2].Value.Discriminator != DS.ptError.ConstVal)
 			{
 				oidList.Add(properties[2].Value.GetoidVal());
 				propsList.Add(
@@ -447,7 +447,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2
 			List<OID> folderOIDs = new List<OID>(properties.Length);
 			for (int i = 0; i < properties.Length; i++)
 			{
-				if (properties[i].Value.Discriminator == Value.Tag.oidVal)
+				if (properties[i].Value.Discriminator == DS.ptOID.ConstVal)
 				{
 					OID folderOID = properties[i].Value.GetoidVal();
 					if (!folderOID.IsEmptyOrUnspecified())
@@ -492,7 +492,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2
 				if (objProps != null)
 				{
 					string oidStr = oids[i].ToStringRepresentation();
-					string objString = objProps[0].Value.Discriminator == Value.Tag._Null
+					string objString = objProps[0].Value.Discriminator == DS.ptError.ConstVal
 						? string.Format("\"{0}\"", oidStr)
 						: string.Format("\"{0}\" ({1})", objProps[0].Value.GetstrVal(), oidStr);
 

@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using Contracts = System.Diagnostics.Contracts;
 
+using DS;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
-using DS = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 
 using TL = Dravodor.TemplateLibrary;
 
@@ -32,7 +32,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2
             _Session = session ?? throw new ArgumentNullException("session");
             _EntryPointFind = entryPointFind ?? throw new ArgumentNullException("entryPointFind");
             _EntryPointCreator = entryPointCreator ?? throw new ArgumentNullException("entryPointCreator");
-            _TemplateManager = new TemplateManager(_Session, Resource.EmployeeManagementApplyTemplateFallBecauseOfRequiredFolderHasNoUniqueName);
+            _TemplateManager = new TemplateManager(_Session, Dravodor.JalmeZo.ExternalModules.BusinessLogic.Resource.EmployeeManagementApplyTemplateFallBecauseOfRequiredFolderHasNoUniqueName);
         }
 
         public void UpdateTemplate(DS.OID employeeOID, DS.OID employeeCategoryOID)
@@ -79,7 +79,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2
                 DS.TPropertyTag[] tags = new DS.TPropertyTag[] { Schema.EmployeeTemplate.Attributes.PublicFolders.Tag, Schema.EmployeeTemplate.Attributes.DepartmentFolders.Tag };
                 // Both the public folders and the department folders of the old template are
                 // collected, so a folder of either kind is removed from the entry point.
-                DS.OID[] employeeTemplateChildren = dataManager.GetChildren(new DS.OID[] { oldTemplateOID }, tags);
+                DS.OID[] employeeTemplateChildren = dataManager.GetChildren(new DS.OID[] { oldTemplateOID }, tags, default(DS.TableRestriction));
                 DS.ObjectProperty[][] employeeTemplateChildrenProperties = dataManager.GetProperties(employeeTemplateChildren, APP.ObjectDataManagment.Categories.Schema.PropertyTags.UniqueName);
                 Dictionary<string, DS.OID> uniqueNameMap = new Dictionary<string, DS.OID>();
                 for (int i = 0; i < employeeTemplateChildrenProperties.Length; i++)
@@ -149,7 +149,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2
             DS.OID employeeEntryPoint = APP.Converters.OID.Unspecified;
             // If the employee has no entry point yet, an existing home folder is reused before a
             // new one is created. This keeps a rerun from making a second home folder.
-            if (employeeProperties[0].Value.Discriminator == APP.Converters.PropertyValue.Void.Discriminator)
+            if (employeeProperties[0].Value.Discriminator == DS.ptError.ConstVal)
             {
                 if (createEntryPoint)
                 {
@@ -180,10 +180,10 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2
             // The dictionary is filled only when the employee already had an entry point. A
             // freshly created or reused one is treated as having no linked folders, so every
             // template folder is added.
-            if (employeeProperties[0].Value.Discriminator == APP.Converters.PropertyValue.Oid.Discriminator)
+            if (employeeProperties[0].Value.Discriminator == DS.ptOID.ConstVal)
             {
                 DS.ObjectProperty employeeEntryPointProperty = dataManager.GetProperties(employeeEntryPoint, Schema.Folder.Attributes.Folders.Tag)[0];
-                if (employeeEntryPointProperty.Value.Discriminator == APP.Converters.PropertyValue.MultiObject.Discriminator)
+                if (employeeEntryPointProperty.Value.Discriminator == DS.ptmvOID.ConstVal)
                 {
                     TL.Sets.FillDictionary(employeeEntryPointFoldersDictionary, employeeEntryPointProperty.Value.GetMVoidVal());
                 }
@@ -232,7 +232,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2
 
                 // The entry point is stored on the employee only when it was created or found in
                 // this call.
-                if (employeeProperties[0].Value.Discriminator == APP.Converters.PropertyValue.Void.Discriminator)
+                if (employeeProperties[0].Value.Discriminator == DS.ptError.ConstVal)
                 {
                     propertiesForEmployee.Add(PropertyBuilder.Create(employeeEntryPoint, APP.AccessControl.Schema.PropertyTags.UserEntryPoint));
                 }
@@ -249,7 +249,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2
                 // old template is removed. The new public folders go under the private entry
                 // point, if there is one.
                 _TemplateManager.RemoveAllFoldersReferences(oldTemplateInformation, employeeOID, employeeCategoryOID, APP.AccessControl.Schema.PropertyTags.UserEntryPoint);
-                if (employeeProperties[5].Value.Discriminator == APP.Converters.PropertyValue.Oid.Discriminator)
+                if (employeeProperties[5].Value.Discriminator == DS.ptOID.ConstVal)
                 {
                     // Failures while adding to the private entry point are swallowed, so the role
                     // and property updates below still run.
@@ -387,7 +387,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2
                 // For example, with five requested tags, index 4 is Views and indexes 0 to 3 are
                 // candidate values.
                 int indexOfLastProperty = requiredFolderProperties[i].Length - 1;
-                if (requiredFolderProperties[i][indexOfLastProperty].Value.Discriminator != APP.Converters.PropertyValue.Void.Discriminator)
+                if (requiredFolderProperties[i][indexOfLastProperty].Value.Discriminator != DS.ptError.ConstVal)
                 {
                     // The template's view objects are copied under the Views container of the
                     // matching employee folder. The OIDs themselves are not set as a property.
@@ -398,7 +398,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2
                 filteredProperties.Clear();
                 for (int j = 0; j < indexOfLastProperty; j++)
                 {
-                    if (requiredFolderProperties[i][j].Value.Discriminator != APP.Converters.PropertyValue.Void.Discriminator)
+                    if (requiredFolderProperties[i][j].Value.Discriminator != DS.ptError.ConstVal)
                     {
                         filteredProperties.Add(requiredFolderProperties[i][j]);
                     }
@@ -513,14 +513,14 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2
             {
                 DS.ObjectProperty[][] properties = _Session.ObjectDataManager.GetProperties(
                     new DS.OID[] { oid, departmentOID },
-                    new DS.TPropertyTag[] {
+                    new DS.TPropertyTag[][] { new DS.TPropertyTag[] {
                     Schema.Employee.Attributes.Department.Tag,
                     Schema.Employee.Attributes.Template.Tag,
                     APP.AccessControl.Schema.PropertyTags.UserEntryPoint
                 },
                     new DS.TPropertyTag[] {
                     Schema.Department.Attributes.Folder.Tag
-                });
+                } });
 
                 DS.OID employeeCurrentDepartment = _GetOIDFromProperty(properties[0][0]);
                 DS.OID employeeCurrentTemplate = _GetOIDFromProperty(properties[0][1]);
@@ -542,7 +542,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2
                 }
                 else if (APP.Converters.OID.IsUnspecified(employeeCurrentDepartment))
                 {
-                    departmentFolders = DS.Objects.UnspecifiedObjectOID;
+                    departmentFolders = APP.ObjectDataManagment.Schema.Objects.UnspecifiedObjectOID;
                 }
                 else
                 {
@@ -560,10 +560,10 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2
                 // Each name gets a NotEqual clause joined with And. Template department folders
                 // whose name is in the caller's list are left out of the delete candidates. With
                 // an empty list, no names are excluded.
-                APP.Converters.Restrictions.TableRestrictionHelper tableRestrictionHelper = new APP.Converters.Restrictions.TableRestrictionHelper(APP.Converters.Restrictions.LogicOperator.And, departmentFoldersUniqueNames.Length);
+                APP.Converters.Restrictions.TableRestrictionHelper tableRestrictionHelper = new APP.Converters.Restrictions.TableRestrictionHelper(DS.resAND.ConstVal, departmentFoldersUniqueNames.Length);
                 for (int i = 0; i < departmentFoldersUniqueNames.Length; i++)
                 {
-                    tableRestrictionHelper.Add(new APP.Converters.Restrictions.PropertyRestrictionHelper(APP.ObjectDataManagment.Categories.Schema.PropertyTags.UniqueName, departmentFoldersUniqueNames[i], APP.Converters.Restrictions.RelationalOperator.NotEqual));
+                    tableRestrictionHelper.Add(new APP.Converters.Restrictions.PropertyRestrictionHelper(APP.ObjectDataManagment.Categories.Schema.PropertyTags.UniqueName, departmentFoldersUniqueNames[i], DS.relopNE.ConstVal));
                 }
                 List<DS.OID> templateOIDsToGetDepartmentFolders = new List<DS.OID>();
                 if (!APP.Converters.OID.IsUnspecified(employeeCurrentTemplate))
@@ -585,7 +585,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2
                         DS.ObjectProperty[][] tempDepartmentFolders = _Session.ObjectDataManager.GetProperties(currentTemplateDepartmentFolders, APP.ObjectDataManagment.Categories.Schema.PropertyTags.UniqueName);
                         for (int i = 0; i < tempDepartmentFolders.Length; i++)
                         {
-                            if (tempDepartmentFolders[i][0].Value.Discriminator == APP.Converters.PropertyValue.Unicode.Discriminator)
+                            if (tempDepartmentFolders[i][0].Value.Discriminator == DS.ptUnicodeString.ConstVal)
                             {
                                 // Only names are kept. Folders are matched by unique name, and the
                                 // template folders are not the objects placed in the entry point.
@@ -618,7 +618,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2
                     return;
                 }
 
-                APP.ObjectDataManagment.ParentAndChildren[] parentAndChildren = _Session.ObjectDataManager.GetChildren(oidsToGetDepartmentFolders.ToArray(), Schema.Folder.Attributes.Folders.Tag, true);
+                APP.ObjectDataManagment.ParentAndChildren[] parentAndChildren = _Session.ObjectDataManager.GetChildren(oidsToGetDepartmentFolders.ToArray(), new[] { Schema.Folder.Attributes.Folders.Tag }, true);
                 for (int i = 0; i < parentAndChildren.Length; i++)
                 {
                     APP.ObjectDataManagment.ParentAndChildren.ContainerTagsAndChildren[] containerTagsAndChildren = parentAndChildren[i].Children;
@@ -655,7 +655,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2
                 DS.ObjectProperty[][] folderProperties = _Session.ObjectDataManager.GetProperties(folderOIDs, APP.ObjectDataManagment.Categories.Schema.PropertyTags.UniqueName);
                 for (int i = 0; i < folderProperties.Length; i++)
                 {
-                    if (folderProperties[i][0].Value.Discriminator == APP.Converters.PropertyValue.Unicode.Discriminator)
+                    if (folderProperties[i][0].Value.Discriminator == DS.ptUnicodeString.ConstVal)
                     {
                         string uniqueName = folderProperties[i][0].Value.GetwstrVal();
                         // A folder of the new department is linked if the caller named it.
@@ -708,8 +708,8 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2
                 if (APP.Converters.PropertyTag.Equals(props[0].PropertyTag, APP.ObjectDataManagment.Categories.Schema.PropertyTags.UniqueName))
                 {
                     APP.Converters.Restrictions.TableRestrictionHelper helper = new APP.Converters.Restrictions.TableRestrictionHelper(
-                        APP.Converters.Restrictions.LogicOperator.Not,
-                        new APP.Converters.Restrictions.PropertyRestrictionHelper(APP.ObjectDataManagment.Categories.Schema.PropertyTags.UniqueName, props[0].Value.GetwstrVal(), APP.Converters.Restrictions.RelationalOperator.Equal));
+                        DS.resNOT.ConstVal,
+                        new APP.Converters.Restrictions.PropertyRestrictionHelper(APP.ObjectDataManagment.Categories.Schema.PropertyTags.UniqueName, props[0].Value.GetwstrVal(), DS.relopEQ.ConstVal));
                     DS.OID[] folders = _Session.ObjectDataManager.GetChildren(new DS.OID[] { entryPointOID }, new DS.TPropertyTag[] { Schema.Folder.Attributes.Folders.Tag }, helper.GetTableRestriction());
                     // Nothing changes unless exactly one such child exists. That child becomes the
                     // WastebasketFolder, and the employee is denied deleting its children.
@@ -721,9 +721,9 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2
                         }
                         APP.ObjectDataManagment.AccessControl.ACL acl = new APP.ObjectDataManagment.AccessControl.ACL()
                         {
-                            DeleteChildren = APP.ObjectDataManagment.AccessControl.PermissionState.Deny,
+                            DeleteChildren = APP.ObjectDataManagment.AccessControl.PermissionState.Denied,
                         };
-                        _Session.ObjectDataManager.AccessControlManager.SetACL(folders[0], employeeOID, acl, APP.ObjectDataManagment.AccessControl.ACL.Fields.PermissionSet);
+                        _Session.ObjectDataManager.AccessControlManager.SetACL(folders[0], employeeOID, acl, (APP.ObjectDataManagment.AccessControl.ACL.Fields.Read | APP.ObjectDataManagment.AccessControl.ACL.Fields.Modify | APP.ObjectDataManagment.AccessControl.ACL.Fields.Delete | APP.ObjectDataManagment.AccessControl.ACL.Fields.ModifyAccessRights | APP.ObjectDataManagment.AccessControl.ACL.Fields.ChangeOwner | APP.ObjectDataManagment.AccessControl.ACL.Fields.Delegate | APP.ObjectDataManagment.AccessControl.ACL.Fields.CreateChildren | APP.ObjectDataManagment.AccessControl.ACL.Fields.DeleteChildren));
                     }
                 }
             }
@@ -735,16 +735,16 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2
         /// </summary>
         private static DS.OID _GetOIDFromProperty(DS.ObjectProperty property)
         {
-            if (property.Value.Discriminator != APP.Converters.PropertyValue.Oid.Discriminator)
+            if (property.Value.Discriminator != DS.ptOID.ConstVal)
             {
-                return DS.Objects.UnspecifiedObjectOID;
+                return APP.ObjectDataManagment.Schema.Objects.UnspecifiedObjectOID;
             }
             return property.Value.GetoidVal();
         }
 
         private DS.OID[] _GetOIDsFromProperty(DS.ObjectProperty property)
         {
-            if (property.Value.Discriminator != APP.Converters.PropertyValue.MultiObject.Discriminator)
+            if (property.Value.Discriminator != DS.ptmvOID.ConstVal)
             {
                 return new DS.OID[0];
             }
@@ -787,7 +787,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2
             Dictionary<string, DS.OID> uniqueNamesMap = new Dictionary<string, DS.OID>(keys.Length);
             for (int i = 0; i < keys.Length; i++)
             {
-                if (uniqueNameProperties[i][0].Value.Discriminator != APP.Converters.PropertyValue.Void.Discriminator)
+                if (uniqueNameProperties[i][0].Value.Discriminator != DS.ptError.ConstVal)
                 {
                     uniqueNamesMap[uniqueNameProperties[i][0].Value.GetwstrVal()] = keys[i];
                 }
@@ -801,7 +801,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2
             {
                 int propIndex = i + keys.Length;
                 DS.OID key;
-                if (uniqueNameProperties[propIndex][0].Value.Discriminator != APP.Converters.PropertyValue.Void.Discriminator &&
+                if (uniqueNameProperties[propIndex][0].Value.Discriminator != DS.ptError.ConstVal &&
                     uniqueNamesMap.TryGetValue(uniqueNameProperties[propIndex][0].Value.GetwstrVal(), out key))
                 {
                     map[key] = values[i];

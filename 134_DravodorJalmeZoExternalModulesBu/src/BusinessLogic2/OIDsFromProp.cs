@@ -2,15 +2,15 @@ using DS;
 
 namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2
 {
-	class OIDsFromProp
+	static class OIDsFromProp
 	{
 		/// <summary>
 		/// A null value gives an empty array rather than null, so callers can index or intersect
 		/// the result directly.
 		/// </summary>
-		public static OID[] GetOIDsValue(ObjectProperty property)
+		public static OID[] GetOIDsValue(this ObjectProperty property)
 		{
-			if (property.Value.Discriminator != DS.Value.Tag._Null)
+			if (property.Value.Discriminator != DS.ptError.ConstVal)
 			{
 				return property.Value.GetMVoidVal();
 			}

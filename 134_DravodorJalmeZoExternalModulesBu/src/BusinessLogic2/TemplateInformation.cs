@@ -47,9 +47,9 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2
 			this.OID = templateOID;
 			this.PublicFolders = OIDsFromProp.GetOIDsValue(properties[0]);
 			this.RequiredFolders = OIDsFromProp.GetOIDsValue(properties[1]);
-			if (properties.Length > 2 && properties[2].PropertyTag.Type == DS.PT._REFERENCES)
+			if (properties.Length > 2 && properties[2].PropertyTag.Type == DS.ptmvOID.ConstVal)
 				this.Roles = OIDsFromProp.GetOIDsValue(properties[2]);
-			if (properties.Length > 3 && properties[3].PropertyTag.Type == DS.PT._REFERENCES)
+			if (properties.Length > 3 && properties[3].PropertyTag.Type == DS.ptmvOID.ConstVal)
 				this.OptionalRoles = OIDsFromProp.GetOIDsValue(properties[3]);
 		}
 		

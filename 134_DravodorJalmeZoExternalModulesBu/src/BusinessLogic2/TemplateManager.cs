@@ -5,17 +5,14 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2
 
     using Dravodor.JalmeZo.ApplicationServer;
     using Dravodor.JalmeZo.ApplicationServer.AccessControl;
-    using Dravodor.JalmeZo.ApplicationServer.Actions;
-    using Dravodor.JalmeZo.ApplicationServer.Actions.Properties;
     using Dravodor.JalmeZo.ApplicationServer.Converters;
-    using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+    using String = System.String;
+    using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
     using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
     using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.VirtualContainers;
-    using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Managers;
     using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
     using Dravodor.TemplateLibrary;
 
-    using DS = global::JalmeZoApplicationServer;
     using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema.PropertyTags;
 
     /// <summary>
@@ -62,7 +59,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2
                 DS.ObjectProperty[] oNamePropertyArray = properties[i];
                 // Folders with no readable unique name are skipped, so they are never copied and
                 // cannot be matched.
-                if (oNamePropertyArray == null || oNamePropertyArray[0].Value.Discriminator == DS.TPropertyDataValueType.PROP_TYPE_ERROR)
+                if (oNamePropertyArray == null || oNamePropertyArray[0].Value.Discriminator == DS.ptError.ConstVal)
                     continue;
                 string oFolderUniqueName = oNamePropertyArray[0].Value.GetwstrVal();
 
@@ -151,7 +148,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2
                 DS.ObjectProperty[] oNamePropertyArray = postCopyFolderUniqueNameProperties[i];
                 // This check reads PropertyTag.Type, while the earlier loops read
                 // Value.Discriminator.
-                if (oNamePropertyArray == null || oNamePropertyArray[0].PropertyTag.Type == DS.TPropertyDataValueType.PROP_TYPE_ERROR)
+                if (oNamePropertyArray == null || oNamePropertyArray[0].PropertyTag.Type == DS.ptError.ConstVal)
                     continue;
 
                 // Unique name to copied-folder OID; filter sources are repointed through this map.
@@ -198,7 +195,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2
                                 // A template folder used as a filter source must have a unique
                                 // name, otherwise its copy cannot be found. The error message
                                 // shows its display name if it is a string, or else its OID.
-                                if (oNames[i][0].Value.Discriminator == DS.TPropertyDataValueType.PROP_TYPE_ERROR)
+                                if (oNames[i][0].Value.Discriminator == DS.ptError.ConstVal)
                                 {
                                     string virtualContainerSourceUniqueNameOrDisplayName = null;
                                     DS.ObjectProperty[] oDisplayNames = _Session.ObjectDataManager.GetProperties(virtualContainerSourceOIDArray[i], new DS.TPropertyTag[] { ApplicationServer.ObjectDataManagment.Schema.PropertyTags.DisplayName });
@@ -207,7 +204,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2
                                     // filter source below.
                                     if (oDisplayNames != null)
                                     {
-                                        if (oDisplayNames[0].Value.Discriminator == DS.TPropertyDataValueType.PROP_TYPE_STRING)
+                                        if (oDisplayNames[0].Value.Discriminator == DS.ptString8.ConstVal)
                                             virtualContainerSourceUniqueNameOrDisplayName = oDisplayNames[0].Value.GetstrVal();
                                         else
                                             virtualContainerSourceUniqueNameOrDisplayName = OID.ToString(virtualContainerSourceOIDArray[i]);
@@ -438,7 +435,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2
 
                 for (int i = 0; i < removedFolderProperties.Length; i++)
                 {
-                    if (removedFolderProperties[i] != null && removedFolderProperties[i][0].Value.Discriminator != DS.TPropertyDataValueType.PROP_TYPE_ERROR)
+                    if (removedFolderProperties[i] != null && removedFolderProperties[i][0].Value.Discriminator != DS.ptError.ConstVal)
                         removedFolderUniqueNames.Add(removedFolderProperties[i][0].Value.GetwstrVal());
                 }
 
@@ -497,7 +494,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2
 
                 for (int i = 0; i < postCopyFolderUniqueNameProperties.Length; i++)
                 {
-                    if (postCopyFolderUniqueNameProperties[i] != null && postCopyFolderUniqueNameProperties[i][0].Value.Discriminator != DS.TPropertyDataValueType.PROP_TYPE_ERROR)
+                    if (postCopyFolderUniqueNameProperties[i] != null && postCopyFolderUniqueNameProperties[i][0].Value.Discriminator != DS.ptError.ConstVal)
                         postCopyFolderUniqueNames[postCopyFolderUniqueNameProperties[i][0].Value.GetwstrVal()] = postCopyFolders[i];
                 }
 
@@ -549,11 +546,11 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2
             List<DS.ObjectProperty[]> displayNamePropertiesForChangedFolders = new List<DS.ObjectProperty[]>();
             for (int i = 0; i < newTemplatePublicFolders.Length; ++i)
             {
-                if (publicProperties[i][0].Value.Discriminator == DS.TPropertyDataValueType.PROP_TYPE_ERROR)
+                if (publicProperties[i][0].Value.Discriminator == DS.ptError.ConstVal)
                     continue;
                 string publicDisplayName = publicProperties[i][0].Value.GetstrVal();
 
-                if (departmentProperties[i][0].Value.Discriminator == DS.TPropertyDataValueType.PROP_TYPE_ERROR)
+                if (departmentProperties[i][0].Value.Discriminator == DS.ptError.ConstVal)
                     continue;
                 string departmentDisplayName = departmentProperties[i][0].Value.GetstrVal();
 
@@ -589,7 +586,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2
             Dictionary<string, DS.OID> uniqueNames = new Dictionary<string, DS.OID>(keys.Length);
             for (int i = 0; i < keys.Length; ++i)
             {
-                if (props[i][0].Value.Discriminator != DS.TPropertyDataValueType.PROP_TYPE_ERROR)
+                if (props[i][0].Value.Discriminator != DS.ptError.ConstVal)
                     uniqueNames[props[i][0].Value.GetwstrVal()] = keys[i];
             }
 
@@ -601,7 +598,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2
                 int ival = i + keys.Length;
                 DS.OID oid;
 
-                if (props[ival][0].Value.Discriminator != DS.TPropertyDataValueType.PROP_TYPE_ERROR
+                if (props[ival][0].Value.Discriminator != DS.ptError.ConstVal
                     && uniqueNames.TryGetValue(props[ival][0].Value.GetwstrVal(), out oid) == true)
                 {
                     map[oid] = values[i];

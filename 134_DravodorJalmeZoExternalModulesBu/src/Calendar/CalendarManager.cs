@@ -1,13 +1,11 @@
 using System;
 using System.Collections.Generic;
-using FD = DS;
 using DS.Events;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Events;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.Schema;
 using Schema = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.LinkEventBehaviour;
 using Dravodor.TemplateLibrary;
 using DDay.iCal;
 using DDay.iCal.DataTypes;
@@ -51,16 +49,16 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Calendar
         /// <returns>Дата истечения времени исполнения задачи</returns>
         public DateTime EvaluateDeadLine(DateTime startDate, TimeSpan timeSpan)
         {
-            FD.ObjectProperty[] departmentProperty = _UserSession.ObjectDataManager.GetProperties(
+            DS.ObjectProperty[] departmentProperty = _UserSession.ObjectDataManager.GetProperties(
                 _UserSession.AccessControlManager.CurrentUserOID,
-                new FD.TPropertyTag[] { Schema.Department.Attributes.Department.Tag }
+                new DS.TPropertyTag[] { Schema.Department.Attributes.Department.Tag }
             );
             if (departmentProperty == null) throw new DS.ObjectNotExist();
             if (!PropertyTag.Equals(departmentProperty[0].PropertyTag, Schema.Department.Attributes.Department.Tag))
             {
                 return _EvaluateNoCalendar(startDate, timeSpan);
             }
-            FD.OID departmentOID = departmentProperty[0].Value.GetoidVal();
+            DS.OID departmentOID = departmentProperty[0].Value.GetoidVal();
             return EvaluateDeadLine(departmentOID, startDate, timeSpan);
         }
 
@@ -70,7 +68,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Calendar
         /// <param name="startDate">Дата начала отсчета</param>
         /// <param name="timeSpan">Временной интервал</param>
         /// <returns>Дата истечения времени исполнения задачи</returns>
-        public DateTime EvaluateDeadLine(FD.OID department, DateTime startDate, TimeSpan timeSpan)
+        public DateTime EvaluateDeadLine(DS.OID department, DateTime startDate, TimeSpan timeSpan)
         {
             iCalendar calendar = _Controller.GetCalendar(department);
             if (calendar == null)

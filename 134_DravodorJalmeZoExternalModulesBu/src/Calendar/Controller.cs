@@ -4,13 +4,15 @@ using System.Reflection;
 using DS;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
+using String = System.String;
+using OID = DS.OID;
 using Dravodor.JalmeZo.ApplicationServer.Utilities.Events;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 using DDay.iCal;
 using System.IO;
 using Dravodor.JalmeZo.ApplicationServer.IO;
 using TraceContainer = Dravodor.JalmeZo.ExternalModules.BusinessLogic.TraceSources.Main;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 
 namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Calendar
 {
@@ -19,21 +21,21 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Calendar
     /// default calendar in step as calendars are linked or unlinked. Any handled add or delete
     /// drops both caches.
     /// </summary>
-    public class Controller : IObjectContainerNotifierEx
+    public class Controller : IObjectContainerNotifierEx, System.IDisposable
     {
         /// <summary>
         /// Department OID to calendar OID. A department with no calendar anywhere up its parent
         /// chain is cached as well, so the search runs once per department until the next reset.
         /// </summary>
-        Dictionary<OID, OID> _DepartmentOnTheCalendar = new Dictionary<OID, OID>(OID.EqualityComparer.Instance);
-        Dictionary<OID, iCalendar> _OIDCalendarOnTheCalendar = new Dictionary<OID, iCalendar>(OID.EqualityComparer.Instance);
+        Dictionary<OID, OID> _DepartmentOnTheCalendar = new Dictionary<OID, OID>(ApplicationServer.Converters.OID.EqualityComparer.Instance);
+        Dictionary<OID, iCalendar> _OIDCalendarOnTheCalendar = new Dictionary<OID, iCalendar>(ApplicationServer.Converters.OID.EqualityComparer.Instance);
         ISession _Session;
         /// <summary>
         /// Shared result slot for SearchCalendar's recursion. It is reset to Unspecified only when
         /// the caches are cleared, so a department that finds no calendar returns whatever the last
         /// search left here.
         /// </summary>
-        OID calendarOID = OID.Unspecified;
+        OID calendarOID = ApplicationServer.Converters.OID.Unspecified;
 
         public Controller(ISession session)
         {
@@ -45,9 +47,9 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Calendar
             // GetCalendar takes.
             lock (this)
             {
-                _DepartmentOnTheCalendar = new Dictionary<OID, OID>(OID.EqualityComparer.Instance);
-                _OIDCalendarOnTheCalendar = new Dictionary<OID, iCalendar>(OID.EqualityComparer.Instance);
-                calendarOID = OID.Unspecified;
+                _DepartmentOnTheCalendar = new Dictionary<OID, OID>(ApplicationServer.Converters.OID.EqualityComparer.Instance);
+                _OIDCalendarOnTheCalendar = new Dictionary<OID, iCalendar>(ApplicationServer.Converters.OID.EqualityComparer.Instance);
+                calendarOID = ApplicationServer.Converters.OID.Unspecified;
             }
         }
         #region IObjectContainerNotifierEx Members
@@ -221,7 +223,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Calendar
 
             // This local hides the field of the same name. TryGetValue writes the cached value
             // here, and SearchCalendar sets the field.
-            OID calendarOID = OID.Unspecified;
+            OID calendarOID = ApplicationServer.Converters.OID.Unspecified;
             //to find the department's calendar oid
             lock (this)
             {
@@ -234,7 +236,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Calendar
                 }
             }
 
-            if (OID.IsEmptyOrUnspecified(calendarOID))
+            if (ApplicationServer.Converters.OID.IsEmptyOrUnspecified(calendarOID))
                 return null;
 
             //to find the calendar object
@@ -312,7 +314,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Calendar
             {
                 calendar = iCalendar.LoadFromStream(new MemoryStream(props[0].Value.GetbinVal()));
             }
-            else if (props[0].Value.Discriminator == (uint)DBPropertyType.dbError && props[0].Value.GetlErr() == unchecked((int)0x80040305))
+            else if (props[0].Value.Discriminator == DS.ptError.ConstVal && props[0].Value.GetlErr() == unchecked((int)0x80040305))
             {
                 using (StreamEx stream = _Session.ObjectDataManager.UpdateBinaryStream(calendarOID, Schema.Calendar.Attributes.BodyOfTheCalendar.Tag, ApplicationServer.ObjectDataManagment.BinaryStreamAccessMode.Read))
                 {

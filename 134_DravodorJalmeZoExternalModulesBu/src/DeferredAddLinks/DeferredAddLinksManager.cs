@@ -122,7 +122,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.DeferredAddLinks
         {
             for (Int32 i = 0; i < events.Length; i++)
             {
-                if (events[i].Info.Discriminator == DS.Events.EventTypeEnum.ObjectCreated)
+                if (events[i].Info.Discriminator == DS.Events.EventTypeEnum.eChildCreated)
                 {
                     AdditionRecord addRecord;
                     if (_Items.TryGetValue(newObjectOIDs[i], out addRecord))

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using DS;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
+using String = System.String;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
@@ -86,7 +87,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.DocumentPublication
                     }
                 }
             }
-            accessManager.ChangeInheritance(document, InheritanceModificationFlags.None);
+            accessManager.ChangeInheritance(document, InheritanceModificationFlags.Reset);
             OID[] actorTemplateOIDs = accessManager.GetActors(document);
             if (actorTemplateOIDs != null && actorTemplateOIDs.Length > 0)
                 accessManager.RemoveActors(document, actorTemplateOIDs);
@@ -96,7 +97,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.DocumentPublication
             {
                 accessManager.SetOwner(document, newOwner);
             }
-            accessManager.ChangeInheritance(document, InheritanceModificationFlags.ReInherit);
+            accessManager.ChangeInheritance(document, InheritanceModificationFlags.Set);
         }
     }
 }

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.ExceptionUtils;
-using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces;
 using Dravodor.JalmeZo.ApplicationServer.Utilities;
 
 namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.DocumentTypeExtenderCategory
@@ -129,8 +127,8 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.DocumentTypeExtenderCat
                 // Rows that are missing or are not two 32-bit integers are skipped, so such
                 // attributes are never removed.
                 if (currentPropPairs[i] != null && currentPropPairs[i].Length == 2
-                    && currentPropPairs[i][0].Value.Discriminator == DS.TPropertyTypes.PT_I4
-                    && currentPropPairs[i][1].Value.Discriminator == DS.TPropertyTypes.PT_I4)
+                    && currentPropPairs[i][0].Value.Discriminator == DS.ptLong.ConstVal
+                    && currentPropPairs[i][1].Value.Discriminator == DS.ptLong.ConstVal)
                 {
                     var propPair = new DS.TPropertyTag(currentPropPairs[i][0].Value.GetiVal(), currentPropPairs[i][1].Value.GetiVal());
                     DS.OID oid;
@@ -152,8 +150,8 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.DocumentTypeExtenderCat
             for (int i = 0; i < addPropPairs.Length; i++)
             {
                 if (addPropPairs[i] != null && addPropPairs[i].Length == 2
-                    && addPropPairs[i][0].Value.Discriminator == DS.TPropertyTypes.PT_I4
-                    && addPropPairs[i][1].Value.Discriminator == DS.TPropertyTypes.PT_I4)
+                    && addPropPairs[i][0].Value.Discriminator == DS.ptLong.ConstVal
+                    && addPropPairs[i][1].Value.Discriminator == DS.ptLong.ConstVal)
                 {
                     var propPair = new DS.TPropertyTag(addPropPairs[i][0].Value.GetiVal(), addPropPairs[i][1].Value.GetiVal());
                     DS.OID oid;

@@ -1,6 +1,5 @@
 using System;
 using System.CodeDom.Compiler;
-using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer;
 

@@ -1,12 +1,11 @@
 using System.Threading;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.IO;
 using Dravodor.TemplateLibrary;
 using System.Globalization;
 using System.IO;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.DocumentsLibrary.ImportExport;
-using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces;
 using Dravodor.JalmeZo.ApplicationServer;
 
 namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.DocumentsLibrary

@@ -3,7 +3,6 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Employee
   using System;
   using System.Collections.Generic;
 
-  using DS = Dravodor.JalmeZo.ApplicationServer.DataStructures;
   using Converters = Dravodor.JalmeZo.ApplicationServer.Converters;
   using Schema = Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema;
   using Roles = Dravodor.JalmeZo.ApplicationServer.AccessControl.Roles;
@@ -13,7 +12,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Employee
   /// <summary>
   ///  Managere un objet pour les événements sur le bl du client.
   /// </summary>
-  class Controller : ApplicationServer.Utilities.Events.IObjectContainerNotifierEx
+  class Controller : ApplicationServer.Utilities.Events.IObjectContainerNotifierEx, System.IDisposable
   {
 
     public Controller(ApplicationServer.Utilities.SessionHolder sessionHolder)
@@ -50,7 +49,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Employee
           var documentsQuestionsObjs = new Converters.Restrictions.PropertyRestrictionHelper(
                       BLSchema.Department.Attributes.LinkedEmployee.Tag,//Теговый номер связанного с подразделением объекта "Сотрудник"(связанного с учётной записью)
                       parentOIDs[i],//OID учётной записи, актуально для подразделения.
-                      (uint)DS.PRCMP.EQ
+                      DS.relopEQ.ConstVal
           );
 
           var restrictionFolder = new Converters.Restrictions.TableRestrictionHelper(4, new Converters.Restrictions.IRestrictionHelper[] { documentsQuestionsObjs });
@@ -106,7 +105,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Employee
           var documentsQuestionsObjs = new Converters.Restrictions.PropertyRestrictionHelper(
                       BLSchema.Department.Attributes.LinkedEmployee.Tag,//Теговый номер связанного с подразделением объекта "Сотрудник"(связанного с учётной записью)
                       parentOIDs[i],//OID учётной записи, актуально для подразделения.
-                      (uint)DS.PRCMP.EQ
+                      DS.relopEQ.ConstVal
           );
 
           var restrictionFolder = new Converters.Restrictions.TableRestrictionHelper(4, new Converters.Restrictions.IRestrictionHelper[] { documentsQuestionsObjs });
@@ -144,10 +143,10 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Employee
       {
         try
         {
-          var restrictionSession = new Converters.Restrictions.PropertyRestrictionHelper(ApplicationServer.ObjectDataManagment.Schema.PropertyTags.DisplayName, actorNames[i], (uint)DS.PRCMP.EQ);
+          var restrictionSession = new Converters.Restrictions.PropertyRestrictionHelper(ApplicationServer.ObjectDataManagment.Schema.PropertyTags.DisplayName, actorNames[i], DS.relopEQ.ConstVal);
           var restrictionSessionActor = new Converters.Restrictions.TableRestrictionHelper(4, new Converters.Restrictions.IRestrictionHelper[] { restrictionSession });
 
-          var restrictionSessionDeparment = new Converters.Restrictions.PropertyRestrictionHelper(_UserTag, objectOIDs[i], (uint)DS.PRCMP.EQ);
+          var restrictionSessionDeparment = new Converters.Restrictions.PropertyRestrictionHelper(_UserTag, objectOIDs[i], DS.relopEQ.ConstVal);
           var restrictionSessionDeparmentTable = new Converters.Restrictions.TableRestrictionHelper(4, new Converters.Restrictions.IRestrictionHelper[] { restrictionSessionDeparment });
           // Groups the display name condition and the user tag condition into one table
           // restriction, so a session must meet both to be selected.

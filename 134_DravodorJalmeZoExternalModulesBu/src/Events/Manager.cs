@@ -2,7 +2,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Events
 {
   using ApplicationServer;
 
-  internal class Manager : ApplicationServer.Utilities.Events.Manager
+  internal class Manager : ApplicationServer.Utilities.Events.Manager, System.IDisposable
   {
     /// <summary>
     /// On start-up, drops any subscription still registered under the old name, so two

@@ -3,7 +3,6 @@ using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.Resources;
 using System.Reflection;
 using Dravodor.JalmeZo.ApplicationServer.Utilities;
-using Dravodor.JalmeZo.ApplicationServer.Import;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema;
 
 namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.GroupedViews

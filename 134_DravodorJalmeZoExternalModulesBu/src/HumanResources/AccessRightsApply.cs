@@ -50,7 +50,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.HumanResources
             {
                 for (int i = 0; i < PROTECTED_CATEGORIES.Length; i++)
                 {
-                    if (_Acc.GetACL(PROTECTED_CATEGORIES[i], Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema.Objects.ActorsDictionaryOID).Read == PermissionState.Allow)
+                    if (_Acc.GetACL(PROTECTED_CATEGORIES[i], Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema.Objects.ActorsDictionaryOID).Read == PermissionState.Allowed)
                     {
                         return false;
                     }
@@ -76,10 +76,10 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.HumanResources
                     {
                         // Only categories without an Allow on Read are changed. Passing only the
                         // Read field leaves the other permissions as they are.
-                        if (_Acc.GetACL(PROTECTED_CATEGORIES[i], Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema.Objects.ActorsDictionaryOID).Read != PermissionState.Allow)
+                        if (_Acc.GetACL(PROTECTED_CATEGORIES[i], Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema.Objects.ActorsDictionaryOID).Read != PermissionState.Allowed)
                         {
                             ACL acl = new ACL();
-                            acl.Read = PermissionState.Allow;
+                            acl.Read = PermissionState.Allowed;
                             ACL.Fields fields = ACL.Fields.Read;
 
                             _Acc.SetACL(PROTECTED_CATEGORIES[i], Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema.Objects.ActorsDictionaryOID, acl, fields);
@@ -103,15 +103,15 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.HumanResources
             {
                 // Read access for the department is used as the marker that this was already
                 // applied, so categories that have it are skipped on later runs.
-                if (_Acc.GetACL(id, HumanResourcesDepartment.OID).Read != PermissionState.Allow)
+                if (_Acc.GetACL(id, HumanResourcesDepartment.OID).Read != PermissionState.Allowed)
                 {
                     // Inheritance is cut before the explicit rights are set, so the category no
                     // longer follows the rights of its parent.
-                    _Acc.ChangeInheritance(id, InheritanceModificationFlags.None); // отменяем наследование
+                    _Acc.ChangeInheritance(id, InheritanceModificationFlags.Reset); // отменяем наследование
 
                     ACL.Fields set_fields = ACL.Fields.Read | ACL.Fields.Modify | ACL.Fields.Delete
-                        | ACL.Fields.CreateChild | ACL.Fields.DeleteChild | ACL.Fields.ChangeInheritance
-                        | ACL.Fields.ChangePermissions | ACL.Fields.ChangeOwner
+                        | ACL.Fields.CreateChildren | ACL.Fields.DeleteChildren
+                        | ACL.Fields.ModifyAccessRights | ACL.Fields.ChangeOwner
                         | ACL.Fields.AllowedPropertyTagsForChildCreation | ACL.Fields.AllowedPropertyTagsForChildDeletion;
                     // Both the administrators and the department receive the administrators'
                     // rights taken from the categories storage. The two arrays must line up by
@@ -121,18 +121,18 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.HumanResources
             }
 
             ACL acl = new ACL();
-            acl.Modify = PermissionState.Allow;
-            acl.Read = PermissionState.Allow;
+            acl.Modify = PermissionState.Allowed;
+            acl.Read = PermissionState.Allowed;
             // The same tag list is used for both child creation and child deletion. It covers
             // acting actors, the employee fields and attached files.
             acl.AllowedPropertyTagsForChildDeletion = acl.AllowedPropertyTagsForChildCreation = new TPropertyTag[] {
                 Dravodor.JalmeZo.ApplicationServer.AccessControl.Roles.Schema.PropertyTags.ActingActors,
 
-                Employee.Attributes.Position.Tag,
-                Employee.Attributes.Manager.Tag,
-                Employee.Attributes.Organization.Tag,
-                Employee.Attributes.Department.Tag,
-                Employee.Attributes.State.Tag,
+                Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Employee.Attributes.Position.Tag,
+                Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Employee.Attributes.Manager.Tag,
+                Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Employee.Attributes.Organization.Tag,
+                Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Employee.Attributes.Department.Tag,
+                Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Employee.Attributes.State.Tag,
 
                 Document.Attributes.AttachedFiles.Tag
             };
@@ -145,7 +145,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.HumanResources
                             );
 
             ACL acl_1 = new ACL();
-            acl_1.Read = PermissionState.Allow;
+            acl_1.Read = PermissionState.Allowed;
             ACL.Fields fields2 = ACL.Fields.Read;
 
             _Acc.SetACLs(Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema.UserWithActingActors.Attributes.DistributionDelegatedForATime.ID,

@@ -4,7 +4,6 @@ using System.Linq;
 using DS;
 using Dravodor.JalmeZo.ApplicationServer.Utilities;
 using Dravodor.JalmeZo.ApplicationServer.Utilities.Events;
-using Dravodor.JalmeZo.ApplicationServer.Diagnostics;
 using Dravodor.JalmeZo.ApplicationServer;
 
 namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.HumanResources
@@ -35,7 +34,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.HumanResources
         public static void DeploySchema(SessionHolder serverSessionHolder)
         {
             // The deployer is disposed even when Deploy throws.
-            using (Deployer deployer = new Deployer(serverSessionHolder, BusinessLogic.TraceSources.Main.Instance))
+            using (Deployer deployer = new Deployer(serverSessionHolder, Dravodor.JalmeZo.ExternalModules.BusinessLogic.TraceSources.Main.Instance))
             {
                 deployer.Deploy();
             }
@@ -69,7 +68,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.HumanResources
                 {
                     // Only row additions under the personnel department matter here. All other
                     // events are ignored.
-                    if (events[i].Info.Discriminator == DS.Events.EventTypeEnum.RowsAdded &&
+                    if (events[i].Info.Discriminator == DS.Events.EventTypeEnum.eGroupChildUserAdded &&
                         parentOIDs[i].IsEquals(HumanResourcesDepartment.OID) == true)
                     {
                         if (indexes == null)
@@ -108,12 +107,12 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.HumanResources
 
                             // The public entry point wins over the private one. Only one folder
                             // per user is linked when it is added.
-                            if (properties[0].Value.Discriminator != TUValueEnum.Empty)
+                            if (properties[0].Value.Discriminator != DS.ptError.ConstVal)
                             {
                                 folderOID = properties[0].Value.GetoidVal();
                             }
                             else
-                                if (properties[1].Value.Discriminator != TUValueEnum.Empty)
+                                if (properties[1].Value.Discriminator != DS.ptError.ConstVal)
                                 {
                                     folderOID = properties[1].Value.GetoidVal();
                                 }
@@ -134,7 +133,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.HumanResources
                                     containerTagsList = new System.Collections.Generic.List<TPropertyTag[]>();
                                 }
 
-                                containerTagsList.Add(new TPropertyTag[] { BusinessLogic.Schema.Folder.Attributes.Folders.Tag });
+                                containerTagsList.Add(new TPropertyTag[] { Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Folder.Attributes.Folders.Tag });
 
                                 if (objectAndCategoryOIDsList == null)
                                 {
@@ -161,7 +160,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.HumanResources
             {
                 // Errors are traced and never thrown on to the notifier. If the batch fails, no
                 // folder gets linked.
-                BusinessLogic.TraceSources.Main.Instance.TraceError("HumanResources.Controller.OnRowsAdded: " + ex.ToString());
+                Dravodor.JalmeZo.ExternalModules.BusinessLogic.TraceSources.Main.Instance.TraceError("HumanResources.Controller.OnRowsAdded: " + ex.ToString());
             }
         }
 
@@ -191,7 +190,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.HumanResources
                 // department.
                 for (int i = 0; i < parentOIDs.Length; i++)
                 {
-                    if (events[i].Info.Discriminator == DS.Events.EventTypeEnum.RowsDeleted &&
+                    if (events[i].Info.Discriminator == DS.Events.EventTypeEnum.eGroupChildUserRemoved &&
                         parentOIDs[i].IsEquals(HumanResourcesDepartment.OID) == true)
                     {
                         if (indexes == null)
@@ -226,7 +225,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.HumanResources
                             // public and private, so a user can add two entries.
                             for (int j = 0; j < properties.Length; j++)
                             {
-                                if (properties[j].Value.Discriminator != TUValueEnum.Empty)
+                                if (properties[j].Value.Discriminator != DS.ptError.ConstVal)
                                 {
                                     if (folderOIDs == null)
                                     {
@@ -256,12 +255,12 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.HumanResources
                 // in one call.
                 _SessionHolder.ObjectDataManager.RemoveChildren2(
                     folderOIDs.ToArray(),
-                    BusinessLogic.Schema.Folder.Attributes.Folders.Tag,
+                    Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Folder.Attributes.Folders.Tag,
                     objectAndCategoryOIDsList.ToArray());
             }
             catch (Exception ex)
             {
-                BusinessLogic.TraceSources.Main.Instance.TraceError("HumanResources.Controller.OnRowsDeleted: " + ex.ToString());
+                Dravodor.JalmeZo.ExternalModules.BusinessLogic.TraceSources.Main.Instance.TraceError("HumanResources.Controller.OnRowsDeleted: " + ex.ToString());
             }
         }
 

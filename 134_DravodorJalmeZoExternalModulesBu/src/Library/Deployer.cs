@@ -1,4 +1,5 @@
 using System;
+using DS;
 using Dravodor.JalmeZo.ApplicationServer;
 using System.Diagnostics;
 using Dravodor.JalmeZo.ApplicationServer.Utilities;
@@ -155,7 +156,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Library
             }
             catch (Exception ex)
             {
-                BusinessLogic.TraceSources.Main.Instance.TraceError("LibraryMail.Deployer._Upgrade: " + ex.Message);
+                Dravodor.JalmeZo.ExternalModules.BusinessLogic.TraceSources.Main.Instance.TraceError("LibraryMail.Deployer._Upgrade: " + ex.Message);
                 return;
             }
         }
@@ -166,7 +167,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Library
         /// </summary>
         private void _RemoveChildInDepartmentCategory(DS.OID childCategoryOID)
         {
-            _Session.ObjectDataManager.RemoveChild(BusinessLogic.Schema.Department.Category.OID,
+            _Session.ObjectDataManager.RemoveChild(Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Department.Category.OID,
                                        ApplicationServer.ObjectDataManagment.Categories.Schema.PropertyTags.ParentCategories,
                                        childCategoryOID);
 

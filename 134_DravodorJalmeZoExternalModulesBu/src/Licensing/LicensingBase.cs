@@ -35,16 +35,16 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Licensing
                     {
                         // An ACL is written only when the read state actually changes, so repeated
                         // checks make no writes.
-                        if (acl.Read == PermissionState.Deny)
+                        if (acl.Read == PermissionState.Denied)
                         {
-                            acl.Read = PermissionState.Allow;
+                            acl.Read = PermissionState.Allowed;
                             _Session.ObjectDataManager.AccessControlManager.SetACL(
                                 oid, Objects.ActorsDictionaryOID, acl, ACL.Fields.Read);
                         }
                     }
-                    else if (acl.Read != PermissionState.Deny)
+                    else if (acl.Read != PermissionState.Denied)
                     {
-                        acl.Read = PermissionState.Deny;
+                        acl.Read = PermissionState.Denied;
                         _Session.ObjectDataManager.AccessControlManager.SetACL(
                             oid, Objects.ActorsDictionaryOID, acl, ACL.Fields.Read);
                     }

@@ -12,9 +12,9 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Licensing
         IModuleLicensing
     {
         private ISession _Session;
-        private BusinessLogic.WorkStatistics.IWorkStatisticsController _WorkStatisticsController;
+        private Dravodor.JalmeZo.ExternalModules.BusinessLogic.WorkStatistics.IWorkStatisticsController _WorkStatisticsController;
 
-        public ModuleLicensing(ISession session, BusinessLogic.WorkStatistics.IWorkStatisticsController workStatisticsController)
+        public ModuleLicensing(ISession session, Dravodor.JalmeZo.ExternalModules.BusinessLogic.WorkStatistics.IWorkStatisticsController workStatisticsController)
         {
             _Session = session ?? throw new ArgumentNullException("session");
             _WorkStatisticsController = workStatisticsController ?? throw new ArgumentNullException("workStatisticsController");
@@ -39,7 +39,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Licensing
             // Logs and switches off only on a change from licensed, so the error is traced once.
             if (!licensed && _WorkStatisticsController.Licensed)
             {
-                TraceSources.Main.Instance.TraceError(BusinessLogic.WorkStatistics.Resources.LicenseNotAllowStatistics);
+                TraceSources.Main.Instance.TraceError(Dravodor.JalmeZo.ExternalModules.BusinessLogic.WorkStatistics.Resources.LicenseNotAllowStatistics);
 
                 _WorkStatisticsController.Licensed = false;
             } // if

@@ -2,7 +2,8 @@
 
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using OID = DS.OID;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.Messaging;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
@@ -577,7 +578,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Mailing
             DS.OID result = ApplicationServer.Converters.OID.Unspecified;
 
             result = _UserSession.MessagingManager.GetSpecialMessagingFolder(
-                ApplicationServer.Messaging.SpecialMessagingFolder.DraftsFolder);
+                ApplicationServer.Messaging.SpecialMessagingFolder.Drafts);
 
             // Throws instead of returning an empty OID, so no message is created without a drafts
             // folder.

@@ -5,18 +5,12 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.MovingDocumentsToSubfol
     using System.Diagnostics;
     using System.Reflection;
 
-    using DS = Dravodor.JalmeZo.ApplicationServer.DataStructures;
     using Converters = Dravodor.JalmeZo.ApplicationServer.Converters;
     using AccessControl = Dravodor.JalmeZo.ApplicationServer.AccessControl;
-    using ConfigurationManagment = Dravodor.JalmeZo.ApplicationServer.ConfigurationManagment;
     using IO = Dravodor.JalmeZo.ApplicationServer.IO;
     using ObjectDataManagment = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
     using Utilities = Dravodor.JalmeZo.ApplicationServer.Utilities;
-    using TraceSources = Dravodor.JalmeZo.ApplicationServer.TraceSources;
-    using Resources = Dravodor.JalmeZo.ApplicationServer.Resources;
 
-    using FArgument = Dravodor.TemplateLibrary.Argument;
-    using Core = Dravodor.TemplateLibrary.Core;
     using Dravodor.TemplateLibrary;
     /// <summary>
     /// Импортирует xml части модуля в базу ViDE (данные, атрибуты).
@@ -47,9 +41,9 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.MovingDocumentsToSubfol
         {
             using (IO.StreamEx xml = new IO.StreamExWrapper(Assembly.GetExecutingAssembly().GetManifestResourceStream(xmlFileName)))
             {
-                Resources.ResourceManager resourceManager = resourcesFileName == null
+                ApplicationServer.Resources.ResourceManager resourceManager = resourcesFileName == null
                     ? null
-                    : new Resources.ResourceManager(resourcesFileName, Assembly.GetExecutingAssembly());
+                    : new ApplicationServer.Resources.ResourceManager(resourcesFileName, Assembly.GetExecutingAssembly());
                 try
                 {
                     if (isCategories)

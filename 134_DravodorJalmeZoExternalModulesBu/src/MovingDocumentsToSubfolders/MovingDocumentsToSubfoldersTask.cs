@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using DS;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.DocumentPublication;
 using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
 using AccessControlPropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.Schema.PropertyTags;
@@ -11,7 +11,7 @@ using CategoryPropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagm
 using ConvertersOID = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
 using T_Folder = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Folder;
 using T_DocumentType = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.DocumentType;
-using T_Settings = Dravodor.JalmeZo.ExternalModules.BusinessLogic.MovingDocumentsToSubfolders.CategorySourceFolderSettings;
+using T_Settings = Dravodor.JalmeZo.ExternalModules.BusinessLogic.MovingDocumentsToSubfolders.MovingDocumentsToSubfolders.CategorySourceFolderSettings;
 
 namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.MovingDocumentsToSubfolders
 {
@@ -80,7 +80,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.MovingDocumentsToSubfol
             int numberOfMovedDocuments = 0;
             // The settings records are the document children of the dictionary object. With none,
             // only the finish line is logged.
-            DS.OID[] moveDocumentsToSubfoldersSettingsOIDs = _Session.ObjectDataManager.GetChildren(Objects.MoveDocumentsToSubfoldersDictionaryOID, T_Folder.Attributes.Documents.Tag);
+            DS.OID[] moveDocumentsToSubfoldersSettingsOIDs = _Session.ObjectDataManager.GetChildren(MovingDocumentsToSubfolders.Objects.MoveDocumentsToSubfoldersDictionaryOID, T_Folder.Attributes.Documents.Tag);
             if (moveDocumentsToSubfoldersSettingsOIDs == null || moveDocumentsToSubfoldersSettingsOIDs.Length == 0)
             {
                 // The finish message is logged on every exit path, so each start entry has a

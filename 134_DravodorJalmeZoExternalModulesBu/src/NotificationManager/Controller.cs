@@ -3,7 +3,6 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.NotificationManager
     using System;
     using System.Collections.Generic;
 
-    using DS = Dravodor.JalmeZo.ApplicationServer.DataStructures;
     using Converters = Dravodor.JalmeZo.ApplicationServer.Converters;
     using AccessControl = Dravodor.JalmeZo.ApplicationServer.AccessControl;
     using ObjectDataManagment = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
@@ -12,8 +11,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.NotificationManager
 
     using Foundation = Dravodor.JalmeZo.ExternalModules.BusinessLogic;
     using Tl = Dravodor.TemplateLibrary;
-    using FArgument = Dravodor.TemplateLibrary.Argument;
-    using Core = Dravodor.TemplateLibrary.Core;
+    using DS;
     /// <summary>
     /// Listens for rows added to object containers and clears the stored notification settings of
     /// employees whose template container changed, so they are rebuilt from the administrator's

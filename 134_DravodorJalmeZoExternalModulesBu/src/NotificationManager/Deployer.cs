@@ -5,19 +5,15 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.NotificationManager
     using System.Diagnostics;
     using System.Reflection;
 
-    using DS = Dravodor.JalmeZo.ApplicationServer.DataStructures;
     using Converters = Dravodor.JalmeZo.ApplicationServer.Converters;
     using AccessControl = Dravodor.JalmeZo.ApplicationServer.AccessControl;
-    using ConfigurationManagment = Dravodor.JalmeZo.ApplicationServer.ConfigurationManagment;
     using IO = Dravodor.JalmeZo.ApplicationServer.IO;
     using ObjectDataManagment = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
     using Utilities = Dravodor.JalmeZo.ApplicationServer.Utilities;
-    using TraceSources = Dravodor.JalmeZo.ApplicationServer.TraceSources;
     using Resources = Dravodor.JalmeZo.ApplicationServer.Resources;
     using VersionControl = Dravodor.JalmeZo.ApplicationServer.VersionControl;
 
-    using FArgument = Dravodor.TemplateLibrary.Argument;
-    using Core = Dravodor.TemplateLibrary.Core;
+    using DS;
     using Dravodor.TemplateLibrary;
     /// <summary>
     /// Импортирует xml части модуля в базу ViDE (данные, атрибуты).
@@ -116,7 +112,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.NotificationManager
             else
             {
                 // copy settings to users
-                DS.OID[] usersIDs = _Session.AccessControlManager.UserManagment.Users;
+                DS.OID[] usersIDs = _Session.Session.AccessControlManager.UserManagment.Users;
                 if (usersIDs != null && usersIDs.Length > 0)
                 {
                     DS.ObjectProperty[][] userProps = _Session.ObjectDataManager.GetProperties(usersIDs,

@@ -1,14 +1,11 @@
 namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.NotificationManager
 {
-    using DS = Dravodor.JalmeZo.ApplicationServer.DataStructures;
-    using Ese = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Ese;
     using Converters = Dravodor.JalmeZo.ApplicationServer.Converters;
     using Utilities = Dravodor.JalmeZo.ApplicationServer.Utilities;
     using ObjectDataManagment = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 
     using Foundation = Dravodor.JalmeZo.ExternalModules.BusinessLogic;
     using Tl = Dravodor.TemplateLibrary;
-    using TlTraceSource = Dravodor.TemplateLibrary.TraceSource;
     /// <summary>
     /// Immutable description of a found folder: display name, unique name and OID.
     /// </summary>

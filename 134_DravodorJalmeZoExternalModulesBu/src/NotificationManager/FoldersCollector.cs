@@ -3,15 +3,13 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.NotificationManager
     using System.Collections.Generic;
     using System;
 
-    using DS = Dravodor.JalmeZo.ApplicationServer.DataStructures;
-    using Ese = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Ese;
     using Converters = Dravodor.JalmeZo.ApplicationServer.Converters;
     using Utilities = Dravodor.JalmeZo.ApplicationServer.Utilities;
     using ObjectDataManagment = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
     
     using Foundation = Dravodor.JalmeZo.ExternalModules.BusinessLogic;
     using Tl = Dravodor.TemplateLibrary;
-    using TlTraceSource = Dravodor.TemplateLibrary.TraceSource;
+    using DS;
     using Dravodor.TemplateLibrary;
     /// <summary>
     /// Walks the folder tree breadth-first below the start folders and picks out the folders whose

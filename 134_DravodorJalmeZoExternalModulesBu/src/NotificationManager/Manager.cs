@@ -1,8 +1,8 @@
 namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.NotificationManager
 {
     using System;
+    using DS;
     using Dravodor.JalmeZo.ApplicationServer;
-    using DS = Dravodor.JalmeZo.ApplicationServer.DataStructures;
     using Converters = Dravodor.JalmeZo.ApplicationServer.Converters;
     using AccessControl = Dravodor.JalmeZo.ApplicationServer.AccessControl;
     using ObjectDataManagment = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;

@@ -2,14 +2,13 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.NotificationManager
 {
     using System;
     using System.Collections.Generic;
+    using DS;
     using Dravodor.JalmeZo.ApplicationServer;
-    using DS = Dravodor.JalmeZo.ApplicationServer.DataStructures;
     using Converters = Dravodor.JalmeZo.ApplicationServer.Converters;
     using AccessControl = Dravodor.JalmeZo.ApplicationServer.AccessControl;
     using ObjectDataManagment = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
     using Messaging = Dravodor.JalmeZo.ApplicationServer.Messaging;
     using Utilities = Dravodor.JalmeZo.ApplicationServer.Utilities;
-    using Ese = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Ese;
     using Allied = Dravodor.JalmeZo.ApplicationServer;
 
     using Foundation = Dravodor.JalmeZo.ExternalModules.BusinessLogic;
@@ -122,7 +121,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.NotificationManager
 
                 var notifications = new List<NotificationFolder>();
 
-                DS.OID inboundFolder = _SessionUser.MessagingManager.GetSpecialMessagingFolder(Messaging.SpecialMessagingFolder.Inbound);
+                DS.OID inboundFolder = _SessionUser.MessagingManager.GetSpecialMessagingFolder(Messaging.SpecialMessagingFolder.Inbox);
                 if (!inboundFolder.IsEmptyOrUnspecified())
                 {
                     // The inbox is listed only if the user can read it, and CanIReadObjects

@@ -5,7 +5,7 @@ using System.Reflection;
 using DS;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
 using Dravodor.JalmeZo.ApplicationServer.IO;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema;
@@ -57,7 +57,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Numeration
 				// Events and the OID arrays are parallel by index; only object creations are kept,
 				// as triples.
 				for (int i = 0; i < events.Length; i++)
-					if (events[i].Info.Discriminator == DS.Events.EventTypeEnum.ObjectCreated)
+					if (events[i].Info.Discriminator == DS.Events.EventTypeEnum.eChildCreated)
 					{
 						objects.Add (newObjectOIDs[i]);
 						categories.Add (newObjectCategoryOIDs[i]);

@@ -6,7 +6,10 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.OrganizationEntities
     using DS.Events;
     using Dravodor.JalmeZo.ApplicationServer;
     using Dravodor.JalmeZo.ApplicationServer.Converters;
-    using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+    using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
+    using String = System.String;
+    using OID = DS.OID;
+    using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
     using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
     using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
     using Dravodor.TemplateLibrary;
@@ -17,7 +20,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.OrganizationEntities
     /// Keeps one access group per department: creates and links it when a department is added,
     /// renames it with the department, and deletes it when unlinked and empty.
     /// </summary>
-    public class DepartmentController : IObjectContainerNotifierEx
+    public class DepartmentController : IObjectContainerNotifierEx, System.IDisposable
     {
         private ISession _Session;
         /// <summary>
@@ -41,7 +44,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.OrganizationEntities
                 try
                 {
 
-                    if (events[i].Info.Discriminator != DS.Events.EventTypeEnum.ObjectCreated)
+                    if (events[i].Info.Discriminator != DS.Events.EventTypeEnum.eChildCreated)
                     {
                         continue;
                     }
@@ -105,7 +108,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.OrganizationEntities
             {
                 try
                 {
-                    if (events[i].Info.Discriminator != DS.Events.EventTypeEnum.ObjectDeleted)
+                    if (events[i].Info.Discriminator != DS.Events.EventTypeEnum.eChildRemoved)
                     {
                         continue;
                     }
@@ -146,7 +149,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.OrganizationEntities
             {
                 try
                 {
-                    if (events[i].Info.Discriminator != DS.Events.EventTypeEnum.ObjectModified)
+                    if (events[i].Info.Discriminator != DS.Events.EventTypeEnum.eObjectModified)
                     {
                         continue;
                     }

@@ -11,8 +11,6 @@ using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DataValidation;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.VirtualDictionaries;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.VirtualDictionaries.Impl;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.VirtualContainers.Schema;
 
@@ -90,8 +88,8 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.OrganizationEntities
             // The actor is removed only when all three hold, in this order: it may read, the view
             // still inherits rights, and resetting inheritance to defaults succeeded. Because the
             // && short-circuits, ChangeInheritance is never called unless the first two are true.
-            if (ACLs[0].Read == PermissionState.Allow && _SSH.ObjectDataManager.AccessControlManager.GetInheritance(UserViewExtendedOID) &&
-               _SSH.ObjectDataManager.AccessControlManager.ChangeInheritance(UserViewExtendedOID,    InheritanceModificationFlags.ResetToDefaults      ))
+            if (ACLs[0].Read == PermissionState.Allowed && _SSH.ObjectDataManager.AccessControlManager.GetInheritance(UserViewExtendedOID) &&
+               _SSH.ObjectDataManager.AccessControlManager.ChangeInheritance(UserViewExtendedOID,    InheritanceModificationFlags.Reset      ))
             {
                // If removing the actor throws, deployment carries on and the inheritance reset
                // above stays in place.
@@ -137,12 +135,12 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.OrganizationEntities
             // is left alone.
             var existEmployeeStatusHelper = new ApplicationServer.Converters.Restrictions.ExistRestrictionHelper(Schema.Employee.Attributes.State.Tag);
             var employeeStatusTableHelper = new ApplicationServer.Converters.Restrictions.TableRestrictionHelper(8, existEmployeeStatusHelper);
-            var notEmployeeStatusHelper = new ApplicationServer.Converters.Restrictions.TableRestrictionHelper(TK._SOP_NOT, employeeStatusTableHelper);
+            var notEmployeeStatusHelper = new ApplicationServer.Converters.Restrictions.TableRestrictionHelper(DS.resNOT.ConstVal, employeeStatusTableHelper);
 
 
-            var employeeCategoryHelper = new ApplicationServer.Converters.Restrictions.PropertyRestrictionHelper(ApplicationServer.ObjectDataManagment.Schema.PropertyTags.ObjectCategoryOID, Schema.Employee.Category.OID, TestRelation.Equal);
+            var employeeCategoryHelper = new ApplicationServer.Converters.Restrictions.PropertyRestrictionHelper(ApplicationServer.ObjectDataManagment.Schema.PropertyTags.ObjectCategoryOID, Schema.Employee.Category.OID, DS.relopEQ.ConstVal);
             var employeeCategoryTableHelper = new ApplicationServer.Converters.Restrictions.TableRestrictionHelper(4, employeeCategoryHelper);
-            var restrictionTableHelper = new ApplicationServer.Converters.Restrictions.TableRestrictionHelper(TK._SOP_AND, employeeCategoryTableHelper, notEmployeeStatusHelper);
+            var restrictionTableHelper = new ApplicationServer.Converters.Restrictions.TableRestrictionHelper(DS.resAND.ConstVal, employeeCategoryTableHelper, notEmployeeStatusHelper);
             // The search runs over the actors dictionary's UserContainer, so only employees held
             // there are fixed.
             var transferEmployeeStatusProperty = _SSH.ObjectDataManager.GetChildren(new DS.OID[] { ApplicationServer.AccessControl.Schema.Objects.ActorsDictionaryOID },
@@ -210,8 +208,8 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.OrganizationEntities
       {
          using (var validator = _ObjectDataManager.CreateDataValidator())
          {
-            validator.CategoryValidationMode = CategoryValidationMode.Strict;
-            validator.PropertiesValidationMode = PropertiesValidationMode.ValidateNotEmpty;
+            validator.CategoryValidationMode = CategoryValidationMode.Equality;
+            validator.PropertiesValidationMode = PropertiesValidationMode.Always;
 
             IXmlObjectDeployer catDeployer = _ObjectDataManager.XmlObjectDeployer;
 
@@ -353,10 +351,10 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.OrganizationEntities
             string[] employeeStatusDisplayName = { Resource.EmployeeStateAbsent, Resource.EmployeeStateActive, Resource.EmployeeStateFired };
             //Получение OID-ов объектов статусов сотрудников
             ApplicationServer.Converters.Restrictions.TableRestrictionHelper employeeStatusRestrictionHelper =
-               new ApplicationServer.Converters.Restrictions.TableRestrictionHelper(TK._SOP_OR, employeeStatusUniqueNames.Length);
+               new ApplicationServer.Converters.Restrictions.TableRestrictionHelper(DS.resOR.ConstVal, employeeStatusUniqueNames.Length);
 
             for (int index = 0; index < employeeStatusUniqueNames.Length; index++)
-               employeeStatusRestrictionHelper.Add(new ApplicationServer.Converters.Restrictions.PropertyRestrictionHelper(ApplicationServer.ObjectDataManagment.Categories.Schema.PropertyTags.UniqueName, employeeStatusUniqueNames[index], Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.TestRelation.Equal));
+               employeeStatusRestrictionHelper.Add(new ApplicationServer.Converters.Restrictions.PropertyRestrictionHelper(ApplicationServer.ObjectDataManagment.Categories.Schema.PropertyTags.UniqueName, employeeStatusUniqueNames[index], DS.relopEQ.ConstVal));
 
             // This finds status objects that already exist in the status dictionary and whose
             // unique name is Absent, Active or Fired, whatever OID they have.
@@ -477,8 +475,8 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.OrganizationEntities
       private void _SetDictionaryOIDToAttributes(DS.OID[] attributeOIDs, DS.OID[] dictionaryOIDs)
       {
          ApplicationServer.ObjectDataManagment.Categories.AttributeDescription[] attributeDescrs = _CategoryManager.GetAttributeDescriptions(attributeOIDs, ApplicationServer.ObjectDataManagment.Categories.AttributeDescription.Fields.DictionaryOID
-                                                                                                                    | ApplicationServer.ObjectDataManagment.Categories.AttributeDescription.Fields.DestinationCategory
-                                                                                                                    | ApplicationServer.ObjectDataManagment.Categories.AttributeDescription.Fields.CategoryID);
+                                                                                                                    | ApplicationServer.ObjectDataManagment.Categories.AttributeDescription.Fields.ContainedCategoryOID
+                                                                                                                    | ApplicationServer.ObjectDataManagment.Categories.AttributeDescription.Fields.ParentCategoryOID);
 
          for (int i = 0; i < attributeOIDs.Length; i++)
          {
@@ -488,8 +486,8 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.OrganizationEntities
                // The same field mask that was used for reading is passed when writing the changed
                // description back.
                _CategoryManager.ChangeAttribute(attributeDescrs[i], ApplicationServer.ObjectDataManagment.Categories.AttributeDescription.Fields.DictionaryOID
-                                                                  | ApplicationServer.ObjectDataManagment.Categories.AttributeDescription.Fields.DestinationCategory
-                                                                  | ApplicationServer.ObjectDataManagment.Categories.AttributeDescription.Fields.CategoryID);
+                                                                  | ApplicationServer.ObjectDataManagment.Categories.AttributeDescription.Fields.ContainedCategoryOID
+                                                                  | ApplicationServer.ObjectDataManagment.Categories.AttributeDescription.Fields.ParentCategoryOID);
             }
          }
       }

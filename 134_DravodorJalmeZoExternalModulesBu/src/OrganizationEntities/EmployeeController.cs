@@ -32,9 +32,9 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.OrganizationEntities
 				{
 					// Only reference copies into an employee's Department container matter; other
 					// events in the same batch are skipped one by one.
-					if (events[e].Info.Discriminator != DS.Events.EventTypeEnum.ChildRefCopied)
+					if (events[e].Info.Discriminator != DS.Events.EventTypeEnum.eChildRefCopied)
 						continue;
-					if (!containerTags[e].IsEquals (Employee.Attributes.Department.Tag))
+					if (!containerTags[e].IsEquals (Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Employee.Attributes.Department.Tag))
 						continue;
 					DS.Events.ChildRefCopied info = events[e].Info.GetaChildRefCopied ();
 					DS.OID employeeOID = info.DestinationParentObjectId;
@@ -64,9 +64,9 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.OrganizationEntities
 			{
 				try
 				{
-					if (events[e].Info.Discriminator != DS.Events.EventTypeEnum.ChildRefDeleted)
+					if (events[e].Info.Discriminator != DS.Events.EventTypeEnum.eChildRefDeleted)
 						continue;
-					if (!containerTags[e].IsEquals (Employee.Attributes.Department.Tag))
+					if (!containerTags[e].IsEquals (Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Employee.Attributes.Department.Tag))
 						continue;
 					DS.Events.ChildRefDeleted info = events[e].Info.GetaChildRefDeleted();
 					DS.OID oid = info.ObjectId;

@@ -4,15 +4,15 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.PDFConverter
 {
     using DS;
     using Dravodor.JalmeZo.ApplicationServer;
-    using Dravodor.JalmeZo.ApplicationServer.ComplexTypes;
     using Dravodor.JalmeZo.ApplicationServer.Converters;
+    using StreamCopy = Dravodor.JalmeZo.ApplicationServer.Converters.StreamCopy;
+    using OID = DS.OID;
     using Dravodor.JalmeZo.ApplicationServer.IO;
     using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
     using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
-    using Dravodor.JalmeZo.ApplicationServer.Search;
     using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
     using Dravodor.TemplateLibrary.IO;
-    using Dravodor.TemplateLibrary.Xml;
+    using Dravodor.TemplateLibrary;
     using System.IO;
     /// <summary>
     /// Converts an attachment's binary body to PDF by writing it to a temporary folder and running

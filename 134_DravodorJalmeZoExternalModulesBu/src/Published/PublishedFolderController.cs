@@ -8,7 +8,6 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Published
     using DS.Events;
 
     using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
-    using Dravodor.JalmeZo.ApplicationServer.Legacy;
     using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
     using Dravodor.JalmeZo.ApplicationServer.Utilities;
     using Dravodor.JalmeZo.ApplicationServer.Utilities.Events;
@@ -26,7 +25,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Published
     /// <summary>
     ///     Проверка на публикации папок
     /// </summary>
-    internal class PublishedFolderController : IObjectContainerNotifierEx
+    internal class PublishedFolderController : IObjectContainerNotifierEx, System.IDisposable
     {
         #region Fields
         private SessionHolder _SessionHolder;
@@ -73,7 +72,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Published
             }
             catch (Exception ex)
             {
-                BusinessLogic.TraceSources.Main.Instance.TraceError("PublishedFolderController.OnRowsAdded: " + ex);
+                Dravodor.JalmeZo.ExternalModules.BusinessLogic.TraceSources.Main.Instance.TraceError("PublishedFolderController.OnRowsAdded: " + ex);
             }
         }
 
@@ -114,7 +113,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Published
                     // A user in a group also counts as a member of every group returned by
                     // GetAllGroup for it. The group itself is added as well, so folders published
                     // to any of these groups count for the user.
-                    allGroupsOIDs.FillDictionary(_SessionHolder.AccessControlManager.GroupManagment.GetAllGroup(groupOIDs[i]));
+                    allGroupsOIDs.FillDictionary(_SessionHolder.Session.AccessControlManager.GroupManagment.GetAllGroup(groupOIDs[i]));
                     allGroupsOIDs[groupOIDs[i]] = null;
                     // Each group gets a key with a null value here. _FillGroupsOIDsToFoldersOIDs
                     // fills these in later with the publications that list the group.
@@ -127,11 +126,11 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Published
                     _SessionHolder.CategoryManager.IsOrInheritedFrom(groupCategoryOIDs[i], AccessControl.Schema.Categories.CategoryActorsDictionaryOID))
                 {
                     Dictionary<OID, object> allGroupsOIDs = new Dictionary<OID, object>(Converters.OID.EqualityComparer.Instance);
-                    allGroupsOIDs.FillDictionary(_SessionHolder.AccessControlManager.GroupManagment.GetAllGroup(groupOIDs[i]));
+                    allGroupsOIDs.FillDictionary(_SessionHolder.Session.AccessControlManager.GroupManagment.GetAllGroup(groupOIDs[i]));
                     allGroupsOIDs[groupOIDs[i]] = null;
                     groupOIDsToFoldersOIDs.FillDictionary(allGroupsOIDs.GetKeyArray());
 
-                    OID[] userOIDs = _SessionHolder.AccessControlManager.GroupManagment.GetAllUsers(actorOIDs[i]);
+                    OID[] userOIDs = _SessionHolder.Session.AccessControlManager.GroupManagment.GetAllUsers(actorOIDs[i]);
                     foreach (OID userOID in userOIDs)
                     {
                         _FillUserOIDToGroupsOIDs(userOIDToGroupOIDs, userOID, allGroupsOIDs.GetKeyArray());
@@ -292,7 +291,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Published
                     _SessionHolder.CategoryManager.IsOrInheritedFrom(actorCategoryOIDs[i], AccessControl.Schema.Categories.CategoryActorsDictionaryOID))
                 {
                     // Группу. Добавляем к каждому пользователю
-                    userOIDs = _SessionHolder.AccessControlManager.GroupManagment.GetAllUsers(actorOIDs[i]);
+                    userOIDs = _SessionHolder.Session.AccessControlManager.GroupManagment.GetAllUsers(actorOIDs[i]);
                 }
 
                 if (userOIDs == null || userOIDs.Length == 0)
@@ -399,7 +398,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Published
             {
                 // Only an MVoid value holds the list of actor OIDs. A folder with no Access value,
                 // or an error value, has no actors and is left out of the map.
-                if (properies[i] == null || properies[i].Length == 0 || properies[i][0].Value.Discriminator != PropertyType.MVoid)
+                if (properies[i] == null || properies[i].Length == 0 || properies[i][0].Value.Discriminator != DS.ptmvOID.ConstVal)
                 {
                     continue;
                 }
@@ -422,7 +421,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Published
         private void _GetUsersAndGroupToUsersFromActors(OID[] allActorsOIDs, out Dictionary<OID, Dictionary<OID, object>> groupOIDToUsersOIDs, 
             out Dictionary<OID, object> usersOIDs)
         {
-            AccessControl.ActorIdentity[] whatAre = _SessionHolder.AccessControlManager.WhatAre(allActorsOIDs);
+            AccessControl.ActorIdentity[] whatAre = _SessionHolder.Session.AccessControlManager.WhatAre(allActorsOIDs);
             groupOIDToUsersOIDs = new Dictionary<OID, Dictionary<OID, object>>(Converters.OID.EqualityComparer.Instance);
             usersOIDs = new Dictionary<OID, object>(Converters.OID.EqualityComparer.Instance);
             for (int i = 0; i < allActorsOIDs.Length; i++)
@@ -434,7 +433,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Published
                 else if (whatAre[i] == AccessControl.ActorIdentity.Group && !groupOIDToUsersOIDs.ContainsKey(allActorsOIDs[i]))
                 {
                     Dictionary<OID, object> allUsersInGroup = new Dictionary<OID, object>(Converters.OID.EqualityComparer.Instance);
-                    allUsersInGroup.FillDictionary(_SessionHolder.AccessControlManager.GroupManagment.GetAllUsers(allActorsOIDs[i]));
+                    allUsersInGroup.FillDictionary(_SessionHolder.Session.AccessControlManager.GroupManagment.GetAllUsers(allActorsOIDs[i]));
                     groupOIDToUsersOIDs[allActorsOIDs[i]] = allUsersInGroup;
                 }
             }
@@ -559,8 +558,8 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Published
                     {
                         // Название файла под который выделяем пользователю отдельную папку
                         PropertyRestrictionHelper nameRestriction = new PropertyRestrictionHelper(CategoryPropertyTags.UniqueName, folderShortName,
-                            RelOp.EQ);
-                        TableRestrictionHelper tableRestriction = new TableRestrictionHelper(RestrictionType.Property, nameRestriction);
+                            DS.relopEQ.ConstVal);
+                        TableRestrictionHelper tableRestriction = new TableRestrictionHelper(DS.resProperty.ConstVal, nameRestriction);
 
                         List<OID> containers = new List<OID>();
                         if (!OIDExtensions.IsEmptyOrUnspecified(rootFolderOID))
@@ -683,12 +682,12 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Published
 
                 // Only OID-typed values are taken. An error or missing value at either index
                 // leaves just that container unset.
-                if (folderOIDsProps[i][0].Value.Discriminator == PropertyType.Oid)
+                if (folderOIDsProps[i][0].Value.Discriminator == DS.ptOID.ConstVal)
                 {
                     userEntryPointOIDs[i] = folderOIDsProps[i][0].Value.GetoidVal();
                 }
 
-                if (folderOIDsProps[i][1].Value.Discriminator == PropertyType.Oid)
+                if (folderOIDsProps[i][1].Value.Discriminator == DS.ptOID.ConstVal)
                 {
                     privateFolderOIDs[i] = folderOIDsProps[i][1].Value.GetoidVal();
                 }
@@ -727,7 +726,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Published
             }
             catch (Exception e)
             {
-                BusinessLogic.TraceSources.Main.Instance.TraceError("PublishedFolderController.OnRowsDeleted: " + e);
+                Dravodor.JalmeZo.ExternalModules.BusinessLogic.TraceSources.Main.Instance.TraceError("PublishedFolderController.OnRowsDeleted: " + e);
             }
         }
 
@@ -834,7 +833,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Published
             Dictionary<OID, Dictionary<OID, object>> originalUserOIDToFoldersOIDs = new Dictionary<OID, Dictionary<OID, object>>(Converters.OID.EqualityComparer.Instance);
             // The loop goes over a copy because userOIDToFoldersOIDs is written to inside the
             // loop. Changing a dictionary while enumerating it throws.
-            originalUserOIDToFoldersOIDs.FillDictionary(userOIDToFoldersOIDs);
+            originalUserOIDToFoldersOIDs.FillDictionary(userOIDToFoldersOIDs.GetKeyArray(), userOIDToFoldersOIDs.GetValueArray());
             foreach (KeyValuePair<OID, Dictionary<OID, object>> userOIDToFolderOIDs in originalUserOIDToFoldersOIDs)
             {
                 OID userOID = userOIDToFolderOIDs.Key;
@@ -953,7 +952,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Published
 
             // Every user is handled. Users with access get linked, and all others get unlinked.
             // Links left over from access that has since been removed are cleared this way.
-            OID[] usersOIDs = _SessionHolder.AccessControlManager.UserManagment.Users;
+            OID[] usersOIDs = _SessionHolder.Session.AccessControlManager.UserManagment.Users;
             var publihesUsersOIDs = new List<OID>();
             var publihesFolderOIDs = new List<OID[]>();
             var unpublishesUsersOIDs = new List<OID>();
@@ -1001,16 +1000,16 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Published
             categoryOIDsProp.PropertyTag = ObjectPropertyTags.ObjectCategoryOID;
             // The restriction compares ObjectCategoryOID with the whole multi-valued list of
             // categories. This finds objects of any publication category.
-            categoryOIDsProp.PropertyTag.Type = PropertyType.MVoid;
+            categoryOIDsProp.PropertyTag.Type = DS.ptmvOID.ConstVal;
             categoryOIDsProp.Value.SetMVoidVal(ourCategoriesOIDs.GetKeyArray());
 
             PropertyRestriction restriction = new PropertyRestriction();
             restriction.PropertyTag = ObjectPropertyTags.ObjectCategoryOID;
             restriction.PropertyValue = categoryOIDsProp;
-            restriction.relop = RelOp.EQ;
+            restriction.relop = DS.relopEQ.ConstVal;
 
             TableRestriction tableRestriction = new TableRestriction();
-            tableRestriction.RestrictionType = RestrictionType.Property;
+            tableRestriction.RestrictionType = DS.resProperty.ConstVal;
             tableRestriction.Restriction = new object[] { restriction };
 
             // A null container list searches all containers for objects that match the

@@ -205,8 +205,8 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.RecentDocuments
 
     private OID _LoadFolder(OID parentFolderID, string folderUniqName)
     {
-      PropertyRestrictionHelper r1 = new PropertyRestrictionHelper(Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema.PropertyTags.UniqueName, folderUniqName);
-      TableRestrictionHelper r2 = new TableRestrictionHelper(TableRestrictionOperator.And, r1);
+      PropertyRestrictionHelper r1 = new PropertyRestrictionHelper(Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema.PropertyTags.UniqueName, folderUniqName, DS.relopEQ.ConstVal);
+      TableRestrictionHelper r2 = new TableRestrictionHelper(DS.resAND.ConstVal, r1);
 
       OID[] folders = _Obj.GetChildren(new OID[] { parentFolderID }, new TPropertyTag[] { Folder.Attributes.Folders.Tag }, r2);
       // When several subfolders share the unique name, only the first one returned is used.

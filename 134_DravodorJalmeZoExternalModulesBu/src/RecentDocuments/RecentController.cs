@@ -134,7 +134,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.RecentDocuments
         DS.Events._Event _event = events[objectIndex];
         // The user cache is only cleared when the object itself is deleted, not when it is just
         // removed from a container.
-        if (_event.Info.Discriminator == DS.Events.EventTypeEnum.EvDeleteObject)
+        if (_event.Info.Discriminator == DS.Events.EventTypeEnum.eChildRemoved)
         {
             _UserEntryFoldersCache.RemoveFromCache(objectOIDs[objectIndex]);
         }

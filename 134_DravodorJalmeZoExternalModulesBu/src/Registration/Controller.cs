@@ -10,6 +10,7 @@ using Dravodor.JalmeZo.ApplicationServer.Utilities;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Utilities.Events;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
+using String = System.String;
 using OID = DS.OID;
 using OIDHelper = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
 using PT = Dravodor.JalmeZo.ApplicationServer.Converters.PropertyTag;
@@ -119,10 +120,10 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration
                         {
                             new PropertyRestrictionHelper(NumeratorForDocumentsTypes.Attributes.TurnedOn.Tag,
                                                          true,
-                                                         TRelOp.EQ),
+                                                         TDS.relopEQ.ConstVal),
                             new PropertyRestrictionHelper(NumeratorForDocumentsTypes.Attributes.DocumentsTypes.Tag,
                                                          categoryOID,
-                                                         TRelOp.EQ)
+                                                         TDS.relopEQ.ConstVal)
                         }).GetTableRestriction(), true, true);
 
             if (numerators.Length > 1)
@@ -1708,16 +1709,16 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration
                     TURN.Transaction_ReadOnly,
                     new IRestrictionHelper[]
                     {
-                        new PropertyRestrictionHelper(PropertyTags.ObjectCategoryOID, categoryOID, TRelOp.EQ),
+                        new PropertyRestrictionHelper(PropertyTags.ObjectCategoryOID, categoryOID, TDS.relopEQ.ConstVal),
                         new SubRestrictionHelper(
                             Document.Attributes.RegistrationRecords.Tag,
                             new TableRestrictionHelper(
                                 TURN.Transaction_ReadOnly,
                                 new IRestrictionHelper[]
                                 {
-                                    new PropertyRestrictionHelper(RegistrationRecord.Attributes.RegDepartment.Tag, departmentOID, TRelOp.EQ),
+                                    new PropertyRestrictionHelper(RegistrationRecord.Attributes.RegDepartment.Tag, departmentOID, TDS.relopEQ.ConstVal),
 
-                                    new PropertyRestrictionHelper(RegistrationRecord.Attributes.RegNumber.Tag, regNumber, TRelOp.EQ),
+                                    new PropertyRestrictionHelper(RegistrationRecord.Attributes.RegNumber.Tag, regNumber, TDS.relopEQ.ConstVal),
 
                                     new PropertyRestrictionHelper(RegistrationRecord.Attributes.RegDate.Tag, new DateTime(regDate.Year,1,1),
                                                                  TRelOp.GE),
@@ -1745,16 +1746,16 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration
                     TURN.Transaction_ReadOnly,
                     new IRestrictionHelper[]
                     {
-                        new PropertyRestrictionHelper(PropertyTags.ObjectCategoryOID, categoryOID, TRelOp.EQ),
+                        new PropertyRestrictionHelper(PropertyTags.ObjectCategoryOID, categoryOID, TDS.relopEQ.ConstVal),
                         new SubRestrictionHelper(
                             Document.Attributes.RegistrationRecords.Tag,
                             new TableRestrictionHelper(
                                 TURN.Transaction_ReadOnly,
                                 new IRestrictionHelper[]
                                 {
-                                    new PropertyRestrictionHelper(RegistrationRecord.Attributes.RegDepartment.Tag, departmentOID, TRelOp.EQ),
+                                    new PropertyRestrictionHelper(RegistrationRecord.Attributes.RegDepartment.Tag, departmentOID, TDS.relopEQ.ConstVal),
 
-                                    new PropertyRestrictionHelper(RegistrationRecord.Attributes.RegNumber.Tag, regNumber, TRelOp.EQ),
+                                    new PropertyRestrictionHelper(RegistrationRecord.Attributes.RegNumber.Tag, regNumber, TDS.relopEQ.ConstVal),
 
                                     new PropertyRestrictionHelper(RegistrationRecord.Attributes.RegDate.Tag, new DateTime(regDate.Year,1,1),
                                                                  TRelOp.GE),

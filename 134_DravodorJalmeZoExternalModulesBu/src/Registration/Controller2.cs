@@ -9,6 +9,9 @@ using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration.Helpers;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
+using ReservedNumber = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.ReservedNumber;
+using PriorityNumber = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration.Helpers.PriorityNumber;
+using OID = DS.OID;
 using Dravodor.JalmeZo.ApplicationServer.Utilities;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.DocumentProject.Schema;
@@ -59,8 +62,8 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration
 
                 // триггер на удаление резервного номера из удаленного документа
                 // обрабатываем для случаев удалени¤ объекта и удалени¤ операции ассоциации
-                if (ev.Info.Discriminator == EventTypeEnum.OBJECT_DELETED 
-                    || ev.Info.Discriminator == EventTypeEnum.CHILD_ADDED_NEW)
+                if (ev.Info.Discriminator == EventTypeEnum.eChildRemoved 
+                    || ev.Info.Discriminator == EventTypeEnum.eChildRefDeleted)
                 { 
                     // берем все события удалени¤ всех объектов в иерархию которых входит объект резервного номера
                     // (то есть события по которым может быть сотоворен резервный номер)
@@ -75,7 +78,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration
                 
                 // This branch is separate from the one above, so an event is tested against both
                 // and only the discriminator decides which applies.
-                if (ev.Info.Discriminator == EventTypeEnum.CHILD_REMOVED)
+                if (ev.Info.Discriminator == EventTypeEnum.eChildRemoved)
                 {
                     // handle Remove child to delete last number and reservations
                     // триггер на удаление регистрационной записи при удалении версии документа
@@ -245,7 +248,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration
                             
                             if (propValues != null && propValues.Length > 0)
                             {
-                                OID linkedDocument = OID.Unspecified;
+                                OID linkedDocument = ApplicationServer.Converters.OID.Unspecified;
                                 List<ObjectProperty> watchedValues = new List<ObjectProperty>();
 
                                 // Each position is checked against its tag because a missing

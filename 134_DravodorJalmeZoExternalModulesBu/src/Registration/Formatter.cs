@@ -6,6 +6,7 @@ using DS;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.Utilities;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
+using String = System.String;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 using OID = DS.OID;
 

@@ -6,10 +6,10 @@ using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 
 using System.Collections.Generic;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Objects;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
+using String = System.String;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.TraceSources;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 
 using Dravodor.TemplateLibrary;
 using OID = DS.OID;

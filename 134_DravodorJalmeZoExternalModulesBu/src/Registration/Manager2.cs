@@ -6,6 +6,7 @@ using DS;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration.Helpers;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.DocumentProject.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
+using OID = DS.OID;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration.Script;
 
 
@@ -102,7 +103,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration
                 else
                 {
                     if (_AdminSession.AccessControlManager.UserManagment.IsUserInGroup(_UserID, Objects.AdministratorsGroupOID))
-                        return OID.Unspecified;
+                        return ApplicationServer.Converters.OID.Unspecified;
 
 
                     __DepartmentID = _DepartmentCache.GetUserDepartment(_UserID);
@@ -283,6 +284,25 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration
         public bool IsRegistered(OID docOID)
         {
             return _CheckRegNumberHelper.IsRegistered(docOID);
+        }
+        /// <summary>
+        /// Registers the document under the number held by the given priority number object (one
+        /// of a numerator's Priority numbers) instead of the numerator's next value; the priority
+        /// number is used up, as when the numerator takes it itself.
+        /// </summary>
+        public RegistrationInfo RegisterDocument(OID docOID, OID priorityNumber)
+        {
+            DS.ObjectProperty[] numberData = _UserSession.ObjectDataManager.GetProperties(priorityNumber,
+                new DS.TPropertyTag[] { Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.PriorityNumber.Attributes.Number.Tag });
+            if (numberData == null || numberData.Length == 0
+                || !numberData[0].PropertyTag.IsEquals(Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.PriorityNumber.Attributes.Number.Tag))
+                throw new ArgumentException(priorityNumber.ToStringRepresentation(), nameof(priorityNumber));
+
+            RegistrationInfo registrationInfo = new RegistrationInfo();
+            registrationInfo.FormattedNumber = numberData[0].Value.GetlVal().ToString();
+            RegistrationInfo result = RegisterDocument(docOID, registrationInfo, false);
+            _UserSession.ObjectDataManager.DeleteObjects(new OID[] { priorityNumber });
+            return result;
         }
     }
 }

@@ -93,10 +93,10 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration
         {
             // Rights are only written when Modify is not already Allow for the actors dictionary,
             // so repeated calls do not rewrite the ACL.
-            if (_Manager.GetACL(numeratorID, Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema.Objects.ActorsDictionaryOID).Modify != PermissionState.Allow)
+            if (_Manager.GetACL(numeratorID, Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema.Objects.ActorsDictionaryOID).Modify != PermissionState.Allowed)
             {
                 ACL requiredACL = new ACL();
-                requiredACL.Modify = PermissionState.Allow;
+                requiredACL.Modify = PermissionState.Allowed;
 
                 // Only the Modify field is passed to SetACL, so the other permissions in the new,
                 // otherwise default ACL are meant to stay untouched.
@@ -137,9 +137,9 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration
 
         private OID _FindNumeratorInDataBase(OID departmentID, string uniqueName)
         {
-            var numeratorUniqueNameRestriction = new PropertyRestrictionHelper(Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema.PropertyTags.UniqueName, uniqueName);
+            var numeratorUniqueNameRestriction = new PropertyRestrictionHelper(Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema.PropertyTags.UniqueName, uniqueName, DS.relopEQ.ConstVal);
             // Asks for a single row of used numerators whose UniqueName equals the given name.
-            var numeratorTableRestriction = new TableRestrictionHelper(DataRowsAmount.One, new[] { numeratorUniqueNameRestriction });
+            var numeratorTableRestriction = new TableRestrictionHelper(DS.resProperty.ConstVal, new[] { numeratorUniqueNameRestriction });
             OID[] numeratorOIDs = _Obj.GetChildren(new[] { departmentID }, CONTAINER_TAGS_USED_NUMERATORS, numeratorTableRestriction);
             if (numeratorOIDs == null || numeratorOIDs.Length == 0)
                 return Dravodor.JalmeZo.ApplicationServer.Converters.OID.Unspecified;

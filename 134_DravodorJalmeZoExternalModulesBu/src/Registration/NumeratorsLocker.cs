@@ -5,6 +5,7 @@ using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.Utilities;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
+using String = System.String;
 using Dravodor.TemplateLibrary;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 using OID = DS.OID;
@@ -57,7 +58,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration
                 // The acting user is read once from the session and then cached for this locker.
                 if (Dravodor.JalmeZo.ApplicationServer.Converters.OID.Equals(_CurrentUser, Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.Objects.UnspecifiedObjectOID))
 				{
-					_CurrentUser = Session.AccessControlManager.RoleManager.ActAsUserOID;
+					_CurrentUser = Session.Session.AccessControlManager.RoleManager.ActAsUserOID;
 				}
 				return _CurrentUser;
 			}
@@ -158,7 +159,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration
                     ObjectProperty[] properties = Session.ObjectDataManager.GetProperties(numeratorOID, new TPropertyTag[] { Numerator.Attributes.Number.Tag });
 					if (properties == null)
 						throw new ObjectNotExist();
-					if (properties[0].PropertyTag.Type == (int)ObjectPropertyType.Exception)
+					if (properties[0].PropertyTag.Type == DS.ptError.ConstVal)
 					{
 						throw new Exception(String.Format(Resources.NOT_EXIST_PROP_NUMBER, Dravodor.JalmeZo.ApplicationServer.Converters.OID.ToString(numeratorOID)));
 					}
@@ -208,7 +209,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration
 			            {
 			                Session.ObjectDataManager.SetProperties(numeratorOID, new DS.ObjectProperty[]
 			                {
-			                    ObjectPropertyBuilder.Create(r.Last, Numerator.Attributes.Number.Tag)
+			                    ApplicationServer.Converters.Properties.ObjectPropertyBuilder.Create(r.Last, Numerator.Attributes.Number.Tag)
 			                });
 			            }
 			        }
@@ -270,7 +271,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration
                         ObjectProperty[] properties = Session.ObjectDataManager.GetProperties(numeratorOID, new TPropertyTag[] { Numerator.Attributes.Number.Tag });
                         if (properties  == null)
                             throw new ObjectNotExist();
-                        if (properties[0].PropertyTag.Type == (int)ObjectPropertyType.Exception)
+                        if (properties[0].PropertyTag.Type == DS.ptError.ConstVal)
                         {
                             throw new Exception(String.Format(Resources.NOT_EXIST_PROP_NUMBER, Dravodor.JalmeZo.ApplicationServer.Converters.OID.ToString(numeratorOID)));
                         }

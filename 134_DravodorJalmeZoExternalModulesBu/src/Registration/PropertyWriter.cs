@@ -7,8 +7,8 @@ using Dravodor.TemplateLibrary;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
-using Dravodor.JalmeZo.ApplicationServer.Transformation;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
+using String = System.String;
 using Dravodor.JalmeZo.ApplicationServer.Utilities;
 
 namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration

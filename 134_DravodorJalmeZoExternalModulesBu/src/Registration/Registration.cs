@@ -2,9 +2,9 @@ using System;
 using System.Collections.Generic;
 using DS;
 using Dravodor.JalmeZo.ApplicationServer;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.Scripting;
-using Dravodor.JalmeZo.ApplicationServer.Scripting.ServerSide.Schema.ObjectWithScript;
+using static Dravodor.JalmeZo.ApplicationServer.Scripting.ServerSide.Schema.ObjectWithScript;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration.Helpers;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration.Script;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration.Schema;
@@ -226,9 +226,9 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration
                         if (needToFormatOriginalNumber)
                         {
                             // нумерую
-                            ObjectProperty lockObject = _AdminSession.ObjectDataManager.GetProperties(lockID, new DS.TPropertyTag[] { ObjectWithScript.Attributes.Script.Tag })[0];
+                            ObjectProperty lockObject = _AdminSession.ObjectDataManager.GetProperties(lockID, new DS.TPropertyTag[] { ApplicationServer.Scripting.ServerSide.Schema.ObjectWithScript.Attributes.Script.Tag })[0];
                             OID scriptOID = Converters.OID.Unspecified;
-                            if (Converters.PropertyTag.Equals(lockObject.PropertyTag, ObjectWithScript.Attributes.Script.Tag))
+                            if (Converters.PropertyTag.Equals(lockObject.PropertyTag, ApplicationServer.Scripting.ServerSide.Schema.ObjectWithScript.Attributes.Script.Tag))
                             {
                                 scriptOID = lockObject.Value.GetoidVal();
                             }
@@ -276,12 +276,12 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration
                             new object[] { documentID.ToStringRepresentation() });
 
                         // регистрирую
-                        using (var sessionWrapper = new SessionUserSwitcher(_AdminSession, _UserID, true))
+                        using (var sessionWrapper = new SessionUserSwitcher(new ApplicationServer.Utilities.SessionHolder(_AdminSession), _UserID, true))
                         {
                             // The record is written through the admin session switched to act as
                             // the registering user, so it is created with admin rights but
                             // attributed to that user.
-                            resultInfo.OID = _Registration(sessionWrapper.Session, documentID, resultInfo);
+                            resultInfo.OID = _Registration(sessionWrapper.Session.Session, documentID, resultInfo);
                         }
 
                         // BeginTransactionIfNotExist returns null when a caller's transaction is

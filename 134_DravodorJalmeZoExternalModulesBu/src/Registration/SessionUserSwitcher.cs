@@ -2,7 +2,6 @@ using System;
 
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.Utilities;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.AccessControl.Schema;
 
 namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration
 {
@@ -24,7 +23,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration
             this._Session = new SessionHolder(session.Session.Clone());
             if(ignoreLocks)
                 _Session.ObjectDataManager.BeginIgnoreObjectLocks();
-            _Session.AccessControlManager.RoleManager.BeginActAs(userOID);
+            _Session.Session.AccessControlManager.RoleManager.BeginActAs(userOID);
         }
 
         public void Dispose()

@@ -33,7 +33,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes
             Dictionary<OID, PointNode> pointOIDToPointNode = new Dictionary<OID, PointNode>(ApplicationServer.Converters.OID.EqualityComparer.Instance);
             List<PointNode> firstSteps = new List<PointNode>();
 
-            using (RouteContext context = _RouteContextsHolder.GetContext(_Session, routeOID, RouteQueryContext.ReadOnly))
+            using (RouteContext context = _RouteContextsHolder.GetContext(_Session, routeOID, RouteQueryContext.None))
             {
                 RoutePoint[] routePoints = context.Route.Points;
 

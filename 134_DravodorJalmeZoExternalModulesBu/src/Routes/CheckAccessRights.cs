@@ -47,7 +47,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes
                 OID objectCategoryOID = _CategoriesManager.GetObjectCategory(users[i]);
 
                 // Only users whose category is or inherits from the employee category are checked.
-                if (_CategoriesManager.IsOrInheritedFrom(objectCategoryOID, BusinessLogic.Schema.Employee.Category.OID))
+                if (_CategoriesManager.IsOrInheritedFrom(objectCategoryOID, Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Employee.Category.OID))
                 {
                     // Rights are asked for one document per user, so the result holds exactly one
                     // flag.

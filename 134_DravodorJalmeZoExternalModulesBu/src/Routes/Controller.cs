@@ -5,7 +5,6 @@ using DS;
 using DS.Events;
 
 using Dravodor.JalmeZo.ApplicationServer;
-using Dravodor.JalmeZo.ApplicationServer.Exceptions;
 using Dravodor.JalmeZo.ApplicationServer.Utilities;
 using Dravodor.JalmeZo.ApplicationServer.Utilities.Events;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
@@ -14,6 +13,7 @@ using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 
 using Dravodor.TemplateLibrary;
+using Objects = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.Objects;
 
 namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes
 {
@@ -169,7 +169,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes
                 {
                     // Only real modifications count; a signature change alone does not finish a
                     // point.
-                    if (events[i].Info.Discriminator == EventTypeEnum.ObjectModified && events[i].Info.GetaObjectModified().ModificationInfo != ObjectModificationInfo.SignatureChanged)
+                    if (events[i].Info.Discriminator == EventTypeEnum.eObjectModified)
                     {
                         if (pointsCategories[i])
                         {

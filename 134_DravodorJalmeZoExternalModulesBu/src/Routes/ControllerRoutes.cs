@@ -2,12 +2,10 @@
 
 using System.Collections.Generic;
 using System.Linq;
-using Dravodor.JalmeZo.ApplicationServer.Interfaces;
-using DS = Dravodor.JalmeZo.ApplicationServer;
-using I = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Interfaces;
 using Ss = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
 using BL = Dravodor.JalmeZo.ExternalModules.BusinessLogic;
 using Utils = Dravodor.JalmeZo.ApplicationServer.Utilities;
+using DS;
 
 #endregion Using directives
 
@@ -24,7 +22,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes
     private Controller _MainRouteController;
     private object _LockRoot = new object();
     //-----------------------------------------------------------------------------------------------
-    public ControllerRoutes(DS.ISession session, Controller mainRouteController)
+    public ControllerRoutes(ApplicationServer.ISession session, Controller mainRouteController)
       : base(session, "ControllerRoutes", BL.TraceSources.Routes.Instance)
     {
       _MainRouteController = mainRouteController;
@@ -85,7 +83,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes
             DS.OID routePointID = holder.ObjectID;
             // Works in a clone so that acting as the event's author never changes the identity of
             // the shared listener session.
-            using (DS.ISession cloned = _Session.Clone())
+            using (ApplicationServer.ISession cloned = _Session.Clone())
             {
               // The next step starts with the rights of the user who finished the step, as given
               // by the event's AgentId.

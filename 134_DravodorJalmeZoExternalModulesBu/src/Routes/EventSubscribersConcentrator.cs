@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Threading;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.TemplateLibrary;
-using DS = Digital.Services;
 
 namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes
 {
@@ -114,54 +113,54 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes
       #region IRouteManagerEvents Members
       public void OnAfterRouteCreated( IRouteContext evContext )
       {
-         _CallSubscribers( RouteManagerEventType.AfterRouteCreated, ( subscriber ) => subscriber.OnAfterRouteCreated( evContext ) );
+         _CallSubscribers( RouteManagerEventType.OnAfterRouteCreated, ( subscriber ) => subscriber.OnAfterRouteCreated( evContext ) );
       }
 
       public void OnAfterRouteStarted( IRouteContext evContext )
       {
-         _CallSubscribers( RouteManagerEventType.AfterRouteStarted, ( subscriber ) => subscriber.OnAfterRouteStarted( evContext ) );
+         _CallSubscribers( RouteManagerEventType.OnAfterRouteStarted, ( subscriber ) => subscriber.OnAfterRouteStarted( evContext ) );
       }
 
       public void OnAfterRouteFinished( IRouteContext evContext )
       {
-         _CallSubscribers( RouteManagerEventType.AfterRouteFinished, ( subscriber ) => subscriber.OnAfterRouteFinished( evContext ) );
+         _CallSubscribers( RouteManagerEventType.OnAfterRouteFinished, ( subscriber ) => subscriber.OnAfterRouteFinished( evContext ) );
       }
 
       public void OnAfterPointsAdded( IRouteContext evContext, params DS.OID[] pointsOIDs )
       {
-         _CallSubscribers( RouteManagerEventType.AfterPointsAdded, ( subscriber ) => subscriber.OnAfterPointsAdded( evContext, pointsOIDs ) );
+         _CallSubscribers( RouteManagerEventType.OnAfterPointsAdded, ( subscriber ) => subscriber.OnAfterPointsAdded( evContext, pointsOIDs ) );
       }
 
       public void OnBeforePointsDeleted( IRouteContext evContext, params DS.OID[] pointsOIDs )
       {
-         _CallSubscribers( RouteManagerEventType.BeforePointsDeleted, ( subscriber ) => subscriber.OnBeforePointsDeleted( evContext, pointsOIDs ) );
+         _CallSubscribers( RouteManagerEventType.OnBeforePointsDeleted, ( subscriber ) => subscriber.OnBeforePointsDeleted( evContext, pointsOIDs ) );
       }
 
       public void OnBeforePointsStarted( IRouteContext evContext, params DS.OID[] pointsOIDs )
       {
-         _CallSubscribers( RouteManagerEventType.BeforePointsStarted, ( subscriber ) => subscriber.OnBeforePointsStarted( evContext, pointsOIDs ) );
+         _CallSubscribers( RouteManagerEventType.OnBeforePointsStarted, ( subscriber ) => subscriber.OnBeforePointsStarted( evContext, pointsOIDs ) );
       }
 
       public void OnBeforePointsFinished( IRouteContext evContext, params DS.OID[] pointsOIDs )
       {
-         _CallSubscribers( RouteManagerEventType.BeforePointsFinished, ( subscriber ) => subscriber.OnBeforePointsFinished( evContext, pointsOIDs ) );
+         _CallSubscribers( RouteManagerEventType.OnBeforePointsFinished, ( subscriber ) => subscriber.OnBeforePointsFinished( evContext, pointsOIDs ) );
       }
 
       public void OnAfterPointsStarted( IRouteContext evContext, params DS.OID[] pointsOIDs )
       {
-         _CallSubscribers( RouteManagerEventType.AfterPointsStarted, ( subscriber ) => subscriber.OnAfterPointsStarted( evContext, pointsOIDs ) );
+         _CallSubscribers( RouteManagerEventType.OnAfterPointsStarted, ( subscriber ) => subscriber.OnAfterPointsStarted( evContext, pointsOIDs ) );
       }
 
       public void OnAfterPointsFinished( IRouteContext evContext, params DS.OID[] pointsOIDs )
       {
-         _CallSubscribers( RouteManagerEventType.AfterPointsFinished, ( subscriber ) => subscriber.OnAfterPointsFinished( evContext, pointsOIDs ) );
+         _CallSubscribers( RouteManagerEventType.OnAfterPointsFinished, ( subscriber ) => subscriber.OnAfterPointsFinished( evContext, pointsOIDs ) );
       }
       #endregion
 
       #region IRouteManagerEvents Member
       public void OnBeforeTemplateCreate( TemplateCreateEventArgs templateCreateArgs )
       {
-         _CallSubscribers( RouteManagerEventType.BeforeTemplateCreate,
+         _CallSubscribers( RouteManagerEventType.OnBeforeTemplateCreate,
             ( subscriber ) =>
             {
                // Listeners registered only through the base interface are skipped silently for
@@ -175,7 +174,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes
 
       public void OnAfterTemplateCreate( TemplateCreateEventArgs templateCreateArgs )
       {
-         _CallSubscribers( RouteManagerEventType.AfterTemplateCreate,
+         _CallSubscribers( RouteManagerEventType.OnAfterTemplateCreate,
             ( subscriber ) =>
             {
                var receiver = subscriber as IRouteManagerEventsNotificatable2;

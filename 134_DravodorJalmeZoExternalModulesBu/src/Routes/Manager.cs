@@ -1,20 +1,18 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using DS;
 using Dravodor.TemplateLibrary;
-using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ExternalModules.Implementation;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Loader;
-using Dravodor.JalmeZo.ApplicationServer.Interfaces.Converters;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Remove;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Arranger;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Storage;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 
 namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes
 {
@@ -414,7 +412,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes
 				// The context is disposed after reading, so the returned Route must not depend on
 				// the context staying open.
 				using( RouteContext _context = _RouteContextsHolder.GetContext( _UserSession, routeOIDs[_i],
-					RouteQueryContext.LoadingRouteStructure ) )
+					RouteQueryContext.None ) )
 				{
 					_routes[_i] = _context.Route;
 				}
@@ -507,7 +505,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes
 
 			for (int _i = 0; _i < _properties.Length; _i++)
 			{
-				_result[_i] = (_properties[_i][0].PropertyTag.Type == DS.ObjectProperty.PropertyType.tVoid) ?
+				_result[_i] = (_properties[_i][0].PropertyTag.Type == DS.ptError.ConstVal) ?
 					JalmeZo.ApplicationServer.ObjectDataManagment.Schema.Objects.UnspecifiedObjectOID :
 					_properties[_i][0].Value.GetoidVal();
 			}
@@ -523,7 +521,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes
 		)
 		{
 			RouteLoader _loader = new RouteLoader(new DS.OID[] { routeOID },
-				RouteFields.NoFields, RoutePointFields.Children | RoutePointFields.Executors, routeFilter, _UserSession,
+				RouteFields.None, RoutePointFields.NextPoints | RoutePointFields.Executor, routeFilter, _UserSession,
 				true, null, null );
 
 			var _routes = _loader.PlainRoutes;
@@ -712,9 +710,9 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes
             var _currentUserOID = _UserSession.AccessControlManager.RoleManager.ActAsUserOID;
 
             var _folderUserOIDPropertyRestriction = new PropertyRestrictionHelper(
-                Schema.RoutesTemplatesUsers.Attributes.User.Tag, _currentUserOID, DS.TRestrictionRelop.relopEQ );
+                Schema.RoutesTemplatesUsers.Attributes.User.Tag, _currentUserOID, DS.relopEQ.ConstVal );
 
-            var _rootRBTableRestriction = new TableRestrictionHelper( DS.TableRestriction.TableType.ttRB,
+            var _rootRBTableRestriction = new TableRestrictionHelper( DS.resProperty.ConstVal,
                 new IRestrictionHelper[] { _folderUserOIDPropertyRestriction, } );
 
             var _rootFolders = _AdminSession.ObjectDataManager.GetChildren( new[]
@@ -752,7 +750,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes
                         {
                             Schema.RoutesStorage.Attributes.Routes.Tag,
                             Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Views.Schema.
-                                ObjectWithStoredViews.Attributes.UserViews.Tag,
+                                ObjectWithAttributiveViews.Attributes.UserViews.Tag,
                         }
                 };
 

@@ -5,7 +5,6 @@ using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
 using Dravodor.TemplateLibrary;
-using DS = Digital.Services;
 using Dravodor.JalmeZo.ApplicationServer.Utilities.TemplateLibrary;
 using System.Collections.Generic;
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using DS = Digital.Services;
 
 namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes
 {

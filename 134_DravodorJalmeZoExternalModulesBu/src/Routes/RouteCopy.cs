@@ -2,9 +2,11 @@ using System;
 using System.Collections.Generic;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
+using String = System.String;
+using OID = DS.OID;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
 using DS;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.TemplateLibrary;
 
 namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes
@@ -49,11 +51,11 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes
 			_FillReplaceDictionary(allSourceOIDs, allDestOIDs, objectToReplace);
 
 			var routePointsOIDsProperty =
-			_Obj.GetProperties(existingRouteOID, new TPropertyTag[] { Route.Attributes.RoutePoints.Tag });
+			_Obj.GetProperties(existingRouteOID, new TPropertyTag[] { Schema.Route.Attributes.RoutePoints.Tag });
 
 			// A route whose point property is absent or of another type cannot be copied.
-			if (routePointsOIDsProperty == null || routePointsOIDsProperty[0].PropertyTag.Type != Route.Attributes.RoutePoints.Tag.Type)
-				throw new InvalidRouteException(String.Format(Resources.NoPoints, OID.ToString(existingRouteOID)));
+			if (routePointsOIDsProperty == null || routePointsOIDsProperty[0].PropertyTag.Type != Schema.Route.Attributes.RoutePoints.Tag.Type)
+				throw new InvalidRouteException(String.Format(Resources.NoPoints, ApplicationServer.Converters.OID.ToString(existingRouteOID)));
 
 			var routePointsOIDs = routePointsOIDsProperty[0].Value.GetMVoidVal();
 
@@ -72,7 +74,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes
 			{
 				sourceOIDs.Add(routePointsOIDs[startIndex]);
 				destOIDs.Add(copyResult[0][0]);
-				containerTags.Add(Route.Attributes.RoutePoints.Tag);
+				containerTags.Add(Schema.Route.Attributes.RoutePoints.Tag);
 
 				if (batchSize == 10 || startIndex == routePointsOIDs.Length - 1)
 				{
@@ -102,7 +104,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes
 			// The route's point list is re-read after copying. Any references in it that are in
 			// the mapping are queued for replacement on the new route.
 			var routePointsOIDsProperty2 =
-				_Obj.GetProperties(existingRouteOID, new TPropertyTag[] { Route.Attributes.RoutePoints.Tag });
+				_Obj.GetProperties(existingRouteOID, new TPropertyTag[] { Schema.Route.Attributes.RoutePoints.Tag });
 
 			List<OID> parentObjectsOIDs = new List<OID>();
 			List<TPropertyTag[]> tagsToFix = new List<TPropertyTag[]>();
@@ -116,7 +118,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes
 			// on that alignment to pick the parent for each property.
 			for (int i = 0; i < allRoutePoints.Count; i++)
 			{
-				OID destOID = OID.Unspecified;
+				OID destOID = ApplicationServer.Converters.OID.Unspecified;
 
 				// If routePointOID comprised as a key in objectsToReplace,
 				// update it with the corresponding value.
@@ -126,8 +128,8 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes
 
 			var propertyResult =
 			_Obj.GetProperties(routePointsOIDs, new TPropertyTag[]
-			{   RoutePoint.Attributes.NextRoutePoints.Tag,
-				RoutePoint.Attributes.Route.Tag});
+			{   Schema.RoutePoint.Attributes.NextRoutePoints.Tag,
+				Schema.RoutePoint.Attributes.Route.Tag});
 
 			// For each original point, its next-point links and its route link are queued for
 			// fixing on the matching copied point.
@@ -205,7 +207,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes
 				OID parentOID, List<OID> parentObjectsOIDs, List<TPropertyTag[]> tagsToFix,
 				List<OID[][]> objsToRemove, List<OID[][]> objsToAdd)
 		{
-			if (PropertyTag.TypeRemoveFlags(oidProp.PropertyTag.Type) != DataStructPropertyType.dspOID)
+			if (PropertyTag.TypeRemoveFlags(oidProp.PropertyTag.Type) != DS.ptOID.ConstVal)
 			{
 				return;
 			}
@@ -216,14 +218,14 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes
 
 			// A single-valued OID is wrapped into an array so that single and multi-valued
 			// properties take the same path.
-			if (oidProp.PropertyTag.Type == DataStructPropertyType.dspOID)
+			if (oidProp.PropertyTag.Type == DS.ptOID.ConstVal)
 				oids = new OID[] { oidProp.Value.GetoidVal() };
 			else
 				oids = oidProp.Value.GetMVoidVal();
 
 			for (int i = 0; i < oids.Length; i++)
 			{
-				OID destOID = OID.Unspecified;
+				OID destOID = ApplicationServer.Converters.OID.Unspecified;
 				if (objectToReplace.TryGetValue(oids[i], out destOID))
 				{
 					sourceOIDs.Add(oids[i]);

@@ -4,12 +4,13 @@ using Dravodor.TemplateLibrary;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using DS;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.ContainmentRules;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
+using ObjectWithDigitalSignatures = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DigitalSignature.Schema.ObjectWithDigitalSignatures;
+using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Utilities.TemplateLibrary;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DigitalSignature.Schema;
 using TOID = DS.OID;
 using OID = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
@@ -51,12 +52,12 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes
 			#region Copy Route
 
 			List<TPropertyTag> exclusionTags = new List<TPropertyTag>();
-			exclusionTags.Add(Route.Attributes.Author.Tag);
-			exclusionTags.Add(Route.Attributes.FinishDate.Tag);
-			exclusionTags.Add(Route.Attributes.LinkedDocument.Tag);
-			exclusionTags.Add(Route.Attributes.StartDate.Tag);
-			exclusionTags.Add(Route.Attributes.RoutePoints.Tag);
-			exclusionTags.Add(Route.Attributes.Cancelled.Tag);
+			exclusionTags.Add(Schema.Route.Attributes.Author.Tag);
+			exclusionTags.Add(Schema.Route.Attributes.FinishDate.Tag);
+			exclusionTags.Add(Schema.Route.Attributes.LinkedDocument.Tag);
+			exclusionTags.Add(Schema.Route.Attributes.StartDate.Tag);
+			exclusionTags.Add(Schema.Route.Attributes.RoutePoints.Tag);
+			exclusionTags.Add(Schema.Route.Attributes.Cancelled.Tag);
 
 			TOID[][] allSourceOIDs = null;
 			TOID[][] allDestOIDs = null;
@@ -70,7 +71,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes
 			Dictionary<TOID, TOID> objectToReplace = new Dictionary<TOID, TOID>(OID.EqualityComparer.Instance);
 			_FillReplaceDictionary(allSourceOIDs, allDestOIDs, objectToReplace);
 
-			TOID[] pointsIDsToCopy = _Obj.GetChildren(existingRouteOID, Route.Attributes.RoutePoints.Tag);
+			TOID[] pointsIDsToCopy = _Obj.GetChildren(existingRouteOID, Schema.Route.Attributes.RoutePoints.Tag);
 			// A route with no points is rejected before anything else is copied, though the route
 			// object itself has already been created.
 			if (pointsIDsToCopy == null || pointsIDsToCopy.Length == 0) throw new InvalidRouteException(string.Format(Resources.NoPoints, OID.ToString(existingRouteOID)));
@@ -111,7 +112,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes
 
 				pointsIDs.Add(pointID);
 				routesIDs.Add(routeID);
-				containerTags.Add(Route.Attributes.RoutePoints.Tag);
+				containerTags.Add(Schema.Route.Attributes.RoutePoints.Tag);
 
 				i++;
 				// The last partial batch is sent once i reaches the end, so no point is left

@@ -7,7 +7,7 @@ using Dravodor.JalmeZo.ApplicationServer.Utilities.TemplateLibrary;
 using DS;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using TOID = DS.OID;
 using OID = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
 
@@ -35,7 +35,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes
 		{			
 			PropertyTags.ObjectCategoryOID,
 			PropertyTags.DisplayName,
-			Route.Attributes.RoutePoints.Tag,			
+			Schema.Route.Attributes.RoutePoints.Tag,			
 		};
 
 		public static TPropertyTag _EDMS_FIELD_DOC_TYPE = PropertyTag.FromUInt32(0x50AC0F00); //"EDMS_FIELD_DOC_TYPE"
@@ -103,7 +103,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes
 				for (int i = 0; i < pointIDsToCopy.Length; i++)
 				{
 					ObjectProperty[] properties = pointProperties[i];
-					TOID newPointOid = _Obj.CreateObject(newRouteOid, Route.Attributes.RoutePoints.Tag, properties);
+					TOID newPointOid = _Obj.CreateObject(newRouteOid, Schema.Route.Attributes.RoutePoints.Tag, properties);
 					replacedOid[pointIDsToCopy[i]] = newPointOid;
 				}
 
@@ -205,7 +205,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes
 			if (!PropertyTags.ObjectCategoryOID.IsEquals(result[0].PropertyTag)) throw new KeyNotFoundException("tag: " + PropertyTags.ObjectCategoryOID.ToStringRepresentation());
 			if (!PropertyTags.DisplayName.IsEquals(result[1].PropertyTag)) throw new KeyNotFoundException("tag: " + PropertyTags.DisplayName.ToStringRepresentation());
 			// A route without a point list fails here, before _GetPointsProperties.
-			if (!Route.Attributes.RoutePoints.Tag.IsEquals(result[2].PropertyTag)) throw new KeyNotFoundException(string.Format(Resources.NoPoints, id.ToStringRepresentation()));
+			if (!Schema.Route.Attributes.RoutePoints.Tag.IsEquals(result[2].PropertyTag)) throw new KeyNotFoundException(string.Format(Resources.NoPoints, id.ToStringRepresentation()));
 			
 			pointIDs = result[2].Value.GetMVoidVal();
 			return new ObjectProperty[]

@@ -3,7 +3,8 @@ using DS;
 
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using OID = DS.OID;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using href = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
 using odmSchema = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 
@@ -71,15 +72,15 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes
 				var route = routes[i];
 
 				// OIDs
-				destOIDs[i] = (route.Fields & RouteFlags.OID) == RouteFlags.OID ? route.OID : OID.NewOID(0);
+				destOIDs[i] = (route.Fields & RouteFields.OID) == RouteFields.OID ? route.OID : ApplicationServer.Converters.OID.NewOID(0);
 
 				var res = new ObjectProperty[]
 					{
 						// Категория переносимого объекта
-						ObjectPropertyBuilder.Create((route.Fields & RouteFlags.Category) == RouteFlags.Category?
+						ObjectPropertyBuilder.Create((route.Fields & RouteFields.CategoryOID) == RouteFields.CategoryOID?
 							route.CategoryOID : href.Route.Category.OID,odmSchema.PropertyTags.ObjectCategoryOID),
 						// Автор
-						ObjectPropertyBuilder.Create(((route.Fields & RouteFlags.Author) == RouteFlags.Author)?
+						ObjectPropertyBuilder.Create(((route.Fields & RouteFields.Author) == RouteFields.Author)?
 							route.Author : _UserSession.AccessControlManager.RoleManager.ActAsUserOID, href.Route.Attributes.Author.Tag),
 						// Отображаемое имя
 						ObjectPropertyBuilder.Create(route.DisplayName, odmSchema.PropertyTags.DisplayName),
@@ -96,31 +97,32 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes
 					{
 						// The chosen OID is written back into the point, so the caller sees the
 						// OID that was actually created.
-						var routePointOID = (route.Points[j].Fields & RoutePointFlags.OID) == RoutePointFlags.OID ?
-							route.Points[j].OID : OID.NewOID(0);
+						var routePointOID = (route.Points[j].Fields & RoutePointFields.OID) == RoutePointFields.OID ?
+							route.Points[j].OID : ApplicationServer.Converters.OID.NewOID(0);
 						route.Points[j].OID = routePointOID;
 						allRoutesVec.Add(routePointOID);
 						routesVecParents.Add(destOIDs[i]);
 						routesVecTags.Add(href.Route.Attributes.RoutePoints.Tag);
 
-						Dravodor.JalmeZo.ApplicationServer.Utilities.ObjectPropertyList prop = new ObjectPropertyList(new ObjectProperty[] {
+						Dravodor.JalmeZo.ApplicationServer.Utilities.ObjectPropertyList prop = new ObjectPropertyList();
+						prop.Add(new ObjectProperty[] {
 								// Ссылка на документ 
 								ObjectPropertyBuilder.Create(documentsOIDs[i],href.RoutePoint.Attributes.LinkedDocument.Tag),
 								// Категория переносимого объекта
-								ObjectPropertyBuilder.Create((route.Points[j].Fields & RoutePointFlags.Category) == RoutePointFlags.Category?
+								ObjectPropertyBuilder.Create((route.Points[j].Fields & RoutePointFields.CategoryOID) == RoutePointFields.CategoryOID?
 								route.Points[j].CategoryOID:href.RoutePoint.Category.OID,odmSchema.PropertyTags.ObjectCategoryOID),
 								// Исполнитель
 								ObjectPropertyBuilder.Create(route.Points[j].ExecutorOID,href.RoutePoint.Attributes.Executor.Tag),
 								// Имя
 								ObjectPropertyBuilder.Create(route.Points[j].DisplayName,odmSchema.PropertyTags.DisplayName),
 								// Автор
-								ObjectPropertyBuilder.Create(((route.Points[j].Fields & RoutePointFlags.Author) == RoutePointFlags.Author)?
+								ObjectPropertyBuilder.Create(((route.Points[j].Fields & RoutePointFields.Author) == RoutePointFields.Author)?
 								route.Points[j].AuthorOID : _UserSession.AccessControlManager.RoleManager.ActAsUserOID, href.RoutePoint.Attributes.Author.Tag),
 								// Ссылка на объект route 
 								ObjectPropertyBuilder.Create(destOIDs[i],href.RoutePoint.Attributes.Route.Tag)
 								});
 
-						if ((route.Points[j].Fields & RoutePointFlags.EstimatedFinishDate) == RoutePointFlags.EstimatedFinishDate)
+						if ((route.Points[j].Fields & RoutePointFields.EstimatedFinishDate) == RoutePointFields.EstimatedFinishDate)
 						{
 							
 							prop.AddRange(new ObjectProperty[] {
@@ -170,7 +172,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes
 				// Вызываем события после создания route
 				for (int i = 0; i < destOIDs.Length; i++)
 				{
-					using (var routeContext = _RouteContextsHolder.GetContext(_UserSession, destOIDs[i], RouteQueryContext.Method))
+					using (var routeContext = _RouteContextsHolder.GetContext(_UserSession, destOIDs[i], RouteQueryContext.CreateRoutes))
 						((IRouteManagerEventsNotificatable)_EventConcentrator).OnAfterRouteCreated(routeContext);
 				}
 				ti.Commit();
@@ -195,7 +197,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes
 		/// </summary>
 		internal OID[] CreateRoutes(OID[] documentsOIDs, OID[] routeTemplatesOIDs, bool[] startRoutes)
 		{
-			var routesStorageOID = OID.Unspecified;
+			var routesStorageOID = ApplicationServer.Converters.OID.Unspecified;
 			//Getting the OID of Storage for Routes
 			IRouteStorageManager manager = (IRouteStorageManager)_UserSession.ExternalModulesManager.GetExternalModuleInterface
 				("Business logic", typeof(IRouteStorageManager).FullName);
@@ -224,7 +226,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes
 					// Each copy is validated against its document before the created event fires.
 					// A failure aborts the whole transaction.
 					validator.ValidateRoute(oid, documentsOIDs[i]);
-					using (var routeContext = _RouteContextsHolder.GetContext(_UserSession, oid, RouteQueryContext.Method))
+					using (var routeContext = _RouteContextsHolder.GetContext(_UserSession, oid, RouteQueryContext.CreateRoutes))
 						((IRouteManagerEventsNotificatable)_EventConcentrator).OnAfterRouteCreated(routeContext);
 				}
 

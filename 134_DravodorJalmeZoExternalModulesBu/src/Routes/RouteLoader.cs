@@ -1,12 +1,14 @@
 using System;
 using System.Collections.Generic;
-using DS = Dravodor.JalmeZo.ApplicationServer.DataStructures;
+using DS;
 using Dravodor.JalmeZo.ApplicationServer.ExternalModules.Implementation;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
+using ObjectDataManagment = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
+using Converters = Dravodor.JalmeZo.ApplicationServer.Converters;
+using OID = DS.OID;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Objects;
 using Dravodor.JalmeZo.ApplicationServer;
 
 namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes
@@ -116,46 +118,46 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes
             int i = 0;
             // LinkedDocument must stay the first tag, because the loop below reads it at fixed
             // index 0 rather than through tag2Index.
-            bufferTags.Add(Route.Attributes.LinkedDocument.Tag);
-            tag2Index[Route.Attributes.LinkedDocument.Tag] = i++;
+            bufferTags.Add(Schema.Route.Attributes.LinkedDocument.Tag);
+            tag2Index[Schema.Route.Attributes.LinkedDocument.Tag] = i++;
             if ((_RouteFields & RouteFields.NextRoutes) == RouteFields.NextRoutes)
             {
-                bufferTags.Add(Route.Attributes.NextRoutes.Tag);
-                tag2Index[Route.Attributes.NextRoutes.Tag] = i++;
+                bufferTags.Add(Schema.Route.Attributes.NextRoutes.Tag);
+                tag2Index[Schema.Route.Attributes.NextRoutes.Tag] = i++;
             }
             if ((_RouteFields & RouteFields.Author) == RouteFields.Author)
             {
-                bufferTags.Add(Route.Attributes.Author.Tag);
-                tag2Index[Route.Attributes.Author.Tag] = i++;
+                bufferTags.Add(Schema.Route.Attributes.Author.Tag);
+                tag2Index[Schema.Route.Attributes.Author.Tag] = i++;
             }
             // StartDate and FinishDate are always requested, even without the BeginDate or
             // FinishDate fields, because RouteState is derived from them.
-            bufferTags.Add(Route.Attributes.StartDate.Tag);
-            tag2Index[Route.Attributes.StartDate.Tag] = i++;
-            bufferTags.Add(Route.Attributes.FinishDate.Tag);
-            tag2Index[Route.Attributes.FinishDate.Tag] = i++;
-            if ((_RouteFields & RouteFields.RoutePoints) == RouteFields.RoutePoints)
+            bufferTags.Add(Schema.Route.Attributes.StartDate.Tag);
+            tag2Index[Schema.Route.Attributes.StartDate.Tag] = i++;
+            bufferTags.Add(Schema.Route.Attributes.FinishDate.Tag);
+            tag2Index[Schema.Route.Attributes.FinishDate.Tag] = i++;
+            if ((_RouteFields & RouteFields.Points) == RouteFields.Points)
             {
-                bufferTags.Add(Route.Attributes.RoutePoints.Tag);
-                tag2Index[Route.Attributes.RoutePoints.Tag] = i++;
+                bufferTags.Add(Schema.Route.Attributes.RoutePoints.Tag);
+                tag2Index[Schema.Route.Attributes.RoutePoints.Tag] = i++;
             }
             if ((_RouteFields & RouteFields.DisplayName) == RouteFields.DisplayName)
             {
                 bufferTags.Add(ObjectDataManagment.Schema.PropertyTags.DisplayName);
                 tag2Index[ObjectDataManagment.Schema.PropertyTags.DisplayName] = i++;
             }
-            if ((_RouteFields & RouteFields.Category) == RouteFields.Category)
+            if ((_RouteFields & RouteFields.CategoryOID) == RouteFields.CategoryOID)
             {
                 bufferTags.Add(ObjectDataManagment.Schema.PropertyTags.ObjectCategoryOID);
                 tag2Index[ObjectDataManagment.Schema.PropertyTags.ObjectCategoryOID] = i++;
             }
             // ShowRouteForAllUsers is always requested because it decides which of the two point
             // batches a route's points go to.
-            bufferTags.Add(Route.Attributes.ShowRouteForAllUsers.Tag);
-            tag2Index[Route.Attributes.ShowRouteForAllUsers.Tag] = i++;
+            bufferTags.Add(Schema.Route.Attributes.ShowRouteForAllUsers.Tag);
+            tag2Index[Schema.Route.Attributes.ShowRouteForAllUsers.Tag] = i++;
 
-            bufferTags.Add(Route.Attributes.Script.Tag);
-            tag2Index[Route.Attributes.Script.Tag] = i++;
+            bufferTags.Add(Schema.Route.Attributes.Script.Tag);
+            tag2Index[Schema.Route.Attributes.Script.Tag] = i++;
 
             // Additional tags come after the fixed ones. For example, if only the five
             // always-present tags are requested, iterFrom is 5 and additional tag k is read at
@@ -169,7 +171,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes
             // One row per route in routesOIDs order. Columns follow bufferTags order, which is why
             // tag2Index records each position.
             DS.ObjectProperty[][] properties = _UserSession.ObjectDataManager.GetProperties(routesOIDs, bufferTags.ToArray());
-            List<DS.OID> nonShownPoints = new List<Dravodor.JalmeZo.ApplicationServer.DataStructures.OID>();
+            List<DS.OID> nonShownPoints = new List<DS.OID>();
             List<DS.OID> shownPoints = new List<DS.OID>();
 
             for (int routeIter = 0; routeIter < routesOIDs.Length; routeIter++)
@@ -178,7 +180,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes
                 // and no partial result is kept.
                 if (properties[routeIter] == null)
                 {
-                    throw new JalmeZo.ApplicationServer.ObjectDataManagment.ObjectNotExists(string.Format(BusinessLogic.Resources.ObjectNotExists, routesOIDs[routeIter].ToStringRepresentation()));
+                    throw new JalmeZo.ApplicationServer.ObjectDataManagment.ObjectNotExists(string.Format(Resources.ObjectNotExists, routesOIDs[routeIter].ToStringRepresentation()));
                 }
                 Route3 route = new Route3();
                 bool showRouteForAllUsers = false;
@@ -201,7 +203,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes
                 
                 // A route without a linked document object is grouped under UnspecifiedObjectOID
                 // instead of being dropped.
-                if (properties[routeIter][0].Value.Discriminator != DS.PropType.PtypObject)
+                if (properties[routeIter][0].Value.Discriminator != DS.ptOID.ConstVal)
                 {
                     docOID = ObjectDataManagment.Schema.Objects.UnspecifiedObjectOID;
                 }
@@ -219,40 +221,40 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes
                 // of throwing.
                 routeDictionary[route.OID] = route;
                 
-                if (tag2Index.TryGetValue(Route.Attributes.Author.Tag, out index))
-                    if (properties[routeIter][index].Value.Discriminator == DS.PropType.PtypObject)
+                if (tag2Index.TryGetValue(Schema.Route.Attributes.Author.Tag, out index))
+                    if (properties[routeIter][index].Value.Discriminator == DS.ptOID.ConstVal)
                     {
                         route.Author = properties[routeIter][index].Value.GetoidVal();
                     }
-                if (tag2Index.TryGetValue(Route.Attributes.StartDate.Tag, out index))
-                    if (properties[routeIter][index].Value.Discriminator == DS.PropType.PtypTime)
+                if (tag2Index.TryGetValue(Schema.Route.Attributes.StartDate.Tag, out index))
+                    if (properties[routeIter][index].Value.Discriminator == DS.ptTime.ConstVal)
                     {
                         // The stored value is a FILETIME, and the result is local time. If the
                         // property is absent, the date stays DateTime.MinValue, which marks "not
                         // set" below.
                         beginDate = DateTime.FromFileTime(properties[routeIter][index].Value.GettVal()).ToLocalTime();
                     }
-                if (tag2Index.TryGetValue(Route.Attributes.FinishDate.Tag, out index))
-                    if (properties[routeIter][index].Value.Discriminator == DS.PropType.PtypTime)
+                if (tag2Index.TryGetValue(Schema.Route.Attributes.FinishDate.Tag, out index))
+                    if (properties[routeIter][index].Value.Discriminator == DS.ptTime.ConstVal)
                     {
                         finishDate = DateTime.FromFileTime(properties[routeIter][index].Value.GettVal()).ToLocalTime();
                     }
-                if (tag2Index.TryGetValue(Route.Attributes.NextRoutes.Tag, out index))
+                if (tag2Index.TryGetValue(Schema.Route.Attributes.NextRoutes.Tag, out index))
                 {
-                    if (properties[routeIter][index].Value.Discriminator == DS.PropType.PtypMultipleObject)
+                    if (properties[routeIter][index].Value.Discriminator == DS.ptmvOID.ConstVal)
                     {
                         route.NextRoutes = properties[routeIter][index].Value.GetMVoidVal();
                     }
                 }
-                if (tag2Index.TryGetValue(Route.Attributes.ShowRouteForAllUsers.Tag, out index))
-                    if (properties[routeIter][index].Value.Discriminator == DS.PropType.PtypBoolean)
+                if (tag2Index.TryGetValue(Schema.Route.Attributes.ShowRouteForAllUsers.Tag, out index))
+                    if (properties[routeIter][index].Value.Discriminator == DS.ptBoolean.ConstVal)
                     {
                         showRouteForAllUsers = properties[routeIter][index].Value.GetbVal();
                     }
                 // This must stay after the ShowRouteForAllUsers read, since showRouteForAllUsers
                 // decides the batch for these points.
-                if (tag2Index.TryGetValue(Route.Attributes.RoutePoints.Tag, out index))
-                    if (properties[routeIter][index].Value.Discriminator == DS.PropType.PtypMultipleObject)
+                if (tag2Index.TryGetValue(Schema.Route.Attributes.RoutePoints.Tag, out index))
+                    if (properties[routeIter][index].Value.Discriminator == DS.ptmvOID.ConstVal)
                     {
                         DS.OID[] points = properties[routeIter][index].Value.GetMVoidVal();
                         if (showRouteForAllUsers)
@@ -265,12 +267,12 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes
                         }                        
                     }
                 if (tag2Index.TryGetValue(ObjectDataManagment.Schema.PropertyTags.DisplayName, out index))
-                    if (properties[routeIter][index].Value.Discriminator == DS.PropType.PtypString)
+                    if (properties[routeIter][index].Value.Discriminator == DS.ptString8.ConstVal)
                     {
                         route.DisplayName = properties[routeIter][index].Value.GetstrVal();
                     }
                 if (tag2Index.TryGetValue(ObjectDataManagment.Schema.PropertyTags.ObjectCategoryOID, out index))
-                    if (properties[routeIter][index].Value.Discriminator == DS.PropType.PtypObject)
+                    if (properties[routeIter][index].Value.Discriminator == DS.ptOID.ConstVal)
                     {
                         route.CategoryOID = properties[routeIter][index].Value.GetoidVal();
                     }
@@ -288,11 +290,11 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes
                     // Only MinValue counts as missing.
                     if (finishDate != DateTime.MinValue)
                     {
-                        route.RouteState = RouteState.Complete;
+                        route.RouteState = RouteState.Closed;
                     }
                     else if (beginDate != DateTime.MinValue)
                     {
-                        route.RouteState = RouteState.Processing;
+                        route.RouteState = RouteState.Executing;
                     }
                     else
                     {
@@ -340,16 +342,16 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes
             // filter.
             List<TableRestrictionHelper> generalConditions = new List<TableRestrictionHelper>();
             List<TableRestrictionHelper> ownerConditions = new List<TableRestrictionHelper>();
-            if ((_RouteFilter & RouteFilter.ActiveRoute) == RouteFilter.ActiveRoute)
+            if ((_RouteFilter & RouteFilter.ActiveRoutes) == RouteFilter.ActiveRoutes)
             {
                 generalConditions.Add(_GetActiveRoutesRestrictionHelper());
             }
-            if ((_RouteFilter & RouteFilter.ActivePoint) == RouteFilter.ActivePoint)
+            if ((_RouteFilter & RouteFilter.ActiveRoutePoints) == RouteFilter.ActiveRoutePoints)
             {
                 generalConditions.Add(_GetActivePointsRestrictionHelper());
             }
             // Owner related
-            if ((_RouteFilter & RouteFilter.Owner) != 0)
+            if ((_RouteFilter & RouteFilter.RouteOwner) != 0)
             {
                 ownerConditions.Add(_GetRouteOwnerHelper());
             }
@@ -363,7 +365,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes
             }
             if (ownerConditions.Count != 0)
             {
-                generalConditions.Add(new TableRestrictionHelper(TableRestrictionHelper.RestrictionType.RESTRICTION_OR, ownerConditions.ToArray()));
+                generalConditions.Add(new TableRestrictionHelper(DS.resOR.ConstVal, ownerConditions.ToArray()));
             }
             // With no conditions, the default restriction is passed, so GetChildren is given no
             // filter.
@@ -372,10 +374,10 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes
             if (generalConditions.Count > 0)
             {
                 tableRestriction = (DS.TableRestriction)new TableRestrictionHelper(
-                    TableRestrictionHelper.RestrictionType.RESTRICTION_OR,
-                    new PropertyRestrictionHelper(Schema.Route.Attributes.ShowRouteForAllUsers.Tag, true, TableRestrictionHelper.RelationOp.RESTRICTION_RELOP_EQ),
+                    DS.resOR.ConstVal,
+                    new PropertyRestrictionHelper(Schema.Route.Attributes.ShowRouteForAllUsers.Tag, true, DS.relopEQ.ConstVal),
                     new TableRestrictionHelper(
-                        TableRestrictionHelper.RestrictionType.RESTRICTION_AND,
+                        DS.resAND.ConstVal,
                         generalConditions.ToArray())
                 );
             }            
@@ -387,8 +389,8 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes
         /// </summary>
         private TableRestrictionHelper _GetRouteOwnerHelper()
         {
-            return new TableRestrictionHelper(TableRestrictionHelper.RestrictionType.RESTRICTION_PROPERTY,
-                new PropertyRestrictionHelper(Schema.Route.Attributes.Author.Tag, _UserSession.AccessControlManager.RoleManager.ActAsUserOID, TableRestrictionHelper.RelationOp.RESTRICTION_RELOP_EQ)
+            return new TableRestrictionHelper(DS.resProperty.ConstVal,
+                new PropertyRestrictionHelper(Schema.Route.Attributes.Author.Tag, _UserSession.AccessControlManager.RoleManager.ActAsUserOID, DS.relopEQ.ConstVal)
             );
         }
 
@@ -462,30 +464,30 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes
 
             int index = 0;
             // Route must stay the first tag; every point is grouped by it.
-            bufferTags.Add(RoutePoint.Attributes.Route.Tag);
-            tag2Index[RoutePoint.Attributes.Route.Tag] = index++;
+            bufferTags.Add(Schema.RoutePoint.Attributes.Route.Tag);
+            tag2Index[Schema.RoutePoint.Attributes.Route.Tag] = index++;
             // Author is loaded when the Author filter is set even if the field was not requested,
             // because the per-point check below needs it.
             if (((_RoutePointFields & RoutePointFields.Author) == RoutePointFields.Author) ||
                 ((_RouteFilter & RouteFilter.Author) == RouteFilter.Author))
             {
-                bufferTags.Add(RoutePoint.Attributes.Author.Tag);
-                tag2Index[RoutePoint.Attributes.Author.Tag] = index++;
+                bufferTags.Add(Schema.RoutePoint.Attributes.Author.Tag);
+                tag2Index[Schema.RoutePoint.Attributes.Author.Tag] = index++;
             }
-            if ((_RoutePointFields & RoutePointFields.StartDate) == RoutePointFields.StartDate)
+            if ((_RoutePointFields & RoutePointFields.BeginDate) == RoutePointFields.BeginDate)
             {
-                bufferTags.Add(RoutePoint.Attributes.StartDate.Tag);
-                tag2Index[RoutePoint.Attributes.StartDate.Tag] = index++;
+                bufferTags.Add(Schema.RoutePoint.Attributes.StartDate.Tag);
+                tag2Index[Schema.RoutePoint.Attributes.StartDate.Tag] = index++;
             }
             if ((_RoutePointFields & RoutePointFields.FinishDate) == RoutePointFields.FinishDate)
             {
-                bufferTags.Add(RoutePoint.Attributes.FinishDate.Tag);
-                tag2Index[RoutePoint.Attributes.FinishDate.Tag] = index++;
+                bufferTags.Add(Schema.RoutePoint.Attributes.FinishDate.Tag);
+                tag2Index[Schema.RoutePoint.Attributes.FinishDate.Tag] = index++;
             }        
-            if ((_RoutePointFields & RoutePointFields.NextRoutePoint) == RoutePointFields.NextRoutePoint)
+            if ((_RoutePointFields & RoutePointFields.NextPoints) == RoutePointFields.NextPoints)
             {
-                bufferTags.Add(RoutePoint.Attributes.NextRoutePoints.Tag);
-                tag2Index[RoutePoint.Attributes.NextRoutePoints.Tag] = index++;
+                bufferTags.Add(Schema.RoutePoint.Attributes.NextRoutePoints.Tag);
+                tag2Index[Schema.RoutePoint.Attributes.NextRoutePoints.Tag] = index++;
             }
             if ((_RoutePointFields & RoutePointFields.DisplayName) == RoutePointFields.DisplayName)
             {
@@ -494,41 +496,41 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes
             }
             // Executor and Executors are loaded together, and also when only the Executor filter
             // asks for them, for the per-point check.
-            if (((_RoutePointFields & RoutePointFields.ExecutorAndExecutors) == RoutePointFields.ExecutorAndExecutors) ||
+            if (((_RoutePointFields & RoutePointFields.Executor) == RoutePointFields.Executor) ||
                 ((_RouteFilter & RouteFilter.Executor) == RouteFilter.Executor))
             {
-                bufferTags.Add(RoutePoint.Attributes.Executor.Tag);
-                tag2Index[RoutePoint.Attributes.Executor.Tag] = index++;
-                bufferTags.Add(RoutePoint.Attributes.Executors.Tag);
-                tag2Index[RoutePoint.Attributes.Executors.Tag] = index++;
+                bufferTags.Add(Schema.RoutePoint.Attributes.Executor.Tag);
+                tag2Index[Schema.RoutePoint.Attributes.Executor.Tag] = index++;
+                bufferTags.Add(Schema.RoutePoint.Attributes.Executors.Tag);
+                tag2Index[Schema.RoutePoint.Attributes.Executors.Tag] = index++;
             }
-            if ((_RoutePointFields & RoutePointFields.PlannedFinishDate) == RoutePointFields.PlannedFinishDate)
+            if ((_RoutePointFields & RoutePointFields.EstimatedFinishDate) == RoutePointFields.EstimatedFinishDate)
             {
-                bufferTags.Add(RoutePoint.Attributes.EstimatedFinishDate.Tag);
-                tag2Index[RoutePoint.Attributes.EstimatedFinishDate.Tag] = index++;
+                bufferTags.Add(Schema.RoutePoint.Attributes.EstimatedFinishDate.Tag);
+                tag2Index[Schema.RoutePoint.Attributes.EstimatedFinishDate.Tag] = index++;
             }
             // Category is also requested whenever the ActivePoint filter is set.
-            if ((_RoutePointFields & RoutePointFields.Category) == RoutePointFields.Category ||
-                ((_RouteFilter & RouteFilter.ActivePoint) == RouteFilter.ActivePoint))
+            if ((_RoutePointFields & RoutePointFields.CategoryOID) == RoutePointFields.CategoryOID ||
+                ((_RouteFilter & RouteFilter.ActiveRoutePoints) == RouteFilter.ActiveRoutePoints))
             {
                 bufferTags.Add(ObjectDataManagment.Schema.PropertyTags.ObjectCategoryOID);
                 tag2Index[ObjectDataManagment.Schema.PropertyTags.ObjectCategoryOID] = index++;
             }
             if ((_RoutePointFields & RoutePointFields.Active) == RoutePointFields.Active)
             {
-                bufferTags.Add(RoutePoint.Attributes.Active.Tag);
-                tag2Index[RoutePoint.Attributes.Active.Tag] = index++;
+                bufferTags.Add(Schema.RoutePoint.Attributes.Active.Tag);
+                tag2Index[Schema.RoutePoint.Attributes.Active.Tag] = index++;
             }
             if ((_RoutePointFields & RoutePointFields.LinkedDocument) == RoutePointFields.LinkedDocument)
             {
-                bufferTags.Add(RoutePoint.Attributes.LinkedDocument.Tag);
-                tag2Index[RoutePoint.Attributes.LinkedDocument.Tag] = index++;
+                bufferTags.Add(Schema.RoutePoint.Attributes.LinkedDocument.Tag);
+                tag2Index[Schema.RoutePoint.Attributes.LinkedDocument.Tag] = index++;
             }
 
             if ((_RoutePointFields & RoutePointFields.ExecutorExaminationDate) == RoutePointFields.ExecutorExaminationDate)
             {
-                bufferTags.Add(RoutePoint.Attributes.ExecutorExaminationDate.Tag);
-                tag2Index[RoutePoint.Attributes.ExecutorExaminationDate.Tag] = index++;
+                bufferTags.Add(Schema.RoutePoint.Attributes.ExecutorExaminationDate.Tag);
+                tag2Index[Schema.RoutePoint.Attributes.ExecutorExaminationDate.Tag] = index++;
             }
 
             // As with routes, additional point tags start right after the fixed columns.
@@ -556,12 +558,12 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes
 
                 // A point whose Route property is missing or not an object is skipped entirely.
                 DS.OID routeOID = ObjectDataManagment.Schema.Objects.UnspecifiedObjectOID;
-                if (tag2Index.TryGetValue(RoutePoint.Attributes.Route.Tag, out index))
-                    if (properties[propIter][index].Value.Discriminator == DS.PropType.PtypObject)
+                if (tag2Index.TryGetValue(Schema.RoutePoint.Attributes.Route.Tag, out index))
+                    if (properties[propIter][index].Value.Discriminator == DS.ptOID.ConstVal)
                     {
                         routeOID = properties[propIter][index].Value.GetoidVal();
                     }
-                if (!OID.IsEmptyOrUnspecified(routeOID))
+                if (!ApplicationServer.Converters.OID.IsEmptyOrUnspecified(routeOID))
                 {
                     List<RoutePoint> routes;
                     if (!routeOIDToPoints.TryGetValue(routeOID, out routes))
@@ -572,20 +574,20 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes
                         routeOIDToPoints[routeOID] = routes;
                     }
 
-                    if (tag2Index.TryGetValue(RoutePoint.Attributes.Author.Tag, out index))
-                        if (properties[propIter][index].Value.Discriminator == DS.PropType.PtypObject)
+                    if (tag2Index.TryGetValue(Schema.RoutePoint.Attributes.Author.Tag, out index))
+                        if (properties[propIter][index].Value.Discriminator == DS.ptOID.ConstVal)
                         {
                             point.AuthorOID = properties[propIter][index].Value.GetoidVal();
                         }
-                    if (tag2Index.TryGetValue(RoutePoint.Attributes.Executor.Tag, out index))
-                        if (properties[propIter][index].Value.Discriminator == DS.PropType.PtypObject)
+                    if (tag2Index.TryGetValue(Schema.RoutePoint.Attributes.Executor.Tag, out index))
+                        if (properties[propIter][index].Value.Discriminator == DS.ptOID.ConstVal)
                         {
                             point.ExecutorOID = properties[propIter][index].Value.GetoidVal();
                         }
                     // When the Owner filter is set and the route was authored by the acting user,
                     // all of its points are kept without per-point checks.
                     if (!OID.Equals(_Routes[routeOID].Author, _UserSession.AccessControlManager.RoleManager.ActAsUserOID) ||
-                        ((_RouteFilter & RouteFilter.Owner) == 0))
+                        ((_RouteFilter & RouteFilter.RouteOwner) == 0))
                     {
                         if (!showAllPoints)
                         {
@@ -604,10 +606,10 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes
                                 {
                                     executorCheck = true;
                                 }
-                                else if (tag2Index.TryGetValue(RoutePoint.Attributes.Executors.Tag, out index))
+                                else if (tag2Index.TryGetValue(Schema.RoutePoint.Attributes.Executors.Tag, out index))
                                 {
-                                    DS.ObjectPropertyValue execPropertyValue = properties[propIter][index].Value;
-                                    if (execPropertyValue.Discriminator == DS.PropType.PtypMultipleObject)
+                                    DS.PropertyValue execPropertyValue = properties[propIter][index].Value;
+                                    if (execPropertyValue.Discriminator == DS.ptmvOID.ConstVal)
                                     {
                                         foreach (DS.OID iter in execPropertyValue.GetMVoidVal())
                                         {
@@ -636,55 +638,55 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes
                             }
                         }
                     }
-                    if (tag2Index.TryGetValue(RoutePoint.Attributes.Active.Tag, out index))
-                        if (properties[propIter][index].Value.Discriminator == DS.PropType.PtypBoolean)
+                    if (tag2Index.TryGetValue(Schema.RoutePoint.Attributes.Active.Tag, out index))
+                        if (properties[propIter][index].Value.Discriminator == DS.ptBoolean.ConstVal)
                         {
                             point.Active = properties[propIter][index].Value.GetbVal();
                         }
                     // With the ActivePoint filter, points not marked Active are dropped.
                     // Point.Active is only set when the Active field was requested.
-                    if ((_RouteFilter & RouteFilter.ActivePoint) != RouteFilter.ActivePoint || point.Active)
+                    if ((_RouteFilter & RouteFilter.ActiveRoutePoints) != RouteFilter.ActiveRoutePoints || point.Active)
                     {
-                        if (tag2Index.TryGetValue(RoutePoint.Attributes.StartDate.Tag, out index))
-                            if (properties[propIter][index].Value.Discriminator == DS.PropType.PtypTime)
+                        if (tag2Index.TryGetValue(Schema.RoutePoint.Attributes.StartDate.Tag, out index))
+                            if (properties[propIter][index].Value.Discriminator == DS.ptTime.ConstVal)
                             {
                                 point.BeginDate = DateTime.FromFileTime(properties[propIter][index].Value.GettVal()).ToLocalTime();
                             }
-                        if (tag2Index.TryGetValue(RoutePoint.Attributes.FinishDate.Tag, out index))
-                            if (properties[propIter][index].Value.Discriminator == DS.PropType.PtypTime)
+                        if (tag2Index.TryGetValue(Schema.RoutePoint.Attributes.FinishDate.Tag, out index))
+                            if (properties[propIter][index].Value.Discriminator == DS.ptTime.ConstVal)
                             {
                                 point.FinishDate = DateTime.FromFileTime(properties[propIter][index].Value.GettVal()).ToLocalTime();
                             }
-                        if (tag2Index.TryGetValue(RoutePoint.Attributes.NextRoutePoints.Tag, out index))
+                        if (tag2Index.TryGetValue(Schema.RoutePoint.Attributes.NextRoutePoints.Tag, out index))
                         {
-                            if (properties[propIter][index].Value.Discriminator == DS.PropType.PtypMultipleObject)
+                            if (properties[propIter][index].Value.Discriminator == DS.ptmvOID.ConstVal)
                             {
                                 DS.OID[] arr = properties[propIter][index].Value.GetMVoidVal();
                                 point.NextPointsOIDs = arr;
                             }
                         }
                         if (tag2Index.TryGetValue(ObjectDataManagment.Schema.PropertyTags.DisplayName, out index))
-                            if (properties[propIter][index].Value.Discriminator == DS.PropType.PtypString)
+                            if (properties[propIter][index].Value.Discriminator == DS.ptString8.ConstVal)
                             {
                                 point.DisplayName = properties[propIter][index].Value.GetstrVal();
                             }
-                        if (tag2Index.TryGetValue(RoutePoint.Attributes.EstimatedFinishDate.Tag, out index))
-                            if (properties[propIter][index].Value.Discriminator == DS.PropType.PtypTime)
+                        if (tag2Index.TryGetValue(Schema.RoutePoint.Attributes.EstimatedFinishDate.Tag, out index))
+                            if (properties[propIter][index].Value.Discriminator == DS.ptTime.ConstVal)
                             {
                                 point.EstimatedFinishDate = DateTime.FromFileTime(properties[propIter][index].Value.GettVal()).ToLocalTime();
                             }
                         if (tag2Index.TryGetValue(ObjectDataManagment.Schema.PropertyTags.ObjectCategoryOID, out index))
-                            if (properties[propIter][index].Value.Discriminator == DS.PropType.PtypObject)
+                            if (properties[propIter][index].Value.Discriminator == DS.ptOID.ConstVal)
                             {
                                 point.CategoryOID = properties[propIter][index].Value.GetoidVal();
                             }
-                        if (tag2Index.TryGetValue(RoutePoint.Attributes.LinkedDocument.Tag, out index))
-                            if (properties[propIter][index].Value.Discriminator == RoutePoint.Attributes.LinkedDocument.Tag.Type)
+                        if (tag2Index.TryGetValue(Schema.RoutePoint.Attributes.LinkedDocument.Tag, out index))
+                            if (properties[propIter][index].Value.Discriminator == Schema.RoutePoint.Attributes.LinkedDocument.Tag.Type)
                             {
                                 point.LinkedDocument = properties[propIter][index].Value.GetoidVal();
                             }
-                        if (tag2Index.TryGetValue(RoutePoint.Attributes.ExecutorExaminationDate.Tag, out index))
-                            if (properties[propIter][index].Value.Discriminator == DS.PropType.PtypTime)
+                        if (tag2Index.TryGetValue(Schema.RoutePoint.Attributes.ExecutorExaminationDate.Tag, out index))
+                            if (properties[propIter][index].Value.Discriminator == DS.ptTime.ConstVal)
                             {
                                 point.ExecutorExaminationDate = DateTime.FromFileTime(properties[propIter][index].Value.GettVal()).ToLocalTime();
                             }
@@ -724,8 +726,8 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes
             // The executor condition is applied to the route's RoutePoints rather than to the
             // route itself.
             return new TableRestrictionHelper(
-                TableRestrictionHelper.RestrictionType.RESTRICTION_SUBRESTRICTION, new IRestrictionHelper[] 
-                {  new SubRestrictionHelper(Route.Attributes.RoutePoints.Tag, _GetExecutorSubRestrictionHelper().GetTableRestriction()) }
+                DS.resSubRestriction.ConstVal, new IRestrictionHelper[] 
+                {  new SubRestrictionHelper(Schema.Route.Attributes.RoutePoints.Tag, _GetExecutorSubRestrictionHelper().GetTableRestriction()) }
             );
         }
 
@@ -738,9 +740,9 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes
             // A point matches when either its single Executor or its Executors value equals the
             // acting user.
             return new TableRestrictionHelper(
-                TableRestrictionHelper.RestrictionType.RESTRICTION_OR, new IRestrictionHelper[] 
-                {  new PropertyRestrictionHelper(RoutePoint.Attributes.Executor.Tag, _UserSession.AccessControlManager.RoleManager.ActAsUserOID, TableRestrictionHelper.RelationOp.RESTRICTION_RELOP_EQ),
-                  new PropertyRestrictionHelper(RoutePoint.Attributes.Executors.Tag, _UserSession.AccessControlManager.RoleManager.ActAsUserOID, TableRestrictionHelper.RelationOp.RESTRICTION_RELOP_EQ)
+                DS.resOR.ConstVal, new IRestrictionHelper[] 
+                {  new PropertyRestrictionHelper(Schema.RoutePoint.Attributes.Executor.Tag, _UserSession.AccessControlManager.RoleManager.ActAsUserOID, DS.relopEQ.ConstVal),
+                  new PropertyRestrictionHelper(Schema.RoutePoint.Attributes.Executors.Tag, _UserSession.AccessControlManager.RoleManager.ActAsUserOID, DS.relopEQ.ConstVal)
                 }
             );
         }
@@ -754,8 +756,8 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes
             // The author condition is also applied through the route's RoutePoints, comparing the
             // point's Author rather than the route's.
             return new TableRestrictionHelper(
-                TableRestrictionHelper.RestrictionType.RESTRICTION_SUBRESTRICTION, new IRestrictionHelper[] 
-                {  new SubRestrictionHelper(Route.Attributes.RoutePoints.Tag, _GetAuthorSubRestrictionHelper().GetTableRestriction()) }
+                DS.resSubRestriction.ConstVal, new IRestrictionHelper[] 
+                {  new SubRestrictionHelper(Schema.Route.Attributes.RoutePoints.Tag, _GetAuthorSubRestrictionHelper().GetTableRestriction()) }
             );
         }
 
@@ -766,8 +768,8 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes
         private TableRestrictionHelper _GetAuthorSubRestrictionHelper()
         {
             return new TableRestrictionHelper(
-                TableRestrictionHelper.RestrictionType.RESTRICTION_PROPERTY, new IRestrictionHelper[] 
-                {  new PropertyRestrictionHelper(RoutePoint.Attributes.Author.Tag, _UserSession.AccessControlManager.RoleManager.ActAsUserOID,TableRestrictionHelper.RelationOp.RESTRICTION_RELOP_EQ) }
+                DS.resProperty.ConstVal, new IRestrictionHelper[] 
+                {  new PropertyRestrictionHelper(Schema.RoutePoint.Attributes.Author.Tag, _UserSession.AccessControlManager.RoleManager.ActAsUserOID,DS.relopEQ.ConstVal) }
             );
         }
 
@@ -780,8 +782,8 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes
             // The active-point condition is applied through the route's RoutePoints, testing each
             // point's Active flag.
             return new TableRestrictionHelper(
-                TableRestrictionHelper.RestrictionType.RESTRICTION_SUBRESTRICTION, new IRestrictionHelper[] 
-                {  new SubRestrictionHelper(Route.Attributes.RoutePoints.Tag, _GetActivePointsSubRestrictionHelper().GetTableRestriction()) }
+                DS.resSubRestriction.ConstVal, new IRestrictionHelper[] 
+                {  new SubRestrictionHelper(Schema.Route.Attributes.RoutePoints.Tag, _GetActivePointsSubRestrictionHelper().GetTableRestriction()) }
             );
         }
 
@@ -792,8 +794,8 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes
         private TableRestrictionHelper _GetActivePointsSubRestrictionHelper()
         {
             return new TableRestrictionHelper(
-                TableRestrictionHelper.RestrictionType.RESTRICTION_PROPERTY, new IRestrictionHelper[] 
-                {  new PropertyRestrictionHelper(RoutePoint.Attributes.Active.Tag, true, TableRestrictionHelper.RelationOp.RESTRICTION_RELOP_EQ) }
+                DS.resProperty.ConstVal, new IRestrictionHelper[] 
+                {  new PropertyRestrictionHelper(Schema.RoutePoint.Attributes.Active.Tag, true, DS.relopEQ.ConstVal) }
             );
         }
 
@@ -806,15 +808,15 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes
             // A route is active when its StartDate exists and its FinishDate does not. This
             // matches the Processing state derived in _LoadRoutes.
             return new TableRestrictionHelper(
-				TableRestrictionHelper.RestrictionType.RESTRICTION_AND, new IRestrictionHelper[] 
+				DS.resAND.ConstVal, new IRestrictionHelper[] 
 				{
 					new TableRestrictionHelper(
-						TableRestrictionHelper.RestrictionType.RESTRICTION_EXIST,
-						new ExistRestrictionHelper(Route.Attributes.StartDate.Tag)
+						DS.resExist.ConstVal,
+						new ExistRestrictionHelper(Schema.Route.Attributes.StartDate.Tag)
 					),
 					new TableRestrictionHelper(
-						TableRestrictionHelper.RestrictionType.RESTRICTION_NOT,	
-						new ExistRestrictionHelper(Route.Attributes.FinishDate.Tag)
+						DS.resNOT.ConstVal,	
+						new ExistRestrictionHelper(Schema.Route.Attributes.FinishDate.Tag)
 					)
 				}
 			);

@@ -1,17 +1,14 @@
 using System;
 using Dravodor.JalmeZo.ApplicationServer;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
-using Dravodor.JalmeZo.ApplicationServer.Query;
 using Dravodor.JalmeZo.ApplicationServer.Utilities;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Structure;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Storage;
 using Dravodor.TemplateLibrary;
-using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces;
 using PMC = Dravodor.JalmeZo.ApplicationServer.Converters.Properties.ObjectPropertyBuilder;
-using PropertyNames = Dravodor.JalmeZo.ApplicationServer.MetadataManagment.Schema.PropertyNames;
 using Z = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
 
 namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes

@@ -1,12 +1,11 @@
 using System;
+using DS;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.Utilities;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
 using PMC = Dravodor.JalmeZo.ApplicationServer.Converters.Properties.ObjectPropertyBuilder;
-using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces;
 using PropertyNames = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
-using URP = Dravodor.JalmeZo.ApplicationServer.MetadataManagment.Schema.UserRolesCommon.Attributes.RolesNames;
 
 namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes
 {

@@ -1,14 +1,12 @@
 using System;
 using System.Collections.Generic;
+using DS;
 using Dravodor.TemplateLibrary;
 using Dravodor.JalmeZo.ApplicationServer;
-using Dravodor.JalmeZo.ApplicationServer.Query;
-using Dravodor.JalmeZo.ApplicationServer.Exceptions;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.Utilities;
-using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces;
 using PMC = Dravodor.JalmeZo.ApplicationServer.Converters.Properties.ObjectPropertyBuilder;
 using PropertyNames = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
 using Z = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
@@ -53,7 +51,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes
 
             // Only the base route is loaded. GetNextPoints reads the route's cached links, not the
             // stored ones.
-            using (RouteContext context = _RouteContextsHolder.GetContext(_UserSession, routeOID, RouteQueryContext.BaseRoute))
+            using (RouteContext context = _RouteContextsHolder.GetContext(_UserSession, routeOID, RouteQueryContext.AddRoutesPointsToExistingRoutes))
             {
                 using (TransactionWithEventsMarker transaction = new TransactionWithEventsMarker(_UserSession.EventsManager, _UserSession.TransactionManager))
                 {
@@ -88,6 +86,36 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes
                     
                     transaction.Commit();
                 }
+            }
+        }
+
+        /// <summary>
+        /// Links whole routes the way points are linked: the NextRoutes of each previous route get
+        /// the routes (instead of the next routes given), and the routes get the next routes.
+        /// </summary>
+        public void AddRoutesToExistingRoutes(DS.OID[] previousRoutesOIDs, DS.OID[] nextRoutesOIDs, params DS.OID[] routeOIDs)
+        {
+            if (routeOIDs == null || routeOIDs.Length == 0) {
+                throw new ArgumentNullException("routeOIDs") ;
+            }
+
+            if (
+                (previousRoutesOIDs == null || previousRoutesOIDs.Length == 0)
+                && (nextRoutesOIDs == null || nextRoutesOIDs.Length == 0)) {
+                return ;
+            }
+
+            using (TransactionWithEventsMarker transaction = new TransactionWithEventsMarker(_UserSession.EventsManager, _UserSession.TransactionManager))
+            {
+                using (ObjectPropertiesHolder propsWriter = new ObjectPropertiesHolder(_UserSession))
+                {
+                    _AddSomethingToExistingSomething(propsWriter, previousRoutesOIDs, nextRoutesOIDs, routeOIDs,
+                        Schema.Route.Attributes.NextRoutes.Tag, delegate(DS.OID oid) {
+                            DS.ObjectProperty[] next = _UserSession.ObjectDataManager.GetProperties(oid, Schema.Route.Attributes.NextRoutes.Tag) ;
+                            return (next != null && next[0].PropertyTag.IsEquals(Schema.Route.Attributes.NextRoutes.Tag)) ? next[0].Value.GetMVoidVal() : null ; }) ;
+                    propsWriter.SetProperties();
+                }
+                transaction.Commit();
             }
         }
 

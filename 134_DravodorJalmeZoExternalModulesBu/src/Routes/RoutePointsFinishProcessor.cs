@@ -1,7 +1,6 @@
 using System;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.TemplateLibrary;
-using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces;
 
 namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes
 {

@@ -1,16 +1,14 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using DS;
 using Dravodor.JalmeZo.ApplicationServer;
-using Dravodor.JalmeZo.ApplicationServer.Query;
-using Dravodor.JalmeZo.ApplicationServer.Exceptions;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.TemplateLibrary;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
-using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces;
 using Dravodor.JalmeZo.ApplicationServer.Utilities;
 using PropertyNames = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
 using PMC = Dravodor.JalmeZo.ApplicationServer.Converters.Properties.ObjectPropertyBuilder;
@@ -52,7 +50,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes
                 throw new ArgumentException("pointOIDs", "pointOIDs") ; 
             }
 
-            string comaSeparatedPointOIDs   = string.Join(",", pointOIDs.ToStrings());
+            string comaSeparatedPointOIDs   = string.Join(",", ApplicationServer.Converters.OID.ToStrings(pointOIDs));
             string traceContext             = "routeID=" + routeOID.ToStringRepresentation() 
                                                 + " pointOIDs=" + comaSeparatedPointOIDs;
 
@@ -62,7 +60,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes
             
             try
             {
-                using (RouteContext context = _RouteContextsHolder.GetContext(_UserSession, routeOID, RouteQueryContext.AllPoints))
+                using (RouteContext context = _RouteContextsHolder.GetContext(_UserSession, routeOID, RouteQueryContext.SetPointFinished))
                 {
                     Route route = context.Route ;
                     // Only points that actually belong to this route are finished. Unknown OIDs

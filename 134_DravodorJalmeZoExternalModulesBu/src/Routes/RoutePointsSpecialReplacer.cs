@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Interfaces;
 using Dravodor.JalmeZo.ApplicationServer.Utilities;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
-using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces.DataStructures;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
 
 namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes
@@ -121,7 +119,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes
                 var descs = _Obj.CategoriesManager.GetCategoryDescriptions(new DS.OID[] { categoryID },
                     ApplicationServer.ObjectDataManagment.Categories.CategoryDescription.Fields.DisplayName,
                     ApplicationServer.ObjectDataManagment.Categories.AttributeDescription.Fields.None,
-                    autoSort: false);
+                    false);
 
                 if ((descs != null) && (descs.Length != 0) && (descs[0] != null))
                 {

@@ -2,10 +2,9 @@ using System;
 using System.Collections.Generic;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Interfaces;
+using Converters = Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.Utilities;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
-using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces.DataStructures;
 using TT = Dravodor.TemplateLibrary;
 using Converter = Dravodor.JalmeZo.ApplicationServer.Converters.Properties.ObjectPropertyBuilder;
 
@@ -37,7 +36,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes
             // is logged and skipped without affecting the others.
             for (int j = 0; j < newRoutes.Length; j++)
             {
-                using (RouteContext context = _RouteContextsHolder.GetContext(_UserSession, newRoutes[j], ApplicationServer.Interfaces.Tools.RouteQueryContext.Full))
+                using (RouteContext context = _RouteContextsHolder.GetContext(_UserSession, newRoutes[j], RouteQueryContext.StartRoutes))
                 {
                     Route route = context.Route;
 
@@ -64,7 +63,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes
                     DateTime utc = _UserSession.UTCTime;
 
                     DS.ObjectProperty startDate 
-                        = Converter.Create(utc, Route.Attributes.StartDate.Tag);
+                        = Converter.Create(utc, Schema.Route.Attributes.StartDate.Tag);
 
 
                     /////////////////////////////////////////////
@@ -110,10 +109,10 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes
                             i_oids.Add(rpOid);
 
                             DS.ObjectProperty start 
-                                = Converter.Create(utc, RoutePoint.Attributes.StartDate.Tag);
+                                = Converter.Create(utc, Schema.RoutePoint.Attributes.StartDate.Tag);
 
                             DS.ObjectProperty active
-                                = Converter.Create(true, RoutePoint.Attributes.Active.Tag);
+                                = Converter.Create(true, Schema.RoutePoint.Attributes.Active.Tag);
 
                             AddProps.AddPropEx(oidToPropsB, firstOidsToProps, rpOid, 
                                 new DS.ObjectProperty[] { start, active });
@@ -247,7 +246,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes
             for (int j = 0; j < routeOIDs.Length; j++)
             {
                 using (RouteContext context = _RouteContextsHolder.GetContext(_UserSession, routeOIDs[j],
-                    ApplicationServer.Interfaces.Tools.RouteQueryContext.Finishable))
+                    RouteQueryContext.StopRoutes))
                 {
                     Route route = context.Route;
 
@@ -272,11 +271,11 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes
                     DateTime utc = _UserSession.UTCTime;
 
                     List<DS.ObjectProperty> propsList = new List<DS.ObjectProperty>();
-                    propsList.Add(Converter.Create(utc, Route.Attributes.FinishDate.Tag));
+                    propsList.Add(Converter.Create(utc, Schema.Route.Attributes.FinishDate.Tag));
 
                     if (directCallFromManager)
                     {
-                        propsList.Add(Converter.Create(true, Route.Attributes.Cancelled.Tag));
+                        propsList.Add(Converter.Create(true, Schema.Route.Attributes.Cancelled.Tag));
                     }
 
                     DS.ObjectProperty[] finishDate = propsList.ToArray();
@@ -292,7 +291,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes
                                 oidToPropsB,
                                 oidToPropsPoints1,
                                 route.Points[i].OID,
-                                new DS.ObjectProperty[] { Converter.Create(utc, RoutePoint.Attributes.FinishDate.Tag) }
+                                new DS.ObjectProperty[] { Converter.Create(utc, Schema.RoutePoint.Attributes.FinishDate.Tag) }
                             );
                         }
 
@@ -305,7 +304,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes
                                 oidToPropsB,
                                 oidToPropsPoints1,
                                 route.Points[i].OID,
-                                new DS.ObjectProperty[] { Converter.Create(false, RoutePoint.Attributes.Active.Tag) }
+                                new DS.ObjectProperty[] { Converter.Create(false, Schema.RoutePoint.Attributes.Active.Tag) }
                             );
                         }
                     }

@@ -1,7 +1,5 @@
 using System;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Storage;
-using Dravodor.JalmeZo.ApplicationServer.Interfaces;
-using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces.DataStructures;
 
 namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes
 {

@@ -1,11 +1,11 @@
 using System;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
+using Converters = Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.Utilities;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
 using Converter = Dravodor.JalmeZo.ApplicationServer.Converters.Properties.ObjectPropertyBuilder;
-using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces.DataStructures;
 using System.Collections.Generic;
 using TT = Dravodor.TemplateLibrary;
 
@@ -36,8 +36,8 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes
             {
                 DS.TPropertyTag[] tags = new DS.TPropertyTag[]
                 {
-                    Route.Attributes.RoutePoints.Tag,
-                    Route.Attributes.Author.Tag,
+                    Schema.Route.Attributes.RoutePoints.Tag,
+                    Schema.Route.Attributes.Author.Tag,
                 };
 
                 // The checks below read vals by position: index 0 is the point list and index 1 is
@@ -50,7 +50,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes
                 // The point list must hold the expected value type; any other type counts as a
                 // route without points.
                 if (vals[0].Value.Discriminator
-                    != Route.Attributes.RoutePoints.Tag.Type)
+                    != Schema.Route.Attributes.RoutePoints.Tag.Type)
                 {
                     throw new InvalidRouteException(string.Format(Resources.NoPoints,
                         OID.ToString(routeOID)));
@@ -65,10 +65,10 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes
                 // discriminator 10; otherwise it is kept.
                 if (vals[1].Value.Discriminator == 10)
                 {
-                    props.Add(Converter.Create(userID, Route.Attributes.Author.Tag));
+                    props.Add(Converter.Create(userID, Schema.Route.Attributes.Author.Tag));
                 }
 
-                props.Add(Converter.Create(documentOID, Route.Attributes.LinkedDocument.Tag));
+                props.Add(Converter.Create(documentOID, Schema.Route.Attributes.LinkedDocument.Tag));
 
                 obj.SetProperties(routeOID, props.ToArray());
                 // обновление проставленных значений
@@ -83,7 +83,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes
 
                 // Точки второго уровня
                 DS.OID[] subPoints = obj.GetChildren(links,
-                    new DS.TPropertyTag[] { RoutePoint.Attributes.NextRoutePoints.Tag }, 
+                    new DS.TPropertyTag[] { Schema.RoutePoint.Attributes.NextRoutePoints.Tag }, 
                     new DS.TableRestriction(), 
                     false);
 

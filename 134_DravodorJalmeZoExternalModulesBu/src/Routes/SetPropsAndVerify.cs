@@ -1,9 +1,9 @@
 using System;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
+using Converters = Dravodor.JalmeZo.ApplicationServer.Converters;
 using System.Collections.Generic;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.Utilities;
-using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces.DataStructures;
 
 namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes
 {

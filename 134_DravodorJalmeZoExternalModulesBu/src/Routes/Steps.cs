@@ -1,24 +1,19 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using DS = Dravodor.JalmeZo.Dataspace;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Events;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Almanac;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Menu;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Views;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.ListView;
 using Dravodor.JalmeZo.ApplicationServer.Utilities;
 using Dravodor.JalmeZo.ApplicationServer.VersionControl;
 using Dravodor.TemplateLibrary;
-using Dravodor.TemplateLibrary.Tracing;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
 
 namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes
@@ -225,7 +220,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes
 		private void _NextStep(DS.OID routeOID, DS.OID[] lastClosedPointsOIDs)
 		{
 			//OID[] lastClosedPointsOIDs - точки, которые нужно закрыть
-			using (RouteContext context = _RouteContextsHolder.GetContext(_UserSession, routeOID, RouteQueryContext.Executing))
+			using (RouteContext context = _RouteContextsHolder.GetContext(_UserSession, routeOID, RouteQueryContext.SetPointFinished))
 			{
 
 				Dictionary<DS.OID, ObjectPropertyList> props = new Dictionary<DS.OID, ObjectPropertyList>(OID.EqualityComparer.Instance);
@@ -319,7 +314,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes
 			List<DS.OID> OIDsToStop = new List<DS.OID>();
 			for (int i = 0; i < routeOIDs.Length; i++)
 			{
-				using (RouteContext context = _RouteContextsHolder.GetContext(_UserSession, routeOIDs[i], RouteQueryContext.Executing))
+				using (RouteContext context = _RouteContextsHolder.GetContext(_UserSession, routeOIDs[i], RouteQueryContext.SetPointFinished))
 				{
 					RoutePoint[] points = context.Route.Points;
 					bool stopRoute = true;

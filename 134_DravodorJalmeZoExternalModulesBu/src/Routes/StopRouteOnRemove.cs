@@ -1,9 +1,8 @@
 using System;
 using System.Collections.Generic;
-using DS = Dravodor.JalmeZo.Dataspace;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Events;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
@@ -11,11 +10,9 @@ using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Views;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.ListView;
 using Dravodor.JalmeZo.ApplicationServer.Utilities;
 using Dravodor.JalmeZo.ApplicationServer.VersionControl;
 using Dravodor.TemplateLibrary;
-using Dravodor.TemplateLibrary.Tracing;
 
 namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes
 {

@@ -1,8 +1,7 @@
 using System;
-using DS = Dravodor.JalmeZo.Dataspace;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Events;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
@@ -10,11 +9,9 @@ using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Views;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.ListView;
 using Dravodor.JalmeZo.ApplicationServer.Utilities;
 using Dravodor.JalmeZo.ApplicationServer.VersionControl;
 using Dravodor.TemplateLibrary;
-using Dravodor.TemplateLibrary.Tracing;
 
 namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes
 {
@@ -50,7 +47,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes
 				throw new ArgumentException("existingRouteOID");
 
 			// The container tag must be of the object-list type; any other tag type is rejected.
-			if (containerTag.Type.TypeRemoveFlags() != 0x0F00)
+			if (PropertyTag.TypeRemoveFlags(containerTag.Type) != 0x0F00)
 				throw new ArgumentException("containerTag");
 
 			using (_Session.EventsManager.CreateEventsMarker(new string[] { _ContextNameForEventsMarker }))

@@ -1,17 +1,13 @@
 using System;
 using Dravodor.JalmeZo.ApplicationServer;
-using Dravodor.JalmeZo.Dataspace;
+using DS;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.Utilities;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Filter;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.ListView;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl;
 using Dravodor.JalmeZo.ApplicationServer.VersionControl;
-using Dravodor.JalmeZo.ApplicationServer.UICommands;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Menu;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
 
@@ -58,14 +54,14 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes
 			{
 				ACL newMaskACL = new ACL();
 
-				newMaskACL.Read = PermissionState.Allow;
-				newMaskACL.ChangeOwner = PermissionState.Allow;
-				newMaskACL.CreateChildren = PermissionState.Allow;
-				newMaskACL.Delegate = PermissionState.Allow;
-				newMaskACL.Delete = PermissionState.Allow;
-				newMaskACL.DeleteChildren = PermissionState.Allow;
-				newMaskACL.Modify = PermissionState.Allow;
-				newMaskACL.ModifyAccessRights = PermissionState.Allow;
+				newMaskACL.Read = PermissionState.Allowed;
+				newMaskACL.ChangeOwner = PermissionState.Allowed;
+				newMaskACL.CreateChildren = PermissionState.Allowed;
+				newMaskACL.Delegate = PermissionState.Allowed;
+				newMaskACL.Delete = PermissionState.Allowed;
+				newMaskACL.DeleteChildren = PermissionState.Allowed;
+				newMaskACL.Modify = PermissionState.Allowed;
+				newMaskACL.ModifyAccessRights = PermissionState.Allowed;
 
 				// All mask bits are set, so every ACL field is applied, including the ones left at
 				// their default values.
@@ -96,7 +92,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes
 			ObjectProperty[] properties = this._SessionHolder.ObjectDataManager.GetProperties(objectVersion, new TPropertyTag[] { Dravodor.JalmeZo.ApplicationServer.VersionControl.Schema.PropertyTags.Version });
 
 			// A missing or non-integer version counts as 0.
-			if (properties != null && properties[0].Value.Discriminator == TPropertyType.TYPE_INTEGER)
+			if (properties != null && properties[0].Value.Discriminator == DS.ptLong.ConstVal)
 				return (int)properties[0].Value.GetlVal();
 			else
 				return 0;

@@ -4,19 +4,22 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Scanning
 	using System.Collections.Generic;
 	using System.IO;
 
+	using DS;
 	using Dravodor.TemplateLibrary;
 	using Dravodor.TemplateLibrary.IO;
 	using Dravodor.JalmeZo.ApplicationServer;
 	using Dravodor.JalmeZo.ApplicationServer.IO;
-	using Dravodor.JalmeZo.ApplicationServer.DataStructures;
 	using Dravodor.JalmeZo.ApplicationServer.Converters;
-	using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+	using SortOrderSet = DS.SortOrderSet;
+	using StreamCopy = Dravodor.TemplateLibrary.StreamCopy;
+	using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
+	using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 	using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
 	using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 	using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 	using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 	using AccessControlSchema = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.Schema;
-	using OID = Dravodor.JalmeZo.ApplicationServer.DataStructures.OID;
+	using OID = DS.OID;
 
 	using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 
@@ -209,7 +212,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Scanning
 					PropertyTags.ObjectCategoryOID),
                 ObjectPropertyBuilder.Create(name,
 					PropertyTags.DisplayName),
-                ObjectPropertyBuilder.Create((int)AttachMethod.afByValue,
+                ObjectPropertyBuilder.Create((int)Dravodor.JalmeZo.Messaging.MailMessageAdapting.AttachMethod.ByValue,
 					Attachment.PR_ATTACH_METHOD),
 				ObjectPropertyBuilder.Create(name,
 					Attachment.PR_ATTACH_LONG_FILENAME),
@@ -224,7 +227,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Scanning
             using (FileStream fs = File.OpenRead(resultFileName))
             {
 				using (var streamExOptimizator = StreamAccessOptimizer.WrapStream(_Session.ObjectDataManager.UpdateBinaryStream(attachOID,
-					Attachment.PR_ATTACH_DATA_BIN, BinaryStreamAccessMode.CreateReadWrite)))
+					Attachment.PR_ATTACH_DATA_BIN, BinaryStreamAccessMode.CreateAndReadWrite)))
 				{
 					StreamCopy.Copy(fs, streamExOptimizator);
 				}
@@ -238,8 +241,8 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Scanning
 		string _FileName(string fileName)
 		{
 			var propertyRestrictionHelper = new PropertyRestrictionHelper(AccessControlSchema.PropertyTags.
-				ParentObjectOID, _DestinationDocumentID, (uint)RelationOp.EQ);
-			var tableRestrictionHelper = new TableRestrictionHelper((uint)FuzzyLevel.IgnoreCase,
+				ParentObjectOID, _DestinationDocumentID, DS.relopEQ.ConstVal);
+			var tableRestrictionHelper = new TableRestrictionHelper(DS.resProperty.ConstVal,
 				propertyRestrictionHelper);
 
 			OID[] fileInDocument = _Session.ObjectDataManager.GetObjectsInContainers(new TPropertyTag[] { Message.PR_MESSAGE_ATTACHMENTS },

@@ -3,7 +3,6 @@ using System.IO;
 using System.Security;
 
 using Dravodor.JalmeZo.ApplicationServer.IO;
-using Dravodor.JalmeZo.ApplicationServer.Exceptions;
 
 using Dravodor.TemplateLibrary;
 

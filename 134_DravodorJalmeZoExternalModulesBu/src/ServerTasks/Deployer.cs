@@ -1,5 +1,5 @@
 using System;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.Managment.TaskManager.Schema;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
@@ -31,10 +31,9 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.ServerTasks
             {
                 // The flags are set on the shared deployer and stay set for later imports that use
                 // the same session holder.
-                _SSH.XmlObjectDeployer.Flags = ApplicationServer.ObjectDataManagment.XmlObjectDeployerFlags.IgnoreModified 
-                    | ApplicationServer.ObjectDataManagment.XmlObjectDeployerFlags.IgnoreDatesModified 
-                    | ApplicationServer.ObjectDataManagment.XmlObjectDeployerFlags.DoNotLoadClassesSet
-                    | ApplicationServer.ObjectDataManagment.XmlObjectDeployerFlags.IgnoreAuthorIntegrity;
+                _SSH.XmlObjectDeployer.Flags = ApplicationServer.ObjectDataManagment.XmlObjectDeployerFlags.ObjectsData 
+                    | ApplicationServer.ObjectDataManagment.XmlObjectDeployerFlags.ObjectsBinaryData
+                    | ApplicationServer.ObjectDataManagment.XmlObjectDeployerFlags.ImplicitChildObjects;
 
                 using (var Resources = new ApplicationServer.Resources.ResourceManager("Dravodor.JalmeZo.ExternalModules.BusinessLogic.ServerTasks.Schema.obj", System.Reflection.Assembly.GetExecutingAssembly()))
                 {

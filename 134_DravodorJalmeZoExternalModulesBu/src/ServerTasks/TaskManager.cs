@@ -61,7 +61,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.ServerTasks
                     MessagesLifetime = prop[0].Value.GetlVal();
                 else
                 {
-                    BusinessLogic.TraceSources.Main.Instance.TraceError(Resource.WrongDayCountSet);
+                    Dravodor.JalmeZo.ExternalModules.BusinessLogic.TraceSources.Main.Instance.TraceError(Resource.WrongDayCountSet);
                     return;
                 }
 

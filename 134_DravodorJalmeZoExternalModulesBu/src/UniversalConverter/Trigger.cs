@@ -5,9 +5,11 @@ namespace UniversalConverter
 	using Dravodor.JalmeZo.ApplicationServer;
 	using Dravodor.JalmeZo.ApplicationServer.AsyncTrigger;
 	using Dravodor.JalmeZo.ApplicationServer.Converters;
+	using OID = DS.OID;
 	using DS;
 	using DS.Events;
 	using Dravodor.JalmeZo.ApplicationServer.Utilities.Events;
+	using Dravodor.JalmeZo.ApplicationServer.Events;
 
 	/// <summary>
 	/// Handles events for documents added to folders and sets each new object's category, picking
@@ -18,7 +20,7 @@ namespace UniversalConverter
 		private IAsyncTriggerContext _Context;
 		private global::Dravodor.JalmeZo.ApplicationServer.ISession _Session;
 		private System.Runtime.Remoting.Lifetime.ClientSponsor sponsor = new System.Runtime.Remoting.Lifetime.ClientSponsor();
-		private OID _SelfID = OID.Unspecified;
+		private OID _SelfID = Dravodor.JalmeZo.ApplicationServer.Converters.OID.Unspecified;
 
 		public Trigger()
 		{
@@ -63,7 +65,7 @@ namespace UniversalConverter
 			{
 				// Only an unspecified or generic Document category is replaced; a specific
 				// contained category from the attribute is kept.
-				if (OID.IsEmptyOrUnspecified(newCat) || OID.Equals(newCat, Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Document.Category.OID))
+				if (Dravodor.JalmeZo.ApplicationServer.Converters.OID.IsEmptyOrUnspecified(newCat) || OID.Equals(newCat, Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Document.Category.OID))
 				{
 					OID[] oids = this._Session.ObjectDataManager.GetChildren(parent, Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Folder.Attributes.DocumentTypesAvailableToCreate.Tag);
 					if ((oids != null) && (oids.Length > 0))
@@ -99,7 +101,7 @@ namespace UniversalConverter
 				lContainerTagsIDs.Add(idProps);
 			}
 
-			Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.AttributeDescription[][] attrs = this._Session.ObjectDataManager.CategoriesManager.GetAttributeDescriptionFromPropertyIds(parentCategoryOIDs, lContainerTagsIDs.ToArray(), Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.AttributeDescription.Fields.Container);
+			Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.AttributeDescription[][] attrs = this._Session.ObjectDataManager.CategoriesManager.GetAttributeDescriptionFromPropertyIds(parentCategoryOIDs, lContainerTagsIDs.ToArray(), Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.AttributeDescription.Fields.ContainedCategoryOID);
 			// Assumes all event arrays have equal length and each attrs row has at least one
 			// description; any mismatch throws inside the try and is only traced.
 			for (int i = 0; i < newObjectOIDs.Length; i++)

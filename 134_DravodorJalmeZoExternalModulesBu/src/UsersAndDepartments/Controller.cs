@@ -1,7 +1,6 @@
 using System;
 
 using DS;
-using DS.Data;
 using DS.Events;
 
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
@@ -99,7 +98,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.UsersAndDepartments
     {
       for (int i = 0; i < events.Length; i++)
       {
-        if (events[i].Info.Discriminator == EventTypeEnum.FolderChanged)
+        if (events[i].Info.Discriminator == EventTypeEnum.eGroupModified)
         {
           _UsersAndDepartmentsCache.ClearCache();
         }

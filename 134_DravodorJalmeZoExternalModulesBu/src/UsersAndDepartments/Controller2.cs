@@ -124,10 +124,10 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.UsersAndDepartments
         // checks still run for this entry.
         switch (t_Event.Info.Discriminator)
         {
-          case EventTypeEnum.AccessPoliciesChanged_ObjectsAccessPolicyChanged:
-          case EventTypeEnum.AccessPoliciesChanged_ObjectsAccessListChanged:
-          case EventTypeEnum.AccessPoliciesChanged_UserAccessPolicyChanged:
-          case EventTypeEnum.AccessPoliciesChanged_UserAccessListChanged:
+          case EventTypeEnum.eObjectACLInheritanceFlagChanged:
+          case EventTypeEnum.eObjectACLModified:
+          case EventTypeEnum.eObjectDelegatedACLModified:
+          case EventTypeEnum.eObjectACLParticipatingUserRemoved:
           {
             _UsersAndDepartmentsCache2.ClearCache();
             break;
@@ -180,8 +180,8 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.UsersAndDepartments
 
         // Moves and copies can change the department tree anywhere, so the whole cache is cleared
         // regardless of tags.
-        if ( t_Event.Info.Discriminator == EventTypeEnum.ObjectsMoved ||
-             t_Event.Info.Discriminator == EventTypeEnum.ObjectsCopied )
+        if ( t_Event.Info.Discriminator == EventTypeEnum.eChildMovedTo ||
+             t_Event.Info.Discriminator == EventTypeEnum.eChildCopied )
         {
           _UsersAndDepartmentsCache2.ClearCache();
 
@@ -267,7 +267,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.UsersAndDepartments
 
         switch (t_Event.Info.Discriminator)
         {
-          case EventTypeEnum.FolderChanged:
+          case EventTypeEnum.eGroupModified:
           {
             _UsersAndDepartmentsCache2.ClearCache();
             return;
@@ -352,11 +352,11 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.UsersAndDepartments
 
               if (t_Tag.IsEquals(ApplicationServer.AccessControl.Schema.PropertyTags.LoginTime))
               {
-                if (t_Event.Info.Discriminator == EventTypeEnum.ObjectChanged)
+                if (t_Event.Info.Discriminator == EventTypeEnum.eObjectModified)
                 {
                   // The user counts as online when LoginTime was set or updated. Any other
                   // modification, such as removal, marks the user offline.
-                  bool    t_Online  = t_Event.Info.GetaObjectModified().ModificationInfo == ObjectModificationInfo.NewOrUpdatedPropertyValue;
+                  bool    t_Online  = t_Event.Info.GetaObjectModified().ModificationInfo == ObjectModificationInfo.ePropertiesSet;
                   
                   _UsersAndDepartmentsCache2.UpdateUserOnlineStatus(objectOIDs[i], t_Online);
                 }

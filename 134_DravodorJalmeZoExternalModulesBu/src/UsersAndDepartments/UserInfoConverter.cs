@@ -1,5 +1,4 @@
 using DS;
-using DS.Data;
 
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema;

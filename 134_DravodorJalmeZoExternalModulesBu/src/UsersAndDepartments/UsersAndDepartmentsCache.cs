@@ -2,7 +2,6 @@ using System.Linq;
 using System.Collections.Generic;
 
 using DS;
-using DS.Data;
 
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl;
@@ -11,6 +10,7 @@ using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Utilities;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
+using Categories = Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema.Categories;
 
 using AccessControl       = Dravodor.JalmeZo.ApplicationServer.AccessControl;
 using ObjectDataManagment = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
@@ -45,40 +45,40 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.UsersAndDepartments
       // Keeps only active employees that are not of the plain user category.
       TableRestrictionHelper t_OBJECT_CATEGORY_IS_EQUAL_TO_TYPE_USER =
         new TableRestrictionHelper(
-          teRESOP.RESOP_NOT,
+          DS.resNOT.ConstVal,
           new IRestrictionHelper[]
               {
                 new PropertyRestrictionHelper(
                   ObjectDataManagment.Schema.PropertyTags.ObjectCategoryOID,
                   Categories    .CategoryUserOID,
-                  teRELOP       .RELOP_EQ)
+                  DS.relopEQ.ConstVal)
               });
 
       TableRestrictionHelper t_STATE_IS_EQUAL_TO_ACTIVE =
         new TableRestrictionHelper(
-          teRESOP.RESOP_PROPERTY,
+          DS.resProperty.ConstVal,
           new IRestrictionHelper[]
               {
                 new PropertyRestrictionHelper(
                   Schema.Employee.Attributes.State.Tag,
                   Schema.EmployeeState.States.Active.OID,
-                  teRELOP       .RELOP_EQ)
+                  DS.relopEQ.ConstVal)
               });
 
       TableRestrictionHelper t_CATEGORY_IS_EQUAL_TO_EMPLOYEE =
         new TableRestrictionHelper(
-          teRESOP.RESOP_PROPERTY,
+          DS.resProperty.ConstVal,
           new IRestrictionHelper[]
               {
                 new PropertyRestrictionHelper(
                   ObjectDataManagment.Schema.PropertyTags.ObjectCategoryOID,
                   Schema.Employee.Category.OID,
-                  teRELOP       .RELOP_EQ)
+                  DS.relopEQ.ConstVal)
               });
 
       TableRestrictionHelper t_Result =
         new TableRestrictionHelper(
-          teRESOP.RESOP_AND,
+          DS.resAND.ConstVal,
           new IRestrictionHelper[]
               {
                 t_OBJECT_CATEGORY_IS_EQUAL_TO_TYPE_USER,
@@ -102,7 +102,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.UsersAndDepartments
       // index is checked against its tag, because a missing value comes back under a different
       // tag.
       var t_Properties = _Session.ObjectDataManager.GetProperties(t_UsersOID, new TPropertyTag[] { Department.Attributes.Department.Tag,
-                                                                                    Employee  .Attributes.Position.Tag,
+                                                                                    Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Employee  .Attributes.Position.Tag,
                                                                                     ObjectDataManagment.Schema.PropertyTags.DisplayName,
                                                                                     ObjectWithDescription.Attributes.Description.Tag,
                                                                                     ObjectDataManagment.Schema.PropertyTags.ObjectCategoryOID }
@@ -120,7 +120,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.UsersAndDepartments
             t_UserDepartmentOID   = t_Properties[i][0].Value.GetoidVal();
           }
           OID t_UserPositionOID     = ApplicationServer.Converters.OID.Unspecified;
-          if (t_UserProperty[1].PropertyTag.IsEquals(Employee.Attributes.Position.Tag))
+          if (t_UserProperty[1].PropertyTag.IsEquals(Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Employee.Attributes.Position.Tag))
           {
             t_UserPositionOID     = t_Properties[i][1].Value.GetoidVal();
           }

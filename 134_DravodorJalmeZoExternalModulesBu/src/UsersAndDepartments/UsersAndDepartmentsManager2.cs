@@ -1,5 +1,6 @@
 using System;
 
+using DS;
 using Dravodor.TemplateLibrary;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.UsersAndDepartments.Cache;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.UsersAndDepartments.Favorites;
@@ -7,8 +8,6 @@ using Dravodor.JalmeZo.ExternalModules.BusinessLogic.UsersAndDepartments.Generic
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.UsersAndDepartments.Contacts.Folders;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.UsersAndDepartments.Contacts;
-using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces.DataStructures;
-using Consts = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Constants;
 
 namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.UsersAndDepartments
 {

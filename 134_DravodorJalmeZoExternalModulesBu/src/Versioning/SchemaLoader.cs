@@ -129,19 +129,19 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Versioning
             // Inheritance is switched off before the explicit ACLs are set. Because of this, the
             // GetInheritance check above makes the method run at most once per folder.
             serverSessionHolder.ObjectDataManager.AccessControlManager.ChangeInheritance(Schema.DepartmentDictionary.Folder.OID,
-                InheritanceModificationFlags.None);
+                InheritanceModificationFlags.Reset);
 
 
             ACL administratorsGroupAcl = new ACL();
             #region Administrators group ACL
-            administratorsGroupAcl.ModifyAccessRights = PermissionState.Allow;
-            administratorsGroupAcl.ChangeOwner = PermissionState.Allow;
-            administratorsGroupAcl.CreateChildren = PermissionState.Allow;
-            administratorsGroupAcl.Delegate = PermissionState.Allow;
-            administratorsGroupAcl.Delete = PermissionState.Allow;
-            administratorsGroupAcl.DeleteChildren = PermissionState.Allow;
-            administratorsGroupAcl.Modify = PermissionState.Allow;
-            administratorsGroupAcl.Read = PermissionState.Allow;
+            administratorsGroupAcl.ModifyAccessRights = PermissionState.Allowed;
+            administratorsGroupAcl.ChangeOwner = PermissionState.Allowed;
+            administratorsGroupAcl.CreateChildren = PermissionState.Allowed;
+            administratorsGroupAcl.Delegate = PermissionState.Allowed;
+            administratorsGroupAcl.Delete = PermissionState.Allowed;
+            administratorsGroupAcl.DeleteChildren = PermissionState.Allowed;
+            administratorsGroupAcl.Modify = PermissionState.Allowed;
+            administratorsGroupAcl.Read = PermissionState.Allowed;
             // Fields.All marks every permission as set, so the unset ones in the ACL are written
             // too.
             ACL.Fields fields1 = ACL.Fields.All;
@@ -151,7 +151,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Versioning
             // Only the Read field is applied for the second entry, so its other permissions are
             // left as they are.
             ACL.Fields fields2 = ACL.Fields.Read;
-            otherAcl.Read = PermissionState.Allow;
+            otherAcl.Read = PermissionState.Allowed;
 
             ACL[] acls = new ACL[] { administratorsGroupAcl, otherAcl };
             ACL.Fields[] fieldses = new ACL.Fields[] { fields1, fields2 };

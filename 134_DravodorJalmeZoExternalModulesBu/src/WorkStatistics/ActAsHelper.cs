@@ -10,7 +10,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.WorkStatistics
     /// Обертка над стандартным ActAsHelper
     /// Переопределяет стандартные метода, для выборочного игнорирования исключений.
     /// </summary>
-    internal class ActAsHelper : BusinessLogic.ActAsHelper
+    internal class ActAsHelper : Dravodor.JalmeZo.ExternalModules.BusinessLogic.ActAsHelper
     {
         private DS.OID _DocumentOID;
         public ActAsHelper(SessionHolder serverSessionHolder, DS.OID documentOID)
@@ -29,7 +29,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.WorkStatistics
         {
             base.OnBeginActAsError(e, userOID);
             // The warning differs by whether the acting account is the administrator.
-            if (OID.Equals(this._SSH.ActingUserOID,  Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema.Objects.AdministratorUserOID))
+            if (OID.Equals(this._SSH.Session.AccessControlManager.RoleManager.ActingUserOID,  Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema.Objects.AdministratorUserOID))
             {
                 TraceSources.WorkStatistics.Instance.TraceWarning(Resources.ErrorWhileBeginningActAs, e, OID.ToString(userOID), OID.ToString(_DocumentOID));
             }

@@ -1,5 +1,3 @@
-using Dravodor.JalmeZo.ExternalModules.Interfaces.Specialized;
-using Dravodor.JalmeZo.ExternalModules.Interfaces.WorkStatistics;
 
 namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.WorkStatistics
 {

@@ -7,7 +7,6 @@ using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.Utilities;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.AccessControl.Schema;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 using WorkStatisticsDocument = Dravodor.JalmeZo.BusinessLogic.WorkStatistics.Schema.Document;
 
@@ -42,7 +41,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.WorkStatistics
             if (docType == null)
                 return;
             // The folder list must be a multi-valued string attribute; anything else skips filing.
-            if (docType[0].Value.Discriminator != (int)ClientApi.PropertyTypes.PtMvString8)
+            if (docType[0].Value.Discriminator != DS.ptmvString8.ConstVal)
                 return;
 
             string[] unqNames = docType[0].Value.GetMVstrVal();
@@ -91,7 +90,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.WorkStatistics
             TableRestrictionHelper filter = new TableRestrictionHelper(1, unqNames.Length);
             for (int i = 0; i < unqNames.Length; i++)
             {
-                filter.Add(new PropertyRestrictionHelper(Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema.PropertyTags.UniqueName, unqNames[i], ResourceRelation.RelationEquality));
+                filter.Add(new PropertyRestrictionHelper(Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema.PropertyTags.UniqueName, unqNames[i], DS.relopEQ.ConstVal));
             }
 
             
@@ -182,7 +181,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.WorkStatistics
         {
             // A value that is not an object reference is read as the unspecified OID, which the
             // entry point checks treat as "not set".
-            if (property.Value.Discriminator != (int)ClientApi.PropertyTypes.PtObject)
+            if (property.Value.Discriminator != DS.ptOID.ConstVal)
                 return Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.Objects.UnspecifiedObjectOID;
             return property.Value.GetoidVal();
         }

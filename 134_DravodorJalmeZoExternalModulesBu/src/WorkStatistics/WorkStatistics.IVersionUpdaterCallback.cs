@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Search;
+using String = System.String;
 using Dravodor.JalmeZo.ApplicationServer.Utilities;
 using Dravodor.JalmeZo.ApplicationServer.VersionControl;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic;
@@ -165,21 +165,21 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.WorkStatistics
             SessionHolder sessionHolder = new SessionHolder(versionUpdater.Session);
             // Inheritance is changed before the ACLs are set, so that only the ACLs written here
             // apply to the settings object.
-            sessionHolder.ObjectAccessControlManager.ChangeInheritance(Dravodor.JalmeZo.BusinessLogic.WorkStatistics.Schema.Settings.Object.OID, AccessControl.InheritanceModificationFlags.All);
+            sessionHolder.ObjectAccessControlManager.ChangeInheritance(Dravodor.JalmeZo.BusinessLogic.WorkStatistics.Schema.Settings.Object.OID, AccessControl.InheritanceModificationFlags.Reset);
             AccessControl.ACL administratorsACL = new AccessControl.ACL()
             {
-                ChangeOwner = AccessControl.PermissionState.Allow,
-                CreateChildren = AccessControl.PermissionState.Allow,
-                Delegate = AccessControl.PermissionState.Allow,
-                Delete = AccessControl.PermissionState.Allow,
-                DeleteChildren = AccessControl.PermissionState.Allow,
-                Modify = AccessControl.PermissionState.Allow,
-                ModifyAccessRights = AccessControl.PermissionState.Allow,
-                Read = AccessControl.PermissionState.Allow
+                ChangeOwner = AccessControl.PermissionState.Allowed,
+                CreateChildren = AccessControl.PermissionState.Allowed,
+                Delegate = AccessControl.PermissionState.Allowed,
+                Delete = AccessControl.PermissionState.Allowed,
+                DeleteChildren = AccessControl.PermissionState.Allowed,
+                Modify = AccessControl.PermissionState.Allowed,
+                ModifyAccessRights = AccessControl.PermissionState.Allowed,
+                Read = AccessControl.PermissionState.Allowed
             };
             AccessControl.ACL activeUsersACL = new AccessControl.ACL()
             {
-                Read = AccessControl.PermissionState.Allow
+                Read = AccessControl.PermissionState.Allowed
             };
             // Administrators get every field, while the actors dictionary gets only Read. The
             // Fields array limits which ACL fields are written for each actor, matched by
@@ -187,7 +187,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.WorkStatistics
             sessionHolder.ObjectAccessControlManager.SetACLs(Dravodor.JalmeZo.BusinessLogic.WorkStatistics.Schema.Settings.Object.OID,
                 new DS.OID[] { Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema.Objects.AdministratorsGroupOID, Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema.Objects.ActorsDictionaryOID },
                 new AccessControl.ACL[] { administratorsACL, activeUsersACL },
-                new AccessControl.ACL.Fields[] { AccessControl.ACL.Fields.AllFields, AccessControl.ACL.Fields.Read });
+                new AccessControl.ACL.Fields[] { AccessControl.ACL.Fields.All, AccessControl.ACL.Fields.Read });
 
             if (sessionHolder.ObjectDataManager.GetExistance(Dravodor.JalmeZo.BusinessLogic.WorkStatistics.Schema.EntryStorage.Object.OID))
             {
@@ -216,7 +216,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.WorkStatistics
                         // changed and explicit actors are removed. The entry's rights then come
                         // from the storage object.
                         sessionHolder.ObjectAccessControlManager.SetParent(childrenWithDocumentCategory[i], Dravodor.JalmeZo.BusinessLogic.WorkStatistics.Schema.EntryStorage.Object.OID);
-                        sessionHolder.ObjectAccessControlManager.ChangeInheritance(childrenWithDocumentCategory[i], AccessControl.InheritanceModificationFlags.ObjectsInheritance);
+                        sessionHolder.ObjectAccessControlManager.ChangeInheritance(childrenWithDocumentCategory[i], AccessControl.InheritanceModificationFlags.Set);
                         sessionHolder.ObjectAccessControlManager.RemoveActors(childrenWithDocumentCategory[i],
                             new DS.OID[] { Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema.Objects.ActorsDictionaryOID, Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema.Objects.AdministratorsGroupOID });
                     }
@@ -251,7 +251,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.WorkStatistics
             // This avoids repeating the change made by the second-version step.
             if (sessionHolder.ObjectAccessControlManager.GetInheritance(Dravodor.JalmeZo.BusinessLogic.WorkStatistics.Schema.Settings.Object.OID))
             {
-                sessionHolder.ObjectAccessControlManager.ChangeInheritance(Dravodor.JalmeZo.BusinessLogic.WorkStatistics.Schema.Settings.Object.OID, AccessControl.InheritanceModificationFlags.All);
+                sessionHolder.ObjectAccessControlManager.ChangeInheritance(Dravodor.JalmeZo.BusinessLogic.WorkStatistics.Schema.Settings.Object.OID, AccessControl.InheritanceModificationFlags.Reset);
             }
 
             DS.OID[] actors = sessionHolder.ObjectAccessControlManager.GetActors(Dravodor.JalmeZo.BusinessLogic.WorkStatistics.Schema.Settings.Object.OID);
@@ -270,19 +270,19 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.WorkStatistics
             }
             AccessControl.ACL administratorsAcl = new AccessControl.ACL()
             {
-                ChangeOwner = AccessControl.PermissionState.Allow,
-                CreateChildren = AccessControl.PermissionState.Allow,
-                Delegate = AccessControl.PermissionState.Allow,
-                Delete = AccessControl.PermissionState.Allow,
-                DeleteChildren = AccessControl.PermissionState.Allow,
-                Modify = AccessControl.PermissionState.Allow,
-                ModifyAccessRights = AccessControl.PermissionState.Allow,
-                Read = AccessControl.PermissionState.Allow
+                ChangeOwner = AccessControl.PermissionState.Allowed,
+                CreateChildren = AccessControl.PermissionState.Allowed,
+                Delegate = AccessControl.PermissionState.Allowed,
+                Delete = AccessControl.PermissionState.Allowed,
+                DeleteChildren = AccessControl.PermissionState.Allowed,
+                Modify = AccessControl.PermissionState.Allowed,
+                ModifyAccessRights = AccessControl.PermissionState.Allowed,
+                Read = AccessControl.PermissionState.Allowed
             };
 
             AccessControl.ACL groupAcl = new AccessControl.ACL()
             {
-                Read = AccessControl.PermissionState.Allow
+                Read = AccessControl.PermissionState.Allowed
             };
 
             // The operators group replaces the actors dictionary as the read-only actor.
@@ -290,7 +290,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.WorkStatistics
             sessionHolder.ObjectAccessControlManager.SetACLs(Dravodor.JalmeZo.BusinessLogic.WorkStatistics.Schema.Settings.Object.OID,
                 new DS.OID[] { Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema.Objects.AdministratorsGroupOID, Dravodor.JalmeZo.BusinessLogic.WorkStatistics.Schema.OperatorsGroup.OID },
                 new AccessControl.ACL[] { administratorsAcl, groupAcl },
-                new AccessControl.ACL.Fields[] { AccessControl.ACL.Fields.AllFields, AccessControl.ACL.Fields.Read });
+                new AccessControl.ACL.Fields[] { AccessControl.ACL.Fields.All, AccessControl.ACL.Fields.Read });
 
             // Only this step and the fourth set CurrentVersion themselves. The first and second
             // steps leave the version as it is.
@@ -309,7 +309,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.WorkStatistics
 
             SessionHolder sessionHolder = new SessionHolder(versionUpdater.Session);
             Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.TableRestrictionHelper _sectionDocumentsWithParsedBodyRestrictionHelper
-                = new Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.TableRestrictionHelper(DataManipulationOperator.And,
+                = new Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.TableRestrictionHelper(DS.resAND.ConstVal,
                                                                                                     new Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.IRestrictionHelper[]
                                                                                                         {
                                                                                                             new Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.ExistRestrictionHelper(
@@ -424,7 +424,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.WorkStatistics
                         // Opens the StatisticsBody stream for writing and wraps it in
                         // StreamExWrapper so that SetLength is available on the stream. The using
                         // block disposes the wrapper when the write is done.
-                        using (System.IO.Stream _stream = new Dravodor.JalmeZo.ApplicationServer.IO.StreamExWrapper(sessionHolder.ObjectDataManager.UpdateBinaryStream(documents[i], Dravodor.JalmeZo.BusinessLogic.WorkStatistics.Schema.Document.Attributes.StatisticsBody.Tag, ObjectDataManagement.BinaryStreamAccessMode.Write)))
+                        using (System.IO.Stream _stream = new Dravodor.JalmeZo.ApplicationServer.IO.StreamExWrapper(sessionHolder.ObjectDataManager.UpdateBinaryStream(documents[i], Dravodor.JalmeZo.BusinessLogic.WorkStatistics.Schema.Document.Attributes.StatisticsBody.Tag, ObjectDataManagement.BinaryStreamAccessMode.CreateAndReadWrite)))
                         {
                             byte[] _entryBuff = wse.Serialize();
                             _stream.Write(_entryBuff, 0, _entryBuff.Length);

@@ -76,25 +76,25 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.SEV.Duplicate
             PropertyRestrictionHelper periodRestriction = new PropertyRestrictionHelper(
                 DB.PropertyTags.ObjectCreationTime,
                 checkDate,
-                TRelOp.RELOP_GE);
+                relopGE.ConstVal);
 
             TableRestrictionHelper periodTableRestriction = new TableRestrictionHelper(
-                ResType.RES_PROPERTY,
+                resProperty.ConstVal,
                 new PropertyRestrictionHelper[] { periodRestriction  });
 
             PropertyRestrictionHelper regNumberSourceRestriction = new PropertyRestrictionHelper(
                 CA_IncomingLetter.PR_REGNUMBER_SOURCE,
                 documentIndexSource,
-                TRelOp.RELOP_EQ);
+                relopEQ.ConstVal);
 
             TableRestrictionHelper regNumberSourceTableRestriction = new TableRestrictionHelper(
-                ResType.RES_PROPERTY,
+                resProperty.ConstVal,
                 new PropertyRestrictionHelper[] { regNumberSourceRestriction });
 
             // Both conditions must hold: the sender number must match and the creation time must
             // fall within the window.
             TableRestrictionHelper andTableRestriction = new TableRestrictionHelper(
-                  ResType.RES_AND,
+                  resAND.ConstVal,
                   new TableRestrictionHelper[]
                 {
                     regNumberSourceTableRestriction,
@@ -164,10 +164,10 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.SEV.Duplicate
             PropertyRestrictionHelper documentSEVIDRestriction = new PropertyRestrictionHelper(
                 IncomingLetterExt.Attributes.document_id.Tag,
                 documentSEVID,
-                TRelOp.RELOP_EQ);
+                relopEQ.ConstVal);
 
             TableRestrictionHelper documentSEVIDTableRestriction = new TableRestrictionHelper(
-                ResType.RES_PROPERTY,
+                resProperty.ConstVal,
                 new PropertyRestrictionHelper[] { documentSEVIDRestriction });
 
             // No date window is applied here, so any letter in the folder with an equal document

@@ -4,7 +4,6 @@ using EDMS = Dravodor.JalmeZo.ExternalModules.EDMS;
 using PAL = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
-using Dravodor.JalmeZo.ExternalModules.EDMS.Routing;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Interfaces;
 
 using Dravodor.JalmeZo.ExternalModules.EDMS.SEV;

@@ -6,7 +6,6 @@ using DB = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.SEV;
-using Dravodor.JalmeZo.ExternalModules.EDMS.Routing;
 using Dravodor.JalmeZo.ExternalModules.EDMS.SEV;
 using Dravodor.JalmeZo.ExternalModules.EDMS.SEV.NPAProject;
 

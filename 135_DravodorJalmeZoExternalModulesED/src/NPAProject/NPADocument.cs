@@ -1,5 +1,4 @@
 using System;
-using DS = Dravodor.JalmeZo.ApplicationServer.DataStructs;
 
 
 namespace Dravodor.JalmeZo.ExternalModules.EDMS.SEV.NPAProject

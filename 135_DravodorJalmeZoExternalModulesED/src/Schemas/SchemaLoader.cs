@@ -1,21 +1,13 @@
 using System;
-using Dravodor.JalmeZo.ApplicationServer.FileStorage;
 using Dravodor.JalmeZo.ApplicationServer;
-using Dravodor.JalmeZo.ApplicationServer.Globalization;
 using Dravodor.JalmeZo.ApplicationServer.Resources;
-using Dravodor.JalmeZo.ApplicationServer.Categories;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
-using Dravodor.JalmeZo.ApplicationServer.Categories.Deployment;
 
 using Dravodor.TemplateLibrary;
 
-using DS = Dravodor.JalmeZo.ApplicationServer.DataStructs;
-using GS = Dravodor.JalmeZo.ApplicationServer.Globalization.Schema;
 using CS = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema;
-using DosSchema = Dravodor.JalmeZo.ApplicationServer.DOS.Schema;
 using Dravodor.JalmeZo.ApplicationServer.IO;
-using Dravodor.JalmeZo.ApplicationServer.FileStorage.IO;
 
 
 

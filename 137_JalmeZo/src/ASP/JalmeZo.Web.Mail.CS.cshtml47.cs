@@ -38,6 +38,7 @@ namespace ASP
     #line hidden
     
     #line 5 "..\..\Views\InboundMessage\Buttons\_ReplayAllButton.cshtml"
+    using JalmeZo.Web.Mail.Views.MessagingFolder;
     
     #line default
     #line hidden
@@ -57,7 +58,7 @@ namespace ASP
     
     
     // do not draw button if object is not in edit mode
-    if(Model.EditMode != EditMode.Edit)
+    if(Model.EditMode != EditMode.EditOnly)
     {
         return;
     }

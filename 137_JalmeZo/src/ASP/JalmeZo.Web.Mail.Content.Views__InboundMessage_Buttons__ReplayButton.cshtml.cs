@@ -15,6 +15,7 @@ namespace ASP
     using System.Web.WebPages;
     using Dravodor.JalmeZo.ApplicationServer.UserSettings.WebClient;
     using JalmeZo.Web.Models;
+    using JalmeZo.Web.Mail.Views.MessagingFolder;
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("RazorGenerator", "2.0.0.0")]
     [System.Web.WebPages.PageVirtualPathAttribute("~/Views/InboundMessage/Buttons/_ReplayButton.cshtml")]

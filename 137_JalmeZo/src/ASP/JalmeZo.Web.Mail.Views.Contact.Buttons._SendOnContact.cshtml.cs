@@ -15,7 +15,7 @@ namespace ASP {
         
         public override void Execute()
         {
-            if (base.Model.EditMode == JalmeZo.Web.Models.EditMode.Select)
+            if (base.Model.EditMode == JalmeZo.Web.Models.EditMode.SelectMode)
             {
                 return;
             }

@@ -115,7 +115,7 @@ Write(_RenderToolBar());
             WriteLiteral("\n");
             
             #line 17 "..\..\Views\Contact\_CommonContactContainerControl.cshtml"
- if (Model.RenderMode != JalmeZo.Web.Models.RenderMode.WithoutToolBar)
+ if (Model.RenderMode != JalmeZo.Web.Models.RenderMode.BodyOnly)
 {
 
             

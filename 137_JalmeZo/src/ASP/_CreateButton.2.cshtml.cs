@@ -12,6 +12,7 @@ namespace ASP
     using System.Web.UI;
     using System.Web.WebPages;
     using JalmeZo.Web.ObjectContainer.Models.ObjectContainer;
+    using JalmeZo.Web.Mail.Views.MessagingFolder;
     using Dravodor.JalmeZo.ApplicationServer.UserSettings.WebClient;
     
     #line 2 "..\..\Views\MessagingFolder\Buttons\_CreateButton.cshtml"

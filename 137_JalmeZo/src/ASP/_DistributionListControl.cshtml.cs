@@ -23,6 +23,7 @@ namespace ASP
     using JalmeZo.Web.SimpleControls.Helpers;
     using JalmeZo.Web.SimpleControls.Model;
     using JalmeZo.Web.Mail.Views.Contact;
+    using Resource = JalmeZo.Web.Mail.Views.Contact.Resource;
     using Dravodor.JalmeZo.ApplicationServer;
     using Dravodor.JalmeZo.ApplicationServer.Messaging;
     using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
@@ -290,11 +291,11 @@ WriteLiteral("></div>\n");
 				Image = AdditionalContentHelper.GetAdditionalContentURL("JalmeZo.Web.ObjectContainer.Content.images.ImageCategoryIcon.png"),
 				Width = 24},
 			new EasyColumnSettings {
-				Type = EasyColumnSettingsType.InformationBase,
+				Type = EasyColumnSettingsType.Text,
 				Width = 450,
 				Title = Resource.Column_Name},
 			new EasyColumnSettings {
-				Type = EasyColumnSettingsType.InformationBase,
+				Type = EasyColumnSettingsType.Text,
 				Width = 550,
 				Title = Resource.Column_Address}
 		},
@@ -331,7 +332,7 @@ WriteLiteral("></div>\n");
 		oids.Add(messagingFolderOID);
 	}
     JavaScriptSerializer javaScriptSerializer = new JavaScriptSerializer();
-	string objectOIDsText = javaScriptSerializer.Serialize(Converters.OID.ToStrings(oids.ToArray()));
+	string objectOIDsText = javaScriptSerializer.Serialize(Dravodor.JalmeZo.ApplicationServer.Converters.OID.ToStrings(oids.ToArray()));
 
             
             #line default

@@ -34,7 +34,7 @@ namespace ASP
   
 
 
-	if (Model.EditMode == EditMode.Edit)
+	if (Model.EditMode == EditMode.EditOnly)
 	{
 		return;
 	}
@@ -115,7 +115,7 @@ WriteAttribute("alt", Tuple.Create(" alt=\"", 1220), Tuple.Create("\"", 1247)
 
 WriteLiteral(" />\r\n\t</button>\n</div>\n\n\n");
 
-Write(Html.Hidden(string.Format("PartialProperties[{0}][{1}]", JalmeZo.Web.Mail.Models.OutboundMessage.Buttons.ImportanceButtonActionFormInfo.FormUniqueName, "Importance"), (System.Nullable<System.Int32>)(importanceValue.HasValue ? ((System.Nullable<System.Int32>)importanceValue.GetValueOrDefault()) : ((System.Nullable<System.Int32>)((int)PriorityTag.Normal))), new { @id = importance }));
+Write(Html.Hidden(string.Format("PartialProperties[{0}][{1}]", JalmeZo.Web.Mail.Models.OutboundMessage.Buttons.ImportanceButtonActionFormInfo.FormUniqueName, "Importance"), (System.Nullable<System.Int32>)(importanceValue.HasValue ? ((System.Nullable<System.Int32>)importanceValue.GetValueOrDefault()) : ((System.Nullable<System.Int32>)((int)Dravodor.JalmeZo.ApplicationServer.Messaging.MessageImportance.Medium))), new { @id = importance }));
 
 WriteLiteral("\n\n<script");
 
@@ -167,7 +167,7 @@ Write(importance);
 WriteLiteral("\").val();\n\n\t\tif (importance === \'");
             
             #line 88 "..\..\Views\OutboundMessage\Buttons\_ImportanceButton.cshtml"
-                 Write((int)PriorityTag.High);
+                 Write((int)Dravodor.JalmeZo.ApplicationServer.Messaging.MessageImportance.High);
 
             
             #line default
@@ -193,7 +193,7 @@ WriteLiteral("\').addClass(\'active\');\r\n\t\t\t$(\'#");
 WriteLiteral("\').removeClass(\'active\');\n\t\t\treturn;\n\t\t}\n\n\t\tif (importance === \'");
             
             #line 94 "..\..\Views\OutboundMessage\Buttons\_ImportanceButton.cshtml"
-                    Write((int)PriorityTag.Low);
+                    Write((int)Dravodor.JalmeZo.ApplicationServer.Messaging.MessageImportance.Low);
 
             
             #line default
@@ -249,7 +249,7 @@ WriteLiteral("\').hasClass(\'active\'))\n\t\t\treturn \'");
 
             
             #line 111 "..\..\Views\OutboundMessage\Buttons\_ImportanceButton.cshtml"
-                Write((int)PriorityTag.High);
+                Write((int)Dravodor.JalmeZo.ApplicationServer.Messaging.MessageImportance.High);
 
             
             #line default
@@ -267,7 +267,7 @@ WriteLiteral("\').hasClass(\'active\'))\n\t\t\treturn \'");
 
             
             #line 114 "..\..\Views\OutboundMessage\Buttons\_ImportanceButton.cshtml"
-                Write((int)PriorityTag.Low);
+                Write((int)Dravodor.JalmeZo.ApplicationServer.Messaging.MessageImportance.Low);
 
             
             #line default
@@ -276,7 +276,7 @@ WriteLiteral("\';\n\n\t\treturn \'");
 
             
             #line 116 "..\..\Views\OutboundMessage\Buttons\_ImportanceButton.cshtml"
-             Write((int)PriorityTag.Normal);
+             Write((int)Dravodor.JalmeZo.ApplicationServer.Messaging.MessageImportance.Medium);
 
             
             #line default

@@ -9,6 +9,7 @@ namespace ASP
     using Dravodor.JalmeZo.ApplicationServer.UserSettings.WebClient;
     using JalmeZo.Web.Models;
     using JalmeZo.Web.ObjectContainer.Models.ObjectContainer;
+    using Resource = JalmeZo.Web.Mail.Views.MessagingFolder.Resource;
 
     [System.CodeDom.Compiler.GeneratedCode("RazorGenerator", "2.0.0.0")]
     [System.Web.WebPages.PageVirtualPathAttribute("~/Views/MessagingFolder/_MailContainerControl.cshtml")]
@@ -61,13 +62,13 @@ namespace ASP
         public override void Execute()
         {
             WriteLiteral("\n");
-            if (Model.RenderMode == RenderMode.Top)
+            if (Model.RenderMode == RenderMode.ToolbarOnly)
             {
                 Write(_RenderToolBar());
                 return;
             }
             WriteLiteral("\n");
-            if (Model.RenderMode != RenderMode.Content)
+            if (Model.RenderMode != RenderMode.BodyOnly)
             {
                 Write(_RenderToolBar());
                 WriteLiteral("\t<div style=\"clear: both;\"></div>\r\n");

@@ -32,6 +32,7 @@ namespace ASP
     using JalmeZo.Web.ObjectContainer;
     using JalmeZo.Web.ObjectContainer.Extenders;
     using JalmeZo.Web.ObjectContainer.Models.ObjectContainer;
+    using ObjectContainerHelper = JalmeZo.Web.ObjectContainer.Models.ObjectContainer.ObjectContainerHelper;
 
 #line default
 #line hidden

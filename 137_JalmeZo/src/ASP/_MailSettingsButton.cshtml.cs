@@ -249,7 +249,7 @@ Write(Html.Hidden(string.Format("PartialProperties[{0}][{1}]", MailSettingsButto
             WriteLiteral("</label>\";\r\n\t\tdialogView += '<div class=\"col-sm-9\">';\r\n\t\tdialogView += \"<select id='importanceSelect' style='width : 200px'>\";\r\n\t\tdialogView += \"<option value='");
 
 #line 76 "JalmeZo.Web.Mail/Views/OutboundMessage/Buttons/_MailSettingsButton.cshtml"
-                     Write((int)IpcPriority.VeryNonurgent);
+                     Write((int)Dravodor.JalmeZo.ApplicationServer.Messaging.MessageImportance.Low);
 
 #line default
 #line hidden
@@ -263,7 +263,7 @@ Write(Html.Hidden(string.Format("PartialProperties[{0}][{1}]", MailSettingsButto
             WriteLiteral("</option>\";\r\n\t\tdialogView += \"<option value='");
 
 #line 77 "JalmeZo.Web.Mail/Views/OutboundMessage/Buttons/_MailSettingsButton.cshtml"
-                     Write((int)IpcPriority.Normal);
+                     Write((int)Dravodor.JalmeZo.ApplicationServer.Messaging.MessageImportance.Medium);
 
 #line default
 #line hidden
@@ -277,7 +277,7 @@ Write(Html.Hidden(string.Format("PartialProperties[{0}][{1}]", MailSettingsButto
             WriteLiteral("</option>\";\r\n\t\tdialogView += \"<option value='");
 
 #line 78 "JalmeZo.Web.Mail/Views/OutboundMessage/Buttons/_MailSettingsButton.cshtml"
-                     Write((int)IpcPriority.VeryUrgent);
+                     Write((int)Dravodor.JalmeZo.ApplicationServer.Messaging.MessageImportance.High);
 
 #line default
 #line hidden

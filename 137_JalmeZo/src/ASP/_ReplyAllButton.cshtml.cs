@@ -16,6 +16,7 @@ namespace ASP
     using System.Web.UI;
     using System.Web.WebPages;
     using System.Web.WebPages.Html;
+    using Resource = JalmeZo.Web.Mail.Views.MessagingFolder.Resource;
     
     #line 1 "..\..\Views\MessagingFolder\Buttons\_ReplyAllButton.cshtml"
     

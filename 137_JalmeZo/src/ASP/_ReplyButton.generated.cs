@@ -10,6 +10,7 @@ namespace ASP
     using Dravodor.JalmeZo.ApplicationServer.UserSettings;
     using Dravodor.JalmeZo.ApplicationServer.UserSettings.WebClient;
     using JalmeZo.Web.ObjectContainer.Models.ObjectContainer;
+    using Resource = JalmeZo.Web.Mail.Views.MessagingFolder.Resource;
 
     [System.CodeDom.Compiler.GeneratedCode("RazorGenerator", "2.0.0.0")]
     [System.Web.WebPages.PageVirtualPathAttribute("~/Views/MessagingFolder/Buttons/_ReplyButton.cshtml")]

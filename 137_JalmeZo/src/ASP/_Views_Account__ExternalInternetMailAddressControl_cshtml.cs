@@ -47,23 +47,23 @@ namespace ASP
             
             #line 7 "..\..\Views\Account\_ExternalInternetMailAddressControl.cshtml"
   
-    string address = Model.GetPartialPropertyStringValue(ExternalMailAddressFormInfo.FormUniqueName, ExternalMailAddressFormInfo.AddressPropertyName);
-    string displayName = Model.GetPartialPropertyStringValue(ExternalMailAddressFormInfo.FormUniqueName, ExternalMailAddressFormInfo.DisplayNamePropertyName);
-    string pop3Server = Model.GetPartialPropertyStringValue(ExternalMailAddressFormInfo.FormUniqueName, ExternalMailAddressFormInfo.POP3ServerPropertyName);
-    string smtpServer = Model.GetPartialPropertyStringValue(ExternalMailAddressFormInfo.FormUniqueName, ExternalMailAddressFormInfo.SMTPServerPropertyName);
-    string login = Model.GetPartialPropertyStringValue(ExternalMailAddressFormInfo.FormUniqueName, ExternalMailAddressFormInfo.LoginPropertyName);
-    string password = Model.GetPartialPropertyStringValue(ExternalMailAddressFormInfo.FormUniqueName, ExternalMailAddressFormInfo.PasswordPropertyName);
-    bool authSameAsPOP3 = Model.GetPartialPropertyBoolValue(ExternalMailAddressFormInfo.FormUniqueName, ExternalMailAddressFormInfo.AuthSameAsPOP3PropertyName).Value;
-    string smtpLogin = Model.GetPartialPropertyStringValue(ExternalMailAddressFormInfo.FormUniqueName, ExternalMailAddressFormInfo.SmtpLoginPropertyName);
-    string smtpPassword = Model.GetPartialPropertyStringValue(ExternalMailAddressFormInfo.FormUniqueName, ExternalMailAddressFormInfo.SmtpPasswordPropertyName);
-    int? smtpAuthType = Model.GetPartialPropertyIntValue(ExternalMailAddressFormInfo.FormUniqueName, ExternalMailAddressFormInfo.SmtpAuthTypePropertyName);
-    bool needAuth = Model.GetPartialPropertyBoolValue(ExternalMailAddressFormInfo.FormUniqueName, ExternalMailAddressFormInfo.NeedSMTPAuthPropertyName).Value;
-    int? pop3ChannelType = Model.GetPartialPropertyIntValue(ExternalMailAddressFormInfo.FormUniqueName, ExternalMailAddressFormInfo.Pop3ChannelTypePropertyName);
-    int? pop3Port = Model.GetPartialPropertyIntValue(ExternalMailAddressFormInfo.FormUniqueName, ExternalMailAddressFormInfo.POP3PortPropertyName);
-    int? smtpChannelType = Model.GetPartialPropertyIntValue(ExternalMailAddressFormInfo.FormUniqueName, ExternalMailAddressFormInfo.SmtpChannelTypePropertyName);
-    int? smtpPort = Model.GetPartialPropertyIntValue(ExternalMailAddressFormInfo.FormUniqueName, ExternalMailAddressFormInfo.SMTPPortPropertyName);
-    bool allowDeleteMessage = Model.GetPartialPropertyBoolValue(ExternalMailAddressFormInfo.FormUniqueName, ExternalMailAddressFormInfo.AllowDeleteMessagePropertyName).Value;
-    int? maxMessagesToDownload = Model.GetPartialPropertyIntValue(ExternalMailAddressFormInfo.FormUniqueName, ExternalMailAddressFormInfo.MaxMessagesToDownloadPropertyName);
+    string address = Model.GetPartialPropertyStringValue(ExternalMailAddressFormInfo.FormUniqueName, ExternalMailAddressFormInfo.Address);
+    string displayName = Model.GetPartialPropertyStringValue(ExternalMailAddressFormInfo.FormUniqueName, ExternalMailAddressFormInfo.DisplayName);
+    string pop3Server = Model.GetPartialPropertyStringValue(ExternalMailAddressFormInfo.FormUniqueName, ExternalMailAddressFormInfo.POP3Server);
+    string smtpServer = Model.GetPartialPropertyStringValue(ExternalMailAddressFormInfo.FormUniqueName, ExternalMailAddressFormInfo.SMTPServer);
+    string login = Model.GetPartialPropertyStringValue(ExternalMailAddressFormInfo.FormUniqueName, ExternalMailAddressFormInfo.Login);
+    string password = Model.GetPartialPropertyStringValue(ExternalMailAddressFormInfo.FormUniqueName, ExternalMailAddressFormInfo.Password);
+    bool authSameAsPOP3 = Model.GetPartialPropertyBoolValue(ExternalMailAddressFormInfo.FormUniqueName, ExternalMailAddressFormInfo.AuthSameAsPOP3).Value;
+    string smtpLogin = Model.GetPartialPropertyStringValue(ExternalMailAddressFormInfo.FormUniqueName, ExternalMailAddressFormInfo.SmtpLogin);
+    string smtpPassword = Model.GetPartialPropertyStringValue(ExternalMailAddressFormInfo.FormUniqueName, ExternalMailAddressFormInfo.SmtpPassword);
+    int? smtpAuthType = Model.GetPartialPropertyIntValue(ExternalMailAddressFormInfo.FormUniqueName, ExternalMailAddressFormInfo.SmtpAuthType);
+    bool needAuth = Model.GetPartialPropertyBoolValue(ExternalMailAddressFormInfo.FormUniqueName, ExternalMailAddressFormInfo.NeedSMTPAuth).Value;
+    int? pop3ChannelType = Model.GetPartialPropertyIntValue(ExternalMailAddressFormInfo.FormUniqueName, ExternalMailAddressFormInfo.Pop3ChannelType);
+    int? pop3Port = Model.GetPartialPropertyIntValue(ExternalMailAddressFormInfo.FormUniqueName, ExternalMailAddressFormInfo.POP3Port);
+    int? smtpChannelType = Model.GetPartialPropertyIntValue(ExternalMailAddressFormInfo.FormUniqueName, ExternalMailAddressFormInfo.SmtpChannelType);
+    int? smtpPort = Model.GetPartialPropertyIntValue(ExternalMailAddressFormInfo.FormUniqueName, ExternalMailAddressFormInfo.SMTPPort);
+    bool allowDeleteMessage = Model.GetPartialPropertyBoolValue(ExternalMailAddressFormInfo.FormUniqueName, ExternalMailAddressFormInfo.AllowDeleteMessage).Value;
+    int? maxMessagesToDownload = Model.GetPartialPropertyIntValue(ExternalMailAddressFormInfo.FormUniqueName, ExternalMailAddressFormInfo.MaxMessagesToDownload);
 
     string baseHashString = HashCodeHelper.GetStringHashCode(Model.ObjectOID);
     string needToTestSettingsHiddenIDID = baseHashString + "-needToTestSettingsHiddenID"; 
@@ -178,7 +178,7 @@ WriteLiteral(": ");
 
             
             #line 52 "..\..\Views\Account\_ExternalInternetMailAddressControl.cshtml"
-                                                  Write(Html.TextBox(string.Format("PartialProperties[{0}][{1}]", ExternalMailAddressFormInfo.FormUniqueName, ExternalMailAddressFormInfo.DisplayNamePropertyName), displayName, new { id = displayNameIDControlID, @class = "form-control input-sm" }));
+                                                  Write(Html.TextBox(string.Format("PartialProperties[{0}][{1}]", ExternalMailAddressFormInfo.FormUniqueName, ExternalMailAddressFormInfo.DisplayName), displayName, new { id = displayNameIDControlID, @class = "form-control input-sm" }));
 
 #line default
 #line hidden
@@ -187,7 +187,7 @@ WriteLiteral("</div>\r\n\t\t\t<div>\r\n\t\t\t\tEmail: ");
 
             
             #line 55 "..\..\Views\Account\_ExternalInternetMailAddressControl.cshtml"
-                  Write(Html.TextBox(string.Format("PartialProperties[{0}][{1}]", ExternalMailAddressFormInfo.FormUniqueName, ExternalMailAddressFormInfo.AddressPropertyName), address, new { id = addressIDControlID, @class = "form-control input-sm" }));
+                  Write(Html.TextBox(string.Format("PartialProperties[{0}][{1}]", ExternalMailAddressFormInfo.FormUniqueName, ExternalMailAddressFormInfo.Address), address, new { id = addressIDControlID, @class = "form-control input-sm" }));
 
 #line default
 #line hidden
@@ -218,7 +218,7 @@ WriteLiteral(": ");
 
             
             #line 60 "..\..\Views\Account\_ExternalInternetMailAddressControl.cshtml"
-                                                    Write(Html.TextBox(string.Format("PartialProperties[{0}][{1}]", ExternalMailAddressFormInfo.FormUniqueName, ExternalMailAddressFormInfo.POP3ServerPropertyName), pop3Server, new { id = pop3ServerIDControlID, @class = "form-control input-sm" }));
+                                                    Write(Html.TextBox(string.Format("PartialProperties[{0}][{1}]", ExternalMailAddressFormInfo.FormUniqueName, ExternalMailAddressFormInfo.POP3Server), pop3Server, new { id = pop3ServerIDControlID, @class = "form-control input-sm" }));
 
 #line default
 #line hidden
@@ -236,7 +236,7 @@ WriteLiteral(": ");
 
             
             #line 61 "..\..\Views\Account\_ExternalInternetMailAddressControl.cshtml"
-                                                     Write(Html.TextBox(string.Format("PartialProperties[{0}][{1}]", ExternalMailAddressFormInfo.FormUniqueName, ExternalMailAddressFormInfo.SMTPServerPropertyName), smtpServer, new { id = smtpServerIDControlID, @class = "form-control input-sm" }));
+                                                     Write(Html.TextBox(string.Format("PartialProperties[{0}][{1}]", ExternalMailAddressFormInfo.FormUniqueName, ExternalMailAddressFormInfo.SMTPServer), smtpServer, new { id = smtpServerIDControlID, @class = "form-control input-sm" }));
 
 #line default
 #line hidden
@@ -267,7 +267,7 @@ WriteLiteral(": ");
 
             
             #line 65 "..\..\Views\Account\_ExternalInternetMailAddressControl.cshtml"
-                                            Write(Html.TextBox(string.Format("PartialProperties[{0}][{1}]", ExternalMailAddressFormInfo.FormUniqueName, ExternalMailAddressFormInfo.LoginPropertyName), login, new { id = loginIDControlID, @class = "form-control input-sm" }));
+                                            Write(Html.TextBox(string.Format("PartialProperties[{0}][{1}]", ExternalMailAddressFormInfo.FormUniqueName, ExternalMailAddressFormInfo.Login), login, new { id = loginIDControlID, @class = "form-control input-sm" }));
 
 #line default
 #line hidden
@@ -285,7 +285,7 @@ WriteLiteral(": ");
 
             
             #line 66 "..\..\Views\Account\_ExternalInternetMailAddressControl.cshtml"
-                                        Write(Html.TextBox(string.Format("PartialProperties[{0}][{1}]", ExternalMailAddressFormInfo.FormUniqueName, ExternalMailAddressFormInfo.PasswordPropertyName), "", new { placeholder = password, id = passwordIDControlID, @class = "form-control input-sm", @type = "password" }));
+                                        Write(Html.TextBox(string.Format("PartialProperties[{0}][{1}]", ExternalMailAddressFormInfo.FormUniqueName, ExternalMailAddressFormInfo.Password), "", new { placeholder = password, id = passwordIDControlID, @class = "form-control input-sm", @type = "password" }));
 
 #line default
 #line hidden
@@ -296,7 +296,7 @@ WriteLiteral("\t\t\t");
 
             
             #line 67 "..\..\Views\Account\_ExternalInternetMailAddressControl.cshtml"
-         Write(Html.Hidden(string.Format("PartialProperties[{0}][{1}]", ExternalMailAddressFormInfo.FormUniqueName, ExternalMailAddressFormInfo.NeedChangePop3PasswordPropertyName), false, new { id = pop3PasswordChangedIDControlID }));
+         Write(Html.Hidden(string.Format("PartialProperties[{0}][{1}]", ExternalMailAddressFormInfo.FormUniqueName, ExternalMailAddressFormInfo.NeedChangePop3Password), false, new { id = pop3PasswordChangedIDControlID }));
 
 #line default
 #line hidden
@@ -346,7 +346,7 @@ WriteLiteral("\t\t");
 
             
             #line 73 "..\..\Views\Account\_ExternalInternetMailAddressControl.cshtml"
-   Write(Html.Hidden(string.Format("PartialProperties[{0}][{1}]", ExternalMailAddressFormInfo.FormUniqueName, ExternalMailAddressFormInfo.NeedSMTPAuthPropertyName), needAuth, new { id = smtpNeedAuthIDHiddenControlID }));
+   Write(Html.Hidden(string.Format("PartialProperties[{0}][{1}]", ExternalMailAddressFormInfo.FormUniqueName, ExternalMailAddressFormInfo.NeedSMTPAuth), needAuth, new { id = smtpNeedAuthIDHiddenControlID }));
 
 #line default
 #line hidden
@@ -381,7 +381,7 @@ WriteLiteral("\t\t");
 
             
             #line 78 "..\..\Views\Account\_ExternalInternetMailAddressControl.cshtml"
-   Write(Html.Hidden(string.Format("PartialProperties[{0}][{1}]", ExternalMailAddressFormInfo.FormUniqueName, ExternalMailAddressFormInfo.AuthSameAsPOP3PropertyName), authSameAsPOP3, new { id = authSameAsPOP3IDHiddenControlID }));
+   Write(Html.Hidden(string.Format("PartialProperties[{0}][{1}]", ExternalMailAddressFormInfo.FormUniqueName, ExternalMailAddressFormInfo.AuthSameAsPOP3), authSameAsPOP3, new { id = authSameAsPOP3IDHiddenControlID }));
 
 #line default
 #line hidden
@@ -463,7 +463,7 @@ WriteLiteral(": ");
 
             
             #line 88 "..\..\Views\Account\_ExternalInternetMailAddressControl.cshtml"
-                                                 Write(Html.TextBox(string.Format("PartialProperties[{0}][{1}]", ExternalMailAddressFormInfo.FormUniqueName, ExternalMailAddressFormInfo.SmtpLoginPropertyName), smtpLogin, new { id = smtpLoginIDControlID, @class = "form-control input-sm" }));
+                                                 Write(Html.TextBox(string.Format("PartialProperties[{0}][{1}]", ExternalMailAddressFormInfo.FormUniqueName, ExternalMailAddressFormInfo.SmtpLogin), smtpLogin, new { id = smtpLoginIDControlID, @class = "form-control input-sm" }));
 
 #line default
 #line hidden
@@ -481,7 +481,7 @@ WriteLiteral(": ");
 
             
             #line 89 "..\..\Views\Account\_ExternalInternetMailAddressControl.cshtml"
-                                            Write(Html.TextBox(string.Format("PartialProperties[{0}][{1}]", ExternalMailAddressFormInfo.FormUniqueName, ExternalMailAddressFormInfo.SmtpPasswordPropertyName), "", new { placeholder = smtpPassword, id = smtpPasswordIDControlID, @class = "form-control input-sm", @type = "password" }));
+                                            Write(Html.TextBox(string.Format("PartialProperties[{0}][{1}]", ExternalMailAddressFormInfo.FormUniqueName, ExternalMailAddressFormInfo.SmtpPassword), "", new { placeholder = smtpPassword, id = smtpPasswordIDControlID, @class = "form-control input-sm", @type = "password" }));
 
 #line default
 #line hidden
@@ -492,7 +492,7 @@ WriteLiteral("\t\t\t\t");
 
             
             #line 90 "..\..\Views\Account\_ExternalInternetMailAddressControl.cshtml"
-           Write(Html.Hidden(string.Format("PartialProperties[{0}][{1}]", ExternalMailAddressFormInfo.FormUniqueName, ExternalMailAddressFormInfo.NeedChangeSmtpPasswordPropertyName), false, new { id = smtpPasswordChangedIDControlID }));
+           Write(Html.Hidden(string.Format("PartialProperties[{0}][{1}]", ExternalMailAddressFormInfo.FormUniqueName, ExternalMailAddressFormInfo.NeedChangeSmtpPassword), false, new { id = smtpPasswordChangedIDControlID }));
 
 #line default
 #line hidden
@@ -549,7 +549,7 @@ WriteLiteral("\t\t\t\t");
 
             
             #line 98 "..\..\Views\Account\_ExternalInternetMailAddressControl.cshtml"
-           Write(Html.Hidden(string.Format("PartialProperties[{0}][{1}]", ExternalMailAddressFormInfo.FormUniqueName, ExternalMailAddressFormInfo.SmtpAuthTypePropertyName), smtpAuthType, new { id = smtpAuthTypeIDHiddenControlID }));
+           Write(Html.Hidden(string.Format("PartialProperties[{0}][{1}]", ExternalMailAddressFormInfo.FormUniqueName, ExternalMailAddressFormInfo.SmtpAuthType), smtpAuthType, new { id = smtpAuthTypeIDHiddenControlID }));
 
 #line default
 #line hidden
@@ -620,7 +620,7 @@ WriteLiteral(">");
 
             
             #line 109 "..\..\Views\Account\_ExternalInternetMailAddressControl.cshtml"
-                                                                                                                Write(Html.TextBox(string.Format("PartialProperties[{0}][{1}]", ExternalMailAddressFormInfo.FormUniqueName, ExternalMailAddressFormInfo.POP3PortPropertyName), pop3Port, new { @class = "form-control input-sm", id = pop3PortIDControlID, style = "text-align:left;", type = "number", min = 1, max = 65535 }));
+                                                                                                                Write(Html.TextBox(string.Format("PartialProperties[{0}][{1}]", ExternalMailAddressFormInfo.FormUniqueName, ExternalMailAddressFormInfo.POP3Port), pop3Port, new { @class = "form-control input-sm", id = pop3PortIDControlID, style = "text-align:left;", type = "number", min = 1, max = 65535 }));
 
 #line default
 #line hidden
@@ -677,7 +677,7 @@ WriteLiteral("\t\t\t");
 
             
             #line 115 "..\..\Views\Account\_ExternalInternetMailAddressControl.cshtml"
-           Write(Html.Hidden(string.Format("PartialProperties[{0}][{1}]", ExternalMailAddressFormInfo.FormUniqueName, ExternalMailAddressFormInfo.Pop3ChannelTypePropertyName), pop3ChannelType, new { id = pop3ChannelTypeIDHiddenControlID }));
+           Write(Html.Hidden(string.Format("PartialProperties[{0}][{1}]", ExternalMailAddressFormInfo.FormUniqueName, ExternalMailAddressFormInfo.Pop3ChannelType), pop3ChannelType, new { id = pop3ChannelTypeIDHiddenControlID }));
 
 #line default
 #line hidden
@@ -693,7 +693,7 @@ WriteLiteral("\r\n\t\t\t<div>");
 
             
             #line 116 "..\..\Views\Account\_ExternalInternetMailAddressControl.cshtml"
-                                                         Write(Html.TextBox(string.Format("PartialProperties[{0}][{1}]", ExternalMailAddressFormInfo.FormUniqueName, ExternalMailAddressFormInfo.SMTPPortPropertyName), smtpPort, new { @class = "form-control input-sm", id = smtpPortIDControlID, style = "text-align:left;", type = "number", min = 1, max = 65535 }));
+                                                         Write(Html.TextBox(string.Format("PartialProperties[{0}][{1}]", ExternalMailAddressFormInfo.FormUniqueName, ExternalMailAddressFormInfo.SMTPPort), smtpPort, new { @class = "form-control input-sm", id = smtpPortIDControlID, style = "text-align:left;", type = "number", min = 1, max = 65535 }));
 
 #line default
 #line hidden
@@ -715,7 +715,7 @@ WriteLiteral(": ");
 
             
             #line 117 "..\..\Views\Account\_ExternalInternetMailAddressControl.cshtml"
-                                                                        Write(Html.Hidden(string.Format("PartialProperties[{0}][{1}]", ExternalMailAddressFormInfo.FormUniqueName, ExternalMailAddressFormInfo.SmtpChannelTypePropertyName), smtpChannelType, new { id = smtpChannelTypeIDHiddenControlHiddenID }));
+                                                                        Write(Html.Hidden(string.Format("PartialProperties[{0}][{1}]", ExternalMailAddressFormInfo.FormUniqueName, ExternalMailAddressFormInfo.SmtpChannelType), smtpChannelType, new { id = smtpChannelTypeIDHiddenControlHiddenID }));
 
 #line default
 #line hidden
@@ -786,7 +786,7 @@ WriteLiteral("\t\t\t");
 
             
             #line 127 "..\..\Views\Account\_ExternalInternetMailAddressControl.cshtml"
-           Write(Html.Hidden(string.Format("PartialProperties[{0}][{1}]", ExternalMailAddressFormInfo.FormUniqueName, ExternalMailAddressFormInfo.AllowDeleteMessagePropertyName), allowDeleteMessage, new { id = allowDeleteMessageHiddenIDControlID }));
+           Write(Html.Hidden(string.Format("PartialProperties[{0}][{1}]", ExternalMailAddressFormInfo.FormUniqueName, ExternalMailAddressFormInfo.AllowDeleteMessage), allowDeleteMessage, new { id = allowDeleteMessageHiddenIDControlID }));
 
 #line default
 #line hidden
@@ -804,7 +804,7 @@ WriteLiteral(" ");
 
             
             #line 128 "..\..\Views\Account\_ExternalInternetMailAddressControl.cshtml"
-                                                          Write(Html.TextBox(string.Format("PartialProperties[{0}][{1}]", ExternalMailAddressFormInfo.FormUniqueName, ExternalMailAddressFormInfo.MaxMessagesToDownloadPropertyName), maxMessagesToDownload, new { @class = "form-control input-sm", id = maxMessagesToDownloadIDControlID, style = "text-align:left;", type = "number", placeholder = "0" }));
+                                                          Write(Html.TextBox(string.Format("PartialProperties[{0}][{1}]", ExternalMailAddressFormInfo.FormUniqueName, ExternalMailAddressFormInfo.MaxMessagesToDownload), maxMessagesToDownload, new { @class = "form-control input-sm", id = maxMessagesToDownloadIDControlID, style = "text-align:left;", type = "number", placeholder = "0" }));
 
 #line default
 #line hidden

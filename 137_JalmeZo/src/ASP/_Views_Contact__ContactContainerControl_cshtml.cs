@@ -50,7 +50,7 @@ namespace ASP
         {
             WriteLiteral("\n");
 
-            if (Model.RenderMode == JalmeZo.Web.Models.RenderMode.ContainerSearchResult)
+            if (Model.RenderMode == JalmeZo.Web.Models.RenderMode.ToolbarOnly)
             {
                 Write(_RenderToolBar());
                 return;
@@ -58,7 +58,7 @@ namespace ASP
 
             WriteLiteral("\n");
 
-            if (Model.RenderMode != JalmeZo.Web.Models.RenderMode.ContainerOnly)
+            if (Model.RenderMode != JalmeZo.Web.Models.RenderMode.BodyOnly)
             {
                 WriteLiteral("\t<div");
 

@@ -29,7 +29,7 @@ namespace ASP
             
             #line 2 "..\..\Views\Signature\_SignatureControl.cshtml" 
            
-            string prefixId = Model.ObjectOID.GetStringHashCode() + "-PrefixID";
+            string prefixId = HashCodeHelper.GetStringHashCode(Model.ObjectOID) + "-PrefixID";
             string checkBoxId = prefixId + "-DefaultCheckBox";
             string hiddenId = checkBoxId + "-Hidden";
             string useMeAsDefaultId = prefixId + "-useMeAsDefault";

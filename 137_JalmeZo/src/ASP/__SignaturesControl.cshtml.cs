@@ -33,7 +33,7 @@ WriteLiteral("\r\n");
 
     Dravodor.JalmeZo.ObjectModel.Data.IJalmeZoSession Session = ViewBag.JalmeZoSession as Dravodor.JalmeZo.ObjectModel.Data.IJalmeZoSession;
 
-    string prefixId = Model.OID.GetStringHashCode() + "_PrefixID";
+    string prefixId = HashCodeHelper.GetStringHashCode(Model.OID) + "_PrefixID";
 
     ObjectContainerSettings objectContainerSettings = new ObjectContainerSettings
     {

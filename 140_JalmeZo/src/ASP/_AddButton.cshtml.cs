@@ -24,6 +24,7 @@ namespace ASP
     using JalmeZo.Web.Helpers;
     using JalmeZo.Web.ObjectContainer.Models.ObjectContainer;
     using JalmeZo.Web.ObjectContainer.Views.ObjectContainer.Buttons;
+    using ObjectWithMailing = Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.ObjectWithMailing;
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("RazorGenerator", "2.0.0.0")]
     [System.Web.WebPages.PageVirtualPathAttribute("~/Views/ObjectContainer/Buttons/_AddButton.cshtml")]

@@ -20,7 +20,7 @@ namespace ASP
 
 #line 1 "..\..\Views\ObjectContainer\Buttons\_DeleteButton.cshtml"
   
-	if (Model.EditMode == JalmeZo.Web.Models.EditMode.ViewMode) {
+	if (Model.EditMode == JalmeZo.Web.Models.EditMode.ViewOnly) {
 		return;
 	}
 

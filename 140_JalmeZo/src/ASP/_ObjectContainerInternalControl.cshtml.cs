@@ -559,7 +559,7 @@ WriteLiteral(">\r\n\r\n");
 
             
             #line 155 "..\..\Views\ObjectContainer\_ObjectContainerInternalControl.cshtml"
-var autoUpdateContainerName = "autoUpdateContainer" + @Model.MainDivInternalContainerID.GetStringHashCode();
+var autoUpdateContainerName = "autoUpdateContainer" + HashCodeHelper.GetStringHashCode(@Model.MainDivInternalContainerID);
 
             
             #line default
@@ -568,7 +568,7 @@ WriteLiteral("\r\n");
 
             
             #line 156 "..\..\Views\ObjectContainer\_ObjectContainerInternalControl.cshtml"
-var clearTimersCall = "clearTimers" + @Model.MainDivInternalContainerID.GetStringHashCode() + "()";
+var clearTimersCall = "clearTimers" + HashCodeHelper.GetStringHashCode(@Model.MainDivInternalContainerID) + "()";
 
             
             #line default

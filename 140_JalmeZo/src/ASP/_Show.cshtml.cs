@@ -50,7 +50,7 @@ namespace ASP {
             new JalmeZo.Web.ObjectContainer.Models.ObjectContainer.View.ViewsHelper(
                 documentsSession,
                 Model.ObjectOID.ToOID(),
-                CategoryesViewListContent.None
+                CategoryesViewListContent.Current
              )
         )
     {
@@ -263,7 +263,7 @@ WriteAttribute("title", Tuple.Create(" title=\"", 3903)
 
 WriteAttribute("tag", Tuple.Create(" tag=\"", 3984)
 , Tuple.Create("\"", 4024)
-, Tuple.Create(Tuple.Create("", 3990), Tuple.Create<System.Object, System.Int32>(CategoryesViewListContent.None
+, Tuple.Create(Tuple.Create("", 3990), Tuple.Create<System.Object, System.Int32>(CategoryesViewListContent.Current
 , 3990), false)
 );
 
@@ -285,7 +285,7 @@ WriteLiteral(" href=\"#\"");
 
 WriteAttribute("tag", Tuple.Create(" tag=\"", 4231)
 , Tuple.Create("\"", 4271)
-, Tuple.Create(Tuple.Create("", 4237), Tuple.Create<System.Object, System.Int32>(CategoryesViewListContent.None
+, Tuple.Create(Tuple.Create("", 4237), Tuple.Create<System.Object, System.Int32>(CategoryesViewListContent.Current
 , 4237), false)
 );
 
@@ -299,7 +299,7 @@ WriteLiteral(" href=\"#\"");
 
 WriteAttribute("tag", Tuple.Create(" tag=\"", 4378)
 , Tuple.Create("\"", 4435)
-, Tuple.Create(Tuple.Create("", 4384), Tuple.Create<System.Object, System.Int32>(CategoryesViewListContent.Documents
+, Tuple.Create(Tuple.Create("", 4384), Tuple.Create<System.Object, System.Int32>(CategoryesViewListContent.DocumentsAndDictionaryes
 , 4384), false)
 );
 
@@ -313,7 +313,7 @@ WriteLiteral(" href=\"#\"");
 
 WriteAttribute("tag", Tuple.Create(" tag=\"", 4559)
 , Tuple.Create("\"", 4601)
-, Tuple.Create(Tuple.Create("", 4565), Tuple.Create<System.Object, System.Int32>(CategoryesViewListContent.Document
+, Tuple.Create(Tuple.Create("", 4565), Tuple.Create<System.Object, System.Int32>(CategoryesViewListContent.Documents
 , 4565), false)
 );
 
@@ -327,7 +327,7 @@ WriteLiteral(" href=\"#\"");
 
 WriteAttribute("tag", Tuple.Create(" tag=\"", 4710)
 , Tuple.Create("\"", 4755)
-, Tuple.Create(Tuple.Create("", 4716), Tuple.Create<System.Object, System.Int32>(CategoryesViewListContent.Dictionary
+, Tuple.Create(Tuple.Create("", 4716), Tuple.Create<System.Object, System.Int32>(CategoryesViewListContent.Dictionaryes
 , 4716), false)
 );
 

@@ -17,6 +17,7 @@ namespace ASP {
     using DS;
     using JalmeZo.Web.Extenders;
     using JalmeZo.Web.ObjectContainer.Models.ObjectContainer;
+    using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("RazorGenerator", "2.0.0.0")]
     [System.Web.WebPages.PageVirtualPathAttribute("~/Views/ObjectContainer/_ObjectContainerHeader.cshtml")]

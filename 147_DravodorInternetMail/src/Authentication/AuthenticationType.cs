@@ -32,6 +32,11 @@ namespace Dravodor.InternetMail.Authentication
         DIGEST_MD5 = 256,
         DigestMd5 = DIGEST_MD5,
         SSL = 512,
-        OAuth2 = 1024
+        OAuth2 = 1024,
+        /// <summary>Methods the mail transport module (182) can name; no client or server here
+        /// offers them.</summary>
+        Kerberos5 = 2048,
+        Anonymous = 4096,
+        External = 8192
     }
 }

@@ -10,5 +10,8 @@ namespace Dravodor.InternetMail.POP3
         public string MessageID { get; set; }
 
         public long MessageSize { get; set; }
+
+        /// <summary>Set by DELE; the message is removed when the session ends with QUIT.</summary>
+        public bool MarkedForDelete { get; set; }
     }
 }

@@ -25,6 +25,12 @@ namespace Dravodor.InternetMail.Protocols
 
         public int ConnectionInformationLifeTime { get; set; }
 
+        /// <summary>Folders of the server's black and white lists, set once for all managers by the
+        /// mail transport module's (182) POP3 channels; no check here reads them.</summary>
+        public static string BlackListsPath { get; set; }
+
+        public static string WhiteListPath { get; set; }
+
         public int MaxSessionCount { get; set; }
 
         /// <summary>The most connections open at once.</summary>

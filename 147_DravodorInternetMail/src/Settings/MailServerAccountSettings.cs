@@ -17,11 +17,15 @@ namespace Dravodor.InternetMail.Settings
 
         public string SMTPLogin { get; set; }
 
+        public string SMTPPassword { get; set; }
+
         public ServerConnectionSettings POP3
         {
             get { return _POP3; }
         }
 
         public string POP3Login { get; set; }
+
+        public string POP3Password { get; set; }
     }
 }

@@ -17,11 +17,15 @@ namespace Dravodor.InternetMail.Settings
 
         public string IMAPLogin { get; set; }
 
+        public string IMAPPassword { get; set; }
+
         public ServerConnectionSettings SMTP
         {
             get { return _SMTP; }
         }
 
         public string SMTPLogin { get; set; }
+
+        public string SMTPPassword { get; set; }
     }
 }

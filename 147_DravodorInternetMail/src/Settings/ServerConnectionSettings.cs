@@ -14,5 +14,10 @@ namespace Dravodor.InternetMail.Settings
         public ChannelType ChannelType { get; set; }
 
         public AuthenticationType AuthenticationType { get; set; }
+
+        public bool UseIPv6 { get; set; }
+
+        /// <summary>The certificate the connection is secured with, when one is set.</summary>
+        public System.Security.Cryptography.X509Certificates.X509Certificate ChannelCertificate { get; set; }
     }
 }

@@ -226,7 +226,7 @@ WriteLiteral("\r\n");
 
             
             #line 60 "..\..\Views\DocumentRegistration\_DocumentRegistrationContainerControl.cshtml"
- if (Model.ObjectContainerSettings.RenderMode == RenderMode.ToolBar)
+ if (Model.ObjectContainerSettings.RenderMode == RenderMode.ToolbarOnly)
 {
     Write(_RenderToolBar());
     return;
@@ -239,7 +239,7 @@ WriteLiteral("\r\n");
 
             
             #line 66 "..\..\Views\DocumentRegistration\_DocumentRegistrationContainerControl.cshtml"
- if (Model.ObjectContainerSettings.RenderMode != RenderMode.ListOnly)
+ if (Model.ObjectContainerSettings.RenderMode != RenderMode.BodyOnly)
 {
     Write(_RenderToolBar());
 

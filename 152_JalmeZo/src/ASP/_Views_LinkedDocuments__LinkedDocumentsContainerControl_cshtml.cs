@@ -12,6 +12,8 @@ namespace ASP
     using System.Web.UI;
     using System.Web.WebPages;
     using DS;
+    using OID = DS.OID;
+    using JalmeZo.Web.EDMS.Views.LinkedDocuments;
     using JalmeZo.Web.Extenders;
     using JalmeZo.Web.Helpers;
     using JalmeZo.Web.ObjectContainer.Models;
@@ -57,6 +59,7 @@ namespace ASP
     #line hidden
     
     #line 8 "..\..\Views\LinkedDocuments\_LinkedDocumentsContainerControl.cshtml"
+    using JalmeZo.Web.EDMS.Views.LinkedDocuments;
     
     #line default
     #line hidden
@@ -94,7 +97,7 @@ return new System.Web.WebPages.HelperResult(__razor_helper_writer => {
 
     var attrDictOID = attr.AttributeDescription.DictionaryOID.IsUnspecified() ? session.RootObject.Id : attr.AttributeDescription.DictionaryOID;
     var showInNewWindow = (this.ViewBag.WebClientSettings as WebClientSettings).ShowDocumentInNewWindow;
-    var modelInJSID = this.Model.ObjectOID.GetStringHashCode();
+    var modelInJSID = HashCodeHelper.GetStringHashCode(this.Model.ObjectOID);
 
     if (this.Model.ShowButtons)
     {
@@ -255,7 +258,7 @@ WriteLiteralTo(__razor_helper_writer, "\',\r\n\t\t\t\t\t\tUserID : \"");
             
             #line default
             #line hidden
-WriteTo(__razor_helper_writer, session.GetUserHashCode());
+WriteTo(__razor_helper_writer, HashCodeHelper.GetUserHashCode(session));
 
 WriteLiteralTo(__razor_helper_writer, @"""
 					},
@@ -452,12 +455,12 @@ public override void Execute()
 
 WriteLiteral("\r\n");
 
-    if (this.Model.RenderMode == RenderMode.OnlyToolBar)
+    if (this.Model.RenderMode == RenderMode.ToolbarOnly)
     {
         Write(this._RenderToolBar());
         return;
     }
-    else if (this.Model.RenderMode != RenderMode.WithoutToolBar)
+    else if (this.Model.RenderMode != RenderMode.BodyOnly)
     {
         Write(this._RenderToolBar());
 

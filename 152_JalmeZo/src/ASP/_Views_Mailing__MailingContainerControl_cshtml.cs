@@ -127,7 +127,7 @@ WriteLiteralTo(__razor_helper_writer, "');\r\n\t\t</script>\r\n");
         }
 public override void Execute() {
 WriteLiteral("\r\n\r\n");
- if (Model.ObjectContainerSettings.RenderMode == RenderMode.WithoutObjectContainer)
+ if (Model.ObjectContainerSettings.RenderMode == RenderMode.ToolbarOnly)
 {
 Write(_RenderToolBar());
 }
@@ -135,7 +135,7 @@ else
 {
 WriteLiteral("\r\n");
 
- if (Model.ObjectContainerSettings.RenderMode != RenderMode.WithoutObjectContainerTable)
+ if (Model.ObjectContainerSettings.RenderMode != RenderMode.BodyOnly)
 {
 Write(_RenderToolBar());
 WriteLiteral("\t<div");

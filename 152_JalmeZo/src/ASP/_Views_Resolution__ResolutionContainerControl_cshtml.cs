@@ -8,6 +8,7 @@ namespace ASP
     using System.Web.Security;
     using System.Web.UI;
     using System.Web.WebPages;
+    using JalmeZo.Web.EDMS.Views.Resolution;
     using Microsoft.CSharp.RuntimeBinder;
     using System.Web.Mvc;
     using System.Web.Mvc.Ajax;
@@ -138,7 +139,7 @@ public _Views_Resolution__ResolutionContainerControl_cshtml()
         {
 WriteLiteral("\n");
 
- if (Model.ObjectContainerSettings.RenderMode == RenderMode.ButtonListOnly)
+ if (Model.ObjectContainerSettings.RenderMode == RenderMode.ToolbarOnly)
 {
 Write(_RenderToolBar());
     return;
@@ -146,7 +147,7 @@ Write(_RenderToolBar());
 
 WriteLiteral("\n");
 
- if (Model.ObjectContainerSettings.RenderMode != RenderMode.PanelContentOnly)
+ if (Model.ObjectContainerSettings.RenderMode != RenderMode.BodyOnly)
 {
 Write(_RenderToolBar());
 WriteLiteral("\t<div");

@@ -10,6 +10,7 @@ namespace ASP
     using System.Web.UI;
     using System.Web.WebPages;
     using Microsoft.CSharp.RuntimeBinder;
+    using JalmeZo.Web.EDMS.Views.TaskFolders;
     using JalmeZo.Web.Extenders;
     using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema.PropertyTags;
     using System.Web.Mvc;

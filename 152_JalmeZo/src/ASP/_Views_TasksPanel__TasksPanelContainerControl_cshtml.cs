@@ -34,13 +34,13 @@ WriteLiteral("\r\n");
 
 WriteLiteral("\r\n");
 
- if (Model.RenderMode == RenderMode.ButtonListOnly)
+ if (Model.RenderMode == RenderMode.ToolbarOnly)
 {
 Write(_RenderToolBar());
     return;
 }
 
- if (Model.RenderMode != RenderMode.PanelContentOnly)
+ if (Model.RenderMode != RenderMode.BodyOnly)
 {
 Write(_RenderToolBar());
 WriteLiteral("\t<div");

@@ -45,7 +45,7 @@ WriteLiteral("\n");
 	Dictionary<OID, SelectListItem> items = new Dictionary<OID, SelectListItem>();
 	ObjectReferenceEditControlHelper helper = new ObjectReferenceEditControlHelper(fsession, Model);
 	bool isValueSelected = false;
-	OID? currentOID = Model.Property.ToOID();
+	OID? currentOID = WebTypeConverter.ToOID(Model.Property);
 
 	if (currentOID != null && !currentOID.Value.IsEmptyOrUnspecified())
 	{

@@ -149,7 +149,7 @@ WriteLiteral(">\n");
    
 		switch (Model.AttributeDescription.Tag.Type)
 		{
-			case AttributeType.ptINT16:				
+			case DS.ptI2.ConstVal:				
 		
             
             #line default
@@ -171,7 +171,7 @@ WriteLiteral(">\n");
             
             #line 48 "..\..\Views\_NumberEditControl.cshtml"
 				break;
-			case AttributeType.ptINT64:			
+			case DS.ptI8.ConstVal:			
 		
             
             #line default
@@ -193,7 +193,7 @@ WriteLiteral(">\n");
             
             #line 59 "..\..\Views\_NumberEditControl.cshtml"
 				break;
-			case AttributeType.ptINT32:				
+			case DS.ptLong.ConstVal:				
 		
             
             #line default
@@ -215,7 +215,7 @@ WriteLiteral(">\n");
             
             #line 70 "..\..\Views\_NumberEditControl.cshtml"
 				break;
-			case AttributeType.ptR8:				
+			case DS.ptDouble.ConstVal:				
 		
             
             #line default
@@ -237,7 +237,7 @@ WriteLiteral(">\n");
             
             #line 80 "..\..\Views\_NumberEditControl.cshtml"
 				break;
-				case AttributeType.ptR4:				
+				case DS.ptR4.ConstVal:				
 		
             
             #line default

@@ -25,10 +25,12 @@ using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.Schem
 using Dravodor.TemplateLibrary;
 using Dravodor.TemplateLibrary.IO;
 using DS;
-using Dravodor.JalmeZo.ApplicationServer.Interfaces;
 using Dravodor.InternetMail.Mail;
 using Dravodor.InternetMail.Settings;
 using Dravodor.FUIS.Localization;
+using String = System.String;
+using MailServerAccountSettings = Dravodor.InternetMail.Settings.ExternalMailServerAccountSettings;
+using OID = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
 
 namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.AutodetectSystem
 {
@@ -125,7 +127,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.AutodetectSyst
             smptSettings.SMTP.UseIPv6 = autodetectSmtpSettings.UseIPv6;
 
             var autodetectIMAPSupplier = new Dravodor.InternetMail.IMAP.Client.AutodetectSupplier.AutodetectSupplier(login, emailAddress, password, progressCallBack != null ? new ProgressCallbackRetranslartor(progressCallBack) : null);
-            ServerConnectionSettingsIMAP autodetectIMAPSettings = autodetectIMAPSupplier.TryToAutodetect(ref SMTPUserName);
+            ServerConnectionSettingsIMAP autodetectIMAPSettings = autodetectIMAPSupplier.TryToAutodetect(out SMTPUserName);
             if (autodetectIMAPSettings == null)
                 return null;
 
@@ -161,7 +163,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.AutodetectSyst
 
             // POP3 detection may change the user name found for SMTP; the final value is stored as
             // POP3Login.
-            ServerConnectionSettings autodetectPOP3Settings = new Dravodor.InternetMail.POP3.Client.AutodetectSupplier.AutodetectSupplier(login, emailAddress, password, progressCallBack != null ? new ProgressCallbackRetranslartor(progressCallBack) : null).TryToAutodetect(ref SMTPUserName);
+            ServerConnectionSettings autodetectPOP3Settings = new Dravodor.InternetMail.POP3.Client.AutodetectSupplier.AutodetectSupplier(login, emailAddress, password, progressCallBack != null ? new ProgressCallbackRetranslartor(progressCallBack) : null).TryToAutodetect(out SMTPUserName);
             if (autodetectPOP3Settings == null)
                 return null;
 
@@ -268,7 +270,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.AutodetectSyst
         /// </summary>
         /// <param name="accountOID">Id внешнего почтового сервера.</param>
         /// <param name="progressCallBack"></param>
-        public void TestSettings(OID accountOID, IProgressCallbackEx progressCallBack)
+        public void TestSettings(DS.OID accountOID, IProgressCallbackEx progressCallBack)
         {
             LocalizationManager.ApplyLocalizationSettingsToCurrentThread();
 
@@ -278,7 +280,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.AutodetectSyst
             ObjectProperty[] properties = _ServerSession.Session.ObjectDataManager.GetProperties(accountOID, new TPropertyTag[] { PropertyTags.ParentObjectOID });
             if (properties != null && properties.Length > 0 && properties[0].PropertyTag.IsEquals(PropertyTags.ParentObjectOID))
             {
-                _ServerSession.UsersAddresses.UpdateUserAddressesCache(new OID[] { properties[0].Value.GetoidVal() });
+                _ServerSession.UsersAddresses.UpdateUserAddressesCache(new DS.OID[] { properties[0].Value.GetoidVal() });
             }
 
             ExternalMailServerAccountSettings settings = _ServerSession.UsersAddresses.GetExternalMailAccount(accountOID);
@@ -321,14 +323,14 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.AutodetectSyst
         /// </summary>
         /// <param name="accountOID">Id внешнего почтового сервера.</param>
         /// <param name="progressCallBack"></param>
-        public void TestSettingsIMAP(OID accountOID, IProgressCallbackEx progressCallBack)
+        public void TestSettingsIMAP(DS.OID accountOID, IProgressCallbackEx progressCallBack)
         {
             LocalizationManager.ApplyLocalizationSettingsToCurrentThread();
 
             ObjectProperty[] properties = _ServerSession.Session.ObjectDataManager.GetProperties(accountOID, new TPropertyTag[] { PropertyTags.ParentObjectOID });
             if (properties != null && properties.Length > 0 && properties[0].PropertyTag.IsEquals(PropertyTags.ParentObjectOID))
             {
-                _ServerSession.UsersAddresses.UpdateUserAddressesCache(new OID[] { properties[0].Value.GetoidVal() });
+                _ServerSession.UsersAddresses.UpdateUserAddressesCache(new DS.OID[] { properties[0].Value.GetoidVal() });
             }
 
             ExternalMailServerAccountSettingsIMAP settings = _ServerSession.UsersAddresses.GetExternalMailAccountIMAP(accountOID);
@@ -349,7 +351,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.AutodetectSyst
         /// address over SMTP. It then reconnects up to 5 times, 5 s apart (about 25 s in all),
         /// looking for a new message whose subject holds the marker. It throws if none turns up.
         /// </summary>
-        private void _TestSettingsIMAP(MailServerAccountSettingsIMAP settings, IProgressCallbackEx progressCallBack, OID accountOID)
+        private void _TestSettingsIMAP(MailServerAccountSettingsIMAP settings, IProgressCallbackEx progressCallBack, DS.OID accountOID)
         {
             Boolean testCompletedOk = false;
 
@@ -408,7 +410,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.AutodetectSyst
 
                     using (SmtpClient _SmtpClient = new SmtpClient(new SmtpExternalAccountClientCallback(settings.SMTP.Address, settings.MailAddress, new String[] { settings.MailAddress }, messStream, SMTPsettings)))
                     {
-                        _SmtpClient.OpenSession(settings.SMTP.Address, settings.SMTP.Port, settings.SMTP.ChannelType == ChannelType.Secure ? TcpConnectionWrapper.Secure : TcpConnectionWrapper.Insecure);
+                        _SmtpClient.OpenSession(settings.SMTP.Address, settings.SMTP.Port, settings.SMTP.ChannelType == ChannelType.Secure ? TcpConnectionWrapper.Ssl : TcpConnectionWrapper.None);
                         // Blocks until the sending session ends, so polling starts only after SMTP
                         // is done.
                         _SmtpClient.WaitForSessions();

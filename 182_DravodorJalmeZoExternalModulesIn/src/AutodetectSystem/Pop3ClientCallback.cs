@@ -46,7 +46,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.AutodetectSyst
 		{
 			switch (state)
 			{
-				case Pop3ClientState.ConnectionError:
+				case Pop3ClientState.Default:
 					if (String.IsNullOrEmpty(this.LastError))
 						this.LastError = text;
 
@@ -79,21 +79,21 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.AutodetectSyst
 		public AuthenticationType GetUserAuthenticationType(IPop3ClientSession session)
 		{
 			AuthenticationType result = this._Settings.POP3.AuthenticationType;
-			if (result == AuthenticationType.Standard)
+			if (result == AuthenticationType.None)
 			{
-                if (session.GetOptionSupported(Pop3ClientOptions.CramMd5AuthenticationMechanism) == true)
+                if (session.GetOptionSupported(Pop3ClientOptions.CRAM_MD5) == true)
                 {
-                    result = AuthenticationType.CramMd5;
+                    result = AuthenticationType.CRAM_MD5;
                 }
                 else if(session.GetOptionSupported(Pop3ClientOptions.ExternalAuthenticationMechanism) == true)
                 {
                     result = AuthenticationType.External;
                 }
-                else if (session.GetOptionSupported(Pop3ClientOptions.PlainAuthenticationMechanism) == true)
+                else if (session.GetOptionSupported(Pop3ClientOptions.AUTH_PLAIN) == true)
                 {
                     result = AuthenticationType.Plain;
                 }
-                else if (session.GetOptionSupported(Pop3ClientOptions.LoginAuthenticationMechanism) == true)
+                else if (session.GetOptionSupported(Pop3ClientOptions.AUTH_LOGIN) == true)
                 {
                     result = AuthenticationType.Login;
                 }
@@ -101,13 +101,13 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.AutodetectSyst
                 {
                     result = AuthenticationType.Anonymous;
                 }
-                else if (session.GetOptionSupported(Pop3ClientOptions.ApopAuthenticationMechanism) == true)
+                else if (session.GetOptionSupported(Pop3ClientOptions.APOP) == true)
                 {
                     result = AuthenticationType.Apop;
                 }
                 else
                 {
-                    result = AuthenticationType.Standard;
+                    result = AuthenticationType.None;
                 }
 			}
 
@@ -123,7 +123,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.AutodetectSyst
 		/// </summary>
 		public void ResetState()
 		{
-			this._Request = Pop3ClientRequestType.None;
+			this._Request = Pop3ClientRequestType.NONE;
 		}
 
 		/// <summary>
@@ -137,7 +137,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.AutodetectSyst
 
 			switch (this._Request)
 			{
-				case Pop3ClientRequestType.None:
+				case Pop3ClientRequestType.NONE:
 					this._Request = Pop3ClientRequestType.Uidl;
 					break;
 				case Pop3ClientRequestType.Uidl:
@@ -148,7 +148,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.AutodetectSyst
 					else
 					{
 						this._Request = Pop3ClientRequestType.Retr;
-						request = new Pop3ClientRequest(this._Request, this.MessagesToDownload[0].MessageNr);
+						request = new Pop3ClientRequest(this._Request) { MessageIndex = this.MessagesToDownload[0].MessageNr };
 						this.MessagesToDownload = null;
 					}
 					break;
@@ -156,7 +156,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.AutodetectSyst
 					if ((this.MessagesToDownload != null) && (this.MessagesToDownload.Length != 0))
 					{
 						this._Request = Pop3ClientRequestType.Retr;
-						request = new Pop3ClientRequest(this._Request, this.MessagesToDownload[0].MessageNr);
+						request = new Pop3ClientRequest(this._Request) { MessageIndex = this.MessagesToDownload[0].MessageNr };
 					}
 					else
 						this._Request = Pop3ClientRequestType.Quit;

@@ -1,13 +1,15 @@
 using System;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.Schema;
 
 
 namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.Channels
 {
+    using MailServer = Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.Schema.MailServer;
+
     internal class DefaultChannelsManager
     {
         private ISession _Session;
@@ -108,7 +110,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.Channels
                             25,
                             Channel.Attributes.Port.Tag),
                         ObjectPropertyBuilder.Create(
-                            (short)Dravodor.InternetMail.Mail.Tracer.ChannelType.Server,
+                            (short)Dravodor.InternetMail.ChannelType.PLAIN,
                             Channel.Attributes.ChannelType.Tag),
                         ObjectPropertyBuilder.Create(
                             FullyQualifiedName,
@@ -145,7 +147,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.Channels
 							110,
 							Channel.Attributes.Port.Tag),
 	                    ObjectPropertyBuilder.Create(
-		                    (short)Dravodor.InternetMail.Mail.Tracer.ChannelType.Server,
+		                    (short)Dravodor.InternetMail.ChannelType.PLAIN,
 		                    Channel.Attributes.ChannelType.Tag),
                         ObjectPropertyBuilder.Create(
                             true,

@@ -57,7 +57,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.FileSystem
 
             if (defaultValidationErrorOccured)
             {
-                MailServerPath = ServerSettings.ServerDataFolder.ServerDataFolderPath;
+                MailServerPath = ApplicationServer.ServerSettings.ServerDataFolder.ServerDataFolderPath;
                 // Если не получилось создать папочку в инстанции, то создаем её в папке с данными
                 try
                 {

@@ -6,11 +6,13 @@ using System.Text;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.TemplateLibrary;
-using FD = Dravodor.JalmeZo.ApplicationServer;
-using DS = Dravodor.JalmeZo.ApplicationServer.Data;
+using String = System.String;
+using StreamCopy = Dravodor.TemplateLibrary.StreamCopy;
 
 namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.InboundMessagesController
 {
+	using FD = Dravodor.JalmeZo.ApplicationServer;
+
 	/// <summary>
 	/// Caches, per account, the set of POP3 UIDLs already fetched, and stores it on the account
 	/// object as newline-separated UTF-8 in PR_CONVERSATION_INDEX.
@@ -128,7 +130,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.InboundMessage
 			if (downloadedIDs == null)
 				return;
 
-			using (FD.IO.StreamEx stream = _Session.ObjectDataManager.UpdateBinaryStream(accountOID, FD.Messaging.Schema.Message.PR_CONVERSATION_INDEX, FD.ObjectDataManagment.BinaryStreamAccessMode.Write))
+			using (FD.IO.StreamEx stream = _Session.ObjectDataManager.UpdateBinaryStream(accountOID, FD.Messaging.Schema.Message.PR_CONVERSATION_INDEX, FD.ObjectDataManagment.BinaryStreamAccessMode.CreateAndReadWrite))
 			{
 				stream.Position = 0;
 

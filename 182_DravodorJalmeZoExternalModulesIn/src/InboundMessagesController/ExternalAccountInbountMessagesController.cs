@@ -10,7 +10,6 @@ using Dravodor.JalmeZo.ExternalModules.BusinessLogic;
 using Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.Logger;
 using Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.Notification;
 using Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.ServerAddresses;
-using Dravodor.JalmeZo.Transport;
 using Dravodor.InternetMail.IMAP.Client;
 using Dravodor.InternetMail.Settings;
 using Dravodor.TemplateLibrary;
@@ -447,7 +446,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.InboundMessage
                 // Messages are keyed by UIDL. A UIDL that appears twice makes Add throw, and this
                 // task then ends before Disconnect and before the account's entry is removed. The
                 // entry then stays until the 120-minute limit passes.
-                Dictionary<string, Dravodor.InternetMail.IMAP.IMAPMessage> onlineMessages = new Dictionary<string, Dravodor.InternetMail.IMAP.IMAPMessage>();
+                Dictionary<string, Dravodor.InternetMail.IMAP.Client.IMAPMessage> onlineMessages = new Dictionary<string, Dravodor.InternetMail.IMAP.Client.IMAPMessage>();
                 if (client.MessagesOnServer != null)
                 {
                     foreach (var item in client.MessagesOnServer)
@@ -460,7 +459,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.InboundMessage
                 {
                     // The flags follow the key order of onlineMessages. The foreach below walks
                     // the same unchanged dictionary, so rcvPos matches each flag to its message.
-                    bool[] received = DownloadedMessagesRegistry.IsMessagesDonwloaded(OID.FromString(account.AccountID), Sets.GetKeyArray<string, Dravodor.InternetMail.IMAP.IMAPMessage>(onlineMessages));
+                    bool[] received = DownloadedMessagesRegistry.IsMessagesDonwloaded(OID.FromString(account.AccountID), Sets.GetKeyArray<string, Dravodor.InternetMail.IMAP.Client.IMAPMessage>(onlineMessages));
 
                     int rcvPos = 0;
 
@@ -473,7 +472,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.InboundMessage
                         skipItemsCount = onlineMessages.Count - account.MaximumMessagesCountToDownload;
                     }
 
-                    List<Dravodor.InternetMail.IMAP.IMAPMessage> toRetrive = new List<Dravodor.InternetMail.IMAP.IMAPMessage>();
+                    List<Dravodor.InternetMail.IMAP.Client.IMAPMessage> toRetrive = new List<Dravodor.InternetMail.IMAP.Client.IMAPMessage>();
                     foreach (var item in onlineMessages)
                     {
                         if (!received[rcvPos++])
@@ -485,7 +484,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.InboundMessage
                             {
                                 // Only the UIDL and the delete flag are carried over. The message
                                 // body is fetched later, one message at a time.
-                                var templateMessage = new Dravodor.InternetMail.IMAP.IMAPMessage()
+                                var templateMessage = new Dravodor.InternetMail.IMAP.Client.IMAPMessage()
                                 {
                                     MarkedForDelete = account.AllowMessageDeletionViaIMAP,
                                     MessageUIDL = item.Value.MessageUIDL

@@ -8,6 +8,7 @@ using Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.FileSystem;
 using Dravodor.InternetMail.Mail;
 using Dravodor.InternetMail.Protocols;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting;
+using DS;
 
 namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.InboundMessagesController
 {

@@ -24,8 +24,6 @@ using Dravodor.TemplateLibrary;
 using Dravodor.TemplateLibrary.DisposableHelpers;
 using Dravodor.TemplateLibrary.IO;
 
-using FD = Dravodor.JalmeZo.ApplicationServer.Interfaces;
-using DS = Dravodor.JalmeZo.ApplicationServer.Data;
 
 namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.InboundMessagesController
 {
@@ -48,8 +46,8 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.InboundMessage
 		TemporaryStorageService _MessageStream = null;
 		int _MessageId = 0;
 		TimeSpan _SessionTimeout;
-		Pop3ClientRequestType _Request = Pop3ClientRequestType.Start;
-		AuthenticationType _AuthenticationType = AuthenticationType.Any;
+		Pop3ClientRequestType _Request = Pop3ClientRequestType.NONE;
+		AuthenticationType _AuthenticationType = AuthenticationType.None;
 		private const int _MAX_DOWNLOAD_MESSAGES_COUNT_PER_SESSION = 50;
 
 		public Pop3ExternalAccountClientCallback(ExternalAccountInbountMessagesController externalAccountInbountMessagesController, Dravodor.InternetMail.Settings.ExternalMailServerAccountSettings mailAccount, bool reciveAllMessages)
@@ -80,7 +78,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.InboundMessage
 
 			try
 			{
-				_LoggerSite = _Pop3Client.OpenSession(MailAccount.POP3.Address, MailAccount.POP3.Port, MailAccount.POP3.ChannelType == ChannelType.Ssl ? TcpConnectionWrapper.Ssl : TcpConnectionWrapper.NoWrapper) as ILoggerSite;
+				_LoggerSite = _Pop3Client.OpenSession(MailAccount.POP3.Address, MailAccount.POP3.Port, MailAccount.POP3.ChannelType == ChannelType.Ssl ? TcpConnectionWrapper.Ssl : TcpConnectionWrapper.None) as ILoggerSite;
 
 				Transport.Logger.TransportLoggerFactory.Logger.WriteInformation(_LoggerSite, "BeginCheckMail: Pop3Client.OpenSession done");
 			}
@@ -130,14 +128,14 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.InboundMessage
 				// An authentication failure falls back one step: CRAM-MD5 goes to NTLMv2 if the
 				// server offers it, otherwise to Plain; NTLMv2 goes to Plain; Plain ends the
 				// session as unsuccessful. Other methods re-authenticate with the same type.
-				case Pop3ClientState.Authenticate:
+				case Pop3ClientState.Auth:
 					{
 						if (_AuthenticationType == AuthenticationType.CRAM_MD5)
-							if (session.GetOptionSupported(Pop3ClientOptions.AuthenticationNTLM))
-								_AuthenticationType = AuthenticationType.NTLMv2;
+							if (session.GetOptionSupported(Pop3ClientOptions.XNtlm))
+								_AuthenticationType = AuthenticationType.NTLM;
 							else
 								_AuthenticationType = AuthenticationType.Plain;
-						else if (_AuthenticationType == AuthenticationType.NTLMv2)
+						else if (_AuthenticationType == AuthenticationType.NTLM)
 							_AuthenticationType = AuthenticationType.Plain;
 						else if (_AuthenticationType == AuthenticationType.Plain)
 						{
@@ -187,20 +185,20 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.InboundMessage
 		/// </summary>
 		public AuthenticationType GetUserAuthenticationType(IPop3ClientSession session)
 		{
-			if (_AuthenticationType == AuthenticationType.Any)
-				if (MailAccount.POP3.AuthenticationType != AuthenticationType.Any)
+			if (_AuthenticationType == AuthenticationType.None)
+				if (MailAccount.POP3.AuthenticationType != AuthenticationType.None)
 					_AuthenticationType = MailAccount.POP3.AuthenticationType;
-				else if (session.GetOptionSupported(Pop3ClientOptions.AuthenticationCRAM_MD5))
+				else if (session.GetOptionSupported(Pop3ClientOptions.CRAM_MD5))
 					_AuthenticationType = AuthenticationType.CRAM_MD5;
-				else if (session.GetOptionSupported(Pop3ClientOptions.AuthenticationNTLM))
-					_AuthenticationType = AuthenticationType.NTLMv2;
-				else if (session.GetOptionSupported(Pop3ClientOptions.AuthenticationPlain))
+				else if (session.GetOptionSupported(Pop3ClientOptions.XNtlm))
+					_AuthenticationType = AuthenticationType.NTLM;
+				else if (session.GetOptionSupported(Pop3ClientOptions.AUTH_PLAIN))
 					_AuthenticationType = AuthenticationType.Plain;
 				else if (session.GetOptionSupported(Pop3ClientOptions.AuthenticationKerberosV5))
 					_AuthenticationType = AuthenticationType.Kerberos5;
 				else if (session.GetOptionSupported(Pop3ClientOptions.AuthenticationGSSAPI))
 					_AuthenticationType = AuthenticationType.GSSAPI;
-				else if (session.GetOptionSupported(Pop3ClientOptions.AuthenticationAPOP))
+				else if (session.GetOptionSupported(Pop3ClientOptions.APOP))
 					_AuthenticationType = AuthenticationType.APOP;
 
 			return _AuthenticationType;
@@ -217,14 +215,14 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.InboundMessage
 
 			switch (_Request)
 			{
-				case Pop3ClientRequestType.Start:
+				case Pop3ClientRequestType.NONE:
 					{
-						_Request = Pop3ClientRequestType.Uidls;
+						_Request = Pop3ClientRequestType.Uidl;
 
 						break;
 					}
 
-				case Pop3ClientRequestType.Uidls:
+				case Pop3ClientRequestType.Uidl:
 					{
 						if (_MessageToDownload == null)
 						{
@@ -233,20 +231,20 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.InboundMessage
 							break;
 						}
 
-						_Request = Pop3ClientRequestType.Retrieve;
+						_Request = Pop3ClientRequestType.Retr;
 
-						request = new Pop3ClientRequest(_Request, _MessageToDownload[_MessageId].MessageNr);
+						request = new Pop3ClientRequest(_Request) { MessageIndex = _MessageToDownload[_MessageId].MessageNr };
 
 						break;
 					}
 
-				case Pop3ClientRequestType.Retrieve:
+				case Pop3ClientRequestType.Retr:
 					{
 						if (this.MailAccount.AllowMessageDeletionViaPOP3)
 						{
-							_Request = Pop3ClientRequestType.Delete;
+							_Request = Pop3ClientRequestType.Dele;
 
-							request = new Pop3ClientRequest(_Request, _MessageToDownload[_MessageId].MessageNr);
+							request = new Pop3ClientRequest(_Request) { MessageIndex = _MessageToDownload[_MessageId].MessageNr };
 						}
 						else
 						{
@@ -255,7 +253,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.InboundMessage
 						break;
 					}
 
-				case Pop3ClientRequestType.Delete:
+				case Pop3ClientRequestType.Dele:
 					{
 						request = _ContinueToRetrive();
 
@@ -265,7 +263,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.InboundMessage
 				case Pop3ClientRequestType.Top:
 					break;
 
-				case Pop3ClientRequestType.NoOp:
+				case Pop3ClientRequestType.Noop:
 					break;
 
 				case Pop3ClientRequestType.Quit:
@@ -291,9 +289,9 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.InboundMessage
 
 			if (_MessageId < _MessageToDownload.Count && (_ReciveAllMessages || _MessageId <= _MAX_DOWNLOAD_MESSAGES_COUNT_PER_SESSION))
 			{
-				_Request = Pop3ClientRequestType.Retrieve;
+				_Request = Pop3ClientRequestType.Retr;
 
-				result = new Pop3ClientRequest(_Request, _MessageToDownload[_MessageId].MessageNr);
+				result = new Pop3ClientRequest(_Request) { MessageIndex = _MessageToDownload[_MessageId].MessageNr };
 			}
 			else
 			{

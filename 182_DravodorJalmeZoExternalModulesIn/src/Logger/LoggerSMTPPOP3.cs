@@ -8,7 +8,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.Logger
 	/// <summary>
 	/// Представляет логгер, ведёт логирование SMTP и POP3 протоколов.
 	/// </summary>
-	public class LoggerSMTPPOP3 : ILogger2
+	public class LoggerSMTPPOP3 : ILogger2, System.IDisposable
 	{
 		/// <summary>
 		/// Closes any previous file logger first, so Initialize can be called again with a new mode
@@ -20,9 +20,9 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.Logger
 		{
 			this.Close();
 
-			this.IncludeMessegeData = (loggerMode & LoggerModeEnum.IncludeMessageData) != 0;
+			this.IncludeMessegeData = (loggerMode & LoggerModeEnum.IncludeMessegeData) != 0;
 			
-			if ((loggerMode & LoggerModeEnum.MultiFile) != 0)
+			if ((loggerMode & LoggerModeEnum.FilePerSession) != 0)
 			{
 				this._Logger = new MultiFileLogger(path);
 			}

@@ -296,7 +296,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.MailServer
             // password does not propagate as an exception.
             try
             {
-                return Connector.Connect(connectionString);
+                return (ISession)Connector.Connect(connectionString);
             }
             catch (Exception exc)
             {

@@ -1,7 +1,7 @@
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
 using Dravodor.JalmeZo.ApplicationServer.Messaging;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
@@ -15,6 +15,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Text;
+using IManager = Dravodor.JalmeZo.ApplicationServer.Messaging.IManager;
 
 namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.Notification
 {
@@ -105,11 +106,11 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.Notification
 
         private bool _ExistErrorAuhenticationMessage(OID userOID, string subject)
         {
-            OID sentOID = _Session.MessagingManager.GetSpecialMessagingFolder(userOID, SpecialMessagingFolder.SentFolder);
+            OID sentOID = _Session.MessagingManager.GetSpecialMessagingFolder(userOID, SpecialMessagingFolder.SentMessages);
             TableRestrictionHelper restriction = new TableRestrictionHelper(
-                RelationalOperation.And,
-                new PropertyRestrictionHelper(Message.PR_SUBJECT, subject, RelationalOperation.Equal),
-                new PropertyRestrictionHelper(PropertyTags.ObjectCreationTime, DateTime.UtcNow.AddDays(-1), RelationalOperation.GreaterThanEqual)
+                DS.resAND.ConstVal,
+                new PropertyRestrictionHelper(Message.PR_SUBJECT, subject, DS.relopEQ.ConstVal),
+                new PropertyRestrictionHelper(PropertyTags.ObjectCreationTime, DateTime.UtcNow.AddDays(-1), DS.relopGE.ConstVal)
             );
             // Any count other than zero counts as a duplicate.
             return _Session.ObjectDataManager.GetChildrenCount(sentOID, MessagesFolder.PR_CONTAINER_CONTENTS, restriction.GetTableRestriction()) != 0;
@@ -120,7 +121,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.Notification
             var properties = _Session.ObjectDataManager.GetProperties(messageOID, Message.PR_SUBJECT);
             // Falls back to the resource subject when the template has no subject, has several
             // values, or stores it as anything but an 8-bit string.
-            if (properties == null || properties.Length != 1 || properties[0].Value.Discriminator != TPropertyType.PT_STRING8)
+            if (properties == null || properties.Length != 1 || properties[0].Value.Discriminator != DS.ptString8.ConstVal)
                 return Resources.MailTemplateSubject;
             return properties[0].Value.GetstrVal();
         }
@@ -145,7 +146,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.Notification
             IManager messagingManager = _Session.MessagingManager;
             IObjectDataManager objectDataManager = _Session.ObjectDataManager;
 
-            OID outboxOID = messagingManager.GetSpecialMessagingFolder(SpecialMessagingFolder.OutBox);
+            OID outboxOID = messagingManager.GetSpecialMessagingFolder(SpecialMessagingFolder.Outbox);
             // Assumes the user manager returns one entry for the given user; an empty result
             // throws here before any message is created.
             UserInfo userInfo = _Session.AccessControlManager.UserManagment.GetUserInfos(new OID[] {userOID})[0];
@@ -181,7 +182,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.Notification
             {
                 // Any failure to read the copied body (missing stream, access error) falls back to
                 // the resource body.
-                using (Stream bodyStream = _Session.ObjectDataManager.UpdateBinaryStream(messageOID, Message.PR_BODY, BinaryStreamAccessMode.ReadOnly))
+                using (Stream bodyStream = _Session.ObjectDataManager.UpdateBinaryStream(messageOID, Message.PR_BODY, BinaryStreamAccessMode.Read))
                 {
                     // Reads the whole stream in one call, sized by its length.
                     byte[] bodyBuffer = new byte[bodyStream.Length];
@@ -210,7 +211,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.Notification
 
             try
             {
-                using (Stream bodyStream = _Session.ObjectDataManager.UpdateBinaryStream(messageOID, Message.PR_BODY, BinaryStreamAccessMode.ReadWrite))
+                using (Stream bodyStream = _Session.ObjectDataManager.UpdateBinaryStream(messageOID, Message.PR_BODY, BinaryStreamAccessMode.ReadAndWrite))
                 {
                     // The body is always stored with a UTF-8 byte order mark, followed by the
                     // encoded text.

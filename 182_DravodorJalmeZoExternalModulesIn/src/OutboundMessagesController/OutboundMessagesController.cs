@@ -2,26 +2,22 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.Messaging;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Transport;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
-using Dravodor.JalmeZo.ApplicationServer.Schema.DataObjectModel.DataStorages;
-using Dravodor.JalmeZo.ApplicationServer.Interfaces.Messaging.Transport;
-using Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.MTAClient;
 using Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.ServerAddresses;
 using Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.Logger;
 using Dravodor.JalmeZo.Messaging.MailMessageAdapting;
-using Dravodor.FUIS.IO;
 using Dravodor.InternetMail;
 using Dravodor.InternetMail.SMTP.Client;
 using Dravodor.InternetMail.Mail;
 using Dravodor.InternetMail.Settings;
 using Dravodor.InternetMail.Protocols.TCP;
 using Dravodor.InternetMail.Address;
-using Dravodor.InternetMail.Interfaces;
 using Dravodor.TemplateLibrary;
+using UserAddresses = Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.ServerAddresses.UserAddresses;
 
 namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.OutboundMessagesController
 {
@@ -55,7 +51,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.OutboundMessag
                 {
                     Host = externalAccount.SMTP.Address,
                     Port = externalAccount.SMTP.Port,
-                    TcpConnectionWrapper = (externalAccount.SMTP.ChannelType == ChannelType.SSL ? TcpConnectionWrapper.Ssl : TcpConnectionWrapper.Plain),
+                    TcpConnectionWrapper = (externalAccount.SMTP.ChannelType == ChannelType.Ssl ? TcpConnectionWrapper.Ssl : TcpConnectionWrapper.None),
                 };
 
                 SendResult[] result = senderContext.Send(recipients, externalAccount.MailAddress, stream, sender);
@@ -86,10 +82,10 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.OutboundMessag
                             // The report goes to the internal user only when both properties came
                             // back and the login is a string; a missing display name becomes an
                             // empty string instead of failing.
-                            if (properties != null && properties.Length == 2 && properties[0].Value.Discriminator == DS.EDataType.edtString)
+                            if (properties != null && properties.Length == 2 && properties[0].Value.Discriminator == DS.ptString8.ConstVal)
                             {
                                 ExtendedMailAddress jalmezoAdrress = new ExtendedMailAddress(properties[0].Value.GetstrVal(), "JALMEZO", 
-                                    properties[1].Value.Discriminator == DS.EDataType.edtString ? properties[1].Value.GetstrVal() : string.Empty);
+                                    properties[1].Value.Discriminator == DS.ptString8.ConstVal ? properties[1].Value.GetstrVal() : string.Empty);
                                 SendNonDeliveryReport(jalmezoAdrress, string.Empty,
                                    failedResults.ToArray<SendResult>(), mailMessage);
                                 hasInternalSenderUser = true;
@@ -257,7 +253,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.OutboundMessag
                             newRecipient = new RecipientAddressDescription(internalAddress.Address, recipient.Type, recipient.Name, recipient.ObjectOID);
                     }
                     if (newRecipient == null)
-                        newRecipient = new RecipientAddressDescription(recipient.Address.TransliterateFromRussianToEnglish(),
+                        newRecipient = new RecipientAddressDescription(SMTPAddressNormalizer.TransliterateFromRussianToEnglish(recipient.Address),
                             recipient.Type, recipient.Name, recipient.ObjectOID);
                     // The report and handled-state fields are copied, so a rewritten recipient
                     // keeps its delivery status.
@@ -290,7 +286,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.OutboundMessag
                 // match without checking for null, so the caller may store null.
                 return _ServerSession.UsersAddresses.GetHighestPriorityInternalMailAccount(oid.Value);
             }
-            return new AddressDescription2(addressDescription.Address.TransliterateFromRussianToEnglish(),
+            return new AddressDescription2(SMTPAddressNormalizer.TransliterateFromRussianToEnglish(addressDescription.Address),
                 addressDescription.Type, addressDescription.Name, addressDescription.ObjectOID);
         }
 
@@ -326,7 +322,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.OutboundMessag
             MailAddress newAddress = _GetInternalUserAddress(mailAddress.Address);
             if (newAddress != null)
                 return newAddress;
-            return new MailAddress(mailAddress.Address.TransliterateFromRussianToEnglish(),
+            return new MailAddress(SMTPAddressNormalizer.TransliterateFromRussianToEnglish(mailAddress.Address),
                 mailAddress.DisplayName);
         }
 

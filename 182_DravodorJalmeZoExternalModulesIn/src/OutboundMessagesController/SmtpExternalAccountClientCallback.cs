@@ -1,9 +1,6 @@
 using Dravodor.InternetMail.Authentication;
-using Dravodor.InternetMail.Exceptions;
 using Dravodor.InternetMail.IO;
 using Dravodor.InternetMail.SMTP.Client;
-using Dravodor.InternetMail.Tools;
-using Dravodor.InternetMail.Server.MessageCompiler;
 
 using System;
 using System.Collections.Generic;
@@ -21,7 +18,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.OutboundMessag
         protected readonly string _From;
         protected readonly string[] _To;
         protected readonly Stream _Stream;
-        SmtpClientRequestType _Request = SmtpClientRequestType.HELO;
+        SmtpClientRequestType _Request = SmtpClientRequestType.ReqAnonymous;
         AuthenticationType _AuthenticationType = AuthenticationType.None;
         const int _BufferSize = 32768;
         TimeSpan _SessionTimeout;
@@ -60,7 +57,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.OutboundMessag
             // other state are left to the session.
             switch (state)
             {
-                case SmtpClientState.AuthenticateHello:
+                case SmtpClientState.Authenticating:
                     // Falls back through CRAM_MD5, LOGIN, PLAIN, APOP, one step per failure, so a
                     // server that rejects a method still gets the next one. The chain starts from
                     // whatever GetUserAuthenticationType picked, including a fixed type from the
@@ -145,7 +142,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.OutboundMessag
             {
                 // An explicit account setting wins over what the server advertises; only Auto lets
                 // the server options decide.
-                if (_ExternalAccount.SMTP.AuthenticationType != AuthenticationType.Auto)
+                if (_ExternalAccount.SMTP.AuthenticationType != AuthenticationType.None)
                 {
                     _AuthenticationType = _ExternalAccount.SMTP.AuthenticationType;
                 }
@@ -181,30 +178,31 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.OutboundMessag
             IEnumerable<string> receivers = null;
 
             // Steps through a fixed sequence: the first request carries the sender and recipients,
-            // the second asks for the message body, and every later call repeats RSET. The other
-            // cases leave the state unchanged.
+            // the second resets the transaction, the third quits. The other cases leave the state
+            // unchanged.
             switch (_Request)
             {
-                case SmtpClientRequestType.HELO:
-                    _Request = SmtpClientRequestType.MESSAGE_DATA;
+                case SmtpClientRequestType.ReqAnonymous:
+                    _Request = SmtpClientRequestType.ReqMail;
                     sender = _From;
                     receivers = _To;
                     break;
 
-                case SmtpClientRequestType.MESSAGE_DATA:
+                case SmtpClientRequestType.ReqMail:
                     _Request = SmtpClientRequestType.RSET;
                     break;
 
-                case SmtpClientRequestType.VERIFY:
+                case SmtpClientRequestType.VRFY:
                     break;
 
-                case SmtpClientRequestType.EXPAND:
+                case SmtpClientRequestType.EXPN:
                     break;
 
-                case SmtpClientRequestType.STARTTLS:
-                    break;
-
+                // The library's client (147/053) asks again after every RSET reply; repeating RSET
+                // would never end the session, and the send result is only reported when the
+                // session closes. After the RSET the session quits.
                 case SmtpClientRequestType.RSET:
+                    _Request = SmtpClientRequestType.ReqQuit;
                     break;
             }
 
@@ -221,22 +219,11 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.OutboundMessag
         public void OnMessage(ISmtpClientSession session, Stream messageData)
         {
             // Copies the whole source stream in 32768-byte chunks. It reads from the position the
-            // stream is at, and it never rewinds it, so one callback sends one message.
+            // stream is at, and it never rewinds it, so one callback sends one message. Lines
+            // starting with a dot get a second one (see DotStuffing).
             EndLineTrackingStream memoryStream = new EndLineTrackingStream(messageData);
 
-            byte[] buffer = new byte[_BufferSize];
-
-            while (true)
-            {
-                int count = _Stream.Read(buffer, 0, buffer.Length);
-
-                if (count == 0)
-                {
-                    break;
-                }
-
-                memoryStream.Write(buffer, 0, count);
-            }
+            DotStuffing.CopyStuffed(_Stream, memoryStream, _BufferSize);
 
             // The message must end with a line break before the terminating dot; the wrapper
             // tracks whether the copied bytes already did.

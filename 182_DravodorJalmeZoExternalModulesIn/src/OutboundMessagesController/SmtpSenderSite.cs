@@ -1,8 +1,5 @@
 using Dravodor.InternetMail.Authentication;
-using Dravodor.InternetMail.Exceptions;
 using Dravodor.InternetMail.SMTP.Client;
-using Dravodor.InternetMail.Tools;
-using Dravodor.InternetMail.Server.MessageSender;
 using Dravodor.InternetMail.Settings;
 
 using System.IO;

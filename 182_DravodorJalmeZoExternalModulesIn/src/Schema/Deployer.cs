@@ -1,9 +1,9 @@
 using System;
 using System.Reflection;
 
-using DS = Dravodor.JalmeZo.ApplicationServer;
+using DS;
 using Dravodor.JalmeZo.ApplicationServer.IO;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.Utilities;
 using Dravodor.TemplateLibrary;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
@@ -105,7 +105,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.Schema
             DS.ObjectProperty[] propertiesLogArchivingTask = _Session.ObjectDataManager.GetProperties(Objects.InternetMailLogsArchivingTask, new DS.TPropertyTag[] { PropertyTags.StartTime });
 		    // The start time is set only when it is still Nil. Redeploying keeps an existing
 		    // schedule, and a new install starts seven days from today.
-		    if (propertiesLogArchivingTask == null || propertiesLogArchivingTask.Length == 0 || propertiesLogArchivingTask[0].Value.Discriminator != DS.ObjectPropertyValueDiscriminators.Nil)
+		    if (propertiesLogArchivingTask == null || propertiesLogArchivingTask.Length == 0 || propertiesLogArchivingTask[0].Value.Discriminator != DS.ptNull.ConstVal)
 		        return;
             _Session.ObjectDataManager.SetProperties(
                 Objects.InternetMailLogsArchivingTask, new DS.ObjectProperty[] {ObjectPropertyBuilder.Create(DateTime.Today.AddDays(7), PropertyTags.StartTime)});

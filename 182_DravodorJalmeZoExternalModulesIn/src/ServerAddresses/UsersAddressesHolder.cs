@@ -6,7 +6,6 @@ using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
 using Dravodor.JalmeZo.ApplicationServer.Utilities.Events;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
-using Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.Properties;
 using Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.Schema.Addreess;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema;
@@ -16,6 +15,8 @@ using Dravodor.InternetMail.Settings;
 using DS;
 using Dravodor.JalmeZo.ApplicationServer.Messaging;
 using Dravodor.TemplateLibrary;
+using IManager = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.IManager;
+using PropertyTags = Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema.PropertyTags;
 
 namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.ServerAddresses
 {
@@ -573,8 +574,8 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.ServerAddresse
                settings.IMAP.Port = _GetInt(props[11], 110);
                // IMAP authentication type is read from props[13], the tag listed as
                // Pop3ChannelType, with a default of 2; a value of 2 also turns on SSL.
-               settings.IMAP.AuthenticationType = _GetInt(props[13], 2);
-               if (settings.IMAP.AuthenticationType == 2)
+               settings.IMAP.AuthenticationType = (AuthenticationType)_GetInt(props[13], 2);
+               if (settings.IMAP.AuthenticationType == (AuthenticationType)2)
                   settings.IMAP.UseSSLConnection = true;
                settings.AllowMessageDeletionViaIMAP = _GetBool(props[18]);
                settings.MaximumMessagesCountToDownload = _GetInt(props[19], 1000);

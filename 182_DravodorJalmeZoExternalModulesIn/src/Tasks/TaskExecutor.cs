@@ -1,11 +1,8 @@
-using DS = Dravodor.JalmeZo.ApplicationServer;
+using DS;
 using Dravodor.JalmeZo.ApplicationServer.Utilities;
 using Dravodor.JalmeZo.ApplicationServer.Managment.TaskManager;
-using Dravodor.JalmeZo.ApplicationServer.Utilities.Schedulers;
 using Dravodor.JalmeZo.ApplicationServer.Managment.TaskManager.Schema;
-using Dravodor.JalmeZo.ApplicationServer.Journaling;
-using Dravodor.JalmeZo.ExternalModules.InternetMail.Schema;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.TemplateLibrary;
 
 namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.Tasks

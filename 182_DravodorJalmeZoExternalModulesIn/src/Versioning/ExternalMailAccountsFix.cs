@@ -1,5 +1,5 @@
-using DS = Dravodor.JalmeZo.ApplicationServer;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using DS;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.Schema.Addreess;
@@ -16,7 +16,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.Versioning
         private const int RelationalOperatorEqual = 4;
         private const int UpdatedSmtpAuthType = 1024;
 
-        public static void FixMailAccounts(DS.ISession session)
+        public static void FixMailAccounts(ApplicationServer.ISession session)
         {
             DS.OID[] accounts = session.ObjectDataManager.GetObjectsInContainers(
                 new DS.TPropertyTag[] { ObjectWithAddresses.AddressHierarchyTag },
@@ -42,13 +42,13 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.Versioning
             for (int i = 0; i < allActualProperties.Length; ++i)
             {
                 // Only the presence of a Bool value is tested, not whether it is true or false.
-                bool setSmtpAuthTypeAsNone = allActualProperties[i][0].Value.Discriminator == DS.ObjectPropertyValueDiscriminators.Bool;
+                bool setSmtpAuthTypeAsNone = allActualProperties[i][0].Value.Discriminator == DS.ptBoolean.ConstVal;
                 // An auth type that is not an Integer, or that is an Integer equal to 0, counts as
                 // unset.
-                bool noSmtpAuthType = allActualProperties[i][1].Value.Discriminator != DS.ObjectPropertyValueDiscriminators.Integer
-                                        || (allActualProperties[i][1].Value.Discriminator == DS.ObjectPropertyValueDiscriminators.Integer
+                bool noSmtpAuthType = allActualProperties[i][1].Value.Discriminator != DS.ptLong.ConstVal
+                                        || (allActualProperties[i][1].Value.Discriminator == DS.ptLong.ConstVal
                                            && allActualProperties[i][1].Value.GetlVal() == 0);
-                bool smtpPasswordExist = allActualProperties[i][2].Value.Discriminator == DS.ObjectPropertyValueDiscriminators.NonEncryptedString;
+                bool smtpPasswordExist = allActualProperties[i][2].Value.Discriminator == DS.ptString8.ConstVal;
 
                 if ((setSmtpAuthTypeAsNone && noSmtpAuthType) || (smtpPasswordExist && noSmtpAuthType))
                 {

@@ -1,4 +1,4 @@
-using DS = Dravodor.JalmeZo.ApplicationServer;
+using DS;
 using System.Linq;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 
@@ -10,14 +10,14 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.Versioning
     /// </summary>
     class SchemaValidator
     {
-        internal static void FixSchema(DS.ISession session)
+        internal static void FixSchema(ApplicationServer.ISession session)
         {
-            DS.OID contactCategoryOID = DS.Converters.OID.FromString(@"00000004AC0A120A311249B8892FFBB40893DEE6");
-            DS.OID addressBookContainerCategoryOID = DS.Converters.OID.FromString(@"000000044FB0CA81B2BD4C56BCC0E9C6F5368D3A");
-            DS.OID fabCategoryOID = DS.Converters.OID.FromString("00000004AB5E44318E704F98A68E9F698CAE1F17");
-            DS.OID certificateCategoryOID = DS.Converters.OID.FromString("00000004196D1995ED4942D09A479DC520AC5A05");
-            DS.OID gabCategoryOID = DS.Converters.OID.FromString("000000040DF28340E40C444D9CE407B6F1754ABD");
-            DS.OID pop3CategoryOID = DS.Converters.OID.FromString("0000000129F722F7D4D44585BA14058AE0A4081B");
+            DS.OID contactCategoryOID = ApplicationServer.Converters.OID.FromString(@"00000004AC0A120A311249B8892FFBB40893DEE6");
+            DS.OID addressBookContainerCategoryOID = ApplicationServer.Converters.OID.FromString(@"000000044FB0CA81B2BD4C56BCC0E9C6F5368D3A");
+            DS.OID fabCategoryOID = ApplicationServer.Converters.OID.FromString("00000004AB5E44318E704F98A68E9F698CAE1F17");
+            DS.OID certificateCategoryOID = ApplicationServer.Converters.OID.FromString("00000004196D1995ED4942D09A479DC520AC5A05");
+            DS.OID gabCategoryOID = ApplicationServer.Converters.OID.FromString("000000040DF28340E40C444D9CE407B6F1754ABD");
+            DS.OID pop3CategoryOID = ApplicationServer.Converters.OID.FromString("0000000129F722F7D4D44585BA14058AE0A4081B");
 
             // The result is read by position, so indexes 0 to 5 must keep the order of this array.
             bool[] existanceMatrix = session.ObjectDataManager.GetExistance(
@@ -39,27 +39,27 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.Versioning
 
             if (existanceMatrix[0])
             {
-                _ReplaceCategotyAndRemoveCategory(session, contactCategoryOID, DS.Messaging.Schema.MailUser.CategoryOID);
+                _ReplaceCategotyAndRemoveCategory(session, contactCategoryOID, ApplicationServer.Messaging.Schema.MailUser.CategoryOID);
             }
 
             if (existanceMatrix[1])
             {
-                _ReplaceCategotyAndRemoveCategory(session, addressBookContainerCategoryOID, DS.Messaging.Schema.AddressBookFolder.Category.OID);
+                _ReplaceCategotyAndRemoveCategory(session, addressBookContainerCategoryOID, ApplicationServer.Messaging.Schema.AddressBookFolder.Category.OID);
             }
 
             if (existanceMatrix[2])
             {
-                _ReplaceCategotyAndRemoveCategory(session, fabCategoryOID, DS.Messaging.Schema.FAB.Category.OID);
+                _ReplaceCategotyAndRemoveCategory(session, fabCategoryOID, ApplicationServer.Messaging.Schema.FAB.Category.OID);
             }
 
             if (existanceMatrix[3])
             {
-                _ReplaceCategotyAndRemoveCategory(session, certificateCategoryOID, DS.Encryption.Schema.Certificate.Category.OID);
+                _ReplaceCategotyAndRemoveCategory(session, certificateCategoryOID, ApplicationServer.Encryption.Schema.Certificate.Category.OID);
             }
 
             if (existanceMatrix[4])
             {
-                _ReplaceCategotyAndRemoveCategory(session, gabCategoryOID, DS.Messaging.Schema.GlobalAddressBook.Category.OID);
+                _ReplaceCategotyAndRemoveCategory(session, gabCategoryOID, ApplicationServer.Messaging.Schema.GlobalAddressBook.Category.OID);
             }
         }
 
@@ -67,7 +67,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.Versioning
         /// Objects are recategorized before the old category is deleted, so none are left pointing
         /// at a missing category. The old category is deleted even when no objects were found.
         /// </summary>
-        private static void _ReplaceCategotyAndRemoveCategory(DS.ISession session, DS.OID oldCategoryOID, DS.OID newCategoryOID)
+        private static void _ReplaceCategotyAndRemoveCategory(ApplicationServer.ISession session, DS.OID oldCategoryOID, DS.OID newCategoryOID)
         {
             DS.OID[] foundObjectForConvertion = _GetObjectOIDsByCategoryOIDs(session, oldCategoryOID);
             if (foundObjectForConvertion != null
@@ -81,14 +81,14 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.Versioning
             session.ObjectDataManager.DeleteObjects(new DS.OID[] { oldCategoryOID });
         }
 
-        private static DS.OID[] _GetObjectOIDsByCategoryOIDs(DS.ISession session, DS.OID contactCategoryOID)
+        private static DS.OID[] _GetObjectOIDsByCategoryOIDs(ApplicationServer.ISession session, DS.OID contactCategoryOID)
         {
             return session.ObjectDataManager.GetParents(
                 new DS.OID[] { contactCategoryOID }, 
                 new DS.TPropertyTag[] { PropertyTags.ObjectCategoryOID }, 
                 new DS.TableRestriction(), 
-                excludeAlwaysInUse: true, 
-                excludeSource: true);
+                oneLevelOnly: true, 
+                includeContainerPropertyTags: false);
         }
     }
 }

@@ -59,7 +59,7 @@ namespace ASP
         {
 WriteLiteral("\r\n");
 
-		if (Model.RenderMode == JalmeZo.Web.Models.RenderMode.Dialog)
+		if (Model.RenderMode == JalmeZo.Web.Models.RenderMode.ToolbarOnly)
 		{
 			Write(_RenderToolBar() );
 			return;
@@ -67,7 +67,7 @@ WriteLiteral("\r\n");
 
 WriteLiteral("\r\n");
 
-			if (Model.RenderMode != JalmeZo.Web.Models.RenderMode.Inner)
+			if (Model.RenderMode != JalmeZo.Web.Models.RenderMode.BodyOnly)
 			{
 				Write(_RenderToolBar() );
 				WriteLiteral("\t<div");

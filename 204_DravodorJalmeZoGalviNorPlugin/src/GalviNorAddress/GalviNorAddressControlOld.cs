@@ -8,7 +8,7 @@ using Dravodor.JalmeZo.VelveLin.Regexs;
 using Dravodor.FUIS;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectPropertyValueEditControl;
-using DS = Dravodor.JalmeZo.ApplicationServer.Data;
+using String = System.String;
 
 namespace Dravodor.JalmeZo.GalviNor.Plugin.GalviNorAddress
 {

@@ -74,7 +74,7 @@ namespace Dravodor.JalmeZo.GalviNor.Plugin.GalviNorAddress
 
             if (_GalviNorAddressBookDictionaryHolder.Category != null)
             {
-                int imageIndex = IconManager.GetIconIndex(_GalviNorAddressBookDictionaryHolder.Session, _GalviNorAddressBookDictionaryHolder.Category, IconManager.IconTypes.Large);
+                int imageIndex = IconManager.GetIconIndex(_GalviNorAddressBookDictionaryHolder.Session, _GalviNorAddressBookDictionaryHolder.Category, IconManager.IconTypes.CategoryObject);
                 base.Icon = IconManager.GetIcon(imageIndex);
             }
 
@@ -142,11 +142,11 @@ namespace Dravodor.JalmeZo.GalviNor.Plugin.GalviNorAddress
 
             switch (objectLevel) 
             {
-                case RouteLevel.Gateway:
-                case RouteLevel.Organization:
-                case RouteLevel.Office:
-                case RouteLevel.Department:
-                case RouteLevel.Person:
+                case RouteLevel.C:
+                case RouteLevel.ADMD:
+                case RouteLevel.PRMD:
+                case RouteLevel.ORG:
+                case RouteLevel.OU:
                     if (_RoutListHelper.IsLevel(uniqueName, objectLevel))
                     {
                         return;
@@ -224,7 +224,7 @@ namespace Dravodor.JalmeZo.GalviNor.Plugin.GalviNorAddress
         {
             RouteLevel objectLevel = _ObjectLevelHelper.GetObjectLevel(objectHolder);
 
-            if (objectLevel == RouteLevel.None || objectLevel == RouteLevel.Silent || objectHolder[ApplicationServer.ObjectDataManagment.Categories.Schema.PropertyTags.UniqueName].Exists == false)
+            if (objectLevel == RouteLevel.Unknown || objectHolder[ApplicationServer.ObjectDataManagment.Categories.Schema.PropertyTags.UniqueName].Exists == false)
             {
                 return galviNorAddressBuilder;
             }

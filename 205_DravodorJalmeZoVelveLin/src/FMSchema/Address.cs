@@ -8,7 +8,7 @@ namespace Dravodor.JalmeZo.VelveLin.FMSchema
     /// Address schema for this transport, adding location and box-name properties to the shared
     /// messaging Address.
     /// </summary>
-    public abstract class Address : Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Address
+    public abstract partial class Address : Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Address
     {
         protected Address()
         {
@@ -22,7 +22,7 @@ namespace Dravodor.JalmeZo.VelveLin.FMSchema
         /// Inherits the shared object attributes, so the common object property tags are also
         /// reachable through this class.
         /// </summary>
-        public abstract class Attributes : Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Object.Attributes
+        public abstract partial class Attributes : Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Object.Attributes
         {
             protected Attributes() {} 
 

@@ -6,7 +6,7 @@ namespace Dravodor.JalmeZo.VelveLin.FMSchema
     /// <summary>
     /// Message-level property tags specific to this transport.
     /// </summary>
-    public static class Message
+    public static partial class Message
     {
         /// <summary>
         /// Property tag holding the transport's own message identifier, kept alongside the

@@ -1,5 +1,5 @@
 using Dravodor.JalmeZo.ApplicationServer;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ExternalModules.EDMS.SEV;
 using Dravodor.TemplateLibrary.IO;
@@ -67,8 +67,8 @@ namespace BrimeTro.Express.Plugin.Ack
         _Organization.DepartmentID,
         equalRegNumberInDocumentFlowsStr,
         toOrgID: document.FromOrgID,
-        toOrg: document.FromOrganization,
-        toOrgDep: document.FromDepartmentID);
+        toOrganization: document.FromOrganization,
+        toDepartment: document.FromDepartmentID);
 
       var ackSendByEmail = new global::BrimeTro.XMLByMail.AckSendByEmail();
 
@@ -134,8 +134,8 @@ namespace BrimeTro.Express.Plugin.Ack
         _Organization.DepartmentID,
         equalRegNumberInDocumentFlowsStr,
         toOrgID: document.FromOrgID,
-        toOrg: document.FromOrganization,
-        toOrgDep: document.FromDepartmentID);
+        toOrganization: document.FromOrganization,
+        toDepartment: document.FromDepartmentID);
 
 
       var ackSendByEmail = new global::BrimeTro.XMLByMail.AckSendByEmail();

@@ -17,6 +17,8 @@ using Converters = Dravodor.JalmeZo.ApplicationServer.Converters;
 
 namespace Dravodor.JalmeZo.VelveLin.CertificatesSynchronization
 {
+    using Address = Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Address;
+
     /// <summary>
     /// Reacts to data events and writes each affected user's certificate IDs to that user's mail
     /// account.

@@ -16,6 +16,8 @@ using Converters = Dravodor.JalmeZo.ApplicationServer.Converters;
 
 namespace Dravodor.JalmeZo.VelveLin.DelegatesSynchronization
 {
+    using Address = Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Address;
+
     /// <summary>
     /// Pushes each user's delegate mail addresses into that user's mail box route. It reads users,
     /// delegates and address containers in three batched lookups, then writes once per user.
@@ -226,8 +228,8 @@ namespace Dravodor.JalmeZo.VelveLin.DelegatesSynchronization
                 // new delegate list.
                 int retValue = ProcessorStarter.GetAbonentInfo(
                     target.BoxName,
-                    RouteLevel.UserLevel.ToString(),
-                    ref abonentInfo
+                    Router.RouteLevel.GetAbonentFields.ToString(),
+                    out abonentInfo
                 );
 
                 if (retValue != 0)
@@ -261,8 +263,8 @@ namespace Dravodor.JalmeZo.VelveLin.DelegatesSynchronization
                     ProcessorStarter.AddRouteItem(
                         target.BoxName,
                         target.Address,
-                        RouteLevel.UserLevel.ToString(),
-                        RouteModifier.Add.ToString(),
+                        Router.RouteLevel.PN.ToString(),
+                        RouteModifier.Abonent.ToString(),
                         targetBoxProperties);
                 }
             }

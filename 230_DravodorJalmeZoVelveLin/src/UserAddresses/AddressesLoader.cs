@@ -39,7 +39,7 @@ namespace Dravodor.JalmeZo.VelveLin.UserAddresses
                                                            );
             // The map is keyed by address object OID, so a duplicate user OID yields one entry
             // rather than two.
-            Dictionary<OID, FMAILAddressDescription> addrFMsByAddrsObjOIDs = new Dictionary<OID, FMAILAddressDescription>(EqualityComparer.Instance);
+            Dictionary<OID, FMAILAddressDescription> addrFMsByAddrsObjOIDs = new Dictionary<OID, FMAILAddressDescription>(Dravodor.JalmeZo.ApplicationServer.Converters.OID.EqualityComparer.Instance);
             for (int i = 0; i < userIDs.Length; i++)
             {
                 ObjectProperty[] props = propsSet[i];

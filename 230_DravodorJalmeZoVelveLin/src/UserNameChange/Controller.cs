@@ -53,9 +53,9 @@ namespace Dravodor.JalmeZo.VelveLin.UserNameChange
                                 PropertyRestrictionHelper propertyRestriction = new PropertyRestrictionHelper(
                                     PropertyTags.ObjectCategoryOID,
                                     Category.OID,
-                                    RelationOp.RelOpEqual);
+                                    relopEQ.ConstVal);
                                 TableRestrictionHelper tableRestriction = new TableRestrictionHelper(
-                                    TableResType.RestrictionTypeProperty,
+                                    resProperty.ConstVal,
                                     propertyRestriction);
                                 // Only children in the address hierarchy whose category is exactly
                                 // Category.OID are selected; other address types keep their own

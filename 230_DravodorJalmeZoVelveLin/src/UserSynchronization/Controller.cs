@@ -19,6 +19,9 @@ using Dravodor.JalmeZo.ApplicationServer.AccessControl;
 using Dravodor.JalmeZo.ApplicationServer.Utilities.TemplateLibrary;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
+using Categories = Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema.Categories;
+using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
+using SortOrderSet = DS.SortOrderSet;
 
 
 namespace Dravodor.JalmeZo.VelveLin.UserSynchronization
@@ -113,14 +116,14 @@ namespace Dravodor.JalmeZo.VelveLin.UserSynchronization
 			// check if any user has this account name  any longer
 			// address Category restriction
 			PropertyRestrictionHelper categoryRestriction =
-				new PropertyRestrictionHelper(PropertyTags.ObjectCategoryOID, FMSchema.Address.Category.OID, RelOp.Equal);
+				new PropertyRestrictionHelper(PropertyTags.ObjectCategoryOID, FMSchema.Address.Category.OID, relopEQ.ConstVal);
 
-			TableRestrictionHelper addressCategoryRestriction = new TableRestrictionHelper(TableRestrictionUnion.Property, categoryRestriction);
+			TableRestrictionHelper addressCategoryRestriction = new TableRestrictionHelper(resProperty.ConstVal, categoryRestriction);
 			PropertyRestrictionHelper propertyRestrictionHelper =
-				new PropertyRestrictionHelper(FMSchema.Address.Attributes.BoxName.Tag, boxName, RelOp.Equal);
-			TableRestrictionHelper boxNameRestriction = new TableRestrictionHelper(TableRestrictionUnion.Property, propertyRestrictionHelper);
+				new PropertyRestrictionHelper(FMSchema.Address.Attributes.BoxName.Tag, boxName, relopEQ.ConstVal);
+			TableRestrictionHelper boxNameRestriction = new TableRestrictionHelper(resProperty.ConstVal, propertyRestrictionHelper);
 			TableRestrictionHelper filter =
-				new TableRestrictionHelper(TableRestrictionUnion.And, new IRestrictionHelper[] { addressCategoryRestriction, boxNameRestriction });
+				new TableRestrictionHelper(resAND.ConstVal, new IRestrictionHelper[] { addressCategoryRestriction, boxNameRestriction });
 
 			OID[] oids =
 				objectDataManager.GetObjectsInContainers(new TPropertyTag[] { M.Schema.ObjectWithAddresses.AddressHierarchyTag }, filter.GetTableRestriction(), new SortOrderSet());
@@ -381,7 +384,7 @@ namespace Dravodor.JalmeZo.VelveLin.UserSynchronization
             {
                 // Only addresses whose type matches "FMAIL" (ignoring case) carry a mail box;
                 // other address types under the same container are skipped.
-                childs = _Session.ObjectDataManager.GetChildren(userIDSet.ToArray(), new[] { M.Schema.ObjectWithAddresses.AddressHierarchyTag }, new TableRestrictionHelper(TableRestrictionUnion.Content, new ContentRestrictionHelper(Address.PR_ADDR_TYPE, "FMAIL", ContentFuzzy.IgnoreCase)).GetTableRestriction());
+                childs = _Session.ObjectDataManager.GetChildren(userIDSet.ToArray(), new[] { M.Schema.ObjectWithAddresses.AddressHierarchyTag }, new TableRestrictionHelper(resContent.ConstVal, new ContentRestrictionHelper(M.Schema.Address.PR_ADDR_TYPE, "FMAIL", flIgnoreCase.ConstVal)).GetTableRestriction());
 
                 if (childs != null && childs.Length != 0)
                 {

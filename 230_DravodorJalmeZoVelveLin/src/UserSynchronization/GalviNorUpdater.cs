@@ -8,6 +8,7 @@ using Dravodor.GalviNor.Provider;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Messaging;
+using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
 
 namespace Dravodor.JalmeZo.VelveLin.UserSynchronization
 {
@@ -100,7 +101,7 @@ namespace Dravodor.JalmeZo.VelveLin.UserSynchronization
         int iRes = AccountManager.DeleteAccount(accountName);
         // FMS_ERR_RCDA_FAILED gets exactly one retry. Any other non-OK code, or a non-OK result of
         // the retry, raises at once.
-        if (iRes == (int)RouterErrors.Errors.FMS_ERR_RCDA_FAILED)
+        if (iRes == unchecked((int)RouterErrors.Errors.E0xFFFFFFF9))
         {
           iRes = AccountManager.DeleteAccount(accountName);
           if (iRes != (int)RouterErrors.Errors.E_NONE)
@@ -152,7 +153,7 @@ namespace Dravodor.JalmeZo.VelveLin.UserSynchronization
             VelveLin.TraceSources.Main.Instance.TraceInformation(Resources.SyncUser, info.DisplayName);
             // Only the fields in AccountInformation.Fields.Changeable are written to the mail
             // account.
-            AccountManager.ChangeAccount(info, AccountInformation.Fields.Changeable);
+            AccountManager.ChangeAccount(info, AccountInformation.Fields.All & ~(AccountInformation.Fields.Name | AccountInformation.Fields.Address | AccountInformation.Fields.CertificateIDs));
           }
           catch (Exception excp)
           {

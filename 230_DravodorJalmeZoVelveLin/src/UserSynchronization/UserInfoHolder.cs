@@ -21,6 +21,7 @@ using BLS = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 using GalviNor = Dravodor.GalviNor.Provider;
 using TL = Dravodor.JalmeZo.ApplicationServer.Utilities.TemplateLibrary;
 using Dravodor.JalmeZo.VelveLin.Extenders;
+using DS;
 
 #endregion // Using Directives
 
@@ -256,7 +257,7 @@ namespace Dravodor.JalmeZo.VelveLin.UserSynchronization
                         break;
                     }
                     departmentLocationOIDSet.Add(new DS.OID[] { currOIDForGetParent });
-                    DS.OID[] parents = _Session.ObjectDataManager.GetParents(new DS.OID[] { currOIDForGetParent }, new DS.TPropertyTag[] { BLS.Department.Attributes.Departments.Tag });
+                    DS.OID[] parents = _Session.ObjectDataManager.GetParents(new DS.OID[] { currOIDForGetParent }, new DS.TPropertyTag[] { BLS.Department.Attributes.Departments.Tag }, default(DS.TableRestriction), true, true);
                     if (parents == null || parents.Length == 0)
                     {
                         pathBuilder.Length = 0;

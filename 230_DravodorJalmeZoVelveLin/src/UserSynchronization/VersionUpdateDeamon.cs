@@ -57,7 +57,7 @@ namespace Dravodor.JalmeZo.VelveLin.UserSynchronization
 
             // When the mail server version is unknown (null) the check is skipped and the upgrade
             // goes ahead.
-            Version attribute = GalviNor.FPKProcessor.ProcessorStarter.GalviNorVersion;
+            Version attribute = Dravodor.GalviNor.Provider.FPKProcessor.ProcessorStarter.GalviNorVersion;
             if (attribute != null)
             {
                 Version minVersionAllowed = new Version(4, 4, 12);
@@ -90,7 +90,7 @@ namespace Dravodor.JalmeZo.VelveLin.UserSynchronization
             TraceSources.Main.Instance.TraceInformation(Resources.UpgradingAddressbook);
 
             DS.OID[] oidsAddress = versionUpdater.Session.ObjectDataManager.GetChildren(new DS.OID[] { MSchema.GlobalAddressBook.Objects.GlobalAddressBookOID },
-                                                                          new DS.TPropertyTag[] { MSchema.AddressBookFolder.Attributes.Folders.Tag });
+                                                                          new DS.TPropertyTag[] { MSchema.AddressBookFolder.Attributes.Folders.Tag }, default(DS.TableRestriction));
             using (ApplicationServer.Utilities.ObjectPropertiesHolder holder = new ApplicationServer.Utilities.ObjectPropertiesHolder(versionUpdater.Session))
             {
                 holder.AddProperties(MSchema.GlobalAddressBook.Objects.GlobalAddressBookOID, new DS.ObjectProperty[] 

@@ -18,7 +18,7 @@ namespace Dravodor.JalmeZo.VelveLin.Versioning
     /// runs again.
     /// </summary>
     public SchemaLoader(ISession session)
-      : base(session, ExternalModule.Name, 44)
+      : base(session, FMSchema.ExternalModule.Name, 44)
     { }
 
 #pragma warning disable 618

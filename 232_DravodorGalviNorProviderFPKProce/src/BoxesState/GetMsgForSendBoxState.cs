@@ -27,10 +27,10 @@ namespace Dravodor.GalviNor.Provider.FPKProcessor.BoxesState
 				results[i] = string.Format("{0}={1}", boxName, status);
 				if (errors != null && errors.Length > 0)
 				{
-					QueueManager.ReportSendEx(apfName, boxName, errors, QueueManager.ReportSendReportCode.ReportTypeNone);
+					QueueManager.ReportSendEx(apfName, boxName, errors, QueueManager.ReportSendReportCode.TCPAPF_LASYTOWORK);
 				}
 				// Runs for every box, even right after errors were reported for it.
-				QueueManager.ReportSend(apfName, boxName, string.Empty, QueueManager.ReportSendReportCode.NoErrors);
+				QueueManager.ReportSend(apfName, boxName, string.Empty, QueueManager.ReportSendReportCode.TCPAPF_OK);
 			}
 			// The result file is written only once every box is handled, so an exception partway
 			// leaves no result file.

@@ -1,5 +1,5 @@
 using Dravodor.JalmeZo.ApplicationServer;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
@@ -11,6 +11,7 @@ using Dravodor.JalmeZo.ExternalModules.EDI.DigitalSignatures.SignsLoader;
 using System;
 using System.Collections.Generic;
 using System.Formats.Asn1;
+using DS;
 
 namespace Dravodor.JalmeZo.ExternalModules.EDI.Ack.Incoming
 {
@@ -132,7 +133,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDI.Ack.Incoming
         private DS.OID[] _GetSignatureRecords(DS.OID fileID)
         {
             var columnRights = new[] { ObjectWithDigitalSignatures.Attributes.DigitalSignatures.Tag };
-            return _Obj.GetChildren(new[] { fileID }, columnRights);
+            return _Obj.GetChildren(new[] { fileID }, columnRights, default(DS.TableRestriction));
         }
 
         /// <summary>
@@ -142,9 +143,9 @@ namespace Dravodor.JalmeZo.ExternalModules.EDI.Ack.Incoming
         private DS.OID _FindFile(DS.OID documentID, string fileName)
         {
             //Поиск файла подписи в сообщении по названию
-            var fileNameRestriction = new PropertyRestrictionHelper(Attachment.PR_ATTACH_LONG_FILENAME, fileName, ApplicationServer.ExternalModules.RestrictionOp.RELOP_EQ);
+            var fileNameRestriction = new PropertyRestrictionHelper(Attachment.PR_ATTACH_LONG_FILENAME, fileName, relopEQ.ConstVal);
             var fileRestrictions = new[] { fileNameRestriction };
-            var restrictions = new TableRestrictionHelper(ApplicationServer.ExternalModules.TableOp.TABLE_AND, fileRestrictions);
+            var restrictions = new TableRestrictionHelper(resAND.ConstVal, fileRestrictions);
             var fileIDs = _Obj.GetChildren(
                 new[] { documentID },
                 new[] { ObjectWithAttachedFile.Attributes.AttachedFiles.Tag },

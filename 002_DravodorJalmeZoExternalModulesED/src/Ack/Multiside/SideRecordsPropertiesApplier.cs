@@ -1,9 +1,10 @@
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.Schema;
 using Dravodor.JalmeZo.ExternalModules.EDI.Schema;
 using System;
+using DS;
 
 namespace Dravodor.JalmeZo.ExternalModules.EDI.Ack.Multiside
 {
@@ -48,9 +49,9 @@ namespace Dravodor.JalmeZo.ExternalModules.EDI.Ack.Multiside
             var mainRecordIdStr = mainRecordID.ToStringRepresentation(); //на будущее. Почти всегда один multiside документ посылается только одному абоненту. значит это лишние расходы.
 
             var restrictions = new IRestrictionHelper[] {
-                new PropertyRestrictionHelper(BaseRecord.Attributes.MultisideMainRecordID.Tag, mainRecordIdStr, ApplicationServer.ExternalModules.RestrictionOp.RELOP_EQ)
+                new PropertyRestrictionHelper(BaseRecord.Attributes.MultisideMainRecordID.Tag, mainRecordIdStr, relopEQ.ConstVal)
             };
-            var restrictionHelper = new TableRestrictionHelper(ApplicationServer.ExternalModules.TableOp.TABLE_AND, restrictions);
+            var restrictionHelper = new TableRestrictionHelper(resAND.ConstVal, restrictions);
             var rowsWithEqualMainRecordID = obj.GetChildren(new[] { messageID }, new[] { DocumentOutgoing.Attributes.Records.Tag }, restrictionHelper);
             // No side records is a normal case and leaves everything unchanged.
             if (rowsWithEqualMainRecordID == null || rowsWithEqualMainRecordID.Length == 0)

@@ -2,6 +2,7 @@ using System;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using ApplicationSchema = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using EDMSSchema = Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
+using DS;
 
 namespace Dravodor.JalmeZo.ExternalModules.EDI.Correspondent.Validation
 {

@@ -1,7 +1,4 @@
 using DS;
-using Dravodor.JalmeZo.ExternalModules.DigitalSignature.Components.LoadFunctions;
-using Dravodor.JalmeZo.ExternalModules.EDMS.Interfaces.Repository.FilesExtraction;
-using Dravodor.JalmeZo.ExternalModules.EDMS.Interfaces.Repository.Signatures;
 
 namespace Dravodor.JalmeZo.ExternalModules.EDI.DigitalSignatures.FileSignsLoader
 {

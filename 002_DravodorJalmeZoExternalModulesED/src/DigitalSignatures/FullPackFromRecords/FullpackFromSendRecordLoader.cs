@@ -38,7 +38,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDI.DigitalSignatures.FullPackFromRec
 
             // Returns null, not an empty array, both when the record has no attachments and when
             // none of them are .p7s.
-            var attIDs = _Obj.GetChildren(new[] { sendRecordID }, _ATTACHES);
+            var attIDs = _Obj.GetChildren(new[] { sendRecordID }, _ATTACHES, default(DS.TableRestriction));
             if (attIDs == null || attIDs.Length == 0) {
                 return null;
             }
@@ -75,7 +75,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDI.DigitalSignatures.FullPackFromRec
                                 // Будущий файл
                                 var newTargetFileName = DS.OIDExtensions.ToStringRepresentation(fileID) + P7S_EXT;    //  ИД.p7s
 
-                                var fullFileName = Attach.DownloadAttach(_Obj, fileID, folderForFilesDownload, newTargetFileName);
+                                var fullFileName = Attach.DownloadAttach(_Obj, fileID, folderForFilesDownload, newTargetFileName, 0);
 
 
                                 var p = new FileSinglePackSign(fullFileName, origFileName);

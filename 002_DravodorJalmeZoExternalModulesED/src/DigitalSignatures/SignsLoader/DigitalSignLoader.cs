@@ -4,8 +4,10 @@ using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DigitalSignature.Schema;
 using System;
 using DS;
+using Converters = Dravodor.JalmeZo.ApplicationServer.Converters;
 
 namespace Dravodor.JalmeZo.ExternalModules.EDI.DigitalSignatures.SignsLoader {
+    using DigitalSignature = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DigitalSignature.Schema.DigitalSignature;
 
     /// <summary>
     /// Класс загружает записи о подписях, с которыми связана указанная запись о файле

@@ -1,8 +1,4 @@
 using DS;
-using Dravodor.JalmeZo.ExternalModules.DigitalSignature.Components.LoadFunctions;
-using Dravodor.JalmeZo.ExternalModules.DigitalSignature.Components.LoadFunctions.GetBasesIDBySignIDs;
-using Dravodor.JalmeZo.ExternalModules.DigitalSignature.Components.LoadFunctions.GetSignBody;
-using Dravodor.JalmeZo.ExternalModules.DigitalSignature.Components.LoadFunctions.GetSignFileBody;
 
 namespace Dravodor.JalmeZo.ExternalModules.EDI.DigitalSignatures.SignsLoader
 {

@@ -1,5 +1,4 @@
 using DS;
-using Dravodor.JalmeZo.ExternalModules.DigitalSignature.Components.LoadFunctions;
 
 namespace Dravodor.JalmeZo.ExternalModules.EDI.DigitalSignatures.UserSigns
 {

@@ -6,6 +6,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using DS;
+using Converters = Dravodor.JalmeZo.ApplicationServer.Converters;
 
 namespace Dravodor.JalmeZo.ExternalModules.EDI.DigitalSignatures.UserSigns {
     /// <summary>
@@ -38,7 +39,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDI.DigitalSignatures.UserSigns {
             // Нужен перечень файлов, который остается неизменным при рассылке документа
             // Однако у файлов, назначенных к рассылке, некоторые свойства модифицируются.
             // Нельзя использовать $RecipientList
-            var attachIDs = _Obj.GetChildren(new[] { documentID }, new[] { ObjectWithAttachedFile.Attributes.AttachedFiles.Tag });
+            var attachIDs = _Obj.GetChildren(new[] { documentID }, new[] { ObjectWithAttachedFile.Attributes.AttachedFiles.Tag }, default(DS.TableRestriction));
             // A document with no attachments counts as an error here, not as an empty result.
             if (attachIDs == null || attachIDs.Length == 0) {
                 throw new JalmeZoException(Resource.DocumentWithoutFiles);

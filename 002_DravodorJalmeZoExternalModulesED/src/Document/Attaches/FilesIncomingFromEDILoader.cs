@@ -4,6 +4,7 @@ using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ExternalModules.EDI.Schema;
+using DS;
 
 namespace Dravodor.JalmeZo.ExternalModules.EDI.Document.Attaches
 {
@@ -33,7 +34,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDI.Document.Attaches
 
             // Only attached files that have a signed body are returned.
             var exist = new ExistRestrictionHelper(AttachedFileExtender.Attributes.BodyWithSignature.Tag);
-            var filesRestriction = new TableRestrictionHelper(TableRestriction.Types.AttachedFiles, exist);
+            var filesRestriction = new TableRestrictionHelper(resExist.ConstVal, exist);
 
             return _Obj.GetChildren(
                 new[] { documentID },

@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
+using DS;
 
 namespace Dravodor.JalmeZo.ExternalModules.EDI.Document.B64
 {
@@ -89,7 +90,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDI.Document.B64
             if ((propValues[1].Value.Discriminator == 10) && (propValues[1].Value.GetlErr() == -2147220731))
             {
                 //2. Поточный способ быстрее, чем кусочно читать
-                using (var sIN = StreamAccessOptimizer.WrapStream(_Obj.UpdateBinaryStream(attachID, AttachSchem.PR_ATTACH_DATA_BIN, BinaryStreamAccessMode.Normal)))
+                using (var sIN = StreamAccessOptimizer.WrapStream(_Obj.UpdateBinaryStream(attachID, AttachSchem.PR_ATTACH_DATA_BIN, BinaryStreamAccessMode.Read)))
                 {
                     return _Base64FromStream(sIN);
                 }

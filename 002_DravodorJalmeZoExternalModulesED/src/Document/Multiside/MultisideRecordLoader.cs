@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ExternalModules.EDI.Schema.Multiside;
+using DS;
 
 namespace Dravodor.JalmeZo.ExternalModules.EDI.Document.Multiside
 {

@@ -8,6 +8,7 @@ using Dravodor.JalmeZo.ExternalModules.EDI.Schema.Multiside;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
 using System;
 using System.Linq;
+using DS;
 
 namespace Dravodor.JalmeZo.ExternalModules.EDI.Document.Ready
 {

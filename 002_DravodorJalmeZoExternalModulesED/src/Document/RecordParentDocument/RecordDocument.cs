@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using DS;
 
 namespace Dravodor.JalmeZo.ExternalModules.EDI.Document.RecordParentDocument
 {

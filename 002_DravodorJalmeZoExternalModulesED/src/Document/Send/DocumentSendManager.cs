@@ -4,7 +4,6 @@ using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.IO;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl;
-using Dravodor.JalmeZo.ApplicationServer.Utilities.Serialization.Components;
 using Dravodor.JalmeZo.ExternalModules.DigitalSignature.Components;
 using Dravodor.JalmeZo.ExternalModules.EDI.Core;
 using Dravodor.JalmeZo.ExternalModules.EDI.Correspondent;
@@ -29,6 +28,9 @@ using System.Linq;
 
 using FileSinglePack = Dravodor.JalmeZo.ExternalModules.EDI.DigitalSignatures.FileSinglePackSign;
 using PropertyTags = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags;
+using DS;
+using OID = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
+using File = System.IO.File;
 
 namespace Dravodor.JalmeZo.ExternalModules.EDI.Document.Send
 {

@@ -2,6 +2,7 @@ using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl;
 using Dravodor.JalmeZo.ExternalModules.EDI.Schema;
 using System;
+using DS;
 
 namespace Dravodor.JalmeZo.ExternalModules.EDI.Document.UserGroup
 {

@@ -1,13 +1,14 @@
 using System;
 using System.Collections.Generic;
 
-using DS = Dravodor.JalmeZo.DataServices;
+using DS;
 using ODM = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using OPBuilder = Dravodor.JalmeZo.ApplicationServer.Converters.Properties.ObjectPropertyBuilder;
-using FD = Dravodor.JalmeZo.ExternalModules.EDI.Schema;
 
 namespace Dravodor.JalmeZo.ExternalModules.EDI.Queue.Record
 {
+    using FD = Dravodor.JalmeZo.ExternalModules.EDI.Schema;
+
     // Формирование записей для документов
     class RecordCreator : IRecordCreator
     {
@@ -173,7 +174,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDI.Queue.Record
             // записываем PDF в SignedPackage
             using (var sreader = System.IO.File.Open(pdfP7SFile, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.ReadWrite))
             {
-                using (var swriter = obj.UpdateBinaryStream(record, FD.BaseRecord.Attributes.PDFSignedPackage.Tag, ODM.BinaryStreamAccessMode.Write))
+                using (var swriter = obj.UpdateBinaryStream(record, FD.BaseRecord.Attributes.PDFSignedPackage.Tag, ODM.BinaryStreamAccessMode.CreateAndReadWrite))
                 {
                     Dravodor.TemplateLibrary.StreamCopy.Copy(sreader, swriter);
                 }
@@ -190,7 +191,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDI.Queue.Record
                     attach.CreateAttach(obj, record, false);
                     using (var sreader = System.IO.File.Open(signedFile.FullP7sTempFileName, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.ReadWrite))
                     {
-                        using (var swriter = obj.UpdateBinaryStream(attach.ID, ApplicationServer.Messaging.Schema.Attachment.PR_ATTACH_DATA_BIN, ODM.BinaryStreamAccessMode.Write))
+                        using (var swriter = obj.UpdateBinaryStream(attach.ID, ApplicationServer.Messaging.Schema.Attachment.PR_ATTACH_DATA_BIN, ODM.BinaryStreamAccessMode.CreateAndReadWrite))
                         {
                             Dravodor.TemplateLibrary.StreamCopy.Copy(sreader, swriter);
                         }

@@ -8,6 +8,8 @@ using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ExternalModules.EDI.Schema;
 using Dravodor.TemplateLibrary.IO;
 using Dravodor.TemplateLibrary.Queue;
+using TempFolder = Dravodor.TemplateLibrary.IO.TempFolder;
+using SortOrderSet = DS.SortOrderSet;
 
 
 namespace Dravodor.JalmeZo.ExternalModules.EDI.Queue.Reload
@@ -75,9 +77,9 @@ namespace Dravodor.JalmeZo.ExternalModules.EDI.Queue.Reload
 			_LastReloadTime = _DateSupplier.Now;
 
 			PropertyRestrictionHelper rh1 =
-					new PropertyRestrictionHelper(PropertyTags.ObjectCategoryOID, SendRecordQueue.Category.ID, (uint)RelOperator.EQ);
+					new PropertyRestrictionHelper(PropertyTags.ObjectCategoryOID, SendRecordQueue.Category.ID, relopEQ.ConstVal);
 
-			TableRestrictionHelper th1 = new TableRestrictionHelper((uint)TableRestrictionType.AND,
+			TableRestrictionHelper th1 = new TableRestrictionHelper(resAND.ConstVal,
 				 new[] { rh1 });
 
 			DS.OID[] queueRecordIDArray = _Obj.GetObjectsInContainers(

@@ -12,6 +12,7 @@ using Dravodor.JalmeZo.ExternalModules.EDI.Queue.Sender.SenderServerSign;
 using Dravodor.JalmeZo.ExternalModules.EDI.Schema;
 using Dravodor.TemplateLibrary;
 using Dravodor.TemplateLibrary.IO;
+using TempFolder = Dravodor.TemplateLibrary.IO.TempFolder;
 
 namespace Dravodor.JalmeZo.ExternalModules.EDI.Queue.Reload
 {
@@ -144,7 +145,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDI.Queue.Reload
 			{
 				return props[index].Value.GetbinVal();
 			}
-			else if (props[index].Value.Discriminator == TPropertyValueDiscriminator.TPropertyValueDiscriminatorPtyArray &&
+			else if (props[index].Value.Discriminator == ptError.ConstVal &&
 				props[index].Value.GetlErr() == _ValueNotLoadedErrorCode)
 			{
 				using (var stream = new MemoryStream())

@@ -10,7 +10,7 @@ using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
 
 namespace Dravodor.JalmeZo.ExternalModules.EDI.Queue.Sender
 {
-    using DS = Dravodor.JalmeZo.DataServices;
+    using DS;
 
     public class DatasetCreator: IDatasetCreator
     {
@@ -122,7 +122,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDI.Queue.Sender
                         string strVal = string.Empty;
                         // Container values are shown by the linked object's display name rather
                         // than its ID.
-                        if(DS.TPropertyTagExtensions.IsContainerTag(values[i].PropertyTag))
+                        if(DS.TPropertyTagTypeExtensions.IsContainerTag(values[i].PropertyTag))
                         {
                             strVal = _Obj.GetObjectDisplayName(values[i].Value.GetoidVal());
                         }

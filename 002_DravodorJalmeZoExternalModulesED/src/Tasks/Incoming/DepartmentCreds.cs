@@ -73,7 +73,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDI.Tasks.Incoming
 	/// </summary>
 	internal class DocumentsForDepartment
 	{
-		public Document[] DocumentsForDownload
+		public Core.Document[] DocumentsForDownload
 		{
 			get;
 			set;

@@ -32,5 +32,11 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.Schema
 		public static readonly DS.TPropertyTag PR_SENT_REPRESENTING_ENTRYID_OID = PR_SENT_REPRESENTING_OID;
 		public static readonly DS.TPropertyTag PR_SENT_REPRESENTING_SEARCH_KEY = Converters.PropertyTag.FromInt32(0x003B0102);
 		public static readonly DS.TPropertyTag PR_SENTMAIL_ENTRYID_OID = Converters.PropertyTag.FromInt32(0x0E0A0F00);
+
+		/// <summary>
+		/// The tag the mail transport module (182) stores the POP3 message id of a downloaded message
+		/// under (a string). No part holds its value; this build's own tag in the named-property range.
+		/// </summary>
+		public static readonly DS.TPropertyTag Pop3IdTag = Converters.PropertyTag.FromUInt32(0x85A0001E);
 	}
 }

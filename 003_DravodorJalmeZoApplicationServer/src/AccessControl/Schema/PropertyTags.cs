@@ -230,14 +230,16 @@ namespace Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema
             ExpicitDenyToReadObjects.Id = -4068;
             ExpicitDenyToReadObjects.Type = (short)(DS.ptOID.ConstVal | DS.ptfMultiValue.ConstVal);
 
+            // These three were typed with the other version's TPropertyType.PT_UNICODE, which is the 8-bit
+            // string type (30) here: the server reads them with GetstrVal and checks the server UID's type for 30.
             UserLogin.Id = -4044;
-            UserLogin.Type = DS.ptUnicodeString.ConstVal;
+            UserLogin.Type = DS.ptString8.ConstVal;
 
             UserPhoto.Id = -3946;
             UserPhoto.Type = DS.ptBinary.ConstVal;
 
             UserPassword.Id = -4075;
-            UserPassword.Type = DS.ptUnicodeString.ConstVal;
+            UserPassword.Type = DS.ptString8.ConstVal;
 
             AccountOptions.Id = -4074;
             AccountOptions.Type = DS.ptLong.ConstVal;
@@ -255,7 +257,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema
 
             // Id 2 is a very low Id; check for clashes before reusing it.
             ServerUID.Id = 2;
-            ServerUID.Type = DS.ptUnicodeString.ConstVal;
+            ServerUID.Type = DS.ptString8.ConstVal;
         }
 
     }

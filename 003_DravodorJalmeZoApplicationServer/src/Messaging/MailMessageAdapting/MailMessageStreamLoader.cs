@@ -6,7 +6,7 @@ using DRAVODOR = Dravodor.InternetMail.Mail;
 
 namespace Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting
 {
-	public class MailMessageStreamLoader
+	public partial class MailMessageStreamLoader
 	{
 		public static string DefaultPathToStoreBadMessages
 		{

@@ -7,7 +7,7 @@ using DS;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.Utilities;
 using Dravodor.JalmeZo.ApplicationServer.Utilities.TemplateLibrary;
@@ -29,6 +29,12 @@ using Dravodor.TemplateLibrary;
 using PropertyTags = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags;
 using OdmPropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
 using AccessControlPropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.Schema.PropertyTags;
+using OID = DS.OID;
+using OIDConverter = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
+using RoutePoint = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.RoutePoint;
+using Employee = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Employee;
+using Department = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Department;
+using Objects = Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema.Objects;
 
 
 namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Routes.AllPoints
@@ -49,8 +55,8 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Routes.AllPoint
             IColorTaskOnStart colorTaskOnStart)
             : base(
                 session,
-                RouteManagerEventType.AfterRouteStarted | RouteManagerEventType.AfterRouteCreated |
-                    RouteManagerEventType.AfterPointsStarted | RouteManagerEventType.AfterPointsFinished,
+                RouteManagerEventType.OnAfterRouteStarted | RouteManagerEventType.OnAfterRouteCreated |
+                    RouteManagerEventType.OnAfterPointsStarted | RouteManagerEventType.OnAfterPointsFinished,
                 "AllPoints.Processor", TraceSources.Main.Instance)
         {
             if (taskHiddenProperties == null)
@@ -76,7 +82,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Routes.AllPoint
 
             // Points with date corrections get their deadlines set as soon as the route exists;
             // descriptors not flagged for AfterRouteCreated are skipped inside.
-            _FixRelativeDates(evContext, points, RouteManagerEventType.AfterRouteCreated);
+            _FixRelativeDates(evContext, points, RouteManagerEventType.OnAfterRouteCreated);
         }
 
         protected override void _OnAfterPointsStarted(IRouteContext evContext, params OID[] pointsOIDs)
@@ -95,7 +101,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Routes.AllPoint
 
             // Dates are fixed before the hidden data and colours are written, and all three run on
             // the same base-point set.
-            _FixRelativeDates(evContext, basePointOids, RouteManagerEventType.AfterPointsStarted);
+            _FixRelativeDates(evContext, basePointOids, RouteManagerEventType.OnAfterPointsStarted);
             _SetHiddenRegistrationInformationForPoints(evContext, basePointOids);
 
             _ColorTaskOnStart.SetColorHighlightingForPoints(basePointOids);
@@ -177,10 +183,10 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Routes.AllPoint
         {
             var props = evContext.Session.ObjectDataManager.GetProperties(oids, PropertyTags.EDMS_Routes_BasePoint.DateCorrections, Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.RoutePoint.Attributes.Executor.Tag);
 
-            var OIDToExecutor = new Dictionary<OID, OID>(OID.EqualityComparer.Instance);
-            var OIDToCategoryParent = new Dictionary<OID, OID>(OID.EqualityComparer.Instance);
-            var OIDToParent = new Dictionary<OID, OID>(OID.EqualityComparer.Instance);
-            var OIDToDataCorrectionInfoHolder = new Dictionary<OID, DateTimeCorrectionInfoHolder>(OID.EqualityComparer.Instance);
+            var OIDToExecutor = new Dictionary<OID, OID>(OIDConverter.EqualityComparer.Instance);
+            var OIDToCategoryParent = new Dictionary<OID, OID>(OIDConverter.EqualityComparer.Instance);
+            var OIDToParent = new Dictionary<OID, OID>(OIDConverter.EqualityComparer.Instance);
+            var OIDToDataCorrectionInfoHolder = new Dictionary<OID, DateTimeCorrectionInfoHolder>(OIDConverter.EqualityComparer.Instance);
             var OIDsToCalculate = new List<OID>();
             var tagsToFetch = new List<TPropertyTag[]>();
 
@@ -196,7 +202,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Routes.AllPoint
                         OIDToExecutor[oids[i]] = executor;
                         // Executors are collected as keys so their category and parent can be
                         // fetched in one batch call below.
-                        OIDToCategoryParent[executor] = OID.Unspecified; // Values will be set later
+                        OIDToCategoryParent[executor] = OIDConverter.Unspecified; // Values will be set later
                     }
                     var dateTimeCorrectionInfoHolder = new DateTimeCorrectionInfoHolder();
                     dateTimeCorrectionInfoHolder.Deserialize(props[i][0].Value.GetMVstrVal());
@@ -262,7 +268,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Routes.AllPoint
                                 var needCounted = isOrInherited[0];
                                 var departmentFounded = isOrInherited[1];
 
-                                var objectWhichWaitingForCorrection = OID.Unspecified;
+                                var objectWhichWaitingForCorrection = OIDConverter.Unspecified;
                                 // A department executor uses its own calendar; an employee uses
                                 // the calendar of their department.
                                 if (departmentFounded)
@@ -335,16 +341,16 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Routes.AllPoint
             var pointWithActingInformationCategoryOidInheritedArray = (bool[])null;
             // The acting user is stored only when the licence allows it and the point's category
             // inherits PointWithActingInformation.
-            if (session.LicensingManager.StoreActingUsersInWorkflowPointsAllowed())
+            if (ActingUsersInWorkflowPoints.StoreActingUsersInWorkflowPointsAllowed(session.LicensingManager))
                 pointWithActingInformationCategoryOidInheritedArray = odm.CategoriesManager
-                    .IsOrInheritedFrom(allRouteOids, Schema.PointWithActingInformation.Category.ID.CreateArray(allRouteOids.Length));
+                    .IsOrInheritedFrom(allRouteOids, OIDExtensions.CreateArray(Schema.PointWithActingInformation.Category.ID, allRouteOids.Length));
 
             var roleManager = session.AccessControlManager.RoleManager;
             var currentUser = roleManager.ActAsUserOID;
             var currentActingUser = roleManager.ActingUserOID;
             // Acting as oneself, or acting through the administrator, is not recorded as acting.
             if (currentUser.IsEquals(currentActingUser) || currentActingUser.IsEquals(Objects.AdministratorUserOID))
-                currentActingUser = OID.Unspecified;
+                currentActingUser = OIDConverter.Unspecified;
 
             var props = odm.GetProperties(basePointOids,
                 PropertyTags.CA_Task.EDMS_FIELD_REPORT_DATE,
@@ -402,8 +408,8 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Routes.AllPoint
             {
                 // Trace lists all finished base points next to the ones that got the discarded
                 // text.
-                string routePointsStr = string.Join(";", basePointOids.ToStrings());
-                string discardedStr = string.Join(";", discardedByAuthorOidsForTraceOnly.ToArray().ToStrings());
+                string routePointsStr = string.Join(";", OIDConverter.ToStrings(basePointOids));
+                string discardedStr = string.Join(";", OIDConverter.ToStrings(discardedByAuthorOidsForTraceOnly.ToArray()));
 
                 _TraceInfo($"_OnAfterPointsFinished: evContext.Route {evContext.Route.OID.ToStringRepresentation()} realPointsOIDs: " +
                             $"{routePointsStr},  discarded by author applied: {discardedStr}");

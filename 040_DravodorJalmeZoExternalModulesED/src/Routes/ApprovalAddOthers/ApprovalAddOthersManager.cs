@@ -11,6 +11,8 @@ using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
 using BusinessLogic = Dravodor.JalmeZo.ExternalModules.BusinessLogic;
 using Dravodor.JalmeZo.ApplicationServer.Utilities.TemplateLibrary;
 using Dravodor.TemplateLibrary;
+using RoutePoint = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.RoutePoint;
+using DS;
 
 #endregion Using directives
 
@@ -78,7 +80,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Routes.Approval
                 doNotCreateNewStageIfNextStageExistsVal = props[3].Value.GetbVal();
 			}
 			
-			var catDescr = _UserSession.ObjectDataManager.CategoriesManager.GetCategoryDescription(Approval.EDMS_Approval.Category.OID, ApplicationServer.ObjectDataManagment.Categories.CategoryDescription.Fields.DisplayNameForLocale,  ApplicationServer.ObjectDataManagment.Categories.AttributeDescription.Fields.OID, false);
+			var catDescr = _UserSession.ObjectDataManager.CategoriesManager.GetCategoryDescription(Approval.EDMS_Approval.Category.OID, ApplicationServer.ObjectDataManagment.Categories.CategoryDescription.Fields.DisplayName,  ApplicationServer.ObjectDataManagment.Categories.AttributeDescription.Fields.None, false);
 			if(catDescr == null)
 				throw new ApplicationException("catDescrs == null");
 

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces;
 
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes;
 using Dravodor.JalmeZo.ApplicationServer;
@@ -18,6 +17,9 @@ using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 
 using RoutePoint = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.RoutePoint;
 using PropertyTags = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags;
+using String = System.String;
+using Department = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Department;
+using Folder = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Folder;
 
 namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Routes.CopyReference
 {
@@ -28,7 +30,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Routes.CopyRefe
         PointStatusApply _StatusApply;
 
         public Processor(ISession session, IQueue pointCloseQueue)
-            : base(session, RouteManagerEventType.AfterPointsStarted, "CopyReference.Processor",
+            : base(session, RouteManagerEventType.OnAfterPointsStarted, "CopyReference.Processor",
                 TraceSources.Main.Instance)
         {
             _PointCloseQueue = pointCloseQueue ?? throw new ArgumentNullException(nameof(pointCloseQueue));
@@ -183,9 +185,9 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Routes.CopyRefe
                 throw new ArgumentNullException(nameof(obj));
 
             PropertyRestrictionHelper propNameHelperFolder = new PropertyRestrictionHelper(Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema.PropertyTags.UniqueName, nameNecessaryFolder,
-                                                               JalmeZo.ApplicationServer.Converters.FuzzyLevel.Exclusive);
+                                                               DS.relopEQ.ConstVal);
             
-            TableRestrictionHelper subFolderHelper = new TableRestrictionHelper(JalmeZo.ApplicationServer.Converters.FuzzyLevel.Exclusive, propNameHelperFolder);
+            TableRestrictionHelper subFolderHelper = new TableRestrictionHelper(DS.resAND.ConstVal, propNameHelperFolder);
 
             DS.OID[] destFolder = obj.GetChildren(
                     new DS.OID[] { folderOID },
@@ -197,9 +199,9 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Routes.CopyRefe
 
             //если папка недоступна (скрыта), то ничего не найдёт
             PropertyRestrictionHelper propHelperDisplayName = new PropertyRestrictionHelper(Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags.DisplayName, nameNecessaryFolder,
-                                                               JalmeZo.ApplicationServer.Converters.FuzzyLevel.Exclusive);
+                                                               DS.relopEQ.ConstVal);
 
-            TableRestrictionHelper subFolderHelperDisplayName = new TableRestrictionHelper(JalmeZo.ApplicationServer.Converters.FuzzyLevel.Exclusive, propHelperDisplayName);
+            TableRestrictionHelper subFolderHelperDisplayName = new TableRestrictionHelper(DS.resAND.ConstVal, propHelperDisplayName);
 
             destFolder = obj.GetChildren(
                     new DS.OID[] { folderOID },

@@ -1,16 +1,16 @@
 using System;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using DS;
 using DS.Events;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments;
-using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Approval;
-using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Execution;
-using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags;
+using static Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Approval;
+using static Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Events;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
+using OID = DS.OID;
 
 namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Routes.DifferenceBetweenReportAndPeriod
 {
@@ -37,7 +37,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Routes.Differen
                 var eventInfo = eventToBase.Info;
                 EventTypeEnum eventType = eventInfo.Discriminator;
 
-                if (eventType == EventTypeEnum.ObjectModified)
+                if (eventType == EventTypeEnum.eObjectModified)
                 {
                     var objectModifed = eventInfo.GetaObjectModified();
                     // Only modifications that include the report date tag on route-point

@@ -1,7 +1,6 @@
 using System;
 using DS;
 using DS.Events;
-using DS.Events.CollectionValues;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.ExternalModules.Implementation;
@@ -11,6 +10,8 @@ using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
 using Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Licensing;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Events;
 using Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments;
+using OID = DS.OID;
+using OIDConverter = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
 
 namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Routes.ExecutionStatus
 {
@@ -47,7 +48,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Routes.Executio
                 _Event ev = events[evIndex];
                 if (!ev.Info.IsInitalized)
                     continue;
-                if (ev.Info.Discriminator != EventTypeEnum.ChildRemoved)
+                if (ev.Info.Discriminator != EventTypeEnum.eChildRemoved)
                     continue;
                 ChildRemoved childRemoved = ev.Info.GetaChildRemoved();
 
@@ -64,7 +65,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Routes.Executio
                         ObjectProperty[] removedKeyProps = childRemoved.ObjectProperties;
                         if (removedKeyProps != null)
                         {
-                            OID routeLinkedDocument = OID.Unspecified;
+                            OID routeLinkedDocument = OIDConverter.Unspecified;
                             // The linked document comes from the removed row's key properties,
                             // because the route object itself is already gone.
                             for (int ind = 0; ind < removedKeyProps.Length; ind++)

@@ -8,6 +8,8 @@ using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes;
 using Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Licensing;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Components.Routes;
 using Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments;
+using OID = DS.OID;
+using DS;
 
 namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Routes.ExecutionStatus
 {

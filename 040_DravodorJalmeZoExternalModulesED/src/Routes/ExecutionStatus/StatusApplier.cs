@@ -2,10 +2,9 @@ using System;
 using DS;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes;
-using Dravodor.JalmeZo.ExternalModules.EDMS.Approval;
 using Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments;
-using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Approval;
-using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Resolution;
+using static Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Approval;
+using static Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Resolution;
 
 namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Routes.ExecutionStatus
 {
@@ -93,8 +92,8 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Routes.Executio
                 throw new ArgumentNullException("routeManager");
 
             BusinessLogic.Routes.Route[] attachedRoutesInfo = routeManager.GetDocumentRoutes(
-                documentID, BusinessLogic.Routes.RouteFields.Any, BusinessLogic.Routes.RoutePointFields.Any,
-                BusinessLogic.Routes.RouteFilter.Attached);
+                documentID, BusinessLogic.Routes.RouteFields.All, BusinessLogic.Routes.RoutePointFields.All,
+                BusinessLogic.Routes.RouteFilter.ActiveRoutes);
             // With no attached routes, the status is replaced by the closing reason of a finished
             // route, or cleared entirely when there is none.
             if (attachedRoutesInfo == null || attachedRoutesInfo.Length == 0)
@@ -102,14 +101,14 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Routes.Executio
                 //Похоже нет прикрепленных маршрутов, попробуем найти исполненные
                 string closeReason = null;
                 OID[] doneRoutes = obj.GetChildren(
-                    new OID[] { documentID }, BusinessLogic.Routes.Schema.Document.Attributes.Routes.Tag,
+                    documentID, BusinessLogic.Routes.Schema.Document.Attributes.Routes.Tag,
                     default(TableRestriction), _SortByCloseDate);
                 if (doneRoutes != null && doneRoutes.Length > 0)
                 {
                     OID firstDoneRoutes = doneRoutes[0];
                     BusinessLogic.Routes.Route[] firstDoneRouteInfo = routeManager.GetRoutesInfo(
-                        new OID[] { firstDoneRoutes }, BusinessLogic.Routes.RouteFields.Any,
-                        BusinessLogic.Routes.RoutePointFields.Any, RouteFilter.Any);
+                        new OID[] { firstDoneRoutes }, BusinessLogic.Routes.RouteFields.All,
+                        BusinessLogic.Routes.RoutePointFields.All, RouteFilter.None);
                     // If the route information cannot be loaded, the generic finished text is
                     // used.
                     if (firstDoneRouteInfo == null || firstDoneRouteInfo.Length == 0 || firstDoneRouteInfo[0] == null)

@@ -1,8 +1,8 @@
 using System;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using DS;
-using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Approval;
-using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Resolution;
+using static Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Approval;
+using static Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Resolution;
 using Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments;
 
 namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Routes.ExecutionStatus

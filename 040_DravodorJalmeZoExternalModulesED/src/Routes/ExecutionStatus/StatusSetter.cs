@@ -1,14 +1,13 @@
 using System;
 using DS;
 using Dravodor.JalmeZo.ApplicationServer;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Tags;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.ExternalModules.Implementation;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Coordination;
-using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Approval;
-using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Resolution;
+using static Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Approval;
+using static Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Resolution;
 using Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments;
 
 namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Routes.ExecutionStatus

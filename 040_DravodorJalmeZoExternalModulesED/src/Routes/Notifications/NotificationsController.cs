@@ -5,11 +5,10 @@ using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Events;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
 
 using Dravodor.JalmeZo.ExternalModules.EDMS.Interfaces;
-using Dravodor.JalmeZo.ExternalModules.EDMS.Interfaces.Documents;
 using Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Schema;
 
 using Dravodor.JalmeZo.ApplicationServer;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Utilities.Events;

@@ -15,6 +15,8 @@ using Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Routes.Notification
 
 namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Routes.Notifications
 {
+    using Schema = Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
+
     /// <summary>
     /// Класс используется для обработки событий жизненного цикла маршрута. Умеет создавать уведомления об окончании работы с маршрутом
     /// </summary>
@@ -51,8 +53,8 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Routes.Notifica
             IStepCloseProcessor stepCloseProcessor
         )
             : base(adminSession,
-                BLRoutes.RouteManagerEventType.FileInWork |
-                BLRoutes.RouteManagerEventType.FinishRoute,
+                BLRoutes.RouteManagerEventType.OnAfterPointsFinished |
+                BLRoutes.RouteManagerEventType.OnAfterRouteFinished,
                 "Notifications.Processor",
                 TraceSources.Main.Instance
             )
@@ -99,7 +101,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Routes.Notifica
                     EDMS.Schema.Routes.BaseRoute.Attributes.RouteClosedNotification.Tag,
                     BLRoutes.Schema.Route.Attributes.Author.Tag,
                     BLRoutes.Schema.Route.Attributes.LinkedDocument.Tag,
-                    EDMS.Schema.Routes.BaseRoute.Attributes.NotificationContents.Tag
+                    EDMS.Schema.PropertyTags.EDMS_Routes_BasePoint.NotificationContents
                 });
 
             // Any missing value or unexpected type quietly skips the notification, since this runs
@@ -109,24 +111,24 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Routes.Notifica
                 return;
             }
 
-            if (values[0].Value.Discriminator != Messaging.DDOType.Bool ||
+            if (values[0].Value.Discriminator != DS.ptBoolean.ConstVal ||
                 values[0].Value.GetbVal() != true)
             {
                 return;
             }
 
-            if (values[1].Value.Discriminator != Messaging.DDOType.OID)
+            if (values[1].Value.Discriminator != DS.ptOID.ConstVal)
             {
                 return;
             }
 
-            if (values[2].Value.Discriminator != Messaging.DDOType.OID)
+            if (values[2].Value.Discriminator != DS.ptOID.ConstVal)
             {
                 return;
             }
 
             string textNotification = Resources.RouteFinished;
-            if (Converters.PropertyTag.Equals(values[3].PropertyTag, EDMS.Schema.Routes.BaseRoute.Attributes.NotificationContents.Tag))
+            if (Converters.PropertyTag.Equals(values[3].PropertyTag, EDMS.Schema.PropertyTags.EDMS_Routes_BasePoint.NotificationContents))
             {
                 textNotification = values[3].Value.GetstrVal();
             }

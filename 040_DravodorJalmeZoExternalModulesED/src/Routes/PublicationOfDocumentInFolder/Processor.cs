@@ -27,6 +27,7 @@ using Dravodor.JalmeZo.ExternalModules.EDMS.Components.Routes;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Components.Routes.ClosePointQueue;
 using Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Routes.CopyReference;
 using Dravodor.TemplateLibrary.Queue;
+using OID = DS.OID;
 
 namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Routes.PublicationOfDocumentInFolder
 {
@@ -55,7 +56,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Routes.Publicat
 		/// <param name="session">Текущая сессия</param>
 		/// <param name="pointCloseQueue">Очередь закрытия точек при публикации документа</param>
 		public Processor(ISession session, IQueue pointCloseQueue)
-			: base(session, RouteManagerEventType.RelatedObjectCreate, "PublicationOfDocumentInFolder.Processor", TraceSources.Main.Instance)
+			: base(session, RouteManagerEventType.OnAfterPointsStarted, "PublicationOfDocumentInFolder.Processor", TraceSources.Main.Instance)
 		{
 			if (pointCloseQueue == null) throw new ArgumentNullException("pointCloseQueue");
 

@@ -9,7 +9,7 @@ using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Events;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl.Roles;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
@@ -26,8 +26,6 @@ using Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Routes.Tasks.MoveTo
 using Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Routes.Notifications;
 using Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Routes.Notifications.ReadByUser;
 using Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Schema;
-using Dravodor.JalmeZo.ExternalModules.EDMS.Interfaces.Documents;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Workflow;
 
 using Dravodor.TemplateLibrary;
 
@@ -35,6 +33,7 @@ using ApplicationServer = Dravodor.JalmeZo.ApplicationServer;
 using AccessControl = Dravodor.JalmeZo.ApplicationServer.AccessControl;
 using Trace = Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.TraceSources.Main;
 using System.Diagnostics;
+using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
 
 namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Routes.TaskModified
 {

@@ -7,6 +7,9 @@ using Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
 
 using PropertyTags = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags;
 using OdmPropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
+using OID = DS.OID;
+using OIDConverter = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
+using Folder = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Folder;
 
 namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Routes.TaskTypes
 {
@@ -34,7 +37,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Routes.TaskType
         /// <param name="session"></param>
         public static Dictionary<OID, TaskType> LoadTaskTypes(ISession session)
         {
-            var ret = new Dictionary<OID, TaskType>(OID.EqualityComparer.Instance);
+            var ret = new Dictionary<OID, TaskType>(OIDConverter.EqualityComparer.Instance);
             var odm = session.ObjectDataManager;
 
             // Task types are the documents of the task types dictionary folder; with none, an

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using DS;
 using DS.Events;
 using Dravodor.JalmeZo.ApplicationServer;
-using Dravodor.JalmeZo.CommonServices.Events;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Events;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
@@ -67,7 +66,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Routes.Tasks
 
                 // Only a copied child reference carries the new executor's object and category;
                 // other event kinds are ignored.
-                if (e.Info.Discriminator == EventTypeEnum.eTypeChildRefCopied)
+                if (e.Info.Discriminator == EventTypeEnum.eChildRefCopied)
                 {
                     ChildRefCopied ev = e.Info.GetaChildRefCopied();
                     OID valueCategoryID = ev.ObjectCategory.GetValueCategory();
@@ -163,7 +162,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Routes.Tasks
                 _Event e = events[i];
 
                 // Only a deleted child reference gives the removed executor and the parent point.
-                if (e.Info.Discriminator == EventTypeEnum.eTypeChildRefDeleted)
+                if (e.Info.Discriminator == EventTypeEnum.eChildRefDeleted)
                 {
                     ChildRefDeleted ev = e.Info.GetaChildRefDeleted();
 

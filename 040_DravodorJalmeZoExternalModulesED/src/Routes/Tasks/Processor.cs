@@ -4,7 +4,6 @@ using DS;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.Localization;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Locks;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ApplicationServer.WorkablingMonitoring;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes;
@@ -15,8 +14,6 @@ using Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Routes.Tasks.MoveTo
 using Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Schema;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Routes;
-using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Routes.Sections;
-using Exceptions = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Exceptions;
 using TraceSources = Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.TraceSources;
 using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
 using EdmsPropertyTags = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags;
@@ -51,7 +48,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Routes.Tasks
         /// </summary>
         public Processor(ISession session, ITaskDeliveryInternal taskDeliveryInternal, TaskNotifier taskNotifier,
                          ITaskMoveToFinished taskMoveToFinished) : base(
-            session, RouteManagerEventType.emtAfterPointsStarted | RouteManagerEventType.emtAfterPointsFinished,
+            session, RouteManagerEventType.OnAfterPointsStarted | RouteManagerEventType.OnAfterPointsFinished,
             "Tasks.Processor", TraceSources.Main.Instance)
         {
             _TaskDeliveryInternal = taskDeliveryInternal ?? throw new ArgumentNullException("taskDeliveryInternal");

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using DS;
 using Dravodor.JalmeZo.ApplicationServer;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
 using Dravodor.JalmeZo.ApplicationServer.Utilities.TemplateLibrary;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
@@ -15,6 +15,7 @@ using Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Routes.Tasks.Accept
 using Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Routes.Tasks.UsersInbox;
 using Dravodor.TemplateLibrary;
 using OIDConverter = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
+using Department = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Department;
 
 namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Routes.Tasks
 {

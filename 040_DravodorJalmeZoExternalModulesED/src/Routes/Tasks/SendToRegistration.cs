@@ -7,7 +7,7 @@ using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration.Schema;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Components.DepartmentManagement;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Interfaces;
-using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Approval;
+using static Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Approval;
 using OIDConverter = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
 
 namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Routes.Tasks
@@ -121,7 +121,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Routes.Tasks
                 new[]
                     {
                         new PropertyRestrictionHelper(RegistrationRecord.Attributes.RegDepartment.Tag,
-                                                      executorUserDepartment.ID, PropertyRestrictionHelper.Relop.EQ),
+                                                      executorUserDepartment.ID, DS.relopEQ.ConstVal),
                     });
 
 

@@ -1,5 +1,5 @@
 using DS;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.Utilities.TemplateLibrary;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Components.DepartmentManagement;
@@ -8,7 +8,7 @@ using Dravodor.JalmeZo.ExternalModules.EDMS.Interfaces;
 using Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Routes.TaskModified;
 using Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Routes.Tasks.DeliveryEvents;
 using Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Routes.Tasks.ReadStatus;
-using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags;
+using static Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags;
 using Dravodor.TemplateLibrary;
 using System;
 using System.Collections.Generic;
@@ -325,7 +325,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Routes.Tasks
             TPropertyTag[][] _addChildTags = addChildTags.ToArray();
             OID[][][] _addChildItems = addChildItems.ToArray();
 
-            _Obj.AddChildren(_addChildContainers, _addChildTags, _addChildItems).ValidateSuccess();
+            ObjectModificationResult2.ValidateSuccess(_Obj.AddChildren(_addChildContainers, _addChildTags, _addChildItems));
         }
 
         private static readonly TPropertyTag[][] _DEL_PROPS_READ = new[] {

@@ -2,7 +2,7 @@ using DS;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Components;
-using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags;
+using static Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags;
 using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
 
 namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Routes.Tasks

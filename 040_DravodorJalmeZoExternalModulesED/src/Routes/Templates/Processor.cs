@@ -13,7 +13,7 @@ using EDMSSchema = Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
 
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes;
 using RouteSchema = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
@@ -30,6 +30,7 @@ using Res = Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Routes.Templa
 using Dravodor.JalmeZo.ExternalModules.EDMS.Components.Routes;
 
 using Dravodor.JalmeZo.ApplicationServer.Utilities;
+using OID = DS.OID;
 
 namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Routes.Templates
 {
@@ -42,7 +43,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Routes.Template
 	internal class Processor : BaseRouteEventsReciever
 	{
 		public Processor(ISession session)
-			: base(session, RouteManagerEventType.Template, "Templates.Processor", TraceSources.Main.Instance)
+			: base(session, RouteManagerEventType.OnBeforeTemplateCreate, "Templates.Processor", TraceSources.Main.Instance)
 		{
 		}
 
@@ -158,7 +159,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Routes.Template
 					// The deadline offset from creation time is kept so that the deadline can be
 					// rebuilt relative to the point's start date. For example, a deadline 3 days
 					// after creation later gives start date plus 3 days.
-					TimeSpan timeSpan = _CreateCorrectionDescriptor(corrInfo, regardingTasksOIDs[n], props_values[n], RouteManagerEventType.TemplateCreate);
+					TimeSpan timeSpan = _CreateCorrectionDescriptor(corrInfo, regardingTasksOIDs[n], props_values[n], RouteManagerEventType.OnAfterRouteCreated);
 
 					// The second descriptor reapplies the same interval when the related object is
 					// created, counting from the point start date instead of the creation date.
@@ -167,7 +168,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Routes.Template
 						SrcTag = RouteSchema.RoutePoint.Attributes.StartDate.Tag,
 						DstTag = EDMSSchema.PropertyTags.CA_Task.EDMS_FIELD_DATE_FINISH_DEADLINE,
 						TimeSpan = timeSpan,
-						Context = RouteManagerEventType.RelatedObjectCreate
+						Context = RouteManagerEventType.OnAfterPointsStarted
 					};
 
 					corrInfo.AddValue(corrDesc);
@@ -191,7 +192,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Routes.Template
 					DateTimeCorrectionInfoHolder corrInfo = new DateTimeCorrectionInfoHolder();
 					// The returned interval is not needed here, because resolutions get only the
 					// template-time descriptor.
-					_CreateCorrectionDescriptor(corrInfo, regardingResolutionsOIDs[n - regardingTasksOIDs.Count], props_values[n], RouteManagerEventType.TemplateCreate);
+					_CreateCorrectionDescriptor(corrInfo, regardingResolutionsOIDs[n - regardingTasksOIDs.Count], props_values[n], RouteManagerEventType.OnAfterRouteCreated);
 
 					oph.AddProperties(regardingResolutionsOIDs[n - regardingTasksOIDs.Count], new ObjectProperty[1] { ObjectPropertyBuilder.Create(corrInfo.Serialize(), EDMSSchema.PropertyTags.EDMS_Routes_BasePoint.DateCorrections) });
 				}

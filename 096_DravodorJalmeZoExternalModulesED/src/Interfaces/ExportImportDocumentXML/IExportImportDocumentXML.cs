@@ -5,7 +5,7 @@ using System;
 /// <summary>
 /// Implementations are disposable, so callers must dispose them, for example in a using block.
 /// </summary>
-public interface IExportImportDocumentXML : IDisposable
+public partial interface IExportImportDocumentXML : IDisposable
 {
     #region Export
     Dravodor.JalmeZo.ApplicationServer.IO.StreamEx ExportToXml(DS.OID documentOID);

@@ -20,6 +20,16 @@ namespace JalmeZo.Web.Modules.Forms
         Before,
         Right,
         TopLeft,
-        TopRight
+        TopRight,
+        TopWide,
+        Left,
+        Page,
+        Content,
+        DocumentCard,
+        NotSelected,
+        BottomCenter,
+        Hide,
+        Lite,
+        Bar
     }
 }

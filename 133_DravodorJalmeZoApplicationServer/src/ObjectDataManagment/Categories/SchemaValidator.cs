@@ -295,8 +295,9 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories
         {
             AttributeDescription.Fields fields = AttributeDescription.Fields.DictionaryOID;
 
-            // The descriptions are assumed to come back in the order of attributeOIDs.
-            AttributeDescription[] attributeDescriptions = categoryManager.GetAttributeDescriptions(attributeOIDs, fields);
+            // The descriptions are assumed to come back in the order of attributeOIDs. Their tags are read
+            // too: ChangeAttribute accepts a dictionary only on a reference-typed attribute.
+            AttributeDescription[] attributeDescriptions = categoryManager.GetAttributeDescriptions(attributeOIDs, fields | AttributeDescription.Fields.Tag);
 
             for (int i = 0; i < attributeOIDs.Length; i++)
             {

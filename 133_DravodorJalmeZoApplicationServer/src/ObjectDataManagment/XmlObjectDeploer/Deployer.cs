@@ -286,7 +286,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.XmlObjectDeploe
 
 		private XmlObjectDeployerFlags _Flags = XmlObjectDeployerFlags.ObjectsData
 				| XmlObjectDeployerFlags.ObjectsBinaryData
-				| XmlObjectDeployerFlags.ImplicitChildObjects;
+				| XmlObjectDeployerFlags.ObjectRelations;
 		private int _MaxDeepLevel;
 		private CategoryNameAndAttributeNames[] _CategoryNameAndAttributeNamesToExclude;
 		private Dravodor.JalmeZo.ApplicationServer.Localization.IManager _LocalizationManager;

@@ -3,13 +3,15 @@ using System.Collections.Generic;
 
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
+using AccessControl = Dravodor.JalmeZo.ApplicationServer.AccessControl;
+using Converters = Dravodor.JalmeZo.ApplicationServer.Converters;
+using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema.PropertyTags;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 using Dravodor.TemplateLibrary;
 
-using DS = Dravodor.JalmeZo.ApplicationServer.DataTypesExtension;
 
 namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2.DepartmentManagement2
 {
@@ -59,14 +61,14 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2.Departme
 			var infosDict = new Dictionary<DS.OID, UserInfoHolder>(Converters.OID.EqualityComparer.Instance);
 			for ( int i = 0; i < containerTags.Length; i++ )
 			{
-				if ( !Converters.PropertyTag.Equals( containerTags[i], Employee.Attributes.Department.Tag ) )
+				if ( !Converters.PropertyTag.Equals( containerTags[i], Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Employee.Attributes.Department.Tag ) )
 					continue;
 
 				// The category check runs once, lazily, for all parents together and only when at
 				// least one row is a Department row. The result is indexed in step with
 				// containerTags.
 				if ( isUsersBoolArray == null )
-					isUsersBoolArray = _Session.ObjectDataManager.CategoriesManager.IsOrInheritedFrom( parentCategoryOIDs, DS.OIDExtensions.CreateArray( Employee.Category.OID, parentCategoryOIDs.Length ) );
+					isUsersBoolArray = _Session.ObjectDataManager.CategoriesManager.IsOrInheritedFrom( parentCategoryOIDs, DS.OIDExtensions.CreateArray( Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Employee.Category.OID, parentCategoryOIDs.Length ) );
 				
 				if ( !isUsersBoolArray[i] )
 					continue;
@@ -114,7 +116,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2.Departme
 				return;
 
 			List<string> uniqueNames = new List<string>();
-			DS.ObjectProperty[][] folderNamesPropsArray = _Session.ObjectDataManager.GetProperties( folders, DS.TPropertyTagExtensions.CreateArray( PropertyTags.UniqueName ) );
+			DS.ObjectProperty[][] folderNamesPropsArray = _Session.ObjectDataManager.GetProperties( folders, DS.TPropertyTagExtensions.CreateArray( PropertyTags.UniqueName, 1 ) );
 			for ( int i = 0; i < folderNamesPropsArray.Length; i++ )
 			{
 				if ( folderNamesPropsArray[i] == null )
@@ -136,11 +138,11 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2.Departme
 				PropertyRestrictionHelper restrictionHelper = new PropertyRestrictionHelper(
 					PropertyTags.UniqueName,
 					uniqueNames[i],
-					DS.TRelOp.EQ );
+					DS.relopEQ.ConstVal );
 				restrictionList.Add( restrictionHelper );
 			}
 
-		    DS.ObjectProperty[] departmentProps = _Session.ObjectDataManager.GetProperties( departmentID, DS.TPropertyTagExtensions.CreateArray( Department.Attributes.Folder.Tag ) );
+		    DS.ObjectProperty[] departmentProps = _Session.ObjectDataManager.GetProperties( departmentID, DS.TPropertyTagExtensions.CreateArray( Department.Attributes.Folder.Tag, 1 ) );
 		    if ( departmentProps == null )
 		        return;
             if ( !Converters.PropertyTag.Equals( departmentProps[ 0 ].PropertyTag, Department.Attributes.Folder.Tag ) )
@@ -150,7 +152,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2.Departme
 			// Folder children are filtered by the UniqueName restrictions. Each name becomes one
 			// EQ restriction.
 			var restrictionHelper2 = new TableRestrictionHelper( 1, restrictionList.ToArray() );
-			DS.OID[] foldersArray = _Session.ObjectDataManager.GetChildren( DS.OIDExtensions.CreateArray( departmentSkollPapkaOID ), DS.TPropertyTagExtensions.CreateArray( Folder.Attributes.Folders.Tag ), restrictionHelper2, true, true );
+			DS.OID[] foldersArray = _Session.ObjectDataManager.GetChildren( DS.OIDExtensions.CreateArray( departmentSkollPapkaOID, 1 ), DS.TPropertyTagExtensions.CreateArray( Folder.Attributes.Folders.Tag, 1 ), restrictionHelper2, true, true );
 			if ( foldersArray == null )
 				return;
 
@@ -167,7 +169,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2.Departme
 		{
 		    DS.ObjectProperty[] departmentFolderProps =
 		        _Session.ObjectDataManager.GetProperties( departmentID,
-		                                                  DS.TPropertyTagExtensions.CreateArray( Department.Attributes.Folder.Tag ) );
+		                                                  DS.TPropertyTagExtensions.CreateArray( Department.Attributes.Folder.Tag, 1 ) );
 		    if (departmentFolderProps == null )
 		        return;
             if ( !Converters.PropertyTag.Equals( departmentFolderProps[ 0 ].PropertyTag, Department.Attributes.Folder.Tag ) )
@@ -213,7 +215,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2.Departme
 					_RemoveDepartmentFolders( userEntryPointID, departmentID );
 				else
 				{
-					if ( Converters.PropertyTag.Equals( Employee.Attributes.Template.Tag, propsArray[i][ 0 ].PropertyTag ) )
+					if ( Converters.PropertyTag.Equals( Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Employee.Attributes.Template.Tag, propsArray[i][ 0 ].PropertyTag ) )
 					{
 						DS.OID userTemplateID = propsArray[i][0].Value.GetoidVal();
 						this._AddDepartmentFolders( userEntryPointID, userTemplateID, departmentID );

@@ -1,13 +1,9 @@
 using System;
 using DS;
-using Dravodor.JalmeZo.ApplicationServer.ExternalModules.Implementation.BusinessLogic;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2.DepartmentManagement2;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2.BusinessLogic;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2.EntryPoint;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2.DocumentManagement2;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
-using Dravodor.JalmeZo.ExternalModules.Interfaces.BusinessLogic;
 using Dravodor.JalmeZo.ThreadManagement;
 using Converters = Dravodor.JalmeZo.ApplicationServer.Converters;
 using HomeFolder = Dravodor.JalmeZo.ExternalModules.BusinessLogic.HomeFolders.Schema.HomeFolder;
@@ -109,7 +105,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2.EntryPoi
         {
             get
             {
-                return Resource.DepartmentManagementDepartmentFoldersRootNotFound;
+                return Dravodor.JalmeZo.ExternalModules.BusinessLogic.Resource.DepartmentManagementDepartmentFoldersRootNotFound;
             }
         }
 
@@ -222,7 +218,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2.EntryPoi
         {
             get
             {
-                return Resource.EmployeeManagementEmployeesFoldersRootNotFound;
+                return Dravodor.JalmeZo.ExternalModules.BusinessLogic.Resource.EmployeeManagementEmployeesFoldersRootNotFound;
             }
         }
 
@@ -251,13 +247,13 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2.EntryPoi
         protected override void _PostProcessEntryPoint(OID ownerOID, OID entryPointOID)
         {
             var acl = new ApplicationServer.ObjectDataManagment.AccessControl.ACL();
-            acl.Modify = JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.PermissionState.Allow;
-            acl.ChangeOwner = JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.PermissionState.Allow;
-            acl.CreateChildren = JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.PermissionState.Allow;
-            acl.Delete = JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.PermissionState.Allow;
-            acl.DeleteChildren = JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.PermissionState.Allow;
-            acl.Read = JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.PermissionState.Allow;
-            acl.ModifyAccessRights = JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.PermissionState.Allow;
+            acl.Modify = JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.PermissionState.Allowed;
+            acl.ChangeOwner = JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.PermissionState.Allowed;
+            acl.CreateChildren = JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.PermissionState.Allowed;
+            acl.Delete = JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.PermissionState.Allowed;
+            acl.DeleteChildren = JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.PermissionState.Allowed;
+            acl.Read = JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.PermissionState.Allowed;
+            acl.ModifyAccessRights = JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.PermissionState.Allowed;
             //
             var aclFields =
                 JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.ACL.Fields.Read |
@@ -303,7 +299,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2.EntryPoi
                 throw new ApplicationException("homeRootID: " + homeRootID.ToStringRepresentation());
             var itemRest = new Converters.Restrictions.PropertyRestrictionHelper(
                 HomeFolder.Attributes.LinkedObjectIdentifier.Tag,
-                userID.ToStringRepresentation(), RelOp.EQ);
+                userID.ToStringRepresentation(), DS.relopEQ.ConstVal);
             var restr = new Converters.Restrictions.TableRestrictionHelper(_TABLE_TYPE_CONTENT, new Converters.Restrictions.IRestrictionHelper[] { itemRest });
             var objIDs = _Obj.GetChildren(new OID[] { homeRootID }, new TPropertyTag[] { Folder.Attributes.Folders.Tag }, restr);
             if (objIDs == null || objIDs.Length == 0)

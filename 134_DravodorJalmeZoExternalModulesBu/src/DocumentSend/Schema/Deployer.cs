@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics;
 using System.Reflection;
 using Dravodor.JalmeZo.ApplicationServer.Resources;
-using FD = DS;
 namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.DocumentSend.Schema
 {
     internal class Deployer : IDisposable

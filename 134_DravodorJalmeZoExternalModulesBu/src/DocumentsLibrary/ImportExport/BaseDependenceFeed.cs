@@ -1,17 +1,13 @@
 using System;
 using System.Collections.Generic;
 using Dravodor.JalmeZo.ApplicationServer;
-using Dravodor.JalmeZo.ApplicationServer.InstalledProducts;
 using Dravodor.JalmeZo.ApplicationServer.Utilities;
 using DDM = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Objects;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
-using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Objects = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.DocumentsLibrary.Objects;
 using Schema = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
-using Dravodor.JalmeZo.ApplicationServer.ExceptionUtils;
 
 
 namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.DocumentsLibrary.ImportExport

@@ -1,12 +1,12 @@
 using System;
 using System.Collections.Generic;
-using DS = StorageServer.DataStructs;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 using Dravodor.JalmeZo.ApplicationServer;
 
 using SCO = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
+using Converters = Dravodor.JalmeZo.ApplicationServer.Converters;
 
 namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.DocumentsLibrary.ImportExport
 {
@@ -64,7 +64,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.DocumentsLibrary.Import
         {
             // Only a hard "is not an object" answer fails here; any other answer lets the export
             // continue.
-            if (_Session.ObjectDataManager.CategoriesManager.IsCategory(_ID) == ObjectCorrespondence.IsNotObject)
+            if (_Session.ObjectDataManager.CategoriesManager.IsCategory(_ID) == ObjectCorrespondence.NotExist)
                 throw new ApplicationException(string.Format(Resources.NotCategoryText, _Session.ObjectDataManager.GetObjectDisplayName(_ID)));
             // Every parent category becomes a dependency, so exporting a type also pulls in its
             // whole inheritance chain.
@@ -154,10 +154,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.DocumentsLibrary.Import
         /// </summary>
         public override Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.XmlObjectDeployerFlags Flags
         {
-            get { return (XmlObjectDeployerFlags.DontWantDeployPropertyValues |
-                            XmlObjectDeployerFlags.DontWantDeployStatuses |
-                            XmlObjectDeployerFlags.WantDeployParentIDIfItPresentsInPackage |
-                            XmlObjectDeployerFlags.DontWantDeployAcl); }
+            get { return (XmlObjectDeployerFlags.ParentObjects); }
         }
 
         /// <summary>

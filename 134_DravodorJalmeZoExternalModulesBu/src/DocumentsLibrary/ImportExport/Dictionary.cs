@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using DS = StorageServer.DataStructs;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 using Dravodor.JalmeZo.ApplicationServer;
 
@@ -22,7 +21,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.DocumentsLibrary.Import
         protected override void _GetChildObjects()
         {
             DS.OID[] subFolderIDs = _Session.ObjectDataManager.GetChildren(ID,
-                Folder.Attributes.Folders.Tag);
+                Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Folder.Attributes.Folders.Tag);
             if (subFolderIDs != null)
             {
                 // Sub-folders may be linked under several folders; only those whose owning parent
@@ -82,9 +81,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.DocumentsLibrary.Import
         {
             // Same as the category flags, except that the ACL is kept, so access rights on the
             // list travel with it.
-            get { return (XmlObjectDeployerFlags.DontWantDeployPropertyValues |
-                            XmlObjectDeployerFlags.DontWantDeployStatuses |
-                            XmlObjectDeployerFlags.WantDeployParentIDIfItPresentsInPackage); }
+            get { return (XmlObjectDeployerFlags.ParentObjects); }
         }
 
         /// <summary>

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using DS = StorageServer.DataStructs;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
@@ -48,9 +47,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.DocumentsLibrary.Import
 
         public override Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.XmlObjectDeployerFlags Flags
         {
-            get { return (XmlObjectDeployerFlags.DontWantDeployPropertyValues |
-                            XmlObjectDeployerFlags.DontWantDeployStatuses |
-                            XmlObjectDeployerFlags.WantDeployParentIDIfItPresentsInPackage); }
+            get { return (XmlObjectDeployerFlags.ParentObjects); }
         }
 
         /// <summary>

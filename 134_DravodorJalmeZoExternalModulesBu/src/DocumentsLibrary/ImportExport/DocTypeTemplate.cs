@@ -1,11 +1,9 @@
 using System;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Objects;
 using Schema = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
-using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces;
 
 namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.DocumentsLibrary.ImportExport
 {
@@ -50,7 +48,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.DocumentsLibrary.Import
         {
             // DenyUpdateLockedObjects keeps import from overwriting locked objects even though
             // updates of other objects are allowed.
-            get { return XmlObjectDeployerFlags.Extradite | XmlObjectDeployerFlags.Create | XmlObjectDeployerFlags.UpdateReadOnlys | XmlObjectDeployerFlags.UpdateNonReadOnlys | XmlObjectDeployerFlags.DenyUpdateLockedObjects; }
+            get { return XmlObjectDeployerFlags.AllWithoutScheme; }
         }
 
         public override int MaxDeepLevel

@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using DS=Dravodor.JalmeZo.ApplicationServer.DataStructures;
-using DSPE=Dravodor.JalmeZo.ApplicationServer.DataStructures.PropertyEnum;
 using Converters=Dravodor.JalmeZo.ApplicationServer.Converters;
 using OM = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 

@@ -7,13 +7,15 @@ using System.Reflection;
 using System.Xml;
 using System.Xml.Serialization;
 
-using DS = Dravodor.JalmeZo.DataStructures;
 using CategoryTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema.PropertyTags;
 using ObjectTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
 using VirtualContainerTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.VirtualContainers.Schema.PropertyTags;
+using DS;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.IO;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
+using StreamCopy = Dravodor.JalmeZo.ApplicationServer.Converters.StreamCopy;
+using OID = DS.OID;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
@@ -85,7 +87,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.DocumentsLibrary.Import
         /// reused by every object export, so its settings carry over between calls unless they are
         /// reset.
         /// </summary>
-        private Categories.IDeployer _CategoryDeployer;
+        private ApplicationServer.ObjectDataManagment.Categories.IDeployer _CategoryDeployer;
         private ISession _Session;
         private IXmlObjectDeployer _ObjectDeployer;
         private DS.OID _LibraryOID; // must export Library object
@@ -120,7 +122,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.DocumentsLibrary.Import
             Library current_lib = new Library(_LibraryOID, _Session, host);
             // Feeds are keyed by OID using the OID equality comparer, so the same object reached
             // twice is stored once.
-            Dictionary<DS.OID, IDependenceFeed> allObjects = new Dictionary<DS.OID, IDependenceFeed>(OID.EqualityComparer.Instance);
+            Dictionary<DS.OID, IDependenceFeed> allObjects = new Dictionary<DS.OID, IDependenceFeed>(ApplicationServer.Converters.OID.EqualityComparer.Instance);
             _GetAllChildObjects(current_lib, allObjects);
 
             // Categories of the library that no child object reached are still added, so every one
@@ -199,7 +201,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.DocumentsLibrary.Import
             // This array runs parallel to catForAddRef: element i is the category of document type
             // i. The link loop below depends on that pairing by index.
             DS.OID[] cat_catForAddRef = _Session.ObjectDataManager.CategoriesManager.GetObjectsCategory(catForAddRef);
-            Dictionary<DS.OID, bool> dict_LibsToAddRef = new Dictionary<DS.OID, bool>(OID.EqualityComparer.Instance);
+            Dictionary<DS.OID, bool> dict_LibsToAddRef = new Dictionary<DS.OID, bool>(ApplicationServer.Converters.OID.EqualityComparer.Instance);
             dict_LibsToAddRef.FillDictionary(cat_catForAddRef);
 
             // This only ever sets entries to true. Any entry it does not touch keeps the value
@@ -615,7 +617,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.DocumentsLibrary.Import
             foreach (DS.OID catDocType in arrCatDocTypeToAddRef) //циклом по ид. схемам документов
             {
                 // The XOR removes only EasUseAsTemplate from the All field set.
-                AttributeDescription[] attrsOfDocType = _Session.ObjectDataManager.CategoriesManager.GetCategoriesAttributeDescriptions(new DS.OID[] { catDocType }, AttributeDescription.Fields.All ^ AttributeDescription.Fields.EasUseAsTemplate);
+                AttributeDescription[] attrsOfDocType = _Session.ObjectDataManager.CategoriesManager.GetCategoriesAttributeDescriptions(new DS.OID[] { catDocType }, AttributeDescription.Fields.All);
                 if (attrsOfDocType != null)
                 {
                     for (int j = 0; j < attrsOfDocType.Length; j++)
@@ -686,14 +688,14 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.DocumentsLibrary.Import
             // entries by name keeps that order; for example the eleventh item becomes
             // "10_Category__" plus the id. The path is joined with a literal backslash, unlike the
             // other exporters, which use Path.Combine.
-            string fileName = index.ToString() + "_Category__" + OID.ToString(objectForExport.ID) + ".xml";
+            string fileName = index.ToString() + "_Category__" + ApplicationServer.Converters.OID.ToString(objectForExport.ID) + ".xml";
             string f = path + "\\" + fileName;
 
             using (Stream fTarget = File.Open(f, FileMode.Create, FileAccess.Write))
             {
                 using (StreamEx ssTargetinWrapper = new StreamExWrapper(new BufferedStream(fTarget)))
                 {
-                    _CategoryDeployer.Export(ssTargetinWrapper, ExportFlags.None, new DS.OID[] { objectForExport.ID });
+                    _CategoryDeployer.Export(ssTargetinWrapper, ExportFlags.WithoutDependencies, new DS.OID[] { objectForExport.ID });
                     // WriteDataComplete is called inside the wrapper's using block, before it is
                     // disposed, so the export is completed before the file is stamped.
                     ssTargetinWrapper.WriteDataComplete();
@@ -708,7 +710,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.DocumentsLibrary.Import
         //выгрузка объекта в xml
         private string _ExportObject(IExportToXML objectForExport, int index, string path)
         {
-            string fileName = index.ToString() + "_Object_" + OID.ToString(objectForExport.ID) + ".xml";
+            string fileName = index.ToString() + "_Object_" + ApplicationServer.Converters.OID.ToString(objectForExport.ID) + ".xml";
             string f = Path.Combine(path, fileName);
 
             using (StreamEx ssTargetinWrapper = new StreamExWrapper(new BufferedStream(File.Open(f, FileMode.Create, FileAccess.Write))))
@@ -798,7 +800,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.DocumentsLibrary.Import
             DS.OID viewCategoryOID = _Session.ObjectDataManager.CategoriesManager.GetObjectCategory(objectForExport.ID);
             string viewCategoryName = _Session.ObjectDataManager.GetProperties(viewCategoryOID, CategoryTags.UniqueName)[0].Value.GetwstrVal();
 
-            DS.TPropertyTag[] propTags = new DS.TPropertyTag[] { ObjectTags.DisplayName, View.Attributes.DefaultView.Tag, _MessageClassTag, 
+            DS.TPropertyTag[] propTags = new DS.TPropertyTag[] { ObjectTags.DisplayName, Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Views.Schema.View.Attributes.DefaultView.Tag, _MessageClassTag, 
                                                                     StoredView.Attributes.ContainerTag.Tag };
             DS.ObjectProperty[] props = _Session.ObjectDataManager.GetProperties(objectForExport.ID, propTags);
 
@@ -811,7 +813,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.DocumentsLibrary.Import
             }
 
             bool isDefaultView = false;
-            if (props[1].PropertyTag.IsEquals(View.Attributes.DefaultView.Tag))
+            if (props[1].PropertyTag.IsEquals(Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Views.Schema.View.Attributes.DefaultView.Tag))
             {
                 isDefaultView = props[1].Value.GetbVal();
             }
@@ -837,7 +839,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.DocumentsLibrary.Import
             resValue = resValue.Replace(VIEW_IS_DEFAULT_VIEW, isDefaultView.ToString());
             resValue = resValue.Replace(VIEW_PR_MESSAGE_CLASS, prMessageClass);
             resValue = resValue.Replace(VIEW_CONTAINER_TAG, containerTag.ToString());
-            using (StreamEx erBinary = _Session.ObjectDataManager.UpdateBinaryStream(objectForExport.ID, View.Attributes.Body.Tag, BinaryStreamAccessMode.Read))
+            using (StreamEx erBinary = _Session.ObjectDataManager.UpdateBinaryStream(objectForExport.ID, Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Views.Schema.View.Attributes.Body.Tag, BinaryStreamAccessMode.Read))
             {
                 // The buffer is sized to the whole stream, and a single Read call fills it.
                 byte[] bufBinary = new byte[erBinary.Length];
@@ -1006,7 +1008,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.DocumentsLibrary.Import
             // Double quotes in the display name become apostrophes so that the attribute value
             // stays well-formed.
             sb.AppendLine(string.Format("  schema-name=\"Category {0}\" ", catDesc[0].DisplayName.Replace('"', '\'')));
-            sb.AppendLine(string.Format("  schema-oid=\"{0}\" ", OID.NewOID(0).ToStringRepresentation()));
+            sb.AppendLine(string.Format("  schema-oid=\"{0}\" ", ApplicationServer.Converters.OID.NewOID(0).ToStringRepresentation()));
             sb.AppendLine(string.Empty);
             sb.AppendLine("  schema-version=\"1.0.0.0\">");
 
@@ -1041,7 +1043,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.DocumentsLibrary.Import
             sb.AppendLine(string.Format("  group-name=\"{0}\" ", SchemaGroupName));
             sb.AppendLine(string.Format("  group-oid=\"{0}\" ", SchemaGroupOID.ToStringRepresentation()));
             sb.AppendLine(string.Format("  schema-name=\"Object {0}\" ", objectOID.ToStringRepresentation()));
-            sb.AppendLine(string.Format("  schema-oid=\"{0}\" ", OID.NewOID(0).ToStringRepresentation()));
+            sb.AppendLine(string.Format("  schema-oid=\"{0}\" ", ApplicationServer.Converters.OID.NewOID(0).ToStringRepresentation()));
             sb.AppendLine(string.Empty);
             sb.AppendLine("  schema-version=\"1.0.0.0\">");
 

@@ -1,6 +1,4 @@
 using System;
-using DS=Dravodor.JalmeZo.ApplicationServer.DataStructures;
-using DSPE=Dravodor.JalmeZo.ApplicationServer.DataStructures.PropertyEnum;
 using Converters=Dravodor.JalmeZo.ApplicationServer.Converters;
 using OM = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using VC = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.VirtualContainers.Schema;
@@ -103,10 +101,10 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.DocumentsLibrary.Import
 		{
 			get
 			{
-				return JalmeZo.ApplicationServer.ObjectDataManagment.XmlObjectDeployerFlags.ChildrenProperties |
-						JalmeZo.ApplicationServer.ObjectDataManagment.XmlObjectDeployerFlags.ParentGraftInformation |
-						JalmeZo.ApplicationServer.ObjectDataManagment.XmlObjectDeployerFlags.PropertyEx |
-						JalmeZo.ApplicationServer.ObjectDataManagment.XmlObjectDeployerFlags.Binaries;
+				return JalmeZo.ApplicationServer.ObjectDataManagment.XmlObjectDeployerFlags.ImplicitChildObjects |
+						JalmeZo.ApplicationServer.ObjectDataManagment.XmlObjectDeployerFlags.ParentObjects |
+						JalmeZo.ApplicationServer.ObjectDataManagment.XmlObjectDeployerFlags.ObjectsData |
+						JalmeZo.ApplicationServer.ObjectDataManagment.XmlObjectDeployerFlags.ObjectsBinaryData;
 			}
 		}
 	}

@@ -1,9 +1,6 @@
 using System;
-using DS=Dravodor.JalmeZo.ApplicationServer.DataStructures;
-using DSPE=Dravodor.JalmeZo.ApplicationServer.DataStructures.PropertyEnum;
 using Converters=Dravodor.JalmeZo.ApplicationServer.Converters;
 using OM = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
-using BaseCateg = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.BaseCategories;
 
 namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.DocumentsLibrary.ImportExport
 {
@@ -66,10 +63,10 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.DocumentsLibrary.Import
 		{
 			get
 			{
-				return JalmeZo.ApplicationServer.ObjectDataManagment.XmlObjectDeployerFlags.ChildrenProperties |
-						JalmeZo.ApplicationServer.ObjectDataManagment.XmlObjectDeployerFlags.ParentGraftInformation |
-						JalmeZo.ApplicationServer.ObjectDataManagment.XmlObjectDeployerFlags.PropertyEx |
-						JalmeZo.ApplicationServer.ObjectDataManagment.XmlObjectDeployerFlags.Binaries;
+				return JalmeZo.ApplicationServer.ObjectDataManagment.XmlObjectDeployerFlags.ImplicitChildObjects |
+						JalmeZo.ApplicationServer.ObjectDataManagment.XmlObjectDeployerFlags.ParentObjects |
+						JalmeZo.ApplicationServer.ObjectDataManagment.XmlObjectDeployerFlags.ObjectsData |
+						JalmeZo.ApplicationServer.ObjectDataManagment.XmlObjectDeployerFlags.ObjectsBinaryData;
 			}
 		}
 	}

@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
-using DS = Dravodor.JalmeZo.ApplicationServer.DataStructures;
-using DSPE = Dravodor.JalmeZo.ApplicationServer.DataStructures.PropertyEnum;
 using Converters = Dravodor.JalmeZo.ApplicationServer.Converters;
-using BC = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.BaseCategories;
 using System.Xml.Serialization;
 using System.IO;
 using System.Globalization;

@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using DS=Dravodor.JalmeZo.ApplicationServer.DataStructures;
-using DSPE=Dravodor.JalmeZo.ApplicationServer.DataStructures.PropertyEnum;
 using Converters=Dravodor.JalmeZo.ApplicationServer.Converters;
 using OM = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using BS = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.DocumentsLibrary;
@@ -195,9 +193,9 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.DocumentsLibrary.Import
 		{
 			get
 			{
-				return JalmeZo.ApplicationServer.ObjectDataManagment.XmlObjectDeployerFlags.ChildrenProperties |
-						JalmeZo.ApplicationServer.ObjectDataManagment.XmlObjectDeployerFlags.PropertyEx |
-						JalmeZo.ApplicationServer.ObjectDataManagment.XmlObjectDeployerFlags.Binaries;
+				return JalmeZo.ApplicationServer.ObjectDataManagment.XmlObjectDeployerFlags.ImplicitChildObjects |
+						JalmeZo.ApplicationServer.ObjectDataManagment.XmlObjectDeployerFlags.ObjectsData |
+						JalmeZo.ApplicationServer.ObjectDataManagment.XmlObjectDeployerFlags.ObjectsBinaryData;
 			}
 		}
 	}

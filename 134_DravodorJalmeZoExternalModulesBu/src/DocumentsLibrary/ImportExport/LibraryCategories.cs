@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
-using DS = Dravodor.JalmeZo.ApplicationServer.DataStructures;
 using Converters = Dravodor.JalmeZo.ApplicationServer.Converters;
-using DSPE = Dravodor.JalmeZo.ApplicationServer.DataStructures.PropertyEnum;
 using OM = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using BS = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.DocumentsLibrary;
 using TL = Dravodor.TemplateLibrary;

@@ -1,11 +1,8 @@
 using System;
 using System.Collections.Generic;
-using DS=Dravodor.JalmeZo.ApplicationServer.DataStructures;
 using TL = Dravodor.TemplateLibrary;
-using DSR=Dravodor.JalmeZo.ApplicationServer.DataStructures.Reflection;
 using Converters=Dravodor.JalmeZo.ApplicationServer.Converters;
 using AS=Dravodor.JalmeZo.ApplicationServer;
-using DM=Dravodor.JalmeZo.ApplicationServer.DataModel;
 
 namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.DocumentsLibrary.ImportExport
 {

@@ -4,11 +4,11 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.FileHandlingSettings.Co
   using System.Collections.Generic;
 
   using Converters = Dravodor.JalmeZo.ApplicationServer.Converters;
-  using DS = Dravodor.JalmeZo.ApplicationServer.DataStructures;
   using ObjectDataManagment = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
   using TemplateLibrary = Dravodor.JalmeZo.ApplicationServer.Utilities.TemplateLibrary;
 
   using FHSchema = Dravodor.JalmeZo.ExternalModules.BusinessLogic.FileHandlingSettings.Schema;
+  using DS;
 
   /// <summary>
   /// Caches per-document-type extension limits, loaded lazily on first request and dropped when the
@@ -101,7 +101,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.FileHandlingSettings.Co
       (
         FHSchema.AllowedExtForDocTypesRecord.Attributes.DocumentTypes.Tag,
         documentTypeID,
-        (uint)DS.PRCMP.EQ
+        DS.relopEQ.ConstVal
       );
 
       var objres = new Converters.Restrictions.TableRestrictionHelper

@@ -4,10 +4,10 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.FileHandlingSettings.Co
   using System.Linq;
 
   using PP = Dravodor.JalmeZo.ApplicationServer.Converters.PropertyTag;
-  using DS = Dravodor.JalmeZo.ApplicationServer.DataStructures;
   using Utilities = Dravodor.JalmeZo.ApplicationServer.Utilities;
 
   using FHSchema = Dravodor.JalmeZo.ExternalModules.BusinessLogic.FileHandlingSettings.Schema;
+  using DS;
 
   /// <summary>
   /// Turns settings change events into cache evictions on the global and per-document-type

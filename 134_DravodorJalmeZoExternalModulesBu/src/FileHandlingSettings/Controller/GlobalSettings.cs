@@ -2,10 +2,10 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.FileHandlingSettings.Co
 {
   using Converters = Dravodor.JalmeZo.ApplicationServer.Converters;
   using System;
-  using DS = Dravodor.JalmeZo.ApplicationServer.DataStructures;
   using ObjectDataManagment = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 
   using FHSchema = Dravodor.JalmeZo.ExternalModules.BusinessLogic.FileHandlingSettings.Schema;
+  using DS;
 
   /// <summary>
   /// Lazily loaded global limits: the enable flag, the maximum file size and the allowed

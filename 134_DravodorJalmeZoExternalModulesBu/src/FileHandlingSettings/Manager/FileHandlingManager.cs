@@ -1,6 +1,4 @@
 using System;
-using Dravodor.JalmeZo.ApplicationServer.Diagnostics;
-using Dravodor.JalmeZo.ApplicationServer.FileHandlingSettings;
 using Dravodor.TemplateLibrary;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.FileHandlingSettings.Controller;
 using Dravodor.JalmeZo.ApplicationServer;

@@ -2,7 +2,7 @@ using System;
 using DS;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Utilities;
@@ -35,7 +35,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Numeration.TypeNumerati
 			for (int i = 0; i < events.Length; i++)
 			{
 				// При наследовании категории от документа с автоматической нумерацией
-				if (events[i].Info.Discriminator == DS.Events.EventTypeEnum.ChildRefCopied
+				if (events[i].Info.Discriminator == DS.Events.EventTypeEnum.eChildRefCopied
 					&& containerTags[i].IsEquals (JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema.PropertyTags.ParentCategories)
 					&& newObjectOIDs[i].IsEquals (Schema.DocumentWithAutomaticNumbering.Category.OID))
 				{

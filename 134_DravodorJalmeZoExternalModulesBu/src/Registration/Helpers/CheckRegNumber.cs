@@ -1,7 +1,12 @@
 using System;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using Document = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration.Schema.Document;
+using Department = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Department;
+using SortOrderSet = DS.SortOrderSet;
+using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
+using OID = DS.OID;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
 using DS;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
@@ -48,46 +53,46 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration.Helpers
                                     new TPropertyTag[] { Folder.Attributes.Documents.Tag },
                                     new TableRestrictionHelper
                                            (
-                                                TableRestriction.RelOp.And,
+                                                DS.resAND.ConstVal,
                                                 new IRestrictionHelper[]
                                                 {
                                                      new PropertyRestrictionHelper
                                                             (
                                                                 PropertyTags.ObjectCategoryOID,
                                                                 categoryOID,
-                                                                PropertyRestriction.RelOp.Eq
+                                                                DS.relopEQ.ConstVal
                                                             ),
                                                      new SubRestrictionHelper
                                                             (
                                                                 Document.Attributes.RegistrationRecords.Tag,
                                                                 new TableRestrictionHelper
                                                                     (
-                                                                        TableRestriction.RelOp.And,
+                                                                        DS.resAND.ConstVal,
                                                                         new IRestrictionHelper[]
                                                                         {
                                                                            new PropertyRestrictionHelper
                                                                                 (
                                                                                     RegistrationRecord.Attributes.RegDepartment.Tag,
                                                                                     departmentOID,
-                                                                                    PropertyRestriction.RelOp.Eq
+                                                                                    DS.relopEQ.ConstVal
                                                                                 ),
                                                                             new PropertyRestrictionHelper
                                                                                 (
                                                                                     RegistrationRecord.Attributes.RegNumber.Tag,
                                                                                     formattedNumber,
-                                                                                    PropertyRestriction.RelOp.Eq
+                                                                                    DS.relopEQ.ConstVal
                                                                                  ),
                                                                              new PropertyRestrictionHelper
                                                                                 (
                                                                                     RegistrationRecord.Attributes.RegDate.Tag,
                                                                                     new DateTime(regDate.Year, 1, 1),
-                                                                                    PropertyRestriction.RelOp.Ge
+                                                                                    DS.relopGE.ConstVal
                                                                                 ),
                                                                               new PropertyRestrictionHelper
                                                                                 (
                                                                                     RegistrationRecord.Attributes.RegDate.Tag,
                                                                                     new DateTime(regDate.Year, 12, 31),
-                                                                                    PropertyRestriction.RelOp.Le
+                                                                                    DS.relopLE.ConstVal
                                                                                 )
                                                                         }
                                                                     )
@@ -142,46 +147,46 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration.Helpers
                                     new TPropertyTag[] { Folder.Attributes.Documents.Tag },
                                     new TableRestrictionHelper
                                            (
-                                                TableRestriction.RelOp.And,
+                                                DS.resAND.ConstVal,
                                                 new IRestrictionHelper[]
                                                 {
                                                      new PropertyRestrictionHelper
                                                             (
                                                                 PropertyTags.ObjectCategoryOID,
                                                                 categoryOID,
-                                                                PropertyRestriction.RelOp.Eq
+                                                                DS.relopEQ.ConstVal
                                                             ),
                                                      new SubRestrictionHelper
                                                             (
                                                                 Document.Attributes.RegistrationRecords.Tag,
                                                                 new TableRestrictionHelper
                                                                     (
-                                                                        TableRestriction.RelOp.And,
+                                                                        DS.resAND.ConstVal,
                                                                         new IRestrictionHelper[]
                                                                         {
                                                                            new PropertyRestrictionHelper
                                                                                 (
                                                                                     RegistrationRecord.Attributes.RegDepartment.Tag,
                                                                                     actAsUserDepartment,
-                                                                                    PropertyRestriction.RelOp.Eq
+                                                                                    DS.relopEQ.ConstVal
                                                                                 ),
                                                                                new PropertyRestrictionHelper
                                                                                 (
                                                                                     RegistrationRecord.Attributes.RegNumber.Tag,
                                                                                     formattedNumber,
-                                                                                    PropertyRestriction.RelOp.Eq
+                                                                                    DS.relopEQ.ConstVal
                                                                                  ),
                                                                                 new PropertyRestrictionHelper
                                                                                 (
                                                                                     RegistrationRecord.Attributes.RegDate.Tag,
                                                                                     new DateTime(regDate.Year, 1, 1),
-                                                                                    PropertyRestriction.RelOp.Ge
+                                                                                    DS.relopGE.ConstVal
                                                                                 ),
                                                                               new PropertyRestrictionHelper
                                                                                 (
                                                                                     RegistrationRecord.Attributes.RegDate.Tag,
                                                                                     new DateTime(regDate.Year, 12, 31),
-                                                                                    PropertyRestriction.RelOp.Le
+                                                                                    DS.relopLE.ConstVal
                                                                                 )
                                                                         }
                                                                     )
@@ -214,8 +219,8 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration.Helpers
         /// </summary>
         public bool IsFirstRecord( OID docOID, OID recordOID )
         {
-            var res = new PropertyRestrictionHelper(RegistrationRecord.Attributes.LinkedDocument.Tag, docOID, PropertyRestriction.RelOp.Eq);
-            var r = new TableRestrictionHelper( TableRestriction.RelOp.None, new IRestrictionHelper[] { res } );
+            var res = new PropertyRestrictionHelper(RegistrationRecord.Attributes.LinkedDocument.Tag, docOID, DS.relopEQ.ConstVal);
+            var r = new TableRestrictionHelper( DS.resProperty.ConstVal, new IRestrictionHelper[] { res } );
             SortOrderSet so = new SortOrderSet();
             so.SortOrders = new SortOrder[1] { new SortOrder() };
             so.SortOrders[ 0 ].Order = 0; //aschended
@@ -235,11 +240,11 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration.Helpers
         /// </summary>
         public OID SearchRecordByDocument( OID docOID, OID departmentOID )
         {
-            var departmentRestriction = new PropertyRestrictionHelper( RegistrationRecord.Attributes.RegDepartment.Tag, departmentOID, PropertyRestriction.RelOp.Eq );
-            var departmentsTable = new TableRestrictionHelper( TableRestriction.RelOp.None, new IRestrictionHelper[] { departmentRestriction } );
-            var docRestriction = new PropertyRestrictionHelper( RegistrationRecord.Attributes.LinkedDocument.Tag, docOID, PropertyRestriction.RelOp.Eq );
-            var docsTable = new TableRestrictionHelper( TableRestriction.RelOp.None, new IRestrictionHelper[] { docRestriction } );
-            var result = new TableRestrictionHelper( TableRestriction.RelOp.And, new IRestrictionHelper[] { departmentsTable, docsTable } );
+            var departmentRestriction = new PropertyRestrictionHelper( RegistrationRecord.Attributes.RegDepartment.Tag, departmentOID, DS.relopEQ.ConstVal );
+            var departmentsTable = new TableRestrictionHelper( DS.resProperty.ConstVal, new IRestrictionHelper[] { departmentRestriction } );
+            var docRestriction = new PropertyRestrictionHelper( RegistrationRecord.Attributes.LinkedDocument.Tag, docOID, DS.relopEQ.ConstVal );
+            var docsTable = new TableRestrictionHelper( DS.resProperty.ConstVal, new IRestrictionHelper[] { docRestriction } );
+            var result = new TableRestrictionHelper( DS.resAND.ConstVal, new IRestrictionHelper[] { departmentsTable, docsTable } );
             var searchRes = _Session.ObjectDataManager.GetChildren
                             ( new OID[] { EntryStorage.OID }, new TPropertyTag[] { EntryStorage.Attributes.Entries.Tag }, (TableRestriction)result );
             if ( searchRes.Length > 0 )

@@ -6,11 +6,11 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration.Helpers
 
 	using DS;
 	using ApplicationServer.ObjectDataManagment;
-	using BusinessLogic.Registration.Schema;
-	using BusinessLogic.Schema;
+	using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration.Schema;
+	using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 
-	using NumberFormatTag = BusinessLogic.Registration.Schema.NumeratorForDocumentsTypes.Attributes;
-	using DocPropTag = BusinessLogic.DocumentProject.Schema.Document.Attributes;
+	using NumberFormatTag = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration.Schema.NumeratorForDocumentsTypes.Attributes;
+	using DocPropTag = Dravodor.JalmeZo.ExternalModules.BusinessLogic.DocumentProject.Schema.Document.Attributes;
 
 	public class Formatter
 	{
@@ -54,7 +54,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration.Helpers
 			if (documentOID.IsEmptyOrUnspecified()) throw new ArgumentException(nameof(documentOID), nameof(documentOID));
 
 			var props = _Obj.GetProperties(numerator, new[] { NumberFormatTag.Pattern.Tag });
-			if (props != null && props[0].PropertyTag.Type != TPropType.PT_ERROR && !String.IsNullOrEmpty(props[0].Value.GetstrVal()))
+			if (props != null && props[0].PropertyTag.Type != DS.ptError.ConstVal && !String.IsNullOrEmpty(props[0].Value.GetstrVal()))
 			{
 				Dictionary<string, string> cache = new Dictionary<string, string>();
 

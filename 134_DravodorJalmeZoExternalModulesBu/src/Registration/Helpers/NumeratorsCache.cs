@@ -9,16 +9,17 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration.Helpers
 	using ApplicationServer.ObjectDataManagment.Schema;
 	using ApplicationServer.ObjectDataManagment.Categories;
 	using TemplateLibrary;
-	using BusinessLogic.Schema;
-	using BusinessLogic.Registration.Schema;
+	using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
+	using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration.Schema;
+	using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
 
-	using DocPropTag = BusinessLogic.DocumentProject.Schema.Document.Attributes;
-	using RegRecordTag = Registration.Schema.RegistrationRecord.Attributes;
-	using NumberingForCatTag = Registration.Schema.NumeratorForDocumentsTypes.Attributes;
-	using NumeratorTag = BusinessLogic.Schema.Numerator.Attributes;
-	using DepartmentsTag = BusinessLogic.Schema.DepartmentDictionary.Attributes;
-	using DepartmentTag = BusinessLogic.Registration.Schema.Department.Attributes;
-	using PriorityNumberTag = BusinessLogic.Schema.PriorityNumber.Attributes;
+	using DocPropTag = Dravodor.JalmeZo.ExternalModules.BusinessLogic.DocumentProject.Schema.Document.Attributes;
+	using RegRecordTag = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration.Schema.RegistrationRecord.Attributes;
+	using NumberingForCatTag = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration.Schema.NumeratorForDocumentsTypes.Attributes;
+	using NumeratorTag = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Numerator.Attributes;
+	using DepartmentsTag = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.DepartmentDictionary.Attributes;
+	using DepartmentTag = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration.Schema.Department.Attributes;
+	using PriorityNumberTag = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.PriorityNumber.Attributes;
 
 	/// <summary>
 	/// Caches, per department and then per document category, the one enabled numerator allowed to
@@ -81,12 +82,12 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration.Helpers
 					OID[] resNumerators = _Obj.GetChildren
 						(new[] { depOID }, new[] { DepartmentTag.UsedNumerators.Tag },
 						//ограничение по таблице
-						new TableRestrictionHelper(RestrictionType.AND, new IRestrictionHelper[]
+						new TableRestrictionHelper(DS.resAND.ConstVal, new IRestrictionHelper[]
 						{
 							//включенность
-							new PropertyRestrictionHelper(NumberingForCatTag.TurnedOn.Tag, true),
+							new PropertyRestrictionHelper(NumberingForCatTag.TurnedOn.Tag, true, DS.relopEQ.ConstVal),
 							//категория
-							new PropertyRestrictionHelper(NumberingForCatTag.DocumentsTypes.Tag, categoryOID)
+							new PropertyRestrictionHelper(NumberingForCatTag.DocumentsTypes.Tag, categoryOID, DS.relopEQ.ConstVal)
 						}).GetTableRestriction());
 
 					// Two or more enabled numerators for the same category are treated as a
@@ -152,19 +153,19 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration.Helpers
 		public OID[] GetDepartmentNumeratorByCategory(OID categoryOID)
 		{
 			return _Obj.GetChildren(
-				new OID[] { BusinessLogic.Schema.DepartmentDictionary.Folder.OID },
+				new OID[] { Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.DepartmentDictionary.Folder.OID },
 				new TPropertyTag[] { DepartmentsTag.AllDepartments.Tag },
 				//в качестве фильтра по департаментам используем restriction его табличного свойства UsedNumerators
-				new TableRestrictionHelper(RestrictionType.SUBRESTRICTION, new IRestrictionHelper[]
+				new TableRestrictionHelper(DS.resSubRestriction.ConstVal, new IRestrictionHelper[]
 				{
 					new SubRestrictionHelper(DepartmentTag.UsedNumerators.Tag, 
 						//ограничение на таблицу UsedNumerators, фильтруем по категории
-						new TableRestrictionHelper(RestrictionType.AND, new IRestrictionHelper[]{
-							new TableRestrictionHelper(RestrictionType.PROPERTY, new IRestrictionHelper[]{
-									new PropertyRestrictionHelper(NumberingForCatTag.DocumentsTypes.Tag, categoryOID, (DS.TRelOp)DS.RelOp.EQ)}
+						new TableRestrictionHelper(DS.resAND.ConstVal, new IRestrictionHelper[]{
+							new TableRestrictionHelper(DS.resProperty.ConstVal, new IRestrictionHelper[]{
+									new PropertyRestrictionHelper(NumberingForCatTag.DocumentsTypes.Tag, categoryOID, DS.relopEQ.ConstVal)}
 								),
-							new TableRestrictionHelper(RestrictionType.PROPERTY, new IRestrictionHelper[]{
-									new PropertyRestrictionHelper(NumberingForCatTag.TurnedOn.Tag, true, (DS.TRelOp)DS.RelOp.EQ)}
+							new TableRestrictionHelper(DS.resProperty.ConstVal, new IRestrictionHelper[]{
+									new PropertyRestrictionHelper(NumberingForCatTag.TurnedOn.Tag, true, DS.relopEQ.ConstVal)}
 								),
 							}).GetTableRestriction()
 						)

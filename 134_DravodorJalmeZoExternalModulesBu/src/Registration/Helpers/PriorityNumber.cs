@@ -4,16 +4,17 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration.Helpers
     using System.Collections.Generic;
 
 	using DS;
-	using ApplicationServer.Converters.Properties;
+	using static ApplicationServer.Converters.Properties;
 	using ApplicationServer.ObjectDataManagment.Schema;
-	using BusinessLogic.Schema;
-	using BusinessLogic.Registration.Schema;
+	using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
+	using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration.Schema;
 	using ApplicationServer;
+	using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
 
-	using NumeratorTag = BusinessLogic.Schema.Numerator.Attributes;
-	using DocumentTag = BusinessLogic.DocumentProject.Schema.Document.Attributes;
-	using RegistrationRecordTag = Registration.Schema.RegistrationRecord.Attributes;
-	using PriorityNumberTag = BusinessLogic.Schema.PriorityNumber.Attributes;
+	using NumeratorTag = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Numerator.Attributes;
+	using DocumentTag = Dravodor.JalmeZo.ExternalModules.BusinessLogic.DocumentProject.Schema.Document.Attributes;
+	using RegistrationRecordTag = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration.Schema.RegistrationRecord.Attributes;
+	using PriorityNumberTag = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.PriorityNumber.Attributes;
 
 	public class PriorityNumber
 	{
@@ -52,7 +53,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration.Helpers
 				{
 					var regNumberVal = regNumberExt.Value.GetlVal();
 					var propValList = new List<ObjectProperty>();
-					propValList.Add(ObjectPropertyBuilder.Create(BusinessLogic.Schema.PriorityNumber.Category.OID, PropertyTags.ObjectCategoryOID));
+					propValList.Add(ObjectPropertyBuilder.Create(Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.PriorityNumber.Category.OID, PropertyTags.ObjectCategoryOID));
 					propValList.Add(ObjectPropertyBuilder.Create(regNumberVal.ToString(), PropertyTags.DisplayName));
 					propValList.Add(ObjectPropertyBuilder.Create(regNumberVal, PriorityNumberTag.Number.Tag));
 					_Session.ObjectDataManager.CreateObject(numeratorOID, NumeratorTag.PriorityNumbers.Tag, propValList.ToArray());
@@ -66,15 +67,15 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration.Helpers
 		/// <param name="numeratorOID"></param>
 		public void CreatePriorityNumber(int number, OID numeratorOID)
 		{
-			var restrictionHelper = new ApplicationServer.Converters.Restrictions.PropertyRestrictionHelper(PriorityNumberTag.Number.Tag, number, (TRelOp)RelOp.EQ);
-			var tableRestrictionHelper = new ApplicationServer.Converters.Restrictions.TableRestrictionHelper(RestrictionType.PROPERTY, new ApplicationServer.Converters.Restrictions.IRestrictionHelper[]{ restrictionHelper });
+			var restrictionHelper = new ApplicationServer.Converters.Restrictions.PropertyRestrictionHelper(PriorityNumberTag.Number.Tag, number, DS.relopEQ.ConstVal);
+			var tableRestrictionHelper = new ApplicationServer.Converters.Restrictions.TableRestrictionHelper(DS.resProperty.ConstVal, new ApplicationServer.Converters.Restrictions.IRestrictionHelper[]{ restrictionHelper });
 			var children = _Session.ObjectDataManager.GetChildren(new OID[] { numeratorOID }, new TPropertyTag[] { NumeratorTag.PriorityNumbers.Tag }, tableRestrictionHelper.GetTableRestriction());
 			if (children != null && children.Length > 0)
 			{
 				return;
 			}
 			var propValList = new List<ObjectProperty>();
-			propValList.Add(ObjectPropertyBuilder.Create(BusinessLogic.Schema.PriorityNumber.Category.OID, PropertyTags.ObjectCategoryOID));
+			propValList.Add(ObjectPropertyBuilder.Create(Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.PriorityNumber.Category.OID, PropertyTags.ObjectCategoryOID));
 			propValList.Add(ObjectPropertyBuilder.Create(number.ToString(), PropertyTags.DisplayName));
 			propValList.Add(ObjectPropertyBuilder.Create(number, PriorityNumberTag.Number.Tag));
 			_Session.ObjectDataManager.CreateObject(numeratorOID, NumeratorTag.PriorityNumbers.Tag, propValList.ToArray());

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
+using OID = DS.OID;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using DS;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic;
@@ -66,15 +67,15 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration.Helpers
 
             // The default ObjectProperty returned when nothing resolves is expected to be skipped
             // by this type check.
-            if ( findedValue.PropertyTag.Type != ApplicationServer.Common.TPT.PT_ERROR )
+            if ( findedValue.PropertyTag.Type != DS.ptError.ConstVal )
             {
                 try
                 {
                     switch ( findedValue.PropertyTag.Type )
                     {
-                        case ApplicationServer.Common.TPT.PT_STRING8: result = findedValue.Value.GetstrVal(); break;
-                        case ApplicationServer.Common.TPT.PT_UNICODE: result = findedValue.Value.GetwstrVal(); break;
-                        case ApplicationServer.Common.TPT.PT_SYSTIME:
+                        case DS.ptString8.ConstVal: result = findedValue.Value.GetstrVal(); break;
+                        case DS.ptUnicodeString.ConstVal: result = findedValue.Value.GetwstrVal(); break;
+                        case DS.ptTime.ConstVal:
                             {
                                 // The SYSTIME value is read as a FILETIME, converted to local
                                 // time, and formatted with the current culture.
@@ -94,7 +95,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration.Helpers
                                     var objProps = _Obj.GetProperties( refOID, new TPropertyTag[] { ApplicationServer.ObjectDataManagment.Schema.PropertyTags.DisplayName } );
                                     // Only the first element is read, because exactly one tag was
                                     // requested.
-                                    if ( objProps != null && objProps[ 0 ].PropertyTag.Type != ApplicationServer.Common.TPT.PT_ERROR )
+                                    if ( objProps != null && objProps[ 0 ].PropertyTag.Type != DS.ptError.ConstVal )
                                     {
                                         result = objProps[ 0 ].Value.GetstrVal();
                                     }
@@ -104,7 +105,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration.Helpers
                         default:
                             {
                                 var errMessage = string.Format( "Not supported property type for numerator formatting: {0}", findedValue.PropertyTag.Type );
-                                BusinessLogic.TraceSources.Registration.Instance.TraceError( errMessage );
+                                Dravodor.JalmeZo.ExternalModules.BusinessLogic.TraceSources.Registration.Instance.TraceError( errMessage );
                                 break;
                             }
                     }
@@ -157,14 +158,14 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration.Helpers
                                                                                                 new string[] { firstPartOfUniqueName }, 
                                                                                                 true
                                                                                               );
-                    if ( categoryUniqueNameProps != null && categoryUniqueNameProps[ 0 ].Type != ApplicationServer.Common.TPT.PT_ERROR )
+                    if ( categoryUniqueNameProps != null && categoryUniqueNameProps[ 0 ].Type != DS.ptError.ConstVal )
                     {
                         var refProp = _Obj.GetProperties(objOID, new TPropertyTag[] { categoryUniqueNameProps[ 0 ]});
-                        if ( refProp != null && refProp[ 0 ].PropertyTag.Type != ApplicationServer.Common.TPT.PT_ERROR )
+                        if ( refProp != null && refProp[ 0 ].PropertyTag.Type != DS.ptError.ConstVal )
                         {
                             // Anything after the separator is ignored unless the first part is a
                             // reference, and in that case an empty ObjectProperty is returned.
-                            if ( AttributeFormat.GetFormatByTagType(refProp[0].PropertyTag.Type) == AttributeFormat.Reference )
+                            if ( AttributeFormat.GetFormatByTagType(refProp[0].PropertyTag.Type) == ApplicationServer.ObjectDataManagment.Categories.AttributeFormat.ObjectReference )
                             {
                                 OID refOID = refProp[ 0 ].Value.GetoidVal();
                                 result = _GetPropertyValueByUniqueName( refOID, uniqueName );
@@ -184,10 +185,10 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration.Helpers
                                                                                                 new string[] { uniqueName }, 
                                                                                                 true
                                                                                               );
-                    if ( categoryUniqueNameProps != null && categoryUniqueNameProps[ 0 ].Type != ApplicationServer.Common.TPT.PT_ERROR )
+                    if ( categoryUniqueNameProps != null && categoryUniqueNameProps[ 0 ].Type != DS.ptError.ConstVal )
                     {
                         var refProp = _Obj.GetProperties( objOID, new TPropertyTag[] { categoryUniqueNameProps[ 0 ] } );
-                        if ( refProp != null && refProp[ 0 ].PropertyTag.Type != ApplicationServer.Common.TPT.PT_ERROR )
+                        if ( refProp != null && refProp[ 0 ].PropertyTag.Type != DS.ptError.ConstVal )
                         {
                             result = refProp[ 0 ];
                         }

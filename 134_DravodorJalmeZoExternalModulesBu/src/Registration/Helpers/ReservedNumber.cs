@@ -3,16 +3,17 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration.Helpers
 	using System.Collections.Generic;
 
 	using DS;
-	using ApplicationServer.Converters.Properties;
+	using static ApplicationServer.Converters.Properties;
 	using ApplicationServer.ObjectDataManagment.Schema;
-	using BusinessLogic.Schema;
-	using BusinessLogic.Registration.Schema;
+	using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
+	using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration.Schema;
 	using ApplicationServer;
+	using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
 
-	using NumeratorTag = BusinessLogic.Schema.Numerator.Attributes;
-	using DocumentTag = BusinessLogic.DocumentProject.Schema.Document.Attributes;
-	using RegistrationRecordTag = Registration.Schema.RegistrationRecord.Attributes;
-	using ReservedNumberTag = BusinessLogic.Schema.ReservedNumber.Attributes;
+	using NumeratorTag = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Numerator.Attributes;
+	using DocumentTag = Dravodor.JalmeZo.ExternalModules.BusinessLogic.DocumentProject.Schema.Document.Attributes;
+	using RegistrationRecordTag = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration.Schema.RegistrationRecord.Attributes;
+	using ReservedNumberTag = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.ReservedNumber.Attributes;
 
 	public class ReservedNumber
 	{
@@ -32,7 +33,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration.Helpers
 		public void CreateReservedNumber(OID numeratorOID, OID documentOID, int number)
 		{
 			var propValList = new List<ObjectProperty>();
-			propValList.Add(ObjectPropertyBuilder.Create(BusinessLogic.Schema.ReservedNumber.Category.OID, PropertyTags.ObjectCategoryOID));
+			propValList.Add(ObjectPropertyBuilder.Create(Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.ReservedNumber.Category.OID, PropertyTags.ObjectCategoryOID));
 			propValList.Add(ObjectPropertyBuilder.Create(number.ToString(), PropertyTags.DisplayName));
 			propValList.Add(ObjectPropertyBuilder.Create(number, ReservedNumberTag.Number.Tag));
 			propValList.Add(ObjectPropertyBuilder.Create(documentOID, ReservedNumberTag.Document.Tag));

@@ -4,6 +4,7 @@ using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration.Schema;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 using System;
+using Document = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration.Schema.Document;
 
 namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration.Helpers
 {

@@ -4,17 +4,13 @@ using System.Reflection;
 using TplUtils = Dravodor.TemplateLibrary.Disposable;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Indexing;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Resources;
 using Dravodor.JalmeZo.ApplicationServer.Scripting.ServerSide.Schema;
-using Dravodor.JalmeZo.ApplicationServer.Security;
-using Dravodor.JalmeZo.ApplicationServer.Security.Schema;
-using Dravodor.JalmeZo.ApplicationServer.UI;
 
 using DS;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
@@ -23,7 +19,6 @@ using Dravodor.JalmeZo.ApplicationServer.Utilities;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 using Dravodor.JalmeZo.ApplicationServer.IO;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration.Schema.Messaging;
 
 namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration.Schema
 {

@@ -2,10 +2,11 @@ using System;
 
 using DS;
 using Dravodor.JalmeZo.ApplicationServer;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
+using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
 
 namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.DepartmentsHeads
 {
@@ -13,7 +14,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.DepartmentsHeads
 	/// Keeps department-head dictionary records in step with department objects by reacting to
 	/// modify, add and delete events.
 	/// </summary>
-	class ControllerDepartmentHeads : BusinessLogic.Events.EventControllerBase
+	class ControllerDepartmentHeads : Dravodor.JalmeZo.ExternalModules.BusinessLogic.Events.EventControllerBase
 	{
 		#region Fields
 
@@ -54,7 +55,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.DepartmentsHeads
 				OID category = objectCategoryOIDs[i];
 				DS.Events._Event e = events[i];
 
-				if (e.Info.Discriminator == DS.Events.EventTypeEnum.ObjectPropertyModified && category.IsEquals(Department.Category.OID))
+				if (e.Info.Discriminator == DS.Events.EventTypeEnum.eObjectModified && category.IsEquals(Department.Category.OID))
 				{
 					TPropertyTag[] tags = modifiedTags[i];
 
@@ -130,7 +131,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.DepartmentsHeads
 
 					// Only deletions from the department dictionary folder trigger cleanup;
 					// additions there are ignored.
-					if (e.Info.Discriminator == DS.Events.EventTypeEnum.ObjectDeleted &&
+					if (e.Info.Discriminator == DS.Events.EventTypeEnum.eChildRemoved &&
 						parentOIDs[i].IsEquals(DepartmentDictionary.Folder.OID))
 						{
 						// Подразделение удаляется.

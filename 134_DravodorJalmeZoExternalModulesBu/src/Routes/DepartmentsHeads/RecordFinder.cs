@@ -33,10 +33,10 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.DepartmentsHeads
 			var propertyRestriction = new PropertyRestrictionHelper(
 				DepartmentHead.Attributes.LinkedDepartment.Tag,
 				departmentID,
-				_Relational.Equal);
+				DS.relopEQ.ConstVal);
 
 			var tableRestriction = new TableRestrictionHelper(
-				_ObjectState.Existing,
+				DS.resProperty.ConstVal,
 				new IRestrictionHelper[] { propertyRestriction });
 
 			var children = _Obj.GetChildren(

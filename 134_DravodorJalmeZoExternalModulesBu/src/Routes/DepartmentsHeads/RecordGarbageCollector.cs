@@ -6,7 +6,7 @@ using System.Linq;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using DS;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
 
 namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.DepartmentsHeads
@@ -97,7 +97,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.DepartmentsHeads
 		/// </summary>
 		int _GetRefsCount(OID recordID)
 		{
-			var parents = _Obj.GetParents(new OID[] { recordID }, new TPropertyTag[] { RoutePoint.Attributes.Executor.Tag }, default(TableRestriction), true, true);
+			var parents = _Obj.GetParents(new OID[] { recordID }, new TPropertyTag[] { Schema.RoutePoint.Attributes.Executor.Tag }, default(TableRestriction), true, true);
 
 			return (null != parents && parents.Length > 0) ?
 				parents.Length :

@@ -10,9 +10,8 @@ using DS;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
-using Dravodor.JalmeZo.ApplicationServer.Tracing;
 using OID = DS.OID;
 using OIDConverter = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
 
@@ -138,7 +137,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.ImportExport
                 if (_Session.ObjectDataManager.GetExistance(executorID))
                 {
                   executorEmpty = false;
-                  objectProperties.Add(ObjectPropertyBuilder.Create(executorID, BusinessLogic.Routes.Schema.RoutePoint.Attributes.Executor.Tag));
+                  objectProperties.Add(ObjectPropertyBuilder.Create(executorID, Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.RoutePoint.Attributes.Executor.Tag));
                 }
               }
               // The flags are always written; a flag absent from the XML deserializes as false and
@@ -153,7 +152,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.ImportExport
                 var scriptID = OIDConverter.FromString(point.ScriptID);
                 if (_Session.ObjectDataManager.GetExistance(scriptID))
                 {
-                  objectProperties.Add(ObjectPropertyBuilder.Create(scriptID, BusinessLogic.Routes.Schema.ScriptRoutePoint.Attributes.Script.Tag));
+                  objectProperties.Add(ObjectPropertyBuilder.Create(scriptID, Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.ScriptRoutePoint.Attributes.Script.Tag));
                 }
               }
 

@@ -1,7 +1,7 @@
 using DS;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
@@ -42,7 +42,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Remove
 					routeID,
 					new[]
 					{
-						ObjectPropertyBuilder.Create(true, Route.Attributes.Removed.Tag)
+						ObjectPropertyBuilder.Create(true, Schema.Route.Attributes.Removed.Tag)
 					});
 
 				// Удалить ссылку на маршрут из документа:

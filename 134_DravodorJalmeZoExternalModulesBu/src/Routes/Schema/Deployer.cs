@@ -64,7 +64,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema
         {
             try
             {
-                TaskManager.TaskInitializer taskInitializer = new TaskManager.TaskInitializer(_Session.ObjectDataManager);
+                ApplicationServer.Managment.TaskManager.TaskInitializer taskInitializer = new ApplicationServer.Managment.TaskManager.TaskInitializer(_Session.ObjectDataManager);
                 // The first run is tomorrow at 03:00 local time. For example, a deploy made on any
                 // day at 15:00 gives 03:00 of the next day.
                 DateTime executeTime = DateTime.Now.Date.AddDays(1).AddHours(3);
@@ -119,7 +119,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema
                 return;
             }
             _TraceSource.TraceInformation(DeployerResources.SchemaLoadingSetACLRouteTemplates);
-            am.ChangeInheritance(RoutesTemplates.OID, InheritanceModificationFlags.UseSpecific);
+            am.ChangeInheritance(RoutesTemplates.OID, InheritanceModificationFlags.Reset);
             ACL adminACL;
             adminACL = new ACL();
             adminACL.ChangeOwner = PermissionState.Allowed;
@@ -138,7 +138,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema
             ACL acl;
             acl = new ACL();
             acl.AllowedPropertyTagsForChildCreation = new TPropertyTag[] { RoutesStorage.Attributes.Routes.Tag };
-            const ACL.Fields createChildrenFields = ACL.Fields.AllowedOIDsForChildCreation;
+            const ACL.Fields createChildrenFields = ACL.Fields.AllowedPropertyTagsForChildCreation;
             // The three arrays are matched by position: administrators get full rights, the actors
             // dictionary gets read, and template operators may only create Routes children. Only
             // the fields listed for each entry are written.
@@ -185,11 +185,11 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema
             _TraceSource.TraceInformation(DeployerResources.SchemaLoadingSetACLDepartmentDictionary);
             acl = new ACL();
             acl.AllowedPropertyTagsForChildCreation = new TPropertyTag[] { RoutesStorage.Attributes.Routes.Tag };
-            const ACL.Fields rGACLFields = ACL.Fields.AllowedOIDsForChildCreation;
+            const ACL.Fields rGACLFields = ACL.Fields.AllowedPropertyTagsForChildCreation;
 
             ACL routesViewsAcl = new ACL();
             routesViewsAcl.AllowedPropertyTagsForChildCreation = new TPropertyTag[] { ApplicationServer.ObjectDataManagment.Views.Schema.ObjectWithAttributiveViews.Attributes.UserViews.Tag };
-            const ACL.Fields routesViewsACLFields = ACL.Fields.AllowedOIDsForChildCreation;
+            const ACL.Fields routesViewsACLFields = ACL.Fields.AllowedPropertyTagsForChildCreation;
 
             // Both entries are rewritten together even if only one was missing. Each overwrites
             // only the child-creation field, with a one-element list.

@@ -238,7 +238,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Scripting
             if (!evContext.Session.ObjectDataManager.CategoriesManager.IsOrInheritedFrom(evContext.Route.CategoryOID,
                 ApplicationServer.Scripting.ServerSide.Schema.ObjectWithScript.Category.OID))
                 return;
-            this._RunRouteScript(evContext, RouteManagerEventType.RouteCreated);
+            this._RunRouteScript(evContext, RouteManagerEventType.OnAfterRouteCreated);
         }
 
         public void OnAfterRouteStarted(IRouteContext evContext)
@@ -246,7 +246,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Scripting
             if (!evContext.Session.ObjectDataManager.CategoriesManager.IsOrInheritedFrom(evContext.Route.CategoryOID, 
                 ApplicationServer.Scripting.ServerSide.Schema.ObjectWithScript.Category.OID))
                 return;
-            this._RunRouteScript(evContext, RouteManagerEventType.RouteStarted);
+            this._RunRouteScript(evContext, RouteManagerEventType.OnAfterRouteStarted);
         }
 
         public void OnAfterRouteFinished(IRouteContext evContext)
@@ -254,37 +254,37 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Scripting
             if (!evContext.Session.ObjectDataManager.CategoriesManager.IsOrInheritedFrom(evContext.Route.CategoryOID,
                 ApplicationServer.Scripting.ServerSide.Schema.ObjectWithScript.Category.OID))
                 return;
-            this._RunRouteScript(evContext, RouteManagerEventType.RouteFinished);
+            this._RunRouteScript(evContext, RouteManagerEventType.OnAfterRouteFinished);
         }
 
         public void OnAfterPointsAdded(IRouteContext evContext, params OID[] pointsOIDs)
         {
-            _RunPointsScripts(evContext, pointsOIDs, RouteManagerEventType.PointsAdded);
+            _RunPointsScripts(evContext, pointsOIDs, RouteManagerEventType.OnAfterPointsAdded);
         }
 
         public void OnBeforePointsDeleted(IRouteContext evContext, params OID[] pointsOIDs)
         {
-            _RunPointsScripts(evContext, pointsOIDs, RouteManagerEventType.PointsDeleted);
+            _RunPointsScripts(evContext, pointsOIDs, RouteManagerEventType.OnBeforePointsDeleted);
         }
 
         public void OnBeforePointsStarted(IRouteContext evContext, params OID[] pointsOIDs)
         {
-            _RunPointsScripts(evContext, pointsOIDs, RouteManagerEventType.PointsStarting);
+            _RunPointsScripts(evContext, pointsOIDs, RouteManagerEventType.OnBeforePointsStarted);
         }
 
         public void OnBeforePointsFinished(IRouteContext evContext, params OID[] pointsOIDs)
         {
-            _RunPointsScripts(evContext, pointsOIDs, RouteManagerEventType.PointsFinishing);
+            _RunPointsScripts(evContext, pointsOIDs, RouteManagerEventType.OnBeforePointsFinished);
         }
 
         public void OnAfterPointsStarted(IRouteContext evContext, params OID[] pointsOIDs)
         {
-            _RunPointsScripts(evContext, pointsOIDs, RouteManagerEventType.PointsStarted);
+            _RunPointsScripts(evContext, pointsOIDs, RouteManagerEventType.OnAfterPointsStarted);
         }
 
         public void OnAfterPointsFinished(IRouteContext evContext, params OID[] pointsOIDs)
         {
-            _RunPointsScripts(evContext, pointsOIDs, RouteManagerEventType.PointsFinished);
+            _RunPointsScripts(evContext, pointsOIDs, RouteManagerEventType.OnAfterPointsFinished);
         }
 
         #endregion

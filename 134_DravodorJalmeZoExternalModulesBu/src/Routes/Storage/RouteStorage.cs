@@ -5,7 +5,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Storage {
     using DS;
 
     using Dravodor.JalmeZo.ApplicationServer;
-    using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+    using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
     using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
     using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
     using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
@@ -116,11 +116,11 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Storage {
 	private OID _GetOrCreateFolderInStorage(OID storageOID, OID categoryFolderOID, string folderName) {
 	    // поиск по фильтру
 	    PropertyRestrictionHelper searchByFolderNameTable = new PropertyRestrictionHelper(
-		CategoryPropertyTags.UniqueName, folderName, RestrictionCode.EQ);
+		CategoryPropertyTags.UniqueName, folderName, DS.relopEQ.ConstVal);
 
 	    // The search matches on the unique name only, under the given storage's folders. If
 	    // several match, the first returned is used.
-	    TableRestrictionHelper restriction = new TableRestrictionHelper(RestrictionCode.And, searchByFolderNameTable);
+	    TableRestrictionHelper restriction = new TableRestrictionHelper(DS.resAND.ConstVal, searchByFolderNameTable);
 
 	    OID[] founded = _Session.ObjectDataManager.GetChildren(new OID[] { storageOID },
 		new TPropertyTag[] { RoutesStorage.Attributes.Folders.Tag }, restriction);

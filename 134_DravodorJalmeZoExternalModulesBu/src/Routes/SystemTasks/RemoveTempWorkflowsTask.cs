@@ -5,7 +5,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.SystemTasks {
     using DS;
 
     using Dravodor.JalmeZo.ApplicationServer;
-    using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+    using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
     using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
     using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 
@@ -106,19 +106,19 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.SystemTasks {
 	    DateTime searchForStartDate = now - diffFromToday;
 
 	    PropertyRestrictionHelper dateRestriction4wf = new PropertyRestrictionHelper(
-		Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.Route.Attributes.StartDate.Tag, searchForStartDate, RestrictionCode.Less);
+		Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.Route.Attributes.StartDate.Tag, searchForStartDate, DS.relopLT.ConstVal);
 
-	    TableRestrictionHelper restriction = new TableRestrictionHelper(RestrictionCode.And, dateRestriction4wf);
+	    TableRestrictionHelper restriction = new TableRestrictionHelper(DS.resAND.ConstVal, dateRestriction4wf);
 
 	    PropertyRestrictionHelper allowRemovingRestriction = new PropertyRestrictionHelper(
-		Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.Route.Attributes.AllowAutomaticRemoving.Tag, true, RestrictionCode.EQ);
+		Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.Route.Attributes.AllowAutomaticRemoving.Tag, true, DS.relopEQ.ConstVal);
 
-	    TableRestrictionHelper restriction2 = new TableRestrictionHelper(RestrictionCode.And, allowRemovingRestriction);
+	    TableRestrictionHelper restriction2 = new TableRestrictionHelper(DS.resAND.ConstVal, allowRemovingRestriction);
 
-	    TableRestrictionHelper restriction3 = new TableRestrictionHelper(RestrictionCode.Or, restriction2, restriction);
+	    TableRestrictionHelper restriction3 = new TableRestrictionHelper(DS.resOR.ConstVal, restriction2, restriction);
 
 	    return _Session.ObjectDataManager.GetObjectsInContainers(
-		new TPropertyTag[] { Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.RoutesStorage.Attributes.Routes.Tag }, restriction3);
+		new TPropertyTag[] { Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.RoutesStorage.Attributes.Routes.Tag }, restriction3, default(DS.SortOrderSet));
 	}
 
 	private void _Delete(OID[] ids) {
@@ -126,7 +126,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.SystemTasks {
 
 	    // удалить все РТ в каталоге точек маршрута
 	    OID[] routePoints = wm.GetChildren(ids, new TPropertyTag[] {
-		Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.Route.Attributes.RoutePoints.Tag });
+		Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.Route.Attributes.RoutePoints.Tag }, default(DS.TableRestriction));
 
 	    // Route points are deleted before the workflows that own them.
 	    if (routePoints != null && routePoints.Length > 0)

@@ -5,12 +5,11 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.ServerTasks.OldMessages
 
 	using Dravodor.JalmeZo.ApplicationServer;
 	using Dravodor.JalmeZo.ApplicationServer.Converters;
-	using Dravodor.JalmeZo.ApplicationServer.DataStructures;
 	using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
 	using Dravodor.JalmeZo.ApplicationServer.Messaging;
 	using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 	using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
-	using OID = Dravodor.JalmeZo.ApplicationServer.DataStructures.OID;
+	using OID = DS.OID;
 	using OIDConverter = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
 
 	/// <summary>
@@ -41,7 +40,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.ServerTasks.OldMessages
                 OID[] _usersOIDs = _Session.AccessControlManager.UserManagment.Users;
 
 				OID[][] specialMessagingFolders =
-                        _Session.MessagingManager.GetSpecialMessagingFolders(_usersOIDs, SpecialMessagingFolder.InBox);
+                        _Session.MessagingManager.GetSpecialMessagingFolders(_usersOIDs, SpecialMessagingFolder.Inbox);
 
 				List<OID> mailFolders = new List<OID>();
 
@@ -50,8 +49,8 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.ServerTasks.OldMessages
 
 				// Example: with days = 30 and today at midnight of 31 May, messages delivered on
 				// or before 1 May 00:00 match.
-				var restriction = new TableRestrictionHelper((uint)FuzzyLevel.IgnoreCase,
-					new PropertyRestrictionHelper(InboundMessage.PR_MESSAGE_DELIVERY_TIME, DateTime.Today.AddDays(_Days), (uint)RelationOp.LE)).GetTableRestriction();
+				var restriction = new TableRestrictionHelper(DS.resProperty.ConstVal,
+					new PropertyRestrictionHelper(InboundMessage.PR_MESSAGE_DELIVERY_TIME, DateTime.Today.AddDays(_Days), DS.relopLE.ConstVal)).GetTableRestriction();
 
 
 				foreach (var folder in mailFolders)
@@ -61,7 +60,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.ServerTasks.OldMessages
 					TraceSources.Main.Instance.TraceInformation("Started getting and removing old messages for folder {0}", OIDConverter.ToString(folder));
 
 					OID[] oldMessages = _Session.ObjectDataManager.GetChildren(new OID[] { folder },
-						new TPropertyTag[] { Schema.Folder.Attributes.Documents.Tag },
+						new DS.TPropertyTag[] { Schema.Folder.Attributes.Documents.Tag },
 						restriction
 						);
 

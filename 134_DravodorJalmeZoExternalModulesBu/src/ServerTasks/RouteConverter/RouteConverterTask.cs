@@ -3,11 +3,11 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.ServerTasks.RouteConver
 	using System;
 	using System.Collections.Generic;
 
-	using DS = Dravodor.JalmeZo.ApplicationServer.DataStructures;
 	using Dravodor.JalmeZo.ApplicationServer;
 	using Dravodor.JalmeZo.ApplicationServer.Converters;
+	using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
 	using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
-	using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+	using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 	using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 	using CategoriesSchema = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema;
 	using TaskManagerSchema = Dravodor.JalmeZo.ApplicationServer.Managment.TaskManager.Schema;
@@ -133,8 +133,8 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.ServerTasks.RouteConver
 		/// </summary>
 		DS.OID _GetOrCreateFolderInStorage(DS.OID storageOID, DS.OID categoryFolderOID, string folderName)
 		{
-			var restrictionFolderName = new PropertyRestrictionHelper(CategoriesSchema.PropertyTags.UniqueName, folderName, (uint)RelationOp.EQ);
-			var restriction = new TableRestrictionHelper((uint)FuzzyLevel.IgnoreCase, restrictionFolderName);
+			var restrictionFolderName = new PropertyRestrictionHelper(CategoriesSchema.PropertyTags.UniqueName, folderName, DS.relopEQ.ConstVal, RestrictionParametersBuilder.Create(0x00010000));
+			var restriction = new TableRestrictionHelper(DS.resProperty.ConstVal, restrictionFolderName);
 
 			DS.OID[] folder = _Session.ObjectDataManager.GetChildren(new DS.OID[] { storageOID }, new DS.TPropertyTag[] { RoutesStorage.Attributes.Folders.Tag }, restriction.GetTableRestriction());
 

@@ -3,15 +3,15 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.ServerTasks.Tasks
 	using System;
 	using System.Collections.Generic;
 
-	using DS = Dravodor.JalmeZo.ApplicationServer.DataStructures;
 
 	using Dravodor.JalmeZo.ApplicationServer;
 	using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 	using Dravodor.JalmeZo.ExternalModules.BusinessLogic;
 	using Dravodor.JalmeZo.ApplicationServer.Converters;
+	using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
 	using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 	using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
-	using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+	using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 
 	/// <summary>
 	/// Resets the Number attribute of every numerator object to 1, but only when automatic
@@ -68,11 +68,11 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.ServerTasks.Tasks
 			int initalValue = 1;
 
 			DS.TableRestriction restriction = new TableRestrictionHelper(
-					(uint)FuzzyLevel.IgnoreCase,
+					DS.resProperty.ConstVal,
 					new PropertyRestrictionHelper(
 						PropertyTags.ObjectCategoryOID,
 						Numerator.Category.OID,
-						(uint)RelationOp.EQ)).GetTableRestriction();
+						DS.relopEQ.ConstVal)).GetTableRestriction();
 
 			// A null container list searches every container, so the reset applies to all objects
 			// of the Numerator category.

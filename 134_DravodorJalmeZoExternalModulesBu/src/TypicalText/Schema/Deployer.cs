@@ -74,11 +74,11 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.TypicalText.Schema
                     ApplicationServer.AccessControl.Schema.Objects.ActorsDictionaryOID, ApplicationServer.AccessControl.Schema.Objects.AdministratorsGroupOID });
             // If the operators group can already read, the rights are taken as granted and the
             // rest of the method is skipped.
-            if (acls[0].Read == PermissionState.On)
+            if (acls[0].Read == PermissionState.Allowed)
                 return;
             // The result of turning inheritance off is used below to force the read right even
             // when it already looks set.
-            var b = _Session.ObjectDataManager.AccessControlManager.ChangeInheritance(Objects.TypicalTextInDocuments, InheritanceModificationFlags.Off);
+            var b = _Session.ObjectDataManager.AccessControlManager.ChangeInheritance(Objects.TypicalTextInDocuments, InheritanceModificationFlags.Reset);
             //если необходимо что-то менять
             var al = new System.Collections.Generic.List<ApplicationServer.ObjectDataManagment.AccessControl.ACL>();
             var fl = new System.Collections.Generic.List<ApplicationServer.ObjectDataManagment.AccessControl.ACL.Fields>();
@@ -86,9 +86,9 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.TypicalText.Schema
 
             // acls[1] belongs to the actors dictionary.
             var acl = acls[1];
-            if ((acl.Read != PermissionState.On) || b)
+            if ((acl.Read != PermissionState.Allowed) || b)
             {
-                acl.Read = ApplicationServer.ObjectDataManagment.AccessControl.PermissionState.On;
+                acl.Read = ApplicationServer.ObjectDataManagment.AccessControl.PermissionState.Allowed;
                 os.Add(ApplicationServer.AccessControl.Schema.Objects.ActorsDictionaryOID);
                 al.Add(acl); fl.Add(ApplicationServer.ObjectDataManagment.AccessControl.ACL.Fields.Read);
             }
@@ -96,21 +96,21 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.TypicalText.Schema
             // This is the same object as acls[1] and not acls[0] or acls[2], so the full rights
             // below are also written into the entry already added for the actors dictionary.
             acl = acls[1];
-            acl.ChangeOwner = ApplicationServer.ObjectDataManagment.AccessControl.PermissionState.On;
-            acl.CreateChildren = ApplicationServer.ObjectDataManagment.AccessControl.PermissionState.On;
-            acl.Delegate = ApplicationServer.ObjectDataManagment.AccessControl.PermissionState.On;
-            acl.Delete = ApplicationServer.ObjectDataManagment.AccessControl.PermissionState.On;
-            acl.DeleteChildren = ApplicationServer.ObjectDataManagment.AccessControl.PermissionState.On;
-            acl.Modify = ApplicationServer.ObjectDataManagment.AccessControl.PermissionState.On;
-            acl.ModifyAccessRights = ApplicationServer.ObjectDataManagment.AccessControl.PermissionState.On;
-            acl.Read = ApplicationServer.ObjectDataManagment.AccessControl.PermissionState.On;
+            acl.ChangeOwner = ApplicationServer.ObjectDataManagment.AccessControl.PermissionState.Allowed;
+            acl.CreateChildren = ApplicationServer.ObjectDataManagment.AccessControl.PermissionState.Allowed;
+            acl.Delegate = ApplicationServer.ObjectDataManagment.AccessControl.PermissionState.Allowed;
+            acl.Delete = ApplicationServer.ObjectDataManagment.AccessControl.PermissionState.Allowed;
+            acl.DeleteChildren = ApplicationServer.ObjectDataManagment.AccessControl.PermissionState.Allowed;
+            acl.Modify = ApplicationServer.ObjectDataManagment.AccessControl.PermissionState.Allowed;
+            acl.ModifyAccessRights = ApplicationServer.ObjectDataManagment.AccessControl.PermissionState.Allowed;
+            acl.Read = ApplicationServer.ObjectDataManagment.AccessControl.PermissionState.Allowed;
 
             // The three lists are matched by position: each OID pairs with the ACL and field mask
             // at the same index.
-            fl.Add(ApplicationServer.ObjectDataManagment.AccessControl.ACL.Fields.AllFields);
+            fl.Add(ApplicationServer.ObjectDataManagment.AccessControl.ACL.Fields.All);
             al.Add(acl);
             os.Add(TypicalTextOperators.OID);
-            fl.Add(ApplicationServer.ObjectDataManagment.AccessControl.ACL.Fields.AllFields);
+            fl.Add(ApplicationServer.ObjectDataManagment.AccessControl.ACL.Fields.All);
             al.Add(acl);
             os.Add(ApplicationServer.AccessControl.Schema.Objects.AdministratorsGroupOID);
 

@@ -13,6 +13,7 @@ using _DEPARTMENTS2 = System.Collections.Generic.Dictionary<DS.OID, Dravodor.Jal
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
+using OID = DS.OID;
 using _DEPARTMENT_IMPL = Dravodor.JalmeZo.ExternalModules.BusinessLogic.UsersAndDepartments.Departments.DepartmentLoader;
 using DS;
 

@@ -24,8 +24,8 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.UsersAndDepartments.Fav
         {
             var cats = _CatMngr.GetObjectsCategoryDescription(
                 new[] { userID },
-                CategoryDescription.Fields.AttributeDescriptions | CategoryDescription.Fields.EnumProperties,
-                AttributeDescription.Fields.DefaultValue | AttributeDescription.Fields.AttributeCollectionType,
+                CategoryDescription.Fields.None,
+                AttributeDescription.Fields.Tag,
                 true);
 
             // A user without a category description is reported as KeyNotFoundException instead of
@@ -35,7 +35,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.UsersAndDepartments.Fav
                 throw new KeyNotFoundException("GetObjectsCategoryDescription for userID: " + userID.ToStringRepresentation());
             }
 
-            var atts = cats[0].ContainerAttributes;
+            var atts = cats[0].Attributes;
             // A category without container attributes simply has no favorites.
             if (atts != null)
             {

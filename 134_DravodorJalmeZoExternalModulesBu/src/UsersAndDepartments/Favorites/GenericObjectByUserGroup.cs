@@ -36,7 +36,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.UsersAndDepartments.Fav
 			{
 				// Only Employee-category objects can pass; every other category is dropped, not
 				// passed through.
-				if (genericObject == null || !DS.OIDExtensions.IsEquals(genericObject.CategoryID, Employee.Category.OID))
+				if (genericObject == null || !DS.OIDExtensions.IsEquals(genericObject.CategoryID, Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Employee.Category.OID))
 				{
 					continue;
 				}

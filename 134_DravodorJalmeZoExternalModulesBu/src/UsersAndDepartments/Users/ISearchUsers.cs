@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 
-using Dravodor.JalmeZo.ExternalModules.Interfaces.UsersAndDepartments;
 
 namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.UsersAndDepartments.Users
 {

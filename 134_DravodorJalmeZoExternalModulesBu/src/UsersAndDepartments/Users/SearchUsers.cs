@@ -1,8 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using DS;
 
-using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces.DataStructures;
 
 namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.UsersAndDepartments.Users
 {
@@ -31,7 +31,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.UsersAndDepartments.Use
 			bool addAll = false;
 			switch (searchFields)
 			{
-				case SearchFields.NameOrDescription:
+				case SearchFields.AllFields:
 					{
 						// Whitespace-only text counts as empty here and selects everyone.
 						if (String.IsNullOrWhiteSpace(searchText))
@@ -57,7 +57,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.UsersAndDepartments.Use
 						}
 						break;
 					}
-				case SearchFields.Name:
+				case SearchFields.ByName:
 					{
 						if (String.IsNullOrWhiteSpace(searchText))
 							addAll = true;
@@ -68,7 +68,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.UsersAndDepartments.Use
 						}
 						break;
 					}
-				case SearchFields.Descritption:
+				case SearchFields.ByDescription:
 					{
 						if (String.IsNullOrWhiteSpace(searchText))
 							addAll = true;
@@ -80,7 +80,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.UsersAndDepartments.Use
 						}
 						break;
 					}
-				case SearchFields.Position:
+				case SearchFields.ByPosition:
 					{
 						if (valueOID.IsEmptyOrUnspecified())
 							addAll = true;
@@ -91,7 +91,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.UsersAndDepartments.Use
 						}
 						break;
 					}
-				case SearchFields.Department:
+				case SearchFields.ByDepartment:
 					{
 						if (valueOID.IsEmptyOrUnspecified())
 							addAll = true;

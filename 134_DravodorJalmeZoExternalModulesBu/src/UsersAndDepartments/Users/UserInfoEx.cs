@@ -1,4 +1,3 @@
-using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces.DataStructures;
 using Utils = Dravodor.JalmeZo.ApplicationServer.Utilities.TemplateLibrary;
 
 namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.UsersAndDepartments.Users
@@ -37,7 +36,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.UsersAndDepartments.Use
 		/// Filled by the loader with an empty set when the user has no groups, never left null
 		/// there.
 		/// </summary>
-		public Utils.OIDSet Groups { get; set; }
+		public Utils::OIDSet Groups { get; set; }
 		#endregion
 	}
 }

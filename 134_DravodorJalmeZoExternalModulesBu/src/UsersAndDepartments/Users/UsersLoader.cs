@@ -6,10 +6,10 @@ using AD = Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema;
 using ODM = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using ODMSchema = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Converters = Dravodor.JalmeZo.ApplicationServer.Converters;
-using DS = Dravodor.JalmeZo.ApplicationServer.Interfaces.DataStructures;
 using HipRestriction = Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
 using Utils = Dravodor.JalmeZo.ApplicationServer.Utilities.TemplateLibrary;
 using Schema = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
+using DS;
 
 namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.UsersAndDepartments.Users
 {
@@ -32,26 +32,26 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.UsersAndDepartments.Use
 		{
 			//users, which's state is active
 			HipRestriction.TableRestrictionHelper r1 = new HipRestriction.TableRestrictionHelper(
-					DS.TRestrictionType.Property,
+					DS.resProperty.ConstVal,
 					new HipRestriction.IRestrictionHelper[] 
 					{
 						new HipRestriction.PropertyRestrictionHelper(Schema.Employee.Attributes.State.Tag, 
 							Schema.EmployeeState.States.Active.OID,
-							DS.TPropertyRestrictionType.Equal)
+							DS.relopEQ.ConstVal)
 					});
 			//users, whose category is employee user
 			HipRestriction.TableRestrictionHelper r2 = new HipRestriction.TableRestrictionHelper(
-					DS.TRestrictionType.Property,
+					DS.resProperty.ConstVal,
 					new HipRestriction.IRestrictionHelper[] 
 					{
 						new HipRestriction.PropertyRestrictionHelper(ODMSchema.PropertyTags.ObjectCategoryOID,
 							Schema.Employee.Category.OID,
-							DS.TPropertyRestrictionType.Equal)
+							DS.relopEQ.ConstVal)
 					});
 
 			//complex restriction
 			HipRestriction.TableRestrictionHelper restr =
-				new HipRestriction.TableRestrictionHelper(DS.TRestrictionType.And,
+				new HipRestriction.TableRestrictionHelper(DS.resAND.ConstVal,
 					new HipRestriction.IRestrictionHelper[] { r1, r2 });
 
 			//Getting all employees whose state is Active and type is Employee
@@ -63,7 +63,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.UsersAndDepartments.Use
 				restr);
 
 			// Returned empty, never null, when no employees match.
-			Dictionary<DS.OID, UserInfoEx> allUsers = new Dictionary<ApplicationServer.Interfaces.DataStructures.OID, UserInfoEx>(
+			Dictionary<DS.OID, UserInfoEx> allUsers = new Dictionary<DS.OID, UserInfoEx>(
 				Converters.OID.EqualityComparer.Instance);
 
 			if (allMySubordinates == null || allMySubordinates.Length == 0)
@@ -81,7 +81,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.UsersAndDepartments.Use
 						AD.PropertyTags.LoginTime
 					});
 
-			Dictionary<DS.OID, string> cache = new Dictionary<ApplicationServer.Interfaces.DataStructures.OID, string>(
+			Dictionary<DS.OID, string> cache = new Dictionary<DS.OID, string>(
 				Converters.OID.EqualityComparer.Instance);
 
 			// Properties are indexed in the same order as the requested tags: 0 department, 1
@@ -160,9 +160,9 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.UsersAndDepartments.Use
 		/// <summary>
 		/// A null group list from the user manager becomes an empty set.
 		/// </summary>
-		Utils.OIDSet _GetUserGroups(DS.OID userID)
+		Utils::OIDSet _GetUserGroups(DS.OID userID)
 		{
-			Utils.OIDSet retVal = new Utils.OIDSet();
+			Utils::OIDSet retVal = new Utils::OIDSet();
 			DS.OID[] groups = _UserMngr.GetUserGroups(userID);
 			if (groups != null)
 				retVal.AddRange(groups);

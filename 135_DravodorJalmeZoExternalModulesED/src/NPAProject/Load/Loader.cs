@@ -1,13 +1,9 @@
 using System;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
-using DSSchema = Dravodor.JalmeZo.ApplicationServer.DataStructs.Schema;
 using Schema = Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
 using CategoriesSchema = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema;
-using DS = Dravodor.JalmeZo.ApplicationServer.DataStructs;
-using Dravodor.JalmeZo.ApplicationServer.DataStructs;
+using DS;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
-using Dravodor.JalmeZo.ApplicationServer.DOS;
-using Dravodor.JalmeZo.ApplicationServer.Globalization;
 
 
 

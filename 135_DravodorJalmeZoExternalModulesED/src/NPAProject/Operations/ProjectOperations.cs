@@ -1,18 +1,10 @@
 using System;
-using Dravodor.JalmeZo.ApplicationServer.Globalization;
-using Dravodor.JalmeZo.ApplicationServer.FileStorage;
 using Dravodor.JalmeZo.ApplicationServer.IO;
-using Dravodor.JalmeZo.ApplicationServer.DOS;
 using Dravodor.JalmeZo.ApplicationServer;
-using Dravodor.JalmeZo.ApplicationServer.DataStructs;
-using Dravodor.JalmeZo.ApplicationServer.Access;
-using Dravodor.JalmeZo.ApplicationServer.FileStorage.ImportExport;
+using DS;
 using Dravodor.JalmeZo.ApplicationServer.Resources;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
-using Dravodor.JalmeZo.ApplicationServer.ObjectStorage;
-using Dravodor.JalmeZo.ApplicationServer.FileStorage.IO;
-using DestinationSchema = Dravodor.JalmeZo.ApplicationServer.DOS.Schema;
 
 
 

@@ -1,11 +1,9 @@
 using System;
 using System.Linq;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
-using DS = Dravodor.JalmeZo.ApplicationServer.DataStructs;
-using Dravodor.JalmeZo.ApplicationServer.DataStructs;
+using DS;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer;
-using DSSchema =Dravodor.JalmeZo.ApplicationServer.DataStructs.Schema;
 using Schema=Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
 
 

@@ -26,6 +26,12 @@ namespace Dravodor.InternetMail.POP3.Client
         XNtlm = 512,
         AUTH_LOGIN = 1024,
         XLogin = AUTH_LOGIN,
-        AUTH_DRAVODOR_MD5 = 2048
+        AUTH_DRAVODOR_MD5 = 2048,
+        /// <summary>SASL mechanisms the mail transport module (182) asks about; the client does not
+        /// detect them, so a server never appears to offer them.</summary>
+        AuthenticationKerberosV5 = 4096,
+        AuthenticationGSSAPI = 8192,
+        ExternalAuthenticationMechanism = 16384,
+        AnonymousAuthenticationMechanism = 32768
     }
 }

@@ -22,6 +22,9 @@ namespace Dravodor.InternetMail.SMTP.Client
         CRAM_MD5 = 256,
         AUTH_CRAM_MD5 = CRAM_MD5,
         NTLM = 512,
-        AUTH_NTLM = NTLM
+        AUTH_NTLM = NTLM,
+        /// <summary>Asked about by the mail transport module (182); no SMTP server offers APOP, so
+        /// the client never sets it.</summary>
+        AUTH_APOP = 1024
     }
 }

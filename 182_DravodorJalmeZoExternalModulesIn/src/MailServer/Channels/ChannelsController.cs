@@ -229,7 +229,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.MailServer.Cha
 
             // A missing or non-long value falls back to 4 MiB (4 * 1024 * 1024 = 4194304 bytes);
             // the message is logged only when the value differs from the current one.
-            var maxMessageSize = values[0].Value.Discriminator == PropertyValueDiscriminator.vLong ? values[0].Value.GetlVal() : DefaultMaxMessageSize;
+            var maxMessageSize = values[0].Value.Discriminator == DS.ptLong.ConstVal ? values[0].Value.GetlVal() : DefaultMaxMessageSize;
             if (MaxMessageSize != maxMessageSize)
             {
                 TransportLoggerFactory.Logger.WriteInformation(null, string.Format("Parameter \"MaxMessageSize\" changed to: {0}", maxMessageSize.ToString()));
@@ -237,7 +237,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.MailServer.Cha
             }
 
             // Falls back to 202 messages per session when the value is missing or not a long.
-            var maxMessageCountPerSession = values[1].Value.Discriminator == PropertyValueDiscriminator.vLong ? values[1].Value.GetlVal() : DefaultMaxMessageCountPerSession;
+            var maxMessageCountPerSession = values[1].Value.Discriminator == DS.ptLong.ConstVal ? values[1].Value.GetlVal() : DefaultMaxMessageCountPerSession;
             if (MaxMessageCountPerSesson != maxMessageCountPerSession)
             {
                 TransportLoggerFactory.Logger.WriteInformation(null, string.Format("Parameter \"MaxMessageCountPerSesson\" changed to: {0}", maxMessageCountPerSession.ToString()));
@@ -246,7 +246,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.MailServer.Cha
 
             // A changed list is detected by length or by pairwise Key/Value comparison in order,
             // so the same entries in a new order count as a change and are logged again.
-            if (values[2].Value.Discriminator == PropertyValueDiscriminator.varstr)
+            if (values[2].Value.Discriminator == DS.ptmvString8.ConstVal)
             {
                 var addressTranslations = _LoadAddressTranslationsList(values[2].Value.GetMVstrVal());
                 var isChanged = GlobalAddressTranslationList == null || GlobalAddressTranslationList.Length != addressTranslations.Length;
@@ -270,7 +270,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.MailServer.Cha
             // The comparison uses the string form of each IP address, in order; addresses that
             // fail to parse are already dropped by the loader, so they never count towards a
             // change.
-            if (values[3].Value.Discriminator == PropertyValueDiscriminator.varstr)
+            if (values[3].Value.Discriminator == DS.ptmvString8.ConstVal)
             {
                 var excludedAddresses = _LoadExcludedInternalAddressesList(values[3].Value.GetMVstrVal());
                 var isChanged = ExcludedInternalAddresses == null || ExcludedInternalAddresses.Length != excludedAddresses.Length;
@@ -292,7 +292,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.MailServer.Cha
             // The old value is kept so that a change from disabled to enabled can force a full
             // channel reload further down.
             var wasEnabled = Enabled;
-            var enabled = values[4].Value.Discriminator == PropertyValueDiscriminator.vBool && values[4].Value.GetbVal();
+            var enabled = values[4].Value.Discriminator == DS.ptBoolean.ConstVal && values[4].Value.GetbVal();
             if (Enabled != enabled)
             {
                 Enabled = enabled;
@@ -331,7 +331,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.MailServer.Cha
                 // Reload replaces every channel of this kind: existing ones are disposed before
                 // the new set is built, so a channel missing from the list does not survive.
                 _UnloadSMTPInboundChannels();
-                if (values[5].Value.Discriminator == PropertyValueDiscriminator.varoid)
+                if (values[5].Value.Discriminator == DS.ptmvOID.ConstVal)
                 {
                     _AppendSMTPInboundChannels(values[5].Value.GetMVoidVal());
                 }
@@ -344,7 +344,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.MailServer.Cha
                 // outbound channel category check wins over an additional domain check.
                 _UnloadSMTPOutboundChannels();
                 _UnloadAdditionalDomains();
-                if (values[6].Value.Discriminator == PropertyValueDiscriminator.varoid)
+                if (values[6].Value.Discriminator == DS.ptmvOID.ConstVal)
                 {
                     var outboundChannelOIDs = new List<OID>();
                     var additionalDomainOIDs = new List<OID>();
@@ -367,7 +367,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.MailServer.Cha
             if ((reloadOption & ReloadOptionEnum.POP3Channels) != 0)
             {
                 _UnloadPOP3Channels();
-                if (values[7].Value.Discriminator == PropertyValueDiscriminator.varoid)
+                if (values[7].Value.Discriminator == DS.ptmvOID.ConstVal)
                 {
                     _AppendPOP3Channels(values[7].Value.GetMVoidVal());
                 }
@@ -376,13 +376,13 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.MailServer.Cha
             // The server's own MAILER-DAEMON address is always first, so it is never checked,
             // whatever the configured list holds.
             var fromAddressesNotToCheck = new List<string> { ServerEMailAddress };
-            if (values[8].Value.Discriminator == PropertyValueDiscriminator.varstr)
+            if (values[8].Value.Discriminator == DS.ptmvString8.ConstVal)
             {
                 fromAddressesNotToCheck.AddRange(values[8].Value.GetMVstrVal());
             }
             FromAddressesNotToCheck = fromAddressesNotToCheck.ToArray();
 
-            DoNotStoreCopyOfInboundMessages = values[9].Value.Discriminator == PropertyValueDiscriminator.vBool && values[9].Value.GetbVal();
+            DoNotStoreCopyOfInboundMessages = values[9].Value.Discriminator == DS.ptBoolean.ConstVal && values[9].Value.GetbVal();
         }
         public bool DoNotStoreCopyOfInboundMessages { get; set; }
         public string ServerEMailAddress
@@ -447,10 +447,10 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.MailServer.Cha
             {
                 var value = values[i];
                 var oid = channelOIDs[i];
-                var name = value[0].Value.Discriminator == PropertyValueDiscriminator.vstr ? value[0].Value.GetstrVal() : "No name";
+                var name = value[0].Value.Discriminator == DS.ptString8.ConstVal ? value[0].Value.GetstrVal() : "No name";
                 var channel = new POP3Channel(oid, name, this);
 
-                if (value[1].Value.Discriminator == PropertyValueDiscriminator.vLong)
+                if (value[1].Value.Discriminator == DS.ptLong.ConstVal)
                 {
                     var port = value[1].Value.GetlVal();
                     // The channel is new, so this compares against its constructor defaults;
@@ -462,7 +462,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.MailServer.Cha
                     channel.Port = port;
                 }
 
-                if (value[2].Value.Discriminator == PropertyValueDiscriminator.vBool)
+                if (value[2].Value.Discriminator == DS.ptBoolean.ConstVal)
                 {
                     var useIpv6 = value[2].Value.GetbVal();
                     if (!channel.UseIPv6.Equals(useIpv6))
@@ -472,7 +472,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.MailServer.Cha
                     channel.UseIPv6 = useIpv6;
                 }
 
-                if (value[3].Value.Discriminator == PropertyValueDiscriminator.vstr)
+                if (value[3].Value.Discriminator == DS.ptString8.ConstVal)
                 {
                     var networkInterface = value[3].Value.GetstrVal();
                     if (channel.Address != null && channel.Address.CompareTo(networkInterface) != 0)
@@ -483,7 +483,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.MailServer.Cha
                     channel.Address = networkInterface;
                 }
 
-                if (value[4].Value.Discriminator == PropertyValueDiscriminator.vLong)
+                if (value[4].Value.Discriminator == DS.ptLong.ConstVal)
                 {
                     var connectionTimeout = value[4].Value.GetlVal();
                     if (!channel.ConnectionTimeout.Equals(connectionTimeout))
@@ -494,7 +494,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.MailServer.Cha
                     channel.ConnectionTimeout = connectionTimeout;
                 }
 
-                if (value[5].Value.Discriminator == PropertyValueDiscriminator.vint)
+                if (value[5].Value.Discriminator == DS.ptI2.ConstVal)
                 {
                     var channelType = (ChannelType)value[5].Value.GetiVal();
                     // Nothing is logged when the freshly built channel's default type is
@@ -510,7 +510,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.MailServer.Cha
                 // started, without a certificate.
                 try
                 {
-                    if (value[6].Value.Discriminator == PropertyValueDiscriminator.vstr)
+                    if (value[6].Value.Discriminator == DS.ptString8.ConstVal)
                     {
                         certificateName = value[6].Value.GetstrVal();
                     }
@@ -537,7 +537,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.MailServer.Cha
                     // Enabled defaults to false, so a channel with no Enabled value is registered
                     // but not started.
                     bool enabledValue = false;
-                    if (value[7].Value.Discriminator == PropertyValueDiscriminator.vBool)
+                    if (value[7].Value.Discriminator == DS.ptBoolean.ConstVal)
                     {
                         bool newEnableValue = value[7].Value.GetbVal();
                         if (!enabledValue.Equals(newEnableValue))
@@ -640,22 +640,22 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.MailServer.Cha
             {
                 var value = values[i];
                 var oid = channelOIDs[i];
-                var name = value[0].Value.Discriminator == PropertyValueDiscriminator.vstr ? value[0].Value.GetstrVal() : "No name";
+                var name = value[0].Value.Discriminator == DS.ptString8.ConstVal ? value[0].Value.GetstrVal() : "No name";
                 // Each iteration overwrites the shared path, so after a batch the value comes from
                 // the last channel processed, and it is null if that channel has none.
-                _AlternativeQueueFolderPath = value[7].Value.Discriminator == PropertyValueDiscriminator.vstr ? value[7].Value.GetstrVal() : null;
+                _AlternativeQueueFolderPath = value[7].Value.Discriminator == DS.ptString8.ConstVal ? value[7].Value.GetstrVal() : null;
                 var channel = new SMTPOutboundChannel(oid, name, this);
 
-                if (value[1].Value.Discriminator == PropertyValueDiscriminator.vLong)
+                if (value[1].Value.Discriminator == DS.ptLong.ConstVal)
                 {
                     channel.Port = value[1].Value.GetlVal();
                 }
 
-                if (value[2].Value.Discriminator == PropertyValueDiscriminator.vstr)
+                if (value[2].Value.Discriminator == DS.ptString8.ConstVal)
                 {
                     channel.SmartHost = value[2].Value.GetstrVal();
                 }
-                if (value[3].Value.Discriminator == PropertyValueDiscriminator.vint)
+                if (value[3].Value.Discriminator == DS.ptI2.ConstVal)
                 {
                     channel.Weight = value[3].Value.GetiVal();
                 }
@@ -664,12 +664,12 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.MailServer.Cha
                     channel.Weight = weight++;
                 }
 
-                if (value[4].Value.Discriminator == PropertyValueDiscriminator.varstr)
+                if (value[4].Value.Discriminator == DS.ptmvString8.ConstVal)
                 {
                     channel.RecipientAddressMasks = value[4].Value.GetMVstrVal();
                 }
 
-                if (value[5].Value.Discriminator == PropertyValueDiscriminator.vstr)
+                if (value[5].Value.Discriminator == DS.ptString8.ConstVal)
                 {
                     channel.FQDN = value[5].Value.GetstrVal();
                 }
@@ -697,7 +697,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.MailServer.Cha
                     _SMTPOutboundChannels[channel.Id] = channel;
                 }
 
-                if (value[6].Value.Discriminator == PropertyValueDiscriminator.vBool)
+                if (value[6].Value.Discriminator == DS.ptBoolean.ConstVal)
                 {
                     channel.Enabled = value[6].Value.GetbVal();
                 }
@@ -781,9 +781,9 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.MailServer.Cha
             {
                 var value = values[i];
                 var oid = channelOIDs[i];
-                var name = value[0].Value.Discriminator == PropertyValueDiscriminator.vstr ? value[0].Value.GetstrVal() : "No name";
+                var name = value[0].Value.Discriminator == DS.ptString8.ConstVal ? value[0].Value.GetstrVal() : "No name";
                 var channel = new SMTPInboundChannel(oid, name, this);
-                if (value[1].Value.Discriminator == PropertyValueDiscriminator.vLong)
+                if (value[1].Value.Discriminator == DS.ptLong.ConstVal)
                 {
                     var port = value[1].Value.GetlVal();
                     if (!channel.Port.Equals(port))
@@ -793,7 +793,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.MailServer.Cha
                     channel.Port = port;
                 }
 
-                if (value[2].Value.Discriminator == PropertyValueDiscriminator.vBool)
+                if (value[2].Value.Discriminator == DS.ptBoolean.ConstVal)
                 {
                     var useIpv6 = value[2].Value.GetbVal();
                     if (!channel.UseIPv6.Equals(useIpv6))
@@ -803,7 +803,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.MailServer.Cha
                     channel.UseIPv6 = useIpv6;
                 }
 
-                if (value[3].Value.Discriminator == PropertyValueDiscriminator.vstr)
+                if (value[3].Value.Discriminator == DS.ptString8.ConstVal)
                 {
                     var networkInterface = value[3].Value.GetstrVal();
                     if (channel.Address != null && channel.Address.CompareTo(networkInterface) != 0)
@@ -813,7 +813,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.MailServer.Cha
                     channel.Address = networkInterface;
                 }
 
-                if (value[4].Value.Discriminator == PropertyValueDiscriminator.vLong)
+                if (value[4].Value.Discriminator == DS.ptLong.ConstVal)
                 {
                     var txConnectionTimeout = value[4].Value.GetlVal();
                     if (!channel.ConnectionTimeout.Equals(txConnectionTimeout))
@@ -824,7 +824,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.MailServer.Cha
                     channel.ConnectionTimeout = txConnectionTimeout;
                 }
 
-                if (value[5].Value.Discriminator == PropertyValueDiscriminator.vint)
+                if (value[5].Value.Discriminator == DS.ptI2.ConstVal)
                 {
                     var channelType = (ChannelType)value[5].Value.GetiVal();
                     if (channel.ChannelType != ChannelType.Anonymous && !channel.ChannelType.Equals(channelType))
@@ -834,12 +834,12 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.MailServer.Cha
                     channel.ChannelType = channelType;
                 }
 
-                if (value[7].Value.Discriminator == PropertyValueDiscriminator.varstr)
+                if (value[7].Value.Discriminator == DS.ptmvString8.ConstVal)
                 {
                     channel.AddressTranslations = _LoadAddressTranslationsList(value[7].Value.GetMVstrVal());
                 }
 
-                if (value[9].Value.Discriminator == PropertyValueDiscriminator.vstr)
+                if (value[9].Value.Discriminator == DS.ptString8.ConstVal)
                 {
                     var fqdn = value[9].Value.GetstrVal();
 
@@ -850,7 +850,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.MailServer.Cha
                     channel.FQDN = fqdn;
                 }
 
-                if (value[13].Value.Discriminator == PropertyValueDiscriminator.vLong)
+                if (value[13].Value.Discriminator == DS.ptLong.ConstVal)
                 {
                     var maxConnectionsFromOneHost = value[13].Value.GetlVal();
                     if (!channel.SocketSecurityManager.MaxSessionCount.Equals(maxConnectionsFromOneHost))
@@ -865,7 +865,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.MailServer.Cha
                     channel.SocketSecurityManager.MaxSessionCount = 3;
                 }
                 
-                if (value[14].Value.Discriminator == PropertyValueDiscriminator.vBool)
+                if (value[14].Value.Discriminator == DS.ptBoolean.ConstVal)
                 {
                     var relayEnable = value[14].Value.GetbVal();
                     if (!channel.RelayingAllowed.Equals(relayEnable))
@@ -882,7 +882,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.MailServer.Cha
                 var certificateName = string.Empty;
                 try
                 {
-                    if (value[6].Value.Discriminator == PropertyValueDiscriminator.vstr)
+                    if (value[6].Value.Discriminator == DS.ptString8.ConstVal)
                     {
                         certificateName = value[6].Value.GetstrVal();
                     }
@@ -904,7 +904,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.MailServer.Cha
                 // Enabled defaults to false, and a failed Start is logged but leaves the channel
                 // registered.
                 var enabledValue = false;
-                if (value[8].Value.Discriminator == PropertyValueDiscriminator.vBool)
+                if (value[8].Value.Discriminator == DS.ptBoolean.ConstVal)
                 {
                     var newEnableValue = value[8].Value.GetbVal();
                     if (!enabledValue.Equals(newEnableValue))

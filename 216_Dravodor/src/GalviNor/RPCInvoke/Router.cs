@@ -1,6 +1,6 @@
 namespace Dravodor.GalviNor.RPCInvoke
 {
-    public class Router
+    public partial class Router
     {
 
         /// <summary>

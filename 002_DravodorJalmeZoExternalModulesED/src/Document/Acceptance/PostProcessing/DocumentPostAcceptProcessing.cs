@@ -2,8 +2,9 @@ using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.Messaging;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 using Dravodor.JalmeZo.ExternalModules.EDI.Department;
-using Dravodor.JalmeZo.ExternalModules.EDI.Schema.DocumentIncoming;
+using static Dravodor.JalmeZo.ExternalModules.EDI.Schema.DocumentIncoming;
 using System;
+using DS;
 
 namespace Dravodor.JalmeZo.ExternalModules.EDI.Document.Acceptance.PostProcessing
 {
@@ -74,7 +75,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDI.Document.Acceptance.PostProcessin
                         if (depInfo.RejectedInboxFolderOID.IsEmptyOrUnspecified())
                         {
                             EDI.TraceSources.Main.Instance.TraceInformation(string.Format(
-                              Document.Acceptance.Resources.RejectedInboxFolderNotSpecifiedFoundForDepartment,
+                              Document.Resources.RejectedInboxFolderNotSpecifiedFoundForDepartment,
                               depInfo.Name
                               ));
 

@@ -16,7 +16,7 @@ using Dravodor.JalmeZo.ExternalModules.EDI.Document.B64;
 using Dravodor.JalmeZo.ExternalModules.EDI.Document.FromEDI;
 using Dravodor.JalmeZo.ExternalModules.EDI.Document.Kvt;
 using Dravodor.JalmeZo.ExternalModules.EDI.Queue.Sender.Logging;
-using Dravodor.JalmeZo.ExternalModules.EDI.Schema.DocumentIncoming;
+using static Dravodor.JalmeZo.ExternalModules.EDI.Schema.DocumentIncoming;
 using Dravodor.JalmeZo.ExternalModules.EDI.Synchronization;
 using Dravodor.TemplateLibrary;
 using Dravodor.TemplateLibrary.IO;
@@ -26,6 +26,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Security.Cryptography.X509Certificates;
+using DS;
 
 namespace Dravodor.JalmeZo.ExternalModules.EDI.Document.Acceptance.SignOnClient
 {

@@ -2,6 +2,7 @@ using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Utils;
 using System;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
+using DS;
 
 namespace Dravodor.JalmeZo.ExternalModules.EDI.Document.Acceptance.SignOnClient
 {

@@ -3,6 +3,7 @@ using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration.Schema;
 using Dravodor.JalmeZo.ExternalModules.EDI.Schema;
+using DS;
 
 namespace Dravodor.JalmeZo.ExternalModules.EDI.Document.Acceptance.SignOnClient
 {

@@ -1,7 +1,8 @@
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ExternalModules.EDI.DigitalSignatures.P7Splitter;
-using Dravodor.JalmeZo.ExternalModules.EDI.Schema.DocumentIncoming;
+using static Dravodor.JalmeZo.ExternalModules.EDI.Schema.DocumentIncoming;
 using System;
+using DS;
 
 namespace Dravodor.JalmeZo.ExternalModules.EDI.Document.Acceptance.SignOnClient
 {

@@ -10,7 +10,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDI.Queue.Sender.Make
         public string PdfBodyB64 { get; set; }
 
         // ID файла PDF body в хранилище
-        public DataServices.OID BodyFileID { get; set; }
+        public DS.OID BodyFileID { get; set; }
 
         // Имя файла PDF body
         public string PdfBodyFileName { get; set; }

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
@@ -8,6 +8,8 @@ using Dravodor.JalmeZo.ExternalModules.EDI.Core;
 using Dravodor.JalmeZo.ExternalModules.EDI.Schema;
 
 using DS;
+using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
+using ObjectWithAttachedFile = Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.ObjectWithAttachedFile;
 
 namespace Dravodor.JalmeZo.ExternalModules.EDI.Tasks.Incoming.Attach
 {

@@ -76,7 +76,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDI.Tasks.Incoming.Downloader
 
             result.Creds = new DepartmentCreds(departmentEdrpou, senderCert, senderPrkey, senderPassword, request);
 
-            var receivedDocuments = new List<Document>();
+            var receivedDocuments = new List<Core.Document>();
 
             ISyncDepartment departmentSync = department.Sync;
             // The stored version is sent only in synchronization mode; otherwise null is passed.
@@ -193,7 +193,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDI.Tasks.Incoming.Downloader
             List<string> passwords,
             string xmlFileUniqueNameToRecieveAck,
             long? lastDocVer,
-            List<Document> recievedDocuments,
+            List<Core.Document> recievedDocuments,
             out int documentsTotal,
             out int documentsSuccess,
             out string errorMessage,
@@ -214,7 +214,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDI.Tasks.Incoming.Downloader
 
                 out errorMessage,
                 out hasMore,
-                out Document[] documents,
+                out Core.Document[] documents,
                 out string requstJson,
                 out string successDocsJson,
                 out responseLastDocVer);

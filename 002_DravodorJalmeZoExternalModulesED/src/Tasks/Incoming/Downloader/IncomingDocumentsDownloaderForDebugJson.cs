@@ -2,7 +2,7 @@ using System.Net.Http;
 using Dravodor.JalmeZo.ExternalModules.EDI.Core;
 using Dravodor.JalmeZo.ExternalModules.EDI.Department;
 using System.IO;
-using Dravodor.JalmeZo.ExternalModules.EDI.Core.Unpacking;
+using File = System.IO.File;
 
 namespace Dravodor.JalmeZo.ExternalModules.EDI.Tasks.Incoming.Downloader
 {
@@ -46,7 +46,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDI.Tasks.Incoming.Downloader
                 return result;
             }
 
-            Document[] documents;
+            Core.Document[] documents;
             long lastDocVer;
             string errorMessage;
             bool hasMore;

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using Dravodor.JalmeZo.ExternalModules.EDI.Core;
 using Dravodor.JalmeZo.ExternalModules.EDI.Department;
+using File = System.IO.File;
 
 namespace Dravodor.JalmeZo.ExternalModules.EDI.Tasks.Incoming.Logging
 {
@@ -19,7 +20,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDI.Tasks.Incoming.Logging
         /// Writes the request and response JSON of one receive call into a new per-call folder. A
         /// null department or a null or empty documents array throws ArgumentNullException.
         /// </summary>
-        public void Log(IDepartmentInfo department, string jsonRequest, string jsonResponse, Document[] documents)
+        public void Log(IDepartmentInfo department, string jsonRequest, string jsonResponse, Core.Document[] documents)
         {
             if (department == null)
                 throw new ArgumentNullException(nameof(department));
@@ -37,7 +38,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDI.Tasks.Incoming.Logging
         /// DocType "1" marks a document and "2" an acknowledgement; null entries are skipped. If
         /// neither type occurs the suffix is empty.
         /// </summary>
-        private string _GetDocsAndKvtSuffix(Document[] documents)
+        private string _GetDocsAndKvtSuffix(Core.Document[] documents)
         {
             bool hasKVT = false;
             bool hasDocs = false;

@@ -1,6 +1,5 @@
 using DS;
 
-using Dravodor.JalmeZo.ExternalModules.EDI.NotifyUserByRouteTask;
 namespace Dravodor.JalmeZo.ExternalModules.EDI.Tasks.Incoming.NotifyByRouteTask
 {
     internal interface INotifyUserByRouteTask

@@ -9,6 +9,8 @@ using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
 using Dravodor.JalmeZo.ExternalModules.EDI.Queue;
 using Dravodor.JalmeZo.ExternalModules.EDI.Schema;
 using Dravodor.TemplateLibrary.Queue;
+using Route = Dravodor.JalmeZo.ExternalModules.EDMS.Routing.Utils.Route;
+using RoutePoint = Dravodor.JalmeZo.ExternalModules.EDMS.Routing.Utils.RoutePoint;
 
 namespace Dravodor.JalmeZo.ExternalModules.EDI.Tasks.Incoming.NotifyByRouteTask
 {
@@ -69,7 +71,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDI.Tasks.Incoming.NotifyByRouteTask
                         tr,
                         userOID,
                         Cnv.OID.Unspecified,
-                        RouteTypes.OtherUsersWork,
+                        RouteTypes.RouteForDocuments,
                         documentOID);
 
                     // Lets the platform remove the route automatically once it is done.
@@ -81,7 +83,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDI.Tasks.Incoming.NotifyByRouteTask
                         obj,
                         Cnv.OID.Unspecified,
                         documentOID,
-                        TaskTypes.Info,
+                        TaskTypes.Examination,
                         initiatorUserID,
                         recordUpdatedDisplayName);
 

@@ -79,7 +79,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDI.Tasks.Incoming.NotifyByRouteTask
             bool docCatIsSuitableForTaskExec =
                 _Obj.CategoriesManager.IsOrInheritedFrom(
                     documentCategoryOID,
-                    Document.Category.OID);
+                    BusinessLogic.Routes.Schema.Document.Category.OID);
 
             if (!docCatIsSuitableForTaskExec)
             {

@@ -25,7 +25,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDI.Tasks.Incoming.Preprocess
 		/// DocType "1" goes to the document processor and "2" to the receipt processor; any other
 		/// value throws, and the caller traces it and counts that document as failed.
 		/// </summary>
-		public void Process(DepartmentCreds creds, IDepartmentInfo departmentInfo, Document document, long docVer, out long responseDocVer)
+		public void Process(DepartmentCreds creds, IDepartmentInfo departmentInfo, Core.Document document, long docVer, out long responseDocVer)
 		{
 			switch (document.DocType)
 			{

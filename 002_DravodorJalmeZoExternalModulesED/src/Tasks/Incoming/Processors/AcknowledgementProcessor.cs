@@ -11,14 +11,15 @@ using Dravodor.JalmeZo.ExternalModules.EDI.Department;
 using Dravodor.JalmeZo.ExternalModules.EDI.Document.RecordParentDocument;
 using Dravodor.JalmeZo.ExternalModules.EDI.Schema;
 using Dravodor.JalmeZo.ExternalModules.EDI.Synchronization;
-using DS = Dravodor.Document.ObjectModel.V1;
+using DS;
+using OID = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
 
 namespace Dravodor.JalmeZo.ExternalModules.EDI.Tasks.Incoming.Processors
 {
     using Attach;
     using NotifyByRouteTask;
     using Ack.Incoming;
-    using ApplicationServer.Converters.Properties;
+    using static ApplicationServer.Converters.Properties;
 
     /// <summary>
     /// Класс-обработчик документов типа "Квитанція" (Квитанции)
@@ -61,7 +62,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDI.Tasks.Incoming.Processors
         /// <summary>
         /// Выполняет обработку документа
         /// </summary>
-        public void Process(DepartmentCreds creds, IDepartmentInfo departmentInfo, Document document, long docVer, out long responseDocVer)
+        public void Process(DepartmentCreds creds, IDepartmentInfo departmentInfo, Core.Document document, long docVer, out long responseDocVer)
         {
             Request medocRequest = creds.Request;
             string uniqueFileName = document.FileName;
@@ -74,7 +75,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDI.Tasks.Incoming.Processors
             // department argument is always passed empty here.
             if (document.ParseCode.CompareTo("0") != 0)
             {
-                string traceError = string.Format(Resources.Resource.ErrorReceivingReceiptText, ansFileName
+                string traceError = string.Format(Resource.ErrorReceivingReceiptText, ansFileName
                                                   , document.ParseMessage);
                 string errorMessage;
                 _RcvKvtErr(medocRequest, traceError, edrpou, "", uniqueFileName, docVer, ansFileName, document.ParseMessage, creds.CryptCert, creds.CryptKey, creds.Password, syncDepartment, out errorMessage, out responseDocVer);
@@ -82,22 +83,22 @@ namespace Dravodor.JalmeZo.ExternalModules.EDI.Tasks.Incoming.Processors
             }
             // Records must match the receipt's unique file name and its receiver code together.
             // The two equality restrictions are combined with And below.
-            PropertyRestrictionHelper uniqueNameRestrictionHelperFileNamePropertyRestriction = new PropertyRestrictionHelper(Schema.BaseRecord.Attributes.ResultUniqueFileName.Tag, uniqueFileName, (short)RestrictionOperation.Equml);
-            TableRestrictionHelper uniqueNameRestrictionHelperFileNameTableRestriction = new TableRestrictionHelper((short)RestrictionOperation.Equml, uniqueNameRestrictionHelperFileNamePropertyRestriction);
+            PropertyRestrictionHelper uniqueNameRestrictionHelperFileNamePropertyRestriction = new PropertyRestrictionHelper(Schema.BaseRecord.Attributes.ResultUniqueFileName.Tag, uniqueFileName, relopEQ.ConstVal);
+            TableRestrictionHelper uniqueNameRestrictionHelperFileNameTableRestriction = new TableRestrictionHelper(resProperty.ConstVal, uniqueNameRestrictionHelperFileNamePropertyRestriction);
             string documentOrRecordEdrpou = document.Edrpou;
-            PropertyRestrictionHelper clientCodePropertyRestriction = new PropertyRestrictionHelper(Schema.BaseRecord.Attributes.RcvEdrpou.Tag, documentOrRecordEdrpou, (short)RestrictionOperation.Equml);
-            TableRestrictionHelper clientCodeTableRestriction = new TableRestrictionHelper((short)RestrictionOperation.Equml, clientCodePropertyRestriction);
-            TableRestrictionHelper fullTableRestriction = new TableRestrictionHelper((short)RestrictionOperation.And, uniqueNameRestrictionHelperFileNameTableRestriction, clientCodeTableRestriction);
+            PropertyRestrictionHelper clientCodePropertyRestriction = new PropertyRestrictionHelper(Schema.BaseRecord.Attributes.RcvEdrpou.Tag, documentOrRecordEdrpou, relopEQ.ConstVal);
+            TableRestrictionHelper clientCodeTableRestriction = new TableRestrictionHelper(resProperty.ConstVal, clientCodePropertyRestriction);
+            TableRestrictionHelper fullTableRestriction = new TableRestrictionHelper(resAND.ConstVal, uniqueNameRestrictionHelperFileNameTableRestriction, clientCodeTableRestriction);
             IObjectDataManager objectDataManager = _Session.ObjectDataManager;
             var records = objectDataManager.GetObjectsInContainers(new DS.TPropertyTag[]
-			                                                       {Schema.DocumentOutgoing.Attributes.Records.Tag}, fullTableRestriction);
+			                                                       {Schema.DocumentOutgoing.Attributes.Records.Tag}, fullTableRestriction, new DS.SortOrderSet());
 
             // When no send record matches both the unique file name and the receiver code, the
             // receipt is still confirmed with RcvKvtOK. Only the trace records the miss, so such a
             // receipt is acknowledged without touching any data.
             if ((records == null) || (records.Length == 0))
             {
-                string traceError = string.Format(Resources.Resource.NotFoudRecordForUniqueNameText, uniqueFileName, ansFileName) + " report KvtOK";
+                string traceError = string.Format(Resource.NotFoudRecordForUniqueNameText, uniqueFileName, ansFileName) + " report KvtOK";
 
                 TraceSources.Main.Instance.TraceError(traceError);
 
@@ -112,25 +113,25 @@ namespace Dravodor.JalmeZo.ExternalModules.EDI.Tasks.Incoming.Processors
             // there is no separate trace text, the message itself is traced further down.
             if (document.MedocKvtDoc == null)
             {
-                errMsg = string.Format(Resources.Resource.ErrorReceivingReceiptText, ansFileName, "MedocKvtDoc == null");
+                errMsg = string.Format(Resource.ErrorReceivingReceiptText, ansFileName, "MedocKvtDoc == null");
                 isErr = true;
             }
             else if (document.MedocKvtDoc.Code.CompareTo("0") != 0)
             {
-                errTrace = string.Format(Resources.Resource.ErrorReceivingReceiptText, ansFileName
+                errTrace = string.Format(Resource.ErrorReceivingReceiptText, ansFileName
                                        , document.MedocKvtDoc.Message);
                 errMsg = document.MedocKvtDoc.Message;
                 isErr = true;
             }
             else if (document.MedocKvtDoc.Doc == null)
             {
-                errMsg = string.Format(Resources.Resource.ErrorReceivingReceiptText, ansFileName
+                errMsg = string.Format(Resource.ErrorReceivingReceiptText, ansFileName
                                        , "MedocKvtDoc.Doc == null");
                 isErr = true;
             }
             else if (document.MedocKvtDoc.Doc.Tables == null)
             {
-                errMsg = string.Format(Resources.Resource.ErrorReceivingReceiptText, ansFileName
+                errMsg = string.Format(Resource.ErrorReceivingReceiptText, ansFileName
                                        , "MedocKvtDoc.Doc.Tables == null");
                 isErr = true;
             }
@@ -162,7 +163,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDI.Tasks.Incoming.Processors
             // records.
             if (status == null)
             {
-                errMsg = string.Format(Resources.Resource.ErrorReceivingReceiptText, ansFileName
+                errMsg = string.Format(Resource.ErrorReceivingReceiptText, ansFileName
                                        , "status == null");
                 string errorMessage;
                 _RcvKvtErr(medocRequest, errMsg, edrpou, "", uniqueFileName, docVer, ansFileName
@@ -201,14 +202,14 @@ namespace Dravodor.JalmeZo.ExternalModules.EDI.Tasks.Incoming.Processors
                     properties.Add(ObjectPropertyBuilder.Create(deliveredDate, Schema.BaseRecord.Attributes.DeliveredDate.Tag));
 
                     statusCategory = Schema.SendRecordDelivered.Category.ID;
-                    submissionStatusDisplayName = Resources.Resource.SendRecordDispNameDelivered;
+                    submissionStatusDisplayName = Resource.SendRecordDispNameDelivered;
                     break;
                 case "2":
                     var acceptedDate = _GetReportDate(document.MsgDate, msgString, new string[] { _REG_EXP_DATE_PROCESSING });
                     properties.Add(ObjectPropertyBuilder.Create(acceptedDate, Schema.BaseRecord.Attributes.AcceptDate.Tag));
 
                     statusCategory = Schema.SendRecordAccepted.Category.ID;
-                    submissionStatusDisplayName = Resources.Resource.SendRecordDispNameAccepted;
+                    submissionStatusDisplayName = Resource.SendRecordDispNameAccepted;
 
                     OIDSet attachsOIDs = new OIDSet();
 
@@ -291,7 +292,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDI.Tasks.Incoming.Processors
                     properties.Add(ObjectPropertyBuilder.Create(rejectDate, Schema.BaseRecord.Attributes.RejectDate.Tag));
 
                     statusCategory = Schema.SendRecordRejected.Category.ID;
-                    submissionStatusDisplayName = Resources.Resource.SendRecordDispNameRejected;
+                    submissionStatusDisplayName = Resource.SendRecordDispNameRejected;
                     r = true;
                 }
                     break;
@@ -369,11 +370,11 @@ namespace Dravodor.JalmeZo.ExternalModules.EDI.Tasks.Incoming.Processors
             // The exchange is confirmed only after every record has been updated. An exception
             // above skips the confirmation.
             _RcvKvtOK(medocRequest, edrpou, uniqueFileName, ansFileName, creds, document, syncDepartment, docVer, out responseDocVer);
-            TraceSources.Main.Instance.TraceInformation(string.Format(Resources.Resource.ReceiptReceivedSuccessfully, uniqueFileName));
+            TraceSources.Main.Instance.TraceInformation(string.Format(Resource.ReceiptReceivedSuccessfully, uniqueFileName));
         }
 
 
-        private void _RcvKvtOK(Request request, string edrpou, string uniqueFileName, string ansFileName, DepartmentCreds creds, Document document, ISyncDepartment syncDepartment, long docVer, out long responseDocVer)
+        private void _RcvKvtOK(Request request, string edrpou, string uniqueFileName, string ansFileName, DepartmentCreds creds, Core.Document document, ISyncDepartment syncDepartment, long docVer, out long responseDocVer)
         {
             int responseCode;
             string responseMessage;
@@ -497,7 +498,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDI.Tasks.Incoming.Processors
             responseDocVer = 0;
 
             errorCode = request.RcvKvtErr(edrpou, dept, uniqueFileName, ansFileName, docVer, errorText, cryptCert, cryptKey, password,
-                                                     ref errorMessage, ref responseDocVer);
+                                                     out errorMessage, out responseDocVer);
 
             syncDepartment.LastDocVer = responseDocVer;
 

@@ -7,33 +7,35 @@ using System.Linq;
 using DS;
 
 using Dravodor.JalmeZo.ApplicationServer;
-using Dravodor.JalmeZo.ApplicationServer.Configuration.Schema.Registers;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
 using Dravodor.JalmeZo.ApplicationServer.Formatters;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DigitalSignature.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Setup;
 using Dravodor.JalmeZo.ExternalModules.DigitalSignature.Import.Sign;
 using Dravodor.JalmeZo.ExternalModules.EDI.Core;
 using Dravodor.JalmeZo.ExternalModules.EDI.Correspondent;
 using Dravodor.JalmeZo.ExternalModules.EDI.Department;
 using Dravodor.JalmeZo.ExternalModules.EDI.Schema;
-using Dravodor.JalmeZo.ExternalModules.EDI.Schema.DocumentTypeExtender.Attributes;
+using static Dravodor.JalmeZo.ExternalModules.EDI.Schema.DocumentTypeExtender.Attributes;
 using Dravodor.JalmeZo.ExternalModules.EDI.Synchronization;
 using Dravodor.JalmeZo.ExternalModules.EDI.Tasks.Incoming.Attach;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Routing.Utils;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
-using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.EDI.IncomingLetter.Attributes;
-using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags;
+using static Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags;
 
 using Dravodor.TemplateLibrary;
 using Dravodor.TemplateLibrary.IO;
 
 using OID = DS.OID;
+using String = System.String;
+using File = System.IO.File;
+using TempFolder = Dravodor.TemplateLibrary.IO.TempFolder;
+using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
+using Kontragent = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags.Kontragent;
 
 namespace Dravodor.JalmeZo.ExternalModules.EDI.Tasks.Incoming.Processors
 {
@@ -99,7 +101,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDI.Tasks.Incoming.Processors
         /// <param name="document">Данные документа.</param>
         /// <param name="docVer">Системное поле - документная версия.</param>
         /// <param name="responseDocVer">Системное поле - выходная документная версия. Документную версию ответного системного сообщения указывают</param>
-        public void Process(DepartmentCreds creds, IDepartmentInfo departmentInfo, Document document, Int64 docVer, out long responseDocVer)
+        public void Process(DepartmentCreds creds, IDepartmentInfo departmentInfo, Core.Document document, Int64 docVer, out long responseDocVer)
         {
             // Process either registers the document and sends a receipt, or sends an error
             // acknowledgement; every path assigns responseDocVer through _RcvDocOK or _RcvDocErr,
@@ -178,17 +180,17 @@ namespace Dravodor.JalmeZo.ExternalModules.EDI.Tasks.Incoming.Processors
             // First lookup: a category whose template code equals charCode and which does not use
             // the universal template, meaning the flag is either absent or false. Both cases are
             // needed, because categories that never set the flag would otherwise be skipped.
-            PropertyRestrictionHelper restrictCharCode = new PropertyRestrictionHelper(TemplateCode.Tag, charCode, EqualOperators.Eq);
-            TableRestrictionHelper tableRestrictionTemplCode = new TableRestrictionHelper(TableOperators.Property, restrictCharCode);  //Код документа
+            PropertyRestrictionHelper restrictCharCode = new PropertyRestrictionHelper(TemplateCode.Tag, charCode, relopEQ.ConstVal);
+            TableRestrictionHelper tableRestrictionTemplCode = new TableRestrictionHelper(resProperty.ConstVal, restrictCharCode);  //Код документа
 
             ExistRestrictionHelper restrict_UseUniversalTemplate_Exist = new ExistRestrictionHelper(UseUniversalTemplate.Tag);
-            TableRestrictionHelper trEqualUniversalTemplateExist = new TableRestrictionHelper(TableOperators.Not, restrict_UseUniversalTemplate_Exist);
+            TableRestrictionHelper trEqualUniversalTemplateExist = new TableRestrictionHelper(resNOT.ConstVal, restrict_UseUniversalTemplate_Exist);
 
-            PropertyRestrictionHelper restrict_UseUniversalTemplate_EqualFalse = new PropertyRestrictionHelper(UseUniversalTemplate.Tag, false, EqualOperators.Eq);
-            TableRestrictionHelper tr_UseUniversalTemplate_EqualFalse = new TableRestrictionHelper(TableOperators.Property, restrict_UseUniversalTemplate_EqualFalse);
+            PropertyRestrictionHelper restrict_UseUniversalTemplate_EqualFalse = new PropertyRestrictionHelper(UseUniversalTemplate.Tag, false, relopEQ.ConstVal);
+            TableRestrictionHelper tr_UseUniversalTemplate_EqualFalse = new TableRestrictionHelper(resProperty.ConstVal, restrict_UseUniversalTemplate_EqualFalse);
 
-            TableRestrictionHelper tableRestrictionEqualUniversalTemplate_False = new TableRestrictionHelper(TableOperators.Or, trEqualUniversalTemplateExist, tr_UseUniversalTemplate_EqualFalse);
-            TableRestrictionHelper totalRestriction = new TableRestrictionHelper(TableOperators.And, tableRestrictionTemplCode, tableRestrictionEqualUniversalTemplate_False);
+            TableRestrictionHelper tableRestrictionEqualUniversalTemplate_False = new TableRestrictionHelper(resOR.ConstVal, trEqualUniversalTemplateExist, tr_UseUniversalTemplate_EqualFalse);
+            TableRestrictionHelper totalRestriction = new TableRestrictionHelper(resAND.ConstVal, tableRestrictionTemplCode, tableRestrictionEqualUniversalTemplate_False);
 
             IObjectDataManager objectManager = _Session.ObjectDataManager;
             // Only direct children of the categories storage are searched.
@@ -213,16 +215,16 @@ namespace Dravodor.JalmeZo.ExternalModules.EDI.Tasks.Incoming.Processors
             else
             {
                 // Если не назначен тип документа по универсальному кодку, попробовать определить тип документа из документа. 
-                PropertyRestrictionHelper restrict_UseUniversalTemplate_EqualTrue = new PropertyRestrictionHelper(UseUniversalTemplate.Tag, true, EqualOperators.Eq);
+                PropertyRestrictionHelper restrict_UseUniversalTemplate_EqualTrue = new PropertyRestrictionHelper(UseUniversalTemplate.Tag, true, relopEQ.ConstVal);
                 // Second lookup, tried only when the first finds nothing: a category flagged to
                 // use the universal template whose list of conversion codes contains charCode.
-                TableRestrictionHelper tr_UseUniversalTemplate_EqualTrue = new TableRestrictionHelper(TableOperators.Property, restrict_UseUniversalTemplate_EqualTrue);
+                TableRestrictionHelper tr_UseUniversalTemplate_EqualTrue = new TableRestrictionHelper(resProperty.ConstVal, restrict_UseUniversalTemplate_EqualTrue);
 
-                PropertyRestrictionHelper restrictUniversalTemplateEqualCharCode = new PropertyRestrictionHelper(TemplateCodesForCategoryConvertation.Tag, charCode, EqualOperators.Eq);
-                TableRestrictionHelper trUniversalTemplateEqualCharCode = new TableRestrictionHelper(TableOperators.Property, restrictUniversalTemplateEqualCharCode);  //Код документа
+                PropertyRestrictionHelper restrictUniversalTemplateEqualCharCode = new PropertyRestrictionHelper(TemplateCodesForCategoryConvertation.Tag, charCode, relopEQ.ConstVal);
+                TableRestrictionHelper trUniversalTemplateEqualCharCode = new TableRestrictionHelper(resProperty.ConstVal, restrictUniversalTemplateEqualCharCode);  //Код документа
 
 
-                TableRestrictionHelper totalRestriction2 = new TableRestrictionHelper(TableOperators.And, tr_UseUniversalTemplate_EqualTrue, trUniversalTemplateEqualCharCode);
+                TableRestrictionHelper totalRestriction2 = new TableRestrictionHelper(resAND.ConstVal, tr_UseUniversalTemplate_EqualTrue, trUniversalTemplateEqualCharCode);
 
                 docTypeOIDs = objectManager.GetChildren(new OID[] { ApplicationServer.ObjectDataManagment.Categories.Schema.Objects.CategoriesStorageOID }, new TPropertyTag[] { ApplicationServer.ObjectDataManagment.Categories.Schema.PropertyTags.CategoriesContainer }, totalRestriction2);
 
@@ -265,8 +267,8 @@ namespace Dravodor.JalmeZo.ExternalModules.EDI.Tasks.Incoming.Processors
             if (!String.IsNullOrEmpty(senderEdrpou))
             {
                 _AttributesValue[Schema.DocumentIncoming.Attributes.Edrpou.Tag] = ObjectPropertyBuilder.Create(senderEdrpou, Schema.DocumentIncoming.Attributes.Edrpou.Tag);
-                PropertyRestrictionHelper restrict_EDMS_FIELD_PERSIONAL_ID_CODE_EqualEDRPBO = new PropertyRestrictionHelper(Kontragent.EDMS_FIELD_PERSONAL_ID_CODE, senderEdrpou, EqualOperators.Eq);
-                TableRestrictionHelper tableRestrictionEDMS_FIELD_PERSIONAL_ID_CODE_EqualEDRPBO = new TableRestrictionHelper(TableOperators.Property, restrict_EDMS_FIELD_PERSIONAL_ID_CODE_EqualEDRPBO);
+                PropertyRestrictionHelper restrict_EDMS_FIELD_PERSIONAL_ID_CODE_EqualEDRPBO = new PropertyRestrictionHelper(Kontragent.EDMS_FIELD_PERSONAL_ID_CODE, senderEdrpou, relopEQ.ConstVal);
+                TableRestrictionHelper tableRestrictionEDMS_FIELD_PERSIONAL_ID_CODE_EqualEDRPBO = new TableRestrictionHelper(resProperty.ConstVal, restrict_EDMS_FIELD_PERSIONAL_ID_CODE_EqualEDRPBO);
 
                 // The counterparty is matched by personal ID code equal to the sender code; if
                 // several match, the first is used.

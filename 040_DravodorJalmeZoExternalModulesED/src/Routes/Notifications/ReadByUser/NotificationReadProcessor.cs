@@ -15,6 +15,7 @@ using Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
 using BaseSchema = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Utilities.TemplateLibrary;
 using Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Routes.Tasks;
+using DS;
 
 #endregion Using Directives
 

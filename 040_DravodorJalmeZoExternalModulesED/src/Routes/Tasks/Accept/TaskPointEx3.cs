@@ -4,6 +4,7 @@ using Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Routes.TaskModified
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
 
 using DS;
+using RoutePoint = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.RoutePoint;
 
 
 namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Routes.Tasks.Accept

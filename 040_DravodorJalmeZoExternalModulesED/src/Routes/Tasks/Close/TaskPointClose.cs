@@ -1,5 +1,5 @@
 using Dravodor.JalmeZo.ApplicationServer;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Coordination.Schema;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
@@ -9,6 +9,7 @@ using Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
 using DS;
 
 using Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Routes.Tasks.MoveToFinished;
+using RoutePoint = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.RoutePoint;
 
 
 namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Routes.Tasks.Close
@@ -115,13 +116,13 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Routes.Tasks.Cl
                 // The acting user is written only when it is given and the task does not already
                 // record an acting executor, so an existing value is never overwritten.
                 if (!actingUserID.IsEmptyOrUnspecified() && //ANLNSH-I/--958
-                      !propsReq.TryGetValue(RoutingDocuments.Schema.PointWithActingInformation.Attributes.ActingExecutor.Tag, ref actingExecutor)) {
+                      !propsReq.TryGetValue(RoutingDocuments.Schema.PointWithActingInformation.Attributes.ActingExecutor.Tag, out actingExecutor)) {
                     props.Add(ObjectPropertyBuilder.Create(actingUserID, RoutingDocuments.Schema.PointWithActingInformation.Attributes.ActingExecutor.Tag));
                 }
                 mng.SetProperties(taskID, props.ToArray());
 
                 OID taskType = default(OID);
-                propsReq.TryGetValue(PropertyTags.CA_Task.EDMS_FIELD_DOC_TYPE, ref taskType);
+                propsReq.TryGetValue(PropertyTags.CA_Task.EDMS_FIELD_DOC_TYPE, out taskType);
 
                 // и отправка на следующий шаг
                 var turnToRoutePoint = propsReq.TryGetPropertyValue(RoutePoint.Attributes.Route.Tag, out p1);
@@ -130,7 +131,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Routes.Tasks.Cl
                 if ((!turnToRoutePoint) ||
                      (_TaskTypeManager.TaskTypeIsNotification(taskType))) {
                     OID originalExecutor = default(OID);
-                    propsReq.TryGetValue(PropertyTags.CA_Task.OriginalExecutor, ref originalExecutor);
+                    propsReq.TryGetValue(PropertyTags.CA_Task.OriginalExecutor, out originalExecutor);
                     _TaskMoveToFinished.MoveToFinished(taskID, taskType, author, worker, originalExecutor, executors);
                 }
 

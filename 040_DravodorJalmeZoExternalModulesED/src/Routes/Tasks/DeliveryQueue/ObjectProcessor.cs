@@ -2,7 +2,7 @@ using System;
 using DS;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.TraceSources;
-using Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Schema.Executions;
+using static Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Schema.Executions;
 using Dravodor.TemplateLibrary.Queue;
 
 namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Routes.Tasks.DeliveryQueue

@@ -12,6 +12,7 @@ using Dravodor.TemplateLibrary.Queue;
 
 using System;
 using System.Collections.Generic;
+using RoutePoint = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.RoutePoint;
 
 namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Routes.Tasks.DeliveryQueue
 {
@@ -113,16 +114,16 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Routes.Tasks.De
                 OID point = containers[i];
 
                 //Ищем все точки во всех таких контейнерах, в которых не установлен AddToDocumentExecution
-                var catRes = new PropertyRestrictionHelper(Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags.ObjectCategoryOID, point, RELOP.RELOP_EQ);
-                var catResAND = new TableRestrictionHelper(RESTABLE.RESTABLE_OR, new IRestrictionHelper[]{catRes});
-                var addRes = new PropertyRestrictionHelper(Consts.TAG_ADD_TO_DOCUMENT_EXECUTION, VARENUM.VT_BOOL, RELOP.RELOP_EQ);
-                var addResAND = new TableRestrictionHelper(RESTABLE.RESTABLE_OR, new IRestrictionHelper[] { addRes });
-                var resRes = new TableRestrictionHelper(RESTABLE.RESTABLE_AND, new IRestrictionHelper[]{catResAND, addResAND});
+                var catRes = new PropertyRestrictionHelper(Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags.ObjectCategoryOID, point, DS.relopEQ.ConstVal);
+                var catResAND = new TableRestrictionHelper(DS.resOR.ConstVal, new IRestrictionHelper[]{catRes});
+                var addRes = new PropertyRestrictionHelper(Consts.TAG_ADD_TO_DOCUMENT_EXECUTION, Consts.DELIVER_FLAG_DOCUMENT_EXECUTION, DS.relopEQ.ConstVal);
+                var addResAND = new TableRestrictionHelper(DS.resOR.ConstVal, new IRestrictionHelper[] { addRes });
+                var resRes = new TableRestrictionHelper(DS.resAND.ConstVal, new IRestrictionHelper[]{catResAND, addResAND});
 
                 //Все точки записываем в году по времени создания
                 SortOrderSet SortOrderSet = new SortOrderSet();
                 SortOrderSet.SortOrders = new DS.SortOrder[1];
-                SortOrderSet.SortOrders[0].Order = SORT_FLAG.SORT_ASC; //TABLE_SORT_ASCEND;
+                SortOrderSet.SortOrders[0].Order = DS.TABLE_SORT_ASCEND.ConstVal; //TABLE_SORT_ASCEND;
                 SortOrderSet.SortOrders[0].SortProperty.SetPropertyTag(Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags.ObjectCreationTime);
 
                 OID[] pointsIDs = _Obj.GetObjectsInContainers(null, resRes, SortOrderSet);

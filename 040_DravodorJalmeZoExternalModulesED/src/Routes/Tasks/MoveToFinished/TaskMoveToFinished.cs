@@ -13,6 +13,7 @@ using Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Routes.Tasks.UsersI
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Folders;
 using Dravodor.TemplateLibrary;
 using OID = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
+using Department = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Department;
 
 namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Routes.Tasks.MoveToFinished
 {
@@ -71,7 +72,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Routes.Tasks.Mo
                 catch (KeyNotFoundException)
                 {
                     var departmentUsers = new DepartmentUsers(department);
-                    DS.OID[] dutyUsers;
+                    DS.OID dutyUsers;
 					var departmentUsersIDs = departmentUsers.GetExecutersForDeliverTaskInDepartment(out dutyUsers);
 					// With no members found, the folder set stays empty and no removal is
 					// attempted.

@@ -7,10 +7,12 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Routes.Tasks.Re
 {
     using Components;
     using ExternalModules.BusinessLogic.Routes.Schema;
-    using Schema;
-    using Schema.Documents;
+    using EDMS.Schema;
+    using static EDMS.Schema.Documents;
     using TaskModified;
     using Components.UserManagement;
+    using RoutePoint = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.RoutePoint;
+    using Schema = Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
 
     /// <summary>
     /// Отсылка заданий и сообщений об окончании исполнения заданий

@@ -32,17 +32,17 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Tasks.Notificat
 
       // Срок сдачи задачи положительный (future - данный ещё не наступил, следовательно он положительный).
       var restrictionEstimatedFinishDateMin = new PropertyRestrictionHelper(RoutePoint.Attributes.EstimatedFinishDate.Tag,
-        System.DateTime.Now, RelationalOperator.GreaterThanOrEqual);
+        System.DateTime.Now, DS.relopGE.ConstVal);
 
       // The window runs from now to now plus numberOfDays. For example, 3 selects deadlines within
       // the next three days. With 0 only deadlines equal to the current moment remain, and a
       // negative value leaves the window empty.
       var restrictionEstimatedFinishDateMax = new PropertyRestrictionHelper(RoutePoint.Attributes.EstimatedFinishDate.Tag,
-        System.DateTime.Now.AddDays(numberOfDays), RelationalOperator.LessThanOrEqual);
+        System.DateTime.Now.AddDays(numberOfDays), DS.relopLE.ConstVal);
 
       // Only active tasks are selected.
       var restrictionActive = new PropertyRestrictionHelper(RoutePoint.Attributes.Active.Tag,
-        true, RelationalOperator.Equal);
+        true, DS.relopEQ.ConstVal);
 
       // The caller intersects these, so the two shared task restrictions, the deadline window and
       // the active flag must all hold.
@@ -67,11 +67,11 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Tasks.Notificat
       var restrictsMain = _GetMainRestrictions(numberOfDays);
       // Selects tasks never reminded about an approaching deadline, using the approaching-date
       // attribute the sender writes as the marker.
-      var restrictionTypeNotSentNotifications = new TableRestrictionHelper(ConnectionType.Negation,
+      var restrictionTypeNotSentNotifications = new TableRestrictionHelper(DS.resNOT.ConstVal,
         new ExistRestrictionHelper(NotificationsAboutTermsOfTask.Attributes.DateOfNotificationOfApproachingDeadlineTask.Tag));
       restrictsMain.Add(restrictionTypeNotSentNotifications);
 
-      return new TableRestrictionHelper(ConnectionType.Intersection, restrictsMain.ToArray());
+      return new TableRestrictionHelper(DS.resAND.ConstVal, restrictsMain.ToArray());
     }
 
     /// <summary>
@@ -99,7 +99,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Tasks.Notificat
         restrictsMain.Add(restrictsOneCase);
       }
 
-      return new TableRestrictionHelper(ConnectionType.Intersection, restrictsMain.ToArray());
+      return new TableRestrictionHelper(DS.resAND.ConstVal, restrictsMain.ToArray());
     }
 
     /// <summary>
@@ -123,7 +123,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Tasks.Notificat
         restrictsMain.Add(restrictsOneCase);
       }
 
-      return new TableRestrictionHelper(ConnectionType.Intersection, restrictsMain.ToArray());
+      return new TableRestrictionHelper(DS.resAND.ConstVal, restrictsMain.ToArray());
     }
   }
 }

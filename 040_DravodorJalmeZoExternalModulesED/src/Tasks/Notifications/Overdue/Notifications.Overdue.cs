@@ -27,11 +27,11 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Tasks.Notificat
       // Overdue means a deadline at or before the moment this rule is built. Tasks whose deadline
       // passes later are caught on a later build.
       var restrictionEstimatedFinishDateMax = new PropertyRestrictionHelper(RoutePoint.Attributes.EstimatedFinishDate.Tag,
-        System.DateTime.Now, RelationalOperator.LessThanOrEqual);
+        System.DateTime.Now, DS.relopLE.ConstVal);
       // Requires a deadline to exist, so tasks without one never match.
       var notEmptyAttrEstimatedFinishDate = new ExistRestrictionHelper(RoutePoint.Attributes.EstimatedFinishDate.Tag);
       var restrictionActive = new PropertyRestrictionHelper(RoutePoint.Attributes.Active.Tag,
-        true, RelationalOperator.Equal);
+        true, DS.relopEQ.ConstVal);
 
       // The caller combines all of these by intersection, so a task must satisfy every one: the
       // two shared task restrictions, a deadline, overdue, and active.
@@ -54,11 +54,11 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Tasks.Notificat
       var restrictsMain = _GetMainRestrictions();
       // Selects tasks never reminded about being overdue. The presence of the date the sender
       // writes serves as the marker.
-      var restrictionTypeNotSentNotifications = new TableRestrictionHelper(ConnectionType.Negation,
+      var restrictionTypeNotSentNotifications = new TableRestrictionHelper(DS.resNOT.ConstVal,
         new ExistRestrictionHelper(NotificationsAboutTermsOfTask.Attributes.DateOfNotificationOfOverdueTask.Tag));
       restrictsMain.Add(restrictionTypeNotSentNotifications);
 
-      return new TableRestrictionHelper(ConnectionType.Intersection, restrictsMain.ToArray());
+      return new TableRestrictionHelper(DS.resAND.ConstVal, restrictsMain.ToArray());
     }
 
     /// <summary>
@@ -85,7 +85,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Tasks.Notificat
         restrictsMain.Add(restrictsOneCase);
       }
 
-      return new TableRestrictionHelper(ConnectionType.Intersection, restrictsMain.ToArray());
+      return new TableRestrictionHelper(DS.resAND.ConstVal, restrictsMain.ToArray());
     }
 
     /// <summary>
@@ -109,7 +109,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Tasks.Notificat
         restrictsMain.Add(restrictsOneCase);
       }
 
-      return new TableRestrictionHelper(ConnectionType.Intersection, restrictsMain.ToArray());
+      return new TableRestrictionHelper(DS.resAND.ConstVal, restrictsMain.ToArray());
     }
   }
 }

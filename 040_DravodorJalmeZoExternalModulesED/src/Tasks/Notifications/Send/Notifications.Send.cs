@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using DS;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
 using Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Notifications;
@@ -70,11 +70,11 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Tasks.Notificat
       TPropertyTag tagDate, tagCount;
       switch (notificationsType)
       {
-        case NotificationType.OverdueNotification:
+        case NotificationType.WorkflowPointOverdue:
           tagCount = NotificationsAboutTermsOfTask.Attributes.SentNumberOfRemindersAboutOverdueTask.Tag;
           tagDate = NotificationsAboutTermsOfTask.Attributes.DateOfNotificationOfOverdueTask.Tag;
           break;
-        case NotificationType.ApproachNotification:
+        case NotificationType.WorkflowPointApproachingTerm:
           tagCount = NotificationsAboutTermsOfTask.Attributes.SentNumberOfRemindersAboutTheApproachingTermOfTask.Tag;
           tagDate = NotificationsAboutTermsOfTask.Attributes.DateOfNotificationOfApproachingDeadlineTask.Tag;
           break;

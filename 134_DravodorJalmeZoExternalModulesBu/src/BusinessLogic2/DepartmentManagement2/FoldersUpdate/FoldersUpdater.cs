@@ -3,9 +3,9 @@ using DS;
 using DS.Events;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
+using OID = DS.OID;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
-using Dravodor.JalmeZo.ApplicationServer.Schema.Converters;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Employee;
+using static Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Employee;
 using Dravodor.TemplateLibrary;
 using Dravodor.TemplateLibrary.Queue;
 
@@ -17,7 +17,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2.Departme
     /// </summary>
     internal class FoldersUpdater : Disposable
     {
-        private readonly Categories.IManager _CatMngr;
+        private readonly ApplicationServer.ObjectDataManagment.Categories.IManager _CatMngr;
         private QueueTimer _Timer;
         private readonly DepartmentPropertyChangeManager _DepartmentPropertyChangeManager;
 
@@ -60,7 +60,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2.Departme
                         UserInfoHolder uih = new UserInfoHolder(parentOIDs[i], objectOIDs[i]);
                         if (users == null)
                         {
-                            users = new Dictionary<OID, UserInfoHolder>(OID.EqualityComparer.Instance);
+                            users = new Dictionary<OID, UserInfoHolder>(ApplicationServer.Converters.OID.EqualityComparer.Instance);
                         }
                         // When a batch holds several rows for one user, the later row overwrites
                         // the earlier one, so each user is reported once with the last department

@@ -1,12 +1,10 @@
 using System;
 using DS;
-using DS.Cache;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using Dravodor.JalmeZo.ApplicationServer.ManagedCache;
+using OID = DS.OID;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
-using Dravodor.JalmeZo.ApplicationServer.Schema.Converters;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Employee;
+using static Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Employee;
 
 namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2.DepartmentManagement2.FoldersUpdate
 {
@@ -15,7 +13,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2.Departme
     /// </summary>
     internal class UserProps
     {
-        private static readonly TPropertyTag[] _TAGS_USER_PROPS = new[] { Attributes.Template.Tag, PropertyTags.UserEntryPoint };
+        private static readonly TPropertyTag[] _TAGS_USER_PROPS = new[] { Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Employee.Attributes.Template.Tag, PropertyTags.UserEntryPoint };
 
         IObjectDataManager _Obj;
 
@@ -35,14 +33,14 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2.Departme
         /// </summary>
         public void GetUserTemplateAndHomeFolders(OID userID, out OID templateID, out OID homeFolderID)
         {
-            templateID = OID.Unspecified;
-            homeFolderID = OID.Unspecified;
+            templateID = ApplicationServer.Converters.OID.Unspecified;
+            homeFolderID = ApplicationServer.Converters.OID.Unspecified;
             ObjectProperty[] props = _Obj.GetProperties(userID, _TAGS_USER_PROPS);
             if (props == null)
             {
                 return;
             }
-            if (props[0].PropertyTag.IsEquals(Attributes.Template.Tag))
+            if (props[0].PropertyTag.IsEquals(Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Employee.Attributes.Template.Tag))
             {
                 templateID = props[0].Value.GetoidVal();
             }

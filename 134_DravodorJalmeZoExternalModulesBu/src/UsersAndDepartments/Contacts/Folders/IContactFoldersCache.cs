@@ -9,7 +9,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.UsersAndDepartments.Con
     internal interface IContactFoldersCache
     {
         ContactFolder GetFolder(OID folderID);
-        void ClearCache(OID parentID, OID parentCategoryID, TPropertyTag contTag, OID objectCategoryID, _Event ev);
-        void ClearCache(OID objectID, OID objectCategoryID, DS.TPropertyTag[] tags, DS.Events._Event ev);
+        void ClearCache(OID objectOID, OID objectCategoryOID, TPropertyTag objectTag, OID newObjectCategoryOID, _Event _Event);
+        void ClearCache(OID objectOID, OID objectCategoryOID, DS.TPropertyTag[] modifiedTags, DS.Events._Event _Event);
     }
 }

@@ -46,7 +46,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.MailServer.Cha
            
             get 
             {
-                AuthenticationType types = AuthenticationType.DIGEST |
+                AuthenticationType types = AuthenticationType.DIGEST_MD5 |
                     AuthenticationType.CRAM_MD5 | 
                     AuthenticationType.PLAIN |
                     AuthenticationType.LOGIN;
@@ -81,8 +81,8 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.MailServer.Cha
             this.ChannelsController = channelsController;
             // These are static paths on SocketSecurityManager, so every channel constructed
             // overwrites them with the same values taken from the server session.
-            SocketSecurityManager.BlackListsPath = ChannelsController.ServerSession.PathHelper.BlackListPath;
-            SocketSecurityManager.WhiteListPath = ChannelsController.ServerSession.PathHelper.WhiteListPath;
+            Dravodor.InternetMail.Protocols.SocketSecurityManager.BlackListsPath = ChannelsController.ServerSession.PathHelper.BlackListPath;
+            Dravodor.InternetMail.Protocols.SocketSecurityManager.WhiteListPath = ChannelsController.ServerSession.PathHelper.WhiteListPath;
         }
 
         /// <summary>

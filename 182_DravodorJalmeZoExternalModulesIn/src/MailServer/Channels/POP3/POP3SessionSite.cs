@@ -250,9 +250,17 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.MailServer.Cha
                 using (Dravodor.InternetMail.Mail.MailMessage message = new JalmeZo.ApplicationServer.Messaging.MailMessageAdapting.MailMessageLoader(new Pop3MailMessageLoaderSite(
                         new JalmeZo.ApplicationServer.Messaging.MailMessageAdapting.MailMessageLoaderSite.DefaultMailMessageLoaderSite(obj2, this.UserSession),
                         this._POP3Channel.ChannelsController.ServerSession)
-                    ).Load(JalmeZo.ApplicationServer.Messaging.MailMessageAdapting.ExtendedMailMessageFutures.DefaultLoadFutures))
+                    ).Load(JalmeZo.ApplicationServer.Messaging.MailMessageAdapting.ExtendedMailMessageFutures.None))
                 {
-                    message.SaveTo(messageData);
+                    // The mail library saves the message without dot-stuffing, and its POP3 server
+                    // writes the data as given before the ending "." line: lines starting with a
+                    // dot get a second one here (RFC 1939, 3; see DotStuffing).
+                    using (var saved = new Dravodor.TemplateLibrary.TemporaryStorageService())
+                    {
+                        message.SaveTo(saved);
+                        saved.Position = 0;
+                        DotStuffing.CopyStuffed(saved, messageData, 32 * 1024);
+                    }
                 }
             }
             finally
@@ -318,7 +326,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.MailServer.Cha
                         // server-wide setting applies.
                         DS.ObjectProperty[] props = this.UserSession.ObjectDataManager.GetProperties(ai.ObjectOID,
                             new DS.TPropertyTag[] { JalmeZo.ApplicationServer.Messaging.Schema.Settings.Attributes.AllowDeletionViaPOP3ForClientInternalAddress.Tag });
-                        if (props[0].Value.Discriminator != DS.TPropertyType.PT_ERROR)
+                        if (props[0].Value.Discriminator != DS.ptError.ConstVal)
                         {
                             temp = props[0].Value.GetbVal();
                         }
@@ -424,7 +432,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.MailServer.Cha
         {
             get
             {
-                return this.UserSession.MessagingManager.GetSpecialMessagingFolders(JalmeZo.ApplicationServer.Messaging.SpecialMessagingFolder.DefaultInbox);
+                return this.UserSession.MessagingManager.GetSpecialMessagingFolders(JalmeZo.ApplicationServer.Messaging.SpecialMessagingFolder.Inbox);
             }
         }
 
@@ -443,15 +451,15 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.MailServer.Cha
                 DS.TableRestriction restriction = default(DS.TableRestriction);
                 if (this.UploadOnlyUnreaded)
                 {
-                    restriction = new JalmeZo.ApplicationServer.Converters.Restrictions.TableRestrictionHelper(DS.TRestrictionType.RESTRICTION_OR, new JalmeZo.ApplicationServer.Converters.Restrictions.IRestrictionHelper[] { 
-						new JalmeZo.ApplicationServer.Converters.Restrictions.TableRestrictionHelper(DS.TRestrictionType.RESTRICTION_PROPERTY, new JalmeZo.ApplicationServer.Converters.Restrictions.IRestrictionHelper[] { 
-							new JalmeZo.ApplicationServer.Converters.Restrictions.PropertyRestrictionHelper(JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags.ObjectReaded, false, DS.TRelationOp.RELOP_EQ) }), 
-						new JalmeZo.ApplicationServer.Converters.Restrictions.TableRestrictionHelper(DS.TRestrictionType.RESTRICTION_NOT, new JalmeZo.ApplicationServer.Converters.Restrictions.IRestrictionHelper[] { 
-							new JalmeZo.ApplicationServer.Converters.Restrictions.TableRestrictionHelper(DS.TRestrictionType.RESTRICTION_EXIST, new JalmeZo.ApplicationServer.Converters.Restrictions.IRestrictionHelper[] { 
+                    restriction = new JalmeZo.ApplicationServer.Converters.Restrictions.TableRestrictionHelper(DS.resOR.ConstVal, new JalmeZo.ApplicationServer.Converters.Restrictions.IRestrictionHelper[] { 
+						new JalmeZo.ApplicationServer.Converters.Restrictions.TableRestrictionHelper(DS.resProperty.ConstVal, new JalmeZo.ApplicationServer.Converters.Restrictions.IRestrictionHelper[] { 
+							new JalmeZo.ApplicationServer.Converters.Restrictions.PropertyRestrictionHelper(JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags.ObjectReaded, false, DS.relopEQ.ConstVal) }), 
+						new JalmeZo.ApplicationServer.Converters.Restrictions.TableRestrictionHelper(DS.resNOT.ConstVal, new JalmeZo.ApplicationServer.Converters.Restrictions.IRestrictionHelper[] { 
+							new JalmeZo.ApplicationServer.Converters.Restrictions.TableRestrictionHelper(DS.resExist.ConstVal, new JalmeZo.ApplicationServer.Converters.Restrictions.IRestrictionHelper[] { 
 								new JalmeZo.ApplicationServer.Converters.Restrictions.ExistRestrictionHelper(JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags.ObjectReaded) })})}).GetTableRestriction();
                 }
                 DS.OID[] folders = this.FolderOIDs;
-                DS.SortOrder sortOrder = new DS.SortOrder() { Order = DS.TRelationOp.RELOP_LT };
+                DS.SortOrder sortOrder = new DS.SortOrder() { Order = DS.relopLT.ConstVal };
                 sortOrder.SortProperty.SetPropertyTag(JalmeZo.ApplicationServer.Messaging.Schema.Message.PR_CLIENT_SUBMIT_TIME);
                 _ObjectOIDs = this.UserSession.ObjectDataManager.GetChildren(folders, new DS.TPropertyTag[] {
 											JalmeZo.ApplicationServer.Messaging.Schema.MessagesFolder.PR_CONTAINER_CONTENTS }, restriction, new DS.SortOrderSet(0, 0, new DS.SortOrder[] {

@@ -6,7 +6,6 @@ using System.Threading;
 
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.ExternalModules;
-using Dravodor.JalmeZo.ApplicationServer.Exceptions;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting;
 
 using Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.Logger;
@@ -19,7 +18,6 @@ using Dravodor.InternetMail.SMTP.Client.Queue;
 using Dravodor.InternetMail.Logging;
 
 using DS;
-using Dravodor.InternetMail.Server.Logger;
 using System.Text;
 using System.Net.Security;
 using Dravodor.InternetMail.Authentication;
@@ -153,19 +151,15 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.MailServer.Cha
                 
                 string body = _ConvertBody(mailMessage);
                 var dkimSigner = new DkimSigner(PrivateKeySigner.Create(dkimPrivateKey), domainName, s, mailMessage, body, signedHeaders);
-                dkimSigner.SigningAlgorithm = SigningAlgorithm.RSA_SHA256;
+                dkimSigner.SigningAlgorithm = SigningAlgorithm.RSASha256;
                 dkimSigner.HeaderCanonicalization = DkimCanonicalizationAlgorithm.Relaxed;
                 dkimSigner.BodyCanonicalization = DkimCanonicalizationAlgorithm.Relaxed;
-                // DkimSign returns a new message. The unsigned copy saved above is therefore
-                // thrown away and the signed message is serialized again.
-                mailMessage = mailMessage.DkimSign(dkimSigner);
-
+                // The copy saved above is signed as it is and replaced by the signed copy. (The
+                // code signed the message object and saved it again; the mail library builds new
+                // multipart boundaries on every save, which breaks the signature.)
+                TemporaryStorageService signed = stream.DkimSign(dkimSigner);
                 stream.Dispose();
-                stream = new TemporaryStorageService();
-                lock (mailMessage)
-                {
-                    mailMessage.SaveTo(stream);
-                }
+                stream = signed;
             }
             // The stream is rewound because the SMTP callback reads it from its current position.
             stream.Position = 0;
@@ -333,7 +327,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.MailServer.Cha
 
             using (var mailMessage = loader.Message)
             {
-                ChannelsController.ServerSession.OutboundMessagesController.SendReport(from, sendResult, mailMessage);
+                ChannelsController.ServerSession.OutboundMessagesController.SendReport(from, sendResult, mailMessage, null);
             }
         }
 

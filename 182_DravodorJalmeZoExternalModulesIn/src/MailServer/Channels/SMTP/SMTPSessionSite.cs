@@ -2,6 +2,7 @@ using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.InternetMail.Authentication;
 using Dravodor.InternetMail.SMTP;
 using System;
+using Dravodor.InternetMail.SMTP.Server;
 
 namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.MailServer.Channels.SMTP
 {

@@ -56,7 +56,12 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.MailServer.Cha
         }
 
         public AuthenticationType GetUserAuthenticationType(ISmtpClientSession session) {
-            return AuthenticationType.Login;
+            // The code answered Login, with no login or password to give. The mail library's
+            // client (147/053) then sends AUTH LOGIN, and fails the whole send ("Server do not
+            // support authentification metod LOGIN") at every server that offers no AUTH, as a
+            // recipient's MX server usually does. Without credentials the session goes on
+            // unauthenticated.
+            return AuthenticationType.None;
         }
 
         public void OnRequest(ISmtpClientSession session, out SmtpClientRequest request) {
@@ -64,16 +69,18 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.MailServer.Cha
             IEnumerable<string> to = null;
 
             // _Request starts at its default value, and this code treats that as HELO. The first
-            // call moves to MAIL and carries the sender and recipients. The second call moves to
-            // NOOP with no addresses. Any later call repeats NOOP, because no case matches.
+            // call moves to MAIL and carries the sender and recipients. The second call asks for
+            // QUIT with no addresses (the code asked for NOOP, a request the mail library's client
+            // (147/053) has no command for; it would leave the session idle until its timeout,
+            // and the send result is only reported when the session closes).
             switch (_Request) {
-                case SmtpClientRequestType.HELO:
-                    _Request = SmtpClientRequestType.MAIL;
+                case SmtpClientRequestType.ReqAnonymous:
+                    _Request = SmtpClientRequestType.ReqMail;
                     from = this._From;
                     to = this._To;
                     break;
-                case SmtpClientRequestType.MAIL:
-                    _Request = SmtpClientRequestType.NOOP;
+                case SmtpClientRequestType.ReqMail:
+                    _Request = SmtpClientRequestType.ReqQuit;
                     break;
             }
             request = new SmtpClientRequest(_Request, from, to);
@@ -83,16 +90,10 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.MailServer.Cha
             // The wrapper tracks the line endings written through it, so the trailing checks below
             // know whether the data already ends in a line break and a dot.
             var reader = new Dravodor.InternetMail.IO.EndLineTrackingStream(messageData);
-            var buffer = new byte[_BufferSize];
-            while (true) {
-                // Reads continue until Read returns 0. The source stream is never rewound here, so
-                // the caller must place it at the start of the message.
-                int rd = this._Stream.Read(buffer, 0, buffer.Length);
-                if (rd == 0) {
-                    break;
-                }
-                reader.Write(buffer, 0, rd);
-            }
+            // Reads continue until the source ends. The source stream is never rewound here, so
+            // the caller must place it at the start of the message. Lines starting with a dot get
+            // a second one (see DotStuffing).
+            DotStuffing.CopyStuffed(this._Stream, reader, _BufferSize);
             // The end line is written before the dot, so an SMTP terminator is always present even
             // when the source lacks one.
             if (!reader.IsEndLineInEndOfStream) {

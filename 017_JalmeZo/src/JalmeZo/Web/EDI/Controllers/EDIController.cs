@@ -20,6 +20,7 @@ using Dravodor.JalmeZo.ObjectModel;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration.Schema;
 using OID = DS.OID;
 using converter = Dravodor.JalmeZo.ApplicationServer.Converters;
+using String = System.String;
 
 namespace JalmeZo.Web.EDI.Controllers
 {
@@ -277,7 +278,7 @@ namespace JalmeZo.Web.EDI.Controllers
                     using (var acceptanceManager = (IDocumentAcceptanceClient)SessionJalmeZo.ExternalModuleManager.GetExternalModuleInterface
                         ("EDI", typeof(IDocumentAcceptanceClient).FullName))
                     {
-                        acceptanceManager.Begin(documentOID, KvtTypes.Accepted, String.Empty);
+                        acceptanceManager.Begin(documentOID, KvtTypes.Accept, String.Empty);
                         acceptanceManager.GetDownloadStreamForXML();
                         acceptanceManager.SetDownloadStreamForKvt(Convert.FromBase64String(kvtBody));
                         byte[] xmlSignature = Convert.FromBase64String(signedXML);
@@ -351,7 +352,7 @@ namespace JalmeZo.Web.EDI.Controllers
                     using (var acceptanceManager = (IDocumentAcceptanceClient)SessionJalmeZo.ExternalModuleManager.GetExternalModuleInterface("EDI",
                         typeof(IDocumentAcceptanceClient).FullName))
                     {
-                        acceptanceManager.Begin(documentOID, KvtTypes.Rejected, rejectionCommentText);
+                        acceptanceManager.Begin(documentOID, KvtTypes.Reject, rejectionCommentText);
                         acceptanceManager.GetDownloadStreamForXML();
                         acceptanceManager.SetDownloadStreamForKvt(Convert.FromBase64String(kvtBody));
                         byte[] xmlSignature = Convert.FromBase64String(signedXML);
@@ -506,10 +507,10 @@ namespace JalmeZo.Web.EDI.Controllers
                     using (var acceptanceManager = (IDocumentAcceptanceClient)SessionJalmeZo.ExternalModuleManager.GetExternalModuleInterface
                         ("EDI", typeof(IDocumentAcceptanceClient).FullName))
                     {
-                        KvtTypes kvtType = KvtTypes.Rejected;
+                        KvtTypes kvtType = KvtTypes.Reject;
                         if(accept == true)
                         {
-                            kvtType = KvtTypes.Accepted;
+                            kvtType = KvtTypes.Accept;
                         }
 
                         acceptanceManager.Begin(docID, kvtType, comments);

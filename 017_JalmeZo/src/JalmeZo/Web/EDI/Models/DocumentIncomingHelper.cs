@@ -70,7 +70,7 @@ namespace JalmeZo.Web.EDI.Models
 					_PartialFormModel,
 					DocumentIncomingPartialFormInfo.FormUniqueName
 					, DocumentIncomingPartialFormInfo.TemplateCodeProperyName
-					, maxLength: 30);
+					, fieldType: 30);
 
 				// Always disabled because the incoming EDI attributes are shown but never edited
 				// here.
@@ -93,7 +93,7 @@ namespace JalmeZo.Web.EDI.Models
 					_PartialFormModel,
 					DocumentIncomingPartialFormInfo.FormUniqueName
 					, DocumentIncomingPartialFormInfo.EDRPOUTemplateOwnerProperyName
-					, maxLength: 30);
+					, fieldType: 30);
 
 				_EDRPOUTemplateOwnerFieldSettings.IsDisabled = true;
 				_EDRPOUTemplateOwnerFieldSettings.Property = EDRPOUTemplateOwner;
@@ -114,7 +114,7 @@ namespace JalmeZo.Web.EDI.Models
 					_PartialFormModel,
 					DocumentIncomingPartialFormInfo.FormUniqueName
 					, DocumentIncomingPartialFormInfo.FileNameProperyName
-					, maxLength: 30);
+					, fieldType: 30);
 
 				_FileNameFieldSettings.IsDisabled = true;
 				_FileNameFieldSettings.Property = FileName;
@@ -139,7 +139,7 @@ namespace JalmeZo.Web.EDI.Models
 					_PartialFormModel,
 					DocumentIncomingPartialFormInfo.FormUniqueName
 					, DocumentIncomingPartialFormInfo.FileNameReceiptProperyName
-					, maxLength: 30);
+					, fieldType: 30);
 
 				_FileNameReceiptFieldSettings.IsDisabled = true;
 				_FileNameReceiptFieldSettings.Property = FileNameReceipt;

@@ -88,7 +88,7 @@ namespace JalmeZo.Web.EDI.Models
 					_PartialFormModel,
 					SendingRecordPartialFormInfo.FormUniqueName
 					, SendingRecordPartialFormInfo.EDRPOURecipientProperyName
-					, maxLength: 30);
+					, fieldType: 30);
 
 				_EDRPOURecipientFieldSettings.IsDisabled = true;
 				_EDRPOURecipientFieldSettings.Property = EDRPOURecipient;
@@ -109,7 +109,7 @@ namespace JalmeZo.Web.EDI.Models
 					_PartialFormModel,
 					SendingRecordPartialFormInfo.FormUniqueName
 					, SendingRecordPartialFormInfo.RecipientDepartmentProperyName
-					, maxLength: 30);
+					, fieldType: 30);
 
 				_RecipientDepartmentFieldSettings.IsDisabled = true;
 				_RecipientDepartmentFieldSettings.Property = RecipientDepartment;
@@ -130,7 +130,7 @@ namespace JalmeZo.Web.EDI.Models
 					_PartialFormModel,
 					SendingRecordPartialFormInfo.FormUniqueName
 					, SendingRecordPartialFormInfo.ResultingUniqueFileNameProperyName
-					, maxLength: 30);
+					, fieldType: 30);
 
 				_ResultingUniqueFileNameFieldSettings.IsDisabled = true;
 				_ResultingUniqueFileNameFieldSettings.Property = ResultingUniqueFileName;
@@ -153,7 +153,7 @@ namespace JalmeZo.Web.EDI.Models
 					_PartialFormModel,
 					SendingRecordPartialFormInfo.FormUniqueName
 					, SendingRecordPartialFormInfo.SendedDateProperyName
-					, maxLength: 30);
+					, fieldType: 30);
 
 				_SendedDateFieldSettings.IsDisabled = true;
 				_SendedDateFieldSettings.Property = SendedDate;
@@ -174,7 +174,7 @@ namespace JalmeZo.Web.EDI.Models
 					_PartialFormModel,
 					SendingRecordPartialFormInfo.FormUniqueName
 					, SendingRecordPartialFormInfo.DeliveredDateProperyName
-					, maxLength: 30);
+					, fieldType: 30);
 
 				_DeliveredDateFieldSettings.IsDisabled = true;
 				_DeliveredDateFieldSettings.Property = DeliveredDate;
@@ -195,7 +195,7 @@ namespace JalmeZo.Web.EDI.Models
 					_PartialFormModel,
 					SendingRecordPartialFormInfo.FormUniqueName
 					, SendingRecordPartialFormInfo.AcceptedDateProperyName
-					, maxLength: 30);
+					, fieldType: 30);
 
 				_AcceptedDateFieldSettings.IsDisabled = true;
 				_AcceptedDateFieldSettings.Property = AcceptedDate;
@@ -216,7 +216,7 @@ namespace JalmeZo.Web.EDI.Models
 					_PartialFormModel,
 					SendingRecordPartialFormInfo.FormUniqueName
 					, SendingRecordPartialFormInfo.RejectedDateProperyName
-					, maxLength: 30);
+					, fieldType: 30);
 
 				_RejectedDateFieldSettings.IsDisabled = true;
 				_RejectedDateFieldSettings.Property = RejectedDate;

@@ -83,7 +83,7 @@ namespace JalmeZo.Web.DigitalSignature.Controllers
             {
                 // Sign data is handed out only while the signature module is running; otherwise
                 // the client gets an error and nothing is read.
-                if (dsModule.Status != ExternalModuleInformation.StatusEnum.Running)
+                if (dsModule.Status != ExternalModuleInformation.StatusEnum.Started)
                 {
                     return JsonError(
                         false,
@@ -342,7 +342,7 @@ namespace JalmeZo.Web.DigitalSignature.Controllers
                 //Состояние модуля долей быть запущено
                 var dsModule = SessionJalmeZo.ExternalModuleManager.GetExternalModuleByName("Digital signature");
 
-                if (dsModule.Status != ExternalModuleInformation.StatusEnum.Running)
+                if (dsModule.Status != ExternalModuleInformation.StatusEnum.Started)
                 {
                     return JsonError(
                         false,
@@ -359,7 +359,7 @@ namespace JalmeZo.Web.DigitalSignature.Controllers
                     var cDS = SignatureVerifier.GetOrCreateSignatureVerifier(SessionJalmeZo, SessionObjectsManager);
 
                     //true-отменять задачи где, текущий обьект в состоянии Pending
-                    cDS.ReCheckingDigitalSignature(objectHolder.Id, attachSign, true);
+                    cDS.ReCheckingDigitalSignature(objectHolder.Id, attachSign);
 
                     // The re-checked OIDs are returned so the client can poll their completion.
                     return JsonResult(attachSign.Select(item => item.ToStringRepresentation()).ToArray(), JsonRequestBehavior.DenyGet);

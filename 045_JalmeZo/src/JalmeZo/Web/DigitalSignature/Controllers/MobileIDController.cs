@@ -156,7 +156,7 @@ namespace JalmeZo.Web.DigitalSignature.Controllers
 				userSettingsData.DigitalSignature.PhoneNumber = phoneNumber;
 				userSettingsData.DigitalSignature.MobileOperator = ksp;
 
-				using (Stream str = SessionJalmeZo.Session.UserSettings.UpdateUserSettings(BinaryStreamAccessMode.Write).WrapStream())
+				using (Stream str = SessionJalmeZo.Session.UserSettings.UpdateUserSettings(BinaryStreamAccessMode.ReadAndWrite).WrapStream())
 				{
 					UserSettingsData.SaveToStream(userSettingsData, str);
 					// Cuts off the old bytes left past the new end when the saved settings are

@@ -22,6 +22,11 @@ using JalmeZo.Web.Oblero.Models;
 using RegistrationRecords = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration.Schema.Document.Attributes.RegistrationRecords;
 using DocumentProjectAuthor = Dravodor.JalmeZo.ExternalModules.BusinessLogic.DocumentProject.Schema.Document.Attributes.DocumentProjectAuthor;
 using ObjectContainerSettings = JalmeZo.Web.ObjectContainer.Models.ObjectContainer.ObjectContainerSettings;
+using String = System.String;
+using OID = DS.OID;
+using DocumentType = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.DocumentType;
+using Folder = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Folder;
+using PropertyTags = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags;
 
 namespace JalmeZo.Web.Oblero.Controllers
 {
@@ -399,8 +404,8 @@ namespace JalmeZo.Web.Oblero.Controllers
 					// 14:00 on the day 61 days ago.
 					var paperContractDate = DateTime.Now.AddDays(-61);
 
-					var dateRestriction = new PropertyRestrictionHelper(_ContractDate, paperContractDate, JalmeZo.Web.Helper.RestrictionType.GreaterEqual);
-					var korrRestriction = new PropertyRestrictionHelper(EDMS_FIELD_KORRESPONDENT.Tag, korrID.ToOID(), JalmeZo.Web.Helper.RestrictionType.EqualWithCase);
+					var dateRestriction = new PropertyRestrictionHelper(_ContractDate, paperContractDate, relopGE.ConstVal);
+					var korrRestriction = new PropertyRestrictionHelper(EDMS_FIELD_KORRESPONDENT.Tag, korrID.ToOID(), relopEQ.ConstVal);
 					// The date and correspondent restrictions are combined in one table
 					// restriction.
 					var concreteRestriction = new TableRestrictionHelper(0, dateRestriction, korrRestriction);

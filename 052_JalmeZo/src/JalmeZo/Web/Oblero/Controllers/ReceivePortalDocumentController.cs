@@ -32,6 +32,7 @@ using BusinessLogic = Dravodor.JalmeZo.ExternalModules.BusinessLogic;
 using PhysicalPerson = Dravodor.JalmeZo.ExternalModules.PhysicalPerson;
 using String = System.String;
 using Categories = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
+using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
 
 
 namespace JalmeZo.Web.Oblero.Controllers
@@ -3696,8 +3697,8 @@ namespace JalmeZo.Web.Oblero.Controllers
                 tag = Categories.Schema.PropertyTags.UniqueName;
             }
             PropertyRestrictionHelper displayNameRestriction = new PropertyRestrictionHelper(tag,
-                                                                                             recordDisplayName);
-            TableRestrictionHelper objectListRestriction = new TableRestrictionHelper(TableRestriction.Scope.ShallowTraversal, displayNameRestriction);
+                                                                                             recordDisplayName, relopEQ.ConstVal);
+            TableRestrictionHelper objectListRestriction = new TableRestrictionHelper(resAND.ConstVal, displayNameRestriction);
 
             DS.OID[] resultCollection = userSession.ObjectDataManager.GetChildren(new List<DS.OID>() { dictionaryOID }.ToArray(),
                                                 new List<DS.TPropertyTag>() { PhysicalPerson.Schema.DictionaryProperties.DictionaryRecordsTag }.ToArray(), objectListRestriction);
@@ -3733,28 +3734,28 @@ namespace JalmeZo.Web.Oblero.Controllers
             // Unspecified name identifiers are still included in the search and are written on
             // create as they are.
             List<IRestrictionHelper> innerRestriction = new List<IRestrictionHelper>();
-            PropertyRestrictionHelper lastNameTagRestriction = new PropertyRestrictionHelper(_LastNameTag, lastNameOID);
+            PropertyRestrictionHelper lastNameTagRestriction = new PropertyRestrictionHelper(_LastNameTag, lastNameOID, relopEQ.ConstVal);
             innerRestriction.Add(lastNameTagRestriction);
 
             PropertyRestrictionHelper firstNameTagRestriction = new PropertyRestrictionHelper(_FirstNameTag,
-                                                                                              firstNameOID);
+                                                                                              firstNameOID, relopEQ.ConstVal);
             innerRestriction.Add(firstNameTagRestriction);
 
             PropertyRestrictionHelper middleNameTagRestriction = new PropertyRestrictionHelper(_MiddleNameTag,
-                                                                                               middleNameOID);
+                                                                                               middleNameOID, relopEQ.ConstVal);
             innerRestriction.Add(middleNameTagRestriction);
             if (!String.IsNullOrEmpty(phone))
             {
-                PropertyRestrictionHelper phoneRestriction = new PropertyRestrictionHelper(_PhoneTag, phone);
+                PropertyRestrictionHelper phoneRestriction = new PropertyRestrictionHelper(_PhoneTag, phone, relopEQ.ConstVal);
                 innerRestriction.Add(phoneRestriction);
             }
             if (!String.IsNullOrEmpty(mailbox))
             {
                 PropertyRestrictionHelper emailRestriction = new PropertyRestrictionHelper(_EmailTag,
-                                                                                            mailbox);
+                                                                                            mailbox, relopEQ.ConstVal);
                 innerRestriction.Add(emailRestriction);
             }
-            TableRestrictionHelper folderDetailedInformationRestriction = new TableRestrictionHelper(TableRestriction.Scope.Default,
+            TableRestrictionHelper folderDetailedInformationRestriction = new TableRestrictionHelper(resAND.ConstVal,
                                                                                                       innerRestriction.
                                                                                                            ToArray());
 
@@ -3809,14 +3810,14 @@ namespace JalmeZo.Web.Oblero.Controllers
             PropertyRestrictionHelper displayNameRestriction = null;
             if (String.IsNullOrEmpty(edrpou))
             {
-                displayNameRestriction = new PropertyRestrictionHelper(PropertyTags.DisplayName, orgName);
+                displayNameRestriction = new PropertyRestrictionHelper(PropertyTags.DisplayName, orgName, relopEQ.ConstVal);
             }
             else
             {
-                displayNameRestriction = new PropertyRestrictionHelper(EDMS.Schema.PropertyTags.Kontragent.EDMS_FIELD_PERSONAL_ID_CODE, edrpou);
+                displayNameRestriction = new PropertyRestrictionHelper(EDMS.Schema.PropertyTags.Kontragent.EDMS_FIELD_PERSONAL_ID_CODE, edrpou, relopEQ.ConstVal);
             }
             
-            TableRestrictionHelper objectListRestriction = new TableRestrictionHelper(TableRestriction.Scope.ShallowTraversal, displayNameRestriction);
+            TableRestrictionHelper objectListRestriction = new TableRestrictionHelper(resAND.ConstVal, displayNameRestriction);
 
             DS.OID[] resultCollection = userSession.ObjectDataManager.GetChildren(new List<DS.OID>() { EDMS.Schema.Dictionaries.KorrespondentsDictionary }.ToArray(),
                                                 new List<DS.TPropertyTag>() { BusinessLogic.Schema.Folder.Attributes.Documents.Tag }.ToArray(), objectListRestriction);
@@ -3879,15 +3880,15 @@ namespace JalmeZo.Web.Oblero.Controllers
             // This is a content match, so an existing "Koval Ivan Petrovych" also satisfies a
             // search for "Koval Ivan", and no new contact is added.
             ContentRestrictionHelper innerRestriction = new ContentRestrictionHelper(PropertyTags.DisplayName, stringBuilderName.ToString(),
-                                                                                     FuzzyLevel.IgnoreCase);
+                                                                                     flSubString.ConstVal | flIgnoreCase.ConstVal);
 
-            TableRestrictionHelper tableRestriction = new TableRestrictionHelper(TableRestriction.Scope.DeepTraversal,
+            TableRestrictionHelper tableRestriction = new TableRestrictionHelper(resAND.ConstVal,
                                                     innerRestriction);
 
             SubRestrictionHelper subRestriction = new SubRestrictionHelper(
                EDMS.Schema.PropertyTags.Kontragent.EDMS_FIELD_CONTACT_PERSONS, tableRestriction);
 
-            TableRestrictionHelper objectListRestriction = new TableRestrictionHelper(TableRestriction.Scope.SubTree,
+            TableRestrictionHelper objectListRestriction = new TableRestrictionHelper(resAND.ConstVal,
                                                                                        subRestriction);
 
             DS.OID[] resultCollection = userSession.ObjectDataManager.GetChildren(new List<DS.OID>() { korrespondentOID }.ToArray(),
@@ -4041,7 +4042,7 @@ namespace JalmeZo.Web.Oblero.Controllers
                                                        login);
 
             //Предварительная настройка интернет соединения
-            JalmeZoSession.DisableCategoriesCacheOnDisk = true;
+            Dravodor.JalmeZo.ObjectModel.Data.JalmeZoSession.DisableCategoriesCacheOnDisk = true;
 
             return new JalmeZoSession(serverSession,
                                       sessionFriendlyName,
@@ -4075,8 +4076,8 @@ namespace JalmeZo.Web.Oblero.Controllers
             {
                 return result;
             }
-            PropertyRestrictionHelper displayNameRestriction = new PropertyRestrictionHelper(EDMS.Schema.PropertyTags.Kontragent.EDMS_FIELD_PERSONAL_ID_CODE, edrpou);
-            TableRestrictionHelper objectListRestriction = new TableRestrictionHelper(TableRestriction.Scope.ShallowTraversal, displayNameRestriction);
+            PropertyRestrictionHelper displayNameRestriction = new PropertyRestrictionHelper(EDMS.Schema.PropertyTags.Kontragent.EDMS_FIELD_PERSONAL_ID_CODE, edrpou, relopEQ.ConstVal);
+            TableRestrictionHelper objectListRestriction = new TableRestrictionHelper(resAND.ConstVal, displayNameRestriction);
 
             DS.OID[] resultCollection = userSession.ObjectDataManager.GetChildren(new List<DS.OID>() { EDMS.Schema.Dictionaries.KorrespondentsDictionary }.ToArray(),
                                                 new List<DS.TPropertyTag>() { BusinessLogic.Schema.Folder.Attributes.Documents.Tag }.ToArray(), objectListRestriction);

@@ -45,7 +45,7 @@ namespace JalmeZo.Web.Oblero.Models
 
         public PositionEnum Position
         {
-            get { return PositionEnum.Tab; }
+            get { return PositionEnum.Center; }
         }
 
         /// <summary>

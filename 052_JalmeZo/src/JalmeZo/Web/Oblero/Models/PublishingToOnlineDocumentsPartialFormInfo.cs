@@ -21,7 +21,7 @@ namespace JalmeZo.Web.Oblero.Models
 		/// </summary>
 		public string URL => "~/Plugin/JalmeZo.Web.Oblero.dll/JalmeZo.Web.Oblero.Views._PublishingToOnlineDocumentsControl.cshtml";
 
-		public PositionEnum Position => PositionEnum.Tab;
+		public PositionEnum Position => PositionEnum.Center;
 
 		public int PositionIndex => 10;
 

@@ -33,6 +33,13 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Web.Mvc;
+using static DS.OIDExtensions;
+using static DS.TPropertyTagExtensions;
+using Employee = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Employee;
+using Groups = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Groups;
+using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
+using Route = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.Route;
+using RoutePoint = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.RoutePoint;
 
 namespace JalmeZo.Web.Routes.Controllers
 {
@@ -152,7 +159,7 @@ namespace JalmeZo.Web.Routes.Controllers
 					Columns = new ColumnSettings[]
 					{
 						new ColumnSettings(){ Tag = PropertyTags.ObjectCategoryOID.ToStringRepresentation(), Width = "24"},
-						new ColumnSettings(){ Tag = PropertyTags.DisplayName.ToStringRepresentation(), Width = "500", Title = JalmeZo.Web.Routes.Resource.Name }
+						new ColumnSettings(){ Tag = PropertyTags.DisplayName.ToStringRepresentation(), Width = "500", Title = JalmeZo.Web.Routes.Controllers.Resource.Name }
 					},
 					ShowCheckbox = true
 				}},
@@ -195,10 +202,10 @@ namespace JalmeZo.Web.Routes.Controllers
 			var docOID = documentOID.ToOID();
 			var templateOID = routeOID.ToOID();
 			if (docOID.IsEmptyOrUnspecified())
-				return this.JsonError(false, JalmeZo.Web.Routes.Resource.DocumentNotSelected);
+				return this.JsonError(false, JalmeZo.Web.Routes.Controllers.Resource.DocumentNotSelected);
 			
 			if (templateOID.IsEmptyOrUnspecified())
-				return this.JsonError(false, JalmeZo.Web.Routes.Resource.RouteNotSelected);
+				return this.JsonError(false, JalmeZo.Web.Routes.Controllers.Resource.RouteNotSelected);
 			
 			try
 			{
@@ -313,7 +320,7 @@ namespace JalmeZo.Web.Routes.Controllers
 				"~/Views/EmployeeSelectContianer/_Show.cshtml",
 				new SelectObjectContianerInfo()
 				{
-					ObjectSelectDisplayName = string.IsNullOrWhiteSpace(routeEmployeeSelectContianerControlInfo.FieldDisplayName) ? JalmeZo.Web.Routes.Resource.Executors : routeEmployeeSelectContianerControlInfo.FieldDisplayName,
+					ObjectSelectDisplayName = string.IsNullOrWhiteSpace(routeEmployeeSelectContianerControlInfo.FieldDisplayName) ? JalmeZo.Web.Routes.Controllers.Resource.Executors : routeEmployeeSelectContianerControlInfo.FieldDisplayName,
 					Roots =	helper.EmployeeSelectRoots,
 					MultiSelect = routeEmployeeSelectContianerControlInfo.MultiSelect,
 					SelectedObjectsOIDsText = routeEmployeeSelectContianerControlInfo.SelectedObjectsOIDsText,
@@ -341,8 +348,8 @@ namespace JalmeZo.Web.Routes.Controllers
 					Columns = new ColumnSettings[]
 					{
 						new ColumnSettings {Tag = PropertyTags.ObjectCategoryOID.ToStringRepresentation(), Width = "24"},
-						new ColumnSettings {Tag = PropertyTags.DisplayName.ToStringRepresentation(), Width = "500", Title = JalmeZo.Web.Routes.Resource.Name },
-						new ColumnSettings {Tag = Employee.Attributes.Department.Tag.ToStringRepresentation(),Width = "200", Title = JalmeZo.Web.Routes.Resource.Departament }
+						new ColumnSettings {Tag = PropertyTags.DisplayName.ToStringRepresentation(), Width = "500", Title = JalmeZo.Web.Routes.Controllers.Resource.Name },
+						new ColumnSettings {Tag = Employee.Attributes.Department.Tag.ToStringRepresentation(),Width = "200", Title = JalmeZo.Web.Routes.Controllers.Resource.Departament }
 					},
 					ShowCheckbox = true
 				}
@@ -380,7 +387,7 @@ namespace JalmeZo.Web.Routes.Controllers
 			{
 				using (var actions = new InterfaceHolder<IDocumentsManagement>(SessionJalmeZo, "EDMS", typeof(IDocumentsManagement).ToString()))
 					if (!actions.Interface.CanSendForRegistartion(documentOID.ToOID()))
-						return this.JsonMesage(JalmeZo.Web.Routes.Resource.NotSendUnregistration);
+						return this.JsonMesage(JalmeZo.Web.Routes.Controllers.Resource.NotSendUnregistration);
 			}
 			catch(Exception ex)
 			{
@@ -418,7 +425,7 @@ namespace JalmeZo.Web.Routes.Controllers
 					if (SessionJalmeZo.IsUserInGroups(new DS.OID[]{RestrictFreeRouting.Objects.AccessToRoutingExecutionGroupOID})[0])
 						return this.JsonResult(true);
 					
-					var errorMessage = string.Format(JalmeZo.Web.Routes.Resource.GroupRestrictErrorText, JalmeZo.Web.Routes.Resource.SendForExecution, SessionJalmeZo.GetObjectDisplayName(RestrictFreeRouting.Objects.AccessToRoutingExecutionGroupOID));
+					var errorMessage = string.Format(JalmeZo.Web.Routes.Controllers.Resource.GroupRestrictErrorText, JalmeZo.Web.Routes.Controllers.Resource.SendForExecution, SessionJalmeZo.GetObjectDisplayName(RestrictFreeRouting.Objects.AccessToRoutingExecutionGroupOID));
 					return this.JsonMesage(errorMessage);
 				}
 				
@@ -427,7 +434,7 @@ namespace JalmeZo.Web.Routes.Controllers
 					if (SessionJalmeZo.IsUserInGroups(new DS.OID[]{RestrictFreeRouting.Objects.AccessToRoutingExecutionGroupOID})[0])
 						return this.JsonResult(true);
 
-					var errorMessage = string.Format(JalmeZo.Web.Routes.Resource.GroupRestrictErrorText, JalmeZo.Web.Routes.Resource.SendForExecutionAutoClose, SessionJalmeZo.GetObjectDisplayName(RestrictFreeRouting.Objects.AccessToRoutingExecutionGroupOID));
+					var errorMessage = string.Format(JalmeZo.Web.Routes.Controllers.Resource.GroupRestrictErrorText, JalmeZo.Web.Routes.Controllers.Resource.SendForExecutionAutoClose, SessionJalmeZo.GetObjectDisplayName(RestrictFreeRouting.Objects.AccessToRoutingExecutionGroupOID));
 					return this.JsonMesage(errorMessage);
 				}
 				
@@ -436,7 +443,7 @@ namespace JalmeZo.Web.Routes.Controllers
 					if (SessionJalmeZo.IsUserInGroups(new DS.OID[]{RestrictFreeRouting.Objects.AccessToRoutingExecutionGroupOID})[0])
 						return this.JsonResult(true);
 
-					var errorMessage = string.Format(JalmeZo.Web.Routes.Resource.GroupRestrictErrorText, JalmeZo.Web.Routes.Resource.SendForExamination, SessionJalmeZo.GetObjectDisplayName(RestrictFreeRouting.Objects.AccessToRoutingExecutionGroupOID));
+					var errorMessage = string.Format(JalmeZo.Web.Routes.Controllers.Resource.GroupRestrictErrorText, JalmeZo.Web.Routes.Controllers.Resource.SendForExamination, SessionJalmeZo.GetObjectDisplayName(RestrictFreeRouting.Objects.AccessToRoutingExecutionGroupOID));
 					return this.JsonMesage(errorMessage);
 				}
 				
@@ -446,7 +453,7 @@ namespace JalmeZo.Web.Routes.Controllers
 					if (SessionJalmeZo.IsUserInGroups(new DS.OID[]{RestrictFreeRouting.Objects.AccessToRoutingApprovalGroupOID})[0])
 						return this.JsonResult(true);
 
-					var errorMessage = string.Format(JalmeZo.Web.Routes.Resource.GroupRestrictErrorText, JalmeZo.Web.Routes.Resource.SendForApproval, SessionJalmeZo.GetObjectDisplayName(RestrictFreeRouting.Objects.AccessToRoutingApprovalGroupOID));
+					var errorMessage = string.Format(JalmeZo.Web.Routes.Controllers.Resource.GroupRestrictErrorText, JalmeZo.Web.Routes.Controllers.Resource.SendForApproval, SessionJalmeZo.GetObjectDisplayName(RestrictFreeRouting.Objects.AccessToRoutingApprovalGroupOID));
 					return this.JsonMesage(errorMessage);
 				}		
 			}
@@ -709,9 +716,9 @@ namespace JalmeZo.Web.Routes.Controllers
 						Columns = new ColumnSettings[]
 						{
 							new ColumnSettings(){ Tag = PropertyTags.ObjectCategoryOID.ToStringRepresentation(), Width = "24"},
-							new ColumnSettings(){ Tag = RoutePoint.Attributes.Executor.Tag.ToStringRepresentation(), Width = "300", Title = JalmeZo.Web.Routes.Resource.Executor },
-							new ColumnSettings(){ Tag = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags.EDMS_Routes_ExecutionPoint.EDMS_FIELD_EXECUTOR_REPORT.ToStringRepresentation(), Width = "200", Title = JalmeZo.Web.Routes.Resource.ExecutorReport },
-							new ColumnSettings(){ Tag = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags.EDMS_Routes_ExecutionPoint.EDMS_FIELD_REPORT_DATE.ToStringRepresentation(), Width = "200", Title = JalmeZo.Web.Routes.Resource.DateOfReport }
+							new ColumnSettings(){ Tag = RoutePoint.Attributes.Executor.Tag.ToStringRepresentation(), Width = "300", Title = JalmeZo.Web.Routes.Controllers.Resource.Executor },
+							new ColumnSettings(){ Tag = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags.EDMS_Routes_ExecutionPoint.EDMS_FIELD_EXECUTOR_REPORT.ToStringRepresentation(), Width = "200", Title = JalmeZo.Web.Routes.Controllers.Resource.ExecutorReport },
+							new ColumnSettings(){ Tag = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags.EDMS_Routes_ExecutionPoint.EDMS_FIELD_REPORT_DATE.ToStringRepresentation(), Width = "200", Title = JalmeZo.Web.Routes.Controllers.Resource.DateOfReport }
 						},
 						ShowCheckbox = false
 					}},

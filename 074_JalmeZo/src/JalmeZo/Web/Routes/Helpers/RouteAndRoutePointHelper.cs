@@ -9,6 +9,7 @@ using TL = Dravodor.TemplateLibrary;
 using EDMS = Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
 using BL = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 using EDMSRoutesI = Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Interfaces;
+using static DS.OIDExtensions;
 
 
 namespace JalmeZo.Web.Routes.Helpers

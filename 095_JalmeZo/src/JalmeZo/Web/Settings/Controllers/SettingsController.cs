@@ -9,12 +9,13 @@ namespace JalmeZo.Web.Settings.Controllers
     using JalmeZo.Web.Settings.Models.Error;
     using Dravodor.JalmeZo.ApplicationServer.Converters;
     using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
-    using Dravodor.JalmeZo.DotNetProxy;
     using Dravodor.JalmeZo.ObjectModel.Data;
     using System;
     using System.Linq;
     using System.Web.Mvc;
     using JalmeZo.Web.Modules;
+    using OID = DS.OID;
+    using String = System.String;
 
     [Authorize]
     public class SettingsController : ApplicationController

@@ -152,7 +152,7 @@ namespace JalmeZo.Web.Attachment.Controllers
                             using (
                                 var stream =
                                     StreamAccessOptimizer.WrapStream(objectHolder[Attachment.PR_ATTACH_DATA_BIN].OpenStream(
-                                        BinaryStreamAccessMode.Write, true)))
+                                        BinaryStreamAccessMode.ReadAndWrite, true)))
                             {
                                 Converters.StreamCopy.Perform(file.InputStream, stream, 524288);
                                 // The position after the copy is the number of bytes written.
@@ -175,7 +175,7 @@ namespace JalmeZo.Web.Attachment.Controllers
                                 var stream =
                                     StreamAccessOptimizer.WrapStream(
                                         SessionJalmeZo.ObjectDataManager.UpdateBinaryStream(attachmentUploadInfo.ObjectOID,
-                                            Attachment.PR_ATTACH_DATA_BIN, BinaryStreamAccessMode.Write))
+                                            Attachment.PR_ATTACH_DATA_BIN, BinaryStreamAccessMode.ReadAndWrite))
                                 )
                             {
                                 Converters.StreamCopy.Perform(file.InputStream, stream, 524288);
@@ -375,7 +375,7 @@ namespace JalmeZo.Web.Attachment.Controllers
                                     pdfAttach.CreateAttach(SessionJalmeZo.Session, objectOid, false);
 
                                     using (var pdfContendGod = StreamAccessOptimizer.WrapStream(SessionJalmeZo.ObjectDataManager.UpdateBinaryStream(pdfAttach.ID,
-                                        Attachment.PR_ATTACH_DATA_BIN, BinaryStreamAccessMode.Write)))
+                                        Attachment.PR_ATTACH_DATA_BIN, BinaryStreamAccessMode.ReadAndWrite)))
                                     {
                                         // Rewinds the converter output, whose position after
                                         // conversion is not relied on, before copying it.
@@ -451,7 +451,7 @@ namespace JalmeZo.Web.Attachment.Controllers
 
                     var method = _GetAttachMethod(child);
                     // Embedded OLE and local objects are marked as system items.
-                    var isSystem = (method == AttachMethod.ObjOle || method == AttachMethod.ObjLocal);
+                    var isSystem = (method == AttachMethod.OLE || method == AttachMethod.EmbeddedMessage);
 
                     var size = child[PropertyTags.ObjectSize].ToString();
 
@@ -507,12 +507,12 @@ namespace JalmeZo.Web.Attachment.Controllers
                 // если свойства "способ внедрения" нет, то просто считаем его как afilre
                 if (attachMethod == AttachMethod.None)
                 {
-                    attachMethod = AttachMethod.AFile;
+                    attachMethod = AttachMethod.ByValue;
                 }
 
                 // Проверяем категорию элемента приложения
                 if (attachmentHolder.Category.IsOrInheritedFrom(Attachment.CategoryOID)
-                    && attachMethod != AttachMethod.AFile && attachMethod != AttachMethod.ObjOle)
+                    && attachMethod != AttachMethod.ByValue && attachMethod != AttachMethod.OLE)
                 {
                     // Это ссылка на документ
                     IObjectPropertyHolder object_data = attachmentHolder[Attachment.PR_ATTACH_DATA_OBJ];
@@ -744,7 +744,7 @@ namespace JalmeZo.Web.Attachment.Controllers
                 // Uploaded files are stored as plain file attachments.
                 var attachment = new BaseAttachment(attachmentHolder, true)
                 {
-                    AttachMethod = AttachMethod.AFile,
+                    AttachMethod = AttachMethod.ByValue,
                 };
 
                 return attachment;

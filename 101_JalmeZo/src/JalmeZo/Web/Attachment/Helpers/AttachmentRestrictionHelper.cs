@@ -14,13 +14,13 @@ namespace JalmeZo.Web.Attachment.Helpers {
             {
                 // Keeps attachments whose hidden flag equals false; the outer AND makes both the
                 // existence test and the equality test apply.
-                return new TableRestrictionHelper(FRESProperty.RelOpAnd, new IRestrictionHelper[]
+                return new TableRestrictionHelper(DS.resAND.ConstVal, new IRestrictionHelper[]
                     {
-                        new TableRestrictionHelper(FRESProperty.RelOpOr,new IRestrictionHelper[]
+                        new TableRestrictionHelper(DS.resOR.ConstVal,new IRestrictionHelper[]
                         { 
                             new ExistRestrictionHelper(Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Attachment.PR_ATTACH_HIDDEN)
                         }),
-                        new PropertyRestrictionHelper(Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Attachment.PR_ATTACH_HIDDEN, false, FRELOP.RelopEqual)
+                        new PropertyRestrictionHelper(Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Attachment.PR_ATTACH_HIDDEN, false, DS.relopEQ.ConstVal)
                     }
                 ).GetTableRestriction();
             }

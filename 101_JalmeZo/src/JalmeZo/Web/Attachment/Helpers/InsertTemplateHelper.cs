@@ -49,10 +49,10 @@ namespace JalmeZo.Web.Attachment.Helpers {
                 // The attachment object must exist before its binary data can be opened for
                 // writing.
                 a.CreateAttach(Session.Session, ObjectOID, false);
-                using (Stream stream = StreamAccessOptimizer.WrapStream(Session.ObjectDataManager.UpdateBinaryStream(a.ID, Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Attachment.PR_ATTACH_DATA_BIN, BinaryStreamAccessMode.MODE_READ_WRITE))) {
+                using (Stream stream = StreamAccessOptimizer.WrapStream(Session.ObjectDataManager.UpdateBinaryStream(a.ID, Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Attachment.PR_ATTACH_DATA_BIN, BinaryStreamAccessMode.ReadAndWrite))) {
                     // Rewind the filled stream so the whole document is copied from its start.
                     s.Position = 0;
-                    StreamCopy.Copy(s, stream);
+                    Dravodor.TemplateLibrary.StreamCopy.Copy(s, stream);
                 }
             }
             finally {

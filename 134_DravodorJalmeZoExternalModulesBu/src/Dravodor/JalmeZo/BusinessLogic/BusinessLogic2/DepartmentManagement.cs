@@ -1,12 +1,11 @@
 using System;
 using System.Collections.Generic;
 using Dravodor.JalmeZo.ApplicationServer;
-using DS = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2;
 using System.Text;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
@@ -84,7 +83,7 @@ namespace Dravodor.JalmeZo.BusinessLogic.BusinessLogic2
             // The match ignores case, so a department named "Sales" blocks the creation of one
             // named "sales".
             TableRestrictionHelper restriction = new TableRestrictionHelper(
-                TableRestrictionHelper.RestrictionType.And,
+                DS.resAND.ConstVal,
                 new IRestrictionHelper[] { new PropertyRestrictionHelper(DS.PropertyTags.DisplayName,
                       name, PropertyRestrictionHelper.RelationType.Equal,
                       RestrictionParametersBuilder.Create(
@@ -746,7 +745,7 @@ namespace Dravodor.JalmeZo.BusinessLogic.BusinessLogic2
         private static TableRestrictionHelper _GenerateRestriction(DS.TPropertyTag tag, params DS.OID[] values)
         {
             TableRestrictionHelper restriction = new TableRestrictionHelper(
-                TableRestrictionHelper.RestrictionType.Or, values.Length);
+                DS.resOR.ConstVal, values.Length);
             foreach (DS.OID item in values)
             {
                 restriction.Add(new PropertyRestrictionHelper(tag, item,

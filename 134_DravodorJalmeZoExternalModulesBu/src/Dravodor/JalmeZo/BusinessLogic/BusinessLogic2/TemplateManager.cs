@@ -1,21 +1,21 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using DS;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.VirtualContainers;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
+using String = System.String;
+using OID = DS.OID;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl;
-using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.QueryModule;
-using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.EmployeesFilters;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 using Dravodor.TemplateLibrary;
 
 using Dravodor.JalmeZo.BusinessLogic;
 
-using DS=Dravodor.JalmeZo.DataStructures;
 
 namespace Dravodor.JalmeZo.BusinessLogic.BusinessLogic2
 {
@@ -471,13 +471,13 @@ namespace Dravodor.JalmeZo.BusinessLogic.BusinessLogic2
       {
         ACL acl = new ACL 
         { 
-          Modify = PermissionState.Grant, 
-          ChangeOwner = PermissionState.Grant, 
-          CreateChildren = PermissionState.Grant, 
-          Delete = PermissionState.Grant,
-          DeleteChildren = PermissionState.Grant, 
-          Read = PermissionState.Grant,
-          ModifyAccessRights = PermissionState.Grant
+          Modify = PermissionState.Allowed, 
+          ChangeOwner = PermissionState.Allowed, 
+          CreateChildren = PermissionState.Allowed, 
+          Delete = PermissionState.Allowed,
+          DeleteChildren = PermissionState.Allowed, 
+          Read = PermissionState.Allowed,
+          ModifyAccessRights = PermissionState.Allowed
         };
 
                                                                                                   // These flags select which ACL fields SetACL applies

@@ -77,10 +77,10 @@ namespace Dravodor.JalmeZo.BusinessLogic.WorkStatistics
 			{
 				// first of all - we must set the category validation mode to val.DontValidate, 
 				// in order to allow to set the needed attributes for the nonexistant settings object
-				validator.CategoryValidationMode = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DataValidation.CategoryValidationMode.DontValidate;
+				validator.CategoryValidationMode = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DataValidation.CategoryValidationMode.EqualityOrInheritance;
 
 				// now - we could set necessary attributes without category information
-				validator.PropertiesValidationMode = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DataValidation.PropertiesValidationMode.NecessaryProperties;
+				validator.PropertiesValidationMode = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DataValidation.PropertiesValidationMode.AtObjectCreation;
 
 				// First pass: only the timeout attribute with its default, which is enough to
 				// create the settings object under service dictionaries.
@@ -96,7 +96,7 @@ namespace Dravodor.JalmeZo.BusinessLogic.WorkStatistics
 				validator.Validate();
 
 				// now - we could deploy other attributes without category information - the settings object already exists
-				validator.PropertiesValidationMode = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DataValidation.PropertiesValidationMode.All;
+				validator.PropertiesValidationMode = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DataValidation.PropertiesValidationMode.Always;
 
 				// Second pass: with all properties validated, adds the display name to the object
 				// the first pass created.

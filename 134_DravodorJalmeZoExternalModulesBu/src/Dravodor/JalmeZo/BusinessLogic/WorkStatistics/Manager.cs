@@ -27,7 +27,7 @@ namespace Dravodor.JalmeZo.BusinessLogic.WorkStatistics
 
 			// The acting user is read once here, so later role changes in the session do not
 			// affect the administrator check.
-			_ActAsUserID = _SSH.RoleManager.ActAsUserOID;
+			_ActAsUserID = _SSH.Session.AccessControlManager.RoleManager.ActAsUserOID;
 
 			_Controller = controller;
 		}

@@ -5,6 +5,7 @@ using System.Linq;
 using System.IO;
 using System.Web.UI;
 using System.Security.Principal;
+using DS;
 using Dravodor.JalmeZo.Messaging.Plugin;
 using Dravodor.JalmeZo.Messaging.Plugin.Signature;
 using Dravodor.JalmeZo.ApplicationServer;
@@ -31,6 +32,8 @@ using JalmeZo.Web.ObjectContainer.Models.EasyContainer;
 using OIDConverter = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
 using PropertyTagConverter = Dravodor.JalmeZo.ApplicationServer.Converters.PropertyTag;
 using OID = DS.OID;
+using SortOrderSet = DS.SortOrderSet;
+using Objects = Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema.Objects;
 using PropertyTags=Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
 using DataMailPropTag=Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Message;
 using JalmeZo.Web.Controllers;
@@ -67,7 +70,7 @@ namespace JalmeZo.Web.Mail.Controllers
 
 		private bool _IsInboxFolder(OID currentFolderOID)
 	    {
-	        return SessionJalmeZo.Session.MessagingManager.GetSpecialMessagingFolder(SpecialMessagingFolder.IpmInbox).IsEquals(currentFolderOID);
+	        return SessionJalmeZo.Session.MessagingManager.GetSpecialMessagingFolder(SpecialMessagingFolder.Inbox).IsEquals(currentFolderOID);
 	    }
 
 		[System.Web.Mvc.HttpPost]
@@ -173,7 +176,7 @@ namespace JalmeZo.Web.Mail.Controllers
 		{
 			if (string.IsNullOrEmpty(contactFolderOID))
 			{
-				contactFolderOID = SessionJalmeZo.Session.MessagingManager.GetSpecialMessagingFolder(SpecialMessagingFolder.Suggested).ToStringRepresentation();
+				contactFolderOID = SessionJalmeZo.Session.MessagingManager.GetSpecialMessagingFolder(SpecialMessagingFolder.SuggestedContacts).ToStringRepresentation();
 			}
 				
 			using (IObjectHolder newObjectHolder = _CreateNewContact(contactFolderOID))
@@ -186,7 +189,7 @@ namespace JalmeZo.Web.Mail.Controllers
 		{
 			if (string.IsNullOrEmpty(contactFolderOID))
 			{
-				contactFolderOID = SessionJalmeZo.Session.MessagingManager.GetSpecialMessagingFolder(SpecialMessagingFolder.Suggested).ToStringRepresentation();
+				contactFolderOID = SessionJalmeZo.Session.MessagingManager.GetSpecialMessagingFolder(SpecialMessagingFolder.SuggestedContacts).ToStringRepresentation();
 			}
 
 			try
@@ -265,7 +268,7 @@ namespace JalmeZo.Web.Mail.Controllers
 			{
 				OID objectOid = OIDConverter.FromString(messageOID);
 				using (IObjectHolder sourceObjectHolder = SessionJalmeZo.OpenObject(objectOid))
-				using (IObjectHolder replyObjectHolder = BaseMailMessageHelper.CreateReplyMessage(sourceObjectHolder.Session, sourceObjectHolder, ReplyType.ReplyAll))
+				using (IObjectHolder replyObjectHolder = BaseMailMessageHelper.CreateReplyMessage(sourceObjectHolder.Session, sourceObjectHolder, ReplyType.ReplyToAll))
 				{
 					_FillAddressTo(sourceObjectHolder, replyObjectHolder);
 
@@ -601,11 +604,11 @@ namespace JalmeZo.Web.Mail.Controllers
 
 			TableRestrictionHelper tableRestrictionHelper = new TableRestrictionHelper(0, new IRestrictionHelper[]
 			{
-				new PropertyRestrictionHelper(DataMailPropTag.PR_READ_RECEIPT_REQUESTED, true, (int) RelOp.EQ),
-				new PropertyRestrictionHelper(Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.Schema.PropertyTags.ParentObjectOID, SessionJalmeZo.Session.MessagingManager.GetSpecialMessagingFolder(SpecialMessagingFolder.Inbox), (int) RelOp.EQ),
+				new PropertyRestrictionHelper(DataMailPropTag.PR_READ_RECEIPT_REQUESTED, true, (int) DS.relopEQ.ConstVal),
+				new PropertyRestrictionHelper(Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.Schema.PropertyTags.ParentObjectOID, SessionJalmeZo.Session.MessagingManager.GetSpecialMessagingFolder(SpecialMessagingFolder.Inbox), (int) DS.relopEQ.ConstVal),
 				new TableRestrictionHelper(1, new IRestrictionHelper[]
 				{
-					new PropertyRestrictionHelper(PropertyTags.ObjectReaded, false, (int) RelOp.EQ),
+					new PropertyRestrictionHelper(PropertyTags.ObjectReaded, false, (int) DS.relopEQ.ConstVal),
 					new TableRestrictionHelper(2, new IRestrictionHelper[]
 						{
 							new ExistRestrictionHelper(PropertyTags.ObjectReaded)
@@ -636,20 +639,20 @@ namespace JalmeZo.Web.Mail.Controllers
 				{
 					new EasyColumnSettings
 					{
-						Type = EasyColumnSettingsType.ImageLinkCell,
+						Type = EasyColumnSettingsType.Image,
 						Title = "Ic",
 						Image = AdditionalContentHelper.GetAdditionalContentURL(@"JalmeZo.Web.ObjectContainer.Content.images.ImageCategoryIcon.png"),
 						Width = 24
 					},
 					new EasyColumnSettings
 					{
-						Type = EasyColumnSettingsType.StringCell,
+						Type = EasyColumnSettingsType.Text,
 						Width = 300,
 						Title = Views.Contact.Resource.Column_Name
 					},
 					new EasyColumnSettings
 					{
-						Type = EasyColumnSettingsType.StringCell,
+						Type = EasyColumnSettingsType.Text,
 						Width = 550,
 						Title = Views.Contact.Resource.Column_Address
 					}
@@ -723,7 +726,7 @@ namespace JalmeZo.Web.Mail.Controllers
 					IInternetMailSupplier mailask = mailSupplier.TryGetInterface();
 					if (mailask == null)
 					{
-						return JsonError(false, Web.Mail.Resource.ExternalModuleNotStarted);
+						return JsonError(false, Resource.ExternalModuleNotStarted);
 					}
 
 					if (mailask.AddressExist(path))

@@ -94,7 +94,7 @@ namespace JalmeZo.Web.Mail.Helpers
             // Only replied and forwarded have mobile icons; all other cases return null on mobile.
             switch (messageIconIndex)
             {
-                case MessageIconIndex.FMailReplied:
+                case MessageIconIndex.RepliedMail:
                     if (isMobile)
                     {
                         return"MailReply_32.png";
@@ -104,7 +104,7 @@ namespace JalmeZo.Web.Mail.Helpers
                         return "MailReply.png";
                     }
                     
-                case MessageIconIndex.FMailForwarded:
+                case MessageIconIndex.ForwardedMail:
                     if (isMobile)
                     {
                         return "MailForward_32.png";
@@ -114,7 +114,7 @@ namespace JalmeZo.Web.Mail.Helpers
                         return "MailForward.png";
                     }
 
-                case MessageIconIndex.RF_DRCOK:
+                case MessageIconIndex.DeliveryRecipient:
                     if (isMobile)
                     {
                         return null;
@@ -122,7 +122,7 @@ namespace JalmeZo.Web.Mail.Helpers
 
                     return "DeliveryRecipient.png";
 
-                case MessageIconIndex.RF_NOTDEL:
+                case MessageIconIndex.NonDeliveryRecipient:
                     if (isMobile)
                     {
                         return null;
@@ -130,7 +130,7 @@ namespace JalmeZo.Web.Mail.Helpers
 
                     return "NonDeliveryRecipient.png";
 
-                case MessageIconIndex.RF_MRNRN_NoReadReceiptSent:
+                case MessageIconIndex.NonReadRecipient:
                     if (isMobile)
                     {
                         return null;
@@ -138,7 +138,7 @@ namespace JalmeZo.Web.Mail.Helpers
 
                     return "NonReadRecipient.png";
 
-                case MessageIconIndex.RF_MRNRP_ReadReceiptSent:
+                case MessageIconIndex.ReadRecipient:
                     if (isMobile)
                     {
                         return null;
@@ -146,7 +146,7 @@ namespace JalmeZo.Web.Mail.Helpers
 
                     return "ReadRecipient.png";
 
-                case MessageIconIndex.RecallFMail:
+                case MessageIconIndex.Recall_FMail:
                     if (isMobile)
                     {
                         return null;
@@ -154,7 +154,7 @@ namespace JalmeZo.Web.Mail.Helpers
 
                     return "Recall_FMail.png";
 
-                case MessageIconIndex.RecallSMail:
+                case MessageIconIndex.Recall_SMail:
                     if (isMobile)
                     {
                         return null;

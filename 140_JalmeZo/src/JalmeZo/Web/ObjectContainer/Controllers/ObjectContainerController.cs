@@ -21,6 +21,9 @@ using System;
 using System.Linq;
 using System.Web.Mvc;
 using ObjectContainerSettings = JalmeZo.Web.ObjectContainer.Models.ObjectContainer.ObjectContainerSettings;
+using OID = DS.OID;
+using AccessDenied = Dravodor.JalmeZo.ApplicationServer.AccessControl.AccessDenied;
+using Schema = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 
 namespace JalmeZo.Web.ObjectContainer.Controllers
 {
@@ -470,11 +473,12 @@ namespace JalmeZo.Web.ObjectContainer.Controllers
                 ShowCheckbox = true,
                 SingleSelect = true,
                 Restriction = new TableRestrictionHelper(
-                    DS.TRestrictionOperation.AND,
+                    DS.resAND.ConstVal,
                     new IRestrictionHelper[]
                     {
-                        new PropertyRestrictionHelper(Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema.PropertyTags.Abstract, false, DS.TPropertyRelation.NotExist),
-                        new TableRestrictionHelper(DS.TRestrictionOperation.OR,
+                        // DS has no "not exist" relation; EQ false, joined by AND with the Exist below, keeps the same categories.
+                        new PropertyRestrictionHelper(Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema.PropertyTags.Abstract, false, DS.relopEQ.ConstVal),
+                        new TableRestrictionHelper(DS.resOR.ConstVal,
                             new IRestrictionHelper[]
                             {
                                 new ExistRestrictionHelper(Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema.PropertyTags.Abstract)

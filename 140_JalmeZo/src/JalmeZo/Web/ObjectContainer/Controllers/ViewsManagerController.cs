@@ -28,6 +28,9 @@ using Dravodor.TemplateLibrary;
 
 using OID = DS.OID;
 using AttributeFormat = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.AttributeFormat;
+using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
+using Categories = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema.Categories;
+using AccessDenied = Dravodor.JalmeZo.ApplicationServer.AccessControl.AccessDenied;
 
 namespace JalmeZo.Web.ObjectContainer.Controllers
 {
@@ -255,56 +258,59 @@ namespace JalmeZo.Web.ObjectContainer.Controllers
         {
             switch (attributeFormat)
             {
+                // The formats of this build's AttributeFormat, grouped under the same icons as the
+                // other version's database formats were.
                 //VARCHAR(..)
-                case AttributeFormat.MULTISTRING:
-                case AttributeFormat.NON_ASCII:
-                case AttributeFormat.CLASS_IDENTIFIER:
-                case AttributeFormat.CONTROL_PROGRAM:
-                case AttributeFormat.STRING:
+                case AttributeFormat.MultiString:
+                case AttributeFormat.String:
+                case AttributeFormat.StringMultiLine:
+                case AttributeFormat.Text:
+                case AttributeFormat.MultiText:
                     return Url.Content("~/Content/Temp/JalmeZo.Web.ObjectContainer.Content.images.textNode_16x16.png");
 
-                case AttributeFormat.DATETIME:
-                case AttributeFormat.DATETIME_BUSINESSCALENDAR:
-                case AttributeFormat.USER:
-                case AttributeFormat.BLOB:
-                case AttributeFormat.TIME:
-                case AttributeFormat.TIME_BUSINESSCALENDAR:
-                case AttributeFormat.INFORMATIONGROUP_ROLE:
-                case AttributeFormat.BUSINESSCALENDAR:
-                case AttributeFormat.OBJECT_STATE_OID:
-                case AttributeFormat.USER_GROUP:
-                case AttributeFormat.OBJECTARCHIVE:
-                case AttributeFormat.USER_ROLE:
-                case AttributeFormat.EXTERNAL_MODULE:
+                case AttributeFormat.DateTime:
+                case AttributeFormat.Date:
+                case AttributeFormat.DateUTC:
+                case AttributeFormat.DateTimeUTC:
+                case AttributeFormat.Binary:
+                case AttributeFormat.Time:
+                case AttributeFormat.TimeUTC:
+                case AttributeFormat.TimeSpan:
+                case AttributeFormat.MultiDate:
+                case AttributeFormat.MultiTime:
+                case AttributeFormat.MultiDateTime:
+                case AttributeFormat.MultiDateUTC:
+                case AttributeFormat.MultiTimeUTC:
+                case AttributeFormat.MultiDateTimeUTC:
+                case AttributeFormat.MultiBinary:
                     return Url.Content("~/Content/Temp/JalmeZo.Web.ObjectContainer.Content.images.dataTimeNode_16x16.png");
-                case AttributeFormat.BOOLEAN:
+                case AttributeFormat.Boolean:
                     return Url.Content("~/Content/Temp/JalmeZo.Web.ObjectContainer.Content.images.booleanNode_16x16.png");
-                case AttributeFormat.INTEGER:
-                case AttributeFormat.CHARACTER:
-                case AttributeFormat.HYPERLINK:
-                case AttributeFormat.LONG:
-                case AttributeFormat.MEDIUMINT:
-                case AttributeFormat.NUMERIC:
-                case AttributeFormat.NUMERIC_9:
-                case AttributeFormat.NUMERIC_10:
-                case AttributeFormat.NUMERIC_18:
-                case AttributeFormat.NUMERIC_19:
-                case AttributeFormat.NUMERIC_29:
-                case AttributeFormat.NUMERIC_30:
-                case AttributeFormat.NUMERIC_39:
-                case AttributeFormat.NUMERIC_40:
-                case AttributeFormat.NUMERIC_41:
+                case AttributeFormat.Int32:
+                case AttributeFormat.Int32Hex:
+                case AttributeFormat.Int16:
+                case AttributeFormat.Int16Hex:
+                case AttributeFormat.Int64:
+                case AttributeFormat.Int64Hex:
+                case AttributeFormat.Double:
+                case AttributeFormat.InformationSize:
+                case AttributeFormat.MultiInt16:
+                case AttributeFormat.MultiInt16Hex:
+                case AttributeFormat.MultiInt32:
+                case AttributeFormat.MultiInt32Hex:
+                case AttributeFormat.MultiInt64:
+                case AttributeFormat.MultiInt64Hex:
+                case AttributeFormat.MultiDouble:
                     return Url.Content("~/Content/Temp/JalmeZo.Web.ObjectContainer.Content.images.numberNode_16x16.png");
-                case AttributeFormat.MONEY_CURRENCY:
-                case AttributeFormat.MONEY_Y3Z4_CURRENCY:
+                case AttributeFormat.Currency:
+                case AttributeFormat.MultiCurrency:
                     return Url.Content("~/Content/Temp/JalmeZo.Web.ObjectContainer.Content.images.moneyNode_16x16.png");
 
-                case AttributeFormat.STORAGE_DICTIONARY:
-                case AttributeFormat.WEEK_SCHEDULE:
+                case AttributeFormat.ObjectReference:
                     return Url.Content("~/Content/Temp/JalmeZo.Web.ObjectContainer.Content.images.dictionaryNode_16x16.png");
                 
-                case AttributeFormat.MULTIDICTIONARY:
-                case AttributeFormat.WEEK_SCHEDULE_EVENTS:
+                case AttributeFormat.MultiDitionary:
+                case AttributeFormat.ObjectReferences:
                     return Url.Content("~/Content/Temp/JalmeZo.Web.ObjectContainer.Content.images.multiDictionary_16x16.png");
                 default:
                     return Url.Content("~/Content/Temp/JalmeZo.Web.ObjectContainer.Content.images.Common.png");

@@ -16,7 +16,9 @@ using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 using DS;
-
+using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
+using ObjectContainerHelper = JalmeZo.Web.ObjectContainer.Models.ObjectContainer.ObjectContainerHelper;
+using MessageImportance = Dravodor.JalmeZo.ApplicationServer.Messaging.MessageImportance;
 namespace JalmeZo.Web.ObjectContainer.Extenders
 {
     public static class ObjectContainerExtender
@@ -67,7 +69,7 @@ namespace JalmeZo.Web.ObjectContainer.Extenders
 
                 // This check comes after the icon tags so that any icon column with a boolean type
                 // still gets its icon.
-                if (columnInfo.Tag.Type == PropertyTypes.PT_BOOLEAN)
+                if (columnInfo.Tag.Type == PropertyTag.PT_BOOLEAN)
                 {
                     return ObjectContainerBoolCellControl(htmlHelper, columnInfo, objectHolder);
                 }
@@ -115,10 +117,10 @@ namespace JalmeZo.Web.ObjectContainer.Extenders
                 {
                     // Normal and any other importance value give no image. The cell is still
                     // written, so the columns stay aligned.
-                    case (int)IMPORTANCE.IMPORTANCE_LOW:
+                    case (int)MessageImportance.Low:
                         imageUrl = AdditionalContentHelper.GetAdditionalContentURL("JalmeZo.Web.ObjectContainer.Content.images.importaceArrowDown.png");
                         break;
-                    case (int)IMPORTANCE.IMPORTANCE_HIGH:
+                    case (int)MessageImportance.High:
                         imageUrl = AdditionalContentHelper.GetAdditionalContentURL("JalmeZo.Web.ObjectContainer.Content.images.importaceRed.png");
                         break;
                     default:
@@ -188,7 +190,7 @@ namespace JalmeZo.Web.ObjectContainer.Extenders
                 {
                     // Only the hidden flag is fetched, which keeps the query small.
                     oc.ReSetFetchedAttributes(new[] { Attachment.PR_ATTACH_HIDDEN });
-                    foreach (IObjectHolder att in oc.QueryObjects(DS.Helpers.Orders.QueryOrder.Unknown, false))
+                    foreach (IObjectHolder att in oc.QueryObjects(0, false))
                     {
                         IObjectPropertyHolder hiddenProperty = att[Attachment.PR_ATTACH_HIDDEN];
 
@@ -219,7 +221,7 @@ namespace JalmeZo.Web.ObjectContainer.Extenders
             // A new UrlHelper is built so that app-relative "~/" image paths become absolute for
             // the current request.
             UrlHelper urlHelper = new UrlHelper(htmlHelper.ViewContext.RequestContext, htmlHelper.RouteCollection);
-            return ObjectContainerIconCellControl(htmlHelper, urlHelper.Content(ImageManagerHelper.GetCategoryImageURL16(jalmeZoSession, categoryOID, IconManager.IconTypes.Blank)));
+            return ObjectContainerIconCellControl(htmlHelper, urlHelper.Content(ImageManagerHelper.GetCategoryImageURL16(jalmeZoSession, categoryOID, IconManager.IconTypes.CategoryObject)));
         }
         #region Flags
 
@@ -544,7 +546,7 @@ namespace JalmeZo.Web.ObjectContainer.Extenders
         private static string _GetIconUrl(HtmlHelper htmlHelper, IObjectHolder objectHolder)
         {
             UrlHelper urlHelper = new UrlHelper(htmlHelper.ViewContext.RequestContext, htmlHelper.RouteCollection);
-            return urlHelper.Content(ImageManagerHelper.GetCategoryImageURL32(objectHolder.Session, objectHolder.CategoryId, IconManager.IconTypes.Blank));
+            return urlHelper.Content(ImageManagerHelper.GetCategoryImageURL32(objectHolder.Session, objectHolder.CategoryId, IconManager.IconTypes.CategoryObject));
         }
 
 

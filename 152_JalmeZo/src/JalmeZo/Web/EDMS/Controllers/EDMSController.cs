@@ -30,6 +30,10 @@ using System.Web.Mvc;
 using System.Web.Routing;
 using OID = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
 using Schema = Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
+using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
+using Groups = Dravodor.JalmeZo.ExternalModules.EDMS.DocumentSignature.Schema.Groups;
+using Document = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Document;
+using Restriction = Dravodor.JalmeZo.ObjectModel.Data.Restriction;
 
 namespace JalmeZo.Web.EDMS.Controllers
 {

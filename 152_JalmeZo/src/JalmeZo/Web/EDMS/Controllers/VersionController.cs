@@ -55,7 +55,7 @@ namespace JalmeZo.Web.EDMS.Controllers
                     }
                 }
 
-                return JsonResult(result: true, behavier: JsonRequestBehavior.AllowGet);
+                return JsonResult(value: true, behavior: JsonRequestBehavior.AllowGet);
             }
             catch (Exception ex)
             {
@@ -77,7 +77,7 @@ namespace JalmeZo.Web.EDMS.Controllers
                 DS.OID attOID = Dravodor.JalmeZo.ApplicationServer.Converters.OID.FromString(attachmnetOID);
                 attachmentOID = SessionJalmeZo.ObjectDataManager.AccessControlManager.GetParent(attOID);
 
-                return JsonResult(result: attachmentOID.ToStringRepresentation(), behavier: JsonRequestBehavior.AllowGet);
+                return JsonResult(value: attachmentOID.ToStringRepresentation(), behavior: JsonRequestBehavior.AllowGet);
             }
             catch (Exception ex)
             {

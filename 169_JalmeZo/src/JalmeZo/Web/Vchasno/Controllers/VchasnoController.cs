@@ -23,6 +23,9 @@ using System.Web;
 using System.Web.Mvc;
 using System.Web.UI;
 using BusinessLogicDictionary = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Dictionary;
+using ObjectWithAttachedFile = Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.ObjectWithAttachedFile;
+using ObjectWithDigitalSignatures = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DigitalSignature.Schema.ObjectWithDigitalSignatures;
+using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
 
 namespace JalmeZo.Web.Vchasno.Controllers
 {
@@ -124,7 +127,7 @@ namespace JalmeZo.Web.Vchasno.Controllers
             {
                 var fileID = attributes[0].Value.GetoidVal();
 
-                var signatures = SessionJalmeZo.ObjectDataManager.GetChildren(new[] { fileID }, new TPropertyTag[] { ObjectWithDigitalSignatures.Attributes.DigitalSignatures.Tag });
+                var signatures = SessionJalmeZo.ObjectDataManager.GetChildren(new[] { fileID }, new TPropertyTag[] { ObjectWithDigitalSignatures.Attributes.DigitalSignatures.Tag }, default(TableRestriction));
                 if (signatures != null && signatures.Length > 0)
                 {
                     for (var i = 0; i < signatures.Length; i++)
@@ -185,7 +188,7 @@ namespace JalmeZo.Web.Vchasno.Controllers
 
             var list = new List<FileDigitalSignatureModel>();
 
-            var signatures = SessionJalmeZo.ObjectDataManager.GetChildren(new[] { id }, new TPropertyTag[] { ObjectWithDigitalSignatures.Attributes.DigitalSignatures.Tag });
+            var signatures = SessionJalmeZo.ObjectDataManager.GetChildren(new[] { id }, new TPropertyTag[] { ObjectWithDigitalSignatures.Attributes.DigitalSignatures.Tag }, default(TableRestriction));
             if (signatures != null && signatures.Length > 0)
             {
                 for (var i = 0; i < signatures.Length; i++)

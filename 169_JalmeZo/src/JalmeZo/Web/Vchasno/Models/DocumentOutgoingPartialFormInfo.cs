@@ -30,7 +30,7 @@ namespace JalmeZo.Web.Vchasno.Models
         /// <summary>
         /// Расположение
         /// </summary>
-        public PositionEnum Position { get { return PositionEnum.Left; } }
+        public PositionEnum Position { get { return PositionEnum.Center; } }
 
         /// <summary>
         /// Индекс позиции

@@ -34,7 +34,7 @@ namespace JalmeZo.Web.Vchasno.Models
         public override void AfterLoad()
         { 
             base.AfterLoad();
-            _PartialFormModel.EditMode = EditMode.Edit;
+            _PartialFormModel.EditMode = EditMode.EditOnly;
         }
 
         /// <summary>
@@ -135,7 +135,7 @@ namespace JalmeZo.Web.Vchasno.Models
         public override void BeforeSave()
         {
             // установка режима 
-            _PartialFormModel.EditMode = EditMode.Edit;
+            _PartialFormModel.EditMode = EditMode.EditOnly;
 
             string selectedCorrespondent = string.Empty;
             object corrValue = null;

@@ -38,7 +38,7 @@ namespace JalmeZo.Web.Vchasno.Models
         public static string FileToSendPropertyName = "FileToSend";
 
         public string URL { get { return "~/Views/_VchasnoSendingRecordControl.cshtml"; } }
-        public PositionEnum Position { get { return PositionEnum.Left; } }
+        public PositionEnum Position { get { return PositionEnum.Center; } }
         public int PositionIndex { get { return 1; } }
         public string Name { get { return Resources.RecordFormName; } }
         public string Description { get { return String.Empty; } }

@@ -238,7 +238,7 @@ namespace JalmeZo.Web.Vchasno.Models
             base.AfterLoad();
 
             // The form is always left writable after the base load.
-            _PartialFormModel.EditMode = EditMode.Write;
+            _PartialFormModel.EditMode = EditMode.EditOnly;
         }
     }
 }

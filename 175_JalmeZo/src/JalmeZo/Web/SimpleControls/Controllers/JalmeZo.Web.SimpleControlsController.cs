@@ -23,6 +23,7 @@ using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
 
 using String = System.String;
 using OID = DS.OID;
+using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
 
 namespace JalmeZo.Web.SimpleControls.Controllers
 {
@@ -127,7 +128,7 @@ namespace JalmeZo.Web.SimpleControls.Controllers
 				var contaierOID = id.ToOID();
 				var containerTag = tag.ToPropertyTag();
 
-				Dictionary<OID, SelectListItem> oidAndSelectedItemList = new Dictionary<OID, SelectListItem>(OID.EqualityComparer.Instance);
+				Dictionary<OID, SelectListItem> oidAndSelectedItemList = new Dictionary<OID, SelectListItem>(Dravodor.JalmeZo.ApplicationServer.Converters.OID.EqualityComparer.Instance);
 				using(IObjectHolder containerObject = SessionJalmeZo.OpenObject(contaierOID))
 				{
 					// With no tag given, the dictionary's documents collection is listed.
@@ -147,10 +148,10 @@ namespace JalmeZo.Web.SimpleControls.Controllers
 						// Caller restriction and the hidden OIDs are combined with And; with
 						// neither, the container's restriction is left unchanged.
 						if(restrictionList.Any())
-							documentContainer.Restriction = new DS.TableRestriction(TableRestrictionType.And, restrictionList.ToArray());
+							documentContainer.Restriction = new DS.TableRestriction(DS.resAND.ConstVal, restrictionList.ToArray());
 
 						SortOrder sortOrder = new SortOrder();
-						sortOrder.Order = TableSortOrder.Ascend;
+						sortOrder.Order = DS.TABLE_SORT_ASCEND.ConstVal;
 						sortOrder.SortProperty.SetPropertyTag(PropertyTags.DisplayName);
 
 						documentContainer.SortOrders.Clear();
@@ -201,9 +202,10 @@ namespace JalmeZo.Web.SimpleControls.Controllers
 		/// </summary>
 		private Restriction _GetComplexRestriction(String searchText)
 		{
-			var subjectContentRestriction = new ContentRestrictionHelper(PropertyTags.DisplayName, searchText, TVContentFuzzyLevel.Medium | TVContentFuzzyLevel.IgnoreAccent);
+			// The medium level is a prefix match (as the client's reference editor resolves names); accents are non-spacing marks.
+			var subjectContentRestriction = new ContentRestrictionHelper(PropertyTags.DisplayName, searchText, DS.flPrefix.ConstVal | DS.flIgnoreNonSpace.ConstVal);
 
-			var tableRestrictionHelper = new TableRestrictionHelper(TableRestrictionType.And, subjectContentRestriction);
+			var tableRestrictionHelper = new TableRestrictionHelper(DS.resAND.ConstVal, subjectContentRestriction);
 
 			return tableRestrictionHelper.GetTableRestriction();
 		}

@@ -9,6 +9,7 @@ namespace JalmeZo.Web.SimpleControls.Views
     using System.Web.Security;
     using System.Web.UI;
 	using System.Web.WebPages;
+	using System.Web.Mvc.Html;
 	using Dravodor.JalmeZo.ObjectModel.Data;
 	using JalmeZo.Web.SimpleControls.Model;
     using JalmeZo.Web.Extenders;

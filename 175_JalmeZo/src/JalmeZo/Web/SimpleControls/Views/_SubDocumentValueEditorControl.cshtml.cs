@@ -3,6 +3,7 @@ namespace JalmeZo.Web.SimpleControls.Views
 	using System.Linq;
 	using System.Web.Mvc;
 	using System.Web.Mvc.Ajax;
+	using System.Web.Mvc.Html;
 
 	using DS;
 

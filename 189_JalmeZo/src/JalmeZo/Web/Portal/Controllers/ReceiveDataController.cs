@@ -30,6 +30,8 @@ using ObjectDataManagment = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagme
 using PhysicalPerson = Dravodor.JalmeZo.ExternalModules.PhysicalPerson;
 using DocumentFromPortal = Dravodor.JalmeZo.ExternalModules.WebPortalIntegration.Schema.DocumentFromPortal;
 using Library = Dravodor.JalmeZo.ExternalModules.WebPortalIntegration.Schema.Library;
+using String = System.String;
+using SortOrderSet = DS.SortOrderSet;
 
 namespace JalmeZo.Web.Portal.Controllers
 {
@@ -279,10 +281,10 @@ namespace JalmeZo.Web.Portal.Controllers
                             PropertyRestrictionHelper _parentTypeConstraint = new PropertyRestrictionHelper(
                                 ObjectDataManagment.Schema.PropertyTags.ObjectCategoryOID,
                                 _folderTypeOID,
-                                RestrictionOperator.EQUAL);
+                                DS.relopEQ.ConstVal);
 
                             TableRestrictionHelper _childrenConstraint = new TableRestrictionHelper(
-                                RestrictionLogicalOperator.AND,
+                                DS.resAND.ConstVal,
                                 new IRestrictionHelper[] { _parentTypeConstraint });
 
                             // The first folder of the document type's folder category under the
@@ -336,17 +338,17 @@ namespace JalmeZo.Web.Portal.Controllers
                     {
                         for (int fileCount = 0; fileCount < _document2.FileList.Length; fileCount++)
                         {
-                            string fileNameToAdd = _document2.FileList[fileCount].Name;
+                            string fileNameToAdd = _document2.FileList[fileCount].UsrName;
 
                             Byte[] base64EncodedBytes = new byte[0];
                             // An attachment with an empty body gets an empty array. In that case
                             // the data property is left out and only the name properties are
                             // stored.
-                            if (_document2.FileList[fileCount].Value != null && _document2.FileList[fileCount].Value.Length > 0)
+                            if (_document2.FileList[fileCount].FileID != null && _document2.FileList[fileCount].FileID.Length > 0)
                             {
                                 // Convert.FromBase64String throws FormatException on malformed
                                 // input. The outer catch then returns that as a JSON error.
-                                base64EncodedBytes = System.Convert.FromBase64String(_document2.FileList[fileCount].Value);
+                                base64EncodedBytes = System.Convert.FromBase64String(_document2.FileList[fileCount].FileID);
                             }
                             // The extension includes the leading dot, for example ".pdf" for
                             // "act.pdf". It is an empty string when the name has no extension.
@@ -400,8 +402,8 @@ namespace JalmeZo.Web.Portal.Controllers
             {
                 // Persons are matched only on SSN. Two authors with the same SSN are treated as
                 // the same person, and the newer details overwrite the stored ones.
-                var _personConstraint = new PropertyRestrictionHelper(_INTag, authorInfo.SSN, RestrictionOperator.EQUAL);
-                var _parentContainerConstraint = new TableRestrictionHelper(RestrictionLogicalOperator.AND, new IRestrictionHelper[] { _personConstraint });
+                var _personConstraint = new PropertyRestrictionHelper(_INTag, authorInfo.SSN, DS.relopEQ.ConstVal);
+                var _parentContainerConstraint = new TableRestrictionHelper(DS.resAND.ConstVal, new IRestrictionHelper[] { _personConstraint });
                 var personOIDs = userSession.ObjectDataManager.GetChildren(
                     new OID[] { PhysicalPerson.Schema.Objects.PhysicalPersonDictionaryOID },
                     new TPropertyTag[] { ObjectDataManagment.Categories.Schema.PropertyTags.AttributesContainer },
@@ -531,7 +533,7 @@ namespace JalmeZo.Web.Portal.Controllers
         private void _UpdatePhysicalPerson(IJalmeZoSession userSession, OID physicalPersonOID, Author authorInfo, IPhysicalPersonManager physicalPersonManager)
         {
             PhysicalPersonInfo[] physicalPersonInfo = new PhysicalPersonInfo[1];
-            PhysicalPersonField physicalPersonField = (PhysicalPersonField)PhysicalPersonField.NONE;
+            PhysicalPersonField physicalPersonField = (PhysicalPersonField)0;
             // Results are read by position in the order of this tag list, so the indexes below
             // must follow this order. A slot whose tag does not match the requested one means the
             // attribute is not set on the person.
@@ -565,7 +567,7 @@ namespace JalmeZo.Web.Portal.Controllers
             if (needUpdate)
             {
                 physicalPersonInfo[0].Email = authorInfo.Email;
-                physicalPersonField |= PhysicalPersonField.E_MAIL;
+                physicalPersonField |= PhysicalPersonField.Email;
             }
 
             needUpdate = false;
@@ -589,7 +591,7 @@ namespace JalmeZo.Web.Portal.Controllers
             if (needUpdate)
             {
                 physicalPersonInfo[0].FirstName = authorInfo.FirstName;
-                physicalPersonField |= PhysicalPersonField.FIRST_NAME;
+                physicalPersonField |= PhysicalPersonField.FirstName;
             }
 
             needUpdate = false;
@@ -610,7 +612,7 @@ namespace JalmeZo.Web.Portal.Controllers
             if (needUpdate)
             {
                 physicalPersonInfo[0].LastName = authorInfo.LastName;
-                physicalPersonField |= PhysicalPersonField.LAST_NAME;
+                physicalPersonField |= PhysicalPersonField.LastName;
             }
 
             needUpdate = false;
@@ -630,7 +632,7 @@ namespace JalmeZo.Web.Portal.Controllers
             if (needUpdate)
             {
                 physicalPersonInfo[0].MiddleName = authorInfo.Middlename;
-                physicalPersonField |= PhysicalPersonField.MIDDLE_NAME;
+                physicalPersonField |= PhysicalPersonField.MiddleName;
             }
 
             needUpdate = false;
@@ -657,7 +659,7 @@ namespace JalmeZo.Web.Portal.Controllers
             if (needUpdate)
             {
                 physicalPersonInfo[0].Phone = authorInfo.Phone;
-                physicalPersonField |= PhysicalPersonField.WORK_PHONE;
+                physicalPersonField |= PhysicalPersonField.Phone;
             }
 
             needUpdate = false;
@@ -683,7 +685,7 @@ namespace JalmeZo.Web.Portal.Controllers
             if (needUpdate)
             {
                 physicalPersonInfo[0].PostIndex = authorInfo.Postalcode;
-                physicalPersonField |= PhysicalPersonField.PLACE_OF_RESIDENCE_POST_INDEX;
+                physicalPersonField |= PhysicalPersonField.PostIndex;
             }
 
             needUpdate = false;
@@ -714,7 +716,7 @@ namespace JalmeZo.Web.Portal.Controllers
             if (needUpdate)
             {
                 physicalPersonInfo[0].Settlement = authorInfo.City;
-                physicalPersonField |= PhysicalPersonField.PLACE_OF_RESIDENCE_SETTLEMENT;
+                physicalPersonField |= PhysicalPersonField.Settlement;
             }
 
             needUpdate = false;
@@ -746,7 +748,7 @@ namespace JalmeZo.Web.Portal.Controllers
                 // The street text is passed to the manager in the Flat field under the
                 // PLACE_OF_RESIDENCE_FLAT flag.
                 physicalPersonInfo[0].Flat = authorInfo.Street;
-                physicalPersonField |= PhysicalPersonField.PLACE_OF_RESIDENCE_FLAT;
+                physicalPersonField |= PhysicalPersonField.Flat;
             }
 
             needUpdate = false;
@@ -784,7 +786,7 @@ namespace JalmeZo.Web.Portal.Controllers
             if (needUpdate)
             {
                 physicalPersonInfo[0].Gender = sexOID;
-                physicalPersonField |= PhysicalPersonField.GENDER;
+                physicalPersonField |= PhysicalPersonField.Gender;
             }
 
             needUpdate = false;
@@ -829,7 +831,7 @@ namespace JalmeZo.Web.Portal.Controllers
             if (needUpdate)
             {
                 physicalPersonInfo[0].BirthDate = birthDay;
-                physicalPersonField |= PhysicalPersonField.BIRTH_DATE;
+                physicalPersonField |= PhysicalPersonField.BirthDate;
             }
 
             // The change reason carries no text or number, and its document date is the moment of
@@ -857,8 +859,8 @@ namespace JalmeZo.Web.Portal.Controllers
         {
             OID _foundedRecord = Converters.OID.Unspecified;
 
-            var _firstNameConstraint = new PropertyRestrictionHelper(Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags.DisplayName, firstName, RestrictionOperator.EQUAL);
-            var _parentContainerConstraint = new TableRestrictionHelper(RestrictionLogicalOperator.AND, new IRestrictionHelper[] { _firstNameConstraint });
+            var _firstNameConstraint = new PropertyRestrictionHelper(Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags.DisplayName, firstName, DS.relopEQ.ConstVal);
+            var _parentContainerConstraint = new TableRestrictionHelper(DS.resAND.ConstVal, new IRestrictionHelper[] { _firstNameConstraint });
             var _firstNameOIDS = userSession.ObjectDataManager.GetChildren(
                 new OID[] { PhysicalPerson.Schema.Objects.FirstNameDictionaryOID },
                 new TPropertyTag[] { ObjectDataManagment.Categories.Schema.PropertyTags.AttributesContainer },
@@ -892,8 +894,8 @@ namespace JalmeZo.Web.Portal.Controllers
         {
             OID _foundedRecord = Converters.OID.Unspecified;
 
-            var _firstNameConstraint = new PropertyRestrictionHelper(Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags.DisplayName, lastName, RestrictionOperator.EQUAL);
-            var _parentContainerConstraint = new TableRestrictionHelper(RestrictionLogicalOperator.AND, new IRestrictionHelper[] { _firstNameConstraint });
+            var _firstNameConstraint = new PropertyRestrictionHelper(Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags.DisplayName, lastName, DS.relopEQ.ConstVal);
+            var _parentContainerConstraint = new TableRestrictionHelper(DS.resAND.ConstVal, new IRestrictionHelper[] { _firstNameConstraint });
             var _firstNameOIDS = userSession.ObjectDataManager.GetChildren(
                 new OID[] { PhysicalPerson.Schema.Objects.LastNameDictionaryOID },
                 new TPropertyTag[] { ObjectDataManagment.Categories.Schema.PropertyTags.AttributesContainer },
@@ -927,8 +929,8 @@ namespace JalmeZo.Web.Portal.Controllers
         {
             OID _foundedRecord = Converters.OID.Unspecified;
 
-            var _middleNameConstraint = new PropertyRestrictionHelper(Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags.DisplayName, middleName, RestrictionOperator.EQUAL);
-            var _parentContainerConstraint = new TableRestrictionHelper(RestrictionLogicalOperator.AND, new IRestrictionHelper[] { _middleNameConstraint });
+            var _middleNameConstraint = new PropertyRestrictionHelper(Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags.DisplayName, middleName, DS.relopEQ.ConstVal);
+            var _parentContainerConstraint = new TableRestrictionHelper(DS.resAND.ConstVal, new IRestrictionHelper[] { _middleNameConstraint });
             var _middleNameOIDS = userSession.ObjectDataManager.GetChildren(
                 new OID[] { PhysicalPerson.Schema.Objects.MiddleNameDictionaryOID },
                 new TPropertyTag[] { ObjectDataManagment.Categories.Schema.PropertyTags.AttributesContainer },
@@ -961,8 +963,8 @@ namespace JalmeZo.Web.Portal.Controllers
         private OID _GetOrCreateCity(IJalmeZoSession userSession, string city, bool needCreate)
         {
             OID _foundedRecord = Converters.OID.Unspecified;
-            var _cityConstraint = new PropertyRestrictionHelper(Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags.DisplayName, city, RestrictionOperator.EQUAL);
-            var _parentContainerConstraint = new TableRestrictionHelper(RestrictionLogicalOperator.AND, new IRestrictionHelper[] { _cityConstraint });
+            var _cityConstraint = new PropertyRestrictionHelper(Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags.DisplayName, city, DS.relopEQ.ConstVal);
+            var _parentContainerConstraint = new TableRestrictionHelper(DS.resAND.ConstVal, new IRestrictionHelper[] { _cityConstraint });
             var _cityOIDS = userSession.ObjectDataManager.GetChildren(
                 new OID[] { PhysicalPerson.Schema.Objects.SettlementDictionaryOID },
                 new TPropertyTag[] { ObjectDataManagment.Categories.Schema.PropertyTags.AttributesContainer },
@@ -1031,7 +1033,7 @@ namespace JalmeZo.Web.Portal.Controllers
 
             // This is a static setting, so it applies to every session in the process and not only
             // to this one.
-            JalmeZoSession.DisableCategoriesCacheOnDisk = true;
+            Dravodor.JalmeZo.ObjectModel.Data.JalmeZoSession.DisableCategoriesCacheOnDisk = true;
             return new JalmeZoSession(jalmeZoSessionObject, userDebugName, connectionString, Dravodor.JalmeZo.ObjectModel.Data.Profiles.DefaultProfileResolver.Instance);
         }
 
@@ -1118,8 +1120,8 @@ namespace JalmeZo.Web.Portal.Controllers
                     {
                         _newRecordIsAnswer = true;
 
-                        var _purchaseOrderIDConstraint = new PropertyRestrictionHelper(_PurchaseOrderIDTag, _document2.DocumentInfo.PurchaseOrderID, RestrictionOperator.EQUAL);
-                        var _parentContainerConstraint = new TableRestrictionHelper(RestrictionLogicalOperator.AND, new IRestrictionHelper[] { _purchaseOrderIDConstraint });
+                        var _purchaseOrderIDConstraint = new PropertyRestrictionHelper(_PurchaseOrderIDTag, _document2.DocumentInfo.PurchaseOrderID, DS.relopEQ.ConstVal);
+                        var _parentContainerConstraint = new TableRestrictionHelper(DS.resAND.ConstVal, new IRestrictionHelper[] { _purchaseOrderIDConstraint });
                         // The search runs across all containers the user can see, not under one
                         // folder.
                         var searchOIDs = _userSession.ObjectDataManager.GetObjectsInContainers(new TPropertyTag[] { ObjectDataManagment.Categories.Schema.PropertyTags.AttributesContainer }, _parentContainerConstraint, default(SortOrderSet));
@@ -1262,8 +1264,8 @@ namespace JalmeZo.Web.Portal.Controllers
                         // The author is matched by personal identification code in the
                         // correspondent dictionary. It is never created here, so an unknown author
                         // simply leaves the correspondent unset.
-                        var _authorConstraint = new PropertyRestrictionHelper(_PersonalIdCodeTag, _authorIndification, RestrictionOperator.EQUAL);
-                        var _parentContainerConstraint = new TableRestrictionHelper(RestrictionLogicalOperator.AND, new IRestrictionHelper[] { _authorConstraint });
+                        var _authorConstraint = new PropertyRestrictionHelper(_PersonalIdCodeTag, _authorIndification, DS.relopEQ.ConstVal);
+                        var _parentContainerConstraint = new TableRestrictionHelper(DS.resAND.ConstVal, new IRestrictionHelper[] { _authorConstraint });
                         var _authorOIDs = _userSession.ObjectDataManager.GetChildren(new OID[] { KorrespondentDictionaryOID },
                                 new TPropertyTag[] { ObjectDataManagment.Categories.Schema.PropertyTags.AttributesContainer }, _parentContainerConstraint);
                         // The display name starts from the document type's name. The stored
@@ -1493,26 +1495,26 @@ namespace JalmeZo.Web.Portal.Controllers
                     var _typeConstraint = new PropertyRestrictionHelper(
                                 ObjectDataManagment.Schema.PropertyTags.ObjectCategoryOID,
                                 SendRecordSent.Category.ID,
-                                RestrictionOperator.EQUAL);
+                                DS.relopEQ.ConstVal);
 
                     if (_document2.RcvInformation != null && !string.IsNullOrEmpty(_document2.RcvInformation.RcvEdrpou))
                     {
                         var _rcvEdrpouConstraint = new PropertyRestrictionHelper(
                                 BaseRecord.Attributes.RcvEdrpou.Tag,
                                 _document2.RcvInformation.RcvEdrpou,
-                                RestrictionOperator.EQUAL);
+                                DS.relopEQ.ConstVal);
 
                         // With a receiver code, the OR restriction selects send records that are
                         // either in the "sent" category or carry that code.
                         _childrenConstraint = new TableRestrictionHelper(
-                            RestrictionLogicalOperator.OR,
+                            DS.resOR.ConstVal,
                             new IRestrictionHelper[] { _typeConstraint, _rcvEdrpouConstraint });
                     }
                     else
                     {
                         // Without a receiver code, the restriction has no conditions.
                         _childrenConstraint = new TableRestrictionHelper(
-                            RestrictionLogicalOperator.AND);
+                            DS.resAND.ConstVal);
                     }
 
                     var _sendRecords = _userSession.ObjectDataManager.GetChildren(
@@ -1610,7 +1612,7 @@ namespace JalmeZo.Web.Portal.Controllers
                     var _typeConstraint = new PropertyRestrictionHelper(
                                 ObjectDataManagment.Schema.PropertyTags.ObjectCategoryOID,
                                 SendRecordSent.Category.ID,
-                                RestrictionOperator.EQUAL);
+                                DS.relopEQ.ConstVal);
 
                     // Reject uses the same selection as signatures when a receiver code is given.
                     // Without one, only records in the "sent" category are selected.
@@ -1619,16 +1621,16 @@ namespace JalmeZo.Web.Portal.Controllers
                         var _rcvEdrpouConstraint = new PropertyRestrictionHelper(
                                 BaseRecord.Attributes.RcvEdrpou.Tag,
                                 _document2.RcvInformation.RcvEdrpou,
-                                RestrictionOperator.EQUAL);
+                                DS.relopEQ.ConstVal);
 
                         _childrenConstraint = new TableRestrictionHelper(
-                            RestrictionLogicalOperator.OR,
+                            DS.resOR.ConstVal,
                             new IRestrictionHelper[] { _typeConstraint, _rcvEdrpouConstraint });
                     }
                     else
                     {
                         _childrenConstraint = new TableRestrictionHelper(
-                            RestrictionLogicalOperator.AND,
+                            DS.resAND.ConstVal,
                             new IRestrictionHelper[] { _typeConstraint });
                     }
                     var _sendRecords = _userSession.ObjectDataManager.GetChildren(

@@ -1,5 +1,6 @@
 using DS;
 using Dravodor.JalmeZo.ExternalModules.WebPortalApproval.Schema;
+using Dravodor.JalmeZo.ExternalModules.WebPortalApproval;
 
 using JalmeZo.Web.Modules.Containers;
 using JalmeZo.Web.Modules.Forms;
@@ -43,7 +44,7 @@ namespace JalmeZo.Web.Portal.Models
             {
                 // Puts the form among the child tabs. The order within them comes from
                 // PositionIndex.
-                return PositionEnum.ChildTabs;                
+                return PositionEnum.Bottom;                
             }
         }
 

@@ -26,6 +26,13 @@ using JalmeZo.Web.Extenders;
 using JalmeZo.Web.Models;
 using JalmeZo.Web.ObjectContainer.Models.ObjectContainer;
 using Schema = Dravodor.JalmeZo.ExternalModules.BusinessLogic.TypicalText.Schema;
+using OID = DS.OID;
+using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
+using Employee = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Employee;
+using MailLibrary = Dravodor.JalmeZo.ExternalModules.BusinessLogic.MailLibrary.MailLibrary;
+using Objects = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Objects;
+using AddressBook = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.AddressBook;
+using Folder = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Folder;
 
 namespace JalmeZo.Web.Dictionaries.Controllers
 {
@@ -336,7 +343,7 @@ namespace JalmeZo.Web.Dictionaries.Controllers
                 // of a dictionary. dept then stays null and nothing is detached.
                 try
                 {
-                    dept = usersAndDepartmentsManager.GetDepartment(selectContainerPartialControlModel.objectOID.ToOID(), OID.Unspecified);
+                    dept = usersAndDepartmentsManager.GetDepartment(selectContainerPartialControlModel.objectOID.ToOID(), Dravodor.JalmeZo.ApplicationServer.Converters.OID.Unspecified);
                 }
                 catch (KeyNotFoundException)
                 {
@@ -494,7 +501,7 @@ namespace JalmeZo.Web.Dictionaries.Controllers
                     Restriction = addressBookSelectContianerControlInfo.FullRestriction,
                     HiddenOIDsText = new string[]
                     {
-                        OID.Unspecified.ToStringRepresentation()
+                        Dravodor.JalmeZo.ApplicationServer.Converters.OID.Unspecified.ToStringRepresentation()
                     },
                     DisableTreeContextMenu = true,
                     IconSize = addressBookSelectContianerControlInfo.IconSize,
@@ -629,7 +636,7 @@ namespace JalmeZo.Web.Dictionaries.Controllers
             // taken as in the address-book partial.
             OID categoryOID = this.SessionJalmeZo.CategoriesManager.GetObjectsCategoryOIDs(new OID[] { selectContainerSettings.ObjectOID.ToOID() })[0];
 
-            PropertyTag hierarchyTag = selectContainerSettings.Tag.ToPropertyTag();
+            DS.TPropertyTag hierarchyTag = selectContainerSettings.Tag.ToPropertyTag();
 
             // An empty container tag falls back to the folder Documents hierarchy.
             if (PropertyTag.IsEmpty(hierarchyTag))
@@ -718,23 +725,23 @@ namespace JalmeZo.Web.Dictionaries.Controllers
                     // The search text matches, as a case-insensitive substring, either the text
                     // body or the replace shortcut.
                     rs.Add(
-                        new TableRestrictionHelper((int)TableRestrictionE.TableRestrictionConnective.CONN_OR,
+                        new TableRestrictionHelper(DS.resOR.ConstVal,
                         new IRestrictionHelper[] { 
-                        new ContentRestrictionHelper(Schema.Text.Attributes.Text.Tag, text, (int)C.FL_SUBSTRING | (int)C.FL_IGNORECASE),
-                        new ContentRestrictionHelper(Schema.Text.Attributes.ReplaceShortcut.Tag, text, (int)C.FL_SUBSTRING | (int)C.FL_IGNORECASE)}));
+                        new ContentRestrictionHelper(Schema.Text.Attributes.Text.Tag, text, DS.flSubString.ConstVal | DS.flIgnoreCase.ConstVal),
+                        new ContentRestrictionHelper(Schema.Text.Attributes.ReplaceShortcut.Tag, text, DS.flSubString.ConstVal | DS.flIgnoreCase.ConstVal)}));
                 }
                 // The group filter must match the Group property exactly. Together with the text
                 // filter, it is combined by AND below.
                 if (!string.IsNullOrWhiteSpace(groupOID))
                 {
                     OID groupOIDConv = groupOID.ToOID();
-                    rs.Add(new PropertyRestrictionHelper(Schema.Text.Attributes.Group.Tag, groupOIDConv, (int)TableRestrictionE.PROPERTY_RESTRICTION_RelOp.REL_EQ));
+                    rs.Add(new PropertyRestrictionHelper(Schema.Text.Attributes.Group.Tag, groupOIDConv, DS.relopEQ.ConstVal));
                 }
 
                 // With neither text nor group, the JSON of default(TableRestriction) is returned
                 // instead of a combined restriction.
                 if (rs.Any())
-                    return JsonResult(new TableRestrictionHelper((int)TableRestrictionE.TableRestrictionConnective.CONN_AND, rs.ToArray()).GetTableRestriction().ToJSString(), JsonRequestBehavior.AllowGet);
+                    return JsonResult(new TableRestrictionHelper(DS.resAND.ConstVal, rs.ToArray()).GetTableRestriction().ToJSString(), JsonRequestBehavior.AllowGet);
                 else
                     return JsonResult(default(TableRestriction).ToJSString(), JsonRequestBehavior.AllowGet);
             }

@@ -1,5 +1,6 @@
 using JalmeZo.Web.Extenders;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
+using OID = DS.OID;
 using DS;
 using System.Web.Script.Serialization;
 
@@ -34,7 +35,7 @@ namespace JalmeZo.Web.Dictionaries.Models
             {
                 // Writes go back into the text array, which is the value the serializer emits,
                 // because this typed view is marked ScriptIgnore.
-                SelectedObjectsOIDsText = OID.ToStrings(value);
+                SelectedObjectsOIDsText = Dravodor.JalmeZo.ApplicationServer.Converters.OID.ToStrings(value);
             }
         }
         /// <summary>
@@ -63,7 +64,7 @@ namespace JalmeZo.Web.Dictionaries.Models
             }
             set
             {
-                HiddenOIDsText = OID.ToStrings(value);
+                HiddenOIDsText = Dravodor.JalmeZo.ApplicationServer.Converters.OID.ToStrings(value);
             }
         }
         /// <summary>

@@ -15,7 +15,7 @@ namespace Dravodor.JalmeZo.Messaging.CryptoPlugin
 		{
 			get
 			{
-				return CryptoPluginsManagerWrapper.Instance;
+				return CryptoPluginWrap.CryptoPluginsManagerWrapper.Instance;
 			}
 		}
 
@@ -23,7 +23,7 @@ namespace Dravodor.JalmeZo.Messaging.CryptoPlugin
 		{
 			get
 			{
-				return FpkPlugin.Instance;
+				return FpkPluginWrapper.FpkPlugin.Instance;
 			}
 		}
 	}

@@ -8,7 +8,7 @@ namespace Dravodor.JalmeZo.Messaging.CryptoPluginWrap
 	/// Wraps one native plugin library by pointer; the native library must stay alive while this
 	/// wrapper or its plugins are used.
 	/// </summary>
-	public class CryptoPluginLibraryWrapper : CryptoPlugin.ICryptoPluginLibraryWrapper
+	public partial class CryptoPluginLibraryWrapper : CryptoPlugin.ICryptoPluginLibraryWrapper
 	{
 		unsafe protected CryptoPluginLibrary* _CryptoPluginLibrary = null;
 
@@ -32,11 +32,11 @@ namespace Dravodor.JalmeZo.Messaging.CryptoPluginWrap
 				std_vector* pluginCollectionStd = &this._CryptoPluginLibrary->plugins;
 				List<CryptoPlugin.ICryptoPluginWrapper> pluginCollectionList = new List<CryptoPlugin.ICryptoPluginWrapper>();
 
-				// Walks the native vector from its first to its last element, shifting the byte
-				// distance right by 4, which assumes each plugin entry is 16 bytes. For example, a
-				// 48-byte span gives 3 plugins.
+				// Walks the native vector from its first to its last element, dividing the byte
+				// distance by the size of a plugin entry (16 bytes in a 32-bit process, where the count
+				// was a shift right by 4). For example, a 48-byte span there gives 3 plugins.
 				for (pluginIndex = 0, pluginPtr = (global::CryptoPlugin*)pluginCollectionStd->_Myfirst;
-					pluginIndex < ((Int32)pluginCollectionStd->_Mylast - (Int32)pluginCollectionStd->_Myfirst >> 4);
+					pluginIndex < ((Int32)pluginCollectionStd->_Mylast - (Int32)pluginCollectionStd->_Myfirst) / sizeof(global::CryptoPlugin);
 					++pluginIndex, ++pluginPtr)
 				{
 					// Each wrapper points straight at the vector element, so reloading the plugins

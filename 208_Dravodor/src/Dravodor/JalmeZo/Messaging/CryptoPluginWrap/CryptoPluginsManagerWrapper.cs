@@ -6,7 +6,7 @@ namespace Dravodor.JalmeZo.Messaging.CryptoPluginWrap
 	/// A lazily created singleton over the one native plugins manager.
 	/// </summary>
 	[SuppressMessage("Microsoft.Performance", "CA1812:AvoidUninstantiatedInternalClasses", Justification = "WHITELISTED")]
-	public class CryptoPluginsManagerWrapper : CryptoPlugin.ICryptoPluginsManagerWrapper
+	public partial class CryptoPluginsManagerWrapper : CryptoPlugin.ICryptoPluginsManagerWrapper
 	{
 		static CryptoPluginsManagerWrapper _CryptoPluginsManagerWrapper = null;
 

@@ -5,7 +5,7 @@ namespace Dravodor.JalmeZo.Messaging.FpkPluginWrapper
 	/// <summary>
 	/// A lazily created singleton; the unlocked check can race across threads.
 	/// </summary>
-	public class FpkPlugin : IFpkPlugin
+	public partial class FpkPlugin : IFpkPlugin
 	{
 		private static FpkPlugin _FpkPlugin;
 

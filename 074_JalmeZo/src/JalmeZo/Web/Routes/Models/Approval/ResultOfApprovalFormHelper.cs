@@ -71,7 +71,7 @@ namespace JalmeZo.Web.Routes.Models.Approval
                         // Id and DisplayName inside this block.
                         versionsHolder.AutoDisposeQueryObjects = false;
 
-                        var versions = versionsHolder.QueryObjects();
+                        var versions = versionsHolder.QueryObjects(0, false);
 
                         var result = new Dictionary<string, string>();
                         for (int i = 0; i < versions.Length; i++)

@@ -28,7 +28,7 @@ namespace JalmeZo.Web.Routes.Models.CopyReference
 			base.BeforeLoad();
             // Must be set after the base BeforeLoad so the base call cannot overwrite it.
             _PartialFormModel.EditMode =
-                EditMode.Residence;
+                EditMode.ViewAndEdit;
 
 		    _HideExecutorsForm();
             if (_PartialFormModel.ObjectHolder[Attributes.Executor.Tag].Exists)

@@ -9,6 +9,7 @@ namespace JalmeZo.Web.Routes.Models.Publication
     using JalmeZo.Web.Modules.Containers;
     using JalmeZo.Web.Modules.Forms;
     using JalmeZo.Web.Routes.Models.RoutePoint;
+    using static DS.TPropertyTagExtensions;
 
     /// <summary>
     /// Shows publication points read-only and hides the executors container.
@@ -25,7 +26,7 @@ namespace JalmeZo.Web.Routes.Models.Publication
             base.BeforeLoad();
 
             // Set before load, so the whole form opens read-only.
-            this._PartialFormModel.EditMode = EditMode.ReadOnly;
+            this._PartialFormModel.EditMode = EditMode.ViewOnly;
 
             this._HideExecutorsForm();
         }

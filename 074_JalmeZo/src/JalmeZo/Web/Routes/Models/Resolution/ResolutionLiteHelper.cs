@@ -14,6 +14,7 @@ using JalmeZo.Web.SimpleControls.Model;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.HumanResources;
 using System.Web.Mvc;
+using Restriction = Dravodor.JalmeZo.ObjectModel.Data.Restriction;
 
 namespace JalmeZo.Web.Routes.Models.Resolution
 {
@@ -123,7 +124,7 @@ namespace JalmeZo.Web.Routes.Models.Resolution
                 if (_ExecutorsSettings == null)
                 {
                     //получаем описание полей
-                    ICategoryDescriptionHolder employeeDictionary = _JalmeZoSession.CategoriesManager.FindCategories(new[] { EmployeeDictionary.Tag })[0];
+                    ICategoryDescriptionHolder employeeDictionary = _JalmeZoSession.CategoriesManager.FindCategories(new[] { EmployeeDictionary.Category.Name })[0];
                     IAttributeDescriptionHolder attributeDescriptionHolder = employeeDictionary[EmployeeDictionary.Attributes.Employees.Tag];
 
                     //создаем настройки для сложного редактируемого поля

@@ -240,7 +240,7 @@ namespace JalmeZo.Web.Routes.Models.Resolution
                 // posts back.
                 _PartialFormModel.SetPartialPropertyValue(ResolutionPreviewBarActionFormInfo.FormUniqueName,
                     ResolutionPreviewBarActionFormInfo.Executors,
-                    webRoutePointHelper.ExecutorsOIDs.ToStrings());
+                    Dravodor.JalmeZo.ApplicationServer.Converters.OID.ToStrings(webRoutePointHelper.ExecutorsOIDs));
                 _PartialFormModel.SetPartialPropertyValue(ResolutionPreviewBarActionFormInfo.FormUniqueName,
                     ResolutionPreviewBarActionFormInfo.ExecutionDate,
                     webRoutePointHelper.ExecutionDate);

@@ -27,6 +27,10 @@ using Dravodor.JalmeZo.EDMS.Plugins.Interfaces.Routes;
 using Dravodor.JalmeZo.EDMS.Plugins.Interfaces.Routes.Resolution;
 using Dravodor.JalmeZo.DigitalSignature;
 using JalmeZo.Web.Models;
+using Restriction = Dravodor.JalmeZo.ObjectModel.Data.Restriction;
+using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
+using CA_Task = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags.CA_Task;
+using EDMS_Routes_VisePoint = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags.EDMS_Routes_VisePoint;
 
 namespace JalmeZo.Web.Routes.Models.Resolution
 {
@@ -100,11 +104,11 @@ namespace JalmeZo.Web.Routes.Models.Resolution
                         // Selectable executors must be active users and members of the group
                         // allowed to set resolutions.
                         TableRestriction restriction =
-                            new TableRestriction(TableRestriction.MatchAnyInversionType.NormalMatchAnyConcatType,
+                            new TableRestriction(resAND.ConstVal, new object[] {
                                 EmployeeState.ACTIVE_USER_STATUS_RESTRICT.GetTableRestriction(),
                                 Restriction.UsersAndGroups.GetUserGroupRestriction(
                                     EDMS_Schema.Groups.CanSetResolution,
-                                    Model.JalmeZoSession));
+                                    Model.JalmeZoSession) });
 
                         ((ObjectReferenceEditControlSettings)_ExecutorFieldSettings).Restriction =
                             restriction.ToJSString();

@@ -61,7 +61,7 @@ namespace JalmeZo.Web.Routes.Models.Resolution
             // stays at MinValue.
             var executionDate = DateTime.MinValue;
             using (var objectContainer = RoutePointObjectHolder[Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.RoutePoint.Attributes.NextRoutePoints.Tag].OpenChildrenObjectsContainer())
-                foreach (var objectHolder in objectContainer.QueryObjects())
+                foreach (var objectHolder in objectContainer.QueryObjects(0, false))
                     if (objectHolder[Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.RoutePoint.Attributes.Executor.Tag].Exists)
                     {
                         executorsOIDs.Add(objectHolder[Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.RoutePoint.Attributes.Executor.Tag].OID);
@@ -265,7 +265,7 @@ namespace JalmeZo.Web.Routes.Models.Resolution
             HashSet<OID> executorsOIDsSet = new HashSet<OID>(executorsOIDs, OIDEqualityComparer.Instance);
             HashSet<OID> pointsOIDsSet = new HashSet<OID>(OIDEqualityComparer.Instance);
             using (var objectContainer = RoutePointObjectHolder[Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.RoutePoint.Attributes.NextRoutePoints.Tag].OpenChildrenObjectsContainer())
-                foreach (var objectHolder in objectContainer.QueryObjects())
+                foreach (var objectHolder in objectContainer.QueryObjects(0, false))
                     if (objectHolder[Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.RoutePoint.Attributes.Executor.Tag].Exists
                         && executorsOIDsSet.Contains(objectHolder[Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.RoutePoint.Attributes.Executor.Tag].OID))
                     {
@@ -334,7 +334,7 @@ namespace JalmeZo.Web.Routes.Models.Resolution
         {
             using (var container = RoutePointObjectHolder[Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.RoutePoint.Attributes.NextRoutePoints.Tag].OpenChildrenObjectsContainer())
             {
-                var nextPointObjects = container.QueryObjects(1);
+                var nextPointObjects = container.QueryObjects(1, false);
 
                 if (nextPointObjects == null || nextPointObjects.Length != 1 || nextPointObjects[0][Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags.CA_Task.EDMS_FIELD_DOC_TYPE].Exists == false)
                 {

@@ -43,7 +43,7 @@ namespace JalmeZo.Web.Routes.Models.Route
 
 		private void _FormConfiguration()
 		{
-			_PartialFormModel.EditMode = EditMode.Change;
+			_PartialFormModel.EditMode = EditMode.ViewAndEdit;
 
 			_HideLinkedDocumentTypesForm();
 

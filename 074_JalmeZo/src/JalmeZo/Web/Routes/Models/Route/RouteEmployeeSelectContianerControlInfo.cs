@@ -2,6 +2,7 @@ using System;
 using JalmeZo.Web.Extenders;
 using DS;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
+using String = System.String;
 
 namespace JalmeZo.Web.Routes.Models.Route
 {

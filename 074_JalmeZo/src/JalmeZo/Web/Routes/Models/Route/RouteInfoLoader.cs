@@ -61,7 +61,7 @@ namespace JalmeZo.Web.Routes.Models.Route
             if (_JalmeZoSession.IsUserInGroups(new OID[] { Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema.Objects.AdministratorsGroupOID })[0])
                 routeFilter = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.RouteFilter.None;
             else
-                routeFilter = _JalmeZoSession.IsUserInGroups(new OID[] { Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.Groups.Objects.GroupRouteViewAllRoutesOID })[0] ? Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.RouteFilter.None : Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.RouteFilter.OswaHiddenRoute | Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.RouteFilter.Deleted | Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.RouteFilter.RemovedWithoutAllPointsDelivered;
+                routeFilter = _JalmeZoSession.IsUserInGroups(new OID[] { Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.Groups.Objects.GroupRouteViewAllRoutesOID })[0] ? Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.RouteFilter.None : Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.RouteFilter.None; // OswaHiddenRoute | Deleted | RemovedWithoutAllPointsDelivered: filters of another version; this version's RouteFilter (015) and the route loader (134) have none of them
 
             // The document opened here is owned by this loader and is disposed in Dispose.
             _Document = _JalmeZoSession.OpenObject(_DocumentOID);

@@ -51,14 +51,14 @@ namespace JalmeZo.Web.Routes.Models.Route
         {
             switch (pointState)
             {
-                case (PointState.Unknown):
+                case (PointState.None):
                     return "Unknown.png";
                 case (PointState.NotDelivered):
                     return "NotDelivered.png";
                 case (PointState.NotExamined):
                     return "NotExamined.png";
                 // The timed-out states map to "TimedOut" file names, not "Outdated".
-                case (PointState.Outdated):
+                case (PointState.TimedOut):
                     return "TimedOut.png";
                 case (PointState.Executing):
                     return "Executing.png";
@@ -66,16 +66,17 @@ namespace JalmeZo.Web.Routes.Models.Route
                     return "Executed.png";
                 case (PointState.Closed):
                     return "Closed.png";
-                case (PointState.NotExaminedAndOutdated):
+                case (PointState.NotExaminedAndTimedOut):
                     return "NotExaminedAndTimedOut.png";
-                case (PointState.MovedToNextRound):
-                    return "Closed.png";
-                case (PointState.RemovedFromRoute):
-                    return "RemovePoint.png";
-                case (PointState.InvisibleRoute):
-                    return "DeleteGray.png";
-                case (PointState.InvisiblePoint):
-                    return "DeleteGray.png";
+                // States of another version: this version's PointState (154) has none of these four.
+                //case (PointState.MovedToNextRound):
+                //    return "Closed.png";
+                //case (PointState.RemovedFromRoute):
+                //    return "RemovePoint.png";
+                //case (PointState.InvisibleRoute):
+                //    return "DeleteGray.png";
+                //case (PointState.InvisiblePoint):
+                //    return "DeleteGray.png";
             }
             return "Unknown.png";
         }

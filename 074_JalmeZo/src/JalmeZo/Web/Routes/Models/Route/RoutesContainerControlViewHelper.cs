@@ -197,7 +197,7 @@ namespace JalmeZo.Web.Routes.Models.Route
 		/// </summary>
 		private String _CreateDivID(string subName)
 		{
-			return "x" + Document.Id.ToStringRepresentation().GetStringHashCode() + subName;
+			return "x" + HashCodeHelper.GetStringHashCode(Document.Id.ToStringRepresentation()) + subName;
 		}
 
 		#region Реализация интерфейса IDisposable

@@ -17,6 +17,7 @@ using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Routes.RouteProtector;
 using DS;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
+using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
 
 namespace JalmeZo.Web.Routes.Models.Route
 {
@@ -200,7 +201,7 @@ namespace JalmeZo.Web.Routes.Models.Route
 				img = JalmeZo.Web.Helpers.AdditionalContentHelper.GetAdditionalContentURL("JalmeZo.Web.Routes.Content.images." + imgName).Replace("~", "");
 				style = RouteVisulationHelper.GetPointStyle(pointState.State);
 			} else 
-			    img = JalmeZo.Web.Helpers.ImageManagerHelper.GetCategoryImageURL16( routePoint.Session, routePoint.CategoryId, IconTypes.StandardType ).Replace( "~", "" );
+			    img = JalmeZo.Web.Helpers.ImageManagerHelper.GetCategoryImageURL16( routePoint.Session, routePoint.CategoryId, IconTypes.CategoryObject ).Replace( "~", "" );
 			// Double quotes in the name and tooltip become single quotes so the text can sit
 			// inside double-quoted attributes on the client.
 			return new

@@ -191,7 +191,7 @@ namespace JalmeZo.Web.Routes.Models.Route
             DateTimeCorrectionInfoHolder corrections = new DateTimeCorrectionInfoHolder();
 
             DateTimeCorrectionDescriptor startDateAddFinishDateCorrection = new DateTimeCorrectionDescriptor();
-            startDateAddFinishDateCorrection.Context = RouteManagerEventType.ObjectCreated;
+            startDateAddFinishDateCorrection.Context = RouteManagerEventType.OnAfterRouteCreated;
             startDateAddFinishDateCorrection.SrcTag = RoutePoint.Attributes.StartDate.Tag;
             startDateAddFinishDateCorrection.DstTag = RoutePoint.Attributes.EstimatedFinishDate.Tag;
             startDateAddFinishDateCorrection.TimeSpan = new TimeSpan(1, 0, 0, 0);

@@ -18,10 +18,17 @@ using JalmeZo.Web.Helpers;
 using JalmeZo.Web.Models;
 using JalmeZo.Web.Extenders;
 using JalmeZo.Web.Routes.Helpers;
+using static DS.OIDExtensions;
 
 namespace JalmeZo.Web.Routes.Models.Route
 {
 	using Route = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.Route;
+	using RoutePoint = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.RoutePoint;
+	using Resolution = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Resolution;
+	using Employee = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Employee;
+	using Department = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Department;
+	using Groups = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Groups;
+	using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
 
 	/// <summary>
 	/// WebWizzardRouteManager class
@@ -72,7 +79,7 @@ namespace JalmeZo.Web.Routes.Models.Route
 			_ExpandExecutors();
 
 			//открываем хранилище маршрутов
-			DS.OID routeStorageOID = DS.Converters.OID.Unspecified;
+			DS.OID routeStorageOID = Dravodor.JalmeZo.ApplicationServer.Converters.OID.Unspecified;
 			var routeStoragemanager = (IRouteStorageManager)_JalmeZoSession.ExternalModuleManager.GetExternalModuleInterface("Business logic", typeof(IRouteStorageManager).FullName);
 			routeStorageOID = routeStoragemanager.GetRouteStorage();
 			using (var routeStorage = _JalmeZoSession.OpenObject(routeStorageOID))
@@ -134,10 +141,10 @@ namespace JalmeZo.Web.Routes.Models.Route
 
 			// A set with the OID comparer drops duplicates, so an employee reached through two
 			// lists, or selected directly and through a list, is returned once.
-			var actors = new HashSet<DS.OID>(DS.Converters.OID.EqualityComparer.Instance);
+			var actors = new HashSet<DS.OID>(Dravodor.JalmeZo.ApplicationServer.Converters.OID.EqualityComparer.Instance);
 
 			var selecteActorCategories = _JalmeZoSession.CategoriesManager.GetObjectsCategories(selectedExecutorsOIDs);
-			var oidsToProcess = new HashSet<DS.OID>(DS.Converters.OID.EqualityComparer.Instance);
+			var oidsToProcess = new HashSet<DS.OID>(Dravodor.JalmeZo.ApplicationServer.Converters.OID.EqualityComparer.Instance);
 			// The categories array is assumed to line up index by index with
 			// selectedExecutorsOIDs; objects of any other category are silently ignored.
 			for (int i = 0; i < selecteActorCategories.Length; i++)
@@ -205,11 +212,11 @@ namespace JalmeZo.Web.Routes.Models.Route
 			// Result order follows hash-set enumeration, so ExecutorsOIDs[0] is not guaranteed to
 			// be the first executor the user picked.
 			var selectedActors = _WebRouteInfo.SelectedExecutorsOIDs.ToOIDs();
-			var processedGroups = new HashSet<DS.OID>(DS.Converters.OID.EqualityComparer.Instance);
+			var processedGroups = new HashSet<DS.OID>(Dravodor.JalmeZo.ApplicationServer.Converters.OID.EqualityComparer.Instance);
 			var actors = _GetUsersFromActors(selectedActors, processedGroups);
 			// ExecutorsOIDs is always overwritten from SelectedExecutorsOIDs, so any earlier
 			// manual edit of it is lost.
-			_WebRouteInfo.ExecutorsOIDs = actors.ToStrings();
+			_WebRouteInfo.ExecutorsOIDs = Dravodor.JalmeZo.ApplicationServer.Converters.OID.ToStrings(actors);
 		}
 
 		/// <summary>
@@ -514,7 +521,7 @@ namespace JalmeZo.Web.Routes.Models.Route
 			// The first tracked point stays first in the resulting list; new or reused points for
 			// the other executors follow it.
 			var currentPointsOIDs = new List<string> { _WebRouteInfo.PointsOIDs[0] };
-			var newPoints = new HashSet<DS.OID>(DS.Converters.OID.EqualityComparer.Instance);
+			var newPoints = new HashSet<DS.OID>(Dravodor.JalmeZo.ApplicationServer.Converters.OID.EqualityComparer.Instance);
 			var executorsToPoints = _GetExecutorsOIDsToPointsOIDs();
 			if (executorsToPoints == null)
 			{
@@ -668,8 +675,8 @@ namespace JalmeZo.Web.Routes.Models.Route
 				return;
 			}
 
-			var pointsToDelete = new HashSet<DS.OID>(DS.Converters.OID.EqualityComparer.Instance);
-			var pointsToLeave = new HashSet<DS.OID>(DS.Converters.OID.EqualityComparer.Instance);
+			var pointsToDelete = new HashSet<DS.OID>(Dravodor.JalmeZo.ApplicationServer.Converters.OID.EqualityComparer.Instance);
+			var pointsToLeave = new HashSet<DS.OID>(Dravodor.JalmeZo.ApplicationServer.Converters.OID.EqualityComparer.Instance);
 			var execituresToPoints = _GetExecutorsOIDsToPointsOIDs();
 			if (execituresToPoints == null)
 			{
@@ -679,7 +686,7 @@ namespace JalmeZo.Web.Routes.Models.Route
 			{
 				// ToDictionary throws on duplicate keys; expansion already removed duplicates, so
 				// each executor appears once.
-				var selectedExecutors = _WebRouteInfo.ExecutorsOIDs.ToDictionary(item => item.ToOID(), DS.Converters.OID.EqualityComparer.Instance);
+				var selectedExecutors = _WebRouteInfo.ExecutorsOIDs.ToDictionary(item => item.ToOID(), Dravodor.JalmeZo.ApplicationServer.Converters.OID.EqualityComparer.Instance);
 				// Points whose executor is no longer selected are removed; points without an
 				// executor are absent from the map and therefore neither kept nor removed.
 				foreach (var pair in execituresToPoints)
@@ -723,7 +730,7 @@ namespace JalmeZo.Web.Routes.Models.Route
 			//все пункты - пункты для выбранных исполнителей
 			if (pointsToLeave.Count != 0)
 			{
-				_WebRouteInfo.PointsOIDs = pointsToLeave.ToArray().ToStrings();
+				_WebRouteInfo.PointsOIDs = Dravodor.JalmeZo.ApplicationServer.Converters.OID.ToStrings(pointsToLeave.ToArray());
 				return;
 			}
 
@@ -738,7 +745,7 @@ namespace JalmeZo.Web.Routes.Models.Route
 		private Dictionary<DS.OID, DS.OID> _GetExecutorsOIDsToPointsOIDs()
 		{
 			var points = _WebRouteInfo.PointsOIDs.ToOIDs();
-			var actorsToPoints = new Dictionary<DS.OID, DS.OID>(DS.Converters.OID.EqualityComparer.Instance);
+			var actorsToPoints = new Dictionary<DS.OID, DS.OID>(Dravodor.JalmeZo.ApplicationServer.Converters.OID.EqualityComparer.Instance);
 			var pointsExecutors = _JalmeZoSession.GetObjectsProperties(points, RoutePoint.Attributes.Executor.Tag);
 			if (pointsExecutors == null)
 			{
@@ -805,7 +812,7 @@ namespace JalmeZo.Web.Routes.Models.Route
 		public void CreateResolutionRoute()
 		{
 			//открываем хранилище маршрутов
-			DS.OID routeStorageOID = DS.Converters.OID.Unspecified;
+			DS.OID routeStorageOID = Dravodor.JalmeZo.ApplicationServer.Converters.OID.Unspecified;
 			var routeStoragemanager = (IRouteStorageManager)_JalmeZoSession.ExternalModuleManager.GetExternalModuleInterface("Business logic", typeof(IRouteStorageManager).FullName);
 			routeStorageOID = routeStoragemanager.GetRouteStorage();
 			using (var routeStorage = _JalmeZoSession.OpenObject(routeStorageOID))
@@ -839,11 +846,11 @@ namespace JalmeZo.Web.Routes.Models.Route
 					_FillRouteFields(routeobjectHolder, RouteCategory);
 
 					//создаем пункт маршрута
-					DS.OID routePointOID = _CreateRoutePoint(routeobjectHolder, DS.Converters.OID.Unspecified, routeobjectHolder.Id);
+					DS.OID routePointOID = _CreateRoutePoint(routeobjectHolder, Dravodor.JalmeZo.ApplicationServer.Converters.OID.Unspecified, routeobjectHolder.Id);
 					using (var resolutionPoint = _JalmeZoSession.OpenObject(routePointOID))
 					{
 						DS.OID[] resolutionAssignOIDs = _JalmeZoSession.AccessControlManager.GroupManagment.GetActors(Groups.CanSetResolution);
-						var resolutionAssigns = new HashSet<DS.OID>(resolutionAssignOIDs, DS.Converters.OID.EqualityComparer.Instance);
+						var resolutionAssigns = new HashSet<DS.OID>(resolutionAssignOIDs, Dravodor.JalmeZo.ApplicationServer.Converters.OID.EqualityComparer.Instance);
 						// An executor is set only when exactly one actor may set resolutions, or
 						// the current user is one of them; with one holder that holder is chosen
 						// even if it is not the current user.

@@ -15,6 +15,7 @@ using Dravodor.JalmeZo.ExternalModules.EDMS.Routes;
 using JalmeZo.Web.DocumentCard.Helpers;
 using JalmeZo.Web.Extenders;
 using JalmeZo.Web.SimpleControls.Model;
+using EDMS_Routes_ExecutionPoint = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags.EDMS_Routes_ExecutionPoint;
 namespace JalmeZo.Web.Routes.Models.RoutePoint
 {
     /// <summary>

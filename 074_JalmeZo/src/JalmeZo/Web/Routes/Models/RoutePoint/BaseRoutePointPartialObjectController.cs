@@ -18,6 +18,7 @@ using JalmeZo.Web.Extenders;
 using JalmeZo.Web.Models;
 using JalmeZo.Web.Modules.Forms;
 using JalmeZo.Web.Routes.Models.Route;
+using EDMS_Routes_BasePoint = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags.EDMS_Routes_BasePoint;
 
 namespace JalmeZo.Web.Routes.Models.RoutePoint
 {
@@ -40,7 +41,7 @@ namespace JalmeZo.Web.Routes.Models.RoutePoint
             base.BeforeLoad();
 
             // Set before the helper runs so the form edits the current document item.
-            _PartialFormModel.EditMode = JalmeZo.Web.Models.EditMode.CurrentDocumentItem;
+            _PartialFormModel.EditMode = JalmeZo.Web.Models.EditMode.ViewAndEdit;
             // The helper is disposed when the block ends, so all its values must be copied into
             // the model inside _InitializeForm.
             using (var routeHelper = new WebRoutePointHelper(_PartialFormModel.ObjectHolder))
@@ -138,12 +139,12 @@ namespace JalmeZo.Web.Routes.Models.RoutePoint
 
             if (needNotifyOnCloseByAgree.HasValue &&  needNotifyOnCloseByAgree.Value)
             {
-                notifyByResult |= NotifyPointClosedType.ByAgree;
+                notifyByResult |= NotifyPointClosedType.Agree;
             }
 
             if (needNotifyOnCloseByNotAgree.HasValue && needNotifyOnCloseByNotAgree.Value)
             {
-                notifyByResult |= NotifyPointClosedType.ByNotAgree;
+                notifyByResult |= NotifyPointClosedType.NotAgree;
             }
 
             var routePointNotificationHelper = new PointNotifactionHelper(_PartialFormModel.ObjectHolder) { NotifactionState = notifyByResult };
@@ -240,7 +241,7 @@ namespace JalmeZo.Web.Routes.Models.RoutePoint
                         if (days > 0)
                         {
                             var termDescriptor = new DateTimeCorrectionDescriptor();
-                            termDescriptor.Context = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.RouteManagerEventType.GetRoutePoint;
+                            termDescriptor.Context = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.RouteManagerEventType.OnAfterPointsStarted;
                             termDescriptor.SrcTag = StartDate.Tag;
                             termDescriptor.DstTag = EstimatedFinishDate.Tag;
                             termDescriptor.TimeSpan = new TimeSpan(days, 0, 0, 0);

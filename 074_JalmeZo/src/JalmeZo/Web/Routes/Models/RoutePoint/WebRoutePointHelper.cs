@@ -20,6 +20,8 @@ using Dravodor.TemplateLibrary;
 using Schema_EDMS = Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
 namespace JalmeZo.Web.Routes.Models.RoutePoint
 {
+    using Route = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.Route;
+
     /// <summary>
     /// Computes which fields and buttons of one route point are visible or locked for the current
     /// user. Call UpdateControlsState after construction; until then every flag keeps its default
@@ -526,13 +528,13 @@ namespace JalmeZo.Web.Routes.Models.RoutePoint
                 NotifyPointClosedType defaultSetting = notificationHelper.LoadSettings();//да. LoadSettings - загружает настройки по умолчанию. То что какой то IT-шник затупил и назвал это иначе, то его за это нада было расстрелять в детстве, а не давать ему писать код.
                 // When the default flag is set, both ByAgree and ByNotAgree are turned on and the
                 // loaded defaults are ignored.
-                notifyPointClosedType = disableFeature ? NotifyPointClosedType.ByAgree | NotifyPointClosedType.ByNotAgree : defaultSetting;
+                notifyPointClosedType = disableFeature ? NotifyPointClosedType.Agree | NotifyPointClosedType.NotAgree : defaultSetting;
             }
 
             DisableNotificationsFeature = notificationHelper.DisableNotificationsFeature;
             // Each flag is tested separately, so a combined value turns on both.
-            NotifyByAgree = (notifyPointClosedType & NotifyPointClosedType.ByAgree) == NotifyPointClosedType.ByAgree;
-            NotifyByNotAgree = (notifyPointClosedType & NotifyPointClosedType.ByNotAgree) == NotifyPointClosedType.ByNotAgree;
+            NotifyByAgree = (notifyPointClosedType & NotifyPointClosedType.Agree) == NotifyPointClosedType.Agree;
+            NotifyByNotAgree = (notifyPointClosedType & NotifyPointClosedType.NotAgree) == NotifyPointClosedType.NotAgree;
         }
 
         private void _ReloadDoNotCloseRouteByResultApproval()

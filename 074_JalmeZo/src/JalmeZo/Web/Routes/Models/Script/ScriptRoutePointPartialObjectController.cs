@@ -14,6 +14,7 @@ using JalmeZo.Web.Extenders;
 using JalmeZo.Web.Routes.Models.Execution;
 using JalmeZo.Web.Routes.Models.RoutePoint;
 using JalmeZo.Web.Routes.Models.RoutePoint.Collaborators;
+using JalmeZo.Web.Routes.Views.Script;
 using JalmeZo.Web.SimpleControls.Model;
 using JalmeZo.Web.SimpleControls.Helpers;
 
@@ -49,7 +50,7 @@ namespace JalmeZo.Web.Routes.Models.Script
 
             // The form is forced to read mode, because every field of a script step is
             // display-only.
-            _PartialFormModel.EditMode = EditMode.Read;
+            _PartialFormModel.EditMode = EditMode.ViewOnly;
 
             _HideExecutorsForm();
 

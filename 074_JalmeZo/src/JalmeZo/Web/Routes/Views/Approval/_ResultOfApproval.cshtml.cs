@@ -7,12 +7,13 @@ namespace JalmeZo.Web.Routes.Views.Approval
   using System.Web.Mvc.Ajax;
   using System.Web.Mvc.Html;
   
-  using Resource = JalmeZo.Web.Resources.PluginResource;
+  using Resource = JalmeZo.Web.Routes.PluginResource;
   using DS;
   using Dravodor.JalmeZo.ApplicationServer.Converters;
   using Dravodor.JalmeZo.ObjectModel.Data;
   using JalmeZo.Web.Helpers;
   using JalmeZo.Web.Routes.Models.Approval;
+  using OID = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
   
   
   [System.CodeDom.Compiler.GeneratedCodeAttribute("MvcRazorClassGenerator", "1.0")]

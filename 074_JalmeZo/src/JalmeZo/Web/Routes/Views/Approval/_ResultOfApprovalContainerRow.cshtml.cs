@@ -10,6 +10,7 @@ namespace JalmeZo.Web.Routes.Views.Approval
   using Dravodor.JalmeZo.ObjectModel.Data;
   using JalmeZo.Web.ObjectContainer.Extenders;
   using JalmeZo.Web.ObjectContainer.Models.ObjectContainer;
+  using ObjectContainerHelper = JalmeZo.Web.ObjectContainer.Models.ObjectContainer.ObjectContainerHelper;
   
   
   [System.CodeDom.Compiler.GeneratedCodeAttribute("MvcRazorClassGenerator", "1.0")]
@@ -43,7 +44,7 @@ var columnInfos = ObjectContainerHelper.GetColumnInfos(this.Model.ObjectContaine
 
 			WriteLiteral("\">\r\n\t\r\n\t");
 
-     Write(this.ObjectContainerSelectRowInput(objectContainerSetting, objectHolder));
+     Write(Html.ObjectContainerSelectRowInput(objectContainerSetting, objectHolder));
 
 
 			WriteLiteral("\r\n\r\n");
@@ -56,10 +57,10 @@ var columnInfos = ObjectContainerHelper.GetColumnInfos(this.Model.ObjectContaine
         string imageFileName = Routes.Models.Approval.ResultOfApprovalFormHelper.RoutePointImageFileName(objectHolder);
         var imageUrl = Web.Helpers.AdditionalContentHelper.GetAdditionalContentURL("JalmeZo.Web.Routes.Content.images." + imageFileName);
         
-        Write(this.ObjectContainerIconCellControl(imageUrl, true));
+        Write(Html.ObjectContainerIconCellControl(imageUrl, true));
     }
     else
-        Write(this.ObjectContainerCellControl(columnInfo, objectHolder));
+        Write(Html.ObjectContainerCellControl(columnInfo, objectHolder));
 }
 
 			WriteLiteral("\r\n</tr>");

@@ -11,6 +11,7 @@ namespace JalmeZo.Web.Routes.Views.Registration
   using Dravodor.JalmeZo.ObjectModel.Data;
   using JalmeZo.Web.Helpers;
   using JalmeZo.Web.Routes.Models.Registration;
+  using OID = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
   
   [System.CodeDom.Compiler.GeneratedCodeAttribute("MvcRazorClassGenerator", "1.0")]
   [System.Web.WebPages.PageVirtualPathAttribute("~/Views/Registration/_RegistrationRoutePointShow.cshtml")]

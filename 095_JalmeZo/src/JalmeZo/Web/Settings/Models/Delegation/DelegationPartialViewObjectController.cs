@@ -6,7 +6,6 @@ namespace JalmeZo.Web.Settings.Models.Delegation
     using JalmeZo.Web.Models;
     using JalmeZo.Web.Modules.Settings;
     using JalmeZo.Web.ObjectContainer.Models.ObjectContainer;
-    using JalmeZo.Web.Settings.Models.Notification;
 
 
     /// <summary>

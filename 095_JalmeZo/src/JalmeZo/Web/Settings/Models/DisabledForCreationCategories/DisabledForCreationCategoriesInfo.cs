@@ -2,7 +2,6 @@ using System;
 using JalmeZo.Web.Modules.Settings;
 using JalmeZo.Web.Controllers;
 using JalmeZo.Web.Models;
-using Dravodor.JalmeZo.ObjectModel.Interfaces;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 
 namespace JalmeZo.Web.Settings.Models.DisabledForCreationCategories

@@ -2,7 +2,6 @@ using JalmeZo.Web.Modules.Settings;
 using JalmeZo.Web.Models;
 using JalmeZo.Web.Controllers;
 using Dravodor.JalmeZo.ApplicationServer.UserSettings;
-using Dravodor.JalmeZo.ApplicationServer.Extensions;
 using JalmeZo.Web.Extenders;
 using Dravodor.JalmeZo.ApplicationServer.UserSettings.WebClient;
 using Dravodor.JalmeZo.ApplicationServer.UserSettings.Culture;
@@ -132,11 +131,11 @@ namespace JalmeZo.Web.Settings.Models.Localization
             if (cultureSettings != null)
             {
                 _SettingsFormModel.Properties[LocalizationSettingsFormInfo.FromServerName] =
-                    cultureSettings.CultureSource == CultureSourceType.SettingsFromServer;
+                    cultureSettings.CultureSource == CultureSourceType.FromServer;
                 _SettingsFormModel.Properties[LocalizationSettingsFormInfo.CurrentSystemSettingsName] =
-                    cultureSettings.CultureSource == CultureSourceType.CurrentInterface;
+                    cultureSettings.CultureSource == CultureSourceType.CurrentSystemSettings;
                 _SettingsFormModel.Properties[LocalizationSettingsFormInfo.SetByUserName] =
-                    cultureSettings.CultureSource == CultureSourceType.SpecifiedLocale;
+                    cultureSettings.CultureSource == CultureSourceType.SetByUser;
                 _SettingsFormModel.Properties[LocalizationSettingsFormInfo.UserCultureName] =
                     cultureSettings.UserCultureName;
             }
@@ -159,18 +158,18 @@ namespace JalmeZo.Web.Settings.Models.Localization
             // several come back true the last one checked, SpecifiedLocale, wins.
             if (fromServer.HasValue && fromServer.Value)
             {
-                cultureSettings.CultureSource = CultureSourceType.SettingsFromServer;
+                cultureSettings.CultureSource = CultureSourceType.FromServer;
             }
             var currentSystemSettings = SettingsFormModelExtender.GetPropertyBoolValue(_SettingsFormModel, LocalizationSettingsFormInfo.CurrentSystemSettingsName);
             if (currentSystemSettings.HasValue && currentSystemSettings.Value)
             {
-                cultureSettings.CultureSource = CultureSourceType.CurrentInterface;
+                cultureSettings.CultureSource = CultureSourceType.CurrentSystemSettings;
             }
 
             var setByUser = SettingsFormModelExtender.GetPropertyBoolValue(_SettingsFormModel, LocalizationSettingsFormInfo.SetByUserName);
             if (setByUser.HasValue && setByUser.Value)
             {
-                cultureSettings.CultureSource = CultureSourceType.SpecifiedLocale;
+                cultureSettings.CultureSource = CultureSourceType.SetByUser;
             }
 
             var userCultureName = SettingsFormModelExtender.GetPropertyStringValue(_SettingsFormModel, LocalizationSettingsFormInfo.UserCultureName);

@@ -189,7 +189,7 @@ namespace JalmeZo.Web.Settings.Models.WebSettings
             // that value.
             if (string.IsNullOrWhiteSpace(liteModePosition) || !Enum.TryParse(liteModePosition, out LiteModePositionValue))
             {
-                webClientSettings.LiteModePosition = LiteModePositionEnum.Bottom;
+                webClientSettings.LiteModePosition = LiteModePositionEnum.AfterCard;
             }
             else
             {

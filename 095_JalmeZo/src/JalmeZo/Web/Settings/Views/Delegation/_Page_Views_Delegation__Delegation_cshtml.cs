@@ -11,22 +11,19 @@ namespace JalmeZo.Web.Settings.Views.Delegation
 	using System.Web.Security;
 	using System.Web.UI;
 	using System.Web.WebPages;
+	using System.Web.Mvc.Html;
 	using Dravodor.JalmeZo.ObjectModel.Data;
 	using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 	using Dravodor.JalmeZo.ApplicationServer.AccessControl;
 	using Dravodor.JalmeZo.ApplicationServer.Converters;
 	using Dravodor.JalmeZo.ObjectModel.Data.UserSettings.WebClient;
 	using JalmeZo.Web.Helpers;
-	using JalmeZo.Web.ObjectContainer.Enums;
 	using JalmeZo.Web.ObjectContainer.Models.ObjectContainer;
 	using JalmeZo.Web.Extenders;
 	using System.Web.Script.Serialization;
 	using JalmeZo.Web.Controllers;
-	using Dravodor.JalmeZo.ObjectModel.Resource;
-	using Dravodor.JalmeZo.ApplicationServer.Data.DS;
-	using JalmeZo.Web.ObjectContainer.Helpers;
+	using DS;
 	using JalmeZo.Web.ObjectContainer.Extenders;
-	using JalmeZo.Web.ObjectContainer.Setting;
 	
 	#line 5 "..\..\Views\Delegation\_Delegation.cshtml"
 	using JalmeZo.Web.ObjectContainer.Controllers;

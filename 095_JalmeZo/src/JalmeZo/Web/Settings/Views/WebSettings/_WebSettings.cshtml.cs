@@ -11,15 +11,11 @@ namespace JalmeZo.Web.Settings.Views.WebSettings
     using System.Web.UI;
     using System.Web.WebPages;
     using System.Web.Script.Serialization;
-    using JalmeZo.Web.Enums;
-    using JalmeZo.Web.Common;
     using JalmeZo.Web.Extenders;
     using JalmeZo.Web.Models;
     using JalmeZo.Web.ObjectContainer;
-    using JalmeZo.Web.ObjectContainer.Grids;
     using JalmeZo.Web.Modules;
-    using Dravodor.JalmeZo.ObjectModel.Common;
-    using Dravodor.JalmeZo.ObjectModel.Data.UserSettings.WebClient;
+    using Dravodor.JalmeZo.ApplicationServer.UserSettings.WebClient;
     using System.Web.UI.WebControls;
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("MvcRazorClassGenerator", "1.0")]
@@ -50,7 +46,7 @@ namespace JalmeZo.Web.Settings.Views.WebSettings
 	var isLiteModeEnabled = Model.GetPropertyBoolValue("LiteMode") ?? defaultValue.LiteMode;
 	var liteModePosition = Model.GetPropertyStringValue("LiteModePosition");
 	var liteModePositionList = new List<SelectListItem> {
-			new SelectListItem { Text = Resource.Disabled, Value = LiteModePositionEnum.Disable.ToString ( ), Selected = string.CompareOrdinal(liteModePosition, LiteModePositionEnum.Disable.ToString ( )) == 0 },
+			new SelectListItem { Text = Resource.Disabled, Value = LiteModePositionEnum.None.ToString ( ), Selected = string.CompareOrdinal(liteModePosition, LiteModePositionEnum.None.ToString ( )) == 0 },
 			new SelectListItem { Text = Resource.BeforeCard, Value = LiteModePositionEnum.BeforeCard.ToString ( ), Selected = string.CompareOrdinal(liteModePosition, LiteModePositionEnum.BeforeCard.ToString ( )) == 0 },
 			new SelectListItem { Text = Resource.AfterCard, Value = LiteModePositionEnum.AfterCard.ToString ( ), Selected = string.CompareOrdinal(liteModePosition, LiteModePositionEnum.AfterCard.ToString ( )) == 0 }
 		};

@@ -60,7 +60,7 @@ namespace JalmeZo.Web.Attachment.Models.Attachment {
             {
                 // Placed after the object's actions, with index 10 setting its order among other
                 // parts placed there.
-                return PositionEnum.AfterAction;
+                return PositionEnum.Right;
             }
         }
 

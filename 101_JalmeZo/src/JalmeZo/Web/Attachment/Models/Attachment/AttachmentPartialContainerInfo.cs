@@ -34,7 +34,7 @@ namespace JalmeZo.Web.Attachment.Models.Attachment
 
 		public PositionEnum Position
 		{
-			get { return PositionEnum.LeftFromContainer; }
+			get { return PositionEnum.TopLeft; }
 		}
 
 		public int PositionIndex

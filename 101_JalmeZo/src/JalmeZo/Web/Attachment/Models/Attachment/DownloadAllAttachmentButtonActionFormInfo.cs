@@ -72,7 +72,7 @@ namespace JalmeZo.Web.Attachment.Models.Attachment
 
 		public PositionEnum Position
 		{
-			get { return PositionEnum.LeftFromMessageTemplate; }
+			get { return PositionEnum.TopLeft; }
 		}
 
 

@@ -31,7 +31,7 @@ WriteLiteral("\n");
 
   
     string listElementId = Model.ObjectOID + "-attachmentList";
-    bool isCurrentUserGuestAndAttachmentsGetsMore = (ViewBag.IsCurrentUserGuest is bool && (bool)ViewBag.IsCurrentUserGuest) || Model.EditMode == JalmeZo.Web.Models.EditMode.DisplayReadOnly;
+    bool isCurrentUserGuestAndAttachmentsGetsMore = (ViewBag.IsCurrentUserGuest is bool && (bool)ViewBag.IsCurrentUserGuest) || Model.EditMode == JalmeZo.Web.Models.EditMode.ViewOnly;
     string newAttachmentInputId = Model.ObjectOID + "-hiddenAttachReplaceID";
 
   

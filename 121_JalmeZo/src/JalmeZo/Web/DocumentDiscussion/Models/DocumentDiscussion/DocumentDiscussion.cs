@@ -25,6 +25,8 @@ using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.HumanResources;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
+using Objects = Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema.Objects;
+using Restriction = Dravodor.JalmeZo.ObjectModel.Data.Restriction;
 
 #endregion
 
@@ -246,25 +248,25 @@ namespace JalmeZo.Web.DocumentDiscussion.Models.DocumentDiscussion
 				{
 					new EasyColumnSettings
 					{
-						Type = EasyColumnSettingsType.String, 
+						Type = EasyColumnSettingsType.Text, 
 						Width = 100, 
 						Title = ViewsResource.From
 					}, 
 					new EasyColumnSettings
 					{
-						Type = EasyColumnSettingsType.String, 
+						Type = EasyColumnSettingsType.Text, 
 						Width = 100, 
 						Title = ViewsResource.To
 					}, 
 					new EasyColumnSettings
 					{
-						Type = EasyColumnSettingsType.String, 
+						Type = EasyColumnSettingsType.Text, 
 						Width = 150, 
 						Title = ViewsResource.SendDate
 					}, 
 					new EasyColumnSettings
 					{
-						Type = EasyColumnSettingsType.String, 
+						Type = EasyColumnSettingsType.Text, 
 						Width = 550, 
 						Title = ViewsResource.Contents
 					}, 

@@ -41,7 +41,7 @@ namespace Dravodor.JalmeZo.BusinessLogic.BusinessLogic2.DepartmentManagement2
 
 			for (int i = 0; i < containerTags.Length; i++)
 			{
-				if (PropertyTag.Equals(containerTags[i], this._UserUpdater.Tags[(int)UserCategoryTagIndex.ActingActors]))
+				if (PropertyTag.Equals(containerTags[i], this._UserUpdater.Tags[(int)UserUpdater.TagsIndex.ActingActors]))
 				{
 					// The category check runs lazily, at most once per batch, and only if a
 					// matching tag exists; it returns one flag per parent, by index.
@@ -72,7 +72,7 @@ namespace Dravodor.JalmeZo.BusinessLogic.BusinessLogic2.DepartmentManagement2
 			for (int i = 0; i < events.Length; i++)
 			{
 				// Events line up with objectOIDs by index; only delete events count.
-				if (events[i].Info.Discriminator == DS.Events.EventTypeEnum.ObjectDeleted)
+				if (events[i].Info.Discriminator == DS.Events.EventTypeEnum.eChildRemoved)
 					deletedOIDs.Add(objectOIDs[i]);
 			}
 

@@ -2,7 +2,7 @@ using System;
 using DS;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.Utilities;
 using ESchema = Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema;
@@ -11,7 +11,6 @@ using ACSchema = Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema;
 
 
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2.EntryPoint;
-using Dravodor.JalmeZo.Enumerables;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl;
 
@@ -111,7 +110,7 @@ namespace Dravodor.JalmeZo.BusinessLogic.BusinessLogic2.DepartmentManagement2
       if(string.IsNullOrEmpty(userName))
         userName = Dravodor.JalmeZo.ApplicationServer.Converters.OID.ToString(departmentOID);
       UserInfo newUser = new UserInfo();
-      newUser.AccountOptions = AccountOptions.CannotChangePassword | AccountOptions.UserCanLogOnAlwaysly;
+      newUser.AccountOptions = AccountOptions.UserCannotChangePassword | AccountOptions.PasswordNeverExpires;
       // n.b. we want that user name will be guid - in order avoid name collision with other
       // department user names
       newUser.Login = departmentOID.ToStringRepresentation();

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using DS;
 using Dravodor.JalmeZo.ApplicationServer;
 using ACLSchema = Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema;
-using Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using UTL = Dravodor.JalmeZo.ApplicationServer.Utilities;
 using MessageSchema = Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
@@ -142,7 +142,7 @@ namespace Dravodor.JalmeZo.BusinessLogic.BusinessLogic2.DepartmentManagement2
       // is indexed in the same order as the name array below.
       TPropertyTag[] namedTags =
         _Session.MessagingManager.MAPIMessaging.GetIDsFromNames(
-        GetIDsFromNamesFlags.Create,
+        GetIDsFromNamesFlags.MAPI_CREATE,
         new MAPINameID[] {
             MessageSchema.UserAddress.NamedProperties.PidLidPostalAddressId.MAPIName,
             MessageSchema.UserAddress.NamedProperties.PidLidHomeAddress.MAPIName,
@@ -285,7 +285,7 @@ namespace Dravodor.JalmeZo.BusinessLogic.BusinessLogic2.DepartmentManagement2
               for (int di = 0; di < all[propIndex].Length; di++)
               {
                 // Any value that is not an object reference is buffered for writing as it is.
-                if (all[propIndex][di].PropertyTag.Type != TPropertyType.Object)
+                if (all[propIndex][di].PropertyTag.Type != DS.ptOID.ConstVal)
                 {
                   holder.AddProperties(departmentOID, all[propIndex][di]);
                 }

@@ -66,7 +66,7 @@ namespace JalmeZo.Web.Mail.Models.Account
             // Stored as a bool although the key name ends in Text.
             _SettingsFormModel.Properties[AccountFormInfo.IsModuleNotStartedText] = isModuleNotStarted;
             //Get a list off addresses that the user is allowed to send from.
-            _SettingsFormModel.Properties[AccountFormInfo.FromAddresses] = _ApplicationController.SessionJalmeZo.Session.MessagingManager.GetCurrentUserAddressDescriptions(UserAddresses.LocalAndExternal);
+            _SettingsFormModel.Properties[AccountFormInfo.FromAddresses] = _ApplicationController.SessionJalmeZo.Session.MessagingManager.GetCurrentUserAddressDescriptions(UserAddresses.All);
             // The view reads the default address under the DefaultAddresses key, next to the list
             // of allowed addresses.
             _SettingsFormModel.Properties[AccountFormInfo.DefaultAddresses] = _ApplicationController.SessionJalmeZo.Session.MessagingManager.GetCurrentUserDefaultAddressDescription();

@@ -34,7 +34,7 @@ namespace JalmeZo.Web.Mail.Models.Account
         #region Заполнение формы
         public override void BeforeLoad()
         {
-            this._PartialFormModel.EditMode = EditMode.Partial;
+            this._PartialFormModel.EditMode = EditMode.EditOnly;
             IObjectHolder OH = this._PartialFormModel.ObjectHolder;
 
             try
@@ -100,7 +100,7 @@ namespace JalmeZo.Web.Mail.Models.Account
                                 _SetPartialProperty("SmtpAuthType", 1);
                                 break;
                             }
-                        case AuthenticationType.Kerberos:
+                        case AuthenticationType.Kerberos5:
                             {
                                 _SetPartialProperty("SmtpAuthType", 4);
                                 break;
@@ -242,7 +242,7 @@ namespace JalmeZo.Web.Mail.Models.Account
 
         public override void BeforeSave()
         {
-            this._PartialFormModel.EditMode = EditMode.Partial;
+            this._PartialFormModel.EditMode = EditMode.EditOnly;
             IObjectHolder OH = this._PartialFormModel.ObjectHolder;
             // Remembered for AfterSave, which runs after the save and must know whether the
             // account was just created.
@@ -347,7 +347,7 @@ namespace JalmeZo.Web.Mail.Models.Account
                             case 1: index = (int)AuthenticationType.Plain; break;
                             case 2: index = (int)AuthenticationType.Ntlm; break;
                             case 3: index = (int)AuthenticationType.Login; break;
-                            case 4: index = (int)AuthenticationType.Kerberos; break;
+                            case 4: index = (int)AuthenticationType.Kerberos5; break;
                         }
                     }
                     

@@ -17,6 +17,7 @@ namespace JalmeZo.Web.Mail.Models.Account
 
     using PropertyTags = Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema.PropertyTags;
     using ObjectPropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
+    using SMTPAddressNormalizer = Dravodor.InternetMail.Address.SMTPAddressNormalizer;
 
     /// <summary>
     /// Form controller for an internet mail address: BeforeLoad fills the partial properties the
@@ -35,7 +36,7 @@ namespace JalmeZo.Web.Mail.Models.Account
         /// </summary>
         public override void BeforeLoad()
         {
-            _PartialFormModel.EditMode = EditMode.FormDesigner;
+            _PartialFormModel.EditMode = EditMode.EditOnly;
 
             _SetPartialProperty("IsUserAdmin", _PartialFormModel.JalmeZoSession.AccessControlManager.UserManagment.IsUserInGroup(_PartialFormModel.JalmeZoSession.ActAsUserOID, Objects.AdministratorsGroupOID));
 

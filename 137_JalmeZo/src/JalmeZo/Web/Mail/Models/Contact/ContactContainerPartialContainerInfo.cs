@@ -4,6 +4,7 @@ using JalmeZo.Web.Models;
 using JalmeZo.Web.Modules.Forms;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
+using DS;
 
 namespace JalmeZo.Web.Mail.Models.Contact
 {
@@ -31,7 +32,7 @@ namespace JalmeZo.Web.Mail.Models.Contact
 
         public PositionEnum Position
         {
-            get { return PositionEnum.FormContentAreaPlace1; }
+            get { return PositionEnum.Center; }
         }
 
         public string Name

@@ -32,7 +32,7 @@ namespace JalmeZo.Web.Mail.Models.Contact
 
         public PositionEnum Position
         {
-            get { return PositionEnum.FormScreenPlace1; }
+            get { return PositionEnum.Center; }
         }
 
         public string Name

@@ -6,6 +6,7 @@ using JalmeZo.Web.Controllers;
 using JalmeZo.Web.Modules.Forms;
 using JalmeZo.Web.Models;
 using Dravodor.JalmeZo.ObjectModel.Data.Messaging.DistributionList;
+using DS;
 
 namespace JalmeZo.Web.Mail.Models.Contact
 {
@@ -23,7 +24,7 @@ namespace JalmeZo.Web.Mail.Models.Contact
 
         public override void BeforeLoad()
         {
-            _PartialFormModel.EditMode = EditMode.FullEdit;
+            _PartialFormModel.EditMode = EditMode.EditOnly;
 
             // Copies the display name into the partial property before the base load, so the form
             // shows it for editing.
@@ -38,7 +39,7 @@ namespace JalmeZo.Web.Mail.Models.Contact
 
         public override void BeforeSave()
         {
-            _PartialFormModel.EditMode = EditMode.FullEdit;
+            _PartialFormModel.EditMode = EditMode.EditOnly;
 
             // A missing partial value is stored as an empty string, so the display name is never
             // set to null.

@@ -5,6 +5,7 @@ using JalmeZo.Web.Modules.Forms;
 using JalmeZo.Web.Mail.Models.InboundMessage;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
+using DS;
 
 namespace JalmeZo.Web.Mail.Models.InboundMessage
 {
@@ -31,7 +32,7 @@ namespace JalmeZo.Web.Mail.Models.InboundMessage
 
         public PositionEnum Position
         {
-            get { return PositionEnum.FormScreenPlace1; }
+            get { return PositionEnum.Center; }
         }
 
         public string Name

@@ -24,7 +24,7 @@ namespace JalmeZo.Web.Mail.Models.InboundMessage
         public override void BeforeLoad()
         {
             // Set before base.BeforeLoad so the base load already sees full edit mode.
-            _PartialFormModel.EditMode = EditMode.FullEdit;
+            _PartialFormModel.EditMode = EditMode.EditOnly;
 
             base.BeforeLoad();
         }

@@ -93,7 +93,7 @@ namespace JalmeZo.Web.Mail.Models.OutboundMessage
 			}
 			else
 			{
-				_PartialFormModel.EditMode = EditMode.Edit;
+				_PartialFormModel.EditMode = EditMode.EditOnly;
 				isContainerVisible = false;
 			}
 

@@ -4,6 +4,7 @@ using JalmeZo.Web.DocumentCard.Models.DocumentCard;
 using JalmeZo.Web.Models;
 using JalmeZo.Web.Modules.DocumentCard;
 using JalmeZo.Web.Modules.Forms;
+using DS;
 namespace JalmeZo.Web.Mail.Models.Signature
 {
     /// <summary>

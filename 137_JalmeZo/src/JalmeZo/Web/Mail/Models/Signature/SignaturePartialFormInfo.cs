@@ -25,7 +25,7 @@ namespace JalmeZo.Web.Mail.Models.Signature
 
         public PositionEnum Position
         {
-            get { return PositionEnum.Left; }
+            get { return PositionEnum.TopLeft; }
         }
         //используется только в контроллере
 

@@ -34,7 +34,7 @@ namespace JalmeZo.Web.Mail.Models.Signature
         public override void BeforeLoad()
         {
             //Если переключим в режим чтения после события BeforeLoad то будут проблемы с выводом свойств Body и Content,
-            _PartialFormModel.EditMode = EditMode.Edit;
+            _PartialFormModel.EditMode = EditMode.EditOnly;
             IObjectHolder objSignature = _PartialFormModel.ObjectHolder;
 
             // The checkbox is set only when the Default attribute exists; otherwise the form keeps
@@ -61,7 +61,7 @@ namespace JalmeZo.Web.Mail.Models.Signature
 
         public override void BeforeSave()
         {
-            _PartialFormModel.EditMode = EditMode.Edit;
+            _PartialFormModel.EditMode = EditMode.EditOnly;
             var objSignature = _PartialFormModel.ObjectHolder;
 
             // Each checkbox arrives as a nullable bool. Null and false both count as unchecked.
@@ -90,7 +90,7 @@ namespace JalmeZo.Web.Mail.Models.Signature
             // the unwrapped content.
             string wrappedContent = _WrapContent(content, false);
 
-            BaseMailMessageHelper.SetBody(_PartialFormModel.ObjectHolder, wrappedContent, BodyType.HTML);
+            BaseMailMessageHelper.SetBody(_PartialFormModel.ObjectHolder, wrappedContent, BodyType.Html);
 
             var signatureHelper = new Dravodor.JalmeZo.Messaging.Plugin.Signature.SignatureHelper(objSignature);
             signatureHelper.SaveSignatureSimpleProps(isDefaultOldValueBool, defaultSignature, WebMailHelper.ConvertHtmlToPlainText(content), useMeAudDefault);

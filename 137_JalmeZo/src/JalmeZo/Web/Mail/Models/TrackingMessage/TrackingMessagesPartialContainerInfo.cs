@@ -65,7 +65,7 @@ namespace JalmeZo.Web.Mail.Models.TrackingMessage
         {
             get
             {
-                return new string[] { OutboundMessage.CategoryName };
+                return new string[] { Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.OutboundMessage.CategoryName };
             }
         }
 

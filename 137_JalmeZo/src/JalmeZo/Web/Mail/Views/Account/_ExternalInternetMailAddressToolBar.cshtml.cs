@@ -72,7 +72,7 @@ public _Page_Views_Account__ExternalInternetMailAddressToolBar_cshtml()
 			
 			#line 17 "..\..\Views\Account\_ExternalInternetMailAddressToolBar.cshtml"
   
-    string HashCode = Model.ObjectOID.GetStringHashCode();
+    string HashCode = HashCodeHelper.GetStringHashCode(Model.ObjectOID);
     string testInformationDIV_ID = HashCode + "-testInformationDIVid";
     string testSettingsButtonId = HashCode + "-testSettingsButtonID";
 

@@ -4,6 +4,7 @@ using static Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.StandartField
 using JalmeZo.Web.Extenders;
 using System;
 using DS;
+using Attributes = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.StandartFieldSettings.Attributes;
 
 namespace JalmeZo.Web.ObjectContainer.Models.ObjectContainer
 {

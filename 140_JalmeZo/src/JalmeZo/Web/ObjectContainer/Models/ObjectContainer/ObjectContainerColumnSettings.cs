@@ -225,7 +225,7 @@ namespace JalmeZo.Web.ObjectContainer.Models.ObjectContainer
                        UserView                = viewInformation.ViewDescriptor.UserView,
                        Restriction             = restriction,
                        SearchInSubObjects      = seachInSubObjects,
-                       AutoSize                = viewInformation.ColumnSizeMode == ColumnSizeMode.Autofit,
+                       AutoSize                = viewInformation.ColumnSizeMode == ColumnSizeMode.Fill,
                    };
         }
 

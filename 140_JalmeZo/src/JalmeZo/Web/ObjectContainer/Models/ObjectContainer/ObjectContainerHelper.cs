@@ -78,7 +78,7 @@ namespace JalmeZo.Web.ObjectContainer.Models.ObjectContainer
         {
             var propertySort = new PropertySort();
 
-            if (sortTag.Type != TPropertyType.reference)
+            if (sortTag.Type != ptOID.ConstVal)
             {
                 propertySort.SetPropertyTag(sortTag);
 
@@ -151,13 +151,13 @@ namespace JalmeZo.Web.ObjectContainer.Models.ObjectContainer
             foreach (var objectHolder in objectHolders)
             foreach (var tag in objectContainerColumnSettings.Tags)
             {
-                if (tag.Type == TPropertyType.reference)
+                if (tag.Type == ptOID.ConstVal)
                 {
                     if (objectHolder[tag].Exists)
                         cachedOIDs[objectHolder[tag].OID] = null;
                 }
                 else
-                    if (tag.Type == TPropertyType.multiReference)
+                    if (tag.Type == ptmvOID.ConstVal)
                     {
                         if (objectHolder[tag].Exists)
                             foreach (var oid in objectHolder[tag].OIDs)
@@ -182,22 +182,22 @@ namespace JalmeZo.Web.ObjectContainer.Models.ObjectContainer
 
             switch (tag.Type)
             {
-                case TPropertyType.boolean:
+                case ptBoolean.ConstVal:
                     return objectHolder[tag].BoolValue.ToString();
                 
-                case TPropertyType.@string:
+                case ptString8.ConstVal:
                     return objectHolder[tag].StringValue;
 
-                case TPropertyType.reference:
+                case ptOID.ConstVal:
                     return GetLinkedObjectDisplayName(objectHolder, tag);
 
-                case TPropertyType.multiReference:
+                case ptmvOID.ConstVal:
                     return GetLinkedObjectsDisplayName(objectHolder, tag);
 
                 default:
                 {
                     if (objectHolder[tag].Attribute == null)
-                        return ObjectPropertyFormatter.ToString(objectHolder[tag].Property, valueFormat);
+                        return ObjectPropertyFormatter.ToString(objectHolder[tag].Property, valueFormat, null);
                     
                     return ObjectPropertyFormatter.ToString(objectHolder[tag].Property, valueFormat, null, objectHolder[tag].Attribute.Format);
                 }
@@ -206,7 +206,7 @@ namespace JalmeZo.Web.ObjectContainer.Models.ObjectContainer
         
         public static string GetLinkedObjectDisplayName(IObjectHolder objectHolder, TPropertyTag tag)
         {
-            if (tag.Type != TPropertyType.reference || !objectHolder[tag].Exists)
+            if (tag.Type != ptOID.ConstVal || !objectHolder[tag].Exists)
                 return String.Empty;
 
             // The object's own OID tag is shown as its text form instead of a looked-up name.
@@ -218,7 +218,7 @@ namespace JalmeZo.Web.ObjectContainer.Models.ObjectContainer
 
         public static string GetLinkedObjectsDisplayName(IObjectHolder objectHolder, TPropertyTag tag)
         {
-            if (tag.Type != TPropertyType.multiReference || !objectHolder[tag].Exists)
+            if (tag.Type != ptmvOID.ConstVal || !objectHolder[tag].Exists)
                 return String.Empty;
 
             var names = objectHolder.Session.GetObjectsDisplayNames(objectHolder[tag].OIDs);
@@ -527,7 +527,7 @@ namespace JalmeZo.Web.ObjectContainer.Models.ObjectContainer
 
                     // Binary and multi-value tags cannot be sorted, so sorting is turned off
                     // instead.
-                    if (sortTag.Type == TPropertyType.binary || sortTag.IsMultiValue())
+                    if (sortTag.Type == ptBinary.ConstVal || sortTag.IsMultiValue())
                     {
                         _ObjectContainerColumnSettings.SortOrder = null;
 
@@ -581,7 +581,7 @@ namespace JalmeZo.Web.ObjectContainer.Models.ObjectContainer
                 return;
             }
             
-            _ObjectContainer.Restriction = new TableRestriction(TFuzzyType.And, _ObjectContainerSettings.FullRestriction, _ObjectContainerColumnSettings.Restriction.ToRestriction());
+            _ObjectContainer.Restriction = new TableRestriction(resAND.ConstVal, new object[] { _ObjectContainerSettings.FullRestriction, _ObjectContainerColumnSettings.Restriction.ToRestriction() });
         }
 
         private void _GetContainerRowData()

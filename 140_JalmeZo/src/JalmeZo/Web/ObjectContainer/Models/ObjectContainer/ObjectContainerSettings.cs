@@ -286,7 +286,7 @@ namespace JalmeZo.Web.ObjectContainer.Models.ObjectContainer
                 {
                     restrictionsList.Add(new TableRestriction());
                 }
-                return new TableRestriction(MultivaluedSearchType.And, restrictionsList.ToArray());
+                return new TableRestriction(resAND.ConstVal, restrictionsList.ToArray());
             }
         }
 
@@ -548,20 +548,24 @@ namespace JalmeZo.Web.ObjectContainer.Models.ObjectContainer
 
         /// <summary>
         /// Only the keys are used, as a set of formats that simple search supports.
+        /// The other version's AF_ formats stand here as this build's AttributeFormat: AF_STRING_32 (searched
+        /// through its display attribute, format 1002 in the search panel) is ObjectReference, AF_DATE Date,
+        /// AF_DATE_GENERATED DateTime, AF_DATE_SIMPLE (time of day only) Time, AF_INT Int32,
+        /// AF_STRING_GENERATED StringMultiLine and AF_PERSONALDATA Text.
         /// </summary>
         public static readonly Dictionary<AttributeFormat, object> AvailableAttributesFormats = new Dictionary<AttributeFormat, object>
         {
-            { AttributeFormat.AF_STRING_32, null },
-            { AttributeFormat.AF_STRING, null },
-            { AttributeFormat.AF_INT, null },
-            { AttributeFormat.AF_DATE, null },
-            { AttributeFormat.AF_DATE_GENERATED, null },
-            { AttributeFormat.AF_DATE_SIMPLE, null },
-            { AttributeFormat.AF_DOUBLE, null },
-            { AttributeFormat.AF_CURRENCY, null },
-            { AttributeFormat.AF_BOOLEAN, null },
-            { AttributeFormat.AF_STRING_GENERATED, null },
-            { AttributeFormat.AF_PERSONALDATA, null },
+            { AttributeFormat.ObjectReference, null },
+            { AttributeFormat.String, null },
+            { AttributeFormat.Int32, null },
+            { AttributeFormat.Date, null },
+            { AttributeFormat.DateTime, null },
+            { AttributeFormat.Time, null },
+            { AttributeFormat.Double, null },
+            { AttributeFormat.Currency, null },
+            { AttributeFormat.Boolean, null },
+            { AttributeFormat.StringMultiLine, null },
+            { AttributeFormat.Text, null },
         };
 
         public SimpleSearchRestrictionBuilder(string attributeInformation, string value)
@@ -616,34 +620,34 @@ namespace JalmeZo.Web.ObjectContainer.Models.ObjectContainer
                     return new TableRestriction();
                 switch (_AttributeFormat)
                 {
-                    case AttributeFormat.AF_BOOLEAN:
+                    case AttributeFormat.Boolean:
                         var boolValue = false;
                         bool.TryParse(_Value, out boolValue);
                         return SearchLineRestrictionBuilder.BuildBoolRestrict(boolValue, _Tag);
-                    case AttributeFormat.AF_INT:
+                    case AttributeFormat.Int32:
                         var intValue = 0;
                         if (!int.TryParse(_Value, out intValue))
                             return new TableRestriction();
                         return SearchLineRestrictionBuilder.BuildGeneralRestrict(ObjectPropertyBuilder.Create(intValue, _Tag), _Tag);                        
-                    case AttributeFormat.AF_DOUBLE:
+                    case AttributeFormat.Double:
                         var doubleValue = 0d;
                         // Replaces "." with the culture's currency decimal separator, so "1.5"
                         // also parses under cultures that use a comma.
                         if (!double.TryParse(_Value.Replace(".", Thread.CurrentThread.CurrentCulture.NumberFormat.CurrencyDecimalSeparator), out doubleValue))
                             return new TableRestriction();
                         return SearchLineRestrictionBuilder.BuildGeneralRestrict(ObjectPropertyBuilder.Create(doubleValue, _Tag), _Tag);
-                    case AttributeFormat.AF_CURRENCY:
+                    case AttributeFormat.Currency:
                         var decimalValue = 0M;
                         if (!decimal.TryParse(_Value.Replace(".", Thread.CurrentThread.CurrentCulture.NumberFormat.CurrencyDecimalSeparator), out decimalValue))
                             return new TableRestriction();
                         return SearchLineRestrictionBuilder.BuildGeneralRestrict(ObjectPropertyBuilder.Create(decimalValue, _Tag), _Tag);                        
-                    case AttributeFormat.AF_STRING:
-                    case AttributeFormat.AF_PERSONALDATA:
+                    case AttributeFormat.String:
+                    case AttributeFormat.Text:
                         // Splits on single spaces, so each word becomes a separate search term.
                         return SearchLineRestrictionBuilder.BuildStringRestrict(_Value.Split(' '), _Tag, null);
-                    case AttributeFormat.AF_STRING_32:
+                    case AttributeFormat.ObjectReference:
                         return SearchRestrictionBuilder.BuildStringRestriction(new[] { _Value }, _DisplayTag, _Tag);
-                    case AttributeFormat.AF_DATE:
+                    case AttributeFormat.Date:
                         var values = _Value.Split(new[] { '@' });
                         if (values.Length == 0)
                             return new TableRestriction();
@@ -663,7 +667,7 @@ namespace JalmeZo.Web.ObjectContainer.Models.ObjectContainer
                             return SearchLineRestrictionBuilder.BuildSimpleDateRestrict(from, to, _Tag, false);
                         }
                         return new TableRestriction();
-                    case AttributeFormat.AF_DATE_GENERATED:
+                    case AttributeFormat.DateTime:
                         var dateGenValues = _Value.Split(new[] {'@' });
                         if (dateGenValues.Length == 0)
                             return new TableRestriction();
@@ -677,7 +681,7 @@ namespace JalmeZo.Web.ObjectContainer.Models.ObjectContainer
                             return SearchLineRestrictionBuilder.BuildSimpleDateRestrict(dateGenFrom, dateGenTo, _Tag, false);
                         }
                         return new TableRestriction();
-                    case AttributeFormat.AF_DATE_SIMPLE:
+                    case AttributeFormat.Time:
                         var splitSimpleDate = _Value.Split(new[] { '@' });
                         if (splitSimpleDate.Length == 0)
                             return new TableRestriction();

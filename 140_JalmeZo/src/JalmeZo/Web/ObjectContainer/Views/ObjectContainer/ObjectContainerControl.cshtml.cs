@@ -32,8 +32,8 @@ namespace JalmeZo.Web.ObjectContainer.Views.ObjectContainer
 	if (!Model.ReadOnlyContainer && !atGuestTime)
 	{
 		// читаем структуру 
-		Dravodor.JalmeZo.ObjectModel.Data.OID containerOID = Model.ObjectOID.ToOID();
-		Dravodor.JalmeZo.ObjectModel.Data.TPropertyTag propTag = Model.Tag.ToPropertyTag();
+		DS.OID containerOID = Model.ObjectOID.ToOID();
+		DS.TPropertyTag propTag = Model.Tag.ToPropertyTag();
 		Dravodor.JalmeZo.ObjectModel.Data.IJalmeZoSession session = ViewBag.JalmeZoSession as Dravodor.JalmeZo.ObjectModel.Data.IJalmeZoSession;
 		bool allowSavingToServer = false;
 		bool canCreateObjectsInContainer = true;
@@ -121,7 +121,7 @@ WriteLiteral("\n\n");
 
             
             #line 2 "..\..\Views\ObjectContainer\ObjectContainerControl.cshtml"
- if (Model.RenderMode == JalmeZo.Web.Models.RenderMode.Search)
+ if (Model.RenderMode == JalmeZo.Web.Models.RenderMode.ToolbarOnly)
 {
 	
             
@@ -165,7 +165,7 @@ WriteLiteral("\n");
 
             
             #line 11 "..\..\Views\ObjectContainer\ObjectContainerControl.cshtml"
-	if (Model.RenderMode != JalmeZo.Web.Models.RenderMode.Full && Model.ShowButtons)
+	if (Model.RenderMode != JalmeZo.Web.Models.RenderMode.BodyOnly && Model.ShowButtons)
 	{
 		
             

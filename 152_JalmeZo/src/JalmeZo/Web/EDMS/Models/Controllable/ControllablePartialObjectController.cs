@@ -5,6 +5,7 @@ using JalmeZo.Web.Controllers;
 using JalmeZo.Web.Models;
 using JalmeZo.Web.Modules.Forms;
 using static Dravodor.JalmeZo.ExternalModules.EDMS.Controllable.Schema.Controllable.Attributes;
+using StateOfExecution = Dravodor.JalmeZo.ExternalModules.EDMS.Controllable.Schema.Controllable.Attributes.StateOfExecution;
 
 namespace JalmeZo.Web.EDMS.Models.Controllable
 {

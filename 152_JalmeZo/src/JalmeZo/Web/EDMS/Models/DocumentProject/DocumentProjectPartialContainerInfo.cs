@@ -17,6 +17,7 @@ using JalmeZo.Web.Modules.Forms;
 using JalmeZo.Web.ObjectForm;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
+using String = System.String;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.VersionsManagement;
 

@@ -1,4 +1,5 @@
 using System;
+using DS;
 using System.Linq;
 using System.Web;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.Schema;
@@ -17,6 +18,8 @@ using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
 
 using Dravodor.JalmeZo.EDMS.Plugins.Data.DocumentProject;
+using ObjectOwnershipAttributeDescription = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.Schema.PropertyTags;
+using FileAttributeDescription = Dravodor.JalmeZo.ApplicationServer.VersionsManagement.Schema.Object.Attributes;
 
 namespace JalmeZo.Web.EDMS.Models.DocumentProject
 {
@@ -79,8 +82,8 @@ namespace JalmeZo.Web.EDMS.Models.DocumentProject
                 }
                 // Neither the number nor the creation date is required while the draft is being
                 // created.
-                requiredTagsList.Add(Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags.CA_AskedForChecking.PR_REGNUMBER.ToStringRepresentation());
-                requiredTagsList.Add(Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags.CA_AskedForChecking.EDMS_FIELD_DATE_CREATION.ToStringRepresentation());
+                requiredTagsList.Add(Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags.CA_OutgoingLetter.PR_REGNUMBER.ToStringRepresentation());
+                requiredTagsList.Add(Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags.CA_OutgoingLetter.EDMS_FIELD_DATE_CREATION.ToStringRepresentation());
                 formProperties[DocumentCardHelper.NotRequiredTagsName] = requiredTagsList.ToArray();
 
                 // Дополняем поля только чтение.
@@ -94,7 +97,7 @@ namespace JalmeZo.Web.EDMS.Models.DocumentProject
                         readonlyTagsList.AddRange(str);
                     }
                 }
-                readonlyTagsList.Add(Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags.CA_DocumentProjectForApproval.EDMS_FIELD_RESPONSIBLE_EXECUTOR.ToStringRepresentation());
+                readonlyTagsList.Add(Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags.CA_OutgoingLetter.EDMS_FIELD_RESPONSIBLE_EXECUTOR.ToStringRepresentation());
 
                 // Массив полей только для чтения с учетом прав.
                 List<string> readonlyTagsListMy = new List<string>();
@@ -103,10 +106,10 @@ namespace JalmeZo.Web.EDMS.Models.DocumentProject
                     {
                         foreach (var item in _PartialFormModel.ObjectHolder.Category.Attributes)
                         {
-                            if (item.Tag.IsEquals(readonlyTagsList[i].FromString()))
+                            if (item.Tag.IsEquals(PropertyTag.FromString(readonlyTagsList[i])))
                             {
                                 // Атрибуты, которые можно изменить (описано в категории группам пользователей)
-                                var attrs = _PartialFormModel.ObjectHolder.Session.CategoriesManager.GetAttributesDescription2(new IAttributeDescriptionHolder[] { item });
+                                var attrs = _PartialFormModel.ObjectHolder.Session.CategoriesManager.GetAttributesDescription2(new Dravodor.JalmeZo.ObjectModel.Data.IAttributeDescriptionHolder[] { item });
                                 // A tag stays read-only unless its category description lets the
                                 // registrar group modify it; a missing or empty description also
                                 // keeps it read-only.
@@ -141,7 +144,7 @@ namespace JalmeZo.Web.EDMS.Models.DocumentProject
                 }
                 // Tags are appended without checking for duplicates, so repeated loads and saves
                 // can list the same tag more than once.
-                requiredTagsList.Add(Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags.CA_AskedForChecking.PR_REGNUMBER.ToStringRepresentation());
+                requiredTagsList.Add(Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags.CA_OutgoingLetter.PR_REGNUMBER.ToStringRepresentation());
 
                 formProperties[DocumentCardHelper.RequiredTagsName] = requiredTagsList.ToArray();
             }
@@ -189,11 +192,11 @@ namespace JalmeZo.Web.EDMS.Models.DocumentProject
             {
                 // Each value is set both in the form properties, for display, and on the object
                 // holder, for storage, and the two must stay in step.
-                Properties["EDMS_FIELD_RESPONSIBLE_EXECUTOR"] = _PartialFormModel.ObjectHolder.Session.ActAsUserOID;
-                Properties[FileAttributeDescription.TrackVersions.Name] = true;
+                _PartialFormModel.Properties["EDMS_FIELD_RESPONSIBLE_EXECUTOR"] = _PartialFormModel.ObjectHolder.Session.ActAsUserOID;
+                _PartialFormModel.Properties[FileAttributeDescription.TrackVersions.Name] = true;
                 // This reads the backing field directly; it is set by the
                 // DocumentProjectStateHelper call in the condition above.
-                Properties[Dravodor.JalmeZo.ExternalModules.BusinessLogic.DocumentProject.Schema.ObjectWithStatus.Attributes.Status.Name] = (int)_DocumentProjectStateHelper.ProjectState;
+                _PartialFormModel.Properties[Dravodor.JalmeZo.ExternalModules.BusinessLogic.DocumentProject.Schema.ObjectWithStatus.Attributes.Status.Name] = (int)_DocumentProjectStateHelper.ProjectState;
 
                 _PartialFormModel.ObjectHolder[Dravodor.JalmeZo.ExternalModules.BusinessLogic.DocumentProject.Schema.Document.Attributes.DocumentProjectAuthor.Tag].OID = _PartialFormModel.ObjectHolder.Session.ActAsUserOID;
                 _PartialFormModel.ObjectHolder[FileAttributeDescription.TrackVersions.Tag].BoolValue = true;

@@ -57,7 +57,7 @@ namespace JalmeZo.Web.EDMS.Models.DocumentRegistration
                 _NewNumberFieldSettings = SimpleControlSettingsBuilder.Create(
                     _PartialFormModel, DocumentRegistrationPartialFormInfo.FormUniqueName,
                     DocumentRegistrationPartialFormInfo.NewNumberProperyName,
-                    HorizontalAlignmentEnum.Stretch);
+                    DS.ptString8.ConstVal);
                 // For a new record that uses a numerator, the number is assigned later, so the
                 // field is locked and shows a notice instead of a value.
                 if (_PartialFormModel.IsNew &&UseNumerator)
@@ -83,7 +83,7 @@ namespace JalmeZo.Web.EDMS.Models.DocumentRegistration
                 _RegistrationDateFieldSettings = SimpleControlSettingsBuilder.Create(
                     _PartialFormModel, DocumentRegistrationPartialFormInfo.FormUniqueName,
                     DocumentRegistrationPartialFormInfo.RegistrationDateProperyName,
-                    HorizontalAlignmentEnum.Left);
+                    DS.ptTime.ConstVal);
                 _RegistrationDateFieldSettings.IsDisabled = !UserCanEdit;
                 return _RegistrationDateFieldSettings;
             }

@@ -24,7 +24,7 @@ namespace JalmeZo.Web.EDMS.Models.DocumentRegistration
         public static string UseNumerator = "UseNumerator";
 
         public string URL => "~/Views/DocumentRegistration/_DocumentRegistrationControl.cshtml";
-        public PositionEnum Position => PositionEnum.Main;
+        public PositionEnum Position => PositionEnum.Center;
         public int PositionIndex => 1;
         public string Name => Resources.DocumentRegistrationPartialFormName;
         public string Description => string.Empty;

@@ -1,4 +1,5 @@
 using System;
+using DS;
 using System.Web;
 using System.Web.UI;
 using JalmeZo.Web.Controllers;
@@ -72,7 +73,7 @@ namespace JalmeZo.Web.EDMS.Models.DocumentRegistration
             base.AfterLoad();
             // The registration card stays editable in the new, edit and search modes whatever mode
             // the base class set.
-            _PartialFormModel.EditMode = EditMode.New | EditMode.Edit | EditMode.Search;
+            _PartialFormModel.EditMode = EditMode.ViewAndEdit;
         }
 
         public override void BeforeSave()

@@ -101,5 +101,59 @@ namespace JalmeZo.Web.EDMS.Models.DocumentRegistration {
                 return ResourceManager.GetString("RegistrationContainerName", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Підрозділ.
+        /// </summary>
+        internal static string Department {
+            get {
+                return ResourceManager.GetString("Department", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Реєстрація документа.
+        /// </summary>
+        internal static string DocumentRegistration {
+            get {
+                return ResourceManager.GetString("DocumentRegistration", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Зареєструвати документ.
+        /// </summary>
+        internal static string RegisterDocument {
+            get {
+                return ResourceManager.GetString("RegisterDocument", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Дата реєстрації.
+        /// </summary>
+        internal static string RegistrationDate {
+            get {
+                return ResourceManager.GetString("RegistrationDate", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Реєстраційний номер.
+        /// </summary>
+        internal static string RegistrationNumber {
+            get {
+                return ResourceManager.GetString("RegistrationNumber", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Реєстратор.
+        /// </summary>
+        internal static string Registrator {
+            get {
+                return ResourceManager.GetString("Registrator", resourceCulture);
+            }
+        }
     }
 }

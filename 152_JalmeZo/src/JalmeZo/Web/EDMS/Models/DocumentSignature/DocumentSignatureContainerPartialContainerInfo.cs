@@ -21,7 +21,7 @@ namespace JalmeZo.Web.EDMS.Models.DocumentSignature
 
         public string URL => throw new NotSupportedException();
 
-        public PositionEnum Position => PositionEnum.Main;
+        public PositionEnum Position => PositionEnum.Center;
 
         public string Name => Resources.SignatureContainerName;
 

@@ -10,6 +10,7 @@ using JalmeZo.Web.SimpleControls.Helpers;
 using JalmeZo.Web.SimpleControls.Model;
 using System.Linq;
 using DS;
+using Restriction = Dravodor.JalmeZo.ObjectModel.Data.Restriction;
 
 namespace JalmeZo.Web.EDMS.Models.DocumentSignature
 {

@@ -17,7 +17,7 @@ namespace JalmeZo.Web.EDMS.Models.DocumentSignature
         public static string FormUniqueName = typeof(DocumentSignaturePartialFormInfo).FullName;
 
         public string URL => "~/Views/DocumentSignature/_DocumentSignatureControl.cshtml";
-        public PositionEnum Position => PositionEnum.Main;
+        public PositionEnum Position => PositionEnum.Center;
         public int PositionIndex => 1;
         public string Name => Resources.DocumentSignaturePartialFormName;
         public string Description => string.Empty;

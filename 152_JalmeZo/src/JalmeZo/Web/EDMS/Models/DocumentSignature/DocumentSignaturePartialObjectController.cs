@@ -15,14 +15,14 @@ namespace JalmeZo.Web.EDMS.Models.DocumentSignature
         public override void AfterLoad()
         {
             base.AfterLoad();
-            _PartialFormModel.EditMode = EditMode.ReadOnly; 
+            _PartialFormModel.EditMode = EditMode.ViewOnly; 
         }
 
         public override void BeforeSave()
         {
             // Display name is refreshed before the base save so the stored name matches the
             // current author and date.
-            _PartialFormModel.EditMode = EditMode.ReadOnly;
+            _PartialFormModel.EditMode = EditMode.ViewOnly;
             WebDocumentSignatureHelper.FillSignatureDisplayName(_PartialFormModel.ObjectHolder);
             base.BeforeSave();
         }

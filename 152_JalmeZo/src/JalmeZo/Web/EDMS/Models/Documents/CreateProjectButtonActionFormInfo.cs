@@ -75,7 +75,7 @@ namespace JalmeZo.Web.EDMS.Models.Documents
         /// </summary>
         public PositionEnum Position
         {
-            get { return PositionEnum.Toolbar; }
+            get { return PositionEnum.Top; }
         }
 
         /// <summary>

@@ -28,7 +28,7 @@ namespace JalmeZo.Web.EDMS.Models.Kontragents
        /// </summary>
        public JalmeZo.Web.Modules.Forms.PositionEnum Position
        {
-           get { return PositionEnum.Left; }
+           get { return PositionEnum.Center; }
        }
        /// <summary>
        /// Порядковый номер формы карточки контрагента

@@ -103,10 +103,10 @@ namespace JalmeZo.Web.EDMS.Models.Kontragents
 
             // Exact equality on the text, so "123" and "123 " are different codes and do not count
             // as duplicates.
-            ContentRestriction contentRestriction = new ContentRestriction((int)TTextRestrictionType.tbEqual, valueTag, prop);
+            ContentRestriction contentRestriction = new ContentRestriction((int)flFullString.ConstVal, valueTag, prop);
 
             // An OR over a single condition selects the same rows as that condition alone.
-            TableRestriction tableRestriction3 = new TableRestriction((int)TTableRestrictionType.tbOr, new object[] { contentRestriction });
+            TableRestriction tableRestriction3 = new TableRestriction((int)resOR.ConstVal, new object[] { contentRestriction });
 
             OID[] duplicationArrayOid = _PartialFormModel.JalmeZoSession.ObjectDataManager.GetChildren(
                 new OID[] { parent },

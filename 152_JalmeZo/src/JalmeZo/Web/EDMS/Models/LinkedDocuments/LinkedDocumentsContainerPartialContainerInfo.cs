@@ -43,7 +43,7 @@ namespace JalmeZo.Web.EDMS.Models.LinkedDocuments
        public PositionEnum Position
        {
            // Shown as a tab on the document card.
-           get { return PositionEnum.Tab; }
+           get { return PositionEnum.Center; }
        } 
         #endregion
         #region IBaseFormInfo

@@ -44,7 +44,7 @@ namespace JalmeZo.Web.EDMS.Models.Mailing
         public PositionEnum Position
         {
             // Shown as a tab on the document card.
-            get { return PositionEnum.Tab; }
+            get { return PositionEnum.Center; }
         }
         #endregion
         #region IBaseFormInfo

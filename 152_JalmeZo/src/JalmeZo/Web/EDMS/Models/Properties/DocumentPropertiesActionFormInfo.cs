@@ -64,7 +64,7 @@ namespace JalmeZo.Web.EDMS.Models.Properties
       /// </summary>
       public PositionEnum Position
       {
-         get { return PositionEnum.Toolbar; }
+         get { return PositionEnum.Top; }
       }
 
       /// <summary>

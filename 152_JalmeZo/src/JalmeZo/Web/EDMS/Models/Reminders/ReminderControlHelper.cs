@@ -1,21 +1,23 @@
 using System;
+using DS;
 using System.IO;
 using System.Web;
 using System.Collections.Generic;
 using JalmeZo.Web.Extenders;
 using JalmeZo.Web.SimpleControls.Model;
 using JalmeZo.Web.SimpleControls.Helpers;
-using MLAttrCat = Dravodor.JalmeZo.ObjectModel.Data.MLAttrCat;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
 using PropertyTags = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags;
 using Dictionaries = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Dictionaries;
-using Typeprompts = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Typeprompts;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ExternalModules.EDMS.Interfaces;
 using Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Interfaces;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
+using Objects = Dravodor.JalmeZo.ApplicationServer.Managment.TaskManager.Schema.Objects;
+using Groups = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Groups;
+using RoutePoint = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.RoutePoint;
 
 namespace JalmeZo.Web.EDMS.Models.Reminders
 {
@@ -110,7 +112,7 @@ namespace JalmeZo.Web.EDMS.Models.Reminders
                 _TypeOfRecurrentSettings = SimpleControlSettingsBuilder.Create(_PartialFormModel,
                                                                                ReminderPartialFormInfo.FormUniqueName,
                                                                                ReminderPartialFormInfo.TypeOfRecurrentPropertyName,
-                                                                               (short)Typeprompts.transactedName.Select.Tag);
+                                                                               DS.ptString8.ConstVal);
                 // The select is hidden, so the view renders its own chooser, presumably from
                 // TypeOfRecurrents.
                 _TypeOfRecurrentSettings.Hidden = true;
@@ -233,8 +235,8 @@ namespace JalmeZo.Web.EDMS.Models.Reminders
                 _OnceDatetimeControlSettings = SimpleControlSettingsBuilder.Create(_PartialFormModel,
                                                                                    ReminderPartialFormInfo.FormUniqueName,
                                                                                    ReminderPartialFormInfo.OnceStartDateProperyName,
-                                                                                   (short)Typeprompts.transactedName.DateTime64.Tag);
-                _OnceDatetimeControlSettings.Format = (short)Typeprompts.dateFormat.DateTimeOpt.Tag;
+                                                                                   DS.ptTime.ConstVal);
+                _OnceDatetimeControlSettings.Format = (short)AttributeFormat.DateTimeUTC;
 
                 // Both the once and daily start controls are filled from the same StartTime
                 // property. Only their bound names and date formats differ.
@@ -257,10 +259,10 @@ namespace JalmeZo.Web.EDMS.Models.Reminders
                 _DayliDatetimeControlSettings = SimpleControlSettingsBuilder.Create(_PartialFormModel,
                                                                                ReminderPartialFormInfo.FormUniqueName,
                                                                                ReminderPartialFormInfo.DailyStartDateProperyName,
-                                                                               (short)Typeprompts.transactedName.DateTime64.Tag);
+                                                                               DS.ptTime.ConstVal);
                 // The daily control uses the plain DateTime format, while the once, next-run and
                 // finish controls use DateTimeOpt.
-                _DayliDatetimeControlSettings.Format = (short)Typeprompts.dateFormat.DateTime.Tag;
+                _DayliDatetimeControlSettings.Format = (short)AttributeFormat.DateTime;
                 DateTime? startTime = _PartialFormModel.GetPartialPropertyDateTimeValue(ReminderPartialFormInfo.FormUniqueName, ReminderPartialFormInfo.StartTimePropertyName);
                 if (startTime.HasValue && startTime.HasValue)
                     _DayliDatetimeControlSettings.Property = startTime.Value;
@@ -280,7 +282,7 @@ namespace JalmeZo.Web.EDMS.Models.Reminders
                 _DayOfWeekSettings = SimpleControlSettingsBuilder.Create(_PartialFormModel,
                                                                          ReminderPartialFormInfo.FormUniqueName,
                                                                          ReminderPartialFormInfo.DayOfWeekPropertyName,
-                                                                         (short)Typeprompts.transactedName.Select.Tag);
+                                                                         DS.ptString8.ConstVal);
                 // The setting stays hidden, and DayOfWeek supplies its value.
                 _DayOfWeekSettings.Hidden = true;
                 return _DayOfWeekSettings;
@@ -311,7 +313,7 @@ namespace JalmeZo.Web.EDMS.Models.Reminders
                 _MonthSettings = SimpleControlSettingsBuilder.Create(_PartialFormModel,
                                                                      ReminderPartialFormInfo.FormUniqueName,
                                                                      ReminderPartialFormInfo.MonthOfYearPropertyName,
-                                                                     (short)Typeprompts.transactedName.Select.Tag);
+                                                                     DS.ptString8.ConstVal);
                 // The setting stays hidden, and Month supplies its value.
                 _MonthSettings.Hidden = true;
                 return _MonthSettings;
@@ -342,8 +344,8 @@ namespace JalmeZo.Web.EDMS.Models.Reminders
                 _NextStartTimeSettings = SimpleControlSettingsBuilder.Create(_PartialFormModel,
                                                                              ReminderPartialFormInfo.FormUniqueName,
                                                                              ReminderPartialFormInfo.NextStartTimePropertyName,
-                                                                             (short)Typeprompts.transactedName.DateTime64.Tag);
-                _NextStartTimeSettings.Format = (short)Typeprompts.dateFormat.DateTimeOpt.Tag;
+                                                                             DS.ptTime.ConstVal);
+                _NextStartTimeSettings.Format = (short)AttributeFormat.DateTimeUTC;
 
                 DateTime? startTime = _PartialFormModel.GetPartialPropertyDateTimeValue(ReminderPartialFormInfo.FormUniqueName, ReminderPartialFormInfo.NextStartTimePropertyName);
                 // The next run time is bound and read under the same property name, unlike the
@@ -368,8 +370,8 @@ namespace JalmeZo.Web.EDMS.Models.Reminders
                 _FinishTimeSettings = SimpleControlSettingsBuilder.Create(_PartialFormModel,
                                                                           ReminderPartialFormInfo.FormUniqueName,
                                                                           ReminderPartialFormInfo.FinishTimeControlPropertyName,
-                                                                         (short)Typeprompts.transactedName.DateTime64.Tag);
-                _FinishTimeSettings.Format = (short)Typeprompts.dateFormat.DateTimeOpt.Tag;
+                                                                         DS.ptTime.ConstVal);
+                _FinishTimeSettings.Format = (short)AttributeFormat.DateTimeUTC;
 
                 // The value is read from FinishTime but the control is bound to FinishTimeControl,
                 // so the editor and the stored value use separate property names.
@@ -397,7 +399,7 @@ namespace JalmeZo.Web.EDMS.Models.Reminders
                 _ActiveSettings = SimpleControlSettingsBuilder.Create(_PartialFormModel,
                                                                       ReminderPartialFormInfo.FormUniqueName,
                                                                       ReminderPartialFormInfo.ActivePropertyName,
-                                                                      (short)Typeprompts.transactedName.LogicalValue.Tag);
+                                                                      DS.ptBoolean.ConstVal);
 
                 bool? Active = _PartialFormModel.GetPartialPropertyBoolValue(ReminderPartialFormInfo.FormUniqueName, ReminderPartialFormInfo.ActivePropertyName);
                 // The checkbox is set only when a value was stored. Otherwise it keeps whatever
@@ -420,7 +422,7 @@ namespace JalmeZo.Web.EDMS.Models.Reminders
                 _LinkedDocumentSettings = SimpleControlSettingsBuilder.Create(_PartialFormModel,
                                                                              ReminderPartialFormInfo.FormUniqueName,
                                                                              ReminderPartialFormInfo.LinkedDocumentPropertyName,
-                                                                             (short)Typeprompts.transactedName.Select.Tag);
+                                                                             DS.ptString8.ConstVal);
 
                 string linkedDocumentDescription = _PartialFormModel.GetPartialPropertyStringValue(ReminderPartialFormInfo.FormUniqueName, ReminderPartialFormInfo.LinkedDocumentPropertyName);
 
@@ -552,11 +554,11 @@ namespace JalmeZo.Web.EDMS.Models.Reminders
 
                 var propertiesVersionTamplate = new PropertyRestrictionHelper(PropertyTags.TaskSubsystem_TaskType.ShowInTaskMaster,
                                                                                 1/*check exist*/,
-                                                                                (short)MLAttrCat.transactedName.LogicalValue.Tag);
+                                                                                DS.relopEQ.ConstVal);
 
-                var tableAggregateRestrictionByTaskSubTypeObjectTypes = new TableRestrictionHelper((short)MLAttrCat.transactedName.Table.Tag, new[] { propertiesVersionTamplate });
+                var tableAggregateRestrictionByTaskSubTypeObjectTypes = new TableRestrictionHelper(DS.resProperty.ConstVal, new[] { propertiesVersionTamplate });
 
-                var childOidsByTaskTypesDictionary = _PartialFormModel.JalmeZoSession.ObjectDataManager.GetChildren(new[] { Dictionaries.TaskTypesDictionary },
+                var childOidsByTaskTypesDictionary = _PartialFormModel.JalmeZoSession.ObjectDataManager.GetChildren(new[] { Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Dictionaries.TaskTypesDictionary },
                                                                 new[] { PropertyTags.TaskSubsystem_TaskTypeDictionary.TaskTypes },
                                                                 (DS.TableRestriction)tableAggregateRestrictionByTaskSubTypeObjectTypes);
                 // A null or empty result leaves an empty, cached dictionary. The dropdown then
@@ -582,7 +584,7 @@ namespace JalmeZo.Web.EDMS.Models.Reminders
                 _TypeOfTaskSettings = SimpleControlSettingsBuilder.Create(_PartialFormModel,
                                                                          ReminderPartialFormInfo.FormUniqueName,
                                                                          ReminderPartialFormInfo.TypeOfTaskPropertyName,
-                                                                         (short)Typeprompts.transactedName.Select.Tag);
+                                                                         DS.ptString8.ConstVal);
                 // Hidden like the other selects, and the visible list comes from TypeOfTasks.
                 _TypeOfTaskSettings.Hidden = true;
                 // A new reminder is preselected with the first task type in dictionary enumeration
@@ -612,7 +614,7 @@ namespace JalmeZo.Web.EDMS.Models.Reminders
                 _TermInDaysFieldSettings = SimpleControlSettingsBuilder.Create(_PartialFormModel,
                                                                           ReminderPartialFormInfo.FormUniqueName,
                                                                           ReminderPartialFormInfo.TermInDaysPropertyName,
-                                                                          (short)Typeprompts.transactedName.Select.Tag);
+                                                                          DS.ptString8.ConstVal);
 
                 var _TermInDaysField = _PartialFormModel.GetPartialPropertyStringValue(ReminderPartialFormInfo.FormUniqueName, ReminderPartialFormInfo.TermInDaysPropertyName);
 

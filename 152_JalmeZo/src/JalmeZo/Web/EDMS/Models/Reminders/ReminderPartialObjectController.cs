@@ -7,6 +7,7 @@ using JalmeZo.Web.Extenders;
 using JalmeZo.Web.Models;
 using JalmeZo.Web.Modules.Forms;
 using System;
+using PropertyTags = Dravodor.JalmeZo.ApplicationServer.Managment.TaskManager.Schema.PropertyTags;
 
 namespace JalmeZo.Web.EDMS.Models.Reminders
 {
@@ -185,7 +186,7 @@ namespace JalmeZo.Web.EDMS.Models.Reminders
             base.AfterLoad();
             // The same edit mode is set again at the start of BeforeSave, so it holds on both load
             // and save.
-            _PartialFormModel.EditMode = EditMode.ViewAndEdit | EditMode.New;
+            _PartialFormModel.EditMode = EditMode.ViewAndEdit;
         }
 
         /// <summary>
@@ -193,7 +194,7 @@ namespace JalmeZo.Web.EDMS.Models.Reminders
         /// </summary>
         public override void BeforeSave()
         {
-            _PartialFormModel.EditMode = EditMode.ViewAndEdit | EditMode.New;
+            _PartialFormModel.EditMode = EditMode.ViewAndEdit;
             var typeOfRecurrentString = _PartialFormModel.GetPartialPropertyStringValue(ReminderPartialFormInfo.FormUniqueName, ReminderPartialFormInfo.TypeOfRecurrentPropertyName);
             // An empty recurrence type stops the save before any field of the object is written.
             if (String.IsNullOrEmpty(typeOfRecurrentString))

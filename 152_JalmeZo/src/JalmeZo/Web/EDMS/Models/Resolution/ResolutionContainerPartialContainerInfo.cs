@@ -46,7 +46,7 @@ namespace JalmeZo.Web.EDMS.Models.Resolution
         /// </summary>
         public PositionEnum Position
         {
-            get { return PositionEnum.None; }
+            get { return PositionEnum.Bottom; }
         }
         #endregion IPartialFormInfo
 

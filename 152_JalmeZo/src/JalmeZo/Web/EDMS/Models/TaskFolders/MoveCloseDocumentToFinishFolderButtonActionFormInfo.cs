@@ -50,7 +50,7 @@ namespace JalmeZo.Web.EDMS.Models.TaskFolders
         }
         public PositionEnum Position
         {
-            get { return PositionEnum.None; }
+            get { return PositionEnum.Bottom; }
         }
 
         /// <summary>

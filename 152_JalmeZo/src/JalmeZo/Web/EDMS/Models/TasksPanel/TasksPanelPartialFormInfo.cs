@@ -51,7 +51,7 @@ namespace JalmeZo.Web.EDMS.Models.TasksPanel
         /// </summary>
         public PositionEnum Position
         {
-            get { return PositionEnum.None; }
+            get { return PositionEnum.Bottom; }
         }
 
         /// <summary>

@@ -68,7 +68,7 @@ namespace JalmeZo.Web.EDMS.Models.TransferDocument
         }
         public PositionEnum Position
         {
-            get { return PositionEnum.None; }
+            get { return PositionEnum.Bottom; }
         }
 
         /// <summary>

@@ -53,7 +53,7 @@ namespace JalmeZo.Web.EDMS.Models.Version
         }
         public PositionEnum Position
         {
-            get { return PositionEnum.None; }
+            get { return PositionEnum.Bottom; }
         }
 
         /// <summary>

@@ -55,7 +55,7 @@ namespace JalmeZo.Web.EDMS.Models.Version
         /// </summary>
         public PositionEnum Position
         {
-            get { return PositionEnum.None; }
+            get { return PositionEnum.Bottom; }
         }
 
         #endregion IPartialFormInfo

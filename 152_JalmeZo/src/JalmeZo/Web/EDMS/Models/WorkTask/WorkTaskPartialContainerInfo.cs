@@ -20,7 +20,7 @@ namespace JalmeZo.Web.EDMS.Models.WorkTask
             get
             {
                 // With no position, placement depends on PositionIndex alone.
-                return JalmeZo.Web.Modules.Forms.PositionEnum.None;
+                return JalmeZo.Web.Modules.Forms.PositionEnum.Bottom;
             }
         }
 

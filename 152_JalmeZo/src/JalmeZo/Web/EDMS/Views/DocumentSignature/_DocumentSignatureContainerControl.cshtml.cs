@@ -52,7 +52,7 @@ WriteLiteral("\n\n");
 
   
 	#line 52 "..\..\Views\DocumentSignature\_DocumentSignatureContainerControl.cshtml"
- if (Model.ObjectContainerSettings.RenderMode == RenderMode.OnlyToolbar)
+ if (Model.ObjectContainerSettings.RenderMode == RenderMode.ToolbarOnly)
 {
 
 	
@@ -78,7 +78,7 @@ WriteLiteral("\n");
 
 	
 	#line 56 "..\..\Views\DocumentSignature\_DocumentSignatureContainerControl.cshtml"
- if (Model.ObjectContainerSettings.RenderMode != RenderMode.OnlyContent)
+ if (Model.ObjectContainerSettings.RenderMode != RenderMode.BodyOnly)
 {
 
 	

@@ -26,9 +26,15 @@ namespace JalmeZo.Web.Dictionaries.Models.DepartmentContianer
             get { return String.Empty; }
         }
 
+        public string URL
+        {
+            // Like the statistic container beside it, this one is shown through ControllerName and ActionName, not a view URL.
+            get { throw new NotImplementedException(); }
+        }
+
         public PositionEnum Position
         {
-            get { return PositionEnum.FirstPosition; }
+            get { return PositionEnum.Top; }
         }
 
         public String Name

@@ -7,6 +7,7 @@ namespace JalmeZo.Web.Dictionaries.Models.EmployeeSelectContianerControl
     using JalmeZo.Web.Dictionaries.Models.SelectObjectContianer;
     using JalmeZo.Web.Extenders;
     using Dravodor.JalmeZo.ApplicationServer.Converters;
+    using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
 
     public class EmployeeSelectContianerControlInfo : ObjectSelectContainerControl
     {
@@ -32,9 +33,9 @@ namespace JalmeZo.Web.Dictionaries.Models.EmployeeSelectContianerControl
                 }
 
                 // Limits the list to objects whose category is the employee category.
-                var restriction = new TableRestrictionHelper(TableRestriction.RestrictionsConjunktion.And, new IRestrictionHelper[]
+                var restriction = new TableRestrictionHelper(DS.resAND.ConstVal, new IRestrictionHelper[]
                 {
-                    new PropertyRestrictionHelper(PropertyTags.ObjectCategoryOID, Employee.Category.OID, PropertyRestriction.RestrictionRelOpEnum.PropEQ)
+                    new PropertyRestrictionHelper(PropertyTags.ObjectCategoryOID, Employee.Category.OID, DS.relopEQ.ConstVal)
                 }).GetTableRestriction();
 
                 if (string.IsNullOrWhiteSpace(this.Restriction))
@@ -45,7 +46,7 @@ namespace JalmeZo.Web.Dictionaries.Models.EmployeeSelectContianerControl
                 {
                     // When a caller restriction exists, both are joined with And, so results must
                     // satisfy the caller's filter and be employees.
-                    return new TableRestriction(TableRestriction.RestrictionsConjunktion.And, new object[] { restriction, this.Restriction.ToRestriction() }).ToJSString();
+                    return new TableRestriction(DS.resAND.ConstVal, new object[] { restriction, this.Restriction.ToRestriction() }).ToJSString();
                 }
             }
         }

@@ -1,6 +1,7 @@
 using DS;
 using JalmeZo.Web.Tree.Models.Tree;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
+using OID = DS.OID;
 using System.Web.Script.Serialization;
 
 namespace JalmeZo.Web.Dictionaries.Models.SelectObjectContianer
@@ -33,9 +34,9 @@ namespace JalmeZo.Web.Dictionaries.Models.SelectObjectContianer
             {
                 // A blank or missing OID text means no object and gives OID.Unspecified.
                 if (string.IsNullOrWhiteSpace(ObjectOIDText))
-                    return OID.Unspecified;
+                    return Dravodor.JalmeZo.ApplicationServer.Converters.OID.Unspecified;
                 else
-                    return OID.FromFormattedString(ObjectOIDText);
+                    return Dravodor.JalmeZo.ApplicationServer.Converters.OID.FromFormattedString(ObjectOIDText);
             }
             set
             {

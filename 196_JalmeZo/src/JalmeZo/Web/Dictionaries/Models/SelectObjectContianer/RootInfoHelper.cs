@@ -13,6 +13,10 @@ namespace JalmeZo.Web.Dictionaries.Models.SelectObjectContianer
     using Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
     using JalmeZo.Web.Helpers;
     using System.Collections.Generic;
+    using Employee = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Employee;
+    using AddressBook = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.AddressBook;
+    using Folder = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Folder;
+    using Objects = Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema.Objects;
 
     /// <summary>
     /// Builds the root entries shown on the left of each selection dialog; every property builds a
@@ -42,7 +46,7 @@ namespace JalmeZo.Web.Dictionaries.Models.SelectObjectContianer
                 result.Add(new RootInfo
                 {
                     title = Resources.Favorites,
-                    icon = ImageManagerHelper.GetCategoryImageURL(this._JalmeZoSession, Dravodor.JalmeZo.ApplicationServer.Converters.OID.FromString("000000048869864147AF47E18EEB4A0B96315151"), IconManager.IconTypes.Undefined, new System.Drawing.Size(this._IconSize, this._IconSize)),
+                    icon = ImageManagerHelper.GetCategoryImageURL(this._JalmeZoSession, Dravodor.JalmeZo.ApplicationServer.Converters.OID.FromString("000000048869864147AF47E18EEB4A0B96315151"), IconManager.IconTypes.CategoryObject, new System.Drawing.Size(this._IconSize, this._IconSize)),
                     ObjectOID = this._JalmeZoSession.ActAsUserOID,
                     ContainerPartialUrl = "Dictionaries/EmployeeSelectContianerPartialControl",
                     ContainerTag = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags.User_TaskSubsystem.PersonalWorkersList,
@@ -139,7 +143,7 @@ namespace JalmeZo.Web.Dictionaries.Models.SelectObjectContianer
                     }
                 }
 
-                var sentOids = this._JalmeZoSession.Session.MessagingManager.GetSpecialMessagingFolder(SpecialMessagingFolder.SentMessagesFolder);
+                var sentOids = this._JalmeZoSession.Session.MessagingManager.GetSpecialMessagingFolder(SpecialMessagingFolder.SentMessages);
                 // A special folder that is empty or unspecified for this user is skipped, so
                 // either folder may be absent from the list.
                 if (!sentOids.IsEmptyOrUnspecified())
@@ -153,7 +157,7 @@ namespace JalmeZo.Web.Dictionaries.Models.SelectObjectContianer
                     });
                 }
 
-                var deletedOids = this._JalmeZoSession.Session.MessagingManager.GetSpecialMessagingFolder(SpecialMessagingFolder.DeletedMessagesFolder);
+                var deletedOids = this._JalmeZoSession.Session.MessagingManager.GetSpecialMessagingFolder(SpecialMessagingFolder.WasteBasket);
                 if (!deletedOids.IsEmptyOrUnspecified())
                 {
                     result.Add(new RootInfo

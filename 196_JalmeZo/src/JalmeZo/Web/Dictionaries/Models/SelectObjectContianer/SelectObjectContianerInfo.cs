@@ -1,6 +1,7 @@
 namespace JalmeZo.Web.Dictionaries.Models.SelectObjectContianer
 {
     using Dravodor.JalmeZo.ApplicationServer.Converters;
+    using String = System.String;
     using JalmeZo.Web.Extenders;
     using System;
 

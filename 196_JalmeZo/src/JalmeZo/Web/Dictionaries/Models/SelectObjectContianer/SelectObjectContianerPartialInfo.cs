@@ -2,6 +2,7 @@ namespace JalmeZo.Web.Dictionaries.Models.SelectObjectContianer
 {
     using DS;
     using Dravodor.JalmeZo.ApplicationServer.Converters;
+    using String = System.String;
     using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
     using System;
     using System.Web.Script.Serialization;

@@ -1,5 +1,6 @@
 using JalmeZo.Web.Extenders;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
+using OID = DS.OID;
 using DS;
 using System.Web.Script.Serialization;
 
@@ -36,9 +37,9 @@ namespace JalmeZo.Web.Dictionaries.Models.SimpleSelectObjectContianer
             {
                 // A null, empty or whitespace text gives OID.Unspecified, so no parse is tried.
                 if (string.IsNullOrWhiteSpace(ObjectOIDText))
-                    return OID.Unspecified;
+                    return Dravodor.JalmeZo.ApplicationServer.Converters.OID.Unspecified;
                 else
-                    return OID.FromFormattedString(ObjectOIDText);
+                    return Dravodor.JalmeZo.ApplicationServer.Converters.OID.FromFormattedString(ObjectOIDText);
             }
             set
             {
@@ -65,7 +66,7 @@ namespace JalmeZo.Web.Dictionaries.Models.SimpleSelectObjectContianer
             }
             set
             {
-                SelectedObjectsOIDsText = OID.ToStrings(value);
+                SelectedObjectsOIDsText = Dravodor.JalmeZo.ApplicationServer.Converters.OID.ToStrings(value);
             }
         }
         /// <summary>

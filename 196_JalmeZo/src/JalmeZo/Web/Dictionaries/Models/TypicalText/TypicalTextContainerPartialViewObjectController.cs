@@ -31,7 +31,7 @@ namespace JalmeZo.Web.Dictionaries.Models.TypicalText
         /// </summary>
         public override void BeforeLoad()
         {
-            _PartialFormModel.EditMode = EditMode.Edit;
+            _PartialFormModel.EditMode = EditMode.EditOnly;
             base.BeforeLoad();
         }
 
@@ -39,7 +39,7 @@ namespace JalmeZo.Web.Dictionaries.Models.TypicalText
         {
             // Edit mode is set again before saving, so the base save logic never sees another mode
             // that was set in between.
-            _PartialFormModel.EditMode = EditMode.Edit;
+            _PartialFormModel.EditMode = EditMode.EditOnly;
             base.BeforeSave();
         }
 

@@ -29,7 +29,7 @@ namespace JalmeZo.Web.Dictionaries.Models.TypicalText
         {
             // The shortcut is read through the TextGroup schema attribute, even though this form
             // is for text records.
-            var ReplaceShortcut = _PartialFormModel.GetPropertyStringValue(TextGroup.Attributes.ReplaceShortcut);
+            var ReplaceShortcut = _PartialFormModel.GetPropertyStringValue(Dravodor.JalmeZo.ExternalModules.BusinessLogic.TypicalText.Schema.Text.Attributes.ReplaceShortcut.Name);
             // A null, empty or whitespace-only shortcut stops the save before the uniqueness
             // lookup runs.
             if (string.IsNullOrWhiteSpace(ReplaceShortcut))
@@ -71,7 +71,7 @@ namespace JalmeZo.Web.Dictionaries.Models.TypicalText
         /// </summary>
         public PositionEnum Position
         {
-            get { return PositionEnum.Footer; }
+            get { return PositionEnum.Bottom; }
         }
 
 

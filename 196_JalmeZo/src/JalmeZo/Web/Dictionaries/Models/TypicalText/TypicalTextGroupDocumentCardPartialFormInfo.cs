@@ -55,7 +55,7 @@ namespace JalmeZo.Web.Dictionaries.Models.TypicalText
         public PositionEnum Position
         {
             // The card is placed in the footer area and not in the centre like the containers.
-            get { return PositionEnum.Footer; }
+            get { return PositionEnum.Bottom; }
         }
 
 

@@ -92,7 +92,7 @@ namespace JalmeZo.Web.DigitalSignature.Models.DigitalSignature.Verify
         {
             // An empty or unspecified document OID, or no signatures at all, queues nothing and
             // adds nothing to the cache.
-            if (documentOID.IsEmptyOrUnspecified() || 
+            if (OID.IsEmptyOrUnspecified(documentOID) || 
                 signatureOIDs == null || signatureOIDs.Length == 0)
             {
                 return;
@@ -305,8 +305,8 @@ namespace JalmeZo.Web.DigitalSignature.Models.DigitalSignature.Verify
 
                 // Checking and Unknown both mean no final Valid or Invalid result has been written
                 // yet.
-                if (signatureVerifierInfo.State == SignatureState.Checking ||
-                    signatureVerifierInfo.State == SignatureState.Unknown)
+                if (signatureVerifierInfo.State == SignatureState.CheckProcessing ||
+                    signatureVerifierInfo.State == SignatureState.None)
                 {
                     return false;
                 }

@@ -47,9 +47,9 @@ namespace JalmeZo.Web.DigitalSignature.Models.DigitalSignature.Verify
                         return "Valid.png";
                     case SignatureState.Invalid:
                         return "Invalid.png";
-                    case SignatureState.Checking:
+                    case SignatureState.CheckProcessing:
                         return "Checking.png";
-                    case SignatureState.Unknown:
+                    case SignatureState.None:
                     default:
                         return "Unknown.png";
                 }
@@ -77,9 +77,9 @@ namespace JalmeZo.Web.DigitalSignature.Models.DigitalSignature.Verify
                         return Resource.SignatureValid;
                     case SignatureState.Invalid:
                         return Resource.SignatureInvalid;
-                    case SignatureState.Checking:
+                    case SignatureState.CheckProcessing:
                         return Resource.SignatureChecking;
-                    case SignatureState.Unknown:
+                    case SignatureState.None:
                     default:
                         return Resource.SignatureNotChecked;
                 }

@@ -16,6 +16,7 @@ using Dravodor.TemplateLibrary;
 namespace JalmeZo.Web.Routes.Models.Route.NotifyObject
 {
 	using Route = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.Route;
+	using RoutePoint = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.RoutePoint;
 
 	/// <summary>
 	/// Watches one document, or one route opened directly, and keeps a two-way cache of routes and
@@ -284,7 +285,7 @@ namespace JalmeZo.Web.Routes.Models.Route.NotifyObject
 			{
 				// && binds before ||: a row qualifies when a cached route object is deleted, or
 				// when any row leaves the watched document's routes container.
-				if (events[i].Info.Discriminator == EventTypeEnum.ObjectDeleted && this._RoutesOIDsToPointsOIDs.ContainsKey(objectOIDs[i]) || this._DocumentOID.IsEmptyOrUnspecified() == false && parentOIDs[i].IsEquals(this._DocumentOID) && containerTags[i].IsEquals(Document.Attributes.Routes.Tag))
+				if (events[i].Info.Discriminator == EventTypeEnum.eChildRemoved && this._RoutesOIDsToPointsOIDs.ContainsKey(objectOIDs[i]) || this._DocumentOID.IsEmptyOrUnspecified() == false && parentOIDs[i].IsEquals(this._DocumentOID) && containerTags[i].IsEquals(Document.Attributes.Routes.Tag))
 				{
 					OID objectOID = objectOIDs[i];
 					if (this._RoutesOIDsToPointsOIDs.TryGetValue(objectOID, out var ar))

@@ -32,7 +32,7 @@ WriteLiteral("\n");
 
             
             #line 11 "..\..\Views\Attachment\Buttons\_AddAttachmentButton.cshtml"
- if(Model.EditMode == Models.EditMode.Read) { return; }
+ if(Model.EditMode == JalmeZo.Web.Models.EditMode.ViewOnly) { return; }
 
             
             #line default
@@ -47,9 +47,11 @@ WriteLiteral("\n");
 
 		var jalmeZoSession = (ViewBag.JalmeZoSession as IJalmeZoSession);
 		var extensionProvider = new LimitedSizeAttachedFileHelper(jalmeZoSession);
-		extensionProvider.ReloadSettings();
+		string[] extensions;
+		using (var objectHolder = jalmeZoSession.OpenObject(JalmeZo.Web.Extenders.StringExtender.ToOID(Model.ObjectOID)))
+			extensions = extensionProvider.GetAllowedFileExtensions(objectHolder.CategoryId);
 		
-		String fileExtensions = extensionProvider.Extensions == null ? String.Empty : "." + String.Join(",.", extensionProvider.Extensions);
+		String fileExtensions = extensions == null ? String.Empty : "." + String.Join(",.", extensions);
 
 		String attachmentHiddenInputIDPrefix = Model.ObjectOID + "_" + ObjectWithAttachedFile.Attributes.AttachedFiles.Tag.ToStringRepresentation()+ "_hiddenContainerID";
 

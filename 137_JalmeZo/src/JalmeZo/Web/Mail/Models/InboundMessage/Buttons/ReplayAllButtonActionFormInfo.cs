@@ -87,7 +87,7 @@ namespace JalmeZo.Web.Mail.Models.InboundMessage.Buttons
 
         public PositionEnum Position
         {
-            get { return PositionEnum.FormContentAreaPlace1; }
+            get { return PositionEnum.Center; }
         }
 
         #endregion

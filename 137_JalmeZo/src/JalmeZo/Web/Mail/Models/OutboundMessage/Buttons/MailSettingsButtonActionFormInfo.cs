@@ -85,7 +85,7 @@ namespace JalmeZo.Web.Mail.Models.OutboundMessage.Buttons
 				// Unlike the importance button, this one is shown on inbound messages too.
 				return new string[] {
 					Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.OutboundMessage.CategoryName,
-					InboundMessage.CategoryName
+					Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.InboundMessage.CategoryName
 				};
 			}
 		}
@@ -172,7 +172,7 @@ namespace JalmeZo.Web.Mail.Models.OutboundMessage.Buttons
 		{
 			// Inbound is decided by category inheritance, so subcategories of inbound messages
 			// count too.
-			_IsInbound = _PartialFormModel.ObjectHolder.Category.IsOrInheritedFrom(InboundMessage.CategoryOID);
+			_IsInbound = _PartialFormModel.ObjectHolder.Category.IsOrInheritedFrom(Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.InboundMessage.CategoryOID);
 
 			if (_IsInbound)
 			{

@@ -17,7 +17,7 @@ namespace JalmeZo.Web.ObjectContainer.Models.ObjectContainer.View
         /// </summary>
         public override void BeforeLoad()
         {
-            _PartialFormModel.EditMode = EditMode.Reading;
+            _PartialFormModel.EditMode = EditMode.ViewOnly;
             base.BeforeLoad();
         }
 
@@ -25,7 +25,7 @@ namespace JalmeZo.Web.ObjectContainer.Models.ObjectContainer.View
         {
             // Read-only mode is set again before saving, so the form cannot be saved in an edit
             // mode.
-            _PartialFormModel.EditMode = EditMode.Reading;
+            _PartialFormModel.EditMode = EditMode.ViewOnly;
             base.BeforeSave();
         }
     }

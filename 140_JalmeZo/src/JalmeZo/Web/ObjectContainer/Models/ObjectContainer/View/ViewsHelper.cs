@@ -24,6 +24,11 @@ using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Cate
 using ObjectPropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
 using AccessControlPropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.Schema.PropertyTags;
 using ViewSchema = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Views.Schema;
+using Categories = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema.Categories;
+using Objects = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema.Objects;
+using Message = Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Message;
+using SortOrder = System.Windows.Forms.SortOrder;
+using FieldSettingsEx = Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.DocumentType.FieldSettingsEx;
 
 namespace JalmeZo.Web.ObjectContainer.Models.ObjectContainer.View
 {
@@ -189,7 +194,7 @@ namespace JalmeZo.Web.ObjectContainer.Models.ObjectContainer.View
 
 				OID[] catoids = CategoriesOIDsToShow.Where(delegate (KeyValuePair<OID, bool> item) { return item.Value; }).Select(delegate (KeyValuePair<OID, bool> item) { return item.Key; }).ToArray();
 				if (catoids.Length > 0)
-					cats = catoids.ToStrings();
+					cats = Dravodor.JalmeZo.ApplicationServer.Converters.OID.ToStrings(catoids);
 
 				WebFieldSettings[] fields = null;
 				if (AttributesListFromView.Count > 0)
@@ -229,11 +234,11 @@ namespace JalmeZo.Web.ObjectContainer.Models.ObjectContainer.View
 					Name = _ViewObject.DisplayName,
 					ObjectOID = _ViewObject.Id.ToStringRepresentation(),
 					CategoriesOIDs = cats,
-					CategoriesType = CategoryesViewListContent.Current,
+					CategoriesType = (int)CategoryesViewListContent.Current,
 					Fields = fields,
 					ShowHiddenAttribute = false,
 					DefaultView = defaultView,
-					AutoSize = _ViewInformation.ColumnSizeMode == ColumnSizeMode.AutoWidth
+					AutoSize = _ViewInformation.ColumnSizeMode == ColumnSizeMode.Fill
 				};
 				return _ViewPartialFormSettings;
 			}
@@ -346,8 +351,8 @@ namespace JalmeZo.Web.ObjectContainer.Models.ObjectContainer.View
       _ViewInformation.Columns = fields.ToArray();
       _ViewInformation.ViewDescriptor.DefaultView = _ViewPartialFormSettings.DefaultView;
       _ViewInformation.ColumnSizeMode = _ViewPartialFormSettings.AutoSize
-        ? ColumnSizeMode.AutoWidth
-        : ColumnSizeMode.UseWidths;
+        ? ColumnSizeMode.Fill
+        : ColumnSizeMode.None;
       // The view data is serialized into the object before the object's own properties are set and
       // saved.
       _JalmeZoSession.ViewManager.SaveViewToObject(_ViewInformation, _ViewObject);
@@ -356,7 +361,7 @@ namespace JalmeZo.Web.ObjectContainer.Models.ObjectContainer.View
       _ViewObject[Message.PR_MESSAGE_CLASS].StringValue = "IPM.Dravodor.FolderDesign";
       // ViewContainerAttibute must resolve here, because a null value throws at this point after
       // the view data was already written.
-      _ViewObject[StoredView.Attributes.ContainerTag.Tag].IntValue = ViewContainerAttibute.Tag.ToInt32();
+      _ViewObject[StoredView.Attributes.ContainerTag.Tag].IntValue = PropertyTag.ToInt32(ViewContainerAttibute.Tag);
 
       // Saving is enabled explicitly only on holders that support the extender.
       if (_ViewObject is IObjectHolderExtender)

@@ -1,0 +1,17 @@
+// Stand-in for the outside ABBYY FineReader Engine type library interop (Interop.FREngine, namespace FREngine),
+// written from the calls of part 058 (Dravodor.OCRHost). The engine itself is a native vendor library (FREngine.dll)
+// that is not installed here: the host obtains its IEngine only from that DLL, so no object of these types is ever made.
+// A document being recognised.
+namespace FREngine
+{
+	public interface FRDocument
+	{
+		void AddImageFile(string imageFileName, PrepareImageMode prepareImageMode, PagesFilter pagesFilter);
+
+		void Process(DocumentProcessingParams documentProcessingParams);
+
+		void Export(string fileName, FileExportFormatEnum exportFormat, object exportParams);
+
+		void Close();
+	}
+}

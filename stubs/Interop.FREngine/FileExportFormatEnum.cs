@@ -1,0 +1,15 @@
+// Stand-in for the outside ABBYY FineReader Engine type library interop (Interop.FREngine, namespace FREngine),
+// written from the calls of part 058 (Dravodor.OCRHost). The engine itself is a native vendor library (FREngine.dll)
+// that is not installed here: the host obtains its IEngine only from that DLL, so no object of these types is ever made.
+// The export formats the host asks for (the library's numeric values are not known here; only the names are used).
+namespace FREngine
+{
+	public enum FileExportFormatEnum
+	{
+		FEF_RTF,
+		FEF_PDF,
+		FEF_DOCX,
+		FEF_XLSX,
+		FEF_ODT
+	}
+}

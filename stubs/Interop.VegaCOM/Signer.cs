@@ -1,0 +1,12 @@
+// Stand-in for the type library interop of the VegaCOM cryptographic COM library (Interop.VegaCOM, namespace VegaCOM),
+// which no package registry serves; written from the calls of part 016 (Dravodor.JalmeZo.Cryptography.VegaCom), with only
+// the types and members it calls. A signer of signed data.
+namespace VegaCOM
+{
+	public interface Signer
+	{
+		ICertificate Certificate { get; set; }
+
+		Attributes SignedAttributes { get; }
+	}
+}

@@ -1,0 +1,111 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Runtime.Serialization;
+using Dravodor.GalviNor.Provider;
+using Xunit;
+
+// Jobs of the VelveLin transport (230) that run without the application server or GalviNor: the
+// inbound polling filter, the report headers file handed to the FPK processor, the sender check,
+// and the account rules its account manager (170) applies before anything reaches the router.
+public class TransportJobsTests
+{
+	static readonly Assembly Module = typeof(Dravodor.JalmeZo.VelveLin.ExternalModule).Assembly;
+
+	static object Invoke(object target, string method, params object[] args)
+	{
+		return target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(target, args);
+	}
+
+	// An OutboundMessageProcessor without a transport site: the two steps below use none of its state.
+	static object OutboundProcessor()
+	{
+		return FormatterServices.GetUninitializedObject(Module.GetType("Dravodor.JalmeZo.VelveLin.OutboundMessageProcessor", true));
+	}
+
+	static object BoxesStatus(DateTime snapshot, params string[] boxes)
+	{
+		return Activator.CreateInstance(Module.GetType("Dravodor.JalmeZo.VelveLin.BoxesStatus.BoxesMessageStatus", true),
+			BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new object[] { snapshot, boxes }, null);
+	}
+
+	[Fact]
+	public void PollingVisitsOnlyBoxesWithQueuedMessages()
+	{
+		var status = BoxesStatus(new DateTime(2024, 5, 1, 10, 5, 0), "BOX1");
+		Assert.True((bool)Invoke(status, "BoxHasMessages", "BOX1"));
+		Assert.False((bool)Invoke(status, "BoxHasMessages", "BOX2"));
+		Assert.False((bool)Invoke(status, "BoxHasMessages", "box1"));
+	}
+
+	[Fact]
+	public void EveryBoxIsPolledFromMinute15To18()
+	{
+		var status = BoxesStatus(new DateTime(2024, 5, 1, 10, 16, 0), "BOX1");
+		Assert.True((bool)Invoke(status, "BoxHasMessages", "BOX2"));
+		Assert.False((bool)Invoke(BoxesStatus(new DateTime(2024, 5, 1, 10, 19, 0), null), "BoxHasMessages", "BOX2"));
+	}
+
+	[Fact]
+	public void ReportHeadersAreWrittenAsProcessorKeys()
+	{
+		string nl = Environment.NewLine;
+		string path = (string)Invoke(OutboundProcessor(), "_GetHeadersFilePath", "Subject: Hi: there" + nl + "X-Fpk-Id: 42" + nl + "no colon" + nl);
+		try
+		{
+			Assert.Equal(new[] { "Subject= Hi: there", "X-Fpk-Id= 42", "no colon" }, File.ReadAllLines(path));
+		}
+		finally
+		{
+			Directory.Delete(Path.GetDirectoryName(path), true);
+		}
+	}
+
+	[Fact]
+	public void NoReportHeadersGiveNoFile()
+	{
+		Assert.Equal(string.Empty, (string)Invoke(OutboundProcessor(), "_GetHeadersFilePath", ""));
+		Assert.Equal(string.Empty, (string)Invoke(OutboundProcessor(), "_GetHeadersFilePath", new object[] { null }));
+	}
+
+	[Fact]
+	public void SenderAddressesCompareWithoutDisplayNameAndCase()
+	{
+		var processor = OutboundProcessor();
+		Assert.True((bool)Invoke(processor, "_IsAddressesEquals", "Ivanov I. <BOX1@HOST.UA>", " box1@host.ua "));
+		Assert.False((bool)Invoke(processor, "_IsAddressesEquals", "Ivanov I. <box1@host.ua>", "box2@host.ua"));
+	}
+
+	[Fact]
+	public void AccountNamesKeepOnlyLatinLettersDigitsAndUnderscore()
+	{
+		var manager = new AccountManager();
+		Assert.Equal("IVANOV_2", manager.MakeValidGalviNorAccountName("IVANOV_2"));
+		Assert.Equal("_______Ivan_2_a_b", manager.MakeValidGalviNorAccountName("Петров Ivan-2/a:b"));
+		Assert.Null(manager.MakeValidGalviNorAccountName(null));
+	}
+
+	[Fact]
+	public void NewAccountDataIsKeyedForTheRouter()
+	{
+		var account = new AccountInformation { Name = "BOX1", DisplayName = "Ivanov; I.=x", FirstName = "Ivan", SurName = "Ivanov", Phone = "123", Room = "7" };
+		var props = new Dictionary<string, string>();
+		AccountManager.PrepareBaseAccountData(account, AccountInformation.Fields.Name | AccountInformation.Fields.DisplayName
+			| AccountInformation.Fields.FirstName | AccountInformation.Fields.SurName | AccountInformation.Fields.Phone, props);
+
+		// Name is the box itself and Room is not asked for; the router's ';' and '=' cannot stand in a value.
+		Assert.Equal(4, props.Count);
+		Assert.Equal("Ivanov  I. x", props[RouterAccountKeys.FullName]);
+		Assert.Equal("Ivan", props[RouterAccountKeys.FirstName]);
+		Assert.Equal("Ivanov", props[RouterAccountKeys.SurName]);
+		Assert.Equal("123", props[RouterAccountKeys.Phone]);
+	}
+
+	[Fact]
+	public void AccountCallsFailWithoutTheFpkProcessor()
+	{
+		// Every account call runs the FPK processor (part 232) found beside the provider; none stands here.
+		Assert.Throws<System.ComponentModel.Win32Exception>(() => new AccountManager().IsAccountLocked("BOX1"));
+	}
+}
