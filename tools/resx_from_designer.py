@@ -116,12 +116,15 @@ def resx(items):
 def main(parts):
     for part in parts:
         embedded = []
-        for designer in sorted(glob.glob(os.path.join(part, '**', '*.[Dd]esigner.cs'), recursive=True)):
+        # Designer classes, and the few that stand in a plain Resource(s).cs without a .resx beside them.
+        plain = [f for name in ('Resource.cs', 'Resources.cs') for f in glob.glob(os.path.join(part, '**', name), recursive=True)
+                 if not os.path.exists(f[:-len('.cs')] + '.resx')]
+        for designer in sorted(glob.glob(os.path.join(part, '**', '*.[Dd]esigner.cs'), recursive=True) + plain):
             with open(designer, encoding='utf-8-sig') as f:
                 manifest, items = parse(f.read())
             if not manifest or 'ComponentResourceManager' in manifest:
                 continue
-            target = designer[:-len('.Designer.cs')] + '.resx'
+            target = designer[:-len('.Designer.cs') if designer.lower().endswith('.designer.cs') else -len('.cs')] + '.resx'
             with open(target, 'w', encoding='utf-8', newline='\r\n') as f:
                 f.write(resx(items))
             embedded.append((os.path.relpath(target, part), manifest))

@@ -12,6 +12,7 @@ using Dravodor.JalmeZo.VelveLin;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.GalviNor.Provider;
 using DS;
+using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
 
 namespace Dravodor.JalmeZo.DepartmentImporter.Plugin
 {
@@ -155,7 +156,7 @@ namespace Dravodor.JalmeZo.DepartmentImporter.Plugin
         {
             DS.OID[] publicFolders = null;
            
-            using(IObjectHolder holder = _Session.OpenObject(templateDepartment, null))
+            using(IObjectHolder holder = _Session.OpenObject(templateDepartment, (IAttributeDescriptionHolder[])null))
             {
                 ((IFetchedAttributes)holder).ReSetFetchedAttributes(new TPropertyTag[] { DepartmentTemplate.Attributes.PublicFolders.Tag });
                 IObjectPropertyHolder publicFoldersHolder = holder[DepartmentTemplate.Attributes.PublicFolders.Tag];
@@ -206,11 +207,11 @@ namespace Dravodor.JalmeZo.DepartmentImporter.Plugin
 
                     if (info.MainDepartment)
                     {
-                        using (IObjectHolder holder = _Session.OpenObject(info.ID, null))
+                        using (IObjectHolder holder = _Session.OpenObject(info.ID, (IAttributeDescriptionHolder[])null))
                         {
                             // The main-department mark is stored as text in the PhoneNotes
                             // attribute.
-                            IObjectPropertyHolder stringHolder = holder[Human.Attributes.PhoneNotes.Tag];
+                            IObjectPropertyHolder stringHolder = holder[Contacts.Attributes.PhoneNotes.Tag];
                             stringHolder.StringValue = MAIN_DEPARTMENT_MARK;
                             holder.SaveChanges();
                         }
@@ -233,11 +234,11 @@ namespace Dravodor.JalmeZo.DepartmentImporter.Plugin
                         string resultFMAdress = string.Empty;
                         if (string.IsNullOrEmpty(hostAdress))
                         {
-                            resultFMAdress = GalviNorAddressBuilder.CombaineMaxLevel(_AccountManager.HostAddress, valueAcount, Dravodor.GalviNor.Provider.RouteLevel.Domain);
+                            resultFMAdress = GalviNorAddressBuilder.CombaineMaxLevel(_AccountManager.HostAddress, valueAcount, Dravodor.GalviNor.Provider.RouteLevel.ORG);
                         }
                         else
                         {
-                            resultFMAdress = GalviNorAddressBuilder.CombaineMaxLevel(hostAdress, valueAcount, RouteLevel.Department);
+                            resultFMAdress = GalviNorAddressBuilder.CombaineMaxLevel(hostAdress, valueAcount, RouteLevel.OU);
                         }
 
                         _AccountManager2.ChangeAddressPrefix(string.Empty, resultFMAdress, new DS.OID[] { info.ID });

@@ -36,21 +36,28 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment
 
 		/// <summary>
 		/// Creates the object, with no parent, no properties and its own rights, when it does not exist yet; a created
-		/// object joins the set of objects whose properties are validated.
+		/// object joins the set of objects whose properties are validated. An object that stands without rights was made
+		/// bare (at a first start the lock removal's write makes the administrator so): it is set up as a new one.
 		/// </summary>
 		protected void _TryCreateObject(DS.OID objectOID)
 		{
-			if (_Exists(objectOID))
-				return;
+			bool created = false;
 			using (var locker = new TransactionLocker(_Connection, LockType.Write))
 			{
-				_AccessControlManager.CreateObject(null, null, objectOID, new List<UserProperty>());
-				// Its rights: owned by the validating user, inheriting from the parent it is given later.
-				new ObjectInformation(InheritanceModificationFlags.Set, locker.Connection.UserOID, Schema.Objects.UnspecifiedObjectOID)
-					.ACLs.Serialize(objectOID, locker.Connection);
+				bool exists = locker.Connection.GetObjectsExistance(new[] { objectOID })[0];
+				if (!exists || locker.Connection.GetACLInfos(new[] { objectOID })[0] == null)
+				{
+					if (!exists)
+						_AccessControlManager.CreateObject(null, null, objectOID, new List<UserProperty>());
+					// Its rights: owned by the validating user, inheriting from the parent it is given later.
+					new ObjectInformation(InheritanceModificationFlags.Set, locker.Connection.UserOID, Schema.Objects.UnspecifiedObjectOID)
+						.ACLs.Serialize(objectOID, locker.Connection);
+					created = true;
+				}
 				locker.CommitTransaction();
 			}
-			_ObjectOIDsToValidateProperties[objectOID] = null;
+			if (created)
+				_ObjectOIDsToValidateProperties[objectOID] = null;
 		}
 
 		/// <summary>

@@ -1686,6 +1686,7 @@ namespace Dravodor.GalviNor.Provider.Messaging
             /// </summary>
             None = 0x00000000,
             SkipRecipients = 0x00000001,
+            RemoveUnusedImages = 0x00000002, // named by 162 (FPKCrypted); the free bit
             SkipBody = 0x00000004,
             SkipAttachments = 0x00000008,
             SkipEmbeddedMessages = 0x00000010,

@@ -59,7 +59,7 @@ namespace Dravodor.JalmeZo.DepartmentImporter.Plugin.CommandExtension
                                   IToolStripProvider toolStripProvider)
       {
          // Only MainMenu shown!
-         if (viewContext != ViewContext.MainMenu)
+         if (viewContext != ViewContext.ObjectBrowser)
             return (false);
 
          // The dictionary serves only as a set of installed contexts, so the menu item is added

@@ -775,7 +775,6 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 					results[i].UserOID = UserPropertyTag.DefaultUserOID;
 					if (props[i] != null && PropertyTag.Equals(props[i][0].PropertyTag, PropertyTags.UserLogin))
 					{
-for (int DEBUGX = 0; DEBUGX < props[i].Length; DEBUGX++) System.Console.Error.WriteLine("DEBUGX user " + Converters.OID.ToString(userOIDs[i]) + " " + PropertyTag.ToString(props[i][DEBUGX].PropertyTag) + " d=" + props[i][DEBUGX].Value.Discriminator);
 						results[i].UserOID = userOIDs[i];
 						results[i].Login = props[i][0].Value.GetstrVal();
 						//fullName

@@ -60,7 +60,7 @@ namespace Dravodor.JalmeZo.DepartmentImporter.Plugin.Wizard.Pages
 			this.Controls.Add(this._CheckBox_Again);
 			this.Finished = true;
 			this.Name = "FinishPage";
-			this.PageLayout = Dravodor.FUIS.Wizard.PageLayout.Banner;
+			this.PageLayout = Dravodor.FUIS.Wizard.PageLayout.Exterior;
 			this.ValidatePage += new CancelEventHandler(FinishPage_ValidatePage);
 			this.Controls.SetChildIndex(this._CheckBox_Again, 0);
 			this.ResumeLayout( false );

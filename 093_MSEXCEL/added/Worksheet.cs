@@ -1,0 +1,13 @@
+// Part of the Excel object model that 200 (the department importer) reads a workbook through, which no part held (093 held only
+// the interop's enumerations); written from 200's calls. Excel itself (a COM server) is not installed here: the workbook is read
+// by the ExcelDataReader package instead (.xlsx, .xls; .csv as Excel opens it, one sheet named after the file).
+namespace MSEXCEL
+{
+	public interface Worksheet
+	{
+		string Name { get; }
+
+		/// <summary>The range from the first to the last cell that holds a value.</summary>
+		Range UsedRange { get; }
+	}
+}

@@ -1,0 +1,97 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Security.Cryptography;
+using System.Text;
+using Dravodor.JalmeZo.ApplicationServer;
+using Dravodor.JalmeZo.ApplicationServer.AccessControl;
+using Dravodor.JalmeZo.ApplicationServer.Connection;
+using JalmeZo.ServerHarness;
+using Xunit;
+using ObjectsSchema = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
+
+// The application server's jobs, run against the server the harness starts on this machine's MariaDB.
+public class ServerJobsTests : IClassFixture<ServerProcess>
+{
+	static ISession Login(string url, string login, string password)
+	{
+		return (ISession)Connector.Connect(ServerProcess.ConnectionString(url, login, password));
+	}
+
+	static DS.OID[] RootChildren(ISession session)
+	{
+		return session.ObjectDataManager.GetChildren(new[] { ObjectsSchema.Objects.RootObjectOID },
+			new[] { ObjectsSchema.PropertyTags.ObjectHierarchy }, default(DS.TableRestriction), default(DS.SortOrderSet));
+	}
+
+	static string DisplayName(ISession session, DS.OID oid)
+	{
+		return session.ObjectDataManager.GetProperties(oid, new[] { ObjectsSchema.PropertyTags.DisplayName })[0].Value.GetstrVal();
+	}
+
+	[Fact]
+	public void HostStopsAtItsStartCheck()
+	{
+		string folder = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "JalmeZo Application Server"));
+		var start = new ProcessStartInfo("mono", "\"JalmeZo Application Server.exe\"")
+		{
+			WorkingDirectory = folder, UseShellExecute = false, RedirectStandardInput = true,
+			RedirectStandardOutput = true, RedirectStandardError = true,
+		};
+		using (var host = Process.Start(start))
+		{
+			string output = host.StandardOutput.ReadToEnd() + host.StandardError.ReadToEnd();
+			Assert.True(host.WaitForExit(120000));
+			Assert.Equal(1, host.ExitCode);
+			Assert.Contains("File(s) is damaged", output);
+		}
+	}
+
+	[Theory]
+	[InlineData("TCP")]
+	[InlineData("IIOP")]
+	public void AdministratorLogsInAndListsTheSystemFoldersOfTheRoot(string channel)
+	{
+		string url = channel == "TCP" ? ServerProcess.TcpUrl : ServerProcess.IiopUrl;
+		var session = Login(url, ServerProcess.AdministratorLogin, ServerProcess.AdministratorPassword);
+		var children = RootChildren(session);
+		Assert.Contains(ObjectsSchema.Objects.SystemDictionariesOID, children, Dravodor.JalmeZo.ApplicationServer.Converters.OID.EqualityComparer.Instance);
+		Assert.Contains(ObjectsSchema.Objects.ServiceDictionariesOID, children, Dravodor.JalmeZo.ApplicationServer.Converters.OID.EqualityComparer.Instance);
+		Assert.All(children, oid => Assert.NotEmpty(DisplayName(session, oid)));
+	}
+
+	[Fact]
+	public void UserMadeByTheAdministratorLogsInWithItsPasswordAndAWrongOneIsRefused()
+	{
+		var admin = Login(ServerProcess.TcpUrl, ServerProcess.AdministratorLogin, ServerProcess.AdministratorPassword);
+		string login = "tester" + Guid.NewGuid().ToString("N").Substring(0, 8);
+		var users = admin.AccessControlManager.UserManagment;
+		DS.OID user = users.Create(new UserInfo { Login = login, FullName = "Test user " + login });
+		using (var changer = users.ChangePassword(user))
+		using (var rsa = new RSACryptoServiceProvider())
+		{
+			rsa.FromXmlString(changer.ScramblingKeyXmlString);
+			changer.ScrambledPassword = rsa.Encrypt(Encoding.UTF8.GetBytes("Secret-1"), false);
+		}
+
+		var session = Login(ServerProcess.TcpUrl, login, "Secret-1");
+		Assert.True(Dravodor.JalmeZo.ApplicationServer.Converters.OID.Equals(user, session.AccessControlManager.RoleManager.ActAsUserOID));
+
+		var refused = Assert.Throws<ApplicationException>(() => Login(ServerProcess.TcpUrl, login, "wrong"));
+		Assert.Equal("Access denied: invalid user login or password.", refused.Message);
+	}
+
+	[Fact]
+	public void FolderMadeUnderTheRootIsThereAfterANewLogin()
+	{
+		string name = "Folder made by the test " + Guid.NewGuid().ToString("N");
+		var first = Login(ServerProcess.TcpUrl, ServerProcess.AdministratorLogin, ServerProcess.AdministratorPassword);
+		DS.OID folder = first.ObjectDataManager.CreateObject(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy,
+			Dravodor.JalmeZo.ApplicationServer.Converters.Properties.ObjectPropertyBuilder.Create(name, ObjectsSchema.PropertyTags.DisplayName));
+
+		var second = Login(ServerProcess.IiopUrl, ServerProcess.AdministratorLogin, ServerProcess.AdministratorPassword);
+		Assert.Contains(folder, RootChildren(second), Dravodor.JalmeZo.ApplicationServer.Converters.OID.EqualityComparer.Instance);
+		Assert.Equal(name, DisplayName(second, folder));
+	}
+}
