@@ -157,6 +157,9 @@ HAND = {
     # A wizard page keeps its description for the frame's banner: the label must not cover the page's own controls.
     'Dravodor.FUIS.Wizard.Page': {'$this.Size': ('size', '476, 346'), 'Description.Dock': None,
                                   'Description.Visible': (BOOL, 'False')},
+    # Wizards built on that frame keep its size.
+    'Dravodor.JalmeZo.ApplicationServer.Host.Configurator.Мастер': {'$this.ClientSize': None},
+    'Dravodor.JalmeZo.ApplicationServer.SolutionDeployer.MainForm': {'$this.ClientSize': None},
 }
 
 

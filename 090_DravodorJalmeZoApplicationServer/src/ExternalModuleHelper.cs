@@ -81,7 +81,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ExternalModules.Implementation {
             // Inside a module folder the parent is the modules root: C:\Srv\EM\ModA gives
             // C:\Srv\EM. Otherwise C:\Srv gives C:\Srv\EM. The match is case-sensitive and needs a
             // segment after EM.
-            if (serverRootPath.Contains("\\EM\\"))
+            if (serverRootPath.Contains(Path.DirectorySeparatorChar + "EM" + Path.DirectorySeparatorChar))
                 modulesRootPath = Path.GetDirectoryName(serverRootPath);
             else
                 modulesRootPath = Path.Combine(serverRootPath, "EM");

@@ -37,6 +37,9 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
             if ((propertyTag.Type == DS.ptString8.ConstVal || propertyTag.Type == DS.ptUnicodeString.ConstVal) && 
                 (propertyTag.Id == ObjectDataManagment.Schema.PropertyTags.ObjectOID.Id || propertyTag.Id == ObjectDataManagment.Schema.PropertyTags.ObjectSize.Id))
                 return true;
+            // A tag the server's validator denies to write arrives as Id 1, Type 0 (133 Validator.ValidateObjectProperties); skipped, as in the MSSQL provider.
+            if (propertyTag.Id == 1 && propertyTag.Type == 0)
+                return true;
             
             return false;
         }

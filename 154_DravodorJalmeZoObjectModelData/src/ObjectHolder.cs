@@ -1934,6 +1934,8 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
 
             bool wasNew = IsNew;
             DS.IObject dataObject = _CreateOrOpenDataObject(false);
+            // The server's data object takes changes only inside its modification cycle (133 UserSession1.DataObject).
+            dataObject.BeginModification();
             _StepProgress();
 
             List<IObjectPropertyHolder> writtenHolders = new List<IObjectPropertyHolder>(dirtyHolders.Count);
@@ -1970,11 +1972,11 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
                     writtenHolders.Add(holder);
                 }
             }
-            dataObject.SaveChanges();
+            dataObject.CommitChanges();
             if (wasNew)
             {
-                _IsNew = false;
                 Id = dataObject.Id;
+                _IsNew = false;
             }
             _StepProgress();
 

@@ -7,7 +7,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.Tests
     {
         static MessageHelperTests()
         {
-            PluginLoadingTests.LoadPlugins();
+            MessagingJobTests.LoadPlugins();
         }
 
         [Fact]

@@ -3,6 +3,8 @@
 // which stay in force for the host. The server gets a licence made here by 033's public constructor.
 // Usage: mono JalmeZo.ServerHarness.exe [server arguments]; prints "Started" once Start has returned; a line on
 // standard input, or its end, stops the server.
+// JALMEZO_LICENSE_MODULES ("Name=Value;Name=Value", e.g. "History=True") names the licence's module entries, which the
+// external modules read (LicensingManager.GetLicenseUserValue); without it the licence has none and licensed modules refuse to start.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -23,8 +25,14 @@ static class Program
 		typeof(Server).GetField("components", Field).SetValue(server, new Container());
 		typeof(Server).Assembly.GetType("Dravodor.JalmeZo.ApplicationServer.Time.UnhackableTimeSource")
 			.GetMethod("Initialize", BindingFlags.Static | BindingFlags.Public).Invoke(null, null);
+		var modules = new Dictionary<string, LicenseModule>();
+		foreach (string entry in (Environment.GetEnvironmentVariable("JALMEZO_LICENSE_MODULES") ?? "").Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries))
+		{
+			string[] pair = entry.Split(new[] { '=' }, 2);
+			modules[pair[0]] = new LicenseModule { Name = pair[0], Value = pair.Length > 1 ? pair[1] : "", ExpireDate = DateTime.MaxValue };
+		}
 		var license = new License(Guid.NewGuid(), "Test", License.DATABASE_TYPE_FULL, 20, 20, 0, false, true,
-			new Dictionary<string, LicenseModule>(), 0, DateTime.MinValue);
+			modules, 0, DateTime.MinValue);
 		typeof(Server).GetField("_License", Field).SetValue(server, license);
 
 		server.CommandLineArguments = arguments;

@@ -52,6 +52,10 @@ namespace Dravodor.JalmeZo.ApplicationServer.Converters
 		{
 			if (s == null)
 				throw new ArgumentNullException("s");
+			// "0,00000003-0000-0000-0000-000000000000": the base, a comma, then the identifier.
+			int comma = s.IndexOf(',');
+			if (comma >= 0)
+				s = s.Substring(0, comma).Trim().PadLeft(8, '0') + s.Substring(comma + 1);
 			return FromString(s.Replace(" ", "").Replace("-", "").Replace("{", "").Replace("}", ""));
 		}
 

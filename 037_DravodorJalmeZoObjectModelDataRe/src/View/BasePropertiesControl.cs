@@ -36,7 +36,7 @@ using Dravodor.TemplateLibrary;
 
 namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View
 {
-	public class BasePropertiesControl : UserControl, Plugins.Forms.IInplaceForm, Plugins.Commands.ICommandsExtension, IProcessValueChangedHost, IModifiedPropertiesHost, IsNewHost, Plugins.Commands.IActionManagerHost, ISelectionContext2
+	public class BasePropertiesControl : UserControl, Plugins.Forms.IInplaceForm, Plugins.Commands.ICommandsExtension, IProcessValueChangedHost, IModifiedPropertiesHost, IsNewHost, Plugins.Commands.IActionManagerHost, ISelectionContext2, IPersistObject
 	{
 		#region Properties
 

@@ -930,8 +930,18 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.BodyEditor
             }
             else
             {
-                _ToolStripMailFormatComboBox.Items.Remove((BodyTypeWrapperForComboBox)BodyType.None);
-                _ToolStripMailFormatComboBox.Items.Remove((BodyTypeWrapperForComboBox)BodyType.Rtf);
+                // Mono's ComboBox raises SelectedIndexChanged when an item before the selected one is removed (.NET's does
+                // not); that is no format chosen by the user, BodyType below selects the format again.
+                _InBodyTypeChanging = true;
+                try
+                {
+                    _ToolStripMailFormatComboBox.Items.Remove((BodyTypeWrapperForComboBox)BodyType.None);
+                    _ToolStripMailFormatComboBox.Items.Remove((BodyTypeWrapperForComboBox)BodyType.Rtf);
+                }
+                finally
+                {
+                    _InBodyTypeChanging = false;
+                }
             }
             BodyType = BodyType;
 

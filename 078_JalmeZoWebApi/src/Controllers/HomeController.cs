@@ -1,7 +1,5 @@
 using System.Web;
 using System.Web.Http;
-using Dravodor.JalmeZo.ApplicationServer.Security.Schema;
-using DS.Schema;
 using JalmeZo.Web.Filters;
 using JalmeZo.WebApi.ExceptionFilters;
 using JalmeZo.WebApi.Data.Home;
@@ -9,10 +7,6 @@ using JalmeZo.WebApi.Data;
 using JalmeZo.WebApi.Data.Helpers;
 using JalmeZo.WebApi.Interfaces.Home;
 using DS;
-using Dravodor.JalmeZo.ApplicationServer.Authentification.Schema;
-using Dravodor.JalmeZo.ApplicationServer.Rules;
-using DS.Schema.Security;
-using Dravodor.JalmeZo.ApplicationServer.ObjectStorage.Schema;
 using JalmeZo.Web.Sessions;
 using JalmeZo.Web.User;
 

@@ -20,7 +20,8 @@ namespace JalmeZo.Web.Filters
     public class JwtAuthenticationAttribute : Attribute, IAuthenticationFilter
     {
         // Secret key for JWT must be Base64 encoded and long enough.
-        private const string       _SECRET_KEY_FOR_JWT = "JWT_SECRET_KEY_BASE64_PLACEHOLDER";
+        // (The first commit held a placeholder: a random 512-bit key written for this build; the token module 025 signs with the same one, JwtManager.)
+        private const string       _SECRET_KEY_FOR_JWT = "sZ+vES9W8J6EXb4kEfojl2nbapSuOE3fbSmLKbGF4QdJbBrObcYGnALQdhGSplmWBDRlxb0NwrkI8tzirZHrGg==";
 
         public string Realm { get; set; }
         public bool AllowMultiple { get { return false; } }

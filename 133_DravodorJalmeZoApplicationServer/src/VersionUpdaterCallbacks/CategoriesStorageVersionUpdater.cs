@@ -148,7 +148,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.VersionUpdaterCallbacks
 		{
 			// Inheritance is blocked first so that rights from parents cannot override the delete
 			// denials set next.
-			iSession.ObjectDataManager.AccessControlManager.ChangeInheritance(ObjectDataManagment.Categories.Schema.Objects.CategoriesStorageOID, InheritanceModificationFlags.Reset);
+			iSession.ObjectDataManager.AccessControlManager.ChangeInheritance(ObjectDataManagment.Categories.Schema.Objects.CategoriesStorageOID, InheritanceModificationFlags.ResetAndCopy);
 			ACL acl = new ACL();
 			acl.Delete = PermissionState.Denied;
 			acl.DeleteChildren = PermissionState.Denied;

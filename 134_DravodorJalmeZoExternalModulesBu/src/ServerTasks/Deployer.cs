@@ -29,8 +29,9 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.ServerTasks
 
             using (var Stream = new ApplicationServer.IO.StreamExWrapper(System.Reflection.Assembly.GetExecutingAssembly().GetManifestResourceStream("Dravodor.JalmeZo.ExternalModules.BusinessLogic.ServerTasks.Schema.obj.xml")))
             {
-                // The flags are set on the shared deployer and stay set for later imports that use
-                // the same session holder.
+                // The flags are set on the session's shared deployer: the ones it had are put back
+                // after this import, since the later schema imports of the session need relations.
+                var previousFlags = _SSH.XmlObjectDeployer.Flags;
                 _SSH.XmlObjectDeployer.Flags = ApplicationServer.ObjectDataManagment.XmlObjectDeployerFlags.ObjectsData 
                     | ApplicationServer.ObjectDataManagment.XmlObjectDeployerFlags.ObjectsBinaryData
                     | ApplicationServer.ObjectDataManagment.XmlObjectDeployerFlags.ImplicitChildObjects;
@@ -39,6 +40,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.ServerTasks
                 {
                     _SSH.XmlObjectDeployer.LocalizableImport(Stream, Resources);
                 }
+                _SSH.XmlObjectDeployer.Flags = previousFlags;
             }
 
             #region Категории.

@@ -22,7 +22,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.Schema
 		public static readonly DS.TPropertyTag PR_MESSAGE_FLAGS = Converters.PropertyTag.FromInt32(0x0E070003);
 		public static readonly DS.TPropertyTag PR_MESSAGE_SIZE_LONG = Converters.PropertyTag.FromInt32(0x0E080014);
 		public static readonly DS.TPropertyTag PR_MESSAGE_TO_ME = Converters.PropertyTag.FromInt32(0x0057000B);
-		public static readonly DS.TPropertyTag PR_MESSAGE_RECIPIENTS = Converters.PropertyTag.FromInt32(0x0E12000D);
+		public static readonly DS.TPropertyTag PR_MESSAGE_RECIPIENTS = Converters.PropertyTag.FromUInt32(0x0E121F00);
 		public static readonly DS.TPropertyTag PR_MESSAGE_ATTACHMENTS = Converters.PropertyTag.FromUInt32(0x0E131F00);
 		public static readonly DS.TPropertyTag PR_HAS_ATTACH = Converters.PropertyTag.FromInt32(0x0E1B000B);
 		public static readonly DS.TPropertyTag PR_BODY = Converters.PropertyTag.FromInt32(0x1000001E);

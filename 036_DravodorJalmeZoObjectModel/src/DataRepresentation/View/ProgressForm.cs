@@ -357,7 +357,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View
                 return;
             }
             // NT 5.1 and later get no timer animation and keep the native Marquee style.
-            if (System.Environment.OSVersion.Platform == PlatformID.Win32NT &&
+            // Mono's ProgressBar (Unix) draws Marquee itself, like NT 5.1; the timer's PerformStep would throw once Progress = 0 sets Marquee.
+            if (System.Environment.OSVersion.Platform == PlatformID.Unix ||
+                System.Environment.OSVersion.Platform == PlatformID.Win32NT &&
                 ((System.Environment.OSVersion.Version.Major == 5 && System.Environment.OSVersion.Version.Minor > 0) ||
                 (System.Environment.OSVersion.Version.Major > 5)))
             {

@@ -606,7 +606,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer
 
                 // CacheDirty is set on layout and reload, and the first cell request afterwards
                 // loads the rows now displayed.
-                if (_DataGridView.CacheDirty)
+                // Mono marks rows Displayed one by one as it paints them, so a row outside the cached
+                // window is loaded when it is first asked for.
+                if (_DataGridView.CacheDirty || !_LoadedObjects.ContainsKey(args.RowIndex))
                 {
                     _DataGridView.CacheDirty = false;
                     _CacheData();

@@ -160,9 +160,10 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
                     // result falls back to new InternalACL(true).
                     if (ret[ind] == null)
                         ret[ind] = new InternalACL(true);
-                    // When Validator.CanBeModified is true for the object, every user except the
-                    // administrator loses all rights except Read.
-                    if (canBeModified[ind] && !Converters.OID.Equals(Objects.AdministratorUserOID, userOID))
+                    // When Validator.CanBeModified is false for the object (a protected one: the
+                    // administrators group, the administrator, the actors dictionary), every user
+                    // except the administrator loses all rights except Read.
+                    if (!canBeModified[ind] && !Converters.OID.Equals(Objects.AdministratorUserOID, userOID))
                     {
                         //denyAll clears all ACLs, to preserve read permission state, deny all except read 
                         PermissionState read = ret[ind].ACL.Read; 

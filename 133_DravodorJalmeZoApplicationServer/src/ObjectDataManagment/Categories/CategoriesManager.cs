@@ -2239,7 +2239,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories
 				// The current values are read with the same mask, so only fields in the mask can
 				// be compared.
 				AttributeDescription currentInfo = GetAttributeDescriptions(
-					new OID[] {attributeInfo.AttributeOID}, fields)[0];
+					new OID[] {attributeInfo.AttributeOID}, fields | AttributeDescription.Fields.Tag)[0];
 
 				if (OIDsHelper.IsUnspecified(currentInfo.AttributeOID))
 				{
@@ -2330,6 +2330,8 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories
 
                 // Validation may set a default contained category on attributeInfo before its
                 // reference is compared.
+                if ((fields & AttributeDescription.Fields.Tag) == 0)
+                    attributeInfo.Tag = newValue.Tag;
                 _ValidateAttributeInfo(ref attributeInfo);
                 _PrepareAttributeReference(attributeInfo.AttributeOID, PropertyTags.ContainedCategory,
                     objectProperty, newValue.ContainedCategoryOID, currentInfo.ContainedCategoryOID,

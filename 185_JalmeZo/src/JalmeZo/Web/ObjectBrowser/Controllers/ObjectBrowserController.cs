@@ -26,7 +26,8 @@ namespace JalmeZo.Web.ObjectBrowser.Controllers
 		{
 			_InitializeViewBag();
 			
-			return View(@"Show", id);
+			// The id is the view's model (a string would be taken for the master page's name).
+			return View(@"Show", (object)id);
 		}
 
 		#region SetReadingFlags

@@ -11,7 +11,7 @@ namespace JalmeZo.Web.MailControls.Models.Contact
     /// Replaces the standard document card for mail-user objects with a contact editor. Its listed
     /// properties are taken off the generic card and edited by the contact view.
     /// </summary>
-    public class ContactPartialDocumentCardInfo : IPartialDocumentCardInfo, IDocumentCardFormInfoTagsOverride
+    public class ContactPartialDocumentCardInfo : IPartialDocumentCardInfo, IDocumentCardFormInfoTagsOverride, JalmeZo.Web.Modules.Forms.IFormInfoOverride
     {
         #region IPartialFormInfo Members
 

@@ -15,7 +15,7 @@ namespace JalmeZo.Web.Attachment.Models.Attachment
 	/// Container control for the attached-files attribute, served through the Attachment
 	/// controller's AttachmentContainerControl action.
 	/// </summary>
-	public class AttachmentPartialContainerInfo : IPartialContainerInfo, IEasyModeFormInfo
+	public class AttachmentPartialContainerInfo : IPartialContainerInfo, IEasyModeFormInfo, JalmeZo.Web.Modules.IControllerFormInfo
 	{
 
 		public static string FormUniqueName = typeof(AttachmentPartialContainerInfo).FullName;

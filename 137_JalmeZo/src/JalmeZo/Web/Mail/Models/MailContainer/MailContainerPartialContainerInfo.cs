@@ -14,7 +14,7 @@ namespace JalmeZo.Web.Mail.Models.MailContainer
 	/// Describes how mail folders and the user's private storage are shown: a container view served
 	/// by the Mail controller.
 	/// </summary>
-	public class MailContainerPartialContainerInfo : JalmeZo.Web.Modules.Containers.IPartialContainerInfo, JalmeZo.Web.Modules.ToolBar.IToolBarInfo
+	public class MailContainerPartialContainerInfo : JalmeZo.Web.Modules.Containers.IPartialContainerInfo, JalmeZo.Web.Modules.ToolBar.IToolBarInfo, JalmeZo.Web.Modules.IControllerFormInfo
 	{
 		#region Constructor
 

@@ -11,7 +11,7 @@ namespace JalmeZo.Web.Mail.Models.OutboundMessage
 	/// <summary>
 	/// Описывает отображение исходящих сообщений в карточке документа.
 	/// </summary>
-	public class OutboundMessageDocumentCardPartialFormInfo : IPartialFormInfo, JalmeZo.Web.Modules.DocumentCard.IDocumentCardFormInfoTagsOverride
+	public class OutboundMessageDocumentCardPartialFormInfo : IPartialFormInfo, JalmeZo.Web.Modules.DocumentCard.IDocumentCardFormInfoTagsOverride, JalmeZo.Web.Modules.Forms.IFormInfoOverride
 	{
 		/// <summary>
 		/// Уникальное имя формы.

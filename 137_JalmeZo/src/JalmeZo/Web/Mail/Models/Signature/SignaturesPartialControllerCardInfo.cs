@@ -11,7 +11,7 @@ namespace JalmeZo.Web.Mail.Models.Signature
     /// folders storage, served by the Mail controller's ShowSignatures action. The private storage
     /// card overrides it through FormUniqueName.
     /// </summary>
-    public class SignaturesPartialControllerCardInfo : IPartialContainerInfo
+    public class SignaturesPartialControllerCardInfo : IPartialContainerInfo, JalmeZo.Web.Modules.IControllerFormInfo
     {
         #region Static Fields
 

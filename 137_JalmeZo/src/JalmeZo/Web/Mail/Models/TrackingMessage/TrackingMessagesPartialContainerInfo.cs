@@ -13,7 +13,7 @@ namespace JalmeZo.Web.Mail.Models.TrackingMessage
     /// Container panel that lists delivery-tracking entries on outbound messages. It is served by
     /// the Mail controller's TrackingMessagesControl action.
     /// </summary>
-    public class TrackingMessagesPartialContainerInfo : IPartialContainerInfo
+    public class TrackingMessagesPartialContainerInfo : IPartialContainerInfo, JalmeZo.Web.Modules.IControllerFormInfo
     {
         #region Static Fields
 

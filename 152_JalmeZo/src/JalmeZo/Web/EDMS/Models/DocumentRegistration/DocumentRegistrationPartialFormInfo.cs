@@ -7,7 +7,7 @@ namespace JalmeZo.Web.EDMS.Models.DocumentRegistration
     /// <summary>
     /// Registration record form; it replaces the generic object-properties form.
     /// </summary>
-    public class DocumentRegistrationPartialFormInfo : IPartialFormInfo
+    public class DocumentRegistrationPartialFormInfo : IPartialFormInfo, JalmeZo.Web.Modules.Forms.IFormInfoOverride
     {
         public static string FormUniqueName = typeof(DocumentRegistrationPartialFormInfo).FullName;
 

@@ -9,7 +9,7 @@ namespace JalmeZo.Web.EDMS.Models.DocumentSignature
     /// Registers the signature form for objects of the Signature category; it replaces the generic
     /// object-properties form.
     /// </summary>
-    public class DocumentSignaturePartialFormInfo : IPartialFormInfo
+    public class DocumentSignaturePartialFormInfo : IPartialFormInfo, JalmeZo.Web.Modules.Forms.IFormInfoOverride
     {
         /// <summary>
         /// The full type name keys this form's partial properties and must stay unique.

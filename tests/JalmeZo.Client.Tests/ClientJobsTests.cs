@@ -1,0 +1,265 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Dravodor.JalmeZo.ApplicationServer;
+using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Tree;
+using JalmeZo.ServerHarness;
+using Xunit;
+using Xunit.Abstractions;
+using ObjectsSchema = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
+using MessagingSchema = Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
+using ServerOID = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
+
+namespace JalmeZo.Client.Tests
+{
+	/// <summary>
+	/// The client's jobs after its login, run as a user runs them in the client that LoggedInClient started and logged in
+	/// (its own login dialog, browser window, menus and object windows) against the server ServerProcess runs.
+	/// </summary>
+	[Collection(LoggedInClient.Collection)]
+	public class ClientJobsTests
+	{
+		readonly LoggedInClient _Client;
+		readonly ITestOutputHelper _Output;
+
+		public ClientJobsTests(LoggedInClient client, ITestOutputHelper output)
+		{
+			_Client = client;
+			_Output = output;
+		}
+
+		TreeView Tree { get { return _Client.Browser.ObjectsTree.TreeView; } }
+
+		/// <summary>A second session of the same user, straight to the server (what the server holds).</summary>
+		static ISession ServerSession()
+		{
+			return (ISession)Dravodor.JalmeZo.ApplicationServer.Connection.Connector.Connect(ServerProcess.AdministratorConnectionString(ServerProcess.TcpUrl));
+		}
+
+		static string DisplayName(ISession session, DS.OID oid)
+		{
+			var value = session.ObjectDataManager.GetProperties(oid, new[] { ObjectsSchema.PropertyTags.DisplayName })[0].Value;
+			return value.Discriminator == DS.ptError.ConstVal ? null : value.GetstrVal();
+		}
+
+		static string[] ChildrenNames(ISession session, DS.OID parent, DS.TPropertyTag container)
+		{
+			return session.ObjectDataManager.GetChildren(new[] { parent }, new[] { container }, default(DS.TableRestriction), default(DS.SortOrderSet))
+				.Select(oid => DisplayName(session, oid)).ToArray();
+		}
+
+		static IEnumerable<TreeNode> Nodes(TreeNodeCollection nodes)
+		{
+			foreach (TreeNode node in nodes)
+			{
+				yield return node;
+				foreach (TreeNode child in Nodes(node.Nodes)) yield return child;
+			}
+		}
+
+		static IEnumerable<Control> Descendants(Control control)
+		{
+			foreach (Control child in control.Controls)
+			{
+				yield return child;
+				foreach (Control descendant in Descendants(child)) yield return descendant;
+			}
+		}
+
+		static IEnumerable<ToolStripItem> Items(ToolStripItemCollection items)
+		{
+			foreach (ToolStripItem item in items)
+			{
+				yield return item;
+				var dropDown = item as ToolStripDropDownItem;
+				if (dropDown != null)
+					foreach (ToolStripItem child in Items(dropDown.DropDownItems)) yield return child;
+			}
+		}
+
+		RootObjectTreeNode PrivateRoot()
+		{
+			return _Client.OnUi(() => Tree.Nodes.OfType<RootObjectTreeNode>()
+				.First(n => ServerOID.Equals(n.Object.Id, _Client.Session.UserPrivateRootOID)));
+		}
+
+		/// <summary>The "Folders" node of the user's private folders (their PR_CONTAINER_HIERARCHY), expanded.</summary>
+		ObjectsContainerTreeNode MessageFoldersNode()
+		{
+			var root = PrivateRoot();
+			return _Client.OnUi(() =>
+			{
+				root.Expand();
+				var node = root.Nodes.OfType<ObjectsContainerTreeNode>()
+					.First(n => DS.TPropertyTagExtensions.IsEquals(n.ContainerAttribute.Tag, MessagingSchema.ObjectWithMessageFolders.PR_CONTAINER_HIERARCHY));
+				node.Expand();
+				return node;
+			});
+		}
+
+		/// <summary>The rows of the object list the browser shows for its selected node (display names).</summary>
+		string[] ListedNames()
+		{
+			return _Client.OnUi(() =>
+			{
+				var grid = Descendants(_Client.Browser).OfType<DataGridView>().First(g => g.Visible);
+				int column = grid.Columns.Cast<DataGridViewColumn>().First(c => c.HeaderText == "Display name").Index;
+				return Enumerable.Range(0, grid.RowCount).Select(r => Convert.ToString(grid[column, r].Value)).ToArray();
+			});
+		}
+
+		/// <summary>The property card (the object's "Object" page: a property grid over the object's properties) shown in a window.</summary>
+		static PropertyGrid Card(Control window)
+		{
+			return Descendants(window).OfType<Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectProperties.View>()
+				.Select(v => Descendants(v).OfType<PropertyGrid>().First()).First();
+		}
+
+		static PropertyDescriptor CardProperty(PropertyGrid card, string name)
+		{
+			return TypeDescriptor.GetProperties(card.SelectedObject).Cast<PropertyDescriptor>().First(p => p.DisplayName == name);
+		}
+
+		static void Click(Form form, string itemName)
+		{
+			Items(form.MainMenuStrip.Items).First(i => i.Name == itemName).PerformClick();
+		}
+
+		[Fact]
+		public void LoginOpensTheBrowserWithTheFoldersOfTheRoot()
+		{
+			var server = ServerSession();
+			string rootName = DisplayName(server, ObjectsSchema.Objects.RootObjectOID);
+			string[] rootFolders = ChildrenNames(server, ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy);
+
+			string[] shown = _Client.OnUi(() =>
+			{
+				var root = Tree.Nodes.OfType<RootObjectTreeNode>().First(n => ServerOID.Equals(n.Object.Id, ObjectsSchema.Objects.RootObjectOID));
+				root.Expand();
+				Assert.Equal(rootName, root.Text);
+				return root.Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray();
+			});
+			Assert.True(_Client.OnUi(() => _Client.Browser.Visible));
+			Assert.Contains("Administrator", _Client.OnUi(() => _Client.Browser.Text));
+			Assert.Equal(rootFolders.OrderBy(n => n), shown.OrderBy(n => n));
+			Assert.Contains(_Client.OnUi(() => PrivateRoot().Text), new[] { "User Private Folders(Administrator)" });
+
+			string picture = LoggedInClient.Screenshot("JalmeZo.Client.Tests-browser");
+			_Output.WriteLine("screenshot: " + (picture ?? "(imagemagick's import is not installed)"));
+		}
+
+		[Fact]
+		public void OpeningAFolderListsItsObjectsAndSelectingAnObjectShowsItsCard()
+		{
+			var server = ServerSession();
+			string[] folders = ChildrenNames(server, _Client.Session.UserPrivateRootOID, MessagingSchema.ObjectWithMessageFolders.PR_CONTAINER_HIERARCHY);
+
+			var foldersNode = MessageFoldersNode();
+			_Client.OnUi(() => Tree.SelectedNode = foldersNode);
+			LoggedInClient.WaitUntil(30, () => ListedNames().Length == folders.Length);
+			Assert.Equal(folders.OrderBy(n => n), ListedNames().OrderBy(n => n));
+
+			var inbox = _Client.OnUi(() => foldersNode.Nodes.OfType<ObjectTreeNode>().First(n => n.Text == "Inbox"));
+			_Client.OnUi(() => Tree.SelectedNode = inbox);
+			string shownName = null;
+			LoggedInClient.WaitUntil(30, () => _Client.OnUi(() =>
+			{
+				var card = Descendants(_Client.Browser).OfType<Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectProperties.View>()
+					.SelectMany(v => Descendants(v).OfType<PropertyGrid>()).FirstOrDefault(g => g.SelectedObject != null);
+				shownName = card == null ? null : Convert.ToString(CardProperty(card, "Display name").GetValue(card.SelectedObject));
+				return shownName != null;
+			}));
+			Assert.Equal("Inbox", shownName);
+		}
+
+		[Fact]
+		public void FolderCreatedFromTheMenuIsInTheTreeAndAPropertyEditedOnItsCardIsStored()
+		{
+			string name = "Client folder " + Guid.NewGuid().ToString("N").Substring(0, 8);
+			var foldersNode = MessageFoldersNode();
+			var browser = _Client.Browser;
+
+			// The tree's context menu: Create object, then the category in the "Child categories" dialog.
+			_Client.OnUi(() => Tree.SelectedNode = foldersNode);
+			var create = _Client.OnUi(() => Items(((Control)browser.ObjectsTree).ContextMenuStrip.Items).First(i => i.Name == "ActionCreateNewObject"));
+			Assert.True(_Client.OnUi(() => create.Enabled));
+			_Client.BeginOnUi(() => create.PerformClick());
+			var categories = LoggedInClient.WaitForForm<Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Category.ChildCategoriesForm>(30);
+			LoggedInClient.OnUi(categories, () =>
+			{
+				var list = Descendants(categories).OfType<ListView>().First();
+				list.Items.Cast<ListViewItem>().First(i => i.Text == "Messages folder").Selected = true;
+				((Button)categories.AcceptButton ?? Descendants(categories).OfType<Button>().First(b => b.Text == "OK")).PerformClick();
+			});
+
+			// The new object's window: its name on the card, then File > Save and close.
+			var window = LoggedInClient.WaitForForm(f => f != browser && f.MainMenuStrip != null && Descendants(f).OfType<Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectProperties.View>().Any(), 60);
+			LoggedInClient.OnUi(window, () =>
+			{
+				var card = Card(window);
+				CardProperty(card, "Display name").SetValue(card.SelectedObject, name);
+				Click(window, "ActionSaveObjectAndCloseForm");
+			});
+			LoggedInClient.WaitUntil(30, () => window.IsDisposed || !LoggedInClient.OnUi(window, () => window.Visible));
+
+			var server = ServerSession();
+			Assert.Contains(name, ChildrenNames(server, _Client.Session.UserPrivateRootOID, MessagingSchema.ObjectWithMessageFolders.PR_CONTAINER_HIERARCHY));
+			ObjectTreeNode created = null;
+			LoggedInClient.WaitUntil(30, () =>
+			{
+				_Client.OnUi(() => { foldersNode.Collapse(); foldersNode.Expand(); });
+				created = _Client.OnUi(() => foldersNode.Nodes.OfType<ObjectTreeNode>().FirstOrDefault(n => n.Text == name));
+				return created != null;
+			});
+
+			// Open it from the folder's list (File > Open objects), change its name on the card, save and close; open it again.
+			string renamed = name + " renamed";
+			Form opened = _OpenFromList(foldersNode, name);
+			LoggedInClient.OnUi(opened, () =>
+			{
+				var card = Card(opened);
+				CardProperty(card, "Display name").SetValue(card.SelectedObject, renamed);
+				Click(opened, "ActionSaveObjectAndCloseForm");
+			});
+			LoggedInClient.WaitUntil(30, () => opened.IsDisposed || !LoggedInClient.OnUi(opened, () => opened.Visible));
+
+			Assert.Equal(renamed, DisplayName(server, created.Object.Id));
+			Form reopened = _OpenFromList(foldersNode, renamed);
+			try
+			{
+				Assert.Equal(renamed, LoggedInClient.OnUi(reopened, () =>
+				{
+					var card = Card(reopened);
+					return Convert.ToString(CardProperty(card, "Display name").GetValue(card.SelectedObject));
+				}));
+			}
+			finally
+			{
+				LoggedInClient.OnUi(reopened, () => reopened.Close());
+			}
+		}
+
+		/// <summary>Selects the folders node, the row of the object in its list, and File > Open objects: the object's window.</summary>
+		Form _OpenFromList(TreeNode folderNode, string name)
+		{
+			var browser = _Client.Browser;
+			var before = LoggedInClient.OpenForms();
+			_Client.OnUi(() => { Tree.SelectedNode = null; Tree.SelectedNode = folderNode; });
+			LoggedInClient.WaitUntil(30, () => ListedNames().Contains(name));
+			_Client.OnUi(() =>
+			{
+				var grid = Descendants(browser).OfType<DataGridView>().First(g => g.Visible);
+				int row = Array.IndexOf(ListedNames(), name);
+				grid.ClearSelection();
+				grid.CurrentCell = grid[grid.Columns.Cast<DataGridViewColumn>().First(c => c.HeaderText == "Display name").Index, row];
+				grid.Rows[row].Selected = true;
+			});
+			_Client.BeginOnUi(() => Click(browser, "OpenObjects"));
+			return LoggedInClient.WaitForForm(f => !before.Contains(f) && f.MainMenuStrip != null
+				&& Descendants(f).OfType<Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectProperties.View>().Any(), 60);
+		}
+	}
+}

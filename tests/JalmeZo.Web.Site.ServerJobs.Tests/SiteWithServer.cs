@@ -1,0 +1,259 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Security.Cryptography;
+using System.Text;
+using System.Text.RegularExpressions;
+using System.Xml.Linq;
+using Dravodor.JalmeZo.ApplicationServer;
+using Dravodor.JalmeZo.ApplicationServer.AccessControl;
+using Dravodor.JalmeZo.ApplicationServer.Connection;
+using Dravodor.JalmeZo.ApplicationServer.ExternalModules;
+using JalmeZo.ServerHarness;
+using Xunit;
+using OIDs = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
+
+// One server (and its database) at a time: the test classes each start their own server and site.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace JalmeZo.Web.Site.ServerJobs.Tests
+{
+	/// <summary>
+	/// The application server (the harness) with a user of its own and the token module started, and a copy of the web site
+	/// (build/JalmeZo.Web.Site) whose Web.config points at the server's IIOP port, served by its web server on a free port.
+	/// </summary>
+	public sealed class SiteWithServer : IDisposable
+	{
+		public const string Password = "Secret-1";
+
+		public readonly ServerProcess Server;
+		public readonly string Login = "web" + Guid.NewGuid().ToString("N").Substring(0, 8);
+		public readonly string Url;
+		readonly string _SiteFolder = Path.Combine(Path.GetTempPath(), "JalmeZo-site-" + Guid.NewGuid().ToString("N"));
+		readonly Process _Site;
+		readonly StringBuilder _SiteOutput = new StringBuilder();
+
+		public SiteWithServer()
+		{
+			// The server's solution culture is its machine's language; the web client takes its two-letter language for the
+			// user's culture (113 ApplicationController.ReloadCultureSettings), which Mono's invariant culture has not got.
+			Environment.SetEnvironmentVariable("LANG", "en_US.UTF-8");
+			Server = new ServerProcess();
+			using (ISession administrator = Session(ServerProcess.AdministratorLogin, ServerProcess.AdministratorPassword))
+			{
+				IUserManagment users = administrator.AccessControlManager.UserManagment;
+				DS.OID user = users.Create(new UserInfo { Login = Login, FullName = "Web user " + Login });
+				using (var changer = users.ChangePassword(user))
+				using (var rsa = new RSACryptoServiceProvider())
+				{
+					rsa.FromXmlString(changer.ScramblingKeyXmlString);
+					changer.ScrambledPassword = rsa.Encrypt(Encoding.UTF8.GetBytes(Password), false);
+				}
+				_StartTokenModule(administrator.ExternalModulesManager);
+			}
+
+			string built = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "JalmeZo.Web.Site"));
+			_Copy(built, _SiteFolder);
+			var iiop = new Uri(ServerProcess.IiopUrl.Replace("corbaloc::1.2@", "iiop://"));
+			string webConfig = Path.Combine(_SiteFolder, "Web.config");
+			XDocument config = XDocument.Load(webConfig);
+			foreach (XElement setting in config.Root.Element("appSettings").Elements("add"))
+			{
+				if ((string)setting.Attribute("key") == "JalmeZoServerMachineName") setting.SetAttributeValue("value", iiop.Host);
+				if ((string)setting.Attribute("key") == "JalmeZoServerPort") setting.SetAttributeValue("value", iiop.Port);
+			}
+			config.Save(webConfig);
+
+			int port = _FreePort();
+			Url = "http://localhost:" + port + "/";
+			var start = new ProcessStartInfo("mono", "bin/Mono.WebServer.XSP.exe --port " + port + " --nonstop")
+			{
+				WorkingDirectory = _SiteFolder,
+				UseShellExecute = false,
+				RedirectStandardOutput = true,
+				RedirectStandardError = true,
+			};
+			_Site = new Process { StartInfo = start };
+			DataReceivedEventHandler read = (sender, e) => { if (e.Data != null) lock (_SiteOutput) _SiteOutput.AppendLine(e.Data); };
+			_Site.OutputDataReceived += read;
+			_Site.ErrorDataReceived += read;
+			_Site.Start();
+			_Site.BeginOutputReadLine();
+			_Site.BeginErrorReadLine();
+		}
+
+		/// <summary>The token module (025) runs inside the server (its embedded loader): the Web API's sign-in asks it for tokens, its authentication algorithm "JWT" signs the token's later requests in.</summary>
+		static void _StartTokenModule(Dravodor.JalmeZo.ApplicationServer.ExternalModules.IManager modules)
+		{
+			string url = "embedded:" + Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..",
+				"Dravodor.JalmeZo.ExternalModules.TokenAuthentication", "Dravodor.JalmeZo.ExternalModules.TokenAuthentication.dll"));
+			ExternalModuleInformation information = modules.GetExternalModules().FirstOrDefault(i => i.UniqueName == "TokenAuthentication");
+			if (information == null)
+			{
+				modules.RegisterExternalModule(new ExternalModuleInformation
+				{
+					ObjectID = OIDs.Unspecified, UniqueName = "TokenAuthentication", DisplayName = "TokenAuthentication", URL = url,
+					UserAccount = OIDs.Unspecified, StartupType = ExternalModuleInformation.StartupTypeEnum.Manual
+				});
+				information = modules.GetExternalModules().First(i => i.UniqueName == "TokenAuthentication");
+			}
+			else if (information.URL != url)
+			{
+				information.URL = url;
+				modules.ChangeExternalModule(information);
+			}
+			if (information.Status != ExternalModuleInformation.StatusEnum.Started)
+				modules.StartExternalModule(information.ObjectID);
+		}
+
+		public static ISession Session(string login, string password)
+		{
+			return (ISession)Connector.Connect(ServerProcess.ConnectionString(ServerProcess.TcpUrl, login, password));
+		}
+
+		/// <summary>The site's user's own session with the server (to put data where the user keeps it, and to read what the site stored).</summary>
+		public ISession UserSession()
+		{
+			return Session(Login, Password);
+		}
+
+		/// <summary>A browser that has signed in through the sign-in page.</summary>
+		public SiteClient SignIn()
+		{
+			var browser = new SiteClient(Url);
+			SiteResponse page = browser.Post("Authentication/Login?ReturnUrl=%2fObjectBrowser", SiteClient.Form("Login", Login, "password", Password));
+			Assert.True(page.Address.AbsolutePath.StartsWith("/ObjectBrowser/Show/"), page.Address + "\n" + page.Body);
+			return browser;
+		}
+
+		public string SiteOutput { get { lock (_SiteOutput) return _SiteOutput.ToString(); } }
+
+		public void Dispose()
+		{
+			if (!_Site.HasExited)
+				_Site.Kill();
+			_Site.WaitForExit(10000);
+			Server.Dispose();
+			try { Directory.Delete(_SiteFolder, true); } catch (IOException) { } catch (UnauthorizedAccessException) { }
+		}
+
+		static void _Copy(string source, string target)
+		{
+			Directory.CreateDirectory(target);
+			foreach (string file in Directory.GetFiles(source))
+				File.Copy(file, Path.Combine(target, Path.GetFileName(file)), true);
+			foreach (string folder in Directory.GetDirectories(source))
+				_Copy(folder, Path.Combine(target, Path.GetFileName(folder)));
+		}
+
+		static int _FreePort()
+		{
+			var listener = new TcpListener(IPAddress.Loopback, 0);
+			listener.Start();
+			int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+			listener.Stop();
+			return port;
+		}
+	}
+
+	public sealed class SiteResponse
+	{
+		public HttpStatusCode Status;
+		public Uri Address;
+		public string ContentType;
+		public byte[] Bytes;
+		public string Body { get { return Encoding.UTF8.GetString(Bytes); } }
+
+		/// <summary>The text a user sees: the page without its tags and scripts.</summary>
+		public string Text
+		{
+			get
+			{
+				string text = Regex.Replace(Body, "<script.*?</script>", " ", RegexOptions.Singleline);
+				text = Regex.Replace(text, "<[^>]*>", " ");
+				return WebUtility.HtmlDecode(Regex.Replace(text, "\\s+", " "));
+			}
+		}
+	}
+
+	/// <summary>A browser of the site: keeps its cookies (the sign-in), follows redirects, sends forms and JSON as the pages' scripts do.</summary>
+	public sealed class SiteClient
+	{
+		readonly string _Url;
+		readonly CookieContainer _Cookies = new CookieContainer();
+
+		public SiteClient(string url)
+		{
+			_Url = url;
+		}
+
+		public static string Form(params string[] namesAndValues)
+		{
+			var form = new StringBuilder();
+			for (int i = 0; i < namesAndValues.Length; i += 2)
+				form.Append(form.Length == 0 ? "" : "&").Append(Uri.EscapeDataString(namesAndValues[i])).Append('=').Append(Uri.EscapeDataString(namesAndValues[i + 1]));
+			return form.ToString();
+		}
+
+		public SiteResponse Get(string path, IDictionary<string, string> headers = null)
+		{
+			return Send("GET", path, null, null, headers);
+		}
+
+		public SiteResponse Post(string path, string form)
+		{
+			return Send("POST", path, "application/x-www-form-urlencoded", Encoding.UTF8.GetBytes(form), null);
+		}
+
+		public SiteResponse PostJson(string path, string json, IDictionary<string, string> headers = null)
+		{
+			return Send("POST", path, "application/json", Encoding.UTF8.GetBytes(json), headers);
+		}
+
+		public SiteResponse Send(string method, string path, string contentType, byte[] body, IDictionary<string, string> headers)
+		{
+			for (int attempt = 0; ; attempt++)
+			{
+				try
+				{
+					var request = (HttpWebRequest)WebRequest.Create(_Url + path);
+					request.Timeout = 300000;
+					request.Method = method;
+					request.CookieContainer = _Cookies;
+					if (headers != null)
+						foreach (var header in headers)
+							request.Headers[header.Key] = header.Value;
+					if (body != null)
+					{
+						request.ContentType = contentType;
+						using (Stream stream = request.GetRequestStream())
+							stream.Write(body, 0, body.Length);
+					}
+					HttpWebResponse response;
+					try
+					{
+						response = (HttpWebResponse)request.GetResponse();
+					}
+					catch (WebException ex) when (ex.Response != null)
+					{
+						response = (HttpWebResponse)ex.Response;
+					}
+					using (response)
+					using (var bytes = new MemoryStream())
+					{
+						response.GetResponseStream().CopyTo(bytes);
+						return new SiteResponse { Status = response.StatusCode, Address = response.ResponseUri, ContentType = response.ContentType, Bytes = bytes.ToArray() };
+					}
+				}
+				catch (WebException ex) when (ex.Status == WebExceptionStatus.ConnectFailure && attempt < 120)
+				{
+					System.Threading.Thread.Sleep(500);
+				}
+			}
+		}
+	}
+}
