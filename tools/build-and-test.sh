@@ -12,7 +12,9 @@ for project in $(dotnet sln JalmeZo.sln list | tr '\\' / | grep '^tests/.*\.Test
   name=$(basename "$project" .csproj)
   dll="build/$name/$name.dll"
   [ -f "$dll" ] || { echo "missing $dll"; touch "build/test-results/$name.missing"; status=1; continue; }
-  xvfb-run -a mono "$runner" "$dll" -nologo -xml "build/test-results/$name.xml" || status=1
+  # Mono's WinForms finalizers may crash the runner after it has written its results; the results file is what counts
+  # (an assembly stopped after 15 minutes has none).
+  timeout -k 10 900 xvfb-run -a mono "$runner" "$dll" -nologo -xml "build/test-results/$name.xml" || [ -s "build/test-results/$name.xml" ] || { touch "build/test-results/$name.missing"; status=1; }
 done
 python3 - <<'PY'
 import glob, xml.etree.ElementTree as ET
@@ -22,5 +24,6 @@ for f in glob.glob('build/test-results/*.xml'):
         passed += int(a.get('passed', 0)); failed += int(a.get('failed', 0)) + int(a.get('errors', 0))
 failed += len(glob.glob('build/test-results/*.missing'))
 print(f'{passed} passed, {failed} failed')
+raise SystemExit(1 if failed else 0)
 PY
-exit $status
+[ $? -eq 0 ] && exit $status || exit 1

@@ -135,7 +135,8 @@ namespace Dravodor.JalmeZo.FileImport.Plugin
 		public void UpdateFile(OID fileToUpdateID, string fullFileName)
 		{
 			//write BIN property
-			using (StreamEx streamEx = _Session.ObjectDataManager.UpdateBinaryStream(fileToUpdateID, Attachment.PR_ATTACH_DATA_BIN, BinaryStreamAccessMode.ReadAndWrite))
+			// CreateAndReadWrite: the attachment _CreateAttach has just made has no data yet, which ReadAndWrite refuses (PropertyNotExist).
+			using (StreamEx streamEx = _Session.ObjectDataManager.UpdateBinaryStream(fileToUpdateID, Attachment.PR_ATTACH_DATA_BIN, BinaryStreamAccessMode.CreateAndReadWrite))
 			{
 				using (FileStream fsStream = File.OpenRead(fullFileName))
 				{

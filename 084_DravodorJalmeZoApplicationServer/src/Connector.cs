@@ -188,8 +188,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Connection
                     if (context._Step(ref login) != DSA.IContext_package.Status.asSuccess)
                         throw new AccessDenied("Invalid user login or password.");
 
-                    FD.XInterface workingInterface = (FD.XInterface)context.GetWorkingInterface();
-                    return (IProcessMonitor)workingInterface;
+                    return (IProcessMonitor)context.GetWorkingInterface();
                 }
                 finally
                 {

@@ -18,7 +18,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EmailNotifications
     /// <summary>
     /// Уведомления, связанные с документом EDMS
     /// </summary>
-    internal class Notification : INotification
+    internal class Notification : System.MarshalByRefObject, INotification
     {
         // Объект сессии
         private ApplicationServer.ISession _Session;

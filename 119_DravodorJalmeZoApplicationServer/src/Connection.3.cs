@@ -108,7 +108,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
                 {
                     // Already-existing objects get NoError. Newly created ones get Created
                     // further down.
-                    if (pair.Value > 0)
+                    if (pair.Value > 0 || DS.OIDExtensions.IsUnspecified(pair.Key))
                     {
                         result[indexByOID[pair.Key]].ObjectResult = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.ObjectResult.NoError;
                     }

@@ -919,7 +919,7 @@ namespace Dravodor.JalmeZo.ExternalModules.History
                         // A second event for an object created earlier in this batch reuses that
                         // entry instead of creating another.
                         bool fromMap = createdmap.TryGetValue(modifiedObjects[i], out entryOID);
-                        if(!eventInformation.Created && (fromMap || properties[0].Value.Discriminator == DS.ptError.ConstVal))
+                        if(!eventInformation.Created && (fromMap || properties[0].Value.Discriminator != DS.ptError.ConstVal))
                         {
                             if(!fromMap)
                                 entryOID = properties[0].Value.GetoidVal();

@@ -30,7 +30,7 @@ using StreamCopy = Dravodor.TemplateLibrary.StreamCopy;
 
 namespace Dravodor.JalmeZo.ObjectModel.Data
 {
-    internal partial class ObjectHolder : Holder, IObjectHolder, IObjectHolderExtender
+    internal partial class ObjectHolder : Holder, IObjectHolder, IObjectHolderExtender, IProgressInfo
     {
         #region Fields
         private Dictionary<String, Object> _Metadata;
@@ -1954,7 +1954,12 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
             {
                 if (holder.Exists && !holder.IsStreamDirty)
                 {
-                    dataObject.SetProperty(holder.Property);
+                    // Children created on this side are not on the server yet: each is created in this container after
+                    // this object (InternalSaveChanges), so the container is written without them.
+                    DS.ObjectProperty property = holder.Property;
+                    if (holder.Tag.Type == (short)DS.ptmvOID.ConstVal && holder.OIDs.Any(_CreatedObjects.ContainsKey))
+                        property = Dravodor.JalmeZo.ApplicationServer.Converters.Properties.ObjectPropertyBuilder.Create(holder.OIDs.Where(oid => !_CreatedObjects.ContainsKey(oid)).ToArray(), holder.Tag);
+                    dataObject.SetProperty(property);
                     writtenHolders.Add(holder);
                 }
             }

@@ -813,6 +813,11 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
 
                         _WritableStream.Position = 0;
                     }
+                    else if (ParentObject.IsNew)
+                    {
+                        // A new object has no stored stream yet (the server knows no object by its OID): the content starts empty.
+                        _WritableStream = new StreamEx();
+                    }
                     else
                     {
                         // Otherwise the stored content is downloaded through the data manager; the

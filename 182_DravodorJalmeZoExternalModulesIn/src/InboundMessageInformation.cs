@@ -13,7 +13,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport
 	/// <summary>
 	/// Information about SMTP message which has been received by SMTP server and was unpacked according RFC822
 	/// </summary>
-	internal class InboundMessageInformation
+	internal class InboundMessageInformation : System.MarshalByRefObject
 	{
 		/// <summary>
 		/// Carries one received message together with its recipient, sender and send outcome.

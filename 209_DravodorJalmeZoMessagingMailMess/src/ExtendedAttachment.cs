@@ -8,6 +8,7 @@ namespace Dravodor.JalmeZo.Messaging.MailMessageAdapting
 	/// A mail attachment with the MAPI details of the attachment object it stands for: how it is
 	/// attached, its content id, its position in the body and whether it is hidden.
 	/// </summary>
+	[System.Serializable]
 	public class ExtendedAttachment : Attachment
 	{
 		public ExtendedAttachment(string fileName)

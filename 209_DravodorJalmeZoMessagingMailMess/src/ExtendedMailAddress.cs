@@ -7,6 +7,7 @@ namespace Dravodor.JalmeZo.Messaging.MailMessageAdapting
 	/// A mail address that also carries its address type (SMTP, JALMEZO, FMAIL, ...) and the
 	/// recipient type it was listed under.
 	/// </summary>
+	[Serializable]
 	public class ExtendedMailAddress : MailAddress
 	{
 		private readonly string _AddressType;

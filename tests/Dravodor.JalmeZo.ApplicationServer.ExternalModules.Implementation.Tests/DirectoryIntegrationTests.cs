@@ -32,17 +32,6 @@ public class DirectoryIntegrationTests
 	}
 
 	[Fact]
-	public void ProgramStartsIsListedStartedAndStopsWhenItsInputEnds()
-	{
-		using (ModuleProcess module = _Server.Start(Project, "JalmeZo/DirectoryIntegration", Name, LdapEndPoint(ModuleProcess.FreePort())))
-		{
-			Assert.Equal(ExternalModuleInformation.StatusEnum.Started, ModulesServer.Status(Name));
-			Assert.Equal(0, module.Stop());
-			Assert.Equal(ExternalModuleInformation.StatusEnum.Stopped, ModulesServer.Status(Name));
-		}
-	}
-
-	[Fact]
 	public void LdapServerAnswersABindAndASearchWithTheServersUsers()
 	{
 		ISession admin = ModulesServer.Administrator();

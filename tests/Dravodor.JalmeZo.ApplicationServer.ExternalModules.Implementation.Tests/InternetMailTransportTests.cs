@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Text;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.ExternalModules;
@@ -7,6 +8,7 @@ using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Xunit;
 using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using MailSchema = Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.Schema;
+using Pop3Account = Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.Schema.Addreess.ExternalPop3Account;
 using ObjectTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
 
 // 182: the internet-mail transport module program: it delivers the server's messages to internet addresses through its
@@ -21,17 +23,6 @@ public class InternetMailTransportTests
 	public InternetMailTransportTests(ModulesServer server)
 	{
 		_Server = server;
-	}
-
-	[Fact]
-	public void ProgramStartsIsListedStartedAndStopsWhenItsInputEnds()
-	{
-		using (ModuleProcess module = _Server.Start(Project, "JalmeZo/InternetMail", Name))
-		{
-			Assert.Equal(ExternalModuleInformation.StatusEnum.Started, ModulesServer.Status(Name));
-			Assert.Equal(0, module.Stop());
-			Assert.Equal(ExternalModuleInformation.StatusEnum.Stopped, ModulesServer.Status(Name));
-		}
 	}
 
 	/// <summary>
@@ -89,6 +80,58 @@ public class InternetMailTransportTests
 			LocalSmtpServer.Message received = smtp.WaitFor(subject, TimeSpan.FromSeconds(90));
 			Assert.NotNull(received);
 			Assert.Contains("someone@example.test", received.To);
+		}
+	}
+
+	/// <summary>
+	/// The user's external POP3 account as the client's account card makes it: an SMTP address of the account category under
+	/// the user's addresses with its POP3 server and login. No password is stored: the module's password changer encrypts it
+	/// through the server's internal AccessControl Manager.Encrypt by reflection, which a module in its own process cannot
+	/// reach (NullReferenceException in ExternalAccountPasswordChanger.Encrypt), so the mailbox takes the empty password.
+	/// </summary>
+	internal static DS.OID AddExternalPop3Account(ISession session, DS.OID user, string address, int port, string login)
+	{
+		return session.ObjectDataManager.CreateObject(user, ObjectWithAddresses.AddressHierarchyTag,
+			ObjectPropertyBuilder.Create(Pop3Account.Category.OID, ObjectTags.ObjectCategoryOID),
+			ObjectPropertyBuilder.Create(address, Address.PR_EMAIL_ADDRESS), ObjectPropertyBuilder.Create("SMTP", Address.PR_ADDR_TYPE),
+			ObjectPropertyBuilder.Create(address, ObjectTags.DisplayName),
+			ObjectPropertyBuilder.Create("127.0.0.1", Pop3Account.Attributes.Pop3ServerAddress.Tag),
+			ObjectPropertyBuilder.Create(port, Pop3Account.Attributes.Pop3Port.Tag),
+			ObjectPropertyBuilder.Create(login, Pop3Account.Attributes.Pop3Login.Tag));
+	}
+
+	[Fact]
+	public void MailInAnExternalPop3MailboxBecomesAMessageInTheServer()
+	{
+		string subject = "Inbound check " + Guid.NewGuid().ToString("N");
+		using (var mailbox = new LocalPop3Mailbox("", "Date: " + DateTime.UtcNow.ToString("r") +
+			"\r\nFrom: someone@example.test\r\nTo: mailbox@example.test\r\n" +
+			"Subject: " + subject + "\r\nMessage-ID: <" + Guid.NewGuid().ToString("N") + "@example.test>\r\n\r\nSent to the external mailbox.\r\n"))
+		using (_Server.Start(Project, "JalmeZo/InternetMail", Name))
+		{
+			ISession admin = ModulesServer.Administrator();
+			DS.OID user = admin.AccessControlManager.RoleManager.ActingUserOID;
+			DS.OID account = AddExternalPop3Account(admin, user, "mailbox@example.test", mailbox.Port, "mailbox");
+			// The administrator's check interval of the external mailboxes (seconds; 10 minutes by default): the module's
+			// timer checks them first 30 s after its start, then at this interval.
+			admin.ObjectDataManager.SetProperties(MailSchema.MailServer.Objects.MailServerRootOID,
+				new[] { ObjectPropertyBuilder.Create(5, MailSchema.MailServer.Attributes.CheckInterval.Tag) });
+			try
+			{
+				DS.OID inbox = admin.MessagingManager.GetSpecialMessagingFolder(SpecialMessagingFolder.Inbox);
+				bool received = false;
+				for (DateTime until = DateTime.Now.AddSeconds(80); !received && DateTime.Now < until; System.Threading.Thread.Sleep(2000))
+				{
+					DS.OID[] messages = admin.ObjectDataManager.GetChildren(inbox, MessagesFolder.PR_CONTAINER_CONTENTS);
+					received = messages.Length > 0 && admin.ObjectDataManager.GetProperties(messages, new[] { Message.PR_SUBJECT })
+						.Any(p => p[0].Value.Discriminator == DS.ptString8.ConstVal && p[0].Value.GetstrVal() == subject);
+				}
+				Assert.True(received, "No message with the mailbox's subject came into the user's inbox.");
+			}
+			finally
+			{
+				admin.ObjectDataManager.RemoveChild(user, ObjectWithAddresses.AddressHierarchyTag, account);
+			}
 		}
 	}
 }

@@ -5,10 +5,13 @@ using System.Linq;
 using System.Net;
 using Dravodor.InternetMail;
 using Dravodor.InternetMail.Authentication;
+using Dravodor.InternetMail.POP3;
+using Dravodor.InternetMail.POP3.Server;
 using Dravodor.InternetMail.SMTP.Server;
 
 // The project's own mail library (147/053) as the mail server on this machine that the tests' messages go to: its SMTP
-// server with the rules a test needs (anyone may send to anyone) keeping what it was sent in memory.
+// server with the rules a test needs (anyone may send to anyone) keeping what it was sent in memory, and its POP3 server
+// holding one mailbox of given messages (any login, the given password).
 public sealed class LocalSmtpServer : SMTPServer
 {
 	public sealed class Message
@@ -73,5 +76,48 @@ public sealed class LocalSmtpServer : SMTPServer
 	protected override void RollbackMessage(SMTPSession session)
 	{
 		lock (_Open) _Open.Remove(session.SessionID);
+	}
+}
+
+public sealed class LocalPop3Mailbox : POP3Server
+{
+	readonly List<byte[]> _Messages = new List<byte[]>();
+	readonly string _Password;
+
+	public LocalPop3Mailbox(string password, params string[] messages)
+	{
+		_Password = password;
+		foreach (string message in messages)
+			_Messages.Add(System.Text.Encoding.UTF8.GetBytes(message));
+		Address = "127.0.0.1";
+		Port = ModuleProcess.FreePort();
+		ChannelType = ChannelType.PLAIN;
+		Start();
+	}
+
+	public override System.Security.Cryptography.X509Certificates.X509Certificate Certificate { get { return null; } }
+	public override AuthenticationType SupportedAuthenticationTypes { get { return AuthenticationType.PLAIN | AuthenticationType.LOGIN; } }
+	public override IPOP3SessionSite AuthentificateUser(IAuthenticationSite site) { return site.IsPasswordsEquals(_Password) ? new Site(_Messages) : null; }
+
+	sealed class Site : IPOP3SessionSite
+	{
+		readonly List<byte[]> _Messages;
+		public Site(List<byte[]> messages) { _Messages = messages; }
+		public string Login { get { return null; } }
+		public int MessagesCount { get { return _Messages.Count; } }
+		public long TotalMessagesSize { get { return _Messages.Sum(m => (long)m.Length); } }
+		public IEnumerable<POP3Message> Messages { get { return Enumerable.Range(1, _Messages.Count).Select(GetMessage).ToArray(); } }
+		public POP3Message GetMessage(int messageNr)
+		{
+			if (messageNr < 1 || messageNr > _Messages.Count)
+				return null;
+			return new POP3Message { MessageNr = messageNr, MessageID = "local-" + messageNr, MessageSize = _Messages[messageNr - 1].Length };
+		}
+		public string GetMessageTopLines(int messageNr, int numberOfLines) { return null; }
+		public void WriteMessageData(int messageNr, Stream messageData) { messageData.Write(_Messages[messageNr - 1], 0, _Messages[messageNr - 1].Length); }
+		public bool DeleteMessage(int messageNr) { return false; }
+		public void RollbackChanges() { }
+		public void CommitChanges() { }
+		public void Dispose() { }
 	}
 }

@@ -22,9 +22,12 @@ public sealed class ModuleProcess : IDisposable
 	/// <summary>The URL the module publishes itself at: tcp://localhost:port/uri.</summary>
 	public readonly string Url;
 
+	/// <summary>The test's build folder, beside which the module's build folder lies (a test run without application domains sets it).</summary>
+	public static string TestFolder = AppDomain.CurrentDomain.BaseDirectory;
+
 	public ModuleProcess(string modulesRoot, string project, string uri, IDictionary<string, string> appSettings = null)
 	{
-		string source = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", project));
+		string source = Path.GetFullPath(Path.Combine(TestFolder, "..", project));
 		Folder = Path.Combine(modulesRoot, "EM", project);
 		_Copy(source, Folder);
 		string exe = Path.Combine(Folder, project + ".exe");

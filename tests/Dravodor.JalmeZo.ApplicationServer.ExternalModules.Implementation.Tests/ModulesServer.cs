@@ -14,7 +14,7 @@ using OIDs = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
 public sealed class ModulesServer : IDisposable
 {
 	/// <summary>The licence entries the modules read (LicensingManager.GetLicenseUserValue).</summary>
-	public const string LicenseModules = "BusinessLogic=True;WorkStatistics=True;History=True;DirectoryIntegration=True;" +
+	public const string LicenseModules = "BusinessLogic=;WorkStatistics=True;History=True;DirectoryIntegration=True;" +
 		"EDMS_DigitalSignature=True;EDMS_DigitalSignature_DocumentStatus=True;RalteVan=True;NotificationsRouting=True;" +
 		"InternetMailTransport=True;VelveLin=True";
 
@@ -65,7 +65,16 @@ public sealed class ModulesServer : IDisposable
 	{
 		ModuleProcess module = Run(project, uri, uniqueName, appSettings);
 		IManager modules = Administrator().ExternalModulesManager;
-		modules.StartExternalModule(Find(modules, uniqueName).ObjectID);
+		try
+		{
+			modules.StartExternalModule(Find(modules, uniqueName).ObjectID);
+		}
+		catch (ExternalModulesException x)
+		{
+			string server = Server.Output;
+			throw new InvalidOperationException(uniqueName + " was not started: " + x.Message + "\nThe module's output:\n" + module.Output +
+				"\nThe server's output (end):\n" + server.Substring(Math.Max(0, server.Length - 6000)), x);
+		}
 		return module;
 	}
 
@@ -84,6 +93,79 @@ public sealed class ModulesServer : IDisposable
 	public ModuleProcess BusinessLogic()
 	{
 		return Shared("Dravodor.JalmeZo.ExternalModules.BusinessLogic.Module", "JalmeZo/BusinessLogic", "Business logic");
+	}
+
+	/// <summary>Each module program by its unique name (the name the modules ask each other's start by): project and URI.</summary>
+	public static readonly Dictionary<string, string[]> Programs = new Dictionary<string, string[]>
+	{
+		{ "Business logic", new[] { "Dravodor.JalmeZo.ExternalModules.BusinessLogic.Module", "JalmeZo/BusinessLogic" } },
+		{ "History", new[] { "Dravodor.JalmeZo.ExternalModules.History", "JalmeZo/History" } },
+		{ "EDMS.RoutingDocuments", new[] { "Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments", "JalmeZo/EDMS.RoutingDocuments" } },
+		{ "Email notifications", new[] { "Dravodor.JalmeZo.ExternalModules.EmailNotifications", "JalmeZo/EmailNotifications" } },
+		{ "InternetMail transport", new[] { "Dravodor.JalmeZo.ExternalModules.InternetMail.Transport", "JalmeZo/InternetMail" } },
+		{ "Digital signature", new[] { "Dravodor.JalmeZo.ExternalModules.DigitalSignature", "JalmeZo/DigitalSignature" } },
+		{ "Active Directory", new[] { "Dravodor.JalmeZo.ExternalModules.DirectoryIntegration", "JalmeZo/DirectoryIntegration" } },
+		{ "RalteVan", new[] { "RalteVan.ExternalModule", "JalmeZo/RalteVan" } },
+		{ "GalviNor transport", new[] { "Dravodor.JalmeZo.VelveLin", "JalmeZo/VelveLin" } },
+	};
+
+	/// <summary>
+	/// The modules a module starts by name when its session starts (ExternalModuleHelper.CreateAndStartExternalModules) must be
+	/// registered already. The business logic runs inside the server (the server's embedded loader), since it hands its
+	/// persistent events manager only to callers in its own process (ServerSession.GetInterface), as the token module (025)
+	/// does; the other programs are started once beside the server and kept running.
+	/// </summary>
+	public void Requires(params string[] uniqueNames)
+	{
+		foreach (string name in uniqueNames)
+			if (name == "TokenAuthentication")
+				Embedded(name, "Dravodor.JalmeZo.ExternalModules.TokenAuthentication", ".dll");
+			else if (name == "Business logic")
+				Embedded(name, Programs[name][0], ".exe");
+			else
+				Shared(Programs[name][0], Programs[name][1], name);
+	}
+
+	/// <summary>Ends a kept or embedded module (a test that starts that module's program itself).</summary>
+	public void Release(string uniqueName)
+	{
+		ModuleProcess module;
+		lock (_Shared)
+			if (_Shared.TryGetValue(uniqueName, out module))
+			{
+				_Shared.Remove(uniqueName);
+				module.Stop();
+			}
+		IManager modules = Administrator().ExternalModulesManager;
+		ExternalModuleInformation information = Find(modules, uniqueName);
+		if (information != null && information.Status == ExternalModuleInformation.StatusEnum.Started)
+			modules.StopExternalModule(information.ObjectID);
+	}
+
+	/// <summary>A module's assembly from its build folder run in the server's embedded loader ("embedded:path").</summary>
+	public static void Embedded(string uniqueName, string project, string extension)
+	{
+		IManager modules = Administrator().ExternalModulesManager;
+		string url = "embedded:" + Path.GetFullPath(Path.Combine(ModuleProcess.TestFolder, "..", project, project + extension));
+		ExternalModuleInformation information = Find(modules, uniqueName);
+		if (information == null)
+		{
+			modules.RegisterExternalModule(new ExternalModuleInformation
+			{
+				ObjectID = OIDs.Unspecified, UniqueName = uniqueName, DisplayName = uniqueName, URL = url,
+				UserAccount = OIDs.Unspecified, StartupType = ExternalModuleInformation.StartupTypeEnum.Manual
+			});
+			information = Find(modules, uniqueName);
+		}
+		else if (information.URL != url)
+		{
+			if (information.Status == ExternalModuleInformation.StatusEnum.Started)
+				modules.StopExternalModule(information.ObjectID);
+			information.URL = url;
+			modules.ChangeExternalModule(information);
+		}
+		if (Status(uniqueName) != ExternalModuleInformation.StatusEnum.Started)
+			modules.StartExternalModule(information.ObjectID);
 	}
 
 	public static ExternalModuleInformation Find(IManager modules, string uniqueName)

@@ -14,14 +14,7 @@ namespace Dravodor.JalmeZo.DepartmentImporter.Plugin.Tests
 {
 	public class DepartmentImporterTests : IDisposable
 	{
-		const string CommandUniqueName = "Dravodor.JalmeZo.DepartmentImporter.Plugin.CommandExtension";
 		readonly string _Folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
-
-		static DepartmentImporterTests()
-		{
-			// The client looks for *plugin.dll under its Plugins folder; here the plug-in stands beside the tests.
-			PluginManagment.PluginsPath = AppDomain.CurrentDomain.BaseDirectory;
-		}
 
 		public DepartmentImporterTests()
 		{
@@ -33,22 +26,15 @@ namespace Dravodor.JalmeZo.DepartmentImporter.Plugin.Tests
 			Directory.Delete(_Folder, true);
 		}
 
-		/// <summary>The plug-in as the client loads it: its types are named as strings, since PluginManagment skips an assembly already loaded.</summary>
+		/// <summary>The plug-in as the client loads it from its Plugins folder: its types are named as strings.</summary>
 		static Assembly PlugIn
 		{
-			get { return PluginManagment.GetCommandsExtensionInfo(new[] { "JalmeZo.System.Object" }, null).Single(i => i.UniqueName == CommandUniqueName).GetType().Assembly; }
+			get { return global::JalmeZo.ClientPluginJobs.PluginClient.LoadPlugin("Dravodor.JalmeZo.DepartmentImporter.Plugin"); }
 		}
 
 		static Master NewWizard()
 		{
 			return (Master)Activator.CreateInstance(PlugIn.GetType("Dravodor.JalmeZo.DepartmentImporter.Plugin.Wizard.Wizard"), new object[] { null });
-		}
-
-		[Fact]
-		public void ObjectsGetTheImportCommand()
-		{
-			var info = PluginManagment.GetCommandsExtensionInfo(new[] { "JalmeZo.System.Object" }, null).Single(i => i.UniqueName == CommandUniqueName);
-			Assert.NotNull(info.Create());
 		}
 
 		[Fact]

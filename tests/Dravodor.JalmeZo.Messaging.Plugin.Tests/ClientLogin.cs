@@ -7,6 +7,7 @@ using System.Text;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl;
 using Dravodor.JalmeZo.ApplicationServer.Connection;
+using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.Data.Profiles;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation;
@@ -20,12 +21,17 @@ static class ClientLogin
 		return (ISession)Connector.Connect(ServerProcess.AdministratorConnectionString(ServerProcess.TcpUrl));
 	}
 
-	/// <summary>Makes an account with the given password; returns its login.</summary>
+	/// <summary>
+	/// Makes the account of the given name with the given password, or sets the password of the one an earlier run made (the
+	/// server's licence counts active accounts, so a run on an existing database makes no new ones); returns its login.
+	/// </summary>
 	public static string CreateUser(string fullName, string password, out DS.OID user)
 	{
-		string login = "u" + Guid.NewGuid().ToString("N").Substring(0, 10);
+		string login = "msg" + fullName.ToLowerInvariant();
 		var users = Administrator().AccessControlManager.UserManagment;
-		user = users.Create(new UserInfo { Login = login, FullName = fullName + " " + login });
+		user = users.FindUser(login);
+		if (OID.Equals(user, Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.Objects.UnspecifiedObjectOID))
+			user = users.Create(new UserInfo { Login = login, FullName = fullName + " " + login });
 		using (var changer = users.ChangePassword(user))
 		using (var rsa = new RSACryptoServiceProvider())
 		{

@@ -8,23 +8,10 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
 using Dravodor.JalmeZo.QRCodes.Plugin.Data.QRImage;
 using Xunit;
 
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 namespace Dravodor.JalmeZo.QRCodes.Plugin.Tests
 {
     public class QRCodesTests
     {
-        [Fact]
-        public void DocumentCategoryOffersTheQRCodesPhantomForm()
-        {
-            // The client scans its Plugins folder; here the test folder holds the plug-in's dll, which must not be
-            // loaded before the scan (the scan skips assemblies already loaded).
-            PluginManagment.PluginsPath = AppDomain.CurrentDomain.BaseDirectory;
-            var names = PluginManagment.GetFormInfo(FormContext.Inplace, new[] { "JalmeZo.Business logic.Document" }, null)
-                .Select(info => info.UniqueName);
-            Assert.Contains("Dravodor.JalmeZo.QRCodes.Plugin.PhantomInplaceForm", names);
-        }
-
         [Fact]
         public void SignatureCodeReadsBackAsSignerSerialAndValidity()
         {

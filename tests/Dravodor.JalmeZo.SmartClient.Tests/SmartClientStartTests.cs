@@ -17,7 +17,7 @@ namespace Dravodor.JalmeZo.SmartClient.Tests
         [Fact]
         public void FirstStartAsksForAServer()
         {
-            string folder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "Dravodor.JalmeZo.SmartClient");
+            string folder = Path.Combine(Path.GetDirectoryName(typeof(SmartClientStartTests).Assembly.Location), "..", "Dravodor.JalmeZo.SmartClient");
             string home = Path.Combine(Path.GetTempPath(), "smartclient-start-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(home);
             var start = new ProcessStartInfo("mono", "Dravodor.JalmeZo.SmartClient.exe") { WorkingDirectory = folder, UseShellExecute = false };

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Tree;
@@ -12,6 +13,8 @@ using Xunit.Abstractions;
 using ObjectsSchema = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using MessagingSchema = Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using ServerOID = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
+using Dialog = Dravodor.JalmeZo.ApplicationServer.Connection.UI.Dialog;
+using ExceptionForm = Dravodor.FUIS.ErrorUI.ExceptionForm;
 
 namespace JalmeZo.Client.Tests
 {
@@ -146,9 +149,6 @@ namespace JalmeZo.Client.Tests
 			Assert.Contains("Administrator", _Client.OnUi(() => _Client.Browser.Text));
 			Assert.Equal(rootFolders.OrderBy(n => n), shown.OrderBy(n => n));
 			Assert.Contains(_Client.OnUi(() => PrivateRoot().Text), new[] { "User Private Folders(Administrator)" });
-
-			string picture = LoggedInClient.Screenshot("JalmeZo.Client.Tests-browser");
-			_Output.WriteLine("screenshot: " + (picture ?? "(imagemagick's import is not installed)"));
 		}
 
 		[Fact]
@@ -159,8 +159,10 @@ namespace JalmeZo.Client.Tests
 
 			var foldersNode = MessageFoldersNode();
 			_Client.OnUi(() => Tree.SelectedNode = foldersNode);
-			LoggedInClient.WaitUntil(30, () => ListedNames().Length == folders.Length);
-			Assert.Equal(folders.OrderBy(n => n), ListedNames().OrderBy(n => n));
+			// The list fills its rows as it paints them (a virtual grid): the names stand once the rows are cached.
+			string[] listed = null;
+			LoggedInClient.WaitUntil(30, () => (listed = ListedNames()).Length == folders.Length && !listed.Contains(""));
+			Assert.Equal(folders.OrderBy(n => n), listed.OrderBy(n => n));
 
 			var inbox = _Client.OnUi(() => foldersNode.Nodes.OfType<ObjectTreeNode>().First(n => n.Text == "Inbox"));
 			_Client.OnUi(() => Tree.SelectedNode = inbox);
@@ -199,8 +201,15 @@ namespace JalmeZo.Client.Tests
 			var window = LoggedInClient.WaitForForm(f => f != browser && f.MainMenuStrip != null && Descendants(f).OfType<Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectProperties.View>().Any(), 60);
 			LoggedInClient.OnUi(window, () =>
 			{
-				var card = Card(window);
-				CardProperty(card, "Display name").SetValue(card.SelectedObject, name);
+				// With the messaging plug-in loaded the window opens on its folder form, whose name box is what it saves.
+				var nameBox = Descendants(window).OfType<TextBox>().FirstOrDefault(t => t.Name == "_NameTextBox");
+				if (nameBox != null)
+					nameBox.Text = name;
+				else
+				{
+					var card = Card(window);
+					CardProperty(card, "Display name").SetValue(card.SelectedObject, name);
+				}
 				Click(window, "ActionSaveObjectAndCloseForm");
 			});
 			LoggedInClient.WaitUntil(30, () => window.IsDisposed || !LoggedInClient.OnUi(window, () => window.Visible));
@@ -210,7 +219,13 @@ namespace JalmeZo.Client.Tests
 			ObjectTreeNode created = null;
 			LoggedInClient.WaitUntil(30, () =>
 			{
-				_Client.OnUi(() => { foldersNode.Collapse(); foldersNode.Expand(); });
+				// The tree's Refresh (its context menu) on the folders node reads its children again.
+				_Client.OnUi(() =>
+				{
+					Tree.SelectedNode = foldersNode;
+					Items(((Control)browser.ObjectsTree).ContextMenuStrip.Items).First(i => i.Name == "ActionRefresh").PerformClick();
+					foldersNode.Expand();
+				});
 				created = _Client.OnUi(() => foldersNode.Nodes.OfType<ObjectTreeNode>().FirstOrDefault(n => n.Text == name));
 				return created != null;
 			});
@@ -240,6 +255,68 @@ namespace JalmeZo.Client.Tests
 			{
 				LoggedInClient.OnUi(reopened, () => reopened.Close());
 			}
+		}
+
+		[Fact]
+		public void AWrongPasswordShowsTheLoginErrorAndTheLoginDialogStaysOpen()
+		{
+			// A second start of the client hands its arguments to the running one (JalmeZoClientRemoteManager.Run), whose
+			// Program asks for the connection in its login dialog again; Run returns when that start is over.
+			var before = LoggedInClient.OpenForms();
+			var secondStart = new Thread(() => new Dravodor.JalmeZo.Client.JalmeZoClientRemoteManager().Run(new string[0])) { IsBackground = true };
+			secondStart.Start();
+			var dialog = (Dialog)LoggedInClient.WaitForForm(f => f is Dialog && f.Visible && !before.Contains(f), 60);
+
+			LoggedInClient.OnUi(dialog, () =>
+			{
+				dialog.Control.ConnectionString = ServerProcess.ConnectionString(ServerProcess.TcpUrl, ServerProcess.AdministratorLogin, "not the password");
+				dialog.AcceptButton.PerformClick();
+			});
+			var error = LoggedInClient.WaitForForm<ExceptionForm>(60);
+			string caption = LoggedInClient.OnUi(error, () => error.Text), message = LoggedInClient.OnUi(error, () => error.Message);
+			LoggedInClient.OnUi(error, () => error.Close());
+			_Output.WriteLine(caption + ": " + message);
+
+			// The error is the dialog's (titled with its caption), and the dialog stays open for another try.
+			Assert.Equal(LoggedInClient.OnUi(dialog, () => dialog.Text), caption);
+			Assert.Contains("password", message, StringComparison.OrdinalIgnoreCase);
+			Thread.Sleep(1000);
+			Assert.True(LoggedInClient.OnUi(dialog, () => dialog.Visible && dialog.AcceptButton is Button && ((Button)dialog.AcceptButton).Enabled));
+
+			// Cancel: no second connection, no second browser window.
+			LoggedInClient.OnUi(dialog, () => ((Button)dialog.CancelButton).PerformClick());
+			Assert.True(secondStart.Join(30000));
+			Assert.Single(LoggedInClient.OpenForms().OfType<Dravodor.JalmeZo.UserHelp.BrowserForm>());
+		}
+
+		[Fact]
+		public void PluginsLoadAtLoginWithoutErrorsAndOfferTheirCommandsInTheBrowsersMenus()
+		{
+			// Selecting an object makes the browser install the commands of its category (CommandsExtSupport), which loads the
+			// plug-ins of the client's Plugins folder (PluginManagment) the first time.
+			_Client.OnUi(() =>
+			{
+				var root = Tree.Nodes.OfType<RootObjectTreeNode>().First(n => ServerOID.Equals(n.Object.Id, ObjectsSchema.Objects.RootObjectOID));
+				Tree.SelectedNode = null;
+				Tree.SelectedNode = root;
+			});
+			string[] plugins = Directory.GetDirectories(Path.Combine(LoggedInClient.ClientFolder, "Plugins")).Select(Path.GetFileName).ToArray();
+			Func<string[]> notLoaded = () => plugins.Except(AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetName().Name)).ToArray();
+			LoggedInClient.WaitUntil(60, () => notLoaded().Length == 0 || _Client.TraceText.Contains("Failed to load assembly"));
+			Assert.DoesNotContain("Failed to load assembly", _Client.TraceText);
+			Assert.Empty(notLoaded());
+
+			// Commands the plug-ins register for every object: Edit > Find by OID (OIDFinder), Find QR (QRCodes); Tools > the
+			// object deleter's wizard (ObjectDeleter), import of a folder of files (FileImport), organisation structure
+			// export (OrgStructureExport), updating the selected employees (ViewUpdater).
+			string[] commands = { "OIDFind", "ActionQRFinder", "ObjectDeleterWizard", "ImportFilesToFolder", "Organisation structure export", "ActionViewUpdater" };
+			string[] offered = null;
+			LoggedInClient.WaitUntil(30, () =>
+			{
+				offered = _Client.OnUi(() => Items(_Client.Browser.MainMenuStrip.Items).Where(i => i.Available).Select(i => i.Name).ToArray());
+				return commands.All(offered.Contains);
+			});
+			_Output.WriteLine("main menu: " + string.Join(", ", offered));
 		}
 
 		/// <summary>Selects the folders node, the row of the object in its list, and File > Open objects: the object's window.</summary>

@@ -17,7 +17,7 @@ namespace JalmeZo.Client.Tests
         [Fact]
         public void StartShowsTheLoginDialog()
         {
-            string clientFolder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "JalmeZo.Client");
+            string clientFolder = Path.Combine(Path.GetDirectoryName(typeof(ClientStartTests).Assembly.Location), "..", "JalmeZo.Client");
             string home = Path.Combine(Path.GetTempPath(), "client-start-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(home);
             var start = new ProcessStartInfo("mono", "JalmeZo.Client.exe") { WorkingDirectory = clientFolder, UseShellExecute = false };

@@ -28,7 +28,7 @@ namespace JalmeZo.Client.Tests
 
 		/// <summary>The client's build folder (its Plugins folder is the one the client loads).</summary>
 		public static readonly string ClientFolder =
-			Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "JalmeZo.Client"));
+			Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(LoggedInClient).Assembly.Location), "..", "JalmeZo.Client"));
 
 		readonly Thread _UiThread;
 		readonly StringBuilder _Trace = new StringBuilder();
@@ -157,19 +157,6 @@ namespace JalmeZo.Client.Tests
 		{
 			var shown = OpenForms().OfType<Dravodor.FUIS.ErrorUI.ExceptionForm>().FirstOrDefault();
 			return shown == null ? null : new InvalidOperationException("The client shows an error: " + shown.Message + "\n" + shown.ExtendedMessage);
-		}
-
-		/// <summary>A picture of the whole X screen the client runs on (imagemagick's import), for the report.</summary>
-		public static string Screenshot(string name)
-		{
-			string path = Path.Combine(Path.GetTempPath(), name + ".png");
-			try
-			{
-				var start = new ProcessStartInfo("import", "-window root \"" + path + "\"") { UseShellExecute = false };
-				using (var import = Process.Start(start)) import.WaitForExit(30000);
-			}
-			catch (System.ComponentModel.Win32Exception) { return null; }
-			return File.Exists(path) ? path : null;
 		}
 
 		public void Dispose()

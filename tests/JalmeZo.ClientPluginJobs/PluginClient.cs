@@ -331,6 +331,8 @@ namespace JalmeZo.ClientPluginJobs
 				if (Session != null) OnUi(() => Session.Dispose());
 			}
 			catch (Exception) { }
+			// Dropped, so that what the session still holds (its view site's forms) is finalized below too.
+			Session = null;
 			// The forms are disposed, and what they left for the finalizer is finalized, while the X display is still open
 			// (Mono's controls fail in their finalizers once it is gone, and so would the test run's end).
 			try

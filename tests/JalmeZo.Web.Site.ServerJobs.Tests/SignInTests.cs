@@ -5,7 +5,8 @@ using Xunit;
 namespace JalmeZo.Web.Site.ServerJobs.Tests
 {
 	/// <summary>Signing in to the site with a user of the server, its home page and object browser (105, 185, 030, 146, 140).</summary>
-	public class SignInTests : IClassFixture<SiteWithServer>
+	[Collection("Site")]
+	public class SignInTests
 	{
 		readonly SiteWithServer _Site;
 

@@ -17,13 +17,19 @@ using JalmeZo.ServerHarness;
 using Xunit;
 using OIDs = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
 
-// One server (and its database) at a time: the test classes each start their own server and site.
+// One server (and its database) at a time: the test classes share one server and site (the collection "Site").
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace JalmeZo.Web.Site.ServerJobs.Tests
 {
+	[CollectionDefinition("Site")]
+	public sealed class SiteCollection : ICollectionFixture<SiteWithServer>
+	{
+	}
+
 	/// <summary>
-	/// The application server (the harness) with a user of its own and the token module started, and a copy of the web site
+	/// The application server (the harness) with a user of its own, the token module and the business-logic module (134, run beside
+	/// the server as its own program, as the web client's object cards need it: 154's LimitedSizeAttachedFileHelper) started, and a copy of the web site
 	/// (build/JalmeZo.Web.Site) whose Web.config points at the server's IIOP port, served by its web server on a free port.
 	/// </summary>
 	public sealed class SiteWithServer : IDisposable
@@ -35,6 +41,8 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 		public readonly string Url;
 		readonly string _SiteFolder = Path.Combine(Path.GetTempPath(), "JalmeZo-site-" + Guid.NewGuid().ToString("N"));
 		readonly Process _Site;
+		readonly string _ModulesRoot = Path.Combine(Path.GetTempPath(), "JalmeZo-site-modules-" + Guid.NewGuid().ToString("N"));
+		readonly ModuleProcess _BusinessLogic;
 		readonly StringBuilder _SiteOutput = new StringBuilder();
 
 		public SiteWithServer()
@@ -42,7 +50,10 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 			// The server's solution culture is its machine's language; the web client takes its two-letter language for the
 			// user's culture (113 ApplicationController.ReloadCultureSettings), which Mono's invariant culture has not got.
 			Environment.SetEnvironmentVariable("LANG", "en_US.UTF-8");
+			// The licence's module entries the server reads as it starts: the business logic's (its licensed departments: any).
+			Environment.SetEnvironmentVariable("JALMEZO_LICENSE_MODULES", "BusinessLogic=");
 			Server = new ServerProcess();
+			_BusinessLogic = new ModuleProcess(_ModulesRoot, "Dravodor.JalmeZo.ExternalModules.BusinessLogic.Module", "JalmeZo/BusinessLogic");
 			using (ISession administrator = Session(ServerProcess.AdministratorLogin, ServerProcess.AdministratorPassword))
 			{
 				IUserManagment users = administrator.AccessControlManager.UserManagment;
@@ -53,7 +64,9 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 					rsa.FromXmlString(changer.ScramblingKeyXmlString);
 					changer.ScrambledPassword = rsa.Encrypt(Encoding.UTF8.GetBytes(Password), false);
 				}
-				_StartTokenModule(administrator.ExternalModulesManager);
+				_StartModule(administrator.ExternalModulesManager, "TokenAuthentication", "embedded:" + Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..",
+					"Dravodor.JalmeZo.ExternalModules.TokenAuthentication", "Dravodor.JalmeZo.ExternalModules.TokenAuthentication.dll")));
+				_StartModule(administrator.ExternalModulesManager, "Business logic", _BusinessLogic.Url);
 			}
 
 			string built = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "JalmeZo.Web.Site"));
@@ -86,20 +99,22 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 			_Site.BeginErrorReadLine();
 		}
 
-		/// <summary>The token module (025) runs inside the server (its embedded loader): the Web API's sign-in asks it for tokens, its authentication algorithm "JWT" signs the token's later requests in.</summary>
-		static void _StartTokenModule(Dravodor.JalmeZo.ApplicationServer.ExternalModules.IManager modules)
+		/// <summary>
+		/// Registers and starts a module as the administration console does. The token module (025) runs inside the server (its embedded
+		/// loader): the Web API's sign-in asks it for tokens, its authentication algorithm "JWT" signs the token's later requests in.
+		/// The business-logic module deploys its schema as it starts.
+		/// </summary>
+		static void _StartModule(Dravodor.JalmeZo.ApplicationServer.ExternalModules.IManager modules, string name, string url)
 		{
-			string url = "embedded:" + Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..",
-				"Dravodor.JalmeZo.ExternalModules.TokenAuthentication", "Dravodor.JalmeZo.ExternalModules.TokenAuthentication.dll"));
-			ExternalModuleInformation information = modules.GetExternalModules().FirstOrDefault(i => i.UniqueName == "TokenAuthentication");
+			ExternalModuleInformation information = modules.GetExternalModules().FirstOrDefault(i => i.UniqueName == name);
 			if (information == null)
 			{
 				modules.RegisterExternalModule(new ExternalModuleInformation
 				{
-					ObjectID = OIDs.Unspecified, UniqueName = "TokenAuthentication", DisplayName = "TokenAuthentication", URL = url,
+					ObjectID = OIDs.Unspecified, UniqueName = name, DisplayName = name, URL = url,
 					UserAccount = OIDs.Unspecified, StartupType = ExternalModuleInformation.StartupTypeEnum.Manual
 				});
-				information = modules.GetExternalModules().First(i => i.UniqueName == "TokenAuthentication");
+				information = modules.GetExternalModules().First(i => i.UniqueName == name);
 			}
 			else if (information.URL != url)
 			{
@@ -137,8 +152,10 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 			if (!_Site.HasExited)
 				_Site.Kill();
 			_Site.WaitForExit(10000);
+			_BusinessLogic.Dispose();
 			Server.Dispose();
 			try { Directory.Delete(_SiteFolder, true); } catch (IOException) { } catch (UnauthorizedAccessException) { }
+			try { Directory.Delete(_ModulesRoot, true); } catch (IOException) { } catch (UnauthorizedAccessException) { }
 		}
 
 		static void _Copy(string source, string target)
@@ -165,6 +182,7 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 		public HttpStatusCode Status;
 		public Uri Address;
 		public string ContentType;
+		public string Disposition;
 		public byte[] Bytes;
 		public string Body { get { return Encoding.UTF8.GetString(Bytes); } }
 
@@ -177,6 +195,42 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 				text = Regex.Replace(text, "<[^>]*>", " ");
 				return WebUtility.HtmlDecode(Regex.Replace(text, "\\s+", " "));
 			}
+		}
+
+		/// <summary>The panels the page's script loads into its form parts: each address and the model it posts ($.postify of a JSON literal).</summary>
+		public IEnumerable<KeyValuePair<string, string>> Panels
+		{
+			get
+			{
+				foreach (Match panel in Regex.Matches(Body, "url: '/([^']*)',\\s*data: \\$\\.postify\\((\\{.*?\\})\\),\\r?\\n"))
+					yield return new KeyValuePair<string, string>(panel.Groups[1].Value, panel.Groups[2].Value);
+			}
+		}
+
+		/// <summary>
+		/// What the browser sends for the page's form with the given action: its inputs (checkboxes when checked), an object reference's
+		/// hidden value filled from its list's selected options (as the reference editors' script does when editing ends).
+		/// </summary>
+		public List<KeyValuePair<string, string>> FormFields(string action)
+		{
+			string form = Regex.Match(Body, "<form[^>]*action=\"" + Regex.Escape(action) + "\".*?</form>", RegexOptions.Singleline).Value;
+			var fields = new List<KeyValuePair<string, string>>();
+			foreach (Match input in Regex.Matches(form, "<input([^>]*)>"))
+			{
+				string attributes = input.Groups[1].Value;
+				string name = Regex.Match(attributes, "name=\"([^\"]*)\"").Groups[1].Value;
+				if (name.Length == 0 || (attributes.Contains("type=\"checkbox\"") && !attributes.Contains("checked")))
+					continue;
+				string value = Regex.Match(attributes, "value=\"([^\"]*)\"").Groups[1].Value;
+				string id = Regex.Match(attributes, "id *=\"([^\"]*)_hiddden\"").Groups[1].Value;
+				if (id.Length != 0)
+				{
+					string list = Regex.Match(form, "<select[^>]*id=\"" + Regex.Escape(id) + "\">.*?</select>", RegexOptions.Singleline).Value;
+					value = string.Join(",", Regex.Matches(list, "<option value=\"([^\"]*)\" *selected").Cast<Match>().Select(m => m.Groups[1].Value));
+				}
+				fields.Add(new KeyValuePair<string, string>(WebUtility.HtmlDecode(name), WebUtility.HtmlDecode(value)));
+			}
+			return fields;
 		}
 	}
 
@@ -202,6 +256,25 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 		public SiteResponse Get(string path, IDictionary<string, string> headers = null)
 		{
 			return Send("GET", path, null, null, headers);
+		}
+
+		public SiteResponse Post(string path, IEnumerable<KeyValuePair<string, string>> fields)
+		{
+			return Post(path, string.Join("&", fields.Select(f => Uri.EscapeDataString(f.Key) + "=" + Uri.EscapeDataString(f.Value))));
+		}
+
+		/// <summary>A form with a file, as the browser uploads it (multipart/form-data).</summary>
+		public SiteResponse PostFile(string path, IDictionary<string, string> fields, string fileField, string fileName, byte[] content)
+		{
+			string boundary = "----JalmeZo" + Guid.NewGuid().ToString("N");
+			var body = new MemoryStream();
+			Action<string> write = text => { byte[] bytes = Encoding.UTF8.GetBytes(text); body.Write(bytes, 0, bytes.Length); };
+			foreach (var field in fields)
+				write("--" + boundary + "\r\nContent-Disposition: form-data; name=\"" + field.Key + "\"\r\n\r\n" + field.Value + "\r\n");
+			write("--" + boundary + "\r\nContent-Disposition: form-data; name=\"" + fileField + "\"; filename=\"" + fileName + "\"\r\nContent-Type: application/octet-stream\r\n\r\n");
+			body.Write(content, 0, content.Length);
+			write("\r\n--" + boundary + "--\r\n");
+			return Send("POST", path, "multipart/form-data; boundary=" + boundary, body.ToArray(), null);
 		}
 
 		public SiteResponse Post(string path, string form)
@@ -246,7 +319,7 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 					using (var bytes = new MemoryStream())
 					{
 						response.GetResponseStream().CopyTo(bytes);
-						return new SiteResponse { Status = response.StatusCode, Address = response.ResponseUri, ContentType = response.ContentType, Bytes = bytes.ToArray() };
+						return new SiteResponse { Status = response.StatusCode, Address = response.ResponseUri, ContentType = response.ContentType, Disposition = response.Headers["Content-Disposition"], Bytes = bytes.ToArray() };
 					}
 				}
 				catch (WebException ex) when (ex.Status == WebExceptionStatus.ConnectFailure && attempt < 120)

@@ -23,13 +23,14 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 			return folders.Single(oid => session.ObjectDataManager.GetObjectDisplayName(oid) == displayName);
 		}
 
-		/// <summary>A message received into the folder: an inbound message in its contents.</summary>
+		/// <summary>A message received into the folder: an inbound message in its contents, its subject its name.</summary>
 		public static DS.OID PutMessage(ISession session, DS.OID folder, string subject)
 		{
 			return session.ObjectDataManager.CreateObject(folder, MessagesFolder.PR_CONTAINER_CONTENTS, new[]
 			{
 				Properties.ObjectPropertyBuilder.Create(InboundMessage.CategoryOID, ObjectTags.ObjectCategoryOID),
 				Properties.ObjectPropertyBuilder.Create(subject, ObjectTags.DisplayName),
+				Properties.ObjectPropertyBuilder.Create(subject, Message.PR_SUBJECT),
 			});
 		}
 

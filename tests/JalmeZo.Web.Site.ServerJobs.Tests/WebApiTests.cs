@@ -8,7 +8,8 @@ using Xunit;
 namespace JalmeZo.Web.Site.ServerJobs.Tests
 {
 	/// <summary>The site's Web API (078's controllers): signing in for a token, then the folders and home roots with it.</summary>
-	public class WebApiTests : IClassFixture<SiteWithServer>
+	[Collection("Site")]
+	public class WebApiTests
 	{
 		readonly SiteWithServer _Site;
 		readonly JavaScriptSerializer _Json = new JavaScriptSerializer();

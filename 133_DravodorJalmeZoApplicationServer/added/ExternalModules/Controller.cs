@@ -355,12 +355,33 @@ namespace Dravodor.JalmeZo.ApplicationServer.ExternalModules
 
 		public object GetInterface(FD.IUserSession userSession, string name, string interfaceName)
 		{
-			return GetDescriptorByName(name).GetInterface(userSession, interfaceName);
+			return _OutsideCallersTransaction(() => GetDescriptorByName(name).GetInterface(userSession, interfaceName));
 		}
 
 		public object GetInterface(FD.IUserSession userSession, OID oid, string interfaceName)
 		{
-			return _GetDescriptor(oid).GetInterface(userSession, interfaceName);
+			return _OutsideCallersTransaction(() => _GetDescriptor(oid).GetInterface(userSession, interfaceName));
+		}
+
+		/// <summary>
+		/// The module is asked without the caller's remote transaction key in the call context: the module builds the
+		/// interface with calls back on the session, and carrying the key those calls would be queued for the transaction's
+		/// thread, which is this one, waiting for the module (a client asking for an interface while it saves hung so).
+		/// </summary>
+		static object _OutsideCallersTransaction(Func<object> ask)
+		{
+			object key = System.Runtime.Remoting.Messaging.CallContext.LogicalGetData(Remoting.Interception.Controller.InterceptorKey);
+			if (key == null)
+				return ask();
+			System.Runtime.Remoting.Messaging.CallContext.FreeNamedDataSlot(Remoting.Interception.Controller.InterceptorKey);
+			try
+			{
+				return ask();
+			}
+			finally
+			{
+				System.Runtime.Remoting.Messaging.CallContext.LogicalSetData(Remoting.Interception.Controller.InterceptorKey, key);
+			}
 		}
 
 		#endregion

@@ -295,6 +295,9 @@ namespace Dravodor.JalmeZo.ApplicationServer.UserSession1
 		{
 			if (AccessMode != DS.IObject_package.PropertyAccessMode.eRead)
 				_EnsureModificationStarted();
+			// A new object is created first (with the properties set so far): the server holds no stream of an object it does not hold.
+			if (_New && AccessMode != DS.IObject_package.PropertyAccessMode.eRead)
+				SaveChanges();
 			return _Manager.UpdateBinaryStream(_OID, PropertyTag,
 				AccessMode == DS.IObject_package.PropertyAccessMode.eRead ? BinaryStreamAccessMode.Read
 				: AccessMode == DS.IObject_package.PropertyAccessMode.eWrite ? BinaryStreamAccessMode.ReadAndWrite

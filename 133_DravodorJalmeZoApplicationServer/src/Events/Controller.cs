@@ -607,10 +607,11 @@ namespace Dravodor.JalmeZo.ApplicationServer.Events
             lock (_Subscriptions)
             {
                 List<string> names = new List<string>();
+                // Every subscription gets its queue for ReceiveEvents: the transient ones that read it (Messaging.Controller's
+                // transport host, the history module, the lockout settings monitor) received nothing while only persistent ones had one.
                 foreach (var pair in _Subscriptions)
                 {
-                    if (pair.Value.LifetimePolicy == SubscriptionLifetimePolicy.Persistent)
-                        names.Add(pair.Value.Name);
+                    names.Add(pair.Value.Name);
                 }
                 _PersistentSubscriptionNames = names.ToArray();
             }

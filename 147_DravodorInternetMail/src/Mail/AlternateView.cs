@@ -7,6 +7,7 @@ namespace Dravodor.InternetMail.Mail
     /// <summary>
     /// One representation of the message body (plain text, HTML, ...) with its linked resources.
     /// </summary>
+    [System.Serializable]
     public class AlternateView : AttachmentBase
     {
         private LinkedResourceCollection _LinkedResources;

@@ -6,6 +6,7 @@ namespace Dravodor.InternetMail.Mail
 	/// <summary>
 	/// Defines a class that contains a collection of all views contained in a Message.
 	/// </summary>
+	[Serializable]
 	public sealed class AlternateViewCollection : Collection<AlternateView>, IDisposable
 	{
 		#region Fields

@@ -8,6 +8,7 @@ namespace Dravodor.InternetMail.Mail
     /// <summary>
     /// A file attached to a message.
     /// </summary>
+    [Serializable]
     public class Attachment : AttachmentBase
     {
         private string _Name;

@@ -9,6 +9,7 @@ namespace Dravodor.InternetMail.Mail
     /// Content placed in a message as its own MIME part: attachments, alternate views and linked
     /// resources.
     /// </summary>
+    [Serializable]
     public abstract class AttachmentBase : IDisposable
     {
         private readonly MimePart _Part;

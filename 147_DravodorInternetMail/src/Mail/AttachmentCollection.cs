@@ -6,6 +6,7 @@ namespace Dravodor.InternetMail.Mail
     /// <summary>
     /// A collection of <see cref="Attachment"/> objects.
     /// </summary>
+    [Serializable]
     public sealed class AttachmentCollection : Collection<Attachment>, IDisposable
     {
         /// <summary>

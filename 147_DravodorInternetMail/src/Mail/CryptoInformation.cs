@@ -5,6 +5,7 @@ namespace Dravodor.InternetMail.Mail
     /// <summary>
     /// Set on a received message that was signed or encrypted: what it was, and its original bytes.
     /// </summary>
+    [System.Serializable]
     public class CryptoInformation
     {
         public bool Crypted { get; set; }

@@ -9,6 +9,7 @@ namespace Dravodor.InternetMail.Mail
     /// Reads and writes the body of a message/delivery-status part: one block of per-message
     /// headers, then one header block per final recipient.
     /// </summary>
+    [System.Serializable]
     public class DeliveryStatus
     {
         readonly MimePart _Part;

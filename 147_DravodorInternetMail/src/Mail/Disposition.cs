@@ -6,6 +6,7 @@ namespace Dravodor.InternetMail.Mail
     /// The Disposition field of a message disposition notification (RFC 3798), e.g.
     /// "manual-action/MDN-sent-manually; displayed".
     /// </summary>
+    [Serializable]
     public class Disposition
     {
         public ActionModeEnum ActionMode { get; set; }

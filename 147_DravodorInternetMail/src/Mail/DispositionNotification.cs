@@ -8,6 +8,7 @@ namespace Dravodor.InternetMail.Mail
     /// <summary>
     /// The message/disposition-notification part of a read report (RFC 3798).
     /// </summary>
+    [System.Serializable]
     public class DispositionNotification
     {
         private readonly MimePart _Part;

@@ -6,6 +6,7 @@ namespace Dravodor.InternetMail.Mail
     /// <summary>
     /// The per-recipient fields of a delivery status notification (RFC 3464).
     /// </summary>
+    [Serializable]
     public class FinalRecipient
     {
         public FinalRecipient()

@@ -7,6 +7,7 @@ namespace Dravodor.InternetMail.Mail
     /// <summary>
     /// A collection of <see cref="FinalRecipient"/>. This is used in a <see cref="DeliveryStatus"/>.
     /// </summary>
+    [Serializable]
     public class FinalRecipientCollection : Collection<FinalRecipient>
     {
         /// <summary>

@@ -9,6 +9,7 @@ namespace Dravodor.InternetMail.Mail
     /// <summary>
     /// Represents a resource that is embedded in a message, based on <see cref="AttachmentBase"/>.
     /// </summary>
+    [Serializable]
     public class LinkedResource : AttachmentBase
     {
         /// <summary>

@@ -7,6 +7,7 @@ namespace Dravodor.InternetMail.Mail
 	/// Owns its resources: Dispose disposes every item, then rejects any further change to the
 	/// list.
 	/// </summary>
+	[Serializable]
 	public sealed class LinkedResourceCollection : Collection<LinkedResource>, IDisposable
 	{
 		private bool _Disposed;

@@ -8,6 +8,7 @@ namespace Dravodor.InternetMail.Mail
     /// A mail address with an optional display name. A value that is not of the form user@domain
     /// is kept whole as the address.
     /// </summary>
+    [Serializable]
     public class MailAddress
     {
         private readonly string _Address;

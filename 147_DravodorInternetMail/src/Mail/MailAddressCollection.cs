@@ -7,6 +7,7 @@ namespace Dravodor.InternetMail.Mail
     /// <summary>
     /// The addresses of one header field (To, Cc, ...).
     /// </summary>
+    [Serializable]
     public class MailAddressCollection : Collection<MailAddress>
     {
         /// <summary>

@@ -20,6 +20,7 @@ namespace Dravodor.InternetMail.Mail
     ///         that can be sent using an SMTP client.
     ///    </para>
     /// </devdoc>
+    [Serializable]
     public class MailMessage : IMailMessage, IDisposable
     {
         private AttachmentCollection _Attachments;

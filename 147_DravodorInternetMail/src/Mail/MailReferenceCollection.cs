@@ -6,6 +6,7 @@ namespace Dravodor.InternetMail.Mail
 	/// <summary>
 	/// Defines a collection of message id's.
 	/// </summary>
+	[System.Serializable]
 	public class MailReferenceCollection : Collection<string>
 	{
 		/// <summary>

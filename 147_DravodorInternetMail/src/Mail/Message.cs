@@ -10,6 +10,7 @@ namespace Dravodor.InternetMail.Mail
     /// <summary>
     /// The message behind MailMessage: its header fields as properties and its MIME content.
     /// </summary>
+    [Serializable]
     internal class Message : IDisposable
     {
         private static readonly Regex _DateExpression = new Regex(

@@ -6,6 +6,7 @@ namespace Dravodor.InternetMail.Mail
     /// <summary>
     /// Messages attached to a message (message/rfc822 parts).
     /// </summary>
+    [Serializable]
     public class MessageCollection : Collection<MailMessage>
     {
         protected override void InsertItem(int index, MailMessage item)

@@ -6,6 +6,7 @@ namespace Dravodor.InternetMail.Mime
     /// <summary>
     /// A Content-Disposition field value such as <c>attachment; filename="a.txt"</c>.
     /// </summary>
+    [Serializable]
     public class ContentDisposition
     {
         private readonly Dictionary<string, string> _Parameters = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);

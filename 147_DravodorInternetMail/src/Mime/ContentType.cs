@@ -6,6 +6,7 @@ namespace Dravodor.InternetMail.Mime
     /// <summary>
     /// A Content-Type field value such as <c>text/plain; charset=utf-8</c>.
     /// </summary>
+    [Serializable]
     public class ContentType : IContentType
     {
         private string _MediaType = "application";

@@ -10,6 +10,7 @@ namespace Dravodor.InternetMail.Mime
     /// A MIME entity: its header fields and content. MimePart holds content, MimeMultiPart nested
     /// parts.
     /// </summary>
+    [Serializable]
     public abstract class MimeBasePart : IMimeBasePart
     {
         private static readonly Regex _EncodedWord = new Regex(@"=\?([^?\s]+)\?([BbQq])\?([^?\s]*)\?=", RegexOptions.Compiled);

@@ -7,6 +7,7 @@ namespace Dravodor.InternetMail.Mime
     /// <summary>
     /// A multipart entity: its parts are written between boundary lines.
     /// </summary>
+    [Serializable]
     public class MimeMultiPart : MimeBasePart, IMimeMultiPart
     {
         private static int _BoundaryCount;

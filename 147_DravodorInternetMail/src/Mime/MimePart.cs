@@ -7,6 +7,7 @@ namespace Dravodor.InternetMail.Mime
     /// A MIME entity with content. Stream holds the decoded content; it is encoded with
     /// TransferEncoding when the part is written.
     /// </summary>
+    [Serializable]
     public class MimePart : MimeBasePart, IMimePart, IDisposable
     {
         private Stream _Stream;

@@ -10,6 +10,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting
 	/// need notifications, who the message is sent as, the account it goes through, and whether it
 	/// is deleted after sending.
 	/// </summary>
+	[System.Serializable]
 	public class ExtendedMailMessageInTransportContext : MailMessage
 	{
 		/**********************************************************/

@@ -88,7 +88,7 @@ WriteLiteral("\n");
 
     var serializer = new JavaScriptSerializer();
     var usersDictionaryOID = serializer.Serialize(Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema.Objects.ActorsDictionaryOID.ToStringRepresentation());
-    var webSettings = this.ViewBag.WebClientSettings as WebClientSettings;
+    var webSettings = this.ViewBag.WebClientSettings as Dravodor.JalmeZo.ApplicationServer.UserSettings.WebClient.WebClientSettings;
     var showDocumentInNewWindow = webSettings.ShowDocumentInNewWindow;
     var session = this.ViewBag.JalmeZoSession as IJalmeZoSession;
 

@@ -1,0 +1,79 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Dravodor.AdministratorWizard.UI.NavigationList;
+using Dravodor.AdministratorWizard.UI.SettingsControls;
+using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer;
+using JalmeZo.ServerHarness;
+using Xunit;
+
+/// <summary>
+/// The administration console started in this process as its Main starts it, with the server's connection string (so it logs in
+/// without its dialog), against the running server; its pages are opened through its navigation items as a click on them does
+/// (SettingsControlsManager.ShowControl).
+/// </summary>
+public class ConsolePagesTests : IClassFixture<ServerProcess>
+{
+	static Dravodor.JalmeZo.Administrator.MainForm StartConsole()
+	{
+		Type program = typeof(Dravodor.JalmeZo.Administrator.MainForm).Assembly.GetType("Dravodor.JalmeZo.Administrator.Program");
+		var ui = new Thread(() => program.GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static)
+			.Invoke(null, new object[] { new[] { ServerProcess.AdministratorConnectionString(ServerProcess.TcpUrl) } })) { IsBackground = true };
+		ui.SetApartmentState(ApartmentState.STA);
+		ui.Start();
+		Dravodor.JalmeZo.Administrator.MainForm form = null;
+		for (int i = 0; i < 240 && form == null; i++)
+		{
+			Thread.Sleep(500);
+			form = Application.OpenForms.OfType<Dravodor.JalmeZo.Administrator.MainForm>().FirstOrDefault(f => f.IsHandleCreated && f.Visible);
+		}
+		Assert.NotNull(form);
+		return form;
+	}
+
+	static Control ShowPage(Dravodor.JalmeZo.Administrator.MainForm form, string name)
+	{
+		var manager = (SettingsControlsManager)typeof(Dravodor.AdministratorWizard.UI.MainForm.BaseMainForm)
+			.GetField("_SettingsControlsManager", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+		return (Control)form.Invoke((Func<object>)(() =>
+		{
+			manager.ShowControl(manager.NavigationListItems.Single(item => item.DisplayName == name));
+			return form.VisibleControl;
+		}));
+	}
+
+	static ObjectContainerControl List(Control page)
+	{
+		return (ObjectContainerControl)page.GetType().GetFields(BindingFlags.NonPublic | BindingFlags.Instance)
+			.Single(f => f.FieldType == typeof(ObjectContainerControl)).GetValue(page);
+	}
+
+	[Fact]
+	public void PagesListTheServersSessionsAndLockedObjects()
+	{
+		var form = StartConsole();
+		try
+		{
+			Control sessions = ShowPage(form, "UserSessions");
+			Assert.IsType<Dravodor.AdministratorWizard.UI.UserSessions.UserSessionsContainer>(sessions);
+			// The console's own session is among the server's sessions.
+			int rows = 0;
+			for (int i = 0; i < 60 && rows == 0; i++)
+			{
+				Thread.Sleep(500);
+				rows = (int)form.Invoke((Func<object>)(() => List(sessions).DataGridView.RowCount));
+			}
+			Assert.True(rows > 0, "no sessions listed");
+
+			Control locked = ShowPage(form, "Locked objects");
+			Assert.IsType<Dravodor.AdministratorWizard.UI.LockedObjects.LockedObjectsContainer>(locked);
+			Assert.True((bool)form.Invoke((Func<object>)(() => locked.Visible)));
+		}
+		finally
+		{
+			form.Invoke((Action)form.Close);
+		}
+	}
+}
