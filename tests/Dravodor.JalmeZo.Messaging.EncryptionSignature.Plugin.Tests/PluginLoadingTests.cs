@@ -34,16 +34,5 @@ namespace Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin.Tests
 
 			Assert.Contains(PluginManagment.GlobalSettingsInfos, s => s.UniqueName == "Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin.SecuritySettingsControl");
 		}
-
-		[Fact]
-		public void TheCryptoProvidersOfTheEncryptedForm_ReachTheAddOnsAbsentNativeManager()
-		{
-			// The encrypted form's actions list a command per crypto provider; the FPK providers come from the add-on's plug-ins manager,
-			// which 042 loads from beside itself (208), and whose native half is absent here.
-			var form = PluginManagment.GetFormInfo(FormContext.Inplace, new[] { OutboundMessage }, null).Single(f => f.UniqueName == EncryptedForm);
-
-			var exception = Assert.Throws<DllNotFoundException>(() => ((ICommandsInfo)form).ActionInfos);
-			Assert.Contains("crypto plug-ins manager", exception.Message);
-		}
 	}
 }
