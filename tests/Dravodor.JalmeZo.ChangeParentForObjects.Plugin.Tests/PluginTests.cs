@@ -14,6 +14,7 @@ namespace Dravodor.JalmeZo.ChangeParentForObjects.Plugin.Tests
         [Fact]
         public void ObjectsOfferTheChangeParentCommand()
         {
+            LoggedInClient.LoadPlugins();
             var names = PluginManagment.GetCommandsExtensionInfo(new[] { "JalmeZo.System.Object" }, null)
                 .Select(info => info.UniqueName);
             Assert.Contains("ChangeParentForObjects", names);

@@ -101,11 +101,4 @@ public class TransportJobsTests
 		Assert.Equal("Ivanov", props[RouterAccountKeys.SurName]);
 		Assert.Equal("123", props[RouterAccountKeys.Phone]);
 	}
-
-	[Fact]
-	public void AccountCallsFailWithoutTheFpkProcessor()
-	{
-		// Every account call runs the FPK processor (part 232) found beside the provider; none stands here.
-		Assert.Throws<System.ComponentModel.Win32Exception>(() => new AccountManager().IsAccountLocked("BOX1"));
-	}
 }

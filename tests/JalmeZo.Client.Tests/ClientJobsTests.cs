@@ -147,7 +147,11 @@ namespace JalmeZo.Client.Tests
 			});
 			Assert.True(_Client.OnUi(() => _Client.Browser.Visible));
 			Assert.Contains("Administrator", _Client.OnUi(() => _Client.Browser.Text));
-			Assert.Equal(rootFolders.OrderBy(n => n), shown.OrderBy(n => n));
+			// The tree shows the root's folders: the system folders that schema validation makes are among the root's children and shown
+			// (other jobs on the same database add their own objects to the root).
+			var systemFolders = new HashSet<string> { "CategoriesDataStorage", "Common Objects", "ServiceDictionaries", "SystemDictionaries" };
+			Assert.Subset(new HashSet<string>(rootFolders), systemFolders);
+			Assert.Subset(new HashSet<string>(shown), systemFolders);
 			Assert.Contains(_Client.OnUi(() => PrivateRoot().Text), new[] { "User Private Folders(Administrator)" });
 		}
 
@@ -294,9 +298,9 @@ namespace JalmeZo.Client.Tests
 		{
 			// Selecting an object makes the browser install the commands of its category (CommandsExtSupport), which loads the
 			// plug-ins of the client's Plugins folder (PluginManagment) the first time.
+			var root = PrivateRoot();
 			_Client.OnUi(() =>
 			{
-				var root = Tree.Nodes.OfType<RootObjectTreeNode>().First(n => ServerOID.Equals(n.Object.Id, ObjectsSchema.Objects.RootObjectOID));
 				Tree.SelectedNode = null;
 				Tree.SelectedNode = root;
 			});

@@ -26,7 +26,7 @@ namespace JalmeZo.ServerHarness
 		{
 			_WaitUntilPortsAreFree();
 			string folder = Environment.GetEnvironmentVariable("JALMEZO_SERVER_HARNESS")
-				?? Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "JalmeZo.ServerHarness"));
+				?? Path.GetFullPath(Path.Combine(Path.GetDirectoryName(new Uri(typeof(ServerProcess).Assembly.CodeBase).LocalPath), "..", "JalmeZo.ServerHarness"));
 			var start = new ProcessStartInfo("mono", "\"" + Path.Combine(folder, "JalmeZo.ServerHarness.exe") + "\"")
 			{
 				WorkingDirectory = folder,

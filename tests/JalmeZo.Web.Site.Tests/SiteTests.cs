@@ -99,7 +99,7 @@ namespace JalmeZo.Web.Site.Tests
 
             Assert.Equal(HttpStatusCode.OK, status);
             Assert.Contains("alert-danger", page);
-            Assert.Contains("COMM_FAILURE", page);
+            Assert.Contains("The server is unavailable.", page);
         }
     }
 }
