@@ -70,7 +70,7 @@ namespace Dravodor.JalmeZo.ChangeParentForObjects.Plugin {
         }
 
         private void _SetButton_Click(object sender, EventArgs e) {
-            IWindowForm parentsForm = this._ViewSite.ContextForm as IWindowForm;
+            IWindowForm parentsForm = (this._ViewSite.ContextForm as IWindowForm) ?? ((this._ViewSite.ContextForm as IForm2)?.ParentForm as IWindowForm);
             if (parentsForm == null)
                 return;
 

@@ -46,7 +46,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.SolutionDeployer
 				// process.
 				Application.ThreadException += Application_ThreadException;
 
-                MainForm mainForm = new MainForm(args);
+                using (MainForm mainForm = new MainForm(args)) // disposed here, on its own thread, not by the finalizer at exit
 				// Exit codes: 0 when the wizard ends with OK, 2 otherwise (also used after help),
 				// and 1 when startup throws.
 				return (mainForm.ShowDialog() == DialogResult.OK) ? 0 : 2;

@@ -710,6 +710,10 @@ namespace Dravodor.JalmeZo.MSWordTemplate.Plugin
 		public override void Shutdown()
 		{
 			_IncomingEmail = false;
+			// The selection handler each activation subscribed goes with the getter (the files page, shut down after this form,
+			// changes its selection as it empties).
+			if (_AttachFormGetter != null && _AttachFormGetter.AttachmentForm != null)
+				_AttachFormGetter.AttachmentForm.AttachmentContainerView.ObjectContainerView.SelectionChanged -= ObjectContainerView_SelectionChanged;
 			_AttachFormGetter = null;
 			// Handlers are removed with new delegates of the same methods, which detaches the ones
 			// added on install.

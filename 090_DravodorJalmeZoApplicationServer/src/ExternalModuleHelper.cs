@@ -133,7 +133,10 @@ namespace Dravodor.JalmeZo.ApplicationServer.ExternalModules.Implementation {
                 traceSource.TraceInformation(message);
 
             // Получим из базы информацию о модуле
-            var externalModuleInformation = session.ExternalModulesManager.GetExternalModuleByName(name);
+            // The server answers an unknown name with NotFound.
+            ExternalModuleInformation externalModuleInformation;
+            try { externalModuleInformation = session.ExternalModulesManager.GetExternalModuleByName(name); }
+            catch (NotFound) { return; }
             // An unknown name is ignored without error.
             if (externalModuleInformation == null) {
                 return;

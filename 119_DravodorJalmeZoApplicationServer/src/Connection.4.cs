@@ -37,8 +37,9 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
             if ((propertyTag.Type == DS.ptString8.ConstVal || propertyTag.Type == DS.ptUnicodeString.ConstVal) && 
                 (propertyTag.Id == ObjectDataManagment.Schema.PropertyTags.ObjectOID.Id || propertyTag.Id == ObjectDataManagment.Schema.PropertyTags.ObjectSize.Id))
                 return true;
-            // A tag the server's validator denies to write arrives as Id 1, Type 0 (133 Validator.ValidateObjectProperties); skipped, as in the MSSQL provider.
-            if (propertyTag.Id == 1 && propertyTag.Type == 0)
+            // A tag the server's validator denies to write arrives as Id 1, Type 0 (133 Validator.ValidateObjectProperties), a value not read (another
+            // user's per-user value in an export) as the empty tag; skipped, as in the MSSQL provider.
+            if ((propertyTag.Id == 0 || propertyTag.Id == 1) && (propertyTag.Type == 0 || propertyTag.Type == 1))
                 return true;
             
             return false;

@@ -691,7 +691,7 @@ namespace Dravodor.JalmeZo.CalculatedFields.Plugin
         public FormContext Context
         {
             // Instances are created for the background document card preview.
-            get { return FormContext.Hidden; }
+            get { return FormContext.Hidden | FormContext.Inplace; }
         }
 
         /// <summary>

@@ -17,6 +17,18 @@ namespace mshtml
         {
             _Document.OptionOutputOriginalCase = true;
             _Document.LoadHtml(html ?? string.Empty);
+            // As MSHTML, a document without a body element gets one that holds its content (e.g. a body stored as plain text).
+            if (!_Document.DocumentNode.Descendants("body").Any())
+            {
+                HtmlNode parent = _Document.DocumentNode.Element("html") ?? _Document.DocumentNode;
+                HtmlNode body = _Document.CreateElement("body");
+                foreach (HtmlNode child in parent.ChildNodes.Where(n => n.Name != "head").ToList())
+                {
+                    child.Remove();
+                    body.AppendChild(child);
+                }
+                parent.AppendChild(body);
+            }
         }
 
         public IHTMLElement body

@@ -44,6 +44,28 @@ public class ConsolePagesTests : IClassFixture<ServerProcess>
 		}));
 	}
 
+	static Control ShowPage<THolder>(Dravodor.JalmeZo.Administrator.MainForm form)
+	{
+		var manager = (SettingsControlsManager)typeof(Dravodor.AdministratorWizard.UI.MainForm.BaseMainForm)
+			.GetField("_SettingsControlsManager", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+		return (Control)form.Invoke((Func<object>)(() =>
+		{
+			manager.ShowControl(manager.NavigationListItems.Single(item => item.Tag is THolder));
+			return form.VisibleControl;
+		}));
+	}
+
+	static int Rows(Dravodor.JalmeZo.Administrator.MainForm form, Control page)
+	{
+		int rows = 0;
+		for (int i = 0; i < 60 && rows == 0; i++)
+		{
+			Thread.Sleep(500);
+			rows = (int)form.Invoke((Func<object>)(() => List(page).DataGridView.RowCount));
+		}
+		return rows;
+	}
+
 	static ObjectContainerControl List(Control page)
 	{
 		return (ObjectContainerControl)page.GetType().GetFields(BindingFlags.NonPublic | BindingFlags.Instance)
@@ -74,6 +96,51 @@ public class ConsolePagesTests : IClassFixture<ServerProcess>
 		finally
 		{
 			form.Invoke((Action)form.Close);
+		}
+	}
+
+	[Fact]
+	public void UsersPageListsTheServersUsers()
+	{
+		var form = StartConsole();
+		try
+		{
+			Control users = ShowPage<Dravodor.AdministratorWizard.UI.Users.UsersControlHolder>(form);
+			Assert.IsType<Dravodor.AdministratorWizard.UI.Users.UsersControl>(users);
+			Assert.True(Rows(form, users) > 0, "no users listed");
+		}
+		finally
+		{
+			form.Invoke((Action)form.Close);
+		}
+	}
+
+	[Fact]
+	public void ExternalModulesPageListsTheRegisteredModules()
+	{
+		string name = "Console module " + Guid.NewGuid().ToString("N");
+		var session = (Dravodor.JalmeZo.ApplicationServer.ISession)Dravodor.JalmeZo.ApplicationServer.Connection.Connector.Connect(
+			ServerProcess.AdministratorConnectionString(ServerProcess.TcpUrl));
+		var modules = session.ExternalModulesManager;
+		modules.RegisterExternalModule(new Dravodor.JalmeZo.ApplicationServer.ExternalModules.ExternalModuleInformation
+		{
+			ObjectID = Dravodor.JalmeZo.ApplicationServer.Converters.OID.Unspecified, UniqueName = name, DisplayName = name, URL = "tcp://localhost:1/" + name,
+			UserAccount = Dravodor.JalmeZo.ApplicationServer.Converters.OID.Unspecified,
+			StartupType = Dravodor.JalmeZo.ApplicationServer.ExternalModules.ExternalModuleInformation.StartupTypeEnum.Manual
+		});
+		int registered = modules.GetExternalModules().Length;
+
+		var form = StartConsole();
+		try
+		{
+			Control page = ShowPage<Dravodor.AdministratorWizard.UI.ExternalModules.ExternalModulesControlHolder>(form);
+			Assert.IsType<Dravodor.AdministratorWizard.UI.ExternalModules.ExternalModulesContainer>(page);
+			Assert.Equal(registered, Rows(form, page));
+		}
+		finally
+		{
+			form.Invoke((Action)form.Close);
+			modules.UnregisterExternalModule(modules.GetExternalModules().Single(m => m.UniqueName == name).ObjectID);
 		}
 	}
 }

@@ -69,6 +69,7 @@ public class InternetMailTransportTests
 	[Fact]
 	public void MessageSentFromTheServerLeavesThroughSmtp()
 	{
+		_Server.Release(Name);
 		using (var smtp = new LocalSmtpServer())
 		using (_Server.Start(Project, "JalmeZo/InternetMail", Name))
 		{
@@ -80,6 +81,12 @@ public class InternetMailTransportTests
 			LocalSmtpServer.Message received = smtp.WaitFor(subject, TimeSpan.FromSeconds(90));
 			Assert.NotNull(received);
 			Assert.Contains("someone@example.test", received.To);
+			// With its body (read as a mail reader does).
+			using (var mail = new Dravodor.InternetMail.Mail.MailMessage())
+			{
+				mail.FromStream(new System.IO.MemoryStream(received.Data));
+				Assert.Contains("Sent from the server.", mail.Body);
+			}
 		}
 	}
 
@@ -100,15 +107,14 @@ public class InternetMailTransportTests
 			ObjectPropertyBuilder.Create(login, Pop3Account.Attributes.Pop3Login.Tag));
 	}
 
-	[Fact(Skip = "Blocked in the server core: the downloaded mail reaches TransportContext._ReceiveMessage, then 088's " +
-		"MailMessageSaver._WriteRecipients saves a recipient under the inbound message object the site created but has not saved yet, " +
-		"and 133's UserSession1.DataObject.SaveChanges -> CreateObjectWithOID refuses the parent with ObjectNotExists")]
+	[Fact]
 	public void MailInAnExternalPop3MailboxBecomesAMessageInTheServer()
 	{
+		_Server.Release(Name);
 		string subject = "Inbound check " + Guid.NewGuid().ToString("N");
 		using (var mailbox = new LocalPop3Mailbox("", "Date: " + DateTime.UtcNow.ToString("r") +
 			"\r\nFrom: someone@example.test\r\nTo: mailbox@example.test\r\n" +
-			"Subject: " + subject + "\r\nMessage-ID: <" + Guid.NewGuid().ToString("N") + "@example.test>\r\n\r\nSent to the external mailbox.\r\n"))
+			"Subject: " + subject + "\r\nMessage-ID: <" + Guid.NewGuid().ToString("N") + "@example.test>\r\n\r\nSent to the external mailbox\r\n"))
 		using (_Server.Start(Project, "JalmeZo/InternetMail", Name))
 		{
 			ISession admin = ModulesServer.Administrator();
@@ -121,14 +127,20 @@ public class InternetMailTransportTests
 			try
 			{
 				DS.OID inbox = admin.MessagingManager.GetSpecialMessagingFolder(SpecialMessagingFolder.Inbox);
-				bool received = false;
-				for (DateTime until = DateTime.Now.AddSeconds(80); !received && DateTime.Now < until; System.Threading.Thread.Sleep(2000))
+				DS.OID? received = null;
+				for (DateTime until = DateTime.Now.AddSeconds(80); received == null && DateTime.Now < until; System.Threading.Thread.Sleep(2000))
 				{
 					DS.OID[] messages = admin.ObjectDataManager.GetChildren(inbox, MessagesFolder.PR_CONTAINER_CONTENTS);
-					received = messages.Length > 0 && admin.ObjectDataManager.GetProperties(messages, new[] { Message.PR_SUBJECT })
-						.Any(p => p[0].Value.Discriminator == DS.ptString8.ConstVal && p[0].Value.GetstrVal() == subject);
+					DS.ObjectProperty[][] subjects = admin.ObjectDataManager.GetProperties(messages, new[] { Message.PR_SUBJECT });
+					for (int i = 0; i < messages.Length; i++)
+						if (subjects[i][0].Value.Discriminator == DS.ptString8.ConstVal && subjects[i][0].Value.GetstrVal() == subject)
+							received = messages[i];
 				}
-				Assert.True(received, "No message with the mailbox's subject came into the user's inbox.");
+				Assert.True(received != null, "No message with the mailbox's subject came into the user's inbox.");
+				// The whole mail was saved (its body after its recipients), not only the message the site created.
+				using (var body = admin.ObjectDataManager.UpdateBinaryStream(received.Value, Message.PR_BODY,
+					Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.BinaryStreamAccessMode.Read))
+					Assert.Contains("Sent to the external mailbox", Encoding.UTF8.GetString(body.ReadData(65536)));
 			}
 			finally
 			{

@@ -84,6 +84,9 @@ public sealed class LocalPop3Mailbox : POP3Server
 	readonly List<byte[]> _Messages = new List<byte[]>();
 	readonly string _Password;
 
+	/// <summary>An SMTP server whose received mail this mailbox holds too (the mailbox of the addresses it serves).</summary>
+	public LocalSmtpServer DeliveredBy;
+
 	public LocalPop3Mailbox(string password, params string[] messages)
 	{
 		_Password = password;
@@ -97,7 +100,7 @@ public sealed class LocalPop3Mailbox : POP3Server
 
 	public override System.Security.Cryptography.X509Certificates.X509Certificate Certificate { get { return null; } }
 	public override AuthenticationType SupportedAuthenticationTypes { get { return AuthenticationType.PLAIN | AuthenticationType.LOGIN; } }
-	public override IPOP3SessionSite AuthentificateUser(IAuthenticationSite site) { return site.IsPasswordsEquals(_Password) ? new Site(_Messages) : null; }
+	public override IPOP3SessionSite AuthentificateUser(IAuthenticationSite site) { return site.IsPasswordsEquals(_Password) ? new Site(DeliveredBy == null ? _Messages : _Messages.Concat(DeliveredBy.Received.Select(m => m.Data)).ToList()) : null; }
 
 	sealed class Site : IPOP3SessionSite
 	{

@@ -28,7 +28,7 @@ public class ModuleProgramsTests
 	[InlineData("History", "Business logic")]
 	[InlineData("EDMS.RoutingDocuments", "Business logic")]
 	[InlineData("Email notifications", "Business logic", "EDMS.RoutingDocuments", "InternetMail transport")]
-	[InlineData("RalteVan", "Business logic", "EDMS.RoutingDocuments", Skip = "050 sets the employee template's default entry point folder to 015's HomeFolders.Schema.Objects.HomeFolderTemplate (00000004C88EEE9C5B5541788A63A38E6F99B642), an object no schema file (134's HomeFolders.Object.Home.Folder.xml) creates yet (issue #15 report)")]
+	[InlineData("RalteVan", "Business logic", "EDMS.RoutingDocuments")]
 	[InlineData("Digital signature", "TokenAuthentication", "Business logic")]
 	[InlineData("Active Directory")]
 	[InlineData("InternetMail transport")]

@@ -17,7 +17,7 @@ public class TnefRoundTripTests
 		var source = new StoredObjectProxy();
 		source.Properties[Message.PR_SUBJECT.Id] = ObjectPropertyBuilder.Create("Quarterly figures", Message.PR_SUBJECT);
 		source.Properties[Message.PR_MESSAGE_CLASS.Id] = ObjectPropertyBuilder.Create("IPM.Note", Message.PR_MESSAGE_CLASS);
-		source.Properties[Message.PR_BODY.Id] = ObjectPropertyBuilder.Create("See the attached table.", Message.PR_BODY);
+		source.Properties[Message.PR_BODY.Id] = ObjectPropertyBuilder.Create(Encoding.UTF8.GetBytes("See the attached table."), Message.PR_BODY);
 		source.Add(Message.PR_MESSAGE_RECIPIENTS,
 			ObjectPropertyBuilder.Create("ann@example.org", Address.PR_EMAIL_ADDRESS),
 			ObjectPropertyBuilder.Create("SMTP", Address.PR_ADDR_TYPE),

@@ -50,7 +50,7 @@ public class SolutionDeployerTests : IClassFixture<ServerProcess>
 		}
 	}
 
-	[Fact(Skip = "The import passes on a database the server has just created, and does not end on one that other jobs have already used, as the shared test database is (issue #16)")]
+	[Fact]
 	public void ExportedSolutionIsImportedBack()
 	{
 		string home = Path.Combine(Path.GetTempPath(), "solution-deployer-" + Guid.NewGuid().ToString("N"));

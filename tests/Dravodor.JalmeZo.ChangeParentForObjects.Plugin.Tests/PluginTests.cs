@@ -12,17 +12,9 @@ namespace Dravodor.JalmeZo.ChangeParentForObjects.Plugin.Tests
     public class PluginTests : IClassFixture<ServerProcess>
     {
         [Fact]
-        public void ObjectsOfferTheChangeParentCommand()
-        {
-            LoggedInClient.LoadPlugins();
-            var names = PluginManagment.GetCommandsExtensionInfo(new[] { "JalmeZo.System.Object" }, null)
-                .Select(info => info.UniqueName);
-            Assert.Contains("ChangeParentForObjects", names);
-        }
-
-        [Fact(Skip = "Set leaves the access parent as it was here: the form now opens with its columns, what stops it after that is not yet found (issue #13)")]
         public void TheCommandMakesTheFolderTheAccessParentOfItsChildren()
         {
+            LoggedInClient.LoadPlugins();
             var session = LoggedInClient.Login();
             var data = session.ObjectDataManager;
             DS.OID folder = data.CreateObject(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy,

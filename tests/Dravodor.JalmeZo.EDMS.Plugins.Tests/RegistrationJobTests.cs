@@ -52,6 +52,9 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Tests
         {
             DS.OID department = Data.CreateObject(BL.DepartmentDictionary.Folder.OID, BL.DepartmentDictionary.Attributes.Departments.Tag,
                 ObjectPropertyBuilder.Create(BL.Department.Category.OID, ObjectsSchema.PropertyTags.ObjectCategoryOID),
+                // Every department the program makes has its template (as DepartmentManagement.Create gives it); the organisation
+                // structure export (211) of the shared test database reads it.
+                ObjectPropertyBuilder.Create(BL.Templates.Department, BL.Department.Attributes.Template.Tag),
                 ObjectPropertyBuilder.Create(Unique("Chancellery"), ObjectsSchema.PropertyTags.DisplayName));
             numerator = Data.CreateObject(department, Registration.Department.Attributes.UsedNumerators.Tag,
                 ObjectPropertyBuilder.Create(Registration.NumeratorForDocumentsTypes.Category.OID, ObjectsSchema.PropertyTags.ObjectCategoryOID),

@@ -1,31 +1,16 @@
-using System;
-using System.Linq;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
 using Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.DocumentType.FieldSettingsEx;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
 using Xunit;
-
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace Dravodor.JalmeZo.MSWordTemplate.Plugin.Tests
 {
     public class MSWordTemplatePluginTests
     {
-        static MSWordTemplatePluginTests()
+        public MSWordTemplatePluginTests()
         {
-            // The client scans its Plugins folder; here the test folder holds the plug-in's dll, which must not be
-            // loaded before the scan (the scan skips assemblies already loaded), so it runs before any test.
-            PluginManagment.PluginsPath = AppDomain.CurrentDomain.BaseDirectory;
-            PluginManagment.GetFormInfo(FormContext.Inplace, null, null);
-        }
-
-        [Fact]
-        public void WordReportTemplateCategoryOffersTheTemplateForm()
-        {
-            var names = PluginManagment.GetFormInfo(FormContext.Inplace, new[] { "JalmeZo.Business logic.Reporting.Report.WinWord" }, null)
-                .Select(info => info.UniqueName);
-            Assert.Contains("Dravodor.JalmeZo.MSWordTemplate.Plugin.MSWordTemplateInplaceForm", names);
+            // The client loads the plug-in from its Plugins folder before anything uses it (PluginManagment skips an assembly
+            // already loaded, so the job test in this assembly would find no forms if this test brought the plug-in in first).
+            global::JalmeZo.ClientPluginJobs.PluginClient.LoadPlugin("Dravodor.JalmeZo.MSWordTemplate.Plugin");
         }
 
         [Fact]

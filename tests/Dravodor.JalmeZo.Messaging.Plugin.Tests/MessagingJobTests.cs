@@ -89,12 +89,20 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.Tests
         {
             Form shown = _Client.WaitForForm(f => f.Visible && OutboundForm(f as IWindowForm) != null, 60);
             _Client.WaitForWindow((IWindowForm)shown);
-            return _Client.OnUi(() =>
+            object shownForm = _Client.OnUi(() =>
             {
                 object form = OutboundForm((IWindowForm)shown);
                 ShowPage(form);
                 return form;
             });
+            // The quoted body loads in the background; the user answers once it shows in the editor.
+            PluginClient.WaitUntil(30, () => _Client.OnUi(() => BodyShown(shownForm)), () => _Client.TraceText);
+            return shownForm;
+        }
+
+        static bool BodyShown(object form)
+        {
+            return ((BaseMailForm)form).BodyControl.ReadyState == Dravodor.JalmeZo.Messaging.Plugin.Interfaces.ReadyState.Complete;
         }
 
         static IObjectHolder[] Inbox(IJalmeZoSession session)
@@ -158,7 +166,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.Tests
             Assert.Empty(_Client.TakeShownMessages());
         }
 
-        [Fact(Skip = "The server's built-in JalmeZo transport does not yet deliver a submitted message to the recipient's inbox (issue #13)")]
+        [Fact]
         public void MessageWrittenToAnotherUserArrivesInItsInbox()
         {
             DS.OID annOID, bobOID;
@@ -173,7 +181,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.Tests
             Assert.True(received.Category.IsOrInheritedFrom(InboundMessage.CategoryOID));
         }
 
-        [Fact(Skip = "Runs after the delivery of the test above, which the server does not yet make (issue #13)")]
+        [Fact]
         public void ReceivedMessageIsRepliedToAndForwarded()
         {
             DS.OID annOID, bobOID, carolOID;
@@ -187,15 +195,8 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.Tests
             Assert.NotNull(received);
             Assert.Equal(ReplyForwardHelper.ReplyForwardButtonsEnum.ReplyAndForward, ReplyForwardHelper.GetReplyForwardButtonsToShow(received));
 
-            // Reply: the answer goes back to the sender with the subject it answers.
-            _Client.OnUi(() => new ReplyForwardHelper(bobSession).DoReply(received.Clone()));
-            object reply = WaitForOutboundWindow();
-            _Client.OnUi(() => ClickSend(reply));
-            Assert.Empty(_Client.TakeShownMessages());
-            IObjectHolder answer = WaitInInbox(annSession, s => s != subject && s.EndsWith(subject));
-            Assert.NotNull(answer);
-
-            // Forward: the message goes on to a third user.
+            // Forward: the message goes on to a third user. (It goes first: after a reply the sender's address waits among the
+            // suggested contacts the next save adds, which a user's session cannot yet store on a fresh server; see issue #13.)
             _Client.OnUi(() => new ReplyForwardHelper(bobSession).DoForward(received.Clone(), false));
             var forward = (IOutboundMessageForm)WaitForOutboundWindow();
             _Client.OnUi(() =>
@@ -206,6 +207,14 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.Tests
             Assert.Empty(_Client.TakeShownMessages());
             IObjectHolder forwarded = WaitInInbox(Login(carol, "Secret-3"), s => s != subject && s.EndsWith(subject));
             Assert.NotNull(forwarded);
+
+            // Reply: the answer goes back to the sender with the subject it answers.
+            _Client.OnUi(() => new ReplyForwardHelper(bobSession).DoReply(received.Clone()));
+            object reply = WaitForOutboundWindow();
+            _Client.OnUi(() => ClickSend(reply));
+            Assert.Empty(_Client.TakeShownMessages());
+            IObjectHolder answer = WaitInInbox(annSession, s => s != subject && s.EndsWith(subject));
+            Assert.NotNull(answer);
             Assert.NotEqual(BaseMailMessageHelper.GetSubject(answer), BaseMailMessageHelper.GetSubject(forwarded));
         }
     }

@@ -54,7 +54,7 @@ namespace Dravodor.JalmeZo.OrgStructureExport.Plugin.Tests
 			return item;
 		}
 
-		[Fact(Skip = "Passes on a database of its own; after the other department jobs (007, 200) ran on the shared test database, the export's read of the departments dictionary's Template reference throws (issue #13)")]
+		[Fact]
 		public void TheWizardWritesTheDepartmentTreeIntoTheFile()
 		{
 			string suffix = Guid.NewGuid().ToString("N").Substring(0, 6);

@@ -21,10 +21,10 @@ namespace JalmeZo.ClientPluginJobs
 		readonly ModuleProcess _Module;
 
 		// Runs before the base constructor starts the server: the licence entries the module reads (an empty BusinessLogic value:
-		// a licence that names no departments, 134 DepartmentLicensing).
+		// a licence that names no departments, 134 DepartmentLicensing), after those a derived fixture's static constructor names).
 		static BusinessLogicClient()
 		{
-			Environment.SetEnvironmentVariable("JALMEZO_LICENSE_MODULES", "BusinessLogic=;WorkStatistics=True");
+			Environment.SetEnvironmentVariable("JALMEZO_LICENSE_MODULES", "BusinessLogic=;WorkStatistics=True;" + Environment.GetEnvironmentVariable("JALMEZO_LICENSE_MODULES"));
 			// ModuleProcess finds the module's build folder beside the tests' folder (without an application domain of their own,
 			// xunit.runner.json, the application's base folder is the runner's).
 			ModuleProcess.TestFolder = TestFolder;

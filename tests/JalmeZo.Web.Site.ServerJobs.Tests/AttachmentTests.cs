@@ -7,7 +7,7 @@ using Xunit;
 
 namespace JalmeZo.Web.Site.ServerJobs.Tests
 {
-	/// <summary>The attachments of an object's card (101): uploading a file through the site, downloading it again.</summary>
+	/// <summary>The attachments of an object's card (101): uploading a file through the site, finding it in the card's list, downloading it again.</summary>
 	[Collection("Site")]
 	public class AttachmentTests
 	{
@@ -19,7 +19,7 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 		}
 
 		[Fact]
-		public void AFileUploadedToAMessageIsStoredAndDownloaded()
+		public void AFileUploadedToAMessageIsStoredListedAndDownloaded()
 		{
 			DS.OID message;
 			using (ISession session = _Site.UserSession())
@@ -47,6 +47,11 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 				Assert.Equal("contract.txt", session.ObjectDataManager.GetObjectDisplayName(attachments[0]));
 				attachment = attachments[0].Text();
 			}
+
+			// Listed in the card's attachments (101's container, its rows as the container's script asks for them).
+			SiteResponse rows = ModulePagesTests.Rows(browser, ModulePagesTests.Panel(browser, message, "Attachment/AttachmentContainerControl"));
+			Assert.True(rows.Body.Contains("data-oid=\"" + attachment + "\""), rows.Body);
+			Assert.Contains("contract.txt", rows.Text);
 
 			// Downloaded (the list's link to the file) with the same bytes, under its name.
 			SiteResponse download = browser.Get("Attachment/GetAttachmentData?attachmentOID=" + attachment);

@@ -29,7 +29,7 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 			{
 				"web client settings (095)", "localization settings (095)", "delegation (095)", "categories disabled for creation (095)",
 				"mail accounts (137)", "mail settings (137)", "signature settings (137)", "routes settings (074)",
-				"messages folder (137)", "message (137, 011)", "attachments (101)", "dictionaries (196)", "category icon (049)", "notifications (157)",
+				"messages folder (137)", "message (137, 011)", "attachments (101)", "dictionaries (196)", "category icon (049)", "notifications (157)", "employee (111)",
 			}.Select(page => new object[] { page });
 		}
 
@@ -88,7 +88,7 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 					markup = new[] { "value=\"routessettings\"" };
 					break;
 				case "messages folder (137)":
-					response = _Rows(browser, _Panel(browser, inbox, "Mail/MailContainerControl"));
+					response = Rows(browser, Panel(browser, inbox, "Mail/MailContainerControl"));
 					text = new[] { "Delivery schedule " + page };
 					markup = new[] { "data-oid=\"" + message.Text() + "\"" };
 					break;
@@ -99,7 +99,7 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 					break;
 				case "attachments (101)":
 					// The attachment list's columns are the attached file category's attributes (the server's names).
-					response = _Panel(browser, message, "Attachment/AttachmentContainerControl");
+					response = Panel(browser, message, "Attachment/AttachmentContainerControl");
 					text = new[] { "File name", "Object size" };
 					break;
 				case "dictionaries (196)":
@@ -122,6 +122,11 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 					Assert.Equal("{\"result\":true}", response.Body);
 					Assert.Equal(HttpStatusCode.NotFound, browser.Get("signalr/hubs").Status);
 					return;
+				case "employee (111)":
+					// The user's own card (a user object: the employee card replaces the generic properties), its full name from the server.
+					response = browser.Get("ObjectForm/ShowPartial/" + user.Text());
+					markup = new[] { "userHiddenControl", "value=\"Web user " + _Site.Login + "\"" };
+					break;
 				default:
 					throw new ArgumentOutOfRangeException(nameof(page));
 			}
@@ -136,7 +141,7 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 		}
 
 		/// <summary>A panel of the object's card, loaded as the card's script does.</summary>
-		static SiteResponse _Panel(SiteClient browser, DS.OID oid, string url)
+		internal static SiteResponse Panel(SiteClient browser, DS.OID oid, string url)
 		{
 			SiteResponse card = browser.Get("ObjectForm/ShowPartial/" + oid.Text());
 			Assert.True(card.Status == HttpStatusCode.OK, card.Text);
@@ -146,7 +151,7 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 		}
 
 		/// <summary>The rows of the container a panel shows (140's object list, as the container's script asks for them).</summary>
-		static SiteResponse _Rows(SiteClient browser, SiteResponse panel)
+		internal static SiteResponse Rows(SiteClient browser, SiteResponse panel)
 		{
 			Match model = Regex.Match(panel.Body, "var modelInJS\\w* = (\\{.*?\\});\\r?\\n");
 			Assert.True(model.Success, panel.Text);

@@ -29,7 +29,8 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 
 	/// <summary>
 	/// The application server (the harness) with a user of its own, the token module and the business-logic module (134, run beside
-	/// the server as its own program, as the web client's object cards need it: 154's LimitedSizeAttachedFileHelper) started, and a copy of the web site
+	/// the server as its own program, as the web client's object cards need it: 154's LimitedSizeAttachedFileHelper) and the history
+	/// module (144, its program beside the server: its schema holds the history the site's history panel shows) started, and a copy of the web site
 	/// (build/JalmeZo.Web.Site) whose Web.config points at the server's IIOP port, served by its web server on a free port.
 	/// </summary>
 	public sealed class SiteWithServer : IDisposable
@@ -43,6 +44,7 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 		readonly Process _Site;
 		readonly string _ModulesRoot = Path.Combine(Path.GetTempPath(), "JalmeZo-site-modules-" + Guid.NewGuid().ToString("N"));
 		readonly ModuleProcess _BusinessLogic;
+		readonly ModuleProcess _History;
 		readonly StringBuilder _SiteOutput = new StringBuilder();
 
 		public SiteWithServer()
@@ -50,23 +52,18 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 			// The server's solution culture is its machine's language; the web client takes its two-letter language for the
 			// user's culture (113 ApplicationController.ReloadCultureSettings), which Mono's invariant culture has not got.
 			Environment.SetEnvironmentVariable("LANG", "en_US.UTF-8");
-			// The licence's module entries the server reads as it starts: the business logic's (its licensed departments: any).
-			Environment.SetEnvironmentVariable("JALMEZO_LICENSE_MODULES", "BusinessLogic=");
+			// The licence's module entries the server reads as it starts: the business logic's (its licensed departments: any) and the history's.
+			Environment.SetEnvironmentVariable("JALMEZO_LICENSE_MODULES", "BusinessLogic=;History=True");
 			Server = new ServerProcess();
 			_BusinessLogic = new ModuleProcess(_ModulesRoot, "Dravodor.JalmeZo.ExternalModules.BusinessLogic.Module", "JalmeZo/BusinessLogic");
+			_History = new ModuleProcess(_ModulesRoot, "Dravodor.JalmeZo.ExternalModules.History", "JalmeZo/History");
 			using (ISession administrator = Session(ServerProcess.AdministratorLogin, ServerProcess.AdministratorPassword))
 			{
-				IUserManagment users = administrator.AccessControlManager.UserManagment;
-				DS.OID user = users.Create(new UserInfo { Login = Login, FullName = "Web user " + Login });
-				using (var changer = users.ChangePassword(user))
-				using (var rsa = new RSACryptoServiceProvider())
-				{
-					rsa.FromXmlString(changer.ScramblingKeyXmlString);
-					changer.ScrambledPassword = rsa.Encrypt(Encoding.UTF8.GetBytes(Password), false);
-				}
+				CreateUser(administrator, Login);
 				_StartModule(administrator.ExternalModulesManager, "TokenAuthentication", "embedded:" + Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..",
 					"Dravodor.JalmeZo.ExternalModules.TokenAuthentication", "Dravodor.JalmeZo.ExternalModules.TokenAuthentication.dll")));
 				_StartModule(administrator.ExternalModulesManager, "Business logic", _BusinessLogic.Url);
+				_StartModule(administrator.ExternalModulesManager, "History", _History.Url);
 			}
 
 			string built = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "JalmeZo.Web.Site"));
@@ -99,10 +96,24 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 			_Site.BeginErrorReadLine();
 		}
 
+		/// <summary>A user made through the server's user management, its password set (RSA-scrambled) to <see cref="Password"/>.</summary>
+		public static DS.OID CreateUser(ISession administrator, string login)
+		{
+			IUserManagment users = administrator.AccessControlManager.UserManagment;
+			DS.OID user = users.Create(new UserInfo { Login = login, FullName = "Web user " + login });
+			using (var changer = users.ChangePassword(user))
+			using (var rsa = new RSACryptoServiceProvider())
+			{
+				rsa.FromXmlString(changer.ScramblingKeyXmlString);
+				changer.ScrambledPassword = rsa.Encrypt(Encoding.UTF8.GetBytes(Password), false);
+			}
+			return user;
+		}
+
 		/// <summary>
 		/// Registers and starts a module as the administration console does. The token module (025) runs inside the server (its embedded
 		/// loader): the Web API's sign-in asks it for tokens, its authentication algorithm "JWT" signs the token's later requests in.
-		/// The business-logic module deploys its schema as it starts.
+		/// The business-logic and history modules deploy their schemas as they start.
 		/// </summary>
 		static void _StartModule(Dravodor.JalmeZo.ApplicationServer.ExternalModules.IManager modules, string name, string url)
 		{
@@ -137,10 +148,10 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 		}
 
 		/// <summary>A browser that has signed in through the sign-in page.</summary>
-		public SiteClient SignIn()
+		public SiteClient SignIn(string login = null)
 		{
 			var browser = new SiteClient(Url);
-			SiteResponse page = browser.Post("Authentication/Login?ReturnUrl=%2fObjectBrowser", SiteClient.Form("Login", Login, "password", Password));
+			SiteResponse page = browser.Post("Authentication/Login?ReturnUrl=%2fObjectBrowser", SiteClient.Form("Login", login ?? Login, "password", Password));
 			Assert.True(page.Address.AbsolutePath.StartsWith("/ObjectBrowser/Show/"), page.Address + "\n" + page.Body);
 			return browser;
 		}
@@ -152,6 +163,7 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 			if (!_Site.HasExited)
 				_Site.Kill();
 			_Site.WaitForExit(10000);
+			_History.Dispose();
 			_BusinessLogic.Dispose();
 			Server.Dispose();
 			try { Directory.Delete(_SiteFolder, true); } catch (IOException) { } catch (UnauthorizedAccessException) { }

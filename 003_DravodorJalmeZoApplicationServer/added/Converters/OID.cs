@@ -26,6 +26,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Converters
 		{
 			if (s == null)
 				throw new ArgumentNullException("s");
+			s = s.Trim(); // 037's UserEntryPointsControl writes its administrator OID with a leading space
 			if (s.Length != 40)
 				throw new FormatException("An object identifier has 40 hexadecimal digits: " + s);
 

@@ -41,7 +41,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Utils
             _Props.Add(ObjectPropertyBuilder.Create(fileNameShort, PropertyTags.DisplayName));
             _Props.Add(ObjectPropertyBuilder.Create(fileNameShort,ApplicationServer.Messaging.Schema. Attachment.PR_ATTACH_FILENAME));
             _Props.Add(ObjectPropertyBuilder.Create(fileNameShort, ApplicationServer.Messaging.Schema.Attachment.PR_ATTACH_LONG_FILENAME));
-            _Props.Add(ObjectPropertyBuilder.Create((uint)1, ApplicationServer.Messaging.Schema.Attachment.PR_ATTACH_METHOD));
+            _Props.Add(ObjectPropertyBuilder.Create((int)1, ApplicationServer.Messaging.Schema.Attachment.PR_ATTACH_METHOD));
 
             string ext = Path.GetExtension(fileName);
             // A file with no extension gets no extension property at all, rather than an empty

@@ -180,7 +180,7 @@ namespace Dravodor.JalmeZo.History.Plugin.HistoryForm
                 column.HeaderText = Resources.HeaderTextType;
                 column.DefaultCellStyle.Alignment = DataGridViewContentAlignment.TopLeft;
                 if (!noUserSettings)
-                    column.Width = Settings.Default.TypeColumnWidth;
+                    column.Width = Math.Max(column.MinimumWidth, Settings.Default.TypeColumnWidth); // its default is 0: .NET's column takes its MinimumWidth for less, Mono's throws
 
                 column = _DataGridView.Columns["Description"];
                 column.HeaderText = Resources.HeaderTextDescription;

@@ -60,11 +60,11 @@ namespace Dravodor.WebClient.Configurator.JalmeZo
             if (_TraceSource != null)
                 _TraceSource.TraceInformation("ConfiguratorReader._LoadFileData. Load settings from file: {0}", _FilePath);
 
-            // The XPath matches the type attribute by exact string, so any difference in spacing
-            // or assembly details leaves the channel unfound.
+            // The XPath matches the type attribute by its type and assembly name, so any difference in spacing
+            // leaves the channel unfound (the IIOP channel assembly built here has no strong name to name).
             XmlNode node = xmlDocument.SelectSingleNode("configuration/system.runtime.remoting/application" +
-                                                        "/channels/channel[@type='Ch.Rennolix.Iiop.IiopChannel, " +
-                                                        "IIOPChannel, Culture=neutral, PublicKeyToken=b32294fdd37a99e1']");
+                                                        "/channels/channel[starts-with(@type, 'Ch.Rennolix.Iiop.IiopChannel, " +
+                                                        "IIOPChannel')]");
             if (node == null)
             {
                 if (_TraceSource != null)

@@ -46,12 +46,12 @@ namespace Dravodor.WebClient.Configurator.JalmeZo
             {
                // Trailing and leading backslashes are trimmed, so "C:\Srv\" and "C:\Srv" compare
                // equal; the comparison is case-sensitive and culture-based.
-               if (string.Compare(_Session.ServerSettings.ApplicationServerFolderPath.Trim('\\'),
-                                  _Session.ServerSettings.InstanceFolderPath.Trim('\\')) == 0)
+               if (string.Compare(_Session.ServerSettings.ApplicationServerFolderPath.Trim('\\', '/'),
+                                  _Session.ServerSettings.InstanceFolderPath.Trim('\\', '/')) == 0)
                {
                    // When the instance folder is the server's own folder, the configuration is the
                    // executable's .exe.Config; otherwise each instance has an App.config.
-                   return Path.Combine(_Session.ServerSettings.InstanceFolderPath, "JalmeZo Application Server.exe.Config");
+                   return Path.Combine(_Session.ServerSettings.InstanceFolderPath, "JalmeZo Application Server.exe.config");
                }
 
                return Path.Combine(_Session.ServerSettings.InstanceFolderPath, "App.config");

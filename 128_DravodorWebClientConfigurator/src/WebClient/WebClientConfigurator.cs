@@ -274,7 +274,8 @@ namespace Dravodor.WebClient.Configurator.WebClient
                 return;
             }
 
-            xmlDocument.Load(_WebConfigPath);
+            using (var stream = System.IO.File.OpenRead(_WebConfigPath)) // a file, not a URI: the IIS root (c:\inetpub) stands as a relative folder on Linux
+                xmlDocument.Load(stream);
 
             _LoadPortData(xmlDocument);
             _LoadJalmeZoServerMachineName(xmlDocument);
@@ -352,7 +353,8 @@ namespace Dravodor.WebClient.Configurator.WebClient
                     _TraceSource.TraceInformation("WebClientConfigurator.SaveSettings. File not found: '{0}'. End", _WebConfigPath);
                 return;
             }
-            xmlDocument.Load(_WebConfigPath);
+            using (var stream = System.IO.File.OpenRead(_WebConfigPath)) // a file, not a URI: the IIS root (c:\inetpub) stands as a relative folder on Linux
+                xmlDocument.Load(stream);
 
             _SavePortData(xmlDocument);
             _SaveMachineNameData(xmlDocument);

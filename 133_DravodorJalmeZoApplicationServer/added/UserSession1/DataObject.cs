@@ -32,6 +32,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.UserSession1
 		private readonly object _Sync = new object();
 		private bool _New;
 		private bool _Modifying;
+		private DataObject _Parent;
 		private readonly Dictionary<DS.TPropertyTag, DS.ObjectProperty> _ChangedProperties =
 			new Dictionary<DS.TPropertyTag, DS.ObjectProperty>(TagHelper.EqualityComparer.Instance);
 		private readonly Dictionary<DS.TPropertyTag, object> _DeletedProperties =
@@ -115,10 +116,16 @@ namespace Dravodor.JalmeZo.ApplicationServer.UserSession1
 		{
 			lock (_Sync)
 			{
+				// Nothing left to save (e.g. 182's transport saves its inbound message after the site committed it): no cycle needed.
+				if (!_New && !_Modifying && _ChangedProperties.Count == 0 && _DeletedProperties.Count == 0)
+					return;
 				_EnsureModificationStarted();
 				var properties = new List<DS.ObjectProperty>(_ChangedProperties.Values);
 				if (_New)
 				{
+					// A child saved under a new object: the parent is created first, as OpenProperty does for its streams.
+					if (_Parent != null && _Parent._New)
+						_Parent.SaveChanges();
 					_Manager.CreateObjectWithOID(_ParentOID, _ContainerTag, _OID, properties.ToArray());
 					_New = false;
 					// The created object stays in modification until CommitChanges or EndModification.
@@ -385,7 +392,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.UserSession1
 
 		public DS.IObject CreateObject(DS.TPropertyTag ContainerPropertyTag)
 		{
-			return new DataObject(_UserSession1, _OID, ContainerPropertyTag, OIDHelper.NewOID(_OID._base), true, null);
+			return new DataObject(_UserSession1, _OID, ContainerPropertyTag, OIDHelper.NewOID(_OID._base), true, null) { _Parent = this };
 		}
 
 		public DS.IObject OpenObject(DS.TPropertyTag ContainerPropertyTag, DS.OID oidObject)

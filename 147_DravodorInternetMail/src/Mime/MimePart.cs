@@ -10,8 +10,32 @@ namespace Dravodor.InternetMail.Mime
     [Serializable]
     public class MimePart : MimeBasePart, IMimePart, IDisposable
     {
+        // A stream is a MarshalByRefObject: serialized (a message handed to a transport in another process) the content
+        // travels as bytes, as the rest of the part does, and is a stream again on the other side.
+        [NonSerialized]
         private Stream _Stream;
+        private byte[] _SerializedContent;
         private TransferEncoding _TransferEncoding = TransferEncoding.Unknown;
+
+        [System.Runtime.Serialization.OnSerializing]
+        private void _OnSerializing(System.Runtime.Serialization.StreamingContext context)
+        {
+            if (_Stream == null)
+                return;
+            ResetStream();
+            var content = new MemoryStream();
+            _Stream.CopyTo(content);
+            ResetStream();
+            _SerializedContent = content.ToArray();
+        }
+
+        [System.Runtime.Serialization.OnDeserialized]
+        private void _OnDeserialized(System.Runtime.Serialization.StreamingContext context)
+        {
+            if (_SerializedContent != null)
+                _Stream = new MemoryStream(_SerializedContent);
+            _SerializedContent = null;
+        }
 
         public MimePart()
         {

@@ -25,7 +25,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.Schema
 		public static readonly DS.TPropertyTag PR_MESSAGE_RECIPIENTS = Converters.PropertyTag.FromUInt32(0x0E121F00);
 		public static readonly DS.TPropertyTag PR_MESSAGE_ATTACHMENTS = Converters.PropertyTag.FromUInt32(0x0E131F00);
 		public static readonly DS.TPropertyTag PR_HAS_ATTACH = Converters.PropertyTag.FromInt32(0x0E1B000B);
-		public static readonly DS.TPropertyTag PR_BODY = Converters.PropertyTag.FromInt32(0x1000001E);
+		public static readonly DS.TPropertyTag PR_BODY = Converters.PropertyTag.FromInt32(0x10000102);
 		public static readonly DS.TPropertyTag PR_HTML = Converters.PropertyTag.FromInt32(0x10130102);
 		public static readonly DS.TPropertyTag PR_RTF_COMPRESSED = Converters.PropertyTag.FromInt32(0x10090102);
 		public static readonly DS.TPropertyTag PR_RTF_IN_SYNC = Converters.PropertyTag.FromInt32(0x0E1F000B);

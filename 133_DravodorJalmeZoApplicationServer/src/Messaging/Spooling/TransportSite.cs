@@ -306,6 +306,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.Spooling
 			{
 				if (recipientSession == null)
 					recipientSession = Session;
+				messageObject.BeginModification();
 				InboundMessagePostProcessor postProcessor = new InboundMessagePostProcessor(recipientSession, messageObject);
 				postProcessor.Run();
 				// Stored before saving, because SpoolerNotifyInboundMessageReceived with a
@@ -313,7 +314,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.Spooling
 				_InboundMessageDestinationFolderOID = postProcessor.MessageFolderOID;
 				// Saved before the saved-message processor runs, which works on the persisted
 				// object.
-				messageObject.SaveChanges();
+				messageObject.CommitChanges();
 				_PostProcessSavedMessage(messageObject, recipientSession, _SessionFactory);
 				if (t != null)
 					t.Commit();

@@ -10,8 +10,8 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.S
 	/// </summary>
 	public static class PropertyTags
 	{
-		/// <summary>The object whose ACL this one inherits; PT_OID.</summary>
-		public static readonly TPropertyTag ParentObjectOID = new TPropertyTag(ptOID.ConstVal, -4079);
+		/// <summary>The object whose ACL this one inherits; PT_OID (0xF03B0F00: the tag 004 and 015 restrict on, a system relation 029 leaves out).</summary>
+		public static readonly TPropertyTag ParentObjectOID = new TPropertyTag(ptOID.ConstVal, -4037);
 		/// <summary>The user who owns the object; PT_OID.</summary>
 		public static readonly TPropertyTag ObjectOwnerOID = new TPropertyTag(ptOID.ConstVal, -4078);
 		/// <summary>Non-zero when the object inherits the ACL of ParentObjectOID; PT_LONG.</summary>

@@ -19,7 +19,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl.Use
 {
     [Browsable(false)]
     [ToolboxItem(false)]
-    public partial class UserEntryPointsControl : UserControl, IInplaceForm
+    public partial class UserEntryPointsControl : UserControl, IInplaceForm, IPersistObject
     {
         /// <summary>
         /// Used only by reference identity as the Events key for DirtyChanged.

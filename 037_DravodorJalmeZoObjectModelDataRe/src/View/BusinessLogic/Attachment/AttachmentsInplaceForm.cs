@@ -51,6 +51,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Att
                     // Any performed action triggers InitializeForm, which does nothing once the
                     // form is initialized.
                     this.__ActionController.ActionPerforming += this._ActionController_ActionPerformed;
+                    this.__ActionController.AdditionalActions = this._AdditionalActions;
                 }
                 return (this.__ActionController);
             }
@@ -535,7 +536,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Att
             this._ToolStripProvider2 = this.ViewSite.ContextForm as IToolStripProvider2;
             if (this._ToolStripProvider2 == null)
                 return;
-            this._ToolStripProvider2.StatusText = String.Format(Resources.TotalItemsCount, this.AttachmentContainerView.ObjectContainer.Count);
+            this._ToolStripProvider2.StatusText = String.Format(Resources.TotalItemsCount, this.AttachmentContainerView.ObjectContainer.Count, this.AttachmentContainerView.Attachments.Count);
         }//_UpdateStatusStrip
 
         private void _RemoveFromStatusStrip()
@@ -827,9 +828,10 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Att
             set
             {
                 this._AdditionalActions = value;
-                // Uses the backing field directly, so setting this before the controller exists
-                // throws NullReferenceException.
-                this.__ActionController.AdditionalActions = this._AdditionalActions;
+                // Uses the backing field directly: actions set before the controller exists (a phantom form of a higher
+                // priority is loaded first) are handed to it when it is made.
+                if (this.__ActionController != null)
+                    this.__ActionController.AdditionalActions = this._AdditionalActions;
             }
         }//AdditionalActions
 

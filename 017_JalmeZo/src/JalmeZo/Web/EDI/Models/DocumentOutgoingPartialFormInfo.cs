@@ -11,7 +11,7 @@ namespace JalmeZo.Web.EDI.Models
 	/// Container panel for the send records of an outgoing document, limited to the EDI operators
 	/// group.
 	/// </summary>
-	public class DocumentOutgoingPartialFormInfo : IPartialContainerInfo, IFormInfoUserGroup
+	public class DocumentOutgoingPartialFormInfo : IPartialContainerInfo, IFormInfoUserGroup, JalmeZo.Web.Modules.IControllerFormInfo
 	{
 		public static string FormUniqueName = typeof(DocumentOutgoingPartialFormInfo).FullName;
 

@@ -9,7 +9,7 @@ using JalmeZo.Web.Modules;
 
 namespace JalmeZo.Web.History.Models
 {
-	public class HistoryPartialContainerInfo : IPartialContainerInfo
+	public class HistoryPartialContainerInfo : IPartialContainerInfo, IControllerFormInfo
 	{
 		#region properties
 		/// <summary>

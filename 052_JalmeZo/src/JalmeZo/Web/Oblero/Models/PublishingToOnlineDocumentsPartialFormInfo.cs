@@ -7,7 +7,7 @@ using JalmeZo.Web.Modules.ToolBar;
 namespace JalmeZo.Web.Oblero.Models
 {
 	//прошарок для публікації документів у онлайн документи
-	public class PublishingToOnlineDocumentsPartialFormInfo : IPartialContainerInfo, IToolBarInfo
+	public class PublishingToOnlineDocumentsPartialFormInfo : IPartialContainerInfo, IToolBarInfo, JalmeZo.Web.Modules.IControllerFormInfo
 	{
 		/// <summary>
 		/// Unique key of this container form, taken from the type's full name.

@@ -12,11 +12,11 @@ namespace JalmeZo.Web.Attachment.Helpers {
         {
             get
             {
-                // Keeps attachments whose hidden flag equals false; the outer AND makes both the
-                // existence test and the equality test apply.
-                return new TableRestrictionHelper(DS.resAND.ConstVal, new IRestrictionHelper[]
+                // Keeps attachments whose hidden flag is not set or equals false (as the client's
+                // AttachmentContainerView and List below): the upload sets the flag only on hidden files.
+                return new TableRestrictionHelper(DS.resOR.ConstVal, new IRestrictionHelper[]
                     {
-                        new TableRestrictionHelper(DS.resOR.ConstVal,new IRestrictionHelper[]
+                        new TableRestrictionHelper(DS.resNOT.ConstVal,new IRestrictionHelper[]
                         { 
                             new ExistRestrictionHelper(Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Attachment.PR_ATTACH_HIDDEN)
                         }),

@@ -12,7 +12,7 @@ namespace JalmeZo.Web.Vchasno.Models
     /// Left-hand container form on outgoing documents that lists the send records held in the
     /// SendRecords attribute. Visible only to VchasnoOperators.
     /// </summary>
-    public class DocumentOutgoingPartialFormInfo : IPartialContainerInfo, IFormInfoUserGroup
+    public class DocumentOutgoingPartialFormInfo : IPartialContainerInfo, IFormInfoUserGroup, JalmeZo.Web.Modules.IControllerFormInfo
     {
         public static string FormUniqueName = typeof(DocumentOutgoingPartialFormInfo).FullName;
 

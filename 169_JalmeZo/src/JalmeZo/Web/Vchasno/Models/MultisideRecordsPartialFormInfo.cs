@@ -12,7 +12,7 @@ namespace JalmeZo.Web.Vchasno.Models
 	/// <summary>
     /// Модель представления формы для отображения секции записей рассылки документа в Вчасно.
 	/// </summary>
-    public class MultisideRecordsPartialFormInfo : IPartialContainerInfo
+    public class MultisideRecordsPartialFormInfo : IPartialContainerInfo, JalmeZo.Web.Modules.IControllerFormInfo
 	{
 		/// <summary>
 		/// The full type name serves as the form key and stays stable unless the class is renamed

@@ -14,7 +14,7 @@ namespace JalmeZo.Web.Portal.Models
     /// Descriptor of the approval tab. It is shown as a child tab bound to the send-records
     /// container and is visible only to the approval portal operators group.
     /// </summary>
-    public class ApprovalOnThePortalPartialFormInfo : IPartialContainerInfo
+    public class ApprovalOnThePortalPartialFormInfo : IPartialContainerInfo, JalmeZo.Web.Modules.IControllerFormInfo
     {
         #region Public
 

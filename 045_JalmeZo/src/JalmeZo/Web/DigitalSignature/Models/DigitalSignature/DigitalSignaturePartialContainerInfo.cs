@@ -12,7 +12,7 @@ namespace JalmeZo.Web.DigitalSignature.Models.DigitalSignature
   /// <summary>
   /// Digital signature partial container
   /// </summary>
-  public class DigitalSignaturePartialContainerInfo : IPartialContainerInfo
+  public class DigitalSignaturePartialContainerInfo : IPartialContainerInfo, JalmeZo.Web.Modules.IControllerFormInfo
   {
     /// <summary>
     /// Static field read by UniqueName; changing it changes the identity under which the container

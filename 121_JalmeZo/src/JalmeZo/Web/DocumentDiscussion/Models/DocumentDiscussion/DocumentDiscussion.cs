@@ -303,7 +303,7 @@ namespace JalmeZo.Web.DocumentDiscussion.Models.DocumentDiscussion
 	/// <summary>
 	/// Представление описания формы `DocumentDiscussion`
 	/// </summary>
-	public class DocumentDiscussionPartialControllerCardInfo : IPartialContainerInfo
+	public class DocumentDiscussionPartialControllerCardInfo : IPartialContainerInfo, JalmeZo.Web.Modules.IControllerFormInfo
 	{
 		/// <summary>
 		/// Описание формы

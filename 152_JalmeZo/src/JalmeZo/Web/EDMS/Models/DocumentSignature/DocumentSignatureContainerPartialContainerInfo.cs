@@ -13,7 +13,7 @@ namespace JalmeZo.Web.EDMS.Models.DocumentSignature
     /// Lists a document's signatures; it has no view of its own, so URL throws and rendering goes
     /// through the EDMS controller's SignatureContainerControl action.
     /// </summary>
-    public class DocumentSignatureContainerPartialContainerInfo : IPartialContainerInfo
+    public class DocumentSignatureContainerPartialContainerInfo : IPartialContainerInfo, JalmeZo.Web.Modules.IControllerFormInfo
     {
         public static String FormUniqueName = typeof(DocumentSignatureContainerPartialContainerInfo).FullName;
 

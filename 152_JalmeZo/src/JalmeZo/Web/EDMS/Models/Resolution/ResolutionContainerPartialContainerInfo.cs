@@ -12,7 +12,7 @@ namespace JalmeZo.Web.EDMS.Models.Resolution
     /// <summary>
     /// This describes the resolutions container, which is limited to the groups in UserGroups.
     /// </summary>
-    public class ResolutionContainerPartialContainerInfo : IPartialContainerInfo, IToolBarInfo, IFormInfoUserGroup
+    public class ResolutionContainerPartialContainerInfo : IPartialContainerInfo, IToolBarInfo, IFormInfoUserGroup, JalmeZo.Web.Modules.IControllerFormInfo
     {
         #region Имя формы
         /// <summary>

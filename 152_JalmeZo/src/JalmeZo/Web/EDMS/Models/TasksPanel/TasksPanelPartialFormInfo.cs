@@ -13,7 +13,7 @@ namespace JalmeZo.Web.EDMS.Models.TasksPanel
     /// This describes the task panel container. It is shown only to members of the group listed in
     /// UserGroups.
     /// </summary>
-    public class TasksPanelPartialFormInfo : IPartialContainerInfo, IToolBarInfo, IFormInfoUserGroup
+    public class TasksPanelPartialFormInfo : IPartialContainerInfo, IToolBarInfo, IFormInfoUserGroup, JalmeZo.Web.Modules.IControllerFormInfo
     {
         #region Имя формы
 

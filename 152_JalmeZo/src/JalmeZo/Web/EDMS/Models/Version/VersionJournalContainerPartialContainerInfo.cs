@@ -15,7 +15,7 @@ namespace JalmeZo.Web.EDMS.Models.Version
     /// This describes the version journal container. There is no view URL or toolbar; content is
     /// loaded through the EDMS controller action.
     /// </summary>
-    public class VersionJournalContainerPartialContainerInfo : IPartialContainerInfo, IToolBarInfo
+    public class VersionJournalContainerPartialContainerInfo : IPartialContainerInfo, IToolBarInfo, JalmeZo.Web.Modules.IControllerFormInfo
     {
         #region Имя формы
 

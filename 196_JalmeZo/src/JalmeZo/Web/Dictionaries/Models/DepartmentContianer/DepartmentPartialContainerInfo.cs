@@ -13,7 +13,7 @@ namespace JalmeZo.Web.Dictionaries.Models.DepartmentContianer
     /// Registers the read-only department list as a partial container form, served by the
     /// ObjectContainer controller's ShowReadOnly action.
     /// </summary>
-    public class DepartmentPartialContainerInfo : IPartialContainerInfo
+    public class DepartmentPartialContainerInfo : IPartialContainerInfo, JalmeZo.Web.Modules.IControllerFormInfo
     {
         /// <summary>
         /// The unique name is the type's full name, so renaming or moving the class changes the

@@ -17,7 +17,7 @@ namespace JalmeZo.Web.Dictionaries.Models.StatisticContianer
     /// <summary>
     /// Описание компонента
     /// </summary>
-    public class StatisticPartialContainerInfo : JalmeZo.Web.Modules.Containers.IPartialContainerInfo
+    public class StatisticPartialContainerInfo : JalmeZo.Web.Modules.Containers.IPartialContainerInfo, JalmeZo.Web.Modules.IControllerFormInfo
     {
         public static string FormUniqueName = typeof(StatisticPartialContainerInfo).FullName;
         /// <summary>

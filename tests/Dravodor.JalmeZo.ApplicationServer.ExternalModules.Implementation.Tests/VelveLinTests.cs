@@ -1,0 +1,48 @@
+using System;
+using System.Threading;
+using Dravodor.JalmeZo.ApplicationServer;
+using Dravodor.JalmeZo.ApplicationServer.AccessControl;
+using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
+using Xunit;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using FMAddress = Dravodor.JalmeZo.VelveLin.FMSchema.Address;
+using ObjectTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
+
+// 230: the GalviNor transport module program (VelveLin) keeps a user's GalviNor (FMAIL) addresses named after the user: when
+// the administrator renames the user, the module's UserNameChange controller gives each of the user's FMAIL addresses the
+// user's new name.
+[Collection("Modules")]
+public class VelveLinTests
+{
+	const string Name = "GalviNor transport";
+	readonly ModulesServer _Server;
+
+	public VelveLinTests(ModulesServer server)
+	{
+		_Server = server;
+	}
+
+	[Fact]
+	public void RenamedUsersGalviNorAddressTakesTheNewName()
+	{
+		_Server.Release(Name);
+		using (_Server.Start(ModulesServer.Programs[Name][0], ModulesServer.Programs[Name][1], Name))
+		{
+			ISession admin = ModulesServer.Administrator();
+			string login = "fmail" + Guid.NewGuid().ToString("N").Substring(0, 8);
+			DS.OID user = admin.AccessControlManager.UserManagment.Create(new UserInfo { Login = login, FullName = "Clerk " + login });
+			DS.OID address = admin.ObjectDataManager.CreateObject(user, ObjectWithAddresses.AddressHierarchyTag,
+				ObjectPropertyBuilder.Create(FMAddress.Category.OID, ObjectTags.ObjectCategoryOID),
+				ObjectPropertyBuilder.Create("BOX01:" + login, Address.PR_EMAIL_ADDRESS), ObjectPropertyBuilder.Create("FMAIL", Address.PR_ADDR_TYPE),
+				ObjectPropertyBuilder.Create("Clerk " + login, ObjectTags.DisplayName));
+
+			string renamed = "Head clerk " + login;
+			admin.AccessControlManager.UserManagment.ChangeInfo(new UserInfo { UserOID = user, FullName = renamed }, ChangeUserInfo.FullName);
+
+			string name = null;
+			for (DateTime until = DateTime.Now.AddSeconds(60); DateTime.Now < until && name != renamed; Thread.Sleep(1000))
+				name = admin.ObjectDataManager.GetObjectDisplayName(address);
+			Assert.Equal(renamed, name);
+		}
+	}
+}

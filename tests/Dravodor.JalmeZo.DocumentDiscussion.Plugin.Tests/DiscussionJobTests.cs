@@ -1,0 +1,160 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Dravodor.JalmeZo.ApplicationServer.ExternalModules;
+using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
+using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
+using Dravodor.JalmeZo.ExternalModules.DocumentDiscussion.Schema;
+using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
+using JalmeZo.ClientPluginJobs;
+using Xunit;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using ObjectsSchema = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
+using DocumentSchema = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Document;
+using OIDs = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
+using AttributeFormat = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.AttributeFormat;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Dravodor.JalmeZo.DocumentDiscussion.Plugin.Tests
+{
+    /// <summary>
+    /// A client whose server runs the business logic (134) in its embedded loader (134 hands its events manager only to callers in
+    /// its own process, and the routing module asks for it), the routing module program (040) beside it, and the document discussion
+    /// module (082, a library module) deployed in the server's EM folder and started in its embedded loader, licensed by its entry.
+    /// </summary>
+    public class DiscussionClient : PluginClient
+    {
+        const string Project = "Dravodor.JalmeZo.ExternalModules.DocumentDiscussion";
+
+        static DiscussionClient()
+        {
+            Environment.SetEnvironmentVariable("JALMEZO_LICENSE_MODULES", "BusinessLogic=;WorkStatistics=True;DocumentDiscussion=True");
+            ModuleProcess.TestFolder = TestFolder;
+        }
+
+        readonly string _ModulesRoot = Path.Combine(Path.GetTempPath(), "JalmeZo-routing-" + Guid.NewGuid().ToString("N"));
+        readonly string _Folder = Path.Combine(Environment.GetEnvironmentVariable("JALMEZO_SERVER_HARNESS")
+            ?? Path.GetFullPath(Path.Combine(TestFolder, "..", "JalmeZo.ServerHarness")), "EM", Project);
+        readonly ModuleProcess _Routing;
+
+        public DiscussionClient()
+        {
+            Start("Business logic", "embedded:" + Path.GetFullPath(Path.Combine(TestFolder, "..", "Dravodor.JalmeZo.ExternalModules.BusinessLogic.Module",
+                "Dravodor.JalmeZo.ExternalModules.BusinessLogic.Module.exe")));
+            _Routing = new ModuleProcess(_ModulesRoot, "Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments", "JalmeZo/EDMS.RoutingDocuments");
+            Start("EDMS.RoutingDocuments", _Routing.Url);
+            Directory.CreateDirectory(_Folder);
+            foreach (string file in Directory.GetFiles(Path.GetFullPath(Path.Combine(TestFolder, "..", Project))))
+                File.Copy(file, Path.Combine(_Folder, Path.GetFileName(file)), true);
+            Start(ExternalModule.Name, "embedded:" + Path.Combine(_Folder, Project + ".dll"));
+        }
+
+        void Start(string name, string url)
+        {
+            Dravodor.JalmeZo.ApplicationServer.ExternalModules.IManager modules = Session.Session.ExternalModulesManager;
+            ExternalModuleInformation information = modules.GetExternalModules().FirstOrDefault(m => m.UniqueName == name);
+            if (information == null)
+                modules.RegisterExternalModule(new ExternalModuleInformation
+                {
+                    ObjectID = OIDs.Unspecified, UniqueName = name, DisplayName = name, URL = url,
+                    UserAccount = OIDs.Unspecified, StartupType = ExternalModuleInformation.StartupTypeEnum.Manual
+                });
+            else
+            {
+                if (information.Status == ExternalModuleInformation.StatusEnum.Started)
+                    modules.StopExternalModule(information.ObjectID);
+                information.URL = url;
+                modules.ChangeExternalModule(information);
+            }
+            try { modules.StartExternalModule(modules.GetExternalModules().First(m => m.UniqueName == name).ObjectID); }
+            catch (Exception e) { throw new InvalidOperationException(name + " did not start: " + e.Message + "; the routing module's output: " + (_Routing == null ? "" : _Routing.Output) + "; the server's output: " + Server.Output, e); }
+        }
+
+        public override void Dispose()
+        {
+            _Routing.Dispose();
+            base.Dispose();
+            try { Directory.Delete(_Folder, true); } catch (IOException) { } catch (UnauthorizedAccessException) { }
+            try { Directory.Delete(_ModulesRoot, true); } catch (IOException) { } catch (UnauthorizedAccessException) { }
+        }
+    }
+
+    // The document discussion page (080), loaded by the client from its Plugins folder: a comment the user posts on a document goes
+    // through the discussion module and is listed in the document's discussion.
+    public class DiscussionJobTests : IClassFixture<DiscussionClient>
+    {
+        const string DiscussionForm = "Dravodor.JalmeZo.DocumentDiscussion.Plugin.DocumentDiscussionInplaceContainerForm";
+
+        readonly DiscussionClient _Client;
+
+        public DiscussionJobTests(DiscussionClient client)
+        {
+            _Client = client;
+            PluginClient.LoadPlugin("Dravodor.JalmeZo.DocumentDiscussion.Plugin");
+        }
+
+        IObjectDataManager Data
+        {
+            get { return _Client.Session.Session.ObjectDataManager; }
+        }
+
+        static object Field(object owner, string name)
+        {
+            return owner.GetType().GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(owner);
+        }
+
+        [Fact]
+        public void APostedCommentIsListedInTheDocumentsDiscussion()
+        {
+            // A document type whose documents are discussed, as the administrator designs it.
+            string name = "Memo " + Guid.NewGuid().ToString("N").Substring(0, 8);
+            DS.OID type = Data.CategoriesManager.CreateCategory(new CategoryDescription
+            {
+                Name = name, DisplayName = name, Description = "", CategoryOID = OIDs.Unspecified, DisplayAttributeOID = OIDs.Unspecified,
+                CategoryCategoryOID = OIDs.Unspecified, ParentCategoryOIDs = new[] { DocumentSchema.Category.OID, DiscussionDocument.Category.OID },
+                Attributes = new[]
+                {
+                    new AttributeDescription("Subject", "Subject", "", true, new DS.TPropertyTag { Id = 0, Type = DS.ptString8.ConstVal }, (int)AttributeFormat.String,
+                        OIDs.Unspecified, OIDs.Unspecified, OIDs.Unspecified, OIDs.Unspecified, OIDs.Unspecified, Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema.Categories.CategoryAttributeOID)
+                }
+            }, CategoryDescription.Fields.All, AttributeDescription.Fields.All);
+            DS.OID document = Data.CreateObject(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy,
+                ObjectPropertyBuilder.Create(type, ObjectsSchema.PropertyTags.ObjectCategoryOID),
+                ObjectPropertyBuilder.Create(name, ObjectsSchema.PropertyTags.DisplayName));
+            DS.OID me = _Client.Session.Session.AccessControlManager.RoleManager.ActAsUserOID;
+
+            IWindowForm window = _Client.OnUi(() => _Client.Session.ViewSite.CreateFormManager().OpenForm(_Client.Session, null, document, null, true));
+            _Client.WaitForWindow(window);
+            try
+            {
+                // The user opens the discussion page, addresses himself, writes a comment and sends it.
+                Control page = _Client.OnUi(() =>
+                {
+                    var view = ((IDefaultWindowForm)window).InplaceFormCollectionContainer.Cast<IInplaceFormView>().FirstOrDefault(v => v.InplaceForm != null && v.InplaceForm.GetType().FullName == DiscussionForm);
+                    Assert.True(view != null, "the window has no discussion page: " + string.Join(", ", ((IDefaultWindowForm)window).InplaceFormCollectionContainer.Cast<IInplaceFormView>().Select(v => v.FormUniqueName)));
+                    Control tab = view.InplaceForm.Control;
+                    while (!(tab is TabPage)) tab = tab.Parent;
+                    ((TabControl)tab.Parent).SelectedTab = (TabPage)tab;
+                    return view.InplaceForm.Control;
+                });
+                var grid = _Client.OnUi(() => PluginClient.Find<DataGridView>(page, "_DataGridView"));
+                _Client.OnUi(() =>
+                {
+                    ((Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectPropertyValueEditControl.ObjectReferenceMultiValueEditorControl)
+                        Field(page, "_ToValueEditorControl")).Value = new[] { me };
+                    ((TextBox)Field(page, "_ContentTextBox")).Text = "Please check the figures";
+                    ((Button)Field(page, "_SendButton")).PerformClick();
+                });
+                PluginClient.WaitUntil(30, () => _Client.OnUi(() => grid.Rows.Cast<DataGridViewRow>()
+                    .Any(r => r.Cells.Cast<DataGridViewCell>().Any(c => Equals(c.Value, "Please check the figures")))),
+                    () => _Client.OnUi(() => grid.Rows.Count + " rows"));
+            }
+            finally
+            {
+                _Client.OnUi(() => window.Form.Close());
+            }
+        }
+    }
+}
