@@ -341,6 +341,8 @@ class Node:
         self.code = {}          # properties the code sets: name -> right-hand side
         self.caption = None
         self.size = (0, 0)
+        self.spans = {}         # Column/Row -> span the code gives (SetColumnSpan/SetRowSpan)
+        self.styled = False     # the code adds column/row styles itself
 
 
 class Form:
@@ -420,6 +422,10 @@ def read_user(form, text, bare, var, start, end, helpers):
                 p = form.node(parent)
                 child.zorder = len(p.children)
                 p.children.append(name)
+    for m in re.finditer(r'(?<![\w.])(?:this\.)?(\w+)\s*\.\s*Set(Column|Row)Span\s*\(\s*(?:this\.)?(\w+)\s*,\s*(\d+)\s*\)', bbody):
+        form.node(m.group(3)).spans[m.group(2)] = int(m.group(4))
+    for m in re.finditer(r'(?<![\w.])(?:this\.)?(\w+)\s*\.\s*(?:Column|Row)Styles\s*\.\s*(?:Add|AddRange|Clear|Insert)\b', bbody):
+        form.node(m.group(1)).styled = True
     for m in re.finditer(r'(?<![\w.])((?:this\.)?\w+(?:\.(?:Panel1|Panel2|ContentPanel))?)\.(\w+)\s*=(?!=)\s*([^;]*);', bbody):
         form.node(obj(m.group(1))).code[m.group(2)] = m.group(3).strip()
     for m in re.finditer(r'(?<![\w.])this\.(\w+)\s*=(?!=)\s*([^;]*);', bbody):
@@ -597,7 +603,8 @@ def rows_of(kids):
 
 
 def table(c, kids):
-    """A TableLayoutPanel: each child fills its cell. (No LayoutSettings: Mono refuses to set them.)"""
+    """A TableLayoutPanel: each child fills its cell. Its column and row styles go in LayoutSettings, as the designer
+    keeps them (see layout_settings)."""
     free = 0
     cols = int(c.code.get('ColumnCount', '0') or 0) or max([k.cell[0] + 1 for k in kids if k.cell] + [1])
     for k in kids:
@@ -620,7 +627,26 @@ def table(c, kids):
         c.props['ColumnCount'] = ('int', str(cols))
     if 'RowCount' not in c.code:
         c.props['RowCount'] = ('int', str(rows))
+    if c.key and not c.styled:
+        c.props['LayoutSettings'] = ('nrbf:System.Windows.Forms.TableLayoutSettings', layout_settings(kids, widths, heights))
     return (sum(widths), sum(heights))
+
+
+def layout_settings(kids, widths, heights):
+    """A BinaryFormatter-serialized TableLayoutSettings: the designer's XML (each column and row a Percent share of
+    the sizes the layout gives, the children's cells and spans) as its SerializedString. Mono's LayoutSettings setter
+    takes only settings made by deserialization (a TypeConverter-made one is refused); they replace the panel's
+    settings, so the spans the code set before ApplyResources are carried in <Controls>."""
+    def shares(sizes):
+        return ','.join('Percent,%d' % max(1, round(100.0 * s / sum(sizes))) for s in sizes)
+    controls = ''.join('<Control Name="%s" Row="%d" RowSpan="%d" Column="%d" ColumnSpan="%d" />'
+                       % (html.escape(k.code.get('Name', '"%s"' % k.name).strip('"')), k.cell[1], k.spans.get('Row', 1),
+                          k.cell[0], k.spans.get('Column', 1)) for k in kids)
+    xml = ('<?xml version="1.0" encoding="utf-16"?><TableLayoutSettings><Controls>%s</Controls><Columns Styles="%s" />'
+           '<Rows Styles="%s" /></TableLayoutSettings>' % (controls, shares(widths), shares(heights)))
+    return (NRBF_HEAD + struct.pack('<Bi', 12, 2) + lps(STREAMER.split(', ', 1)[1])
+            + struct.pack('<Bi', 5, 1) + lps('System.Windows.Forms.TableLayoutSettings') + struct.pack('<i', 1)
+            + lps('SerializedString') + bytes([1]) + struct.pack('<i', 2) + struct.pack('<Bi', 6, 3) + lps(xml) + b'\x0b')
 
 
 # ---------------------------------------------------------------- placeholders

@@ -23,6 +23,15 @@ public sealed class ModuleServer : IDisposable
 		Directory.CreateDirectory(Path.Combine(Environment.GetEnvironmentVariable("JALMEZO_SERVER_HARNESS") ??
 			Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "JalmeZo.ServerHarness"), "EM"));
 		Start("Business logic", "Dravodor.JalmeZo.ExternalModules.BusinessLogic.Module", ".exe");
+		// EDI and Vchasno start "EDMS" and "Digital signature" when they are registered (090's ExternalModuleHelper); on the shared test
+		// database other jobs leave "Digital signature" registered as a program that is no longer running: these modules run without it.
+		IManager modules = Administrator().ExternalModulesManager;
+		foreach (string name in new[] { "EDMS", "Digital signature" })
+		{
+			ExternalModuleInformation information = Find(modules, name);
+			if (information != null && information.Status != ExternalModuleInformation.StatusEnum.Started)
+				modules.UnregisterExternalModule(information.ObjectID);
+		}
 	}
 
 	public static ISession Administrator()

@@ -8,15 +8,15 @@ namespace JalmeZo.Web.Attachment.Tests
     public class AttachmentRestrictionHelperTests
     {
         [Fact]
-        public void HiddenAttachmentRestriction_AsksForTheHiddenFlagToBeFalse()
+        public void HiddenAttachmentRestriction_AsksForTheHiddenFlagToBeUnsetOrFalse()
         {
             DS.TableRestriction restriction = AttachmentRestrictionHelper.HiddenAttachmentIgnorRestriction;
 
-            Assert.Equal(DS.resAND.ConstVal, restriction.RestrictionType);
+            Assert.Equal(DS.resOR.ConstVal, restriction.RestrictionType);
             Assert.Equal(2, restriction.Restriction.Length);
 
             var existing = (DS.TableRestriction)restriction.Restriction[0];
-            Assert.Equal(DS.resOR.ConstVal, existing.RestrictionType);
+            Assert.Equal(DS.resNOT.ConstVal, existing.RestrictionType);
             var exist = Assert.IsType<DS.ExistRestriction>(Assert.Single(existing.Restriction));
             Assert.True(PropertyTagConverter.Equals(AttachmentSchema.PR_ATTACH_HIDDEN, exist.PropertyTag));
 

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace JalmeZo.Web.Site.ServerJobs.Tests
 {
-	/// <summary>The attachments of an object's card (101): uploading a file through the site, finding it in the card's list, downloading it again.</summary>
+	/// <summary>The attachments of an object's card (101): uploading a file through the site, finding it in the card's list, opening its card, downloading it again.</summary>
 	[Collection("Site")]
 	public class AttachmentTests
 	{
@@ -52,6 +52,10 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 			SiteResponse rows = ModulePagesTests.Rows(browser, ModulePagesTests.Panel(browser, message, "Attachment/AttachmentContainerControl"));
 			Assert.True(rows.Body.Contains("data-oid=\"" + attachment + "\""), rows.Body);
 			Assert.Contains("contract.txt", rows.Text);
+
+			// The file's own card opens (its size, which the server answers with the 64-bit object size, read as such).
+			SiteResponse fileCard = browser.Get("ObjectForm/ShowPartial/" + attachment);
+			Assert.True(fileCard.Status == HttpStatusCode.OK && fileCard.Body.Contains("contract.txt - Attached file"), fileCard.Text);
 
 			// Downloaded (the list's link to the file) with the same bytes, under its name.
 			SiteResponse download = browser.Get("Attachment/GetAttachmentData?attachmentOID=" + attachment);

@@ -52,8 +52,9 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 			// The server's solution culture is its machine's language; the web client takes its two-letter language for the
 			// user's culture (113 ApplicationController.ReloadCultureSettings), which Mono's invariant culture has not got.
 			Environment.SetEnvironmentVariable("LANG", "en_US.UTF-8");
-			// The licence's module entries the server reads as it starts: the business logic's (its licensed departments: any) and the history's.
-			Environment.SetEnvironmentVariable("JALMEZO_LICENSE_MODULES", "BusinessLogic=;History=True");
+			// The licence's module entries the server reads as it starts: the business logic's (its licensed departments: any), the history's
+			// and those of the library modules SchemaModulePagesTests starts (document discussion, EDI, Vchasno).
+			Environment.SetEnvironmentVariable("JALMEZO_LICENSE_MODULES", "BusinessLogic=;History=True;DocumentDiscussion=True;EDI=True;Vchasno=True");
 			Server = new ServerProcess();
 			_BusinessLogic = new ModuleProcess(_ModulesRoot, "Dravodor.JalmeZo.ExternalModules.BusinessLogic.Module", "JalmeZo/BusinessLogic");
 			_History = new ModuleProcess(_ModulesRoot, "Dravodor.JalmeZo.ExternalModules.History", "JalmeZo/History");

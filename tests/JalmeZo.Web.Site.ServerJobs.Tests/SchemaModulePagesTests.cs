@@ -1,0 +1,185 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using Dravodor.JalmeZo.ApplicationServer;
+using Dravodor.JalmeZo.ApplicationServer.ExternalModules;
+using Xunit;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using ACL = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.ACL;
+using ObjectsSchema = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
+using OIDs = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
+using ServerProcess = JalmeZo.ServerHarness.ServerProcess;
+using BusinessLogicSchema = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
+using CategoryDescription = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.CategoryDescription;
+using AttributeDescription = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.AttributeDescription;
+
+namespace JalmeZo.Web.Site.ServerJobs.Tests
+{
+	/// <summary>
+	/// The library modules whose categories the web modules 121, 017 and 169 show, started in the server's embedded loader as the
+	/// administration console starts them: the document discussion module (082, deployed in the server's EM folder), the EDI module
+	/// (002) and the Vchasno module (190); each imports its embedded schema (categories, operators' groups) as it starts.
+	/// </summary>
+	public sealed class SchemaModules : IDisposable
+	{
+		const string Discussion = "Dravodor.JalmeZo.ExternalModules.DocumentDiscussion";
+
+		readonly string _Folder = Path.Combine(Environment.GetEnvironmentVariable("JALMEZO_SERVER_HARNESS")
+			?? Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "JalmeZo.ServerHarness")), "EM", Discussion);
+
+		public SchemaModules()
+		{
+			Directory.CreateDirectory(_Folder);
+			foreach (string file in Directory.GetFiles(_Built(Discussion)))
+				File.Copy(file, Path.Combine(_Folder, Path.GetFileName(file)), true);
+			using (ISession administrator = SiteWithServer.Session(ServerProcess.AdministratorLogin, ServerProcess.AdministratorPassword))
+			{
+				_Start(administrator.ExternalModulesManager, "DocumentDiscussion", "embedded:" + Path.Combine(_Folder, Discussion + ".dll"));
+				_Start(administrator.ExternalModulesManager, "EDI", "embedded:" + Path.Combine(_Built("Dravodor.JalmeZo.ExternalModules.EDI"), "Dravodor.JalmeZo.ExternalModules.EDI.dll"));
+				_Start(administrator.ExternalModulesManager, "Vchasno", "embedded:" + Path.Combine(_Built("Dravodor.JalmeZo.ExternalModules.Vchasno"), "Dravodor.JalmeZo.ExternalModules.Vchasno.dll"));
+			}
+		}
+
+		static string _Built(string project)
+		{
+			return Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", project));
+		}
+
+		static void _Start(IManager modules, string name, string url)
+		{
+			ExternalModuleInformation information = modules.GetExternalModules().FirstOrDefault(m => m.UniqueName == name);
+			if (information == null)
+				modules.RegisterExternalModule(new ExternalModuleInformation
+				{
+					ObjectID = OIDs.Unspecified, UniqueName = name, DisplayName = name, URL = url,
+					UserAccount = OIDs.Unspecified, StartupType = ExternalModuleInformation.StartupTypeEnum.Manual
+				});
+			else if (information.URL != url)
+			{
+				if (information.Status == ExternalModuleInformation.StatusEnum.Started)
+					modules.StopExternalModule(information.ObjectID);
+				information.URL = url;
+				modules.ChangeExternalModule(information);
+			}
+			information = modules.GetExternalModules().First(m => m.UniqueName == name);
+			if (information.Status != ExternalModuleInformation.StatusEnum.Started)
+				modules.StartExternalModule(information.ObjectID);
+		}
+
+		public void Dispose()
+		{
+			try { Directory.Delete(_Folder, true); } catch (IOException) { } catch (UnauthorizedAccessException) { }
+		}
+	}
+
+	/// <summary>
+	/// The web modules of the library modules' categories, on a document of each category put in the root folder for a user of the
+	/// modules' operators' groups: the discussion panel (121), the EDI forms (017) and the Vchasno forms (169) of the document's card.
+	/// </summary>
+	[Collection("Site")]
+	public class SchemaModulePagesTests : IClassFixture<SchemaModules>
+	{
+		static readonly DS.OID EDIOperators = OIDs.FromString("000000005D9F1C7E832C493E8CEB2B5BA639113E");
+		static readonly DS.OID VchasnoOperators = OIDs.FromString("000000006346E89EACA84AF0AF405D91D311142B");
+
+		readonly SiteWithServer _Site;
+
+		readonly DS.OID _User;
+
+		/// <summary>The site's user, made a member of the EDI and Vchasno operators' groups (the modules' schemas hold them).</summary>
+		public SchemaModulePagesTests(SiteWithServer site, SchemaModules modules)
+		{
+			_Site = site;
+			using (ISession session = _Site.UserSession())
+				_User = session.AccessControlManager.RoleManager.ActAsUserOID;
+			using (ISession administrator = SiteWithServer.Session(ServerProcess.AdministratorLogin, ServerProcess.AdministratorPassword))
+				foreach (DS.OID group in new[] { EDIOperators, VchasnoOperators })
+					if (!administrator.AccessControlManager.UserManagment.IsUserInGroup(_User, group))
+						administrator.AccessControlManager.GroupManagment.AddUsers(group, _User);
+		}
+
+		/// <summary>A document of the named category in the root folder, open to the site's user.</summary>
+		DS.OID _Document(string category)
+		{
+			using (ISession administrator = SiteWithServer.Session(ServerProcess.AdministratorLogin, ServerProcess.AdministratorPassword))
+			{
+				DS.OID document = administrator.ObjectDataManager.CreateObject(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy,
+					ObjectPropertyBuilder.Create(administrator.ObjectDataManager.CategoriesManager.FindCategories(category)[0], ObjectsSchema.PropertyTags.ObjectCategoryOID),
+					ObjectPropertyBuilder.Create(category + " " + Guid.NewGuid().ToString("N"), ObjectsSchema.PropertyTags.DisplayName));
+				administrator.ObjectDataManager.AccessControlManager.SetACL(document, _User, ACL.AllAllowed, ACL.Fields.All);
+				return document;
+			}
+		}
+
+		static void _Shows(SiteResponse response, params string[] markup)
+		{
+			Assert.True(response.Status == HttpStatusCode.OK, response.Status + "\n" + response.Text);
+			Assert.DoesNotContain("Application Exception", response.Body);
+			Assert.DoesNotContain("id=\"ErrorForm\"", response.Body);
+			foreach (string shown in markup)
+				Assert.True(response.Body.Contains(shown), shown + " not in:\n" + response.Body);
+		}
+
+		/// <summary>A document type of the business logic's documents with the module's category (as the administrator designs it).</summary>
+		static string _DocumentType(string moduleCategory)
+		{
+			string type = "Type " + Guid.NewGuid().ToString("N").Substring(0, 8);
+			using (ISession administrator = SiteWithServer.Session(ServerProcess.AdministratorLogin, ServerProcess.AdministratorPassword))
+				administrator.ObjectDataManager.CategoriesManager.CreateCategory(new CategoryDescription
+				{
+					Name = type, DisplayName = type, Description = "", CategoryOID = OIDs.Unspecified, DisplayAttributeOID = OIDs.Unspecified, CategoryCategoryOID = OIDs.Unspecified,
+					ParentCategoryOIDs = new[] { BusinessLogicSchema.Document.Category.OID, administrator.ObjectDataManager.CategoriesManager.FindCategories(moduleCategory)[0] },
+					Attributes = new[]
+					{
+						new AttributeDescription("Subject", "Subject", "", true, new DS.TPropertyTag { Id = 0, Type = DS.ptString8.ConstVal }, (int)Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.AttributeFormat.String,
+							OIDs.Unspecified, OIDs.Unspecified, OIDs.Unspecified, OIDs.Unspecified, OIDs.Unspecified, Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema.Categories.CategoryAttributeOID)
+					}
+				}, CategoryDescription.Fields.All, AttributeDescription.Fields.All);
+			return type;
+		}
+
+		/// <summary>
+		/// The discussion panel (121) of a discussed document's card: its recipients' editor (the document's) and chat table; the chat's
+		/// first poll reads the document's discussion from the server (none yet: no items, no last message time).
+		/// </summary>
+		[Fact]
+		public void ADiscussedDocumentsCardShowsItsDiscussion()
+		{
+			DS.OID document = _Document(_DocumentType("JalmeZo.Document discussion.Document"));
+			SiteClient browser = _Site.SignIn();
+			SiteResponse panel = ModulePagesTests.Panel(browser, document, "DocumentDiscussion/ShowDocumentDiscussion");
+			_Shows(panel, "id=\"SendControl_", "TableChat_", document.Text() + "_0x360F1F00");
+			SiteResponse chat = browser.PostJson("DocumentDiscussion/GetChatData", "{\"DocumentOID\":\"" + document.Text() + "\"}");
+			Assert.True(chat.Status == HttpStatusCode.OK && chat.Body.Contains("\"Items\":[]") && chat.Body.Contains("\"LastMessageDateTime\":\"\""), chat.Body);
+		}
+
+		/// <summary>
+		/// An EDI operator's cards of the EDI documents (017): an incoming document's EDI form (not delivered through EDI: it has
+		/// none of the EDI attributes) and an outgoing document's panel of its EDI send records.
+		/// </summary>
+		[Fact]
+		public void AnEdiOperatorOpensTheEdiFormsOfADocument()
+		{
+			DS.OID incoming = _Document(_DocumentType("JalmeZo.EDI.Incoming.Document"));
+			SiteResponse card = _Site.SignIn().Get("ObjectForm/ShowPartial/" + incoming.Text());
+			_Shows(card, "<div class=\"DocumentIncomingFormContainer\">", "DocumentNotDeliveredEDIText", "\"documentId\": '" + incoming.Text() + "'");
+
+			DS.OID outgoing = _Document(_DocumentType("JalmeZo.EDI.Outgoing.Document"));
+			SiteResponse records = ModulePagesTests.Panel(_Site.SignIn(), outgoing, "EDI/DocumentOutgoingControl");
+			_Shows(records, "<div id='" + outgoing.Text() + "_0x8C3E1F00' class='ObjectContainer'", "PTAH send records");
+		}
+
+		/// <summary>
+		/// A Vchasno operator's card of a Vchasno incoming document (169): its Vchasno form (not delivered through Vchasno: none of the
+		/// Vchasno attributes), with the document's status command.
+		/// </summary>
+		[Fact]
+		public void AVchasnoOperatorOpensTheVchasnoFormsOfADocument()
+		{
+			DS.OID incoming = _Document(_DocumentType("JalmeZo.Vchasno.Incoming.BaseDocument"));
+			SiteResponse card = _Site.SignIn().Get("ObjectForm/ShowPartial/" + incoming.Text());
+			_Shows(card, "<div class=\"DocumentIncomingFormContainer\">", "DocumentNotDeliveredVchasnoText", "\"documentId\": '" + incoming.Text() + "'", "Vchasno-RefreshDocumentStatus");
+		}
+	}
+}
