@@ -33,6 +33,8 @@ public class SiteSettingsTests : IClassFixture<ServerProcess>
 		string previous = Environment.CurrentDirectory;
 		// The IIS root folder (c:\inetpub\wwwroot) is relative here: it stands under the current folder.
 		Environment.CurrentDirectory = root;
+		// The IIS stand-in's sites of this run only: other jobs on this machine keep theirs (other folders) in the shared file.
+		Environment.SetEnvironmentVariable("IIS_CONFIG_FILE", Path.Combine(root, "applicationHost.xml"));
 		Process site = null;
 		try
 		{

@@ -35,6 +35,12 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 				File.Copy(file, Path.Combine(_Folder, Path.GetFileName(file)), true);
 			using (ISession administrator = SiteWithServer.Session(ServerProcess.AdministratorLogin, ServerProcess.AdministratorPassword))
 			{
+				// The modules start the modules they name when those are registered (090's ExternalModuleHelper: discussion "EDMS.RoutingDocuments",
+				// EDI and Vchasno "Digital signature"); on the shared test database other jobs leave such module programs registered but no
+				// longer running: these run without them.
+				foreach (ExternalModuleInformation left in administrator.ExternalModulesManager.GetExternalModules())
+					if (left.Status != ExternalModuleInformation.StatusEnum.Started)
+						administrator.ExternalModulesManager.UnregisterExternalModule(left.ObjectID);
 				_Start(administrator.ExternalModulesManager, "DocumentDiscussion", "embedded:" + Path.Combine(_Folder, Discussion + ".dll"));
 				_Start(administrator.ExternalModulesManager, "EDI", "embedded:" + Path.Combine(_Built("Dravodor.JalmeZo.ExternalModules.EDI"), "Dravodor.JalmeZo.ExternalModules.EDI.dll"));
 				_Start(administrator.ExternalModulesManager, "Vchasno", "embedded:" + Path.Combine(_Built("Dravodor.JalmeZo.ExternalModules.Vchasno"), "Dravodor.JalmeZo.ExternalModules.Vchasno.dll"));
