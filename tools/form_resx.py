@@ -86,6 +86,9 @@ def spots(*items):
 
 CONNECTION_UI = 'Dravodor.JalmeZo.ApplicationServer.Connection.UI.'
 HAND = {
+    # The form preview beside a container's grid starts hidden: ShowFormPreview shows it where the code asks for one
+    # (a container attribute with a preview orientation, 112's selection form); otherwise every grid previews its first row.
+    'Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer.ObjectContainerControl': {'_Splitter.Visible': (BOOL, 'False')},
     # The sign-in fields: a label beside each field (server, login, password, authentication), the delimiting
     # labels as sunken lines between the groups; room on the right for the authentication hint's error icon.
     CONNECTION_UI + 'Control': dict(spots(

@@ -30,6 +30,9 @@ namespace Dravodor.TemplateLibrary
         /// </summary>
         public static void FillDictionary<TKey, TValue>(this IDictionary<TKey, TValue> dictionary, IEnumerable<TKey> keys)
         {
+            // No keys (null) add nothing: 134's template manager hands in the folders of "no template yet" as null.
+            if (keys == null)
+                return;
             foreach (TKey key in keys)
             {
                 if (!dictionary.ContainsKey(key))
@@ -109,6 +112,9 @@ namespace Dravodor.TemplateLibrary
         /// </summary>
         public static void SubtractInto<TKey, TValue, TValue2>(this IDictionary<TKey, TValue> target, IDictionary<TKey, TValue2> subtrahend)
         {
+            // A set not read (null, e.g. 134's template manager's groups of an employee without a template yet) is empty.
+            if (subtrahend == null)
+                return;
             SubtractInto(target, subtrahend.Keys);
         }
 
@@ -125,7 +131,7 @@ namespace Dravodor.TemplateLibrary
         {
             foreach (TKey key in target.GetKeyArray())
             {
-                if (!other.ContainsKey(key))
+                if (other == null || !other.ContainsKey(key))
                     target.Remove(key);
             }
         }

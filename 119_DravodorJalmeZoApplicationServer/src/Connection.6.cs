@@ -232,12 +232,14 @@ userObjectID
             using (var dbCommand = new MySqlCommand(strSQL, _DatabaseConnection, _DatabaseTransaction))
             {
                 PrepareCommand(dbCommand);
+                bool existsProperty;
                 using (var dbReader = dbCommand.ExecuteReader())
                 {
-                    bool existsProperty = dbReader.Read();
-                    // CreateAndReadWrite is the only mode that accepts a missing row, since it may
-                    // create the property. The other two modes require the row to exist.
-                    if (!existsProperty && (binaryStreamAccessMode == BinaryStreamAccessMode.Read || binaryStreamAccessMode == BinaryStreamAccessMode.ReadAndWrite))
+                    existsProperty = dbReader.Read();
+                    // Only Read requires the row to exist. CreateAndReadWrite inserts it when written;
+                    // ReadAndWrite creates the empty value below (callers write the body of an attachment
+                    // they have just created, e.g. 190 DocumentsTask._CreateAttach, 135 DocTransfer).
+                    if (!existsProperty && binaryStreamAccessMode == BinaryStreamAccessMode.Read)
                         throw new PropertyNotExist();
                     // stream is assigned before result is filled. Both point at the same object,
                     // so the data written below is visible through stream.
@@ -250,7 +252,7 @@ userObjectID
                         case BinaryStreamAccessMode.CreateAndReadWrite:
                             // existsProperty is passed on so the BinaryStream knows whether the
                             // property row already exists.
-                            stream = new BinaryStream(result, this, objectOID, userPropertyTag, userOIDIds, existsProperty);
+                            stream = new BinaryStream(result, this, objectOID, userPropertyTag, userOIDIds, existsProperty || binaryStreamAccessMode == BinaryStreamAccessMode.ReadAndWrite);
                             break;
                     }
 
@@ -265,6 +267,16 @@ userObjectID
                         result.Position = 0;
                     }
                 }
+                if (!existsProperty && binaryStreamAccessMode == BinaryStreamAccessMode.ReadAndWrite)
+                    using (var insertCommand = new MySqlCommand("INSERT INTO BLOB_DATA(OBJECTS_ID, TAGID, OBJECTS_USER_ID, VALUE) VALUES(@OBJECTS_ID, @TAGID, @OBJECTS_USER_ID, @VALUE)", _DatabaseConnection, _DatabaseTransaction))
+                    {
+                        insertCommand.Parameters.AddWithValue("@OBJECTS_ID", userOIDIds[objectOID]);
+                        insertCommand.Parameters.AddWithValue("@TAGID", PropertyTag.ToInt32(userPropertyTag.Tag));
+                        insertCommand.Parameters.AddWithValue("@OBJECTS_USER_ID", userObjectID);
+                        insertCommand.Parameters.AddWithValue("@VALUE", new byte[0]);
+                        PrepareCommand(insertCommand);
+                        insertCommand.ExecuteNonQuery();
+                    }
             }
         }
 

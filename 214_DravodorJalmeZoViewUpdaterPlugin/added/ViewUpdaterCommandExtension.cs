@@ -34,9 +34,9 @@ namespace Dravodor.JalmeZo.ViewUpdater.Plugin
             using (new SystemWaitCursor())
             using (var wizard = new Wizard.ViewUpdater(_JalmeZoSession, _ViewSite))
             {
-                wizard.StartPosition = FormStartPosition.CenterParent;
+                wizard.Form.StartPosition = FormStartPosition.CenterParent;
                 var f = _ViewSite.ContextForm as IWindowForm;
-                wizard.ShowDialog(f == null ? null : f.Form);
+                wizard.Form.ShowDialog(f == null ? null : f.Form);
             }
         }
 

@@ -67,11 +67,10 @@ public class IncomingDocumentsJobTests
 		return output.Substring(Math.Max(0, output.Length - 6000));
 	}
 
-	// Blocked: the task makes each document's attachment (DocumentsTask._CreateAttach) and writes its body with
-	// UpdateBinaryStream(attachment, PR_ATTACH_DATA_BIN, ReadAndWrite) right after creating it; the server's providers (119 MySQL,
-	// as 141 MSSQL) open ReadAndWrite only on a stored value and answer DS.PropertyNotExist, so the department's transaction is
-	// rolled back and no document stays. The listing (in pages) and the archive download before it work.
-	[Fact(Skip = "Blocked in the server: UpdateBinaryStream ReadAndWrite on a new attachment's PR_ATTACH_DATA_BIN throws PropertyNotExist (119 Connection.6.cs)")]
+	// The task makes each document's attachment (DocumentsTask._CreateAttach) and writes its body with
+	// UpdateBinaryStream(attachment, PR_ATTACH_DATA_BIN, ReadAndWrite) right after creating it, then keeps the taken IDs in the
+	// department's PR_CONVERSATION_INDEX the same way (119 makes the empty value of such a property when it opens it).
+	[Fact]
 	public void TheServicesIncomingDocumentsBecomeDocumentsOfTheDepartmentsInbox()
 	{
 		using (var service = new VchasnoService("token-" + _Suffix))
@@ -96,6 +95,8 @@ public class IncomingDocumentsJobTests
 			Assert.Equal("A-" + _Suffix, props[1].Value.GetstrVal());
 			Assert.True(props[2].PropertyTag.IsEquals(VchasnoSchema.BaseDocumentIncoming.Attributes.File.Tag), "The document has no file");
 			Assert.Equal("Act " + _Suffix + ".txt", session.ObjectDataManager.GetProperties(props[2].Value.GetoidVal(), PropertyTags.DisplayName)[0].Value.GetstrVal());
+			Assert.Equal("Act of delivery " + _Suffix, Encoding.UTF8.GetString(session.ObjectDataManager.GetProperties(props[2].Value.GetoidVal(),
+				Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Attachment.PR_ATTACH_DATA_BIN)[0].Value.GetbinVal()));
 			// The listing came in pages (next_cursor): the third document as well.
 			Assert.Single(Received(inbox, invoice.Id));
 			Assert.Single(Received(inbox, contract.Id));

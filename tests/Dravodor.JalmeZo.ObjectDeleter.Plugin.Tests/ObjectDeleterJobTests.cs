@@ -52,7 +52,7 @@ namespace Dravodor.JalmeZo.ObjectDeleter.Plugin.Tests
 			return _Client.Session.Session.ObjectDataManager.CreateObject(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy, properties.ToArray());
 		}
 
-		[Fact(Skip = "Passes on a fresh database; on the shared test database, after other jobs made document types, the categories page previews a document type: its card's parent-categories list (037 DocumentTypeParentCategoryManager) previews the first document type's card again, without end (issue #13)")]
+		[Fact]
 		public void TheWizardDeletesTheObjectsOfTheChosenCategory()
 		{
 			string suffix = Guid.NewGuid().ToString("N").Substring(0, 6);

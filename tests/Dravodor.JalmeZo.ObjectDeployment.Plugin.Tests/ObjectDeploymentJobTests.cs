@@ -32,7 +32,7 @@ namespace Dravodor.JalmeZo.ObjectDeployment.Plugin.Tests
 				ObjectPropertyBuilder.Create(name, ObjectsSchema.PropertyTags.DisplayName));
 		}
 
-		[Fact(Skip = "Passes on a fresh database; on the shared test database, after other jobs made document types, the browser's card of the test's folder opens a document type card whose parent-categories list (037 DocumentTypeParentCategoryManager) previews the first document type's card again, without end (issue #13)")]
+		[Fact]
 		public void TheWizardExportsTheSelectedObjectToAnObjectDump()
 		{
 			string suffix = Guid.NewGuid().ToString("N").Substring(0, 8);

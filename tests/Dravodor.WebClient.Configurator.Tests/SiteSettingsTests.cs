@@ -52,6 +52,7 @@ public class SiteSettingsTests : IClassFixture<ServerProcess>
 			string folder = Path.GetFullPath(locator.WebSiteDirectoryPath);
 			Copy(Path.Combine(Build, "JalmeZo.Web.Site"), folder);
 			File.Copy(Path.Combine(Build, "Dravodor.WebClient.Configurator", "Dravodor.WebClient.Configurator.dll"), Path.Combine(folder, "bin", "Dravodor.WebClient.Configurator.dll"));
+			LinkWrittenRoot();
 			string webConfig = Path.Combine(folder, "Web.config");
 			SetServer(webConfig, "", "");
 
@@ -84,7 +85,9 @@ public class SiteSettingsTests : IClassFixture<ServerProcess>
 		{
 			if (site != null && !site.HasExited) site.Kill();
 			Environment.CurrentDirectory = previous;
-			try { Directory.Delete(root, true); } catch (IOException) { }
+			// rm takes the link of the IIS root's written name as it is (under MONO_IOMAP Mono's own delete looks for c:/inetpub through it).
+			using (Process remove = Process.Start(new ProcessStartInfo("rm", "-rf \"" + root + "\"") { UseShellExecute = false }))
+				remove.WaitForExit();
 		}
 	}
 
@@ -137,6 +140,19 @@ public class SiteSettingsTests : IClassFixture<ServerProcess>
 				Thread.Sleep(1000);
 			}
 		}
+	}
+
+	/// <summary>
+	/// Under MONO_IOMAP=all (as tools/build-and-test.sh runs the tests) Mono makes and opens the IIS root's name (c:\inetpub) with its
+	/// backslash as a separator (c:/inetpub), while File.Exists, with which the configurator looks for the site's Web.config, takes the
+	/// name as written: a link under the written name lets both find the same folder. Without MONO_IOMAP both take the name as written.
+	/// </summary>
+	static void LinkWrittenRoot()
+	{
+		string written = WebSiteConfigurator.IISRootFolder.Split('/')[0];
+		if (Directory.Exists(written)) return;
+		using (Process link = Process.Start(new ProcessStartInfo("ln", "-s \"" + written.Replace('\\', '/') + "\" \"" + written + "\"") { UseShellExecute = false }))
+			link.WaitForExit();
 	}
 
 	static void Copy(string source, string target)

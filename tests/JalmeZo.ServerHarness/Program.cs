@@ -31,7 +31,9 @@ static class Program
 			string[] pair = entry.Split(new[] { '=' }, 2);
 			modules[pair[0]] = new LicenseModule { Name = pair[0], Value = pair.Length > 1 ? pair[1] : "", ExpireDate = DateTime.MaxValue };
 		}
-		var license = new License(Guid.NewGuid(), "Test", License.DATABASE_TYPE_FULL, 20, 20, 0, false, true,
+		// User accounts: the test assemblies, one after another on one database, make more than twenty; the server counts them
+		// against this number (and disables those over it as it starts).
+		var license = new License(Guid.NewGuid(), "Test", License.DATABASE_TYPE_FULL, 1000, 20, 0, false, true,
 			modules, 0, DateTime.MinValue);
 		typeof(Server).GetField("_License", Field).SetValue(server, license);
 

@@ -25,8 +25,8 @@ namespace JalmeZo.Web.Dictionaries.Tests
 
         /// <summary>
         /// The text the page carries: a RestrictionContent around the table restriction, binary
-        /// serialized and in base 64. Read back here without the site's binder, which admits only
-        /// "Dravodor..." assemblies and so refuses the DS assembly's types (see the next test).
+        /// serialized and in base 64. Read back here with a plain formatter; the site's own reading
+        /// (113's ToRestriction and its binder) is what the next test's caller restriction goes through.
         /// </summary>
         private static DS.TableRestriction Decode(string sent)
         {
@@ -48,7 +48,7 @@ namespace JalmeZo.Web.Dictionaries.Tests
             Assert.True(OID.Equals(Employee.Category.OID, employeesOnly.PropertyValue.Value.GetoidVal()));
         }
 
-        [Fact(Skip = "113's RestrictionSerializationBinder refuses DS.TableRestriction (assembly DS), so the caller's restriction cannot be read back")]
+        [Fact]
         public void EmployeePicker_LimitsTheListToEmployees_AndKeepsTheCallersRestriction()
         {
             string callers = new TableRestrictionHelper(DS.resAND.ConstVal,

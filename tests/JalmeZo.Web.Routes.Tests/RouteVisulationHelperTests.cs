@@ -15,7 +15,7 @@ namespace JalmeZo.Web.Routes.Tests
             Assert.Equal("TimedOut.png", RouteVisulationHelper.GetImageName(PointState.TimedOut));
         }
 
-        [Fact(Skip = "154 embeds no Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.Routes.GridHelpers.Resource.resources: PointStateInfo's type initializer throws MissingManifestResourceException")]
+        [Fact]
         public void TimedOutPointRow_IsWrittenInRed()
         {
             Assert.Equal("color:Red;cursor:pointer;", RouteVisulationHelper.GetPointStyle(PointState.TimedOut));

@@ -14,6 +14,10 @@ using TypicalTextSchema = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Typical
 using RoutesSchema = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
 using ServerProcess = JalmeZo.ServerHarness.ServerProcess;
 using Tags = Dravodor.JalmeZo.ApplicationServer.Converters.PropertyTag;
+using OIDs = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
+using CategoryDescription = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.CategoryDescription;
+using AttributeDescription = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.AttributeDescription;
+using SignatureSchema = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DigitalSignature.Schema;
 
 namespace JalmeZo.Web.Site.ServerJobs.Tests
 {
@@ -157,6 +161,50 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 			Assert.DoesNotContain("Application Exception", history.Body);
 			// The recorded change: its user and its description (the old and the new name).
 			Assert.True(history.Text.Contains("Web user " + login) && history.Text.Contains(renamed), history.Text);
+		}
+
+		/// <summary>
+		/// The digital signatures (045) of a signed document, for an administrator: the card shows the signing buttons, the
+		/// signatures panel lists the document's signature with its author.
+		/// </summary>
+		[Fact]
+		public void AnAdministratorOpensTheDigitalSignaturesOfASignedDocument()
+		{
+			string login = "webadmin" + Guid.NewGuid().ToString("N").Substring(0, 8);
+			DS.OID user = _Administrator(login);
+			DS.OID signature, document;
+			using (ISession administrator = SiteWithServer.Session(ServerProcess.AdministratorLogin, ServerProcess.AdministratorPassword))
+			{
+				// A document type that holds digital signatures, as the administrator designs it.
+				DS.OID type = administrator.ObjectDataManager.CategoriesManager.CreateCategory(new CategoryDescription
+				{
+					Name = "Signed " + login, DisplayName = "Signed " + login, Description = "", CategoryOID = OIDs.Unspecified, DisplayAttributeOID = OIDs.Unspecified,
+					CategoryCategoryOID = OIDs.Unspecified,
+					Attributes = new[]
+					{
+						new AttributeDescription("Subject", "Subject", "", true, new DS.TPropertyTag { Id = 0, Type = DS.ptString8.ConstVal }, (int)Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.AttributeFormat.String,
+							OIDs.Unspecified, OIDs.Unspecified, OIDs.Unspecified, OIDs.Unspecified, OIDs.Unspecified, Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema.Categories.CategoryAttributeOID)
+					},
+					ParentCategoryOIDs = new[] { BusinessLogicSchema.Document.Category.OID, SignatureSchema.ObjectWithDigitalSignatures.Category.OID },
+				}, CategoryDescription.Fields.All, AttributeDescription.Fields.All);
+				document = _Document(type, "Signed " + login, user);
+				signature = administrator.ObjectDataManager.CreateObject(document, SignatureSchema.ObjectWithDigitalSignatures.Attributes.DigitalSignatures.Tag,
+					ObjectPropertyBuilder.Create(SignatureSchema.DigitalSignature.Category.OID, ObjectsSchema.PropertyTags.ObjectCategoryOID),
+					ObjectPropertyBuilder.Create(user, SignatureSchema.DigitalSignature.Attributes.SignatureAuthor.Tag),
+					ObjectPropertyBuilder.Create(document, SignatureSchema.DigitalSignature.Attributes.SignedObject.Tag));
+			}
+
+			SiteClient browser = _Site.SignIn(login);
+			SiteResponse card = browser.Get("ObjectForm/ShowPartial/" + document.Text());
+			Assert.True(card.Status == HttpStatusCode.OK, card.Text);
+			Assert.True(card.Body.Contains(document.Text() + "-button-sign") && card.Body.Contains("function recheckDigitalSignatureTimer"), card.Body);
+			SiteResponse panel = ModulePagesTests.Panel(browser, document, "DigitalSignature/DigitalSignatureContainerControl");
+			Assert.True(panel.Status == HttpStatusCode.OK && panel.Body.Contains("-button-check-digital-signature") && panel.Body.Contains("-button-extract-digital-signature"), panel.Text);
+			SiteResponse rows = ModulePagesTests.Rows(browser, panel);
+			Assert.True(rows.Body.Contains("data-oid=\"" + signature.Text() + "\"") && rows.Text.Contains("Web user " + login), rows.Body);
+			// The extract button's dialog page asks whether to pack the signed files in one package.
+			SiteResponse extract = browser.PostJson("DigitalSignature/CreateDialogExtractSignature", "{}");
+			Assert.True(extract.Status == HttpStatusCode.OK && extract.Body.Contains("checkbox-controls"), extract.Text);
 		}
 	}
 }

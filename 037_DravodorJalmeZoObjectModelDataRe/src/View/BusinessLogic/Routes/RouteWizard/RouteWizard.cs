@@ -566,7 +566,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rou
         /// </summary>
         public OID[] SelectedActors
         {
-            get { throw new NotImplementedException("SelectedActors - думать как использовать там где это используется!"); }
+            get { return this._PageSelectRouteActors.RouteActorsControl.SelectedItems; }
         }
 
         /// <summary>
