@@ -177,15 +177,49 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 		}
 
 		/// <summary>
-		/// A Vchasno operator's card of a Vchasno incoming document (169): its Vchasno form (not delivered through Vchasno: none of the
-		/// Vchasno attributes), with the document's status command.
+		/// A Vchasno operator's cards of the Vchasno documents (169): an incoming document's Vchasno form (not delivered through Vchasno:
+		/// none of the Vchasno attributes), with the document's status command, and its reject and signature dialogs (the document has
+		/// no file: no signatures to choose); an outgoing document's panel of its Vchasno send records with the send command; the form
+		/// of a multiside document's record (the record's order and correspondent, from the server).
 		/// </summary>
 		[Fact]
 		public void AVchasnoOperatorOpensTheVchasnoFormsOfADocument()
 		{
 			DS.OID incoming = _Document(_DocumentType("JalmeZo.Vchasno.Incoming.BaseDocument"));
-			SiteResponse card = _Site.SignIn().Get("ObjectForm/ShowPartial/" + incoming.Text());
+			SiteClient browser = _Site.SignIn();
+			SiteResponse card = browser.Get("ObjectForm/ShowPartial/" + incoming.Text());
 			_Shows(card, "<div class=\"DocumentIncomingFormContainer\">", "DocumentNotDeliveredVchasnoText", "\"documentId\": '" + incoming.Text() + "'", "Vchasno-RefreshDocumentStatus");
+			_Shows(browser.Post("Vchasno/CreateDialogReject", SiteClient.Form("documentOID", incoming.Text())), "<div class=\"form-group rejection-comment\">", "<textarea");
+			SiteResponse signatures = browser.Post("Vchasno/CreateDialogSelectionDigitalSignatureAndStamp", SiteClient.Form("documentID", incoming.Text()));
+			_Shows(signatures, "<div class=\"form-group signs-controls\">", "<div class=\"form-group stamp-controls\">");
+			Assert.DoesNotContain("<option value=\"0", signatures.Body);
+
+			DS.OID outgoing = _Document(_DocumentType("JalmeZo.Vchasno.Outgoing.Document"));
+			var panel = browser.Get("ObjectForm/ShowPartial/" + outgoing.Text()).Panels.First(p => p.Key == "Vchasno/DocumentOutgoingControl");
+			_Shows(browser.PostJson(panel.Key, panel.Value), "<div id='" + outgoing.Text() + "_0xC6701F00' class='ObjectContainer'", "Vchasno send records");
+			// The card asks for the panel's body (its form has no toolbar of its own); the panel's toolbar, as asked for alone, is the send command.
+			SiteResponse toolbar = browser.PostJson(panel.Key, panel.Value.Replace("\"RenderMode\":2", "\"RenderMode\":1"));
+			_Shows(toolbar, "id=\"Vchasno-SendDocument\"", "Vchasno/GetDocumentSendPrerequisites");
+			Assert.DoesNotContain("class='ObjectContainer'", toolbar.Body);
+
+			DS.OID record = _Record(_Document(_DocumentType("JalmeZo.Vchasno.Outgoing.Multiside.Document")), 3);
+			SiteResponse form = browser.Get("ObjectForm/ShowPartial/" + record.Text());
+			_Shows(form, "<div class=\"MultisideRecordFormContainer\">", "CorrespondentText", "ParallelSignatureText", "OrderText", "value=\"3\"");
+		}
+
+		/// <summary>A record of a multiside document's mailing (its Vchasno multiside records), with its order, open to the site's user.</summary>
+		DS.OID _Record(DS.OID document, int order)
+		{
+			using (ISession administrator = SiteWithServer.Session(ServerProcess.AdministratorLogin, ServerProcess.AdministratorPassword))
+			{
+				var category = administrator.ObjectDataManager.CategoriesManager.FindCategories("JalmeZo.Vchasno.Multiside.Record")[0];
+				DS.OID record = administrator.ObjectDataManager.CreateObject(document, Dravodor.JalmeZo.ApplicationServer.Converters.PropertyTag.FromUInt32(0x50701F00),
+					ObjectPropertyBuilder.Create(category, ObjectsSchema.PropertyTags.ObjectCategoryOID),
+					ObjectPropertyBuilder.Create("Record " + Guid.NewGuid().ToString("N"), ObjectsSchema.PropertyTags.DisplayName),
+					ObjectPropertyBuilder.Create(order, Dravodor.JalmeZo.ApplicationServer.Converters.PropertyTag.FromUInt32(0x50600003)));
+				administrator.ObjectDataManager.AccessControlManager.SetACL(record, _User, ACL.AllAllowed, ACL.Fields.All);
+				return record;
+			}
 		}
 	}
 }

@@ -393,10 +393,10 @@ namespace JalmeZo.Web.Vchasno.Controllers
 
                 return JsonResult(new
                                       {
-                                          hasFakeSender = hasFakeSender,
-                                          categoryId = categoryDocumentID.ToStringRepresentation(),
-                                          fileIds = filesIDs.ToArray(),
-                                          fileNames = filesNames.ToArray()
+                                          isMultiside = hasFakeSender,
+                                          documentCategoryID = categoryDocumentID.ToStringRepresentation(),
+                                          attachmentsIDs = filesIDs.ToArray(),
+                                          attachmentsNames = filesNames.ToArray()
                                       });
             }
             catch (Exception e)
