@@ -23,8 +23,8 @@ namespace Dravodor.JalmeZo.ExternalModules.TicketAuthentication.Authentication
     private string _TicketEmail;
 
     /// <summary>
-    /// realSession must also implement IUserSession and IManager. If it does not, the casts below
-    /// throw InvalidCastException and no wrapper is created. ticket and ticketEmail are stored as
+    /// realSession must also implement IUserSession; _LicManager is its licensing manager. If it does not, the cast below
+    /// throws InvalidCastException and no wrapper is created. ticket and ticketEmail are stored as
     /// given, with no null or empty check.
     /// </summary>
     public TicketSession(Dravodor.JalmeZo.ApplicationServer.ISession realSession, OID ticket, string ticketEmail)
@@ -33,11 +33,10 @@ namespace Dravodor.JalmeZo.ExternalModules.TicketAuthentication.Authentication
       _Ticket = ticket;
       _TicketEmail = ticketEmail;
 
-      // _Session, _UserSession and _LicManager all refer to the same object, seen through
-      // different interfaces. The casts are done once here, so a session lacking either interface
-      // fails at construction rather than on first use.
+      // _Session and _UserSession refer to the same object, seen through different interfaces; the cast is done once
+      // here, so a session lacking it fails at construction rather than on first use.
       _UserSession = (IUserSession)_Session;
-      _LicManager = (IManager)_Session;
+      _LicManager = _Session.LicensingManager;
     } // TicketSession
 
     /// <summary>
