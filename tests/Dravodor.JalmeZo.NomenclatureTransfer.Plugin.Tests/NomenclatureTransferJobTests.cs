@@ -1,0 +1,180 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
+using Dravodor.JalmeZo.BusinessLogic;
+using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
+using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectBrowser;
+using JalmeZo.ClientPluginJobs;
+using Xunit;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using OIDs = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
+using ObjectsSchema = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
+using Nomenclature = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Nomenklature.Schema.Nomenclature;
+using Routes = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
+using RegisteredDocument = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration.Schema.Document;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Dravodor.JalmeZo.NomenclatureTransfer.Plugin.Tests
+{
+	// The nomenclature transfer (210), loaded by the client from its Plugins folder, run from the Tools menu of an object browser of a
+	// client logged in to a server with the business-logic module: for the chosen nomenclature (134's nomenclature category, imported
+	// from the module's build) and folder, the progress page moves the folder's registered documents of the period (last year) that are
+	// not in work (a started, unfinished route) from the folder's documents into the nomenclature's.
+	public class NomenclatureTransferJobTests : IClassFixture<BusinessLogicClient>
+	{
+		const string Module = "Dravodor.JalmeZo.ExternalModules.BusinessLogic.";
+		readonly BusinessLogicClient _Client;
+
+		public NomenclatureTransferJobTests(BusinessLogicClient client)
+		{
+			_Client = client;
+			PluginClient.LoadPlugin("Dravodor.JalmeZo.NomenclatureTransfer.Plugin");
+			var module = Assembly.LoadFile(Path.GetFullPath(Path.Combine(PluginClient.TestFolder, "..", "Dravodor.JalmeZo.ExternalModules.BusinessLogic.Module",
+				"Dravodor.JalmeZo.ExternalModules.BusinessLogic.Module.exe")));
+			_Client.DeployCategories(module, Module + "Nomenklature.Schema.Categories.xml");
+		}
+
+		IObjectDataManager Data
+		{
+			get { return _Client.Session.Session.ObjectDataManager; }
+		}
+
+		IBusinessLogic2 BusinessLogic
+		{
+			get { return (IBusinessLogic2)_Client.Session.Session.ExternalModulesManager.GetExternalModuleInterface(BusinessLogicClient.ModuleName, "Business logic 2"); }
+		}
+
+		DS.OID MakeDepartment(string name)
+		{
+			DS.OID department = OIDs.NewOID();
+			BusinessLogic.DepartmentManagement.Create(DepartmentDictionary.Folder.OID, department, Department.Category.OID, Templates.Department, name);
+			return department;
+		}
+
+		DS.OID MakeFolder(DS.OID parent, DS.TPropertyTag hierarchy, DS.OID category, string name, params DS.ObjectProperty[] properties)
+		{
+			return Data.CreateObject(parent, hierarchy, new[] {
+				ObjectPropertyBuilder.Create(category, ObjectsSchema.PropertyTags.ObjectCategoryOID),
+				ObjectPropertyBuilder.Create(name, ObjectsSchema.PropertyTags.DisplayName) }.Concat(properties).ToArray());
+		}
+
+		DS.OID MakeDocument(DS.OID folder, string name, DateTime registered)
+		{
+			return MakeFolder(folder, Folder.Attributes.Documents.Tag, RegisteredDocument.Category.OID, name,
+				ObjectPropertyBuilder.Create(registered, RegisteredDocument.Attributes.RegDate.Tag));
+		}
+
+		bool Holds(DS.OID folder, DS.OID document)
+		{
+			return Data.GetChildren(folder, Folder.Attributes.Documents.Tag).Contains(document, OIDs.EqualityComparer.Instance);
+		}
+
+		/// <summary>Next (Finish on the last page), as the user clicks it; from the choices page the progress page moves the documents.</summary>
+		void ClickNext(Dravodor.FUIS.Wizard.Master wizard)
+		{
+			_Client.OnUi(() =>
+			{
+				Assert.True(wizard.NextEnabled);
+				PluginClient.Find<Button>(wizard, "_NextButton").PerformClick();
+			});
+			PluginClient.WaitUntil(60, () => _Client.OnUi(() => !(wizard.CurrentPage is Dravodor.FUIS.Wizard.Blocks.ActionsPage)));
+			var error = _Client.OnUi(() => wizard.CurrentPage as Dravodor.FUIS.Wizard.Blocks.ActionsErrorPage);
+			Assert.True(error == null, error == null ? "" : error.Exception.ToString());
+		}
+
+		[Fact]
+		public void TheWizardMovesTheFoldersDocumentsOfThePeriodIntoTheNomenclature()
+		{
+			string suffix = Guid.NewGuid().ToString("N").Substring(0, 8);
+			DS.OID department = MakeDepartment("Department " + suffix);
+			// The department's folder (the folder browser's root) with the folder of documents and the nomenclature in it.
+			DS.OID departmentFolder = MakeFolder(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy, Folder.Category.OID,
+				"Department folder " + suffix);
+			Data.SetProperties(department, ObjectPropertyBuilder.Create(departmentFolder, Department.Attributes.Folder.Tag));
+			DS.OID folder = MakeFolder(departmentFolder, Folder.Attributes.Folders.Tag, Folder.Category.OID, "Folder " + suffix);
+			DS.OID nomenclature = MakeFolder(departmentFolder, Folder.Attributes.Folders.Tag, Nomenclature.Category.OID, "Nomenclature " + suffix,
+				ObjectPropertyBuilder.Create(department, Nomenclature.Attributes.Department.Tag));
+			int lastYear = DateTime.Now.Year - 1;
+			DS.OID ofThePeriod = MakeDocument(folder, "Of the period " + suffix, new DateTime(lastYear, 6, 15));
+			DS.OID later = MakeDocument(folder, "Later " + suffix, new DateTime(lastYear + 1, 1, 15));
+			// In work: its route has started and not finished.
+			DS.OID inWork = MakeDocument(folder, "In work " + suffix, new DateTime(lastYear, 6, 15));
+			MakeFolder(inWork, Routes.Document.Attributes.Routes.Tag, Routes.Route.Category.OID, "Route " + suffix,
+				ObjectPropertyBuilder.Create(DateTime.Now, Routes.Route.Attributes.StartDate.Tag));
+
+			BrowserForm browser = _Client.OnUi(() =>
+			{
+				var form = (BrowserForm)_Client.Session.ViewSite.CreateBrowserForm();
+				var root = _Client.Session.OpenObject(DepartmentDictionary.Folder.OID);
+				root.SetRoot();
+				form.ObjectsTree.AppendRootObject(root, null);
+				form.Show();
+				Application.DoEvents();
+				form.ObjectsTree.SelectItems(new Dravodor.JalmeZo.ObjectModel.DataRepresentation.SelectedItem(root));
+				Application.DoEvents();
+				return form;
+			});
+			try
+			{
+				// Tools > the transfer (its resources name it "NomenclatureTransferWizardName"): the wizard (modal) on its welcome page.
+				var started = _Client.BeginOnUi(() =>
+				{
+					var tools = (ToolStripMenuItem)PluginClient.FindItem(browser, "MenuItemTools");
+					tools.DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == "NomenclatureTransferWizardName").PerformClick();
+				});
+				var wizard = (Dravodor.FUIS.Wizard.Master)_Client.WaitForForm(f => f.GetType().Name == "NomenclatureTransferWizard" && f.Visible, 60, started);
+				Assert.Equal("WelcomePage", _Client.OnUi(() => wizard.CurrentPage.GetType().Name));
+				// The nomenclature (and with it its department) and then the folder, as their choosers leave them in the wizard (the
+				// objects opened, their names fetched): here the choosers show nothing to pick from (the nomenclature's: the department
+				// dictionary's window that 037 FormInfoManager.OpenForm(FormContext.Window) makes holds no forms; the folder's: the
+				// browser shows the department folder's own pages but no list of its folders; the department dialog finds no department
+				// dictionary on the service dictionaries object); the pages show what the wizard holds, as after going back.
+				_Client.OnUi(() =>
+				{
+					var chosen = _Client.Session.OpenObject(nomenclature);
+					chosen.ReSetFetchedAttributes(new[] { "Display name", "Department" });
+					wizard.GetType().GetField("Nomenklature").SetValue(wizard, chosen);
+					var itsDepartment = _Client.Session.OpenObject(department);
+					itsDepartment.ReSetFetchedAttributes(new[] { "Display name" });
+					wizard.GetType().GetField("Department").SetValue(wizard, itsDepartment);
+				});
+				ClickNext(wizard);
+				Assert.Equal("SelectPage", _Client.OnUi(() => wizard.CurrentPage.GetType().Name));
+				Assert.Equal("Nomenclature " + suffix, _Client.OnUi(() => PluginClient.Find<TextBox>(wizard, "_TextBox_Nomenklature").Text));
+				// Without a folder the page refuses to go on.
+				_Client.OnUi(() => PluginClient.Find<Button>(wizard, "_NextButton").PerformClick());
+				Assert.Equal("SelectPage", _Client.OnUi(() => wizard.CurrentPage.GetType().Name));
+				_Client.OnUi(() =>
+				{
+					PluginClient.Find<Button>(wizard, "_BackButton").PerformClick();
+					var chosen = _Client.Session.OpenObject(folder);
+					chosen.ReSetFetchedAttributes(new[] { "Display name" });
+					wizard.GetType().GetField("Folder").SetValue(wizard, chosen);
+				});
+				Assert.Equal("WelcomePage", _Client.OnUi(() => wizard.CurrentPage.GetType().Name));
+				ClickNext(wizard);
+				Assert.Equal("Folder " + suffix, _Client.OnUi(() => PluginClient.Find<TextBox>(wizard, "_TextBox_Folder").Text));
+				ClickNext(wizard);
+				Assert.Equal("FinishPage", _Client.OnUi(() => wizard.CurrentPage.GetType().Name));
+				Assert.Equal(1, _Client.OnUi(() => (int)wizard.GetType().GetField("DocumentsCount").GetValue(wizard)));
+				ClickNext(wizard);
+				Assert.Null(started());
+			}
+			finally
+			{
+				_Client.OnUi(() => browser.Close());
+			}
+
+			Assert.True(Holds(nomenclature, ofThePeriod));
+			Assert.False(Holds(folder, ofThePeriod));
+			Assert.True(Holds(folder, later));
+			Assert.False(Holds(nomenclature, later));
+			Assert.True(Holds(folder, inWork));
+			Assert.False(Holds(nomenclature, inWork));
+		}
+	}
+}
