@@ -13,17 +13,25 @@ using ServerProcess = JalmeZo.ServerHarness.ServerProcess;
 using BusinessLogicSchema = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 using CategoryDescription = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.CategoryDescription;
 using AttributeDescription = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.AttributeDescription;
+using AccountOptions = Dravodor.JalmeZo.ApplicationServer.AccessControl.AccountOptions;
+using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
+using Employee = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Utils.User;
 
 namespace JalmeZo.Web.Site.ServerJobs.Tests
 {
 	/// <summary>
 	/// The library modules whose categories the web modules 121, 017 and 169 show, started in the server's embedded loader as the
 	/// administration console starts them: the document discussion module (082, deployed in the server's EM folder), the EDI module
-	/// (002) and the Vchasno module (190); each imports its embedded schema (categories, operators' groups) as it starts.
+	/// (002) and the Vchasno module (190); each imports its embedded schema (categories, operators' groups) as it starts. Before them the
+	/// document routing module (040), which the discussion starts and sends its notification tasks through, beside the business logic (134).
 	/// </summary>
 	public sealed class SchemaModules : IDisposable
 	{
 		const string Discussion = "Dravodor.JalmeZo.ExternalModules.DocumentDiscussion";
+		const string Routing = "Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments";
+		const string BusinessLogic = "Dravodor.JalmeZo.ExternalModules.BusinessLogic.Module";
+
+		readonly string _BusinessLogicUrl;
 
 		readonly string _Folder = Path.Combine(Environment.GetEnvironmentVariable("JALMEZO_SERVER_HARNESS")
 			?? Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "JalmeZo.ServerHarness")), "EM", Discussion);
@@ -41,6 +49,12 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 				foreach (ExternalModuleInformation left in administrator.ExternalModulesManager.GetExternalModules())
 					if (left.Status != ExternalModuleInformation.StatusEnum.Started)
 						administrator.ExternalModulesManager.UnregisterExternalModule(left.ObjectID);
+				// The document routing module (040), whose notification tasks the discussion sends to its recipients. Its caches subscribe to the
+				// business logic's persistent events (034's EventControllerBase), which 134 hands only to callers in its own process (its
+				// ServerSession.GetInterface): as deployed, both run in the server's embedded loader. The site's 134 program is started again in Dispose.
+				_BusinessLogicUrl = administrator.ExternalModulesManager.GetExternalModules().First(m => m.UniqueName == "Business logic").URL;
+				_Start(administrator.ExternalModulesManager, "Business logic", "embedded:" + Path.Combine(_Built(BusinessLogic), BusinessLogic + ".exe"));
+				_Start(administrator.ExternalModulesManager, "EDMS.RoutingDocuments", "embedded:" + Path.Combine(_Built(Routing), Routing + ".exe"));
 				_Start(administrator.ExternalModulesManager, "DocumentDiscussion", "embedded:" + Path.Combine(_Folder, Discussion + ".dll"));
 				_Start(administrator.ExternalModulesManager, "EDI", "embedded:" + Path.Combine(_Built("Dravodor.JalmeZo.ExternalModules.EDI"), "Dravodor.JalmeZo.ExternalModules.EDI.dll"));
 				_Start(administrator.ExternalModulesManager, "Vchasno", "embedded:" + Path.Combine(_Built("Dravodor.JalmeZo.ExternalModules.Vchasno"), "Dravodor.JalmeZo.ExternalModules.Vchasno.dll"));
@@ -75,6 +89,12 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 
 		public void Dispose()
 		{
+			using (ISession administrator = SiteWithServer.Session(ServerProcess.AdministratorLogin, ServerProcess.AdministratorPassword))
+			{
+				IManager modules = administrator.ExternalModulesManager;
+				modules.StopExternalModule(modules.GetExternalModules().First(m => m.UniqueName == "EDMS.RoutingDocuments").ObjectID);
+				_Start(modules, "Business logic", _BusinessLogicUrl);
+			}
 			try { Directory.Delete(_Folder, true); } catch (IOException) { } catch (UnauthorizedAccessException) { }
 		}
 	}
@@ -88,6 +108,9 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 	{
 		static readonly DS.OID EDIOperators = OIDs.FromString("000000005D9F1C7E832C493E8CEB2B5BA639113E");
 		static readonly DS.OID VchasnoOperators = OIDs.FromString("000000006346E89EACA84AF0AF405D91D311142B");
+		// 040's executor template (Schemas.Templates.Objects.Employee.Executor.Minimal.xml) and the employee's incoming tasks folder (096 PropertyTags.User_TaskSubsystem).
+		static readonly DS.OID ExecutorTemplate = OIDs.FromString("000000040D69CE6A31DB4090982779BA914A66E3");
+		static readonly DS.TPropertyTag TaskInbox = Dravodor.JalmeZo.ApplicationServer.Converters.PropertyTag.FromString("0x818F0F00");
 
 		readonly SiteWithServer _Site;
 
@@ -147,7 +170,9 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 
 		/// <summary>
 		/// The discussion panel (121) of a discussed document's card: its recipients' editor (the document's) and chat table; the chat's
-		/// first poll reads the document's discussion from the server (none yet: no items, no last message time).
+		/// first poll reads the document's discussion from the server (none yet: no items, no last message time). A message sent through
+		/// the panel's post (082's SendDiscussionMessage) is in the chat its recipient polls (an employee of 040's executor template, signed
+		/// in), who also has the routing module's notification task about it in the incoming tasks folder.
 		/// </summary>
 		[Fact]
 		public void ADiscussedDocumentsCardShowsItsDiscussion()
@@ -158,6 +183,47 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 			_Shows(panel, "id=\"SendControl_", "TableChat_", document.Text() + "_0x360F1F00");
 			SiteResponse chat = browser.PostJson("DocumentDiscussion/GetChatData", "{\"DocumentOID\":\"" + document.Text() + "\"}");
 			Assert.True(chat.Status == HttpStatusCode.OK && chat.Body.Contains("\"Items\":[]") && chat.Body.Contains("\"LastMessageDateTime\":\"\""), chat.Body);
+
+			string login;
+			DS.OID recipient = _Executor(document, out login);
+			string message = "Message " + Guid.NewGuid().ToString("N");
+			SiteResponse sent = browser.PostJson("DocumentDiscussion/SendDiscussionMessage",
+				"{\"DocumentOID\":\"" + document.Text() + "\",\"EmployeeOIDs\":[\"" + recipient.Text() + "\"],\"Message\":\"" + message + "\"}");
+			Assert.True(sent.Status == HttpStatusCode.OK && sent.Body.Contains("\"result\":true"), sent.Body);
+			// The recipient opens the document's chat: the message, from the site's user to the recipient.
+			chat = _Site.SignIn(login).PostJson("DocumentDiscussion/GetChatData", "{\"DocumentOID\":\"" + document.Text() + "\"}");
+			Assert.True(chat.Status == HttpStatusCode.OK && chat.Body.Contains("\"c\":\"" + message + "\"") && chat.Body.Contains("\"t\":\"Discussion recipient ")
+				&& !chat.Body.Contains("\"LastMessageDateTime\":\"\""), chat.Body);
+			// 040's notification task about it, in the recipient's incoming tasks folder.
+			using (ISession administrator = SiteWithServer.Session(ServerProcess.AdministratorLogin, ServerProcess.AdministratorPassword))
+			{
+				IObjectDataManager data = administrator.ObjectDataManager;
+				DS.OID inbox = data.GetProperties(recipient, new[] { TaskInbox })[0].Value.GetoidVal();
+				Assert.NotEmpty(data.GetChildren(inbox, BusinessLogicSchema.Folder.Attributes.Documents.Tag) ?? new DS.OID[0]);
+			}
+		}
+
+		/// <summary>
+		/// An employee of a department of its own, made from 040's executor template (its task folders) as RouteTasksTests makes them, with
+		/// the site's password, who may read the document.
+		/// </summary>
+		static DS.OID _Executor(DS.OID document, out string login)
+		{
+			string id = Guid.NewGuid().ToString("N").Substring(0, 8);
+			using (ISession administrator = SiteWithServer.Session(ServerProcess.AdministratorLogin, ServerProcess.AdministratorPassword))
+			{
+				IObjectDataManager data = administrator.ObjectDataManager;
+				DS.OID department = data.CreateObject(BusinessLogicSchema.DepartmentDictionary.Folder.OID, BusinessLogicSchema.DepartmentDictionary.Attributes.Departments.Tag,
+					ObjectPropertyBuilder.Create(BusinessLogicSchema.Department.Category.OID, ObjectsSchema.PropertyTags.ObjectCategoryOID),
+					ObjectPropertyBuilder.Create(BusinessLogicSchema.Templates.Department, BusinessLogicSchema.Department.Attributes.Template.Tag),
+					ObjectPropertyBuilder.Create("Discussion " + id, ObjectsSchema.PropertyTags.DisplayName));
+				DS.OID employee = OIDs.NewOID(0);
+				login = "recipient" + id;
+				new Employee(administrator, "Discussion recipient " + id, login, SiteWithServer.Password, employee, department, ExecutorTemplate)
+				{ CategoryID = BusinessLogicSchema.Employee.Category.OID, UserOptions = AccountOptions.None }.Validate();
+				data.AccessControlManager.SetACL(document, employee, ACL.AllAllowed, ACL.Fields.All);
+				return employee;
+			}
 		}
 
 		/// <summary>
