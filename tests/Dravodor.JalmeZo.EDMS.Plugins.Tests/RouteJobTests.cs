@@ -1,0 +1,277 @@
+using System;
+using System.Linq;
+using System.Security.Cryptography;
+using System.Collections.Generic;
+using System.Text;
+using System.Windows.Forms;
+using Dravodor.JalmeZo.ApplicationServer;
+using Dravodor.JalmeZo.ApplicationServer.AccessControl;
+using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
+using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes;
+using Dravodor.JalmeZo.ObjectModel.Data;
+using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
+using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
+using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Routes.RouteWizard;
+using JalmeZo.ClientPluginJobs;
+using JalmeZo.ServerHarness;
+using Xunit;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using OIDs = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
+using Tags = Dravodor.JalmeZo.ApplicationServer.Converters.PropertyTag;
+using ObjectsSchema = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
+using BL = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
+using RoutesSchema = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
+using ACLRights = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.ACL;
+
+namespace Dravodor.JalmeZo.EDMS.Plugins.Tests
+{
+    // Approval routes in the client (112): the author sends a document for approval from its window (SendForRouteExtension, 037's
+    // route wizard): the business logic (134) makes and starts the route with the approver's approval point; the approver opens the
+    // point and approves it on its card (ApprovalExecutorForm), and the business logic moves the route on. 134 and the document routing
+    // module (040, whose schema holds the approval point and "Document which can be send for approval" categories) run in the
+    // server's embedded loader.
+    public class RouteJobTests : IClassFixture<RoutingClient>
+    {
+        const string AgreeAction = "RoutePointManagmentInplaceForm.ActionAgree";
+        // 040's approval point (096 Approval.EDMS_Approval).
+        // 040's "JalmeZo.EDMS.Document which can be send for approval" (Schemas.DocumentSend.Category.CanSendForApproval.xml).
+        static readonly DS.OID CanSendForApproval = OIDs.FromString("0000000482F70EC287A8465581A5565F91CD16F1");
+        static readonly DS.OID ApprovalPoint = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Approval.EDMS_Approval.Category.OID;
+
+        readonly RoutingClient _Client;
+
+        public RouteJobTests(RoutingClient client)
+        {
+            _Client = client;
+        }
+
+        IObjectDataManager Data
+        {
+            get { return _Client.Session.Session.ObjectDataManager; }
+        }
+
+        static string Unique(string name)
+        {
+            return name + " " + Guid.NewGuid().ToString("N").Substring(0, 8);
+        }
+
+        /// <summary>An employee of the department who logs in with the given password.</summary>
+        string MakeEmployee(DS.OID department, string password, out DS.OID user)
+        {
+            string login = "employee" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            var users = _Client.Session.Session.AccessControlManager.UserManagment;
+            user = users.Create(new UserInfo { Login = login, FullName = "Employee " + login });
+            using (var changer = users.ChangePassword(user))
+            using (var rsa = new RSACryptoServiceProvider())
+            {
+                rsa.FromXmlString(changer.ScramblingKeyXmlString);
+                changer.ScrambledPassword = rsa.Encrypt(Encoding.UTF8.GetBytes(password), false);
+            }
+            Data.SetProperties(user, ObjectPropertyBuilder.Create(BL.Employee.Category.OID, ObjectsSchema.PropertyTags.ObjectCategoryOID));
+            Data.AddChild(user, BL.Employee.Attributes.Department.Tag, department);
+            // The participants' lists show the active employees only.
+            Data.SetProperties(user, ObjectPropertyBuilder.Create(BL.EmployeeState.States.Active.OID, BL.Employee.Attributes.State.Tag));
+            return login;
+        }
+
+        static IEnumerable<Control> Descendants(Control parent)
+        {
+            foreach (Control child in parent.Controls)
+            {
+                yield return child;
+                foreach (Control control in Descendants(child)) yield return control;
+            }
+        }
+
+        static IEnumerable<TreeNode> Nodes(TreeNodeCollection nodes)
+        {
+            foreach (TreeNode node in nodes)
+            {
+                yield return node;
+                foreach (TreeNode child in Nodes(node.Nodes)) yield return child;
+            }
+        }
+
+        bool Has(DS.OID objectOID, DS.TPropertyTag tag)
+        {
+            return Tags.Equals(Data.GetProperties(objectOID, new[] { tag })[0].PropertyTag, tag);
+        }
+
+        [Fact]
+        public void TheAuthorSendsTheDocumentForApprovalAndTheApproversPointStarts()
+        {
+            DS.OID department = Data.CreateObject(BL.DepartmentDictionary.Folder.OID, BL.DepartmentDictionary.Attributes.Departments.Tag,
+                ObjectPropertyBuilder.Create(BL.Department.Category.OID, ObjectsSchema.PropertyTags.ObjectCategoryOID),
+                ObjectPropertyBuilder.Create(BL.Templates.Department, BL.Department.Attributes.Template.Tag),
+                ObjectPropertyBuilder.Create(Unique("Approvals"), ObjectsSchema.PropertyTags.DisplayName));
+            string departmentName = Data.GetProperties(department, new[] { ObjectsSchema.PropertyTags.DisplayName })[0].Value.GetstrVal();
+            DS.OID author, approver;
+            string authorLogin = MakeEmployee(department, "Secret-2", out author);
+            string approverLogin = MakeEmployee(department, "Secret-2", out approver);
+            // A document type whose documents may be sent for approval, as the administrator designs it.
+            string name = Unique("Contract");
+            DS.OID type = Data.CategoriesManager.CreateCategory(new CategoryDescription
+            {
+                Name = name, DisplayName = name, Description = "", CategoryOID = OIDs.Unspecified, DisplayAttributeOID = OIDs.Unspecified,
+                CategoryCategoryOID = OIDs.Unspecified, ParentCategoryOIDs = new[] { RoutesSchema.Document.Category.OID, CanSendForApproval },
+                Attributes = new[]
+                {
+                    new AttributeDescription("Subject", "Subject", "", true, new DS.TPropertyTag { Id = 0, Type = DS.ptString8.ConstVal }, (int)AttributeFormat.String,
+                        OIDs.Unspecified, OIDs.Unspecified, OIDs.Unspecified, OIDs.Unspecified, OIDs.Unspecified, Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema.Categories.CategoryAttributeOID)
+                }
+            }, CategoryDescription.Fields.All, AttributeDescription.Fields.All);
+            DS.OID document = Data.CreateObject(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy,
+                ObjectPropertyBuilder.Create(type, ObjectsSchema.PropertyTags.ObjectCategoryOID),
+                ObjectPropertyBuilder.Create(name, ObjectsSchema.PropertyTags.DisplayName));
+            foreach (DS.OID user in new[] { author, approver })
+                Data.AccessControlManager.SetACL(document, user, ACLRights.AllAllowed, ACLRights.Fields.All);
+
+            JalmeZoSession authorSession = _Client.OnUi(() => PluginClient.Login(ServerProcess.ConnectionString(ServerProcess.TcpUrl, authorLogin, "Secret-2")));
+            IWindowForm window = null;
+            try
+            {
+                window = _Client.OnUi(() => authorSession.ViewSite.CreateFormManager().OpenForm(authorSession, null, document, null, true));
+                _Client.WaitForWindow(window);
+                // The author looks through the window's pages (activating a page installs the window's commands for its object).
+                _Client.OnUi(() =>
+                {
+                    var tabs = Descendants(window.Form).OfType<TabControl>().First();
+                    int was = tabs.SelectedIndex;
+                    tabs.SelectedIndex = tabs.TabCount - 1;
+                    Application.DoEvents();
+                    tabs.SelectedIndex = was;
+                    Application.DoEvents();
+                });
+                // Send (the window's tool bar) > For approval: the route wizard (modal) on its participants page.
+                Func<ToolStripItem> forApproval = () => ((ToolStripDropDownItem)PluginClient.FindItem(window.Form, "SendDocument")).DropDownItems
+                    .Cast<ToolStripItem>().FirstOrDefault(i => i.Name == "SendDocumentForApproval");
+                PluginClient.WaitUntil(30, () => _Client.OnUi(() => forApproval() != null && forApproval().Available));
+                var sent = _Client.BeginOnUi(() => forApproval().PerformClick());
+                var wizard = (Dravodor.FUIS.Wizard.Master)_Client.WaitForForm(f => f is RouteWizard && f.Visible, 60, sent);
+                var actors = _Client.OnUi(() => (SelectRouteActors)wizard.CurrentPage);
+                // The author opens the department in the tree and ticks the approver in its list.
+                var tree = _Client.OnUi(() => Descendants(actors).OfType<TreeView>().First());
+                PluginClient.WaitUntil(60, () => _Client.OnUi(() =>
+                {
+                    foreach (TreeNode node in Nodes(tree.Nodes).ToArray())
+                    {
+                        if (node.Text == departmentName)
+                        {
+                            tree.SelectedNode = node;
+                            return true;
+                        }
+                        if (!node.IsExpanded && node.Nodes.Count > 0) node.Expand();
+                    }
+                    return false;
+                }), () => _Client.OnUi(() => string.Join(", ", Nodes(tree.Nodes).Select(n => n.Text))));
+                var list = _Client.OnUi(() => Descendants(actors).OfType<ListView>().First());
+                PluginClient.WaitUntil(30, () => _Client.OnUi(() =>
+                {
+                    var item = list.Items.Cast<ListViewItem>().FirstOrDefault(i => i.Text == "Employee " + approverLogin);
+                    if (item == null) return false;
+                    item.Checked = true;
+                    return true;
+                }), () => _Client.OnUi(() => string.Join(", ", list.Items.Cast<ListViewItem>().Select(i => i.Text))));
+                // Next through the approval point's page to the end, as the author clicks it.
+                var pages = new List<string>();
+                PluginClient.WaitUntil(40, () => _Client.OnUi(() =>
+                {
+                    if (!wizard.Visible) return true;
+                    if (!(wizard.CurrentPage is Dravodor.FUIS.Wizard.Blocks.ActionsPage))
+                    {
+                        var error = wizard.CurrentPage as Dravodor.FUIS.Wizard.Blocks.ActionsErrorPage;
+                        Assert.True(error == null, error == null ? "" : error.Exception.ToString());
+                        if (pages.Count == 0 || pages[pages.Count - 1] != wizard.CurrentPage.GetType().Name) pages.Add(wizard.CurrentPage.GetType().Name);
+                        // On the approval point's page the author writes what is to be approved.
+                        if (wizard.CurrentPage is RoutePointFormPage)
+                        {
+                            var contents = Descendants(wizard.CurrentPage).FirstOrDefault(c => c.Name == "_TextBoxExecutionAuthorContents");
+                            var box = contents == null ? null : Descendants(contents).OfType<TextBox>().First();
+                            if (box != null && box.Text == "") box.Text = "Please approve the contract";
+                        }
+                    }
+                    // Next, and Finish once the route is made and started (the progress page enables it when its actions are done).
+                    var next = PluginClient.Find<Button>(wizard, "_NextButton");
+                    if (next.Enabled) next.PerformClick();
+                    return !wizard.Visible;
+                }), () => string.Join(" > ", pages) + "\n" + string.Join("\n", _Client.TakeShownMessages().Concat(_Client.TakeShownErrors())));
+                PluginClient.WaitUntil(60, () => sent() != null || !_Client.OnUi(() => _Client.OpenForms().Any(f => f is RouteWizard)));
+                Assert.Null(sent());
+                Assert.Empty(_Client.TakeShownErrors());
+
+                // The document is on a started route whose approval point, the approver's, has started.
+                DS.OID[] routes = Data.GetChildren(document, RoutesSchema.Document.Attributes.Routes.Tag);
+                DS.OID route = Assert.Single(routes);
+                Assert.True(Has(route, RoutesSchema.Route.Attributes.StartDate.Tag));
+                DS.OID point = Assert.Single(Data.GetChildren(route, RoutesSchema.Route.Attributes.RoutePoints.Tag));
+                var props = Data.GetProperties(point, new[] { ObjectsSchema.PropertyTags.ObjectCategoryOID, RoutesSchema.RoutePoint.Attributes.Executor.Tag });
+                Assert.True(OIDs.Equals(ApprovalPoint, props[0].Value.GetoidVal()));
+                Assert.True(OIDs.Equals(approver, props[1].Value.GetoidVal()));
+                Assert.True(Has(point, RoutesSchema.RoutePoint.Attributes.StartDate.Tag));
+            }
+            finally
+            {
+                _Client.OnUi(() =>
+                {
+                    if (window != null) window.Form.Close();
+                    authorSession.Dispose();
+                });
+            }
+        }
+
+        [Fact(Skip = "The approval card (112 ExecutionExecutorForm, base of ApprovalExecutorForm) reads UserInfo.CloseTaskOfAnyPersonMember " +
+            "through the \"EDMS\" module's IUser (GetExternalModuleInterface(\"EDMS\", IUser)): no part holds the EDMS module program " +
+            "(its IUser implementation is 034's UserManagement.User), the server answers NotFound and Agree stays disabled")]
+        public void TheApproverApprovesThePointOnItsCardAndTheRouteMovesOn()
+        {
+            DS.OID department = Data.CreateObject(BL.DepartmentDictionary.Folder.OID, BL.DepartmentDictionary.Attributes.Departments.Tag,
+                ObjectPropertyBuilder.Create(BL.Department.Category.OID, ObjectsSchema.PropertyTags.ObjectCategoryOID),
+                ObjectPropertyBuilder.Create(BL.Templates.Department, BL.Department.Attributes.Template.Tag),
+                ObjectPropertyBuilder.Create(Unique("Approvals"), ObjectsSchema.PropertyTags.DisplayName));
+            DS.OID author, approver;
+            string authorLogin = MakeEmployee(department, "Secret-2", out author);
+            string approverLogin = MakeEmployee(department, "Secret-2", out approver);
+            DS.OID document = Data.CreateObject(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy,
+                ObjectPropertyBuilder.Create(RoutesSchema.Document.Category.OID, ObjectsSchema.PropertyTags.ObjectCategoryOID),
+                ObjectPropertyBuilder.Create(Unique("Contract"), ObjectsSchema.PropertyTags.DisplayName));
+            foreach (DS.OID user in new[] { author, approver })
+                Data.AccessControlManager.SetACL(document, user, ACLRights.AllAllowed, ACLRights.Fields.All);
+
+            // The author sends the document on a route: approval by the approver, then back to the author.
+            JalmeZoSession authorSession = _Client.OnUi(() => PluginClient.Login(ServerProcess.ConnectionString(ServerProcess.TcpUrl, authorLogin, "Secret-2")));
+            var approval = new RoutePoint { OID = OIDs.NewOID(0), CategoryOID = ApprovalPoint, ExecutorOID = approver, DisplayName = Unique("Approve") };
+            var back = new RoutePoint { OID = OIDs.NewOID(0), ExecutorOID = author, DisplayName = Unique("Acknowledge") };
+            approval.NextPointsOIDs = new[] { back.OID };
+            var route = new Route { OID = OIDs.NewOID(0), DisplayName = Unique("Route"), Points = new[] { approval, back } };
+            using (var manager = (IRouteManager)authorSession.Session.ExternalModulesManager.GetExternalModuleInterface("Business logic", typeof(IRouteManager).FullName))
+            {
+                manager.CreateRoute(document, route);
+                manager.StartRoutes(route.OID);
+            }
+            Assert.True(Has(approval.OID, RoutesSchema.RoutePoint.Attributes.StartDate.Tag));
+
+            JalmeZoSession approverSession = _Client.OnUi(() => PluginClient.Login(ServerProcess.ConnectionString(ServerProcess.TcpUrl, approverLogin, "Secret-2")));
+            IWindowForm window = null;
+            try
+            {
+                window = _Client.OnUi(() => approverSession.ViewSite.CreateFormManager().OpenForm(approverSession, null, approval.OID, null, true));
+                _Client.WaitForWindow(window);
+                _Client.PerformWhenEnabled(window, AgreeAction, 60);
+                PluginClient.WaitUntil(60, () => Has(back.OID, RoutesSchema.RoutePoint.Attributes.StartDate.Tag),
+                    () => string.Join("\n", _Client.TakeShownMessages().Concat(_Client.TakeShownErrors())) + "\nThe server's output:\n" + _Client.Server.Output);
+                Assert.Empty(_Client.TakeShownErrors());
+                Assert.True(Has(approval.OID, RoutesSchema.RoutePoint.Attributes.FinishDate.Tag));
+                Assert.False(Has(route.OID, RoutesSchema.Route.Attributes.FinishDate.Tag));
+            }
+            finally
+            {
+                _Client.OnUi(() =>
+                {
+                    if (window != null) window.Form.Close();
+                    approverSession.Dispose();
+                    authorSession.Dispose();
+                });
+            }
+        }
+    }
+}

@@ -1,0 +1,56 @@
+using System;
+using System.IO;
+using System.Linq;
+using Dravodor.JalmeZo.ApplicationServer.ExternalModules;
+using JalmeZo.ClientPluginJobs;
+using OIDs = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
+
+namespace Dravodor.JalmeZo.EDMS.Plugins.Tests
+{
+    /// <summary>
+    /// The client fixture for route jobs: the business logic (134) and the document routing module (040) run in the server's
+    /// embedded loader ("embedded:path"), as a deployed server runs its modules: 040 takes the business logic's route events
+    /// through its persistent events manager, which 134 hands only to callers in its own process. The EDMS plug-in is loaded
+    /// from the client's Plugins folder.
+    /// </summary>
+    public sealed class RoutingClient : PluginClient
+    {
+        static RoutingClient()
+        {
+            Environment.SetEnvironmentVariable("JALMEZO_LICENSE_MODULES", "BusinessLogic=");
+        }
+
+        public RoutingClient()
+        {
+            // The modules folder of a deployed server (EM beside it), which a module's start (090's ExternalModuleHelper) reads.
+            Directory.CreateDirectory(Path.Combine(Environment.GetEnvironmentVariable("JALMEZO_SERVER_HARNESS") ??
+                Path.Combine(TestFolder, "..", "JalmeZo.ServerHarness"), "EM"));
+            Embedded("Business logic", "Dravodor.JalmeZo.ExternalModules.BusinessLogic.Module");
+            Embedded("EDMS.RoutingDocuments", "Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments");
+            LoadPlugin("Dravodor.JalmeZo.EDMS.Plugins");
+        }
+
+        void Embedded(string uniqueName, string project)
+        {
+            IManager modules = Session.Session.ExternalModulesManager;
+            string url = "embedded:" + Path.GetFullPath(Path.Combine(TestFolder, "..", project, project + ".exe"));
+            ExternalModuleInformation information = modules.GetExternalModules().FirstOrDefault(m => m.UniqueName == uniqueName);
+            if (information == null)
+                modules.RegisterExternalModule(new ExternalModuleInformation
+                {
+                    ObjectID = OIDs.Unspecified, UniqueName = uniqueName, DisplayName = uniqueName, URL = url,
+                    UserAccount = OIDs.Unspecified, StartupType = ExternalModuleInformation.StartupTypeEnum.Manual
+                });
+            else if (information.URL != url)
+            {
+                if (information.Status == ExternalModuleInformation.StatusEnum.Started)
+                    modules.StopExternalModule(information.ObjectID);
+                information.URL = url;
+                modules.ChangeExternalModule(information);
+            }
+            information = modules.GetExternalModules().First(m => m.UniqueName == uniqueName);
+            if (information.Status != ExternalModuleInformation.StatusEnum.Started)
+                modules.StartExternalModule(information.ObjectID);
+        }
+    }
+}
