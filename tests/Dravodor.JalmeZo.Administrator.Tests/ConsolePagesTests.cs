@@ -16,7 +16,7 @@ using Xunit;
 /// </summary>
 public class ConsolePagesTests : IClassFixture<ServerProcess>
 {
-	static Dravodor.JalmeZo.Administrator.MainForm StartConsole()
+	internal static Dravodor.JalmeZo.Administrator.MainForm StartConsole()
 	{
 		Type program = typeof(Dravodor.JalmeZo.Administrator.MainForm).Assembly.GetType("Dravodor.JalmeZo.Administrator.Program");
 		var ui = new Thread(() => program.GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static)
@@ -44,7 +44,7 @@ public class ConsolePagesTests : IClassFixture<ServerProcess>
 		}));
 	}
 
-	static Control ShowPage<THolder>(Dravodor.JalmeZo.Administrator.MainForm form)
+	internal static Control ShowPage<THolder>(Dravodor.JalmeZo.Administrator.MainForm form)
 	{
 		var manager = (SettingsControlsManager)typeof(Dravodor.AdministratorWizard.UI.MainForm.BaseMainForm)
 			.GetField("_SettingsControlsManager", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);

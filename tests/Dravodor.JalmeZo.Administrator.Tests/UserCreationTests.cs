@@ -1,0 +1,214 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Dravodor.AdministratorWizard;
+using Dravodor.AdministratorWizard.UI.Users;
+using Dravodor.JalmeZo.ApplicationServer.ExternalModules;
+using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
+using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
+using JalmeZo.ServerHarness;
+using Xunit;
+using OIDs = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
+
+// One server at a time: the console's test classes (each with its own server) run one after another.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// The server with the business-logic module (134) run beside it as its own program, registered and started by the administrator
+/// (as the console's external modules page does): the module deploys its org structure (department dictionary, department and
+/// employee categories) that the console's users page creates employees with.
+/// </summary>
+public sealed class ServerWithBusinessLogic : IDisposable
+{
+	public const string ModuleName = "Business logic";
+
+	readonly string _ModulesRoot = Path.Combine(Path.GetTempPath(), "JalmeZo-console-modules-" + Guid.NewGuid().ToString("N"));
+	public readonly ServerProcess Server;
+	readonly ModuleProcess _Module;
+
+	public ServerWithBusinessLogic()
+	{
+		// The licence entry the module reads: an empty list of departments (any).
+		string modules = Environment.GetEnvironmentVariable("JALMEZO_LICENSE_MODULES");
+		Environment.SetEnvironmentVariable("JALMEZO_LICENSE_MODULES", "BusinessLogic=;" + modules);
+		Server = new ServerProcess();
+		Environment.SetEnvironmentVariable("JALMEZO_LICENSE_MODULES", modules);
+		try
+		{
+			_Module = new ModuleProcess(_ModulesRoot, "Dravodor.JalmeZo.ExternalModules.BusinessLogic.Module", "JalmeZo/BusinessLogic");
+			var session = (Dravodor.JalmeZo.ApplicationServer.ISession)Dravodor.JalmeZo.ApplicationServer.Connection.Connector.Connect(
+				ServerProcess.AdministratorConnectionString(ServerProcess.TcpUrl));
+			IManager manager = session.ExternalModulesManager;
+			ExternalModuleInformation information = manager.GetExternalModules().FirstOrDefault(m => m.UniqueName == ModuleName);
+			if (information == null)
+				manager.RegisterExternalModule(new ExternalModuleInformation
+				{
+					ObjectID = OIDs.Unspecified, UniqueName = ModuleName, DisplayName = ModuleName, URL = _Module.Url,
+					UserAccount = OIDs.Unspecified, StartupType = ExternalModuleInformation.StartupTypeEnum.Manual
+				});
+			else
+			{
+				information.URL = _Module.Url;
+				manager.ChangeExternalModule(information);
+			}
+			try { manager.StartExternalModule(manager.GetExternalModules().First(m => m.UniqueName == ModuleName).ObjectID); }
+			catch (Exception e) { throw new InvalidOperationException("The module did not start: " + e.Message + "; its output: " + _Module.Output, e); }
+		}
+		catch
+		{
+			Dispose();
+			throw;
+		}
+	}
+
+	public void Dispose()
+	{
+		if (_Module != null) _Module.Dispose();
+		Server.Dispose();
+		try { Directory.Delete(_ModulesRoot, true); } catch (IOException) { } catch (UnauthorizedAccessException) { }
+	}
+}
+
+/// <summary>
+/// The console's users page creates a user as the administrator does: Add opens the employee window (037's form manager with the
+/// employee category under the actors dictionary's users), the department is chosen in its department dialog, login, name and
+/// password are typed, and Save makes the user on the server.
+/// </summary>
+public class UserCreationTests : IClassFixture<ServerWithBusinessLogic>
+{
+	static T OnUi<T>(Control control, Func<T> func)
+	{
+		return (T)control.Invoke((Func<object>)(() => func()));
+	}
+
+	static T WaitFor<T>(Func<T> find, int seconds, Func<string> state) where T : class
+	{
+		var watch = Stopwatch.StartNew();
+		T found;
+		while ((found = find()) == null)
+		{
+			if (watch.Elapsed.TotalSeconds > seconds)
+				throw new TimeoutException("Waited " + seconds + " s: " + state());
+			Thread.Sleep(300);
+		}
+		return found;
+	}
+
+	static IEnumerable<Control> All(Control parent)
+	{
+		yield return parent;
+		foreach (Control child in parent.Controls)
+			foreach (Control control in All(child)) yield return control;
+	}
+
+	static IEnumerable<TreeNode> Nodes(TreeNodeCollection nodes)
+	{
+		foreach (TreeNode node in nodes)
+		{
+			yield return node;
+			foreach (TreeNode child in Nodes(node.Nodes)) yield return child;
+		}
+	}
+
+	static T Find<T>(Control parent, string name) where T : Control
+	{
+		T found = parent.Controls.Find(name, true).OfType<T>().FirstOrDefault();
+		Assert.True(found != null, "no " + name + " in " + parent.GetType().Name + ": " + string.Join(", ", All(parent).Select(c => c.GetType().Name + ":" + c.Name)));
+		return found;
+	}
+
+	static string OpenForms(Control ui)
+	{
+		return OnUi(ui, () => string.Join(", ", Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name + " \"" + f.Text + "\" " + f.Visible)));
+	}
+
+	const string Password = "Console-1";
+
+	/// <summary>Selects the window's tab that holds the named inplace form (as a click on the tab does) and returns the form.</summary>
+	static Control ShowTab(Form window, string name)
+	{
+		return OnUi(window, () =>
+		{
+			var tabs = Find<TabControl>(window, "_InplaceFormsTabControl");
+			TabPage page = tabs.TabPages.Cast<TabPage>().FirstOrDefault(p => p.Controls.Find(name, false).Any());
+			Assert.True(page != null, "no tab with " + name);
+			tabs.SelectedTab = page;
+			Application.DoEvents();
+			return page.Controls.Find(name, false)[0];
+		});
+	}
+
+	[Fact(Skip = "037's department dialog: OK reads the chosen node's object holder, already disposed (ObjectDisposedException in SelectDepartmentDialog._ApplyableDepartmentChoosed); on a used database the dialog does not open (NotSupportedException: the service dictionaries object is back in 133's category, which lacks 134's 'Department dictionary' attribute)")]
+	public void AddUserCreatesTheUserOnTheServer()
+	{
+		string login = "console" + Guid.NewGuid().ToString("N").Substring(0, 8);
+		var form = ConsolePagesTests.StartConsole();
+		try
+		{
+			IDravodorAdministrativeSession console = form.DravodorAdministrativeSession;
+			// A department of the org structure, made by the business logic the console holds.
+			DS.OID department = OIDs.NewOID();
+			console.BusinessLogic.DepartmentManagement.Create(DepartmentDictionary.Folder.OID, department, Department.Category.OID, Templates.Department, "Department " + login);
+
+			var users = (UsersControl)ConsolePagesTests.ShowPage<UsersControlHolder>(form);
+			// Add: the employee window, shown modal by the page.
+			form.BeginInvoke((Action)(() => Find<ToolStrip>(users, "_ToolStrip").Items["_AddUserToolStripButton"].PerformClick()));
+			Form window = WaitFor(() => OnUi(form, () => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f is IWindowForm && f.Visible)), 60, () => OpenForms(form));
+			// The user's page: login, name, password and its confirmation.
+			Control user = ShowTab(window, "UserPropertiesControl");
+			OnUi(form, () =>
+			{
+				Find<TextBox>(user, "_LoginTextBox").Text = login;
+				Find<TextBox>(user, "_DisplayNameTextBox").Text = "Console user " + login;
+				Find<TextBox>(user, "_PasswordTextBox").Text = Password;
+				Find<TextBox>(user, "_PasswordConfirmTextBox").Text = Password;
+				return 0;
+			});
+			// The employee's page: the department chosen in its department dialog.
+			Control employee = ShowTab(window, "EmployeePropertiesControl");
+			Exception clickFailure = null;
+			form.BeginInvoke((Action)(() => { try { Find<Button>(employee, "_ChooseDepartmentButton").PerformClick(); } catch (Exception e) { clickFailure = e; } }));
+			var dialog = (Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.ISelectDepartmentDialog)WaitFor(() => OnUi(form, () => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f is Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.ISelectDepartmentDialog && f.Visible)), 60, () => OpenForms(form));
+			OnUi(form, () =>
+			{
+				// The department's node in the dialog's tree of the department dictionary, clicked as a user does.
+				TreeView tree = All((Form)dialog).OfType<TreeView>().First();
+				tree.Nodes[0].Expand();
+				Application.DoEvents();
+				tree.SelectedNode = Nodes(tree.Nodes).First(n => n.Text == "Department " + login);
+				dialog.ButtonOK.PerformClick();
+				return 0;
+			});
+			Assert.Null(clickFailure);
+			WaitFor(() => OnUi(form, () => Find<TextBox>(employee, "_DepartmentTextBox").Text == "Department " + login ? "" : null), 30, () => OpenForms(form));
+			// Save and close.
+			OnUi(form, () =>
+			{
+				var commands = (Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.IToolStripProvider)((IDefaultWindowForm)window).InplaceFormCollectionContainer;
+				var save = commands.ActionManager.FindFUISAction(Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.StandardActionNames.ActionSaveObjectAndCloseForm);
+				Assert.True(save != null && save.Enabled, "Save and close is not enabled");
+				save.Do();
+				return 0;
+			});
+			WaitFor(() => OnUi(form, () => window.Visible ? null : ""), 60, () => OpenForms(form));
+
+			// The server has the user, with its name, its department and its password.
+			var userManagement = console.JalmeZoSession.Session.AccessControlManager.UserManagment;
+			DS.OID created = userManagement.FindUser(login);
+			Assert.False(OIDs.IsEmptyOrUnspecified(created), "no user " + login);
+			Assert.Equal("Console user " + login, userManagement.GetUserInfos(created)[0].FullName);
+			var departmentProperty = console.JalmeZoSession.Session.ObjectDataManager.GetProperties(created, new[] { Employee.Attributes.Department.Tag })[0];
+			Assert.Equal(OIDs.ToString(department), OIDs.ToString(departmentProperty.Value.GetoidVal()));
+			Dravodor.JalmeZo.ApplicationServer.Connection.Connector.Connect(ServerProcess.ConnectionString(ServerProcess.TcpUrl, login, Password));
+		}
+		finally
+		{
+			form.Invoke((Action)form.Close);
+		}
+	}
+}
