@@ -1,8 +1,14 @@
+using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Linq;
 using System.Net;
+using System.Threading;
 using Dravodor.JalmeZo.ApplicationServer;
+using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
+using ServerProcess = JalmeZo.ServerHarness.ServerProcess;
+using ObjectTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
 using Xunit;
 
 namespace JalmeZo.Web.Site.ServerJobs.Tests
@@ -49,6 +55,36 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 				Assert.True(stored[0].Value.GetbVal());
 				Assert.Equal("Inbox", session.ObjectDataManager.GetObjectDisplayName(inbox));
 			}
+		}
+
+		/// <summary>
+		/// The site's session caches the values it has read (154's CacheManager) and drops them on the server's events, which its event manager
+		/// (003) is told of through the site's IIOP channel and then peeks: a name changed through another session shows in the next card read.
+		/// </summary>
+		[Fact]
+		public void ANameChangedThroughAnotherSessionShowsInTheSameBrowsersNextCardRead()
+		{
+			// A user of this test's own, whose Inbox it may rename.
+			string login = "webevents" + Guid.NewGuid().ToString("N").Substring(0, 8), renamed = "Inbox " + Guid.NewGuid().ToString("N");
+			using (ISession administrator = SiteWithServer.Session(ServerProcess.AdministratorLogin, ServerProcess.AdministratorPassword))
+				SiteWithServer.CreateUser(administrator, login);
+			DS.OID inbox;
+			using (ISession session = SiteWithServer.Session(login, SiteWithServer.Password))
+				inbox = UserFolders.Folder(session, "Inbox");
+
+			SiteClient browser = _Site.SignIn(login);
+			Func<string> shownName = () => browser.Get("ObjectForm/ShowPartial/" + inbox.Text()).FormFields("/ObjectForm/Show")
+				.Single(f => f.Key == "Properties[Display name]").Value;
+			Assert.Equal("Inbox", shownName());
+
+			using (ISession session = SiteWithServer.Session(login, SiteWithServer.Password))
+				session.ObjectDataManager.SetProperties(inbox, new[] { Properties.ObjectPropertyBuilder.Create(renamed, ObjectTags.DisplayName) });
+			// The event reaches the site at once (well before its event manager's 30-second polling); the card is read until it shows.
+			var waited = Stopwatch.StartNew();
+			string shown;
+			while ((shown = shownName()) != renamed && waited.Elapsed < TimeSpan.FromSeconds(20))
+				Thread.Sleep(500);
+			Assert.Equal(renamed, shown);
 		}
 	}
 }

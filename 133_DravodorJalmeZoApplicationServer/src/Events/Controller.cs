@@ -220,7 +220,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Events
                         // An event is marked for removal once its timestamp plus the transient
                         // lifetime is at or before now; it may still be returned by this same call
                         // if it is at or after fromDate.
-                        if ((eventTimestamp + evTicks) <= curTime)
+                        if (eventTimestamp <= curTime - evTicks)
                             removingKeys[eventTimestamp] = null;
                         if (eventTimestamp >= fromDateFileTime)
                         {
