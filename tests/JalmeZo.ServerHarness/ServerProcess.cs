@@ -5,6 +5,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
@@ -27,6 +28,7 @@ namespace JalmeZo.ServerHarness
 			_WaitUntilPortsAreFree();
 			string folder = Environment.GetEnvironmentVariable("JALMEZO_SERVER_HARNESS")
 				?? Path.GetFullPath(Path.Combine(Path.GetDirectoryName(new Uri(typeof(ServerProcess).Assembly.CodeBase).LocalPath), "..", "JalmeZo.ServerHarness"));
+			_WaitUntilEnded(Path.Combine(folder, "JalmeZo.ServerHarness.exe"));
 			var start = new ProcessStartInfo("mono", "\"" + Path.Combine(folder, "JalmeZo.ServerHarness.exe") + "\"")
 			{
 				WorkingDirectory = folder,
@@ -78,6 +80,22 @@ namespace JalmeZo.ServerHarness
 			int tcp = _Port(TcpUrl), iiop = _Port(IiopUrl);
 			for (int i = 0; i < 120 && (_Listening(tcp) || _Listening(iiop)); i++)
 				Thread.Sleep(1000);
+		}
+
+		/// <summary>
+		/// A server of the test assembly before this one may still be stopping (its runner ended, its input with it) after it has closed its
+		/// ports; both on one database, its stopping work would meet this server's start.
+		/// </summary>
+		static void _WaitUntilEnded(string harness)
+		{
+			for (int i = 0; i < 120 && Directory.GetDirectories("/proc").Any(d => _CommandLine(d).Contains(harness)); i++)
+				Thread.Sleep(1000);
+		}
+
+		static string _CommandLine(string process)
+		{
+			try { return File.ReadAllText(Path.Combine(process, "cmdline")); }
+			catch (Exception e) when (e is IOException || e is UnauthorizedAccessException) { return ""; }
 		}
 
 		static int _Port(string url)
