@@ -7,6 +7,7 @@ using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.BusinessLogic;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectBrowser;
+using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer;
 using JalmeZo.ClientPluginJobs;
 using Xunit;
 using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
@@ -73,6 +74,11 @@ namespace Dravodor.JalmeZo.NomenclatureTransfer.Plugin.Tests
 			return Data.GetChildren(folder, Folder.Attributes.Documents.Tag).Contains(document, OIDs.EqualityComparer.Instance);
 		}
 
+		static System.Collections.Generic.IEnumerable<Control> Controls(Control parent)
+		{
+			return parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Controls(c)));
+		}
+
 		/// <summary>Next (Finish on the last page), as the user clicks it; from the choices page the progress page moves the documents.</summary>
 		void ClickNext(Dravodor.FUIS.Wizard.Master wizard)
 		{
@@ -128,35 +134,68 @@ namespace Dravodor.JalmeZo.NomenclatureTransfer.Plugin.Tests
 				});
 				var wizard = (Dravodor.FUIS.Wizard.Master)_Client.WaitForForm(f => f.GetType().Name == "NomenclatureTransferWizard" && f.Visible, 60, started);
 				Assert.Equal("WelcomePage", _Client.OnUi(() => wizard.CurrentPage.GetType().Name));
-				// The nomenclature (and with it its department) and then the folder, as their choosers leave them in the wizard (the
-				// objects opened, their names fetched): here the choosers show nothing to pick from (the nomenclature's: the department
-				// dictionary's window that 037 FormInfoManager.OpenForm(FormContext.Window) makes holds no forms; the folder's: the
-				// browser shows the department folder's own pages but no list of its folders; the department dialog finds no department
-				// dictionary on the service dictionaries object); the pages show what the wizard holds, as after going back.
+				// The nomenclature, as its chooser leaves it in the wizard (the object opened, its names fetched): its chooser, the
+				// department dictionary's window that 037 FormInfoManager.OpenForm(FormContext.Window) makes, holds no forms (and no
+				// form of the dictionary lists nomenclatures); the page shows what the wizard holds.
 				_Client.OnUi(() =>
 				{
 					var chosen = _Client.Session.OpenObject(nomenclature);
 					chosen.ReSetFetchedAttributes(new[] { "Display name", "Department" });
 					wizard.GetType().GetField("Nomenklature").SetValue(wizard, chosen);
-					var itsDepartment = _Client.Session.OpenObject(department);
-					itsDepartment.ReSetFetchedAttributes(new[] { "Display name" });
-					wizard.GetType().GetField("Department").SetValue(wizard, itsDepartment);
 				});
 				ClickNext(wizard);
 				Assert.Equal("SelectPage", _Client.OnUi(() => wizard.CurrentPage.GetType().Name));
 				Assert.Equal("Nomenclature " + suffix, _Client.OnUi(() => PluginClient.Find<TextBox>(wizard, "_TextBox_Nomenklature").Text));
-				// Without a folder the page refuses to go on.
+				// Without a department and a folder the page refuses to go on.
 				_Client.OnUi(() => PluginClient.Find<Button>(wizard, "_NextButton").PerformClick());
 				Assert.Equal("SelectPage", _Client.OnUi(() => wizard.CurrentPage.GetType().Name));
+
+				// The department: its dialog (the department dictionary's tree), the department's node picked, OK.
+				var picking = _Client.BeginOnUi(() => PluginClient.Find<Button>(wizard, "_Button_Department").PerformClick());
+				var departments = _Client.WaitForForm(f => f.GetType().Name == "SelectDepartmentDialog" && f.Visible, 60, picking);
+				// The dialog opens with the dictionary's node expanded; the department's node, as the user clicks it.
+				TreeNode node = null;
+				PluginClient.WaitUntil(30, () => (node = _Client.OnUi(() => Controls(departments).OfType<TreeView>().Single().Nodes.Cast<TreeNode>()
+					.SelectMany(n => n.Nodes.Cast<TreeNode>()).FirstOrDefault(n => n.Text == "Department " + suffix))) != null,
+					() => PluginClient.Dump(departments));
 				_Client.OnUi(() =>
 				{
-					PluginClient.Find<Button>(wizard, "_BackButton").PerformClick();
-					var chosen = _Client.Session.OpenObject(folder);
-					chosen.ReSetFetchedAttributes(new[] { "Display name" });
-					wizard.GetType().GetField("Folder").SetValue(wizard, chosen);
+					node.TreeView.SelectedNode = node;
+					PluginClient.Find<Button>(departments, "_OKButton").PerformClick();
 				});
-				Assert.Equal("WelcomePage", _Client.OnUi(() => wizard.CurrentPage.GetType().Name));
-				ClickNext(wizard);
+				PluginClient.WaitUntil(30, () => _Client.OnUi(() => !departments.Visible));
+				Assert.Null(picking());
+				Assert.Equal("Department " + suffix, _Client.OnUi(() => PluginClient.Find<TextBox>(wizard, "_TextBox_Department").Text));
+
+				// The folder: a browser rooted at the department's folder; its Folders node clicked, the folder's row chosen (Enter).
+				picking = _Client.BeginOnUi(() => PluginClient.Find<Button>(wizard, "_Button_Folder").PerformClick());
+				var folders = (BrowserForm)_Client.WaitForForm(f => f is BrowserForm && f != browser && f.Visible, 60, picking);
+				_Client.OnUi(() =>
+				{
+					var tree = Controls(folders).OfType<TreeView>().Single();
+					tree.Nodes[0].Expand();
+					var container = tree.Nodes[0].Nodes.Cast<TreeNode>().FirstOrDefault(n => n.Text == Folder.Attributes.Folders.Name);
+					Assert.True(container != null, "The tree shows: " + string.Join(" | ", tree.Nodes[0].Nodes.Cast<TreeNode>().Select(n => n.GetType().Name + " " + n.Text)));
+					tree.SelectedNode = container;
+				});
+				ObjectContainerInplaceForm list = null;
+				PluginClient.WaitUntil(30, () => (list = _Client.OnUi(() => Controls(folders).OfType<ObjectContainerInplaceForm>()
+					.FirstOrDefault(f => f.ContainerAttribute != null && f.ContainerAttribute.Name == Folder.Attributes.Folders.Name))) != null,
+					() => "The browser shows no list of folders:\n" + _Client.OnUi(() => PluginClient.Dump(folders)));
+				_Client.OnUi(() =>
+				{
+					Control page = list;
+					while (!(page is TabPage)) page = page.Parent;
+					((TabControl)page.Parent).SelectedTab = (TabPage)page;
+				});
+				PluginClient.WaitUntil(30, () => _Client.OnUi(() => list.ObjectContainerView.DataGridView.RowCount > 0));
+				_Client.OnUi(() =>
+				{
+					list.SetSelection(new[] { folder });
+					list.GetType().GetMethod("OpenOrChooseSelectedObjects", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(list, null);
+				});
+				PluginClient.WaitUntil(30, () => _Client.OnUi(() => !folders.Visible));
+				Assert.Null(picking());
 				Assert.Equal("Folder " + suffix, _Client.OnUi(() => PluginClient.Find<TextBox>(wizard, "_TextBox_Folder").Text));
 				ClickNext(wizard);
 				Assert.Equal("FinishPage", _Client.OnUi(() => wizard.CurrentPage.GetType().Name));

@@ -30,6 +30,8 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Tree
 
 		private readonly TreeView _TreeView;
 		private readonly Timer _SelectionTimer;
+		// Root nodes Clear took out of the tree: their holders are released when the tree is disposed.
+		private readonly List<RootObjectTreeNode> _ClearedRootNodes = new List<RootObjectTreeNode>();
 		private readonly DefaultTreeViewSite _DefaultTreeViewSite = new DefaultTreeViewSite();
 		private ITreeViewSite _TreeViewSite;
 		private IViewSite _ViewSite;
@@ -140,12 +142,13 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Tree
 		}
 
 		/// <summary>
-		/// Removes every node without asking BeforeRootRemove.
+		/// Removes every node without asking BeforeRootRemove. The nodes' holders stay open until the
+		/// tree is disposed: a chooser clears its tree when it closes, and its caller takes the chosen
+		/// object after that (SelectDepartmentDialog.OnClosed, SelectedDepartment read after ShowModal).
 		/// </summary>
 		public void Clear()
 		{
-			foreach (RootObjectTreeNode node in _GetRootNodes())
-				node.ReleaseData();
+			_ClearedRootNodes.AddRange(_GetRootNodes());
 			_TreeView.Nodes.Clear();
 		}
 
@@ -890,6 +893,8 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Tree
 			if (disposing)
 			{
 				foreach (RootObjectTreeNode node in _GetRootNodes())
+					node.ReleaseData();
+				foreach (RootObjectTreeNode node in _ClearedRootNodes)
 					node.ReleaseData();
 				_SelectionTimer.Dispose();
 			}
