@@ -79,7 +79,8 @@ public class TicketSignInTests
 		public MarshalByRefObject CreateWorkingInterface(DS.OID userOID)
 		{
 			WorkingUser = userOID;
-			return (MarshalByRefObject)new Fake<ISession>((n, a) => throw new NotSupportedException(n)).GetTransparentProxy();
+			// The ticket session takes the working session's licensing manager as it is made.
+			return (MarshalByRefObject)new Fake<ISession>((n, a) => n == "get_LicensingManager" ? null : throw new NotSupportedException(n)).GetTransparentProxy();
 		}
 		public object InitializeLifetimeService(object livetimeService) => null;
 	}
