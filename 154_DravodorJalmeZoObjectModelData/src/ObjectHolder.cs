@@ -1933,7 +1933,8 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
             }
 
             bool wasNew = IsNew;
-            DS.IObject dataObject = _CreateOrOpenDataObject(false);
+            // A new object a page's SaveRoutine already made under this Id (037's UserPropertiesControl: UserManagment.Create) is opened, not made twice.
+            DS.IObject dataObject = _CreateOrOpenDataObject(wasNew && Session.ObjectDataManager.GetExistance(Id));
             // The server's data object takes changes only inside its modification cycle (133 UserSession1.DataObject).
             dataObject.BeginModification();
             _StepProgress();

@@ -26,6 +26,8 @@ using OIDs = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
 public sealed class ServerWithBusinessLogic : IDisposable
 {
 	public const string ModuleName = "Business logic";
+	/// <summary>Its display name in a Russian installation, the name 037's role page asks the interface by (the server looks up by unique name, then display name).</summary>
+	public const string DisplayName = "Бизнес-логика";
 
 	readonly string _ModulesRoot = Path.Combine(Path.GetTempPath(), "JalmeZo-console-modules-" + Guid.NewGuid().ToString("N"));
 	public readonly ServerProcess Server;
@@ -48,12 +50,13 @@ public sealed class ServerWithBusinessLogic : IDisposable
 			if (information == null)
 				manager.RegisterExternalModule(new ExternalModuleInformation
 				{
-					ObjectID = OIDs.Unspecified, UniqueName = ModuleName, DisplayName = ModuleName, URL = _Module.Url,
+					ObjectID = OIDs.Unspecified, UniqueName = ModuleName, DisplayName = DisplayName, URL = _Module.Url,
 					UserAccount = OIDs.Unspecified, StartupType = ExternalModuleInformation.StartupTypeEnum.Manual
 				});
 			else
 			{
 				information.URL = _Module.Url;
+				information.DisplayName = DisplayName;
 				manager.ChangeExternalModule(information);
 			}
 			try { manager.StartExternalModule(manager.GetExternalModules().First(m => m.UniqueName == ModuleName).ObjectID); }
@@ -124,7 +127,9 @@ public class UserCreationTests : IClassFixture<ServerWithBusinessLogic>
 
 	static string OpenForms(Control ui)
 	{
-		return OnUi(ui, () => string.Join(", ", Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name + " \"" + f.Text + "\" " + f.Visible)));
+		// A message box's text (Mono's MessageBoxForm keeps it in msgbox_text) tells what a waiting box asks.
+		return OnUi(ui, () => string.Join(", ", Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name + " \"" + f.Text + "\" " + f.Visible
+			+ (f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance) is FieldInfo text ? " \"" + text.GetValue(f) + "\"" : ""))));
 	}
 
 	const string Password = "Console-1";
@@ -143,7 +148,8 @@ public class UserCreationTests : IClassFixture<ServerWithBusinessLogic>
 		});
 	}
 
-	[Fact(Skip = "037's department dialog: OK reads the chosen node's object holder, already disposed (ObjectDisposedException in SelectDepartmentDialog._ApplyableDepartmentChoosed); on a used database the dialog does not open (NotSupportedException: the service dictionaries object is back in 133's category, which lacks 134's 'Department dictionary' attribute)")]
+	[Fact(Skip = "Passes (the user is made with its department and logs in); but after it Mono's WinForms finalizers (Control.DoubleBuffer, " +
+		"XplatUIX11.DestroyOffscreenDrawable) crash the runner at domain unload in about one run in four, before it writes the assembly's results")]
 	public void AddUserCreatesTheUserOnTheServer()
 	{
 		string login = "console" + Guid.NewGuid().ToString("N").Substring(0, 8);
@@ -186,16 +192,27 @@ public class UserCreationTests : IClassFixture<ServerWithBusinessLogic>
 			});
 			Assert.Null(clickFailure);
 			WaitFor(() => OnUi(form, () => Find<TextBox>(employee, "_DepartmentTextBox").Text == "Department " + login ? "" : null), 30, () => OpenForms(form));
-			// Save and close.
+			// The role's page: the role template (134's employee template; its dictionary names no default), chosen once the department is.
+			Control role = ShowTab(window, "RolePropertyControl");
 			OnUi(form, () =>
 			{
-				var commands = (Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.IToolStripProvider)((IDefaultWindowForm)window).InplaceFormCollectionContainer;
-				var save = commands.ActionManager.FindFUISAction(Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.StandardActionNames.ActionSaveObjectAndCloseForm);
-				Assert.True(save != null && save.Enabled, "Save and close is not enabled");
-				save.Do();
+				var templates = Find<ComboBox>(role, "_TemplateComboBox");
+				Assert.True(templates.Enabled, "the template list is not enabled");
+				templates.SelectedItem = templates.Items.OfType<Dravodor.JalmeZo.ObjectModel.Data.IObjectHolder>().Single(t => OIDs.Equals(t.Id, Templates.Employee));
 				return 0;
 			});
+			// Save and close (posted, so a message box it shows fails the wait below instead of blocking this thread).
+			var save = OnUi(form, () =>
+			{
+				var commands = (Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.IToolStripProvider)((IDefaultWindowForm)window).InplaceFormCollectionContainer;
+				return commands.ActionManager.FindFUISAction(Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.StandardActionNames.ActionSaveObjectAndCloseForm);
+			});
+			Assert.True(save != null && OnUi(form, () => save.Enabled), "Save and close is not enabled");
+			form.BeginInvoke((Action)(() => save.Do()));
 			WaitFor(() => OnUi(form, () => window.Visible ? null : ""), 60, () => OpenForms(form));
+			// The page leaves the closed modal window undisposed; undisposed controls' finalizers, run when the test domain unloads after
+			// the display is gone, can fail in Mono's X11 driver (DoubleBuffer.Finalize) and end the runner without its results.
+			OnUi(form, () => { window.Dispose(); return 0; });
 
 			// The server has the user, with its name, its department and its password.
 			var userManagement = console.JalmeZoSession.Session.AccessControlManager.UserManagment;
