@@ -41,6 +41,11 @@ namespace Dravodor.JalmeZo.WebXsp.Plugin.Tests
             foreach (string file in Directory.GetFiles(source))
                 File.Copy(file, Path.Combine(_Folder, Path.GetFileName(file)), true);
             string url = "embedded:" + Path.Combine(_Folder, Project + ".dll");
+            // The module starts the modules it names when those are registered (090's ExternalModuleHelper); on the shared test database
+            // other jobs leave module programs registered but no longer running: this one runs without them.
+            foreach (ExternalModuleInformation left in modules.GetExternalModules())
+                if (left.Status != ExternalModuleInformation.StatusEnum.Started)
+                    modules.UnregisterExternalModule(left.ObjectID);
             ExternalModuleInformation information = modules.GetExternalModules().FirstOrDefault(m => m.UniqueName == ExternalModule.Name);
             if (information == null)
                 modules.RegisterExternalModule(new ExternalModuleInformation
