@@ -17,7 +17,7 @@ namespace Dravodor.JalmeZo.Administrator.Tests
         [Fact]
         public void StartShowsTheLoginDialog()
         {
-            string folder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "Dravodor.JalmeZo.Administrator");
+            string folder = Path.Combine(Path.GetDirectoryName(GetType().Assembly.Location), "..", "Dravodor.JalmeZo.Administrator");
             string home = Path.Combine(Path.GetTempPath(), "administrator-start-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(home);
             var start = new ProcessStartInfo("mono", "Dravodor.JalmeZo.Administrator.exe") { WorkingDirectory = folder, UseShellExecute = false };

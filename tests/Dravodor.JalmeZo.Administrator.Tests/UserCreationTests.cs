@@ -42,6 +42,8 @@ public sealed class ServerWithBusinessLogic : IDisposable
 		Environment.SetEnvironmentVariable("JALMEZO_LICENSE_MODULES", modules);
 		try
 		{
+			// The tests run in the runner's own application domain: the module's build folder is found beside the test assembly's.
+			ModuleProcess.TestFolder = Path.GetDirectoryName(GetType().Assembly.Location);
 			_Module = new ModuleProcess(_ModulesRoot, "Dravodor.JalmeZo.ExternalModules.BusinessLogic.Module", "JalmeZo/BusinessLogic");
 			var session = (Dravodor.JalmeZo.ApplicationServer.ISession)Dravodor.JalmeZo.ApplicationServer.Connection.Connector.Connect(
 				ServerProcess.AdministratorConnectionString(ServerProcess.TcpUrl));
@@ -148,8 +150,7 @@ public class UserCreationTests : IClassFixture<ServerWithBusinessLogic>
 		});
 	}
 
-	[Fact(Skip = "Passes (the user is made with its department and logs in); but after it Mono's WinForms finalizers (Control.DoubleBuffer, " +
-		"XplatUIX11.DestroyOffscreenDrawable) crash the runner at domain unload in about one run in four, before it writes the assembly's results")]
+	[Fact]
 	public void AddUserCreatesTheUserOnTheServer()
 	{
 		string login = "console" + Guid.NewGuid().ToString("N").Substring(0, 8);

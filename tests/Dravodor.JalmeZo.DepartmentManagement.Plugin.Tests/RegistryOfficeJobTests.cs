@@ -15,6 +15,8 @@ using Xunit;
 using BL = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 using EDMS = Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
 using OIDs = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
+using Properties = Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using ObjectsSchema = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
@@ -147,6 +149,41 @@ namespace Dravodor.JalmeZo.DepartmentManagement.Plugin.Tests
 			{
 				_Client.OnUi(() => own.Form.Close());
 			}
+		}
+
+		// 037's department page beside it: an employee chosen in the department's list opens in its own window (037
+		// FormInfoManager.OpenForm(FormContext.Window)) with the employee's pages; an office typed there is stored on save.
+		[Fact]
+		public void AnEmployeeEditedFromTheDepartmentsPageIsStored()
+		{
+			DS.OID department = NewDepartment("Staff");
+			var data = _Client.Session.Session.ObjectDataManager;
+			DS.OID user = _Client.Session.Session.AccessControlManager.UserManagment.Create(new UserInfo { Login = "staff" + _Suffix, FullName = "Staff " + _Suffix });
+			data.SetProperties(user, Properties.ObjectPropertyBuilder.Create(BL.Employee.Category.OID, ObjectsSchema.PropertyTags.ObjectCategoryOID),
+				Properties.ObjectPropertyBuilder.Create(BL.Templates.Employee, BL.Employee.Attributes.Template.Tag));
+			data.AddChild(user, BL.Employee.Attributes.Department.Tag, department);
+			IWindowForm window = Open(department);
+			try
+			{
+				var page = (BasePropertiesControl)_Client.OnUi(() => PluginClient.ShowPage(window, "DepartmentPropertyControl"));
+				var list = _Client.OnUi(() => PluginClient.Find<ListView>(page, "ActorsList"));
+				PluginClient.WaitUntil(30, () => _Client.OnUi(() => list.Items.Cast<ListViewItem>().Any(i => i.Text.Contains("Staff " + _Suffix))));
+				_Client.OnUi(() => list.Items.Cast<ListViewItem>().First(i => i.Text.Contains("Staff " + _Suffix)).Selected = true);
+				var editing = _Client.BeginOnUi(() => page.ActionManager.FindFUISAction("ActionEditUser").Do());
+				var card = (IWindowForm)_Client.WaitForForm(f => f is IWindowForm && f.Visible && f.Controls.Find("EmployeePropertiesControl", true).Any(), 60, editing);
+				var employee = _Client.OnUi(() => PluginClient.ShowPage(card, "EmployeePropertiesControl"));
+				PluginClient.WaitUntil(30, () => _Client.OnUi(() => PluginClient.Find<TextBox>(employee, "_DepartmentTextBox").Text == "Staff " + _Suffix));
+				_Client.OnUi(() => PluginClient.Find<TextBox>(employee, "_OfficeTextBox").Text = "Room " + _Suffix);
+				_Client.PerformWhenEnabled(card, StandardActionNames.ActionSaveObject);
+				_Client.OnUi(() => card.Form.Close());
+				Assert.Null(editing());
+				Assert.Empty(_Client.TakeShownErrors());
+			}
+			finally
+			{
+				_Client.OnUi(() => window.Form.Close());
+			}
+			Assert.Equal("Room " + _Suffix, _Client.OnUi(() => { using (var stored = _Client.Session.OpenObject(user)) return stored[BL.Employee.Attributes.Office.Name].StringValue; }));
 		}
 	}
 }

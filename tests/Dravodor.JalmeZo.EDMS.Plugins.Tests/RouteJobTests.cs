@@ -10,6 +10,7 @@ using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
+using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Routes.RouteWizard;
 using JalmeZo.ClientPluginJobs;
@@ -27,9 +28,9 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Tests
 {
     // Approval routes in the client (112): the author sends a document for approval from its window (SendForRouteExtension, 037's
     // route wizard): the business logic (134) makes and starts the route with the approver's approval point; the approver opens the
-    // point and approves it on its card (ApprovalExecutorForm), and the business logic moves the route on. 134 and the document routing
-    // module (040, whose schema holds the approval point and "Document which can be send for approval" categories) run in the
-    // server's embedded loader.
+    // point and approves it on its card (ApprovalExecutorForm), and the business logic moves the route on. 134, the document routing
+    // module (040, whose schema holds the approval point and "Document which can be send for approval" categories) and the EDMS
+    // module (034, the card's current user) run in the server's embedded loader.
     public class RouteJobTests : IClassFixture<RoutingClient>
     {
         const string AgreeAction = "RoutePointManagmentInplaceForm.ActionAgree";
@@ -55,7 +56,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Tests
             return name + " " + Guid.NewGuid().ToString("N").Substring(0, 8);
         }
 
-        /// <summary>An employee of the department who logs in with the given password.</summary>
+        /// <summary>An employee of the department (none if unspecified) who logs in with the given password.</summary>
         string MakeEmployee(DS.OID department, string password, out DS.OID user)
         {
             string login = "employee" + Guid.NewGuid().ToString("N").Substring(0, 8);
@@ -68,7 +69,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Tests
                 changer.ScrambledPassword = rsa.Encrypt(Encoding.UTF8.GetBytes(password), false);
             }
             Data.SetProperties(user, ObjectPropertyBuilder.Create(BL.Employee.Category.OID, ObjectsSchema.PropertyTags.ObjectCategoryOID));
-            Data.AddChild(user, BL.Employee.Attributes.Department.Tag, department);
+            if (!OIDs.IsUnspecified(department)) Data.AddChild(user, BL.Employee.Attributes.Department.Tag, department);
             // The participants' lists show the active employees only.
             Data.SetProperties(user, ObjectPropertyBuilder.Create(BL.EmployeeState.States.Active.OID, BL.Employee.Attributes.State.Tag));
             return login;
@@ -219,9 +220,45 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Tests
             }
         }
 
-        [Fact(Skip = "The approval card (112 ExecutionExecutorForm, base of ApprovalExecutorForm) reads UserInfo.CloseTaskOfAnyPersonMember " +
-            "through the \"EDMS\" module's IUser (GetExternalModuleInterface(\"EDMS\", IUser)): no part holds the EDMS module program " +
-            "(its IUser implementation is 034's UserManagement.User), the server answers NotFound and Agree stays disabled")]
+        [Fact]
+        public void TheEdmsModuleGivesTheCurrentEmployeeHisDataAndAnEmployeeWithoutDepartmentNone()
+        {
+            DS.OID department = Data.CreateObject(BL.DepartmentDictionary.Folder.OID, BL.DepartmentDictionary.Attributes.Departments.Tag,
+                ObjectPropertyBuilder.Create(BL.Department.Category.OID, ObjectsSchema.PropertyTags.ObjectCategoryOID),
+                ObjectPropertyBuilder.Create(BL.Templates.Department, BL.Department.Attributes.Template.Tag),
+                ObjectPropertyBuilder.Create(Unique("Approvals"), ObjectsSchema.PropertyTags.DisplayName));
+            DS.OID employee, newcomer;
+            string employeeLogin = MakeEmployee(department, "Secret-2", out employee);
+            string newcomerLogin = MakeEmployee(OIDs.Unspecified, "Secret-2", out newcomer);
+            string typeName = typeof(Dravodor.JalmeZo.ExternalModules.EDMS.Interfaces.IUser).FullName;
+            JalmeZoSession employeeSession = _Client.OnUi(() => PluginClient.Login(ServerProcess.ConnectionString(ServerProcess.TcpUrl, employeeLogin, "Secret-2")));
+            JalmeZoSession newcomerSession = _Client.OnUi(() => PluginClient.Login(ServerProcess.ConnectionString(ServerProcess.TcpUrl, newcomerLogin, "Secret-2")));
+            try
+            {
+                using (var user = (Dravodor.JalmeZo.ExternalModules.EDMS.Interfaces.IUser)employeeSession.Session.ExternalModulesManager.GetExternalModuleInterface("EDMS", typeName))
+                {
+                    Assert.True(OIDs.Equals(employee, user.ID));
+                    Assert.True(OIDs.Equals(department, user.Department));
+                    Assert.Equal("Employee " + employeeLogin, user.GetInfo(Dravodor.JalmeZo.ExternalModules.EDMS.Interfaces.UserInfoFields.Name).Name);
+                }
+                using (var user = (Dravodor.JalmeZo.ExternalModules.EDMS.Interfaces.IUser)newcomerSession.Session.ExternalModulesManager.GetExternalModuleInterface("EDMS", typeName))
+                {
+                    Assert.Throws<KeyNotFoundException>(() => user.Department);
+                    var info = user.GetInfo(Dravodor.JalmeZo.ExternalModules.EDMS.Interfaces.UserInfoFields.Department);
+                    Assert.Equal(Dravodor.JalmeZo.ExternalModules.EDMS.Interfaces.UserInfoFields.None, info.Fields);
+                }
+            }
+            finally
+            {
+                _Client.OnUi(() =>
+                {
+                    employeeSession.Dispose();
+                    newcomerSession.Dispose();
+                });
+            }
+        }
+
+        [Fact]
         public void TheApproverApprovesThePointOnItsCardAndTheRouteMovesOn()
         {
             DS.OID department = Data.CreateObject(BL.DepartmentDictionary.Folder.OID, BL.DepartmentDictionary.Attributes.Departments.Tag,
@@ -256,7 +293,14 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Tests
             {
                 window = _Client.OnUi(() => approverSession.ViewSite.CreateFormManager().OpenForm(approverSession, null, approval.OID, null, true));
                 _Client.WaitForWindow(window);
-                _Client.PerformWhenEnabled(window, AgreeAction, 60);
+                // The approver brings the approval card's page forward; Agree is the card's own command.
+                var card = (IActionManagerHost)_Client.OnUi(() => PluginClient.ShowPage(window, "ExecutionExecutorForm"));
+                PluginClient.WaitUntil(60, () => _Client.OnUi(() =>
+                {
+                    var action = card.ActionManager.FindFUISAction(AgreeAction);
+                    return action != null && action.Enabled;
+                }), () => _Client.OnUi(() => string.Join(", ", card.ActionManager.FUISActions.Select(a => a.Name + (a.Enabled ? "" : " (disabled)")))));
+                _Client.OnUi(() => card.ActionManager.FindFUISAction(AgreeAction).Do());
                 PluginClient.WaitUntil(60, () => Has(back.OID, RoutesSchema.RoutePoint.Attributes.StartDate.Tag),
                     () => string.Join("\n", _Client.TakeShownMessages().Concat(_Client.TakeShownErrors())) + "\nThe server's output:\n" + _Client.Server.Output);
                 Assert.Empty(_Client.TakeShownErrors());

@@ -10,7 +10,8 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Tests
     /// <summary>
     /// The client fixture for route jobs: the business logic (134) and the document routing module (040) run in the server's
     /// embedded loader ("embedded:path"), as a deployed server runs its modules: 040 takes the business logic's route events
-    /// through its persistent events manager, which 134 hands only to callers in its own process. The EDMS plug-in is loaded
+    /// through its persistent events manager, which 134 hands only to callers in its own process; the EDMS module (034) beside
+    /// them hands the approval card the current user's data. The EDMS plug-in is loaded
     /// from the client's Plugins folder.
     /// </summary>
     public sealed class RoutingClient : PluginClient
@@ -26,14 +27,16 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Tests
             Directory.CreateDirectory(Path.Combine(Environment.GetEnvironmentVariable("JALMEZO_SERVER_HARNESS") ??
                 Path.Combine(TestFolder, "..", "JalmeZo.ServerHarness"), "EM"));
             Embedded("Business logic", "Dravodor.JalmeZo.ExternalModules.BusinessLogic.Module");
+            // The EDMS module (034's library) serves the approval card the current user's IUser.
+            Embedded("EDMS", "Dravodor.JalmeZo.ExternalModules.EDMS.Components", ".dll");
             Embedded("EDMS.RoutingDocuments", "Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments");
             LoadPlugin("Dravodor.JalmeZo.EDMS.Plugins");
         }
 
-        void Embedded(string uniqueName, string project)
+        void Embedded(string uniqueName, string project, string extension = ".exe")
         {
             IManager modules = Session.Session.ExternalModulesManager;
-            string url = "embedded:" + Path.GetFullPath(Path.Combine(TestFolder, "..", project, project + ".exe"));
+            string url = "embedded:" + Path.GetFullPath(Path.Combine(TestFolder, "..", project, project + extension));
             ExternalModuleInformation information = modules.GetExternalModules().FirstOrDefault(m => m.UniqueName == uniqueName);
             if (information == null)
                 modules.RegisterExternalModule(new ExternalModuleInformation

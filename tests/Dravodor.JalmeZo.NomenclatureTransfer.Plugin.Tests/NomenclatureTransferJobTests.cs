@@ -134,9 +134,9 @@ namespace Dravodor.JalmeZo.NomenclatureTransfer.Plugin.Tests
 				});
 				var wizard = (Dravodor.FUIS.Wizard.Master)_Client.WaitForForm(f => f.GetType().Name == "NomenclatureTransferWizard" && f.Visible, 60, started);
 				Assert.Equal("WelcomePage", _Client.OnUi(() => wizard.CurrentPage.GetType().Name));
-				// The nomenclature, as its chooser leaves it in the wizard (the object opened, its names fetched): its chooser, the
-				// department dictionary's window that 037 FormInfoManager.OpenForm(FormContext.Window) makes, holds no forms (and no
-				// form of the dictionary lists nomenclatures); the page shows what the wizard holds.
+				// The nomenclature's chooser: the department dictionary's window (037 FormInfoManager.OpenForm(FormContext.Window)) with
+				// the dictionary's forms, its departments among them; no form of the dictionary lists nomenclatures, so the nomenclature
+				// is given as the chooser leaves it in the wizard (the object opened, its names fetched); the page shows what the wizard holds.
 				_Client.OnUi(() =>
 				{
 					var chosen = _Client.Session.OpenObject(nomenclature);
@@ -145,6 +145,12 @@ namespace Dravodor.JalmeZo.NomenclatureTransfer.Plugin.Tests
 				});
 				ClickNext(wizard);
 				Assert.Equal("SelectPage", _Client.OnUi(() => wizard.CurrentPage.GetType().Name));
+				var choosing = _Client.BeginOnUi(() => PluginClient.Find<Button>(wizard, "_Button_Nomenklature").PerformClick());
+				var chooser = _Client.WaitForForm(f => f.GetType().Name == "DefaultWindowForm" && f.Visible, 60, choosing);
+				PluginClient.WaitUntil(30, () => _Client.OnUi(() => Controls(chooser).Any(c => c.GetType().Name == "DepartmentContainerControl")),
+					() => _Client.OnUi(() => PluginClient.Dump(chooser)));
+				_Client.OnUi(() => chooser.Close());
+				Assert.Null(choosing());
 				Assert.Equal("Nomenclature " + suffix, _Client.OnUi(() => PluginClient.Find<TextBox>(wizard, "_TextBox_Nomenklature").Text));
 				// Without a department and a folder the page refuses to go on.
 				_Client.OnUi(() => PluginClient.Find<Button>(wizard, "_NextButton").PerformClick());

@@ -2331,6 +2331,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
             // window before falling back to the generic container window.
             if ((formContext & FormContext.Window) != 0)
             {
+                // A window asked for alone holds the category's forms, as the form manager's window does.
+                if (formContext == FormContext.Window)
+                    formContext |= FormContext.Inplace | FormContext.InplaceContainer;
                 IFormInfo[] windowForms = GetFormInfos(FormContext.Window, true);
 
                 if (windowForms != null)
