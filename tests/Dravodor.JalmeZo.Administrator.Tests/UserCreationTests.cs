@@ -199,7 +199,7 @@ public class UserCreationTests : IClassFixture<ServerWithBusinessLogic>
 			{
 				var templates = Find<ComboBox>(role, "_TemplateComboBox");
 				Assert.True(templates.Enabled, "the template list is not enabled");
-				templates.SelectedItem = templates.Items.OfType<Dravodor.JalmeZo.ObjectModel.Data.IObjectHolder>().Single(t => OIDs.Equals(t.Id, Templates.Employee));
+				templates.SelectedItem = templates.Items.Cast<object>().Single(t => templates.GetItemText(t) == "Employee");
 				return 0;
 			});
 			// Save and close (posted, so a message box it shows fails the wait below instead of blocking this thread).
