@@ -1,0 +1,85 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Resources;
+using System.Threading;
+using Dravodor.FUIS.Wizard.Blocks;
+using Dravodor.JalmeZo.ApplicationServer.SolutionDeployer.MySQL;
+using Xunit;
+
+/// <summary>
+/// The MySQL solution deployer (067) in its unattended mode (-m, -fp, -pmi: the wizard goes through its pages by itself and
+/// closes at its end page): the instance it finds under the application server's install folder is exported into the chosen file
+/// by the mysqldump.exe beside the program (stubs/MySqlTools, the MariaDB client).
+/// </summary>
+public class SolutionDeployerMySqlTests : IClassFixture<MySqlInstance>
+{
+	static readonly string ProgramFolder = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "Dravodor.JalmeZo.ApplicationServer.SolutionDeployer.MySQL"));
+
+	readonly MySqlInstance _Instance;
+
+	public SolutionDeployerMySqlTests(MySqlInstance instance)
+	{
+		_Instance = instance;
+	}
+
+	[Fact]
+	public void InstanceDatabaseIsExportedIntoTheChosenFile()
+	{
+		string file = Path.Combine(_Instance.Folder, "exported solution " + Guid.NewGuid().ToString("N") + ".sql");
+		ProcessStartInfo start = new ProcessStartInfo("mono",
+			"Dravodor.JalmeZo.ApplicationServer.SolutionDeployer.MySQL.exe -m export -fp \"" + file + "\" -pmi \"" + _Instance.InstancePath + "\"")
+		{ WorkingDirectory = ProgramFolder, UseShellExecute = false };
+		start.EnvironmentVariables["MONO_REGISTRY_PATH"] = _Instance.RegistryFolder;
+		start.EnvironmentVariables["MONO_IOMAP"] = "all";
+		using (Process deployer = Process.Start(start))
+		{
+			if (!deployer.WaitForExit(60000))
+			{
+				deployer.Kill();
+				throw new TimeoutException("the deployer did not end (an error page or message box stays open)");
+			}
+			// The unattended wizard closes itself at its end page: the exit code of a wizard not ended with OK.
+			Assert.Equal(2, deployer.ExitCode);
+		}
+		string dump = File.ReadAllText(file);
+		Assert.Contains("CREATE TABLE `Solution`", dump);
+		Assert.Contains(_Instance.Marker, dump);
+	}
+
+	[Fact]
+	public void WithoutMysqldumpBesideTheProgramTheExportStopsAtTheErrorPage()
+	{
+		// The wizard run in this process: the program's folder (Application.StartupPath) is the test runner's, which has no
+		// MySQL\bin\mysqldump.exe.
+		string file = Path.Combine(_Instance.Folder, "not exported " + Guid.NewGuid().ToString("N") + ".sql");
+		Exception failure = null;
+		Thread ui = new Thread(delegate()
+		{
+			using (MainForm wizard = new MainForm(new[] { "-m", "export", "-fp", file, "-pmi", _Instance.InstancePath }))
+			using (System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 200 })
+			{
+				timer.Tick += delegate
+				{
+					ActionsErrorPage error = wizard.CurrentPage as ActionsErrorPage;
+					if (error != null)
+					{
+						failure = error.Exception;
+						wizard.Close();
+					}
+				};
+				timer.Start();
+				wizard.ShowDialog();
+			}
+		});
+		ui.SetApartmentState(ApartmentState.STA);
+		ui.Start();
+		Assert.True(ui.Join(60000), "the wizard did not end");
+
+		string format = new ResourceManager("Dravodor.JalmeZo.ApplicationServer.SolutionDeployer.MySQL.Resource", typeof(MainForm).Assembly).GetString("FileDoesNotExistErrorText");
+		Assert.NotNull(failure);
+		// The wizard names the file with Cyrillic letters in "ехе".
+		Assert.Equal(string.Format(format, "mysqldump.ехе"), failure.Message);
+		Assert.False(File.Exists(file));
+	}
+}
