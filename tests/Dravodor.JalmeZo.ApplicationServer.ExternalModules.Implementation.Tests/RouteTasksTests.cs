@@ -51,7 +51,32 @@ public class RouteTasksTests : IClassFixture<ModulesServer>
 		Directory.CreateDirectory(Path.Combine(Environment.GetEnvironmentVariable("JALMEZO_SERVER_HARNESS") ??
 			Path.Combine(ModuleProcess.TestFolder, "..", "JalmeZo.ServerHarness"), "EM"));
 		ModulesServer.Embedded(Name, ModulesServer.Programs[Name][0], ".exe");
+		_SendAndCheckTasks();
+	}
 
+	// The administrator stops the business logic and starts it again, then the document routing module (which takes the business
+	// logic's route and persistent events through its session), the server running on: a point started afterwards is a task again
+	// (034's shared users and departments caches are built anew for the new session).
+	[Fact]
+	public void APerformerGetsTheTaskAfterTheModulesAreRestarted()
+	{
+		_Server.Requires("Business logic");
+		Directory.CreateDirectory(Path.Combine(Environment.GetEnvironmentVariable("JALMEZO_SERVER_HARNESS") ??
+			Path.Combine(ModuleProcess.TestFolder, "..", "JalmeZo.ServerHarness"), "EM"));
+		ModulesServer.Embedded(Name, ModulesServer.Programs[Name][0], ".exe");
+		_SendAndCheckTasks();
+		var modules = ModulesServer.Administrator().ExternalModulesManager;
+		foreach (string name in new[] { "Business logic", Name })
+		{
+			DS.OID module = ModulesServer.Find(modules, name).ObjectID;
+			modules.StopExternalModule(module);
+			modules.StartExternalModule(module);
+		}
+		_SendAndCheckTasks();
+	}
+
+	static void _SendAndCheckTasks()
+	{
 		ISession admin = ModulesServer.Administrator();
 		IObjectDataManager data = admin.ObjectDataManager;
 		string id = Guid.NewGuid().ToString("N").Substring(0, 8);

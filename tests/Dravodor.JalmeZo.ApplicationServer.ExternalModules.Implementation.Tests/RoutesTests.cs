@@ -4,6 +4,7 @@ using System.Text;
 using System.Threading;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl;
+using IManager = Dravodor.JalmeZo.ApplicationServer.ExternalModules.IManager;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes;
 using Xunit;
@@ -45,10 +46,10 @@ public class RoutesTests : IClassFixture<ModulesServer>
 		return Tags.Equals(data.GetProperties(objectOID, new[] { tag })[0].PropertyTag, tag);
 	}
 
-	[Fact]
-	public void ADocumentSentOnARouteIsMovedOnWhenItsPointIsApproved()
+	// Sends a new document on a two-point route (its first point for a new user, the last back to the sender) and approves the
+	// first point: the first point started, then the last; gives back the sender's data, the route and its last point.
+	static IObjectDataManager _SendAndApprove(out Route route, out RoutePoint secondPoint)
 	{
-		_Server.Requires("Business logic");
 		ISession admin = ModulesServer.Administrator();
 		string id = Guid.NewGuid().ToString("N").Substring(0, 8);
 		DS.OID sender = _User(admin, "sender" + id, "Secret-5");
@@ -64,9 +65,9 @@ public class RoutesTests : IClassFixture<ModulesServer>
 		var manager = (IRouteManager)senderSession.ExternalModulesManager.GetExternalModuleInterface("Business logic", typeof(IRouteManager).FullName);
 		var firstPoint = new RoutePoint { OID = OIDs.NewOID(0), ExecutorOID = first, DisplayName = "Approve " + id };
 		// The route comes back to the sender at its end.
-		var secondPoint = new RoutePoint { OID = OIDs.NewOID(0), ExecutorOID = sender, DisplayName = "Acknowledge " + id };
+		secondPoint = new RoutePoint { OID = OIDs.NewOID(0), ExecutorOID = sender, DisplayName = "Acknowledge " + id };
 		firstPoint.NextPointsOIDs = new[] { secondPoint.OID };
-		var route = new Route { OID = OIDs.NewOID(0), DisplayName = "Route " + id, Points = new[] { firstPoint, secondPoint } };
+		route = new Route { OID = OIDs.NewOID(0), DisplayName = "Route " + id, Points = new[] { firstPoint, secondPoint } };
 		manager.CreateRoute(document, route);
 		manager.StartRoutes(route.OID);
 
@@ -81,6 +82,16 @@ public class RoutesTests : IClassFixture<ModulesServer>
 			Thread.Sleep(500);
 		Assert.True(_Has(data, secondPoint.OID, RoutesSchema.RoutePoint.Attributes.StartDate.Tag), "the approval did not start the next point");
 		Assert.False(_Has(data, route.OID, RoutesSchema.Route.Attributes.FinishDate.Tag));
+		return data;
+	}
+
+	[Fact]
+	public void ADocumentSentOnARouteIsMovedOnWhenItsPointIsApproved()
+	{
+		_Server.Requires("Business logic");
+		Route route;
+		RoutePoint secondPoint;
+		IObjectDataManager data = _SendAndApprove(out route, out secondPoint);
 
 		// The sender closes the last point: the route is finished.
 		data.SetProperties(secondPoint.OID,
@@ -88,6 +99,22 @@ public class RoutesTests : IClassFixture<ModulesServer>
 		for (DateTime until = DateTime.Now.AddSeconds(30); DateTime.Now < until && !_Has(data, route.OID, RoutesSchema.Route.Attributes.FinishDate.Tag); )
 			Thread.Sleep(500);
 		Assert.True(_Has(data, route.OID, RoutesSchema.Route.Attributes.FinishDate.Tag), "closing the last point did not finish the route");
+	}
+
+	// The administrator stops the business logic and starts it again (the external modules manager), the server running on:
+	// a document sent on a route afterwards is moved on as before.
+	[Fact]
+	public void ARouteIsMovedOnAfterTheModuleIsRestarted()
+	{
+		_Server.Requires("Business logic");
+		Route route;
+		RoutePoint secondPoint;
+		_SendAndApprove(out route, out secondPoint);
+		IManager modules = ModulesServer.Administrator().ExternalModulesManager;
+		DS.OID module = ModulesServer.Find(modules, "Business logic").ObjectID;
+		modules.StopExternalModule(module);
+		modules.StartExternalModule(module);
+		_SendAndApprove(out route, out secondPoint);
 	}
 
 	[Fact]

@@ -133,8 +133,8 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Configuration
 
       var taskHiddenProperties = new TaskHiddenProperties(obj);
 
-      // Both caches are shared instances taken from the session, not created here, so they are not
-      // disposed by this class.
+      // Both caches are shared instances built with the session that asks first; Dispose releases them,
+      // so a restarted module builds them again with its own session.
       _UsersCacheRef = UsersCache.GetCurrentInstance(_Session);
       _DepartmentsCacheRef = DepartmentsCache.GetCurrentInstance(_Session);
 
@@ -323,6 +323,8 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Configuration
         // The delivery event controller goes last because task delivery and the internal task
         // manager, released earlier, raise events through it.
         TryDisposeAndClear(ref _TaskDeliveryEventController);
+        UsersCache.Destroy();
+        DepartmentsCache.Destroy();
       }
 
       base.Dispose(disposing);
