@@ -22,7 +22,11 @@ passed = failed = 0
 for f in glob.glob('build/test-results/*.xml'):
     for a in ET.parse(f).getroot().iter('assembly'):
         passed += int(a.get('passed', 0)); failed += int(a.get('failed', 0)) + int(a.get('errors', 0))
+    for t in ET.parse(f).getroot().iter('test'):
+        if t.get('result') == 'Fail':
+            print('FAILED', t.get('name'), (t.findtext('failure/message') or '').strip()[:500].replace('\n', ' '))
 failed += len(glob.glob('build/test-results/*.missing'))
+for m in glob.glob('build/test-results/*.missing'): print('MISSING', m)
 print(f'{passed} passed, {failed} failed')
 raise SystemExit(1 if failed else 0)
 PY
