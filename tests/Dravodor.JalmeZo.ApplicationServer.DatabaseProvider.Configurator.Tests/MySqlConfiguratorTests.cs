@@ -4,6 +4,9 @@ using Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL.Configurator;
 using MySql.Data.MySqlClient;
 using Xunit;
 
+// Mono's configuration system (which MySql.Data reads first) is not safe for threads: the test classes run one after another.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 /// <summary>
 /// The MySQL configurator (008) as the host configurator loads it, through its IConfiguratorAccessor (055's combined configurator),
 /// against this machine's MariaDB: a database that does not exist yet passes its check (the provider creates it when the server

@@ -10,6 +10,9 @@ using Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL.Configurator;
 using JalmeZo.ServerHarness;
 using Xunit;
 
+// Mono's configuration system is not safe for threads: the test classes (which read the configuration) run one after another.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 /// <summary>
 /// The configurator's wizard stops here at its OS check page (only Windows NT qualifies), so the test begins behind it, with what
 /// the pages after it do: the instances controller over the server folder, a new instance whose data storage is the local MariaDB
