@@ -89,6 +89,10 @@ HAND = {
     # The form preview beside a container's grid starts hidden: ShowFormPreview shows it where the code asks for one
     # (a container attribute with a preview orientation, 112's selection form); otherwise every grid previews its first row.
     'Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer.ObjectContainerControl': {'_Splitter.Visible': (BOOL, 'False')},
+    # 207's document types list shows the categories storage (the wizard filters the categories by their parents); the designer's
+    # value is a DS.OID whose default (all zero) is no storage.
+    'Dravodor.JalmeZo.ManagerDocumentsProjects.Plugin.Wizard.Pages.SelectedDocuments': {'_CategorySelectionControl.StorageOID': ('nrbf:DS.OID', base64.b64decode(
+        'AAEAAAD/////AQAAAAAAAAAMAgAAADlEUywgVmVyc2lvbj0wLjAuMC4wLCBDdWx0dXJlPW5ldXRyYWwsIFB1YmxpY0tleVRva2VuPW51bGwFAQAAAAZEUy5PSUQCAAAABV9iYXNlA3VpZAAECApEUy5EQ0VVVUlEAgAAAAIAAAAEAAAABQIAAAAKRFMuRENFVVVJRAsAAAAFRGF0YTEFRGF0YTIFRGF0YTMGRGF0YTQwBkRhdGE0MQZEYXRhNDIGRGF0YTQzBkRhdGE0NAZEYXRhNDUGRGF0YTQ2BkRhdGE0NwAAAAAAAAAAAAAACAcHAgICAgICAgICAAAAAAAAAAAAAAAAAAAAAAAAAAs='))},
     # The sign-in fields: a label beside each field (server, login, password, authentication), the delimiting
     # labels as sunken lines between the groups; room on the right for the authentication hint's error icon.
     CONNECTION_UI + 'Control': dict(spots(

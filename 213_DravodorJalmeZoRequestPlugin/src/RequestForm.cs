@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using DS;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
+using Dravodor.JalmeZo.Cryptography;
 using Dravodor.JalmeZo.Cryptography.Inter;
 using Dravodor.JalmeZo.ExternalModules;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic;
@@ -23,13 +24,16 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Attachm
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Routes;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Routes.InplaceForm;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.UserDepartmentForm;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.InplaceFormCollectionContainer;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectPropertyValueEditControl;
 using Dravodor.FUIS.ErrorUI;
 using Action = Dravodor.FUIS.Action;
 using OID = DS.OID;
 using OIDHelper = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
 using RequestAttributes = Dravodor.JalmeZo.ExternalModules.Request.Schema.Request.Attributes;
+using Message = Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Message;
+using SystemWaitCursor = Dravodor.FUIS.SystemWaitCursor;
+using IAction = Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands.IAction;
+using ITransaction = Dravodor.JalmeZo.ApplicationServer.ITransaction;
 
 namespace Dravodor.JalmeZo.Request.Plugin
 {
@@ -393,7 +397,7 @@ namespace Dravodor.JalmeZo.Request.Plugin
                         // The object is saved before signing and starting, because the route is
                         // prepared from the stored request by its Id. If the user cancels the
                         // save, nothing is signed and no route starts.
-                        if (ObjectSite.SaveObject() == ActionStatus.Cancel)
+                        if (ObjectSite.SaveObject() == ActionStatus.Failed)
                             return;
 
                         using (ProgressHelper progress = new ProgressHelper(parentForm))
@@ -401,7 +405,7 @@ namespace Dravodor.JalmeZo.Request.Plugin
                             progress.ShowProgress();
 
                             progress.ProgressString = Resources.SigningRequest;
-                            IManager digitalSignatureManager = session.BusinessLogicManager.DigitalSignatureManager;
+                            IManager digitalSignatureManager = new Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.DigitalSignature.Sign.Manager(session); // the manager BusinessLogicManager.DigitalSignatureManager makes, which 036's IBusinessLogicManager does not list
                             // The request is signed before the transaction is opened, so a
                             // signature exists even if route preparation later fails.
                             digitalSignatureManager.Sign(ObjectHolder, OIDHelper.Unspecified, false);
@@ -438,7 +442,7 @@ namespace Dravodor.JalmeZo.Request.Plugin
                                         {
                                             using (
                                                 IObjectHolder route =
-                                                    session.OpenObject(informedUsersIds[i], null))
+                                                    session.OpenObject(informedUsersIds[i]))
                                             {
                                                 digitalSignatureManager.Sign(route, OIDHelper.Unspecified, false);
                                             }
@@ -467,7 +471,7 @@ namespace Dravodor.JalmeZo.Request.Plugin
                     // swallowed silently; every other cryptography status is shown to the user.
                     // For example, a status containing only that flag gives a nonzero mask and no
                     // dialog.
-                    if ((exception.Status & TStatus.SomeAnswersNotReceived) == 0)
+                    if ((exception.Status & ExceptionStatus.DisplayingNotRequired) == 0)
                         ExceptionForm.ShowException(exception.Message, exception.ToString(),
                             Resources.RequestFormName);
                 }
@@ -550,7 +554,7 @@ namespace Dravodor.JalmeZo.Request.Plugin
             {
                 IReportViewerHelper report = ViewSite.BusinessLogic.CreateReportViewer(ObjectHolder.Session);
 
-                report.ReportMode = ReportModeEnum.Tmp;
+                report.ReportMode = ReportModeEnum.SaveToFile;
                 report.ReportTemplateOID = templateID;
                 report.SourceDataObject = ObjectHolder;
                 report.ParentForm = this;
@@ -630,7 +634,7 @@ namespace Dravodor.JalmeZo.Request.Plugin
                 OID templateOID = templateOIDs[i];
 
                 string reportName = null;
-                using (IObjectHolder template = ObjectHolder.Session.OpenObject(templateOID, null))
+                using (IObjectHolder template = ObjectHolder.Session.OpenObject(templateOID))
                 {
                     // The template file name is re-fetched so that a stale cached value does not
                     // cause a wrong match.

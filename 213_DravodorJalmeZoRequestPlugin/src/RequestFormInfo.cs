@@ -32,7 +32,7 @@ namespace Dravodor.JalmeZo.Request.Plugin
             {
                 // Works in the document card context and replaces the in-place card form listed in
                 // OverridenFromsUniqueNames.
-                return (FormContext.DocumentCardForm);
+                return (FormContext.Inplace);
             }
         }
 
@@ -150,5 +150,12 @@ namespace Dravodor.JalmeZo.Request.Plugin
 		}
 
         #endregion
+        /// <summary>
+        /// The card form offers the actions of the properties control it extends.
+        /// </summary>
+        public Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands.IActionInfo[] ActionInfos
+        {
+            get { return Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BasePropertiesControlActions.ActionInfos; }
+        }
     }
 }

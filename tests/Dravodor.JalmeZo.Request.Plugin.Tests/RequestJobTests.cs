@@ -1,0 +1,212 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using Dravodor.JalmeZo.ApplicationServer.AccessControl;
+using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
+using Dravodor.JalmeZo.ExternalModules.Request.Schema;
+using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
+using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer;
+using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectPropertyValueEditControl;
+using JalmeZo.ClientPluginJobs;
+using Xunit;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using OIDs = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
+using Tags = Dravodor.JalmeZo.ApplicationServer.Converters.PropertyTag;
+using ObjectsSchema = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
+using BL = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
+using RequestAttributes = Dravodor.JalmeZo.ExternalModules.Request.Schema.Request.Attributes;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Dravodor.JalmeZo.Request.Plugin.Tests
+{
+	// The request card (213's RequestForm, which takes the document card's place for a request), loaded by the client from its
+	// Plugins folder, in a client logged in to a server with the business-logic module (departments, employees, the document a
+	// request is) beside it; the requests' categories and the request types' dictionary are 203's embedded schema XML (no part holds
+	// the Requests module that deploys them), imported from 203's build. The user opens a requests folder, creates a request there
+	// (its card), picks who it is from and its type, writes a note and saves it.
+	public class RequestJobTests : IClassFixture<BusinessLogicClient>
+	{
+		const string SchemaResources = "Dravodor.JalmeZo.ExternalModules.Request.Schema.";
+		readonly BusinessLogicClient _Client;
+		readonly System.Resources.ResourceManager _Texts;
+
+		public RequestJobTests(BusinessLogicClient client)
+		{
+			_Client = client;
+			_Texts = new System.Resources.ResourceManager("Dravodor.JalmeZo.Request.Plugin.Resources", PluginClient.LoadPlugin("Dravodor.JalmeZo.Request.Plugin"));
+			_Client.DeployCategories(typeof(ExternalModule).Assembly, SchemaResources + "Categories.xml");
+			_Client.DeployObjects(typeof(ExternalModule).Assembly, SchemaResources + "Objects.xml");
+		}
+
+		IObjectDataManager Data
+		{
+			get { return _Client.Session.Session.ObjectDataManager; }
+		}
+
+		static string Unique(string name)
+		{
+			return name + " " + Guid.NewGuid().ToString("N").Substring(0, 8);
+		}
+
+		/// <summary>An employee (a user of the business logic's Employee category) of no department.</summary>
+		DS.OID MakeEmployee(string fullName)
+		{
+			DS.OID user = _Client.Session.Session.AccessControlManager.UserManagment.Create(
+				new UserInfo { Login = "req" + Guid.NewGuid().ToString("N").Substring(0, 8), FullName = fullName });
+			Data.SetProperties(user, ObjectPropertyBuilder.Create(BL.Employee.Category.OID, ObjectsSchema.PropertyTags.ObjectCategoryOID));
+			return user;
+		}
+
+		/// <summary>An employee of a new department.</summary>
+		DS.OID MakeEmployee(string fullName, out DS.OID department)
+		{
+			department = Data.CreateObject(BL.DepartmentDictionary.Folder.OID, BL.DepartmentDictionary.Attributes.Departments.Tag,
+				ObjectPropertyBuilder.Create(BL.Department.Category.OID, ObjectsSchema.PropertyTags.ObjectCategoryOID),
+				ObjectPropertyBuilder.Create(BL.Templates.Department, BL.Department.Attributes.Template.Tag),
+				ObjectPropertyBuilder.Create(Unique("Accounts"), ObjectsSchema.PropertyTags.DisplayName));
+			DS.OID user = MakeEmployee(fullName);
+			Data.AddChild(user, BL.Employee.Attributes.Department.Tag, department);
+			return user;
+		}
+
+		/// <summary>A folder of requests under the root, with a request type in the types' dictionary.</summary>
+		DS.OID MakeFolderAndType(string typeName, out DS.OID type)
+		{
+			type = Data.CreateObject(DictionaryRequestTypes.Objects.OID, DictionaryRequestTypes.Attributes.RequestTypes.Tag,
+				ObjectPropertyBuilder.Create(RequestType.Category.OID, ObjectsSchema.PropertyTags.ObjectCategoryOID),
+				ObjectPropertyBuilder.Create(typeName, ObjectsSchema.PropertyTags.DisplayName));
+			return Data.CreateObject(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy,
+				ObjectPropertyBuilder.Create(ForderRequests.Category.OID, ObjectsSchema.PropertyTags.ObjectCategoryOID),
+				ObjectPropertyBuilder.Create(Unique("Requests"), ObjectsSchema.PropertyTags.DisplayName));
+		}
+
+		DS.OID[] RequestsIn(DS.OID folder)
+		{
+			return Data.GetChildren(new[] { folder }, new[] { ForderRequests.Attributes.Documents.Tag }, default(DS.TableRestriction), default(DS.SortOrderSet));
+		}
+
+		/// <summary>The folder's window, its page of requests, and the card "Create" opens there (as the user clicks it).</summary>
+		IWindowForm OpenNewRequestCard(DS.OID folder, out IWindowForm window, out IObjectContainerInplaceForm requests)
+		{
+			window = _Client.OnUi(() => _Client.Session.ViewSite.CreateFormManager().OpenForm(_Client.Session, null, folder, null, true));
+			_Client.WaitForWindow(window);
+			var folderWindow = window;
+			requests = _Client.OnUi(() =>
+			{
+				var page = ((IDefaultWindowForm)folderWindow).InplaceFormCollectionContainer.Cast<IInplaceFormView>()
+					.Select(v => v.InplaceForm).OfType<IObjectContainerInplaceForm>()
+					.Single(f => Tags.Equals(f.ContainerAttribute.Tag, ForderRequests.Attributes.Documents.Tag));
+				Control tab = (Control)page;
+				while (tab != null && !(tab is TabPage)) tab = tab.Parent;
+				if (tab != null && tab.Parent != null) ((TabControl)tab.Parent).SelectedTab = (TabPage)tab;
+				return page;
+			});
+			var actions = requests.ActionManager;
+			var started = _Client.BeginOnUi(() => actions.FindFUISAction("CreateObject").Do());
+			var card = (IWindowForm)_Client.WaitForForm(f => f.Visible && f != folderWindow.Form && f is IWindowForm, 60, started);
+			_Client.OnUi(() => PluginClient.ShowPage(card, "RequestForm"));
+			return card;
+		}
+
+		[Fact]
+		public void ARequestMadeInItsCardInTheRequestsFolderIsStoredAndListed()
+		{
+			DS.OID department;
+			string employeeName = Unique("Ivanov");
+			DS.OID employee = MakeEmployee(employeeName, out department);
+			DS.OID type;
+			string typeName = Unique("Vacation");
+			DS.OID folder = MakeFolderAndType(typeName, out type);
+			string note = Unique("Two weeks in July");
+
+			IWindowForm window, card = null;
+			IObjectContainerInplaceForm requests;
+			try
+			{
+				card = OpenNewRequestCard(folder, out window, out requests);
+				var form = card;
+				// The user picks who the request is from (the card fills in the employee's department) and its type, and writes the note.
+				_Client.OnUi(() =>
+				{
+					PluginClient.Find<ObjectReferenceValueEditorControl>(form.Form, "_ObjectReferenceValueEditorControl_FromEmployee").Value = employee;
+					PluginClient.Find<ObjectReferenceValueEditorControl>(form.Form, "_ObjectReferenceValueEditorControl_Type").Value = type;
+					PluginClient.Find<TextBox>(form.Form, "_TextBox_Note").Text = note;
+				});
+				Assert.Contains(Data.GetProperties(department, new[] { ObjectsSchema.PropertyTags.DisplayName })[0].Value.GetstrVal(),
+					_Client.OnUi(() => PluginClient.Find<TextBox>(form.Form, "_TextBox_FromDepartment").Text));
+				var saved = _Client.BeginOnUi(() => PluginClient.Perform(form, "ActionSaveObjectAndCloseForm"));
+				PluginClient.WaitUntil(60, () => saved() != null || !_Client.OnUi(() => form.Form.Visible),
+					() => string.Join("\n", _Client.TakeShownMessages().Concat(_Client.TakeShownErrors())));
+				Assert.Null(saved());
+				Assert.Empty(_Client.TakeShownErrors());
+
+				// The folder holds the request with what the card wrote, named after its employee and type.
+				DS.OID request = Assert.Single(RequestsIn(folder));
+				DS.ObjectProperty[] stored = Data.GetProperties(request, new[] { RequestAttributes.FromEmployee.Tag, RequestAttributes.FromDepartment.Tag,
+					RequestAttributes.Type.Tag, RequestAttributes.Note.Tag, RequestAttributes.Date.Tag, ObjectsSchema.PropertyTags.DisplayName,
+					ObjectsSchema.PropertyTags.ObjectCategoryOID });
+				Assert.True(OIDs.Equals(employee, stored[0].Value.GetoidVal()));
+				Assert.True(OIDs.Equals(department, stored[1].Value.GetoidVal()));
+				Assert.True(OIDs.Equals(type, stored[2].Value.GetoidVal()));
+				Assert.Equal(note, stored[3].Value.GetstrVal());
+				Assert.True(Tags.Equals(RequestAttributes.Date.Tag, stored[4].PropertyTag));
+				Assert.Contains(employeeName, stored[5].Value.GetstrVal());
+				Assert.Contains(typeName, stored[5].Value.GetstrVal());
+				Assert.True(OIDs.Equals(Dravodor.JalmeZo.ExternalModules.Request.Schema.Request.Category.OID, stored[6].Value.GetoidVal()));
+				// The folder's page lists it.
+				var page = requests;
+				PluginClient.WaitUntil(30, () => _Client.OnUi(() => page.ObjectContainerView.ObjectContainer != null
+					&& page.ObjectContainerView.ObjectContainer.Count == 1 && page.ObjectContainerView.DataGridView.Rows.Count == 1),
+					() => _Client.OnUi(() => page.ObjectContainerView.ObjectContainer == null ? "no list" : page.ObjectContainerView.ObjectContainer.Count + " listed"));
+				_Client.OnUi(() =>
+				{
+					var rows = page.ObjectContainerView.ObjectContainer;
+					rows.Position = 0;
+					Assert.True(OIDs.Equals(request, rows.QueryObjects(1, true).Single().Id));
+				});
+			}
+			finally
+			{
+				_Client.OnUi(() =>
+				{
+					foreach (var f in Application.OpenForms.Cast<Form>().Where(f => f is IWindowForm).ToArray()) f.Close();
+				});
+			}
+		}
+
+		[Fact]
+		public void TheCardSavesNoRequestWithoutATypeNorOneFromAnEmployeeOfNoDepartment()
+		{
+			DS.OID employee = MakeEmployee(Unique("Petrov"));
+			DS.OID type;
+			DS.OID folder = MakeFolderAndType(Unique("Business trip"), out type);
+
+			IWindowForm window;
+			IObjectContainerInplaceForm requests;
+			try
+			{
+				var card = OpenNewRequestCard(folder, out window, out requests);
+				var form = (Control)_Client.OnUi(() => PluginClient.ShowPage(card, "RequestForm"));
+				var errors = (ErrorProvider)form.GetType().GetField("_ErrorProvider", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(form);
+				_Client.OnUi(() => PluginClient.Find<ObjectReferenceValueEditorControl>(form, "_ObjectReferenceValueEditorControl_FromEmployee").Value = employee);
+				_Client.OnUi(() => PluginClient.Perform(card, "ActionSaveObjectAndCloseForm"));
+				// The card stays open, marks the missing type and the employee's missing department, and stores nothing.
+				_Client.OnUi(() =>
+				{
+					Assert.True(card.Form.Visible);
+					Assert.Equal(_Texts.GetString("NeedFillType"), errors.GetError(PluginClient.Find<ObjectReferenceValueEditorControl>(form, "_ObjectReferenceValueEditorControl_Type")));
+					Assert.Equal(_Texts.GetString("EmployeeShallBeSupportedForDepartment"), errors.GetError(PluginClient.Find<TextBox>(form, "_TextBox_FromDepartment")));
+				});
+				Assert.Empty(RequestsIn(folder));
+			}
+			finally
+			{
+				_Client.OnUi(() =>
+				{
+					foreach (var f in Application.OpenForms.Cast<Form>().Where(f => f is IWindowForm).ToArray()) f.Close();
+				});
+			}
+		}
+	}
+}
