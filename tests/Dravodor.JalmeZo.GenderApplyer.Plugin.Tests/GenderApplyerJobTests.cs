@@ -19,7 +19,8 @@ namespace Dravodor.JalmeZo.GenderApplyer.Plugin.Tests
 	// The gender applyer (206), loaded by the client from its Plugins folder, run from the Tools menu of an object browser of a client
 	// logged in to a server with the business-logic module (which deploys the genders): the wizard scans the physical persons'
 	// dictionaries (032's schema, imported from its build as its embedded XML) for persons with no gender, gives each the gender its
-	// patronymic (the display name of its middle-name record) tells, and writes the persons it could not resolve to the report file.
+	// patronymic (the display name of its middle-name record) tells, and writes the persons it could not resolve (or that have no
+	// patronymic) to the report file.
 	public class GenderApplyerJobTests : IClassFixture<BusinessLogicClient>
 	{
 		const string SchemaResources = "Dravodor.JalmeZo.ExternalModules.PhysicalPerson.Schema.";
@@ -40,13 +41,14 @@ namespace Dravodor.JalmeZo.GenderApplyer.Plugin.Tests
 
 		DS.OID MakePerson(DS.OID dictionary, string name, string patronymic)
 		{
-			DS.OID middleName = Data.CreateObject(Objects.MiddleNameDictionaryOID, Folder.Attributes.Records.Tag,
-				ObjectPropertyBuilder.Create(Objects.MiddleNameCategoryOID, ObjectsSchema.PropertyTags.ObjectCategoryOID),
-				ObjectPropertyBuilder.Create(patronymic, ObjectsSchema.PropertyTags.DisplayName));
-			return Data.CreateObject(dictionary, Folder.Attributes.Records.Tag,
+			var properties = new System.Collections.Generic.List<DS.ObjectProperty> {
 				ObjectPropertyBuilder.Create(PhysicalPerson.Category.OID, ObjectsSchema.PropertyTags.ObjectCategoryOID),
-				ObjectPropertyBuilder.Create(name, ObjectsSchema.PropertyTags.DisplayName),
-				ObjectPropertyBuilder.Create(middleName, PropertyTags.MiddleName));
+				ObjectPropertyBuilder.Create(name, ObjectsSchema.PropertyTags.DisplayName) };
+			if (patronymic != null)
+				properties.Add(ObjectPropertyBuilder.Create(Data.CreateObject(Objects.MiddleNameDictionaryOID, Folder.Attributes.Records.Tag,
+					ObjectPropertyBuilder.Create(Objects.MiddleNameCategoryOID, ObjectsSchema.PropertyTags.ObjectCategoryOID),
+					ObjectPropertyBuilder.Create(patronymic, ObjectsSchema.PropertyTags.DisplayName)), PropertyTags.MiddleName));
+			return Data.CreateObject(dictionary, Folder.Attributes.Records.Tag, properties.ToArray());
 		}
 
 		/// <summary>The person's gender, or null when it has none.</summary>
@@ -77,6 +79,7 @@ namespace Dravodor.JalmeZo.GenderApplyer.Plugin.Tests
 			DS.OID man = MakePerson(Objects.PhysicalPersonDictionaryOID, "Man " + suffix, "Петрович");
 			DS.OID woman = MakePerson(Objects.PhysicalPersonDictionaryOutOID, "Woman " + suffix, "Ивановна");
 			DS.OID unknown = MakePerson(Objects.PhysicalPersonDictionaryFromAnotherCityOID, "Unknown " + suffix, "Smith");
+			DS.OID nameless = MakePerson(Objects.PhysicalPersonDictionaryOID, "Nameless " + suffix, null);
 			string report = Path.Combine(Path.GetTempPath(), "GenderApplyerReport-" + suffix + ".txt");
 
 			BrowserForm browser = _Client.OnUi(() =>
@@ -122,6 +125,8 @@ namespace Dravodor.JalmeZo.GenderApplyer.Plugin.Tests
 			File.Delete(report);
 			Assert.Contains("Unknown " + suffix, text);
 			Assert.Contains(OIDs.ToString(unknown), text);
+			Assert.Null(GenderOf(nameless));
+			Assert.Contains("Nameless " + suffix, text);
 			Assert.DoesNotContain("Man " + suffix, text);
 		}
 	}

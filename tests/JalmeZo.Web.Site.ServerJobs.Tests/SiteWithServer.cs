@@ -308,6 +308,8 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 				{
 					var request = (HttpWebRequest)WebRequest.Create(_Url + path);
 					request.Timeout = 300000;
+					// A new connection each time: a kept-alive one that the site's listener has closed while idle is reset when reused.
+					request.KeepAlive = false;
 					request.Method = method;
 					request.CookieContainer = _Cookies;
 					if (headers != null)

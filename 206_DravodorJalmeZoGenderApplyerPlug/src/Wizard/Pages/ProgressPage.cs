@@ -344,8 +344,10 @@ namespace Dravodor.JalmeZo.GenderApplyer.Plugin.Wizard.Pages
             for(int i = 0; i < personMiddleNameOIDs.Length; i++)
             {
                 // The middle name is stored as a reference. Its display name, fetched next in one
-                // call, is the patronymic text.
-                personMiddleNameOIDs[i] = personMiddleNameProps[i][0].Value.GetoidVal();
+                // call, is the patronymic text. A person without one keeps no reference (reported below).
+                personMiddleNameOIDs[i] = Dravodor.JalmeZo.ApplicationServer.Converters.PropertyTag.Equals(personMiddleNameProps[i][0].PropertyTag,
+                    Dravodor.JalmeZo.ExternalModules.PhysicalPerson.Schema.PropertyTags.MiddleName)
+                    ? personMiddleNameProps[i][0].Value.GetoidVal() : Dravodor.JalmeZo.ApplicationServer.Converters.OID.Unspecified;
             }
             string[] middleNames = _Session.ObjectDataManager.GetObjectDisplayNames(
                 personMiddleNameOIDs);
