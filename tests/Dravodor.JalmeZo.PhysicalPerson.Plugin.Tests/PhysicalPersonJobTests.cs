@@ -85,7 +85,7 @@ namespace Dravodor.JalmeZo.PhysicalPerson.Plugin.Tests
 			}
 			finally
 			{
-				// Removed again: the persons' dictionaries keep no person without a patronymic (206's wizard reads every person's).
+				// Removed again: the persons' dictionaries keep no test person without a patronymic (206's wizard reports each one).
 				var made = Records().Where(r => NameOf(r) == name).ToArray();
 				if (made.Length != 0) _Client.Session.Session.ObjectDataManager.DeleteObjects(made);
 			}
@@ -137,8 +137,8 @@ namespace Dravodor.JalmeZo.PhysicalPerson.Plugin.Tests
 				_Client.OnUi(() => window.Form.Close());
 			}
 
-			// The dictionary's window opened again: the page lists the new person (037's object list that was empty when its window
-			// opened does not show a record created meanwhile until it is read again).
+			// The dictionary's window opened again: the page lists the new person (a list still being read on its first opening, while
+			// the card saved, may miss the record's event until it is read again).
 			page = OpenPersonsPage(out window);
 			try
 			{
