@@ -101,7 +101,7 @@ public class InstanceConfigurationTests
 		finally
 		{
 			Environment.SetEnvironmentVariable("JALMEZO_SERVER_HARNESS", harnessBefore);
-			Directory.Delete(root, true);
+			try { Directory.Delete(root, true); } catch (IOException) { } catch (UnauthorizedAccessException) { }
 		}
 	}
 }
