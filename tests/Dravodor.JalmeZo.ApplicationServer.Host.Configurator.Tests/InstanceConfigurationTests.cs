@@ -58,6 +58,7 @@ public class InstanceConfigurationTests
 		Directory.CreateDirectory(serverFolder);
 		File.Copy(Path.Combine(build, "JalmeZo Application Server", "JalmeZo Application Server.exe.config"), Path.Combine(serverFolder, "JalmeZo Application Server.exe.config"));
 		string harnessBefore = Environment.GetEnvironmentVariable("JALMEZO_SERVER_HARNESS");
+		object controller = null;
 		try
 		{
 			Scalar("DROP DATABASE IF EXISTS " + Database);
@@ -66,7 +67,7 @@ public class InstanceConfigurationTests
 			mysql.ValidateConnectionString(connectionString);
 			((INonTemplatableConfigurator)mysql).CheckConnectionToServerAndDatabase(connectionString);
 
-			object controller = Activator.CreateInstance(Configurator.GetType("Dravodor.JalmeZo.ApplicationServer.Host.Configurator.ЭкземплярыСервера.Контроллер"));
+			controller = Activator.CreateInstance(Configurator.GetType("Dravodor.JalmeZo.ApplicationServer.Host.Configurator.ЭкземплярыСервера.Контроллер"));
 			Set(controller, "ИмяПапкиСервера", serverFolder);
 			object instance = Call(controller, "СоздатьНовыйЭкземплярСервера");
 			Set(instance, "Имя", "Programs");
@@ -101,6 +102,9 @@ public class InstanceConfigurationTests
 		finally
 		{
 			Environment.SetEnvironmentVariable("JALMEZO_SERVER_HARNESS", harnessBefore);
+			// The controller watches its instances folder and makes it again when it is removed; it stops watching first.
+			if (controller != null)
+				((FileSystemWatcher)controller.GetType().GetField("_НаблюдениеЗаФайловойСистемой", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(controller)).EnableRaisingEvents = false;
 			try { Directory.Delete(root, true); } catch (IOException) { } catch (UnauthorizedAccessException) { }
 		}
 	}
