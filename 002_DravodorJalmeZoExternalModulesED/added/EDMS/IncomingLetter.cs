@@ -1,9 +1,10 @@
 // Gap: DocumentProcessor marks each incoming document it creates with
 // EDMS.Schema.EDI.IncomingLetter.Attributes.FromEDIServiceDocument, an attribute of the EDMS schema's
 // EDI extension of the incoming letter. No part holds that schema class nor its property tag (nor the
-// schema XML that would define it), so the tag cannot be given here without making one up: reading it
-// fails as an attribute missing from the schema does, and the document processor's caller logs it.
-using System;
+// schema XML that would define it): the attribute is written in its plainest form, with a newly assigned
+// tag, on the category the processor files incoming documents under (resources/
+// Schema.DocumentExtender.Category.EDI.Incoming.BaseDocument.xml, 020 BaseDocumentIncoming).
+using Dravodor.JalmeZo.ApplicationServer.Converters;
 
 namespace Dravodor.JalmeZo.ExternalModules.EDMS.Schema.EDI
 {
@@ -15,10 +16,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.Schema.EDI
             {
                 public const string Name = "FromEDIServiceDocument";
 
-                public static DS.TPropertyTag Tag
-                {
-                    get { throw new NotSupportedException("The EDMS attribute \"" + Name + "\" (EDI incoming letter) is not defined in this build's schema"); }
-                }
+                public static DS.TPropertyTag Tag = PropertyTag.FromUInt32(0x2AB0000B);
             }
         }
     }

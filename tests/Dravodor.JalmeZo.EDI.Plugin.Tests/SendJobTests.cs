@@ -1,0 +1,361 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Security.Cryptography;
+using System.Text;
+using System.Windows.Forms;
+using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
+using Dravodor.JalmeZo.ApplicationServer.ExternalModules;
+using Dravodor.JalmeZo.BusinessLogic;
+using Dravodor.JalmeZo.ObjectModel.Data;
+using EdiExchangeService;
+using JalmeZo.ClientPluginJobs;
+using Xunit;
+using BL = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
+using EDISchema = Dravodor.JalmeZo.ExternalModules.EDI.Schema;
+using EDMS = Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
+using OIDs = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
+using ObjectsSchema = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
+using Attachment = Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Attachment;
+using ObjectWithAttachedFile = Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.ObjectWithAttachedFile;
+using ObjectWithDigitalSignatures = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DigitalSignature.Schema.ObjectWithDigitalSignatures;
+using ObjectDigitalSignature = Dravodor.JalmeZo.ExternalModules.BusinessLogic.DigitalSignature.Schema.ObjectDigitalSignature;
+using DSType = Dravodor.JalmeZo.ExternalModules.BusinessLogic.DigitalSignature.Schema.DSType;
+using SignatureSchema = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DigitalSignature.Schema;
+using SX = System.Security.Cryptography.X509Certificates;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+
+namespace Dravodor.JalmeZo.EDI.Plugin.Tests
+{
+	// The EDI send (176 Send/Sender.cs): an EDI operator of a department with EDI enabled, whose EDI URL is the replacement of the
+	// provider's exchange service (stubs/EdiExchangeService), sends an outgoing document whose attached PDF they signed to its
+	// correspondent (a counterparty with an EDRPOU code); the user accepts the send dialog (SendForm2) with their signature checked,
+	// 002 has the service make the document's XML body and PDF view (makexmldoc), and the plug-in signs the body with the user's
+	// signature (the default, Microsoft, provider and a certificate made for the test). 002 then merges body and signature into one
+	// PKCS#7 package, which the Microsoft provider's signatures are not: the send stops there, before 002's queue would hand the
+	// package to the service (send).
+	public class SendJobTests : IClassFixture<EDIClient>, IDisposable
+	{
+		const string Module = "Dravodor.JalmeZo.ExternalModules.BusinessLogic.";
+		// 002's operators' group (its groups data file), which the user must belong to to send (002 UserGroupValidator).
+		static readonly DS.OID EDIOperators = OIDs.FromString("000000005D9F1C7E832C493E8CEB2B5BA639113E");
+
+		readonly EDIClient _Client;
+		readonly Assembly _Plugin;
+		readonly ExchangeService _Service = new ExchangeService();
+		readonly string _Suffix = Guid.NewGuid().ToString("N").Substring(0, 8);
+
+		public SendJobTests(EDIClient client)
+		{
+			_Client = client;
+			_Client.DeployCategories(typeof(EDMS.PropertyTags).Assembly, "Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Category.Department.EDMS.xml");
+			// The business logic's (134) digital-signature schema (signature types, the providers dictionary's Microsoft provider).
+			var module = Assembly.LoadFile(Path.GetFullPath(Path.Combine(PluginClient.TestFolder, "..", "Dravodor.JalmeZo.ExternalModules.BusinessLogic.Module",
+				"Dravodor.JalmeZo.ExternalModules.BusinessLogic.Module.exe")));
+			_Client.DeployCategories(module, Module + "DigitalSignature.Schema.Category.xml");
+			foreach (string objects in new[] { "Objects", "Objects.Attributes", "Objects.Providers", "Objects.Signature types" })
+				_Client.DeployObjects(module, Module + "DigitalSignature.Schema." + objects + ".xml");
+			_Plugin = PluginClient.LoadPlugin("Dravodor.JalmeZo.EDI.Plugin");
+		}
+
+		Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.IObjectDataManager Data
+		{
+			get { return _Client.Session.Session.ObjectDataManager; }
+		}
+
+		static string NewEdrpou()
+		{
+			return (Math.Abs(Guid.NewGuid().GetHashCode()) % 90000000 + 10000000).ToString();
+		}
+
+		/// <summary>A department with EDI enabled at the service's URL, its registration folder and its encryption certificate.</summary>
+		DS.OID EDIDepartment(string edrpou, Mono.Security.X509.X509Certificate certificate, out DS.OID folder)
+		{
+			DS.OID department = OIDs.NewOID();
+			using (var businessLogic = (IBusinessLogic2)_Client.Session.Session.ExternalModulesManager.GetExternalModuleInterface(BusinessLogicClient.ModuleName, "Business logic 2"))
+				businessLogic.DepartmentManagement.Create(BL.DepartmentDictionary.Folder.OID, department, BL.Department.Category.OID, BL.Templates.Department, "EDI sender " + _Suffix);
+			folder = Data.CreateObject(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy,
+				ObjectPropertyBuilder.Create(BL.Folder.Category.OID, ObjectsSchema.PropertyTags.ObjectCategoryOID),
+				ObjectPropertyBuilder.Create("Incoming (registration) " + _Suffix, ObjectsSchema.PropertyTags.DisplayName));
+			Data.SetProperties(department, new[] {
+				ObjectPropertyBuilder.Create(folder, EDMS.PropertyTags.Department_EDMS.InboxFolderForRegistration),
+				ObjectPropertyBuilder.Create(true, EDISchema.Settings.IntegrationEnabled.Tag),
+				ObjectPropertyBuilder.Create(_Service.Url + "/", EDISchema.Settings.URL.Tag),
+				ObjectPropertyBuilder.Create(edrpou, EDISchema.Settings.Edrpou.Tag),
+				ObjectPropertyBuilder.Create(certificate.RawData, EDISchema.Settings.CryptingCertificate.Tag),
+				ObjectPropertyBuilder.Create(((RSACryptoServiceProvider)certificate.RSA).ExportCspBlob(true), EDISchema.Settings.CryptingPrivateKey.Tag) });
+			return department;
+		}
+
+		/// <summary>An outgoing document of the sender with a PDF attached and its correspondent (a counterparty with an EDRPOU code).</summary>
+		DS.OID OutgoingDocument(string correspondentEdrpou, out DS.OID file, out byte[] content)
+		{
+			DS.OID correspondent = Data.CreateObject(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy,
+				ObjectPropertyBuilder.Create(BL.Folder.Category.OID, ObjectsSchema.PropertyTags.ObjectCategoryOID),
+				ObjectPropertyBuilder.Create("Counterparty " + _Suffix, ObjectsSchema.PropertyTags.DisplayName),
+				ObjectPropertyBuilder.Create(correspondentEdrpou, EDMS.PropertyTags.Kontragent.EDMS_FIELD_PERSONAL_ID_CODE));
+			DS.OID document = Data.CreateObject(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy,
+				ObjectPropertyBuilder.Create(ObjectWithAttachedFile.Category.OID, ObjectsSchema.PropertyTags.ObjectCategoryOID),
+				ObjectPropertyBuilder.Create("Act " + _Suffix, ObjectsSchema.PropertyTags.DisplayName),
+				ObjectPropertyBuilder.Create(new[] { correspondent }, EDMS.PropertyTags.CA_OutgoingLetter.EDMS_FIELD_KORRESPONDENTS));
+			string fileName = "Act " + _Suffix + ".pdf";
+			file = Data.CreateObject(document, ObjectWithAttachedFile.Attributes.AttachedFiles.Tag,
+				ObjectPropertyBuilder.Create(Attachment.CategoryOID, ObjectsSchema.PropertyTags.ObjectCategoryOID),
+				ObjectPropertyBuilder.Create(fileName, ObjectsSchema.PropertyTags.DisplayName),
+				ObjectPropertyBuilder.Create(fileName, Attachment.PR_ATTACH_LONG_FILENAME));
+			using (var stream = Data.UpdateBinaryStream(file, Attachment.PR_ATTACH_DATA_BIN, BinaryStreamAccessMode.CreateAndReadWrite))
+			{
+				content = Encoding.ASCII.GetBytes("%PDF-1.4\n% Act " + _Suffix + "\n%%EOF\n");
+				stream.Write(content, 0, content.Length);
+			}
+			return document;
+		}
+
+		/// <summary>A self-signed RSA certificate with its private key, put in the user's personal store (Mono's own store).</summary>
+		static SX.X509Certificate2 MakeCertificate(out Mono.Security.X509.X509Certificate stored)
+		{
+			var key = new RSACryptoServiceProvider(2048);
+			var builder = new Mono.Security.X509.X509CertificateBuilder(3)
+			{
+				SerialNumber = Guid.NewGuid().ToByteArray(),
+				IssuerName = "CN=EDI send job test",
+				SubjectName = "CN=EDI send job test",
+				NotBefore = DateTime.Now.AddDays(-1),
+				NotAfter = DateTime.Now.AddDays(30),
+				SubjectPublicKey = key,
+				Hash = "SHA256",
+			};
+			stored = new Mono.Security.X509.X509Certificate(builder.Sign(key)) { RSA = key };
+			Mono.Security.X509.X509StoreManager.CurrentUser.Open("MY", true).Import(stored);
+			return new SX.X509Certificate2(stored.RawData);
+		}
+
+		static string[] KeyPairs()
+		{
+			string folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), ".mono", "keypairs");
+			return Directory.Exists(folder) ? Directory.GetFiles(folder) : new string[0];
+		}
+
+		object ProviderOptions()
+		{
+			using (var provider = new Cryptography.Manager(_Client.Session.Session).CreateDefaultProviderInstance())
+				return provider.GetType().GetProperty("Options", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(provider);
+		}
+
+		bool ConfiguredCertificateHasKey()
+		{
+			object options = ProviderOptions();
+			var configured = (SX.X509Certificate2)options.GetType().GetProperty("Certificate").GetValue(options);
+			return configured != null && configured.PrivateKey != null;
+		}
+
+		static string StoreState(SX.X509Certificate2 certificate)
+		{
+			var store = new SX.X509Store(SX.StoreLocation.CurrentUser);
+			store.Open(SX.OpenFlags.OpenExistingOnly);
+			string certificates = string.Join(", ", store.Certificates.Cast<SX.X509Certificate2>().Select(c => c.SerialNumber + (c.PrivateKey != null ? " (key)" : "")));
+			store.Close();
+			return "no private key for " + certificate.SerialNumber + "; store: " + certificates + "; key pairs: " + string.Join(", ", KeyPairs().Select(Path.GetFileName));
+		}
+
+		[Fact]
+		public void ASendAcceptedByAnOperatorHasTheServiceMakeTheDocumentBody()
+		{
+			DS.OID user = _Client.Session.Session.AccessControlManager.RoleManager.ActAsUserOID;
+			string senderEdrpou = NewEdrpou(), recipientEdrpou = NewEdrpou();
+			string[] keyPairs = KeyPairs();
+			Mono.Security.X509.X509Certificate stored;
+			SX.X509Certificate2 certificate = MakeCertificate(out stored);
+			DS.OID folder;
+			DS.OID department = EDIDepartment(senderEdrpou, stored, out folder);
+			// The user is an employee of the sending department and an EDI operator.
+			Data.SetProperties(user, ObjectPropertyBuilder.Create(BL.Employee.Category.OID, ObjectsSchema.PropertyTags.ObjectCategoryOID));
+			Data.AddChild(user, BL.Employee.Attributes.Department.Tag, department);
+			var users = _Client.Session.Session.AccessControlManager;
+			if (!users.UserManagment.IsUserInGroup(user, EDIOperators))
+				users.GroupManagment.AddUsers(EDIOperators, user);
+			try
+			{
+				// The signer's certificate, chosen in the default (Microsoft) provider's configuration.
+				object options = ProviderOptions();
+				options.GetType().GetProperty("Certificate").SetValue(options, certificate);
+				// The provider finds it again in the user's store with its private key (Mono's key store); where the key is not found
+				// the certificate is imported once more, and the state of both stores is reported if it is still missing.
+				if (!ConfiguredCertificateHasKey())
+				{
+					Mono.Security.X509.X509StoreManager.CurrentUser.Open("MY", true).Import(stored);
+					Assert.True(ConfiguredCertificateHasKey(), StoreState(certificate));
+				}
+
+				DS.OID file;
+				byte[] content;
+				DS.OID document = OutgoingDocument(recipientEdrpou, out file, out content);
+				// The user's detached signature of the PDF (a .p7s of the file's content, made with the plug-in's own signing and the
+				// default provider), recorded on the file as the digital-signature module (018 Import/Sign/SignatureRecord) records an
+				// imported .p7s: the Microsoft provider signs an attachment by its fields, not as a separate file, which EDI sends.
+				object producer = Activator.CreateInstance(_Plugin.GetType("Dravodor.JalmeZo.EDI.Plugin.DigitalSign.DigitalSignProducer", true), _Client.Session);
+				var signature = (byte[])producer.GetType().GetMethod("SignBuffer").Invoke(producer, new object[] { content });
+				string fileName = (string)Data.GetProperties(file, Attachment.PR_ATTACH_LONG_FILENAME)[0].Value.GetstrVal();
+				Data.CreateObject(file, ObjectWithDigitalSignatures.Attributes.DigitalSignatures.Tag,
+					ObjectPropertyBuilder.Create(SignatureSchema.DigitalSignature.Category.OID, ObjectsSchema.PropertyTags.ObjectCategoryOID),
+					ObjectPropertyBuilder.Create(fileName, ObjectsSchema.PropertyTags.DisplayName),
+					ObjectPropertyBuilder.Create(fileName + ".p7s", SignatureSchema.DigitalSignature.Attributes.SeparateSignatureFile.Tag),
+					ObjectPropertyBuilder.Create(file, SignatureSchema.DigitalSignature.Attributes.SignedObject.Tag),
+					ObjectPropertyBuilder.Create(signature, SignatureSchema.DigitalSignature.Attributes.Signature.Tag),
+					ObjectPropertyBuilder.Create(new[] { "Body" }, SignatureSchema.DigitalSignature.Attributes.SignedObjectAttributes.Tag),
+					ObjectPropertyBuilder.Create(new[] { "Body" }, SignatureSchema.DigitalSignature.Attributes.SignedObjectAttributesDisplayNames.Tag),
+					ObjectPropertyBuilder.Create(DSType.Objects.AttachedFileID, ObjectDigitalSignature.Attributes.DSType.Tag),
+					ObjectPropertyBuilder.Create(user, SignatureSchema.DigitalSignature.Attributes.SignatureAuthor.Tag));
+				Assert.Single(Data.GetChildren(file, ObjectWithDigitalSignatures.Attributes.DigitalSignatures.Tag));
+
+				// The document type's EDI template (176's document type settings form stores it on the type): its form code and owner.
+				Data.SetProperties(ObjectWithAttachedFile.Category.OID, new[] {
+					ObjectPropertyBuilder.Create("J1201001", EDISchema.DocumentTypeExtender.Attributes.TemplateCode.Tag),
+					ObjectPropertyBuilder.Create("1", EDISchema.DocumentTypeExtender.Attributes.TemplateVersion.Tag),
+					ObjectPropertyBuilder.Create(senderEdrpou, EDISchema.DocumentTypeExtender.Attributes.EDRPOUTemplateOwner.Tag) });
+
+				object sender = Activator.CreateInstance(_Plugin.GetType("Dravodor.JalmeZo.EDI.Plugin.Send.Sender", true), _Client.Session);
+				MethodInfo send = sender.GetType().GetMethod("Send");
+				bool sent = false;
+				using (var holder = _Client.Session.OpenObject(document))
+				{
+					var started = _Client.BeginOnUi(() => sent = (bool)send.Invoke(sender, new object[] { null, holder }));
+					Form dialog = _Client.WaitForForm(f => f.GetType().Name == "SendForm2" && f.Visible, 120, started);
+					_Client.OnUi(() =>
+					{
+						var signs = PluginClient.Find<CheckedListBox>(dialog, "_CheckedListBoxSigns");
+						Assert.Equal(1, signs.CheckedItems.Count);
+						PluginClient.Find<Button>(dialog, "_ButtonOK").PerformClick();
+					});
+					Exception failure = null;
+					PluginClient.WaitUntil(120, () => (failure = started()) != null || sent);
+					Assert.False(sent);
+
+					// 002 had the service make the document's XML body (and its PDF view) from the document: its name, its type's form
+					// code and the sender's EDRPOU code.
+					string xml = Encoding.UTF8.GetString(Assert.Single(_Service.MadeBodies));
+					Assert.Contains("<EDRPOU>" + senderEdrpou + "</EDRPOU>", xml);
+					Assert.Contains("<DOCNAME>Act " + _Suffix + "</DOCNAME>", xml);
+					Assert.Contains("<CHARCODE>J1201001</CHARCODE>", xml);
+					// The plug-in signed the body and handed the signature to 002, which merges body and signature into one PKCS#7
+					// package (155 P7sFileMerge) for the service: the Microsoft provider's signature is its own signature holder, no
+					// PKCS#7 (the providers that make one, IIT, OBTELIX, VegaCom, are native libraries absent here), so the merge
+					// refuses it and nothing is sent.
+					Assert.Contains("AsnContentException", failure.ToString());
+					Assert.Contains("P7SUtils.Combine", failure.ToString());
+					Assert.Empty(_Service.Packages);
+				}
+			}
+			finally
+			{
+				Data.RemoveChild(user, BL.Employee.Attributes.Department.Tag, department);
+				Data.DeleteProperties(new[] { ObjectWithAttachedFile.Category.OID }, new[] { new[] { EDISchema.DocumentTypeExtender.Attributes.TemplateCode.Tag,
+					EDISchema.DocumentTypeExtender.Attributes.TemplateVersion.Tag, EDISchema.DocumentTypeExtender.Attributes.EDRPOUTemplateOwner.Tag } });
+				object options = ProviderOptions();
+				options.GetType().GetMethod("Reset").Invoke(options, null);
+				Mono.Security.X509.X509StoreManager.CurrentUser.Open("MY", true).Remove(stored);
+				foreach (string keyPair in KeyPairs().Except(keyPairs))
+					File.Delete(keyPair);
+			}
+		}
+
+		/// <summary>A signed pack as another organisation's EDI client sends it: a PKCS#7 SignedData holding the data (no signer here).</summary>
+		static string Pack(string dataB64)
+		{
+			var writer = new System.Formats.Asn1.AsnWriter(System.Formats.Asn1.AsnEncodingRules.DER);
+			using (writer.PushSequence())
+			{
+				writer.WriteObjectIdentifier("1.2.840.113549.1.7.2");
+				using (writer.PushSequence(new System.Formats.Asn1.Asn1Tag(System.Formats.Asn1.TagClass.ContextSpecific, 0)))
+				using (writer.PushSequence())
+				{
+					writer.WriteInteger(1);
+					using (writer.PushSetOf()) { }
+					using (writer.PushSequence())
+					{
+						writer.WriteObjectIdentifier("1.2.840.113549.1.7.1");
+						using (writer.PushSequence(new System.Formats.Asn1.Asn1Tag(System.Formats.Asn1.TagClass.ContextSpecific, 0)))
+							writer.WriteOctetString(Convert.FromBase64String(dataB64));
+					}
+					using (writer.PushSetOf()) { }
+				}
+			}
+			return Convert.ToBase64String(writer.Encode());
+		}
+
+		// The EDI receive (002's incoming-documents task, 020 DocumentsTask, run as the client's task command runs it): another
+		// organisation's EDI client makes a document at the service and sends it to the EDRPOU code of a department with EDI enabled
+		// (its encryption certificate set on the settings page); the task's downloader takes the package from the service (rcv) and
+		// its processor files it as an incoming document in the department's registration folder.
+		[Fact]
+		public void APackageSentToADepartmentIsTakenInByItsIncomingDocumentsTask()
+		{
+			string senderEdrpou = NewEdrpou(), recipientEdrpou = NewEdrpou();
+			string[] keyPairs = KeyPairs();
+			Mono.Security.X509.X509Certificate stored;
+			MakeCertificate(out stored);
+			try
+			{
+				DS.OID folder;
+				DS.OID department = EDIDepartment(recipientEdrpou, stored, out folder);
+				Data.CreateObject(department, EDISchema.Settings.EncryptionCertificates.Tag,
+					ObjectPropertyBuilder.Create(EDISchema.EncryptionСertificate.Category.ID, ObjectsSchema.PropertyTags.ObjectCategoryOID),
+					ObjectPropertyBuilder.Create("Encryption certificate " + _Suffix, ObjectsSchema.PropertyTags.DisplayName),
+					ObjectPropertyBuilder.Create(stored.RawData, EDISchema.EncryptionСertificate.Attributes.CryptingCertificate.Tag),
+					ObjectPropertyBuilder.Create(((RSACryptoServiceProvider)stored.RSA).ExportCspBlob(true), EDISchema.EncryptionСertificate.Attributes.CryptingPrivateKey.Tag));
+
+				// The EDMS correspondents' dictionary (096 Dictionaries.KorrespondentsDictionary), where the processor files the sender as a
+				// counterparty (the EDMS correspondent category, in the plainest form the contacts plug-in's tests deploy it); the EDMS module
+				// that would deploy them is absent, so the dictionary is made here as a folder at the root.
+				_Client.DeployCategories(typeof(SendJobTests).Assembly, "ContactsCategories.xml");
+				if (!Data.GetExistance(EDMS.Dictionaries.KorrespondentsDictionary))
+					Data.CreateObjectsWithOID(new[] { ObjectsSchema.Objects.RootObjectOID }, new[] { ObjectsSchema.PropertyTags.ObjectHierarchy },
+						new[] { EDMS.Dictionaries.KorrespondentsDictionary }, new[] { new[] {
+							ObjectPropertyBuilder.Create(BL.Folder.Category.OID, ObjectsSchema.PropertyTags.ObjectCategoryOID),
+							ObjectPropertyBuilder.Create("Correspondents", ObjectsSchema.PropertyTags.DisplayName) } });
+
+				var other = new Dravodor.JalmeZo.ExternalModules.EDI.Core.Request(_Service.Url, new System.Net.Http.HttpClient());
+				string message, xmlB64, pdfB64, requestJson;
+				Assert.Equal(0, other.MakeXMLDoc(senderEdrpou, null, "Other organisation", "Invoice " + _Suffix, senderEdrpou, "1", "J1201001", 0, false, false,
+					"", "", "Invoice text", null, null, out message, out xmlB64, out pdfB64, out requestJson));
+				string fileName; long? docVer; string sendJson, answerJson;
+				Assert.Equal(0, other.Send(senderEdrpou, "Other organisation", null, recipientEdrpou, null, "cert", "key", null, Pack(xmlB64),
+					"Invoice " + _Suffix + ".pdf", Pack(pdfB64), null, null, out message, out fileName, out docVer, out sendJson, out answerJson));
+
+				// The task takes in the documents of every department with EDI enabled: those other jobs left enabled at an address that
+				// does not answer here are switched off, so that only this service is asked.
+				var enabled = new Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.TableRestrictionHelper(DS.resAND.ConstVal,
+					new Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.PropertyRestrictionHelper(EDISchema.Settings.IntegrationEnabled.Tag, true, DS.relopEQ.ConstVal));
+				foreach (DS.OID enabledDepartment in Data.GetChildren(new[] { BL.DepartmentDictionary.Folder.OID }, new[] { BL.DepartmentDictionary.Attributes.AllDepartments.Tag }, enabled))
+					if (!OIDs.Equals(enabledDepartment, department))
+						Data.SetProperties(enabledDepartment, new[] { ObjectPropertyBuilder.Create(false, EDISchema.Settings.IntegrationEnabled.Tag) });
+				_Client.Session.Session.TaskManager.ExecuteTask(EDISchema.DocumentsTask.ID);
+
+				// The task's downloader takes the package from the service (rcv) and its processor files it in the department's
+				// registration folder as an incoming document from the sender, who becomes a counterparty of the correspondents' dictionary.
+				DS.OID[] incoming = null;
+				PluginClient.WaitUntil(120, () => (incoming = Data.GetChildren(new[] { folder }, new[] { BL.Folder.Attributes.Documents.Tag }, default(DS.TableRestriction))).Length > 0,
+					() => "the service was asked: " + string.Join(", ", _Service.Requests) + "; the server's output: " + _Client.Server.Output);
+				Assert.Contains("/ptn/rcv", _Service.Requests);
+				DS.ObjectProperty[] taken = Data.GetProperties(Assert.Single(incoming), EDISchema.DocumentIncoming.Attributes.Edrpou.Tag,
+					EDISchema.DocumentIncoming.Attributes.EDMS_FIELD_KORRESPONDENT.Tag);
+				Assert.Equal(senderEdrpou, taken[0].Value.GetstrVal());
+				Assert.Equal(senderEdrpou, Data.GetProperties(taken[1].Value.GetoidVal(), EDMS.PropertyTags.Kontragent.EDMS_FIELD_PERSONAL_ID_CODE)[0].Value.GetstrVal());
+				// The processor goes on with the files' signatures, for which it asks the digital-signature module (018), and only then
+				// acknowledges the package (rcvdocok): that module is not run beside this fixture, so the package stays unacknowledged.
+			}
+			finally
+			{
+				Mono.Security.X509.X509StoreManager.CurrentUser.Open("MY", true).Remove(stored);
+				foreach (string keyPair in KeyPairs().Except(keyPairs))
+					File.Delete(keyPair);
+			}
+		}
+
+		public void Dispose()
+		{
+			_Service.Dispose();
+		}
+	}
+}
