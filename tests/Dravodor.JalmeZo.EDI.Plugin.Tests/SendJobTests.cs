@@ -38,6 +38,7 @@ namespace Dravodor.JalmeZo.EDI.Plugin.Tests
 	public class SendJobTests : IClassFixture<EDIClient>, IDisposable
 	{
 		const string Module = "Dravodor.JalmeZo.ExternalModules.BusinessLogic.";
+		const string DigitalSignature = "Digital signature", DigitalSignatureProject = "Dravodor.JalmeZo.ExternalModules.DigitalSignature";
 		// 002's operators' group (its groups data file), which the user must belong to to send (002 UserGroupValidator).
 		static readonly DS.OID EDIOperators = OIDs.FromString("000000005D9F1C7E832C493E8CEB2B5BA639113E");
 
@@ -287,7 +288,7 @@ namespace Dravodor.JalmeZo.EDI.Plugin.Tests
 		// The EDI receive (002's incoming-documents task, 020 DocumentsTask, run as the client's task command runs it): another
 		// organisation's EDI client makes a document at the service and sends it to the EDRPOU code of a department with EDI enabled
 		// (its encryption certificate set on the settings page); the task's downloader takes the package from the service (rcv) and
-		// its processor files it as an incoming document in the department's registration folder.
+		// its processor files it as an incoming document in the department's registration folder and acknowledges it (rcvdocok).
 		[Fact]
 		public void APackageSentToADepartmentIsTakenInByItsIncomingDocumentsTask()
 		{
@@ -330,6 +331,9 @@ namespace Dravodor.JalmeZo.EDI.Plugin.Tests
 				foreach (DS.OID enabledDepartment in Data.GetChildren(new[] { BL.DepartmentDictionary.Folder.OID }, new[] { BL.DepartmentDictionary.Attributes.AllDepartments.Tag }, enabled))
 					if (!OIDs.Equals(enabledDepartment, department))
 						Data.SetProperties(enabledDepartment, new[] { ObjectPropertyBuilder.Create(false, EDISchema.Settings.IntegrationEnabled.Tag) });
+				// The processor takes the files' signatures through the digital-signature module (018) before it acknowledges the
+				// package: 018 runs in the server's embedded loader beside EDI.
+				_Client.StartEmbedded(DigitalSignature, DigitalSignatureProject, DigitalSignatureProject + ".exe");
 				_Client.Session.Session.TaskManager.ExecuteTask(EDISchema.DocumentsTask.ID);
 
 				// The task's downloader takes the package from the service (rcv) and its processor files it in the department's
@@ -342,11 +346,21 @@ namespace Dravodor.JalmeZo.EDI.Plugin.Tests
 					EDISchema.DocumentIncoming.Attributes.EDMS_FIELD_KORRESPONDENT.Tag);
 				Assert.Equal(senderEdrpou, taken[0].Value.GetstrVal());
 				Assert.Equal(senderEdrpou, Data.GetProperties(taken[1].Value.GetoidVal(), EDMS.PropertyTags.Kontragent.EDMS_FIELD_PERSONAL_ID_CODE)[0].Value.GetstrVal());
-				// The processor goes on with the files' signatures, for which it asks the digital-signature module (018), and only then
-				// acknowledges the package (rcvdocok): that module is not run beside this fixture, so the package stays unacknowledged.
+				// Then it acknowledges the package (rcvdocok).
+				PluginClient.WaitUntil(60, () => _Service.Requests.Contains("/ptn/rcvdocok"),
+					() => "the service was asked: " + string.Join(", ", _Service.Requests) + "; the server's output: " + _Client.Server.Output);
 			}
 			finally
 			{
+				// The other jobs run without 018, as before.
+				IManager modules = _Client.Session.Session.ExternalModulesManager;
+				ExternalModuleInformation signature = modules.GetExternalModules().FirstOrDefault(m => m.UniqueName == DigitalSignature);
+				if (signature != null)
+				{
+					if (signature.Status == ExternalModuleInformation.StatusEnum.Started)
+						modules.StopExternalModule(signature.ObjectID);
+					modules.UnregisterExternalModule(signature.ObjectID);
+				}
 				Mono.Security.X509.X509StoreManager.CurrentUser.Open("MY", true).Remove(stored);
 				foreach (string keyPair in KeyPairs().Except(keyPairs))
 					File.Delete(keyPair);

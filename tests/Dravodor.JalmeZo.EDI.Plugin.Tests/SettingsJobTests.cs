@@ -32,7 +32,7 @@ namespace Dravodor.JalmeZo.EDI.Plugin.Tests
 	{
 		static EDIClient()
 		{
-			Environment.SetEnvironmentVariable("JALMEZO_LICENSE_MODULES", "EDI=True");
+			Environment.SetEnvironmentVariable("JALMEZO_LICENSE_MODULES", "EDI=True;EDMS_DigitalSignature=True");
 		}
 
 		const string Project = "Dravodor.JalmeZo.ExternalModules.EDI";
@@ -50,12 +50,19 @@ namespace Dravodor.JalmeZo.EDI.Plugin.Tests
 				if (other != null && other.Status != ExternalModuleInformation.StatusEnum.Started)
 					modules.UnregisterExternalModule(other.ObjectID);
 			}
-			string url = "embedded:" + Path.GetFullPath(Path.Combine(TestFolder, "..", Project, Project + ".dll"));
-			ExternalModuleInformation information = modules.GetExternalModules().FirstOrDefault(m => m.UniqueName == "EDI");
+			StartEmbedded("EDI", Project, Project + ".dll");
+		}
+
+		/// <summary>Registers a module's assembly from its build folder under its unique name in the server's embedded loader and starts it.</summary>
+		public void StartEmbedded(string uniqueName, string project, string file)
+		{
+			IManager modules = Session.Session.ExternalModulesManager;
+			string url = "embedded:" + Path.GetFullPath(Path.Combine(TestFolder, "..", project, file));
+			ExternalModuleInformation information = modules.GetExternalModules().FirstOrDefault(m => m.UniqueName == uniqueName);
 			if (information == null)
 				modules.RegisterExternalModule(new ExternalModuleInformation
 				{
-					ObjectID = OIDs.Unspecified, UniqueName = "EDI", DisplayName = "EDI", URL = url,
+					ObjectID = OIDs.Unspecified, UniqueName = uniqueName, DisplayName = uniqueName, URL = url,
 					UserAccount = OIDs.Unspecified, StartupType = ExternalModuleInformation.StartupTypeEnum.Manual
 				});
 			else if (information.URL != url)
@@ -65,7 +72,7 @@ namespace Dravodor.JalmeZo.EDI.Plugin.Tests
 				information.URL = url;
 				modules.ChangeExternalModule(information);
 			}
-			information = modules.GetExternalModules().First(m => m.UniqueName == "EDI");
+			information = modules.GetExternalModules().First(m => m.UniqueName == uniqueName);
 			if (information.Status != ExternalModuleInformation.StatusEnum.Started)
 			{
 				try { modules.StartExternalModule(information.ObjectID); }

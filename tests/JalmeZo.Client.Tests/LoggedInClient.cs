@@ -72,7 +72,7 @@ namespace JalmeZo.Client.Tests
 				dialog.Control.ConnectionString = ConnectionString;
 				dialog.AcceptButton.PerformClick();
 			});
-			Browser = WaitForForm<Dravodor.JalmeZo.UserHelp.BrowserForm>(180, () => failure ?? _ShownError());
+			Browser = WaitForForm<Dravodor.JalmeZo.UserHelp.BrowserForm>(360, () => failure ?? _ShownError());
 			Session = (JalmeZoSession)OnUi(() => Browser.SessionForAdvertising);
 			WaitUntil(60, () => OnUi(() => Browser.Visible && Browser.ObjectsTree.TreeView.Nodes.Count > 0));
 		}
