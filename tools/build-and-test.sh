@@ -11,10 +11,16 @@ status=0
 for project in $(dotnet sln JalmeZo.sln list | tr '\\' / | grep '^tests/.*\.Tests\.csproj$'); do
   name=$(basename "$project" .csproj)
   dll="build/$name/$name.dll"
-  [ -f "$dll" ] || { echo "missing $dll"; touch "build/test-results/$name.missing"; status=1; continue; }
+  [ -f "$dll" ] || { echo "missing $dll" | tee "build/test-results/$name.log"; touch "build/test-results/$name.missing"; status=1; continue; }
   # Mono's WinForms finalizers may crash the runner after it has written its results; the results file is what counts
-  # (an assembly stopped after 15 minutes has none).
-  timeout -k 10 900 xvfb-run -a mono "$runner" "$dll" -nologo -xml "build/test-results/$name.xml" || [ -s "build/test-results/$name.xml" ] || { touch "build/test-results/$name.missing"; status=1; }
+  # (an assembly stopped after 15 minutes has none). A runner that ends without results within two minutes (Xvfb or Mono
+  # failing at its start) is run once more; its output is kept for the summary.
+  for attempt in 1 2; do
+    started=$SECONDS
+    timeout -k 10 900 xvfb-run -a mono "$runner" "$dll" -nologo -xml "build/test-results/$name.xml" 2>&1 | tee "build/test-results/$name.log"
+    [ -s "build/test-results/$name.xml" ] || [ $((SECONDS - started)) -gt 120 ] && break
+  done
+  [ -s "build/test-results/$name.xml" ] || { touch "build/test-results/$name.missing"; status=1; }
 done
 python3 - <<'PY'
 import glob, xml.etree.ElementTree as ET
@@ -26,7 +32,8 @@ for f in glob.glob('build/test-results/*.xml'):
         if t.get('result') == 'Fail':
             print('FAILED', t.get('name'), (t.findtext('failure/message') or '').strip()[:500].replace('\n', ' '))
 failed += len(glob.glob('build/test-results/*.missing'))
-for m in glob.glob('build/test-results/*.missing'): print('MISSING', m)
+for m in glob.glob('build/test-results/*.missing'):
+    print('MISSING', m, '; its output ends:', ' | '.join(open(m[:-8] + '.log', errors='replace').read().splitlines()[-8:])[-1500:])
 print(f'{passed} passed, {failed} failed')
 raise SystemExit(1 if failed else 0)
 PY

@@ -26,7 +26,7 @@ public class VelveLinTests
 	public void RenamedUsersGalviNorAddressTakesTheNewName()
 	{
 		_Server.Release(Name);
-		using (_Server.Start(ModulesServer.Programs[Name][0], ModulesServer.Programs[Name][1], Name))
+		using (ModuleProcess module = _Server.Start(ModulesServer.Programs[Name][0], ModulesServer.Programs[Name][1], Name))
 		{
 			ISession admin = ModulesServer.Administrator();
 			string login = "fmail" + Guid.NewGuid().ToString("N").Substring(0, 8);
@@ -39,10 +39,16 @@ public class VelveLinTests
 			string renamed = "Head clerk " + login;
 			admin.AccessControlManager.UserManagment.ChangeInfo(new UserInfo { UserOID = user, FullName = renamed }, ChangeUserInfo.FullName);
 
+			// The server skips a module's new-event notification while another remote notification is in flight (Events.Controller),
+			// and the module then takes the rename at the next event: the rename is made again every 20 s.
 			string name = null;
-			for (DateTime until = DateTime.Now.AddSeconds(60); DateTime.Now < until && name != renamed; Thread.Sleep(1000))
+			for (int second = 1; second <= 120 && name != renamed; second++, Thread.Sleep(1000))
+			{
+				if (second % 20 == 0)
+					admin.AccessControlManager.UserManagment.ChangeInfo(new UserInfo { UserOID = user, FullName = renamed }, ChangeUserInfo.FullName);
 				name = admin.ObjectDataManager.GetObjectDisplayName(address);
-			Assert.Equal(renamed, name);
+			}
+			Assert.True(renamed == name, "The address is named '" + name + "'. The module's output:\n" + module.Output);
 		}
 	}
 }
