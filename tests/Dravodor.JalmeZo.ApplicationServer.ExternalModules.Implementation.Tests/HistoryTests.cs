@@ -56,9 +56,15 @@ public class HistoryTests
 			string renamed = "Renamed " + Guid.NewGuid().ToString("N");
 			data.SetProperties(folder, new[] { ObjectPropertyBuilder.Create(renamed, ObjectsSchema.PropertyTags.DisplayName) });
 
+			// As in VelveLinTests: a module's notification the server skipped comes with the next event, so the change is made again
+			// every 20 s.
 			string events = null;
-			for (DateTime until = DateTime.Now.AddSeconds(60); DateTime.Now < until && (events == null || !events.Contains(renamed)); Thread.Sleep(1000))
+			for (int second = 1; second <= 120 && (events == null || !events.Contains(renamed)); second++, Thread.Sleep(1000))
+			{
+				if (second % 20 == 0)
+					data.SetProperties(folder, new[] { ObjectPropertyBuilder.Create(renamed, ObjectsSchema.PropertyTags.DisplayName) });
 				events = _History(adminData, folder);
+			}
 			Assert.NotNull(events);
 			Assert.Contains("<Event", events);
 			Assert.Contains(renamed, events);
