@@ -72,7 +72,8 @@ namespace JalmeZo.Client.Tests
 				dialog.Control.ConnectionString = ConnectionString;
 				dialog.AcceptButton.PerformClick();
 			});
-			Browser = WaitForForm<Dravodor.JalmeZo.UserHelp.BrowserForm>(360, () => failure ?? _ShownError());
+			try { Browser = WaitForForm<Dravodor.JalmeZo.UserHelp.BrowserForm>(360, () => failure ?? _ShownError()); }
+			catch (TimeoutException) { _DumpThreads(); throw; }
 			Session = (JalmeZoSession)OnUi(() => Browser.SessionForAdvertising);
 			WaitUntil(60, () => OnUi(() => Browser.Visible && Browser.ObjectsTree.TreeView.Nodes.Count > 0));
 		}
@@ -150,6 +151,24 @@ namespace JalmeZo.Client.Tests
 					throw new TimeoutException("Waited " + seconds + " s; open forms: " + string.Join(", ", OpenForms().Select(f => f.GetType().Name + " \"" + f.Text + "\"")));
 				Thread.Sleep(200);
 			}
+		}
+
+		/// <summary>
+		/// For a wait that timed out: Mono prints every thread's stack on SIGQUIT, the client's (this process) to the
+		/// runner's output, the server's to the server's output, which is copied there.
+		/// </summary>
+		void _DumpThreads()
+		{
+			try
+			{
+				foreach (int id in new[] { Process.GetCurrentProcess().Id, Server.ProcessId })
+					Process.Start("kill", "-QUIT " + id).WaitForExit();
+				Thread.Sleep(5000);
+				string output = Server.Output;
+				int dump = output.IndexOf("Full thread dump:", StringComparison.Ordinal);
+				if (dump >= 0) Console.WriteLine("Server's " + output.Substring(dump));
+			}
+			catch (Exception) { }
 		}
 
 		/// <summary>An error the client shows (its exception dialog), as an exception, so that a wait ends with it.</summary>

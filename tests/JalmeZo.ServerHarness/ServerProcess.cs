@@ -58,6 +58,9 @@ namespace JalmeZo.ServerHarness
 
 		public string Output { get { lock (_Output) return _Output.ToString(); } }
 
+		/// <summary>The server's process id (for a thread dump: kill -QUIT).</summary>
+		public int ProcessId { get { return _Process.Id; } }
+
 		public static string ConnectionString(string url, string login, string password)
 		{
 			return "URL=" + url + ";AuthenticationAlgorithm=JalmeZo;Login=" + login + ";Password=" + password;
