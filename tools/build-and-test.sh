@@ -21,12 +21,6 @@ for project in $(dotnet sln JalmeZo.sln list | tr '\\' / | grep '^tests/.*\.Test
     [ -s "build/test-results/$name.xml" ] || [ $((SECONDS - started)) -gt 120 ] && break
   done
   [ -s "build/test-results/$name.xml" ] || { touch "build/test-results/$name.missing"; status=1; }
-  # A process that an assembly leaves running (a module, a server, a site) could answer the next assembly's server: it is
-  # stopped, and the summary names it.
-  for pid in $(pgrep -f '(^|/)mono( |$)'); do
-    echo "left running after $name: $(tr '\0' ' ' < /proc/$pid/cmdline | cut -c1-200)" >> build/test-results/left-running.txt
-    kill -9 "$pid"
-  done
 done
 python3 - <<'PY'
 import glob, xml.etree.ElementTree as ET
@@ -40,8 +34,6 @@ for f in glob.glob('build/test-results/*.xml'):
 failed += len(glob.glob('build/test-results/*.missing'))
 for m in glob.glob('build/test-results/*.missing'):
     print('MISSING', m, '; its output ends:', ' | '.join(open(m[:-8] + '.log', errors='replace').read().splitlines()[-8:])[-1500:])
-for line in open('build/test-results/left-running.txt') if glob.glob('build/test-results/left-running.txt') else []:
-    print(line.rstrip())
 # A test that timed out may have had Mono dump its threads (SIGQUIT): the top of each stack that runs the project's code.
 for log in glob.glob('build/test-results/*.log'):
     for dump in open(log, errors='replace').read().split('Full thread dump:')[1:]:

@@ -53,6 +53,12 @@ namespace JalmeZo.Client.Tests
 			Trace.Listeners.Add(_Listener);
 			Server = new ServerProcess();
 			PluginManagment.PluginsPath = Path.Combine(ClientFolder, "Plugins");
+			// The splash screen runs its own message loop on a second thread (SplashScreenManager). Under Mono's X11 driver
+			// that loop can take the expose event that the UI thread waits for in XplatUIX11.ProcessGraphicsExpose when the
+			// browser's tree expands a node before the window is shown: the UI thread then waits forever, with only the
+			// splash open. The client's own switch (BrowserFormHolder.HideSplashScreen) turns the splash off.
+			using (var key = Microsoft.Win32.Registry.LocalMachine.CreateSubKey(@"SOFTWARE\DRAVODOR\JalmeZo Client\FDSearchEngine"))
+				key.SetValue("HideSplash", "true");
 
 			Exception failure = null;
 			_UiThread = new Thread(() =>
