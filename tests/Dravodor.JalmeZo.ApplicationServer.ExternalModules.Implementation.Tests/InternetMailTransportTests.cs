@@ -76,9 +76,15 @@ public class InternetMailTransportTests
 			ISession admin = ModulesServer.Administrator();
 			EnableMailServer(admin, smtp.Port);
 			string subject = "Outbound check " + Guid.NewGuid().ToString("N");
-			SendToInternetAddress(admin, "someone@example.test", subject, "Sent from the server.");
-
-			LocalSmtpServer.Message received = smtp.WaitFor(subject, TimeSpan.FromSeconds(90));
+			// The module takes the submitted message at the server's notification. The server skips a remote module's
+			// notification while another one is in flight (the mail server's settings have just changed), and the module then
+			// takes the message only at the next event: the message is submitted again every 20 s, for up to 120 s.
+			LocalSmtpServer.Message received = null;
+			for (int attempt = 0; attempt < 6 && received == null; attempt++)
+			{
+				SendToInternetAddress(admin, "someone@example.test", subject, "Sent from the server.");
+				received = smtp.WaitFor(subject, TimeSpan.FromSeconds(20));
+			}
 			Assert.NotNull(received);
 			Assert.Contains("someone@example.test", received.To);
 			// With its body (read as a mail reader does).
