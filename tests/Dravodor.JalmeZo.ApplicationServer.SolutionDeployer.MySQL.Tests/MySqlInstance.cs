@@ -3,7 +3,10 @@ using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
+using System.ServiceProcess;
 using System.Threading;
+using Dravodor.JalmeZo.ApplicationServer.SolutionDeployer.MySQL.Pages;
 using Microsoft.Win32;
 
 /// <summary>
@@ -11,19 +14,20 @@ using Microsoft.Win32;
 /// (HKLM\SOFTWARE\DRAVODOR\JalmeZo Application Server, InstallPath, as its installer writes it; Mono's registry, kept in a folder
 /// of this fixture through MONO_REGISTRY_PATH) and under it one MySQL instance, Instances\&lt;name&gt;\my.ini, served by a
 /// MariaDB server of its own (this machine's mariadbd on a free port, a data folder made by mariadb-install-db) that holds the
-/// instance's database JalmeZo with one row to find in a dump. The machine's shared MariaDB is not used.
+/// instance's database JalmeZo with one row to find in a dump. The server runs as the instance's Windows service, registered
+/// under the name the deployer gives it, in the service manager's stand-in (stubs/ServiceControlManager). The machine's shared
+/// MariaDB is not used.
 /// </summary>
 public sealed class MySqlInstance : IDisposable
 {
 	const string ServerKey = @"SOFTWARE\DRAVODOR\JalmeZo Application Server";
-
-	Process _Server;
 
 	public readonly string Folder = Path.Combine(Path.GetTempPath(), "mysql-deployer-" + Guid.NewGuid().ToString("N"));
 	public readonly string RegistryFolder;
 	public readonly string InstancePath;
 	public readonly int Port = FreePort();
 	public readonly string Marker = "row " + Guid.NewGuid().ToString("N");
+	public string ServiceName;
 
 	public MySqlInstance()
 	{
@@ -55,22 +59,27 @@ public sealed class MySqlInstance : IDisposable
 			"socket=" + Path.Combine(InstancePath, "mysqld.sock"),
 			"pid-file=" + Path.Combine(InstancePath, "mysqld.pid"),
 			"log-error=" + Path.Combine(InstancePath, "error.log"),
+			"user=" + Environment.UserName,
+			// Few files, so that the server asks for no more than this machine allows and writes no warning to its error stream,
+			// which the deployer takes for a failure.
+			"max_connections=20",
+			"table_open_cache=400",
+			"open_files_limit=1024",
 			"skip-log-bin",
 			"innodb_log_file_size=8M",
 			"innodb_buffer_pool_size=16M",
 			"",
 		}));
 		Run("mariadb-install-db", "--defaults-file=\"" + myIni + "\" --user=" + Environment.UserName + " --auth-root-authentication-method=normal --skip-test-db");
-		_Server = Process.Start(new ProcessStartInfo("mariadbd", "--defaults-file=\"" + myIni + "\" --user=" + Environment.UserName) { UseShellExecute = false });
-		for (int i = 0; !Accepts(Port); i++)
-		{
-			if (i == 60 || _Server.HasExited)
-				throw new InvalidOperationException("the instance's MariaDB did not start: " + File.ReadAllText(Path.Combine(InstancePath, "error.log")));
-			Thread.Sleep(500);
-		}
+		Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", RegistryFolder);
+		Type instance = typeof(ChooseServerPage).GetNestedType("Instance", BindingFlags.NonPublic);
+		ServiceName = (string)instance.GetProperty("ServiceName").GetValue(Activator.CreateInstance(instance, InstancePath, Port));
+		using (RegistryKey key = Registry.LocalMachine.CreateSubKey(@"SYSTEM\CurrentControlSet\Services\" + ServiceName))
+			key.SetValue("ImagePath", "mariadbd --defaults-file=\"" + myIni + "\"");
+		new ServiceController(ServiceName).Start();
+		WaitUntilAccepting();
 		Run("mysql", "--protocol=TCP -P " + Port + " -u root -e \"CREATE DATABASE JalmeZo; CREATE TABLE JalmeZo.Solution (Name VARCHAR(64)); INSERT INTO JalmeZo.Solution VALUES ('" + Marker + "')\"");
 
-		Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", RegistryFolder);
 		using (RegistryKey key = Registry.LocalMachine.CreateSubKey(ServerKey))
 		{
 			key.SetValue("InstallPath", installPath);
@@ -79,6 +88,21 @@ public sealed class MySqlInstance : IDisposable
 		}
 		if (!Directory.Exists(RegistryFolder) || Directory.GetFiles(RegistryFolder, "values.xml", SearchOption.AllDirectories).Length == 0)
 			throw new InvalidOperationException("Mono's registry was opened elsewhere before MONO_REGISTRY_PATH was set");
+	}
+
+	public void WaitUntilAccepting()
+	{
+		for (int i = 0; !Accepts(Port); i++)
+		{
+			if (i == 60 || new ServiceController(ServiceName).Status != ServiceControllerStatus.Running)
+				throw new InvalidOperationException("the instance's MariaDB did not start: " + File.ReadAllText(Path.Combine(InstancePath, "error.log")));
+			Thread.Sleep(500);
+		}
+	}
+
+	public string Query(string sql)
+	{
+		return Run("mysql", "--protocol=TCP -P " + Port + " -u root -N -e \"" + sql + "\"");
 	}
 
 	static int FreePort()
@@ -104,7 +128,7 @@ public sealed class MySqlInstance : IDisposable
 		}
 	}
 
-	static void Run(string program, string arguments)
+	static string Run(string program, string arguments)
 	{
 		ProcessStartInfo start = new ProcessStartInfo(program, arguments) { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true };
 		using (Process process = Process.Start(start))
@@ -113,6 +137,7 @@ public sealed class MySqlInstance : IDisposable
 			process.WaitForExit();
 			if (process.ExitCode != 0)
 				throw new InvalidOperationException(program + " " + arguments + ": " + output);
+			return output;
 		}
 	}
 
@@ -126,12 +151,11 @@ public sealed class MySqlInstance : IDisposable
 		}
 		finally
 		{
-			if (_Server != null)
-			{
-				if (!_Server.HasExited)
-					_Server.Kill();
-				_Server.WaitForExit();
-			}
+			if (ServiceName != null && new ServiceController(ServiceName).Status == ServiceControllerStatus.Running)
+				new ServiceController(ServiceName).Stop();
+			// The server removes its pid file last as it shuts down.
+			for (int i = 0; i < 120 && File.Exists(Path.Combine(InstancePath, "mysqld.pid")); i++)
+				Thread.Sleep(500);
 			Directory.Delete(Folder, true);
 		}
 	}

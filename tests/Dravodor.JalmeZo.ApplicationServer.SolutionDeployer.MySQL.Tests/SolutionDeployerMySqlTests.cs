@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Resources;
+using System.ServiceProcess;
 using System.Threading;
 using Dravodor.FUIS.Wizard.Blocks;
 using Dravodor.JalmeZo.ApplicationServer.SolutionDeployer.MySQL;
@@ -10,7 +11,8 @@ using Xunit;
 /// <summary>
 /// The MySQL solution deployer (067) in its unattended mode (-m, -fp, -pmi: the wizard goes through its pages by itself and
 /// closes at its end page): the instance it finds under the application server's install folder is exported into the chosen file
-/// by the mysqldump.exe beside the program (stubs/MySqlTools, the MariaDB client).
+/// by the mysqldump.exe beside the program (stubs/MySqlTools, the MariaDB client), and a dump is imported into it by mysql.exe
+/// while the instance's service is stopped and the mysqld.exe beside the program serves its data.
 /// </summary>
 public class SolutionDeployerMySqlTests : IClassFixture<MySqlInstance>
 {
@@ -27,14 +29,36 @@ public class SolutionDeployerMySqlTests : IClassFixture<MySqlInstance>
 	public void InstanceDatabaseIsExportedIntoTheChosenFile()
 	{
 		string file = Path.Combine(_Instance.Folder, "exported solution " + Guid.NewGuid().ToString("N") + ".sql");
+		RunDeployer("export", file);
+		string dump = File.ReadAllText(file);
+		Assert.Contains("CREATE TABLE `Solution`", dump);
+		Assert.Contains(_Instance.Marker, dump);
+	}
+
+	[Fact]
+	public void DumpIsImportedIntoTheInstanceWhoseServiceRunsAgainAfterwards()
+	{
+		// No space in the name: mysql's source command reads the file name up to one.
+		string marker = "imported " + Guid.NewGuid().ToString("N");
+		string file = Path.Combine(_Instance.Folder, "imported-" + Guid.NewGuid().ToString("N") + ".sql");
+		File.WriteAllText(file, "CREATE TABLE Imported (Name VARCHAR(64));\nINSERT INTO Imported VALUES ('" + marker + "');\n");
+		RunDeployer("import", file);
+		Assert.Equal(ServiceControllerStatus.Running, new ServiceController(_Instance.ServiceName).Status);
+		_Instance.WaitUntilAccepting();
+		Assert.Contains(marker, _Instance.Query("SELECT Name FROM JalmeZo.Imported"));
+		Assert.Contains(_Instance.Marker, _Instance.Query("SELECT Name FROM JalmeZo.Solution"));
+	}
+
+	void RunDeployer(string mode, string file)
+	{
 		ProcessStartInfo start = new ProcessStartInfo("mono",
-			"Dravodor.JalmeZo.ApplicationServer.SolutionDeployer.MySQL.exe -m export -fp \"" + file + "\" -pmi \"" + _Instance.InstancePath + "\"")
+			"Dravodor.JalmeZo.ApplicationServer.SolutionDeployer.MySQL.exe -m " + mode + " -fp \"" + file + "\" -pmi \"" + _Instance.InstancePath + "\"")
 		{ WorkingDirectory = ProgramFolder, UseShellExecute = false };
 		start.EnvironmentVariables["MONO_REGISTRY_PATH"] = _Instance.RegistryFolder;
 		start.EnvironmentVariables["MONO_IOMAP"] = "all";
 		using (Process deployer = Process.Start(start))
 		{
-			if (!deployer.WaitForExit(60000))
+			if (!deployer.WaitForExit(120000))
 			{
 				deployer.Kill();
 				throw new TimeoutException("the deployer did not end (an error page or message box stays open)");
@@ -42,9 +66,6 @@ public class SolutionDeployerMySqlTests : IClassFixture<MySqlInstance>
 			// The unattended wizard closes itself at its end page: the exit code of a wizard not ended with OK.
 			Assert.Equal(2, deployer.ExitCode);
 		}
-		string dump = File.ReadAllText(file);
-		Assert.Contains("CREATE TABLE `Solution`", dump);
-		Assert.Contains(_Instance.Marker, dump);
 	}
 
 	[Fact]
