@@ -6,6 +6,7 @@ using System.ServiceProcess;
 using System.Threading;
 using Dravodor.FUIS.Wizard.Blocks;
 using Dravodor.JalmeZo.ApplicationServer.SolutionDeployer.MySQL;
+using Dravodor.JalmeZo.ApplicationServer.SolutionDeployer.MySQL.Pages;
 using Xunit;
 
 /// <summary>
@@ -47,6 +48,46 @@ public class SolutionDeployerMySqlTests : IClassFixture<MySqlInstance>
 		_Instance.WaitUntilAccepting();
 		Assert.Contains(marker, _Instance.Query("SELECT Name FROM JalmeZo.Imported"));
 		Assert.Contains(_Instance.Marker, _Instance.Query("SELECT Name FROM JalmeZo.Solution"));
+	}
+
+	[Fact]
+	public void ImportIntoAnInstanceWithoutItsServiceStopsAtTheServerPage()
+	{
+		// A second instance beside the fixture's, whose service was never registered.
+		string instancePath = Path.Combine(Path.GetDirectoryName(_Instance.InstancePath), "Unregistered");
+		Directory.CreateDirectory(instancePath);
+		File.WriteAllText(Path.Combine(instancePath, "my.ini"), "[mysqld]\nport=" + _Instance.Port + "\n");
+		string file = Path.Combine(_Instance.Folder, "not-imported.sql");
+		File.WriteAllText(file, "CREATE TABLE NotImported (Name VARCHAR(64));\n");
+		// The unattended wizard leaves the server page at once when the page lets it; this one keeps it there.
+		int ticksOnServerPage = 0;
+		bool passed = false;
+		Thread ui = new Thread(delegate()
+		{
+			using (MainForm wizard = new MainForm(new[] { "-m", "import", "-fp", file, "-pmi", instancePath }))
+			using (System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 200 })
+			{
+				timer.Tick += delegate
+				{
+					if (wizard.CurrentPage is ChooseServerPage)
+						ticksOnServerPage++;
+					else if (ticksOnServerPage > 0)
+						passed = true;
+					if (passed || ticksOnServerPage == 25)
+						wizard.Close();
+				};
+				timer.Start();
+				wizard.ShowDialog();
+			}
+		});
+		ui.SetApartmentState(ApartmentState.STA);
+		ui.Start();
+		Assert.True(ui.Join(60000), "the wizard did not end");
+		Directory.Delete(instancePath, true);
+
+		Assert.False(passed, "the wizard went past the server page");
+		Assert.Equal(25, ticksOnServerPage);
+		Assert.DoesNotContain("NotImported", _Instance.Query("SHOW TABLES FROM JalmeZo"));
 	}
 
 	void RunDeployer(string mode, string file)
