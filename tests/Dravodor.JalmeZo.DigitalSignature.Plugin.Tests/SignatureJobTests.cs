@@ -68,6 +68,25 @@ namespace Dravodor.JalmeZo.DigitalSignature.Plugin.Tests
 			return Directory.Exists(folder) ? Directory.GetFiles(folder) : new string[0];
 		}
 
+		bool ConfiguredCertificateHasKey()
+		{
+			using (var provider = new Cryptography.Manager(_Client.Session.Session).CreateDefaultProviderInstance())
+			{
+				object options = provider.GetType().GetProperty("Options", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(provider);
+				var configured = (SX.X509Certificate2)options.GetType().GetProperty("Certificate").GetValue(options);
+				return configured != null && configured.PrivateKey != null;
+			}
+		}
+
+		static string StoreState(SX.X509Certificate2 certificate)
+		{
+			var store = new SX.X509Store(SX.StoreLocation.CurrentUser);
+			store.Open(SX.OpenFlags.OpenExistingOnly);
+			string certificates = string.Join(", ", store.Certificates.Cast<SX.X509Certificate2>().Select(c => c.SerialNumber + (c.PrivateKey != null ? " (key)" : "")));
+			store.Close();
+			return "no private key for " + certificate.SerialNumber + "; store: " + certificates + "; key pairs: " + string.Join(", ", KeyPairs().Select(Path.GetFileName));
+		}
+
 		/// <summary>The state the plug-in's verifier gives a signature.</summary>
 		SignatureState Verify(DS.OID signature, out string description)
 		{
@@ -103,6 +122,13 @@ namespace Dravodor.JalmeZo.DigitalSignature.Plugin.Tests
 					Assert.Equal("Dravodor.JalmeZo.Cryptography.Microsoft.Provider", provider.GetType().FullName);
 					object options = provider.GetType().GetProperty("Options", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(provider);
 					options.GetType().GetProperty("Certificate").SetValue(options, certificate);
+				}
+				// The provider finds it again in the user's store with its private key (Mono's key store), which now and then loads the
+				// certificate without its key: it is imported once more, and the state of both stores is reported if the key is still missing.
+				if (!ConfiguredCertificateHasKey())
+				{
+					Mono.Security.X509.X509StoreManager.CurrentUser.Open("MY", true).Import(stored);
+					Assert.True(ConfiguredCertificateHasKey(), StoreState(certificate));
 				}
 
 				using (var holder = _Client.Session.OpenObject(file))
