@@ -1,25 +1,36 @@
 // Stand-in for the Microsoft Excel primary interop assembly (Microsoft.Office.Interop.Excel), which no package here serves;
-// written from the callers in parts 127, 125 and 081. The object model is declared as interfaces, as in the interop assembly; Excel
-// itself is a COM server that is not installed here, so creating the application fails as it does on a machine without
-// Office: COMException with REGDB_E_CLASSNOTREG, which the callers report to the user.
+// written from the callers in parts 127, 125 and 081. The object model is declared as interfaces, as in the interop assembly. Excel
+// itself (a COM server and a host program) is not installed here: this plain stand-in opens a workbook's cells through the
+// ExcelDataReader package, keeps what the callers write into them, and shows them in a window of its own when made visible;
+// it renders nothing (no PDF export) and saves nothing.
 namespace Microsoft.Office.Interop.Excel
 {
-    using System.Runtime.InteropServices;
+    using System.Collections.Generic;
 
     public class ApplicationClass : _Application
     {
-        public ApplicationClass()
+        private readonly WorkbookFiles _Workbooks = new WorkbookFiles();
+        private bool _Visible;
+
+        /// <summary>Excel made visible shows the user every workbook it has open.</summary>
+        public bool Visible
         {
-            throw new COMException("Retrieving the COM class factory for component {00024500-0000-0000-C000-000000000046} failed: class not registered.",
-                unchecked((int)0x80040154));
+            get { return _Visible; }
+            set
+            {
+                _Visible = value;
+                foreach (WorkbookFile workbook in _Workbooks.Open())
+                    workbook.Show(value);
+            }
         }
 
-        public bool Visible { get; set; }
+        public Workbooks Workbooks { get { return _Workbooks; } }
 
-        public Workbooks Workbooks { get { return null; } }
-
+        /// <summary>Ends Excel: its workbooks close unsaved.</summary>
         public void Quit()
         {
+            foreach (WorkbookFile workbook in new List<WorkbookFile>(_Workbooks.Open()))
+                workbook.Close(false);
         }
     }
 }

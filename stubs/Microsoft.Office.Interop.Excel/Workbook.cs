@@ -1,7 +1,8 @@
 // Stand-in for the Microsoft Excel primary interop assembly (Microsoft.Office.Interop.Excel), which no package here serves;
-// written from the callers in parts 127, 125 and 081. The object model is declared as interfaces, as in the interop assembly; Excel
-// itself is a COM server that is not installed here, so creating the application fails as it does on a machine without
-// Office: COMException with REGDB_E_CLASSNOTREG, which the callers report to the user.
+// written from the callers in parts 127, 125 and 081. The object model is declared as interfaces, as in the interop assembly. Excel
+// itself (a COM server and a host program) is not installed here: this plain stand-in opens a workbook's cells through the
+// ExcelDataReader package, keeps what the callers write into them, and shows them in a window of its own when made visible;
+// it renders nothing (no PDF export) and saves nothing.
 namespace Microsoft.Office.Interop.Excel
 {
     public interface Workbook : _Workbook

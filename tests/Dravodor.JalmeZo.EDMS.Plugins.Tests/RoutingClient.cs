@@ -11,17 +11,21 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Tests
     /// The client fixture for route jobs: the business logic (134) and the document routing module (040) run in the server's
     /// embedded loader ("embedded:path"), as a deployed server runs its modules: 040 takes the business logic's route events
     /// through its persistent events manager, which 134 hands only to callers in its own process; the EDMS module (034) beside
-    /// them hands the approval card the current user's data. The EDMS plug-in is loaded
+    /// them hands the approval card the current user's data. The EDMS plug-in (or the plug-in a derived fixture names) is loaded
     /// from the client's Plugins folder.
     /// </summary>
-    public sealed class RoutingClient : PluginClient
+    public class RoutingClient : PluginClient
     {
         static RoutingClient()
         {
             Environment.SetEnvironmentVariable("JALMEZO_LICENSE_MODULES", "BusinessLogic=");
         }
 
-        public RoutingClient()
+        public RoutingClient() : this("Dravodor.JalmeZo.EDMS.Plugins")
+        {
+        }
+
+        protected RoutingClient(string plugin)
         {
             // The modules folder of a deployed server (EM beside it), which a module's start (090's ExternalModuleHelper) reads.
             Directory.CreateDirectory(Path.Combine(Environment.GetEnvironmentVariable("JALMEZO_SERVER_HARNESS") ??
@@ -30,7 +34,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Tests
             // The EDMS module (034's library) serves the approval card the current user's IUser.
             Embedded("EDMS", "Dravodor.JalmeZo.ExternalModules.EDMS.Components", ".dll");
             Embedded("EDMS.RoutingDocuments", "Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments");
-            LoadPlugin("Dravodor.JalmeZo.EDMS.Plugins");
+            LoadPlugin(plugin);
         }
 
         void Embedded(string uniqueName, string project, string extension = ".exe")

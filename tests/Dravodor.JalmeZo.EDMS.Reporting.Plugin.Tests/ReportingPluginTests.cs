@@ -1,30 +1,165 @@
+using System;
+using System.IO;
 using System.Linq;
+using System.Windows.Forms;
+using Dravodor.JalmeZo.ApplicationServer.AccessControl;
+using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
+using Dravodor.JalmeZo.EDMS.Plugins.Tests;
 using Dravodor.JalmeZo.EDMS.Reporting.Plugin.ReportEngine;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
+using Dravodor.JalmeZo.DepartmentImporter.Plugin.Tests;
+using JalmeZo.ClientPluginJobs;
 using Xunit;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using ObjectsSchema = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
+using Attachment = Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Attachment;
+using Message = Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Message;
+using BL = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
+using RoutesSchema = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
+using OIDs = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.Tests
 {
-    public class ReportingPluginTests
+    /// <summary>The client with the business logic and the document routing module (040: the report's category), and the reporting plug-in.</summary>
+    public sealed class ReportingClient : RoutingClient
     {
-        static ReportingPluginTests()
+        public ReportingClient() : base("Dravodor.JalmeZo.EDMS.Reporting.Plugin")
         {
-            // The client looks for *plugin.dll under its Plugins folder; here the plug-in stands beside the tests.
-            PluginManagment.PluginsPath = System.AppDomain.CurrentDomain.BaseDirectory;
-            // The first query loads the plug-ins, as the client does; it has to come before the other tests
-            // bring the plug-in assembly in through their references, or the loader would skip it as loaded.
-            PluginManagment.GetFormInfo(FormContext.Inplace, new[] { "JalmeZo.EDMS.Reporting.Task" }, null);
+        }
+    }
+
+    // The performing-discipline report (127), on a report object of 040's category that holds its Excel template: the report's
+    // command fills the template with the employees' tasks of the period and shows it in Excel (the stand-in's window).
+    public class ReportingPluginTests : IClassFixture<ReportingClient>
+    {
+        const string ReportForm = "PerformingDisciplineForm";
+        const string GenerateReport = "Dravodor.JalmeZo.EDMS.Reporting.Plugin.PerformingDisciplineForm._ActionGenerateReport";
+        // 040's "JalmeZo.EDMS.Performing discipline" (Schemas.Reports.Category.PerformingDiscipline.xml).
+        static readonly DS.OID PerformingDiscipline = OIDs.FromString("00000004AC0B2295BD714DFF8F4875738132F33E");
+
+        readonly ReportingClient _Client;
+
+        public ReportingPluginTests(ReportingClient client)
+        {
+            _Client = client;
+        }
+
+        IObjectDataManager Data
+        {
+            get { return _Client.Session.Session.ObjectDataManager; }
+        }
+
+        DS.OID Create(DS.OID parent, DS.TPropertyTag link, DS.OID category, string name, params DS.ObjectProperty[] properties)
+        {
+            return Data.CreateObject(parent, link, new[]
+            {
+                ObjectPropertyBuilder.Create(category, ObjectsSchema.PropertyTags.ObjectCategoryOID),
+                ObjectPropertyBuilder.Create(name, ObjectsSchema.PropertyTags.DisplayName)
+            }.Concat(properties).ToArray());
+        }
+
+        /// <summary>Opens the report object's window on the report's page and sets the period.</summary>
+        IWindowForm Open(DS.OID report)
+        {
+            IWindowForm window = _Client.OnUi(() => _Client.Session.ViewSite.CreateFormManager().OpenForm(_Client.Session, null, report, null, true));
+            _Client.WaitForWindow(window);
+            _Client.OnUi(() =>
+            {
+                System.Windows.Forms.Control form = PluginClient.ShowPage(window, ReportForm);
+                PluginClient.Find<DateTimePicker>(form, "_DateTimePickerFrom").Value = DateTime.Now.AddDays(-3);
+                PluginClient.Find<DateTimePicker>(form, "_DateTimePickerTo").Value = DateTime.Now.AddDays(1);
+            });
+            return window;
+        }
+
+        /// <summary>Clicks the report's button on the window's tool bar (the form's own commands).</summary>
+        void Generate(IWindowForm window)
+        {
+            PluginClient.WaitUntil(30, () => _Client.OnUi(() => PluginClient.FindItem(window.Form, GenerateReport).Enabled));
+            _Client.OnUi(() => PluginClient.FindItem(window.Form, GenerateReport).PerformClick());
         }
 
         [Fact]
-        public void TaskReportObjectsOfferTheReportOnControlForm()
+        public void TheReportShowsTheEmployeesOverdueTaskInExcel()
         {
-            string[] forms = PluginManagment.GetFormInfo(FormContext.Inplace, new[] { "JalmeZo.EDMS.Reporting.Task" }, null)
-                .Select(info => info.UniqueName).ToArray();
-            Assert.Contains("Dravodor.JalmeZo.EDMS.Reporting.Plugin.ReportOnControl.ReportOnControl", forms);
+            string suffix = Guid.NewGuid().ToString("N").Substring(0, 8);
+            var users = _Client.Session.Session.AccessControlManager.UserManagment;
+            DS.OID employee = users.Create(new UserInfo { Login = "executor" + suffix, FullName = "Executor " + suffix });
+            Data.SetProperties(employee, ObjectPropertyBuilder.Create(BL.Employee.Category.OID, ObjectsSchema.PropertyTags.ObjectCategoryOID),
+                ObjectPropertyBuilder.Create("Petrenko", BL.Human.Attributes.LastName.Tag),
+                ObjectPropertyBuilder.Create("Ivan" + suffix, BL.Human.Attributes.FisrtName.Tag));
+            DS.OID document = Create(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy,
+                RoutesSchema.Document.Category.OID, "Contract " + suffix);
+            DS.OID route = Create(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy,
+                RoutesSchema.Route.Category.OID, "Route " + suffix);
+            // Started two days ago, due an hour later, done 1 day 2 h 5 min 7 s after that.
+            DateTime start = DateTime.Now.AddDays(-2), due = start.AddHours(1);
+            Create(route, RoutesSchema.Route.Attributes.RoutePoints.Tag, RoutesSchema.RoutePoint.Category.OID, "Task " + suffix,
+                ObjectPropertyBuilder.Create(employee, RoutesSchema.RoutePoint.Attributes.Executor.Tag),
+                ObjectPropertyBuilder.Create(document, RoutesSchema.RoutePoint.Attributes.LinkedDocument.Tag),
+                ObjectPropertyBuilder.Create("Check the contract " + suffix, RoutesSchema.RoutePoint.Attributes.Content.Tag),
+                ObjectPropertyBuilder.Create(start, RoutesSchema.RoutePoint.Attributes.StartDate.Tag),
+                ObjectPropertyBuilder.Create(due, RoutesSchema.RoutePoint.Attributes.EstimatedFinishDate.Tag),
+                ObjectPropertyBuilder.Create(due + new TimeSpan(1, 2, 5, 7), RoutesSchema.RoutePoint.Attributes.FinishDate.Tag));
+            // The report object, with its template workbook (title row, the column heads from row 3) attached.
+            DS.OID report = Create(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy, PerformingDiscipline, "Discipline " + suffix);
+            string template = Path.Combine(Path.GetTempPath(), "discipline-" + suffix + ".xlsx");
+            ImportFile.Write(template, ("Report", new[] { new[] { "Performing discipline" }, new[] { "" },
+                new[] { "Document", "Type", "Content", "Task", "Executor", "Position", "Due", "Done", "Overdue" } }));
+            DS.OID file = Data.CreateObject(report, Message.PR_MESSAGE_ATTACHMENTS,
+                ObjectPropertyBuilder.Create(Attachment.CategoryOID, ObjectsSchema.PropertyTags.ObjectCategoryOID),
+                ObjectPropertyBuilder.Create("discipline.xlsx", ObjectsSchema.PropertyTags.DisplayName),
+                ObjectPropertyBuilder.Create("discipline.xlsx", Attachment.PR_ATTACH_LONG_FILENAME));
+            byte[] body = File.ReadAllBytes(template);
+            File.Delete(template);
+            using (var stream = Data.UpdateBinaryStream(file, Attachment.PR_ATTACH_DATA_BIN, BinaryStreamAccessMode.CreateAndReadWrite))
+                stream.Write(body, 0, body.Length);
+
+            IWindowForm window = Open(report);
+            Form excel = null;
+            try
+            {
+                Generate(window);
+                excel = _Client.WaitForForm(f => f.Visible && f.Text == "discipline.xlsx - Excel", 60);
+                string[][] rows = _Client.OnUi(() => excel.Controls.Find("Report", true).OfType<DataGridView>().Single().Rows.Cast<DataGridViewRow>()
+                    .Select(row => row.Cells.Cast<DataGridViewCell>().Select(cell => (string)cell.Value).ToArray()).ToArray());
+                // The period's title took the template's title; the heads stay, and the tasks follow them.
+                Assert.NotEqual("Performing discipline", rows[0][0]);
+                Assert.Equal("Document", rows[2][0]);
+                string[] task = rows.Single(row => row.Length > 2 && row[2] == "Check the contract " + suffix);
+                Assert.Equal(Data.GetIdByOID(document).ToString(), task[0]);
+                Assert.Equal("Petrenko Ivan" + suffix, task[4]);
+                Assert.Equal("26:05:07", task[8]);
+            }
+            finally
+            {
+                _Client.OnUi(() =>
+                {
+                    if (excel != null) excel.Close();
+                    window.Form.Close();
+                });
+            }
+        }
+
+        [Fact]
+        public void AReportWithoutItsTemplateShowsTheErrorAndNoWorkbook()
+        {
+            DS.OID report = Create(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy, PerformingDiscipline,
+                "Discipline " + Guid.NewGuid().ToString("N").Substring(0, 8));
+            IWindowForm window = Open(report);
+            try
+            {
+                // 127's text for a report object that holds no files, in the client's error dialog.
+                var error = Assert.Throws<InvalidOperationException>(() => Generate(window));
+                Assert.Contains("Вложения в отчет не найдены", error.Message);
+                Assert.DoesNotContain(_Client.OpenForms(), f => f.Text.EndsWith(" - Excel", StringComparison.Ordinal));
+            }
+            finally
+            {
+                _Client.OnUi(() => window.Form.Close());
+            }
         }
 
         [Fact]
