@@ -19,7 +19,7 @@ namespace Microsoft.Office.Interop.Excel
             set
             {
                 _Visible = value;
-                foreach (WorkbookFile workbook in _Workbooks.Open())
+                foreach (WorkbookFile workbook in _Workbooks.OpenWorkbooks())
                     workbook.Show(value);
             }
         }
@@ -29,7 +29,7 @@ namespace Microsoft.Office.Interop.Excel
         /// <summary>Ends Excel: its workbooks close unsaved.</summary>
         public void Quit()
         {
-            foreach (WorkbookFile workbook in new List<WorkbookFile>(_Workbooks.Open()))
+            foreach (WorkbookFile workbook in new List<WorkbookFile>(_Workbooks.OpenWorkbooks()))
                 workbook.Close(false);
         }
     }

@@ -16,7 +16,7 @@ namespace Microsoft.Office.Interop.Excel
     {
         private readonly List<WorkbookFile> _Open = new List<WorkbookFile>();
 
-        public IEnumerable<WorkbookFile> Open()
+        public IEnumerable<WorkbookFile> OpenWorkbooks()
         {
             return _Open;
         }
