@@ -60,6 +60,17 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.Tests
             }.Concat(properties).ToArray());
         }
 
+        /// <summary>An employee (a user of the employee category) named Petrenko Ivan&lt;suffix&gt;; the report lists all employees.</summary>
+        DS.OID MakeEmployee(string suffix)
+        {
+            var users = _Client.Session.Session.AccessControlManager.UserManagment;
+            DS.OID employee = users.Create(new UserInfo { Login = "executor" + suffix, FullName = "Executor " + suffix });
+            Data.SetProperties(employee, ObjectPropertyBuilder.Create(BL.Employee.Category.OID, ObjectsSchema.PropertyTags.ObjectCategoryOID),
+                ObjectPropertyBuilder.Create("Petrenko", BL.Human.Attributes.LastName.Tag),
+                ObjectPropertyBuilder.Create("Ivan" + suffix, BL.Human.Attributes.FisrtName.Tag));
+            return employee;
+        }
+
         /// <summary>Opens the report object's window on the report's page and sets the period.</summary>
         IWindowForm Open(DS.OID report)
         {
@@ -85,11 +96,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.Tests
         public void TheReportShowsTheEmployeesOverdueTaskInExcel()
         {
             string suffix = Guid.NewGuid().ToString("N").Substring(0, 8);
-            var users = _Client.Session.Session.AccessControlManager.UserManagment;
-            DS.OID employee = users.Create(new UserInfo { Login = "executor" + suffix, FullName = "Executor " + suffix });
-            Data.SetProperties(employee, ObjectPropertyBuilder.Create(BL.Employee.Category.OID, ObjectsSchema.PropertyTags.ObjectCategoryOID),
-                ObjectPropertyBuilder.Create("Petrenko", BL.Human.Attributes.LastName.Tag),
-                ObjectPropertyBuilder.Create("Ivan" + suffix, BL.Human.Attributes.FisrtName.Tag));
+            DS.OID employee = MakeEmployee(suffix);
             DS.OID document = Create(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy,
                 RoutesSchema.Document.Category.OID, "Contract " + suffix);
             DS.OID route = Create(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy,
@@ -146,8 +153,10 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.Tests
         [Fact]
         public void AReportWithoutItsTemplateShowsTheErrorAndNoWorkbook()
         {
-            DS.OID report = Create(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy, PerformingDiscipline,
-                "Discipline " + Guid.NewGuid().ToString("N").Substring(0, 8));
+            string suffix = Guid.NewGuid().ToString("N").Substring(0, 8);
+            // With no employee at all the report stops earlier, at its own "no employees" error.
+            MakeEmployee(suffix);
+            DS.OID report = Create(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy, PerformingDiscipline, "Discipline " + suffix);
             IWindowForm window = Open(report);
             try
             {

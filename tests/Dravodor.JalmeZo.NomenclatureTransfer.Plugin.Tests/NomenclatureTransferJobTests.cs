@@ -201,6 +201,8 @@ namespace Dravodor.JalmeZo.NomenclatureTransfer.Plugin.Tests
 					list.GetType().GetMethod("OpenOrChooseSelectedObjects", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(list, null);
 				});
 				PluginClient.WaitUntil(30, () => _Client.OnUi(() => !folders.Visible));
+				// The page fills its box once the browser's modal loop has returned (and the folder is opened on the server).
+				PluginClient.WaitUntil(30, () => picking() != null || _Client.OnUi(() => PluginClient.Find<TextBox>(wizard, "_TextBox_Folder").Text) != "");
 				Assert.Null(picking());
 				Assert.Equal("Folder " + suffix, _Client.OnUi(() => PluginClient.Find<TextBox>(wizard, "_TextBox_Folder").Text));
 				ClickNext(wizard);
