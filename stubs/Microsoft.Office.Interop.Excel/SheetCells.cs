@@ -49,8 +49,6 @@ namespace Microsoft.Office.Interop.Excel
 
         public CellRange Cell(int row, int column)
         {
-            if (row < 1 || column < 1)
-                throw new System.Runtime.InteropServices.COMException("Exception from HRESULT: 0x800A03EC", unchecked((int)0x800A03EC));
             CellRange cell;
             if (!_Cells.TryGetValue(((long)row << 16) + column, out cell))
                 _Cells[((long)row << 16) + column] = cell = new CellRange(this, row, column);

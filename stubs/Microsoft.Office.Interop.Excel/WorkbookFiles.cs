@@ -8,10 +8,12 @@ namespace Microsoft.Office.Interop.Excel
     using System;
     using System.Collections.Generic;
     using System.IO;
-    using System.Runtime.InteropServices;
     using ExcelDataReader;
 
-    /// <summary>The application's open workbooks; Open reads every sheet's cells from the file.</summary>
+    /// <summary>
+    /// The application's open workbooks; Open reads every sheet's cells from the file, each at its own row and column (093's
+    /// reader keeps only a sheet's used range, which loses where a template's cells stand).
+    /// </summary>
     internal class WorkbookFiles : Workbooks
     {
         private readonly List<WorkbookFile> _Open = new List<WorkbookFile>();
@@ -26,32 +28,24 @@ namespace Microsoft.Office.Interop.Excel
             object Notify = null, object Converter = null, object AddToMru = null, object Local = null, object CorruptLoad = null)
         {
             var sheets = new List<SheetCells>();
-            try
+            using (var stream = File.Open(Filename, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+            using (var reader = ExcelReaderFactory.CreateReader(stream))
             {
-                using (var stream = File.Open(Filename, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
-                using (var reader = ExcelReaderFactory.CreateReader(stream))
+                do
                 {
-                    do
+                    var sheet = new SheetCells(reader.Name);
+                    for (int row = 1; reader.Read(); row++)
                     {
-                        var sheet = new SheetCells(reader.Name);
-                        for (int row = 1; reader.Read(); row++)
+                        for (int column = 1; column <= reader.FieldCount; column++)
                         {
-                            for (int column = 1; column <= reader.FieldCount; column++)
-                            {
-                                object value = reader.GetValue(column - 1);
-                                if (value != null)
-                                    sheet.Cell(row, column).Value = value;
-                            }
+                            object value = reader.GetValue(column - 1);
+                            if (value != null)
+                                sheet.Cell(row, column).Value = value;
                         }
-                        sheets.Add(sheet);
                     }
-                    while (reader.NextResult());
+                    sheets.Add(sheet);
                 }
-            }
-            catch (Exception exception) when (exception is IOException || exception is UnauthorizedAccessException || exception is ExcelDataReader.Exceptions.ExcelReaderException)
-            {
-                // What Excel answers for a file it cannot open.
-                throw new COMException(exception.Message, unchecked((int)0x800A03EC));
+                while (reader.NextResult());
             }
             var workbook = new WorkbookFile(Path.GetFileName(Filename), sheets, this);
             _Open.Add(workbook);
