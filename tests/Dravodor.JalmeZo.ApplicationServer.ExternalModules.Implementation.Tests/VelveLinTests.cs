@@ -48,7 +48,20 @@ public class VelveLinTests
 					admin.AccessControlManager.UserManagment.ChangeInfo(new UserInfo { UserOID = user, FullName = renamed }, ChangeUserInfo.FullName);
 				name = admin.ObjectDataManager.GetObjectDisplayName(address);
 			}
-			Assert.True(renamed == name, "The address is named '" + name + "'. The module's output:\n" + module.Output);
+			// On failure: whether an event transaction holds the module's subscription (5 probes, 1 s apart) and what waits on it.
+			string subscription = "";
+			for (int probe = 0; probe < 5 && name != renamed; probe++, Thread.Sleep(1000))
+				try
+				{
+					using (admin.EventsManager.BeginTransaction(Name))
+						subscription += " free (" + (admin.EventsManager.ReceiveEvents(Name, 10000) ?? new DS.Events._Event[0]).Length + " queued);";
+				}
+				catch (InvalidOperationException)
+				{
+					subscription += " in a transaction;";
+				}
+			Assert.True(renamed == name, "The address is named '" + name + "'; the module's subscription:" + subscription + " the module is " +
+				ModulesServer.Status(Name) + ". The module's output:\n" + module.Output);
 		}
 	}
 }
