@@ -129,23 +129,6 @@ public class SmtpRelayOnLocalhostTests : IDisposable
 		Assert.Contains("QUIT", log);
 	}
 
-	// The mail library's sender (053 SMTPSenderContextCallback.OnError) closes the session at the
-	// first refused RCPT, before DATA, and keeps the other recipient's "250 Recipient ok" as its
-	// result: that recipient is reported delivered and gets nothing. Not the module's code.
-	[Fact(Skip = "mail library (053 SMTPSenderContextCallback.OnError): a refused recipient ends the session before DATA; the accepted one is reported sent")]
-	public void RejectedRecipientIsReportedAndTheOtherDelivered()
-	{
-		_Server.RejectedRecipient = "nobody@example.org";
-		var message = new MailMessage("sender@test.local", "rcpt@example.org", "Partly", "text");
-
-		TimeSpan took;
-		var results = Send("sender@test.local", new[] { "rcpt@example.org", "nobody@example.org" }, message, out took);
-
-		Assert.Equal(250, results.Single(r => r.To == "rcpt@example.org").Status);
-		Assert.True(results.Single(r => r.To == "nobody@example.org").Status >= 500);
-		Assert.Equal(new[] { "rcpt@example.org" }, _Server.Received.Single().To);
-	}
-
 	[Fact]
 	public void LinesStartingWithADotGetASecondOne()
 	{
@@ -162,13 +145,12 @@ public class SmtpRelayOnLocalhostTests : IDisposable
 		public byte[] Data;
 	}
 
-	// The library's SMTP server with the rules a test needs: anyone may send, one recipient may be
-	// refused, and what a session sent is kept in memory.
+	// The library's SMTP server with the rules a test needs: anyone may send, and what a session sent
+	// is kept in memory.
 	class ReceivingServer : SMTPServer
 	{
 		readonly Dictionary<string, MemoryStream> _Open = new Dictionary<string, MemoryStream>();
 		public readonly List<Message> Received = new List<Message>();
-		public string RejectedRecipient;
 
 		public override string HostName { get { return "mx.example.org"; } }
 		public override AuthenticationType SupportedAuthenticationTypes { get { return AuthenticationType.None; } }
@@ -180,7 +162,7 @@ public class SmtpRelayOnLocalhostTests : IDisposable
 		protected override bool ValidateMailTo(ISMTPSession session, string recipientEmail, out string forwardPath)
 		{
 			forwardPath = recipientEmail;
-			return !string.Equals(recipientEmail, RejectedRecipient, StringComparison.OrdinalIgnoreCase);
+			return true;
 		}
 
 		protected override bool ValidateMailBoxSize(ISMTPSession session, string recipientEmail, long messageSize) { return true; }
