@@ -1,5 +1,7 @@
 using System;
 using System.Linq;
+using System.Reflection;
+using System.Security.Cryptography;
 using System.Windows.Forms;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
@@ -15,6 +17,11 @@ using Tags = Dravodor.JalmeZo.ApplicationServer.Converters.PropertyTag;
 using ObjectsSchema = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using BL = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 using RequestAttributes = Dravodor.JalmeZo.ExternalModules.Request.Schema.Request.Attributes;
+using RoutesSchema = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
+using Message = Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Message;
+using Attachment = Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Attachment;
+using Employee = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Utils.User;
+using SX = System.Security.Cryptography.X509Certificates;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
@@ -22,16 +29,20 @@ namespace Dravodor.JalmeZo.Request.Plugin.Tests
 {
 	// The request card (213's RequestForm, which takes the document card's place for a request), loaded by the client from its
 	// Plugins folder, in a client logged in to a server with the business-logic module (departments, employees, the document a
-	// request is) beside it; the requests' categories and the request types' dictionary are 203's embedded schema XML (no part holds
-	// the Requests module that deploys them), imported from 203's build. The user opens a requests folder, creates a request there
-	// (its card), picks who it is from and its type, writes a note and saves it.
-	public class RequestJobTests : IClassFixture<BusinessLogicClient>
+	// request is), the routing module and the Requests module in its embedded loader; the requests' schema is 203's embedded XML (the
+	// Requests module deploys none), imported from 203's build. The user opens a requests folder, creates a request there
+	// (its card), picks who it is from and its type, writes a note and saves it. "At work" on the card signs the request and hands it
+	// to the Requests module, which makes its routes and starts them.
+	public class RequestJobTests : IClassFixture<RequestsClient>
 	{
 		const string SchemaResources = "Dravodor.JalmeZo.ExternalModules.Request.Schema.";
-		readonly BusinessLogicClient _Client;
+		// 040's executor template (Schemas.Templates.Objects.Employee.Executor.Minimal.xml: its task folders) and the incoming tasks folder.
+		static readonly DS.OID ExecutorTemplate = OIDs.FromString("000000040D69CE6A31DB4090982779BA914A66E3");
+		static readonly DS.TPropertyTag TaskInbox = Tags.FromString("0x818F0F00");
+		readonly RequestsClient _Client;
 		readonly System.Resources.ResourceManager _Texts;
 
-		public RequestJobTests(BusinessLogicClient client)
+		public RequestJobTests(RequestsClient client)
 		{
 			_Client = client;
 			_Texts = new System.Resources.ResourceManager("Dravodor.JalmeZo.Request.Plugin.Resources", PluginClient.LoadPlugin("Dravodor.JalmeZo.Request.Plugin"));
@@ -207,6 +218,142 @@ namespace Dravodor.JalmeZo.Request.Plugin.Tests
 					foreach (var f in Application.OpenForms.Cast<Form>().Where(f => f is IWindowForm).ToArray()) f.Close();
 				});
 			}
+		}
+
+		/// <summary>A request of the type in the folder, from the employee of the department, in the state "New", with a file attached.</summary>
+		DS.OID MakeRequest(DS.OID folder, DS.OID employee, DS.OID department, DS.OID type)
+		{
+			DS.OID request = Data.CreateObject(folder, ForderRequests.Attributes.Documents.Tag,
+				ObjectPropertyBuilder.Create(Dravodor.JalmeZo.ExternalModules.Request.Schema.Request.Category.OID, ObjectsSchema.PropertyTags.ObjectCategoryOID),
+				ObjectPropertyBuilder.Create(Unique("Request"), ObjectsSchema.PropertyTags.DisplayName),
+				ObjectPropertyBuilder.Create(employee, RequestAttributes.FromEmployee.Tag),
+				ObjectPropertyBuilder.Create(department, RequestAttributes.FromDepartment.Tag),
+				ObjectPropertyBuilder.Create(type, RequestAttributes.Type.Tag),
+				ObjectPropertyBuilder.Create(RequestState.Objects.NewOID, RequestAttributes.State.Tag));
+			Data.CreateObject(request, Message.PR_MESSAGE_ATTACHMENTS,
+				ObjectPropertyBuilder.Create(Attachment.CategoryOID, ObjectsSchema.PropertyTags.ObjectCategoryOID),
+				ObjectPropertyBuilder.Create("application.txt", ObjectsSchema.PropertyTags.DisplayName));
+			return request;
+		}
+
+		/// <summary>
+		/// The signer's certificate (self-signed, in Mono's user store) chosen in the default (Microsoft) provider's configuration, as 099's
+		/// signature test does; undone on Dispose.
+		/// </summary>
+		sealed class Signer : IDisposable
+		{
+			readonly RequestsClient _Client;
+			readonly Mono.Security.X509.X509Certificate _Stored;
+
+			public Signer(RequestsClient client)
+			{
+				_Client = client;
+				var key = new RSACryptoServiceProvider(2048);
+				var builder = new Mono.Security.X509.X509CertificateBuilder(3)
+				{
+					SerialNumber = Guid.NewGuid().ToByteArray(), IssuerName = "CN=Request job test", SubjectName = "CN=Request job test",
+					NotBefore = DateTime.Now.AddDays(-1), NotAfter = DateTime.Now.AddDays(30), SubjectPublicKey = key, Hash = "SHA256",
+				};
+				_Stored = new Mono.Security.X509.X509Certificate(builder.Sign(key)) { RSA = key };
+				Mono.Security.X509.X509StoreManager.CurrentUser.Open("MY", true).Import(_Stored);
+				Options().GetType().GetProperty("Certificate").SetValue(Options(), new SX.X509Certificate2(_Stored.RawData));
+			}
+
+			object Options()
+			{
+				using (var provider = new Dravodor.JalmeZo.Cryptography.Manager(_Client.Session.Session).CreateDefaultProviderInstance())
+					return provider.GetType().GetProperty("Options", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(provider);
+			}
+
+			public void Dispose()
+			{
+				object options = Options();
+				options.GetType().GetMethod("Reset").Invoke(options, null);
+				Mono.Security.X509.X509StoreManager.CurrentUser.Open("MY", true).Remove(_Stored);
+			}
+		}
+
+		/// <summary>The user opens the request's card and clicks "At work"; the card's state box afterwards and the errors it showed.</summary>
+		string AtWork(DS.OID request, out string[] errors)
+		{
+			IWindowForm card = null;
+			try
+			{
+				card = _Client.OnUi(() => _Client.Session.ViewSite.CreateFormManager().OpenForm(_Client.Session, null, request, null, true));
+				_Client.WaitForWindow(card);
+				var window = card;
+				var form = (Control)_Client.OnUi(() => PluginClient.ShowPage(window, "RequestForm"));
+				var actions = ((Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands.IActionManagerHost)form).ActionManager;
+				PluginClient.WaitUntil(60, () => _Client.OnUi(() => actions.FindFUISAction("RequestForm.ActionAtWork").Enabled), () => "\"At work\" stays disabled");
+				// The action ends once the card has run it (and the watcher has closed any error dialog it showed).
+				bool finished = false;
+				var done = _Client.BeginOnUi(() => { actions.FindFUISAction("RequestForm.ActionAtWork").Do(); finished = true; });
+				PluginClient.WaitUntil(120, () => finished || done() != null, () => "\"At work\" did not end; the server's output:\n" + _Client.Server.Output);
+				Assert.Null(done());
+				errors = _Client.TakeShownErrors();
+				return _Client.OnUi(() => PluginClient.Find<TextBox>(form, "_TextBox_State").Text);
+			}
+			finally
+			{
+				_Client.OnUi(() =>
+				{
+					foreach (var f in Application.OpenForms.Cast<Form>().Where(f => f is IWindowForm).ToArray()) f.Close();
+				});
+			}
+		}
+
+		[Fact]
+		public void AtWorkStartsTheRequestOnTheRouteOfItsTypeAndTheApproverHasTheTask()
+		{
+			DS.OID department;
+			DS.OID employee = MakeEmployee(Unique("Sidorov"), out department);
+			DS.OID approver = OIDs.NewOID(0);
+			string login = "approver" + Guid.NewGuid().ToString("N").Substring(0, 8);
+			new Employee(_Client.Session.Session, "Approver " + login, login, "Secret-5", approver, department, ExecutorTemplate)
+			{ CategoryID = BL.Employee.Category.OID, UserOptions = AccountOptions.None }.Validate();
+			// The type's route template: the approver's approval point.
+			DS.OID template = Data.CreateObject(RoutesSchema.RoutesTemplates.OID, RoutesSchema.RoutesTemplates.Attributes.Routes.Tag,
+				ObjectPropertyBuilder.Create(Route.Category.OID, ObjectsSchema.PropertyTags.ObjectCategoryOID),
+				ObjectPropertyBuilder.Create(Unique("Approval of requests"), ObjectsSchema.PropertyTags.DisplayName));
+			Data.CreateObject(template, RoutesSchema.Route.Attributes.RoutePoints.Tag,
+				ObjectPropertyBuilder.Create(RoutePointApproval.Category.OID, ObjectsSchema.PropertyTags.ObjectCategoryOID),
+				ObjectPropertyBuilder.Create(Unique("Approve"), ObjectsSchema.PropertyTags.DisplayName),
+				ObjectPropertyBuilder.Create(approver, RoutesSchema.RoutePoint.Attributes.Executor.Tag));
+			DS.OID type;
+			DS.OID folder = MakeFolderAndType(Unique("Purchase"), out type);
+			Data.AddChild(type, RequestType.Attributes.LinkedRoutes.Tag, template);
+			DS.OID request = MakeRequest(folder, employee, department, type);
+
+			string state;
+			string[] errors;
+			using (new Signer(_Client))
+				state = AtWork(request, out errors);
+			Assert.Empty(errors);
+			Assert.Equal("Under consideration", state);
+			Assert.True(OIDs.Equals(RequestState.Objects.UnderConsiderationOID, Data.GetProperties(request, new[] { RequestAttributes.State.Tag })[0].Value.GetoidVal()));
+			DS.OID route = Assert.Single(Data.GetChildren(request, RequestAttributes.Routes.Tag));
+			Assert.True(Tags.Equals(RoutesSchema.Route.Attributes.StartDate.Tag, Data.GetProperties(route, new[] { RoutesSchema.Route.Attributes.StartDate.Tag })[0].PropertyTag));
+			DS.OID point = Assert.Single(Data.GetChildren(route, RoutesSchema.Route.Attributes.RoutePoints.Tag));
+			DS.OID inbox = Data.GetProperties(approver, new[] { TaskInbox })[0].Value.GetoidVal();
+			Assert.Contains(point, Data.GetChildren(inbox, BL.Folder.Attributes.Documents.Tag), OIDs.EqualityComparer.Instance);
+		}
+
+		[Fact]
+		public void AtWorkOnARequestWithoutRoutesShowsTheModulesMessageAndTheRequestStaysNew()
+		{
+			DS.OID department;
+			DS.OID employee = MakeEmployee(Unique("Kozlov"), out department);
+			DS.OID type;
+			DS.OID folder = MakeFolderAndType(Unique("Leave"), out type);
+			DS.OID request = MakeRequest(folder, employee, department, type);
+
+			string[] errors;
+			using (new Signer(_Client))
+				Assert.Equal("New", AtWork(request, out errors));
+			string error = Assert.Single(errors);
+			Assert.StartsWith(_Texts.GetString("ForDepartmentNotFindRoute"), error);
+			Assert.True(OIDs.Equals(RequestState.Objects.NewOID, Data.GetProperties(request, new[] { RequestAttributes.State.Tag })[0].Value.GetoidVal()));
+			Assert.Empty(Data.GetChildren(request, RequestAttributes.Routes.Tag) ?? new DS.OID[0]);
 		}
 	}
 }
