@@ -302,16 +302,19 @@ namespace Dravodor.JalmeZo.Request.Plugin.Tests
 			}
 		}
 
-		[Fact]
-		public void AtWorkStartsTheRequestOnTheRouteOfItsTypeAndTheApproverHasTheTask()
+		/// <summary>An employee of the department made from 040's executor template (its task folders), as RouteTasksTests makes them.</summary>
+		DS.OID MakeApprover(DS.OID department)
 		{
-			DS.OID department;
-			DS.OID employee = MakeEmployee(Unique("Sidorov"), out department);
 			DS.OID approver = OIDs.NewOID(0);
 			string login = "approver" + Guid.NewGuid().ToString("N").Substring(0, 8);
 			new Employee(_Client.Session.Session, "Approver " + login, login, "Secret-5", approver, department, ExecutorTemplate)
 			{ CategoryID = BL.Employee.Category.OID, UserOptions = AccountOptions.None }.Validate();
-			// The type's route template: the approver's approval point.
+			return approver;
+		}
+
+		/// <summary>A request route template among the business logic's route templates: the approver's approval point.</summary>
+		DS.OID MakeTemplate(DS.OID approver)
+		{
 			DS.OID template = Data.CreateObject(RoutesSchema.RoutesTemplates.OID, RoutesSchema.RoutesTemplates.Attributes.Routes.Tag,
 				ObjectPropertyBuilder.Create(Route.Category.OID, ObjectsSchema.PropertyTags.ObjectCategoryOID),
 				ObjectPropertyBuilder.Create(Unique("Approval of requests"), ObjectsSchema.PropertyTags.DisplayName));
@@ -319,6 +322,21 @@ namespace Dravodor.JalmeZo.Request.Plugin.Tests
 				ObjectPropertyBuilder.Create(RoutePointApproval.Category.OID, ObjectsSchema.PropertyTags.ObjectCategoryOID),
 				ObjectPropertyBuilder.Create(Unique("Approve"), ObjectsSchema.PropertyTags.DisplayName),
 				ObjectPropertyBuilder.Create(approver, RoutesSchema.RoutePoint.Attributes.Executor.Tag));
+			return template;
+		}
+
+		bool Started(DS.OID route)
+		{
+			return Tags.Equals(RoutesSchema.Route.Attributes.StartDate.Tag, Data.GetProperties(route, new[] { RoutesSchema.Route.Attributes.StartDate.Tag })[0].PropertyTag);
+		}
+
+		[Fact]
+		public void AtWorkStartsTheRequestOnTheRouteOfItsTypeAndTheApproverHasTheTask()
+		{
+			DS.OID department;
+			DS.OID employee = MakeEmployee(Unique("Sidorov"), out department);
+			DS.OID approver = MakeApprover(department);
+			DS.OID template = MakeTemplate(approver);
 			DS.OID type;
 			DS.OID folder = MakeFolderAndType(Unique("Purchase"), out type);
 			Data.AddChild(type, RequestType.Attributes.LinkedRoutes.Tag, template);
@@ -332,10 +350,40 @@ namespace Dravodor.JalmeZo.Request.Plugin.Tests
 			Assert.Equal("Under consideration", state);
 			Assert.True(OIDs.Equals(RequestState.Objects.UnderConsiderationOID, Data.GetProperties(request, new[] { RequestAttributes.State.Tag })[0].Value.GetoidVal()));
 			DS.OID route = Assert.Single(Data.GetChildren(request, RequestAttributes.Routes.Tag));
-			Assert.True(Tags.Equals(RoutesSchema.Route.Attributes.StartDate.Tag, Data.GetProperties(route, new[] { RoutesSchema.Route.Attributes.StartDate.Tag })[0].PropertyTag));
+			Assert.True(Started(route));
 			DS.OID point = Assert.Single(Data.GetChildren(route, RoutesSchema.Route.Attributes.RoutePoints.Tag));
 			DS.OID inbox = Data.GetProperties(approver, new[] { TaskInbox })[0].Value.GetoidVal();
 			Assert.Contains(point, Data.GetChildren(inbox, BL.Folder.Attributes.Documents.Tag), OIDs.EqualityComparer.Instance);
+		}
+
+		/// <summary>The type's route comes first, then the department's (the routes-per-department dictionary's entry), chained after it.</summary>
+		[Fact]
+		public void AtWorkMakesTheTypesRouteThenTheDepartmentsChainedAfterIt()
+		{
+			DS.OID department;
+			DS.OID employee = MakeEmployee(Unique("Orlov"), out department);
+			DS.OID approver = MakeApprover(department);
+			DS.OID typeTemplate = MakeTemplate(approver), departmentTemplate = MakeTemplate(approver);
+			DS.OID entry = Data.CreateObject(DictionaryRoutesDepartments.Objects.OID, DictionaryRoutesDepartments.Attributes.RoutesDepartments.Tag,
+				ObjectPropertyBuilder.Create(RoutesDepartments.Category.OID, ObjectsSchema.PropertyTags.ObjectCategoryOID),
+				ObjectPropertyBuilder.Create(department, RoutesDepartments.Attributes.Department.Tag));
+			Data.AddChild(entry, RoutesDepartments.Attributes.Routes.Tag, departmentTemplate);
+			DS.OID type;
+			DS.OID folder = MakeFolderAndType(Unique("Equipment"), out type);
+			Data.AddChild(type, RequestType.Attributes.LinkedRoutes.Tag, typeTemplate);
+			DS.OID request = MakeRequest(folder, employee, department, type);
+
+			string[] errors;
+			using (new Signer(_Client))
+				AtWork(request, out errors);
+			Assert.Empty(errors);
+			DS.OID[] routes = Data.GetChildren(request, RequestAttributes.Routes.Tag);
+			Assert.Equal(2, routes.Length);
+			// Each route is named after its template.
+			Func<DS.OID, string> name = o => Data.GetProperties(o, new[] { ObjectsSchema.PropertyTags.DisplayName })[0].Value.GetstrVal();
+			DS.OID first = routes.Single(r => name(r) == name(typeTemplate)), second = routes.Single(r => name(r) == name(departmentTemplate));
+			Assert.True(OIDs.Equals(second, Assert.Single(Data.GetChildren(first, RoutesSchema.Route.Attributes.NextRoutes.Tag))));
+			Assert.True(Started(first) && Started(second));
 		}
 
 		[Fact]
