@@ -53,15 +53,37 @@ namespace Dravodor.GalviNor.Provider.FPKProcessor.Tests
         }
 
         [Fact]
-        public void APackageThatCannotBeOpenedComesBackAsTheProcessorsError()
+        public void APackageSavedByTheProcessorIsReadBackWithItsFieldsAndFiles()
         {
-            // Opening an FPK package is the work of GalviNor's native fservdll.dll, not present here: the processor
-            // writes the failure to its error file and the provider raises it.
-            string fpkPath = Path.Combine(_Folder, "message.fpk");
-            File.WriteAllBytes(fpkPath, new byte[] { 1, 2, 3 });
+            string attachmentPath = Path.Combine(_Folder, "звіт.txt");
+            File.WriteAllText(attachmentPath, "рядок 1\nрядок 2");
+            Dravodor.GalviNor.Provider.Messaging.FPK fpk = new Dravodor.GalviNor.Provider.Messaging.FPK();
+            fpk.Sender = "C=UA/ADMD=GALVINOR/PRMD=DRAVODOR/O=ORG/PN=ivanov";
+            fpk.SenderName = "Іванов Іван";
+            fpk.Subject = "Звіт за грудень";
+            fpk.To.Add(new Dravodor.JalmeZo.Messaging.MailMessageAdapting.ExtendedMailAddress("C=UA/ADMD=GALVINOR/PRMD=DRAVODOR/O=ORG/PN=petrov", null, "Петров"));
+            fpk.Body = "Добрий день";
+            fpk.BodyType = Dravodor.GalviNor.Provider.Messaging.BodyTypes.Win1251;
+            fpk.Priority = Dravodor.GalviNor.Provider.Messaging.FPKPriority.High;
+            fpk.DeliveredReportRequested = true;
+            fpk.AttachedFiles.Add(new Dravodor.GalviNor.Provider.Messaging.FPK.FPKAttachmentData { FullFileName = attachmentPath, FileName = "звіт.txt", MediaType = "text/plain" });
 
-            ApplicationException error = Assert.Throws<ApplicationException>(() => new Dravodor.GalviNor.Provider.Messaging.FPK(fpkPath));
-            Assert.Contains("fservdll", error.Message);
+            string saved = fpk.SaveTo(_Folder);
+            Dravodor.GalviNor.Provider.Messaging.FPK read = new Dravodor.GalviNor.Provider.Messaging.FPK(saved);
+
+            Assert.Equal(fpk.Sender, read.Sender);
+            Assert.Equal(fpk.SenderName, read.SenderName);
+            Assert.Equal(fpk.Subject, read.Subject);
+            Assert.Equal("C=UA/ADMD=GALVINOR/PRMD=DRAVODOR/O=ORG/PN=petrov", Assert.Single(read.To).Address);
+            Assert.Equal("Добрий день", read.Body);
+            Assert.Equal(fpk.Priority, read.Priority);
+            Assert.True(read.DeliveredReportRequested);
+            Assert.False(read.ReadReportRequested);
+            Assert.Equal(fpk.ID, read.ID);
+            Dravodor.GalviNor.Provider.Messaging.FPK.FPKAttachmentData file = Assert.Single(read.AttachedFiles);
+            Assert.Equal("звіт.txt", file.FileName);
+            Assert.Equal("text/plain", file.MediaType);
+            Assert.Equal(File.ReadAllBytes(attachmentPath), File.ReadAllBytes(file.FullFileName));
         }
 
         [Fact]

@@ -4,12 +4,13 @@ using System.IO;
 using Xunit;
 
 // 232: the GalviNor FPK exchange program that VelveLin's provider (170's ProcessorStarter) starts for each FPK job, beside it
-// in the module's folder; it is no module of its own. GalviNor's native library (fservdll.dll) is absent here: a parseFPK job
-// writes no parsed FPK, only the error file the provider reads back, naming the missing library.
+// in the module's folder; it is no module of its own. A parseFPK job of a file that is no package (GalviNor's package library
+// fservdll.dll, here its stand-in, cannot load it) writes no parsed FPK, only the error file the provider reads back, with the
+// library's code and reason.
 public class FPKProcessorTests
 {
 	[Fact]
-	public void ParseJobWithoutTheNativeLibraryWritesTheReasonToTheErrorFile()
+	public void ParseJobOfAFileThatIsNoPackageWritesTheReasonToTheErrorFile()
 	{
 		string folder = Path.Combine(Path.GetTempPath(), "JalmeZo-fpk-" + Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(Path.Combine(folder, "temp"));
@@ -27,7 +28,8 @@ public class FPKProcessorTests
 			Assert.False(File.Exists(Path.Combine(folder, "parsed.xml")));
 			string error = File.ReadAllText(Path.Combine(folder, "error.xml"));
 			Assert.Contains("<Error", error);
-			Assert.Contains("fservdll", error);
+			Assert.Contains("<Code>1</Code>", error);
+			Assert.Contains("is not an FPK package", error);
 		}
 		finally
 		{
