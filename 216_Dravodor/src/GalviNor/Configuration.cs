@@ -65,6 +65,41 @@ namespace Dravodor.GalviNor
 
         private static Configuration _Configuration = new Configuration();
 
+        // GalviNor's folder (registry HKLM\SOFTWARE\GalviNor, value Path) and its settings file there.
+        private const string _RegistryKeyName = @"SOFTWARE\GalviNor";
+        private const string _RegistryPathValue = "Path";
+        private const string _ConfigurationFileName = "GalviNor.ini";
+
+        /// <summary>
+        /// Reads the settings its callers ask for from the COMMON section of GalviNor's settings file.
+        /// </summary>
+        private Configuration()
+        {
+            string registryPath = null;
+            using (RegistryKey key = Registry.LocalMachine.OpenSubKey(_RegistryKeyName))
+            {
+                if (key != null)
+                    registryPath = key.GetValue(_RegistryPathValue) as string;
+            }
+            bool registryPathFound = !string.IsNullOrEmpty(registryPath);
+            if (!registryPathFound)
+                throw new InvalidOperationException(string.Format("GalviNor is not installed: HKLM\\{0} has no {1}.", _RegistryKeyName, _RegistryPathValue));
+            _GalviNorPath = registryPath;
+
+            Dictionary<string, Dictionary<string, string>> data = new Dictionary<string, Dictionary<string, string>>(StringComparer.InvariantCultureIgnoreCase);
+            INIParser.Parse(File.ReadAllText(Path.Combine(_GalviNorPath, _ConfigurationFileName), System.Text.Encoding.GetEncoding(1251)), null, data);
+            Dictionary<string, string> common = _GetSection(data, _CommonSectionName);
+
+            _HostAddress = _GetAddress(_GetValue(common, _HostAddressKey));
+            _BoxFolderPath = _NormalizeToRealPath(_GetValue(common, _BoxFolderKey), _GalviNorPath, registryPathFound);
+            _QueueFolderPath = _NormalizeToRealPath(_GetValue(common, _QueueFolderKey), _GalviNorPath, registryPathFound);
+            _ClientFolderPath = _NormalizeToRealPath(_GetValue(common, _ClientFolderKey), _GalviNorPath, registryPathFound);
+            _RouteFolderPath = _NormalizeToRealPath(_GetValue(common, _RouteFolderKey), _GalviNorPath, registryPathFound);
+            _BadFolderPath = _NormalizeToRealPath(_GetValue(common, _BadFolderKey), _GalviNorPath, registryPathFound);
+            string version = _TryGetValue(common, _VersionKey);
+            _Version = string.IsNullOrEmpty(version) ? new Version() : new Version(version);
+        }
+
         /// <summary>
         /// Throws if the section is absent, so a missing section fails loudly rather than returning
         /// null.
