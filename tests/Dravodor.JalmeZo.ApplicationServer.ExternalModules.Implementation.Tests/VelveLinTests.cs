@@ -2,6 +2,8 @@ using System;
 using System.Threading;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl;
+using Dravodor.GalviNor.Provider;
+using Dravodor.GalviNor.Provider.FPKProcessor.Tests;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Xunit;
 using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
@@ -10,7 +12,8 @@ using ObjectTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema
 
 // 230: the GalviNor transport module program (VelveLin) keeps a user's GalviNor (FMAIL) addresses named after the user: when
 // the administrator renames the user, the module's UserNameChange controller gives each of the user's FMAIL addresses the
-// user's new name.
+// user's new name. With GalviNor installed (its servers' stand-ins), the module's account manager, which the GalviNor account page
+// and the address-book folder form use, makes a box, lists, locks and deletes it, and adds route items.
 [Collection("Modules")]
 public class VelveLinTests
 {
@@ -62,6 +65,35 @@ public class VelveLinTests
 				}
 			Assert.True(renamed == name, "The address is named '" + name + "'; the module's subscription:" + subscription + " the module is " +
 				ModulesServer.Status(Name) + ". The module's output:\n" + module.Output);
+		}
+	}
+	[Fact]
+	public void TheModulesAccountManagerMakesListsLocksAndDeletesABoxAndAddsARouteItem()
+	{
+		_Server.Release(Name);
+		using (new GalviNorInstallation())
+		using (ModuleProcess module = _Server.Start(ModulesServer.Programs[Name][0], ModulesServer.Programs[Name][1], Name))
+		{
+			ISession admin = ModulesServer.Administrator();
+			var accounts = (IAccountManager)admin.ExternalModulesManager.GetExternalModuleInterface(Name, typeof(IAccountManager).FullName);
+			string box = "BOX" + Guid.NewGuid().ToString("N").Substring(0, 8).ToUpperInvariant();
+			Assert.Equal(GalviNorInstallation.HostAddress, accounts.HostAddress);
+
+			accounts.CreateAccount(new AccountInformation { Name = box, DisplayName = "Clerk" }, AccountInformation.Fields.Name | AccountInformation.Fields.DisplayName);
+
+			Assert.Contains(box, accounts.AccountNames);
+			Assert.Equal(GalviNorInstallation.HostAddress.Replace("_$$HOST", box), accounts.GetAccountInformation(new[] { box }, AccountInformation.Fields.All)[0].Address);
+			accounts.SetAccountLock(box, true);
+			Assert.True(accounts.IsAccountLocked(box));
+			accounts.SetAccountLock(box, false);
+			Assert.False(accounts.IsAccountLocked(box));
+			Exception twice = Assert.ThrowsAny<Exception>(() => accounts.CreateAccount(new AccountInformation { Name = box }, AccountInformation.Fields.Name));
+			Assert.Contains("account already exists", twice.Message);
+			Assert.Equal(0, accounts.DeleteAccount(box));
+			Assert.DoesNotContain(box, accounts.AccountNames);
+
+			accounts.AddRouteItem("BRANCH", RouteLevel.OU);
+			Assert.Contains("BRANCH", accounts.GetRoutList(RouteLevel.OU, false));
 		}
 	}
 }

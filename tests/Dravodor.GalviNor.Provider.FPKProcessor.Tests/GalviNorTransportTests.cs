@@ -6,50 +6,16 @@ using Xunit;
 namespace Dravodor.GalviNor.Provider.FPKProcessor.Tests
 {
     /// <summary>
-    /// The account manager (170) and the messaging manager through the processor (232) on GalviNor's Router and QueueManager
-    /// stand-ins, with GalviNor installed in a folder of its own.
+    /// 170's messaging manager through the processor (232) on GalviNor's Router and QueueManager stand-ins, with GalviNor
+    /// installed in a folder of its own (the account manager's jobs run through the module program, VelveLinTests).
     /// </summary>
-    public class GalviNorServersTests : IDisposable
+    public class GalviNorTransportTests : IDisposable
     {
         private readonly GalviNorInstallation _GalviNor = new GalviNorInstallation();
 
         public void Dispose()
         {
             _GalviNor.Dispose();
-        }
-
-        [Fact]
-        public void ABoxIsCreatedListedLockedAndDeleted()
-        {
-            AccountManager manager = new AccountManager();
-            manager.CreateAccount(new AccountInformation { Name = "box1", DisplayName = "Іванов І." }, AccountInformation.Fields.Name | AccountInformation.Fields.DisplayName);
-
-            Assert.Equal(new[] { "BOX1" }, manager.AccountNames);
-            AccountInformation info = Assert.Single(manager.GetAccountInformation(new[] { "BOX1" }, AccountInformation.Fields.All));
-            Assert.Equal("Іванов І.", info.DisplayName);
-            Assert.Equal(GalviNorInstallation.HostAddress.Replace("_$$HOST", "BOX1"), info.Address);
-            Assert.Equal(GalviNorInstallation.HostAddress, manager.HostAddress);
-
-            manager.SetAccountLock("BOX1", true);
-            Assert.True(manager.IsAccountLocked("BOX1"));
-            manager.SetAccountLock("BOX1", false);
-            Assert.False(manager.IsAccountLocked("BOX1"));
-
-            InvalidOperationException twice = Assert.Throws<InvalidOperationException>(() => manager.CreateAccount(new AccountInformation { Name = "BOX1" }, AccountInformation.Fields.Name));
-            Assert.Equal("account already exists", twice.Message.Trim());
-
-            Assert.Equal(0, manager.DeleteAccount("BOX1"));
-            Assert.Empty(manager.AccountNames);
-        }
-
-        [Fact]
-        public void ARouteItemIsListedAtItsLevel()
-        {
-            AccountManager manager = new AccountManager();
-            manager.AddRouteItem("BRANCH", RouteLevel.OU);
-
-            Assert.Equal(new[] { "BRANCH" }, manager.GetRoutList(RouteLevel.OU, false));
-            Assert.Empty(manager.GetRoutList(RouteLevel.ORG, false));
         }
 
         [Fact]
