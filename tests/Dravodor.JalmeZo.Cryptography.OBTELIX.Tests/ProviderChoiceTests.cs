@@ -19,19 +19,15 @@ namespace Dravodor.JalmeZo.Cryptography.OBTELIX.Tests
 	public class ProviderChoiceTests
 	{
 		[Fact]
-		public void TestSign_WithOBTELIXChosen_ReportsTheModuleThroughTheWrappersInitializationError()
+		public void TestSign_WithOBTELIXChosenAndNoCertificateNamed_ReportsTheProvidersSignatureError()
 		{
 			var manager = new SignManager(ProviderDictionary.SessionChoosing(typeof(Provider)));
+			Environment.SetEnvironmentVariable("OBTELIX_CERTIFICATE", null);
 
-			// The trial signature reaches the provider's producer context, which signs through the OBTELIX wrapper;
-			// the wrapper cannot load the vendor's module and reports it as its initialization error.
-			var error = Assert.Throws<CryptographyException>(() => manager.TestSign());
-			Assert.Equal(ExceptionStatus.InvalidArgument, error.Status);
-			Assert.Contains("CryptoOBTELIX.dll", error.Message);
-
-			// The wrapper keeps that error: the next signature reports it again.
-			var again = Assert.Throws<CryptographyException>(() => manager.TestSign());
-			Assert.Equal(error.Message, again.Message);
+			// The trial signature reaches the provider's producer context, which signs through the OBTELIX wrapper; the module
+			// has no certificate to sign with and signs nothing, which the provider reports as its signature error.
+			var error = Assert.Throws<Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DigitalSignature.DigitalSignatureException>(() => manager.TestSign());
+			Assert.Contains("OBTELIX", error.Message);
 		}
 	}
 	/// <summary>

@@ -30,17 +30,20 @@ namespace Dravodor.JalmeZo.EDI.Plugin.Tests
 {
 	// The EDI send (176 Send/Sender.cs): an EDI operator of a department with EDI enabled, whose EDI URL is the replacement of the
 	// provider's exchange service (stubs/EdiExchangeService), sends an outgoing document whose attached PDF they signed to its
-	// correspondent (a counterparty with an EDRPOU code); the user accepts the send dialog (SendForm2) with their signature checked,
-	// 002 has the service make the document's XML body and PDF view (makexmldoc), and the plug-in signs the body with the user's
-	// signature (the default, Microsoft, provider and a certificate made for the test). 002 then merges body and signature into one
-	// PKCS#7 package, which the Microsoft provider's signatures are not: the send stops there, before 002's queue would hand the
-	// package to the service (send).
+	// correspondent (a counterparty with an EDRPOU code), with the OBTELIX provider (198) chosen in the providers dictionary; its
+	// module's stand-in signs in PKCS#7 with the user's certificate (a PFX that the setting OBTELIX_CERTIFICATE names). The user
+	// accepts the send dialog (SendForm2) with their signature checked, 002 has the service make the document's XML body and PDF view
+	// (makexmldoc), the plug-in signs both, 002 merges each with its signature into one PKCS#7 package (155 P7sFileMerge), makes the
+	// sent record and its queue hands the packages to the service (send), which splits and verifies them.
 	public class SendJobTests : IClassFixture<EDIClient>, IDisposable
 	{
 		const string Module = "Dravodor.JalmeZo.ExternalModules.BusinessLogic.";
 		const string DigitalSignature = "Digital signature", DigitalSignatureProject = "Dravodor.JalmeZo.ExternalModules.DigitalSignature";
 		// 002's operators' group (its groups data file), which the user must belong to to send (002 UserGroupValidator).
 		static readonly DS.OID EDIOperators = OIDs.FromString("000000005D9F1C7E832C493E8CEB2B5BA639113E");
+		// The providers dictionary's OBTELIX and Microsoft providers (134's providers XML).
+		static readonly DS.OID OBTELIX = OIDs.FromString("00000000A825851EA21340D5B3386EDCF0A7777E");
+		static readonly DS.OID MicrosoftProvider = SignatureSchema.Providers.Microsoft.Objects.Provider;
 
 		readonly EDIClient _Client;
 		readonly Assembly _Plugin;
@@ -51,7 +54,7 @@ namespace Dravodor.JalmeZo.EDI.Plugin.Tests
 		{
 			_Client = client;
 			_Client.DeployCategories(typeof(EDMS.PropertyTags).Assembly, "Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Category.Department.EDMS.xml");
-			// The business logic's (134) digital-signature schema (signature types, the providers dictionary's Microsoft provider).
+			// The business logic's (134) digital-signature schema (signature types, the providers dictionary's Microsoft and OBTELIX providers).
 			var module = Assembly.LoadFile(Path.GetFullPath(Path.Combine(PluginClient.TestFolder, "..", "Dravodor.JalmeZo.ExternalModules.BusinessLogic.Module",
 				"Dravodor.JalmeZo.ExternalModules.BusinessLogic.Module.exe")));
 			_Client.DeployCategories(module, Module + "DigitalSignature.Schema.Category.xml");
@@ -89,19 +92,24 @@ namespace Dravodor.JalmeZo.EDI.Plugin.Tests
 			return department;
 		}
 
-		/// <summary>An outgoing document of the sender with a PDF attached and its correspondent (a counterparty with an EDRPOU code).</summary>
-		DS.OID OutgoingDocument(string correspondentEdrpou, out DS.OID file, out byte[] content)
+		/// <summary>An outgoing document of the sender to its correspondent (a counterparty with an EDRPOU code).</summary>
+		DS.OID OutgoingDocument(string correspondentEdrpou)
 		{
 			DS.OID correspondent = Data.CreateObject(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy,
 				ObjectPropertyBuilder.Create(BL.Folder.Category.OID, ObjectsSchema.PropertyTags.ObjectCategoryOID),
 				ObjectPropertyBuilder.Create("Counterparty " + _Suffix, ObjectsSchema.PropertyTags.DisplayName),
 				ObjectPropertyBuilder.Create(correspondentEdrpou, EDMS.PropertyTags.Kontragent.EDMS_FIELD_PERSONAL_ID_CODE));
-			DS.OID document = Data.CreateObject(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy,
+			return Data.CreateObject(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy,
 				ObjectPropertyBuilder.Create(ObjectWithAttachedFile.Category.OID, ObjectsSchema.PropertyTags.ObjectCategoryOID),
 				ObjectPropertyBuilder.Create("Act " + _Suffix, ObjectsSchema.PropertyTags.DisplayName),
 				ObjectPropertyBuilder.Create(new[] { correspondent }, EDMS.PropertyTags.CA_OutgoingLetter.EDMS_FIELD_KORRESPONDENTS));
+		}
+
+		/// <summary>A PDF attached to the document.</summary>
+		DS.OID AttachPdf(DS.OID document, out byte[] content)
+		{
 			string fileName = "Act " + _Suffix + ".pdf";
-			file = Data.CreateObject(document, ObjectWithAttachedFile.Attributes.AttachedFiles.Tag,
+			DS.OID file = Data.CreateObject(document, ObjectWithAttachedFile.Attributes.AttachedFiles.Tag,
 				ObjectPropertyBuilder.Create(Attachment.CategoryOID, ObjectsSchema.PropertyTags.ObjectCategoryOID),
 				ObjectPropertyBuilder.Create(fileName, ObjectsSchema.PropertyTags.DisplayName),
 				ObjectPropertyBuilder.Create(fileName, Attachment.PR_ATTACH_LONG_FILENAME));
@@ -110,7 +118,7 @@ namespace Dravodor.JalmeZo.EDI.Plugin.Tests
 				content = Encoding.ASCII.GetBytes("%PDF-1.4\n% Act " + _Suffix + "\n%%EOF\n");
 				stream.Write(content, 0, content.Length);
 			}
-			return document;
+			return file;
 		}
 
 		/// <summary>A self-signed RSA certificate with its private key, put in the user's personal store (Mono's own store).</summary>
@@ -138,36 +146,44 @@ namespace Dravodor.JalmeZo.EDI.Plugin.Tests
 			return Directory.Exists(folder) ? Directory.GetFiles(folder) : new string[0];
 		}
 
-		object ProviderOptions()
+		/// <summary>Sends the document as the user does: the send dialog is accepted as it opens; the send's failure, or null.</summary>
+		Exception Send(DS.OID document, out bool sent)
 		{
-			using (var provider = new Cryptography.Manager(_Client.Session.Session).CreateDefaultProviderInstance())
-				return provider.GetType().GetProperty("Options", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(provider);
-		}
-
-		bool ConfiguredCertificateHasKey()
-		{
-			object options = ProviderOptions();
-			var configured = (SX.X509Certificate2)options.GetType().GetProperty("Certificate").GetValue(options);
-			return configured != null && configured.PrivateKey != null;
-		}
-
-		static string StoreState(SX.X509Certificate2 certificate)
-		{
-			var store = new SX.X509Store(SX.StoreLocation.CurrentUser);
-			store.Open(SX.OpenFlags.OpenExistingOnly);
-			string certificates = string.Join(", ", store.Certificates.Cast<SX.X509Certificate2>().Select(c => c.SerialNumber + (c.PrivateKey != null ? " (key)" : "")));
-			store.Close();
-			return "no private key for " + certificate.SerialNumber + "; store: " + certificates + "; key pairs: " + string.Join(", ", KeyPairs().Select(Path.GetFileName));
+			object sender = Activator.CreateInstance(_Plugin.GetType("Dravodor.JalmeZo.EDI.Plugin.Send.Sender", true), _Client.Session);
+			MethodInfo send = sender.GetType().GetMethod("Send");
+			bool done = false;
+			Exception failure = null;
+			using (var holder = _Client.Session.OpenObject(document))
+			{
+				var started = _Client.BeginOnUi(() => done = (bool)send.Invoke(sender, new object[] { null, holder }));
+				Form dialog = _Client.WaitForForm(f => f.GetType().Name == "SendForm2" && f.Visible, 120, started);
+				_Client.OnUi(() =>
+				{
+					Assert.Equal(1, PluginClient.Find<CheckedListBox>(dialog, "_CheckedListBoxSigns").CheckedItems.Count);
+					PluginClient.Find<Button>(dialog, "_ButtonOK").PerformClick();
+				});
+				PluginClient.WaitUntil(120, () => (failure = started()) != null || done);
+			}
+			sent = done;
+			return failure;
 		}
 
 		[Fact]
-		public void ASendAcceptedByAnOperatorHasTheServiceMakeTheDocumentBody()
+		public void ADocumentSentWithTheOBTELIXProviderReachesTheServiceSignedInPkcs7()
 		{
 			DS.OID user = _Client.Session.Session.AccessControlManager.RoleManager.ActAsUserOID;
 			string senderEdrpou = NewEdrpou(), recipientEdrpou = NewEdrpou();
 			string[] keyPairs = KeyPairs();
 			Mono.Security.X509.X509Certificate stored;
 			SX.X509Certificate2 certificate = MakeCertificate(out stored);
+			// The user's certificate and key, in the PFX that the OBTELIX module's setting names.
+			string pfx = Path.Combine(Path.GetTempPath(), "obtelix-" + _Suffix + ".pfx");
+			var p12 = new Mono.Security.X509.PKCS12 { Password = _Suffix };
+			p12.AddCertificate(stored);
+			p12.AddPkcs8ShroudedKeyBag(stored.RSA);
+			p12.SaveToFile(pfx);
+			Environment.SetEnvironmentVariable("OBTELIX_CERTIFICATE", pfx);
+			Environment.SetEnvironmentVariable("OBTELIX_PASSWORD", _Suffix);
 			DS.OID folder;
 			DS.OID department = EDIDepartment(senderEdrpou, stored, out folder);
 			// The user is an employee of the sending department and an EDI operator.
@@ -178,23 +194,15 @@ namespace Dravodor.JalmeZo.EDI.Plugin.Tests
 				users.GroupManagment.AddUsers(EDIOperators, user);
 			try
 			{
-				// The signer's certificate, chosen in the default (Microsoft) provider's configuration.
-				object options = ProviderOptions();
-				options.GetType().GetProperty("Certificate").SetValue(options, certificate);
-				// The provider finds it again in the user's store with its private key (Mono's key store); where the key is not found
-				// the certificate is imported once more, and the state of both stores is reported if it is still missing.
-				if (!ConfiguredCertificateHasKey())
-				{
-					Mono.Security.X509.X509StoreManager.CurrentUser.Open("MY", true).Import(stored);
-					Assert.True(ConfiguredCertificateHasKey(), StoreState(certificate));
-				}
+				// The OBTELIX provider, chosen as the dictionary's default provider (as 099's provider choice sets it).
+				Data.SetProperties(SignatureSchema.Objects.ProvidersDictionary, new[] { ObjectPropertyBuilder.Create(OBTELIX, SignatureSchema.PropertyTags.DefaultProvider) });
 
-				DS.OID file;
 				byte[] content;
-				DS.OID document = OutgoingDocument(recipientEdrpou, out file, out content);
+				DS.OID document = OutgoingDocument(recipientEdrpou);
+				DS.OID file = AttachPdf(document, out content);
 				// The user's detached signature of the PDF (a .p7s of the file's content, made with the plug-in's own signing and the
-				// default provider), recorded on the file as the digital-signature module (018 Import/Sign/SignatureRecord) records an
-				// imported .p7s: the Microsoft provider signs an attachment by its fields, not as a separate file, which EDI sends.
+				// chosen provider), recorded on the file as the digital-signature module (018 Import/Sign/SignatureRecord) records an
+				// imported .p7s.
 				object producer = Activator.CreateInstance(_Plugin.GetType("Dravodor.JalmeZo.EDI.Plugin.DigitalSign.DigitalSignProducer", true), _Client.Session);
 				var signature = (byte[])producer.GetType().GetMethod("SignBuffer").Invoke(producer, new object[] { content });
 				string fileName = (string)Data.GetProperties(file, Attachment.PR_ATTACH_LONG_FILENAME)[0].Value.GetstrVal();
@@ -208,7 +216,6 @@ namespace Dravodor.JalmeZo.EDI.Plugin.Tests
 					ObjectPropertyBuilder.Create(new[] { "Body" }, SignatureSchema.DigitalSignature.Attributes.SignedObjectAttributesDisplayNames.Tag),
 					ObjectPropertyBuilder.Create(DSType.Objects.AttachedFileID, ObjectDigitalSignature.Attributes.DSType.Tag),
 					ObjectPropertyBuilder.Create(user, SignatureSchema.DigitalSignature.Attributes.SignatureAuthor.Tag));
-				Assert.Single(Data.GetChildren(file, ObjectWithDigitalSignatures.Attributes.DigitalSignatures.Tag));
 
 				// The document type's EDI template (176's document type settings form stores it on the type): its form code and owner.
 				Data.SetProperties(ObjectWithAttachedFile.Category.OID, new[] {
@@ -216,49 +223,62 @@ namespace Dravodor.JalmeZo.EDI.Plugin.Tests
 					ObjectPropertyBuilder.Create("1", EDISchema.DocumentTypeExtender.Attributes.TemplateVersion.Tag),
 					ObjectPropertyBuilder.Create(senderEdrpou, EDISchema.DocumentTypeExtender.Attributes.EDRPOUTemplateOwner.Tag) });
 
-				object sender = Activator.CreateInstance(_Plugin.GetType("Dravodor.JalmeZo.EDI.Plugin.Send.Sender", true), _Client.Session);
-				MethodInfo send = sender.GetType().GetMethod("Send");
-				bool sent = false;
-				using (var holder = _Client.Session.OpenObject(document))
-				{
-					var started = _Client.BeginOnUi(() => sent = (bool)send.Invoke(sender, new object[] { null, holder }));
-					Form dialog = _Client.WaitForForm(f => f.GetType().Name == "SendForm2" && f.Visible, 120, started);
-					_Client.OnUi(() =>
-					{
-						var signs = PluginClient.Find<CheckedListBox>(dialog, "_CheckedListBoxSigns");
-						Assert.Equal(1, signs.CheckedItems.Count);
-						PluginClient.Find<Button>(dialog, "_ButtonOK").PerformClick();
-					});
-					Exception failure = null;
-					PluginClient.WaitUntil(120, () => (failure = started()) != null || sent);
-					Assert.False(sent);
+				bool sent;
+				Exception failure = Send(document, out sent);
+				Assert.True(failure == null && sent, failure?.ToString());
 
-					// 002 had the service make the document's XML body (and its PDF view) from the document: its name, its type's form
-					// code and the sender's EDRPOU code.
-					string xml = Encoding.UTF8.GetString(Assert.Single(_Service.MadeBodies));
-					Assert.Contains("<EDRPOU>" + senderEdrpou + "</EDRPOU>", xml);
-					Assert.Contains("<DOCNAME>Act " + _Suffix + "</DOCNAME>", xml);
-					Assert.Contains("<CHARCODE>J1201001</CHARCODE>", xml);
-					// The plug-in signed the body and handed the signature to 002, which merges body and signature into one PKCS#7
-					// package (155 P7sFileMerge) for the service: the Microsoft provider's signature is its own signature holder, no
-					// PKCS#7 (the providers that make one, IIT, OBTELIX, VegaCom, are native libraries absent here), so the merge
-					// refuses it and nothing is sent.
-					Assert.Contains("AsnContentException", failure.ToString());
-					Assert.Contains("P7SUtils.Combine", failure.ToString());
-					Assert.Empty(_Service.Packages);
-				}
+				// The service took the package (its body and PDF split with 155, their signatures verified) for the correspondent.
+				Package package = null;
+				PluginClient.WaitUntil(120, () => (package = _Service.Packages.FirstOrDefault(p => p.RcvEdrpou == recipientEdrpou)) != null,
+					() => "the service was asked: " + string.Join(", ", _Service.Requests) + "; the sent records' errors: " + string.Join(", ",
+						Data.GetChildren(document, EDISchema.DocumentOutgoing.Attributes.Records.Tag).Select(r => Data.GetProperties(r, EDISchema.BaseRecord.Attributes.ErrorText.Tag)[0])
+						.Select(e => e.PropertyTag.Type == EDISchema.BaseRecord.Attributes.ErrorText.Tag.Type ? e.Value.GetstrVal() : "none"))
+					+ "; the server's output: " + _Client.Server.Output);
+				string xml = Encoding.UTF8.GetString(package.Xml);
+				Assert.Contains("<EDRPOU>" + senderEdrpou + "</EDRPOU>", xml);
+				Assert.Contains("<DOCNAME>Act " + _Suffix + "</DOCNAME>", xml);
+				Assert.Contains("<CHARCODE>J1201001</CHARCODE>", xml);
+				// The body is signed by the user's certificate.
+				var body = new System.Security.Cryptography.Pkcs.SignedCms();
+				body.Decode(Convert.FromBase64String(package.MedocBody));
+				Assert.Equal(certificate.Thumbprint, Assert.Single(body.SignerInfos.Cast<System.Security.Cryptography.Pkcs.SignerInfo>()).Certificate.Thumbprint);
+				// The sent record gets its status: sent, under the service's name of the package.
+				DS.OID record = Assert.Single(Data.GetChildren(document, EDISchema.DocumentOutgoing.Attributes.Records.Tag));
+				DS.ObjectProperty[] status = null;
+				PluginClient.WaitUntil(60, () => OIDs.Equals((status = Data.GetProperties(record, ObjectsSchema.PropertyTags.ObjectCategoryOID,
+					EDISchema.BaseRecord.Attributes.ResultUniqueFileName.Tag))[0].Value.GetoidVal(), EDISchema.SendRecordSent.Category.ID));
+				Assert.Equal(package.FileName, status[1].Value.GetstrVal());
 			}
 			finally
 			{
+				Data.SetProperties(SignatureSchema.Objects.ProvidersDictionary, new[] { ObjectPropertyBuilder.Create(MicrosoftProvider, SignatureSchema.PropertyTags.DefaultProvider) });
+				Environment.SetEnvironmentVariable("OBTELIX_CERTIFICATE", null);
+				File.Delete(pfx);
 				Data.RemoveChild(user, BL.Employee.Attributes.Department.Tag, department);
 				Data.DeleteProperties(new[] { ObjectWithAttachedFile.Category.OID }, new[] { new[] { EDISchema.DocumentTypeExtender.Attributes.TemplateCode.Tag,
 					EDISchema.DocumentTypeExtender.Attributes.TemplateVersion.Tag, EDISchema.DocumentTypeExtender.Attributes.EDRPOUTemplateOwner.Tag } });
-				object options = ProviderOptions();
-				options.GetType().GetMethod("Reset").Invoke(options, null);
 				Mono.Security.X509.X509StoreManager.CurrentUser.Open("MY", true).Remove(stored);
 				foreach (string keyPair in KeyPairs().Except(keyPairs))
 					File.Delete(keyPair);
 			}
+		}
+
+		// A document with no files has nothing to sign: 176's send asks 002 for the send's prerequisites, which refuses the document
+		// (its DocumentWithoutFiles error) before the send dialog opens; nothing is sent.
+		[Fact]
+		public void ADocumentWithNoFilesIsRefusedBeforeTheSendDialog()
+		{
+			DS.OID document = OutgoingDocument(NewEdrpou());
+			object sender = Activator.CreateInstance(_Plugin.GetType("Dravodor.JalmeZo.EDI.Plugin.Send.Sender", true), _Client.Session);
+			Exception failure = null;
+			using (var holder = _Client.Session.OpenObject(document))
+			{
+				var started = _Client.BeginOnUi(() => sender.GetType().GetMethod("Send").Invoke(sender, new object[] { null, holder }));
+				PluginClient.WaitUntil(60, () => (failure = started()) != null);
+			}
+			Assert.IsType<Dravodor.JalmeZo.ApplicationServer.JalmeZoException>(failure.GetBaseException());
+			Assert.DoesNotContain(_Client.OpenForms(), f => f.GetType().Name == "SendForm2");
+			Assert.Empty(Data.GetChildren(document, EDISchema.DocumentOutgoing.Attributes.Records.Tag));
 		}
 
 		/// <summary>A signed pack as another organisation's EDI client sends it: a PKCS#7 SignedData holding the data (no signer here).</summary>

@@ -14,6 +14,10 @@ namespace Dravodor.JalmeZo.ApplicationServer.IO
 
 		public static Stream WrapStream(this Stream stream)
 		{
+			// A StreamEx handed over as a Stream takes its own path: a remoting proxy's Read fills no buffer of the caller's.
+			var streamEx = stream as StreamEx;
+			if (streamEx != null)
+				return WrapStream(streamEx);
 			return new BufferedStream(stream, BufferSize);
 		}
 
