@@ -53,8 +53,8 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 			// user's culture (113 ApplicationController.ReloadCultureSettings), which Mono's invariant culture has not got.
 			Environment.SetEnvironmentVariable("LANG", "en_US.UTF-8");
 			// The licence's module entries the server reads as it starts: the business logic's (its licensed departments: any), the history's
-			// and those of the library modules SchemaModulePagesTests starts (document discussion, EDI, Vchasno).
-			Environment.SetEnvironmentVariable("JALMEZO_LICENSE_MODULES", "BusinessLogic=;History=True;DocumentDiscussion=True;EDI=True;Vchasno=True");
+			// and those of the library modules SchemaModulePagesTests and PortalApprovalTests start (document discussion, EDI, Vchasno, portal approval).
+			Environment.SetEnvironmentVariable("JALMEZO_LICENSE_MODULES", "BusinessLogic=;History=True;DocumentDiscussion=True;EDI=True;Vchasno=True;WebPortalApproval=True");
 			Server = new ServerProcess();
 			_BusinessLogic = new ModuleProcess(_ModulesRoot, "Dravodor.JalmeZo.ExternalModules.BusinessLogic.Module", "JalmeZo/BusinessLogic");
 			_History = new ModuleProcess(_ModulesRoot, "Dravodor.JalmeZo.ExternalModules.History", "JalmeZo/History");
