@@ -698,8 +698,8 @@ WriteLiteral("' }),\r\n\t\t\t\t\tsuccess: function (data) {\r\n\t\t\t\t\t\t$wizz
 ", cancelCallBack, compliteCallBack) {\r\n\t\t\t\t$wizzardDialog.hideCloseButton(true" +
 ");\r\n\r\n\t\t\t\tvar $textareaCtrl = $wizzardDialog.dialog.find(\'.portal-rejection-c" +
 "omment textarea\');\r\n\t\t\t\tvar rejectionCommentText = $textareaCtrl.val();\r\n\r\n" +
-"\t\t\t\t$.ajax({\r\n\t\t\t\t\ttype: \"POST\",\r\n\t\t\t\t\turl: getBaseURL() + \'Prykarpatener" +
-"hotreyd/RegistrationDenied\',\r\n\t\t\t\t\tdata: $.postify({\r\n\t\t\t\t\t\t\"documentId\":" +
+"\t\t\t\t$.ajax({\r\n\t\t\t\t\ttype: \"POST\",\r\n\t\t\t\t\turl: getBaseURL() + \'Oblero" +
+"/RegistrationDenied\',\r\n\t\t\t\t\tdata: $.postify({\r\n\t\t\t\t\t\t\"documentId\":" +
 " \'");
 
             
@@ -826,8 +826,8 @@ WriteLiteral("' }),\r\n\t\t\t\t\tsuccess: function (data) {\r\n\t\t\t\t\t\t$wizz
 ", cancelCallBack, compliteCallBack) {\r\n\t\t\t\t$wizzardDialog.hideCloseButton(true" +
 ");\r\n\r\n\t\t\t\tvar $textareaCtrl = $wizzardDialog.dialog.find(\'.portal-rejection-c" +
 "omment textarea\');\r\n\t\t\t\tvar rejectionCommentText = $textareaCtrl.val();\r\n\r\n" +
-"\t\t\t\t$.ajax({\r\n\t\t\t\t\ttype: \"POST\",\r\n\t\t\t\t\turl: getBaseURL() + \'Prykarpatener" +
-"hotreyd/ServiceDenied\',\r\n\t\t\t\t\tdata: $.postify({\r\n\t\t\t\t\t\t\"documentId\": \'");
+"\t\t\t\t$.ajax({\r\n\t\t\t\t\ttype: \"POST\",\r\n\t\t\t\t\turl: getBaseURL() + \'Oblero" +
+"/ServiceDenied\',\r\n\t\t\t\t\tdata: $.postify({\r\n\t\t\t\t\t\t\"documentId\": \'");
 
             
             #line 262 "..\..\Views\_DocumentIncomingControl.cshtml"

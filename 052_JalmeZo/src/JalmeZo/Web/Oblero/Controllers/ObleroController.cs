@@ -109,7 +109,7 @@ namespace JalmeZo.Web.Oblero.Controllers
 			{
 				// Each line break becomes one space. CRLF is replaced first, so it gives one
 				// space, not two. Single CR or LF characters are then replaced individually.
-				rejectText = rejectText.Replace(Environment.NewLine, " ").Replace('\r', ' ').Replace('\n', ' ');
+				rejectText = rejectText.Replace("\r\n", " ").Replace('\r', ' ').Replace('\n', ' ');
 				using (var publishedManager = (IPublishedManager)this.SessionJalmeZo.ExternalModuleManager.GetExternalModuleInterface("Oblero", typeof(IPublishedManager).FullName))
 				{
 					publishedManager.RegistrationDenied(documentOID, rejectText);
@@ -138,7 +138,7 @@ namespace JalmeZo.Web.Oblero.Controllers
 			try
 			{
 				// Line breaks become spaces, as in RegistrationDenied.
-				rejectText = rejectText.Replace(Environment.NewLine, " ").Replace('\r', ' ').Replace('\n', ' ');
+				rejectText = rejectText.Replace("\r\n", " ").Replace('\r', ' ').Replace('\n', ' ');
 				using (var publishedManager = (IPublishedManager)this.SessionJalmeZo.ExternalModuleManager.GetExternalModuleInterface("Oblero", typeof(IPublishedManager).FullName))
 				{
 					publishedManager.ServiceDenied(documentOID, rejectText);
