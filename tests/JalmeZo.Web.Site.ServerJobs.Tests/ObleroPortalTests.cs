@@ -1,0 +1,246 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Text;
+using System.Xml.Linq;
+using Dravodor.JalmeZo.ApplicationServer;
+using Dravodor.JalmeZo.ApplicationServer.ExternalModules;
+using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
+using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DigitalSignature.Schema;
+using ObleroPortal;
+using Xunit;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using ACL = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.ACL;
+using AttributeDescription = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.AttributeDescription;
+using BusinessLogicSchema = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
+using CategoryDescription = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.CategoryDescription;
+using Incoming = Dravodor.JalmeZo.ExternalModules.Oblero.Schema.IncomingDocument;
+using Library = Dravodor.JalmeZo.ExternalModules.Oblero.Schema.Library;
+using ObjectsSchema = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
+using OIDs = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
+using Publication = Dravodor.JalmeZo.ExternalModules.Oblero.Schema.PublicationInOnlineDocuments;
+using Record = Dravodor.JalmeZo.ExternalModules.Oblero.Schema.PublicationInOnlineDocumentsRecord;
+using ServerProcess = JalmeZo.ServerHarness.ServerProcess;
+using Statuses = Dravodor.JalmeZo.ExternalModules.Oblero.Schema.Dictionaries.PublicationStatusInOnlineDocuments.Records;
+
+namespace JalmeZo.Web.Site.ServerJobs.Tests
+{
+	/// <summary>
+	/// The "Oblero" module (a library, its schema deployed as it starts) in the server's embedded loader, as the administration console
+	/// starts it, its library's server url pointed at the supplier portal's stand-in on this machine.
+	/// </summary>
+	public sealed class ObleroModule : IDisposable
+	{
+		public readonly PortalServer Portal = new PortalServer();
+
+		public ObleroModule()
+		{
+			const string module = "Dravodor.JalmeZo.ExternalModules.Oblero";
+			string url = "embedded:" + Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", module, module + ".dll"));
+			using (ISession administrator = SiteWithServer.Session(ServerProcess.AdministratorLogin, ServerProcess.AdministratorPassword))
+			{
+				IManager modules = administrator.ExternalModulesManager;
+				ExternalModuleInformation information = modules.GetExternalModules().FirstOrDefault(m => m.UniqueName == "Oblero");
+				if (information == null)
+					modules.RegisterExternalModule(new ExternalModuleInformation
+					{
+						ObjectID = OIDs.Unspecified, UniqueName = "Oblero", DisplayName = "Oblero", URL = url,
+						UserAccount = OIDs.Unspecified, StartupType = ExternalModuleInformation.StartupTypeEnum.Manual
+					});
+				information = modules.GetExternalModules().First(m => m.UniqueName == "Oblero");
+				if (information.Status != ExternalModuleInformation.StatusEnum.Started)
+					modules.StartExternalModule(information.ObjectID);
+				administrator.ObjectDataManager.SetProperties(Library.Objects.LibraryOID, ObjectPropertyBuilder.Create(Portal.Url, Library.Attributes.ServerUrl.Tag));
+			}
+		}
+
+		public void Dispose()
+		{
+			Portal.Dispose();
+		}
+	}
+
+	/// <summary>
+	/// The portal's jobs of 052's pages through the Oblero module: the incoming document card's refusals, sending a document to the portal
+	/// for its correspondents' signatures, and the portal's answers (its reject and its signatures), which the test posts as the portal.
+	/// </summary>
+	[Collection("Site")]
+	public class ObleroPortalTests : IClassFixture<ObleroModule>
+	{
+		readonly SiteWithServer _Site;
+		readonly PortalServer _Portal;
+		readonly DS.OID _User;
+
+		public ObleroPortalTests(SiteWithServer site, ObleroModule module)
+		{
+			_Site = site;
+			_Portal = module.Portal;
+			using (ISession session = _Site.UserSession())
+				_User = session.AccessControlManager.RoleManager.ActAsUserOID;
+		}
+
+		/// <summary>A document of a document type of the module's category (as the administrator designs it) in the root folder, open to the site's user.</summary>
+		DS.OID _Document(string moduleCategory, params DS.ObjectProperty[] properties)
+		{
+			string type = "Type " + Guid.NewGuid().ToString("N").Substring(0, 8);
+			using (ISession administrator = SiteWithServer.Session(ServerProcess.AdministratorLogin, ServerProcess.AdministratorPassword))
+			{
+				var categories = administrator.ObjectDataManager.CategoriesManager;
+				DS.OID category = categories.CreateCategory(new CategoryDescription
+				{
+					Name = type, DisplayName = type, Description = "", CategoryOID = OIDs.Unspecified, DisplayAttributeOID = OIDs.Unspecified, CategoryCategoryOID = OIDs.Unspecified,
+					ParentCategoryOIDs = new[] { BusinessLogicSchema.Document.Category.OID, categories.FindCategories(moduleCategory)[0] },
+					// A category is made with one attribute at least.
+					Attributes = new[]
+					{
+						new AttributeDescription("Subject", "Subject", "", true, new DS.TPropertyTag { Id = 0, Type = DS.ptString8.ConstVal }, (int)Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.AttributeFormat.String,
+							OIDs.Unspecified, OIDs.Unspecified, OIDs.Unspecified, OIDs.Unspecified, OIDs.Unspecified, Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema.Categories.CategoryAttributeOID)
+					}
+				}, CategoryDescription.Fields.All, AttributeDescription.Fields.All);
+				DS.OID document = administrator.ObjectDataManager.CreateObject(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy,
+					new[] { ObjectPropertyBuilder.Create(category, ObjectsSchema.PropertyTags.ObjectCategoryOID),
+						ObjectPropertyBuilder.Create(type + " document", ObjectsSchema.PropertyTags.DisplayName) }.Concat(properties).ToArray());
+				administrator.ObjectDataManager.AccessControlManager.SetACL(document, _User, ACL.AllAllowed, ACL.Fields.All);
+				return document;
+			}
+		}
+
+		static DS.PropertyValue? _Value(DS.OID obj, DS.TPropertyTag tag)
+		{
+			using (ISession administrator = SiteWithServer.Session(ServerProcess.AdministratorLogin, ServerProcess.AdministratorPassword))
+			{
+				DS.ObjectProperty[] properties = administrator.ObjectDataManager.GetProperties(obj, tag);
+				return properties.Length == 1 && DS.TPropertyTagExtensions.IsEquals(properties[0].PropertyTag, tag) ? properties[0].Value : (DS.PropertyValue?)null;
+			}
+		}
+
+		/// <summary>
+		/// A refusal as the card's button makes it: its dialog's page (the text box), then its text posted where the button's script posts
+		/// it (ObleroController). An empty text is refused with the controller's message and changes nothing; a text (its line breaks made
+		/// spaces) is reported to the portal and stamped on the document with its time and the refusing employee. (The card itself does
+		/// not open here: its create-project button's view stands nowhere and its reply button asks the "EDMS" module for IDepartment.)
+		/// </summary>
+		void _Refuse(DS.OID document, string action)
+		{
+			SiteClient browser = _Site.SignIn();
+			SiteResponse dialog = browser.Post("Oblero/CreateDialog" + action, SiteClient.Form("documentOID", document.Text()));
+			Assert.True(dialog.Body.Contains("class=\"portal-rejection-comment\"") && dialog.Body.Contains("<textarea"), dialog.Body);
+
+			SiteResponse empty = browser.Post("Oblero/" + action, SiteClient.Form("documentId", document.Text(), "rejectText", ""));
+			Assert.True(empty.Body.Contains("\"result\":false") && empty.Body.Contains("The comment cannot be empty!"), empty.Body);
+			Assert.Null(_Value(document, Incoming.Attributes.RejectionText.Tag));
+
+			string text = "No contract " + Guid.NewGuid().ToString("N").Substring(0, 6);
+			SiteResponse refused = browser.Post("Oblero/" + action, SiteClient.Form("documentId", document.Text(), "rejectText", text.Replace(" contract", "\r\ncontract")));
+			Assert.True(refused.Body.Contains("\"result\":true"), refused.Body);
+			Assert.Equal(text, _Value(document, Incoming.Attributes.RejectionText.Tag).Value.GetstrVal());
+			Assert.Equal(_User, _Value(document, Incoming.Attributes.EmployeeWhoRejectedDocument.Tag).Value.GetoidVal());
+			XElement reported = _Portal.Messages("status").Single(m => (string)m.Element("dravodor_id") == OIDs.ToString(document));
+			Assert.Equal(text, (string)reported.Element("rejection_comment"));
+		}
+
+		[Fact]
+		public void ANewPortalDocumentsRegistrationIsRefused()
+		{
+			DS.OID document = _Document(Incoming.Category.Name, ObjectPropertyBuilder.Create(true, Incoming.Attributes.DocumentFromPortal.Tag));
+			_Refuse(document, "RegistrationDenied");
+			Assert.NotNull(_Value(document, Incoming.Attributes.TimeRegistrationDenied.Tag));
+		}
+
+		[Fact]
+		public void APortalDocumentInWorkIsRefusedService()
+		{
+			DS.OID document = _Document(Incoming.Category.Name, ObjectPropertyBuilder.Create(true, Incoming.Attributes.DocumentFromPortal.Tag),
+				ObjectPropertyBuilder.Create(DateTime.Now, Incoming.Attributes.TimeInWork.Tag));
+			_Refuse(document, "ServiceDenied");
+			Assert.NotNull(_Value(document, Incoming.Attributes.TimeServiceDenide.Tag));
+		}
+
+		/// <summary>
+		/// A document with a file sent to two correspondents for signing as the send dialog's script posts it: a publication record per
+		/// correspondent in the document's records, sent to the portal (the stand-in holds the record with the file) with the status
+		/// "sent to correspondent for signature".
+		/// </summary>
+		DS.OID[] _SendForSigning(out DS.OID file)
+		{
+			DS.OID document = _Document(Publication.Category.Name);
+			DS.OID[] correspondents;
+			using (ISession administrator = SiteWithServer.Session(ServerProcess.AdministratorLogin, ServerProcess.AdministratorPassword))
+			{
+				var data = administrator.ObjectDataManager;
+				file = data.CreateObject(document, ObjectWithAttachedFile.Attributes.AttachedFiles.Tag,
+					ObjectPropertyBuilder.Create(data.CategoriesManager.FindCategories("JalmeZo.System.Messaging.Attached file")[0], ObjectsSchema.PropertyTags.ObjectCategoryOID),
+					ObjectPropertyBuilder.Create("act.pdf", ObjectsSchema.PropertyTags.DisplayName));
+				correspondents = new[] { "Supplier A", "Supplier B" }.Select(name => data.CreateObject(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy,
+					ObjectPropertyBuilder.Create(data.CategoriesManager.FindCategories("JalmeZo.Business logic.Folder")[0], ObjectsSchema.PropertyTags.ObjectCategoryOID),
+					ObjectPropertyBuilder.Create(name, ObjectsSchema.PropertyTags.DisplayName))).ToArray();
+				foreach (DS.OID shared in correspondents.Concat(new[] { file }))
+					data.AccessControlManager.SetACL(shared, _User, ACL.AllAllowed, ACL.Fields.All);
+			}
+
+			SiteClient browser = _Site.SignIn();
+			SiteResponse dialog = browser.Post("Oblero/CreateDialogSendDocumentToPortal", SiteClient.Form("documentID", document.Text()));
+			Assert.True(dialog.Body.Contains("id=\"spn_corrs_id\"") && dialog.Body.Contains("value=\"" + file.Text() + "\" /> act.pdf"), dialog.Body);
+			SiteResponse sent = browser.Post("Oblero/SendDocumentToPortal", SiteClient.Form("documentId", document.Text(), "selectedOIDs", file.Text(),
+				"selectedCorrOIDs", string.Join(",", correspondents.Select(c => c.Text()))));
+			Assert.True(sent.Body.Contains("\"result\":true"), sent.Body);
+
+			using (ISession session = _Site.UserSession())
+			{
+				DS.OID[] records = session.ObjectDataManager.GetChildren(document, Publication.Attributes.Records.Tag);
+				Assert.Equal(2, records.Length);
+				foreach (DS.OID record in records)
+				{
+					Assert.Equal(Statuses.SentToCorrespondentForSignatureOID, _Value(record, Record.Attributes.Status.Tag).Value.GetoidVal());
+					XElement held = _Portal.Messages("sign").Single(m => (string)m.Element("dravodor_id") == OIDs.ToString(record));
+					Assert.Contains((string)held.Element("correspondent").Element("id"), correspondents.Select(c => OIDs.ToString(c)));
+					Assert.Equal(OIDs.ToString(file), (string)held.Element("files").Element("file").Element("file_id"));
+				}
+				return records;
+			}
+		}
+
+		[Fact]
+		public void ADocumentIsSentToThePortalForItsCorrespondentsSignatures()
+		{
+			DS.OID file;
+			_SendForSigning(out file);
+		}
+
+		/// <summary>
+		/// The portal's posts to the site (ReceivePortalDocumentController, signed in with the user's login), as the portal makes them: its
+		/// reject of one record (the record's status "canceled by correspondent" and the reject's text), its signature of the file on the
+		/// other (a signature object of the file with the signature's bytes and signer, the record "signed by correspondent").
+		/// </summary>
+		[Fact]
+		public void ThePortalsRejectAndSignatureChangeTheRecords()
+		{
+			DS.OID file;
+			DS.OID[] records = _SendForSigning(out file);
+			var portal = new SiteClient(_Site.Url);
+			string login = "?Login=" + _Site.Login + "&Password=" + SiteWithServer.Password;
+
+			SiteResponse rejected = portal.Send("POST", "ReceivePortalDocument/DocumentReject" + login, "text/xml", Encoding.UTF8.GetBytes(
+				"<Document><dravodor_id>" + OIDs.ToString(records[0]) + "</dravodor_id><rejection_comment>Wrong amount</rejection_comment></Document>"), null);
+			Assert.True(rejected.Status == HttpStatusCode.OK && rejected.Body.Contains(OIDs.ToString(records[0])), rejected.Body);
+			Assert.Equal(Statuses.CanceledByCorrespondentOID, _Value(records[0], Record.Attributes.Status.Tag).Value.GetoidVal());
+			Assert.Equal("Wrong amount", _Value(records[0], Record.Attributes.ErrorText.Tag).Value.GetstrVal());
+
+			byte[] signature = Encoding.ASCII.GetBytes("PKCS#7 " + Guid.NewGuid().ToString("N"));
+			SiteResponse signed = portal.Send("POST", "ReceivePortalDocument/SignatureFromPortal" + login, "text/xml", Encoding.UTF8.GetBytes(
+				"<Document><dravodor_id>" + OIDs.ToString(records[1]) + "</dravodor_id><files><file><name>act.pdf</name><file_id>" + OIDs.ToString(file)
+				+ "</file_id><signatures><signature><author>Supplier B director</author><sign_body>" + Convert.ToBase64String(signature)
+				+ "</sign_body></signature></signatures></file></files></Document>"), null);
+			Assert.True(signed.Status == HttpStatusCode.OK && signed.Body.Contains(OIDs.ToString(records[1])), signed.Body);
+			Assert.Equal(Statuses.SignedByCorrespondentOID, _Value(records[1], Record.Attributes.Status.Tag).Value.GetoidVal());
+			using (ISession administrator = SiteWithServer.Session(ServerProcess.AdministratorLogin, ServerProcess.AdministratorPassword))
+			{
+				DS.OID made = Assert.Single(administrator.ObjectDataManager.GetChildren(file, ObjectWithDigitalSignatures.Attributes.DigitalSignatures.Tag));
+				Assert.Equal(signature, _Value(made, DigitalSignature.Attributes.Signature.Tag).Value.GetbinVal());
+				Assert.Equal("Supplier B director", _Value(made, DigitalSignature.Attributes.ThirdPartySigner.Tag).Value.GetstrVal());
+				Assert.Equal("act.pdf.p7s", _Value(made, DigitalSignature.Attributes.SeparateSignatureFile.Tag).Value.GetstrVal());
+			}
+		}
+	}
+}
