@@ -18,7 +18,8 @@ namespace BrimeTro.Plugin.Tests
 
         static Plugin()
         {
-            PluginManagment.PluginsPath = AppDomain.CurrentDomain.BaseDirectory;
+            // The test assembly's folder (the tests run in the runner's application domain, whose base folder is the runner's).
+            PluginManagment.PluginsPath = System.IO.Path.GetDirectoryName(typeof(Plugin).Assembly.Location);
             // The first query loads the plug-ins.
             PluginManagment.GetFormInfo(FormContext.All, new[] { string.Empty }, null);
             Assembly = AppDomain.CurrentDomain.GetAssemblies().Single(a => a.GetName().Name == "BrimeTro.Plugin");

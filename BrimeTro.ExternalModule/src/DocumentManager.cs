@@ -1,0 +1,106 @@
+// The module's IDocumentManager (173) for one user's session: the XML of a document through 135's ElectronicDocument export,
+// with the sender's ids from the portal settings of the user's department (173 PortalSettings, 134's department extended).
+using System;
+using System.IO;
+using DS;
+using Dravodor.JalmeZo.ApplicationServer;
+using Dravodor.JalmeZo.ApplicationServer.IO;
+using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
+using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes;
+using Dravodor.JalmeZo.ExternalModules.EDMS.SEV;
+using Dravodor.TemplateLibrary;
+using BL = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
+using PortalSettings = BrimeTro.ExternalModule.Schema.PortalSettings;
+
+namespace BrimeTro.ExternalModule.Module
+{
+	class DocumentManager : DisposableMarshalByRefObject, IDocumentManager
+	{
+		readonly ISession _Session;
+
+		public DocumentManager(ISession session)
+		{
+			_Session = session;
+		}
+
+		public override object InitializeLifetimeService()
+		{
+			return null;
+		}
+
+		/// <summary>The portal settings of the user's department: from_org_id, from_department, system id and the department's name.</summary>
+		internal static string[] SenderOf(ISession session)
+		{
+			var obj = session.ObjectDataManager;
+			var sender = new string[4];
+			ObjectProperty[] user = obj.GetProperties(session.AccessControlManager.RoleManager.ActAsUserOID, BL.Employee.Attributes.Department.Tag);
+			if (user == null || !user[0].PropertyTag.IsEquals(BL.Employee.Attributes.Department.Tag))
+				return sender;
+			OID department = user[0].Value.GetoidVal();
+			TPropertyTag[] tags = { PortalSettings.Attributes.FromOrgId.Tag, PortalSettings.Attributes.FromDepartment.Tag, PortalSettings.Attributes.SystemID.Tag };
+			ObjectProperty[] settings = obj.GetProperties(department, tags);
+			for (int i = 0; i < tags.Length; i++)
+				if (settings[i].PropertyTag.IsEquals(tags[i]))
+					sender[i] = settings[i].Value.GetstrVal();
+			sender[3] = obj.GetObjectDisplayName(department);
+			return sender;
+		}
+
+		public MsgInfo CreateXMLDocument(OID documentID, string toOrgID, string toDepartmentID)
+		{
+			string[] sender = SenderOf(_Session);
+			string tempFolder = Path.Combine(Path.GetTempPath(), "BrimeTro." + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(tempFolder);
+			var routes = (IRouteStorageManager)_Session.ExternalModulesManager.GetExternalModuleInterface("Business logic", typeof(IRouteStorageManager).FullName);
+			var export = new ElectronicDocument(_Session.ObjectDataManager, _Session.TransactionManager, new UserFactory(_Session), null, routes)
+			{
+				FromOrgId = sender[0],
+				FromOrgName = sender[3],
+				FromDepartmentID = sender[1],
+				FromSystemID = sender[2],
+				ToOrgId = toOrgID,
+				ToDepartmentID = toDepartmentID,
+				DigitalSignForFilesNotRequired = true,
+				OBTELIXStandartApplier = new MOREQ_OBTELIX(typeof(DocumentManager).Assembly.GetName().Version.ToString()) { FromDepartment = sender[1] }
+			};
+			string fileName = Path.Combine(tempFolder, "document.xml");
+			Header header;
+			using (var file = File.Create(fileName))
+				header = export.ExportToXML(documentID, file, tempFolder, true);
+			return new MsgInfo { XMLMsgID = header.msg_id, TempFolderOnServer = tempFolder, XMLStream = new StreamExWrapper(File.OpenRead(fileName)) };
+		}
+
+		public void CleanupTemporaryData(string tempFolder)
+		{
+			Directory.Delete(tempFolder, true);
+		}
+
+		public DocumentValidationResult DocumentReadyForSend(OID documentID)
+		{
+			OID[] files = _Session.ObjectDataManager.GetChildren(documentID, Message.PR_MESSAGE_ATTACHMENTS);
+			if (files == null || files.Length == 0)
+				return new DocumentValidationResult { Result = DocumentSendCheckResult.NoFiles, Message = "The document has no files to send." };
+			return new DocumentValidationResult { Result = DocumentSendCheckResult.Success };
+		}
+
+		public void SendDocument(OID documentID, OID[] contactIDs)
+		{
+			throw new NotSupportedException();
+		}
+
+		public void RejectDocument(OID documentID, string rejectComment)
+		{
+			throw new NotSupportedException();
+		}
+
+		public OID CreateSentRecord(OID documentID, OID sentMailID)
+		{
+			throw new NotSupportedException();
+		}
+
+		public string GenerateAcknowledgementXML(OID documentID, AcknowledgementTypes ackType, string rejectText)
+		{
+			throw new NotSupportedException();
+		}
+	}
+}

@@ -1,0 +1,144 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text;
+using BrimeTro.ExternalModule;
+using Dravodor.JalmeZo.ApplicationServer.ExternalModules;
+using Dravodor.JalmeZo.ApplicationServer.IO;
+using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
+using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
+using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
+using JalmeZo.ClientPluginJobs;
+using Xunit;
+using OIDs = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
+using ObjectsSchema = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+
+namespace BrimeTro.Plugin.Tests
+{
+	/// <summary>
+	/// A client whose server has the business-logic module (134) running beside it and the BrimeTro module registered under its name
+	/// "BrimeTro" and started in the server's embedded loader (its schema gives the document extender the plug-in's document form is
+	/// for); the test's outgoing-letter category takes that extender.
+	/// </summary>
+	public class BrimeTroClient : BusinessLogicClient
+	{
+		const string Project = "BrimeTro.ExternalModule";
+
+		public BrimeTroClient()
+		{
+			IManager modules = Session.Session.ExternalModulesManager;
+			string url = "embedded:" + Path.GetFullPath(Path.Combine(TestFolder, "..", Project, Project + ".dll"));
+			ExternalModuleInformation information = modules.GetExternalModules().FirstOrDefault(m => m.UniqueName == ExternalModule.ExternalModule.Name);
+			if (information == null)
+				modules.RegisterExternalModule(new ExternalModuleInformation
+				{
+					ObjectID = OIDs.Unspecified, UniqueName = ExternalModule.ExternalModule.Name, DisplayName = ExternalModule.ExternalModule.Name, URL = url,
+					UserAccount = OIDs.Unspecified, StartupType = ExternalModuleInformation.StartupTypeEnum.Manual
+				});
+			information = modules.GetExternalModules().First(m => m.UniqueName == ExternalModule.ExternalModule.Name);
+			if (information.Status != ExternalModuleInformation.StatusEnum.Started)
+			{
+				try { modules.StartExternalModule(information.ObjectID); }
+				catch (Exception e) { throw new InvalidOperationException("The module did not start: " + (e.InnerException ?? e) + "; the server's output: " + Server.Output, e); }
+			}
+			DeployCategories(typeof(BrimeTroClient).Assembly, "BrimeTroCategories.xml");
+		}
+	}
+
+	// 224's document form (DocumentForm, on the module's document extender) in the window of an outgoing letter: its commands ask the
+	// BrimeTro module for the document manager.
+	public class DocumentFormJobTests : IClassFixture<BrimeTroClient>
+	{
+		static readonly DS.OID OutgoingLetter = OIDs.FromString("0000000452F0D0F5E36B4C0B9F3B7C6A2E1D8B01");
+		static readonly DS.TPropertyTag Correspondents = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags.CA_OutgoingLetter.EDMS_FIELD_KORRESPONDENTS;
+
+		readonly BrimeTroClient _Client;
+		readonly string _Folder = Path.Combine(Path.GetTempPath(), "BrimeTro.Plugin.Tests." + Guid.NewGuid().ToString("N"));
+
+		public DocumentFormJobTests(BrimeTroClient client)
+		{
+			_Client = client;
+			Assert.NotNull(Plugin.Assembly);
+		}
+
+		IObjectDataManager Data { get { return _Client.Session.Session.ObjectDataManager; } }
+
+		DS.OID Letter(string content, params string[] files)
+		{
+			DS.OID correspondent = Data.CreateObject(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy,
+				ObjectPropertyBuilder.Create("Second bank", ObjectsSchema.PropertyTags.DisplayName));
+			DS.OID letter = Data.CreateObject(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy,
+				ObjectPropertyBuilder.Create(OutgoingLetter, ObjectsSchema.PropertyTags.ObjectCategoryOID),
+				ObjectPropertyBuilder.Create("Letter " + content, ObjectsSchema.PropertyTags.DisplayName),
+				ObjectPropertyBuilder.Create(content, Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags.CA_OutgoingLetter.EDMS_FIELD_DOCUMENT_CONTENT),
+				ObjectPropertyBuilder.Create(new[] { correspondent }, Correspondents));
+			foreach (string name in files)
+			{
+				DS.OID file = Data.CreateObject(letter, Message.PR_MESSAGE_ATTACHMENTS,
+					ObjectPropertyBuilder.Create(Attachment.CategoryOID, ObjectsSchema.PropertyTags.ObjectCategoryOID),
+					ObjectPropertyBuilder.Create(name, ObjectsSchema.PropertyTags.DisplayName),
+					ObjectPropertyBuilder.Create(name, Attachment.PR_ATTACH_LONG_FILENAME));
+				byte[] body = Encoding.UTF8.GetBytes("body of " + name);
+				using (var stream = Data.UpdateBinaryStream(file, Attachment.PR_ATTACH_DATA_BIN, BinaryStreamAccessMode.CreateAndReadWrite))
+					stream.Write(body, 0, body.Length);
+			}
+			return letter;
+		}
+
+		IWindowForm Open(DS.OID document)
+		{
+			IWindowForm window = _Client.OnUi(() => _Client.Session.ViewSite.CreateFormManager().OpenForm(_Client.Session, null, document, null, true));
+			_Client.WaitForWindow(window);
+			return window;
+		}
+
+		[Fact]
+		public void SendingALetterWithoutFilesShowsTheNoFilesMessage()
+		{
+			IWindowForm window = Open(Letter("No files"));
+			try
+			{
+				_Client.TakeShownMessages();
+				// The form's page brought to the front, its Send command run as its button runs it (the form's ActionPerform).
+				_Client.OnUi(() =>
+				{
+					var form = PluginClient.ShowPage(window, "PreviewInplaseContainerForm");
+					Plugin.Call(form, "ActionPerform", "BrimeTro.Plugin.DocumentForm.SendToOBTELIXPortal");
+				});
+				Assert.Empty(_Client.TakeShownErrors());
+				Assert.Contains(_Client.TakeShownMessages(), m => m.Contains("The document has no files to send."));
+			}
+			finally
+			{
+				_Client.OnUi(() => window.Form.Close());
+			}
+		}
+
+		[Fact]
+		public void TheXmlOfALetterHoldsItsFields()
+		{
+			DS.OID letter = Letter("On the annual report", "report.txt");
+			Directory.CreateDirectory(_Folder);
+			try
+			{
+				string fileName;
+				using (var manager = (IDocumentManager)_Client.Session.Session.ExternalModulesManager.GetExternalModuleInterface("BrimeTro", typeof(IDocumentManager).FullName))
+					fileName = (string)Plugin.Call(Plugin.Create("BrimeTro.Plugin.XML.XMLCreator"), "CreateXMLFile", _Folder, letter, manager, "22222222", "DEP-2");
+
+				var header = Dravodor.JalmeZo.ExternalModules.EDMS.SEV.Header.Deserialize(fileName);
+				Assert.Equal("22222222", header.to_org_id);
+				Assert.Equal("DEP-2", header.to_department);
+				Assert.Equal("MOREQ", header.standart);
+				Assert.Equal("On the annual report", header.Document.annotation);
+				Assert.Equal(DS.OIDExtensions.ToStringRepresentation(letter), header.Document.idnumber);
+				Assert.Equal("report.txt", header.Document.DocTransfer.Single().description);
+				Assert.Contains(header.msg_id, Path.GetFileName(fileName));
+			}
+			finally
+			{
+				Directory.Delete(_Folder, true);
+			}
+		}
+	}
+}
