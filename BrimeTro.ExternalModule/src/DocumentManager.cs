@@ -10,6 +10,7 @@ using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes;
 using Dravodor.JalmeZo.ExternalModules.EDMS.SEV;
 using Dravodor.TemplateLibrary;
 using BL = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
+using Registration = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration.Schema;
 using PortalSettings = BrimeTro.ExternalModule.Schema.PortalSettings;
 
 namespace BrimeTro.ExternalModule.Module
@@ -98,9 +99,46 @@ namespace BrimeTro.ExternalModule.Module
 			throw new NotSupportedException();
 		}
 
+		/// <summary>
+		/// The acknowledgement of a received document (its msg_id) through 225's AckManager, addressed back to the organisation and
+		/// department the document came from.
+		/// </summary>
 		public string GenerateAcknowledgementXML(OID documentID, AcknowledgementTypes ackType, string rejectText)
 		{
-			throw new NotSupportedException();
+			string[] sender = SenderOf(_Session);
+			TPropertyTag[] tags = { Schema.Document.Attributes.msg_id.Tag, Schema.Document.Attributes.to_org_id.Tag, Schema.Document.Attributes.to_org_name.Tag,
+				Schema.Document.Attributes.to_department_id.Tag, Registration.Document.Attributes.RegNumber.Tag, Registration.Document.Attributes.RegDate.Tag };
+			ObjectProperty[] properties = _Session.ObjectDataManager.GetProperties(documentID, tags);
+			var values = new string[4];
+			for (int i = 0; i < values.Length; i++)
+				if (properties[i].PropertyTag.IsEquals(tags[i]))
+					values[i] = properties[i].Value.GetstrVal();
+			var acks = new BrimeTro.XMLByMail.AckManager(typeof(DocumentManager).Assembly.GetName().Version.ToString(), _Session.ObjectDataManager,
+				sender[0], sender[3], sender[1], sender[2], values[1], values[2], values[3]);
+			Header ack;
+			switch (ackType)
+			{
+				case AcknowledgementTypes.Delivery:
+					ack = acks.PrepareDelivered(values[0]);
+					break;
+				case AcknowledgementTypes.Acceptance:
+					ack = acks.PrepareAccepted(values[0]);
+					break;
+				case AcknowledgementTypes.Rejection:
+					ack = acks.PrepareRejected(values[0], rejectText);
+					break;
+				case AcknowledgementTypes.Registration:
+					ack = acks.PrepareRegistered(values[0], DateTime.FromFileTime(properties[5].Value.GettVal()), properties[4].Value.GetstrVal());
+					break;
+				default:
+					throw new ArgumentOutOfRangeException("ackType");
+			}
+			using (var xml = new MemoryStream())
+			{
+				using (var writer = new StreamWriter(xml, new System.Text.UTF8Encoding(false)))
+					ack.Serialize(writer);
+				return new System.Text.UTF8Encoding(false).GetString(xml.ToArray());
+			}
 		}
 	}
 }

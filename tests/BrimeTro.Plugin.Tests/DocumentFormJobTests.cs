@@ -11,6 +11,7 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
 using JalmeZo.ClientPluginJobs;
 using Xunit;
 using OIDs = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
+using BL = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 using ObjectsSchema = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 
@@ -138,6 +139,48 @@ namespace BrimeTro.Plugin.Tests
 			finally
 			{
 				Directory.Delete(_Folder, true);
+			}
+		}
+
+		// The acknowledgement the document form's "export acknowledgements" writes for a document received from the portal: the module
+		// addresses it back to the organisation and department the document came from, for the document's message.
+		[Fact]
+		public void TheDeliveryAcknowledgementOfAReceivedLetterAnswersItsMessage()
+		{
+			// The clerk's department, whose portal settings name the sender.
+			DS.OID department = OIDs.NewOID();
+			using (var businessLogic = (Dravodor.JalmeZo.BusinessLogic.IBusinessLogic2)_Client.Session.Session.ExternalModulesManager.GetExternalModuleInterface(BusinessLogicClient.ModuleName, "Business logic 2"))
+				businessLogic.DepartmentManagement.Create(BL.DepartmentDictionary.Folder.OID, department, BL.Department.Category.OID, BL.Templates.Department, "First bank " + Guid.NewGuid().ToString("N"));
+			Data.SetProperties(department, new[] {
+				ObjectPropertyBuilder.Create("11111111", ExternalModule.Schema.PortalSettings.Attributes.FromOrgId.Tag),
+				ObjectPropertyBuilder.Create("DEP-1", ExternalModule.Schema.PortalSettings.Attributes.FromDepartment.Tag) });
+			DS.OID clerk = _Client.Session.Session.AccessControlManager.CurrentUserOID;
+			Data.SetProperties(clerk, new[] { ObjectPropertyBuilder.Create(department, BL.Employee.Attributes.Department.Tag) });
+			try
+			{
+				DS.OID letter = Letter("Received");
+				Data.SetProperties(letter, new[] {
+					ObjectPropertyBuilder.Create("MSG-77", ExternalModule.Schema.Document.Attributes.msg_id.Tag),
+					ObjectPropertyBuilder.Create("33333333", ExternalModule.Schema.Document.Attributes.to_org_id.Tag),
+					ObjectPropertyBuilder.Create("Second bank", ExternalModule.Schema.Document.Attributes.to_org_name.Tag),
+					ObjectPropertyBuilder.Create("DEP-3", ExternalModule.Schema.Document.Attributes.to_department_id.Tag) });
+
+				string xml;
+				using (var manager = (IDocumentManager)_Client.Session.Session.ExternalModulesManager.GetExternalModuleInterface("BrimeTro", typeof(IDocumentManager).FullName))
+					xml = manager.GenerateAcknowledgementXML(letter, AcknowledgementTypes.Delivery, null);
+
+				var ack = Dravodor.JalmeZo.ExternalModules.EDMS.SEV.Header.Deserialize(new MemoryStream(Encoding.UTF8.GetBytes(xml)));
+				Assert.Equal(Dravodor.JalmeZo.ExternalModules.EDMS.SEV.Ack_type.Delivered, ack.Acknowledgement.ack_type);
+				Assert.Equal("MSG-77", ack.Acknowledgement.msg_id);
+				Assert.Equal("33333333", ack.to_org_id);
+				Assert.Equal("DEP-3", ack.to_department);
+				Assert.Equal("11111111", ack.from_org_id);
+				Assert.Equal("DEP-1", ack.from_department);
+			}
+			finally
+			{
+				// The administrator is shared by the other tests on this database.
+				Data.DeleteProperties(new[] { clerk }, new[] { new[] { BL.Employee.Attributes.Department.Tag } });
 			}
 		}
 	}
