@@ -183,5 +183,31 @@ namespace BrimeTro.Plugin.Tests
 				Data.DeleteProperties(new[] { clerk }, new[] { new[] { BL.Employee.Attributes.Department.Tag } });
 			}
 		}
+
+		// The portal settings' password (PortalOBTELIXForm, FirstStartInitialization): scrambled with the module's public key and stored on
+		// the department, encrypted by the server.
+		[Fact]
+		public void ThePortalPasswordSetIsStoredOnTheDepartment()
+		{
+			DS.OID department = OIDs.NewOID();
+			using (var businessLogic = (Dravodor.JalmeZo.BusinessLogic.IBusinessLogic2)_Client.Session.Session.ExternalModulesManager.GetExternalModuleInterface(BusinessLogicClient.ModuleName, "Business logic 2"))
+				businessLogic.DepartmentManagement.Create(BL.DepartmentDictionary.Folder.OID, department, BL.Department.Category.OID, BL.Templates.Department, "Portal bank " + Guid.NewGuid().ToString("N"));
+			byte[] password = Encoding.UTF8.GetBytes("portal-secret");
+
+			using (var portal = (IPortal)_Client.Session.Session.ExternalModulesManager.GetExternalModuleInterface("BrimeTro", typeof(IPortal).ToString()))
+			{
+				using (var rsa = (System.Security.Cryptography.RSACryptoServiceProvider)System.Security.Cryptography.RSA.Create(portal.ScramblingAlgorithmName))
+				{
+					rsa.FromXmlString(portal.ScramblingKeyXmlString);
+					portal.ScrambledPassword = rsa.Encrypt(password, false);
+				}
+				portal.ApplyPasswordToDepartment(department);
+			}
+
+			DS.ObjectProperty stored = Data.GetProperties(department, ExternalModule.Schema.PortalSettings.Attributes.SystemPassword.Tag)[0];
+			Assert.True(DS.TPropertyTagExtensions.IsEquals(stored.PropertyTag, ExternalModule.Schema.PortalSettings.Attributes.SystemPassword.Tag));
+			Assert.NotEmpty(stored.Value.GetbinVal());
+			Assert.NotEqual(password, stored.Value.GetbinVal());
+		}
 	}
 }

@@ -1,0 +1,74 @@
+// The module's IPortal (173) for one user's session: the department's portal password, as 002 keeps its EDI password
+// (Document/Manager.cs): the client scrambles it with this instance's RSA public key, and the module stores it on the department
+// encrypted the way the server keeps its other secrets (the access control manager's own Encrypt, as 002's Decryptor calls it).
+using System;
+using System.Reflection;
+using System.Security.Cryptography;
+using DS;
+using Dravodor.JalmeZo.ApplicationServer;
+using Dravodor.TemplateLibrary;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using PortalSettings = BrimeTro.ExternalModule.Schema.PortalSettings;
+
+namespace BrimeTro.ExternalModule.Module
+{
+	class Portal : DisposableMarshalByRefObject, IPortal
+	{
+		readonly ISession _Session;
+		readonly Dravodor.JalmeZo.ApplicationServer.AccessControl.IManager _ServerAccessControl;
+		readonly RSACryptoServiceProvider _RSA;
+		byte[] _EncryptedByServerPassword;
+
+		public Portal(ISession session, Dravodor.JalmeZo.ApplicationServer.AccessControl.IManager serverAccessControl)
+		{
+			_Session = session;
+			_ServerAccessControl = serverAccessControl;
+			_RSA = (RSACryptoServiceProvider)RSA.Create(ScramblingAlgorithmName);
+			_RSA.PersistKeyInCsp = false;
+		}
+
+		public override object InitializeLifetimeService()
+		{
+			return null;
+		}
+
+		public string ScramblingAlgorithmName
+		{
+			get { return "RSA"; }
+		}
+
+		public string ScramblingKeyXmlString
+		{
+			get { return _RSA.ToXmlString(false); }
+		}
+
+		public byte[] ScrambledPassword
+		{
+			set
+			{
+				string password = new string(System.Text.Encoding.UTF8.GetChars(_RSA.Decrypt(value, false)));
+				_EncryptedByServerPassword = (byte[])_ServerAccessControl.GetType().GetMethod("Encrypt", BindingFlags.Instance | BindingFlags.NonPublic)
+					.Invoke(_ServerAccessControl, new object[] { password });
+			}
+		}
+
+		public void ApplyPasswordToDepartment(OID departmentID)
+		{
+			if (_EncryptedByServerPassword == null || _EncryptedByServerPassword.Length == 0)
+				throw new ApplicationException("_EncryptedByServerPassword not set");
+			_Session.ObjectDataManager.SetProperties(departmentID, new[] { ObjectPropertyBuilder.Create(_EncryptedByServerPassword, PortalSettings.Attributes.SystemPassword.Tag) });
+		}
+
+		public void ApplyBasicSetup(OID departmentID)
+		{
+			throw new NotSupportedException();
+		}
+
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing)
+				_RSA.Dispose();
+			base.Dispose(disposing);
+		}
+	}
+}
