@@ -1,0 +1,213 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text;
+using BrimeTro.ExternalModule;
+using Dravodor.JalmeZo.ApplicationServer.ExternalModules;
+using Dravodor.JalmeZo.ApplicationServer.IO;
+using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
+using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
+using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
+using JalmeZo.ClientPluginJobs;
+using Xunit;
+using OIDs = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
+using BL = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
+using ObjectsSchema = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+
+namespace BrimeTro.Plugin.Tests
+{
+	/// <summary>
+	/// A client whose server has the business-logic module (134) running beside it and the BrimeTro module registered under its name
+	/// "BrimeTro" and started in the server's embedded loader (its schema gives the document extender the plug-in's document form is
+	/// for); the test's outgoing-letter category takes that extender.
+	/// </summary>
+	public class BrimeTroClient : BusinessLogicClient
+	{
+		const string Project = "BrimeTro.ExternalModule";
+
+		public BrimeTroClient()
+		{
+			IManager modules = Session.Session.ExternalModulesManager;
+			string url = "embedded:" + Path.GetFullPath(Path.Combine(TestFolder, "..", Project, Project + ".dll"));
+			ExternalModuleInformation information = modules.GetExternalModules().FirstOrDefault(m => m.UniqueName == ExternalModule.ExternalModule.Name);
+			if (information == null)
+				modules.RegisterExternalModule(new ExternalModuleInformation
+				{
+					ObjectID = OIDs.Unspecified, UniqueName = ExternalModule.ExternalModule.Name, DisplayName = ExternalModule.ExternalModule.Name, URL = url,
+					UserAccount = OIDs.Unspecified, StartupType = ExternalModuleInformation.StartupTypeEnum.Manual
+				});
+			information = modules.GetExternalModules().First(m => m.UniqueName == ExternalModule.ExternalModule.Name);
+			if (information.Status != ExternalModuleInformation.StatusEnum.Started)
+			{
+				try { modules.StartExternalModule(information.ObjectID); }
+				catch (Exception e) { throw new InvalidOperationException("The module did not start: " + (e.InnerException ?? e) + "; the server's output: " + Server.Output, e); }
+			}
+			DeployCategories(typeof(BrimeTroClient).Assembly, "BrimeTroCategories.xml");
+		}
+	}
+
+	// 224's document form (DocumentForm, on the module's document extender) in the window of an outgoing letter: its commands ask the
+	// BrimeTro module for the document manager.
+	public class DocumentFormJobTests : IClassFixture<BrimeTroClient>
+	{
+		static readonly DS.OID OutgoingLetter = OIDs.FromString("0000000452F0D0F5E36B4C0B9F3B7C6A2E1D8B01");
+		static readonly DS.TPropertyTag Correspondents = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags.CA_OutgoingLetter.EDMS_FIELD_KORRESPONDENTS;
+
+		readonly BrimeTroClient _Client;
+		readonly string _Folder = Path.Combine(Path.GetTempPath(), "BrimeTro.Plugin.Tests." + Guid.NewGuid().ToString("N"));
+
+		public DocumentFormJobTests(BrimeTroClient client)
+		{
+			_Client = client;
+			Assert.NotNull(Plugin.Assembly);
+		}
+
+		IObjectDataManager Data { get { return _Client.Session.Session.ObjectDataManager; } }
+
+		DS.OID Letter(string content, params string[] files)
+		{
+			DS.OID correspondent = Data.CreateObject(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy,
+				ObjectPropertyBuilder.Create("Second bank", ObjectsSchema.PropertyTags.DisplayName));
+			DS.OID letter = Data.CreateObject(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy,
+				ObjectPropertyBuilder.Create(OutgoingLetter, ObjectsSchema.PropertyTags.ObjectCategoryOID),
+				ObjectPropertyBuilder.Create("Letter " + content, ObjectsSchema.PropertyTags.DisplayName),
+				ObjectPropertyBuilder.Create(content, Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags.CA_OutgoingLetter.EDMS_FIELD_DOCUMENT_CONTENT),
+				ObjectPropertyBuilder.Create(new[] { correspondent }, Correspondents));
+			foreach (string name in files)
+			{
+				DS.OID file = Data.CreateObject(letter, Message.PR_MESSAGE_ATTACHMENTS,
+					ObjectPropertyBuilder.Create(Attachment.CategoryOID, ObjectsSchema.PropertyTags.ObjectCategoryOID),
+					ObjectPropertyBuilder.Create(name, ObjectsSchema.PropertyTags.DisplayName),
+					ObjectPropertyBuilder.Create(name, Attachment.PR_ATTACH_LONG_FILENAME));
+				byte[] body = Encoding.UTF8.GetBytes("body of " + name);
+				using (var stream = Data.UpdateBinaryStream(file, Attachment.PR_ATTACH_DATA_BIN, BinaryStreamAccessMode.CreateAndReadWrite))
+					stream.Write(body, 0, body.Length);
+			}
+			return letter;
+		}
+
+		IWindowForm Open(DS.OID document)
+		{
+			IWindowForm window = _Client.OnUi(() => _Client.Session.ViewSite.CreateFormManager().OpenForm(_Client.Session, null, document, null, true));
+			_Client.WaitForWindow(window);
+			return window;
+		}
+
+		[Fact]
+		public void SendingALetterWithoutFilesShowsTheNoFilesMessage()
+		{
+			IWindowForm window = Open(Letter("No files"));
+			try
+			{
+				_Client.TakeShownMessages();
+				// The form's page brought to the front, its Send command run as its button runs it (the form's ActionPerform).
+				_Client.OnUi(() =>
+				{
+					var form = PluginClient.ShowPage(window, "PreviewInplaseContainerForm");
+					Plugin.Call(form, "ActionPerform", "BrimeTro.Plugin.DocumentForm.SendToOBTELIXPortal");
+				});
+				Assert.Empty(_Client.TakeShownErrors());
+				Assert.Contains(_Client.TakeShownMessages(), m => m.Contains("The document has no files to send."));
+			}
+			finally
+			{
+				_Client.OnUi(() => window.Form.Close());
+			}
+		}
+
+		[Fact]
+		public void TheXmlOfALetterHoldsItsFields()
+		{
+			DS.OID letter = Letter("On the annual report", "report.txt");
+			Directory.CreateDirectory(_Folder);
+			try
+			{
+				string fileName;
+				using (var manager = (IDocumentManager)_Client.Session.Session.ExternalModulesManager.GetExternalModuleInterface("BrimeTro", typeof(IDocumentManager).FullName))
+					fileName = (string)Plugin.Call(Plugin.Create("BrimeTro.Plugin.XML.XMLCreator"), "CreateXMLFile", _Folder, letter, manager, "22222222", "DEP-2");
+
+				var header = Dravodor.JalmeZo.ExternalModules.EDMS.SEV.Header.Deserialize(fileName);
+				Assert.Equal("22222222", header.to_org_id);
+				Assert.Equal("DEP-2", header.to_department);
+				Assert.Equal("MOREQ", header.standart);
+				Assert.Equal("On the annual report", header.Document.annotation);
+				Assert.Equal(DS.OIDExtensions.ToStringRepresentation(letter), header.Document.idnumber);
+				Assert.Equal("report.txt", header.Document.DocTransfer.Single().description);
+				Assert.Contains(header.msg_id, Path.GetFileName(fileName));
+			}
+			finally
+			{
+				Directory.Delete(_Folder, true);
+			}
+		}
+
+		// The acknowledgement the document form's "export acknowledgements" writes for a document received from the portal: the module
+		// addresses it back to the organisation and department the document came from, for the document's message.
+		[Fact]
+		public void TheDeliveryAcknowledgementOfAReceivedLetterAnswersItsMessage()
+		{
+			// The clerk's department, whose portal settings name the sender.
+			DS.OID department = OIDs.NewOID();
+			using (var businessLogic = (Dravodor.JalmeZo.BusinessLogic.IBusinessLogic2)_Client.Session.Session.ExternalModulesManager.GetExternalModuleInterface(BusinessLogicClient.ModuleName, "Business logic 2"))
+				businessLogic.DepartmentManagement.Create(BL.DepartmentDictionary.Folder.OID, department, BL.Department.Category.OID, BL.Templates.Department, "First bank " + Guid.NewGuid().ToString("N"));
+			Data.SetProperties(department, new[] {
+				ObjectPropertyBuilder.Create("11111111", ExternalModule.Schema.PortalSettings.Attributes.FromOrgId.Tag),
+				ObjectPropertyBuilder.Create("DEP-1", ExternalModule.Schema.PortalSettings.Attributes.FromDepartment.Tag) });
+			DS.OID clerk = _Client.Session.Session.AccessControlManager.CurrentUserOID;
+			Data.SetProperties(clerk, new[] { ObjectPropertyBuilder.Create(department, BL.Employee.Attributes.Department.Tag) });
+			try
+			{
+				DS.OID letter = Letter("Received");
+				Data.SetProperties(letter, new[] {
+					ObjectPropertyBuilder.Create("MSG-77", ExternalModule.Schema.Document.Attributes.msg_id.Tag),
+					ObjectPropertyBuilder.Create("33333333", ExternalModule.Schema.Document.Attributes.to_org_id.Tag),
+					ObjectPropertyBuilder.Create("Second bank", ExternalModule.Schema.Document.Attributes.to_org_name.Tag),
+					ObjectPropertyBuilder.Create("DEP-3", ExternalModule.Schema.Document.Attributes.to_department_id.Tag) });
+
+				string xml;
+				using (var manager = (IDocumentManager)_Client.Session.Session.ExternalModulesManager.GetExternalModuleInterface("BrimeTro", typeof(IDocumentManager).FullName))
+					xml = manager.GenerateAcknowledgementXML(letter, AcknowledgementTypes.Delivery, null);
+
+				var ack = Dravodor.JalmeZo.ExternalModules.EDMS.SEV.Header.Deserialize(new MemoryStream(Encoding.UTF8.GetBytes(xml)));
+				Assert.Equal(Dravodor.JalmeZo.ExternalModules.EDMS.SEV.Ack_type.Delivered, ack.Acknowledgement.ack_type);
+				Assert.Equal("MSG-77", ack.Acknowledgement.msg_id);
+				Assert.Equal("33333333", ack.to_org_id);
+				Assert.Equal("DEP-3", ack.to_department);
+				Assert.Equal("11111111", ack.from_org_id);
+				Assert.Equal("DEP-1", ack.from_department);
+			}
+			finally
+			{
+				// The administrator is shared by the other tests on this database.
+				Data.DeleteProperties(new[] { clerk }, new[] { new[] { BL.Employee.Attributes.Department.Tag } });
+			}
+		}
+
+		// The portal settings' password (PortalOBTELIXForm, FirstStartInitialization): scrambled with the module's public key and stored on
+		// the department, encrypted by the server.
+		[Fact]
+		public void ThePortalPasswordSetIsStoredOnTheDepartment()
+		{
+			DS.OID department = OIDs.NewOID();
+			using (var businessLogic = (Dravodor.JalmeZo.BusinessLogic.IBusinessLogic2)_Client.Session.Session.ExternalModulesManager.GetExternalModuleInterface(BusinessLogicClient.ModuleName, "Business logic 2"))
+				businessLogic.DepartmentManagement.Create(BL.DepartmentDictionary.Folder.OID, department, BL.Department.Category.OID, BL.Templates.Department, "Portal bank " + Guid.NewGuid().ToString("N"));
+			byte[] password = Encoding.UTF8.GetBytes("portal-secret");
+
+			using (var portal = (IPortal)_Client.Session.Session.ExternalModulesManager.GetExternalModuleInterface("BrimeTro", typeof(IPortal).ToString()))
+			{
+				using (var rsa = (System.Security.Cryptography.RSACryptoServiceProvider)System.Security.Cryptography.RSA.Create(portal.ScramblingAlgorithmName))
+				{
+					rsa.FromXmlString(portal.ScramblingKeyXmlString);
+					portal.ScrambledPassword = rsa.Encrypt(password, false);
+				}
+				portal.ApplyPasswordToDepartment(department);
+			}
+
+			DS.ObjectProperty stored = Data.GetProperties(department, ExternalModule.Schema.PortalSettings.Attributes.SystemPassword.Tag)[0];
+			Assert.True(DS.TPropertyTagExtensions.IsEquals(stored.PropertyTag, ExternalModule.Schema.PortalSettings.Attributes.SystemPassword.Tag));
+			Assert.NotEmpty(stored.Value.GetbinVal());
+			Assert.NotEqual(password, stored.Value.GetbinVal());
+		}
+	}
+}
