@@ -221,7 +221,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Tests
         }
 
         [Fact]
-        public void TheEdmsModuleGivesTheCurrentEmployeeHisDataAndAnEmployeeWithoutDepartmentNone()
+        public void TheEdmsModuleGivesTheCurrentEmployeeHisDataAndDepartmentAndAnEmployeeWithoutDepartmentNone()
         {
             DS.OID department = Data.CreateObject(BL.DepartmentDictionary.Folder.OID, BL.DepartmentDictionary.Attributes.Departments.Tag,
                 ObjectPropertyBuilder.Create(BL.Department.Category.OID, ObjectsSchema.PropertyTags.ObjectCategoryOID),
@@ -240,6 +240,13 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Tests
                     Assert.True(OIDs.Equals(employee, user.ID));
                     Assert.True(OIDs.Equals(department, user.Department));
                     Assert.Equal("Employee " + employeeLogin, user.GetInfo(Dravodor.JalmeZo.ExternalModules.EDMS.Interfaces.UserInfoFields.Name).Name);
+                }
+                // ... and his department (the reports' IDepartment).
+                using (var own = (Dravodor.JalmeZo.ExternalModules.EDMS.Interfaces.IDepartment)employeeSession.Session.ExternalModulesManager.GetExternalModuleInterface(
+                    "EDMS", typeof(Dravodor.JalmeZo.ExternalModules.EDMS.Interfaces.IDepartment).FullName))
+                {
+                    Assert.True(OIDs.Equals(department, own.ID));
+                    Assert.Equal(Data.GetObjectDisplayName(department), own.Name);
                 }
                 using (var user = (Dravodor.JalmeZo.ExternalModules.EDMS.Interfaces.IUser)newcomerSession.Session.ExternalModulesManager.GetExternalModuleInterface("EDMS", typeName))
                 {
