@@ -171,6 +171,77 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.Tests
             }
         }
 
+        // 096's report categories (Category.Reporting.xml): the executors' statistics by period, an HTML report built from the
+        // report object's result.htm template and report.xml settings (no document types: all tasks).
+        static readonly DS.OID Statistics = OIDs.FromString("000000040B5A8E3086334370ACB060BF9F2F8F64");
+
+        void Attach(DS.OID report, string name, string text)
+        {
+            DS.OID file = Data.CreateObject(report, Message.PR_MESSAGE_ATTACHMENTS,
+                ObjectPropertyBuilder.Create(Attachment.CategoryOID, ObjectsSchema.PropertyTags.ObjectCategoryOID),
+                ObjectPropertyBuilder.Create(name, ObjectsSchema.PropertyTags.DisplayName),
+                ObjectPropertyBuilder.Create(name, Attachment.PR_ATTACH_LONG_FILENAME));
+            byte[] body = System.Text.Encoding.UTF8.GetBytes(text);
+            using (var stream = Data.UpdateBinaryStream(file, Attachment.PR_ATTACH_DATA_BIN, BinaryStreamAccessMode.CreateAndReadWrite))
+                stream.Write(body, 0, body.Length);
+        }
+
+        /// <summary>A report object of 096's category, opened on its form: its generate command's HTML (the form keeps what it
+        /// showed in the WebBrowser, which Mono cannot render).</summary>
+        string GenerateHtml(DS.OID category, string form, string generate, string name, params (string Name, string Text)[] files)
+        {
+            _Client.DeployCategories(typeof(Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags).Assembly,
+                "Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Category.Reporting.xml");
+            DS.OID report = Create(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy,
+                category, name);
+            foreach (var file in files)
+                Attach(report, file.Name, file.Text);
+            IWindowForm window = _Client.OnUi(() => _Client.Session.ViewSite.CreateFormManager().OpenForm(_Client.Session, null, report, null, true));
+            _Client.WaitForWindow(window);
+            try
+            {
+                System.Windows.Forms.Control page = _Client.OnUi(() => PluginClient.ShowPage(window, form));
+                PluginClient.WaitUntil(30, () => _Client.OnUi(() => PluginClient.FindItem(window.Form, generate).Enabled));
+                _Client.OnUi(() => PluginClient.FindItem(window.Form, generate).PerformClick());
+                return _Client.OnUi(() => (string)typeof(BaseReport2.BaseReport2).GetField("_LastGeneratedHTML",
+                    System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(page));
+            }
+            finally
+            {
+                _Client.OnUi(() => window.Form.Close());
+            }
+        }
+
+        [Fact]
+        public void TheStatisticsByPeriodCountTheDepartmentsOverdueTasks()
+        {
+            string suffix = Guid.NewGuid().ToString("N").Substring(0, 8);
+            DS.OID department = Data.CreateObject(BL.DepartmentDictionary.Folder.OID, BL.DepartmentDictionary.Attributes.Departments.Tag,
+                ObjectPropertyBuilder.Create(BL.Department.Category.OID, ObjectsSchema.PropertyTags.ObjectCategoryOID),
+                ObjectPropertyBuilder.Create("Accounts " + suffix, ObjectsSchema.PropertyTags.DisplayName));
+            DS.OID employee = MakeEmployee(suffix);
+            Data.AddChild(employee, BL.Employee.Attributes.Department.Tag, department);
+            DS.OID route = Create(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy,
+                RoutesSchema.Route.Category.OID, "Route " + suffix);
+            // Two overdue tasks of the department's employee, one of them reported on.
+            DateTime start = DateTime.Now.AddHours(-5);
+            foreach (bool reported in new[] { true, false })
+                Create(route, RoutesSchema.Route.Attributes.RoutePoints.Tag, RoutesSchema.RoutePoint.Category.OID, "Task " + suffix,
+                    new[] {
+                        ObjectPropertyBuilder.Create(employee, RoutesSchema.RoutePoint.Attributes.Executor.Tag),
+                        ObjectPropertyBuilder.Create(start, RoutesSchema.RoutePoint.Attributes.StartDate.Tag),
+                        ObjectPropertyBuilder.Create(start.AddHours(1), RoutesSchema.RoutePoint.Attributes.EstimatedFinishDate.Tag)
+                    }.Concat(reported ? new[] { ObjectPropertyBuilder.Create(start.AddHours(2), Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags.CA_Task.EDMS_FIELD_REPORT_DATE) }
+                        : new DS.ObjectProperty[0]).ToArray());
+
+            string html = GenerateHtml(Statistics, "ExecutorsStatisticsByPeriod",
+                "BaseReport2.ActionGenerateReport", "Statistics " + suffix,
+                ("report.xml", "<?xml version=\"1.0\"?><ReportData />"), ("result.htm", "<html><body><p>FROM_DATE - TO_DATE</p><table>TABLE_ROWS</table></body></html>"));
+
+            Assert.Contains("<td><strong>Accounts " + suffix + "</strong></td>" + Environment.NewLine + "<td>1</td>" + Environment.NewLine + "<td>1</td>", html);
+            Assert.Contains(string.Format("{0:d}", DateTime.Today), html);
+        }
+
         [Fact]
         public void StoredObjectConditionBecomesAnEqualityRestriction()
         {
