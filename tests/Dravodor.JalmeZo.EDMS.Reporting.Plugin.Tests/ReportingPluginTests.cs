@@ -180,6 +180,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.Tests
             DS.OID file = Data.CreateObject(report, Message.PR_MESSAGE_ATTACHMENTS,
                 ObjectPropertyBuilder.Create(Attachment.CategoryOID, ObjectsSchema.PropertyTags.ObjectCategoryOID),
                 ObjectPropertyBuilder.Create(name, ObjectsSchema.PropertyTags.DisplayName),
+                ObjectPropertyBuilder.Create(name, Attachment.PR_ATTACH_FILENAME),
                 ObjectPropertyBuilder.Create(name, Attachment.PR_ATTACH_LONG_FILENAME));
             byte[] body = System.Text.Encoding.UTF8.GetBytes(text);
             using (var stream = Data.UpdateBinaryStream(file, Attachment.PR_ATTACH_DATA_BIN, BinaryStreamAccessMode.CreateAndReadWrite))
@@ -240,6 +241,37 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.Tests
 
             Assert.Contains("<td><strong>Accounts " + suffix + "</strong></td>" + Environment.NewLine + "<td>1</td>" + Environment.NewLine + "<td>1</td>", html);
             Assert.Contains(string.Format("{0:d}", DateTime.Today), html);
+        }
+
+        [Fact]
+        public void TheOutgoingLettersReportWithNoLettersAnswersNoRecords()
+        {
+            string suffix = Guid.NewGuid().ToString("N").Substring(0, 8);
+            _Client.DeployCategories(typeof(Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags).Assembly,
+                "Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Category.Reporting.xml");
+            // 096's "Outgoing letters" report, naming its layout among its files (the administrator has no department, whose outbox
+            // the form would take as the letters' folder, so no folder holds letters).
+            DS.OID report = Create(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy,
+                Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Reporting.OutgoingLetters.Category.OID, "Letters " + suffix,
+                ObjectPropertyBuilder.Create("letters.rdlc", Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Reporting.OutgoingLetters.Category.Attributes.RdlcFileForReport.Tag));
+            Attach(report, "letters.rdlc", "<Report xmlns=\"http://schemas.microsoft.com/sqlserver/reporting/2008/01/reportdefinition\"><DataSets><DataSet Name=\"Dravodor_JalmeZo_EDMS_Reporting_OutgoingLetters_OutgoingLetter\" /></DataSets></Report>");
+            IWindowForm window = _Client.OnUi(() => _Client.Session.ViewSite.CreateFormManager().OpenForm(_Client.Session, null, report, null, true));
+            _Client.WaitForWindow(window);
+            try
+            {
+                _Client.OnUi(() => PluginClient.ShowPage(window, "OutgoingLettersForm"));
+                _Client.TakeShownMessages();
+                PluginClient.WaitUntil(30, () => _Client.OnUi(() => PluginClient.FindItem(window.Form, "OutgoingLettersForm.ActionGenerateReport").Enabled));
+                _Client.OnUi(() => PluginClient.FindItem(window.Form, "OutgoingLettersForm.ActionGenerateReport").PerformClick());
+                string[] shown = null;
+                PluginClient.WaitUntil(30, () => (shown = _Client.TakeShownMessages()).Length > 0);
+                Assert.Contains("По данному запросу не найдено ни одной записи", Assert.Single(shown));
+                Assert.Empty(_Client.TakeShownErrors());
+            }
+            finally
+            {
+                _Client.OnUi(() => window.Form.Close());
+            }
         }
 
         [Fact]
