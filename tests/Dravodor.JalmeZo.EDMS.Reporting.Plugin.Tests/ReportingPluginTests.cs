@@ -17,6 +17,7 @@ using Message = Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Message;
 using BL = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 using RoutesSchema = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
 using OIDs = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
+using EdmsSchema = Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
@@ -189,7 +190,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.Tests
 
         /// <summary>A report object of 096's category, opened on its form: its generate command's HTML (the form keeps what it
         /// showed in the WebBrowser, which Mono cannot render).</summary>
-        string GenerateHtml(DS.OID category, string form, string generate, string name, params (string Name, string Text)[] files)
+        string GenerateHtml(DS.OID category, string form, string generate, string name, Dravodor.JalmeZo.ObjectModel.Data.JalmeZoSession user, params (string Name, string Text)[] files)
         {
             _Client.DeployCategories(typeof(Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags).Assembly,
                 "Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Category.Reporting.xml");
@@ -197,7 +198,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.Tests
                 category, name);
             foreach (var file in files)
                 Attach(report, file.Name, file.Text);
-            IWindowForm window = _Client.OnUi(() => _Client.Session.ViewSite.CreateFormManager().OpenForm(_Client.Session, null, report, null, true));
+            IWindowForm window = _Client.OnUi(() => _Client.Session.ViewSite.CreateFormManager().OpenForm(user ?? _Client.Session, null, report, null, true));
             _Client.WaitForWindow(window);
             try
             {
@@ -236,11 +237,56 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.Tests
                         : new DS.ObjectProperty[0]).ToArray());
 
             string html = GenerateHtml(Statistics, "ExecutorsStatisticsByPeriod",
-                "BaseReport2.ActionGenerateReport", "Statistics " + suffix,
+                "BaseReport2.ActionGenerateReport", "Statistics " + suffix, null,
                 ("report.xml", "<?xml version=\"1.0\"?><ReportData />"), ("result.htm", "<html><body><p>FROM_DATE - TO_DATE</p><table>TABLE_ROWS</table></body></html>"));
 
             Assert.Contains("<td><strong>Accounts " + suffix + "</strong></td>" + Environment.NewLine + "<td>1</td>" + Environment.NewLine + "<td>1</td>", html);
             Assert.Contains(string.Format("{0:d}", DateTime.Today), html);
+        }
+
+        [Fact]
+        public void TheCitizensAppealsByCodifierCountTheDepartmentsRequestsByForm()
+        {
+            string suffix = Guid.NewGuid().ToString("N").Substring(0, 8);
+            _Client.DeployCategories(typeof(EdmsSchema.PropertyTags).Assembly, "Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Category.Department.EDMS.xml");
+            _Client.DeployObjects(typeof(EdmsSchema.PropertyTags).Assembly, "Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Objects.CitizenRequests.RequestForm.xml");
+            // The employee's department, whose citizens' requests folder holds a request by e-mail on the codifier's subject.
+            DS.OID folder = Create(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy, BL.Folder.Category.OID, "Appeals " + suffix);
+            DS.OID department = Data.CreateObject(BL.DepartmentDictionary.Folder.OID, BL.DepartmentDictionary.Attributes.Departments.Tag,
+                ObjectPropertyBuilder.Create(BL.Department.Category.OID, ObjectsSchema.PropertyTags.ObjectCategoryOID),
+                ObjectPropertyBuilder.Create("Reception " + suffix, ObjectsSchema.PropertyTags.DisplayName),
+                ObjectPropertyBuilder.Create(folder, EdmsSchema.PropertyTags.Department_EDMS.CitizenRequestsFolder));
+            DS.OID codifier = Create(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy, BL.Folder.Category.OID, "Housing " + suffix);
+            DS.OID request = Create(folder, BL.Folder.Attributes.Documents.Tag, RoutesSchema.Document.Category.OID, "Request " + suffix,
+                ObjectPropertyBuilder.Create(DateTime.Now, EdmsSchema.PropertyTags.CA_IncomingLetter.EDMS_FIELD_DATE_CREATION),
+                ObjectPropertyBuilder.Create(EdmsSchema.CitizenRequests.RequestForm.ByEmail, EdmsSchema.PropertyTags.CitizensRequests_Request.CitizenRequestForm));
+            Data.AddChild(request, EdmsSchema.PropertyTags.CitizensRequests_Request.CitizenRequestCodifiers, codifier);
+            string login = "clerk" + suffix;
+            var users = _Client.Session.Session.AccessControlManager.UserManagment;
+            DS.OID clerk = users.Create(new UserInfo { Login = login, FullName = "Clerk " + suffix });
+            using (var changer = users.ChangePassword(clerk))
+            using (var rsa = new System.Security.Cryptography.RSACryptoServiceProvider())
+            {
+                rsa.FromXmlString(changer.ScramblingKeyXmlString);
+                changer.ScrambledPassword = rsa.Encrypt(System.Text.Encoding.UTF8.GetBytes("Secret-2"), false);
+            }
+            Data.SetProperties(clerk, ObjectPropertyBuilder.Create(BL.Employee.Category.OID, ObjectsSchema.PropertyTags.ObjectCategoryOID));
+            Data.AddChild(clerk, BL.Employee.Attributes.Department.Tag, department);
+            var session = _Client.OnUi(() => PluginClient.Login(global::JalmeZo.ServerHarness.ServerProcess.ConnectionString(global::JalmeZo.ServerHarness.ServerProcess.TcpUrl, login, "Secret-2")));
+            try
+            {
+                string html = GenerateHtml(OIDs.FromString("00000004B2D007C81BEC458BB998701465E40BE4"), "CitizensAppealsByCodifier",
+                    "BaseReport2.ActionGenerateReport", "Appeals " + suffix, session,
+                    ("report.xml", "<?xml version=\"1.0\"?><ReportData><Groups><ReportGroup Name=\"Social\" ID=\"\"><Items><ReportSubItem Name=\"Housing\" ID=\""
+                        + OIDs.ToString(codifier) + "\" /></Items></ReportGroup></Groups></ReportData>"),
+                    ("result.htm", "<table>TABLE_ROWS</table>"));
+                Assert.Contains("<td>Housing</td>" + Environment.NewLine + "<td>1</td>" + Environment.NewLine + "<td>0</td>", html);
+                Assert.Contains("<td><strong>Social</strong></td>" + Environment.NewLine + "<td>1</td>", html);
+            }
+            finally
+            {
+                _Client.OnUi(() => session.Dispose());
+            }
         }
 
         [Fact]
