@@ -199,10 +199,20 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.Tests
             foreach (var file in files)
                 Attach(report, file.Name, file.Text);
             IWindowForm window = _Client.OnUi(() => _Client.Session.ViewSite.CreateFormManager().OpenForm(user ?? _Client.Session, null, report, null, true));
+            var shown = new System.Collections.Generic.List<ToolStripItem>();
             _Client.WaitForWindow(window);
             try
             {
                 System.Windows.Forms.Control page = _Client.OnUi(() => PluginClient.ShowPage(window, form));
+                // The form saves its object first: the window's status strip shows a progress bar while it saves (037's
+                // ObjectHolderEventsHandler), which no one disposes; it is disposed below, while the X display is open (Mono's
+                // finalizer of it fails once the display is gone, at the runner's exit).
+                _Client.OnUi(() =>
+                {
+                    StatusStrip strip = PluginClient.CommandsOf(window).MainStatusStrip;
+                    if (strip != null)
+                        strip.ItemAdded += (sender, e) => { if (e.Item is ToolStripControlHost) shown.Add(e.Item); };
+                });
                 PluginClient.WaitUntil(30, () => _Client.OnUi(() => PluginClient.FindItem(window.Form, generate).Enabled));
                 _Client.OnUi(() => PluginClient.FindItem(window.Form, generate).PerformClick());
                 return _Client.OnUi(() => (string)typeof(BaseReport2.BaseReport2).GetField("_LastGeneratedHTML",
@@ -210,7 +220,11 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.Tests
             }
             finally
             {
-                _Client.OnUi(() => window.Form.Close());
+                _Client.OnUi(() =>
+                {
+                    window.Form.Close();
+                    foreach (var item in shown.Distinct()) item.Dispose();
+                });
             }
         }
 
