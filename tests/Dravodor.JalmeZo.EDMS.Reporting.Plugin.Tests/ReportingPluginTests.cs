@@ -17,6 +17,7 @@ using Message = Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Message;
 using BL = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 using RoutesSchema = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
 using OIDs = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
+using EdmsSchema = Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
@@ -164,6 +165,168 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.Tests
                 var error = Assert.Throws<InvalidOperationException>(() => Generate(window));
                 Assert.Contains("Вложения в отчет не найдены", error.Message);
                 Assert.DoesNotContain(_Client.OpenForms(), f => f.Text.EndsWith(" - Excel", StringComparison.Ordinal));
+            }
+            finally
+            {
+                _Client.OnUi(() => window.Form.Close());
+            }
+        }
+
+        // 096's report categories (Category.Reporting.xml): the executors' statistics by period, an HTML report built from the
+        // report object's result.htm template and report.xml settings (no document types: all tasks).
+        static readonly DS.OID Statistics = OIDs.FromString("000000040B5A8E3086334370ACB060BF9F2F8F64");
+
+        void Attach(DS.OID report, string name, string text)
+        {
+            DS.OID file = Data.CreateObject(report, Message.PR_MESSAGE_ATTACHMENTS,
+                ObjectPropertyBuilder.Create(Attachment.CategoryOID, ObjectsSchema.PropertyTags.ObjectCategoryOID),
+                ObjectPropertyBuilder.Create(name, ObjectsSchema.PropertyTags.DisplayName),
+                ObjectPropertyBuilder.Create(name, Attachment.PR_ATTACH_FILENAME),
+                ObjectPropertyBuilder.Create(name, Attachment.PR_ATTACH_LONG_FILENAME));
+            byte[] body = System.Text.Encoding.UTF8.GetBytes(text);
+            using (var stream = Data.UpdateBinaryStream(file, Attachment.PR_ATTACH_DATA_BIN, BinaryStreamAccessMode.CreateAndReadWrite))
+                stream.Write(body, 0, body.Length);
+        }
+
+        /// <summary>A report object of 096's category, opened on its form: its generate command's HTML (the form keeps what it
+        /// showed in the WebBrowser, which Mono cannot render).</summary>
+        string GenerateHtml(DS.OID category, string form, string generate, string name, Dravodor.JalmeZo.ObjectModel.Data.JalmeZoSession user, params (string Name, string Text)[] files)
+        {
+            _Client.DeployCategories(typeof(Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags).Assembly,
+                "Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Category.Reporting.xml");
+            DS.OID report = Create(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy,
+                category, name);
+            foreach (var file in files)
+                Attach(report, file.Name, file.Text);
+            IWindowForm window = _Client.OnUi(() => _Client.Session.ViewSite.CreateFormManager().OpenForm(user ?? _Client.Session, null, report, null, true));
+            var shown = new System.Collections.Generic.List<ToolStripItem>();
+            _Client.WaitForWindow(window);
+            try
+            {
+                System.Windows.Forms.Control page = _Client.OnUi(() => PluginClient.ShowPage(window, form));
+                // The form saves its object first: the window's status strip shows a progress bar while it saves (037's
+                // ObjectHolderEventsHandler), which no one disposes; it is disposed below, while the X display is open (Mono's
+                // finalizer of it fails once the display is gone, at the runner's exit).
+                _Client.OnUi(() =>
+                {
+                    StatusStrip strip = PluginClient.CommandsOf(window).MainStatusStrip;
+                    if (strip != null)
+                        strip.ItemAdded += (sender, e) => { if (e.Item is ToolStripControlHost) shown.Add(e.Item); };
+                });
+                PluginClient.WaitUntil(30, () => _Client.OnUi(() => PluginClient.FindItem(window.Form, generate).Enabled));
+                _Client.OnUi(() => PluginClient.FindItem(window.Form, generate).PerformClick());
+                return _Client.OnUi(() => (string)typeof(BaseReport2.BaseReport2).GetField("_LastGeneratedHTML",
+                    System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(page));
+            }
+            finally
+            {
+                _Client.OnUi(() =>
+                {
+                    window.Form.Close();
+                    foreach (var item in shown.Distinct()) item.Dispose();
+                });
+            }
+        }
+
+        [Fact]
+        public void TheStatisticsByPeriodCountTheDepartmentsOverdueTasks()
+        {
+            string suffix = Guid.NewGuid().ToString("N").Substring(0, 8);
+            DS.OID department = Data.CreateObject(BL.DepartmentDictionary.Folder.OID, BL.DepartmentDictionary.Attributes.Departments.Tag,
+                ObjectPropertyBuilder.Create(BL.Department.Category.OID, ObjectsSchema.PropertyTags.ObjectCategoryOID),
+                ObjectPropertyBuilder.Create("Accounts " + suffix, ObjectsSchema.PropertyTags.DisplayName));
+            DS.OID employee = MakeEmployee(suffix);
+            Data.AddChild(employee, BL.Employee.Attributes.Department.Tag, department);
+            DS.OID route = Create(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy,
+                RoutesSchema.Route.Category.OID, "Route " + suffix);
+            // Two overdue tasks of the department's employee, one of them reported on.
+            DateTime start = DateTime.Now.AddHours(-5);
+            foreach (bool reported in new[] { true, false })
+                Create(route, RoutesSchema.Route.Attributes.RoutePoints.Tag, RoutesSchema.RoutePoint.Category.OID, "Task " + suffix,
+                    new[] {
+                        ObjectPropertyBuilder.Create(employee, RoutesSchema.RoutePoint.Attributes.Executor.Tag),
+                        ObjectPropertyBuilder.Create(start, RoutesSchema.RoutePoint.Attributes.StartDate.Tag),
+                        ObjectPropertyBuilder.Create(start.AddHours(1), RoutesSchema.RoutePoint.Attributes.EstimatedFinishDate.Tag)
+                    }.Concat(reported ? new[] { ObjectPropertyBuilder.Create(start.AddHours(2), Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags.CA_Task.EDMS_FIELD_REPORT_DATE) }
+                        : new DS.ObjectProperty[0]).ToArray());
+
+            string html = GenerateHtml(Statistics, "ExecutorsStatisticsByPeriod",
+                "BaseReport2.ActionGenerateReport", "Statistics " + suffix, null,
+                ("report.xml", "<?xml version=\"1.0\"?><ReportData />"), ("result.htm", "<html><body><p>FROM_DATE - TO_DATE</p><table>TABLE_ROWS</table></body></html>"));
+
+            Assert.Contains("<td><strong>Accounts " + suffix + "</strong></td>" + Environment.NewLine + "<td>1</td>" + Environment.NewLine + "<td>1</td>", html);
+            Assert.Contains(string.Format("{0:d}", DateTime.Today), html);
+        }
+
+        [Fact]
+        public void TheCitizensAppealsByCodifierCountTheDepartmentsRequestsByForm()
+        {
+            string suffix = Guid.NewGuid().ToString("N").Substring(0, 8);
+            _Client.DeployCategories(typeof(EdmsSchema.PropertyTags).Assembly, "Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Category.Department.EDMS.xml");
+            _Client.DeployObjects(typeof(EdmsSchema.PropertyTags).Assembly, "Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Objects.CitizenRequests.RequestForm.xml");
+            // The employee's department, whose citizens' requests folder holds a request by e-mail on the codifier's subject.
+            DS.OID folder = Create(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy, BL.Folder.Category.OID, "Appeals " + suffix);
+            DS.OID department = Data.CreateObject(BL.DepartmentDictionary.Folder.OID, BL.DepartmentDictionary.Attributes.Departments.Tag,
+                ObjectPropertyBuilder.Create(BL.Department.Category.OID, ObjectsSchema.PropertyTags.ObjectCategoryOID),
+                ObjectPropertyBuilder.Create("Reception " + suffix, ObjectsSchema.PropertyTags.DisplayName),
+                ObjectPropertyBuilder.Create(folder, EdmsSchema.PropertyTags.Department_EDMS.CitizenRequestsFolder));
+            DS.OID codifier = Create(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy, BL.Folder.Category.OID, "Housing " + suffix);
+            DS.OID request = Create(folder, BL.Folder.Attributes.Documents.Tag, RoutesSchema.Document.Category.OID, "Request " + suffix,
+                ObjectPropertyBuilder.Create(DateTime.Now, EdmsSchema.PropertyTags.CA_IncomingLetter.EDMS_FIELD_DATE_CREATION),
+                ObjectPropertyBuilder.Create(EdmsSchema.CitizenRequests.RequestForm.ByEmail, EdmsSchema.PropertyTags.CitizensRequests_Request.CitizenRequestForm));
+            Data.AddChild(request, EdmsSchema.PropertyTags.CitizensRequests_Request.CitizenRequestCodifiers, codifier);
+            string login = "clerk" + suffix;
+            var users = _Client.Session.Session.AccessControlManager.UserManagment;
+            DS.OID clerk = users.Create(new UserInfo { Login = login, FullName = "Clerk " + suffix });
+            using (var changer = users.ChangePassword(clerk))
+            using (var rsa = new System.Security.Cryptography.RSACryptoServiceProvider())
+            {
+                rsa.FromXmlString(changer.ScramblingKeyXmlString);
+                changer.ScrambledPassword = rsa.Encrypt(System.Text.Encoding.UTF8.GetBytes("Secret-2"), false);
+            }
+            Data.SetProperties(clerk, ObjectPropertyBuilder.Create(BL.Employee.Category.OID, ObjectsSchema.PropertyTags.ObjectCategoryOID));
+            Data.AddChild(clerk, BL.Employee.Attributes.Department.Tag, department);
+            var session = _Client.OnUi(() => PluginClient.Login(global::JalmeZo.ServerHarness.ServerProcess.ConnectionString(global::JalmeZo.ServerHarness.ServerProcess.TcpUrl, login, "Secret-2")));
+            try
+            {
+                string html = GenerateHtml(OIDs.FromString("00000004B2D007C81BEC458BB998701465E40BE4"), "CitizensAppealsByCodifier",
+                    "BaseReport2.ActionGenerateReport", "Appeals " + suffix, session,
+                    ("report.xml", "<?xml version=\"1.0\"?><ReportData><Groups><ReportGroup Name=\"Social\" ID=\"\"><Items><ReportSubItem Name=\"Housing\" ID=\""
+                        + OIDs.ToString(codifier) + "\" /></Items></ReportGroup></Groups></ReportData>"),
+                    ("result.htm", "<table>TABLE_ROWS</table>"));
+                Assert.Contains("<td>Housing</td>" + Environment.NewLine + "<td>1</td>" + Environment.NewLine + "<td>0</td>", html);
+                Assert.Contains("<td><strong>Social</strong></td>" + Environment.NewLine + "<td>1</td>", html);
+            }
+            finally
+            {
+                _Client.OnUi(() => session.Dispose());
+            }
+        }
+
+        [Fact]
+        public void TheOutgoingLettersReportWithNoLettersAnswersNoRecords()
+        {
+            string suffix = Guid.NewGuid().ToString("N").Substring(0, 8);
+            _Client.DeployCategories(typeof(Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags).Assembly,
+                "Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Category.Reporting.xml");
+            // 096's "Outgoing letters" report, naming its layout among its files (the administrator has no department, whose outbox
+            // the form would take as the letters' folder, so no folder holds letters).
+            DS.OID report = Create(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy,
+                Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Reporting.OutgoingLetters.Category.OID, "Letters " + suffix,
+                ObjectPropertyBuilder.Create("letters.rdlc", Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Reporting.OutgoingLetters.Category.Attributes.RdlcFileForReport.Tag));
+            Attach(report, "letters.rdlc", "<Report xmlns=\"http://schemas.microsoft.com/sqlserver/reporting/2008/01/reportdefinition\"><DataSets><DataSet Name=\"Dravodor_JalmeZo_EDMS_Reporting_OutgoingLetters_OutgoingLetter\" /></DataSets></Report>");
+            IWindowForm window = _Client.OnUi(() => _Client.Session.ViewSite.CreateFormManager().OpenForm(_Client.Session, null, report, null, true));
+            _Client.WaitForWindow(window);
+            try
+            {
+                _Client.OnUi(() => PluginClient.ShowPage(window, "OutgoingLettersForm"));
+                _Client.TakeShownMessages();
+                PluginClient.WaitUntil(30, () => _Client.OnUi(() => PluginClient.FindItem(window.Form, "OutgoingLettersForm.ActionGenerateReport").Enabled));
+                _Client.OnUi(() => PluginClient.FindItem(window.Form, "OutgoingLettersForm.ActionGenerateReport").PerformClick());
+                string[] shown = null;
+                PluginClient.WaitUntil(30, () => (shown = _Client.TakeShownMessages()).Length > 0);
+                Assert.Contains("По данному запросу не найдено ни одной записи", Assert.Single(shown));
+                Assert.Empty(_Client.TakeShownErrors());
             }
             finally
             {
