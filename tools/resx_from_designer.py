@@ -5,7 +5,8 @@
 
 The first commit has the designer classes but not the .resx they were made from. Each string's text stands
 in the designer's own comment ("Looks up a localized string similar to ..."); a comment that the designer cut
-short keeps the text it gives. Images, icons and cursors get small blank placeholders of the type the code casts to.
+short keeps the text it gives; a second piece of the class (Resource.2.Designer.cs) gives the texts the first one's
+comments leave out. Images, icons and cursors get small blank placeholders of the type the code casts to.
 
 The .resx is written beside its designer file (Resource.Designer.cs -> Resource.resx). When the part folder
 holds a .csproj, its item group labelled "DesignerResources" is rewritten so that each .resx is embedded under
@@ -20,8 +21,20 @@ HEADER = '''<?xml version="1.0" encoding="utf-8"?>
   <resheader name="reader"><value>System.Resources.ResXResourceReader, System.Windows.Forms, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b77a5c561934e089</value></resheader>
   <resheader name="writer"><value>System.Resources.ResXResourceWriter, System.Windows.Forms, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b77a5c561934e089</value></resheader>
 '''
-# The designer's comment before each string, as Visual Studio writes it in English and in Russian.
-PREFIXES = ('Looks up a localized string similar to ', 'Ищет локализованную строку, похожую на ')
+# The designer's comment before each string, as the versions of Visual Studio write it in English, Russian and German.
+PREFIX = re.compile(r'(Looks up a localized string similar to|Ищет локализованную строку, (?:похожую на|подобную|аналогичную)'
+                    r'|(?:Выполняет поиск|Поиск) локализованной строки, похожей на|Найти локализованную строку, похожую на'
+                    r'|Sucht eine lokalisierte Zeichenfolge, die) ')
+# Strings whose text stands in no file (their designer comment gives none, or only a placeholder) and that a menu, tab or
+# title shows: a short text from the name and its caller. (manifest name, key) -> text.
+TEXTS = {
+    ('Dravodor.JalmeZo.Messaging.Plugin.Resource', 'FolderFormName'): 'Messages folder',
+    ('Dravodor.JalmeZo.Messaging.Plugin.Resource', 'FolderFormDescription'): 'The messages of the folder',
+    ('Dravodor.JalmeZo.Messaging.Plugin.Resource', 'MailGlobalSettinsControlText'): 'Mail',
+    ('Dravodor.JalmeZo.Messaging.Plugin.Resource', 'MailGlobalSettinsControlDescription'): 'Mail settings',
+    ('Dravodor.JalmeZo.ObjectDeleter.Plugin.Resources', 'Name'): 'Delete objects...',
+    ('Dravodor.JalmeZo.GenderApplyer.Plugin.Resource', 'Name'): 'Apply genders...',
+}
 BYTES = 'application/x-microsoft.net.object.bytearray.base64'
 TYPES = {
     'Bitmap': 'System.Drawing.Bitmap, System.Drawing, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b03f5f7f11d50a3a',
@@ -51,10 +64,12 @@ def ico(kind=1, size=16):
 def comment_text(lines):
     """The text of a '///   Looks up a localized string similar to X.' comment, over its continuation lines."""
     text = '\n'.join(lines)
-    text = text[len(next(p for p in PREFIXES if text.startswith(p))):]
+    text = text[PREFIX.match(text).end():]
     text = re.sub(r'\s*\[rest of string was truncated\]', '', text)
     if text.endswith('.'):
         text = text[:-1]
+    if text.endswith(' ähnelt'):
+        text = text[:-len(' ähnelt')]
     text = html.unescape(text)
     return text.replace('\r\n', '\n').replace('\n', '\r\n')
 
@@ -87,7 +102,7 @@ def parse(source):
             if call:
                 key = call.group(2)
                 if call.group(1) == 'String':
-                    first = next((k for k, s in enumerate(summary) if s.startswith(PREFIXES)), None)
+                    first = next((k for k, s in enumerate(summary) if PREFIX.match(s)), None)
                     items.append((key, 'string', comment_text(summary[first:]) if first is not None else name))
                 elif ptype.endswith('Icon'):
                     items.append((key, 'Icon', ico(1)))
@@ -119,9 +134,21 @@ def main(parts):
         # Designer classes, and the few that stand in a plain Resource(s).cs without a .resx beside them.
         plain = [f for name in ('Resource.cs', 'Resources.cs') for f in glob.glob(os.path.join(part, '**', name), recursive=True)
                  if not os.path.exists(f[:-len('.cs')] + '.resx')]
-        for designer in sorted(glob.glob(os.path.join(part, '**', '*.[Dd]esigner.cs'), recursive=True) + plain):
+        designers = sorted(glob.glob(os.path.join(part, '**', '*.[Dd]esigner.cs'), recursive=True) + plain)
+        # A second piece of a designer class (Resource.2.Designer.cs beside Resource.Designer.cs) gives the texts
+        # that the first one's comments leave out; it gets no .resx of its own.
+        pieces = {d: re.sub(r'\.\d+(\.[Dd]esigner\.cs)$', r'\1', d) for d in designers}
+        for designer in designers:
+            if pieces[designer] != designer and pieces[designer] in designers:
+                continue
             with open(designer, encoding='utf-8-sig') as f:
                 manifest, items = parse(f.read())
+            texts = {}
+            for piece in (d for d in designers if d != designer and pieces[d] == designer):
+                with open(piece, encoding='utf-8-sig') as f:
+                    texts.update((key, value) for key, kind, value in parse(f.read())[1] if kind == 'string' and value != key)
+            items = [(key, kind, TEXTS.get((manifest, key), texts.get(key, value)) if kind == 'string' and value == key else value)
+                     for key, kind, value in items]
             if not manifest or 'ComponentResourceManager' in manifest:
                 continue
             target = designer[:-len('.Designer.cs') if designer.lower().endswith('.designer.cs') else -len('.cs')] + '.resx'

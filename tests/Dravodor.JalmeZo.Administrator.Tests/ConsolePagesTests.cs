@@ -78,7 +78,7 @@ public class ConsolePagesTests : IClassFixture<ServerProcess>
 		var form = StartConsole();
 		try
 		{
-			Control sessions = ShowPage(form, "UserSessions");
+			Control sessions = ShowPage(form, "Сеансы");
 			Assert.IsType<Dravodor.AdministratorWizard.UI.UserSessions.UserSessionsContainer>(sessions);
 			// The console's own session is among the server's sessions.
 			int rows = 0;

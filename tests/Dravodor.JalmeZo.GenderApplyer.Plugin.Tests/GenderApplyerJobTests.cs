@@ -96,11 +96,11 @@ namespace Dravodor.JalmeZo.GenderApplyer.Plugin.Tests
 			});
 			try
 			{
-				// Tools > the applyer (its resources name it "Name"): the wizard (modal) on its welcome page.
+				// Tools > "Apply genders...": the wizard (modal) on its welcome page.
 				var started = _Client.BeginOnUi(() =>
 				{
 					var tools = (ToolStripMenuItem)PluginClient.FindItem(browser, "MenuItemTools");
-					tools.DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == "Name").PerformClick();
+					tools.DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == "Apply genders...").PerformClick();
 				});
 				var wizard = (Dravodor.FUIS.Wizard.Master)_Client.WaitForForm(f => f.GetType().Name == "GenderApplyerWizard" && f.Visible, 60, started);
 				Assert.Equal("WelcomePage", _Client.OnUi(() => wizard.CurrentPage.GetType().Name));

@@ -126,11 +126,11 @@ namespace Dravodor.JalmeZo.NomenclatureTransfer.Plugin.Tests
 			});
 			try
 			{
-				// Tools > the transfer (its resources name it "NomenclatureTransferWizardName"): the wizard (modal) on its welcome page.
+				// Tools > the transfer ("Номенклатурный Перевод"): the wizard (modal) on its welcome page.
 				var started = _Client.BeginOnUi(() =>
 				{
 					var tools = (ToolStripMenuItem)PluginClient.FindItem(browser, "MenuItemTools");
-					tools.DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == "NomenclatureTransferWizardName").PerformClick();
+					tools.DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == "Номенклатурный Перевод").PerformClick();
 				});
 				var wizard = (Dravodor.FUIS.Wizard.Master)_Client.WaitForForm(f => f.GetType().Name == "NomenclatureTransferWizard" && f.Visible, 60, started);
 				Assert.Equal("WelcomePage", _Client.OnUi(() => wizard.CurrentPage.GetType().Name));

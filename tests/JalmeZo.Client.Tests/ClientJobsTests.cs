@@ -323,6 +323,22 @@ namespace JalmeZo.Client.Tests
 			_Output.WriteLine("main menu: " + string.Join(", ", offered));
 		}
 
+		[Fact]
+		public void TheMenusShowTheTextsOfThePluginsCommands()
+		{
+			_Client.OnUi(() => { Tree.SelectedNode = null; Tree.SelectedNode = PrivateRoot(); });
+			// Texts the designers' comments give (159's second designer piece, 210's), or short ones where no file gives any (164, 206).
+			string[] texts = { "Поиск QR-кода", "Номенклатурный Перевод", "Delete objects...", "Apply genders..." };
+			string[] shown = null;
+			LoggedInClient.WaitUntil(60, () =>
+			{
+				shown = _Client.OnUi(() => Items(_Client.Browser.MainMenuStrip.Items).Where(i => i.Available).Select(i => i.Text).ToArray());
+				return texts.All(shown.Contains);
+			});
+			Assert.DoesNotContain("FindQR", shown);
+			Assert.DoesNotContain("NomenclatureTransferWizardName", shown);
+		}
+
 		/// <summary>Selects the folders node, the row of the object in its list, and File > Open objects: the object's window.</summary>
 		Form _OpenFromList(TreeNode folderNode, string name)
 		{
