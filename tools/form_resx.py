@@ -164,6 +164,15 @@ HAND = {
     # A wizard page keeps its description for the frame's banner: the label must not cover the page's own controls.
     'Dravodor.FUIS.Wizard.Page': {'$this.Size': ('size', '476, 346'), 'Description.Dock': None,
                                   'Description.Visible': (BOOL, 'False')},
+    # The folder view's search bar: the toggle button is its 18x18 picture, the advanced search title shows only in that mode
+    # (the code shows and hides it), the search line fills what the buttons leave.
+    'Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.SearchControls.ExtendedSearchControl': {
+        '$this.Size': ('size', '654, 30'), '_ToggleModeButton.Size': ('size', '24, 24'), '_ToggleModeButton.Text': None,
+        '_ToggleModeButton.ToolTip': ('string', ''), 'label1.Text': ('string', 'Advanced search'), 'label1.ToolTip': ('string', ''),
+        'label1.Size': ('size', '110, 20'), 'label1.Visible': (BOOL, 'False'), 'SimpleSearchControl.Size': ('size', '630, 30')},
+    'Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.SearchControls.SearchControl': {
+        '$this.Size': ('size', '630, 30'), '_SearchInEmbeddedObjects.Text': ('string', 'In embedded objects'),
+        '_SearchInEmbeddedObjects.Size': ('size', '140, 22')},
     # Wizards built on that frame keep its size.
     'Dravodor.JalmeZo.ApplicationServer.Host.Configurator.Мастер': {'$this.ClientSize': None},
     'Dravodor.JalmeZo.ApplicationServer.SolutionDeployer.MainForm': {'$this.ClientSize': None},

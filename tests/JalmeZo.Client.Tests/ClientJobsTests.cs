@@ -339,6 +339,37 @@ namespace JalmeZo.Client.Tests
 			Assert.DoesNotContain("NomenclatureTransferWizardName", shown);
 		}
 
+		[Fact]
+		public void AFolderViewsSearchBarShowsItsBoxAndButtonsSideBySide()
+		{
+			var server = ServerSession();
+			string[] folders = ChildrenNames(server, _Client.Session.UserPrivateRootOID, MessagingSchema.ObjectWithMessageFolders.PR_CONTAINER_HIERARCHY);
+			var foldersNode = MessageFoldersNode();
+			_Client.OnUi(() => { Tree.SelectedNode = null; Tree.SelectedNode = foldersNode; });
+			LoggedInClient.WaitUntil(30, () => ListedNames().Length == folders.Length);
+
+			// The folder view's search bar: its Search command (the main menu) shows it.
+			Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.SearchControls.SearchControl bar = null;
+			_Client.OnUi(() => Items(_Client.Browser.MainMenuStrip.Items).First(i => i.Name == "Search" && i.Available).PerformClick());
+			LoggedInClient.WaitUntil(30, () => (bar = _Client.OnUi(() => Descendants(_Client.Browser)
+				.OfType<Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.SearchControls.SearchControl>().FirstOrDefault(c => c.Visible && c.Width > 0))) != null);
+			Func<string, Control> part = name => (Control)typeof(Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.SearchControls.SearchControl)
+				.GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(bar);
+			Control line = part("_SearchLineControl"), search = part("_SearchButton"), clear = part("_ClearButton"), fields = part("_AttributesComboBox"),
+				embedded = part("_SearchInEmbeddedObjects");
+			var bounds = _Client.OnUi(() => new[] { line, search, clear, fields, embedded }.Select(c => c.RectangleToScreen(c.ClientRectangle)).ToArray());
+			// The search box, Search and Clear stand side by side, none over another, the box the widest part of the bar.
+			Assert.False(bounds.Any(a => bounds.Any(b => a != b && a.IntersectsWith(b))), string.Join(" ", bounds));
+			Assert.True(bounds.Skip(1).All(b => bounds[0].Width > b.Width), string.Join(" ", bounds));
+			Assert.False(_Client.OnUi(() => Descendants(_Client.Browser).OfType<Label>().Any(l => l.Visible && l.Text == "Label 1")));
+
+			// The Search command again hides the bar.
+			_Client.OnUi(() =>
+			{
+				Items(_Client.Browser.MainMenuStrip.Items).First(i => i.Name == "Search" && i.Available).PerformClick();
+			});
+		}
+
 		/// <summary>Selects the folders node, the row of the object in its list, and File > Open objects: the object's window.</summary>
 		Form _OpenFromList(TreeNode folderNode, string name)
 		{
