@@ -173,6 +173,10 @@ HAND = {
     'Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.SearchControls.SearchControl': {
         '$this.Size': ('size', '630, 30'), '_SearchInEmbeddedObjects.Text': ('string', 'In embedded objects'),
         '_SearchInEmbeddedObjects.Size': ('size', '140, 22')},
+    # The settings dialog: the page list at the width its code widens for large fonts, the chosen page beside it.
+    'Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ApplicationSettings.ApplicationSettingsForm': {
+        '$this.ClientSize': ('size', '624, 441'), '_NavigationListView.Size': ('size', '115, 404'),
+        '_MainPanel.Location': ('point', '115, 0'), '_MainPanel.Size': ('size', '489, 404')},
     # Wizards built on that frame keep its size.
     'Dravodor.JalmeZo.ApplicationServer.Host.Configurator.Мастер': {'$this.ClientSize': None},
     'Dravodor.JalmeZo.ApplicationServer.SolutionDeployer.MainForm': {'$this.ClientSize': None},
