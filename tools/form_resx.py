@@ -88,7 +88,12 @@ CONNECTION_UI = 'Dravodor.JalmeZo.ApplicationServer.Connection.UI.'
 HAND = {
     # The form preview beside a container's grid starts hidden: ShowFormPreview shows it where the code asks for one
     # (a container attribute with a preview orientation, 112's selection form); otherwise every grid previews its first row.
-    'Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer.ObjectContainerControl': {'_Splitter.Visible': (BOOL, 'False')},
+    # The grid fills the control (the code's layout engine places it by the splitter's dock, Top unless a preview asks Left);
+    # the empty-search notice and the preview's placeholder show only when the code shows them.
+    'Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer.ObjectContainerControl': {
+        '_Splitter.Visible': (BOOL, 'False'), '_Splitter.Dock': (DOCK, 'Top'),
+        '_LabelSearchResultsEmpty.Visible': (BOOL, 'False'), '_LabelSearchResultsEmpty.AutoSize': (BOOL, 'True'),
+        '_Label.Visible': (BOOL, 'False')},
     # 207's document types list shows the categories storage (the wizard filters the categories by their parents); the designer's
     # value is a DS.OID whose default (all zero) is no storage.
     'Dravodor.JalmeZo.ManagerDocumentsProjects.Plugin.Wizard.Pages.SelectedDocuments': {'_CategorySelectionControl.StorageOID': ('nrbf:DS.OID', base64.b64decode(
@@ -177,6 +182,29 @@ HAND = {
     'Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ApplicationSettings.ApplicationSettingsForm': {
         '$this.ClientSize': ('size', '624, 441'), '_NavigationListView.Size': ('size', '115, 404'),
         '_MainPanel.Location': ('point', '115, 0'), '_MainPanel.Size': ('size', '489, 404')},
+    # The console's window: navigation list on the left, the page shown fills the pane beside it, the help link under it.
+    'Dravodor.AdministratorWizard.UI.MainForm.BaseMainForm': {
+        '$this.ClientSize': ('size', '1000, 640'), '$this.Text': ('string', 'Админка JalmeZo'),
+        '_SplitContainer.SplitterDistance': ('int', '200'), '_NavigationPanel.Size': ('size', '200, 592'),
+        '_NavigationListView.Size': ('size', '200, 592'), '_MainPanel.Location': None, '_MainPanel.Dock': (DOCK, 'Fill'),
+        '_MainPanel.Size': ('size', '796, 568'), '_HelpLinkControl.Location': None, '_HelpLinkControl.Dock': (DOCK, 'Bottom'),
+        '_HelpLinkControl.Size': ('size', '796, 24')},
+    # The console's pages fill the pane: the users page's filter box over its list (the split's fixed first panel), the
+    # disabled-users box under them; the modules page's list over its fixed description panel.
+    'Dravodor.AdministratorWizard.UI.Users.UsersControl': {
+        '$this.Size': ('size', '796, 568'), 'splitContainer1.Location': None, 'splitContainer1.Dock': (DOCK, 'Fill'),
+        'splitContainer1.Size': ('size', '796, 518'), 'splitContainer1.SplitterDistance': ('int', '53'),
+        'splitContainer1.Orientation': ('enum:System.Windows.Forms.Orientation' + WF, 'Horizontal'),
+        '_FilterTextBox.Anchor': (ANCHOR, 'Top, Left, Right'), '_FilterTextBox.Size': ('size', '784, 21'),
+        '_FilterLabel.Size': ('size', '784, 20'), '_ShowDisabledUsersCheckBox.Location': None,
+        '_ShowDisabledUsersCheckBox.Dock': (DOCK, 'Bottom'), '_ShowDisabledUsersCheckBox.Size': ('size', '796, 22')},
+    'Dravodor.AdministratorWizard.UI.ExternalModules.ExternalModulesContainer': {
+        '$this.Size': ('size', '796, 568'), 'splitContainer1.Size': ('size', '796, 543'),
+        'splitContainer1.Orientation': ('enum:System.Windows.Forms.Orientation' + WF, 'Horizontal'),
+        'splitContainer1.SplitterDistance': ('int', '460'), '_LabelModuleDescription.Size': ('size', '784, 20'),
+        '_LinkLabelToSite.Size': ('size', '784, 20'), '_LabelModuleNamePreview.Size': ('size', '784, 20')},
+    'Dravodor.AdministratorWizard.UI.UserSessions.UserSessionsContainer': {'$this.Size': ('size', '796, 568'),
+                                                                         'panel1.Size': ('size', '796, 543')},
     # Wizards built on that frame keep its size.
     'Dravodor.JalmeZo.ApplicationServer.Host.Configurator.Мастер': {'$this.ClientSize': None},
     'Dravodor.JalmeZo.ApplicationServer.SolutionDeployer.MainForm': {'$this.ClientSize': None},

@@ -72,6 +72,23 @@ public class ConsolePagesTests : IClassFixture<ServerProcess>
 			.Single(f => f.FieldType == typeof(ObjectContainerControl)).GetValue(page);
 	}
 
+	/// <summary>The page fills the window's right-hand pane and its list the page's width, with more than a few rows' height;
+	/// the list's "empty" notice stays hidden while it lists rows.</summary>
+	static void AssertListFillsThePane(Dravodor.JalmeZo.Administrator.MainForm form, Control page)
+	{
+		form.Invoke((Action)(() => form.Size = new System.Drawing.Size(1250, 900)));
+		for (int i = 0; i < 20 && !(bool)form.Invoke((Func<object>)(() => page.Visible && page.Size == page.Parent.ClientSize)); i++)
+			Thread.Sleep(500);
+		form.Invoke((Action)(() =>
+		{
+			var grid = List(page).DataGridView;
+			Assert.Equal(page.Parent.ClientSize, page.Size);
+			Assert.True(page.Width > 900 && grid.Width >= page.Width - 10 && grid.Height > 300, string.Format("page {0}, list {1}", page.Bounds, grid.Bounds));
+			var empty = (Label)typeof(ObjectContainerControl).GetField("_LabelSearchResultsEmpty", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(List(page));
+			Assert.False(empty.Visible);
+		}));
+	}
+
 	[Fact]
 	public void PagesListTheServersSessionsAndLockedObjects()
 	{
@@ -108,6 +125,8 @@ public class ConsolePagesTests : IClassFixture<ServerProcess>
 			Control users = ShowPage<Dravodor.AdministratorWizard.UI.Users.UsersControlHolder>(form);
 			Assert.IsType<Dravodor.AdministratorWizard.UI.Users.UsersControl>(users);
 			Assert.True(Rows(form, users) > 0, "no users listed");
+			AssertListFillsThePane(form, users);
+			Assert.Equal("Админка JalmeZo", (string)form.Invoke((Func<object>)(() => form.Text)));
 		}
 		finally
 		{
@@ -136,6 +155,7 @@ public class ConsolePagesTests : IClassFixture<ServerProcess>
 			Control page = ShowPage<Dravodor.AdministratorWizard.UI.ExternalModules.ExternalModulesControlHolder>(form);
 			Assert.IsType<Dravodor.AdministratorWizard.UI.ExternalModules.ExternalModulesContainer>(page);
 			Assert.Equal(registered, Rows(form, page));
+			AssertListFillsThePane(form, page);
 		}
 		finally
 		{
