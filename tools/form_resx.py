@@ -205,6 +205,17 @@ HAND = {
         '_LinkLabelToSite.Size': ('size', '784, 20'), '_LabelModuleNamePreview.Size': ('size', '784, 20')},
     'Dravodor.AdministratorWizard.UI.UserSessions.UserSessionsContainer': {'$this.Size': ('size', '796, 568'),
                                                                          'panel1.Size': ('size', '796, 543')},
+    # 226's form: a label before each field (.application, its network address, .pfx key, its password), Setup under them,
+    # the result and the tool's output below.
+    'ClickOnceSetupManager.Form1': dict(spots(
+        ('label1', '12, 15', '150, 20', 0, 'Application (.application):'), ('_TextBoxSrcFile', '168, 12', '250, 20', 1),
+        ('_ButtonBrowse', '424, 10', '82, 25', 2, 'Browse...'), ('label2', '12, 46', '150, 20', 3, 'Network address:'),
+        ('_TextBoxNetworkPath', '168, 43', '338, 20', 4), ('label3', '12, 77', '150, 20', 5, 'Certificate (.pfx):'),
+        ('_TextBoxCert', '168, 74', '250, 20', 6), ('_ButtonBrowsePfxKey', '424, 72', '82, 25', 7, 'Browse...'),
+        ('label4', '12, 108', '150, 20', 8, 'Certificate password:'), ('_TextBoxCertPsw', '168, 105', '338, 20', 9),
+        ('_ButtonSetup', '431, 136', '75, 25', 10, 'Setup'), ('_LabelResult', '12, 141', '400, 20', 11),
+        ('_TextBoxResult', '12, 170', '494, 20', 12)),
+        **{'$this.ClientSize': ('size', '518, 202'), '$this.Text': ('string', 'ClickOnce setup manager')}),
     # Wizards built on that frame keep its size.
     'Dravodor.JalmeZo.ApplicationServer.Host.Configurator.Мастер': {'$this.ClientSize': None},
     'Dravodor.JalmeZo.ApplicationServer.SolutionDeployer.MainForm': {'$this.ClientSize': None},

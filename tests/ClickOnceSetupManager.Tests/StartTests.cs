@@ -12,7 +12,7 @@ namespace ClickOnceSetupManager.Tests
     /// </summary>
     public class StartTests
     {
-        private const string FormTitle = "Form 1";
+        private const string FormTitle = "ClickOnce setup manager";
 
         [Fact]
         public void StartShowsTheSetupForm()
