@@ -210,7 +210,8 @@ namespace Dravodor.JalmeZo.ApplicationServer.Host
 			_Logo();
 
 			Console.WriteLine();
-			Console.WriteLine(Dravodor.JalmeZo.ApplicationServer.Host.Resource.InstructionForUsing, "\"JalmeZo Application Server.exe\"");
+			Console.WriteLine(Dravodor.JalmeZo.ApplicationServer.Host.Resource.InstructionForUsing, "\"JalmeZo Application Server.exe\"",
+				Dravodor.JalmeZo.ApplicationServer.Host.Resource.ConfigurationFilePath);
 			Console.WriteLine();
 
 			Console.WriteLine(Dravodor.JalmeZo.ApplicationServer.Host.Resource.UnnecessaryParameters);
