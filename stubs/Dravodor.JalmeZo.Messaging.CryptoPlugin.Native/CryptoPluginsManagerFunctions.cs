@@ -1,9 +1,11 @@
 // Stand-in for the native half of the mail crypto plug-in add-on (part 208, Dravodor.JalmeZo.Messaging.CryptoPlugin, a mixed
 // native/managed library), written from the calls of 208's wrappers, with only what they use.
-// The native functions of the manager and of fpkplugin.dll. The native code is not present on this machine: each call fails
-// as a call into an absent native library does.
+// The native functions of the manager and of fpkplugin.dll, as on a machine where no native crypto plug-in library is installed:
+// the one manager finds no plug-in libraries for a profile. The other calls (Clear, which nothing calls; a library's and
+// fpkplugin.dll's, which nothing makes without a library) fail as a call into an absent native library does.
 using System;
 using System.Collections.Generic;
+using System.Runtime.InteropServices;
 
 namespace Dravodor.JalmeZo.Messaging.CryptoPluginWrap
 {
@@ -14,13 +16,31 @@ namespace Dravodor.JalmeZo.Messaging.CryptoPluginWrap
 			return new DllNotFoundException(string.Format("Unable to load DLL '{0}': The specified module could not be found.", library));
 		}
 
-		/// <summary>The process's one native manager.</summary>
-		public static CryptoPluginsManager* Instance
+		static readonly CryptoPluginsManager* _Instance = _NewManager();
+
+		static CryptoPluginsManager* _NewManager()
 		{
-			get { throw _Absent("Dravodor.JalmeZo.Messaging.CryptoPlugin (native crypto plug-ins manager)"); }
+			var manager = (CryptoPluginsManager*)Marshal.AllocHGlobal(sizeof(CryptoPluginsManager));
+			*manager = new CryptoPluginsManager();
+			return manager;
 		}
 
-		public static int Load(CryptoPluginsManager* manager, string profileName, uint outlookVersion) { throw _Absent("Dravodor.JalmeZo.Messaging.CryptoPlugin (native crypto plug-ins manager)"); }
+		/// <summary>The process's one native manager (native memory, as the wrappers keep its address).</summary>
+		public static CryptoPluginsManager* Instance
+		{
+			get { return _Instance; }
+		}
+
+		/// <summary>Finds the plug-in libraries of the profile: none is installed here, so the manager is loaded with no libraries.</summary>
+		public static int Load(CryptoPluginsManager* manager, string profileName, uint outlookVersion)
+		{
+			manager->libraries = new std_vector();
+			manager->isSignPluginFound = false;
+			manager->isEncryptPluginFound = false;
+			manager->loaded = true;
+			return 0;
+		}
+
 		public static void Clear(CryptoPluginsManager* manager) { throw _Absent("Dravodor.JalmeZo.Messaging.CryptoPlugin (native crypto plug-ins manager)"); }
 		public static int LoadPlugins(CryptoPluginLibrary* library, string libraryDLLName, string profileName, uint outlookVersion) { throw _Absent(libraryDLLName); }
 		public static void ReloadPlugins(CryptoPluginLibrary* library) { throw _Absent(new string(library->DLLName)); }

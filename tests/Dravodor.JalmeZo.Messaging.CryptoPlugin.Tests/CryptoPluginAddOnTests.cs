@@ -9,16 +9,14 @@ namespace Dravodor.JalmeZo.Messaging.CryptoPlugin.Tests
 	public class CryptoPluginAddOnTests
 	{
 		[Fact]
-		public void The042Loader_FindsTheAddOnBesideIt_WhoseNativeManagerIsAbsent()
+		public void The042Loader_FindsTheAddOnBesideIt_WhoseFpkPluginIsAbsent()
 		{
-			// 042 loads the add-on from the folder of its own assembly and hands out the add-on's FPK plug-in wrapper.
+			// 042 loads the add-on from the folder of its own assembly and hands out the add-on's plug-ins manager and FPK plug-in wrappers.
+			Assert.IsType<CryptoPluginWrap.CryptoPluginsManagerWrapper>(Loader.CryptoPluginsManagerWrapper.Instance);
 			Assert.IsType<FpkPluginWrapper.FpkPlugin>(Loader.FpkPlugin.Instance);
 			int result = -1;
 			var exception = Assert.Throws<DllNotFoundException>(() => Loader.FpkPlugin.Instance.GetParameter(1, 0, "GET_RESTREAM_DATA_RESULTS_ANSI", ref result));
 			Assert.Contains("fpkplugin.dll", exception.Message);
-
-			// The plug-ins manager is the native half's: getting it fails as the absent native library does.
-			Assert.Throws<DllNotFoundException>(() => Loader.CryptoPluginsManagerWrapper.Instance);
 		}
 
 		[Fact]

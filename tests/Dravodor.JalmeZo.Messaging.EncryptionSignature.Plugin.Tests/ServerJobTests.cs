@@ -1,35 +1,40 @@
-using System;
-using Dravodor.JalmeZo.Messaging.Plugin;
+using System.Linq;
+using System.Windows.Forms;
+using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ApplicationSettings;
 using JalmeZo.ServerHarness;
 using Xunit;
 
 namespace Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin.Tests
 {
-	/// <summary>The plug-in in a client logged in to the server: a new message opens with its encrypted form.</summary>
+	/// <summary>The plug-in in a client logged in to the server: its Security page of the client's settings.</summary>
 	public class ServerJobTests : IClassFixture<ServerProcess>
 	{
+		const string SecurityPage = "Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin.SecuritySettingsControl";
+
 		static ServerJobTests()
 		{
 			LoggedInClient.LoadPlugins();
 		}
 
 		[Fact]
-		public void ANewMessageOpensWithTheEncryptedForm_WhoseProviderListReachesTheAddOnsAbsentNativeManager()
+		public void TheSecuritySettingsPageOpensAndListsTheSMimeAndPgpProviders()
 		{
 			var session = LoggedInClient.Login();
-			using (var helper = new MessagingHelper(session, null))
+			// Tools > Settings (the client's ApplicationSettingsForm), the user picks the Security page: no native crypto plug-in
+			// library is installed, so it lists the plug-in's own providers.
+			var providers = LoggedInClient.Run(() =>
 			{
-				// The administrator's drafts folder on the server gets the new message; its window lists the actions of the
-				// encrypted form, one per crypto provider, which the add-on's absent native manager cannot give.
-				var failure = Assert.Throws<InvalidOperationException>(() => LoggedInClient.Run(() =>
+				using (var settings = ApplicationSettingsFormHelper.OpenNewApplicationSettingsForm(session))
 				{
-					Dravodor.JalmeZo.ObjectModel.Data.IObjectHolder draft;
-					var window = helper.CreateNewOutboundMessageForm(out draft);
-					window.Show();
-					return window;
-				}));
-				Assert.Contains("crypto plug-ins manager", failure.Message);
-			}
+					settings.Show();
+					var pages = LoggedInClient.Find<ListView>(settings, "_NavigationListView");
+					pages.SelectedIndices.Clear();
+					pages.Items[SecurityPage].Selected = true;
+					Application.DoEvents();
+					return LoggedInClient.Find<ListBox>(settings, "_ListBox").Items.Cast<string>().ToArray();
+				}
+			});
+			Assert.Equal(new[] { "S/MIME", "PGP" }, providers);
 		}
 	}
 }
