@@ -234,7 +234,8 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.Tests
             string suffix = Guid.NewGuid().ToString("N").Substring(0, 8);
             DS.OID department = Data.CreateObject(BL.DepartmentDictionary.Folder.OID, BL.DepartmentDictionary.Attributes.Departments.Tag,
                 ObjectPropertyBuilder.Create(BL.Department.Category.OID, ObjectsSchema.PropertyTags.ObjectCategoryOID),
-                ObjectPropertyBuilder.Create("Accounts " + suffix, ObjectsSchema.PropertyTags.DisplayName));
+                ObjectPropertyBuilder.Create("Accounts " + suffix, ObjectsSchema.PropertyTags.DisplayName),
+                ObjectPropertyBuilder.Create(BL.Templates.Department, BL.Department.Attributes.Template.Tag));
             DS.OID employee = MakeEmployee(suffix);
             Data.AddChild(employee, BL.Employee.Attributes.Department.Tag, department);
             DS.OID route = Create(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy,
@@ -269,6 +270,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.Tests
             DS.OID department = Data.CreateObject(BL.DepartmentDictionary.Folder.OID, BL.DepartmentDictionary.Attributes.Departments.Tag,
                 ObjectPropertyBuilder.Create(BL.Department.Category.OID, ObjectsSchema.PropertyTags.ObjectCategoryOID),
                 ObjectPropertyBuilder.Create("Reception " + suffix, ObjectsSchema.PropertyTags.DisplayName),
+                ObjectPropertyBuilder.Create(BL.Templates.Department, BL.Department.Attributes.Template.Tag),
                 ObjectPropertyBuilder.Create(folder, EdmsSchema.PropertyTags.Department_EDMS.CitizenRequestsFolder));
             DS.OID codifier = Create(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy, BL.Folder.Category.OID, "Housing " + suffix);
             DS.OID request = Create(folder, BL.Folder.Attributes.Documents.Tag, RoutesSchema.Document.Category.OID, "Request " + suffix,
