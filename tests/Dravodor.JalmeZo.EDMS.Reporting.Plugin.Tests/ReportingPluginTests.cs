@@ -9,6 +9,7 @@ using Dravodor.JalmeZo.EDMS.Reporting.Plugin.ReportEngine;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
 using Dravodor.JalmeZo.DepartmentImporter.Plugin.Tests;
 using JalmeZo.ClientPluginJobs;
+using Dravodor.JalmeZo.ObjectModel.Data.Reporting;
 using Xunit;
 using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using ObjectsSchema = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
@@ -259,24 +260,20 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.Tests
             Assert.Contains(string.Format("{0:d}", DateTime.Today), html);
         }
 
-        [Fact]
-        public void TheCitizensAppealsByCodifierCountTheDepartmentsRequestsByForm()
+        /// <summary>An employee's session (logged in as him), whose department's citizens' requests folder holds a request by e-mail of today.</summary>
+        Dravodor.JalmeZo.ObjectModel.Data.JalmeZoSession ReceptionClerk(string suffix, out DS.OID request)
         {
-            string suffix = Guid.NewGuid().ToString("N").Substring(0, 8);
             _Client.DeployCategories(typeof(EdmsSchema.PropertyTags).Assembly, "Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Category.Department.EDMS.xml");
             _Client.DeployObjects(typeof(EdmsSchema.PropertyTags).Assembly, "Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Objects.CitizenRequests.RequestForm.xml");
-            // The employee's department, whose citizens' requests folder holds a request by e-mail on the codifier's subject.
             DS.OID folder = Create(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy, BL.Folder.Category.OID, "Appeals " + suffix);
             DS.OID department = Data.CreateObject(BL.DepartmentDictionary.Folder.OID, BL.DepartmentDictionary.Attributes.Departments.Tag,
                 ObjectPropertyBuilder.Create(BL.Department.Category.OID, ObjectsSchema.PropertyTags.ObjectCategoryOID),
                 ObjectPropertyBuilder.Create("Reception " + suffix, ObjectsSchema.PropertyTags.DisplayName),
                 ObjectPropertyBuilder.Create(BL.Templates.Department, BL.Department.Attributes.Template.Tag),
                 ObjectPropertyBuilder.Create(folder, EdmsSchema.PropertyTags.Department_EDMS.CitizenRequestsFolder));
-            DS.OID codifier = Create(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy, BL.Folder.Category.OID, "Housing " + suffix);
-            DS.OID request = Create(folder, BL.Folder.Attributes.Documents.Tag, RoutesSchema.Document.Category.OID, "Request " + suffix,
+            request = Create(folder, BL.Folder.Attributes.Documents.Tag, RoutesSchema.Document.Category.OID, "Request " + suffix,
                 ObjectPropertyBuilder.Create(DateTime.Now, EdmsSchema.PropertyTags.CA_IncomingLetter.EDMS_FIELD_DATE_CREATION),
                 ObjectPropertyBuilder.Create(EdmsSchema.CitizenRequests.RequestForm.ByEmail, EdmsSchema.PropertyTags.CitizensRequests_Request.CitizenRequestForm));
-            Data.AddChild(request, EdmsSchema.PropertyTags.CitizensRequests_Request.CitizenRequestCodifiers, codifier);
             string login = "clerk" + suffix;
             var users = _Client.Session.Session.AccessControlManager.UserManagment;
             DS.OID clerk = users.Create(new UserInfo { Login = login, FullName = "Clerk " + suffix });
@@ -288,7 +285,18 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.Tests
             }
             Data.SetProperties(clerk, ObjectPropertyBuilder.Create(BL.Employee.Category.OID, ObjectsSchema.PropertyTags.ObjectCategoryOID));
             Data.AddChild(clerk, BL.Employee.Attributes.Department.Tag, department);
-            var session = _Client.OnUi(() => PluginClient.Login(global::JalmeZo.ServerHarness.ServerProcess.ConnectionString(global::JalmeZo.ServerHarness.ServerProcess.TcpUrl, login, "Secret-2")));
+            return _Client.OnUi(() => PluginClient.Login(global::JalmeZo.ServerHarness.ServerProcess.ConnectionString(global::JalmeZo.ServerHarness.ServerProcess.TcpUrl, login, "Secret-2")));
+        }
+
+        [Fact]
+        public void TheCitizensAppealsByCodifierCountTheDepartmentsRequestsByForm()
+        {
+            string suffix = Guid.NewGuid().ToString("N").Substring(0, 8);
+            // The employee's department, whose citizens' requests folder holds a request by e-mail on the codifier's subject.
+            DS.OID request;
+            var session = ReceptionClerk(suffix, out request);
+            DS.OID codifier = Create(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy, BL.Folder.Category.OID, "Housing " + suffix);
+            Data.AddChild(request, EdmsSchema.PropertyTags.CitizensRequests_Request.CitizenRequestCodifiers, codifier);
             try
             {
                 string html = GenerateHtml(OIDs.FromString("00000004B2D007C81BEC458BB998701465E40BE4"), "CitizensAppealsByCodifier",
@@ -333,6 +341,176 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.Tests
             finally
             {
                 _Client.OnUi(() => window.Form.Close());
+            }
+        }
+
+        /// <summary>The rows a report's viewer shows (the ReportViewer stand-in's grid), each by its columns' field names.</summary>
+        System.Collections.Generic.Dictionary<string, string>[] ViewerRows(System.Windows.Forms.Control form)
+        {
+            return _Client.OnUi(() => PluginClient.Find<Microsoft.Reporting.WinForms.ReportViewer>(form, "_ReportViewer").Controls.OfType<DataGridView>().Single()
+                .Rows.Cast<DataGridViewRow>().Select(row => row.Cells.Cast<DataGridViewCell>().ToDictionary(
+                    cell => cell.OwningColumn.DataPropertyName, cell => Convert.ToString(cell.Value))).ToArray());
+        }
+
+        [Fact]
+        public void TheReportOnControlListsTheDepartmentsControlledTask()
+        {
+            string suffix = Guid.NewGuid().ToString("N").Substring(0, 8);
+            _Client.DeployCategories(typeof(EdmsSchema.PropertyTags).Assembly, "Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Category.Department.EDMS.xml");
+            _Client.DeployCategories(typeof(EdmsSchema.PropertyTags).Assembly, "Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Category.Reporting.xml");
+            // A department with its folders of tasks on control and to control; the first holds an employee's task on a letter, due today.
+            DS.OID control = Create(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy, BL.Folder.Category.OID, "On control " + suffix);
+            DS.OID toControl = Create(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy, BL.Folder.Category.OID, "To control " + suffix);
+            DS.OID department = Data.CreateObject(BL.DepartmentDictionary.Folder.OID, BL.DepartmentDictionary.Attributes.Departments.Tag,
+                ObjectPropertyBuilder.Create(BL.Department.Category.OID, ObjectsSchema.PropertyTags.ObjectCategoryOID),
+                ObjectPropertyBuilder.Create("Control office " + suffix, ObjectsSchema.PropertyTags.DisplayName),
+                ObjectPropertyBuilder.Create(BL.Templates.Department, BL.Department.Attributes.Template.Tag),
+                ObjectPropertyBuilder.Create(control, Dravodor.JalmeZo.ExternalModules.EDMS.Controllable.Schema.FoldersInObjects.Control),
+                ObjectPropertyBuilder.Create(toControl, Dravodor.JalmeZo.ExternalModules.EDMS.Controllable.Schema.FoldersInObjects.ToControl));
+            DS.OID employee = MakeEmployee(suffix);
+            DS.OID letter = Create(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy, RoutesSchema.Document.Category.OID, "Letter " + suffix,
+                ObjectPropertyBuilder.Create("R-" + suffix, EdmsSchema.PropertyTags.CA_IncomingLetter.PR_REGNUMBER));
+            Create(control, BL.Folder.Attributes.Documents.Tag, RoutesSchema.RoutePoint.Category.OID, "Task " + suffix,
+                ObjectPropertyBuilder.Create(employee, RoutesSchema.RoutePoint.Attributes.Executor.Tag),
+                ObjectPropertyBuilder.Create(letter, RoutesSchema.RoutePoint.Attributes.LinkedDocument.Tag),
+                ObjectPropertyBuilder.Create(DateTime.Today.AddHours(12), RoutesSchema.RoutePoint.Attributes.EstimatedFinishDate.Tag));
+            DS.OID report = Create(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy,
+                OIDs.FromString("00000004E1A9E714B2AD4E97BEAF2917037ED711"), "On control " + suffix);
+            IWindowForm window = _Client.OnUi(() => _Client.Session.ViewSite.CreateFormManager().OpenForm(_Client.Session, null, report, null, true));
+            _Client.WaitForWindow(window);
+            try
+            {
+                System.Windows.Forms.Control form = _Client.OnUi(() => PluginClient.ShowPage(window, "ReportOnControl"));
+                _Client.OnUi(() =>
+                {
+                    PluginClient.Find<DateTimePicker>(form, "_DateTimeBegin").Value = DateTime.Today.AddDays(-3);
+                    PluginClient.Find<DateTimePicker>(form, "_DateTimeEnd").Value = DateTime.Today.AddDays(3);
+                });
+                // The departments' dialog: the department checked in the dictionary's tree, then OK.
+                var chosen = _Client.BeginOnUi(() => PluginClient.FindItem(window.Form, "ReportOnControl._ActionSelectDepartments").PerformClick());
+                Form dialog = _Client.WaitForForm<ReportOnControl.SelectDepartmentsForm>(30, chosen);
+                PluginClient.WaitUntil(30, () => _Client.OnUi(() =>
+                {
+                    var nodes = new System.Collections.Generic.List<TreeNode>();
+                    var pending = new System.Collections.Generic.Queue<TreeNodeCollection>();
+                    pending.Enqueue(PluginClient.Find<Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Tree.ObjectsTreeViewControl>(dialog, "_ObjectContainerControl").TreeView.Nodes);
+                    while (pending.Count > 0)
+                        foreach (TreeNode node in pending.Dequeue())
+                        {
+                            var objectNode = node as Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Tree.ObjectTreeNode;
+                            if (objectNode != null && OIDs.EqualityComparer.Instance.Equals(objectNode.Object.Id, department))
+                            {
+                                node.Checked = true;
+                                return true;
+                            }
+                            node.Expand();
+                            pending.Enqueue(node.Nodes);
+                        }
+                    return false;
+                }));
+                _Client.OnUi(() => PluginClient.Find<Button>(dialog, "_OKButton").PerformClick());
+                PluginClient.WaitUntil(30, () => !_Client.OnUi(() => dialog.Visible));
+                _Client.TakeShownMessages();
+                _Client.OnUi(() => PluginClient.FindItem(window.Form, "ReportOnControl._ActionGeneratorReport").PerformClick());
+                Assert.Empty(_Client.TakeShownMessages());
+
+                var row = Assert.Single(ViewerRows(form));
+                Assert.Equal("Executor " + suffix, row["SupervisoryPerson"]);
+                Assert.StartsWith("R-" + suffix, row["IndexDataOfDocument"]);
+                Assert.Equal(DateTime.Today.ToString(System.Globalization.CultureInfo.CurrentCulture.DateTimeFormat.ShortDatePattern), row["PlanedData"]);
+                // The layout the form names (its embedded .rdlc) holds the data set of these rows.
+                Assert.Contains("Dravodor_JalmeZo_EDMS_Reporting_ReportOnControl_FormReport_ControlInformation",
+                    _Client.OnUi(() => PluginClient.Find<Microsoft.Reporting.WinForms.ReportViewer>(form, "_ReportViewer").LocalReport.ReportDefinition));
+            }
+            finally
+            {
+                _Client.OnUi(() => window.Form.Close());
+            }
+        }
+
+        [Fact]
+        public void TheQuarterlyReportCountsTheDepartmentsRequestByMail()
+        {
+            string suffix = Guid.NewGuid().ToString("N").Substring(0, 8);
+            DS.OID request;
+            var session = ReceptionClerk(suffix, out request);
+            _Client.DeployCategories(typeof(EdmsSchema.PropertyTags).Assembly, "Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Category.Reporting.xml");
+            // 096's "Phisical persons request (Advanced)", the quarterly report's category.
+            DS.OID report = Create(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy,
+                OIDs.FromString("0000000410CBBF8475E94439B25C8A15651B1A9A"), "Quarter " + suffix);
+            IWindowForm window = _Client.OnUi(() => _Client.Session.ViewSite.CreateFormManager().OpenForm(session, null, report, null, true));
+            _Client.WaitForWindow(window);
+            try
+            {
+                System.Windows.Forms.Control form = _Client.OnUi(() => PluginClient.ShowPage(window, "QuarterlyReport"));
+                PluginClient.WaitUntil(30, () => _Client.OnUi(() => PluginClient.FindItem(window.Form, "QuarterlyReport.ActionGenerateReport").Enabled));
+                _Client.OnUi(() => PluginClient.FindItem(window.Form, "QuarterlyReport.ActionGenerateReport").PerformClick());
+
+                var row = Assert.Single(ViewerRows(form));
+                Assert.Equal("1", row["ReceivedMail"]);
+                Assert.Equal("1", row["AllAppealsInFormArrivals"]);
+                Assert.Contains("QuarterlyReportDataSet",
+                    _Client.OnUi(() => PluginClient.Find<Microsoft.Reporting.WinForms.ReportViewer>(form, "_ReportViewer").LocalReport.ReportDefinition));
+            }
+            finally
+            {
+                _Client.OnUi(() =>
+                {
+                    window.Form.Close();
+                    session.Dispose();
+                });
+            }
+        }
+
+        [Fact]
+        public void TheApprovalReportListsTheDocumentsApprover()
+        {
+            string suffix = Guid.NewGuid().ToString("N").Substring(0, 8);
+            _Client.DeployCategories(typeof(EdmsSchema.PropertyTags).Assembly, "Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Category.Reporting.xml");
+            // A letter whose route holds an employee's approval point (040's Approval point), and a report object of 096's "Approval Report".
+            DS.OID employee = MakeEmployee(suffix);
+            DS.OID letter = Create(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy, RoutesSchema.Document.Category.OID, "Letter " + suffix,
+                ObjectPropertyBuilder.Create("L-" + suffix, EdmsSchema.PropertyTags.CA_OutgoingLetter.PR_REGNUMBER));
+            DS.OID route = Create(letter, RoutesSchema.Document.Attributes.Routes.Tag, RoutesSchema.Route.Category.OID, "Route " + suffix);
+            Create(route, RoutesSchema.Route.Attributes.RoutePoints.Tag, EdmsSchema.Approval.EDMS_Approval.Category.OID, "Approval " + suffix,
+                ObjectPropertyBuilder.Create(employee, RoutesSchema.RoutePoint.Attributes.Executor.Tag),
+                ObjectPropertyBuilder.Create(DateTime.Now.AddHours(-1), RoutesSchema.RoutePoint.Attributes.StartDate.Tag));
+            DS.OID report = Create(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy,
+                OIDs.FromString("00000004B9B90EE52BF4461AB8200B6DD4707858"), "Approval sheet " + suffix);
+            Form shown = null;
+            try
+            {
+                // The letter's report command: the client's report viewer opens the report object's window on the letter.
+                _Client.OnUi(() =>
+                {
+                    var viewer = _Client.Session.ViewSite.BusinessLogic.CreateReportViewer(_Client.Session);
+                    viewer.ReportMode = ReportModeEnum.Print;
+                    viewer.ReportTemplateOID = report;
+                    viewer.SourceDataObject = _Client.Session.OpenObject(letter);
+                    viewer.DoReport();
+                });
+                shown = _Client.WaitForForm(f => f.Visible && f.Controls.Find("ReportApproval", true).Length > 0, 30);
+                // Its page brought to the front (as the user clicks its tab): the form makes the report as it loads.
+                System.Windows.Forms.Control form = _Client.OnUi(() =>
+                {
+                    System.Windows.Forms.Control found = shown.Controls.Find("ReportApproval", true)[0], page = found;
+                    while (page != null && !(page is TabPage)) page = page.Parent;
+                    if (page != null) ((TabControl)page.Parent).SelectedTab = (TabPage)page;
+                    return found;
+                });
+                PluginClient.WaitUntil(30, () => ViewerRows(form).Length > 0);
+                var document = Assert.Single(ViewerRows(form));
+                Assert.Equal("№ L-" + suffix, document["PR_REGNUMBER"]);
+                var approvers = _Client.OnUi(() => ((BindingSource)PluginClient.Find<Microsoft.Reporting.WinForms.ReportViewer>(form, "_ReportViewer")
+                    .LocalReport.DataSources.Cast<Microsoft.Reporting.WinForms.ReportDataSource>().Single(source => source.Name == "ApprovalDocumentTableDataSet").Value)
+                    .List.Cast<object>().Select(row => (string)row.GetType().GetProperty("Name").GetValue(row)).ToArray());
+                Assert.Equal(new[] { "Executor " + suffix }, approvers);
+                Assert.Contains("ApprovalDocumentTableDataSet",
+                    _Client.OnUi(() => PluginClient.Find<Microsoft.Reporting.WinForms.ReportViewer>(form, "_ReportViewer").LocalReport.ReportDefinition));
+            }
+            finally
+            {
+                _Client.OnUi(() => { if (shown != null) shown.Close(); });
             }
         }
 
