@@ -101,6 +101,9 @@ public class SolutionDeployerMySqlTests : IClassFixture<MySqlInstance>
 		{
 			if (!deployer.WaitForExit(120000))
 			{
+				// A thread dump of the deployer into the run's output, for what it was waiting on.
+				Process.Start("kill", "-QUIT " + deployer.Id).WaitForExit();
+				Thread.Sleep(5000);
 				deployer.Kill();
 				throw new TimeoutException("the deployer did not end (an error page or message box stays open)");
 			}

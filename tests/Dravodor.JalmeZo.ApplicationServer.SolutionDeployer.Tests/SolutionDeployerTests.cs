@@ -16,6 +16,13 @@ public class SolutionDeployerTests : IClassFixture<ServerProcess>
 {
 	static readonly string ProgramFolder = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "JalmeZo Solution Deployer"));
 
+	readonly ServerProcess _Server;
+
+	public SolutionDeployerTests(ServerProcess server)
+	{
+		_Server = server;
+	}
+
 	static ISession Login()
 	{
 		return (ISession)Connector.Connect(ServerProcess.AdministratorConnectionString(ServerProcess.TcpUrl));
@@ -33,7 +40,7 @@ public class SolutionDeployerTests : IClassFixture<ServerProcess>
 			new[] { ObjectsSchema.PropertyTags.ObjectHierarchy }, default(DS.TableRestriction), default(DS.SortOrderSet));
 	}
 
-	static int Deploy(string home, string arguments)
+	int Deploy(string home, string arguments)
 	{
 		var start = new ProcessStartInfo("mono", "\"JalmeZo Solution Deployer.exe\" -cs \"" + ServerProcess.AdministratorConnectionString(ServerProcess.TcpUrl) + "\" " + arguments)
 		{ WorkingDirectory = ProgramFolder, UseShellExecute = false };
@@ -43,6 +50,13 @@ public class SolutionDeployerTests : IClassFixture<ServerProcess>
 		{
 			if (!deployer.WaitForExit(180000))
 			{
+				// Thread dumps of the deployer and the server into the run's output, for what they were waiting on.
+				foreach (int id in new[] { deployer.Id, _Server.ProcessId })
+					Process.Start("kill", "-QUIT " + id).WaitForExit();
+				System.Threading.Thread.Sleep(5000);
+				string output = _Server.Output;
+				int dump = output.IndexOf("Full thread dump:", StringComparison.Ordinal);
+				if (dump >= 0) Console.WriteLine("Server's " + output.Substring(dump));
 				deployer.Kill();
 				throw new TimeoutException("the deployer did not end: " + arguments);
 			}
