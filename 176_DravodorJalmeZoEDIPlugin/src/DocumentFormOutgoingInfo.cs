@@ -20,11 +20,13 @@ namespace Dravodor.JalmeZo.EDI.Plugin
         #region IFormInfo Members
 
         /// <summary>
-        /// Shown as a tab page; the incoming document view opens as a window instead.
+        /// Shown as a tab page; the incoming document view opens as a window instead. It is the
+        /// embedded container form of the send records it names, so the window makes no generic
+        /// list of them beside it.
         /// </summary>
         public FormContext Context
         {
-            get { return FormContext.Inplace; }
+            get { return FormContext.InplaceContainer; }
         }
 
         public FormPriority Priority

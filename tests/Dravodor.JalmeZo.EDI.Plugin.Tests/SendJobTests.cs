@@ -9,6 +9,7 @@ using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.ExternalModules;
 using Dravodor.JalmeZo.BusinessLogic;
 using Dravodor.JalmeZo.ObjectModel.Data;
+using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
 using EdiExchangeService;
 using JalmeZo.ClientPluginJobs;
 using Xunit;
@@ -28,11 +29,12 @@ using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 
 namespace Dravodor.JalmeZo.EDI.Plugin.Tests
 {
-	// The EDI send (176 Send/Sender.cs): an EDI operator of a department with EDI enabled, whose EDI URL is the replacement of the
-	// provider's exchange service (stubs/EdiExchangeService), sends an outgoing document whose attached PDF they signed to its
-	// correspondent (a counterparty with an EDRPOU code), with the OBTELIX provider (198) chosen in the providers dictionary; its
-	// module's stand-in signs in PKCS#7 with the user's certificate (a PFX that the setting OBTELIX_CERTIFICATE names). The user
-	// accepts the send dialog (SendForm2) with their signature checked, 002 has the service make the document's XML body and PDF view
+	// The EDI send (176's card DocumentFormOutgoing, its Send command, Send/Sender.cs): an EDI operator of a department with EDI
+	// enabled, whose EDI URL is the replacement of the provider's exchange service (stubs/EdiExchangeService), sends an outgoing
+	// document whose attached PDF they signed to its correspondent (a counterparty with an EDRPOU code), with the OBTELIX provider
+	// (198) chosen in the providers dictionary; its module's stand-in signs in PKCS#7 with the user's certificate (a PFX that the
+	// setting OBTELIX_CERTIFICATE names). The user opens the document's window, clicks its "PTAH send records" tab (176's card) and its
+	// Send, and accepts the send dialog (SendForm2) with their signature checked, 002 has the service make the document's XML body and PDF view
 	// (makexmldoc), the plug-in signs both, 002 merges each with its signature into one PKCS#7 package (155 P7sFileMerge), makes the
 	// sent record and its queue hands the packages to the service (send), which splits and verifies them.
 	public class SendJobTests : IClassFixture<EDIClient>, IDisposable
@@ -92,15 +94,31 @@ namespace Dravodor.JalmeZo.EDI.Plugin.Tests
 			return department;
 		}
 
+		/// <summary>
+		/// The outgoing document type: a category of the test's own that takes the EDI outgoing document (002's extender, whose send
+		/// records 176's card shows) and attached files, as the EDMS module's outgoing letter would take them.
+		/// </summary>
+		DS.OID OutgoingDocumentType()
+		{
+			string oid = "00000004" + Guid.NewGuid().ToString("N").ToUpperInvariant(), name = "Tests.EDI outgoing act " + _Suffix;
+			string xml = "<?xml version=\"1.0\" encoding=\"utf-8\"?><ArrayOfCategoryDescriptionXml xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\" "
+				+ "xmlns:xsd=\"http://www.w3.org/2001/XMLSchema\"><CategoryDescriptionXml><Name>" + name + "</Name><DisplayName>" + name + "</DisplayName><CategoryOID>"
+				+ oid + "</CategoryOID><Attributes /><ParentCategoryOIDs><string>0000000453EFA662FED94F509E5A5B8DCF3AD60F</string>"
+				+ "<string>00000004057372B535F340EF8838F83FDA87273B</string></ParentCategoryOIDs></CategoryDescriptionXml></ArrayOfCategoryDescriptionXml>";
+			using (var stream = new Dravodor.JalmeZo.ApplicationServer.IO.StreamExWrapper(new MemoryStream(Encoding.UTF8.GetBytes(xml))))
+				Data.CategoriesManager.Deployer.Import(stream, false);
+			return OIDs.FromString(oid);
+		}
+
 		/// <summary>An outgoing document of the sender to its correspondent (a counterparty with an EDRPOU code).</summary>
-		DS.OID OutgoingDocument(string correspondentEdrpou)
+		DS.OID OutgoingDocument(DS.OID type, string correspondentEdrpou)
 		{
 			DS.OID correspondent = Data.CreateObject(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy,
 				ObjectPropertyBuilder.Create(BL.Folder.Category.OID, ObjectsSchema.PropertyTags.ObjectCategoryOID),
 				ObjectPropertyBuilder.Create("Counterparty " + _Suffix, ObjectsSchema.PropertyTags.DisplayName),
 				ObjectPropertyBuilder.Create(correspondentEdrpou, EDMS.PropertyTags.Kontragent.EDMS_FIELD_PERSONAL_ID_CODE));
 			return Data.CreateObject(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy,
-				ObjectPropertyBuilder.Create(ObjectWithAttachedFile.Category.OID, ObjectsSchema.PropertyTags.ObjectCategoryOID),
+				ObjectPropertyBuilder.Create(type, ObjectsSchema.PropertyTags.ObjectCategoryOID),
 				ObjectPropertyBuilder.Create("Act " + _Suffix, ObjectsSchema.PropertyTags.DisplayName),
 				ObjectPropertyBuilder.Create(new[] { correspondent }, EDMS.PropertyTags.CA_OutgoingLetter.EDMS_FIELD_KORRESPONDENTS));
 		}
@@ -146,26 +164,33 @@ namespace Dravodor.JalmeZo.EDI.Plugin.Tests
 			return Directory.Exists(folder) ? Directory.GetFiles(folder) : new string[0];
 		}
 
-		/// <summary>Sends the document as the user does: the send dialog is accepted as it opens; the send's failure, or null.</summary>
-		Exception Send(DS.OID document, out bool sent)
+		static System.Collections.Generic.IEnumerable<Control> All(Control parent)
 		{
-			object sender = Activator.CreateInstance(_Plugin.GetType("Dravodor.JalmeZo.EDI.Plugin.Send.Sender", true), _Client.Session);
-			MethodInfo send = sender.GetType().GetMethod("Send");
-			bool done = false;
-			Exception failure = null;
-			using (var holder = _Client.Session.OpenObject(document))
+			return new[] { parent }.Concat(parent.Controls.Cast<Control>().SelectMany(All));
+		}
+
+		/// <summary>
+		/// The document's window with 176's card (DocumentFormOutgoing, the page of its send records) in front, and its Send command
+		/// started as the user clicks it (it shows modal dialogs: the send dialog, then its message or the error).
+		/// </summary>
+		IWindowForm OpenCardAndSend(DS.OID document, out Func<Exception> started)
+		{
+			IWindowForm window = _Client.OnUi(() => _Client.Session.ViewSite.CreateFormManager().OpenForm(_Client.Session, null, document, null, true));
+			_Client.WaitForWindow(window);
+			// The user clicks the window's "PTAH send records" tab: its page is 176's card.
+			var card = (Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer.IObjectContainerInplaceForm)_Client.OnUi(() =>
 			{
-				var started = _Client.BeginOnUi(() => done = (bool)send.Invoke(sender, new object[] { null, holder }));
-				Form dialog = _Client.WaitForForm(f => f.GetType().Name == "SendForm2" && f.Visible, 120, started);
-				_Client.OnUi(() =>
-				{
-					Assert.Equal(1, PluginClient.Find<CheckedListBox>(dialog, "_CheckedListBoxSigns").CheckedItems.Count);
-					PluginClient.Find<Button>(dialog, "_ButtonOK").PerformClick();
-				});
-				PluginClient.WaitUntil(120, () => (failure = started()) != null || done);
-			}
-			sent = done;
-			return failure;
+				TabPage page = All(window.Form).OfType<TabPage>().Single(p => p.Text == EDISchema.DocumentOutgoing.Attributes.Records.Name);
+				((TabControl)page.Parent).SelectedTab = page;
+				Control form = Assert.Single(page.Controls.Cast<Control>());
+				Assert.Equal("DocumentFormOutgoing", form.GetType().Name);
+				return form;
+			});
+			string send = (string)_Plugin.GetType("Dravodor.JalmeZo.EDI.Plugin.DocumentFormOutgoing", true).GetField("ActionSendName").GetValue(null);
+			PluginClient.WaitUntil(30, () => _Client.OnUi(() => card.ActionManager.FindFUISAction(send)?.Enabled == true),
+				() => "no enabled Send among " + string.Join(", ", _Client.OnUi(() => card.ActionManager.FUISActions.Select(a => a.Name))));
+			started = _Client.BeginOnUi(() => card.ActionManager.FindFUISAction(send).Do());
+			return window;
 		}
 
 		[Fact]
@@ -198,7 +223,8 @@ namespace Dravodor.JalmeZo.EDI.Plugin.Tests
 				Data.SetProperties(SignatureSchema.Objects.ProvidersDictionary, new[] { ObjectPropertyBuilder.Create(OBTELIX, SignatureSchema.PropertyTags.DefaultProvider) });
 
 				byte[] content;
-				DS.OID document = OutgoingDocument(recipientEdrpou);
+				DS.OID type = OutgoingDocumentType();
+				DS.OID document = OutgoingDocument(type, recipientEdrpou);
 				DS.OID file = AttachPdf(document, out content);
 				// The user's detached signature of the PDF (a .p7s of the file's content, made with the plug-in's own signing and the
 				// chosen provider), recorded on the file as the digital-signature module (018 Import/Sign/SignatureRecord) records an
@@ -218,14 +244,32 @@ namespace Dravodor.JalmeZo.EDI.Plugin.Tests
 					ObjectPropertyBuilder.Create(user, SignatureSchema.DigitalSignature.Attributes.SignatureAuthor.Tag));
 
 				// The document type's EDI template (176's document type settings form stores it on the type): its form code and owner.
-				Data.SetProperties(ObjectWithAttachedFile.Category.OID, new[] {
+				Data.SetProperties(type, new[] {
 					ObjectPropertyBuilder.Create("J1201001", EDISchema.DocumentTypeExtender.Attributes.TemplateCode.Tag),
 					ObjectPropertyBuilder.Create("1", EDISchema.DocumentTypeExtender.Attributes.TemplateVersion.Tag),
 					ObjectPropertyBuilder.Create(senderEdrpou, EDISchema.DocumentTypeExtender.Attributes.EDRPOUTemplateOwner.Tag) });
 
-				bool sent;
-				Exception failure = Send(document, out sent);
-				Assert.True(failure == null && sent, failure?.ToString());
+				// The user sends from the document's card: the send dialog opens with their signature checked and they accept it; the
+				// card tells them the document was sent.
+				Func<Exception> started;
+				IWindowForm window = OpenCardAndSend(document, out started);
+				try
+				{
+					Form dialog = _Client.WaitForForm(f => f.GetType().Name == "SendForm2" && f.Visible, 120, started);
+					_Client.OnUi(() =>
+					{
+						Assert.Equal(1, PluginClient.Find<CheckedListBox>(dialog, "_CheckedListBoxSigns").CheckedItems.Count);
+						PluginClient.Find<Button>(dialog, "_ButtonOK").PerformClick();
+					});
+					string[] messages = new string[0], errors = new string[0];
+					PluginClient.WaitUntil(120, () => (messages = _Client.TakeShownMessages()).Length > 0 || (errors = _Client.TakeShownErrors()).Length > 0 || started() != null);
+					Assert.True(started() == null && errors.Length == 0, started() + string.Join("\n", errors));
+					Assert.Contains(messages, m => m.EndsWith("SendDone"));
+				}
+				finally
+				{
+					_Client.OnUi(() => window.Form.Close());
+				}
 
 				// The service took the package (its body and PDF split with 155, their signatures verified) for the correspondent.
 				Package package = null;
@@ -255,29 +299,34 @@ namespace Dravodor.JalmeZo.EDI.Plugin.Tests
 				Environment.SetEnvironmentVariable("OBTELIX_CERTIFICATE", null);
 				File.Delete(pfx);
 				Data.RemoveChild(user, BL.Employee.Attributes.Department.Tag, department);
-				Data.DeleteProperties(new[] { ObjectWithAttachedFile.Category.OID }, new[] { new[] { EDISchema.DocumentTypeExtender.Attributes.TemplateCode.Tag,
-					EDISchema.DocumentTypeExtender.Attributes.TemplateVersion.Tag, EDISchema.DocumentTypeExtender.Attributes.EDRPOUTemplateOwner.Tag } });
 				Mono.Security.X509.X509StoreManager.CurrentUser.Open("MY", true).Remove(stored);
 				foreach (string keyPair in KeyPairs().Except(keyPairs))
 					File.Delete(keyPair);
 			}
 		}
 
-		// A document with no files has nothing to sign: 176's send asks 002 for the send's prerequisites, which refuses the document
-		// (its DocumentWithoutFiles error) before the send dialog opens; nothing is sent.
+		// A document with no files has nothing to sign: the card's Send asks 002 for the send's prerequisites, which refuses the
+		// document (its DocumentWithoutFiles error), and the card shows that refusal in its error window before any send dialog; nothing
+		// is sent.
 		[Fact]
-		public void ADocumentWithNoFilesIsRefusedBeforeTheSendDialog()
+		public void ADocumentWithNoFilesIsRefusedByTheCardBeforeTheSendDialog()
 		{
-			DS.OID document = OutgoingDocument(NewEdrpou());
-			object sender = Activator.CreateInstance(_Plugin.GetType("Dravodor.JalmeZo.EDI.Plugin.Send.Sender", true), _Client.Session);
-			Exception failure = null;
-			using (var holder = _Client.Session.OpenObject(document))
+			DS.OID document = OutgoingDocument(OutgoingDocumentType(), NewEdrpou());
+			Func<Exception> started;
+			IWindowForm window = OpenCardAndSend(document, out started);
+			try
 			{
-				var started = _Client.BeginOnUi(() => sender.GetType().GetMethod("Send").Invoke(sender, new object[] { null, holder }));
-				PluginClient.WaitUntil(60, () => (failure = started()) != null);
+				string[] errors = new string[0];
+				PluginClient.WaitUntil(60, () => (errors = _Client.TakeShownErrors()).Length > 0 || started() != null);
+				Assert.Null(started());
+				// 002's DocumentWithoutFiles text.
+				Assert.Contains(errors, e => e.StartsWith("В заявке отсутствуют файлы."));
+				Assert.DoesNotContain(_Client.OpenForms(), f => f.GetType().Name == "SendForm2");
 			}
-			Assert.IsType<Dravodor.JalmeZo.ApplicationServer.JalmeZoException>(failure.GetBaseException());
-			Assert.DoesNotContain(_Client.OpenForms(), f => f.GetType().Name == "SendForm2");
+			finally
+			{
+				_Client.OnUi(() => window.Form.Close());
+			}
 			Assert.Empty(Data.GetChildren(document, EDISchema.DocumentOutgoing.Attributes.Records.Tag));
 		}
 
