@@ -20,9 +20,9 @@ namespace JalmeZo.Web.Site
     public class MvcApplication : HttpApplication
     {
         /// <summary>
-        /// The script and style bundles of the modules.
+        /// The script and style bundles of the modules (served by Web Optimization's BundleModule).
         /// </summary>
-        public static readonly BundleCollection Bundles = new BundleCollection();
+        public static readonly BundleCollection Bundles = BundleTable.Bundles;
 
         /// <summary>
         /// The sessions of the Web API's users (one per token), which the modules' API controllers share.

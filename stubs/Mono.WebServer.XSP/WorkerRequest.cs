@@ -31,6 +31,11 @@ namespace Mono.WebServer.XSP
         public override string GetHttpVerbName() => _Request.Verb;
         public override string GetHttpVersion() => _Request.Protocol;
         public override string GetUriPath() => _Request.Path;
+        // The whole path is the file path (SimpleWorkerRequest would take all after its first segment for path info, so that
+        // /Scripts/x.js asked for /Scripts): the static files, the bundles and the routes see the path as it was asked for.
+        public override string GetFilePath() => _Request.Path;
+        public override string GetPathInfo() => string.Empty;
+        public override string GetFilePathTranslated() => Path.Combine(GetAppPathTranslated(), _Request.Path.TrimStart('/').Replace('/', Path.DirectorySeparatorChar));
         public override string GetRawUrl() => string.IsNullOrEmpty(_Request.Query) ? _Request.Path : _Request.Path + "?" + _Request.Query;
         public override string GetRemoteAddress() => _Request.RemoteAddress;
         public override int GetRemotePort() => _Request.RemotePort;

@@ -26,15 +26,14 @@ namespace JalmeZo.Web.PluginManager.PrecompiledViews
 
         public override VirtualFile GetFile(string virtualPath)
         {
-            // A file known to an earlier provider wins over a precompiled view. Embedded resources
-            // found only by AssemblyResourceVirtualFile get null here.
+            // A file known to an earlier provider wins over a precompiled view, then a plugin's embedded resource.
             if (Previous.FileExists(virtualPath))
                 return Previous.GetFile(virtualPath);
 
             var compiledType = GetCompiledType(virtualPath);
-            return compiledType != null
-                    ? new CompiledVirtualFile(virtualPath, compiledType)
-                    : null;
+            if (compiledType != null)
+                return new CompiledVirtualFile(virtualPath, compiledType);
+            return AssemblyResourceVirtualFile.FileExists(virtualPath) ? new AssemblyResourceVirtualFile(virtualPath) : null;
         }
 
         public override CacheDependency GetCacheDependency(string virtualPath, IEnumerable virtualPathDependencies, DateTime utcStart)
