@@ -64,12 +64,15 @@ namespace BrimeTro.Client.Components
         /// <summary>The contact persons of the correspondent, in stored order.</summary>
         public ContactEmail[] Emails { get; private set; }
 
-        /// <summary>A property that did not come back under its own tag (absent, or an error value) reads as null.</summary>
+        /// <summary>
+        /// A property that did not come back under its own tag (absent, or an error value) reads as null; the OBTELIX ids are
+        /// unicode (wide) strings.
+        /// </summary>
         static string _GetString(ObjectProperty[] props, int index, TPropertyTag tag)
         {
             if (props == null || props.Length <= index || !props[index].PropertyTag.IsEquals(tag))
                 return null;
-            return props[index].Value.GetstrVal();
+            return props[index].Value.Discriminator == 31 ? props[index].Value.GetwstrVal() : props[index].Value.GetstrVal();
         }
     }
 }

@@ -29,21 +29,21 @@ namespace BrimeTro.ExternalModule.Module
 			return null;
 		}
 
-		/// <summary>The portal settings of the user's department: from_org_id, from_department, system id and the department's name.</summary>
+		/// <summary>The portal settings of the user's department: from_org_id, from_department, system id, the portal's URL and the department's name.</summary>
 		internal static string[] SenderOf(ISession session)
 		{
 			var obj = session.ObjectDataManager;
-			var sender = new string[4];
+			var sender = new string[5];
 			ObjectProperty[] user = obj.GetProperties(session.AccessControlManager.RoleManager.ActAsUserOID, BL.Employee.Attributes.Department.Tag);
 			if (user == null || !user[0].PropertyTag.IsEquals(BL.Employee.Attributes.Department.Tag))
 				return sender;
 			OID department = user[0].Value.GetoidVal();
-			TPropertyTag[] tags = { PortalSettings.Attributes.FromOrgId.Tag, PortalSettings.Attributes.FromDepartment.Tag, PortalSettings.Attributes.SystemID.Tag };
+			TPropertyTag[] tags = { PortalSettings.Attributes.FromOrgId.Tag, PortalSettings.Attributes.FromDepartment.Tag, PortalSettings.Attributes.SystemID.Tag, PortalSettings.Attributes.URL.Tag };
 			ObjectProperty[] settings = obj.GetProperties(department, tags);
 			for (int i = 0; i < tags.Length; i++)
 				if (settings[i].PropertyTag.IsEquals(tags[i]))
 					sender[i] = settings[i].Value.GetstrVal();
-			sender[3] = obj.GetObjectDisplayName(department);
+			sender[4] = obj.GetObjectDisplayName(department);
 			return sender;
 		}
 
@@ -56,7 +56,7 @@ namespace BrimeTro.ExternalModule.Module
 			var export = new ElectronicDocument(_Session.ObjectDataManager, _Session.TransactionManager, new UserFactory(_Session), null, routes)
 			{
 				FromOrgId = sender[0],
-				FromOrgName = sender[3],
+				FromOrgName = sender[4],
 				FromDepartmentID = sender[1],
 				FromSystemID = sender[2],
 				ToOrgId = toOrgID,
@@ -84,19 +84,70 @@ namespace BrimeTro.ExternalModule.Module
 			return new DocumentValidationResult { Result = DocumentSendCheckResult.Success };
 		}
 
+		/// <summary>
+		/// The document's XML to each contact (its correspondent's OBTELIX host and its own mailbox as the recipient), posted to the
+		/// OBTELIX portal of the user's department; each sent message becomes a "document sent" acknowledgement (the sent record) in the
+		/// document.
+		/// </summary>
 		public void SendDocument(OID documentID, OID[] contactIDs)
 		{
-			throw new NotSupportedException();
+			var obj = _Session.ObjectDataManager;
+			foreach (OID contactID in contactIDs)
+			{
+				OID correspondent = obj.GetParents(new[] { contactID }, new[] { Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags.Kontragent.EDMS_FIELD_CONTACT_PERSONS }, default(TableRestriction), true, true)[0];
+				MsgInfo msg = CreateXMLDocument(documentID, _GetString(correspondent, Schema.CorrespondentOBTELIX.Attributes.IdHost.Tag),
+					_GetString(contactID, Schema.ContactOBTELIX.Attributes.IdMailbox.Tag));
+				try
+				{
+					byte[] xml;
+					using (var stream = new MemoryStream())
+					{
+						msg.XMLStream.CopyTo(stream);
+						msg.XMLStream.Close();
+						xml = stream.ToArray();
+					}
+					_Post(xml);
+					new BrimeTro.XMLByMail.AckManager(obj).CreateAcknowledgementDocumentSent(Header.Deserialize(new MemoryStream(xml)), documentID);
+				}
+				finally
+				{
+					CleanupTemporaryData(msg.TempFolderOnServer);
+				}
+			}
 		}
 
+		/// <summary>The rejection acknowledgement of a received document, posted to the OBTELIX portal back to its sender.</summary>
 		public void RejectDocument(OID documentID, string rejectComment)
 		{
-			throw new NotSupportedException();
+			_Post(new System.Text.UTF8Encoding(false).GetBytes(GenerateAcknowledgementXML(documentID, AcknowledgementTypes.Rejection, rejectComment)));
 		}
 
 		public OID CreateSentRecord(OID documentID, OID sentMailID)
 		{
 			throw new NotSupportedException();
+		}
+
+		/// <summary>A string property (the OBTELIX ids are unicode strings); empty when the object has none.</summary>
+		string _GetString(OID objectID, TPropertyTag tag)
+		{
+			ObjectProperty property = _Session.ObjectDataManager.GetProperties(objectID, tag)[0];
+			if (!property.PropertyTag.IsEquals(tag))
+				return string.Empty;
+			return property.Value.Discriminator == 31 ? property.Value.GetwstrVal() : property.Value.GetstrVal();
+		}
+
+		/// <summary>An exchange XML to the OBTELIX portal of the user's department (its settings' URL), under the department's system id.</summary>
+		void _Post(byte[] xml)
+		{
+			string[] sender = SenderOf(_Session);
+			if (string.IsNullOrEmpty(sender[3]))
+				throw new ApplicationException("The OBTELIX service URL of the department is not set.");
+			using (var client = new System.Net.WebClient())
+			{
+				client.Headers["OBTELIX-System"] = sender[2];
+				client.Headers[System.Net.HttpRequestHeader.ContentType] = "text/xml; charset=utf-8";
+				client.UploadData(sender[3].TrimEnd('/') + "/messages", xml);
+			}
 		}
 
 		/// <summary>
@@ -114,7 +165,7 @@ namespace BrimeTro.ExternalModule.Module
 				if (properties[i].PropertyTag.IsEquals(tags[i]))
 					values[i] = properties[i].Value.GetstrVal();
 			var acks = new BrimeTro.XMLByMail.AckManager(typeof(DocumentManager).Assembly.GetName().Version.ToString(), _Session.ObjectDataManager,
-				sender[0], sender[3], sender[1], sender[2], values[1], values[2], values[3]);
+				sender[0], sender[4], sender[1], sender[2], values[1], values[2], values[3]);
 			Header ack;
 			switch (ackType)
 			{

@@ -184,6 +184,129 @@ namespace BrimeTro.Plugin.Tests
 			}
 		}
 
+		// The clerk in a department whose portal settings name the OBTELIX portal's stand-in; undone by the returned action.
+		Action ClerkOfPortalDepartment(OBTELIXPortal.PortalServer portal)
+		{
+			DS.OID department = OIDs.NewOID();
+			using (var businessLogic = (Dravodor.JalmeZo.BusinessLogic.IBusinessLogic2)_Client.Session.Session.ExternalModulesManager.GetExternalModuleInterface(BusinessLogicClient.ModuleName, "Business logic 2"))
+				businessLogic.DepartmentManagement.Create(BL.DepartmentDictionary.Folder.OID, department, BL.Department.Category.OID, BL.Templates.Department, "Sending bank " + Guid.NewGuid().ToString("N"));
+			Data.SetProperties(department, new[] {
+				ObjectPropertyBuilder.Create(portal.Url, ExternalModule.Schema.PortalSettings.Attributes.URL.Tag),
+				ObjectPropertyBuilder.Create("SYS-1", ExternalModule.Schema.PortalSettings.Attributes.SystemID.Tag),
+				ObjectPropertyBuilder.Create("11111111", ExternalModule.Schema.PortalSettings.Attributes.FromOrgId.Tag),
+				ObjectPropertyBuilder.Create("DEP-1", ExternalModule.Schema.PortalSettings.Attributes.FromDepartment.Tag) });
+			DS.OID clerk = _Client.Session.Session.AccessControlManager.CurrentUserOID;
+			Data.SetProperties(clerk, new[] { ObjectPropertyBuilder.Create(department, BL.Employee.Attributes.Department.Tag) });
+			return () => Data.DeleteProperties(new[] { clerk }, new[] { new[] { BL.Employee.Attributes.Department.Tag } });
+		}
+
+		// Runs a command of the document form as its button does, and answers the dialog it shows (matched by its type's name).
+		Func<Exception> PerformWithDialog(IWindowForm window, string action, string dialog, Action<System.Windows.Forms.Form> answer)
+		{
+			Func<Exception> failure = _Client.BeginOnUi(() => Plugin.Call(PluginClient.ShowPage(window, "PreviewInplaseContainerForm"), "ActionPerform", action));
+			var form = _Client.WaitForForm(f => f.Visible && f.GetType().Name == dialog, 60, failure);
+			_Client.OnUi(() => answer(form));
+			return failure;
+		}
+
+		// Waits until the job is done and the form has told so in its message box; fails on the error the form showed.
+		void WaitForJob(Func<Exception> failure, Func<bool> done)
+		{
+			var errors = new System.Collections.Generic.List<string>();
+			var messages = new System.Collections.Generic.List<string>();
+			PluginClient.WaitUntil(60, () =>
+			{
+				errors.AddRange(_Client.TakeShownErrors());
+				messages.AddRange(_Client.TakeShownMessages());
+				return errors.Count > 0 || failure() != null || done() && messages.Count > 0;
+			});
+			Assert.Null(failure());
+			Assert.Empty(errors);
+		}
+
+		// Send: the contact chosen in the form's correspondents dialog gets the letter's XML through the department's OBTELIX portal,
+		// and the letter gets a "document sent" acknowledgement (the sent record).
+		[Fact]
+		public void SendingALetterPutsItsXmlOnThePortalAndMakesASentRecord()
+		{
+			using (var portal = new OBTELIXPortal.PortalServer())
+			{
+				Action undo = ClerkOfPortalDepartment(portal);
+				DS.OID letter = Letter("Sent through the portal", "order.txt");
+				DS.OID correspondent = Data.GetProperties(letter, Correspondents)[0].Value.GetMVoidVal()[0];
+				Data.SetProperties(correspondent, new[] { ObjectPropertyBuilder.Create("44444444", ExternalModule.Schema.CorrespondentOBTELIX.Attributes.IdHost.Tag) });
+				Data.CreateObject(correspondent, Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags.Kontragent.EDMS_FIELD_CONTACT_PERSONS,
+					ObjectPropertyBuilder.Create("Office of the second bank", ObjectsSchema.PropertyTags.DisplayName),
+					ObjectPropertyBuilder.Create("DEP-4", ExternalModule.Schema.ContactOBTELIX.Attributes.IdMailbox.Tag));
+				IWindowForm window = Open(letter);
+				try
+				{
+					_Client.TakeShownMessages();
+					Func<Exception> failure = PerformWithDialog(window, "BrimeTro.Plugin.DocumentForm.SendToOBTELIXPortal", "SelectKorrespondentsForm", form =>
+					{
+						PluginClient.Find<System.Windows.Forms.ListView>(form, "_ListViewContacts").Items[0].Checked = true;
+						form.DialogResult = System.Windows.Forms.DialogResult.OK;
+					});
+					WaitForJob(failure, () => portal.Messages("DEP-4").Length > 0);
+
+					var sent = Dravodor.JalmeZo.ExternalModules.EDMS.SEV.Header.Deserialize(new MemoryStream(Encoding.UTF8.GetBytes(portal.Messages("DEP-4").Single().ToString())));
+					Assert.Equal("44444444", sent.to_org_id);
+					Assert.Equal("11111111", sent.from_org_id);
+					Assert.Equal("Sent through the portal", sent.Document.annotation);
+					DS.OID record = Data.GetChildren(letter, ExternalModule.Schema.Document.Attributes.Acknowledgements.Tag).Single();
+					Assert.Equal(sent.msg_id, Data.GetProperties(record, ExternalModule.Schema.Acknowledgement.Attributes.Msg_id.Tag)[0].Value.GetstrVal());
+					Assert.True(DS.OIDExtensions.IsEquals(ExternalModule.Schema.AcknowledgementDocumentSent.Category.ID,
+						Data.GetProperties(record, ObjectsSchema.PropertyTags.ObjectCategoryOID)[0].Value.GetoidVal()));
+				}
+				finally
+				{
+					undo();
+					_Client.OnUi(() => window.Form.Close());
+				}
+			}
+		}
+
+		// Reject: the comment given in the form's reject dialog goes back to the sender of a received letter through the portal, as
+		// the rejection acknowledgement of its message.
+		[Fact]
+		public void RejectingAReceivedLetterSendsItsRejectionToThePortal()
+		{
+			using (var portal = new OBTELIXPortal.PortalServer())
+			{
+				Action undo = ClerkOfPortalDepartment(portal);
+				DS.OID letter = Letter("Received to reject");
+				Data.SetProperties(letter, new[] {
+					ObjectPropertyBuilder.Create("MSG-88", ExternalModule.Schema.Document.Attributes.msg_id.Tag),
+					ObjectPropertyBuilder.Create("33333333", ExternalModule.Schema.Document.Attributes.to_org_id.Tag),
+					ObjectPropertyBuilder.Create("Third bank", ExternalModule.Schema.Document.Attributes.to_org_name.Tag),
+					ObjectPropertyBuilder.Create("DEP-3", ExternalModule.Schema.Document.Attributes.to_department_id.Tag) });
+				IWindowForm window = Open(letter);
+				try
+				{
+					_Client.TakeShownMessages();
+					Func<Exception> failure = PerformWithDialog(window, "BrimeTro.Plugin.DocumentForm.RejectOBTELIXPortal", "RejectDocumentForm", form =>
+					{
+						PluginClient.Find<System.Windows.Forms.TextBox>(form, "_TextBoxComment").Text = "Wrong addressee";
+						form.DialogResult = System.Windows.Forms.DialogResult.OK;
+					});
+					WaitForJob(failure, () => portal.Messages("DEP-3").Length > 0);
+
+					var ack = Dravodor.JalmeZo.ExternalModules.EDMS.SEV.Header.Deserialize(new MemoryStream(Encoding.UTF8.GetBytes(portal.Messages("DEP-3").Single().ToString())));
+					Assert.Equal(Dravodor.JalmeZo.ExternalModules.EDMS.SEV.Ack_type.Rejected, ack.Acknowledgement.ack_type);
+					Assert.Equal("MSG-88", ack.Acknowledgement.msg_id);
+					Assert.Equal("33333333", ack.to_org_id);
+					Assert.Contains("Wrong addressee", portal.Messages("DEP-3").Single().ToString());
+				}
+				finally
+				{
+					undo();
+					// The form closes itself once the rejection is sent.
+					if (!_Client.OnUi(() => window.Form.IsDisposed))
+						_Client.OnUi(() => window.Form.Close());
+				}
+			}
+		}
+
 		// The portal settings' password (PortalOBTELIXForm, FirstStartInitialization): scrambled with the module's public key and stored on
 		// the department, encrypted by the server.
 		[Fact]
