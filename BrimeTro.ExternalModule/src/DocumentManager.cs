@@ -122,9 +122,18 @@ namespace BrimeTro.ExternalModule.Module
 			_Post(new System.Text.UTF8Encoding(false).GetBytes(GenerateAcknowledgementXML(documentID, AcknowledgementTypes.Rejection, rejectComment)));
 		}
 
+		/// <summary>The "document sent" acknowledgement in the document for a mail that carries its XML (the mail's .xml attachment).</summary>
 		public OID CreateSentRecord(OID documentID, OID sentMailID)
 		{
-			throw new NotSupportedException();
+			var obj = _Session.ObjectDataManager;
+			foreach (OID file in obj.GetChildren(sentMailID, Message.PR_MESSAGE_ATTACHMENTS) ?? new OID[0])
+			{
+				if (!_GetString(file, Attachment.PR_ATTACH_LONG_FILENAME).EndsWith(".xml", StringComparison.OrdinalIgnoreCase))
+					continue;
+				using (var xml = obj.UpdateBinaryStream(file, Attachment.PR_ATTACH_DATA_BIN, Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.BinaryStreamAccessMode.Read))
+					return new BrimeTro.XMLByMail.AckManager(obj).CreateAcknowledgementDocumentSent(Header.Deserialize(xml), documentID);
+			}
+			throw new ApplicationException("The mail carries no XML of the document.");
 		}
 
 		/// <summary>A string property (the OBTELIX ids are unicode strings); empty when the object has none.</summary>

@@ -142,6 +142,41 @@ namespace BrimeTro.Plugin.Tests
 			}
 		}
 
+		// The sent record that "send XML by mail" (MailingPhantomForm) has the module make once the mail carrying the letter's XML is
+		// saved: a "document sent" acknowledgement in the letter for the message of the mail's XML attachment.
+		[Fact]
+		public void TheSentRecordOfAMailedXmlNamesItsMessage()
+		{
+			DS.OID letter = Letter("Mailed", "memo.txt");
+			Directory.CreateDirectory(_Folder);
+			try
+			{
+				using (var manager = (IDocumentManager)_Client.Session.Session.ExternalModulesManager.GetExternalModuleInterface("BrimeTro", typeof(IDocumentManager).FullName))
+				{
+					string fileName = (string)Plugin.Call(Plugin.Create("BrimeTro.Plugin.XML.XMLCreator"), "CreateXMLFile", _Folder, letter, manager, "55555555", "DEP-5");
+					DS.OID mail = Data.CreateObject(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy,
+						ObjectPropertyBuilder.Create("Mail to the fifth bank", ObjectsSchema.PropertyTags.DisplayName));
+					DS.OID file = Data.CreateObject(mail, Message.PR_MESSAGE_ATTACHMENTS,
+						ObjectPropertyBuilder.Create(Attachment.CategoryOID, ObjectsSchema.PropertyTags.ObjectCategoryOID),
+						ObjectPropertyBuilder.Create(Path.GetFileName(fileName), Attachment.PR_ATTACH_LONG_FILENAME));
+					byte[] body = File.ReadAllBytes(fileName);
+					using (var stream = Data.UpdateBinaryStream(file, Attachment.PR_ATTACH_DATA_BIN, BinaryStreamAccessMode.CreateAndReadWrite))
+						stream.Write(body, 0, body.Length);
+
+					DS.OID record = manager.CreateSentRecord(letter, mail);
+
+					Assert.Equal(new[] { record }, Data.GetChildren(letter, ExternalModule.Schema.Document.Attributes.Acknowledgements.Tag));
+					Assert.Equal(Dravodor.JalmeZo.ExternalModules.EDMS.SEV.Header.Deserialize(fileName).msg_id,
+						Data.GetProperties(record, ExternalModule.Schema.Acknowledgement.Attributes.Msg_id.Tag)[0].Value.GetstrVal());
+					Assert.Equal("55555555", Data.GetProperties(record, ExternalModule.Schema.Acknowledgement.Attributes.OrganizationID.Tag)[0].Value.GetstrVal());
+				}
+			}
+			finally
+			{
+				Directory.Delete(_Folder, true);
+			}
+		}
+
 		// The acknowledgement the document form's "export acknowledgements" writes for a document received from the portal: the module
 		// addresses it back to the organisation and department the document came from, for the document's message.
 		[Fact]
