@@ -24,8 +24,12 @@ namespace Dravodor.GalviNor.Provider.FPKProcessor.Tests
                 ini.Append("#" + folder + "_DIR=" + Path.Combine(Folder, folder) + "\r\n");
             }
             File.WriteAllText(Path.Combine(Folder, "GalviNor.ini"), ini.ToString(), Encoding.GetEncoding(1251));
+            // Written out at once (Mono keeps a changed key in memory until a timer writes it): GalviNor's programs are other processes.
             using (RegistryKey key = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\GalviNor"))
+            {
                 key.SetValue("Path", Folder);
+                key.Flush();
+            }
         }
 
         public string Folder { get; private set; }

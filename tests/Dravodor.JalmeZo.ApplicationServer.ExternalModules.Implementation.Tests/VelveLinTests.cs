@@ -12,8 +12,8 @@ using ObjectTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema
 
 // 230: the GalviNor transport module program (VelveLin) keeps a user's GalviNor (FMAIL) addresses named after the user: when
 // the administrator renames the user, the module's UserNameChange controller gives each of the user's FMAIL addresses the
-// user's new name. With GalviNor installed (its servers' stand-ins), the module's account manager, which the GalviNor account page
-// and the address-book folder form use, makes a box, lists, locks and deletes it, and adds route items.
+// user's new name. With GalviNor installed (its servers' stand-ins), the module's account manager refuses a second box of a name
+// and adds route items, as the address-book folder form asks (the account page's jobs: the GalviNor plug-in's AccountJobTests).
 [Collection("Modules")]
 public class VelveLinTests
 {
@@ -68,7 +68,7 @@ public class VelveLinTests
 		}
 	}
 	[Fact]
-	public void TheModulesAccountManagerMakesListsLocksAndDeletesABoxAndAddsARouteItem()
+	public void TheModulesAccountManagerRefusesASecondBoxOfTheSameNameAndAddsARouteItem()
 	{
 		_Server.Release(Name);
 		using (new GalviNorInstallation())
@@ -77,20 +77,10 @@ public class VelveLinTests
 			ISession admin = ModulesServer.Administrator();
 			var accounts = (IAccountManager)admin.ExternalModulesManager.GetExternalModuleInterface(Name, typeof(IAccountManager).FullName);
 			string box = "BOX" + Guid.NewGuid().ToString("N").Substring(0, 8).ToUpperInvariant();
-			Assert.Equal(GalviNorInstallation.HostAddress, accounts.HostAddress);
-
 			accounts.CreateAccount(new AccountInformation { Name = box, DisplayName = "Clerk" }, AccountInformation.Fields.Name | AccountInformation.Fields.DisplayName);
 
-			Assert.Contains(box, accounts.AccountNames);
-			Assert.Equal(GalviNorInstallation.HostAddress.Replace("_$$HOST", box), accounts.GetAccountInformation(new[] { box }, AccountInformation.Fields.All)[0].Address);
-			accounts.SetAccountLock(box, true);
-			Assert.True(accounts.IsAccountLocked(box));
-			accounts.SetAccountLock(box, false);
-			Assert.False(accounts.IsAccountLocked(box));
 			Exception twice = Assert.ThrowsAny<Exception>(() => accounts.CreateAccount(new AccountInformation { Name = box }, AccountInformation.Fields.Name));
 			Assert.Contains("account already exists", twice.Message);
-			Assert.Equal(0, accounts.DeleteAccount(box));
-			Assert.DoesNotContain(box, accounts.AccountNames);
 
 			accounts.AddRouteItem("BRANCH", RouteLevel.OU);
 			Assert.Contains("BRANCH", accounts.GetRoutList(RouteLevel.OU, false));

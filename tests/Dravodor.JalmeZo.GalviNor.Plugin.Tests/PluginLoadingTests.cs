@@ -21,7 +21,7 @@ namespace Dravodor.JalmeZo.GalviNor.Plugin.Tests
         /// </summary>
         static PluginLoadingTests()
         {
-            PluginManagment.PluginsPath = System.AppDomain.CurrentDomain.BaseDirectory;
+            PluginManagment.PluginsPath = System.IO.Path.GetDirectoryName(typeof(PluginLoadingTests).Assembly.Location);
         }
 
         private static IFormInfo Find(string category, string uniqueName)
