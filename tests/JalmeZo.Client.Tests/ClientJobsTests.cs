@@ -340,7 +340,7 @@ namespace JalmeZo.Client.Tests
 		}
 
 		[Fact]
-		public void AFolderViewsSearchBarShowsItsBoxAndButtonsSideBySide()
+		public void AFolderViewsSearchBarShowsItsBoxAndButtonsSideBySideAndListsTheObjectsASearchFinds()
 		{
 			var server = ServerSession();
 			string[] folders = ChildrenNames(server, _Client.Session.UserPrivateRootOID, MessagingSchema.ObjectWithMessageFolders.PR_CONTAINER_HIERARCHY);
@@ -362,6 +362,19 @@ namespace JalmeZo.Client.Tests
 			Assert.False(bounds.Any(a => bounds.Any(b => a != b && a.IntersectsWith(b))), string.Join(" ", bounds));
 			Assert.True(bounds.Skip(1).All(b => bounds[0].Width > b.Width), string.Join(" ", bounds));
 			Assert.False(_Client.OnUi(() => Descendants(_Client.Browser).OfType<Label>().Any(l => l.Visible && l.Text == "Label 1")));
+
+			// A word typed in the search box and Search: the list shows the matching folder only.
+			_Client.OnUi(() =>
+			{
+				Descendants(line).OfType<TextBox>().First(t => t.Visible).Text = "Inbox";
+				((Button)search).PerformClick();
+			});
+			string[] found = null;
+			LoggedInClient.WaitUntil(30, () => (found = ListedNames()).Length == 1 && found[0] != "");
+			Assert.Equal(new[] { "Inbox" }, found);
+			// Clear lists all the folders again.
+			_Client.OnUi(() => ((Button)clear).PerformClick());
+			LoggedInClient.WaitUntil(30, () => ListedNames().Length == folders.Length);
 
 			// The Search command again hides the bar.
 			_Client.OnUi(() =>

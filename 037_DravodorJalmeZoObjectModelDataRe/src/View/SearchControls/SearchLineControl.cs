@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Windows.Forms;
 using DS;
 using Dravodor.JalmeZo.ObjectModel.Data;
@@ -11,7 +12,8 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.SearchControls
 {
 	/// <summary>
 	/// One search line: an editor for the chosen attribute, or a text box when all fields are
-	/// searched. The words typed for all fields go to the site's all-fields restriction; a value
+	/// searched. The words typed for all fields go to the site's all-fields restriction, or, where
+	/// the site builds none (the folder views'), each word to any of the site's text fields; a value
 	/// of an attribute gives a restriction on that attribute (words for text, the whole day for a
 	/// date).
 	/// </summary>
@@ -66,7 +68,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.SearchControls
 					string[] words = _SplitWords(_ValueHolder.FormattedValue);
 					if (words.Length == 0 || SearchControlSite == null)
 						return null;
-					return SearchControlSite.BuildSearchAllFieldsRestrict(words);
+					return SearchControlSite.BuildSearchAllFieldsRestrict(words) ?? _TextFieldsRestrict(words);
 				}
 
 				object value = _ValueHolder.Value;
@@ -74,8 +76,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.SearchControls
 					return null;
 
 				TPropertyTag tag = attribute.Tag;
-				short tagType = PropertyTag.TypeRemoveFlags(tag.Type);
-				if (tagType == ptString8.ConstVal || tagType == ptUnicodeString.ConstVal)
+				if (_IsText(tag))
 				{
 					string[] words = _SplitWords((string)value);
 					if (words.Length == 0)
@@ -92,6 +93,21 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.SearchControls
 				}
 				return SearchLineRestrictionBuilder.BuildGeneralRestrict(ObjectValueControlHolder.ToObjectProperty(value, tag), tag);
 			}
+		}
+
+		private TableRestriction? _TextFieldsRestrict(string[] words)
+		{
+			TPropertyTag[] tags = SearchControlSite.Attributes.Select(a => a.Tag).Where(_IsText).ToArray();
+			if (tags.Length == 0)
+				return null;
+			return new TableRestriction(resAND.ConstVal, words.Select(word => (object)new TableRestriction(resOR.ConstVal,
+				tags.Select(tag => (object)SearchLineRestrictionBuilder.BuildStringRestrict(new[] { word }, tag, null)).ToArray())).ToArray());
+		}
+
+		private static bool _IsText(TPropertyTag tag)
+		{
+			short tagType = PropertyTag.TypeRemoveFlags(tag.Type);
+			return tagType == ptString8.ConstVal || tagType == ptUnicodeString.ConstVal;
 		}
 
 		private static string[] _SplitWords(string text)
