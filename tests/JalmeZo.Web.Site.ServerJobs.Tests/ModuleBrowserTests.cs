@@ -1,0 +1,78 @@
+using System;
+using System.Linq;
+using OpenQA.Selenium;
+using OpenQA.Selenium.Chrome;
+using OpenQA.Selenium.Support.UI;
+using Xunit;
+
+namespace JalmeZo.Web.Site.ServerJobs.Tests
+{
+	/// <summary>The modules' pages reached by their own address in a real browser (chromium through chromedriver), as a user clicks; each
+	/// test fails on a script error in the browser's log.</summary>
+	[Collection("Site")]
+	public sealed class ModuleBrowserTests : IDisposable
+	{
+		readonly SiteWithServer _Site;
+		readonly ChromeDriver _Browser;
+
+		public ModuleBrowserTests(SiteWithServer site)
+		{
+			_Site = site;
+			var options = new ChromeOptions { BinaryLocation = "/usr/bin/chromium" };
+			options.AddArguments("--headless", "--no-sandbox", "--disable-gpu", "--disable-dev-shm-usage", "--window-size=1280,900");
+			options.SetLoggingPreference(LogType.Browser, LogLevel.All);
+			ChromeDriverService service = ChromeDriverService.CreateDefaultService("/usr/bin", "chromedriver");
+			service.HideCommandPromptWindow = true;
+			_Browser = new ChromeDriver(service, options, TimeSpan.FromSeconds(120));
+		}
+
+		[Fact]
+		public void AChangedSettingIsKept()
+		{
+			_Open("Settings/");
+			IWebElement rows = _Wait(By.Name("Properties[GridRowCount]"));
+			rows.Clear();
+			rows.SendKeys("35");
+			_Browser.FindElement(By.Id("settingsSubmitButton")).Click();
+			_Wait(By.CssSelector(".saveresult"));
+			_Open("Settings/");
+			Assert.Equal("35", _Wait(By.Name("Properties[GridRowCount]")).GetAttribute("value"));
+			_AssertNoScriptErrors();
+		}
+
+		/// <summary>Opens a page of the site, signing in on the way (the sign-in page returns to it).</summary>
+		void _Open(string path)
+		{
+			_Browser.Navigate().GoToUrl(_Site.Url + path);
+			if (_Browser.FindElements(By.Id("connectButton")).Count == 0)
+				return;
+			_Browser.FindElement(By.Id("Login")).SendKeys(_Site.Login);
+			_Browser.FindElement(By.Id("Password")).SendKeys(SiteWithServer.Password);
+			_Browser.FindElement(By.Id("connectButton")).Click();
+			_WaitFor(() => _Browser.FindElements(By.Id("connectButton")).Count == 0);
+		}
+
+		IWebElement _Wait(By by)
+		{
+			return new WebDriverWait(_Browser, TimeSpan.FromSeconds(60)).Until(driver => driver.FindElements(by).FirstOrDefault(element => element.Displayed));
+		}
+
+		void _WaitFor(Func<bool> condition)
+		{
+			new WebDriverWait(_Browser, TimeSpan.FromSeconds(60)).Until(driver => condition());
+		}
+
+		void _AssertNoScriptErrors()
+		{
+			// The modules' registered images (Content.Images.*.png) stand in no file yet: their 404s are no script error.
+			var errors = _Browser.Manage().Logs.GetLog(LogType.Browser).Where(entry => entry.Level == LogLevel.Severe)
+				.Select(entry => entry.Message).Where(message => !(message.Contains("/Content/Temp/") && message.Contains(".png - Failed to load resource"))).ToList();
+			Assert.True(errors.Count == 0, string.Join("\n", errors));
+		}
+
+		public void Dispose()
+		{
+			_Browser.Quit();
+		}
+	}
+}
