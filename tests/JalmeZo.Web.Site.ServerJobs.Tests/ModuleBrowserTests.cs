@@ -37,6 +37,8 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 			_Wait(By.CssSelector(".saveresult"));
 			_Open("Settings/");
 			Assert.Equal("35", _Wait(By.Name("Properties[GridRowCount]")).GetAttribute("value"));
+			// 157's notify hub is not hosted: every page goes on without its connection.
+			Assert.Null(_Browser.ExecuteScript("return signalRConnection.getConnectionId();"));
 			_AssertNoScriptErrors();
 		}
 
