@@ -3,9 +3,11 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Xml.Linq;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.ExternalModules;
+using Dravodor.JalmeZo.ApplicationServer.IO;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DigitalSignature.Schema;
 using ObleroPortal;
@@ -14,6 +16,7 @@ using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using ACL = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.ACL;
 using AttributeDescription = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.AttributeDescription;
 using BusinessLogicSchema = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
+using EdmsTags = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags;
 using CategoryDescription = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.CategoryDescription;
 using Incoming = Dravodor.JalmeZo.ExternalModules.Oblero.Schema.IncomingDocument;
 using Library = Dravodor.JalmeZo.ExternalModules.Oblero.Schema.Library;
@@ -28,35 +31,82 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 {
 	/// <summary>
 	/// The "Oblero" module (a library, its schema deployed as it starts) in the server's embedded loader, as the administration console
-	/// starts it, its library's server url pointed at the supplier portal's stand-in on this machine.
+	/// starts it, its library's server url pointed at the supplier portal's stand-in on this machine; beside it the "EDMS" module (034's
+	/// library), which hands the incoming card's reply button the user's department. Its caches subscribe to the business logic's persistent
+	/// events, which 134 hands only to callers in its own process: as deployed, 134 runs in the embedded loader too (the site's 134 program is
+	/// started again in Dispose). The user is an employee of a department.
 	/// </summary>
 	public sealed class ObleroModule : IDisposable
 	{
 		public readonly PortalServer Portal = new PortalServer();
+		public readonly string Login = "oblero" + Guid.NewGuid().ToString("N").Substring(0, 8);
+		public readonly DS.OID User;
+		readonly string _BusinessLogicUrl;
 
 		public ObleroModule()
 		{
-			const string module = "Dravodor.JalmeZo.ExternalModules.Oblero";
-			string url = "embedded:" + Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", module, module + ".dll"));
 			using (ISession administrator = SiteWithServer.Session(ServerProcess.AdministratorLogin, ServerProcess.AdministratorPassword))
 			{
 				IManager modules = administrator.ExternalModulesManager;
-				ExternalModuleInformation information = modules.GetExternalModules().FirstOrDefault(m => m.UniqueName == "Oblero");
-				if (information == null)
-					modules.RegisterExternalModule(new ExternalModuleInformation
-					{
-						ObjectID = OIDs.Unspecified, UniqueName = "Oblero", DisplayName = "Oblero", URL = url,
-						UserAccount = OIDs.Unspecified, StartupType = ExternalModuleInformation.StartupTypeEnum.Manual
-					});
-				information = modules.GetExternalModules().First(m => m.UniqueName == "Oblero");
-				if (information.Status != ExternalModuleInformation.StatusEnum.Started)
-					modules.StartExternalModule(information.ObjectID);
-				administrator.ObjectDataManager.SetProperties(Library.Objects.LibraryOID, ObjectPropertyBuilder.Create(Portal.Url, Library.Attributes.ServerUrl.Tag));
+				_BusinessLogicUrl = modules.GetExternalModules().First(m => m.UniqueName == "Business logic").URL;
+				_Start(modules, "Business logic", "Dravodor.JalmeZo.ExternalModules.BusinessLogic.Module", ".exe");
+				_Start(modules, "EDMS", "Dravodor.JalmeZo.ExternalModules.EDMS.Components", ".dll");
+				_Start(modules, "Oblero", "Dravodor.JalmeZo.ExternalModules.Oblero", ".dll");
+				var data = administrator.ObjectDataManager;
+				data.SetProperties(Library.Objects.LibraryOID, ObjectPropertyBuilder.Create(Portal.Url, Library.Attributes.ServerUrl.Tag));
+				// The EDMS department's attributes (096's schema, which the absent EDMS module would deploy): its outbox folder.
+				using (Stream xml = typeof(EdmsTags).Assembly.GetManifestResourceStream("Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Category.Department.EDMS.xml"))
+				using (var stream = new StreamExWrapper(xml))
+					data.CategoriesManager.Deployer.Import(stream, false);
+				DS.OID outbox = data.CreateObject(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy,
+					ObjectPropertyBuilder.Create(BusinessLogicSchema.Folder.Category.OID, ObjectsSchema.PropertyTags.ObjectCategoryOID),
+					ObjectPropertyBuilder.Create("Outbox " + Login, ObjectsSchema.PropertyTags.DisplayName));
+				DS.OID department = data.CreateObject(BusinessLogicSchema.DepartmentDictionary.Folder.OID, BusinessLogicSchema.DepartmentDictionary.Attributes.Departments.Tag,
+					ObjectPropertyBuilder.Create(BusinessLogicSchema.Department.Category.OID, ObjectsSchema.PropertyTags.ObjectCategoryOID),
+					ObjectPropertyBuilder.Create(BusinessLogicSchema.Templates.Department, BusinessLogicSchema.Department.Attributes.Template.Tag),
+					ObjectPropertyBuilder.Create("Department " + Login, ObjectsSchema.PropertyTags.DisplayName),
+					ObjectPropertyBuilder.Create(outbox, EdmsTags.Department_EDMS.OutboxFolder));
+				User = SiteWithServer.CreateUser(administrator, Login);
+				data.SetProperties(User, ObjectPropertyBuilder.Create(BusinessLogicSchema.Employee.Category.OID, ObjectsSchema.PropertyTags.ObjectCategoryOID));
+				data.AddChild(User, BusinessLogicSchema.Employee.Attributes.Department.Tag, department);
+				data.SetProperties(User, ObjectPropertyBuilder.Create(BusinessLogicSchema.EmployeeState.States.Active.OID, BusinessLogicSchema.Employee.Attributes.State.Tag));
 			}
+		}
+
+		static void _Start(IManager modules, string name, string project, string extension)
+		{
+			_Start(modules, name, "embedded:" + Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", project, project + extension)));
+		}
+
+		static void _Start(IManager modules, string name, string url)
+		{
+			ExternalModuleInformation information = modules.GetExternalModules().FirstOrDefault(m => m.UniqueName == name);
+			if (information == null)
+				modules.RegisterExternalModule(new ExternalModuleInformation
+				{
+					ObjectID = OIDs.Unspecified, UniqueName = name, DisplayName = name, URL = url,
+					UserAccount = OIDs.Unspecified, StartupType = ExternalModuleInformation.StartupTypeEnum.Manual
+				});
+			else if (information.URL != url)
+			{
+				if (information.Status == ExternalModuleInformation.StatusEnum.Started)
+					modules.StopExternalModule(information.ObjectID);
+				information.URL = url;
+				modules.ChangeExternalModule(information);
+			}
+			information = modules.GetExternalModules().First(m => m.UniqueName == name);
+			if (information.Status != ExternalModuleInformation.StatusEnum.Started)
+				modules.StartExternalModule(information.ObjectID);
 		}
 
 		public void Dispose()
 		{
+			using (ISession administrator = SiteWithServer.Session(ServerProcess.AdministratorLogin, ServerProcess.AdministratorPassword))
+			{
+				IManager modules = administrator.ExternalModulesManager;
+				modules.StopExternalModule(modules.GetExternalModules().First(m => m.UniqueName == "EDMS").ObjectID);
+				_Start(modules, "Business logic", _BusinessLogicUrl);
+			}
 			Portal.Dispose();
 		}
 	}
@@ -70,14 +120,15 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 	{
 		readonly SiteWithServer _Site;
 		readonly PortalServer _Portal;
+		readonly string _Login;
 		readonly DS.OID _User;
 
 		public ObleroPortalTests(SiteWithServer site, ObleroModule module)
 		{
 			_Site = site;
 			_Portal = module.Portal;
-			using (ISession session = _Site.UserSession())
-				_User = session.AccessControlManager.RoleManager.ActAsUserOID;
+			_Login = module.Login;
+			_User = module.User;
 		}
 
 		/// <summary>A document of a document type of the module's category (as the administrator designs it) in the root folder, open to the site's user.</summary>
@@ -116,14 +167,19 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 		}
 
 		/// <summary>
-		/// A refusal as the card's button makes it: its dialog's page (the text box), then its text posted where the button's script posts
-		/// it (ObleroController). An empty text is refused with the controller's message and changes nothing; a text (its line breaks made
-		/// spaces) is reported to the portal and stamped on the document with its time and the refusing employee. (The card itself does
-		/// not open here: its create-project button's view stands nowhere and its reply button asks the "EDMS" module for IDepartment.)
+		/// A refusal as the card's button makes it. The card of the incoming document opens with the module's create-project and reply
+		/// buttons and its "Document from portal" part; the part's body (_DocumentIncomingControl, with the refusal buttons) is a toolbar form
+		/// that 113's view manager puts after the document card and draws only as a panel with no controller, so the refusal is then made
+		/// as the button's script makes it: its dialog's page (the text box), then its text posted to ObleroController. An empty text is
+		/// refused with the controller's message and changes nothing; a text (its line breaks made spaces) is reported to the portal and
+		/// stamped on the document with its time and the refusing employee.
 		/// </summary>
 		void _Refuse(DS.OID document, string action)
 		{
-			SiteClient browser = _Site.SignIn();
+			SiteClient browser = _Site.SignIn(_Login);
+			SiteResponse card = browser.Get("ObjectForm/ShowPartial/" + document.Text());
+			foreach (string shown in new[] { "-ButtonCreateProject\" class=\"btn btn-default button-create-project\"", "-ButtonReplyCybevik\" class=\"btn btn-default\"", "data-containername=\"Document from portal\"" })
+				Assert.True(card.Status == HttpStatusCode.OK && card.Body.Contains(shown), shown + " not in:\n" + card.Text);
 			SiteResponse dialog = browser.Post("Oblero/CreateDialog" + action, SiteClient.Form("documentOID", document.Text()));
 			Assert.True(dialog.Body.Contains("class=\"portal-rejection-comment\"") && dialog.Body.Contains("<textarea"), dialog.Body);
 
@@ -158,7 +214,8 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 		}
 
 		/// <summary>
-		/// A document with a file sent to two correspondents for signing as the send dialog's script posts it: a publication record per
+		/// A document with a file sent to two correspondents for signing from its card: the publication records' panel shows the send button,
+		/// whose dialog lists the files; then what the dialog's script posts: a publication record per
 		/// correspondent in the document's records, sent to the portal (the stand-in holds the record with the file) with the status
 		/// "sent to correspondent for signature".
 		/// </summary>
@@ -179,14 +236,19 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 					data.AccessControlManager.SetACL(shared, _User, ACL.AllAllowed, ACL.Fields.All);
 			}
 
-			SiteClient browser = _Site.SignIn();
-			SiteResponse dialog = browser.Post("Oblero/CreateDialogSendDocumentToPortal", SiteClient.Form("documentID", document.Text()));
+			SiteClient browser = _Site.SignIn(_Login);
+			var panel = browser.Get("ObjectForm/ShowPartial/" + document.Text()).Panels.FirstOrDefault(p => p.Key == "Oblero/PublishingToOnlineDocumentsControl");
+			Assert.NotNull(panel.Key);
+			SiteResponse shown = browser.PostJson(panel.Key, panel.Value);
+			Match button = Regex.Match(shown.Body, "id=\"Oblero-SendDocumentToPortalForSign\".*?url: getBaseURL\\(\\) \\+ '(Oblero/CreateDialogSendDocumentToPortal)',\\s*data: \\{ \"documentID\": '(\\w+)' \\}", RegexOptions.Singleline);
+			Assert.True(button.Success && button.Groups[2].Value == document.Text(), shown.Text);
+			SiteResponse dialog = browser.Post(button.Groups[1].Value, SiteClient.Form("documentID", button.Groups[2].Value));
 			Assert.True(dialog.Body.Contains("id=\"spn_corrs_id\"") && dialog.Body.Contains("value=\"" + file.Text() + "\" /> act.pdf"), dialog.Body);
 			SiteResponse sent = browser.Post("Oblero/SendDocumentToPortal", SiteClient.Form("documentId", document.Text(), "selectedOIDs", file.Text(),
 				"selectedCorrOIDs", string.Join(",", correspondents.Select(c => c.Text()))));
 			Assert.True(sent.Body.Contains("\"result\":true"), sent.Body);
 
-			using (ISession session = _Site.UserSession())
+			using (ISession session = SiteWithServer.Session(_Login, SiteWithServer.Password))
 			{
 				DS.OID[] records = session.ObjectDataManager.GetChildren(document, Publication.Attributes.Records.Tag);
 				Assert.Equal(2, records.Length);
@@ -219,7 +281,7 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 			DS.OID file;
 			DS.OID[] records = _SendForSigning(out file);
 			var portal = new SiteClient(_Site.Url);
-			string login = "?Login=" + _Site.Login + "&Password=" + SiteWithServer.Password;
+			string login = "?Login=" + _Login + "&Password=" + SiteWithServer.Password;
 
 			SiteResponse rejected = portal.Send("POST", "ReceivePortalDocument/DocumentReject" + login, "text/xml", Encoding.UTF8.GetBytes(
 				"<Document><dravodor_id>" + OIDs.ToString(records[0]) + "</dravodor_id><rejection_comment>Wrong amount</rejection_comment></Document>"), null);
@@ -242,5 +304,6 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 				Assert.Equal("act.pdf.p7s", _Value(made, DigitalSignature.Attributes.SeparateSignatureFile.Tag).Value.GetstrVal());
 			}
 		}
+
 	}
 }
