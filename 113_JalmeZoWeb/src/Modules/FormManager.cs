@@ -364,7 +364,7 @@ namespace JalmeZo.Web.Modules
 			return new CustomPartialContainerInfo
 			{
 				Name = attribute.DisplayName,
-				UniqueName = "Dynamic Web form - " + attribute.OriginalParentCategory.Name + "\\" + attribute.Name,
+				UniqueName = "Dynamic Web form - " + ( attribute.OriginalParentCategory ?? attribute.ParentCategory ).Name + "\\" + attribute.Name,
 				Icon = ImageManagerHelper.GetCategoryImageURL16(attribute.Session, attribute.ContainedCategory == null ? Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema.Categories.CategoryObjectOID : attribute.ContainedCategory.Id, default( IconManager.IconTypes )).Replace( "~", "" ),
 				ControllerName = "ObjectContainer",
 				ActionName = attributeDescription2.ReadOnly ? "ShowReadOnly" : "Show",
