@@ -32,9 +32,10 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 			Assert.Contains("Access denied", _Wait(By.CssSelector(".alert-danger")).Text);
 			_AssertNoScriptErrors();
 
-			// The object browser's own scripts (185, 030, 140) are not written yet: only where the sign-in leads is checked.
 			_SignIn(SiteWithServer.Password);
 			_WaitFor(() => new Uri(_Browser.Url).AbsolutePath.StartsWith("/ObjectBrowser/Show/"));
+			// The tree (030) lists the user's entry points; the opened folder's form (097, 140, 175) calls scripts not written yet.
+			_Wait(By.CssSelector("#mainTree_TreeView li a"));
 		}
 
 		void _SignIn(string password)
