@@ -34,8 +34,12 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 
 			_SignIn(SiteWithServer.Password);
 			_WaitFor(() => new Uri(_Browser.Url).AbsolutePath.StartsWith("/ObjectBrowser/Show/"));
-			// The tree (030) lists the user's entry points; the opened folder's form (097, 140, 175) calls scripts not written yet.
-			_Wait(By.CssSelector("#mainTree_TreeView li a"));
+			// The tree (030) lists the user's entry points and opens them; the opened folder's form (097, 140, 175, 137) calls
+			// scripts not written yet.
+			_Wait(By.CssSelector("#mainTree_TreeView li.jstree-open li a"));
+			string results = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "test-results");
+			System.IO.Directory.CreateDirectory(results);
+			_Browser.GetScreenshot().SaveAsFile(System.IO.Path.Combine(results, "ObjectBrowser.png"));
 		}
 
 		void _SignIn(string password)
