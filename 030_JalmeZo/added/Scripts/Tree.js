@@ -1,0 +1,11 @@
+/* The tree's functions (TreeModule.RegisterScript), which no file held: the object browser (Views/ObjectBrowser/Show) reads a
+   node's object and hierarchy tag through treeConstructorManager; the tree (Views/Tree/_TreeControl) marks a node that holds
+   unread objects (its nrc attribute, the count of them) by updateNotReadedState. */
+var treeConstructorManager = {
+	getOIDFromNode: function ($node) { return $node.attr('id'); },
+	getTagFromNode: function ($node) { return $node.attr('tag'); }
+};
+
+function updateNotReadedState($node) {
+	$node.children('a').toggleClass('jstree-not-readed', parseInt($node.attr('nrc'), 10) > 0);
+}
