@@ -2,6 +2,7 @@
 // (Document/Manager.cs): the client scrambles it with this instance's RSA public key, and the module stores it on the department
 // encrypted the way the server keeps its other secrets (the access control manager's own Encrypt, as 002's Decryptor calls it).
 using System;
+using System.Linq;
 using System.Reflection;
 using System.Security.Cryptography;
 using DS;
@@ -59,9 +60,38 @@ namespace BrimeTro.ExternalModule.Module
 			_Session.ObjectDataManager.SetProperties(departmentID, new[] { ObjectPropertyBuilder.Create(_EncryptedByServerPassword, PortalSettings.Attributes.SystemPassword.Tag) });
 		}
 
+		/// <summary>
+		/// The connection check that the portal settings' form waits on: the department's messages are asked of the OBTELIX portal at
+		/// its settings' URL under its system id; the address book's and the documents' load dates are set, with the error as their
+		/// status where the portal did not answer (no status: done).
+		/// </summary>
 		public void ApplyBasicSetup(OID departmentID)
 		{
-			throw new NotSupportedException();
+			var obj = _Session.ObjectDataManager;
+			TPropertyTag[] tags = { PortalSettings.Attributes.URL.Tag, PortalSettings.Attributes.SystemID.Tag, PortalSettings.Attributes.FromDepartment.Tag };
+			ObjectProperty[] settings = obj.GetProperties(departmentID, tags);
+			string error = null;
+			try
+			{
+				using (var client = new System.Net.WebClient())
+				{
+					client.Headers["OBTELIX-System"] = settings[1].PropertyTag.IsEquals(tags[1]) ? settings[1].Value.GetstrVal() : string.Empty;
+					string department = settings[2].PropertyTag.IsEquals(tags[2]) ? settings[2].Value.GetstrVal() : string.Empty;
+					client.DownloadString(settings[0].Value.GetstrVal().TrimEnd('/') + "/messages?department=" + Uri.EscapeDataString(department));
+				}
+			}
+			catch (Exception ex)
+			{
+				error = ex.Message;
+			}
+			DateTime now = DateTime.Now;
+			obj.SetProperties(departmentID, new[] { ObjectPropertyBuilder.Create(now, PortalSettings.Attributes.LastAddressBookUpdateDate.Tag),
+				ObjectPropertyBuilder.Create(now, PortalSettings.Attributes.LastDocumentsLoadDate.Tag) });
+			TPropertyTag[] statuses = { PortalSettings.Attributes.LastAddressBookUpdateStatus.Tag, PortalSettings.Attributes.LastDocumentLoadStatus.Tag };
+			if (error == null)
+				obj.DeleteProperties(new[] { departmentID }, new[] { statuses });
+			else
+				obj.SetProperties(departmentID, statuses.Select(tag => ObjectPropertyBuilder.Create(error, tag)).ToArray());
 		}
 
 		protected override void Dispose(bool disposing)

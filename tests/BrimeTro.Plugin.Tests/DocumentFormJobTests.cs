@@ -367,5 +367,43 @@ namespace BrimeTro.Plugin.Tests
 			Assert.NotEmpty(stored.Value.GetbinVal());
 			Assert.NotEqual(password, stored.Value.GetbinVal());
 		}
+
+		// The portal settings' "validate and connect" (PortalOBTELIXForm on the department's window): the module's connection check asks
+		// the OBTELIX portal's stand-in for the department's messages and sets the address book's and documents' load dates with no error.
+		[Fact]
+		public void ValidateAndConnectChecksThePortalAndSetsTheLoadDates()
+		{
+			using (var portal = new OBTELIXPortal.PortalServer())
+			{
+				DS.OID department = OIDs.NewOID();
+				using (var businessLogic = (Dravodor.JalmeZo.BusinessLogic.IBusinessLogic2)_Client.Session.Session.ExternalModulesManager.GetExternalModuleInterface(BusinessLogicClient.ModuleName, "Business logic 2"))
+					businessLogic.DepartmentManagement.Create(BL.DepartmentDictionary.Folder.OID, department, BL.Department.Category.OID, BL.Templates.Department, "Checked bank " + Guid.NewGuid().ToString("N"));
+				Data.SetProperties(department, new[] {
+					ObjectPropertyBuilder.Create(portal.Url, ExternalModule.Schema.PortalSettings.Attributes.URL.Tag),
+					ObjectPropertyBuilder.Create("SYS-1", ExternalModule.Schema.PortalSettings.Attributes.SystemID.Tag),
+					ObjectPropertyBuilder.Create("11111111", ExternalModule.Schema.PortalSettings.Attributes.FromOrgId.Tag),
+					ObjectPropertyBuilder.Create("DEP-1", ExternalModule.Schema.PortalSettings.Attributes.FromDepartment.Tag),
+					ObjectPropertyBuilder.Create(true, ExternalModule.Schema.PortalSettings.Attributes.IntegrationEnabled.Tag),
+					ObjectPropertyBuilder.Create(new byte[] { 1 }, ExternalModule.Schema.PortalSettings.Attributes.SystemPassword.Tag) });
+				IWindowForm window = Open(department);
+				try
+				{
+					Func<Exception> failure = _Client.BeginOnUi(() => PluginClient.Find<System.Windows.Forms.Button>(
+						PluginClient.ShowPage(window, "PortalOBTELIXForm"), "_ButtonValidateAndConnect").PerformClick());
+					var tags = new[] { ExternalModule.Schema.PortalSettings.Attributes.LastAddressBookUpdateDate.Tag, ExternalModule.Schema.PortalSettings.Attributes.LastDocumentsLoadDate.Tag,
+						ExternalModule.Schema.PortalSettings.Attributes.LastAddressBookUpdateStatus.Tag, ExternalModule.Schema.PortalSettings.Attributes.LastDocumentLoadStatus.Tag };
+					PluginClient.WaitUntil(60, () => failure() != null || DS.TPropertyTagExtensions.IsEquals(Data.GetProperties(department, tags)[1].PropertyTag, tags[1]));
+					Assert.Null(failure());
+					Assert.Empty(_Client.TakeShownErrors());
+					DS.ObjectProperty[] state = Data.GetProperties(department, tags);
+					for (int i = 0; i < tags.Length; i++)
+						Assert.Equal(i < 2, DS.TPropertyTagExtensions.IsEquals(state[i].PropertyTag, tags[i]));
+				}
+				finally
+				{
+					_Client.OnUi(() => window.Form.Close());
+				}
+			}
+		}
 	}
 }
