@@ -104,7 +104,7 @@ namespace BrimeTro.Plugin.Tests
 				// The form's page brought to the front, its Send command run as its button runs it (the form's ActionPerform).
 				_Client.OnUi(() =>
 				{
-					var form = PluginClient.ShowPage(window, "PreviewInplaseContainerForm");
+					var form = ShowDocumentForm(window);
 					Plugin.Call(form, "ActionPerform", "BrimeTro.Plugin.DocumentForm.SendToOBTELIXPortal");
 				});
 				Assert.Empty(_Client.TakeShownErrors());
@@ -235,10 +235,20 @@ namespace BrimeTro.Plugin.Tests
 			return () => Data.DeleteProperties(new[] { clerk }, new[] { new[] { BL.Employee.Attributes.Department.Tag } });
 		}
 
+		// Brings 224's document form to the front (the window's other embedded container forms, such as the Mailing page, share its name).
+		static System.Windows.Forms.Control ShowDocumentForm(IWindowForm window)
+		{
+			var form = window.Form.Controls.Find("PreviewInplaseContainerForm", true).First(f => f.GetType().FullName == "BrimeTro.Plugin.DocumentForm");
+			var page = form.Parent;
+			while (!(page is System.Windows.Forms.TabPage)) page = page.Parent;
+			((System.Windows.Forms.TabControl)page.Parent).SelectedTab = (System.Windows.Forms.TabPage)page;
+			return form;
+		}
+
 		// Runs a command of the document form as its button does, and answers the dialog it shows (matched by its type's name).
 		Func<Exception> PerformWithDialog(IWindowForm window, string action, string dialog, Action<System.Windows.Forms.Form> answer)
 		{
-			Func<Exception> failure = _Client.BeginOnUi(() => Plugin.Call(PluginClient.ShowPage(window, "PreviewInplaseContainerForm"), "ActionPerform", action));
+			Func<Exception> failure = _Client.BeginOnUi(() => Plugin.Call(ShowDocumentForm(window), "ActionPerform", action));
 			var form = _Client.WaitForForm(f => f.Visible && f.GetType().Name == dialog, 60, failure);
 			_Client.OnUi(() => answer(form));
 			return failure;
@@ -403,6 +413,23 @@ namespace BrimeTro.Plugin.Tests
 				{
 					_Client.OnUi(() => window.Form.Close());
 				}
+			}
+		}
+
+		// "Send XML by mail" rests on the letter's Mailing page: the mailing forms (075's, 112's, 224's phantom) attach to the "Mailing"
+		// container of "Object with Mailing" (003's ObjectWithMailing), which the server's schema now gives that category.
+		[Fact]
+		public void ALetterWithMailingShowsItsMailingPage()
+		{
+			IWindowForm window = Open(Letter("Mailing", "order.txt"));
+			try
+			{
+				Assert.Contains("Dravodor.JalmeZo.Messaging.Plugin.MessagesContainer.MailingContainer.InplaceForm", _Client.OnUi(() =>
+					window.Form.Controls.Find("PreviewInplaseContainerForm", true).Where(f => f.Parent.Text == "Mailing").Select(f => f.GetType().FullName).ToArray()));
+			}
+			finally
+			{
+				_Client.OnUi(() => window.Form.Close());
 			}
 		}
 	}
