@@ -104,7 +104,7 @@ namespace BrimeTro.Plugin.Tests
 				// The form's page brought to the front, its Send command run as its button runs it (the form's ActionPerform).
 				_Client.OnUi(() =>
 				{
-					var form = PluginClient.ShowPage(window, "PreviewInplaseContainerForm");
+					var form = ShowDocumentForm(window);
 					Plugin.Call(form, "ActionPerform", "BrimeTro.Plugin.DocumentForm.SendToOBTELIXPortal");
 				});
 				Assert.Empty(_Client.TakeShownErrors());
@@ -235,10 +235,20 @@ namespace BrimeTro.Plugin.Tests
 			return () => Data.DeleteProperties(new[] { clerk }, new[] { new[] { BL.Employee.Attributes.Department.Tag } });
 		}
 
+		// Brings 224's document form to the front (the window's other embedded container forms, such as the Mailing page, share its name).
+		static System.Windows.Forms.Control ShowDocumentForm(IWindowForm window)
+		{
+			var form = window.Form.Controls.Find("PreviewInplaseContainerForm", true).First(f => f.GetType().FullName == "BrimeTro.Plugin.DocumentForm");
+			var page = form.Parent;
+			while (!(page is System.Windows.Forms.TabPage)) page = page.Parent;
+			((System.Windows.Forms.TabControl)page.Parent).SelectedTab = (System.Windows.Forms.TabPage)page;
+			return form;
+		}
+
 		// Runs a command of the document form as its button does, and answers the dialog it shows (matched by its type's name).
 		Func<Exception> PerformWithDialog(IWindowForm window, string action, string dialog, Action<System.Windows.Forms.Form> answer)
 		{
-			Func<Exception> failure = _Client.BeginOnUi(() => Plugin.Call(PluginClient.ShowPage(window, "PreviewInplaseContainerForm"), "ActionPerform", action));
+			Func<Exception> failure = _Client.BeginOnUi(() => Plugin.Call(ShowDocumentForm(window), "ActionPerform", action));
 			var form = _Client.WaitForForm(f => f.Visible && f.GetType().Name == dialog, 60, failure);
 			_Client.OnUi(() => answer(form));
 			return failure;
@@ -366,6 +376,61 @@ namespace BrimeTro.Plugin.Tests
 			Assert.True(DS.TPropertyTagExtensions.IsEquals(stored.PropertyTag, ExternalModule.Schema.PortalSettings.Attributes.SystemPassword.Tag));
 			Assert.NotEmpty(stored.Value.GetbinVal());
 			Assert.NotEqual(password, stored.Value.GetbinVal());
+		}
+
+		// The portal settings' "validate and connect" (PortalOBTELIXForm on the department's window): the module's connection check asks
+		// the OBTELIX portal's stand-in for the department's messages and sets the address book's and documents' load dates with no error.
+		[Fact]
+		public void ValidateAndConnectChecksThePortalAndSetsTheLoadDates()
+		{
+			using (var portal = new OBTELIXPortal.PortalServer())
+			{
+				DS.OID department = OIDs.NewOID();
+				using (var businessLogic = (Dravodor.JalmeZo.BusinessLogic.IBusinessLogic2)_Client.Session.Session.ExternalModulesManager.GetExternalModuleInterface(BusinessLogicClient.ModuleName, "Business logic 2"))
+					businessLogic.DepartmentManagement.Create(BL.DepartmentDictionary.Folder.OID, department, BL.Department.Category.OID, BL.Templates.Department, "Checked bank " + Guid.NewGuid().ToString("N"));
+				Data.SetProperties(department, new[] {
+					ObjectPropertyBuilder.Create(portal.Url, ExternalModule.Schema.PortalSettings.Attributes.URL.Tag),
+					ObjectPropertyBuilder.Create("SYS-1", ExternalModule.Schema.PortalSettings.Attributes.SystemID.Tag),
+					ObjectPropertyBuilder.Create("11111111", ExternalModule.Schema.PortalSettings.Attributes.FromOrgId.Tag),
+					ObjectPropertyBuilder.Create("DEP-1", ExternalModule.Schema.PortalSettings.Attributes.FromDepartment.Tag),
+					ObjectPropertyBuilder.Create(true, ExternalModule.Schema.PortalSettings.Attributes.IntegrationEnabled.Tag),
+					ObjectPropertyBuilder.Create(new byte[] { 1 }, ExternalModule.Schema.PortalSettings.Attributes.SystemPassword.Tag) });
+				IWindowForm window = Open(department);
+				try
+				{
+					Func<Exception> failure = _Client.BeginOnUi(() => PluginClient.Find<System.Windows.Forms.Button>(
+						PluginClient.ShowPage(window, "PortalOBTELIXForm"), "_ButtonValidateAndConnect").PerformClick());
+					var tags = new[] { ExternalModule.Schema.PortalSettings.Attributes.LastAddressBookUpdateDate.Tag, ExternalModule.Schema.PortalSettings.Attributes.LastDocumentsLoadDate.Tag,
+						ExternalModule.Schema.PortalSettings.Attributes.LastAddressBookUpdateStatus.Tag, ExternalModule.Schema.PortalSettings.Attributes.LastDocumentLoadStatus.Tag };
+					PluginClient.WaitUntil(60, () => failure() != null || DS.TPropertyTagExtensions.IsEquals(Data.GetProperties(department, tags)[1].PropertyTag, tags[1]));
+					Assert.Null(failure());
+					Assert.Empty(_Client.TakeShownErrors());
+					DS.ObjectProperty[] state = Data.GetProperties(department, tags);
+					for (int i = 0; i < tags.Length; i++)
+						Assert.Equal(i < 2, DS.TPropertyTagExtensions.IsEquals(state[i].PropertyTag, tags[i]));
+				}
+				finally
+				{
+					_Client.OnUi(() => window.Form.Close());
+				}
+			}
+		}
+
+		// "Send XML by mail" rests on the letter's Mailing page: the mailing forms (075's, 112's, 224's phantom) attach to the "Mailing"
+		// container of "Object with Mailing" (003's ObjectWithMailing), which the server's schema now gives that category.
+		[Fact]
+		public void ALetterWithMailingShowsItsMailingPage()
+		{
+			IWindowForm window = Open(Letter("Mailing", "order.txt"));
+			try
+			{
+				Assert.Contains("Dravodor.JalmeZo.Messaging.Plugin.MessagesContainer.MailingContainer.InplaceForm", _Client.OnUi(() =>
+					window.Form.Controls.Find("PreviewInplaseContainerForm", true).Where(f => f.Parent.Text == "Mailing").Select(f => f.GetType().FullName).ToArray()));
+			}
+			finally
+			{
+				_Client.OnUi(() => window.Form.Close());
+			}
 		}
 	}
 }
