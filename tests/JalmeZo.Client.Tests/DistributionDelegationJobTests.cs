@@ -12,6 +12,7 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.GlobalSettings;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Employee;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer;
+using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectPropertyValueEditControl;
 using JalmeZo.ServerHarness;
 using Xunit;
 using RolesSchema = Dravodor.JalmeZo.ApplicationServer.AccessControl.Roles.Schema;
@@ -68,10 +69,9 @@ namespace JalmeZo.Client.Tests
 			return _Client.OnUi(() => Enumerable.Range(0, grid.RowCount).Select(r => Convert.ToString(grid[0, r].Value)).ToArray());
 		}
 
-		[Fact]
-		public void ThePageListsTheUsersPlanAndItsGrantTaskMakesTheEmployeeAnActingActor()
+		/// <summary>A new user of the server, the employee a plan names; returns its display name.</summary>
+		static DS.OID NewEmployee(ISession server, out string name)
 		{
-			var server = (ISession)Dravodor.JalmeZo.ApplicationServer.Connection.Connector.Connect(ServerProcess.AdministratorConnectionString(ServerProcess.TcpUrl));
 			string login = "Delegate" + Guid.NewGuid().ToString("N").Substring(0, 6);
 			IUserManagment users = server.AccessControlManager.UserManagment;
 			DS.OID employee = users.Create(new UserInfo { Login = login, FullName = login });
@@ -81,7 +81,20 @@ namespace JalmeZo.Client.Tests
 				rsa.FromXmlString(changer.ScramblingKeyXmlString);
 				changer.ScrambledPassword = rsa.Encrypt(Encoding.UTF8.GetBytes("Secret-1"), false);
 			}
-			string name = server.ObjectDataManager.GetObjectDisplayNames(new[] { employee })[0];
+			name = server.ObjectDataManager.GetObjectDisplayNames(new[] { employee })[0];
+			return employee;
+		}
+
+		static ISession Server()
+		{
+			return (ISession)Dravodor.JalmeZo.ApplicationServer.Connection.Connector.Connect(ServerProcess.AdministratorConnectionString(ServerProcess.TcpUrl));
+		}
+
+		[Fact]
+		public void ThePageListsTheUsersPlanAndItsGrantTaskMakesTheEmployeeAnActingActor()
+		{
+			var server = Server();
+			DS.OID employee = NewEmployee(server, out string name);
 
 			// A plan in the user's plans, with its grant task, as the page's create command stores them (037
 			// PlanDistributionDelegationControl._CreatePlanDistribution, _CreateTaskDistributionDelegation).
@@ -121,6 +134,69 @@ namespace JalmeZo.Client.Tests
 				var actors = server.ObjectDataManager.GetProperties(user, new[] { RolesSchema.PropertyTags.ActingActors })[0];
 				return actors.Value.Discriminator != DS.ptError.ConstVal && actors.Value.GetMVoidVal().Any(a => ServerOID.Equals(a, employee));
 			});
+		}
+
+		[Fact]
+		public void APlanAddedThroughThePagesFormIsKeptWithItsEmployee()
+		{
+			var server = Server();
+			DS.OID employee = NewEmployee(server, out string name);
+			DateTime from = DateTime.Now.AddDays(1);
+
+			// The page's Add button opens the plan's form (modal); the employee is chosen in its picker, the period set, the form saved.
+			var host = _Client.OnUi(() => new Form { ShowInTaskbar = false, Width = 700, Height = 500 });
+			try
+			{
+				OpenPage(host);
+				Button add = _Client.OnUi(() => Descendants(Descendants(host).OfType<PlanDistributionDelegationControl>().Single()).OfType<Button>().Single(b => b.Name == "_AddButton"));
+				_Client.BeginOnUi(() => add.PerformClick());
+				Form window = LoggedInClient.WaitForForm(f => f.Visible && Descendants(f).OfType<PlanDistributionDelegationForm>().Any(), 60);
+				// The plan's form is one of the window's tabs; its controls are set up when its tab is opened (037
+				// InplaceFormCollectionContainerControl loads and activates a tab's form on its first activation).
+				LoggedInClient.OnUi(window, () =>
+				{
+					Control page = Descendants(window).OfType<PlanDistributionDelegationForm>().Single();
+					while (!(page is TabPage)) page = page.Parent;
+					((TabControl)page.Parent).SelectedTab = (TabPage)page;
+				});
+				object chosen = LoggedInClient.OnUi(window, () =>
+				{
+					var form = Descendants(window).OfType<PlanDistributionDelegationForm>().Single();
+					var picker = (ObjectReferenceValueEditorControl)form.Controls.Find("_User", true).Single();
+					picker.Value = employee;
+					((DateTimePicker)form.Controls.Find("_FromDate", true).Single()).Value = from;
+					((DateTimePicker)form.Controls.Find("_ByDate", true).Single()).Value = from.AddDays(1);
+					return picker.Value;
+				});
+				Assert.True(chosen is DS.OID && ServerOID.Equals((DS.OID)chosen, employee), "the picker dropped the employee");
+				// The window hands its commands to the inplace forms it holds (037 DefaultWindowForm).
+				var commands = ((IDefaultWindowForm)window).InplaceFormCollectionContainer as IToolStripProvider ?? (IToolStripProvider)window;
+				_Client.BeginOnUi(() => commands.ActionManager.FindFUISAction("ActionSaveObjectAndCloseForm").Do());
+				LoggedInClient.WaitUntil(30, () => window.IsDisposed || !LoggedInClient.OnUi(window, () => window.Visible));
+			}
+			finally
+			{
+				_Client.OnUi(() =>
+				{
+					foreach (var left in LoggedInClient.OpenForms().OfType<DefaultWindowForm>()) left.Close();
+					host.Dispose();
+				});
+			}
+
+			// The user's plans hold it, with its employee, and the page lists it when opened again.
+			var objects = server.ObjectDataManager;
+			DS.OID[] plans = objects.GetProperties(_Client.Session.ActAsUserOID, new[] { RolesSchema.PropertyTags.DistributionDelegatedForTime })[0].Value.GetMVoidVal();
+			Assert.Contains(plans, plan => ServerOID.Equals(objects.GetProperties(plan, new[] { RolesSchema.PropertyTags.ProvisionDelegationToEmployee })[0].Value.GetoidVal(), employee));
+			var again = _Client.OnUi(() => new Form { ShowInTaskbar = false, Width = 700, Height = 500 });
+			try
+			{
+				DataGridView grid = OpenPage(again);
+				LoggedInClient.WaitUntil(60, () => Rows(grid).Contains(name));
+			}
+			finally
+			{
+				_Client.OnUi(() => again.Dispose());
+			}
 		}
 	}
 }
