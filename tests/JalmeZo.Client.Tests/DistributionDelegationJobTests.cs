@@ -137,11 +137,13 @@ namespace JalmeZo.Client.Tests
 		}
 
 		[Fact]
-		public void APlanAddedThroughThePagesFormIsKeptWithItsEmployee()
+		public void APlanAddedThroughThePagesFormIsKeptWithItsEmployeeAndItsGrantTaskMakesTheEmployeeAnActingActor()
 		{
 			var server = Server();
 			DS.OID employee = NewEmployee(server, out string name);
-			DateTime from = DateTime.Now.AddDays(1);
+			DateTime from = DateTime.Now.AddSeconds(10);
+			var objects = server.ObjectDataManager;
+			DS.OID user = _Client.Session.ActAsUserOID;
 
 			// The page's Add button opens the plan's form (modal); the employee is chosen in its picker, the period set, the form saved.
 			var host = _Client.OnUi(() => new Form { ShowInTaskbar = false, Width = 700, Height = 500 });
@@ -173,6 +175,10 @@ namespace JalmeZo.Client.Tests
 				var commands = ((IDefaultWindowForm)window).InplaceFormCollectionContainer as IToolStripProvider ?? (IToolStripProvider)window;
 				_Client.BeginOnUi(() => commands.ActionManager.FindFUISAction("ActionSaveObjectAndCloseForm").Do());
 				LoggedInClient.WaitUntil(30, () => window.IsDisposed || !LoggedInClient.OnUi(window, () => window.Visible));
+				// The user's plans hold it with its employee, and the page gives it its grant task once the form has closed.
+				LoggedInClient.WaitUntil(30, () => objects.GetProperties(user, new[] { RolesSchema.PropertyTags.DistributionDelegatedForTime })[0].Value.GetMVoidVal().Any(plan =>
+					ServerOID.Equals(objects.GetProperties(plan, new[] { RolesSchema.PropertyTags.ProvisionDelegationToEmployee })[0].Value.GetoidVal(), employee)
+					&& objects.GetProperties(plan, new[] { RolesSchema.PropertyTags.TaskOfProvisionDelegation })[0].Value.Discriminator != DS.ptError.ConstVal));
 			}
 			finally
 			{
@@ -183,10 +189,7 @@ namespace JalmeZo.Client.Tests
 				});
 			}
 
-			// The user's plans hold it, with its employee, and the page lists it when opened again.
-			var objects = server.ObjectDataManager;
-			DS.OID[] plans = objects.GetProperties(_Client.Session.ActAsUserOID, new[] { RolesSchema.PropertyTags.DistributionDelegatedForTime })[0].Value.GetMVoidVal();
-			Assert.Contains(plans, plan => ServerOID.Equals(objects.GetProperties(plan, new[] { RolesSchema.PropertyTags.ProvisionDelegationToEmployee })[0].Value.GetoidVal(), employee));
+			// The page lists the plan when opened again.
 			var again = _Client.OnUi(() => new Form { ShowInTaskbar = false, Width = 700, Height = 500 });
 			try
 			{
@@ -197,6 +200,14 @@ namespace JalmeZo.Client.Tests
 			{
 				_Client.OnUi(() => again.Dispose());
 			}
+
+			// Its grant task, run by the server's task manager once the plan's start has come, makes the employee an acting actor.
+			LoggedInClient.WaitUntil(120, () =>
+			{
+				if (DateTime.Now > from) server.TaskManager.UpdateNow();
+				var actors = objects.GetProperties(user, new[] { RolesSchema.PropertyTags.ActingActors })[0];
+				return actors.Value.Discriminator != DS.ptError.ConstVal && actors.Value.GetMVoidVal().Any(a => ServerOID.Equals(a, employee));
+			});
 		}
 	}
 }

@@ -284,9 +284,11 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Emp
 
             IObjectHolder newObjectHolder;
 
-            IWindowForm editPlanDistributionDelegationForm = _FormManager.CreateNewForm(_ObjectHolder, AttributesAttribute, _PlanOfDistributionDelegationCategory, _ParentForm, false, out newObjectHolder);
+            IWindowForm editPlanDistributionDelegationForm = _FormManager.CreateNewForm(_ObjectHolder, AttributesAttribute, PlanOfDistributionDelegationCategory, _ParentForm, false, out newObjectHolder);
 
             DS.OID oid = newObjectHolder.Id;
+            // The server stores the plan under an OID of its own, which the holder takes on saving; the holder is disposed when the form closes.
+            newObjectHolder.AfterSave += delegate { oid = newObjectHolder.Id; };
 
             editPlanDistributionDelegationForm.ShowModal();
 
