@@ -1,7 +1,11 @@
 using System;
+using System.IO;
+using System.Security.Cryptography;
+using System.Text;
 using System.Threading;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl;
+using Dravodor.JalmeZo.ApplicationServer.Messaging;
 using Dravodor.GalviNor.Provider;
 using Dravodor.GalviNor.Provider.FPKProcessor.Tests;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
@@ -14,6 +18,8 @@ using ObjectTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema
 // the administrator renames the user, the module's UserNameChange controller gives each of the user's FMAIL addresses the
 // user's new name. With GalviNor installed (its servers' stand-ins), the module's account manager refuses a second box of a name
 // and adds route items, as the address-book folder form asks (the account page's jobs: the GalviNor plug-in's AccountJobTests).
+// The server hands a user's message to an FMAIL address to the module's transport, which packs it and sends it from the user's
+// box; the router queues the package in the box of the recipient's address.
 [Collection("Modules")]
 public class VelveLinTests
 {
@@ -84,6 +90,70 @@ public class VelveLinTests
 
 			accounts.AddRouteItem("BRANCH", RouteLevel.OU);
 			Assert.Contains("BRANCH", accounts.GetRoutList(RouteLevel.OU, false));
+		}
+	}
+
+	/// <summary>A user's GalviNor (FMAIL) address of its box, as the module's account manager writes it (UseBox).</summary>
+	static DS.OID AddBoxAddress(ISession admin, DS.OID user, IAccountManager accounts, string box)
+	{
+		accounts.CreateAccount(new AccountInformation { Name = box, DisplayName = box }, AccountInformation.Fields.Name | AccountInformation.Fields.DisplayName);
+		string address = accounts.GetAccountInformation(new[] { box }, AccountInformation.Fields.Address)[0].Address;
+		return admin.ObjectDataManager.CreateObject(user, ObjectWithAddresses.AddressHierarchyTag,
+			ObjectPropertyBuilder.Create(FMAddress.Category.OID, ObjectTags.ObjectCategoryOID),
+			ObjectPropertyBuilder.Create(address, Address.PR_EMAIL_ADDRESS), ObjectPropertyBuilder.Create("FMAIL", Address.PR_ADDR_TYPE),
+			ObjectPropertyBuilder.Create(box, FMAddress.Attributes.BoxName.Tag), ObjectPropertyBuilder.Create(box, ObjectTags.DisplayName));
+	}
+
+	[Fact]
+	public void AMessageToAnotherUsersBoxIsQueuedThereAsAPackage()
+	{
+		_Server.Release(Name);
+		using (GalviNorInstallation galviNor = new GalviNorInstallation())
+		using (ModuleProcess module = _Server.Start(ModulesServer.Programs[Name][0], ModulesServer.Programs[Name][1], Name))
+		{
+			ISession admin = ModulesServer.Administrator();
+			var accounts = (IAccountManager)admin.ExternalModulesManager.GetExternalModuleInterface(Name, typeof(IAccountManager).FullName);
+			string suffix = Guid.NewGuid().ToString("N").Substring(0, 6).ToUpperInvariant();
+			// Two users, each with the address of a box of its own; the sender is no administrator (the server picks a transport's
+			// own sender address only for other users).
+			DS.OID[] users = new DS.OID[2];
+			string[] logins = { "from" + suffix.ToLowerInvariant(), "to" + suffix.ToLowerInvariant() };
+			for (int i = 0; i < 2; i++)
+			{
+				users[i] = admin.AccessControlManager.UserManagment.Create(new UserInfo { Login = logins[i], FullName = "Clerk " + logins[i] });
+				AddBoxAddress(admin, users[i], accounts, logins[i].ToUpperInvariant());
+			}
+			using (var changer = admin.AccessControlManager.UserManagment.ChangePassword(users[0]))
+			using (var rsa = new RSACryptoServiceProvider())
+			{
+				rsa.FromXmlString(changer.ScramblingKeyXmlString);
+				changer.ScrambledPassword = rsa.Encrypt(Encoding.UTF8.GetBytes("Secret-3"), false);
+			}
+			ISession session = ModulesServer.Login(logins[0], "Secret-3");
+			string from = accounts.GetAccountInformation(new[] { logins[0].ToUpperInvariant() }, AccountInformation.Fields.Address)[0].Address;
+			string to = accounts.GetAccountInformation(new[] { logins[1].ToUpperInvariant() }, AccountInformation.Fields.Address)[0].Address;
+			string subject = "Package " + suffix;
+			DS.OID message = session.ObjectDataManager.CreateObject(session.MessagingManager.GetSpecialMessagingFolder(SpecialMessagingFolder.Outbox), MessagesFolder.PR_CONTAINER_CONTENTS,
+				ObjectPropertyBuilder.Create(OutboundMessage.CategoryOID, ObjectTags.ObjectCategoryOID),
+				ObjectPropertyBuilder.Create("FMAIL", Message.PR_SENDER_ADDRTYPE),
+				ObjectPropertyBuilder.Create(from, Message.PR_SENDER_EMAIL_ADDRESS),
+				ObjectPropertyBuilder.Create("Clerk " + logins[0], Message.PR_SENDER_NAME),
+				ObjectPropertyBuilder.Create(subject, Message.PR_SUBJECT),
+				ObjectPropertyBuilder.Create(Encoding.UTF8.GetBytes("Sent through GalviNor."), Signature.Attributes.Body.Tag),
+				ObjectPropertyBuilder.Create(Encoding.UTF8.CodePage, Message.PR_INTERNET_CPID));
+			session.ObjectDataManager.CreateObject(message, Message.PR_MESSAGE_RECIPIENTS,
+				ObjectPropertyBuilder.Create(Recipient.CategoryOID, ObjectTags.ObjectCategoryOID),
+				ObjectPropertyBuilder.Create(to, Address.PR_EMAIL_ADDRESS), ObjectPropertyBuilder.Create("FMAIL", Address.PR_ADDR_TYPE),
+				ObjectPropertyBuilder.Create("Clerk", ObjectTags.DisplayName), ObjectPropertyBuilder.Create("Clerk", Recipient.PR_RECIPIENT_DISPLAY_NAME),
+				ObjectPropertyBuilder.Create(1 /*MAPI_TO*/, Recipient.PR_RECIPIENT_TYPE));
+			session.MessagingManager.SubmitMessage(message);
+
+			// The module packs the message and the router queues the package in the recipient's box.
+			string box = Path.Combine(galviNor.Folder, "BOX", logins[1].ToUpperInvariant());
+			bool queued = false;
+			for (DateTime until = DateTime.Now.AddSeconds(90); !queued && DateTime.Now < until; Thread.Sleep(1000))
+				queued = Directory.Exists(box) && Directory.GetFiles(box).Length > 0;
+			Assert.True(queued, "No package in the recipient's box; the module's output:\n" + module.Output);
 		}
 	}
 }
