@@ -26,20 +26,24 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 		}
 
 		[Fact]
-		public void SignInShowsTheWrongPasswordsErrorAndTheGoodOneOpensTheObjectBrowser()
+		public void SignInShowsTheWrongPasswordsErrorAndTheGoodOneOpensTheObjectBrowserWhereAFolderListsItsObjects()
 		{
 			_SignIn("wrong");
 			Assert.Contains("Access denied", _Wait(By.CssSelector(".alert-danger")).Text);
 			_AssertNoScriptErrors();
 
+			using (Dravodor.JalmeZo.ApplicationServer.ISession session = _Site.UserSession())
+				UserFolders.PutMessage(session, UserFolders.Folder(session, "Inbox"), "Browser report");
 			_SignIn(SiteWithServer.Password);
 			_WaitFor(() => new Uri(_Browser.Url).AbsolutePath.StartsWith("/ObjectBrowser/Show/"));
-			// The tree (030) lists the user's entry points and opens them; the opened folder's form (097, 140, 175, 137) calls
-			// scripts not written yet.
-			_Wait(By.CssSelector("#mainTree_TreeView li.jstree-open li a"));
+			// The tree (030) lists the user's entry points and opens them; a click on the Inbox opens its form (097, 137), whose
+			// container (140) lists its messages.
+			_Wait(By.XPath("//div[@id='mainTree_TreeView']//li[contains(@class,'jstree-open')]//a[normalize-space()='Inbox']")).Click();
+			_Wait(By.XPath("//tbody[contains(@class,'ObjectContainer-ObjectList')]/tr[@data-oid][contains(.,'Browser report')]"));
 			string results = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "test-results");
 			System.IO.Directory.CreateDirectory(results);
 			_Browser.GetScreenshot().SaveAsFile(System.IO.Path.Combine(results, "ObjectBrowser.png"));
+			_AssertNoScriptErrors();
 		}
 
 		void _SignIn(string password)

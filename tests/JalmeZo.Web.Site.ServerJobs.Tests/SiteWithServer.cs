@@ -95,6 +95,8 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 			_Site.Start();
 			_Site.BeginOutputReadLine();
 			_Site.BeginErrorReadLine();
+			// A browser does not wait for the site to listen, as SiteClient does: the tests start once it answers.
+			new SiteClient(Url).Get("Authentication/Login");
 		}
 
 		/// <summary>A user made through the server's user management, its password set (RSA-scrambled) to <see cref="Password"/>.</summary>

@@ -1,0 +1,90 @@
+/* The object container's functions (ObjectContainerModule.RegisterScript), which no file held: the container
+   (Views/ObjectContainer/_ObjectContainerInternalControl, _ObjectContainerHeader and its buttons) reloads its rows from
+   ObjectContainer/ObjectList with its model, keeps the checked rows' OIDs, sorts by a column's header and subscribes to its
+   folder's changes. */
+var timers = {};
+
+// Posts the container's model (its page at the page index kept in #currentPageIndexID) and puts the rows answered in its list.
+function ReloadGrid2(currentPageIndexID, modelInJS, objectListID, navigationID) {
+	var $list = $('#' + objectListID);
+	var pageIndex = $('#' + currentPageIndexID).data('pageindex');
+	if (pageIndex !== undefined)
+		modelInJS.PageIndex = pageIndex;
+	ShowGridReloader($list);
+	$.ajax({ type: 'POST', url: getBaseURL() + 'ObjectContainer/ObjectList', contentType: 'application/json',
+		data: JSON.stringify(modelInJS) })
+		.done(function (html) {
+			$list.html(html);
+			$list.closest('table').trigger('afterUpdateObjectContainer');
+		})
+		.fail(function (xhr) { ShowError(xhr.statusText, xhr.responseText); });
+}
+
+function ShowGridReloader($list) {
+	$list.css('opacity', 0.5);
+}
+
+function _RowCheckBoxes($table) {
+	return $table.find('tbody tr[data-oid] input[type=checkbox]');
+}
+
+// The rows whose OIDs are in selectedOIDs are checked (after the list was loaded again).
+function _RefreshCheckBoxByOID($table, selectedOIDs) {
+	_RowCheckBoxes($table).each(function () {
+		this.checked = $.inArray($(this).closest('tr').data('oid'), selectedOIDs) >= 0;
+	});
+}
+
+// The header's check box checks or clears every row (multiSelect), a row's check box adds its OID to selectedOIDs or takes it out.
+function subscribeColumnCheckBoxClick(multiSelect, checkBoxID, selectedOIDs, objectOID, tag) {
+	var $table = $('#' + checkBoxID).closest('table');
+	$('#' + checkBoxID).click(function (event) {
+		event.stopPropagation();
+		var checked = multiSelect && this.checked;
+		selectedOIDs.length = 0;
+		_RowCheckBoxes($table).each(function () {
+			this.checked = checked;
+			if (checked)
+				selectedOIDs.push($(this).closest('tr').data('oid'));
+		});
+	});
+	$table.on('click', 'tbody tr[data-oid] input[type=checkbox]', function (event) {
+		event.stopPropagation();
+		var oid = $(this).closest('tr').data('oid');
+		if (!multiSelect) {
+			selectedOIDs.length = 0;
+			_RowCheckBoxes($table).not(this).prop('checked', false);
+		}
+		var index = $.inArray(oid, selectedOIDs);
+		if (this.checked && index < 0)
+			selectedOIDs.push(oid);
+		else if (!this.checked && index >= 0)
+			selectedOIDs.splice(index, 1);
+	});
+}
+
+function UncheckMainCheckBox(objectOID, tag) {
+	$('.ObjectContainerInternal[data-notify-oid="' + objectOID + '"] thead input[type=checkbox]').prop('checked', false);
+}
+
+// A click on a column's header (its data-column) sorts the list by it, a second click the other way.
+function subscribeObjectContainerColumnsEvents(accessor, isGuest) {
+	accessor.getTable().find('thead th[data-column]').click(function () {
+		var model = accessor.getModelInJS();
+		var column = $(this).data('column');
+		model.SortDescending = model.SortColumn == column && !model.SortDescending;
+		model.SortColumn = column;
+		accessor.reload();
+	});
+}
+
+// The container is told of its folder's changes (157's notifications), and reloads its rows on one.
+function objectContianerSubscribe(objectOID, tag) {
+	notifyItemManager.delaySubscribeNotifyEvents({ ObjectOID: objectOID, Tag: tag });
+}
+
+function subscribeContainerEvent(selector) {
+	$(selector).closest('.notify-item').on('notifyItemChanged', function () {
+		$.objectContainerAccessor({ elementInTable: $(selector) }).reload();
+	});
+}

@@ -1,0 +1,19 @@
+/* The object reference editor (SimpleControls module's RegisterScript, Views/_ObjectReferenceEditControl), which no file held:
+   its select (options.editorControlID) holds the referenced object's OID; the delete button clears it, the open button
+   opens the object in the object browser. */
+function initializeObjectReferenceEditor(options) {
+	var $select = function () { return $('#' + options.editorControlID); };
+	$(document).on('click', '#' + options.deleteButtonID, function (event) {
+		event.preventDefault();
+		$select().val('').find('option:selected').remove();
+		$('#' + options.hiddenControlID).val('');
+		$('#' + options.textID).val('');
+		$select().trigger('chosen:updated').change();
+	});
+	$(document).on('click', '#' + options.openButtonID, function (event) {
+		event.preventDefault();
+		var oid = $select().val();
+		if (oid)
+			showPartialByOID(oid, options.showInNewWindow);
+	});
+}
