@@ -12,7 +12,8 @@ working .resx for X:
   fills its parent, the others stand in rows (a label beside its field, buttons side by side, lists and panels
   across the whole width), each container sized to hold its children; TabIndex follows the order of creation;
 - a Text where the control shows one, from what the code says (a caption set in code, a resource string, a quoted
-  or short comment beside the control), else the control's name in words; `$this` gets its client size and title;
+  or short comment beside the control), else the control's name in words (one named only by its type and a number
+  takes what it labels: see placeholder_texts); `$this` gets its client size and title;
 - GetString/GetObject keys get values of the type the code casts to: ToolTip texts, empty Error texts,
   ErrorIconAlignment and padding, combo box items, blank PNG/ICO placeholders, and an ImageListStreamer with as
   many blank 16x16 images as the code names (SetKeyName);
@@ -335,9 +336,12 @@ def obj(expr):
 
 # ---------------------------------------------------------------- texts
 
+WORD = r'[A-ZА-ЯЁ]{2,}(?=[A-ZА-ЯЁ][a-zа-яё]|\d|\b|_)|[A-ZА-ЯЁ]?[a-zа-яё]+|[A-ZА-ЯЁ]+|\d+'
+
+
 def words(name, strip_type=True):
     """'_PrivateKeyPathLabel' -> 'Private key path'."""
-    parts = re.findall(r'[A-ZА-ЯЁ]{2,}(?=[A-ZА-ЯЁ][a-zа-яё]|\d|\b|_)|[A-ZА-ЯЁ]?[a-zа-яё]+|[A-ZА-ЯЁ]+|\d+', name)
+    parts = re.findall(WORD, name)
     if not parts:
         return name
     core = list(parts)
@@ -938,6 +942,80 @@ def prepare(form, bases):
         if n.key and (n.kind in SHOWS_TEXT or n.name == '$this'):
             n.caption = caption(form, n, texts, strings)
     form.is_form = kind_of_form(form.cls, bases)
+    if '$this' in form.nodes:
+        placeholder_texts(form)
+
+
+FIELDS = ('input', 'big', 'panel', 'table', 'split', 'tabs')
+
+
+def unnamed(name, type_name=None):
+    """'label3', '_GroupBox1', 'button2', 'folderControl1' (of type FolderControl): a control's type, no meaning of its own."""
+    parts = [p.lower() for p in re.findall(WORD, name) if not p.isdigit()]
+    kind = [p.lower() for p in re.findall(WORD, (type_name or '').split('.')[-1])]
+    return bool(parts) and (parts in TYPE_RUNS or parts == kind) and (name[-1:].isdigit() or parts != kind or len(parts) > 1)
+
+
+def meaning(name, type_name=None):
+    """What a control's name says, without its type and the page's own words ('_TextBoxSrcFile' -> 'Src file')."""
+    if not name or '.' in name or unnamed(name, type_name) or (type_name or '').split('.')[-1] in KINDS['panel'].split() + ['TableLayoutPanel', 'SplitContainer']:
+        return None
+    text = words(name)
+    text = re.sub(r'(?i)\s+(page|form|control|dialog|wizard|user control|container)$', '', text) if ' ' in text else text
+    return text
+
+
+def placeholder_texts(form):
+    """Texts for labels, group boxes, buttons and check boxes named only by their type and a number: a label takes the
+    field it stands before (a run of labels the run of fields after it, one each), a group box what it holds, a button or
+    check box what its handler or DialogResult says; else the box or page they stand on."""
+    def title(n):
+        while n is not None:
+            text = meaning(form.cls if n.name == '$this' else n.name, None if n.name == '$this' else n.type)
+            if text and n.kind not in ('split', 'table') and '.' not in n.name:
+                return text
+            n = form.nodes.get(n.parent)
+        return None
+    for p in [form.nodes['$this']] + list(form.nodes.values()):
+        kids = sorted((form.nodes[c] for c in p.children), key=lambda k: k.order)
+        labels = []
+        for k in kids + [None]:
+            if k is not None and k.kind == 'label':
+                labels.append(k)
+                continue
+            fields = []
+            if k is not None and k.kind in FIELDS:
+                for f in kids[kids.index(k):]:
+                    if f.kind not in FIELDS:
+                        break
+                    fields.append(f)
+            for i, label in enumerate(labels):
+                if label.key and label.caption == words(label.name) and unnamed(label.name):
+                    f = fields[i] if i < len(fields) else None
+                    text = meaning(f.name, f.type) if f is not None else None
+                    label.caption = text + ':' if text else title(p)
+            labels = []
+    for n in form.nodes.values():
+        if not (n.key and n.caption == words(n.name) and unnamed(n.name)) or n.kind not in ('group', 'button', 'check'):
+            continue
+        text = None
+        if n.kind == 'group':
+            inner = sorted((form.nodes[c] for c in n.children), key=lambda k: k.order)
+            while inner and not text:   # what it holds, through unnamed tables and panels
+                text = next((meaning(k.name, k.type) for k in inner if k.kind != 'label' and meaning(k.name, k.type)), None)
+                inner = sorted((form.nodes[c] for k in inner for c in k.children), key=lambda k: k.order)
+        else:
+            for t in form.texts:
+                m = re.search(r'(?<![\w.])(?:this\.)?' + re.escape(n.name) + r'\.DialogResult\s*=\s*[\w.]*DialogResult\.(\w+)', t)
+                h = re.search(r'(?<![\w.])(?:this\.)?' + re.escape(n.name) + r'\.(?:Click|CheckedChanged)\s*\+=\s*(?:new\s+[\w.]+\()?(?:this\.)?(\w+)', t)
+                if m:
+                    text = m.group(1)
+                elif h:
+                    core = re.sub(r'^(On|Handle)(?=[A-ZА-Я_])|_?(Click|CheckedChanged|Clicked)$', '', re.sub(r'^' + re.escape(n.name) + '_?', '', h.group(1)))
+                    text = words(core, False) if core and not unnamed(core) else None
+                if text:
+                    break
+        n.caption = text or title(form.nodes.get(n.parent)) or n.caption
 
 
 def guess(name):

@@ -340,6 +340,40 @@ namespace JalmeZo.Client.Tests
 		}
 
 		[Fact]
+		public void TheSettingsPagesLabelTheirFieldsRatherThanShowTheirControlsNames()
+		{
+			_Client.OnUi(() => { Tree.SelectedNode = null; Tree.SelectedNode = PrivateRoot(); });
+			// Tools > Settings: each page of the dialog's list in turn, as a user picks them.
+			var item = _Client.OnUi(() => Items(_Client.Browser.MainMenuStrip.Items).First(i => (i.Name == "Settings" || i.Name == "_SettingsToolStripMenuItem") && i.Available));
+			_Client.BeginOnUi(() => item.PerformClick());
+			var settings = LoggedInClient.WaitForForm<Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ApplicationSettings.ApplicationSettingsForm>(60);
+			try
+			{
+				var named = LoggedInClient.OnUi(settings, () =>
+				{
+					var pages = Descendants(settings).OfType<ListView>().First(l => l.Name == "_NavigationListView");
+					var found = new List<string>();
+					foreach (ListViewItem page in pages.Items)
+					{
+						pages.SelectedIndices.Clear();
+						// A page whose data the harness's server lacks (e.g. the EDMS employees' dictionary) refuses to open.
+						try { page.Selected = true; }
+						catch (ApplicationException e) { _Output.WriteLine(page.Text + ": " + e.Message); continue; }
+						found.AddRange(Descendants(settings).Where(c => c.Visible && (c is Label || c is GroupBox || c is ButtonBase)
+							&& System.Text.RegularExpressions.Regex.IsMatch(c.Text, @"^(Label|Group box|Button|Check box|Radio button) ?\d*$"))
+							.Select(c => page.Text + ": " + c.Name + " '" + c.Text + "'"));
+					}
+					return found;
+				});
+				Assert.Empty(named);
+			}
+			finally
+			{
+				LoggedInClient.OnUi(settings, () => settings.Close());
+			}
+		}
+
+		[Fact]
 		public void AFolderViewsSearchBarShowsItsBoxAndButtonsSideBySideAndListsTheObjectsASearchFinds()
 		{
 			var server = ServerSession();
