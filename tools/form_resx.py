@@ -220,6 +220,10 @@ HAND = {
     # Wizards built on that frame keep its size.
     'Dravodor.JalmeZo.ApplicationServer.Host.Configurator.Мастер': {'$this.ClientSize': None},
     'Dravodor.JalmeZo.ApplicationServer.SolutionDeployer.MainForm': {'$this.ClientSize': None},
+    # 075's visibility wizard: the frame's banner, logo and button panel keep the frame's sizes (a 150 px high button
+    # panel in a 300x150 window left the page no room).
+    'Dravodor.JalmeZo.Messaging.Plugin.DisablingVisibilityMailFolders.Wizard.DisablingVisibilityMailFoldersMaster': {
+        '$this.ClientSize': None, 'WizardTop.Size': None, 'LogoPictureBox.Size': None, 'BottomPanel.Size': None},
 }
 
 
