@@ -30,16 +30,24 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 		public void AChangedSettingIsKept()
 		{
 			_Open("Settings/");
-			IWebElement rows = _Wait(By.Name("Properties[GridRowCount]"));
-			rows.Clear();
-			rows.SendKeys("35");
-			_Browser.FindElement(By.Id("settingsSubmitButton")).Click();
-			_Wait(By.CssSelector(".saveresult"));
+			string before = _Wait(By.Name("Properties[GridRowCount]")).GetAttribute("value");
+			_SaveGridRowCount("35");
 			_Open("Settings/");
 			Assert.Equal("35", _Wait(By.Name("Properties[GridRowCount]")).GetAttribute("value"));
+			// The site's user keeps its settings for the other tests of the running server.
+			_SaveGridRowCount(before);
 			// 157's notify hub is not hosted: every page goes on without its connection.
 			Assert.Null(_Browser.ExecuteScript("return signalRConnection.getConnectionId();"));
 			_AssertNoScriptErrors();
+		}
+
+		void _SaveGridRowCount(string count)
+		{
+			IWebElement rows = _Wait(By.Name("Properties[GridRowCount]"));
+			rows.Clear();
+			rows.SendKeys(count);
+			_Browser.FindElement(By.Id("settingsSubmitButton")).Click();
+			_Wait(By.CssSelector(".saveresult"));
 		}
 
 		/// <summary>Opens a page of the site, signing in on the way (the sign-in page returns to it).</summary>
