@@ -21,5 +21,11 @@ namespace JalmeZo.Web.Employee
 
 			base.RegisterFormInfos(registeredFormInfos);
 		}
+
+		public override void RegisterAdditionalContent(IList<string> contentLists)
+		{
+			_AddToList(contentLists, "Content.Images.employee_16.png");
+			base.RegisterAdditionalContent(contentLists);
+		}
 	}
 }

@@ -30,6 +30,15 @@ namespace JalmeZo.Web.DigitalSignature
 			base.RegisterFormInfos(registeredFormInfos);
 		}
 
+		public override void RegisterAdditionalContent(IList<string> contentLists)
+		{
+			// The images that this assembly's buttons and partial container show from Content/Temp.
+			_AddToList(contentLists, "Content.Images.DigitalSign.png");
+			_AddToList(contentLists, "Content.Images.CheckDigitalSignature.png");
+			_AddToList(contentLists, "Content.Images.lock_extract.png");
+			base.RegisterAdditionalContent(contentLists);
+		}
+
 		public override void InitializeModule()
 		{
 			// One notify object per watched document: it reports the checked signatures of that document only.
