@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Text;
 using Dravodor.InternetMail.CryptoProviders;
+using Dravodor.InternetMail.Mail;
 using Dravodor.InternetMail.Mime;
 using Dravodor.InternetMail.PgpCryptoProvider;
 using Org.BouncyCastle.Bcpg;
@@ -48,26 +49,40 @@ namespace Dravodor.InternetMail.PgpCryptoProvider.Tests
             return valid;
         }
 
+        // The recipient's reading of a mail: the PGP decryption provider with the public keys it holds.
+        private class Factory : ICryptoProviderFactory
+        {
+            public PgpPublicKeyRingBundle Keys;
+
+            public IDecryptionProvider CreateDecryptionProvider(IMimeBasePart content, Stream encodedStream)
+            {
+                return new CryptoProviderPGPDecryption(encodedStream, content, Keys);
+            }
+        }
+
+        private static bool _Received(string mail, PgpPublicKeyRingBundle bundle)
+        {
+            var message = new MailMessage { CryptoProviderFactory = new Factory { Keys = bundle } };
+            message.FromStream(new MemoryStream(Encoding.ASCII.GetBytes(mail)));
+            Assert.True(message.CryptoInformation.Signed);
+            return message.DecryptionProvider.IsSignatureValid;
+        }
+
         [Fact]
-        public void SignatureMadeOnSendIsAcceptedOnReceiptAndRejectedForAlteredText()
+        public void MailSignedOnSendVerifiesOnReceiptAndAnAlteredOneDoesNot()
         {
             var keys = _Keys();
             var bundle = new PgpPublicKeyRingBundle(new[] { keys.GeneratePublicKeyRing() });
-            byte[] message = Encoding.ASCII.GetBytes("Content-Type: text/plain\r\n\r\nHello\r\n");
-
             var encryption = new CryptoProviderPGPEncryption(keys.GenerateSecretKeyRing().GetSecretKey());
             encryption.Encrypt("user@example.org", "secret", EncryptionOptions.SignOnly);
-            byte[] signature;
-            using (Stream s = encryption.EncryptData(new MemoryStream(message), EncryptionOptions.SignOnly))
-            {
-                signature = new byte[s.Length];
-                s.Read(signature, 0, signature.Length);
-            }
+            var stream = new MemoryStream();
+            new MailMessage("user@example.org", "bob@example.org", "Signed", "Hello") { EncryptionProvider = encryption }.SaveTo(stream);
+            string mail = Encoding.ASCII.GetString(stream.ToArray());
 
-            Assert.StartsWith("-----BEGIN PGP SIGNATURE-----", Encoding.ASCII.GetString(signature));
-            Assert.True(_Verify(message, new MemoryStream(signature), bundle));
-            byte[] altered = Encoding.ASCII.GetBytes("Content-Type: text/plain\r\n\r\nHellO\r\n");
-            Assert.False(_Verify(altered, new MemoryStream(signature), bundle));
+            Assert.Contains("protocol=\"application/pgp-signature\"", mail);
+            Assert.Contains("-----BEGIN PGP SIGNATURE-----", mail);
+            Assert.True(_Received(mail, bundle));
+            Assert.False(_Received(mail.Replace("Hello", "HellO"), bundle));
         }
 
         [Fact]

@@ -1,3 +1,6 @@
+using System.IO;
+using Dravodor.InternetMail.Mime;
+
 namespace Dravodor.InternetMail.CryptoProviders
 {
     /// <summary>
@@ -5,5 +8,8 @@ namespace Dravodor.InternetMail.CryptoProviders
     /// </summary>
     public interface ICryptoProviderFactory
     {
+        /// <summary>The provider that verifies and decrypts the received content (the signed part's bytes as sent
+        /// in encodedStream); null when the content is neither signed nor encrypted in a way the factory knows.</summary>
+        IDecryptionProvider CreateDecryptionProvider(IMimeBasePart content, Stream encodedStream);
     }
 }

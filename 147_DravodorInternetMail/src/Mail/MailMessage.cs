@@ -340,7 +340,9 @@ namespace Dravodor.InternetMail.Mail
         /// </summary>
         public void Receive(BaseReader reader)
         {
-            _Message.Receive(reader);
+            // With a crypto provider factory, the signed part's bytes are kept as they came for its decryption provider.
+            var encryptedReader = CryptoProviderFactory == null ? null : new MailReaderEncrypted(reader);
+            _Message.Receive(encryptedReader ?? reader);
             GetContent();
 
             if (_Message.Content.IsEncrypted || _Message.Content.IsSigned)
@@ -365,6 +367,10 @@ namespace Dravodor.InternetMail.Mail
                 CryptoInformation.OriginalMessage = reader.CreateContentStream();
                 StreamCopy.Copy(reader.OriginalStream, CryptoInformation.OriginalMessage);
                 reader.OriginalStream.Position = currentPosition;
+                if (encryptedReader != null)
+                {
+                    DecryptionProvider = CryptoProviderFactory.CreateDecryptionProvider(_Message.Content, encryptedReader.EncryptedStream);
+                }
             }
 
             // Only a MailReader exposes parse errors. Other readers contribute nothing to

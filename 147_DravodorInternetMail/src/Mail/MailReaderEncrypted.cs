@@ -193,6 +193,14 @@ namespace Dravodor.InternetMail.Mail
 		}
 
 		/// <summary>
+		/// CurrentContentBoundary
+		/// </summary>
+		public override byte[] CurrentContentBoundary
+		{
+			get { return this._Reader.CurrentContentBoundary; }
+		}
+
+		/// <summary>
 		/// CreateContentStream
 		/// </summary>
 		public override Stream CreateContentStream()

@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using System.IO;
 using System.Text;
 using System.Text.RegularExpressions;
 using Dravodor.InternetMail.CryptoProviders;
@@ -96,7 +97,7 @@ namespace Dravodor.InternetMail.Mail
 
         internal string Subject { get; set; }
 
-        /// <summary>DateTime.MinValue until set; a message written without a date gets the current time.</summary>
+        /// <summary>DateTime.MinValue until set; a message written without a date gets the current time, and keeps it.</summary>
         internal DateTime Date { get; set; }
 
         internal string MessageId { get; set; }
@@ -125,17 +126,9 @@ namespace Dravodor.InternetMail.Mail
             _Headers.Clear();
             reader.ReadHeaders(_Headers, false);
             ParseHeaders();
+            // The content keeps all the fields: a decryption provider takes the sender and the other fields from it.
             var contentHeaders = new HeaderCollection();
-            foreach (string name in _Headers.AllKeys)
-            {
-                if (name.StartsWith("Content-", StringComparison.OrdinalIgnoreCase))
-                {
-                    foreach (string value in _Headers.GetValues(name))
-                    {
-                        contentHeaders.Add(name, value);
-                    }
-                }
-            }
+            contentHeaders.Add(_Headers);
             Content = MimeBasePart.Read(reader, contentHeaders);
         }
 
@@ -177,7 +170,11 @@ namespace Dravodor.InternetMail.Mail
         {
             _PrepareHeaders(sendEnvelope);
             writer.WriteHeaders(_Headers);
-            if (Content != null)
+            if (Content != null && EncryptionProvider != null)
+            {
+                _SendEncrypted(writer);
+            }
+            else if (Content != null)
             {
                 Content.Send(writer);
             }
@@ -186,6 +183,64 @@ namespace Dravodor.InternetMail.Mail
                 writer.WriteLine();
             }
             writer.Flush();
+        }
+
+        /// <summary>
+        /// Writes the content as the encryption provider's options ask: signed, it is the first part of a
+        /// multipart/signed whose second part is the provider's detached signature of its bytes; encrypted, the
+        /// (signed) content is replaced by the provider's encrypted body under its headers.
+        /// </summary>
+        private void _SendEncrypted(BaseWriter writer)
+        {
+            EncryptionOptions options = EncryptionProvider.EncryptionOption;
+            var content = new MemoryStream();
+            var contentWriter = new MailWriter(content);
+            Content.Send(contentWriter);
+            contentWriter.Flush();
+            byte[] entity = content.ToArray();
+            // The CRLF before a boundary belongs to the boundary, so the signed bytes end with their own line break.
+            if (entity.Length == 0 || entity[entity.Length - 1] != '\n')
+            {
+                content.Write(new byte[] { 13, 10 }, 0, 2);
+                entity = content.ToArray();
+            }
+            if ((options & EncryptionOptions.SignOnly) != 0)
+            {
+                string boundary = "signed_" + Guid.NewGuid().ToString("N");
+                var signed = new MemoryStream();
+                _Write(signed, "Content-Type: " + string.Format(EncryptionProvider.ContentTypeSignedHeaderValue, boundary) + "\r\n\r\n--" + boundary + "\r\n");
+                signed.Write(entity, 0, entity.Length);
+                _Write(signed, "\r\n--" + boundary + "\r\n" + string.Concat(EncryptionProvider.SignatureKeyContentHeaders) + "\r\n");
+                using (Stream signature = EncryptionProvider.EncryptData(new MemoryStream(entity), EncryptionOptions.SignOnly))
+                {
+                    signature.CopyTo(signed);
+                }
+                _Write(signed, "\r\n--" + boundary + "--\r\n");
+                entity = signed.ToArray();
+            }
+            if ((options & EncryptionOptions.EncryptOnly) != 0)
+            {
+                var encrypted = new MemoryStream();
+                string headers = string.Concat(EncryptionProvider.EncriptionKeyContentHeaders);
+                if (!headers.StartsWith("Content-Type:", StringComparison.OrdinalIgnoreCase))
+                {
+                    headers = "Content-Type: " + EncryptionProvider.ContentTypeEncryptedHeaderValue + "\r\n" + headers;
+                }
+                _Write(encrypted, headers + "\r\n");
+                using (Stream body = EncryptionProvider.EncryptData(new MemoryStream(entity), EncryptionOptions.EncryptOnly))
+                {
+                    body.CopyTo(encrypted);
+                }
+                entity = encrypted.ToArray();
+            }
+            writer.Flush();
+            writer.OriginalStream.Write(entity, 0, entity.Length);
+        }
+
+        private static void _Write(Stream stream, string text)
+        {
+            byte[] bytes = Encoding.ASCII.GetBytes(text);
+            stream.Write(bytes, 0, bytes.Length);
         }
 
         internal IAsyncResult BeginSend(BaseWriter writer, bool sendEnvelope, AsyncCallback callback, object state)
@@ -233,7 +288,11 @@ namespace Dravodor.InternetMail.Mail
                 }
             }
             _Set(MailHeaderID.MimeVersion, "1.0");
-            _Set(MailHeaderID.Date, _FormatDate(Date == DateTime.MinValue ? DateTime.Now : Date));
+            if (Date == DateTime.MinValue)
+            {
+                Date = DateTime.Now;
+            }
+            _Set(MailHeaderID.Date, _FormatDate(Date));
             _Set(MailHeaderID.From, From == null ? null : From.Encode(encoding));
             _Set(MailHeaderID.Sender, Sender == null ? null : Sender.Encode(encoding));
             _Set(MailHeaderID.ReplyTo, _ReplyToList.Count == 0 ? null : _ReplyToList.Encode(encoding));
