@@ -118,7 +118,13 @@ namespace Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin
 
         public bool InitializeEncryption(string address, AddressDescription from, AddressDescription[] to)
         {
-            throw new NotSupportedException();
+            // S/MIME and PGP options go to the EML wrapper, which makes the provider with the user's keys now; the
+            // native plug-ins' options go to FPK.
+            _EMLCrypted = new EMLCrypted(base.ObjectHolder);
+            if (_EMLCrypted.IsActive)
+                return _EMLCrypted.Prepare(address, to);
+            _FPKPrepareEncryption(from, to);
+            return NeedToEncryptMessage;
         }
 
         protected override bool SaveObjectInTransaction
