@@ -2,40 +2,26 @@
 // HttpListener on this machine. The module posts each exchange XML (a document, or an acknowledgement such as a rejection) to
 // `<url>/messages` with its system id in the "OBTELIX-System" header; the portal keeps it under the department it is addressed to
 // (the header's to_department) and answers 200 ("<ok />"); a message that is no XML is answered 400, one with no system id 401.
-// `GET <url>/messages?department=X` gives back the messages left for department X as one <messages> element.
+// `GET <url>/messages?department=X` gives back the messages left for department X as one <messages> element. The listener itself is
+// stubs/Shared/PortalListener.cs.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Net.Sockets;
 using System.Text;
-using System.Threading;
-using System.Xml;
 using System.Xml.Linq;
 
 namespace OBTELIXPortal
 {
-	public sealed class PortalServer : IDisposable
+	public sealed class PortalServer : PortalStandIns.PortalListener
 	{
-		readonly HttpListener _Listener = new HttpListener();
-		readonly Thread _Thread;
 		readonly List<KeyValuePair<string, XElement>> _Messages = new List<KeyValuePair<string, XElement>>();
 
-		/// <summary>The address a department's portal settings name as the OBTELIX service URL.</summary>
-		public readonly string Url;
-
+		/// <summary>The stand-in at the address a department's portal settings name as the OBTELIX service URL (Url).</summary>
 		public PortalServer()
+			: base("obtelix", "OBTELIXPortal")
 		{
-			var probe = new TcpListener(IPAddress.Loopback, 0);
-			probe.Start();
-			int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-			probe.Stop();
-			Url = "http://localhost:" + port + "/obtelix";
-			_Listener.Prefixes.Add(Url + "/");
-			_Listener.Start();
-			_Thread = new Thread(_Serve) { IsBackground = true, Name = "OBTELIXPortal" };
-			_Thread.Start();
 		}
 
 		/// <summary>The messages kept for a department (its to_department), in the order they came.</summary>
@@ -50,45 +36,18 @@ namespace OBTELIXPortal
 			lock (_Messages) _Messages.Add(new KeyValuePair<string, XElement>((string)message.Attribute("to_department"), message));
 		}
 
-		void _Serve()
+		protected override string Answer(HttpListenerRequest request, ref int status)
 		{
-			while (_Listener.IsListening)
+			if (request.HttpMethod == "GET")
+				return new XElement("messages", Messages(request.QueryString["department"])).ToString();
+			if (string.IsNullOrEmpty(request.Headers["OBTELIX-System"]))
 			{
-				HttpListenerContext context;
-				try { context = _Listener.GetContext(); }
-				catch (HttpListenerException) { return; }
-				catch (ObjectDisposedException) { return; }
-				int status = 200;
-				string answer = "<ok />";
-				try
-				{
-					if (context.Request.HttpMethod == "GET")
-						answer = new XElement("messages", Messages(context.Request.QueryString["department"])).ToString();
-					else if (string.IsNullOrEmpty(context.Request.Headers["OBTELIX-System"]))
-					{
-						status = 401;
-						answer = new XElement("error", "No system id").ToString();
-					}
-					else
-						using (var reader = new StreamReader(context.Request.InputStream, Encoding.UTF8))
-							Leave(XElement.Parse(reader.ReadToEnd()));
-				}
-				catch (XmlException ex)
-				{
-					status = 400;
-					answer = new XElement("error", ex.Message).ToString();
-				}
-				byte[] bytes = Encoding.UTF8.GetBytes(answer);
-				context.Response.StatusCode = status;
-				context.Response.ContentType = "text/xml";
-				context.Response.OutputStream.Write(bytes, 0, bytes.Length);
-				context.Response.Close();
+				status = 401;
+				return new XElement("error", "No system id").ToString();
 			}
-		}
-
-		public void Dispose()
-		{
-			_Listener.Close();
+			using (var reader = new StreamReader(request.InputStream, Encoding.UTF8))
+				Leave(XElement.Parse(reader.ReadToEnd()));
+			return "<ok />";
 		}
 	}
 }
