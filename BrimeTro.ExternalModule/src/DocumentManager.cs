@@ -34,10 +34,9 @@ namespace BrimeTro.ExternalModule.Module
 		{
 			var obj = session.ObjectDataManager;
 			var sender = new string[5];
-			ObjectProperty[] user = obj.GetProperties(session.AccessControlManager.RoleManager.ActAsUserOID, BL.Employee.Attributes.Department.Tag);
-			if (user == null || !user[0].PropertyTag.IsEquals(BL.Employee.Attributes.Department.Tag))
+			OID department = DepartmentOf(session);
+			if (department.IsEmptyOrUnspecified())
 				return sender;
-			OID department = user[0].Value.GetoidVal();
 			TPropertyTag[] tags = { PortalSettings.Attributes.FromOrgId.Tag, PortalSettings.Attributes.FromDepartment.Tag, PortalSettings.Attributes.SystemID.Tag, PortalSettings.Attributes.URL.Tag };
 			ObjectProperty[] settings = obj.GetProperties(department, tags);
 			for (int i = 0; i < tags.Length; i++)
@@ -45,6 +44,15 @@ namespace BrimeTro.ExternalModule.Module
 					sender[i] = settings[i].Value.GetstrVal();
 			sender[4] = obj.GetObjectDisplayName(department);
 			return sender;
+		}
+
+		/// <summary>The department of the user (134's employee's department); unspecified when the user has none.</summary>
+		internal static OID DepartmentOf(ISession session)
+		{
+			ObjectProperty[] user = session.ObjectDataManager.GetProperties(session.AccessControlManager.RoleManager.ActAsUserOID, BL.Employee.Attributes.Department.Tag);
+			if (user == null || !user[0].PropertyTag.IsEquals(BL.Employee.Attributes.Department.Tag))
+				return Dravodor.JalmeZo.ApplicationServer.Converters.OID.Unspecified;
+			return user[0].Value.GetoidVal();
 		}
 
 		public MsgInfo CreateXMLDocument(OID documentID, string toOrgID, string toDepartmentID)

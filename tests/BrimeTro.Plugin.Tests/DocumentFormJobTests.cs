@@ -20,30 +20,47 @@ namespace BrimeTro.Plugin.Tests
 	/// <summary>
 	/// A client whose server has the business-logic module (134) running beside it and the BrimeTro module registered under its name
 	/// "BrimeTro" and started in the server's embedded loader (its schema gives the document extender the plug-in's document form is
-	/// for); the test's outgoing-letter category takes that extender.
+	/// for), with the "EDMS" module (034), which the import asks for the user's department; the EDMS module's caches take the business
+	/// logic's event manager, which 134 hands only to a caller in its own process, so the business logic moves into the embedded loader
+	/// beside them (as the web site's Oblero tests do). The test's outgoing-letter category takes that extender.
 	/// </summary>
 	public class BrimeTroClient : BusinessLogicClient
 	{
-		const string Project = "BrimeTro.ExternalModule";
-
 		public BrimeTroClient()
 		{
+			_Start(ModuleName, "Dravodor.JalmeZo.ExternalModules.BusinessLogic.Module", ".exe");
+			_Start(ExternalModule.ExternalModule.Name, "BrimeTro.ExternalModule", ".dll");
+			_Start("EDMS", "Dravodor.JalmeZo.ExternalModules.EDMS.Components", ".dll");
+			DeployCategories(typeof(BrimeTroClient).Assembly, "BrimeTroCategories.xml");
+			// The EDMS department extender (its registration folder) and the registration folder's category, which the import takes.
+			DeployCategories(typeof(Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags).Assembly, "Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Category.Department.EDMS.xml");
+			DeployCategories(typeof(Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags).Assembly, "Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Category.Folder.ForRegistration.xml");
+		}
+
+		void _Start(string name, string project, string extension)
+		{
 			IManager modules = Session.Session.ExternalModulesManager;
-			string url = "embedded:" + Path.GetFullPath(Path.Combine(TestFolder, "..", Project, Project + ".dll"));
-			ExternalModuleInformation information = modules.GetExternalModules().FirstOrDefault(m => m.UniqueName == ExternalModule.ExternalModule.Name);
+			string url = "embedded:" + Path.GetFullPath(Path.Combine(TestFolder, "..", project, project + extension));
+			ExternalModuleInformation information = modules.GetExternalModules().FirstOrDefault(m => m.UniqueName == name);
 			if (information == null)
 				modules.RegisterExternalModule(new ExternalModuleInformation
 				{
-					ObjectID = OIDs.Unspecified, UniqueName = ExternalModule.ExternalModule.Name, DisplayName = ExternalModule.ExternalModule.Name, URL = url,
+					ObjectID = OIDs.Unspecified, UniqueName = name, DisplayName = name, URL = url,
 					UserAccount = OIDs.Unspecified, StartupType = ExternalModuleInformation.StartupTypeEnum.Manual
 				});
-			information = modules.GetExternalModules().First(m => m.UniqueName == ExternalModule.ExternalModule.Name);
+			else if (information.URL != url)
+			{
+				if (information.Status == ExternalModuleInformation.StatusEnum.Started)
+					modules.StopExternalModule(information.ObjectID);
+				information.URL = url;
+				modules.ChangeExternalModule(information);
+			}
+			information = modules.GetExternalModules().First(m => m.UniqueName == name);
 			if (information.Status != ExternalModuleInformation.StatusEnum.Started)
 			{
 				try { modules.StartExternalModule(information.ObjectID); }
 				catch (Exception e) { throw new InvalidOperationException("The module did not start: " + (e.InnerException ?? e) + "; the server's output: " + Server.Output, e); }
 			}
-			DeployCategories(typeof(BrimeTroClient).Assembly, "BrimeTroCategories.xml");
 		}
 	}
 
@@ -235,10 +252,18 @@ namespace BrimeTro.Plugin.Tests
 			return () => Data.DeleteProperties(new[] { clerk }, new[] { new[] { BL.Employee.Attributes.Department.Tag } });
 		}
 
-		// Brings 224's document form to the front (the window's other embedded container forms, such as the Mailing page, share its name).
-		static System.Windows.Forms.Control ShowDocumentForm(IWindowForm window)
+		// The mail form (075's) of a mail's window, or null.
+		static object MailForm(System.Windows.Forms.Form window)
 		{
-			var form = window.Form.Controls.Find("PreviewInplaseContainerForm", true).First(f => f.GetType().FullName == "BrimeTro.Plugin.DocumentForm");
+			var holder = window as IDefaultWindowForm;
+			return holder == null ? null : holder.InplaceFormCollectionContainer.Cast<IInplaceFormView>().Select(view => view.InplaceForm)
+				.OfType<Dravodor.JalmeZo.Messaging.Plugin.BaseMailForm>().FirstOrDefault();
+		}
+
+		// Brings 224's document form to the front (the window's other embedded container forms, such as the Mailing page, share its name).
+		static System.Windows.Forms.Control ShowDocumentForm(IWindowForm window, string type = "BrimeTro.Plugin.DocumentForm")
+		{
+			var form = window.Form.Controls.Find("PreviewInplaseContainerForm", true).First(f => f.GetType().FullName == type);
 			var page = form.Parent;
 			while (!(page is System.Windows.Forms.TabPage)) page = page.Parent;
 			((System.Windows.Forms.TabControl)page.Parent).SelectedTab = (System.Windows.Forms.TabPage)page;
@@ -416,15 +441,119 @@ namespace BrimeTro.Plugin.Tests
 			}
 		}
 
+		// "Send XML by mail" (MailingPhantomForm, on the Mailing page that 112's MessagesContainerForm holds): the user clicks the
+		// command's button, chooses the contact, and saves the mail that opens; the mail carries the letter's XML for the contact, hangs
+		// below the letter's Mailing, and the letter gets its sent record.
+		[Fact]
+		public void SendingTheXmlByMailMakesAMailWithItAndASentRecord()
+		{
+			using (var portal = new OBTELIXPortal.PortalServer())
+			{
+				Action undo = ClerkOfPortalDepartment(portal);
+				DS.OID letter = Letter("Sent by mail", "order.txt");
+				DS.OID correspondent = Data.GetProperties(letter, Correspondents)[0].Value.GetMVoidVal()[0];
+				Data.SetProperties(correspondent, new[] { ObjectPropertyBuilder.Create("66666666", ExternalModule.Schema.CorrespondentOBTELIX.Attributes.IdHost.Tag) });
+				Data.CreateObject(correspondent, Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags.Kontragent.EDMS_FIELD_CONTACT_PERSONS,
+					ObjectPropertyBuilder.Create("Office of the sixth bank", ObjectsSchema.PropertyTags.DisplayName),
+					ObjectPropertyBuilder.Create("DEP-6", ExternalModule.Schema.ContactOBTELIX.Attributes.IdMailbox.Tag));
+				IWindowForm window = Open(letter);
+				IWindowForm mail = null;
+				try
+				{
+					_Client.OnUi(() => ShowDocumentForm(window, "Dravodor.JalmeZo.EDMS.Plugins.Mailing.MessagesContainerForm"));
+					Func<Exception> failure = _Client.BeginOnUi(() => PluginClient.FindItem(window.Form, "SEND_OBTELIX_XML_LETTER").PerformClick());
+					var dialog = _Client.WaitForForm(f => f.Visible && f.GetType().Name == "SelectKorrespondentsForm", 60, failure);
+					_Client.OnUi(() =>
+					{
+						PluginClient.Find<System.Windows.Forms.ListView>(dialog, "_ListViewContacts").Items[0].Checked = true;
+						dialog.DialogResult = System.Windows.Forms.DialogResult.OK;
+					});
+					mail = (IWindowForm)_Client.WaitForForm(f => f.Visible && MailForm(f) != null, 60, failure);
+					_Client.WaitForWindow(mail);
+					// The user looks at the mail's page (its body loads as it shows), then saves the mail.
+					var mailForm = (Dravodor.JalmeZo.Messaging.Plugin.BaseMailForm)_Client.OnUi(() => MailForm(mail.Form));
+					_Client.OnUi(() =>
+					{
+						System.Windows.Forms.Control page = mailForm;
+						while (!(page is System.Windows.Forms.TabPage)) page = page.Parent;
+						((System.Windows.Forms.TabControl)page.Parent).SelectedTab = (System.Windows.Forms.TabPage)page;
+					});
+					PluginClient.WaitUntil(30, () => _Client.OnUi(() => mailForm.BodyControl.ReadyState == Dravodor.JalmeZo.Messaging.Plugin.Interfaces.ReadyState.Complete));
+					_Client.PerformWhenEnabled(mail, Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.StandardActionNames.ActionSaveObject);
+					PluginClient.WaitUntil(60, () => failure() != null || Data.GetChildren(letter, ExternalModule.Schema.Document.Attributes.Acknowledgements.Tag).Length > 0);
+					Assert.Null(failure());
+					Assert.Empty(_Client.TakeShownErrors());
+
+					DS.OID sent = Data.GetChildren(letter, ObjectWithMailing.Attributes.Mailing.Tag).Single();
+					DS.OID file = Data.GetChildren(sent, Message.PR_MESSAGE_ATTACHMENTS).Single();
+					byte[] xml;
+					using (var stream = Data.UpdateBinaryStream(file, Attachment.PR_ATTACH_DATA_BIN, BinaryStreamAccessMode.Read))
+						xml = stream.ReadData((int)stream.Size);
+					var header = Dravodor.JalmeZo.ExternalModules.EDMS.SEV.Header.Deserialize(new MemoryStream(xml));
+					Assert.Equal("66666666", header.to_org_id);
+					Assert.Equal("DEP-6", header.to_department);
+					Assert.Equal("Sent by mail", header.Document.annotation);
+					DS.OID record = Data.GetChildren(letter, ExternalModule.Schema.Document.Attributes.Acknowledgements.Tag).Single();
+					Assert.Equal(header.msg_id, Data.GetProperties(record, ExternalModule.Schema.Acknowledgement.Attributes.Msg_id.Tag)[0].Value.GetstrVal());
+				}
+				finally
+				{
+					undo();
+					if (mail != null) _Client.OnUi(() => mail.Form.Close());
+					_Client.OnUi(() => window.Form.Close());
+				}
+			}
+		}
+
+		// Import (224's XML/XMLImporter, which the registration folder's "import document from XML file" runs on the file the user
+		// chooses): an XML the OBTELIX portal's stand-in holds for the clerk's department becomes a document in the department's
+		// registration folder.
+		[Fact]
+		public void AnXmlFromThePortalBecomesADocumentOfTheRegistrationFolder()
+		{
+			using (var portal = new OBTELIXPortal.PortalServer())
+			{
+				Action undo = ClerkOfPortalDepartment(portal);
+				DS.OID department = Data.GetProperties(_Client.Session.Session.AccessControlManager.CurrentUserOID, BL.Employee.Attributes.Department.Tag)[0].Value.GetoidVal();
+				DS.OID folder = Data.CreateObject(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy,
+					ObjectPropertyBuilder.Create(Dravodor.JalmeZo.ExternalModules.EDMS.Interfaces.Schema.Folders.ToRegistrationFolder.Category.OID, ObjectsSchema.PropertyTags.ObjectCategoryOID),
+					ObjectPropertyBuilder.Create("For registration", ObjectsSchema.PropertyTags.DisplayName));
+				Data.SetProperties(department, new[] { ObjectPropertyBuilder.Create(folder, Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags.Department_EDMS.InboxFolderForRegistration) });
+				Directory.CreateDirectory(_Folder);
+				try
+				{
+					// Another organisation's letter to this department, left on the portal.
+					using (var manager = (IDocumentManager)_Client.Session.Session.ExternalModulesManager.GetExternalModuleInterface("BrimeTro", typeof(IDocumentManager).FullName))
+						portal.Leave(System.Xml.Linq.XElement.Load((string)Plugin.Call(Plugin.Create("BrimeTro.Plugin.XML.XMLCreator"), "CreateXMLFile", _Folder, Letter("From the portal", "scan.txt"), manager, "11111111", "DEP-1")));
+					string file = Path.Combine(_Folder, "received.xml");
+					portal.Messages("DEP-1").Single().Save(file);
+
+					object importer = Plugin.Assembly.GetType("BrimeTro.Plugin.XML.XMLImporter", true).GetConstructor(
+						System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public, null, new[] { typeof(Dravodor.JalmeZo.ApplicationServer.ISession) }, null)
+						.Invoke(new object[] { _Client.Session.Session });
+					Plugin.Call(importer, "ImportFromFile", file);
+
+					DS.OID document = Data.GetChildren(folder, BL.Folder.Attributes.Documents.Tag).Single();
+					Assert.Equal("From the portal", Data.GetProperties(document, Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags.CA_OutgoingLetter.EDMS_FIELD_DOCUMENT_CONTENT)[0].Value.GetstrVal());
+				}
+				finally
+				{
+					undo();
+					Directory.Delete(_Folder, true);
+				}
+			}
+		}
+
 		// "Send XML by mail" rests on the letter's Mailing page: the mailing forms (075's, 112's, 224's phantom) attach to the "Mailing"
-		// container of "Object with Mailing" (003's ObjectWithMailing), which the server's schema now gives that category.
+		// container of "Object with Mailing" (003's ObjectWithMailing), which the server's schema now gives that category; 112's form
+		// takes the place of 075's (its form info overrides it).
 		[Fact]
 		public void ALetterWithMailingShowsItsMailingPage()
 		{
 			IWindowForm window = Open(Letter("Mailing", "order.txt"));
 			try
 			{
-				Assert.Contains("Dravodor.JalmeZo.Messaging.Plugin.MessagesContainer.MailingContainer.InplaceForm", _Client.OnUi(() =>
+				Assert.Contains("Dravodor.JalmeZo.EDMS.Plugins.Mailing.MessagesContainerForm", _Client.OnUi(() =>
 					window.Form.Controls.Find("PreviewInplaseContainerForm", true).Where(f => f.Parent.Text == "Mailing").Select(f => f.GetType().FullName).ToArray()));
 			}
 			finally

@@ -369,7 +369,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Mailing
                 using (new SystemWaitCursor())
                 {
                     // The form is disposed as soon as its modal dialog closes.
-                    using (IWindowForm form = this.FormManager.OpenForm(this.ObjectHolder.Session, null, newId, this))
+                    using (IWindowForm form = this.FormManager.OpenForm(this.ObjectHolder.Session, null, newId, this, false))
                     {
                         form.Form.StartPosition = FormStartPosition.CenterParent;
                         form.ShowModal();
@@ -378,7 +378,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Mailing
             }
             catch (Exception ex)
             {
-                ExceptionForm.ShowException(ExceptionHelper.GetExceptionMessage(ex), ex.ToString(), Resources.CreateMessageWithSignedFiles);
+                ExceptionForm.ShowException(ExceptionHelper.GetExceptionMessage(ex, this.ObjectHolder.Session), ex.ToString(), Resources.CreateMessageWithSignedFiles);
             }
         }
 
@@ -417,7 +417,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Mailing
                         Attachment.PR_RENDERING_POSITION,
                         Attachment.PR_ATTACH_CONTENT_ID);
 
-                    IObjectHolder[] atts = attachments.QueryObjects(0);
+                    IObjectHolder[] atts = attachments.QueryObjects(0, false);
 
                     List<DS.OID> attachmentSigns = new List<DS.OID>();
                     ICategoryDescriptionHolder signatureCategoryDescr = null;
@@ -484,7 +484,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Mailing
 
                                     // By-value attachment: the content is the data written to
                                     // PR_ATTACH_DATA_BIN above.
-                                    newAttachment[Attachment.PR_ATTACH_METHOD].IntValue = (int)AttachMethod.ATTACH_BY_VALUE;
+                                    newAttachment[Attachment.PR_ATTACH_METHOD].IntValue = (int)Messaging.MailMessageAdapting.AttachMethod.ByValue;
 
                                     // Path.GetExtension keeps the leading dot: "doc.p7s" gives
                                     // ".p7s". A name without a dot gives an empty extension.
@@ -539,7 +539,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Mailing
                         Attachment.PR_RENDERING_POSITION,
                         Attachment.PR_ATTACH_CONTENT_ID);
 
-                    IObjectHolder[] atts = attachments.QueryObjects(0);
+                    IObjectHolder[] atts = attachments.QueryObjects(0, false);
 
                     for (int i = 0; i < atts.Length; ++i)
                     {
@@ -554,7 +554,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Mailing
                             using (IObjectContainer signatures = digitalSignatureProp.OpenChildrenObjectsContainer())
                             {
                                 signatures.ReSetFetchedAttributes(ObjectSchema.PropertyTags.ObjectCategoryOID);
-                                IObjectHolder[] signs = signatures.QueryObjects(0);
+                                IObjectHolder[] signs = signatures.QueryObjects(0, false);
                                 for (int s = 0; s < signs.Length; ++s)
                                 {
                                     // The loop does not stop at the first match. If an attachment
@@ -608,7 +608,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Mailing
 
                                                 newAttachment[ObjectSchema.PropertyTags.DisplayName].StringValue = fileName;
 
-                                                newAttachment[Attachment.PR_ATTACH_METHOD].IntValue = (int)AttachMethod.ATTACH_BY_VALUE;
+                                                newAttachment[Attachment.PR_ATTACH_METHOD].IntValue = (int)Messaging.MailMessageAdapting.AttachMethod.ByValue;
 
                                                 newAttachment[Attachment.PR_ATTACH_EXTENSION].StringValue = Path.GetExtension(fileName);
 
