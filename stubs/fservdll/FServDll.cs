@@ -1,8 +1,9 @@
 // Stand-in for GalviNor's package library fservdll.dll, compiled into part 232 (Dravodor.GalviNor.Provider.FPKProcessor) in
 // place of its P/Invoke declarations (232 src/PInvoke/FServDll.cs, which stays in its folder): the members 232 calls, written
 // from those calls. A handle table of packages (FpkPackage); fields are added to and read from the envelope in order, ".FL"
-// and fpk_add_file_buf add files; pack writes the package as an archive of the stand-in's own making, load reads it back and
-// unpack writes its files out; a report turns the loaded envelope into a report to the original sender. No plug-in is applied.
+// and fpk_add_file_buf add files; pack gives a package without one its identifier (.IN) and writes it as an archive of the
+// stand-in's own making, load reads it back and unpack writes its files out; a report turns the loaded envelope into a report
+// to the original sender. No plug-in is applied.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -157,11 +158,17 @@ namespace Dravodor.GalviNor.Provider.FPKProcessor.PInvoke
             return fpk.Native(fpk.Unpack(index));
         }
 
+        /// <summary>Writes the package; one without an identifier (.IN) gets a new one, which 232 reads back after packing.</summary>
         public static int fpk_pack(int i)
         {
             FpkPackage fpk = _Handles[i];
             try
             {
+                if (string.IsNullOrEmpty(fpk.FindFirst(".IN")))
+                {
+                    fpk.Detach(".IN");
+                    fpk.Envelope.Add(new KeyValuePair<string, string>(".IN", Guid.NewGuid().ToString("N").ToUpperInvariant()));
+                }
                 string path = fpk.PackagePath;
                 fpk.Save(path);
                 fpk.LastName = Path.GetFileName(path);

@@ -19,7 +19,8 @@ using ObjectTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema
 // user's new name. With GalviNor installed (its servers' stand-ins), the module's account manager refuses a second box of a name
 // and adds route items, as the address-book folder form asks (the account page's jobs: the GalviNor plug-in's AccountJobTests).
 // The server hands a user's message to an FMAIL address to the module's transport, which packs it and sends it from the user's
-// box; the router queues the package in the box of the recipient's address.
+// box; the router queues the package in the box of the recipient's address, and the recipient's receiving takes it from there
+// into the recipient's inbox.
 [Collection("Modules")]
 public class VelveLinTests
 {
@@ -105,7 +106,7 @@ public class VelveLinTests
 	}
 
 	[Fact]
-	public void AMessageToAnotherUsersBoxIsQueuedThereAsAPackage()
+	public void AMessageFromOneUsersBoxArrivesInTheOtherUsersInbox()
 	{
 		_Server.Release(Name);
 		using (GalviNorInstallation galviNor = new GalviNorInstallation())
@@ -122,12 +123,12 @@ public class VelveLinTests
 			{
 				users[i] = admin.AccessControlManager.UserManagment.Create(new UserInfo { Login = logins[i], FullName = "Clerk " + logins[i] });
 				AddBoxAddress(admin, users[i], accounts, logins[i].ToUpperInvariant());
-			}
-			using (var changer = admin.AccessControlManager.UserManagment.ChangePassword(users[0]))
-			using (var rsa = new RSACryptoServiceProvider())
-			{
-				rsa.FromXmlString(changer.ScramblingKeyXmlString);
-				changer.ScrambledPassword = rsa.Encrypt(Encoding.UTF8.GetBytes("Secret-3"), false);
+				using (var changer = admin.AccessControlManager.UserManagment.ChangePassword(users[i]))
+				using (var rsa = new RSACryptoServiceProvider())
+				{
+					rsa.FromXmlString(changer.ScramblingKeyXmlString);
+					changer.ScrambledPassword = rsa.Encrypt(Encoding.UTF8.GetBytes("Secret-3"), false);
+				}
 			}
 			ISession session = ModulesServer.Login(logins[0], "Secret-3");
 			string from = accounts.GetAccountInformation(new[] { logins[0].ToUpperInvariant() }, AccountInformation.Fields.Address)[0].Address;
@@ -154,6 +155,23 @@ public class VelveLinTests
 			for (DateTime until = DateTime.Now.AddSeconds(90); !queued && DateTime.Now < until; Thread.Sleep(1000))
 				queued = Directory.Exists(box) && Directory.GetFiles(box).Length > 0;
 			Assert.True(queued, "No package in the recipient's box; the module's output:\n" + module.Output);
+
+			// The recipient receives (as the client's Send/Receive asks the server): the module takes the package out of the
+			// recipient's box and delivers it as a message in the recipient's inbox.
+			ISession recipient = ModulesServer.Login(logins[1], "Secret-3");
+			DS.OID inbox = recipient.MessagingManager.GetSpecialMessagingFolder(SpecialMessagingFolder.Inbox);
+			DS.OID? received = null;
+			for (DateTime until = DateTime.Now.AddSeconds(90); received == null && DateTime.Now < until; Thread.Sleep(2000))
+			{
+				recipient.MessagingManager.FlushInboundQueues(users[1]);
+				DS.OID[] messages = recipient.ObjectDataManager.GetChildren(inbox, MessagesFolder.PR_CONTAINER_CONTENTS);
+				DS.ObjectProperty[][] subjects = recipient.ObjectDataManager.GetProperties(messages, new[] { Message.PR_SUBJECT });
+				for (int i = 0; i < messages.Length; i++)
+					if (subjects[i][0].Value.Discriminator == DS.ptString8.ConstVal && subjects[i][0].Value.GetstrVal() == subject)
+						received = messages[i];
+			}
+			Assert.True(received != null, "No message with the subject in the recipient's inbox; the module's output:\n" + module.Output);
+			Assert.Equal(from, recipient.ObjectDataManager.GetProperties(received.Value, new[] { Message.PR_SENDER_EMAIL_ADDRESS })[0].Value.GetstrVal());
 		}
 	}
 }

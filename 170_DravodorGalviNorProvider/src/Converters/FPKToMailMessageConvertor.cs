@@ -415,6 +415,8 @@ namespace Dravodor.GalviNor.Provider.Converters {
                     _ConvertAddresses();
                 }
                 _ConvertSubject();
+                // The mail's date is the package's creation time (the saver stores a received mail's date as its delivery time).
+                _DestinationMailMessage.Date = _SourceFPK.CreationTime;
                 _ConvertHeaders();
                 _ConvertPriority();
                 // Only ordinary messages get read and delivery receipt requests; report messages
