@@ -17,7 +17,7 @@ namespace Microsoft.Reporting.WinForms
     /// SubreportProcessing for each subreport that the definition names, once for each row of the data set
     /// of the table (or list) that holds it (once where no data region holds it), with each parameter's
     /// value: a field's (=Fields!Name.Value) value in the row, else the text written in the definition, so
-    /// that the handler can supply the subreport's data.
+    /// that the handler can supply the subreport's data; a loaded subreport's own subreports likewise, over that data.
     /// </summary>
     public sealed class LocalReport : Report
     {
@@ -58,41 +58,49 @@ namespace Microsoft.Reporting.WinForms
         {
             var collected = new Dictionary<string, List<ReportDataSourceCollection>>();
             if (!string.IsNullOrEmpty(ReportDefinition) && SubreportProcessing != null)
-            {
-                XDocument definition = XDocument.Parse(ReportDefinition);
-                foreach (XElement subreport in definition.Descendants())
-                {
-                    if (subreport.Name.LocalName != "Subreport")
-                        continue;
-                    string name = _Child(subreport, "ReportName");
-                    List<ReportDataSourceCollection> rows;
-                    if (!collected.TryGetValue(name ?? string.Empty, out rows))
-                        collected[name ?? string.Empty] = rows = new List<ReportDataSourceCollection>();
-                    foreach (object row in _Rows(subreport))
-                    {
-                        var parameters = new List<ReportParameterInfo>();
-                        foreach (XElement parameter in subreport.Descendants())
-                            if (parameter.Name.LocalName == "Parameter" && parameter.Attribute("Name") != null)
-                                parameters.Add(new ReportParameterInfo(parameter.Attribute("Name").Value,
-                                    new[] { _Value(_Child(parameter, "Value") ?? string.Empty, row) }));
-                        var args = new SubreportProcessingEventArgs(name, new ReportParameterInfoCollection(parameters));
-                        SubreportProcessing(this, args);
-                        rows.Add(args.DataSources);
-                    }
-                }
-            }
+                _Process(ReportDefinition, DataSources, collected);
             SubreportDataSources = collected;
         }
 
+        /// <summary>Processes the subreports a definition names over its data sources, and a loaded subreport's own subreports
+        /// over the data its handler gave it.</summary>
+        void _Process(string definitionText, ReportDataSourceCollection dataSources, Dictionary<string, List<ReportDataSourceCollection>> collected)
+        {
+            XDocument definition = XDocument.Parse(definitionText);
+            foreach (XElement subreport in definition.Descendants())
+            {
+                if (subreport.Name.LocalName != "Subreport")
+                    continue;
+                string name = _Child(subreport, "ReportName");
+                List<ReportDataSourceCollection> rows;
+                if (!collected.TryGetValue(name ?? string.Empty, out rows))
+                    collected[name ?? string.Empty] = rows = new List<ReportDataSourceCollection>();
+                foreach (object row in _Rows(subreport, dataSources))
+                {
+                    var parameters = new List<ReportParameterInfo>();
+                    foreach (XElement parameter in subreport.Descendants())
+                        if (parameter.Name.LocalName == "Parameter" && parameter.Attribute("Name") != null)
+                            parameters.Add(new ReportParameterInfo(parameter.Attribute("Name").Value,
+                                new[] { _Value(_Child(parameter, "Value") ?? string.Empty, row) }));
+                    var args = new SubreportProcessingEventArgs(name, new ReportParameterInfoCollection(parameters));
+                    SubreportProcessing(this, args);
+                    rows.Add(args.DataSources);
+                    string inner;
+                    if (SubreportProcessing != null && _Subreports.TryGetValue(name ?? string.Empty, out inner))
+                        _Process(inner, args.DataSources, collected);
+                }
+            }
+        }
+
         /// <summary>The rows of the data set that the data region holding the subreport names (one null row where none holds it).</summary>
-        IEnumerable _Rows(XElement subreport)
+        IEnumerable _Rows(XElement subreport, ReportDataSourceCollection dataSources)
         {
             foreach (XElement region in subreport.Ancestors())
             {
                 string dataSet = _Child(region, "DataSetName");
                 if (dataSet == null)
                     continue;
-                foreach (ReportDataSource source in DataSources)
+                foreach (ReportDataSource source in dataSources)
                     if (source.Name == dataSet)
                     {
                         object value = source.Value is BindingSource binding ? binding.List : source.Value;

@@ -19,6 +19,7 @@ using BL = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 using RoutesSchema = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
 using OIDs = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
 using EdmsSchema = Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
+using Registration = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration.Schema;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
@@ -512,6 +513,109 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.Tests
             {
                 _Client.OnUi(() => { if (shown != null) shown.Close(); });
             }
+        }
+
+        // 096's base category of the document types that the executors' reports count (Category.Reporting.xml).
+        static readonly DS.OID ReportedDocument = OIDs.FromString("000000043AC0273FE3784EF5BF8F6D667A16811B");
+
+        /// <summary>Opens an executors' report's fixed object (096's Objects.Reporting.ExecutorsDocuments.xml, with its layouts attached) on
+        /// its form, takes the reported document type in the document types dialog, generates the report and gives its form.</summary>
+        System.Windows.Forms.Control GenerateExecutorsReport(DS.OID report, string form, string[] layouts, out IWindowForm window)
+        {
+            var schema = typeof(EdmsSchema.PropertyTags).Assembly;
+            foreach (string layout in layouts)
+                using (var stream = schema.GetManifestResourceStream("Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Reporting." + layout))
+                    Attach(report, layout, new StreamReader(stream).ReadToEnd());
+            IWindowForm opened = window = _Client.OnUi(() => _Client.Session.ViewSite.CreateFormManager().OpenForm(_Client.Session, null, report, null, true));
+            _Client.WaitForWindow(window);
+            System.Windows.Forms.Control page = _Client.OnUi(() => PluginClient.ShowPage(opened, form));
+            _Client.OnUi(() =>
+            {
+                PluginClient.Find<DateTimePicker>(page, "_DateTimePickerBeginOfPeriod").Value = DateTime.Today.AddDays(-3);
+                PluginClient.Find<DateTimePicker>(page, "_DateTimePickerEndOfPeriod").Value = DateTime.Today.AddDays(1);
+            });
+            // The document types dialog offers the reported document type (a category of the base): it is checked, then OK.
+            var chosen = _Client.BeginOnUi(() => PluginClient.FindItem(opened.Form, "BaseExecutorsReportForm._ActionSelectDocTypes_ParamsForm").PerformClick());
+            Form dialog = _Client.WaitForForm<DocTypesForm>(30, chosen);
+            var types = _Client.OnUi(() => PluginClient.Find<Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer.ObjectContainerControl>(dialog, "_ObjectContainerControl"));
+            PluginClient.WaitUntil(30, () => _Client.OnUi(() => types.DataGridView.Rows.Cast<DataGridViewRow>().Any(row =>
+                row.Cells.Cast<DataGridViewCell>().Any(cell => Convert.ToString(cell.FormattedValue) == "Reported document"))));
+            _Client.OnUi(() =>
+            {
+                ((Dravodor.JalmeZo.ObjectModel.DataRepresentation.ISelectionProvider)types.ColumnValueProvider).SetSelection(new[] { ReportedDocument });
+                PluginClient.Find<Button>(dialog, "_OKButton").PerformClick();
+            });
+            PluginClient.WaitUntil(30, () => !_Client.OnUi(() => dialog.Visible));
+            _Client.TakeShownMessages();
+            _Client.OnUi(() => PluginClient.FindItem(opened.Form, "BaseExecutorsReportForm._ActionGenerateReport_ParamsForm").PerformClick());
+            Assert.Empty(_Client.TakeShownMessages());
+            Assert.Empty(_Client.TakeShownErrors());
+            return page;
+        }
+
+        [Fact]
+        public void TheExecutorsReportsListTheEmployeesTaskOnARegisteredDocument()
+        {
+            string suffix = Guid.NewGuid().ToString("N").Substring(0, 8);
+            var schema = typeof(EdmsSchema.PropertyTags).Assembly;
+            _Client.DeployCategories(schema, "Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Category.Reporting.xml");
+            _Client.DeployObjects(schema, "Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Objects.Reporting.ExecutorsDocuments.xml");
+            // A document of the reported type registered an hour ago, whose route holds the employee's execution task, due in two days.
+            DS.OID employee = MakeEmployee(suffix);
+            DateTime registered = DateTime.Now.AddHours(-1);
+            DS.OID document = Create(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy, ReportedDocument, "Letter " + suffix,
+                ObjectPropertyBuilder.Create("In-" + suffix, Registration.RegistrationRecord.Attributes.RegNumber.Tag),
+                ObjectPropertyBuilder.Create(registered, Registration.RegistrationRecord.Attributes.RegDate.Tag),
+                ObjectPropertyBuilder.Create("Supply of paper " + suffix, EdmsSchema.PropertyTags.CA_IncomingLetter.EDMS_FIELD_DOCUMENT_CONTENT));
+            Create(document, Registration.Document.Attributes.RegistrationRecords.Tag, Registration.RegistrationRecord.Category.OID, "Registration " + suffix,
+                ObjectPropertyBuilder.Create("In-" + suffix, Registration.RegistrationRecord.Attributes.RegNumber.Tag),
+                ObjectPropertyBuilder.Create(registered, Registration.RegistrationRecord.Attributes.RegDate.Tag));
+            DS.OID route = Create(document, RoutesSchema.Document.Attributes.Routes.Tag, RoutesSchema.Route.Category.OID, "Route " + suffix);
+            // 040's execution point with auto closing, one of the reports' execution point categories.
+            Create(route, RoutesSchema.Route.Attributes.RoutePoints.Tag, OIDs.FromString("00000004496ED7A18FE449919D4815AA48E9C333"), "Task " + suffix,
+                ObjectPropertyBuilder.Create(employee, RoutesSchema.RoutePoint.Attributes.Executor.Tag),
+                ObjectPropertyBuilder.Create(document, RoutesSchema.RoutePoint.Attributes.LinkedDocument.Tag),
+                ObjectPropertyBuilder.Create("Answer the letter " + suffix, RoutesSchema.RoutePoint.Attributes.Content.Tag),
+                ObjectPropertyBuilder.Create(registered, RoutesSchema.RoutePoint.Attributes.StartDate.Tag),
+                ObjectPropertyBuilder.Create(DateTime.Now.AddDays(2), RoutesSchema.RoutePoint.Attributes.EstimatedFinishDate.Tag));
+            string executor = "Executor " + suffix;
+            Func<System.Collections.Generic.Dictionary<string, string>, bool> mine = row => row.ContainsKey("Name") && row["Name"] == executor;
+            IWindowForm window = null;
+            try
+            {
+                // The count: one row an executor, his task counted.
+                var form = GenerateExecutorsReport(EdmsSchema.Reporting.ExecutorsDocumentsCount.Object.Id, "ExecutorsDocumentsForm2",
+                    new[] { "ExecutorsDocumentsCount.rdlc" }, out window);
+                Assert.Equal("1", ViewerRows(form).Single(mine)["DocumentsCount"]);
+                _Client.OnUi(() => window.Form.Close());
+
+                // The detail: the executor's tasks by status (TasksMainReport), the task's document under its status (TasksReport).
+                form = GenerateExecutorsReport(EdmsSchema.Reporting.ExecutorsDocumentsCountDetail.Object.Id, "ExecutorsDocumentsDetailForm",
+                    new[] { "ExecutorsDocumentsDetail.rdlc", "TotalReport.rdlc", "TasksMainReport.rdlc", "TasksReport.rdlc" }, out window);
+                Assert.Equal("1", ViewerRows(form).Single(mine)["DocumentsCount"]);
+                var task = Assert.Single(SubreportRows(form, "TasksReport"), row => (string)row.GetType().GetProperty("ResolutionContent").GetValue(row) == "Answer the letter " + suffix);
+                Assert.Equal("In-" + suffix, task.GetType().GetProperty("IndexIncoming").GetValue(task));
+                Assert.Equal("Supply of paper " + suffix, task.GetType().GetProperty("DocumentContent").GetValue(task));
+                _Client.OnUi(() => window.Form.Close());
+
+                // The reminder (its default type): the task due within its term of 7 days, under its executor.
+                form = GenerateExecutorsReport(EdmsSchema.Reporting.ExecutorsDocumentsCountReminder.Object.Id, "BaseExecutorsReportForm",
+                    new[] { "ExecutorsDocumentsReminder.rdlc", "TasksReport.rdlc" }, out window);
+                task = Assert.Single(SubreportRows(form, "TasksReport"), row => (string)row.GetType().GetProperty("ResolutionContent").GetValue(row) == "Answer the letter " + suffix);
+                Assert.Equal(DateTime.Now.AddDays(2).ToShortDateString(), task.GetType().GetProperty("PlannedDate").GetValue(task));
+            }
+            finally
+            {
+                _Client.OnUi(() => { if (window != null) window.Form.Close(); });
+            }
+        }
+
+        /// <summary>The rows the viewer's subreports of a name were given (one data source each).</summary>
+        object[] SubreportRows(System.Windows.Forms.Control form, string subreport)
+        {
+            return _Client.OnUi(() => PluginClient.Find<Microsoft.Reporting.WinForms.ReportViewer>(form, "_ReportViewer").LocalReport.SubreportDataSources[subreport]
+                .SelectMany(sources => sources.Cast<Microsoft.Reporting.WinForms.ReportDataSource>())
+                .SelectMany(source => ((System.Collections.IEnumerable)source.Value).Cast<object>()).ToArray());
         }
 
         [Fact]
