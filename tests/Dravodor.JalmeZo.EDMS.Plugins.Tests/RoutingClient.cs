@@ -37,7 +37,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Tests
             LoadPlugin(plugin);
         }
 
-        void Embedded(string uniqueName, string project, string extension = ".exe")
+        protected void Embedded(string uniqueName, string project, string extension = ".exe")
         {
             IManager modules = Session.Session.ExternalModulesManager;
             string url = "embedded:" + Path.GetFullPath(Path.Combine(TestFolder, "..", project, project + extension));

@@ -25,11 +25,14 @@ using Registration = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration
 
 namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.Tests
 {
-    /// <summary>The client with the business logic and the document routing module (040: the report's category), and the reporting plug-in.</summary>
+    /// <summary>The client with the business logic, the document routing module (040: the report's category) and the physical person
+    /// subsystem, and the reporting plug-in.</summary>
     public sealed class ReportingClient : RoutingClient
     {
         public ReportingClient() : base("Dravodor.JalmeZo.EDMS.Reporting.Plugin")
         {
+            // The physical person subsystem gives the outgoing letters report its correspondents' addresses.
+            Embedded("Physical person subsystem", "Dravodor.JalmeZo.ExternalModules.PhysicalPerson", ".dll");
         }
     }
 
@@ -261,8 +264,9 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.Tests
             Assert.Contains(string.Format("{0:d}", DateTime.Today), html);
         }
 
-        /// <summary>An employee's session (logged in as him), whose department's citizens' requests folder holds a request by e-mail of today.</summary>
-        Dravodor.JalmeZo.ObjectModel.Data.JalmeZoSession ReceptionClerk(string suffix, out DS.OID request)
+        /// <summary>An employee's session (logged in as him), whose department's citizens' requests folder holds a request by e-mail of today
+        /// (and whose outbox is the folder given).</summary>
+        Dravodor.JalmeZo.ObjectModel.Data.JalmeZoSession ReceptionClerk(string suffix, out DS.OID request, DS.OID? outbox = null)
         {
             _Client.DeployCategories(typeof(EdmsSchema.PropertyTags).Assembly, "Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Category.Department.EDMS.xml");
             _Client.DeployObjects(typeof(EdmsSchema.PropertyTags).Assembly, "Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Objects.CitizenRequests.RequestForm.xml");
@@ -272,6 +276,8 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.Tests
                 ObjectPropertyBuilder.Create("Reception " + suffix, ObjectsSchema.PropertyTags.DisplayName),
                 ObjectPropertyBuilder.Create(BL.Templates.Department, BL.Department.Attributes.Template.Tag),
                 ObjectPropertyBuilder.Create(folder, EdmsSchema.PropertyTags.Department_EDMS.CitizenRequestsFolder));
+            if (outbox.HasValue)
+                Data.SetProperties(department, ObjectPropertyBuilder.Create(outbox.Value, EdmsSchema.PropertyTags.Department_EDMS.OutboxFolder));
             request = Create(folder, BL.Folder.Attributes.Documents.Tag, RoutesSchema.Document.Category.OID, "Request " + suffix,
                 ObjectPropertyBuilder.Create(DateTime.Now, EdmsSchema.PropertyTags.CA_IncomingLetter.EDMS_FIELD_DATE_CREATION),
                 ObjectPropertyBuilder.Create(EdmsSchema.CitizenRequests.RequestForm.ByEmail, EdmsSchema.PropertyTags.CitizensRequests_Request.CitizenRequestForm));
@@ -342,6 +348,62 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.Tests
             finally
             {
                 _Client.OnUi(() => window.Form.Close());
+            }
+        }
+
+        [Fact]
+        public void TheOutgoingLettersReportListsTheDepartmentsLetterWithItsCorrespondentsAddress()
+        {
+            string suffix = Guid.NewGuid().ToString("N").Substring(0, 8);
+            // An employee whose department's outbox holds a letter of today to a citizen (032's physical person) with his address.
+            DS.OID outbox = Create(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy, BL.Folder.Category.OID, "Outbox " + suffix);
+            DS.OID request;
+            var session = ReceptionClerk(suffix, out request, outbox);
+            var persons = typeof(Dravodor.JalmeZo.ExternalModules.PhysicalPerson.Schema.PropertyTags).Assembly;
+            _Client.DeployCategories(persons, "Dravodor.JalmeZo.ExternalModules.PhysicalPerson.Schema.Categories.xml");
+            DS.OID settlement = Create(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy, BL.Folder.Category.OID, "Poltava " + suffix);
+            DS.OID person = Create(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy,
+                Dravodor.JalmeZo.ExternalModules.PhysicalPerson.Schema.PhysicalPerson.Category.OID, "Shevchenko Taras " + suffix,
+                ObjectPropertyBuilder.Create(settlement, Dravodor.JalmeZo.ExternalModules.PhysicalPerson.Schema.PropertyTags.Settlement),
+                ObjectPropertyBuilder.Create("B", Dravodor.JalmeZo.ExternalModules.PhysicalPerson.Schema.PropertyTags.Building),
+                ObjectPropertyBuilder.Create("36000", Dravodor.JalmeZo.ExternalModules.PhysicalPerson.Schema.PropertyTags.PostIndex));
+            Create(outbox, BL.Folder.Attributes.Documents.Tag, RoutesSchema.Document.Category.OID, "Answer " + suffix,
+                ObjectPropertyBuilder.Create("Out-" + suffix, EdmsSchema.PropertyTags.CA_OutgoingLetter.PR_REGNUMBER),
+                ObjectPropertyBuilder.Create(DateTime.Now, EdmsSchema.PropertyTags.CA_OutgoingLetter.EDMS_FIELD_DATE_CREATION),
+                ObjectPropertyBuilder.Create("On the housing " + suffix, EdmsSchema.PropertyTags.CA_OutgoingLetter.EDMS_FIELD_DOCUMENT_CONTENT),
+                ObjectPropertyBuilder.Create(new[] { person }, EdmsSchema.PropertyTags.CA_OutgoingLetter.EDMS_FIELD_KORRESPONDENTS_PHYSICAL));
+            _Client.DeployCategories(typeof(EdmsSchema.PropertyTags).Assembly, "Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Category.Reporting.xml");
+            // 096's "Outgoing letters" report, naming its layout (096's OutgoingLetters.rdlc) attached to it.
+            DS.OID report = Create(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy,
+                EdmsSchema.Reporting.OutgoingLetters.Category.OID, "Letters " + suffix,
+                ObjectPropertyBuilder.Create("OutgoingLetters.rdlc", EdmsSchema.Reporting.OutgoingLetters.Category.Attributes.RdlcFileForReport.Tag));
+            using (var layout = typeof(EdmsSchema.PropertyTags).Assembly.GetManifestResourceStream("Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Reporting.OutgoingLetters.rdlc"))
+                Attach(report, "OutgoingLetters.rdlc", new StreamReader(layout).ReadToEnd());
+            IWindowForm window = _Client.OnUi(() => _Client.Session.ViewSite.CreateFormManager().OpenForm(session, null, report, null, true));
+            _Client.WaitForWindow(window);
+            try
+            {
+                System.Windows.Forms.Control form = _Client.OnUi(() => PluginClient.ShowPage(window, "OutgoingLettersForm"));
+                _Client.TakeShownMessages();
+                PluginClient.WaitUntil(30, () => _Client.OnUi(() => PluginClient.FindItem(window.Form, "OutgoingLettersForm.ActionGenerateReport").Enabled));
+                _Client.OnUi(() => PluginClient.FindItem(window.Form, "OutgoingLettersForm.ActionGenerateReport").PerformClick());
+                Assert.Empty(_Client.TakeShownMessages());
+                Assert.Empty(_Client.TakeShownErrors());
+
+                var letter = Assert.Single(ViewerRows(form));
+                Assert.Equal("Out-" + suffix, letter["Index"]);
+                Assert.Equal("On the housing " + suffix, letter["Content"]);
+                Assert.Equal("Shevchenko Taras " + suffix, letter["KorrespondentPhysical"]);
+                // The report asks for the settlement, region and post index (not the building).
+                Assert.Equal("Poltava " + suffix + ", 36000", letter["KorrespondentPhysicalAddress"]);
+            }
+            finally
+            {
+                _Client.OnUi(() =>
+                {
+                    window.Form.Close();
+                    session.Dispose();
+                });
             }
         }
 
