@@ -407,6 +407,45 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.Tests
             }
         }
 
+        [Fact]
+        public void ANewClassificationReportHoldsItsTemplate()
+        {
+            string suffix = Guid.NewGuid().ToString("N").Substring(0, 8);
+            _Client.DeployCategories(typeof(EdmsSchema.PropertyTags).Assembly, "Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Category.Reporting.xml");
+            // A new report of 096's "Classification reports by type", made in its window and saved as the user saves it.
+            Dravodor.JalmeZo.ObjectModel.Data.IObjectHolder report = null;
+            IWindowForm window = _Client.OnUi(() =>
+            {
+                var session = _Client.Session;
+                using (var root = session.OpenObject(ObjectsSchema.Objects.RootObjectOID))
+                {
+                    var created = session.ViewSite.CreateFormManager().CreateNewForm(root, root.Category[ObjectsSchema.PropertyTags.ObjectHierarchy],
+                        session.CategoriesManager.GetCategories(new[] { EdmsSchema.Reporting.ClassificationReportsByType.Category.OID })[0], null, false, out report);
+                    created.Show();
+                    return created;
+                }
+            });
+            _Client.WaitForWindow(window);
+            try
+            {
+                _Client.OnUi(() => PluginClient.Find<TextBox>(PluginClient.ShowPage(window, "ClassificationReportsByType"), "_NameTextBox").Text = "Classification " + suffix);
+                _Client.PerformWhenEnabled(window, Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.StandardActionNames.ActionSaveObject);
+                // Its template: the plug-in's XSL, attached to the report, which turns the report's XML into its table.
+                DS.OID[] files = null;
+                PluginClient.WaitUntil(30, () => (files = Data.GetChildren(new[] { report.Id }, new[] { Message.PR_MESSAGE_ATTACHMENTS }, new DS.TableRestriction())).Length > 0);
+                byte[] template = Assert.Single(Data.GetProperties(Assert.Single(files), Attachment.PR_ATTACH_DATA_BIN)).Value.GetbinVal();
+                var xsl = new System.Xml.Xsl.XslCompiledTransform();
+                xsl.Load(System.Xml.XmlReader.Create(new MemoryStream(template)));
+                var html = new StringWriter();
+                xsl.Transform(System.Xml.XmlReader.Create(new StringReader("<Report><ReportData number=\"1\" displayName=\"Social\" value=\"2\" isBold=\"true\" /><Total groupID=\"Total\" totalCount=\"2\" /></Report>")), null, html);
+                Assert.Contains("<td><b>Social</b></td>", html.ToString());
+            }
+            finally
+            {
+                _Client.OnUi(() => window.Form.Close());
+            }
+        }
+
         /// <summary>The rows a report's viewer shows (the ReportViewer stand-in's grid), each by its columns' field names.</summary>
         System.Collections.Generic.Dictionary<string, string>[] ViewerRows(System.Windows.Forms.Control form)
         {

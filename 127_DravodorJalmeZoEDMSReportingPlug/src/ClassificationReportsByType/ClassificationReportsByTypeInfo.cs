@@ -15,7 +15,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ClassificationReportsByType
   /// on its toolbar and File menu.
   /// </summary>
   public class ClassificationReportsByTypeInfo: IFormInfo
-  {            public FormContext Context { get { return global::Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms.FormContext.Window; } }
+  {            public FormContext Context { get { return global::Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms.FormContext.Inplace; } }
     public FormPriority Priority { get { return global::Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms.FormPriority.Normal; } }
     public IForm CreateInstance() { return new ClassificationReportsByType(); }
     /// <summary>
