@@ -61,6 +61,13 @@ namespace Microsoft.Office.Interop.Excel
         /// <summary>Shows the workbook's sheets to the user (each in a grid of its cells, as they stand now), or closes its window.</summary>
         public void Show(bool visible)
         {
+            // Made visible from a caller's worker thread, the window is made on the program's window thread.
+            Form shown = System.Windows.Forms.Application.OpenForms.Count > 0 ? System.Windows.Forms.Application.OpenForms[0] : null;
+            if (shown != null && shown.InvokeRequired)
+            {
+                shown.Invoke((MethodInvoker)(() => Show(visible)));
+                return;
+            }
             if (_Window != null)
                 _Window.Dispose();
             _Window = null;

@@ -321,6 +321,56 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.Tests
         }
 
         [Fact]
+        public void TheDovidka2020CountsTheDepartmentsRequestByMailInItsWorkbook()
+        {
+            string suffix = Guid.NewGuid().ToString("N").Substring(0, 8);
+            // The employee's department's request of today, by e-mail: the form whose codifier (1.1) is the workbook's "by mail" row.
+            DS.OID request;
+            var session = ReceptionClerk(suffix, out request);
+            Data.SetProperties(EdmsSchema.CitizenRequests.RequestForm.ByEmail, ObjectPropertyBuilder.Create("1.1", EdmsSchema.PropertyTags.CitizensRequests_Codifier.Codifier));
+            _Client.DeployCategories(typeof(EdmsSchema.PropertyTags).Assembly, "Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Category.Reporting.xml");
+            // 096's "Phisical persons request.Dovidka 2020".
+            DS.OID report = Create(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy,
+                OIDs.FromString("00000004991443F79A0A47868A1DC7663C2D54F9"), "Dovidka " + suffix);
+            IWindowForm window = _Client.OnUi(() => _Client.Session.ViewSite.CreateFormManager().OpenForm(session, null, report, null, true));
+            _Client.WaitForWindow(window);
+            Form excel = null;
+            try
+            {
+                System.Windows.Forms.Control form = _Client.OnUi(() => PluginClient.ShowPage(window, "ReportForm"));
+                _Client.OnUi(() =>
+                {
+                    PluginClient.Find<DateTimePicker>(form, "_DateTimePickerFrom").Value = DateTime.Today.AddDays(-3);
+                    PluginClient.Find<DateTimePicker>(form, "_DateTimePickerTo").Value = DateTime.Today.AddDays(1);
+                });
+                _Client.TakeShownMessages();
+                PluginClient.WaitUntil(30, () => _Client.OnUi(() => PluginClient.FindItem(window.Form, "ActionGenerateReport_CN_CitizenRequests2020").Enabled));
+                _Client.OnUi(() => PluginClient.FindItem(window.Form, "ActionGenerateReport_CN_CitizenRequests2020").PerformClick());
+                // The form fills the template workbook and shows it in Excel's window; its release of Excel as a COM object then fails
+                // (the stand-in is none), which the form reports as its error.
+                var errors = new System.Collections.Generic.List<string>();
+                PluginClient.WaitUntil(60, () => { errors.AddRange(_Client.TakeShownErrors()); return errors.Count > 0; });
+                Assert.Contains("Value must be a Com object", Assert.Single(errors));
+                // The first sheet's row 9 (by mail) counts the request in column C; row 6 holds the period.
+                excel = _Client.WaitForForm(f => f.Text == "zvit_kmu_zver.xls - Excel", 30);
+                string[][] rows = _Client.OnUi(() => excel.Controls.OfType<TabControl>().Single().TabPages[0].Controls.OfType<DataGridView>().Single().Rows.Cast<DataGridViewRow>()
+                    .Select(row => row.Cells.Cast<DataGridViewCell>().Select(cell => Convert.ToString(cell.Value)).ToArray()).ToArray());
+                Assert.Equal("Від громадян поштою", rows[8][1]);
+                Assert.Equal("1", rows[8][2]);
+                Assert.Equal(string.Format("{0:dd.MM.yyyy}", DateTime.Today.AddDays(-3)), rows[5][4]);
+            }
+            finally
+            {
+                _Client.OnUi(() =>
+                {
+                    if (excel != null) excel.Close();
+                    window.Form.Close();
+                    session.Dispose();
+                });
+            }
+        }
+
+        [Fact]
         public void TheOutgoingLettersReportWithNoLettersAnswersNoRecords()
         {
             string suffix = Guid.NewGuid().ToString("N").Substring(0, 8);

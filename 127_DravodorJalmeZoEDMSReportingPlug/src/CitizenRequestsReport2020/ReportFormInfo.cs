@@ -34,7 +34,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.CitizenRequestsReport2020
 
     public FormContext Context
     {
-      get { return FormContext.Window; }
+      get { return FormContext.Inplace; }
     }
 
     public FormPriority Priority
