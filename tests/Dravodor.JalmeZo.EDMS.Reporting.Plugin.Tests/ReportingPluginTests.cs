@@ -19,16 +19,20 @@ using BL = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 using RoutesSchema = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
 using OIDs = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
 using EdmsSchema = Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
+using Registration = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration.Schema;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.Tests
 {
-    /// <summary>The client with the business logic and the document routing module (040: the report's category), and the reporting plug-in.</summary>
+    /// <summary>The client with the business logic, the document routing module (040: the report's category) and the physical person
+    /// subsystem, and the reporting plug-in.</summary>
     public sealed class ReportingClient : RoutingClient
     {
         public ReportingClient() : base("Dravodor.JalmeZo.EDMS.Reporting.Plugin")
         {
+            // The physical person subsystem gives the outgoing letters report its correspondents' addresses.
+            Embedded("Physical person subsystem", "Dravodor.JalmeZo.ExternalModules.PhysicalPerson", ".dll");
         }
     }
 
@@ -260,8 +264,9 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.Tests
             Assert.Contains(string.Format("{0:d}", DateTime.Today), html);
         }
 
-        /// <summary>An employee's session (logged in as him), whose department's citizens' requests folder holds a request by e-mail of today.</summary>
-        Dravodor.JalmeZo.ObjectModel.Data.JalmeZoSession ReceptionClerk(string suffix, out DS.OID request)
+        /// <summary>An employee's session (logged in as him), whose department's citizens' requests folder holds a request by e-mail of today
+        /// (and whose outbox is the folder given).</summary>
+        Dravodor.JalmeZo.ObjectModel.Data.JalmeZoSession ReceptionClerk(string suffix, out DS.OID request, DS.OID? outbox = null)
         {
             _Client.DeployCategories(typeof(EdmsSchema.PropertyTags).Assembly, "Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Category.Department.EDMS.xml");
             _Client.DeployObjects(typeof(EdmsSchema.PropertyTags).Assembly, "Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Objects.CitizenRequests.RequestForm.xml");
@@ -271,6 +276,8 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.Tests
                 ObjectPropertyBuilder.Create("Reception " + suffix, ObjectsSchema.PropertyTags.DisplayName),
                 ObjectPropertyBuilder.Create(BL.Templates.Department, BL.Department.Attributes.Template.Tag),
                 ObjectPropertyBuilder.Create(folder, EdmsSchema.PropertyTags.Department_EDMS.CitizenRequestsFolder));
+            if (outbox.HasValue)
+                Data.SetProperties(department, ObjectPropertyBuilder.Create(outbox.Value, EdmsSchema.PropertyTags.Department_EDMS.OutboxFolder));
             request = Create(folder, BL.Folder.Attributes.Documents.Tag, RoutesSchema.Document.Category.OID, "Request " + suffix,
                 ObjectPropertyBuilder.Create(DateTime.Now, EdmsSchema.PropertyTags.CA_IncomingLetter.EDMS_FIELD_DATE_CREATION),
                 ObjectPropertyBuilder.Create(EdmsSchema.CitizenRequests.RequestForm.ByEmail, EdmsSchema.PropertyTags.CitizensRequests_Request.CitizenRequestForm));
@@ -314,6 +321,56 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.Tests
         }
 
         [Fact]
+        public void TheDovidka2020CountsTheDepartmentsRequestByMailInItsWorkbook()
+        {
+            string suffix = Guid.NewGuid().ToString("N").Substring(0, 8);
+            // The employee's department's request of today, by e-mail: the form whose codifier (1.1) is the workbook's "by mail" row.
+            DS.OID request;
+            var session = ReceptionClerk(suffix, out request);
+            Data.SetProperties(EdmsSchema.CitizenRequests.RequestForm.ByEmail, ObjectPropertyBuilder.Create("1.1", EdmsSchema.PropertyTags.CitizensRequests_Codifier.Codifier));
+            _Client.DeployCategories(typeof(EdmsSchema.PropertyTags).Assembly, "Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Category.Reporting.xml");
+            // 096's "Phisical persons request.Dovidka 2020".
+            DS.OID report = Create(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy,
+                OIDs.FromString("00000004991443F79A0A47868A1DC7663C2D54F9"), "Dovidka " + suffix);
+            IWindowForm window = _Client.OnUi(() => _Client.Session.ViewSite.CreateFormManager().OpenForm(session, null, report, null, true));
+            _Client.WaitForWindow(window);
+            Form excel = null;
+            try
+            {
+                System.Windows.Forms.Control form = _Client.OnUi(() => PluginClient.ShowPage(window, "ReportForm"));
+                _Client.OnUi(() =>
+                {
+                    PluginClient.Find<DateTimePicker>(form, "_DateTimePickerFrom").Value = DateTime.Today.AddDays(-3);
+                    PluginClient.Find<DateTimePicker>(form, "_DateTimePickerTo").Value = DateTime.Today.AddDays(1);
+                });
+                _Client.TakeShownMessages();
+                PluginClient.WaitUntil(30, () => _Client.OnUi(() => PluginClient.FindItem(window.Form, "ActionGenerateReport_CN_CitizenRequests2020").Enabled));
+                _Client.OnUi(() => PluginClient.FindItem(window.Form, "ActionGenerateReport_CN_CitizenRequests2020").PerformClick());
+                // The form fills the template workbook and shows it in Excel's window; its release of Excel as a COM object then fails
+                // (the stand-in is none), which the form reports as its error.
+                var errors = new System.Collections.Generic.List<string>();
+                PluginClient.WaitUntil(60, () => { errors.AddRange(_Client.TakeShownErrors()); return errors.Count > 0; });
+                Assert.Contains("Value must be a Com object", Assert.Single(errors));
+                // The first sheet's row 9 (by mail) counts the request in column C; row 6 holds the period.
+                excel = _Client.WaitForForm(f => f.Text == "zvit_kmu_zver.xls - Excel", 30);
+                string[][] rows = _Client.OnUi(() => excel.Controls.OfType<TabControl>().Single().TabPages[0].Controls.OfType<DataGridView>().Single().Rows.Cast<DataGridViewRow>()
+                    .Select(row => row.Cells.Cast<DataGridViewCell>().Select(cell => Convert.ToString(cell.Value)).ToArray()).ToArray());
+                Assert.Equal("Від громадян поштою", rows[8][1]);
+                Assert.Equal("1", rows[8][2]);
+                Assert.Equal(string.Format("{0:dd.MM.yyyy}", DateTime.Today.AddDays(-3)), rows[5][4]);
+            }
+            finally
+            {
+                _Client.OnUi(() =>
+                {
+                    if (excel != null) excel.Close();
+                    window.Form.Close();
+                    session.Dispose();
+                });
+            }
+        }
+
+        [Fact]
         public void TheOutgoingLettersReportWithNoLettersAnswersNoRecords()
         {
             string suffix = Guid.NewGuid().ToString("N").Substring(0, 8);
@@ -337,6 +394,101 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.Tests
                 PluginClient.WaitUntil(30, () => (shown = _Client.TakeShownMessages()).Length > 0);
                 Assert.Contains("По данному запросу не найдено ни одной записи", Assert.Single(shown));
                 Assert.Empty(_Client.TakeShownErrors());
+            }
+            finally
+            {
+                _Client.OnUi(() => window.Form.Close());
+            }
+        }
+
+        [Fact]
+        public void TheOutgoingLettersReportListsTheDepartmentsLetterWithItsCorrespondentsAddress()
+        {
+            string suffix = Guid.NewGuid().ToString("N").Substring(0, 8);
+            // An employee whose department's outbox holds a letter of today to a citizen (032's physical person) with his address.
+            DS.OID outbox = Create(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy, BL.Folder.Category.OID, "Outbox " + suffix);
+            DS.OID request;
+            var session = ReceptionClerk(suffix, out request, outbox);
+            var persons = typeof(Dravodor.JalmeZo.ExternalModules.PhysicalPerson.Schema.PropertyTags).Assembly;
+            _Client.DeployCategories(persons, "Dravodor.JalmeZo.ExternalModules.PhysicalPerson.Schema.Categories.xml");
+            DS.OID settlement = Create(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy, BL.Folder.Category.OID, "Poltava " + suffix);
+            DS.OID person = Create(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy,
+                Dravodor.JalmeZo.ExternalModules.PhysicalPerson.Schema.PhysicalPerson.Category.OID, "Shevchenko Taras " + suffix,
+                ObjectPropertyBuilder.Create(settlement, Dravodor.JalmeZo.ExternalModules.PhysicalPerson.Schema.PropertyTags.Settlement),
+                ObjectPropertyBuilder.Create("B", Dravodor.JalmeZo.ExternalModules.PhysicalPerson.Schema.PropertyTags.Building),
+                ObjectPropertyBuilder.Create("36000", Dravodor.JalmeZo.ExternalModules.PhysicalPerson.Schema.PropertyTags.PostIndex));
+            Create(outbox, BL.Folder.Attributes.Documents.Tag, RoutesSchema.Document.Category.OID, "Answer " + suffix,
+                ObjectPropertyBuilder.Create("Out-" + suffix, EdmsSchema.PropertyTags.CA_OutgoingLetter.PR_REGNUMBER),
+                ObjectPropertyBuilder.Create(DateTime.Now, EdmsSchema.PropertyTags.CA_OutgoingLetter.EDMS_FIELD_DATE_CREATION),
+                ObjectPropertyBuilder.Create("On the housing " + suffix, EdmsSchema.PropertyTags.CA_OutgoingLetter.EDMS_FIELD_DOCUMENT_CONTENT),
+                ObjectPropertyBuilder.Create(new[] { person }, EdmsSchema.PropertyTags.CA_OutgoingLetter.EDMS_FIELD_KORRESPONDENTS_PHYSICAL));
+            _Client.DeployCategories(typeof(EdmsSchema.PropertyTags).Assembly, "Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Category.Reporting.xml");
+            // 096's "Outgoing letters" report, naming its layout (096's OutgoingLetters.rdlc) attached to it.
+            DS.OID report = Create(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy,
+                EdmsSchema.Reporting.OutgoingLetters.Category.OID, "Letters " + suffix,
+                ObjectPropertyBuilder.Create("OutgoingLetters.rdlc", EdmsSchema.Reporting.OutgoingLetters.Category.Attributes.RdlcFileForReport.Tag));
+            using (var layout = typeof(EdmsSchema.PropertyTags).Assembly.GetManifestResourceStream("Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Reporting.OutgoingLetters.rdlc"))
+                Attach(report, "OutgoingLetters.rdlc", new StreamReader(layout).ReadToEnd());
+            IWindowForm window = _Client.OnUi(() => _Client.Session.ViewSite.CreateFormManager().OpenForm(session, null, report, null, true));
+            _Client.WaitForWindow(window);
+            try
+            {
+                System.Windows.Forms.Control form = _Client.OnUi(() => PluginClient.ShowPage(window, "OutgoingLettersForm"));
+                _Client.TakeShownMessages();
+                PluginClient.WaitUntil(30, () => _Client.OnUi(() => PluginClient.FindItem(window.Form, "OutgoingLettersForm.ActionGenerateReport").Enabled));
+                _Client.OnUi(() => PluginClient.FindItem(window.Form, "OutgoingLettersForm.ActionGenerateReport").PerformClick());
+                Assert.Empty(_Client.TakeShownMessages());
+                Assert.Empty(_Client.TakeShownErrors());
+
+                var letter = Assert.Single(ViewerRows(form));
+                Assert.Equal("Out-" + suffix, letter["Index"]);
+                Assert.Equal("On the housing " + suffix, letter["Content"]);
+                Assert.Equal("Shevchenko Taras " + suffix, letter["KorrespondentPhysical"]);
+                // The report asks for the settlement, region and post index (not the building).
+                Assert.Equal("Poltava " + suffix + ", 36000", letter["KorrespondentPhysicalAddress"]);
+            }
+            finally
+            {
+                _Client.OnUi(() =>
+                {
+                    window.Form.Close();
+                    session.Dispose();
+                });
+            }
+        }
+
+        [Fact]
+        public void ANewClassificationReportHoldsItsTemplate()
+        {
+            string suffix = Guid.NewGuid().ToString("N").Substring(0, 8);
+            _Client.DeployCategories(typeof(EdmsSchema.PropertyTags).Assembly, "Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Category.Reporting.xml");
+            // A new report of 096's "Classification reports by type", made in its window and saved as the user saves it.
+            Dravodor.JalmeZo.ObjectModel.Data.IObjectHolder report = null;
+            IWindowForm window = _Client.OnUi(() =>
+            {
+                var session = _Client.Session;
+                using (var root = session.OpenObject(ObjectsSchema.Objects.RootObjectOID))
+                {
+                    var created = session.ViewSite.CreateFormManager().CreateNewForm(root, root.Category[ObjectsSchema.PropertyTags.ObjectHierarchy],
+                        session.CategoriesManager.GetCategories(new[] { EdmsSchema.Reporting.ClassificationReportsByType.Category.OID })[0], null, false, out report);
+                    created.Show();
+                    return created;
+                }
+            });
+            _Client.WaitForWindow(window);
+            try
+            {
+                _Client.OnUi(() => PluginClient.Find<TextBox>(PluginClient.ShowPage(window, "ClassificationReportsByType"), "_NameTextBox").Text = "Classification " + suffix);
+                _Client.PerformWhenEnabled(window, Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.StandardActionNames.ActionSaveObject);
+                // Its template: the plug-in's XSL, attached to the report, which turns the report's XML into its table.
+                DS.OID[] files = null;
+                PluginClient.WaitUntil(30, () => (files = Data.GetChildren(new[] { report.Id }, new[] { Message.PR_MESSAGE_ATTACHMENTS }, new DS.TableRestriction())).Length > 0);
+                byte[] template = Assert.Single(Data.GetProperties(Assert.Single(files), Attachment.PR_ATTACH_DATA_BIN)).Value.GetbinVal();
+                var xsl = new System.Xml.Xsl.XslCompiledTransform();
+                xsl.Load(System.Xml.XmlReader.Create(new MemoryStream(template)));
+                var html = new StringWriter();
+                xsl.Transform(System.Xml.XmlReader.Create(new StringReader("<Report><ReportData number=\"1\" displayName=\"Social\" value=\"2\" isBold=\"true\" /><Total groupID=\"Total\" totalCount=\"2\" /></Report>")), null, html);
+                Assert.Contains("<td><b>Social</b></td>", html.ToString());
             }
             finally
             {
@@ -512,6 +664,109 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.Tests
             {
                 _Client.OnUi(() => { if (shown != null) shown.Close(); });
             }
+        }
+
+        // 096's base category of the document types that the executors' reports count (Category.Reporting.xml).
+        static readonly DS.OID ReportedDocument = OIDs.FromString("000000043AC0273FE3784EF5BF8F6D667A16811B");
+
+        /// <summary>Opens an executors' report's fixed object (096's Objects.Reporting.ExecutorsDocuments.xml, with its layouts attached) on
+        /// its form, takes the reported document type in the document types dialog, generates the report and gives its form.</summary>
+        System.Windows.Forms.Control GenerateExecutorsReport(DS.OID report, string form, string[] layouts, out IWindowForm window)
+        {
+            var schema = typeof(EdmsSchema.PropertyTags).Assembly;
+            foreach (string layout in layouts)
+                using (var stream = schema.GetManifestResourceStream("Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Reporting." + layout))
+                    Attach(report, layout, new StreamReader(stream).ReadToEnd());
+            IWindowForm opened = window = _Client.OnUi(() => _Client.Session.ViewSite.CreateFormManager().OpenForm(_Client.Session, null, report, null, true));
+            _Client.WaitForWindow(window);
+            System.Windows.Forms.Control page = _Client.OnUi(() => PluginClient.ShowPage(opened, form));
+            _Client.OnUi(() =>
+            {
+                PluginClient.Find<DateTimePicker>(page, "_DateTimePickerBeginOfPeriod").Value = DateTime.Today.AddDays(-3);
+                PluginClient.Find<DateTimePicker>(page, "_DateTimePickerEndOfPeriod").Value = DateTime.Today.AddDays(1);
+            });
+            // The document types dialog offers the reported document type (a category of the base): it is checked, then OK.
+            var chosen = _Client.BeginOnUi(() => PluginClient.FindItem(opened.Form, "BaseExecutorsReportForm._ActionSelectDocTypes_ParamsForm").PerformClick());
+            Form dialog = _Client.WaitForForm<DocTypesForm>(30, chosen);
+            var types = _Client.OnUi(() => PluginClient.Find<Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer.ObjectContainerControl>(dialog, "_ObjectContainerControl"));
+            PluginClient.WaitUntil(30, () => _Client.OnUi(() => types.DataGridView.Rows.Cast<DataGridViewRow>().Any(row =>
+                row.Cells.Cast<DataGridViewCell>().Any(cell => Convert.ToString(cell.FormattedValue) == "Reported document"))));
+            _Client.OnUi(() =>
+            {
+                ((Dravodor.JalmeZo.ObjectModel.DataRepresentation.ISelectionProvider)types.ColumnValueProvider).SetSelection(new[] { ReportedDocument });
+                PluginClient.Find<Button>(dialog, "_OKButton").PerformClick();
+            });
+            PluginClient.WaitUntil(30, () => !_Client.OnUi(() => dialog.Visible));
+            _Client.TakeShownMessages();
+            _Client.OnUi(() => PluginClient.FindItem(opened.Form, "BaseExecutorsReportForm._ActionGenerateReport_ParamsForm").PerformClick());
+            Assert.Empty(_Client.TakeShownMessages());
+            Assert.Empty(_Client.TakeShownErrors());
+            return page;
+        }
+
+        [Fact]
+        public void TheExecutorsReportsListTheEmployeesTaskOnARegisteredDocument()
+        {
+            string suffix = Guid.NewGuid().ToString("N").Substring(0, 8);
+            var schema = typeof(EdmsSchema.PropertyTags).Assembly;
+            _Client.DeployCategories(schema, "Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Category.Reporting.xml");
+            _Client.DeployObjects(schema, "Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Objects.Reporting.ExecutorsDocuments.xml");
+            // A document of the reported type registered an hour ago, whose route holds the employee's execution task, due in two days.
+            DS.OID employee = MakeEmployee(suffix);
+            DateTime registered = DateTime.Now.AddHours(-1);
+            DS.OID document = Create(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy, ReportedDocument, "Letter " + suffix,
+                ObjectPropertyBuilder.Create("In-" + suffix, Registration.RegistrationRecord.Attributes.RegNumber.Tag),
+                ObjectPropertyBuilder.Create(registered, Registration.RegistrationRecord.Attributes.RegDate.Tag),
+                ObjectPropertyBuilder.Create("Supply of paper " + suffix, EdmsSchema.PropertyTags.CA_IncomingLetter.EDMS_FIELD_DOCUMENT_CONTENT));
+            Create(document, Registration.Document.Attributes.RegistrationRecords.Tag, Registration.RegistrationRecord.Category.OID, "Registration " + suffix,
+                ObjectPropertyBuilder.Create("In-" + suffix, Registration.RegistrationRecord.Attributes.RegNumber.Tag),
+                ObjectPropertyBuilder.Create(registered, Registration.RegistrationRecord.Attributes.RegDate.Tag));
+            DS.OID route = Create(document, RoutesSchema.Document.Attributes.Routes.Tag, RoutesSchema.Route.Category.OID, "Route " + suffix);
+            // 040's execution point with auto closing, one of the reports' execution point categories.
+            Create(route, RoutesSchema.Route.Attributes.RoutePoints.Tag, OIDs.FromString("00000004496ED7A18FE449919D4815AA48E9C333"), "Task " + suffix,
+                ObjectPropertyBuilder.Create(employee, RoutesSchema.RoutePoint.Attributes.Executor.Tag),
+                ObjectPropertyBuilder.Create(document, RoutesSchema.RoutePoint.Attributes.LinkedDocument.Tag),
+                ObjectPropertyBuilder.Create("Answer the letter " + suffix, RoutesSchema.RoutePoint.Attributes.Content.Tag),
+                ObjectPropertyBuilder.Create(registered, RoutesSchema.RoutePoint.Attributes.StartDate.Tag),
+                ObjectPropertyBuilder.Create(DateTime.Now.AddDays(2), RoutesSchema.RoutePoint.Attributes.EstimatedFinishDate.Tag));
+            string executor = "Executor " + suffix;
+            Func<System.Collections.Generic.Dictionary<string, string>, bool> mine = row => row.ContainsKey("Name") && row["Name"] == executor;
+            IWindowForm window = null;
+            try
+            {
+                // The count: one row an executor, his task counted.
+                var form = GenerateExecutorsReport(EdmsSchema.Reporting.ExecutorsDocumentsCount.Object.Id, "ExecutorsDocumentsForm2",
+                    new[] { "ExecutorsDocumentsCount.rdlc" }, out window);
+                Assert.Equal("1", ViewerRows(form).Single(mine)["DocumentsCount"]);
+                _Client.OnUi(() => window.Form.Close());
+
+                // The detail: the executor's tasks by status (TasksMainReport), the task's document under its status (TasksReport).
+                form = GenerateExecutorsReport(EdmsSchema.Reporting.ExecutorsDocumentsCountDetail.Object.Id, "ExecutorsDocumentsDetailForm",
+                    new[] { "ExecutorsDocumentsDetail.rdlc", "TotalReport.rdlc", "TasksMainReport.rdlc", "TasksReport.rdlc" }, out window);
+                Assert.Equal("1", ViewerRows(form).Single(mine)["DocumentsCount"]);
+                var task = Assert.Single(SubreportRows(form, "TasksReport"), row => (string)row.GetType().GetProperty("ResolutionContent").GetValue(row) == "Answer the letter " + suffix);
+                Assert.Equal("In-" + suffix, task.GetType().GetProperty("IndexIncoming").GetValue(task));
+                Assert.Equal("Supply of paper " + suffix, task.GetType().GetProperty("DocumentContent").GetValue(task));
+                _Client.OnUi(() => window.Form.Close());
+
+                // The reminder (its default type): the task due within its term of 7 days, under its executor.
+                form = GenerateExecutorsReport(EdmsSchema.Reporting.ExecutorsDocumentsCountReminder.Object.Id, "BaseExecutorsReportForm",
+                    new[] { "ExecutorsDocumentsReminder.rdlc", "TasksReport.rdlc" }, out window);
+                task = Assert.Single(SubreportRows(form, "TasksReport"), row => (string)row.GetType().GetProperty("ResolutionContent").GetValue(row) == "Answer the letter " + suffix);
+                Assert.Equal(DateTime.Now.AddDays(2).ToShortDateString(), task.GetType().GetProperty("PlannedDate").GetValue(task));
+            }
+            finally
+            {
+                _Client.OnUi(() => { if (window != null) window.Form.Close(); });
+            }
+        }
+
+        /// <summary>The rows the viewer's subreports of a name were given (one data source each).</summary>
+        object[] SubreportRows(System.Windows.Forms.Control form, string subreport)
+        {
+            return _Client.OnUi(() => PluginClient.Find<Microsoft.Reporting.WinForms.ReportViewer>(form, "_ReportViewer").LocalReport.SubreportDataSources[subreport]
+                .SelectMany(sources => sources.Cast<Microsoft.Reporting.WinForms.ReportDataSource>())
+                .SelectMany(source => ((System.Collections.IEnumerable)source.Value).Cast<object>()).ToArray());
         }
 
         [Fact]
