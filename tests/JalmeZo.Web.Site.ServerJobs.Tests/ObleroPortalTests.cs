@@ -167,12 +167,11 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 		}
 
 		/// <summary>
-		/// A refusal as the card's button makes it. The card of the incoming document opens with the module's create-project and reply
-		/// buttons and its "Document from portal" part; the part's body (_DocumentIncomingControl, with the refusal buttons) is a toolbar form
-		/// that 113's view manager puts after the document card and draws only as a panel with no controller, so the refusal is then made
-		/// as the button's script makes it: its dialog's page (the text box), then its text posted to ObleroController. An empty text is
-		/// refused with the controller's message and changes nothing; a text (its line breaks made spaces) is reported to the portal and
-		/// stamped on the document with its time and the refusing employee.
+		/// A refusal as a user makes it on the card of the incoming document: the card opens with the module's create-project and reply
+		/// buttons and its "Document from portal" part, whose body (_DocumentIncomingControl) shows the refusal button; its click opens the
+		/// dialog's page (the text box) and posts the text where the button's script posts it (ObleroController). An empty text is refused
+		/// with the controller's message and changes nothing; a text (its line breaks made spaces) is reported to the portal and stamped on
+		/// the document with its time and the refusing employee.
 		/// </summary>
 		void _Refuse(DS.OID document, string action)
 		{
@@ -180,15 +179,18 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 			SiteResponse card = browser.Get("ObjectForm/ShowPartial/" + document.Text());
 			foreach (string shown in new[] { "-ButtonCreateProject\" class=\"btn btn-default button-create-project\"", "-ButtonReplyCybevik\" class=\"btn btn-default\"", "data-containername=\"Document from portal\"" })
 				Assert.True(card.Status == HttpStatusCode.OK && card.Body.Contains(shown), shown + " not in:\n" + card.Text);
-			SiteResponse dialog = browser.Post("Oblero/CreateDialog" + action, SiteClient.Form("documentOID", document.Text()));
+			Match click = Regex.Match(card.Body, "<button id=\"Oblero-" + action + "\".*?\\$\\(\"#Oblero-" + action + "\"\\)\\.click\\(.*?url: getBaseURL\\(\\) \\+ '(Oblero/CreateDialog" + action
+				+ ")',\\s*data: \\$\\.postify\\(\\{ documentOID: '(\\w+)' \\}\\).*?url: getBaseURL\\(\\) \\+ '(Oblero/" + action + ")',\\s*data: \\$\\.postify\\(\\{\\s*\"documentId\": '(\\w+)'", RegexOptions.Singleline);
+			Assert.True(click.Success && click.Groups[2].Value == document.Text() && click.Groups[4].Value == document.Text(), card.Text);
+			SiteResponse dialog = browser.Post(click.Groups[1].Value, SiteClient.Form("documentOID", click.Groups[2].Value));
 			Assert.True(dialog.Body.Contains("class=\"portal-rejection-comment\"") && dialog.Body.Contains("<textarea"), dialog.Body);
 
-			SiteResponse empty = browser.Post("Oblero/" + action, SiteClient.Form("documentId", document.Text(), "rejectText", ""));
+			SiteResponse empty = browser.Post(click.Groups[3].Value, SiteClient.Form("documentId", click.Groups[4].Value, "rejectText", ""));
 			Assert.True(empty.Body.Contains("\"result\":false") && empty.Body.Contains("The comment cannot be empty!"), empty.Body);
 			Assert.Null(_Value(document, Incoming.Attributes.RejectionText.Tag));
 
 			string text = "No contract " + Guid.NewGuid().ToString("N").Substring(0, 6);
-			SiteResponse refused = browser.Post("Oblero/" + action, SiteClient.Form("documentId", document.Text(), "rejectText", text.Replace(" contract", "\r\ncontract")));
+			SiteResponse refused = browser.Post(click.Groups[3].Value, SiteClient.Form("documentId", click.Groups[4].Value, "rejectText", text.Replace(" contract", "\r\ncontract")));
 			Assert.True(refused.Body.Contains("\"result\":true"), refused.Body);
 			Assert.Equal(text, _Value(document, Incoming.Attributes.RejectionText.Tag).Value.GetstrVal());
 			Assert.Equal(_User, _Value(document, Incoming.Attributes.EmployeeWhoRejectedDocument.Tag).Value.GetoidVal());

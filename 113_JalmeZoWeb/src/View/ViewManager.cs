@@ -59,7 +59,7 @@ namespace JalmeZo.Web.View
 
         if (!item.IsPartialActionInfo && item.IsPartialFormInfo)
         {
-          var renderFormInfo = new RenderFormInfo(item, item.IsToolBarInfo ? RenderMode.BodyOnToolbar : RenderMode.BodyOnly, _PartialFormModel);
+          var renderFormInfo = new RenderFormInfo(item, item.IsToolBarInfo ? RenderMode.All : RenderMode.BodyOnly, _PartialFormModel);
           _AddFormInfoToPage(renderFormInfo, item);
         }
         else if (item.IsPartialActionInfo)
