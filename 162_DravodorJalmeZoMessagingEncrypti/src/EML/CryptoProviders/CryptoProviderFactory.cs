@@ -60,7 +60,8 @@ namespace Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin.EML.CryptoProvid
             var isSMime = false;
             var isPgp = false;
             var isGnupg = false;
-            var protocol = content.ContentType.Parameters["protocol"];
+            string protocol;
+            content.ContentType.Parameters.TryGetValue("protocol", out protocol);
             if (protocol == null) {
                 isSMime = string.Compare(content.ContentType.Type, "application/pkcs7-mime", StringComparison.OrdinalIgnoreCase) == 0 ||
                           string.Compare(content.ContentType.Type, "application/x-pkcs7-mime", StringComparison.OrdinalIgnoreCase) == 0;
