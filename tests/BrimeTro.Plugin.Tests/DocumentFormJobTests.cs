@@ -20,7 +20,8 @@ namespace BrimeTro.Plugin.Tests
 	/// <summary>
 	/// A client whose server has the business-logic module (134) running beside it and the BrimeTro module registered under its name
 	/// "BrimeTro" and started in the server's embedded loader (its schema gives the document extender the plug-in's document form is
-	/// for), with the "EDMS" module (034), which the import asks for the user's department; the EDMS module's caches take the business
+	/// for), with the "EDMS" module (034), which the import asks for the user's department (it deploys the EDMS department extender with
+	/// its registration folder and the registration folder's category, which the import takes); the EDMS module's caches take the business
 	/// logic's event manager, which 134 hands only to a caller in its own process, so the business logic moves into the embedded loader
 	/// beside them (as the web site's Oblero tests do). The test's outgoing-letter category takes that extender.
 	/// </summary>
@@ -32,9 +33,6 @@ namespace BrimeTro.Plugin.Tests
 			_Start(ExternalModule.ExternalModule.Name, "BrimeTro.ExternalModule", ".dll");
 			_Start("EDMS", "Dravodor.JalmeZo.ExternalModules.EDMS.Components", ".dll");
 			DeployCategories(typeof(BrimeTroClient).Assembly, "BrimeTroCategories.xml");
-			// The EDMS department extender (its registration folder) and the registration folder's category, which the import takes.
-			DeployCategories(typeof(Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags).Assembly, "Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Category.Department.EDMS.xml");
-			DeployCategories(typeof(Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags).Assembly, "Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Category.Folder.ForRegistration.xml");
 		}
 
 		void _Start(string name, string project, string extension)

@@ -197,8 +197,6 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.Tests
         /// showed in the WebBrowser, which Mono cannot render).</summary>
         string GenerateHtml(DS.OID category, string form, string generate, string name, Dravodor.JalmeZo.ObjectModel.Data.JalmeZoSession user, params (string Name, string Text)[] files)
         {
-            _Client.DeployCategories(typeof(Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags).Assembly,
-                "Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Category.Reporting.xml");
             DS.OID report = Create(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy,
                 category, name);
             foreach (var file in files)
@@ -268,8 +266,6 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.Tests
         /// (and whose outbox is the folder given).</summary>
         Dravodor.JalmeZo.ObjectModel.Data.JalmeZoSession ReceptionClerk(string suffix, out DS.OID request, DS.OID? outbox = null)
         {
-            _Client.DeployCategories(typeof(EdmsSchema.PropertyTags).Assembly, "Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Category.Department.EDMS.xml");
-            _Client.DeployObjects(typeof(EdmsSchema.PropertyTags).Assembly, "Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Objects.CitizenRequests.RequestForm.xml");
             DS.OID folder = Create(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy, BL.Folder.Category.OID, "Appeals " + suffix);
             DS.OID department = Data.CreateObject(BL.DepartmentDictionary.Folder.OID, BL.DepartmentDictionary.Attributes.Departments.Tag,
                 ObjectPropertyBuilder.Create(BL.Department.Category.OID, ObjectsSchema.PropertyTags.ObjectCategoryOID),
@@ -328,7 +324,6 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.Tests
             DS.OID request;
             var session = ReceptionClerk(suffix, out request);
             Data.SetProperties(EdmsSchema.CitizenRequests.RequestForm.ByEmail, ObjectPropertyBuilder.Create("1.1", EdmsSchema.PropertyTags.CitizensRequests_Codifier.Codifier));
-            _Client.DeployCategories(typeof(EdmsSchema.PropertyTags).Assembly, "Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Category.Reporting.xml");
             // 096's "Phisical persons request.Dovidka 2020".
             DS.OID report = Create(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy,
                 OIDs.FromString("00000004991443F79A0A47868A1DC7663C2D54F9"), "Dovidka " + suffix);
@@ -374,8 +369,6 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.Tests
         public void TheOutgoingLettersReportWithNoLettersAnswersNoRecords()
         {
             string suffix = Guid.NewGuid().ToString("N").Substring(0, 8);
-            _Client.DeployCategories(typeof(Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags).Assembly,
-                "Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Category.Reporting.xml");
             // 096's "Outgoing letters" report, naming its layout among its files (the administrator has no department, whose outbox
             // the form would take as the letters' folder, so no folder holds letters).
             DS.OID report = Create(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy,
@@ -422,7 +415,6 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.Tests
                 ObjectPropertyBuilder.Create(DateTime.Now, EdmsSchema.PropertyTags.CA_OutgoingLetter.EDMS_FIELD_DATE_CREATION),
                 ObjectPropertyBuilder.Create("On the housing " + suffix, EdmsSchema.PropertyTags.CA_OutgoingLetter.EDMS_FIELD_DOCUMENT_CONTENT),
                 ObjectPropertyBuilder.Create(new[] { person }, EdmsSchema.PropertyTags.CA_OutgoingLetter.EDMS_FIELD_KORRESPONDENTS_PHYSICAL));
-            _Client.DeployCategories(typeof(EdmsSchema.PropertyTags).Assembly, "Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Category.Reporting.xml");
             // 096's "Outgoing letters" report, naming its layout (096's OutgoingLetters.rdlc) attached to it.
             DS.OID report = Create(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy,
                 EdmsSchema.Reporting.OutgoingLetters.Category.OID, "Letters " + suffix,
@@ -461,7 +453,6 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.Tests
         public void ANewClassificationReportHoldsItsTemplate()
         {
             string suffix = Guid.NewGuid().ToString("N").Substring(0, 8);
-            _Client.DeployCategories(typeof(EdmsSchema.PropertyTags).Assembly, "Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Category.Reporting.xml");
             // A new report of 096's "Classification reports by type", made in its window and saved as the user saves it.
             Dravodor.JalmeZo.ObjectModel.Data.IObjectHolder report = null;
             IWindowForm window = _Client.OnUi(() =>
@@ -508,8 +499,6 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.Tests
         public void TheReportOnControlListsTheDepartmentsControlledTask()
         {
             string suffix = Guid.NewGuid().ToString("N").Substring(0, 8);
-            _Client.DeployCategories(typeof(EdmsSchema.PropertyTags).Assembly, "Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Category.Department.EDMS.xml");
-            _Client.DeployCategories(typeof(EdmsSchema.PropertyTags).Assembly, "Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Category.Reporting.xml");
             // A department with its folders of tasks on control and to control; the first holds an employee's task on a letter, due today.
             DS.OID control = Create(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy, BL.Folder.Category.OID, "On control " + suffix);
             DS.OID toControl = Create(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy, BL.Folder.Category.OID, "To control " + suffix);
@@ -586,7 +575,6 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.Tests
             string suffix = Guid.NewGuid().ToString("N").Substring(0, 8);
             DS.OID request;
             var session = ReceptionClerk(suffix, out request);
-            _Client.DeployCategories(typeof(EdmsSchema.PropertyTags).Assembly, "Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Category.Reporting.xml");
             // 096's "Phisical persons request (Advanced)", the quarterly report's category.
             DS.OID report = Create(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy,
                 OIDs.FromString("0000000410CBBF8475E94439B25C8A15651B1A9A"), "Quarter " + suffix);
@@ -618,7 +606,6 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.Tests
         public void TheApprovalReportListsTheDocumentsApprover()
         {
             string suffix = Guid.NewGuid().ToString("N").Substring(0, 8);
-            _Client.DeployCategories(typeof(EdmsSchema.PropertyTags).Assembly, "Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Category.Reporting.xml");
             // A letter whose route holds an employee's approval point (040's Approval point), and a report object of 096's "Approval Report".
             DS.OID employee = MakeEmployee(suffix);
             DS.OID letter = Create(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy, RoutesSchema.Document.Category.OID, "Letter " + suffix,
@@ -669,14 +656,10 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.Tests
         // 096's base category of the document types that the executors' reports count (Category.Reporting.xml).
         static readonly DS.OID ReportedDocument = OIDs.FromString("000000043AC0273FE3784EF5BF8F6D667A16811B");
 
-        /// <summary>Opens an executors' report's fixed object (096's Objects.Reporting.ExecutorsDocuments.xml, with its layouts attached) on
+        /// <summary>Opens an executors' report's fixed object (096's, with its layouts attached, as the EDMS module deploys them) on
         /// its form, takes the reported document type in the document types dialog, generates the report and gives its form.</summary>
-        System.Windows.Forms.Control GenerateExecutorsReport(DS.OID report, string form, string[] layouts, out IWindowForm window)
+        System.Windows.Forms.Control GenerateExecutorsReport(DS.OID report, string form, out IWindowForm window)
         {
-            var schema = typeof(EdmsSchema.PropertyTags).Assembly;
-            foreach (string layout in layouts)
-                using (var stream = schema.GetManifestResourceStream("Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Reporting." + layout))
-                    Attach(report, layout, new StreamReader(stream).ReadToEnd());
             IWindowForm opened = window = _Client.OnUi(() => _Client.Session.ViewSite.CreateFormManager().OpenForm(_Client.Session, null, report, null, true));
             _Client.WaitForWindow(window);
             System.Windows.Forms.Control page = _Client.OnUi(() => PluginClient.ShowPage(opened, form));
@@ -708,9 +691,6 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.Tests
         public void TheExecutorsReportsListTheEmployeesTaskOnARegisteredDocument()
         {
             string suffix = Guid.NewGuid().ToString("N").Substring(0, 8);
-            var schema = typeof(EdmsSchema.PropertyTags).Assembly;
-            _Client.DeployCategories(schema, "Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Category.Reporting.xml");
-            _Client.DeployObjects(schema, "Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Objects.Reporting.ExecutorsDocuments.xml");
             // A document of the reported type registered an hour ago, whose route holds the employee's execution task, due in two days.
             DS.OID employee = MakeEmployee(suffix);
             DateTime registered = DateTime.Now.AddHours(-1);
@@ -735,14 +715,12 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.Tests
             try
             {
                 // The count: one row an executor, his task counted.
-                var form = GenerateExecutorsReport(EdmsSchema.Reporting.ExecutorsDocumentsCount.Object.Id, "ExecutorsDocumentsForm2",
-                    new[] { "ExecutorsDocumentsCount.rdlc" }, out window);
+                var form = GenerateExecutorsReport(EdmsSchema.Reporting.ExecutorsDocumentsCount.Object.Id, "ExecutorsDocumentsForm2", out window);
                 Assert.Equal("1", ViewerRows(form).Single(mine)["DocumentsCount"]);
                 _Client.OnUi(() => window.Form.Close());
 
                 // The detail: the executor's tasks by status (TasksMainReport), the task's document under its status (TasksReport).
-                form = GenerateExecutorsReport(EdmsSchema.Reporting.ExecutorsDocumentsCountDetail.Object.Id, "ExecutorsDocumentsDetailForm",
-                    new[] { "ExecutorsDocumentsDetail.rdlc", "TotalReport.rdlc", "TasksMainReport.rdlc", "TasksReport.rdlc" }, out window);
+                form = GenerateExecutorsReport(EdmsSchema.Reporting.ExecutorsDocumentsCountDetail.Object.Id, "ExecutorsDocumentsDetailForm", out window);
                 Assert.Equal("1", ViewerRows(form).Single(mine)["DocumentsCount"]);
                 var task = Assert.Single(SubreportRows(form, "TasksReport"), row => (string)row.GetType().GetProperty("ResolutionContent").GetValue(row) == "Answer the letter " + suffix);
                 Assert.Equal("In-" + suffix, task.GetType().GetProperty("IndexIncoming").GetValue(task));
@@ -750,8 +728,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.Tests
                 _Client.OnUi(() => window.Form.Close());
 
                 // The reminder (its default type): the task due within its term of 7 days, under its executor.
-                form = GenerateExecutorsReport(EdmsSchema.Reporting.ExecutorsDocumentsCountReminder.Object.Id, "BaseExecutorsReportForm",
-                    new[] { "ExecutorsDocumentsReminder.rdlc", "TasksReport.rdlc" }, out window);
+                form = GenerateExecutorsReport(EdmsSchema.Reporting.ExecutorsDocumentsCountReminder.Object.Id, "BaseExecutorsReportForm", out window);
                 task = Assert.Single(SubreportRows(form, "TasksReport"), row => (string)row.GetType().GetProperty("ResolutionContent").GetValue(row) == "Answer the letter " + suffix);
                 Assert.Equal(DateTime.Now.AddDays(2).ToShortDateString(), task.GetType().GetProperty("PlannedDate").GetValue(task));
             }

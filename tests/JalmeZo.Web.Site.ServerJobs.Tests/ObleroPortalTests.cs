@@ -54,10 +54,6 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 				_Start(modules, "Oblero", "Dravodor.JalmeZo.ExternalModules.Oblero", ".dll");
 				var data = administrator.ObjectDataManager;
 				data.SetProperties(Library.Objects.LibraryOID, ObjectPropertyBuilder.Create(Portal.Url, Library.Attributes.ServerUrl.Tag));
-				// The EDMS department's attributes (096's schema, which the absent EDMS module would deploy): its outbox folder.
-				using (Stream xml = typeof(EdmsTags).Assembly.GetManifestResourceStream("Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Category.Department.EDMS.xml"))
-				using (var stream = new StreamExWrapper(xml))
-					data.CategoriesManager.Deployer.Import(stream, false);
 				DS.OID outbox = data.CreateObject(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy,
 					ObjectPropertyBuilder.Create(BusinessLogicSchema.Folder.Category.OID, ObjectsSchema.PropertyTags.ObjectCategoryOID),
 					ObjectPropertyBuilder.Create("Outbox " + Login, ObjectsSchema.PropertyTags.DisplayName));
