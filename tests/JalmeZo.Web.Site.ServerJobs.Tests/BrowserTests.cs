@@ -40,10 +40,51 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 			// container (140) lists its messages.
 			_Wait(By.XPath("//div[@id='mainTree_TreeView']//li[contains(@class,'jstree-open')]//a[normalize-space()='Inbox']")).Click();
 			_Wait(By.XPath("//tbody[contains(@class,'ObjectContainer-ObjectList')]/tr[@data-oid][contains(.,'Browser report')]"));
+			_Browser.GetScreenshot().SaveAsFile(System.IO.Path.Combine(_Results(), "ObjectBrowser.png"));
+			_AssertNoScriptErrors();
+		}
+
+		[Fact]
+		public void AMessageOpenedFromTheListShowsItsCardWhereAChangedFieldIsSavedAndShownWhenItIsOpenedAgain()
+		{
+			_OpenFromInbox("Card report");
+			// The card (097's form, 178's fields) shows the message's subject; a message is edited at once (its form has Save).
+			IWebElement subject = _Wait(By.XPath("//div[@id='objectContainer']//input[@name='Properties[PR_SUBJECT]']"));
+			Assert.Equal("Card report", subject.GetAttribute("value"));
+			_WaitFor(() => subject.GetAttribute("readonly") == null);
+			_Browser.GetScreenshot().SaveAsFile(System.IO.Path.Combine(_Results(), "DocumentCard.png"));
+			subject.Clear();
+			subject.SendKeys("Card report, signed");
+			_Browser.FindElement(By.CssSelector("#objectContainer button.saveButton")).Click();
+			_Wait(By.XPath("//div[@id='objectContainer']//*[contains(@class,'alert-success')]"));
+
+			_OpenFromInbox("Card report", false);
+			_WaitFor(() => _Browser.FindElement(By.XPath("//div[@id='objectContainer']//input[@name='Properties[PR_SUBJECT]']")).GetAttribute("value") == "Card report, signed");
+			_AssertNoScriptErrors();
+		}
+
+		/// <summary>Puts a message of that subject in the user's Inbox (unless told not to), signs in (once), opens the Inbox from the tree and
+		/// clicks the message's row (unless told not to).</summary>
+		void _OpenFromInbox(string subject, bool putAndSignIn = true, bool openRow = true)
+		{
+			if (putAndSignIn)
+			{
+				using (Dravodor.JalmeZo.ApplicationServer.ISession session = _Site.UserSession())
+					UserFolders.PutMessage(session, UserFolders.Folder(session, "Inbox"), subject);
+				_SignIn(SiteWithServer.Password);
+				_WaitFor(() => new Uri(_Browser.Url).AbsolutePath.StartsWith("/ObjectBrowser/Show/"));
+			}
+			_Wait(By.XPath("//div[@id='mainTree_TreeView']//li[contains(@class,'jstree-open')]//a[normalize-space()='Inbox']")).Click();
+			IWebElement row = _Wait(By.XPath("//tbody[contains(@class,'ObjectContainer-ObjectList')]/tr[@data-oid][contains(.,'" + subject + "')]"));
+			if (openRow)
+				row.Click();
+		}
+
+		static string _Results()
+		{
 			string results = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "test-results");
 			System.IO.Directory.CreateDirectory(results);
-			_Browser.GetScreenshot().SaveAsFile(System.IO.Path.Combine(results, "ObjectBrowser.png"));
-			_AssertNoScriptErrors();
+			return results;
 		}
 
 		void _SignIn(string password)
@@ -56,12 +97,20 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 
 		IWebElement _Wait(By by)
 		{
-			return new WebDriverWait(_Browser, TimeSpan.FromSeconds(60)).Until(driver => driver.FindElements(by).FirstOrDefault(element => element.Displayed));
+			return _Waiter().Until(driver => driver.FindElements(by).FirstOrDefault(element => element.Displayed));
 		}
 
 		void _WaitFor(Func<bool> condition)
 		{
-			new WebDriverWait(_Browser, TimeSpan.FromSeconds(60)).Until(driver => condition());
+			_Waiter().Until(driver => condition());
+		}
+
+		// A page part loaded again while it is read (a list, a saved form) is read again.
+		WebDriverWait _Waiter()
+		{
+			var wait = new WebDriverWait(_Browser, TimeSpan.FromSeconds(60));
+			wait.IgnoreExceptionTypes(typeof(StaleElementReferenceException), typeof(NoSuchElementException));
+			return wait;
 		}
 
 		void _AssertNoScriptErrors()

@@ -5,9 +5,10 @@ function changeTitle(title) {
 	document.title = title;
 }
 
-// formId: the form's ClientId; the menu links to each part of the form that has a title.
+// formId: the form's ClientId, which it takes as its id (its save's update target and its validation name it so); the menu links
+// to each part of the form that has a title.
 function initializeNavigation(formId) {
-	var $form = $('form[ClientId="' + formId + '"]');
+	var $form = $('form[ClientId="' + formId + '"]').attr('id', formId);
 	var $menu = $form.find('.sidemenucontainer ul').empty();
 	$form.find('.anchor-header-navigation').each(function () {
 		var $part = $(this);
@@ -32,3 +33,66 @@ function showAlertErrorMessage($element, message) {
 function subscribeFormEvent($element, eventName, handler) {
 	$element.closest('form').on(eventName, handler);
 }
+
+// Opens an object of a list (140's container row): its form in the page's container (options.containerID, kept in the browser's
+// history), in a dialog where the list stands in none, or in a new window; a row's openfunction is called in their place.
+(function ($) {
+	$.objectFormViewerHelper = function (options) {
+		return {
+			showObject: function () {
+				var url = getBaseURL() + 'ObjectForm/ShowPartial/' + options.objectOID;
+				if (options.openFunction)
+					window[options.openFunction](options.objectOID);
+				else if (options.showInDialog)
+					$.get(url, { is_mobile: is_mobile_device() }, function (html) {
+						$('<div/>').html(html).dialog({ modal: true, width: 900, close: function () { $(this).remove(); } });
+					});
+				else if (options.showDocumentInNewWindow)
+					window.open(getBaseURL() + 'ObjectBrowser/Show/' + options.objectOID);
+				else {
+					showReloader(options.itemID, false);
+					showPartialByOID(options.objectOID, false);
+					if (options.savePushState)
+						webClientPushState(options.objectOID);
+				}
+			}
+		};
+	};
+})(jQuery);
+
+// The form's edit buttons (Views/Buttons/_EditButton): Edit locks the object (ObjectForm/TryLockObject) and tells the form's
+// editors (beginEdit), Apply and Save tell them the editing ends (endEdit: a handler may refuse it) and post the form. A saved
+// object's form with Save and no Edit button (edited without a lock) is edited at once, once its parts' scripts have run.
+(function ($) {
+	$.subscribeObjectFormEditManager = function (options) {
+		var $form = options.Form;
+		var save = function (event) {
+			event.preventDefault();
+			var endEdit = $.Event('endEdit');
+			$form.trigger(endEdit, [{}]);
+			if (!endEdit.isDefaultPrevented())
+				$form.submit();
+		};
+		$(options.SaveButtonID).click(save);
+		if (!options.IsNew && $(options.BeginEditButtonID).length == 0)
+			setTimeout(function () { $form.trigger('beginEdit', [{}]); }, 0);
+		$(options.EndEditButtonID).click(save);
+		$(options.BeginEditButtonID).click(function (event) {
+			event.preventDefault();
+			var begin = function () {
+				$(options.BeginEditButtonID).hide();
+				$(options.EndEditButtonID).show();
+				$form.trigger('beginEdit', [{}]);
+			};
+			if (options.WithoutLockObject)
+				begin();
+			else
+				sendSimplePostRequest(getBaseURL() + 'ObjectForm/TryLockObject', { id: options.ObjectOID }, function (answer) {
+					if (answer.result)
+						begin();
+					else
+						ShowError(options.DocumentEditingText, answer.errorMessage);
+				});
+		});
+	};
+})(jQuery);

@@ -57,3 +57,8 @@ function initializeMobileCSS(pluginNames) {
 function saveLayoutCookie(layout) {
 	SetCookie4weeks(layout.options.name, layout.state.west.size);
 }
+
+// A list's row opened (140's container): the object is marked read (or unread) for the user.
+function setReadingFlags(oid, isReaded) {
+	sendSimplePostRequest(getBaseURL() + 'ObjectBrowser/SetReadingFlags', { oids: [oid], isReaded: isReaded });
+}

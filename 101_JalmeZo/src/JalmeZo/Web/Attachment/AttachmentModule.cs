@@ -51,8 +51,8 @@ namespace JalmeZo.Web.Attachment
 
 
 		/// <summary>
-		/// Resource names are given relative to the module; the dotted ones follow the
-		/// Content.Images folder layout, the bare ones are top-level names.
+		/// Resource names are given relative to the module and follow the Content.Images folder
+		/// layout, under which the views read them.
 		/// </summary>
 		public override void RegisterAdditionalContent(IList<String> contentLists)
 		{
@@ -61,9 +61,9 @@ namespace JalmeZo.Web.Attachment
             _AddToList(contentLists, "Content.Images.Attachment.png");
             _AddToList(contentLists, "Content.Images.throbber.gif");
             _AddToList(contentLists, "Content.Images.download.png");
-            _AddToList(contentLists, $@"DocumentTemplateAttachment.png");
-            _AddToList(contentLists, $@"convert-to-pdf.png");
-            _AddToList(contentLists, $@"MainAttach16.png");
+            _AddToList(contentLists, "Content.Images.DocumentTemplateAttachment.png");
+            _AddToList(contentLists, "Content.Images.convert-to-pdf.png");
+            _AddToList(contentLists, "Content.Images.MainAttach16.png");
 
 
             base.RegisterAdditionalContent(contentLists);

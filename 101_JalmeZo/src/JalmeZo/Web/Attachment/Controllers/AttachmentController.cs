@@ -430,6 +430,7 @@ namespace JalmeZo.Web.Attachment.Controllers
         }
 
         [HttpPost]
+        [ActionName("AttachmentList")]
         public ActionResult List(string objectOID)
         {
             var result = new List<AttachmentItemInfo>();
