@@ -63,6 +63,27 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 			_AssertNoScriptErrors();
 		}
 
+		[Fact]
+		public void AFoldersSearchByAWordListsOnlyTheMessagesWithIt()
+		{
+			string word = "alpha" + Guid.NewGuid().ToString("N").Substring(0, 8);
+			using (Dravodor.JalmeZo.ApplicationServer.ISession session = _Site.UserSession())
+				UserFolders.PutMessage(session, UserFolders.Folder(session, "Inbox"), "Search report");
+			_OpenFromInbox("Search report " + word, openRow: false);
+			_Wait(By.XPath("//div[@id='objectContainer']//button[contains(@id,'-findButtonID')]")).Click();
+			// The search panel: the field (the subject) chosen in its menu, the word entered.
+			_Wait(By.CssSelector("#objectContainer .searchToolBar button.dropdown-toggle")).Click();
+			_Wait(By.XPath("//ul[contains(@class,'simpleSearch')]//a[normalize-space()='Subject']")).Click();
+			_Wait(By.CssSelector("#objectContainer input.searchTextEditControl")).SendKeys(word + Keys.Enter);
+			// The list is loaded again with the messages that hold the word: the other one is gone.
+			_WaitFor(() =>
+			{
+				var rows = _Browser.FindElements(By.XPath("//tbody[contains(@class,'ObjectContainer-ObjectList')]/tr[@data-oid]")).Select(row => row.Text).ToList();
+				return rows.Count == 1 && rows[0].Contains("Search report " + word);
+			});
+			_AssertNoScriptErrors();
+		}
+
 		/// <summary>Puts a message of that subject in the user's Inbox (unless told not to), signs in (once), opens the Inbox from the tree and
 		/// clicks the message's row (unless told not to).</summary>
 		void _OpenFromInbox(string subject, bool putAndSignIn = true, bool openRow = true)

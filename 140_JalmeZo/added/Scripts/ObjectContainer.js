@@ -14,7 +14,13 @@ function ReloadGrid2(currentPageIndexID, modelInJS, objectListID, navigationID) 
 	$.ajax({ type: 'POST', url: getBaseURL() + 'ObjectContainer/ObjectList', contentType: 'application/json',
 		data: JSON.stringify(modelInJS) })
 		.done(function (html) {
-			$list.html(html);
+			// The answer holds the rows, the page index and the footer (page count, navigation) beside them: parsed in a table,
+			// the rows go into the list, the footer in place of the one shown (a list's innerHTML would drop the rows after them).
+			var $answer = $('<div/>').html('<table><tbody>' + html + '</tbody></table>');
+			$list.empty().append($answer.find('tbody').children('tr')).css('opacity', '');
+			var $footer = $answer.children('.ObjectContainer-Footer');
+			if ($footer.length != 0)
+				$('#' + navigationID).closest('.ObjectContainer-Footer').html($footer.html());
 			$list.closest('table').trigger('afterUpdateObjectContainer');
 		})
 		.fail(function (xhr) { ShowError(xhr.statusText, xhr.responseText); });
