@@ -64,6 +64,19 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 		}
 
 		[Fact]
+		public void AFileChosenOnAMessagesCardIsUploadedAndListedInItsAttachments()
+		{
+			_OpenFromInbox("Attachment report");
+			string file = System.IO.Path.GetFullPath(System.IO.Path.Combine(_Results(), "contract.txt"));
+			System.IO.File.WriteAllText(file, "The contract, signed on both sides.");
+			// The card's attach button opens its file input: the file chosen there is uploaded and listed in the card's attachments.
+			_Wait(By.CssSelector("#objectContainer button.originalAttachmentButton")).Click();
+			_Browser.FindElement(By.XPath("//div[@id='objectContainer']//input[@type='file'][starts-with(@id,'Files-')]")).SendKeys(file);
+			_Wait(By.XPath("//div[@id='objectContainer']//tbody[contains(@class,'ObjectContainer-ObjectList')]/tr[@data-oid][contains(.,'contract.txt')]"));
+			_AssertNoScriptErrors();
+		}
+
+		[Fact]
 		public void AFoldersSearchByAWordListsOnlyTheMessagesWithIt()
 		{
 			string word = "alpha" + Guid.NewGuid().ToString("N").Substring(0, 8);

@@ -139,7 +139,9 @@ WriteLiteral(">\r\n\r\n\t$(function () {\r\n\r\n\t\tvar $attachmentButton = $(\'
 
             #line default
             #line hidden
-WriteLiteral("\');\r\n\t\tif ($attachmentButton.length == 0) {\r\n\t\t\tsubscribeUploadButton(\r\n\t\t\t\t" +
+// The form's own attach button (_AddAttachmentButton) hands its clicks to this one, which is on the page, so this one uploads
+// (handing them back to it made a loop).
+WriteLiteral("\');\r\n\t\tif ($attachmentButton.length == 0 || $(\'.originalAttachmentButton\').length != 0) {\r\n\t\t\tsubscribeUploadButton(\r\n\t\t\t\t" +
 "\"");
 
             #line 41 "..\..\Views\Attachment\Buttons\_AttachmentButton.cshtml"

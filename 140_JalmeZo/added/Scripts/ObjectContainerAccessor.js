@@ -3,7 +3,7 @@
    its model (the page's var modelInJS<MainDivID>), its checked rows and a reload of its list. */
 (function ($) {
 	$.objectContainerAccessor = function (options) {
-		var $container = options.objectContainer ? options.objectContainer.find('.ObjectContainerInternal').addBack('.ObjectContainerInternal').first()
+		var $container = options.objectContainer ? options.objectContainer.find('.ObjectContainerInternal').andSelf().filter('.ObjectContainerInternal').first()
 			: options.elementInTable.closest('.ObjectContainerInternal');
 		if ($container.length == 0)
 			$container = options.elementInTable.find('.ObjectContainerInternal').first();
