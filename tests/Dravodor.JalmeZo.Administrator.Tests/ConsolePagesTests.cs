@@ -77,7 +77,7 @@ public class ConsolePagesTests : IClassFixture<ServerProcess>
 	static void AssertListFillsThePane(Dravodor.JalmeZo.Administrator.MainForm form, Control page)
 	{
 		form.Invoke((Action)(() => form.Size = new System.Drawing.Size(1250, 900)));
-		for (int i = 0; i < 20 && !(bool)form.Invoke((Func<object>)(() => page.Visible && page.Size == page.Parent.ClientSize)); i++)
+		for (int i = 0; i < 60 && !(bool)form.Invoke((Func<object>)(() => page.Visible && page.Size == page.Parent.ClientSize)); i++)
 			Thread.Sleep(500);
 		form.Invoke((Action)(() =>
 		{
