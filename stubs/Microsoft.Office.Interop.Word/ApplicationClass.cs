@@ -1,18 +1,16 @@
 // Stand-in for the Microsoft Word primary interop assembly (Microsoft.Office.Interop.Word), which no package here serves;
-// written from the callers in parts 127, 125 and 081. The object model is declared as interfaces, as in the interop assembly;
-// Word itself is a COM server that is not installed here, so creating the application fails as it does on a machine
-// without Office: COMException with REGDB_E_CLASSNOTREG, which the callers report to the user.
+// written from the callers in parts 127, 125 and 081. The object model is declared as interfaces, as in the interop assembly. Word
+// itself (a COM server and a host program) is not installed here: this plain stand-in opens a document as a .docx package through
+// the NPOI package (127's execution-control report names its template Template.doc: the file it gets is the .docx package attached
+// to the report object), keeps the text the callers write into bookmarks and table cells and the rows they add and delete, and saves
+// the document to its file when it is saved or Word is made visible; it renders nothing, so its PDF export fails as an export error.
+// Members that 127's reports do not run answer NotSupportedException.
 namespace Microsoft.Office.Interop.Word
 {
-    using System.Runtime.InteropServices;
-
     public class ApplicationClass : Application
     {
-        public ApplicationClass()
-        {
-            throw new COMException("Retrieving the COM class factory for component {000209FF-0000-0000-C000-000000000046} failed: class not registered.",
-                unchecked((int)0x80040154));
-        }
+        private readonly DocumentFiles _Documents = new DocumentFiles();
+        private bool _Visible;
 
         public string Name { get { return null; } }
 
@@ -28,11 +26,22 @@ namespace Microsoft.Office.Interop.Word
             remove { }
         }
 
-        public bool Visible { get; set; }
+        /// <summary>Word made visible gives the user its open documents: each is saved to its file.</summary>
+        public bool Visible
+        {
+            get { return _Visible; }
+            set
+            {
+                _Visible = value;
+                if (value)
+                    foreach (DocumentFile document in _Documents.OpenDocuments())
+                        document.Save();
+            }
+        }
 
         public bool ScreenUpdating { get; set; }
 
-        public Documents Documents { get { return null; } }
+        public Documents Documents { get { return _Documents; } }
 
         public Document ActiveDocument { get { return null; } }
 

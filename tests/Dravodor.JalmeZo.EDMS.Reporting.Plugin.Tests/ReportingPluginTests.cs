@@ -183,12 +183,16 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.Tests
 
         void Attach(DS.OID report, string name, string text)
         {
+            Attach(report, name, System.Text.Encoding.UTF8.GetBytes(text));
+        }
+
+        void Attach(DS.OID report, string name, byte[] body)
+        {
             DS.OID file = Data.CreateObject(report, Message.PR_MESSAGE_ATTACHMENTS,
                 ObjectPropertyBuilder.Create(Attachment.CategoryOID, ObjectsSchema.PropertyTags.ObjectCategoryOID),
                 ObjectPropertyBuilder.Create(name, ObjectsSchema.PropertyTags.DisplayName),
                 ObjectPropertyBuilder.Create(name, Attachment.PR_ATTACH_FILENAME),
                 ObjectPropertyBuilder.Create(name, Attachment.PR_ATTACH_LONG_FILENAME));
-            byte[] body = System.Text.Encoding.UTF8.GetBytes(text);
             using (var stream = Data.UpdateBinaryStream(file, Attachment.PR_ATTACH_DATA_BIN, BinaryStreamAccessMode.CreateAndReadWrite))
                 stream.Write(body, 0, body.Length);
         }
@@ -264,7 +268,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.Tests
 
         /// <summary>An employee's session (logged in as him), whose department's citizens' requests folder holds a request by e-mail of today
         /// (and whose outbox is the folder given).</summary>
-        Dravodor.JalmeZo.ObjectModel.Data.JalmeZoSession ReceptionClerk(string suffix, out DS.OID request, DS.OID? outbox = null)
+        Dravodor.JalmeZo.ObjectModel.Data.JalmeZoSession ReceptionClerk(string suffix, out DS.OID request, DS.OID? outbox = null, DS.OID? control = null)
         {
             DS.OID folder = Create(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy, BL.Folder.Category.OID, "Appeals " + suffix);
             DS.OID department = Data.CreateObject(BL.DepartmentDictionary.Folder.OID, BL.DepartmentDictionary.Attributes.Departments.Tag,
@@ -274,6 +278,8 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.Tests
                 ObjectPropertyBuilder.Create(folder, EdmsSchema.PropertyTags.Department_EDMS.CitizenRequestsFolder));
             if (outbox.HasValue)
                 Data.SetProperties(department, ObjectPropertyBuilder.Create(outbox.Value, EdmsSchema.PropertyTags.Department_EDMS.OutboxFolder));
+            if (control.HasValue)
+                Data.SetProperties(department, ObjectPropertyBuilder.Create(control.Value, Dravodor.JalmeZo.ExternalModules.EDMS.Controllable.Schema.FoldersInObjects.Control));
             request = Create(folder, BL.Folder.Attributes.Documents.Tag, RoutesSchema.Document.Category.OID, "Request " + suffix,
                 ObjectPropertyBuilder.Create(DateTime.Now, EdmsSchema.PropertyTags.CA_IncomingLetter.EDMS_FIELD_DATE_CREATION),
                 ObjectPropertyBuilder.Create(EdmsSchema.CitizenRequests.RequestForm.ByEmail, EdmsSchema.PropertyTags.CitizensRequests_Request.CitizenRequestForm));
@@ -566,6 +572,73 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.Tests
             finally
             {
                 _Client.OnUi(() => window.Form.Close());
+            }
+        }
+
+        [Fact]
+        public void TheExecutionControlReportWritesTheEmployeesControlledTaskIntoItsWordTemplate()
+        {
+            string suffix = Guid.NewGuid().ToString("N").Substring(0, 8);
+            // The employee's department's control folder; the report object (096's custom script report) holds Template.doc, a
+            // .docx package with the Author bookmark and table 1: its heads and the pattern row.
+            DS.OID control = Create(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy, BL.Folder.Category.OID, "On control " + suffix);
+            DS.OID request;
+            var session = ReceptionClerk(suffix, out request, null, control);
+            DS.OID letter = Create(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy, RoutesSchema.Document.Category.OID, "Letter " + suffix);
+            Create(control, BL.Folder.Attributes.Documents.Tag, RoutesSchema.RoutePoint.Category.OID, "Task " + suffix,
+                ObjectPropertyBuilder.Create(session.ActAsUserOID, RoutesSchema.RoutePoint.Attributes.Executor.Tag),
+                ObjectPropertyBuilder.Create(letter, RoutesSchema.RoutePoint.Attributes.LinkedDocument.Tag),
+                ObjectPropertyBuilder.Create("Answer the letter " + suffix, RoutesSchema.RoutePoint.Attributes.Content.Tag),
+                ObjectPropertyBuilder.Create(DateTime.Today.AddHours(12), RoutesSchema.RoutePoint.Attributes.EstimatedFinishDate.Tag));
+            var template = new NPOI.XWPF.UserModel.XWPFDocument();
+            var title = template.CreateParagraph().GetCTP();
+            title.AddNewBookmarkStart().name = "Author";
+            title.GetBookmarkStartArray(0).id = "0";
+            title.AddNewBookmarkEnd().id = "0";
+            var table = template.CreateTable(2, 9);
+            table.GetRow(0).GetCell(0).SetText("Document");
+            table.GetRow(1).GetCell(0).SetText("pattern");
+            DS.OID report = Create(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy,
+                OIDs.FromString("00000004FE39C2C19D6245E5B42F1787426062B7"), "Execution control " + suffix);
+            using (var stream = new MemoryStream())
+            {
+                template.Write(stream);
+                Attach(report, "Template.doc", stream.ToArray());
+            }
+            IWindowForm window = _Client.OnUi(() => _Client.Session.ViewSite.CreateFormManager().OpenForm(session, null, report, null, true));
+            _Client.WaitForWindow(window);
+            try
+            {
+                _Client.OnUi(() => PluginClient.ShowPage(window, "ExecutionControlDocumentsForm"));
+                string generate = "Dravodor.JalmeZo.EDMS.Reporting.Plugin.ExecutionControlDocuments._ActionGenerateReport";
+                PluginClient.WaitUntil(30, () => _Client.OnUi(() => PluginClient.FindItem(window.Form, generate).Enabled));
+                DateTime started = DateTime.Now.AddSeconds(-1);
+                // The form fills the template and makes Word visible, which saves it; its release of Word as a COM object then fails
+                // (the stand-in is none), which the command throws.
+                var error = Assert.Throws<InvalidOperationException>(() => _Client.OnUi(() => PluginClient.FindItem(window.Form, generate).PerformClick()));
+                Assert.Contains("Value must be a Com object", error.Message);
+                string saved = Directory.GetFiles(Path.Combine(Path.GetTempPath(), "Dravodor-On-Line", "EDMSReporting"), "Template.doc", SearchOption.AllDirectories)
+                    .Single(file => File.GetLastWriteTime(file) >= started);
+                using (var stream = File.OpenRead(saved))
+                {
+                    var document = new NPOI.XWPF.UserModel.XWPFDocument(stream);
+                    Assert.Equal(_Client.Session.GetObjectDisplayName(session.ActAsUserOID), document.Paragraphs[0].Text);
+                    // The pattern row gave way to the task's row.
+                    var rows = document.Tables[0].Rows;
+                    Assert.Equal(2, rows.Count);
+                    Assert.Equal("Document", rows[0].GetCell(0).GetText());
+                    Assert.Equal("Letter " + suffix, rows[1].GetCell(0).GetText());
+                    Assert.Equal(_Client.Session.GetObjectDisplayName(session.ActAsUserOID) + " " + DateTime.Today.ToString("dd.MM.yyyy"), rows[1].GetCell(2).GetText());
+                    Assert.Equal("Answer the letter " + suffix, rows[1].GetCell(4).GetText());
+                }
+            }
+            finally
+            {
+                _Client.OnUi(() =>
+                {
+                    window.Form.Close();
+                    session.Dispose();
+                });
             }
         }
 

@@ -1,0 +1,53 @@
+// Stand-in for the Microsoft Word primary interop assembly (Microsoft.Office.Interop.Word), which no package here serves;
+// written from the callers in parts 127, 125 and 081. The object model is declared as interfaces, as in the interop assembly. Word
+// itself (a COM server and a host program) is not installed here: this plain stand-in opens a document as a .docx package through
+// the NPOI package (127's execution-control report names its template Template.doc: the file it gets is the .docx package attached
+// to the report object), keeps the text the callers write into bookmarks and table cells and the rows they add and delete, and saves
+// the document to its file when it is saved or Word is made visible; it renders nothing, so its PDF export fails as an export error.
+// Members that 127's reports do not run answer NotSupportedException.
+namespace Microsoft.Office.Interop.Word
+{
+    using System;
+    using System.Collections.Generic;
+    using NPOI.OpenXmlFormats.Wordprocessing;
+    using NPOI.XWPF.UserModel;
+
+    /// <summary>The bookmarks of a document: where a bookmark starts in a paragraph of its body or of its tables' cells.</summary>
+    public class DocumentBookmarks : Bookmarks
+    {
+        private readonly XWPFDocument _Package;
+
+        internal DocumentBookmarks(XWPFDocument package)
+        {
+            _Package = package;
+        }
+
+        internal CT_P Find(string name)
+        {
+            var paragraphs = new List<XWPFParagraph>(_Package.Paragraphs);
+            foreach (XWPFTable table in _Package.Tables)
+                foreach (XWPFTableRow row in table.Rows)
+                    foreach (XWPFTableCell cell in row.GetTableCells())
+                        paragraphs.AddRange(cell.Paragraphs);
+            foreach (XWPFParagraph paragraph in paragraphs)
+                foreach (CT_Bookmark bookmark in paragraph.GetCTP().GetBookmarkStartList())
+                    if (string.Equals(bookmark.name, name, StringComparison.OrdinalIgnoreCase))
+                        return paragraph.GetCTP();
+            return null;
+        }
+
+        public bool Exists(string Name)
+        {
+            return Find(Name) != null;
+        }
+
+        public Bookmark Item(ref object Index)
+        {
+            string name = (string)Index;
+            CT_P paragraph = Find(name);
+            if (paragraph == null)
+                throw new System.Runtime.InteropServices.COMException("The requested member of the collection does not exist.", unchecked((int)0x800A16AB));
+            return new DocumentBookmark(paragraph, name);
+        }
+    }
+}

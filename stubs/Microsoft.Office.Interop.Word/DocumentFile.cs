@@ -1,0 +1,87 @@
+// Stand-in for the Microsoft Word primary interop assembly (Microsoft.Office.Interop.Word), which no package here serves;
+// written from the callers in parts 127, 125 and 081. The object model is declared as interfaces, as in the interop assembly. Word
+// itself (a COM server and a host program) is not installed here: this plain stand-in opens a document as a .docx package through
+// the NPOI package (127's execution-control report names its template Template.doc: the file it gets is the .docx package attached
+// to the report object), keeps the text the callers write into bookmarks and table cells and the rows they add and delete, and saves
+// the document to its file when it is saved or Word is made visible; it renders nothing, so its PDF export fails as an export error.
+// Members that 127's reports do not run answer NotSupportedException.
+namespace Microsoft.Office.Interop.Word
+{
+    using System;
+    using System.IO;
+    using System.Runtime.InteropServices;
+    using NPOI.XWPF.UserModel;
+
+    /// <summary>A document open in Word: its .docx package, read into memory, written back to its file when saved.</summary>
+    public class DocumentFile : Document
+    {
+        private readonly DocumentFiles _Owner;
+        private readonly XWPFDocument _Package;
+        private string _FileName;
+
+        internal DocumentFile(DocumentFiles owner, string fileName)
+        {
+            _Owner = owner;
+            _FileName = Path.GetFullPath(fileName);
+            using (var stream = new MemoryStream(File.ReadAllBytes(_FileName)))
+                _Package = new XWPFDocument(stream);
+        }
+
+        public string FullName { get { return _FileName; } }
+
+        public Tables Tables { get { return new DocumentTables(_Package); } }
+
+        public Bookmarks Bookmarks { get { return new DocumentBookmarks(_Package); } }
+
+        public void Save()
+        {
+            using (var stream = new MemoryStream())
+            {
+                _Package.Write(stream);
+                File.WriteAllBytes(_FileName, stream.ToArray());
+            }
+        }
+
+        public void SaveAs2(ref object FileName, ref object FileFormat, ref object LockComments, ref object Password, ref object AddToRecentFiles,
+            ref object WritePassword, ref object ReadOnlyRecommended, ref object EmbedTrueTypeFonts, ref object SaveNativePictureFormat,
+            ref object SaveFormsData, ref object SaveAsAOCELetter, ref object Encoding, ref object InsertLineBreaks, ref object AllowSubstitutions,
+            ref object LineEnding, ref object AddBiDiMarks, ref object CompatibilityMode)
+        {
+            _FileName = Path.GetFullPath((string)FileName);
+            Save();
+        }
+
+        /// <summary>Closes the document, saved first when the caller asks for it (true or wdSaveChanges).</summary>
+        public void Close(ref object SaveChanges, ref object OriginalFormat, ref object RouteDocument)
+        {
+            if (SaveChanges is bool && (bool)SaveChanges || SaveChanges is WdSaveOptions && (WdSaveOptions)SaveChanges == WdSaveOptions.wdSaveChanges)
+                Save();
+            _Owner.Closed(this);
+        }
+
+        /// <summary>Word's PDF export renders the document, and no renderer stands in here.</summary>
+        public void ExportAsFixedFormat(string OutputFileName, WdExportFormat ExportFormat, bool OpenAfterExport, WdExportOptimizeFor OptimizeFor,
+            WdExportRange Range, int From, int To, WdExportItem Item, bool IncludeDocProps, bool KeepIRM, WdExportCreateBookmarks CreateBookmarks,
+            bool DocStructureTags, bool BitmapMissingFonts, bool UseISO19005_1, ref object FixedFormatExtClassPtr)
+        {
+            throw new COMException("The export failed: no renderer exports a document here.", unchecked((int)0x800A1066));
+        }
+
+        public Application Application { get { throw new NotSupportedException(); } }
+
+        public int CompatibilityMode { get { throw new NotSupportedException(); } }
+
+        public Range Content { get { throw new NotSupportedException(); } }
+
+        public FormFields FormFields { get { throw new NotSupportedException(); } }
+
+        public Sections Sections { get { throw new NotSupportedException(); } }
+
+        public PageSetup PageSetup { get { throw new NotSupportedException(); } }
+
+        public void Activate()
+        {
+            throw new NotSupportedException();
+        }
+    }
+}

@@ -1,0 +1,50 @@
+// Stand-in for the Microsoft Word primary interop assembly (Microsoft.Office.Interop.Word), which no package here serves;
+// written from the callers in parts 127, 125 and 081. The object model is declared as interfaces, as in the interop assembly. Word
+// itself (a COM server and a host program) is not installed here: this plain stand-in opens a document as a .docx package through
+// the NPOI package (127's execution-control report names its template Template.doc: the file it gets is the .docx package attached
+// to the report object), keeps the text the callers write into bookmarks and table cells and the rows they add and delete, and saves
+// the document to its file when it is saved or Word is made visible; it renders nothing, so its PDF export fails as an export error.
+// Members that 127's reports do not run answer NotSupportedException.
+namespace Microsoft.Office.Interop.Word
+{
+    using System.Collections;
+    using System.Collections.Generic;
+
+    /// <summary>The documents Word has open.</summary>
+    public class DocumentFiles : Documents
+    {
+        private readonly List<DocumentFile> _Documents = new List<DocumentFile>();
+
+        internal IEnumerable<DocumentFile> OpenDocuments()
+        {
+            return _Documents;
+        }
+
+        internal void Closed(DocumentFile document)
+        {
+            _Documents.Remove(document);
+        }
+
+        public int Count { get { return _Documents.Count; } }
+
+        public IEnumerator GetEnumerator()
+        {
+            return _Documents.GetEnumerator();
+        }
+
+        /// <summary>Opens the document of the file (a .docx package).</summary>
+        public Document Open(ref object FileName, ref object ConfirmConversions, ref object ReadOnly, ref object AddToRecentFiles, ref object PasswordDocument,
+            ref object PasswordTemplate, ref object Revert, ref object WritePasswordDocument, ref object WritePasswordTemplate, ref object Format,
+            ref object Encoding, ref object Visible, ref object OpenAndRepair, ref object DocumentDirection, ref object NoEncodingDialog, ref object XMLTransform)
+        {
+            var document = new DocumentFile(this, (string)FileName);
+            _Documents.Add(document);
+            return document;
+        }
+
+        public Document Add(ref object Template, ref object NewTemplate, ref object DocumentType, ref object Visible)
+        {
+            throw new System.NotSupportedException();
+        }
+    }
+}

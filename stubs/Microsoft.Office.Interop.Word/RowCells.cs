@@ -1,0 +1,32 @@
+// Stand-in for the Microsoft Word primary interop assembly (Microsoft.Office.Interop.Word), which no package here serves;
+// written from the callers in parts 127, 125 and 081. The object model is declared as interfaces, as in the interop assembly. Word
+// itself (a COM server and a host program) is not installed here: this plain stand-in opens a document as a .docx package through
+// the NPOI package (127's execution-control report names its template Template.doc: the file it gets is the .docx package attached
+// to the report object), keeps the text the callers write into bookmarks and table cells and the rows they add and delete, and saves
+// the document to its file when it is saved or Word is made visible; it renders nothing, so its PDF export fails as an export error.
+// Members that 127's reports do not run answer NotSupportedException.
+namespace Microsoft.Office.Interop.Word
+{
+    using System;
+    using NPOI.XWPF.UserModel;
+
+    /// <summary>The cells of a row (1-based).</summary>
+    public class RowCells : Cells
+    {
+        private readonly XWPFTableRow _Row;
+
+        internal RowCells(XWPFTableRow row)
+        {
+            _Row = row;
+        }
+
+        public Cell this[int Index] { get { return new TableCell(_Row.GetCell(Index - 1)); } }
+
+        public int Count { get { return _Row.GetTableCells().Count; } }
+
+        public void Merge()
+        {
+            throw new NotSupportedException();
+        }
+    }
+}

@@ -1,0 +1,60 @@
+// Stand-in for the Microsoft Word primary interop assembly (Microsoft.Office.Interop.Word), which no package here serves;
+// written from the callers in parts 127, 125 and 081. The object model is declared as interfaces, as in the interop assembly. Word
+// itself (a COM server and a host program) is not installed here: this plain stand-in opens a document as a .docx package through
+// the NPOI package (127's execution-control report names its template Template.doc: the file it gets is the .docx package attached
+// to the report object), keeps the text the callers write into bookmarks and table cells and the rows they add and delete, and saves
+// the document to its file when it is saved or Word is made visible; it renders nothing, so its PDF export fails as an export error.
+// Members that 127's reports do not run answer NotSupportedException.
+namespace Microsoft.Office.Interop.Word
+{
+    using System;
+
+    /// <summary>The text of a cell or a bookmark.</summary>
+    public class TextRange : Range
+    {
+        private readonly Func<string> _Get;
+        private readonly Action<string> _Set;
+
+        internal TextRange(Func<string> get, Action<string> set)
+        {
+            _Get = get;
+            _Set = set;
+        }
+
+        public string Text
+        {
+            get { return _Get(); }
+            set { _Set(value); }
+        }
+
+        public Cells Cells { get { throw new NotSupportedException(); } }
+
+        public Font Font { get { throw new NotSupportedException(); } }
+
+        public ParagraphFormat ParagraphFormat { get { throw new NotSupportedException(); } set { throw new NotSupportedException(); } }
+
+        public InlineShapes InlineShapes { get { throw new NotSupportedException(); } }
+
+        public WdStoryType StoryType { get { throw new NotSupportedException(); } }
+
+        public void Select()
+        {
+            throw new NotSupportedException();
+        }
+
+        public void Collapse(ref object Direction)
+        {
+            throw new NotSupportedException();
+        }
+
+        public void InsertBreak(ref object Type)
+        {
+            throw new NotSupportedException();
+        }
+
+        public void InsertParagraphAfter()
+        {
+            throw new NotSupportedException();
+        }
+    }
+}
