@@ -4,7 +4,7 @@
 // the NPOI package (127's execution-control report names its template Template.doc: the file it gets is the .docx package attached
 // to the report object), keeps the text the callers write into bookmarks and table cells and the rows they add and delete, and saves
 // the document to its file when it is saved or Word is made visible; it renders nothing, so its PDF export fails as an export error.
-// Members that 127's reports do not run answer NotSupportedException.
+// Members it does not do (form fields, table ranges, merged cells, selections, fonts, sections, ...) answer NotSupportedException.
 namespace Microsoft.Office.Interop.Word
 {
     public interface Pages
