@@ -69,6 +69,13 @@ namespace Mono.WebServer.XSP
             return null;
         }
 
+        // Each response is sent whole with its length, as a CGI gateway's is: ASP.NET is told so and frames no chunks (the
+        // listener dropped their Transfer-Encoding header, and the chunks' sizes stayed in a flushed body: an image was no image).
+        public override string GetServerVariable(string name)
+        {
+            return name == "GATEWAY_INTERFACE" ? "CGI/1.1" : base.GetServerVariable(name);
+        }
+
         public override byte[] GetPreloadedEntityBody() => _Request.Body;
         public override bool IsEntireEntityBodyIsPreloaded() => true;
         public override int GetTotalEntityBodyLength() => _Request.Body.Length;
