@@ -1,5 +1,2 @@
-/* The connection module's texts for its script (ConnectionModule.RegisterScript), which no file held. */
-var ConnectionLocalizationText = {
-	Title: 'Connection',
-	ConnectionLost: 'You are no longer signed in: sign in again.'
-};
+/* The connection module's texts script (ConnectionModule.RegisterScript), which no file held. No script reads a text of it,
+   so it holds none. */
