@@ -54,6 +54,10 @@ function validateAddresess($mainDiv, data, callback) {
 		data = data.result;
 	if (typeof data == 'string')
 		data = data ? $.parseJSON(data) : [];
+	if (!$.isArray(data)) {
+		callback(false);
+		return;
+	}
 	var $editor = $mainDiv.children('.input-editor');
 	$editor.val('').removeClass('not-resolved');
 	var resolved = true;

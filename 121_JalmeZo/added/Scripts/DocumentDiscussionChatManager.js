@@ -56,8 +56,8 @@
 				data: $.postify({ DocumentOID: options.DocumentOID, Message: message, EmployeeOIDs: recipients() }),
 				dataType: 'json',
 				success: function (answer) {
-					if (answer.errorMessage)
-						ShowException(DocumentDiscussionLocalizationText.SendFailed, answer.errorMessage, answer.exception);
+					if (answer.result === false)
+						ShowException(DocumentDiscussionLocalizationText.SendFailed, answer.message, answer.internalError);
 					else {
 						$text.val('');
 						load();

@@ -21,8 +21,8 @@ function _mailCreate(action, data, showInNewWindow, $button) {
 		data: data,
 		dataType: 'json',
 		success: function (answer) {
-			if (answer.errorMessage)
-				ShowException(MailLocalizationText.CreateMessageFailed, answer.errorMessage, answer.exception);
+			if (answer.result === false)
+				ShowException(MailLocalizationText.CreateMessageFailed, answer.message, answer.internalError);
 			else
 				_mailOpenMessage(answer.result, showInNewWindow);
 		},

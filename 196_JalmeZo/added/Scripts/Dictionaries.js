@@ -12,8 +12,8 @@ function _dictionariesFavorites(action, employeeOID) {
 		data: { employeeOID: employeeOID },
 		dataType: 'json',
 		success: function (answer) {
-			if (answer.errorMessage)
-				ShowException(DictionariesLocalizationText.Favorites, answer.errorMessage, answer.exception);
+			if (answer.result === false)
+				ShowException(DictionariesLocalizationText.Favorites, answer.message, answer.internalError);
 		}
 	});
 }

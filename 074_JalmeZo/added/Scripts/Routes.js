@@ -1,0 +1,51 @@
+/* The routes module's script (074, Scripts.Routes.js): a route point's result (the point's toolbar, Views/RoutePoint/_RoutePointToolBar
+   and the resolutions'), after the page's own handlers of the cancellable document event before it (raiseEvent: a handler that
+   prevents it stops the result, as the registration point's dialog does). The point's form is shown again after the result. */
+
+// Raises a cancellable event on the document (raiseEvent2: on an element, bubbling up); false when a handler prevented it.
+function raiseEvent(name) {
+	return raiseEvent2($(document), name);
+}
+
+function raiseEvent2($element, name) {
+	var event = document.createEvent('Event');
+	event.initEvent(name, true, true);
+	return $element[0].dispatchEvent(event);
+}
+
+function _routePointResult(action, pointOID, statusText, done) {
+	$.ajax({
+		type: 'POST',
+		url: getBaseURL() + 'Routes/' + action,
+		data: { pointOID: pointOID, statusText: statusText || '' },
+		dataType: 'json',
+		success: function (answer) {
+			if (answer.result === false) {
+				ShowException(RoutesLocalizationText.RoutePoint, answer.message, answer.internalError);
+				return;
+			}
+			if (typeof done == 'function')
+				done();
+			else if (typeof showPartialByOID == 'function' && $('#objectContainer').length)
+				showPartialByOID(getCurrentObjectOID() || pointOID, false);
+			else
+				location.reload();
+		}
+	});
+}
+
+function AgreeRoutePoint(pointOID, statusText, done) {
+	_routePointResult('AgreePoint', pointOID, statusText, done);
+}
+
+function NotAgreeRoutePoint(pointOID, statusText, done) {
+	_routePointResult('NotAgreePoint', pointOID, statusText, done);
+}
+
+function CloseRoutePoint(pointOID) {
+	_routePointResult('ClosePoint', pointOID);
+}
+
+function AcceptRoutePointToExecution(pointOID) {
+	_routePointResult('AcceptRoutePointToExecution', pointOID);
+}
