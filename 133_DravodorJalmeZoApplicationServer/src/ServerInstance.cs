@@ -344,6 +344,11 @@ namespace Dravodor.JalmeZo.ApplicationServer
 						// after the schema deployers above have run.
 						_PerformConvertations(sessionOnStart);
 
+						// The contacts' e-mail address named properties (003's EmailAddressNamedPropertiesHelper, which a
+						// mail's address editors read) are made here by the administrator, as the conversion above makes
+						// its own: a user may not add attributes to the schema.
+						var addressNamedTags = new Utilities.Messaging.Contacts.EmailAddressNamedPropertiesHelper(sessionOnStart).NamedTags;
+
 						var qd = new MS.Schema.Quotas.Deployer(sessionOnStart);
 						qd.Deploy();
 
