@@ -41,6 +41,56 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 			_AssertNoScriptErrors();
 		}
 
+		/// <summary>
+		/// The site's user writes a mail to another user (137's Create in the Inbox's toolbar, 011's address editor resolves the
+		/// typed login) and sends it; the other user opens it from the Inbox and replies; the reply reaches the first user.
+		/// </summary>
+		[Fact]
+		public void AMailWrittenToAnotherUserIsReadThereAndAnswered()
+		{
+			string other = "mailto" + Guid.NewGuid().ToString("N").Substring(0, 8), subject = "Browser mail " + other;
+			using (var administrator = SiteWithServer.Session(JalmeZo.ServerHarness.ServerProcess.AdministratorLogin, JalmeZo.ServerHarness.ServerProcess.AdministratorPassword))
+				SiteWithServer.CreateUser(administrator, other);
+			_Open("ObjectBrowser");
+			_OpenInbox();
+			_Wait(By.XPath("//button[contains(@id,'-ButtonNew')]")).Click();
+			_Wait(By.CssSelector("input[id$='ToAddresses-editor']")).SendKeys(other);
+			_Wait(By.CssSelector("input[name='Properties[PR_SUBJECT]']")).SendKeys(subject);
+			_Browser.FindElement(By.Id("send-button")).Click();
+			_WaitForMessage(other, subject);
+
+			_Browser.Manage().Cookies.DeleteAllCookies();
+			_Open("ObjectBrowser", other);
+			_OpenInbox();
+			_Wait(By.XPath("//tbody[contains(@class,'ObjectContainer-ObjectList')]/tr[@data-oid][contains(.,'" + subject + "')]")).Click();
+			// Reply all: the received message's card opens editable, where 137 draws Reply all, not Reply (README).
+			_Wait(By.Id("replayAll-button")).Click();
+			// The reply is addressed to the sender.
+			_Wait(By.XPath("//span[@class='email-span'][contains(.,'Web user " + _Site.Login + "')]"));
+			_Browser.FindElement(By.Id("send-button")).Click();
+			_WaitForMessage(_Site.Login, subject);
+			_AssertNoScriptErrors();
+		}
+
+		void _OpenInbox()
+		{
+			_Wait(By.XPath("//div[@id='mainTree_TreeView']//li[contains(@class,'jstree-open')]//a[normalize-space()='Inbox']")).Click();
+		}
+
+		static readonly DS.TPropertyTag Subject = Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Message.PR_SUBJECT;
+
+		/// <summary>Waits for a message whose subject holds the text in the user's Inbox (a received message has no display name).</summary>
+		void _WaitForMessage(string login, string subject)
+		{
+			using (var session = SiteWithServer.Session(login, SiteWithServer.Password))
+			{
+				DS.OID inbox = UserFolders.Folder(session, "Inbox");
+				_WaitFor(() => session.ObjectDataManager.GetChildren(new[] { inbox }, new[] { Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.MessagesFolder.PR_CONTAINER_CONTENTS },
+					default(DS.TableRestriction), default(DS.SortOrderSet)).Select(oid => session.ObjectDataManager.GetProperties(oid, new[] { Subject })[0])
+					.Any(property => property.PropertyTag.Type == Subject.Type && property.Value.GetstrVal().Contains(subject)));
+			}
+		}
+
 		void _SaveGridRowCount(string count)
 		{
 			IWebElement rows = _Wait(By.Name("Properties[GridRowCount]"));
@@ -51,12 +101,12 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 		}
 
 		/// <summary>Opens a page of the site, signing in on the way (the sign-in page returns to it).</summary>
-		void _Open(string path)
+		void _Open(string path, string login = null)
 		{
 			_Browser.Navigate().GoToUrl(_Site.Url + path);
 			if (_Browser.FindElements(By.Id("connectButton")).Count == 0)
 				return;
-			_Browser.FindElement(By.Id("Login")).SendKeys(_Site.Login);
+			_Browser.FindElement(By.Id("Login")).SendKeys(login ?? _Site.Login);
 			_Browser.FindElement(By.Id("Password")).SendKeys(SiteWithServer.Password);
 			_Browser.FindElement(By.Id("connectButton")).Click();
 			_WaitFor(() => _Browser.FindElements(By.Id("connectButton")).Count == 0);

@@ -167,3 +167,13 @@ function selectAddressesFromMultiContacts(addresses, callback) {
 		} }]
 	});
 }
+
+// An address of a received message's From/To line (Helpers/AddressViewerControl): a click on it shows its name, address and type.
+function subscribeButtonShowAddressInfo(selector, name, address, type) {
+	$(selector).click(function (event) {
+		event.preventDefault();
+		var $info = $('<div class="addressInfo"/>');
+		$.each([name, address, type], function (index, text) { $('<div/>').text(text || '').appendTo($info); });
+		$info.dialog({ modal: true, title: MailControlsLocalizationText.Address, close: function () { $info.remove(); } });
+	});
+}
