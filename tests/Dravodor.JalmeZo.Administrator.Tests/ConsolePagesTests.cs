@@ -77,8 +77,13 @@ public class ConsolePagesTests : IClassFixture<ServerProcess>
 	static void AssertListFillsThePane(Dravodor.JalmeZo.Administrator.MainForm form, Control page)
 	{
 		form.Invoke((Action)(() => form.Size = new System.Drawing.Size(1250, 900)));
+		// Mono lays a panel's docked children out again on its resize, which under a loaded X server may come late or be lost: the
+		// pane is asked to lay out its page while the test waits.
 		for (int i = 0; i < 60 && !(bool)form.Invoke((Func<object>)(() => page.Visible && page.Size == page.Parent.ClientSize)); i++)
+		{
 			Thread.Sleep(500);
+			form.Invoke((Action)(() => page.Parent.PerformLayout()));
+		}
 		form.Invoke((Action)(() =>
 		{
 			var grid = List(page).DataGridView;

@@ -131,20 +131,30 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 
 		IWebElement _Wait(By by)
 		{
-			return _Waiter().Until(driver => driver.FindElements(by).FirstOrDefault(element => element.Displayed));
+			return Until(_Browser, driver => driver.FindElements(by).FirstOrDefault(element => element.Displayed), by.ToString());
 		}
 
 		void _WaitFor(Func<bool> condition)
 		{
-			_Waiter().Until(driver => condition());
+			Until(_Browser, driver => condition(), "a condition");
 		}
 
-		// A page part loaded again while it is read (a list, a saved form) is read again.
-		WebDriverWait _Waiter()
+		/// <summary>Waits up to three minutes (a loaded machine compiles a page's views on its first request); a page part loaded
+		/// again while it is read (a list, a saved form) is read again. On a timeout the message tells what was awaited, on which
+		/// page, and the browser's errors.</summary>
+		internal static T Until<T>(ChromeDriver browser, Func<IWebDriver, T> ready, string what)
 		{
-			var wait = new WebDriverWait(_Browser, TimeSpan.FromSeconds(60));
+			var wait = new WebDriverWait(browser, TimeSpan.FromSeconds(180));
 			wait.IgnoreExceptionTypes(typeof(StaleElementReferenceException), typeof(NoSuchElementException));
-			return wait;
+			try
+			{
+				return wait.Until(ready);
+			}
+			catch (WebDriverTimeoutException e)
+			{
+				var errors = browser.Manage().Logs.GetLog(LogType.Browser).Where(entry => entry.Level == LogLevel.Severe).Select(entry => entry.Message);
+				throw new WebDriverTimeoutException(e.Message + " waiting for " + what + " on " + browser.Url + "; browser errors: " + string.Join(" | ", errors), e);
+			}
 		}
 
 		void _AssertNoScriptErrors()

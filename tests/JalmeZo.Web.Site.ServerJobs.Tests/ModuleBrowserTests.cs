@@ -10,7 +10,7 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 	/// <summary>The modules' pages reached by their own address in a real browser (chromium through chromedriver), as a user clicks; each
 	/// test fails on a script error in the browser's log.</summary>
 	[Collection("Site")]
-	public sealed class ModuleBrowserTests : IDisposable
+	public sealed partial class ModuleBrowserTests : IDisposable
 	{
 		readonly SiteWithServer _Site;
 		readonly ChromeDriver _Browser;
@@ -114,12 +114,12 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 
 		IWebElement _Wait(By by)
 		{
-			return new WebDriverWait(_Browser, TimeSpan.FromSeconds(60)).Until(driver => driver.FindElements(by).FirstOrDefault(element => element.Displayed));
+			return BrowserTests.Until(_Browser, driver => driver.FindElements(by).FirstOrDefault(element => element.Displayed), by.ToString());
 		}
 
 		void _WaitFor(Func<bool> condition)
 		{
-			new WebDriverWait(_Browser, TimeSpan.FromSeconds(60)).Until(driver => condition());
+			BrowserTests.Until(_Browser, driver => condition(), "a condition");
 		}
 
 		void _AssertNoScriptErrors()
