@@ -2,15 +2,24 @@
 // written from the callers in parts 127, 125 and 081. The object model is declared as interfaces, as in the interop assembly. Word
 // itself (a COM server and a host program) is not installed here: this plain stand-in opens a document as a .docx package through
 // the NPOI package (127's execution-control report names its template Template.doc: the file it gets is the .docx package attached
-// to the report object), keeps the text the callers write into bookmarks and table cells and the rows they add and delete, and saves
-// the document to its file when it is saved or Word is made visible; it renders nothing, so its PDF export fails as an export error.
-// Members it does not do (form fields, table ranges, merged cells, selections, fonts, sections, ...) answer NotSupportedException.
+// to the report object), keeps the text the callers write into bookmarks, form fields and table cells, the rows they add and delete
+// and the cells they merge, and saves the document to its file when it is saved or Word is made visible; it renders nothing, so its
+// PDF export fails as an export error. Members it does not do (fonts, sections, shapes, ...) answer NotSupportedException.
 namespace Microsoft.Office.Interop.Word
 {
     public class ApplicationClass : Application
     {
-        private readonly DocumentFiles _Documents = new DocumentFiles();
+        private readonly DocumentFiles _Documents;
+        private readonly DocumentWindow _Window = new DocumentWindow();
         private bool _Visible;
+
+        public ApplicationClass()
+        {
+            _Documents = new DocumentFiles(this);
+        }
+
+        /// <summary>The window of the documents, which holds the selection.</summary>
+        internal DocumentWindow Window { get { return _Window; } }
 
         public string Name { get { return null; } }
 
@@ -45,7 +54,7 @@ namespace Microsoft.Office.Interop.Word
 
         public Document ActiveDocument { get { return null; } }
 
-        public Window ActiveWindow { get { return null; } }
+        public Window ActiveWindow { get { return _Window; } }
 
         public Selection Selection { get { return null; } }
 

@@ -2,9 +2,9 @@
 // written from the callers in parts 127, 125 and 081. The object model is declared as interfaces, as in the interop assembly. Word
 // itself (a COM server and a host program) is not installed here: this plain stand-in opens a document as a .docx package through
 // the NPOI package (127's execution-control report names its template Template.doc: the file it gets is the .docx package attached
-// to the report object), keeps the text the callers write into bookmarks and table cells and the rows they add and delete, and saves
-// the document to its file when it is saved or Word is made visible; it renders nothing, so its PDF export fails as an export error.
-// Members it does not do (form fields, table ranges, merged cells, selections, fonts, sections, ...) answer NotSupportedException.
+// to the report object), keeps the text the callers write into bookmarks, form fields and table cells, the rows they add and delete
+// and the cells they merge, and saves the document to its file when it is saved or Word is made visible; it renders nothing, so its
+// PDF export fails as an export error. Members it does not do (fonts, sections, shapes, ...) answer NotSupportedException.
 namespace Microsoft.Office.Interop.Word
 {
     using System;
@@ -14,29 +14,32 @@ namespace Microsoft.Office.Interop.Word
     public class DocumentTable : Table
     {
         private readonly XWPFTable _Table;
+        private readonly ApplicationClass _Application;
 
-        internal DocumentTable(XWPFTable table)
+        internal DocumentTable(XWPFTable table, ApplicationClass application)
         {
             _Table = table;
+            _Application = application;
         }
 
-        public Rows Rows { get { return new TableRows(_Table); } }
+        public Rows Rows { get { return new TableRows(_Table, _Application); } }
 
         /// <summary>The cell in the row and column (1-based).</summary>
         public Cell Cell(int Row, int Column)
         {
-            return new TableCell(_Table.GetRow(Row - 1).GetCell(Column - 1));
+            return new TableCell(_Table.GetRow(Row - 1).GetCell(Column - 1), _Application);
         }
 
-        public Range Range { get { throw new NotSupportedException(); } }
+        /// <summary>The table's range: its text and its cells.</summary>
+        public Range Range { get { return new TextRange(() => _Table.Text, null, new TableCells(_Table, _Application)); } }
 
-        public Columns Columns { get { throw new NotSupportedException(); } }
+        public Columns Columns { get { return new TableColumns(_Table); } }
+
+        public Application Application { get { return _Application; } }
 
         public Tables Tables { get { throw new NotSupportedException(); } }
 
         public Borders Borders { get { throw new NotSupportedException(); } }
-
-        public Application Application { get { throw new NotSupportedException(); } }
 
         public float TopPadding { get { throw new NotSupportedException(); } set { throw new NotSupportedException(); } }
 

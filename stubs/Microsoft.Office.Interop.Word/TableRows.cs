@@ -2,9 +2,9 @@
 // written from the callers in parts 127, 125 and 081. The object model is declared as interfaces, as in the interop assembly. Word
 // itself (a COM server and a host program) is not installed here: this plain stand-in opens a document as a .docx package through
 // the NPOI package (127's execution-control report names its template Template.doc: the file it gets is the .docx package attached
-// to the report object), keeps the text the callers write into bookmarks and table cells and the rows they add and delete, and saves
-// the document to its file when it is saved or Word is made visible; it renders nothing, so its PDF export fails as an export error.
-// Members it does not do (form fields, table ranges, merged cells, selections, fonts, sections, ...) answer NotSupportedException.
+// to the report object), keeps the text the callers write into bookmarks, form fields and table cells, the rows they add and delete
+// and the cells they merge, and saves the document to its file when it is saved or Word is made visible; it renders nothing, so its
+// PDF export fails as an export error. Members it does not do (fonts, sections, shapes, ...) answer NotSupportedException.
 namespace Microsoft.Office.Interop.Word
 {
     using NPOI.XWPF.UserModel;
@@ -13,13 +13,15 @@ namespace Microsoft.Office.Interop.Word
     public class TableRows : Rows
     {
         private readonly XWPFTable _Table;
+        private readonly ApplicationClass _Application;
 
-        internal TableRows(XWPFTable table)
+        internal TableRows(XWPFTable table, ApplicationClass application)
         {
             _Table = table;
+            _Application = application;
         }
 
-        public Row this[int Index] { get { return new TableRow(_Table, _Table.Rows[Index - 1]); } }
+        public Row this[int Index] { get { return new TableRow(_Table, _Table.Rows[Index - 1], _Application); } }
 
         public int Count { get { return _Table.Rows.Count; } }
 
@@ -30,15 +32,17 @@ namespace Microsoft.Office.Interop.Word
         {
             var before = BeforeRow as TableRow;
             XWPFTableRow model = _Table.Rows[_Table.Rows.Count - 1];
-            var row = new XWPFTableRow(model.GetCTRow().Copy(), _Table);
-            if (before != null)
-                _Table.AddRow(row, _Table.Rows.IndexOf(before.Row));
-            else
-                _Table.AddRow(row);
-            var added = new TableRow(_Table, row);
+            return new TableRow(_Table, Insert(_Table, model, before != null ? _Table.Rows.IndexOf(before.Row) : _Table.Rows.Count), _Application);
+        }
+
+        /// <summary>Inserts an empty row formatted as the model row at the position (0-based) of the table's rows.</summary>
+        internal static XWPFTableRow Insert(XWPFTable table, XWPFTableRow model, int position)
+        {
+            var row = new XWPFTableRow(model.GetCTRow().Copy(), table);
+            table.AddRow(row, position);
             foreach (XWPFTableCell cell in row.GetTableCells())
-                new TableCell(cell).Range.Text = string.Empty;
-            return added;
+                new TableCell(cell, null).Range.Text = string.Empty;
+            return row;
         }
     }
 }

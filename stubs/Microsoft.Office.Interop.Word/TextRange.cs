@@ -2,32 +2,47 @@
 // written from the callers in parts 127, 125 and 081. The object model is declared as interfaces, as in the interop assembly. Word
 // itself (a COM server and a host program) is not installed here: this plain stand-in opens a document as a .docx package through
 // the NPOI package (127's execution-control report names its template Template.doc: the file it gets is the .docx package attached
-// to the report object), keeps the text the callers write into bookmarks and table cells and the rows they add and delete, and saves
-// the document to its file when it is saved or Word is made visible; it renders nothing, so its PDF export fails as an export error.
-// Members it does not do (form fields, table ranges, merged cells, selections, fonts, sections, ...) answer NotSupportedException.
+// to the report object), keeps the text the callers write into bookmarks, form fields and table cells, the rows they add and delete
+// and the cells they merge, and saves the document to its file when it is saved or Word is made visible; it renders nothing, so its
+// PDF export fails as an export error. Members it does not do (fonts, sections, shapes, ...) answer NotSupportedException.
 namespace Microsoft.Office.Interop.Word
 {
     using System;
 
-    /// <summary>The text of a cell or a bookmark.</summary>
+    /// <summary>The text of a cell or a bookmark, or a table's text and cells (its text is not written).</summary>
     public class TextRange : Range
     {
         private readonly Func<string> _Get;
         private readonly Action<string> _Set;
+        private readonly Cells _Cells;
 
-        internal TextRange(Func<string> get, Action<string> set)
+        internal TextRange(Func<string> get, Action<string> set, Cells cells = null)
         {
             _Get = get;
             _Set = set;
+            _Cells = cells;
         }
 
         public string Text
         {
             get { return _Get(); }
-            set { _Set(value); }
+            set
+            {
+                if (_Set == null)
+                    throw new NotSupportedException();
+                _Set(value);
+            }
         }
 
-        public Cells Cells { get { throw new NotSupportedException(); } }
+        public Cells Cells
+        {
+            get
+            {
+                if (_Cells == null)
+                    throw new NotSupportedException();
+                return _Cells;
+            }
+        }
 
         public Font Font { get { throw new NotSupportedException(); } }
 

@@ -1,0 +1,66 @@
+// Stand-in for the Microsoft Word primary interop assembly (Microsoft.Office.Interop.Word), which no package here serves;
+// written from the callers in parts 127, 125 and 081. The object model is declared as interfaces, as in the interop assembly. Word
+// itself (a COM server and a host program) is not installed here: this plain stand-in opens a document as a .docx package through
+// the NPOI package (127's execution-control report names its template Template.doc: the file it gets is the .docx package attached
+// to the report object), keeps the text the callers write into bookmarks, form fields and table cells, the rows they add and delete
+// and the cells they merge, and saves the document to its file when it is saved or Word is made visible; it renders nothing, so its
+// PDF export fails as an export error. Members it does not do (fonts, sections, shapes, ...) answer NotSupportedException.
+namespace Microsoft.Office.Interop.Word
+{
+    using System;
+    using System.Collections;
+    using System.Collections.Generic;
+    using NPOI.OpenXmlFormats.Wordprocessing;
+    using NPOI.XWPF.UserModel;
+
+    /// <summary>The legacy form fields of a document (a field whose begin character holds its form field data, w:ffData), in the
+    /// paragraphs of its body and of its tables' cells.</summary>
+    public class DocumentFormFields : FormFields
+    {
+        private readonly XWPFDocument _Package;
+
+        internal DocumentFormFields(XWPFDocument package)
+        {
+            _Package = package;
+        }
+
+        private List<DocumentFormField> _Fields()
+        {
+            var fields = new List<DocumentFormField>();
+            foreach (XWPFParagraph paragraph in DocumentBookmarks.Paragraphs(_Package))
+                foreach (object item in paragraph.GetCTP().Items)
+                {
+                    var run = item as CT_R;
+                    if (run != null)
+                        foreach (CT_FldChar character in run.GetFldCharList())
+                            if (character.fldCharType == ST_FldCharType.begin && character.ffData != null)
+                                fields.Add(new DocumentFormField(paragraph.GetCTP(), run, character.ffData));
+                }
+            return fields;
+        }
+
+        public int Count { get { return _Fields().Count; } }
+
+        public IEnumerator GetEnumerator()
+        {
+            return _Fields().GetEnumerator();
+        }
+
+        /// <summary>The field of the name (or the index, 1-based).</summary>
+        public FormField Item(ref object Index)
+        {
+            List<DocumentFormField> fields = _Fields();
+            if (Index is int)
+                return fields[(int)Index - 1];
+            foreach (DocumentFormField field in fields)
+                if (string.Equals(field.Name, (string)Index, StringComparison.OrdinalIgnoreCase))
+                    return field;
+            throw new System.Runtime.InteropServices.COMException("The requested member of the collection does not exist.", unchecked((int)0x800A16AB));
+        }
+
+        public FormField Add(Range Range, WdFieldType Type)
+        {
+            throw new NotSupportedException();
+        }
+    }
+}
