@@ -811,6 +811,145 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.Tests
             }
         }
 
+        /// <summary>A legacy text form field of the name in the paragraph, as Word writes it: begin (with its form field data), the
+        /// FORMTEXT instruction, separate, the blank result, end.</summary>
+        static void FormField(NPOI.XWPF.UserModel.XWPFParagraph paragraph, string name)
+        {
+            var begin = paragraph.CreateRun().GetCTR().AddNewFldChar();
+            begin.fldCharType = NPOI.OpenXmlFormats.Wordprocessing.ST_FldCharType.begin;
+            begin.ffData = new NPOI.OpenXmlFormats.Wordprocessing.CT_FFData
+            {
+                Items = new object[] { new NPOI.OpenXmlFormats.Wordprocessing.CT_FFName { val = name }, new NPOI.OpenXmlFormats.Wordprocessing.CT_FFTextInput() },
+                ItemsElementName = new[] { NPOI.OpenXmlFormats.Wordprocessing.FFDataItemsType.name, NPOI.OpenXmlFormats.Wordprocessing.FFDataItemsType.textInput }
+            };
+            paragraph.CreateRun().GetCTR().AddNewInstrText().Value = " FORMTEXT ";
+            paragraph.CreateRun().GetCTR().AddNewFldChar().fldCharType = NPOI.OpenXmlFormats.Wordprocessing.ST_FldCharType.separate;
+            paragraph.CreateRun().SetText("     ");
+            paragraph.CreateRun().GetCTR().AddNewFldChar().fldCharType = NPOI.OpenXmlFormats.Wordprocessing.ST_FldCharType.end;
+        }
+
+        [Fact]
+        public void TheIncomingLetterReportFillsItsWordFormWithTheLetterAndItsTask()
+        {
+            string suffix = Guid.NewGuid().ToString("N").Substring(0, 8);
+            // A letter (a document with 040's tasks panel) and an employee's task on it, due in two days.
+            DS.OID employee = MakeEmployee(suffix);
+            DS.OID letter = Create(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy,
+                OIDs.FromString("0000000444DE06CE36A74AF0BC9D7B5CE57D02D5"), "Letter " + suffix,
+                ObjectPropertyBuilder.Create("In-" + suffix, EdmsSchema.PropertyTags.CA_IncomingLetter.PR_REGNUMBER),
+                ObjectPropertyBuilder.Create(DateTime.Today.AddHours(12), EdmsSchema.PropertyTags.CA_IncomingLetter.EDMS_FIELD_DATE_CREATION),
+                ObjectPropertyBuilder.Create("Supply of paper " + suffix, EdmsSchema.PropertyTags.CA_IncomingLetter.EDMS_FIELD_DOCUMENT_CONTENT));
+            Create(letter, EdmsSchema.PropertyTags.CA_IncomingLetter.EDMS_FIELD_DOCUMENT_EXECUTION, RoutesSchema.RoutePoint.Category.OID, "Task " + suffix,
+                ObjectPropertyBuilder.Create(employee, EdmsSchema.PropertyTags.CA_Task.EDMS_FIELD_EXECUTOR),
+                ObjectPropertyBuilder.Create("Answer the letter " + suffix, EdmsSchema.Resolution.Attributes.EDMS_FIELD_DOCUMENT_CONTENT.Tag),
+                ObjectPropertyBuilder.Create(DateTime.Today.AddDays(2).AddHours(12), EdmsSchema.PropertyTags.CA_Task.EDMS_FIELD_DATE_FINISH_DEADLINE));
+            // The report object (096's extended execution report of an incoming letter) holds its form: the letter's fields, and
+            // its tables 2 (resolutions) and 3 (tasks), each with its heads and a pattern row.
+            var template = new NPOI.XWPF.UserModel.XWPFDocument();
+            var fields = template.CreateParagraph();
+            FormField(fields, "Field_RegNumber");
+            FormField(fields, "Field_RegDate");
+            FormField(fields, "Field_Content");
+            template.CreateTable(1, 1).GetRow(0).GetCell(0).SetText("Incoming letter");
+            template.CreateTable(2, 3).GetRow(1).GetCell(0).SetText("pattern");
+            var tasks = template.CreateTable(2, 6);
+            tasks.GetRow(0).GetCell(0).SetText("Author");
+            tasks.GetRow(1).GetCell(0).SetText("pattern");
+            DS.OID report = Create(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy,
+                OIDs.FromString("000000049001B42EE12648F5B5522EA05A3D4821"), "Letter execution " + suffix);
+            using (var stream = new MemoryStream())
+            {
+                template.Write(stream);
+                Attach(report, "letter-" + suffix + ".docx", stream.ToArray());
+            }
+            // The letter's report command: the client's report viewer hands the letter to the report object's form, which fills
+            // the form and makes Word visible, which saves it; its release of Word as a COM object then fails (the stand-in is none).
+            var error = Assert.Throws<InvalidOperationException>(() => _Client.OnUi(() =>
+            {
+                var viewer = _Client.Session.ViewSite.BusinessLogic.CreateReportViewer(_Client.Session);
+                viewer.ReportMode = ReportModeEnum.Print;
+                viewer.ReportTemplateOID = report;
+                viewer.SourceDataObject = _Client.Session.OpenObject(letter);
+                viewer.DoReport();
+            }));
+            Assert.Contains("Value must be a Com object", error.Message);
+            string saved = Directory.GetFiles(Path.Combine(Path.GetTempPath(), "Dravodor-On-Line"), "letter-" + suffix + ".docx", SearchOption.AllDirectories).Single();
+            using (var stream = File.OpenRead(saved))
+            {
+                var document = new NPOI.XWPF.UserModel.XWPFDocument(stream);
+                Assert.Equal("In-" + suffix + DateTime.Today.ToString("dd.MM.yyyy") + "Supply of paper " + suffix,
+                    string.Concat(document.Paragraphs[0].Runs.Select(run => run.Text)).Replace(" FORMTEXT ", ""));
+                // No resolutions: the pattern row of table 2 is gone; the task took the pattern row's place in table 3.
+                Assert.Single(document.Tables[1].Rows);
+                var rows = document.Tables[2].Rows;
+                Assert.Equal(2, rows.Count);
+                Assert.Equal("Author", rows[0].GetCell(0).GetText());
+                Assert.Equal("Executor " + suffix, rows[1].GetCell(2).GetText());
+                Assert.Equal("Answer the letter " + suffix, rows[1].GetCell(3).GetText());
+                Assert.Equal(DateTime.Today.AddDays(2).ToString("dd.MM.yyyy"), rows[1].GetCell(4).GetText());
+            }
+        }
+
+        /// <summary>The legal persons report's progress, as its form's progress bar takes it.</summary>
+        sealed class Progress : Interface.IProgress
+        {
+            public int Maximum { get; set; }
+            public int Step { get; set; }
+            public int Value { get; set; }
+            public bool Visible { get; set; }
+            public void PerformStep() { }
+        }
+
+        [Fact]
+        public void TheLegalPersonsReportWritesEachExecutorsDocumentsUnderHisMergedHeading()
+        {
+            // The Word template of the report grouped by executors: its table's heads and an empty last row, before which each
+            // executor's heading row is added.
+            string file = Path.Combine(Path.GetTempPath(), "legal-" + Guid.NewGuid().ToString("N") + ".docx");
+            var template = new NPOI.XWPF.UserModel.XWPFDocument();
+            template.CreateTable(2, 6).GetRow(0).GetCell(0).SetText("Number");
+            using (var stream = File.Create(file))
+                template.Write(stream);
+            var executors = new System.Collections.Generic.SortedDictionary<ExecutorDescription, TratmentLegalPersons.ExecutorData>(new Comparer());
+            foreach (string name in new[] { "Bondar", "Melnyk" })
+            {
+                var data = new TratmentLegalPersons.ExecutorData();
+                foreach (string number in new[] { "1", "2" })
+                    data.List.Add(new TratmentLegalPersons.ControlInformation
+                    {
+                        NumberInfo = name + "-" + number, DateIncomingInfo = "", ContentInfo = "Request " + number, KorrespondentInfo = "",
+                        DateExecutionInfo = "", ResolutionInfo = ""
+                    });
+                executors.Add(new ExecutorDescription(OIDs.NewOID(), name), data);
+            }
+            try
+            {
+                _Client.OnUi(() => TratmentLegalPersons.MSWordReportDocumentCreator.Run(file, null, executors, new Progress(), _Client.Session,
+                    TratmentLegalPersons.MSWordReportDocumentCreator.ReportTypeFields.GroupingReport));
+                // Word made visible saved the document; its release as a COM object then fails (the stand-in is none), which it shows.
+                Assert.Contains(_Client.TakeShownMessages(), message => message.Contains("Value must be a Com object"));
+                using (var stream = File.OpenRead(file))
+                {
+                    var rows = new NPOI.XWPF.UserModel.XWPFDocument(stream).Tables[0].Rows
+                        .Select(row => row.GetTableCells().Select(cell => cell.GetText().Trim()).ToArray()).ToArray();
+                    Assert.Equal("Number", rows[0][0]);
+                    // Each executor's heading (one cell across the table), then his documents' rows, then the empty last row.
+                    Assert.Equal(new[] { "Bondar" }, rows[1]);
+                    Assert.Equal(new[] { "Bondar-1", "", "Request 1", "", "", "" }, rows[2]);
+                    Assert.Equal("Bondar-2", rows[3][0]);
+                    Assert.Equal(new[] { "Melnyk" }, rows[4]);
+                    Assert.Equal("Melnyk-1", rows[5][0]);
+                    Assert.Equal("Melnyk-2", rows[6][0]);
+                    Assert.Equal(new[] { "", "", "", "", "", "" }, rows[7]);
+                    Assert.Equal(8, rows.Length);
+                }
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
         /// <summary>The rows the viewer's subreports of a name were given (one data source each).</summary>
         object[] SubreportRows(System.Windows.Forms.Control form, string subreport)
         {

@@ -23,7 +23,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.IncomingLetterEx
     /// </summary>
     [ToolboxItem(false)]
     [Browsable(false)]
-    public partial class IncomingLetterExForm : BasePropertiesControl, IReport
+    public partial class IncomingLetterExForm : BasePropertiesControl, IReport, IReportSupport, IReportForm
     {
         /// <summary>
         /// константа, описывающая ошибку - COM объект не зарегистрирован
