@@ -267,8 +267,8 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.Tests
         }
 
         /// <summary>An employee's session (logged in as him), whose department's citizens' requests folder holds a request by e-mail of today
-        /// (and whose outbox is the folder given).</summary>
-        Dravodor.JalmeZo.ObjectModel.Data.JalmeZoSession ReceptionClerk(string suffix, out DS.OID request, DS.OID? outbox = null, DS.OID? control = null)
+        /// (and whose outbox, control folder and inbox are the folders given).</summary>
+        Dravodor.JalmeZo.ObjectModel.Data.JalmeZoSession ReceptionClerk(string suffix, out DS.OID request, DS.OID? outbox = null, DS.OID? control = null, DS.OID? inbox = null)
         {
             DS.OID folder = Create(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy, BL.Folder.Category.OID, "Appeals " + suffix);
             DS.OID department = Data.CreateObject(BL.DepartmentDictionary.Folder.OID, BL.DepartmentDictionary.Attributes.Departments.Tag,
@@ -280,6 +280,8 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.Tests
                 Data.SetProperties(department, ObjectPropertyBuilder.Create(outbox.Value, EdmsSchema.PropertyTags.Department_EDMS.OutboxFolder));
             if (control.HasValue)
                 Data.SetProperties(department, ObjectPropertyBuilder.Create(control.Value, Dravodor.JalmeZo.ExternalModules.EDMS.Controllable.Schema.FoldersInObjects.Control));
+            if (inbox.HasValue)
+                Data.SetProperties(department, ObjectPropertyBuilder.Create(inbox.Value, EdmsSchema.PropertyTags.Department_EDMS.InboxFolder));
             request = Create(folder, BL.Folder.Attributes.Documents.Tag, RoutesSchema.Document.Category.OID, "Request " + suffix,
                 ObjectPropertyBuilder.Create(DateTime.Now, EdmsSchema.PropertyTags.CA_IncomingLetter.EDMS_FIELD_DATE_CREATION),
                 ObjectPropertyBuilder.Create(EdmsSchema.CitizenRequests.RequestForm.ByEmail, EdmsSchema.PropertyTags.CitizensRequests_Request.CitizenRequestForm));
@@ -890,63 +892,77 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.Tests
             }
         }
 
-        /// <summary>The legal persons report's progress, as its form's progress bar takes it.</summary>
-        sealed class Progress : Interface.IProgress
-        {
-            public int Maximum { get; set; }
-            public int Step { get; set; }
-            public int Value { get; set; }
-            public bool Visible { get; set; }
-            public void PerformStep() { }
-        }
+        // 040's "Execution" task type (its task types dictionary, Schemas.Task_Project.Objects.xml).
+        static readonly DS.OID ExecutionTaskType = OIDs.FromString("00000000AC67BB4551554B9B9B57A6CA69152598");
 
         [Fact]
-        public void TheLegalPersonsReportWritesEachExecutorsDocumentsUnderHisMergedHeading()
+        public void TheLegalPersonsReportListsTheDepartmentsDocumentWithItsTaskDueSoon()
         {
-            // The Word template of the report grouped by executors: its table's heads and an empty last row, before which each
-            // executor's heading row is added.
-            string file = Path.Combine(Path.GetTempPath(), "legal-" + Guid.NewGuid().ToString("N") + ".docx");
-            var template = new NPOI.XWPF.UserModel.XWPFDocument();
-            template.CreateTable(2, 6).GetRow(0).GetCell(0).SetText("Number");
-            using (var stream = File.Create(file))
-                template.Write(stream);
-            var executors = new System.Collections.Generic.SortedDictionary<ExecutorDescription, TratmentLegalPersons.ExecutorData>(new Comparer());
-            foreach (string name in new[] { "Bondar", "Melnyk" })
-            {
-                var data = new TratmentLegalPersons.ExecutorData();
-                foreach (string number in new[] { "1", "2" })
-                    data.List.Add(new TratmentLegalPersons.ControlInformation
-                    {
-                        NumberInfo = name + "-" + number, DateIncomingInfo = "", ContentInfo = "Request " + number, KorrespondentInfo = "",
-                        DateExecutionInfo = "", ResolutionInfo = ""
-                    });
-                executors.Add(new ExecutorDescription(OIDs.NewOID(), name), data);
-            }
+            string suffix = Guid.NewGuid().ToString("N").Substring(0, 8);
+            // An employee whose department's inbox holds a document of today (a document with 040's tasks panel) with an employee's
+            // execution task due in two days.
+            DS.OID inbox = Create(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy, BL.Folder.Category.OID, "Inbox " + suffix);
+            DS.OID request;
+            var session = ReceptionClerk(suffix, out request, inbox: inbox);
+            DS.OID employee = MakeEmployee(suffix);
+            DS.OID document = Create(inbox, BL.Folder.Attributes.Documents.Tag, OIDs.FromString("0000000444DE06CE36A74AF0BC9D7B5CE57D02D5"), "Request " + suffix,
+                ObjectPropertyBuilder.Create("LP-" + suffix, EdmsSchema.PropertyTags.CitizensRequests_Request.PR_REGNUMBER),
+                ObjectPropertyBuilder.Create(DateTime.Now, EdmsSchema.PropertyTags.CitizensRequests_Request.EDMS_FIELD_DATE_CREATION),
+                ObjectPropertyBuilder.Create("Land lease " + suffix, EdmsSchema.PropertyTags.CitizensRequests_Request.EDMS_FIELD_DOCUMENT_CONTENT));
+            DateTime due = DateTime.Now.AddDays(2);
+            Create(document, EdmsSchema.PropertyTags.CA_IncomingLetter.EDMS_FIELD_DOCUMENT_EXECUTION, RoutesSchema.RoutePoint.Category.OID, "Task " + suffix,
+                ObjectPropertyBuilder.Create(employee, EdmsSchema.PropertyTags.CA_Task.EDMS_FIELD_EXECUTOR),
+                ObjectPropertyBuilder.Create(ExecutionTaskType, EdmsSchema.PropertyTags.CA_Task.EDMS_FIELD_DOC_TYPE),
+                ObjectPropertyBuilder.Create("Prepare the lease " + suffix, EdmsSchema.PropertyTags.CA_Agreement.EDMS_FIELD_DOCUMENT_CONTENT),
+                ObjectPropertyBuilder.Create(due, EdmsSchema.PropertyTags.CA_Task.EDMS_FIELD_DATE_FINISH_DEADLINE));
+            // The report object (096's "Tratement legal persons") holds the layout that the report subsystem's folder names (096's).
+            DS.OID report = Create(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy,
+                OIDs.FromString("0000000446196CEE390247418281CA15A435D46E"), "Legal persons " + suffix);
+            using (var layout = typeof(EdmsSchema.PropertyTags).Assembly.GetManifestResourceStream("Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Reporting.TratmentLegalPersons.rdlc"))
+                Attach(report, "TratmentLegalPersons.rdlc", new StreamReader(layout).ReadToEnd());
+            IWindowForm window = _Client.OnUi(() => _Client.Session.ViewSite.CreateFormManager().OpenForm(session, null, report, null, true));
+            _Client.WaitForWindow(window);
             try
             {
-                _Client.OnUi(() => TratmentLegalPersons.MSWordReportDocumentCreator.Run(file, null, executors, new Progress(), _Client.Session,
-                    TratmentLegalPersons.MSWordReportDocumentCreator.ReportTypeFields.GroupingReport));
-                // Word made visible saved the document; its release as a COM object then fails (the stand-in is none), which it shows.
-                Assert.Contains(_Client.TakeShownMessages(), message => message.Contains("Value must be a Com object"));
-                using (var stream = File.OpenRead(file))
+                // The reminder (the form's default type, 7 days ahead) over the period, the execution task type taken in its dialog.
+                System.Windows.Forms.Control form = _Client.OnUi(() => PluginClient.ShowPage(window, "CBaseReportForm"));
+                _Client.OnUi(() =>
                 {
-                    var rows = new NPOI.XWPF.UserModel.XWPFDocument(stream).Tables[0].Rows
-                        .Select(row => row.GetTableCells().Select(cell => cell.GetText().Trim()).ToArray()).ToArray();
-                    Assert.Equal("Number", rows[0][0]);
-                    // Each executor's heading (one cell across the table), then his documents' rows, then the empty last row.
-                    Assert.Equal(new[] { "Bondar" }, rows[1]);
-                    Assert.Equal(new[] { "Bondar-1", "", "Request 1", "", "", "" }, rows[2]);
-                    Assert.Equal("Bondar-2", rows[3][0]);
-                    Assert.Equal(new[] { "Melnyk" }, rows[4]);
-                    Assert.Equal("Melnyk-1", rows[5][0]);
-                    Assert.Equal("Melnyk-2", rows[6][0]);
-                    Assert.Equal(new[] { "", "", "", "", "", "" }, rows[7]);
-                    Assert.Equal(8, rows.Length);
-                }
+                    PluginClient.Find<DateTimePicker>(form, "_DateTimePickerBeginOfPeriod").Value = DateTime.Today.AddDays(-3);
+                    PluginClient.Find<DateTimePicker>(form, "_DateTimePickerEndOfPeriod").Value = DateTime.Today.AddDays(1);
+                });
+                var chosen = _Client.BeginOnUi(() => PluginClient.FindItem(window.Form, "CBaseReportForm._ActionSelectAssignedTypes_ParamsForm").PerformClick());
+                Form dialog = _Client.WaitForForm<BaseReportForm.AssignedTypeSelectionForm>(30, chosen);
+                var types = _Client.OnUi(() => PluginClient.Find<Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer.ObjectContainerControl>(dialog, "_AssignedType"));
+                PluginClient.WaitUntil(30, () => _Client.OnUi(() => types.DataGridView.Rows.Count > 0));
+                _Client.OnUi(() =>
+                {
+                    ((Dravodor.JalmeZo.ObjectModel.DataRepresentation.ISelectionProvider)types.ColumnValueProvider).SetSelection(new[] { ExecutionTaskType });
+                    PluginClient.Find<Button>(dialog, "_OKButton").PerformClick();
+                });
+                PluginClient.WaitUntil(30, () => !_Client.OnUi(() => dialog.Visible));
+                _Client.TakeShownMessages();
+                _Client.OnUi(() => PluginClient.FindItem(window.Form, "CBaseReportForm._ActionGenerateReport_ParamsForm").PerformClick());
+                Assert.Empty(_Client.TakeShownMessages());
+                Assert.Empty(_Client.TakeShownErrors());
+
+                var row = Assert.Single(ViewerRows(form));
+                Assert.Equal("LP-" + suffix, row["NumberInfo"]);
+                Assert.Equal("Land lease " + suffix, row["ContentInfo"]);
+                Assert.Equal("Executor " + suffix, row["ExecutorInfo"]);
+                Assert.Equal("Prepare the lease " + suffix, row["ResolutionInfo"]);
+                Assert.Equal(due.ToShortDateString(), row["DateExecutionInfo"]);
+                // The layout the report subsystem's folder names, loaded from the report object's files.
+                Assert.Contains("Dravodor_JalmeZo_EDMS_Reporting_TratmentLegalPersons_ControlInformation",
+                    _Client.OnUi(() => PluginClient.Find<Microsoft.Reporting.WinForms.ReportViewer>(form, "_ReportViewer").LocalReport.ReportDefinition));
             }
             finally
             {
-                File.Delete(file);
+                _Client.OnUi(() =>
+                {
+                    window.Form.Close();
+                    session.Dispose();
+                });
             }
         }
 
