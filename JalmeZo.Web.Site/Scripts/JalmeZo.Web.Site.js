@@ -98,14 +98,30 @@ function ShowQuestionTwoButtons(question, title, firstText, secondText, firstAct
 		{ text: secondText, click: secondAction }]);
 }
 
-// A dialog of one page (options.ShowPage fills it through setPageData) with OK and Cancel; OK calls options.Accept.
+// A wizard of one page in a dialog with OK and Cancel, as the modules' views drive it: options.ShowPage($wizzardDialog, complete)
+// fills the page (setPageData); OK calls options.SavePage($wizzardDialog, cancel, complete), whose complete closes the dialog and
+// whose cancel gives its buttons back (else OK closes it and calls options.Accept). $wizzardDialog.dialog is the page, ApplayToAll
+// the "apply to all" check box beside the buttons (showApplayToAll shows it), hideCloseButton(true) takes the buttons away meanwhile.
 $.simpleAcceptDialog = function (options) {
 	var $dialog = _showMessageDialog(options.Title, '', [
 		{ text: options.AcceptText || 'OK', click: function () { if (options.Accept) options.Accept($dialog); } },
 		{ text: options.CancelText || 'Cancel', click: options.Cancel }]);
-	$dialog.setPageData = function (html) { $dialog.html(html); };
+	var $buttons = $dialog.closest('.ui-dialog').find('.ui-dialog-titlebar-close, .ui-dialog-buttonpane button');
+	var wizzard = {
+		dialog: $dialog,
+		ApplayToAll: $('<label class="checkbox-inline"><input type="checkbox" /> <span></span></label>').hide()
+			.prependTo($dialog.closest('.ui-dialog').find('.ui-dialog-buttonpane')),
+		setPageData: function (html) { $dialog.html(html); },
+		showApplayToAll: function (show) { wizzard.ApplayToAll.toggle(!!show); },
+		hideCloseButton: function (hide) { $buttons.toggle(!hide); }
+	};
+	if (options.SavePage)
+		$buttons.filter('button').first().unbind('click').click(function () {
+			options.SavePage(wizzard, function () { wizzard.hideCloseButton(false); }, function () { $dialog.dialog('close'); });
+		});
+	$dialog.setPageData = wizzard.setPageData;
 	if (options.ShowPage)
-		options.ShowPage($dialog, function () { });
+		options.ShowPage(options.SavePage ? wizzard : $dialog, function () { });
 	return $dialog;
 };
 

@@ -5,6 +5,7 @@
 //   POST /ptn/rcv         a department's packages not yet acknowledged (after LastDocVer when given), a page at a time
 //   POST /ptn/rcvdocok    the recipient's acknowledgement of a package: the package is delivered, a receipt is made
 //   POST /p7sfromsign     a signed pack split into its content and its detached signature
+//   POST /ptn/makekvt     a receipt (KVT) of an incoming document: its acceptance or rejection, unsigned, for the client to sign
 // Each answer is 180's answer class ({"Code":0,...}); a refused call has a non-zero Code and a Message, an unknown path
 // is answered 404. Listens on http://localhost:<port>/ only.
 using System;
@@ -17,6 +18,7 @@ using System.Text;
 using System.Threading;
 using Dravodor.JalmeZo.ExternalModules.EDI.Core;
 using Dravodor.JalmeZo.ExternalModules.EDI.Core.MakeXMLDoc;
+using Dravodor.JalmeZo.ExternalModules.EDI.Core.MakeKvt;
 using Dravodor.JalmeZo.ExternalModules.EDI.Core.MakeXMLDoc.Multiside;
 using Dravodor.JalmeZo.ExternalModules.EDI.Core.P7sFromSign;
 using Dravodor.JalmeZo.ExternalModules.EDI.Core.Rcv;
@@ -130,6 +132,9 @@ namespace EdiExchangeService
 					break;
 				case "/p7sfromsign":
 					answer = P7sFromSign(_Read<P7sFromSignParams>(body));
+					break;
+				case "/ptn/makekvt":
+					answer = MakeKvt(_Read<MakeKvtInputParams>(body));
 					break;
 				default:
 					_Write(context.Response, 404, new { Code = -1, Message = "Unknown call " + path });
@@ -287,6 +292,23 @@ namespace EdiExchangeService
 				Body = Convert.ToBase64String(content),
 				Signs = new[] { Convert.ToBase64String(signature) }
 			};
+		}
+
+		/// <summary>The receipt's XML from its parameters (002's KvtMaker: the document's number, form, the two EDRPOU codes, its file, the
+		/// receipt's kind, 180 KvtTypes, and the rejection's text).</summary>
+		static CommandMakeKvtResult MakeKvt(MakeKvtInputParams p)
+		{
+			if (string.IsNullOrEmpty(p.Edrpou) || string.IsNullOrEmpty(p.FileName))
+				return new CommandMakeKvtResult { Code = ErrorParameters, Message = "Edrpou of the sender or FileName of the document is not given" };
+			var kvt = new System.Xml.Linq.XElement("KVT",
+				new System.Xml.Linq.XElement("DOCNUM", p.DocNum ?? string.Empty),
+				new System.Xml.Linq.XElement("CHARCODE", p.DocCharcode ?? string.Empty),
+				new System.Xml.Linq.XElement("EDRPOU", p.Edrpou),
+				new System.Xml.Linq.XElement("RCV_EDRPOU", p.RcvEdrpou ?? string.Empty),
+				new System.Xml.Linq.XElement("FILENAME", p.FileName),
+				new System.Xml.Linq.XElement("KVTTYPE", p.KvtType),
+				new System.Xml.Linq.XElement("KVTTEXT", p.KvtText ?? string.Empty));
+			return new CommandMakeKvtResult { Code = 0, Body = Convert.ToBase64String(Encoding.UTF8.GetBytes(kvt.ToString())) };
 		}
 
 		static T _Read<T>(string json) where T : new()

@@ -104,7 +104,7 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 	/// modules' operators' groups: the discussion panel (121), the EDI forms (017) and the Vchasno forms (169) of the document's card.
 	/// </summary>
 	[Collection("Site")]
-	public class SchemaModulePagesTests : IClassFixture<SchemaModules>
+	public partial class SchemaModulePagesTests : IClassFixture<SchemaModules>
 	{
 		static readonly DS.OID EDIOperators = OIDs.FromString("000000005D9F1C7E832C493E8CEB2B5BA639113E");
 		static readonly DS.OID VchasnoOperators = OIDs.FromString("000000006346E89EACA84AF0AF405D91D311142B");

@@ -524,8 +524,8 @@ namespace JalmeZo.Web.EDI.Controllers
 
                 return JsonResult(new
                     {
-                        XMLBody = xmlBody,
-                        KVTBody = kvtBody
+                        xmlBody,
+                        kvtBody
                     }, JsonRequestBehavior.AllowGet);
             }
             catch(Exception ex)
