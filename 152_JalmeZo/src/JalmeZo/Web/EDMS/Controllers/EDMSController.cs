@@ -472,7 +472,7 @@ namespace JalmeZo.Web.EDMS.Controllers
             nRegistrationRecord[Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration.Schema.RegistrationRecord.Attributes.LinkedDocument.Tag].OID = document.Id;
             nRegistrationRecord.SaveChanges();
 
-            return JsonResult(new { registrationRecordOID = nRegistrationRecord.Id.ToStringRepresentation() });
+            return JsonResult(new { registrationOID = nRegistrationRecord.Id.ToStringRepresentation() });
           }
         }
       }
