@@ -383,7 +383,7 @@ namespace JalmeZo.Web.EDMS.Controllers
         {
           return JsonResult(new
           {
-            employeesOIDs = signatureHelper.EmployeesOIDsWhoSignedDocument.Select(item => { return item.ToStringRepresentation(); }).ToArray()
+            EmployeesOIDsWhoSignedDocument = signatureHelper.EmployeesOIDsWhoSignedDocument.Select(item => { return item.ToStringRepresentation(); }).ToArray()
           });
         }
       }
