@@ -125,18 +125,18 @@ function showAlertSuccessMessage($element, message, autoHide) {
 		setTimeout(function () { $alert.fadeOut(); }, 3000);
 }
 
-// Posts data (flattened by $.postify) to url; a failure is shown, success goes to the callback with the answer.
-function sendSimplePostRequest(url, data, success) {
+// Posts data (flattened by $.postify) to url; a failure is shown under errorTitle, success goes to the callback with the answer.
+function sendSimplePostRequest(url, data, errorTitle, success) {
 	$.ajax({
 		type: 'POST',
 		url: url,
 		data: $.postify(data),
 		success: function (answer) {
 			if (answer && answer.isError === true)
-				ShowException('', answer.errorMessage, answer.exception);
+				ShowException(errorTitle, answer.errorMessage, answer.exception);
 			else if (success)
 				success(answer);
 		},
-		error: function (request) { ShowException('', request.statusText, request.responseText); }
+		error: function (request) { ShowException(errorTitle, request.statusText, request.responseText); }
 	});
 }

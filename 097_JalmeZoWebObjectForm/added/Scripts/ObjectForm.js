@@ -87,7 +87,7 @@ function subscribeFormEvent($element, eventName, handler) {
 			if (options.WithoutLockObject)
 				begin();
 			else
-				sendSimplePostRequest(getBaseURL() + 'ObjectForm/TryLockObject', { id: options.ObjectOID }, function (answer) {
+				sendSimplePostRequest(getBaseURL() + 'ObjectForm/TryLockObject', { id: options.ObjectOID }, options.DocumentEditingText, function (answer) {
 					if (answer.result)
 						begin();
 					else
@@ -96,3 +96,15 @@ function subscribeFormEvent($element, eventName, handler) {
 		});
 	};
 })(jQuery);
+
+// A container's Create button (140's _CreateButton): the new object of the category chosen, made under the parent's tag, has its
+// form (ObjectForm/CreatePartial) shown in the object browser's container, or in a window of its own (ObjectForm/Create).
+function createNewObjectForm(inNewWindow, parentObjectOID, tag, categoryOID, $button) {
+	var data = { parentObjectOID: parentObjectOID, tag: tag, categoryOID: categoryOID };
+	if (inNewWindow)
+		window.open(getBaseURL() + 'ObjectForm/Create?' + $.param(data));
+	else
+		$.get(getBaseURL() + 'ObjectForm/CreatePartial', data, function (html) {
+			$('#objectContainer').html(html);
+		}).fail(function (xhr) { ShowError(xhr.statusText, xhr.responseText); });
+}

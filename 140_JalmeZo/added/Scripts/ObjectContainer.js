@@ -9,11 +9,14 @@ function ReloadGrid2(currentPageIndexID, modelInJS, objectListID, navigationID) 
 	var $list = $('#' + objectListID);
 	var pageIndex = $('#' + currentPageIndexID).data('pageindex');
 	if (pageIndex !== undefined)
-		modelInJS.PageIndex = pageIndex;
+		modelInJS.CurrentPageIndex = pageIndex;
 	ShowGridReloader($list);
 	$.ajax({ type: 'POST', url: getBaseURL() + 'ObjectContainer/ObjectList', contentType: 'application/json',
 		data: JSON.stringify(modelInJS) })
 		.done(function (html) {
+			// The answer's scripts (its page links', its rows') find their elements once these are in the page: run after them.
+			var scripts = [];
+			html = html.replace(/<script[^>]*>([\s\S]*?)<\/script>/gi, function (script, code) { scripts.push(code); return ''; });
 			// The answer holds the rows, the page index and the footer (page count, navigation) beside them: parsed in a table,
 			// the rows go into the list, the footer in place of the one shown (a list's innerHTML would drop the rows after them).
 			var $answer = $('<div/>').html('<table><tbody>' + html + '</tbody></table>');
@@ -21,9 +24,19 @@ function ReloadGrid2(currentPageIndexID, modelInJS, objectListID, navigationID) 
 			var $footer = $answer.children('.ObjectContainer-Footer');
 			if ($footer.length != 0)
 				$('#' + navigationID).closest('.ObjectContainer-Footer').html($footer.html());
+			$.each(scripts, function (i, code) { $.globalEval(code); });
 			$list.closest('table').trigger('afterUpdateObjectContainer');
 		})
 		.fail(function (xhr) { ShowError(xhr.statusText, xhr.responseText); });
+}
+
+// A page link of the container's footer (_PagedListItem) loads that page of its rows.
+function subscribeButtonReloadGrid(selector, pageIndex, modelInJS, objectListID, navigationID) {
+	$(selector).click(function (event) {
+		event.preventDefault();
+		modelInJS.CurrentPageIndex = pageIndex;
+		ReloadGrid2(null, modelInJS, objectListID, navigationID);
+	});
 }
 
 function ShowGridReloader($list) {
@@ -93,4 +106,21 @@ function subscribeContainerEvent(selector) {
 	$(selector).closest('.notify-item').on('notifyItemChanged', function () {
 		$.objectContainerAccessor({ elementInTable: $(selector) }).reload();
 	});
+}
+
+// A container's Create button (_CreateButton) with several categories to make: ObjectContainer/ChoiceCategoryContainer lists
+// them (posted: their OIDs are too many for a query string) in a dialog, whose OK gives the checked row's category to the callback.
+function choiceCategory(categoriesOIDs, callback) {
+	$.post(getBaseURL() + 'ObjectContainer/ChoiceCategoryContainer', $.postify({ categoriesOIDs: categoriesOIDs }), function (html) {
+		// In the page before its scripts run, as they find the list's elements by their ids.
+		$('<div class="choiceCategory"/>').appendTo('body').html(html).dialog({ modal: true, width: 700, close: function () { $(this).remove(); },
+			buttons: [{ text: 'OK', click: function () {
+				var oid = $(this).find('tbody tr[data-oid] input:checked').closest('tr').data('oid');
+				if (oid) {
+					$(this).dialog('close');
+					callback(oid);
+				}
+			} }, { text: ObjectContainerLocalizationText.Cancel, click: function () { $(this).dialog('close'); } }]
+		});
+	}).fail(function (xhr) { ShowError(xhr.statusText, xhr.responseText); });
 }

@@ -1,6 +1,9 @@
 /* The object reference editor (SimpleControls module's RegisterScript, Views/_ObjectReferenceEditControl), which no file held:
    its select (options.editorControlID) holds the referenced object's OID; the delete button clears it, the open button
    opens the object in the object browser. */
+// An empty reference as the editors post it when their form ends editing (Converters.OID.Unspecified, which the form's save reads as no value).
+var unspecifiedOID = 'FFFFFFFFFFFFFFFFFFFFFFFFFFFFFFFFFFFFFFFF';
+
 function initializeObjectReferenceEditor(options) {
 	var $select = function () { return $('#' + options.editorControlID); };
 	$(document).on('click', '#' + options.deleteButtonID, function (event) {

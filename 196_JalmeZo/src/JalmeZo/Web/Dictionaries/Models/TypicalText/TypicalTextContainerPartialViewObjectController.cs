@@ -52,7 +52,7 @@ namespace JalmeZo.Web.Dictionaries.Models.TypicalText
     /// <summary>
     /// Описание компонента
     /// </summary>
-    class TypicalTextContainerPartialContainerInfo : JalmeZo.Web.Modules.Containers.IPartialContainerInfo, IFormInfoOverride, JalmeZo.Web.Modules.IControllerFormInfo
+    class TypicalTextContainerPartialContainerInfo : JalmeZo.Web.Modules.Containers.IPartialContainerInfo, JalmeZo.Web.Modules.ToolBar.IToolBarInfo, IFormInfoOverride, JalmeZo.Web.Modules.IControllerFormInfo
     {
         /// <summary>
         /// The unique name is the full type name; the controller's UniqueName returns this value,
