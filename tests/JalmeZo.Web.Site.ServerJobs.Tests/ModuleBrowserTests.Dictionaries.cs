@@ -1,0 +1,59 @@
+using System;
+using System.Linq;
+using Dravodor.JalmeZo.ApplicationServer;
+using OpenQA.Selenium;
+using Xunit;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using ACL = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.ACL;
+using ObjectsSchema = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
+using TypicalTextSchema = Dravodor.JalmeZo.ExternalModules.BusinessLogic.TypicalText.Schema;
+using ServerProcess = JalmeZo.ServerHarness.ServerProcess;
+
+namespace JalmeZo.Web.Site.ServerJobs.Tests
+{
+	public sealed partial class ModuleBrowserTests
+	{
+		/// <summary>
+		/// The user adds a record to a dictionary of typical texts from its card: 196's texts panel draws 140's Create button, whose
+		/// category dialog gives the text record's category to 097's form of the new record; saved with its text and shortcut, the
+		/// record is in the dictionary on the server and listed in the panel.
+		/// </summary>
+		[Fact]
+		public void ARecordAddedToADictionaryIsListed()
+		{
+			string text = "Browser text " + Guid.NewGuid().ToString("N"), shortcut = "bt" + Guid.NewGuid().ToString("N").Substring(0, 8);
+			DS.OID dictionary;
+			using (ISession session = _Site.UserSession())
+			using (ISession administrator = SiteWithServer.Session(ServerProcess.AdministratorLogin, ServerProcess.AdministratorPassword))
+			{
+				dictionary = administrator.ObjectDataManager.CreateObject(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy,
+					ObjectPropertyBuilder.Create(TypicalTextSchema.TextDictionary.Category.OID, ObjectsSchema.PropertyTags.ObjectCategoryOID),
+					ObjectPropertyBuilder.Create("Typical texts " + shortcut, ObjectsSchema.PropertyTags.DisplayName));
+				administrator.ObjectDataManager.AccessControlManager.SetACL(dictionary, session.AccessControlManager.RoleManager.ActAsUserOID, ACL.AllAllowed, ACL.Fields.All);
+			}
+			_Open("ObjectBrowser/Show/" + dictionary.Text());
+			_Wait(By.XPath("//button[contains(@id,'-ButtonNew')]")).Click();
+			// The dialog lists every category the dictionary's records may be of, 20 a page by name: the user turns its pages to the text's.
+			By rows = By.XPath("//div[contains(@class,'choiceCategory')]//tbody/tr[@data-oid]");
+			By textCategory = By.XPath("//div[contains(@class,'choiceCategory')]//tr[@data-oid='" + TypicalTextSchema.Text.Category.OID.Text() + "']//input");
+			while (_Wait(rows) != null && _Browser.FindElements(textCategory).Count == 0)
+			{
+				string first = _Browser.FindElement(rows).GetAttribute("data-oid");
+				_Wait(By.XPath("//div[contains(@class,'choiceCategory')]//a[contains(@id,'-Navigation-Right')]")).Click();
+				_WaitFor(() => _Browser.FindElement(rows).GetAttribute("data-oid") != first);
+			}
+			_Browser.FindElement(textCategory).Click();
+			_Wait(By.XPath("//div[contains(@class,'ui-dialog-buttonpane')]//button[normalize-space()='OK']")).Click();
+			_Wait(By.Name("Properties[" + TypicalTextSchema.Text.Attributes.Text.Name + "]")).SendKeys(text);
+			_Wait(By.Name("Properties[" + TypicalTextSchema.Text.Attributes.ReplaceShortcut.Name + "]")).SendKeys(shortcut);
+			_Wait(By.CssSelector("#objectContainer button[id$='button-save']")).Click();
+			using (ISession session = _Site.UserSession())
+				_WaitFor(() => session.ObjectDataManager.GetChildren(dictionary, TypicalTextSchema.TextDictionary.Attributes.TextRecordsHierarchy.Tag)
+					.Select(record => session.ObjectDataManager.GetProperties(record, new[] { TypicalTextSchema.Text.Attributes.Text.Tag })[0])
+					.Any(property => property.PropertyTag.Type == TypicalTextSchema.Text.Attributes.Text.Tag.Type && property.Value.GetstrVal() == text));
+			_Open("ObjectBrowser/Show/" + dictionary.Text());
+			_Wait(By.XPath("//tr[@data-oid][contains(.,'" + text + "')][contains(.,'" + shortcut + "')]"));
+			_AssertNoScriptErrors();
+		}
+	}
+}
