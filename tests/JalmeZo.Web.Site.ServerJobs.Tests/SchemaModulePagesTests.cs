@@ -207,7 +207,7 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 		/// An employee of a department of its own, made from 040's executor template (its task folders) as RouteTasksTests makes them, with
 		/// the site's password, who may read the document.
 		/// </summary>
-		static DS.OID _Executor(DS.OID document, out string login)
+		internal static DS.OID _Executor(DS.OID document, out string login)
 		{
 			string id = Guid.NewGuid().ToString("N").Substring(0, 8);
 			using (ISession administrator = SiteWithServer.Session(ServerProcess.AdministratorLogin, ServerProcess.AdministratorPassword))

@@ -8,5 +8,6 @@ var RoutesLocalizationText = {
 	ChangeResolution: 'Change the resolution',
 	ResolutionChanged: 'The resolution is changed',
 	RouteLockSettingsDialogTitle: 'Route lock settings',
-	RoutePointLockSetting: 'Route point lock setting'
+	RoutePointLockSetting: 'Route point lock setting',
+	RoutePointLockSettingsDialogTitle: 'Route point lock settings'
 };

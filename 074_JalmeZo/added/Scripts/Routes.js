@@ -49,3 +49,19 @@ function CloseRoutePoint(pointOID) {
 function AcceptRoutePointToExecution(pointOID) {
 	_routePointResult('AcceptRoutePointToExecution', pointOID);
 }
+
+// Shows or hides a point's toolbar buttons, enables or disables them, and sets their text and image (the point's form and the
+// resolutions' after they load): [{ ButtonID, Visible, Disable, CustomText, CustomImageUrl }], each key optional but ButtonID.
+function updateButtonsState(buttons) {
+	$.each(buttons, function (i, button) {
+		var $button = $('#' + button.ButtonID);
+		if (button.Visible !== undefined)
+			$button.toggle(button.Visible);
+		if (button.Disable !== undefined)
+			$button.prop('disabled', button.Disable);
+		if (button.CustomText)
+			$button.attr('title', button.CustomText).find('span').text(button.CustomText);
+		if (button.CustomImageUrl)
+			$button.find('img').attr('src', button.CustomImageUrl);
+	});
+}

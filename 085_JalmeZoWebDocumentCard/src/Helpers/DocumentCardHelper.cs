@@ -381,7 +381,7 @@ namespace JalmeZo.Web.DocumentCard.Helpers
         /// <summary>
         /// Sorts partial infos into top, center and bottom lists. Lite-view infos are kept out of
         /// these lists and collected only in LiteViewPartials. Before/TopLeft/TopRight go with
-        /// top, Right with center.
+        /// top, Right with center, Hide (a card's hidden part, as ViewManager places it) with bottom.
         /// </summary>
         private void                                                                                     _InitializeAdditionalPartials()
         {
@@ -408,6 +408,7 @@ namespace JalmeZo.Web.DocumentCard.Helpers
                         centerPartials[partialInfo] = null;
                         break;
                     case PositionEnum.Bottom:
+                    case PositionEnum.Hide:
                         bottomPartials[partialInfo] = null;
                         break;
                 }

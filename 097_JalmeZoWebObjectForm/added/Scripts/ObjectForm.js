@@ -96,3 +96,28 @@ function subscribeFormEvent($element, eventName, handler) {
 		});
 	};
 })(jQuery);
+
+// A form's required editors (options.ControlsIDs: 074's route points, 152's registration and signature): the form ends editing
+// (endEdit) only when each has a value and options.CustomValidateFunction, where given, agrees.
+(function ($) {
+	$.objectFormValueRequiredManager = function (options) {
+		var ids = options.ControlsIDs || [];
+		if (ids.length == 0)
+			return;
+		subscribeFormEvent($('#' + ids[0]), 'endEdit', function (e) {
+			var empty = $.grep(ids, function (id) {
+				var value = $('#' + id).val();
+				return value == null || value.length == 0;
+			});
+			$.each(ids, function (i, id) {
+				$('#' + id).parent().toggleClass('has-error', $.inArray(id, empty) >= 0);
+			});
+			if (empty.length != 0) {
+				ShowError('', ObjectFormLocalizationText.NeedFillRequiredFields);
+				e.preventDefault();
+			}
+			else if (options.CustomValidateFunction && !options.CustomValidateFunction())
+				e.preventDefault();
+		});
+	};
+})(jQuery);

@@ -31,7 +31,7 @@ function ShowGridReloader($list) {
 }
 
 function _RowCheckBoxes($table) {
-	return $table.find('tbody tr[data-oid] input[type=checkbox]');
+	return $table.find('tbody tr[data-oid] input.SelectedRowCheckBox');
 }
 
 // The rows whose OIDs are in selectedOIDs are checked (after the list was loaded again).
@@ -54,7 +54,8 @@ function subscribeColumnCheckBoxClick(multiSelect, checkBoxID, selectedOIDs, obj
 				selectedOIDs.push($(this).closest('tr').data('oid'));
 		});
 	});
-	$table.on('click', 'tbody tr[data-oid] input[type=checkbox]', function (event) {
+	// A row's box is a radio button where one row only is chosen (ObjectContainerExtender.ObjectContainerSelectRowInput).
+	$table.on('click', 'tbody tr[data-oid] input.SelectedRowCheckBox', function (event) {
 		event.stopPropagation();
 		var oid = $(this).closest('tr').data('oid');
 		if (!multiSelect) {
@@ -66,6 +67,14 @@ function subscribeColumnCheckBoxClick(multiSelect, checkBoxID, selectedOIDs, obj
 			selectedOIDs.push(oid);
 		else if (!this.checked && index >= 0)
 			selectedOIDs.splice(index, 1);
+	});
+}
+
+// A row whose box is checked is shown selected (the container's change of a row's box).
+function setRowSelection($checkBox) {
+	var $table = $checkBox.closest('table');
+	_RowCheckBoxes($table).each(function () {
+		$(this).closest('tr').toggleClass('active', this.checked);
 	});
 }
 

@@ -1,5 +1,6 @@
 // Written for this build: the row view "~/Views/ObjectContainer/ObjectContainerRow.cshtml" that ObjectContainerHelper.RowPartialUrl names for a container without a row of its own
-// (ObjectList renders one per object) and no part holds; a row like 137's _TrackingObjectContainerRow: one cell per column.
+// (ObjectList renders one per object) and no part holds; a row like 137's _TrackingObjectContainerRow: its box where the container shows
+// them (ObjectContainerSettings.ShowCheckbox), one cell per column.
 namespace ASP
 {
     using System;
@@ -19,6 +20,7 @@ namespace ASP
             WriteLiteral("\" data-index=\"");
             Write(Model.Index);
             WriteLiteral("\" class=\"ObjectContainer-ObjectPreview\">\n");
+            Write(Html.ObjectContainerSelectRowInput(Model.ObjectContainerSettings, oh));
             foreach (JalmeZo.Web.ObjectContainer.Models.ObjectContainer.ColumnInfo columnInfo in columnInfos)
             {
                 Write(Html.ObjectContainerCellControl(columnInfo, oh));

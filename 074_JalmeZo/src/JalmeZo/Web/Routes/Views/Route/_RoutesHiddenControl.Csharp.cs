@@ -26,7 +26,7 @@ namespace JalmeZo.Web.Routes.Views.Route
     #line hidden
     
     #line 3 "..\..\Views\Route\_RoutesHiddenControl.cshtml"
-    using Dravodor.JalmeZo.ObjectModel.Data.UserSettings.WebClient;
+    using Dravodor.JalmeZo.ApplicationServer.UserSettings.WebClient;
     
     #line default
     #line hidden
