@@ -65,29 +65,6 @@ function updateValueRequiredState2(controlID, required) {
 	return empty;
 }
 
-// A form's required editors (options.ControlsIDs): the form ends editing (endEdit) only when each has a value and
-// options.CustomValidateFunction, where given, agrees.
-(function ($) {
-	$.objectFormValueRequiredManager = function (options) {
-		var ids = options.ControlsIDs || [];
-		var validate = function () {
-			var empty = false;
-			$.each(ids, function (i, id) { empty = updateValueRequiredState2(id, true) || empty; });
-			return !empty;
-		};
-		if (ids.length == 0)
-			return;
-		subscribeFormEvent($('#' + ids[0]), 'endEdit', function (e) {
-			if (!validate()) {
-				showAlertErrorMessage($('#' + ids[0]).closest('form').find('.form-alert-message').first(), ObjectFormLocalizationText.NeedFillRequiredFields);
-				e.preventDefault();
-			}
-			else if (options.CustomValidateFunction && !options.CustomValidateFunction())
-				e.preventDefault();
-		});
-	};
-})(jQuery);
-
 // The task folders' button: the folder's "move closed documents to the finished folder" state.
 function changesMoveCloseDocumentToFinishFolderState(folderOID, active) {
 	sendSimplePostRequest(getBaseURL() + 'EDMS/ChangesMoveCloseDocumentToFinishFolderState', { folderOID: folderOID, active: active });
