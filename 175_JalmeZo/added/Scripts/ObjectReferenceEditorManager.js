@@ -17,3 +17,9 @@ function initializeObjectReferenceEditor(options) {
 			showPartialByOID(oid, options.showInNewWindow);
 	});
 }
+
+/* The editor of several references (Views/_MultiObjectReferenceEditControl): its select (options.editorControlID) as a Chosen
+   list, whose dictionary objects the view loads as the list first opens. */
+function initializeMultiObjectReferenceEditor(options) {
+	$('#' + options.editorControlID).chosen({ no_results_text: options.noResultFoundText, width: '100%' });
+}
