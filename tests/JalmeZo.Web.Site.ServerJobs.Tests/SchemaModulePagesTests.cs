@@ -129,7 +129,7 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 		}
 
 		/// <summary>A document of the named category in the root folder, open to the site's user.</summary>
-		DS.OID _Document(string category)
+		internal DS.OID _Document(string category)
 		{
 			using (ISession administrator = SiteWithServer.Session(ServerProcess.AdministratorLogin, ServerProcess.AdministratorPassword))
 			{
@@ -151,7 +151,7 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 		}
 
 		/// <summary>A document type of the business logic's documents with the module's category (as the administrator designs it).</summary>
-		static string _DocumentType(string moduleCategory)
+		internal static string _DocumentType(string moduleCategory)
 		{
 			string type = "Type " + Guid.NewGuid().ToString("N").Substring(0, 8);
 			using (ISession administrator = SiteWithServer.Session(ServerProcess.AdministratorLogin, ServerProcess.AdministratorPassword))
@@ -207,7 +207,7 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 		/// An employee of a department of its own, made from 040's executor template (its task folders) as RouteTasksTests makes them, with
 		/// the site's password, who may read the document.
 		/// </summary>
-		static DS.OID _Executor(DS.OID document, out string login)
+		internal static DS.OID _Executor(DS.OID document, out string login)
 		{
 			string id = Guid.NewGuid().ToString("N").Substring(0, 8);
 			using (ISession administrator = SiteWithServer.Session(ServerProcess.AdministratorLogin, ServerProcess.AdministratorPassword))
