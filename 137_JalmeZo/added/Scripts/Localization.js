@@ -1,4 +1,11 @@
-/* The mail module's texts (137, Scripts.Localization.js) that its script shows. */
+/* The mail module's texts (137, Scripts.Localization.js) that its scripts show. */
 var MailLocalizationText = {
-	CreateMessageFailed: 'The message could not be created'
+	CreateMessageFailed: 'The message could not be created',
+	Name: 'Name',
+	Email: 'E-mail address',
+	Login: 'Login',
+	Password: 'Password',
+	AccountNotDetected: 'The mail server settings were not found',
+	Next: 'Next',
+	Cancel: 'Cancel'
 };
