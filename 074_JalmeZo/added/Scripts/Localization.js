@@ -9,5 +9,8 @@ var RoutesLocalizationText = {
 	ResolutionChanged: 'The resolution is changed',
 	RouteLockSettingsDialogTitle: 'Route lock settings',
 	RoutePointLockSetting: 'Route point lock setting',
-	RoutePointLockSettingsDialogTitle: 'Route point lock settings'
+	RoutePointLockSettingsDialogTitle: 'Route point lock settings',
+	Routes: 'Routes',
+	StopRoute: 'Stop the route',
+	DeleteRoute: 'Delete the route'
 };
