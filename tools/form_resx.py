@@ -1087,6 +1087,10 @@ def entries(form):
             props['Width'] = ('int', '120')
         if n.kind == 'gridcolumn' and 'HeaderText' not in n.code:
             props['HeaderText'] = ('string', caption(form, n, texts, Strings.of(form.part)))
+        # A password box masks what is typed (PasswordChar is one of the properties the designer kept in the .resx).
+        if (n.type or '').split('.')[-1] == 'TextBox' and re.search(r'Pass(?!port)|Pwd', n.name) \
+                and not {'PasswordChar', 'UseSystemPasswordChar'} & set(n.code):
+            props['PasswordChar'] = ('type:System.Char, mscorlib', '*')
         for prop, value in sorted(props.items()):
             out.append((n.key + '.' + prop,) + value)
     keys = {o[0] for o in out}
