@@ -8,6 +8,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Globalization;
 using System.Reflection;
 using System.Runtime.Serialization;
 using Dravodor.JalmeZo.ApplicationServer;
@@ -20,6 +21,11 @@ static class Program
 
 	static int Main(string[] arguments)
 	{
+		// The host runs on Windows, whose user always has a language; Mono started from a plain shell (LANG=C) has only its invariant
+		// culture, which the server would keep as its solution culture and the web client could take no language from.
+		if (CultureInfo.CurrentCulture.Name == "")
+			CultureInfo.DefaultThreadCurrentCulture = CultureInfo.DefaultThreadCurrentUICulture =
+				CultureInfo.CurrentCulture = CultureInfo.CurrentUICulture = new CultureInfo("en-US");
 		var server = (Server)FormatterServices.GetUninitializedObject(typeof(Server));
 		// What the constructor does besides the two checks: its component container and the time source.
 		typeof(Server).GetField("components", Field).SetValue(server, new Container());

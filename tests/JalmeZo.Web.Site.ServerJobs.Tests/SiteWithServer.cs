@@ -49,9 +49,10 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 
 		public SiteWithServer()
 		{
-			// The server's solution culture is its machine's language; the web client takes its two-letter language for the
-			// user's culture (113 ApplicationController.ReloadCultureSettings), which Mono's invariant culture has not got.
-			Environment.SetEnvironmentVariable("LANG", "en_US.UTF-8");
+			// The server and the site start as from a plain shell (Mono's invariant culture), as the README's commands start them: the
+			// harness gives the server a language, whose two-letter name the web client takes for the user's culture
+			// (113 ApplicationController.ReloadCultureSettings).
+			Environment.SetEnvironmentVariable("LANG", "C.UTF-8");
 			// The licence's module entries the server reads as it starts: the business logic's (its licensed departments: any), the history's
 			// and those of the library modules SchemaModulePagesTests and PortalApprovalTests start (document discussion, EDI, Vchasno, portal approval).
 			Environment.SetEnvironmentVariable("JALMEZO_LICENSE_MODULES", "BusinessLogic=;History=True;DocumentDiscussion=True;EDI=True;Vchasno=True;WebPortalApproval=True");
