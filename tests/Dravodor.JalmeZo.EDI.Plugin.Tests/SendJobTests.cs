@@ -142,7 +142,16 @@ namespace Dravodor.JalmeZo.EDI.Plugin.Tests
 		/// <summary>A self-signed RSA certificate with its private key, put in the user's personal store (Mono's own store).</summary>
 		static SX.X509Certificate2 MakeCertificate(out Mono.Security.X509.X509Certificate stored)
 		{
-			var key = new RSACryptoServiceProvider(2048);
+			// Mono's PKCS#12 import (the PFX the OBTELIX stand-in reads) keeps no private key one of whose CRT parameters begins with a
+			// zero byte (a random 2048-bit key about once in forty): such a key is drawn again.
+			RSACryptoServiceProvider key;
+			RSAParameters parameters;
+			do
+			{
+				key = new RSACryptoServiceProvider(2048);
+				parameters = key.ExportParameters(true);
+			}
+			while (new[] { parameters.D, parameters.P, parameters.Q, parameters.DP, parameters.DQ, parameters.InverseQ }.Any(p => p[0] == 0));
 			var builder = new Mono.Security.X509.X509CertificateBuilder(3)
 			{
 				SerialNumber = Guid.NewGuid().ToByteArray(),
