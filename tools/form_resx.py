@@ -190,6 +190,34 @@ HAND = {
         '_NavigationListView.Size': ('size', '200, 592'), '_MainPanel.Location': None, '_MainPanel.Dock': (DOCK, 'Fill'),
         '_MainPanel.Size': ('size', '796, 568'), '_HelpLinkControl.Location': None, '_HelpLinkControl.Dock': (DOCK, 'Bottom'),
         '_HelpLinkControl.Size': ('size', '796, 24')},
+    # The "all actions" settings page lists each command's text and description; its unique name is the row's tag only.
+    'Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ApplicationSettings.AllActions.AllActionsControl': {
+        'UniqueNameColumn.Visible': (BOOL, 'False')},
+    # Status bar labels that show a text only when the code sets one.
+    'Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms.DefaultWindowForm': {
+        '_TotalStatusLabel.Text': ('string', ''), '_HelpLinkStatusLabel.Text': ('string', '')},
+    'Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectBrowser.BrowserForm': {
+        '_TotalStatusLabel.Text': ('string', ''), '_HelpLinkStatusLabel.Text': ('string', '')},
+    # The user card: the login beside its label, as the rows under it; the photo's label.
+    'Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl.Users.UserPropertiesControl': {
+        **spots(('label1', '6, 3', '94, 20', 1, 'Login:')), '_LoginTextBox.Location': ('point', '106, 0'),
+        '_UserLoginPanel.Size': ('size', '447, 40'), 'label1.ToolTip': ('string', ''), 'label7.Text': ('string', 'Photo:'),
+        'label7.ToolTip': ('string', '')},
+    # The user's entry points: each folder chooser in a row under its label, its box under it, a thin rule after each.
+    'Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl.Users.UserEntryPointsControl': {
+        **spots(('label2', '12, 3', '129, 20', 7, 'System folder:'), ('_ChooseUserSystemFolderButton', '147, 0', '192, 25', 0),
+                ('_UserSystemFolderTextBox', '12, 31', '327, 21', 1), ('label1', '12, 56', '327, 2', 6),
+                ('label9', '12, 67', '129, 20', 2, 'Entry point:'), ('_ChooseUserEntryPointButton', '147, 64', '192, 25', 3),
+                ('_UserEntryPointTextBox', '12, 95', '327, 21', 4), ('label8', '12, 120', '327, 2', 5),
+                ('label3', '12, 131', '129, 20', 8, 'Local folder:'), ('_ChooseUserLocalFolderButton', '147, 128', '192, 25', 9),
+                ('_UserLocalFolderTextBox', '12, 159', '327, 21', 10), ('label4', '12, 184', '327, 2', 11)),
+        '$this.Size': ('size', '351, 190'), 'label1.Text': ('string', ''), 'label8.Text': ('string', ''), 'label4.Text': ('string', '')},
+    # The console's home page: its "line" labels are rules under the headings.
+    'Dravodor.AdministratorWizard.UI.Home.BaseHomePageControl': {
+        '_ManagementLineLabel.Text': ('string', ''), '_ManagementLineLabel.Size': ('size', '300, 2'),
+        '_SupportLineLabel.Text': ('string', ''), '_SupportLineLabel.Size': ('size', '200, 2')},
+    'Dravodor.JalmeZo.Administrator.Home.HomePageControl': {
+        '_SupportLineLabel.Text': ('string', ''), '_SupportLineLabel.Size': ('size', '94, 2')},
     # The console's pages fill the pane: the users page's filter box over its list (the split's fixed first panel), the
     # disabled-users box under them; the modules page's list over its fixed description panel.
     'Dravodor.AdministratorWizard.UI.Users.UsersControl': {

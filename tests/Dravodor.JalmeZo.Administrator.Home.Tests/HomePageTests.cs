@@ -33,6 +33,8 @@ namespace Dravodor.JalmeZo.Administrator.Home.Tests
             List<string> links = Descendants(page).OfType<NavigationListItemControl>()
                 .Select(item => ((NavigationListItemInfo)item.Tag).UniqueName).ToList();
             Assert.Equal(new[] { "Users", "Departments" }, links);
+            // Its headings' rules show no text of their own ("Management line").
+            Assert.Empty(Descendants(page).OfType<Label>().Where(l => l.Visible && l.Name.EndsWith("LineLabel") && l.Text != "").Select(l => l.Name + " '" + l.Text + "'"));
         }
 
         private static IEnumerable<Control> Descendants(Control control)

@@ -362,15 +362,46 @@ namespace JalmeZo.Client.Tests
 						found.AddRange(Descendants(settings).Where(c => c.Visible && (c is Label || c is GroupBox || c is ButtonBase)
 							&& System.Text.RegularExpressions.Regex.IsMatch(c.Text, @"^(Label|Group box|Button|Check box|Radio button) ?\d*$"))
 							.Select(c => page.Text + ": " + c.Name + " '" + c.Text + "'"));
+						// A list's texts (the commands the "all actions" page lists) are no resource keys either.
+						found.AddRange(Descendants(settings).OfType<DataGridView>().Where(g => g.Visible).SelectMany(g => g.Rows.Cast<DataGridViewRow>())
+							.SelectMany(r => r.Cells.Cast<DataGridViewCell>()).Where(c => c.OwningColumn.Visible && ReadsAsKey(c.Value as string))
+							.Select(c => page.Text + ": " + c.OwningColumn.Name + " '" + c.Value + "'"));
 					}
+					found.AddRange(pages.Items.Cast<ListViewItem>().Where(p => ReadsAsKey(p.Text)).Select(p => "page '" + p.Text + "'"));
 					return found;
 				});
-				Assert.Empty(named);
+				// The browser's status bar, and the user card's properties and entry points as the console and the client show them.
+				named.AddRange(_Client.OnUi(() =>
+				{
+					var texts = Descendants(_Client.Browser).OfType<StatusStrip>().SelectMany(s => s.Items.Cast<ToolStripItem>())
+						.Where(i => i.Text != "" && i.Text == Words(i.Name)).Select(i => "status bar: " + i.Name + " '" + i.Text + "'").ToList();
+					foreach (Control card in new Control[] { new Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl.Users.UserPropertiesControl(),
+						new Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl.Users.UserEntryPointsControl() })
+						using (card)
+							texts.AddRange(Descendants(card).OfType<Label>().Where(l => l.Text != "").GroupBy(l => l.Text).Where(g => g.Count() > 1)
+								.Select(g => card.GetType().Name + ": '" + g.Key + "' on " + string.Join(", ", g.Select(l => l.Name))));
+					return texts;
+				}));
+				Assert.True(named.Count == 0, string.Join("\n", named));
 			}
 			finally
 			{
 				LoggedInClient.OnUi(settings, () => settings.Close());
 			}
+		}
+
+		/// <summary>A control's name in words, as a text made from it reads (_TotalStatusLabel: "Total status").</summary>
+		static string Words(string name)
+		{
+			string[] words = System.Text.RegularExpressions.Regex.Replace(name.TrimStart('_'), "(?<=[a-z])(?=[A-Z])", " ").Split(' ');
+			string text = string.Join(" ", words.Take(words.Length - (words.Length > 1 && words.Last() == "Label" ? 1 : 0))).ToLowerInvariant();
+			return text.Length == 0 ? text : char.ToUpperInvariant(text[0]) + text.Substring(1);
+		}
+
+		/// <summary>A text that is a resource key or an identifier (ActionAddCollaboratorsText, _Action_EditTemplate_Text).</summary>
+		static bool ReadsAsKey(string text)
+		{
+			return text != null && System.Text.RegularExpressions.Regex.IsMatch(text, @"^\w+$") && System.Text.RegularExpressions.Regex.IsMatch(text, @"[a-z][A-Z]|_");
 		}
 
 		[Fact]
