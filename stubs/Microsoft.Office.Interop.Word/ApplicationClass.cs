@@ -7,11 +7,16 @@
 // PDF export fails as an export error. Members it does not do (fonts, sections, shapes, ...) answer NotSupportedException.
 namespace Microsoft.Office.Interop.Word
 {
+    using System.Linq;
+
     public class ApplicationClass : Application
     {
         private readonly DocumentFiles _Documents;
         private readonly DocumentWindow _Window = new DocumentWindow();
+        private readonly GlobalTemplate _NormalTemplate = new GlobalTemplate();
+        private readonly Microsoft.Office.Core.ToolBars _CommandBars = new Microsoft.Office.Core.ToolBars();
         private bool _Visible;
+        private ApplicationEvents4_QuitEventHandler _Quit;
 
         public ApplicationClass()
         {
@@ -31,8 +36,18 @@ namespace Microsoft.Office.Interop.Word
 
         event ApplicationEvents4_QuitEventHandler ApplicationEvents4_Event.Quit
         {
-            add { }
-            remove { }
+            add { _Quit += value; }
+            remove { _Quit -= value; }
+        }
+
+        /// <summary>Raises DocumentBeforeSave for a document about to be saved; true when a handler cancels the save.</summary>
+        internal bool SaveCancelled(Document document)
+        {
+            bool saveAsUI = false, cancel = false;
+            ApplicationEvents4_DocumentBeforeSaveEventHandler handler = DocumentBeforeSave;
+            if (handler != null)
+                handler(document, ref saveAsUI, ref cancel);
+            return cancel;
         }
 
         /// <summary>Word made visible gives the user its open documents: each is saved to its file.</summary>
@@ -43,7 +58,7 @@ namespace Microsoft.Office.Interop.Word
             {
                 _Visible = value;
                 if (value)
-                    foreach (DocumentFile document in _Documents.OpenDocuments())
+                    foreach (DocumentFile document in _Documents.OpenDocuments().ToArray())
                         document.Save();
             }
         }
@@ -52,15 +67,24 @@ namespace Microsoft.Office.Interop.Word
 
         public Documents Documents { get { return _Documents; } }
 
-        public Document ActiveDocument { get { return null; } }
+        /// <summary>The document opened or activated last (with none open, Word refuses the command).</summary>
+        public Document ActiveDocument
+        {
+            get
+            {
+                if (_Documents.Active == null)
+                    throw new System.Runtime.InteropServices.COMException("This command is not available because no document is open.", unchecked((int)0x800A1098));
+                return _Documents.Active;
+            }
+        }
 
         public Window ActiveWindow { get { return _Window; } }
 
-        public Selection Selection { get { return null; } }
+        public Selection Selection { get { return _Window.Selection; } }
 
-        public Template NormalTemplate { get { return null; } }
+        public Template NormalTemplate { get { return _NormalTemplate; } }
 
-        public Microsoft.Office.Core.CommandBars CommandBars { get { return null; } }
+        public Microsoft.Office.Core.CommandBars CommandBars { get { return _CommandBars; } }
 
         public void Activate()
         {
@@ -72,13 +96,19 @@ namespace Microsoft.Office.Interop.Word
             return null;
         }
 
+        /// <summary>Closes the open documents (saved or not as SaveChanges says) and raises Quit.</summary>
         public void Quit(ref object SaveChanges, ref object OriginalFormat, ref object RouteDocument)
         {
+            foreach (DocumentFile document in _Documents.OpenDocuments().ToArray())
+                document.Close(ref SaveChanges, ref OriginalFormat, ref RouteDocument);
+            if (_Quit != null)
+                _Quit();
         }
 
         /// <summary>Quit with the arguments by value, as the interop class takes them.</summary>
         public void Quit(object SaveChanges = null, object OriginalFormat = null, object RouteDocument = null)
         {
+            Quit(ref SaveChanges, ref OriginalFormat, ref RouteDocument);
         }
     }
 }

@@ -25,18 +25,25 @@ namespace Microsoft.Office.Interop.Word
             _FileName = Path.GetFullPath(fileName);
             using (var stream = new MemoryStream(File.ReadAllBytes(_FileName)))
                 _Package = new XWPFDocument(stream);
+            Caret = new DocumentSelection(_Package);
         }
+
+        /// <summary>The document's selection: where the user's caret stands in it.</summary>
+        internal DocumentSelection Caret { get; private set; }
 
         public string FullName { get { return _FileName; } }
 
         public Tables Tables { get { return new DocumentTables(_Package, _Owner.Application); } }
 
-        public FormFields FormFields { get { return new DocumentFormFields(_Package); } }
+        public FormFields FormFields { get { return new DocumentFormFields(_Package, null); } }
 
         public Bookmarks Bookmarks { get { return new DocumentBookmarks(_Package); } }
 
+        /// <summary>Saves the document to its file, unless a DocumentBeforeSave handler cancels it.</summary>
         public void Save()
         {
+            if (_Owner.Application.SaveCancelled(this))
+                return;
             using (var stream = new MemoryStream())
             {
                 _Package.Write(stream);
@@ -69,7 +76,7 @@ namespace Microsoft.Office.Interop.Word
             throw new COMException("The export failed: no renderer exports a document here.", unchecked((int)0x800A1066));
         }
 
-        public Application Application { get { throw new NotSupportedException(); } }
+        public Application Application { get { return _Owner.Application; } }
 
         public int CompatibilityMode { get { throw new NotSupportedException(); } }
 
@@ -81,7 +88,7 @@ namespace Microsoft.Office.Interop.Word
 
         public void Activate()
         {
-            throw new NotSupportedException();
+            _Owner.Activate(this);
         }
     }
 }

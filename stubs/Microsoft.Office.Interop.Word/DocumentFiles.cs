@@ -22,14 +22,26 @@ namespace Microsoft.Office.Interop.Word
 
         internal ApplicationClass Application { get; private set; }
 
+        /// <summary>The active document (opened or activated last), whose selection is the window's; null with none open.</summary>
+        internal DocumentFile Active { get; private set; }
+
         internal IEnumerable<DocumentFile> OpenDocuments()
         {
             return _Documents;
         }
 
+        internal void Activate(DocumentFile document)
+        {
+            Active = document;
+            Application.Window.Selection = document == null ? null : document.Caret;
+        }
+
+        /// <summary>A closed document leaves Word; the one opened before it becomes active again.</summary>
         internal void Closed(DocumentFile document)
         {
             _Documents.Remove(document);
+            if (Active == document)
+                Activate(_Documents.Count == 0 ? null : _Documents[_Documents.Count - 1]);
         }
 
         public int Count { get { return _Documents.Count; } }
@@ -46,6 +58,7 @@ namespace Microsoft.Office.Interop.Word
         {
             var document = new DocumentFile(this, (string)FileName);
             _Documents.Add(document);
+            Activate(document);
             return document;
         }
 

@@ -17,7 +17,7 @@ namespace Microsoft.Office.Interop.Word
     {
         private readonly CT_P _Paragraph;
         private readonly CT_R _Begin;
-        private readonly string _Name;
+        private readonly CT_FFName _Name;
 
         internal DocumentFormField(CT_P paragraph, CT_R begin, CT_FFData data)
         {
@@ -25,14 +25,19 @@ namespace Microsoft.Office.Interop.Word
             _Begin = begin;
             for (int i = 0; i < data.Items.Length; i++)
                 if (data.ItemsElementName[i] == FFDataItemsType.name)
-                    _Name = ((CT_FFName)data.Items[i]).val;
+                    _Name = (CT_FFName)data.Items[i];
         }
 
-        /// <summary>The field's name (renaming a field is not done here).</summary>
+        /// <summary>The field's name, in its form field data (a field without one is not renamed here).</summary>
         public string Name
         {
-            get { return _Name; }
-            set { throw new NotSupportedException(); }
+            get { return _Name == null ? null : _Name.val; }
+            set
+            {
+                if (_Name == null)
+                    throw new NotSupportedException();
+                _Name.val = value;
+            }
         }
 
         /// <summary>The field character of the type in the run, if it has one.</summary>

@@ -14,19 +14,23 @@ namespace Microsoft.Office.Interop.Word
     using NPOI.XWPF.UserModel;
 
     /// <summary>The legacy form fields of a document (a field whose begin character holds its form field data, w:ffData), in the
-    /// paragraphs of its body and of its tables' cells.</summary>
+    /// paragraphs of its body and of its tables' cells; or those of its selection, an insertion point, which holds none.</summary>
     public class DocumentFormFields : FormFields
     {
         private readonly XWPFDocument _Package;
+        private readonly DocumentSelection _Selection;
 
-        internal DocumentFormFields(XWPFDocument package)
+        internal DocumentFormFields(XWPFDocument package, DocumentSelection selection)
         {
             _Package = package;
+            _Selection = selection;
         }
 
         private List<DocumentFormField> _Fields()
         {
             var fields = new List<DocumentFormField>();
+            if (_Selection != null)
+                return fields;
             foreach (XWPFParagraph paragraph in DocumentBookmarks.Paragraphs(_Package))
                 foreach (object item in paragraph.GetCTP().Items)
                 {
@@ -58,9 +62,13 @@ namespace Microsoft.Office.Interop.Word
             throw new System.Runtime.InteropServices.COMException("The requested member of the collection does not exist.", unchecked((int)0x800A16AB));
         }
 
+        /// <summary>Adds a text form field at the range, an insertion point (the selection's range).</summary>
         public FormField Add(Range Range, WdFieldType Type)
         {
-            throw new NotSupportedException();
+            var at = Range as InsertionRange;
+            if (at == null || Type != WdFieldType.wdFieldFormTextInput)
+                throw new NotSupportedException();
+            return at.Selection.AddFormField();
         }
     }
 }
