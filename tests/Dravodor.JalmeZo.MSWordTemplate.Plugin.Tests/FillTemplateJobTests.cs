@@ -28,8 +28,9 @@ namespace Dravodor.JalmeZo.MSWordTemplate.Plugin.Tests
 {
     // "Fill template" of the Word template plug-in (081), loaded by the client from its Plugins folder, in a client whose server has the
     // business-logic module (134) beside it: a document's Word file is filled from its document type's template with the document's
-    // fields (a number in words, 013's settings and Dravodor.Formatters), by the module.
-    public class FillTemplateJobTests : IClassFixture<BusinessLogicClient>
+    // fields (a number in words, 013's settings and Dravodor.Formatters), by the module. The template card's editor, through Word's
+    // stand-in, in TemplateEditorJobTests.cs.
+    public partial class FillTemplateJobTests : IClassFixture<BusinessLogicClient>
     {
         static readonly DS.OID ObjectWithAttachedFileCategoryOID = OIDs.FromString("00000004057372B535F340EF8838F83FDA87273B");
         const string FillTemplate = "ConvertToPDFPhantomForm._ActionFillTemplate";
@@ -51,6 +52,14 @@ namespace Dravodor.JalmeZo.MSWordTemplate.Plugin.Tests
         /// <summary>A Word document whose one paragraph holds a field named "Quantity" (begin, instruction, separate, result, end).</summary>
         static byte[] WordFile()
         {
+            return WordFile("<w:r><w:t xml:space=\"preserve\">Quantity: </w:t></w:r><w:r><w:fldChar w:fldCharType=\"begin\"/></w:r>" +
+                "<w:r><w:instrText xml:space=\"preserve\"> DOCVARIABLE \"Quantity\" </w:instrText></w:r><w:r><w:fldChar w:fldCharType=\"separate\"/></w:r>" +
+                "<w:r><w:t>[Quantity]</w:t></w:r><w:r><w:fldChar w:fldCharType=\"end\"/></w:r>");
+        }
+
+        /// <summary>A Word document of one paragraph, of the runs.</summary>
+        static byte[] WordFile(string runs)
+        {
             using (var memory = new MemoryStream())
             {
                 using (Package package = Package.Open(memory, FileMode.Create))
@@ -59,9 +68,7 @@ namespace Dravodor.JalmeZo.MSWordTemplate.Plugin.Tests
                     PackagePart part = package.CreatePart(uri, "application/vnd.openxmlformats-officedocument.wordprocessingml.document.main+xml");
                     using (var writer = new StreamWriter(part.GetStream(), new UTF8Encoding(false)))
                         writer.Write("<?xml version=\"1.0\" encoding=\"UTF-8\" standalone=\"yes\"?><w:document xmlns:w=\"" + WordNamespace + "\"><w:body><w:p>" +
-                            "<w:r><w:t xml:space=\"preserve\">Quantity: </w:t></w:r><w:r><w:fldChar w:fldCharType=\"begin\"/></w:r>" +
-                            "<w:r><w:instrText xml:space=\"preserve\"> DOCVARIABLE \"Quantity\" </w:instrText></w:r><w:r><w:fldChar w:fldCharType=\"separate\"/></w:r>" +
-                            "<w:r><w:t>[Quantity]</w:t></w:r><w:r><w:fldChar w:fldCharType=\"end\"/></w:r></w:p></w:body></w:document>");
+                            runs + "</w:p></w:body></w:document>");
                     package.CreateRelationship(uri, TargetMode.Internal, "http://schemas.openxmlformats.org/officeDocument/2006/relationships/officeDocument");
                 }
                 return memory.ToArray();
@@ -93,12 +100,10 @@ namespace Dravodor.JalmeZo.MSWordTemplate.Plugin.Tests
                 return stream.ReadData((int)stream.Size);
         }
 
-        [Fact]
-        public void FillingTheDocumentsWordFileWritesItsNumberInWords()
+        /// <summary>A document type as the administrator designs it: documents with files and a quantity; the type keeps its report
+        /// templates.</summary>
+        DS.OID DocumentType(string typeName, out DS.TPropertyTag quantity)
         {
-            // A document type as the administrator designs it: documents with files and a quantity; the type keeps its report templates.
-            string suffix = Guid.NewGuid().ToString("N").Substring(0, 8);
-            string typeName = "Delivery " + suffix;
             DS.OID type = Data.CategoriesManager.CreateCategory(new CategoryDescription
             {
                 Name = typeName, DisplayName = typeName, Description = "", CategoryOID = OIDs.Unspecified,
@@ -110,8 +115,19 @@ namespace Dravodor.JalmeZo.MSWordTemplate.Plugin.Tests
                         OIDs.Unspecified, OIDs.Unspecified, OIDs.Unspecified, OIDs.Unspecified, OIDs.Unspecified, Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema.Categories.CategoryAttributeOID)
                 }
             }, CategoryDescription.Fields.All, AttributeDescription.Fields.All);
-            DS.TPropertyTag quantity = Data.CategoriesManager.GetCategoryDescription(type, CategoryDescription.Fields.All, AttributeDescription.Fields.All, false)
+            quantity = Data.CategoriesManager.GetCategoryDescription(type, CategoryDescription.Fields.All, AttributeDescription.Fields.All, false)
                 .Attributes.Single(a => a.Name == "Quantity").Tag;
+            return type;
+        }
+
+        [Fact]
+        public void FillingTheDocumentsWordFileWritesItsNumberInWords()
+        {
+            // A document type as the administrator designs it: documents with files and a quantity; the type keeps its report templates.
+            string suffix = Guid.NewGuid().ToString("N").Substring(0, 8);
+            string typeName = "Delivery " + suffix;
+            DS.TPropertyTag quantity;
+            DS.OID type = DocumentType(typeName, out quantity);
 
             // Its Word template "delivery.docx": the Word file and its settings (the field "Quantity" is the document's quantity in words).
             DS.OID template = Data.CreateObject(type, ObjectWithReports.Attributes.Templates.Tag,
@@ -151,12 +167,14 @@ namespace Dravodor.JalmeZo.MSWordTemplate.Plugin.Tests
                 PluginClient.WaitUntil(30, () => _Client.OnUi(() => files.AttachmentContainerView.ObjectContainerView.ObjectContainer != null
                     && files.AttachmentContainerView.ObjectContainerView.ObjectContainer.Count == 1));
                 _Client.OnUi(() => files.AttachmentContainerView.ObjectContainerView.Selection.SetSelection(new[] { file }));
+                // (The messages earlier jobs left are set aside: Word's stand-in, released as a COM object, has each card show why not.)
+                _Client.TakeShownMessages();
                 var filled = _Client.BeginOnUi(() => files.AdditionalActions.Single(a => a.Name == FillTemplate).Do());
                 string[] messages = null;
                 PluginClient.WaitUntil(60, () => filled() != null || (messages = _Client.TakeShownMessages()).Length > 0);
                 Assert.Null(filled());
-                // The plug-in's closing message: done (its text is the resource's name, the designer held none).
-                Assert.Contains("TemplateFillDone", string.Join("\n", messages));
+                // The plug-in's closing message: done.
+                Assert.Contains("The files are filled from their templates.", string.Join("\n", messages));
 
                 string text = DocumentText(Body(file));
                 Assert.Contains("двадцать одно", text);
