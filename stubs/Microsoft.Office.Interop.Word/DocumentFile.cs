@@ -3,8 +3,10 @@
 // itself (a COM server and a host program) is not installed here: this plain stand-in opens a document as a .docx package through
 // the NPOI package (127's execution-control report names its template Template.doc: the file it gets is the .docx package attached
 // to the report object), keeps the text the callers write into bookmarks, form fields and table cells, the rows they add and delete
-// and the cells they merge, and saves the document to its file when it is saved or Word is made visible; it renders nothing, so its
-// PDF export fails as an export error. Members it does not do (fonts, sections, shapes, ...) answer NotSupportedException.
+// and the cells they merge, the text typed and the text form fields added at the active document's selection (an insertion point),
+// and the toolbars and buttons added to its command bars (a button's Execute raises its Click, as a press in Word does); it saves the
+// document to its file when it is saved (raising DocumentBeforeSave) or Word is made visible, raises Quit on quit, and renders
+// nothing, so its PDF export fails as an export error. Members it does not do (fonts, sections, shapes, ...) answer NotSupportedException.
 namespace Microsoft.Office.Interop.Word
 {
     using System;
@@ -25,18 +27,25 @@ namespace Microsoft.Office.Interop.Word
             _FileName = Path.GetFullPath(fileName);
             using (var stream = new MemoryStream(File.ReadAllBytes(_FileName)))
                 _Package = new XWPFDocument(stream);
+            Caret = new DocumentSelection(_Package);
         }
+
+        /// <summary>The document's selection: where the user's caret stands in it.</summary>
+        internal DocumentSelection Caret { get; private set; }
 
         public string FullName { get { return _FileName; } }
 
         public Tables Tables { get { return new DocumentTables(_Package, _Owner.Application); } }
 
-        public FormFields FormFields { get { return new DocumentFormFields(_Package); } }
+        public FormFields FormFields { get { return new DocumentFormFields(_Package, null); } }
 
         public Bookmarks Bookmarks { get { return new DocumentBookmarks(_Package); } }
 
+        /// <summary>Saves the document to its file, unless a DocumentBeforeSave handler cancels it.</summary>
         public void Save()
         {
+            if (_Owner.Application.SaveCancelled(this))
+                return;
             using (var stream = new MemoryStream())
             {
                 _Package.Write(stream);
@@ -69,7 +78,7 @@ namespace Microsoft.Office.Interop.Word
             throw new COMException("The export failed: no renderer exports a document here.", unchecked((int)0x800A1066));
         }
 
-        public Application Application { get { throw new NotSupportedException(); } }
+        public Application Application { get { return _Owner.Application; } }
 
         public int CompatibilityMode { get { throw new NotSupportedException(); } }
 
@@ -81,7 +90,7 @@ namespace Microsoft.Office.Interop.Word
 
         public void Activate()
         {
-            throw new NotSupportedException();
+            _Owner.Activate(this);
         }
     }
 }

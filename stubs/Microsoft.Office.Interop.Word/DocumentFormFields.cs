@@ -3,8 +3,10 @@
 // itself (a COM server and a host program) is not installed here: this plain stand-in opens a document as a .docx package through
 // the NPOI package (127's execution-control report names its template Template.doc: the file it gets is the .docx package attached
 // to the report object), keeps the text the callers write into bookmarks, form fields and table cells, the rows they add and delete
-// and the cells they merge, and saves the document to its file when it is saved or Word is made visible; it renders nothing, so its
-// PDF export fails as an export error. Members it does not do (fonts, sections, shapes, ...) answer NotSupportedException.
+// and the cells they merge, the text typed and the text form fields added at the active document's selection (an insertion point),
+// and the toolbars and buttons added to its command bars (a button's Execute raises its Click, as a press in Word does); it saves the
+// document to its file when it is saved (raising DocumentBeforeSave) or Word is made visible, raises Quit on quit, and renders
+// nothing, so its PDF export fails as an export error. Members it does not do (fonts, sections, shapes, ...) answer NotSupportedException.
 namespace Microsoft.Office.Interop.Word
 {
     using System;
@@ -14,19 +16,23 @@ namespace Microsoft.Office.Interop.Word
     using NPOI.XWPF.UserModel;
 
     /// <summary>The legacy form fields of a document (a field whose begin character holds its form field data, w:ffData), in the
-    /// paragraphs of its body and of its tables' cells.</summary>
+    /// paragraphs of its body and of its tables' cells; or those of its selection, an insertion point, which holds none.</summary>
     public class DocumentFormFields : FormFields
     {
         private readonly XWPFDocument _Package;
+        private readonly DocumentSelection _Selection;
 
-        internal DocumentFormFields(XWPFDocument package)
+        internal DocumentFormFields(XWPFDocument package, DocumentSelection selection)
         {
             _Package = package;
+            _Selection = selection;
         }
 
         private List<DocumentFormField> _Fields()
         {
             var fields = new List<DocumentFormField>();
+            if (_Selection != null)
+                return fields;
             foreach (XWPFParagraph paragraph in DocumentBookmarks.Paragraphs(_Package))
                 foreach (object item in paragraph.GetCTP().Items)
                 {
@@ -58,9 +64,13 @@ namespace Microsoft.Office.Interop.Word
             throw new System.Runtime.InteropServices.COMException("The requested member of the collection does not exist.", unchecked((int)0x800A16AB));
         }
 
+        /// <summary>Adds a text form field at the range, an insertion point (the selection's range).</summary>
         public FormField Add(Range Range, WdFieldType Type)
         {
-            throw new NotSupportedException();
+            var at = Range as InsertionRange;
+            if (at == null || Type != WdFieldType.wdFieldFormTextInput)
+                throw new NotSupportedException();
+            return at.Selection.AddFormField();
         }
     }
 }
