@@ -156,3 +156,13 @@ function sendSimplePostRequest(url, data, errorTitle, success) {
 		error: function (request) { ShowException(errorTitle, request.statusText, request.responseText); }
 	});
 }
+
+// A page part answered by a controller (a partial view) put in place of an element's content (its wait mark), its scripts run.
+function replaceData($element, html, showDocumentInNewWindow) {
+	$element.html(html);
+}
+
+// A dialog's content (the modules' views make it a jQuery UI dialog): the html under the title.
+function dialogTemplate(title, html) {
+	return $('<div/>').attr('title', title).html(html);
+}

@@ -2,5 +2,7 @@
    held. */
 var ObjectContainerLocalizationText = {
 	Cancel: 'Cancel',
+	ChooseObject: 'Choose',
+	Delete: 'Delete',
 	RemoveSelectedItemsQuestion: 'Remove the selected items?'
 };

@@ -80,6 +80,8 @@ function subscribeColumnCheckBoxClick(multiSelect, checkBoxID, selectedOIDs, obj
 			selectedOIDs.push(oid);
 		else if (!this.checked && index >= 0)
 			selectedOIDs.splice(index, 1);
+		// A select dialog (196) keeps its own choice across the folders it shows.
+		$table.trigger('rowCheckStateChanged', [{ checkedOIDs: this.checked ? [oid] : [], uncheckedOIDs: this.checked ? [] : [oid] }]);
 	});
 }
 
@@ -89,6 +91,11 @@ function setRowSelection($checkBox) {
 	_RowCheckBoxes($table).each(function () {
 		$(this).closest('tr').toggleClass('active', this.checked);
 	});
+}
+
+// The list loaded again checks the rows chosen before (ObjectList).
+function _RefreshCheckBoxes($table, selectedOIDs, objectOID, tag) {
+	_RefreshCheckBoxByOID($table, selectedOIDs);
 }
 
 function UncheckMainCheckBox(objectOID, tag) {
@@ -132,4 +139,95 @@ function choiceCategory(categoriesOIDs, callback) {
 			} }, { text: ObjectContainerLocalizationText.Cancel, click: function () { $(this).dialog('close'); } }]
 		});
 	}).fail(function (xhr) { ShowError(xhr.statusText, xhr.responseText); });
+}
+
+// A button that changed the container's model (140's auto links, 074's and 152's resolutions, 196's pickers) loads its list again.
+function ReloadGrid3(objectContainerAccessor) {
+	objectContainerAccessor.reload();
+}
+
+// Posts to an ObjectContainer action and hands its JSON answer (JsonResult, JsonError) to the callback as the buttons read it:
+// result, errorMessage, exception.
+function _postObjectContainerAction(action, data, callback) {
+	$.ajax({ type: 'POST', url: getBaseURL() + 'ObjectContainer/' + action, data: $.postify(data), dataType: 'json' })
+		.done(function (answer) { callback({ result: answer.result, errorMessage: answer.message, exception: answer.internalError }); })
+		.fail(function (xhr) { callback({ result: false, errorMessage: xhr.statusText, exception: xhr.responseText }); });
+}
+
+// The Add button (_AddButton, 152's linked documents): the objects chosen are linked into the container (ObjectContainer/AddLinkToObjects).
+function addReference(objectOID, tag, objectsOIDs, callback) {
+	_postObjectContainerAction('AddLinkToObjects', { containerOID: objectOID, containerTag: tag, objectsOIDs: objectsOIDs }, callback);
+}
+
+// The Delete button (_DeleteButton): once the user agrees, the checked objects leave the container for the waste basket
+// (ObjectContainer/DeleteObjects; DeleteInSubObjects where the list searched the sub-folders too).
+function deleteObjectDialog2(objectOID, tag, searchInSubObjects, objectsOIDs, callback, beforeDelete) {
+	ShowQuestionTwoButtons(ObjectContainerLocalizationText.RemoveSelectedItemsQuestion, ObjectContainerLocalizationText.Delete, 'OK',
+		ObjectContainerLocalizationText.Cancel, function () {
+			if (beforeDelete)
+				beforeDelete();
+			_postObjectContainerAction(searchInSubObjects ? 'DeleteInSubObjects' : 'DeleteObjects',
+				{ containerOID: objectOID, containerTag: tag, objectsOIDs: objectsOIDs }, callback);
+		}, function () { });
+}
+
+// A click on a row's flag (ObjectList's .flag) steps it as the client's list does: no flag to the question mark (8), the next
+// value up to 8, then completed (0); the message's flag is set (Mail/SetFlags) and the list loaded again.
+function changeFlag($flag) {
+	var flag = parseInt($flag.attr('data-flag'), 10);
+	flag = flag < 0 || isNaN(flag) ? 8 : flag < 8 ? flag + 1 : 0;
+	var oid = $flag.closest('tr[data-oid]').data('oid');
+	$.ajax({ type: 'POST', url: getBaseURL() + 'Mail/SetFlags', data: $.postify({ oids: [oid], flag: flag }) })
+		.done(function () {
+			$flag.attr('data-flag', flag);
+			$.objectContainerAccessor({ elementInTable: $flag }).reload();
+		})
+		.fail(function (xhr) { ShowError(xhr.statusText, xhr.responseText); });
+}
+
+// The Mark button (_MarkButton): the tree's node of the folder shows its unread count again (030's reloadTreeNodeAdditionalData).
+function refreshReadChildrenState(objectOID) {
+	$('li[id="' + objectOID + '"]').each(function () {
+		reloadTreeNodeAdditionalData($(this));
+	});
+}
+
+// The auto links button (_AutoLinksButton) shown pressed while the container lists the objects' automatic links.
+function showAutoLinksStateChanged(mainDivID, showAutoLinks) {
+	$('#' + mainDivID).find('.ObjectContainerInternal').first().toggleClass('showAutoLinks', showAutoLinks);
+}
+
+// The Add button's picker (_AddButton, 152's linked documents, 074's collaborators, 137's lists): the folder tree of
+// options.ObjectOIDsText (Tree/TreeControl, options.HierarchyTagText) beside the list of the folder clicked (options.ContainerURL,
+// options.ContainerTagText), in a dialog whose OK gives the checked objects' OIDs to the callback.
+function showSelectDialog(options, documentInNewWindow, callback) {
+	var prefix = 'selectDialog' + new Date().getTime();
+	var $dialog = $('<div class="selectDialog"><div class="selectDialog-tree" style="float:left;width:30%;height:100%;overflow:auto;"></div>'
+		+ '<div class="selectDialog-list ObjectFormsContainer" style="margin-left:31%;height:100%;overflow:auto;"></div></div>').appendTo('body');
+	var showFolder = function (folderOID) {
+		showReloader2($dialog.find('.selectDialog-list'), documentInNewWindow);
+		$.post(options.ContainerURL, $.postify({ ObjectOID: folderOID, Tag: options.ContainerTagText, ShowSearchPanel: options.ShowSearchPanel }),
+			function (html) { replaceData($dialog.find('.selectDialog-list'), html, documentInNewWindow); })
+			.fail(function (xhr) { ShowError(xhr.statusText, xhr.responseText); });
+	};
+	$dialog.dialog({
+		title: options.Title, modal: true, width: Math.floor($(window).width() * .8), height: Math.floor($(window).height() * .8),
+		close: function () { $dialog.remove(); },
+		buttons: [{ text: 'OK', 'class': 'btn btn-primary', click: function () {
+			var $list = $dialog.find('.selectDialog-list .ObjectContainerInternal');
+			var oids = $list.length ? $.objectContainerAccessor({ elementInTable: $list }).getSelectedOIDs() : [];
+			$dialog.dialog('close');
+			if (oids.length)
+				callback(oids);
+		} }, { text: ObjectContainerLocalizationText.Cancel, 'class': 'btn btn-default', click: function () { $dialog.dialog('close'); } }]
+	});
+	$.post(getBaseURL() + 'Tree/TreeControl', $.postify({ ObjectOIDsText: options.ObjectOIDsText, HierarchyTagText: options.HierarchyTagText,
+		PrefixID: prefix, DisableMenu: options.DisableContextMenuInTree }), function (html) {
+		$dialog.find('.selectDialog-tree').html(html).delegate('a', 'click', function (event) {
+			event.preventDefault();
+			$dialog.find('.selectDialog-tree a').removeClass('jstree-clicked');
+			showFolder(treeConstructorManager.getOIDFromNode($(this).addClass('jstree-clicked').parent()));
+		});
+	});
+	showFolder(options.ObjectOIDsText[0]);
 }

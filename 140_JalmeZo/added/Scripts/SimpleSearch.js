@@ -34,9 +34,19 @@
 				return String($(options.CheckBoxDataID).is(':checked'));
 			return $(editorOf(name)).val();
 		};
+		// A list that searches its own way (196's employee picker) takes the panel's "search" event, with the field and the
+		// value in its searchManager, and prevents the panel's own search.
+		var searchManager = {
+			getAttributeInformation: function () { return $type.data('value') || ''; },
+			getSearchValue: value
+		};
 		var search = function (event) {
 			event.preventDefault();
-			options.ModelInJS.SimpleAttributeInformation = $type.data('value') || '';
+			var searchEvent = $.Event('search', { searchManager: searchManager });
+			$type.closest('.searchToolBar').trigger(searchEvent);
+			if (searchEvent.isDefaultPrevented())
+				return;
+			options.ModelInJS.SimpleAttributeInformation = searchManager.getAttributeInformation();
 			options.ModelInJS.SimpleSearchValue = value();
 			options.ModelInJS.SearchInSubObjects = $(options.SearchInSubfolderCheckBoxID).is(':checked');
 			options.OnSearchClick();

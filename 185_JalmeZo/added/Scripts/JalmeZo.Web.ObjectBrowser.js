@@ -58,7 +58,24 @@ function saveLayoutCookie(layout) {
 	SetCookie4weeks(layout.options.name, layout.state.west.size);
 }
 
-// A list's row opened (140's container): the object is marked read (or unread) for the user.
-function setReadingFlags(oid, isReaded) {
-	sendSimplePostRequest(getBaseURL() + 'ObjectBrowser/SetReadingFlags', { oids: [oid], isReaded: isReaded });
+// A list's row opened (140's container) or the rows checked and marked (140's Mark button): the objects are marked read (or
+// unread) for the user, then the callback runs.
+function setReadingFlags(oids, isReaded, callback) {
+	sendSimplePostRequest(getBaseURL() + 'ObjectBrowser/SetReadingFlags', { oids: $.isArray(oids) ? oids : [oids], isReaded: isReaded }, '', callback);
+}
+
+// showReloader's wait mark in an element given as such (the modules' dialogs and containers).
+function showReloader2($element, showDocumentInNewWindow) {
+	$element.html('<div class="reloader">...</div>');
+}
+
+// The user leaves an object he edits (the page's question answered OK): it is unlocked (ObjectForm/UnlockObject), then the callback
+// opens what he clicked.
+function _UnlockObject(errorTitle, objectOID, callback) {
+	$.post(getBaseURL() + 'ObjectForm/UnlockObject/' + objectOID, function (answer) {
+		if (answer && answer.result === false)
+			ShowException(errorTitle, answer.message, answer.internalError);
+		else
+			callback();
+	});
 }
