@@ -4,6 +4,7 @@ using OpenQA.Selenium;
 using OpenQA.Selenium.Chrome;
 using OpenQA.Selenium.Support.UI;
 using Xunit;
+using ObjectTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
 
 namespace JalmeZo.Web.Site.ServerJobs.Tests
 {
@@ -97,14 +98,71 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 			_AssertNoScriptErrors();
 		}
 
+		/// <summary>
+		/// In the Inbox (140's container on 137's folder): a click on a message's flag flags it; its row checked and marked read
+		/// (Mark, Read) is read on the server and the tree's unread count of the Inbox follows; a folder in the Inbox is deleted through
+		/// the tree's menu (030: right click, Delete, OK).
+		/// </summary>
+		[Fact]
+		public void AMessageIsFlaggedAndMarkedReadAndAFolderIsDeletedFromTheTreesMenu()
+		{
+			string subject = "Mark report " + Guid.NewGuid().ToString("N").Substring(0, 8), folderName = "Browser folder " + subject.Substring(12);
+			DS.OID message, folder, inbox;
+			using (Dravodor.JalmeZo.ApplicationServer.ISession session = _Site.UserSession())
+			{
+				inbox = UserFolders.Folder(session, "Inbox");
+				message = UserFolders.PutMessage(session, inbox, subject);
+				folder = session.ObjectDataManager.CreateObject(inbox, Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.ObjectWithMessageFolders.PR_CONTAINER_HIERARCHY, new[]
+				{
+					Dravodor.JalmeZo.ApplicationServer.Converters.Properties.ObjectPropertyBuilder.Create(Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.MessagesFolder.CategoryOID, ObjectTags.ObjectCategoryOID),
+					Dravodor.JalmeZo.ApplicationServer.Converters.Properties.ObjectPropertyBuilder.Create(folderName, ObjectTags.DisplayName),
+				});
+			}
+			_OpenFromInbox(subject, putAndSignIn: false, openRow: false, signIn: true);
+			By row = By.XPath("//tbody[contains(@class,'ObjectContainer-ObjectList')]/tr[@data-oid='" + message.Text() + "']");
+			using (Dravodor.JalmeZo.ApplicationServer.ISession session = _Site.UserSession())
+			{
+				_Wait(row).FindElement(By.CssSelector("a.flag")).Click();
+				_WaitFor(() => _Property(session, message, Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Message.PR_FLAG_ICON) is DS.PropertyValue flag && flag.GetlVal() == 8);
+
+				By inboxNode = By.XPath("//div[@id='mainTree_TreeView']//li[a[normalize-space()='Inbox']]");
+				string unread = _Wait(inboxNode).GetAttribute("nrc");
+				_Wait(row).FindElement(By.CssSelector("input.SelectedRowCheckBox")).Click();
+				_Browser.FindElement(By.CssSelector("#objectContainer button[id$='-ButtonMark']")).Click();
+				_Wait(By.CssSelector("#objectContainer a[id$='-ButtonMarkread']")).Click();
+				_WaitFor(() => _Property(session, message, ObjectTags.ObjectReaded) is DS.PropertyValue read && read.GetbVal());
+				_WaitFor(() => _Browser.FindElement(inboxNode).GetAttribute("nrc") != unread);
+
+				// The tree's menu: the Inbox opened, a right click on the folder, Delete, OK.
+				_Browser.FindElement(inboxNode).FindElement(By.CssSelector("ins.jstree-ocl")).Click();
+				IWebElement node = _Wait(By.XPath("//div[@id='mainTree_TreeView']//li[@id='" + folder.Text() + "']/a"));
+				new OpenQA.Selenium.Interactions.Actions(_Browser).ContextClick(node).Perform();
+				_Wait(By.XPath("//ul[@id='vakata-contextmenu']//a[@rel='remove']")).Click();
+				_Wait(By.XPath("//div[contains(@class,'ui-dialog-buttonpane')]//button[normalize-space()='OK']")).Click();
+				_WaitFor(() => !session.ObjectDataManager.GetChildren(new[] { inbox }, new[] { Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.ObjectWithMessageFolders.PR_CONTAINER_HIERARCHY },
+					default(DS.TableRestriction), default(DS.SortOrderSet)).Any(child => Dravodor.JalmeZo.ApplicationServer.Converters.OID.Equals(child, folder)));
+				_WaitFor(() => _Browser.FindElements(By.XPath("//div[@id='mainTree_TreeView']//li[@id='" + folder.Text() + "']")).Count == 0);
+			}
+			_Browser.GetScreenshot().SaveAsFile(System.IO.Path.Combine(_Results(), "MarkedAndDeleted.png"));
+			_AssertNoScriptErrors();
+		}
+
+		/// <summary>The object's value of the property as the user reads it, or null where it has none.</summary>
+		static DS.PropertyValue? _Property(Dravodor.JalmeZo.ApplicationServer.ISession session, DS.OID oid, DS.TPropertyTag tag)
+		{
+			DS.ObjectProperty property = session.ObjectDataManager.GetProperties(oid, new[] { tag })[0];
+			return property.PropertyTag.Type == tag.Type ? property.Value : (DS.PropertyValue?)null;
+		}
+
 		/// <summary>Puts a message of that subject in the user's Inbox (unless told not to), signs in (once), opens the Inbox from the tree and
 		/// clicks the message's row (unless told not to).</summary>
-		void _OpenFromInbox(string subject, bool putAndSignIn = true, bool openRow = true)
+		void _OpenFromInbox(string subject, bool putAndSignIn = true, bool openRow = true, bool signIn = false)
 		{
-			if (putAndSignIn)
+			if (putAndSignIn || signIn)
 			{
-				using (Dravodor.JalmeZo.ApplicationServer.ISession session = _Site.UserSession())
-					UserFolders.PutMessage(session, UserFolders.Folder(session, "Inbox"), subject);
+				if (putAndSignIn)
+					using (Dravodor.JalmeZo.ApplicationServer.ISession session = _Site.UserSession())
+						UserFolders.PutMessage(session, UserFolders.Folder(session, "Inbox"), subject);
 				_SignIn(SiteWithServer.Password);
 				_WaitFor(() => new Uri(_Browser.Url).AbsolutePath.StartsWith("/ObjectBrowser/Show/"));
 			}

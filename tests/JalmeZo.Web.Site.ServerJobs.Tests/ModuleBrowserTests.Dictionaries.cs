@@ -55,5 +55,25 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 			_Wait(By.XPath("//tr[@data-oid][contains(.,'" + text + "')][contains(.,'" + shortcut + "')]"));
 			_AssertNoScriptErrors();
 		}
+
+		/// <summary>
+		/// The user adds another user to his delegation on the settings page (095): Add opens 196's users picker, whose list is
+		/// searched for the other user's name; his row checked and OK, the delegation's list shows him.
+		/// </summary>
+		[Fact]
+		public void AUserChosenInThePickerIsAddedToTheDelegation()
+		{
+			string other = "deleg" + Guid.NewGuid().ToString("N").Substring(0, 8);
+			DS.OID user;
+			using (ISession administrator = SiteWithServer.Session(ServerProcess.AdministratorLogin, ServerProcess.AdministratorPassword))
+				user = SiteWithServer.CreateUser(administrator, other);
+			_Open("Settings/");
+			_Wait(By.CssSelector("button[id$='-buttonAddID']")).Click();
+			_Wait(By.CssSelector(".dictionariesSelectDialog input.searchTextEditControl")).SendKeys(other + Keys.Enter);
+			_Wait(By.XPath("//div[contains(@class,'dictionariesSelectDialog')]//tr[@data-oid='" + user.Text() + "']//input[contains(@class,'SelectedRowCheckBox')]")).Click();
+			_Wait(By.XPath("//div[contains(@class,'ui-dialog-buttonpane')]//button[normalize-space()='OK']")).Click();
+			_Wait(By.XPath("//tbody[contains(@class,'ObjectContainer-ObjectList')]/tr[@data-oid='" + user.Text() + "']"));
+			_AssertNoScriptErrors();
+		}
 	}
 }

@@ -185,11 +185,14 @@ function changeFlag($flag) {
 		.fail(function (xhr) { ShowError(xhr.statusText, xhr.responseText); });
 }
 
-// The Mark button (_MarkButton): the tree's node of the folder shows its unread count again (030's reloadTreeNodeAdditionalData).
+// The Mark button (_MarkButton): the tree's node of the folder shows its unread count again (030's reloadTreeNodeAdditionalData),
+// a second on, as the list is loaded again: the server sets the reading flags in the background.
 function refreshReadChildrenState(objectOID) {
-	$('li[id="' + objectOID + '"]').each(function () {
-		reloadTreeNodeAdditionalData($(this));
-	});
+	setTimeout(function () {
+		$('li[id="' + objectOID + '"]').each(function () {
+			reloadTreeNodeAdditionalData($(this));
+		});
+	}, 1000);
 }
 
 // The auto links button (_AutoLinksButton) shown pressed while the container lists the objects' automatic links.
