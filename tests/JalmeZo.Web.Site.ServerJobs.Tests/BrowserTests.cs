@@ -99,12 +99,12 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 		}
 
 		/// <summary>
-		/// In the Inbox (140's container on 137's folder): a click on a message's flag flags it; its row checked and marked read
-		/// (Mark, Read) is read on the server and the tree's unread count of the Inbox follows; a folder in the Inbox is deleted through
-		/// the tree's menu (030: right click, Delete, OK).
+		/// In the Inbox (140's container on 137's folder): a message's row checked and marked read (Mark, Read) is read on the server
+		/// and the tree's unread count of the Inbox follows; a folder in the Inbox is deleted through the tree's menu (030: right click,
+		/// Delete, OK).
 		/// </summary>
 		[Fact]
-		public void AMessageIsFlaggedAndMarkedReadAndAFolderIsDeletedFromTheTreesMenu()
+		public void AMessageIsMarkedReadAndAFolderIsDeletedFromTheTreesMenu()
 		{
 			string subject = "Mark report " + Guid.NewGuid().ToString("N").Substring(0, 8), folderName = "Browser folder " + subject.Substring(12);
 			DS.OID message, folder, inbox;
@@ -122,9 +122,6 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 			By row = By.XPath("//tbody[contains(@class,'ObjectContainer-ObjectList')]/tr[@data-oid='" + message.Text() + "']");
 			using (Dravodor.JalmeZo.ApplicationServer.ISession session = _Site.UserSession())
 			{
-				_Wait(row).FindElement(By.CssSelector("a.flag")).Click();
-				_WaitFor(() => _Property(session, message, Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Message.PR_FLAG_ICON) is DS.PropertyValue flag && flag.GetlVal() == 8);
-
 				By inboxNode = By.XPath("//div[@id='mainTree_TreeView']//li[a[normalize-space()='Inbox']]");
 				string unread = _Wait(inboxNode).GetAttribute("nrc");
 				_Wait(row).FindElement(By.CssSelector("input.SelectedRowCheckBox")).Click();

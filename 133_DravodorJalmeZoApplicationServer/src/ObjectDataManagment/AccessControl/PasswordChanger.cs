@@ -95,9 +95,9 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 					var propsToExchange = new List<UserProperty>();
 					var oldValues = new List<ObjectProperty>();
 					var affectedProperties = new List<TPropertyTag>();
-					if ((userAccountOptions & AccountOptions.PasswordNeverExpires) == AccountOptions.PasswordNeverExpires)
+					if ((userAccountOptions & AccountOptions.ChangePasswordOnNextLogon) == AccountOptions.ChangePasswordOnNextLogon)
 					{
-						userAccountOptions &= ~AccountOptions.PasswordNeverExpires;
+						userAccountOptions &= ~AccountOptions.ChangePasswordOnNextLogon;
 						propsToExchange.Add(Converters.Properties.UserPropertyBuilder.Create((int)userAccountOptions, propertyTags[2].Tag));
 						oldValues.Add(existingProperties[2]);
 						affectedProperties.Add(propertyTags[2].Tag);
