@@ -19,7 +19,10 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 		{
 			string login = "renew" + Guid.NewGuid().ToString("N").Substring(0, 8), newPassword = "Renewed-2";
 			using (ISession administrator = SiteWithServer.Session(ServerProcess.AdministratorLogin, ServerProcess.AdministratorPassword))
-				SiteWithServer.CreateUser(administrator, login, AccountOptions.ChangePasswordOnNextLogon);
+				administrator.AccessControlManager.UserManagment.ChangeInfo(new UserInfo
+				{
+					UserOID = SiteWithServer.CreateUser(administrator, login), AccountOptions = AccountOptions.ChangePasswordOnNextLogon
+				}, ChangeUserInfo.AccountOptions);
 			_Open("ObjectBrowser", login);
 			_Wait(By.Id("NewPassword")).SendKeys(newPassword);
 			_Browser.FindElement(By.Id("ConfirmPassword")).SendKeys(newPassword);

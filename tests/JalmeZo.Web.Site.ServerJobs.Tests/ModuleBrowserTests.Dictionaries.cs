@@ -67,7 +67,7 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 			DS.OID user;
 			using (ISession administrator = SiteWithServer.Session(ServerProcess.AdministratorLogin, ServerProcess.AdministratorPassword))
 				user = SiteWithServer.CreateUser(administrator, other);
-			_Open("Settings/Show?formUniqueName=delegation");
+			_Open("Settings/Show/delegation");
 			_Wait(By.CssSelector("button[id$='-buttonAddID']")).Click();
 			_Wait(By.CssSelector(".dictionariesSelectDialog input.searchTextEditControl")).SendKeys(other + Keys.Enter);
 			_Wait(By.XPath("//div[contains(@class,'dictionariesSelectDialog')]//tr[@data-oid='" + user.Text() + "']//input[contains(@class,'SelectedRowCheckBox')]")).Click();

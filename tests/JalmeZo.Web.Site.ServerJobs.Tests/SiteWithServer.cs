@@ -100,10 +100,10 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 		}
 
 		/// <summary>A user made through the server's user management, its password set (RSA-scrambled) to <see cref="Password"/>.</summary>
-		public static DS.OID CreateUser(ISession administrator, string login, AccountOptions options = AccountOptions.None)
+		public static DS.OID CreateUser(ISession administrator, string login)
 		{
 			IUserManagment users = administrator.AccessControlManager.UserManagment;
-			DS.OID user = users.Create(new UserInfo { Login = login, FullName = "Web user " + login, AccountOptions = options });
+			DS.OID user = users.Create(new UserInfo { Login = login, FullName = "Web user " + login });
 			using (var changer = users.ChangePassword(user))
 			using (var rsa = new RSACryptoServiceProvider())
 			{

@@ -41,7 +41,7 @@
 		if ($li.children('ul').length)
 			return opened();
 		$.getJSON(ajax.url, ajax.data($li), function (nodes) {
-			render($tree, $('<ul />').appendTo($li), nodes);
+			render($tree, $('<ul />').appendTo($li), nodes || []);
 			$tree.trigger('load_node.jstree', [{ rslt: { obj: $li } }]);
 			opened();
 		});
