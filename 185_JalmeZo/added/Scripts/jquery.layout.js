@@ -6,7 +6,7 @@
 	$.fn.layout = function (options) {
 		var $west = this.children('.ui-layout-west'), $center = this.children('.ui-layout-center');
 		var layout = { options: options, state: { west: { size: parseInt(GetCookie(options.name), 10) || 250 } } };
-		var $bar = $('<div class="ui-layout-resizer" />').attr('title', options.tips.Resize).insertAfter($west);
+		var $bar = $('<div class="ui-layout-resizer" />').attr('title', options.tips ? options.tips.Resize : '').insertAfter($west);
 		function size(width) {
 			layout.state.west.size = width;
 			$west.css({ position: 'absolute', left: 0, top: 0, bottom: 0, width: width });
