@@ -12,7 +12,7 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 		/// <summary>
 		/// A user whose password must change on his next sign-in signs in (059), is shown the change page, enters a new password twice
 		/// and reaches the object browser; signed in with the new password, a folder's form opened alone (ObjectForm/ShowControl, in
-		/// 097's simple layout) shows its list.
+		/// 097's simple layout) lists its message.
 		/// </summary>
 		[Fact]
 		public void AUserWhosePasswordMustChangeChangesItAndReachesTheBrowser()
@@ -31,9 +31,9 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 
 			DS.OID inbox;
 			using (ISession session = SiteWithServer.Session(login, newPassword))
-				inbox = UserFolders.Folder(session, "Inbox");
+				UserFolders.PutMessage(session, inbox = UserFolders.Folder(session, "Inbox"), "Renewal report");
 			_Browser.Navigate().GoToUrl(_Site.Url + "ObjectForm/ShowControl/" + inbox.Text());
-			_Wait(By.CssSelector("tbody.ObjectContainer-ObjectList"));
+			_Wait(By.XPath("//tbody[contains(@class,'ObjectContainer-ObjectList')]/tr[@data-oid][contains(.,'Renewal report')]"));
 			_Browser.GetScreenshot().SaveAsFile(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "test-results", "ShowControl.png"));
 			_AssertNoScriptErrors();
 		}

@@ -69,7 +69,13 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 				user = SiteWithServer.CreateUser(administrator, other);
 			_Open("Settings/Show/delegation");
 			_Wait(By.CssSelector("button[id$='-buttonAddID']")).Click();
-			_Wait(By.CssSelector(".dictionariesSelectDialog input.searchTextEditControl")).SendKeys(other + Keys.Enter);
+			// The picker's list is loaded into it after its tree: its search box is the one beside the rows.
+			_Wait(By.XPath("//div[contains(@class,'dictionariesSelectDialog')]//tbody/tr[@data-oid]"));
+			_WaitFor(() =>
+			{
+				_Browser.FindElement(By.CssSelector(".dictionariesSelectDialog input.searchTextEditControl")).SendKeys(other + Keys.Enter);
+				return true;
+			});
 			_Wait(By.XPath("//div[contains(@class,'dictionariesSelectDialog')]//tr[@data-oid='" + user.Text() + "']//input[contains(@class,'SelectedRowCheckBox')]")).Click();
 			_Wait(By.XPath("//div[contains(@class,'ui-dialog-buttonpane')]//button[normalize-space()='OK']")).Click();
 			_Wait(By.XPath("//tbody[contains(@class,'ObjectContainer-ObjectList')]/tr[@data-oid='" + user.Text() + "']"));
