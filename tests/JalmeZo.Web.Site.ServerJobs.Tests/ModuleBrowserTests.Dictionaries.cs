@@ -76,7 +76,14 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 				_Browser.FindElement(By.CssSelector(".dictionariesSelectDialog input.searchTextEditControl")).SendKeys(other + Keys.Enter);
 				return true;
 			});
-			_Wait(By.XPath("//div[contains(@class,'dictionariesSelectDialog')]//tr[@data-oid='" + user.Text() + "']//input[contains(@class,'SelectedRowCheckBox')]")).Click();
+			// The list searched holds the other user alone: his row's box is checked.
+			By rows = By.XPath("//div[contains(@class,'dictionariesSelectDialog')]//tbody/tr[@data-oid]");
+			_WaitFor(() => _Browser.FindElements(rows).Count == 1 && _Browser.FindElement(rows).GetAttribute("data-oid") == user.Text());
+			_WaitFor(() =>
+			{
+				_Browser.FindElement(rows).FindElement(By.CssSelector("input.SelectedRowCheckBox")).Click();
+				return true;
+			});
 			_Wait(By.XPath("//div[contains(@class,'ui-dialog-buttonpane')]//button[normalize-space()='OK']")).Click();
 			_Wait(By.XPath("//tbody[contains(@class,'ObjectContainer-ObjectList')]/tr[@data-oid='" + user.Text() + "']"));
 			_AssertNoScriptErrors();
