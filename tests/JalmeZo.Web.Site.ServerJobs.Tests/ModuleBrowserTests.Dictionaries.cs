@@ -55,5 +55,38 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 			_Wait(By.XPath("//tr[@data-oid][contains(.,'" + text + "')][contains(.,'" + shortcut + "')]"));
 			_AssertNoScriptErrors();
 		}
+
+		/// <summary>
+		/// The user adds another user to his delegation on the settings page (095): Add opens 196's users picker, whose list is
+		/// searched for the other user's name; his row checked and OK, the delegation's list shows him.
+		/// </summary>
+		[Fact]
+		public void AUserChosenInThePickerIsAddedToTheDelegation()
+		{
+			string other = "deleg" + Guid.NewGuid().ToString("N").Substring(0, 8);
+			DS.OID user;
+			using (ISession administrator = SiteWithServer.Session(ServerProcess.AdministratorLogin, ServerProcess.AdministratorPassword))
+				user = SiteWithServer.CreateUser(administrator, other);
+			_Open("Settings/Show/delegation");
+			_Wait(By.CssSelector("button[id$='-buttonAddID']")).Click();
+			// The picker's list is loaded into it after its tree: its search box is the one beside the rows.
+			_Wait(By.XPath("//div[contains(@class,'dictionariesSelectDialog')]//tbody/tr[@data-oid]"));
+			_WaitFor(() =>
+			{
+				_Browser.FindElement(By.CssSelector(".dictionariesSelectDialog input.searchTextEditControl")).SendKeys(other + Keys.Enter);
+				return true;
+			});
+			// The list searched holds the other user alone: his row's box is checked.
+			By rows = By.XPath("//div[contains(@class,'dictionariesSelectDialog')]//tbody/tr[@data-oid]");
+			_WaitFor(() => _Browser.FindElements(rows).Count == 1 && _Browser.FindElement(rows).GetAttribute("data-oid") == user.Text());
+			_WaitFor(() =>
+			{
+				_Browser.FindElement(rows).FindElement(By.CssSelector("input.SelectedRowCheckBox")).Click();
+				return true;
+			});
+			_Wait(By.XPath("//div[contains(@class,'ui-dialog-buttonpane')]//button[normalize-space()='OK']")).Click();
+			_Wait(By.XPath("//tbody[contains(@class,'ObjectContainer-ObjectList')]/tr[@data-oid='" + user.Text() + "']"));
+			_AssertNoScriptErrors();
+		}
 	}
 }
