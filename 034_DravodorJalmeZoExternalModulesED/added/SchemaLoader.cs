@@ -25,6 +25,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.Components
 
 		public override void LoadSchema(ISession session)
 		{
+			new EDMS.SEV.Schemas.SchemaLoader(session).Load();
 			Assembly schema = typeof(EDMS.Schema.PropertyTags).Assembly;
 			string[] names = schema.GetManifestResourceNames().OrderBy(name => name).ToArray();
 			foreach (string categories in names.Where(name => name.StartsWith(Prefix + "Category.")))
