@@ -445,19 +445,17 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.SEV.NPA
                     return;
                 }
 
-                byte[] content;
+                String path;
                 using (new FUIS::SystemWaitCursor())
                 {
                     using (EDMS::SEV.INPAManager npaManager = (EDMS::SEV.INPAManager)this.Session.ExternalModuleManager.GetExternalModuleInterface("EDMS", typeof(EDMS::SEV.INPAManager).ToString()))
                     {
                         EDMS::SEV.NPAStatus npaStatus = npaManager.GetServiceStatusForDocument(ObjectHolder.Id);
-                        content = npaStatus.ApprovalSheetPDF;
+                        // The approval sheet is made here from the project's status by the plug-in's PDF report (PDFReport).
+                        path = new PDFReport.ApprovalNPAReportBuilder(Session.ObjectDataManager).Build(ObjectHolder.Id, npaStatus, null,
+                            TemplateLibrary.IO.TempFolder.CreateTempFolder("Dravodor-On-Line", NPADocumentForm.NPA));
                     }
                 }
-                // The file name is fixed, so each report overwrites the previous one written to
-                // the same temp folder.
-                String path = System.IO.Path.Combine(TemplateLibrary.IO.TempFolder.CreateTempFolder("Dravodor-On-Line", NPADocumentForm.NPA), "Довідка про проходження НПА.pdf");
-                System.IO.File.WriteAllBytes(path, content);
                 // Opens the PDF with whatever program the system associates with .pdf files.
                 Process.Start(path);
             }
