@@ -307,7 +307,8 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.SEV {
                     docTransferData.ModificationTime = time;
                 }
 
-                // In this mode the body is downloaded into TempFolder and only its path is kept.
+                // In this mode the body is downloaded into TempFolder and only its path is kept, and its name in the file's
+                // file_name, under which HeaderEcoMemoryLoader puts the body back from TempFolder.
                 // Otherwise the whole body is read into memory and embedded as bytes.
                 if (AddFilesWithoutBody)
                 {
@@ -316,6 +317,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.SEV {
 
                     string loadedFile = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Utils.Attach.DownloadAttach(obj, attaches[i], TempFolder, null, 0);
                     docTransferData.PreloadedFileName = loadedFile;
+                    docTransferData.file_name = Path.GetFileName(loadedFile);
                 }
                 else
                 {
