@@ -10,6 +10,7 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectPropertyValueEditControl;
 using JalmeZo.ClientPluginJobs;
+using JalmeZo.ServerHarness;
 using Xunit;
 using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using OIDs = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
@@ -22,6 +23,7 @@ using Message = Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Message;
 using Attachment = Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Attachment;
 using Employee = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Utils.User;
 using SX = System.Security.Cryptography.X509Certificates;
+using ACLRights = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.ACL;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
@@ -302,11 +304,11 @@ namespace Dravodor.JalmeZo.Request.Plugin.Tests
 			}
 		}
 
-		/// <summary>An employee of the department made from 040's executor template (its task folders), as RouteTasksTests makes them.</summary>
-		DS.OID MakeApprover(DS.OID department)
+		/// <summary>An employee of the department made from 040's executor template (its task folders), as RouteTasksTests makes them; logs in with "Secret-5".</summary>
+		DS.OID MakeApprover(DS.OID department, string login = null)
 		{
 			DS.OID approver = OIDs.NewOID(0);
-			string login = "approver" + Guid.NewGuid().ToString("N").Substring(0, 8);
+			login = login ?? "approver" + Guid.NewGuid().ToString("N").Substring(0, 8);
 			new Employee(_Client.Session.Session, "Approver " + login, login, "Secret-5", approver, department, ExecutorTemplate)
 			{ CategoryID = BL.Employee.Category.OID, UserOptions = AccountOptions.None }.Validate();
 			return approver;
@@ -402,6 +404,61 @@ namespace Dravodor.JalmeZo.Request.Plugin.Tests
 			Assert.StartsWith(_Texts.GetString("ForDepartmentNotFindRoute"), error);
 			Assert.True(OIDs.Equals(RequestState.Objects.NewOID, Data.GetProperties(request, new[] { RequestAttributes.State.Tag })[0].Value.GetoidVal()));
 			Assert.Empty(Data.GetChildren(request, RequestAttributes.Routes.Tag) ?? new DS.OID[0]);
+		}
+
+		/// <summary>
+		/// 213's approval form (over 112's, for 203's request approval point): the approver opens the point that "At work" started and
+		/// agrees; the card checks the request's signature, signs the report and the business logic closes the point.
+		/// </summary>
+		[Fact]
+		public void TheApproverAgreesTheRequestsApprovalPointInTheRequestsApprovalForm()
+		{
+			DS.OID department;
+			DS.OID employee = MakeEmployee(Unique("Zaitsev"), out department);
+			string login = "approver" + Guid.NewGuid().ToString("N").Substring(0, 8);
+			DS.OID approver = MakeApprover(department, login);
+			DS.OID type;
+			DS.OID folder = MakeFolderAndType(Unique("Training"), out type);
+			Data.AddChild(type, RequestType.Attributes.LinkedRoutes.Tag, MakeTemplate(approver));
+			DS.OID request = MakeRequest(folder, employee, department, type);
+			Data.AccessControlManager.SetACL(request, approver, ACLRights.AllAllowed, ACLRights.Fields.All);
+
+			using (new Signer(_Client))
+			{
+				string[] errors;
+				AtWork(request, out errors);
+				Assert.Empty(errors);
+				DS.OID point = Assert.Single(Data.GetChildren(Assert.Single(Data.GetChildren(request, RequestAttributes.Routes.Tag)), RoutesSchema.Route.Attributes.RoutePoints.Tag));
+
+				var approverSession = _Client.OnUi(() => PluginClient.Login(ServerProcess.ConnectionString(ServerProcess.TcpUrl, login, "Secret-5")));
+				IWindowForm window = null;
+				try
+				{
+					window = _Client.OnUi(() => approverSession.ViewSite.CreateFormManager().OpenForm(approverSession, null, point, null, true));
+					_Client.WaitForWindow(window);
+					var card = (Control)_Client.OnUi(() => PluginClient.ShowPage(window, "ExecutionExecutorForm"));
+					Assert.Equal("Dravodor.JalmeZo.Request.Plugin.Routes.ApprovalExecutorForm", card.GetType().FullName);
+					var actions = ((Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands.IActionManagerHost)card).ActionManager;
+					PluginClient.WaitUntil(60, () => _Client.OnUi(() =>
+					{
+						var agree = actions.FindFUISAction("RoutePointManagmentInplaceForm.ActionAgree");
+						return agree != null && agree.Enabled;
+					}), () => _Client.OnUi(() => string.Join(", ", actions.FUISActions.Select(a => a.Name + (a.Enabled ? "" : " (disabled)")))));
+					_Client.OnUi(() => actions.FindFUISAction("RoutePointManagmentInplaceForm.ActionAgree").Do());
+					PluginClient.WaitUntil(60, () => Tags.Equals(RoutesSchema.RoutePoint.Attributes.FinishDate.Tag,
+						Data.GetProperties(point, new[] { RoutesSchema.RoutePoint.Attributes.FinishDate.Tag })[0].PropertyTag),
+						() => string.Join("\n", _Client.TakeShownMessages().Concat(_Client.TakeShownErrors())));
+					Assert.Empty(_Client.TakeShownErrors());
+				}
+				finally
+				{
+					_Client.OnUi(() =>
+					{
+						if (window != null) window.Form.Close();
+						approverSession.Dispose();
+					});
+				}
+			}
 		}
 	}
 }

@@ -9,8 +9,9 @@ namespace Dravodor.JalmeZo.Request.Plugin.Tests
 {
 	/// <summary>
 	/// The client fixture of the request card's jobs: the business logic (134, its departments, employees, routes and the document a
-	/// request is), the document routing module (040, whose approval the request's approval inherits; it makes started points tasks)
-	/// and the Requests module (the card's "At work") run in the server's embedded loader, as a deployed server runs its modules;
+	/// request is), the document routing module (040, whose approval the request's approval inherits; it makes started points tasks),
+	/// the Requests module (the card's "At work") and the EDMS module (034: the approval card's current user) run in the server's
+	/// embedded loader, as a deployed server runs its modules;
 	/// the request plug-in is loaded from the client's Plugins folder.
 	/// </summary>
 	public class RequestsClient : PluginClient
@@ -28,6 +29,8 @@ namespace Dravodor.JalmeZo.Request.Plugin.Tests
 			Embedded("Business logic", "Dravodor.JalmeZo.ExternalModules.BusinessLogic.Module", ".exe");
 			Embedded("EDMS.RoutingDocuments", "Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments", ".exe");
 			Embedded("Requests", "Dravodor.JalmeZo.ExternalModules.Workflows.Request", ".dll");
+			// The EDMS module (034's library) serves the approval card (112's, under 213's request approval form) the current user.
+			Embedded("EDMS", "Dravodor.JalmeZo.ExternalModules.EDMS.Components", ".dll");
 		}
 
 		void Embedded(string uniqueName, string project, string extension)

@@ -95,7 +95,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Documents
 
     void _ActionCreateNewVersion_Perform(object sender, EventArgs e)
     {
-      System.Windows.Forms.MessageBox.Show("_ActionCreateNewVersion_Perform");
+      _CreateNewVersion();
     }
 
     #endregion Управление расширением

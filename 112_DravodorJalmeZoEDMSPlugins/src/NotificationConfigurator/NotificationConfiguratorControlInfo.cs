@@ -50,8 +50,9 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.NotificationConfigurator {
         public string[] CategoryNames {
             get {
                 // The category is matched by this exact name, so it must stay equal to the
-                // category's registered name.
-                return new string[] { "JalmeZo.EDMS.Notifications.Dictionary" };
+                // category's registered name: the business logic (134) deploys the notifications
+                // dictionary's category (096's JalmeZo.EDMS.Notifications.Dictionary OID) under 015's.
+                return new string[] { Dravodor.JalmeZo.ExternalModules.BusinessLogic.NotificationManager.Schema.NotificationDictionary.Category.Name };
             } 
         }
         

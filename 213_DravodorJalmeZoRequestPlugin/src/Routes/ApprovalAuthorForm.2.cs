@@ -3,7 +3,6 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
 using Dravodor.JalmeZo.EDMS.Plugins.Approval;
 using System.Windows.Forms;
 using Dravodor.JalmeZo.EDMS.Plugins;
-using Dravodor.JalmeZo.ObjectModel.Data.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ExternalModules.Request.Schema;
 
@@ -13,20 +12,12 @@ namespace Dravodor.JalmeZo.Request.Plugin.Routes
     /// Differs from the base form only in the unique name it reports, so the descriptor below can
     /// replace the base form's descriptor.
     /// </summary>
-    public class ApprovalAuthorForm : Dravodor.JalmeZo.EDMS.Plugins.Approval.ApprovalAutorForm 
+    public partial class ApprovalAuthorForm : Dravodor.JalmeZo.EDMS.Plugins.Approval.ApprovalAutorForm 
     {
         /// <summary> Инициализирует экземпляр класса.</summary>
         public ApprovalAuthorForm()
         {
 
-        }
-
-        /// <summary>
-        /// Название формы.
-        /// </summary>
-        protected override string FormUniqueName
-        {
-            get { return ApprovalAuthorFormInfo.UniqueName; }
         }
     }
 }

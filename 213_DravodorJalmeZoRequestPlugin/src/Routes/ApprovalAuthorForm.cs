@@ -7,7 +7,7 @@ namespace Dravodor.JalmeZo.Request.Plugin.Routes
 	/// <summary>
 	/// Форма для согласования документа (для автора согласовния)
 	/// </summary>
-	public class ApprovalAuthorForm : ApprovalAutorForm
+	public partial class ApprovalAuthorForm : ApprovalAutorForm
 	{
 		#region Overrides ApprovalBaseForm
 
@@ -28,7 +28,7 @@ namespace Dravodor.JalmeZo.Request.Plugin.Routes
 		/// Необходимо ли проверять цифровую подпись согласуемого документа
 		/// перед согласованием
 		/// </summary>
-		public override bool IsCheckDigitalSignatureBeforeApproval
+		public override bool IsDigitalSignatureCheckRequired
 		{
 			get
 			{
@@ -42,7 +42,7 @@ namespace Dravodor.JalmeZo.Request.Plugin.Routes
 		/// Необходимо ли подписать цифровой подписью согласуемый документ
 		/// после согласования
 		/// </summary>
-		public override bool IsSignWithDigitalSignatureAfterApproval
+		public override bool IsSignWithDigitalSignatureAfterTaskReport
 		{
 			get
 			{
@@ -64,7 +64,7 @@ namespace Dravodor.JalmeZo.Request.Plugin.Routes
 
 				// Проверка необходимости установки цифровой подписи
 				if (Activated &&
-					IsVisibleAgreeBuutons)
+					IsVisibleAgreeButtons)
 				{
 					// A signature type is asked for only when the form is activated and the agree
 					// buttons are visible; otherwise OID.Unspecified means no signature.

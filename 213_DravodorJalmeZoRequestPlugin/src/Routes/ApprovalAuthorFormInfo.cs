@@ -1,6 +1,5 @@
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
-using Dravodor.JalmeZo.ObjectModel.Data.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ExternalModules.Request.Schema;
 using Dravodor.JalmeZo.EDMS.Plugins.Approval;
@@ -13,6 +12,9 @@ namespace Dravodor.JalmeZo.Request.Plugin.Routes
     /// </summary>
     public class ApprovalAuthorFormInfo : IFormInfoOverride
     {
+        /// <summary>Actions of the form (the IFormInfo of this object model also describes them).</summary>
+        public Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands.IActionInfo[] ActionInfos => Dravodor.JalmeZo.EDMS.Plugins.Approval.ApprovalBaseFormActions.ActionInfos;
+
         /// <summary>
         /// Shared with ApprovalAuthorForm.FormUniqueName; both must stay equal.
         /// </summary>
@@ -27,7 +29,7 @@ namespace Dravodor.JalmeZo.Request.Plugin.Routes
 
         public FormPriority Priority
         {
-            get { return FormPriority.Default; }
+            get { return FormPriority.Normal; }
         }
 
         public IForm CreateInstance()

@@ -3,7 +3,6 @@ using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectPropertyValueEditControl;
 using Dravodor.JalmeZo.EDMS.Plugins.Approval;
 using Dravodor.JalmeZo.EDMS.Plugins;
-using Dravodor.JalmeZo.EDMS.Schema;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 
 namespace Dravodor.JalmeZo.Request.Plugin.Routes
@@ -32,7 +31,7 @@ namespace Dravodor.JalmeZo.Request.Plugin.Routes
             get
             {
                 DS.OID p_digitalSignatureType = OID.Unspecified;
-                if (Activated && IsVisibleAgreeBuutons)
+                if (Activated && IsVisibleAgreeButtons)
                     p_digitalSignatureType = SIGNATURE_TYPE_REQUEST_APPROVAL_REPORT;
                 return p_digitalSignatureType;
             }
@@ -41,7 +40,7 @@ namespace Dravodor.JalmeZo.Request.Plugin.Routes
         /// <summary>
         /// На форме есть признак - проверять ли электронную цифровую подпись при согласовании/подписании. 
         /// </summary>
-        public override bool IsCheckDigitalSignatureBeforeApproval
+        public override bool IsDigitalSignatureCheckRequired
         {
             // Always true: the signature is checked before every approval or signing on this form.
             get
@@ -53,7 +52,7 @@ namespace Dravodor.JalmeZo.Request.Plugin.Routes
         /// <summary>
         /// На форме есть признак - подписывать ли электронной цифровой подписью при согласовании/подписании. 
         /// </summary>
-        public override bool IsSignWithDigitalSignatureAfterApproval
+        public override bool IsSignWithDigitalSignatureAfterTaskReport
         {
             // Always true: every approval or signing on this form is signed with a digital
             // signature.

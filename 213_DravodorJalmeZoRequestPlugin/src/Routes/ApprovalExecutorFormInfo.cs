@@ -11,6 +11,9 @@ namespace Dravodor.JalmeZo.Request.Plugin.Routes
 	/// </summary>
 	public class ApprovalExecutorFormInfo : IFormInfoOverride
 	{
+		/// <summary>Actions of the form (the IFormInfo of this object model also describes them).</summary>
+		public Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands.IActionInfo[] ActionInfos => Dravodor.JalmeZo.EDMS.Plugins.Approval.ApprovalBaseFormActions.ActionInfos;
+
 		#region Constants 
 
 		/// <summary>
@@ -30,7 +33,7 @@ namespace Dravodor.JalmeZo.Request.Plugin.Routes
 			get
 			{
 				// Belongs to the document card, the same context as the approval form it replaces.
-				return (FormContext.DocumentCardForm);
+				return (FormContext.Inplace);
 			}
 		}
 
@@ -41,7 +44,7 @@ namespace Dravodor.JalmeZo.Request.Plugin.Routes
 		{
 			get
 			{
-				return (FormPriority.Medium);
+				return (FormPriority.Normal);
 			}
 		}
 

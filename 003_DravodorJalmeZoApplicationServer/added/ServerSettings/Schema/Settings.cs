@@ -4,7 +4,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ServerSettings.Schema
 {
 	/// <summary>
 	/// The server's settings object, which carries the attributes of the settings categories
-	/// (messaging intervals and the like). No part held its OID or the tools-menu tag; they are
+	/// (messaging intervals and the like). No part held its OID, the tools-menu tag or the remove-from-system tag; they are
 	/// this build's own, the same as in the server's startup data (133 resources).
 	/// </summary>
 	public static class Settings
@@ -24,6 +24,14 @@ namespace Dravodor.JalmeZo.ApplicationServer.ServerSettings.Schema
 			public static class DisplayAdditionalTechnicalToolsInToolsMenu
 			{
 				public readonly static DS.TPropertyTag Tag = PropertyTag.FromUInt32(0x80E0000B);
+			}
+
+			/// <summary>
+			/// Whether object lists offer the "remove from system" command (164); PT_BOOLEAN.
+			/// </summary>
+			public static class DisplayRemoveFromSystemCommand
+			{
+				public readonly static DS.TPropertyTag Tag = PropertyTag.FromUInt32(0x80E1000B);
 			}
 		}
 	}
