@@ -224,6 +224,21 @@ HAND = {
     # panel in a 300x150 window left the page no room).
     'Dravodor.JalmeZo.Messaging.Plugin.DisablingVisibilityMailFolders.Wizard.DisablingVisibilityMailFoldersMaster': {
         '$this.ClientSize': None, 'WizardTop.Size': None, 'LogoPictureBox.Size': None, 'BottomPanel.Size': None},
+    # 112's notifications page: each template list with its label above it (employees' above the split, departments' atop its
+    # half), the folders of the chosen template in a box under it; the departments' tree placed inside its box (docked, it
+    # kept its size over the box's title).
+    'Dravodor.JalmeZo.EDMS.Plugins.NotificationConfigurator.NotificationConfiguratorControl': dict(spots(
+        ('_TemplateNameLabel', '12, 3', '300, 20', 2, 'Employee template'), ('_UserTemplateComboBox', '12, 23', '300, 21', 1),
+        ('splitContainer1', '12, 50', '616, 188', 0), ('label1', '6, 3', '300, 20', 1, 'Department template'),
+        ('_DepartmentTemplateComboBox', '6, 23', '300, 21', 0), ('groupBox3', '6, 50', '300, 132', 2, 'Notification folders'),
+        ('treeViewFolderControl2', '3, 16', '294, 113', 0)),
+        **{'$this.Size': ('size', '640, 250'), 'groupBox1.Text': ('string', 'Notification folders'), 'treeViewFolderControl2.Dock': None}),
+    # 164's "remove from system" confirmation: the warning on top, the agreement box under it (Delete waits for it), Delete and
+    # Cancel bottom right.
+    'Dravodor.JalmeZo.ObjectDeleter.Plugin.DeleteObjectsOfSystem.DeleteObjectsOfSystemForm': dict(spots(
+        ('_InfoLabel', '12, 12', '376, 48', 0, 'The chosen objects, with what was done on them, will be removed from the system for good.'),
+        ('_AgreeСheckBox', '12, 66', '376, 22', 1, 'I agree to remove them'), ('_DeleteButton', '232, 98', '75, 25', 2, 'Delete'),
+        ('_CancelButton', '313, 98', '75, 25', 3, 'Cancel')), **{'$this.ClientSize': ('size', '400, 135')}),
 }
 
 
