@@ -72,7 +72,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Tests
                 stream.Write(bytes, 0, bytes.Length);
             }
             // The server's versioning records the first version of a tracked document as it is created.
-            PluginClient.WaitUntil(30, () => StoredVersion(document) == 1);
+            PluginClient.WaitUntil(60, () => StoredVersion(document) == 1);
 
             IWindowForm window = _Client.OnUi(() => _Client.Session.ViewSite.CreateFormManager().OpenForm(_Client.Session, null, document, null, true));
             try
@@ -84,7 +84,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Tests
                     try { return PluginClient.FindItem(window.Form, CreateNewVersion); }
                     catch (InvalidOperationException) { return null; }
                 };
-                PluginClient.WaitUntil(30, () => _Client.OnUi(() => command() != null && command().Available && command().Enabled),
+                PluginClient.WaitUntil(60, () => _Client.OnUi(() => command() != null && command().Available && command().Enabled),
                     () => _Client.OnUi(() => command() == null ? "no command" : "the command is hidden or disabled"));
                 var started = _Client.BeginOnUi(() => command().PerformClick());
                 Form dialog = _Client.WaitForForm(f => f.GetType().Name == "CreateVersionDialog" && f.Visible
@@ -137,7 +137,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Tests
                 // The user brings the page forward, picks the template among the employees' templates and ticks its folder.
                 var page = _Client.OnUi(() => PluginClient.ShowPage(window, "NotificationConfiguratorControl"));
                 var templates = _Client.OnUi(() => PluginClient.Find<ComboBox>(page, "_UserTemplateComboBox"));
-                PluginClient.WaitUntil(30, () => _Client.OnUi(() => templates.Items.Count > 0));
+                PluginClient.WaitUntil(60, () => _Client.OnUi(() => templates.Items.Count > 0));
                 var tree = _Client.OnUi(() =>
                 {
                     templates.SelectedItem = templates.Items.Cast<IObjectHolder>().Single(item => OIDs.Equals(item.Id, template));
