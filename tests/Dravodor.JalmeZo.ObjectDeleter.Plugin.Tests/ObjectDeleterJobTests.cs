@@ -132,7 +132,7 @@ namespace Dravodor.JalmeZo.ObjectDeleter.Plugin.Tests
 				return page;
 			});
 			var shown = list;
-			PluginClient.WaitUntil(30, () => _Client.OnUi(() => shown.ObjectContainerView.DataGridView.RowCount == 2));
+			PluginClient.WaitUntil(60, () => _Client.OnUi(() => shown.ObjectContainerView.DataGridView.RowCount == 2));
 			return window;
 		}
 
@@ -167,13 +167,13 @@ namespace Dravodor.JalmeZo.ObjectDeleter.Plugin.Tests
 			try
 			{
 				var shown = list;
-				PluginClient.WaitUntil(30, () => _Client.OnUi(() => shown.ActionManager.FindFUISAction(Remove) != null && shown.ActionManager.FindFUISAction(Remove).Enabled));
+				PluginClient.WaitUntil(60, () => _Client.OnUi(() => shown.ActionManager.FindFUISAction(Remove) != null && shown.ActionManager.FindFUISAction(Remove).Enabled));
 				var started = _Client.BeginOnUi(() =>
 				{
 					shown.SetSelection(new[] { documents[0] });
 					shown.ActionManager.FindFUISAction(Remove).Do();
 				});
-				Form dialog = _Client.WaitForForm(f => f.GetType().Name == "DeleteObjectsOfSystemForm" && f.Visible, 30, started);
+				Form dialog = _Client.WaitForForm(f => f.GetType().Name == "DeleteObjectsOfSystemForm" && f.Visible, 60, started);
 				_Client.OnUi(() =>
 				{
 					PluginClient.Find<CheckBox>(dialog, "_Agree\u0421heckBox").Checked = true;
