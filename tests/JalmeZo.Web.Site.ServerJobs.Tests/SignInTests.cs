@@ -18,20 +18,23 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 		[Fact]
 		public void SignedInUserSeesTheRootFoldersChildrenAndAFolderListsItsObjects()
 		{
-			string inbox;
-			using (ISession session = _Site.UserSession())
+			// A user of its own: the site's user's Inbox fills with the other tests' mail, past the list's first page.
+			string login = "signin" + System.Guid.NewGuid().ToString("N").Substring(0, 8), inbox;
+			using (var administrator = SiteWithServer.Session(JalmeZo.ServerHarness.ServerProcess.AdministratorLogin, JalmeZo.ServerHarness.ServerProcess.AdministratorPassword))
+				SiteWithServer.CreateUser(administrator, login);
+			using (ISession session = SiteWithServer.Session(login, SiteWithServer.Password))
 			{
 				inbox = UserFolders.Folder(session, "Inbox").Text();
 				UserFolders.PutMessage(session, UserFolders.Folder(session, "Inbox"), "Quarterly report");
 			}
 
-			SiteClient browser = _Site.SignIn();
+			SiteClient browser = _Site.SignIn(login);
 			// The home page opens the object browser at the user's last folder; the tree's root is the user's own folders.
 			SiteResponse home = browser.Get("");
 			Assert.StartsWith("/ObjectBrowser/Show/", home.Address.AbsolutePath);
 			Match root = Regex.Match(home.Body, "\"data\" : \\[\\{\"attr\":\\{\"oid\":\"([0-9A-F]{40})\".*?\"title\":\"([^\"]*)\"");
 			Assert.True(root.Success, home.Body);
-			Assert.Equal("User Private Folders(Web user " + _Site.Login + ")", root.Groups[2].Value);
+			Assert.Equal("User Private Folders(Web user " + login + ")", root.Groups[2].Value);
 
 			// The tree asks for the root's children as the page's script does (030).
 			SiteResponse children = browser.Get("Tree/GetChildren?objectOID=" + root.Groups[1].Value + "&hierarchyTag=0x360E1F00");
