@@ -29,7 +29,7 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 			{
 				"web client settings (095)", "localization settings (095)", "delegation (095)", "categories disabled for creation (095)",
 				"mail accounts (137)", "mail settings (137)", "signature settings (137)", "routes settings (074)",
-				"messages folder (137)", "message (137, 011)", "attachments (101)", "dictionaries (196)", "category icon (049)", "notifications (157)", "employee (111)",
+				"messages folder (137)", "message (137, 011)", "choose image (011)", "attachments (101)", "dictionaries (196)", "category icon (049)", "notifications (157)", "employee (111)",
 			}.Select(page => new object[] { page });
 		}
 
@@ -96,6 +96,11 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 					// The message's card: its subject in the card's field, its body and addresses in 011's mail controls.
 					response = browser.Get("ObjectForm/ShowPartial/" + message.Text());
 					markup = new[] { "value=\"Delivery schedule " + page + "\"", "JalmeZo.Web.MailControls" };
+					break;
+				case "choose image (011)":
+					// The HTML body's "choose image" dialog: the message's hidden (inline) attachments in 140's container.
+					response = browser.Get("MailControls/ChooseImageForHTMLBody?objectOIDText=" + message.Text());
+					markup = new[] { "\"ObjectOID\":\"" + message.Text() + "\"", "RowClickFunction" };
 					break;
 				case "attachments (101)":
 					// The attachment list's columns are the attached file category's attributes (the server's names).

@@ -34,12 +34,12 @@ WriteLiteral("\r\n");
 
   // Формирование ограничений для критериев фильтрации таблиц.
   DS.TableRestriction restriction = new Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.TableRestrictionHelper(
-    DS.TableRestrictionOperation.RelationAnd,
-    new Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.TableRestrictionHelper(DS.TableRestrictionOperation.Resonance,
+    DS.resAND.ConstVal,
+    new Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.TableRestrictionHelper(DS.resExist.ConstVal,
       new Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.ExistRestrictionHelper(
         Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Attachment.PR_ATTACH_HIDDEN)),
     new Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.PropertyRestrictionHelper(
-      Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Attachment.PR_ATTACH_HIDDEN, true, DS.TableRestrictionProperty.Equal)).GetTableRestriction();
+      Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Attachment.PR_ATTACH_HIDDEN, true, DS.relopEQ.ConstVal)).GetTableRestriction();
 
   // Формирование параметров объектного контейнера для вывода списка прикрепленных файлов.
   var containerSettings = new JalmeZo.Web.ObjectContainer.Models.ObjectContainer.ObjectContainerSettings
