@@ -95,7 +95,8 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Tests
                     ((TextBox)Get(dialog, "DescriptionTextBox")).Text = "Second draft";
                 });
                 var ok = _Client.BeginOnUi(() => ((Button)dialog.AcceptButton).PerformClick());
-                PluginClient.WaitUntil(120, () => ok() != null || !_Client.OnUi(() => dialog.Visible));
+                PluginClient.WaitUntil(120, () => ok() != null || !_Client.OnUi(() => dialog.Visible),
+                    () => _Client.OnUi(() => string.Join(", ", _Client.OpenForms().Select(f => f.GetType().Name + ": " + f.Text))));
                 Assert.Null(ok());
                 PluginClient.WaitUntil(60, () => started() != null || !_Client.OnUi(() => _Client.OpenForms().Contains(dialog)));
                 Assert.Null(started());

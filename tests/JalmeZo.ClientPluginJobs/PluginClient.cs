@@ -58,7 +58,15 @@ namespace JalmeZo.ClientPluginJobs
 			_UiThread = new Thread(() =>
 			{
 				_UiOwner = new Form { ShowInTaskbar = false, WindowState = FormWindowState.Minimized };
-				_UiOwner.Load += (s, e) => ready.Set();
+				_UiOwner.Load += (s, e) =>
+				{
+					// Mono's WindowsFormsSynchronizationContext posts to a control made on the first thread that used it, which a
+					// later fixture's thread outlives: a BackgroundWorker's completion (the client's progress form) would never come
+					// back. Mono installs it again in each message loop unless AutoInstall is off.
+					WindowsFormsSynchronizationContext.AutoInstall = false;
+					SynchronizationContext.SetSynchronizationContext(new UiContext(_UiOwner));
+					ready.Set();
+				};
 				// The client's error dialog (FUIS ExceptionForm) is read and closed as soon as it shows, so that a job that
 				// ends in it fails with its text instead of waiting for a user.
 				var errors = new System.Windows.Forms.Timer { Interval = 300 };
@@ -365,6 +373,21 @@ namespace JalmeZo.ClientPluginJobs
 			public Listener(StringBuilder text) { _Text = text; }
 			public override void Write(string message) { lock (_Text) _Text.Append(message); }
 			public override void WriteLine(string message) { lock (_Text) _Text.AppendLine(message); }
+		}
+
+		/// <summary>Posts to this fixture's own UI thread.</summary>
+		sealed class UiContext : SynchronizationContext
+		{
+			readonly Control _Owner;
+
+			public UiContext(Control owner)
+			{
+				_Owner = owner;
+			}
+
+			public override void Post(SendOrPostCallback d, object state) { _Owner.BeginInvoke(d, state); }
+			public override void Send(SendOrPostCallback d, object state) { _Owner.Invoke(d, state); }
+			public override SynchronizationContext CreateCopy() { return this; }
 		}
 	}
 }
