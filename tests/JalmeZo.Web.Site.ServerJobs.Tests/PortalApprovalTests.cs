@@ -17,6 +17,8 @@ using BusinessLogicSchema = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schem
 using CategoryDescription = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.CategoryDescription;
 using AttributeDescription = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.AttributeDescription;
 using Approval = Dravodor.JalmeZo.ExternalModules.WebPortalApproval.Schema;
+using Persons = Dravodor.JalmeZo.ExternalModules.PhysicalPerson.Schema;
+using Integration = Dravodor.JalmeZo.ExternalModules.WebPortalIntegration.Schema;
 
 namespace JalmeZo.Web.Site.ServerJobs.Tests
 {
@@ -222,6 +224,95 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 			Assert.True(OIDs.Equals(Approval.SendRecordAccepted.Category.ID, status[0].Value.Value.GetoidVal()));
 			Assert.Equal(accepted, status[1]?.Value.GetstrVal());
 			Assert.Equal(accepted, _Read(document, Approval.ApprovalOnThePortal.Attributes.SubmissionStatus.Tag)[0]?.Value.GetstrVal());
+		}
+
+		/// <summary>
+		/// The portal posts a document (SetData) of an author it sent before, now with another phone: the author is found by his
+		/// identification number and changed through the "Physical person subsystem" module (IPhysicalPersonManager.Change); there is
+		/// one person, his phone is the new one, and the document is in the type's folder with him for author. The subsystem's schema
+		/// (032) is imported as its plug-in's tests import it; the portal integration's library and its "new" status, which no part
+		/// deploys, are made here: a documents library of the business logic with a folder of the type's folder type, a plain object.
+		/// </summary>
+		[Fact]
+		public void TheSecondDocumentOfAKnownAuthorChangesHisPhone()
+		{
+			string suffix = Guid.NewGuid().ToString("N").Substring(0, 8);
+			DS.OID type;
+			using (ISession administrator = SiteWithServer.Session(ServerProcess.AdministratorLogin, ServerProcess.AdministratorPassword))
+			{
+				var data = administrator.ObjectDataManager;
+				var schema = typeof(Persons.PropertyTags).Assembly;
+				using (var categories = new Dravodor.JalmeZo.ApplicationServer.IO.StreamExWrapper(schema.GetManifestResourceStream("Dravodor.JalmeZo.ExternalModules.PhysicalPerson.Schema.Categories.xml")))
+					data.CategoriesManager.Deployer.Import(categories, false);
+				using (var objects = new Dravodor.JalmeZo.ApplicationServer.IO.StreamExWrapper(schema.GetManifestResourceStream("Dravodor.JalmeZo.ExternalModules.PhysicalPerson.Schema.Objects.xml")))
+					data.XmlObjectDeployer.LocalizableImport(objects, null);
+				const string module = "Dravodor.JalmeZo.ExternalModules.PhysicalPerson";
+				IManager modules = administrator.ExternalModulesManager;
+				if (!modules.GetExternalModules().Any(m => m.UniqueName == Persons.ExternalModule.Name))
+					modules.RegisterExternalModule(new ExternalModuleInformation
+					{
+						ObjectID = OIDs.Unspecified, UniqueName = Persons.ExternalModule.Name, DisplayName = Persons.ExternalModule.Name, UserAccount = OIDs.Unspecified,
+						URL = "embedded:" + Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", module, module + ".dll")),
+						StartupType = ExternalModuleInformation.StartupTypeEnum.Manual
+					});
+				ExternalModuleInformation information = modules.GetExternalModules().First(m => m.UniqueName == Persons.ExternalModule.Name);
+				if (information.Status != ExternalModuleInformation.StatusEnum.Started)
+					modules.StartExternalModule(information.ObjectID);
+
+				if (!data.GetExistance(Integration.Library.Objects.LibraryOID))
+					data.CreateObjectsWithOID(new[] { BusinessLogicSchema.DocumentsLibraryStorage.Objects.OID }, new[] { BusinessLogicSchema.DocumentsLibraryStorage.Attributes.Libraries.Tag },
+						new[] { Integration.Library.Objects.LibraryOID }, new[] { new[] {
+							ObjectPropertyBuilder.Create(BusinessLogicSchema.DocumentsLibrary.Category.OID, ObjectsSchema.PropertyTags.ObjectCategoryOID),
+							ObjectPropertyBuilder.Create("Web portal", ObjectsSchema.PropertyTags.DisplayName) } });
+				if (!data.GetExistance(Integration.DocumentFromPortal.Objects.StatusDocument.NewOID))
+					data.CreateObjectsWithOID(new[] { Integration.Library.Objects.LibraryOID }, new[] { BusinessLogicSchema.DocumentsLibrary.Attributes.Dictionaries.Tag },
+						new[] { Integration.DocumentFromPortal.Objects.StatusDocument.NewOID }, new[] { new[] {
+							ObjectPropertyBuilder.Create(data.CategoriesManager.FindCategories("JalmeZo.System.Object")[0], ObjectsSchema.PropertyTags.ObjectCategoryOID),
+							ObjectPropertyBuilder.Create("New", ObjectsSchema.PropertyTags.DisplayName) } });
+				string name = "Complaint " + suffix;
+				var folderType = new CategoryDescription
+				{
+					Name = name + " folder", DisplayName = name + " folder", Description = "", CategoryOID = OIDs.Unspecified, DisplayAttributeOID = OIDs.Unspecified,
+					CategoryCategoryOID = OIDs.Unspecified, ParentCategoryOIDs = new[] { BusinessLogicSchema.Folder.Category.OID }, Attributes = new[]
+					{
+						new AttributeDescription("Subject", "Subject", "", true, new DS.TPropertyTag { Id = 0, Type = DS.ptString8.ConstVal }, (int)Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.AttributeFormat.String,
+							OIDs.Unspecified, OIDs.Unspecified, OIDs.Unspecified, OIDs.Unspecified, OIDs.Unspecified, Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema.Categories.CategoryAttributeOID)
+					}
+				};
+				DS.OID folderCategory = data.CategoriesManager.CreateCategory(folderType, CategoryDescription.Fields.All, AttributeDescription.Fields.All);
+				DS.OID folder = data.CreateObject(Integration.Library.Objects.LibraryOID, BusinessLogicSchema.DocumentsLibrary.Attributes.Folders.Tag,
+					ObjectPropertyBuilder.Create(folderCategory, ObjectsSchema.PropertyTags.ObjectCategoryOID), ObjectPropertyBuilder.Create(name + "s", ObjectsSchema.PropertyTags.DisplayName));
+				folderType.Name = folderType.DisplayName = name;
+				folderType.ParentCategoryOIDs = new[] { BusinessLogicSchema.Document.Category.OID };
+				type = data.CategoriesManager.CreateCategory(folderType, CategoryDescription.Fields.All, AttributeDescription.Fields.All);
+				data.SetProperties(type, ObjectPropertyBuilder.Create(folderCategory, BusinessLogicSchema.DocumentType.Attributes.FolderType.Tag));
+				// The portal signs in as the operator, who may fill the folder and the persons' dictionaries.
+				foreach (DS.OID granted in new[] { folder, Persons.Objects.PhysicalPersonDictionaryOID, Persons.Objects.FirstNameDictionaryOID, Persons.Objects.LastNameDictionaryOID,
+					Persons.Objects.MiddleNameDictionaryOID, Persons.Objects.SettlementDictionaryOID })
+					data.AccessControlManager.SetACL(granted, _User, ACL.AllAllowed, ACL.Fields.All);
+			}
+
+			string ssn = "3" + suffix;
+			Func<string, string> post = phone =>
+			{
+				SiteResponse response = new SiteClient(_Site.Url).Send("POST", "ReceiveData/SetData?" + SiteClient.Form("Login", _Site.Login, "Password", SiteWithServer.Password),
+					"text/xml", Encoding.UTF8.GetBytes("<DocType id=\"" + type.Text() + "\"><fields><field tag=\"8065001E\">The roof leaks</field></fields><author><ssn>" + ssn +
+						"</ssn><lastname>Shevchenko</lastname><firstname>Taras</firstname><middlename>Hryhorovych</middlename><phone>" + phone + "</phone></author></DocType>"), null);
+				Assert.True(response.Status == HttpStatusCode.OK && response.Body.Contains("\"documentOID\":\"0"), response.Status + "\n" + response.Body);
+				return response.Body.Split('"')[3];
+			};
+			post("+380441111111");
+			DS.OID second = OIDs.FromString(post("+380442222222"));
+
+			using (ISession administrator = SiteWithServer.Session(ServerProcess.AdministratorLogin, ServerProcess.AdministratorPassword))
+			{
+				var bySsn = new Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.TableRestrictionHelper(DS.resAND.ConstVal,
+					new Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions.PropertyRestrictionHelper(Persons.PropertyTags.IndentifierNumber, ssn, DS.relopEQ.ConstVal));
+				DS.OID person = Assert.Single(administrator.ObjectDataManager.GetChildren(new[] { Persons.Objects.PhysicalPersonDictionaryOID },
+					new[] { Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema.PropertyTags.AttributesContainer }, bySsn, true, true));
+				Assert.Equal("+380442222222", _Read(person, Persons.PropertyTags.Phone)[0]?.Value.GetstrVal());
+				Assert.True(OIDs.Equals(person, _Read(second, Integration.DocumentFromPortal.Attributes.AuthorDocument.Tag)[0].Value.Value.GetoidVal()));
+			}
 		}
 	}
 }
