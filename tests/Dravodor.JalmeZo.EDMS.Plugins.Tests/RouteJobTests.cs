@@ -13,6 +13,8 @@ using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Routes.RouteWizard;
+using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Routes.SelectForm;
+using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer;
 using JalmeZo.ClientPluginJobs;
 using JalmeZo.ServerHarness;
 using Xunit;
@@ -322,6 +324,92 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Tests
                     approverSession.Dispose();
                     authorSession.Dispose();
                 });
+            }
+        }
+
+        /// <summary>
+        /// Two documents chosen in a folder's list, Send on a route (the folder's RouteSendMultiDocuments command), a shared template
+        /// chosen in the dialog ViewSite.BusinessLogic makes (037's SelectRouteTemplateForm; the command asks for the folder's type, so
+        /// the templates linked to no document type are offered): each document is on a started route made from the template.
+        /// </summary>
+        [Fact]
+        public void TwoDocumentsChosenInAFolderAreSentOnTheChosenTemplateAndBothRoutesStart()
+        {
+            DS.OID executor;
+            MakeEmployee(OIDs.Unspecified, "Secret-2", out executor);
+            string name = Unique("Order");
+            DS.OID type = Data.CategoriesManager.CreateCategory(new CategoryDescription
+            {
+                Name = name, DisplayName = name, Description = "", CategoryOID = OIDs.Unspecified, DisplayAttributeOID = OIDs.Unspecified,
+                CategoryCategoryOID = OIDs.Unspecified, ParentCategoryOIDs = new[] { RoutesSchema.Document.Category.OID },
+                Attributes = new[]
+                {
+                    new AttributeDescription("Subject", "Subject", "", true, new DS.TPropertyTag { Id = 0, Type = DS.ptString8.ConstVal }, (int)AttributeFormat.String,
+                        OIDs.Unspecified, OIDs.Unspecified, OIDs.Unspecified, OIDs.Unspecified, OIDs.Unspecified, Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema.Categories.CategoryAttributeOID)
+                }
+            }, CategoryDescription.Fields.All, AttributeDescription.Fields.All);
+            DS.OID folder = Data.CreateObject(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy,
+                ObjectPropertyBuilder.Create(BL.Folder.Category.OID, ObjectsSchema.PropertyTags.ObjectCategoryOID),
+                ObjectPropertyBuilder.Create(name + "s", ObjectsSchema.PropertyTags.DisplayName));
+            DS.OID[] documents = Enumerable.Range(1, 2).Select(i => Data.CreateObject(folder, BL.Folder.Attributes.Documents.Tag,
+                ObjectPropertyBuilder.Create(type, ObjectsSchema.PropertyTags.ObjectCategoryOID),
+                ObjectPropertyBuilder.Create(name + " " + i, ObjectsSchema.PropertyTags.DisplayName))).ToArray();
+            DS.OID template = Data.CreateObject(RoutesSchema.RoutesTemplates.OID, RoutesSchema.RoutesTemplates.Attributes.Routes.Tag,
+                ObjectPropertyBuilder.Create(RoutesSchema.Route.Category.OID, ObjectsSchema.PropertyTags.ObjectCategoryOID),
+                ObjectPropertyBuilder.Create("Approval of " + name, ObjectsSchema.PropertyTags.DisplayName));
+            Data.CreateObject(template, RoutesSchema.Route.Attributes.RoutePoints.Tag,
+                ObjectPropertyBuilder.Create(ApprovalPoint, ObjectsSchema.PropertyTags.ObjectCategoryOID),
+                ObjectPropertyBuilder.Create("Approve " + name, ObjectsSchema.PropertyTags.DisplayName),
+                ObjectPropertyBuilder.Create(executor, RoutesSchema.RoutePoint.Attributes.Executor.Tag));
+
+            IWindowForm window = _Client.OnUi(() => _Client.Session.ViewSite.CreateFormManager().OpenForm(_Client.Session, null, folder, null, true));
+            _Client.WaitForWindow(window);
+            try
+            {
+                // The folder's list of documents in front; the user chooses both and runs Send on a route.
+                var list = _Client.OnUi(() =>
+                {
+                    var page = ((IDefaultWindowForm)window).InplaceFormCollectionContainer.Cast<IInplaceFormView>().Select(v => v.InplaceForm)
+                        .OfType<ObjectContainerInplaceForm>().Single(f => f.ContainerAttribute != null && f.ContainerAttribute.Name == BL.Folder.Attributes.Documents.Name);
+                    Control tab = page;
+                    while (!(tab is TabPage)) tab = tab.Parent;
+                    ((TabControl)tab.Parent).SelectedTab = (TabPage)tab;
+                    return page;
+                });
+                PluginClient.WaitUntil(60, () => _Client.OnUi(() => list.ObjectContainerView.DataGridView.RowCount == 2));
+                _Client.OnUi(() => list.SetSelection(documents));
+                PluginClient.WaitUntil(60, () => _Client.OnUi(() => list.ActionManager.FindFUISAction("ActionSendRouter") != null && list.ActionManager.FindFUISAction("ActionSendRouter").Enabled),
+                    () => _Client.OnUi(() => string.Join(", ", list.ActionManager.FUISActions.Select(a => a.Name + (a.Enabled ? "" : " (disabled)")))));
+                var sent = _Client.BeginOnUi(() => list.ActionManager.FindFUISAction("ActionSendRouter").Do());
+                var dialog = _Client.WaitForForm(f => f is SelectRouteTemplateForm && f.Visible, 60, sent);
+                // The shared templates; the user chooses the new one and clicks OK.
+                _Client.OnUi(() => PluginClient.Find<RadioButton>(dialog, "_RadioButton_SharedRoutes").PerformClick());
+                var templates = _Client.OnUi(() => PluginClient.Find<ObjectContainerControl>(dialog, "_ObjectContainerControl"));
+                Func<string[]> shown = () => _Client.OnUi(() => templates.DataGridView.Rows.Cast<DataGridViewRow>().Select(r => Convert.ToString(r.Cells[1].FormattedValue)).ToArray());
+                PluginClient.WaitUntil(60, () => shown().Contains("Approval of " + name), () => string.Join(", ", shown()));
+                _Client.OnUi(() =>
+                {
+                    DataGridViewRow row = templates.DataGridView.Rows[Array.IndexOf(shown(), "Approval of " + name)];
+                    templates.DataGridView.CurrentCell = row.Cells[1];
+                    row.Selected = true;
+                    Assert.True(OIDs.Equals(template, Assert.Single(((ISelectRouteTemplateForm)dialog).SelectedRouteOIDs)));
+                    PluginClient.Find<Button>(dialog, "_ButtonOK").PerformClick();
+                });
+                PluginClient.WaitUntil(90, () => sent() != null || documents.All(d => (Data.GetChildren(d, RoutesSchema.Document.Attributes.Routes.Tag) ?? new DS.OID[0]).Any(r => Has(r, RoutesSchema.Route.Attributes.StartDate.Tag))),
+                    () => string.Join("\n", _Client.TakeShownMessages().Concat(_Client.TakeShownErrors())) + "\nThe server's output:\n" + _Client.Server.Output);
+                Assert.Null(sent());
+                Assert.Empty(_Client.TakeShownErrors());
+                foreach (DS.OID document in documents)
+                {
+                    DS.OID route = Assert.Single(Data.GetChildren(document, RoutesSchema.Document.Attributes.Routes.Tag));
+                    DS.OID point = Assert.Single(Data.GetChildren(route, RoutesSchema.Route.Attributes.RoutePoints.Tag));
+                    Assert.True(OIDs.Equals(executor, Data.GetProperties(point, new[] { RoutesSchema.RoutePoint.Attributes.Executor.Tag })[0].Value.GetoidVal()));
+                    Assert.True(Has(point, RoutesSchema.RoutePoint.Attributes.StartDate.Tag));
+                }
+            }
+            finally
+            {
+                _Client.OnUi(() => window.Form.Close());
             }
         }
     }

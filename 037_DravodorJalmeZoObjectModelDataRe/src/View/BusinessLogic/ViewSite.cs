@@ -41,12 +41,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic
             return new Routes.RoutePointCreationHelper(session, routeManager);
         }
 
-        /// <summary>
-        /// No part holds a form that implements ISelectRouteTemplateForm.
-        /// </summary>
         public Routes.SelectForm.ISelectRouteTemplateForm CreateSelectRouteTemplateForm(IJalmeZoSession session, OID documentTypeOID)
         {
-            throw new NotSupportedException("The route template selection form is not available in this client.");
+            return new Routes.SelectForm.SelectRouteTemplateForm(session, documentTypeOID);
         }
 
         /// <summary>

@@ -781,5 +781,50 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rou
                 return ResourceManager.GetString("ProgressPageDescription", resourceCulture);
             }
         }
+            
+        /// <summary>
+        ///   Looks up a localized string similar to Send on a route.
+        /// </summary>
+        internal static string SelectRouteTemplateForm_Text {
+            get {
+                return ResourceManager.GetString("SelectRouteTemplateForm_Text", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Do not start the route.
+        /// </summary>
+        internal static string SelectRouteTemplateForm_DontStartRoute {
+            get {
+                return ResourceManager.GetString("SelectRouteTemplateForm_DontStartRoute", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Close the card after sending.
+        /// </summary>
+        internal static string SelectRouteTemplateForm_CloseParentForm {
+            get {
+                return ResourceManager.GetString("SelectRouteTemplateForm_CloseParentForm", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to OK.
+        /// </summary>
+        internal static string SelectRouteTemplateForm_OK {
+            get {
+                return ResourceManager.GetString("SelectRouteTemplateForm_OK", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Cancel.
+        /// </summary>
+        internal static string SelectRouteTemplateForm_Cancel {
+            get {
+                return ResourceManager.GetString("SelectRouteTemplateForm_Cancel", resourceCulture);
+            }
+        }
     }
 }
