@@ -267,6 +267,11 @@ HAND = {
         ('_InfoLabel', '12, 12', '376, 48', 0, 'The chosen objects, with what was done on them, will be removed from the system for good.'),
         ('_AgreeСheckBox', '12, 66', '376, 22', 1, 'I agree to remove them'), ('_DeleteButton', '232, 98', '75, 25', 2, 'Delete'),
         ('_CancelButton', '313, 98', '75, 25', 3, 'Cancel')), **{'$this.ClientSize': ('size', '400, 135')}),
+    # 037's route templates list: the code puts the personal, shared and department choices into the panel above the grid (each
+    # one the user may see), one under another.
+    'Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Routes.SelectForm.RouteTemplatesContainerControl': {
+        '_RadioButton_PrivatRoutes.Location': ('point', '3, 3'), '_RadioButton_SharedRoutes.Location': ('point', '3, 31'),
+        '_RadioButton_DepatrmentRoutes.Location': ('point', '3, 59')},
 }
 
 
