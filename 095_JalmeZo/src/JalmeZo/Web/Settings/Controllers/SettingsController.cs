@@ -22,7 +22,7 @@ namespace JalmeZo.Web.Settings.Controllers
     {
         public ActionResult Index()
         {
-            return RedirectToAction("Show", "Settings", new { formUniqueName = "websettings" });
+            return RedirectToAction("Show", "Settings", new { id = "websettings" });
         }
 
         /// <summary>
@@ -64,7 +64,7 @@ namespace JalmeZo.Web.Settings.Controllers
 
                 Session["resultSettings"] = true;
 
-                return RedirectToAction("Show", "Settings", new { formUniqueName = settingsFormModel.FormUniqueName });
+                return RedirectToAction("Show", "Settings", new { id = settingsFormModel.FormUniqueName });
             }
             catch (SettingsException)
             {
