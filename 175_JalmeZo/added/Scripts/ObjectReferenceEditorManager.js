@@ -9,6 +9,7 @@ var unspecifiedOID = 'FFFFFFFFFFFFFFFFFFFFFFFFFFFFFFFFFFFFFFFF';
 function initializeObjectReferenceEditor(options) {
 	var $select = function () { return $('#' + options.editorControlID); };
 	$select().chosen({ no_results_text: options.noResultFoundText, width: '100%' });
+	_followEditState($select());
 	$(document).on('click', '#' + options.selectButtonID, function (event) {
 		event.preventDefault();
 		window[options.showSelectDialogFunctionName]({
@@ -40,6 +41,15 @@ function initializeObjectReferenceEditor(options) {
    list, whose dictionary objects the view loads as the list first opens. */
 function initializeMultiObjectReferenceEditor(options) {
 	$('#' + options.editorControlID).chosen({ no_results_text: options.noResultFoundText, width: '100%' });
+	_followEditState($('#' + options.editorControlID));
+}
+
+// The card enables its editors as the form's editing begins and disables them as it ends (178's changeControlReadOnlyState on
+// the select): the Chosen list drawn for the select follows, once the card's handlers have run.
+function _followEditState($select) {
+	$select.closest('form').on('beginEdit endEdit', function () {
+		setTimeout(function () { $select.trigger('chosen:updated'); }, 0);
+	});
 }
 
 // The dictionary's objects (SimpleControls/GetContinaerObjects) as the list's options, but those it holds and those hidden; the

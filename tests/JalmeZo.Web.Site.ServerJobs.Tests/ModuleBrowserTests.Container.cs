@@ -1,0 +1,146 @@
+using System;
+using System.Linq;
+using Dravodor.JalmeZo.ApplicationServer;
+using OpenQA.Selenium;
+using Xunit;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using ACL = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.ACL;
+using BusinessLogicSchema = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
+using AttributeDescription = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.AttributeDescription;
+using CategoryDescription = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.CategoryDescription;
+using ObjectsSchema = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
+using OIDs = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
+using ServerProcess = JalmeZo.ServerHarness.ServerProcess;
+
+namespace JalmeZo.Web.Site.ServerJobs.Tests
+{
+	public sealed partial class ModuleBrowserTests
+	{
+		/// <summary>
+		/// A new mail's To select button (011's address editors, 196's showSelectDialog2 on the address book's picker): the other
+		/// user searched, checked and OK is the mail's recipient.
+		/// </summary>
+		[Fact]
+		public void ARecipientChosenThroughTheSelectButtonIsAddressed()
+		{
+			string other = "rcpt" + Guid.NewGuid().ToString("N").Substring(0, 8);
+			using (ISession administrator = SiteWithServer.Session(ServerProcess.AdministratorLogin, ServerProcess.AdministratorPassword))
+				SiteWithServer.CreateUser(administrator, other);
+			_Open("ObjectBrowser");
+			_OpenInbox();
+			_Wait(By.XPath("//button[contains(@id,'-ButtonNew')]")).Click();
+			_Wait(By.CssSelector("button[id$='-button-to']")).Click();
+			// The picker's tree of address books: the global one lists the users.
+			_Wait(By.XPath("//div[contains(@class,'dictionariesSelectDialog')]//a[normalize-space()='Global address book']")).Click();
+			By rows = By.XPath("//div[contains(@class,'dictionariesSelectDialog')]//tbody/tr[@data-oid]");
+			_Wait(rows);
+			_WaitFor(() =>
+			{
+				_Browser.FindElement(By.CssSelector(".dictionariesSelectDialog input.searchTextEditControl")).SendKeys(other + Keys.Enter);
+				return true;
+			});
+			_WaitFor(() => _Browser.FindElements(rows).Count == 1 && _Browser.FindElement(rows).Text.Contains(other));
+			_WaitFor(() =>
+			{
+				_Browser.FindElement(rows).FindElement(By.CssSelector("input.SelectedRowCheckBox")).Click();
+				return true;
+			});
+			_Wait(By.XPath("//div[contains(@class,'ui-dialog-buttonpane')]//button[normalize-space()='OK']")).Click();
+			_Wait(By.XPath("//span[@class='email-span'][contains(.,'Web user " + other + "')]"));
+			_AssertNoScriptErrors();
+		}
+
+		/// <summary>
+		/// A document whose type has a single reference to a dictionary's record (175's editor): its list, opened, loads the
+		/// dictionary's records (reloadObjectReferenceEditorValues); the one chosen is saved with the card.
+		/// </summary>
+		[Fact]
+		public void ADictionaryValuePickedInAReferenceEditorIsSaved()
+		{
+			string name = "Reference " + Guid.NewGuid().ToString("N").Substring(0, 8);
+			DS.OID folder = _Folder(name), dictionary, record, document;
+			using (ISession administrator = SiteWithServer.Session(ServerProcess.AdministratorLogin, ServerProcess.AdministratorPassword))
+			using (ISession session = _Site.UserSession())
+			{
+				dictionary = administrator.ObjectDataManager.CreateObject(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy,
+					ObjectPropertyBuilder.Create(BusinessLogicSchema.Dictionary.Category.OID, ObjectsSchema.PropertyTags.ObjectCategoryOID),
+					ObjectPropertyBuilder.Create("Dictionary " + name, ObjectsSchema.PropertyTags.DisplayName));
+				administrator.ObjectDataManager.AccessControlManager.SetACL(dictionary, session.AccessControlManager.RoleManager.ActAsUserOID, ACL.AllAllowed, ACL.Fields.All);
+				record = session.ObjectDataManager.CreateObject(dictionary, BusinessLogicSchema.Dictionary.Attributes.Documents.Tag,
+					ObjectPropertyBuilder.Create(BusinessLogicSchema.Document.Category.OID, ObjectsSchema.PropertyTags.ObjectCategoryOID),
+					ObjectPropertyBuilder.Create("Record " + name, ObjectsSchema.PropertyTags.DisplayName));
+			}
+			DS.TPropertyTag reference = _DocumentType(name, "Kind", new DS.TPropertyTag { Id = 0, Type = DS.ptOID.ConstVal },
+				Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.AttributeFormat.ObjectReference, dictionary, out DS.OID type);
+			using (ISession session = _Site.UserSession())
+				document = _Document(session, folder, type, name);
+			_Open("ObjectForm/Show/" + document.Text());
+			_Wait(By.CssSelector("button[id$='button-beginEdit']")).Click();
+			string editor = "//div[contains(@class,'ObjectReferenceEditControl')][input[@name='Properties[Kind]']]";
+			_Wait(By.XPath(editor + "//div[contains(@class,'chosen-container')][not(contains(@class,'chosen-disabled'))]")).Click();
+			_Wait(By.XPath(editor + "//li[contains(@class,'active-result')][normalize-space()='Record " + name + "']")).Click();
+			_Wait(By.CssSelector("button[id$='button-endEdit']")).Click();
+			using (ISession session = _Site.UserSession())
+				_WaitFor(() => session.ObjectDataManager.GetProperties(document, new[] { reference })[0] is DS.ObjectProperty property
+					&& property.PropertyTag.Type == reference.Type && OIDs.Equals(property.Value.GetoidVal(), record));
+			_AssertNoScriptErrors();
+		}
+
+		/// <summary>
+		/// A settings form other than the first (095's localization) saved: the page shown again is that form, with its result.
+		/// </summary>
+		[Fact]
+		public void ASavedSettingsFormIsShownAgain()
+		{
+			string login = "settings" + Guid.NewGuid().ToString("N").Substring(0, 8);
+			using (ISession administrator = SiteWithServer.Session(ServerProcess.AdministratorLogin, ServerProcess.AdministratorPassword))
+				SiteWithServer.CreateUser(administrator, login);
+			_Open("Settings/Show/localizationsettings", login);
+			_Wait(By.Id("settingsSubmitButton")).Click();
+			_Wait(By.CssSelector(".saveresult"));
+			Assert.Equal("localizationsettings", _Browser.FindElement(By.Name("FormUniqueName")).GetAttribute("value"));
+			_AssertNoScriptErrors();
+		}
+
+		static DS.OID _Document(ISession session, DS.OID folder, DS.OID type, string name)
+		{
+			return session.ObjectDataManager.CreateObject(folder, BusinessLogicSchema.Folder.Attributes.Documents.Tag,
+				ObjectPropertyBuilder.Create(type, ObjectsSchema.PropertyTags.ObjectCategoryOID), ObjectPropertyBuilder.Create(name, ObjectsSchema.PropertyTags.DisplayName));
+		}
+
+		/// <summary>A document type of the business logic, made by the administrator, with one attribute of that type and format, its dictionary given.</summary>
+		static DS.TPropertyTag _DocumentType(string name, string attribute, DS.TPropertyTag tag, Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.AttributeFormat format,
+			DS.OID dictionary, out DS.OID type)
+		{
+			using (ISession administrator = SiteWithServer.Session(ServerProcess.AdministratorLogin, ServerProcess.AdministratorPassword))
+			{
+				type = administrator.ObjectDataManager.CategoriesManager.CreateCategory(new CategoryDescription
+				{
+					Name = name, DisplayName = name, Description = "", CategoryOID = OIDs.Unspecified, DisplayAttributeOID = OIDs.Unspecified, CategoryCategoryOID = OIDs.Unspecified,
+					ParentCategoryOIDs = new[] { BusinessLogicSchema.Document.Category.OID },
+					Attributes = new[]
+					{
+						new AttributeDescription(attribute, attribute, "", true, tag, (int)format, BusinessLogicSchema.Document.Category.OID, OIDs.Unspecified, dictionary,
+							OIDs.Unspecified, OIDs.Unspecified, Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema.Categories.CategoryAttributeOID)
+					}
+				}, CategoryDescription.Fields.All, AttributeDescription.Fields.All);
+				return administrator.ObjectDataManager.CategoriesManager.GetCategoryDescription(type, CategoryDescription.Fields.All, AttributeDescription.Fields.All, false)
+					.Attributes.Single(a => a.Name == attribute).Tag;
+			}
+		}
+
+		/// <summary>A business-logic folder at the root, made by the administrator, which the site's user may do all in.</summary>
+		DS.OID _Folder(string name)
+		{
+			using (ISession session = _Site.UserSession())
+			using (ISession administrator = SiteWithServer.Session(ServerProcess.AdministratorLogin, ServerProcess.AdministratorPassword))
+			{
+				DS.OID folder = administrator.ObjectDataManager.CreateObject(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy,
+					ObjectPropertyBuilder.Create(BusinessLogicSchema.Folder.Category.OID, ObjectsSchema.PropertyTags.ObjectCategoryOID),
+					ObjectPropertyBuilder.Create("Folder " + name, ObjectsSchema.PropertyTags.DisplayName));
+				administrator.ObjectDataManager.AccessControlManager.SetACL(folder, session.AccessControlManager.RoleManager.ActAsUserOID, ACL.AllAllowed, ACL.Fields.All);
+				return folder;
+			}
+		}
+	}
+}
