@@ -8,6 +8,8 @@ using ACL = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 using BusinessLogicSchema = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 using AttributeDescription = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.AttributeDescription;
 using CategoryDescription = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.CategoryDescription;
+using EDMSSchema = Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
+using RoutesSchema = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
 using ObjectsSchema = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using OIDs = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
 using ServerProcess = JalmeZo.ServerHarness.ServerProcess;
@@ -100,6 +102,81 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 			_Wait(By.CssSelector(".saveresult"));
 			Assert.Equal("localizationsettings", _Browser.FindElement(By.Name("FormUniqueName")).GetAttribute("value"));
 			_AssertNoScriptErrors();
+		}
+
+		/// <summary>
+		/// A route template's point (074's collaborators on the point's card, with the document routing module's approval point:
+		/// <see cref="SchemaModules"/>): its performer adds a collaborator through Add collaborators (196's employeeSelectDialog, 140's
+		/// addReference) and takes him off again through Delete (140's deleteObjectDialog2, ObjectContainer/DeleteObjects).
+		/// </summary>
+		[Collection("Site")]
+		public sealed class Collaborators : IClassFixture<SchemaModules>, IDisposable
+		{
+			readonly ModuleBrowserTests _Page;
+
+			public Collaborators(SiteWithServer site)
+			{
+				_Page = new ModuleBrowserTests(site);
+			}
+
+			[Fact]
+			public void ACollaboratorIsAddedToARoutePointAndDeleted()
+			{
+				string name = "Collaborated " + Guid.NewGuid().ToString("N").Substring(0, 8), login, other;
+				DS.OID document, performer, collaborator, point;
+				DS.TPropertyTag executors = RoutesSchema.RoutePoint.Attributes.Executors.Tag;
+				using (ISession administrator = SiteWithServer.Session(ServerProcess.AdministratorLogin, ServerProcess.AdministratorPassword))
+				{
+					var data = administrator.ObjectDataManager;
+					document = data.CreateObject(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy,
+						ObjectPropertyBuilder.Create(BusinessLogicSchema.Document.Category.OID, ObjectsSchema.PropertyTags.ObjectCategoryOID),
+						ObjectPropertyBuilder.Create(name, ObjectsSchema.PropertyTags.DisplayName));
+					performer = SchemaModulePagesTests._Executor(document, out login);
+					collaborator = SchemaModulePagesTests._Executor(document, out other);
+					DS.OID template = data.CreateObject(RoutesSchema.RoutesTemplates.OID, RoutesSchema.RoutesTemplates.Attributes.Routes.Tag,
+						ObjectPropertyBuilder.Create(RoutesSchema.Route.Category.OID, ObjectsSchema.PropertyTags.ObjectCategoryOID),
+						ObjectPropertyBuilder.Create("Route of " + name, ObjectsSchema.PropertyTags.DisplayName));
+					point = data.CreateObject(template, RoutesSchema.Route.Attributes.RoutePoints.Tag,
+						ObjectPropertyBuilder.Create(EDMSSchema.Approval.EDMS_Approval.Category.OID, ObjectsSchema.PropertyTags.ObjectCategoryOID),
+						ObjectPropertyBuilder.Create("Approve " + name, ObjectsSchema.PropertyTags.DisplayName),
+						ObjectPropertyBuilder.Create(performer, RoutesSchema.RoutePoint.Attributes.Executor.Tag));
+					data.AccessControlManager.SetACL(template, performer, ACL.AllAllowed, ACL.Fields.All);
+					data.AccessControlManager.SetACL(point, performer, ACL.AllAllowed, ACL.Fields.All);
+				}
+				Func<ISession, bool> listed = session => session.ObjectDataManager.GetProperties(point, new[] { executors })[0] is DS.ObjectProperty property
+					&& property.PropertyTag.Type == executors.Type && property.Value.GetMVoidVal().Any(oid => OIDs.Equals(oid, collaborator));
+
+				_Page._Open("ObjectForm/Show/" + point.Text(), login);
+				// The card's collaborators list (its title's icon), loaded as it is opened.
+				_Page._Wait(By.XPath("//div[contains(@class,'form-part-title')][img[contains(@src,'users_16')]]")).Click();
+				_Page._Wait(By.CssSelector("button[id$='addButtonID']")).Click();
+				// The picker opens on the performer's department: the collaborator's is opened in its tree of departments.
+				_Page._Wait(By.XPath("//div[contains(@class,'dictionariesSelectDialog')]//li[contains(@class,'jstree-closed')]/ins")).Click();
+				_Page._Wait(By.XPath("//div[contains(@class,'dictionariesSelectDialog')]//a[normalize-space()='Discussion " + other.Substring("recipient".Length) + "']")).Click();
+				By row = By.XPath("//div[contains(@class,'dictionariesSelectDialog')]//tbody/tr[@data-oid='" + collaborator.Text() + "']//input[contains(@class,'SelectedRowCheckBox')]");
+				_Page._WaitFor(() =>
+				{
+					_Page._Browser.FindElement(row).Click();
+					return true;
+				});
+				_Page._Wait(By.XPath("//div[contains(@class,'ui-dialog-buttonpane')]//button[normalize-space()='OK']")).Click();
+				using (ISession session = SiteWithServer.Session(login, SiteWithServer.Password))
+				{
+					_Page._WaitFor(() => listed(session));
+					By listedRow = By.XPath("//tbody[contains(@class,'ObjectContainer-ObjectList')]/tr[@data-oid='" + collaborator.Text() + "']");
+					_Page._Wait(listedRow).FindElement(By.CssSelector("input.SelectedRowCheckBox")).Click();
+					_Page._Wait(By.CssSelector("button[id$='-ButtonDelete']")).Click();
+					_Page._Wait(By.XPath("//div[contains(@class,'ui-dialog-buttonpane')]//button[normalize-space()='OK']")).Click();
+					_Page._WaitFor(() => !listed(session));
+					_Page._WaitFor(() => _Page._Browser.FindElements(listedRow).Count == 0);
+				}
+				_Page._AssertNoScriptErrors();
+			}
+
+			public void Dispose()
+			{
+				_Page.Dispose();
+			}
 		}
 
 		static DS.OID _Document(ISession session, DS.OID folder, DS.OID type, string name)

@@ -308,10 +308,12 @@ namespace JalmeZo.Web.Dictionaries.Controllers
         }
 
         [NoCache]
-        public ActionResult SelectObjectContianerGetChildren(string objectOID, string hierarchyTag, string additionalData, int size)
+        public ActionResult SelectObjectContianerGetChildren(string objectOID, string hierarchyTag, string additionalData, int size = 16)
         {
             var serializer = new JavaScriptSerializer();
 
+            // The tree (030's _TreeControl) asks for a node's children with its object, tag and additionalData alone: its
+            // icons are then of the size the tree's own GetChildren gives them (16).
             // additionalData is expected to hold the JSON of a RootInfo, as the dialog built it.
             // Only its TreeTagText is used, and it replaces any hierarchy tag that came in the
             // request. The hierarchyTag parameter is ignored.
