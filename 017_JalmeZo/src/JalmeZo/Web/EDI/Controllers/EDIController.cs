@@ -449,14 +449,14 @@ namespace JalmeZo.Web.EDI.Controllers
 
                     return JsonResult(new
                     {
-                        ViewFilesIds = viewfilesId.ToArray(),
-                        SignAuthorsIds = signAuthorsIdsOIDFormat.ToArray(),
-                        SignAuthorsNames = signAuthoresNames.ToArray(),
-                        CorrIDs = corrIDs.ToArray(),
-                        MultisideMode = multisideMode,
-                        XMLBody = xmlBody,
-                        PDFBody = pdfBody,
-                        PDFName = pdfName
+                        files = viewfilesId.ToArray(),
+                        userIDs = signAuthorsIdsOIDFormat.ToArray(),
+                        userNames = signAuthoresNames.ToArray(),
+                        corrIDs = corrIDs.ToArray(),
+                        multiSideMode = multisideMode,
+                        xmlBody,
+                        pdfBody,
+                        pdfName
                     }, JsonRequestBehavior.AllowGet);
                 }
             }

@@ -4,6 +4,7 @@ using JalmeZo.Web.Controllers;
 using JalmeZo.Web.Models;
 using JalmeZo.Web.Modules.Containers;
 using JalmeZo.Web.Modules.Forms;
+using JalmeZo.Web.Modules.ToolBar;
 
 namespace JalmeZo.Web.EDI.Models
 {
@@ -11,7 +12,7 @@ namespace JalmeZo.Web.EDI.Models
 	/// Container panel for the send records of an outgoing document, limited to the EDI operators
 	/// group.
 	/// </summary>
-	public class DocumentOutgoingPartialFormInfo : IPartialContainerInfo, IFormInfoUserGroup, JalmeZo.Web.Modules.IControllerFormInfo
+	public class DocumentOutgoingPartialFormInfo : IPartialContainerInfo, IToolBarInfo, IFormInfoUserGroup, JalmeZo.Web.Modules.IControllerFormInfo
 	{
 		public static string FormUniqueName = typeof(DocumentOutgoingPartialFormInfo).FullName;
 
