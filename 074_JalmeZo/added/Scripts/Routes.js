@@ -65,3 +65,26 @@ function updateButtonsState(buttons) {
 			$button.find('img').attr('src', button.CustomImageUrl);
 	});
 }
+
+// A handler of a point's cancellable event raised on its control (raiseEvent2: the resolution's Agree and Not agree buttons, whose
+// preview control takes the event to save its changes first and prevents the button's own result).
+function subscribeControlEvent($element, name, handler) {
+	$element.each(function () {
+		this.addEventListener(name, handler, false);
+	});
+}
+
+// A point's form shown again (its toolbar's result buttons and the alternative point's view): in the object browser's container, or
+// the page loaded again.
+function reloadPoint(pointOID) {
+	if (typeof showPartialByOID == 'function' && $('#objectContainer').length)
+		showPartialByOID(pointOID, false);
+	else
+		location.reload();
+}
+
+// A point's card (Views/RoutePoint/_Show) keeps the point's attachments read-only: the attachment buttons of the object (101's
+// attachment list and container) disabled, or enabled again.
+function setAttchmentReadOnlyState(prefixID, objectOID, readOnly) {
+	$('#' + objectOID + '-button-attachments, [id^="' + objectOID + '"][id$="-ButtonAttachment"]').prop('disabled', !!readOnly);
+}

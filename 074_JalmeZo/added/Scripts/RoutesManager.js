@@ -131,3 +131,31 @@ function changeButtonTooltipText(buttonID, text) {
 function createRouteToolTip() {
 	return $(this).attr('title');
 }
+
+/* The route constructor's tooltips of its point cells ($('.RouteCellTitle').uitooltip({ track, content })): jQuery UI 1.8.20 has no
+   tooltip widget (1.9 on), so the call is written here in its plainest form: over an element its content (the content function's
+   answer, called on the element, or the text given) shows beside the mouse, following it where track is set, until the mouse leaves. */
+$.fn.uitooltip = function (options) {
+	options = options || {};
+	return this.each(function () {
+		var element = this, $tip = null;
+		var place = function (event) {
+			$tip.css({ left: event.pageX + 12, top: event.pageY + 12 });
+		};
+		$(element).on('mouseenter.uitooltip', function (event) {
+			var content = typeof options.content == 'function' ? options.content.call(element) : options.content;
+			if (!content)
+				return;
+			$tip = $('<div class="ui-tooltip ui-widget ui-corner-all ui-widget-content"/>').css({ position: 'absolute', zIndex: 10000, padding: '4px 8px' })
+				.html(content).appendTo('body');
+			place(event);
+		}).on('mousemove.uitooltip', function (event) {
+			if ($tip && options.track)
+				place(event);
+		}).on('mouseleave.uitooltip', function () {
+			if ($tip)
+				$tip.remove();
+			$tip = null;
+		});
+	});
+};

@@ -40,3 +40,34 @@ function showSendToRouteDialog(showInNewWindow, info, done) {
 		$dialog.html(html);
 	});
 }
+
+/* A point's "return for revision" (Views/RoutePoint/_RoutePointToolBar): the revision route that Routes/GetRevisionWebRouteInfo made
+   for the point's document (one point of the point's category and executor, the revision's text as its content) shown in a dialog,
+   its point's form; OK sends the document on it, started (Routes/LinkRouteAndStart); done is called after. */
+function ShowDialogSendDocumentToRevisionRoute(info, done) {
+	var $dialog = $('<div class="SendToRevisionDialog"/>');
+	$dialog.dialog({
+		modal: true,
+		width: is_mobile_device() ? $(window).width() : 900,
+		title: info.Title,
+		close: function () { $dialog.remove(); },
+		buttons: [
+			{ 'class': 'btn btn-primary SendToRevisionButton', text: RoutesLocalizationText.Send, click: function () {
+				sendSimplePostRequest(getBaseURL() + 'Routes/LinkRouteAndStart',
+					{ DocumentOID: info.DocumentOID, RouteOID: info.RouteOID, PointsOIDs: info.PointsOIDs, StartRoute: true }, info.Title, function (answer) {
+						if (answer.result === false) {
+							ShowException(info.Title, answer.message, answer.internalError);
+							return;
+						}
+						$dialog.dialog('close');
+						if (typeof done == 'function')
+							done();
+					});
+			} },
+			{ 'class': 'btn btn-default', text: DictionariesLocalizationText.Close, click: function () { $dialog.dialog('close'); } }
+		]
+	});
+	$.get(getBaseURL() + 'ObjectForm/ShowPartial/' + info.PointsOIDs[0], { is_mobile: is_mobile_device() }, function (html) {
+		$dialog.html(html);
+	});
+}

@@ -69,3 +69,56 @@ function updateValueRequiredState2(controlID, required) {
 function changesMoveCloseDocumentToFinishFolderState(folderOID, active) {
 	sendSimplePostRequest(getBaseURL() + 'EDMS/ChangesMoveCloseDocumentToFinishFolderState', { folderOID: folderOID, active: active });
 }
+
+// The create-project button (Views/Documents/_CreateProjectButton): a document of the category chosen made in the user's projects
+// folder on the base of this one (EDMSController.CreateOnBaseDocument, which copies the base document's fields to it and shows its
+// form), opened in a new window or in this one as the user's settings say.
+function CreateOnBaseDocument(showDocumentInNewWindow, projectFolder, documentsTag, categoryOID, baseDocumentOID, $button) {
+	var url = getBaseURL() + 'EDMS/CreateOnBaseDocument?' + $.param({
+		parentObjectOID: projectFolder,
+		tag: documentsTag,
+		categoryOID: categoryOID,
+		baseDocumentOID: baseDocumentOID
+	});
+	$button.prop('disabled', true);
+	if (showDocumentInNewWindow) {
+		window.open(url);
+		$button.prop('disabled', false);
+	}
+	else
+		window.location.href = url;
+}
+
+// The resolutions container's Send (Views/Resolution/_ResolutionContainerControl): a resolution route of the document with its
+// resolution point (Routes/CreateResolutionRoute), whose form opens in a dialog for its executor and text; Send sends the route
+// on, started, the point among the document's resolutions (Routes/LinkResolutionRouteAndStart); done is called after.
+function showSendToResolutionDialog(documentOID, options, done) {
+	sendSimplePostRequest(getBaseURL() + 'Routes/CreateResolutionRoute', { DocumentOID: documentOID }, '', function (answer) {
+		if (answer.result === false) {
+			ShowException('', answer.message, answer.internalError);
+			return;
+		}
+		var info = { DocumentOID: documentOID, RouteOID: answer.result.routeOID, CurentRoutePointOID: answer.result.curentRoutePointOID,
+			PointsOIDs: [answer.result.curentRoutePointOID], StartRoute: true };
+		var $dialog = $('<div class="edms-object-dialog SendToResolutionDialog"/>');
+		$dialog.dialog({
+			modal: true,
+			width: 900,
+			close: function () { $dialog.remove(); },
+			buttons: [{ 'class': 'btn btn-primary SendToResolutionButton', text: 'OK', click: function () {
+				sendSimplePostRequest(getBaseURL() + 'Routes/LinkResolutionRouteAndStart', info, '', function (started) {
+					if (started.result === false) {
+						ShowException('', started.message, started.internalError);
+						return;
+					}
+					$dialog.dialog('close');
+					if (typeof done == 'function')
+						done();
+				});
+			} }]
+		});
+		$.get(getBaseURL() + 'ObjectForm/ShowPartial/' + info.CurentRoutePointOID, { is_mobile: is_mobile_device() }, function (html) {
+			$dialog.html(html);
+		});
+	});
+}

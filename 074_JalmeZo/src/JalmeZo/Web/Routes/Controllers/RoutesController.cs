@@ -680,7 +680,7 @@ namespace JalmeZo.Web.Routes.Controllers
 						routePointObjectHolder.SaveChanges();
 					}
 					
-					return this.JsonResult(new {documentOID = documentOID, routeOID = wizzardManager.WebRouteInfo.RouteOID, pointsOIDs = wizzardManager.WebRouteInfo.PointsOIDs});
+					return this.JsonResult(new {DocumentOID = documentOID, RouteOID = wizzardManager.WebRouteInfo.RouteOID, PointsOIDs = wizzardManager.WebRouteInfo.PointsOIDs});
 				}
 			}
 			catch(Exception ex)
