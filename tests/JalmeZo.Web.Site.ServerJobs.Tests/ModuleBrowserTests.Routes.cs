@@ -93,6 +93,9 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 						DS.ObjectProperty property = session.ObjectDataManager.GetProperties(point, new[] { result })[0];
 						return property.PropertyTag.Type == result.Type && OIDs.Equals(property.Value.GetoidVal(), CoordinationResult.AgreeOID);
 					});
+					// The route's card: its constructor draws the point's cell, whose tooltip is $.fn.uitooltip's (jQuery UI 1.8.20 has none).
+					_Page._Open("ObjectForm/Show/" + session.ObjectDataManager.GetChildren(document, RoutesSchema.Document.Attributes.Routes.Tag)[0].Text(), login);
+					_Page._Wait(By.CssSelector("div.RouteCellTitle[data-id]"));
 				}
 				_Page._AssertNoScriptErrors();
 			}
