@@ -1,6 +1,8 @@
 using System;
+using System.IO;
 
 using Dravodor.JalmeZo.ApplicationServer;
+using Dravodor.JalmeZo.ApplicationServer.IO;
 using Dravodor.JalmeZo.ApplicationServer.Messaging;
 using PropertyTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
 using OID = DS.OID;
@@ -14,12 +16,18 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Mailing
     /// setting "Number of emails that can be stored in users folders" and from the texts the task
     /// reports (Mailing resources: TaskDeletingWithSaving*, RemovedFrom*Text, ErrorExportToEMLText,
     /// NoDeletingMailsText). Every user's Inbox and Sent messages folder keeps its newest messages
-    /// up to that number; an older message leaves the folder only after it is saved as an EML file.
-    /// No part holds that export nor the folder the files go to, so saving fails and, as the task
-    /// reports for a failed export, the message stays where it is.
+    /// up to that number; an older message leaves the folder only after it is saved as an EML file
+    /// (the server's IImportExport.ExportToEML) in <see cref="SaveFolder"/>; a message whose export
+    /// fails stays where it is, as the task reports.
     /// </summary>
     internal class DeletingOldEmailsWithSavingTask
     {
+        /// <summary>
+        /// No setting or text names the folder the messages are saved to: it is "DeletedEmails" in
+        /// the module's base folder, one file per message, named by its OID.
+        /// </summary>
+        internal static readonly string SaveFolder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DeletedEmails");
+
         private readonly ISession _Session;
 
         public DeletingOldEmailsWithSavingTask(ISession session)
@@ -95,7 +103,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Mailing
                         new OID[][] { new OID[] { message } });
                     removed++;
                     TraceSources.Main.Instance.TraceInformation(incoming ? Resources.RemovedFromInboxText : Resources.RemovedFromSentText,
-                        OIDConverter.ToString(message), OIDConverter.ToString(folderOID));
+                        OIDConverter.ToString(message), SaveFolder);
                 }
                 catch (Exception ex)
                 {
@@ -106,13 +114,12 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Mailing
             return removed;
         }
 
-        /// <summary>
-        /// Saving a message as an EML file: neither the export nor the folder it writes to stands in
-        /// any part, so it fails.
-        /// </summary>
         private void _SaveAsEml(OID messageOID)
         {
-            throw new NotSupportedException("The EML export of messages and its destination folder stand in no part of this build.");
+            Directory.CreateDirectory(SaveFolder);
+            using (Stream content = _Session.MessagingManager.ImportExport.ExportToEML(messageOID).WrapStream())
+            using (FileStream file = File.Create(Path.Combine(SaveFolder, OIDConverter.ToString(messageOID) + ".eml")))
+                content.CopyTo(file);
         }
     }
 }
