@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 using DS;
 using Dravodor.JalmeZo.ApplicationServer.Events;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DatabaseProviderGlue;
@@ -210,11 +212,27 @@ namespace Dravodor.JalmeZo.ApplicationServer.ExternalModules
 			descriptor.Information = newInformation;
 		}
 
+		/// <summary>
+		/// The module packages in the server's modules folder, each described by its autoconfig.xml
+		/// (as 090's ExternalModuleHelper reads them), whose unique name is not registered yet.
+		/// </summary>
 		public ExternalModuleInformation2[] GetUnregisteredModulesFromFileSystem()
 		{
-			// Module packages carry no description of themselves that could be read here; every
-			// module is registered through Register or Register2.
-			return new ExternalModuleInformation2[0];
+			var result = new List<ExternalModuleInformation2>();
+			if (!Directory.Exists(Loaders.LoaderURL.ModulesFolder))
+				return result.ToArray();
+			foreach (string autoconfig in Directory.GetFiles(Loaders.LoaderURL.ModulesFolder, "autoconfig.xml", SearchOption.AllDirectories))
+			{
+				ExternalModuleInformation2 information = Utilities.ExternalModules.Helper.ReadAutoconfig2(_Session, autoconfig);
+				if (string.IsNullOrEmpty(information.UniqueName))
+					continue;
+				lock (_Sync)
+				{
+					if (!_Descriptors.Values.Any(descriptor => string.Equals(descriptor.Information.UniqueName, information.UniqueName, StringComparison.InvariantCultureIgnoreCase)))
+						result.Add(information);
+				}
+			}
+			return result.ToArray();
 		}
 
 		#endregion
