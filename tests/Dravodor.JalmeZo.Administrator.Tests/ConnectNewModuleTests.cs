@@ -59,22 +59,22 @@ public class ConnectNewModuleTests : IClassFixture<ServerProcess>
 			Control page = ConsolePagesTests.ShowPage<ExternalModulesControlHolder>(form);
 			form.BeginInvoke((Action)(() => Field<ToolStripButton>(page, "_ConnectNewModuleToolStripButton").PerformClick()));
 			var dialog = WaitForForm<ConnectNewModuleForm>(f => f is ConnectNewModuleForm);
-			Assert.NotNull(dialog);
+			Assert.True(dialog != null, "no dialog");
 			var combo = Field<ComboBox>(dialog, "_ExternalModuleComboBox");
 			ExternalModule offered = (ExternalModule)dialog.Invoke((Func<object>)(() =>
 				combo.Items.OfType<ExternalModule>().FirstOrDefault(m => m.UniqueName == name)));
-			Assert.NotNull(offered);
+			Assert.True(offered != null, "the package is not offered");
 
 			dialog.Invoke((Action)(() => combo.SelectedItem = offered));
 			dialog.BeginInvoke((Action)(() => Field<Button>(dialog, "_RunButton").PerformClick()));
 			// After the start the dialog offers to restart the console (a message box); Cancel keeps it running.
 			Form restart = WaitForForm<Form>(f => f.GetType().Name == "MessageBoxForm" || f.GetType().Name == "ExceptionForm");
-			Assert.NotNull(restart);
+			Assert.True(restart != null, "no restart offer");
 			Assert.Equal("MessageBoxForm", restart.GetType().Name);
 			restart.Invoke((Action)(() => restart.DialogResult = DialogResult.Cancel));
 
 			ExternalModuleInformation connected = modules.GetExternalModules().SingleOrDefault(m => m.UniqueName == name);
-			Assert.NotNull(connected);
+			Assert.True(connected != null, "not registered");
 			Assert.Equal(ExternalModuleInformation.StatusEnum.Started, connected.Status);
 		}
 		finally
