@@ -56,6 +56,14 @@ public class ConnectNewModuleTests : IClassFixture<ServerProcess>
 		var form = ConsolePagesTests.StartConsole();
 		try
 		{
+			// Mono's WindowsFormsSynchronizationContext posts through one static control made on the process's first UI thread: a console
+			// started after another one in this test process gets one on its own thread, as the console's own process has.
+			form.Invoke((Action)(() =>
+			{
+				var control = new Control();
+				control.CreateControl();
+				typeof(WindowsFormsSynchronizationContext).GetField("invoke_control", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, control);
+			}));
 			Control page = ConsolePagesTests.ShowPage<ExternalModulesControlHolder>(form);
 			form.BeginInvoke((Action)(() => Field<ToolStripButton>(page, "_ConnectNewModuleToolStripButton").PerformClick()));
 			var dialog = WaitForForm<ConnectNewModuleForm>(f => f is ConnectNewModuleForm);
