@@ -1,4 +1,4 @@
-// The module's schema (156's and 070's categories, the library object and the operators' group), imported as 187's SchemaLoader does.
+// The module's schema (156's and 070's categories, the library object, 070's library and "new" status and the operators' group), imported as 187's SchemaLoader does.
 using System.Reflection;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.ExternalModules.Implementation;

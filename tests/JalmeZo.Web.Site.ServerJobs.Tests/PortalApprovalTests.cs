@@ -230,8 +230,8 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 		/// The portal posts a document (SetData) of an author it sent before, now with another phone: the author is found by his
 		/// identification number and changed through the "Physical person subsystem" module (IPhysicalPersonManager.Change); there is
 		/// one person, his phone is the new one, and the document is in the type's folder with him for author. The subsystem's schema
-		/// (032) is imported as its plug-in's tests import it; the portal integration's library and its "new" status, which no part
-		/// deploys, are made here: a documents library of the business logic with a folder of the type's folder type, a plain object.
+		/// (032) is imported as its plug-in's tests import it; the portal integration's library and its "new" status are the ones the
+		/// "WebPortalApproval" module deploys as it starts; the type's folder is made in the library.
 		/// </summary>
 		[Fact]
 		public void TheSecondDocumentOfAKnownAuthorChangesHisPhone()
@@ -259,16 +259,6 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 				if (information.Status != ExternalModuleInformation.StatusEnum.Started)
 					modules.StartExternalModule(information.ObjectID);
 
-				if (!data.GetExistance(Integration.Library.Objects.LibraryOID))
-					data.CreateObjectsWithOID(new[] { BusinessLogicSchema.DocumentsLibraryStorage.Objects.OID }, new[] { BusinessLogicSchema.DocumentsLibraryStorage.Attributes.Libraries.Tag },
-						new[] { Integration.Library.Objects.LibraryOID }, new[] { new[] {
-							ObjectPropertyBuilder.Create(BusinessLogicSchema.DocumentsLibrary.Category.OID, ObjectsSchema.PropertyTags.ObjectCategoryOID),
-							ObjectPropertyBuilder.Create("Web portal", ObjectsSchema.PropertyTags.DisplayName) } });
-				if (!data.GetExistance(Integration.DocumentFromPortal.Objects.StatusDocument.NewOID))
-					data.CreateObjectsWithOID(new[] { Integration.Library.Objects.LibraryOID }, new[] { BusinessLogicSchema.DocumentsLibrary.Attributes.Dictionaries.Tag },
-						new[] { Integration.DocumentFromPortal.Objects.StatusDocument.NewOID }, new[] { new[] {
-							ObjectPropertyBuilder.Create(data.CategoriesManager.FindCategories("JalmeZo.System.Object")[0], ObjectsSchema.PropertyTags.ObjectCategoryOID),
-							ObjectPropertyBuilder.Create("New", ObjectsSchema.PropertyTags.DisplayName) } });
 				string name = "Complaint " + suffix;
 				var folderType = new CategoryDescription
 				{
