@@ -4,6 +4,8 @@ using System.Windows.Forms;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
+using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl;
+using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
 using JalmeZo.ClientPluginJobs;
@@ -24,6 +26,8 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Tests
         // 040's executor template (Schemas.Templates.Objects.Employee.Executor.Minimal: the employee's task folders) and base point.
         static readonly DS.OID ExecutorTemplate = OIDs.FromString("000000040D69CE6A31DB4090982779BA914A66E3");
         static readonly DS.OID BasePoint = OIDs.FromString("00000004938A81D2898E46C28B2F65CDBDAD47F6");
+        // 134's "JalmeZo.Business logic.Published folder".
+        static readonly DS.OID PublishedFolder = OIDs.FromString("00000004726FB5D585F14D7DB36F3AA2775CF94A");
 
         readonly RoutingClient _Client;
 
@@ -82,17 +86,33 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Tests
         }
 
         /// <summary>Brings the window's page of the given form type to the front (its tab), as the user clicks it; its commands.</summary>
-        IActionManager Page(IWindowForm window, string formType)
+        IActionManager Page(IWindowForm window, string formType, bool select = true)
         {
+            PluginClient.WaitUntil(30, () => _Client.OnUi(() => ((IDefaultWindowForm)window).InplaceFormCollectionContainer.Cast<IInplaceFormView>().Any(v => v.InplaceForm.GetType().Name == formType)));
             return _Client.OnUi(() =>
             {
                 var view = ((IDefaultWindowForm)window).InplaceFormCollectionContainer.Cast<IInplaceFormView>().First(v => v.InplaceForm.GetType().Name == formType);
                 Control tab = view.InplaceForm.Control;
                 while (tab != null && !(tab is TabPage)) tab = tab.Parent;
-                if (tab != null && tab.Parent != null) ((TabControl)tab.Parent).SelectedTab = (TabPage)tab;
+                if (select && tab != null && tab.Parent != null) ((TabControl)tab.Parent).SelectedTab = (TabPage)tab;
                 var host = view.InplaceForm as IActionManagerHost;
                 return host != null && host.ActionManager != null ? host.ActionManager : PluginClient.CommandsOf(window).ActionManager;
             });
+        }
+
+        /// <summary>Runs the command, which shows the plug-in's dialog (of the given type name), and clicks the dialog's OK.</summary>
+        void PerformInDialog(IActionManager actions, string action, string dialog)
+        {
+            PluginClient.WaitUntil(30, () => _Client.OnUi(() => actions.FindFUISAction(action) != null && actions.FindFUISAction(action).Enabled),
+                () => _Client.OnUi(() => string.Join(", ", actions.FUISActions.Select(a => a.Name + (a.Enabled ? "" : " (disabled)")))));
+            bool done = false;
+            var failure = _Client.BeginOnUi(() => { actions.FindFUISAction(action).Do(); done = true; });
+            Form shown = _Client.WaitForForm(f => f.Visible && f.GetType().Name == dialog, 60, failure);
+            _Client.OnUi(() => PluginClient.Find<Button>(shown, "_ButtonOK").PerformClick());
+            PluginClient.WaitUntil(60, () => done || failure() != null);
+            Assert.Null(failure());
+            string[] errors = _Client.TakeShownErrors();
+            Assert.True(errors.Length == 0, string.Join("\n", errors));
         }
 
         /// <summary>Runs the page's command, answering OK to the question it asks (as the user clicks OK in the message box).</summary>
@@ -139,6 +159,43 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Tests
             InWindow(folder, window => PerformConfirmed(Page(window, "TaskControlFolderForm"), "TaskControlFolder.Action.ReloadTasks"));
 
             Assert.Equal(new[] { task }, Data.GetChildren(folder, BL.Folder.Attributes.Documents.Tag), OIDs.EqualityComparer.Instance);
+        }
+    
+        [Fact]
+        public void StandardRightsAppliedToAFolderReachItsDocumentForTheUsersItIsOpenedTo()
+        {
+            string login;
+            DS.OID reader = MakeEmployee(MakeDepartment(), out login);
+            // A kind of shared folder, as the administrator designs it: a published folder with its access list.
+            string name = Unique("Shared folder");
+            DS.OID type = Data.CategoriesManager.CreateCategory(new CategoryDescription
+            {
+                Name = name, DisplayName = name, Description = "", CategoryOID = OIDs.Unspecified, DisplayAttributeOID = OIDs.Unspecified,
+                CategoryCategoryOID = OIDs.Unspecified, ParentCategoryOIDs = new[] { PublishedFolder, BL.Publication.BasePublication.Category.OID },
+                Attributes = new[]
+                {
+                    new AttributeDescription("Subject", "Subject", "", true, new DS.TPropertyTag { Id = 0, Type = DS.ptString8.ConstVal }, (int)AttributeFormat.String,
+                        OIDs.Unspecified, OIDs.Unspecified, OIDs.Unspecified, OIDs.Unspecified, OIDs.Unspecified, Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema.Categories.CategoryAttributeOID)
+                }
+            }, CategoryDescription.Fields.All, AttributeDescription.Fields.All);
+            DS.OID folder = Data.CreateObject(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy,
+                ObjectPropertyBuilder.Create(type, ObjectsSchema.PropertyTags.ObjectCategoryOID), ObjectPropertyBuilder.Create(name, ObjectsSchema.PropertyTags.DisplayName),
+                ObjectPropertyBuilder.Create(new[] { reader }, BL.Publication.BasePublication.Attributes.Access.Tag));
+            DS.OID document = Data.CreateObject(folder, BL.Folder.Attributes.Documents.Tag,
+                ObjectPropertyBuilder.Create(Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.Document.Category.OID, ObjectsSchema.PropertyTags.ObjectCategoryOID),
+                ObjectPropertyBuilder.Create(Unique("On the supply of paper"), ObjectsSchema.PropertyTags.DisplayName));
+
+            // On the folder's access page the administrator gives the typical permissions to work with documents.
+            InWindow(folder, window =>
+            {
+                Page(window, "FolderAccessForm");
+                PerformInDialog(Page(window, "SharingForm", false), "ApplyEDMSRights", "ApplyRightsForm");
+            });
+
+            ACL rights = Data.AccessControlManager.GetACL(document, reader);
+            Assert.Equal(PermissionState.Allowed, rights.Read);
+            Assert.Equal(PermissionState.Allowed, rights.Modify);
+            Assert.Equal(PermissionState.Allowed, Data.AccessControlManager.GetACL(folder, reader).CreateChildren);
         }
     }
 }
