@@ -9,6 +9,8 @@ using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
 using JalmeZo.ClientPluginJobs;
+using JalmeZo.ServerHarness;
+using Dravodor.JalmeZo.ObjectModel.Data;
 using Xunit;
 using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using OIDs = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
@@ -26,6 +28,8 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Tests
         // 040's executor template (Schemas.Templates.Objects.Employee.Executor.Minimal: the employee's task folders) and base point.
         static readonly DS.OID ExecutorTemplate = OIDs.FromString("000000040D69CE6A31DB4090982779BA914A66E3");
         static readonly DS.OID BasePoint = OIDs.FromString("00000004938A81D2898E46C28B2F65CDBDAD47F6");
+        // 134's "JalmeZo.EDMS.Document which can be send for registration".
+        static readonly DS.OID CanSendForRegistration = OIDs.FromString("00000004941A6D5701E045C89986CD3EBB9B0F6D");
         // 134's "JalmeZo.Business logic.Published folder".
         static readonly DS.OID PublishedFolder = OIDs.FromString("00000004726FB5D585F14D7DB36F3AA2775CF94A");
 
@@ -64,24 +68,44 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Tests
             return user;
         }
 
+        /// <summary>A document or folder type, as the administrator designs it, of the given parents.</summary>
+        DS.OID MakeCategory(string name, params DS.OID[] parents)
+        {
+            return Data.CategoriesManager.CreateCategory(new CategoryDescription
+            {
+                Name = name, DisplayName = name, Description = "", CategoryOID = OIDs.Unspecified, DisplayAttributeOID = OIDs.Unspecified,
+                CategoryCategoryOID = OIDs.Unspecified, ParentCategoryOIDs = parents,
+                Attributes = new[]
+                {
+                    new AttributeDescription("Subject", "Subject", "", true, new DS.TPropertyTag { Id = 0, Type = DS.ptString8.ConstVal }, (int)AttributeFormat.String,
+                        OIDs.Unspecified, OIDs.Unspecified, OIDs.Unspecified, OIDs.Unspecified, OIDs.Unspecified, Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema.Categories.CategoryAttributeOID)
+                }
+            }, CategoryDescription.Fields.All, AttributeDescription.Fields.All);
+        }
+
         DS.OID Folder(DS.OID employee, DS.TPropertyTag folder)
         {
             return Data.GetProperties(employee, new[] { folder })[0].Value.GetoidVal();
         }
 
-        /// <summary>Opens the object's window for the administrator, runs the job on it and closes it.</summary>
-        void InWindow(DS.OID objectOID, Action<IWindowForm> job)
+        /// <summary>Opens the object's window for the user (the administrator where none is given), runs the job on it and closes it.</summary>
+        void InWindow(DS.OID objectOID, Action<IWindowForm> job, string login = null)
         {
+            JalmeZoSession session = login == null ? _Client.Session : _Client.OnUi(() => PluginClient.Login(ServerProcess.ConnectionString(ServerProcess.TcpUrl, login, "Secret-4")));
             IWindowForm window = null;
             try
             {
-                window = _Client.OnUi(() => _Client.Session.ViewSite.CreateFormManager().OpenForm(_Client.Session, null, objectOID, null, true));
+                window = _Client.OnUi(() => session.ViewSite.CreateFormManager().OpenForm(session, null, objectOID, null, true));
                 _Client.WaitForWindow(window);
                 job(window);
             }
             finally
             {
-                _Client.OnUi(() => { if (window != null) window.Form.Close(); });
+                _Client.OnUi(() =>
+                {
+                    if (window != null) window.Form.Close();
+                    if (login != null) session.Dispose();
+                });
             }
         }
 
@@ -168,16 +192,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Tests
             DS.OID reader = MakeEmployee(MakeDepartment(), out login);
             // A kind of shared folder, as the administrator designs it: a published folder with its access list.
             string name = Unique("Shared folder");
-            DS.OID type = Data.CategoriesManager.CreateCategory(new CategoryDescription
-            {
-                Name = name, DisplayName = name, Description = "", CategoryOID = OIDs.Unspecified, DisplayAttributeOID = OIDs.Unspecified,
-                CategoryCategoryOID = OIDs.Unspecified, ParentCategoryOIDs = new[] { PublishedFolder, BL.Publication.BasePublication.Category.OID },
-                Attributes = new[]
-                {
-                    new AttributeDescription("Subject", "Subject", "", true, new DS.TPropertyTag { Id = 0, Type = DS.ptString8.ConstVal }, (int)AttributeFormat.String,
-                        OIDs.Unspecified, OIDs.Unspecified, OIDs.Unspecified, OIDs.Unspecified, OIDs.Unspecified, Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema.Categories.CategoryAttributeOID)
-                }
-            }, CategoryDescription.Fields.All, AttributeDescription.Fields.All);
+            DS.OID type = MakeCategory(name, PublishedFolder, BL.Publication.BasePublication.Category.OID);
             DS.OID folder = Data.CreateObject(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy,
                 ObjectPropertyBuilder.Create(type, ObjectsSchema.PropertyTags.ObjectCategoryOID), ObjectPropertyBuilder.Create(name, ObjectsSchema.PropertyTags.DisplayName),
                 ObjectPropertyBuilder.Create(new[] { reader }, BL.Publication.BasePublication.Attributes.Access.Tag));
@@ -196,6 +211,64 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Tests
             Assert.Equal(PermissionState.Allowed, rights.Read);
             Assert.Equal(PermissionState.Allowed, rights.Modify);
             Assert.Equal(PermissionState.Allowed, Data.AccessControlManager.GetACL(folder, reader).CreateChildren);
+        }
+    
+        /// <summary>Clicks the window's Send > (the item), as the user does; what the click shows is the test's.</summary>
+        Func<Exception> Send(IWindowForm window, string item)
+        {
+            // The window's pages looked through (activating a page installs the window's commands for its object).
+            _Client.OnUi(() =>
+            {
+                var tabs = Descendants(window.Form).OfType<TabControl>().First();
+                int was = tabs.SelectedIndex;
+                tabs.SelectedIndex = tabs.TabCount - 1;
+                Application.DoEvents();
+                tabs.SelectedIndex = was;
+                Application.DoEvents();
+            });
+            Func<ToolStripItem> menu = () =>
+            {
+                var send = Descendants(window.Form).OfType<ToolStrip>().SelectMany(strip => strip.Items.Cast<ToolStripItem>()).OfType<ToolStripDropDownItem>().FirstOrDefault(i => i.Name == "SendDocument");
+                return send == null ? null : send.DropDownItems.Cast<ToolStripItem>().FirstOrDefault(i => i.Name == item);
+            };
+            PluginClient.WaitUntil(30, () => _Client.OnUi(() => menu() != null && menu().Available && menu().Enabled), () => _Client.OnUi(() => string.Join(", ",
+                Descendants(window.Form).OfType<ToolStrip>().SelectMany(strip => strip.Items.Cast<ToolStripItem>()).Select(i => i.Name + ((i as ToolStripDropDownItem) == null ? "" :
+                    "[" + string.Join(" ", ((ToolStripDropDownItem)i).DropDownItems.Cast<ToolStripItem>().Select(d => d.Name + (d.Available ? "" : "(hidden)") + (d.Enabled ? "" : "(disabled)"))) + "]")))));
+            return _Client.BeginOnUi(() => menu().PerformClick());
+        }
+
+        static System.Collections.Generic.IEnumerable<Control> Descendants(Control parent)
+        {
+            foreach (Control child in parent.Controls)
+            {
+                yield return child;
+                foreach (Control control in Descendants(child)) yield return control;
+            }
+        }
+
+        [Fact]
+        public void AnUnregisteredDocumentSentForRegistrationIsRefusedWithTheCardsMessage()
+        {
+            string login;
+            DS.OID author = MakeEmployee(MakeDepartment(), out login);
+            DS.OID document = Data.CreateObject(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy,
+                ObjectPropertyBuilder.Create(MakeCategory(Unique("Contract"), Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.Document.Category.OID, CanSendForRegistration),
+                    ObjectsSchema.PropertyTags.ObjectCategoryOID),
+                ObjectPropertyBuilder.Create(Unique("Contract"), ObjectsSchema.PropertyTags.DisplayName));
+            string refused = new System.Resources.ResourceManager("Dravodor.JalmeZo.EDMS.Plugins.RouteSendExtension.Resource",
+                AppDomain.CurrentDomain.GetAssemblies().Single(a => a.GetName().Name == "Dravodor.JalmeZo.EDMS.Plugins")).GetString("NotSendUnregistration");
+            Data.AccessControlManager.SetACL(document, author, ACL.AllAllowed, ACL.Fields.All);
+            InWindow(document, window =>
+            {
+                // Send > For registration: the document is not registered, the card says so and goes no further.
+                var sent = Send(window, "SendDocumentForRegistration");
+                var shown = new System.Collections.Generic.List<string>();
+                PluginClient.WaitUntil(30, () => { shown.AddRange(_Client.TakeShownMessages()); return sent() != null || shown.Any(m => m.Contains(refused)); },
+                    () => string.Join("\n", shown.Concat(_Client.TakeShownErrors())));
+                Assert.Null(sent());
+                Assert.DoesNotContain(_Client.OpenForms(), f => f is Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Routes.RouteWizard.RouteWizard);
+                Assert.Empty(_Client.TakeShownErrors());
+            }, login);
         }
     }
 }
