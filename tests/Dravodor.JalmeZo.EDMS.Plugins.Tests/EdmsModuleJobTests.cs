@@ -17,6 +17,9 @@ using OIDs = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
 using ObjectsSchema = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using BL = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 using Employee = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Utils.User;
+using EDMSTags = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags;
+using RoutesSchema = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
+using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes;
 using ControlFolder = Dravodor.JalmeZo.ExternalModules.EDMS.Controllable.Schema.FolderForTasksControl;
 
 namespace Dravodor.JalmeZo.EDMS.Plugins.Tests
@@ -269,6 +272,54 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Tests
                 Assert.DoesNotContain(_Client.OpenForms(), f => f is Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Routes.RouteWizard.RouteWizard);
                 Assert.Empty(_Client.TakeShownErrors());
             }, login);
+        }
+    
+        [Fact]
+        public void AnExaminationPointAgreedByItsExecutorReachesHisFinishedTasks()
+        {
+            string authorLogin, executorLogin;
+            DS.OID department = MakeDepartment();
+            DS.OID author = MakeEmployee(department, out authorLogin), executor = MakeEmployee(department, out executorLogin);
+            DS.OID document = Data.CreateObject(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy,
+                ObjectPropertyBuilder.Create(RoutesSchema.Document.Category.OID, ObjectsSchema.PropertyTags.ObjectCategoryOID),
+                ObjectPropertyBuilder.Create(Unique("Order"), ObjectsSchema.PropertyTags.DisplayName));
+            foreach (DS.OID user in new[] { author, executor })
+                Data.AccessControlManager.SetACL(document, user, ACL.AllAllowed, ACL.Fields.All);
+            // The author sends the document to the executor for examination; the point is among his incoming tasks.
+            var point = new RoutePoint { OID = OIDs.NewOID(0), CategoryOID = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Approval.EDMS_Approval.Category.OID, ExecutorOID = executor, DisplayName = Unique("Examine") };
+            JalmeZoSession authorSession = _Client.OnUi(() => PluginClient.Login(ServerProcess.ConnectionString(ServerProcess.TcpUrl, authorLogin, "Secret-4")));
+            try
+            {
+                using (var manager = (IRouteManager)authorSession.Session.ExternalModulesManager.GetExternalModuleInterface("Business logic", typeof(IRouteManager).FullName))
+                {
+                    var route = new Route { OID = OIDs.NewOID(0), DisplayName = Unique("Route"), Points = new[] { point } };
+                    manager.CreateRoute(document, route);
+                    authorSession.Session.ObjectDataManager.SetProperties(point.OID,
+                        ObjectPropertyBuilder.Create(Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Documents.Task.TaskType.Examination, EDMSTags.CA_Task.EDMS_FIELD_DOC_TYPE));
+                    manager.StartRoutes(route.OID);
+                }
+            }
+            finally
+            {
+                _Client.OnUi(() => authorSession.Dispose());
+            }
+            DS.OID inbox = Folder(executor, EDMSTags.User_TaskSubsystem.TaskInbox), finished = Folder(executor, EDMSTags.User_TaskSubsystem.TaskInboxFinished);
+            PluginClient.WaitUntil(30, () => (Data.GetChildren(inbox, BL.Folder.Attributes.Documents.Tag) ?? new DS.OID[0]).Contains(point.OID, OIDs.EqualityComparer.Instance),
+                () => _Client.Server.Output.Substring(Math.Max(0, _Client.Server.Output.Length - 3000)));
+
+            // The executor agrees on the point's card.
+            InWindow(point.OID, window =>
+            {
+                var card = (IActionManagerHost)_Client.OnUi(() => PluginClient.ShowPage(window, "ExecutionExecutorForm"));
+                PluginClient.WaitUntil(60, () => _Client.OnUi(() => card.ActionManager.FindFUISAction("RoutePointManagmentInplaceForm.ActionAgree") != null
+                    && card.ActionManager.FindFUISAction("RoutePointManagmentInplaceForm.ActionAgree").Enabled),
+                    () => _Client.OnUi(() => string.Join(", ", card.ActionManager.FUISActions.Select(a => a.Name + (a.Enabled ? "" : " (disabled)")))));
+                _Client.OnUi(() => card.ActionManager.FindFUISAction("RoutePointManagmentInplaceForm.ActionAgree").Do());
+                PluginClient.WaitUntil(60, () => (Data.GetChildren(finished, BL.Folder.Attributes.Documents.Tag) ?? new DS.OID[0]).Contains(point.OID, OIDs.EqualityComparer.Instance),
+                    () => string.Join("\n", _Client.TakeShownMessages().Concat(_Client.TakeShownErrors())));
+            }, executorLogin);
+            Assert.DoesNotContain(point.OID, Data.GetChildren(inbox, BL.Folder.Attributes.Documents.Tag) ?? new DS.OID[0], OIDs.EqualityComparer.Instance);
+            Assert.Empty(_Client.TakeShownErrors());
         }
     }
 }
