@@ -1,6 +1,7 @@
 // The "EDMS" module's schema (see ExternalModule.cs), which it deploys as it starts, as 134 deploys its own: 096's categories and objects
 // (096 resources/*.xml, embedded as Dravodor.JalmeZo.ExternalModules.EDMS.Schema.*), whose categories take 134's as parents, and the
-// layouts (096 resources/Reporting/*.rdlc) attached to the fixed report objects that name them, where 127's forms load them.
+// layouts (096 resources/Reporting/*.rdlc) attached to the fixed report objects that name them, where 127's forms load them, and the trigger
+// object of the XML arriving by e-mail.
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -17,6 +18,8 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.Components
 	internal class SchemaLoader : SchemaVersionUpdater
 	{
 		const string Prefix = "Dravodor.JalmeZo.ExternalModules.EDMS.Schema.";
+		// The server's triggers dictionary.
+		static readonly DS.OID TriggersDictionary = Dravodor.JalmeZo.ApplicationServer.Converters.OID.FromString("000000008CB736B7E7E94372EE346E62C3239575");
 
 		public SchemaLoader(ISession session)
 			: base(session, "EDMS", 1)
@@ -32,6 +35,11 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.Components
 				ImportXMLData(session.ObjectDataManager, schema, categories, null, true);
 			foreach (string objects in names.Where(name => name.StartsWith(Prefix + "Objects.")))
 				ImportXMLData(session.ObjectDataManager, schema, objects, null, false);
+			// The trigger of the XML arriving by e-mail, among the server's triggers (its triggers dictionary).
+			if (!session.ObjectDataManager.GetExistance(EDMS.Schema.SEV.XMLTrigger.ID))
+				session.ObjectDataManager.CreateObjectWithOID(TriggersDictionary, ObjectsSchema.PropertyTags.ObjectHierarchy, EDMS.Schema.SEV.XMLTrigger.ID,
+					ObjectPropertyBuilder.Create(EDMS.Schema.SEV.XMLTrigger.Category.ID, ObjectsSchema.PropertyTags.ObjectCategoryOID),
+					ObjectPropertyBuilder.Create("XML from Email", ObjectsSchema.PropertyTags.DisplayName));
 			_Attach(session.ObjectDataManager, schema, Reporting.ExecutorsDocumentsCount.Object.Id, "ExecutorsDocumentsCount.rdlc");
 			_Attach(session.ObjectDataManager, schema, Reporting.ExecutorsDocumentsCountDetail.Object.Id,
 				"ExecutorsDocumentsDetail.rdlc", "TotalReport.rdlc", "TasksMainReport.rdlc", "TasksReport.rdlc");

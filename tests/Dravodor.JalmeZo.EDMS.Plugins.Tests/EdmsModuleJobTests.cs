@@ -33,6 +33,8 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Tests
         static readonly DS.OID BasePoint = OIDs.FromString("00000004938A81D2898E46C28B2F65CDBDAD47F6");
         // 134's "JalmeZo.EDMS.Document which can be send for registration".
         static readonly DS.OID CanSendForRegistration = OIDs.FromString("00000004941A6D5701E045C89986CD3EBB9B0F6D");
+        // The server's "JalmeZo.System.Messaging.Object with Mailing".
+        static readonly DS.OID ObjectWithMailing = OIDs.FromString("000000043804FEA6AD0643DAA735C83E5FA69CA3");
         // 134's "JalmeZo.Business logic.Published folder".
         static readonly DS.OID PublishedFolder = OIDs.FromString("00000004726FB5D585F14D7DB36F3AA2775CF94A");
 
@@ -115,7 +117,8 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Tests
         /// <summary>Brings the window's page of the given form type to the front (its tab), as the user clicks it; its commands.</summary>
         IActionManager Page(IWindowForm window, string formType, bool select = true)
         {
-            PluginClient.WaitUntil(30, () => _Client.OnUi(() => ((IDefaultWindowForm)window).InplaceFormCollectionContainer.Cast<IInplaceFormView>().Any(v => v.InplaceForm.GetType().Name == formType)));
+            PluginClient.WaitUntil(30, () => _Client.OnUi(() => ((IDefaultWindowForm)window).InplaceFormCollectionContainer.Cast<IInplaceFormView>().Any(v => v.InplaceForm.GetType().Name == formType)),
+                () => _Client.OnUi(() => string.Join(", ", ((IDefaultWindowForm)window).InplaceFormCollectionContainer.Cast<IInplaceFormView>().Select(v => v.InplaceForm.GetType().Name))));
             return _Client.OnUi(() =>
             {
                 var view = ((IDefaultWindowForm)window).InplaceFormCollectionContainer.Cast<IInplaceFormView>().First(v => v.InplaceForm.GetType().Name == formType);
@@ -320,6 +323,32 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Tests
             }, executorLogin);
             Assert.DoesNotContain(point.OID, Data.GetChildren(inbox, BL.Folder.Attributes.Documents.Tag) ?? new DS.OID[0], OIDs.EqualityComparer.Instance);
             Assert.Empty(_Client.TakeShownErrors());
+        }
+    
+        [Fact]
+        public void ADocumentsXmlIsAttachedToANewMailWithItsMessageId()
+        {
+            lock (typeof(SevJobTests))
+                _Client.DeployCategories(typeof(SevJobTests).Assembly, "Dravodor.JalmeZo.EDMS.Plugins.Tests.SevCategories.xml");
+            DS.OID letter = Data.CreateObject(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy,
+                ObjectPropertyBuilder.Create(MakeCategory(Unique("Letter with mailing"), Dravodor.JalmeZo.ExternalModules.EDMS.Schema.CA_OutgoingLetter.CategoryId,
+                    ObjectWithMailing), ObjectsSchema.PropertyTags.ObjectCategoryOID));
+            // (Without a display name: with one, the new mail's subject is made from 112's Mailing resource AutomaticGenerationMailSubject,
+            // whose "{DocInformation}" String.Format refuses, before the module is asked.)
+            InWindow(letter, window =>
+            {
+                // The letter's mailing page: New mail with the document's XML.
+                var actions = Page(window, "MessagesContainerForm");
+                PerformConfirmed(actions, "MessagesContainerForm._ActionNewMailWithXML");
+                var page = _Client.OnUi(() => ((IDefaultWindowForm)window).InplaceFormCollectionContainer.Cast<IInplaceFormView>()
+                    .First(v => v.InplaceForm.GetType().Name == "MessagesContainerForm").InplaceForm);
+                var mail = (IObjectHolder)page.GetType().GetProperty("NewMailObject").GetValue(page);
+                Assert.NotNull(mail);
+                // The new mail carries the exported XML's message id (SEV's packet id of the letter's export).
+                string msgId = _Client.OnUi(() => mail[Dravodor.JalmeZo.ExternalModules.EDMS.Schema.SEV.Acknowledgement.Attributes.Msg_id.Tag].StringValue);
+                Assert.False(string.IsNullOrEmpty(msgId));
+                _Client.OnUi(() => { foreach (var form in _Client.OpenForms().Where(f => f.Visible && f != window.Form && f is IWindowForm).ToArray()) form.Close(); });
+            });
         }
     }
 }
