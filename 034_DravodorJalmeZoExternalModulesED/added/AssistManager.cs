@@ -7,7 +7,6 @@ using System;
 using System.Linq;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.Converters.Restrictions;
-using Dravodor.JalmeZo.ExternalModules.EDMS.Components.UserManagement;
 using Dravodor.TemplateLibrary;
 using DS;
 using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
@@ -15,18 +14,17 @@ using Assistants = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Assistants;
 using Documents = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Folder.Attributes.Documents;
 using Executor = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.RoutePoint.Attributes.Executor;
 using OIDs = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
+using TaskFolders = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags.User_TaskSubsystem;
 
 namespace Dravodor.JalmeZo.ExternalModules.EDMS.Components
 {
 	class AssistManager : DisposableMarshalByRefObject, IAssistManager
 	{
 		private readonly ISession _Session;
-		private readonly ISession _ModuleSession;
 
-		public AssistManager(ISession session, ISession moduleSession)
+		public AssistManager(ISession session)
 		{
 			_Session = session;
-			_ModuleSession = moduleSession;
 		}
 
 		public bool IsCurrentUserAssistantOf(OID employeeOID)
@@ -41,10 +39,10 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.Components
 		public void MoveToExecutor(OID routePointOID)
 		{
 			MarkAsCompleted(routePointOID);
-			Interfaces.IUser executor = UsersCache.GetCurrentInstance(_ModuleSession).GetUser(_Executor(routePointOID));
-			if (!_Holds(executor.TaskInbox, routePointOID))
+			OID inbox = _Folder(_Executor(routePointOID), TaskFolders.TaskInbox);
+			if (!_Holds(inbox, routePointOID))
 			{
-				_Session.ObjectDataManager.AddChild(executor.TaskInbox, Documents.Tag, routePointOID);
+				_Session.ObjectDataManager.AddChild(inbox, Documents.Tag, routePointOID);
 				_Session.ObjectDataManager.SetProperties(routePointOID, ObjectPropertyBuilder.Create(DateTime.Now, Assistants.AssistPoint.Attributes.DeliveredToAssistant.Tag));
 			}
 		}
@@ -52,12 +50,12 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.Components
 		public void MarkAsCompleted(OID routePointOID)
 		{
 			_Session.ObjectDataManager.SetProperties(routePointOID, ObjectPropertyBuilder.Create(DateTime.Now, Assistants.AssistPoint.Attributes.AssistantReviewDate.Tag));
-			_MoveToFinished(UsersCache.GetCurrentInstance(_ModuleSession).GetUser(_Session.AccessControlManager.CurrentUserOID), routePointOID);
+			_MoveToFinished(_Session.AccessControlManager.CurrentUserOID, routePointOID);
 		}
 
 		public void MoveToFinishedForSpecifiedUser(OID routePointOID)
 		{
-			_MoveToFinished(UsersCache.GetCurrentInstance(_ModuleSession).GetUser(_Executor(routePointOID)), routePointOID);
+			_MoveToFinished(_Executor(routePointOID), routePointOID);
 		}
 
 		OID _Executor(OID routePointOID)
@@ -73,10 +71,20 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.Components
 			return (_Session.ObjectDataManager.GetChildren(folder, Documents.Tag) ?? new OID[0]).Contains(routePointOID, OIDs.EqualityComparer.Instance);
 		}
 
-		void _MoveToFinished(Interfaces.IUser user, OID routePointOID)
+		/// <summary>The user's task folder as it is now (the shared users' cache may hold an employee made before his folders).</summary>
+		OID _Folder(OID user, TPropertyTag folder)
 		{
-			if (_Holds(user.TaskInbox, routePointOID))
-				_Session.ObjectDataManager.MoveChild(user.TaskInbox, Documents.Tag, user.TaskInboxFinished, Documents.Tag, routePointOID);
+			ObjectProperty value = _Session.ObjectDataManager.GetProperties(user, folder)[0];
+			if (!value.PropertyTag.IsEquals(folder))
+				throw new ApplicationException("The employee has no task folders.");
+			return value.Value.GetoidVal();
+		}
+
+		void _MoveToFinished(OID user, OID routePointOID)
+		{
+			OID inbox = _Folder(user, TaskFolders.TaskInbox);
+			if (_Holds(inbox, routePointOID))
+				_Session.ObjectDataManager.MoveChild(inbox, Documents.Tag, _Folder(user, TaskFolders.TaskInboxFinished), Documents.Tag, routePointOID);
 		}
 	}
 }

@@ -5,25 +5,23 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Dravodor.JalmeZo.ApplicationServer;
-using Dravodor.JalmeZo.ExternalModules.EDMS.Components.UserManagement;
 using Dravodor.TemplateLibrary;
 using DS;
 using ControlFolder = Dravodor.JalmeZo.ExternalModules.EDMS.Controllable.Schema.FolderForTasksControl.Attributes;
 using Documents = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Folder.Attributes.Documents;
 using FinishDate = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.RoutePoint.Attributes.FinishDate;
 using OIDs = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
+using TaskFolders = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags.User_TaskSubsystem;
 
 namespace Dravodor.JalmeZo.ExternalModules.EDMS.Components
 {
 	class TasksOnControlManager : DisposableMarshalByRefObject, ITasksOnControlManager
 	{
 		private readonly ISession _Session;
-		private readonly ISession _ModuleSession;
 
-		public TasksOnControlManager(ISession session, ISession moduleSession)
+		public TasksOnControlManager(ISession session)
 		{
 			_Session = session;
-			_ModuleSession = moduleSession;
 		}
 
 		public void ReloadFolder(OID folderOID)
@@ -34,14 +32,15 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.Components
 			int days = values[1].PropertyTag.IsEquals(ControlFolder.DisplayClosedTaskPeriodDays.Tag) ? values[1].Value.GetlVal() : 0;
 
 			var tasks = new List<OID>();
-			UsersCache users = UsersCache.GetCurrentInstance(_ModuleSession);
 			foreach (OID executor in executors)
 			{
-				var user = users.GetUser(executor);
-				tasks.AddRange(data.GetChildren(user.TaskInbox, Documents.Tag) ?? new OID[0]);
-				if (days <= 0)
+				// The executor's task folders as they are now (the shared users' cache may hold an employee made before his folders).
+				ObjectProperty[] folders = data.GetProperties(executor, TaskFolders.TaskInbox, TaskFolders.TaskInboxFinished);
+				if (folders[0].PropertyTag.IsEquals(TaskFolders.TaskInbox))
+					tasks.AddRange(data.GetChildren(folders[0].Value.GetoidVal(), Documents.Tag) ?? new OID[0]);
+				if (days <= 0 || !folders[1].PropertyTag.IsEquals(TaskFolders.TaskInboxFinished))
 					continue;
-				OID[] finished = data.GetChildren(user.TaskInboxFinished, Documents.Tag) ?? new OID[0];
+				OID[] finished = data.GetChildren(folders[1].Value.GetoidVal(), Documents.Tag) ?? new OID[0];
 				ObjectProperty[][] dates = finished.Length == 0 ? new ObjectProperty[0][] : data.GetProperties(finished, new[] { FinishDate.Tag });
 				for (int i = 0; i < finished.Length; i++)
 					if (dates[i] != null && dates[i][0].PropertyTag.IsEquals(FinishDate.Tag) && DateTime.FromFileTime(dates[i][0].Value.GettVal()) >= DateTime.Now.AddDays(-days))

@@ -347,7 +347,15 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Tests
                 // The new mail carries the exported XML's message id (SEV's packet id of the letter's export).
                 string msgId = _Client.OnUi(() => mail[Dravodor.JalmeZo.ExternalModules.EDMS.Schema.SEV.Acknowledgement.Attributes.Msg_id.Tag].StringValue);
                 Assert.False(string.IsNullOrEmpty(msgId));
-                _Client.OnUi(() => { foreach (var form in _Client.OpenForms().Where(f => f.Visible && f != window.Form && f is IWindowForm).ToArray()) form.Close(); });
+                // The new mail's window is left unsaved.
+                _Client.OnUi(() =>
+                {
+                    foreach (var form in _Client.OpenForms().Where(f => f != window.Form && f is IWindowForm).ToArray())
+                    {
+                        ((IWindowForm)form).Shutdown();
+                        form.Dispose();
+                    }
+                });
             });
         }
     }
