@@ -26,7 +26,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Tests
 {
     // The "EDMS" module's (034) documents, assistants, control, rights and XML interfaces, through 112's cards as a user works them;
     // 134, 040 and 034 run in the server's embedded loader (RoutingClient).
-    public class EdmsModuleJobTests : IClassFixture<RoutingClient>
+    public class ServedEdmsInterfacesJobTests : IClassFixture<RoutingClient>
     {
         // 040's executor template (Schemas.Templates.Objects.Employee.Executor.Minimal: the employee's task folders) and base point.
         static readonly DS.OID ExecutorTemplate = OIDs.FromString("000000040D69CE6A31DB4090982779BA914A66E3");
@@ -40,7 +40,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Tests
 
         readonly RoutingClient _Client;
 
-        public EdmsModuleJobTests(RoutingClient client)
+        public ServedEdmsInterfacesJobTests(RoutingClient client)
         {
             _Client = client;
         }
@@ -145,8 +145,16 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Tests
             Assert.True(errors.Length == 0, string.Join("\n", errors));
         }
 
-        /// <summary>Runs the page's command, answering OK to the question it asks (as the user clicks OK in the message box).</summary>
-        void PerformConfirmed(IActionManager actions, string action)
+        /// <summary>A text of the plug-in's resources (as its forms show it).</summary>
+        static string PluginText(string resources, string name)
+        {
+            var plugin = AppDomain.CurrentDomain.GetAssemblies().Single(a => a.GetName().Name == "Dravodor.JalmeZo.EDMS.Plugins");
+            return new System.Resources.ResourceManager("Dravodor.JalmeZo.EDMS.Plugins." + resources, plugin).GetString(name);
+        }
+
+        /// <summary>Runs the page's command, answering OK to its question (as the user clicks OK in the message box that asks it; the
+        /// other boxes, of the jobs run beside it, are left to the fixture).</summary>
+        void PerformConfirmed(IActionManager actions, string action, string question)
         {
             var ok = _Client.OnUi(() =>
             {
@@ -154,7 +162,12 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Tests
                 timer.Tick += (s, e) =>
                 {
                     foreach (var box in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.GetType().Name == "MessageBoxForm").ToArray())
-                        box.DialogResult = DialogResult.OK;
+                    {
+                        // Mono's MessageBoxForm keeps its text in msgbox_text.
+                        var text = box.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+                        if (text != null && Convert.ToString(text.GetValue(box)) == question)
+                            box.DialogResult = DialogResult.OK;
+                    }
                 };
                 timer.Start();
                 return timer;
@@ -186,7 +199,8 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Tests
                 ObjectPropertyBuilder.Create(Unique("On control"), ObjectsSchema.PropertyTags.DisplayName),
                 ObjectPropertyBuilder.Create(new[] { executor }, ControlFolder.Attributes.Executors.Tag));
 
-            InWindow(folder, window => PerformConfirmed(Page(window, "TaskControlFolderForm"), "TaskControlFolder.Action.ReloadTasks"));
+            InWindow(folder, window => PerformConfirmed(Page(window, "TaskControlFolderForm"), "TaskControlFolder.Action.ReloadTasks",
+                PluginText("Controllable.Resources", "AskReloadTasks")));
 
             Assert.Equal(new[] { task }, Data.GetChildren(folder, BL.Folder.Attributes.Documents.Tag), OIDs.EqualityComparer.Instance);
         }
@@ -339,7 +353,10 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Tests
             {
                 // The letter's mailing page: New mail with the document's XML.
                 var actions = Page(window, "MessagesContainerForm");
-                PerformConfirmed(actions, "MessagesContainerForm._ActionNewMailWithXML");
+                PluginClient.WaitUntil(30, () => _Client.OnUi(() => actions.FindFUISAction("MessagesContainerForm._ActionNewMailWithXML") != null));
+                _Client.OnUi(() => actions.FindFUISAction("MessagesContainerForm._ActionNewMailWithXML").Do());
+                string[] errors = _Client.TakeShownErrors();
+                Assert.True(errors.Length == 0, string.Join("\n", errors));
                 var page = _Client.OnUi(() => ((IDefaultWindowForm)window).InplaceFormCollectionContainer.Cast<IInplaceFormView>()
                     .First(v => v.InplaceForm.GetType().Name == "MessagesContainerForm").InplaceForm);
                 var mail = (IObjectHolder)page.GetType().GetProperty("NewMailObject").GetValue(page);
