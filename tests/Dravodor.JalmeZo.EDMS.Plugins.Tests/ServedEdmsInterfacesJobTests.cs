@@ -1,0 +1,379 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using Dravodor.JalmeZo.ApplicationServer;
+using Dravodor.JalmeZo.ApplicationServer.AccessControl;
+using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
+using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl;
+using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
+using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
+using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
+using JalmeZo.ClientPluginJobs;
+using JalmeZo.ServerHarness;
+using Dravodor.JalmeZo.ObjectModel.Data;
+using Xunit;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using OIDs = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
+using ObjectsSchema = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
+using BL = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
+using Employee = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Utils.User;
+using EDMSTags = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags;
+using RoutesSchema = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
+using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes;
+using ControlFolder = Dravodor.JalmeZo.ExternalModules.EDMS.Controllable.Schema.FolderForTasksControl;
+
+namespace Dravodor.JalmeZo.EDMS.Plugins.Tests
+{
+    // The "EDMS" module's (034) documents, assistants, control, rights and XML interfaces, through 112's cards as a user works them;
+    // 134, 040 and 034 run in the server's embedded loader (RoutingClient).
+    public class ServedEdmsInterfacesJobTests : IClassFixture<RoutingClient>
+    {
+        // 040's executor template (Schemas.Templates.Objects.Employee.Executor.Minimal: the employee's task folders) and base point.
+        static readonly DS.OID ExecutorTemplate = OIDs.FromString("000000040D69CE6A31DB4090982779BA914A66E3");
+        static readonly DS.OID BasePoint = OIDs.FromString("00000004938A81D2898E46C28B2F65CDBDAD47F6");
+        // 134's "JalmeZo.EDMS.Document which can be send for registration".
+        static readonly DS.OID CanSendForRegistration = OIDs.FromString("00000004941A6D5701E045C89986CD3EBB9B0F6D");
+        // The server's "JalmeZo.System.Messaging.Object with Mailing".
+        static readonly DS.OID ObjectWithMailing = OIDs.FromString("000000043804FEA6AD0643DAA735C83E5FA69CA3");
+        // 134's "JalmeZo.Business logic.Published folder".
+        static readonly DS.OID PublishedFolder = OIDs.FromString("00000004726FB5D585F14D7DB36F3AA2775CF94A");
+
+        readonly RoutingClient _Client;
+
+        public ServedEdmsInterfacesJobTests(RoutingClient client)
+        {
+            _Client = client;
+        }
+
+        IObjectDataManager Data
+        {
+            get { return _Client.Session.Session.ObjectDataManager; }
+        }
+
+        static string Unique(string name)
+        {
+            return name + " " + Guid.NewGuid().ToString("N").Substring(0, 8);
+        }
+
+        DS.OID MakeDepartment()
+        {
+            return Data.CreateObject(BL.DepartmentDictionary.Folder.OID, BL.DepartmentDictionary.Attributes.Departments.Tag,
+                ObjectPropertyBuilder.Create(BL.Department.Category.OID, ObjectsSchema.PropertyTags.ObjectCategoryOID),
+                ObjectPropertyBuilder.Create(BL.Templates.Department, BL.Department.Attributes.Template.Tag),
+                ObjectPropertyBuilder.Create(Unique("Office"), ObjectsSchema.PropertyTags.DisplayName));
+        }
+
+        /// <summary>An employee of the department, as the program makes them (with the executor's task folders).</summary>
+        DS.OID MakeEmployee(DS.OID department, out string login)
+        {
+            DS.OID user = OIDs.NewOID(0);
+            login = "employee" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            new Employee(_Client.Session.Session, "Employee " + login, login, "Secret-4", user, department, ExecutorTemplate)
+            { CategoryID = BL.Employee.Category.OID, UserOptions = AccountOptions.None }.Validate();
+            return user;
+        }
+
+        /// <summary>A document or folder type, as the administrator designs it, of the given parents.</summary>
+        DS.OID MakeCategory(string name, params DS.OID[] parents)
+        {
+            return Data.CategoriesManager.CreateCategory(new CategoryDescription
+            {
+                Name = name, DisplayName = name, Description = "", CategoryOID = OIDs.Unspecified, DisplayAttributeOID = OIDs.Unspecified,
+                CategoryCategoryOID = OIDs.Unspecified, ParentCategoryOIDs = parents,
+                Attributes = new[]
+                {
+                    new AttributeDescription("Subject", "Subject", "", true, new DS.TPropertyTag { Id = 0, Type = DS.ptString8.ConstVal }, (int)AttributeFormat.String,
+                        OIDs.Unspecified, OIDs.Unspecified, OIDs.Unspecified, OIDs.Unspecified, OIDs.Unspecified, Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema.Categories.CategoryAttributeOID)
+                }
+            }, CategoryDescription.Fields.All, AttributeDescription.Fields.All);
+        }
+
+        DS.OID Folder(DS.OID employee, DS.TPropertyTag folder)
+        {
+            return Data.GetProperties(employee, new[] { folder })[0].Value.GetoidVal();
+        }
+
+        /// <summary>Opens the object's window for the user (the administrator where none is given), runs the job on it and closes it.</summary>
+        void InWindow(DS.OID objectOID, Action<IWindowForm> job, string login = null)
+        {
+            JalmeZoSession session = login == null ? _Client.Session : _Client.OnUi(() => PluginClient.Login(ServerProcess.ConnectionString(ServerProcess.TcpUrl, login, "Secret-4")));
+            IWindowForm window = null;
+            try
+            {
+                window = _Client.OnUi(() => session.ViewSite.CreateFormManager().OpenForm(session, null, objectOID, null, true));
+                _Client.WaitForWindow(window);
+                job(window);
+            }
+            finally
+            {
+                _Client.OnUi(() =>
+                {
+                    if (window != null) window.Form.Close();
+                    if (login != null) session.Dispose();
+                });
+            }
+        }
+
+        /// <summary>Brings the window's page of the given form type to the front (its tab), as the user clicks it; its commands.</summary>
+        IActionManager Page(IWindowForm window, string formType, bool select = true)
+        {
+            PluginClient.WaitUntil(30, () => _Client.OnUi(() => ((IDefaultWindowForm)window).InplaceFormCollectionContainer.Cast<IInplaceFormView>().Any(v => v.InplaceForm.GetType().Name == formType)),
+                () => _Client.OnUi(() => string.Join(", ", ((IDefaultWindowForm)window).InplaceFormCollectionContainer.Cast<IInplaceFormView>().Select(v => v.InplaceForm.GetType().Name))));
+            return _Client.OnUi(() =>
+            {
+                var view = ((IDefaultWindowForm)window).InplaceFormCollectionContainer.Cast<IInplaceFormView>().First(v => v.InplaceForm.GetType().Name == formType);
+                Control tab = view.InplaceForm.Control;
+                while (tab != null && !(tab is TabPage)) tab = tab.Parent;
+                if (select && tab != null && tab.Parent != null) ((TabControl)tab.Parent).SelectedTab = (TabPage)tab;
+                var host = view.InplaceForm as IActionManagerHost;
+                return host != null && host.ActionManager != null ? host.ActionManager : PluginClient.CommandsOf(window).ActionManager;
+            });
+        }
+
+        /// <summary>Runs the command, which shows the plug-in's dialog (of the given type name), and clicks the dialog's OK.</summary>
+        void PerformInDialog(IActionManager actions, string action, string dialog)
+        {
+            PluginClient.WaitUntil(30, () => _Client.OnUi(() => actions.FindFUISAction(action) != null && actions.FindFUISAction(action).Enabled),
+                () => _Client.OnUi(() => string.Join(", ", actions.FUISActions.Select(a => a.Name + (a.Enabled ? "" : " (disabled)")))));
+            bool done = false;
+            var failure = _Client.BeginOnUi(() => { actions.FindFUISAction(action).Do(); done = true; });
+            Form shown = _Client.WaitForForm(f => f.Visible && f.GetType().Name == dialog, 60, failure);
+            _Client.OnUi(() => PluginClient.Find<Button>(shown, "_ButtonOK").PerformClick());
+            PluginClient.WaitUntil(60, () => done || failure() != null);
+            Assert.Null(failure());
+            string[] errors = _Client.TakeShownErrors();
+            Assert.True(errors.Length == 0, string.Join("\n", errors));
+        }
+
+        /// <summary>A text of the plug-in's resources (as its forms show it).</summary>
+        static string PluginText(string resources, string name)
+        {
+            var plugin = AppDomain.CurrentDomain.GetAssemblies().Single(a => a.GetName().Name == "Dravodor.JalmeZo.EDMS.Plugins");
+            return new System.Resources.ResourceManager("Dravodor.JalmeZo.EDMS.Plugins." + resources, plugin).GetString(name);
+        }
+
+        /// <summary>Runs the page's command, answering OK to its question (as the user clicks OK in the message box that asks it; the
+        /// other boxes, of the jobs run beside it, are left to the fixture).</summary>
+        void PerformConfirmed(IActionManager actions, string action, string question)
+        {
+            var ok = _Client.OnUi(() =>
+            {
+                var timer = new Timer { Interval = 30 };
+                timer.Tick += (s, e) =>
+                {
+                    foreach (var box in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.GetType().Name == "MessageBoxForm").ToArray())
+                    {
+                        // Mono's MessageBoxForm keeps its text in msgbox_text.
+                        var text = box.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+                        if (text != null && Convert.ToString(text.GetValue(box)) == question)
+                            box.DialogResult = DialogResult.OK;
+                    }
+                };
+                timer.Start();
+                return timer;
+            });
+            try
+            {
+                PluginClient.WaitUntil(30, () => _Client.OnUi(() => actions.FindFUISAction(action) != null && actions.FindFUISAction(action).Enabled),
+                    () => _Client.OnUi(() => string.Join(", ", actions.FUISActions.Select(a => a.Name + (a.Enabled ? "" : " (disabled)")))));
+                _Client.OnUi(() => actions.FindFUISAction(action).Do());
+            }
+            finally
+            {
+                _Client.OnUi(() => ok.Dispose());
+            }
+            string[] errors = _Client.TakeShownErrors();
+            Assert.True(errors.Length == 0, string.Join("\n", errors));
+        }
+
+        [Fact]
+        public void AControlFolderReloadsTheTasksOfItsExecutors()
+        {
+            string login;
+            DS.OID executor = MakeEmployee(MakeDepartment(), out login);
+            DS.OID task = Data.CreateObject(Folder(executor, Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags.User_TaskSubsystem.TaskInbox),
+                BL.Folder.Attributes.Documents.Tag, ObjectPropertyBuilder.Create(BasePoint, ObjectsSchema.PropertyTags.ObjectCategoryOID),
+                ObjectPropertyBuilder.Create(Unique("Check the contract"), ObjectsSchema.PropertyTags.DisplayName));
+            DS.OID folder = Data.CreateObject(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy,
+                ObjectPropertyBuilder.Create(ControlFolder.Category.ID, ObjectsSchema.PropertyTags.ObjectCategoryOID),
+                ObjectPropertyBuilder.Create(Unique("On control"), ObjectsSchema.PropertyTags.DisplayName),
+                ObjectPropertyBuilder.Create(new[] { executor }, ControlFolder.Attributes.Executors.Tag));
+
+            InWindow(folder, window => PerformConfirmed(Page(window, "TaskControlFolderForm"), "TaskControlFolder.Action.ReloadTasks",
+                PluginText("Controllable.Resources", "AskReloadTasks")));
+
+            Assert.Equal(new[] { task }, Data.GetChildren(folder, BL.Folder.Attributes.Documents.Tag), OIDs.EqualityComparer.Instance);
+        }
+    
+        [Fact]
+        public void StandardRightsAppliedToAFolderReachItsDocumentForTheUsersItIsOpenedTo()
+        {
+            string login;
+            DS.OID reader = MakeEmployee(MakeDepartment(), out login);
+            // A kind of shared folder, as the administrator designs it: a published folder with its access list.
+            string name = Unique("Shared folder");
+            DS.OID type = MakeCategory(name, PublishedFolder, BL.Publication.BasePublication.Category.OID);
+            DS.OID folder = Data.CreateObject(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy,
+                ObjectPropertyBuilder.Create(type, ObjectsSchema.PropertyTags.ObjectCategoryOID), ObjectPropertyBuilder.Create(name, ObjectsSchema.PropertyTags.DisplayName),
+                ObjectPropertyBuilder.Create(new[] { reader }, BL.Publication.BasePublication.Attributes.Access.Tag));
+            DS.OID document = Data.CreateObject(folder, BL.Folder.Attributes.Documents.Tag,
+                ObjectPropertyBuilder.Create(Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.Document.Category.OID, ObjectsSchema.PropertyTags.ObjectCategoryOID),
+                ObjectPropertyBuilder.Create(Unique("On the supply of paper"), ObjectsSchema.PropertyTags.DisplayName));
+
+            // On the folder's access page the administrator gives the typical permissions to work with documents.
+            InWindow(folder, window =>
+            {
+                Page(window, "FolderAccessForm");
+                PerformInDialog(Page(window, "SharingForm", false), "ApplyEDMSRights", "ApplyRightsForm");
+            });
+
+            ACL rights = Data.AccessControlManager.GetACL(document, reader);
+            Assert.Equal(PermissionState.Allowed, rights.Read);
+            Assert.Equal(PermissionState.Allowed, rights.Modify);
+            Assert.Equal(PermissionState.Allowed, Data.AccessControlManager.GetACL(folder, reader).CreateChildren);
+        }
+    
+        /// <summary>Clicks the window's Send > (the item), as the user does; what the click shows is the test's.</summary>
+        Func<Exception> Send(IWindowForm window, string item)
+        {
+            // The window's pages looked through (activating a page installs the window's commands for its object).
+            _Client.OnUi(() =>
+            {
+                var tabs = Descendants(window.Form).OfType<TabControl>().First();
+                int was = tabs.SelectedIndex;
+                tabs.SelectedIndex = tabs.TabCount - 1;
+                Application.DoEvents();
+                tabs.SelectedIndex = was;
+                Application.DoEvents();
+            });
+            Func<ToolStripItem> menu = () =>
+            {
+                var send = Descendants(window.Form).OfType<ToolStrip>().SelectMany(strip => strip.Items.Cast<ToolStripItem>()).OfType<ToolStripDropDownItem>().FirstOrDefault(i => i.Name == "SendDocument");
+                return send == null ? null : send.DropDownItems.Cast<ToolStripItem>().FirstOrDefault(i => i.Name == item);
+            };
+            PluginClient.WaitUntil(30, () => _Client.OnUi(() => menu() != null && menu().Available && menu().Enabled), () => _Client.OnUi(() => string.Join(", ",
+                Descendants(window.Form).OfType<ToolStrip>().SelectMany(strip => strip.Items.Cast<ToolStripItem>()).Select(i => i.Name + ((i as ToolStripDropDownItem) == null ? "" :
+                    "[" + string.Join(" ", ((ToolStripDropDownItem)i).DropDownItems.Cast<ToolStripItem>().Select(d => d.Name + (d.Available ? "" : "(hidden)") + (d.Enabled ? "" : "(disabled)"))) + "]")))));
+            return _Client.BeginOnUi(() => menu().PerformClick());
+        }
+
+        static System.Collections.Generic.IEnumerable<Control> Descendants(Control parent)
+        {
+            foreach (Control child in parent.Controls)
+            {
+                yield return child;
+                foreach (Control control in Descendants(child)) yield return control;
+            }
+        }
+
+        [Fact]
+        public void AnUnregisteredDocumentSentForRegistrationIsRefusedWithTheCardsMessage()
+        {
+            string login;
+            DS.OID author = MakeEmployee(MakeDepartment(), out login);
+            DS.OID document = Data.CreateObject(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy,
+                ObjectPropertyBuilder.Create(MakeCategory(Unique("Contract"), Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.Document.Category.OID, CanSendForRegistration),
+                    ObjectsSchema.PropertyTags.ObjectCategoryOID),
+                ObjectPropertyBuilder.Create(Unique("Contract"), ObjectsSchema.PropertyTags.DisplayName));
+            string refused = new System.Resources.ResourceManager("Dravodor.JalmeZo.EDMS.Plugins.RouteSendExtension.Resource",
+                AppDomain.CurrentDomain.GetAssemblies().Single(a => a.GetName().Name == "Dravodor.JalmeZo.EDMS.Plugins")).GetString("NotSendUnregistration");
+            Data.AccessControlManager.SetACL(document, author, ACL.AllAllowed, ACL.Fields.All);
+            InWindow(document, window =>
+            {
+                // Send > For registration: the document is not registered, the card says so and goes no further.
+                var sent = Send(window, "SendDocumentForRegistration");
+                var shown = new System.Collections.Generic.List<string>();
+                PluginClient.WaitUntil(30, () => { shown.AddRange(_Client.TakeShownMessages()); return sent() != null || shown.Any(m => m.Contains(refused)); },
+                    () => string.Join("\n", shown.Concat(_Client.TakeShownErrors())));
+                Assert.Null(sent());
+                Assert.DoesNotContain(_Client.OpenForms(), f => f is Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Routes.RouteWizard.RouteWizard);
+                Assert.Empty(_Client.TakeShownErrors());
+            }, login);
+        }
+    
+        [Fact]
+        public void AnExaminationPointAgreedByItsExecutorReachesHisFinishedTasks()
+        {
+            string authorLogin, executorLogin;
+            DS.OID department = MakeDepartment();
+            DS.OID author = MakeEmployee(department, out authorLogin), executor = MakeEmployee(department, out executorLogin);
+            DS.OID document = Data.CreateObject(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy,
+                ObjectPropertyBuilder.Create(RoutesSchema.Document.Category.OID, ObjectsSchema.PropertyTags.ObjectCategoryOID),
+                ObjectPropertyBuilder.Create(Unique("Order"), ObjectsSchema.PropertyTags.DisplayName));
+            foreach (DS.OID user in new[] { author, executor })
+                Data.AccessControlManager.SetACL(document, user, ACL.AllAllowed, ACL.Fields.All);
+            // The author sends the document to the executor for examination; the point is among his incoming tasks.
+            var point = new RoutePoint { OID = OIDs.NewOID(0), CategoryOID = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Approval.EDMS_Approval.Category.OID, ExecutorOID = executor, DisplayName = Unique("Examine") };
+            JalmeZoSession authorSession = _Client.OnUi(() => PluginClient.Login(ServerProcess.ConnectionString(ServerProcess.TcpUrl, authorLogin, "Secret-4")));
+            try
+            {
+                using (var manager = (IRouteManager)authorSession.Session.ExternalModulesManager.GetExternalModuleInterface("Business logic", typeof(IRouteManager).FullName))
+                {
+                    var route = new Route { OID = OIDs.NewOID(0), DisplayName = Unique("Route"), Points = new[] { point } };
+                    manager.CreateRoute(document, route);
+                    authorSession.Session.ObjectDataManager.SetProperties(point.OID,
+                        ObjectPropertyBuilder.Create(Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Documents.Task.TaskType.Examination, EDMSTags.CA_Task.EDMS_FIELD_DOC_TYPE));
+                    manager.StartRoutes(route.OID);
+                }
+            }
+            finally
+            {
+                _Client.OnUi(() => authorSession.Dispose());
+            }
+            DS.OID inbox = Folder(executor, EDMSTags.User_TaskSubsystem.TaskInbox), finished = Folder(executor, EDMSTags.User_TaskSubsystem.TaskInboxFinished);
+            PluginClient.WaitUntil(30, () => (Data.GetChildren(inbox, BL.Folder.Attributes.Documents.Tag) ?? new DS.OID[0]).Contains(point.OID, OIDs.EqualityComparer.Instance),
+                () => _Client.Server.Output.Substring(Math.Max(0, _Client.Server.Output.Length - 3000)));
+
+            // The executor agrees on the point's card.
+            InWindow(point.OID, window =>
+            {
+                var card = (IActionManagerHost)_Client.OnUi(() => PluginClient.ShowPage(window, "ExecutionExecutorForm"));
+                PluginClient.WaitUntil(60, () => _Client.OnUi(() => card.ActionManager.FindFUISAction("RoutePointManagmentInplaceForm.ActionAgree") != null
+                    && card.ActionManager.FindFUISAction("RoutePointManagmentInplaceForm.ActionAgree").Enabled),
+                    () => _Client.OnUi(() => string.Join(", ", card.ActionManager.FUISActions.Select(a => a.Name + (a.Enabled ? "" : " (disabled)")))));
+                _Client.OnUi(() => card.ActionManager.FindFUISAction("RoutePointManagmentInplaceForm.ActionAgree").Do());
+                PluginClient.WaitUntil(60, () => (Data.GetChildren(finished, BL.Folder.Attributes.Documents.Tag) ?? new DS.OID[0]).Contains(point.OID, OIDs.EqualityComparer.Instance),
+                    () => string.Join("\n", _Client.TakeShownMessages().Concat(_Client.TakeShownErrors())));
+            }, executorLogin);
+            Assert.DoesNotContain(point.OID, Data.GetChildren(inbox, BL.Folder.Attributes.Documents.Tag) ?? new DS.OID[0], OIDs.EqualityComparer.Instance);
+            Assert.Empty(_Client.TakeShownErrors());
+        }
+    
+        [Fact]
+        public void ADocumentsXmlIsAttachedToANewMailWithItsMessageId()
+        {
+            lock (typeof(SevJobTests))
+                _Client.DeployCategories(typeof(SevJobTests).Assembly, "Dravodor.JalmeZo.EDMS.Plugins.Tests.SevCategories.xml");
+            DS.OID letter = Data.CreateObject(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy,
+                ObjectPropertyBuilder.Create(MakeCategory(Unique("Letter with mailing"), Dravodor.JalmeZo.ExternalModules.EDMS.Schema.CA_OutgoingLetter.CategoryId,
+                    ObjectWithMailing), ObjectsSchema.PropertyTags.ObjectCategoryOID));
+            // (Without a display name: with one, the new mail's subject is made from 112's Mailing resource AutomaticGenerationMailSubject,
+            // whose "{DocInformation}" String.Format refuses, before the module is asked.)
+            InWindow(letter, window =>
+            {
+                // The letter's mailing page: New mail with the document's XML.
+                var actions = Page(window, "MessagesContainerForm");
+                PluginClient.WaitUntil(30, () => _Client.OnUi(() => actions.FindFUISAction("MessagesContainerForm._ActionNewMailWithXML") != null));
+                _Client.OnUi(() => actions.FindFUISAction("MessagesContainerForm._ActionNewMailWithXML").Do());
+                string[] errors = _Client.TakeShownErrors();
+                Assert.True(errors.Length == 0, string.Join("\n", errors));
+                var page = _Client.OnUi(() => ((IDefaultWindowForm)window).InplaceFormCollectionContainer.Cast<IInplaceFormView>()
+                    .First(v => v.InplaceForm.GetType().Name == "MessagesContainerForm").InplaceForm);
+                var mail = (IObjectHolder)page.GetType().GetProperty("NewMailObject").GetValue(page);
+                Assert.NotNull(mail);
+                // The new mail carries the exported XML's message id (SEV's packet id of the letter's export).
+                string msgId = _Client.OnUi(() => mail[Dravodor.JalmeZo.ExternalModules.EDMS.Schema.SEV.Acknowledgement.Attributes.Msg_id.Tag].StringValue);
+                Assert.False(string.IsNullOrEmpty(msgId));
+                // The new mail's window is left unsaved.
+                _Client.OnUi(() =>
+                {
+                    foreach (var form in _Client.OpenForms().Where(f => f != window.Form && f is IWindowForm).ToArray())
+                    {
+                        ((IWindowForm)form).Shutdown();
+                        form.Dispose();
+                    }
+                });
+            });
+        }
+    }
+}
