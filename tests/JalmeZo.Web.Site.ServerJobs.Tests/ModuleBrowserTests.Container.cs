@@ -53,6 +53,29 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 		}
 
 		/// <summary>
+		/// A message in the Inbox flagged through its row's flag (the Message category's PR_FLAG_ICON column, 140's changeFlag,
+		/// Mail/SetFlags): the first click sets the question mark (8), stored on the server and shown again in the list.
+		/// </summary>
+		[Fact]
+		public void AMessageFlaggedInTheInboxIsStored()
+		{
+			string subject = "Flag report " + Guid.NewGuid().ToString("N").Substring(0, 8);
+			DS.TPropertyTag flagTag = Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Message.PR_FLAG_ICON;
+			DS.OID message;
+			using (ISession session = _Site.UserSession())
+				message = UserFolders.PutMessage(session, UserFolders.Folder(session, "Inbox"), subject);
+			_Open("ObjectBrowser");
+			_OpenInbox();
+			string row = "//tbody[contains(@class,'ObjectContainer-ObjectList')]/tr[@data-oid='" + message.Text() + "']";
+			_Wait(By.XPath(row + "//a[contains(@class,'flag')][@data-flag='-1']")).Click();
+			using (ISession session = _Site.UserSession())
+				_WaitFor(() => session.ObjectDataManager.GetProperties(message, new[] { flagTag })[0] is DS.ObjectProperty property
+					&& property.PropertyTag.Type == flagTag.Type && property.Value.GetlVal() == 8);
+			_Wait(By.XPath(row + "//a[contains(@class,'flag')][@data-flag='8']/img"));
+			_AssertNoScriptErrors();
+		}
+
+		/// <summary>
 		/// A document whose type has a single reference to a dictionary's record (175's editor): its list, opened, loads the
 		/// dictionary's records (reloadObjectReferenceEditorValues); the one chosen is saved with the card.
 		/// </summary>
