@@ -76,6 +76,40 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 		}
 
 		/// <summary>
+		/// A document whose type has a container of references (113's container drawn from the attribute, with its toolbar): Add
+		/// (140's _AddButton, showSelectDialog) opens the picker on the attribute's dictionary, a folder; the folder's other document
+		/// checked and OK is linked to the document (addReference, ObjectContainer/AddLinkToObjects) and listed.
+		/// </summary>
+		[Fact]
+		public void LinksAreAddedToADocumentsContainerThroughThePicker()
+		{
+			string name = "Linked " + Guid.NewGuid().ToString("N").Substring(0, 8);
+			DS.OID folder = _Folder(name), document, target;
+			DS.TPropertyTag links = _DocumentType(name, "Links", new DS.TPropertyTag { Id = 0, Type = DS.ptmvOID.ConstVal },
+				Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.AttributeFormat.ObjectReferences, folder, out DS.OID type);
+			using (ISession session = _Site.UserSession())
+			{
+				document = _Document(session, folder, type, name);
+				target = _Document(session, folder, BusinessLogicSchema.Document.Category.OID, "Target " + name);
+			}
+			_Open("ObjectForm/Show/" + document.Text());
+			_Wait(By.XPath("//div[contains(@class,'form-part-title')][contains(normalize-space(),'Links')]")).Click();
+			_Wait(By.CssSelector("button[id$='-ButtonAdd']")).Click();
+			By row = By.XPath("//div[contains(@class,'selectDialog-list')]//tbody/tr[@data-oid='" + target.Text() + "']//input[contains(@class,'SelectedRowCheckBox')]");
+			_WaitFor(() =>
+			{
+				_Browser.FindElement(row).Click();
+				return true;
+			});
+			_Wait(By.XPath("//div[contains(@class,'ui-dialog-buttonpane')]//button[normalize-space()='OK']")).Click();
+			using (ISession session = _Site.UserSession())
+				_WaitFor(() => session.ObjectDataManager.GetProperties(document, new[] { links })[0] is DS.ObjectProperty property
+					&& property.PropertyTag.Type == links.Type && property.Value.GetMVoidVal().Any(oid => OIDs.Equals(oid, target)));
+			_Wait(By.XPath("//tbody[contains(@class,'ObjectContainer-ObjectList')]/tr[@data-oid='" + target.Text() + "']"));
+			_AssertNoScriptErrors();
+		}
+
+		/// <summary>
 		/// A document whose type has a single reference to a dictionary's record (175's editor): its list, opened, loads the
 		/// dictionary's records (reloadObjectReferenceEditorValues); the one chosen is saved with the card.
 		/// </summary>

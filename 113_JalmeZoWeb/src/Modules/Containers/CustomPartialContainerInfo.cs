@@ -8,7 +8,7 @@ namespace JalmeZo.Web.Modules.Containers
     /// Describes a custom partial container form; a non-empty ContainerTag together with a matching
     /// UniqueName lets PartialFormModel hide it as a system form.
     /// </summary>
-    public class CustomPartialContainerInfo : IPartialContainerInfo, IControllerFormInfo
+    public class CustomPartialContainerInfo : IPartialContainerInfo, IControllerFormInfo, IToolBarInfo
 	{
 		public string ContainerTag { get; set; }
 

@@ -13,7 +13,7 @@ namespace JalmeZo.Web.EDMS.Models.LinkedDocuments
    /// <summary>
    /// Класс представляет реализацию метаинформации контейнера связанных документов
    /// </summary>
-   public class LinkedDocumentsContainerPartialContainerInfo: IPartialContainerInfo, JalmeZo.Web.Modules.IControllerFormInfo
+   public class LinkedDocumentsContainerPartialContainerInfo: IPartialContainerInfo, IToolBarInfo, JalmeZo.Web.Modules.IControllerFormInfo
    {
        #region IToolBarInfo
 
