@@ -177,3 +177,32 @@ function subscribeButtonShowAddressInfo(selector, name, address, type) {
 		$info.dialog({ modal: true, title: MailControlsLocalizationText.Address, close: function () { $info.remove(); } });
 	});
 }
+
+// The contact's name selects (Views/Contact/_ContactControl: the display name's choices, the name dialog's prefix): emptied,
+// given a choice, set to a value.
+function comboBoxClear($select) {
+	$select.empty();
+}
+
+function comboBoxAdd($select, value) {
+	$('<option/>').val(value).text(value).appendTo($select);
+}
+
+function comboBoxSelectValue($select, value) {
+	$select.val(value);
+}
+
+// The HTML editors (the editor template tinymce_jquery_full: a message's body, a signature's text): TinyMCE 4 (the npm registry's
+// tinymce, kept among the module's content under Content/Temp with its theme) loaded once a page shows an editor. The text box
+// takes the editor's text back as the form's editing ends (endEdit) and as it is posted.
+function initHtmlEditor(textAreaID) {
+	var base = getBaseURL() + 'Content/Temp/JalmeZo.Web.MailControls.Scripts.';
+	var init = function () {
+		tinymce.init({ selector: '#' + textAreaID, theme_url: base + 'tinymce.theme.min.js', skin: false, menubar: false, statusbar: false, branding: false, height: 300 });
+		$('#' + textAreaID).closest('form').on('endEdit submit', function () { tinymce.triggerSave(); });
+	};
+	if (window.tinymce)
+		init();
+	else
+		$.ajax({ url: base + 'tinymce.min.js', dataType: 'script', cache: true, success: init });
+}

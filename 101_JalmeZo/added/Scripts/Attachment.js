@@ -76,3 +76,39 @@ function subscribeAttachmentsFunctions($list, objectOID, inputID, tag, isNew) {
 function disableAttachmentCheckBoxes(prefixID, objectOID, isGuest) {
 	$('.attachment-item input.attachment-check').prop('disabled', isGuest);
 }
+
+/* The attachments' downloads (Views/Attachment/Buttons/_DownloadAllAttachmentButton, _DownloadAttachmentsButton): the server keeps the
+   attachments' OIDs under a key in the session (Attachment/PrepareDownloadFromDocument for all of an object's, PrepareDownload for the
+   chosen ones); the browser then fetches them from Attachment/Download as one zip file. */
+function _downloadPreparedAttachments(action, data) {
+	$.ajax({
+		type: 'POST',
+		url: getBaseURL() + 'Attachment/' + action,
+		data: $.postify(data),
+		dataType: 'json',
+		success: function (id) { window.location.href = getBaseURL() + 'Attachment/Download?id=' + encodeURIComponent(id); },
+		error: function (xhr) { ShowError(AttachmentLocalizationText.DownloadFailed, xhr.statusText); }
+	});
+}
+
+function downloadAllAttachments(objectOID) {
+	_downloadPreparedAttachments('PrepareDownloadFromDocument', { objectOID: objectOID });
+}
+
+function downloadAttachments(attachmentOIDs) {
+	if (attachmentOIDs && attachmentOIDs.length > 0)
+		_downloadPreparedAttachments('PrepareDownload', { attachmentOIDs: attachmentOIDs });
+}
+
+// The template chosen in the insert-template button's picker (_InsertTemplateButton) filled with the object's data and attached to it
+// (Attachment/InsertTemplate); the answer goes to the callback as { result, errorMessage, exception }.
+function insertTemplate(title, objectOID, templateOID, callback) {
+	$.ajax({
+		type: 'POST',
+		url: getBaseURL() + 'Attachment/InsertTemplate',
+		data: { objectOID: objectOID, templateOID: templateOID },
+		dataType: 'json',
+		success: function (answer) { callback({ result: answer.result, errorMessage: answer.message, exception: answer.internalError }); },
+		error: function (xhr) { ShowError(title, xhr.statusText); }
+	});
+}

@@ -1,4 +1,5 @@
 /* The attachments' texts for their scripts (AttachmentModule.RegisterScript), which no file held. */
 var AttachmentLocalizationText = {
-	UploadFailed: 'The file was not uploaded'
+	UploadFailed: 'The file was not uploaded',
+	DownloadFailed: 'The files were not downloaded'
 };

@@ -7,5 +7,7 @@ var MailLocalizationText = {
 	Password: 'Password',
 	AccountNotDetected: 'The mail server settings were not found',
 	Next: 'Next',
-	Cancel: 'Cancel'
+	Cancel: 'Cancel',
+	Delete: 'Delete',
+	RemoveSelectedItemsQuestion: 'Delete the selected messages?'
 };

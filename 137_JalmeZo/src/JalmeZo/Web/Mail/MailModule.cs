@@ -152,9 +152,11 @@ namespace JalmeZo.Web.Mail
             _AddToList(scriptLists, "Scripts.Localization.js");
             // скрипт мастер добавления почтового сервера
             _AddToList(scriptLists, "Scripts.ExternalMailAccoutWizzard.js");
+            // bootstrap-select ($.fn.selectpicker: the message settings' importance and sensitivity)
+            _AddToList(scriptLists, "Scripts.bootstrap-select.js");
 
             // Scripts stay in the order added: Mail.js, the split button script, the localization
-            // script and then the account wizard script. Whatever the base adds follows all four.
+            // script, the account wizard script and then bootstrap-select. Whatever the base adds follows all five.
             // Keep this call last to keep that order.
             base.RegisterScript(scriptLists);
         }
@@ -168,6 +170,8 @@ namespace JalmeZo.Web.Mail
             _AddToList(contentLists, "Content.css.Mail-Buttons.css");
             // Стили интерфейса модуля
             _AddToList(contentLists, "Content.css.Mail.css");
+            // bootstrap-select's style
+            _AddToList(contentLists, "Content.css.bootstrap-select.css");
             // Mail-Buttons.css is listed before Mail.css, and the base styles follow both. Keep
             // this call last to keep that order.
             base.RegisterStyle(contentLists);

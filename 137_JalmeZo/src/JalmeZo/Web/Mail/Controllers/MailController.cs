@@ -989,11 +989,11 @@ namespace JalmeZo.Web.Mail.Controllers
 					autodetectHolder.Interface.TestSettings(OIDConverter.FromString(accountOID), null);
 				}
 
-				return JsonResult(new { status = string.Empty });
+				return JsonResult(new { ErrorMessage = string.Empty });
 			}
 			catch (Exception ex)
 			{
-				return JsonResult(new { status = ex.Message });
+				return JsonResult(new { ErrorMessage = ex.Message });
 			}
 		}
 

@@ -12,7 +12,7 @@ namespace JalmeZo.Web.Mail.Models.Contact
     /// Container view for public contact folders; it matches the personal contact container except
     /// for the category and the action name.
     /// </summary>
-    public class CommonContactContainerPartialContainerInfo : JalmeZo.Web.Modules.Containers.IPartialContainerInfo, JalmeZo.Web.Modules.ToolBar.IToolBarInfo, JalmeZo.Web.Modules.IControllerFormInfo
+    public class CommonContactContainerPartialContainerInfo : JalmeZo.Web.Modules.Containers.IPartialContainerInfo, JalmeZo.Web.Modules.ToolBar.IToolBarInfo, JalmeZo.Web.Modules.IControllerFormInfo, JalmeZo.Web.Modules.Forms.IFormInfoOverride
     {
         public static string FormUniqueName = typeof(CommonContactContainerPartialContainerInfo).FullName;
 

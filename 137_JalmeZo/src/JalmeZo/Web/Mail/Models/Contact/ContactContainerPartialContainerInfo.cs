@@ -12,7 +12,7 @@ namespace JalmeZo.Web.Mail.Models.Contact
     /// Container view for personal contact folders; it replaces the mail container form and is
     /// rendered by the Mail controller's ContactContainerControl action.
     /// </summary>
-    public class ContactContainerPartialContainerInfo : JalmeZo.Web.Modules.Containers.IPartialContainerInfo, JalmeZo.Web.Modules.ToolBar.IToolBarInfo, JalmeZo.Web.Modules.IControllerFormInfo
+    public class ContactContainerPartialContainerInfo : JalmeZo.Web.Modules.Containers.IPartialContainerInfo, JalmeZo.Web.Modules.ToolBar.IToolBarInfo, JalmeZo.Web.Modules.IControllerFormInfo, JalmeZo.Web.Modules.Forms.IFormInfoOverride
     {
         public static string FormUniqueName = typeof(ContactContainerPartialContainerInfo).FullName;
 

@@ -41,7 +41,7 @@ string buttonId = Model.MainDivID + "-importContactsButtonID";
             #line hidden
             
             #line 3 "..\..\Views\Contact\Buttons\_ImportButton.cshtml"
-var webSettings = ViewBag.WebClientSettings as Dravodor.JalmeZo.ObjectModel.Data.UserSettings.WebClient.WebClientSettings;
+var webSettings = ViewBag.WebClientSettings as Dravodor.JalmeZo.ApplicationServer.UserSettings.WebClient.WebClientSettings;
 
             
             #line default
