@@ -48,9 +48,6 @@ namespace JalmeZo.Web.MailControls
             _AddToList(contentLists, "Content.images.CheckNames.png");
             _AddToList(contentLists, "Content.images.signature.png");
             _AddToList(contentLists, "Content.images.delete2.png");
-            // The HTML editors' TinyMCE and its theme, loaded by the module's script once a page shows an editor.
-            _AddToList(contentLists, "Scripts.tinymce.min.js");
-            _AddToList(contentLists, "Scripts.tinymce.theme.min.js");
             base.RegisterAdditionalContent(contentLists);
         }
 
