@@ -198,6 +198,8 @@ function comboBoxSelectValue($select, value) {
 function initHtmlEditor(textAreaID) {
 	var base = getBaseURL() + 'Scripts/Temp/JalmeZo.Web.MailControls.Scripts.';
 	var init = function () {
+		// Loaded after the page: its document is ready already (else the editor waits for the document's load).
+		tinymce.dom.Event.domLoaded = true;
 		tinymce.init({ selector: '#' + textAreaID, theme_url: base + 'tinymce.theme.min.js', skin: false, menubar: false, statusbar: false, branding: false, height: 300 });
 		$('#' + textAreaID).closest('form').on('endEdit submit', function () { tinymce.triggerSave(); });
 	};

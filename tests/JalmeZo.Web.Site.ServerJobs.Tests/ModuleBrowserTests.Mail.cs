@@ -1,0 +1,97 @@
+using System;
+using System.Linq;
+using Dravodor.JalmeZo.ApplicationServer;
+using OpenQA.Selenium;
+using Xunit;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using Messaging = Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
+using ServerProcess = JalmeZo.ServerHarness.ServerProcess;
+
+namespace JalmeZo.Web.Site.ServerJobs.Tests
+{
+	public sealed partial class ModuleBrowserTests
+	{
+		/// <summary>
+		/// In the user's Contacts (137's contacts list, which takes the mail list's place there) Create makes a contact, opened on its card
+		/// (the Mail controller keeps a new one until its card is saved).
+		/// </summary>
+		[Fact]
+		public void AContactIsCreatedInContacts()
+		{
+			string login = "contacts" + Guid.NewGuid().ToString("N").Substring(0, 8);
+			using (ISession administrator = SiteWithServer.Session(ServerProcess.AdministratorLogin, ServerProcess.AdministratorPassword))
+				SiteWithServer.CreateUser(administrator, login);
+			string contacts;
+			using (ISession session = SiteWithServer.Session(login, SiteWithServer.Password))
+				contacts = UserFolders.Folder(session, "Contacts").Text();
+			By newCard = By.XPath("//div[@id='objectContainer']//form[@objectoid][@objectoid!='" + contacts + "']");
+			_Open("ObjectBrowser", login);
+			_OpenFolder("Contacts");
+			_Wait(By.XPath("//button[img[contains(@src,'CreateContact')]][not(contains(@class,'dropdown-toggle'))]")).Click();
+			_Wait(newCard);
+			_AssertNoScriptErrors();
+		}
+
+		/// <summary>
+		/// A received message whose sender asked for a read report, checked in the Inbox and deleted (137's Delete, once the user
+		/// agrees): its read report is sent and it leaves the Inbox.
+		/// </summary>
+		[Fact]
+		public void AReceivedMessageIsDeletedWithItsReadReport()
+		{
+			string login = "reports" + Guid.NewGuid().ToString("N").Substring(0, 8), subject = "Report asked " + login;
+			using (ISession administrator = SiteWithServer.Session(ServerProcess.AdministratorLogin, ServerProcess.AdministratorPassword))
+				SiteWithServer.CreateUser(administrator, login);
+			using (ISession session = SiteWithServer.Session(login, SiteWithServer.Password))
+			{
+				DS.OID inbox = UserFolders.Folder(session, "Inbox");
+				DS.OID message = UserFolders.PutMessage(session, inbox, subject);
+				session.ObjectDataManager.SetProperties(message, new[] { ObjectPropertyBuilder.Create(true, Messaging.Message.PR_READ_RECEIPT_REQUESTED) });
+				_Open("ObjectBrowser", login);
+				_OpenInbox();
+				_Wait(By.XPath("//tbody[contains(@class,'ObjectContainer-ObjectList')]/tr[@data-oid='" + message.Text() + "']//input[contains(@class,'SelectedRowCheckBox')]")).Click();
+				_Wait(By.CssSelector("button[id$='-buttonDelete']")).Click();
+				_Wait(By.XPath("//div[contains(@class,'ui-dialog-buttonpane')]//button[normalize-space()='OK']")).Click();
+				_WaitFor(() => !session.ObjectDataManager.GetChildren(new[] { inbox }, new[] { Messaging.MessagesFolder.PR_CONTAINER_CONTENTS },
+					default(DS.TableRestriction), default(DS.SortOrderSet)).Contains(message));
+			}
+			_AssertNoScriptErrors();
+		}
+
+		/// <summary>
+		/// A new message's HTML body is written in its editor (011's editor template tinymce_jquery_full, TinyMCE): the text typed there is
+		/// sent with the message, whose HTML body holds it where it is received.
+		/// </summary>
+		[Fact]
+		public void AMessagesHtmlBodyIsWrittenInItsEditor()
+		{
+			string login = "body" + Guid.NewGuid().ToString("N").Substring(0, 8), subject = "Body of " + login, text = "Kind regards, " + login;
+			using (ISession administrator = SiteWithServer.Session(ServerProcess.AdministratorLogin, ServerProcess.AdministratorPassword))
+				SiteWithServer.CreateUser(administrator, login);
+			_Open("ObjectBrowser", login);
+			_OpenInbox();
+			_Wait(By.XPath("//button[contains(@id,'-ButtonNew')]")).Click();
+			_Wait(By.CssSelector("input[id$='ToAddresses-editor']")).SendKeys(login);
+			_Wait(By.CssSelector("input[name='Properties[PR_SUBJECT]']")).SendKeys(subject);
+			_Browser.SwitchTo().Frame(_Wait(By.CssSelector("iframe[id$='_ifr']")));
+			_Browser.FindElement(By.TagName("body")).SendKeys(text);
+			_Browser.SwitchTo().DefaultContent();
+			_Browser.FindElement(By.Id("send-button")).Click();
+			_WaitForMessage(login, subject);
+			using (ISession session = SiteWithServer.Session(login, SiteWithServer.Password))
+			{
+				DS.OID inbox = UserFolders.Folder(session, "Inbox");
+				DS.OID message = session.ObjectDataManager.GetChildren(new[] { inbox }, new[] { Messaging.MessagesFolder.PR_CONTAINER_CONTENTS }, default(DS.TableRestriction), default(DS.SortOrderSet))
+					.Single(oid => session.ObjectDataManager.GetProperties(oid, new[] { Messaging.Message.PR_SUBJECT })[0].Value.GetstrVal().Contains(subject));
+				using (var stream = session.ObjectDataManager.UpdateBinaryStream(message, Messaging.Message.PR_HTML, Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.BinaryStreamAccessMode.Read))
+					Assert.Contains(text, System.Text.Encoding.UTF8.GetString(stream.ReadData((int)stream.Size)));
+			}
+			_AssertNoScriptErrors();
+		}
+
+		void _OpenFolder(string name)
+		{
+			_Wait(By.XPath("//div[@id='mainTree_TreeView']//li[contains(@class,'jstree-open')]//a[normalize-space()='" + name + "']")).Click();
+		}
+	}
+}
