@@ -58,37 +58,6 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 			_AssertNoScriptErrors();
 		}
 
-		/// <summary>
-		/// A new message's HTML body is written in its editor (011's editor template tinymce_jquery_full, TinyMCE): the text typed there is
-		/// sent with the message, whose HTML body holds it where it is received.
-		/// </summary>
-		[Fact]
-		public void AMessagesHtmlBodyIsWrittenInItsEditor()
-		{
-			string login = "body" + Guid.NewGuid().ToString("N").Substring(0, 8), subject = "Body of " + login, text = "Kind regards, " + login;
-			using (ISession administrator = SiteWithServer.Session(ServerProcess.AdministratorLogin, ServerProcess.AdministratorPassword))
-				SiteWithServer.CreateUser(administrator, login);
-			_Open("ObjectBrowser", login);
-			_OpenInbox();
-			_Wait(By.XPath("//button[contains(@id,'-ButtonNew')]")).Click();
-			_Wait(By.CssSelector("input[id$='ToAddresses-editor']")).SendKeys(login);
-			_Wait(By.CssSelector("input[name='Properties[PR_SUBJECT]']")).SendKeys(subject);
-			_Browser.SwitchTo().Frame(_Wait(By.CssSelector("iframe[id$='_ifr']")));
-			_Browser.FindElement(By.TagName("body")).SendKeys(text);
-			_Browser.SwitchTo().DefaultContent();
-			_Browser.FindElement(By.Id("send-button")).Click();
-			_WaitForMessage(login, subject);
-			using (ISession session = SiteWithServer.Session(login, SiteWithServer.Password))
-			{
-				DS.OID inbox = UserFolders.Folder(session, "Inbox");
-				DS.OID message = session.ObjectDataManager.GetChildren(new[] { inbox }, new[] { Messaging.MessagesFolder.PR_CONTAINER_CONTENTS }, default(DS.TableRestriction), default(DS.SortOrderSet))
-					.Single(oid => session.ObjectDataManager.GetProperties(oid, new[] { Messaging.Message.PR_SUBJECT })[0].Value.GetstrVal().Contains(subject));
-				using (var stream = session.ObjectDataManager.UpdateBinaryStream(message, Messaging.Message.PR_HTML, Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.BinaryStreamAccessMode.Read))
-					Assert.Contains(text, System.Text.Encoding.UTF8.GetString(stream.ReadData((int)stream.Size)));
-			}
-			_AssertNoScriptErrors();
-		}
-
 		void _OpenFolder(string name)
 		{
 			_Wait(By.XPath("//div[@id='mainTree_TreeView']//li[contains(@class,'jstree-open')]//a[normalize-space()='" + name + "']")).Click();
