@@ -26,7 +26,7 @@ namespace ASP
             JalmeZo.Web.ObjectContainer.Models.ObjectContainer.ObjectContainerSettings settings;
             modelPrefix = "x" + JalmeZo.Web.Helpers.HashCodeHelper.GetStringHashCode(this.Model.Roots) + "_EmployeeSelectContianer";
             settings = new JalmeZo.Web.ObjectContainer.Models.ObjectContainer.ObjectContainerSettings {
-                ObjectOID = Dravodor.JalmeZo.ExternalModules.BusinessLogic.HumanResources.UserDictionary.OID.ToStringRepresentation(), 
+                ObjectOID = Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema.Objects.ActorsDictionaryOID.ToStringRepresentation(), 
                 Tag = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.EmployeeDictionary.Attributes.Employees.Tag.ToStringRepresentation(), 
                 SearchTags = new [] {
                     Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags.DisplayName, 

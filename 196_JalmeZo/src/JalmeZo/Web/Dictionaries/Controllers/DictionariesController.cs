@@ -406,7 +406,7 @@ namespace JalmeZo.Web.Dictionaries.Controllers
 
                 // The Department column is added only when the whole user dictionary is listed.
                 // Inside a single department every row would share the same value.
-                if (selectContainerPartialControlModel.objectOID.ToOID().IsEquals(UserDictionary.OID))
+                if (selectContainerPartialControlModel.objectOID.ToOID().IsEquals(Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema.Objects.ActorsDictionaryOID))
                 {
                     columnSettings.Add(
                         new ColumnSettings()

@@ -13,7 +13,7 @@ namespace JalmeZo.Web.EDMS.Models.Mailing
     /// <summary>
     /// Класс представляет реализацию метаинформации контейнера рассылки
     /// </summary>
-    public class MailingContainerPartialContainerInfo : IPartialContainerInfo, JalmeZo.Web.Modules.IControllerFormInfo
+    public class MailingContainerPartialContainerInfo : IPartialContainerInfo, IToolBarInfo, JalmeZo.Web.Modules.IControllerFormInfo
     {
         #region IToolBarInfo
 
