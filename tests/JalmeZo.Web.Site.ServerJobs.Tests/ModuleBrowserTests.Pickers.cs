@@ -98,7 +98,8 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 			{
 				DS.OID user = SiteWithServer.CreateUser(administrator, login);
 				administrator.AccessControlManager.GroupManagment.AddActors(Statistics.OperatorsGroup.OID, new[] { user });
-				DS.OID type = _PickersType(administrator, "Statistics " + login, Statistics.Document.Category.OID, new string[0], new DS.OID[0], out DS.TPropertyTag[] tags);
+				DS.OID type = _PickersType(administrator, "Statistics " + login, Statistics.Document.Category.OID, new[] { "Reviewer" },
+					new[] { Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema.Objects.ActorsDictionaryOID }, out DS.TPropertyTag[] tags);
 				document = administrator.ObjectDataManager.CreateObject(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy,
 					ObjectPropertyBuilder.Create(type, ObjectsSchema.PropertyTags.ObjectCategoryOID), ObjectPropertyBuilder.Create("Reviewed " + login, ObjectsSchema.PropertyTags.DisplayName));
 				administrator.ObjectDataManager.CreateObject(document, Statistics.Document.Attributes.StatisticsEntries.Tag,

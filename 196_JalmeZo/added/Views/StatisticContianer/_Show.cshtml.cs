@@ -13,8 +13,9 @@ namespace ASP
     {
         public override void Execute()
         {
-            IJalmeZoSession session = Model.ObjectHolder.Session;
-            DS.OID[] entries = session.ObjectDataManager.GetChildren(new[] { Model.ObjectHolder.Id },
+            // The card's object holder is closed once the model has loaded: the view reads the object through the model's session.
+            IJalmeZoSession session = Model.JalmeZoSession;
+            DS.OID[] entries = session.ObjectDataManager.GetChildren(new[] { JalmeZo.Web.Extenders.StringExtender.ToOID(Model.ObjectOID) },
                 new[] { Statistics.Document.Attributes.StatisticsEntries.Tag }, default(DS.TableRestriction), default(DS.SortOrderSet)) ?? new DS.OID[0];
             WriteLiteral("\n<table class=\"table table-condensed StatisticContainer\">\n\t<thead><tr>");
             foreach (string title in new[] { Resource.User, Resource.ActingUser, Resource.ReviewCount, Resource.FirstReviewTime, Resource.LastReviewTime,
