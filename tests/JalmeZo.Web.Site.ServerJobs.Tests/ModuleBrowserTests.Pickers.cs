@@ -123,6 +123,29 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 			_AssertNoScriptErrors();
 		}
 
+		/// <summary>
+		/// A document with mailing (133's Object with Mailing) on its card: 152's mailing container, an IToolBarInfo, draws its toolbar.
+		/// </summary>
+		[Fact]
+		public void ADocumentsMailingDrawsItsToolbar()
+		{
+			string name = "Mailed " + Guid.NewGuid().ToString("N").Substring(0, 8);
+			DS.OID document;
+			using (ISession administrator = SiteWithServer.Session(ServerProcess.AdministratorLogin, ServerProcess.AdministratorPassword))
+			{
+				DS.OID type = _PickersType(administrator, name, Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.ObjectWithMailing.Category.CategoryOID, new[] { "Reviewer" },
+					new[] { Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema.Objects.ActorsDictionaryOID }, out DS.TPropertyTag[] tags);
+				document = administrator.ObjectDataManager.CreateObject(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy,
+					ObjectPropertyBuilder.Create(type, ObjectsSchema.PropertyTags.ObjectCategoryOID), ObjectPropertyBuilder.Create(name, ObjectsSchema.PropertyTags.DisplayName));
+				using (ISession session = _Site.UserSession())
+					administrator.ObjectDataManager.AccessControlManager.SetACL(document, session.AccessControlManager.RoleManager.ActAsUserOID, ACL.AllAllowed, ACL.Fields.All);
+			}
+			_Open("ObjectForm/Show/" + document.Text());
+			_Wait(By.XPath("//div[contains(@class,'form-part-title')][img[contains(@src,'Mailing_16x16')]]")).Click();
+			_Wait(By.CssSelector("button[id$='-newMailWithoutAttach']"));
+			_AssertNoScriptErrors();
+		}
+
 		/// <summary>A document type of the business logic (and of the other parent given), with single references to the dictionaries given.</summary>
 		static DS.OID _PickersType(ISession administrator, string name, DS.OID? parent, string[] attributes, DS.OID[] dictionaries, out DS.TPropertyTag[] tags)
 		{
