@@ -57,7 +57,7 @@ namespace JalmeZo.Web.Dictionaries.Models.SelectObjectContianer
                 result.Add(new RootInfo
                 {
                     title = Resources.SearchResults,
-                    ObjectOID = Objects.ActorsDictionaryOID,
+                    ObjectOID = UserDictionary.OID,
                     ContainerPartialUrl = "Dictionaries/EmployeeSelectContianerPartialControl",
                     ContainerTag = EmployeeDictionary.Attributes.Employees.Tag,
                     TreeTag = PropertyTag.Empty
