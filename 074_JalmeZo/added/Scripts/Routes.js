@@ -88,3 +88,59 @@ function reloadPoint(pointOID) {
 function setAttchmentReadOnlyState(prefixID, objectOID, readOnly) {
 	$('#' + objectOID + '-button-attachments, [id^="' + objectOID + '"][id$="-ButtonAttachment"]').prop('disabled', !!readOnly);
 }
+
+// The routes buttons' send of a new document (Views/Route/_RoutesButtons): the document's form saved (its editors end editing and it
+// is posted to ObjectForm/Create), with the name and arguments of a function of the page that the saved document's form runs as it
+// is shown again (FunctionJSOnLoadPage, FunctionJSArguments).
+function subitCurrentPageAndExecuteCommand(prefix, functionName, functionArguments) {
+	var $form = $('form[ClientId="refresh' + prefix + '"]');
+	$form.find('input[name="FunctionJSOnLoadPage"]').val(functionName);
+	$form.find('input[name="FunctionJSArguments"]').val(functionArguments);
+	var endEdit = $.Event('endEdit');
+	$form.trigger(endEdit, [{}]);
+	if (!endEdit.isDefaultPrevented())
+		$form.submit();
+}
+
+// The send dialog of the routes buttons (their view defines it again in its page); here too for the saved document's form, which runs
+// it before its toolbar's script.
+function showDialogSendToRoute(documentOID, documentCategoryOID, routePointCategoryOID, showInNewWindow) {
+	showSendToRouteDialog(showInNewWindow, { DocumentOID: documentOID, DocumentCategoryOID: documentCategoryOID, RoutePointCategoryOID: routePointCategoryOID },
+		function () { reloadRouteGrid(); });
+}
+
+// The registration point's Agree (Views/Registration/_RegistrationRoutePointShow): the point's document registered first, in a new
+// registration record of it (EDMS/CreateDocumentRegistrationOID) whose form a dialog shows; once the record's form is saved the dialog
+// closes and done gives the point its result.
+function showCreateDocumentRegistrationDialog(documentOID, done) {
+	sendSimplePostRequest(getBaseURL() + 'EDMS/CreateDocumentRegistrationOID', { documentOID: documentOID }, RoutesLocalizationText.RoutePoint, function (answer) {
+		if (answer.result === false) {
+			ShowException(RoutesLocalizationText.RoutePoint, answer.message, answer.internalError);
+			return;
+		}
+		if (answer.result.message) {
+			ShowError(RoutesLocalizationText.RoutePoint, answer.result.message);
+			return;
+		}
+		var saved = false, $dialog = $('<div class="DocumentRegistrationDialog"/>');
+		var onSaved = function (event, request, settings) {
+			if (settings.type == 'POST' && /ObjectForm\/(Create|Show)/.test(settings.url) && $dialog.find('form').length) {
+				saved = true;
+				$dialog.dialog('close');
+			}
+		};
+		$(document).ajaxSuccess(onSaved);
+		$.get(getBaseURL() + 'ObjectForm/ShowPartial/' + answer.result.registrationOID, { is_mobile: is_mobile_device() }, function (html) {
+			$dialog.html(html).dialog({
+				modal: true,
+				width: is_mobile_device() ? $(window).width() : 900,
+				close: function () {
+					$(document).unbind('ajaxSuccess', onSaved);
+					$dialog.remove();
+					if (saved && typeof done == 'function')
+						done();
+				}
+			});
+		});
+	});
+}

@@ -427,6 +427,7 @@ namespace JalmeZo.Web.ObjectForm.Controllers
             try
             {
                 _InitializeViewBag();
+                string newObjectOID = partialFormModel.ObjectOID;
                 if (!partialFormModel.Save(this))
                 {
                     return PartialView("_Show", (object)partialFormModel);
@@ -447,7 +448,8 @@ namespace JalmeZo.Web.ObjectForm.Controllers
                 }
                 ViewBag.NeedPushState = true;
                 ViewBag.FunctionJSOnLoadPage = partialFormModel.FunctionJSOnLoadPage;
-                ViewBag.FunctionJSArguments = partialFormModel.FunctionJSArguments;
+                // The function's arguments name the object by the OID it had before the server gave it its own.
+                ViewBag.FunctionJSArguments = partialFormModel.FunctionJSArguments?.Replace(newObjectOID, partialFormModel.ObjectOID);
 
                 return ShowPartial(partialFormModel.ObjectOID, string.Empty, partialFormModel.IsMobile, true);
             }

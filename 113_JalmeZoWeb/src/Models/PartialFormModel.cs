@@ -618,6 +618,8 @@ namespace JalmeZo.Web.Models
                 {
                     return false;
                 }
+                // A new object gets its own OID from the server as it is saved: the form goes on with that one.
+                ObjectOID = ObjectHolder.Id.ToStringRepresentation();
 
                 foreach (var item in _PartialViewObjectControllers)
                 {
