@@ -26,7 +26,7 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 		{
 			readonly ModuleBrowserTests _Page;
 			string _Login;
-			DS.OID _Type, _Template, _Performer;
+			DS.OID _Type, _Template, _TemplatePoint, _Performer, _Document;
 
 			public RoutePoints(SiteWithServer site)
 			{
@@ -46,7 +46,7 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 					folder = administrator.ObjectDataManager.CreateObject(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy,
 						ObjectPropertyBuilder.Create(BusinessLogicSchema.Folder.Category.OID, ObjectsSchema.PropertyTags.ObjectCategoryOID),
 						ObjectPropertyBuilder.Create("New routed documents", ObjectsSchema.PropertyTags.DisplayName));
-				_RouteTemplate(folder, EDMSSchema.Approval.EDMS_Approval.Category.OID);
+				_RouteTemplate(EDMSSchema.Approval.EDMS_Approval.Category.OID, folder);
 
 				// The folder's Create, the type chosen (140's choiceCategory ends in 097's createNewObjectForm): the new document's card.
 				_Page._Open("ObjectBrowser/Show/" + folder.Text(), _Login);
@@ -65,10 +65,63 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 			}
 
 			/// <summary>
-			/// A type of document that goes on routes, a route template of it with one point of the category whose executor is a new
-			/// employee (the test's user, who may change the object given).
+			/// The point's performer, who sent the document on a route of an execution point (the point's author), returns the point's
+			/// document for revision from the point's card: the revision route's point in the dialog (ShowDialogSendDocumentToRevisionRoute),
+			/// sent: the document's second route, the revision's, has started its point.
 			/// </summary>
-			void _RouteTemplate(DS.OID granted, DS.OID pointCategory)
+			[Fact]
+			public void APointsDocumentIsReturnedForRevision()
+			{
+				_RouteTemplate(EDMSSchema.EDMS_Routes_ExecutionPoint.CategoryId);
+				DS.OID point = _SendOnTheCard();
+				_Page._Open("ObjectForm/Show/" + point.Text(), _Login);
+				_Page._Wait(By.CssSelector("button[id$='-updateExecutionButton']")).Click();
+				_Page._Wait(By.CssSelector(".SendToRevisionButton")).Click();
+				using (ISession session = SiteWithServer.Session(_Login, SiteWithServer.Password))
+					_Page._WaitFor(() => session.ObjectDataManager.GetChildren(_Document, RoutesSchema.Document.Attributes.Routes.Tag).Length == 2);
+				_Page._AssertNoScriptErrors();
+			}
+
+			/// <summary>
+			/// The cards of a route template's copy-reference point and publication point (the views their form infos render).
+			/// </summary>
+			[Fact]
+			public void ACopyReferenceAndAPublicationPointsCardOpen()
+			{
+				_RouteTemplate(EDMSSchema.EDMS_Routes_CopyReferencePoint.CategoryID);
+				DS.OID publication;
+				using (ISession administrator = SiteWithServer.Session(ServerProcess.AdministratorLogin, ServerProcess.AdministratorPassword))
+					publication = administrator.ObjectDataManager.CreateObject(_Template, RoutesSchema.Route.Attributes.RoutePoints.Tag,
+						ObjectPropertyBuilder.Create(administrator.ObjectDataManager.CategoriesManager.FindCategories("JalmeZo.EDMS.Route.Publication of document in folder")[0], ObjectsSchema.PropertyTags.ObjectCategoryOID),
+						ObjectPropertyBuilder.Create("Publication point", ObjectsSchema.PropertyTags.DisplayName));
+				_Page._Open("ObjectForm/Show/" + _TemplatePoint.Text());
+				_Page._Wait(By.CssSelector("div.CopyReferenceRoutePoint"));
+				_Page._Open("ObjectForm/Show/" + publication.Text());
+				_Page._Wait(By.XPath("//div[@class='PublicationRoutePoint'][contains(.,'Publication point')]"));
+				_Page._AssertNoScriptErrors();
+			}
+
+			/// <summary>
+			/// The test's user sends the document on the route template from its card (as in <see cref="Routes"/>): the started point.
+			/// </summary>
+			DS.OID _SendOnTheCard()
+			{
+				_Page._Open("ObjectForm/Show/" + _Document.Text(), _Login);
+				_Page._Wait(By.XPath("//ul[contains(@class,'OnRouteSendButton')]/preceding-sibling::button")).Click();
+				_Page._Wait(By.Id("routeTemplate-button")).Click();
+				_Page._Wait(By.XPath("//div[contains(@class,'SendToRouteDialog')]//tr[@data-oid='" + _Template.Text() + "']//input[contains(@class,'SelectedRowCheckBox')]")).Click();
+				_Page._Wait(By.CssSelector(".SendToRouteButton")).Click();
+				DS.OID point = OIDs.Unspecified;
+				using (ISession session = SiteWithServer.Session(_Login, SiteWithServer.Password))
+					_Page._WaitFor(() => !OIDs.IsUnspecified(point = _Point(session, _Document)));
+				return point;
+			}
+
+			/// <summary>
+			/// A type of document that goes on routes, a route template of it with one point of the category whose executor is a new
+			/// employee (the test's user, who may change the object given, or else a new document of the type).
+			/// </summary>
+			void _RouteTemplate(DS.OID pointCategory, DS.OID? granted = null)
 			{
 				string name = "Route points " + Guid.NewGuid().ToString("N").Substring(0, 8);
 				using (ISession administrator = SiteWithServer.Session(ServerProcess.AdministratorLogin, ServerProcess.AdministratorPassword))
@@ -84,12 +137,15 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 								OIDs.Unspecified, OIDs.Unspecified, OIDs.Unspecified, OIDs.Unspecified, OIDs.Unspecified, Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema.Categories.CategoryAttributeOID)
 						}
 					}, CategoryDescription.Fields.All, AttributeDescription.Fields.All);
-					_Performer = SchemaModulePagesTests._Executor(granted, out _Login);
+					if (granted == null)
+						granted = _Document = data.CreateObject(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy,
+							ObjectPropertyBuilder.Create(_Type, ObjectsSchema.PropertyTags.ObjectCategoryOID), ObjectPropertyBuilder.Create(name, ObjectsSchema.PropertyTags.DisplayName));
+					_Performer = SchemaModulePagesTests._Executor(granted.Value, out _Login);
 					_Template = data.CreateObject(RoutesSchema.RoutesTemplates.OID, RoutesSchema.RoutesTemplates.Attributes.Routes.Tag,
 						ObjectPropertyBuilder.Create(RoutesSchema.Route.Category.OID, ObjectsSchema.PropertyTags.ObjectCategoryOID),
 						ObjectPropertyBuilder.Create("Route of " + name, ObjectsSchema.PropertyTags.DisplayName),
 						ObjectPropertyBuilder.Create(new[] { _Type }, RoutesSchema.Route.Attributes.LinkedDocumentTypes.Tag));
-					data.CreateObject(_Template, RoutesSchema.Route.Attributes.RoutePoints.Tag,
+					_TemplatePoint = data.CreateObject(_Template, RoutesSchema.Route.Attributes.RoutePoints.Tag,
 						ObjectPropertyBuilder.Create(pointCategory, ObjectsSchema.PropertyTags.ObjectCategoryOID),
 						ObjectPropertyBuilder.Create("Point of " + name, ObjectsSchema.PropertyTags.DisplayName),
 						ObjectPropertyBuilder.Create(_Performer, RoutesSchema.RoutePoint.Attributes.Executor.Tag));
@@ -103,13 +159,6 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 					foreach (DS.OID point in session.ObjectDataManager.GetChildren(route, RoutesSchema.Route.Attributes.RoutePoints.Tag) ?? new DS.OID[0])
 						return point;
 				return OIDs.Unspecified;
-			}
-
-			void _Dbg() //DBG
-			{
-				System.Threading.Thread.Sleep(8000);
-				((ITakesScreenshot)_Page._Browser).GetScreenshot().SaveAsFile("/work/wt/h55/dbg.png");
-				System.IO.File.WriteAllText("/work/wt/h55/dbg.html", _Page._Browser.PageSource);
 			}
 
 			public void Dispose()
