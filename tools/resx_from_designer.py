@@ -34,6 +34,8 @@ TEXTS = {
     ('Dravodor.JalmeZo.Messaging.Plugin.Resource', 'MailGlobalSettinsControlDescription'): 'Mail settings',
     ('Dravodor.JalmeZo.ObjectDeleter.Plugin.Resources', 'Name'): 'Delete objects...',
     ('Dravodor.JalmeZo.GenderApplyer.Plugin.Resource', 'Name'): 'Apply genders...',
+    ('JalmeZo.Web.EDMS.Models.Version.Resource', 'VersionContainerControlName'): 'Versions',
+    ('JalmeZo.Web.EDMS.Models.Version.Resource', 'VersionContainerControlDescription'): "The document's versions journal",
     # The texts of commands and settings pages that no file gives (Tools > Settings lists them).
     ('Dravodor.JalmeZo.EDMS.Plugins.Routes.Resources', 'ActionAddCollaboratorsText'): 'Add collaborators',
     ('Dravodor.JalmeZo.EDMS.Plugins.Routes.Resources', 'ActionDeleteCollaboratorsText'): 'Delete collaborators',

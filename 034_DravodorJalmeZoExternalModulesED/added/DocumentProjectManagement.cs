@@ -1,7 +1,7 @@
 // The "EDMS" module's document projects (096's IDocumentProjectManagement2), which no part held, in its plainest form from its callers
 // (001 DocumentProjectStateHelper, 112 DocumentProjectForm/DocumentProjectExt, 152 EDMSController), served by ServerSession to the
 // calling user's session: a document is a project when it is a document project of the business logic (its category is or inherits
-// 015's DocumentProject.Document), created by the caller when he is its project author; its owner is that author.
+// 015's DocumentProject.Document), created by the caller when he is its project author; handed on, it takes a new owner and author.
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.TemplateLibrary;
 using DS;
@@ -34,9 +34,13 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.Components
 			return state;
 		}
 
+		// The document is handed to the employee: he becomes its owner (what 152's transfer button and 112's forms read), and its
+		// project author where it is a project.
 		public void ChangeOwner(OID documentOID, OID employeeOID)
 		{
-			_Session.ObjectDataManager.SetProperties(documentOID, ObjectPropertyBuilder.Create(employeeOID, ProjectDocument.Attributes.DocumentProjectAuthor.Tag));
+			if (GetState(documentOID) != DocumentProjectState.NotInProject)
+				_Session.ObjectDataManager.SetProperties(documentOID, ObjectPropertyBuilder.Create(employeeOID, ProjectDocument.Attributes.DocumentProjectAuthor.Tag));
+			_Session.ObjectDataManager.AccessControlManager.SetOwner(documentOID, employeeOID);
 		}
 	}
 }

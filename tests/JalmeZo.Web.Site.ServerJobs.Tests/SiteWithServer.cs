@@ -55,7 +55,7 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 			Environment.SetEnvironmentVariable("LANG", "C.UTF-8");
 			// The licence's module entries the server reads as it starts: the business logic's (its licensed departments: any), the history's
 			// and those of the library modules SchemaModulePagesTests and PortalApprovalTests start (document discussion, EDI, Vchasno, portal approval).
-			Environment.SetEnvironmentVariable("JALMEZO_LICENSE_MODULES", "BusinessLogic=;History=True;DocumentDiscussion=True;EDI=True;Vchasno=True;WebPortalApproval=True");
+			Environment.SetEnvironmentVariable("JALMEZO_LICENSE_MODULES", "BusinessLogic=;EDMS_Projects=True;History=True;DocumentDiscussion=True;EDI=True;Vchasno=True;WebPortalApproval=True");
 			Server = new ServerProcess();
 			_BusinessLogic = new ModuleProcess(_ModulesRoot, "Dravodor.JalmeZo.ExternalModules.BusinessLogic.Module", "JalmeZo/BusinessLogic");
 			_History = new ModuleProcess(_ModulesRoot, "Dravodor.JalmeZo.ExternalModules.History", "JalmeZo/History");

@@ -1854,9 +1854,9 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.Schema
 			///</summary>
 			public static DS.TPropertyTag Size = PropertyTag.FromUInt32(235405332);
 			///<summary>
-			///Владелец
+			///Владелец (the owner the server keeps, its ObjectOwnerOID)
 			///</summary>
-			public static DS.TPropertyTag Owner = PropertyTag.FromUInt32(4028960512);
+			public static DS.TPropertyTag Owner = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.Schema.PropertyTags.ObjectOwnerOID;
 		}
 		
 		///<summary>

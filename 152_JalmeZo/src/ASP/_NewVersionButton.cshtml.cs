@@ -202,7 +202,7 @@ namespace ASP
 
 			
 #line 129 "..\..\Views\Version\_NewVersionButton.cshtml"
-                  Write(JalmeZo.Web.EDMS.Views.Version.Resource.NewVersionBottomLabel);
+                  Write(System.Web.HttpUtility.JavaScriptStringEncode(JalmeZo.Web.EDMS.Views.Version.Resource.NewVersionBottomLabel));
 
 			
 #line default

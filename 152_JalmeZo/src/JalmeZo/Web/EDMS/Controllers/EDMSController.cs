@@ -660,7 +660,7 @@ namespace JalmeZo.Web.EDMS.Controllers
           _SetProperties(result, baseDocumentOID);
           // The redirect is issued only after the new object has its base data saved, so the form
           // shows the copied values.
-          return RedirectToAction("Show", "ObjectForm", new { objectOID = result });
+          return RedirectToAction("Show", "ObjectForm", new { id = result });
         }
         return JsonResult(true);
       }
