@@ -28,15 +28,15 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 		/// An employee (<see cref="ObleroModule"/>: the EDMS module, 034, beside the business logic) opens a document of his own of a type
 		/// that is a projectable (096's base projectable document) and versioned document: its versions panel (152's version journal)
 		/// lists its first version; Create project (licence value EDMS_Projects) makes a new document of his projects folder on its base, whose
-		/// card opens.
+		/// card opens. The card's transfer button is enabled (its owner is the user).
 		/// </summary>
 		[Fact]
 		public void AProjectableDocumentsVersionsAreListedAndAProjectIsMadeOnItsBase()
 		{
 			using (var modules = new ObleroModule())
 			{
-				string name = "Projectable " + modules.Login, other = "taker" + modules.Login.Substring("oblero".Length);
-				DS.OID type, folder, projects, taker, document;
+				string name = "Projectable " + modules.Login;
+				DS.OID type, folder, projects, document;
 				using (ISession administrator = SiteWithServer.Session(ServerProcess.AdministratorLogin, ServerProcess.AdministratorPassword))
 				{
 					var data = administrator.ObjectDataManager;
@@ -54,11 +54,6 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 					projects = _Folder(data, "Projects " + name, modules.User);
 					data.SetProperties(projects, ObjectPropertyBuilder.Create(new[] { type }, BusinessLogicSchema.Folder.Attributes.DocumentTypesAvailableToCreate.Tag));
 					data.SetProperties(modules.User, ObjectPropertyBuilder.Create(projects, EdmsTags.User_ProjectSubsystem.Projects));
-					// The other employee, of the user's department.
-					taker = SiteWithServer.CreateUser(administrator, other);
-					data.SetProperties(taker, ObjectPropertyBuilder.Create(BusinessLogicSchema.Employee.Category.OID, ObjectsSchema.PropertyTags.ObjectCategoryOID));
-					data.AddChild(taker, BusinessLogicSchema.Employee.Attributes.Department.Tag, data.GetProperties(modules.User, BusinessLogicSchema.Employee.Attributes.Department.Tag)[0].Value.GetoidVal());
-					data.SetProperties(taker, ObjectPropertyBuilder.Create(BusinessLogicSchema.EmployeeState.States.Active.OID, BusinessLogicSchema.Employee.Attributes.State.Tag));
 				}
 				using (ISession user = SiteWithServer.Session(modules.Login, SiteWithServer.Password))
 					document = user.ObjectDataManager.CreateObject(folder, BusinessLogicSchema.Folder.Attributes.Documents.Tag,
@@ -66,6 +61,8 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 						ObjectPropertyBuilder.Create(name, ObjectsSchema.PropertyTags.DisplayName),
 						ObjectPropertyBuilder.Create(true, Versions.TrackVersions.Tag));
 				_Open("ObjectBrowser/Show/" + document.Text(), modules.Login);
+				// The transfer button, enabled on a document of the user's own.
+				_Wait(By.CssSelector("button[id$='-ButtonTransferDocument']:enabled"));
 				// The versions panel (its title's icon): the journal's list holds the first version.
 				_Wait(By.XPath("//div[contains(@class,'form-part-title')][img[contains(@src,'newVersion_16')]]")).Click();
 				DS.TPropertyTag journal = Versions.VersionsJournal.Tag;
