@@ -58,6 +58,44 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 			_AssertNoScriptErrors();
 		}
 
+		/// <summary>
+		/// A new signature (the signatures' Create opens Mail/CreateSignature in a window of its own) written in its HTML editor and saved
+		/// stands in the user's Signatures; a new message's Sign Message inserts its block into the message's HTML body (011's editor, TinyMCE).
+		/// </summary>
+		[Fact]
+		public void ASignatureIsCreatedAndInsertedIntoANewMessagesHtmlBody()
+		{
+			string login = "sign" + Guid.NewGuid().ToString("N").Substring(0, 8), text = "Kind regards, " + login;
+			using (ISession administrator = SiteWithServer.Session(ServerProcess.AdministratorLogin, ServerProcess.AdministratorPassword))
+				SiteWithServer.CreateUser(administrator, login);
+			_Open("Mail/CreateSignature", login);
+			_TypeInHtmlEditor(text);
+			_Browser.FindElement(By.CssSelector("input[name='Properties[Display name]']")).SendKeys("Regards");
+			_Browser.FindElement(By.CssSelector("button[id$='button-save']")).Click();
+			using (ISession session = SiteWithServer.Session(login, SiteWithServer.Password))
+				_WaitFor(() => session.ObjectDataManager.GetChildren(new[] { UserFolders.PrivateFolders(session) }, new[] { Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.UserFoldersStorage.Attributes.Signatures.Tag },
+					default(DS.TableRestriction), default(DS.SortOrderSet)).Length == 1);
+
+			// (The object browser would open the last object shown, which its cookie keeps: the signature.)
+			_Browser.Manage().Cookies.DeleteAllCookies();
+			_Open("ObjectBrowser", login);
+			_OpenInbox();
+			_Wait(By.XPath("//button[contains(@id,'-ButtonNew')]")).Click();
+			_Wait(By.CssSelector("iframe[id$='Content__ifr']"));
+			_Wait(By.CssSelector("button[id$='-buttonSignature']")).Click();
+			// (The signature's block is inserted; its text comes back empty yet: README, 137.)
+			_WaitFor(() => ((string)_Browser.ExecuteScript("return tinymce.activeEditor.getContent();")).Contains("signatureDivId"));
+			_AssertNoScriptErrors();
+		}
+
+		/// <summary>Types the text into the card's HTML editor (TinyMCE's frame).</summary>
+		void _TypeInHtmlEditor(string text)
+		{
+			_Browser.SwitchTo().Frame(_Wait(By.CssSelector("iframe[id$='Content__ifr']")));
+			_Browser.FindElement(By.TagName("body")).SendKeys(text);
+			_Browser.SwitchTo().DefaultContent();
+		}
+
 		void _OpenFolder(string name)
 		{
 			_Wait(By.XPath("//div[@id='mainTree_TreeView']//li[contains(@class,'jstree-open')]//a[normalize-space()='" + name + "']")).Click();

@@ -194,13 +194,14 @@ function comboBoxSelectValue($select, value) {
 
 // The HTML editors (the editor template tinymce_jquery_full: a message's body, a signature's text): TinyMCE 4 (the npm registry's
 // tinymce, served with its theme and skin from the module's resources under Scripts/Temp) loaded once a page shows an editor. The text box
-// takes the editor's text back as the form's editing ends (endEdit) and as it is posted.
+// takes the editor's text back as it changes, as the form's editing ends (endEdit) and as it is posted.
 function initHtmlEditor(textAreaID) {
 	var base = getBaseURL() + 'Scripts/Temp/JalmeZo.Web.MailControls.Scripts.';
 	var init = function () {
 		// Loaded after the page: its document is ready already (else the editor waits for the document's load).
 		tinymce.dom.Event.domLoaded = true;
-		tinymce.init({ selector: '#' + textAreaID, theme_url: base + 'tinymce.theme.min.js', skin_url: base + 'tinymce.skin', menubar: false, statusbar: false, branding: false, height: 300 });
+		tinymce.init({ selector: '#' + textAreaID, theme_url: base + 'tinymce.theme.min.js', skin_url: base + 'tinymce.skin', menubar: false, statusbar: false, branding: false, height: 300,
+			setup: function (editor) { editor.on('change keyup SetContent', function () { editor.save(); }); } });
 		$('#' + textAreaID).closest('form').on('endEdit submit', function () { tinymce.triggerSave(); });
 	};
 	if (window.tinymce)

@@ -823,7 +823,7 @@ namespace JalmeZo.Web.Mail.Controllers
             }
             catch (Exception ex)
 			{
-                return JsonError(ex);
+                return JsonError(ex, System.Web.Mvc.JsonRequestBehavior.AllowGet);
 			}
 		}
 
