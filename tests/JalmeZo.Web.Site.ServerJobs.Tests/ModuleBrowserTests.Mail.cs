@@ -60,7 +60,7 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 
 		/// <summary>
 		/// A new signature (the signatures' Create opens Mail/CreateSignature in a window of its own) written in its HTML editor and saved
-		/// stands in the user's Signatures; a new message's Sign Message inserts its block into the message's HTML body (011's editor, TinyMCE).
+		/// stands in the user's Signatures; a new message's Sign Message inserts it into the message's HTML body (011's editor, TinyMCE).
 		/// </summary>
 		[Fact]
 		public void ASignatureIsCreatedAndInsertedIntoANewMessagesHtmlBody()
@@ -83,17 +83,17 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 			_Wait(By.XPath("//button[contains(@id,'-ButtonNew')]")).Click();
 			_Wait(By.CssSelector("iframe[id$='Content__ifr']"));
 			_Wait(By.CssSelector("button[id$='-buttonSignature']")).Click();
-			// (The signature's block is inserted; its text comes back empty yet: README, 137.)
-			_WaitFor(() => ((string)_Browser.ExecuteScript("return tinymce.activeEditor.getContent();")).Contains("signatureDivId"));
+			_WaitFor(() => ((string)_Browser.ExecuteScript("return tinymce.activeEditor.getContent();")).Contains(text));
 			_AssertNoScriptErrors();
 		}
 
-		/// <summary>Types the text into the card's HTML editor (TinyMCE's frame).</summary>
+		/// <summary>Writes the text into the card's HTML editor once it stands (TinyMCE's insertion at the caret: keys sent to its frame's
+		/// body do not reach it in headless chromium).</summary>
 		void _TypeInHtmlEditor(string text)
 		{
-			_Browser.SwitchTo().Frame(_Wait(By.CssSelector("iframe[id$='Content__ifr']")));
-			_Browser.FindElement(By.TagName("body")).SendKeys(text);
-			_Browser.SwitchTo().DefaultContent();
+			_Wait(By.CssSelector("iframe[id$='Content__ifr']"));
+			_WaitFor(() => (bool)_Browser.ExecuteScript("return tinymce.activeEditor.initialized === true;"));
+			_Browser.ExecuteScript("tinymce.activeEditor.insertContent(arguments[0]);", text);
 		}
 
 		void _OpenFolder(string name)
