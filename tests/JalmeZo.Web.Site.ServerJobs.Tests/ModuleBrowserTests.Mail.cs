@@ -74,7 +74,7 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 			_Browser.FindElement(By.CssSelector("button[id$='button-save']")).Click();
 			using (ISession session = SiteWithServer.Session(login, SiteWithServer.Password))
 				_WaitFor(() => session.ObjectDataManager.GetChildren(new[] { UserFolders.PrivateFolders(session) }, new[] { Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.UserFoldersStorage.Attributes.Signatures.Tag },
-					default(DS.TableRestriction), default(DS.SortOrderSet)).Length == 1);
+					default(DS.TableRestriction), default(DS.SortOrderSet)).Any(oid => session.ObjectDataManager.GetObjectDisplayName(oid) == "Regards"));
 
 			// (The object browser would open the last object shown, which its cookie keeps: the signature.)
 			_Browser.Manage().Cookies.DeleteAllCookies();
