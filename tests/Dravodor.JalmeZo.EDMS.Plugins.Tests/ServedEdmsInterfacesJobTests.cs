@@ -375,5 +375,29 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Tests
                 });
             });
         }
+
+        [Fact]
+        public void AnInternalMemoIsDeliveredToItsAddressees()
+        {
+            string login;
+            DS.OID department = MakeDepartment();
+            DS.OID[] addressees = { MakeEmployee(department, out login), MakeEmployee(department, out login) };
+            string name = Unique("On the holidays");
+            DS.OID memo = Data.CreateObject(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy,
+                ObjectPropertyBuilder.Create(Dravodor.JalmeZo.ExternalModules.EDMS.Schema.CA_OutgoingInternal.CategoryId, ObjectsSchema.PropertyTags.ObjectCategoryOID),
+                ObjectPropertyBuilder.Create(name, ObjectsSchema.PropertyTags.DisplayName),
+                ObjectPropertyBuilder.Create(addressees, EDMSTags.CA_OutgoingInternal.EDMS_FIELD_INTERNAL_EXECUTOR));
+
+            // File > Send on the memo's card, OK in its dialog (a route made and started): each addressee has its task.
+            InWindow(memo, window => PerformInDialog(Page(window, "InternalForm"), "InternalForm.ActionSendInternal", "AskSendForm"));
+
+            foreach (DS.OID addressee in addressees)
+            {
+                DS.OID inbox = Folder(addressee, EDMSTags.User_TaskSubsystem.TaskInbox);
+                PluginClient.WaitUntil(30, () => (Data.GetChildren(inbox, BL.Folder.Attributes.Documents.Tag) ?? new DS.OID[0])
+                    .Any(task => Data.GetProperties(task, new[] { ObjectsSchema.PropertyTags.DisplayName })[0].Value.GetstrVal() == name),
+                    () => string.Join("\n", _Client.TakeShownMessages().Concat(_Client.TakeShownErrors())));
+            }
+        }
     }
 }
