@@ -399,5 +399,63 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Tests
                     () => string.Join("\n", _Client.TakeShownMessages().Concat(_Client.TakeShownErrors())));
             }
         }
+
+        [Fact]
+        public void AnIncomingLetterRegisteredTwiceFromOneCorrespondentShowsTheDuplicate()
+        {
+            lock (typeof(SevJobTests))
+                _Client.DeployCategories(typeof(SevJobTests).Assembly, "Dravodor.JalmeZo.EDMS.Plugins.Tests.SevCategories.xml");
+            // The administrator has the EDMS library check letters registered twice from one organization.
+            Data.SetProperties(Dravodor.JalmeZo.ExternalModules.EDMS.Library.Schema.Library.Objects.LibraryOID,
+                ObjectPropertyBuilder.Create(true, Dravodor.JalmeZo.ExternalModules.EDMS.Library.Schema.Library.Attributes.CheckSimilarDocumentsFromOneOrganization.Tag));
+            DS.OID correspondent = MakeDepartment(), folder = Data.CreateObject(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy,
+                ObjectPropertyBuilder.Create(BL.Folder.Category.OID, ObjectsSchema.PropertyTags.ObjectCategoryOID), ObjectPropertyBuilder.Create(Unique("Inbox"), ObjectsSchema.PropertyTags.DisplayName));
+            string number = Unique("17"), name = Unique("On the supply of paper");
+            var date = new DateTime(2026, 3, 2);
+            var incoming = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.CA_IncomingLetter.CategoryId;
+            DS.OID registered = Data.CreateObject(folder, BL.Folder.Attributes.Documents.Tag, ObjectPropertyBuilder.Create(incoming, ObjectsSchema.PropertyTags.ObjectCategoryOID),
+                ObjectPropertyBuilder.Create(name, ObjectsSchema.PropertyTags.DisplayName),
+                ObjectPropertyBuilder.Create(correspondent, EDMSTags.CA_IncomingLetter.EDMS_FIELD_KORRESPONDENT),
+                ObjectPropertyBuilder.Create(number, EDMSTags.CA_IncomingLetter.PR_REGNUMBER_SOURCE),
+                ObjectPropertyBuilder.Create(date, EDMSTags.CA_IncomingLetter.EDMS_FIELD_CREATION_DATE_SOURCE));
+
+            // The same letter entered again in the folder, on a new letter's card (its page shown), and saved.
+            IWindowForm window = _Client.OnUi(() =>
+            {
+                var session = _Client.Session;
+                using (var holder = session.OpenObject(folder))
+                {
+                    Dravodor.JalmeZo.ObjectModel.Data.IObjectHolder letter;
+                    var created = session.ViewSite.CreateFormManager().CreateNewForm(holder, holder.Category[BL.Folder.Attributes.Documents.Tag],
+                        session.CategoriesManager.GetCategories(new[] { incoming })[0], null, false, out letter);
+                    letter[EDMSTags.CA_IncomingLetter.EDMS_FIELD_KORRESPONDENT].OID = correspondent;
+                    letter[EDMSTags.CA_IncomingLetter.PR_REGNUMBER_SOURCE].StringValue = number;
+                    letter[EDMSTags.CA_IncomingLetter.EDMS_FIELD_CREATION_DATE_SOURCE].DateValue = date;
+                    created.Show();
+                    return created;
+                }
+            });
+            try
+            {
+                _Client.WaitForWindow(window);
+                Page(window, "IncomingLetterForm");
+                PluginClient.WaitUntil(30, () => _Client.OnUi(() => PluginClient.CommandsOf(window).ActionManager.FindFUISAction(
+                    Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.StandardActionNames.ActionSaveObject)?.Enabled == true));
+                var saved = _Client.BeginOnUi(() => PluginClient.Perform(window, Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.StandardActionNames.ActionSaveObject));
+                // The card shows the letter already registered; the user leaves it without OK and the letter is not saved twice.
+                Form duplicates = _Client.WaitForForm(f => f.Visible && f.GetType().Name == "SelectDubleDocuments", 60, saved);
+                PluginClient.WaitUntil(30, () => _Client.OnUi(() => Descendants(duplicates).OfType<DataGridView>().Any(grid =>
+                    grid.Rows.Cast<DataGridViewRow>().Any(row => row.Cells.Cast<DataGridViewCell>().Any(cell => Convert.ToString(cell.FormattedValue) == name)))),
+                    () => _Client.OnUi(() => PluginClient.Dump(duplicates)));
+                _Client.OnUi(() => duplicates.DialogResult = DialogResult.Cancel);
+                PluginClient.WaitUntil(30, () => _Client.OnUi(() => !duplicates.Visible));
+                Assert.Null(saved());
+                Assert.Equal(new[] { registered }, Data.GetChildren(folder, BL.Folder.Attributes.Documents.Tag), OIDs.EqualityComparer.Instance);
+            }
+            finally
+            {
+                _Client.OnUi(() => { window.Shutdown(); window.Form.Dispose(); });
+            }
+        }
     }
 }
