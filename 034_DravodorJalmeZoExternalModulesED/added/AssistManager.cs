@@ -2,7 +2,8 @@
 // 112 ApprovalBaseForm) and 096's Schema/Assistants: an assistant is named by a record of the assistants' system (the assistant and the
 // employee he assists); a point he prepared goes on to its executor (into his incoming tasks) and leaves the assistant's incoming tasks for
 // his finished ones, as his work marked completed does (the point keeps the assistant's review date); a point done moves to the finished
-// incoming tasks of its executor, as 040's TaskInternalManager moves a task for a user.
+// incoming tasks of its executor, as 040's TaskInternalManager moves a task for a user. The executor's folders, which the assistant may not
+// change, are changed by the module's own session, as 040 delivers tasks with its own.
 using System;
 using System.Linq;
 using Dravodor.JalmeZo.ApplicationServer;
@@ -21,10 +22,12 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.Components
 	class AssistManager : DisposableMarshalByRefObject, IAssistManager
 	{
 		private readonly ISession _Session;
+		private readonly ISession _Module;
 
-		public AssistManager(ISession session)
+		public AssistManager(ISession session, ISession module)
 		{
 			_Session = session;
+			_Module = module;
 		}
 
 		public bool IsCurrentUserAssistantOf(OID employeeOID)
@@ -42,7 +45,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.Components
 			OID inbox = _Folder(_Executor(routePointOID), TaskFolders.TaskInbox);
 			if (!_Holds(inbox, routePointOID))
 			{
-				_Session.ObjectDataManager.AddChild(inbox, Documents.Tag, routePointOID);
+				_Module.ObjectDataManager.AddChild(inbox, Documents.Tag, routePointOID);
 				_Session.ObjectDataManager.SetProperties(routePointOID, ObjectPropertyBuilder.Create(DateTime.Now, Assistants.AssistPoint.Attributes.DeliveredToAssistant.Tag));
 			}
 		}
@@ -50,12 +53,12 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.Components
 		public void MarkAsCompleted(OID routePointOID)
 		{
 			_Session.ObjectDataManager.SetProperties(routePointOID, ObjectPropertyBuilder.Create(DateTime.Now, Assistants.AssistPoint.Attributes.AssistantReviewDate.Tag));
-			_MoveToFinished(_Session.AccessControlManager.CurrentUserOID, routePointOID);
+			_MoveToFinished(_Session, _Session.AccessControlManager.CurrentUserOID, routePointOID);
 		}
 
 		public void MoveToFinishedForSpecifiedUser(OID routePointOID)
 		{
-			_MoveToFinished(_Executor(routePointOID), routePointOID);
+			_MoveToFinished(_Module, _Executor(routePointOID), routePointOID);
 		}
 
 		OID _Executor(OID routePointOID)
@@ -80,11 +83,11 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.Components
 			return value.Value.GetoidVal();
 		}
 
-		void _MoveToFinished(OID user, OID routePointOID)
+		void _MoveToFinished(ISession session, OID user, OID routePointOID)
 		{
 			OID inbox = _Folder(user, TaskFolders.TaskInbox);
 			if (_Holds(inbox, routePointOID))
-				_Session.ObjectDataManager.MoveChild(inbox, Documents.Tag, _Folder(user, TaskFolders.TaskInboxFinished), Documents.Tag, routePointOID);
+				session.ObjectDataManager.MoveChild(inbox, Documents.Tag, _Folder(user, TaskFolders.TaskInboxFinished), Documents.Tag, routePointOID);
 		}
 	}
 }

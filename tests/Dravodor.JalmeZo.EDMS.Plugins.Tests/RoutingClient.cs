@@ -18,7 +18,8 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Tests
     {
         static RoutingClient()
         {
-            Environment.SetEnvironmentVariable("JALMEZO_LICENSE_MODULES", "BusinessLogic=");
+            // The licence's EDMS assistants (112's approval cards' assistant commands).
+            Environment.SetEnvironmentVariable("JALMEZO_LICENSE_MODULES", "BusinessLogic=;EDMS_Assistants=True");
         }
 
         public RoutingClient() : this("Dravodor.JalmeZo.EDMS.Plugins")

@@ -21,6 +21,7 @@ using EDMSTags = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags;
 using RoutesSchema = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes;
 using ControlFolder = Dravodor.JalmeZo.ExternalModules.EDMS.Controllable.Schema.FolderForTasksControl;
+using Assistants = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Assistants;
 
 namespace Dravodor.JalmeZo.EDMS.Plugins.Tests
 {
@@ -456,6 +457,39 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Tests
             {
                 _Client.OnUi(() => { window.Shutdown(); window.Form.Dispose(); });
             }
+        }
+
+        [Fact]
+        public void AnAssistantMovesAPointHePreparedOnToItsExecutor()
+        {
+            string executorLogin, assistantLogin;
+            DS.OID department = MakeDepartment();
+            DS.OID executor = MakeEmployee(department, out executorLogin), assistant = MakeEmployee(department, out assistantLogin);
+            // The administrator names the assistant of the executor among the assistants' records.
+            Data.CreateObject(Assistants.AssistantsSystem.ObjectID, Assistants.AssistantsSystem.Attributes.Records.Tag,
+                ObjectPropertyBuilder.Create(Assistants.Assistant.Category.ID, ObjectsSchema.PropertyTags.ObjectCategoryOID),
+                ObjectPropertyBuilder.Create(assistant, Assistants.Assistant.Attributes.Assistant.Tag),
+                ObjectPropertyBuilder.Create(executor, Assistants.Assistant.Attributes.Employee.Tag));
+            DS.OID document = Data.CreateObject(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy,
+                ObjectPropertyBuilder.Create(RoutesSchema.Document.Category.OID, ObjectsSchema.PropertyTags.ObjectCategoryOID),
+                ObjectPropertyBuilder.Create(Unique("Order"), ObjectsSchema.PropertyTags.DisplayName));
+            // An examination point of the executor's, of a kind that assistants prepare, delivered to his assistant.
+            var point = new RoutePoint { OID = OIDs.NewOID(0), ExecutorOID = executor, DisplayName = Unique("Examine"),
+                CategoryOID = MakeCategory(Unique("Assisted examination"), Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Approval.EDMS_Approval.Category.OID, Assistants.AssistPoint.Category.ID) };
+            using (var manager = (IRouteManager)_Client.Session.Session.ExternalModulesManager.GetExternalModuleInterface("Business logic", typeof(IRouteManager).FullName))
+                manager.CreateRoute(document, new Route { OID = OIDs.NewOID(0), DisplayName = Unique("Route"), Points = new[] { point } });
+            Data.SetProperties(point.OID, ObjectPropertyBuilder.Create(DateTime.Now, Assistants.AssistPoint.Attributes.DeliveredToAssistant.Tag));
+            Data.AddChild(Folder(assistant, EDMSTags.User_TaskSubsystem.TaskInbox), BL.Folder.Attributes.Documents.Tag, point.OID);
+            foreach (DS.OID target in new[] { document, point.OID })
+                Data.AccessControlManager.SetACL(target, assistant, ACL.AllAllowed, ACL.Fields.All);
+
+            // The assistant has prepared it: on its card he ends his work (OK to the card's question).
+            InWindow(point.OID, window => PerformConfirmed((IActionManager)_Client.OnUi(() => ((IActionManagerHost)PluginClient.ShowPage(window, "ExecutionExecutorForm")).ActionManager),
+                "ActionActionAssistComplete", PluginText("Approval.Resources", "AssistCompleteConfirmationText")), assistantLogin);
+
+            Assert.Contains(point.OID, Data.GetChildren(Folder(executor, EDMSTags.User_TaskSubsystem.TaskInbox), BL.Folder.Attributes.Documents.Tag) ?? new DS.OID[0], OIDs.EqualityComparer.Instance);
+            Assert.Contains(point.OID, Data.GetChildren(Folder(assistant, EDMSTags.User_TaskSubsystem.TaskInboxFinished), BL.Folder.Attributes.Documents.Tag) ?? new DS.OID[0], OIDs.EqualityComparer.Instance);
+            Assert.DoesNotContain(point.OID, Data.GetChildren(Folder(assistant, EDMSTags.User_TaskSubsystem.TaskInbox), BL.Folder.Attributes.Documents.Tag) ?? new DS.OID[0], OIDs.EqualityComparer.Instance);
         }
     }
 }
