@@ -491,5 +491,44 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Tests
             Assert.Contains(point.OID, Data.GetChildren(Folder(assistant, EDMSTags.User_TaskSubsystem.TaskInboxFinished), BL.Folder.Attributes.Documents.Tag) ?? new DS.OID[0], OIDs.EqualityComparer.Instance);
             Assert.DoesNotContain(point.OID, Data.GetChildren(Folder(assistant, EDMSTags.User_TaskSubsystem.TaskInbox), BL.Folder.Attributes.Documents.Tag) ?? new DS.OID[0], OIDs.EqualityComparer.Instance);
         }
+
+        [Fact]
+        public void AnEmployeeRemovedFromTheXmlFromEmailTriggerIsDetachedByHisInbox()
+        {
+            string login;
+            DS.OID employee = MakeEmployee(MakeDepartment(), out login);
+            DS.OID inbox = _Client.Session.Session.MessagingManager.GetSpecialMessagingFolders(employee, Dravodor.JalmeZo.ApplicationServer.Messaging.SpecialMessagingFolder.Inbox)[0];
+            string name = Data.GetObjectDisplayName(employee);
+            Func<bool> attached = () => (Data.GetChildren(Dravodor.JalmeZo.ExternalModules.EDMS.Schema.SEV.XMLTrigger.ID,
+                Dravodor.JalmeZo.ApplicationServer.AsyncTrigger.Schema.Trigger.Attributes.EventsSource.Tag) ?? new DS.OID[0]).Contains(inbox, OIDs.EqualityComparer.Instance);
+            // The employee's inbox among the trigger's events sources, as the dialog's Add leaves it.
+            Data.AddChild(Dravodor.JalmeZo.ExternalModules.EDMS.Schema.SEV.XMLTrigger.ID, Dravodor.JalmeZo.ApplicationServer.AsyncTrigger.Schema.Trigger.Attributes.EventsSource.Tag, inbox);
+            // The trigger's page: Set up, the employees' dialog lists him; his row chosen, Delete.
+            InWindow(Dravodor.JalmeZo.ExternalModules.EDMS.Schema.SEV.XMLTrigger.ID, window =>
+            {
+                var actions = Page(window, "XMLFromEmailTriggerForm");
+                PluginClient.WaitUntil(30, () => _Client.OnUi(() => actions.FindFUISAction("SetupXMLFromEmailTrigger")?.Enabled == true));
+                var setup = _Client.BeginOnUi(() => actions.FindFUISAction("SetupXMLFromEmailTrigger").Do());
+                Form dialog = _Client.WaitForForm(f => f.Visible && f.GetType().Name == "SelectEmployeeFormNew", 60, setup);
+                var list = _Client.OnUi(() => PluginClient.Find<ListView>(dialog, "_EmployeesListView"));
+                try
+                {
+                    _Client.OnUi(() =>
+                    {
+                        list.Items.Cast<ListViewItem>().First(item => item.Text == name).Selected = true;
+                        PluginClient.Find<Button>(dialog, "_DeleteButton").PerformClick();
+                    });
+                    Assert.False(attached());
+                    Assert.DoesNotContain(_Client.OnUi(() => list.Items.Cast<ListViewItem>().Select(item => item.Text).ToArray()), text => text == name);
+                }
+                finally
+                {
+                    _Client.OnUi(() => dialog.Close());
+                }
+                PluginClient.WaitUntil(30, () => setup() != null || _Client.OnUi(() => !dialog.Visible));
+                Assert.Null(setup());
+                Assert.Empty(_Client.TakeShownErrors());
+            });
+        }
     }
 }
