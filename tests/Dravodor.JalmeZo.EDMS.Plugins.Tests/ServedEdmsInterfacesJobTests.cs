@@ -22,6 +22,7 @@ using RoutesSchema = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schem
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes;
 using ControlFolder = Dravodor.JalmeZo.ExternalModules.EDMS.Controllable.Schema.FolderForTasksControl;
 using Assistants = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Assistants;
+using Registration = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration.Schema;
 
 namespace Dravodor.JalmeZo.EDMS.Plugins.Tests
 {
@@ -529,6 +530,31 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Tests
                 Assert.Null(setup());
                 Assert.Empty(_Client.TakeShownErrors());
             });
+        }
+
+        [Fact]
+        public void ARegisteredDocumentSentForRegistrationGoesOnToTheRouteWizard()
+        {
+            string login;
+            DS.OID author = MakeEmployee(MakeDepartment(), out login);
+            DS.OID document = Data.CreateObject(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy,
+                ObjectPropertyBuilder.Create(MakeCategory(Unique("Contract"), RoutesSchema.Document.Category.OID, CanSendForRegistration, Registration.Document.Category.OID),
+                    ObjectsSchema.PropertyTags.ObjectCategoryOID),
+                ObjectPropertyBuilder.Create(Unique("Contract"), ObjectsSchema.PropertyTags.DisplayName));
+            Data.CreateObject(document, Registration.Document.Attributes.RegistrationRecords.Tag,
+                ObjectPropertyBuilder.Create(Registration.RegistrationRecord.Category.OID, ObjectsSchema.PropertyTags.ObjectCategoryOID),
+                ObjectPropertyBuilder.Create(Unique("12"), Registration.RegistrationRecord.Attributes.RegNumber.Tag));
+            Data.AccessControlManager.SetACL(document, author, ACL.AllAllowed, ACL.Fields.All);
+            InWindow(document, window =>
+            {
+                // Send > For registration: the document is registered, the route wizard opens with the registration point.
+                var sent = Send(window, "SendDocumentForRegistration");
+                Form wizard = _Client.WaitForForm(f => f.Visible && f is Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Routes.RouteWizard.RouteWizard, 60,
+                    () => sent() ?? (_Client.TakeShownErrors().FirstOrDefault() is string error ? new Exception(error) : null));
+                _Client.OnUi(() => wizard.Close());
+                PluginClient.WaitUntil(30, () => sent() != null || _Client.OnUi(() => !wizard.Visible));
+                Assert.Null(sent());
+            }, login);
         }
     }
 }

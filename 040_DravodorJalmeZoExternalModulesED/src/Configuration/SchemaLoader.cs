@@ -278,6 +278,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Configuration
 						   "Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Schemas.Approval.Category.Approval", true);
 			_ImportXMLData("Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Schemas.Approval.Category.ApprovalAddOthers.xml",
 						   "Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Schemas.Approval.Category.ApprovalAddOthers", true);
+			_ImportXMLData("Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Schemas.Approval.Category.Registration.xml", null, true);
 
 			_ImportXMLData("Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Schemas.DocumentSend.Category.DocumentWithExecution.xml",
 						   "Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Schemas.DocumentSend.Category.DocumentWithExecution", true);
@@ -304,6 +305,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Configuration
 						   "Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Schemas.Routes.Category.RoutesProcessing", true);
 			_ImportXMLData("Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Schemas.Routes.Category.Route.Execution.xml",
 						   "Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Schemas.Routes.Category.Route.Execution", true);
+			_ImportXMLData("Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Schemas.Routes.Category.Route.Registration.xml", null, true);
 			// The route notification extension reuses the BaseRoute resources.
 			_ImportXMLData ("Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Schemas.Routes.Category.Route.Notification.Ext.xml",
 						   "Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Schemas.Routes.Category.BaseRoute", true);
