@@ -19,7 +19,8 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Tests
         // licensed departments, 134 DepartmentLicensing) is empty, so every department may be created.
         static EdmsClient()
         {
-            Environment.SetEnvironmentVariable("JALMEZO_LICENSE_MODULES", "BusinessLogic=");
+            // The same entries as RoutingClient's (the EDMS assistants too), whichever fixture's server starts first.
+            Environment.SetEnvironmentVariable("JALMEZO_LICENSE_MODULES", "BusinessLogic=;EDMS_Assistants=True");
         }
 
         readonly string _ModulesRoot = Path.Combine(Path.GetTempPath(), "JalmeZo-edms-" + Guid.NewGuid().ToString("N"));
