@@ -21,6 +21,8 @@ using EDMSTags = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags;
 using RoutesSchema = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes;
 using ControlFolder = Dravodor.JalmeZo.ExternalModules.EDMS.Controllable.Schema.FolderForTasksControl;
+using Assistants = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Assistants;
+using Registration = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration.Schema;
 
 namespace Dravodor.JalmeZo.EDMS.Plugins.Tests
 {
@@ -374,6 +376,185 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Tests
                     }
                 });
             });
+        }
+
+        [Fact]
+        public void AnInternalMemoIsDeliveredToItsAddressees()
+        {
+            string login;
+            DS.OID department = MakeDepartment();
+            DS.OID[] addressees = { MakeEmployee(department, out login), MakeEmployee(department, out login) };
+            string name = Unique("On the holidays");
+            DS.OID memo = Data.CreateObject(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy,
+                ObjectPropertyBuilder.Create(Dravodor.JalmeZo.ExternalModules.EDMS.Schema.CA_OutgoingInternal.CategoryId, ObjectsSchema.PropertyTags.ObjectCategoryOID),
+                ObjectPropertyBuilder.Create(name, ObjectsSchema.PropertyTags.DisplayName),
+                ObjectPropertyBuilder.Create(addressees, EDMSTags.CA_OutgoingInternal.EDMS_FIELD_INTERNAL_EXECUTOR));
+
+            // File > Send on the memo's card, OK in its dialog (a route made and started): each addressee has its task.
+            InWindow(memo, window => PerformInDialog(Page(window, "InternalForm"), "InternalForm.ActionSendInternal", "AskSendForm"));
+
+            foreach (DS.OID addressee in addressees)
+            {
+                DS.OID inbox = Folder(addressee, EDMSTags.User_TaskSubsystem.TaskInbox);
+                PluginClient.WaitUntil(30, () => (Data.GetChildren(inbox, BL.Folder.Attributes.Documents.Tag) ?? new DS.OID[0])
+                    .Any(task => Data.GetProperties(task, new[] { ObjectsSchema.PropertyTags.DisplayName })[0].Value.GetstrVal() == name),
+                    () => string.Join("\n", _Client.TakeShownMessages().Concat(_Client.TakeShownErrors())));
+            }
+        }
+
+        [Fact]
+        public void AnIncomingLetterRegisteredTwiceFromOneCorrespondentShowsTheDuplicate()
+        {
+            lock (typeof(SevJobTests))
+                _Client.DeployCategories(typeof(SevJobTests).Assembly, "Dravodor.JalmeZo.EDMS.Plugins.Tests.SevCategories.xml");
+            // The administrator has the EDMS library check letters registered twice from one organization.
+            Data.SetProperties(Dravodor.JalmeZo.ExternalModules.EDMS.Library.Schema.Library.Objects.LibraryOID,
+                ObjectPropertyBuilder.Create(true, Dravodor.JalmeZo.ExternalModules.EDMS.Library.Schema.Library.Attributes.CheckSimilarDocumentsFromOneOrganization.Tag));
+            DS.OID correspondent = MakeDepartment(), folder = Data.CreateObject(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy,
+                ObjectPropertyBuilder.Create(BL.Folder.Category.OID, ObjectsSchema.PropertyTags.ObjectCategoryOID), ObjectPropertyBuilder.Create(Unique("Inbox"), ObjectsSchema.PropertyTags.DisplayName));
+            string number = Unique("17"), name = Unique("On the supply of paper");
+            var date = new DateTime(2026, 3, 2);
+            var incoming = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.CA_IncomingLetter.CategoryId;
+            DS.OID registered = Data.CreateObject(folder, BL.Folder.Attributes.Documents.Tag, ObjectPropertyBuilder.Create(incoming, ObjectsSchema.PropertyTags.ObjectCategoryOID),
+                ObjectPropertyBuilder.Create(name, ObjectsSchema.PropertyTags.DisplayName),
+                ObjectPropertyBuilder.Create(correspondent, EDMSTags.CA_IncomingLetter.EDMS_FIELD_KORRESPONDENT),
+                ObjectPropertyBuilder.Create(number, EDMSTags.CA_IncomingLetter.PR_REGNUMBER_SOURCE),
+                ObjectPropertyBuilder.Create(date, EDMSTags.CA_IncomingLetter.EDMS_FIELD_CREATION_DATE_SOURCE));
+
+            // The same letter entered again in the folder, on a new letter's card (its page shown), and saved.
+            IWindowForm window = _Client.OnUi(() =>
+            {
+                var session = _Client.Session;
+                using (var holder = session.OpenObject(folder))
+                {
+                    Dravodor.JalmeZo.ObjectModel.Data.IObjectHolder letter;
+                    var created = session.ViewSite.CreateFormManager().CreateNewForm(holder, holder.Category[BL.Folder.Attributes.Documents.Tag],
+                        session.CategoriesManager.GetCategories(new[] { incoming })[0], null, false, out letter);
+                    letter[EDMSTags.CA_IncomingLetter.EDMS_FIELD_KORRESPONDENT].OID = correspondent;
+                    letter[EDMSTags.CA_IncomingLetter.PR_REGNUMBER_SOURCE].StringValue = number;
+                    letter[EDMSTags.CA_IncomingLetter.EDMS_FIELD_CREATION_DATE_SOURCE].DateValue = date;
+                    created.Show();
+                    return created;
+                }
+            });
+            try
+            {
+                _Client.WaitForWindow(window);
+                Page(window, "IncomingLetterForm");
+                PluginClient.WaitUntil(30, () => _Client.OnUi(() => PluginClient.CommandsOf(window).ActionManager.FindFUISAction(
+                    Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.StandardActionNames.ActionSaveObject)?.Enabled == true));
+                var saved = _Client.BeginOnUi(() => PluginClient.Perform(window, Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.StandardActionNames.ActionSaveObject));
+                // The card shows the letter already registered; the user leaves it without OK and the letter is not saved twice.
+                Form duplicates = _Client.WaitForForm(f => f.Visible && f.GetType().Name == "SelectDubleDocuments", 60, saved);
+                PluginClient.WaitUntil(30, () => _Client.OnUi(() => Descendants(duplicates).OfType<DataGridView>().Any(grid =>
+                    grid.Rows.Cast<DataGridViewRow>().Any(row => row.Cells.Cast<DataGridViewCell>().Any(cell => Convert.ToString(cell.FormattedValue) == name)))),
+                    () => _Client.OnUi(() => PluginClient.Dump(duplicates)));
+                _Client.OnUi(() => duplicates.DialogResult = DialogResult.Cancel);
+                PluginClient.WaitUntil(30, () => _Client.OnUi(() => !duplicates.Visible));
+                Assert.Null(saved());
+                Assert.Equal(new[] { registered }, Data.GetChildren(folder, BL.Folder.Attributes.Documents.Tag), OIDs.EqualityComparer.Instance);
+            }
+            finally
+            {
+                _Client.OnUi(() => { window.Shutdown(); window.Form.Dispose(); });
+            }
+        }
+
+        [Fact]
+        public void AnAssistantMovesAPointHePreparedOnToItsExecutor()
+        {
+            string executorLogin, assistantLogin;
+            DS.OID department = MakeDepartment();
+            DS.OID executor = MakeEmployee(department, out executorLogin), assistant = MakeEmployee(department, out assistantLogin);
+            // The administrator names the assistant of the executor among the assistants' records.
+            Data.CreateObject(Assistants.AssistantsSystem.ObjectID, Assistants.AssistantsSystem.Attributes.Records.Tag,
+                ObjectPropertyBuilder.Create(Assistants.Assistant.Category.ID, ObjectsSchema.PropertyTags.ObjectCategoryOID),
+                ObjectPropertyBuilder.Create(assistant, Assistants.Assistant.Attributes.Assistant.Tag),
+                ObjectPropertyBuilder.Create(executor, Assistants.Assistant.Attributes.Employee.Tag));
+            DS.OID document = Data.CreateObject(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy,
+                ObjectPropertyBuilder.Create(RoutesSchema.Document.Category.OID, ObjectsSchema.PropertyTags.ObjectCategoryOID),
+                ObjectPropertyBuilder.Create(Unique("Order"), ObjectsSchema.PropertyTags.DisplayName));
+            // An examination point of the executor's, of a kind that assistants prepare, delivered to his assistant.
+            var point = new RoutePoint { OID = OIDs.NewOID(0), ExecutorOID = executor, DisplayName = Unique("Examine"),
+                CategoryOID = MakeCategory(Unique("Assisted examination"), Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Approval.EDMS_Approval.Category.OID, Assistants.AssistPoint.Category.ID) };
+            using (var manager = (IRouteManager)_Client.Session.Session.ExternalModulesManager.GetExternalModuleInterface("Business logic", typeof(IRouteManager).FullName))
+                manager.CreateRoute(document, new Route { OID = OIDs.NewOID(0), DisplayName = Unique("Route"), Points = new[] { point } });
+            Data.SetProperties(point.OID, ObjectPropertyBuilder.Create(DateTime.Now, Assistants.AssistPoint.Attributes.DeliveredToAssistant.Tag));
+            Data.AddChild(Folder(assistant, EDMSTags.User_TaskSubsystem.TaskInbox), BL.Folder.Attributes.Documents.Tag, point.OID);
+            foreach (DS.OID target in new[] { document, point.OID })
+                Data.AccessControlManager.SetACL(target, assistant, ACL.AllAllowed, ACL.Fields.All);
+
+            // The assistant has prepared it: on its card he ends his work (OK to the card's question).
+            InWindow(point.OID, window => PerformConfirmed((IActionManager)_Client.OnUi(() => ((IActionManagerHost)PluginClient.ShowPage(window, "ExecutionExecutorForm")).ActionManager),
+                "ActionActionAssistComplete", PluginText("Approval.Resources", "AssistCompleteConfirmationText")), assistantLogin);
+
+            Assert.Contains(point.OID, Data.GetChildren(Folder(executor, EDMSTags.User_TaskSubsystem.TaskInbox), BL.Folder.Attributes.Documents.Tag) ?? new DS.OID[0], OIDs.EqualityComparer.Instance);
+            Assert.Contains(point.OID, Data.GetChildren(Folder(assistant, EDMSTags.User_TaskSubsystem.TaskInboxFinished), BL.Folder.Attributes.Documents.Tag) ?? new DS.OID[0], OIDs.EqualityComparer.Instance);
+            Assert.DoesNotContain(point.OID, Data.GetChildren(Folder(assistant, EDMSTags.User_TaskSubsystem.TaskInbox), BL.Folder.Attributes.Documents.Tag) ?? new DS.OID[0], OIDs.EqualityComparer.Instance);
+        }
+
+        [Fact]
+        public void AnEmployeeRemovedFromTheXmlFromEmailTriggerIsDetachedByHisInbox()
+        {
+            string login;
+            DS.OID employee = MakeEmployee(MakeDepartment(), out login);
+            DS.OID inbox = _Client.Session.Session.MessagingManager.GetSpecialMessagingFolders(employee, Dravodor.JalmeZo.ApplicationServer.Messaging.SpecialMessagingFolder.Inbox)[0];
+            string name = Data.GetObjectDisplayName(employee);
+            Func<bool> attached = () => (Data.GetChildren(Dravodor.JalmeZo.ExternalModules.EDMS.Schema.SEV.XMLTrigger.ID,
+                Dravodor.JalmeZo.ApplicationServer.AsyncTrigger.Schema.Trigger.Attributes.EventsSource.Tag) ?? new DS.OID[0]).Contains(inbox, OIDs.EqualityComparer.Instance);
+            // The employee's inbox among the trigger's events sources, as the dialog's Add leaves it.
+            Data.AddChild(Dravodor.JalmeZo.ExternalModules.EDMS.Schema.SEV.XMLTrigger.ID, Dravodor.JalmeZo.ApplicationServer.AsyncTrigger.Schema.Trigger.Attributes.EventsSource.Tag, inbox);
+            // The trigger's page: Set up, the employees' dialog lists him; his row chosen, Delete.
+            InWindow(Dravodor.JalmeZo.ExternalModules.EDMS.Schema.SEV.XMLTrigger.ID, window =>
+            {
+                var actions = Page(window, "XMLFromEmailTriggerForm");
+                PluginClient.WaitUntil(30, () => _Client.OnUi(() => actions.FindFUISAction("SetupXMLFromEmailTrigger")?.Enabled == true));
+                var setup = _Client.BeginOnUi(() => actions.FindFUISAction("SetupXMLFromEmailTrigger").Do());
+                Form dialog = _Client.WaitForForm(f => f.Visible && f.GetType().Name == "SelectEmployeeFormNew", 60, setup);
+                var list = _Client.OnUi(() => PluginClient.Find<ListView>(dialog, "_EmployeesListView"));
+                try
+                {
+                    _Client.OnUi(() =>
+                    {
+                        list.Items.Cast<ListViewItem>().First(item => item.Text == name).Selected = true;
+                        PluginClient.Find<Button>(dialog, "_DeleteButton").PerformClick();
+                    });
+                    Assert.False(attached());
+                    Assert.DoesNotContain(_Client.OnUi(() => list.Items.Cast<ListViewItem>().Select(item => item.Text).ToArray()), text => text == name);
+                }
+                finally
+                {
+                    _Client.OnUi(() => dialog.Close());
+                }
+                PluginClient.WaitUntil(30, () => setup() != null || _Client.OnUi(() => !dialog.Visible));
+                Assert.Null(setup());
+                Assert.Empty(_Client.TakeShownErrors());
+            });
+        }
+
+        [Fact]
+        public void ARegisteredDocumentSentForRegistrationGoesOnToTheRouteWizard()
+        {
+            string login;
+            DS.OID author = MakeEmployee(MakeDepartment(), out login);
+            DS.OID document = Data.CreateObject(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy,
+                ObjectPropertyBuilder.Create(MakeCategory(Unique("Contract"), RoutesSchema.Document.Category.OID, CanSendForRegistration, Registration.Document.Category.OID),
+                    ObjectsSchema.PropertyTags.ObjectCategoryOID),
+                ObjectPropertyBuilder.Create(Unique("Contract"), ObjectsSchema.PropertyTags.DisplayName));
+            Data.CreateObject(document, Registration.Document.Attributes.RegistrationRecords.Tag,
+                ObjectPropertyBuilder.Create(Registration.RegistrationRecord.Category.OID, ObjectsSchema.PropertyTags.ObjectCategoryOID),
+                ObjectPropertyBuilder.Create(Unique("12"), Registration.RegistrationRecord.Attributes.RegNumber.Tag));
+            Data.AccessControlManager.SetACL(document, author, ACL.AllAllowed, ACL.Fields.All);
+            InWindow(document, window =>
+            {
+                // Send > For registration: the document is registered, the route wizard opens with the registration point.
+                var sent = Send(window, "SendDocumentForRegistration");
+                Form wizard = _Client.WaitForForm(f => f.Visible && f is Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Routes.RouteWizard.RouteWizard, 60,
+                    () => sent() ?? (_Client.TakeShownErrors().FirstOrDefault() is string error ? new Exception(error) : null));
+                _Client.OnUi(() => wizard.Close());
+                PluginClient.WaitUntil(30, () => sent() != null || _Client.OnUi(() => !wizard.Visible));
+                Assert.Null(sent());
+            }, login);
         }
     }
 }
