@@ -137,6 +137,11 @@ namespace Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin.Tests
 					((TabControl)page.Parent).SelectedTab = page;
 					Application.DoEvents();
 					((IOutboundMessageForm)form).Subject = subject;
+					// The form fills its From field as it is activated, which under load comes after the first events: the user waits to
+					// see his address there.
+					var from = ((IOutboundMessageForm)form).MailRecipientsContainer.RecipientListControlFrom.RichTextBox.Items;
+					for (int i = 0; i < 200 && from.Count == 0; i++, System.Threading.Thread.Sleep(50))
+						Application.DoEvents();
 					// The user picks its address in the From field: the form writes the sender into the message only when that
 					// field changed, and the encryption reads it from the message before the server fills it in.
 					((IOutboundMessageForm)form).MailRecipientsContainer.RecipientListControlFrom.Dirty = true;
