@@ -1,0 +1,78 @@
+using System;
+using Dravodor.JalmeZo.ApplicationServer;
+using OpenQA.Selenium;
+using Xunit;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using ObjectsSchema = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
+using OIDs = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
+using ServerProcess = JalmeZo.ServerHarness.ServerProcess;
+using BusinessLogicSchema = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
+using RoutesSchema = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
+using EDMSSchema = Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
+using CategoryDescription = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.CategoryDescription;
+using AttributeDescription = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.AttributeDescription;
+
+namespace JalmeZo.Web.Site.ServerJobs.Tests
+{
+	public sealed partial class ModuleBrowserTests
+	{
+		/// <summary>
+		/// Resolutions (152's resolutions container, 074's resolution point) in the browser, with 040's resolution categories
+		/// (<see cref="SchemaModules"/>).
+		/// </summary>
+		[Collection("Site")]
+		public sealed class Resolutions : IClassFixture<SchemaModules>, IDisposable
+		{
+			readonly ModuleBrowserTests _Page;
+
+			public Resolutions(SiteWithServer site)
+			{
+				_Page = new ModuleBrowserTests(site);
+			}
+
+			/// <summary>
+			/// An employee who may set resolutions opens a document with resolutions (040's categories) and its resolutions part, and
+			/// clicks Send: the new resolution point's form is shown in the send dialog.
+			/// </summary>
+			[Fact]
+			public void TheResolutionsContainersSendShowsANewResolutionsForm()
+			{
+				string name = "Resolved " + Guid.NewGuid().ToString("N").Substring(0, 8), login;
+				DS.OID type, document, author;
+				using (ISession administrator = SiteWithServer.Session(ServerProcess.AdministratorLogin, ServerProcess.AdministratorPassword))
+				{
+					var data = administrator.ObjectDataManager;
+					type = data.CategoriesManager.CreateCategory(new CategoryDescription
+					{
+						Name = name, DisplayName = name, Description = "", CategoryOID = OIDs.Unspecified, DisplayAttributeOID = OIDs.Unspecified, CategoryCategoryOID = OIDs.Unspecified,
+						ParentCategoryOIDs = new[] { BusinessLogicSchema.Document.Category.OID, RoutesSchema.Document.Category.OID, EDMSSchema.ResolutionDocument.Category.OID },
+						Attributes = new[]
+						{
+							new AttributeDescription("Subject", "Subject", "", true, new DS.TPropertyTag { Id = 0, Type = DS.ptString8.ConstVal }, (int)Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.AttributeFormat.String,
+								OIDs.Unspecified, OIDs.Unspecified, OIDs.Unspecified, OIDs.Unspecified, OIDs.Unspecified, Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema.Categories.CategoryAttributeOID)
+						}
+					}, CategoryDescription.Fields.All, AttributeDescription.Fields.All);
+					document = data.CreateObject(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy,
+						ObjectPropertyBuilder.Create(type, ObjectsSchema.PropertyTags.ObjectCategoryOID), ObjectPropertyBuilder.Create(name, ObjectsSchema.PropertyTags.DisplayName));
+					author = SchemaModulePagesTests._Executor(document, out login);
+					administrator.AccessControlManager.GroupManagment.AddUsers(EDMSSchema.Groups.CanSetResolution, author);
+				}
+
+				// The card's resolutions part (not loaded with the card): its Send.
+				_Page._Open("ObjectForm/Show/" + document.Text(), login);
+				_Page._Wait(By.XPath("//div[contains(@class,'form-part-title')][img[contains(@src,'Resolution_16x16')]]")).Click();
+				_Page._Wait(By.XPath("//button[img[contains(@src,'CreateResolution_16x16')]]")).Click();
+				// The new resolution point's form in the dialog (Routes/CreateResolutionRoute), he its executor (he may set resolutions). Its OK
+				// (Routes/LinkResolutionRouteAndStart) stops with ObjectNotExists as the working copy of the route is saved (README, 074).
+				_Page._Wait(By.XPath("//div[contains(@class,'SendToResolutionDialog')]//form"));
+				_Page._Wait(By.CssSelector(".SendToResolutionButton"));
+				_Page._AssertNoScriptErrors();
+			}
+
+			public void Dispose()
+			{
+				_Page.Dispose();
+			}
+		}
+	}
+}
