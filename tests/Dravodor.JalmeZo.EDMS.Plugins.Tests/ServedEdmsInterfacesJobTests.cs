@@ -155,25 +155,11 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Tests
         }
 
         /// <summary>Runs the page's command, answering OK to its question (as the user clicks OK in the message box that asks it; the
-        /// other boxes, of the jobs run beside it, are left to the fixture).</summary>
+        /// other boxes, of the jobs run beside it, are left to the fixture). The fixture's watcher answers it: a timer of the test's own
+        /// raced the watcher, which closed the box with Cancel first when the machine was loaded, and the command then did nothing.</summary>
         void PerformConfirmed(IActionManager actions, string action, string question)
         {
-            var ok = _Client.OnUi(() =>
-            {
-                var timer = new Timer { Interval = 30 };
-                timer.Tick += (s, e) =>
-                {
-                    foreach (var box in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.GetType().Name == "MessageBoxForm").ToArray())
-                    {
-                        // Mono's MessageBoxForm keeps its text in msgbox_text.
-                        var text = box.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
-                        if (text != null && Convert.ToString(text.GetValue(box)) == question)
-                            box.DialogResult = DialogResult.OK;
-                    }
-                };
-                timer.Start();
-                return timer;
-            });
+            _Client.Answer(question, DialogResult.OK);
             try
             {
                 PluginClient.WaitUntil(30, () => _Client.OnUi(() => actions.FindFUISAction(action) != null && actions.FindFUISAction(action).Enabled),
@@ -182,7 +168,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Tests
             }
             finally
             {
-                _Client.OnUi(() => ok.Dispose());
+                _Client.Answer(question, null);
             }
             string[] errors = _Client.TakeShownErrors();
             Assert.True(errors.Length == 0, string.Join("\n", errors));

@@ -42,6 +42,7 @@ namespace JalmeZo.ClientPluginJobs
 		readonly Thread _UiThread;
 		readonly List<string> _ShownErrors = new List<string>();
 		readonly List<string> _ShownMessages = new List<string>();
+		readonly Dictionary<string, DialogResult> _Answers = new Dictionary<string, DialogResult>();
 		Form _UiOwner;
 
 		public ServerProcess Server { get; }
@@ -81,6 +82,14 @@ namespace JalmeZo.ClientPluginJobs
 					foreach (var box in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.GetType().Name == "MessageBoxForm").ToArray())
 					{
 						var text = box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+						// A question the job answers (Answer) gets its answer, as the user gives it.
+						DialogResult answer = DialogResult.None;
+						lock (_Answers) if (text != null) _Answers.TryGetValue(Convert.ToString(text.GetValue(box)), out answer);
+						if (answer != DialogResult.None)
+						{
+							box.DialogResult = answer;
+							continue;
+						}
 						lock (_ShownMessages) _ShownMessages.Add(box.Text + ": " + (text == null ? "" : text.GetValue(box)));
 						box.Close();
 					}
@@ -102,6 +111,16 @@ namespace JalmeZo.ClientPluginJobs
 				var taken = _ShownErrors.ToArray();
 				_ShownErrors.Clear();
 				return taken;
+			}
+		}
+
+		/// <summary>While given, a message box asking the question is answered so by the watcher, as a user answers it (null: no longer).</summary>
+		public void Answer(string question, DialogResult? answer)
+		{
+			lock (_Answers)
+			{
+				if (answer.HasValue) _Answers[question] = answer.Value;
+				else _Answers.Remove(question);
 			}
 		}
 
