@@ -12,6 +12,7 @@ using JalmeZo.ClientPluginJobs;
 using JalmeZo.ServerHarness;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Xunit;
+using ObjectContainerControl = Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer.ObjectContainerControl;
 using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using OIDs = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
 using ObjectsSchema = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
@@ -155,25 +156,11 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Tests
         }
 
         /// <summary>Runs the page's command, answering OK to its question (as the user clicks OK in the message box that asks it; the
-        /// other boxes, of the jobs run beside it, are left to the fixture).</summary>
+        /// other boxes, of the jobs run beside it, are left to the fixture). The fixture's watcher answers it: a timer of the test's own
+        /// raced the watcher, which closed the box with Cancel first when the machine was loaded, and the command then did nothing.</summary>
         void PerformConfirmed(IActionManager actions, string action, string question)
         {
-            var ok = _Client.OnUi(() =>
-            {
-                var timer = new Timer { Interval = 30 };
-                timer.Tick += (s, e) =>
-                {
-                    foreach (var box in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.GetType().Name == "MessageBoxForm").ToArray())
-                    {
-                        // Mono's MessageBoxForm keeps its text in msgbox_text.
-                        var text = box.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
-                        if (text != null && Convert.ToString(text.GetValue(box)) == question)
-                            box.DialogResult = DialogResult.OK;
-                    }
-                };
-                timer.Start();
-                return timer;
-            });
+            _Client.Answer(question, DialogResult.OK);
             try
             {
                 PluginClient.WaitUntil(30, () => _Client.OnUi(() => actions.FindFUISAction(action) != null && actions.FindFUISAction(action).Enabled),
@@ -182,7 +169,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Tests
             }
             finally
             {
-                _Client.OnUi(() => ok.Dispose());
+                _Client.Answer(question, null);
             }
             string[] errors = _Client.TakeShownErrors();
             Assert.True(errors.Length == 0, string.Join("\n", errors));
@@ -494,17 +481,18 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Tests
         }
 
         [Fact]
-        public void AnEmployeeRemovedFromTheXmlFromEmailTriggerIsDetachedByHisInbox()
+        public void AnEmployeeAddedToTheXmlFromEmailTriggerInItsDialogIsWatchedByHisInboxAndDeletedThereDetached()
         {
             string login;
             DS.OID employee = MakeEmployee(MakeDepartment(), out login);
             DS.OID inbox = _Client.Session.Session.MessagingManager.GetSpecialMessagingFolders(employee, Dravodor.JalmeZo.ApplicationServer.Messaging.SpecialMessagingFolder.Inbox)[0];
             string name = Data.GetObjectDisplayName(employee);
+            // He is among the employees' dictionary's employees, where the department card's New employee makes him (037 DepartmentPropertyControl).
+            Data.AddChild(Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.EmployeeDictionary.ID, Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.EmployeeDictionary.Attributes.Employees.Tag, employee);
             Func<bool> attached = () => (Data.GetChildren(Dravodor.JalmeZo.ExternalModules.EDMS.Schema.SEV.XMLTrigger.ID,
                 Dravodor.JalmeZo.ApplicationServer.AsyncTrigger.Schema.Trigger.Attributes.EventsSource.Tag) ?? new DS.OID[0]).Contains(inbox, OIDs.EqualityComparer.Instance);
-            // The employee's inbox among the trigger's events sources, as the dialog's Add leaves it.
-            Data.AddChild(Dravodor.JalmeZo.ExternalModules.EDMS.Schema.SEV.XMLTrigger.ID, Dravodor.JalmeZo.ApplicationServer.AsyncTrigger.Schema.Trigger.Attributes.EventsSource.Tag, inbox);
-            // The trigger's page: Set up, the employees' dialog lists him; his row chosen, Delete.
+            // The trigger's page: Set up; in the employees' dialog Add opens the employees' dictionary, which lists him; chosen there, his
+            // inbox is among the trigger's events sources. Then his row chosen, Delete.
             InWindow(Dravodor.JalmeZo.ExternalModules.EDMS.Schema.SEV.XMLTrigger.ID, window =>
             {
                 var actions = Page(window, "XMLFromEmailTriggerForm");
@@ -514,6 +502,23 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Tests
                 var list = _Client.OnUi(() => PluginClient.Find<ListView>(dialog, "_EmployeesListView"));
                 try
                 {
+                    var add = _Client.BeginOnUi(() => PluginClient.Find<Button>(dialog, "_AddButton").PerformClick());
+                    var employees = _Client.WaitForForm(f => f.Visible && f is IDefaultWindowForm && f.Text == "Employees", 60, add);
+                    Func<DataGridView> grid = () => _Client.OnUi(() => Inside<ObjectContainerControl>(employees).Select(c => c.DataGridView)
+                        .FirstOrDefault(g => g.Rows.Cast<DataGridViewRow>().Any(r => r.Cells.Cast<DataGridViewCell>().Any(c => Convert.ToString(c.FormattedValue) == name))));
+                    PluginClient.WaitUntil(60, () => grid() != null);
+                    _Client.OnUi(() =>
+                    {
+                        // His row chosen, Enter.
+                        var rows = grid();
+                        var row = rows.Rows.Cast<DataGridViewRow>().First(r => r.Cells.Cast<DataGridViewCell>().Any(c => Convert.ToString(c.FormattedValue) == name));
+                        rows.CurrentCell = row.Cells.Cast<DataGridViewCell>().First(c => c.Visible);
+                        row.Selected = true;
+                        typeof(Control).GetMethod("OnKeyDown", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(rows, new object[] { new KeyEventArgs(Keys.Enter) });
+                    });
+                    PluginClient.WaitUntil(30, () => add() != null || _Client.OnUi(() => !employees.Visible));
+                    Assert.Null(add());
+                    Assert.True(attached());
                     _Client.OnUi(() =>
                     {
                         list.Items.Cast<ListViewItem>().First(item => item.Text == name).Selected = true;
@@ -530,6 +535,11 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Tests
                 Assert.Null(setup());
                 Assert.Empty(_Client.TakeShownErrors());
             });
+        }
+
+        static System.Collections.Generic.IEnumerable<T> Inside<T>(Control parent) where T : Control
+        {
+            return parent.Controls.Cast<Control>().SelectMany(c => (c is T ? new[] { (T)c } : new T[0]).Concat(Inside<T>(c)));
         }
 
         [Fact]
