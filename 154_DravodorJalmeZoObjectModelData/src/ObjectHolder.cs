@@ -437,6 +437,8 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
 
         private void _Clone_AfterSave(object sender, AfterSaveObjectHolderEventArgs e)
         {
+            // The clone saved: this holder goes on with the OID the server gave it (its children are created under that one).
+            _ObjectOID = ((IObjectHolder)sender).Id;
             _IsNew = false;
             _UnadviseFromParentObject(sender as IObjectHolder);
         }

@@ -65,6 +65,24 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 			}
 
 			/// <summary>
+			/// The point's performer, who sent the document on a route of an execution point (the point's author), returns the point's
+			/// document for revision from the point's card: the revision route's point in the dialog (ShowDialogSendDocumentToRevisionRoute),
+			/// sent: the document's second route, the revision's, has started its point.
+			/// </summary>
+			[Fact]
+			public void APointsDocumentIsReturnedForRevision()
+			{
+				_RouteTemplate(EDMSSchema.EDMS_Routes_ExecutionPoint.CategoryId);
+				DS.OID point = _SendOnTheCard();
+				_Page._Open("ObjectForm/Show/" + point.Text(), _Login);
+				_Page._Wait(By.CssSelector("button[id$='-updateExecutionButton']")).Click();
+				_Page._Wait(By.CssSelector(".SendToRevisionButton")).Click();
+				using (ISession session = SiteWithServer.Session(_Login, SiteWithServer.Password))
+					_Page._WaitFor(() => session.ObjectDataManager.GetChildren(_Document, RoutesSchema.Document.Attributes.Routes.Tag).Length == 2);
+				_Page._AssertNoScriptErrors();
+			}
+
+			/// <summary>
 			/// The cards of a route template's copy-reference point and publication point (the views their form infos render).
 			/// </summary>
 			[Fact]
@@ -81,6 +99,22 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 				_Page._Open("ObjectForm/Show/" + publication.Text());
 				_Page._Wait(By.XPath("//div[@class='PublicationRoutePoint'][contains(.,'Publication point')]"));
 				_Page._AssertNoScriptErrors();
+			}
+
+			/// <summary>
+			/// The test's user sends the document on the route template from its card (as in <see cref="Routes"/>): the started point.
+			/// </summary>
+			DS.OID _SendOnTheCard()
+			{
+				_Page._Open("ObjectForm/Show/" + _Document.Text(), _Login);
+				_Page._Wait(By.XPath("//ul[contains(@class,'OnRouteSendButton')]/preceding-sibling::button")).Click();
+				_Page._Wait(By.Id("routeTemplate-button")).Click();
+				_Page._Wait(By.XPath("//div[contains(@class,'SendToRouteDialog')]//tr[@data-oid='" + _Template.Text() + "']//input[contains(@class,'SelectedRowCheckBox')]")).Click();
+				_Page._Wait(By.CssSelector(".SendToRouteButton")).Click();
+				DS.OID point = OIDs.Unspecified;
+				using (ISession session = SiteWithServer.Session(_Login, SiteWithServer.Password))
+					_Page._WaitFor(() => !OIDs.IsUnspecified(point = _Point(session, _Document)));
+				return point;
 			}
 
 			/// <summary>

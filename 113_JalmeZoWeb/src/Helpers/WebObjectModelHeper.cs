@@ -11,7 +11,8 @@ namespace JalmeZo.Web.Helpers
 		/// </summary>
 		/// <param name="jalmeZoSession"></param>
 		/// <param name="objectOID"></param>
-		public static void SaveObjectToServer(IJalmeZoSession jalmeZoSession, OID objectOID)
+		/// <returns>The object's OID on the server (a new object's own, given as it is saved).</returns>
+		public static OID SaveObjectToServer(IJalmeZoSession jalmeZoSession, OID objectOID)
 		{
 			using (IObjectHolder objectHolder = jalmeZoSession.OpenObject(objectOID))
 			{
@@ -23,6 +24,7 @@ namespace JalmeZo.Web.Helpers
 					objectHolderExtender.AllowSavingToServer = true;
 				}
 				objectHolder.SaveChanges();
+				return objectHolder.Id;
 			}
 		}
 	}

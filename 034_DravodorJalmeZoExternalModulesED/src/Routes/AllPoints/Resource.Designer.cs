@@ -48,7 +48,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.Components.Routes.AllPoints {
         }
         
         /// <summary>
-        ///   Ищет локализованную строку, похожую на Рассмотрение документа {0} №{1}.
+        ///   Ищет локализованную строку, похожую на Рассмотрение документа {0}.
         /// </summary>
         internal static string ExamineRouteNamePattern {
             get {
@@ -66,7 +66,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.Components.Routes.AllPoints {
         }
         
         /// <summary>
-        ///   Ищет локализованную строку, похожую на Исполнение документа {0} №{1}.
+        ///   Ищет локализованную строку, похожую на Исполнение документа {0}.
         /// </summary>
         internal static string ExecutionRouteNamePattern {
             get {
@@ -84,7 +84,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.Components.Routes.AllPoints {
         }
         
         /// <summary>
-        ///   Ищет локализованную строку, похожую на Согласование документа {0} №{1}.
+        ///   Ищет локализованную строку, похожую на Согласование документа {0}.
         /// </summary>
         internal static string ResolutionRouteNamePattern {
             get {

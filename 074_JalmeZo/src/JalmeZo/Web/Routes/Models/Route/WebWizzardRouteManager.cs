@@ -399,7 +399,8 @@ namespace JalmeZo.Web.Routes.Models.Route
 		/// </summary>
 		public void RealSaveRoutePoints()
 		{
-			WebObjectModelHeper.SaveObjectToServer(_JalmeZoSession, _WebRouteInfo.RouteOID.ToOID());
+			// The route and its points go on under the OIDs the server gives them (a new route's were temporary).
+			_WebRouteInfo.RouteOID = WebObjectModelHeper.SaveObjectToServer(_JalmeZoSession, _WebRouteInfo.RouteOID.ToOID()).ToStringRepresentation();
 			// Without a current point this saves the route a second time, as PointsHolderOID falls
 			// back to the route.
 			WebObjectModelHeper.SaveObjectToServer(_JalmeZoSession, PointsHolderOID);
@@ -408,10 +409,20 @@ namespace JalmeZo.Web.Routes.Models.Route
 				return;
 			}
 
-			foreach (var pointOID in _WebRouteInfo.PointsOIDs)
+			_WebRouteInfo.PointsOIDs = _WebRouteInfo.PointsOIDs.Select(pointOID =>
 			{
-				WebObjectModelHeper.SaveObjectToServer(_JalmeZoSession, pointOID.ToOID());
-			}
+				using (var point = _JalmeZoSession.OpenObject(pointOID.ToOID()))
+				{
+					// A point made with its new route named the route by its temporary OID.
+					if (point.IsNew)
+					{
+						point[RoutePoint.Attributes.Route.Tag].OID = _WebRouteInfo.RouteOID.ToOID();
+					}
+					((IObjectHolderExtender)point).AllowSavingToServer = true;
+					point.SaveChanges();
+					return point.Id.ToStringRepresentation();
+				}
+			}).ToArray();
 		}
 
 		/// <summary>
