@@ -10,6 +10,10 @@ using ServerProcess = JalmeZo.ServerHarness.ServerProcess;
 using BusinessLogicSchema = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 using RoutesSchema = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
 using EDMSSchema = Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
+using Registration = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration.Schema;
+using CoordinationResult = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Coordination.Schema.Result;
+using ACL = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.ACL;
+using PermissionState = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.PermissionState;
 using CategoryDescription = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.CategoryDescription;
 using AttributeDescription = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.AttributeDescription;
 
@@ -83,6 +87,41 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 			}
 
 			/// <summary>
+			/// A registrar, the performer of a registration point on his registrable document's route, agrees the point on its card: the
+			/// new registration record's form in a dialog (showCreateDocumentRegistrationDialog), the number entered and saved; the document
+			/// is registered under it and the point agreed.
+			/// </summary>
+			[Fact]
+			public void ARegistrationPointsDocumentIsRegisteredFromThePoint()
+			{
+				_RouteTemplate(EDMSSchema.Approval.Registration.Category.OID, parent: Registration.Document.Category.OID);
+				using (ISession administrator = SiteWithServer.Session(ServerProcess.AdministratorLogin, ServerProcess.AdministratorPassword))
+				{
+					administrator.AccessControlManager.GroupManagment.AddUsers(Registration.Groups.Registrators, _Performer);
+					administrator.ObjectDataManager.AccessControlManager.SetACL(Registration.EntryStorage.OID, Registration.Groups.Registrators,
+						new ACL { Read = PermissionState.Allowed, CreateChildren = PermissionState.Allowed }, ACL.Fields.Read | ACL.Fields.CreateChildren);
+				}
+				DS.OID point = _SendOnTheCard();
+				_Page._Open("ObjectForm/Show/" + point.Text(), _Login);
+				_Page._Wait(By.CssSelector("button[id$='-agreeButton']")).Click();
+				IWebElement editor = _Page._Wait(By.CssSelector(".DocumentRegistrationDialog input[name$='[NewNumber]']"));
+				editor.Clear();
+				editor.SendKeys("R-" + _Login);
+				_Page._Browser.FindElement(By.CssSelector(".DocumentRegistrationDialog button.saveButton")).Click();
+				using (ISession session = SiteWithServer.Session(_Login, SiteWithServer.Password))
+				{
+					DS.TPropertyTag result = EDMSSchema.PropertyTags.EDMS_Routes_VisePoint.CoordinationResult;
+					_Page._WaitFor(() =>
+					{
+						DS.ObjectProperty property = session.ObjectDataManager.GetProperties(point, new[] { result })[0];
+						return property.PropertyTag.Type == result.Type && OIDs.Equals(property.Value.GetoidVal(), CoordinationResult.AgreeOID);
+					});
+					Assert.Equal("R-" + _Login, session.ObjectDataManager.GetProperties(_Document, new[] { Registration.Document.Attributes.RegNumber.Tag })[0].Value.GetstrVal());
+				}
+				_Page._AssertNoScriptErrors();
+			}
+
+			/// <summary>
 			/// The cards of a route template's copy-reference point and publication point (the views their form infos render).
 			/// </summary>
 			[Fact]
@@ -121,7 +160,7 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 			/// A type of document that goes on routes, a route template of it with one point of the category whose executor is a new
 			/// employee (the test's user, who may change the object given, or else a new document of the type).
 			/// </summary>
-			void _RouteTemplate(DS.OID pointCategory, DS.OID? granted = null)
+			void _RouteTemplate(DS.OID pointCategory, DS.OID? granted = null, DS.OID? parent = null)
 			{
 				string name = "Route points " + Guid.NewGuid().ToString("N").Substring(0, 8);
 				using (ISession administrator = SiteWithServer.Session(ServerProcess.AdministratorLogin, ServerProcess.AdministratorPassword))
@@ -130,7 +169,7 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 					_Type = data.CategoriesManager.CreateCategory(new CategoryDescription
 					{
 						Name = name, DisplayName = name, Description = "", CategoryOID = OIDs.Unspecified, DisplayAttributeOID = OIDs.Unspecified, CategoryCategoryOID = OIDs.Unspecified,
-						ParentCategoryOIDs = new[] { BusinessLogicSchema.Document.Category.OID, RoutesSchema.Document.Category.OID },
+						ParentCategoryOIDs = new[] { BusinessLogicSchema.Document.Category.OID, RoutesSchema.Document.Category.OID }.Concat(parent == null ? new DS.OID[0] : new[] { parent.Value }).ToArray(),
 						Attributes = new[]
 						{
 							new AttributeDescription("Subject", "Subject", "", true, new DS.TPropertyTag { Id = 0, Type = DS.ptString8.ConstVal }, (int)Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.AttributeFormat.String,

@@ -30,6 +30,7 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 		const string Discussion = "Dravodor.JalmeZo.ExternalModules.DocumentDiscussion";
 		const string Routing = "Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments";
 		const string BusinessLogic = "Dravodor.JalmeZo.ExternalModules.BusinessLogic.Module";
+		const string Edms = "Dravodor.JalmeZo.ExternalModules.EDMS.Components";
 
 		readonly string _BusinessLogicUrl;
 
@@ -54,6 +55,8 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 				// ServerSession.GetInterface): as deployed, both run in the server's embedded loader. The site's 134 program is started again in Dispose.
 				_BusinessLogicUrl = administrator.ExternalModulesManager.GetExternalModules().First(m => m.UniqueName == "Business logic").URL;
 				_Start(administrator.ExternalModulesManager, "Business logic", "embedded:" + Path.Combine(_Built(BusinessLogic), BusinessLogic + ".exe"));
+				// The EDMS module (034), which a registrable document's card asks for its project state.
+				_Start(administrator.ExternalModulesManager, "EDMS", "embedded:" + Path.Combine(_Built(Edms), Edms + ".dll"));
 				_Start(administrator.ExternalModulesManager, "EDMS.RoutingDocuments", "embedded:" + Path.Combine(_Built(Routing), Routing + ".exe"));
 				_Start(administrator.ExternalModulesManager, "DocumentDiscussion", "embedded:" + Path.Combine(_Folder, Discussion + ".dll"));
 				_Start(administrator.ExternalModulesManager, "EDI", "embedded:" + Path.Combine(_Built("Dravodor.JalmeZo.ExternalModules.EDI"), "Dravodor.JalmeZo.ExternalModules.EDI.dll"));
@@ -93,6 +96,7 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 			{
 				IManager modules = administrator.ExternalModulesManager;
 				modules.StopExternalModule(modules.GetExternalModules().First(m => m.UniqueName == "EDMS.RoutingDocuments").ObjectID);
+				modules.StopExternalModule(modules.GetExternalModules().First(m => m.UniqueName == "EDMS").ObjectID);
 				_Start(modules, "Business logic", _BusinessLogicUrl);
 			}
 			try { Directory.Delete(_Folder, true); } catch (IOException) { } catch (UnauthorizedAccessException) { }
