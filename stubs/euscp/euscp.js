@@ -1,7 +1,7 @@
-/* Stand-in of the signature vendor's browser library euscp.js (017 registers it as Content.lib.eu.euscp.js; its sign dialog loads it
-   when it signs): the vendor's library, its key media support and the key carriers cannot be had here, so this one answers as the
-   library does on a machine with no key media attached: it finds none, and signing without a key fails. Written from its one
-   caller, 017's Scripts.EDIDigitalSignButton.js. */
+/* Stand-in of the signature vendor's browser library euscp.js (017 and 045 register it as Content.lib.eu.euscp.js; their sign dialogs
+   load it when they sign): the vendor's library, its key media support and the key carriers cannot be had here, so this one answers as the
+   library does on a machine with no key media attached: it finds none, and signing without a key fails. Written from its
+   callers, 017's Scripts.EDIDigitalSignButton.js and 045's signDialogManager. */
 var EUSignCP = {
 	// Calls back with the key media found (none).
 	getKeyMedias: function (callback) {

@@ -36,6 +36,8 @@ namespace JalmeZo.Web.DigitalSignature
 			_AddToList(contentLists, "Content.Images.DigitalSign.png");
 			_AddToList(contentLists, "Content.Images.CheckDigitalSignature.png");
 			_AddToList(contentLists, "Content.Images.lock_extract.png");
+			// The signature vendor's browser library, which signDialogManager loads when it signs.
+			_AddToList(contentLists, "Content.lib.eu.euscp.js");
 			base.RegisterAdditionalContent(contentLists);
 		}
 

@@ -228,6 +228,15 @@ namespace JalmeZo.Web.DigitalSignature.Views.DigitalSignature.Dialog {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to No key media found. Attach the key media with your private key to sign.
+        /// </summary>
+        public static string NoKeyMedia {
+            get {
+                return ResourceManager.GetString("NoKeyMedia", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Sign.
         /// </summary>
         public static string Sign {
