@@ -348,6 +348,15 @@ namespace Dravodor.JalmeZo.ApplicationServer
 						// mail's address editors read) are made here by the administrator, as the conversion above makes
 						// its own: a user may not add attributes to the schema.
 						var addressNamedTags = new Utilities.Messaging.Contacts.EmailAddressNamedPropertiesHelper(sessionOnStart).NamedTags;
+						// So are the distribution lists' named properties, which 154's DistributionListHelper asks for as a
+						// distribution group's card opens.
+						sessionOnStart.MessagingManager.MAPIMessaging.GetIDsFromNames(Messaging.GetIDsFromNamesFlags.MAPI_CREATE, new[] {
+							Messaging.Schema.DistributionList.NamedProperties.PidLidDistributionListMembers.MAPIName,
+							Messaging.Schema.DistributionList.NamedProperties.PidLidDistributionListOneOffMembers.MAPIName,
+							Messaging.Schema.DistributionList.NamedProperties.PidLidFileUnder.MAPIName,
+							Messaging.Schema.DistributionList.NamedProperties.PidLidDistributionListName.MAPIName,
+							Messaging.Schema.DistributionList.NamedProperties.PidLidAddressBookProviderArrayType.MAPIName,
+							Messaging.Schema.DistributionList.NamedProperties.PidLidDistributionListChecksum.MAPIName });
 
 						var qd = new MS.Schema.Quotas.Deployer(sessionOnStart);
 						qd.Deploy();
