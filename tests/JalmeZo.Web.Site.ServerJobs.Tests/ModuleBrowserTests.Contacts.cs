@@ -20,19 +20,7 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 			using (ISession administrator = SiteWithServer.Session(ServerProcess.AdministratorLogin, ServerProcess.AdministratorPassword))
 				SiteWithServer.CreateUser(administrator, login);
 			_Open("ObjectBrowser", login);
-			_OpenFolder("Contacts");
-			_Wait(By.XPath("//button[img[contains(@src,'CreateContact')]][not(contains(@class,'dropdown-toggle'))]")).Click();
-			_Wait(By.CssSelector("input[id$='-contact-FullNameEditorControl']")).SendKeys(name + Keys.Tab);
-			_Wait(By.CssSelector("input[id$='-contact-emailAddress']")).SendKeys(address + Keys.Tab);
-			_Wait(By.CssSelector("button[id$='button-save']")).Click();
-
-			string contact = null;
-			using (ISession session = SiteWithServer.Session(login, SiteWithServer.Password))
-			{
-				DS.OID contacts = UserFolders.Folder(session, "Contacts");
-				_WaitFor(() => (contact = session.ObjectDataManager.GetChildren(new[] { contacts }, new[] { Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.ContactsFolder.Attributes.Contacts.Tag },
-					default(DS.TableRestriction), default(DS.SortOrderSet)).Where(oid => session.ObjectDataManager.GetObjectDisplayName(oid) == name).Select(oid => oid.Text()).FirstOrDefault()) != null);
-			}
+			string contact = _SaveNewContact(login, name, address);
 			_OpenFolder("Contacts");
 			_Wait(By.XPath("//tbody[contains(@class,'ObjectContainer-ObjectList')]/tr[@data-oid='" + contact + "']//input[contains(@class,'SelectedRowCheckBox')]")).Click();
 			_Wait(By.CssSelector("button[id$='-buttonSendOnContact']")).Click();
@@ -48,17 +36,34 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 		[Fact]
 		public void ADistributionGroupIsSavedWithItsMembers()
 		{
-			string login = "group" + Guid.NewGuid().ToString("N").Substring(0, 8), name = "Group " + login;
+			string login = "group" + Guid.NewGuid().ToString("N").Substring(0, 8), name = "Group " + login, address = login + "@example.org";
 			using (ISession administrator = SiteWithServer.Session(ServerProcess.AdministratorLogin, ServerProcess.AdministratorPassword))
 				SiteWithServer.CreateUser(administrator, login);
 			_Open("ObjectBrowser", login);
+			string contact = _SaveNewContact(login, "Boris " + login, address);
 			_OpenFolder("Contacts");
 			_Wait(By.XPath("//button[img[contains(@src,'CreateContact')]]/following-sibling::button[contains(@class,'dropdown-toggle')]")).Click();
 			_Wait(By.CssSelector("a[id$='createDistributionGroup']")).Click();
 			try
 			{
-				_Wait(By.CssSelector("button[id$='-importContactsButtonID']"));
-				_Wait(By.CssSelector("button[id$='button-save']"));
+				_Wait(By.XPath("//div[contains(@class,'distributionList-field-row-cell-editor')]//input")).SendKeys(name);
+				_Wait(By.CssSelector("button[id$='-importContactsButtonID']")).Click();
+				_Wait(By.XPath("//div[contains(@class,'selectDialog-tree')]//a[normalize-space()='Contacts']")).Click();
+				_Wait(By.XPath("//div[contains(@class,'selectDialog-list')]//tr[@data-oid='" + contact + "']//input[contains(@class,'SelectedRowCheckBox')]")).Click();
+				_Wait(By.XPath("//div[contains(@class,'ui-dialog-buttonpane')]//button[normalize-space()='OK']")).Click();
+				_Wait(By.XPath("//table[@id='DistriburionList']//tr[contains(.,'" + address + "')]"));
+				_Wait(By.CssSelector("button[id$='button-save']")).Click();
+				using (ISession session = SiteWithServer.Session(login, SiteWithServer.Password))
+				{
+					DS.OID contacts = UserFolders.Folder(session, "Contacts");
+					_WaitFor(() => session.ObjectDataManager.GetChildren(new[] { contacts }, new[] { Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.ContactsFolder.Attributes.Contacts.Tag },
+						default(DS.TableRestriction), default(DS.SortOrderSet)).Where(oid => session.ObjectDataManager.GetObjectDisplayName(oid) == name).Any(group =>
+						{
+							var members = new Dravodor.JalmeZo.ApplicationServer.Utilities.Messaging.DistributionLists.DistributionListHelper(session);
+							members.Load(group);
+							return members.Members.Any(member => member.Address == address);
+						}));
+				}
 			}
 			finally
 			{
@@ -66,6 +71,25 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 				System.IO.File.WriteAllText("/work/wt/h54/build/h54-group.html", _Browser.PageSource);
 			}
 			_AssertNoScriptErrors();
+		}
+
+		/// <summary>Creates a contact in the user's Contacts on its card (Create, its full name and e-mail address, Save) and answers its
+		/// OID once the server holds it there.</summary>
+		string _SaveNewContact(string login, string name, string address)
+		{
+			_OpenFolder("Contacts");
+			_Wait(By.XPath("//button[img[contains(@src,'CreateContact')]][not(contains(@class,'dropdown-toggle'))]")).Click();
+			_Wait(By.CssSelector("input[id$='-contact-FullNameEditorControl']")).SendKeys(name + Keys.Tab);
+			_Wait(By.CssSelector("input[id$='-contact-emailAddress']")).SendKeys(address + Keys.Tab);
+			_Wait(By.CssSelector("button[id$='button-save']")).Click();
+			string contact = null;
+			using (ISession session = SiteWithServer.Session(login, SiteWithServer.Password))
+			{
+				DS.OID contacts = UserFolders.Folder(session, "Contacts");
+				_WaitFor(() => (contact = session.ObjectDataManager.GetChildren(new[] { contacts }, new[] { Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.ContactsFolder.Attributes.Contacts.Tag },
+					default(DS.TableRestriction), default(DS.SortOrderSet)).Where(oid => session.ObjectDataManager.GetObjectDisplayName(oid) == name).Select(oid => oid.Text()).FirstOrDefault()) != null);
+			}
+			return contact;
 		}
 	}
 }

@@ -150,8 +150,11 @@ function showAddressDesription(name, address, type) {
 	ShowError(name, address + ' (' + type + ')');
 }
 
-// The user chooses among the addresses of the contacts picked (several each); callback gets the chosen ones.
+// The user chooses among the addresses of the contacts picked (several each); callback gets the chosen ones. The distribution
+// list's Add calls it whatever it picked: without such addresses there is nothing to choose.
 function selectAddressesFromMultiContacts(addresses, callback) {
+	if (!addresses || !addresses.length)
+		return;
 	var $list = $('<div/>');
 	$.each(addresses, function (index, address) {
 		$('<label class="addressDescription"/>').append($('<input type="checkbox"/>').attr('tag', index).prop('checked', !!address.IsFirstAddressOfUser))
