@@ -3,6 +3,8 @@ using System.Linq;
 using Dravodor.JalmeZo.ApplicationServer;
 using OpenQA.Selenium;
 using Xunit;
+using ContactsFolder = Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.ContactsFolder;
+using DistributionListHelper = Dravodor.JalmeZo.ApplicationServer.Utilities.Messaging.DistributionLists.DistributionListHelper;
 using ServerProcess = JalmeZo.ServerHarness.ServerProcess;
 
 namespace JalmeZo.Web.Site.ServerJobs.Tests
@@ -25,7 +27,6 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 			_Wait(By.XPath("//tbody[contains(@class,'ObjectContainer-ObjectList')]/tr[@data-oid='" + contact + "']//input[contains(@class,'SelectedRowCheckBox')]")).Click();
 			_Wait(By.CssSelector("button[id$='-buttonSendOnContact']")).Click();
 			_Wait(By.XPath("//span[@class='email-span'][contains(.,'" + name + "')]"));
-			((ITakesScreenshot)_Browser).GetScreenshot().SaveAsFile("/work/wt/h54/build/h54-contact.png");
 			_AssertNoScriptErrors();
 		}
 
@@ -44,31 +45,23 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 			_OpenFolder("Contacts");
 			_Wait(By.XPath("//button[img[contains(@src,'CreateContact')]]/following-sibling::button[contains(@class,'dropdown-toggle')]")).Click();
 			_Wait(By.CssSelector("a[id$='createDistributionGroup']")).Click();
-			try
+			_Wait(By.XPath("//div[contains(@class,'distributionList-field-row-cell-editor')]//input")).SendKeys(name);
+			_Wait(By.CssSelector("button[id$='-importContactsButtonID']")).Click();
+			_Wait(By.XPath("//div[contains(@class,'selectDialog-tree')]//a[normalize-space()='Contacts']")).Click();
+			_Wait(By.XPath("//div[contains(@class,'selectDialog-list')]//tr[@data-oid='" + contact + "']//input[contains(@class,'SelectedRowCheckBox')]")).Click();
+			_Wait(By.XPath("//div[contains(@class,'ui-dialog-buttonpane')]//button[normalize-space()='OK']")).Click();
+			_Wait(By.XPath("//table[@id='DistriburionList']//tr[contains(.,'" + address + "')]"));
+			_Wait(By.CssSelector("button[id$='button-save']")).Click();
+			using (ISession session = SiteWithServer.Session(login, SiteWithServer.Password))
 			{
-				_Wait(By.XPath("//div[contains(@class,'distributionList-field-row-cell-editor')]//input")).SendKeys(name);
-				_Wait(By.CssSelector("button[id$='-importContactsButtonID']")).Click();
-				_Wait(By.XPath("//div[contains(@class,'selectDialog-tree')]//a[normalize-space()='Contacts']")).Click();
-				_Wait(By.XPath("//div[contains(@class,'selectDialog-list')]//tr[@data-oid='" + contact + "']//input[contains(@class,'SelectedRowCheckBox')]")).Click();
-				_Wait(By.XPath("//div[contains(@class,'ui-dialog-buttonpane')]//button[normalize-space()='OK']")).Click();
-				_Wait(By.XPath("//table[@id='DistriburionList']//tr[contains(.,'" + address + "')]"));
-				_Wait(By.CssSelector("button[id$='button-save']")).Click();
-				using (ISession session = SiteWithServer.Session(login, SiteWithServer.Password))
-				{
-					DS.OID contacts = UserFolders.Folder(session, "Contacts");
-					_WaitFor(() => session.ObjectDataManager.GetChildren(new[] { contacts }, new[] { Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.ContactsFolder.Attributes.Contacts.Tag },
-						default(DS.TableRestriction), default(DS.SortOrderSet)).Where(oid => session.ObjectDataManager.GetObjectDisplayName(oid) == name).Any(group =>
-						{
-							var members = new Dravodor.JalmeZo.ApplicationServer.Utilities.Messaging.DistributionLists.DistributionListHelper(session);
-							members.Load(group);
-							return members.Members.Any(member => member.Address == address);
-						}));
-				}
-			}
-			finally
-			{
-				((ITakesScreenshot)_Browser).GetScreenshot().SaveAsFile("/work/wt/h54/build/h54-group.png");
-				System.IO.File.WriteAllText("/work/wt/h54/build/h54-group.html", _Browser.PageSource);
+				DS.OID contacts = UserFolders.Folder(session, "Contacts");
+				_WaitFor(() => session.ObjectDataManager.GetChildren(new[] { contacts }, new[] { ContactsFolder.Attributes.Contacts.Tag },
+					default(DS.TableRestriction), default(DS.SortOrderSet)).Where(oid => session.ObjectDataManager.GetObjectDisplayName(oid) == name).Any(group =>
+					{
+						var members = new DistributionListHelper(session);
+						members.Load(group);
+						return members.Members.Any(member => member.Address == address);
+					}));
 			}
 			_AssertNoScriptErrors();
 		}
@@ -86,7 +79,7 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 			using (ISession session = SiteWithServer.Session(login, SiteWithServer.Password))
 			{
 				DS.OID contacts = UserFolders.Folder(session, "Contacts");
-				_WaitFor(() => (contact = session.ObjectDataManager.GetChildren(new[] { contacts }, new[] { Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.ContactsFolder.Attributes.Contacts.Tag },
+				_WaitFor(() => (contact = session.ObjectDataManager.GetChildren(new[] { contacts }, new[] { ContactsFolder.Attributes.Contacts.Tag },
 					default(DS.TableRestriction), default(DS.SortOrderSet)).Where(oid => session.ObjectDataManager.GetObjectDisplayName(oid) == name).Select(oid => oid.Text()).FirstOrDefault()) != null);
 			}
 			return contact;
