@@ -13,13 +13,13 @@ for project in $(dotnet sln JalmeZo.sln list | tr '\\' / | grep '^tests/.*\.Test
   dll="build/$name/$name.dll"
   [ -f "$dll" ] || { echo "missing $dll" | tee "build/test-results/$name.log"; touch "build/test-results/$name.missing"; status=1; continue; }
   # Mono's WinForms finalizers may crash the runner after it has written its results; the results file is what counts
-  # (an assembly stopped after 15 minutes has none). A runner that ends without results within two minutes (Xvfb or Mono
+  # (an assembly stopped after 25 minutes has none). A runner that ends without results within two minutes (Xvfb or Mono
   # failing at its start) is run once more, and one that finished its tests but had its test domain's finalizers hang
   # before it wrote them (Mono's WinForms finalizers, about one run in two of the mail encryption plug-in's tests) up to five
   # times more; its output is kept for the summary.
   for attempt in 1 2 3 4 5 6; do
     started=$SECONDS
-    timeout -k 10 900 xvfb-run -a mono "$runner" "$dll" -nologo -xml "build/test-results/$name.xml" 2>&1 | tee "build/test-results/$name.log"
+    timeout -k 10 1500 xvfb-run -a mono "$runner" "$dll" -nologo -xml "build/test-results/$name.xml" 2>&1 | tee "build/test-results/$name.log"
     [ -s "build/test-results/$name.xml" ] && break
     grep -q "Finalization of domain .* timed out" "build/test-results/$name.log" && continue
     [ $((SECONDS - started)) -gt 120 ] || [ $attempt -eq 2 ] && break

@@ -95,7 +95,14 @@ namespace JalmeZo.ClientPluginJobs
 					}
 				};
 				errors.Start();
-				Application.Run(_UiOwner);
+				// Mono's X11 queue can throw while it walks a window's invalid areas, when a control left for the finalizer is
+				// disposed on the finalizer thread at that moment (Mono's ToolStripControlHost disposes its control there). The
+				// loop then runs on, as the client's own does after an error, instead of leaving the fixture's calls waiting.
+				while (true)
+				{
+					try { Application.Run(_UiOwner); break; }
+					catch (InvalidOperationException e) when (!_UiOwner.IsDisposed && e.StackTrace != null && e.StackTrace.Contains("Hwnd.AddInvalidArea")) { Trace.WriteLine("Message loop: " + e); }
+				}
 			}) { IsBackground = true, Name = "Plug-in UI" };
 			_UiThread.SetApartmentState(ApartmentState.STA);
 			_UiThread.Start();
@@ -375,7 +382,19 @@ namespace JalmeZo.ClientPluginJobs
 				});
 			}
 			catch (Exception) { }
-			try { _UiOwner.BeginInvoke((MethodInvoker)(() => { _UiOwner.Dispose(); Application.ExitThread(); })); _UiThread.Join(30000); }
+			// Mono's loop does not always end on the quit (it stayed after the served EDMS interfaces' jobs). A loop that outlives
+			// this fixture takes the next fixture's X events, and that fixture's thread waits for them for ever
+			// (XplatUIX11.ProcessGraphicsExpose): it is aborted.
+			try
+			{
+				_UiOwner.BeginInvoke((MethodInvoker)(() => { _UiOwner.Dispose(); Application.ExitThread(); }));
+				if (!_UiThread.Join(10000))
+				{
+					Trace.WriteLine("The UI thread's loop did not end: aborted.");
+					_UiThread.Abort();
+					_UiThread.Join(10000);
+				}
+			}
 			catch (Exception) { }
 			GC.Collect();
 			GC.WaitForPendingFinalizers();
