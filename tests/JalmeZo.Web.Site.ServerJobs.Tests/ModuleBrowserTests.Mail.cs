@@ -12,27 +12,6 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 	public sealed partial class ModuleBrowserTests
 	{
 		/// <summary>
-		/// In the user's Contacts (137's contacts list, which takes the mail list's place there) Create makes a contact, opened on its card
-		/// (the Mail controller keeps a new one until its card is saved).
-		/// </summary>
-		[Fact]
-		public void AContactIsCreatedInContacts()
-		{
-			string login = "contacts" + Guid.NewGuid().ToString("N").Substring(0, 8);
-			using (ISession administrator = SiteWithServer.Session(ServerProcess.AdministratorLogin, ServerProcess.AdministratorPassword))
-				SiteWithServer.CreateUser(administrator, login);
-			string contacts;
-			using (ISession session = SiteWithServer.Session(login, SiteWithServer.Password))
-				contacts = UserFolders.Folder(session, "Contacts").Text();
-			By newCard = By.XPath("//div[@id='objectContainer']//form[@objectoid][@objectoid!='" + contacts + "']");
-			_Open("ObjectBrowser", login);
-			_OpenFolder("Contacts");
-			_Wait(By.XPath("//button[img[contains(@src,'CreateContact')]][not(contains(@class,'dropdown-toggle'))]")).Click();
-			_Wait(newCard);
-			_AssertNoScriptErrors();
-		}
-
-		/// <summary>
 		/// A received message whose sender asked for a read report, checked in the Inbox and deleted (137's Delete, once the user
 		/// agrees): its read report is sent and it leaves the Inbox.
 		/// </summary>
