@@ -12,6 +12,7 @@ using JalmeZo.ClientPluginJobs;
 using JalmeZo.ServerHarness;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Xunit;
+using ObjectContainerControl = Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer.ObjectContainerControl;
 using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using OIDs = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
 using ObjectsSchema = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
@@ -480,17 +481,18 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Tests
         }
 
         [Fact]
-        public void AnEmployeeRemovedFromTheXmlFromEmailTriggerIsDetachedByHisInbox()
+        public void AnEmployeeAddedToTheXmlFromEmailTriggerInItsDialogIsWatchedByHisInboxAndDeletedThereDetached()
         {
             string login;
             DS.OID employee = MakeEmployee(MakeDepartment(), out login);
             DS.OID inbox = _Client.Session.Session.MessagingManager.GetSpecialMessagingFolders(employee, Dravodor.JalmeZo.ApplicationServer.Messaging.SpecialMessagingFolder.Inbox)[0];
             string name = Data.GetObjectDisplayName(employee);
+            // He is among the employees' dictionary's employees, where the department card's New employee makes him (037 DepartmentPropertyControl).
+            Data.AddChild(Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.EmployeeDictionary.ID, Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.EmployeeDictionary.Attributes.Employees.Tag, employee);
             Func<bool> attached = () => (Data.GetChildren(Dravodor.JalmeZo.ExternalModules.EDMS.Schema.SEV.XMLTrigger.ID,
                 Dravodor.JalmeZo.ApplicationServer.AsyncTrigger.Schema.Trigger.Attributes.EventsSource.Tag) ?? new DS.OID[0]).Contains(inbox, OIDs.EqualityComparer.Instance);
-            // The employee's inbox among the trigger's events sources, as the dialog's Add leaves it.
-            Data.AddChild(Dravodor.JalmeZo.ExternalModules.EDMS.Schema.SEV.XMLTrigger.ID, Dravodor.JalmeZo.ApplicationServer.AsyncTrigger.Schema.Trigger.Attributes.EventsSource.Tag, inbox);
-            // The trigger's page: Set up, the employees' dialog lists him; his row chosen, Delete.
+            // The trigger's page: Set up; in the employees' dialog Add opens the employees' dictionary, which lists him; chosen there, his
+            // inbox is among the trigger's events sources. Then his row chosen, Delete.
             InWindow(Dravodor.JalmeZo.ExternalModules.EDMS.Schema.SEV.XMLTrigger.ID, window =>
             {
                 var actions = Page(window, "XMLFromEmailTriggerForm");
@@ -500,6 +502,23 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Tests
                 var list = _Client.OnUi(() => PluginClient.Find<ListView>(dialog, "_EmployeesListView"));
                 try
                 {
+                    var add = _Client.BeginOnUi(() => PluginClient.Find<Button>(dialog, "_AddButton").PerformClick());
+                    var employees = _Client.WaitForForm(f => f.Visible && f is IDefaultWindowForm && f.Text == "Employees", 60, add);
+                    Func<DataGridView> grid = () => _Client.OnUi(() => Inside<ObjectContainerControl>(employees).Select(c => c.DataGridView)
+                        .FirstOrDefault(g => g.Rows.Cast<DataGridViewRow>().Any(r => r.Cells.Cast<DataGridViewCell>().Any(c => Convert.ToString(c.FormattedValue) == name))));
+                    PluginClient.WaitUntil(60, () => grid() != null);
+                    _Client.OnUi(() =>
+                    {
+                        // His row chosen, Enter.
+                        var rows = grid();
+                        var row = rows.Rows.Cast<DataGridViewRow>().First(r => r.Cells.Cast<DataGridViewCell>().Any(c => Convert.ToString(c.FormattedValue) == name));
+                        rows.CurrentCell = row.Cells.Cast<DataGridViewCell>().First(c => c.Visible);
+                        row.Selected = true;
+                        typeof(Control).GetMethod("OnKeyDown", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(rows, new object[] { new KeyEventArgs(Keys.Enter) });
+                    });
+                    PluginClient.WaitUntil(30, () => add() != null || _Client.OnUi(() => !employees.Visible));
+                    Assert.Null(add());
+                    Assert.True(attached());
                     _Client.OnUi(() =>
                     {
                         list.Items.Cast<ListViewItem>().First(item => item.Text == name).Selected = true;
@@ -516,6 +535,11 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Tests
                 Assert.Null(setup());
                 Assert.Empty(_Client.TakeShownErrors());
             });
+        }
+
+        static System.Collections.Generic.IEnumerable<T> Inside<T>(Control parent) where T : Control
+        {
+            return parent.Controls.Cast<Control>().SelectMany(c => (c is T ? new[] { (T)c } : new T[0]).Concat(Inside<T>(c)));
         }
 
         [Fact]
