@@ -63,6 +63,17 @@ namespace Dravodor.JalmeZo.OrgStructureExport.Plugin.Tests
 			DS.OID desk = CreateDepartment(sales, "Help desk " + suffix);
 			// The help desk moves from sales to support.
 			_Client.Session.Session.ObjectDataManager.MoveChild(sales, Department.Attributes.Departments.Tag, support, Department.Attributes.Departments.Tag, desk);
+			// An employee of the help desk among the employees' dictionary's employees (the dictionary as the EDMS module deploys it).
+			var data = _Client.Session.Session.ObjectDataManager;
+			if (!data.GetExistance(EmployeeDictionary.ID))
+				data.CreateObjectWithOID(OIDs.FromString("0000000000000000FFFF00000000000000000000"), Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags.ObjectHierarchy,
+					EmployeeDictionary.ID, Dravodor.JalmeZo.ApplicationServer.Converters.Properties.ObjectPropertyBuilder.Create(EmployeeDictionary.Category.OID,
+						Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags.ObjectCategoryOID));
+			DS.OID employee = OIDs.NewOID(0);
+			string login = "clerk" + suffix;
+			new Dravodor.JalmeZo.ExternalModules.BusinessLogic.Utils.User(_Client.Session.Session, "Clerk " + suffix, login, "Secret-4", employee, desk, OIDs.Unspecified)
+				{ CategoryID = Employee.Category.OID }.Validate();
+			data.AddChild(EmployeeDictionary.ID, EmployeeDictionary.Attributes.Employees.Tag, employee);
 
 			BrowserForm browser = _Client.OnUi(() =>
 			{
@@ -110,6 +121,10 @@ namespace Dravodor.JalmeZo.OrgStructureExport.Plugin.Tests
 			Assert.Equal(new[] { "Help desk " + suffix }, supportNode.Element("Departments").Elements("Department").Select(d => (string)d.Element("DisplayName")));
 			XElement salesNode = departments.Single(d => (string)d.Element("DisplayName") == "Sales " + suffix);
 			Assert.Empty(salesNode.Element("Departments").Elements());
+			// And the employees, each by his login and identifier.
+			XElement user = XDocument.Load(_File).Root.Element("AllUsers").Elements("User").Single(u => (string)u.Element("Login") == login);
+			Assert.Equal(OIDs.ToString(employee), (string)user.Element("IdentifierAsString"));
+			Assert.Equal(OIDs.ToString(desk), (string)user.Element("DepartmentAsString"));
 		}
 	}
 }
