@@ -402,27 +402,34 @@ namespace JalmeZo.Web.Routes.Models.Route
 			// The route and its points go on under the OIDs the server gives them (a new route's were temporary).
 			_WebRouteInfo.RouteOID = WebObjectModelHeper.SaveObjectToServer(_JalmeZoSession, _WebRouteInfo.RouteOID.ToOID()).ToStringRepresentation();
 			// Without a current point this saves the route a second time, as PointsHolderOID falls
-			// back to the route.
-			WebObjectModelHeper.SaveObjectToServer(_JalmeZoSession, PointsHolderOID);
+			// back to the route. A current point goes on under the OID the server gives it.
+			string currentPointOID = _WebRouteInfo.CurentRoutePointOID;
+			if (string.IsNullOrWhiteSpace(currentPointOID))
+				WebObjectModelHeper.SaveObjectToServer(_JalmeZoSession, PointsHolderOID);
+			else
+				_WebRouteInfo.CurentRoutePointOID = _SaveRoutePoint(currentPointOID);
 			if (_WebRouteInfo.PointsOIDs.Length == 0)
 			{
 				return;
 			}
 
-			_WebRouteInfo.PointsOIDs = _WebRouteInfo.PointsOIDs.Select(pointOID =>
+			_WebRouteInfo.PointsOIDs = _WebRouteInfo.PointsOIDs
+				.Select(pointOID => pointOID == currentPointOID ? _WebRouteInfo.CurentRoutePointOID : _SaveRoutePoint(pointOID)).ToArray();
+		}
+
+		string _SaveRoutePoint(string pointOID)
+		{
+			using (var point = _JalmeZoSession.OpenObject(pointOID.ToOID()))
 			{
-				using (var point = _JalmeZoSession.OpenObject(pointOID.ToOID()))
+				// A point made with its new route named the route by its temporary OID.
+				if (point.IsNew)
 				{
-					// A point made with its new route named the route by its temporary OID.
-					if (point.IsNew)
-					{
-						point[RoutePoint.Attributes.Route.Tag].OID = _WebRouteInfo.RouteOID.ToOID();
-					}
-					((IObjectHolderExtender)point).AllowSavingToServer = true;
-					point.SaveChanges();
-					return point.Id.ToStringRepresentation();
+					point[RoutePoint.Attributes.Route.Tag].OID = _WebRouteInfo.RouteOID.ToOID();
 				}
-			}).ToArray();
+				((IObjectHolderExtender)point).AllowSavingToServer = true;
+				point.SaveChanges();
+				return point.Id.ToStringRepresentation();
+			}
 		}
 
 		/// <summary>
