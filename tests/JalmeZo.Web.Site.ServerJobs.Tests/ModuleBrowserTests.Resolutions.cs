@@ -32,10 +32,10 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 
 			/// <summary>
 			/// An employee who may set resolutions opens a document with resolutions (040's categories) and its resolutions part, and
-			/// clicks Send: the new resolution point's form is shown in the send dialog.
+			/// clicks Send: the new resolution point's form is shown in the send dialog; its OK starts the resolution's route.
 			/// </summary>
 			[Fact]
-			public void TheResolutionsContainersSendShowsANewResolutionsForm()
+			public void TheResolutionsContainersSendStartsANewResolution()
 			{
 				string name = "Resolved " + Guid.NewGuid().ToString("N").Substring(0, 8), login;
 				DS.OID type, document, author;
@@ -62,10 +62,12 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 				_Page._Open("ObjectForm/Show/" + document.Text(), login);
 				_Page._Wait(By.XPath("//div[contains(@class,'form-part-title')][img[contains(@src,'Resolution_16x16')]]")).Click();
 				_Page._Wait(By.XPath("//button[img[contains(@src,'CreateResolution_16x16')]]")).Click();
-				// The new resolution point's form in the dialog (Routes/CreateResolutionRoute), he its executor (he may set resolutions). Its OK
-				// (Routes/LinkResolutionRouteAndStart) stops with ObjectNotExists as the working copy of the route is saved (README, 074).
+				// The new resolution point's form in the dialog (Routes/CreateResolutionRoute), he its executor (he may set resolutions); its OK
+				// (Routes/LinkResolutionRouteAndStart) starts the route: the point is among the document's resolutions.
 				_Page._Wait(By.XPath("//div[contains(@class,'SendToResolutionDialog')]//form"));
-				_Page._Wait(By.CssSelector(".SendToResolutionButton"));
+				_Page._Wait(By.CssSelector(".SendToResolutionButton")).Click();
+				using (ISession session = SiteWithServer.Session(login, SiteWithServer.Password))
+					_Page._WaitFor(() => session.ObjectDataManager.GetChildren(document, EDMSSchema.PropertyTags.CA_IncomingLetter.EDMS_RESOLUTION)?.Length == 1);
 				_Page._AssertNoScriptErrors();
 			}
 
