@@ -37,13 +37,19 @@ namespace BrimeTro.ExternalModule.Module
 		/// <summary>The document of the XML, made in the registration folder of the user's department.</summary>
 		OID _Import(byte[] xml)
 		{
-			var obj = _Session.ObjectDataManager;
 			OID department = DocumentManager.DepartmentOf(_Session);
 			if (department.IsEmptyOrUnspecified())
 				throw new ApplicationException("The user belongs to no department.");
+			return Import(_Session, department, xml);
+		}
+
+		/// <summary>The document of the XML, made in the department's registration folder (also the documents' loading task's).</summary>
+		internal static OID Import(ISession _Session, OID department, byte[] xml)
+		{
+			var obj = _Session.ObjectDataManager;
 			ObjectProperty folder = obj.GetProperties(department, EDMSTags.Department_EDMS.InboxFolderForRegistration)[0];
 			if (!folder.PropertyTag.IsEquals(EDMSTags.Department_EDMS.InboxFolderForRegistration))
-				throw new ApplicationException("The department of the user has no registration folder.");
+				throw new ApplicationException("The department has no registration folder.");
 			var routes = (IRouteStorageManager)_Session.ExternalModulesManager.GetExternalModuleInterface("Business logic", typeof(IRouteStorageManager).FullName);
 			var import = new ElectronicDocument(obj, _Session.TransactionManager, new UserFactory(_Session), null, routes);
 			TypeHeader_BaseMsg_acknow acknowMode;

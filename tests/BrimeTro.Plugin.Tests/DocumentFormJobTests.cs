@@ -542,6 +542,46 @@ namespace BrimeTro.Plugin.Tests
 			}
 		}
 
+		// The documents' loading task, run by the server's task manager (as the registration folder's "load documents from OBTELIX"
+		// asks it): the letter the portal holds for a department with the integration on becomes a document of its registration folder
+		// and leaves the portal; the department's load status tells no error.
+		[Fact]
+		public void TheDocumentsLoadingTaskTakesThePortalsLetterIntoTheRegistrationFolder()
+		{
+			using (var portal = new OBTELIXPortal.PortalServer())
+			{
+				Action undo = ClerkOfPortalDepartment(portal);
+				DS.OID department = Data.GetProperties(_Client.Session.Session.AccessControlManager.CurrentUserOID, BL.Employee.Attributes.Department.Tag)[0].Value.GetoidVal();
+				DS.OID folder = Data.CreateObject(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy,
+					ObjectPropertyBuilder.Create(Dravodor.JalmeZo.ExternalModules.EDMS.Interfaces.Schema.Folders.ToRegistrationFolder.Category.OID, ObjectsSchema.PropertyTags.ObjectCategoryOID),
+					ObjectPropertyBuilder.Create("For registration", ObjectsSchema.PropertyTags.DisplayName));
+				Data.SetProperties(department, new[] { ObjectPropertyBuilder.Create(folder, Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags.Department_EDMS.InboxFolderForRegistration),
+					ObjectPropertyBuilder.Create(true, ExternalModule.Schema.PortalSettings.Attributes.IntegrationEnabled.Tag) });
+				Directory.CreateDirectory(_Folder);
+				try
+				{
+					using (var manager = (IDocumentManager)_Client.Session.Session.ExternalModulesManager.GetExternalModuleInterface("BrimeTro", typeof(IDocumentManager).FullName))
+						portal.Leave(System.Xml.Linq.XElement.Load((string)Plugin.Call(Plugin.Create("BrimeTro.Plugin.XML.XMLCreator"), "CreateXMLFile", _Folder, Letter("Loaded from the portal", "scan.txt"), manager, "11111111", "DEP-1")));
+
+					_Client.Session.Session.TaskManager.ExecuteTask(ExternalModule.Schema.Tasks.DocumentLoadTask);
+					var tags = new[] { ExternalModule.Schema.PortalSettings.Attributes.LastDocumentsLoadDate.Tag, ExternalModule.Schema.PortalSettings.Attributes.LastDocumentLoadStatus.Tag };
+					PluginClient.WaitUntil(60, () => DS.TPropertyTagExtensions.IsEquals(Data.GetProperties(department, tags)[0].PropertyTag, tags[0]), () => _Client.Server.Output);
+
+					DS.ObjectProperty status = Data.GetProperties(department, tags)[1];
+					Assert.False(DS.TPropertyTagExtensions.IsEquals(status.PropertyTag, tags[1]), DS.TPropertyTagExtensions.IsEquals(status.PropertyTag, tags[1]) ? status.Value.GetstrVal() : null);
+					DS.OID document = Data.GetChildren(folder, BL.Folder.Attributes.Documents.Tag).Single();
+					Assert.Equal("Loaded from the portal", Data.GetProperties(document, Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags.CA_OutgoingLetter.EDMS_FIELD_DOCUMENT_CONTENT)[0].Value.GetstrVal());
+					Assert.Empty(portal.Messages("DEP-1"));
+				}
+				finally
+				{
+					Data.SetProperties(department, new[] { ObjectPropertyBuilder.Create(false, ExternalModule.Schema.PortalSettings.Attributes.IntegrationEnabled.Tag) });
+					undo();
+					Directory.Delete(_Folder, true);
+				}
+			}
+		}
+
 		// "Send XML by mail" rests on the letter's Mailing page: the mailing forms (075's, 112's, 224's phantom) attach to the "Mailing"
 		// container of "Object with Mailing" (003's ObjectWithMailing), which the server's schema now gives that category; 112's form
 		// takes the place of 075's (its form info overrides it).
