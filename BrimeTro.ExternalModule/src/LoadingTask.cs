@@ -1,8 +1,8 @@
 // The module's ITaskExecutor: the OBTELIX address book's and documents' loading tasks (173 Schema.Tasks, in the server's task dictionary
 // with "BrimeTro" as their responsible module, resources/Objects.xml), which the server's task manager runs. For each department whose
 // portal integration is on, at the URL of its portal settings under its system id: the address book's organisations become the
-// correspondents of 096's correspondents' dictionary (their OBTELIX host id as the unique name), each department of one a contact
-// person (its mailbox id); the messages the portal holds for the department become documents of its registration folder (as the
+// correspondents of 096's correspondents' dictionary (dictionary documents, as 135's dictionary makes its records; their OBTELIX host id
+// as the unique name), each department of one a contact person (its mailbox id); the messages the portal holds for the department become documents of its registration folder (as the
 // importer makes them) and are taken off the portal. The department's load date is set, with the error as its status where it failed.
 using System;
 using System.IO;
@@ -89,7 +89,7 @@ namespace BrimeTro.ExternalModule.Module
 				OID correspondent = _Find(EDMS.Dictionaries.KorrespondentsDictionary, BL.Folder.Attributes.Documents.Tag, (string)organization.Attribute("id"));
 				if (correspondent.IsEmptyOrUnspecified())
 					correspondent = data.CreateObject(EDMS.Dictionaries.KorrespondentsDictionary, BL.Folder.Attributes.Documents.Tag,
-						ObjectPropertyBuilder.Create(EDMS.Kontragent.CategoryId, ObjectsSchema.ObjectCategoryOID),
+						ObjectPropertyBuilder.Create(BL.DictionaryDocument.Category.OID, ObjectsSchema.ObjectCategoryOID),
 						ObjectPropertyBuilder.Create((string)organization.Attribute("name"), ObjectsSchema.DisplayName),
 						ObjectPropertyBuilder.Create((string)organization.Attribute("id"), UniqueName.UniqueName));
 				foreach (XElement mailbox in organization.Elements("department"))

@@ -563,9 +563,20 @@ namespace BrimeTro.Plugin.Tests
 					using (var manager = (IDocumentManager)_Client.Session.Session.ExternalModulesManager.GetExternalModuleInterface("BrimeTro", typeof(IDocumentManager).FullName))
 						portal.Leave(System.Xml.Linq.XElement.Load((string)Plugin.Call(Plugin.Create("BrimeTro.Plugin.XML.XMLCreator"), "CreateXMLFile", _Folder, Letter("Loaded from the portal", "scan.txt"), manager, "11111111", "DEP-1")));
 
-					_Client.Session.Session.TaskManager.ExecuteTask(ExternalModule.Schema.Tasks.DocumentLoadTask);
+					// Asked again until it has run for the department: the server lists a new department among all departments (which the
+					// task goes through) only a while after it is made.
 					var tags = new[] { ExternalModule.Schema.PortalSettings.Attributes.LastDocumentsLoadDate.Tag, ExternalModule.Schema.PortalSettings.Attributes.LastDocumentLoadStatus.Tag };
-					PluginClient.WaitUntil(60, () => DS.TPropertyTagExtensions.IsEquals(Data.GetProperties(department, tags)[0].PropertyTag, tags[0]), () => _Client.Server.Output);
+					var asked = DateTime.MinValue;
+					PluginClient.WaitUntil(420, () =>
+					{
+						if (DS.TPropertyTagExtensions.IsEquals(Data.GetProperties(department, tags)[0].PropertyTag, tags[0])) return true;
+						if (DateTime.UtcNow - asked > TimeSpan.FromSeconds(10))
+						{
+							_Client.Session.Session.TaskManager.ExecuteTask(ExternalModule.Schema.Tasks.DocumentLoadTask);
+							asked = DateTime.UtcNow;
+						}
+						return false;
+					}, () => _Client.Server.Output);
 
 					DS.ObjectProperty status = Data.GetProperties(department, tags)[1];
 					Assert.False(DS.TPropertyTagExtensions.IsEquals(status.PropertyTag, tags[1]), DS.TPropertyTagExtensions.IsEquals(status.PropertyTag, tags[1]) ? status.Value.GetstrVal() : null);
