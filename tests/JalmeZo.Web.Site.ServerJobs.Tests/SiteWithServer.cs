@@ -55,8 +55,9 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 			Environment.SetEnvironmentVariable("LANG", "C.UTF-8");
 			// The licence's module entries the server reads as it starts: the business logic's (its licensed departments: any), the history's
 			// and those of the library modules SchemaModulePagesTests and PortalApprovalTests start (document discussion, EDI, Vchasno, portal approval),
-			// the business logic's work statistics (whose operators see 196's statistics form) and EDMS projects (152's create-project button).
-			Environment.SetEnvironmentVariable("JALMEZO_LICENSE_MODULES", "BusinessLogic=;EDMS_Projects=True;History=True;DocumentDiscussion=True;EDI=True;Vchasno=True;WebPortalApproval=True;WorkStatistics=True");
+			// the business logic's work statistics (whose operators see 196's statistics form), EDMS projects (152's create-project button) and the
+			// internet-mail transport's (the account page's internal addresses, an external account's Test settings).
+			Environment.SetEnvironmentVariable("JALMEZO_LICENSE_MODULES", "BusinessLogic=;EDMS_Projects=True;History=True;DocumentDiscussion=True;EDI=True;Vchasno=True;WebPortalApproval=True;WorkStatistics=True;InternetMailTransport=True");
 			Server = new ServerProcess();
 			_BusinessLogic = new ModuleProcess(_ModulesRoot, "Dravodor.JalmeZo.ExternalModules.BusinessLogic.Module", "JalmeZo/BusinessLogic");
 			_History = new ModuleProcess(_ModulesRoot, "Dravodor.JalmeZo.ExternalModules.History", "JalmeZo/History");
@@ -65,6 +66,8 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 				CreateUser(administrator, Login);
 				_StartModule(administrator.ExternalModulesManager, "TokenAuthentication", "embedded:" + Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..",
 					"Dravodor.JalmeZo.ExternalModules.TokenAuthentication", "Dravodor.JalmeZo.ExternalModules.TokenAuthentication.dll")));
+				_StartModule(administrator.ExternalModulesManager, "InternetMail transport", "embedded:" + Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..",
+					"Dravodor.JalmeZo.ExternalModules.InternetMail.Transport", "Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.exe")));
 				_StartModule(administrator.ExternalModulesManager, "Business logic", _BusinessLogic.Url);
 				_StartModule(administrator.ExternalModulesManager, "History", _History.Url);
 			}
@@ -117,7 +120,8 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 
 		/// <summary>
 		/// Registers and starts a module as the administration console does. The token module (025) runs inside the server (its embedded
-		/// loader): the Web API's sign-in asks it for tokens, its authentication algorithm "JWT" signs the token's later requests in.
+		/// loader): the Web API's sign-in asks it for tokens, its authentication algorithm "JWT" signs the token's later requests in. The
+		/// internet-mail transport (182) runs there too, as deployed (its account password changer reaches the server's own encryption).
 		/// The business-logic and history modules deploy their schemas as they start.
 		/// </summary>
 		static void _StartModule(Dravodor.JalmeZo.ApplicationServer.ExternalModules.IManager modules, string name, string url)

@@ -54,8 +54,10 @@ function createAttachmentListItem(attachment, isGuest) {
 	return $('<div/>').append($item).html();
 }
 
+// The list, once filled, shows the object's download-all button (_DownloadAllAttachmentButton, drawn hidden) while it holds files.
 function subscribeAttachmentsFunctions($list, objectOID, inputID, tag, isNew) {
 	var $input = $('#' + inputID);
+	$('#' + objectOID + '-button-download-all-attachments').toggle($list.find('.attachment-item').length > 0);
 	$list.find('.attachment-replace').click(function (event) {
 		event.preventDefault();
 		$input.data('oid', $(this).closest('.attachment-item').data('oid')).click();
