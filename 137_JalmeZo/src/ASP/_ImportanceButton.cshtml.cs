@@ -34,7 +34,7 @@ namespace ASP
   
 
 
-	if (Model.EditMode == EditMode.EditOnly)
+	if (Model.EditMode == EditMode.ViewOnly)
 	{
 		return;
 	}

@@ -473,7 +473,8 @@ namespace JalmeZo.Web.Attachment.Controllers
                 }
             }
 
-            return Json(result.ToArray());
+            // The list's view reads the answer as a JSON string (its $.parseJSON takes no array).
+            return Json(JalmeZo.Web.Extenders.JsonExtensions.ToJson(result.ToArray()));
         }
 
         /// <summary>

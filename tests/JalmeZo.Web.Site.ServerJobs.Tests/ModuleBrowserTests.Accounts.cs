@@ -1,0 +1,142 @@
+using System;
+using System.IO;
+using System.IO.Compression;
+using System.Linq;
+using System.Text;
+using Dravodor.JalmeZo.ApplicationServer;
+using OpenQA.Selenium;
+using Xunit;
+using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
+using Administrators = Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema.Objects;
+using Address = Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Address;
+using AttachedFiles = Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.ObjectWithAttachedFile;
+using ObjectWithAddresses = Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.ObjectWithAddresses;
+using ObjectTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
+using MailServer = Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.Schema.MailServer;
+using OutboundChannel = Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.Schema.SMTPOutboundChannel;
+using Pop3Account = Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.Schema.Addreess.ExternalPop3Account;
+using ServerProcess = JalmeZo.ServerHarness.ServerProcess;
+
+namespace JalmeZo.Web.Site.ServerJobs.Tests
+{
+	public sealed partial class ModuleBrowserTests
+	{
+		/// <summary>
+		/// An administrator's account page (Settings, Accounts: 137's _Account, whose New internal address shows with the internet-mail
+		/// transport module started) makes an internal address (Mail/CreateInternalAddressOID), opened on its card in a window of its own:
+		/// the box named on a domain of the mail server's outbound channels is saved as the user's address.
+		/// </summary>
+		[Fact]
+		public void AnAdministratorCreatesAnInternalAddress()
+		{
+			string login = "boxes" + Guid.NewGuid().ToString("N").Substring(0, 8), domain = login + ".example.test";
+			DS.OID user;
+			using (ISession administrator = SiteWithServer.Session(ServerProcess.AdministratorLogin, ServerProcess.AdministratorPassword))
+			{
+				user = SiteWithServer.CreateUser(administrator, login);
+				administrator.AccessControlManager.GroupManagment.AddUsers(Administrators.AdministratorsGroupOID, user);
+				// The mail server's outbound channel, named after the domain it sends for (as the server's administration makes it).
+				administrator.ObjectDataManager.CreateObject(MailServer.Objects.MailServerRootOID, MailServer.Attributes.SMTPOutboundChannels.Tag,
+					ObjectPropertyBuilder.Create(OutboundChannel.Category.OID, ObjectTags.ObjectCategoryOID), ObjectPropertyBuilder.Create(domain, ObjectTags.DisplayName));
+			}
+			_Open("Settings/Show/MailAccounts", login);
+			string page = _Browser.CurrentWindowHandle;
+			_Wait(By.CssSelector("button[id$='-buttonNewIDInternal']")).Click();
+			// (An error the site answers is shown in a message dialog.)
+			By error = By.CssSelector(".ui-dialog");
+			_WaitFor(() => _Browser.WindowHandles.Count > 1 || _Browser.FindElements(error).Any(dialog => dialog.Displayed));
+			Assert.True(_Browser.WindowHandles.Count > 1, string.Join("\n", _Browser.FindElements(error).Where(dialog => dialog.Displayed).Select(dialog => dialog.GetAttribute("innerText"))));
+			_Browser.SwitchTo().Window(_Browser.WindowHandles.First(handle => handle != page));
+			_Wait(By.CssSelector("input[id$='-boxName']")).SendKeys("box");
+			IWebElement channel = _Wait(By.XPath("//select[contains(@id,'-channelsID')]/option[normalize-space()='" + domain + "']"));
+			if (!channel.Selected)
+				channel.Click();
+			_Wait(By.CssSelector("button[id$='button-save']")).Click();
+			using (ISession session = SiteWithServer.Session(login, SiteWithServer.Password))
+				_WaitFor(() => session.ObjectDataManager.GetChildren(new[] { user }, new[] { ObjectWithAddresses.AddressHierarchyTag }, default(DS.TableRestriction), default(DS.SortOrderSet))
+					.Select(address => session.ObjectDataManager.GetProperties(address, new[] { Address.PR_EMAIL_ADDRESS })[0].Value)
+					.Any(value => value.Discriminator == DS.ptString8.ConstVal && value.GetstrVal() == "box@" + domain));
+			_AssertNoScriptErrors();
+		}
+
+		/// <summary>
+		/// A user's external POP3 account on its card: the password typed, Test settings saves the card and has the transport module
+		/// send a test message through the account's SMTP server and find it in its POP3 mailbox (the mail servers on this machine);
+		/// the card shows that all tests passed.
+		/// </summary>
+		[Fact]
+		public void AnExternalAccountsTestSettingsShowsItsResult()
+		{
+			string login = "account" + Guid.NewGuid().ToString("N").Substring(0, 8), address = login + "@example.test";
+			using (var smtp = new LocalSmtpServer())
+			using (var mailbox = new LocalPop3Mailbox("secret") { DeliveredBy = smtp })
+			{
+				DS.OID account;
+				using (ISession administrator = SiteWithServer.Session(ServerProcess.AdministratorLogin, ServerProcess.AdministratorPassword))
+					SiteWithServer.CreateUser(administrator, login);
+				using (ISession session = SiteWithServer.Session(login, SiteWithServer.Password))
+					account = session.ObjectDataManager.CreateObject(session.AccessControlManager.RoleManager.ActingUserOID, ObjectWithAddresses.AddressHierarchyTag,
+						ObjectPropertyBuilder.Create(Pop3Account.Category.OID, ObjectTags.ObjectCategoryOID),
+						ObjectPropertyBuilder.Create(address, Address.PR_EMAIL_ADDRESS), ObjectPropertyBuilder.Create("SMTP", Address.PR_ADDR_TYPE),
+						ObjectPropertyBuilder.Create(address, ObjectTags.DisplayName),
+						ObjectPropertyBuilder.Create("localhost", Pop3Account.Attributes.Pop3ServerAddress.Tag),
+						ObjectPropertyBuilder.Create("localhost", Pop3Account.Attributes.SmtpServerAddress.Tag),
+						ObjectPropertyBuilder.Create(mailbox.Port, Pop3Account.Attributes.Pop3Port.Tag),
+						ObjectPropertyBuilder.Create(smtp.Port, Pop3Account.Attributes.SmtpPort.Tag),
+						ObjectPropertyBuilder.Create("mailbox", Pop3Account.Attributes.Pop3Login.Tag));
+				_Open("ObjectForm/Show/" + account.Text(), login);
+				_Wait(By.CssSelector("input[type='password'][name$='[Password]']")).SendKeys("secret");
+				_Wait(By.CssSelector("button[id$='-testSettingsButtonID']")).Click();
+				IWebElement result = _Wait(By.CssSelector("[id$='-testInformationDIVid'] .alert"));
+				Assert.Contains("alert-success", result.GetAttribute("class"));
+				Assert.Contains(smtp.Received, message => message.Text.Contains("Test message #") && message.To.Contains(address));
+			}
+			_AssertNoScriptErrors();
+		}
+
+		/// <summary>
+		/// A new message's Properties (137's mail settings dialog): its importance and sensitivity are bootstrap-select pickers; the
+		/// sensitivity picked there is the message's.
+		/// </summary>
+		[Fact]
+		public void ANewMessagesSensitivityIsPickedInItsProperties()
+		{
+			_Open("ObjectBrowser");
+			_OpenInbox();
+			_Wait(By.XPath("//button[contains(@id,'-ButtonNew')]")).Click();
+			_Wait(By.CssSelector("button[id$='-mailSettings-button']")).Click();
+			_Wait(By.CssSelector("button[data-id='importanceSelect']"));
+			_Wait(By.CssSelector("button[data-id='sensitivitySelect']")).Click();
+			// (Private: the third choice.)
+			_Wait(By.XPath("//button[@data-id='sensitivitySelect']/following-sibling::div//li[@data-original-index='2']/a")).Click();
+			_Wait(By.Id("selectButtonChoose")).Click();
+			Assert.Equal("2", _Browser.FindElement(By.CssSelector("input[id$='-sensitivity-button']")).GetAttribute("value"));
+			_AssertNoScriptErrors();
+		}
+
+		/// <summary>A received message with attachments: its card's Download all (101) downloads them as one zip file.</summary>
+		[Fact]
+		public void AReceivedMessagesAttachmentsAreAllDownloaded()
+		{
+			string login = "attached" + Guid.NewGuid().ToString("N").Substring(0, 8);
+			using (ISession administrator = SiteWithServer.Session(ServerProcess.AdministratorLogin, ServerProcess.AdministratorPassword))
+				SiteWithServer.CreateUser(administrator, login);
+			DS.OID message;
+			using (ISession session = SiteWithServer.Session(login, SiteWithServer.Password))
+			{
+				message = UserFolders.PutMessage(session, UserFolders.Folder(session, "Inbox"), "Files for " + login);
+				_AttachFile(session.ObjectDataManager, message, AttachedFiles.Attributes.AttachedFiles.Tag, "report.txt", Encoding.UTF8.GetBytes("The report."));
+			}
+			string downloads = Path.Combine(Path.GetTempPath(), "downloads-" + login);
+			Directory.CreateDirectory(downloads);
+			_Browser.ExecuteCdpCommand("Browser.setDownloadBehavior", new System.Collections.Generic.Dictionary<string, object> { { "behavior", "allow" }, { "downloadPath", downloads } });
+			_Open("ObjectForm/Show/" + message.Text(), login);
+			_Wait(By.Id(message.Text() + "-button-download-all-attachments")).Click();
+			string zip = Path.Combine(downloads, "attachments.zip");
+			_WaitFor(() => File.Exists(zip));
+			using (ZipArchive archive = ZipFile.OpenRead(zip))
+				Assert.Equal("The report.", new StreamReader(archive.Entries.Single(entry => entry.Name == "report.txt").Open()).ReadToEnd());
+			_AssertNoScriptErrors();
+		}
+	}
+}
