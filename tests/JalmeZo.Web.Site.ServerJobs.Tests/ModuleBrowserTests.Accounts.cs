@@ -52,10 +52,14 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 			if (!channel.Selected)
 				channel.Click();
 			_Wait(By.CssSelector("button[id$='button-save']")).Click();
+			// (The card shows a rejected name in its error box, the site's errors in a dialog.)
+			By rejected = By.CssSelector(".ui-dialog, div[id$='-errorID']");
 			using (ISession session = SiteWithServer.Session(login, SiteWithServer.Password))
-				_WaitFor(() => session.ObjectDataManager.GetChildren(new[] { user }, new[] { ObjectWithAddresses.AddressHierarchyTag }, default(DS.TableRestriction), default(DS.SortOrderSet))
+				_WaitFor(() => _Browser.FindElements(rejected).Any(element => element.Displayed) || session.ObjectDataManager.GetChildren(new[] { user },
+					new[] { ObjectWithAddresses.AddressHierarchyTag }, default(DS.TableRestriction), default(DS.SortOrderSet))
 					.Select(address => session.ObjectDataManager.GetProperties(address, new[] { Address.PR_EMAIL_ADDRESS })[0].Value)
 					.Any(value => value.Discriminator == DS.ptString8.ConstVal && value.GetstrVal() == "box@" + domain));
+			Assert.Empty(_Browser.FindElements(rejected).Where(element => element.Displayed).Select(element => element.GetAttribute("innerText")));
 			_AssertNoScriptErrors();
 		}
 

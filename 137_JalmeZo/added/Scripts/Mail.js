@@ -140,3 +140,9 @@ function hideProgress() {
 function showTestResultDIV($div, text, cssClass) {
 	$div.empty().append($('<div class="alert"/>').addClass(cssClass).text(text || '')).show();
 }
+
+// The internal address card's box name (Views/Account/_InternetMailAddressControl), once Mail/ValidateBoxName found it free on the
+// chosen domain: the field loses the error mark a rejected name gave it.
+function callbackfunction($control) {
+	$control.closest('div').removeClass('has-error');
+}
