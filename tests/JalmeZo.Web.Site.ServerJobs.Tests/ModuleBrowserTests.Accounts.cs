@@ -47,7 +47,10 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 			_WaitFor(() => _Browser.WindowHandles.Count > 1 || _Browser.FindElements(error).Any(dialog => dialog.Displayed));
 			Assert.True(_Browser.WindowHandles.Count > 1, string.Join("\n", _Browser.FindElements(error).Where(dialog => dialog.Displayed).Select(dialog => dialog.GetAttribute("innerText"))));
 			_Browser.SwitchTo().Window(_Browser.WindowHandles.First(handle => handle != page));
-			_Wait(By.CssSelector("input[id$='-boxName']")).SendKeys("box");
+			// (The box's name is offered from the user's login.)
+			IWebElement box = _Wait(By.CssSelector("input[id$='-boxName']"));
+			box.Clear();
+			box.SendKeys("box");
 			IWebElement channel = _Wait(By.XPath("//select[contains(@id,'-channelsID')]/option[normalize-space()='" + domain + "']"));
 			if (!channel.Selected)
 				channel.Click();

@@ -305,7 +305,7 @@ WriteLiteral("\').val($(this).val());\r\n\t\t\t\t$(\'#\' + \'");
             
             #line default
             #line hidden
-WriteLiteral("\').val($(this).text().trim());\r\n\t\t\t});\r\n\r\n\t\t\t$(\'#\' + \'");
+WriteLiteral("\').val($(this).find(\'option:selected\').text().trim());\r\n\t\t\t});\r\n\r\n\t\t\t$(\'#\' + \'");
 
             
             #line 110 "..\..\Views\Account\_InternetMailAddressControl.cshtml"
@@ -323,7 +323,7 @@ WriteLiteral("\').val($(\'#\' + \'");
             
             #line default
             #line hidden
-WriteLiteral("\').text().trim());\r\n\t\t\t$(\'#\' + \'");
+WriteLiteral("\').find(\'option:selected\').text().trim());\r\n\t\t\t$(\'#\' + \'");
 
             
             #line 111 "..\..\Views\Account\_InternetMailAddressControl.cshtml"
