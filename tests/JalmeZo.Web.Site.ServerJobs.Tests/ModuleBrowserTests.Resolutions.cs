@@ -9,6 +9,7 @@ using ServerProcess = JalmeZo.ServerHarness.ServerProcess;
 using BusinessLogicSchema = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 using RoutesSchema = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
 using EDMSSchema = Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
+using CoordinationResult = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Coordination.Schema.Result;
 using CategoryDescription = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.CategoryDescription;
 using AttributeDescription = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.AttributeDescription;
 
@@ -32,7 +33,8 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 
 			/// <summary>
 			/// An employee who may set resolutions opens a document with resolutions (040's categories) and its resolutions part, and
-			/// clicks Send: the new resolution point's form is shown in the send dialog; its OK starts the resolution's route.
+			/// clicks Send: the new resolution point's form is shown in the send dialog; its OK starts the resolution's route. With his
+			/// lite mode on, the point opened shows the document with the resolution preview, whose Agree agrees the point.
 			/// </summary>
 			[Fact]
 			public void TheResolutionsContainersSendStartsANewResolution()
@@ -66,8 +68,25 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 				// (Routes/LinkResolutionRouteAndStart) starts the route: the point is among the document's resolutions.
 				_Page._Wait(By.XPath("//div[contains(@class,'SendToResolutionDialog')]//form"));
 				_Page._Wait(By.CssSelector(".SendToResolutionButton")).Click();
+				DS.OID[] points = null;
 				using (ISession session = SiteWithServer.Session(login, SiteWithServer.Password))
-					_Page._WaitFor(() => session.ObjectDataManager.GetChildren(document, EDMSSchema.PropertyTags.CA_IncomingLetter.EDMS_RESOLUTION)?.Length == 1);
+					_Page._WaitFor(() => (points = session.ObjectDataManager.GetChildren(document, EDMSSchema.PropertyTags.CA_IncomingLetter.EDMS_RESOLUTION))?.Length == 1);
+				_Page._AssertNoScriptErrors();
+
+				// With his lite mode on (Settings, after the card) the point opens its document (040's resolution is an object with linked
+				// document), with 074's resolution preview; its Agree (subscribeControlEvent's handler lets it on) agrees the point.
+				_Page._Open("Settings/", login);
+				_Page._Browser.ExecuteScript("$('#liteModePositionSelect').val('AfterCard');");
+				_Page._Browser.FindElement(By.Id("settingsSubmitButton")).Click();
+				_Page._Wait(By.CssSelector(".saveresult"));
+				_Page._Open("ObjectForm/Show/" + points[0].Text(), login);
+				_Page._Wait(By.CssSelector("button[id$='-resolution-agreeButton']")).Click();
+				using (ISession session = SiteWithServer.Session(login, SiteWithServer.Password))
+				{
+					DS.TPropertyTag result = EDMSSchema.PropertyTags.EDMS_Routes_VisePoint.CoordinationResult;
+					_Page._WaitFor(() => session.ObjectDataManager.GetProperties(points[0], new[] { result })[0] is DS.ObjectProperty property
+						&& property.PropertyTag.Type == result.Type && OIDs.Equals(property.Value.GetoidVal(), CoordinationResult.AgreeOID));
+				}
 				_Page._AssertNoScriptErrors();
 			}
 
