@@ -79,6 +79,60 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 		}
 
 		/// <summary>
+		/// The card's transfer button: the owner of a projectable document, an employee of a department, picks another employee of his
+		/// department in the employee picker (the department's list, opened in the departments' tree) and hands the document over: its
+		/// owner is the other employee.
+		/// </summary>
+		[Fact]
+		public void ADocumentIsHandedOverToAnotherEmployeeOfTheDepartment()
+		{
+			using (var modules = new ObleroModule())
+			{
+				string name = "Transferred " + modules.Login;
+				DS.OID type, folder, taker, document;
+				using (ISession administrator = SiteWithServer.Session(ServerProcess.AdministratorLogin, ServerProcess.AdministratorPassword))
+				{
+					var data = administrator.ObjectDataManager;
+					type = data.CategoriesManager.CreateCategory(new CategoryDescription
+					{
+						Name = name, DisplayName = name, Description = "", CategoryOID = OIDs.Unspecified, DisplayAttributeOID = OIDs.Unspecified, CategoryCategoryOID = OIDs.Unspecified,
+						ParentCategoryOIDs = new[] { Projectable.CategoryID },
+						Attributes = new[]
+						{
+							new AttributeDescription("Subject", "Subject", "", true, new DS.TPropertyTag { Id = 0, Type = DS.ptString8.ConstVal }, (int)Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.AttributeFormat.String,
+								OIDs.Unspecified, OIDs.Unspecified, OIDs.Unspecified, OIDs.Unspecified, OIDs.Unspecified, Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema.Categories.CategoryAttributeOID)
+						}
+					}, CategoryDescription.Fields.All, AttributeDescription.Fields.All);
+					folder = _Folder(data, "Folder " + name, modules.User);
+					DS.OID department = data.GetProperties(modules.User, new[] { BusinessLogicSchema.Employee.Attributes.Department.Tag })[0].Value.GetoidVal();
+					taker = SiteWithServer.CreateUser(administrator, "taker" + modules.Login);
+					data.SetProperties(taker, ObjectPropertyBuilder.Create(BusinessLogicSchema.Employee.Category.OID, ObjectsSchema.PropertyTags.ObjectCategoryOID));
+					data.AddChild(taker, BusinessLogicSchema.Employee.Attributes.Department.Tag, department);
+					data.SetProperties(taker, ObjectPropertyBuilder.Create(BusinessLogicSchema.EmployeeState.States.Active.OID, BusinessLogicSchema.Employee.Attributes.State.Tag));
+				}
+				using (ISession user = SiteWithServer.Session(modules.Login, SiteWithServer.Password))
+				{
+					document = user.ObjectDataManager.CreateObject(folder, BusinessLogicSchema.Folder.Attributes.Documents.Tag,
+						ObjectPropertyBuilder.Create(type, ObjectsSchema.PropertyTags.ObjectCategoryOID), ObjectPropertyBuilder.Create(name, ObjectsSchema.PropertyTags.DisplayName));
+				}
+				_Open("ObjectBrowser/Show/" + document.Text(), modules.Login);
+				_Wait(By.CssSelector("button[id$='-ButtonTransferDocument']:enabled")).Click();
+				string dialog = "//div[contains(@class,'dictionariesSelectDialog')]", row = dialog + "//tbody/tr[@data-oid='" + taker.Text() + "']";
+				_Wait(By.XPath(dialog + "//li[@id='" + BusinessLogicSchema.DepartmentDictionary.Folder.OID.Text() + "']/ins")).Click();
+				_Wait(By.XPath(dialog + "//a[normalize-space()='Department " + modules.Login + "']")).Click();
+				_WaitFor(() =>
+				{
+					_Browser.FindElement(By.XPath(row + "//input[contains(@class,'SelectedRowCheckBox')]")).Click();
+					return true;
+				});
+				_Wait(By.XPath("//div[contains(@class,'ui-dialog-buttonpane')]//button[normalize-space()='OK']")).Click();
+				using (ISession administrator = SiteWithServer.Session(ServerProcess.AdministratorLogin, ServerProcess.AdministratorPassword))
+					_WaitFor(() => OIDs.Equals(administrator.ObjectDataManager.AccessControlManager.GetOwner(document), taker));
+				_AssertNoScriptErrors();
+			}
+		}
+
+		/// <summary>
 		/// The home folders' card (152's home folder finder in place of the folder's card): an employee types a document's identifier
 		/// and opens it: the document's card is shown.
 		/// </summary>

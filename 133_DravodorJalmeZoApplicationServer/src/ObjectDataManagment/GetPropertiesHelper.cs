@@ -38,7 +38,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment {
           }
           // Тэг не найден, или найден больше, чем 1 тэг, в том числе: при возращении нескольких тэгов, если есть тэг PidTagCannotReadTag
           // Сначала проверим свойство на существование.
-          if (props[j].PropertyTag.Type == DS.ptError.ConstVal /*Это статус, возвращаемый, если свойство данного типа не существует*/
+          if (props[j].PropertyTag.Type == 0 /*PT_UNSPECIFIED: a slot the provider left unfilled*/ /*Это статус, возвращаемый, если свойство данного типа не существует*/
             || props[j].PropertyTag.Type == DS.ptError.ConstVal) {
             // Records the position of a missing size property so that the caller can compute it
             // later.
