@@ -66,23 +66,11 @@ namespace BrimeTro.ExternalModule.Module
 			}
 		}
 
-		/// <summary>A client for the department's portal (its settings' URL, without the trailing slash, as its base address).</summary>
-		WebClient _Portal(OID department, out string department_id)
-		{
-			TPropertyTag[] tags = { PortalSettings.Attributes.URL.Tag, PortalSettings.Attributes.SystemID.Tag, PortalSettings.Attributes.FromDepartment.Tag };
-			ObjectProperty[] settings = _Session.ObjectDataManager.GetProperties(department, tags);
-			Func<int, string> value = i => settings[i].PropertyTag.IsEquals(tags[i]) ? settings[i].Value.GetstrVal() : string.Empty;
-			department_id = value(2);
-			var client = new WebClient { BaseAddress = value(0).TrimEnd('/') + "/", Encoding = Encoding.UTF8 };
-			client.Headers["OBTELIX-System"] = value(1);
-			return client;
-		}
-
 		void _LoadAddressBook(OID department)
 		{
 			var data = _Session.ObjectDataManager;
 			XElement book;
-			using (WebClient client = _Portal(department, out string unused))
+			using (WebClient client = Portal.Client(_Session, department, out string unused))
 				book = XElement.Parse(client.DownloadString("addressbook"));
 			foreach (XElement organization in book.Elements("organization"))
 			{
@@ -111,7 +99,7 @@ namespace BrimeTro.ExternalModule.Module
 
 		void _LoadDocuments(OID department)
 		{
-			using (WebClient client = _Portal(department, out string department_id))
+			using (WebClient client = Portal.Client(_Session, department, out string department_id))
 			{
 				string query = "messages?department=" + Uri.EscapeDataString(department_id);
 				foreach (XElement message in XElement.Parse(client.DownloadString(query)).Elements().ToArray())

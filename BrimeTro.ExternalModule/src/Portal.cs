@@ -68,17 +68,11 @@ namespace BrimeTro.ExternalModule.Module
 		public void ApplyBasicSetup(OID departmentID)
 		{
 			var obj = _Session.ObjectDataManager;
-			TPropertyTag[] tags = { PortalSettings.Attributes.URL.Tag, PortalSettings.Attributes.SystemID.Tag, PortalSettings.Attributes.FromDepartment.Tag };
-			ObjectProperty[] settings = obj.GetProperties(departmentID, tags);
 			string error = null;
 			try
 			{
-				using (var client = new System.Net.WebClient())
-				{
-					client.Headers["OBTELIX-System"] = settings[1].PropertyTag.IsEquals(tags[1]) ? settings[1].Value.GetstrVal() : string.Empty;
-					string department = settings[2].PropertyTag.IsEquals(tags[2]) ? settings[2].Value.GetstrVal() : string.Empty;
-					client.DownloadString(settings[0].Value.GetstrVal().TrimEnd('/') + "/messages?department=" + Uri.EscapeDataString(department));
-				}
+				using (var client = Client(_Session, departmentID, out string department))
+					client.DownloadString("messages?department=" + Uri.EscapeDataString(department));
 			}
 			catch (Exception ex)
 			{
@@ -92,6 +86,19 @@ namespace BrimeTro.ExternalModule.Module
 				obj.DeleteProperties(new[] { departmentID }, new[] { statuses });
 			else
 				obj.SetProperties(departmentID, statuses.Select(tag => ObjectPropertyBuilder.Create(error, tag)).ToArray());
+		}
+
+		/// <summary>A client for the department's portal (its settings' URL as its base address, its system id in the header), and the
+		/// department's id on the portal (also the loading tasks').</summary>
+		internal static System.Net.WebClient Client(ISession session, OID department, out string departmentId)
+		{
+			TPropertyTag[] tags = { PortalSettings.Attributes.URL.Tag, PortalSettings.Attributes.SystemID.Tag, PortalSettings.Attributes.FromDepartment.Tag };
+			ObjectProperty[] settings = session.ObjectDataManager.GetProperties(department, tags);
+			Func<int, string> value = i => settings[i].PropertyTag.IsEquals(tags[i]) ? settings[i].Value.GetstrVal() : string.Empty;
+			departmentId = value(2);
+			var client = new System.Net.WebClient { BaseAddress = value(0).TrimEnd('/') + "/", Encoding = System.Text.Encoding.UTF8 };
+			client.Headers["OBTELIX-System"] = value(1);
+			return client;
 		}
 
 		protected override void Dispose(bool disposing)
