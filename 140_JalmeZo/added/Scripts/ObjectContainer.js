@@ -207,10 +207,12 @@ function showSelectDialog(options, documentInNewWindow, callback) {
 	var prefix = 'selectDialog' + new Date().getTime();
 	var $dialog = $('<div class="selectDialog"><div class="selectDialog-tree" style="float:left;width:30%;height:100%;overflow:auto;"></div>'
 		+ '<div class="selectDialog-list ObjectFormsContainer" style="margin-left:31%;height:100%;overflow:auto;"></div></div>').appendTo('body');
+	var shownRequest = 0;
 	var showFolder = function (folderOID) {
+		var request = ++shownRequest;
 		showReloader2($dialog.find('.selectDialog-list'), documentInNewWindow);
 		$.post(options.ContainerURL, $.postify({ ObjectOID: folderOID, Tag: options.ContainerTagText, ShowSearchPanel: options.ShowSearchPanel }),
-			function (html) { replaceData($dialog.find('.selectDialog-list'), html, documentInNewWindow); })
+			function (html) { if (request == shownRequest) replaceData($dialog.find('.selectDialog-list'), html, documentInNewWindow); })
 			.fail(function (xhr) { ShowError(xhr.statusText, xhr.responseText); });
 	};
 	$dialog.dialog({
