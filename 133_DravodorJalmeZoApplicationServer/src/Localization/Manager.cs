@@ -35,7 +35,12 @@ namespace Dravodor.JalmeZo.ApplicationServer.Localization
         {
             get
             {
-                return Controller.CurrentCulture;
+                CultureInfo culture = Controller.CurrentCulture;
+                // Under Mono a culture goes over remoting with only the format infos already made, and one that arrives without them
+                // cannot format: an external module on it took no events. They are made here first.
+                GC.KeepAlive(culture.DateTimeFormat);
+                GC.KeepAlive(culture.NumberFormat);
+                return culture;
             }
         }
 
