@@ -45,7 +45,16 @@ namespace Dravodor.JalmeZo.DigitalSignature.Plugin.Tests
 		/// <summary>A self-signed RSA certificate with its private key, put in the user's personal store (Mono's own store).</summary>
 		static SX.X509Certificate2 MakeCertificate(out Mono.Security.X509.X509Certificate stored)
 		{
-			var key = new RSACryptoServiceProvider(2048);
+			// Mono's certificate store (BTLS) gives a certificate back without a private key one of whose CRT parameters begins with a
+			// zero byte (a random 2048-bit key about once in forty): such a key is drawn again.
+			RSACryptoServiceProvider key;
+			RSAParameters parameters;
+			do
+			{
+				key = new RSACryptoServiceProvider(2048);
+				parameters = key.ExportParameters(true);
+			}
+			while (new[] { parameters.D, parameters.P, parameters.Q, parameters.DP, parameters.DQ, parameters.InverseQ }.Any(p => p[0] == 0));
 			var builder = new Mono.Security.X509.X509CertificateBuilder(3)
 			{
 				SerialNumber = Guid.NewGuid().ToByteArray(),
@@ -66,25 +75,6 @@ namespace Dravodor.JalmeZo.DigitalSignature.Plugin.Tests
 		{
 			string folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), ".mono", "keypairs");
 			return Directory.Exists(folder) ? Directory.GetFiles(folder) : new string[0];
-		}
-
-		bool ConfiguredCertificateHasKey()
-		{
-			using (var provider = new Cryptography.Manager(_Client.Session.Session).CreateDefaultProviderInstance())
-			{
-				object options = provider.GetType().GetProperty("Options", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(provider);
-				var configured = (SX.X509Certificate2)options.GetType().GetProperty("Certificate").GetValue(options);
-				return configured != null && configured.PrivateKey != null;
-			}
-		}
-
-		static string StoreState(SX.X509Certificate2 certificate)
-		{
-			var store = new SX.X509Store(SX.StoreLocation.CurrentUser);
-			store.Open(SX.OpenFlags.OpenExistingOnly);
-			string certificates = string.Join(", ", store.Certificates.Cast<SX.X509Certificate2>().Select(c => c.SerialNumber + (c.PrivateKey != null ? " (key)" : "")));
-			store.Close();
-			return "no private key for " + certificate.SerialNumber + "; store: " + certificates + "; key pairs: " + string.Join(", ", KeyPairs().Select(Path.GetFileName));
 		}
 
 		/// <summary>The state the plug-in's verifier gives a signature.</summary>
@@ -123,14 +113,6 @@ namespace Dravodor.JalmeZo.DigitalSignature.Plugin.Tests
 					object options = provider.GetType().GetProperty("Options", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(provider);
 					options.GetType().GetProperty("Certificate").SetValue(options, certificate);
 				}
-				// The provider finds it again in the user's store with its private key (Mono's key store), which now and then loads the
-				// certificate without its key: it is imported once more, and the state of both stores is reported if the key is still missing.
-				if (!ConfiguredCertificateHasKey())
-				{
-					Mono.Security.X509.X509StoreManager.CurrentUser.Open("MY", true).Import(stored);
-					Assert.True(ConfiguredCertificateHasKey(), StoreState(certificate));
-				}
-
 				using (var holder = _Client.Session.OpenObject(file))
 					new Sign.Manager(_Client.Session).Sign(holder, OID.Unspecified, false);
 				DS.OID[] signatures = data.GetChildren(file, ObjectWithDigitalSignatures.Attributes.DigitalSignatures.Tag);

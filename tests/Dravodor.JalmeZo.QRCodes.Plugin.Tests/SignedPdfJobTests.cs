@@ -66,7 +66,16 @@ namespace Dravodor.JalmeZo.QRCodes.Plugin.Tests
 
             string keyPairs = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), ".mono", "keypairs");
             string[] kept = Directory.Exists(keyPairs) ? Directory.GetFiles(keyPairs) : new string[0];
-            var key = new RSACryptoServiceProvider(2048);
+            // Mono's certificate store (BTLS) gives a certificate back without a private key one of whose CRT parameters begins with a
+            // zero byte (a random 2048-bit key about once in forty): such a key is drawn again.
+            RSACryptoServiceProvider key;
+            RSAParameters parameters;
+            do
+            {
+                key = new RSACryptoServiceProvider(2048);
+                parameters = key.ExportParameters(true);
+            }
+            while (new[] { parameters.D, parameters.P, parameters.Q, parameters.DP, parameters.DQ, parameters.InverseQ }.Any(p => p[0] == 0));
             var stored = new Mono.Security.X509.X509Certificate(new Mono.Security.X509.X509CertificateBuilder(3)
             {
                 SerialNumber = Guid.NewGuid().ToByteArray(), IssuerName = "CN=Signed PDF job test", SubjectName = "CN=Signed PDF job test",
@@ -82,8 +91,6 @@ namespace Dravodor.JalmeZo.QRCodes.Plugin.Tests
                 {
                     object options = provider.GetType().GetProperty("Options", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(provider);
                     options.GetType().GetProperty("Certificate").SetValue(options, new SX.X509Certificate2(stored.RawData));
-                    if (((SX.X509Certificate2)options.GetType().GetProperty("Certificate").GetValue(options)).PrivateKey == null)
-                        Mono.Security.X509.X509StoreManager.CurrentUser.Open("MY", true).Import(stored);
                 }
                 // The plug-in's command on the document's window (its phantom form), once its dialogs are answered: the source PDF chosen,
                 // the codes' settings the server's.

@@ -250,7 +250,16 @@ namespace Dravodor.JalmeZo.Request.Plugin.Tests
 			public Signer(RequestsClient client)
 			{
 				_Client = client;
-				var key = new RSACryptoServiceProvider(2048);
+				// Mono's certificate store (BTLS) gives a certificate back without a private key one of whose CRT parameters begins with a
+				// zero byte (a random 2048-bit key about once in forty): such a key is drawn again.
+				RSACryptoServiceProvider key;
+				RSAParameters parameters;
+				do
+				{
+					key = new RSACryptoServiceProvider(2048);
+					parameters = key.ExportParameters(true);
+				}
+				while (new[] { parameters.D, parameters.P, parameters.Q, parameters.DP, parameters.DQ, parameters.InverseQ }.Any(p => p[0] == 0));
 				var builder = new Mono.Security.X509.X509CertificateBuilder(3)
 				{
 					SerialNumber = Guid.NewGuid().ToByteArray(), IssuerName = "CN=Request job test", SubjectName = "CN=Request job test",
