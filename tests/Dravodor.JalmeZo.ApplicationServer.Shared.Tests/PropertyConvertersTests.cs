@@ -76,5 +76,12 @@ namespace Dravodor.JalmeZo.ApplicationServer.Shared.Tests
             Assert.Equal(Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.AttributeFormat.Int32,
                 Dravodor.JalmeZo.ApplicationServer.Converters.AttributeFormat.GetFormatByTagType(multiUserLong));
         }
+
+        [Fact]
+        public void AnInformationSizeReadsAsItsNumberAndUnit()
+        {
+            Assert.Equal("559", Dravodor.JalmeZo.ApplicationServer.Formatters.InformationSizeFormatter.ToString(559));
+            Assert.Equal("1 Кб", Dravodor.JalmeZo.ApplicationServer.Formatters.InformationSizeFormatter.ToString(1536));
+        }
     }
 }

@@ -16,7 +16,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Formatters
 		            break;
                 value = value / 1024;
             }
-            return value.ToString(format);
+            return string.Format(format, value);
         }
 	}
 }
