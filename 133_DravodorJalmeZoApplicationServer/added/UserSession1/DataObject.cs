@@ -32,6 +32,8 @@ namespace Dravodor.JalmeZo.ApplicationServer.UserSession1
 		private readonly object _Sync = new object();
 		private bool _New;
 		private bool _Modifying;
+		// Created by SaveChanges: in modification without a lock.
+		private bool _Created;
 		private DataObject _Parent;
 		private readonly Dictionary<DS.TPropertyTag, DS.ObjectProperty> _ChangedProperties =
 			new Dictionary<DS.TPropertyTag, DS.ObjectProperty>(TagHelper.EqualityComparer.Instance);
@@ -108,7 +110,9 @@ namespace Dravodor.JalmeZo.ApplicationServer.UserSession1
 				if (!_Modifying)
 					return;
 				_Modifying = false;
-				_Manager.UnlockObject(_OID);
+				if (!_Created)
+					_Manager.UnlockObject(_OID);
+				_Created = false;
 			}
 		}
 
@@ -128,9 +132,9 @@ namespace Dravodor.JalmeZo.ApplicationServer.UserSession1
 						_Parent.SaveChanges();
 					_Manager.CreateObjectWithOID(_ParentOID, _ContainerTag, _OID, properties.ToArray());
 					_New = false;
-					// The created object stays in modification until CommitChanges or EndModification.
-					_Manager.LockObject(_OID);
-					_Modifying = true;
+					// The created object stays in modification until CommitChanges or EndModification, unlocked: under the caller's
+					// transaction it is not yet there for the persistent lock's writer, which writes on a connection of its own.
+					_Created = _Modifying = true;
 				}
 				else
 				{
