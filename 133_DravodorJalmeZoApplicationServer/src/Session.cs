@@ -157,12 +157,19 @@ namespace Dravodor.JalmeZo.ApplicationServer
 		public override Object
 		InitializeLifetimeService ()
 		{
-			// Non-administrative sessions keep the default Remoting lease. Returning null gives
+			// Non-administrative sessions take the Remoting lease time, and each call (the client's
+			// pings too) renews the lease to its whole length: the session controller renews the
+			// objects the session holds after it (SessionDescriptor.Update). Returning null gives
 			// administrative sessions an infinite lease, so they are never collected by the lease
 			// manager.
 			if (NonAdministrative)
+			{
 				// leasing disabled only for administrative session
-			    return( base.InitializeLifetimeService() );
+				System.Runtime.Remoting.Lifetime.ILease lease = (System.Runtime.Remoting.Lifetime.ILease)base.InitializeLifetimeService();
+				if (lease.CurrentState == System.Runtime.Remoting.Lifetime.LeaseState.Initial)
+					lease.RenewOnCallTime = lease.InitialLeaseTime;
+				return lease;
+			}
 			    
 			//--- Leasing disable mean forever
 			return( null );
