@@ -31,13 +31,12 @@ namespace Dravodor.JalmeZo.Request.Plugin.Tests
 {
 	// The request card (213's RequestForm, which takes the document card's place for a request), loaded by the client from its
 	// Plugins folder, in a client logged in to a server with the business-logic module (departments, employees, the document a
-	// request is), the routing module and the Requests module in its embedded loader; the requests' schema is 203's embedded XML (the
-	// Requests module deploys none), imported from 203's build. The user opens a requests folder, creates a request there
+	// request is), the routing module and the Requests module in its embedded loader; the requests' schema is 203's embedded XML, which the
+	// Requests module deploys as it starts. The user opens a requests folder, creates a request there
 	// (its card), picks who it is from and its type, writes a note and saves it. "At work" on the card signs the request and hands it
 	// to the Requests module, which makes its routes and starts them.
 	public class RequestJobTests : IClassFixture<RequestsClient>
 	{
-		const string SchemaResources = "Dravodor.JalmeZo.ExternalModules.Request.Schema.";
 		// 040's executor template (Schemas.Templates.Objects.Employee.Executor.Minimal.xml: its task folders) and the incoming tasks folder.
 		static readonly DS.OID ExecutorTemplate = OIDs.FromString("000000040D69CE6A31DB4090982779BA914A66E3");
 		static readonly DS.TPropertyTag TaskInbox = Tags.FromString("0x818F0F00");
@@ -48,8 +47,6 @@ namespace Dravodor.JalmeZo.Request.Plugin.Tests
 		{
 			_Client = client;
 			_Texts = new System.Resources.ResourceManager("Dravodor.JalmeZo.Request.Plugin.Resources", PluginClient.LoadPlugin("Dravodor.JalmeZo.Request.Plugin"));
-			_Client.DeployCategories(typeof(ExternalModule).Assembly, SchemaResources + "Categories.xml");
-			_Client.DeployObjects(typeof(ExternalModule).Assembly, SchemaResources + "Objects.xml");
 		}
 
 		IObjectDataManager Data
