@@ -410,8 +410,6 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.Tests
             DS.OID outbox = Create(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy, BL.Folder.Category.OID, "Outbox " + suffix);
             DS.OID request;
             var session = ReceptionClerk(suffix, out request, outbox);
-            var persons = typeof(Dravodor.JalmeZo.ExternalModules.PhysicalPerson.Schema.PropertyTags).Assembly;
-            _Client.DeployCategories(persons, "Dravodor.JalmeZo.ExternalModules.PhysicalPerson.Schema.Categories.xml");
             DS.OID settlement = Create(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy, BL.Folder.Category.OID, "Poltava " + suffix);
             DS.OID person = Create(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy,
                 Dravodor.JalmeZo.ExternalModules.PhysicalPerson.Schema.PhysicalPerson.Category.OID, "Shevchenko Taras " + suffix,

@@ -18,20 +18,18 @@ namespace Dravodor.JalmeZo.GenderApplyer.Plugin.Tests
 {
 	// The gender applyer (206), loaded by the client from its Plugins folder, run from the Tools menu of an object browser of a client
 	// logged in to a server with the business-logic module (which deploys the genders): the wizard scans the physical persons'
-	// dictionaries (032's schema, imported from its build as its embedded XML) for persons with no gender, gives each the gender its
+	// dictionaries (032's schema, which the "Physical person subsystem" module deploys as it starts) for persons with no gender, gives each the gender its
 	// patronymic (the display name of its middle-name record) tells, and writes the persons it could not resolve (or that have no
 	// patronymic) to the report file.
 	public class GenderApplyerJobTests : IClassFixture<BusinessLogicClient>
 	{
-		const string SchemaResources = "Dravodor.JalmeZo.ExternalModules.PhysicalPerson.Schema.";
 		readonly BusinessLogicClient _Client;
 
 		public GenderApplyerJobTests(BusinessLogicClient client)
 		{
 			_Client = client;
 			PluginClient.LoadPlugin("Dravodor.JalmeZo.GenderApplyer.Plugin");
-			_Client.DeployCategories(typeof(Objects).Assembly, SchemaResources + "Categories.xml");
-			_Client.DeployObjects(typeof(Objects).Assembly, SchemaResources + "Objects.xml");
+			PhysicalPersonModule.Start(_Client.Session.Session.ExternalModulesManager, PluginClient.TestFolder);
 		}
 
 		IObjectDataManager Data

@@ -17,11 +17,10 @@ using ObjectsSchema = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Sch
 namespace Dravodor.JalmeZo.PhysicalPerson.Plugin.Tests
 {
 	// The physical persons' page (212 PhysicalPersonInplaceContainerForm, which the client shows on the persons' dictionaries), loaded
-	// by the client from its Plugins folder, in a client logged in to a server that holds the physical persons' schema (032's own
-	// embedded XML, imported from its build through the server's deployers, as 206's job test does).
+	// by the client from its Plugins folder, in a client logged in to a server that runs the "Physical person subsystem" module, which
+	// deploys the physical persons' schema (032's own embedded XML) as it starts.
 	public class PhysicalPersonJobTests : IClassFixture<PluginClient>
 	{
-		const string SchemaResources = "Dravodor.JalmeZo.ExternalModules.PhysicalPerson.Schema.";
 		const string PersonsPage = "Dravodor.JalmeZo.PhysicalPerson.Plugin.PhysicalPersonInplaceContainerForm";
 		readonly PluginClient _Client;
 
@@ -29,14 +28,8 @@ namespace Dravodor.JalmeZo.PhysicalPerson.Plugin.Tests
 		{
 			_Client = client;
 			PluginClient.LoadPlugin("Dravodor.JalmeZo.PhysicalPerson.Plugin");
-			// Once per server (xunit makes the class once per test), as a module deploys its schema when it registers.
-			if (_DeployedTo == client) return;
-			_Client.DeployCategories(typeof(Objects).Assembly, SchemaResources + "Categories.xml");
-			_Client.DeployObjects(typeof(Objects).Assembly, SchemaResources + "Objects.xml");
-			_DeployedTo = client;
+			PhysicalPersonModule.Start(_Client.Session.Session.ExternalModulesManager, PluginClient.TestFolder);
 		}
-
-		static PluginClient _DeployedTo;
 
 		static Control[] Descendants(Control parent)
 		{

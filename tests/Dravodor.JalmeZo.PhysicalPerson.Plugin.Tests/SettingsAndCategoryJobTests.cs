@@ -19,23 +19,17 @@ namespace Dravodor.JalmeZo.PhysicalPerson.Plugin.Tests
 {
 	// 212's settings form (PhysicalPersonSettings, on the subsystem's folder) and its category card (DictionaryCategoryPhysicalPerson, the
 	// card of a "Category physical person" record), loaded by the client from its Plugins folder, in a client logged in to a server that
-	// holds 032's schema (its own embedded XML, imported from its build through the server's deployers, once per server).
+	// runs the "Physical person subsystem" module, which deploys 032's schema (its own embedded XML) as it starts.
 	public class SettingsAndCategoryJobTests : IClassFixture<PluginClient>
 	{
-		const string SchemaResources = "Dravodor.JalmeZo.ExternalModules.PhysicalPerson.Schema.";
 		readonly PluginClient _Client;
 
 		public SettingsAndCategoryJobTests(PluginClient client)
 		{
 			_Client = client;
 			PluginClient.LoadPlugin("Dravodor.JalmeZo.PhysicalPerson.Plugin");
-			if (_DeployedTo == client) return;
-			_Client.DeployCategories(typeof(Objects).Assembly, SchemaResources + "Categories.xml");
-			_Client.DeployObjects(typeof(Objects).Assembly, SchemaResources + "Objects.xml");
-			_DeployedTo = client;
+			PhysicalPersonModule.Start(_Client.Session.Session.ExternalModulesManager, PluginClient.TestFolder);
 		}
-
-		static PluginClient _DeployedTo;
 
 		IWindowForm Open(DS.OID id)
 		{

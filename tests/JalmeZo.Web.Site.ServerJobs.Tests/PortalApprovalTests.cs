@@ -230,7 +230,7 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 		/// The portal posts a document (SetData) of an author it sent before, now with another phone: the author is found by his
 		/// identification number and changed through the "Physical person subsystem" module (IPhysicalPersonManager.Change); there is
 		/// one person, his phone is the new one, and the document is in the type's folder with him for author. The subsystem's schema
-		/// (032) is imported as its plug-in's tests import it; the portal integration's library and its "new" status are the ones the
+		/// (032) is the one the module deploys as it starts; the portal integration's library and its "new" status are the ones the
 		/// "WebPortalApproval" module deploys as it starts; the type's folder is made in the library.
 		/// </summary>
 		[Fact]
@@ -241,11 +241,6 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 			using (ISession administrator = SiteWithServer.Session(ServerProcess.AdministratorLogin, ServerProcess.AdministratorPassword))
 			{
 				var data = administrator.ObjectDataManager;
-				var schema = typeof(Persons.PropertyTags).Assembly;
-				using (var categories = new Dravodor.JalmeZo.ApplicationServer.IO.StreamExWrapper(schema.GetManifestResourceStream("Dravodor.JalmeZo.ExternalModules.PhysicalPerson.Schema.Categories.xml")))
-					data.CategoriesManager.Deployer.Import(categories, false);
-				using (var objects = new Dravodor.JalmeZo.ApplicationServer.IO.StreamExWrapper(schema.GetManifestResourceStream("Dravodor.JalmeZo.ExternalModules.PhysicalPerson.Schema.Objects.xml")))
-					data.XmlObjectDeployer.LocalizableImport(objects, null);
 				const string module = "Dravodor.JalmeZo.ExternalModules.PhysicalPerson";
 				IManager modules = administrator.ExternalModulesManager;
 				if (!modules.GetExternalModules().Any(m => m.UniqueName == Persons.ExternalModule.Name))
