@@ -22,7 +22,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.Components
 		static readonly DS.OID TriggersDictionary = Dravodor.JalmeZo.ApplicationServer.Converters.OID.FromString("000000008CB736B7E7E94372EE346E62C3239575");
 
 		public SchemaLoader(ISession session)
-			: base(session, "EDMS", 1)
+			: base(session, "EDMS", 2)
 		{
 		}
 

@@ -41,6 +41,7 @@ namespace Dravodor.JalmeZo.EDI.Plugin.Tests
 	{
 		const string Module = "Dravodor.JalmeZo.ExternalModules.BusinessLogic.";
 		const string DigitalSignature = "Digital signature", DigitalSignatureProject = "Dravodor.JalmeZo.ExternalModules.DigitalSignature";
+		const string Edms = "Dravodor.JalmeZo.ExternalModules.EDMS.Components";
 		// 002's operators' group (its groups data file), which the user must belong to to send (002 UserGroupValidator).
 		static readonly DS.OID EDIOperators = OIDs.FromString("000000005D9F1C7E832C493E8CEB2B5BA639113E");
 		// The providers dictionary's OBTELIX and Microsoft providers (134's providers XML).
@@ -385,14 +386,8 @@ namespace Dravodor.JalmeZo.EDI.Plugin.Tests
 					ObjectPropertyBuilder.Create(((RSACryptoServiceProvider)stored.RSA).ExportCspBlob(true), EDISchema.EncryptionСertificate.Attributes.CryptingPrivateKey.Tag));
 
 				// The EDMS correspondents' dictionary (096 Dictionaries.KorrespondentsDictionary), where the processor files the sender as a
-				// counterparty (the EDMS correspondent category, in the plainest form the contacts plug-in's tests deploy it); the EDMS module
-				// that would deploy them is absent, so the dictionary is made here as a folder at the root.
-				_Client.DeployCategories(typeof(SendJobTests).Assembly, "ContactsCategories.xml");
-				if (!Data.GetExistance(EDMS.Dictionaries.KorrespondentsDictionary))
-					Data.CreateObjectsWithOID(new[] { ObjectsSchema.Objects.RootObjectOID }, new[] { ObjectsSchema.PropertyTags.ObjectHierarchy },
-						new[] { EDMS.Dictionaries.KorrespondentsDictionary }, new[] { new[] {
-							ObjectPropertyBuilder.Create(BL.Folder.Category.OID, ObjectsSchema.PropertyTags.ObjectCategoryOID),
-							ObjectPropertyBuilder.Create("Correspondents", ObjectsSchema.PropertyTags.DisplayName) } });
+				// counterparty (the EDMS correspondent category): the EDMS module (034) deploys both as it starts.
+				_Client.StartEmbedded("EDMS", Edms, Edms + ".dll");
 
 				var other = new Dravodor.JalmeZo.ExternalModules.EDI.Core.Request(_Service.Url, new System.Net.Http.HttpClient());
 				string message, xmlB64, pdfB64, requestJson;

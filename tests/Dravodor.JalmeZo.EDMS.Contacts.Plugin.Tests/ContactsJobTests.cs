@@ -13,9 +13,18 @@ using ObjectsSchema = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Sch
 
 namespace Dravodor.JalmeZo.EDMS.Contacts.Plugin.Tests
 {
+    /// <summary>The contacts plug-in with the business logic (134) and the "EDMS" module (034, which deploys the correspondents'
+    /// categories as it starts) in the server's embedded loader.</summary>
+    public sealed class ContactsClient : Dravodor.JalmeZo.EDMS.Plugins.Tests.RoutingClient
+    {
+        public ContactsClient() : base("Dravodor.JalmeZo.EDMS.Contacts.Plugin")
+        {
+        }
+    }
+
     // The correspondents page (151 CorrespondentsContainerForm, which replaces the dictionary's documents form), loaded by the client
     // from its Plugins folder, run in a client logged in to the server on a correspondents dictionary the test made there.
-    public class ContactsJobTests : IClassFixture<PluginClient>
+    public class ContactsJobTests : IClassFixture<ContactsClient>
     {
         static readonly DS.OID DictionaryCategoryOID = OID.FromString("000000049D76C6DA83B046F5B621DE5BF554F697");
         static readonly DS.OID CorrespondentCategoryOID = OID.FromString("00000004932EC7D43BFC4047B950D7237834FA7C");
@@ -26,11 +35,9 @@ namespace Dravodor.JalmeZo.EDMS.Contacts.Plugin.Tests
 
         readonly PluginClient _Client;
 
-        public ContactsJobTests(PluginClient client)
+        public ContactsJobTests(ContactsClient client)
         {
             _Client = client;
-            PluginClient.LoadPlugin("Dravodor.JalmeZo.EDMS.Contacts.Plugin");
-            _Client.DeployCategories(typeof(ContactsJobTests).Assembly, "ContactsCategories.xml");
         }
 
         [Fact]
