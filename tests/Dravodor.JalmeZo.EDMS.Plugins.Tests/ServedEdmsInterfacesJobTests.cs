@@ -331,8 +331,6 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Tests
         [Fact]
         public void ADocumentsXmlIsAttachedToANewMailWithItsMessageId()
         {
-            lock (typeof(SevJobTests))
-                _Client.DeployCategories(typeof(SevJobTests).Assembly, "Dravodor.JalmeZo.EDMS.Plugins.Tests.SevCategories.xml");
             DS.OID letter = Data.CreateObject(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy,
                 ObjectPropertyBuilder.Create(MakeCategory(Unique("Letter with mailing"), Dravodor.JalmeZo.ExternalModules.EDMS.Schema.CA_OutgoingLetter.CategoryId,
                     ObjectWithMailing), ObjectsSchema.PropertyTags.ObjectCategoryOID));
@@ -392,8 +390,6 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Tests
         [Fact]
         public void AnIncomingLetterRegisteredTwiceFromOneCorrespondentShowsTheDuplicate()
         {
-            lock (typeof(SevJobTests))
-                _Client.DeployCategories(typeof(SevJobTests).Assembly, "Dravodor.JalmeZo.EDMS.Plugins.Tests.SevCategories.xml");
             // The administrator has the EDMS library check letters registered twice from one organization.
             Data.SetProperties(Dravodor.JalmeZo.ExternalModules.EDMS.Library.Schema.Library.Objects.LibraryOID,
                 ObjectPropertyBuilder.Create(true, Dravodor.JalmeZo.ExternalModules.EDMS.Library.Schema.Library.Attributes.CheckSimilarDocumentsFromOneOrganization.Tag));

@@ -38,20 +38,12 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Tests
         const string SevPage = "Dravodor.JalmeZo.EDMS.Plugins.SEV.SEVForm";
         static readonly DS.OID Registers = OIDs.FromString("000000006A5CC072C96A4B689929D3D956180E82");
         static readonly DS.OID RegistrationFolder = OIDs.FromString("00000004560C59E39AD44546826A9F75922AE794");
-        static readonly object Deployed = new object();
-        static bool _Deployed;
 
         readonly RoutingClient _Client;
 
         public SevJobTests(RoutingClient client)
         {
             _Client = client;
-            lock (Deployed)
-            {
-                if (!_Deployed)
-                    _Client.DeployCategories(typeof(SevJobTests).Assembly, "Dravodor.JalmeZo.EDMS.Plugins.Tests.SevCategories.xml");
-                _Deployed = true;
-            }
         }
 
         IObjectDataManager Data
