@@ -3,40 +3,29 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
-using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
 using JalmeZo.ClientPluginJobs;
 using Xunit;
-using ObjectsSchema = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace Dravodor.JalmeZo.AttachmentsSaverTrigger.Plugin.Tests
 {
     // The attachments saver trigger's properties page, loaded by the client from its Plugins folder, run in a client logged in
-    // to the server on the trigger object the test made there.
-    public class AttachmentsSaverJobTests : IClassFixture<PluginClient>
+    // to the server on the trigger object the business-logic module (134) deployed among the server's triggers as it started.
+    public class AttachmentsSaverJobTests : IClassFixture<BusinessLogicClient>
     {
         // The plug-in's AttachmentsTrigger schema (181 AttachmentsSaverTriggerForm.cs).
         static readonly DS.OID TriggerOID = OID.FromString("000000007972E3710B464187B466C5386C8D3EA8");
-        static readonly DS.OID TriggerCategoryOID = OID.FromString("0000000422AF3F2B0F0842318F76AD7FCF08BC2E");
         static readonly DS.TPropertyTag PathToSaveAttachments = PropertyTag.FromUInt32(0x4200001E);
-        // The server's triggers dictionary (003 AsyncTrigger/Schema/TriggersDictionary.cs).
-        static readonly DS.OID TriggersDictionaryOID = OID.FromString("000000008CB736B7E7E94372EE346E62C3239575");
 
         readonly PluginClient _Client;
 
-        public AttachmentsSaverJobTests(PluginClient client)
+        public AttachmentsSaverJobTests(BusinessLogicClient client)
         {
             _Client = client;
             PluginClient.LoadPlugin("Dravodor.JalmeZo.AttachmentsSaverTrigger.Plugin");
-            _Client.DeployCategories(typeof(AttachmentsSaverJobTests).Assembly, "AttachmentsSaverCategories.xml");
-            var data = _Client.Session.Session.ObjectDataManager;
-            if (!data.GetExistance(TriggerOID))
-                data.CreateObjectWithOID(TriggersDictionaryOID, ObjectsSchema.PropertyTags.ObjectHierarchy, TriggerOID,
-                    ObjectPropertyBuilder.Create(TriggerCategoryOID, ObjectsSchema.PropertyTags.ObjectCategoryOID),
-                    ObjectPropertyBuilder.Create("Attachments saver", ObjectsSchema.PropertyTags.DisplayName));
         }
 
         [Fact]
