@@ -24,8 +24,9 @@ using Versions = Dravodor.JalmeZo.ApplicationServer.VersionsManagement.Schema.Ob
 namespace Dravodor.JalmeZo.Versioning.Plugin.Tests
 {
     // The version journal page of a document (139), loaded by the client from its Plugins folder, run in a client logged in to
-    // the server on a document with an attachment that the test made there.
-    public class VersioningJobTests : IClassFixture<PluginClient>
+    // the server on a document with an attachment that the test made there, of the document with version category that the
+    // business-logic module (134) deployed as it started.
+    public class VersioningJobTests : IClassFixture<BusinessLogicClient>
     {
         static readonly DS.OID DocumentWithVersionCategoryOID = OID.FromString("000000049015C34FE6234F84854CF5FCF2C81961");
         const string JournalForm = "Dravodor.JalmeZo.EDMS.Plugins.VersionJournal.VersionJournalContainerForm";
@@ -33,11 +34,10 @@ namespace Dravodor.JalmeZo.Versioning.Plugin.Tests
 
         readonly PluginClient _Client;
 
-        public VersioningJobTests(PluginClient client)
+        public VersioningJobTests(BusinessLogicClient client)
         {
             _Client = client;
             PluginClient.LoadPlugin("Dravodor.JalmeZo.Versioning.Plugin");
-            _Client.DeployCategories(typeof(VersioningJobTests).Assembly, "VersioningCategories.xml");
         }
 
         IObjectDataManager Data
