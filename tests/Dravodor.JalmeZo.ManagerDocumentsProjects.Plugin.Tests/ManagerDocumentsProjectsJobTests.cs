@@ -26,8 +26,8 @@ using ObjectsSchema = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Sch
 namespace Dravodor.JalmeZo.ManagerDocumentsProjects.Plugin.Tests
 {
 	// The participants' document projects wizard (207), loaded by the client from its Plugins folder, run from the Tools menu of a
-	// client logged in to a server with the business-logic module. The document project category (015) and the users' project
-	// subsystem (096), which the absent EDMS module would deploy, are imported from their parts' builds. An employee gets its projects
+	// client logged in to a server with the business-logic module, which deploys the document project category (015) as it starts. The
+	// users' project subsystem (096), which the absent EDMS module would deploy, is imported from its part's build. An employee gets its projects
 	// folder ("Projects") from its template through the module (EmployeeManagement.ChangeTemplate). In the wizard the user picks add or
 	// remove, ticks employees on the route wizard's participants page and document project types (the children of the document project
 	// category) on the next page; the progress page adds them to (or removes them from) the document types available to create of each
@@ -41,7 +41,6 @@ namespace Dravodor.JalmeZo.ManagerDocumentsProjects.Plugin.Tests
 		{
 			_Client = client;
 			PluginClient.LoadPlugin("Dravodor.JalmeZo.ManagerDocumentsProjects.Plugin");
-			_Client.DeployCategories(typeof(DocumentProject).Assembly, "Dravodor.JalmeZo.ExternalModules.BusinessLogic.DocumentProject.Schema.Document.xml");
 			_Client.DeployCategories(typeof(EDMSTags).Assembly, "Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Category.User.ProjectSubsystem.xml");
 		}
 

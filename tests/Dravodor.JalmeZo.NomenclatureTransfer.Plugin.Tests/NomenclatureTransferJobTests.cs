@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -22,21 +21,17 @@ using RegisteredDocument = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Regist
 namespace Dravodor.JalmeZo.NomenclatureTransfer.Plugin.Tests
 {
 	// The nomenclature transfer (210), loaded by the client from its Plugins folder, run from the Tools menu of an object browser of a
-	// client logged in to a server with the business-logic module: for the chosen nomenclature (134's nomenclature category, imported
-	// from the module's build) and folder, the progress page moves the folder's registered documents of the period (last year) that are
+	// client logged in to a server with the business-logic module: for the chosen nomenclature (134's nomenclature category, which the
+	// module deploys as it starts) and folder, the progress page moves the folder's registered documents of the period (last year) that are
 	// not in work (a started, unfinished route) from the folder's documents into the nomenclature's.
 	public class NomenclatureTransferJobTests : IClassFixture<BusinessLogicClient>
 	{
-		const string Module = "Dravodor.JalmeZo.ExternalModules.BusinessLogic.";
 		readonly BusinessLogicClient _Client;
 
 		public NomenclatureTransferJobTests(BusinessLogicClient client)
 		{
 			_Client = client;
 			PluginClient.LoadPlugin("Dravodor.JalmeZo.NomenclatureTransfer.Plugin");
-			var module = Assembly.LoadFile(Path.GetFullPath(Path.Combine(PluginClient.TestFolder, "..", "Dravodor.JalmeZo.ExternalModules.BusinessLogic.Module",
-				"Dravodor.JalmeZo.ExternalModules.BusinessLogic.Module.exe")));
-			_Client.DeployCategories(module, Module + "Nomenklature.Schema.Categories.xml");
 		}
 
 		IObjectDataManager Data

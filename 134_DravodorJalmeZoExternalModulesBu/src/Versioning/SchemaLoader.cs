@@ -69,11 +69,11 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Versioning
 
 		#region .ctor
 		/// <summary>
-		/// 362 is the schema version passed to SchemaVersionUpdater. Raise it whenever this
+		/// 363 is the schema version passed to SchemaVersionUpdater. Raise it whenever this
 		/// loader's output changes, otherwise LoadSchema will not run again on existing databases.
 		/// </summary>
 		public SchemaLoader(ISession session)
-			: base(session, "Business logic", 362)
+			: base(session, "Business logic", 363)
 		{
 			// A null session is rejected here so _ImportXMLData never dereferences null later.
 			_Session = session ?? throw new ArgumentNullException("session");
@@ -285,6 +285,12 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Versioning
                         serverSessionHolder.XmlObjectDeployer.LocalizableImport(schemaStream, schemaResources);
 					}
 				}
+
+				// The document project category (015), whose child categories are the document types of projects.
+				ImportXMLData(session.ObjectDataManager, typeof(DocumentProject.Schema.Document).Assembly,
+					"Dravodor.JalmeZo.ExternalModules.BusinessLogic.DocumentProject.Schema.Document.xml", null, true);
+				// The nomenclature (a department's folder), which the nomenclature transfer moves documents into.
+				_ImportXMLData("Dravodor.JalmeZo.ExternalModules.BusinessLogic.Nomenklature.Schema.Categories.xml", null, true);
 
 				// Схема регистрации
 				using (Registration.Schema.Deployer registrationSchema = new Registration.Schema.Deployer(serverSessionHolder, Main.Instance))
