@@ -80,11 +80,6 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Tests
             Data.SetProperties(user, ObjectPropertyBuilder.Create(BL.Employee.Category.OID, ObjectsSchema.PropertyTags.ObjectCategoryOID));
             Data.AddChild(user, BL.Employee.Attributes.Department.Tag, department);
             _Client.Session.Session.AccessControlManager.GroupManagment.AddUsers(Registers, user);
-            // The registrars keep their records in the business logic's registration records storage (134 Registration
-            // creates each record there as the registrar): the administrator lets the Registers group add to it.
-            Data.AccessControlManager.SetACL(Registration.EntryStorage.OID, Registers,
-                new ACLRights { Read = PermissionState.Allowed, CreateChildren = PermissionState.Allowed },
-                ACLRights.Fields.Read | ACLRights.Fields.CreateChildren);
             return login;
         }
 

@@ -8,7 +8,6 @@ using ACL = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 using BusinessLogicSchema = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
 using EdmsTags = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags;
 using ObjectsSchema = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
-using PermissionState = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.PermissionState;
 using Registration = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration.Schema;
 using RegistrationFolder = Dravodor.JalmeZo.ExternalModules.EDMS.Interfaces.Schema.Folders.ToRegistrationFolder;
 using ServerProcess = JalmeZo.ServerHarness.ServerProcess;
@@ -41,9 +40,6 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 					data.SetProperties(department, new[] { ObjectPropertyBuilder.Create(folder, EdmsTags.Department_EDMS.InboxFolderForRegistration) });
 					data.AccessControlManager.SetACL(folder, modules.User, ACL.AllAllowed, ACL.Fields.All);
 					administrator.AccessControlManager.GroupManagment.AddUsers(Registration.Groups.Registrators, modules.User);
-					// The registrars keep their records in the business logic's registration records storage.
-					data.AccessControlManager.SetACL(Registration.EntryStorage.OID, Registration.Groups.Registrators,
-						new ACL { Read = PermissionState.Allowed, CreateChildren = PermissionState.Allowed }, ACL.Fields.Read | ACL.Fields.CreateChildren);
 				}
 				using (ISession registrar = SiteWithServer.Session(modules.Login, SiteWithServer.Password))
 					document = registrar.ObjectDataManager.CreateObject(folder, BusinessLogicSchema.Folder.Attributes.Documents.Tag,

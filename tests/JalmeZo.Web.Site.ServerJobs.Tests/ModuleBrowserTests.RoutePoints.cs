@@ -12,8 +12,6 @@ using RoutesSchema = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schem
 using EDMSSchema = Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
 using Registration = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration.Schema;
 using CoordinationResult = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Coordination.Schema.Result;
-using ACL = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.ACL;
-using PermissionState = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.PermissionState;
 using CategoryDescription = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.CategoryDescription;
 using AttributeDescription = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.AttributeDescription;
 
@@ -98,8 +96,6 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 				using (ISession administrator = SiteWithServer.Session(ServerProcess.AdministratorLogin, ServerProcess.AdministratorPassword))
 				{
 					administrator.AccessControlManager.GroupManagment.AddUsers(Registration.Groups.Registrators, _Performer);
-					administrator.ObjectDataManager.AccessControlManager.SetACL(Registration.EntryStorage.OID, Registration.Groups.Registrators,
-						new ACL { Read = PermissionState.Allowed, CreateChildren = PermissionState.Allowed }, ACL.Fields.Read | ACL.Fields.CreateChildren);
 				}
 				DS.OID point = _SendOnTheCard();
 				_Page._Open("ObjectForm/Show/" + point.Text(), _Login);

@@ -100,7 +100,12 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration.Schema
                              "Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration.Schema.Object.Registration.ContainerView",
                              false
                           );
-            
+
+            // The registrars write the registration records (Registration.cs, acting as the registrar) into the records storage.
+            _Session.ObjectDataManager.AccessControlManager.SetACL( EntryStorage.OID, Groups.Registrators,
+                new ApplicationServer.ObjectDataManagment.AccessControl.ACL { Read = ApplicationServer.ObjectDataManagment.AccessControl.PermissionState.Allowed,
+                    CreateChildren = ApplicationServer.ObjectDataManagment.AccessControl.PermissionState.Allowed },
+                ApplicationServer.ObjectDataManagment.AccessControl.ACL.Fields.Read | ApplicationServer.ObjectDataManagment.AccessControl.ACL.Fields.CreateChildren );
         }
 
         public void Dispose()
