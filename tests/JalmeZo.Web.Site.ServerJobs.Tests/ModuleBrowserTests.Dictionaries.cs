@@ -32,18 +32,7 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 				administrator.ObjectDataManager.AccessControlManager.SetACL(dictionary, session.AccessControlManager.RoleManager.ActAsUserOID, ACL.AllAllowed, ACL.Fields.All);
 			}
 			_Open("ObjectBrowser/Show/" + dictionary.Text());
-			_Wait(By.XPath("//button[contains(@id,'-ButtonNew')]")).Click();
-			// The dialog lists every category the dictionary's records may be of, 20 a page by name: the user turns its pages to the text's.
-			By rows = By.XPath("//div[contains(@class,'choiceCategory')]//tbody/tr[@data-oid]");
-			By textCategory = By.XPath("//div[contains(@class,'choiceCategory')]//tr[@data-oid='" + TypicalTextSchema.Text.Category.OID.Text() + "']//input");
-			while (_Wait(rows) != null && _Browser.FindElements(textCategory).Count == 0)
-			{
-				string first = _Browser.FindElement(rows).GetAttribute("data-oid");
-				_Wait(By.XPath("//div[contains(@class,'choiceCategory')]//a[contains(@id,'-Navigation-Right')]")).Click();
-				_WaitFor(() => _Browser.FindElement(rows).GetAttribute("data-oid") != first);
-			}
-			_Browser.FindElement(textCategory).Click();
-			_Wait(By.XPath("//div[contains(@class,'ui-dialog-buttonpane')]//button[normalize-space()='OK']")).Click();
+			_CreateIn(TypicalTextSchema.Text.Category.OID);
 			_Wait(By.Name("Properties[" + TypicalTextSchema.Text.Attributes.Text.Name + "]")).SendKeys(text);
 			_Wait(By.Name("Properties[" + TypicalTextSchema.Text.Attributes.ReplaceShortcut.Name + "]")).SendKeys(shortcut);
 			_Wait(By.CssSelector("#objectContainer button[id$='button-save']")).Click();

@@ -75,8 +75,9 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 
 				// With his lite mode on (Settings, after the card) the point opens its document (040's resolution is an object with linked
 				// document), with 074's resolution preview; its Agree (subscribeControlEvent's handler lets it on) agrees the point.
-				_Page._Open("Settings/", login);
-				_Page._Browser.ExecuteScript("$('#liteModePositionSelect').val('AfterCard');");
+				_Page._Open("ObjectBrowser", login);
+				_Page._OpenSettings();
+				_Page._Wait(By.CssSelector("#liteModePositionSelect option[value='AfterCard']")).Click();
 				_Page._Browser.FindElement(By.Id("settingsSubmitButton")).Click();
 				_Page._Wait(By.CssSelector(".saveresult"));
 				_Page._Open("ObjectForm/Show/" + points[0].Text(), login);

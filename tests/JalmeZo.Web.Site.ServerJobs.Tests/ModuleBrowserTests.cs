@@ -26,19 +26,51 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 			_Browser = new ChromeDriver(service, options, TimeSpan.FromSeconds(120));
 		}
 
+		/// <summary>
+		/// From the object browser the header's menu (the modules' menu entries) opens Settings, where a setting saved is shown again;
+		/// the header shows the signed-in user and signs him out.
+		/// </summary>
 		[Fact]
 		public void AChangedSettingIsKept()
 		{
-			_Open("Settings/");
+			_Open("ObjectBrowser");
+			_OpenSettings();
 			string before = _Wait(By.Name("Properties[GridRowCount]")).GetAttribute("value");
 			_SaveGridRowCount("35");
-			_Open("Settings/");
+			_Wait(By.XPath("//div[@id='headerBar']/a[contains(@href,'/ObjectBrowser/')]")).Click();
+			_OpenSettings();
 			Assert.Equal("35", _Wait(By.Name("Properties[GridRowCount]")).GetAttribute("value"));
 			// The site's user keeps its settings for the other tests of the running server.
 			_SaveGridRowCount(before);
 			// 157's notify hub is not hosted: every page goes on without its connection.
 			Assert.Null(_Browser.ExecuteScript("return signalRConnection.getConnectionId();"));
+			Assert.Contains(_Site.Login, _Browser.FindElement(By.Id("CurrentUserIdentityInHeaderBar")).Text);
+			_Browser.FindElement(By.Id("logoffButton")).Click();
+			_Wait(By.Id("connectButton"));
 			_AssertNoScriptErrors();
+		}
+
+		/// <summary>The shown folder's Create: the category chosen in its dialog, the new object's card opens.</summary>
+		void _CreateIn(DS.OID category)
+		{
+			_Wait(By.XPath("//button[contains(@id,'-ButtonNew')]")).Click();
+			// The dialog lists every category the folder's objects may be of, 20 a page by name: the user turns its pages to the one.
+			By rows = By.XPath("//div[contains(@class,'choiceCategory')]//tbody/tr[@data-oid]");
+			By choice = By.XPath("//div[contains(@class,'choiceCategory')]//tr[@data-oid='" + category.Text() + "']//input");
+			while (_Wait(rows) != null && _Browser.FindElements(choice).Count == 0)
+			{
+				string first = _Browser.FindElement(rows).GetAttribute("data-oid");
+				_Wait(By.XPath("//div[contains(@class,'choiceCategory')]//a[contains(@id,'-Navigation-Right')]")).Click();
+				_WaitFor(() => _Browser.FindElement(rows).GetAttribute("data-oid") != first);
+			}
+			_Browser.FindElement(choice).Click();
+			_Wait(By.XPath("//div[contains(@class,'ui-dialog-buttonpane')]//button[normalize-space()='OK']")).Click();
+		}
+
+		/// <summary>Opens Settings through the header's menu from a page of the signed-in user.</summary>
+		void _OpenSettings()
+		{
+			_Wait(By.XPath("//div[@id='headerBar']/a[contains(@href,'/Settings/')]")).Click();
 		}
 
 		/// <summary>
@@ -101,7 +133,7 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 		}
 
 		/// <summary>Opens a page of the site, signing in on the way (the sign-in page returns to it).</summary>
-		void _Open(string path, string login = null)
+		internal void _Open(string path, string login = null)
 		{
 			_Browser.Navigate().GoToUrl(_Site.Url + path);
 			if (_Browser.FindElements(By.Id("connectButton")).Count == 0)
@@ -112,17 +144,17 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 			_WaitFor(() => _Browser.FindElements(By.Id("connectButton")).Count == 0);
 		}
 
-		IWebElement _Wait(By by)
+		internal IWebElement _Wait(By by)
 		{
 			return BrowserTests.Until(_Browser, driver => driver.FindElements(by).FirstOrDefault(element => element.Displayed), by.ToString());
 		}
 
-		void _WaitFor(Func<bool> condition)
+		internal void _WaitFor(Func<bool> condition)
 		{
 			BrowserTests.Until(_Browser, driver => condition(), "a condition");
 		}
 
-		void _AssertNoScriptErrors()
+		internal void _AssertNoScriptErrors()
 		{
 			// The modules' registered images (Content.Images.*.png) stand in no file yet: their 404s are no script error.
 			var errors = _Browser.Manage().Logs.GetLog(LogType.Browser).Where(entry => entry.Level == LogLevel.Severe)

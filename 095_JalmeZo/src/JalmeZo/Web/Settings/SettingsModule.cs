@@ -49,6 +49,7 @@ namespace JalmeZo.Web.Settings
 			registeredFormInfos.Add(typeof(Models.DisabledForCreationCategories.DisabledForCreationCategoriesInfo));
 			registeredFormInfos.Add(typeof(Models.Delegation.DelegationFormInfo));
 			registeredFormInfos.Add(typeof(Models.Localization.LocalizationSettingsFormInfo));
+			registeredFormInfos.Add(typeof(Models.MenuBookmark.SettingsInfo));
 			base.RegisterFormInfos(registeredFormInfos);
 		}
 

@@ -51,6 +51,7 @@ namespace JalmeZo.Web.ObjectBrowser
         public override void RegisterFormInfos(IList<Type> registeredFormInfos)
         {
             registeredFormInfos.Add(typeof (Models.Logo.LogoInfo));
+            registeredFormInfos.Add(typeof (Models.MenuBookmarks.MyPageInfo));
             base.RegisterFormInfos(registeredFormInfos);
         }
     }
