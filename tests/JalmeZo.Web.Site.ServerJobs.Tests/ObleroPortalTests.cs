@@ -11,11 +11,13 @@ using Dravodor.JalmeZo.ApplicationServer.IO;
 using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DigitalSignature.Schema;
 using ObleroPortal;
+using OpenQA.Selenium;
 using Xunit;
 using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using ACL = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.ACL;
 using AttributeDescription = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.AttributeDescription;
 using BusinessLogicSchema = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
+using CorrespondentsDictionary = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.CorrespondentsDictionary;
 using EdmsTags = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags;
 using CategoryDescription = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.CategoryDescription;
 using Incoming = Dravodor.JalmeZo.ExternalModules.Oblero.Schema.IncomingDocument;
@@ -212,10 +214,10 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 		}
 
 		/// <summary>
-		/// A document with a file sent to two correspondents for signing from its card: the publication records' panel shows the send button,
-		/// whose dialog lists the files; then what the dialog's script posts: a publication record per
-		/// correspondent in the document's records, sent to the portal (the stand-in holds the record with the file) with the status
-		/// "sent to correspondent for signature".
+		/// A document with a file sent to two correspondents for signing from its card, in the browser: the publication records' panel shows
+		/// the send button, whose dialog lists the correspondents' dictionary's correspondents and the document's files; the two and the file
+		/// ticked, its OK sends: a publication record per correspondent in the document's records, sent to the portal (the stand-in holds the
+		/// record with the file) with the status "sent to correspondent for signature".
 		/// </summary>
 		DS.OID[] _SendForSigning(out DS.OID file)
 		{
@@ -227,24 +229,26 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 				file = data.CreateObject(document, ObjectWithAttachedFile.Attributes.AttachedFiles.Tag,
 					ObjectPropertyBuilder.Create(data.CategoriesManager.FindCategories("JalmeZo.System.Messaging.Attached file")[0], ObjectsSchema.PropertyTags.ObjectCategoryOID),
 					ObjectPropertyBuilder.Create("act.pdf", ObjectsSchema.PropertyTags.DisplayName));
-				correspondents = new[] { "Supplier A", "Supplier B" }.Select(name => data.CreateObject(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy,
-					ObjectPropertyBuilder.Create(data.CategoriesManager.FindCategories("JalmeZo.Business logic.Folder")[0], ObjectsSchema.PropertyTags.ObjectCategoryOID),
-					ObjectPropertyBuilder.Create(name, ObjectsSchema.PropertyTags.DisplayName))).ToArray();
+				correspondents = new[] { "Supplier A", "Supplier B" }.Select(name => data.CreateObject(CorrespondentsDictionary.Objects.ID, BusinessLogicSchema.Folder.Attributes.Documents.Tag,
+					ObjectPropertyBuilder.Create(BusinessLogicSchema.Document.Category.OID, ObjectsSchema.PropertyTags.ObjectCategoryOID),
+					ObjectPropertyBuilder.Create(name + " " + _Login, ObjectsSchema.PropertyTags.DisplayName))).ToArray();
 				foreach (DS.OID shared in correspondents.Concat(new[] { file }))
 					data.AccessControlManager.SetACL(shared, _User, ACL.AllAllowed, ACL.Fields.All);
 			}
 
-			SiteClient browser = _Site.SignIn(_Login);
-			var panel = browser.Get("ObjectForm/ShowPartial/" + document.Text()).Panels.FirstOrDefault(p => p.Key == "Oblero/PublishingToOnlineDocumentsControl");
-			Assert.NotNull(panel.Key);
-			SiteResponse shown = browser.PostJson(panel.Key, panel.Value);
-			Match button = Regex.Match(shown.Body, "id=\"Oblero-SendDocumentToPortalForSign\".*?url: getBaseURL\\(\\) \\+ '(Oblero/CreateDialogSendDocumentToPortal)',\\s*data: \\{ \"documentID\": '(\\w+)' \\}", RegexOptions.Singleline);
-			Assert.True(button.Success && button.Groups[2].Value == document.Text(), shown.Text);
-			SiteResponse dialog = browser.Post(button.Groups[1].Value, SiteClient.Form("documentID", button.Groups[2].Value));
-			Assert.True(dialog.Body.Contains("id=\"spn_corrs_id\"") && dialog.Body.Contains("value=\"" + file.Text() + "\" /> act.pdf"), dialog.Body);
-			SiteResponse sent = browser.Post("Oblero/SendDocumentToPortal", SiteClient.Form("documentId", document.Text(), "selectedOIDs", file.Text(),
-				"selectedCorrOIDs", string.Join(",", correspondents.Select(c => c.Text()))));
-			Assert.True(sent.Body.Contains("\"result\":true"), sent.Body);
+			using (var page = new ModuleBrowserTests(_Site))
+			{
+				page._Open("ObjectForm/Show/" + document.Text(), _Login);
+				// The publication records' part (not loaded with the card).
+				page._Wait(By.XPath("//div[contains(@class,'form-part-title')][img[contains(@src,'earth_document')]]")).Click();
+				page._Wait(By.Id("Oblero-SendDocumentToPortalForSign")).Click();
+				foreach (DS.OID ticked in correspondents.Concat(new[] { file }))
+					page._Wait(By.CssSelector(".ui-dialog input[type='checkbox'][value='" + ticked.Text() + "']")).Click();
+				page._Wait(By.XPath("//div[contains(@class,'ui-dialog-buttonpane')]//button[normalize-space()='OK']")).Click();
+				using (ISession session = SiteWithServer.Session(_Login, SiteWithServer.Password))
+					page._WaitFor(() => session.ObjectDataManager.GetChildren(document, Publication.Attributes.Records.Tag).Length == 2);
+				page._AssertNoScriptErrors();
+			}
 
 			using (ISession session = SiteWithServer.Session(_Login, SiteWithServer.Password))
 			{
