@@ -275,6 +275,20 @@ HAND = {
 }
 
 
+# List columns named only by their type and a number (columnHeader1): the name of what the code puts in them.
+COLUMNS = {
+    'Dravodor.JalmeZo.Messaging.Plugin.RecipientsView': {'columnHeader1': 'Name', 'columnHeader2': 'Address'},
+    'Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.EmailAddressesView': {'columnHeader1': 'Name', 'columnHeader2': 'Address'},
+    'Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Views.CustomizeViewForm': {'columnHeader2': 'Category'},
+    'Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl.ActorsListEx': {'columnHeader1': 'Name', 'columnHeader2': 'Description'},
+    'Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Profiles.ProfileEditor.CategoriesView': {'columnHeader1': 'Category'},
+    'Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Routes.SettingSecurityForRouteAndPointForm.SettingSecurityForRouteAndPointForm': {'columnHeader1': 'Attribute'},
+    'Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Routes.Designer.Form.ImportRoutesTemplatesErrorForm': {'columnHeader1': 'File', 'columnHeader2': 'Error'},
+    'Dravodor.ImageScanning.SelectAttachForm': {'columnHeader1': 'File'},
+    'Dravodor.JalmeZo.DatabaseValidator.Plugin.Wizard.Pages.SelectValidatorsPage': {'columnHeader1': 'Validator', 'columnHeader2': 'Description'},
+}
+
+
 def kind_of(type_name, bases):
     """The layout kind of a type: a Windows Forms type, or the nearest such base of a project type."""
     seen = set()
@@ -1182,7 +1196,8 @@ def entries(form):
                 out.append((key, 'nrbf:' + full, data))
             else:
                 form.warn.append('GetObject("%s") as %s left out (null)' % (key, cast))
-    for key, value in HAND.get(form.full, {}).items():
+    columns = [(name + '.Text', ('string', text)) for name, text in COLUMNS.get(form.full, {}).items()]
+    for key, value in list(HAND.get(form.full, {}).items()) + columns:
         out = [o for o in out if o[0] != key]
         if value is not None:
             out.append((key,) + value)

@@ -100,6 +100,16 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.Tests
             return shownForm;
         }
 
+        /// <summary>The received message's form in its window, its page in front; each shown recipient line's label and box.</summary>
+        static Tuple<string, System.Drawing.Rectangle, System.Drawing.Rectangle>[] RecipientLines(IWindowForm window)
+        {
+            var form = (Control)((IDefaultWindowForm)window).InplaceFormCollectionContainer.Cast<IInplaceFormView>()
+                .Select(view => view.InplaceForm).OfType<BaseMailForm>().Single();
+            ShowPage(form);
+            return form.Controls.Find("_Label", true).Where(label => label.Visible)
+                .Select(label => Tuple.Create(label.Text.Trim(), label.Bounds, label.Parent.Controls.Find("AddressesText", false).Single().Bounds)).ToArray();
+        }
+
         static bool BodyShown(object form)
         {
             return ((BaseMailForm)form).BodyControl.ReadyState == Dravodor.JalmeZo.Messaging.Plugin.Interfaces.ReadyState.Complete;
@@ -216,6 +226,35 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.Tests
             IObjectHolder answer = WaitInInbox(annSession, s => s != subject && s.EndsWith(subject));
             Assert.NotNull(answer);
             Assert.NotEqual(BaseMailMessageHelper.GetSubject(answer), BaseMailMessageHelper.GetSubject(forwarded));
+        }
+
+        [Fact]
+        public void ReceivedMessageCardNamesItsTabsAndItsFromAndToLines()
+        {
+            DS.OID annOID, bobOID;
+            string ann = ClientLogin.CreateUser("Ann", "Secret-1", out annOID);
+            string bob = ClientLogin.CreateUser("Bob", "Secret-2", out bobOID);
+            string subject = "Card " + Guid.NewGuid().ToString("N");
+            JalmeZoSession bobSession = Login(bob, "Secret-2");
+            Write(Login(ann, "Secret-1"), bob, subject);
+            IObjectHolder received = WaitInInbox(bobSession, s => s == subject);
+            Assert.NotNull(received);
+
+            // The message opened from the inbox: its window's tabs and its From and To lines read their texts, each label beside its box.
+            IWindowForm window = _Client.OnUi(() => bobSession.ViewSite.CreateFormManager().OpenForm(bobSession, null, received.Id, null, true));
+            _Client.WaitForWindow(window);
+            string[] tabs = _Client.OnUi(() => TabsOf(window.Form));
+            Assert.Contains("Message", tabs);
+            Tuple<string, System.Drawing.Rectangle, System.Drawing.Rectangle>[] lines = null;
+            PluginClient.WaitUntil(30, () => (lines = _Client.OnUi(() => RecipientLines(window))).Any(l => l.Item1 == "From:"),
+                () => string.Join(", ", lines.Select(l => l.Item1)));
+            Assert.Equal(new[] { "From:", "To:" }, lines.Select(l => l.Item1).Where(t => t == "From:" || t == "To:").OrderBy(t => t).ToArray());
+            Assert.All(lines, l => Assert.True(l.Item2.Right <= l.Item3.Left, l.Item1 + " runs over its box: " + l.Item2 + " / " + l.Item3));
+        }
+
+        static string[] TabsOf(Control control)
+        {
+            return control.Controls.Cast<Control>().SelectMany(c => (c is TabPage ? new[] { c.Text } : new string[0]).Concat(TabsOf(c))).ToArray();
         }
     }
 }
