@@ -246,6 +246,9 @@ TEXTS = {
     ('Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Resource', 'SchemaOperatorsGroupName'): 'Schema operators',
     ('Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Resource', 'SchemaOperatorsGroupDescription'): 'Users who change the schema',
     ('Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Resource', 'ValidationGroupStartedText'): 'Checking the group "{0}".',
+    ('JalmeZo.Web.EDI.Views.Resource', 'DocumentNotDeliveredEDIText'): 'The document is not delivered through EDI.',
+    ('JalmeZo.Web.Vchasno.Views.Resource', 'DocumentNotDeliveredVchasnoText'): 'The document is not delivered through Vchasno.',
+    ('Dravodor.JalmeZo.EDI.Plugin.Resource', 'SendDone'): 'The document is sent.',
     # Texts with the {n} slots their callers fill, and texts of files whose other texts are Russian.
     ('Dravodor.JalmeZo.ExternalModules.History.EventAnalysis.DescriptionEmitters.ObjectDescriptionEmitterResource', 'ChildCopiedDescription'): 'Скопирован {0} в «{1}»',
     ('Dravodor.JalmeZo.ExternalModules.History.EventAnalysis.DescriptionEmitters.ObjectDescriptionEmitterResource', 'ChildCreatedDescription'): 'Создан {0} в «{1}»',

@@ -273,7 +273,7 @@ namespace Dravodor.JalmeZo.EDI.Plugin.Tests
 					string[] messages = new string[0], errors = new string[0];
 					PluginClient.WaitUntil(120, () => (messages = _Client.TakeShownMessages()).Length > 0 || (errors = _Client.TakeShownErrors()).Length > 0 || started() != null);
 					Assert.True(started() == null && errors.Length == 0, started() + string.Join("\n", errors));
-					Assert.Contains(messages, m => m.EndsWith("SendDone"));
+					Assert.Contains(messages, m => m.EndsWith("The document is sent."));
 				}
 				finally
 				{

@@ -239,7 +239,7 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 		{
 			DS.OID incoming = _Document(_DocumentType("JalmeZo.EDI.Incoming.Document"));
 			SiteResponse card = _Site.SignIn().Get("ObjectForm/ShowPartial/" + incoming.Text());
-			_Shows(card, "<div class=\"DocumentIncomingFormContainer\">", "DocumentNotDeliveredEDIText", "\"documentId\": '" + incoming.Text() + "'");
+			_Shows(card, "<div class=\"DocumentIncomingFormContainer\">", "The document is not delivered through EDI.", "\"documentId\": '" + incoming.Text() + "'");
 
 			DS.OID outgoing = _Document(_DocumentType("JalmeZo.EDI.Outgoing.Document"));
 			SiteResponse records = ModulePagesTests.Panel(_Site.SignIn(), outgoing, "EDI/DocumentOutgoingControl");
@@ -258,7 +258,7 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 			DS.OID incoming = _Document(_DocumentType("JalmeZo.Vchasno.Incoming.BaseDocument"));
 			SiteClient browser = _Site.SignIn();
 			SiteResponse card = browser.Get("ObjectForm/ShowPartial/" + incoming.Text());
-			_Shows(card, "<div class=\"DocumentIncomingFormContainer\">", "DocumentNotDeliveredVchasnoText", "\"documentId\": '" + incoming.Text() + "'", "Vchasno-RefreshDocumentStatus");
+			_Shows(card, "<div class=\"DocumentIncomingFormContainer\">", "The document is not delivered through Vchasno.", "\"documentId\": '" + incoming.Text() + "'", "Vchasno-RefreshDocumentStatus");
 			_Shows(browser.Post("Vchasno/CreateDialogReject", SiteClient.Form("documentOID", incoming.Text())), "<div class=\"form-group rejection-comment\">", "<textarea");
 			SiteResponse signatures = browser.Post("Vchasno/CreateDialogSelectionDigitalSignatureAndStamp", SiteClient.Form("documentID", incoming.Text()));
 			_Shows(signatures, "<div class=\"form-group signs-controls\">", "<div class=\"form-group stamp-controls\">");
@@ -274,7 +274,7 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 
 			DS.OID record = _Record(_Document(_DocumentType("JalmeZo.Vchasno.Outgoing.Multiside.Document")), 3);
 			SiteResponse form = browser.Get("ObjectForm/ShowPartial/" + record.Text());
-			_Shows(form, "<div class=\"MultisideRecordFormContainer\">", "CorrespondentText", "ParallelSignatureText", "OrderText", "value=\"3\"");
+			_Shows(form, "<div class=\"MultisideRecordFormContainer\">", "Correspondent", "Parallel signature", "Order", "value=\"3\"");
 		}
 
 		/// <summary>A record of a multiside document's mailing (its Vchasno multiside records), with its order, open to the site's user.</summary>
