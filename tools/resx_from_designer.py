@@ -249,6 +249,11 @@ TEXTS = {
     ('JalmeZo.Web.EDI.Views.Resource', 'DocumentNotDeliveredEDIText'): 'The document is not delivered through EDI.',
     ('JalmeZo.Web.Vchasno.Views.Resource', 'DocumentNotDeliveredVchasnoText'): 'The document is not delivered through Vchasno.',
     ('Dravodor.JalmeZo.EDI.Plugin.Resource', 'SendDone'): 'The document is sent.',
+    ('Dravodor.JalmeZo.EDI.Plugin.Resource', 'NotRegistrationFolderErrorText'): 'The folder is not a registration folder.',
+    ('Dravodor.JalmeZo.EDI.Plugin.Resource', 'DateRangeIsIncorrectErrorText'): 'The date range is incorrect.',
+    ('Dravodor.JalmeZo.EDI.Plugin.Resource', 'WorkCompletedMessText'): 'The work is completed.',
+    ('Dravodor.JalmeZo.EDI.Plugin.Resource', 'OtherDepartmentHasSameEDRPOU'): 'Another department has the same EDRPOU code.',
+    ('Dravodor.JalmeZo.EDI.Plugin.Resource', 'CannotChooseSelfDepartmentForEDI'): 'A department cannot be its own EDI department.',
     # Texts with the {n} slots their callers fill, and texts of files whose other texts are Russian.
     ('Dravodor.JalmeZo.ExternalModules.History.EventAnalysis.DescriptionEmitters.ObjectDescriptionEmitterResource', 'ChildCopiedDescription'): 'Скопирован {0} в «{1}»',
     ('Dravodor.JalmeZo.ExternalModules.History.EventAnalysis.DescriptionEmitters.ObjectDescriptionEmitterResource', 'ChildCreatedDescription'): 'Создан {0} в «{1}»',

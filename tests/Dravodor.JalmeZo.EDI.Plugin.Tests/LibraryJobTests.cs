@@ -124,7 +124,7 @@ namespace Dravodor.JalmeZo.EDI.Plugin.Tests
 				string[] shown = null, errors = null;
 				PluginClient.WaitUntil(60, () => (shown = _Client.TakeShownMessages()).Length > 0 | (errors = _Client.TakeShownErrors()).Length > 0);
 				Assert.Empty(errors);
-				Assert.Equal(new[] { "ActionRequestReceiptsForPeriodText: WorkCompletedMessText" }, shown);
+				Assert.Equal(new[] { "Request receipts for period: The work is completed." }, shown);
 				_Client.OnUi(() => search.Close());
 			}
 			finally
@@ -148,7 +148,7 @@ namespace Dravodor.JalmeZo.EDI.Plugin.Tests
 				});
 				string[] errors = null;
 				PluginClient.WaitUntil(30, () => (errors = _Client.TakeShownErrors()).Length > 0);
-				Assert.StartsWith("DateRangeIsIncorrectErrorText", errors.Single());
+				Assert.StartsWith("The date range is incorrect.", errors.Single());
 				Assert.Empty(_Client.TakeShownMessages());
 				_Client.OnUi(() => search.Close());
 			}

@@ -196,7 +196,7 @@ namespace Dravodor.JalmeZo.EDI.Plugin.Tests
 					var enable = PluginClient.Find<CheckBox>(page, "_CheckBoxEnable");
 					Assert.False(enable.Enabled);
 					Assert.False(enable.Checked);
-					Assert.Equal("NotRegistrationFolderErrorText", Errors(page).GetError(enable));
+					Assert.Equal("The folder is not a registration folder.", Errors(page).GetError(enable));
 				});
 			}
 			finally
@@ -223,7 +223,7 @@ namespace Dravodor.JalmeZo.EDI.Plugin.Tests
 					var code = PluginClient.Find<TextBox>(page, "_EDRPOUTextBox");
 					code.Text = edrpou;
 					Assert.False(((BasePropertiesControl)page).CanSave);
-					Assert.Equal("OtherDepartmentHasSameEDRPOU", Errors(page).GetError(code));
+					Assert.Equal("Another department has the same EDRPOU code.", Errors(page).GetError(code));
 				});
 			}
 			finally
@@ -245,7 +245,7 @@ namespace Dravodor.JalmeZo.EDI.Plugin.Tests
 					Control page = PluginClient.ShowPage(window, "SettingsForm");
 					var other = PluginClient.Find<ObjectReferenceValueEditorControl>(page, "_OtherDepartment");
 					other.Value = department;
-					Assert.Equal("CannotChooseSelfDepartmentForEDI", Errors(page).GetError(other));
+					Assert.Equal("A department cannot be its own EDI department.", Errors(page).GetError(other));
 				});
 			}
 			finally

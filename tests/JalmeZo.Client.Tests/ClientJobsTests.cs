@@ -149,7 +149,7 @@ namespace JalmeZo.Client.Tests
 			Assert.Contains("Administrator", _Client.OnUi(() => _Client.Browser.Text));
 			// The tree shows the root's folders: the system folders that schema validation makes are among the root's children and shown
 			// (other jobs on the same database add their own objects to the root).
-			var systemFolders = new HashSet<string> { "CategoriesDataStorage", "Common Objects", "ServiceDictionaries", "SystemDictionaries" };
+			var systemFolders = new HashSet<string> { "Categories data storage", "Common Objects", "Service dictionaries", "System dictionaries" };
 			Assert.Subset(new HashSet<string>(rootFolders), systemFolders);
 			Assert.Subset(new HashSet<string>(shown), systemFolders);
 			Assert.Contains(_Client.OnUi(() => PrivateRoot().Text), new[] { "User Private Folders(Administrator)" });
