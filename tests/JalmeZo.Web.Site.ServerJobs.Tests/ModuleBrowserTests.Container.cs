@@ -33,7 +33,7 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 			_Wait(By.XPath("//button[contains(@id,'-ButtonNew')]")).Click();
 			_Wait(By.CssSelector("button[id$='-button-to']")).Click();
 			// The picker's tree of address books and of the users and groups: the users' list.
-			_Wait(By.XPath("//div[contains(@class,'dictionariesSelectDialog')]//a[normalize-space()='UsersAndGroups']")).Click();
+			_Wait(By.XPath("//div[contains(@class,'dictionariesSelectDialog')]//a[normalize-space()='Users and groups']")).Click();
 			By rows = By.XPath("//div[contains(@class,'dictionariesSelectDialog')]//tbody/tr[@data-oid]");
 			_Wait(rows);
 			_WaitFor(() =>
