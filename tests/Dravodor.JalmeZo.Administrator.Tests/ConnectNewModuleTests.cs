@@ -10,13 +10,13 @@ using JalmeZo.ServerHarness;
 using Xunit;
 
 /// <summary>
-/// 048's "Connect new module": a module package in the server's modules folder (EM beside the server), described by its
-/// autoconfig.xml (003 Helper.ReadAutoconfig2), is offered in the dialog; Run registers it and the server starts it. The package is
-/// the "Physical person subsystem" library module's build output under a name of its own, an embedded module.
+/// 048's "Connect new module": the module packages the build lays out in the server's modules folder (EM beside the server), each
+/// described by its shipped autoconfig.xml (003 Helper.ReadAutoconfig2), are offered in the dialog; Run registers the chosen one and
+/// the server starts it. The package connected is the "Physical person subsystem" library module's, an embedded module.
 /// </summary>
 public class ConnectNewModuleTests : IClassFixture<ServerProcess>
 {
-	const string Project = "Dravodor.JalmeZo.ExternalModules.PhysicalPerson";
+	const string Name = "Physical person subsystem";
 
 	static T Field<T>(object owner, string name)
 	{
@@ -38,20 +38,12 @@ public class ConnectNewModuleTests : IClassFixture<ServerProcess>
 	[Fact]
 	public void APackageInTheModulesFolderIsListedConnectedAndStarted()
 	{
-		string built = Path.GetDirectoryName(Path.GetDirectoryName(typeof(ConnectNewModuleTests).Assembly.Location));
-		string harness = Environment.GetEnvironmentVariable("JALMEZO_SERVER_HARNESS") ?? Path.Combine(built, "JalmeZo.ServerHarness");
-		string package = "Package" + Guid.NewGuid().ToString("N");
-		string name = "Package module " + package;
-		string folder = Path.Combine(harness, "EM", package);
-		Directory.CreateDirectory(folder);
-		foreach (string file in Directory.GetFiles(Path.Combine(built, Project)))
-			File.Copy(file, Path.Combine(folder, Path.GetFileName(file)));
-		File.WriteAllText(Path.Combine(folder, "autoconfig.xml"), "<?xml version=\"1.0\" encoding=\"utf-8\"?>\n<AutoconfigParameters>" +
-			"<UniqName>" + name + "</UniqName><DisplayNames><DisplayName>" + name + "</DisplayName></DisplayNames>" +
-			"<Descriptions><Description>A module package</Description></Descriptions>" +
-			"<RelativePath>" + package + "\\" + Project + ".dll</RelativePath><ModuleType>Embedded</ModuleType></AutoconfigParameters>");
 		var modules = ((Dravodor.JalmeZo.ApplicationServer.ISession)Dravodor.JalmeZo.ApplicationServer.Connection.Connector.Connect(
 			ServerProcess.AdministratorConnectionString(ServerProcess.TcpUrl))).ExternalModulesManager;
+		// Another test on this database may have registered the module: the dialog offers only packages not registered.
+		ExternalModuleInformation registered = modules.GetExternalModules().SingleOrDefault(m => m.UniqueName == Name);
+		if (registered != null)
+			modules.UnregisterExternalModule(registered.ObjectID);
 
 		var form = ConsolePagesTests.StartConsole();
 		try
@@ -70,8 +62,9 @@ public class ConnectNewModuleTests : IClassFixture<ServerProcess>
 			Assert.True(dialog != null, "no dialog");
 			var combo = Field<ComboBox>(dialog, "_ExternalModuleComboBox");
 			ExternalModule offered = (ExternalModule)dialog.Invoke((Func<object>)(() =>
-				combo.Items.OfType<ExternalModule>().FirstOrDefault(m => m.UniqueName == name)));
+				combo.Items.OfType<ExternalModule>().FirstOrDefault(m => m.UniqueName == Name)));
 			Assert.True(offered != null, "the package is not offered");
+			Assert.Equal("fdeem://Dravodor.JalmeZo.ExternalModules.PhysicalPerson/Dravodor.JalmeZo.ExternalModules.PhysicalPerson.dll", offered.RelativePath);
 
 			dialog.Invoke((Action)(() => combo.SelectedItem = offered));
 			dialog.BeginInvoke((Action)(() => Field<Button>(dialog, "_RunButton").PerformClick()));
@@ -81,17 +74,16 @@ public class ConnectNewModuleTests : IClassFixture<ServerProcess>
 			Assert.Equal("MessageBoxForm", restart.GetType().Name);
 			restart.Invoke((Action)(() => restart.DialogResult = DialogResult.Cancel));
 
-			ExternalModuleInformation connected = modules.GetExternalModules().SingleOrDefault(m => m.UniqueName == name);
+			ExternalModuleInformation connected = modules.GetExternalModules().SingleOrDefault(m => m.UniqueName == Name);
 			Assert.True(connected != null, "not registered");
 			Assert.Equal(ExternalModuleInformation.StatusEnum.Started, connected.Status);
 		}
 		finally
 		{
 			form.Invoke((Action)form.Close);
-			ExternalModuleInformation left = modules.GetExternalModules().SingleOrDefault(m => m.UniqueName == name);
+			ExternalModuleInformation left = modules.GetExternalModules().SingleOrDefault(m => m.UniqueName == Name);
 			if (left != null)
 				modules.UnregisterExternalModule(left.ObjectID);
-			try { Directory.Delete(folder, true); } catch (IOException) { } catch (UnauthorizedAccessException) { }
 		}
 	}
 }

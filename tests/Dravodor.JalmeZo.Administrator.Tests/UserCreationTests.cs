@@ -19,19 +19,15 @@ using OIDs = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// The server with the business-logic module (134) run beside it as its own program, registered and started by the administrator
-/// (as the console's external modules page does): the module deploys its org structure (department dictionary, department and
-/// employee categories) that the console's users page creates employees with.
+/// The server with the business-logic module (134) registered from its shipped package in the server's modules folder (its
+/// autoconfig.xml: an embedded module, display name "Бизнес-логика") and started by the administrator: the module deploys its org
+/// structure (department dictionary, department and employee categories) that the console's users page creates employees with.
 /// </summary>
 public sealed class ServerWithBusinessLogic : IDisposable
 {
 	public const string ModuleName = "Business logic";
-	/// <summary>Its display name in a Russian installation, the name 037's role page asks the interface by (the server looks up by unique name, then display name).</summary>
-	public const string DisplayName = "Бизнес-логика";
 
-	readonly string _ModulesRoot = Path.Combine(Path.GetTempPath(), "JalmeZo-console-modules-" + Guid.NewGuid().ToString("N"));
 	public readonly ServerProcess Server;
-	readonly ModuleProcess _Module;
 
 	public ServerWithBusinessLogic()
 	{
@@ -42,27 +38,30 @@ public sealed class ServerWithBusinessLogic : IDisposable
 		Environment.SetEnvironmentVariable("JALMEZO_LICENSE_MODULES", modules);
 		try
 		{
-			// The tests run in the runner's own application domain: the module's build folder is found beside the test assembly's.
-			ModuleProcess.TestFolder = Path.GetDirectoryName(GetType().Assembly.Location);
-			_Module = new ModuleProcess(_ModulesRoot, "Dravodor.JalmeZo.ExternalModules.BusinessLogic.Module", "JalmeZo/BusinessLogic");
+			// The tests run in the runner's own application domain: the harness's build folder is found beside the test assembly's.
+			string harness = Environment.GetEnvironmentVariable("JALMEZO_SERVER_HARNESS") ?? Path.Combine(Path.GetDirectoryName(Path.GetDirectoryName(GetType().Assembly.Location)), "JalmeZo.ServerHarness");
 			var session = (Dravodor.JalmeZo.ApplicationServer.ISession)Dravodor.JalmeZo.ApplicationServer.Connection.Connector.Connect(
 				ServerProcess.AdministratorConnectionString(ServerProcess.TcpUrl));
+			ExternalModuleInformation package = Dravodor.JalmeZo.ApplicationServer.Utilities.ExternalModules.Helper.ReadAutoconfig(session,
+				Path.Combine(harness, "EM", "Dravodor.JalmeZo.ExternalModules.BusinessLogic.Module", "autoconfig.xml"));
 			IManager manager = session.ExternalModulesManager;
 			ExternalModuleInformation information = manager.GetExternalModules().FirstOrDefault(m => m.UniqueName == ModuleName);
 			if (information == null)
-				manager.RegisterExternalModule(new ExternalModuleInformation
-				{
-					ObjectID = OIDs.Unspecified, UniqueName = ModuleName, DisplayName = DisplayName, URL = _Module.Url,
-					UserAccount = OIDs.Unspecified, StartupType = ExternalModuleInformation.StartupTypeEnum.Manual
-				});
-			else
 			{
-				information.URL = _Module.Url;
-				information.DisplayName = DisplayName;
+				package.StartupType = ExternalModuleInformation.StartupTypeEnum.Manual;
+				manager.RegisterExternalModule(package);
+			}
+			else if (information.URL != package.URL || information.DisplayName != package.DisplayName)
+			{
+				if (information.Status == ExternalModuleInformation.StatusEnum.Started)
+					manager.StopExternalModule(information.ObjectID);
+				information.URL = package.URL;
+				information.DisplayName = package.DisplayName;
 				manager.ChangeExternalModule(information);
 			}
-			try { manager.StartExternalModule(manager.GetExternalModules().First(m => m.UniqueName == ModuleName).ObjectID); }
-			catch (Exception e) { throw new InvalidOperationException("The module did not start: " + e.Message + "; its output: " + _Module.Output, e); }
+			information = manager.GetExternalModules().First(m => m.UniqueName == ModuleName);
+			if (information.Status != ExternalModuleInformation.StatusEnum.Started)
+				manager.StartExternalModule(information.ObjectID);
 		}
 		catch
 		{
@@ -73,9 +72,7 @@ public sealed class ServerWithBusinessLogic : IDisposable
 
 	public void Dispose()
 	{
-		if (_Module != null) _Module.Dispose();
 		Server.Dispose();
-		try { Directory.Delete(_ModulesRoot, true); } catch (IOException) { } catch (UnauthorizedAccessException) { }
 	}
 }
 
