@@ -40,12 +40,7 @@ namespace Dravodor.JalmeZo.CalculatedFields.Plugin.Tests
         public CalculatedFieldsClient()
         {
             Dravodor.JalmeZo.ApplicationServer.ExternalModules.IManager modules = Session.Session.ExternalModulesManager;
-            // Deployed as the server's modules are, in its folder's EM folder (090's ExternalModuleHelper looks there, beside the
-            // server's own assemblies, for the modules it registers).
-            string source = Path.GetFullPath(Path.Combine(TestFolder, "..", Project));
-            Directory.CreateDirectory(_Folder);
-            foreach (string file in Directory.GetFiles(source))
-                File.Copy(file, Path.Combine(_Folder, Path.GetFileName(file)), true);
+            // The module's package, which the build lays out in the server's EM folder (tools/ExternalModule.targets).
             string url = "embedded:" + Path.Combine(_Folder, Project + ".dll");
             ExternalModuleInformation information = modules.GetExternalModules().FirstOrDefault(m => m.UniqueName == ExternalModule.Name);
             if (information == null)
@@ -68,7 +63,6 @@ namespace Dravodor.JalmeZo.CalculatedFields.Plugin.Tests
         public override void Dispose()
         {
             base.Dispose();
-            try { Directory.Delete(_Folder, true); } catch (IOException) { } catch (UnauthorizedAccessException) { }
         }
     }
 

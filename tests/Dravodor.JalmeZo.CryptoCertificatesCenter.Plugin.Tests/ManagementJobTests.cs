@@ -39,11 +39,7 @@ namespace Dravodor.JalmeZo.CryptoCertificatesCenter.Plugin.Tests
         public CertificatesCenterClient()
         {
             IManager modules = Session.Session.ExternalModulesManager;
-            // Deployed as the server's modules are, in its folder's EM folder.
-            string source = Path.GetFullPath(Path.Combine(TestFolder, "..", Project));
-            Directory.CreateDirectory(_Folder);
-            foreach (string file in Directory.GetFiles(source))
-                File.Copy(file, Path.Combine(_Folder, Path.GetFileName(file)), true);
+            // The module's package, which the build lays out in the server's EM folder (tools/ExternalModule.targets).
             string url = "embedded:" + Path.Combine(_Folder, Project + ".dll");
             // The module starts the business logic when that is registered (090's ExternalModuleHelper); on the shared test database
             // other jobs leave module programs registered but no longer running: this one runs without them.
@@ -71,7 +67,6 @@ namespace Dravodor.JalmeZo.CryptoCertificatesCenter.Plugin.Tests
         public override void Dispose()
         {
             base.Dispose();
-            try { Directory.Delete(_Folder, true); } catch (IOException) { } catch (UnauthorizedAccessException) { }
         }
     }
 

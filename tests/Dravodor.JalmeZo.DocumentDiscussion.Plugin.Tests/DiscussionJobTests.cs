@@ -45,9 +45,6 @@ namespace Dravodor.JalmeZo.DocumentDiscussion.Plugin.Tests
                 "Dravodor.JalmeZo.ExternalModules.BusinessLogic.Module.exe")));
             _Routing = new ModuleProcess(_ModulesRoot, "Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments", "JalmeZo/EDMS.RoutingDocuments");
             Start("EDMS.RoutingDocuments", _Routing.Url);
-            Directory.CreateDirectory(_Folder);
-            foreach (string file in Directory.GetFiles(Path.GetFullPath(Path.Combine(TestFolder, "..", Project))))
-                File.Copy(file, Path.Combine(_Folder, Path.GetFileName(file)), true);
             Start(ExternalModule.Name, "embedded:" + Path.Combine(_Folder, Project + ".dll"));
         }
 
@@ -76,7 +73,6 @@ namespace Dravodor.JalmeZo.DocumentDiscussion.Plugin.Tests
         {
             _Routing.Dispose();
             base.Dispose();
-            try { Directory.Delete(_Folder, true); } catch (IOException) { } catch (UnauthorizedAccessException) { }
             try { Directory.Delete(_ModulesRoot, true); } catch (IOException) { } catch (UnauthorizedAccessException) { }
         }
     }

@@ -39,11 +39,7 @@ namespace Dravodor.JalmeZo.MobileID.Plugin.Tests
         public MobileIDClient()
         {
             IManager modules = Session.Session.ExternalModulesManager;
-            // Deployed as the server's modules are, in its folder's EM folder.
-            string source = Path.GetFullPath(Path.Combine(TestFolder, "..", Project));
-            Directory.CreateDirectory(_Folder);
-            foreach (string file in Directory.GetFiles(source))
-                File.Copy(file, Path.Combine(_Folder, Path.GetFileName(file)), true);
+            // The module's package, which the build lays out in the server's EM folder (tools/ExternalModule.targets).
             string url = "embedded:" + Path.Combine(_Folder, Project + ".dll");
             ExternalModuleInformation information = modules.GetExternalModules().FirstOrDefault(m => m.UniqueName == ExternalModule.Name);
             if (information == null)
@@ -66,7 +62,6 @@ namespace Dravodor.JalmeZo.MobileID.Plugin.Tests
         public override void Dispose()
         {
             base.Dispose();
-            try { Directory.Delete(_Folder, true); } catch (IOException) { } catch (UnauthorizedAccessException) { }
         }
     }
 

@@ -35,11 +35,7 @@ namespace Dravodor.JalmeZo.WebXsp.Plugin.Tests
         public WebXspClient()
         {
             IManager modules = Session.Session.ExternalModulesManager;
-            // Deployed as the server's modules are, in its folder's EM folder.
-            string source = Path.GetFullPath(Path.Combine(TestFolder, "..", Project));
-            Directory.CreateDirectory(_Folder);
-            foreach (string file in Directory.GetFiles(source))
-                File.Copy(file, Path.Combine(_Folder, Path.GetFileName(file)), true);
+            // The module's package, which the build lays out in the server's EM folder (tools/ExternalModule.targets).
             string url = "embedded:" + Path.Combine(_Folder, Project + ".dll");
             // The module starts the modules it names when those are registered (090's ExternalModuleHelper); on the shared test database
             // other jobs leave module programs registered but no longer running: this one runs without them.
@@ -67,7 +63,6 @@ namespace Dravodor.JalmeZo.WebXsp.Plugin.Tests
         public override void Dispose()
         {
             base.Dispose();
-            try { Directory.Delete(_Folder, true); } catch (IOException) { } catch (UnauthorizedAccessException) { }
         }
     }
 

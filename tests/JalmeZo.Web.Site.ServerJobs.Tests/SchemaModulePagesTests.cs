@@ -39,9 +39,6 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 
 		public SchemaModules()
 		{
-			Directory.CreateDirectory(_Folder);
-			foreach (string file in Directory.GetFiles(_Built(Discussion)))
-				File.Copy(file, Path.Combine(_Folder, Path.GetFileName(file)), true);
 			using (ISession administrator = SiteWithServer.Session(ServerProcess.AdministratorLogin, ServerProcess.AdministratorPassword))
 			{
 				// The modules start the modules they name when those are registered (090's ExternalModuleHelper: discussion "EDMS.RoutingDocuments",
@@ -99,7 +96,6 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 				modules.StopExternalModule(modules.GetExternalModules().First(m => m.UniqueName == "EDMS").ObjectID);
 				_Start(modules, "Business logic", _BusinessLogicUrl);
 			}
-			try { Directory.Delete(_Folder, true); } catch (IOException) { } catch (UnauthorizedAccessException) { }
 		}
 	}
 
