@@ -54,6 +54,8 @@ public sealed class ModulesServer : IDisposable
 			});
 		else
 		{
+			if (information.Status == ExternalModuleInformation.StatusEnum.Started)
+				modules.StopExternalModule(information.ObjectID);
 			information.URL = module.Url;
 			modules.ChangeExternalModule(information);
 		}

@@ -40,6 +40,8 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Tests
                 });
             else
             {
+                if (information.Status == ExternalModuleInformation.StatusEnum.Started)
+                    modules.StopExternalModule(information.ObjectID);
                 information.URL = BusinessLogic.Url;
                 modules.ChangeExternalModule(information);
             }

@@ -41,6 +41,8 @@ namespace Dravodor.JalmeZo.GalviNor.Plugin.Tests
                 });
             else
             {
+                if (information.Status == ExternalModuleInformation.StatusEnum.Started)
+                    modules.StopExternalModule(information.ObjectID);
                 information.URL = Transport.Url;
                 modules.ChangeExternalModule(information);
             }

@@ -54,6 +54,8 @@ namespace Dravodor.JalmeZo.History.Plugin.Tests
                 });
             else
             {
+                if (information.Status == ExternalModuleInformation.StatusEnum.Started)
+                    modules.StopExternalModule(information.ObjectID);
                 information.URL = History.Url;
                 modules.ChangeExternalModule(information);
             }

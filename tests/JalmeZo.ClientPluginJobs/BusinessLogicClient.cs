@@ -43,6 +43,8 @@ namespace JalmeZo.ClientPluginJobs
 				});
 			else
 			{
+				if (information.Status == ExternalModuleInformation.StatusEnum.Started)
+					modules.StopExternalModule(information.ObjectID);
 				information.URL = _Module.Url;
 				information.DisplayName = DisplayName;
 				modules.ChangeExternalModule(information);

@@ -138,8 +138,11 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 			}
 			else if (information.URL != url)
 			{
+				if (information.Status == ExternalModuleInformation.StatusEnum.Started)
+					modules.StopExternalModule(information.ObjectID);
 				information.URL = url;
 				modules.ChangeExternalModule(information);
+				information = modules.GetExternalModules().First(i => i.UniqueName == name);
 			}
 			if (information.Status != ExternalModuleInformation.StatusEnum.Started)
 				modules.StartExternalModule(information.ObjectID);
