@@ -27,7 +27,10 @@ public class ConnectNewModuleTests : IClassFixture<ServerProcess>
 	{
 		for (int i = 0; i < 240; i++)
 		{
-			Form form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.IsHandleCreated && f.Visible && match(f));
+			Form form = null;
+			// The console's thread opens and closes forms meanwhile: a changed list is read again.
+			try { form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.IsHandleCreated && f.Visible && match(f)); }
+			catch (InvalidOperationException) { }
 			if (form != null)
 				return form as T;
 			Thread.Sleep(500);
