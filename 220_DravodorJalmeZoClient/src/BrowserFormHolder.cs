@@ -494,6 +494,11 @@ namespace Dravodor.JalmeZo.Client
                 _SelectInboxFolder(browserForm, privateRoot);
             }
 
+            // The browser is its sessions' context form while it is open (it clears this when it closes), so the windows
+            // the plug-ins open for them (mail, replies) open from it.
+            foreach (IJalmeZoSession session in browserForm.ObjectsTree.JalmeZoSessions)
+                ((IViewSiteChanger)session.ViewSite).ContextForm = browserForm;
+
             return browserForm;
         }
 

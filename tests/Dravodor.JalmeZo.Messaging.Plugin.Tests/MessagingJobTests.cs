@@ -6,7 +6,6 @@ using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
-using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectBrowser;
 using JalmeZo.ClientPluginJobs;
 using JalmeZo.ServerHarness;
 using Message = Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Message;
@@ -123,18 +122,13 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.Tests
             return received;
         }
 
-        /// <summary>
-        /// A user's client: its session, with its browser window (made as the client's BrowserFormHolder makes it, on a form
-        /// manager of the session's view site) as the context its mail windows open from.
-        /// </summary>
+        /// <summary>A user's client: its session, with the browser window the client's BrowserFormHolder opens for it.</summary>
         JalmeZoSession Login(string login, string password)
         {
             return _Client.OnUi(() =>
             {
                 JalmeZoSession session = PluginClient.Login(ServerProcess.ConnectionString(ServerProcess.TcpUrl, login, password));
-                var browser = new BrowserForm(session.ViewSite.CreateFormManager());
-                ((IViewSiteChanger)session.ViewSite).ContextForm = browser;
-                browser.Show();
+                new Dravodor.JalmeZo.Client.BrowserFormHolder(session, false, null, login, false).BrowserForm.Show();
                 _Sessions.Add(session);
                 return session;
             });
