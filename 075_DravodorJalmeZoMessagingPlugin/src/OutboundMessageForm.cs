@@ -691,7 +691,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin
             // Ctrl+Enter sends the message. The key is still passed to the base handler
             // afterwards.
             if (m.Msg == WinApi.WM_KEYDOWN)
-                if (WinApi.GetKeyState(WinApi.VK_CONTROL) < 0)
+                if ((ModifierKeys & Keys.Control) != 0)
                     if ((int)m.WParam == (int)Keys.Enter)
                         OnSendMessasgeButtonClick();
 

@@ -777,7 +777,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.MailRec
             {
                 using (var adrBookContainerHolder = Session.OpenObject(ApplicationServer.Messaging.Schema.AddressBookContainer.OID))
                 {
-                    _WindowForm = (IWindowForm)((IInfoManagerSupport)adrBookContainerHolder.Category).FormInfoManager.OpenForm(FormContext.Window, null);
+                    _WindowForm = (IWindowForm)((IInfoManagerSupport)adrBookContainerHolder.Category).FormInfoManager.OpenForm(FormContext.Window | FormContext.SelectionProvider, null);
                     try
                     {
                         if (_WindowForm == null)
