@@ -448,6 +448,66 @@ namespace JalmeZo.Client.Tests
 			});
 		}
 
+		static Control Find(Control window, string typeName)
+		{
+			return Descendants(window).First(c => c.GetType().Name == typeName && c.Visible);
+		}
+
+		/// <summary>The subjects of the messages in the user's Inbox (what the server holds).</summary>
+		string[] InboxSubjects()
+		{
+			var server = ServerSession();
+			var inbox = _Client.Session.GetSpecialMessagingFolder(Dravodor.JalmeZo.ApplicationServer.Messaging.SpecialMessagingFolder.Inbox);
+			var messages = server.ObjectDataManager.GetChildren(new[] { inbox }, new[] { MessagingSchema.MessagesFolder.PR_CONTAINER_CONTENTS }, default(DS.TableRestriction), default(DS.SortOrderSet));
+			return messages.Length == 0 ? new string[0] : server.ObjectDataManager.GetProperties(messages, new[] { MessagingSchema.Message.PR_SUBJECT })
+				.Select(p => p[0].Value.Discriminator == DS.ptError.ConstVal ? "" : p[0].Value.GetstrVal()).ToArray();
+		}
+
+		/// <summary>The message window shown whose subject matches, with its message's page brought to the front as the user clicks it.</summary>
+		static Form MessageWindow(Func<string, bool> subject)
+		{
+			var window = LoggedInClient.WaitForForm(f => f.Visible && Descendants(f).Any(c => c.Name == "_SendButton")
+				&& subject(Descendants(f).First(c => c.GetType().Name == "SubjectRichTextBox").Text), 60);
+			LoggedInClient.OnUi(window, () =>
+			{
+				Control page = Descendants(window).First(c => c.Name == "_SendButton");
+				while (page != null && !(page is TabPage)) page = page.Parent;
+				if (page != null) ((TabControl)page.Parent).SelectedTab = (TabPage)page;
+			});
+			return window;
+		}
+
+		[Fact]
+		public void ANewMessageWrittenFromTheFileMenuArrives()
+		{
+			string subject = "Typed " + Guid.NewGuid().ToString("N").Substring(0, 8);
+			string login = Dravodor.JalmeZo.ApplicationServer.Connection.ConnectionString.GetKeyValue(_Client.ConnectionString, "Login");
+			var browser = _Client.Browser;
+			var foldersNode = MessageFoldersNode();
+			// Inbox > Messages.
+			var inbox = _Client.OnUi(() =>
+			{
+				var folder = foldersNode.Nodes.OfType<ObjectTreeNode>().First(n => n.Text == "Inbox");
+				folder.Expand();
+				return folder.Nodes.OfType<ObjectsContainerTreeNode>()
+					.First(n => DS.TPropertyTagExtensions.IsEquals(n.ContainerAttribute.Tag, MessagingSchema.MessagesFolder.PR_CONTAINER_CONTENTS));
+			});
+			_Client.OnUi(() => Tree.SelectedNode = inbox);
+
+			LoggedInClient.WaitUntil(30, () => _Client.OnUi(() => Items(browser.MainMenuStrip.Items).Any(i => i.Name == "FolderViewFormActions.ActionCreateNewMessage")));
+			// File > Create > Create message: the user fills in the recipient (his own login) and the subject, then Send.
+			_Client.BeginOnUi(() => Click(browser, "FolderViewFormActions.ActionCreateNewMessage"));
+			var window = MessageWindow(s => s == "");
+			LoggedInClient.OnUi(window, () =>
+			{
+				var recipients = Descendants(window).OfType<Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.MailRecipientContainer.MailRecipientsContainer>().First();
+				recipients.RecipientListControlTo.RichTextBox.RichTextBox.Text = login;
+				Find(window, "SubjectRichTextBox").Text = subject;
+				((Button)Descendants(window).First(c => c.Name == "_SendButton")).PerformClick();
+			});
+			LoggedInClient.WaitUntil(60, () => InboxSubjects().Contains(subject));
+		}
+
 		/// <summary>Selects the folders node, the row of the object in its list, and File > Open objects: the object's window.</summary>
 		Form _OpenFromList(TreeNode folderNode, string name)
 		{
