@@ -57,7 +57,10 @@ namespace Dravodor.JalmeZo.ApplicationServer.ExternalModules
 			lock (_Sync)
 			{
 				foreach (ExternalModuleInformation information in _ReadInformations(oids))
+				{
+					_SetStatus(information, ExternalModuleInformation.StatusEnum.Stopped);
 					_Descriptors[information.ObjectID] = new Descriptor(information);
+				}
 			}
 
 			// A module that fails to start is traced; only a required one stops the server.
@@ -137,7 +140,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ExternalModules
 				OID oid = _Session.ObjectDataManager.CreateObject(SCH.Objects.ExternalModulesDictionary,
 					SCH.PropertyTags.ExternalModulesContainer, properties.ToArray());
 				information.ObjectID = oid;
-				information.Status = ExternalModuleInformation.StatusEnum.Stopped;
+				_SetStatus(information, ExternalModuleInformation.StatusEnum.Stopped);
 				_Descriptors[oid] = new Descriptor(information);
 				TraceSource.Instance.TraceInformation(string.Format(Resource.CreatedExternalModule, information.DisplayName));
 				return oid;
@@ -247,7 +250,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ExternalModules
 			{
 				if (descriptor.Interface != null)
 					throw new AlreadyStarted(Resource.ExternalModuleStartedAlreadyName, information.DisplayName);
-				information.Status = ExternalModuleInformation.StatusEnum.Starting;
+				_SetStatus(information, ExternalModuleInformation.StatusEnum.Starting);
 				TraceSource.Instance.TraceInformation(string.Format(Resource.ExternalModuleLaunch, information.DisplayName));
 
 				ISession moduleSession = null;
@@ -264,7 +267,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ExternalModules
 				}
 				catch (Exception exception)
 				{
-					information.Status = ExternalModuleInformation.StatusEnum.Stopped;
+					_SetStatus(information, ExternalModuleInformation.StatusEnum.Stopped);
 					if (moduleSession != null)
 						moduleSession.Dispose();
 					try
@@ -279,7 +282,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ExternalModules
 				}
 				descriptor.HasBeenStoppedByUser = false;
 				descriptor.AdjustNextCheckConnectionTime();
-				information.Status = ExternalModuleInformation.StatusEnum.Started;
+				_SetStatus(information, ExternalModuleInformation.StatusEnum.Started);
 			}
 			TraceSource.Instance.TraceInformation(string.Format(Resource.ExternalModuleAttached, information.DisplayName));
 			_SendActivity(oid, true);
@@ -299,7 +302,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ExternalModules
 			ExternalModuleInformation information = descriptor.Information;
 			lock (descriptor)
 			{
-				information.Status = ExternalModuleInformation.StatusEnum.Stopping;
+				_SetStatus(information, ExternalModuleInformation.StatusEnum.Stopping);
 				try
 				{
 					EXT.IExternalModule module = descriptor.Interface;
@@ -324,7 +327,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ExternalModules
 					{
 						// The module was not loaded.
 					}
-					information.Status = ExternalModuleInformation.StatusEnum.Stopped;
+					_SetStatus(information, ExternalModuleInformation.StatusEnum.Stopped);
 				}
 			}
 			TraceSource.Instance.TraceInformation(string.Format(Resource.ExternalModuleStopped, information.DisplayName));
@@ -431,6 +434,15 @@ namespace Dravodor.JalmeZo.ApplicationServer.ExternalModules
 					return descriptor;
 			}
 			throw new NotFound(Resource.ExternalModuleNotFound, OIDHelper.ToString(oid));
+		}
+
+		/// <summary>
+		/// The status is kept on the module's object too (its Status attribute), which the console's module list reads.
+		/// </summary>
+		private void _SetStatus(ExternalModuleInformation information, ExternalModuleInformation.StatusEnum status)
+		{
+			information.Status = status;
+			_Session.ObjectDataManager.SetProperties(information.ObjectID, new[] { ObjectPropertyBuilder.Create((int)status, SCH.PropertyTags.Status) });
 		}
 
 		private void _SendActivity(OID oid, bool activated)
