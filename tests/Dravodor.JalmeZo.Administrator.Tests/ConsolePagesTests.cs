@@ -222,4 +222,68 @@ public class ConsolePagesTests : IClassFixture<ServerProcess>
 		}
 	}
 
+	static Form WaitForForm(Func<Form, bool> match)
+	{
+		for (int i = 0; i < 240; i++)
+		{
+			Form form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.IsHandleCreated && f.Visible && match(f));
+			if (form != null)
+				return form;
+			Thread.Sleep(500);
+		}
+		return null;
+	}
+
+	/// <summary>
+	/// Connect new module on a package of the server's modules folder whose library holds no module: Run registers it, the server's
+	/// start fails, and the console shows why (the loader's own failure, which the server's exception carries).
+	/// </summary>
+	[Fact]
+	public void ConnectNewModuleShowsWhyAModuleCannotStart()
+	{
+		string built = Path.GetDirectoryName(Path.GetDirectoryName(typeof(ConsolePagesTests).Assembly.Location));
+		string harness = Environment.GetEnvironmentVariable("JALMEZO_SERVER_HARNESS") ?? Path.Combine(built, "JalmeZo.ServerHarness");
+		string package = "Package" + Guid.NewGuid().ToString("N");
+		string name = "Package module " + package;
+		string folder = Path.Combine(harness, "EM", package);
+		Directory.CreateDirectory(folder);
+		File.Copy(Path.Combine(harness, "Dravodor.TemplateLibrary.dll"), Path.Combine(folder, "Dravodor.TemplateLibrary.dll"));
+		File.WriteAllText(Path.Combine(folder, "autoconfig.xml"), "<?xml version=\"1.0\" encoding=\"utf-8\"?>\n<AutoconfigParameters>" +
+			"<UniqName>" + name + "</UniqName><DisplayNames><DisplayName>" + name + "</DisplayName></DisplayNames>" +
+			"<RelativePath>" + package + "\\Dravodor.TemplateLibrary.dll</RelativePath><ModuleType>Embedded</ModuleType></AutoconfigParameters>");
+		var modules = ((Dravodor.JalmeZo.ApplicationServer.ISession)Dravodor.JalmeZo.ApplicationServer.Connection.Connector.Connect(
+			ServerProcess.AdministratorConnectionString(ServerProcess.TcpUrl))).ExternalModulesManager;
+
+		var form = StartConsole();
+		try
+		{
+			Control page = ShowPage<ExternalModulesControlHolder>(form);
+			form.BeginInvoke((Action)(() => ((ToolStripButton)page.GetType().GetField("_ConnectNewModuleToolStripButton", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(page)).PerformClick()));
+			var dialog = (ConnectNewModuleForm)WaitForForm(f => f is ConnectNewModuleForm);
+			Assert.True(dialog != null, "no dialog");
+			dialog.Invoke((Action)(() =>
+			{
+				var combo = (ComboBox)typeof(ConnectNewModuleForm).GetField("_ExternalModuleComboBox", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog);
+				combo.SelectedItem = combo.Items.OfType<ExternalModule>().Single(m => m.UniqueName == name);
+			}));
+			dialog.BeginInvoke((Action)(() => ((Button)typeof(ConnectNewModuleForm).GetField("_RunButton", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog)).PerformClick()));
+			var shown = (Dravodor.FUIS.ErrorUI.ExceptionForm)WaitForForm(f => f is Dravodor.FUIS.ErrorUI.ExceptionForm);
+			Assert.True(shown != null, "no error shown");
+			string why = (string)shown.Invoke((Func<object>)(() => shown.ExtendedMessage));
+			// The loader's failure, which the server's exception carries.
+			Assert.True(why.Contains(typeof(TypeLoadException).FullName + ":"), why);
+			shown.Invoke((Action)(() => shown.DialogResult = DialogResult.OK));
+			// The restart offer that follows; Cancel keeps the console running.
+			Form restart = WaitForForm(f => f.GetType().Name == "MessageBoxForm");
+			restart.Invoke((Action)(() => restart.DialogResult = DialogResult.Cancel));
+		}
+		finally
+		{
+			form.Invoke((Action)form.Close);
+			ExternalModuleInformation left = modules.GetExternalModules().SingleOrDefault(m => m.UniqueName == name);
+			if (left != null)
+				modules.UnregisterExternalModule(left.ObjectID);
+			try { Directory.Delete(folder, true); } catch (IOException) { } catch (UnauthorizedAccessException) { }
+		}
+	}
 }

@@ -20,6 +20,10 @@ namespace Dravodor.JalmeZo.ApplicationServer.ExternalModules
         {
         }
 
+		public ExternalModulesException(string message, Exception innerException) : base(message, innerException)
+        {
+        }
+
 		/// <summary>
 		/// The message is built with string.Format, so values must match the placeholders in format
 		/// or a FormatException is thrown.
