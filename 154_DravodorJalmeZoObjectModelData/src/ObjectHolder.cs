@@ -1675,9 +1675,6 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
                         }
                         foreach (ObjectHolder child in childrenList)
                         {
-                            // A child made under another holder of this new object (a clone OpenObject gave, such as a page's upload
-                            // request's, since closed, which kept the object's first OID) is created under this one, which has the server's.
-                            child._ParentObject = this;
                             child.InternalSaveChanges(this);
                         }
 
