@@ -4,6 +4,7 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl;
+using Dravodor.JalmeZo.ApplicationServer.ExternalModules;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
 using Dravodor.JalmeZo.BusinessLogic;
@@ -27,7 +28,7 @@ namespace Dravodor.JalmeZo.ManagerDocumentsProjects.Plugin.Tests
 {
 	// The participants' document projects wizard (207), loaded by the client from its Plugins folder, run from the Tools menu of a
 	// client logged in to a server with the business-logic module, which deploys the document project category (015) as it starts. The
-	// users' project subsystem (096), which the absent EDMS module would deploy, is imported from its part's build. An employee gets its projects
+	// users' project subsystem (096) is deployed by the EDMS module (034), started in the server's embedded loader. An employee gets its projects
 	// folder ("Projects") from its template through the module (EmployeeManagement.ChangeTemplate). In the wizard the user picks add or
 	// remove, ticks employees on the route wizard's participants page and document project types (the children of the document project
 	// category) on the next page; the progress page adds them to (or removes them from) the document types available to create of each
@@ -41,7 +42,19 @@ namespace Dravodor.JalmeZo.ManagerDocumentsProjects.Plugin.Tests
 		{
 			_Client = client;
 			PluginClient.LoadPlugin("Dravodor.JalmeZo.ManagerDocumentsProjects.Plugin");
-			_Client.DeployCategories(typeof(EDMSTags).Assembly, "Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Category.User.ProjectSubsystem.xml");
+			// The EDMS module (034), which deploys the users' project subsystem as it starts, in the server's embedded loader.
+			const string Edms = "Dravodor.JalmeZo.ExternalModules.EDMS.Components";
+			var modules = _Client.Session.Session.ExternalModulesManager;
+			if (!modules.GetExternalModules().Any(m => m.UniqueName == "EDMS"))
+				modules.RegisterExternalModule(new ExternalModuleInformation
+				{
+					ObjectID = OIDs.Unspecified, UniqueName = "EDMS", DisplayName = "EDMS", UserAccount = OIDs.Unspecified,
+					URL = "embedded:" + System.IO.Path.GetFullPath(System.IO.Path.Combine(PluginClient.TestFolder, "..", Edms, Edms + ".dll")),
+					StartupType = ExternalModuleInformation.StartupTypeEnum.Manual
+				});
+			ExternalModuleInformation edms = modules.GetExternalModules().First(m => m.UniqueName == "EDMS");
+			if (edms.Status != ExternalModuleInformation.StatusEnum.Started)
+				modules.StartExternalModule(edms.ObjectID);
 		}
 
 		IObjectDataManager Data
