@@ -13,6 +13,8 @@ using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using OIDs = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
 using ObjectsSchema = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Nomenclature = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Nomenklature.Schema.Nomenclature;
+using NomenclatureFolder = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Nomenklature.Schema.Folder;
+using ObjectWithNomenclature = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Nomenklature.Schema.ObjectWithNomenklature;
 using Routes = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
 using RegisteredDocument = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration.Schema.Document;
 
@@ -20,10 +22,11 @@ using RegisteredDocument = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Regist
 
 namespace Dravodor.JalmeZo.NomenclatureTransfer.Plugin.Tests
 {
-	// The nomenclature transfer (210), loaded by the client from its Plugins folder, run from the Tools menu of an object browser of a
-	// client logged in to a server with the business-logic module: for the chosen nomenclature (134's nomenclature category, which the
-	// module deploys as it starts) and folder, the progress page moves the folder's registered documents of the period (last year) that are
-	// not in work (a started, unfinished route) from the folder's documents into the nomenclature's.
+	// The nomenclature transfer (210), loaded by the client from its Plugins folder beside the EDMS plug-ins (112: the nomenclature
+	// dictionary's chooser), run from the Tools menu of an object browser of a client logged in to a server with the business-logic
+	// module: for the chosen nomenclature (134's nomenclature categories and dictionary, which the module deploys as it starts) and
+	// folder, the progress page moves the folder's registered documents of the period (the nomenclature's year, last year) that are not
+	// in work (a started, unfinished route) from the folder's documents into the nomenclature's.
 	public class NomenclatureTransferJobTests : IClassFixture<BusinessLogicClient>
 	{
 		readonly BusinessLogicClient _Client;
@@ -32,6 +35,9 @@ namespace Dravodor.JalmeZo.NomenclatureTransfer.Plugin.Tests
 		{
 			_Client = client;
 			PluginClient.LoadPlugin("Dravodor.JalmeZo.NomenclatureTransfer.Plugin");
+			const string Edms = "Dravodor.JalmeZo.EDMS.Plugins";
+			Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.PluginManagment.LoadExtensionsFromAssembly(
+				Assembly.LoadFrom(System.IO.Path.Combine(PluginClient.ClientFolder, "Plugins", Edms, Edms + ".dll")));
 		}
 
 		IObjectDataManager Data
@@ -92,14 +98,16 @@ namespace Dravodor.JalmeZo.NomenclatureTransfer.Plugin.Tests
 		{
 			string suffix = Guid.NewGuid().ToString("N").Substring(0, 8);
 			DS.OID department = MakeDepartment("Department " + suffix);
-			// The department's folder (the folder browser's root) with the folder of documents and the nomenclature in it.
+			// The department's folder (the folder browser's root) with the folder of documents in it; the department's nomenclature
+			// folder of last year with the nomenclature in it.
 			DS.OID departmentFolder = MakeFolder(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy, Folder.Category.OID,
 				"Department folder " + suffix);
 			Data.SetProperties(department, ObjectPropertyBuilder.Create(departmentFolder, Department.Attributes.Folder.Tag));
 			DS.OID folder = MakeFolder(departmentFolder, Folder.Attributes.Folders.Tag, Folder.Category.OID, "Folder " + suffix);
-			DS.OID nomenclature = MakeFolder(departmentFolder, Folder.Attributes.Folders.Tag, Nomenclature.Category.OID, "Nomenclature " + suffix,
-				ObjectPropertyBuilder.Create(department, Nomenclature.Attributes.Department.Tag));
 			int lastYear = DateTime.Now.Year - 1;
+			DS.OID year = MakeFolder(department, ObjectWithNomenclature.Attributes.Folders.Tag, NomenclatureFolder.Category.OID, lastYear.ToString());
+			DS.OID nomenclature = MakeFolder(year, NomenclatureFolder.Attributes.Nomenklatures.Tag, Nomenclature.Category.OID, "Nomenclature " + suffix,
+				ObjectPropertyBuilder.Create(department, Nomenclature.Attributes.Department.Tag));
 			DS.OID ofThePeriod = MakeDocument(folder, "Of the period " + suffix, new DateTime(lastYear, 6, 15));
 			DS.OID later = MakeDocument(folder, "Later " + suffix, new DateTime(lastYear + 1, 1, 15));
 			// In work: its route has started and not finished.
@@ -129,29 +137,40 @@ namespace Dravodor.JalmeZo.NomenclatureTransfer.Plugin.Tests
 				});
 				var wizard = (Dravodor.FUIS.Wizard.Master)_Client.WaitForForm(f => f.GetType().Name == "NomenclatureTransferWizard" && f.Visible, 60, started);
 				Assert.Equal("WelcomePage", _Client.OnUi(() => wizard.CurrentPage.GetType().Name));
-				// The nomenclature's chooser: the department dictionary's window (037 FormInfoManager.OpenForm(FormContext.Window)) with
-				// the dictionary's forms, its departments among them; no form of the dictionary lists nomenclatures, so the nomenclature
-				// is given as the chooser leaves it in the wizard (the object opened, its names fetched); the page shows what the wizard holds.
-				_Client.OnUi(() =>
-				{
-					var chosen = _Client.Session.OpenObject(nomenclature);
-					chosen.ReSetFetchedAttributes(new[] { "Display name", "Department" });
-					wizard.GetType().GetField("Nomenklature").SetValue(wizard, chosen);
-				});
 				ClickNext(wizard);
 				Assert.Equal("SelectPage", _Client.OnUi(() => wizard.CurrentPage.GetType().Name));
+				// The nomenclature's chooser: the nomenclature dictionary's window, its departments' tree and the nomenclatures of the
+				// selected department and year; the year typed, the department's node clicked, its nomenclature's row chosen (Enter).
 				var choosing = _Client.BeginOnUi(() => PluginClient.Find<Button>(wizard, "_Button_Nomenklature").PerformClick());
 				var chooser = _Client.WaitForForm(f => f.GetType().Name == "DefaultWindowForm" && f.Visible, 60, choosing);
-				PluginClient.WaitUntil(30, () => _Client.OnUi(() => Controls(chooser).Any(c => c.GetType().Name == "DepartmentContainerControl")),
+				Control form = null;
+				PluginClient.WaitUntil(30, () => (form = _Client.OnUi(() => Controls(chooser).FirstOrDefault(c => c.GetType().Name == "NomenklatureChooseInplaceForm"))) != null,
 					() => _Client.OnUi(() => PluginClient.Dump(chooser)));
-				_Client.OnUi(() => chooser.Close());
+				_Client.OnUi(() => Controls(form).OfType<NumericUpDown>().Single().Value = lastYear);
+				TreeNode departmentNode = null;
+				PluginClient.WaitUntil(30, () => (departmentNode = _Client.OnUi(() => Controls(form).OfType<TreeView>().Single().Nodes.Cast<TreeNode>()
+					.SelectMany(n => n.Nodes.Cast<TreeNode>()).FirstOrDefault(n => n.Text == "Department " + suffix))) != null,
+					() => _Client.OnUi(() => PluginClient.Dump(form)));
+				_Client.OnUi(() => departmentNode.TreeView.SelectedNode = departmentNode);
+				var nomenclatures = _Client.OnUi(() => Controls(form).OfType<ObjectContainerControl>().Single());
+				PluginClient.WaitUntil(30, () => _Client.OnUi(() => nomenclatures.DataGridView.RowCount > 0), () => _Client.OnUi(() => PluginClient.Dump(form)));
+				_Client.OnUi(() =>
+				{
+					nomenclatures.Selection.SetSelection(new[] { nomenclature });
+					// Enter on the selected row.
+					nomenclatures.GetType().GetMethod("OnSelectedObjectsChoosed", BindingFlags.Instance | BindingFlags.NonPublic)
+						.Invoke(nomenclatures, new object[] { new System.ComponentModel.CancelEventArgs() });
+				});
+				PluginClient.WaitUntil(30, () => _Client.OnUi(() => !chooser.Visible));
 				Assert.Null(choosing());
 				Assert.Equal("Nomenclature " + suffix, _Client.OnUi(() => PluginClient.Find<TextBox>(wizard, "_TextBox_Nomenklature").Text));
-				// Without a department and a folder the page refuses to go on.
+				Assert.Equal("Department " + suffix, _Client.OnUi(() => PluginClient.Find<TextBox>(wizard, "_TextBox_Department").Text));
+				// Without a folder the page refuses to go on.
 				_Client.OnUi(() => PluginClient.Find<Button>(wizard, "_NextButton").PerformClick());
 				Assert.Equal("SelectPage", _Client.OnUi(() => wizard.CurrentPage.GetType().Name));
 
-				// The department: its dialog (the department dictionary's tree), the department's node picked, OK.
+				// The department again: its dialog (the department dictionary's tree, the nomenclature's department preselected), the
+				// department's node picked, OK.
 				var picking = _Client.BeginOnUi(() => PluginClient.Find<Button>(wizard, "_Button_Department").PerformClick());
 				var departments = _Client.WaitForForm(f => f.GetType().Name == "SelectDepartmentDialog" && f.Visible, 60, picking);
 				// The dialog opens with the dictionary's node expanded; the department's node, as the user clicks it.

@@ -69,11 +69,11 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Versioning
 
 		#region .ctor
 		/// <summary>
-		/// 363 is the schema version passed to SchemaVersionUpdater. Raise it whenever this
+		/// 364 is the schema version passed to SchemaVersionUpdater. Raise it whenever this
 		/// loader's output changes, otherwise LoadSchema will not run again on existing databases.
 		/// </summary>
 		public SchemaLoader(ISession session)
-			: base(session, "Business logic", 363)
+			: base(session, "Business logic", 364)
 		{
 			// A null session is rejected here so _ImportXMLData never dereferences null later.
 			_Session = session ?? throw new ArgumentNullException("session");
@@ -291,6 +291,10 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Versioning
 					"Dravodor.JalmeZo.ExternalModules.BusinessLogic.DocumentProject.Schema.Document.xml", null, true);
 				// The nomenclature (a department's folder), which the nomenclature transfer moves documents into.
 				_ImportXMLData("Dravodor.JalmeZo.ExternalModules.BusinessLogic.Nomenklature.Schema.Categories.xml", null, true);
+				_ImportXMLData("Dravodor.JalmeZo.ExternalModules.BusinessLogic.Nomenklature.Schema.Objects.xml", null, false);
+				// A department holds its nomenclatures' folders (the nomenclature dictionary's chooser lists them by department).
+				if (!_Session.ObjectDataManager.CategoriesManager.IsOrInheritedFrom(Schema.Department.Category.OID, Nomenklature.Schema.ObjectWithNomenklature.Category.OID))
+					_Session.ObjectDataManager.CategoriesManager.AppendParentCategories(Schema.Department.Category.OID, new OID[] { Nomenklature.Schema.ObjectWithNomenklature.Category.OID });
 
 				// Схема регистрации
 				using (Registration.Schema.Deployer registrationSchema = new Registration.Schema.Deployer(serverSessionHolder, Main.Instance))

@@ -55,20 +55,21 @@ namespace Dravodor.JalmeZo.NomenclatureTransfer.Plugin.Wizard.Pages
                 if ((dlg.ShowModal(this) == DialogResult.OK) &&
                                                                 (dlg.SelectedDepartment != null))
                 {
-                    // The wizard holds the opened objects, so the previous holder is disposed
-                    // before it is replaced.
+                    // The dialog, given the wizard's department, may hand back that same holder,
+                    // so the choice is opened before the previous holder is disposed.
+                    IObjectHolder department = _Wizard.JalmeZoSession.OpenObject(dlg.SelectedDepartment.Id);
                     if (_Wizard.Department != null)
                     {
                         _Wizard.Department.Dispose();
                         _Wizard.Department = null;
                     }
 
-                    _Wizard.Department = _Wizard.JalmeZoSession.OpenObject(dlg.SelectedDepartment.Id);
+                    _Wizard.Department = department;
                     _Wizard.Department.ReSetFetchedAttributes( new string[] { "Display name"});
 
                     // The validators check the text boxes, not the wizard objects, so the text
                     // must be filled in before validating.
-                    _TextBox_Department.Text = dlg.SelectedDepartment.DisplayName;
+                    _TextBox_Department.Text = _Wizard.Department.DisplayName;
                     _ValidateDepartmentTextBox();
 
                     // The folder is cleared because the folder browser is rooted at the
@@ -90,7 +91,7 @@ namespace Dravodor.JalmeZo.NomenclatureTransfer.Plugin.Wizard.Pages
         /// </summary>
         void _Button_Nomenklature_Click(object sender, EventArgs e)
         {
-            using (IObjectHolder nomenclatureDepartment = _Wizard.JalmeZoSession.OpenObject(DepartmentDictionary.Folder.OID))
+            using (IObjectHolder nomenclatureDepartment = _Wizard.JalmeZoSession.OpenObject(ExternalModules.BusinessLogic.Nomenklature.Schema.Dictionary.Objects.Dictionary))
             {
                 IWindowForm departmentForm =
                     (IWindowForm)(((IInfoManagerSupport)nomenclatureDepartment.Category).FormInfoManager.OpenForm(FormContext.Window, null));
