@@ -1675,7 +1675,13 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
                         }
                         foreach (ObjectHolder child in childrenList)
                         {
+                            // A child made under another internal clone of this object (the session's OpenObject of a new object, such as
+                            // a page's upload request's), which kept the object's first OID, is saved under this one, which has the server's.
+                            IObjectHolder childParent = child._ParentObject;
+                            if ((childParent as ObjectHolder)?._CreatedObjects == _CreatedObjects)
+                                child._ParentObject = this;
                             child.InternalSaveChanges(this);
+                            child._ParentObject = childParent;
                         }
 
                         _StepProgress();

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using Dravodor.JalmeZo.ApplicationServer;
 using OpenQA.Selenium;
@@ -63,6 +64,45 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 			_Wait(By.CssSelector("iframe[id$='Content__ifr']"));
 			_Wait(By.CssSelector("button[id$='-buttonSignature']")).Click();
 			_WaitFor(() => ((string)_Browser.ExecuteScript("return tinymce.activeEditor.getContent();")).Contains(text));
+			_AssertNoScriptErrors();
+		}
+
+		/// <summary>
+		/// The site's user writes a new message to himself with a file attached through the card's Add attachment (its file input) and
+		/// sends it: it is in his Inbox with its file, which its card lists with its size in bytes and downloads with the same bytes.
+		/// </summary>
+		[Fact]
+		public void ANewMessageWithAFileAttachedIsSentWithItsFile()
+		{
+			string subject = "File sent " + Guid.NewGuid().ToString("N").Substring(0, 8);
+			string file = Path.Combine(Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), subject.Replace(' ', '-'))).FullName, "note.txt");
+			string text = string.Concat(Enumerable.Repeat("A line of the note.\n", 27)) + "The end of the note";
+			File.WriteAllText(file, text);
+			_Open("ObjectBrowser");
+			_OpenInbox();
+			_Wait(By.XPath("//button[contains(@id,'-ButtonNew')]")).Click();
+			_Wait(By.CssSelector("input[id$='ToAddresses-editor']")).SendKeys(_Site.Login);
+			_Wait(By.CssSelector("input[name='Properties[PR_SUBJECT]']")).SendKeys(subject);
+			_Browser.FindElement(By.CssSelector("input.attachmentListInput")).SendKeys(file);
+			_Wait(By.XPath("//div[@class='attachment-item'][contains(.,'note.txt')]"));
+			_Browser.FindElement(By.Id("send-button")).Click();
+			_WaitForMessage(_Site.Login, subject);
+
+			DS.OID message;
+			using (ISession session = SiteWithServer.Session(_Site.Login, SiteWithServer.Password))
+				message = session.ObjectDataManager.GetChildren(new[] { UserFolders.Folder(session, "Inbox") }, new[] { Messaging.MessagesFolder.PR_CONTAINER_CONTENTS },
+					default(DS.TableRestriction), default(DS.SortOrderSet)).Single(oid =>
+					{
+						DS.ObjectProperty property = session.ObjectDataManager.GetProperties(oid, new[] { Subject })[0];
+						return property.PropertyTag.Type == Subject.Type && property.Value.GetstrVal().Contains(subject);
+					});
+			_Open("ObjectForm/Show/" + message.Text());
+			IWebElement item = _Wait(By.XPath("//div[@class='attachment-item'][contains(.,'note.txt')]"));
+			// (Its size is the attachment object's size in bytes, as the client's attachment list shows it.)
+			Assert.Matches(@"^\(\d+\)$", item.FindElement(By.ClassName("attachment-size")).Text.Trim());
+			// The list's link gives the file's data.
+			Assert.Equal(text, _Browser.ExecuteAsyncScript("fetch(arguments[0]).then(r => r.text()).then(arguments[arguments.length - 1]);",
+				item.FindElement(By.TagName("a")).GetAttribute("href")));
 			_AssertNoScriptErrors();
 		}
 
