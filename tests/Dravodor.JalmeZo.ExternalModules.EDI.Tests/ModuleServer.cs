@@ -4,14 +4,13 @@ using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.Connection;
 using Dravodor.JalmeZo.ApplicationServer.ExternalModules;
 using JalmeZo.ServerHarness;
-using OIDs = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
 
-// The application server (the harness) with a licence that names the EDI and Vchasno modules and the business logic. The EDI
-// (002) and Vchasno (190) modules are libraries, not programs: the server runs them in its embedded loader ("embedded:path" of
-// the module's assembly in its build folder), as it runs the business logic (134), which they need.
+// The application server (the harness) with a licence that names the EDI, Vchasno and digital signature modules and the business
+// logic. The EDI (002) and Vchasno (190) modules are libraries, not programs: the server runs them in its embedded loader, from their
+// packages in its modules folder (EM), as it runs the business logic (134), which they need.
 public sealed class ModuleServer : IDisposable
 {
-	public const string LicenseModules = "BusinessLogic=;EDI=True;Vchasno=True";
+	public const string LicenseModules = "BusinessLogic=;EDI=True;Vchasno=True;EDMS_DigitalSignature=True";
 
 	public readonly ServerProcess Server;
 
@@ -19,12 +18,9 @@ public sealed class ModuleServer : IDisposable
 	{
 		Environment.SetEnvironmentVariable("JALMEZO_LICENSE_MODULES", LicenseModules);
 		Server = new ServerProcess();
-		// The modules folder of a deployed server (EM beside it), which the modules' start (090's ExternalModuleHelper) reads.
-		Directory.CreateDirectory(Path.Combine(Environment.GetEnvironmentVariable("JALMEZO_SERVER_HARNESS") ??
-			Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "JalmeZo.ServerHarness"), "EM"));
-		Start("Business logic", "Dravodor.JalmeZo.ExternalModules.BusinessLogic.Module", ".exe");
-		// EDI and Vchasno start "EDMS" and "Digital signature" when they are registered (090's ExternalModuleHelper); on the shared test
-		// database other jobs leave "Digital signature" registered as a program that is no longer running: these modules run without it.
+		Start("Business logic", "Dravodor.JalmeZo.ExternalModules.BusinessLogic.Module");
+		// EDI and Vchasno register "EDMS" and "Digital signature" from their packages and start them (090's ExternalModuleHelper); on the
+		// shared test database other jobs leave them registered and stopped (elsewhere, or under a licence without them): registered anew.
 		IManager modules = Administrator().ExternalModulesManager;
 		foreach (string name in new[] { "EDMS", "Digital signature" })
 		{
@@ -39,18 +35,21 @@ public sealed class ModuleServer : IDisposable
 		return (ISession)Connector.Connect(ServerProcess.ConnectionString(ServerProcess.TcpUrl, ServerProcess.AdministratorLogin, ServerProcess.AdministratorPassword));
 	}
 
-	/// <summary>Registers the module's assembly under its unique name (the name its schema loader asks for) and starts it.</summary>
-	public ExternalModuleInformation Start(string uniqueName, string project, string extension)
+	/// <summary>Registers the module from its package in the server's modules folder (its autoconfig.xml) and starts it.</summary>
+	public ExternalModuleInformation Start(string uniqueName, string project)
 	{
-		IManager modules = Administrator().ExternalModulesManager;
-		string url = "embedded:" + Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", project, project + extension));
+		ISession administrator = Administrator();
+		IManager modules = administrator.ExternalModulesManager;
+		ExternalModuleInformation package = Dravodor.JalmeZo.ApplicationServer.Utilities.ExternalModules.Helper.ReadAutoconfig(administrator,
+			Path.Combine(Environment.GetEnvironmentVariable("JALMEZO_SERVER_HARNESS") ?? Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "JalmeZo.ServerHarness"),
+				"EM", project, "autoconfig.xml"));
+		string url = package.URL;
 		ExternalModuleInformation information = Find(modules, uniqueName);
 		if (information == null)
-			modules.RegisterExternalModule(new ExternalModuleInformation
-			{
-				ObjectID = OIDs.Unspecified, UniqueName = uniqueName, DisplayName = uniqueName, URL = url,
-				UserAccount = OIDs.Unspecified, StartupType = ExternalModuleInformation.StartupTypeEnum.Manual
-			});
+		{
+			package.StartupType = ExternalModuleInformation.StartupTypeEnum.Manual;
+			modules.RegisterExternalModule(package);
+		}
 		else if (information.URL != url)
 		{
 			if (information.Status == ExternalModuleInformation.StatusEnum.Started)

@@ -18,7 +18,7 @@ public class ModuleStartTests
 	[Fact]
 	public void ModuleStartsAndItsSchemaIsLoaded()
 	{
-		ExternalModuleInformation information = _Server.Start("EDI", "Dravodor.JalmeZo.ExternalModules.EDI", ".dll");
+		ExternalModuleInformation information = _Server.Start("EDI", "Dravodor.JalmeZo.ExternalModules.EDI");
 		Assert.Equal(ExternalModuleInformation.StatusEnum.Started, information.Status);
 		var categories = ModuleServer.Administrator().ObjectDataManager.CategoriesManager;
 		DS.OID[] found = categories.FindCategories(EDISchema.DocumentOutgoing.Category.Name, EDISchema.BaseRecord.Category.Name);

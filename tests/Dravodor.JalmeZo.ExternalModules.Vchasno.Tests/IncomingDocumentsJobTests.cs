@@ -27,7 +27,7 @@ public class IncomingDocumentsJobTests
 	public IncomingDocumentsJobTests(ModuleServer server)
 	{
 		_Server = server;
-		_Server.Start("Vchasno", "Dravodor.JalmeZo.ExternalModules.Vchasno", ".dll");
+		_Server.Start("Vchasno", "Dravodor.JalmeZo.ExternalModules.Vchasno");
 	}
 
 	/// <summary>A department of the business logic with the integration's settings (as the plug-in's settings form writes them).</summary>

@@ -18,7 +18,7 @@ public class ModuleStartTests
 	[Fact]
 	public void ModuleStartsAndItsSchemaIsLoaded()
 	{
-		ExternalModuleInformation information = _Server.Start("Vchasno", "Dravodor.JalmeZo.ExternalModules.Vchasno", ".dll");
+		ExternalModuleInformation information = _Server.Start("Vchasno", "Dravodor.JalmeZo.ExternalModules.Vchasno");
 		Assert.Equal(ExternalModuleInformation.StatusEnum.Started, information.Status);
 		var categories = ModuleServer.Administrator().ObjectDataManager.CategoriesManager;
 		DS.OID[] found = categories.FindCategories(VchasnoSchema.DocumentOutgoing.Category.Name, VchasnoSchema.BaseRecord.Category.Name);
