@@ -29,16 +29,16 @@ namespace BrimeTro.Plugin.Tests
 	{
 		public BrimeTroClient()
 		{
-			_Start(ModuleName, "Dravodor.JalmeZo.ExternalModules.BusinessLogic.Module", ".exe");
-			_Start(ExternalModule.ExternalModule.Name, "BrimeTro.ExternalModule", ".dll");
-			_Start("EDMS", "Dravodor.JalmeZo.ExternalModules.EDMS.Components", ".dll");
+			_Start(ModuleName, "Dravodor.JalmeZo.ExternalModules.BusinessLogic.Module");
+			_Start(ExternalModule.ExternalModule.Name, "BrimeTro.ExternalModule");
+			_Start("EDMS", "Dravodor.JalmeZo.ExternalModules.EDMS.Components");
 			DeployCategories(typeof(BrimeTroClient).Assembly, "BrimeTroCategories.xml");
 		}
 
-		void _Start(string name, string project, string extension)
+		void _Start(string name, string project)
 		{
 			IManager modules = Session.Session.ExternalModulesManager;
-			string url = "embedded:" + Path.GetFullPath(Path.Combine(TestFolder, "..", project, project + extension));
+			string url = PackageUrl(project);
 			ExternalModuleInformation information = modules.GetExternalModules().FirstOrDefault(m => m.UniqueName == name);
 			if (information == null)
 				modules.RegisterExternalModule(new ExternalModuleInformation

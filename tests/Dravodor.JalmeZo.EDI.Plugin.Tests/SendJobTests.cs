@@ -387,7 +387,7 @@ namespace Dravodor.JalmeZo.EDI.Plugin.Tests
 
 				// The EDMS correspondents' dictionary (096 Dictionaries.KorrespondentsDictionary), where the processor files the sender as a
 				// counterparty (the EDMS correspondent category): the EDMS module (034) deploys both as it starts.
-				_Client.StartEmbedded("EDMS", Edms, Edms + ".dll");
+				_Client.StartEmbedded("EDMS", Edms);
 
 				var other = new Dravodor.JalmeZo.ExternalModules.EDI.Core.Request(_Service.Url, new System.Net.Http.HttpClient());
 				string message, xmlB64, pdfB64, requestJson;
@@ -406,7 +406,7 @@ namespace Dravodor.JalmeZo.EDI.Plugin.Tests
 						Data.SetProperties(enabledDepartment, new[] { ObjectPropertyBuilder.Create(false, EDISchema.Settings.IntegrationEnabled.Tag) });
 				// The processor takes the files' signatures through the digital-signature module (018) before it acknowledges the
 				// package: 018 runs in the server's embedded loader beside EDI.
-				_Client.StartEmbedded(DigitalSignature, DigitalSignatureProject, DigitalSignatureProject + ".exe");
+				_Client.StartEmbedded(DigitalSignature, DigitalSignatureProject);
 				_Client.Session.Session.TaskManager.ExecuteTask(EDISchema.DocumentsTask.ID);
 
 				// The task's downloader takes the package from the service (rcv) and its processor files it in the department's

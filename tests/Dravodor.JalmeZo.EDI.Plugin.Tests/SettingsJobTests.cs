@@ -39,8 +39,6 @@ namespace Dravodor.JalmeZo.EDI.Plugin.Tests
 
 		public EDIClient()
 		{
-			// The modules folder of a deployed server (EM beside it), which the module's start (090's ExternalModuleHelper) reads.
-			Directory.CreateDirectory(Path.Combine(Environment.GetEnvironmentVariable("JALMEZO_SERVER_HARNESS"), "EM"));
 			IManager modules = Session.Session.ExternalModulesManager;
 			// EDI starts "EDMS" and "Digital signature" when they are registered; on the shared test database other jobs leave them
 			// registered as programs that no longer run: the module runs without them.
@@ -50,14 +48,14 @@ namespace Dravodor.JalmeZo.EDI.Plugin.Tests
 				if (other != null && other.Status != ExternalModuleInformation.StatusEnum.Started)
 					modules.UnregisterExternalModule(other.ObjectID);
 			}
-			StartEmbedded("EDI", Project, Project + ".dll");
+			StartEmbedded("EDI", Project);
 		}
 
-		/// <summary>Registers a module's assembly from its build folder under its unique name in the server's embedded loader and starts it.</summary>
-		public void StartEmbedded(string uniqueName, string project, string file)
+		/// <summary>Registers a module from its package in the server's modules folder under its unique name and starts it.</summary>
+		public void StartEmbedded(string uniqueName, string project)
 		{
 			IManager modules = Session.Session.ExternalModulesManager;
-			string url = "embedded:" + Path.GetFullPath(Path.Combine(TestFolder, "..", project, file));
+			string url = PackageUrl(project);
 			ExternalModuleInformation information = modules.GetExternalModules().FirstOrDefault(m => m.UniqueName == uniqueName);
 			if (information == null)
 				modules.RegisterExternalModule(new ExternalModuleInformation

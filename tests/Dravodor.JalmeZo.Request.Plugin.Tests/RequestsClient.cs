@@ -23,20 +23,17 @@ namespace Dravodor.JalmeZo.Request.Plugin.Tests
 
 		public RequestsClient()
 		{
-			// The modules folder of a deployed server (EM beside it), which a module's start (090's ExternalModuleHelper) reads.
-			Directory.CreateDirectory(Path.Combine(Environment.GetEnvironmentVariable("JALMEZO_SERVER_HARNESS") ??
-				Path.Combine(TestFolder, "..", "JalmeZo.ServerHarness"), "EM"));
-			Embedded("Business logic", "Dravodor.JalmeZo.ExternalModules.BusinessLogic.Module", ".exe");
-			Embedded("EDMS.RoutingDocuments", "Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments", ".exe");
-			Embedded("Requests", "Dravodor.JalmeZo.ExternalModules.Workflows.Request", ".dll");
+			Embedded("Business logic", "Dravodor.JalmeZo.ExternalModules.BusinessLogic.Module");
+			Embedded("EDMS.RoutingDocuments", "Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments");
+			Embedded("Requests", "Dravodor.JalmeZo.ExternalModules.Workflows.Request");
 			// The EDMS module (034's library) serves the approval card (112's, under 213's request approval form) the current user.
-			Embedded("EDMS", "Dravodor.JalmeZo.ExternalModules.EDMS.Components", ".dll");
+			Embedded("EDMS", "Dravodor.JalmeZo.ExternalModules.EDMS.Components");
 		}
 
-		void Embedded(string uniqueName, string project, string extension)
+		void Embedded(string uniqueName, string project)
 		{
 			IManager modules = Session.Session.ExternalModulesManager;
-			string url = "embedded:" + Path.GetFullPath(Path.Combine(TestFolder, "..", project, project + extension));
+			string url = PackageUrl(project);
 			ExternalModuleInformation information = modules.GetExternalModules().FirstOrDefault(m => m.UniqueName == uniqueName);
 			if (information == null)
 				modules.RegisterExternalModule(new ExternalModuleInformation

@@ -35,19 +35,16 @@ namespace Dravodor.JalmeZo.TicketAuthentication.Plugin.Tests
 
         public TicketClient()
         {
-            // The modules folder of a deployed server (EM beside it), which a module's start (090's ExternalModuleHelper) reads.
-            Directory.CreateDirectory(Path.Combine(Environment.GetEnvironmentVariable("JALMEZO_SERVER_HARNESS")
-                ?? Path.GetFullPath(Path.Combine(TestFolder, "..", "JalmeZo.ServerHarness")), "EM"));
-            _Embedded("Business logic", "Dravodor.JalmeZo.ExternalModules.BusinessLogic.Module", ".exe");
-            _Embedded("EDMS.RoutingDocuments", "Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments", ".exe");
-            _Embedded(ExternalModule.Name, "Dravodor.JalmeZo.ExternalModules.TicketAuthentication", ".dll");
+            _Embedded("Business logic", "Dravodor.JalmeZo.ExternalModules.BusinessLogic.Module");
+            _Embedded("EDMS.RoutingDocuments", "Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments");
+            _Embedded(ExternalModule.Name, "Dravodor.JalmeZo.ExternalModules.TicketAuthentication");
         }
 
-        /// <summary>Registers the module's assembly from its build folder for the embedded loader (or points its registration there) and starts it.</summary>
-        void _Embedded(string uniqueName, string project, string extension)
+        /// <summary>Registers the module from its package in the server's modules folder (or points its registration there) and starts it.</summary>
+        void _Embedded(string uniqueName, string project)
         {
             IManager modules = Session.Session.ExternalModulesManager;
-            string url = "embedded:" + Path.GetFullPath(Path.Combine(TestFolder, "..", project, project + extension));
+            string url = PackageUrl(project);
             ExternalModuleInformation information = modules.GetExternalModules().FirstOrDefault(m => m.UniqueName == uniqueName);
             if (information == null)
                 modules.RegisterExternalModule(new ExternalModuleInformation

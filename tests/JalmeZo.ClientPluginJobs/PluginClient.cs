@@ -110,6 +110,13 @@ namespace JalmeZo.ClientPluginJobs
 			Session = OnUi(() => Login(ServerProcess.AdministratorConnectionString(ServerProcess.TcpUrl)));
 		}
 
+		/// <summary>The URL of a module's package in the server's modules folder (its autoconfig.xml, which the console's Connect new module reads).</summary>
+		public string PackageUrl(string project)
+		{
+			return Dravodor.JalmeZo.ApplicationServer.Utilities.ExternalModules.Helper.ReadAutoconfig(Session.Session,
+				Path.Combine(Environment.GetEnvironmentVariable("JALMEZO_SERVER_HARNESS"), "EM", project, "autoconfig.xml")).URL;
+		}
+
 		/// <summary>The texts of the error dialogs the client showed (and the watcher closed) since the last call.</summary>
 		public string[] TakeShownErrors()
 		{
