@@ -121,9 +121,9 @@ public sealed class ModulesServer : IDisposable
 	{
 		foreach (string name in uniqueNames)
 			if (name == "TokenAuthentication")
-				Embedded(name, "Dravodor.JalmeZo.ExternalModules.TokenAuthentication", ".dll");
+				Embedded(name, "Dravodor.JalmeZo.ExternalModules.TokenAuthentication");
 			else if (name == "Business logic")
-				Embedded(name, Programs[name][0], ".exe");
+				Embedded(name, Programs[name][0]);
 			else
 				Shared(Programs[name][0], Programs[name][1], name);
 	}
@@ -144,11 +144,13 @@ public sealed class ModulesServer : IDisposable
 			modules.StopExternalModule(information.ObjectID);
 	}
 
-	/// <summary>A module's assembly from its build folder run in the server's embedded loader ("embedded:path").</summary>
-	public static void Embedded(string uniqueName, string project, string extension)
+	/// <summary>A module from its package in the server's modules folder (its autoconfig.xml) run in the server's embedded loader.</summary>
+	public static void Embedded(string uniqueName, string project)
 	{
-		IManager modules = Administrator().ExternalModulesManager;
-		string url = "embedded:" + Path.GetFullPath(Path.Combine(ModuleProcess.TestFolder, "..", project, project + extension));
+		ISession administrator = Administrator();
+		IManager modules = administrator.ExternalModulesManager;
+		string url = Dravodor.JalmeZo.ApplicationServer.Utilities.ExternalModules.Helper.ReadAutoconfig(administrator, Path.Combine(Environment.GetEnvironmentVariable("JALMEZO_SERVER_HARNESS") ??
+			Path.GetFullPath(Path.Combine(ModuleProcess.TestFolder, "..", "JalmeZo.ServerHarness")), "EM", project, "autoconfig.xml")).URL;
 		ExternalModuleInformation information = Find(modules, uniqueName);
 		if (information == null)
 		{

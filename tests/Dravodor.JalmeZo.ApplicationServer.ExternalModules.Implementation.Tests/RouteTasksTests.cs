@@ -47,10 +47,7 @@ public class RouteTasksTests : IClassFixture<ModulesServer>
 	public void APerformerGetsTheStartedPointAsATaskInItsTaskFolder()
 	{
 		_Server.Requires("Business logic");
-		// The modules folder of a deployed server (EM beside it), which the module's start (090's ExternalModuleHelper) reads.
-		Directory.CreateDirectory(Path.Combine(Environment.GetEnvironmentVariable("JALMEZO_SERVER_HARNESS") ??
-			Path.Combine(ModuleProcess.TestFolder, "..", "JalmeZo.ServerHarness"), "EM"));
-		ModulesServer.Embedded(Name, ModulesServer.Programs[Name][0], ".exe");
+		ModulesServer.Embedded(Name, ModulesServer.Programs[Name][0]);
 		_SendAndCheckTasks();
 	}
 
@@ -61,9 +58,7 @@ public class RouteTasksTests : IClassFixture<ModulesServer>
 	public void APerformerGetsTheTaskAfterTheModulesAreRestarted()
 	{
 		_Server.Requires("Business logic");
-		Directory.CreateDirectory(Path.Combine(Environment.GetEnvironmentVariable("JALMEZO_SERVER_HARNESS") ??
-			Path.Combine(ModuleProcess.TestFolder, "..", "JalmeZo.ServerHarness"), "EM"));
-		ModulesServer.Embedded(Name, ModulesServer.Programs[Name][0], ".exe");
+		ModulesServer.Embedded(Name, ModulesServer.Programs[Name][0]);
 		_SendAndCheckTasks();
 		var modules = ModulesServer.Administrator().ExternalModulesManager;
 		foreach (string name in new[] { "Business logic", Name })

@@ -40,8 +40,8 @@ namespace Dravodor.JalmeZo.EDI.Plugin.Tests
 		public EDIClient()
 		{
 			IManager modules = Session.Session.ExternalModulesManager;
-			// EDI starts "EDMS" and "Digital signature" when they are registered; on the shared test database other jobs leave them
-			// registered as programs that no longer run: the module runs without them.
+			// EDI registers "EDMS" and "Digital signature" from their packages and starts them; on the shared test database other jobs leave
+			// them registered and stopped (elsewhere, or under a licence without them): registered anew.
 			foreach (string name in new[] { "EDMS", "Digital signature" })
 			{
 				ExternalModuleInformation other = modules.GetExternalModules().FirstOrDefault(m => m.UniqueName == name);

@@ -28,20 +28,17 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Tests
 
         protected RoutingClient(string plugin)
         {
-            // The modules folder of a deployed server (EM beside it), which a module's start (090's ExternalModuleHelper) reads.
-            Directory.CreateDirectory(Path.Combine(Environment.GetEnvironmentVariable("JALMEZO_SERVER_HARNESS") ??
-                Path.Combine(TestFolder, "..", "JalmeZo.ServerHarness"), "EM"));
             Embedded("Business logic", "Dravodor.JalmeZo.ExternalModules.BusinessLogic.Module");
             // The EDMS module (034's library) serves the approval card the current user's IUser.
-            Embedded("EDMS", "Dravodor.JalmeZo.ExternalModules.EDMS.Components", ".dll");
+            Embedded("EDMS", "Dravodor.JalmeZo.ExternalModules.EDMS.Components");
             Embedded("EDMS.RoutingDocuments", "Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments");
             LoadPlugin(plugin);
         }
 
-        protected void Embedded(string uniqueName, string project, string extension = ".exe")
+        protected void Embedded(string uniqueName, string project)
         {
             IManager modules = Session.Session.ExternalModulesManager;
-            string url = "embedded:" + Path.GetFullPath(Path.Combine(TestFolder, "..", project, project + extension));
+            string url = PackageUrl(project);
             ExternalModuleInformation information = modules.GetExternalModules().FirstOrDefault(m => m.UniqueName == uniqueName);
             if (information == null)
                 modules.RegisterExternalModule(new ExternalModuleInformation

@@ -32,7 +32,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.Tests
         public ReportingClient() : base("Dravodor.JalmeZo.EDMS.Reporting.Plugin")
         {
             // The physical person subsystem gives the outgoing letters report its correspondents' addresses.
-            Embedded("Physical person subsystem", "Dravodor.JalmeZo.ExternalModules.PhysicalPerson", ".dll");
+            Embedded("Physical person subsystem", "Dravodor.JalmeZo.ExternalModules.PhysicalPerson");
         }
     }
 

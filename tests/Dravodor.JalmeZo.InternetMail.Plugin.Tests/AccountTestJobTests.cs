@@ -44,7 +44,7 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin.Tests
             _Client = client;
             PluginClient.LoadPlugin("Dravodor.JalmeZo.InternetMail.Plugin");
             ModuleProcess.TestFolder = PluginClient.TestFolder;
-            ModulesServer.Embedded("InternetMail transport", Module, ".exe");
+            ModulesServer.Embedded("InternetMail transport", Module);
         }
 
         [Fact]
