@@ -34,9 +34,6 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 
 		readonly string _BusinessLogicUrl;
 
-		readonly string _Folder = Path.Combine(Environment.GetEnvironmentVariable("JALMEZO_SERVER_HARNESS")
-			?? Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "JalmeZo.ServerHarness")), "EM", Discussion);
-
 		public SchemaModules()
 		{
 			using (ISession administrator = SiteWithServer.Session(ServerProcess.AdministratorLogin, ServerProcess.AdministratorPassword))
@@ -51,19 +48,14 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 				// business logic's persistent events (034's EventControllerBase), which 134 hands only to callers in its own process (its
 				// ServerSession.GetInterface): as deployed, both run in the server's embedded loader. The site's 134 program is started again in Dispose.
 				_BusinessLogicUrl = administrator.ExternalModulesManager.GetExternalModules().First(m => m.UniqueName == "Business logic").URL;
-				_Start(administrator.ExternalModulesManager, "Business logic", "embedded:" + Path.Combine(_Built(BusinessLogic), BusinessLogic + ".exe"));
+				_Start(administrator.ExternalModulesManager, "Business logic", SiteWithServer.PackageUrl(administrator, BusinessLogic));
 				// The EDMS module (034), which a registrable document's card asks for its project state.
-				_Start(administrator.ExternalModulesManager, "EDMS", "embedded:" + Path.Combine(_Built(Edms), Edms + ".dll"));
-				_Start(administrator.ExternalModulesManager, "EDMS.RoutingDocuments", "embedded:" + Path.Combine(_Built(Routing), Routing + ".exe"));
-				_Start(administrator.ExternalModulesManager, "DocumentDiscussion", "embedded:" + Path.Combine(_Folder, Discussion + ".dll"));
-				_Start(administrator.ExternalModulesManager, "EDI", "embedded:" + Path.Combine(_Built("Dravodor.JalmeZo.ExternalModules.EDI"), "Dravodor.JalmeZo.ExternalModules.EDI.dll"));
-				_Start(administrator.ExternalModulesManager, "Vchasno", "embedded:" + Path.Combine(_Built("Dravodor.JalmeZo.ExternalModules.Vchasno"), "Dravodor.JalmeZo.ExternalModules.Vchasno.dll"));
+				_Start(administrator.ExternalModulesManager, "EDMS", SiteWithServer.PackageUrl(administrator, Edms));
+				_Start(administrator.ExternalModulesManager, "EDMS.RoutingDocuments", SiteWithServer.PackageUrl(administrator, Routing));
+				_Start(administrator.ExternalModulesManager, "DocumentDiscussion", SiteWithServer.PackageUrl(administrator, Discussion));
+				_Start(administrator.ExternalModulesManager, "EDI", SiteWithServer.PackageUrl(administrator, "Dravodor.JalmeZo.ExternalModules.EDI"));
+				_Start(administrator.ExternalModulesManager, "Vchasno", SiteWithServer.PackageUrl(administrator, "Dravodor.JalmeZo.ExternalModules.Vchasno"));
 			}
-		}
-
-		static string _Built(string project)
-		{
-			return Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", project));
 		}
 
 		static void _Start(IManager modules, string name, string url)

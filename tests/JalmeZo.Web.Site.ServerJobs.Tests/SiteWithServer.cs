@@ -54,20 +54,19 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 			// (113 ApplicationController.ReloadCultureSettings).
 			Environment.SetEnvironmentVariable("LANG", "C.UTF-8");
 			// The licence's module entries the server reads as it starts: the business logic's (its licensed departments: any), the history's
-			// and those of the library modules SchemaModulePagesTests and PortalApprovalTests start (document discussion, EDI, Vchasno, portal approval),
+			// and those of the library modules SchemaModulePagesTests and PortalApprovalTests start (document discussion, EDI, Vchasno, portal approval,
+			// the digital signature module EDI starts),
 			// the business logic's work statistics (whose operators see 196's statistics form), EDMS projects (152's create-project button) and the
 			// internet-mail transport's (the account page's internal addresses, an external account's Test settings).
-			Environment.SetEnvironmentVariable("JALMEZO_LICENSE_MODULES", "BusinessLogic=;EDMS_Projects=True;History=True;DocumentDiscussion=True;EDI=True;Vchasno=True;WebPortalApproval=True;WorkStatistics=True;InternetMailTransport=True");
+			Environment.SetEnvironmentVariable("JALMEZO_LICENSE_MODULES", "BusinessLogic=;EDMS_Projects=True;History=True;DocumentDiscussion=True;EDI=True;Vchasno=True;WebPortalApproval=True;WorkStatistics=True;InternetMailTransport=True;EDMS_DigitalSignature=True");
 			Server = new ServerProcess();
 			_BusinessLogic = new ModuleProcess(_ModulesRoot, "Dravodor.JalmeZo.ExternalModules.BusinessLogic.Module", "JalmeZo/BusinessLogic");
 			_History = new ModuleProcess(_ModulesRoot, "Dravodor.JalmeZo.ExternalModules.History", "JalmeZo/History");
 			using (ISession administrator = Session(ServerProcess.AdministratorLogin, ServerProcess.AdministratorPassword))
 			{
 				CreateUser(administrator, Login);
-				_StartModule(administrator.ExternalModulesManager, "TokenAuthentication", "embedded:" + Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..",
-					"Dravodor.JalmeZo.ExternalModules.TokenAuthentication", "Dravodor.JalmeZo.ExternalModules.TokenAuthentication.dll")));
-				_StartModule(administrator.ExternalModulesManager, "InternetMail transport", "embedded:" + Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..",
-					"Dravodor.JalmeZo.ExternalModules.InternetMail.Transport", "Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.exe")));
+				_StartModule(administrator.ExternalModulesManager, "TokenAuthentication", PackageUrl(administrator, "Dravodor.JalmeZo.ExternalModules.TokenAuthentication"));
+				_StartModule(administrator.ExternalModulesManager, "InternetMail transport", PackageUrl(administrator, "Dravodor.JalmeZo.ExternalModules.InternetMail.Transport"));
 				_StartModule(administrator.ExternalModulesManager, "Business logic", _BusinessLogic.Url);
 				_StartModule(administrator.ExternalModulesManager, "History", _History.Url);
 			}
@@ -116,6 +115,13 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 				changer.ScrambledPassword = rsa.Encrypt(Encoding.UTF8.GetBytes(Password), false);
 			}
 			return user;
+		}
+
+		/// <summary>The URL of a module's package in the server's modules folder (its autoconfig.xml, which the console's Connect new module reads).</summary>
+		public static string PackageUrl(ISession administrator, string project)
+		{
+			return Dravodor.JalmeZo.ApplicationServer.Utilities.ExternalModules.Helper.ReadAutoconfig(administrator, Path.Combine(Environment.GetEnvironmentVariable("JALMEZO_SERVER_HARNESS")
+				?? Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "JalmeZo.ServerHarness")), "EM", project, "autoconfig.xml")).URL;
 		}
 
 		/// <summary>
