@@ -1,10 +1,13 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
+using Dravodor.AdministratorWizard.UI.ExternalModules;
 using Dravodor.AdministratorWizard.UI.NavigationList;
 using Dravodor.AdministratorWizard.UI.SettingsControls;
+using Dravodor.JalmeZo.ApplicationServer.ExternalModules;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer;
 using JalmeZo.ServerHarness;
 using Xunit;
@@ -30,6 +33,15 @@ public class ConsolePagesTests : IClassFixture<ServerProcess>
 			form = Application.OpenForms.OfType<Dravodor.JalmeZo.Administrator.MainForm>().FirstOrDefault(f => f.IsHandleCreated && f.Visible);
 		}
 		Assert.NotNull(form);
+		// Mono's WindowsFormsSynchronizationContext posts through one static control made on the process's first UI thread: a console
+		// started after another one in this test process gets one on its own thread, as the console's own process has (a progress
+		// window's BackgroundWorker completes through it).
+		form.Invoke((Action)(() =>
+		{
+			var control = new Control();
+			control.CreateControl();
+			typeof(WindowsFormsSynchronizationContext).GetField("invoke_control", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, control);
+		}));
 		return form;
 	}
 
@@ -139,18 +151,55 @@ public class ConsolePagesTests : IClassFixture<ServerProcess>
 		}
 	}
 
-	[Fact]
-	public void ExternalModulesPageListsTheRegisteredModules()
+	/// <summary>The module's row's Status cell, as the page's list shows it.</summary>
+	static string StatusOf(Dravodor.JalmeZo.Administrator.MainForm form, Control page, string name)
 	{
+		return (string)form.Invoke((Func<object>)(() =>
+		{
+			DataGridViewRow row = List(page).DataGridView.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells[1].FormattedValue == name);
+			return row.Cells[2].FormattedValue;
+		}));
+	}
+
+	/// <summary>Selects the module's row and clicks the page's toolbar button (posted: it shows its progress window modal), then waits
+	/// until the row's Status reads the status given. The page sets its buttons from the module's status as the row is selected:
+	/// the row is selected again until the button is on, as a user clicks it (the status reaches the console through the server's
+	/// event, which under a loaded machine may come after the page's one-second pause behind a start).</summary>
+	static void ClickAndWaitForStatus(Dravodor.JalmeZo.Administrator.MainForm form, Control page, string name, string button, ExternalModuleInformation.StatusEnum status)
+	{
+		var toolStripButton = (ToolStripButton)page.GetType().GetField(button, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(page);
+		var grid = List(page).DataGridView;
+		for (int i = 0; i < 60 && !(bool)form.Invoke((Func<object>)(() => toolStripButton.Enabled)); i++)
+		{
+			form.Invoke((Action)(() => grid.CurrentCell = null));
+			Thread.Sleep(250);
+			form.Invoke((Action)(() => grid.CurrentCell = grid.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells[1].FormattedValue == name).Cells[1]));
+			Thread.Sleep(250);
+		}
+		Assert.True((bool)form.Invoke((Func<object>)(() => toolStripButton.Enabled)), button + " is not enabled");
+		form.BeginInvoke((Action)(() => toolStripButton.PerformClick()));
+		string expected = ModuleProperty.GetStatusString(status);
+		for (int i = 0; i < 120 && StatusOf(form, page, name) != expected; i++)
+			Thread.Sleep(500);
+		Assert.Equal(expected, StatusOf(form, page, name));
+	}
+
+	[Fact]
+	public void ExternalModulesPageListsTheRegisteredModulesWithTheirStatus()
+	{
+		// The "Physical person subsystem" library module of the build, run by the server's embedded loader.
+		string built = Path.GetDirectoryName(Path.GetDirectoryName(typeof(ConsolePagesTests).Assembly.Location));
+		const string project = "Dravodor.JalmeZo.ExternalModules.PhysicalPerson";
 		string name = "Console module " + Guid.NewGuid().ToString("N");
 		var session = (Dravodor.JalmeZo.ApplicationServer.ISession)Dravodor.JalmeZo.ApplicationServer.Connection.Connector.Connect(
 			ServerProcess.AdministratorConnectionString(ServerProcess.TcpUrl));
 		var modules = session.ExternalModulesManager;
-		modules.RegisterExternalModule(new Dravodor.JalmeZo.ApplicationServer.ExternalModules.ExternalModuleInformation
+		modules.RegisterExternalModule(new ExternalModuleInformation
 		{
-			ObjectID = Dravodor.JalmeZo.ApplicationServer.Converters.OID.Unspecified, UniqueName = name, DisplayName = name, URL = "tcp://localhost:1/" + name,
+			ObjectID = Dravodor.JalmeZo.ApplicationServer.Converters.OID.Unspecified, UniqueName = name, DisplayName = name,
+			URL = "embedded:" + Path.Combine(built, project, project + ".dll"),
 			UserAccount = Dravodor.JalmeZo.ApplicationServer.Converters.OID.Unspecified,
-			StartupType = Dravodor.JalmeZo.ApplicationServer.ExternalModules.ExternalModuleInformation.StartupTypeEnum.Manual
+			StartupType = ExternalModuleInformation.StartupTypeEnum.Manual
 		});
 		int registered = modules.GetExternalModules().Length;
 
@@ -161,11 +210,83 @@ public class ConsolePagesTests : IClassFixture<ServerProcess>
 			Assert.IsType<Dravodor.AdministratorWizard.UI.ExternalModules.ExternalModulesContainer>(page);
 			Assert.Equal(registered, Rows(form, page));
 			AssertListFillsThePane(form, page);
+			// The page shows the status the server holds, and follows Start and Stop.
+			Assert.Equal(ModuleProperty.GetStatusString(ExternalModuleInformation.StatusEnum.Stopped), StatusOf(form, page, name));
+			ClickAndWaitForStatus(form, page, name, "_StartToolStripButton", ExternalModuleInformation.StatusEnum.Started);
+			ClickAndWaitForStatus(form, page, name, "_StopToolStripButton", ExternalModuleInformation.StatusEnum.Stopped);
 		}
 		finally
 		{
 			form.Invoke((Action)form.Close);
 			modules.UnregisterExternalModule(modules.GetExternalModules().Single(m => m.UniqueName == name).ObjectID);
+		}
+	}
+
+	static Form WaitForForm(Func<Form, bool> match)
+	{
+		for (int i = 0; i < 240; i++)
+		{
+			Form form = null;
+			// The console's thread opens and closes forms meanwhile: a changed list is read again.
+			try { form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.IsHandleCreated && f.Visible && match(f)); }
+			catch (InvalidOperationException) { }
+			if (form != null)
+				return form;
+			Thread.Sleep(500);
+		}
+		return null;
+	}
+
+	/// <summary>
+	/// Connect new module on a package of the server's modules folder whose library holds no module: Run registers it, the server's
+	/// start fails, and the console shows why (the loader's own failure, which the server's exception carries).
+	/// </summary>
+	[Fact]
+	public void ConnectNewModuleShowsWhyAModuleCannotStart()
+	{
+		string built = Path.GetDirectoryName(Path.GetDirectoryName(typeof(ConsolePagesTests).Assembly.Location));
+		string harness = Environment.GetEnvironmentVariable("JALMEZO_SERVER_HARNESS") ?? Path.Combine(built, "JalmeZo.ServerHarness");
+		string package = "Package" + Guid.NewGuid().ToString("N");
+		string name = "Package module " + package;
+		string folder = Path.Combine(harness, "EM", package);
+		Directory.CreateDirectory(folder);
+		File.Copy(Path.Combine(harness, "Dravodor.TemplateLibrary.dll"), Path.Combine(folder, "Dravodor.TemplateLibrary.dll"));
+		File.WriteAllText(Path.Combine(folder, "autoconfig.xml"), "<?xml version=\"1.0\" encoding=\"utf-8\"?>\n<AutoconfigParameters>" +
+			"<UniqName>" + name + "</UniqName><DisplayNames><DisplayName>" + name + "</DisplayName></DisplayNames>" +
+			"<RelativePath>" + package + "\\Dravodor.TemplateLibrary.dll</RelativePath><ModuleType>Embedded</ModuleType></AutoconfigParameters>");
+		var modules = ((Dravodor.JalmeZo.ApplicationServer.ISession)Dravodor.JalmeZo.ApplicationServer.Connection.Connector.Connect(
+			ServerProcess.AdministratorConnectionString(ServerProcess.TcpUrl))).ExternalModulesManager;
+
+		var form = StartConsole();
+		try
+		{
+			Control page = ShowPage<ExternalModulesControlHolder>(form);
+			form.BeginInvoke((Action)(() => ((ToolStripButton)page.GetType().GetField("_ConnectNewModuleToolStripButton", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(page)).PerformClick()));
+			var dialog = (ConnectNewModuleForm)WaitForForm(f => f is ConnectNewModuleForm);
+			Assert.True(dialog != null, "no dialog");
+			dialog.Invoke((Action)(() =>
+			{
+				var combo = (ComboBox)typeof(ConnectNewModuleForm).GetField("_ExternalModuleComboBox", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog);
+				combo.SelectedItem = combo.Items.OfType<ExternalModule>().Single(m => m.UniqueName == name);
+			}));
+			dialog.BeginInvoke((Action)(() => ((Button)typeof(ConnectNewModuleForm).GetField("_RunButton", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog)).PerformClick()));
+			var shown = (Dravodor.FUIS.ErrorUI.ExceptionForm)WaitForForm(f => f is Dravodor.FUIS.ErrorUI.ExceptionForm);
+			Assert.True(shown != null, "no error shown");
+			string why = (string)shown.Invoke((Func<object>)(() => shown.ExtendedMessage));
+			// The loader's failure, which the server's exception carries.
+			Assert.True(why.Contains(typeof(TypeLoadException).FullName + ":"), why);
+			shown.Invoke((Action)(() => shown.DialogResult = DialogResult.OK));
+			// The restart offer that follows; Cancel keeps the console running.
+			Form restart = WaitForForm(f => f.GetType().Name == "MessageBoxForm");
+			restart.Invoke((Action)(() => restart.DialogResult = DialogResult.Cancel));
+		}
+		finally
+		{
+			form.Invoke((Action)form.Close);
+			ExternalModuleInformation left = modules.GetExternalModules().SingleOrDefault(m => m.UniqueName == name);
+			if (left != null)
+				modules.UnregisterExternalModule(left.ObjectID);
+			try { Directory.Delete(folder, true); } catch (IOException) { } catch (UnauthorizedAccessException) { }
 		}
 	}
 }

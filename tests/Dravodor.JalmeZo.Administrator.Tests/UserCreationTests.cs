@@ -226,4 +226,27 @@ public class UserCreationTests : IClassFixture<ServerWithBusinessLogic>
 			form.Invoke((Action)form.Close);
 		}
 	}
+
+	/// <summary>The Groups page lists the server's groups by their names, the schema imports' groups among them (134's route
+	/// template operators, `Routes.Schema.Objects.Groups.xml`).</summary>
+	[Fact]
+	public void GroupsPageListsTheServersGroups()
+	{
+		var form = ConsolePagesTests.StartConsole();
+		try
+		{
+			Control page = ConsolePagesTests.ShowPage<Dravodor.AdministratorWizard.UI.Actors.ActorsContainerHolder>(form);
+			string[] listed = null;
+			for (int i = 0; i < 60 && (listed == null || !listed.Contains("Route template operators")); i++)
+			{
+				Thread.Sleep(500);
+				listed = OnUi(form, () => All(page).OfType<ListView>().SelectMany(l => l.Items.Cast<ListViewItem>()).Select(item => item.Text).ToArray());
+			}
+			Assert.True(listed.Contains("Route template operators") && listed.Contains("Administrators"), string.Join(", ", listed));
+		}
+		finally
+		{
+			form.Invoke((Action)form.Close);
+		}
+	}
 }
