@@ -182,25 +182,42 @@ public class ConsolePagesTests : IClassFixture<ServerProcess>
 		for (int i = 0; i < 120 && StatusOf(form, page, name) != expected; i++)
 			Thread.Sleep(500);
 		Assert.Equal(expected, StatusOf(form, page, name));
+		WaitForDialogsToClose(form);
+	}
+
+	/// <summary>Waits until the console shows no window but its main form (a progress window closes a second after the status
+	/// changes): a console closed behind its modal window stays open, and the next test's StartConsole would take it.</summary>
+	static void WaitForDialogsToClose(Form form)
+	{
+		for (int i = 0; i < 120 && OpenForm(f => f != form) != null; i++)
+			Thread.Sleep(250);
+	}
+
+	static Form OpenForm(Func<Form, bool> match)
+	{
+		// The console's thread opens and closes forms meanwhile: a changed list is read again.
+		try { return Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.IsHandleCreated && f.Visible && match(f)); }
+		catch (InvalidOperationException) { return null; }
 	}
 
 	[Fact]
 	public void ExternalModulesPageListsTheRegisteredModulesWithTheirStatus()
 	{
-		// The "Physical person subsystem" library module of the build, run by the server's embedded loader.
-		string built = Path.GetDirectoryName(Path.GetDirectoryName(typeof(ConsolePagesTests).Assembly.Location));
-		const string project = "Dravodor.JalmeZo.ExternalModules.PhysicalPerson";
-		string name = "Console module " + Guid.NewGuid().ToString("N");
+		// The "Physical person subsystem" library module, registered from its shipped package in the server's modules folder (it
+		// looks itself up by its unique name as it starts) and run by the server's embedded loader.
+		string harness = Environment.GetEnvironmentVariable("JALMEZO_SERVER_HARNESS") ?? Path.Combine(Path.GetDirectoryName(Path.GetDirectoryName(typeof(ConsolePagesTests).Assembly.Location)), "JalmeZo.ServerHarness");
 		var session = (Dravodor.JalmeZo.ApplicationServer.ISession)Dravodor.JalmeZo.ApplicationServer.Connection.Connector.Connect(
 			ServerProcess.AdministratorConnectionString(ServerProcess.TcpUrl));
 		var modules = session.ExternalModulesManager;
-		modules.RegisterExternalModule(new ExternalModuleInformation
-		{
-			ObjectID = Dravodor.JalmeZo.ApplicationServer.Converters.OID.Unspecified, UniqueName = name, DisplayName = name,
-			URL = "embedded:" + Path.Combine(built, project, project + ".dll"),
-			UserAccount = Dravodor.JalmeZo.ApplicationServer.Converters.OID.Unspecified,
-			StartupType = ExternalModuleInformation.StartupTypeEnum.Manual
-		});
+		ExternalModuleInformation package = Dravodor.JalmeZo.ApplicationServer.Utilities.ExternalModules.Helper.ReadAutoconfig(session,
+			Path.Combine(harness, "EM", "Dravodor.JalmeZo.ExternalModules.PhysicalPerson", "autoconfig.xml"));
+		string name = package.DisplayName;
+		// Another test on this database may have registered it.
+		ExternalModuleInformation left = modules.GetExternalModules().SingleOrDefault(m => m.UniqueName == package.UniqueName);
+		if (left != null)
+			modules.UnregisterExternalModule(left.ObjectID);
+		package.StartupType = ExternalModuleInformation.StartupTypeEnum.Manual;
+		modules.RegisterExternalModule(package);
 		int registered = modules.GetExternalModules().Length;
 
 		var form = StartConsole();
@@ -218,7 +235,7 @@ public class ConsolePagesTests : IClassFixture<ServerProcess>
 		finally
 		{
 			form.Invoke((Action)form.Close);
-			modules.UnregisterExternalModule(modules.GetExternalModules().Single(m => m.UniqueName == name).ObjectID);
+			modules.UnregisterExternalModule(modules.GetExternalModules().Single(m => m.UniqueName == package.UniqueName).ObjectID);
 		}
 	}
 
@@ -226,10 +243,7 @@ public class ConsolePagesTests : IClassFixture<ServerProcess>
 	{
 		for (int i = 0; i < 240; i++)
 		{
-			Form form = null;
-			// The console's thread opens and closes forms meanwhile: a changed list is read again.
-			try { form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.IsHandleCreated && f.Visible && match(f)); }
-			catch (InvalidOperationException) { }
+			Form form = OpenForm(match);
 			if (form != null)
 				return form;
 			Thread.Sleep(500);
@@ -279,6 +293,7 @@ public class ConsolePagesTests : IClassFixture<ServerProcess>
 			// The restart offer that follows; Cancel keeps the console running.
 			Form restart = WaitForForm(f => f.GetType().Name == "MessageBoxForm");
 			restart.Invoke((Action)(() => restart.DialogResult = DialogResult.Cancel));
+			WaitForDialogsToClose(form);
 		}
 		finally
 		{
