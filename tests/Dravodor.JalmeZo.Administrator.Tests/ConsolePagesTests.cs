@@ -25,12 +25,14 @@ public class ConsolePagesTests : IClassFixture<ServerProcess>
 		var ui = new Thread(() => program.GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static)
 			.Invoke(null, new object[] { new[] { ServerProcess.AdministratorConnectionString(ServerProcess.TcpUrl) } })) { IsBackground = true };
 		ui.SetApartmentState(ApartmentState.STA);
+		// Only the console started here: one of an earlier test still closing has its session on an earlier server.
+		Form[] open = OpenForms();
 		ui.Start();
 		Dravodor.JalmeZo.Administrator.MainForm form = null;
 		for (int i = 0; i < 240 && form == null; i++)
 		{
 			Thread.Sleep(500);
-			form = Application.OpenForms.OfType<Dravodor.JalmeZo.Administrator.MainForm>().FirstOrDefault(f => f.IsHandleCreated && f.Visible);
+			form = (Dravodor.JalmeZo.Administrator.MainForm)OpenForm(f => f is Dravodor.JalmeZo.Administrator.MainForm && !open.Contains(f));
 		}
 		Assert.NotNull(form);
 		// Mono's WindowsFormsSynchronizationContext posts through one static control made on the process's first UI thread: a console
@@ -151,14 +153,22 @@ public class ConsolePagesTests : IClassFixture<ServerProcess>
 		}
 	}
 
-	/// <summary>The module's row's Status cell, as the page's list shows it.</summary>
+	/// <summary>The module's row's Status cell, as the page's list shows it (null before the list has read the row's values).</summary>
 	static string StatusOf(Dravodor.JalmeZo.Administrator.MainForm form, Control page, string name)
 	{
 		return (string)form.Invoke((Func<object>)(() =>
 		{
-			DataGridViewRow row = List(page).DataGridView.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells[1].FormattedValue == name);
-			return row.Cells[2].FormattedValue;
+			DataGridViewRow row = List(page).DataGridView.Rows.Cast<DataGridViewRow>().SingleOrDefault(r => (string)r.Cells[1].FormattedValue == name);
+			return row == null ? null : row.Cells[2].FormattedValue;
 		}));
+	}
+
+	static string WaitForStatus(Dravodor.JalmeZo.Administrator.MainForm form, Control page, string name, ExternalModuleInformation.StatusEnum status)
+	{
+		string expected = ModuleProperty.GetStatusString(status);
+		for (int i = 0; i < 120 && StatusOf(form, page, name) != expected; i++)
+			Thread.Sleep(500);
+		return StatusOf(form, page, name);
 	}
 
 	/// <summary>Selects the module's row and clicks the page's toolbar button (posted: it shows its progress window modal), then waits
@@ -178,10 +188,7 @@ public class ConsolePagesTests : IClassFixture<ServerProcess>
 		}
 		Assert.True((bool)form.Invoke((Func<object>)(() => toolStripButton.Enabled)), button + " is not enabled");
 		form.BeginInvoke((Action)(() => toolStripButton.PerformClick()));
-		string expected = ModuleProperty.GetStatusString(status);
-		for (int i = 0; i < 120 && StatusOf(form, page, name) != expected; i++)
-			Thread.Sleep(500);
-		Assert.Equal(expected, StatusOf(form, page, name));
+		Assert.Equal(ModuleProperty.GetStatusString(status), WaitForStatus(form, page, name, status));
 		WaitForDialogsToClose(form);
 	}
 
@@ -195,9 +202,15 @@ public class ConsolePagesTests : IClassFixture<ServerProcess>
 
 	static Form OpenForm(Func<Form, bool> match)
 	{
+		return OpenForms().FirstOrDefault(f => f.IsHandleCreated && f.Visible && match(f));
+	}
+
+	static Form[] OpenForms()
+	{
 		// The console's thread opens and closes forms meanwhile: a changed list is read again.
-		try { return Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.IsHandleCreated && f.Visible && match(f)); }
-		catch (InvalidOperationException) { return null; }
+		while (true)
+			try { return Application.OpenForms.Cast<Form>().ToArray(); }
+			catch (InvalidOperationException) { }
 	}
 
 	[Fact]
@@ -228,7 +241,7 @@ public class ConsolePagesTests : IClassFixture<ServerProcess>
 			Assert.Equal(registered, Rows(form, page));
 			AssertListFillsThePane(form, page);
 			// The page shows the status the server holds, and follows Start and Stop.
-			Assert.Equal(ModuleProperty.GetStatusString(ExternalModuleInformation.StatusEnum.Stopped), StatusOf(form, page, name));
+			Assert.Equal(ModuleProperty.GetStatusString(ExternalModuleInformation.StatusEnum.Stopped), WaitForStatus(form, page, name, ExternalModuleInformation.StatusEnum.Stopped));
 			ClickAndWaitForStatus(form, page, name, "_StartToolStripButton", ExternalModuleInformation.StatusEnum.Started);
 			ClickAndWaitForStatus(form, page, name, "_StopToolStripButton", ExternalModuleInformation.StatusEnum.Stopped);
 		}

@@ -243,6 +243,34 @@ public class UserCreationTests : IClassFixture<ServerWithBusinessLogic>
 				listed = OnUi(form, () => All(page).OfType<ListView>().SelectMany(l => l.Items.Cast<ListViewItem>()).Select(item => item.Text).ToArray());
 			}
 			Assert.True(listed.Contains("Route template operators") && listed.Contains("Administrators"), string.Join(", ", listed));
+
+			// Add group: the group window, its name typed and a member chosen in its actors dialog; Save and close makes it on the
+			// server and the page lists it.
+			string name = "Console group " + Guid.NewGuid().ToString("N").Substring(0, 8);
+			form.BeginInvoke((Action)(() => Find<ToolStrip>(page, "_ToolStrip").Items["_AddActorToolStripButton"].PerformClick()));
+			Form window = WaitFor(() => OnUi(form, () => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f is IWindowForm && f.Visible)), 60, () => OpenForms(form));
+			Control group = ShowTab(window, "GroupPropertiesControl");
+			OnUi(form, () => Find<TextBox>(group, "_GroupTextBox").Text = name);
+			// The form's Add action (its toolbar button), which opens the actors dialog.
+			form.BeginInvoke((Action)(() => ((Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl.Groups.GroupPropertiesControl)group).ActionPerform(
+				Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl.Groups.GroupPropertiesControl.ActionAddName)));
+			Form choose = WaitFor(() => OnUi(form, () => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f is Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl.ChooseActorsForm && f.Visible)), 60, () => OpenForms(form));
+			OnUi(form, () =>
+			{
+				All(choose).OfType<ListView>().SelectMany(l => l.Items.Cast<ListViewItem>()).Single(item => item.Text == "Route template operators").Selected = true;
+				Find<Button>(choose, "_ButtonOK").PerformClick();
+				return 0;
+			});
+			WaitFor(() => OnUi(form, () => Find<Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl.ActorsList>(group, "_MemberList").ListView.Items.Count == 1 ? "" : null), 30, () => OpenForms(form));
+			var commands = OnUi(form, () => ((Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.IToolStripProvider)((IDefaultWindowForm)window).InplaceFormCollectionContainer).ActionManager);
+			var save = OnUi(form, () => commands.FindFUISAction(Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.StandardActionNames.ActionSaveObjectAndCloseForm));
+			form.BeginInvoke((Action)(() => save.Do()));
+			WaitFor(() => OnUi(form, () => window.Visible ? null : ""), 60, () => OpenForms(form));
+			OnUi(form, () => { window.Dispose(); return 0; });
+			WaitFor(() => OnUi(form, () => All(page).OfType<ListView>().SelectMany(l => l.Items.Cast<ListViewItem>()).Any(item => item.Text == name) ? "" : null), 30, () => OpenForms(form));
+			var groups = form.DravodorAdministrativeSession.JalmeZoSession.Session.AccessControlManager.GroupManagment;
+			DS.OID created = groups.FindGroups(name).Single();
+			Assert.Equal("Route template operators", groups.GetGroupInfos(groups.GetGroups(created)).Single().Name);
 		}
 		finally
 		{
