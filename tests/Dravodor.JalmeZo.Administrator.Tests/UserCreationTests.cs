@@ -31,9 +31,10 @@ public sealed class ServerWithBusinessLogic : IDisposable
 
 	public ServerWithBusinessLogic()
 	{
-		// The licence entry the module reads: an empty list of departments (any).
+		// The licence entries the module reads: an empty list of departments (any), and its work statistics (which deploy their
+		// operators group and show the console's work statistics page).
 		string modules = Environment.GetEnvironmentVariable("JALMEZO_LICENSE_MODULES");
-		Environment.SetEnvironmentVariable("JALMEZO_LICENSE_MODULES", "BusinessLogic=;" + modules);
+		Environment.SetEnvironmentVariable("JALMEZO_LICENSE_MODULES", "BusinessLogic=;WorkStatistics=True;" + modules);
 		Server = new ServerProcess();
 		Environment.SetEnvironmentVariable("JALMEZO_LICENSE_MODULES", modules);
 		try
@@ -271,6 +272,24 @@ public class UserCreationTests : IClassFixture<ServerWithBusinessLogic>
 			var groups = form.DravodorAdministrativeSession.JalmeZoSession.Session.AccessControlManager.GroupManagment;
 			DS.OID created = groups.FindGroups(name).Single();
 			Assert.Equal("Route template operators", groups.GetGroupInfos(groups.GetGroups(created)).Single().Name);
+		}
+		finally
+		{
+			form.Invoke((Action)form.Close);
+		}
+	}
+
+	/// <summary>The work statistics page opens on its settings, with the statistics operators group (134's
+	/// `WorkStatistics.Object.GroupReadStatistic.xml`) shown by its name.</summary>
+	[Fact]
+	public void WorkStatisticsPageOpensOnItsOperatorsGroup()
+	{
+		var form = ConsolePagesTests.StartConsole();
+		try
+		{
+			ConsolePagesTests.ShowPage<Dravodor.AdministratorWizard.UI.Statistic.StatisticControlHolder>(form);
+			WaitFor(() => OnUi(form, () => All(form).OfType<Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.UserGroupControl.UserGroupEditControl>()
+				.Any(group => Find<Label>(group, "_NameLabel").Text == "Statistics operators") ? "" : null), 60, () => OpenForms(form));
 		}
 		finally
 		{
