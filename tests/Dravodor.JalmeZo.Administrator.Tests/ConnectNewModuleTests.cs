@@ -83,7 +83,7 @@ public class ConnectNewModuleTests : IClassFixture<ServerProcess>
 		}
 		finally
 		{
-			form.Invoke((Action)form.Close);
+			ConsolePagesTests.CloseConsole(form);
 			ExternalModuleInformation left = modules.GetExternalModules().SingleOrDefault(m => m.UniqueName == Name);
 			if (left != null)
 				modules.UnregisterExternalModule(left.ObjectID);

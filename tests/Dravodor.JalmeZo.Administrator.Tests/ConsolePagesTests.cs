@@ -43,8 +43,30 @@ public class ConsolePagesTests : IClassFixture<ServerProcess>
 			var control = new Control();
 			control.CreateControl();
 			typeof(WindowsFormsSynchronizationContext).GetField("invoke_control", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, control);
+			Consoles[form] = Tuple.Create(ui, control);
 		}));
 		return form;
+	}
+
+	static readonly System.Collections.Generic.Dictionary<Form, Tuple<Thread, Control>> Consoles = new System.Collections.Generic.Dictionary<Form, Tuple<Thread, Control>>();
+
+	/// <summary>Closes the console and waits until its thread has left Main. Under Mono a console that showed an error window may
+	/// keep its message loop running after its main form has closed; its thread, reading the same X connection, can then take the
+	/// X events another console's thread waits for (XplatUIX11.ProcessGraphicsExpose), and that console hangs.</summary>
+	internal static void CloseConsole(Form form)
+	{
+		WaitForDialogsToClose(form);
+		form.Invoke((Action)form.Close);
+		Tuple<Thread, Control> console = Consoles[form];
+		Consoles.Remove(form);
+		// Mono posts the loop's quit message to a window of its first UI thread when the console's thread has lost its main form's
+		// context (after its error window): the quit message is posted to a window of the console's own thread instead.
+		if (!console.Item1.Join(10000))
+		{
+			Type xplatui = typeof(Control).Assembly.GetType("System.Windows.Forms.XplatUI"), msg = typeof(Control).Assembly.GetType("System.Windows.Forms.Msg");
+			xplatui.GetMethod("PostMessage", BindingFlags.NonPublic | BindingFlags.Static, null, new[] { typeof(IntPtr), msg, typeof(IntPtr), typeof(IntPtr) }, null).Invoke(null, new object[] { console.Item2.Handle, Enum.ToObject(msg, 0x12), IntPtr.Zero, IntPtr.Zero });
+		}
+		Assert.True(console.Item1.Join(30000), "the console did not end");
 	}
 
 	static Control ShowPage(Dravodor.JalmeZo.Administrator.MainForm form, string name)
@@ -131,7 +153,7 @@ public class ConsolePagesTests : IClassFixture<ServerProcess>
 		}
 		finally
 		{
-			form.Invoke((Action)form.Close);
+			CloseConsole(form);
 		}
 	}
 
@@ -149,7 +171,7 @@ public class ConsolePagesTests : IClassFixture<ServerProcess>
 		}
 		finally
 		{
-			form.Invoke((Action)form.Close);
+			CloseConsole(form);
 		}
 	}
 
@@ -188,7 +210,9 @@ public class ConsolePagesTests : IClassFixture<ServerProcess>
 		}
 		Assert.True((bool)form.Invoke((Func<object>)(() => toolStripButton.Enabled)), button + " is not enabled");
 		form.BeginInvoke((Action)(() => toolStripButton.PerformClick()));
-		Assert.Equal(ModuleProperty.GetStatusString(status), WaitForStatus(form, page, name, status));
+		string shown = WaitForStatus(form, page, name, status);
+		Assert.True(shown == ModuleProperty.GetStatusString(status), (string)form.Invoke((Func<object>)(() => string.Join("; ", List(page).DataGridView.Rows.Cast<DataGridViewRow>()
+			.Select(r => r.Cells[1].FormattedValue + ": " + r.Cells[2].FormattedValue)) + " | " + string.Join(", ", OpenForms().Select(f => f.GetType().Name + " " + f.Text)))));
 		WaitForDialogsToClose(form);
 	}
 
@@ -247,7 +271,7 @@ public class ConsolePagesTests : IClassFixture<ServerProcess>
 		}
 		finally
 		{
-			form.Invoke((Action)form.Close);
+			CloseConsole(form);
 			modules.UnregisterExternalModule(modules.GetExternalModules().Single(m => m.UniqueName == package.UniqueName).ObjectID);
 		}
 	}
@@ -310,7 +334,7 @@ public class ConsolePagesTests : IClassFixture<ServerProcess>
 		}
 		finally
 		{
-			form.Invoke((Action)form.Close);
+			CloseConsole(form);
 			ExternalModuleInformation left = modules.GetExternalModules().SingleOrDefault(m => m.UniqueName == name);
 			if (left != null)
 				modules.UnregisterExternalModule(left.ObjectID);

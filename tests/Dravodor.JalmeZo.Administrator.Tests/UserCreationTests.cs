@@ -224,7 +224,7 @@ public class UserCreationTests : IClassFixture<ServerWithBusinessLogic>
 		}
 		finally
 		{
-			form.Invoke((Action)form.Close);
+			ConsolePagesTests.CloseConsole(form);
 		}
 	}
 
@@ -275,7 +275,7 @@ public class UserCreationTests : IClassFixture<ServerWithBusinessLogic>
 		}
 		finally
 		{
-			form.Invoke((Action)form.Close);
+			ConsolePagesTests.CloseConsole(form);
 		}
 	}
 
@@ -293,7 +293,7 @@ public class UserCreationTests : IClassFixture<ServerWithBusinessLogic>
 		}
 		finally
 		{
-			form.Invoke((Action)form.Close);
+			ConsolePagesTests.CloseConsole(form);
 		}
 	}
 }
