@@ -31,9 +31,10 @@ public sealed class ServerWithBusinessLogic : IDisposable
 
 	public ServerWithBusinessLogic()
 	{
-		// The licence entry the module reads: an empty list of departments (any).
+		// The licence entries the module reads: an empty list of departments (any), and its work statistics (which deploy their
+		// operators group and show the console's work statistics page).
 		string modules = Environment.GetEnvironmentVariable("JALMEZO_LICENSE_MODULES");
-		Environment.SetEnvironmentVariable("JALMEZO_LICENSE_MODULES", "BusinessLogic=;" + modules);
+		Environment.SetEnvironmentVariable("JALMEZO_LICENSE_MODULES", "BusinessLogic=;WorkStatistics=True;" + modules);
 		Server = new ServerProcess();
 		Environment.SetEnvironmentVariable("JALMEZO_LICENSE_MODULES", modules);
 		try
@@ -223,7 +224,76 @@ public class UserCreationTests : IClassFixture<ServerWithBusinessLogic>
 		}
 		finally
 		{
-			form.Invoke((Action)form.Close);
+			ConsolePagesTests.CloseConsole(form);
+		}
+	}
+
+	/// <summary>The Groups page lists the server's groups by their names, the schema imports' groups among them (134's route
+	/// template operators, `Routes.Schema.Objects.Groups.xml`).</summary>
+	[Fact]
+	public void GroupsPageListsTheServersGroups()
+	{
+		var form = ConsolePagesTests.StartConsole();
+		try
+		{
+			Control page = ConsolePagesTests.ShowPage<Dravodor.AdministratorWizard.UI.Actors.ActorsContainerHolder>(form);
+			string[] listed = null;
+			for (int i = 0; i < 60 && (listed == null || !listed.Contains("Route template operators")); i++)
+			{
+				Thread.Sleep(500);
+				listed = OnUi(form, () => All(page).OfType<ListView>().SelectMany(l => l.Items.Cast<ListViewItem>()).Select(item => item.Text).ToArray());
+			}
+			Assert.True(listed.Contains("Route template operators") && listed.Contains("Administrators"), string.Join(", ", listed));
+
+			// Add group: the group window, its name typed and a member chosen in its actors dialog; Save and close makes it on the
+			// server and the page lists it.
+			string name = "Console group " + Guid.NewGuid().ToString("N").Substring(0, 8);
+			form.BeginInvoke((Action)(() => Find<ToolStrip>(page, "_ToolStrip").Items["_AddActorToolStripButton"].PerformClick()));
+			Form window = WaitFor(() => OnUi(form, () => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f is IWindowForm && f.Visible)), 60, () => OpenForms(form));
+			Control group = ShowTab(window, "GroupPropertiesControl");
+			OnUi(form, () => Find<TextBox>(group, "_GroupTextBox").Text = name);
+			// The form's Add action (its toolbar button), which opens the actors dialog.
+			form.BeginInvoke((Action)(() => ((Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl.Groups.GroupPropertiesControl)group).ActionPerform(
+				Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl.Groups.GroupPropertiesControl.ActionAddName)));
+			Form choose = WaitFor(() => OnUi(form, () => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f is Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl.ChooseActorsForm && f.Visible)), 60, () => OpenForms(form));
+			OnUi(form, () =>
+			{
+				All(choose).OfType<ListView>().SelectMany(l => l.Items.Cast<ListViewItem>()).Single(item => item.Text == "Route template operators").Selected = true;
+				Find<Button>(choose, "_ButtonOK").PerformClick();
+				return 0;
+			});
+			WaitFor(() => OnUi(form, () => Find<Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl.ActorsList>(group, "_MemberList").ListView.Items.Count == 1 ? "" : null), 30, () => OpenForms(form));
+			var commands = OnUi(form, () => ((Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.IToolStripProvider)((IDefaultWindowForm)window).InplaceFormCollectionContainer).ActionManager);
+			var save = OnUi(form, () => commands.FindFUISAction(Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.StandardActionNames.ActionSaveObjectAndCloseForm));
+			form.BeginInvoke((Action)(() => save.Do()));
+			WaitFor(() => OnUi(form, () => window.Visible ? null : ""), 60, () => OpenForms(form));
+			OnUi(form, () => { window.Dispose(); return 0; });
+			WaitFor(() => OnUi(form, () => All(page).OfType<ListView>().SelectMany(l => l.Items.Cast<ListViewItem>()).Any(item => item.Text == name) ? "" : null), 30, () => OpenForms(form));
+			var groups = form.DravodorAdministrativeSession.JalmeZoSession.Session.AccessControlManager.GroupManagment;
+			DS.OID created = groups.FindGroups(name).Single();
+			Assert.Equal("Route template operators", groups.GetGroupInfos(groups.GetGroups(created)).Single().Name);
+		}
+		finally
+		{
+			ConsolePagesTests.CloseConsole(form);
+		}
+	}
+
+	/// <summary>The work statistics page opens on its settings, with the statistics operators group (134's
+	/// `WorkStatistics.Object.GroupReadStatistic.xml`) shown by its name.</summary>
+	[Fact]
+	public void WorkStatisticsPageOpensOnItsOperatorsGroup()
+	{
+		var form = ConsolePagesTests.StartConsole();
+		try
+		{
+			ConsolePagesTests.ShowPage<Dravodor.AdministratorWizard.UI.Statistic.StatisticControlHolder>(form);
+			WaitFor(() => OnUi(form, () => All(form).OfType<Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.UserGroupControl.UserGroupEditControl>()
+				.Any(group => Find<Label>(group, "_NameLabel").Text == "Statistics operators") ? "" : null), 60, () => OpenForms(form));
+		}
+		finally
+		{
+			ConsolePagesTests.CloseConsole(form);
 		}
 	}
 }
