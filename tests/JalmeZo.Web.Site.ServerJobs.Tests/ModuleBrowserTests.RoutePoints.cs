@@ -50,11 +50,10 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 						ObjectPropertyBuilder.Create("New routed documents", ObjectsSchema.PropertyTags.DisplayName));
 				_RouteTemplate(EDMSSchema.Approval.EDMS_Approval.Category.OID, folder);
 
-				// The folder's Create, the type chosen (140's choiceCategory ends in 097's createNewObjectForm): the new document's card.
+				// The folder's Documents part, its Create, the type chosen (140's choiceCategory ends in 097's createNewObjectForm): the new document's card.
 				_Page._Open("ObjectBrowser/Show/" + folder.Text(), _Login);
-				_Page._Wait(By.Id("objectContainer"));
-				_Page._Browser.ExecuteScript("createNewObjectForm(false, arguments[0], arguments[1], arguments[2]);", folder.Text(),
-					DS.TPropertyTagExtensions.ToStringRepresentation(BusinessLogicSchema.Folder.Attributes.Documents.Tag), _Type.Text());
+				_Page._Wait(By.XPath("//div[@data-containername='Documents']//div[contains(@class,'form-part-title')]")).Click();
+				_Page._CreateIn(_Type);
 				_Page._Wait(By.XPath("//ul[contains(@class,'OnRouteSendButton')]/preceding-sibling::button")).Click();
 				_Page._Wait(By.Id("routeTemplate-button")).Click();
 				_Page._Wait(By.XPath("//div[contains(@class,'SendToRouteDialog')]//tr[@data-oid='" + _Template.Text() + "']//input[contains(@class,'SelectedRowCheckBox')]")).Click();
