@@ -4,6 +4,7 @@ namespace Dravodor.InternetMail.Settings
     /// An account on an outside mail server, with its SMTP and POP3 passwords (kept by the base
     /// class, where the mail transport module (182) reads them) and the account's own settings.
     /// </summary>
+    [System.Serializable]
     public class ExternalMailServerAccountSettings : MailServerAccountSettings
     {
         /// <summary>The account object's and its owner's ids, as text.</summary>

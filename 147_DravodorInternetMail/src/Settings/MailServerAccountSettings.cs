@@ -3,6 +3,7 @@ namespace Dravodor.InternetMail.Settings
     /// <summary>
     /// A mail account read over POP3 and sent through SMTP: its address, both servers and the logins.
     /// </summary>
+    [System.Serializable]
     public class MailServerAccountSettings
     {
         private readonly ServerConnectionSettings _SMTP = new ServerConnectionSettings();

@@ -5,6 +5,7 @@ namespace Dravodor.InternetMail.Settings
     /// <summary>
     /// How to reach one SMTP or POP3 server of an account.
     /// </summary>
+    [System.Serializable]
     public class ServerConnectionSettings
     {
         public string Address { get; set; }
