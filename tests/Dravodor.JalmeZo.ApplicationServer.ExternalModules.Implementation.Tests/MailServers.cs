@@ -25,10 +25,15 @@ public sealed class LocalSmtpServer : SMTPServer
 	readonly Dictionary<string, MemoryStream> _Open = new Dictionary<string, MemoryStream>();
 	readonly List<Message> _Received = new List<Message>();
 
-	public LocalSmtpServer()
+	readonly string _Password;
+
+	/// <summary>A server on a free port, or on the port given (a mail server's standard port, where an account's settings are looked
+	/// for); with a password it asks the sender to sign in with it (any login).</summary>
+	public LocalSmtpServer(int port = 0, string password = null)
 	{
+		_Password = password;
 		Address = "127.0.0.1";
-		Port = ModuleProcess.FreePort();
+		Port = port == 0 ? ModuleProcess.FreePort() : port;
 		ConnectionTimeout = 20000;
 		ChannelType = ChannelType.PLAIN;
 		Start();
@@ -51,9 +56,14 @@ public sealed class LocalSmtpServer : SMTPServer
 	}
 
 	public override string HostName { get { return "mail.example.test"; } }
-	public override AuthenticationType SupportedAuthenticationTypes { get { return AuthenticationType.None; } }
+	public override AuthenticationType SupportedAuthenticationTypes { get { return _Password == null ? AuthenticationType.None : AuthenticationType.PLAIN | AuthenticationType.LOGIN; } }
 	protected override void OnException(Exception x) { }
-	protected override ISMTPSessionSite AuthentificateUser(IAuthenticationSite authenticationSite) { return null; }
+	protected override ISMTPSessionSite AuthentificateUser(IAuthenticationSite authenticationSite) { return _Password != null && authenticationSite.IsPasswordsEquals(_Password) ? new Site() : null; }
+
+	sealed class Site : ISMTPSessionSite
+	{
+		public void Dispose() { }
+	}
 	protected override bool ValidateClientConnected(EndPoint enpoint) { return true; }
 	protected override bool ValidateMailFrom(ISMTPSession session, string mailAddress) { return true; }
 	protected override bool ValidateMailTo(ISMTPSession session, string recipientEmail, out string forwardPath) { forwardPath = recipientEmail; return true; }
@@ -87,13 +97,17 @@ public sealed class LocalPop3Mailbox : POP3Server
 	/// <summary>An SMTP server whose received mail this mailbox holds too (the mailbox of the addresses it serves).</summary>
 	public LocalSmtpServer DeliveredBy;
 
-	public LocalPop3Mailbox(string password, params string[] messages)
+	public LocalPop3Mailbox(string password, params string[] messages) : this(0, password, messages)
+	{
+	}
+
+	public LocalPop3Mailbox(int port, string password, params string[] messages)
 	{
 		_Password = password;
 		foreach (string message in messages)
 			_Messages.Add(System.Text.Encoding.UTF8.GetBytes(message));
 		Address = "127.0.0.1";
-		Port = ModuleProcess.FreePort();
+		Port = port == 0 ? ModuleProcess.FreePort() : port;
 		ChannelType = ChannelType.PLAIN;
 		Start();
 	}

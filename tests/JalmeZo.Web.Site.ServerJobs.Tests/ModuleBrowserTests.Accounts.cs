@@ -14,7 +14,6 @@ using ObjectWithAddresses = Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.
 using ObjectTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
 using MailServer = Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.Schema.MailServer;
 using OutboundChannel = Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.Schema.SMTPOutboundChannel;
-using Pop3Account = Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.Schema.Addreess.ExternalPop3Account;
 using ServerProcess = JalmeZo.ServerHarness.ServerProcess;
 
 namespace JalmeZo.Web.Site.ServerJobs.Tests
@@ -67,35 +66,44 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 		}
 
 		/// <summary>
-		/// A user's external POP3 account on its card: the password typed, Test settings saves the card and has the transport module
-		/// send a test message through the account's SMTP server and find it in its POP3 mailbox (the mail servers on this machine);
+		/// A user's external POP3 account made through the site's wizard (Settings, Accounts: 137's ShowDialogExternalMailWizzard): his
+		/// name, address and password given, Mail/AutoDetectPop3SmtpSettings finds the address's POP3 and SMTP servers (the mail servers
+		/// on this machine, on their standard ports) and makes the account, whose card opens and is saved; on the saved account's card
+		/// Test settings has the transport module send a test message through the account's SMTP server and find it in its POP3 mailbox:
 		/// the card shows that all tests passed.
 		/// </summary>
 		[Fact]
 		public void AnExternalAccountsTestSettingsShowsItsResult()
 		{
-			string login = "account" + Guid.NewGuid().ToString("N").Substring(0, 8), address = login + "@example.test";
-			using (var smtp = new LocalSmtpServer())
-			using (var mailbox = new LocalPop3Mailbox("secret") { DeliveredBy = smtp })
+			string login = "account" + Guid.NewGuid().ToString("N").Substring(0, 8), address = login + "@localhost";
+			using (var smtp = new LocalSmtpServer(25, "secret"))
+			using (var mailbox = new LocalPop3Mailbox(110, "secret") { DeliveredBy = smtp })
 			{
-				DS.OID account;
 				using (ISession administrator = SiteWithServer.Session(ServerProcess.AdministratorLogin, ServerProcess.AdministratorPassword))
 					SiteWithServer.CreateUser(administrator, login);
+				_Open("ObjectBrowser", login);
+				_OpenSettings();
+				_Wait(By.XPath("//a[contains(@href,'/Settings/Show/MailAccounts')]")).Click();
+				_Wait(By.CssSelector("button[id$='-buttonNewIDExternal']")).Click();
+				_Wait(By.CssSelector(".ExternalMailWizzard-name")).SendKeys(login);
+				_Browser.FindElement(By.CssSelector(".ExternalMailWizzard-email")).SendKeys(address);
+				_Browser.FindElement(By.CssSelector(".ExternalMailWizzard-password")).SendKeys("secret");
+				_Browser.FindElement(By.XPath("//div[contains(@class,'ui-dialog-buttonpane')]//button[1]")).Click();
+				// (The wizard shows what it did not find in its message, the site's errors in a message dialog.)
+				By card = By.CssSelector("button[id$='-testSettingsButtonID']"), said = By.CssSelector(".ExternalMailWizzard-message, .message-dialog");
+				_WaitFor(() => _Browser.FindElements(card).Any(button => button.Displayed) || _Browser.FindElements(said).Any(message => message.Text.Length > 0));
+				Assert.Empty(_Browser.FindElements(said).Select(message => message.Text).Where(text => text.Length > 0));
+				// The new account's card saved; Test settings tests the saved account, on its card opened again (the password typed).
+				_Wait(By.CssSelector("button[id$='button-save']")).Click();
+				string account = null;
 				using (ISession session = SiteWithServer.Session(login, SiteWithServer.Password))
-					account = session.ObjectDataManager.CreateObject(session.AccessControlManager.RoleManager.ActingUserOID, ObjectWithAddresses.AddressHierarchyTag,
-						ObjectPropertyBuilder.Create(Pop3Account.Category.OID, ObjectTags.ObjectCategoryOID),
-						ObjectPropertyBuilder.Create(address, Address.PR_EMAIL_ADDRESS), ObjectPropertyBuilder.Create("SMTP", Address.PR_ADDR_TYPE),
-						ObjectPropertyBuilder.Create(address, ObjectTags.DisplayName),
-						ObjectPropertyBuilder.Create("localhost", Pop3Account.Attributes.Pop3ServerAddress.Tag),
-						ObjectPropertyBuilder.Create("localhost", Pop3Account.Attributes.SmtpServerAddress.Tag),
-						ObjectPropertyBuilder.Create(mailbox.Port, Pop3Account.Attributes.Pop3Port.Tag),
-						ObjectPropertyBuilder.Create(smtp.Port, Pop3Account.Attributes.SmtpPort.Tag),
-						ObjectPropertyBuilder.Create("mailbox", Pop3Account.Attributes.Pop3Login.Tag));
-				_Open("ObjectForm/Show/" + account.Text(), login);
+					_WaitFor(() => (account = session.ObjectDataManager.GetChildren(new[] { session.AccessControlManager.RoleManager.ActingUserOID }, new[] { ObjectWithAddresses.AddressHierarchyTag },
+						default(DS.TableRestriction), default(DS.SortOrderSet)).Select(oid => oid.Text()).FirstOrDefault()) != null);
+				_Open("ObjectForm/Show/" + account);
 				_Wait(By.CssSelector("input[type='password'][name$='[Password]']")).SendKeys("secret");
-				_Wait(By.CssSelector("button[id$='-testSettingsButtonID']")).Click();
+				_Wait(card).Click();
 				IWebElement result = _Wait(By.CssSelector("[id$='-testInformationDIVid'] .alert"));
-				Assert.Contains("alert-success", result.GetAttribute("class"));
+				Assert.True(result.GetAttribute("class").Contains("alert-success"), result.Text);
 				Assert.Contains(smtp.Received, message => message.Text.Contains("Test message #") && message.To.Contains(address));
 			}
 			_AssertNoScriptErrors();
