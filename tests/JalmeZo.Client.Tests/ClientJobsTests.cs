@@ -495,17 +495,40 @@ namespace JalmeZo.Client.Tests
 			_Client.OnUi(() => Tree.SelectedNode = inbox);
 
 			LoggedInClient.WaitUntil(30, () => _Client.OnUi(() => Items(browser.MainMenuStrip.Items).Any(i => i.Name == "FolderViewFormActions.ActionCreateNewMessage")));
-			// File > Create > Create message: the user fills in the recipient (his own login) and the subject, then Send.
+			// File > Create > Create message: the user types the recipient (his own login) into To and the subject, then Send.
 			_Client.BeginOnUi(() => Click(browser, "FolderViewFormActions.ActionCreateNewMessage"));
 			var window = MessageWindow(s => s == "");
-			LoggedInClient.OnUi(window, () =>
-			{
-				var recipients = Descendants(window).OfType<Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.MailRecipientContainer.MailRecipientsContainer>().First();
-				recipients.RecipientListControlTo.RichTextBox.RichTextBox.Text = login;
-				Find(window, "SubjectRichTextBox").Text = subject;
-				((Button)Descendants(window).First(c => c.Name == "_SendButton")).PerformClick();
-			});
+			var to = LoggedInClient.OnUi(window, () => Descendants(window).OfType<Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.MailRecipientContainer.MailRecipientsContainer>().First().RecipientListControlTo.RichTextBox.RichTextBox);
+			TypeInto(to, login);
+			TypeInto(Find(window, "SubjectRichTextBox"), subject);
+			Assert.Equal(new[] { login, subject }, LoggedInClient.OnUi(window, () => new[] { to.Text, Find(window, "SubjectRichTextBox").Text }));
+			LoggedInClient.OnUi(window, () => ((Button)Descendants(window).First(c => c.Name == "_SendButton")).PerformClick());
 			LoggedInClient.WaitUntil(60, () => InboxSubjects().Contains(subject));
+		}
+
+		/// <summary>
+		/// Clicks into the box and types the text with xdotool (X events, as the keyboard gives them). Xvfb has no window manager, which
+		/// gives a clicked window the X input focus (Mono then activates it and a click moves the focus inside it): the test gives it.
+		/// Mono's "new items" balloon is a window that takes the focus while it is shown (10 s), so it is let go first.
+		/// </summary>
+		static void TypeInto(Control box, string text)
+		{
+			LoggedInClient.WaitUntil(30, () => !LoggedInClient.OpenForms().Any(f => f.GetType().Name == "BalloonWindow"));
+			var point = LoggedInClient.OnUi(box, () => box.PointToScreen(new System.Drawing.Point(5, box.Height / 2)));
+			string window = Xdotool("mousemove --sync " + point.X + " " + point.Y + " getmouselocation --shell").Split('\n').First(l => l.StartsWith("WINDOW=")).Substring(7);
+			Xdotool("windowfocus --sync " + window + " click 1 type --delay 30 \"" + text + "\"");
+			LoggedInClient.WaitUntil(10, () => LoggedInClient.OnUi(box, () => box.Text) == text);
+		}
+
+		static string Xdotool(string arguments)
+		{
+			var start = new System.Diagnostics.ProcessStartInfo("xdotool", arguments) { UseShellExecute = false, RedirectStandardOutput = true };
+			using (var xdotool = System.Diagnostics.Process.Start(start))
+			{
+				string output = xdotool.StandardOutput.ReadToEnd();
+				xdotool.WaitForExit();
+				return output;
+			}
 		}
 
 		/// <summary>Selects the folders node, the row of the object in its list, and File > Open objects: the object's window.</summary>
