@@ -103,13 +103,13 @@ namespace JalmeZo.Client.Tests
 			});
 		}
 
-		/// <summary>The rows of the object list the browser shows for its selected node (display names).</summary>
-		string[] ListedNames()
+		/// <summary>The rows of the object list the browser shows for its selected node (display names, or the column's values).</summary>
+		string[] ListedNames(string header = "Display name")
 		{
 			return _Client.OnUi(() =>
 			{
 				var grid = Descendants(_Client.Browser).OfType<DataGridView>().First(g => g.Visible);
-				int column = grid.Columns.Cast<DataGridViewColumn>().First(c => c.HeaderText == "Display name").Index;
+				int column = grid.Columns.Cast<DataGridViewColumn>().First(c => c.HeaderText == header).Index;
 				return Enumerable.Range(0, grid.RowCount).Select(r => Convert.ToString(grid[column, r].Value)).ToArray();
 			});
 		}
@@ -464,9 +464,9 @@ namespace JalmeZo.Client.Tests
 		}
 
 		/// <summary>The message window shown whose subject matches, with its message's page brought to the front as the user clicks it.</summary>
-		static Form MessageWindow(Func<string, bool> subject)
+		static Form MessageWindow(Func<string, bool> subject, Func<Form, bool> match = null)
 		{
-			var window = LoggedInClient.WaitForForm(f => f.Visible && Descendants(f).Any(c => c.Name == "_SendButton")
+			var window = LoggedInClient.WaitForForm(f => f.Visible && (match == null || match(f)) && Descendants(f).Any(c => c.Name == "_SendButton")
 				&& subject(Descendants(f).First(c => c.GetType().Name == "SubjectRichTextBox").Text), 60);
 			LoggedInClient.OnUi(window, () =>
 			{
@@ -504,20 +504,52 @@ namespace JalmeZo.Client.Tests
 			Assert.Equal(new[] { login, subject }, LoggedInClient.OnUi(window, () => new[] { to.Text, Find(window, "SubjectRichTextBox").Text }));
 			LoggedInClient.OnUi(window, () => ((Button)Descendants(window).First(c => c.Name == "_SendButton")).PerformClick());
 			LoggedInClient.WaitUntil(60, () => InboxSubjects().Contains(subject));
+
+			// The message chosen in the list, Actions > Reply, Reply to all and Forward: each opens a new message window with the
+			// subject and (replies) the sender filled in; sent (forwarded to his own login typed into To), it arrives.
+			foreach (var answer in new[] { Tuple.Create("Reply", "RE:"), Tuple.Create("ReplyToAll", "RE:"), Tuple.Create("Forward", "FW:") })
+			{
+				int count = InboxSubjects().Count(s => s == answer.Item2 + subject);
+				var before = LoggedInClient.OpenForms();
+				_SelectInList(inbox, subject, "Subject");
+				_Client.BeginOnUi(() => Click(browser, "Dravodor.JalmeZo.Messaging.Plugin.Interfaces.ActionNames." + answer.Item1));
+				var reply = MessageWindow(s => true, f => !before.Contains(f));
+				LoggedInClient.WaitUntil(30, () => _Client.OnUi(() => Find(reply, "SubjectRichTextBox").Text) == answer.Item2 + subject);
+				to = _Client.OnUi(() => Descendants(reply).OfType<Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.MailRecipientContainer.MailRecipientsContainer>().First().RecipientListControlTo.RichTextBox.RichTextBox);
+				if (answer.Item1 == "Forward")
+					TypeInto(to, login);
+				else
+					Assert.Contains("Administrator", _Client.OnUi(() => to.Text));
+				_Client.OnUi(() => ((Button)Descendants(reply).First(c => c.Name == "_SendButton")).PerformClick());
+				LoggedInClient.WaitUntil(60, () => InboxSubjects().Count(s => s == answer.Item2 + subject) == count + 1);
+			}
 		}
 
 		/// <summary>
 		/// Clicks into the box and types the text with xdotool (X events, as the keyboard gives them). Xvfb has no window manager, which
 		/// gives a clicked window the X input focus (Mono then activates it and a click moves the focus inside it): the test gives it.
-		/// Mono's "new items" balloon is a window that takes the focus while it is shown (10 s), so it is let go first.
+		/// Mono's "new items" balloon is a window that takes the focus while it is shown (10 s): it is let go first, and when it opened
+		/// while the keys were typed (a message that has just arrived), the box is emptied and the text typed again.
 		/// </summary>
 		static void TypeInto(Control box, string text)
 		{
-			LoggedInClient.WaitUntil(30, () => !LoggedInClient.OpenForms().Any(f => f.GetType().Name == "BalloonWindow"));
-			var point = LoggedInClient.OnUi(box, () => box.PointToScreen(new System.Drawing.Point(5, box.Height / 2)));
-			string window = Xdotool("mousemove --sync " + point.X + " " + point.Y + " getmouselocation --shell").Split('\n').First(l => l.StartsWith("WINDOW=")).Substring(7);
-			Xdotool("windowfocus --sync " + window + " click 1 type --delay 30 \"" + text + "\"");
-			LoggedInClient.WaitUntil(10, () => LoggedInClient.OnUi(box, () => box.Text) == text);
+			for (int attempt = 1; ; attempt++)
+			{
+				LoggedInClient.WaitUntil(30, () => !LoggedInClient.OpenForms().Any(f => f.GetType().Name == "BalloonWindow"));
+				LoggedInClient.OnUi(box, () => box.Text = "");
+				var point = LoggedInClient.OnUi(box, () => box.PointToScreen(new System.Drawing.Point(5, box.Height / 2)));
+				string window = Xdotool("mousemove --sync " + point.X + " " + point.Y + " getmouselocation --shell").Split('\n').First(l => l.StartsWith("WINDOW=")).Substring(7);
+				// The browser's window first, so that the message window gets the focus anew (Mono keeps a window it thinks active,
+				// whose focused control the balloon took, without a focused control, and a click then focuses none).
+				Xdotool("search --limit 1 --name \"^JalmeZo - \" windowfocus --sync");
+				Xdotool("windowfocus --sync " + window + " click 1 type --delay 30 \"" + text + "\"");
+				try
+				{
+					LoggedInClient.WaitUntil(10, () => LoggedInClient.OnUi(box, () => box.Text) == text);
+					return;
+				}
+				catch (TimeoutException) when (attempt < 3) { }
+			}
 		}
 
 		static string Xdotool(string arguments)
@@ -536,19 +568,26 @@ namespace JalmeZo.Client.Tests
 		{
 			var browser = _Client.Browser;
 			var before = LoggedInClient.OpenForms();
-			_Client.OnUi(() => { Tree.SelectedNode = null; Tree.SelectedNode = folderNode; });
-			LoggedInClient.WaitUntil(30, () => ListedNames().Contains(name));
-			_Client.OnUi(() =>
-			{
-				var grid = Descendants(browser).OfType<DataGridView>().First(g => g.Visible);
-				int row = Array.IndexOf(ListedNames(), name);
-				grid.ClearSelection();
-				grid.CurrentCell = grid[grid.Columns.Cast<DataGridViewColumn>().First(c => c.HeaderText == "Display name").Index, row];
-				grid.Rows[row].Selected = true;
-			});
+			_SelectInList(folderNode, name);
 			_Client.BeginOnUi(() => Click(browser, "OpenObjects"));
 			return LoggedInClient.WaitForForm(f => !before.Contains(f) && f.MainMenuStrip != null
 				&& Descendants(f).OfType<Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectProperties.View>().Any(), 60);
+		}
+
+		/// <summary>Selects the folders node and the row of the object in its list (by display name or the column's value), as the user clicks them.</summary>
+		void _SelectInList(TreeNode folderNode, string name, string header = "Display name")
+		{
+			var browser = _Client.Browser;
+			_Client.OnUi(() => { Tree.SelectedNode = null; Tree.SelectedNode = folderNode; });
+			LoggedInClient.WaitUntil(30, () => ListedNames(header).Contains(name));
+			_Client.OnUi(() =>
+			{
+				var grid = Descendants(browser).OfType<DataGridView>().First(g => g.Visible);
+				int row = Array.IndexOf(ListedNames(header), name);
+				grid.ClearSelection();
+				grid.CurrentCell = grid[grid.Columns.Cast<DataGridViewColumn>().First(c => c.HeaderText == header).Index, row];
+				grid.Rows[row].Selected = true;
+			});
 		}
 	}
 }
