@@ -511,9 +511,7 @@ namespace JalmeZo.Client.Tests
 			{
 				int count = InboxSubjects().Count(s => s == answer.Item2 + subject);
 				var before = LoggedInClient.OpenForms();
-				// The Inbox stays chosen; its list shows what has arrived once the server's news reach it.
-				LoggedInClient.WaitUntil(30, () => ListedNames("Subject").Length == InboxSubjects().Length);
-				_SelectRow(subject, "Subject");
+				_SelectInList(inbox, subject, "Subject");
 				_Client.BeginOnUi(() => Click(browser, "Dravodor.JalmeZo.Messaging.Plugin.Interfaces.ActionNames." + answer.Item1));
 				var reply = MessageWindow(s => true, f => !before.Contains(f));
 				LoggedInClient.WaitUntil(30, () => _Client.OnUi(() => Find(reply, "SubjectRichTextBox").Text) == answer.Item2 + subject);
@@ -576,21 +574,26 @@ namespace JalmeZo.Client.Tests
 				&& Descendants(f).OfType<Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectProperties.View>().Any(), 60);
 		}
 
-		/// <summary>Selects the folders node and the row of the object in its list, as the user clicks them.</summary>
-		void _SelectInList(TreeNode folderNode, string name)
+		/// <summary>
+		/// Selects the folders node and the row of the object in its list (by display name or the column's value), as the user clicks
+		/// them: once the list shows it, in one step (the list reloads as news arrive).
+		/// </summary>
+		void _SelectInList(TreeNode folderNode, string name, string header = "Display name")
 		{
 			_Client.OnUi(() => { Tree.SelectedNode = null; Tree.SelectedNode = folderNode; });
-			_SelectRow(name, "Display name");
-		}
-
-		/// <summary>Selects the row of the object (by the column's value) in the list the browser shows, once the list holds it.</summary>
-		void _SelectRow(string name, string header)
-		{
 			LoggedInClient.WaitUntil(30, () => _Client.OnUi(() =>
 			{
 				var grid = Descendants(_Client.Browser).OfType<DataGridView>().First(g => g.Visible);
-				int row = Array.IndexOf(ListedNames(header), name);
-				if (row < 0) return false;
+				string[] listed = ListedNames(header);
+				int row = Array.IndexOf(listed, name);
+				if (row < 0)
+				{
+					// The list fetches the rows it shows: the user moves down to the rows not yet shown.
+					int next = Array.IndexOf(listed, "");
+					if (next >= 0)
+						grid.CurrentCell = grid[grid.Columns.Cast<DataGridViewColumn>().First(c => c.HeaderText == header).Index, next];
+					return false;
+				}
 				grid.ClearSelection();
 				grid.CurrentCell = grid[grid.Columns.Cast<DataGridViewColumn>().First(c => c.HeaderText == header).Index, row];
 				grid.Rows[row].Selected = true;
