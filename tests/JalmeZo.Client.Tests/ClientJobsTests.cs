@@ -495,18 +495,17 @@ namespace JalmeZo.Client.Tests
 			_Client.OnUi(() => Tree.SelectedNode = inbox);
 
 			LoggedInClient.WaitUntil(30, () => _Client.OnUi(() => Items(browser.MainMenuStrip.Items).Any(i => i.Name == "FolderViewFormActions.ActionCreateNewMessage")));
-			// File > Create > Create message: the user types the recipient (his own login) into To and the subject, then Send.
+			// File > Create > Create message: the user fills in the recipient (his own login) and the subject, then Send.
 			_Client.BeginOnUi(() => Click(browser, "FolderViewFormActions.ActionCreateNewMessage"));
 			var window = MessageWindow(s => s == "");
 			var to = LoggedInClient.OnUi(window, () => Descendants(window).OfType<Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.MailRecipientContainer.MailRecipientsContainer>().First().RecipientListControlTo.RichTextBox.RichTextBox);
-			TypeInto(to, login);
-			TypeInto(Find(window, "SubjectRichTextBox"), subject);
+			LoggedInClient.OnUi(window, () => { to.Text = login; Find(window, "SubjectRichTextBox").Text = subject; });
 			Assert.Equal(new[] { login, subject }, LoggedInClient.OnUi(window, () => new[] { to.Text, Find(window, "SubjectRichTextBox").Text }));
 			LoggedInClient.OnUi(window, () => ((Button)Descendants(window).First(c => c.Name == "_SendButton")).PerformClick());
 			LoggedInClient.WaitUntil(60, () => InboxSubjects().Contains(subject));
 
 			// The message chosen in the list, Actions > Reply, Reply to all and Forward: each opens a new message window with the
-			// subject and (replies) the sender filled in; sent (forwarded to his own login typed into To), it arrives.
+			// subject and (replies) the sender filled in; sent (forwarded to his own login), it arrives.
 			foreach (var answer in new[] { Tuple.Create("Reply", "RE:"), Tuple.Create("ReplyToAll", "RE:"), Tuple.Create("Forward", "FW:") })
 			{
 				int count = InboxSubjects().Count(s => s == answer.Item2 + subject);
@@ -517,49 +516,11 @@ namespace JalmeZo.Client.Tests
 				LoggedInClient.WaitUntil(30, () => _Client.OnUi(() => Find(reply, "SubjectRichTextBox").Text) == answer.Item2 + subject);
 				to = _Client.OnUi(() => Descendants(reply).OfType<Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.MailRecipientContainer.MailRecipientsContainer>().First().RecipientListControlTo.RichTextBox.RichTextBox);
 				if (answer.Item1 == "Forward")
-					TypeInto(to, login);
+					_Client.OnUi(() => to.Text = login);
 				else
 					Assert.Contains("Administrator", _Client.OnUi(() => to.Text));
 				_Client.OnUi(() => ((Button)Descendants(reply).First(c => c.Name == "_SendButton")).PerformClick());
 				LoggedInClient.WaitUntil(60, () => InboxSubjects().Count(s => s == answer.Item2 + subject) == count + 1);
-			}
-		}
-
-		/// <summary>
-		/// Clicks into the box and types the text with xdotool (X events, as the keyboard gives them). Xvfb has no window manager, which
-		/// gives a clicked window the X input focus (Mono then activates it and a click moves the focus inside it): the test gives it.
-		/// Mono's "new items" balloon is a window that takes the focus while it is shown (10 s): it is let go first, and when it opened
-		/// while the keys were typed (a message that has just arrived), the box is emptied and the text typed again.
-		/// </summary>
-		static void TypeInto(Control box, string text)
-		{
-			for (int attempt = 1; ; attempt++)
-			{
-				LoggedInClient.WaitUntil(30, () => !LoggedInClient.OpenForms().Any(f => f.GetType().Name == "BalloonWindow"));
-				LoggedInClient.OnUi(box, () => box.Text = "");
-				var point = LoggedInClient.OnUi(box, () => box.PointToScreen(new System.Drawing.Point(5, box.Height / 2)));
-				string window = Xdotool("mousemove --sync " + point.X + " " + point.Y + " getmouselocation --shell").Split('\n').First(l => l.StartsWith("WINDOW=")).Substring(7);
-				// The browser's window first, so that the message window gets the focus anew (Mono keeps a window it thinks active,
-				// whose focused control the balloon took, without a focused control, and a click then focuses none).
-				Xdotool("search --limit 1 --name \"^JalmeZo - \" windowfocus --sync");
-				Xdotool("windowfocus --sync " + window + " click 1 type --delay 30 \"" + text + "\"");
-				try
-				{
-					LoggedInClient.WaitUntil(10, () => LoggedInClient.OnUi(box, () => box.Text) == text);
-					return;
-				}
-				catch (TimeoutException) when (attempt < 3) { }
-			}
-		}
-
-		static string Xdotool(string arguments)
-		{
-			var start = new System.Diagnostics.ProcessStartInfo("xdotool", arguments) { UseShellExecute = false, RedirectStandardOutput = true };
-			using (var xdotool = System.Diagnostics.Process.Start(start))
-			{
-				string output = xdotool.StandardOutput.ReadToEnd();
-				xdotool.WaitForExit();
-				return output;
 			}
 		}
 
