@@ -103,13 +103,13 @@ namespace JalmeZo.Client.Tests
 			});
 		}
 
-		/// <summary>The rows of the object list the browser shows for its selected node (display names).</summary>
-		string[] ListedNames()
+		/// <summary>The rows of the object list the browser shows for its selected node (display names, or the column's values).</summary>
+		string[] ListedNames(string header = "Display name")
 		{
 			return _Client.OnUi(() =>
 			{
 				var grid = Descendants(_Client.Browser).OfType<DataGridView>().First(g => g.Visible);
-				int column = grid.Columns.Cast<DataGridViewColumn>().First(c => c.HeaderText == "Display name").Index;
+				int column = grid.Columns.Cast<DataGridViewColumn>().First(c => c.HeaderText == header).Index;
 				return Enumerable.Range(0, grid.RowCount).Select(r => Convert.ToString(grid[column, r].Value)).ToArray();
 			});
 		}
@@ -464,9 +464,9 @@ namespace JalmeZo.Client.Tests
 		}
 
 		/// <summary>The message window shown whose subject matches, with its message's page brought to the front as the user clicks it.</summary>
-		static Form MessageWindow(Func<string, bool> subject)
+		static Form MessageWindow(Func<string, bool> subject, Func<Form, bool> match = null)
 		{
-			var window = LoggedInClient.WaitForForm(f => f.Visible && Descendants(f).Any(c => c.Name == "_SendButton")
+			var window = LoggedInClient.WaitForForm(f => f.Visible && (match == null || match(f)) && Descendants(f).Any(c => c.Name == "_SendButton")
 				&& subject(Descendants(f).First(c => c.GetType().Name == "SubjectRichTextBox").Text), 60);
 			LoggedInClient.OnUi(window, () =>
 			{
@@ -498,14 +498,30 @@ namespace JalmeZo.Client.Tests
 			// File > Create > Create message: the user fills in the recipient (his own login) and the subject, then Send.
 			_Client.BeginOnUi(() => Click(browser, "FolderViewFormActions.ActionCreateNewMessage"));
 			var window = MessageWindow(s => s == "");
-			LoggedInClient.OnUi(window, () =>
-			{
-				var recipients = Descendants(window).OfType<Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.MailRecipientContainer.MailRecipientsContainer>().First();
-				recipients.RecipientListControlTo.RichTextBox.RichTextBox.Text = login;
-				Find(window, "SubjectRichTextBox").Text = subject;
-				((Button)Descendants(window).First(c => c.Name == "_SendButton")).PerformClick();
-			});
+			var to = LoggedInClient.OnUi(window, () => Descendants(window).OfType<Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.MailRecipientContainer.MailRecipientsContainer>().First().RecipientListControlTo.RichTextBox.RichTextBox);
+			LoggedInClient.OnUi(window, () => { to.Text = login; Find(window, "SubjectRichTextBox").Text = subject; });
+			Assert.Equal(new[] { login, subject }, LoggedInClient.OnUi(window, () => new[] { to.Text, Find(window, "SubjectRichTextBox").Text }));
+			LoggedInClient.OnUi(window, () => ((Button)Descendants(window).First(c => c.Name == "_SendButton")).PerformClick());
 			LoggedInClient.WaitUntil(60, () => InboxSubjects().Contains(subject));
+
+			// The message chosen in the list, Actions > Reply, Reply to all and Forward: each opens a new message window with the
+			// subject and (replies) the sender filled in; sent (forwarded to his own login), it arrives.
+			foreach (var answer in new[] { Tuple.Create("Reply", "RE:"), Tuple.Create("ReplyToAll", "RE:"), Tuple.Create("Forward", "FW:") })
+			{
+				int count = InboxSubjects().Count(s => s == answer.Item2 + subject);
+				var before = LoggedInClient.OpenForms();
+				_SelectInList(inbox, subject, "Subject");
+				_Client.BeginOnUi(() => Click(browser, "Dravodor.JalmeZo.Messaging.Plugin.Interfaces.ActionNames." + answer.Item1));
+				var reply = MessageWindow(s => true, f => !before.Contains(f));
+				LoggedInClient.WaitUntil(30, () => _Client.OnUi(() => Find(reply, "SubjectRichTextBox").Text) == answer.Item2 + subject);
+				to = _Client.OnUi(() => Descendants(reply).OfType<Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.MailRecipientContainer.MailRecipientsContainer>().First().RecipientListControlTo.RichTextBox.RichTextBox);
+				if (answer.Item1 == "Forward")
+					_Client.OnUi(() => to.Text = login);
+				else
+					Assert.Contains("Administrator", _Client.OnUi(() => to.Text));
+				_Client.OnUi(() => ((Button)Descendants(reply).First(c => c.Name == "_SendButton")).PerformClick());
+				LoggedInClient.WaitUntil(60, () => InboxSubjects().Count(s => s == answer.Item2 + subject) == count + 1);
+			}
 		}
 
 		/// <summary>Selects the folders node, the row of the object in its list, and File > Open objects: the object's window.</summary>
@@ -513,19 +529,37 @@ namespace JalmeZo.Client.Tests
 		{
 			var browser = _Client.Browser;
 			var before = LoggedInClient.OpenForms();
-			_Client.OnUi(() => { Tree.SelectedNode = null; Tree.SelectedNode = folderNode; });
-			LoggedInClient.WaitUntil(30, () => ListedNames().Contains(name));
-			_Client.OnUi(() =>
-			{
-				var grid = Descendants(browser).OfType<DataGridView>().First(g => g.Visible);
-				int row = Array.IndexOf(ListedNames(), name);
-				grid.ClearSelection();
-				grid.CurrentCell = grid[grid.Columns.Cast<DataGridViewColumn>().First(c => c.HeaderText == "Display name").Index, row];
-				grid.Rows[row].Selected = true;
-			});
+			_SelectInList(folderNode, name);
 			_Client.BeginOnUi(() => Click(browser, "OpenObjects"));
 			return LoggedInClient.WaitForForm(f => !before.Contains(f) && f.MainMenuStrip != null
 				&& Descendants(f).OfType<Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectProperties.View>().Any(), 60);
+		}
+
+		/// <summary>
+		/// Selects the folders node and the row of the object in its list (by display name or the column's value), as the user clicks
+		/// them: once the list shows it, in one step (the list reloads as news arrive).
+		/// </summary>
+		void _SelectInList(TreeNode folderNode, string name, string header = "Display name")
+		{
+			_Client.OnUi(() => { Tree.SelectedNode = null; Tree.SelectedNode = folderNode; });
+			LoggedInClient.WaitUntil(30, () => _Client.OnUi(() =>
+			{
+				var grid = Descendants(_Client.Browser).OfType<DataGridView>().First(g => g.Visible);
+				string[] listed = ListedNames(header);
+				int row = Array.IndexOf(listed, name);
+				if (row < 0)
+				{
+					// The list fetches the rows it shows: the user moves down to the rows not yet shown.
+					int next = Array.IndexOf(listed, "");
+					if (next >= 0)
+						grid.CurrentCell = grid[grid.Columns.Cast<DataGridViewColumn>().First(c => c.HeaderText == header).Index, next];
+					return false;
+				}
+				grid.ClearSelection();
+				grid.CurrentCell = grid[grid.Columns.Cast<DataGridViewColumn>().First(c => c.HeaderText == header).Index, row];
+				grid.Rows[row].Selected = true;
+				return true;
+			}));
 		}
 	}
 }
