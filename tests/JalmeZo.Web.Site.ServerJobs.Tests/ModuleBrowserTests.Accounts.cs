@@ -68,9 +68,9 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 		/// <summary>
 		/// A user's external POP3 account made through the site's wizard (Settings, Accounts: 137's ShowDialogExternalMailWizzard): his
 		/// name, address and password given, Mail/AutoDetectPop3SmtpSettings finds the address's POP3 and SMTP servers (the mail servers
-		/// on this machine, on their standard ports) and makes the account, whose card opens and is saved; on the saved account's card
-		/// Test settings has the transport module send a test message through the account's SMTP server and find it in its POP3 mailbox:
-		/// the card shows that all tests passed.
+		/// on this machine, on their standard ports) and makes the account, whose card opens; its Test settings saves the account (its
+		/// card's form to ObjectForm/Save, which answers the OID the server gave it) and has the transport module send a test message
+		/// through the saved account's SMTP server and find it in its POP3 mailbox: the card shows that all tests passed.
 		/// </summary>
 		[Fact]
 		public void AnExternalAccountsTestSettingsShowsItsResult()
@@ -93,14 +93,7 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 				By card = By.CssSelector("button[id$='-testSettingsButtonID']"), said = By.CssSelector(".ExternalMailWizzard-message, .message-dialog");
 				_WaitFor(() => _Browser.FindElements(card).Any(button => button.Displayed) || _Browser.FindElements(said).Any(message => message.Text.Length > 0));
 				Assert.Empty(_Browser.FindElements(said).Select(message => message.Text).Where(text => text.Length > 0));
-				// The new account's card saved; Test settings tests the saved account, on its card opened again (the password typed).
-				_Wait(By.CssSelector("button[id$='button-save']")).Click();
-				string account = null;
-				using (ISession session = SiteWithServer.Session(login, SiteWithServer.Password))
-					_WaitFor(() => (account = session.ObjectDataManager.GetChildren(new[] { session.AccessControlManager.RoleManager.ActingUserOID }, new[] { ObjectWithAddresses.AddressHierarchyTag },
-						default(DS.TableRestriction), default(DS.SortOrderSet)).Select(oid => oid.Text()).FirstOrDefault()) != null);
-				_Open("ObjectForm/Show/" + account);
-				_Wait(By.CssSelector("input[type='password'][name$='[Password]']")).SendKeys("secret");
+				// Test settings on the new account's card saves it and tests the saved account.
 				_Wait(card).Click();
 				IWebElement result = _Wait(By.CssSelector("[id$='-testInformationDIVid'] .alert"));
 				Assert.True(result.GetAttribute("class").Contains("alert-success"), result.Text);

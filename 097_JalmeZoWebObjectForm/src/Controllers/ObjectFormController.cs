@@ -516,7 +516,8 @@ namespace JalmeZo.Web.ObjectForm.Controllers
                 _InitializeViewBag();
                 partialFormModel.Save(this);
 
-                return JsonResult(true, JsonRequestBehavior.AllowGet);
+                // The saved object's OID: a new object's differs from the one its form had.
+                return JsonResult(partialFormModel.ObjectOID, JsonRequestBehavior.AllowGet);
             }
             catch (Exception e)
             {

@@ -111,7 +111,8 @@ $.showMessageBox = function (options) {
 };
 
 // The external account's Test settings (Views/Account/_ExternalInternetMailAddressToolBar): the account's form is saved (its
-// fields posted as the form's Save posts them), then tested; the result is shown in the account's test box.
+// fields posted to ObjectForm/Save), then the saved account, a new one under the OID the server gave it, is tested; the result is
+// shown in the account's test box.
 function saveObjectFormData($form, success, failure) {
 	var endEdit = $.Event('endEdit');
 	$form.trigger(endEdit, [{}]);
@@ -120,8 +121,16 @@ function saveObjectFormData($form, success, failure) {
 			failure();
 		return;
 	}
-	$.ajax({ type: 'POST', url: $form.attr('action'), data: $form.serialize() })
-		.done(function () { success(); })
+	$.ajax({ type: 'POST', url: getBaseURL() + 'ObjectForm/Save', data: $form.serialize() })
+		.done(function (answer) {
+			if (answer.result === false) {
+				ShowException(answer.message, answer.message, answer.internalError);
+				if (failure)
+					failure();
+				return;
+			}
+			success(answer.result);
+		})
 		.fail(function (xhr) {
 			ShowError(xhr.statusText, xhr.responseText);
 			if (failure)

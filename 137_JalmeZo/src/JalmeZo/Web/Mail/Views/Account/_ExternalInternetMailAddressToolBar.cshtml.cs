@@ -127,7 +127,7 @@ WriteLiteral("\' });\r\n\t\t$(\'#");
 
 			#line default
 			#line hidden
-WriteLiteral("\').click(function (event) {\r\n\t\t\tevent.preventDefault();\r\n\r\n\t\t\tvar $form = $(this).parents(\'form\');\r\n\t\t\tsaveObjectFormData($form, testSettings, hideProgress);\r\n\t\t});\r\n\t});\r\n\r\n\tfunction testSettings() {\r\n\t\r\n\t\t$testResultDIV = $(\"#");
+WriteLiteral("\').click(function (event) {\r\n\t\t\tevent.preventDefault();\r\n\r\n\t\t\tvar $form = $(this).parents(\'form\');\r\n\t\t\tsaveObjectFormData($form, testSettings, hideProgress);\r\n\t\t});\r\n\t});\r\n\r\n\tfunction testSettings(accountOID) {\r\n\t\r\n\t\t$testResultDIV = $(\"#");
 
 
 			#line 44 "..\..\Views\Account\_ExternalInternetMailAddressToolBar.cshtml"
@@ -151,15 +151,7 @@ WriteLiteral("\';\r\n\r\n\t\t\t$.ajax({\r\n\t\t\t\ttype: \"POST\",\r\n\t\t\t\tur
 
 			#line default
 			#line hidden
-WriteLiteral("\',\r\n\t\t\t\tdata: { accountOID: \'");
-
-
-			#line 52 "..\..\Views\Account\_ExternalInternetMailAddressToolBar.cshtml"
-                                 Write(Model.ObjectOID);
-
-			#line default
-			#line hidden
-WriteLiteral("\' },\r\n\t\t\t\tdataType: \"json\",\r\n\t\t\t\tsuccess: function (data, textStatus) {\r\n\t\t\t\t\tif (data && data.result) {\r\n\t\t\t\t\t\tif (data.result.ErrorMessage != \'\') {\r\n\t\t\t\t\t\t\tshowTestResultDIV($testResultDIV, data.result.ErrorMessage, \"alert-warning\");\r\n\t\t\t\t\t\t}\r\n\t\t\t\t\t\telse {\r\n\t\t\t\t\t\t\tshowTestResultDIV($testResultDIV, \'");
+WriteLiteral("\',\r\n\t\t\t\tdata: { accountOID: accountOID },\r\n\t\t\t\tdataType: \"json\",\r\n\t\t\t\tsuccess: function (data, textStatus) {\r\n\t\t\t\t\tif (data && data.result) {\r\n\t\t\t\t\t\tif (data.result.ErrorMessage != \'\') {\r\n\t\t\t\t\t\t\tshowTestResultDIV($testResultDIV, data.result.ErrorMessage, \"alert-warning\");\r\n\t\t\t\t\t\t}\r\n\t\t\t\t\t\telse {\r\n\t\t\t\t\t\t\tshowTestResultDIV($testResultDIV, \'");
 
 
 			#line 59 "..\..\Views\Account\_ExternalInternetMailAddressToolBar.cshtml"
