@@ -16,7 +16,7 @@ public sealed class ModulesServer : IDisposable
 	/// <summary>The licence entries the modules read (LicensingManager.GetLicenseUserValue).</summary>
 	public const string LicenseModules = "BusinessLogic=;WorkStatistics=True;History=True;DirectoryIntegration=True;" +
 		"EDMS_DigitalSignature=True;EDMS_DigitalSignature_DocumentStatus=True;RalteVan=True;NotificationsRouting=True;" +
-		"InternetMailTransport=True;VelveLin=True";
+		"InternetMailTransport=True;VelveLin=True;EDMS_Reminders=True";
 
 	public readonly ServerProcess Server;
 	public readonly string ModulesRoot = Path.Combine(Path.GetTempPath(), "JalmeZo-modules-" + Guid.NewGuid().ToString("N"));

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl;
+using Dravodor.JalmeZo.ApplicationServer.Managment.TaskManager;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes;
 using Xunit;
@@ -13,6 +14,7 @@ using Tags = Dravodor.JalmeZo.ApplicationServer.Converters.PropertyTag;
 using RoutesSchema = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema;
 using ACL = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl.ACL;
 using Employee = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Utils.User;
+using Reminder = Dravodor.JalmeZo.ExternalModules.EDMS.RecurrentTasks.Schema.Reminder;
 
 // 040: when the business logic (134) starts a point of a route, the document routing module makes it a task: the point goes into
 // the task folder ("Incoming tasks") of its performer and into the author's "Outgoing tasks". Both are employees of a department,
@@ -70,20 +72,57 @@ public class RouteTasksTests : IClassFixture<ModulesServer>
 		_SendAndCheckTasks();
 	}
 
+	// A reminder (103) is a recurrent task of the EDMS whose responsible module is "EDMS.Recurrent tasks": at its time the server's task
+	// manager asks that module by name for its task executor (133 TaskExecutor). The executor sends the reminder's text as a task of
+	// a route from the reminder's owner to its recipients, so the recipient finds the task in its task folder.
+	[Fact]
+	public void AReminderAtItsTimeGivesItsRecipientATask()
+	{
+		_Server.Requires("Business logic");
+		ModulesServer.Embedded(Name, ModulesServer.Programs[Name][0]);
+		ModulesServer.Embedded("EDMS.Recurrent tasks", "Dravodor.JalmeZo.ExternalModules.EDMS.RecurrentTasks");
+		ISession admin = ModulesServer.Administrator();
+		IObjectDataManager data = admin.ObjectDataManager;
+		string id = Guid.NewGuid().ToString("N").Substring(0, 8);
+		DS.OID author, performer;
+		_Employees(admin, id, out author, out performer);
+		DS.OID reminder = data.CreateObject(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy,
+			ObjectPropertyBuilder.Create(Reminder.Category.OID, ObjectsSchema.PropertyTags.ObjectCategoryOID),
+			ObjectPropertyBuilder.Create("Reminder " + id, ObjectsSchema.PropertyTags.DisplayName),
+			ObjectPropertyBuilder.Create("Call back " + id, Reminder.Attributes.EDMS_FIELD_DOCUMENT_CONTENT.Tag),
+			ObjectPropertyBuilder.Create(new[] { performer }, Reminder.Attributes.Recipients.Tag));
+		data.AccessControlManager.SetOwner(reminder, author);
+		data.AccessControlManager.SetACL(reminder, author, ACL.AllAllowed, ACL.Fields.All);
+
+		using (var tasks = (ITaskExecutor)admin.ExternalModulesManager.GetExternalModuleInterface("EDMS.Recurrent tasks", typeof(ITaskExecutor).FullName))
+			tasks.Execute(reminder);
+
+		Assert.Single(data.GetChildren(_TaskFolder(data, performer, TaskInbox), BL.Folder.Attributes.Documents.Tag));
+	}
+
+	// A department and its two employees, as the program makes them (015's Utils.User: the account, its department and category,
+	// the template).
+	static void _Employees(ISession admin, string id, out DS.OID author, out DS.OID performer)
+	{
+		IObjectDataManager data = admin.ObjectDataManager;
+		DS.OID department = data.CreateObject(BL.DepartmentDictionary.Folder.OID, BL.DepartmentDictionary.Attributes.Departments.Tag,
+			ObjectPropertyBuilder.Create(BL.Department.Category.OID, ObjectsSchema.PropertyTags.ObjectCategoryOID),
+			ObjectPropertyBuilder.Create(BL.Templates.Department, BL.Department.Attributes.Template.Tag),
+			ObjectPropertyBuilder.Create("Tasks " + id, ObjectsSchema.PropertyTags.DisplayName));
+		author = OIDs.NewOID(0);
+		performer = OIDs.NewOID(0);
+		foreach (var user in new[] { Tuple.Create(author, "author" + id), Tuple.Create(performer, "performer" + id) })
+			new Employee(admin, "Route " + user.Item2, user.Item2, "Secret-5", user.Item1, department, ExecutorTemplate)
+			{ CategoryID = BL.Employee.Category.OID, UserOptions = AccountOptions.None }.Validate();
+	}
+
 	static void _SendAndCheckTasks()
 	{
 		ISession admin = ModulesServer.Administrator();
 		IObjectDataManager data = admin.ObjectDataManager;
 		string id = Guid.NewGuid().ToString("N").Substring(0, 8);
-		DS.OID department = data.CreateObject(BL.DepartmentDictionary.Folder.OID, BL.DepartmentDictionary.Attributes.Departments.Tag,
-			ObjectPropertyBuilder.Create(BL.Department.Category.OID, ObjectsSchema.PropertyTags.ObjectCategoryOID),
-			ObjectPropertyBuilder.Create(BL.Templates.Department, BL.Department.Attributes.Template.Tag),
-			ObjectPropertyBuilder.Create("Tasks " + id, ObjectsSchema.PropertyTags.DisplayName));
-		// The employees, as the program makes them (015's Utils.User: the account, its department and category, the template).
-		DS.OID author = OIDs.NewOID(0), performer = OIDs.NewOID(0);
-		foreach (var user in new[] { Tuple.Create(author, "author" + id), Tuple.Create(performer, "performer" + id) })
-			new Employee(admin, "Route " + user.Item2, user.Item2, "Secret-5", user.Item1, department, ExecutorTemplate)
-			{ CategoryID = BL.Employee.Category.OID, UserOptions = AccountOptions.None }.Validate();
+		DS.OID author, performer;
+		_Employees(admin, id, out author, out performer);
 
 		DS.OID document = data.CreateObject(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy,
 			ObjectPropertyBuilder.Create(RoutesSchema.Document.Category.OID, ObjectsSchema.PropertyTags.ObjectCategoryOID),
