@@ -194,19 +194,22 @@ public class ConsolePagesTests : IClassFixture<ServerProcess>
 	}
 
 	/// <summary>Selects the module's row and clicks the page's toolbar button (posted: it shows its progress window modal), then waits
-	/// until the row's Status reads the status given. The page sets its buttons from the module's status as the row is selected:
-	/// the row is selected again until the button is on, as a user clicks it (the status reaches the console through the server's
+	/// until the row's Status reads the status given. The page sets its buttons from the selected row's status, and the button acts on
+	/// the selected row (not the first one the list selects, when other modules are registered): the row is selected, and again
+	/// until the button is on, as a user clicks it (the status reaches the console through the server's
 	/// event, which under a loaded machine may come after the page's one-second pause behind a start).</summary>
 	static void ClickAndWaitForStatus(Dravodor.JalmeZo.Administrator.MainForm form, Control page, string name, string button, ExternalModuleInformation.StatusEnum status)
 	{
 		var toolStripButton = (ToolStripButton)page.GetType().GetField(button, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(page);
 		var grid = List(page).DataGridView;
-		for (int i = 0; i < 60 && !(bool)form.Invoke((Func<object>)(() => toolStripButton.Enabled)); i++)
+		for (int i = 0; i < 60; i++)
 		{
 			form.Invoke((Action)(() => grid.CurrentCell = null));
 			Thread.Sleep(250);
 			form.Invoke((Action)(() => grid.CurrentCell = grid.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells[1].FormattedValue == name).Cells[1]));
 			Thread.Sleep(250);
+			if ((bool)form.Invoke((Func<object>)(() => toolStripButton.Enabled)))
+				break;
 		}
 		Assert.True((bool)form.Invoke((Func<object>)(() => toolStripButton.Enabled)), button + " is not enabled");
 		form.BeginInvoke((Action)(() => toolStripButton.PerformClick()));
