@@ -549,10 +549,11 @@ namespace JalmeZo.Client.Tests
 				int row = Array.IndexOf(listed, name);
 				if (row < 0)
 				{
-					// The list fetches the rows it shows: the user moves down to the rows not yet shown.
+					// The list fetches the rows it shows: the user scrolls down to the rows not yet shown (choosing none on the way: an
+					// encrypted message chosen asks for its key's password).
 					int next = Array.IndexOf(listed, "");
 					if (next >= 0)
-						grid.CurrentCell = grid[grid.Columns.Cast<DataGridViewColumn>().First(c => c.HeaderText == header).Index, next];
+						grid.FirstDisplayedScrollingRowIndex = next;
 					return false;
 				}
 				grid.ClearSelection();
