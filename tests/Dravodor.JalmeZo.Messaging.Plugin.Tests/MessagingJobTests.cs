@@ -19,7 +19,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.Tests
     /// The messaging plug-in's job in a client logged in to the server: a message written in its form to another user arrives
     /// in that user's inbox (delivered by the server's own messaging), and is answered and forwarded from there.
     /// </summary>
-    public class MessagingJobTests : IClassFixture<PluginClient>, IDisposable
+    public class MessagingJobTests : IClassFixture<BusinessLogicClient>, IDisposable
     {
         const string Project = "Dravodor.JalmeZo.Messaging.Plugin";
 
@@ -37,7 +37,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.Tests
         readonly PluginClient _Client;
         readonly System.Collections.Generic.List<JalmeZoSession> _Sessions = new System.Collections.Generic.List<JalmeZoSession>();
 
-        public MessagingJobTests(PluginClient client)
+        public MessagingJobTests(BusinessLogicClient client)
         {
             _Client = client;
         }
@@ -244,6 +244,100 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.Tests
                 () => string.Join(", ", lines.Select(l => l.Item1)));
             Assert.Equal(new[] { "From:", "To:" }, lines.Select(l => l.Item1).Where(t => t == "From:" || t == "To:").OrderBy(t => t).ToArray());
             Assert.All(lines, l => Assert.True(l.Item2.Right <= l.Item3.Left, l.Item1 + " runs over its box: " + l.Item2 + " / " + l.Item3));
+        }
+
+        /// <summary>
+        /// A message with a file attached, stored as the web's mail pages store it (137 MailController's new mail in the drafts, 101
+        /// AttachmentController's upload into its attachments, the card's save with 011's recipients, then BaseMessagingHelper.SendMail),
+        /// opened from the recipient's Inbox in his client: its window lists the file, which saves with the bytes sent.
+        /// </summary>
+        [Fact]
+        public void MessageWithAFileSentFromTheWebShowsItsAttachment()
+        {
+            DS.OID annOID, bobOID;
+            string ann = ClientLogin.CreateUser("Ann", "Secret-1", out annOID);
+            string bob = ClientLogin.CreateUser("Bob", "Secret-2", out bobOID);
+            string subject = "Web file " + Guid.NewGuid().ToString("N");
+            byte[] data = System.Text.Encoding.UTF8.GetBytes(string.Concat(Enumerable.Repeat("A line of the note.\n", 27)));
+            JalmeZoSession bobSession = Login(bob, "Secret-2");
+            using (JalmeZoSession web = ClientLogin.Login(ann, "Secret-1"))
+            {
+                // Inbox > Create: a new mail in the drafts, kept in the web's session until the card is saved.
+                DS.OID id;
+                using (var helper = new BaseMessagingHelper(web))
+                using (IObjectHolder draft = helper.DraftsFolder.CreateObject(helper.DraftsFolder.Category[MessagesFolder.PR_CONTAINER_CONTENTS], helper.OutboundMessageCategory))
+                {
+                    ((IObjectHolderExtender)draft).AllowSavingToServer = false;
+                    draft.SaveChanges();
+                    id = draft.Id;
+                }
+                // The card's Add attachment: the upload request's object in the message's attachments.
+                using (IObjectHolder message = web.OpenObject(id))
+                {
+                    IAttributeDescriptionHolder attachments = message.Category[Message.PR_MESSAGE_ATTACHMENTS];
+                    IObjectHolder file = message.CreateObject(attachments, attachments.ContainedCategory);
+                    ((IObjectHolderExtender)message).CommitCreatedObject(file, !file.IsNew);
+                    using (var attachment = new Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.Attachment.BaseAttachment(file, true)
+                        { AttachMethod = Dravodor.JalmeZo.Messaging.MailMessageAdapting.AttachMethod.ByValue })
+                    {
+                        attachment.SetFileName("note.txt");
+                        attachment.WriteStreamToAttachment(new System.IO.MemoryStream(data));
+                        attachment.Save();
+                    }
+                }
+                // Send: the card saved (its recipients as the address editor resolves them, then to the server) and sent.
+                using (IObjectHolder message = web.OpenObject(id))
+                {
+                    BaseMailMessageHelper.SetSubject(message, subject);
+                    message.SaveChanges();
+                    AddressDescription2[][] found;
+                    web.Session.MessagingManager.AddressBook.ResolveNames2(new[] { bob }, out found);
+                    new Dravodor.JalmeZo.ObjectModel.Data.Messaging.MailRecipientContainer.PersistRecipientTable { ToAddresses = found[0] }.Save(message);
+                    ((IObjectHolderExtender)message).AllowSavingToServer = true;
+                    message.SaveChanges();
+                    BaseMessagingHelper.SendMail(web, message.Id);
+                }
+            }
+            IObjectHolder received = WaitInInbox(bobSession, s => s == subject);
+            Assert.True(received != null, "not delivered; the server's log:\n" + _Client.Server.Output);
+
+            // Opened from his Inbox: the message's page lists the file; the form's attachment saves with the bytes sent.
+            IWindowForm window = _Client.OnUi(() => bobSession.ViewSite.CreateFormManager().OpenForm(bobSession, null, received.Id, null, true));
+            _Client.WaitForWindow(window);
+            string[] listed = null;
+            PluginClient.WaitUntil(30, () => (listed = _Client.OnUi(() => AttachmentsListed(window))).Any(item => item.StartsWith("note.txt")), () => string.Join(", ", listed));
+            string saved = System.IO.Path.Combine(System.IO.Path.GetTempPath(), subject + ".txt");
+            _Client.OnUi(() => SaveAttachment(window, "note.txt", saved));
+            Assert.Equal(data, System.IO.File.ReadAllBytes(saved));
+            System.IO.File.Delete(saved);
+        }
+
+        /// <summary>The received message's page in front: the items of the window's attachment list above it (name and size).</summary>
+        static string[] AttachmentsListed(IWindowForm window)
+        {
+            ShowPage(((IDefaultWindowForm)window).InplaceFormCollectionContainer.Cast<IInplaceFormView>()
+                .Select(view => view.InplaceForm).OfType<BaseMailForm>().Single());
+            return Descendants(window.Form).OfType<ListView>().Where(list => list.Name == "_AttachmentsListView" && list.Visible)
+                .SelectMany(list => list.Items.Cast<ListViewItem>()).Select(item => item.Text).ToArray();
+        }
+
+        /// <summary>The received message form's attachment of that name saved to a file (its attachments as the form hands them out).</summary>
+        static void SaveAttachment(IWindowForm window, string name, string path)
+        {
+            var form = ((IDefaultWindowForm)window).InplaceFormCollectionContainer.Cast<IInplaceFormView>()
+                .Select(view => view.InplaceForm).OfType<BaseMailForm>().Single();
+            foreach (Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.FdFormFieldsProxy.IFdAttachmentProxy attachment in form.Attachments)
+                if (attachment.Name == name)
+                    attachment.SaveToFile(path, null);
+        }
+
+        static System.Collections.Generic.IEnumerable<Control> Descendants(Control control)
+        {
+            foreach (Control child in control.Controls)
+            {
+                yield return child;
+                foreach (Control descendant in Descendants(child)) yield return descendant;
+            }
         }
 
         static string[] TabsOf(Control control)
