@@ -112,12 +112,16 @@ namespace Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin.Tests
 			trusted.Open(OpenFlags.ReadWrite);
 			trusted.Add(certificate);
 			var inbox = session.GetSpecialMessagingFolder(SpecialMessagingFolder.Inbox);
-			// The client's browser window, whose form manager the plug-in extends (it opens the messages its windows show).
+			// The client's browser window (its BrowserFormHolder's, the context form of its sessions): the user picks his Inbox in
+			// it, and the plug-in, whose commands install as an object is picked, extends its form manager (it opens the messages
+			// its windows show and gives the new message's window the site that encrypts).
 			var browser = LoggedInClient.Run(() =>
 			{
-				var shown = LoggedInClient.Browse(session, inbox);
-				((Dravodor.JalmeZo.ObjectModel.DataRepresentation.IViewSiteChanger)session.ViewSite).ContextForm = shown;
-				LoggedInClient.Select(shown, inbox);
+				var shown = new Dravodor.JalmeZo.Client.BrowserFormHolder(session, false, null, ServerProcess.AdministratorLogin, false).BrowserForm;
+				shown.Show();
+				Application.DoEvents();
+				shown.ObjectsTree.SelectItems(new Dravodor.JalmeZo.ObjectModel.DataRepresentation.SelectedItem(session.OpenObject(inbox)));
+				Application.DoEvents();
 				return shown;
 			});
 			var helper = new MessagingHelper(session, null);
