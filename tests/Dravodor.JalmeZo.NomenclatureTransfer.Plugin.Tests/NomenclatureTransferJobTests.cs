@@ -140,7 +140,7 @@ namespace Dravodor.JalmeZo.NomenclatureTransfer.Plugin.Tests
 				ClickNext(wizard);
 				Assert.Equal("SelectPage", _Client.OnUi(() => wizard.CurrentPage.GetType().Name));
 				// The nomenclature's chooser: the nomenclature dictionary's window, its departments' tree and the nomenclatures of the
-				// selected department and year; the year typed, the department's node clicked, its nomenclature's row chosen (Enter).
+				// selected department and year; the year typed, the department's node clicked, its nomenclature's row clicked, Choose.
 				var choosing = _Client.BeginOnUi(() => PluginClient.Find<Button>(wizard, "_Button_Nomenklature").PerformClick());
 				var chooser = _Client.WaitForForm(f => f.GetType().Name == "DefaultWindowForm" && f.Visible, 60, choosing);
 				Control form = null;
@@ -156,11 +156,18 @@ namespace Dravodor.JalmeZo.NomenclatureTransfer.Plugin.Tests
 				PluginClient.WaitUntil(30, () => _Client.OnUi(() => nomenclatures.DataGridView.RowCount > 0), () => _Client.OnUi(() => PluginClient.Dump(form)));
 				_Client.OnUi(() =>
 				{
-					nomenclatures.Selection.SetSelection(new[] { nomenclature });
-					// Enter on the selected row.
-					nomenclatures.GetType().GetMethod("OnSelectedObjectsChoosed", BindingFlags.Instance | BindingFlags.NonPublic)
-						.Invoke(nomenclatures, new object[] { new System.ComponentModel.CancelEventArgs() });
+					var grid = nomenclatures.DataGridView;
+					var cell = grid.Rows.Cast<DataGridViewRow>().SelectMany(r => r.Cells.Cast<DataGridViewCell>())
+						.Single(c => Equals(c.FormattedValue, "Nomenclature " + suffix));
+					grid.CurrentCell = cell;
 				});
+				// The window's Choose button ("Выбрать"), which chooses the selected row.
+				ToolStripItem choose = null;
+				PluginClient.WaitUntil(30, () => _Client.OnUi(() => (choose = Controls(chooser).OfType<ToolStrip>().SelectMany(s => s.Items.OfType<ToolStripButton>())
+					.FirstOrDefault(i => i.Text == "Выбрать" && i.Available)) != null && choose.Enabled),
+					() => _Client.OnUi(() => string.Join(", ", Controls(chooser).OfType<ToolStrip>().SelectMany(s => s.Items.Cast<ToolStripItem>())
+						.Select(i => i.Text + (i.Enabled ? "" : " (disabled)") + (i.Available ? "" : " (hidden)")))));
+				_Client.OnUi(() => choose.PerformClick());
 				PluginClient.WaitUntil(30, () => _Client.OnUi(() => !chooser.Visible));
 				Assert.Null(choosing());
 				Assert.Equal("Nomenclature " + suffix, _Client.OnUi(() => PluginClient.Find<TextBox>(wizard, "_TextBox_Nomenklature").Text));
