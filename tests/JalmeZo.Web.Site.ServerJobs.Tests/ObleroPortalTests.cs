@@ -40,6 +40,8 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 	/// </summary>
 	public sealed class ObleroModule : IDisposable
 	{
+		const string BusinessLogic = "Dravodor.JalmeZo.ExternalModules.BusinessLogic.Module";
+
 		public readonly PortalServer Portal = new PortalServer();
 		public readonly string Login = "oblero" + Guid.NewGuid().ToString("N").Substring(0, 8);
 		public readonly DS.OID User;
@@ -51,9 +53,9 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 			{
 				IManager modules = administrator.ExternalModulesManager;
 				_BusinessLogicUrl = modules.GetExternalModules().First(m => m.UniqueName == "Business logic").URL;
-				_Start(modules, "Business logic", "Dravodor.JalmeZo.ExternalModules.BusinessLogic.Module", ".exe");
-				_Start(modules, "EDMS", "Dravodor.JalmeZo.ExternalModules.EDMS.Components", ".dll");
-				_Start(modules, "Oblero", "Dravodor.JalmeZo.ExternalModules.Oblero", ".dll");
+				SiteWithServer.StartPackage(administrator, BusinessLogic);
+				SiteWithServer.StartPackage(administrator, "Dravodor.JalmeZo.ExternalModules.EDMS.Components");
+				SiteWithServer.StartPackage(administrator, "Dravodor.JalmeZo.ExternalModules.Oblero");
 				var data = administrator.ObjectDataManager;
 				data.SetProperties(Library.Objects.LibraryOID, ObjectPropertyBuilder.Create(Portal.Url, Library.Attributes.ServerUrl.Tag));
 				DS.OID outbox = data.CreateObject(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy,
@@ -71,39 +73,13 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 			}
 		}
 
-		static void _Start(IManager modules, string name, string project, string extension)
-		{
-			_Start(modules, name, "embedded:" + Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", project, project + extension)));
-		}
-
-		static void _Start(IManager modules, string name, string url)
-		{
-			ExternalModuleInformation information = modules.GetExternalModules().FirstOrDefault(m => m.UniqueName == name);
-			if (information == null)
-				modules.RegisterExternalModule(new ExternalModuleInformation
-				{
-					ObjectID = OIDs.Unspecified, UniqueName = name, DisplayName = name, URL = url,
-					UserAccount = OIDs.Unspecified, StartupType = ExternalModuleInformation.StartupTypeEnum.Manual
-				});
-			else if (information.URL != url)
-			{
-				if (information.Status == ExternalModuleInformation.StatusEnum.Started)
-					modules.StopExternalModule(information.ObjectID);
-				information.URL = url;
-				modules.ChangeExternalModule(information);
-			}
-			information = modules.GetExternalModules().First(m => m.UniqueName == name);
-			if (information.Status != ExternalModuleInformation.StatusEnum.Started)
-				modules.StartExternalModule(information.ObjectID);
-		}
-
 		public void Dispose()
 		{
 			using (ISession administrator = SiteWithServer.Session(ServerProcess.AdministratorLogin, ServerProcess.AdministratorPassword))
 			{
 				IManager modules = administrator.ExternalModulesManager;
 				modules.StopExternalModule(modules.GetExternalModules().First(m => m.UniqueName == "EDMS").ObjectID);
-				_Start(modules, "Business logic", _BusinessLogicUrl);
+				SiteWithServer.StartPackage(administrator, BusinessLogic, _BusinessLogicUrl);
 			}
 			Portal.Dispose();
 		}

@@ -34,20 +34,9 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 
 		public PortalApprovalModule()
 		{
-			string url = "embedded:" + Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", Module, Module + ".dll"));
 			using (ISession administrator = SiteWithServer.Session(ServerProcess.AdministratorLogin, ServerProcess.AdministratorPassword))
 			{
-				IManager modules = administrator.ExternalModulesManager;
-				ExternalModuleInformation information = modules.GetExternalModules().FirstOrDefault(m => m.UniqueName == Approval.ExternalModule.Name);
-				if (information == null)
-					modules.RegisterExternalModule(new ExternalModuleInformation
-					{
-						ObjectID = OIDs.Unspecified, UniqueName = Approval.ExternalModule.Name, DisplayName = Approval.ExternalModule.Name, URL = url,
-						UserAccount = OIDs.Unspecified, StartupType = ExternalModuleInformation.StartupTypeEnum.Manual
-					});
-				information = modules.GetExternalModules().First(m => m.UniqueName == Approval.ExternalModule.Name);
-				if (information.Status != ExternalModuleInformation.StatusEnum.Started)
-					modules.StartExternalModule(information.ObjectID);
+				SiteWithServer.StartPackage(administrator, Module);
 				administrator.ObjectDataManager.SetProperties(Approval.Library.Objects.LibraryOID,
 					new[] { ObjectPropertyBuilder.Create(Portal.Url, Approval.Library.Attributes.ServerUrl.Tag) });
 			}
@@ -241,18 +230,7 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 			using (ISession administrator = SiteWithServer.Session(ServerProcess.AdministratorLogin, ServerProcess.AdministratorPassword))
 			{
 				var data = administrator.ObjectDataManager;
-				const string module = "Dravodor.JalmeZo.ExternalModules.PhysicalPerson";
-				IManager modules = administrator.ExternalModulesManager;
-				if (!modules.GetExternalModules().Any(m => m.UniqueName == Persons.ExternalModule.Name))
-					modules.RegisterExternalModule(new ExternalModuleInformation
-					{
-						ObjectID = OIDs.Unspecified, UniqueName = Persons.ExternalModule.Name, DisplayName = Persons.ExternalModule.Name, UserAccount = OIDs.Unspecified,
-						URL = "embedded:" + Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", module, module + ".dll")),
-						StartupType = ExternalModuleInformation.StartupTypeEnum.Manual
-					});
-				ExternalModuleInformation information = modules.GetExternalModules().First(m => m.UniqueName == Persons.ExternalModule.Name);
-				if (information.Status != ExternalModuleInformation.StatusEnum.Started)
-					modules.StartExternalModule(information.ObjectID);
+				SiteWithServer.StartPackage(administrator, "Dravodor.JalmeZo.ExternalModules.PhysicalPerson");
 
 				string name = "Complaint " + suffix;
 				var folderType = new CategoryDescription

@@ -48,35 +48,14 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 				// business logic's persistent events (034's EventControllerBase), which 134 hands only to callers in its own process (its
 				// ServerSession.GetInterface): as deployed, both run in the server's embedded loader. The site's 134 program is started again in Dispose.
 				_BusinessLogicUrl = administrator.ExternalModulesManager.GetExternalModules().First(m => m.UniqueName == "Business logic").URL;
-				_Start(administrator.ExternalModulesManager, "Business logic", SiteWithServer.PackageUrl(administrator, BusinessLogic));
+				SiteWithServer.StartPackage(administrator, BusinessLogic);
 				// The EDMS module (034), which a registrable document's card asks for its project state.
-				_Start(administrator.ExternalModulesManager, "EDMS", SiteWithServer.PackageUrl(administrator, Edms));
-				_Start(administrator.ExternalModulesManager, "EDMS.RoutingDocuments", SiteWithServer.PackageUrl(administrator, Routing));
-				_Start(administrator.ExternalModulesManager, "DocumentDiscussion", SiteWithServer.PackageUrl(administrator, Discussion));
-				_Start(administrator.ExternalModulesManager, "EDI", SiteWithServer.PackageUrl(administrator, "Dravodor.JalmeZo.ExternalModules.EDI"));
-				_Start(administrator.ExternalModulesManager, "Vchasno", SiteWithServer.PackageUrl(administrator, "Dravodor.JalmeZo.ExternalModules.Vchasno"));
+				SiteWithServer.StartPackage(administrator, Edms);
+				SiteWithServer.StartPackage(administrator, Routing);
+				SiteWithServer.StartPackage(administrator, Discussion);
+				SiteWithServer.StartPackage(administrator, "Dravodor.JalmeZo.ExternalModules.EDI");
+				SiteWithServer.StartPackage(administrator, "Dravodor.JalmeZo.ExternalModules.Vchasno");
 			}
-		}
-
-		static void _Start(IManager modules, string name, string url)
-		{
-			ExternalModuleInformation information = modules.GetExternalModules().FirstOrDefault(m => m.UniqueName == name);
-			if (information == null)
-				modules.RegisterExternalModule(new ExternalModuleInformation
-				{
-					ObjectID = OIDs.Unspecified, UniqueName = name, DisplayName = name, URL = url,
-					UserAccount = OIDs.Unspecified, StartupType = ExternalModuleInformation.StartupTypeEnum.Manual
-				});
-			else if (information.URL != url)
-			{
-				if (information.Status == ExternalModuleInformation.StatusEnum.Started)
-					modules.StopExternalModule(information.ObjectID);
-				information.URL = url;
-				modules.ChangeExternalModule(information);
-			}
-			information = modules.GetExternalModules().First(m => m.UniqueName == name);
-			if (information.Status != ExternalModuleInformation.StatusEnum.Started)
-				modules.StartExternalModule(information.ObjectID);
 		}
 
 		public void Dispose()
@@ -86,7 +65,7 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 				IManager modules = administrator.ExternalModulesManager;
 				modules.StopExternalModule(modules.GetExternalModules().First(m => m.UniqueName == "EDMS.RoutingDocuments").ObjectID);
 				modules.StopExternalModule(modules.GetExternalModules().First(m => m.UniqueName == "EDMS").ObjectID);
-				_Start(modules, "Business logic", _BusinessLogicUrl);
+				SiteWithServer.StartPackage(administrator, BusinessLogic, _BusinessLogicUrl);
 			}
 		}
 	}

@@ -65,10 +65,10 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 			using (ISession administrator = Session(ServerProcess.AdministratorLogin, ServerProcess.AdministratorPassword))
 			{
 				CreateUser(administrator, Login);
-				_StartModule(administrator.ExternalModulesManager, "TokenAuthentication", PackageUrl(administrator, "Dravodor.JalmeZo.ExternalModules.TokenAuthentication"));
-				_StartModule(administrator.ExternalModulesManager, "InternetMail transport", PackageUrl(administrator, "Dravodor.JalmeZo.ExternalModules.InternetMail.Transport"));
-				_StartModule(administrator.ExternalModulesManager, "Business logic", _BusinessLogic.Url);
-				_StartModule(administrator.ExternalModulesManager, "History", _History.Url);
+				StartPackage(administrator, "Dravodor.JalmeZo.ExternalModules.TokenAuthentication");
+				StartPackage(administrator, "Dravodor.JalmeZo.ExternalModules.InternetMail.Transport");
+				StartPackage(administrator, "Dravodor.JalmeZo.ExternalModules.BusinessLogic.Module", _BusinessLogic.Url);
+				StartPackage(administrator, "Dravodor.JalmeZo.ExternalModules.History", _History.Url);
 			}
 
 			string built = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "JalmeZo.Web.Site"));
@@ -117,39 +117,41 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 			return user;
 		}
 
-		/// <summary>The URL of a module's package in the server's modules folder (its autoconfig.xml, which the console's Connect new module reads).</summary>
-		public static string PackageUrl(ISession administrator, string project)
+		/// <summary>A module's package in the server's modules folder (its autoconfig.xml, which the console's Connect new module reads).</summary>
+		static string _Autoconfig(string project)
 		{
-			return Dravodor.JalmeZo.ApplicationServer.Utilities.ExternalModules.Helper.ReadAutoconfig(administrator, Path.Combine(Environment.GetEnvironmentVariable("JALMEZO_SERVER_HARNESS")
-				?? Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "JalmeZo.ServerHarness")), "EM", project, "autoconfig.xml")).URL;
+			return Path.Combine(Environment.GetEnvironmentVariable("JALMEZO_SERVER_HARNESS")
+				?? Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "JalmeZo.ServerHarness")), "EM", project, "autoconfig.xml");
 		}
 
 		/// <summary>
-		/// Registers and starts a module as the administration console does. The token module (025) runs inside the server (its embedded
-		/// loader): the Web API's sign-in asks it for tokens, its authentication algorithm "JWT" signs the token's later requests in. The
-		/// internet-mail transport (182) runs there too, as deployed (its account password changer reaches the server's own encryption).
-		/// The business-logic and history modules deploy their schemas as they start.
+		/// Registers a module from its package in the server's modules folder (its autoconfig.xml: unique and display names, URL) as the
+		/// console's Connect new module does, or finds it registered by the package's unique name, and starts it. The token module (025)
+		/// runs inside the server (its embedded loader): the Web API's sign-in asks it for tokens, its authentication algorithm "JWT" signs
+		/// the token's later requests in. The internet-mail transport (182) runs there too, as deployed (its account password changer reaches
+		/// the server's own encryption). The business-logic and history modules deploy their schemas as they start; where the test runs a
+		/// module's program itself, its url is the program's.
 		/// </summary>
-		static void _StartModule(Dravodor.JalmeZo.ApplicationServer.ExternalModules.IManager modules, string name, string url)
+		public static void StartPackage(ISession administrator, string project, string url = null)
 		{
-			ExternalModuleInformation information = modules.GetExternalModules().FirstOrDefault(i => i.UniqueName == name);
+			Dravodor.JalmeZo.ApplicationServer.ExternalModules.IManager modules = administrator.ExternalModulesManager;
+			ExternalModuleInformation package = Dravodor.JalmeZo.ApplicationServer.Utilities.ExternalModules.Helper.ReadAutoconfig(administrator, _Autoconfig(project));
+			package.URL = url ?? package.URL;
+			ExternalModuleInformation information = modules.GetExternalModules().FirstOrDefault(i => i.UniqueName == package.UniqueName);
 			if (information == null)
 			{
-				modules.RegisterExternalModule(new ExternalModuleInformation
-				{
-					ObjectID = OIDs.Unspecified, UniqueName = name, DisplayName = name, URL = url,
-					UserAccount = OIDs.Unspecified, StartupType = ExternalModuleInformation.StartupTypeEnum.Manual
-				});
-				information = modules.GetExternalModules().First(i => i.UniqueName == name);
+				package.StartupType = ExternalModuleInformation.StartupTypeEnum.Manual;
+				modules.RegisterExternalModule(package);
 			}
-			else if (information.URL != url)
+			else if (information.URL != package.URL || information.DisplayName != package.DisplayName)
 			{
 				if (information.Status == ExternalModuleInformation.StatusEnum.Started)
 					modules.StopExternalModule(information.ObjectID);
-				information.URL = url;
+				information.URL = package.URL;
+				information.DisplayName = package.DisplayName;
 				modules.ChangeExternalModule(information);
-				information = modules.GetExternalModules().First(i => i.UniqueName == name);
 			}
+			information = modules.GetExternalModules().First(i => i.UniqueName == package.UniqueName);
 			if (information.Status != ExternalModuleInformation.StatusEnum.Started)
 				modules.StartExternalModule(information.ObjectID);
 		}
