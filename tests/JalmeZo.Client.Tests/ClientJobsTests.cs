@@ -495,11 +495,12 @@ namespace JalmeZo.Client.Tests
 			_Client.OnUi(() => Tree.SelectedNode = inbox);
 
 			LoggedInClient.WaitUntil(30, () => _Client.OnUi(() => Items(browser.MainMenuStrip.Items).Any(i => i.Name == "FolderViewFormActions.ActionCreateNewMessage")));
-			// File > Create > Create message: the user fills in the recipient (his own login) and the subject, then Send.
+			// File > Create > Create message: the user types the recipient (his own login) into To and the subject, then Send.
 			_Client.BeginOnUi(() => Click(browser, "FolderViewFormActions.ActionCreateNewMessage"));
 			var window = MessageWindow(s => s == "");
 			var to = LoggedInClient.OnUi(window, () => Descendants(window).OfType<Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.MailRecipientContainer.MailRecipientsContainer>().First().RecipientListControlTo.RichTextBox.RichTextBox);
-			LoggedInClient.OnUi(window, () => { to.Text = login; Find(window, "SubjectRichTextBox").Text = subject; });
+			TypeInto(window, to, login);
+			TypeInto(window, Find(window, "SubjectRichTextBox"), subject);
 			Assert.Equal(new[] { login, subject }, LoggedInClient.OnUi(window, () => new[] { to.Text, Find(window, "SubjectRichTextBox").Text }));
 			LoggedInClient.OnUi(window, () => ((Button)Descendants(window).First(c => c.Name == "_SendButton")).PerformClick());
 			LoggedInClient.WaitUntil(60, () => InboxSubjects().Contains(subject));
@@ -521,6 +522,42 @@ namespace JalmeZo.Client.Tests
 					Assert.Contains("Administrator", _Client.OnUi(() => to.Text));
 				_Client.OnUi(() => ((Button)Descendants(reply).First(c => c.Name == "_SendButton")).PerformClick());
 				LoggedInClient.WaitUntil(60, () => InboxSubjects().Count(s => s == answer.Item2 + subject) == count + 1);
+			}
+		}
+
+		/// <summary>
+		/// Clicks into the box and types the text with xdotool (X key events, as the keyboard gives them). Xvfb has no window manager,
+		/// which gives the window the user clicks the X input focus (Mono's X11 driver moves the focus by a click only inside the window
+		/// that holds it): the test gives it to the message window first, as a window manager does. The "new items" balloon takes the
+		/// focus while it is shown: it is let go first, and when it came while the keys were typed, the box is emptied and typed again.
+		/// </summary>
+		static void TypeInto(Form window, Control box, string text)
+		{
+			for (int attempt = 1; ; attempt++)
+			{
+				LoggedInClient.WaitUntil(30, () => !LoggedInClient.OpenForms().Any(f => f.GetType().Name == "BalloonWindow"));
+				LoggedInClient.OnUi(box, () => box.Text = "");
+				string title = LoggedInClient.OnUi(window, () => window.Text);
+				var point = LoggedInClient.OnUi(box, () => box.PointToScreen(new System.Drawing.Point(5, box.Height / 2)));
+				Xdotool("search --limit 1 --onlyvisible --name \"^" + System.Text.RegularExpressions.Regex.Replace(title, @"[\]\[\\.^$*+?(){}|]", @"\$0") + "$\" windowfocus --sync");
+				Xdotool("mousemove --sync " + point.X + " " + point.Y + " click 1 sleep 0.3 type --delay 30 \"" + text + "\"");
+				try
+				{
+					LoggedInClient.WaitUntil(10, () => LoggedInClient.OnUi(box, () => box.Text) == text);
+					return;
+				}
+				catch (TimeoutException) when (attempt < 3) { Console.WriteLine("TypeInto: attempt " + attempt + " got \"" + LoggedInClient.OnUi(box, () => box.Text) + "\""); }
+			}
+		}
+
+		static string Xdotool(string arguments)
+		{
+			var start = new System.Diagnostics.ProcessStartInfo("xdotool", arguments) { UseShellExecute = false, RedirectStandardOutput = true };
+			using (var xdotool = System.Diagnostics.Process.Start(start))
+			{
+				string output = xdotool.StandardOutput.ReadToEnd();
+				xdotool.WaitForExit();
+				return output;
 			}
 		}
 
