@@ -39,7 +39,6 @@ namespace Dravodor.JalmeZo.EDI.Plugin.Tests
 	// sent record and its queue hands the packages to the service (send), which splits and verifies them.
 	public class SendJobTests : IClassFixture<EDIClient>, IDisposable
 	{
-		const string Module = "Dravodor.JalmeZo.ExternalModules.BusinessLogic.";
 		const string DigitalSignature = "Digital signature", DigitalSignatureProject = "Dravodor.JalmeZo.ExternalModules.DigitalSignature";
 		const string Edms = "Dravodor.JalmeZo.ExternalModules.EDMS.Components";
 		// 002's operators' group (its groups data file), which the user must belong to to send (002 UserGroupValidator).
@@ -56,13 +55,9 @@ namespace Dravodor.JalmeZo.EDI.Plugin.Tests
 		public SendJobTests(EDIClient client)
 		{
 			_Client = client;
-			_Client.DeployCategories(typeof(EDMS.PropertyTags).Assembly, "Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Category.Department.EDMS.xml");
-			// The business logic's (134) digital-signature schema (signature types, the providers dictionary's Microsoft and OBTELIX providers).
-			var module = Assembly.LoadFile(Path.GetFullPath(Path.Combine(PluginClient.TestFolder, "..", "Dravodor.JalmeZo.ExternalModules.BusinessLogic.Module",
-				"Dravodor.JalmeZo.ExternalModules.BusinessLogic.Module.exe")));
-			_Client.DeployCategories(module, Module + "DigitalSignature.Schema.Category.xml");
-			foreach (string objects in new[] { "Objects", "Objects.Attributes", "Objects.Providers", "Objects.Signature types" })
-				_Client.DeployObjects(module, Module + "DigitalSignature.Schema." + objects + ".xml");
+			// The EDMS module (034) deploys the department's EDMS extender (its registration folder) as it starts; the business-logic
+			// module (134) has deployed its digital-signature schema (signature types, the providers dictionary's Microsoft and OBTELIX providers).
+			_Client.StartEmbedded("EDMS", Edms);
 			_Plugin = PluginClient.LoadPlugin("Dravodor.JalmeZo.EDI.Plugin");
 		}
 

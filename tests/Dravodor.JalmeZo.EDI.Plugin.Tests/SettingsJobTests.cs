@@ -92,7 +92,8 @@ namespace Dravodor.JalmeZo.EDI.Plugin.Tests
 		public SettingsJobTests(EDIClient client)
 		{
 			_Client = client;
-			_Client.DeployCategories(typeof(EDMS.PropertyTags).Assembly, "Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Category.Department.EDMS.xml");
+			// The EDMS module (034) deploys the department's EDMS extender as it starts.
+			_Client.StartEmbedded("EDMS", "Dravodor.JalmeZo.ExternalModules.EDMS.Components");
 			PluginClient.LoadPlugin("Dravodor.JalmeZo.EDI.Plugin");
 		}
 
