@@ -4,6 +4,7 @@ using System.Security.Cryptography;
 using System.Text;
 using System.Windows.Forms;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl;
+using Dravodor.JalmeZo.ApplicationServer.ExternalModules;
 using Dravodor.JalmeZo.BusinessLogic;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
@@ -23,8 +24,8 @@ using ObjectsSchema = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Sch
 namespace Dravodor.JalmeZo.DepartmentManagement.Plugin.Tests
 {
 	// The registry office page (136), loaded by the client from its Plugins folder, in the window of a business-logic department (134
-	// running beside the server) whose category takes the EDMS department extender (imported from the EDMS schema library that embeds
-	// it): the registry office, the index for registration numbers and the sending of incoming documents chosen on the page are stored
+	// running beside the server) whose category takes the EDMS department extender (deployed by the EDMS module, 034, started in the server's
+	// embedded loader): the registry office, the index for registration numbers and the sending of incoming documents chosen on the page are stored
 	// on the department; a department cannot be its own registry office; the page is the administrators' only (IFormInfoUserGroup).
 	public class RegistryOfficeJobTests : IClassFixture<BusinessLogicClient>
 	{
@@ -34,7 +35,18 @@ namespace Dravodor.JalmeZo.DepartmentManagement.Plugin.Tests
 		public RegistryOfficeJobTests(BusinessLogicClient client)
 		{
 			_Client = client;
-			_Client.DeployCategories(typeof(EDMS.PropertyTags).Assembly, "Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Category.Department.EDMS.xml");
+			// The EDMS module (034), which deploys the department's EDMS extender as it starts, in the server's embedded loader.
+			const string Edms = "Dravodor.JalmeZo.ExternalModules.EDMS.Components";
+			var modules = _Client.Session.Session.ExternalModulesManager;
+			if (!modules.GetExternalModules().Any(m => m.UniqueName == "EDMS"))
+				modules.RegisterExternalModule(new ExternalModuleInformation
+				{
+					ObjectID = OIDs.Unspecified, UniqueName = "EDMS", DisplayName = "EDMS", UserAccount = OIDs.Unspecified,
+					URL = _Client.PackageUrl(Edms), StartupType = ExternalModuleInformation.StartupTypeEnum.Manual
+				});
+			ExternalModuleInformation edms = modules.GetExternalModules().First(m => m.UniqueName == "EDMS");
+			if (edms.Status != ExternalModuleInformation.StatusEnum.Started)
+				modules.StartExternalModule(edms.ObjectID);
 			PluginClient.LoadPlugin("Dravodor.JalmeZo.DepartmentManagement.Plugin");
 		}
 
