@@ -20,25 +20,17 @@ using SX = System.Security.Cryptography.X509Certificates;
 namespace Dravodor.JalmeZo.DigitalSignature.Plugin.Tests
 {
 	// The digital signature plug-in (099 with 201, signing library 061), loaded by the client from its Plugins folder, in a client logged in to a
-	// server with the business-logic module's digital-signature schema (its signature types, the providers dictionary's Microsoft provider):
-	// an attached file signed with the default provider and a certificate made for the test verifies in the plug-in's verifier; once its signed
+	// server with the business-logic module (134) running beside it, which deploys its digital-signature schema (its signature types, the
+	// providers dictionary's Microsoft provider) as it starts: an attached file signed with the default provider and a certificate made for the test verifies in the plug-in's verifier; once its signed
 	// field is altered, the same signature does not.
-	public class SignatureJobTests : IClassFixture<PluginClient>
+	public class SignatureJobTests : IClassFixture<BusinessLogicClient>
 	{
-		const string Module = "Dravodor.JalmeZo.ExternalModules.BusinessLogic.";
-
 		readonly PluginClient _Client;
 		readonly Assembly _Plugin;
 
-		public SignatureJobTests(PluginClient client)
+		public SignatureJobTests(BusinessLogicClient client)
 		{
 			_Client = client;
-			// The module's (134) own digital-signature schema, imported as its DigitalSignature.Schema.Deployer imports it; taken from its build.
-			var module = Assembly.LoadFile(Path.GetFullPath(Path.Combine(PluginClient.TestFolder, "..", "Dravodor.JalmeZo.ExternalModules.BusinessLogic.Module",
-				"Dravodor.JalmeZo.ExternalModules.BusinessLogic.Module.exe")));
-			_Client.DeployCategories(module, Module + "DigitalSignature.Schema.Category.xml");
-			foreach (string objects in new[] { "Objects", "Objects.Attributes", "Objects.Providers", "Objects.Signature types" })
-				_Client.DeployObjects(module, Module + "DigitalSignature.Schema." + objects + ".xml");
 			_Plugin = PluginClient.LoadPlugin("Dravodor.JalmeZo.DigitalSignature.Plugin");
 		}
 
