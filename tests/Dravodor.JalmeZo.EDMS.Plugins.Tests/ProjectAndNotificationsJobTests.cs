@@ -3,6 +3,7 @@ using System.Linq;
 using System.Reflection;
 using System.Text;
 using System.Windows.Forms;
+using Dravodor.JalmeZo.ApplicationServer.ExternalModules;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
@@ -56,8 +57,17 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Tests
         [Fact]
         public void TheProjectingDocumentsWindowOffersCreateNewVersionAndMakesTheVersion()
         {
-            _Client.DeployCategories(typeof(Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Projectable).Assembly,
-                "Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Category.Document.Projecting.xml");
+            // The EDMS module (034), which deploys 096's projecting category as it starts, in the server's embedded loader.
+            var modules = _Client.Session.Session.ExternalModulesManager;
+            if (!modules.GetExternalModules().Any(m => m.UniqueName == "EDMS"))
+                modules.RegisterExternalModule(new ExternalModuleInformation
+                {
+                    ObjectID = OIDs.Unspecified, UniqueName = "EDMS", DisplayName = "EDMS", UserAccount = OIDs.Unspecified,
+                    URL = _Client.PackageUrl("Dravodor.JalmeZo.ExternalModules.EDMS.Components"), StartupType = ExternalModuleInformation.StartupTypeEnum.Manual
+                });
+            ExternalModuleInformation edms = modules.GetExternalModules().First(m => m.UniqueName == "EDMS");
+            if (edms.Status != ExternalModuleInformation.StatusEnum.Started)
+                modules.StartExternalModule(edms.ObjectID);
             DS.OID document = Data.CreateObject(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy,
                 ObjectPropertyBuilder.Create(Projecting, ObjectsSchema.PropertyTags.ObjectCategoryOID),
                 ObjectPropertyBuilder.Create(Unique("Draft regulation"), ObjectsSchema.PropertyTags.DisplayName),
