@@ -18,8 +18,8 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Tests
     {
         static RoutingClient()
         {
-            // The licence's EDMS assistants (112's approval cards' assistant commands).
-            Environment.SetEnvironmentVariable("JALMEZO_LICENSE_MODULES", "BusinessLogic=;EDMS_Assistants=True");
+            // The licence's EDMS assistants (112's approval cards' assistant commands), after those a derived fixture's static constructor names.
+            Environment.SetEnvironmentVariable("JALMEZO_LICENSE_MODULES", "BusinessLogic=;EDMS_Assistants=True;" + Environment.GetEnvironmentVariable("JALMEZO_LICENSE_MODULES"));
         }
 
         public RoutingClient() : this("Dravodor.JalmeZo.EDMS.Plugins")

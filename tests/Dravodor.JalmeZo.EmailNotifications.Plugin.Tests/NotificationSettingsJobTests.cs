@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using Dravodor.JalmeZo.ApplicationServer.ExternalModules;
 using Dravodor.JalmeZo.ApplicationServer.Messaging;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
 using Dravodor.JalmeZo.ExternalModules.EmailNotifications.Schema;
@@ -23,28 +24,70 @@ using Record = Dravodor.JalmeZo.ExternalModules.EmailNotifications.Schema.Templa
 
 namespace Dravodor.JalmeZo.EmailNotifications.Plugin.Tests
 {
+	/// <summary>
+	/// The e-mail notifications module program (087) running beside the server, registered and started by the administrator as the
+	/// administration console does (licensed by the licence's "NotificationsRouting" entry), after the modules it asks for as it starts:
+	/// the document routing module (040, "EDMS.RoutingDocuments") with 134 and 034 in the server's embedded loader (RoutingClient).
+	/// Its SchemaLoader deploys its schema as it starts.
+	/// </summary>
+	public sealed class EmailNotificationsClient : Dravodor.JalmeZo.EDMS.Plugins.Tests.RoutingClient
+	{
+		const string Name = "Email notifications";
+
+		static EmailNotificationsClient()
+		{
+			Environment.SetEnvironmentVariable("JALMEZO_LICENSE_MODULES", "NotificationsRouting=True");
+			ModuleProcess.TestFolder = TestFolder;
+		}
+
+		readonly string _ModulesRoot = Path.Combine(Path.GetTempPath(), "JalmeZo-notifications-" + Guid.NewGuid().ToString("N"));
+		readonly ModuleProcess _Module;
+
+		public EmailNotificationsClient() : base("Dravodor.JalmeZo.EmailNotifications.Plugin")
+		{
+			_Module = new ModuleProcess(_ModulesRoot, "Dravodor.JalmeZo.ExternalModules.EmailNotifications", "JalmeZo/EmailNotifications");
+			var modules = Session.Session.ExternalModulesManager;
+			ExternalModuleInformation information = modules.GetExternalModules().FirstOrDefault(m => m.UniqueName == Name);
+			if (information == null)
+				modules.RegisterExternalModule(new ExternalModuleInformation
+				{
+					ObjectID = OIDs.Unspecified, UniqueName = Name, DisplayName = Name, URL = _Module.Url,
+					UserAccount = OIDs.Unspecified, StartupType = ExternalModuleInformation.StartupTypeEnum.Manual
+				});
+			else
+			{
+				if (information.Status == ExternalModuleInformation.StatusEnum.Started)
+					modules.StopExternalModule(information.ObjectID);
+				information.URL = _Module.Url;
+				modules.ChangeExternalModule(information);
+			}
+			try { modules.StartExternalModule(modules.GetExternalModules().First(m => m.UniqueName == Name).ObjectID); }
+			catch (Exception e) { throw new InvalidOperationException("The module did not start: " + e.Message + "; its output: " + _Module.Output, e); }
+		}
+
+		public override void Dispose()
+		{
+			_Module.Dispose();
+			base.Dispose();
+			try { Directory.Delete(_ModulesRoot, true); } catch (IOException) { } catch (UnauthorizedAccessException) { }
+		}
+	}
+
 	// The e-mail notification settings form (192), loaded by the client from its Plugins folder, on a server with the e-mail
-	// notifications module's schema (087's own XML, imported as its SchemaLoader imports it): a record of the notification dictionary
+	// notifications module (087) running beside it, which deploys its schema as it starts: a record of the notification dictionary
 	// written in the form (document type, message template, event, "use by default") is stored, and the form shows it again when the
 	// record is opened; a second default template for the same document type and event is refused.
-	public class NotificationSettingsJobTests : IClassFixture<PluginClient>
+	public class NotificationSettingsJobTests : IClassFixture<EmailNotificationsClient>
 	{
-		const string Schema = "Dravodor.JalmeZo.ExternalModules.EmailNotifications.Schema.";
 		const string Form = "TemplateMessageOfNotificationsForDocumentTypeForm";
 		// The event "as the due date approaches" (the form's second item, stored as 2).
 		const int DueDateApproaches = 2;
 
 		readonly PluginClient _Client;
 
-		public NotificationSettingsJobTests(PluginClient client)
+		public NotificationSettingsJobTests(EmailNotificationsClient client)
 		{
 			_Client = client;
-			var module = Assembly.LoadFile(Path.GetFullPath(Path.Combine(PluginClient.TestFolder, "..", "Dravodor.JalmeZo.ExternalModules.EmailNotifications",
-				"Dravodor.JalmeZo.ExternalModules.EmailNotifications.exe")));
-			_Client.DeployCategories(module, Schema + "Category.TemplateMessageNotificationsForDocumentType.xml");
-			_Client.DeployCategories(module, Schema + "Category.NotificationDictionary.xml");
-			_Client.DeployObjects(module, Schema + "Object.NotificationDictionary.xml");
-			PluginClient.LoadPlugin("Dravodor.JalmeZo.EmailNotifications.Plugin");
 		}
 
 		/// <summary>A document type as the administrator defines one: a category of documents (the module matches a document's category).</summary>
