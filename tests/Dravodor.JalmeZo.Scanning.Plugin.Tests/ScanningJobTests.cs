@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Windows.Forms;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
+using Dravodor.JalmeZo.ApplicationServer.ExternalModules;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
 using JalmeZo.ClientPluginJobs;
 using Xunit;
@@ -13,20 +14,31 @@ using ObjectsSchema = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Sch
 namespace Dravodor.JalmeZo.Scanning.Plugin.Tests
 {
     // The scanning commands, loaded by the client from its Plugins folder, in the window of a document the test made on the
-    // server. There is no scanner here (the WIA and Acrobat libraries are absent, stubs/Interop.WIA, stubs/Interop.AcrobatLib):
+    // server: an EDMS projecting document (096's "JalmeZo.EDMS.Document.Projecting and publishing", an object with attached files),
+    // deployed by the EDMS module (034) as it starts in the server's embedded loader, beside the business-logic module (134).
+    // There is no scanner here (the WIA and Acrobat libraries are absent, stubs/Interop.WIA, stubs/Interop.AcrobatLib):
     // the commands take the scanning library's error paths.
-    public class ScanningJobTests : IClassFixture<PluginClient>
+    public class ScanningJobTests : IClassFixture<BusinessLogicClient>
     {
-        static readonly DS.OID DocumentCategoryOID = OID.FromString("00000004D1E030D9CE6A4771B2B0546D78686020");
+        static readonly DS.OID DocumentCategoryOID = OID.FromString("0000000450D3222AE9714154B1005DE843EB39C0");
         static readonly DS.TPropertyTag AttachedFiles = PropertyTag.FromUInt32(0x0E131F00);
 
-        readonly PluginClient _Client;
+        readonly BusinessLogicClient _Client;
 
-        public ScanningJobTests(PluginClient client)
+        public ScanningJobTests(BusinessLogicClient client)
         {
             _Client = client;
+            var modules = _Client.Session.Session.ExternalModulesManager;
+            if (!modules.GetExternalModules().Any(m => m.UniqueName == "EDMS"))
+                modules.RegisterExternalModule(new ExternalModuleInformation
+                {
+                    ObjectID = OID.Unspecified, UniqueName = "EDMS", DisplayName = "EDMS", UserAccount = OID.Unspecified,
+                    URL = _Client.PackageUrl("Dravodor.JalmeZo.ExternalModules.EDMS.Components"), StartupType = ExternalModuleInformation.StartupTypeEnum.Manual
+                });
+            ExternalModuleInformation edms = modules.GetExternalModules().First(m => m.UniqueName == "EDMS");
+            if (edms.Status != ExternalModuleInformation.StatusEnum.Started)
+                modules.StartExternalModule(edms.ObjectID);
             PluginClient.LoadPlugin("Dravodor.JalmeZo.Scanning.Plugin");
-            _Client.DeployCategories(typeof(ScanningJobTests).Assembly, "BusinessLogicCategories.xml");
         }
 
         [Fact]
