@@ -3,6 +3,8 @@
 set -uo pipefail
 cd "$(dirname "$0")/.."
 export MONO_IOMAP=all
+# A native crash (libgdiplus freeing a font twice, seen once in a few runs) aborts at once instead of hanging in Mono's crash reporter.
+export MONO_DEBUG=no-gdb-backtrace
 dotnet build JalmeZo.sln -c Release -nologo -v:q -clp:ErrorsOnly || { echo "0 passed, 1 failed"; exit 1; }
 runner=$(ls -d "${NUGET_PACKAGES:-$HOME/.nuget/packages}"/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe)
 mkdir -p build/test-results
@@ -16,12 +18,13 @@ for project in $(dotnet sln JalmeZo.sln list | tr '\\' / | grep '^tests/.*\.Test
   # (an assembly stopped after 25 minutes has none). A runner that ends without results within two minutes (Xvfb or Mono
   # failing at its start) is run once more, and one that finished its tests but had its test domain's finalizers hang
   # before it wrote them (Mono's WinForms finalizers, about one run in two of the mail encryption plug-in's tests) up to five
-  # times more; its output is kept for the summary.
+  # times more, one that Mono aborted in native code (libgdiplus) once more; its output is kept for the summary.
   for attempt in 1 2 3 4 5 6; do
     started=$SECONDS
     timeout -k 10 1500 xvfb-run -a mono "$runner" "$dll" -nologo -xml "build/test-results/$name.xml" 2>&1 | tee "build/test-results/$name.log"
     [ -s "build/test-results/$name.xml" ] && break
     grep -q "Finalization of domain .* timed out" "build/test-results/$name.log" && continue
+    grep -q "Got a SIG[A-Z]* while executing native code" "build/test-results/$name.log" && [ $attempt -eq 1 ] && continue
     [ $((SECONDS - started)) -gt 120 ] || [ $attempt -eq 2 ] && break
   done
   [ -s "build/test-results/$name.xml" ] || { touch "build/test-results/$name.missing"; status=1; }
