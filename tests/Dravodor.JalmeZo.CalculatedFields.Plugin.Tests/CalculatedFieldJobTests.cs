@@ -34,14 +34,12 @@ namespace Dravodor.JalmeZo.CalculatedFields.Plugin.Tests
 
         const string Project = "Dravodor.JalmeZo.ExternalModules.CalculatedFields";
 
-        readonly string _Folder = Path.Combine(Environment.GetEnvironmentVariable("JALMEZO_SERVER_HARNESS")
-            ?? Path.GetFullPath(Path.Combine(TestFolder, "..", "JalmeZo.ServerHarness")), "EM", Project);
-
         public CalculatedFieldsClient()
         {
             Dravodor.JalmeZo.ApplicationServer.ExternalModules.IManager modules = Session.Session.ExternalModulesManager;
-            // The module's package, which the build lays out in the server's EM folder (tools/ExternalModule.targets).
-            string url = "embedded:" + Path.Combine(_Folder, Project + ".dll");
+            // The module's package, which the build lays out in the server's EM folder (tools/ExternalModule.targets), as the console's
+            // Connect new module reads it.
+            string url = PackageUrl(Project);
             ExternalModuleInformation information = modules.GetExternalModules().FirstOrDefault(m => m.UniqueName == ExternalModule.Name);
             if (information == null)
                 modules.RegisterExternalModule(new ExternalModuleInformation

@@ -33,14 +33,12 @@ namespace Dravodor.JalmeZo.CryptoCertificatesCenter.Plugin.Tests
 
         const string Project = "Dravodor.JalmeZo.ExternalModules.CryptoCertificatesCenter";
 
-        readonly string _Folder = Path.Combine(Environment.GetEnvironmentVariable("JALMEZO_SERVER_HARNESS")
-            ?? Path.GetFullPath(Path.Combine(TestFolder, "..", "JalmeZo.ServerHarness")), "EM", Project);
-
         public CertificatesCenterClient()
         {
             IManager modules = Session.Session.ExternalModulesManager;
-            // The module's package, which the build lays out in the server's EM folder (tools/ExternalModule.targets).
-            string url = "embedded:" + Path.Combine(_Folder, Project + ".dll");
+            // The module's package, which the build lays out in the server's EM folder (tools/ExternalModule.targets), as the console's
+            // Connect new module reads it.
+            string url = PackageUrl(Project);
             // The module starts the business logic when that is registered (090's ExternalModuleHelper); on the shared test database
             // other jobs leave module programs registered but no longer running: this one runs without them.
             foreach (ExternalModuleInformation left in modules.GetExternalModules())

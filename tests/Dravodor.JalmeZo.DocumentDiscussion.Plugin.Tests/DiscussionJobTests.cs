@@ -20,32 +20,22 @@ using AttributeFormat = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.C
 namespace Dravodor.JalmeZo.DocumentDiscussion.Plugin.Tests
 {
     /// <summary>
-    /// A client whose server runs the business logic (134) in its embedded loader (134 hands its events manager only to callers in
-    /// its own process, and the routing module asks for it), the routing module program (040) beside it, and the document discussion
-    /// module (082, a library module) deployed in the server's EM folder and started in its embedded loader, licensed by its entry.
+    /// A client whose server runs the business logic (134), the routing module (040) and the document discussion module (082) in its
+    /// embedded loader (134 hands its events manager only to callers in its own process, and the routing module asks for it), each
+    /// registered from its package in the server's EM folder as the console's Connect new module reads it, licensed by its entry.
     /// </summary>
     public class DiscussionClient : PluginClient
     {
-        const string Project = "Dravodor.JalmeZo.ExternalModules.DocumentDiscussion";
-
         static DiscussionClient()
         {
             Environment.SetEnvironmentVariable("JALMEZO_LICENSE_MODULES", "BusinessLogic=;WorkStatistics=True;DocumentDiscussion=True");
-            ModuleProcess.TestFolder = TestFolder;
         }
-
-        readonly string _ModulesRoot = Path.Combine(Path.GetTempPath(), "JalmeZo-routing-" + Guid.NewGuid().ToString("N"));
-        readonly string _Folder = Path.Combine(Environment.GetEnvironmentVariable("JALMEZO_SERVER_HARNESS")
-            ?? Path.GetFullPath(Path.Combine(TestFolder, "..", "JalmeZo.ServerHarness")), "EM", Project);
-        readonly ModuleProcess _Routing;
 
         public DiscussionClient()
         {
-            Start("Business logic", "embedded:" + Path.GetFullPath(Path.Combine(TestFolder, "..", "Dravodor.JalmeZo.ExternalModules.BusinessLogic.Module",
-                "Dravodor.JalmeZo.ExternalModules.BusinessLogic.Module.exe")));
-            _Routing = new ModuleProcess(_ModulesRoot, "Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments", "JalmeZo/EDMS.RoutingDocuments");
-            Start("EDMS.RoutingDocuments", _Routing.Url);
-            Start(ExternalModule.Name, "embedded:" + Path.Combine(_Folder, Project + ".dll"));
+            Start("Business logic", PackageUrl("Dravodor.JalmeZo.ExternalModules.BusinessLogic.Module"));
+            Start("EDMS.RoutingDocuments", PackageUrl("Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments"));
+            Start(ExternalModule.Name, PackageUrl("Dravodor.JalmeZo.ExternalModules.DocumentDiscussion"));
         }
 
         void Start(string name, string url)
@@ -66,14 +56,7 @@ namespace Dravodor.JalmeZo.DocumentDiscussion.Plugin.Tests
                 modules.ChangeExternalModule(information);
             }
             try { modules.StartExternalModule(modules.GetExternalModules().First(m => m.UniqueName == name).ObjectID); }
-            catch (Exception e) { throw new InvalidOperationException(name + " did not start: " + e.Message + "; the routing module's output: " + (_Routing == null ? "" : _Routing.Output) + "; the server's output: " + Server.Output, e); }
-        }
-
-        public override void Dispose()
-        {
-            _Routing.Dispose();
-            base.Dispose();
-            try { Directory.Delete(_ModulesRoot, true); } catch (IOException) { } catch (UnauthorizedAccessException) { }
+            catch (Exception e) { throw new InvalidOperationException(name + " did not start: " + e.Message + "; the server's output: " + Server.Output, e); }
         }
     }
 

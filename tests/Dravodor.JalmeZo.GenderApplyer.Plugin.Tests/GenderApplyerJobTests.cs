@@ -29,7 +29,7 @@ namespace Dravodor.JalmeZo.GenderApplyer.Plugin.Tests
 		{
 			_Client = client;
 			PluginClient.LoadPlugin("Dravodor.JalmeZo.GenderApplyer.Plugin");
-			PhysicalPersonModule.Start(_Client.Session.Session.ExternalModulesManager, PluginClient.TestFolder);
+			PhysicalPersonModule.Start(_Client);
 		}
 
 		IObjectDataManager Data

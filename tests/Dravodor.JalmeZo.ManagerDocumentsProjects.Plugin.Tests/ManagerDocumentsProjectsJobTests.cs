@@ -42,17 +42,25 @@ namespace Dravodor.JalmeZo.ManagerDocumentsProjects.Plugin.Tests
 		{
 			_Client = client;
 			PluginClient.LoadPlugin("Dravodor.JalmeZo.ManagerDocumentsProjects.Plugin");
-			// The EDMS module (034), which deploys the users' project subsystem as it starts, in the server's embedded loader.
-			const string Edms = "Dravodor.JalmeZo.ExternalModules.EDMS.Components";
+			// The EDMS module (034), which deploys the users' project subsystem as it starts, in the server's embedded loader, from its
+			// package in the server's EM folder as the console's Connect new module reads it.
+			string url = _Client.PackageUrl("Dravodor.JalmeZo.ExternalModules.EDMS.Components");
 			var modules = _Client.Session.Session.ExternalModulesManager;
-			if (!modules.GetExternalModules().Any(m => m.UniqueName == "EDMS"))
+			ExternalModuleInformation edms = modules.GetExternalModules().FirstOrDefault(m => m.UniqueName == "EDMS");
+			if (edms == null)
 				modules.RegisterExternalModule(new ExternalModuleInformation
 				{
 					ObjectID = OIDs.Unspecified, UniqueName = "EDMS", DisplayName = "EDMS", UserAccount = OIDs.Unspecified,
-					URL = "embedded:" + System.IO.Path.GetFullPath(System.IO.Path.Combine(PluginClient.TestFolder, "..", Edms, Edms + ".dll")),
-					StartupType = ExternalModuleInformation.StartupTypeEnum.Manual
+					URL = url, StartupType = ExternalModuleInformation.StartupTypeEnum.Manual
 				});
-			ExternalModuleInformation edms = modules.GetExternalModules().First(m => m.UniqueName == "EDMS");
+			else if (edms.URL != url)
+			{
+				if (edms.Status == ExternalModuleInformation.StatusEnum.Started)
+					modules.StopExternalModule(edms.ObjectID);
+				edms.URL = url;
+				modules.ChangeExternalModule(edms);
+			}
+			edms = modules.GetExternalModules().First(m => m.UniqueName == "EDMS");
 			if (edms.Status != ExternalModuleInformation.StatusEnum.Started)
 				modules.StartExternalModule(edms.ObjectID);
 		}

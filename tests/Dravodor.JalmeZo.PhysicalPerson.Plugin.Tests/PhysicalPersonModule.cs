@@ -1,7 +1,5 @@
-// The "Physical person subsystem" module (its library) registered and started in the server's embedded loader, as the administrator
-// starts a deployed server's module; it deploys the physical persons' schema (032) as it starts.
-using System;
-using System.IO;
+// The "Physical person subsystem" module (its library) registered from its package in the server's EM folder, as the console's Connect
+// new module reads it, and started in the server's embedded loader; it deploys the physical persons' schema (032) as it starts.
 using System.Linq;
 using Dravodor.JalmeZo.ApplicationServer.ExternalModules;
 using OIDs = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
@@ -13,18 +11,25 @@ namespace JalmeZo.ClientPluginJobs
 	{
 		const string Project = "Dravodor.JalmeZo.ExternalModules.PhysicalPerson";
 
-		public static void Start(IManager modules, string testFolder)
+		public static void Start(PluginClient client)
 		{
-			Directory.CreateDirectory(Path.Combine(Environment.GetEnvironmentVariable("JALMEZO_SERVER_HARNESS") ??
-				Path.Combine(testFolder, "..", "JalmeZo.ServerHarness"), "EM"));
-			if (!modules.GetExternalModules().Any(m => m.UniqueName == Persons.ExternalModule.Name))
+			IManager modules = client.Session.Session.ExternalModulesManager;
+			string url = client.PackageUrl(Project);
+			ExternalModuleInformation information = modules.GetExternalModules().FirstOrDefault(m => m.UniqueName == Persons.ExternalModule.Name);
+			if (information == null)
 				modules.RegisterExternalModule(new ExternalModuleInformation
 				{
 					ObjectID = OIDs.Unspecified, UniqueName = Persons.ExternalModule.Name, DisplayName = Persons.ExternalModule.Name, UserAccount = OIDs.Unspecified,
-					URL = "embedded:" + Path.GetFullPath(Path.Combine(testFolder, "..", Project, Project + ".dll")),
-					StartupType = ExternalModuleInformation.StartupTypeEnum.Manual
+					URL = url, StartupType = ExternalModuleInformation.StartupTypeEnum.Manual
 				});
-			ExternalModuleInformation information = modules.GetExternalModules().First(m => m.UniqueName == Persons.ExternalModule.Name);
+			else if (information.URL != url)
+			{
+				if (information.Status == ExternalModuleInformation.StatusEnum.Started)
+					modules.StopExternalModule(information.ObjectID);
+				information.URL = url;
+				modules.ChangeExternalModule(information);
+			}
+			information = modules.GetExternalModules().First(m => m.UniqueName == Persons.ExternalModule.Name);
 			if (information.Status != ExternalModuleInformation.StatusEnum.Started)
 				modules.StartExternalModule(information.ObjectID);
 		}

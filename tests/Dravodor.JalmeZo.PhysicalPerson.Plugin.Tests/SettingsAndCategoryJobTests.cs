@@ -28,7 +28,7 @@ namespace Dravodor.JalmeZo.PhysicalPerson.Plugin.Tests
 		{
 			_Client = client;
 			PluginClient.LoadPlugin("Dravodor.JalmeZo.PhysicalPerson.Plugin");
-			PhysicalPersonModule.Start(_Client.Session.Session.ExternalModulesManager, PluginClient.TestFolder);
+			PhysicalPersonModule.Start(_Client);
 		}
 
 		IWindowForm Open(DS.OID id)
