@@ -11,7 +11,8 @@ using System.Xml.Linq;
 
 // A module program (090's MainClass.EntryPoint) run as a process of its own, the way it is deployed beside the server: its
 // build output is copied into <folder>/EM/<project> (the modules folder the program looks in, 090's ExternalModuleHelper) and
-// its shipped .config gets a free port for its channel and the given application settings. Ending its input stops it.
+// its shipped .config gets the given port for its channel (the one its package's URL names; a free one if none) and the given
+// application settings. Ending its input stops it.
 public sealed class ModuleProcess : IDisposable
 {
 	readonly Process _Process;
@@ -25,13 +26,13 @@ public sealed class ModuleProcess : IDisposable
 	/// <summary>The test's build folder, beside which the module's build folder lies (a test run without application domains sets it).</summary>
 	public static string TestFolder = AppDomain.CurrentDomain.BaseDirectory;
 
-	public ModuleProcess(string modulesRoot, string project, string uri, IDictionary<string, string> appSettings = null)
+	public ModuleProcess(string modulesRoot, string project, string uri, IDictionary<string, string> appSettings = null, int port = 0)
 	{
 		string source = Path.GetFullPath(Path.Combine(TestFolder, "..", project));
 		Folder = Path.Combine(modulesRoot, "EM", project);
 		_Copy(source, Folder);
 		string exe = Path.Combine(Folder, project + ".exe");
-		Port = FreePort();
+		Port = port > 0 ? port : FreePort();
 		Url = "tcp://localhost:" + Port + "/" + uri;
 
 		string configFile = exe + ".config";

@@ -10,7 +10,8 @@ namespace Dravodor.JalmeZo.GalviNor.Plugin.Tests
 {
     /// <summary>
     /// The client with GalviNor installed (its servers' and package library's stand-ins) and the GalviNor transport module program
-    /// (230, with the FPK processor beside it) run beside the server, registered and started as the administration console does;
+    /// (230, with the FPK processor beside it) run beside the server at the URL of its package in the server's EM folder, registered
+    /// and started as the administration console does;
     /// the GalviNor plug-in loaded as the client loads it.
     /// </summary>
     public sealed class GalviNorClient : PluginClient
@@ -30,20 +31,21 @@ namespace Dravodor.JalmeZo.GalviNor.Plugin.Tests
 
         public GalviNorClient()
         {
-            Transport = new ModuleProcess(_ModulesRoot, "Dravodor.JalmeZo.VelveLin", "JalmeZo/VelveLin");
+            string url = PackageUrl("Dravodor.JalmeZo.VelveLin");
+            Transport = new ModuleProcess(_ModulesRoot, "Dravodor.JalmeZo.VelveLin", "JalmeZo/VelveLin", port: new Uri(url).Port);
             IManager modules = Session.Session.ExternalModulesManager;
             ExternalModuleInformation information = modules.GetExternalModules().FirstOrDefault(m => m.UniqueName == Module);
             if (information == null)
                 modules.RegisterExternalModule(new ExternalModuleInformation
                 {
-                    ObjectID = OIDs.Unspecified, UniqueName = Module, DisplayName = Module, URL = Transport.Url,
+                    ObjectID = OIDs.Unspecified, UniqueName = Module, DisplayName = Module, URL = url,
                     UserAccount = OIDs.Unspecified, StartupType = ExternalModuleInformation.StartupTypeEnum.Manual
                 });
             else
             {
                 if (information.Status == ExternalModuleInformation.StatusEnum.Started)
                     modules.StopExternalModule(information.ObjectID);
-                information.URL = Transport.Url;
+                information.URL = url;
                 modules.ChangeExternalModule(information);
             }
             try { modules.StartExternalModule(modules.GetExternalModules().First(m => m.UniqueName == Module).ObjectID); }

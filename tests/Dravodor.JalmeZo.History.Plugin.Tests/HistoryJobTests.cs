@@ -24,8 +24,9 @@ namespace Dravodor.JalmeZo.History.Plugin.Tests
 {
     /// <summary>
     /// The client (logged in as the administrator, a member of the groups the History page is offered to) with the business logic
-    /// (134, which the history module asks for as it starts) and the history module program (144) run beside the server,
-    /// registered and started as the administration console does, and the history plug-in loaded from the client's Plugins folder.
+    /// (134, which the history module asks for as it starts) and the history module program (144) run beside the server at the URL
+    /// of its package in the server's EM folder, registered and started as the administration console does, and the history plug-in
+    /// loaded from the client's Plugins folder.
     /// </summary>
     public sealed class HistoryClient : BusinessLogicClient
     {
@@ -43,20 +44,21 @@ namespace Dravodor.JalmeZo.History.Plugin.Tests
 
         public HistoryClient()
         {
-            History = new ModuleProcess(_ModulesRoot, "Dravodor.JalmeZo.ExternalModules.History", "JalmeZo/History");
+            string url = PackageUrl("Dravodor.JalmeZo.ExternalModules.History");
+            History = new ModuleProcess(_ModulesRoot, "Dravodor.JalmeZo.ExternalModules.History", "JalmeZo/History", port: new Uri(url).Port);
             Dravodor.JalmeZo.ApplicationServer.ExternalModules.IManager modules = Session.Session.ExternalModulesManager;
             ExternalModuleInformation information = modules.GetExternalModules().FirstOrDefault(m => m.UniqueName == Module);
             if (information == null)
                 modules.RegisterExternalModule(new ExternalModuleInformation
                 {
-                    ObjectID = OIDs.Unspecified, UniqueName = Module, DisplayName = Module, URL = History.Url,
+                    ObjectID = OIDs.Unspecified, UniqueName = Module, DisplayName = Module, URL = url,
                     UserAccount = OIDs.Unspecified, StartupType = ExternalModuleInformation.StartupTypeEnum.Manual
                 });
             else
             {
                 if (information.Status == ExternalModuleInformation.StatusEnum.Started)
                     modules.StopExternalModule(information.ObjectID);
-                information.URL = History.Url;
+                information.URL = url;
                 modules.ChangeExternalModule(information);
             }
             modules.StartExternalModule(modules.GetExternalModules().First(m => m.UniqueName == Module).ObjectID);
