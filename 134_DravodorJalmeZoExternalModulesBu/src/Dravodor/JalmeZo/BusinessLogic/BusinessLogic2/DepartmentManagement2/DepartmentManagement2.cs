@@ -62,7 +62,7 @@ namespace Dravodor.JalmeZo.BusinessLogic.BusinessLogic2.DepartmentManagement2
   /// </summary>
   internal class DepartmentManagement2 : 
     Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2.DepartmentManagement,
-    IDepartmentManagement2
+    Dravodor.JalmeZo.BusinessLogic.IDepartmentManagement2
   {
     private Controller _Controller;
     /// <summary>
