@@ -95,6 +95,13 @@ HAND = {
         '_Splitter.Visible': (BOOL, 'False'), '_Splitter.Dock': (DOCK, 'Top'),
         '_LabelSearchResultsEmpty.Visible': (BOOL, 'False'), '_LabelSearchResultsEmpty.AutoSize': (BOOL, 'True'),
         '_Label.Visible': (BOOL, 'False')},
+    # 037's department card: the department's name beside its label, the head user's chooser beside its own, in the department's box;
+    # the actors list placed inside its box (docked, it kept its size over the box's title).
+    'Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Department.DepartmentPropertyControl': dict(spots(
+        ('_GroupBox1', '12, 0', '395, 80', 0, 'Department'), ('_Label', '8, 23', '73, 20', 0, 'Name:'), ('_TextBox', '87, 20', '300, 21', 1),
+        ('_LabelHeadUser', '8, 50', '73, 20', 2, 'Head user:'), ('_HeadUserControl', '87, 47', '300, 23', 3),
+        ('_GroupBox', '12, 86', '395, 277', 1), ('_ActorsList', '3, 16', '389, 258', 0)),
+        **{'$this.Size': ('size', '419, 375'), '_ActorsList.Dock': None}),
     # 207's document types list shows the categories storage (the wizard filters the categories by their parents); the designer's
     # value is a DS.OID whose default (all zero) is no storage.
     'Dravodor.JalmeZo.ManagerDocumentsProjects.Plugin.Wizard.Pages.SelectedDocuments': {'_CategorySelectionControl.StorageOID': ('nrbf:DS.OID', base64.b64decode(
