@@ -148,6 +148,28 @@ public class UserCreationTests : IClassFixture<ServerWithBusinessLogic>
 		});
 	}
 
+	/// <summary>Departments > Add department under the dictionary's root (the page selects it as it loads): the department window, the
+	/// name typed in the box its Name label stands by, Save and close stores the department.</summary>
+	static void AddDepartment(Dravodor.JalmeZo.Administrator.MainForm form, string name)
+	{
+		Control page = ConsolePagesTests.ShowPage<Dravodor.AdministratorWizard.UI.Departments.DepartmentsControlHolder>(form);
+		form.BeginInvoke((Action)(() => Find<ToolStrip>(page, "_ToolStrip").Items["_AddDepartmentToolStripButton"].PerformClick()));
+		Form window = WaitFor(() => OnUi(form, () => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f is IWindowForm && f.Visible && f.Controls.Find("DepartmentPropertyControl", true).Any())), 60, () => OpenForms(form));
+		Control department = ShowTab(window, "DepartmentPropertyControl");
+		OnUi(form, () =>
+		{
+			var box = Find<TextBox>(department, "_TextBox");
+			Assert.Equal("_Label", box.Parent.Controls.OfType<Label>().Single(l => l.Top < box.Bottom && box.Top < l.Bottom).Name);
+			box.Text = name;
+			return 0;
+		});
+		var save = OnUi(form, () => ((Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.IToolStripProvider)((IDefaultWindowForm)window).InplaceFormCollectionContainer)
+			.ActionManager.FindFUISAction(Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.StandardActionNames.ActionSaveObjectAndCloseForm));
+		form.BeginInvoke((Action)(() => save.Do()));
+		WaitFor(() => OnUi(form, () => window.Visible ? null : ""), 60, () => OpenForms(form));
+		OnUi(form, () => { window.Dispose(); return 0; });
+	}
+
 	[Fact]
 	public void AddUserCreatesTheUserOnTheServer()
 	{
@@ -156,9 +178,8 @@ public class UserCreationTests : IClassFixture<ServerWithBusinessLogic>
 		try
 		{
 			IDravodorAdministrativeSession console = form.DravodorAdministrativeSession;
-			// A department of the org structure, made by the business logic the console holds.
-			DS.OID department = OIDs.NewOID();
-			console.BusinessLogic.DepartmentManagement.Create(DepartmentDictionary.Folder.OID, department, Department.Category.OID, Templates.Department, "Department " + login);
+			// The user's department, added on the console's Departments page (a fresh database has none).
+			AddDepartment(form, "Department " + login);
 
 			var users = (UsersControl)ConsolePagesTests.ShowPage<UsersControlHolder>(form);
 			// Add: the employee window, shown modal by the page.
@@ -219,7 +240,7 @@ public class UserCreationTests : IClassFixture<ServerWithBusinessLogic>
 			Assert.False(OIDs.IsEmptyOrUnspecified(created), "no user " + login);
 			Assert.Equal("Console user " + login, userManagement.GetUserInfos(created)[0].FullName);
 			var departmentProperty = console.JalmeZoSession.Session.ObjectDataManager.GetProperties(created, new[] { Employee.Attributes.Department.Tag })[0];
-			Assert.Equal(OIDs.ToString(department), OIDs.ToString(departmentProperty.Value.GetoidVal()));
+			Assert.Equal("Department " + login, console.JalmeZoSession.GetObjectDisplayName(departmentProperty.Value.GetoidVal()));
 			Dravodor.JalmeZo.ApplicationServer.Connection.Connector.Connect(ServerProcess.ConnectionString(ServerProcess.TcpUrl, login, Password));
 		}
 		finally
