@@ -176,6 +176,17 @@ public class UserCreationTests : IClassFixture<ServerWithBusinessLogic>
 			});
 			// The employee's page: the department chosen in its department dialog.
 			Control employee = ShowTab(window, "EmployeePropertiesControl");
+			// Each field's label stands on its row, to its left.
+			OnUi(form, () =>
+			{
+				foreach (string pair in new[] { "_EmployeeNumberLabel _EmployeeNumberTextBox", "_ManagerLabel _ManagerComboBox", "_PositionLabel _PositionComboBox", "_DepartmentLabel _DepartmentTextBox",
+					"_CompanyLabel _CompanyTextBox", "_LocalTelephoneNumberLabel _LocalTelephoneNumberTextBox", "_OfficeLabel _OfficeTextBox", "_StateLabel _StateComboBox", "_LabelGeoLocation _GeoControl" })
+				{
+					Control label = Find<Label>(employee, pair.Split()[0]), field = Find<Control>(employee, pair.Split()[1]);
+					Assert.True(label.Top < field.Bottom && field.Top < label.Bottom && label.Right <= field.Left, pair + ": " + label.Bounds + ", " + field.Bounds);
+				}
+				return 0;
+			});
 			Exception clickFailure = null;
 			form.BeginInvoke((Action)(() => { try { Find<Button>(employee, "_ChooseDepartmentButton").PerformClick(); } catch (Exception e) { clickFailure = e; } }));
 			var dialog = (Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.ISelectDepartmentDialog)WaitFor(() => OnUi(form, () => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f is Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.ISelectDepartmentDialog && f.Visible)), 60, () => OpenForms(form));
@@ -196,6 +207,7 @@ public class UserCreationTests : IClassFixture<ServerWithBusinessLogic>
 			OnUi(form, () =>
 			{
 				var templates = Find<ComboBox>(role, "_TemplateComboBox");
+				Assert.Contains(templates.Parent.Controls.OfType<Label>(), l => l.Name == "_TemplateNameLabel" && l.Top < templates.Bottom && templates.Top < l.Bottom && l.Right <= templates.Left);
 				Assert.True(templates.Enabled, "the template list is not enabled");
 				templates.SelectedItem = templates.Items.Cast<object>().Single(t => templates.GetItemText(t) == "Employee");
 				return 0;
