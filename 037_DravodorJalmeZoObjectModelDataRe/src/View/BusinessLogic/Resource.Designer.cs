@@ -129,7 +129,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Action edit user.
+        ///   Looks up a localized string similar to Edit employee.
         /// </summary>
         internal static string ActionEditUser {
             get {
@@ -147,7 +147,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Action move department in structure.
+        ///   Looks up a localized string similar to Move department.
         /// </summary>
         internal static string ActionMoveDepartmentInStructure {
             get {
@@ -156,7 +156,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Action move user.
+        ///   Looks up a localized string similar to Move employees here.
         /// </summary>
         internal static string ActionMoveUser {
             get {
@@ -165,7 +165,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Action move user description.
+        ///   Looks up a localized string similar to Move the chosen employees to this department.
         /// </summary>
         internal static string ActionMoveUserDescription {
             get {
@@ -174,7 +174,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Action move user to another department.
+        ///   Looks up a localized string similar to Move to another department.
         /// </summary>
         internal static string ActionMoveUserToAnotherDep {
             get {
