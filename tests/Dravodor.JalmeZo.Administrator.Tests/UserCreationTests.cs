@@ -165,6 +165,10 @@ public class UserCreationTests : IClassFixture<ServerWithBusinessLogic>
 		});
 		var save = OnUi(form, () => ((Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.IToolStripProvider)((IDefaultWindowForm)window).InplaceFormCollectionContainer)
 			.ActionManager.FindFUISAction(Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.StandardActionNames.ActionSaveObjectAndCloseForm));
+		// The tool bar's Edit button reads as a text, not as its action's name ("Action edit user").
+		string edit = OnUi(form, () => ((Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BasePropertiesControl)department).ActionManager
+			.FindAction(Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Department.DepartmentPropertyControl.ActionEditUserName).Text);
+		Assert.NotEqual("actionedituser", edit.Replace(" ", "").ToLowerInvariant());
 		form.BeginInvoke((Action)(() => save.Do()));
 		WaitFor(() => OnUi(form, () => window.Visible ? null : ""), 60, () => OpenForms(form));
 		OnUi(form, () => { window.Dispose(); return 0; });
