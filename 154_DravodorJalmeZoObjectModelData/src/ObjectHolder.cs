@@ -713,8 +713,12 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
             {
                 IAttributeDescriptionHolder nameAttr = Category.DisplayAttribute;
 
-                // A category without a display attribute (the department dictionary's) names its objects under DisplayName, as GetObjectsDisplayNames reads them.
-                IObjectPropertyHolder nameProp = this[null == nameAttr ? PropertyTags.DisplayName : nameAttr.Tag];
+                if (null == nameAttr)
+                {
+                    return Resource.WithoutName;
+                }
+
+                IObjectPropertyHolder nameProp = this[nameAttr.Tag];
 
                 if (nameProp.ErrorValue != 0)
                 {
