@@ -153,14 +153,12 @@ namespace Dravodor.JalmeZo.NomenclatureTransfer.Plugin.Tests
 					() => _Client.OnUi(() => PluginClient.Dump(form)));
 				_Client.OnUi(() => departmentNode.TreeView.SelectedNode = departmentNode);
 				var nomenclatures = _Client.OnUi(() => Controls(form).OfType<ObjectContainerControl>().Single());
-				PluginClient.WaitUntil(30, () => _Client.OnUi(() => nomenclatures.DataGridView.RowCount > 0), () => _Client.OnUi(() => PluginClient.Dump(form)));
-				_Client.OnUi(() =>
-				{
-					var grid = nomenclatures.DataGridView;
-					var cell = grid.Rows.Cast<DataGridViewRow>().SelectMany(r => r.Cells.Cast<DataGridViewCell>())
-						.Single(c => Equals(c.FormattedValue, "Nomenclature " + suffix));
-					grid.CurrentCell = cell;
-				});
+				// The list may still show the rows it listed before the department was selected: wait for the nomenclature's own row.
+				DataGridViewCell cell = null;
+				PluginClient.WaitUntil(30, () => (cell = _Client.OnUi(() => nomenclatures.DataGridView.Rows.Cast<DataGridViewRow>()
+					.SelectMany(r => r.Cells.Cast<DataGridViewCell>()).SingleOrDefault(c => Equals(c.FormattedValue, "Nomenclature " + suffix)))) != null,
+					() => _Client.OnUi(() => PluginClient.Dump(form)));
+				_Client.OnUi(() => nomenclatures.DataGridView.CurrentCell = cell);
 				// The window's Choose button ("Выбрать"), which chooses the selected row.
 				ToolStripItem choose = null;
 				PluginClient.WaitUntil(30, () => _Client.OnUi(() => (choose = Controls(chooser).OfType<ToolStrip>().SelectMany(s => s.Items.OfType<ToolStripButton>())
