@@ -2,6 +2,10 @@
 // callers (part 075). The document is loaded from DocumentContent (or DocumentStream) in DocumentEncoding, kept as an
 // mshtml stand-in document, edited through the Selection* formatting, InsertImage, Paste and the body's elements, and
 // saved back as HTML. The formatting of the selection applies to the text the editor inserts next.
+// Its editing surface is a plain multi-line text box filling the control: it shows the body's text (read-only out of
+// design mode) and writes what the user types back into the body as its text (HTML-escaped, line breaks as <br>), in
+// place of the body's former content (its formatting and images are not kept once the user types); one run of typing is
+// one undo step.
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -18,6 +22,9 @@ namespace HtmlEditor
         private mshtml.HTMLDocumentClass _Document = new mshtml.HTMLDocumentClass(string.Empty);
         private readonly Stack<string> _Undo = new Stack<string>();
         private readonly Stack<string> _Redo = new Stack<string>();
+        private readonly TextBox _TextBox = new TextBox { AutoSize = false, Multiline = true, AcceptsReturn = true, AcceptsTab = true, ScrollBars = ScrollBars.Vertical, Dock = DockStyle.Fill };
+        private bool _Showing;
+        private bool _Typing;
 
         public HtmlEditor()
         {
@@ -25,7 +32,8 @@ namespace HtmlEditor
             DocumentUrl = "about:blank";
             DefaultComposeSettings = new ComposeSettings();
             ReadyState = "uninitialized";
-            SelectedText = string.Empty;
+            _TextBox.TextChanged += _TextBox_TextChanged;
+            Controls.Add(_TextBox);
             SelectionForeColor = Color.Black;
             SelectionBackColor = Color.White;
         }
@@ -50,7 +58,12 @@ namespace HtmlEditor
 
         public string BodyType { get; set; }
         public bool IsActiveContentEnabled { get; set; }
-        public bool IsDesignMode { get; set; }
+        public bool IsDesignMode
+        {
+            get { return !_TextBox.ReadOnly; }
+            set { _TextBox.ReadOnly = !value; }
+        }
+
         public ComposeSettings DefaultComposeSettings { get; private set; }
         public Font DefaultEditorFont { get; set; }
         public string DocumentContent { get; set; }
@@ -58,7 +71,11 @@ namespace HtmlEditor
         public Stream DocumentStream { get; set; }
         public string DocumentUrl { get; set; }
         public string ReadyState { get; private set; }
-        public string SelectedText { get; private set; }
+        public string SelectedText
+        {
+            get { return _TextBox.SelectedText; }
+        }
+
         public Font SelectionFont { get; set; }
         public bool SelectionFontBold { get; set; }
         public bool SelectionFontItalic { get; set; }
@@ -92,6 +109,13 @@ namespace HtmlEditor
             _Document = new mshtml.HTMLDocumentClass(html);
             _Undo.Clear();
             _Redo.Clear();
+            if (DefaultEditorFont != null)
+            {
+                // Mono's text box takes a single line's height when its font changes: it fills the editor again.
+                _TextBox.Font = DefaultEditorFont;
+                PerformLayout();
+            }
+            _ShowBody();
             _SetReadyState("loading");
             _SetReadyState("interactive");
             _SetReadyState("complete");
@@ -124,6 +148,8 @@ namespace HtmlEditor
         public void Cut()
         {
             Copy();
+            if (!_TextBox.ReadOnly && _TextBox.SelectionLength > 0)
+                _TextBox.SelectedText = string.Empty;
         }
 
         public void Paste()
@@ -142,6 +168,7 @@ namespace HtmlEditor
                 return;
             _Redo.Push(GetDocumentSource());
             _Document = new mshtml.HTMLDocumentClass(_Undo.Pop());
+            _ShowBody();
             _OnContentChanged();
         }
 
@@ -151,6 +178,7 @@ namespace HtmlEditor
                 return;
             _Undo.Push(GetDocumentSource());
             _Document = new mshtml.HTMLDocumentClass(_Redo.Pop());
+            _ShowBody();
             _OnContentChanged();
         }
 
@@ -162,7 +190,52 @@ namespace HtmlEditor
             _Undo.Push(GetDocumentSource());
             _Redo.Clear();
             body.innerHTML = body.innerHTML + html;
+            _ShowBody();
             _OnContentChanged();
+        }
+
+        /// <summary>Shows the body's text in the editing surface.</summary>
+        private void _ShowBody()
+        {
+            mshtml.IHTMLElement body = _Document.body;
+            _Showing = true;
+            try
+            {
+                _TextBox.Text = body == null ? string.Empty : body.innerText;
+            }
+            finally
+            {
+                _Showing = false;
+                _Typing = false;
+            }
+        }
+
+        /// <summary>The user typed: the body holds the surface's text.</summary>
+        private void _TextBox_TextChanged(object sender, EventArgs e)
+        {
+            mshtml.IHTMLElement body = _Document.body;
+            if (_Showing || body == null)
+                return;
+            if (!_Typing)
+            {
+                _Undo.Push(GetDocumentSource());
+                _Redo.Clear();
+                _Typing = true;
+            }
+            body.innerText = _TextBox.Text.Replace("\r\n", "\n").Replace('\r', '\n');
+            _OnContentChanged();
+        }
+
+        protected override void OnContextMenuStripChanged(EventArgs e)
+        {
+            _TextBox.ContextMenuStrip = ContextMenuStrip;
+            base.OnContextMenuStripChanged(e);
+        }
+
+        protected override void OnGotFocus(EventArgs e)
+        {
+            base.OnGotFocus(e);
+            _TextBox.Focus();
         }
 
         internal bool ExecCommand(string command, bool showUI, object value)

@@ -5,6 +5,8 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Text;
+using System.Text.RegularExpressions;
 using HtmlAgilityPack;
 
 namespace mshtml
@@ -101,9 +103,53 @@ namespace mshtml
 
             public string innerText
             {
-                get { return WebUtility.HtmlDecode(_Node.InnerText); }
+                get
+                {
+                    StringBuilder text = new StringBuilder();
+                    bool breakDue = false;
+                    _AppendText(_Node, text, ref breakDue);
+                    return text.ToString();
+                }
                 set { _Node.InnerHtml = WebUtility.HtmlEncode(value ?? string.Empty).Replace("\r\n", "<br>").Replace("\n", "<br>"); }
             }
+
+            /// <summary>
+            /// The text as MSHTML renders it: white space collapsed, a line break for br and between blocks (p, div, ...), the
+            /// content of script and style left out. breakDue: a block ended, the next text starts on a new line.
+            /// </summary>
+            private static void _AppendText(HtmlNode node, StringBuilder text, ref bool breakDue)
+            {
+                foreach (HtmlNode child in node.ChildNodes)
+                {
+                    if (child.NodeType == HtmlNodeType.Text)
+                    {
+                        string part = Regex.Replace(WebUtility.HtmlDecode(child.InnerText), "[ \t\r\n]+", " ");
+                        if (part.Trim(' ').Length == 0 && (breakDue || text.Length == 0 || text[text.Length - 1] == ' ' || text[text.Length - 1] == '\n'))
+                            continue;
+                        if (breakDue && text.Length > 0 && text[text.Length - 1] != '\n')
+                            text.Append("\r\n");
+                        breakDue = false;
+                        if (part.StartsWith(" ") && (text.Length == 0 || text[text.Length - 1] == ' ' || text[text.Length - 1] == '\n'))
+                            part = part.Substring(1);
+                        text.Append(part);
+                    }
+                    else if (child.Name == "br")
+                    {
+                        text.Append("\r\n");
+                        breakDue = false;
+                    }
+                    else if (child.NodeType == HtmlNodeType.Element && !_Hidden.Contains(child.Name))
+                    {
+                        bool block = _Blocks.Contains(child.Name);
+                        breakDue |= block;
+                        _AppendText(child, text, ref breakDue);
+                        breakDue |= block;
+                    }
+                }
+            }
+
+            private static readonly HashSet<string> _Blocks = new HashSet<string> { "p", "div", "blockquote", "li", "tr", "ul", "ol", "table", "h1", "h2", "h3", "h4", "h5", "h6", "pre", "hr" };
+            private static readonly HashSet<string> _Hidden = new HashSet<string> { "script", "style", "head", "title" };
 
             public string innerHTML
             {

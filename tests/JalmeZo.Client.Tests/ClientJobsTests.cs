@@ -481,6 +481,7 @@ namespace JalmeZo.Client.Tests
 		public void ANewMessageWrittenFromTheFileMenuArrives()
 		{
 			string subject = "Typed " + Guid.NewGuid().ToString("N").Substring(0, 8);
+			string line = "Body of " + subject;
 			string login = Dravodor.JalmeZo.ApplicationServer.Connection.ConnectionString.GetKeyValue(_Client.ConnectionString, "Login");
 			var browser = _Client.Browser;
 			var foldersNode = MessageFoldersNode();
@@ -495,15 +496,51 @@ namespace JalmeZo.Client.Tests
 			_Client.OnUi(() => Tree.SelectedNode = inbox);
 
 			LoggedInClient.WaitUntil(30, () => _Client.OnUi(() => Items(browser.MainMenuStrip.Items).Any(i => i.Name == "FolderViewFormActions.ActionCreateNewMessage")));
-			// File > Create > Create message: the user types the recipient (his own login) into To and the subject, then Send.
+			// File > Create > Create message: the user types the recipient (his own login) into To, the subject and a body line, then Send.
 			_Client.BeginOnUi(() => Click(browser, "FolderViewFormActions.ActionCreateNewMessage"));
 			var window = MessageWindow(s => s == "");
 			var to = LoggedInClient.OnUi(window, () => Descendants(window).OfType<Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.MailRecipientContainer.MailRecipientsContainer>().First().RecipientListControlTo.RichTextBox.RichTextBox);
 			TypeInto(window, to, login);
 			TypeInto(window, Find(window, "SubjectRichTextBox"), subject);
+			// The body lies below the window's visible part: the user scrolls the window down to it.
+			var bodyBox = LoggedInClient.OnUi(window, () => BodyBox(window));
+			LoggedInClient.OnUi(window, () =>
+			{
+				for (Control c = bodyBox.Parent; c != null; c = c.Parent)
+				{
+					var scrolled = c as ScrollableControl;
+					if (scrolled != null && scrolled.AutoScroll && scrolled.VerticalScroll.Visible)
+						scrolled.AutoScrollPosition = new System.Drawing.Point(-scrolled.AutoScrollPosition.X, scrolled.VerticalScroll.Maximum);
+				}
+			});
+			TypeInto(window, bodyBox, line);
 			Assert.Equal(new[] { login, subject }, LoggedInClient.OnUi(window, () => new[] { to.Text, Find(window, "SubjectRichTextBox").Text }));
 			LoggedInClient.OnUi(window, () => ((Button)Descendants(window).First(c => c.Name == "_SendButton")).PerformClick());
 			LoggedInClient.WaitUntil(60, () => InboxSubjects().Contains(subject));
+
+			// The arrived message opened from the list (File > Open objects): its window shows the typed body line, read-only.
+			var opened = LoggedInClient.OpenForms();
+			_SelectInList(inbox, subject, "Subject");
+			_Client.BeginOnUi(() => Click(browser, "OpenObjects"));
+			var received = LoggedInClient.WaitForForm(f => !opened.Contains(f) && f.Visible && Descendants(f).Any(c => c.GetType().Name == "BodyControl"), 60);
+			try
+			{
+				// Its message's page brought to the front, as the user clicks it.
+				LoggedInClient.OnUi(received, () =>
+				{
+					Control page = Descendants(received).First(c => c.GetType().Name == "BodyControl");
+					while (page != null && !(page is TabPage)) page = page.Parent;
+					if (page != null) ((TabControl)page.Parent).SelectedTab = (TabPage)page;
+				});
+				TextBox body = null;
+				LoggedInClient.WaitUntil(30, () => (body = LoggedInClient.OnUi(received, () => Descendants(received).Any(c => c.GetType().Name == "HtmlEditor") ? BodyBox(received) : null)) != null);
+				LoggedInClient.WaitUntil(30, () => LoggedInClient.OnUi(received, () => body.Text).Contains(line));
+				Assert.True(LoggedInClient.OnUi(received, () => body.ReadOnly || !body.Enabled));
+			}
+			finally
+			{
+				LoggedInClient.OnUi(received, () => received.Close());
+			}
 
 			// The message chosen in the list, Actions > Reply, Reply to all and Forward: each opens a new message window with the
 			// subject and (replies) the sender filled in; sent (forwarded to his own login), it arrives.
@@ -523,6 +560,12 @@ namespace JalmeZo.Client.Tests
 				_Client.OnUi(() => ((Button)Descendants(reply).First(c => c.Name == "_SendButton")).PerformClick());
 				LoggedInClient.WaitUntil(60, () => InboxSubjects().Count(s => s == answer.Item2 + subject) == count + 1);
 			}
+		}
+
+		/// <summary>The message body editor's editing surface.</summary>
+		static TextBox BodyBox(Form window)
+		{
+			return Descendants(window).First(c => c.GetType().Name == "HtmlEditor").Controls.OfType<TextBox>().First();
 		}
 
 		/// <summary>
