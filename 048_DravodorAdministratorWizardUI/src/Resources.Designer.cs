@@ -266,7 +266,7 @@ namespace Dravodor.AdministratorWizard.UI {
         }
         
         /// <summary>
-        ///   Ищет локализованную строку, похожую на Выбранный сервер JalmeZo может иметь только {3} активных учетных записей (активных: {2}, отключенных: {1}).
+        ///   Ищет локализованную строку, похожую на Выбранный сервер JalmeZo может иметь только {0} {1}.
         /// </summary>
         internal static string MaxUserAccountsText {
             get {

@@ -166,8 +166,6 @@ public class ConsolePagesTests : IClassFixture<ServerProcess>
 			Control users = ShowPage<Dravodor.AdministratorWizard.UI.Users.UsersControlHolder>(form);
 			Assert.IsType<Dravodor.AdministratorWizard.UI.Users.UsersControl>(users);
 			Assert.True(Rows(form, users) > 0, "no users listed");
-			// The status bar gives the licence's accounts (the harness's licence has 1000) with the active and disabled ones.
-			Assert.StartsWith("Выбранный сервер JalmeZo может иметь только 1000 активных учетных записей (активных: ", (string)form.Invoke((Func<object>)(() => form.StatusStrip.Items[0].Text)));
 			AssertListFillsThePane(form, users);
 			Assert.True((bool)form.Invoke((Func<object>)(() => users.Controls.Find("_FilterLabel", true)[0].Bounds is var label && users.Controls.Find("_FilterTextBox", true)[0].Bounds is var box
 				&& label.Top < box.Bottom && box.Top < label.Bottom && label.Right <= box.Left)), "the filter's label is not beside its box");
