@@ -231,13 +231,16 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Tests
                     DS.OID record = Assert.Single(Data.GetChildren(letter, SEVSchema.OutgoingLetterExt.Attributes.Acknowledgements.Tag));
                     Assert.True(OIDs.Equals(SEVSchema.AcknowledgementDelivered.Category.ID, Data.CategoriesManager.GetObjectCategory(record)));
                     Assert.Equal(packet.msg_id, Data.GetProperties(record, SEVSchema.Acknowledgement.Attributes.Msg_id.Tag)[0].Value.GetstrVal());
-                    var grid = _Client.OnUi(() =>
+                    // Refreshed as a user refreshes it again: a load the page began on its own (the letter's save, the receipt's
+                    // change) may end after the refresh's and show the list as it was before the receipt.
+                    Func<string> rows = () => _Client.OnUi(() => string.Join("\n", Descendants(((IObjectContainerInplaceForm)page).ObjectContainerView.Control).OfType<DataGridView>().First()
+                        .Rows.Cast<DataGridViewRow>().Select(r => string.Join(" | ", r.Cells.Cast<DataGridViewCell>().Select(c => Convert.ToString(c.Value))))));
+                    int polls = 0;
+                    PluginClient.WaitUntil(30, () =>
                     {
-                        ((IObjectContainerInplaceForm)page).Reload();
-                        return Descendants(((IObjectContainerInplaceForm)page).ObjectContainerView.Control).OfType<DataGridView>().First();
-                    });
-                    Func<string> rows = () => _Client.OnUi(() => string.Join("\n", grid.Rows.Cast<DataGridViewRow>().Select(r => string.Join(" | ", r.Cells.Cast<DataGridViewCell>().Select(c => Convert.ToString(c.Value))))));
-                    PluginClient.WaitUntil(30, () => rows().Contains(Data.GetObjectDisplayName(record)), rows);
+                        if (polls++ % 25 == 0) _Client.OnUi(() => ((IObjectContainerInplaceForm)page).Reload());
+                        return rows().Contains(Data.GetObjectDisplayName(record));
+                    }, rows);
                 });
             }
         }
