@@ -246,6 +246,11 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.Address
             this._MailRecipientsContainer.RecipientListControlFrom.Control.Visible = false;
             this._MailRecipientsContainer.RecipientListControlOnBenaf.Control.Visible = false;
             this._MailRecipientsContainer.RecipientListControlBlindCopy.Control.Visible = true;
+            // No message is loaded into these fields, so they are made editable here: each shows its button, which adds the entries.
+            this._MailRecipientsContainer.ReadOnly = false;
+            this._MailRecipientsContainer.RecipientListControlTo.LabelText = MailRecipientContainer.Resource.RecipientControlTo_Caption;
+            this._MailRecipientsContainer.RecipientListControlCopy.LabelText = MailRecipientContainer.Resource.RecipientControlCopy_Caption;
+            this._MailRecipientsContainer.RecipientListControlBlindCopy.LabelText = MailRecipientContainer.Resource.RecipientControlBCopy_Caption;
 
             this._DistributionActorsPanel.Dock = DockStyle.Top;
             this._DistributionActorsPanel.LabelText = Resource.MembersLabelText;

@@ -155,6 +155,8 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer.O
             // FormsSupport is created after the roots map is filled, so it sees the roots
             // registered during initialization.
             FormsSupport = new FormsSupportEx(SelectionContext, ViewSite, null, this, ObjectOIDToContainerTag, DefaultContainerContentsTag);
+            // The root's contents are shown by the container form FormsSupportEx picks by their tag.
+            FormsSupport.FormContext = FormContext.InplaceContainer;
 
             AdviseOnValuesChanged();
         }
