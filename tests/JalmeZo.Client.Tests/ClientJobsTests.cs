@@ -643,6 +643,20 @@ namespace JalmeZo.Client.Tests
 			}));
 		}
 
+		/// <summary>Closes the window, answering No when it asks whether to save (the "new items" balloon, which may come meanwhile, aside).</summary>
+		static void CloseWithoutSaving(Form window)
+		{
+			var open = LoggedInClient.OpenForms();
+			window.BeginInvoke((MethodInvoker)(() => window.Close()));
+			LoggedInClient.WaitUntil(30, () =>
+			{
+				var question = LoggedInClient.OpenForms().FirstOrDefault(f => !open.Contains(f) && f.Visible && f.GetType().Name != "BalloonWindow");
+				if (question != null)
+					LoggedInClient.OnUi(question, () => Descendants(question).OfType<Button>().First(b => b.Text.Replace("&", "") == "No").PerformClick());
+				return !LoggedInClient.OpenForms().Contains(window);
+			});
+		}
+
 		[Fact]
 		public void ARecipientChosenThroughToIsInTheNewMessagesToBox()
 		{
@@ -660,64 +674,61 @@ namespace JalmeZo.Client.Tests
 			LoggedInClient.WaitUntil(30, () => _Client.OnUi(() => Items(browser.MainMenuStrip.Items).Any(i => i.Name == "FolderViewFormActions.ActionCreateNewMessage")));
 			_Client.BeginOnUi(() => Click(browser, "FolderViewFormActions.ActionCreateNewMessage"));
 			var window = MessageWindow(s => s == "");
-			var recipients = LoggedInClient.OnUi(window, () => Descendants(window).OfType<Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.MailRecipientContainer.MailRecipientsContainer>().First());
-
-			// To: the address book. The user picks the book in its tree, the user in its list, the book's To button, then OK.
-			var before = LoggedInClient.OpenForms();
-			window.BeginInvoke((MethodInvoker)(() => recipients.RecipientListControlTo.Button.PerformClick()));
-			var book = LoggedInClient.WaitForForm(f => !before.Contains(f) && f.Visible
-				&& Descendants(f).OfType<Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.AddressBooksView.AddressesBookView>().Any(), 60);
-			var view = LoggedInClient.OnUi(book, () => Descendants(book).OfType<Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.AddressBooksView.AddressesBookView>().First());
-			// The user's own entry: the book that lists him chosen in the tree, his row in its list.
-			var grid = (DataGridView)null;
-			int row = -1;
-			LoggedInClient.WaitUntil(30, () => LoggedInClient.OnUi(book, () => view.ObjectsTreeViewControl.TreeView.Nodes.Count) > 0);
-			var books = LoggedInClient.OnUi(book, () => view.ObjectsTreeViewControl.TreeView.Nodes.Cast<TreeNode>().ToArray());
-			foreach (var node in books)
+			Form book = null;
+			try
 			{
-				LoggedInClient.OnUi(book, () => { view.ObjectsTreeViewControl.TreeView.SelectedNode = node; });
-				try
+				var recipients = LoggedInClient.OnUi(window, () => Descendants(window).OfType<Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.MailRecipientContainer.MailRecipientsContainer>().First());
+
+				// To: the address book. The user picks the book in its tree, the user in its list, the book's To button, then OK.
+				var before = LoggedInClient.OpenForms();
+				window.BeginInvoke((MethodInvoker)(() => recipients.RecipientListControlTo.Button.PerformClick()));
+				book = LoggedInClient.WaitForForm(f => !before.Contains(f) && f.Visible
+					&& Descendants(f).OfType<Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.AddressBooksView.AddressesBookView>().Any(), 60);
+				var view = LoggedInClient.OnUi(book, () => Descendants(book).OfType<Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.AddressBooksView.AddressesBookView>().First());
+				// The user's own entry: the book that lists him chosen in the tree, his row in its list.
+				var grid = (DataGridView)null;
+				int row = -1;
+				LoggedInClient.WaitUntil(30, () => LoggedInClient.OnUi(book, () => view.ObjectsTreeViewControl.TreeView.Nodes.Count) > 0);
+				var books = LoggedInClient.OnUi(book, () => view.ObjectsTreeViewControl.TreeView.Nodes.Cast<TreeNode>().ToArray());
+				foreach (var node in books)
 				{
-					LoggedInClient.WaitUntil(20, () => LoggedInClient.OnUi(book, () =>
+					LoggedInClient.OnUi(book, () => { view.ObjectsTreeViewControl.TreeView.SelectedNode = node; });
+					try
 					{
-						grid = Descendants(view).OfType<DataGridView>().FirstOrDefault(g => g.Visible);
-						row = grid == null ? -1 : Enumerable.Range(0, grid.RowCount).Where(r => grid.Rows[r].Cells.Cast<DataGridViewCell>()
-							.Any(c => Convert.ToString(c.Value) == "Administrator")).DefaultIfEmpty(-1).First();
-						return row >= 0;
-					}));
-					break;
+						LoggedInClient.WaitUntil(20, () => LoggedInClient.OnUi(book, () =>
+						{
+							grid = Descendants(view).OfType<DataGridView>().FirstOrDefault(g => g.Visible);
+							row = grid == null ? -1 : Enumerable.Range(0, grid.RowCount).Where(r => grid.Rows[r].Cells.Cast<DataGridViewCell>()
+								.Any(c => Convert.ToString(c.Value) == "Administrator")).DefaultIfEmpty(-1).First();
+							return row >= 0;
+						}));
+						break;
+					}
+					catch (TimeoutException) { Console.WriteLine("Book " + LoggedInClient.OnUi(book, () => node.Text) + ": no Administrator row"); }
 				}
-				catch (TimeoutException) { Console.WriteLine("Book " + LoggedInClient.OnUi(book, () => node.Text) + ": no Administrator row"); }
-			}
-			Assert.True(row >= 0, "no book lists the user");
-			LoggedInClient.OnUi(book, () =>
-			{
-				grid.ClearSelection();
-				grid.CurrentCell = grid.Rows[row].Cells.Cast<DataGridViewCell>().First(c => c.Visible);
-				grid.Rows[row].Selected = true;
-			});
-			var bookTo = LoggedInClient.OnUi(book, () => view.MailRecipientsContainer.RecipientListControlTo);
-			LoggedInClient.OnUi(book, () => bookTo.Button.PerformClick());
-			LoggedInClient.WaitUntil(10, () => LoggedInClient.OnUi(book, () => bookTo.RichTextBox.RichTextBox.Text) != "");
-			LoggedInClient.OnUi(book, () => Descendants(view).OfType<Button>().First(b => b.Name == "_OKButton").PerformClick());
-
-			// The book closes and the message's To box holds the user.
-			LoggedInClient.WaitUntil(30, () => !LoggedInClient.OpenForms().Contains(book));
-			Assert.Contains("Administrator", LoggedInClient.OnUi(window, () => recipients.RecipientListControlTo.RichTextBox.RichTextBox.Text));
-
-			// The message is not sent: its window is closed without saving it.
-			var open = LoggedInClient.OpenForms();
-			window.BeginInvoke((MethodInvoker)(() => window.Close()));
-			LoggedInClient.WaitUntil(30, () =>
-			{
-				var question = LoggedInClient.OpenForms().FirstOrDefault(f => !open.Contains(f) && f.Visible);
-				if (question != null)
+				Assert.True(row >= 0, "no book lists the user");
+				LoggedInClient.OnUi(book, () =>
 				{
-					Console.WriteLine("On closing: " + LoggedInClient.OnUi(question, () => question.Text + ": " + string.Join(", ", Descendants(question).OfType<Button>().Select(b => b.Text + "=" + b.DialogResult))));
-					LoggedInClient.OnUi(question, () => Descendants(question).OfType<Button>().First(b => b.DialogResult == DialogResult.No).PerformClick());
-				}
-				return !LoggedInClient.OpenForms().Contains(window);
-			});
+					grid.ClearSelection();
+					grid.CurrentCell = grid.Rows[row].Cells.Cast<DataGridViewCell>().First(c => c.Visible);
+					grid.Rows[row].Selected = true;
+				});
+				var bookTo = LoggedInClient.OnUi(book, () => view.MailRecipientsContainer.RecipientListControlTo);
+				LoggedInClient.OnUi(book, () => bookTo.Button.PerformClick());
+				LoggedInClient.WaitUntil(10, () => LoggedInClient.OnUi(book, () => bookTo.RichTextBox.RichTextBox.Text) != "");
+				LoggedInClient.OnUi(book, () => Descendants(view).OfType<Button>().First(b => b.Name == "_OKButton").PerformClick());
+
+				// The book closes and the message's To box holds the user.
+				LoggedInClient.WaitUntil(30, () => !LoggedInClient.OpenForms().Contains(book));
+				Assert.Contains("Administrator", LoggedInClient.OnUi(window, () => recipients.RecipientListControlTo.RichTextBox.RichTextBox.Text));
+			}
+			finally
+			{
+				// The message is not sent: the book (when the test failed with it open) and the message's window are closed without saving.
+				if (book != null && LoggedInClient.OpenForms().Contains(book))
+					CloseWithoutSaving(book);
+				CloseWithoutSaving(window);
+			}
 		}
 	}
 }

@@ -408,6 +408,8 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.Address
                     }
                 }
             }
+            // The field's text shows the added entries (OK copies the fields back from their text).
+            richTextBox.SyncItemsToText();
 
             field.Dirty = true;
 
