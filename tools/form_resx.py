@@ -208,9 +208,6 @@ HAND = {
         '_TreeViewVisibilitySplitter.Size': ('size', '8, 224'), '_ButtonsPanel.Location': None, '_ButtonsPanel.Dock': (DOCK, 'Bottom'),
         '_ButtonsPanel.Size': ('size', '324, 40'), '_OKButton.Location': ('point', '160, 8'), '_CancelButton.Location': ('point', '241, 8'),
         '_OKButton.Anchor': (ANCHOR, 'Top, Right'), '_CancelButton.Anchor': (ANCHOR, 'Top, Right'), '$this.Size': ('size', '324, 264')},
-    # The forms' container lays out its tabs in its client area itself: scrolling to the hidden bars' designer places made every
-    # window's tabs taller than the window (the address book's fields and OK below what is shown).
-    'Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms.InplaceFormCollectionContainerControl': {'$this.AutoScroll': None},
     # Status bar labels that show a text only when the code sets one.
     'Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms.DefaultWindowForm': {
         '_TotalStatusLabel.Text': ('string', ''), '_HelpLinkStatusLabel.Text': ('string', '')},
