@@ -179,6 +179,18 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.Address
             this._UpdateRecipientsPanel();
         }
 
+        public override void InstallInContainerComplete(Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms.IInplaceFormView inplaceFormView)
+        {
+            base.InstallInContainerComplete(inplaceFormView);
+            // The window lays the book out in its own area: scrolled to the designer places of its hidden bars, the fields and OK
+            // stood below the window.
+            ScrollableControl container = this.InplaceFormCollectionContainer as ScrollableControl;
+            if (container != null)
+            {
+                container.AutoScroll = false;
+            }
+        }
+
         /// <summary>
         /// The roots are the books, not the container object the form is opened on.
         /// </summary>
