@@ -179,6 +179,18 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.Address
             this._UpdateRecipientsPanel();
         }
 
+        public override void InstallInContainerComplete(Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms.IInplaceFormView inplaceFormView)
+        {
+            base.InstallInContainerComplete(inplaceFormView);
+            // The window lays the book out in its own area: scrolled to the designer places of its hidden bars, the fields and OK
+            // stood below the window.
+            ScrollableControl container = this.InplaceFormCollectionContainer as ScrollableControl;
+            if (container != null)
+            {
+                container.AutoScroll = false;
+            }
+        }
+
         /// <summary>
         /// The roots are the books, not the container object the form is opened on.
         /// </summary>
@@ -246,6 +258,11 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.Address
             this._MailRecipientsContainer.RecipientListControlFrom.Control.Visible = false;
             this._MailRecipientsContainer.RecipientListControlOnBenaf.Control.Visible = false;
             this._MailRecipientsContainer.RecipientListControlBlindCopy.Control.Visible = true;
+            // No message is loaded into these fields, so they are made editable here: each shows its button, which adds the entries.
+            this._MailRecipientsContainer.ReadOnly = false;
+            this._MailRecipientsContainer.RecipientListControlTo.LabelText = MailRecipientContainer.Resource.RecipientControlTo_Caption;
+            this._MailRecipientsContainer.RecipientListControlCopy.LabelText = MailRecipientContainer.Resource.RecipientControlCopy_Caption;
+            this._MailRecipientsContainer.RecipientListControlBlindCopy.LabelText = MailRecipientContainer.Resource.RecipientControlBCopy_Caption;
 
             this._DistributionActorsPanel.Dock = DockStyle.Top;
             this._DistributionActorsPanel.LabelText = Resource.MembersLabelText;
@@ -403,6 +420,8 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.Address
                     }
                 }
             }
+            // The field's text shows the added entries (OK copies the fields back from their text).
+            richTextBox.SyncItemsToText();
 
             field.Dirty = true;
 
