@@ -54,7 +54,8 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 
 		/// <summary>
 		/// A message in the Inbox flagged through its row's flag (the Message category's PR_FLAG_ICON column, 140's changeFlag,
-		/// Mail/SetFlags): the first click sets the question mark (8), stored on the server and shown again in the list.
+		/// Mail/SetFlags): the first click sets the question mark (8), stored on the server and shown again in the list, loaded again
+		/// from the session's cache, which SetFlags resets (the events that update it may be processed after that load).
 		/// </summary>
 		[Fact]
 		public void AMessageFlaggedInTheInboxIsStored()
@@ -71,7 +72,8 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 			using (ISession session = _Site.UserSession())
 				_WaitFor(() => session.ObjectDataManager.GetProperties(message, new[] { flagTag })[0] is DS.ObjectProperty property
 					&& property.PropertyTag.Type == flagTag.Type && property.Value.GetlVal() == 8);
-			_Wait(By.XPath(row + "//a[contains(@class,'flag')][@data-flag='8']/img"));
+			// The question mark's image, which the list loaded again draws (the flag clicked keeps the empty image until then).
+			_Wait(By.XPath(row + "//a[contains(@class,'flag')][@data-flag='8']/img[contains(@src,'question_mark_blue')]"));
 			_AssertNoScriptErrors();
 		}
 

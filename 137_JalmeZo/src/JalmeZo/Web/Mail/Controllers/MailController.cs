@@ -363,6 +363,9 @@ namespace JalmeZo.Web.Mail.Controllers
 				return null;
 
 			SessionJalmeZo.ObjectDataManager.SetProperties(objectOIDs, new[] { ObjectPropertyBuilder.Create(flag, DataMailPropTag.PR_FLAG_ICON) });
+			// The list loaded again reads the session's cache, which the events queued below may update only after it: the flags are read anew.
+			foreach (OID objectOID in objectOIDs)
+				SessionJalmeZo.CacheManager.ResetProperties(objectOID, DataMailPropTag.PR_FLAG_ICON);
             SessionJalmeZo.EventManager.OnNewEventSynchronized();
 			
 			return null;
