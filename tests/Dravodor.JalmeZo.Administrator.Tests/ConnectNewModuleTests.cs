@@ -38,16 +38,12 @@ public class ConnectNewModuleTests : IClassFixture<ServerProcess>
 		return null;
 	}
 
-	[Fact]
-	public void APackageInTheModulesFolderIsListedConnectedAndStarted()
+	/// <summary>
+	/// The console's Connect new module with the package of the named module chosen, Run, and the console's restart offer after the start
+	/// answered Cancel: the package the dialog offered.
+	/// </summary>
+	internal static ExternalModule RunInTheDialog(string name)
 	{
-		var modules = ((Dravodor.JalmeZo.ApplicationServer.ISession)Dravodor.JalmeZo.ApplicationServer.Connection.Connector.Connect(
-			ServerProcess.AdministratorConnectionString(ServerProcess.TcpUrl))).ExternalModulesManager;
-		// Another test on this database may have registered the module: the dialog offers only packages not registered.
-		ExternalModuleInformation registered = modules.GetExternalModules().SingleOrDefault(m => m.UniqueName == Name);
-		if (registered != null)
-			modules.UnregisterExternalModule(registered.ObjectID);
-
 		var form = ConsolePagesTests.StartConsole();
 		try
 		{
@@ -65,17 +61,46 @@ public class ConnectNewModuleTests : IClassFixture<ServerProcess>
 			Assert.True(dialog != null, "no dialog");
 			var combo = Field<ComboBox>(dialog, "_ExternalModuleComboBox");
 			ExternalModule offered = (ExternalModule)dialog.Invoke((Func<object>)(() =>
-				combo.Items.OfType<ExternalModule>().FirstOrDefault(m => m.UniqueName == Name)));
+				combo.Items.OfType<ExternalModule>().FirstOrDefault(m => m.UniqueName == name)));
 			Assert.True(offered != null, "the package is not offered");
-			Assert.Equal("fdeem://Dravodor.JalmeZo.ExternalModules.PhysicalPerson/Dravodor.JalmeZo.ExternalModules.PhysicalPerson.dll", offered.RelativePath);
 
 			dialog.Invoke((Action)(() => combo.SelectedItem = offered));
 			dialog.BeginInvoke((Action)(() => Field<Button>(dialog, "_RunButton").PerformClick()));
 			// After the start the dialog offers to restart the console (a message box); Cancel keeps it running.
 			Form restart = WaitForForm<Form>(f => f.GetType().Name == "MessageBoxForm" || f.GetType().Name == "ExceptionForm");
 			Assert.True(restart != null, "no restart offer");
-			Assert.Equal("MessageBoxForm", restart.GetType().Name);
+			string why = null;
+			if (restart is Dravodor.FUIS.ErrorUI.ExceptionForm shown)
+			{
+				// The start failed: the console shows why, then offers the restart.
+				why = (string)shown.Invoke((Func<object>)(() => shown.ExtendedMessage));
+				shown.Invoke((Action)(() => shown.DialogResult = DialogResult.OK));
+				restart = WaitForForm<Form>(f => f.GetType().Name == "MessageBoxForm");
+			}
 			restart.Invoke((Action)(() => restart.DialogResult = DialogResult.Cancel));
+			Assert.True(why == null, why);
+			return offered;
+		}
+		finally
+		{
+			ConsolePagesTests.CloseConsole(form);
+		}
+	}
+
+	[Fact]
+	public void APackageInTheModulesFolderIsListedConnectedAndStarted()
+	{
+		var modules = ((Dravodor.JalmeZo.ApplicationServer.ISession)Dravodor.JalmeZo.ApplicationServer.Connection.Connector.Connect(
+			ServerProcess.AdministratorConnectionString(ServerProcess.TcpUrl))).ExternalModulesManager;
+		// Another test on this database may have registered the module: the dialog offers only packages not registered.
+		ExternalModuleInformation registered = modules.GetExternalModules().SingleOrDefault(m => m.UniqueName == Name);
+		if (registered != null)
+			modules.UnregisterExternalModule(registered.ObjectID);
+
+		try
+		{
+			ExternalModule offered = RunInTheDialog(Name);
+			Assert.Equal("fdeem://Dravodor.JalmeZo.ExternalModules.PhysicalPerson/Dravodor.JalmeZo.ExternalModules.PhysicalPerson.dll", offered.RelativePath);
 
 			ExternalModuleInformation connected = modules.GetExternalModules().SingleOrDefault(m => m.UniqueName == Name);
 			Assert.True(connected != null, "not registered");
@@ -83,7 +108,6 @@ public class ConnectNewModuleTests : IClassFixture<ServerProcess>
 		}
 		finally
 		{
-			ConsolePagesTests.CloseConsole(form);
 			ExternalModuleInformation left = modules.GetExternalModules().SingleOrDefault(m => m.UniqueName == Name);
 			if (left != null)
 				modules.UnregisterExternalModule(left.ObjectID);
