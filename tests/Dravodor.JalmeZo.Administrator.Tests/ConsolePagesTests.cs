@@ -273,6 +273,9 @@ public class ConsolePagesTests : IClassFixture<ServerProcess>
 			Assert.Equal(ModuleProperty.GetStatusString(ExternalModuleInformation.StatusEnum.Stopped), WaitForStatus(form, page, name, ExternalModuleInformation.StatusEnum.Stopped));
 			ClickAndWaitForStatus(form, page, name, "_StartToolStripButton", ExternalModuleInformation.StatusEnum.Started);
 			ClickAndWaitForStatus(form, page, name, "_StopToolStripButton", ExternalModuleInformation.StatusEnum.Stopped);
+			// The selected module's details name it: its object is named by its category's display attribute, not "Без названия".
+			var label = (Label)page.GetType().GetField("_LabelModuleNamePreview", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(page);
+			Assert.EndsWith(" " + name, (string)form.Invoke((Func<object>)(() => label.Text)));
 		}
 		finally
 		{
