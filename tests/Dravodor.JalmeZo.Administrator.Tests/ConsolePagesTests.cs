@@ -273,8 +273,13 @@ public class ConsolePagesTests : IClassFixture<ServerProcess>
 			Assert.Equal(ModuleProperty.GetStatusString(ExternalModuleInformation.StatusEnum.Stopped), WaitForStatus(form, page, name, ExternalModuleInformation.StatusEnum.Stopped));
 			ClickAndWaitForStatus(form, page, name, "_StartToolStripButton", ExternalModuleInformation.StatusEnum.Started);
 			ClickAndWaitForStatus(form, page, name, "_StopToolStripButton", ExternalModuleInformation.StatusEnum.Stopped);
-			// The selected module's details name it: its object is named by its category's display attribute, not "Без названия".
+			// The module's details, its row selected (the list loaded again after Stop selects its first row), name it: its object is
+			// named by its category's display attribute, not "Без названия".
 			var label = (Label)page.GetType().GetField("_LabelModuleNamePreview", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(page);
+			var grid = List(page).DataGridView;
+			form.Invoke((Action)(() => grid.CurrentCell = grid.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells[1].FormattedValue == name).Cells[1]));
+			for (int i = 0; i < 40 && !((string)form.Invoke((Func<object>)(() => label.Text))).EndsWith(" " + name); i++)
+				Thread.Sleep(250);
 			Assert.EndsWith(" " + name, (string)form.Invoke((Func<object>)(() => label.Text)));
 		}
 		finally
