@@ -55,6 +55,10 @@ namespace JalmeZo.ClientPluginJobs
 			if (Environment.GetEnvironmentVariable("JALMEZO_SERVER_HARNESS") == null)
 				Environment.SetEnvironmentVariable("JALMEZO_SERVER_HARNESS", Path.GetFullPath(Path.Combine(TestFolder, "..", "JalmeZo.ServerHarness")));
 			Server = new ServerProcess();
+			// The client's Main handles the exceptions of its windows' loops (Application.ThreadException). Without a handler
+			// Mono prints one and closes every form of the process (Application.Exit), this fixture's too: a progress window
+			// whose thread its helper aborts (036 ProgressHelper.Dispose) while it paints raised one.
+			Application.ThreadException += _TraceThreadException;
 			var ready = new ManualResetEventSlim();
 			_UiThread = new Thread(() =>
 			{
@@ -108,6 +112,11 @@ namespace JalmeZo.ClientPluginJobs
 			_UiThread.Start();
 			ready.Wait();
 			Session = OnUi(() => Login(ServerProcess.AdministratorConnectionString(ServerProcess.TcpUrl)));
+		}
+
+		static void _TraceThreadException(object sender, ThreadExceptionEventArgs e)
+		{
+			Trace.TraceError(e.Exception.ToString());
 		}
 
 		/// <summary>The URL of a module's package in the server's modules folder (its autoconfig.xml, which the console's Connect new module reads).</summary>
@@ -405,6 +414,7 @@ namespace JalmeZo.ClientPluginJobs
 			catch (Exception) { }
 			GC.Collect();
 			GC.WaitForPendingFinalizers();
+			Application.ThreadException -= _TraceThreadException;
 			Trace.Listeners.Remove(_Listener);
 			// What the client and its plug-ins traced, for the reader of a failed run.
 			try { File.WriteAllText(Path.Combine(Path.GetTempPath(), Path.GetFileNameWithoutExtension(typeof(PluginClient).Assembly.Location) + ".trace.txt"), TraceText); }
