@@ -100,6 +100,9 @@ namespace JalmeZo.Client.Tests
 
 		public static T OnUi<T>(Control owner, Func<T> func)
 		{
+			// Mono sets a form Visible before it makes its handle, and until then InvokeRequired is false on every thread: a call
+			// made then ran on the test's thread and made the form's controls there (their Dispose then waited for that thread).
+			WaitUntil(60, () => owner.IsHandleCreated || owner.IsDisposed);
 			if (!owner.InvokeRequired) return func();
 			Exception failure = null;
 			T result = default(T);
