@@ -56,8 +56,8 @@ namespace JalmeZo.ClientPluginJobs
 				Environment.SetEnvironmentVariable("JALMEZO_SERVER_HARNESS", Path.GetFullPath(Path.Combine(TestFolder, "..", "JalmeZo.ServerHarness")));
 			Server = new ServerProcess();
 			// The client's Main handles the exceptions of its windows' loops (Application.ThreadException). Without a handler
-			// Mono prints one and closes every form of the process (Application.Exit), this fixture's too: a progress window
-			// whose thread its helper aborts (036 ProgressHelper.Dispose) while it paints raised one.
+			// Mono printed one, and this fixture's window was then destroyed and its thread aborted: a progress window whose
+			// thread its helper aborts (036 ProgressHelper.Dispose) while it paints raised one.
 			Application.ThreadException += _TraceThreadException;
 			var ready = new ManualResetEventSlim();
 			_UiThread = new Thread(() =>
