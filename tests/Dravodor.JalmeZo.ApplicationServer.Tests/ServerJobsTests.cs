@@ -1,4 +1,4 @@
-using System;
+﻿using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -93,5 +93,36 @@ public class ServerJobsTests : IClassFixture<ServerProcess>
 		var second = Login(ServerProcess.IiopUrl, ServerProcess.AdministratorLogin, ServerProcess.AdministratorPassword);
 		Assert.Contains(folder, RootChildren(second), Dravodor.JalmeZo.ApplicationServer.Converters.OID.EqualityComparer.Instance);
 		Assert.Equal(name, DisplayName(second, folder));
+	}
+
+	sealed class Notifier : MarshalByRefObject, Dravodor.JalmeZo.ApplicationServer.Events.INotificatable
+	{
+		public void OnNewEvent() { }
+	}
+
+	/// <summary>
+	/// A module's process that ended inside an event transaction (stopped or killed before it committed) leaves the transaction
+	/// open on the server. The module started again registers for its subscription's notifications (003's Events.Manager) and
+	/// then takes the subscription's events in a transaction of its own.
+	/// </summary>
+	[Fact]
+	public void AModuleStartedAgainTakesTheSubscriptionItsEndedProcessLeftInATransaction()
+	{
+		var events = Login(ServerProcess.TcpUrl, ServerProcess.AdministratorLogin, ServerProcess.AdministratorPassword).EventsManager;
+		string subscription = "Module " + Guid.NewGuid().ToString("N");
+		events.SubscribeOnEvents(subscription, TimeSpan.MaxValue, TimeSpan.MaxValue, Dravodor.JalmeZo.ApplicationServer.Events.SubscriptionLifetimePolicy.Persistent);
+		events.BeginTransaction(subscription);
+		var notifier = new Notifier();
+		events.NotifyOnNewEvents(subscription, notifier);
+		try
+		{
+			using (ITransaction transaction = events.BeginTransaction(subscription))
+				transaction.Commit();
+		}
+		finally
+		{
+			events.RemoveNotificationOnNewEvents(subscription, notifier);
+			events.UnsubscribeFromEvents(subscription);
+		}
 	}
 }

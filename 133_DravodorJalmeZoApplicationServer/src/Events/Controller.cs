@@ -117,6 +117,13 @@ namespace Dravodor.JalmeZo.ApplicationServer.Events
         /// </summary>
         public void Notify(string subscriptionName, INotificatable notifierCallback)
         {
+            // The notifier that registers takes the subscription over: a transaction an earlier one left open (its process ended
+            // before it committed) is rolled back, or no transaction on the subscription could start again.
+            Transaction left;
+            lock (Transactions)
+                Transactions.TryGetValue(subscriptionName, out left);
+            if (left != null)
+                left.Dispose();
             int curnotcount;
             lock (_Notificables)
             {
