@@ -95,6 +95,10 @@ namespace Dravodor.JalmeZo.ApplicationServer.ExternalModules.Implementation {
                     // Server runs until a line is read from the console (e.g. press Enter at the command line)
                     Console.ReadLine();
                 } // using
+                // The channels stop listening before the process ends: under Mono a call that comes in as the runtime shuts down
+                // starts a thread it cannot start (assertion in exception.c, SIGABRT: exit code 134).
+                foreach (System.Runtime.Remoting.Channels.IChannel channel in System.Runtime.Remoting.Channels.ChannelServices.RegisteredChannels)
+                    System.Runtime.Remoting.Channels.ChannelServices.UnregisterChannel(channel);
             } catch (Exception exception) {
                 HandleException(exception);
                 return 1;
