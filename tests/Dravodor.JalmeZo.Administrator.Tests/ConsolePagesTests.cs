@@ -45,6 +45,10 @@ public class ConsolePagesTests : IClassFixture<ServerProcess>
 			typeof(WindowsFormsSynchronizationContext).GetField("invoke_control", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, control);
 			Consoles[form] = Tuple.Create(ui, control);
 		}));
+		// The console shows its first navigation item's page 150 ms after it loads (BaseMainForm's selection timer), which hides a
+		// page a test opened before that (a hidden page is not laid out: it kept the size it was added with in a CI run).
+		for (int i = 0; i < 60 && form.Invoke((Func<object>)(() => form.VisibleControl)) == null; i++)
+			Thread.Sleep(500);
 		return form;
 	}
 
