@@ -155,6 +155,13 @@ public class UserCreationTests : IClassFixture<ServerWithBusinessLogic>
 		Control page = ConsolePagesTests.ShowPage<Dravodor.AdministratorWizard.UI.Departments.DepartmentsControlHolder>(form);
 		form.BeginInvoke((Action)(() => Find<ToolStrip>(page, "_ToolStrip").Items["_AddDepartmentToolStripButton"].PerformClick()));
 		Form window = WaitFor(() => OnUi(form, () => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f is IWindowForm && f.Visible && f.Controls.Find("DepartmentPropertyControl", true).Any())), 60, () => OpenForms(form));
+		SaveDepartment(form, window, name);
+	}
+
+	/// <summary>A new department's window: the name typed in the box its Name label stands by, Save and close stores the department
+	/// and closes the window.</summary>
+	static void SaveDepartment(Dravodor.JalmeZo.Administrator.MainForm form, Form window, string name)
+	{
 		Control department = ShowTab(window, "DepartmentPropertyControl");
 		OnUi(form, () =>
 		{
@@ -182,7 +189,7 @@ public class UserCreationTests : IClassFixture<ServerWithBusinessLogic>
 		try
 		{
 			IDravodorAdministrativeSession console = form.DravodorAdministrativeSession;
-			// The user's department, added on the console's Departments page (a fresh database has none).
+			// A department added on the console's Departments page (a fresh database has none); the user's own is created in the chooser below.
 			AddDepartment(form, "Department " + login);
 
 			var users = (UsersControl)ConsolePagesTests.ShowPage<UsersControlHolder>(form);
@@ -215,18 +222,38 @@ public class UserCreationTests : IClassFixture<ServerWithBusinessLogic>
 			Exception clickFailure = null;
 			form.BeginInvoke((Action)(() => { try { Find<Button>(employee, "_ChooseDepartmentButton").PerformClick(); } catch (Exception e) { clickFailure = e; } }));
 			var dialog = (Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.ISelectDepartmentDialog)WaitFor(() => OnUi(form, () => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f is Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.ISelectDepartmentDialog && f.Visible)), 60, () => OpenForms(form));
+			TreeView tree = OnUi(form, () => All((Form)dialog).OfType<TreeView>().First());
 			OnUi(form, () =>
 			{
-				// The department's node in the dialog's tree of the department dictionary, clicked as a user does.
-				TreeView tree = All((Form)dialog).OfType<TreeView>().First();
+				// The tree of the department dictionary lists the department added on the Departments page; its root, clicked as a user does.
 				tree.Nodes[0].Expand();
 				Application.DoEvents();
-				tree.SelectedNode = Nodes(tree.Nodes).First(n => n.Text == "Department " + login);
+				Assert.Contains(Nodes(tree.Nodes), n => n.Text == "Department " + login);
+				tree.SelectedNode = tree.Nodes[0];
+				return 0;
+			});
+			// Create: the list of categories to create in the root, Department chosen, then the new department's window.
+			form.BeginInvoke((Action)(() => dialog.ButtonCreateNew.PerformClick()));
+			Form categories = WaitFor(() => OnUi(form, () => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f is Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Category.ChildCategoriesForm && f.Visible)), 60, () => OpenForms(form));
+			OnUi(form, () =>
+			{
+				ListView list = Find<Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Category.CategoriesList>(categories, "_ChildCategoriesView").ChildCategoriesList;
+				list.Items.Cast<ListViewItem>().Single(item => item.SubItems[2].Text == "JalmeZo.Business logic.Department").Selected = true;
+				Find<Button>(categories, "_ButtonOK").PerformClick();
+				return 0;
+			});
+			Form departmentWindow = WaitFor(() => OnUi(form, () => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f is IWindowForm && f != window && f != (Form)dialog && f.Visible)), 60, () => OpenForms(form));
+			SaveDepartment(form, departmentWindow, "Created " + login);
+			// The chooser shows the new department by its name, selected; OK gives it to the user.
+			WaitFor(() => OnUi(form, () => tree.SelectedNode?.Text == "Created " + login ? "" : null), 30, () => OnUi(form, () => "selected: " + tree.SelectedNode?.Text));
+			OnUi(form, () =>
+			{
+				Assert.True(((Form)dialog).Enabled && dialog.ButtonOK.Enabled, "the chooser is not enabled");
 				dialog.ButtonOK.PerformClick();
 				return 0;
 			});
 			Assert.Null(clickFailure);
-			WaitFor(() => OnUi(form, () => Find<TextBox>(employee, "_DepartmentTextBox").Text == "Department " + login ? "" : null), 30, () => OpenForms(form));
+			WaitFor(() => OnUi(form, () => Find<TextBox>(employee, "_DepartmentTextBox").Text == "Created " + login ? "" : null), 30, () => OpenForms(form));
 			// The role's page: the role template (134's employee template; its dictionary names no default), chosen once the department is.
 			Control role = ShowTab(window, "RolePropertyControl");
 			OnUi(form, () =>
@@ -256,7 +283,7 @@ public class UserCreationTests : IClassFixture<ServerWithBusinessLogic>
 			Assert.False(OIDs.IsEmptyOrUnspecified(created), "no user " + login);
 			Assert.Equal("Console user " + login, userManagement.GetUserInfos(created)[0].FullName);
 			var departmentProperty = console.JalmeZoSession.Session.ObjectDataManager.GetProperties(created, new[] { Employee.Attributes.Department.Tag })[0];
-			Assert.Equal("Department " + login, console.JalmeZoSession.GetObjectDisplayName(departmentProperty.Value.GetoidVal()));
+			Assert.Equal("Created " + login, console.JalmeZoSession.GetObjectDisplayName(departmentProperty.Value.GetoidVal()));
 			Dravodor.JalmeZo.ApplicationServer.Connection.Connector.Connect(ServerProcess.ConnectionString(ServerProcess.TcpUrl, login, Password));
 		}
 		finally

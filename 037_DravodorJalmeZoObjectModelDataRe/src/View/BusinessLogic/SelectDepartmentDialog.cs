@@ -328,13 +328,28 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic
 			formManager = SelectedDepartment.Session.ViewSite.CreateFormManager();
 
 			IObjectHolder formSessionObject;
-			formManager.CreateNewForm(
-				SelectedDepartment, SelectedDepartment.Category[_DepartmentHierarchyAttributeName], (ICategoryDescriptionHolder)null, this, false, out formSessionObject).ShowModal();
+			IWindowForm newDepartmentForm = formManager.CreateNewForm(
+				SelectedDepartment, SelectedDepartment.Category[_DepartmentHierarchyAttributeName], (ICategoryDescriptionHolder)null, this, false, out formSessionObject);
+			// The new department's OID is read as its window closes: after its save, which gives
+			// the department its stored OID, and before the form manager disposes its holder.
+			OID newDepartmentOID = ApplicationServer.Converters.OID.Unspecified;
+			newDepartmentForm.OnBeforeShutdown += delegate { if (formSessionObject != null) newDepartmentOID = formSessionObject.Id; };
+			newDepartmentForm.ShowModal();
 			using (new SystemWaitCursor())
 			{
 				// After the modal form closes, the selected node is reloaded so a department
-				// created there shows up in the tree.
+				// created there shows up in the tree, and the department is selected; one that was
+				// not saved does not open and the selection stays.
 				ObjectTree.SelectedNode.Refresh ();
+				if (!ApplicationServer.Converters.OID.IsEmptyOrUnspecified (newDepartmentOID))
+				{
+					try
+					{
+						SelectedDepartment = _Session.OpenObject (newDepartmentOID);
+					}
+					catch (Exception)
+					{}
+				}
 			}
 		}
 		#endregion protected override void CreateNewItem()
