@@ -76,7 +76,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.DocumentRegistration {
 
 
         private bool _ValidateRegNumber(string regNumber, DateTime regDate) {
-            if (string.IsNullOrEmpty(regNumber)) {
+            if (string.IsNullOrEmpty(regNumber) || regNumber.Trim().Length == 0) {
                 MessageBox.Show(Resources.YouMustEnterRegNumber_Msg, Resources.DialogCaption_Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 return false;
             }

@@ -87,7 +87,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.DocumentRegistration
 
             // An empty number is always rejected, even when number checking is turned off in the
             // settings.
-            if (String.IsNullOrEmpty(regNumber))
+            if (String.IsNullOrEmpty(regNumber) || regNumber.Trim().Length == 0)
             {
                 askMessage = Dravodor.JalmeZo.EDMS.Plugins.Data.DocumentRegistration.Resources.YouMustEnterRegNumber_Msg;
                 return false;
