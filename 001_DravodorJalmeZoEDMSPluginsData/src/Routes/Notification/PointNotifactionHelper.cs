@@ -41,6 +41,9 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Data.Routes.Notification
 
       lock (_LockRoot)
       {
+        if ( _SettingsLoaded )
+          return;
+
         // The indexes used below follow the order of _SETTINGS_TAGS: index 0 is the default-enable
         // flag and index 1 is the feature-off flag.
         var settings = _RoutePoint.Session.GetObjectProperties( Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Schema.Library.Schema.Library.Objects.LibraryOID, _SETTINGS_TAGS );
