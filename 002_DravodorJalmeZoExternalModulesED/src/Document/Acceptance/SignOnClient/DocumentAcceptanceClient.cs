@@ -275,11 +275,15 @@ namespace Dravodor.JalmeZo.ExternalModules.EDI.Document.Acceptance.SignOnClient
         throw new ApplicationException(Resources.BeginMethodCalledWithOtherKvtDecision);
       }
 
-      // Only the body signature is checked. _KvtSignature is dereferenced below without a null
-      // check, so a missing receipt upload fails there with a NullReferenceException.
+      // Both the body signature and the receipt signature must have been uploaded.
       if (_XMLMedocSignature == null)
       {
         throw new ApplicationException("You need upload xml body signature");
+      }
+
+      if (_KvtSignature == null)
+      {
+        throw new ApplicationException("You need upload kvt signature");
       }
 
       _RegistrationValidator.ValidateRequirementsPassed(_DocumentID);
@@ -414,6 +418,11 @@ namespace Dravodor.JalmeZo.ExternalModules.EDI.Document.Acceptance.SignOnClient
       if (_XMLMedocSignature == null)
       {
         throw new ApplicationException("You need upload xml body signature");
+      }
+
+      if (_KvtSignature == null)
+      {
+        throw new ApplicationException("You need upload kvt signature");
       }
 
       _XMLMedocSignature.Dispose();
