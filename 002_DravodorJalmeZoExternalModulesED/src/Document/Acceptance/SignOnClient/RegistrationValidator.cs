@@ -95,7 +95,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDI.Document.Acceptance.SignOnClient
             if (_Stream != null)
                 return _Stream;
 
-            _Stream = System.IO.File.Create(this.FullFileName);
+            _Stream = new System.IO.FileStream(this.FullFileName, System.IO.FileMode.Create, System.IO.FileAccess.ReadWrite, System.IO.FileShare.Read);
             return _Stream;
         }
 
