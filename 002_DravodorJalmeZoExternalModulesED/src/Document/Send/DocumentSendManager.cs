@@ -165,10 +165,32 @@ namespace Dravodor.JalmeZo.ExternalModules.EDI.Document.Send
 
             _FilesWithSignatures = filesWithSignatures ?? throw new ArgumentNullException("filesWithSignatures");
 
-            if (isFromWebClient)
-                _PrepareWebClient();
-            else
-                _Prepare();
+            try
+            {
+                if (isFromWebClient)
+                    _PrepareWebClient();
+                else
+                    _Prepare();
+            }
+            catch
+            {
+                _DeleteTempFolder();
+                throw;
+            }
+        }
+
+        private void _DeleteTempFolder()
+        {
+            if (_TempFolder == null)
+                return;
+            try
+            {
+                if (Directory.Exists(_TempFolder))
+                    Directory.Delete(_TempFolder, true);
+            }
+            catch (IOException) { }
+            catch (UnauthorizedAccessException) { }
+            _TempFolder = null;
         }
 
         /// <summary>
@@ -394,6 +416,12 @@ namespace Dravodor.JalmeZo.ExternalModules.EDI.Document.Send
             if ((_AdditionalFilesIDs != null) && (_AdditionalFilesIDs.Length > 0))
                 filesPacks = _GetAdditionalPack(_AdditionalFilesIDs, _SignAuthorsForSendIDs);
 
+            // The queue sends later, after Dispose has deleted the temp folder, so the packs are
+            // read into memory now.
+            if (filesPacks != null)
+                foreach (var filePack in filesPacks)
+                    filePack.LoadBody();
+
             // With several correspondents, the first one gets the main record, which carries the
             // bodies and files. Each of the others gets a record with order i that points to the
             // main record. Only one queue item is sent, for the main correspondent.
@@ -506,6 +534,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDI.Document.Send
 
         protected override void Dispose(bool disposing)
         {
+            _DeleteTempFolder();
             base.Dispose(disposing);
         }
 
