@@ -35,6 +35,10 @@ namespace Dravodor.JalmeZo.ExternalModules.EDI.Queue.Reload
 		{
 			get
 			{
+				if (_ReloadBeaconFound())
+				{
+					return true;
+				}
 				// MinValue marks a reloader that has never loaded, so the first check always asks
 				// for a reload.
 				if (_LastReloadTime == DateTime.MinValue)

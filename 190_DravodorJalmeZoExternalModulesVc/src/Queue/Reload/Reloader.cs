@@ -33,13 +33,16 @@ namespace Dravodor.JalmeZo.ExternalModules.Vchasno.Queue.Reload
         #region IQueueReloader
 
         /// <summary>
-        /// True on the first check, then again once RELOAD_INTERVAL_HOURS have passed since the
-        /// last Load, e.g. loaded at 09:00, due again at 12:00.
+        /// True when the reload beacon file is found, on the first check, then again once
+        /// RELOAD_INTERVAL_HOURS have passed since the last Load, e.g. loaded at 09:00, due again at 12:00.
         /// </summary>
         public bool ReloadRequired
         {
             get
             {
+                if (_ReloadBeaconFound())
+                    return true;
+
                 // если никогда еще не пытались читать
                 if (_LastReloadTime == DateTime.MinValue)
                     return true;
