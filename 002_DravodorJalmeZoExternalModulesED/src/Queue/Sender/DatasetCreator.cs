@@ -61,14 +61,14 @@ namespace Dravodor.JalmeZo.ExternalModules.EDI.Queue.Sender
 
             if (useUniversalTemplate) { return null; } // dataset не используем
 
-            // Index 1 is read without a length check, so a one-item result throws
-            // IndexOutOfRangeException.
-            if (!DS.TPropertyTagExtensions.IsEquals(categoryParams[1].PropertyTag, Schema.DocumentTypeExtender.Attributes.UniqueFieldNames.Tag))
+            // When only one property is returned, the field names are looked for at index 0.
+            int namesIndex = categoryParams.Length > 1 ? 1 : 0;
+            if (!DS.TPropertyTagExtensions.IsEquals(categoryParams[namesIndex].PropertyTag, Schema.DocumentTypeExtender.Attributes.UniqueFieldNames.Tag))
             {
                 return null; // dataset не используем
             }
 
-            string[] uniqueFieldNames = categoryParams[1].Value.GetMVstrVal();
+            string[] uniqueFieldNames = categoryParams[namesIndex].Value.GetMVstrVal();
 
             var attrDescr = catMan.GetCategoriesAttributeDescriptions(new DS.OID[] { category },
                 AttributeDescription.Fields.Name | AttributeDescription.Fields.Tag);
