@@ -147,7 +147,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDI.Queue.Sender.Make
             string documentContent = docProps.Content;
 
             var documentFieldsArrDictionary = _DatasetCreator.CreateDataset(documentID);
-            // A custom dataset is used as given, except that the organisation's EDRPOU is added
+            // A custom dataset is used as given, except that the correspondent's EDRPOU is added
             // under SIDE_EDRPOU_K when that key is missing.
             if (documentFieldsArrDictionary != null) //ds задействованы свои установки
             {
@@ -172,7 +172,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDI.Queue.Sender.Make
 
                 if (!documentFields.ContainsKey(SIDE_EDRPOU_K))
                 {
-                    documentFields[SIDE_EDRPOU_K] = depInfo.Edrpou;
+                    documentFields[SIDE_EDRPOU_K] = correspondentEdrpou;
                 }
             }
             else
