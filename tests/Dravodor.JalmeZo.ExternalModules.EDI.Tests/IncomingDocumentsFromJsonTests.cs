@@ -97,4 +97,15 @@ public class IncomingDocumentsFromJsonTests : IDisposable
 		Assert.ThrowsAny<Newtonsoft.Json.JsonException>(() => Perform());
 		Assert.True(File.Exists(file));
 	}
+
+	[Fact]
+	public void AResponseWithAnErrorCodeIsReportedAndNotTakenAway()
+	{
+		string file = Path.Combine(_Folder, "refused.json");
+		File.WriteAllText(file, @"{ ""Code"": 3, ""Message"": ""No encryption certificate"" }");
+
+		var error = Assert.ThrowsAny<Exception>(() => Perform());
+		Assert.Contains("No encryption certificate", error.Message);
+		Assert.True(File.Exists(file));
+	}
 }

@@ -51,8 +51,13 @@ namespace Dravodor.JalmeZo.ExternalModules.EDI.Tasks.Incoming.Downloader
             string errorMessage;
             bool hasMore;
 
-            Request.RcvFromJsonFile(mostFreshFile, out documents, out lastDocVer, out errorMessage,
+            int code = Request.RcvFromJsonFile(mostFreshFile, out documents, out lastDocVer, out errorMessage,
                 out hasMore);
+
+            if (code != 0)
+            {
+                throw new System.InvalidOperationException(string.Format("{0} ({1})", errorMessage, code));
+            }
 
             result.DocumentsForDownload = documents;
             result.LastDocVer = lastDocVer;
