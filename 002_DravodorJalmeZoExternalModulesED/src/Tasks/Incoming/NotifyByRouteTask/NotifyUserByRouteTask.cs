@@ -100,10 +100,9 @@ namespace Dravodor.JalmeZo.ExternalModules.EDI.Tasks.Incoming.NotifyByRouteTask
                     // запускаем маршрут
                     RouteStarter.StartRoute(session, route);
                 }
-                catch (Exception)
+                finally
                 {
-                    // On any exception the impersonation ends here and the exception is swallowed,
-                    // so callers see no failure and no route is started.
+                    // The impersonation always ends here; any exception propagates to the caller.
                     session.AccessControlManager.RoleManager.EndActAs();
                 }
             }
