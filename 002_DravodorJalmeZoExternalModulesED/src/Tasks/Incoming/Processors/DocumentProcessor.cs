@@ -398,7 +398,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDI.Tasks.Incoming.Processors
                     {
                         // The image's name and length are kept so that the same file does not get
                         // attached a second time from the attachment list below.
-                        length_ImageBody = fileData.Length;
+                        length_ImageBody = document.ImageBody.Body.Length;
                         // The attachment receives both the extracted file data and the original
                         // signed Base64 body decoded to bytes.
                         OID fileOID = _AttachCreator.CreateAttach(newDocumentOID, fileName, fileExtension, fileData, Convert.FromBase64String(document.ImageBody.Body), false);
