@@ -90,8 +90,8 @@ namespace Dravodor.JalmeZo.ApplicationServer.Converters
 
 
     /// <summary>
-    /// The tag parameters are reassigned to new lists here, not filled, so callers never see these
-    /// tag lists; only the rights lists are filled.
+    /// The tag parameters are filled with the ACL's denied child property tags, and the rights
+    /// lists with its allowed and denied rights.
     /// </summary>
     public static void FillAccessRights(ACL acl,
       List<DS.ACLAccessInfo> allowedRights, List<DS.ACLAccessInfo> deniedRights,
@@ -100,15 +100,13 @@ namespace Dravodor.JalmeZo.ApplicationServer.Converters
     {
       FillAccessRight(acl.CreateChildren, DS.ACLAccessInfo.CreatingChilds, allowedRights,
         deniedRights);
-      addedDeniedCreationContainerTags =
-        acl.DeniedPropertyTagsForChildCreation == null ? new List<DS.TPropertyTag>() :
-        new List<DS.TPropertyTag>(acl.DeniedPropertyTagsForChildCreation);
+      addedDeniedCreationContainerTags.AddRange(
+        acl.DeniedPropertyTagsForChildCreation ?? new DS.TPropertyTag[0]);
 
       FillAccessRight(acl.DeleteChildren, DS.ACLAccessInfo.DeletingChilds, allowedRights,
         deniedRights);
-      addedDeniedDeletionContainerTags =
-        acl.DeniedPropertyTagsForChildDeletion == null ? new List<DS.TPropertyTag>() :
-        new List<DS.TPropertyTag>(acl.DeniedPropertyTagsForChildDeletion);
+      addedDeniedDeletionContainerTags.AddRange(
+        acl.DeniedPropertyTagsForChildDeletion ?? new DS.TPropertyTag[0]);
 
       FillAccessRight(acl.Read, DS.ACLAccessInfo.Reading, allowedRights, deniedRights);
       FillAccessRight(acl.Modify, DS.ACLAccessInfo.Writing, allowedRights, deniedRights);
