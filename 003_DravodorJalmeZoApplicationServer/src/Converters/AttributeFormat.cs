@@ -127,7 +127,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Converters
       {
         // The message includes the numeric value of the format, because an unknown enum value has
         // no name.
-        throw new ArgumentOutOfRangeException(string.Format(Resource.UnsupportedFormat, (int)format));
+        throw new ArgumentOutOfRangeException(nameof(format), string.Format(Resource.UnsupportedFormat, (int)format));
       }
     }
 
