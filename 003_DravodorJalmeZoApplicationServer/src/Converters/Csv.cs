@@ -12,6 +12,8 @@ namespace Dravodor.JalmeZo.ApplicationServer.Converters
 	{
 		private static char[] _arrStateKeys = { '"', ';', '\n', '\r' };
 		private static char[] _arrForbidden = { ';', '\r', '\n' };
+		[ThreadStatic]
+		private static bool _bParsingRecord;
 
 		public static char cSep
 		{
@@ -39,9 +41,9 @@ namespace Dravodor.JalmeZo.ApplicationServer.Converters
 
 		private static string CsvValidation(string sField)
 		{
-			// A field is quoted only when it contains the separator or a line break; a quote on
-			// its own leaves the field unquoted.
-			if (sField.IndexOfAny(_arrForbidden) != -1)
+			// A field is quoted when it contains the separator or a line break, or starts with a
+			// quote; a quote elsewhere leaves the field unquoted.
+			if (sField.IndexOfAny(_arrForbidden) != -1 || sField.StartsWith("\""))
 			{
 				sField = sField.Replace("\"", "\"\"");
 				sField = sField.Insert(0, "\"");
@@ -80,7 +82,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Converters
 					stbSubField.Append("\"");
 					for (int i = 0; i < alSubFields.Count; i++)
 					{
-						stbSubField.Append(Csv.CsvValidation(alSubFields[i] as string));
+						stbSubField.Append((alSubFields[i] as string).Replace("\"", "\"\"").Replace("\r\n", "\n"));
 						if (i < alSubFields.Count - 1)
 						{
 							// Sub-fields are joined by CRLF inside one pair of quotes.
@@ -106,18 +108,18 @@ namespace Dravodor.JalmeZo.ApplicationServer.Converters
 
 		/// <summary>
 		/// State transition table: rows are states and columns are input classes from GetInputID
-		/// (quote, separator, LF, CR, other). Column 4 is also used for end of input. State 8 is an
+		/// (quote, separator, LF, CR, other). Column 5 is used for end of input. State 8 is an
 		/// error.
 		/// </summary>
 		private static int[][] aActionDecider = {
 			new int[] { 2, 5, 0, 0, 1, 0 },
 			new int[] { 1, 5, 0, 5, 1, 0 },
-			new int[] { 4, 3, 6, 2, 3, 8 },
+			new int[] { 4, 3, 3, 6, 3, 8 },
 			new int[] { 4, 3, 3, 6, 3, 8 },
 			new int[] { 3, 5, 0, 5, 6, 0 },
-			new int[] { 2, 5, 0, 5, 1, 8 },
+			new int[] { 2, 5, 0, 5, 1, 0 },
 			new int[] { 8, 8, 7, 8, 8, 8 },
-			new int[] { 3, 3, 3, 8, 3, 8 },
+			new int[] { 4, 3, 3, 8, 3, 8 },
 			new int[] { 8, 8, 8, 8, 8, 8 }
 		};
 
@@ -149,6 +151,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Converters
 			iInputLen = sInput.Length;
 
 			int intCurrentState = 0;
+			_bParsingRecord = true;
 			// Je nach dem, welches Element gefunden wird
 			// wird eine spezielle methode ausgeführt.
 			for (iLoop = 0; iLoop < iInputLen; iLoop++)
@@ -170,12 +173,15 @@ namespace Dravodor.JalmeZo.ApplicationServer.Converters
 			}
 			// Feeds a final end-of-input step, so an open quoted field at the end of the input is
 			// reported as truncated.
-			intCurrentState = aActionDecider[intCurrentState][4];
-			if (!PerformAction(ref intCurrentState, '\0', ref stbElem, ref alSubField, ref alRecord, ref alParsedCsv))
+			if (intCurrentState != 0)
 			{
-				sErr = "CSV format syntax error, field is truncated";
-				alParsedCsv.Clear();
-				bValid = false;
+				intCurrentState = aActionDecider[intCurrentState][5];
+				if (!PerformAction(ref intCurrentState, '\0', ref stbElem, ref alSubField, ref alRecord, ref alParsedCsv))
+				{
+					sErr = "CSV format syntax error, field is truncated";
+					alParsedCsv.Clear();
+					bValid = false;
+				}
 			}
 			return bValid;
 		}
@@ -212,13 +218,26 @@ namespace Dravodor.JalmeZo.ApplicationServer.Converters
 		private static bool PerformAction(ref int intCurrState, char chrInputChar, ref StringBuilder strElem, ref ArrayList alSubField, ref ArrayList alRecord, ref ArrayList alParsedCsv)
 		{
 			bool bSuccess = true;
-			// This flag is reset on every call, so the record-or-subfield choice in case 5 never
-			// sees the value set in case 7.
-			bool bParsingRecord = true;
+			// This flag is kept in _bParsingRecord between calls, so the record-or-subfield choice
+			// in case 5 sees the value set in case 7.
+			bool bParsingRecord = _bParsingRecord;
 
 			switch (intCurrState)
 			{
 				case 0: // New Line encountered, insert Record, clear variables
+					if (strElem.Length != 0 || !bParsingRecord)
+					{
+						if (bParsingRecord)
+						{
+							alRecord.Add(strElem.ToString().Clone());
+						}
+						else
+						{
+							alSubField.Add(strElem.ToString().Clone());
+							alRecord.Add(alSubField.Clone());
+							alSubField.Clear();
+						}
+					}
 					// Adds a copy of the record, because the record list is then cleared and
 					// reused.
 					alParsedCsv.Add(alRecord.Clone());
@@ -245,6 +264,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Converters
 						alSubField.Add(strElem.ToString().Clone());
 						alRecord.Add(alSubField.Clone());
 						alSubField.Clear();
+						bParsingRecord = true;
 					}
 
 					strElem.Remove(0, strElem.Length);
@@ -273,6 +293,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Converters
 					break;
 			}
 
+			_bParsingRecord = bParsingRecord;
 			return bSuccess;
 		}
 	}

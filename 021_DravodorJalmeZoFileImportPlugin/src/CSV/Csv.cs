@@ -47,7 +47,7 @@ namespace Dravodor.JalmeZo.FileImport.Plugin.CSV {
       cCsvSep = ';';
       container = containerAttribute;
       // These attributes are kept out of the import. A column that resolves to one of them by
-      // unique name stays unmapped.
+      // unique or display name stays unmapped.
       setForbiddenTags = new PropertyTagSet<DS.TPropertyTag>();
 
       setForbiddenTags.Add(PropertyTags.LockOwner, PropertyTags.LockOwner);

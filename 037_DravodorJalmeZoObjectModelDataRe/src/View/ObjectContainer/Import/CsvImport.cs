@@ -273,7 +273,8 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer.I
             }
 
             dblPosBar += dblStep;
-            actionProgressNotificatable.Progress = (int)dblPosBar;
+            if (actionProgressNotificatable != null)
+              actionProgressNotificatable.Progress = (int)dblPosBar;
             // Each object is saved individually, so objects created before a failure stay in the
             // store.
             newobject.SaveChanges();
@@ -374,7 +375,8 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer.I
              importedUserInfo.CreateUser(alField, accountOptions, doNotUpdateLoginForExistingUsers);
 
              dblPosBar += dblStep;
-             actionProgressNotificatable.Progress = (int)dblPosBar;
+             if (actionProgressNotificatable != null)
+               actionProgressNotificatable.Progress = (int)dblPosBar;
            }
 
 
@@ -402,7 +404,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer.I
     {
       int iItemCount = 0;
 
-      if (actionProgressNotificatable == null && alFields.Count < 1)
+      if (actionProgressNotificatable == null || alFields.Count < 1)
         return iItemCount;
 
       actionProgressNotificatable.Description = string.Format(Resource.sFileLoading2Srv, ApplicationServer.ProductName.Name); ;
@@ -426,6 +428,10 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer.I
       // The separator is a static setting of the parser, so it is set immediately before parsing.
       CsvConverters.cSep = cCsvSep;
       CsvConverters.CsvParser(sField, ref alFields, ref sMessCSV);
+      if (!string.IsNullOrEmpty(sMessCSV))
+      {
+        throw new ApplicationException(sMessCSV);
+      }
       // The first parsed row is the header row and is also returned as alField.
       alField = (ArrayList)alFields[0];                   //Первая строка - имена столбцов
 
