@@ -11,9 +11,9 @@ namespace Dravodor.JalmeZo.ApplicationServer.Converters
   {
     public static string ANSIFromUnicode(string s)
     {
-      // Encoding.Default bytes are decoded with the ASCII Windows code page, so characters the
-      // target cannot show are replaced.
-      Encoding enc = Encoding.GetEncoding(Encoding.ASCII.WindowsCodePage);
+      // Encoding.Default bytes are decoded with Latin-1, so each byte becomes one char in the
+      // range U+0000-U+00FF.
+      Encoding enc = Encoding.GetEncoding("iso-8859-1");
       byte[] bytes;
 
       bytes = Encoding.Default.GetBytes(s);
