@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 namespace Dravodor.JalmeZo.ApplicationServer.Converters
 {
@@ -21,7 +22,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Converters
 			{
 				// The fixed format does not depend on culture; the other branch follows the
 				// current culture.
-				return timeStamp.ToString("yyyy.MM.dd HH:mm:ss") + " (GMT" + (timeZoneDisplayOffsetValue >= 0 ? "+" : "-") + Math.Abs(timeZoneDisplayOffsetValue).ToString("D2") + ":00)";
+				return timeStamp.ToString("yyyy.MM.dd HH:mm:ss", CultureInfo.InvariantCulture) + " (GMT" + (timeZoneDisplayOffsetValue >= 0 ? "+" : "-") + Math.Abs(timeZoneDisplayOffsetValue).ToString("D2", CultureInfo.InvariantCulture) + ":00)";
 			}
 			else
 			{
