@@ -167,8 +167,11 @@ namespace Dravodor.JalmeZo.ApplicationServer.Events
 					// Created last; until it exists, incoming notifications are dropped.
 					_DefferedInvoker = new DefferedInvoker(GetType().FullName);
 				}
-				catch
+				catch (Exception ex)
 				{
+					Disposable.TryDisposeAndClear(ref _NotificatableValidationTimer);
+					Disposable.TryDisposeAndClear(ref _NotificatableAliveTimer);
+					Trace.TraceError(String.Format("EventManager setup failed: {0}", ex));
 				}
 			}, "EventManager -> main");
 		}
