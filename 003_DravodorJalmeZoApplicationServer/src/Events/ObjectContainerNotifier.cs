@@ -365,8 +365,8 @@ namespace Dravodor.JalmeZo.ApplicationServer.Events
 
             List<NotifiedAdvisers> listNotifiedAdvisersOfObject;
             // Lock order is the parent map, then the subscriber map. The child block uses child
-            // map, then subscriber map, and _RemoveAdviser uses subscriber map, then child map,
-            // then parent map.
+            // map, then subscriber map, and UnadviseFromContainerEvents uses parent map, then child
+            // map, then subscriber map.
             lock (this._ParentObjectsOnNotifiedAdvisers)
             {
                 for (int i = 0; i < parentObjectOIDs.Length; i++)
@@ -430,13 +430,16 @@ namespace Dravodor.JalmeZo.ApplicationServer.Events
 
         /// <summary>
         /// Unknown subscribers are ignored. When every set the subscriber belongs to becomes empty,
-        /// the whole subscriber entry is dropped. Otherwise only the emptied sets are unlinked.
+        /// the whole subscriber entry is dropped. Otherwise the emptied sets are unlinked and the
+        /// subscriber entry is dropped as well.
         /// </summary>
         public void UnadviseFromContainerEvents(DS.IContainerTableEvents containerEvents)
         {
             if (containerEvents == null)
                 throw new ArgumentNullException("containerEvents");
 
+            lock (this._ParentObjectsOnNotifiedAdvisers)
+            lock (this._ChildObjectsOnNotifiedAdvisers)
             lock (this._NotifiedAdvisers)
             {
                 List<NotifiedAdvisers> notifiedAdvisers;
@@ -460,6 +463,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Events
                     {
                         notifiedAdvisers.Remove(removeAll[i]);
                     }
+                    _RemoveAdviser(containerEvents);
                 }
             }
         }
