@@ -117,7 +117,7 @@ namespace Dravodor.JalmeZo.ApplicationServer
 
 		public ExecutionTimeTrace(string message, string description, string category) : this((TraceSource)null, message, category)
 		{
-			if (!_Active)
+			if (!_Active || _Message == null)
 			{
 				return;
 			}
@@ -196,6 +196,7 @@ namespace Dravodor.JalmeZo.ApplicationServer
 		{
 			if (!_Active)
 			{
+				if (_Message != null) Interlocked.Decrement(ref _DeepLevel);
 				return;
 			}
 
