@@ -155,9 +155,9 @@ namespace Dravodor.JalmeZo.ApplicationServer.Formatters
 					break;
 
 				case TPropertyValueType.PROP_TYPE_TIME:
-					// ToFileTimeUtc treats the parsed time as local and shifts it to UTC;
-					// ToFileTime keeps local wall-clock ticks.
-					propertyWithValue.Value.SettVal(convertLocalTimeToUTC ? Convert.ToDateTime(value).ToFileTimeUtc() : Convert.ToDateTime(value).ToFileTime());
+					// ToFileTime treats the parsed time as local and shifts it to UTC;
+					// ToFileTimeUtc keeps local wall-clock ticks.
+					propertyWithValue.Value.SettVal(convertLocalTimeToUTC ? Convert.ToDateTime(value).ToFileTime() : Convert.ToDateTime(value).ToFileTimeUtc());
 					break;
 
 				case TPropertyValueType.PROP_TYPE_UNICODE:
