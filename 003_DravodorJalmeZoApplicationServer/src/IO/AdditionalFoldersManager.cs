@@ -29,9 +29,9 @@ namespace Dravodor.JalmeZo.ApplicationServer.IO {
       }
 
       foreach(string item in data) {
-        // Entries with no '=' or with more than one are silently skipped, so a name or path that
-        // itself contains '=' is lost on reload.
-        string [] parts=item.Split(new char[] {_SeparatorChar});
+        // Entries with no '=' are silently skipped; the first '=' separates the name from the path,
+        // so a path may itself contain '=' but a name may not.
+        string [] parts=item.Split(new char[] {_SeparatorChar}, 2);
         if(parts.Length==2) {
           // A duplicate name keeps the path from its last occurrence.
           AddFolderPath(parts[0], parts[1]);
