@@ -242,8 +242,11 @@ namespace Dravodor.JalmeZo.ApplicationServer.IO
                     return _StreamEx.Progress;
                 }
                 // Integer percentage of Position over Size; for example 512 of 2048 bytes gives
-                // 25. A zero Size throws DivideByZeroException.
-                return Position * 100 / Size;
+                // 25. A zero Size reports 100, as there is nothing left to transfer.
+                long size = Size;
+                if (size == 0)
+                    return 100;
+                return Position * 100 / size;
             }
         }
 
@@ -329,7 +332,16 @@ namespace Dravodor.JalmeZo.ApplicationServer.IO
             }
             set
             {
-                ((ILease)InitializeLifetimeService()).RenewOnCallTime = TimeSpan.FromSeconds(value);
+                ILease lease = (ILease)InitializeLifetimeService();
+                if (lease.CurrentState != LeaseState.Initial)
+                {
+                    if (value > 0)
+                        lease.Renew(TimeSpan.FromSeconds(value));
+                }
+                else if (value < 0)
+                    lease.InitialLeaseTime = TimeSpan.Zero;
+                else
+                    lease.RenewOnCallTime = TimeSpan.FromSeconds(value);
             }
         }
 
