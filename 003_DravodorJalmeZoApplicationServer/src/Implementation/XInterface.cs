@@ -9,6 +9,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Implementation
     using TimeSpan = System.TimeSpan;
     using GC = System.GC;
     using ILease = System.Runtime.Remoting.Lifetime.ILease;
+    using LeaseState = System.Runtime.Remoting.Lifetime.LeaseState;
 
     /// <summary>
     /// Remotable base with a client reference count and a lease created on demand. Disposal
@@ -68,7 +69,15 @@ namespace Dravodor.JalmeZo.ApplicationServer.Implementation
                 var lease = (ILease)this.InitializeLifetimeService();
                 if (lease != null)
                 {
-                    lease.RenewOnCallTime = TimeSpan.FromSeconds(value);
+                    if (lease.CurrentState != LeaseState.Initial)
+                    {
+                        if (value > 0)
+                            lease.Renew(TimeSpan.FromSeconds(value));
+                    }
+                    else if (value < 0)
+                        lease.InitialLeaseTime = TimeSpan.Zero;
+                    else
+                        lease.RenewOnCallTime = TimeSpan.FromSeconds(value);
                 }
             }
         }
