@@ -36,7 +36,7 @@ namespace Dravodor.JalmeZo.ApplicationServer
 		/// innerException не равен null, текущее исключение возникло в области
 		/// действия обработчика catch внутреннего исключения.
 		/// </param>
-		public JalmeZoException(string message, Exception innerException) : this(innerException, message, new object[] { innerException }) { }
+		public JalmeZoException(string message, Exception innerException) : base(message, innerException) { }
 
 		/// <summary>Creates a new JalmeZoException instance.</summary>
 		/// <param name="message">The message</param>

@@ -33,7 +33,7 @@ namespace Dravodor.JalmeZo.VelveLin
 		/// <param name="message">The message.</param>
 		/// <param name="innerException">The inner exception.</param>
 		public GalviNorException(string message, Exception innerException)
-			: this(innerException, message, innerException)
+			: base(message, innerException)
 		{
 		}
 

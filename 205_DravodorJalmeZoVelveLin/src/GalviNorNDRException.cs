@@ -84,7 +84,7 @@ namespace Dravodor.JalmeZo.VelveLin
 		/// <param name="message">The message.</param>
 		/// <param name="innerException">The inner exception.</param>
 		public GalviNorNDRException(string message, Exception innerException)
-			: this(innerException, message, innerException)
+			: base(message, innerException)
 		{
 		}
 

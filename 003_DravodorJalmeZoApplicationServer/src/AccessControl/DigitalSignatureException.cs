@@ -20,11 +20,10 @@ namespace Dravodor.JalmeZo.ApplicationServer.AccessControl
         }
 
         /// <summary>
-        /// Passes the inner exception as a format argument too, so it is used only if the message
-        /// contains {0}.
+        /// The message is used as is, so braces in the message are not interpreted.
         /// </summary>
         public DigitalSignatureException(string message, Exception innerException)
-            : this(innerException, message, innerException)
+            : base(message, innerException)
         {
         }
 

@@ -18,11 +18,10 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging
         {
         }
         /// <summary>
-        /// The inner exception is passed as both the inner exception and the only format argument,
-        /// so "{0}" in the message expands to it.
+        /// The message is used as is, so braces in the message are not interpreted.
         /// </summary>
         public JalmeZoMessagingException(string message, Exception innerException) :
-            this(innerException, message, innerException)
+            base(message, innerException)
         {
         }
         /// <summary>

@@ -22,10 +22,10 @@ namespace Dravodor.JalmeZo.ApplicationServer.Scripting
 		}
 
 		/// <summary>
-		/// The message is used as a format string with the inner exception as its only argument.
+		/// The message is used as is, so braces in the message are not interpreted.
 		/// </summary>
 		public ScriptCompilationException(string message, Exception innerException)
-			: this(innerException, message, innerException)
+			: base(message, innerException)
 		{
 		}
 
