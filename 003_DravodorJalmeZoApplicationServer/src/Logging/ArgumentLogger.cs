@@ -582,22 +582,21 @@ namespace Dravodor.JalmeZo.ApplicationServer.Logging {
             continue;
           }
 
-          // One builder is shared by all lists of this entry and is never reset, so every line
-          // added below repeats the text of the earlier lists, and NULL_ARG and ZERO_LENGTH_ARRAY
-          // markers are appended to it with no separator.
-          System.Text.StringBuilder oidsStr = new System.Text.StringBuilder();
+          // Each list of this entry is logged on its own line, and NULL_ARG and ZERO_LENGTH_ARRAY
+          // markers also get lines of their own.
           for (int linkListIndex = 0; linkListIndex < oidsPackage.Length; ++linkListIndex) {
             DS.OID[] oidsList = oidsPackage[linkListIndex];
             if (oidsList == null) {
-              oidsStr.Append(NULL_ARG);
+              destLog.Add(NULL_ARG);
               continue;
             }
 
             if (oidsList.Length == 0) {
-              oidsStr.Append(ZERO_LENGTH_ARRAY);
+              destLog.Add(ZERO_LENGTH_ARRAY);
               continue;
             }
 
+            System.Text.StringBuilder oidsStr = new System.Text.StringBuilder();
             for (int oidsIndex = 0; oidsIndex < oidsList.Length; ++oidsIndex) {
               if (oidsStr.Length > 0) {
                 oidsStr.Append(";");
@@ -606,8 +605,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Logging {
               oidsStr.Append(oidsList[oidsIndex].ToStringRepresentation());
             }
 
-            // A line is added once per non-empty list, holding everything built so far for this
-            // entry.
+            // A line is added once per non-empty list, holding only the OIDs of that list.
             destLog.Add(oidsStr.ToString());
           }
 
