@@ -17,11 +17,10 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.WordTemplates
         }
 
         /// <summary>
-        /// Forwards to the format overload with no args, so braces in message must be valid format
-        /// syntax.
+        /// The message is used as is, so braces in the message are not interpreted.
         /// </summary>
         public NotSupportedFormatException(string message, Exception innerException)
-            : this(innerException, message, innerException)
+            : base(message, innerException)
         {
         }
 

@@ -90,7 +90,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Managment.TaskManager
     /// <param name="innerException">Внутренний эксепшн.</param>
     [SuppressMessage("Microsoft.Design", "CA1062:Validate arguments of public methods", MessageId = "2"), SuppressMessage("Microsoft.Design", "CA1062:Validate arguments of public methods")]
     public TaskNotSupportedException(string message, Exception innerException)
-      : this(innerException, message, innerException)
+      : base(message, innerException)
     { }
     /// <summary>
     /// Конструктор.
