@@ -118,9 +118,8 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging
             AddressDescription2 addressDescription = obj as AddressDescription2;
             if (addressDescription == null)
             {
-                // Against a plain AddressDescription only the base fields are compared, so the
-                // identifier is ignored.
-                return base.Equals(obj);
+                // A plain AddressDescription carries no identifier, so it never equals this type.
+                return false;
             }
             return base.Equals(obj) && DS.OIDExtensions.IsEquals(ObjectOID, addressDescription.ObjectOID);
         }
