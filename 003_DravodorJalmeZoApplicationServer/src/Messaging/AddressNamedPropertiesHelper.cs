@@ -24,7 +24,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging
                 {
                     // Placeholder returned when the lookup yields nothing; its entries keep their
                     // default values.
-                    _NamedTags = new TPropertyTag[8];
+                    _NamedTags = new TPropertyTag[12];
                     // MAPI_CREATE asks for identifiers to be allocated for names not yet
                     // registered. The order of names here fixes the index of each tag below.
                     TPropertyTag[] tags = _Session.MessagingManager.MAPIMessaging.GetIDsFromNames(
