@@ -508,11 +508,11 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting
 					// are left unset.
 					destinationAttachmentObject.SetProperty(ObjectPropertyBuilder.Create(1, Schema.Attachment.PR_ATTACH_FLAGS));
 				}
-				if (attachment.ContentDisposition.Parameters.ContainsKey("rpos"))
+				int rpos;
+				if (attachment.ContentDisposition.Parameters.ContainsKey("rpos") && int.TryParse(Convert.ToString(attachment.ContentDisposition.Parameters["rpos"]), out rpos))
 				{
-					// An "rpos" disposition parameter overrides any RenderingPosition set above. A
-					// value that is not numeric makes Convert throw, which aborts the whole save.
-					destinationAttachmentObject.SetProperty(ObjectPropertyBuilder.Create(Convert.ToInt32(attachment.ContentDisposition.Parameters["rpos"]), Schema.Attachment.PR_RENDERING_POSITION));
+					// An "rpos" disposition parameter overrides any RenderingPosition set above.
+					destinationAttachmentObject.SetProperty(ObjectPropertyBuilder.Create(rpos, Schema.Attachment.PR_RENDERING_POSITION));
 				}
 			}
 
@@ -542,8 +542,6 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting
 				// still open; the wrapper itself is disposed afterwards.
 				propertyStream.WriteDataComplete();
 			}
-			// _IsEncryptedAttach is a field and keeps the value set for the previous attachment,
-			// including attachments whose name is empty.
 			if (_IsEncryptedAttach) destinationAttachmentObject.SetProperty(ObjectPropertyBuilder.Create(true, Schema.Attachment.PR_ATTACH_HIDDEN));
 			destinationAttachmentObject.SaveChanges();
             destinationAttachmentObject.RemoveRef();
@@ -676,8 +674,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting
 				{
 					if (!separateAlternativeViewWithReadableRtf || string.CompareOrdinal(a.Name, "Message.rtf") != 0)//Не сохраняем вложения, у которых форматирование HTML.
 					{
-						if (!string.IsNullOrEmpty(a.Name))
-							_IsEncryptedAttach = a.Name.Contains("original.fpk") || a.Name.Contains("original.eml");
+						_IsEncryptedAttach = !string.IsNullOrEmpty(a.Name) && (a.Name.Contains("original.fpk") || a.Name.Contains("original.eml"));
 						_WriteAttachment(a);
 					}
 				}

@@ -338,8 +338,9 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting {
                     attachmentObject.SetProperty(ObjectPropertyBuilder.Create(1, Attachment.PR_ATTACH_FLAGS));
                 }
 
-                if (attachment.ContentDisposition.Parameters.ContainsKey("rpos"))
-                    attachmentObject.SetProperty(ObjectPropertyBuilder.Create(Convert.ToInt32(attachment.ContentDisposition.Parameters["rpos"]), Attachment.PR_RENDERING_POSITION));
+                int rpos;
+                if (attachment.ContentDisposition.Parameters.ContainsKey("rpos") && int.TryParse(Convert.ToString(attachment.ContentDisposition.Parameters["rpos"]), out rpos))
+                    attachmentObject.SetProperty(ObjectPropertyBuilder.Create(rpos, Attachment.PR_RENDERING_POSITION));
             }
 
             AttachMethod attMethod = AttachMethod.ByValue;
@@ -442,8 +443,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting {
                         if (isTranformToRtfNotAllowed && string.CompareOrdinal(attachment.Name, "Message.rtf") == 0)
                             continue;
 
-                        if(!string.IsNullOrEmpty(attachment.Name))
-                            _IsEncryptedAttach = attachment.Name.Contains("original.fpk") || attachment.Name.Contains("original.eml");
+                        _IsEncryptedAttach = !string.IsNullOrEmpty(attachment.Name) && (attachment.Name.Contains("original.fpk") || attachment.Name.Contains("original.eml"));
 
                         _WriteAttachment(attachment);
                     }
