@@ -60,9 +60,9 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting
 			}
 			catch
 			{
-				// The copy starts at position 0, not at the saved position, so any bytes before
-				// the message are saved too; this needs a seekable stream.
-				messageStream.Position = 0;
+				// The copy starts at the saved position, so only the message bytes are saved;
+				// this needs a seekable stream.
+				messageStream.Position = Pos;
 				try
 				{
 					// Each bad message goes to its own file named by a new GUID, so copies never
@@ -75,7 +75,6 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting
 					// Restored so the caller sees the stream where parsing began; skipped if the
 					// copy fails.
 					messageStream.Position = Pos;
-					result.Dispose();
 				}
 				catch(Exception exception)
 				{
@@ -84,6 +83,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting
 				}
 				// The parse error is always rethrown, even after the copy is saved, so callers
 				// never get a half-parsed message.
+				result.Dispose();
 				throw;
 			}
 			return result;
