@@ -29,10 +29,12 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting.TNEF.
       for (int a = 0; a < _Attaches.Count; a++)
       {
         // An attachment that collected no properties is neither updated nor saved here.
-        if (_Attaches[a].PropertyStore.Count==0) continue;
-
-        _Attaches[a].Object.SetProperties(_Attaches[a].PropertyStore.GetValueArray());
-        ((ITransactiveEntity)_Attaches[a].Object).SaveChanges();
+        if (_Attaches[a].PropertyStore.Count!=0)
+        {
+          _Attaches[a].Object.SetProperties(_Attaches[a].PropertyStore.GetValueArray());
+          ((ITransactiveEntity)_Attaches[a].Object).SaveChanges();
+        }
+        ((FD.XInterface)_Attaches[a].Object).RemoveRef();
       }
     }
     protected override void ProcessAttribute(IObject dataObject, TnefReader tnefReader)

@@ -77,6 +77,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting.TNEF.
                     _Attaches[iLoop].Object.SetProperties(_Attaches[iLoop].PropertyStore.GetValueArray());
                     _Attaches[iLoop].Object.SaveChanges();
                 }
+                _Attaches[iLoop].Object.RemoveRef();
             }
         }
 
