@@ -16,7 +16,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.Schema
 		///
 		/// Entries with this verb type are MAPI_MESSAGE type messages.
 		/// </summary>
-		NOTEIVERB_OPEN = 100,
+		NOTEIVERB_OPEN = 0,
 
 		/// <summary>
 		/// Replies to the sender
