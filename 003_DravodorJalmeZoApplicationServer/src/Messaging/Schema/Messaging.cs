@@ -549,7 +549,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.Schema
         #region Category root's attributes
 
         /// <summary>Reference to the category</summary>
-        public static readonly DS.OID CategoryOID = Converters.OID.FromFormattedString("000000049A2CF6EA15F74C188DC941DFC8476590");
+        public static readonly DS.OID CategoryOID = Converters.OID.FromString("000000049A2CF6EA15F74C188DC941DFC8476590");
         #endregion
     }
     
