@@ -49,7 +49,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.TextFormatConversion
 							{
 								// The space ends the control word so a following digit or letter
 								// is not read as part of it.
-								sink.Write(@"\u" + ((int)c).ToString());
+								sink.Write(@"\u" + ((int)unchecked((short)c)).ToString());
 								sink.Write(" ");
 							}
 					}

@@ -38,7 +38,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.TextFormatConversion
 						else
 						{
 							textWriter.Write(@"\u");
-							textWriter.Write((int)currentChar);
+							textWriter.Write((int)unchecked((short)currentChar));
 							textWriter.Write(" ");
 						}
 					}
