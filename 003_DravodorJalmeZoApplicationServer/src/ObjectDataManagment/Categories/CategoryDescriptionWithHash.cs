@@ -33,10 +33,12 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories
                 // written.
                 stream.Seek(0, SeekOrigin.Begin);
 
-                var md5     = new MD5CryptoServiceProvider();
-                var hash    = md5.ComputeHash(stream);
+                using (var md5 = new MD5CryptoServiceProvider())
+                {
+                    var hash    = md5.ComputeHash(stream);
 
-                Hash        = BitConverter.ToString(hash).Replace("-", "");
+                    Hash        = BitConverter.ToString(hash).Replace("-", "");
+                }
             }
         }
         
