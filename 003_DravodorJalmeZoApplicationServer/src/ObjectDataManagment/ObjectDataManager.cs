@@ -38,13 +38,25 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment {
         }
 
         /// <summary>
-        /// The user name and OID are not restored from serialization info, so they arrive empty
-        /// after remoting.
+        /// The user name and OID are restored from serialization info, so they survive remoting.
         /// </summary>
         protected ObjectLockedException(
             System.Runtime.Serialization.SerializationInfo info,
             System.Runtime.Serialization.StreamingContext context)
-            : base(info, context) { }
+            : base(info, context)
+        {
+            UserDisplayName = info.GetString("UserDisplayName");
+            UserOID = (DS.OID)info.GetValue("UserOID", typeof(DS.OID));
+        }
+
+        public override void GetObjectData(
+            System.Runtime.Serialization.SerializationInfo info,
+            System.Runtime.Serialization.StreamingContext context)
+        {
+            base.GetObjectData(info, context);
+            info.AddValue("UserDisplayName", UserDisplayName);
+            info.AddValue("UserOID", UserOID, typeof(DS.OID));
+        }
     }
 
 
