@@ -70,26 +70,34 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.PersistentLock
     /// Объект не заблокирован
     /// </summary>
     [global::System.Serializable]
-    public class JalmeZoObjectNotLockedException : JalmeZoException
+    public class JalmeZoObjectNotLockedException : JalmeZoException, ISerializable
     {
         /// <summary>
-        /// ObjectOID is set only by this constructor; the serialization constructor does not
-        /// restore it.
+        /// ObjectOID is set by this constructor and restored by the serialization constructor.
         /// </summary>
         public JalmeZoObjectNotLockedException(DS.OID objectOID, string message) : base(message) { ObjectOID = objectOID; }
         public JalmeZoObjectNotLockedException() { }
         public JalmeZoObjectNotLockedException(string message) : base(message) { }
         /// <summary>
-        /// The message is used as a format string with the inner exception as its single argument,
-        /// so braces in the message are interpreted.
+        /// The message is used as is, so braces in the message are not interpreted.
         /// </summary>
-        public JalmeZoObjectNotLockedException(string message,Exception innerException) : this(innerException, message, innerException)  { }
+        public JalmeZoObjectNotLockedException(string message,Exception innerException) : base(message, innerException)  { }
         public JalmeZoObjectNotLockedException(string message, params object[] args) : base(string.Format(message, args)) { }
         public JalmeZoObjectNotLockedException(Exception innerException, string message, params object[] args) : base(string.Format(message, args), innerException){ }
 
         protected JalmeZoObjectNotLockedException(
           System.Runtime.Serialization.SerializationInfo info,
-          System.Runtime.Serialization.StreamingContext context) : base(info, context) { }
+          System.Runtime.Serialization.StreamingContext context) : base(info, context)
+        {
+            ObjectOID = (DS.OID)info.GetValue("ObjectOID", typeof(DS.OID));
+        }
+
+        void ISerializable.GetObjectData(SerializationInfo info, StreamingContext context)
+        {
+            info.AddValue("ObjectOID", ObjectOID);
+
+            base.GetObjectData(info, context);
+        }
 
         public DS.OID ObjectOID { get; private set; }
 
