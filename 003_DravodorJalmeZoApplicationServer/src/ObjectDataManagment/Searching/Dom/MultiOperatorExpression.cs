@@ -35,9 +35,10 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Searching.Dom
 		
 		/// <summary>
 		/// These entries list the allowed element types for XML. FormattedPrimitiveValueExpression
-		/// and NDaysExpression are not listed.
+		/// is not listed.
 		/// </summary>
 		[XmlArrayItem(Type=typeof(BinaryOperatorExpression))]
+		[XmlArrayItem(Type=typeof(NDaysExpression))]
 		[XmlArrayItem(Type=typeof(FieldReferenceExpression))]
 		[XmlArrayItem(Type=typeof(MultiOperatorExpression))]
 		[XmlArrayItem(Type=typeof(PrimitiveValueExpression))]
