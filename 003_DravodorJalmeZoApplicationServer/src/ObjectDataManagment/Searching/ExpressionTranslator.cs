@@ -162,13 +162,12 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Searching
 				// February.
 				now = calendar.AddMonths(now, monthsDelta);
 			}
-			int year = now.Year;
-			int month = now.Month;
-			// The year and month come from DateTime.Year and DateTime.Month, which are Gregorian.
-			// Only the shift and the day count use the culture calendar.
-			DateTime result1 = new DateTime(year, month, 1, 0, 0, 0, 0, now.Kind);
+			int year = calendar.GetYear(now);
+			int month = calendar.GetMonth(now);
+			// The year and month come from the culture calendar, as do the shift and the day count.
+			DateTime result1 = new DateTime(year, month, 1, 0, 0, 0, 0, calendar, now.Kind);
 			// The range ends at 23:59:59.999 on the last day of the month.
-			DateTime result2 = new DateTime(year, month, _GetCurrentCalendar().GetDaysInMonth(year, month), 23, 59, 59, 999, now.Kind);
+			DateTime result2 = new DateTime(year, month, calendar.GetDaysInMonth(year, month), 23, 59, 59, 999, calendar, now.Kind);
 			return _CreateRangeRestriction(leftExpression,
 				new PrimitiveValueExpression(ToDatabaseTime(result1, leftExpression)),
 				new PrimitiveValueExpression(ToDatabaseTime(result2, leftExpression)));

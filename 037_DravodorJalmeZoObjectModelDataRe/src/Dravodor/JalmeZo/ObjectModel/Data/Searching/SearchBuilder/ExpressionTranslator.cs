@@ -241,15 +241,15 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Searching.SearchBuilder
 			if (monthsDelta != 0)
 				dateTime = calendar.AddMonths(dateTime, monthsDelta);
 
-			int year = dateTime.Year;
-			int month = dateTime.Month;
+			int year = calendar.GetYear(dateTime);
+			int month = calendar.GetMonth(dateTime);
 
-			DateTime startDateTime = new DateTime(year, month, 1, 0, 0, 0, 0, dateTime.Kind);
+			DateTime startDateTime = new DateTime(year, month, 1, 0, 0, 0, 0, calendar, dateTime.Kind);
 			DateTime endDateTime = new DateTime(
 				year, month,
-				_GetCurrentCalendar().GetDaysInMonth(year, month),
+				calendar.GetDaysInMonth(year, month),
 				23, 59, 59, 999,
-				dateTime.Kind
+				calendar, dateTime.Kind
 			);
 
 			return _CreateRangeRestriction(
