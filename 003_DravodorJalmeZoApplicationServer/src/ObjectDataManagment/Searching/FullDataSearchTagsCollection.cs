@@ -56,7 +56,10 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Searching
 
         public object Clone()
         {
-            return MemberwiseClone();
+            FullDataSearchTagsCollection clone = (FullDataSearchTagsCollection)MemberwiseClone();
+            clone._Tags = new PropertyTagSet();
+            clone._Tags.AddRange(_Tags.ToArray());
+            return clone;
         }
 
     }
