@@ -265,13 +265,13 @@ namespace Dravodor.JalmeZo.ApplicationServer.Remoting.ChannelsConfigurationReade
         #endregion
 
         /// <summary>
-        /// The hash uses only the name, the port and the extra parameters, leaving out the OID and
-        /// the registration "name"/"port" entries; the OID is also skipped by Equals when either
+        /// The hash uses only the name and the port, leaving out the OID and all the extra
+        /// parameters; the OID is also skipped by Equals when either
         /// side is unspecified.
         /// </summary>
         public override int GetHashCode()
         {
-            return ToString().GetHashCode();
+            return (_DisplayName + " / " + _Port.ToString()).GetHashCode();
         }
 
 
