@@ -42,14 +42,19 @@ namespace Dravodor.JalmeZo.ApplicationServer.Scripting
 			{
 				// Interfaces are matched by short name only, so a namespace that differs on either
 				// side still matches.
-				if (types[n].GetInterface(interfaceType.Name) != null)
+				if (types[n].GetInterface(interfaceType.Name) != null && !types[n].IsAbstract)
 				{   /* namespace could be different on both sides */
 					// Type is assignable to interfaceType
 					List<Type> toRemove = new List<Type>();
+					bool hasSubclass = false;
 					foreach (KeyValuePair<Type, object> i in classess)
 					{
-						// A subclass replaces its base class already collected, but a base type
-						// found after its subclass is still added.
+						// A subclass replaces its base class already collected, and a base type
+						// found after its subclass is not added.
+						if (i.Key.IsSubclassOf(types[n]))
+						{
+							hasSubclass = true;
+						}
 						if (types[n].IsSubclassOf(i.Key))
 						{
 							// This implementation will be instantiated, the 
@@ -64,7 +69,10 @@ namespace Dravodor.JalmeZo.ApplicationServer.Scripting
 						classess.Remove(toRemove[i]);
 					}
 
-					classess[types[n]] = null;
+					if (!hasSubclass)
+					{
+						classess[types[n]] = null;
+					}
 				}
 			}
 
