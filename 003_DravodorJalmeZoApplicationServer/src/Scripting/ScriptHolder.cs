@@ -176,9 +176,14 @@ namespace Dravodor.JalmeZo.ApplicationServer.Scripting
 					// The modification time is a FILETIME value and is compared with the local
 					// last-write time of the file.
 					DateTime modified = DateTime.FromFileTime(filesProps[n][1].Value.GettVal()).ToLocalTime();
+					bool found = false;
 
 					foreach (string file in files)
 					{
+						if (String.Compare(fileName, Path.GetFileName(file), true) == 0)
+						{
+							found = true;
+						}
 						bool isSource = String.Compare(Path.GetExtension(file), ".cs", true) == 0;
 						if (isSource)
 						{
@@ -201,12 +206,21 @@ namespace Dravodor.JalmeZo.ApplicationServer.Scripting
 							break;
 						}
 					}
+
+					// An extractable attachment with no extracted file also marks the set as outdated.
+					string attachmentExtension = Path.GetExtension(fileName);
+					if (!found
+						&& (String.Compare(attachmentExtension, ".cs", true) == 0 || String.Compare(attachmentExtension, ".dll", true) == 0)
+						&& _IsInsideDebugFolder(Path.Combine(DebugFolderPath, fileName)))
+					{
+						outdated = true;
+					}
 				}
 
 				if (outdated)
 				{
-					// Deletion failures are ignored; any files left behind are overwritten when
-					// the attachments are extracted again.
+					// Deletion failures are ignored except for the output assembly; any other files
+					// left behind are overwritten when the attachments are extracted again.
 					foreach (string file in files)
 					{
 						try
@@ -225,6 +239,9 @@ namespace Dravodor.JalmeZo.ApplicationServer.Scripting
 					catch
 					{
 					}
+
+					if (File.Exists(compilerParameters.OutputAssembly))
+						File.Delete(compilerParameters.OutputAssembly);
 
 					_AddScriptsFileInDirectoryScript(filesProps, sources, dlls);
 				}
