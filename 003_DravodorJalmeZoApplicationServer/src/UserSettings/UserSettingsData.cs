@@ -189,8 +189,11 @@ namespace Dravodor.JalmeZo.ApplicationServer.UserSettings
             }
             set
             {
-                // This setter never marks the object dirty, so changing only this value does not
-                // make Dirty true.
+                // Changing only this value makes Dirty true.
+                if (_TimeFormatPattern != value)
+                {
+                    this.Dirty = true;
+                }
                 _TimeFormatPattern = value;
             }
         }
@@ -459,7 +462,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.UserSettings
                     {
                         for (int index2 = 0; index2 < value.Length; index2++)
                         {
-                            if (_ArchiveServers[index].ServerURL.CompareTo(value[index].ServerURL) == 0)
+                            if (_ArchiveServers[index].ServerURL.CompareTo(value[index2].ServerURL) == 0)
                             {
                                 count++;
                             }
@@ -515,7 +518,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.UserSettings
                     {
                         for (int index2 = 0; index2 < value.Length; index2++)
                         {
-                            if (_SignerInfos[index].UserOID.CompareTo(value[index].UserOID) == 0)
+                            if (_SignerInfos[index].UserOID.CompareTo(value[index2].UserOID) == 0)
                             {
                                 count++;
                             }
