@@ -130,11 +130,12 @@ namespace Dravodor.JalmeZo.ApplicationServer.Utilities.Events
 							}
 							catch (Exception exception)
 							{
-								// Any other failure is logged and the loop fetches again.
+								// Any other failure is logged and draining stops until the next notification.
 								if (this._TraceSource != null)
 									this._TraceSource.TraceInformation(exception.ToString());
 								else
 									Console.WriteLine(exception.ToString());
+								break;
 							}
 						}
 					}
