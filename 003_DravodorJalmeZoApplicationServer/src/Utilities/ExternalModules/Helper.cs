@@ -237,7 +237,8 @@ namespace Dravodor.JalmeZo.ApplicationServer.Utilities.ExternalModules
             {
                 case ExternalModuleInformation.ModuleTypeEnum.Embedded:
                 case ExternalModuleInformation.ModuleTypeEnum.EmbeddedIsolated:
-                    // %host% becomes the name of the machine running this code. Local and Unknown
+                case ExternalModuleInformation.ModuleTypeEnum.Local:
+                    // %host% becomes the name of the machine running this code. Unknown
                     // types yield an empty mask.
                     return connectionUrlMask.Replace("%host%", Dns.GetHostName());
                 case ExternalModuleInformation.ModuleTypeEnum.Remote:
