@@ -292,9 +292,8 @@ namespace Dravodor.JalmeZo.ApplicationServer.Utilities.Messaging.Contacts
             // must match the loaded objects.
             if (props.Length > 0)
                 Session.ObjectDataManager.SetProperties(objectOIDs, props);
-            // Deletion runs only when the first object has something to delete. Deletions for
-            // later objects are ignored when the first object has none.
-            if ((propsToDelete.Length > 0) && (propsToDelete[0].Length > 0))
+            // Deletion runs when any object has something to delete.
+            if (Array.Exists(propsToDelete, p => (p != null) && (p.Length > 0)))
                 Session.ObjectDataManager.DeleteProperties(objectOIDs, propsToDelete);
         }
 
