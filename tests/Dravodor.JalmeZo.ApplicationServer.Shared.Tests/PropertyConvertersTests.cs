@@ -83,5 +83,15 @@ namespace Dravodor.JalmeZo.ApplicationServer.Shared.Tests
             Assert.Equal("559", Dravodor.JalmeZo.ApplicationServer.Formatters.InformationSizeFormatter.ToString(559));
             Assert.Equal("1 Кб", Dravodor.JalmeZo.ApplicationServer.Formatters.InformationSizeFormatter.ToString(1536));
         }
+
+        [Fact]
+        public void AWrappedEntryIdLongerThan1024BytesRoundTrips()
+        {
+            byte[] source = new byte[4 + 16 + 1 + 1500];
+            for (int i = 0; i < source.Length; i++)
+                source[i] = (byte)i;
+            var wrapped = Dravodor.JalmeZo.ApplicationServer.Utilities.Messaging.EntryIDs.EntryIDWrapped.FromByteArray(source);
+            Assert.Equal(source, wrapped.ToByteArray());
+        }
     }
 }

@@ -61,9 +61,9 @@ namespace Dravodor.JalmeZo.ApplicationServer.Utilities.Messaging.EntryIDs
 					result.abFlags = br.ReadUInt32();
 					result.GUID = br.ReadBytes(16);
 					result.Type = br.ReadByte();
-					// Reads at most 1024 bytes, or fewer if the buffer ends, so everything after
-					// the type byte up to that limit becomes WrappedValue.
-					result.WrappedValue = br.ReadBytes(1024);
+					// Reads the rest of the buffer, so everything after
+					// the type byte becomes WrappedValue.
+					result.WrappedValue = br.ReadBytes((int) (ms.Length - ms.Position));
 
 					return result;
 				}
