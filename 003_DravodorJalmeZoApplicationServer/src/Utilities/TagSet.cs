@@ -14,8 +14,8 @@ namespace Dravodor.JalmeZo.ApplicationServer.Utilities
 		private DS.TPropertyTag[] _Tags;
 
 		/// <summary>
-		/// The constructor tags are not put into the hash set here. They are loaded only the first
-		/// time Contains runs.
+		/// The constructor tags are not put into the hash set here. They are loaded the first
+		/// time Add or Contains runs.
 		/// </summary>
 		public TagSet(params DS.TPropertyTag[] tags)
 		{
@@ -29,9 +29,14 @@ namespace Dravodor.JalmeZo.ApplicationServer.Utilities
 		/// <returns>возвращает true, если тег отсутствовал во множестве и был добавлен, иначе false</returns>
 		public Boolean Add(DS.TPropertyTag tag)
 		{
-			// The set is created empty here when it does not yet exist.
+			// The set is created from the constructor tags here when it does not yet exist.
 			if (_TagsSet == null)
+			{
 				_TagsSet = new HashSet<DS.TPropertyTag>(PropertyTag.EqualityComparer.Instance);
+				if (_Tags != null && _Tags.Length != 0)
+					foreach (DS.TPropertyTag t in _Tags)
+						_TagsSet.Add(t);
+			}
 			return _TagsSet.Add(tag);
 		}
 
