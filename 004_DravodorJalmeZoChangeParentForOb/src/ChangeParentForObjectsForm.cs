@@ -186,6 +186,7 @@ namespace Dravodor.JalmeZo.ChangeParentForObjects.Plugin {
         /// </summary>
         public void SetParentProgress() {
             this._ProgStep = 0;
+            try {
             if (_AttributeDescriptionHolder == null) {
                 return;
             }
@@ -212,9 +213,8 @@ namespace Dravodor.JalmeZo.ChangeParentForObjects.Plugin {
                 DS.OID[] object_oids = this.ObjectContainer.GetObjectOIDs(this.ObjectContainer.Count, false);
                 if (object_oids.Length != 0) {
                     string[] object_names = this._JalmeZoSession.ObjectDataManager.GetObjectDisplayNames(object_oids);
-                    // Integer division: 3 objects give 33 per step, so the bar ends at 99; more
-                    // than 100 objects give 0 and the bar never moves.
-                    int iStep = 100 / object_oids.Length;
+                    // Each step adds the change in (done * 100 / total), so the bar ends at 100
+                    // for any number of objects.
                     if (_RemoveExplicitPermissionsCheckBox.Checked) {
                         // remove.
 
@@ -229,7 +229,7 @@ namespace Dravodor.JalmeZo.ChangeParentForObjects.Plugin {
                             // In this branch the bar advances before each object is processed; in
                             // the other branch it advances after.
                             this._ProgresString = object_names[i];
-                            this._ProgresStepAdd = iStep;
+                            this._ProgresStepAdd = (i + 1) * 100 / object_oids.Length - i * 100 / object_oids.Length;
                             businessLogic2.RecursiveChangeOwner(object_oids[i], oidOwner, this._CurrentSelectionContext[0].Object.Id, new TPropertyTag[0]);
                         }
                     } else {  
@@ -237,16 +237,27 @@ namespace Dravodor.JalmeZo.ChangeParentForObjects.Plugin {
 
                             this._ProgresString = object_names[i];
                             this._JalmeZoSession.ObjectDataManager.AccessControlManager.SetParent(object_oids[i], this._CurrentSelectionContext[0].Object.Id);
-                            this._ProgresStepAdd = iStep;
+                            this._ProgresStepAdd = (i + 1) * 100 / object_oids.Length - i * 100 / object_oids.Length;
                         }
                     }
                 }
             }
-            // Invoke must run on the progress window's thread; this call fails if that window was
-            // never created or has already closed.
-            this._FormProgress.Invoke(new ChangeParentForObjectsForm.VoidInvoker(delegate() {
-                this._FormProgress.Close();
-            }));
+            } finally {
+                // Closing runs on the progress window's thread once its window exists.
+                this._CloseProgress();
+            }
+        }
+
+        private void _CloseProgress() {
+            ChangeParentForObjects progress = this._FormProgress;
+            Thread thread = this.ThreadProgress;
+            while (thread != null && thread.IsAlive && !progress.IsHandleCreated)
+                Thread.Sleep(1);
+            if (progress.IsHandleCreated) {
+                progress.Invoke(new ChangeParentForObjectsForm.VoidInvoker(delegate() {
+                    progress.Close();
+                }));
+            }
         }
 
         private void _CancelButton_Click(object sender, EventArgs e) {
