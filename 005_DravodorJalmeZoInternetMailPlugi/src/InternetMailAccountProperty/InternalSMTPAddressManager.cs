@@ -31,6 +31,8 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin.InternetMailAccountProperty
 		public void Initialize(IObjectHolder account)
 		{
 			ClearCreatedInternalSMTPAddressObjects();
+			if (_ObjectHolder != null)
+				_ObjectHolder.AfterSave -= _ObjectHolder_AfterSave;
 			_ObjectHolder = account;
 		}
 
