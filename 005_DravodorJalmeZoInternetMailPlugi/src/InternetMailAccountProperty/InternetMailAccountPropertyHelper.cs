@@ -201,6 +201,7 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin.InternetMailAccountProperty
 		private void _Clear()
 		{
 			Disposable.TryDisposeAndClear(ref _AccountObjectHolder);
+			_IsAddressUsersDefault = null;
 		}
 
 		public string InternalSMTPAddress
