@@ -253,7 +253,7 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin.ServerSettings.Routing
 
         /// <summary>
         /// Creates the default outbound channel under the mail server root with port 25, the
-        /// default address mask and Enabled true, whatever EnableChannel holds.
+        /// default address mask and the current property values, Enabled taken from EnableChannel.
         /// </summary>
         private void _CreateDefaultSMTPOutboundChannel()
         {
@@ -267,7 +267,9 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin.ServerSettings.Routing
             propertiesTmp.Add(ObjectPropertyBuilder.Create(
                                   new[] { ChannelsHelpers.DefaultMask }, SMTPOutboundChannel.Attributes.AddressMasks.Tag));
             propertiesTmp.Add(ObjectPropertyBuilder.Create(NetworkInterface, SMTPOutboundChannel.Attributes.NetworkInterface.Tag));
-            propertiesTmp.Add(ObjectPropertyBuilder.Create(true, Channel.Attributes.Enabled.Tag));
+            propertiesTmp.Add(ObjectPropertyBuilder.Create(
+                                  FrameRalayAddress, SMTPOutboundChannel.Attributes.FrameRelayAddress.Tag));
+            propertiesTmp.Add(ObjectPropertyBuilder.Create(EnableChannel, Channel.Attributes.Enabled.Tag));
             _JalmeZoSession.Session.ObjectDataManager.CreateObjectWithOID(
                 MailServer.Objects.MailServerRootOID,
                 MailServer.Attributes.SMTPOutboundChannels.Tag,
@@ -291,14 +293,15 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin.ServerSettings.Routing
         {
             if (!_NeedClearObject)
             {
+                _FrameRelayObject = null;
                 return;
             }
             Disposable.TryDisposeAndClear(ref _FrameRelayObject);
         }
 
         /// <summary>
-        /// With no loaded object a new default channel is created and reloaded, so
-        /// FrameRalayAddress is not written on this path and Enabled is stored as true.
+        /// With no loaded object a new default channel is created from the current properties and
+        /// reloaded.
         /// </summary>
         public void Save()
         {
