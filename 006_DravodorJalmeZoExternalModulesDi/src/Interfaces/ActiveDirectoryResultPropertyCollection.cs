@@ -83,7 +83,7 @@ namespace Dravodor.JalmeZo.ExternalModules.DirectoryIntegration.Interfaces {
 
         internal void _CreateOrFillDictionary() {
             if (_MappedValues == null)
-                _MappedValues = new Dictionary<string, ActiveDirectoryResultPropertyValueCollection>();
+                _MappedValues = new Dictionary<string, ActiveDirectoryResultPropertyValueCollection>(StringComparer.OrdinalIgnoreCase);
             else
                 _MappedValues.Clear();
 
