@@ -73,6 +73,7 @@ namespace Dravodor.JalmeZo.DatabaseValidator.Plugin {
         /// </summary>
         public void Validate(Dravodor.JalmeZo.ObjectModel.Data.IJalmeZoSession session) {
             _Session = session;
+            _CategoriesToAttributesMap.Clear();
             List<string> err = null;
             err = new List<string>();
             DS.OID[] catOids = session.ObjectDataManager.GetChildren(
@@ -215,9 +216,7 @@ namespace Dravodor.JalmeZo.DatabaseValidator.Plugin {
             progressExecutor.Progress = 0;
             progressExecutor.Text = Resources.ATTRSREPAIRING;
             progressExecutor.ProgressString = Resources.ATTRSREPAIRING;
-            // Integer step, e.g. 3 categories give 33 per step, so the bar ends at 99 rather than
-            // 100.
-            int step = 100 / _CategoriesToAttributesMap.Count;
+            // Counts repaired categories; the bar shows their share, so it ends at 100.
             int progress = 0;
             Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.FontApplier.ApplyFont(progressExecutor.ProgressForm.Form);
             progressExecutor.ExecuteWithProgressForm(null, delegate {
@@ -234,8 +233,8 @@ namespace Dravodor.JalmeZo.DatabaseValidator.Plugin {
                             new DS.TPropertyTag[][] { new DS.TPropertyTag[] { Manager.PropertyTags.AttributesContainer } },
                             new DS.OID[][][] { new DS.OID[][] { kvp.Value.ToArray() } }
                         );
-                        progress += step;
-                        progressExecutor.Progress = progress;
+                        progress++;
+                        progressExecutor.Progress = progress * 100 / _CategoriesToAttributesMap.Count;
                     } catch(Exception ex) {
                         errors.Add(string.Format(Resources.ATTRSREPCANNOTREPAIRCATEGORY, Converters.OID.ToString(kvp.Key)));
                     }

@@ -55,6 +55,8 @@ namespace Dravodor.JalmeZo.DatabaseValidator.Plugin {
         /// </summary>
         public void Validate(Dravodor.JalmeZo.ObjectModel.Data.IJalmeZoSession session) {
             _Session = session;
+            _OIDs2Repair1.Clear();
+            _OIDs2Repair2.Clear();
             DS.OID categoriesStorageOids = Converters.OID.FromString("0000000400000000000000000000000000000000");
             
             ICategoryDescriptionHolder[] cats = session.CategoriesManager.FindCategories(new string[] {
