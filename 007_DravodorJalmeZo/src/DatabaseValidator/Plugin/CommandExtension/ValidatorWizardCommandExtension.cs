@@ -45,9 +45,11 @@ namespace Dravodor.JalmeZo.DatabaseValidator.Plugin.CommandExtension
 		{
 			using (new SystemWaitCursor())
 			{
-				Form settingForm = new Wizard.ValidatorWizard(_Context, new RegisteredValidators(_JalmeZoSession).ValidatorsList);
-				settingForm.StartPosition = FormStartPosition.CenterParent;
-				settingForm.ShowDialog(_ViewSite.ContextForm is IWindowForm ? ((IWindowForm)_ViewSite.ContextForm).Form : null);
+				using (Form settingForm = new Wizard.ValidatorWizard(_Context, new RegisteredValidators(_JalmeZoSession).ValidatorsList))
+				{
+					settingForm.StartPosition = FormStartPosition.CenterParent;
+					settingForm.ShowDialog(_ViewSite.ContextForm is IWindowForm ? ((IWindowForm)_ViewSite.ContextForm).Form : null);
+				}
 			}
 		}
 

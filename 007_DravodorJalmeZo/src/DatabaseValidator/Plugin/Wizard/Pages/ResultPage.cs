@@ -219,14 +219,18 @@ namespace Dravodor.JalmeZo.DatabaseValidator.Plugin.Wizard.Pages
 		private void button2_Click(object sender, EventArgs e)
 		{
 			// FileMode.Create below replaces any existing file at the chosen path.
-			var saveDialog = new SaveFileDialog();
-			saveDialog.Filter = Resources.TextFilesMask;
-			if (saveDialog.ShowDialog(this) != DialogResult.OK)
-				return;
+			string fileName;
+			using (var saveDialog = new SaveFileDialog())
+			{
+				saveDialog.Filter = Resources.TextFilesMask;
+				if (saveDialog.ShowDialog(this) != DialogResult.OK)
+					return;
+				fileName = saveDialog.FileName;
+			}
 
 			try
 			{
-				using (var stream = File.Open(saveDialog.FileName, FileMode.Create))
+				using (var stream = File.Open(fileName, FileMode.Create))
 				{
 					using (var writer = new StreamWriter(stream))
 					{
