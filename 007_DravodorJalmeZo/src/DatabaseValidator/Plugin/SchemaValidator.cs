@@ -125,7 +125,7 @@ namespace Dravodor.JalmeZo.DatabaseValidator.Plugin
 							continue;
 						}
 
-						using (Stream fs = File.Open(_SettingsPage.SchemaDirectory + @"\" + fileDescription.FileName, FileMode.Open))
+						using (Stream fs = File.Open(_SettingsPage.SchemaDirectory + @"\" + fileDescription.FileName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
 						{
 							XmlSerializer xs = new XmlSerializer(typeof(CategoryDescriptionXml[]));
 							CategoryDescriptionXml[] xmlDescriptions = (CategoryDescriptionXml[])xs.Deserialize(fs);
@@ -265,7 +265,7 @@ namespace Dravodor.JalmeZo.DatabaseValidator.Plugin
 				{
 					CategoryDescriptionXml[] xmlCategories;
 
-					using (Stream fs = File.Open(_SettingsPage.SchemaFile, FileMode.Open))
+					using (Stream fs = File.Open(_SettingsPage.SchemaFile, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
 						xmlCategories = (CategoryDescriptionXml[])(new XmlSerializer(typeof(CategoryDescriptionXml[]))).Deserialize(fs);
 
 					_ValidateSpecifiedSchema(session, xmlCategories, null);
