@@ -57,19 +57,24 @@ namespace Dravodor.JalmeZo.DatabaseValidator.Plugin {
 
     private void _OpenFileButton_Click(object sender, EventArgs e)
     {
-      OpenFileDialog dialog = new OpenFileDialog();
-      dialog.Filter = "Файлы схем|*.xml";
-      dialog.Multiselect = false;
-      // NextEnabled is assigned before Text so the dialog's result sets it; the Text assignment
-      // then raises TextChanged, which re-checks the path and sets NextEnabled again.
-      Master.NextEnabled = dialog.ShowDialog(this) == DialogResult.OK && _TryOpenFile(dialog.FileName);
-      _FileTextBox.Text = dialog.FileName;
+      using (OpenFileDialog dialog = new OpenFileDialog()) {
+        dialog.Filter = "Файлы схем|*.xml";
+        dialog.Multiselect = false;
+        // Cancelling keeps the current file and state.
+        if (dialog.ShowDialog(this) != DialogResult.OK) {
+          return;
+        }
+        // NextEnabled is assigned before Text so the chosen file's check sets it; the Text assignment
+        // then raises TextChanged, which re-checks the path and sets NextEnabled again.
+        Master.NextEnabled = _TryOpenFile(dialog.FileName);
+        _FileTextBox.Text = dialog.FileName;
+      }
     }
 
     /// <summary>
     /// Returns true when the file opens for reading. In from-file mode it must also deserialize as
-    /// a SchemaInfo array, which is stored in _SchemaInfo. A failed parse leaves the last good
-    /// _SchemaInfo in place.
+    /// a SchemaInfo array, which is stored in _SchemaInfo. A failed open or parse clears
+    /// _SchemaInfo.
     /// </summary>
     bool _TryOpenFile(string path)
     {
@@ -84,6 +89,7 @@ namespace Dravodor.JalmeZo.DatabaseValidator.Plugin {
             _SchemaInfo = (SchemaInfo[])_Serializer.Deserialize(stream);
           }
           catch {
+            _SchemaInfo = null;
             errorProvider1.SetError(_FileTextBox, Resources.SCHEMAVALIDATOR_FILEINVALID);
             return false;
           }
@@ -93,6 +99,7 @@ namespace Dravodor.JalmeZo.DatabaseValidator.Plugin {
         return true;
       }
       catch {
+        _SchemaInfo = null;
         errorProvider1.SetError(_FileTextBox, Resources.SCHEMAVALIDATOR_FILEOPENERROR);
         return false;
       }
