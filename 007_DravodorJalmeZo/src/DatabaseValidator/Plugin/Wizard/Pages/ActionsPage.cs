@@ -48,9 +48,8 @@ namespace Dravodor.JalmeZo.DatabaseValidator.Plugin.Wizard.Pages
 				actionProgressNotificatable.Description = String.Format(Resources.WIZARD_CHECKING_DESC, validators[i].Name);
 				validators[i].Validate(_Wizard.Session);
 				validationResult[i] = validators[i].Result;
-				// Integer division: with 3 checks each step adds 33, so the bar ends at 99. With
-				// more than 100 checks each step adds 0.
-				actionProgressNotificatable.Progress += 100 / validators.Length;
+				// Each step adds the difference between cumulative shares, so the bar ends at 100.
+				actionProgressNotificatable.Progress += (i + 1) * 100 / validators.Length - i * 100 / validators.Length;
 
 				if (validators[i].ResultPage != null)
 					resultPages.Add(validators[i].ResultPage);
