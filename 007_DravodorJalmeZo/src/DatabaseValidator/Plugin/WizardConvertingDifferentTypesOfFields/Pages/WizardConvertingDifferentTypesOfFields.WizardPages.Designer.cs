@@ -5,6 +5,7 @@ namespace Dravodor.JalmeZo.DatabaseValidator.Plugin.WizardConvertingDifferentTyp
     using System.ComponentModel;
     using System.Drawing;
     using System.Drawing.Text;
+    using System.Linq;
     using System.Text;
     using System.Windows.Forms;
     using DatabaseValidator.Plugin.WizardConvertingDifferentTypesOfFields;
@@ -270,8 +271,14 @@ namespace Dravodor.JalmeZo.DatabaseValidator.Plugin.WizardConvertingDifferentTyp
                                         continue;
                                     }
 
+                                    var mvVal = props[j][0].Property.GetMVoidVal();
+                                    if (!mvVal.Any())
+                                    {
+                                        continue;
+                                    }
+
                                     oids.Add(tempObjects[j]);
-                                    ObjectProperty property = ObjectPropertyBuilder.Create(props[j][0].Property.GetMVoidVal()[0], secondTag);
+                                    ObjectProperty property = ObjectPropertyBuilder.Create(mvVal[0], secondTag);
                                     objProps.Add(new[] { property });
                                 }
 
@@ -364,9 +371,12 @@ namespace Dravodor.JalmeZo.DatabaseValidator.Plugin.WizardConvertingDifferentTyp
                 Master.NextEnabled = false;
             }
             _FilterTextBox.Focus();
-            _Timer = new Timer();
-            _Timer.Interval = 400;
-            _Timer.Tick += _Timer_Tick;
+            if (_Timer == null)
+            {
+                _Timer = new Timer();
+                _Timer.Interval = 400;
+                _Timer.Tick += _Timer_Tick;
+            }
         }
 
         private void _Timer_Tick(Object sender, EventArgs e)
