@@ -333,10 +333,10 @@ namespace Dravodor.JalmeZo.SB.Shared
                 _EDMS_FIELD_CONTROL_TERMS = temp_arr[7][6];
                 // Row 20 is var_names_20, whose names run "EDMS_FIELD_AGREEMENTS", "Base task",
                 // "EDMS_FIELD_LINK_TO_CREATED_DOCUMENT", "EDMS_FIELD_LINKED_TASK". The fields are
-                // assigned from columns 0, 1 and 2, so these three lines must change together with
+                // assigned from columns 0, 3 and 2, so these three lines must change together with
                 // that array.
                 _EDMS_FIELD_AGREEMENTS = temp_arr[20][0];
-                _EDMS_FIELD_LINKED_TASK = temp_arr[20][1];
+                _EDMS_FIELD_LINKED_TASK = temp_arr[20][3];
                 _EDMS_FIELD_LINK_TO_CREATED_DOCUMENT = temp_arr[20][2];
                 _EDMS_FIELD_AGREEMENT_RESULT = temp_arr[21][0];
                 // Rows 22 and 23 are var_names_6 and var_names_23, placed last in var_names_all.
@@ -848,9 +848,8 @@ namespace Dravodor.JalmeZo.SB.Shared
 
         DS.TPropertyTag IBasicPropertiesInfo.Category
         {
-            // Returns the field directly without calling _InitializeTags. Before any other getter
-            // has run, this yields an uninitialized tag.
-            get { return _OBJECT_CATEGORY; }
+            // Delegates to the public OBJECT_CATEGORY property, which loads tags first.
+            get { return OBJECT_CATEGORY; }
         }
 
         DS.TPropertyTag IBasicPropertiesInfo.Name
@@ -870,9 +869,12 @@ namespace Dravodor.JalmeZo.SB.Shared
 
         public DS.TPropertyTag Subfolders
         {
-            // Like IBasicPropertiesInfo.Category, this reads the field without triggering tag
-            // loading.
-            get { return _SUBFOLDERS; }
+            // Loads tags before returning the field.
+            get
+            {
+                _InitializeTags();
+                return _SUBFOLDERS;
+            }
         }
 
         #endregion
