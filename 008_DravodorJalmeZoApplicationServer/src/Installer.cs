@@ -36,6 +36,8 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL.Configurator
 			if (!bMySQLClientFound)
 				throw new InstallException("На данной машине не обнаружен MySQLClient. Если Вы хотите использовать провайдер СУБД MySQL для JalmeZo, пожалуйста, вначале установите MySQLClient.");
 
+			base.Install(savedState);
+
 			bool dotNetMoreSixRemoved = false;
 			try
 			{
