@@ -167,7 +167,11 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL.Configurator
 			}
 			else
 			{
-				this.Master.NextEnabled = true;
+				this._ErrorProvider.SetError(this._ConnectionStringTextBox, null);
+				if (IsCurrentPage)
+				{
+					this.Master.NextEnabled = true;
+				}
 			}
 		}
 
@@ -259,6 +263,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL.Configurator
 		private void _UpdateConnectionStringState()
 		{
 			_ConnectionStringTextBox.Enabled = _RemoteAccessToServerRadioButton.Checked;
+			_ОбновитьСостояниеКнопкиДалее();
 		}
     }
 }
