@@ -119,13 +119,12 @@ namespace JalmeZo.Web.PluginManager
         /// <returns>A read-only stream to the underlying file.</returns>
         public override Stream Open()
         {
-            // cache all resources files and CSS/JS files for 1000 days
-            this._SetCacheDate();
-
             // A cache hit skips loading the assembly. Only static resources are ever added to the
             // cache.
             if (IsStaticResource && BinnaryFilesCache.FileInCache(_Path))
             {
+                // cache all resources files and CSS/JS files for 1000 days
+                this._SetCacheDate();
                 return BinnaryFilesCache.OpenFile(_Path);
             }
 
@@ -151,6 +150,7 @@ namespace JalmeZo.Web.PluginManager
                 var reader = new BinaryReader(resourceStream);
                 BinnaryFilesCache.AddToCache(_Path, reader.ReadBytes((int) resourceStream.Length));
                 resourceStream.Position = 0;
+                this._SetCacheDate();
             }
 
             return resourceStream;
@@ -160,7 +160,7 @@ namespace JalmeZo.Web.PluginManager
         private void _SetCacheDate()
         {
             // Needs a live request, because HttpContext.Current is null outside one. The headers
-            // are set before the lookup, so they are sent even when Open returns null.
+            // are set only for static resources that were found.
             var cache = HttpContext.Current.Response.Cache;
 
             const int CacheDays = 1000;
