@@ -33,13 +33,13 @@ namespace JalmeZo.Web.PluginManager.Bundles
 		{
 			bundle.ContentType = this._contentType;
 			string str = string.Empty;
-			// Files are joined with no separator, so a script not ending in a semicolon or newline
-			// runs into the next one before compression.
+			// Files are joined with a separator, so a script not ending in a semicolon or newline
+			// does not run into the next one before compression.
 			foreach (BundleFile file in bundle.Files)
 			{
 				using (var reader = new StreamReader(file.VirtualFile.Open()))
 				{
-					str += reader.ReadToEnd();
+					str += reader.ReadToEnd() + (this._contentType == "text/javascript" ? "\n;\n" : "\n");
 					reader.Close();
 				}
 			}
@@ -69,13 +69,13 @@ namespace JalmeZo.Web.PluginManager.Bundles
 			}
 		}
 		/// <summary>
-		/// Swallows every parser error and warning; RuntimeError returns null, so nothing is thrown
-		/// from the reporter.
+		/// Swallows parser warnings; errors are thrown as runtime exceptions carrying their details.
 		/// </summary>
 		private class myErrors : EcmaScript.NET.ErrorReporter
 		{
 			public void Error(string message, string sourceName, int line, string lineSource, int lineOffset)
 			{
+				throw new EcmaScript.NET.EcmaScriptRuntimeException(string.Format("{0} ({1}, line {2}, column {3})", message, sourceName, line, lineOffset));
 			}
 
 			public EcmaScript.NET.EcmaScriptRuntimeException RuntimeError(
@@ -85,7 +85,7 @@ namespace JalmeZo.Web.PluginManager.Bundles
 				string lineSource,
 				int lineOffset)
 			{
-				return null;
+				return new EcmaScript.NET.EcmaScriptRuntimeException(string.Format("{0} ({1}, line {2}, column {3})", message, sourceName, line, lineOffset));
 			}
 
 			public void Warning(string message, string sourceName, int line, string lineSource, int lineOffset)
