@@ -123,7 +123,7 @@ if (presavedFromAddress != null)
 }
 var fromAddressSettings = new JalmeZo.Web.MailControls.Models.AddressEditorSettings
 {
-    Addresses = presaved_TO_addresses,
+    Addresses = null,
     ModelFieldName = "FromAddressesHide",
     PrefixId = containerId,
     MainDivID = mainFromDivID,
@@ -1019,7 +1019,7 @@ WriteLiteral("\", data.errorMessage, data.exception);\r\n\t\t\t\t\t}\r\n\t\t\t\t
             #line default
             #line hidden
 WriteLiteral("\',\r\n\t\t\t\tSelectContianerControlUrl: \"Dictionaries/AddressBookSelectContianerControl" +
-"\",\r\n\t\t\t\tSingleSelect: false,\r\n\t\t\t\tShowButtons: true,\r\n\t\t\t\tSelectedObjectsOIDsText: \"" +
+"\",\r\n\t\t\t\tSingleSelect: selectOne === true,\r\n\t\t\t\tShowButtons: true,\r\n\t\t\t\tSelectedObjectsOIDsText: \"" +
 "\",\r\n\t\t\t\tFieldDisplayName: \"");
 
             
@@ -1061,11 +1061,11 @@ WriteLiteral("\'\r\n\t\t\t},\r\n\t\t\tshowInNewWindow,\r\n\t\t\tresultCallbackFu
             
             #line default
             #line hidden
-WriteLiteral("  \\\"\" + addressDescriptionInfo.Name + \"\\\"</p>\";\r\n\r\n\t\tfor (var i in addressDescriptio" +
+WriteLiteral("  \\\"\" + $(\'<div>\').text(addressDescriptionInfo.Name).html() + \"\\\"</p>\";\r\n\r\n\t\tfor (var i in addressDescriptio" +
 "nInfo.Address) {\r\n\t\t\tif (addressDescriptionInfo.Address[i].Address != null) {\r\n\t\t\t\tvar addr" +
 "essDescriptionInString = addressDescriptionToString(addressDescriptionInfo.Address[i]);\r\n\r\n\t\t\t" +
 "\tvar button = \"<label class=\'addressDescription\'><input name=\'address\' tag=\" + i + \" typ" +
-"e=radio style=\'width:16px !important;\'>\" + addressDescriptionInString + \"</label>\";\r\n\r\n\t\t\t\td" +
+"e=radio style=\'width:16px !important;\'>\" + $(\'<div>\').text(addressDescriptionInString).html() + \"</label>\";\r\n\r\n\t\t\t\td" +
 "ialogView += button;\r\n\t\t\t}\r\n\t\t}\r\n\r\n\t\tdialogView += \"</div>\";\r\n\r\n\t\tvar win = $(\"<div " +
 "id=\'dialog-modal\' title=\'");
 
@@ -1381,10 +1381,10 @@ Write(Url.Action("ResolveNames", "MailControls"));
             #line hidden
 WriteLiteral("\',\r\n\t\t\t\t\tdata: $.postify({ \"names\": text }),\r\n\t\t\t\t\tdataType: \'json\',\r\n\t\t\t\t" +
 "\tsuccess: function (result) {\r\n\t\t\t\t\t\tif(!result || !result.result) {\r\n\t\t\t\t\t\t\tresolvedResult" +
-" = false;\r\n\t\t\t\t\t\t\treturn;\r\n\t\t\t\t\t\t}\r\n\t\t\t\t\t\tvar data = result.result;\r\n\t\t\t\t\t\tvalida" +
+" = false;\r\n\t\t\t\t\t\t\tcallbackFunction(resolvedResult);\r\n\t\t\t\t\t\t\treturn;\r\n\t\t\t\t\t\t}\r\n\t\t\t\t\t\tvar data = result.result;\r\n\t\t\t\t\t\tvalida" +
 "teAddresess(textBox, data, function (resolved) {\r\n\t\t\t\t\t\t\tif (!resolved)\r\n\t\t\t\t\t\t\t\tresolved" +
 "Result = false;\r\n\r\n\t\t\t\t\t\t\tcallbackFunction(resolvedResult);\r\n\t\t\t\t\t\t});\r\n\t\t\t\t\t},\r\n\t\t\t\t" +
-"\terror: function (req, status, error) {\r\n\t\t\t\t\t\t//console.log(\'Error in resolveNameInTex" +
+"\terror: function (req, status, error) {\r\n\t\t\t\t\t\tcallbackFunction(false);\r\n\t\t\t\t\t\t//console.log(\'Error in resolveNameInTex" +
 "tBox method\');;\r\n\t\t\t\t\t\t//\t\t\t\t\talert(status);\r\n\t\t\t\t\t\t//\t\t\t\t\talert(error);\r\n\t\t\t\t\t\t//" +
 "\t\t\t\t\talert(\"Coudn\'t load partial view\");\r\n\t\t\t\t\t}\r\n\t\t\t\t});\r\n        } else {\r\n        " +
 "\tcallbackFunction(true);\r\n        }\r\n    }\r\n\r\n    function resolveNameInTextBox2(textBox, resol" +
