@@ -129,7 +129,7 @@ WriteLiteral("\', \'");
 
                                                                                                             Write(containerSettings.NavigationID);
 
-WriteLiteral("\');\r\n\t\t\t}\r\n\t\t});\r\n\t});\r\n\r\n\t$(function() {\n\t\t$.fileUploader({\n\t\t\tURL:\'/attachment/uploadh" +
+WriteLiteral("\');\r\n\t\t\t}\r\n\t\t});\r\n\t});\r\n\r\n\t$(function() {\n\t\t$.fileUploader({\n\t\t\tURL: getBaseURL() + \'attachment/uploadh" +
 "idden\',\n\t\t\tFormData: {\n\t\t\t\tObjectOIDText : \"");
 
                             Write(Model);
