@@ -326,6 +326,7 @@ WriteLiteral("\';\r\n\r\n\t\t\t\t\t\tvar valPlainText = $(\'#IsPlainText\').val(
 "\t\t\t\t\t\t\tif (text.indexOf(id) >= 0)\r\n\t\t\t\t\t\t\t{\r\n" +
 "\t\t\t\t\t\t\t\tvar $text = $(\'<div />\').append(text);\r\n" +
 "\t\t\t\t\t\t\t\t$text.find(\'#\' + id).replaceWith($(data).text());\r\n" +
+"\t\t\t\t\t\t\t\t$contentField.val($text.html());\r\n" +
 "\t\t\t\t\t\t\t}\r\n\t\t\t\t\t\t\telse\r\n\t\t\t\t\t\t\t{\r\n" +
 "\t\t\t\t\t\t\t\tinsertAtCaret(contentFieldID, $(data).text());\r\n" +
 "\t\t\t\t\t\t\t}\r\n\t\t\t\t\t\t}\r\n\t\t\t\t\t\telse\r\n\t\t\t\t\t\t{\r\n" +
@@ -373,7 +374,7 @@ WriteLiteral(");\r\n\t\t\r\n\t\t$win.find(\'.InplaceFormCollectionInternalContai
             
             #line default
             #line hidden
-WriteLiteral(");\r\n\t\t\t},\r\n\t\t\tbuttons: [\r\n" +
+WriteLiteral(");\r\n\t\t\t\tfixModalDialog($(this), \'\', title);\r\n\t\t\t},\r\n\t\t\tbuttons: [\r\n" +
 "\t\t\t\t\t\t{\t\'class\': \'btn btn-primary\',\r\n" +
 "\t\t\t\t\t\t\t\'id\': \'selectButtonChoose\',\r\n" +
 "\t\t\t\t\t\t\t\'text\': \'OK\',\r\n" +
@@ -390,9 +391,6 @@ WriteLiteral(");\r\n\t\t\t},\r\n\t\t\tbuttons: [\r\n" +
 "\t\t\t\t\t\t\t\'click\': function () { $(this).dialog(\"close\"); }\r\n" +
 "\t\t\t\t\t\t}\r\n" +
 "\t\t\t\t\t],\r\n" +
-"\t\t\tcreate: function(){\r\n" +
-"\t\t\t\t\tfixModalDialog($(this), \'\', title);\r\n" +
-"\t\t\t},\r\n" +
 "\t\t\tclose: function () {\r\n" +
 "\t\t\t\t$win.remove();\r\n" +
 "\t\t\t}\r\n" +
@@ -413,9 +411,8 @@ WriteLiteral(");\r\n\t\t\t},\r\n\t\t\tbuttons: [\r\n" +
             
             #line default
             #line hidden
-WriteLiteral(");\r\n\t\t\t},\r\n" +
-"\t\t\tcreate: function(){\r\n" +
-"\t\t\t\t\tfixModalDialog($(this), \'\', title);\r\n" +
+WriteLiteral(");\r\n" +
+"\t\t\t\tfixModalDialog($(this), \'\', title);\r\n" +
 "\t\t\t},\r\n" +
 "\t\t\tclose: function () {\r\n" +
 "\t\t\t\t$win.remove();\r\n" +

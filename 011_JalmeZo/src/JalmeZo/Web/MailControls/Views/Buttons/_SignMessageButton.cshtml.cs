@@ -257,7 +257,7 @@ WriteLiteral(");\r\n\t\t\r\n\t\t$win.find(\'.InplaceFormCollectionInternalContai
         
         #line default
         #line hidden
-WriteLiteral(");\r\n\t\t\t},\r\n\t\t\tbuttons: [\r\n\t\t\t\t\t\t{\tclass: \'btn btn-primary\',\r\n\t\t\t\t\t\t\tid: \'selectButtonChoose\',\r\n\t\t\t\t\t\t\ttext: \'OK\',\r\n\t\t\t\t\t\t\t\'data-dismiss\': \'modal\',\r\n\t\t\t\t\t\t\tclick: function () {\tvar $this = $(this);\r\n\t\t\t\t\t\t\t\t\t\t\t\t\tvar $container = $(\'#\' + containerID);\r\n\r\n\t\t\t\t\t\t\t\t\t\t\t\t\tvar selectesoids = $container.find(\'.SelectesOIDsInfo:first\').data(\"selectesoids\");\r\n\r\n\t\t\t\t\t\t\t\t\t\t\t\t\tcallBackFunction(window[selectesoids]);\r\n\r\n\t\t\t\t\t\t\t\t\t\t\t\t\t$this.dialog(\'close\'); }\r\n\t\t\t\t\t\t\t},\r\n\t\t\t\t\t\t{\tclass: \'btn btn-default\',\r\n\t\t\t\t\t\t\ttext: localizationText.Cancel,\r\n\t\t\t\t\t\t\t\'data-dismiss\': \'modal\',\r\n\t\t\t\t\t\t\tclick: function () { $(this).dialog(\"close\"); }\r\n\t\t\t\t\t\t}\r\n\t\t\t\t\t],\r\n\t\t\tcreate: function(){\r\n\t\t\t\t\tfixModalDialog($(this), \'\', title);\r\n\t\t\t},\r\n\t\t\tclose: function () {\r\n\t\t\t\t$win.remove();\r\n\t\t\t}\r\n\t\t});\r\n\r\n\t} else {\r\n\t\t$win.dialog({\r\n\t\t\twidth: Math.floor($(window).width() * .70),\r\n\t\t\theight: Math.floor($(window).height() * .65),\r\n\t\t\tmodal: true,\r\n\t\t\tcreate: function () {\r\n\t\t\t\tvar $dialog = $(this).closest(\'.ui-dialog\');\r\n\t\t\t\tshowReloader2($dialog.find(\'#\' + containerID), ");
+WriteLiteral(");\r\n\t\t\t\tfixModalDialog($(this), \'\', title);\r\n\t\t\t},\r\n\t\t\tbuttons: [\r\n\t\t\t\t\t\t{\tclass: \'btn btn-primary\',\r\n\t\t\t\t\t\t\tid: \'selectButtonChoose\',\r\n\t\t\t\t\t\t\ttext: \'OK\',\r\n\t\t\t\t\t\t\t\'data-dismiss\': \'modal\',\r\n\t\t\t\t\t\t\tclick: function () {\tvar $this = $(this);\r\n\t\t\t\t\t\t\t\t\t\t\t\t\tvar $container = $(\'#\' + containerID);\r\n\r\n\t\t\t\t\t\t\t\t\t\t\t\t\tvar selectesoids = $container.find(\'.SelectesOIDsInfo:first\').data(\"selectesoids\");\r\n\r\n\t\t\t\t\t\t\t\t\t\t\t\t\tcallBackFunction(window[selectesoids]);\r\n\r\n\t\t\t\t\t\t\t\t\t\t\t\t\t$this.dialog(\'close\'); }\r\n\t\t\t\t\t\t\t},\r\n\t\t\t\t\t\t{\tclass: \'btn btn-default\',\r\n\t\t\t\t\t\t\ttext: localizationText.Cancel,\r\n\t\t\t\t\t\t\t\'data-dismiss\': \'modal\',\r\n\t\t\t\t\t\t\tclick: function () { $(this).dialog(\"close\"); }\r\n\t\t\t\t\t\t}\r\n\t\t\t\t\t],\r\n\t\t\tclose: function () {\r\n\t\t\t\t$win.remove();\r\n\t\t\t}\r\n\t\t});\r\n\r\n\t} else {\r\n\t\t$win.dialog({\r\n\t\t\twidth: Math.floor($(window).width() * .70),\r\n\t\t\theight: Math.floor($(window).height() * .65),\r\n\t\t\tmodal: true,\r\n\t\t\tcreate: function () {\r\n\t\t\t\tvar $dialog = $(this).closest(\'.ui-dialog\');\r\n\t\t\t\tshowReloader2($dialog.find(\'#\' + containerID), ");
 
 
                                                       Write(showinnewwindow.ToString().ToLower());
@@ -265,7 +265,7 @@ WriteLiteral(");\r\n\t\t\t},\r\n\t\t\tbuttons: [\r\n\t\t\t\t\t\t{\tclass: \'btn 
         
         #line default
         #line hidden
-WriteLiteral(");\r\n\t\t\t},\r\n\t\t\tcreate: function(){\r\n\t\t\t\t\tfixModalDialog($(this), \'\', title);\r\n\t\t\t},\r\n\t\t\tclose: function () {\r\n\t\t\t\t$win.remove();\r\n\t\t\t}\r\n\t\t});\r\n\t}\r\n}\r\n\r\n</script>");
+WriteLiteral(");\r\n\t\t\t\tfixModalDialog($(this), \'\', title);\r\n\t\t\t},\r\n\t\t\tclose: function () {\r\n\t\t\t\t$win.remove();\r\n\t\t\t}\r\n\t\t});\r\n\t}\r\n}\r\n\r\n</script>");
 
         }
     }
