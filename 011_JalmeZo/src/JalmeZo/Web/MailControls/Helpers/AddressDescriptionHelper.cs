@@ -25,6 +25,7 @@ namespace JalmeZo.Web.MailControls.Helpers
                 if(!(currentUserOID.IsEquals(addressDescriptionFromAddress.UserOID)))
                 {
                     menuItems.Append("{caption : '-'}, ");
+                    currentUserOID = addressDescriptionFromAddress.UserOID;
                 }
                 string extAddress = addressDescriptionFromAddress.Name + " (" + addressDescriptionFromAddress.Address + ")";
                 string clickText = string.Format("setFromAddresses('{0}', '{1}', '{2}', '{3}', '{4}', '{5}');", HttpUtility.JavaScriptStringEncode(extAddress),
