@@ -81,7 +81,7 @@ namespace JalmeZo.Web.MailControls.Helpers
                 return string.Empty;
             }
             var serializer = new JavaScriptSerializer();
-            return serializer.Serialize(addressDescriptions).Replace("[", "").Replace("]", "").Replace("\\\"", "\\\\\"");
+            return serializer.Serialize(addressDescriptions).TrimStart('[').TrimEnd(']').Replace("\\\"", "\\\\\"");
         }
 
         public bool IsSubmittedAndSended()
