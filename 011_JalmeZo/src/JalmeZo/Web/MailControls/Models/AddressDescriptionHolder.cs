@@ -142,9 +142,9 @@ namespace JalmeZo.Web.MailControls.Models
         public static AddressDescription3 ToAddressDescription(AddressDescriptionHolder addressDescription)
         {
             // When SerializedData is set, the other fields are ignored and only the first
-            // deserialized item is used. If deserialization fails or yields nothing, indexing [0]
-            // throws IndexOutOfRangeException.
-            if (string.IsNullOrEmpty(addressDescription.SerializedData))
+            // deserialized item is used. If deserialization fails, its exception propagates; if it
+            // yields nothing, indexing [0] throws IndexOutOfRangeException.
+            if (string.IsNullOrWhiteSpace(addressDescription.SerializedData))
             {
                 return new AddressDescription3
                 {
@@ -180,7 +180,7 @@ namespace JalmeZo.Web.MailControls.Models
             }
             catch
             {
-                return new AddressDescription3[0];
+                throw;
             }
         }
 
