@@ -161,7 +161,7 @@ namespace JalmeZo.Web.MailControls.Models
                         messageFromAddress = session.MessagingManager.GetCurrentUserDefaultAddressDescription();
                 }
             }
-            if(messageFromAddress == null)
+            if(messageFromAddress == null && senderAddresses != null && senderAddresses.Length > 0)
                 messageFromAddress = senderAddresses[0];
             // A single address is never filtered, even if it is internal. Entries with a null Type
             // are removed as well. The default address chosen above is not filtered.
@@ -169,7 +169,8 @@ namespace JalmeZo.Web.MailControls.Models
                 senderAddresses = senderAddresses.Where(x => x.Type != null && x.Type != JALMEZO_ADDRESS_TYPE).ToArray();
             _PartialFormModel.SetPartialPropertyValue(AddressEditorsPartialActionInfo.FormUniqueName, "FromAddresses", senderAddresses);
             _PartialFormModel.SetPartialPropertyValue(AddressEditorsPartialActionInfo.FormUniqueName, "DefaultAddress", messageFromAddress);
-            _PartialFormModel.SetPartialPropertyValue(AddressEditorsPartialActionInfo.FormUniqueName, "AddressDescriptionMenuList", AddressDescriptionHelper.AddressDescriptionMenuListToDictionary(senderAddresses));
+            _PartialFormModel.SetPartialPropertyValue(AddressEditorsPartialActionInfo.FormUniqueName, "AddressDescriptionMenuList",
+                senderAddresses != null && senderAddresses.Length > 0 ? AddressDescriptionHelper.AddressDescriptionMenuListToDictionary(senderAddresses) : null);
         }
     }
 }
