@@ -1030,14 +1030,16 @@ namespace Dravodor.JalmeZo.Messaging.Plugin
                 {
                     htmlText = Encoding.GetEncoding(BodyCharset).GetString(ms.ToArray());
                     int imgPos = htmlText.IndexOf("<img", StringComparison.InvariantCultureIgnoreCase);
-                    // Only the first <img ...> tag is removed before conversion, and only when it
-                    // starts after position 0. The source bytes are re-encoded only when something
-                    // was removed.
-                    if (imgPos > 0)
+                    // Every <img ...> tag is removed before conversion. The source bytes are
+                    // re-encoded only when something was removed.
+                    while (imgPos >= 0)
                     {
                         int imgEnd = htmlText.IndexOf(">", imgPos, StringComparison.InvariantCultureIgnoreCase);
+                        if (imgEnd < 0)
+                            break;
                         htmlText = htmlText.Remove(imgPos, imgEnd - imgPos + 1);
                         withImage = true;
+                        imgPos = htmlText.IndexOf("<img", StringComparison.InvariantCultureIgnoreCase);
                     }
                 }
 

@@ -160,11 +160,14 @@ namespace JalmeZo.Web.MailControls.Models
                 {
                     textContent = Encoding.GetEncoding("koi8-r").GetString(sourceStream.ToArray());
                     var imageBodyIndex = textContent.IndexOf("<img", StringComparison.InvariantCultureIgnoreCase);
-                    if (imageBodyIndex > 0)
+                    while (imageBodyIndex >= 0)
                     {
                         var imageEndIndex = textContent.IndexOf(">", imageBodyIndex, StringComparison.InvariantCultureIgnoreCase);
+                        if (imageEndIndex < 0)
+                            break;
                         textContent = textContent.Remove(imageBodyIndex, imageEndIndex - imageBodyIndex + 1);
                         removedImage = true;
+                        imageBodyIndex = textContent.IndexOf("<img", StringComparison.InvariantCultureIgnoreCase);
                     }
                 }
                 if (removedImage)
@@ -362,6 +365,8 @@ namespace JalmeZo.Web.MailControls.Models
 
             int start = content.IndexOf("attachmentOID=")+14;
             int end = content.IndexOf("\"", start);
+            if (end < 0)
+                return content;
             string attachOID = content.Substring(start, end - start);
 
             var oid = Dravodor.JalmeZo.ApplicationServer.Converters.OID.FromString(attachOID);
