@@ -527,7 +527,7 @@ WriteLiteral("\'),\r\n\t\t\t\'endEdit\',\r\n\t\t\tfunction (e, eventInfo) {\r\n\
 
 #line default
 #line hidden
-WriteLiteral("\').val() == \'\') {\r\n\t\t\t\t\tevent.preventDefault();\r\n\r\n\t\t\t\t\tshowTestResultDIV($" +
+WriteLiteral("\').val() == \'\') {\r\n\t\t\t\t\te.preventDefault();\r\n\r\n\t\t\t\t\tshowTestResultDIV($" +
 "(\"#");
 
 #line 213 "..\..\ContactControlResources\_ContactControl.cshtml"
@@ -1079,9 +1079,9 @@ WriteLiteral("\');\r\n\r\n\t\t\t\t\tcomboBoxSelectValue($prefixEditorField, $pre
 "\tvar value = $.trim(parts[i]);\n\t\t\t\tif (isEmpty(value))\n\t\t\t\t\tcontinue;\n\t\t\t\tnames[in" +
 "dex] = value;\n\t\t\t\tindex++;\n\t\t\t}\n\n\t\t\tfillParts(names);\n\t\t}\n\n\t\tfunction updateName" +
 "s(names)\n\t\t{\n\t\t\tfullNameComboBoxClear();\n\n\t\t\tswitch (names.length)\n\t\t\t{\n\t\t\t\tcase" +
-" 0:\n\t\t\t\t\treturn;\n\t\t\t\tcase 1:\n\t\t\t\t\tnames = [ null, names[0], null, null ];\n\t\t\t\t" +
+" 0:\n\t\t\t\t\tnames = [ null, null, null, null ];\n\t\t\t\t\tbreak;\n\t\t\t\tcase 1:\n\t\t\t\t\tnames = [ null, names[0], null, null ];\n\t\t\t\t" +
 "\tfullNameComboBoxAdd(names[1]);\n\t\t\t\t\tbreak;\n\t\t\t\tcase 2:\n\t\t\t\t\tnames = [null, names[" +
-"0], names[1], null ];\n\t\t\t\t\tfullNameComboBoxAdd(names[1] +\" \" + names[2]);\n\t\t\t\t\tbre" +
+"0], null, names[1] ];\n\t\t\t\t\tfullNameComboBoxAdd(names[1] +\" \" + names[3]);\n\t\t\t\t\tbre" +
 "ak;\n\t\t\t\tcase 3:\n\t\t\t\t\tnames = [ null, names[0], names[1], names[2] ];\n\t\t\t\t\tfullNa" +
 "meComboBoxAdd(names[1] + \" \" + names[2] + \" \" + names[3]);\n\t\t\t\t\tfullNameComboBoxAdd(n" +
 "ames[3] + \", \" + names[1] + \" \" + names[2]);\n\t\t\t\t\tbreak;\n\t\t\t\tcase 4:\n\t\t\t\t\tnames" +
