@@ -89,7 +89,7 @@ WriteLiteral("\">\r\n</div>\r\n\r\n<script>\r\n\t$(function () {\r\n\t\tAdviceTo
 
             
             #line 16 "..\..\MailControls\Views\_AddressEditorControl.cshtml"
-Write(Html.Raw(suggestedAddresses));
+Write(Html.Raw(System.Web.HttpUtility.JavaScriptStringEncode(suggestedAddresses)));
 
             
             #line default
@@ -125,7 +125,7 @@ WriteLiteral("\');\r\n\t\tvar existedAddresses = JSON.parse(\'[\' + \'");
 
             
             #line 17 "..\..\MailControls\Views\_AddressEditorControl.cshtml"
-                                        Write(Html.Raw(Model.Addresses));
+                                        Write(Html.Raw(System.Web.HttpUtility.JavaScriptStringEncode(System.Convert.ToString(Model.Addresses))));
 
             
             #line default
