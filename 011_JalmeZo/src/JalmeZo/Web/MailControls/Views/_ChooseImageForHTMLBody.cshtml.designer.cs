@@ -176,7 +176,7 @@ WriteLiteral("\', \'");
             #line default
 #line hidden
 WriteLiteral("\');\r\n\t\t\t}\r\n\t\t});\r\n\t});\r\n\r\n\t$(function() {\n\t\t$.fileUploader({\n" +
-"\t\t\tURL:\'/Attachment/FileUploadHidden\',\n\t\t\tFormData: {\n\t\t\t\tObjectOIDText : \"");
+"\t\t\tURL: getBaseURL() + \'Attachment/FileUploadHidden\',\n\t\t\tFormData: {\n\t\t\t\tObjectOIDText : \"");
 
             
             #line 156 "..\..\MailControls\Views\_ChooseImageForHTMLBody.cshtml"
