@@ -140,7 +140,7 @@ WriteLiteral("\t</div>\r\n");
 
 	var settingsHidden = new AddressEditorSettings()
 	{
-		Addresses = targetToInitialValues,
+		Addresses = string.Empty,
 		ModelFieldName = "FromAddressesHide",
 		PrefixId = idPrefix,
 		MainDivID = fromAddressesDIV,
@@ -473,7 +473,7 @@ WriteLiteral("\", data.errorMessage, data.exception);\r\n\t\t\t\t\t}\r\n\t\t\t\t
 Write(Resource.SelectAddress);
 
 WriteLiteral("\',\r\n\t\t\t\tSelectContianerControlUrl: \"Dictionaries/AddressBookSelectContianerControl" +
-"\",\r\n\t\t\t\tSingleSelect: false,\r\n\t\t\t\tShowButtons: true,\r\n\t\t\t\tSelectedObjectsOIDsText: \"" +
+"\",\r\n\t\t\t\tSingleSelect: selectOne === true,\r\n\t\t\t\tShowButtons: true,\r\n\t\t\t\tSelectedObjectsOIDsText: \"" +
 "\",\r\n\t\t\t\tFieldDisplayName: \"");
 
 Write(Resource.Recipients);
@@ -491,9 +491,10 @@ WriteLiteral("\"\r\n\t\t\t},\r\n\t\t\tshowInNewWindow,\r\n\t\t\tresultCallbackFu
 
 Write(Resource.SelectAddressFor);
 
-WriteLiteral("  \\\"\" + addressDescriptionInfo.Name + \"\\\"</p>\";\r\n\r\n\t\tfor (var i in addressDescripti" +
+WriteLiteral("  \\\"\" + escapeHtmlText(addressDescriptionInfo.Name) + \"\\\"</p>\";\r\n\r\n\t\tfunction escapeHtmlText(text) {\r\n\t\t\treturn $(\'<div/>\').text(" +
+"text == null ? \'\' : text).html();\r\n\t\t}\r\n\r\n\t\tfor (var i in addressDescripti" +
 "onInfo.Address) {\r\n\t\t\tif (addressDescriptionInfo.Address[i].Address != null) {\r\n\t\t\t\tvar addr" +
-"essDescriptionInString = addressDescriptionToString(addressDescriptionInfo.Address[i]);\r\n\r\n\t\t\t\tv" +
+"essDescriptionInString = escapeHtmlText(addressDescriptionToString(addressDescriptionInfo.Address[i]));\r\n\r\n\t\t\t\tv" +
 "ar button = \"<input name=\'address\' tag=\" + i + \" type=radio style=\'width:16px !important;\'>\" +" +
 " addressDescriptionInString + \"<br/>\";\r\n\r\n\t\t\t\tdialogView += button;\r\n\t\t\t}\r\n\t\t}\r\n\r\n\t\tdialog" +
 "View += \"</div>\";\r\n\r\n\t\tvar win = $(\"<div id=\'dialog-modal\' title=\'");
