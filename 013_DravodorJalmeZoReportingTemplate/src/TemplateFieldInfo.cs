@@ -389,6 +389,10 @@ namespace Dravodor.JalmeZo.Reporting.Templates
             // numbersInWords gives "Contract\Sum_NumbersInWords". customFormat is ignored for the
             // key when numbersInWords is set.
             string path = _ConvertArrayToPath(attributeUniqueNames);
+            if (addOfParent)
+            {
+                path = "Parent\\" + path;
+            }
             if (numbersInWords)
             {
                 path += NumbersInWordsText;
@@ -406,8 +410,7 @@ namespace Dravodor.JalmeZo.Reporting.Templates
             FieldInfo src;
 
             // Another template field with the same path and format joins the existing entry. That
-            // entry keeps its first settings, including InsertCurrencySymbol and any Parent
-            // prefix.
+            // entry keeps its first settings, including InsertCurrencySymbol.
             if (_FieldDictionary.TryGetValue(path, out src))
             {
                 src.AddTemplateField(templateFieldName);
@@ -416,8 +419,8 @@ namespace Dravodor.JalmeZo.Reporting.Templates
             
             FieldInfo res = new FieldInfo();
 
-            // The key above is built without "Parent", so a parent-level field and a direct field
-            // with the same path share one entry, and whichever is added first decides the lookup.
+            // The key above includes the "Parent" prefix, so a parent-level field and a direct field
+            // with the same path keep separate entries.
             if (addOfParent)
             {
                 /* Добавление ключевиков категорий и атрибутов, если поле выводимо 
@@ -644,18 +647,28 @@ namespace Dravodor.JalmeZo.Reporting.Templates
         {
             XmlSerializer ser = new XmlSerializer(typeof(TemplateFieldSettings));
             FileStream fs = File.OpenRead(strFileName);
+            XmlReader reader = null;
+            try
+            {
             XmlReaderSettings readerSettings = new XmlReaderSettings();
             // DTDs are skipped and no external resolver is used, so the settings file cannot pull
             // in outside entities.
             readerSettings.DtdProcessing = DtdProcessing.Ignore;
             readerSettings.XmlResolver = null;
-            XmlReader reader = XmlReader.Create(fs, readerSettings);
+            reader = XmlReader.Create(fs, readerSettings);
             // Property setters run while deserializing, so the Fields, Tables and Lists rules
             // apply: duplicate keys throw here.
             TemplateFieldSettings res = (TemplateFieldSettings)ser.Deserialize(reader);
-            reader.Close();
-            fs.Close();
             return res;
+            }
+            finally
+            {
+                if (reader != null)
+                {
+                    reader.Close();
+                }
+                fs.Close();
+            }
         }
 
         /// <summary>Удаление суффикса</summary>

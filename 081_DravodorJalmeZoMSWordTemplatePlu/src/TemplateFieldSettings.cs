@@ -114,6 +114,10 @@ namespace Dravodor.JalmeZo.MSWordTemplate.Plugin
                                   String customFormat, Boolean addOfParent, String parentCategoryName, Boolean insertCurrencySymbol)
         {
             String key = _ConvertArrayToPath(attributeUniqueNames);
+            if (addOfParent)
+            {
+                key = "Parent\\" + key;
+            }
             if (numbersInWords)
             {
                 key += NumbersInWordsText;
@@ -134,8 +138,8 @@ namespace Dravodor.JalmeZo.MSWordTemplate.Plugin
 
             info = new FieldInfo();
             // Puts "Parent" first in the attribute path and the parent category first in the
-            // category path so the value is read from the parent object; the key is still built
-            // from the path without it.
+            // category path so the value is read from the parent object; the key above includes
+            // the "Parent" prefix too.
             if (addOfParent)
             {
                 List<String> attr = new List<string>();

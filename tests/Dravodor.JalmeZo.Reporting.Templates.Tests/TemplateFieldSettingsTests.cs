@@ -48,6 +48,17 @@ public class TemplateFieldSettingsTests
     }
 
     [Fact]
+    public void ParentLevelFieldAndDirectFieldOnTheSamePathStaySeparate()
+    {
+        var settings = new TemplateFieldSettings();
+        FieldInfo direct = settings.AddField(new[] { "Name" }, new[] { "Task" }, "TaskName", false, "", false, null, false);
+        FieldInfo parent = settings.AddField(new[] { "Name" }, new[] { "Task" }, "ParentName", false, "", true, "Document", false);
+
+        Assert.NotSame(direct, parent);
+        Assert.Equal(new[] { "Parent", "Name" }, parent.AttributeUniqueNames);
+    }
+
+    [Fact]
     public void ParentLevelFieldIsReadThroughTheParentLink()
     {
         var settings = new TemplateFieldSettings();
