@@ -197,11 +197,11 @@ namespace Dravodor.JalmeZo.Reporting.Templates
                 currencySymbol = properties[0].Value.GetstrVal();
             }
 
-            if (!string.IsNullOrEmpty(currencySymbol))
+            if (!string.IsNullOrWhiteSpace(currencySymbol))
             {
                 currencySymbol = currencySymbol.Trim();
                 // Only the first character is checked, so a ruble symbol written as "руб." matches
-                // 'р'. A symbol made only of spaces becomes empty after Trim and throws here.
+                // 'р'. A symbol made only of spaces is treated as no symbol.
                 char symbol = currencySymbol[0];
 
                 switch (symbol)
