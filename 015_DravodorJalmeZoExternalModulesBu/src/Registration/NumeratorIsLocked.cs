@@ -22,11 +22,24 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration
 
         /// <summary>
         /// Passes the inner exception both as the format argument and as the cause, so any {0} in
-        /// the message is filled with the inner exception.
+        /// the message is filled with the inner exception. A message that is not a valid pattern is
+        /// used as it is.
         /// </summary>
         public NumeratorIsLocked(string message, Exception innerException)
-            : this(innerException, message, innerException)
+            : base(FormatWithInner(message, innerException), innerException)
         {
+        }
+
+        private static string FormatWithInner(string message, Exception innerException)
+        {
+            try
+            {
+                return String.Format(message, innerException);
+            }
+            catch (FormatException)
+            {
+                return message;
+            }
         }
 
         /// <summary>
