@@ -205,9 +205,8 @@ namespace Dravodor.JalmeZo.Cryptography.VegaCom
             VegaCOM.IUtilities utilities = new VegaCOM.UtilitiesClass();
             VegaCOM.Attribute signAttribute = new VegaCOM.AttributeClass();
             signAttribute.Name = VegaCOM.VEGACOM_ATTRIBUTE.VEGACOM_ATTRIBUTE_SIGNING_TIME;
-            // DateTime.Today is local midnight, so only the date is recorded: signing at 15:40
-            // stores 00:00 of that day, converted to UTC.
-            signAttribute.Value = utilities.LocalTimeToUTCTime( DateTime.Today );
+            // The current local time of signing is recorded, converted to UTC.
+            signAttribute.Value = utilities.LocalTimeToUTCTime( DateTime.Now );
 
             var signer = new VegaCOM.SignerClass();
             signer.SignedAttributes.Add( signAttribute );
