@@ -45,7 +45,10 @@ namespace Dravodor.JalmeZo.Cryptography.VegaCom.UI.Configuration
                 }
 
                 // Options must be set by now for the selection to be stored.
-                this.Options.Certificate = this.configurationControl1.SelectedSertificate;
+                if( this.Options != null )
+                {
+                    this.Options.Certificate = this.configurationControl1.SelectedSertificate;
+                }
             }
 
             base.OnClosing( e );
