@@ -40,7 +40,7 @@ namespace Dravodor.JalmeZo.ExternalModules.DigitalSignature.Export.FilesAndSigna
 			// Keyed by file ID with the file's name as value, so a file signed several times
 			// appears once in the output.
 			var fileNameToFileIDs = new Dictionary<DS.OID, string>(CV.OID.EqualityComparer.Instance);
-			var fileIDToSignInfoDict = new Dictionary<DS.OID, Dictionary<DS.OID, SignatureRecordInfo>>();
+			var fileIDToSignInfoDict = new Dictionary<DS.OID, Dictionary<DS.OID, SignatureRecordInfo>>(CV.OID.EqualityComparer.Instance);
 			// Kept in input order so the signature arrays in the result line up with the requested
 			// record IDs.
 			SignatureRecordInfo[] signInfo = new SignatureRecordInfo[digitalSignatures.Length];
