@@ -250,6 +250,9 @@ namespace Dravodor.JalmeZo.ExternalModules.DigitalSignature.Export.Single
             {
                 try
                 {
+                    if (_ResultStream != null)
+                        _ResultStream.Dispose();
+
                     if (_TempFolder != null)
                         Directory.Delete(_TempFolder, true);
 
