@@ -237,6 +237,19 @@ namespace Dravodor.JalmeZo.ExternalModules.DigitalSignature.Import
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                if (_DataStream != null)
+                    _DataStream.Dispose();
+                if (_SignStream != null)
+                    _SignStream.Dispose();
+                if (_TempFolder != null && Directory.Exists(_TempFolder))
+                {
+                    try { Directory.Delete(_TempFolder, true); }
+                    catch (IOException) { }
+                    catch (UnauthorizedAccessException) { }
+                }
+            }
             base.Dispose(disposing);            
         }
     }
