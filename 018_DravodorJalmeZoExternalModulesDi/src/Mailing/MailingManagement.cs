@@ -96,6 +96,8 @@ namespace Dravodor.JalmeZo.ExternalModules.DigitalSignature.Mailing
             if (allSignatures.Count > 0)
             {
                 var tempFolder = TemplateLibrary.IO.TempFolder.CreateTempFolder("Dravodor-On-Line", "ECP");
+                try
+                {
 
                 _ExtractSignatures(allSignatures.ToArray(), tempFolder, false);
 
@@ -123,6 +125,11 @@ namespace Dravodor.JalmeZo.ExternalModules.DigitalSignature.Mailing
                         using (var sourceStream = File.OpenRead(extractedFile))
                             TemplateLibrary.StreamCopy.Copy(sourceStream, binStream);
                     }
+                }
+                finally
+                {
+                    Directory.Delete(tempFolder, true);
+                }
             }
         }
 
@@ -272,6 +279,8 @@ namespace Dravodor.JalmeZo.ExternalModules.DigitalSignature.Mailing
                         }
                     }
                 }
+                else
+                    _UserSession.ObjectDataManager.CopyObject(attachments[i], newMailOID, Message.PR_MESSAGE_ATTACHMENTS, _ExludeAttachTags);
             }
         }
 
