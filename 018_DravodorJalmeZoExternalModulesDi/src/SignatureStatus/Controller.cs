@@ -41,7 +41,7 @@ namespace Dravodor.JalmeZo.ExternalModules.DigitalSignature.SignatureStatus
                 }
                 catch (Exception e)
                 {
-                    _TraceError(e.ToString());
+                    _TraceError("{0}", e.ToString());
                 }
             }
         }
@@ -65,7 +65,7 @@ namespace Dravodor.JalmeZo.ExternalModules.DigitalSignature.SignatureStatus
                 }
                 catch (Exception e)
                 {
-                    _TraceError(e.ToString());
+                    _TraceError("{0}", e.ToString());
                 }
             }
         }

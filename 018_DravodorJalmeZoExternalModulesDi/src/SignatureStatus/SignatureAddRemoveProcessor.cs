@@ -78,8 +78,8 @@ namespace Dravodor.JalmeZo.ExternalModules.DigitalSignature.SignatureStatus
             QueueRecord queueRecord = new QueueRecord();
             queueRecord.DocumentID = documentId;
 
-            // The document is only marked after it has been queued. Failures here are dropped
-            // without tracing, so the event controller never sees them.
+            // The document is only marked after it has been queued. Failures here are passed
+            // on, so the event controller sees them.
             try
             {
                 _Queue.AddToQueue(queueRecord);
@@ -87,6 +87,7 @@ namespace Dravodor.JalmeZo.ExternalModules.DigitalSignature.SignatureStatus
             }
             catch (Exception)
             {
+                throw;
             }
         }
     }
