@@ -29,4 +29,15 @@ public class CsvConvertersTests
         Assert.Equal(header.ToArray(), ((ArrayList)parsed[0]).ToArray());
         Assert.Equal(row.ToArray(), ((ArrayList)parsed[1]).ToArray());
     }
+
+    [Fact]
+    public void LastRecordWithoutLineBreakIsKept()
+    {
+        var parsed = new ArrayList();
+        string error = string.Empty;
+
+        Assert.True(CsvConverters.CsvParser("a;b\nc;d", ref parsed, ref error));
+        Assert.Equal(2, parsed.Count);
+        Assert.Equal(new object[] { "c", "d" }, ((ArrayList)parsed[1]).ToArray());
+    }
 }

@@ -32,9 +32,9 @@ namespace Dravodor.TemplateLibrary.CSV {
         /// <param name="sField">строковое поля записия</param>
         /// <returns>Обработанное поле</returns>
         private static string CsvValidation( string sField ) {
-            // Only fields containing the separator or a line break get quoted, with inner quotes
+            // Only fields containing the separator, a quote or a line break get quoted, with inner quotes
             // doubled, for example a;"b becomes "a;""b".
-            if ( sField.IndexOfAny( _arrForbidden ) != -1 ) {
+            if ( sField.IndexOfAny( _arrForbidden ) != -1 || sField.IndexOf( '\"' ) != -1 ) {
                 sField = sField.Replace( "\"", "\"\"" );
                 sField = sField.Insert( 0, "\"" );
                 sField = sField.Insert( sField.Length, "\"" );
@@ -68,7 +68,7 @@ namespace Dravodor.TemplateLibrary.CSV {
                     // List items go inside one quoted field, joined by CRLF; the parser reads
                     // these back as a nested ArrayList.
                     for ( int i = 0; i < alTmpBufer.Count; i++ ) {
-                        sbSubField.Append( CsvValidation( alTmpBufer[i] as string ) );
+                        sbSubField.Append( ( alTmpBufer[i] as string ).Replace( "\"", "\"\"" ).Replace( "\r\n", "\n" ) );
                         if ( i < alTmpBufer.Count - 1 )
                             sbSubField.Append( "\r\n" );
                     }
@@ -111,7 +111,7 @@ namespace Dravodor.TemplateLibrary.CSV {
             intCurrState = 0;
             for ( intCurChar = 0; intCurChar < intCsvLen; intCurChar++ ) {
                 // Separator, LF and CR give 1, 2 and 3, and a quote gives 0. Any other character
-                // gives 4, which is the same column as EOF.
+                // gives 4; column 5 is used only for end of input.
                 int intNextCharID = GetInputID( sInput[ intCurChar ] );
 
                 //Определяем новое состояние по полученному указателю искомого состояния из
@@ -137,13 +137,15 @@ namespace Dravodor.TemplateLibrary.CSV {
                     throw new ApplicationException( sErr );
                 }
             }
-            // Column 4 is fed once more after the loop, so the last field or record is finished
-            // with the character '\0'.
-            intCurrState = aActionDecider[ intCurrState ][ 4 ];
-            if ( !PerformAction( ref intCurrState, '\0', ref sbElement, ref alSubField, ref alRecord, ref alParsedCsv ) ) {
-                sErr = "CSV format syntax error, field is truncated";
-                alParsedCsv.Clear();
-                hasSucceeded = false;
+            // Column 5 (end of input) is fed once more after the loop unless a record has just
+            // ended, so the last field or record is finished with the character '\0'.
+            if ( intCurrState != 0 ) {
+                intCurrState = aActionDecider[ intCurrState ][ 5 ];
+                if ( !PerformAction( ref intCurrState, '\0', ref sbElement, ref alSubField, ref alRecord, ref alParsedCsv ) ) {
+                    sErr = "CSV format syntax error, field is truncated";
+                    alParsedCsv.Clear();
+                    hasSucceeded = false;
+                }
             }
             return hasSucceeded;
         }
@@ -171,14 +173,20 @@ namespace Dravodor.TemplateLibrary.CSV {
         private static bool PerformAction( ref int intCurrState, char chrInputChar, ref StringBuilder strElem, ref ArrayList alSubField, ref ArrayList alRecord, ref ArrayList alParsedCsv ) {
 
             bool hasSucceeded = true;
-            // This flag is reset to true on every call, so the false set in case 7 is never kept.
-            // Case 5 therefore always adds a plain string.
-            bool bFirsm = true;
+            // The flag is true while no earlier lines of a quoted field are held in alSubField,
+            // so cases 0 and 5 add a plain string; otherwise they add the nested list.
+            bool bFirsm = alSubField.Count == 0;
             switch ( intCurrState ) {
                 // The current field ends the record, and a copy of the record is added so that
                 // clearing it does not change what was stored.
                 case 0: //Запись результата
-                    alRecord.Add( strElem.ToString() );
+                    if ( bFirsm ) {
+                        alRecord.Add( strElem.ToString() );
+                    } else {
+                        alSubField.Add( strElem.ToString() );
+                        alRecord.Add( alSubField.Clone() );
+                        alSubField.Clear();
+                    }
                     strElem.Clear();
                     alParsedCsv.Add( alRecord.Clone() );
                     alRecord.Clear();
@@ -232,7 +240,7 @@ namespace Dravodor.TemplateLibrary.CSV {
         /// <summary>
         /// Правила перехода для истинного конечного автомата :
         ///
-        ///                  \" |   ;   |  \n |  \r |  EOF | Other
+        ///                  \" |   ;   |  \n |  \r | Other | EOF
         ///		  ________________________________________________
         ///   0   | QUOTE	   |FIELD  |EOLINE|EOLINE|FIELD |FIELD
         ///   1   | FIELD      |FIELD2 |FIELD1|FIELD2|FIELD1|FIELD2
@@ -244,18 +252,18 @@ namespace Dravodor.TemplateLibrary.CSV {
         ///   7   | END_FIELD  |FIELD  |EOLINE|EOLINE|FIELD  |FIELD
         /// </summary>
         private static int[][] aActionDecider = new int[][] {
-        //            " | ;  | \n | \r | EOF	| Other
-        new int[]{2, 5, 0, 0, 1, 0 },//0
-        new int[]{1, 5, 0, 5, 1, 0},//1
-        //Далее прямой обход автомата условие \" | ;  | \n | \r |	EOF | Other
+        //            " | ;  | \n | \r | Other	| EOF
+        new int[]{2, 5, 0, 4, 1, 0 },//0
+        new int[]{1, 5, 0, 4, 1, 0},//1
+        //Далее прямой обход автомата условие \" | ;  | \n | \r |	Other | EOF
         //																		  |
         //																		  v
         new int[]{4, 3, 6, 2, 3, 8},//2 							//Ошибка перехода
         new int[]{4, 3, 3, 6, 3, 8},//3
-        new int[]{3, 5, 0, 5, 6, 0},//4
-        new int[]{2, 5, 0, 5, 1, 8},//5						//Ошибка перехода
+        new int[]{3, 5, 0, 4, 6, 0},//4
+        new int[]{2, 5, 0, 4, 1, 0},//5						//Ошибка перехода
         new int[]{8, 8, 7, 8, 8, 8},//6	//Полыий отлой
-        new int[]{3, 3, 3, 8, 3, 8},//7	//Вход внутнренний записи
+        new int[]{4, 3, 3, 8, 3, 8},//7	//Вход внутнренний записи
         new int[]{8, 8, 8, 8, 8, 8},//8	//Ошибка
         };
     }

@@ -35,9 +35,9 @@ namespace Dravodor.JalmeZo.ObjectModel.CsvConverter
 		/// <returns>Die geprüfte Zeichenkette</returns>
 		private static string CsvValidation(string sField)
 		{
-			// A field is quoted only if it contains the separator, CR or LF; inner quotes are then
-			// doubled, e.g. a;"b becomes "a;""b". sField must not be null.
-			if(sField.IndexOfAny(_arrForbidden) != -1)
+			// A field is quoted only if it contains the separator, a quote, CR or LF; inner quotes are
+			// then doubled, e.g. a;"b becomes "a;""b". sField must not be null.
+			if(sField.IndexOfAny(_arrForbidden) != -1 || sField.IndexOf('\"') != -1)
 			{
 				sField = sField.Replace("\"", "\"\"");
 				sField = sField.Insert(0, "\"");
@@ -80,7 +80,7 @@ namespace Dravodor.JalmeZo.ObjectModel.CsvConverter
 					sbChild.Append("\"");
 					for (int j = 0; j < alMultiData.Count; j++)
 					{
-						sbChild.Append(CsvValidation(alMultiData[j] as string));
+						sbChild.Append((alMultiData[j] as string).Replace("\"", "\"\"").Replace("\r\n", "\n"));
 						if (j < alMultiData.Count - 1)
 							sbChild.Append("\r\n");
 					}
@@ -102,17 +102,18 @@ namespace Dravodor.JalmeZo.ObjectModel.CsvConverter
 
 		/// <summary>
 		/// Rows are parser states, columns the input class from GetInputID: 0 quote, 1 separator, 2
-		/// LF, 3 CR, 4 any other character. State 8 is the syntax error.
+		/// LF, 3 CR, 4 any other character; column 5 is used only for end of input. State 8 is the
+		/// syntax error.
 		/// </summary>
 		static int[][] aActionDecider = {
-			/* 0 */                      new int[]{2, 5, 0, 0, 1, 0},
-			/* 1 */                      new int[]{1, 5, 0, 5, 1, 0},
+			/* 0 */                      new int[]{2, 5, 0, 4, 1, 0},
+			/* 1 */                      new int[]{1, 5, 0, 4, 1, 0},
 			/* 2 */                      new int[]{4, 3, 6, 2, 3, 8},
 			/* 3 */                      new int[]{4, 3, 3, 6, 3, 8},
-			/* 4 */                      new int[]{3, 5, 0, 5, 6, 0},
-			/* 5 */                      new int[]{2, 5, 0, 5, 1, 8},
+			/* 4 */                      new int[]{3, 5, 0, 4, 6, 0},
+			/* 5 */                      new int[]{2, 5, 0, 4, 1, 0},
 			/* 6 */                      new int[]{8, 8, 7, 8, 8, 8},
-			/* 7 */                      new int[]{3, 3, 3, 8, 3, 8},
+			/* 7 */                      new int[]{4, 3, 3, 8, 3, 8},
 			/* 8 */                      new int[]{8, 8, 8, 8, 8, 8}
 		};
 
@@ -165,15 +166,18 @@ namespace Dravodor.JalmeZo.ObjectModel.CsvConverter
 					throw new ApplicationException(sErr);
 				}
 			}
-			// End of input is fed as an ordinary character through column 4 to flush the last
-			// field.
-			iCurrState = aActionDecider[iCurrState][4];
-			if (!PerformAction(ref iCurrState, '\0', ref strElement,
-				ref alSubField, ref alRecord, ref alParsedCsv))
+			// End of input is fed through column 5 to flush the last field and record, unless a
+			// record has just ended.
+			if (iCurrState != 0)
 			{
-				sErr = "CSV format syntax error, field is truncated";
-				alParsedCsv.Clear();
-				fRes = false;
+				iCurrState = aActionDecider[iCurrState][5];
+				if (!PerformAction(ref iCurrState, '\0', ref strElement,
+					ref alSubField, ref alRecord, ref alParsedCsv))
+				{
+					sErr = "CSV format syntax error, field is truncated";
+					alParsedCsv.Clear();
+					fRes = false;
+				}
 			}
 			return fRes;
 		}
@@ -195,13 +199,22 @@ namespace Dravodor.JalmeZo.ObjectModel.CsvConverter
 			ref ArrayList alRecord, ref ArrayList alParsedCsv)
 		{
 			bool fRes = true;
-			bool fIsSingle = true;
+			// True while no earlier lines of a quoted field are held in alSubField.
+			bool fIsSingle = alSubField.Count == 0;
 
 			switch (intCurrState)
 			{
 				case 0:  //neuer Datensatz
-					// Records are added as shallow copies when state 0 is entered, so alRecord can
-					// be cleared and reused.
+					// The pending field ends the record. Records are added as shallow copies when
+					// state 0 is entered, so alRecord can be cleared and reused.
+					if (fIsSingle)
+						alRecord.Add(strElem.ToString().Clone());
+					else
+					{
+						alSubField.Add(strElem.ToString().Clone());
+						alRecord.Add(alSubField.Clone());
+						alSubField.Clear();
+					}
 					alParsedCsv.Add(alRecord.Clone());
 					alRecord.Clear();
 					strElem.Remove(0, strElem.Length);
