@@ -36,6 +36,10 @@ namespace Dravodor.TemplateLibrary.Queue
         /// </summary>
         protected HashSet<IQueueObject> _RecordsInQueue = new HashSet<IQueueObject>();
         protected List<IQueueObject> _Queue = new List<IQueueObject>();
+        /// <summary>
+        /// Items taken by a running ProcessQueue call; other calls skip them until that call ends.
+        /// </summary>
+        private HashSet<IQueueObject> _RecordsInProcessing = new HashSet<IQueueObject>();
 
         /// <summary>
         /// Every plan entry must be positive; the last entry repeats for attempts beyond the plan's
@@ -235,6 +239,10 @@ namespace Dravodor.TemplateLibrary.Queue
                 recordsToProcess = new List<IQueueObject>();
                 foreach (IQueueObject queueObject in _Queue)
                 {
+                    if (_RecordsInProcessing.Contains(queueObject))
+                    {
+                        continue;
+                    }
                     // Items still inside their retry wait are skipped, not counted toward the
                     // block. With a 5-minute wait, an item tried at 10:00 is skipped at 10:04 and
                     // taken at 10:05.
@@ -247,6 +255,7 @@ namespace Dravodor.TemplateLibrary.Queue
                         }
                     }
                     recordsToProcess.Add(queueObject);
+                    _RecordsInProcessing.Add(queueObject);
                     if (recordsToProcess.Count == _ProcessingBlockCount)
                     {
                         break;
@@ -334,6 +343,14 @@ namespace Dravodor.TemplateLibrary.Queue
                         _Queue.Remove(queuedObject);
                     }
                     _Queue.AddRange(failedRecords);
+                }
+            }
+
+            lock (_LockRoot)
+            {
+                foreach (IQueueObject queuedObject in recordsToProcess)
+                {
+                    _RecordsInProcessing.Remove(queuedObject);
                 }
             }
         }
