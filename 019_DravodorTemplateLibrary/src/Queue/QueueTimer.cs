@@ -35,11 +35,33 @@ namespace Dravodor.TemplateLibrary.Queue
             {
                 return;
             }
-            _Timer.Change(_TimerMicroSpan, TimeSpan.FromTicks(-1));
+            System.Threading.Timer timer = _Timer;
+            if (timer == null)
+            {
+                return;
+            }
+            try
+            {
+                timer.Change(_TimerMicroSpan, TimeSpan.FromTicks(-1));
+            }
+            catch (ObjectDisposedException)
+            {
+            }
         }
         private void _StopTimer()
         {
-            _Timer.Change(-1, -1);
+            System.Threading.Timer timer = _Timer;
+            if (timer == null)
+            {
+                return;
+            }
+            try
+            {
+                timer.Change(-1, -1);
+            }
+            catch (ObjectDisposedException)
+            {
+            }
         }
 
         private void _TimerCallback(object state)
