@@ -98,7 +98,9 @@ namespace Dravodor.TemplateLibrary
 
 		protected override void Dispose(bool disposing)
 		{
-			if (!disposing)
+			// The finalizer still closes and removes a file that is to be deleted; a kept file is
+			// left alone there, since its pending writes cannot be reported.
+			if (!disposing && !_NeedToDeleteFile)
 				return;
 			bool del = false;
 			try
@@ -111,6 +113,8 @@ namespace Dravodor.TemplateLibrary
 			}
 			catch
 			{
+				if (!del)
+					throw;
 			}
 			finally
 			{
@@ -142,14 +146,14 @@ namespace Dravodor.TemplateLibrary
 			}
 			catch
 			{
-
+				throw;
 			}
 			return _Path;
 		}
 
 		~TemporaryStorageService()
 		{
-			Dispose();
+			Dispose(false);
 		}
 
 		public override bool CanRead
