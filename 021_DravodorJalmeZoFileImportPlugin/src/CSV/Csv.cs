@@ -153,7 +153,8 @@ namespace Dravodor.JalmeZo.FileImport.Plugin.CSV {
         }
 
         IAttributeDescriptionHolder dependAttributeDesc;
-        if (!found && displayAttributes.TryGetValue(arrCsvNames[i], out dependAttributeDesc)) {
+        if (!found && displayAttributes.TryGetValue(arrCsvNames[i], out dependAttributeDesc) &&
+            !setForbiddenTags.ContainsKey(dependAttributeDesc.Tag)) {
           var c = new CsvItem(dependAttributeDesc.Name);
           c.sFName = dependAttributeDesc.Name;
           c.tagType = dependAttributeDesc.Tag;
@@ -178,8 +179,8 @@ namespace Dravodor.JalmeZo.FileImport.Plugin.CSV {
       _PrepareImportData(fileName, objectHolder, actionProgressNotificatable, out alFields,
                          out arrControl, out catDescr);
 
-      double rowProgress = 0.0;
-      double progresValue = 0.0;
+      double rowProgress = 0.5 * 100 / Math.Max(alFields.Count - 1, 1);
+      double progresValue = 0.5 * 100;
 
       var displayedDictionary = new DictionaryFieldsImporter(objectHolder.Session, catDescr);
       for (int i = 1; i < alFields.Count; i++) {
@@ -326,7 +327,9 @@ namespace Dravodor.JalmeZo.FileImport.Plugin.CSV {
         }
 
         progresValue += rowProgress;
-        actionProgressNotificatable.Progress = (int)progresValue;
+        if (actionProgressNotificatable != null) {
+          actionProgressNotificatable.Progress = (int)progresValue;
+        }
         // One save per row, after all columns are set.
         oh.SaveChanges();
       }
@@ -350,8 +353,8 @@ namespace Dravodor.JalmeZo.FileImport.Plugin.CSV {
         throw new ApplicationException(Resource.NoDataForImportInThisFile);
       }
 
-      double rowProgress = 0.0;
-      double progressValue = 0.0;
+      double rowProgress = 0.5 * 100 / (rows - 1);
+      double progressValue = 0.5 * 100;
 
       // ImportedUserInfo receives every row, heading included, and is disposed only after the
       // counts have been read.
@@ -366,7 +369,9 @@ namespace Dravodor.JalmeZo.FileImport.Plugin.CSV {
           importedUserInfo.CreateUser(alValues, accountOptions, doNotUpdateLoginForExistingUsers);
 
           progressValue += rowProgress;
-          actionProgressNotificatable.Progress = (int)progressValue;
+          if (actionProgressNotificatable != null) {
+            actionProgressNotificatable.Progress = (int)progressValue;
+          }
         }
 
         // This is also reached after a cancel, so the result page reports the rows done so far.
@@ -394,6 +399,9 @@ namespace Dravodor.JalmeZo.FileImport.Plugin.CSV {
       // parsing.
       CsvConverters.cSep = cCsvSep;
       CsvConverters.CsvParser(sField, ref alFields, ref sErrorText);
+      if (!string.IsNullOrEmpty(sErrorText)) {
+        throw new ApplicationException(sErrorText);
+      }
 
       var heading = (ArrayList) alFields[0];
 
