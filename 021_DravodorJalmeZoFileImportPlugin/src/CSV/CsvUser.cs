@@ -361,7 +361,7 @@ private void _SetSimpleProperties(OID userID, bool fromCreation)
         if (!found && !_FIOPropertiesWasGiven) // если имя и отчество не заполнены
         {
 
-            var nameParts = FullName.Split(' ');
+            var nameParts = FullName.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
             if (nameParts != null && nameParts.Length > 0)
             {
                 var names = new [] {Human.Attributes.LastName.Tag, Human.Attributes.FisrtName.Tag, Human.Attributes.SecondName.Tag};

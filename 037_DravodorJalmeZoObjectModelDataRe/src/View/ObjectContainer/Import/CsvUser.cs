@@ -313,7 +313,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer.I
                 {
                     if (!_FIOPropertiesWasGiven)
                     {
-                        string[] splittedName = FullName.Split(' ');
+                        string[] splittedName = FullName.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
                         if (splittedName != null && splittedName.Length > 0)
                         {
                             DS.TPropertyTag[] nameTags = new DS.TPropertyTag[] { EMA.Attributes.LastName.Tag, EMA.Attributes.FisrtName.Tag, EMA.Attributes.SecondName.Tag };
