@@ -553,7 +553,7 @@ namespace Dravodor.JalmeZo.FileImport.Plugin.CSV
                 if (!dictPositionToOID.ContainsKey(notExistingPositions[i]))
                 {
                     dictPositionToOID.Add(notExistingPositions[i], oid);
-                    attributes.Add(Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.EmployeeDictionary.Attributes.Employees.Tag);
+                    attributes.Add(EmployeePositionDictionary.Attributes.Positions.Tag);
                     parents.Add(EmployeePositionDictionary.Folder.OID);
                 }
             }
@@ -706,6 +706,7 @@ namespace Dravodor.JalmeZo.FileImport.Plugin.CSV
 
             if (this._IndexDictionary.TryGetValue(PropertyTags.Certificates, out index))
             {
+                csvUser.ObtelixCertificateCategory = this.OBTELIX_CERTIF_CATEGORY_ID;
                 // The certificate category was cleared in the constructor when it does not exist
                 // on the server. Such a row counts as rejected through the general error list.
                 if (OID.IsEmptyOrUnspecified(csvUser.ObtelixCertificateCategory))
@@ -1024,18 +1025,19 @@ namespace Dravodor.JalmeZo.FileImport.Plugin.CSV
         }
 
         /// <summary>
-        /// Prefixes item.Path with its parent's path and then recurses into the parent, so
-        /// ancestors get their paths filled in along the way. The recursion stops at a root
-        /// department.
+        /// Recurses into the parent first and then sets item.Path to the parent's path followed by
+        /// the item name, so ancestors get their paths filled in along the way. The recursion
+        /// stops at a root department or at a department whose path is already set.
         /// </summary>
         void _MakeDepartmentPath(DepartmentInfo item)
         {
-            if (string.IsNullOrEmpty(item.Path))
+            if (!string.IsNullOrEmpty(item.Path))
             {
-                item.Path = item.Name;
+                return;
             }
             if (item.IsRoot)
             {
+                item.Path = item.Name;
                 return;
             }
             // SingleOrDefault throws if two departments share an id. A parent outside the loaded
@@ -1045,14 +1047,8 @@ namespace Dravodor.JalmeZo.FileImport.Plugin.CSV
             {                
                 throw new Exception(string.Format("Department ID={0}, department parent {1} not found in all departments", DS.OIDExtensions.ToStringRepresentation(item.Id), DS.OIDExtensions.ToStringRepresentation(item.ParentOID)));
             }
-            // Under a root parent, a path already longer than the name has been extended once, so
-            // it is not prefixed again.
-            if (parentInfo.IsRoot && !item.Path.Equals(item.Name))
-            {
-                return;
-            }
-            item.Path = string.Format("{0}/{1}", parentInfo.Path, item.Path);
             this._MakeDepartmentPath(parentInfo);
+            item.Path = string.Format("{0}/{1}", parentInfo.Path, item.Name);
         }
         #endregion
 

@@ -527,9 +527,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer.I
             }
 
             if (_IndexDictionary.TryGetValue(PropertyTags.Certificates, out index)) {
-                // Certificates can be set only when the employee-number column supplied the
-                // certificate category. With no employee-number column, or when that category does
-                // not exist, the row is rejected.
+                user.ObtelixCertificateCategory = this.OBTELIX_CERTIF_CATEGORY_ID;
+                // The certificate category was cleared in the constructor when it does not exist
+                // on the server. Such a row is rejected.
                 if (OIDHelper.IsEmptyOrUnspecified(user.ObtelixCertificateCategory)) {
                     _GeneralException.Add(Resource.WrongCertificateField);
                     return;
@@ -746,13 +746,17 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer.I
         }
 
         /// <summary>
-        /// Builds the full path by putting parent names in front of the item's own path and then
-        /// moving on to the parent. A parent that is not among the loaded departments throws. A
-        /// path that loops through parents would recurse without end.
+        /// Builds the parent's path first and then sets the item's path to the parent's path
+        /// followed by the item's name. A department whose path is already set is left as it is. A
+        /// parent that is not among the loaded departments throws. A path that loops through
+        /// parents would recurse without end.
         /// </summary>
         private void _MakeDepartmentPath(DepartmentInfo item) {
-            if (String.IsNullOrEmpty(item.Path)) item.Path = item.Name;
-            if (item.IsRoot) return;
+            if (!String.IsNullOrEmpty(item.Path)) return;
+            if (item.IsRoot) {
+                item.Path = item.Name;
+                return;
+            }
             var parent = _DepartmentInfo.Where(d => d.Id.IsEquals(item.ParentOID)).SingleOrDefault();
             if (parent == null) {
                 var errorMessage = String.Format("Department ID={0}, department parent {1} not found in all departments", item.Id.ToStringRepresentation(),
@@ -760,12 +764,10 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer.I
                 throw new Exception(errorMessage);
             }
 
-            // Stops when the parent is the root and the item already carries a prefix. The root's
-            // own name is still added in front of a direct child's name, so a department under the
-            // root is written as "root/child".
-            if (parent.IsRoot && !item.Path.Equals(item.Name)) return;
-            item.Path = String.Format("{0}/{1}", parent.Path, item.Path);
+            // The root's own name is added in front of a direct child's name, so a department
+            // under the root is written as "root/child".
             _MakeDepartmentPath(parent);
+            item.Path = String.Format("{0}/{1}", parent.Path, item.Name);
         }
 
         public void ClearInterfaceSession() {
