@@ -135,8 +135,8 @@ namespace Dravodor.JalmeZo.FileImport.Plugin.CSV.Pages
 
                 using (StreamWriter streamWriter = new StreamWriter(saveFileDialog.FileName))
                 {
-                    // Write errors are swallowed and the open buttons are enabled anyway, so the
-                    // file opened later may be partial.
+                    // Write errors are shown to the user and the open buttons are enabled only
+                    // when every line was written.
                     try
                     {
                         foreach (string logLine in _FinishLog)
@@ -147,15 +147,18 @@ namespace Dravodor.JalmeZo.FileImport.Plugin.CSV.Pages
                             // write fails.
                             streamWriter.Flush();
                         }
-                    }
-                    catch { }
-                    finally
-                    {
-                        streamWriter.Close();
                         // включение кнопки _OpenLogButton
                         this._OpenLogButton.Enabled = true;
                         // включение кнопки _OpenFolderButton
                         this._OpenFolderButton.Enabled = true;
+                    }
+                    catch (Exception ex)
+                    {
+                        MessageBox.Show(ex.Message);
+                    }
+                    finally
+                    {
+                        streamWriter.Close();
                     }
                 }
             }
@@ -167,9 +170,11 @@ namespace Dravodor.JalmeZo.FileImport.Plugin.CSV.Pages
         /// </summary>
         private void _OpenLogButton_Click(object sender, EventArgs e)
         {
-            Process templog = new Process();
-            templog.StartInfo.FileName = this._FileName;
-            templog.Start();
+            using (Process templog = new Process())
+            {
+                templog.StartInfo.FileName = this._FileName;
+                templog.Start();
+            }
         }
 
         /// <summary>
@@ -177,9 +182,11 @@ namespace Dravodor.JalmeZo.FileImport.Plugin.CSV.Pages
         /// </summary>
         private void _OpenFolderButton_Click(object sender, EventArgs e)
         {
-            Process templog = new Process();
-            templog.StartInfo.FileName = Path.GetDirectoryName(this._FileName);
-            templog.Start();
+            using (Process templog = new Process())
+            {
+                templog.StartInfo.FileName = Path.GetDirectoryName(this._FileName);
+                templog.Start();
+            }
         }
 
         /// <summary>
