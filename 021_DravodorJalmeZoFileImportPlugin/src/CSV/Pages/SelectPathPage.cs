@@ -139,13 +139,15 @@ namespace Dravodor.JalmeZo.FileImport.Plugin.CSV.Pages
         {
             // Account options and the login flag are written back to the wizard only when the
             // dialog returns OK.
-            AccountOptionsForm optionsForm = new AccountOptionsForm();
-            ImportWizard iw = (base.Master as ImportWizard);
-            optionsForm.Options = iw.UserAccountOptions;
-            if (optionsForm.ShowDialog() == DialogResult.OK)
+            using (AccountOptionsForm optionsForm = new AccountOptionsForm())
             {
-                iw.UserAccountOptions = optionsForm.Options;
-                iw.DoNotUpdateLoginForExistingUsers = optionsForm.DoNotUpdateLoginForExistingUsers;
+                ImportWizard iw = (base.Master as ImportWizard);
+                optionsForm.Options = iw.UserAccountOptions;
+                if (optionsForm.ShowDialog() == DialogResult.OK)
+                {
+                    iw.UserAccountOptions = optionsForm.Options;
+                    iw.DoNotUpdateLoginForExistingUsers = optionsForm.DoNotUpdateLoginForExistingUsers;
+                }
             }
         }
 
