@@ -41,10 +41,15 @@ namespace Dravodor.JalmeZo.FileImport.Plugin.ExportWizard
           string fileNameWithoutExtension = Path.GetFileNameWithoutExtension(filePath);
           // This branch runs only when File.Create rejects the path, before any bytes are copied,
           // so content is still at its start.
-          fileNameWithoutExtension = fileNameWithoutExtension.Substring(0, 200);
+          fileNameWithoutExtension = fileNameWithoutExtension.Substring(0, Math.Min(200, fileNameWithoutExtension.Length));
 
           string extension = Path.GetExtension(filePath);
-          filePath = Path.Combine(directoryPath, fileNameWithoutExtension + extension);
+          filePath = _GetValidPath(directoryPath, fileNameWithoutExtension + extension);
+
+          if (string.IsNullOrEmpty(filePath))
+          {
+            return;
+          }
 
 
           using (FileStream destination = File.Create(filePath))
