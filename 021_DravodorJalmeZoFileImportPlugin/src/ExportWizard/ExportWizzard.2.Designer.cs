@@ -13,9 +13,12 @@ namespace Dravodor.JalmeZo.FileImport.Plugin.ExportWizard
         //<param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
         protected override void Dispose(bool disposing)
         {
-            if (disposing && (components != null))
+            if (disposing)
             {
-                components.Dispose();
+                if (components != null)
+                {
+                    components.Dispose();
+                }
                 if (_ObjectContainer != null)
                 {
                     ObjectContainer.RevertOverrideColumns();
