@@ -320,7 +320,7 @@ namespace Dravodor.JalmeZo.FileImport.Plugin.ExportWizard.Pages
                                         {
                                             case DS.ptString8.ConstVal: rows.Add(ph.ObjectDisplayValue.Property.GetstrVal()); break;
                                             case DS.ptUnicodeString.ConstVal: rows.Add(ph.ObjectDisplayValue.Property.GetwstrVal()); break;
-                                            default: break;
+                                            default: rows.Add(Dravodor.JalmeZo.ApplicationServer.Formatters.ObjectPropertyFormatter.ToString(new DS.ObjectProperty(ph.Tag, ph.ObjectDisplayValue.Property))); break;
                                         }
                                     }
                                     else if (ph.Tag.Type == DS.ptmvOID.ConstVal && ph.Exists)
