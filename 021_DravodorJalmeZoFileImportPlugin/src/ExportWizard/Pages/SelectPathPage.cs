@@ -126,6 +126,10 @@ namespace Dravodor.JalmeZo.FileImport.Plugin.ExportWizard.Pages
             {
                 case ExportType.Excel:
                     _TextBox_Path.Text = pathValue;
+                    _CheckBox_Show.Visible = true;
+                    _ListSeparatorLabel.Visible = true;
+                    _ListSeparatorComboBox.Visible = true;
+                    _IncludeUniqueNamesInTitlecheckBox.Visible = true;
                     break;
                 case ExportType.Attachment:
                     {
