@@ -161,23 +161,25 @@ namespace Dravodor.JalmeZo.FileImport.Plugin.ImportWizard.Pages
 
     private void _ButtonSelectFolderDisk_Click(object sender, EventArgs e)
     {
-      FolderBrowserDialog folderBrowserDialog = new FolderBrowserDialog();
-      folderBrowserDialog.ShowNewFolderButton = false;
-      folderBrowserDialog.Description = Resource.ChooseFolderOnDisk;
-      try
+      using (FolderBrowserDialog folderBrowserDialog = new FolderBrowserDialog())
       {
-        // A last folder that is gone or unreadable is ignored, and the dialog opens at its default
-        // location.
-        if (!string.IsNullOrWhiteSpace(_LastSelectedFolder) && Directory.Exists(_LastSelectedFolder))
+        folderBrowserDialog.ShowNewFolderButton = false;
+        folderBrowserDialog.Description = Resource.ChooseFolderOnDisk;
+        try
         {
-          folderBrowserDialog.SelectedPath = _LastSelectedFolder;
+          // A last folder that is gone or unreadable is ignored, and the dialog opens at its default
+          // location.
+          if (!string.IsNullOrWhiteSpace(_LastSelectedFolder) && Directory.Exists(_LastSelectedFolder))
+          {
+            folderBrowserDialog.SelectedPath = _LastSelectedFolder;
+          }
         }
-      }
-      catch (Exception) { }
-      if (folderBrowserDialog.ShowDialog() == DialogResult.OK)
-      {
-        _TextBoxFolderOnDisk.Text = _LastSelectedFolder = folderBrowserDialog.SelectedPath;
-        _UpdateErrorState();
+        catch (Exception) { }
+        if (folderBrowserDialog.ShowDialog() == DialogResult.OK)
+        {
+          _TextBoxFolderOnDisk.Text = _LastSelectedFolder = folderBrowserDialog.SelectedPath;
+          _UpdateErrorState();
+        }
       }
     }
   }
