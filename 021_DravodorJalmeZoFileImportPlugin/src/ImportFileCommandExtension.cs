@@ -42,8 +42,8 @@ namespace Dravodor.JalmeZo.FileImport.Plugin
                     // _Context and _Session come from the last UpdateCommands call with a usable
                     // selection. The action is disabled otherwise, so _Context[0].Object is
                     // non-null here.
-                    ImportWizard.ImportWizard impW = new ImportWizard.ImportWizard(_Session, _Context[0].Object);
-                    impW.ShowDialog();
+                    using (ImportWizard.ImportWizard impW = new ImportWizard.ImportWizard(_Session, _Context[0].Object))
+                        impW.ShowDialog();
                 }
                 catch (Exception ex)
                 {

@@ -304,7 +304,7 @@ namespace Dravodor.JalmeZo.FileImport.Plugin
                 }
                 else if (importMode == ExportType.Attachment)
                 {
-                    var f = new Dravodor.JalmeZo.FileImport.Plugin.ImportWizard.ImportWizard(Session, ObjectHolder);
+                    using (var f = new Dravodor.JalmeZo.FileImport.Plugin.ImportWizard.ImportWizard(Session, ObjectHolder))
                         f.ShowDialog();
                 }
 			}
