@@ -140,6 +140,7 @@ namespace Dravodor.JalmeZo.OIDFinder.Plugin {
                 form.StartPosition = FormStartPosition.CenterScreen;
                 form.OID = _SelectionContext[0].Object.Id;
                 form.ShowDialogInPropsMode();
+                form.Dispose();
             }
         }
 
@@ -147,6 +148,7 @@ namespace Dravodor.JalmeZo.OIDFinder.Plugin {
             OIDFinderForm form = new OIDFinderForm(_SelectionContext[0].Object.Session, (IBrowserForm)_ViewSite.ContextForm, _ViewSite);
             form.StartPosition = FormStartPosition.CenterScreen;
             form.ShowDialog();
+            form.Dispose();
         }
 
         #endregion
