@@ -363,7 +363,7 @@ WriteLiteral("\t\t\t\t\t\t\t<td>");
 
 
 #line 76 "..\..\Views\_HistoryContainerControl.cshtml"
-                           Write(Html.Raw(HttpUtility.HtmlEncode(historyRow[4] as string).Replace(System.Environment.NewLine, "<br>")));
+                           Write(Html.Raw(HttpUtility.HtmlEncode((historyRow[4] as string) ?? string.Empty).Replace(System.Environment.NewLine, "<br>")));
 
 #line default
 #line hidden
