@@ -165,7 +165,7 @@ WriteLiteral("\n");
         {
             if (historyObject.IsObjectWithHistory && historyObject.IsHistoryExists)
             {
-                using (var stream = File.Open(historyObject.FilePath, FileMode.Open))
+                using (var stream = File.Open(historyObject.FilePath, FileMode.Open, FileAccess.Read, FileShare.Read))
                 {
                     if (null == stream)
                     {
@@ -351,7 +351,7 @@ WriteLiteral("</td>\r\n\t\t\t\t\t\t\t<td>");
 
             
             #line 80 "..\..\Views\_HistoryContainerControl.cshtml"
-                                       Write(Html.Raw(HttpUtility.HtmlEncode(row[4] as string).Replace(Environment.NewLine, "<br>")));
+                                       Write(Html.Raw(HttpUtility.HtmlEncode(row[4] as string ?? string.Empty).Replace(Environment.NewLine, "<br>")));
 
             
             #line default
