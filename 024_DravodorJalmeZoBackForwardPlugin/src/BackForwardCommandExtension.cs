@@ -38,12 +38,16 @@ namespace Dravodor.JalmeZo.BackForward.Plugin
         private Dictionary<Guid, object> _Sessions = new Dictionary<Guid, object>();
         private void _ButtonForward_Click() 
         {
+            if (_ButtonForward == null || _ButtonBack == null || _ButtonForward.DropDownItems.Count == 0)
+                return;
             this._Goto(0, _CurrentObject, _ButtonForward, _ButtonBack);
             return;
 
         }
         private void _ButtonBack_Click() 
         {
+            if (_ButtonBack == null || _ButtonForward == null || _ButtonBack.DropDownItems.Count == 0)
+                return;
             this._Goto(0, _CurrentObject, _ButtonBack, _ButtonForward);
             return;
 
@@ -153,7 +157,10 @@ namespace Dravodor.JalmeZo.BackForward.Plugin
             // _CurrentObject is still updated during a jump, so it holds the target object for the
             // next jump.
             if (_GotoInProgress)
+            {
+                _PreviousObject = _CurrentObject;
                 return;
+            }
 
 
             if (_CurrentObject != null && _PreviousObject != null)
