@@ -280,8 +280,9 @@ namespace Dravodor.JalmeZo.WebXsp.Plugin.Settings
                     }
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                ExceptionForm.ShowException(ex, this.Text);
             }
 
             this._RefreshSelecetdSSLCertificate();
@@ -626,7 +627,10 @@ namespace Dravodor.JalmeZo.WebXsp.Plugin.Settings
                             // Reloading re-reads the server configuration so the port, address and
                             // certificate fields and the Apply button reflect what the server
                             // actually accepted.
-                            this._ReloadConfiguration();
+                            SynchronizeInvoker.Invoke(this, () =>
+                            {
+                                this._ReloadConfiguration();
+                            });
                         }
 
                         if (serverOperation.HasFlag(ServerOperation.Start))
@@ -981,7 +985,7 @@ namespace Dravodor.JalmeZo.WebXsp.Plugin.Settings
             {
                 // Import failures are swallowed on purpose: an empty collection is the only
                 // failure signal, so a wrong password or a non-certificate file both yield null.
-                storecer.Import(rawcert, password, X509KeyStorageFlags.PersistKeySet);
+                storecer.Import(rawcert, password, X509KeyStorageFlags.DefaultKeySet);
             }
             catch { }
 
