@@ -81,12 +81,22 @@ namespace Dravodor.JalmeZo.WebXsp.Plugin.Settings
                 try
                 {
                     X509Certificate2Collection collection = new X509Certificate2Collection();
-                    collection.Import(_CertificateFileTextBox.Text, _CertificatePasswordTextBox.Text, X509KeyStorageFlags.PersistKeySet);
-                    foreach (X509Certificate2 certificate in collection)
+                    try
                     {
-                        return certificate.Subject;
+                        collection.Import(_CertificateFileTextBox.Text, _CertificatePasswordTextBox.Text, X509KeyStorageFlags.DefaultKeySet);
+                        foreach (X509Certificate2 certificate in collection)
+                        {
+                            return certificate.Subject;
+                        }
+                        return null;
                     }
-                    return null;
+                    finally
+                    {
+                        foreach (X509Certificate2 certificate in collection)
+                        {
+                            certificate.Reset();
+                        }
+                    }
                 }
                 catch (Exception)
                 {
