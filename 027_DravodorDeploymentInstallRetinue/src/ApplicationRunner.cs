@@ -35,10 +35,17 @@ namespace Dravodor.Deployment.InstallRetinue
           {
             // The handler reads stdout first. ReadToEnd then only collects whatever the handler
             // left unread.
+            // stderr is drained on a separate thread so a full stderr pipe cannot stall the child
+            // while stdout is being read.
+            string errorText = null;
+            System.Threading.Thread errorReader = new System.Threading.Thread(delegate() { errorText = process.StandardError.ReadToEnd(); });
+            errorReader.IsBackground = true;
+            errorReader.Start();
             if (executionHandler != null)
               executionHandler(process.StandardOutput);
             stdout = process.StandardOutput.ReadToEnd();
-            stderr = process.StandardError.ReadToEnd();
+            errorReader.Join();
+            stderr = errorText;
             process.WaitForExit();
             return process.ExitCode;
           }
