@@ -18,6 +18,7 @@ namespace Dravodor.Deployment.InstallRetinue.MSI
     private static int _ApplicationCount = 0;
 
     private bool _Applied = false;
+    private static MSIAssemblyLoadFix _Registered = null;
     private string _ApplicationFolder;
     public MSIAssemblyLoadFix()
     {
@@ -32,6 +33,7 @@ namespace Dravodor.Deployment.InstallRetinue.MSI
         return;
       AppDomain.CurrentDomain.AssemblyResolve += new ResolveEventHandler(CurrentDomain_AssemblyResolve);
       _Applied = true;
+      _Registered = this;
     }
 
     Assembly CurrentDomain_AssemblyResolve(object sender, ResolveEventArgs args)
@@ -61,9 +63,10 @@ namespace Dravodor.Deployment.InstallRetinue.MSI
       // Only the disposal that brings the count back to zero can unregister.
       if (Interlocked.Decrement(ref _ApplicationCount) != 0)
         return;
-      if (!_Applied)
+      if (_Registered == null)
         return;
-      AppDomain.CurrentDomain.AssemblyResolve -= new ResolveEventHandler(CurrentDomain_AssemblyResolve);
+      AppDomain.CurrentDomain.AssemblyResolve -= new ResolveEventHandler(_Registered.CurrentDomain_AssemblyResolve);
+      _Registered = null;
     }
 
   }
