@@ -67,7 +67,7 @@ namespace Dravodor.Deployment.InstallRetinue.MSI
     {
       // Each Show undoes one Hide. The window reappears only when the count returns to zero, e.g.
       // two Hides then two Shows.
-      if (--_RecursionCount != 0)
+      if (_RecursionCount <= 0 || --_RecursionCount != 0)
         return;
       _InternalShow();
     }
