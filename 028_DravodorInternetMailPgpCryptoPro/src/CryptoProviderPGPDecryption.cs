@@ -92,10 +92,10 @@ namespace Dravodor.InternetMail.PgpCryptoProvider
 
         private void _CheckSignature()
         {
-            // With no message or no signature found, the result stays null and IsSignatureValid
-            // will fail on its cast.
+            // With no message or no signature found, the signature is reported as not valid.
             if (_MessageStream == null || _SignatureStream == null)
             {
+                _IsSignatureValid = false;
                 return;
             }
             if (_MessageStream.Position != 0)

@@ -98,6 +98,16 @@ namespace Dravodor.InternetMail.PgpCryptoProvider.Tests
         }
 
         [Fact]
+        public void UnsignedMessageIsReportedAsNotValidlySigned()
+        {
+            byte[] message = Encoding.ASCII.GetBytes("body");
+            var body = new Part { ContentType = new ContentType("text/plain"), Stream = new MemoryStream(message) };
+            var provider = new CryptoProviderPGPDecryption(new MemoryStream(message), body, null);
+            Assert.False(provider.IsSignatureValid);
+            provider.Dispose();
+        }
+
+        [Fact]
         public void SigningWithoutSettingsIsRefused()
         {
             var encryption = new CryptoProviderPGPEncryption(_Keys().GenerateSecretKeyRing().GetSecretKey());
