@@ -53,7 +53,15 @@ namespace Dravodor.InternetMail.PgpCryptoProvider
             {
                 TemporaryStorageService stream = MemoryOrFileTemporaryStorageService.CreateStream();
 
-                _GenerateSignature(dataToSign, _SecretKey, stream);
+                try
+                {
+                    _GenerateSignature(dataToSign, _SecretKey, stream);
+                }
+                catch
+                {
+                    stream.Dispose();
+                    throw;
+                }
 
                 // Rewound so the caller reads the signature from its start.
                 stream.Position = 0;
