@@ -14,10 +14,10 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider
         public DataBaseFaultException(string message) : base(message) { }
 
         /// <summary>
-        /// Passes innerException as the first argument so this call goes to the format overload.
-        /// That overload runs message through string.Format, so braces in message must be escaped.
+        /// Passes message and innerException straight to the base constructor.
+        /// The message is not run through string.Format, so braces in message need no escaping.
         /// </summary>
-        public DataBaseFaultException(string message, Exception innerException) : this(innerException, message, innerException) { }
+        public DataBaseFaultException(string message, Exception innerException) : base(message, innerException) { }
 
         /// <summary>
         /// The message is always formatted, even with no args, so a literal "{" or "}" throws
