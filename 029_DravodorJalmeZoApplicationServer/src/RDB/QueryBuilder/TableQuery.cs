@@ -1662,7 +1662,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.RDB.QueryBuilder
 											_MakeValueClause ( relop, builder );
 										}
 
-										builder.Append ( fVals [ i ] );
+										builder.Append ( fVals [ i ].ToString ().Replace ( ',', '.' ) );
 									}
 
 									break;
