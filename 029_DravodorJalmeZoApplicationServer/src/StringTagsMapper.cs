@@ -300,16 +300,16 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider
                     property.Value.Discriminator == PropertyTypeRestricted.PT_MULTIPLE_STRING8)
                 {
                     // The assignment puts the original type, with its flags, back on the tag. The
-                    // switch then sees that type with only the multi-value flag removed.
+                    // switch then picks the conversion by the value's discriminator.
                     short type = PropertyTag.TypeRemoveMUFlag(property.PropertyTag.Type = kvp.Value); // Remap type according to the collection.
 
-                    switch (type)
+                    switch (property.Value.Discriminator)
                     {
-                        case PropertyTypeRestricted.PT_UNICODE_STRING:
+                        case PropertyTypeRestricted.PT_STRING8:
                             property.Value.SetwstrVal(property.Value.GetstrVal());
 
                             break;
-                        case PropertyTypeRestricted.PT_MULTIPLE_UNICODE_STRING:
+                        case PropertyTypeRestricted.PT_MULTIPLE_STRING8:
                             property.Value.SetMVwstrVal(property.Value.GetMVstrVal());
 
                             break;
