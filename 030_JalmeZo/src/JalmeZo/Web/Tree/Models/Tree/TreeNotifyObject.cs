@@ -260,7 +260,10 @@ namespace JalmeZo.Web.Tree.Models.Tree
          NotifyObjectInfo noi = _NotifyObjectInfo.Clone();
          noi.OID = oid.ToStringRepresentation();
 
-         _ShowSubscribers();
+         lock (_SubscribersOIDsCount)
+         {
+            _ShowSubscribers();
+         }
 
          Logger.Debug("TreeNotifyObject._OnNotifyOIDEvent, CID: "+string.Join(", ", ids)+", ONI: "+ noi.ToString()+", NOED:"+notifyObjectEventData.ToString());
          _NotifyObjectManager.OnNotifyEvent(ids, noi, notifyObjectEventData);
