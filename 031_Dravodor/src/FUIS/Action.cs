@@ -757,8 +757,10 @@ namespace Dravodor.FUIS
 		public void Detach(ToolStripItem toolStripItem)
 		{
 			ValidateAttachment(toolStripItem, true);
-			// Only Click is removed, so a split button attached through Attach(ToolStripItem)
-			// keeps its ButtonClick handler after detach and still performs this action.
+			// A split button attached through Attach(ToolStripItem) has its ButtonClick handler
+			// removed as well as Click.
+			if (toolStripItem is ToolStripSplitButton)
+				((ToolStripSplitButton)toolStripItem).ButtonClick -= _ClickEventHandler;
 			toolStripItem.Click -= _ClickEventHandler;
 			InternalDetach(toolStripItem);
 		}
@@ -813,6 +815,7 @@ namespace Dravodor.FUIS
 			// button must already sit on a ToolBar. A null Parent throws NullReferenceException.
 			// All buttons on that toolbar raise the handler, and ToolBarButton_Click filters by
 			// membership.
+			toolBarButton.Parent.ButtonClick -= _ToolBarButtonClickEventHandler;
 			toolBarButton.Parent.ButtonClick += _ToolBarButtonClickEventHandler;
 			toolBarButton.Tag = Tag;
 			InternalAttach(toolBarButton);
@@ -825,10 +828,21 @@ namespace Dravodor.FUIS
 		{
 			ValidateAttachment(toolBarButton, true);
 			// If the same action has several buttons on one ToolBar, the handler was added once
-			// per button. Detaching one removes one subscription, so the other buttons still fire
-			// exactly once each.
-			toolBarButton.Parent.ButtonClick -= _ToolBarButtonClickEventHandler;
+			// for that ToolBar. It is removed only when no other attached button remains on it.
 			InternalDetach(toolBarButton);
+			if (!_HasToolBarButtonOn(toolBarButton.Parent))
+				toolBarButton.Parent.ButtonClick -= _ToolBarButtonClickEventHandler;
+		}
+
+		private bool _HasToolBarButtonOn(ToolBar toolBar)
+		{
+			foreach (Object obj in _Actors.Keys)
+			{
+				ToolBarButton other = obj as ToolBarButton;
+				if (other != null && other.Parent == toolBar)
+					return true;
+			}
+			return false;
 		}
 
 		/// <summary>
