@@ -17,6 +17,8 @@ namespace Dravodor.FUIS.Controls.AdditionalInformation
         public AdditionalInformationControl()
         {
             InitializeComponent();
+            _LinkArea = this.Label.LinkArea;
+            this.MouseDown += new MouseEventHandler(AdditionalInformationControl_MouseDown);
         }
 
         /// <summary>
@@ -117,7 +119,11 @@ namespace Dravodor.FUIS.Controls.AdditionalInformation
             }
             set
             {
+                if (_Menu != null)
+                    _Menu.Closed -= new ToolStripDropDownClosedEventHandler(_Menu_Closed);
                 _Menu = value;
+                if (_Menu != null)
+                    _Menu.Closed += new ToolStripDropDownClosedEventHandler(_Menu_Closed);
             }
         }
 
