@@ -106,7 +106,7 @@ namespace Dravodor.FUIS.ControlsGrid
         private void _ApplyValue()
         {
             if (this.DateTimePicker == null) return;
-            if (this.DateTimePicker.Value == _Value) return;
+            if (object.Equals(this.DateTimePicker.Value, _Value)) return;
             try
             {
                 // Cancelling leaves the picker unchanged and raises no after event.
