@@ -94,6 +94,8 @@ namespace Dravodor.FUIS.ControlsGrid
             _PanelControl.Controls.Add(_ButtonShow);
 
             _ToolTip = new ToolTip();
+            _ButtonShow.Image = this.ValueRequired ? Resources.eye_gray : (this.RowVisible ? Resources.eye : Resources.eye_off);
+            _ToolTip.SetToolTip(_ButtonShow, this.ValueRequired ? Resources.RequiredField : (this.RowVisible ? Resources.VisibleField : Resources.HiddenField));
 
             ControlCreated = true;
         }
