@@ -13,6 +13,10 @@ namespace Dravodor.JalmeZo.Preview
 			{
 				components.Dispose();
 			}
+			if (disposing)
+			{
+				_ReleaseAllObjects();
+			}
 			base.Dispose(disposing);
 		}
 

@@ -406,6 +406,9 @@ namespace Dravodor.JalmeZo.Preview
 			}
 		}
 
+		[DllImport("gdi32.dll")]
+		private static extern bool DeleteObject(IntPtr hObject);
+
 		private void _ShowThumbnail()
 		{
 			// A zero or negative width would wrap when cast to uint, so no thumbnail is requested.
@@ -425,7 +428,19 @@ namespace Dravodor.JalmeZo.Preview
 				_PictureBox.Dock = DockStyle.Fill;
 				Controls.Add(_PictureBox);
 			}
-			_PictureBox.Image = Image.FromHbitmap(bitmapHandle);
+			Image oldImage = _PictureBox.Image;
+			try
+			{
+				_PictureBox.Image = Image.FromHbitmap(bitmapHandle);
+			}
+			finally
+			{
+				DeleteObject(bitmapHandle);
+			}
+			if (oldImage != null)
+			{
+				oldImage.Dispose();
+			}
 			_PictureBox.Visible = true;
 		}
 

@@ -198,6 +198,9 @@ namespace Dravodor.FUIS.FilePreview
 			else _ShowThumbnail();
 		}
 		
+		[DllImport("gdi32.dll")]
+		private static extern bool DeleteObject(IntPtr hObject);
+
 		private void _ShowThumbnail()
 		{
 			// Width is cast to uint below, so zero or negative widths are skipped.
@@ -214,7 +217,14 @@ namespace Dravodor.FUIS.FilePreview
 				Controls.Add(_PictureBox);
 			}
 			
-			_PictureBox.Image = Image.FromHbitmap(bitmapPtr);
+			Image oldImage = _PictureBox.Image;
+			try {
+				_PictureBox.Image = Image.FromHbitmap(bitmapPtr);
+			} finally {
+				DeleteObject(bitmapPtr);
+			}
+			if (oldImage != null)
+				oldImage.Dispose();
 			_PictureBox.Visible = true;
 		}
 
@@ -312,6 +322,8 @@ namespace Dravodor.FUIS.FilePreview
 			if (disposing && (components != null)) {
 				components.Dispose();
 			}
+			if (disposing)
+				_ReleaseAllObjects();
 			base.Dispose(disposing);
 		}
 		
