@@ -197,7 +197,7 @@ namespace Dravodor.FUIS
             if (_mouseListeners == null)
             { return IntPtr.Zero; }
             IntPtr myNextHook = _mouseListeners.Hook;
-            if (nCode < 0 || nCode < 0)
+            if (nCode != WinApi.HC_ACTION || nCode < 0)
             { return WinApi.CallNextHookEx(myNextHook, nCode, wParam, lParam); }
             WinApi.MouseHookStructClassic mouseHookStruct = (WinApi.MouseHookStructClassic)Marshal.PtrToStructure(lParam, typeof(WinApi.MouseHookStructClassic));
             // Listeners are copied into an array first, so a listener that registers or
@@ -213,16 +213,18 @@ namespace Dravodor.FUIS
             switch (msg)
             {
                 case WinApi.WM_MOUSEMOVE:
-                    for (int i = 0; i < snapListeners.Length; i++)
                     {
-                        IInputSpyMouseListener listener = snapListeners[i];
                         // A move passes the buttons currently held, a click count of 0 and a wheel
                         // delta of 0.
                         InputSpyMouseEventArgs args = new InputSpyMouseEventArgs(mouseHookStruct.hwnd, PressedMouseButtons, 0, mouseHookStruct.pt.x, mouseHookStruct.pt.y, 0);
-                        // A listener returning true swallows the move and skips the remaining
-                        // listeners.
-                        if (listener.OnInputSpyMouseMove(args))
-                        { return new IntPtr(1); }
+                        for (int i = 0; i < snapListeners.Length; i++)
+                        {
+                            IInputSpyMouseListener listener = snapListeners[i];
+                            // A listener returning true swallows the move and skips the remaining
+                            // listeners.
+                            if (listener.OnInputSpyMouseMove(args))
+                            { return new IntPtr(1); }
+                        }
                         if (MouseMove != null)
                         { MouseMove(null, args); }
                         if (args.EatMouse)
@@ -243,12 +245,14 @@ namespace Dravodor.FUIS
                     delta = mouseHookStructEx.mouseData >> 16;
                     if (delta == 0)
                     { return new IntPtr(1); }
-                    for (int i = 0; i < snapListeners.Length; i++)
                     {
-                        IInputSpyMouseListener listener = snapListeners[i];
                         InputSpyMouseEventArgs args = new InputSpyMouseEventArgs(mouseHookStructEx.hwnd, PressedMouseButtons, 0, mouseHookStructEx.pt.x, mouseHookStructEx.pt.y, delta);
-                        if (listener.OnInputSpyMouseWheel(args))
-                        { return new IntPtr(1); }
+                        for (int i = 0; i < snapListeners.Length; i++)
+                        {
+                            IInputSpyMouseListener listener = snapListeners[i];
+                            if (listener.OnInputSpyMouseWheel(args))
+                            { return new IntPtr(1); }
+                        }
                         if (MouseWheel != null)
                         { MouseWheel(null, args); }
                         if (args.EatMouse)
