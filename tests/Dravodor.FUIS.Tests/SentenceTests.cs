@@ -17,4 +17,10 @@ public class SentenceTests
         Assert.Equal("Ready?", Sentence.RemoveDeclarativeSentenceEndSign("Ready?"));
         Assert.Equal("Ready?", Sentence.EnsureDeclarativeSentenceEndSign("Ready?"));
     }
+
+    [Fact]
+    public void AnEndSignBeforeATrailingSpaceIsNotDoubled()
+    {
+        Assert.Equal("Done!", Sentence.EnsureDeclarativeSentenceEndSign("Done! "));
+    }
 }

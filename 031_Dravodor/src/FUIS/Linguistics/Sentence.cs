@@ -21,12 +21,13 @@ namespace Dravodor.FUIS.Linguistics
         {
             // An empty string stays empty. Trailing spaces and colons are replaced by one period,
             // so "Note: " gives "Note.".
-            if (sentence.Length > 0 && sentence.EndsWith("!") == false && sentence.EndsWith(".") == false && sentence.EndsWith("?") == false)
+            string trimmed = sentence.TrimEnd(new char[] {' ', ':'});
+            if (sentence.Length > 0 && trimmed.EndsWith("!") == false && trimmed.EndsWith(".") == false && trimmed.EndsWith("?") == false)
             {
-                return sentence.TrimEnd(new char[] {' ', ':'}) + ".";
+                return trimmed + ".";
             }
 
-            return sentence;
+            return trimmed;
         }
 
         /// <summary>
