@@ -87,7 +87,7 @@ namespace Dravodor.FUIS
         protected string ShowBrowseToFolderDialog()
         {
             string result = "";
-            FolderBrowserDialog browseToFolderDialog = new FolderBrowserDialog();
+            using (FolderBrowserDialog browseToFolderDialog = new FolderBrowserDialog())
             if (browseToFolderDialog.ShowDialog() == DialogResult.OK)
             {
                 result = browseToFolderDialog.SelectedPath;
