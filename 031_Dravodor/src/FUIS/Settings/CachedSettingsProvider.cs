@@ -219,10 +219,17 @@ namespace Dravodor.FUIS.Settings
 
         static private void _TimerThreadProcedure(object state)
         {
-            SaveAll();
-            // Cleared only after SaveAll returns, so a save made during the flush does not start a
-            // second timer.
-            _Timer = null;
+            lock (_Store)
+            {
+                SaveAll();
+                // Cleared only after SaveAll returns, so a save made during the flush does not start a
+                // second timer.
+                lock (_TimerLock)
+                {
+                    _Timer.Dispose();
+                    _Timer = null;
+                }
+            }
         }
         #endregion
 
