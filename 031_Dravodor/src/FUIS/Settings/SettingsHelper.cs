@@ -35,8 +35,31 @@ namespace Dravodor.FUIS.Settings
             if (File.Exists(fileName))
             {
                 File.Delete(fileName);
-                Process.Start(applicationPath, string.Join(" ", arguments));
+                Process.Start(applicationPath, string.Join(" ", arguments.Select(QuoteArgument)));
             }
+        }
+
+        private static string QuoteArgument(string argument)
+        {
+            if (argument.Length > 0 && argument.IndexOfAny(new[] { ' ', '\t', '\n', '\v', '"' }) < 0)
+            {
+                return argument;
+            }
+            var builder = new System.Text.StringBuilder("\"");
+            int backslashes = 0;
+            foreach (char c in argument)
+            {
+                if (c == '\\')
+                {
+                    backslashes++;
+                    continue;
+                }
+                builder.Append('\\', c == '"' ? backslashes * 2 + 1 : backslashes);
+                builder.Append(c);
+                backslashes = 0;
+            }
+            builder.Append('\\', backslashes * 2).Append('"');
+            return builder.ToString();
         }
     }
 }
