@@ -248,16 +248,16 @@ namespace Dravodor.FUIS.Settings
                         // earlier copy.
                         string filename = string.Format("JalmeZo.Client_user.BAD.{0}.config", Guid.NewGuid());
                         string newPath = Path.Combine(folder2, filename);
-                        File.Copy(path, newPath);
                         try
                         {
                             // A failed Load can leave partial content, so a fresh document is
                             // built before the root is added.
                             m_SettingsXML = new XmlDocument();// the previous line may have corrupted this object!!!
-                            File.Delete(path);
                             // This builds the document only in memory. The file is written on the
                             // next save.
                             _CreateSettings(folder);
+                            File.Copy(path, newPath);
+                            File.Delete(path);
                         }
                         catch (Exception)
                         {
@@ -387,7 +387,7 @@ namespace Dravodor.FUIS.Settings
                 string bugSettingsFileDirectory = Path.GetDirectoryName(settingsFileName);
                 if (!Directory.Exists(bugSettingsFileDirectory))
                     Directory.CreateDirectory(bugSettingsFileDirectory);
-                File.Copy(bugSettingsFileName, settingsFileName);
+                File.Copy(bugSettingsFileName, settingsFileName, true);
                 File.Delete(bugSettingsFileName);
 
                 _AppSettingsPath = settingsFileName;
