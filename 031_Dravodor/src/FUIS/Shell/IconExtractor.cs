@@ -21,7 +21,7 @@ namespace Dravodor.FUIS.Shell
             lock (_IconsCache)
             {
                 Icon result;
-                if (_IconsCache.TryGetValue(fileExtension, out result))
+                if (_IconsCache.TryGetValue(small ? "small:" + fileExtension : fileExtension, out result))
                 {
                     return result;
                 }
@@ -36,8 +36,12 @@ namespace Dravodor.FUIS.Shell
                 File.Create(fooPath).Close();
 
                 result = Icon.ExtractAssociatedIcon(fooPath);
+                if (small)
+                {
+                    result = new Icon(result, 16, 16);
+                }
                 File.Delete(fooPath);
-                _IconsCache[fileExtension] = result;
+                _IconsCache[small ? "small:" + fileExtension : fileExtension] = result;
                 return result;
             }
         }
