@@ -30,7 +30,7 @@ namespace Dravodor.FUIS
         /// The designer properties are in seconds and are stored as TimeSpan values. The
         /// DefaultValue attributes match the field initializers below.
         /// </summary>
-        [Browsable(true), DefaultValue(1), Category("Splash"), Description("Гарантированное время отображения окна в секундах.")]
+        [Browsable(true), DefaultValue(1.0), Category("Splash"), Description("Гарантированное время отображения окна в секундах.")]
         public double GuaranteedShowTime
         {
             get { return _GuaranteedShowTime.TotalSeconds; }
