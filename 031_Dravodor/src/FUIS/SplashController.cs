@@ -39,6 +39,7 @@ namespace Dravodor.FUIS
                 _SplashMessageLoopActive = true;
 
                 object sync = new object();
+                bool ready = false;
 
                 // The splash gets its own STA thread and message loop so it keeps animating while
                 // the caller's thread is busy loading.
@@ -56,7 +57,10 @@ namespace Dravodor.FUIS
                     // Pulse after the handle is created so the waiting caller can marshal calls
                     // onto this thread.
                     lock (sync)
+                    {
+                        ready = true;
                         Monitor.Pulse(sync);
+                    }
 
                     Application.Run(_Splash);
                 });
@@ -69,7 +73,8 @@ namespace Dravodor.FUIS
                 // Blocks until the splash handle exists; without it the Execute call that follows
                 // could target a form with no handle yet.
                 lock (sync)
-                    Monitor.Wait(sync);
+                    while (!ready)
+                        Monitor.Wait(sync);
             }
         }
 
@@ -100,6 +105,7 @@ namespace Dravodor.FUIS
             {
                 _SplashOpacityAnimationFinishedAction();
                 _SplashOpacityAnimationFinishedAction = null;
+                return;
             }
 
             if (_DisposePending)
