@@ -23,7 +23,7 @@ namespace Dravodor.FUIS.SplitterWithButton
             _Splitter = splitter;
             FlatStyle = FlatStyle.Flat;
             FlatAppearance.BorderSize = 0;
-            FlatAppearance.MouseDownBackColor = SystemColors.ControlDarkDark;
+            FlatAppearance.MouseOverBackColor = SystemColors.ControlDarkDark;
             FlatAppearance.MouseDownBackColor = SystemColors.ControlDark;
             Cursor = Cursors.Default;
         }
@@ -72,7 +72,7 @@ namespace Dravodor.FUIS.SplitterWithButton
     {
         private const int ButtonHeight = 100;
         private SplitterButton _Button;
-        private Orientation _Orientation;
+        private Orientation _Orientation = Orientation.Vertical;
         /// <summary>
         /// The splitter starts collapsed, so dragging stays off until the button is clicked.
         /// </summary>
@@ -114,6 +114,8 @@ namespace Dravodor.FUIS.SplitterWithButton
                 // direction follows the Splitter's Dock.
                 if (_Orientation == value) { return; }
                 _Orientation = value;
+                Cursor = _Collapsed ? Cursors.Default : _Orientation == Orientation.Vertical ? Cursors.VSplit : Cursors.HSplit;
+                PerformLayout();
                 _Button.Invalidate();
             }
         }
