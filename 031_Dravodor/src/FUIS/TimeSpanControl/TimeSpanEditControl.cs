@@ -81,7 +81,7 @@ namespace Dravodor.FUIS.TimeSpanControl
                     // Long date uses a fixed day.month.year pattern with time, independent of the
                     // culture.
                     _DateTimePicker.CustomFormat
-                        = "dd.MM.yyyy HH:mm:ss tt";
+                        = "dd.MM.yyyy HH:mm:ss";
                     break;
                 case TimeSpanEditTypeEnum.ShortDate:
                     _DateTimePicker.Visible = true;
