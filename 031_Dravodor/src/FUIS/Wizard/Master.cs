@@ -526,8 +526,8 @@ namespace Dravodor.FUIS.Wizard
                     return;
                 }
 
+                UpdateLayout(value);
                 currentLayout = value;
-                UpdateLayout(currentLayout);
             }
         }
 
@@ -1562,7 +1562,7 @@ namespace Dravodor.FUIS.Wizard
         /// </summary>
         public virtual void SaveComponentSettings()
         {
-            _Settings.DefaultWindowFormLocation = Location;
+            _Settings.DefaultWindowFormLocation = (WindowState == FormWindowState.Minimized) ? RestoreBounds.Location : Location;
             // Minimized is never saved, and the size is saved only in the normal state, so a
             // maximized window does not overwrite the normal size.
             if (WindowState != FormWindowState.Minimized)
