@@ -165,7 +165,7 @@ namespace Dravodor.FUIS.Wizard
 		#region Настоящие public свойства класса.
 		[Browsable(true), Category(DesignerCategory)
 		,Description("Gets/Sets the text that will be displayed in the white portion above the page")
-		,DefaultValue("Page Title"), Localizable(true)]
+		,DefaultValue(""), Localizable(true)]
 		public string PageTitle
 		{
 			get { return title; }
