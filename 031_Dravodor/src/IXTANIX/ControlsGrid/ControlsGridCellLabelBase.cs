@@ -30,7 +30,7 @@ namespace Dravodor.FUIS.ControlsGrid
         public string Text
         {
             get { return Control == null ? _Value : Control.Text; }
-            set { Control.Text = value; }
+            set { _Value = value; if (Control != null) Control.Text = value; }
         }
 
         public virtual Color TextColor
