@@ -14,6 +14,7 @@ namespace Dravodor.FUIS.ControlsGrid
         private LabelEx _LinkLabel;
         private Color _DefaultColor = Color.FromArgb(0, 0, 255);
         private bool _ReadOnly;
+        private Color _LinkTextColor = SystemColors.ControlText;
 
 
         public ControlsGridCellLinkLabel(string value) : base(value)
@@ -41,12 +42,12 @@ namespace Dravodor.FUIS.ControlsGrid
 
             _LinkLabel.ResumeLayout();
 
+            base.Control = _LinkLabel;
+
             // The control must exist before the colours can be applied. _RefreshColor does nothing
             // while ControlCreated is false.
-            _LinkLabel.ReadOnly = this.ReadOnly;
+            _LinkLabel.ReadOnly = _ReadOnly && this.ShowUnderLineForLinkLabel == false;
             _RefreshColor();
-
-            base.Control = _LinkLabel;
         }
 
 
@@ -83,6 +84,7 @@ namespace Dravodor.FUIS.ControlsGrid
             }
             set
             {
+                _LinkTextColor = value;
                 // No return here. With no control, the cast below gives null and the same value is
                 // stored again.
                 if (ControlCreated == false) base.TextColor = value;
@@ -125,7 +127,7 @@ namespace Dravodor.FUIS.ControlsGrid
                     // Each change builds a new Font from the current one, replacing its style
                     // rather than adding to it.
                     _LinkLabel.Font = new Font(_LinkLabel.Font, FontStyle.Underline);
-                    _LinkLabel.LinkColor = base.TextColor;
+                    _LinkLabel.LinkColor = _LinkTextColor;
                 }
                 else
                 {
@@ -135,9 +137,9 @@ namespace Dravodor.FUIS.ControlsGrid
             }
             else
             {
-                if (base.TextColor != SystemColors.ControlText)
+                if (_LinkTextColor != SystemColors.ControlText)
                 {
-                    _LinkLabel.LinkColor = base.TextColor;
+                    _LinkLabel.LinkColor = _LinkTextColor;
                 }
                 else
                 {
