@@ -33,7 +33,7 @@ namespace Dravodor.FUIS.ErrorUI
             set
             {
                 if (ReferenceEquals(_Исключение, value))
-                    _Исключение = value;
+                    return;
 
                 _Исключение = value;
                 _UpdateState();
@@ -63,7 +63,8 @@ namespace Dravodor.FUIS.ErrorUI
                     _RichTextBox.AppendText(Environment.NewLine);
 
                     var font = _RichTextBox.SelectionFont;
-                    _RichTextBox.SelectionFont = new Font(font.FontFamily, 12, FontStyle.Regular, GraphicsUnit.Point, font.GdiCharSet, font.GdiVerticalFont);
+                    using (var fontHeading = new Font(font.FontFamily, 12, FontStyle.Regular, GraphicsUnit.Point, font.GdiCharSet, font.GdiVerticalFont))
+                        _RichTextBox.SelectionFont = fontHeading;
                     _RichTextBox.SelectionColor = Color.Red;
                     _RichTextBox.AppendText(Properties.LocalizableResources.DetailedInformation); //! Подробная информация
                     _RichTextBox.AppendText(Environment.NewLine);
@@ -145,7 +146,8 @@ namespace Dravodor.FUIS.ErrorUI
         private void _ЗаписатьЗаголовокВТекстеИнформации(string заголовок, bool вКонцеНоваяСтрока)
         {
             var fontOld = _RichTextBox.SelectionFont;
-            _RichTextBox.SelectionFont = new Font(fontOld, FontStyle.Bold);
+            var fontBold = new Font(fontOld, FontStyle.Bold);
+            _RichTextBox.SelectionFont = fontBold;
             _RichTextBox.AppendText(заголовок);
             _RichTextBox.AppendText(@":");
             if (вКонцеНоваяСтрока)
@@ -158,6 +160,7 @@ namespace Dravodor.FUIS.ErrorUI
                 _RichTextBox.AppendText(@" ");
                 _RichTextBox.SelectionFont = fontOld;
             }
+            fontBold.Dispose();
         }
 
         private void _СброситьКурсорВТекстеИнформации()
