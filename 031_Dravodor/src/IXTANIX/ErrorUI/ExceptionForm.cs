@@ -22,7 +22,7 @@ namespace Dravodor.FUIS.ErrorUI
         /// Filled in by ScaleControl when the form is auto-scaled; the constructor reads it only
         /// after InitializeComponent.
         /// </summary>
-        private float _FactorScaleHeight;
+        private float _FactorScaleHeight = 1;
 
         private SizeF _ScaleFactor = new SizeF(1, 1);
 
