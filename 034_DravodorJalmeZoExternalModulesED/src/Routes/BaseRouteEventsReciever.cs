@@ -97,7 +97,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.Components.Routes
                 }
                 catch (Exception ex)
                 {
-                    _TraceError(ex.ToString());
+                    _TraceError("{0}", ex.ToString());
                 }
             }
             base.Dispose(disposing);
