@@ -88,7 +88,7 @@ namespace Dravodor.JalmeZo.ExternalModules.DirectoryIntegration.LDAP.Client
 						if (propertyNames != null && propertyNames.Length > 0)
 							searcher.PropertiesToLoad.AddRange(propertyNames);
 
-						var searchResults = searcher.FindAll();
+						using (var searchResults = searcher.FindAll())
 						foreach (SearchResult sr in searchResults)
 						{
 							result.Add(new Dravodor.JalmeZo.ExternalModules.DirectoryIntegration.Interfaces.ActiveDirectoryResultPropertyCollection(sr.Properties));
@@ -124,7 +124,7 @@ namespace Dravodor.JalmeZo.ExternalModules.DirectoryIntegration.LDAP.Client
 						if (propertyNames != null && propertyNames.Length > 0)
 							searcher.PropertiesToLoad.AddRange(propertyNames);
 
-						var searchResults = searcher.FindAll();
+						using (var searchResults = searcher.FindAll())
 						foreach (SearchResult sr in searchResults)
 						{
 							result.Add(new Dravodor.JalmeZo.ExternalModules.DirectoryIntegration.Interfaces.ActiveDirectoryResultPropertyCollection(sr.Properties));
