@@ -105,7 +105,12 @@ namespace Dravodor.JalmeZo.ExternalModules.DirectoryIntegration.LDAP.Protocol.As
 			return;
 		}
 		private static void _StrictReadBytes(System.IO.Stream stream, byte[] bytes) {
-			if(stream.Read(bytes, 0, bytes.Length)!=bytes.Length) throw new System.IO.EndOfStreamException("LBER: decode error: EOF");
+			int offset=0;
+			while(offset<bytes.Length) {
+				int n=stream.Read(bytes, offset, bytes.Length-offset);
+				if(n<=0) throw new System.IO.EndOfStreamException("LBER: decode error: EOF");
+				offset+=n;
+			}
 			return;
 		}
 		private static byte[] _StrictReadBytes(System.IO.Stream stream, int length) {
