@@ -104,7 +104,7 @@ public class LdapServerTests : IDisposable
 		// protocolOp [APPLICATION 30] is no LDAP operation
 		string notice = Exchange("3005 020101 7e00");
 		// extendedResp: protocolError, responseName 1.3.6.1.4.1.1466.20036
-		Assert.StartsWith("02-01-01-78-", notice);
+		Assert.StartsWith("02-01-00-78-", notice);
 		Assert.Contains("-0A-01-02-", notice);
 		Assert.EndsWith("-8A-16-" + BitConverter.ToString(System.Text.Encoding.ASCII.GetBytes("1.3.6.1.4.1.1466.20036")), notice);
 		Assert.Equal(0, _Stream.Read(new byte[1], 0, 1));

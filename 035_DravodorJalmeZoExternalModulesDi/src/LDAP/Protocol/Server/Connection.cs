@@ -195,7 +195,7 @@ namespace Dravodor.JalmeZo.ExternalModules.DirectoryIntegration.LDAP.Protocol.Se
 					catch ( ProtocolException error )
 					{
 						// requestMessage is null if decoding failed, and the transmitter then uses
-						// message ID 1. A failure to send the disconnection notice is swallowed so
+						// message ID 0. A failure to send the disconnection notice is swallowed so
 						// the original exception still propagates.
 						try
 						{
@@ -345,7 +345,7 @@ namespace Dravodor.JalmeZo.ExternalModules.DirectoryIntegration.LDAP.Protocol.Se
 			Asn1.ICodec codec)
 		{
 			// Used when the request could not be decoded and its ID is unknown.
-			_MessageID = requestMessage == null ? (MessageID)1 : requestMessage.messageID;
+			_MessageID = requestMessage == null ? (MessageID)0 : requestMessage.messageID;
 			_Stream = stream;
 			_Codec = codec;
 		}
