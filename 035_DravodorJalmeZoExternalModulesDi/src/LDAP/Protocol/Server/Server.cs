@@ -114,8 +114,19 @@ namespace Dravodor.JalmeZo.ExternalModules.DirectoryIntegration.LDAP.Protocol.Se
 
 			_StopPending = false;
 
-			_TCPListener = new TcpListener(this._EndPoint);
-			_TCPListener.Start();
+			try
+			{
+				_TCPListener = new TcpListener(this._EndPoint);
+				_TCPListener.Start();
+			}
+			catch
+			{
+				lock(this)
+				{
+					_Running = false;
+				}
+				throw;
+			}
 
 			_ServerThread = new MonitoredThread(new ThreadStart(_ServerThreadProcedure), "DirectoryIntegration.LDAP.Protocol.Server");
 			_ServerThread.Start();
@@ -137,6 +148,10 @@ namespace Dravodor.JalmeZo.ExternalModules.DirectoryIntegration.LDAP.Protocol.Se
 			// Set before the listener stops so that the accept thread and handlers treat the
 			// resulting socket errors as shutdown.
 			_StopPending = true;
+			lock(this)
+			{
+				Monitor.PulseAll(this);
+			}
 
 
 			// Stopping TCP listener resulting in shutdown of server thread.
@@ -207,10 +222,15 @@ namespace Dravodor.JalmeZo.ExternalModules.DirectoryIntegration.LDAP.Protocol.Se
 						// Pulse. The connection is already accepted, so that client waits with its
 						// socket open. With a limit of 8 and 8 clients, the 9th waits until one
 						// closes.
-						if ( _MaximalClientsNumber != 0 && _Clients.Count >= _MaximalClientsNumber )
+						if ( !_StopPending && _MaximalClientsNumber != 0 && _Clients.Count >= _MaximalClientsNumber )
 						{
 							TraceSource.Instance.TraceVerbose("Maximal client connections number ({0}) reached. Waiting until free connection appears.", _MaximalClientsNumber);
 							Monitor.Wait(this);
+						}
+						if ( _StopPending )
+						{
+							tcpClient.Close();
+							return;
 						}
 						_Clients.Add(tcpClient);
 					}
