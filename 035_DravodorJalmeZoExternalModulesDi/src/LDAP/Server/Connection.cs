@@ -33,8 +33,9 @@ namespace Dravodor.JalmeZo.ExternalModules.DirectoryIntegration.LDAP.Server {
 					try {
 						jalmeZoUserSession=jalmeZoServerSession.Login(username, password);
 					} catch(System.Exception exception) {
-						return new Protocol.BindResponse((Enumerated)49, string.Empty, exception.ToString(), null, null);
+						return new Protocol.BindResponse((Enumerated)49, string.Empty, exception.Message, null, null);
 					}
+					if(this._JalmeZoDataStorageDSE!=null) this._JalmeZoDataStorageDSE.Dispose();
 					this._JalmeZoDataStorageDSE=new DataStorage.ObjectEntry(jalmeZoServerSession, jalmeZoUserSession);
 					this._BoundDN=username;	// Automatically confirms authentication
 					return new Protocol.BindResponse((Enumerated)0);
@@ -65,6 +66,10 @@ namespace Dravodor.JalmeZo.ExternalModules.DirectoryIntegration.LDAP.Server {
             base.Dispose(disposing);
 			if(disposing) {
 				this._JalmeZoServerSessionsDSE=null;
+				if(this._JalmeZoDataStorageDSE!=null) {
+					this._JalmeZoDataStorageDSE.Dispose();
+					this._JalmeZoDataStorageDSE=null;
+				}
 			}
 		}
  	}
