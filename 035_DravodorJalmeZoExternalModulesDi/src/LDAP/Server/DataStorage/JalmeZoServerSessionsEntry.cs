@@ -224,7 +224,7 @@ namespace Dravodor.JalmeZo.ExternalModules.DirectoryIntegration.LDAP.Server.Data
 					DNMatch match = FindJalmeZoServerSessionByDN(searchDN, out jalmeZoServerSession);
 					if (match == DNMatch.Strict)
 						_TransmitSearchResponseForJalmeZoServerSession(responseTransmitter, jalmeZoServerSession);
-					else if (match == DNMatch.Inner)
+					else if (match == DNMatch.Inner && scope == SearchRequest.BaseObject)
 						Searcher.LinkedSearch(searchRequest, responseTransmitter, searchDN, scope, linkedDSEs, jalmeZoServerSession);
 				}
 			}
