@@ -119,16 +119,21 @@ namespace Dravodor.JalmeZo.MSWordTemplate.Plugin.Tests
             _Client.WaitForWindow(window);
             try
             {
-                // Import template: the user picks the Word file in the open dialog; Word opens the template's copy of it.
+                // Import template: the user goes to the Word file's folder in the open dialog (it opens in the folder Mono's dialog
+                // remembers, which may be gone) and picks the file there; Word opens the template's copy of it.
                 var imported = _Client.BeginOnUi(() => Perform(window, ImportTemplate));
                 Form dialog = _Client.WaitForForm(f => f.Visible && f.GetType().Name == "DialogForm", 30, imported);
                 _Client.OnUi(() =>
                 {
-                    Controls(dialog).OfType<ComboBox>().Single(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown).Text = source;
-                    Controls(dialog).OfType<Button>().Single(b => b.Text.Replace("&", "") == "Open").PerformClick();
+                    foreach (string typed in new[] { folder, source })
+                    {
+                        Controls(dialog).OfType<ComboBox>().Single(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown).Text = typed;
+                        Controls(dialog).OfType<Button>().Single(b => b.Text.Replace("&", "") == "Open").PerformClick();
+                    }
                 });
                 Word._Application word = null;
-                PluginClient.WaitUntil(30, () => imported() != null || (word = Word(window)) != null && _Client.OnUi(() => word.Documents.Count) == 1);
+                PluginClient.WaitUntil(30, () => imported() != null || (word = Word(window)) != null && _Client.OnUi(() => word.Documents.Count) == 1,
+                    () => "message boxes shown: " + string.Join("; ", _Client.TakeShownMessages()));
                 Assert.Null(imported());
                 Assert.Equal("Order form " + suffix + ".docx", _Client.OnUi(() => Path.GetFileName(word.ActiveDocument.FullName)));
 
