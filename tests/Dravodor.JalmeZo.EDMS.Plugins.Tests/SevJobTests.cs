@@ -154,17 +154,27 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Tests
             }
         }
 
-        /// <summary>Brings the window's inplace form of the given unique name to the front (its tab), as the user clicks it.</summary>
+        /// <summary>Brings the window's inplace form of the given unique name to the front (its tab), as the user clicks it, until the
+        /// window has activated it. A tab's form is activated as the tab is first shown or painted; on a loaded machine the first tab's
+        /// late paint can activate that tab's form after ours, and clicking the selected tab again does nothing, so, as the user does,
+        /// another tab is clicked and then ours again.</summary>
         object Page(IWindowForm window, string formUniqueName)
         {
-            return _Client.OnUi(() =>
+            var container = ((IDefaultWindowForm)window).InplaceFormCollectionContainer;
+            var view = _Client.OnUi(() => container.Cast<IInplaceFormView>().Single(v => v.FormUniqueName == formUniqueName));
+            Func<bool> active = () => container.ActiveFormViews != null && container.ActiveFormViews.Any(v => v.FormUniqueName == formUniqueName);
+            PluginClient.WaitUntil(30, () => _Client.OnUi(() =>
             {
-                var view = ((IDefaultWindowForm)window).InplaceFormCollectionContainer.Cast<IInplaceFormView>().Single(v => v.FormUniqueName == formUniqueName);
                 Control tab = view.InplaceForm.Control;
                 while (tab != null && !(tab is TabPage)) tab = tab.Parent;
-                if (tab != null && tab.Parent != null) ((TabControl)tab.Parent).SelectedTab = (TabPage)tab;
-                return (object)view.InplaceForm;
-            });
+                if (active() || tab == null || tab.Parent == null) return true;
+                var tabs = (TabControl)tab.Parent;
+                if (tabs.SelectedTab == tab) tabs.SelectedTab = tabs.TabPages.Cast<TabPage>().First(p => p != tab);
+                tabs.SelectedTab = (TabPage)tab;
+                tab.Refresh();
+                return active();
+            }), () => _Client.OnUi(() => string.Join(", ", (container.ActiveFormViews ?? new IInplaceFormView[0]).Select(v => v.FormUniqueName))));
+            return _Client.OnUi(() => (object)view.InplaceForm);
         }
 
         /// <summary>Runs the command as its button does (it shows modal dialogs: it runs on without waiting), until it ends.</summary>
