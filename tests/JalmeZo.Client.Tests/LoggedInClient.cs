@@ -31,6 +31,8 @@ namespace JalmeZo.Client.Tests
 			Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(LoggedInClient).Assembly.Location), "..", "JalmeZo.Client"));
 
 		readonly Thread _UiThread;
+		/// <summary>The thread that runs the client's message loop (the one client of the process).</summary>
+		static Thread _ClientThread;
 		readonly StringBuilder _Trace = new StringBuilder();
 		readonly ClientTraceListener _Listener;
 
@@ -67,6 +69,7 @@ namespace JalmeZo.Client.Tests
 				catch (Exception e) { failure = e; }
 			}) { IsBackground = true, Name = "JalmeZo client UI" };
 			_UiThread.SetApartmentState(ApartmentState.STA);
+			_ClientThread = _UiThread;
 			_UiThread.Start();
 
 			// The login dialog as a user fills it: server, login and password (through the control's connection
@@ -100,17 +103,20 @@ namespace JalmeZo.Client.Tests
 
 		public static T OnUi<T>(Control owner, Func<T> func)
 		{
-			// Mono sets a form Visible before it makes its handle, and until then InvokeRequired is false on every thread: a call
-			// made then ran on the test's thread and made the form's controls there (their Dispose then waited for that thread).
+			// Mono sets a form Visible before it makes its handle, and it marks the handle made before it records the thread that made
+			// it, which InvokeRequired reads: until then InvokeRequired is false on every thread, and a call made then ran on the test's
+			// thread and made the form's controls there (their Dispose then waited for that thread; a tab page's activation waited for
+			// the client's thread while that thread waited for the page's controls: a CI run hung). So a call is posted to the client's
+			// thread unless it runs there already.
 			WaitUntil(60, () => owner.IsHandleCreated || owner.IsDisposed);
-			if (!owner.InvokeRequired) return func();
+			if (Thread.CurrentThread == _ClientThread || !owner.IsHandleCreated) return func();
 			Exception failure = null;
 			T result = default(T);
-			owner.Invoke((MethodInvoker)(() =>
+			owner.EndInvoke(owner.BeginInvoke((MethodInvoker)(() =>
 			{
 				try { result = func(); }
 				catch (Exception e) { failure = e; }
-			}));
+			})));
 			if (failure != null) throw new InvalidOperationException("On the client's UI thread: " + failure.Message, failure);
 			return result;
 		}
