@@ -22,6 +22,22 @@ namespace Dravodor.JalmeZo.ExternalModules.DirectoryIntegration.LDAP.Server.Data
 		private const string OIDAttributeName = "oid";
 		private const string OIDAttributeNameEquals = OIDAttributeName + "=";
 
+		private static string EscapeDNValue(string value)
+		{
+			if (string.IsNullOrEmpty(value))
+				return value;
+			var sb = new System.Text.StringBuilder(value.Length * 2);
+			for (int i = 0; i < value.Length; i++)
+			{
+				char c = value[i];
+				if (c == ',' || c == '+' || c == '"' || c == '\\' || c == '<' || c == '>' || c == ';' || c == '='
+					|| (i == 0 && (c == '#' || c == ' ')) || (i == value.Length - 1 && c == ' '))
+					sb.Append('\\');
+				sb.Append(c);
+			}
+			return sb.ToString();
+		}
+
 		/// <summary>
 		/// Builds the DN of one object from the search DN: any "oid" component is removed from the
 		/// search DN, and "cn=&lt;display name&gt;," is prepended when the display name is a
@@ -49,7 +65,7 @@ namespace Dravodor.JalmeZo.ExternalModules.DirectoryIntegration.LDAP.Server.Data
 			if (properties[0][0].Value.Discriminator == 30)
 			{
 				result = properties[0][0].Value.GetstrVal();
-				result = DisplayNameAttributeNameEquals + result + ',';
+				result = DisplayNameAttributeNameEquals + EscapeDNValue(result) + ',';
 			}
 			else
 				result = string.Empty;
@@ -96,7 +112,7 @@ namespace Dravodor.JalmeZo.ExternalModules.DirectoryIntegration.LDAP.Server.Data
 			{
 				string displayName = displayNames[i];
 				if (!string.IsNullOrEmpty(displayName))
-					displayName = DisplayNameAttributeNameEquals + displayName + ',';
+					displayName = DisplayNameAttributeNameEquals + EscapeDNValue(displayName) + ',';
 				else
 					displayName = string.Empty;
 
