@@ -60,15 +60,15 @@ namespace Dravodor.JalmeZo.ExternalModules.DirectoryIntegration
 		public global::FD.IUserSession Login(string login, string password)
 		{
 			// Builds a connection string of the form
-			// "AuthenticationAlgorithm=JalmeZo;Login=…;Password=…". Values are inserted as they
-			// are, so a ';' or '=' inside login or password would change how the string is split.
+			// "AuthenticationAlgorithm=JalmeZo;Login=…;Password=…". Login and password are escaped,
+			// so a ';' or '=' inside them cannot change how the string is split.
 			return FDC.Connector.Connect(
 				string.Format("{0}=JalmeZo;{1}={2};{3}={4}",
 				"AuthenticationAlgorithm"
 				, "Login"
-				, login
+				, FDC.ConnectionString.EscapeSymbols.Normalize(login)
 				, "Password"
-				, password)
+				, FDC.ConnectionString.EscapeSymbols.Normalize(password))
 				, InternalUserSession.AccessRoot);
 		}
 
