@@ -47,7 +47,10 @@ namespace Dravodor.JalmeZo.ExternalModules.DirectoryIntegration.Utility
 			// another local client that reached the listener first.
 			if (!this._TcpClientB.Client.RemoteEndPoint.Equals(this._TcpClientA.Client.LocalEndPoint)
 					|| !this._TcpClientB.Client.LocalEndPoint.Equals(this._TcpClientA.Client.RemoteEndPoint))
+			{
+				this.Dispose();
 				throw new ApplicationException(Resource.Mistiming);
+			}
 		}
 
 		private void _TcpListenerAcceptTcpClientAsyncCallback(IAsyncResult ar)
