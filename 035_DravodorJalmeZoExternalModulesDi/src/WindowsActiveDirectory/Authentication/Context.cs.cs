@@ -253,7 +253,8 @@ namespace Dravodor.JalmeZo.ExternalModules.DirectoryIntegration.WindowsActiveDir
 																	// filter's structure. The search matches either cn
 																	// or sAMAccountName.
 																	string escapedLogin = _EscapeLdapFilterValue(this._Login);
-																	DirectorySearcher directorySearcher = domainController.GetDirectorySearcher();
+																	using (DirectorySearcher directorySearcher = domainController.GetDirectorySearcher())
+																	{
 																	directorySearcher.Filter = "(&(objectClass=user)(|(cn=" + escapedLogin + ")(sAMAccountName=" + escapedLogin + ")))";
 																	directorySearcher.PropertiesToLoad.Add("name");
 																	directorySearcher.PropertiesToLoad.Add("cn");
@@ -294,6 +295,7 @@ namespace Dravodor.JalmeZo.ExternalModules.DirectoryIntegration.WindowsActiveDir
 																		{
 																		}
 																	}
+																	}
 																}
 															}
 															catch
@@ -305,8 +307,8 @@ namespace Dravodor.JalmeZo.ExternalModules.DirectoryIntegration.WindowsActiveDir
 															// Unlike the directory branch, a failure of this
 															// local account lookup is not caught here. It ends
 															// the decision as refused.
-															DirectoryEntry localComputerDirectoryEntry = new DirectoryEntry("WinNT://" + Environment.MachineName + ",Computer");
-															DirectoryEntry userDirectoryEntry = localComputerDirectoryEntry.Children.Find(this._Login, "user");
+															using (DirectoryEntry localComputerDirectoryEntry = new DirectoryEntry("WinNT://" + Environment.MachineName + ",Computer"))
+															using (DirectoryEntry userDirectoryEntry = localComputerDirectoryEntry.Children.Find(this._Login, "user"))
 															{
 																try
 																{
