@@ -331,13 +331,13 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.ExternalModules
 		/// <returns>New ref count.</returns>
 		public virtual int AddRef()
 		{
+			int newRefCount;
 			lock (this)
 			{
-				_RefCount++;
+				newRefCount = ++_RefCount;
 			}
-			// Read outside the lock, so a concurrent call can change the value before it is
-			// returned.
-			return _RefCount;
+			// Captured inside the lock, so the returned value is the one this call produced.
+			return newRefCount;
 		}
 
 		/// <summary>
@@ -352,10 +352,10 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.ExternalModules
 				oldRefCount = _RefCount--;
 			}
 
-			if (oldRefCount == 0)
+			if (oldRefCount == 1)
 				Dispose();
 
-			return _RefCount;
+			return oldRefCount - 1;
 		}
 
 		/// <summary>

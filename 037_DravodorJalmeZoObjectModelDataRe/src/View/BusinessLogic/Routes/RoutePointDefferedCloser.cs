@@ -14,7 +14,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rou
     public class RoutePointDefferedCloser : IRoutePointDefferedCloser, IDisposable
     {
         private readonly ICacheManager _CacheManager;
-        private readonly ObjRefControl<IRouteManager> _RouteManager;
+        private ObjRefControl<IRouteManager> _RouteManager;
         private readonly OID _RouteOID;
         private readonly OID _PointOID;
         private IRoutePointDefferedSaver _ParentDefferedSaver;
@@ -23,6 +23,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rou
         {
             _CacheManager = cacheManager;
             _RouteManager = routeManager;
+            // Own reference, so the manager outlives the control that handed it over.
+            if (_RouteManager != null)
+                _RouteManager.AddRef();
             _RouteOID = routeOID;
             _PointOID = pointOID;
         }
@@ -66,6 +69,11 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rou
         public void Dispose()
         {
             ParentDefferedSaver = null;
+            if (_RouteManager != null)
+            {
+                _RouteManager.Release();
+                _RouteManager = null;
+            }
         }
     }
 }

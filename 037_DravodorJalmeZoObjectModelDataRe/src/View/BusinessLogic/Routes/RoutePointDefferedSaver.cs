@@ -31,6 +31,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rou
         {
             _CacheManager = cacheManager;
             _RouteManager = routeManager;
+            // Own reference, so the manager outlives the control that handed it over.
+            if (_RouteManager != null)
+                _RouteManager.AddRef();
             _RouteOID = routeOID;
             _PointHolder = pointHolder;
             if (_PointHolder != null)
@@ -160,6 +163,8 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rou
             _PointHolder.AfterSave -= _PointHolder_AfterSave;
             _PointHolder.Disposing -= _PointHolder_Disposing;
             _PointHolder = null;
+            if (_RouteManager != null)
+                _RouteManager.Release();
             EventHandler handler = Disposed;
             if (handler != null)
                 handler(this, EventArgs.Empty);
