@@ -247,7 +247,9 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
 			{
 				// String conversion yields the display name, matching what ToString returns for
 				// list and grid display.
-				return (value as ObjectDescriptor).ToString();
+				ObjectDescriptor descriptor = value as ObjectDescriptor;
+				if ((object)descriptor != null)
+					return descriptor.ToString();
 			}
 
 			// Call the base version to perform all other conversions
