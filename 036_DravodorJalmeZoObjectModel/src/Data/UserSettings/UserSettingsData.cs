@@ -157,8 +157,14 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.UserSettings
 		public string TimeFormatPattern
 		{
 			get { return _TimeFormatPattern; }
-			// Unlike the other patterns, changing this one does not mark the settings dirty.
-			set { _TimeFormatPattern = value; }
+			// Like the other patterns, changing this one marks the settings dirty.
+			set
+			{
+				if (_TimeFormatPattern != value)
+					Dirty = true;
+
+				_TimeFormatPattern = value;
+			}
 		}
 
 		#region BackUp/Restore
