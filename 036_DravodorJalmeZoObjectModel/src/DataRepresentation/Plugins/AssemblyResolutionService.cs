@@ -63,12 +63,15 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins
 			// count as one entry.
 			directoryPath = System.IO.Path.GetFullPath( directoryPath );
 
-			if ( _AddedProbingPaths.ContainsKey( directoryPath ) )
+			lock ( typeof( AssemblyResolutionService ) )
 			{
-				return;
-			}
+				if ( _AddedProbingPaths.ContainsKey( directoryPath ) )
+				{
+					return;
+				}
 
-			_AddedProbingPaths.Add( directoryPath, null );
+				_AddedProbingPaths.Add( directoryPath, null );
+			}
 		}
 
 		public static void
