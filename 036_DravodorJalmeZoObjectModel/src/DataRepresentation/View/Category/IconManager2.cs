@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Runtime.InteropServices;
 using DS;
 using Dravodor.JalmeZo.ObjectModel.Data;
 using Dravodor.TemplateLibrary;
@@ -16,12 +17,13 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Category
         #region Fields
         /// <summary>
         /// Server GUID string -&gt; category OID -&gt; icon type -&gt; index into ImageList;
-        /// entries are only added, never removed.
+        /// entries are cleared when SetSize rebuilds the ImageList.
         /// </summary>
         static Dictionary<string, Dictionary<OID, Dictionary<IconManager.IconTypes, int>>>
             _SessionNameOnCategoryNameOnIconIndex =
                 new Dictionary<string, Dictionary<OID, Dictionary<IconManager.IconTypes, int>>>();
         static System.Drawing.Color _BackColor = System.Drawing.Color.FromArgb(0xFF, 0xFF, 0xFF);
+        static readonly object _Lock = new object();
         #endregion
 
         #region Static Methods
@@ -36,9 +38,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Category
         static Dictionary<int, System.Drawing.Icon> _Icons = new Dictionary<int, System.Drawing.Icon>();
         public static System.Drawing.Icon GetIcon(int index)
         {
-            // _ImageList doubles as the lock object shared with _GetIconIndex, so reads of _Icons
+            // _Lock is shared with _GetIconIndex and SetSize, so reads of _Icons
             // see completed updates.
-            lock (_ImageList)
+            lock (_Lock)
             {
 
                 System.Drawing.Icon icon;
@@ -81,9 +83,13 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Category
 
         public static void SetSize(System.Drawing.Size size)
         {
-            // Builds a new ImageList and drops all cached bitmaps, but the per-server index map is
-            // kept, so indexes cached earlier can point past the end of the new list.
-            _Initialize(size);
+            lock (_Lock)
+            {
+                // Builds a new ImageList and drops all cached bitmaps; the per-server index map is
+                // cleared as well, so indexes are assigned again against the new list.
+                _SessionNameOnCategoryNameOnIconIndex.Clear();
+                _Initialize(size);
+            }
         }
 
         /// <summary>
@@ -146,7 +152,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Category
 
             int iconIndex;
 
-            lock (_ImageList)
+            lock (_Lock)
             {
 
                 Dictionary<OID, Dictionary<IconManager.IconTypes, int>> categoryNameOnIconIndex;
@@ -260,13 +266,13 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Category
 
                 if (iconIndex != null)
                 {
-                    _Icons[iconIndex.Value] = System.Drawing.Icon.FromHandle(bmp.GetHicon());
+                    _SetIcon(iconIndex.Value, bmp);
                     return iconIndex.Value;
                 }
                 else
                 {
                     // A new image was appended last, so its index is Count - 1.
-                    _Icons[ImageList.Images.Count - 1] = System.Drawing.Icon.FromHandle(bmp.GetHicon());
+                    _SetIcon(ImageList.Images.Count - 1, bmp);
                     return ImageList.Images.Count - 1;
                 }
             }
@@ -280,6 +286,26 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Category
         static System.Drawing.Image FixSize(System.Drawing.Image bitmap)
         {
             return IconManager.FixSize(bitmap, _ImageList.ImageSize);
+        }
+
+        [DllImport("user32.dll")]
+        static extern bool DestroyIcon(IntPtr hIcon);
+
+        static void _SetIcon(int index, System.Drawing.Bitmap bmp)
+        {
+            IntPtr hIcon = bmp.GetHicon();
+            try
+            {
+                // The clone owns its own handle; a replaced icon may still be held by a caller of
+                // GetIcon, so it is left to the garbage collector.
+                using (System.Drawing.Icon icon = System.Drawing.Icon.FromHandle(hIcon))
+                    _Icons[index] = (System.Drawing.Icon)icon.Clone();
+            }
+            finally
+            {
+                if (Environment.OSVersion.Platform == PlatformID.Win32NT)
+                    DestroyIcon(hIcon);
+            }
         }
     }
 }
