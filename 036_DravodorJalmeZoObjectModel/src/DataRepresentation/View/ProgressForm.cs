@@ -180,10 +180,13 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View
                 else
                 {
                     _ProgressTmp += _ProgressStep;
-                    // A truncated value of 0 goes through the Progress setter, where 0 switches
+                    // A truncated value of 0 is not passed to the Progress setter, where 0 switches
                     // the bar back to marquee. With 200 steps, the first step gives 0.5, which
                     // truncates to 0.
-                    Progress = (int)_ProgressTmp;
+                    if ((int)_ProgressTmp != 0)
+                    {
+                        Progress = (int)_ProgressTmp;
+                    }
                 }
             });
         }
