@@ -187,6 +187,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View
 		/// </summary>
 		public void Dispose()
 		{
+			CanClose = true;
 			if (Thread != null)
 				Thread.Abort();
 		}
