@@ -122,7 +122,11 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation
             }
             set
             {
+                if (this._Menu != null)
+                    this._Menu.Closed -= this._Menu_Closed;
                 this._Menu = value;
+                if (this._Menu != null)
+                    this._Menu.Closed += this._Menu_Closed;
             }
         }
         #endregion
