@@ -49,7 +49,10 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation
                 {
                     ICategoryDescriptionHolder[] categories = attribute.Session.CategoriesManager.FindCategories("JalmeZo.System.Object");
                     if ((categories == null) || (categories.Length == 0) || (categories[0] == null))
+                    {
+                        selectionHelper.BrowserForm.ObjectsTree.Clear();
                         return null;
+                    }
                     categoryToSelect = categories[0];
                 }
                 selectionHelper.SetSelectionRestrictCategory(categoryToSelect, true);
@@ -60,9 +63,12 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation
                 else
                     selectionHelper.MultiSelect = PropertyTag.IsMultivalue(attribute.Tag.Type);
                 selectionHelper.BrowserForm.ShowModal();
-                // A cancelled dialog gives null, and the tree is left as it was.
+                // A cancelled dialog gives null, and the tree is cleared.
                 if (!selectionHelper.SelectionOccured)
+                {
+                    selectionHelper.BrowserForm.ObjectsTree.Clear();
                     return null;
+                }
                 OID[] resOIDs = selectionHelper.SelectedOIDs;
                 // The result is read before Clear, because clearing the tree may reset the
                 // selection.
