@@ -158,8 +158,8 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rou
 		/// <summary>
 		/// Fills RouteInfos with one slot per requested category, indexed like
 		/// RequestedRoutesCategories; unmatched slots stay null. If the document has no routes,
-		/// RouteInfos stays null. The dictionary is not cleared, so routes from earlier calls
-		/// remain candidates.
+		/// RouteInfos stays null. The dictionary is rebuilt from the routes returned by each
+		/// call.
 		/// </summary>
 		public void LoadRoutesInfo(RoutePointFields routePointFields)
 		{
@@ -178,6 +178,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rou
 			
 			int i;
 			Route2 route2;
+			this._RoutesDictionary.Clear();
 			for (i = 0; i < routes.Length; i++)
 			{
 				route2 = routes[i] as Route2;

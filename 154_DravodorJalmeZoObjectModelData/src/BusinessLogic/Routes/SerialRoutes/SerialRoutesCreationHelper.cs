@@ -55,6 +55,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.Routes.SerialRoutes
 
 			if (routes == null || routes.Length == 0) return;
 
+			_RoutesDictionary.Clear();
 			foreach (Route route in routes)
 			{
 				Route2 route2 = route as Route2;
