@@ -8,7 +8,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.BackgroundTasks
 	using T_OID = DS.OID;
 
 	/// <summary>
-	/// All instances share one static worker thread. Disposing any instance stops it for all, and
+	/// All instances share one static worker thread. Disposing the last live instance stops it, and
 	/// the next constructor starts a new one.
 	/// </summary>
 	internal class BackgroundTaskManager : Holder, IBackgroundTaskManager
@@ -17,6 +17,8 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.BackgroundTasks
 		#region IBackgroundTaskManager Members
 
 		private static BackgroundTaskManagerWorker _BackgroundTaskManagerWorker;
+		private static int _UserCount;
+		private bool _Released;
 
 		public BackgroundTaskManager(JalmeZoSession jalmeZoSession)
 			: base(jalmeZoSession)
@@ -26,6 +28,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.BackgroundTasks
 			{
 				if (_BackgroundTaskManagerWorker == null)
 					_BackgroundTaskManagerWorker = new BackgroundTaskManagerWorker();
+				_UserCount++;
 			}
 		}
 
@@ -76,8 +79,19 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.BackgroundTasks
 		{
 			if (disposing)
 			{
-				BackgroundTaskManagerWorker aBackgroundTaskManagerWorker = _BackgroundTaskManagerWorker;
-				_BackgroundTaskManagerWorker = null;
+				BackgroundTaskManagerWorker aBackgroundTaskManagerWorker = null;
+				lock (typeof(BackgroundTaskManagerWorker))
+				{
+					if (!_Released)
+					{
+						_Released = true;
+						if (--_UserCount == 0)
+						{
+							aBackgroundTaskManagerWorker = _BackgroundTaskManagerWorker;
+							_BackgroundTaskManagerWorker = null;
+						}
+					}
+				}
 				if (aBackgroundTaskManagerWorker != null)
 					aBackgroundTaskManagerWorker.Dispose();
 			}
@@ -189,6 +203,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.BackgroundTasks
 				// Blocks until the current task finishes, so Dispose can wait on a long-running
 				// task.
 				_Thread.Join();
+				_AutoResetEvent.Close();
 			}
 		}
 	}

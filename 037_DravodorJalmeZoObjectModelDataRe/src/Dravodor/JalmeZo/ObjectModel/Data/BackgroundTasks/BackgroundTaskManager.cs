@@ -130,15 +130,18 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.BackgroundTasks
 				_AutoResetEvent.Set();
 				
 				_Thread.Join();
+				_AutoResetEvent.Close();
 			}
 
 			#endregion
 		}
 
 		/// <summary>
-		/// Static, so disposing any one manager stops the worker for all of them.
+		/// Static and shared; the worker stops when the last live manager is disposed.
 		/// </summary>
 		static BackgroundTaskManagerWorker _BackgroundTaskManagerWorker;
+		static int _UserCount;
+		bool _Released;
 
 		public BackgroundTaskManager( JalmeZoSession jalmeZoSession )
 			: base( jalmeZoSession )
@@ -148,6 +151,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.BackgroundTasks
 			{
 				if( _BackgroundTaskManagerWorker == null)
 					_BackgroundTaskManagerWorker = new BackgroundTaskManagerWorker();
+				_UserCount++;
 			}
 		}
 
@@ -196,8 +200,19 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.BackgroundTasks
 		{
 			if (disposing == true)
 			{
-				BackgroundTaskManagerWorker btmw = _BackgroundTaskManagerWorker;
-				_BackgroundTaskManagerWorker = null;
+				BackgroundTaskManagerWorker btmw = null;
+				lock (typeof(BackgroundTaskManagerWorker))
+				{
+					if (!_Released)
+					{
+						_Released = true;
+						if (--_UserCount == 0)
+						{
+							btmw = _BackgroundTaskManagerWorker;
+							_BackgroundTaskManagerWorker = null;
+						}
+					}
+				}
 				if (btmw != null)
 					btmw.Dispose();
 			}
