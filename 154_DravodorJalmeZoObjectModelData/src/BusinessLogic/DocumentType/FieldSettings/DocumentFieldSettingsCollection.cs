@@ -144,9 +144,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.DocumentType.FieldSett
             if(array.Rank != 1 || index >= array.Length || index + this.Count > array.Length)
                 throw new ArgumentException();
 
-            // The cast throws if the list holds an IFieldSettings that is not a FieldSettings,
-            // which this[int] set and Insert allow.
-            foreach(FieldSettings item in this)
+            foreach(IFieldSettings item in this)
             {
                 array[index] = item;
                 index++;
@@ -238,6 +236,8 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.DocumentType.FieldSett
                     item.DisplayIndex = element.Order;
                     item.Visible = element.Selected;
                     item.Width = element.Width;
+                    if(element.Name != attribute.Name)
+                        item.DisplayName = element.Name;
                     this.Add(item);
                 }
             }
@@ -330,7 +330,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.DocumentType.FieldSett
         #region IList<IFieldSettingsEx> Members
 
         /// <summary>
-        /// Stores a copy owned by this collection but returns the argument rather than the copy.
+        /// Stores a copy owned by this collection and returns the copy.
         /// Copying raises CollectionChanged once for each changed property.
         /// </summary>
         public IFieldSettings Add(IFieldSettings baseFieldSettings)
@@ -343,7 +343,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.DocumentType.FieldSett
 
             this._InnerList.Add(item);
             ChangeDirty(true, false);
-            return baseFieldSettings;
+            return item;
         }
 
         #endregion

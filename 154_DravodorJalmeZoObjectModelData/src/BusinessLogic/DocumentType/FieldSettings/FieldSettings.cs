@@ -33,15 +33,16 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.DocumentType.FieldSett
         }
 
         /// <summary>
-        /// Equality is by attribute tag. Throws if obj is not a FieldSettings or either Attribute
-        /// is null.
+        /// Equality is by attribute tag. If obj is not a FieldSettings or either Attribute is
+        /// null, only the same instance is equal.
         /// </summary>
         public override bool Equals(object obj)
         {
-            if(obj == null)
-                return false;
+            FieldSettings other = obj as FieldSettings;
+            if(other == null || this.Attribute == null || other.Attribute == null)
+                return ReferenceEquals(this, obj);
 
-            return PropertyTag.Equals(this.Attribute.Tag, ((FieldSettings)obj).Attribute.Tag);
+            return PropertyTag.Equals(this.Attribute.Tag, other.Attribute.Tag);
         }
 
         #region IFieldSettings Members
@@ -150,12 +151,11 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.DocumentType.FieldSett
         #region IFieldSettings Members
 
         /// <summary>
-        /// The hash uses DisplayIndex while Equals uses the tag. Items can therefore be equal yet
-        /// hash differently.
+        /// The hash uses the attribute tag, like Equals.
         /// </summary>
         public override int GetHashCode()
         {
-            return this.DisplayIndex.GetHashCode();
+            return this.Attribute == null ? 0 : PropertyTag.EqualityComparer.Instance.GetHashCode(this.Attribute.Tag);
         }
 
         #endregion

@@ -186,7 +186,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.DocumentType.FieldSett
 				throw new ArgumentException();
 			}
 
-			foreach (FieldSettings item in this)
+			foreach (IFieldSettings item in this)
 			{
 				array[index] = item;
 				++index;
@@ -273,11 +273,15 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.DocumentType.FieldSett
 					if (itemDict.TryGetValue(holder.Tag, out element))
 					{
 						FieldSettings settings = new FieldSettings(this, holder);
-						// These setters compare against the defaults (0 and true). When the value
+						// These setters compare against the defaults (0, null and true). When the value
 						// differs they call ChangeDirty with userChange set, so CollectionChanged
 						// fires during load.
 						settings.DisplayIndex = element.Order;
 						settings.Visible = element.Selected;
+						if (element.Name != holder.DisplayName)
+						{
+							settings.DisplayName = element.Name;
+						}
 
 						// This resolves to the IFieldSettings overload, which stores a copy of
 						// these settings rather than this instance.
@@ -360,7 +364,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.DocumentType.FieldSett
 			_InnerList.Add(settings);
 			ChangeDirty(true, false);
 
-			return baseFieldSettings;
+			return settings;
 		}
 
 		internal class FieldSettings : IFieldSettings, IComparable
@@ -422,12 +426,13 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.DocumentType.FieldSett
 
 			public override bool Equals(object obj)
 			{
-				if (obj == null)
+				FieldSettings other = obj as FieldSettings;
+				if (other == null || Attribute == null || other.Attribute == null)
 				{
-					return false;
+					return ReferenceEquals(this, obj);
 				}
 
-				return Dravodor.JalmeZo.ApplicationServer.Converters.PropertyTag.Equals(Attribute.Tag, ((FieldSettings)obj).Attribute.Tag);
+				return Dravodor.JalmeZo.ApplicationServer.Converters.PropertyTag.Equals(Attribute.Tag, other.Attribute.Tag);
 			}
 
 
@@ -574,7 +579,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.DocumentType.FieldSett
 
 			public override int GetHashCode()
 			{
-				return DisplayIndex.GetHashCode();
+				return Attribute == null ? 0 : Dravodor.JalmeZo.ApplicationServer.Converters.PropertyTag.EqualityComparer.Instance.GetHashCode(Attribute.Tag);
 			}
 
 
