@@ -93,9 +93,8 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.DocumentType.FieldSett
                 return 0;
             Int16 lAttibuteId;
             string lIdString = curItem.Kind.Trim();
-            // Substring(0, 2) throws when the trimmed Kind is shorter than two characters. The
-            // caller's catch then treats the column as having no readable id.
-            if ( lIdString.Substring(0, 2) == "0x" )
+            // A leading "0x" is removed before parsing; shorter Kind text is parsed as it is.
+            if ( lIdString.StartsWith("0x") )
                 lIdString = lIdString.Substring(2);
             //attribute id
             if ( !Int16.TryParse(lIdString, NumberStyles.HexNumber, NumberFormatInfo.CurrentInfo, out lAttibuteId) )
@@ -267,7 +266,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.DocumentType.FieldSett
                         {
                             // Value columns keep a hex tag id in Kind, which is compared with the
                             // attribute's tag id.
-                            if ( Convert.ToInt32(curItem.Kind, 16) == attribute.Tag.Id )
+                            if ( _ExtractAttibuteId(curItem) == attribute.Tag.Id )
                                 return true;
                             break;
                         }
@@ -281,9 +280,8 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.DocumentType.FieldSett
                             break;
                         }
                     default:
-                        // A column of any other kind ends the search with false, and the columns
-                        // after it are not checked.
-                        return false;
+                        // A column of any other kind is skipped, and the search goes on.
+                        break;
                 }
             }
             return false;

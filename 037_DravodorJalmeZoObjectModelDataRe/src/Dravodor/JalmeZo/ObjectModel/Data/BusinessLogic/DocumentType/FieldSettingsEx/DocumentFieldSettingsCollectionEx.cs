@@ -135,9 +135,8 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.DocumentType.FieldSett
             if (String.IsNullOrEmpty(curItem.Kind)) return 0;
             short result;
             string tempStr = curItem.Kind.Trim();
-            // Substring(0, 2) throws if the trimmed Kind is shorter than two characters. In
-            // _SetNullAttribute that exception is caught and false is returned.
-            if (tempStr.Substring(0, 2) == "0x") tempStr = tempStr.Substring(2);
+            // A leading "0x" is removed before parsing; shorter Kind text is parsed as it is.
+            if (tempStr.StartsWith("0x")) tempStr = tempStr.Substring(2);
 
             if (!Int16.TryParse(tempStr, NumberStyles.HexNumber, NumberFormatInfo.CurrentInfo, out result))
             {
@@ -279,8 +278,8 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.DocumentType.FieldSett
 
         /// <summary>
         /// A KindType 0 item matches when its hex Kind equals the tag id. A KindType 1 item matches
-        /// on the attribute name after the last "#:#". Any other KindType stops the search and
-        /// returns false, even if a later item would match.
+        /// on the attribute name after the last "#:#". Any other KindType is skipped and the
+        /// search goes on with the next item.
         /// </summary>
         public bool IsExists(IAttributeDescriptionHolder attribute)
             {
@@ -290,7 +289,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.DocumentType.FieldSett
                 switch (item.KindType)
                     {
                     case 0:
-                        if (Convert.ToInt32(item.Kind, 16) == attribute.Tag.Id)
+                        if (_ExtractAttibuteId(item) == attribute.Tag.Id)
                             return true;
                         break;
 
@@ -304,7 +303,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.DocumentType.FieldSett
                         break;
 
                     default:
-                        return false;
+                        break;
                     };
                 }
             return false;
@@ -421,7 +420,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.DocumentType.FieldSett
                 }
             else
                 {
-                _InnerList.Insert(toPosition, tmp);
+                _InnerList.Insert(fromPosition < toPosition ? toPosition + 1 : toPosition, tmp);
                 // Inserting before the source shifts the source one place to the right. The
                 // removal index is adjusted to match.
                 if (fromPosition > toPosition) fromPosition++; 
