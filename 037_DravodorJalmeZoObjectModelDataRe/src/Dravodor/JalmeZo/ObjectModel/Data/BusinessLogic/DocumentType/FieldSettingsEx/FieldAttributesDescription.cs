@@ -206,7 +206,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.DocumentType.FieldSett
             _Style = source.Style;
             // ValueFormat translates the known .NET date patterns into the short % codes before
             // they are stored.
-            _Format = source.ValueFormat;
+            this.ValueFormat = source.ValueFormat;
             _Visible = source.Visible;
             _Width = source.Width;
             _DisplayIndex = source.DisplayIndex;
