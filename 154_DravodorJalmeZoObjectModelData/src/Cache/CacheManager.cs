@@ -347,12 +347,12 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Cache
 			lock (this)
 			{
 				// The limit counts entries, live or not. At or above it, the cached values of
-				// every entry are dropped, but the entries stay in the dictionary, so the count
-				// does not shrink and each later lookup walks the whole dictionary again.
+				// every entry are marked dead, so they are read again on next use; the entries
+				// stay in the dictionary, so the count does not shrink.
 				if (_Properties.Count < MaxCachedObjectsCount)
 					return;
 				foreach (KeyValuePair<OID, WeakReference<ObjectValues>> pair in _Properties)
-					pair.Value.Target.RealClearProperties();
+					pair.Value.Target.ClearAllProperties();
 			}
 		}
 
@@ -373,20 +373,24 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Cache
 					return;
 			}
 			// When the object has protected tags, only the tags not protected are marked dead
-			// here. ClearProperties below then still runs on the full tag list.
+			// here, and ClearProperties below is skipped.
+			bool exempted = false;
 			lock (this)
 			{
 				Dictionary<TPropertyTag, object> unrespondableTags;
-				if (_UnrespondableOnEventsProperties.TryGetValue(oid, out unrespondableTags))
+				if (tags != null && tags.Length != 0
+					&& _UnrespondableOnEventsProperties.TryGetValue(oid, out unrespondableTags))
 				{
 					objectValues.ClearPropertiesExceptSome(unrespondableTags, tags);
 					if (unrespondableTags.Count == 0)
 						_UnrespondableOnEventsProperties.Remove(oid);
+					exempted = true;
 				}
 			}
 			// Null or empty tags marks every cached value of the object dead. Otherwise the named
 			// tags are marked, and always the modification time and size tags with them.
-			objectValues.ClearProperties(tags);
+			if (!exempted)
+				objectValues.ClearProperties(tags);
 		}
 
 		/// <summary>
@@ -404,8 +408,8 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Cache
 					_UnrespondableOnEventsProperties[oid] = unrespondableTags =
 						new Dictionary<TPropertyTag, object>(PropertyTag.EqualityComparer.Instance);
 				}
+				unrespondableTags[tag] = null;
 			}
-			unrespondableTags[tag] = null;
 		}
 
 		/// <summary>
@@ -831,16 +835,16 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Cache
 				lock (this)
 				{
 					if (_Values == null) return null;
+					List<TPropertyTag> tg = new List<TPropertyTag>();
+					List<PropertyValueHolder> retVal = new List<PropertyValueHolder>(_Values.Count);
+					foreach (KeyValuePair<TPropertyTag, PropertyValueHolder> pair in _Values)
+					{
+						tg.Add(pair.Key);
+						retVal.Add(pair.Value);
+					}
+					tags = tg.ToArray();
+					return retVal;
 				}
-				List<TPropertyTag> tg = new List<TPropertyTag>();
-				List<PropertyValueHolder> retVal = new List<PropertyValueHolder>(_Values.Count);
-				foreach (KeyValuePair<TPropertyTag, PropertyValueHolder> pair in _Values)
-				{
-					tg.Add(pair.Key);
-					retVal.Add(pair.Value);
-				}
-				tags = tg.ToArray();
-				return retVal;
 			}
 
 			public List<PropertyValueHolder> GetProperties(TPropertyTag[] tags)
@@ -1004,7 +1008,10 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Cache
 					else
 						_ClearProperty(tags[i]);
 				}
-
+				// Always clear the modification time and size properties, as ClearProperties does
+				_ClearProperty(ObjectDataSchema.PropertyTags.ObjectModificationTime);
+				_ClearProperty(ObjectDataSchema.PropertyTags.ObjectSize);
+				_ClearProperty(ObjectDataSchema.PropertyTags.ObjectSizeOwn);
 			}
 
 			#region IDisposable Members

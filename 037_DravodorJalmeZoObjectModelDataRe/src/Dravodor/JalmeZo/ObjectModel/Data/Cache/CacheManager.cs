@@ -328,15 +328,15 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Cache
             lock (this)
             {
                 // Once 5000 objects are tracked, the cached values of every live object are
-                // dropped. The dictionary entries and weak references are kept, so the count
-                // itself does not go down here.
+                // marked dead, so they are read again on next use. The dictionary entries and
+                // weak references are kept, so the count itself does not go down here.
                 if (_Properties.Count < 5000)
                     return;
                 foreach(KeyValuePair<OID, WeakReference<ObjectValues>> pair in _Properties)
                 {
                     ObjectValues objectValues = pair.Value.Target;
                     if (objectValues != null)
-                        objectValues.RealClearProperties();
+                        objectValues.ClearAllProperties();
                 }
             }
         }
@@ -357,19 +357,23 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Cache
             }
 
             Dictionary<TPropertyTag, object> unrespondableTags;
+            bool exempted = false;
             lock (this)
             {
                 // Tags registered as unrespondable are exempted from this event once each. The
                 // exemption is consumed, and the object's entry is removed when its set becomes
                 // empty.
-                if(_UnrespondableOnEventsProperties.TryGetValue(oid, out unrespondableTags))
+                if(tags != null && tags.Length != 0
+                    && _UnrespondableOnEventsProperties.TryGetValue(oid, out unrespondableTags))
                 {
                     objectValues.ClearPropertiesExceptSome(unrespondableTags, tags);
                     if (unrespondableTags.Count == 0)
                         _UnrespondableOnEventsProperties.Remove(oid);
+                    exempted = true;
                 }
             }
-            objectValues.ClearProperties(tags);
+            if (!exempted)
+                objectValues.ClearProperties(tags);
         }
 
         public void AddUnrespondableToEventTag(OID oid, TPropertyTag tag)
@@ -380,8 +384,8 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Cache
             {
                 if (!_UnrespondableOnEventsProperties.TryGetValue(oid, out tags))
                     _UnrespondableOnEventsProperties[oid] = tags = new Dictionary<TPropertyTag, object>(PropertyTag.EqualityComparer.Instance);
+                tags[tag] = null;
             }
-            tags[tag] = null;
         }
 
         public  void OnEvent(Event._Event[] events)
@@ -664,9 +668,8 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Cache
                         _ObjectDataManager = null;
                         _UnrespondableOnEventsProperties = null;
 
-                        // The whole FDOM folder is deleted here, not only this instance's
-                        // subfolder.
-                        Directory.Delete(_FDOMFolder, true);
+                        // Only this instance's subfolder of the FDOM folder is deleted here.
+                        Directory.Delete(_TempPath, true);
                     }
                 }
                 catch
@@ -1158,14 +1161,14 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Cache
                 if(to != null)
                 {
                     // Two managers can share a cached stream, because the copy constructor shares
-                    // it. Detaching it from the source first stops the dispose below from closing
-                    // the stream the target still needs.
-                    if (object.ReferenceEquals(to._CachedStream, from._CachedStream))
+                    // it. When they do, only the target's edit file is dropped, so the stream and
+                    // file the source still needs stay open.
+                    if (from != null && object.ReferenceEquals(to._CachedStream, from._CachedStream))
                     {
-                        from._CachedStream = null;
+                        to.ForgetWritableStream();
                     }
-
-                    to.Dispose();
+                    else
+                        to.Dispose();
                 }
                 
                 // Afterwards the source reference is null, so the source holder no longer owns a
@@ -1264,16 +1267,16 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Cache
                 {
                     if (_Values == null)
                         return null;
+                    List<TPropertyTag> tagsTemp = new List<TPropertyTag>();
+                    List<PropertyValueHolder> propertyValues = new List<PropertyValueHolder>(_Values.Count);
+                    foreach (KeyValuePair<TPropertyTag, PropertyValueHolder> pair in _Values)
+                    {
+                        tagsTemp.Add(pair.Key);
+                        propertyValues.Add(pair.Value);
+                    }
+                    tags = tagsTemp.ToArray();
+                    return propertyValues;
                 }
-                List<TPropertyTag> tagsTemp = new List<TPropertyTag>();
-                List<PropertyValueHolder> propertyValues = new List<PropertyValueHolder>(_Values.Count);
-                foreach (KeyValuePair<TPropertyTag, PropertyValueHolder> pair in _Values)
-                {
-                    tagsTemp.Add(pair.Key);
-                    propertyValues.Add(pair.Value);
-                }
-                tags = tagsTemp.ToArray();
-                return propertyValues;
             }
 
             public List<PropertyValueHolder> GetProperties(TPropertyTag[] tags)
