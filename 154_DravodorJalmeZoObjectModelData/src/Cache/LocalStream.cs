@@ -114,12 +114,12 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Cache
             _Stream.Write(buffer, offset, count);
         }
         /// <summary>
-        /// This hides Stream.Dispose() and, unlike Close, throws when the stream is already closed.
+        /// This hides Stream.Dispose(). Like Close, it does nothing when the stream is already closed.
         /// </summary>
         public void Dispose()
         {
-            _ValidateClosed();
-            Close();
+            if (!_Closed)
+                Close();
         }
         public override void Close()
         {

@@ -196,8 +196,10 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Cache
         /// </summary>
         public void Dispose()
         {
-            _ValidateClosed();
-            Close();
+            if (!_Closed)
+            {
+                Close();
+            }
         }
         /// <summary>
         /// Закрытие потока и освобождение ресурсов
