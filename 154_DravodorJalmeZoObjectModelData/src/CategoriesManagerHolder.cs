@@ -139,13 +139,15 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
 				// request; the index lists then copy the one holder into every position that asked
 				// for it.
 				var notCachedCategories = _UpdateInCacheAndGetCategoryDescription(notCachedCategoriesOIDs.ToArray(), replaceNotExistentCategoriesToBaseCategory);
-				foreach (var cat in notCachedCategories)
+				for (int k = 0; k < notCachedCategories.Length; k++)
 				{
+					var cat = notCachedCategories[k];
 					List<int> resultIndexes;
 
-					// Entries with no name, or whose OID no longer matches a requested key, are
-					// left null in the result rather than failing the whole batch.
-					if (cat != null && !String.IsNullOrEmpty(cat.Name) && categoryOIDIndexes.TryGetValue(cat.Category.CategoryOID, out resultIndexes))
+					// Entries with no name are left null in the result rather than failing the
+					// whole batch. The requested OID is the key, so a base category substituted
+					// for a missing one fills the missing one's positions.
+					if (cat != null && !String.IsNullOrEmpty(cat.Name) && categoryOIDIndexes.TryGetValue(notCachedCategoriesOIDs[k], out resultIndexes))
 					{
 						for (int j = 0; j < resultIndexes.Count; j++)
 							result[resultIndexes[j]] = cat;
@@ -181,17 +183,18 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
 						if (categories[j].CategoryOID.IsEmptyOrUnspecified())
 						{
 							// The substitute is the base object category, fetched through the
-							// public path so that it is cached too. Its holder is still dropped
-							// below, so the caller sees null for the missing OID.
+							// public path so that it is cached too. Without a substitute the
+							// holder is dropped below, so the caller sees null for the missing OID.
 							if (replaceNotExistentCategoriesToBaseCategory)
 								categories[j] = GetCategories(new OID[] {Categories.CategoryObjectOID})[0].Category;
-							useInCache = true;
+							else
+								useInCache = true;
 						}
 
 						CategoryDescriptionHolder categoryDescriptionHolder;
 						// An existing holder is reloaded in place rather than replaced, so
 						// references already handed out to callers see the new data.
-						if (!_CategoryDescriptions.TryGetValue(categoryOIDs[j], out categoryDescriptionHolder))
+						if (!_CategoryDescriptions.TryGetValue(categoryOIDs[j], out categoryDescriptionHolder) || categoryDescriptionHolder == null)
 							categoryDescriptionHolder = new CategoryDescriptionHolder(InternalSession, categories[j], this);
 						else
 							categoryDescriptionHolder.ReloadData(categories[j]);
@@ -541,7 +544,8 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
 				lock (_CategoryDescriptions)
 				{
 					foreach (var kvCat in _CategoryDescriptions)
-						kvCat.Value.Dispose();
+						if (kvCat.Value != null)
+							kvCat.Value.Dispose();
 					_CategoryDescriptions.Clear();
 				}
 
@@ -975,7 +979,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
 				foreach (var coid in categoryOIDs)
 				{
 					CategoryDescriptionHolder tmpHolder;
-					if (_CategoryDescriptions.TryGetValue(coid, out tmpHolder))
+					if (_CategoryDescriptions.TryGetValue(coid, out tmpHolder) && tmpHolder != null)
 					{
 						// Cached attribute descriptions of each category are dropped before it is
 						// reloaded, so they are rebuilt from fresh data.

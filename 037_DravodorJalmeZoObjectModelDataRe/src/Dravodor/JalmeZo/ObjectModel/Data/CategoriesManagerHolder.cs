@@ -189,16 +189,17 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
 
                 bool isUnspecified = false;
                 // An empty or unspecified id from the server means the category does not exist.
-                // Its holder becomes null and that null is cached, so later lookups of the same id
-                // return null without a new request.
+                // Unless the base category replaces it, its holder becomes null and that null is
+                // cached, so later lookups of the same id return null without a new request.
                 if (OIDConverter.IsEmptyOrUnspecified(categoryDescriptions[i].CategoryOID))
                 {
-                    // This swaps in the base category's description, but the holder is still set
-                    // to null further down because isUnspecified stays true.
+                    // This swaps in the base category's description; otherwise the holder is set
+                    // to null further down because isUnspecified becomes true.
                     if (replaceNotExistentCategoriesToBaseCategory)
                         categoryDescriptions[i] =
                             GetCategories(new OID[] { Categories.CategoryObjectOID })[0].Category;
-                    isUnspecified = true;
+                    else
+                        isUnspecified = true;
                 }
 
                 CategoryDescriptionHolder description =
@@ -602,9 +603,13 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
 
         private void _TryReloadAttributeProperties(OID objectOID)
         {
-            // This is read without the _AttributeDescriptions lock that AppendAttributeDescription
+            // This is read under the _AttributeDescriptions lock that AppendAttributeDescription
             // uses.
-            var attribs = _GetAttributeDescHoldersByOID(objectOID);
+            Dictionary<AttributeDescriptionHolder, object> attribs;
+            lock (_AttributeDescriptions)
+            {
+                attribs = _GetAttributeDescHoldersByOID(objectOID);
+            }
             if (attribs == null)
                 return;
 
@@ -617,8 +622,12 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
 
             // The keys are copied first, so reloading a holder cannot disturb the enumeration.
             // Every holder of this attribute gets the same first description.
-            AttributeDescriptionHolder[] holders = new AttributeDescriptionHolder[attribs.Keys.Count];
-            attribs.Keys.CopyTo(holders, 0);
+            AttributeDescriptionHolder[] holders;
+            lock (_AttributeDescriptions)
+            {
+                holders = new AttributeDescriptionHolder[attribs.Keys.Count];
+                attribs.Keys.CopyTo(holders, 0);
+            }
             for (int i = 0; i < holders.Length; i++)
             {
                 holders[i].ReloadDescription(ref descriptions[0]);
@@ -732,7 +741,8 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
                         return;
                     _CategoryDescriptions.Remove(categoryOID);
                 }
-                holder.Dispose();
+                if (holder != null)
+                    holder.Dispose();
             }
         }
 
@@ -961,8 +971,8 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
                             }
 
                             // The same description object is listed under each of its actors, so
-                            // one attribute can collect users from several actors. The last actor
-                            // processed sets UsersThatCanModify.
+                            // one attribute can collect users from several actors. Users from
+                            // every actor are combined into UsersThatCanModify.
                             descriptions.Add(attr);
                         }
                     }
@@ -986,7 +996,8 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
                         {
                             foreach (AttributeDescription2 attributeDescription in descriptions)
                             {
-                                attributeDescription.UsersThatCanModify = actorUsers[i];
+                                attributeDescription.UsersThatCanModify =
+                                    _MergeUsers(attributeDescription.UsersThatCanModify, actorUsers[i]);
                             }
                         }
                     }
@@ -999,6 +1010,20 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
             // конец получения списка групп/пользователей, которым доступны атрибуты на изменение
 
             return attribs.ToArray();
+        }
+
+        private static OID[] _MergeUsers(OID[] existing, OID[] added)
+        {
+            if (existing == null || existing.Length == 0)
+                return added;
+            if (added == null || added.Length == 0)
+                return existing;
+            var merged = new Dictionary<OID, object>(OIDConverter.EqualityComparer.Instance);
+            foreach (OID oid in existing)
+                merged[oid] = null;
+            foreach (OID oid in added)
+                merged[oid] = null;
+            return merged.GetKeyArray();
         }
 
         #endregion Get methods
