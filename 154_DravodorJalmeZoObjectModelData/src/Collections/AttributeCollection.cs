@@ -74,6 +74,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Collections
         /// </summary>
         public void Add(params DS.TPropertyTag[] tags)
         {
+            bool canSendChanged = _CanSendChanged;
             _CanSendChanged = false;
             try
             {
@@ -84,7 +85,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Collections
             }
             finally
             {
-                _CanSendChanged = true;
+                _CanSendChanged = canSendChanged;
                 this.OnChanged(new EventArgs());
             }
         }

@@ -54,6 +54,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Collections
         {
             // A null array throws here, but the finally block still restores notifications and
             // raises Changed.
+            bool canSendChanged = _CanSendChanged;
             _CanSendChanged = false;
             try
             {
@@ -62,7 +63,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Collections
             }
             finally
             {
-                _CanSendChanged = true;
+                _CanSendChanged = canSendChanged;
                 OnChanged(EventArgs.Empty);
             }
         }
