@@ -465,12 +465,15 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
             break;
           }
         }
+
+        // If every provider returns null, an exception is thrown, so Connected stays false and the
+        // next access tries the whole connection again.
+        if (server == null)
+          throw new ApplicationException("No connection provider returned a server session.");
       }
       else
         server = (ApplicationServer.ISession)Connector.Connect(ConnectionString);
 
-      // If every provider returns null, server is null here, so Connected stays false and the next
-      // access tries the whole connection again.
       _InitializeSession(server, null, null, ProfileResolver);
     }
     

@@ -342,8 +342,10 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
             // after Load succeeds.
             try
             {
-                Stream stream = ProfilesManager.OpenProfileData(profileId, BinaryStreamAccessMode.OpenRead);
-                profile.Load(stream);
+                using (Stream stream = ProfilesManager.OpenProfileData(profileId, BinaryStreamAccessMode.OpenRead))
+                {
+                    profile.Load(stream);
+                }
 
                 // The profile was fetched ok then we add it to be binding with the Configuration
                 this.Configuration.AddProvider(profile);
@@ -508,7 +510,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
             // and the rewritten value is kept.
             ISession serverSession = null;
             // The connection string is used directly only when no provider is registered. If
-            // providers exist but all return null, serverSession stays null and the direct
+            // providers exist but all return null, an exception is thrown and the direct
             // connection is never tried.
             if (_ConnectionProviders.Count != 0)
             {
@@ -525,6 +527,11 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
                         _ConnectionString = connectionString;
                         break;
                     }                   
+                }
+
+                if (serverSession == null)
+                {
+                    throw new ApplicationException("No connection provider returned a server session.");
                 }
             }
             else
