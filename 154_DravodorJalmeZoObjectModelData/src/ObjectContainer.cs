@@ -412,8 +412,8 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
 		/// <summary>
 		/// Clamps the move to the range 0..Count. Position may equal Count, which means past the
 		/// last row. When noAdvance is true the clamped count is computed but the position stays
-		/// the same. When clamping at the upper end, rowsSought is measured from the current
-		/// position, not from the origin.
+		/// the same. When clamping at the upper end, rowsSought is measured from the origin, as in
+		/// the other branches.
 		/// </summary>
 		private void InternalSeek( SeekOrigin origin, int rowCount, out int rowsSought, bool noAdvance )
 		{
@@ -435,7 +435,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
 			// Example: Count 10, Position 7, rowCount 5 gives newPos 10 and rowsSought 3.
 			if ( newPos + rowCount > total )
 			{
-				rowsSought = total - this._Position;
+				rowsSought = total - newPos;
 				newPos = total;
 			}
 			else if ( newPos + rowCount < 0 )
@@ -477,14 +477,16 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
 
 			this.InternalSeek( SeekOrigin.Current, count, out rowsSought, noAdvance );
 
-			DS.OID[] result = new DS.OID[rowsSought];
+			// A backward move may give a negative rowsSought, so its magnitude sizes the array.
+			DS.OID[] result = new DS.OID[Math.Abs( rowsSought )];
 			if ( count > 0 )
 				Array.Copy( objectOIDs, rowNumber, result, 0, rowsSought );
 			else if ( count < 0 )
 			{
-				// Reverse copy: starting at Position 5 with count -3 gives rows 5, 4, 3.
-				for ( int i = 0; i < rowsSought; i++ )
-					result[i] = objectOIDs[rowNumber--];
+				// Reverse copy starts at the row before Position: Position 5 with count -3 gives
+				// rows 4, 3, 2.
+				for ( int i = 0; i < result.Length; i++ )
+					result[i] = objectOIDs[--rowNumber];
 			}
 			return result;
 		}

@@ -275,7 +275,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
                     cur_pos = Position;
                     break;
                 case SeekOrigin.End:
-                    cur_pos = Count;
+                    cur_pos = directionForward ? Count : Count - 1;
                     break;
                 default:
                     cur_pos = 0;
@@ -288,9 +288,8 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
 
             var currnt_OIDs = ObjectOIDs;
             // The loop starts at cur_pos and stops as soon as the index leaves the array, so from
-            // SeekOrigin.End (cur_pos == Count) a forward search finds nothing and a backward
-            // search starts past the end and also exits at once. Only the first OID returned by
-            // the restriction query is searched for.
+            // SeekOrigin.End a forward search finds nothing and a backward search starts at the
+            // last row. Only the first OID returned by the restriction query is searched for.
             for (int i = cur_pos; i >= 0 && i < currnt_OIDs.Length; i += step)
             {
                 if (OID.Equals(currnt_OIDs[i], optionalOIDs[0]))
@@ -353,9 +352,8 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
             // and rowsSought 3.
             if (cur_pos + rowCount > count)
             {
-                // rowsSought is measured from _Position, not from cur_pos, so for the Begin and
-                // End origins it can differ from the distance actually moved.
-                rowsSought = count - _Position;
+                // rowsSought is measured from the origin, as in the other branches.
+                rowsSought = count - cur_pos;
 
                 cur_pos = count;
             }
@@ -401,9 +399,8 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
 
             int rowsSought;
             InternalSeek(SeekOrigin.Current, count, out rowsSought, noAdvance);
-            // Negative counts yield a negative rowsSought, which would make this array constructor
-            // throw. Only positive counts or clamped values are safe here.
-            var retVal = new DS.OID[rowsSought];
+            // Negative counts may yield a negative rowsSought, so its magnitude sizes the array.
+            var retVal = new DS.OID[Math.Abs(rowsSought)];
 
             if (count > 0)
             {
@@ -411,11 +408,11 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
             }
             else if (count < 0)
             {
-                for (var i = 0; i < rowsSought; i++)
+                for (var i = 0; i < retVal.Length; i++)
                 {
-                    // Reads backwards starting at the current row, so the result is in descending
-                    // order.
-                    retVal[i] = local_ObjectOIDs[pos--];
+                    // Reads backwards starting at the row before the current one, so the result is
+                    // in descending order.
+                    retVal[i] = local_ObjectOIDs[--pos];
                 }
             }
             return retVal;
