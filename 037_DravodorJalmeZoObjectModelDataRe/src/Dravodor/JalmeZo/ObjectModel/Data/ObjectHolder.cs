@@ -1634,7 +1634,12 @@ namespace Dravodor.JalmeZo.ObjectModel.Data {
                     // parent keeps them, so the parent's own save can still apply them.
                     _ObjectsToAdd.Clear ();
                     _ObjectsToRemove.Clear ();
-                    _CreatedObjects.Clear ();
+                    // Saved children stay in the created table until the disposal below removes them.
+                    foreach (DS.OID createdObjectOID in Sets.GetKeyArray (_CreatedObjects)) {
+                        if (!createdObjectOIDsToRemoveFromList.Exists (delegate (DS.OID savedOID) { return Converters.OID.Equals (savedOID, createdObjectOID); })) {
+                            _CreatedObjects.Remove (createdObjectOID);
+                        }
+                    }
                     // Clearing the value holders forces fresh holders to be created on the next
                     // access. The stale dirty flags of committed values are dropped.
                     _TagToValues.Clear ();
