@@ -365,8 +365,10 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
                     BoolValue = value.GetbVal();
                     return;
                 case (short) DS.ptString8.ConstVal:
-                case (short) DS.ptUnicodeString.ConstVal:
                     StringValue = value.GetstrVal();
+                    return;
+                case (short) DS.ptUnicodeString.ConstVal:
+                    StringValue = value.GetwstrVal();
                     return;
                 case (short) DS.ptTime.ConstVal:
                     // Raw file-time stamps are turned into local DateTime values, and DateValue's
@@ -402,8 +404,10 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
                     OIDs = value.GetMVoidVal();
                     return;
                 case (short) DS.ptmvString8.ConstVal:
-                case (short) DS.ptmvUnicodeString.ConstVal:
                     StringValues = value.GetMVstrVal();
+                    return;
+                case (short) DS.ptmvUnicodeString.ConstVal:
+                    StringValues = value.GetMVwstrVal();
                     return;
                 case (short) DS.ptmvTime.ConstVal:
                 {

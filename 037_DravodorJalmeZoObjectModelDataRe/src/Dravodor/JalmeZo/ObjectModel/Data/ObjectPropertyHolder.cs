@@ -261,8 +261,10 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
 					this.BoolValue = value.GetbVal();
 					break;
 				case PropertyType.PT_STRING8:
-				case PropertyType.PT_UNICODE:
 					this.StringValue = value.GetstrVal();
+					break;
+				case PropertyType.PT_UNICODE:
+					this.StringValue = value.GetwstrVal();
 					break;
 				case PropertyType.PT_SYSTIME:
 					// The wire form is a Windows file time in 100 ns ticks. FromFileTime yields
@@ -328,8 +330,10 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
 					this.BinaryValues = value.GetMVbinVal();
 					break;
 				case PropertyType.PT_STRING8 + PropertyType.MV_FLAG:
-				case PropertyType.PT_UNICODE + PropertyType.MV_FLAG:
 					this.StringValues = value.GetMVstrVal();
+					break;
+				case PropertyType.PT_UNICODE + PropertyType.MV_FLAG:
+					this.StringValues = value.GetMVwstrVal();
 					break;
 				case PropertyType.PT_SYSTIME + PropertyType.MV_FLAG:
 					{
