@@ -110,6 +110,8 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Searching.SearchBuilder
 
             // Finally, it's just an expression
             LeftExpression = expression;
+            RightExpression = null;
+            SelectedOperation = null;
             // A bare expression gets a format and operation list but no SelectedOperation, so
             // BuildExpression will throw until the user picks one.
             _AnalyzeLeftExpression();

@@ -85,6 +85,8 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Searching.SearchBuilder
 
             // Any other expression is loaded as a bare left operand, with no operation selected.
             LeftExpression = expression;
+            RightExpression = null;
+            SelectedOperation = null;
             this._AnalyzeLeftExpression();
         }
 
