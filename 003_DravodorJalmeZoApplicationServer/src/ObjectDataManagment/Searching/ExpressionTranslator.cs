@@ -54,10 +54,11 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Searching
 			// Bit 0x8000 is masked off so the value is built from the bare property type, while
 			// tagType itself is kept for the 0x1000 multi-value check below.
 			short type = (short)(tagType & 0x7FFF);
-		    // A TimeSpan used as a PT_SYSTIME value becomes a length in FILETIME units (100 ns
-		    // ticks), not a point in time. The span is added to a fixed reference date and the
-		    // reference FILETIME is subtracted again. For example, one day gives 864000000000.
-		    if (type == PropertyTag.PT_SYSTIME && value is TimeSpan)
+		    // A TimeSpan used as a PT_SYSTIME value, single or multi-value, becomes a length in
+		    // FILETIME units (100 ns ticks), not a point in time. The span is added to a fixed
+		    // reference date and the reference FILETIME is subtracted again. For example, one day
+		    // gives 864000000000.
+		    if ((type & ~0x1000) == PropertyTag.PT_SYSTIME && value is TimeSpan)
 			{
 				TimeSpan timeSpan = (TimeSpan)value;
 				DateTime referenceDateTime = new DateTime(2000, 1, 1);

@@ -88,13 +88,13 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Searching.SearchBuilder
 		/// <returns>Returns PropertyValue object.</returns>
 		static DS.PropertyValue _ConvertObjectToPropertyValue(short tagType, object value)
 		{
-			// Clears the top bit to get the base type; 0x1000 is tested separately below as the
-			// array flag.
+			// Clears the top bit; the 0x1000 array flag is kept for the converter and tested
+			// separately below.
 			short typeWithoutFlags = (short)(tagType & 0x7FFF);
 
-			// A TimeSpan for type 0x0040 is stored as a file-time tick count relative to a fixed
-			// date, for example one day becomes 864000000000 ticks.
-			if (typeWithoutFlags == 0x0040 && value is TimeSpan)
+			// A TimeSpan for type 0x0040, single or array, is stored as a file-time tick count
+			// relative to a fixed date, for example one day becomes 864000000000 ticks.
+			if ((typeWithoutFlags & 0x6FFF) == 0x0040 && value is TimeSpan)
 			{
 				TimeSpan timeSpan = (TimeSpan) value;
 				DateTime date = new DateTime(2000, 01, 01);
@@ -212,12 +212,12 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Searching.SearchBuilder
 		}
 
 		/// <summary>
-		/// UTC current time; the day, week and month ranges below take their boundaries from UTC
+		/// Local current time; the day, week and month ranges below take their boundaries from local
 		/// dates.
 		/// </summary>
 		static DateTime _GetCurrentDateTime()
 		{
-			return  DateTime.UtcNow;
+			return  DateTime.Now;
 		}
 
 		static Calendar _GetCurrentCalendar()
@@ -374,6 +374,8 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Searching.SearchBuilder
 						);
 						
 						restrictionToReturn = _ApplySubRestrictions(restrictionToReturn, fieldReferenceExpression);
+
+						_Attributes.Add(fieldReferenceExpression.Attribute);
 
 						return restrictionToReturn;
 
