@@ -234,7 +234,8 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Views
 				return null;
 
 			for (int index = 1; index < rootElement.childElement.childElementArray.Length; index++)
-				tempCollection.Add((ISubFieldSettings)rootElement.childElement.childElementArray[index]);
+				if (rootElement.childElement.childElementArray[index] != null)
+					tempCollection.Add((ISubFieldSettings)rootElement.childElement.childElementArray[index]);
 
 			_SetAttributes(tempCollection, session);
 
@@ -339,7 +340,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Views
 
 		/// <summary>
 		/// The finally block assigns a placeholder attribute built from the stored type and id on
-		/// every path, including id 0 and a parse exception, which still propagates.
+		/// every path, including id 0 and a parse exception, which then gives false.
 		/// </summary>
 		private static bool _SetNullAttribute(FieldAttributes curItem)
 		{
@@ -352,6 +353,18 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Views
 				id = _ExtractAttibuteId(curItem);
 				if (id == 0)
 					return false;
+			}
+			catch (FormatException)
+			{
+				return false;
+			}
+			catch (ArgumentException)
+			{
+				return false;
+			}
+			catch (OverflowException)
+			{
+				return false;
 			}
 			finally
 			{

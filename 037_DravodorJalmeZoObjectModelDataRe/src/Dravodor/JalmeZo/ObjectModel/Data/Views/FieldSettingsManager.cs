@@ -109,7 +109,8 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Views
             // Get settings from xml.
             for (int i = 1; i < _RootElement.childElement.childElementArray.Length; i++)
             {
-                fieldSettingsList.Add(_RootElement.childElement.childElementArray[i]);                
+                if (_RootElement.childElement.childElementArray[i] != null)
+                    fieldSettingsList.Add(_RootElement.childElement.childElementArray[i]);                
             }
 
             // Fills the Attribute of every loaded item before the filtering below checks it.
@@ -221,6 +222,18 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Views
                 attributeId = _ExtractAttibuteId(curItem);
                 if (attributeId == 0)
                     return false;
+            }
+            catch (FormatException)
+            {
+                return false;
+            }
+            catch (ArgumentException)
+            {
+                return false;
+            }
+            catch (OverflowException)
+            {
+                return false;
             }
             finally
             {
