@@ -70,6 +70,7 @@ namespace Dravodor.JalmeZo.ObjectModel.SplashScreen
 					}	
                     // The splash gets its own message loop on a new thread, so the caller's thread
                     // keeps starting up.
+                    m_SplashReady = new ManualResetEvent(false);
                     new Thread(new ThreadStart(DisplaySplash)).Start();
 				}
 			}
@@ -83,6 +84,8 @@ namespace Dravodor.JalmeZo.ObjectModel.SplashScreen
 			}
 			// Blocks this thread until the form closes; the form is owned by this thread from here
 			// on.
+			IntPtr splashHandle = m_SplashScreen.Handle;
+			m_SplashReady.Set();
 			Application.Run(m_SplashScreen);
 		}
 
@@ -96,6 +99,10 @@ namespace Dravodor.JalmeZo.ObjectModel.SplashScreen
 					{
 						try
 						{
+							if (m_SplashReady != null)
+							{
+								m_SplashReady.WaitOne();
+							}
                             DisposeDelegate dd = new DisposeDelegate(m_SplashScreen.Close);
 							// Close must run on the splash thread that created the form, hence
 							// Invoke rather than a direct call.
@@ -114,6 +121,8 @@ namespace Dravodor.JalmeZo.ObjectModel.SplashScreen
 		private int m_MinimumSplashExposure;
 		
 		private bool m_DidSplashScreen;
+
+		private ManualResetEvent m_SplashReady;
 
 		/// <summary>
 		/// Synchronizes object accesses
