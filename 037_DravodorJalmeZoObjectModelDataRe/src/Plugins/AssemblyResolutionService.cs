@@ -29,14 +29,17 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins
             // two ways is added only once.
             directoryPath = Path.GetFullPath(directoryPath);
 
-            if (_AddedProbingPaths.ContainsKey(directoryPath))
-                return;
+            lock (typeof(AssemblyResolutionService))
+            {
+                if (_AddedProbingPaths.ContainsKey(directoryPath))
+                    return;
 
-            _AddedProbingPaths.Add(directoryPath, null);
-            _DirectoryPaths.Add(directoryPath);
-            // Only the new folder is scanned on the next resolve; folders already scanned are
-            // cleared from the pending list after use.
-            _CacheIsDirty = true;
+                _AddedProbingPaths.Add(directoryPath, null);
+                _DirectoryPaths.Add(directoryPath);
+                // Only the new folder is scanned on the next resolve; folders already scanned are
+                // cleared from the pending list after use.
+                _CacheIsDirty = true;
+            }
         }
 
         public static void AddProbingDirectoryPath(Assembly assembly)
