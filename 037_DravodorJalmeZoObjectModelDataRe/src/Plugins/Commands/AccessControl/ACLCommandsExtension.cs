@@ -490,8 +490,18 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands.Acces
                   {
                      if (selectionContext[0].Object.Parent.Id.IsEquals(Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema.Objects.CategoriesStorageOID) == false)
                      {
-                        // Returning here keeps the flag, so an earlier block is not undone on this
-                        // selection.
+                        // An ordinary object of these categories may be removed, so an earlier
+                        // block is undone before returning.
+                        if (_InLastUpdateCommandWasEnabled)
+                        {
+                           IAction enableAction = actionManager.FindAction(StandardActionNames.ActionRemoveObjectReference);
+                           if (enableAction != null)
+                           {
+                              enableAction.Enabled = true;
+                           }
+
+                           _InLastUpdateCommandWasEnabled = false;
+                        }
                         return;
                      }
                   }
