@@ -37,7 +37,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands
 		public string Name
 		{
 			get {return _Action.Name;}
-			set {_Action.Text = value;}
+			set {_Action.Name = value;}
 		}
 
 		public string Description
