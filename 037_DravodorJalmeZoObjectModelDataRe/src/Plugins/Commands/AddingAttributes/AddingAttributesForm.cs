@@ -143,6 +143,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands.Addin
 			catch (Exception ex)
 			{
 				ShowException(ex);
+				return;
 			}
 			this.DialogResult = DialogResult.OK;
 			return;
@@ -423,6 +424,19 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands.Addin
 			_ButtonAppendAttributes.Enabled = _AttributesRowIndexToAdd.Count > 0;
 		}
 
+		private void _DataGridView_Sorted(Object sender, EventArgs e)
+		{
+			_AttributesRowIndexToAdd.Clear();
+			foreach (DataGridViewRow row in _DataGridView.Rows)
+			{
+				if ((Boolean)row.Cells[(Int32)ColumnNames.AttributeChecked].Value)
+				{
+					_AttributesRowIndexToAdd[row.Index] = null;
+				}
+			}
+			_UpdateButtonsState();
+		}
+
 		#region Dispose / Generated code
 
 		/// <summary>
@@ -507,6 +521,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands.Addin
             this._DataGridView.CellValidating += new System.Windows.Forms.DataGridViewCellValidatingEventHandler(this._DataGridView_CellValidating);
             this._DataGridView.CellEndEdit += new System.Windows.Forms.DataGridViewCellEventHandler(this._DataGridView_CellEndEdit);
             this._DataGridView.CellValueChanged += new System.Windows.Forms.DataGridViewCellEventHandler(this._DataGridView_CellValueChanged);
+            this._DataGridView.Sorted += new System.EventHandler(this._DataGridView_Sorted);
             // 
             // Add
             // 
