@@ -440,7 +440,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands
 				if (!commandsExtSupportCancelEventArgs.Cancel)
 				{
 					install = iCommandsExtension.InstallCommands(currentViewContext, currentViewSite, selectionContext, toolStripProvider);
-					if (iCommandsExtensionInfo != null)
+					if (!install && iCommandsExtensionInfo != null)
 						_UnInstallActions(toolStripProvider.ActionManager, iCommandsExtensionInfo.ActionInfos);
 				}
 				installedExtensions[currentViewContext] = install;
