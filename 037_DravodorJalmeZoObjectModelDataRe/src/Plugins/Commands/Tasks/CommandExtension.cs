@@ -71,6 +71,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands.Tasks
 			catch (Exception exc)
 			{
 				ExceptionForm.ShowException(exc.Message, exc.ToString(), Resources.Name);
+				return;
 			}
 			MessageBox.Show(Resources.TaskStarted, Resources.Name, MessageBoxButtons.OK, MessageBoxIcon.Information);
 		}
