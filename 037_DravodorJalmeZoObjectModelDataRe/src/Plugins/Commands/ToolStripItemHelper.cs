@@ -106,8 +106,8 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands
 				else
 				{
 					// Children that are menu actions are placed by MenuMergeIndex instead of
-					// MergeIndex. Only -1 appends; any other value is passed straight to Insert.
-					if (imenuAction.MenuMergeIndex == -1)
+					// MergeIndex. -1, or an index past the current count, appends.
+					if (imenuAction.MenuMergeIndex == -1 || imenuAction.MenuMergeIndex > toolStripDropDownItem.DropDownItems.Count)
 					{
 						toolStripDropDownItem.DropDownItems.Add(tsi);
 					}
