@@ -573,11 +573,14 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms {
         /// finally even on failure.
         /// </summary>
         protected override void OnLoad(EventArgs e) {
-            InplaceFormCollectionContainer.InplaceFormActivationAllowed = false;
+            if (InplaceFormCollectionContainer != null) {
+                InplaceFormCollectionContainer.InplaceFormActivationAllowed = false;
+            }
             try {
                 _InternalLoadComponentSettings();
                 base.OnLoad(e);
                 Size minSize = new Size(0, 0);
+                if (InplaceFormCollectionContainer != null)
                 foreach (IInplaceFormView _inplaceFormView in InplaceFormCollectionContainer) {
                     if (_inplaceFormView.InplaceForm != null && _inplaceFormView.InplaceForm.Control != null) {
                         Size controlSize = _inplaceFormView.InplaceForm.Control.MinimumSize;
@@ -601,7 +604,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms {
                     this.MinimumSize = minSize;
                 }
             } finally {
-                InplaceFormCollectionContainer.InplaceFormActivationAllowed = true;
+                if (InplaceFormCollectionContainer != null) {
+                    InplaceFormCollectionContainer.InplaceFormActivationAllowed = true;
+                }
             }
             
             if (_InplacePersistComponentSettings != null) {
@@ -751,6 +756,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms {
         /// <param name="e"></param>
         private void DefaultWindowForm_FormClosed(object sender, FormClosedEventArgs e) {
             // Очистка памяти.
+            this._InClosingMode = true;
             try {
                 this.Shutdown();
             } finally {
