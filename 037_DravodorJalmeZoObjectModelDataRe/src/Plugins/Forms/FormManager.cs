@@ -91,6 +91,10 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
             {
                 _DefaultFormManagerSite.ResetViewSite(viewSite);
             }
+            if (_FormManagerSite != null && _FormManagerSite != _DefaultFormManagerSite)
+            {
+                _FormManagerSite.ResetViewSite(viewSite);
+            }
         }
 
         public IWindowForm OpenFormEx(IJalmeZoSession session, IAttributeDescriptionHolder containerAttribute, OID objectOID, 
@@ -204,11 +208,11 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
                 if (openedForm != null)
                 {
                     openedForm.Shutdown();
+                    openedForm = null;
                 }
 
-                // The error is shown to the user rather than rethrown; openedForm is still
-                // returned, so after a failure the caller may get a form that has already been
-                // shut down.
+                // The error is shown to the user rather than rethrown; null is returned after a
+                // failure.
                 ExceptionForm.ShowException(ExceptionHelper2.GetExceptionMessage(ex, null), ex.ToString(), Resource.FormManagerFormOpening);
             }
 
