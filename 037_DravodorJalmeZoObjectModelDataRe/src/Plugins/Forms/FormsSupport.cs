@@ -435,6 +435,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
             if (formInfos.Length == 0)
             {
                 DeactivateCurrentInplaceForm();
+                return;
             }
 
             if (VisibleFormsUniqueNames != null
