@@ -92,6 +92,10 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
                                 }
                             }
                         }
+                        if (theOne != null)
+                        {
+                            break;
+                        }
                     }
                 }
                 // Stop at the first priority group that gave a match, so lower-ranked groups are
