@@ -306,8 +306,8 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 		}
 
 		/// <summary>
-		/// A name removes that form from every priority bucket. Null clears the priority-ordered
-		/// list instead.
+		/// A name removes that form from every priority bucket. Null clears every priority bucket
+		/// and the priority-ordered list instead.
 		/// </summary>
 		private void _RemoveFormPriority(string formUniqueName)
 		{
@@ -319,7 +319,10 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 				}
 			}
 			else
+			{
+				_FormPriorites.Clear();
 				_FormsByPriority.Clear();
+			}
 		}
 
 		/// <summary>
