@@ -999,8 +999,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
         /// </summary>
         public int GetSelectedRowCount()
         {
-            // Unlike the other members here, this does not check for a missing active form, so it
-            // throws a NullReferenceException when no form is active.
+            // Like the other members here, this returns an empty result when no form is active.
+            if (ActiveSelectionProvider == null)
+                return 0;
             return ActiveSelectionProvider.GetSelectedRowCount();
         }
         #endregion
