@@ -181,12 +181,12 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 
             _HidePreviewPanel(shutdown);
 
-            if (CurrentObject == null)
-                return;
-
-            // _AttachmentsListViewClear goes through item tags, so it runs only when there is a
+            // _AttachmentsListViewClear goes through item tags and runs whether or not there is a
             // current object; on shutdown, attachments are not reloaded.
             _AttachmentsListViewClear();
+
+            if (CurrentObject == null)
+                return;
 
             if (shutdown)
                 return;
@@ -384,6 +384,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 				_AttachmentsListViewSelectedIndexTimer = new Timer() { Interval = 450 };
 				_AttachmentsListViewSelectedIndexTimer.Tick += _AttachmentsListViewSelectedIndexTimer_Tick;
 			}
+			_AttachmentsListViewSelectedIndexTimer.Stop();
 			_AttachmentsListViewSelectedIndexTimer.Start();
 		}
 
@@ -450,7 +451,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 							{
 								string tempDir = TempFolder.CreateTempFolder("Dravodor-On-Line", "Preview_Size");
 								string displayFileName = string.IsNullOrEmpty(objectHolder.DisplayName) ? null : Path.GetFileName(objectHolder.DisplayName);
-								string fileNameTemp = string.IsNullOrEmpty(displayFileName) ? Path.GetTempFileName() : Path.Combine(tempDir, displayFileName);
+								string fileNameTemp = string.IsNullOrEmpty(displayFileName) ? Path.Combine(tempDir, Guid.NewGuid().ToString()) : Path.Combine(tempDir, displayFileName);
 								using (FileStream ms = File.Create(fileNameTemp))
 								{
 									IObjectPropertyHolder obj = objectHolder[Attachment.PR_ATTACH_DATA_BIN];
@@ -776,7 +777,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 					{
 						foreach (ListViewItem item in _AttachmentsListView.Items)
 						{
-							item.Selected = true;
+							item.Selected = false;
 						}
 					}
 					finally
