@@ -54,6 +54,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
         private ToolStripButton _ToolStripButtonReset;
         private ToolStripButton _ToolStripButtonClearAllSettings;
         private ToolStrip _DesignModeToolStrip = null;
+        private Dictionary<Control, bool> _ControlVisibility = new Dictionary<Control, bool>();
 
         private bool _IsNew = false;
         private ToolStripMenuItem _HelpShowItem;
@@ -370,12 +371,14 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
             foreach (InplaceFormHolder formInfo in formInfosByPriority)
             {
                 IFieldSettings fieldSetting = null;
+                string settingsTabName = formInfo.FormUniqueName;
 
                 IInplaceContainerInfo containerInfo = formInfo.FormInfo as IInplaceContainerInfo;
                 if (containerInfo != null && containerInfo.ContainerAttribute != null && 
                     !string.IsNullOrWhiteSpace(containerInfo.ContainerAttribute.AttributeDescription.Name))
                 {
                     string fieldName = containerInfo.ContainerAttribute.AttributeDescription.Name;
+                    settingsTabName = fieldName;
                     existingFieldSettings.TryGetValue(fieldName, out fieldSetting);
                 }
                 
@@ -383,7 +386,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
                 // with a null collection nothing is written.
                 if (fieldSetting == null && !existingFieldSettings.TryGetValue(formInfo.FormUniqueName, out fieldSetting) && settings != null)
                 {
-                    fieldSetting = settings.Add(new Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.DocumentType.FieldSettingsEx.AttributeDescriptionHolderSimple(formInfo.FormUniqueName, PropertyTag.Empty));
+                    fieldSetting = settings.Add(new Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.DocumentType.FieldSettingsEx.AttributeDescriptionHolderSimple(settingsTabName, PropertyTag.Empty));
                 }
                 if (fieldSetting == null)
                 {
@@ -887,6 +890,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
                             if (_DesignModeToolStrip != toolStripControl)
                             {
                                 _ControlLocations[toolStripControl] = toolStripControl.Location;
+                                _ControlVisibility[toolStripControl] = toolStripControl.Visible;
                                 toolStripControl.Visible = false;
                             }
                         }
@@ -909,7 +913,12 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
                 }
                 foreach (KeyValuePair<Control, Point> controlLocation in _ControlLocations)
                 {
-                    controlLocation.Key.Visible = true;
+                    bool wasVisible;
+                    if (!_ControlVisibility.TryGetValue(controlLocation.Key, out wasVisible))
+                    {
+                        wasVisible = true;
+                    }
+                    controlLocation.Key.Visible = wasVisible;
                     controlLocation.Key.Location = controlLocation.Value;
                 }
                 MainMenu.Location = _MenuLocation;
