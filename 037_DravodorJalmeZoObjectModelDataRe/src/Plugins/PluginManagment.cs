@@ -46,9 +46,16 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins
 			try
 			{
 				// Libraries in the executable's own folder are scanned along with all plugin
-				// subfolders; any I/O failure here, such as a missing folder, aborts the whole
-				// scan silently.
-				pluginsFilesPaths = Directory.GetFiles(_PluginsPath, "*.dll", SearchOption.AllDirectories);
+				// subfolders; a missing or unreadable plugins folder leaves only the executable's
+				// folder, and any other I/O failure here aborts the whole scan silently.
+				try
+				{
+					pluginsFilesPaths = Directory.GetFiles(_PluginsPath, "*.dll", SearchOption.AllDirectories);
+				}
+				catch
+				{
+					pluginsFilesPaths = new string[0];
+				}
 
 				string[] currentFilesPaths = Directory.GetFiles(Path.GetDirectoryName(Process.GetCurrentProcess().MainModule.FileName), "*.dll", SearchOption.TopDirectoryOnly);
 				string[] tmp = new string[currentFilesPaths.Length + pluginsFilesPaths.Length];
@@ -110,6 +117,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins
 						Type[] exportedTypes = assembly.GetExportedTypes();
 						for (int iType = 0; iType < exportedTypes.Length; iType++)
 						{
+							if (exportedTypes[iType].IsAbstract || (exportedTypes[iType].IsValueType == false && exportedTypes[iType].GetConstructor(Type.EmptyTypes) == null))
+								continue;
+
 							// Matched by interface name only, so any interface called IFormInfo
 							// qualifies; the cast fails if it is a different type.
 							if (exportedTypes[iType].GetInterface("IFormInfo") != null)

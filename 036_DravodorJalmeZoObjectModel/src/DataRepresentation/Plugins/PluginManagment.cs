@@ -184,9 +184,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins {
 
         /// <summary>
         /// Instantiates every exported type that implements one of the four extension interfaces
-        /// and registers it. One type can implement several and is then registered for each. Any
-        /// exception other than a missing constructor on a form type stops the rest of this
-        /// assembly and is only traced.
+        /// and registers it. One type can implement several and is then registered for each.
+        /// Abstract types and types without a public parameterless constructor are skipped; any
+        /// other exception stops the rest of this assembly and is only traced.
         /// </summary>
         public static void LoadExtensionsFromAssembly(Assembly assembly)
         {
@@ -194,14 +194,16 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins {
                 //Check to see if this assembly contains any custom form types
                 var types = assembly.GetExportedTypes();
                 foreach (var type in types) {
+                    if (type.IsAbstract || (!type.IsValueType && type.GetConstructor(Type.EmptyTypes) == null)) {
+                        continue;
+                    }
+
                     //IFormInfo Extension Type
                     if (type.GetInterface("IFormInfo") != null) {
                         //Try to create an instance of the class
                         try {
                             // With ignoreCase set to true, CreateInstance needs a public
-                            // parameterless constructor. Without one, only form types are skipped
-                            // here. For the other interfaces the MissingMethodException falls
-                            // through to the outer catch.
+                            // parameterless constructor; types without one are skipped above.
                             AppendCustomFormInfo((IFormInfo) assembly.CreateInstance(type.FullName, true));
                         }
                         catch (MissingMethodException) {
