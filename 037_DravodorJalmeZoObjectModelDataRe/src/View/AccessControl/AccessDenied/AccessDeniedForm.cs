@@ -33,13 +33,13 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl.Acc
 		/// </summary>
 		public static void ShowForm( IJalmeZoSession session, Dravodor.JalmeZo.ApplicationServer.AccessControl.AccessDenied ex )
 		{
-			AccessDeniedForm adf = new AccessDeniedForm( session, ex );
-			adf.ShowDialog();
+			using ( AccessDeniedForm adf = new AccessDeniedForm( session, ex ) )
+				adf.ShowDialog();
 		}
 		public static void ShowForm( IWin32Window parentWindow, IJalmeZoSession session, Dravodor.JalmeZo.ApplicationServer.AccessControl.AccessDenied ex )
 		{
-			AccessDeniedForm adf = new AccessDeniedForm( session, ex );
-			adf.ShowDialog( parentWindow );
+			using ( AccessDeniedForm adf = new AccessDeniedForm( session, ex ) )
+				adf.ShowDialog( parentWindow );
 		}
 
 		private void AccessDeniedForm_Load( object sender, EventArgs e )
