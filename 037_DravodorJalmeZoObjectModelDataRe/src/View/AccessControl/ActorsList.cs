@@ -452,6 +452,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl
 		}
 	}
 
+	[Serializable]
 	public class ActorsListItem : ICloneable, System.Runtime.Serialization.ISerializable
 	{
 		object _Tag;
@@ -463,6 +464,18 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl
 
 		public ActorsListItem()
 		{
+			_Item = new ListViewItem();
+			_Item.Tag = this;
+		}
+
+		protected ActorsListItem(SerializationInfo info, StreamingContext context)
+			: this(info.GetString("Name"), (ActorsListItemType)info.GetValue("ActorsListItemType", typeof(ActorsListItemType)))
+		{
+			foreach (SerializationEntry entry in info)
+			{
+				if (entry.Name == "Tag")
+					_Tag = entry.Value;
+			}
 		}
 
 		public ActorsListItem(string name, ActorsListItemType type)
