@@ -125,8 +125,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl
     #region Private
     private void _ReLoadPotentialOwnerList()
     {
-      // Re-reads owner and parent from the server, so after a save the boxes show stored values
-      // instead of pending ones.
+      // Reads owner and parent from the server, so the boxes show stored values.
       _OldObjectOwnerOID = _ObjectAccessControlManager.GetOwner(_Object.Id);
       _ParentOID = (_ObjectAccessControlManager.GetParent(_Object.Id));
       _FillParent(_ParentOID);
@@ -211,12 +210,13 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl
         {
           if (!_NewObjectOwnerOID.IsEmptyOrUnspecified() && !_NewObjectOwnerOID.IsEquals(_OldObjectOwnerOID))
           {
+            _ObjectAccessControlManager.SetOwner(_Object.Id, _NewObjectOwnerOID);
             _OldObjectOwnerOID = _NewObjectOwnerOID;
             // Clearing the pending owner makes the owner count as unchanged for the button state
             // after saving.
             _NewObjectOwnerOID = OID.Unspecified;
-            _ObjectAccessControlManager.SetOwner(_Object.Id, _OldObjectOwnerOID);
-            _ReLoadPotentialOwnerList();
+            _OldObjectOwnerOID = _ObjectAccessControlManager.GetOwner(_Object.Id);
+            _FillCurrentOwnerTextBox(_OldObjectOwnerOID);
           }
           if (InheritanceFlagsChanged)
           {
