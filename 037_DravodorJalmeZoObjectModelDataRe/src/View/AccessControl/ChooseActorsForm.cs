@@ -103,6 +103,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl
       this.Name = "ChooseActorsForm";
       this.ShowIcon = false;
       this.ShowInTaskbar = false;
+      this.ActorsListEx.SettingsKey = "ChooseActorsForm";
       this.ActorsListEx.LoadComponentSettings();
       this.ResumeLayout(false);
     }
