@@ -135,9 +135,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl.Pas
 			}
 			else
 			{
-				_LockoutTime = 0;
+				_LockoutTime = Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema.PasswordPolicy.AccountLockoutThresholdParameters.ReenableAccountTimeInMinutes_DEFAULT;
 			}
-			_LockoutDurationUpDown.Value = _LockoutTime;
+			_LockoutDurationUpDown.Value = Math.Max(_LockoutTime, (int)_LockoutDurationUpDown.Minimum);
 
 			if (this.ObjectHolder[PasswordPolicyAttributes.ResetIncorrectAttemptsCounterInMinutes.Tag].Exists)
 			{
@@ -145,9 +145,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl.Pas
 			}
 			else
 			{
-				_ResetCounterTime = 0;
+				_ResetCounterTime = Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema.PasswordPolicy.AccountLockoutThresholdParameters.ResetIncorrectAttemptsCounterInMinutes_DEFAULT;
 			}
-			_ResetLockoutCounterAfterUpDown.Value = _ResetCounterTime;
+			_ResetLockoutCounterAfterUpDown.Value = Math.Max(_ResetCounterTime, (int)_ResetLockoutCounterAfterUpDown.Minimum);
 
 			// Handlers are attached only after every control holds its loaded value. Attaching
 			// them earlier would report each load assignment to the editor as a user edit.
@@ -229,6 +229,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl.Pas
 			_MinPasswordLength = (int)_MinPasswordLengthNumericUpDown.Value;
 			_PasswordComplexity = _PasswordComplexityCheckBox.Checked;
 			_TermPasswordValue = (int)_TermPasswordNumericUpDown.Value;
+			_AccountLockoutThreshold = (int)_AccoutLockoutThresholdUpDown.Value;
+			_LockoutTime = (int)_LockoutDurationUpDown.Value;
+			_ResetCounterTime = (int)_ResetLockoutCounterAfterUpDown.Value;
 
 			base.SaveCompleted();
 		}
