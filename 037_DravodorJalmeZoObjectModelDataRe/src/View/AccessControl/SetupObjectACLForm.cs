@@ -229,7 +229,11 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl
     /// </summary>
     private void _ButtonOK_Click(object sender, EventArgs e)
     {
-      _ButtonSaveChanges_Click(sender, e);
+      if (SaveObject() == ActionStatus.Failed)
+      {
+        DialogResult = DialogResult.None;
+        return;
+      }
       DialogResult = DialogResult.OK;
     }
 
