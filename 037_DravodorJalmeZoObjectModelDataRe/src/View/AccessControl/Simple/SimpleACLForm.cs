@@ -21,6 +21,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl.Sim
         #region Private attributes
 
         private IObjectHolder _ObjectToSetupALC; // the object to setup the ACL for
+        private bool _SaveFailed; // the last save attempt threw
 
         private IContainer components;
         private Button _ButtonAdvanced;
@@ -115,6 +116,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl.Sim
             // opens with that actor selected.
             setupObjectACLForm.OnBeforeShow += setupObjectACLForm_OnBeforeShow;
             setupObjectACLForm.ShowModal(this);
+            setupObjectACLForm.Dispose();
         }
 
         private void setupObjectACLForm_OnBeforeShow(object sender, EventArgs e)
@@ -138,6 +140,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl.Sim
         /// </summary>
         private void _SaveSimpleACL()
         {
+            _SaveFailed = false;
             try
             {
                 _SimpleACLControl.Save();
@@ -149,6 +152,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl.Sim
             }
             catch(Exception exc)
             {
+                _SaveFailed = true;
                 Dravodor.FUIS.ErrorUI.ExceptionForm.ShowException(exc, this.Text);
             }
         }
@@ -309,6 +313,10 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl.Sim
         private void _ButtonOK_Click(object sender, EventArgs e)
         {
             _SaveSimpleACL();
+            if(_SaveFailed)
+            {
+                return;
+            }
 
             DialogResult = DialogResult.OK;
             this.Close();
