@@ -86,6 +86,11 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl.Use
 						MessageBoxButtons.OK, MessageBoxIcon.Warning);
 					return;
 				}
+			}
+			for (int i = 0; i < _GroupsList.SelectedItems.Count; i++)
+			{
+				var Item = _GroupsList.SelectedItems[i];
+				GroupInfo info = (GroupInfo)Item.Tag;
 				// Removing a group that was added in this session only cancels the pending add. A
 				// server-side remove is scheduled only for groups the user already had.
 				if (_GroupsToAdd.ContainsKey(info.GroupOID))
@@ -197,16 +202,18 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl.Use
 				// load-time set reflect what was saved.
 				if (_GroupsToAdd.Count > 0)
 					manager.AddToGroups(_ObjectHolder.Id, _GroupsToAdd.GetKeyArray());
+				_GroupsToAdd.Clear();
 
 				if (_GroupsToRemove.Count > 0)
 					manager.RemoveFromGroups(_ObjectHolder.Id, _GroupsToRemove.GetKeyArray());
+				_GroupsToRemove.Clear();
 				_GetUserGroups();
+				_Dirty = false;
 			}
 			catch (Exception exc)
 			{
 				ShowException(exc);
 			}
-			_Dirty = false;
 		}
 
 		#endregion
