@@ -255,13 +255,13 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl.Use
 
 		private void _CheckDirty()
 		{
-			// The photo flag is not part of this check, so a changed photo alone does not make the
-			// control dirty.
+			// The photo flag is part of this check, so a changed photo alone makes the control
+			// dirty.
 			if (_LoginTextBox.Text != _LoginOld ||
 				_DisplayNameTextBox.Text != _FullNameOld ||
 				_DescriptionTextBox.Text != _DescriptionOld ||
 				_AccountOptions != _AccountOptionsOld ||
-				_PasswordDirty)
+				_PasswordDirty || _PhotoDirty)
 				_Dirty = true;
 			else
 				_Dirty = false;
@@ -314,6 +314,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl.Use
 				_PasswordTextBox.Text = _PasswordConfirmTextBox.Text = "********";
 				_LoadCheckStates(userInfo[0].AccountOptions);
 				_ShowPhotoCheckBox.Checked = Session.UserSettingsManager.Settings.UserManagmentShowUserPhoto;
+				_ShowUserPhoto();
 				Text = string.Format(Properties.Resources.UserManagmentUserPropertiesCaption, ObjectHolder.DisplayName);
 			}
 			else
@@ -795,7 +796,11 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.AccessControl.Use
 				return;
 			try
 			{
-				_PhotoPictureBox.Image = new Bitmap(openFileDialog.FileName);
+				var oldImage = _PhotoPictureBox.Image;
+				using (var bitmap = new Bitmap(openFileDialog.FileName))
+					_PhotoPictureBox.Image = new Bitmap(bitmap);
+				if (oldImage != null)
+					oldImage.Dispose();
 				_PhotoDirty = true;
 				_CheckDirty();
 				_UpdateSavePhotoButton();
