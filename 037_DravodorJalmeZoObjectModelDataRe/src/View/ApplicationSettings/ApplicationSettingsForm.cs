@@ -108,6 +108,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ApplicationSettin
                 return;
             }
 
+            _CurrentSelectedGlobalSettingsControl = globalSettingsControl;
             Text = String.Format("{0} - {1}", _SettingsText, globalSettingsInfo.DisplayName);
 
             _ShowControl(globalSettingsControl.SettingsControl);
@@ -136,8 +137,8 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ApplicationSettin
 
         void _InitializeControl(IGlobalSettingsControl globalSettingsControl)
         {
-            // This is set only when a page control is first created, not when an existing one is
-            // selected again. Reset to default acts on this control.
+            // This is set when a page control is first created, and again each time a page is
+            // activated. Reset to default acts on this control.
             _CurrentSelectedGlobalSettingsControl = globalSettingsControl;
             _AppendControlToMainPanel(globalSettingsControl.SettingsControl);
 
@@ -401,8 +402,13 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ApplicationSettin
 
         void _OKButton_Click(object sender, EventArgs e)
         {
-            // _OKButton has DialogResult OK, so the modal dialog closes after this handler even
-            // when validation stopped the save.
+            // _OKButton has DialogResult OK; the dialog is kept open when validation stops the save.
+            if (Dirty && !_ValidateCanSave())
+            {
+                DialogResult = DialogResult.None;
+                return;
+            }
+
             _SaveChanges();
         }
 
