@@ -54,6 +54,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ApplicationSettin
             // Hidden first so a warning from an earlier activation does not stay when the check is
             // off or a session now exists.
             _WarningControlHelper.Hide();
+            this.Enabled = true;
 
             if (!NeedValidateConnectionToServer)
             {
