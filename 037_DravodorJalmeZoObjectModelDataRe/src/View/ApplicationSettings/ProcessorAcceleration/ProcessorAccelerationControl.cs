@@ -594,10 +594,10 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ApplicationSettin
             }
             this._JalmeZoSession.UserSettingsManager.SaveSettings();
 
-            // Logging is saved only for a user acting as themselves, which matches the condition
-            // that shows the logging group. Administrators still go into this branch with the
-            // checkbox unchecked, so their logging property and log folder are deleted.
-            if (this._JalmeZoSession.ActingUserOID.IsEquals(this._JalmeZoSession.ActAsUserOID))
+            // Logging is saved only for a user outside AdministratorsGroupOID acting as themselves,
+            // which matches the condition that shows the logging group.
+            if (this._JalmeZoSession.ActingUserOID.IsEquals(this._JalmeZoSession.ActAsUserOID)
+                && !this._JalmeZoSession.AccessControlManager.UserManagment.IsUserInGroup(this._JalmeZoSession.ActingUserOID, AdministratorsGroupOID))
             {
                 if (this._EnabledLoggingCheckBox.Checked)
                 {
