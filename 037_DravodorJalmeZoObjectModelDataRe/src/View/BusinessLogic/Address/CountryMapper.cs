@@ -94,7 +94,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Add
             RegionInfo region;
             foreach (CultureInfo culture in cultures)
             {
-                region = new RegionInfo(culture.LCID);
+                region = new RegionInfo(culture.Name);
                 this._ISOToRegionInfo[region.TwoLetterISORegionName] = region;
                 this._DisplayNameToRegionInfo[region.DisplayName] = region;
                 this._RegionalDisplayNameToRegionInfo[region.NativeName] = region;
