@@ -513,6 +513,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Att
             {
                 if (!string.IsNullOrEmpty(_OpenedFilePath))
                 {
+                    if (File.Exists(_OpenedFilePath)) _ClearReadOnly(_OpenedFilePath);
                     // The whole containing directory is deleted recursively, since each copy gets
                     // its own temp folder.
                     Directory.Delete(Path.GetDirectoryName(_OpenedFilePath), true);
@@ -584,8 +585,10 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Att
             }
             else
             {
-                // The system creates this file empty. File.Create below truncates and refills it.
-                newTempFilePath = Path.GetTempFileName();
+                // A generated .tmp name inside the attachment's own temp folder is used. File.Create
+                // below creates and fills it.
+                newTempFilePath = Path.Combine(tempDirPath,
+                    Path.GetFileNameWithoutExtension(Path.GetRandomFileName()) + ".tmp");
             }
 
 
@@ -661,6 +664,11 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Att
             base.Dispose(disposing);
             if (disposing)
             {
+                Dravodor.TemplateLibrary.Disposable.TryDisposeAndClear(ref _OpenedProcess);
+                if (_SmallImage != null) _SmallImage.Dispose();
+                _SmallImage = null;
+                if (_LargeImage != null) _LargeImage.Dispose();
+                _LargeImage = null;
                 // With DeleteFileOnDispose cleared, the temp directory survives disposal.
                 if (!DeleteFileOnDispose) return;
                 _RemoveOpenedFile();
