@@ -203,6 +203,10 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Att
             }
 
 			this.ObjectContainerView.DataGridView.DataError -= new System.Windows.Forms.DataGridViewDataErrorEventHandler(this.DataGridView_DataError);
+
+			this.ObjectContainerView.DataGridView.MouseDown -= new System.Windows.Forms.MouseEventHandler(this.DataGridView_MouseDown);
+			this.ObjectContainerView.DataGridView.MouseUp -= new System.Windows.Forms.MouseEventHandler(this.DataGridView_MouseUp);
+			this.ObjectContainerView.DataGridView.MouseMove -= new System.Windows.Forms.MouseEventHandler(this.DataGridView_MouseMove);
 		}
 
         private void selectionContext_BeforeSelect(object sender, CancelEventArgs e)
@@ -320,6 +324,11 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Att
                         }
                     }
                 }
+                CancelAttachmentEventArgs cancelArgs = new CancelAttachmentEventArgs(attachment);
+                OnBeforeOpenAttachment(cancelArgs);
+                if (cancelArgs.Cancel)
+                    continue;
+
                 // AfterOpenAttachment is raised only after Open returns; if Open throws, no event
                 // is raised for that attachment and the rest are skipped.
                 attachment.Open();
@@ -436,8 +445,8 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Att
 			_LoadObjectContainer(container);
 
 			// Advise runs only after the container is loaded. Calling _Initialize again (see
-			// ReloadByIgnoreHiddenAttach) adds the handlers a second time without removing them
-			// first.
+			// ReloadByIgnoreHiddenAttach) removes the handlers first, so they are added only once.
+			this._Unadvise();
 			this._Advise();
 		}
 
