@@ -802,6 +802,7 @@ namespace Dravodor.JalmeZo.Calendar.Plugin
             if (this.ObjectHolder != null)
             {
                 this.ObjectHolder.AfterSave -= ObjectHolder_AfterSave;
+                this.ObjectHolder.Disposing -= ObjectHolder_Disposing;
             }
 
             // Clearing the selected date makes the next refresh use the default selection.

@@ -590,7 +590,10 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Cal
             _ActionDeleteEvent.Perform -= _ActionDeleteEvent_Perform;
         
             if (ObjectHolder != null)
+            {
                 ObjectHolder.AfterSave -= new AfterSaveObjectHolderEventHandler(ObjectHolder_AfterSave);
+                ObjectHolder.Disposing -= new EventHandler(ObjectHolder_Disposing);
+            }
 
             _SelectedDate = new DateTime();
             _Dirty = false;
