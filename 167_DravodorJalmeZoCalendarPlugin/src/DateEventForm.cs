@@ -109,6 +109,7 @@ namespace Dravodor.JalmeZo.Calendar.Plugin
                 {
                     this._NeedSave = false;
                     this.Close();
+                    return;
                 }
                 this._Calendar._Calendar.Events[this._PositionEditEvent].Summary = this._SummaryTextBox.Text;
 

@@ -184,6 +184,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Cal
 					{
 						NeedSave = false ;
 						Close();
+						return;
 					}
 
 					_Calendar._Calendar.Events[_positionEditEvent].Summary = _SummaryTextBox.Text;
