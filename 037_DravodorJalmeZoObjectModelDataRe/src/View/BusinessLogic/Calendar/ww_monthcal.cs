@@ -143,6 +143,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Cal
 			Pen pmyPen = new Pen(this.ForeColor,9);
 			pmyPen.EndCap=LineCap.Triangle;
 			e.Graphics.DrawLine(pmyPen,e.ClipRectangle.Width/2,e.ClipRectangle.Height/2-2,e.ClipRectangle.Width/2,e.ClipRectangle.Height/2-1);
+			pmyPen.Dispose();
 		}
 		void bt_home_Paint(object sender,PaintEventArgs e)
 		{
@@ -150,6 +151,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Cal
 			Pen pmyPen = new Pen(this.ForeColor,5);
 			pmyPen.StartCap=LineCap.DiamondAnchor;
 			e.Graphics.DrawLine(pmyPen,e.ClipRectangle.Width/2,e.ClipRectangle.Height/2,e.ClipRectangle.Width/2+1,e.ClipRectangle.Height/2);
+			pmyPen.Dispose();
 		}
 		void bt_prev_Paint(object sender,PaintEventArgs e)
 		{
@@ -157,6 +159,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Cal
 			Pen pmyPen = new Pen(this.ForeColor,9);
 			pmyPen.StartCap=LineCap.Triangle;
 			e.Graphics.DrawLine(pmyPen,e.ClipRectangle.Width/2,e.ClipRectangle.Height/2+2,e.ClipRectangle.Width/2,e.ClipRectangle.Height/2+3);
+			pmyPen.Dispose();
 		}
 		void bt_next_Click(object sender,EventArgs e)
 		{
@@ -206,6 +209,8 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Cal
 			Brush FontBrush=new SolidBrush(ForeColor);
 			Brush HolidBrush=new SolidBrush(mHolid);
 			Brush HolidEventBrush=new SolidBrush(mHolidEvent);
+			Brush BackCalBrush=new SolidBrush(mBackCalDates);
+			Brush BackSelBrush=new SolidBrush(mBackSelDates);
 			int FontHeight=(this.Font.Height);
 
 			StringFormat strFormat = new StringFormat();
@@ -279,13 +284,13 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Cal
 						li=dateRect.Y;
 
 						Rectangle rect=new Rectangle(FontHeight/2,li+1,Width-FontHeight,FontHeight-2);
-						e.Graphics.FillRectangle(new SolidBrush(mBackCalDates),rect);
+						e.Graphics.FillRectangle(BackCalBrush,rect);
 
 						LastRecEllipse = new Rectangle(0,li+1,FontHeight-2,FontHeight-2);
-						e.Graphics.FillEllipse(new SolidBrush(mBackCalDates),LastRecEllipse);
+						e.Graphics.FillEllipse(BackCalBrush,LastRecEllipse);
 
 						LastRecEllipse2 = new Rectangle(Width-FontHeight,li+1,FontHeight-2,FontHeight-2);
-						e.Graphics.FillEllipse(new SolidBrush(mBackCalDates),LastRecEllipse2);
+						e.Graphics.FillEllipse(BackCalBrush,LastRecEllipse2);
 
 					}
 
@@ -301,9 +306,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Cal
 							Rectangle r2=LastRecEllipse2;
 							r2.X=dateRect.Right-r2.Width-2;
 							Rectangle r3=new Rectangle(r1.X+r1.Width/2,r1.Y,dateRect.Width-FontHeight+1,FontHeight-2);
-							e.Graphics.FillEllipse(new SolidBrush(mBackSelDates),r1);
-							e.Graphics.FillEllipse(new SolidBrush(mBackSelDates),r2);
-							e.Graphics.FillRectangle(new SolidBrush(mBackSelDates),r3);
+							e.Graphics.FillEllipse(BackSelBrush,r1);
+							e.Graphics.FillEllipse(BackSelBrush,r2);
+							e.Graphics.FillRectangle(BackSelBrush,r3);
 
 						}
 						else
@@ -312,19 +317,19 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Cal
 							{
 								Rectangle r1=LastRecEllipse;
 								r1.X=dateRect.X;
-								e.Graphics.FillEllipse(new SolidBrush(mBackSelDates),r1);
+								e.Graphics.FillEllipse(BackSelBrush,r1);
 								r1.X+=r1.Width/2;
 								r1.Width=dateRect.Width-FontHeight/2+2;
-								e.Graphics.FillRectangle(new SolidBrush(mBackSelDates),r1);
+								e.Graphics.FillRectangle(BackSelBrush,r1);
 							}
 							if(dt==SelectionEnd)
 							{
 								Rectangle r2=LastRecEllipse2;
 								r2.X=dateRect.Right-r2.Width-2;
-								e.Graphics.FillEllipse(new SolidBrush(mBackSelDates),r2);
+								e.Graphics.FillEllipse(BackSelBrush,r2);
 								r2.X=dateRect.X;
 								r2.Width=dateRect.Width-FontHeight/2;
-								e.Graphics.FillRectangle(new SolidBrush(mBackSelDates),r2);
+								e.Graphics.FillRectangle(BackSelBrush,r2);
 
 							}
 							if(dt!=SelectionStart&&dt!=SelectionEnd)
@@ -334,7 +339,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Cal
 								r2.Height-=2;
 								r2.X-=1;
 								r2.Width+=2;
-								e.Graphics.FillRectangle(new SolidBrush(mBackSelDates),r2);
+								e.Graphics.FillRectangle(BackSelBrush,r2);
 							}
 						}
 
@@ -350,7 +355,8 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Cal
 						// Today is overlaid with a translucent back-color so selection fill still
 						// shows under it.
 						Color c = Color.FromArgb(200,BackColor.R,BackColor.G,BackColor.B);
-						e.Graphics.FillRectangle(new SolidBrush(c),r2);
+						using(SolidBrush TodayBrush=new SolidBrush(c))
+							e.Graphics.FillRectangle(TodayBrush,r2);
 					}
 					//draw dates
 
@@ -401,6 +407,15 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Cal
 			this.bt_next.Refresh();
 			this.bt_prev.Refresh();
 			this.bt_home.Refresh();
+
+			FontBrush.Dispose();
+			HolidBrush.Dispose();
+			HolidEventBrush.Dispose();
+			BackCalBrush.Dispose();
+			BackSelBrush.Dispose();
+			strFormat.Dispose();
+			WDayFont.Dispose();
+			lgb.Dispose();
 			
 			base.OnPaint (e);
 		}
@@ -520,6 +535,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Cal
 
 			int FontHeight=(this.Font.Height);
 			int col_count=X/(Width/7);
+			if(col_count>6)col_count=6;
 
 			// A click in the title or header rows makes this zero or negative, and the index clamp
 			// below then resolves it to a day.
