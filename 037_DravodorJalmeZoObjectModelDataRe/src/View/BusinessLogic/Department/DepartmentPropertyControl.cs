@@ -1029,7 +1029,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Dep
 
                 // An empty name is rejected even when the service was unavailable and the licence
                 // check was skipped.
-                if (string.IsNullOrEmpty(newDepartmentName))
+                if (string.IsNullOrWhiteSpace(newDepartmentName))
                     throw new ApplicationException(Resources.DepartmentManagementNameMustSpecified);
 
                 return true;
