@@ -289,14 +289,19 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Dep
 
       if ( this._SelectDepartmentDialog.ShowModal( this._ParentWindow ) != DialogResult.OK ||
            this._SelectDepartmentDialog.SelectedDepartment == null )
+      {
+        this._SelectDepartmentDialog.ObjectTree.AfterSelect -= new EventHandler( ObjectTree_AfterSelect );
+        this._SelectDepartmentDialog.Shutdown();
+        this._SelectDepartmentDialog = null;
         return;
+      }
 
       // The chosen id is taken before the dialog is shut down and released, since
       // SelectedDepartment cannot be read after that.
       DS.OID newParentID = this._SelectDepartmentDialog.SelectedDepartment.Id;
 
-      // The handler is detached only on the OK path. A cancelled or empty choice returns above and
-      // leaves it attached, but the null check in ObjectTree_AfterSelect keeps any later event
+      // The handler is detached here on the OK path, as it is above for a cancelled or empty
+      // choice, and the null check in ObjectTree_AfterSelect keeps any later event
       // harmless once the field is cleared.
       this._SelectDepartmentDialog.ObjectTree.AfterSelect -= new EventHandler( ObjectTree_AfterSelect );
       this._SelectDepartmentDialog.Shutdown();
@@ -389,7 +394,8 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Dep
 
       // The department being moved cannot be chosen as its own new parent, so OK is disabled while
       // it is selected.
-      if ( this._SelectDepartmentDialog.SelectedDepartment.Id.IsEquals( this._DepartmentID ) )
+      if ( this._SelectDepartmentDialog.SelectedDepartment != null &&
+           this._SelectDepartmentDialog.SelectedDepartment.Id.IsEquals( this._DepartmentID ) )
         this._SelectDepartmentDialog.ButtonOK.Enabled = false;
     } //ObjectTree_AfterSelect()
 
