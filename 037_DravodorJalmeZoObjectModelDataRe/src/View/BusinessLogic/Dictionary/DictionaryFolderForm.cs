@@ -102,7 +102,10 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Dic
                         // The stream is rewound before decoding because its position after opening
                         // is not guaranteed to be at the start.
                         stream.Position = 0;
-                        _SelectedImage = Image.FromStream(stream);
+                        using (Image loaded = Image.FromStream(stream))
+                        {
+                            _SelectedImage = new Bitmap(loaded);
+                        }
                     }
                 }
                 else
