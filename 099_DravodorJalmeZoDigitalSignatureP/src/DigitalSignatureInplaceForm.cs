@@ -679,9 +679,8 @@ namespace Dravodor.JalmeZo.DigitalSignature.Plugin
         if (saveStatus == ActionStatus.Ignored)
           return;
 
-        // Dropped without disposing so the next read opens a fresh container that includes any new
-        // sub-objects.
-        _SignaturesContainer = null;
+        // Disposed so the next read opens a fresh container that includes any new sub-objects.
+        _DisposeObjectContainer();
         _AttachToGUI(false);
       }
       _InitializProvider();

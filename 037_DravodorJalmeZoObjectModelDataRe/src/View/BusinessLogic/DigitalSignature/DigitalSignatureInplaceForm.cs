@@ -773,7 +773,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Dig
 					return;
 
 				//Разбираемся со старым контейнером
-				_SignaturesContainer = null;
+				_DisposeObjectContainer();
                 _AttachToGUI(false);
 			}
 
