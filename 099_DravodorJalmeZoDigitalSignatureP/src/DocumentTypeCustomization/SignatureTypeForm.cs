@@ -1036,6 +1036,7 @@ namespace Dravodor.JalmeZo.DigitalSignature.Plugin.DocumentTypeCustomization
 
             // Перезапомним значения.
             _NameInitial = _TextBoxName.Text;
+            _CommentInitial = _TextBoxComment.Text;
 
             _DocumentTypesInitial.Clear();
 

@@ -962,7 +962,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Dig
 
         /// <summary>
         /// The baselines are reset to the saved values so Dirty turns false until the next edit.
-        /// The comment baseline is not reset here.
+        /// The comment baseline is reset here as well.
         /// </summary>
         public override void SaveCompleted()
         {
@@ -974,6 +974,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Dig
             }
 
             this._NameInitial = _TextBoxName.Text;
+            this._CommentInitial = _TextBoxComment.Text;
 
             this._DocumentTypesInitial.Clear();
             if (_DocumentTypes.Value != null)
