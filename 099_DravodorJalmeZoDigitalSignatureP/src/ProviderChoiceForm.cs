@@ -123,6 +123,7 @@ namespace Dravodor.JalmeZo.DigitalSignature.Plugin
 
         private void _DefaultProvider_ComboBox_SelectedIndexChanged(object sender, EventArgs e)
         {
+            if (_DefaultProvider_ComboBox.SelectedIndex < 0) return;
             IObjectPropertyHolder props = this.ObjectHolder[_DefaultProvidersName];
             // Index 0 removes the stored default; any other item records its id, with the
             // unspecified OID as the old value when none was set.

@@ -139,6 +139,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Dig
 
 		private void _DefaultProvider_ComboBox_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
+			if ( _DefaultProvider_ComboBox.SelectedIndex < 0 ) return;
 			IObjectPropertyHolder defaultProvidersProperty = ObjectHolder[ _DefaultProvidersName ];
 			// Any index other than 0 refers to an IObjectHolder item. The placeholder at index 0
 			// is a string, so it must not reach the cast below.
