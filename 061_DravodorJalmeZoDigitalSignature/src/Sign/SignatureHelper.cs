@@ -39,6 +39,7 @@ namespace Dravodor.JalmeZo.DigitalSignature.Sign
         IObjectHolder _ParentObjectForDescription;
         OID _SignatureTypeForDescription;
         Dictionary<OID, object> _SkipObjects;
+        Dictionary<OID, object> _VisitedObjects;
 
         #region simple verify/signature
         /// <summary>
@@ -350,15 +351,16 @@ namespace Dravodor.JalmeZo.DigitalSignature.Sign
         public SignData[] GetSignData(SignatureInfoHolder signatureInfoHolder)
         {
             Dictionary<OID, SignData> signedData = new Dictionary<OID, SignData>(Dravodor.JalmeZo.ApplicationServer.Converters.OID.EqualityComparer.Instance);
+            this._VisitedObjects = new Dictionary<OID, object>(Dravodor.JalmeZo.ApplicationServer.Converters.OID.EqualityComparer.Instance);
             this._GetSignDataInternal(signatureInfoHolder, signedData);
             return signedData.GetValueArray<OID, SignData>();
         }
         private void _GetSignDataInternal(SignatureInfoHolder signatureInfoHolder, Dictionary<OID, SignData> signInfoDict)
         {
             #region repeat breaker
-            // An object already in the dictionary is not visited again, which stops cycles between
-            // linked objects.
-            if (signInfoDict.ContainsKey(signatureInfoHolder.ObjectID))
+            // An object already visited is not visited again, which stops cycles between linked
+            // objects, including objects whose type has no fields.
+            if (signInfoDict.ContainsKey(signatureInfoHolder.ObjectID) || this._VisitedObjects.ContainsKey(signatureInfoHolder.ObjectID))
             {
                 return;
             }
@@ -369,6 +371,7 @@ namespace Dravodor.JalmeZo.DigitalSignature.Sign
                 return;
             }
             #endregion
+            this._VisitedObjects[signatureInfoHolder.ObjectID] = null;
 
             OID ActAsUserOID = this._Session.ActAsUserOID;
             
@@ -388,8 +391,8 @@ namespace Dravodor.JalmeZo.DigitalSignature.Sign
                 SignatureInfoHolder[] sigantureInfoFromObjects;
                 string[] signableFields = this._GetSignableFields(signatureTypeID, out sigantureInfoFromObjects);
                 OID signableObjectOID = signatureInfoHolder.ObjectID;
-                // An object whose type has no fields adds no entry, so it is not marked visited,
-                // but its linked objects are still walked.
+                // An object whose type has no fields adds no entry, but its linked objects are
+                // still walked.
                 if (signableFields != null && signableFields.Length != 0)
                 {
                     byte[] dataToSign = this._Context.GetSignData(signableObjectOID, signableFields);
@@ -468,6 +471,7 @@ namespace Dravodor.JalmeZo.DigitalSignature.Sign
         {
             Dictionary<OID, Dictionary<OID, string[]>> objectWithSignTypeAndFields = new Dictionary<OID, Dictionary<OID, string[]>>(Dravodor.JalmeZo.ApplicationServer.Converters.OID.EqualityComparer.Instance);
 
+            this._VisitedObjects = new Dictionary<OID, object>(Dravodor.JalmeZo.ApplicationServer.Converters.OID.EqualityComparer.Instance);
             this._PrepareSignDataInternal(signatureInfo, objectWithSignTypeAndFields);
             Dictionary<OID, OID> returnData = this._Context.SignObject(objectWithSignTypeAndFields);
 
@@ -486,7 +490,7 @@ namespace Dravodor.JalmeZo.DigitalSignature.Sign
         private void _PrepareSignDataInternal(SignatureInfoHolder signatureInfo, Dictionary<OID, Dictionary<OID, string[]>> objectWithSignTypeAndFields)
         {
             #region repeat breaker
-            if (objectWithSignTypeAndFields.ContainsKey(signatureInfo.ObjectID))
+            if (objectWithSignTypeAndFields.ContainsKey(signatureInfo.ObjectID) || this._VisitedObjects.ContainsKey(signatureInfo.ObjectID))
             {
                 return;
             }
@@ -497,6 +501,7 @@ namespace Dravodor.JalmeZo.DigitalSignature.Sign
                 return;
             }
             #endregion
+            this._VisitedObjects[signatureInfo.ObjectID] = null;
 
             OID ActAsUserOID = this._Session.ActAsUserOID;
             IObjectDataManager session = this._Session.ObjectDataManager;

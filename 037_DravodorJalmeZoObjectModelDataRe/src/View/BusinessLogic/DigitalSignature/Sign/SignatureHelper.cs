@@ -32,6 +32,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Dig
         private OID _SignatureTypeForDescription;
         private Dictionary<OID, object> _SkipObjects;
         private DigitalSignatureContext _Context;
+        private Dictionary<OID, object> _VisitedObjects;
 
         /// <summary>
         /// skipObjects lists records that signing passes over, including any sub-records they would
@@ -197,6 +198,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Dig
         public SignResult[] Sign(SignatureInfoHolder signatureInfo)
         {
             Dictionary<OID, SignResult> signInfoDict = new Dictionary<OID, SignResult>(Dravodor.JalmeZo.ApplicationServer.Converters.OID.EqualityComparer.Instance);
+            _VisitedObjects = new Dictionary<OID, object>(Dravodor.JalmeZo.ApplicationServer.Converters.OID.EqualityComparer.Instance);
             _SignInternal(signatureInfo, signInfoDict);
             SignResult[] result = signInfoDict.GetValueArray();
             return result;
@@ -204,10 +206,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Dig
 
         private void _SignInternal(SignatureInfoHolder signatureInfo, Dictionary<OID, SignResult> signInfoDict)
         {
-            // The dictionary doubles as the visited set, which stops repeats and cycles between
-            // linked records. A record is only added after it is signed, though, so this check
-            // does not catch a record whose type has no signable fields.
-            if (signInfoDict.ContainsKey(signatureInfo.ObjectID))
+            // The visited set stops repeats and cycles between linked records, including records
+            // whose type has no signable fields.
+            if (signInfoDict.ContainsKey(signatureInfo.ObjectID) || _VisitedObjects.ContainsKey(signatureInfo.ObjectID))
             {
                 return;
             }
@@ -215,6 +216,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Dig
             {
                 return;
             }
+            _VisitedObjects[signatureInfo.ObjectID] = null;
             OID userOID = _Session.ActAsUserOID;
             using (IObjectHolder mainObjectHolder = _Session.OpenObject(signatureInfo.ObjectID))
             {
