@@ -75,8 +75,10 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Dig
         {
             // The fields shown come from whichever description supplier is set when the link is
             // clicked.
-            Preview preview = new Preview(_DescriptionSupplier);
-            preview.ShowDialog(this);
+            using (Preview preview = new Preview(_DescriptionSupplier))
+            {
+                preview.ShowDialog(this);
+            }
         }
 
         private void _LinkLabel_Setup_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
