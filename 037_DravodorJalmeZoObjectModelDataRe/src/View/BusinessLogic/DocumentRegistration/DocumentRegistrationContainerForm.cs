@@ -240,6 +240,8 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Doc
     {
       base.Shutdown();       
       ObjectContainerControl.DataGridView.KeyDown -= new KeyEventHandler(DataGridView_KeyDown);
+      if (_DocumentRegistrationForm != null && _documentRegistered != null)
+        _DocumentRegistrationForm.DocumentRegistered -= _documentRegistered;
       _isUserRegistrator = null;
     }    
     public override Control Control
