@@ -39,17 +39,19 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Doc
 			get
 			{
 				ISessionHolder sessionHolder = ( ISessionHolder )ObjectHolder;
-				IObjectHolder user = sessionHolder.Session.OpenObject( sessionHolder.Session.ActAsUserOID, new IAttributeDescriptionHolder[0] );
 				bool canEdit = false;
-				if ( user != null )
+				using ( IObjectHolder user = sessionHolder.Session.OpenObject( sessionHolder.Session.ActAsUserOID, new IAttributeDescriptionHolder[0] ) )
 				{
-					IObjectPropertyHolder userDepartment = user[RegistrationSchema.RegistrationRecord.Attributes.RegDepartment.Tag];
-					if ( userDepartment != null && userDepartment.Exists )
+					if ( user != null )
 					{
-						IObjectPropertyHolder recordDepartment = ObjectHolder[RegistrationSchema.RegistrationRecord.Attributes.RegDepartment.Tag];
-						if ( recordDepartment != null && recordDepartment.Exists && OIDConverter.Equals( userDepartment.OID, recordDepartment.OID ) )
+						IObjectPropertyHolder userDepartment = user[RegistrationSchema.RegistrationRecord.Attributes.RegDepartment.Tag];
+						if ( userDepartment != null && userDepartment.Exists )
 						{
-							canEdit = true;
+							IObjectPropertyHolder recordDepartment = ObjectHolder[RegistrationSchema.RegistrationRecord.Attributes.RegDepartment.Tag];
+							if ( recordDepartment != null && recordDepartment.Exists && OIDConverter.Equals( userDepartment.OID, recordDepartment.OID ) )
+							{
+								canEdit = true;
+							}
 						}
 					}
 				}
