@@ -72,6 +72,11 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Doc
             {
                 components.Dispose();
             }
+            if (disposing && _SignEntryStorage != null)
+            {
+                _SignEntryStorage.Dispose();
+                _SignEntryStorage = null;
+            }
             base.Dispose(disposing);
         }
 
@@ -573,6 +578,11 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Doc
             // The cached category is cleared so a reused form looks it up again in the next
             // session.
             _CategorySignature = null;
+            if (_SignEntryStorage != null)
+            {
+                _SignEntryStorage.Dispose();
+                _SignEntryStorage = null;
+            }
         }
 
         /// <summary>
