@@ -293,14 +293,22 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Doc
         void _CategoriesDataGridView_OnCategoryAdded(object sender, CategoryDataGridViewEvent e)
         {
             // Keeps the editor from offering categories that are already in the grid.
-            _DocumentTypeObjectReferenceValueEditorControl.HiddenContentsItemOIDs = _CategoriesDataGridView.CategoriesOIDs;
+            _DocumentTypeObjectReferenceValueEditorControl.HiddenContentsItemOIDs = _GetHiddenContentsOIDs();
             _FireOnCategoryAdded(e.CategoryOID);
         }
 
         void _CategoriesDataGridView_OnCategoryRemoved(object sender, CategoryDataGridViewEvent e)
         {
-            _DocumentTypeObjectReferenceValueEditorControl.HiddenContentsItemOIDs = _CategoriesDataGridView.CategoriesOIDs;
+            _DocumentTypeObjectReferenceValueEditorControl.HiddenContentsItemOIDs = _GetHiddenContentsOIDs();
             _FireOnCategoryRemoved(e.CategoryOID);
+        }
+
+        private OID[] _GetHiddenContentsOIDs()
+        {
+            List<OID> listHiddenContentsOIDs = new List<OID>();
+            listHiddenContentsOIDs.Add(_ObjectHolder.Id);
+            listHiddenContentsOIDs.AddRange(_CategoriesDataGridView.CategoriesOIDs);
+            return listHiddenContentsOIDs.ToArray();
         }
 
         /// <summary>
