@@ -161,9 +161,11 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Doc
                 // A tag that matches no listed attribute leaves the current field unchanged.
                 if (_CategoryOnHisAttributes != null && _CategoryOnHisAttributes.Count > 0)
                 {
+                    int categoryIndex = -1;
 
                     foreach (KeyValuePair<ICategoryDescriptionHolder, IAttributeDescriptionHolder[]> cad in _CategoryOnHisAttributes)
                     {
+                        categoryIndex++;
 
                         if (cad.Value != null)
                         {
@@ -176,6 +178,8 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Doc
 
                                     _FieldTextBox.Text = string.Format("{0}\\{1}", cad.Key.DisplayName, cad.Value[j].DisplayName);
                                     _FieldTextBox.Tag = cad.Value[j].Tag;
+                                    _SetCheckedState(false);
+                                    _SelectedItem = ((ToolStripMenuItem)_FiledToolStripDropDownButton.DropDownItems[categoryIndex]).DropDownItems[j];
                                     _SetCheckedState(true);
 
                                 }
