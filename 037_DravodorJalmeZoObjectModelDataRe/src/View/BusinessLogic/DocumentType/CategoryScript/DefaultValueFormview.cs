@@ -154,8 +154,8 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Doc
         // Элементы управления.
         private TextControl _TextControl = null;
         /// <summary>
-        /// Only one editor is created per activation. The others stay null or hold a stale
-        /// instance, and CanSave checks them in a fixed order.
+        /// Only one editor is created per activation. The others are set to null, and CanSave
+        /// checks them in a fixed order.
         /// </summary>
         private BoolControl _BoolControl = null;
         private DateControl _DateControl = null;
@@ -462,6 +462,14 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Doc
         {
             // Если панели уже были созданы, то уничтожить их.
             Controls.Clear();
+            _TextControl = null;
+            _BoolControl = null;
+            _DateControl = null;
+            _ObjectReferenceControl = null;
+            _ObjectReferencesControl = null;
+            _DecimalControl = null;
+            _MultiTextControl = null;
+            _TimeControl = null;
             // Everything is reset before the server value is loaded, because Old and New values
             // from a previous field format must not leak into the new editor.
             _IsActivated = true;
@@ -889,9 +897,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Doc
                 {
                     if (!emptyTag)
                     {
-                        // Currency sets only the old value. The new value keeps its "no value"
-                        // marker until the user edits.
+                        // Currency sets both the old and the new value.
                         _OldCurrencyValue = (decimal)PropertyValueHelper.ToObject(attributeProp.Value);
+                        _NewCurrencyValue = _OldCurrencyValue;
 
                         _SetDecimalValueInControl(_OldCurrencyValue);
                     }
@@ -1065,9 +1073,15 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Doc
 
             string txt = _DecimalControl.MaskTextBoxControl.Control.Text;
 
-            // Convert.ToDecimal uses the current culture, unlike the invariant-culture range check
-            // above.
-            _NewCurrencyValue = Convert.ToDecimal(txt);
+            // decimal.TryParse here uses the current culture, unlike the invariant-culture range
+            // check above. An unfinished entry such as a lone minus sign keeps the previous value.
+            decimal typedValue;
+            if (!decimal.TryParse(txt, out typedValue))
+            {
+                RaiseDirtyChanged(new EventArgs());
+                return;
+            }
+            _NewCurrencyValue = typedValue;
 
             if (!_NewCurrencyValue.Equals(_OldCurrencyValue))
                 _Dirty = true;
@@ -1103,8 +1117,14 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Doc
 
             string txt = _DecimalControl.MaskTextBoxControl.Control.Text;
 
-            // This relies on the mask allowing only text that fits in an Int16.
-            _NewInt16Value = Convert.ToInt16(txt);
+            // An unfinished entry such as a lone minus sign keeps the previous value.
+            short typedInt16;
+            if (!short.TryParse(txt, out typedInt16))
+            {
+                RaiseDirtyChanged(new EventArgs());
+                return;
+            }
+            _NewInt16Value = typedInt16;
 
             if (!_NewInt16Value.Equals(_OldInt16Value))
                 _Dirty = true;
@@ -1139,7 +1159,13 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Doc
 
             string txt = _DecimalControl.MaskTextBoxControl.Control.Text;
 
-            _NewInt32Value = Convert.ToInt32(txt);
+            int typedInt32;
+            if (!int.TryParse(txt, out typedInt32))
+            {
+                RaiseDirtyChanged(new EventArgs());
+                return;
+            }
+            _NewInt32Value = typedInt32;
 
             if (!_NewInt32Value.Equals(_OldInt32Value))
                 _Dirty = true;
@@ -1174,7 +1200,13 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Doc
 
             string txt = _DecimalControl.MaskTextBoxControl.Control.Text;
 
-            _NewInt64Value = Convert.ToInt64(txt);
+            long typedInt64;
+            if (!long.TryParse(txt, out typedInt64))
+            {
+                RaiseDirtyChanged(new EventArgs());
+                return;
+            }
+            _NewInt64Value = typedInt64;
 
             if (!_NewInt64Value.Equals(_OldInt64Value))
                 _Dirty = true;
@@ -1210,7 +1242,14 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Doc
             string txt = _DecimalControl.MaskTextBoxControl.Control.Text;
 
             // Uses the current culture, which matches the separator test in _ValidateDecimalField.
-            _NewDoubleValue = Convert.ToDouble(txt);
+            // An unfinished entry such as a lone minus sign keeps the previous value.
+            double typedDouble;
+            if (!double.TryParse(txt, out typedDouble))
+            {
+                RaiseDirtyChanged(new EventArgs());
+                return;
+            }
+            _NewDoubleValue = typedDouble;
 
             if (!_NewDoubleValue.Equals(_OldDoubleValue))
                 _Dirty = true;
@@ -2081,6 +2120,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Doc
         /// </summary>
         private void _CreateNotSupportDefaultFieldControl(string text)
         {
+            foreach (NotSupportDefaultFieldControl shown in Controls.OfType<NotSupportDefaultFieldControl>().ToArray())
+                shown.Dispose();
+
             NotSupportDefaultFieldControl control =
                 new NotSupportDefaultFieldControl();
 
@@ -2094,8 +2136,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Doc
             get
             {
                 // Only the first editor that is found is validated, and the checks return early in
-                // this order. Only one editor exists after an activation, but a stale one left
-                // from an earlier format can take precedence.
+                // this order. Only one editor exists after an activation.
                 if (_ObjectReferencesControl != null
                     && _ObjectReferencesControl._FromTheParentDocumentCheckBox.Checked)
                     return _ValidateParentFieldControl(_ObjectReferencesControl._FieldTextBox);
@@ -2137,7 +2178,8 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Doc
                 if (_TextControl != null)
                     return _ValidateMinMaxTextField(_TextControl.TextAttribute, -20);
 
-                if (_MultiTextControl != null)
+                if (_MultiTextControl != null
+                    && !_MultiTextControl._FromTheParentDocumentCheckBox.Checked)
                     return _ValidateMinMaxTextField(_MultiTextControl.MultiTextAttribute, -40);
 
                 if (_BoolControl != null
@@ -2864,6 +2906,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Doc
                                 _IsDateTodayOld = _IsDateTodayNew;
                                 _SetDefaultValueForField("Today", new TPropertyTag());
                             }
+
+                            _IsDateNowOld = _IsDateNowNew;
+                            _IsDateTodayOld = _IsDateTodayNew;
                         }
                         break;
                     case AttributeFormat.Time:
@@ -3066,8 +3111,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Doc
                             }
                         }
 
-                        // An empty list is saved as null. Old then takes the same list instance as
-                        // New, so later edits to New also change Old until the next rebuild.
+                        // An empty list is saved as null. Old then takes a copy of New.
                         if (!Sets.Equals<DS.OID>(_NewMultiOIDValue, _OldMultiOIDValue, OID.EqualityComparer.Instance))
                         {
                             if (_NewMultiOIDValue == null
@@ -3076,7 +3120,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Doc
                             else
                                 _SetDefaultValueForField(_NewMultiOIDValue.ToArray(), new TPropertyTag());
 
-                            _OldMultiOIDValue = _NewMultiOIDValue;
+                            _OldMultiOIDValue = new List<DS.OID>(_NewMultiOIDValue);
                         }
                         break;
                     default:
