@@ -108,6 +108,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Doc
             // server state alone.
             _ActorOIDToActorInfo.Clear();
             _ActorOIDToPermissionLevel.Clear();
+            _LoadActorsInfoAllActorsLoaded = false;
                                                 
             // An empty OID array is passed, so the selection control starts with no preset actors.
             _ActorsSelectionControl.Initialize(ObjectHolder.Session, new DS.OID[0]);
@@ -409,12 +410,13 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Doc
 
             AccessControl.UserInfo[] userInfos;
 
-            // An empty array means "load all users". The cache is cleared first, which also drops
-            // group entries loaded earlier.
+            // An empty array means "load all users". The cache is cleared first, and the group
+            // entries are loaded again.
             if (actorsOIDs.Length == 0)
             {
                 _LoadActorsInfoAllActorsLoaded = true;
                 _ActorOIDToActorInfo.Clear();
+                _ReloadGroupInfos();
             }
             else
             {
@@ -774,14 +776,19 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Doc
             {
                 // A new field has no server id yet, so the ACL change is deferred until the holder
                 // has been saved to the server, and it runs only if that save succeeded.
-                ObjectHolder.AfterSave += delegate(object sender, Data.AfterSaveObjectHolderEventArgs e)
+                // The handler detaches itself once it has run, so a later save does not apply
+                // this change again.
+                Data.AfterSaveObjectHolderEventHandler afterSave = null;
+                afterSave = delegate(object sender, Data.AfterSaveObjectHolderEventArgs e)
                 {
                     Data.IObjectHolder objectHolder = (Data.IObjectHolder)sender;
                     if (e.SavingToServer && e.Succeeded)
                     {
+                        objectHolder.AfterSave -= afterSave;
                         _SetACL(objectHolder.Id, objectHolder.Session, needResetInherited, actorsOIDToAdd.ToArray(), actorsOIDToRemove);
                     }
                 };
+                ObjectHolder.AfterSave += afterSave;
             }
             else
             {
