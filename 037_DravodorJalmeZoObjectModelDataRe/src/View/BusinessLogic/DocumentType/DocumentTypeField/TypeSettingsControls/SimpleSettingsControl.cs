@@ -156,7 +156,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Doc
             // Thousands-style input such as "1,234.5" turns into "1.234.5", which does not parse.
             text = text.Replace(',', '.');
 
-            if (!Double.TryParse(text, NumberStyles.AllowDecimalPoint | NumberStyles.AllowLeadingSign | NumberStyles.AllowThousands, CultureInfo.InvariantCulture.NumberFormat, out value))
+            if (!Double.TryParse(text, NumberStyles.AllowDecimalPoint | NumberStyles.AllowLeadingSign | NumberStyles.AllowThousands | NumberStyles.AllowExponent, CultureInfo.InvariantCulture.NumberFormat, out value))
             {
                 _ErrorProvider.SetError(textBox, Resources.InvalidValue);
                 // Negative padding draws the icon over the right edge of the text box instead of
@@ -402,9 +402,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Doc
                     // error.
                     result &= _ValidateTextBox(_MinTextBox, out minValue); // validate the input
                     result &= _ValidateTextBox(_MaxTextBox, out maxValue); // validate the input
-                    // An empty box takes part in the comparison as 0.0. For example, an empty min
-                    // with a max of -5 is rejected.
-                    if (!String.IsNullOrEmpty(_MinTextBox.Text) || !String.IsNullOrEmpty(_MaxTextBox.Text))
+                    // The range is compared only when both boxes hold a value. An empty box means
+                    // no limit.
+                    if (!String.IsNullOrEmpty(_MinTextBox.Text) && !String.IsNullOrEmpty(_MaxTextBox.Text))
                     {
                         if (minValue > maxValue)
                         {
