@@ -49,7 +49,10 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Doc
 
         public override int GetHashCode()
         {
-            return DocTypeFieldDesc.GetHashCode() + Custom.GetHashCode();
+            if (DocTypeFieldDesc == null || DocTypeFieldDesc.AttributeDescription2 == null)
+                return 0;
+            var desc2 = DocTypeFieldDesc.AttributeDescription2;
+            return desc2.ReadOnly.GetHashCode() ^ (desc2.Hidden.GetHashCode() << 1) ^ (desc2.ValueRequired.GetHashCode() << 2);
         }
 
         public override bool Equals(Object obj)
