@@ -469,7 +469,8 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Doc
                             Rows.Insert(index, new object[] { 
                                 _DTFDsToDGVRs.ElementAt(i).Key.AttributeDescription.DisplayName,
                                 _DTFDsToDGVRs.ElementAt(i).Key.AttributeDescription.Description,
-                                _GetFieldType(_DTFDsToDGVRs.ElementAt(i).Key.AttributeDescription)});
+                                _GetFieldType(_DTFDsToDGVRs.ElementAt(i).Key.AttributeDescription),
+                                _DTFDsToDGVRs.ElementAt(i).Key.AttributeDescription2.ValueRequired});
 
                             _DTFDsToDGVRs.ElementAt(i).Value.DGVR = Rows[index];
                             SetColorSchemaForRow(_DTFDsToDGVRs.ElementAt(i).Value.DGVR,
