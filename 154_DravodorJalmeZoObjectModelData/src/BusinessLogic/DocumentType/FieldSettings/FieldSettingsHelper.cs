@@ -301,9 +301,8 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.DocumentType.FieldSett
                 int maxIndex = 0;
                 for (int i = 0; i < result.Count; i++)
                 {
-                    // New fields get numbers starting at the current highest index, so the first
-                    // new one shares that index with an existing field; with indices 0..4, new
-                    // fields get 4, 5 and so on.
+                    // New fields get numbers starting one past the current highest index; with
+                    // indices 0..4, new fields get 5, 6 and so on.
                     if (i == 0 || result[i].DisplayIndex > maxIndex)
                     {
                         maxIndex = result[i].DisplayIndex;
@@ -321,7 +320,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.DocumentType.FieldSett
                     }
                 }
 
-                _AddAttibutesToDictionary(result, newAttributes, maxIndex);
+                _AddAttibutesToDictionary(result, newAttributes, result.Count == 0 ? 0 : maxIndex + 1);
             }
             else
             {
@@ -370,17 +369,23 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.DocumentType.FieldSett
         public static IAttributeDescriptionHolder[] SortAttribyteByDisplayName(
             IAttributeDescriptionHolder[] attributes)
         {
-            // The dictionary is keyed by display name, so attributes with equal names collapse to
-            // the last one and drop out of the result.
-            var sortedDictionary = new SortedDictionary<string, IAttributeDescriptionHolder>();
+            // The dictionary is keyed by display name; attributes sharing a name are all kept, in
+            // input order.
+            var sortedDictionary = new SortedDictionary<string, List<IAttributeDescriptionHolder>>();
             if (attributes == null)
                 return null;
             foreach (IAttributeDescriptionHolder attribute in attributes)
             {
-                sortedDictionary[attribute.DisplayName] = attribute;
+                List<IAttributeDescriptionHolder> sameName;
+                if (!sortedDictionary.TryGetValue(attribute.DisplayName, out sameName))
+                {
+                    sameName = new List<IAttributeDescriptionHolder>();
+                    sortedDictionary[attribute.DisplayName] = sameName;
+                }
+                sameName.Add(attribute);
             }
 
-            return Sets.GetValueArray(sortedDictionary);
+            return sortedDictionary.Values.SelectMany(sameName => sameName).ToArray();
         }
 
         public static IFieldSettingsCollection LoadFieldSettingsCollection(

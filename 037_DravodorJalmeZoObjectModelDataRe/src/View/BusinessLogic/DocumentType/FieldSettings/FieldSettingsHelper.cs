@@ -287,8 +287,8 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Doc
                     }
                 }
                 // The maximum DisplayIndex is found among the remaining entries; for an empty
-                // result it stays 0. With indices 0,1,4, new columns start at 4, the same value as
-                // the last existing one rather than one past it.
+                // result new columns start at 0. With indices 0,1,4, new columns start at 5, one
+                // past the last existing one.
                 int maxDisplayedIndex = 0;
                 for (int j = 0; j < result.Count; j++)
                 {
@@ -297,7 +297,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Doc
                         maxDisplayedIndex = result[j].DisplayIndex;
                     }
                 }
-                this._AddAttibutesToDictionary(result, appendOnes, maxDisplayedIndex);
+                this._AddAttibutesToDictionary(result, appendOnes, result.Count == 0 ? 0 : maxDisplayedIndex + 1);
             }
             else
             {
@@ -344,14 +344,24 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Doc
             {
                 return null;
             }
-            SortedDictionary<string, IAttributeDescriptionHolder> sortedAttributes = new SortedDictionary<string, IAttributeDescriptionHolder>();
+            SortedDictionary<string, List<IAttributeDescriptionHolder>> sortedAttributes = new SortedDictionary<string, List<IAttributeDescriptionHolder>>();
             foreach (IAttributeDescriptionHolder item in attributes)
             {
-                // Keyed by display name, so of two attributes with the same name only the last is
-                // kept, and that attribute never gets a column.
-                sortedAttributes[item.DisplayName] = item;
+                // Keyed by display name; attributes sharing a name are all kept, in input order.
+                List<IAttributeDescriptionHolder> sameName;
+                if (!sortedAttributes.TryGetValue(item.DisplayName, out sameName))
+                {
+                    sameName = new List<IAttributeDescriptionHolder>();
+                    sortedAttributes[item.DisplayName] = sameName;
+                }
+                sameName.Add(item);
             }
-            return Sets.GetValueArray(sortedAttributes);
+            List<IAttributeDescriptionHolder> sortedResult = new List<IAttributeDescriptionHolder>();
+            foreach (List<IAttributeDescriptionHolder> sameName in sortedAttributes.Values)
+            {
+                sortedResult.AddRange(sameName);
+            }
+            return sortedResult.ToArray();
         }
 
         /// <summary>
