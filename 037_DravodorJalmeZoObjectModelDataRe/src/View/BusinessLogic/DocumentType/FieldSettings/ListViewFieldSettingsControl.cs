@@ -365,6 +365,10 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Doc
             // MultiSelect is off, so this is the only selected item.
             ListViewItem item = _ListView_DocumentFields.SelectedItems[0];
             int itemIndex = item.Index;
+            if (itemIndex <= 0)
+            {
+                return;
+            }
             _ListView_DocumentFields.Items.RemoveAt(itemIndex);
             _ListView_DocumentFields.Items.Insert(itemIndex - 1, item);
             item.Focused = true;
@@ -383,6 +387,10 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Doc
             }
             ListViewItem item = _ListView_DocumentFields.SelectedItems[0];
             int itemIndex = item.Index;
+            if (itemIndex >= _ListView_DocumentFields.Items.Count - 1)
+            {
+                return;
+            }
             _ListView_DocumentFields.Items.RemoveAt(itemIndex);
             _ListView_DocumentFields.Items.Insert(itemIndex + 1, item);
             item.Focused = true;
