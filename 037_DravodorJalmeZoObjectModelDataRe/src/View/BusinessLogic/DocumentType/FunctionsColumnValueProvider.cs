@@ -55,6 +55,11 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Doc
     /// </summary>
     private Dictionary<DS.OID, object> _CategoriesOIDs = new Dictionary<DS.OID, object>(EqualityComparer.Instance);
 
+    /// <summary>
+    /// Объект синхронизации доступа к словарям категорий.
+    /// </summary>
+    private readonly object _SyncRoot = new object();
+
     #endregion
 
     #region Constructor : FunctionsColumnValueProvider()
@@ -211,20 +216,23 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Doc
       // Only column 0 is computed here. All other columns come from the wrapped default provider.
       if (e.ColumnIndex == 0)
       {
-        // The inherited state takes precedence over the chosen state. A category that is both
-        // chosen and inherited shows Indeterminate unless DontShowInheritance is set, in which
-        // case it shows Checked.
-        if (!DontShowInheritance && _InheritanceCategoriesOIDs.ContainsKey(rowObject.Id))
+        lock (_SyncRoot)
         {
-          return CheckState.Indeterminate;
-        }
-        else if (_CategoriesOIDs.ContainsKey(rowObject.Id))
-        {
-          return CheckState.Checked;
-        }
-        else
-        {
-          return CheckState.Unchecked;
+          // The inherited state takes precedence over the chosen state. A category that is both
+          // chosen and inherited shows Indeterminate unless DontShowInheritance is set, in which
+          // case it shows Checked.
+          if (!DontShowInheritance && _InheritanceCategoriesOIDs.ContainsKey(rowObject.Id))
+          {
+            return CheckState.Indeterminate;
+          }
+          else if (_CategoriesOIDs.ContainsKey(rowObject.Id))
+          {
+            return CheckState.Checked;
+          }
+          else
+          {
+            return CheckState.Unchecked;
+          }
         }
       }
       
@@ -282,10 +290,13 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Doc
 
       // Each call replaces the extended set completely. Passing null or no arguments leaves it
       // empty, and then no category is ever shown as inherited.
-      _ExtendedCategoriesOIDs.Clear();
-      if (extendedCategoriesOIDs != null)
+      lock (_SyncRoot)
       {
-        _ExtendedCategoriesOIDs.FillDictionary(extendedCategoriesOIDs);
+        _ExtendedCategoriesOIDs.Clear();
+        if (extendedCategoriesOIDs != null)
+        {
+          _ExtendedCategoriesOIDs.FillDictionary(extendedCategoriesOIDs);
+        }
       }
     }
 
@@ -302,7 +313,10 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Doc
       {
         // This returns a fresh array of the chosen keys. Inherited-only categories are not
         // included.
-        return _CategoriesOIDs.GetKeyArray();
+        lock (_SyncRoot)
+        {
+          return _CategoriesOIDs.GetKeyArray();
+        }
       }
       set
       {
@@ -312,16 +326,19 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Doc
         {
           return;
         }
-        // Both sets are cleared before the refill, so assigning null leaves nothing chosen and
-        // nothing inherited.
-        _Clear();
-        if (value == null)
+        lock (_SyncRoot)
         {
-          return;
-        }
-        _CategoriesOIDs.FillDictionary(value);
+          // Both sets are cleared before the refill, so assigning null leaves nothing chosen and
+          // nothing inherited.
+          _Clear();
+          if (value == null)
+          {
+            return;
+          }
+          _CategoriesOIDs.FillDictionary(value);
 
-        _FillInheritanceCategoriesOID();
+          _FillInheritanceCategoriesOID();
+        }
       }
     }
 
@@ -390,35 +407,38 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Doc
       // marshalled back to the UI thread.
       ThreadPool.QueueUserWorkItem(a =>
       {
-        bool succeeded = false;
-        foreach (DS.OID categoryOID in categoriesOIDs)
+        lock (_SyncRoot)
         {
-          // Categories marked as inherited are not toggled. Their box stays indeterminate until
-          // the inheritance no longer applies.
-          if (!_InheritanceCategoriesOIDs.ContainsKey(categoryOID))
+          bool succeeded = false;
+          foreach (DS.OID categoryOID in categoriesOIDs)
           {
-            // Remove returns false when the category was not chosen, and it is then added, so each
-            // call flips membership. If the same OID appears twice in the input it flips twice,
-            // ending unchanged, but still counts as a change.
-            if (!_CategoriesOIDs.Remove(categoryOID))
+            // Categories marked as inherited are not toggled. Their box stays indeterminate until
+            // the inheritance no longer applies.
+            if (!_InheritanceCategoriesOIDs.ContainsKey(categoryOID))
             {
-              _CategoriesOIDs[categoryOID] = null;
+              // Remove returns false when the category was not chosen, and it is then added, so each
+              // call flips membership. If the same OID appears twice in the input it flips twice,
+              // ending unchanged, but still counts as a change.
+              if (!_CategoriesOIDs.Remove(categoryOID))
+              {
+                _CategoriesOIDs[categoryOID] = null;
+              }
+              succeeded = true;
             }
-            succeeded = true;
           }
-        }
-        // If every requested category was inherited, nothing changed, so there is no recompute, no
-        // repaint and no event.
-        if (!succeeded)
-        {
-          return;
-        }
+          // If every requested category was inherited, nothing changed, so there is no recompute, no
+          // repaint and no event.
+          if (!succeeded)
+          {
+            return;
+          }
 
-        // The setter rebuilds state from the array: it clears both dictionaries, refills the
-        // chosen set and recomputes the inherited set. The key array is taken before the clear, so
-        // the toggled selection survives. If no session has been set, the setter returns at once
-        // and the inherited marks are not recomputed.
-        CategoriesOIDs = _CategoriesOIDs.GetKeyArray();
+          // The setter rebuilds state from the array: it clears both dictionaries, refills the
+          // chosen set and recomputes the inherited set. The key array is taken before the clear, so
+          // the toggled selection survives. If no session has been set, the setter returns at once
+          // and the inherited marks are not recomputed.
+          CategoriesOIDs = _CategoriesOIDs.GetKeyArray();
+        }
         _DoInvalidateDataGridView();
     });
     }
