@@ -182,7 +182,8 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Doc
 			{
 				List<OID> attributeOIDs = new List<OID>();
 				foreach (KeyValuePair<string, IAttributeDescriptionHolder> fieldName in fieldNamesSortedByDisplayName)
-					attributeOIDs.Add(fieldName.Value.AttributeDescription.AttributeOID);
+					if (fieldName.Value.AttributeDescription != null)
+						attributeOIDs.Add(fieldName.Value.AttributeDescription.AttributeOID);
 				// The rows are the attribute objects themselves, opened by OID. The sort below
 				// orders them by display name, ascending.
 				_FieldsContainer.ObjectContainer = session.OpenDetachedObjectsContainer(attributeOIDs.ToArray());
@@ -205,7 +206,8 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Doc
 					IAttributeDescriptionHolder fieldAttribute;
 					if (fieldNamesSortedByDisplayName.TryGetValue(fieldName, out fieldAttribute) == true)
 					{
-						fieldOIDs.Add(fieldAttribute.AttributeDescription.AttributeOID);
+						if (fieldAttribute.AttributeDescription != null)
+							fieldOIDs.Add(fieldAttribute.AttributeDescription.AttributeOID);
 						fieldNames.Add(fieldName);
 					}
 				}
