@@ -363,8 +363,9 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.DocumentsTransferJournal
 			using (new SystemWaitCursor())
 			{
 				// If the employee has no department, this unspecified OID is recorded in its
-				// place, but the department text box keeps its previous text.
+				// place, and the department text box is cleared.
 				DS.OID departmentOID = Objects.UnspecifiedObjectOID;
+				_TextBox_Department.Text = string.Empty;
 
 				using (IObjectHolder employee = ObjectHolder.Session.OpenObject(employeeOID))
 				{

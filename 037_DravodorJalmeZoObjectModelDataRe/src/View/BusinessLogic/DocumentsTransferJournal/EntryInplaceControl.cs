@@ -304,6 +304,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Doc
                 // This stays unspecified when the new employee has no department, so the entry's
                 // department is reset rather than left from the previous employee.
                 DS.OID depVal = OSIS.UnspecifiedObjectOID;
+                _TextBox_Department.Text = String.Empty;
 
                 using (var obj = ObjectHolder.Session.OpenObject(val))
                 {
