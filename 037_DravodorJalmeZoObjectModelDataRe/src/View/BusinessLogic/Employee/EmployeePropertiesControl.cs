@@ -230,6 +230,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Emp
                 }
                 // Subscribed only after the initial value is set; Shutdown removes this handler,
                 // and both happen only on activated forms.
+                _GeoControl.OnValueChanged -= _GeoControl_OnValueChanged;
                 _GeoControl.OnValueChanged += _GeoControl_OnValueChanged;
                 _OfficeTextBox.Text = GetStringValue(ObjectHolder[_OfficeAttributeName]);
                 _LocalTelephoneNumberTextBox.Text = GetFirstStringValue(ObjectHolder[_LocalTelephoneNumberAttributeName]);
@@ -273,11 +274,13 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Emp
             {
                 // add or change
                 OID gOID = (OID)_GeoControl.Value;
+                _GeoLocationOIDLastEntered = gOID;
                 ProcessValueChanged(GeographicalLocation.Tag, _GeoLocationOID, gOID);
             }
             else
             {
                 // delete
+                _GeoLocationOIDLastEntered = ConvertersOID.Unspecified;
                 ProcessValueDeleted(GeographicalLocation.Tag);
             }
         }
@@ -472,6 +475,10 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Emp
         private void _ManagerComboBox_SelectedIndexChanged(object sender, EventArgs e)
         {
             IObjectPropertyHolder managerPropertyHolder = ObjectHolder[_ManagerAttributeName];
+            if (_ManagerComboBox.SelectedIndex == -1)
+            {
+                return;
+            }
             // Index 0 is the placeholder, so choosing it deletes the manager instead of pointing
             // to an object.
             if (_ManagerComboBox.SelectedIndex != 0)
