@@ -290,6 +290,7 @@ internal class RolePropertyControl : TemplateOwner.RolePropertyControl, ICommand
             }
         }
 
+        IObjectHolder openedTemplate = null;
         if (selectedTemplate == null)
         {
             selectedTemplate = _TemplateComboBox.SelectedItem as IObjectHolder;
@@ -305,7 +306,7 @@ internal class RolePropertyControl : TemplateOwner.RolePropertyControl, ICommand
                 if (templateOwner == null || !templateOwner.Exists)
                     return;
                 // Attribute: Template.Department folders
-                selectedTemplate = templateOwner.OpenObject(new IAttributeDescriptionHolder[0]);
+                selectedTemplate = openedTemplate = templateOwner.OpenObject(new IAttributeDescriptionHolder[0]);
                 selectedTemplate.ReSetFetchedAttributes(
                     new string[] { _DisplayNameAttributeName, "Department folders" });
             }
@@ -335,6 +336,8 @@ internal class RolePropertyControl : TemplateOwner.RolePropertyControl, ICommand
                     _TemplateDepartmentFolderUniqueNames[uniqueNameHolder.StringValue] = null;
                 }, true, new string[] { _UniqueNameAttributeName });
         }
+        if (openedTemplate != null)
+            openedTemplate.Dispose();
         // No department
         if (_TemplateDepartmentFolderUniqueNames.Count == 0 || DepartmentHolder == null) 
             return;
