@@ -45,6 +45,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Fil
             _EnabledLimitInitializeValue = false;
             _FileExtsInitial = null;
             _FileExtsLastValue = null;
+            _NameInitial = null;
 
             _ErrorProvider.SetError(_TextBoxName, null);
             var enableHolder = ObjectHolder[FileHandlingSettings.Attributes.EnabledLimitOnTheTypesOfFiles.Tag];
