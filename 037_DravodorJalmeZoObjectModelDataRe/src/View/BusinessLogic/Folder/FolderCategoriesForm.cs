@@ -66,6 +66,8 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Fol
         /// </summary>
         void DataGridView_MouseDoubleClick(object sender, System.Windows.Forms.MouseEventArgs e)
         {
+            if (_CategoriesContainer.Selection.GetFirstSelectedIndex() == -1)
+                return;
             this.DialogResult = System.Windows.Forms.DialogResult.OK;
             this.Close();
         }
@@ -141,6 +143,10 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Fol
             if (disposing && (components != null))
             {
                 components.Dispose();
+            }
+            if (disposing && (_Timer != null))
+            {
+                _Timer.Dispose();
             }
             base.Dispose(disposing);
         }
