@@ -252,11 +252,8 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Fol
                 return;
             }
 
-            var containedOIDs = containerContentsProperty.OIDs;
-            if (containedOIDs == null || containedOIDs.Length == 0)
-            {
-                return;
-            }
+            // An empty folder skips the size loop below but still reads the quota and reports.
+            var containedOIDs = containerContentsProperty.OIDs ?? new OID[0];
 
             // Document sizes are requested in batches of 200 ids per server call. For 450
             // documents the batches are 200, 200 and 50, and the label is refreshed before each
@@ -1485,8 +1482,18 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Fol
                         }));
                     }
                 }
-                catch
+                catch (Exception ex)
                 {
+                    // The loaded flag is cleared so that the next tick of the checkbox loads the
+                    // list again, and the error is shown on the UI thread.
+                    if (!this.IsDisposed && this.IsHandleCreated)
+                    {
+                        this.BeginInvoke(new Action(() =>
+                        {
+                            this._SubfoldersCustomSortOrderLoaded = false;
+                            ExceptionForm.ShowException(ex, Resource.FormName);
+                        }));
+                    }
                 }
             }, "_SubfoldersCustomSortOrderLoad");
         }
