@@ -244,8 +244,11 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Gro
             {
                 return;
             }
-            e.Graphics.DrawString(Resources.GroupedViewGroupByRequired, this.Font, new SolidBrush(Color.Black),
-                this.ClientRectangle, new StringFormat() { Alignment = StringAlignment.Center, LineAlignment = StringAlignment.Center });
+            using (StringFormat format = new StringFormat() { Alignment = StringAlignment.Center, LineAlignment = StringAlignment.Center })
+            {
+                e.Graphics.DrawString(Resources.GroupedViewGroupByRequired, this.Font, Brushes.Black,
+                    this.ClientRectangle, format);
+            }
         }
 
         /// <summary>
