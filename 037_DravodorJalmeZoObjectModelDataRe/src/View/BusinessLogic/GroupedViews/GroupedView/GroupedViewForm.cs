@@ -250,7 +250,10 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Gro
                         )
                     {
                         fs.Position = 0;
-                        _SelectedImage = Image.FromStream(fs);
+                        using (Image streamImage = Image.FromStream(fs))
+                        {
+                            _SelectedImage = new Bitmap(streamImage);
+                        }
                     }
                 }
                 else
@@ -326,6 +329,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Gro
             }
 
             OID selectedOID = (OID)e.NewValue;
+            _NeedToClearTags = false;
             OID selectedContainedCategoryOID = _GetContainedCategoryOID(selectedOID);
             // Only a source whose contained category differs can invalidate the chosen grouping
             // fields; choosing another source with the same category is let through without
@@ -369,9 +373,8 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Gro
                     _NameTextBox.Text = _ObjectReferenceValueEditorControl.FormattedValue;
                 }
 
-                // _NeedToClearTags keeps the answer from the preceding OnValueChanging; it is not
-                // reset here, so it still holds the last decision if the value changes again
-                // without a category change.
+                // _NeedToClearTags keeps the answer from the preceding OnValueChanging, which
+                // resets it for every new value, so it is true only after a category change.
                 if (_NeedToClearTags)
                 {
                     _GroupAttributesListGridView.Clear(false);
