@@ -31,7 +31,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Gro
             }
         }
 
-        private static DateTime? _ThisWeekStartDay;
+        private DateTime? _ThisWeekStartDay;
         public DateTime ThisWeekStartDay
         {
             get
@@ -53,7 +53,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Gro
             }
         }
 
-        private static DateTime? _LastWeekStartDay;
+        private DateTime? _LastWeekStartDay;
         public DateTime LastWeekStartDay
         {
             get
@@ -70,7 +70,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Gro
             }
         }
 
-        private static DateTime? _TwoWeeksStartDay;
+        private DateTime? _TwoWeeksStartDay;
         public DateTime TwoWeeksStartDay
         {
             get
@@ -86,7 +86,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Gro
             }
         }
 
-        private static DateTime? _ThreeWeeksStartDay;
+        private DateTime? _ThreeWeeksStartDay;
         public DateTime ThreeWeeksStartDay
         {
             get
@@ -101,7 +101,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Gro
             }
         }
 
-        private static DateTime? _LastMounthStartDay;
+        private DateTime? _LastMounthStartDay;
         public DateTime LastMounthStartDay
         {
             get
