@@ -160,6 +160,10 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Gro
             {
                 return TimePeriodEnum.LastMounth;
             }
+            if (timePeriod == Resource.OldTetx)
+            {
+                return TimePeriodEnum.Old;
+            }
 
             return TimePeriodEnum.Unknown;
         }
