@@ -126,6 +126,18 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Gro
                 catch (Exception e)
                 {
                     Trace.WriteLine(e.ToString());
+                    try
+                    {
+                        SynchronizeInvoker.Invoke(this, () =>
+                        {
+                            if (WelcomeViewMode)
+                                _LoadInternal(new SortedDictionary<int, GroupedViewControlInfo>());
+                        });
+                    }
+                    catch (Exception ex)
+                    {
+                        Trace.WriteLine(ex.ToString());
+                    }
                 }
             }, "Load");
         }
@@ -355,9 +367,10 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Gro
 					);
 				return;
 			}
-			foreach (IGroupedViewControl groupedViewControl in Controls)
+			foreach (object control in Controls)
 			{
-				if (objectOID.IsEquals(groupedViewControl.Object.Id))
+				IGroupedViewControl groupedViewControl = control as IGroupedViewControl;
+				if (groupedViewControl != null && objectOID.IsEquals(groupedViewControl.Object.Id))
 				{
 					foreach (var pair in ChildrenToParent)
 					{
