@@ -68,7 +68,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Hum
 
                 // The space after the last name is added only if something follows it, so no
                 // trailing space appears.
-                if ((fullName != string.Empty) && ((firstName + secondName) != string.Empty))
+                if ((fullName != string.Empty) && (firstName != string.Empty))
                 {
                     fullName += " ";
                 }
