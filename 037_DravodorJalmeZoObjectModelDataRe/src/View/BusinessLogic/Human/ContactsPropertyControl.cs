@@ -101,6 +101,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Hum
             {
                 // No contacts
 
+                _BusinessTelephoneNumberTextBox.Text = String.Empty;
                 _HomePhoneTextBox.Text = String.Empty;
                 _MobilePhoneTextBox.Text = String.Empty;
                 _FaxTextBox.Text = String.Empty;
