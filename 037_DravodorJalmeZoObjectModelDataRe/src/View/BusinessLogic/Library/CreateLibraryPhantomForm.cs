@@ -112,9 +112,10 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Lib
             if (mainMenu != null)
                 if (actionCreateLibrary.MenuPath != null)
                 {
-                    // Find searches nested items too, and [0] throws when the menu path name
-                    // matches nothing.
-                    _MenuCreateLibrary = (ToolStripMenuItem)mainMenu.Items.Find(actionCreateLibrary.MenuPath.Name, true)[0];
+                    // Find searches nested items too; when the menu path name matches nothing
+                    // no menu item is added.
+                    var foundMenuItems = mainMenu.Items.Find(actionCreateLibrary.MenuPath.Name, true);
+                    _MenuCreateLibrary = foundMenuItems.Length > 0 ? (ToolStripMenuItem)foundMenuItems[0] : null;
 
                     // The key check stops a second copy of the item when the form is initialised
                     // again.
