@@ -185,7 +185,10 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Lib
 						// The stream is rewound to the start before decoding, since
 						// Image.FromStream reads from the current position.
 						stream.Position = 0;
-						_SelectedImage = Image.FromStream(stream);
+						using (Image streamImage = Image.FromStream(stream))
+						{
+							_SelectedImage = new Bitmap(streamImage);
+						}
 					}
 				}
 				else
@@ -596,6 +599,8 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Lib
 			OID selectedOid = selection.GetObjectOID(index);
 			// Проверяем на существование объекта
 			if (!ObjectHolder.Session.ObjectDataManager.GetExistance(selectedOid))
+				return;
+			if (FormManager == null)
 				return;
 			// Определяем информацию о открытие формы
 			ObjectHolderReadingHelper.SetReadingFlags(ObjectHolder.Session, true, selectedOid);
