@@ -65,6 +65,8 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Lib
                         // Any open or parse failure is replaced by one message naming only the
                         // file.
                         orderLibrary =(OrderLibrary)new System.Xml.Serialization.XmlSerializer(typeof(OrderLibrary)).Deserialize(myStream);
+                        myStream.Close();
+                        myStream = null;
                     }
                     catch
                     {
