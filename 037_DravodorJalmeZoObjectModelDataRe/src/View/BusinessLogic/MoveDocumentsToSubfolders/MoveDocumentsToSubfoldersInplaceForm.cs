@@ -381,6 +381,10 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Mov
             {
                 components.Dispose();
             }
+            if (disposing)
+            {
+                _ErrorProvider.Dispose();
+            }
             base.Dispose(disposing);
         }
 
