@@ -281,6 +281,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Nomenclature
 			{
 				// Opened with the category's "Display name" description, so DisplayName is
 				// available for the textbox.
+				Disposable.TryDisposeAndClear(ref _AffairHolder);
 				_AffairHolder = affairProp.OpenObject(ObjectHolder.Category["Display name"]);
 				if (_AffairHolder != null)
 					_TextBox_Affair.Text = _AffairHolder.DisplayName;

@@ -256,6 +256,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Nom
             if (property != null && property.Exists) {
                 // Only the display name attribute is requested for the affair. The holder is owned
                 // by this form and is disposed in Shutdown.
+                Disposable.TryDisposeAndClear<IObjectHolder>(ref _AffairHolder);
                 _AffairHolder = property.OpenObject(new IAttributeDescriptionHolder[] { ObjectHolder.Category["Display name"] });
                 if (_AffairHolder != null) {
                     _TextBox_Affair.Text = _AffairHolder.DisplayName;
