@@ -511,9 +511,9 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Nomenclature
                 _AdviseOnValuesChanged();
             }
 
-            // Nothing loaded from storage is checked for date order. Activation therefore starts
-            // with the date flag set to valid, and only later edits can clear it.
-            _ErrorDateBeginDateEnd = true;
+            // The date flag is computed from the loaded dates, so a stored end date earlier than
+            // the start date blocks saving.
+            _ErrorDateBeginDateEnd = !((_DateTimeEnding.Value < _DateTimeBegining.Value) && _DateTimeEnding.Checked && _DateTimeBegining.Checked);
             #endregion
 
         }

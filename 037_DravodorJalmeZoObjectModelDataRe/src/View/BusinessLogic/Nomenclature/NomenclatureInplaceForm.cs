@@ -230,9 +230,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Nom
                 _TextBoxName.Text = DisplayName;
                 _AdviseOnValuesChanged();
             }
-            // Loading the stored dates resets the flag, so a stored end date earlier than the
-            // start date does not block saving until one of the pickers is changed.
-            _ErrorDateBeginDateEnd = true;
+            // The flag is recomputed from the loaded dates, so a stored end date earlier than the
+            // start date blocks saving.
+            _ErrorDateBeginDateEnd = !(_DateTimeEnding.Value < _DateTimeBegining.Value && _DateTimeEnding.Checked && _DateTimeBegining.Checked);
         }
 
         /// <summary>
