@@ -56,6 +56,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Not
 			
 			if( ph != null && ph.Exists )
                 this._MonitoredUniqNames = ph.StringValues;
+			_UnSubcribeEvents();
 			this._TextBoxUniqNames.Text = string.Empty;
 			if( this._MonitoredUniqNames != null )
                 this._TextBoxUniqNames.Lines = this._MonitoredUniqNames;
