@@ -29,6 +29,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Num
 	  protected override void ActivateRoutine()
 	  {
 		base.ActivateRoutine();
+		this._UnsubcribeEvents();
 
 		IObjectPropertyHolder prop  = ObjectHolder[NumeratorDictionary.Attributes.AutomaticNumerators.Tag];
 
@@ -78,12 +79,13 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Num
 	  }
 
 	  /// <summary>
-	  /// The link handler is not detached here, only the two value handlers.
+	  /// The link handler is detached here along with the two value handlers.
 	  /// </summary>
 	  private void _UnsubcribeEvents()
 	  {
 		this._AutomaticUpdate.CheckedChanged          -= this._AutomaticUpdate_CheckedChanged;
 		this._DateStartUpdateNumerators.ValueChanged  -= this._DateStartUpdateNumerators_ValueChanged;
+		this._LinkLabelURL.LinkClicked                -= this._LinkLabelURL_LinkClicked;
 	  }
 
 	  private void _UpdateControls()
