@@ -201,6 +201,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Num
 			}
 			
 			this._NumeratorEditorControl.Initialize(displayName, number, pattern, turnedOn, creation, ObjectHolder, autoRegistration ,ObjectSite, tempUniq);
+			this._NumeratorEditorControl.OnDirtyChanged -= new NumeratorEditorControl.DirtyChanged( _NumeratorEditorControl_OnDirtyChanged );
 			this._NumeratorEditorControl.OnDirtyChanged += new NumeratorEditorControl.DirtyChanged( _NumeratorEditorControl_OnDirtyChanged );
 		}
 
@@ -484,6 +485,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Num
 					return;
 				
 				if(sender == null)
+					return;
+				
+				if(!succeeded)
 					return;
 				
                 // Looked up by name. A department without this attribute is left unchanged.
