@@ -204,12 +204,13 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Num
                 ToolStripMenuItem secondDropDownItem = new ToolStripMenuItem(attribute.DisplayName);
 
                 secondDropDownItem.Tag = attribute.Name;
+                secondDropDownItem.Name = mainMenu.Items.Count.ToString();
                 secondDropDownItem.DropDownItems.Add(string.Empty);
                 secondDropDownItem.DropDownOpening += new EventHandler(this.SecondToolStripMenuItem_DropDownOpening);
                 secondDropDownItem.DropDownItemClicked += new ToolStripItemClickedEventHandler(this._SecondStripMenuItem_DropDownItemClicked);
 
                 mainMenu.Items.Add(secondDropDownItem);
-                _FieldsDictionary[attribute.Name] = secondCategoryDescriptions[0];
+                _FieldsDictionary[secondDropDownItem.Name] = secondCategoryDescriptions[0];
             }
         }
 
@@ -222,7 +223,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Num
                 secondMenu.DropDownItems.Clear();
 
                 CategoryDescription secondCategoryDescription = null;
-                _FieldsDictionary.TryGetValue((string)secondMenu.Tag, out secondCategoryDescription);
+                _FieldsDictionary.TryGetValue(secondMenu.Name, out secondCategoryDescription);
 
                 AttributeDescription[] catAttributes = secondCategoryDescription.Attributes;
 
@@ -302,12 +303,13 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Num
                 ToolStripMenuItem thirdDropDownItem = new ToolStripMenuItem(attribute.DisplayName);
 
                 thirdDropDownItem.Tag = attribute.Name;
+                thirdDropDownItem.Name = menu.Name + "\\" + attribute.Name;
                 thirdDropDownItem.DropDownItems.Add(string.Empty);
                 thirdDropDownItem.DropDownOpening += new EventHandler(this.ThirdToolStripMenuItem_DropDownOpening);
                 thirdDropDownItem.DropDownItemClicked += new ToolStripItemClickedEventHandler(this._ThirdStripMenuItem_DropDownItemClicked);
 
                 menu.DropDownItems.Add(thirdDropDownItem);
-                _FieldsDictionary[attribute.Name] = secondCategoryDescriptions[0];
+                _FieldsDictionary[thirdDropDownItem.Name] = secondCategoryDescriptions[0];
             }
         }
 
@@ -321,7 +323,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Num
 
                 CategoryDescription thirdCategoryDescription = null;
 
-                _FieldsDictionary.TryGetValue((string)thirdMenu.Tag, out thirdCategoryDescription);
+                _FieldsDictionary.TryGetValue(thirdMenu.Name, out thirdCategoryDescription);
                 AttributeDescription[] catAttributes = thirdCategoryDescription.Attributes;
 
                 AttributeDescription[] sortedAttribute = _GetSortedAttribute(catAttributes);
@@ -400,12 +402,13 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Num
                 ToolStripMenuItem fourthDropDownItem = new ToolStripMenuItem(attribute.DisplayName);
 
                 fourthDropDownItem.Tag = attribute.Name;
+                fourthDropDownItem.Name = menu.Name + "\\" + attribute.Name;
                 fourthDropDownItem.DropDownItems.Add(string.Empty);
                 fourthDropDownItem.DropDownOpening += new EventHandler(this.FourthToolStripMenuItem_DropDownOpening);
                 fourthDropDownItem.DropDownItemClicked += new ToolStripItemClickedEventHandler(this._FourthStripMenuItem_DropDownItemClicked);
 
                 menu.DropDownItems.Add(fourthDropDownItem);
-                _FieldsDictionary[attribute.Name] = secondCategoryDescriptions[0];
+                _FieldsDictionary[fourthDropDownItem.Name] = secondCategoryDescriptions[0];
             }
         }
 
@@ -418,7 +421,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Num
 
                 CategoryDescription fourthCategoryDescription = null;
 
-                _FieldsDictionary.TryGetValue((string)fourthMenu.Tag, out fourthCategoryDescription);
+                _FieldsDictionary.TryGetValue(fourthMenu.Name, out fourthCategoryDescription);
                 AttributeDescription[] catAttributes = fourthCategoryDescription.Attributes;
 
                 AttributeDescription[] sortedAttribute = _GetSortedAttribute(catAttributes);
