@@ -246,10 +246,13 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Pos
 
 				_OpenEmployeeForm((IObjectHolder)actorsList.SelectedItems[0].Tag);
 			}
-			catch
+			catch (Exception e)
 			{
-				// Only a failure to open the card clears the flag; on success it stays set for the
-				// Refresh raised after the card saves.
+				ExceptionForm.ShowException(e, MessageBoxCaption);
+			}
+			finally
+			{
+				// The card is modal, so once it closes the flag is no longer needed.
 				_InChangeEmployeeMode = false;
 			}
 		}
@@ -266,9 +269,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Pos
 				{
 					IObjectHolder employee = (IObjectHolder)actorsList.SelectedItems[0].Tag;
 					IObjectPropertyHolder posPropToCheck = employee[_AttrPosition.Tag];
-					// The flag is still cleared by the finally block on this early return.
-					if ((posPropToCheck == null) || (!posPropToCheck.Exists)) return;
-					if (!Dravodor.JalmeZo.ApplicationServer.Converters.OID.Equals(posPropToCheck.OID, ObjectHolder.Id))
+					// An employee whose position is cleared or points elsewhere leaves the list.
+					if ((posPropToCheck == null) || (!posPropToCheck.Exists) ||
+						!Dravodor.JalmeZo.ApplicationServer.Converters.OID.Equals(posPropToCheck.OID, ObjectHolder.Id))
 					{
 						actorsList.Items.Remove(_ActorsInPosition[employee.Id]);
 						_ActorsInPosition.Remove(employee.Id);
