@@ -106,7 +106,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Reg
                                 }
                             }
                             catch (Exception)
-                            {}
+                            { throw; }
                         }
                     }
                 }
@@ -123,7 +123,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Reg
                             }
                         }
                         catch (Exception)
-                        {}
+                        { throw; }
                     }
                 }
                 // update initial states for next savings !
@@ -255,7 +255,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Reg
                 }
             }
             catch (Exception)
-            {}
+            { throw; }
         }
 
         private void _BeforeLoadObjectContainerColumns(object sender, CancelEventArgs e)
