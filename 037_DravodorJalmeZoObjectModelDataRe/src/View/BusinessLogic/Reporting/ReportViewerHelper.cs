@@ -136,6 +136,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rep
 							if (ReportMode == ReportModeEnum.SaveToFile)
 							{
 								_ReportFiles = new string[] { reportSupport.Report.SaveToFile(ReportTempPath, null, ProgressInfo) };
+								window.Dispose();
 								return;
 							}
 
