@@ -360,7 +360,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rou
           if (!_IsSpannablePlace(i))
             _Grid[rowNr, i] = new Cell();
           else
-            _Grid[rowNr - 1, i].RowSpan = _Grid.Rows.Count;
+            _Grid[0, i].RowSpan = _Grid.Rows.Count;
         }
         return rowNr;
       }
@@ -457,7 +457,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rou
 
       int removedRowsCount = 0;
 
-      while (Grid.RowsCount > maxCountOfItems)
+      while (Grid.RowsCount > Math.Max(maxCountOfItems, 1))
       {
         Grid.Rows.Remove(Grid.RowsCount - 1);
         ++removedRowsCount;
