@@ -71,7 +71,8 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rou
 
       //get information about current selection
       bool? removedcurRow = null;
-      if (rowIndex == DesignerControl.Grid.Selection.ActivePosition.Row)
+      if (rowIndex == DesignerControl.Grid.Selection.ActivePosition.Row
+          && item.Step.ColumnIndex == DesignerControl.Grid.Selection.ActivePosition.Column)
       {
         // NeedSetSelection false leaves the selection alone during bulk removal.
         if (DesignerControl.NeedSetSelection)
