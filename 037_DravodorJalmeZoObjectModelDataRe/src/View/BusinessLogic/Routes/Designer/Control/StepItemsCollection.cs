@@ -36,6 +36,8 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rou
     {
       item.Index = index;
       _List.Insert(index, item);
+      for (int i = index + 1; i < _List.Count; i++)
+        _List[i].Index = i;
     }
 
     public void RemoveAt(int index)
@@ -103,6 +105,8 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rou
 
       if (result)
       {
+        for (int i = 0; i < _List.Count; i++)
+          _List[i].Index = i;
         item.RowIndex = -1;
         item.Step = null;
       }
