@@ -75,9 +75,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rou
                         UL.ObjectProperty[] ops = _Session.ObjectDataManager.GetProperties(
                                                                                 parentOIDs[i],
                                                                                 new UL.TPropertyTag[] { RoutePoint.Attributes.NextRoutePoints.Tag });
-                        // Guards against a null result and against a property other than the one
+                        // Guards against a null or empty result and against a property other than the one
                         // requested being returned.
-                        if ((ops != null) && ops[0].PropertyTag.IsEquals(RoutePoint.Attributes.NextRoutePoints.Tag))
+                        if ((ops != null) && (ops.Length > 0) && ops[0].PropertyTag.IsEquals(RoutePoint.Attributes.NextRoutePoints.Tag))
                         {
                             UL.OID[] val = ops[0].Value.GetMVoidVal();
                             _DesignerForm.AddPointIntoDesignerControl(parentOIDs[i],val, newObjectOIDs[i]);
@@ -85,9 +85,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rou
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-                ;
+                System.Diagnostics.Trace.TraceError(ex.ToString());
             }
         }
 
@@ -111,9 +111,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rou
                     }
 
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-                ;
+                System.Diagnostics.Trace.TraceError(ex.ToString());
             }
         }
 
