@@ -731,14 +731,17 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rou
         /// </summary>
         private void _ActionExportTemplateRoute_Perform()
         {
-            var saveFileDialog = new SaveFileDialog { 
+            string fileName;
+            using (var saveFileDialog = new SaveFileDialog { 
                 Filter = Resources.XmlFilesMask,
                 FileName = ObjectHolder.DisplayName
-            };
-            // Nothing is exported when the dialog is cancelled.
-            if (saveFileDialog.ShowDialog() != DialogResult.OK)
-                return;
-            string fileName = saveFileDialog.FileName;
+            })
+            {
+                // Nothing is exported when the dialog is cancelled.
+                if (saveFileDialog.ShowDialog() != DialogResult.OK)
+                    return;
+                fileName = saveFileDialog.FileName;
+            }
             // The export module is disposed after use. The stream is rewound to the start before
             // copying, so the whole template is written.
             using (var templateRouteManager = (ITemplateRouteManager)ObjectHolder.Session.ExternalModuleManager.GetExternalModuleInterface("Business logic", typeof(ITemplateRouteManager).FullName))
@@ -2406,8 +2409,8 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rou
             //
             else
             {
-                // The controller is created and attached only once. Later calls while editable do
-                // nothing.
+                // The controller is created only once. Later calls while editable attach the
+                // existing controller again.
                 if (_PopupMenuController == null)
                 {
                     _PopupMenuController = new PopupMenuController(this);
@@ -2436,6 +2439,11 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rou
                         _PopupMenuController.AppendAction(fuis_action);
                     }
                     
+                    _DesignerControl.Grid.Controller.AddController(_PopupMenuController);
+                }
+                else
+                {
+                    _DesignerControl.Grid.Controller.RemoveController(_PopupMenuController);
                     _DesignerControl.Grid.Controller.AddController(_PopupMenuController);
                 }
             }
@@ -2949,11 +2957,12 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rou
                     }
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                // Exceptions while building the grid are dropped here. The finally block still
-                // shows the no-selection message whenever nothing ended up selected.
-                ex.ToString();
+                // Exceptions while building the grid are passed on to ActivateRoutine, which shows
+                // the error panel. The finally block still shows the no-selection message whenever
+                // nothing ended up selected.
+                throw;
             }
             finally
             {
@@ -2992,7 +3001,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rou
                 // calculations.
                 if (_CurrentTime == null && ObjectHolder != null)
                     _CurrentTime = ObjectHolder.Session.UTCTime.ToLocalTime();
-				else
+				else if (_CurrentTime == null)
 					return DateTime.Now;
 
                 return (DateTime)_CurrentTime;
