@@ -27,8 +27,8 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rou
         {
             _SelectPathPage = (SelectPathPage)GetPreviousPage(typeof(SelectPathPage));
             var info = new System.Diagnostics.ProcessStartInfo {FileName = _SelectPathPage.DirectoryPath};
-            var process = new System.Diagnostics.Process {StartInfo = info};
-            process.Start();
+            using (var process = new System.Diagnostics.Process {StartInfo = info})
+                process.Start();
         }
 
         /// <summary>
