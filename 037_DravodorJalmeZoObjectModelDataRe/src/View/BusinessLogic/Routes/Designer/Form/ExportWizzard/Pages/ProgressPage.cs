@@ -43,6 +43,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rou
             // displayNames[i] names _SelectedRoutesTemplates[i].
             string[] displayNames = _Session.GetObjectsDisplayNames(_SelectedRoutesTemplates);
             string directoryPath = selectPathPage.DirectoryPath;
+            System.IO.Directory.CreateDirectory(directoryPath);
             // The template manager comes from the "Business logic" external module. It is disposed
             // only after all templates have been exported.
             using (Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.ITemplateRouteManager templateRouteManager = ((Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.ITemplateRouteManager)_Session.ExternalModuleManager.GetExternalModuleInterface("Business logic", typeof(Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.ITemplateRouteManager).FullName)))
@@ -50,14 +51,15 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rou
             {
                 for (int i = 0; i < _SelectedRoutesTemplates.Length; i++)
                 {
-                    string fileName = System.IO.Path.Combine(directoryPath, displayNames[i] + ".xml");
+                    string baseName = string.Join("_", displayNames[i].Split(System.IO.Path.GetInvalidFileNameChars()));
+                    string fileName = System.IO.Path.Combine(directoryPath, baseName + ".xml");
                     // When "Name.xml" exists, the loop tries "Name (1).xml", "Name (2).xml" and so
                     // on up to "Name (99999).xml", taking the first free name.
                     if (System.IO.File.Exists(fileName))
                     {
                         for (int j = 1; j < 100000; j++)
                         {
-                            fileName = System.IO.Path.Combine(directoryPath, displayNames[i] + " (" + j.ToString() + ").xml");
+                            fileName = System.IO.Path.Combine(directoryPath, baseName + " (" + j.ToString() + ").xml");
                             if (!System.IO.File.Exists(fileName))
                                 break;
                         }
