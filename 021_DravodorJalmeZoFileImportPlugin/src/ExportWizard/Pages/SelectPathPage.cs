@@ -227,8 +227,12 @@ namespace Dravodor.JalmeZo.FileImport.Plugin.ExportWizard.Pages
         private string DirectoryPath
         {
             // Trimming the trailing backslash lets "C:\Docs\" and "C:\Docs" be treated as the same
-            // directory.
-            get { return _TextBox_Path.Text.Trim().TrimEnd('\\'); }
+            // directory. A drive root keeps one backslash, so "C:\" stays "C:\".
+            get
+            {
+                string path = _TextBox_Path.Text.Trim().TrimEnd('\\');
+                return path.EndsWith(":") ? path + "\\" : path;
+            }
         }
 
         /// <summary>

@@ -53,8 +53,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rou
             get
             {
                 // Surrounding blanks and trailing backslashes are removed, so " C:\Exports\ "
-                // becomes "C:\Exports".
-                return _TextBox_Path.Text.Trim().TrimEnd('\\');
+                // becomes "C:\Exports". A drive root keeps one backslash, so "C:\" stays "C:\".
+                string path = _TextBox_Path.Text.Trim().TrimEnd('\\');
+                return path.EndsWith(":") ? path + "\\" : path;
             }
         }
 
