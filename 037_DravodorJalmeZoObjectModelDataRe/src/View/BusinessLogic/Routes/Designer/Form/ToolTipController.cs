@@ -67,7 +67,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rou
             {
                 if ((!_CurrentTime.HasValue) && (_Session != null))
                     _CurrentTime = _Session.Session.UTCTime.ToLocalTime();
-                else
+                else if (!_CurrentTime.HasValue)
                     return DateTime.Now;
 
                 return _CurrentTime.Value;
