@@ -217,10 +217,11 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rou
 				if (anotherColumn == null)
 					return;
 
-				if (!_GridColumnToColumnInfo.TryGetValue(anotherColumn, out colInfo))
+				ColumnInfo anotherColInfo;
+				if (!_GridColumnToColumnInfo.TryGetValue(anotherColumn, out anotherColInfo))
 					return ;
 
-				colInfo.Index = colInfo.Column.Index;
+				anotherColInfo.Index = anotherColInfo.Column.Index;
 				_UpdateColumnState(routeGridFieldSettings.Index, routeGridFieldSettings);
 				colInfo.Column.Visible = routeGridFieldSettings.Visible;
 			}
@@ -314,9 +315,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rou
 
 					_GridControl.Columns[gridFieldSettings.Index].Visible = gridFieldSettings.Visible;
 					_GridControl.Columns[gridFieldSettings.Index].Tag = gridFieldSettings;
-					// A width of 0 is applied here, whereas ReloadColumns applies only positive
-					// widths. Any positive width turns auto-stretch off for the whole grid.
-					if (gridFieldSettings.Width >= 0)
+					// Only positive widths are applied, as in ReloadColumns. Any positive width
+					// turns auto-stretch off for the whole grid.
+					if (gridFieldSettings.Width > 0)
 						_GridControl.Columns[gridFieldSettings.Index].Width = gridFieldSettings.Width;
 					if (gridFieldSettings.Width > 0)
 						autoStretch = false;
@@ -1073,10 +1074,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rou
 				{
 					GridRow row = null;
 
-					// An OID with no row ends the whole call. Points after it are not processed
-					// and DataChanged is not raised, even for rows already refreshed.
+					// An OID with no row is skipped and the remaining points are still processed.
 					if (!_Rows.TryGetValue(pointsOID[i], out row)) 
-						return;
+						continue;
 
 				
 
