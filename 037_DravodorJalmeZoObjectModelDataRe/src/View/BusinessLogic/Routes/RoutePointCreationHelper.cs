@@ -174,7 +174,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rou
 						_RouteWizard.DepartmentControl.DepartamentSelect = true;
 						_RouteWizard.CanCreatePointToMySelf = true;
 						_RouteWizard.RoutePointsCategory = RoutePointsCategory;
-						_RouteWizard.RoutePointContainerAttribute = RoutePointsCategory[ Route.Attributes.RoutePoints.Tag ];
+						_RouteWizard.RoutePointContainerAttribute = RouteObjectCategory[ Route.Attributes.RoutePoints.Tag ];
 						_RouteWizard.DocumentObject = DocumentObject;
 						_RouteWizard.DepartmentControl.RestrictUserGroup = RestrictUserGroup;
 
@@ -441,6 +441,11 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rou
 				Disposable.TryDisposeAndClear( ref _RoutePointForm );
 				_DisposeObjectIfNeed( ref _NeedToDisposeRouteObject, ref _RouteObject );
 				_DisposeObjectIfNeed( ref _NeedToDisposeRoutePointObject, ref _RoutePointObject );
+				if ( _RouteManager != null )
+				{
+					_RouteManager.Release();
+					_RouteManager = null;
+				}
 			}
 		} 
 		#endregion
