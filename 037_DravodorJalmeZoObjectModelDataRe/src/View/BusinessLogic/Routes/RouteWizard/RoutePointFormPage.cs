@@ -24,6 +24,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rou
 		IInplaceFormCollectionContainer _InplaceForm = null;
 		IPersistObject _PersistObject = null;
 		IObjectHolder _RoutePointObject = null;
+		Boolean _ApplyToAllExecutorsVisible;
+		Boolean _StartRouteOnFinishVisible;
+		Boolean _CloseMainFormAfterWizardFinishedVisible;
 		#endregion  Member variables
 
 		#region Constructor
@@ -32,6 +35,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rou
 			_Executor = executor;
 			_RouteWizard = routeWizard;
 			InitializeComponent();
+			_ApplyToAllExecutorsVisible = this._ApplyCurrentToAll.Visible;
+			_StartRouteOnFinishVisible = this._StartRouteOnFinish.Visible;
+			_CloseMainFormAfterWizardFinishedVisible = this._CloseMainFormAfterWizardFinished.Visible;
 			// Hidden at first; setting any of the three option visibilities brings it back through
 			// _CheckAdvancedOptionsVisibility.
 			AdvancedOptionsVisible = false;
@@ -227,9 +233,10 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rou
 		/// </summary>
 		public Boolean ApplyToAllExecutorsVisible
 		{
-			get { return this._ApplyCurrentToAll.Visible; }
+			get { return _ApplyToAllExecutorsVisible; }
 			set
 			{
+				_ApplyToAllExecutorsVisible = value;
 				this._ApplyCurrentToAll.Visible = value;
 				this._CheckAdvancedOptionsVisibility();
 			}
@@ -240,9 +247,10 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rou
 		/// </summary>
 		public Boolean StartRouteOnFinishVisible
 		{
-			get { return this._StartRouteOnFinish.Visible; }
+			get { return _StartRouteOnFinishVisible; }
 			set
 			{
+				_StartRouteOnFinishVisible = value;
 				this._StartRouteOnFinish.Visible = value;
 				this._CheckAdvancedOptionsVisibility();
 			}
@@ -253,9 +261,10 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rou
 		/// </summary>
 		public Boolean CloseMainFormAfterWizardFinishedVisible
 		{
-			get { return this._CloseMainFormAfterWizardFinished.Visible; }
+			get { return _CloseMainFormAfterWizardFinishedVisible; }
 			set
 			{
+				_CloseMainFormAfterWizardFinishedVisible = value;
 				this._CloseMainFormAfterWizardFinished.Visible = value;
 				this._CheckAdvancedOptionsVisibility();
 			}
