@@ -109,6 +109,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rou
                             _PageInitialized = true;
                             }
                         }
+                    _PageInitialized = true;
                     RouteActorsControl.Refresh( );
                     }
                 }
