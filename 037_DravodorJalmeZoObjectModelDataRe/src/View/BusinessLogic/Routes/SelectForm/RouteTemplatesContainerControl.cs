@@ -257,6 +257,8 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rou
       // The holders are opened again lazily on the next access after shutdown.
       Disposable.TryDisposeAndClear(ref _Department);
       Disposable.TryDisposeAndClear(ref _RoutesTemplates);
+      Disposable.TryDisposeAndClear(ref _UserTemplates);
+      Disposable.TryDisposeAndClear(ref _RouteManager);
       _Session = null;
     }
     #endregion
