@@ -254,7 +254,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic
 				System.ComponentModel.CancelEventArgs ea = new System.ComponentModel.CancelEventArgs();
 				OnSelectedObjectsChoosed(ea);
 				if (ea.Cancel)
-					return;
+					e.Cancel = true;
 			}
 			base.OnClosing(e);
 		}
