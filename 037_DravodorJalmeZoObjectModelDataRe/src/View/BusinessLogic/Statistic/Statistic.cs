@@ -315,7 +315,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Sta
             {
                 // Before activation the timeout error is not considered.
                 if (!Activated)
-                    return true;
+                    return base.SaveAllowed;
 
                 // Any error text on the timeout box, set in maskedTextBox1_Validating, blocks
                 // saving.
