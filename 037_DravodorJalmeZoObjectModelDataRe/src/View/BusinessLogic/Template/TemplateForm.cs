@@ -287,6 +287,8 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Tem
             {
                 components.Dispose();
             }
+            if (disposing)
+                _ErrorProvider.Dispose();
             base.Dispose(disposing);
         }
         #endregion
