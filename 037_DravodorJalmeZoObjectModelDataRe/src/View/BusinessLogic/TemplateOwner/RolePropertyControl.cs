@@ -355,8 +355,8 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Tem
 			{
 				// The template can be chosen only when a department is known; otherwise the combo
 				// box is disabled and shows an error icon.
-				_TemplateComboBox.Enabled = value;
-				_ErrorProvider.SetError(_TemplateComboBox, !value ? Resources.SelectDepartentBeforeSelectTemplate : string.Empty);
+				_TemplateComboBox.Enabled = value && BusinessLogic2.InterfaceRetrieved;
+				_ErrorProvider.SetError(_TemplateComboBox, !value ? Resources.SelectDepartentBeforeSelectTemplate : (!BusinessLogic2.InterfaceRetrieved ? _BusinessLogicNotStartedMessage : string.Empty));
 				_DepartmentIsSelect = value;
 			}
 		}
