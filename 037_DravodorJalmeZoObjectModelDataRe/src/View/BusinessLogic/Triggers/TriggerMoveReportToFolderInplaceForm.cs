@@ -58,11 +58,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Tri
 
       for( Int32 i = 0; i < objectOIDs.Length; i++ )
       {
-        this._AddedUserOIDs.Add( objectOIDs[ i ] );
-
-        if( this._UserHowDeleteOIDs.Contains( objectOIDs[ i ] ) )
+        if( !this._UserHowDeleteOIDs.Remove( objectOIDs[ i ] ) )
         {
-          this._UserHowDeleteOIDs.Remove( objectOIDs[ i ] );
+          this._AddedUserOIDs.Add( objectOIDs[ i ] );
         }
       }
 
@@ -81,11 +79,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Tri
       {
         // Mirrors the append path: removing an employee added since the last save cancels the
         // pending addition.
-        this._UserHowDeleteOIDs.Add( objectOIDs[ i ] );
-
-        if( this._AddedUserOIDs.Contains( objectOIDs[ i ] ) )
+        if( !this._AddedUserOIDs.Remove( objectOIDs[ i ] ) )
         {
-          this._AddedUserOIDs.Remove( objectOIDs[ i ] );
+          this._UserHowDeleteOIDs.Add( objectOIDs[ i ] );
         }
       }
     }
@@ -141,7 +137,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Tri
                 needObject = false;
               }
 
-              // A failure for one employee is swallowed so the rest are still processed.
+              // A failure for one employee is reported so the rest are still processed.
               try
               {
                 if( needObject )
@@ -169,8 +165,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Tri
                   Trigger.Attributes.EventsSource.Tag,
                   userFolder );
               }
-              catch
+              catch( Exception ex )
               {
+                MessageBox.Show( this, ex.Message );
               }
             }
           }
@@ -205,8 +202,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Tri
                   Trigger.Attributes.EventsSource.Tag,
                   userFolder );
               }
-              catch
+              catch( Exception ex )
               {
+                MessageBox.Show( this, ex.Message );
               }
             }
           }
