@@ -122,6 +122,11 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Typ
                 // Detached before components are disposed, so no text change reaches a disposed
                 // form.
                 _NameTextBox.TextChanged -= new System.EventHandler(this._NameTextBox_TextChanged);
+                if (_ErrorProvider != null)
+                {
+                    _ErrorProvider.Dispose();
+                    _ErrorProvider = null;
+                }
                 if (components != null)
                 {
                     components.Dispose();
