@@ -403,11 +403,15 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Typ
 
         private void _RestrictRecordsContainer()
         {
-            // With no group chosen, the current restriction is left in place; the timer tick is
-            // what clears it.
+            // With no group chosen, the timer is restarted; its tick lifts the group restriction.
             if (_MakeTextGroupRectrict(out TableRestriction restriction))
             {
                 _RecordsContainerControl.RestrictObjectContainer(restriction);
+            }
+            else
+            {
+                _Timer.Stop();
+                _Timer.Start();
             }
         }
 
@@ -522,7 +526,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Typ
             // text search is performed only on text itself, but not on "typical text init" field
             TableRestriction newTableRestriction = new TableRestriction();
             newTableRestriction.RestrictionType = DS.resAND.ConstVal;
-            newTableRestriction.Restriction = new object[2];
+            newTableRestriction.Restriction = new object[tableRestriction.HasValue ? 2 : 1];
 
             ContentRestriction contentRestriction = new ContentRestriction();
             contentRestriction.FuzzyLevel = DS.flSubString.ConstVal | DS.flIgnoreCase.ConstVal;
@@ -532,7 +536,10 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Typ
 
 
             ((object[])newTableRestriction.Restriction)[0] = contentRestriction;
-            ((object[])newTableRestriction.Restriction)[1] = restriction;
+            if (tableRestriction.HasValue)
+            {
+                ((object[])newTableRestriction.Restriction)[1] = restriction;
+            }
 
 
             _RecordsContainerControl.RestrictObjectContainer(newTableRestriction);
@@ -597,11 +604,11 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Typ
         }
 
         /// <summary>
-        /// Reports a single selected row, in line with the grid's single-selection mode.
+        /// Reports at most a single selected row, in line with the grid's single-selection mode.
         /// </summary>
         public int GetSelectedRowCount()
         {
-            return 1;
+            return GetFirstSelectedIndex() >= 0 ? 1 : 0;
         }
 
         /// <summary>
@@ -649,6 +656,12 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Typ
             {
                 _ReleaseAll();
 
+                if (_ContextMenuStrip != null)
+                {
+                    _ContextMenuStrip.Dispose();
+                    _ContextMenuStrip = null;
+                }
+
                 // components cleanup
                 // When we have our own components        
                 if (components != null)
@@ -663,7 +676,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Typ
         }
 
         /// <summary>
-        /// The context menu reference is dropped after release, so the menu is not reused once this
+        /// The context menu is disposed and its reference dropped after release, so the menu is not reused once this
         /// form has been shut down.
         /// </summary>
         public override void Shutdown()
@@ -674,6 +687,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Typ
 
             if (_ContextMenuStrip != null)
             {
+                _ContextMenuStrip.Dispose();
                 _ContextMenuStrip = null;
             }
         }
