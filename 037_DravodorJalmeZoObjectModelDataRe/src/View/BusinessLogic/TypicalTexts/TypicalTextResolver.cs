@@ -122,9 +122,11 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Typ
 			}
 
 			// Text set in code ignores MaxLength, so the result is cut here; the cursor position
-			// set above may then lie past the end.
+			// set above is kept, limited to the new end.
 			if(tb.Text.Length > tb.MaxLength) {
+				int caret = tb.SelectionStart;
 				tb.Text = tb.Text.Substring(0, tb.MaxLength);
+				tb.SelectionStart = Math.Min(caret, tb.Text.Length);
 			}
 		}
 
