@@ -1129,6 +1129,10 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Use
                         _ContainerListView.UncheckItem(data.ID);
                     }
                 }
+                else
+                {
+                    _ContactToAddressHolder.Remove(data.ID);
+                }
             }
 
             _RaiseSelectionChangedEvent();
@@ -1438,6 +1442,8 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Use
                 {
                     _DepartmentCache.Dispose();
                 }
+                _ContextMenu.Dispose();
+                _ContextMenuTree.Dispose();
                 if (components != null)
                 {
                     components.Dispose();
