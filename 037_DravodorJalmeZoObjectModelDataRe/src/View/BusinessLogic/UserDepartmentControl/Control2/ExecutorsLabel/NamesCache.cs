@@ -31,7 +31,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Use
 
     /// <summary>
     /// Expects GetObjectsDisplayNames to return names in the same order as ids and at least as
-    /// many. Unlike the other members, it writes without taking _LockRoot.
+    /// many. Like the other members, it writes under _LockRoot.
     /// </summary>
     public void Add(DS.OID[] ids, IJalmeZoSession session)
     {
@@ -40,8 +40,11 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Use
 
       string[] names = session.GetObjectsDisplayNames(ids);
 
-      for (int i = 0; i < ids.Length; i++)
-        _Names[ids[i]] = names[i];
+      lock (_LockRoot)
+      {
+        for (int i = 0; i < ids.Length; i++)
+          _Names[ids[i]] = names[i];
+      }
     }
 
     /// <summary>
