@@ -863,9 +863,19 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Use
 			{
 				try
 				{
+					foreach (TreeNode rootNode in this._TreeView.Nodes)
+					{
+						IObjectHolder rootHolder = rootNode.Tag as IObjectHolder;
+						if ((object)rootHolder != null && (this._IsSpecialExecutors(rootHolder) || this._IsDepartmentsHeads(rootHolder)))
+						{
+							rootHolder.Dispose();
+						}
+					}
+
 					// The tree is rebuilt from scratch. The search-results node always goes at
 					// index 0, so DoSearch can select it directly.
 					this._TreeView.Nodes.Clear();
+					this._AddAddressBooksToTreeDone = false;
 
 					this._FindResultsNode = new TreeNode(Resource.MSG_FIND_RESULTS);
 					this._FindResultsNode.ImageIndex = IconManager.GetIconIndex(this.Session, this.DepartmentDictionary.Category, IconManager.IconTypes.CategoryObject);
@@ -990,8 +1000,8 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Use
 
 
 		/// <summary>
-		/// Adds one root node per address book. Runs at most once per control, because later calls
-		/// return early even after Refresh has cleared the tree.
+		/// Adds one root node per address book. Refresh resets the done flag, so the nodes are
+		/// added again each time the tree is rebuilt.
 		/// </summary>
 		private void _AddAddressBooksToTree(bool addOnlyEDMSBooks)
 		{
@@ -1055,6 +1065,12 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Use
 							this._AddressBooksDictionary = new Dictionary<DS.OID, IObjectHolder>(Conv.OID.EqualityComparer.Instance);
 						}
 
+						IObjectHolder previousHolder;
+						if (this._AddressBooksDictionary.TryGetValue(bookId, out previousHolder) && (object)previousHolder != null)
+						{
+							previousHolder.Dispose();
+						}
+
 						this._AddressBooksDictionary[bookId] = xUserListHolder;
 
 						TreeNode commonAddressBookNode = new TreeNode(displayNames[inx]);
@@ -1099,6 +1115,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Use
 			{
 				this._TreeView.BeginUpdate();
 
+				_DisposeNodeTags(node.Nodes);
 				node.Nodes.Clear();
 
 				var depInfo = this._UsersAndDepartmentsManager.GetDepartmentInfo(holder.Id);
@@ -1207,6 +1224,19 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Use
 				}
 
 				this._TreeView.EndUpdate();
+			}
+		}
+
+		private static void _DisposeNodeTags(TreeNodeCollection nodes)
+		{
+			foreach (TreeNode child in nodes)
+			{
+				_DisposeNodeTags(child.Nodes);
+				IObjectHolder childHolder = child.Tag as IObjectHolder;
+				if ((object)childHolder != null)
+				{
+					childHolder.Dispose();
+				}
 			}
 		}
 
@@ -1819,7 +1849,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Use
 
 		private void _ContainerListView_OnBeforeItemSelect(DS.OID h)
 		{
-			if (Conv.OID.IsEmptyOrUnspecified(h))
+			if (!Conv.OID.IsEmptyOrUnspecified(h))
 			{
 				this._CheckActions(h);
 			}
