@@ -172,7 +172,14 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Category
 								{
 									// The buffer is sized to the whole stream length.
 									Icon = new byte[categoryIconStream.Length];
-									categoryIconStream.Read(Icon, 0, Icon.Length);
+									int offset = 0;
+									while (offset < Icon.Length)
+									{
+										int read = categoryIconStream.Read(Icon, offset, Icon.Length - offset);
+										if (read <= 0)
+											break;
+										offset += read;
+									}
 									iconReadFromStream = true;
 								}
 							}
