@@ -255,7 +255,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Category
 				else
 				{
 					IWin32Window parentFormWindow = (((parentWindow != null) && (parentWindow.Length > 0)) ? parentWindow[0] : null);
-					if (formCetegories.ShowDialog(parentFormWindow) != DialogResult.OK)
+					if ((formCetegories.ShowDialog(parentFormWindow) != DialogResult.OK)
+						|| (formCetegories.SelectedCategories == null)
+						|| (formCetegories.SelectedCategories.Length == 0))
 					{
 						return null;
 					}
