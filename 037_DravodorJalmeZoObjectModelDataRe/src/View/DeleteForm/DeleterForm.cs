@@ -192,10 +192,10 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.DeleteForm
               if (harryTrueman.Count > 0)
               {
                 _JalmeZoSession.Session.ObjectDataManager.DeleteObjects(harryTrueman.ToArray());
-                // Percent of processed OIDs, e.g. 200 of 250 gives 80. It is shown at the start of
-                // the next pass.
-                progress = (removedObjects * 100) / objectsToRemove.Length;
               }
+              // Percent of processed OIDs, e.g. 200 of 250 gives 80. It is shown at the start of
+              // the next pass.
+              progress = (removedObjects * 100) / objectsToRemove.Length;
             }
             while (removedObjects < objectsToRemove.Length);
 
@@ -286,12 +286,18 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.DeleteForm
 
     private void _ButtonDoSearchOID_Click(object sender, EventArgs e)
     {
+      string oidString = _TextBoxOIDToSearch.Text.Trim();
       try
       {
-        string oidString = _TextBoxOIDToSearch.Text.Trim();
         // FromString throws on invalid text. The catch below then shows the warning and skips the
         // search.
         Conv.OID.FromString(oidString); // validating search string
+      }
+      catch
+      {
+        MessageBox.Show(Resource.InvalidSearchOID, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+        return;
+      }
         // if validating of string not fail then do search
 
         for (int i = 0; i < _DeadObjectOIDsCheckedListBox.Items.Count; i++)
@@ -308,11 +314,6 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.DeleteForm
             }
           }
         }
-      }
-      catch
-      {
-        MessageBox.Show(Resource.InvalidSearchOID, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
-      }
     }
 
     private void _CopyToolStripMenuItem_Click(object sender, EventArgs e)
