@@ -32,7 +32,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.DocumentCard
         private bool _IsUserInGroupAdministrator;
         /// <summary>
         /// Maps each listed parent to the container tag that links it to the document. Removal
-        /// needs that tag. The map is filled only in the administrator branch and by adding
+        /// needs that tag. The map is filled when the list is first loaded and by adding
         /// parents. If an OID occurs under several tags, the last tag wins, because the indexer
         /// overwrites without throwing.
         /// </summary>
@@ -135,6 +135,10 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.DocumentCard
                     return;
                 }
                 parentOIDs.AddRange(results);
+                foreach (OID parentOID in results)
+                {
+                    _ObjectAndTagDictionary[parentOID] = Folder.Attributes.Documents.Tag;
+                }
             }
             // The query also returns the document itself, so it is taken out of the list. Remove
             // drops only the first occurrence.
@@ -142,6 +146,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.DocumentCard
             {
                 parentOIDs.Remove(_DocumentOID);
             }
+            _ObjectAndTagDictionary.Remove(_DocumentOID);
 
             // Open and remove both act on the first selected index, so only one row may be
             // selected.
