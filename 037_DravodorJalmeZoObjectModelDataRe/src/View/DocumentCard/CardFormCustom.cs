@@ -144,9 +144,10 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.DocumentCard
                 var itemInplaceView = item as IInplaceFormView;
                 if (itemInplaceView == null || itemInplaceView.InplaceForm == null)
                     continue;
-                result = itemInplaceView.InplaceForm as IDocumentCardInplaceForm;
-                if (result != null && !(result is CardFormCustom))
+                var candidate = itemInplaceView.InplaceForm as IDocumentCardInplaceForm;
+                if (candidate != null && !(candidate is CardFormCustom))
                 {
+                    result = candidate;
                     formView = itemInplaceView;
                     break;
                 }
