@@ -58,9 +58,10 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.DocumentCard.Cell
             set
             {
                 _ValidatorTypeConverter.CultureInfo.NumberFormat.CurrencySymbol = value;
-                // Writing the value back makes the box reformat with the new symbol. This assumes
-                // the control has already been created.
-                _DevAgeMaskedTextBox.Value = CellValue;
+                // Writing the value back makes the box reformat with the new symbol. This is
+                // skipped when the control has not been created yet.
+                if (_DevAgeMaskedTextBox != null)
+                    _DevAgeMaskedTextBox.Value = CellValue;
             }
         }
 
