@@ -230,9 +230,8 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.DocumentCard.Cell
         /// </summary>
         protected override void _InternalValueSet(object value)
         {
-            // A null value from the box becomes 0, not null, because Convert.ToDecimal(null)
-            // returns 0.
-            _Value = Convert.ToDecimal(value);
+            // A null value from the box stays null; any other value is held as decimal.
+            _Value = value == null ? (decimal?)null : Convert.ToDecimal(value);
         }
 
         /// <summary>
