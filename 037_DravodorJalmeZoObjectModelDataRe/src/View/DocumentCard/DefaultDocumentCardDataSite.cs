@@ -40,8 +40,10 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.DocumentCard
             if (dataObject == null || documentCardField == null)
                 return null;
 
-            // A missing property also gives null, so the checks below can assume it exists.
-            if (!dataObject[documentCardField.Attribute.Tag].Exists)
+            // A missing property also gives null, except for the id tag, so the checks below can
+            // assume it exists.
+            if (!dataObject[documentCardField.Attribute.Tag].Exists &&
+                !Converters.PropertyTag.Equals(documentCardField.Attribute.Tag, TagOID))
                 return null;
 
             // For an OID property that is not the id tag, the stored OID is returned as it is, not
