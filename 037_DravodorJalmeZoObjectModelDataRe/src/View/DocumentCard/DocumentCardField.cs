@@ -148,7 +148,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.DocumentCard
             // A required, empty, editable value is highlighted even before ControlCreated is set,
             // so the highlight wins over the creation check below. It returns early so the label
             // keeps the green text colour.
-            if (ControlsGridRow.Edit.IsEmpty && ValueRequired && !_ControlsGridRow.ReadOnly)
+            if (ControlsGridRow.Edit.IsEmpty && ValueRequired && !ReadOnly)
             {
                 ControlsGridRow.Edit.Control.BackColor = Color.FromArgb(red, green, blue);
                 ControlsGridRow.Label.TextColor = Color.Green;
@@ -158,7 +158,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.DocumentCard
             {
                 return;
             }
-            else if (_ControlsGridRow.ReadOnly || ControlsGridRow.Edit.Control is CheckBox)
+            else if (ReadOnly || ControlsGridRow.Edit.Control is CheckBox)
             {
                 ControlsGridRow.Edit.Control.BackColor = SystemColors.Control;
             }
