@@ -51,6 +51,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Encryption
         protected override void ActivateRoutine()
         {
             base.ActivateRoutine();
+            _UnadviseEvents();
 
             // ID
             if (ObjectHolder[Certificate.Attributes.ID.Tag].Exists == true)
@@ -73,8 +74,8 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Encryption
 
         private void _AdviseEvents()
         {
-            // Activation attaches the handler on each call; Shutdown detaches it once, so repeated
-            // activation without a Shutdown adds duplicate handlers.
+            // Activation detaches the handler before attaching it again, so repeated activation
+            // without a Shutdown does not add duplicate handlers.
             _IDTextBox.TextChanged += new EventHandler(_IDTextBox_TextChanged);
         }
 
