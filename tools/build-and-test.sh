@@ -18,11 +18,21 @@ for project in $(dotnet sln JalmeZo.sln list | tr '\\' / | grep '^tests/.*\.Test
   # (an assembly stopped after 25 minutes has none). A runner that ends without results within two minutes (Xvfb or Mono
   # failing at its start) is run once more, and one that finished its tests but had its test domain's finalizers hang
   # before it wrote them (Mono's WinForms finalizers, about one run in two of the mail encryption plug-in's tests) up to five
-  # times more, one that Mono aborted in native code (libgdiplus) once more; its output is kept for the summary.
+  # times more, one that Mono aborted in native code (libgdiplus) once more; its output is kept for the summary. A runner
+  # that still prints no summary five minutes after its tests finished hangs unloading its test domain without Mono's message
+  # (seen once, 073's tests): it is stopped then and run again the same way.
   for attempt in 1 2 3 4 5 6; do
     started=$SECONDS
-    timeout -k 10 1500 xvfb-run -a mono "$runner" "$dll" -nologo -xml "build/test-results/$name.xml" 2>&1 | tee "build/test-results/$name.log"
+    timeout -k 10 1500 xvfb-run -a mono "$runner" "$dll" -nologo -xml "build/test-results/$name.xml" 2>&1 | tee "build/test-results/$name.log" &
+    waited=0 hung=
+    while jobs -r | grep -q .; do
+      sleep 1
+      grep -q "Finished: " "build/test-results/$name.log" && ! grep -q "TEST EXECUTION SUMMARY" "build/test-results/$name.log" && waited=$((waited + 1))
+      [ $waited -ge 300 ] && [ -z "$hung" ] && { hung=1; pkill -f -- "-xml build/test-results/$name.xml"; }
+    done
+    wait
     [ -s "build/test-results/$name.xml" ] && break
+    [ -n "$hung" ] && { echo "Stopped: no summary five minutes after its tests finished" | tee -a "build/test-results/$name.log"; continue; }
     grep -q "Finalization of domain .* timed out" "build/test-results/$name.log" && continue
     grep -q "Got a SIG[A-Z]* while executing native code" "build/test-results/$name.log" && [ $attempt -eq 1 ] && continue
     [ $((SECONDS - started)) -gt 120 ] || [ $attempt -eq 2 ] && break
