@@ -185,16 +185,21 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ExternalModules
                             // The icon is appended to the shared ImageList, so the last index
                             // right after the Add is the image just inserted.
                             Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Category.IconManager.ImageList.Images.Add(icon);
+                            icon.Dispose();
                             int index =
                                 Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Category.IconManager.ImageList.Images.
                                     Count - 1;
 
 
                             // Remove background from bitmap
-                            System.Drawing.Bitmap normalIcon =
-                                new System.Drawing.Bitmap(
+                            System.Drawing.Bitmap normalIcon;
+                            using (System.Drawing.Image listImage =
                                     Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Category.IconManager.ImageList.
-                                        Images[index]);
+                                        Images[index])
+                            {
+                                normalIcon = new System.Drawing.Bitmap(listImage);
+                            }
+                            Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Category.IconManager.ImageList.Images.RemoveAt(index);
                             // Pixels equal to IconManager.BackColor become transparent. The low
                             // and high keys are the same colour, so only that exact colour is
                             // removed.
@@ -210,6 +215,8 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ExternalModules
                                 g.DrawImage(normalIcon, new System.Drawing.Rectangle(0, 0, normalIcon.Width, normalIcon.Height),
                                           0, 0, normalIcon.Width, normalIcon.Height, System.Drawing.GraphicsUnit.Pixel, attributes);
                             }
+                            normalIcon.Dispose();
+                            attributes.Dispose();
                             return bitmap;
                         }
                         // Started modules leave the switch here and fall through to the base
