@@ -1119,6 +1119,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ExternalModules
            Resources.OpenFileDialogFilterForEmbeddedModule : Resources.OpenFileDialogFilterForLocalModule;
       if (this._OpenFileDialog.ShowDialog() == DialogResult.OK)
       {
+        this._FilePathTextBox.Text = this._OpenFileDialog.FileName;
         _TryAutoconfigureParameters(this._OpenFileDialog.FileName);
       }
     }
