@@ -199,9 +199,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View
             if (!this.AllowModification)
                 return;
 
-            // The toggle runs on a thread-pool thread and touches the dictionary without a lock;
-            // the grid is repainted later through a marshalled call.
-            ThreadPool.QueueUserWorkItem(
+            // The toggle runs on the calling UI thread, so the dictionary is only touched there;
+            // the grid is repainted afterwards.
+            WaitCallback toggle =
             (a) =>
             {
                 bool selectChange = false;
@@ -224,12 +224,13 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View
                 // dictionary.
                 this.CheckedFields = Sets.GetKeyArray(_CheckedFields);
                 _DoInvalidateDataGridView();
-            });
+            };
+            toggle(null);
         }
 
         private void _DoInvalidateDataGridView()
         {
-            // Called from the worker thread; it re-enters itself on the control's thread, so the
+            // When called off the control's thread, it re-enters itself on that thread, so the
             // repaint and the event always run on the UI thread.
             if (_ObjectContainerControl.InvokeRequired)
             {

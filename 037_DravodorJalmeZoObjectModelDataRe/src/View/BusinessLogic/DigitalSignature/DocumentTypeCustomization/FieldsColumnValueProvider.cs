@@ -53,9 +53,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Dig
             if (!AllowModification)
                 return;
 
-            // The toggling runs on a pool thread. Repainting the grid and raising OnFieldsChanged
-            // are sent back to the control's thread through _DoInvalidateDataGridView.
-            ThreadPool.QueueUserWorkItem(param =>
+            // The toggling runs on the calling UI thread, so the dictionary is only touched there;
+            // the grid is repainted afterwards.
+            WaitCallback toggle = param =>
             {
                 bool modified = false;
                 foreach (var fieldID in fieldsIDs)
@@ -74,11 +74,12 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Dig
                 // so the set of checked fields is unchanged.
                 CheckedFields = _CheckedFields.GetKeyArray();
                 _DoInvalidateDataGridView();
-            });       
+            };
+            toggle(null);
         }
         void _DoInvalidateDataGridView()
         {
-            // Reached from the pool thread, so it calls itself again on the control's thread
+            // When reached off the control's thread, it calls itself again on that thread
             // before touching the grid. On this path OnFieldsChanged therefore fires on the UI
             // thread.
             if (_ObjectContainerControl.InvokeRequired)
