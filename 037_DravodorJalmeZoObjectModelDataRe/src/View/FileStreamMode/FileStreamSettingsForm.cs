@@ -104,6 +104,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.FileStreamMode
 
         private void _SubscribeEvents()
         {
+            _LinkLabelHelp.LinkClicked -= _LinkLabelHelp_LinkClicked;
             _LinkLabelHelp.LinkClicked += _LinkLabelHelp_LinkClicked;
         }
 
