@@ -208,7 +208,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.HierarchicalObjec
 		#region IDisposable Members
 
 		/// <summary>
-		/// This hides Form.Dispose and only saves settings, without calling the base. A call
+		/// This hides Form.Dispose, saves settings and then runs the base disposal. A call
 		/// through a Form or Component reference runs the base disposal instead and skips this
 		/// save.
 		/// </summary>
@@ -218,6 +218,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.HierarchicalObjec
 			{
 				SaveComponentSettings ();
 			}
+			base.Dispose ();
 		}
 
 		#endregion
