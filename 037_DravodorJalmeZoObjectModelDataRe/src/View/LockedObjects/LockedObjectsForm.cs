@@ -154,6 +154,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.LockedObjects
             {
                 _Form.OnInplaceFormActivated -= MainFormView_OnInplaceFormActivated;
                 _Form.OnInplaceFormDeactivated -= MainFormView_OnInplaceFormDeactivated;
+                _ContainerForm.ObjectContainerView.SelectionChanged -= ObjectContainerView_SelectionChanged;
                 _Form = null;
             }
             
