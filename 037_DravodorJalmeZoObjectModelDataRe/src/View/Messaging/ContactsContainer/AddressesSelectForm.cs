@@ -253,6 +253,10 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.Contact
 									// tag per root.
 									_AddressBookToContainerTag[holder.Id]	= Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema.PropertyTags.UserContainer;
 								}
+								else
+								{
+									holder.Dispose();
+								}
 							}
 						}
 
