@@ -170,7 +170,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.Contact
         {
             using (OpenFileDialog dlg = new OpenFileDialog())
             {
-                dlg.DefaultExt = ".csv";
+                dlg.DefaultExt = ".vcf";
                 dlg.Filter = "vCard(*.vcf)|*.vcf";
                 dlg.Multiselect = true;
 
@@ -283,7 +283,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.Contact
 
             foreach (ToolStripItem item in ToolStripProvider.MainToolStrip.Items)
             {
-                if (string.Equals(item.Text, createObjectActionText))
+                if (!string.IsNullOrEmpty(createObjectActionText) && string.Equals(item.Text, createObjectActionText))
                 {
                     createObjectToolStripItem = item;
                     break;
