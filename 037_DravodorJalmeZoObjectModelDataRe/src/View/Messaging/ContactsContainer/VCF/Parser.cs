@@ -17,6 +17,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.Contact
         /// <summary>
         /// Helper for named properties.
         /// </summary>
+        [ThreadStatic]
         private static ApplicationServer.Messaging.AddressNamedPropertiesHelper _AddressNamedPropertiesHelper;
 
         /// <summary>
@@ -52,7 +53,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.Contact
 
             result.Add(ApplicationServer.Converters.Properties.ObjectPropertyBuilder.Create(SDC.CategoryOID, SDO.ObjectCategoryOID));
             
-            // This static field is recreated on every call from the current session. The three
+            // This thread-static field is recreated on every call from the current session. The three
             // address branches use its NamedTags[0] as the id tag of the preferred address.
             _AddressNamedPropertiesHelper = new Dravodor.JalmeZo.ApplicationServer.Messaging.AddressNamedPropertiesHelper(session);
             
@@ -381,8 +382,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.Contact
                 {
                     isEmailSet = true;
 
-                    // Preffered email.
-                    if (lines[i].Contains("EMAIL;PREF"))
+                    // First email, preferred or not.
                     {
                         string[] emailParts = lines[i].Split(':');
                         if (emailParts != null && emailParts.Length > 1)
