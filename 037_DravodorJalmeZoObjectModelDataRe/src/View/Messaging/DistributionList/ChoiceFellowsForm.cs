@@ -201,9 +201,11 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.Distrib
                 // Добавляем новых.
                 for (int i = 0; i < selectionObjectsOIDs.Count; i++)
                 {
-                    // OIDs are appended as they are, and only the displayed names below are
-                    // de-duplicated, so this list can hold repeats.
-                    _FellowsOIDs.Add(selectionObjectsOIDs[i]);
+                    // OIDs already in the list are skipped, so this list holds no repeats.
+                    if (!_FellowsOIDs.Contains(selectionObjectsOIDs[i]))
+                    {
+                        _FellowsOIDs.Add(selectionObjectsOIDs[i]);
+                    }
                 }
 
                 // Получаем реквизиты пользователей.
@@ -225,6 +227,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.Distrib
             else
             {
                 // Пользователь ничего не выбрал.
+                _FellowsOIDs = null;
                 _FellowsTextBox.Text = string.Empty;
             }
         }
@@ -316,6 +319,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.Distrib
             {
                 _FellowsOIDs = null;
                 _FellowsTextBox.Text = "";
+                ObjectContainerView_SelectionChanged(this, EventArgs.Empty);
             }
         }
 
