@@ -32,6 +32,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.Distrib
 		private IWindowForm _WindowForm;
 		private IAddressBookView _AddressBookView;
 		private bool _Dirty;
+		private System.Drawing.Font _BoldFont;
 
 		#endregion
 
@@ -142,7 +143,11 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.Distrib
 			DataGridViewRow row = _DataGridView.Rows[ e.RowIndex ];
 			if( IsDestributionList( row.Tag as AddressDescription2 ) )
 			{
-				e.CellStyle.Font = new System.Drawing.Font( e.CellStyle.Font, System.Drawing.FontStyle.Bold );
+				if( _BoldFont == null )
+				{
+					_BoldFont = new System.Drawing.Font( e.CellStyle.Font, System.Drawing.FontStyle.Bold );
+				}
+				e.CellStyle.Font = _BoldFont;
 			}
 		}
 
@@ -674,6 +679,11 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.Distrib
 			if( disposing && components != null )
 			{
 				components.Dispose();
+			}
+			if( disposing && _BoldFont != null )
+			{
+				_BoldFont.Dispose();
+				_BoldFont = null;
 			}
 			base.Dispose( disposing );
 		}
