@@ -24,8 +24,8 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.MailCop
         IJalmeZoSession _Session;
 
         /// <summary>
-        /// The shown code only ever adds to this set. Each pick in the recipient dialog extends the
-        /// earlier picks, and the HashSet drops repeats.
+        /// The recipient dialog handler fills this set. Each non-empty pick in the recipient dialog
+        /// replaces the earlier picks, and the HashSet drops repeats.
         /// </summary>
         private System.Collections.Generic.HashSet<OID> _UsersAndGroupsAreSelected = new System.Collections.Generic.HashSet<OID>();
 
@@ -91,10 +91,13 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.MailCop
             form.Shutdown();
 
             if (selectedObjects != null && selectedObjects.Count > 0)
+            {
+                _UsersAndGroupsAreSelected.Clear();
                 for (int i = 0; i < selectedObjects.Count; i++)
                 {
                     _UsersAndGroupsAreSelected.Add(selectedObjects[i]);
                 }
+            }
         }
 
         private void _RefreshToBox()
