@@ -35,12 +35,14 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.MailCop
 
             // Приводим тип объекта к типу ListViewItem.
             listviewX = (ListViewItem)x;
-            // Both arguments must be ListViewItems. A row with no subitem at SortColumn throws
-            // when that column is sorted.
+            // Both arguments must be ListViewItems. A row with no subitem at SortColumn compares
+            // as empty text when that column is sorted.
             listviewY = (ListViewItem)y;
 
             // Сравним два объекта.
-            compareResult = ObjectCompare.Compare(listviewX.SubItems[ColumnToSort].Text, listviewY.SubItems[ColumnToSort].Text);
+            compareResult = ObjectCompare.Compare(
+                ColumnToSort < listviewX.SubItems.Count ? listviewX.SubItems[ColumnToSort].Text : string.Empty,
+                ColumnToSort < listviewY.SubItems.Count ? listviewY.SubItems[ColumnToSort].Text : string.Empty);
 
             // Был выбран порядок сортировки По возрастанию и 
             // результат сравнения.
