@@ -90,8 +90,8 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.MailCop
                     DS.OID objectOwnerOID = props[0].Value.GetoidVal();
                     ItemTrigger it = new ItemTrigger();
                     it.From = objectOwnerOID;
-                    _FromToListView.Items.Add(ObjectHolder.Session.ObjectDataManager.GetObjectDisplayName(objectOwnerOID));
-                    _FromToListView.Items[i].Tag = it;
+                    ListViewItem lvi = _FromToListView.Items.Add(ObjectHolder.Session.ObjectDataManager.GetObjectDisplayName(objectOwnerOID));
+                    lvi.Tag = it;
 
                     // The inbox's actors include its owner. The owner is filtered out so only
                     // recipients are shown.
@@ -119,7 +119,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.MailCop
                             if (sDisplayNames.Length != 0) sDisplayNames.Append(";");
                             sDisplayNames.Append(actorOIDsDisplayNames[j]);
                         }
-                        _FromToListView.Items[i].SubItems.Add(sDisplayNames.ToString());
+                        lvi.SubItems.Add(sDisplayNames.ToString());
                     }
                 }
             }
@@ -188,6 +188,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.MailCop
 
                 string[] actorOIDsDisplayNames = ObjectHolder.Session.ObjectDataManager.GetObjectDisplayNames(to);
                 OID[] indbox = ObjectHolder.Session.MessagingManager.GetSpecialMessagingFolders(from, new ApplicationServer.Messaging.SpecialMessagingFolder[] { ApplicationServer.Messaging.SpecialMessagingFolder.Inbox });
+                if (indbox == null || indbox.Length == 0) return;
 
                 List<ApplicationServer.ObjectDataManagment.AccessControl.ACL> acls = new List<ApplicationServer.ObjectDataManagment.AccessControl.ACL>();
                 List<ApplicationServer.ObjectDataManagment.AccessControl.ACL.Fields> fields = new List<ApplicationServer.ObjectDataManagment.AccessControl.ACL.Fields>();
@@ -208,10 +209,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.MailCop
                 ObjectHolder.Session.ObjectDataManager.AccessControlManager.SetACLs(indbox[0], to, acls.ToArray(), fields.ToArray());
                 ObjectHolder.Session.ObjectDataManager.AddChild(ObjectHolder.Id, ApplicationServer.AsyncTrigger.Schema.Trigger.Attributes.EventsSource.Tag, indbox[0]);
                 
-                _FromToListView.Items.Add(ObjectHolder.Session.ObjectDataManager.GetObjectDisplayName(from));
-                // The new row is the last one, so its Tag and To text are set through the last
-                // index.
-                _FromToListView.Items[_FromToListView.Items.Count - 1].Tag = it;
+                ListViewItem lvi = _FromToListView.Items.Add(ObjectHolder.Session.ObjectDataManager.GetObjectDisplayName(from));
+                // The Tag and To text are set on the row just added.
+                lvi.Tag = it;
 
                 StringBuilder sDisplayNames = new StringBuilder();
                 for (int i = 0; i < to.Length; i++)
@@ -219,7 +219,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.MailCop
                     if (sDisplayNames.Length != 0) sDisplayNames.Append(";");
                     sDisplayNames.Append(actorOIDsDisplayNames[i]);
                 }
-                _FromToListView.Items[_FromToListView.Items.Count - 1].SubItems.Add(sDisplayNames.ToString());
+                lvi.SubItems.Add(sDisplayNames.ToString());
             }
         }
 
