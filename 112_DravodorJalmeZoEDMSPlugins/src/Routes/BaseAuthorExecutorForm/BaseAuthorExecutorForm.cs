@@ -522,8 +522,10 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Routes.BaseAuthorExecutorForm
                         string displayName = propValues[0][0].Exists ? propValues[0][0].Property.GetstrVal() : string.Empty;
                         string email       = propValues[0][1].Exists ? propValues[0][1].Property.GetstrVal() : string.Empty;
                         string addrType    = propValues[0][2].Exists ? propValues[0][2].Property.GetstrVal() : string.Empty;
-                        OneOfAddressPropertiesForm oneOf = new OneOfAddressPropertiesForm(displayName, email, addrType);
-                        oneOf.ShowDialog(this);
+                        using (OneOfAddressPropertiesForm oneOf = new OneOfAddressPropertiesForm(displayName, email, addrType))
+                        {
+                            oneOf.ShowDialog(this);
+                        }
                         e.Cancel = true;
                         return;
                     }

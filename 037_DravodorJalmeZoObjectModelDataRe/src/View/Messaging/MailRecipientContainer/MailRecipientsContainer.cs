@@ -110,7 +110,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.MailRec
             // RichTextBox_MouseRightButtonDown. The order is 0 copy, 1 paste, 2 cut, 3 separator,
             // 4 open list, 5 check and open list, 6 separator, 7 properties, 8 add to contacts.
             // Inserting or reordering items here breaks those indexes.
-            this._Menu = new ContextMenuStrip();
+            this._Menu = new ContextMenuStrip(this.components);
             _Menu.Items.Add(Resource.CopyText, Resource.CopyImage);
             _Menu.Items.Add(Resource.PasteText, Resource.PasteImage);
             _Menu.Items.Add(Resource.CutText, Resource.CutImage);
@@ -159,6 +159,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.MailRec
                 this._Menu.Items[1].Enabled = Clipboard.ContainsText() && !_RichTextBox.RichTextBox.ReadOnly;
                 this._Menu.Items[2].Enabled = !string.IsNullOrEmpty(this._RichTextBox.RichTextBox.SelectedText) && !_RichTextBox.RichTextBox.ReadOnly;
 
+                this._Menu.Items[3].Enabled = this._Menu.Items[4].Enabled = this._Menu.Items[5].Enabled = true;
                 var adr = e.Item.Tag as AddressDescription2;
                 if (adr == null)
                 {
@@ -447,7 +448,10 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.MailRec
             // An address with no backing object can only show its name, address and type.
             if (fadr.ObjectOID.IsEmptyOrUnspecified())
             {
-                new OneOfAddressPropertiesForm(fadr.Name, fadr.Address, fadr.Type) { StartPosition = FormStartPosition.CenterParent }.ShowDialog(this);
+                using (var propertiesForm = new OneOfAddressPropertiesForm(fadr.Name, fadr.Address, fadr.Type) { StartPosition = FormStartPosition.CenterParent })
+                {
+                    propertiesForm.ShowDialog(this);
+                }
                 return;
             }
 
@@ -485,7 +489,10 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.MailRec
                     }
                     else if (objHolder.Category.IsOrInheritedFrom(ApplicationServer.AccessControl.Schema.Categories.CategoryUserOID) || objHolder.Category.IsOrInheritedFrom(ApplicationServer.Messaging.Schema.Address.CategoryOID))
                     {
-                        new OneOfAddressPropertiesForm(fadr.Name, fadr.Address, fadr.Type) { StartPosition = FormStartPosition.CenterParent }.ShowDialog(this);
+                        using (var propertiesForm = new OneOfAddressPropertiesForm(fadr.Name, fadr.Address, fadr.Type) { StartPosition = FormStartPosition.CenterParent })
+                        {
+                            propertiesForm.ShowDialog(this);
+                        }
                     }
                 }
             }
@@ -715,6 +722,12 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.MailRec
             this._RecipientControlCopy.RichTextBox.MouseRightButtonDown -= RichTextBox_MouseRightButtonDown;
             this._RecipientControlBCopy.RichTextBox.MouseRightButtonDown -= RichTextBox_MouseRightButtonDown;
 
+            this._RecipientControlBCopy.SelectedItemChanged -= _RecipientControlBCopy_SelectedItemChanged;
+            this._RecipientControlCopy.SelectedItemChanged -= _RecipientControlCopy_SelectedItemChanged;
+            this._RecipientControlOnBenaf.SelectedItemChanged -= _RecipientControlOnBenaf_SelectedItemChanged;
+            this._RecipientControlFrom.SelectedItemChanged -= _RecipientControlFrom_SelectedItemChanged;
+            this._RecipientControlTo.SelectedItemChanged -= _RecipientControlTo_SelectedItemChanged;
+
             // Guards against a menu without items, since handlers are removed by index.
             if (_Menu != null && _Menu.Items.Count > 0)
             {
@@ -737,7 +750,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.MailRec
                 return;
             }
             if (FromButtonClick != null)
-                FromButtonClick(_RecipientControlTo.Button, EventArgs.Empty);
+                FromButtonClick(_RecipientControlFrom.Button, EventArgs.Empty);
         }
 
         /// <summary>
@@ -773,6 +786,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.MailRec
             // Read by addressBookView_AcceptClick, which runs while ShowModal below is still on
             // the stack.
             _IsSelectingFrom = isSelectingFrom;
+            _AddressBookView = null;
             using (new SystemWaitCursor())
             {
                 using (var adrBookContainerHolder = Session.OpenObject(ApplicationServer.Messaging.Schema.AddressBookContainer.OID))
@@ -794,6 +808,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.MailRec
                         Session.ViewSite.GetObjectSite(dataObj, adrBookContainerHolder, out filterObjectSite);
                         dataObj.LoadObject(adrBookContainerHolder, null, filterObjectSite);
 
+                        var subscribedViews = new List<IAddressBookView>();
                         try
                         {
                             var defWinForm = _WindowForm as IDefaultWindowForm;
@@ -850,6 +865,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.MailRec
                                             }
                                             _AddressBookView.IsModeSelection = true;
                                             _AddressBookView.AcceptClick += addressBookView_AcceptClick;
+                                            subscribedViews.Add(_AddressBookView);
                                             if (isSelectingFrom)
                                             {
                                                 // Only one sender can be picked.
@@ -883,7 +899,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.MailRec
                                 {
                                     denyAccessToInternalAddresses = attrDmp[0][0].Property.GetbVal();
                                 }
-                                if (denyAccessToInternalAddresses)
+                                if (denyAccessToInternalAddresses && _AddressBookView != null)
                                 {
                                     // When sending to internal addresses is denied, the actors
                                     // dictionary is excluded from the address book.
@@ -898,6 +914,8 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.MailRec
                             // back into this panel.
                             if (_AddressBookView != null)
                                 _AddressBookView.AcceptClick -= addressBookView_AcceptClick;
+                            foreach (var subscribedView in subscribedViews)
+                                subscribedView.AcceptClick -= addressBookView_AcceptClick;
                         }
                     }
                     finally
