@@ -34,7 +34,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.MailRec
             // Shown without activation, so the owner keeps focus and typing continues.
             WinApi.ShowWindow(Handle, WinApi.SW_SHOWNOACTIVATE);
             ResumeLayout(true);
-            WinApi.SetWindowPos(Handle, WinApi.HWND_TOPMOST, point.X, point.Y, 0, 0, WinApi.SWP_NOACTIVATE);
+            WinApi.SetWindowPos(Handle, WinApi.HWND_TOPMOST, point.X, point.Y, Width, Height, WinApi.SWP_NOACTIVATE);
             // Registered on every show and unregistered in HidePopup.
             InputSpy.RegisterListener(this);
             Invalidate(true);
