@@ -45,10 +45,20 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.MailRec
 
             // This replaces the instance made by the field initializer; the delete-area hint is
             // shown and hidden through this one instance.
+            _LocalTolTip.Dispose();
             _LocalTolTip = new ToolTip();
 
             MouseLeave += PopupItem_MouseLeave;
             MouseDown += PopupItem_MouseDown;
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                _LocalTolTip.Dispose();
+            }
+            base.Dispose(disposing);
         }
 
         public AddressDescription2 AddressDescription2 { get; set; }
