@@ -153,11 +153,10 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.MailRec
 
     public bool ReadOnly
 	  {
-	    // Control.Visible is false while any parent is hidden, so this reports true before the
-	    // control is actually shown.
+	    // Read from the address box, which keeps the mode whether or not a parent is shown.
 	    get
 	    {
-	      return !AddressBookButton.Visible;
+	      return AddressesText.ReadOnly;
 	    }
       set
       {
