@@ -338,12 +338,14 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.MailUse
 		private bool[] _EmailAddressesNamesDirty = new bool[3];
 
 		/// <summary>
-		/// Compares by reference, so a slot counts as changed once its entry object differs from
-		/// the snapshot; edits that mutate the current entry in place do not change the reference.
+		/// Compares address, type and name, so a slot counts as changed once any of its values
+		/// differs from the snapshot.
 		/// </summary>
 		private bool _EmailAddressesIsDirty(int index) {
 			return this._EmailAddresses.ContainsKey(index) && this._InitializedEmailAddresses.ContainsKey(index) &&
-				this._EmailAddresses[index] != this._InitializedEmailAddresses[index];
+				(!string.Equals(this._EmailAddresses[index].Address, this._InitializedEmailAddresses[index].Address) ||
+				!string.Equals(this._EmailAddresses[index].Type, this._InitializedEmailAddresses[index].Type) ||
+				!string.Equals(this._EmailAddresses[index].Name, this._InitializedEmailAddresses[index].Name));
 		}
 
 		private bool _AutomaticFullNameUpdating = false;
@@ -734,6 +736,10 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.MailUse
 			}
 			else {
 				this._EmailAddresses[2] = new AddressDescription();
+			}
+
+			if (this._SelectedAddress != 0) {
+				this._FiledToolStripDropDownButton.Text = this._FiledToolStripDropDownButton.DropDownItems[this._SelectedAddress].Text;
 			}
 
 			// The snapshot copies values into new objects, so it stays apart from the entries
