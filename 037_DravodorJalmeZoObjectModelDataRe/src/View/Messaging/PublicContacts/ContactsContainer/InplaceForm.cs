@@ -45,11 +45,11 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.PublicC
             addressesSelectForm.CopyContactsCheckBox.Visible = true;
             addressesSelectForm.CopyContactsCheckBox.CheckedChanged += new EventHandler(CopyContactsCheckBox_CheckedChanged);
             addressesSelectForm.FormClosed += new System.Windows.Forms.FormClosedEventHandler(addressesSelectForm_FormClosed);
-            // The checkbox starts from the dialog's own state, so the flag is reset to false on
+            // The checkbox starts from the dialog's own state, so the flag is taken from it on
             // each setup to keep a previous choice from carrying over.
             if (_ImportContactsHelper != null)
             {
-                _ImportContactsHelper.CopyContacts = false;
+                _ImportContactsHelper.CopyContacts = addressesSelectForm.CopyContactsCheckBox.Checked;
             }
         }
 
