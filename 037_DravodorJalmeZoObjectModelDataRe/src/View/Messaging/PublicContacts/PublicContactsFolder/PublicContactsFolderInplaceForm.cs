@@ -308,8 +308,8 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.PublicC
         {
             get
             {
-                // Deleting is also allowed while the folder still has recipients.
-                return (base.DeleteAllowed || (_Control.ActorsList.Items.Count != 0));
+                // Recipients in the folder do not block deletion; the base check decides.
+                return base.DeleteAllowed;
             }
         }
 
