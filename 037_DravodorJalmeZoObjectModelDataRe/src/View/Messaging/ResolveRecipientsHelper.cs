@@ -108,6 +108,10 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging
                 item.IsUnderlined = true;
               }
             }
+            else
+            {
+              result2 = false;
+            }
           }
         }
         else//not resolved
@@ -145,16 +149,18 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging
 
     private static bool _SelectAddress(MailTextBox.RichEditItem item, AddressDescription2[] addressDescription2, bool forOneAddress)
     {
-      var resolutionResultForm = new ResolutionResultForm(item.DisplayName, addressDescription2, forOneAddress)
+      using (var resolutionResultForm = new ResolutionResultForm(item.DisplayName, addressDescription2, forOneAddress)
       {
         StartPosition = FormStartPosition.CenterParent
-      };
-      if (resolutionResultForm.ShowDialog() != DialogResult.OK)
+      })
       {
-        return false;
+        if (resolutionResultForm.ShowDialog() != DialogResult.OK)
+        {
+          return false;
+        }
+        item.Tag = resolutionResultForm.ResolvedRecipient;
+        return true;
       }
-      item.Tag = resolutionResultForm.ResolvedRecipient;
-      return true;
     }
 
     private static void _NonResolvedAddressesDialog(IWin32Window parentWindow, Dictionary<string, AddressDescription2[]> nonResolvedAdresses)
@@ -167,7 +173,8 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging
                                      {
                                        StartPosition = FormStartPosition.CenterParent
                                      };
-      nonResolvedAddressForm.ShowDialog(parentWindow);                                   
+      nonResolvedAddressForm.ShowDialog(parentWindow);
+      nonResolvedAddressForm.Dispose();
     }
 
     /// <summary>
