@@ -71,10 +71,10 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectBrowser
                     }
                 }
 
-                if (string.IsNullOrEmpty(url))
+                if (string.IsNullOrWhiteSpace(url))
                 {
-                    // Reached with a null session only if url is whitespace but not empty, which
-                    // throws and is swallowed below, giving a null result.
+                    // Reached only with a session, since a null session with no link is given a
+                    // website address above.
                     url = ApplicationServer.ProductName.GetProductInfo(session.Session, ApplicationServer.ProductInfoFields.UserDocumentationURL);
                 }
                 if (!string.IsNullOrWhiteSpace(url))
