@@ -90,7 +90,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer
 
         public virtual void CellClick(IObjectHolder rowObject, IDataGridViewFieldSettings columnFieldSettings, DataGridViewCellEventArgs e)
         {
-            ColumnValueProvider.CellContentClick(rowObject, columnFieldSettings, e);
+            ColumnValueProvider.CellClick(rowObject, columnFieldSettings, e);
         }
 
         public virtual void CellMouseMove(IObjectHolder rowObject, IDataGridViewFieldSettings columnFieldSettings, DataGridViewCellMouseEventArgs e)
