@@ -75,9 +75,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer
                 DataGridViewCell clp = ContainerView.DataGridView.CurrentCell;
                 if (clp == null)
                     return;
-                // The current row is left out of the toggle only when focus is in column 0. That
-                // test uses column 0 regardless of CheckBoxColumnIndex, and -1 matches no index.
-                int curInd = clp.ColumnIndex == 0 ? clp.RowIndex : -1;
+                // The current row is left out of the toggle only when focus is in the check-box
+                // column (CheckBoxColumnIndex), and -1 matches no index.
+                int curInd = clp.ColumnIndex == CheckBoxColumnIndex ? clp.RowIndex : -1;
                 
                 while (i >= 0)
                 {
