@@ -253,8 +253,8 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer
 					int index = Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Category.IconManager.GetIconIndex(rowObject.Session, cat, Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Category.IconManager.IconTypes.CategoryObject);
 					System.Drawing.Bitmap source = new System.Drawing.Bitmap(Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Category.IconManager.ImageList.Images[index]);
 					// The colour key makes IconManager.BackColor pixels transparent while the icon
-					// is copied into a new bitmap. The grid receives the copy; source is not
-					// disposed here.
+					// is copied into a new bitmap. The grid receives the copy; source is
+					// disposed once it has been drawn.
 					ImageAttributes attr = new ImageAttributes();
 					attr.SetColorKey(Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Category.IconManager.BackColor, Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Category.IconManager.BackColor);
 					System.Drawing.Bitmap b = new System.Drawing.Bitmap(source.Width, source.Height);
@@ -262,6 +262,8 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer
 					{
 						g.DrawImage(source, new Rectangle(0, 0, source.Width, source.Height), 0, 0, source.Width, source.Height, System.Drawing.GraphicsUnit.Pixel, attr);
 					}
+					attr.Dispose();
+					source.Dispose();
 
 					return b;
 				}
@@ -364,7 +366,8 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer
 							// The failed bitmap attempt may have moved the stream, so it is
 							// rewound before the icon attempt.
 							hDocStream.Position = 0;
-							img = new System.Drawing.Icon(hDocStream).ToBitmap();
+							using (System.Drawing.Icon icon = new System.Drawing.Icon(hDocStream))
+								img = icon.ToBitmap();
 						}
 
 						System.Drawing.Bitmap bitmap = img as System.Drawing.Bitmap;
@@ -465,9 +468,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer
 			if (columnFieldSettings == null)
 				return;
 
-			// Only the flag icon column reacts to mouse down. Attribute is dereferenced without a
-			// null check here.
-			if (!PropertyTag.Equals(columnFieldSettings.Attribute.Tag,
+			// Only the flag icon column reacts to mouse down. Columns without an attribute are
+			// ignored.
+			if (columnFieldSettings.Attribute == null || !PropertyTag.Equals(columnFieldSettings.Attribute.Tag,
 				Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.StandartFieldSettings.Attributes.PR_FLAG_ICON.Tag))
 					return;
 
