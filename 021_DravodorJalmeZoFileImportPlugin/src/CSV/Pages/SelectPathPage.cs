@@ -29,6 +29,7 @@ namespace Dravodor.JalmeZo.FileImport.Plugin.CSV.Pages
         {
             this.InitializeComponent();
             this.cbImpSep.Text = Thread.CurrentThread.CurrentCulture.TextInfo.ListSeparator;
+            this.cbImpSep.TextChanged += cbImpSep_VisibleChanged;
         }
 
 

@@ -29,6 +29,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer.I
 		{
 			InitializeComponent();
 			cbImpSep.Text = System.Threading.Thread.CurrentThread.CurrentCulture.TextInfo.ListSeparator;
+			cbImpSep.TextChanged += cbImpSep_VisibleChanged;
 		}
 
 		protected override void OnShowPage(ShowEventArgs e)
@@ -73,9 +74,10 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer.I
 		private void cbImpSep_VisibleChanged(object sender, EventArgs e)
 		{
 			ImportWizard iw = Master as ImportWizard;
-			// The separator is taken only when the combo's visibility changes, and only its first
-			// character is used; an empty combo text would throw here.
-			iw.cSep = cbImpSep.Text[0];
+			// The separator is taken when the combo's visibility or text changes, and only its first
+			// character is used; an empty combo text is ignored.
+			if (cbImpSep.Text.Length > 0)
+				iw.cSep = cbImpSep.Text[0];
 		}
 
 		private void textBox_Path_TextChanged(object sender, EventArgs e)
@@ -143,15 +145,17 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer.I
 
 		private void _LinkToAccountOptions_Click(object sender, EventArgs e)
 		{
-			AccountOptionsForm dlg = new AccountOptionsForm();
-			ImportWizard iw = Master as ImportWizard;
-			dlg.Options = iw.UserAccountOptions;
-			if (dlg.ShowDialog() == DialogResult.OK)
+			using (AccountOptionsForm dlg = new AccountOptionsForm())
 			{
-				// Options are copied back only on OK; Cancel leaves the wizard's settings
-				// unchanged.
-				iw.UserAccountOptions = dlg.Options;
-				iw.DoNotUpdateLoginForExistingUsers = dlg.DoNotUpdateLoginForExistingUsers;
+				ImportWizard iw = Master as ImportWizard;
+				dlg.Options = iw.UserAccountOptions;
+				if (dlg.ShowDialog() == DialogResult.OK)
+				{
+					// Options are copied back only on OK; Cancel leaves the wizard's settings
+					// unchanged.
+					iw.UserAccountOptions = dlg.Options;
+					iw.DoNotUpdateLoginForExistingUsers = dlg.DoNotUpdateLoginForExistingUsers;
+				}
 			}
 		}
 	}
