@@ -460,7 +460,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer
 
                     // Restores the previously previewed row if it still exists after a reload;
                     // otherwise the remembered selection is dropped.
-                    if (_LastSelectedIndex < DataGridView.RowCount)
+                    if (_LastSelectedIndex >= 0 && _LastSelectedIndex < DataGridView.RowCount)
                         DataGridView.Rows[_LastSelectedIndex].Selected = true;
                     else
                     {
@@ -584,10 +584,13 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer
                         }
                     }
                 }
-                // The clicked column always goes last in the sort key. Its earlier glyph is
-                // skipped in the loop above, so the column is not added twice.
-                settingss.Add(dataGridViewFieldSettings);
-                orders.Add(order);
+                // The clicked column, when it has field settings, goes last in the sort key. Its
+                // earlier glyph is skipped in the loop above, so the column is not added twice.
+                if (dataGridViewFieldSettings != null)
+                {
+                    settingss.Add(dataGridViewFieldSettings);
+                    orders.Add(order);
+                }
                 Sort(settingss.ToArray(), orders.ToArray());
             }
         }
@@ -1721,7 +1724,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer
                         sortOrder.Order = _ToDSSortOreser(orders[i]);
                         // Reference attributes sort by the referenced category's display
                         // attribute; if no category with one is found, the field is skipped.
-                        if (fields[i].Attribute.Tag.Type == 0x0F00)
+                        if (PropertyTag.TypeRemoveFlags(fields[i].Attribute.Tag.Type) == 0x0F00)
                         {
                             ICategoryDescriptionHolder catetgoryHolder = fields[i].Attribute.ContainedCategory;
                             if (catetgoryHolder == null)
