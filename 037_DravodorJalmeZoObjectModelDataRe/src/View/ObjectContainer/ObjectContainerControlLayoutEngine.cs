@@ -104,6 +104,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer
                                 (containerControl.Height - containerControl._Splitter.MinExtra - 30))
                             {
                                 containerControl._DataGridView.Height = containerControl.Height - containerControl._Splitter.MinExtra - 30;
+                                dataGridHeight = containerControl.Height - containerControl._Splitter.MinExtra - 30;
                             }
                             else
                             {
@@ -200,6 +201,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer
                                 (containerControl.Width - containerControl._Splitter.MinExtra - 30))
                             {
                                 containerControl._DataGridView.Width = containerControl.Width - containerControl._Splitter.MinExtra - 30;
+                                dataGridWidth = containerControl.Width - containerControl._Splitter.MinExtra - 30;
                             }
                             else
                             {
