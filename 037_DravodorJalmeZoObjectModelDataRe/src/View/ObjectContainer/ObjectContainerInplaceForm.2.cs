@@ -60,9 +60,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer
 		{
 			Action action = _FindFUISActionByName(InplaceForm.Actions.AutoLinks);
 
-			// Assigning Checked to itself leaves the value unchanged.
+			// Pressing the button toggles the Checked state.
 			if (action != null)
-				action.Checked = action.Checked;
+				action.Checked = !action.Checked;
 
 			UpdateActionsButtons();
 
