@@ -232,11 +232,12 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer
         /// <param name="e">параметры события</param>
         private void createdObject_AfterSave(object sender, AfterSaveObjectHolderEventArgs e)
         {
-            // The stored OID is appended, not the sender's id. With several creation forms open,
-            // this is the OID of the most recent creation.
+            // The id of the saved object is appended, so with several creation forms open the
+            // reference belongs to the object that was actually saved.
             if (this.ContainerByObjectReferences)
             {
-                this.DoAppendObjectsReferences(new[] { this._CreatedObjectOID });
+                IObjectHolder savedObject = sender as IObjectHolder;
+                this.DoAppendObjectsReferences(new[] { savedObject != null ? savedObject.Id : this._CreatedObjectOID });
             }
 
             // A container that was itself new has no stored contents yet, so the whole form is
@@ -562,6 +563,11 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer
         /// <returns></returns>
         private bool _IsCreateButtonVisible()
         {
+            if (this.ObjectHolder == null)
+            {
+                return true;
+            }
+
             // The result is cached for the lifetime of this form. Later changes to group
             // membership or to the folder setting take effect only in a new instance.
             if (!this.isCreateButtonVisible.HasValue)
@@ -614,6 +620,11 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer
         /// <returns></returns>
         private bool _IsDeleteButtonVisible()
         {
+            if (this.ObjectHolder == null)
+            {
+                return true;
+            }
+
             // Cached in the same way as the create check and with the same bypass group.
             if (!this.isDeleteButtonVisible.HasValue)
             {
