@@ -235,7 +235,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer
                 {
                     _ViewsFilterInfoControl.FilterText = show ? String.Format(Resource.ViewHasRestrictText, _ViewInformation.Expression.GetExpressionAttributesDisplayNames()) : String.Empty;
                     _ViewsFilterInfoControl.FilterToolTipText = show ? String.Format(Resource.ViewHasRestrictText, JalmeZo.ObjectModel.Data.Searching.SearchBuilder.SearchBuilderService.CreateExpressionVisualizer(" ").VisualizeExpression(_ViewInformation.Expression.RootExpression)) : String.Empty;
-                    _ViewsFilterInfoControl.ViewNameLableToolTipText = show ? String.Format(Resource.ViewHasRestrictText, JalmeZo.ObjectModel.Data.Searching.SearchBuilder.SearchBuilderService.CreateExpressionVisualizer(" ").VisualizeExpression(_ViewInformation.Expression.RootExpression)) : _ViewInformation.ViewDescriptor.Name;
+                    _ViewsFilterInfoControl.ViewNameLableToolTipText = show ? String.Format(Resource.ViewHasRestrictText, JalmeZo.ObjectModel.Data.Searching.SearchBuilder.SearchBuilderService.CreateExpressionVisualizer(" ").VisualizeExpression(_ViewInformation.Expression.RootExpression)) : (_ViewInformation.ViewDescriptor != null ? _ViewInformation.ViewDescriptor.Name : String.Empty);
                 }
             });
         }
@@ -615,7 +615,8 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer
             {
                 List<ViewDescriptor> toRemove = new List<ViewDescriptor>();
                 foreach (ViewDescriptor vd in viewDescriptors)
-                    toRemove.Add(vd);
+                    if (!Converters.OID.Equals(vd.ID, _ViewInformation.ViewDescriptor.ID))
+                        toRemove.Add(vd);
                 if (toRemove.Count == 0)
                     return;
 
