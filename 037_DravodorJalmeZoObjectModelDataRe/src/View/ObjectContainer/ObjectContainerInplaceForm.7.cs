@@ -554,7 +554,20 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer
 						Reload();
 					    SynchronizeInvoker.Invoke(this, new SynchronizeInvoker.VoidInvoker(UpdateActionsButtons));
 					}
-					catch { }//Labilny kod
+					catch (Exception ex)//Labilny kod
+					{
+						// A form closed meanwhile cannot show the error; nothing may escape the pool thread.
+						try
+						{
+							SynchronizeInvoker.Invoke(this, new SynchronizeInvoker.VoidInvoker(delegate
+							{
+								UpdateActionsButtons();
+								MessageBox.Show(this, ex.Message, Resource.DeleteUserViewsCaption,
+									MessageBoxButtons.OK, MessageBoxIcon.Error);
+							}));
+						}
+						catch { }
+					}
 				}, "_ActionDeleteUserViews_Perform");
 			}
 		}
