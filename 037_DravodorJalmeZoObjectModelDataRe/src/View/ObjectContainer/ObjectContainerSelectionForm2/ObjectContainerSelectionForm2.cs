@@ -39,6 +39,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer.O
         private TPropertyTag _DefaultContainerContentsTag;
         private OID? _SelectRoot;
         private bool _MySelfOpening;
+        private bool _DeleteMenuItemAdded;
 
         protected bool ObjectsTreeViewControlManualSelectionSetting = false;
         protected bool _IsTreeViewPopulated = false;
@@ -101,6 +102,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer.O
             if (commands != null)
             {
                 commands.OnInstallCommands += commandsExtSupport_OnInstallCommands;
+                _CommandsExtSupport = commands;
             }
         }
 
@@ -272,7 +274,18 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer.O
 
         private void toolStripItemOpenObject_Click(object sender, EventArgs e)
         {
-            _ObjectContainerInplaceForm.OpenSelectedObjects();
+            // This flag lets exactly one following BeforeOpenSelectedObjects through. An Open
+            // picked from the menu then really opens the object instead of being turned into a
+            // choose.
+            _MySelfOpening = true;
+            try
+            {
+                _ObjectContainerInplaceForm.OpenSelectedObjects();
+            }
+            finally
+            {
+                _MySelfOpening = false;
+            }
         }
 
         private void _FormsSupport_InplaceFormCreated(object sender, EventArgs e)
@@ -400,10 +413,6 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer.O
             ((ISelectionProvider)_ObjectContainerInplaceForm.ObjectContainerView.Selection).ResetSelection();
             _ObjectContainerInplaceForm.ObjectContainerView.DataGridView.Rows[rowIndex].Selected = true;
             
-            // This flag lets exactly one following BeforeOpenSelectedObjects through. An Open
-            // picked from this menu then really opens the object instead of being turned into a
-            // choose.
-            _MySelfOpening = true;
             _ContextMenuStrip.Show(Control.MousePosition);
         }
 
@@ -812,13 +821,14 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer.O
         }
 
         /// <summary>
-        /// The form owns the root holders and disposes each of them here.
+        /// The form owns the root holders it opened and disposes them here.
         /// </summary>
         private void _ClearRoots()
         {
             foreach (var obj in ObjectHolderToContainerTag)
             {
-                obj.Key.Dispose();
+                if (obj.Key != ObjectHolder)
+                    obj.Key.Dispose();
             }
             ObjectHolderToContainerTag.Clear();
         }
@@ -1029,8 +1039,11 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer.O
 
             // The Delete item is added to the context menu here, not in the constructor, because
             // it depends on the access settings.
-            if (_IsDeleteButtonVisible())
+            if (_IsDeleteButtonVisible() && !_DeleteMenuItemAdded)
+            {
                 _ContextMenuStrip.Items.Add(Resource.DeleteSelectedObject, View.ObjectContainer.Resource.ImageDelete).Click += toolStripItemDeleteObject_Click;
+                _DeleteMenuItemAdded = true;
+            }
         }
 
         /// <summary>
