@@ -67,10 +67,14 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer
                 this._Clear();
                 RowCount = _DataGridViewEx.RowCount;
                 this.IsSelectAll = _DataGridViewEx.AreAllCellsSelected(true);
-                // With everything selected, individual OIDs are not recorded; the grid selection
-                // is left as it is.
+                // With everything selected, every OID is recorded so a reload with a different
+                // row count can match them; the grid selection is left as it is.
                 if (this.IsSelectAll && RowCount > 1)
+                {
+                    foreach (DS.OID oid in objectOIDs)
+                        _SelectedObjects[oid] = null;
                     return;
+                }
 		        int firstDisplayedSelected = _DataGridViewEx.Rows.GetFirstRow (System.Windows.Forms.DataGridViewElementStates.Displayed | System.Windows.Forms.DataGridViewElementStates.Selected);
 
 		        _FirstDisplayedSelected = firstDisplayedSelected;
@@ -162,8 +166,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer
                             _DataGridViewEx.SetSelectedRow(_FirstDisplayedSelected, true);
 
                         }
-                        else if (_FirstDisplayedSelected == this._DataGridViewEx.RowCount && this._DataGridViewEx.RowCount != 0)
+                        else if (_FirstDisplayedSelected >= this._DataGridViewEx.RowCount && this._DataGridViewEx.RowCount != 0)
                         {
+                            _FirstDisplayedSelected = this._DataGridViewEx.RowCount;
                             _DataGridViewEx.SetSelectedRow(--_FirstDisplayedSelected, true);
                         }
                     }
@@ -920,6 +925,8 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer
                 public bool Remove(IDataGridViewFieldSettings item)
                 {
                     bool result = this._DataGridView.Columns.Contains(item.DataGridViewColumn);
+                    if (!result)
+                        return false;
                     this._DataGridView.Columns.Remove(item.DataGridViewColumn);
 
                     this.RaiseCollectionChanged(new DataGridViewFieldSettingsCollectionChangedEventArgs(item, DataGridViewFieldSettingsCollectionChangedEventArgsEnum.Removed));
