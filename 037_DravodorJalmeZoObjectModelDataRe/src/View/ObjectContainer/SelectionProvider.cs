@@ -26,6 +26,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer
             private System.Windows.Forms.DataGridViewSelectedCellCollection _DataGridViewSelectedCellCollection;
             private int _LastSelectedCellIndex;
             private int _LastSelectedCellRowIndex;
+            private HashSet<int> _ReportedCellRows = new HashSet<int>();
             private OID[] _DefferedObjectsToSelect;
             private SelectionModeEnum _SelectionMode;
             #endregion // Fields 
@@ -72,10 +73,12 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer
                 if (_ObjectContainerControl._DataGridView.SelectionMode == DataGridViewSelectionMode.CellSelect)
                 {
                     _DataGridViewSelectedCellCollection = _ObjectContainerControl._DataGridView.SelectedCells;
+                    _ReportedCellRows.Clear();
                     if (_DataGridViewSelectedCellCollection.Count != 0)
                     {
                         _LastSelectedCellIndex = 0;
                         _LastSelectedCellRowIndex = _DataGridViewSelectedCellCollection[_LastSelectedCellIndex].RowIndex;
+                        _ReportedCellRows.Add(_LastSelectedCellRowIndex);
                     }
                     else
                         _LastSelectedCellIndex = -1;
@@ -100,8 +103,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer
                     if (_LastSelectedCellIndex < 0 || _DataGridViewSelectedCellCollection == null)
                         return _LastSelectedCellIndex;
 
-                    // Skips further selected cells on the same row, so each row is reported once;
-                    // the check only compares against the cell just before.
+                    // Skips further selected cells on an already reported row, so each row is reported once.
                     do
                     {
                         _LastSelectedCellIndex++;
@@ -112,7 +114,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer
                         }
 
                     }
-                    while (_LastSelectedCellRowIndex == _DataGridViewSelectedCellCollection[_LastSelectedCellIndex].RowIndex);
+                    while (!_ReportedCellRows.Add(_DataGridViewSelectedCellCollection[_LastSelectedCellIndex].RowIndex));
 
                     if (_LastSelectedCellIndex >= 0)
                         _LastSelectedCellRowIndex = _DataGridViewSelectedCellCollection[_LastSelectedCellIndex].RowIndex;
