@@ -76,7 +76,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectPropertyVal
 
 		public override bool IsEmpty
 		{
-			get { return _EditorControl == null || _EditorControl.Value == null; }
+			get { return _EditorControl == null ? _Value == null : _EditorControl.Value == null; }
 		}
 
 		public override bool ReadOnly

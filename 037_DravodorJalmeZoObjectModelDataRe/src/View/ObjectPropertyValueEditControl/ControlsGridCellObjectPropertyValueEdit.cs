@@ -128,7 +128,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectPropertyVal
 			{
 				if (this._ObjectReferenceValueEditorControl == null)
 				{
-					return true;
+					return this._Value == null;
 				}
 
 				return _ObjectReferenceValueEditorControl.Value == null;
