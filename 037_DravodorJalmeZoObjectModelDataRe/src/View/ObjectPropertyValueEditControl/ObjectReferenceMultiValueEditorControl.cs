@@ -115,8 +115,8 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectPropertyVal
 			{
 				return Sets.GetKeyArray(this._ReslovedOIDs);
 			}
-			// A non-null array is merged into the existing maps and does not replace them. Only
-			// null clears the previous selection.
+			// A non-null array replaces the resolved selection; known names stay cached. Null
+			// clears both maps.
 			set
 			{
 				bool canceled;
@@ -129,6 +129,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectPropertyVal
 				if (value is DS.OID[])
 				{
 					DS.OID[] selectedObjectOIDs = value as DS.OID[];
+					this._ReslovedOIDs.Clear();
 					for (int index = 0; index < selectedObjectOIDs.Length; index++)
 					{
 						ObjectDescriptor selectedObjectDescriptor =
