@@ -32,7 +32,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectPropertyVal
 
     private const uint WM_SETCURSOR = 0x20;
     [DllImport("user32.dll", EntryPoint = "SendMessageA")]
-    private static extern IntPtr SendMessage(IntPtr hWnd, uint Msg, long wParam, long lParam);
+    private static extern IntPtr SendMessage(IntPtr hWnd, uint Msg, IntPtr wParam, IntPtr lParam);
     private Button _SelectButton;
     private Nullable< OID> _SelectedObject;
     private ReadOnlyComboBox _ComboBox_DisplayName;
@@ -889,7 +889,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectPropertyVal
     private void _ComboBox_DisplayName_DropDown(object sender, EventArgs e)
     {
       // Sends WM_SETCURSOR with zero parameters before the list is loaded.
-      SendMessage(Handle, WM_SETCURSOR, 0, 0);
+      SendMessage(Handle, WM_SETCURSOR, IntPtr.Zero, IntPtr.Zero);
       _RefreshComboBox();
     }
 
@@ -1639,7 +1639,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectPropertyVal
       }
       else
       {
-        SendMessage(Handle, WM_SETCURSOR, 0, 0);
+        SendMessage(Handle, WM_SETCURSOR, IntPtr.Zero, IntPtr.Zero);
       }
     }
 
