@@ -46,7 +46,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectPropertyVal
         {
             // Enter in the grid accepts the dialog directly rather than going through the OK
             // button.
-            if (e.KeyCode == Keys.Return)
+            if (e.KeyCode == Keys.Return && ObjectContainerControl.Selection.GetFirstSelectedIndex() >= 0)
             {
                 _SelectAndCloseDialog();
             }
@@ -90,7 +90,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectPropertyVal
         public void LoadComponentSettings()
         {
             // Until a size has been saved, the setting holds its default of 0, 0.
-            Size = this.Settings.SelectObjectForm_Size;
+            Size savedSize = this.Settings.SelectObjectForm_Size;
+            if (!savedSize.IsEmpty)
+                Size = savedSize;
         }
         public void ResetComponentSettings()
         {
