@@ -190,6 +190,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectPropertyVal
                     _CreatedObjectOID = oid;
                     ObjectDescriptor objectDescriptor = _GetObjectDescriptorFromOID(_CreatedObjectOID.Value);
                     _TextBox.Text = objectDescriptor.DisplayName;
+                    _ReoladButtonIconAndState();
                 }
                 else if (value is string)
                 {
@@ -217,11 +218,11 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectPropertyVal
                 }
                 else if (value == null)
                 {
-                    _TextBox.Text = string.Empty;
                     bool cancel;
                     FireOnValueChanging(value, out cancel);
                     if (cancel)
                         return;
+                    _TextBox.Text = string.Empty;
                     _CreatedObjectOID = null;
                 }
                 else
@@ -382,7 +383,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectPropertyVal
         {
             // The text box is read-only, so Delete or Backspace clears the link instead of editing
             // text.
-            if (e.KeyCode != Keys.Delete && e.KeyCode != Keys.Back)
+            if (ReadOnly || (e.KeyCode != Keys.Delete && e.KeyCode != Keys.Back))
                 return;
             Value = null;
         }
