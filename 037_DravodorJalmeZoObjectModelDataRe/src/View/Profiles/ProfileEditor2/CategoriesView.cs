@@ -177,6 +177,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Profiles.ProfileE
                 if (categories[i] != null)
                 {
                   _AddCategoryToListView(categories[i]);
+                  _RemovedCategories.Remove(categories[i].Name);
 
                   IAttributeDescriptionHolder[] ai = categories[i].CloseAttributes;
                 }
