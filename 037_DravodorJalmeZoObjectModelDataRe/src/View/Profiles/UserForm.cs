@@ -17,6 +17,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Profiles {
         private System.Windows.Forms.Label label1;
         private System.Windows.Forms.ComboBox _ComboBox;
         private System.Windows.Forms.GroupBox groupBox1;
+        private bool _profilesNotSupported;
 
         public UserForm()
         {
@@ -85,6 +86,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Profiles {
 
         protected override void ActivateRoutine() {
             base.ActivateRoutine();
+            this._profilesNotSupported = false;
             try {
                 // GetDefaultUserProfile takes an array of ids; one id is passed and the first
                 // result is used.
@@ -95,6 +97,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Profiles {
                 }
                 this.Enabled = true;
             } catch(NotSupportedException) {
+                this._profilesNotSupported = true;
                 this.Enabled = false;
             } finally {
                 // The finally block runs after either branch, so a new object keeps the page
@@ -125,12 +128,12 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Profiles {
         }
 
         /// <summary>
-        /// After a save the page is re-enabled, which lifts the IsNew restriction set in
+        /// After a save the page is re-enabled when profiles are supported, which lifts the IsNew restriction set in
         /// ActivateRoutine.
         /// </summary>
         public override void SaveCompleted() {
             base.SaveCompleted();
-            this.Enabled = true;
+            this.Enabled = !this._profilesNotSupported;
         }
 
         /// <summary>
