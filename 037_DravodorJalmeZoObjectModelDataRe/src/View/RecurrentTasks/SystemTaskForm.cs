@@ -357,7 +357,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.RecurrentTasks
             var span = _GetSpanFromControls();
             // A zero span, 0 days with 00:00:00, fails this check, so a task cannot be saved with
             // an empty period.
-            if (span.TotalMinutes <= 0)
+            if (span.TotalMinutes < 1)
             {
                 _ErrorProvider.SetError(_DateTimePickerHours, Resources.PeriodCannotBeLessThanMinute);
 
