@@ -268,9 +268,11 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.SearchControls {
                 _IsVirtualityExpanded = value;
                 // "В подобъектах" не показывается при развёрнутой виртуальности
                 _SearchBuilderControl.SearchInSubObjectsVisible = !value;
-                // Snapshot taken before the panel is shown or hidden. Collapsing restores it at
+                // Snapshot taken before the panel is shown. Collapsing restores it at
                 // the end.
-                this._SearchExpression = this.SearchBuilder.Expression;
+                if (value) {
+                    this._SearchExpression = this.SearchBuilder.Expression;
+                }
                 // Layout is held until the panel has been added and the height changed, so it runs
                 // once on ResumeLayout.
                 this.SuspendLayout();
