@@ -18,8 +18,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.SearchControls
 		public ExtendedSearchControl()
 		{
 			InitializeComponent();
-			// Until SearchControlSite is assigned, the inner control routes its site queries
-			// through this control.
+			// The inner control routes its site queries through this control.
 			SimpleSearchControl.SearchControlSite = this;
 		}
 
@@ -156,9 +155,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.SearchControls
 			}
 			set
 			{
-				// The same site is also given to the inner simple control, which replaces the site
-				// set on it in the constructor.
-				this._SearchControlSite = this.SimpleSearchControl.SearchControlSite = value;
+				// The inner simple control keeps this control as its site, so its queries pass
+				// through this control to the assigned site.
+				this._SearchControlSite = value;
 			}
 		}
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
