@@ -72,7 +72,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.SearchControls.Se
 
                 // The list is 120 px tall whatever the control height.
                 var height = 120;
-                c._ExpressionsListBox.SetBounds(indent, y, c.Width, height);
+                c._ExpressionsListBox.SetBounds(indent, y, c.Width - indent, height);
                 y += height;
 
                 var x = indent;
