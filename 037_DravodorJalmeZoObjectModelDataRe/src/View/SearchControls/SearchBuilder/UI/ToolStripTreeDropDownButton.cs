@@ -25,9 +25,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.SearchControls.Se
         {
             if( !_MouseIn && !_DropDownActive )
             {
-                // Example: Bounds (10, 0, 60, 22) loses 2 in height to (10, 0, 60, 20), then
-                // Inflate(1, 1) gives (9, -1, 62, 22).
-                Rectangle rectangle = Bounds;
+                // Example: Size 60 x 22 gives (0, 0, 60, 22), which loses 2 in height to (0, 0, 60, 20), then
+                // Inflate(1, 1) gives (-1, -1, 62, 22).
+                Rectangle rectangle = new Rectangle( Point.Empty, Size );
                 rectangle.Height -= 2;
                 rectangle.Inflate( 1, 1 );
                 ButtonRenderer.DrawButton(e.Graphics, rectangle, System.Windows.Forms.VisualStyles.PushButtonState.Normal);
