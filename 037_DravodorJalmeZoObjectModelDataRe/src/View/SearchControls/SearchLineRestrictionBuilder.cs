@@ -36,7 +36,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.SearchControls
 			}
 			else
 			{
-				tableRestrictionHelper = new TableRestrictionHelper(TableRestrictionType.And);
+				tableRestrictionHelper = new TableRestrictionHelper(TableRestrictionType.Or);
 				tableRestrictionHelper.Add(new TableRestrictionHelper(TableRestrictionType.Not,
 					new TableRestrictionHelper(TableRestrictionType.Exist,
 					new ExistRestrictionHelper(tag))),
