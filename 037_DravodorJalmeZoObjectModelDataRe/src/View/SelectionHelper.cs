@@ -222,7 +222,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View
 
 			for (int i = 0; i < checkResult.Length; i++)
 			{
-				if (!checkResult[i] || !IncludeSuperCategories)
+				if (!checkResult[i] || (!IncludeSuperCategories && !catIds[i].Equals(catOid)))
 				{
 					MessageBox.Show(Dravodor.JalmeZo.ObjectModel.Properties.Resources.SelectionHelperCannotSelectThisObject, Dravodor.JalmeZo.ObjectModel.Properties.Resources.SelectionHelperMsgBoxCaptiom, MessageBoxButtons.OK, MessageBoxIcon.Hand);
 
@@ -367,7 +367,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View
 
 		~SelectionHelper()
 		{
-		    Dispose();
+		    Dispose(false);
 		}
 
 		
