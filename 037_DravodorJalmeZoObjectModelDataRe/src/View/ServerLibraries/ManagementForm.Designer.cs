@@ -47,11 +47,11 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ServerLibraries
 			{
 				_Initialize = true;
 
-				_NumberOfLines.Value = 3;
+				_NumberOfLines.Value = _InitializeValue = 3;
 				IObjectPropertyHolder attribute = this.ObjectHolder[global::Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.ServerLibraries.Attributes.TheNumberOfLinesInMultilineField.Tag];
 				if ((attribute != null) && (attribute.Exists))
 				{
-					_NumberOfLines.Value = _InitializeValue = attribute.IntValue;
+					_NumberOfLines.Value = _InitializeValue = (int)Math.Max(_NumberOfLines.Minimum, Math.Min(_NumberOfLines.Maximum, attribute.IntValue));
 				}
 			}
 			finally
