@@ -13,7 +13,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.TaskManager
 {
     /// <summary>
     /// Command extension for the "run task now" action. It adds one toolbar button and one
-    /// main-menu item, and it reuses the menu item in the object tree context menu.
+    /// main-menu item, and a separate menu item for the object tree context menu.
     /// </summary>
     internal class TaskInplaceForm : ICommandsExtension2
     {
@@ -25,6 +25,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.TaskManager
         public static string ActionRunNowName = @"_ActionTaskManagement";
         
         private System.Windows.Forms.ToolStripMenuItem _RunNowMenuCommand;
+        private System.Windows.Forms.ToolStripMenuItem _RunNowContextMenuCommand;
         protected System.Windows.Forms.ToolStripButton _RunNowButton;
         protected ISelectionContext _SelectionContext;
 
@@ -55,7 +56,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.TaskManager
                     FUIS.Action action = _FindFUISActionByName(TaskInplaceForm.ActionRunNowName);
                     if (action != null)
                     {
-                        _RunNowMenuCommand = action.CreateToolStripMenuItem();
+                        _RunNowContextMenuCommand = action.CreateToolStripMenuItem();
                     }
                     return true;
 
@@ -158,8 +159,8 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.TaskManager
 
             contextMenuItems = null;
 
-            if (_RunNowMenuCommand != null)
-                contextMenuItems = new ToolStripItem[] { _RunNowMenuCommand };
+            if (_RunNowContextMenuCommand != null)
+                contextMenuItems = new ToolStripItem[] { _RunNowContextMenuCommand };
 
             return true;
         }
@@ -189,6 +190,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.TaskManager
 
             if (_RunNowMenuCommand != null)
                 _RunNowMenuCommand.Visible = _RunNowMenuCommand.Enabled = enable;
+
+            if (_RunNowContextMenuCommand != null)
+                _RunNowContextMenuCommand.Visible = _RunNowContextMenuCommand.Enabled = enable;
         }
 
         public void Shutdown()
