@@ -154,6 +154,8 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Tree.AttributeTre
           * - для каждого атрибута категории загружаем значение свойства
           * и если оно установленно в true - не добавляем атрибут в результат */
 
+          eachCategoryAttributes = eachCategoryAttributes.Where(a => a != null).ToArray();
+
           OID[] eachCategoryAttributeOids =
             eachCategoryAttributes.Select(a => a.AttributeDescription.AttributeOID)
             .ToArray();
