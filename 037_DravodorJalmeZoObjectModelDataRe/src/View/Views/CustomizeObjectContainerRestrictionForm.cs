@@ -110,9 +110,15 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Views
                 // All three events share one handler that cancels, so opening, the context menu
                 // and deleting are blocked in the embedded view. These handlers are added on each
                 // activation.
+                this._ObjectContainerInplaceForm.BeforeOpenSelectedObjects -=
+                    new CancelEventHandler(this._ObjectContainerInplaceForm_BeforeSomeAction);
                 this._ObjectContainerInplaceForm.BeforeOpenSelectedObjects +=
                     new CancelEventHandler(this._ObjectContainerInplaceForm_BeforeSomeAction);
+                this._ObjectContainerInplaceForm.BeforeContextMenuShown -=
+                    new CancelEventHandler(this._ObjectContainerInplaceForm_BeforeSomeAction);
                 this._ObjectContainerInplaceForm.BeforeContextMenuShown +=
+                    new CancelEventHandler(this._ObjectContainerInplaceForm_BeforeSomeAction);
+                this._ObjectContainerInplaceForm.BeforeDeleteSelectedObjects -=
                     new CancelEventHandler(this._ObjectContainerInplaceForm_BeforeSomeAction);
                 this._ObjectContainerInplaceForm.BeforeDeleteSelectedObjects +=
                     new CancelEventHandler(this._ObjectContainerInplaceForm_BeforeSomeAction);
