@@ -365,7 +365,8 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Views
                     // A new view takes its default name from the container attribute. This assumes
                     // _SetHeader has set the attribute, or the combo box has selected one by this
                     // point.
-                    this._NameTextBox.Text = this._ViewContainerAttibute.DisplayName;
+                    if (this._ViewContainerAttibute != null)
+                        this._NameTextBox.Text = this._ViewContainerAttibute.DisplayName;
                 }
 
                 Data.IObjectPropertyHolder propertyStrValHolder = this.ObjectHolder[ApplicationServer.ObjectDataManagment.Views.Schema.View.Attributes.DefaultView.Tag];
@@ -1579,6 +1580,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Views
         {
             this._ClearListViews();
             this._ClearPreviewContainerControl(false);
+            this._LoadedCategories.Clear();
+            this._LoadedAttributes2.Clear();
+            this._LoadedMoblieAttributes.Clear();
             this._LoadSettingsFromServer();
             this._ReloadCategoryesLV();
             this._DefaultViewCheckBox.Checked = this._LoadedDefaultViewValue;
