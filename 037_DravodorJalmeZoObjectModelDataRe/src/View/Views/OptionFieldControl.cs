@@ -94,7 +94,8 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Views
         this._CaptionTextBox.Text = this._FieldSettings.DisplayName;
 
         // Without a stored colour the button keeps its current colour, which SaveSettingsField
-        // then writes back.
+        // writes back only if the user picks a colour.
+        this._ColorChanged = false;
         if (this._FieldSettings.BackColor.HasValue)
         {
           this._ColorFieldButton.Color = this._FieldSettings.BackColor.Value;
@@ -192,6 +193,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Views
     #endregion
 
     private bool _Loading;
+    private bool _ColorChanged;
     private IFieldSettings _FieldSettings;
 
     #region Event
@@ -259,6 +261,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Views
     {
       if (_Loading)
         return;
+      this._ColorChanged = true;
     }
 
     /// <summary>
@@ -276,7 +279,10 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Views
       }
       this._FieldSettings.Width = (int)this._WidthNumeric.Value;
       this._FieldSettings.Alignment = this.ColumnAligment;
-      this._FieldSettings.BackColor = this._ColorFieldButton.Color;
+      if (this._FieldSettings.BackColor.HasValue || this._ColorChanged)
+      {
+        this._FieldSettings.BackColor = this._ColorFieldButton.Color;
+      }
     } 
     #endregion
   }
