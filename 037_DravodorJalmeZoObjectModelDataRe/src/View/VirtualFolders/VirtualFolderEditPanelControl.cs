@@ -111,9 +111,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.VirtualFolders
 			get
 			{
 				// This getter has a side effect: it shows a message when virtuality is on but no
-				// source objects are selected. A whole-database filter with no selection also
-				// fails this check.
-				if (UseVirtuality && !_HasSelectedLocationStrings)
+				// source objects are selected. A whole-database filter needs no selection and
+				// passes this check.
+				if (UseVirtuality && !WholeDatabaseSearch && !_HasSelectedLocationStrings)
 				{
 					MessageBox.Show(Resource.DataSourceObjectsAreNotSelected, Resource.VirtualityManagement, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 					return false;
