@@ -103,8 +103,18 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.VirtualFolders
 					}
 					catch(Exception ex)
 					{
-						// Errors are only traced, and the panel keeps whatever visibility it had.
+						// Errors are traced, and the panel is hidden so it shows no stale filter.
+						// Hiding can fail too (the panel may be disposed), and nothing may escape
+						// this pool thread.
 						System.Diagnostics.Trace.WriteLine(ex.ToString());
+						try
+						{
+							InvokeIfRequired(()=>Hide());
+						}
+						catch(Exception hideEx)
+						{
+							System.Diagnostics.Trace.WriteLine(hideEx.ToString());
+						}
 					}
 				},
 				"LoadObject");
