@@ -564,6 +564,10 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.WorkablingMonitor
             {
                 this.components.Dispose();
             }
+            if (disposing == true)
+            {
+                this._ErrorProvider.Dispose();
+            }
             base.Dispose(disposing);
         }
 
