@@ -58,8 +58,8 @@ namespace Dravodor.JalmeZo.ServerManagement.Plugin.Folders
          // Built per click from the current session's data and user managers.
          var moveProcessor = new Folders.Move.MoveFoldersProcessor(_Session.ObjectDataManager, _Session.AccessControlManager.UserManagment);
 
-         var form = new Folders.Move.MoveFolderForm { MoveProcessor = moveProcessor, Session = _Session };
-         form.ShowDialog(this);
+         using (var form = new Folders.Move.MoveFolderForm { MoveProcessor = moveProcessor, Session = _Session })
+            form.ShowDialog(this);
       }
 
       private void _ButtonFolderAdd_Click(object sender, EventArgs e)
