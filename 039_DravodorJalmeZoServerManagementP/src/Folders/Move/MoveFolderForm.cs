@@ -106,6 +106,8 @@ namespace Dravodor.JalmeZo.ServerManagement.Plugin.Folders.Move
     {
       // The flag is reset only after the run ends, so a Stop pressed during the run stays in
       // effect until then.
+      if (IsDisposed)
+        return;
       _UpdateControls();
 
       // Reset here so the next run does not start out already cancelled.
@@ -159,15 +161,23 @@ namespace Dravodor.JalmeZo.ServerManagement.Plugin.Folders.Move
       lock (_LockRoot)
       {
         _LogList.Add(logmsg);
-        
+        if (IsDisposed || Disposing)
+          return;
+
         if (InvokeRequired)
         {
-          // Invoke blocks the worker until the UI thread has added the line.
-          Invoke(new MethodInvoker(() =>
+          // BeginInvoke queues the line for the UI thread in order without blocking the worker.
+          try
           {
-            int itemIndex = _ListBoxLog.Items.Add(logmsg);
-            _ListBoxLog.SelectedIndex = itemIndex;
-          }));
+            BeginInvoke(new MethodInvoker(() =>
+            {
+              int itemIndex = _ListBoxLog.Items.Add(logmsg);
+              _ListBoxLog.SelectedIndex = itemIndex;
+            }));
+          }
+          catch (InvalidOperationException)
+          {
+          }
         }
         else
         {
