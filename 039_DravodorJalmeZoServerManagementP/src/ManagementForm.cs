@@ -72,8 +72,9 @@ namespace Dravodor.JalmeZo.ServerManagement.Plugin
         public override void SaveCompleted()
         {
             base.SaveCompleted();
-            // This loop does not check Activated; calling it before activation would hit a null
-            // array.
+            // Before activation the array is null and the child controls have nothing to complete.
+            if (!base.Activated)
+                return;
             foreach (IManagementSettingsControl control in _Controls)
             {
                 control.SaveCompleted();
