@@ -87,8 +87,11 @@ namespace Dravodor.JalmeZo.ServerManagement.Plugin
         public void SaveCompleted()
         {
             // The confirmed selection becomes the baseline. If the dialog was never confirmed,
-            // this sets the baseline to null.
-            _InitialLang = _SelectedLang;
+            // the baseline is kept.
+            if (_SelectedLang != null)
+            {
+                _InitialLang = _SelectedLang;
+            }
             _SelectedLang = null;
         }
 
