@@ -32,13 +32,13 @@ namespace Dravodor.JalmeZo.ServerManagement.Plugin
       public void ActivateRoutine(IObjectHolder objectHolder)
       {
          // Resets to the minimum before reading, so an absent attribute shows 3.
-         _NumberOfLines.Value = 3;
+         _NumberOfLines.Value = _InitializeValue = 3;
          var numberOfLines = objectHolder[ExternalModules.BusinessLogic.Schema.ServerLibraries.Attributes.TheNumberOfLinesInMultilineField.Tag];
          if (numberOfLines != null && numberOfLines.Exists)
          {
-            // A stored value below the spinner minimum of 3 or above its maximum makes this
-            // assignment throw, since NumericUpDown rejects out-of-range values.
-            _NumberOfLines.Value = _InitializeValue = numberOfLines.IntValue;
+            // A stored value below the spinner minimum of 3 or above its maximum is clamped to
+            // the spinner range, since NumericUpDown rejects out-of-range values.
+            _NumberOfLines.Value = _InitializeValue = (int)Math.Max(_NumberOfLines.Minimum, Math.Min(_NumberOfLines.Maximum, numberOfLines.IntValue));
          }
 
          // Subscribing after the initial assignment keeps loading from reporting a change.

@@ -58,5 +58,43 @@ namespace Dravodor.JalmeZo.ServerManagement.Plugin.Tests
 				});
 			}
 		}
+
+		[Fact]
+		public void ANumberOfLinesStoredBelowTheLeastThePageOffersIsShownAtItsLeastAndCanBeChanged()
+		{
+			DS.OID libraries = DocumentsLibrary.Objects.LibraryOfTheServerOID;
+			var data = _Client.Session.Session.ObjectDataManager;
+			// Two lines are stored for multiline fields; the page's spinner offers 3 at the least.
+			data.SetProperties(libraries, Dravodor.JalmeZo.ApplicationServer.Converters.Properties.ObjectPropertyBuilder.Create(2, TheNumberOfLinesInMultilineField.Tag));
+			IWindowForm window = null;
+			try
+			{
+				window = _Client.OnUi(() => _Client.Session.ViewSite.CreateFormManager().OpenForm(_Client.Session, null, libraries, null, true));
+				_Client.WaitForWindow(window);
+				decimal shown = _Client.OnUi(() =>
+				{
+					var lines = PluginClient.Find<NumericUpDown>(PluginClient.ShowPage(window, "ManagementForm"), "_NumberOfLines");
+					decimal before = lines.Value;
+					lines.Value = 4;
+					return before;
+				});
+				Assert.Equal(3, shown);
+				_Client.PerformWhenEnabled(window, "ActionSaveObject");
+
+				Assert.Equal(4, data.GetProperties(libraries, new[] { TheNumberOfLinesInMultilineField.Tag })[0].Value.GetlVal());
+			}
+			finally
+			{
+				if (window != null)
+					_Client.OnUi(() => window.Form.Close());
+				data.DeleteProperties(new[] { libraries }, new[] { new[] { TheNumberOfLinesInMultilineField.Tag } });
+				_Client.OnUi(() =>
+				{
+					Application.DoEvents();
+					GC.Collect();
+					GC.WaitForPendingFinalizers();
+				});
+			}
+		}
 	}
 }
