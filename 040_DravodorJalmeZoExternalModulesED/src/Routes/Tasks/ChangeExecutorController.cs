@@ -171,7 +171,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Routes.Tasks
 
                     // The removed reference must resolve to an employee, because only users have a
                     // task inbox to clean.
-                    if (!ev.ParentObjectCategory.Discriminator || _Obj.CategoriesManager.IsOrInheritedFrom(ev.ObjectCategory.GetValueCategory(), Employee.Category.OID))
+                    if (ev.ObjectCategory.Discriminator && _Obj.CategoriesManager.IsOrInheritedFrom(ev.ObjectCategory.GetValueCategory(), Employee.Category.OID))
                     {
                         OID inboxID = UsersCache.GetCurrentInstance(_Session).GetUser(instanceID).TaskInbox;
 
