@@ -243,7 +243,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Routes.Tasks
                     // Failures are both traced and written to the monitoring log, and the loop
                     // then goes on to the next point.
                     TraceSources.Main.Instance.TraceError(
-                        "Tasks.Processor.DeliverTask id={0} failed:" + ex, id.ToStringRepresentation());
+                        "Tasks.Processor.DeliverTask id={0} failed:{1}", id.ToStringRepresentation(), ex);
                     _Session.WorkablingMonitoring.Logging("EDMS.RoutingDocuments",
                                                           "Tasks.Processor.DeliverTask id=" +
                                                           id.ToStringRepresentation() + " failed",
@@ -375,8 +375,8 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Routes.Tasks
                     // Errors are traced only, not written to the monitoring log as delivery
                     // failures are, and the next point is still processed.
                     TraceSources.Main.Instance.TraceError(
-                        "Tasks.Processor.MoveToFinished  point={0} failed:" + ex,
-                        Dravodor.JalmeZo.ApplicationServer.Converters.OID.ToString(id));
+                        "Tasks.Processor.MoveToFinished  point={0} failed:{1}",
+                        Dravodor.JalmeZo.ApplicationServer.Converters.OID.ToString(id), ex);
                 }
             } // foreach pointId
         }
