@@ -132,8 +132,9 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Routes.Tasks
                     if (deliveryFolders != null)
                         deliveryFolders.Add(new TaskDeliveryFolder(user.ID, inboxFolder, TaskDeliveryFolderType.TaskInbox));
                 }
-                catch (System.Exception)
+                catch (System.Exception ex)
                 {
+                    TraceSources.Main.Instance.TraceError("Task.GetUsersInboxFolders executor={0} failed:{1}", OIDHelper.ToString(executorOIDs[i]), ex);
                 }
             }
             return inboxFolders;
@@ -261,14 +262,11 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Routes.Tasks
                 sentLocalTime = DateTime.FromFileTime(taskDateStart.Value.GettVal()).ToLocalTime();
             }
 
-            // The same ObjectProperty instance is retagged and added twice; both entries in
-            // propsToSet refer to one object, so its tag at the moment SetProperties runs decides
-            // what is written.
-            taskDateStart.PropertyTag = InboundMessage.PR_MESSAGE_DELIVERY_TIME;
-            propsToSet.Add(taskDateStart);
+            // Delivery time and submit time are each written as a separate property holding the
+            // send time.
+            propsToSet.Add(ObjectPropertyBuilder.Create(sentLocalTime, InboundMessage.PR_MESSAGE_DELIVERY_TIME));
 
-            taskDateStart.PropertyTag = Message.PR_CLIENT_SUBMIT_TIME;
-            propsToSet.Add(taskDateStart);
+            propsToSet.Add(ObjectPropertyBuilder.Create(sentLocalTime, Message.PR_CLIENT_SUBMIT_TIME));
 
             propsToSet.Add(ObjectPropertyBuilder.Create(executor, Message.PR_DISPLAY_TO));
 
@@ -390,8 +388,8 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Routes.Tasks
                    OIDHelper.Equals(Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Documents.Task.TaskType.Approval, taskType)
                 || OIDHelper.Equals(Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Approval.ViseOfApproval.Category.OID, docCategoryID)
                 || OIDHelper.Equals(Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Documents.Task.TaskType.Signing, taskType)
-                || OIDHelper.Equals(Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Approval.ViseOfSignature.Category.OID, taskType)
-                || OIDHelper.Equals(Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Approval.ViseOfRegistration.Category.OID, taskType)
+                || OIDHelper.Equals(Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Approval.ViseOfSignature.Category.OID, docCategoryID)
+                || OIDHelper.Equals(Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Approval.ViseOfRegistration.Category.OID, docCategoryID)
                 || OIDHelper.Equals(Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Documents.Task.TaskType.Notification, taskType) // tasks with Notification type don't have questionnaires where we can assign registration record
                     )
                 {
