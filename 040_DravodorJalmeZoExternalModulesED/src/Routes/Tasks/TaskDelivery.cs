@@ -77,7 +77,9 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Routes.Tasks
             var executorsDepartments = new OIDSet();
             taskPropsExecutors.GetCoExecutors(executorsUsers, executorsDepartments);//co executors
             var exDepartment = _DepartmentsCache.GetDepartment(departmentID);
-            _DeliverToDepartment(taskID, exDepartment, taskPropsDirect, executorsUsers);
+            var deliveryFolders = _DeliverToDepartment(taskID, exDepartment, taskPropsDirect, executorsUsers);
+            if(deliveryFolders != null)
+                _Deliver(taskID, Converters.OID.Unspecified, _CreateDeliveryInfo(taskID, deliveryFolders));
         }
 
         /// <summary>
@@ -106,7 +108,10 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Routes.Tasks
                 foreach(var depUser in depExecutors)
                 {
                     if(!executorsUsers.ContainsKey(depUser))
+                    {
                         executors[depUser] = null;
+                        executorsUsers.Add(depUser);
+                    }
                 }
 
             // Added department users are written to the task's Executors even when the
