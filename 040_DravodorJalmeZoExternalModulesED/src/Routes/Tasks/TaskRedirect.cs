@@ -124,8 +124,11 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Routes.Tasks
                 {
                     this._Obj.AddChild(taskID, BusinessLogic.Routes.Schema.RoutePoint.Attributes.Executors.Tag, userID);
 
-                    ObjectProperty originalExecutor = ApplicationServer.Converters.Properties.ObjectPropertyBuilder.Create(user.ID, PropertyTags.CA_Task.OriginalExecutor);
-                    this._Obj.SetProperties(taskID, new ObjectProperty[] { originalExecutor });
+                    if (redirectFolders.Count == 1)
+                    {
+                        ObjectProperty originalExecutor = ApplicationServer.Converters.Properties.ObjectPropertyBuilder.Create(user.ID, PropertyTags.CA_Task.OriginalExecutor);
+                        this._Obj.SetProperties(taskID, new ObjectProperty[] { originalExecutor });
+                    }
 
                     if (adminTransaction != null)
                     {
@@ -145,10 +148,11 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Routes.Tasks
                 {
                     // Several users redirecting to one target would each add its inbox; only
                     // folders absent from the original list are added, and repeats among targets
-                    // are not filtered.
+                    // are added once.
                     if (!folders.ContainsKey(redirectFolder.Folder))
                     {
                         result.Add(redirectFolder);
+                        folders.Add(redirectFolder.Folder);
                     }
                 }
                 deliveryInfo.DeliveryFolders = result.ToArray();
