@@ -45,8 +45,9 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Routes.Tasks.Us
                         deliveryFolders.Add(new TaskDeliveryFolder(user.ID, folder, TaskDeliveryFolderType.UserActionFolder));
                     }
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    TraceSources.Main.Instance.TraceError("UsersInboxFolders.GetUsersInboxFolders executor={0} failed:{1}", ApplicationServer.Converters.OID.ToString(executorOIDs[i]), ex);
                 }
             }
 
