@@ -364,6 +364,11 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Tasks
                         }
 
                         OID[] employees = recordEmployees[0].Value.GetMVoidVal();
+                        if (employees == null || employees.Length == 0)
+                        {
+                            _TraceInfoAndDeleteProperties(String.Format(Resources.NoRecordsInDictionaryText, _Session.ObjectDataManager.GetObjectDisplayName(oldExecutorOID)), results[i]);
+                            continue;
+                        }
                         // With several candidates, the active one with the fewest qualifying tasks
                         // is chosen. Otherwise the single entry is used if it is active.
                         if (employees.Length > 1)
