@@ -38,7 +38,7 @@ namespace Dravodor.JalmeZo.ActiveDirectory.Plugin
 		public void Clear()
 		{
 			textBox1.Text = String.Empty;
-			Value = null;
+			_AccountOptions = null;
 		}
 
 		public void ApplyCellStyleToEditingControl(DataGridViewCellStyle dataGridViewCellStyle)
