@@ -89,10 +89,9 @@ namespace Dravodor.JalmeZo.EDI.Plugin
       MenuStrip menuStrip = toolStripProvider.MainMenu;
       if (menuStrip != null)
       {
-        // Find returns an array, and indexing [0] throws when no item has that name, so the null
-        // check below never sees an empty result.
-        ToolStripMenuItem mainMenu =
-            (ToolStripMenuItem)(menuStrip.Items.Find(action.MenuPath.Name, true)[0]);
+        // Find returns an empty array when no item has that name; a missing menu gives null here.
+        ToolStripItem[] found = menuStrip.Items.Find(action.MenuPath.Name, true);
+        ToolStripMenuItem mainMenu = found.Length > 0 ? (ToolStripMenuItem)found[0] : null;
 
         if (mainMenu == null)
           return true;

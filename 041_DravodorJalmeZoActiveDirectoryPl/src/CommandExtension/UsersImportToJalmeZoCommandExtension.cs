@@ -68,7 +68,8 @@ namespace Dravodor.JalmeZo.ActiveDirectory.Plugin.CommandExtension {
             var menu = toolStripProvider.MainMenu;
             var action = _FindFUISActionByName(ActionUsersImportToJalmeZoName);
             if (menu != null && action != null && action.MenuPath != null) {
-                var dropDown = (ToolStripMenuItem)menu.Items.Find(action.MenuPath.Name, true)[0];
+                var found = menu.Items.Find(action.MenuPath.Name, true);
+                var dropDown = found.Length > 0 ? (ToolStripMenuItem)found[0] : null;
                 if (dropDown != null) {
                     // Reuses an item already registered under the action name, so the menu never
                     // holds two copies.

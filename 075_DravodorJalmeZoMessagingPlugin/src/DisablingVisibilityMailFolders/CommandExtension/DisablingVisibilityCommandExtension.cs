@@ -117,7 +117,8 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.DisablingVisibilityMailFolders.Comma
             MenuStrip mainMenu = toolStripProvider.MainMenu;
             if (mainMenu != null)
             {
-                ToolStripMenuItem menuPath = (ToolStripMenuItem)mainMenu.Items.Find(action.MenuPath.Name, true)[0];
+                ToolStripItem[] found = mainMenu.Items.Find(action.MenuPath.Name, true);
+                ToolStripMenuItem menuPath = found.Length > 0 ? (ToolStripMenuItem)found[0] : null;
                 if (menuPath == null)
                 {
                     return true;

@@ -113,9 +113,10 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.DisablingVisibilityMailFolders.Comma
             MenuStrip mainMenu = toolStripProvider.MainMenu;
             if (mainMenu != null)
             {
-                // Find returns an array, and indexing it with [0] throws if no item with that name
-                // exists, so the null check below does not cover a missing menu.
-                ToolStripMenuItem menuItem = (ToolStripMenuItem)mainMenu.Items.Find(a.MenuPath.Name, true)[0];
+                // Find returns an empty array if no item with that name exists; a missing menu
+                // gives null here.
+                ToolStripItem[] found = mainMenu.Items.Find(a.MenuPath.Name, true);
+                ToolStripMenuItem menuItem = found.Length > 0 ? (ToolStripMenuItem)found[0] : null;
                 if (menuItem == null)
                     return true;
                 if (!(menuItem.DropDownItems.ContainsKey(actionName)))
