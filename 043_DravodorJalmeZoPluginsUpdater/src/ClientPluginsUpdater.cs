@@ -38,7 +38,6 @@ namespace Dravodor.JalmeZo.PluginsUpdater
 
         public IAsyncResult BeginUpdate(ISession session, DS.IProgressCallbackEx progressCallback, AsyncCallback callback, object state)
         {
-            IsUpdating = true;
             _ClientPluginsUpdaterHelper = new ClientPluginsUpdaterHelper(session, ClientInformation);
             
             if (_ClientPluginsUpdaterHelper._UpdateIsLocked)
@@ -56,6 +55,7 @@ namespace Dravodor.JalmeZo.PluginsUpdater
                 throw new InvalidOperationException();
             }
 
+            IsUpdating = true;
             _Session = session;
             UpdateAsyncResult result = new UpdateAsyncResult
             {
@@ -172,6 +172,8 @@ namespace Dravodor.JalmeZo.PluginsUpdater
 
                 if (false == asyncResult.AsyncWaitHandle.WaitOne(TimeoutMilliseconds))
                 {
+                    IsUpdateCanceled = true;
+                    asyncResult.AsyncWaitHandle.WaitOne();
                     throw new TimeoutException();
                 }
 
@@ -239,6 +241,11 @@ namespace Dravodor.JalmeZo.PluginsUpdater
                     _UndoActions(undoActions);
                     return false;
                 }
+                catch (Exception)
+                {
+                    _UndoActions(undoActions);
+                    throw;
+                }
                 finally
                 {
                     pluginManager.RemoveTemporaryFiles();
@@ -248,6 +255,8 @@ namespace Dravodor.JalmeZo.PluginsUpdater
 
         private void _UndoActions(List<Action> undoActions)
         {
+            // Undone last step first, so the old plugins are back before the temporary files go.
+            undoActions.Reverse();
             foreach (Action undoAction in undoActions)
             {
                 try

@@ -78,5 +78,24 @@ namespace Dravodor.JalmeZo.PluginsUpdater.Tests
             Assert.Equal(md5, _HashSent);
         }
 
+        [Fact]
+        public void AnUpdateThatFailsToInstallLeavesThePluginsInstalledBefore()
+        {
+            using (var zip = ZipFile.Open(_Zip, ZipArchiveMode.Create))
+            using (var writer = new StreamWriter(zip.CreateEntry("Plugin1/readme.txt").Open()))
+                writer.Write("plugin");
+            Assert.True(Update());
+
+            // The next update holds no plug-in folder, so installing it fails after the old plug-ins were moved aside.
+            File.Delete(_Zip);
+            using (var zip = ZipFile.Open(_Zip, ZipArchiveMode.Create))
+            using (var writer = new StreamWriter(zip.CreateEntry("readme.txt").Open()))
+                writer.Write("no plugin");
+            Assert.Throws<InvalidDataException>(() => Update());
+
+            var root = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), ClientPluginsUpdaterHelper.DRAVODOR_ON_LINE, _ClientType, "server-key");
+            Assert.Equal("plugin", File.ReadAllText(Path.Combine(root, "Plugins", "Plugin1", "readme.txt")));
+        }
+
     }
 }
