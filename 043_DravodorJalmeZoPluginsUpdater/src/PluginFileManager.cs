@@ -270,7 +270,7 @@ namespace Dravodor.JalmeZo.PluginsUpdater
 
         public void KillArchiveProcess()
         {
-            if (_ProccessID < 0)
+            if (_ProccessID <= 0)
             {
                 return;
             }
