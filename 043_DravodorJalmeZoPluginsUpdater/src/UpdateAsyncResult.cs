@@ -28,7 +28,11 @@ namespace Dravodor.JalmeZo.PluginsUpdater
         {
             get
             {
-                if (_Event.WaitOne(0)) return true;
+                if (_Event.WaitOne(0))
+                {
+                    _Event.Set();
+                    return true;
+                }
                 return false;
             }
 
