@@ -221,6 +221,8 @@ namespace Dravodor.ServiceAdvertising
                     }
                     else
                     {
+                        _Listener.Close();
+                        _Listener = null;
                         throw;
                     }
                 }
@@ -339,12 +341,18 @@ namespace Dravodor.ServiceAdvertising
         {
             if (_Listener != null)
             {
-                if (_JoinedToMulticastGroup)
+                try
                 {
-                    _Listener.DropMulticastGroup(_Configuration.Address);
+                    if (_JoinedToMulticastGroup)
+                    {
+                        _Listener.DropMulticastGroup(_Configuration.Address);
+                    }
                 }
-                _Listener.Close();
-                _Listener = null;
+                finally
+                {
+                    _Listener.Close();
+                    _Listener = null;
+                }
             }
         }
 
