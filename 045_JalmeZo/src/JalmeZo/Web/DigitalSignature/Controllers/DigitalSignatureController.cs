@@ -523,8 +523,6 @@ namespace JalmeZo.Web.DigitalSignature.Controllers
                                 // Files without binary data are skipped.
                                 if (objectHolder[Attachment.PR_ATTACH_DATA_BIN].Exists)
                                 {
-                                    var stream = objectHolder[Attachment.PR_ATTACH_DATA_BIN].OpenStream(BinaryStreamAccessMode.Read, true);
-
                                     string fileName = fileNames[j];
 
                                     // When two files share a name, only the first is kept; a later
@@ -534,7 +532,15 @@ namespace JalmeZo.Web.DigitalSignature.Controllers
                                         continue;
                                     }
 
-                                    zip.AddEntry(fileName, stream);
+                                    // The file bytes are copied into memory before the stream is
+                                    // disposed, because the zip reads entry data only when it is saved.
+                                    System.IO.MemoryStream mem = new System.IO.MemoryStream();
+                                    using (var stream = objectHolder[Attachment.PR_ATTACH_DATA_BIN].OpenStream(BinaryStreamAccessMode.Read, true))
+                                    {
+                                        StreamCopy.Perform(stream, mem, 65535);
+                                    }
+
+                                    zip.AddEntry(fileName, mem.ToArray());
                                 }
                             }
                         }

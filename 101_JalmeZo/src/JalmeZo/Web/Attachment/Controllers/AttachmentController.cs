@@ -660,7 +660,13 @@ namespace JalmeZo.Web.Attachment.Controllers
                         }
                     }
 
-                    zip.AddEntry(fileName, attachmentStream);
+                    // The bytes are copied into memory so the stream can be disposed before Save.
+                    var attachmentData = new MemoryStream();
+                    using (attachmentStream)
+                    {
+                        Converters.StreamCopy.Perform(attachmentStream, attachmentData, 65535);
+                    }
+                    zip.AddEntry(fileName, attachmentData.ToArray());
                 }
             }
         }
