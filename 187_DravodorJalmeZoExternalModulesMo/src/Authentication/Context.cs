@@ -311,7 +311,8 @@ namespace Dravodor.JalmeZo.ExternalModules.MobileID.Authentication
                 var content = new StringContent(requestCommand.Serialize(), Encoding.UTF8, "application/json");
                 // Blocks on the async call. Transport exceptions are wrapped as MobileIDException
                 // with the inner exception kept.
-                response = httpClient.PostAsync(uriBuilder.Uri, content).Result;
+                using (httpClient)
+                    response = httpClient.PostAsync(uriBuilder.Uri, content).Result;
             }
             catch (MobileIDException ex)
             {
@@ -327,9 +328,13 @@ namespace Dravodor.JalmeZo.ExternalModules.MobileID.Authentication
             // Any status other than 200, including redirects and 504, is treated as a transport
             // failure, so the outstanding-transaction code must come inside the JSON body.
             if (response.StatusCode != HttpStatusCode.OK)
+            {
+                response.Dispose();
                 throw new MobileIDException(Resource.TransmitRequestErrorMessage);
+            }
 
-            return JObject.Parse(response.Content.ReadAsStringAsync().Result);
+            using (response)
+                return JObject.Parse(response.Content.ReadAsStringAsync().Result);
         }
 
         #endregion Protected methods.

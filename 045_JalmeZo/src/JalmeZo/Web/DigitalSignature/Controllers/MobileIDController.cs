@@ -350,7 +350,8 @@ namespace JalmeZo.Web.DigitalSignature.Controllers
 
 				// Blocks on .Result, so network failures come as an AggregateException, which is
 				// wrapped here.
-				response = httpClient.PostAsync(builder.Uri, httpContent).Result;
+				using (httpClient)
+					response = httpClient.PostAsync(builder.Uri, httpContent).Result;
 			}
 			catch (Exception ex)
 			{
@@ -361,12 +362,14 @@ namespace JalmeZo.Web.DigitalSignature.Controllers
 			// 504 in the JSON body, not as the HTTP status.
 			if (response.StatusCode != HttpStatusCode.OK)
 			{
+				response.Dispose();
 				throw new Exception(Resource.TransmitRequestErrorMessage);
 			}
 
 			// Returned as object and read through dynamic by the caller, so missing fields show up
 			// only at run time.
 			var jData = JObject.Parse(response.Content.ReadAsStringAsync().Result);
+			response.Dispose();
 
 			return jData;
 		}
