@@ -10,12 +10,12 @@ namespace JalmeZo.Web.DigitalSignature.Models.DigitalSignature
     /// <summary>
     /// Destination folder path
     /// </summary>
-    public string FolderPath { get; }
+    public string FolderPath { get; set; }
 
     /// <summary>
     /// Is signed object need save in single package
     /// </summary>
-    public bool SinglePackage { get; }
+    public bool SinglePackage { get; set; }
 
     #endregion
   }
