@@ -124,6 +124,8 @@ namespace Dravodor.JalmeZo.Scanning.Plugin.OCR
                 }
                 progress.ProcessingDescription = string.Empty;
             }
+
+            Completed = true;
         }
     }
 }
