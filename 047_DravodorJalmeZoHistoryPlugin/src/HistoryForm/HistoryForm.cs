@@ -127,7 +127,7 @@ namespace Dravodor.JalmeZo.History.Plugin.HistoryForm
                 if (h.IsObjectWithHistory && !h.IsHistoryExists)
                     return;
 
-                using (var xmlFile = File.Open(h.FilePath, System.IO.FileMode.Open))
+                using (var xmlFile = File.Open(h.FilePath, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.ReadWrite))
                 {
                     if (xmlFile == null)
                         return;
