@@ -89,13 +89,18 @@ namespace Dravodor.AdministratorWizard.UI.Connection
             {
                 dialog.Control.ConnectionString = connectionString;
             }
-            if (dialog.ShowDialog() != DialogResult.OK) return null;
+            if (dialog.ShowDialog() != DialogResult.OK)
+            {
+                dialog.Dispose();
+                return null;
+            }
 
             var UserSession = (JalmeZo.ApplicationServer.ISession)dialog.UserSession;
             // Uses the same "Server (Login)" format as the silent path, built from the values the
             // user confirmed in the dialog.
             var sessionDisplayName = string.Format("{0} ({1})", dialog.Control.ServerDisplayNameNormalized, dialog.Control.Login);
             var connString = dialog.Control.ConnectionString;
+            dialog.Dispose();
             JalmeZoSession session = new JalmeZoSession(UserSession, sessionDisplayName, connString, DefaultProfileResolver.Instance);
 
             ViewSite site = new ViewSite();
