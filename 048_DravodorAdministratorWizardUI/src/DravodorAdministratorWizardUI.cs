@@ -140,7 +140,7 @@ namespace Dravodor.AdministratorWizard.UI
 			set { _ObjectContainer = value; }
 		}
 		/// <summary>
-		/// Opens a creation form for the container's attribute. Any exception is swallowed, and a
+		/// Opens a creation form for the container's attribute. Any exception is reported in a message box, and a
 		/// null form manager, form or parent ends the call without a message.
 		/// </summary>
 		static public void CreateObject(IDravodorAdministrativeSession dravodorAdministrativeSession, JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer.ObjectContainerControl objectContainerControl, IObjectHolder objectHolder)
@@ -165,8 +165,9 @@ namespace Dravodor.AdministratorWizard.UI
 					return;
 				OnCreatingFormShown(windowForm, parentObjectForCreate);
 			}
-			catch
+			catch (Exception ex)
 			{
+				MessageBox.Show(ex.Message, String.Empty, MessageBoxButtons.OK, MessageBoxIcon.Error);
 				return;
 			}
 		}
