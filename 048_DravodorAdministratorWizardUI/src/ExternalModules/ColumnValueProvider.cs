@@ -85,12 +85,13 @@ namespace Dravodor.AdministratorWizard.UI.ExternalModules
                         if (ModuleProperty.GetEnumValue<ModuleInfo.StatusEnum>(rowObject[ModuleInfo.Attibutes.ModuleStatus], ModuleInfo.StatusEnum.Unrecognized) == ModuleInfo.StatusEnum.NoAssembly)
                             return _ColumnValueProviderBase.QueryCellValue(rowObject, columnFieldSettings, e);
 
-                        System.Drawing.Icon ico = new System.Drawing.Icon(typeof(IconManager), @"Icons.component_red.ico");
-                        IconManager.ImageList.Images.Add(ico);
+                        using (System.Drawing.Icon ico = new System.Drawing.Icon(typeof(IconManager), @"Icons.component_red.ico"))
+                            IconManager.ImageList.Images.Add(ico);
                         // The icon just added is the last image, hence Count - 1; reading it back
                         // through the ImageList gives it the list's image size.
                         int iIcon = IconManager.ImageList.Images.Count - 1;
                         Bitmap _Icon = new Bitmap(IconManager.ImageList.Images[iIcon]);
+                        IconManager.ImageList.Images.RemoveAt(iIcon);
                         ImageAttributes attributes = new System.Drawing.Imaging.ImageAttributes();
                         // Low and high key are the same colour, so only pixels exactly matching
                         // IconManager.BackColor become transparent when drawn.
@@ -103,6 +104,8 @@ namespace Dravodor.AdministratorWizard.UI.ExternalModules
                         {
                             gfx.DrawImage(_Icon, new Rectangle(0, 0, _Icon.Width, _Icon.Height),0,0,_Icon.Width,_Icon.Height, GraphicsUnit.Pixel, attributes);
                         }
+                        _Icon.Dispose();
+                        attributes.Dispose();
 
                         return bmp;
                     }
