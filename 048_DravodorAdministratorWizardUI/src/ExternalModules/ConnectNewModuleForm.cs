@@ -375,6 +375,7 @@ namespace Dravodor.AdministratorWizard.UI.ExternalModules
                         return;
                     }
                     object regValue = regKey.GetValue(regValueName);
+                    regKey.Close();
                     if (regValue == null)
                     {
                         MessageBox.Show(Resource.CannotDetermineAdministratorLocation, Resource.ExternalModules, MessageBoxButtons.OK, MessageBoxIcon.Information);
@@ -446,7 +447,7 @@ namespace Dravodor.AdministratorWizard.UI.ExternalModules
         }
 
         /// <summary>
-        /// When nothing is selected, the message is shown before the lookup. Returns null if the
+        /// When nothing is selected, the message is shown and null is returned. Returns null if the
         /// selected item is not an ExternalModule.
         /// </summary>
         private ExternalModule SelectedModule
@@ -456,6 +457,7 @@ namespace Dravodor.AdministratorWizard.UI.ExternalModules
                 if (_ExternalModuleComboBox.SelectedIndex == -1)
                 {
                     ExceptionForm.ShowException(Resource.NotSelectedModule, Resource.NotSelectedModule, Resources.CAPTION);
+                    return null;
                 }
                 return _ExternalModuleComboBox.Items[_ExternalModuleComboBox.SelectedIndex] as ExternalModule;
             }
