@@ -424,6 +424,11 @@ namespace Dravodor.AdministratorWizard.UI.ExternalModules
 				components.Dispose();
 			}
 			base.Dispose(disposing);
+			if (disposing && _ObjectHolder != null)
+			{
+				_ObjectHolder.Dispose();
+				_ObjectHolder = null;
+			}
 		}
 
 		private void InitializeComponent()
