@@ -58,7 +58,7 @@ namespace Dravodor.AdministratorWizard.UI
 		protected struct NMHDR
 		{
 			internal IntPtr _hwndFrom;
-			internal int _idFrom;
+			internal IntPtr _idFrom;
 			internal int _code;
 		}
 
