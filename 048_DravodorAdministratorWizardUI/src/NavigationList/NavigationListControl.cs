@@ -48,7 +48,8 @@ namespace Dravodor.AdministratorWizard.UI.NavigationList
         {
             // Handlers are detached before clearing so that a removed item still held elsewhere
             // can no longer raise SelectItemChanged through this list.
-            foreach (object control in _FlowLayoutPanel.Controls)
+            List<Control> existingControls = _FlowLayoutPanel.Controls.Cast<Control>().ToList();
+            foreach (object control in existingControls)
             {
                 NavigationListItemControl existingItem = control as NavigationListItemControl;
                 if (existingItem != null)
@@ -57,6 +58,7 @@ namespace Dravodor.AdministratorWizard.UI.NavigationList
                 }
             }
             _FlowLayoutPanel.Controls.Clear();
+            existingControls.ForEach(x => x.Dispose());
         }
 
         private NavigationListItemControl _CreateNavigationListItemControl(NavigationListItemInfo navigationListItemInfo)
