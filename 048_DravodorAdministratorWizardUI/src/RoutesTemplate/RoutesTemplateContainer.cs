@@ -167,7 +167,7 @@ namespace Dravodor.AdministratorWizard.UI.RoutesTemplate
       // Delete, edit and export depend on at least one row being selected. Create and import are
       // left untouched.
       _DeleteToolStripButton.Enabled = _ToolStripItemDelete.Enabled = _ObjectContainerControl.Selection.GetFirstSelectedIndex() != -1;
-      _EditToolStripButton.Enabled = _ExportToolStripButton.Enabled = _DeleteToolStripButton.Enabled;
+      _EditToolStripButton.Enabled = _ExportToolStripButton.Enabled = _ToolStripItemEdit.Enabled = _ToolStripItemExport.Enabled = _DeleteToolStripButton.Enabled;
     }
 
     private void _CreateToolStripButton_Click(object sender, EventArgs e)
