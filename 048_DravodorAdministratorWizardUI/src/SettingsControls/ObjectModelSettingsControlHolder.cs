@@ -181,7 +181,8 @@ namespace Dravodor.AdministratorWizard.UI.SettingsControls
     /// </summary>
     public void Dispose()
     {
-      // Only the object reference is dropped here. The built form is released by ShutdownForm.
+      // The built form is released through ShutdownForm and the object reference is dropped.
+      ShutdownForm();
       _ObjectHolder = null;
     }
 
