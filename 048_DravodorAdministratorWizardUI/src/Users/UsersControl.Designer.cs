@@ -475,6 +475,11 @@ namespace Dravodor.AdministratorWizard.UI.Users
 					new TPropertyTag[] { JalmeZo.ApplicationServer.AccessControl.Schema.PropertyTags.UserContainer });
 			_ObjectContainerControl.ObjectContainer = objectContainer;
 
+			if (HiddenActorOIDs != null)
+			{
+				objectContainer.HideObjects(HiddenActorOIDs);
+			}
+
 			if (ShowDisabledUsers)
 			{
 				_ObjectContainerControl.RestrictObjectContainer(Restriction);
