@@ -145,6 +145,16 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 				Assert.True(response.Body.Contains(shown), shown + " not in:\n" + response.Body);
 		}
 
+		/// <summary>A list's 16-pixel category icon (049) is PNG data, and its response says it is PNG.</summary>
+		[Fact]
+		public void ACategoryIconIsServedAsPng()
+		{
+			SiteResponse response = _Site.SignIn().Get("ImageManager/GetObjectCatigoryIcon16?categoryOID=" + Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.InboundMessagesFolder.CategoryOID.Text());
+			Assert.Equal(HttpStatusCode.OK, response.Status);
+			Assert.Equal(new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G' }, response.Bytes.Take(4));
+			Assert.Equal("image/png", response.ContentType);
+		}
+
 		/// <summary>A panel of the object's card, loaded as the card's script does.</summary>
 		internal static SiteResponse Panel(SiteClient browser, DS.OID oid, string url)
 		{

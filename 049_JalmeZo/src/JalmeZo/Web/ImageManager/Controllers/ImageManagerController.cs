@@ -56,11 +56,13 @@ namespace JalmeZo.Web.ImageManager.Controllers
 
             // Resizes to 16x16 pixels whatever the stored icon size, so pages can use fixed 16px
             // tags.
-            Image categoryIcon = Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Category.IconManager.FixSize(
-                Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Category.IconManager.GetIcon(Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Category.IconManager.GetIconIndex(this.SessionJalmeZo, category[0], IconTypesType)).ToBitmap(),
-                new Size(16, 16));
-            
-            return new FileContentResult(this._ImageToByteArray(categoryIcon), "image/jpeg");
+            using (Bitmap iconBitmap = Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Category.IconManager.GetIcon(Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Category.IconManager.GetIconIndex(this.SessionJalmeZo, category[0], IconTypesType)).ToBitmap())
+            using (Image categoryIcon = Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Category.IconManager.FixSize(
+                iconBitmap,
+                new Size(16, 16)))
+            {
+                return new FileContentResult(this._ImageToByteArray(categoryIcon), "image/png");
+            }
         }
 
         public byte[] _ImageToByteArray(Image imageIn)
@@ -75,10 +77,9 @@ namespace JalmeZo.Web.ImageManager.Controllers
 
         public Image _ByteArrayToImage(byte[] byteArrayIn)
         {
-            using (var ms = new MemoryStream(byteArrayIn))
-            {
-                return Image.FromStream(ms);
-            }
+            // The stream stays open for the image's lifetime, as Image.FromStream requires.
+            var ms = new MemoryStream(byteArrayIn);
+            return Image.FromStream(ms);
         }
     }
 }
