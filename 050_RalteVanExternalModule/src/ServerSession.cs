@@ -45,7 +45,16 @@ namespace RalteVan.ExternalModule
 
         // Schema loading and upgrading run in this constructor, so a failure here aborts session
         // creation.
-        _Configuration = new Configuration.Configuration(serverSessionHolder, _ServerInstanceName);
+        try
+        {
+          _Configuration = new Configuration.Configuration(serverSessionHolder, _ServerInstanceName);
+        }
+        catch
+        {
+          _EventsManager.Dispose();
+          _EventsManager = null;
+          throw;
+        }
       }
     }
 
