@@ -107,7 +107,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EventLogger
 		{
 			try
 			{
-				DateTime time = DateTime.FromFileTime (timeStamp);
+				DateTime time = DateTime.FromFileTimeUtc (timeStamp);
 				return time.ToString ("u");
 			}
 			catch
