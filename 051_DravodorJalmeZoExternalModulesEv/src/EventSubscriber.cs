@@ -113,7 +113,8 @@ namespace Dravodor.JalmeZo.ExternalModules.EventLogger
 						IManager eventManager;
 						// The manager is copied under lock so that a concurrent Dispose cannot
 						// null it partway through the loop.
-						lock (this) eventManager = _EventManager;
+						IEventTracer eventTracer;
+						lock (this) { eventManager = _EventManager; eventTracer = _EventTracer; }
 
 						while (true)
 						{
@@ -133,6 +134,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EventLogger
 								List<string> formattedEvents = new List<string>(eventsFromServer.Length);
 								for (int i = 0; i < eventsFromServer.Length; i++)
 								{
+									bool formatted = false;
 									try
 									{
 										// Skipped events are still inside the transaction, so they
@@ -142,6 +144,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EventLogger
 
 										formattedEvents.Add(this._EventFormatter.TraceEvent(ref eventsFromServer[i],
 											eventsFromServer[i].AuthorInfo.AgentId, eventsFromServer[i].ActingAuthorInfo.AgentId) + Environment.NewLine);
+										formatted = true;
 										_EventImportantAnalyser.ProcessEvent(ref eventsFromServer[i], ref eventsFromServer[i].AuthorInfo.AgentId, ref eventsFromServer[i].ActingAuthorInfo.AgentId);
 									}
 									catch (Exception exc)  // В случае ошибки. пытаемся вывести события пока так как есть.
@@ -171,6 +174,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EventLogger
 												// Formatting is tried a second time without the
 												// analyser, so an event that failed there is still
 												// logged.
+												if (!formatted)
 												formattedEvents.Add(this._EventFormatter.TraceEvent(ref eventsFromServer[i],
 													eventsFromServer[i].AuthorInfo.AgentId, eventsFromServer[i].ActingAuthorInfo.AgentId) + Environment.NewLine);
 											}
@@ -186,7 +190,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EventLogger
 									break;
 
 								// Вывод событий
-								this._EventTracer.TraceEvents(formattedEvents);
+								eventTracer.TraceEvents(formattedEvents);
 
 								// Проверка на окончание цикла получения событий
 								if (eventsFromServer.Length < _MaxEventCount) break;
