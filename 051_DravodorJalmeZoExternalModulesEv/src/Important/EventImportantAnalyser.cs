@@ -114,14 +114,15 @@ namespace Dravodor.JalmeZo.ExternalModules.EventLogger.Important
 						if (!_CacheReloadRequired)
 							return;
 
-						_ReloadCachedCategories();
-						// The flag is cleared only after a successful reload; if the reload
-						// throws, the flag stays set and the reload is tried again on the next
-						// tick.
+						// The flag is cleared before the reload, so a change seen during the
+						// reload leads to another one; if the reload throws, the flag is set
+						// again and the reload is tried again on the next tick.
 						_CacheReloadRequired = false;
+						_ReloadCachedCategories();
 					}
 					catch (Exception ex)
 					{
+						_CacheReloadRequired = true;
 						Main.Instance.TraceError(string.Format("_TimerCallback: {0}", ex));
 					}
 				}
