@@ -630,6 +630,7 @@ WriteLiteral("</label>\r\n");
 
             
             #line 184 "..\..\Views\_DocumentIncomingControl.cshtml"
+		WriteLiteral("\r\n</div>\r\n");
 		return;
 	}
 
