@@ -164,7 +164,7 @@ WriteLiteral("\").click(function (event) {\r\n\t\tevent.preventDefault();\r\n\r\
             #line 64 "..\..\Views\_ReplyButton.cshtml"
         if (OIDCA_OutgoingLetter.IsEmptyOrUnspecified())
         {
-            return;
+            WriteLiteral("\t\treturn;\r\n");
         }
 
             
@@ -176,7 +176,7 @@ WriteLiteral("\r\n");
             #line 70 "..\..\Views\_ReplyButton.cshtml"
         if (outboxFolder.IsEmptyOrUnspecified())
         {
-            return;
+            WriteLiteral("\t\treturn;\r\n");
         }
 
             
