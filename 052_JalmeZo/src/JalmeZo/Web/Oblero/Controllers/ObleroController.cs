@@ -229,10 +229,14 @@ namespace JalmeZo.Web.Oblero.Controllers
 		/// <param name="baseDocumentOID">Код побудительного документа.</param>
 		private void _SetProperties(string newDocumentOID, string baseDocumentOID)
 		{
-			// Both objects are opened outside any using block and disposed only at the end, so an
-			// exception before then leaves them undisposed.
+			// Both objects are disposed at the end, or in the finally blocks below on an early
+			// return or an exception.
 			var newContract = this.SessionJalmeZo.OpenObject(newDocumentOID.ToOID());
+			try
+			{
 			var baseDocumentOverride = this.SessionJalmeZo.OpenObject(baseDocumentOID.ToOID());
+			try
+			{
 
 			string[] copiedFields = null;
 
@@ -302,6 +306,18 @@ namespace JalmeZo.Web.Oblero.Controllers
 			newContract = null;
 			((IDisposable)baseDocumentOverride).Dispose();
 			baseDocumentOverride = null;
+			}
+			finally
+			{
+				if (baseDocumentOverride != null)
+					((IDisposable)baseDocumentOverride).Dispose();
+			}
+			}
+			finally
+			{
+				if (newContract != null)
+					((IDisposable)newContract).Dispose();
+			}
 		}
 
 		/// <summary>
