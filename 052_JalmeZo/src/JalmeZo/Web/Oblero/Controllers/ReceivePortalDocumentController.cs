@@ -485,20 +485,22 @@ namespace JalmeZo.Web.Oblero.Controllers
                     documentProperties.Add(ObjectPropertyBuilder.Create(newDocument.ContractNumber,
                                                                         _ContractNumberTag)); //Ел.Заява-приєднання: номер договору
 
-                    // If the text does not parse, TryParse sets startDate to DateTime.MinValue,
-                    // not to the Now assigned above. So an unparsable non-empty StartDate is
-                    // stored as MinValue.
+                    // If the text does not parse, the date is not stored on the document.
                     if (!String.IsNullOrEmpty(newDocument.StartDate))
                     {
                         DateTime startDate = DateTime.Now;
+                        bool startDateParsed = false;
                         try
                         {
-                            DateTime.TryParse(newDocument.StartDate, out startDate);
+                            startDateParsed = DateTime.TryParse(newDocument.StartDate, out startDate);
                         }
                         catch
                         { 
                         }
-                        documentProperties.Add(ObjectPropertyBuilder.Create(startDate, _StartDateTag)); //Ел.Заява-приєднання: дата
+                        if (startDateParsed)
+                        {
+                            documentProperties.Add(ObjectPropertyBuilder.Create(startDate, _StartDateTag)); //Ел.Заява-приєднання: дата
+                        }
                     }
 
                     documentProperties.Add(ObjectPropertyBuilder.Create(newDocument.OcpName, _OcpNameTag)); //Ел.Заява-приєднання: назва ОСР
@@ -946,14 +948,18 @@ namespace JalmeZo.Web.Oblero.Controllers
                     if (!String.IsNullOrEmpty(newDocument.StartDate))
                     {
                         DateTime startDate = DateTime.Now;
+                        bool startDateParsed = false;
                         try
                         {
-                            DateTime.TryParse(newDocument.StartDate, out startDate);
+                            startDateParsed = DateTime.TryParse(newDocument.StartDate, out startDate);
                         }
                         catch
                         { 
                         }
-                        documentProperties.Add(ObjectPropertyBuilder.Create(startDate, _StartDateTag)); //Ел.Заява-приєднання: дата
+                        if (startDateParsed)
+                        {
+                            documentProperties.Add(ObjectPropertyBuilder.Create(startDate, _StartDateTag)); //Ел.Заява-приєднання: дата
+                        }
 
                     }
 
@@ -3438,7 +3444,8 @@ namespace JalmeZo.Web.Oblero.Controllers
                     }
                     catch (Exception excConvertXML)
                     {
-                        // This path does not delete the temp file, so it stays in the temp folder.
+                        // This path deletes the temp file before returning the error.
+                        System.IO.File.Delete(tempPath);
                         return new JsonHttpStatusResult(
                             excConvertXML.Message,
                             HttpStatusCode.BadRequest);
@@ -3541,6 +3548,7 @@ namespace JalmeZo.Web.Oblero.Controllers
                     }
                     catch (Exception excConvertXML)
                     {
+                        System.IO.File.Delete(tempPath);
                         return new JsonHttpStatusResult(
                             excConvertXML.Message,
                             HttpStatusCode.BadRequest);
