@@ -306,7 +306,11 @@ namespace Dravodor.InternetMail.IMAP.Client.AutodetectSupplier
         }
         catch
         {
-
+          if (imapClient.AsyncState == null)
+          {
+            imapClient.AsyncState = new IMAPAsyncState(imapServerSettings, false, false, progress);
+          }
+          imapClient.CallCallback();
         }
       }, "InternetMail -> TestIMAPAuthetification");
       return imapClient;
