@@ -56,6 +56,8 @@ namespace Dravodor.InternetMail.IMAP.Client
         LastError             = String.Empty;
         try
         {
+          if (_OClient != null)
+            _OClient.Dispose();
           _OClient                            = new ImapClient();
           _OClient.CheckCertificateRevocation = checkCertificateRevocation;
           _OClient.Connect(address, port, useSSLConnection);
@@ -72,6 +74,13 @@ namespace Dravodor.InternetMail.IMAP.Client
         {
           _LastError          = ex.ToString();
         }
+      }
+      // When every login failed, the result is signalled as failed so that a waiting detector
+      // sees it.
+      if (!String.IsNullOrEmpty(_LastError) && _AsyncResult != null)
+      {
+        _AsyncResult.AsyncState               = new IMAPAsyncState(_IMAPSettings, false, false, _Progress);
+        _AsyncResult.CallCallback();
       }
     }
 
@@ -165,14 +174,21 @@ namespace Dravodor.InternetMail.IMAP.Client
           // The message is written out and read back to get its raw bytes. Any failure here
           // returns null, and the temp folder is removed on a best-effort basis.
           String        tempFolder  = TempFolder.CreateTempFolder("Dravodor-On-Line", "IMAP_MESS");
-          String        filePath    = Path.Combine(tempFolder, messageUIDL + ".eml");
-          mimeMessage.WriteTo(filePath);
-          Byte[]        data        = File.ReadAllBytes(filePath);
+          Byte[]        data;
           try
           {
-            Directory.Delete(tempFolder, true);
+            String      filePath    = Path.Combine(tempFolder, uid.Id + ".eml");
+            mimeMessage.WriteTo(filePath);
+            data                    = File.ReadAllBytes(filePath);
           }
-          catch {}
+          finally
+          {
+            try
+            {
+              Directory.Delete(tempFolder, true);
+            }
+            catch {}
+          }
 
           return data;
         }
