@@ -187,12 +187,17 @@ namespace Dravodor.InternetMail.POP3.Client.AutodetectSupplier
           continue;
         if (_GetSubmitResult(ass))
         {
-          detectedLogin = ass.Settings.POP3Login;
           if (ass.Settings.POP3.ChannelType == ChannelType.TLS)
+          {
+            detectedLogin = ass.Settings.POP3Login;
             return ass.Settings.POP3;
+          }
 
           if (psRes == null)
+          {
             psRes = ass.Settings.POP3;
+            detectedLogin = ass.Settings.POP3Login;
+          }
         }
       }
 
@@ -382,9 +387,6 @@ namespace Dravodor.InternetMail.POP3.Client.AutodetectionSupplier
     {
       if (state == Pop3ClientState.AUTHORIZATION)
       {
-        // State is recorded before retrying, so a probe that runs out of combinations reports a
-        // reachable server with failed credentials.
-        _AsyncResult.AsyncState = new Pop3AsyncState(null, false, true, _Progress);
         // Method index moves fastest. For example, with 2 shared methods and 2 logins, the order
         // is (m0,l0), (m1,l0), (m0,l1), (m1,l1).
         if (_AuthTryCounter < _ServerClientAuthenticationTypes.Length - 1)
@@ -402,6 +404,9 @@ namespace Dravodor.InternetMail.POP3.Client.AutodetectionSupplier
           session.SingleLineParser.Reset();
           return;
         }
+        // State is recorded once no combination is left, so a probe that runs out of combinations
+        // reports a reachable server with failed credentials.
+        _AsyncResult.AsyncState = new Pop3AsyncState(null, false, true, _Progress);
       }
 
       // Any other error, or no combinations left, ends the session, which then signals completion
@@ -441,6 +446,9 @@ namespace Dravodor.InternetMail.POP3.Client.AutodetectionSupplier
       // options.
       if (_ServerClientAuthenticationTypes == null)
         _CompareAuthTypes(session);
+
+      if (_ServerClientAuthenticationTypes.Length == 0)
+        return AuthenticationType.SIMPLE;
 
       return _ServerClientAuthenticationTypes[_AuthTryCounter];
     }
