@@ -142,7 +142,7 @@ namespace Dravodor.InternetMail.POP3.Client
                 // bytes, dot at index 2), removeSize = 5 - 2 = 3, so the data keeps the CRLF that
                 // ends the last message line.
                 int removeSize = 0;
-                for (int i = 0; i < caretByteBlock.Length; i++)
+                for (int i = caretByteBlock.Length - 1; i >= 0; i--)
                 {
                     if (caretByteBlock[i] == _DOT)
                     {
@@ -166,7 +166,7 @@ namespace Dravodor.InternetMail.POP3.Client
             if (dataSize != 0)
             {
                 this._Data = new Byte[dataSize];
-                System.Array.Copy(byteBlock, iFirstLineSize, this._Data, 0, dataSize);
+                System.Array.Copy(byteBlock, iOffset + iFirstLineSize, this._Data, 0, dataSize);
             }
 
             block.ReceiveOffset += block.ReceiveSize;
