@@ -137,10 +137,10 @@ namespace Dravodor.InternetMail.POP3.Client
 				session.IsClosing = true;
 				return;
 			}
-			if (session.MultiLineParser.IsComplete && session.MultiLineParser.IsSuccessful)
+			if (session.MultiLineParser.IsComplete)
 			{
 				// parse response
-				for (int i = 1; i < session.MultiLineParser.Lines.Count; i++)
+				for (int i = 1; session.MultiLineParser.IsSuccessful && i < session.MultiLineParser.Lines.Count; i++)
 				{
 					string s = session.MultiLineParser.Lines[i];
 
