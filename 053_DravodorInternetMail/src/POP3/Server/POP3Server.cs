@@ -161,7 +161,7 @@ namespace Dravodor.InternetMail.POP3.Server
 					{
 						CloseState = ConnectionCloseState.ConnectionTimeOut;
 					}
-					_SendData("451 Connection timeout");
+					_SendData("-ERR Connection timeout\r\n");
 					Thread.Sleep(100);
 				}
 				catch
@@ -382,6 +382,7 @@ namespace Dravodor.InternetMail.POP3.Server
 				{
 					if (!_POP3Server.ValidateClientAddress(RemoteEndPoint))
 					{
+						Dispose();
 						return;
 					}
 					_MD5Prefix = '<' + Guid.NewGuid().ToString().ToLower() + '>';
@@ -392,6 +393,7 @@ namespace Dravodor.InternetMail.POP3.Server
 				catch (Exception x)
 				{
 					_POP3Server.OnException(x);
+					Dispose();
 					return;
 				}
 			}
@@ -1038,9 +1040,10 @@ namespace Dravodor.InternetMail.POP3.Server
 				{
 					return;
                 }
+				WaitedCommandState = WaitedCommandStateEnum.Command;
 				if (_Authenticated)
 				{
-					_POP3SessionSite.CommitChanges();
+					_POP3SessionSite.RollbackChanges();
 				}
 				lock(this)
 				{
@@ -1209,7 +1212,7 @@ namespace Dravodor.InternetMail.POP3.Server
 		private void _DestroyAllSessions()
 		{
 			Dictionary<string, POP3Session> previousSessions;
-			lock (this)
+			lock (_SessionTable)
 			{
 				previousSessions = new Dictionary<string, POP3Session>(_SessionTable);
 				_SessionTable.Clear();
@@ -1358,9 +1361,32 @@ namespace Dravodor.InternetMail.POP3.Server
 					if (SocketSecurityManager.CanOpenConnection(remoteEndPoint, out deniedReason, out errorMessage))
 					{
 						tcpClient.ReceiveTimeout = tcpClient.SendTimeout = ConnectionTimeout;
-						POP3Session session = new POP3Session(tcpClient, this);
-						AddSession(session.SessionID, session);
-						session.StartProcessing();
+						ThreadPool.QueueUserWorkItem(state =>
+						{
+							try
+							{
+								POP3Session session = new POP3Session(tcpClient, this);
+								AddSession(session.SessionID, session);
+								session.StartProcessing();
+							}
+							catch (Exception x)
+							{
+								try
+								{
+									tcpClient.Close();
+								}
+								catch
+								{
+								}
+								try
+								{
+									OnException(x);
+								}
+								catch
+								{
+								}
+							}
+						});
 					}
 					else
 					{
