@@ -169,6 +169,9 @@ namespace Dravodor.InternetMail.Protocols.TCP.Client
 			}
 			catch
 			{
+				// Sessions are not IDisposable; Disconnect disposes the socket.
+				try { session.Disconnect(); }
+				catch { }
 				throw;
 			}
 		}
