@@ -1,6 +1,7 @@
 namespace Dravodor.InternetMail.Protocols.TCP.Node
 {
 	using System;
+	using System.Collections.Generic;
 	using System.Diagnostics;
 	using System.Globalization;
 	using System.Net.Security;
@@ -45,10 +46,16 @@ namespace Dravodor.InternetMail.Protocols.TCP.Node
 		private ReverseSemaphore _Semaphore;
 
 		/// <summary>
-		/// Marks that RunSession incremented the semaphore, so CloseSession decrements only then.
+		/// Marks that RunSession incremented the semaphore for some session.
 		/// It is one flag shared by all sessions of the node, not one per session.
 		/// </summary>
 		private volatile Boolean _SessionRunned;
+
+		/// <summary>
+		/// Holds the sessions for which RunSession incremented the semaphore, so CloseSession
+		/// decrements once per such session.
+		/// </summary>
+		private readonly HashSet<TSession> _RunSessions = new HashSet<TSession>();
 
 		/// <summary>
 		/// Drives the I/O loop: pending outgoing bytes are sent first, and only when the send queue
@@ -96,12 +103,12 @@ namespace Dravodor.InternetMail.Protocols.TCP.Node
 				Thread.CurrentThread.CurrentUICulture = this.CultureInfo;
 			}
 
-			this.CheckDisposed();
-
 			TSession session = (TSession)asyncResult.AsyncState;
 
 			try
 			{
+				this.CheckDisposed();
+
 				// The flag is cleared before EndReceive, so a Receive call made from OnReceive
 				// below is not skipped as a duplicate.
 				lock (session)
@@ -162,12 +169,12 @@ namespace Dravodor.InternetMail.Protocols.TCP.Node
 				Thread.CurrentThread.CurrentUICulture = this.CultureInfo;
 			}
 
-			this.CheckDisposed();
-
 			TSession session = (TSession)asyncResult.AsyncState;
 
 			try
 			{
+				this.CheckDisposed();
+
 				lock (session)
 				{
 					session.IsSending = false;
@@ -359,6 +366,10 @@ namespace Dravodor.InternetMail.Protocols.TCP.Node
 			if (semaphore != null)
 			{
 				_SessionRunned = true;
+				lock (_RunSessions)
+				{
+					_RunSessions.Add(session);
+				}
 				semaphore.Increment();
 			}
 
@@ -383,9 +394,14 @@ namespace Dravodor.InternetMail.Protocols.TCP.Node
 
 			if (session != null)
 			{
-				// Without the flag check, a session closed before RunSession would decrement a
+				Boolean sessionRunned;
+				lock (_RunSessions)
+				{
+					sessionRunned = _RunSessions.Remove(session);
+				}
+				// Without this check, a session closed before RunSession would decrement a
 				// count it never raised.
-				if (semaphore != null && _SessionRunned == true)
+				if (semaphore != null && sessionRunned == true)
 				{
 					semaphore.Decrement();
 				}
