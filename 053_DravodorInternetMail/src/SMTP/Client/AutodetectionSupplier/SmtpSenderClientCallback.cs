@@ -178,7 +178,7 @@ namespace Dravodor.InternetMail.SMTP.Client.AutodetectionSupplier
 
                     // как только данные request отправлены обратно в session, reader cам закрывает текущюю session
                     // и открывает новую.
-                    var submittingStateObject = _AsyncResult.AsyncState as SubmittingStateObject;
+                    var submittingStateObject = _AsyncResult != null ? _AsyncResult.AsyncState as SubmittingStateObject : null;
                     // _AsyncResult is null if this callback was created before BeginSend returned,
                     // and then no login is recorded.
                     if (submittingStateObject != null)
