@@ -92,9 +92,12 @@ namespace Dravodor.InternetMail.SMTP.Client.Queue
             info.CommitChanges();  
             
             // проверка таймера на случай если он оказался в оключенном состоянии, таймер включается, для запуска отправки
-            if (!_Timer.Enabled)
+            lock (this)
             {
-                this.Start();
+                if (!_Timer.Enabled && SendCount == 0)
+                {
+                    this.Start();
+                }
             }
         }
 
@@ -153,13 +156,25 @@ namespace Dravodor.InternetMail.SMTP.Client.Queue
                         qmInfo.CommitChanges();
                     }
 
-                    this._MoveQueueMessageInformatioToBad(directoryFilePath, ex);
+                    try
+                    {
+                        this._MoveQueueMessageInformatioToBad(directoryFilePath, ex);
+                    }
+                    catch (Exception)
+                    {
+                        // The message stays in place and is tried again on a later pass.
+                    }
 
                     lock (this)
                     {
                         // This failure will never get a callback, so the count is taken off here.
-                        // This path does not restart the timer.
+                        // If it was the last outstanding send, the timer is restarted.
                         SendCount--;
+
+                        if (SendCount == 0)
+                        {
+                            this.Start();
+                        }
                     }
                 }
             }
@@ -223,16 +238,16 @@ namespace Dravodor.InternetMail.SMTP.Client.Queue
             var commit = layoverAddresses.Count == 0;
             try
             {
-                // When retries are exhausted, every original recipient gets a timeout bounce with
-                // code 447, even recipients that were delivered this time.
-                if (queueMessageInformation.RetryCount >= this.MaxRetryCount)
+                // When retries are exhausted, every recipient still pending gets a timeout bounce
+                // with code 447, and hard failures keep their own results.
+                if (queueMessageInformation.RetryCount >= this.MaxRetryCount && layoverAddresses.Count != 0)
                 {
                     commit = true;
                     // The stream has just been read by the send, so it is rewound before the
                     // bounce copy reads it again.
                     queueMessageInformation.Stream.Position = 0;
                     this._QueueManagerSite.SendMessageFailed(queueMessageInformation.From,
-                        queueMessageInformation.To.Select(address => new SendResult(address, "Your outgoing message timed out.", 447, null)).ToArray(),
+                        failedRcptResults.Concat(layoverAddresses.Select(address => new SendResult(address, "Your outgoing message timed out.", 447, null))).ToArray(),
                         queueMessageInformation.Stream);
 
                     return;
