@@ -130,6 +130,20 @@ public class SmtpRelayOnLocalhostTests : IDisposable
 	}
 
 	[Fact]
+	public void RecipientOfAMessageRejectedAfterItsDataIsNotReportedDelivered()
+	{
+		// The server accepts the recipient and then refuses the message body as too large.
+		_Server.Limit = 64;
+		var message = new MailMessage("sender@test.local", "rcpt@example.org", "Too large", new string('x', 200));
+
+		TimeSpan took;
+		var results = Send("sender@test.local", new[] { "rcpt@example.org" }, message, out took);
+
+		Assert.Equal(552, results.Single().Status);
+		Assert.Empty(_Server.Received);
+	}
+
+	[Fact]
 	public void LinesStartingWithADotGetASecondOne()
 	{
 		// A buffer of 4 bytes, so line starts fall on buffer edges too.
@@ -152,7 +166,10 @@ public class SmtpRelayOnLocalhostTests : IDisposable
 		readonly Dictionary<string, MemoryStream> _Open = new Dictionary<string, MemoryStream>();
 		public readonly List<Message> Received = new List<Message>();
 
+		public int Limit;
+
 		public override string HostName { get { return "mx.example.org"; } }
+		public override int MaxMessageSize { get { return Limit; } }
 		public override AuthenticationType SupportedAuthenticationTypes { get { return AuthenticationType.None; } }
 		protected override void OnException(Exception x) { }
 		protected override ISMTPSessionSite AuthentificateUser(IAuthenticationSite authenticationSite) { return null; }

@@ -64,8 +64,10 @@ namespace Dravodor.InternetMail.SMTP.Client
                 foreach (string recipient in this._Recipients)
                 {
                     SendResult result;
+                    // An accepted recipient is replaced too unless the message body was accepted.
                     if (!this._SendResults.TryGetValue(recipient, out result) ||
-                        (result.StatusCode == Mail.StatusEnum.KO))
+                        (result.StatusCode == Mail.StatusEnum.KO) ||
+                        (result.StatusCode == Mail.StatusEnum.Success && !this._MessageAccepted))
                     {
                         this._SendResults[recipient] = new SendResult(recipient, text, code, this._SmtpSenderInformation);
                     }
@@ -96,11 +98,14 @@ namespace Dravodor.InternetMail.SMTP.Client
 
         public void OnRequest( ISmtpClientSession session, out SmtpClientRequest request )
         {
+            // A request after the message body means the server accepted it.
+            this._MessageAccepted = this._MessageWritten;
             this._SMTPSenderClientCallback.OnRequest(session, out request);
         }
 
         public void OnMessage( ISmtpClientSession session, Stream messageData )
         {
+            this._MessageWritten = true;
             this._SMTPSenderClientCallback.OnMessage(session, messageData);
         }
 
@@ -135,6 +140,8 @@ namespace Dravodor.InternetMail.SMTP.Client
         public void OnOpenSession( ISmtpClientSession session )
         {
             this._LastErrorCode = 0;
+            this._MessageWritten = false;
+            this._MessageAccepted = false;
             ((ITcpNodeCallback<ISmtpClientSession>) this._SMTPSenderClientCallback).OnOpenSession(session);
         }
 
@@ -316,6 +323,8 @@ namespace Dravodor.InternetMail.SMTP.Client
         private string _From;
         private readonly Dictionary<string, SendResult> _SendResults = new Dictionary<string, SendResult>(StringComparer.InvariantCultureIgnoreCase);
         private int _LastErrorCode;
+        private bool _MessageWritten;
+        private bool _MessageAccepted;
         private ISMTPTrySendToHost _SmtpSenderInformation;
         private Exception _LastSendExceptionMessage;
         #endregion
