@@ -489,6 +489,8 @@ namespace Dravodor.InternetMail.SMTP.Client
                     if (false == session.MultiLineParser.IsValid)
                     {
                         RaiseError(session, session.MultiLineParser.FirstLine, session.MultiLineParser.Code);
+
+                        session.IsClosing = true;
                         break;
                     }
                     
@@ -738,6 +740,7 @@ namespace Dravodor.InternetMail.SMTP.Client
 
                 #region SmtpClientState.SentResetCommand
 
+                case SmtpClientState.SentExpnCommand:
                 case SmtpClientState.SentResetCommand:
                     #region Code
 
