@@ -282,6 +282,10 @@ namespace Dravodor.InternetMail.POP3.Client
                     // Authenticated stays false.
                     this.Callback.OnError(this, firstState.Value, ex.Message);
                 }
+                finally
+                {
+                    negotiateStream.Dispose();
+                }
 
                 #endregion
             }

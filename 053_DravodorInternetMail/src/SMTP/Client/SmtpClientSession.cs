@@ -283,6 +283,10 @@ namespace Dravodor.InternetMail.SMTP.Client
                     // Authenticated stays false.
                     this.Callback.OnError(this, this.States.First.Value, err.Message, wrapper.Code);
                 }
+                finally
+                {
+                    stream.Dispose();
+                }
             }
             else
             {
