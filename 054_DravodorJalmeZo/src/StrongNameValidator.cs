@@ -74,14 +74,14 @@ namespace Dravodor.JalmeZo
     /// <returns>Признак того, что файл является сборкой .Net</returns>
     private bool _IsNETAssembly(string dllFileName)
     {
-      // Any exception while reading the manifest counts as "not an assembly", and the file is
-      // skipped.
+      // A BadImageFormatException while reading the manifest counts as "not an assembly", and the
+      // file is skipped. Other exceptions reach the caller.
       bool result = true;
       try
       {
         AssemblyName.GetAssemblyName(dllFileName);
       }
-      catch (Exception ex)
+      catch (BadImageFormatException)
       {
         result = false;
       }

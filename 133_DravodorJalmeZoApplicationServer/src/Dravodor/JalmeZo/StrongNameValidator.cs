@@ -146,8 +146,8 @@ namespace Dravodor.JalmeZo
         }
 
         /// <summary>
-        /// GetAssemblyName reads only the manifest and throws for a file that is not a managed
-        /// assembly; any such exception means "not .NET".
+        /// GetAssemblyName reads only the manifest and throws BadImageFormatException for a file
+        /// that is not a managed assembly; only that exception means "not .NET".
         /// </summary>
         private bool _IsNETAssembly(string dllFileName)
         {
@@ -156,7 +156,7 @@ namespace Dravodor.JalmeZo
             {
                 System.Reflection.AssemblyName.GetAssemblyName(dllFileName);
             }
-            catch (Exception)
+            catch (BadImageFormatException)
             {
                 result = false;
             }
