@@ -338,9 +338,14 @@ namespace Dravodor.JalmeZo.Updater
       public void Uninstall()
       {
         // Removes the whole isolated store of this assembly, including the file. The in-memory
-        // Registry and the dirty flag are left unchanged.
-        using (var file = OpenIsolatedStorageFile())
-          file.Remove();
+        // Registry is emptied and the dirty flag is cleared.
+        lock (this)
+        {
+          using (var file = OpenIsolatedStorageFile())
+            file.Remove();
+          Registry.Clear();
+          _Dirty = false;
+        }
       }
 
       #endregion Методы получающие свойства
