@@ -115,6 +115,12 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.Configurator
 		{
 			StringDictionary dictionary = ConnectionStringManagement.Parse(connectionString);
 			
+			// The format has no escaping, so a value holding a separator cannot be stored.
+			if (parameterValue != null && parameterValue.IndexOfAny(new char[] { ';', '=' }) >= 0)
+			{
+				throw new ArgumentException("The parameter value cannot contain ';' or '='.", "parameterValue");
+			}
+			
 			dictionary[parameterName] = parameterValue;
 			
 			return ConnectionStringManagement.Compile(dictionary);
