@@ -37,6 +37,10 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.Configurator.Templ
         {
             // BackgroundWorker throws InvalidOperationException if a search is still running.
             this._BackgroundWorker.RunWorkerAsync();
+
+            // Raised on the calling thread while IsBusy is true, so handlers read ПоискЗавершён as
+            // false. This is the first of two notifications per search.
+            this.ГенерацияИзмененияЗавершенияПоиска(EventArgs.Empty);
         }
 
         public Boolean ПоискЗавершён
@@ -78,7 +82,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.Configurator.Templ
         {
             // In a Windows Forms app this runs on the thread that called Найти, so handlers can
             // touch controls.
-            this._РезультатПоиска = (String[])e.Result;
+            this._РезультатПоиска = e.Error == null ? (String[])e.Result : null;
             
             this.ГенерацияИзмененияЗавершенияПоиска(EventArgs.Empty);
         }
@@ -96,10 +100,6 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.Configurator.Templ
 
         private void _BackgroundWorker_DoWork(Object sender, DoWorkEventArgs e)
         {
-            // Raised on the worker thread while IsBusy is true, so handlers read ПоискЗавершён as
-            // false. This is the first of two notifications per search.
-            this.ГенерацияИзмененияЗавершенияПоиска(EventArgs.Empty);
-            
             e.Result = this.ВыполнениеПоиска();
         }
 
