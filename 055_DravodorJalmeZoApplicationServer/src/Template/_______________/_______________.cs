@@ -160,11 +160,12 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.Configurator.Templ
 					_ПолучаемыйНаФонеСписокБазДанныхУстарел = false;
 				}
 			}
-			finally
+			catch
 			{
-				// The flag is cleared even when the fetch throws, so a failed run does not start
+				// The flag is cleared when the fetch throws, so a failed run does not start
 				// an extra loop on the next refresh.
 				_ПолучаемыйНаФонеСписокБазДанныхУстарел = false;
+				throw;
 			}
 		}
 
@@ -172,6 +173,13 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.Configurator.Templ
 		private void _ФоновыйПолучательСуществующихБазДанных_RunWorkerCompleted(object sender,
 			RunWorkerCompletedEventArgs e)
 		{
+			if (_ПолучаемыйНаФонеСписокБазДанныхУстарел == true)
+			{
+				_ПолучаемыйНаФонеСписокБазДанныхУстарел = false;
+				_ОбновитьСписокСуществующихБазДанных();
+				return;
+			}
+
 			if (e.Error == null)
 			{
 				_СуществующиеБазыДанных = (string[])e.Result;
