@@ -143,6 +143,7 @@ namespace Ionic.Zip.Host
         }
         static string _GetFolderName(string folderPath)
         {
+            folderPath = folderPath.TrimEnd('\\', '/').Length > 0 ? folderPath.TrimEnd('\\', '/') : folderPath;
             string parentPath = Path.GetDirectoryName(folderPath);
 
             // Removes the parent prefix to get the last segment. For "C:\data\logs" the parent is

@@ -81,6 +81,17 @@ namespace Ionic.Zip.Host.Tests
         }
 
         [Fact]
+        public void PackRootKeepsTheFolderNameOfAPathEndingInASeparator()
+        {
+            var archive = Path.Combine(_Root, "out.zip");
+            var target = Path.Combine(_Root, "x");
+            Assert.Equal(0, Run("-folderPath", Path.Combine(_Root, "src") + Path.DirectorySeparatorChar, "-archiveFilePath", archive, "-packRoot", "true"));
+            Assert.Equal(0, Run("-pathToArchive", archive, "-pathToExtract", target));
+
+            Assert.True(File.Exists(Path.Combine(target, "src", "a.txt")));
+        }
+
+        [Fact]
         public void EntryOutsideTheTargetFolderIsRejected()
         {
             var archive = Path.Combine(_Root, "evil.zip");
