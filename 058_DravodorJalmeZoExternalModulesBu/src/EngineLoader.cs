@@ -46,6 +46,8 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.OCRHost
         public void CreateEngine()
         {
             RegistryKey abbySoftRegistryKey = Registry.LocalMachine.OpenSubKey("SOFTWARE\\ABBYY\\SDK");
+            if (abbySoftRegistryKey != null)
+                abbySoftRegistryKey.Dispose();
 
             bool is64BitProcess = Environment.Is64BitProcess;
             String abbyInstallPath;
@@ -125,9 +127,11 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.OCRHost
 
         private string _GetInstallPath(string regKey)
         {
-            RegistryKey abbySoftRegistryKey = Registry.LocalMachine.OpenSubKey(regKey);
-            if (abbySoftRegistryKey != null)
-                return abbySoftRegistryKey.GetValue("ABBYYInstallPath") as String;
+            using (RegistryKey abbySoftRegistryKey = Registry.LocalMachine.OpenSubKey(regKey))
+            {
+                if (abbySoftRegistryKey != null)
+                    return abbySoftRegistryKey.GetValue("ABBYYInstallPath") as String;
+            }
             return null;
         }
 
