@@ -30,7 +30,8 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.OCRHost
             // correctly.
             psi.StandardOutputEncoding = System.Text.Encoding.GetEncoding(65001); // UTF-8
 
-            Process proc = Process.Start(psi);
+            using (Process proc = Process.Start(psi))
+            {
             proc.OutputDataReceived += _OutputDataReceived;
             // Both streams are read asynchronously, so a full pipe buffer cannot block the child
             // process.
@@ -40,23 +41,27 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.OCRHost
 
             // Waits at most 10 minutes. If the process is still running, reading ExitCode throws
             // InvalidOperationException.
-            proc.WaitForExit(10 * 60 * 1000);
+            if (proc.WaitForExit(10 * 60 * 1000))
+                proc.WaitForExit();
             return proc.ExitCode;
+            }
         }
 
         private void _ErrorDataReceived(object sender, DataReceivedEventArgs e)
         {
             if (e.Data == null)
                 return; // конец потока
-            // Both handlers run on thread-pool threads and add to the same unsynchronised list.
-            OutputAll.Add(e.Data);
+            // Both handlers run on thread-pool threads and add to the same list under a lock.
+            lock (OutputAll)
+                OutputAll.Add(e.Data);
         }
 
         private void _OutputDataReceived(object sender, DataReceivedEventArgs e)
         {
             if (e.Data == null)
                 return; // конец потока
-            OutputAll.Add(e.Data);
+            lock (OutputAll)
+                OutputAll.Add(e.Data);
         }
 
     }
