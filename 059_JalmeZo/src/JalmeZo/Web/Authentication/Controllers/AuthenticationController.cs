@@ -103,7 +103,7 @@ namespace JalmeZo.Web.Authentication.Controllers
                     {
                         throw new Exception(Resource.NotPhoneNumberError);
                     }
-                    if (string.IsNullOrEmpty(text))
+                    if (string.IsNullOrEmpty(@operator))
                     {
                         throw new Exception(Resource.CouldNotIdentifyMobileOperator);
                     }
@@ -390,7 +390,7 @@ namespace JalmeZo.Web.Authentication.Controllers
                 catch (Exception ex)
                 {
                     base.ViewBag.ErrorMassage = ex.Message;
-                    return base.RedirectToAction("Login", userModel);
+                    return base.RedirectToAction("Login");
                 }
             }
             catch (Exception ex2)
