@@ -260,7 +260,7 @@ namespace Dravodor.JalmeZo.Clipboard.Plugin
                     if (!String.IsNullOrEmpty(currentOIDStr) &&
                         currentOIDStr.Length == 40 )
                     {
-                        oids.Add(ApplicationServer.Converters.OID.FromString(oidsStrs[i]));
+                        oids.Add(ApplicationServer.Converters.OID.FromString(currentOIDStr));
                     }
                 }
 
@@ -341,7 +341,9 @@ namespace Dravodor.JalmeZo.Clipboard.Plugin
             itemPaste.Text = Resources.PasteText;
             
             DS.OID[] clipboardOids = null;
-            if (!GetClipboardOIDs(out clipboardOids) )
+            if (!GetClipboardOIDs(out clipboardOids) &&
+                selectionContext[0] != null &&
+                selectionContext[0].Object != null)
             {
 
                 using (IObjectHolder clipboardObject = selectionContext[0].Object.Session.OpenObject(clipboardOids[0]))
