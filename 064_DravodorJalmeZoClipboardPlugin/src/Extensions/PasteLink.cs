@@ -144,14 +144,18 @@ namespace Dravodor.JalmeZo.Clipboard.Plugin.Extensions
       _CurrentSelectionContext = selectionContext;
       _ContainerAttribute = containerAttribute;
 
-      // Indexes the selection before checking Count, so an empty or null selection throws here.
-      OID currentOID = _CurrentSelectionContext[0].Object.Id;
+      // An empty or null selection yields the unspecified object.
+      OID currentOID = (_CurrentSelectionContext != null && _CurrentSelectionContext.Count > 0 && _CurrentSelectionContext[0] != null)
+        ? _CurrentSelectionContext[0].Object.Id
+        : Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.Objects.UnspecifiedObjectOID;
       OID[] clipboardOids = null;
       bool tmp = _Clipboard.GetClipboardOIDs(out clipboardOids);
       // A true result from GetClipboardOIDs is treated as "no usable ids", so the action is
       // enabled only when it returns false and exactly one item is selected.
       _ActionPaste.Enabled = (!tmp
+        && _CurrentSelectionContext != null
         && _CurrentSelectionContext.Count == 1
+        && _CurrentSelectionContext[0] != null
         && _ContainerAttribute != null
         && canIModifyCurrentObject
         && canIReadCurrentObject
