@@ -162,9 +162,9 @@ namespace Dravodor.JalmeZo.Cryptography.IIT.GARRANIA
                     }
                 }
             }
-            catch
+            catch (Exception ex)
             {
-                
+                ExceptionForm.ShowException(ex, this._ProviderInitializationLinkLabel.Text);
             }
         }
 
@@ -422,9 +422,10 @@ namespace Dravodor.JalmeZo.Cryptography.IIT.GARRANIA
 
                 SignerInfo signerInfo = new SignerInfo(form.SelectedUser, form.PrivateKeyFilePath, form.PrivateKeyPassword);
 
-                // The user name cell is not refreshed here, so if another user is chosen the first
-                // column keeps the old name while the Tag holds the new one.
+                // The name and key path cells are refreshed so they match the new Tag.
                 this._KeysDataGridView.Rows[index].Tag = signerInfo;
+                this._KeysDataGridView.Rows[index].Cells[0].Value = this._Session.ObjectDataManager.GetObjectDisplayName(signerInfo.UserOID);
+                this._KeysDataGridView.Rows[index].Cells[1].Value = signerInfo.PrivateKeyFilePath;
                 this._KeysDataGridView.Rows[index].Cells["PrivateKeyPasswordColumn"].Value = Resources.EnteredPwdText;
                 this._KeysDataGridView.Rows[index].Cells["PrivateKeyPasswordColumn"].Style = new DataGridViewCellStyle() { ForeColor = System.Drawing.Color.Green };
 

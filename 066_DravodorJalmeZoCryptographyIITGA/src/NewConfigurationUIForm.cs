@@ -146,8 +146,8 @@ namespace Dravodor.JalmeZo.Cryptography.IIT.GARRANIA
         }
 
         /// <summary>
-        /// Shows the certificate if a key is loaded, otherwise reads one. Any exception is
-        /// swallowed, so a failed read only leaves the label unchanged.
+        /// Shows the certificate if a key is loaded, otherwise reads one. Any exception is shown
+        /// to the user, and a failed read leaves the label unchanged.
         /// </summary>
         private void _ProviderInitializationLinkLabel_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
@@ -168,9 +168,9 @@ namespace Dravodor.JalmeZo.Cryptography.IIT.GARRANIA
                     }
                 }
             }
-            catch
+            catch (Exception ex)
             {
-                
+                ExceptionForm.ShowException(ex, this._ProviderInitializationLinkLabel.Text);
             }
         }
 
@@ -408,8 +408,8 @@ namespace Dravodor.JalmeZo.Cryptography.IIT.GARRANIA
         }
 
         /// <summary>
-        /// Updates the row only on OK; the user name cell keeps its old text if another user was
-        /// picked.
+        /// Updates the row only on OK; the name and key path cells are refreshed to match the
+        /// new signer.
         /// </summary>
         private void _ShowSelectedKeyInfo(int index)
         {
@@ -422,6 +422,8 @@ namespace Dravodor.JalmeZo.Cryptography.IIT.GARRANIA
                 SignerInfo signerInfo = new SignerInfo(form.SelectedUser, form.PrivateKeyFilePath, form.PrivateKeyPassword);
 
                 this._KeysDataGridView.Rows[index].Tag = signerInfo;
+                this._KeysDataGridView.Rows[index].Cells[0].Value = this._Session.ObjectDataManager.GetObjectDisplayName(signerInfo.UserOID);
+                this._KeysDataGridView.Rows[index].Cells[1].Value = signerInfo.PrivateKeyFilePath;
                 this._KeysDataGridView.Rows[index].Cells["PrivateKeyPasswordColumn"].Value = Resources.EnteredPwdText;
                 this._KeysDataGridView.Rows[index].Cells["PrivateKeyPasswordColumn"].Style = new DataGridViewCellStyle() { ForeColor = System.Drawing.Color.Green };
 
