@@ -134,7 +134,10 @@ namespace Dravodor.JalmeZo.Cryptography.IIT.GARRANIA
 			{
 				_Provider.InitializeAndReadKey();
 			}
-			catch { }
+			catch (Exception ex)
+			{
+				MessageBox.Show(this, ex.Message, Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
+			}
 		}
 
 		/// <summary>
