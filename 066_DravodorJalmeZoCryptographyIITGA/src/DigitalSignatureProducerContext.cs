@@ -427,7 +427,7 @@ namespace Dravodor.JalmeZo.Cryptography.IIT.GARRANIA {
 					if (readedBytes >= strBoundarySrc.Length) {
 						readedBytes = (int)strBoundarySrc.Length;
 						byte[] signData = new byte[readedBytes];
-						strBoundarySrc.Read(signData, 0, readedBytes);
+						_ReadFull(strBoundarySrc, signData, readedBytes);
 
 						this.UpdateHash(signData);
 
@@ -449,7 +449,7 @@ namespace Dravodor.JalmeZo.Cryptography.IIT.GARRANIA {
 							if (readedTotal >= strBoundarySrc.Length) {
 								break;
 							} else {
-								if (strBoundarySrc.Read(signData, 0, readedBytes) == 0) {
+								if (_ReadFull(strBoundarySrc, signData, readedBytes) == 0) {
 									streamEnded = true;
 									break;
 								}
@@ -462,7 +462,7 @@ namespace Dravodor.JalmeZo.Cryptography.IIT.GARRANIA {
 							// (readedTotal - readedBytes); it runs from 1 to 1,048,576.
 							readedBytes = (int)strBoundarySrc.Length - (readedTotal - readedBytes);
 							signData = new byte[readedBytes];
-							strBoundarySrc.Read(signData, 0, readedBytes);
+							_ReadFull(strBoundarySrc, signData, readedBytes);
 
 							this.UpdateHash(signData);
 						}
@@ -499,6 +499,18 @@ namespace Dravodor.JalmeZo.Cryptography.IIT.GARRANIA {
 				throw new ArgumentException(fileName, "fileName");
 			}
 			return fullPath;
+		}
+
+		private static int _ReadFull(Stream stream, byte[] buffer, int count) {
+			int total = 0;
+			while (total < count) {
+				int read = stream.Read(buffer, total, count - total);
+				if (read == 0) {
+					break;
+				}
+				total += read;
+			}
+			return total;
 		}
 		
 	}
