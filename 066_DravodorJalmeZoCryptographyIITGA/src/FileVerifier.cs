@@ -118,11 +118,11 @@ namespace Dravodor.JalmeZo.Cryptography.IIT.GARRANIA
                     Int32 readed2 = 0;
                     do
                     {
-                        readed1 = attachBodyStream.Read(buffer1, 0, bufferSize);
-                        readed2 = unvrapedFileStream.Read(buffer2, 0, bufferSize);
+                        readed1 = _ReadBlock(attachBodyStream, buffer1, bufferSize);
+                        readed2 = _ReadBlock(unvrapedFileStream, buffer2, bufferSize);
                         // Unequal read counts are treated as a mismatch, which also catches
-                        // different lengths; this assumes both streams fill each read equally
-                        // until their end.
+                        // different lengths; each block is read until full or until the
+                        // stream ends.
                         if (readed1 != readed2)
                         {
                             result = false;
@@ -141,6 +141,17 @@ namespace Dravodor.JalmeZo.Cryptography.IIT.GARRANIA
                 }
             }
             return result;
+        }
+
+        private static Int32 _ReadBlock(Stream stream, Byte[] buffer, Int32 count)
+        {
+            Int32 total = 0;
+            Int32 read;
+            while (total < count && (read = stream.Read(buffer, total, count - total)) > 0)
+            {
+                total += read;
+            }
+            return total;
         }
     }
 }
