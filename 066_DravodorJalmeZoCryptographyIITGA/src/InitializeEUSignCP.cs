@@ -283,9 +283,12 @@ namespace Dravodor.JalmeZo.Cryptography.IIT.GARRANIA
                 //На этом етапе ошибки мы можем унаследовать от других библиотек, что угодно, поэтому и отлавливаем все exception'ы
                 //просто продолжаем работу, ибо все работает.
                 String filePathToSave = Path.Combine(tempPathFiles, fileName);
-                // The WebClient is not disposed after the download.
-                WebClient client = new WebClient();
-                Byte[] data = client.DownloadData(urlFile);
+                // The WebClient is disposed right after the download.
+                Byte[] data;
+                using (WebClient client = new WebClient())
+                {
+                    data = client.DownloadData(urlFile);
+                }
                 File.WriteAllBytes(filePathToSave, data);
                 if (!File.Exists(fileNameFull))
                 {
