@@ -108,7 +108,8 @@ namespace Dravodor.JalmeZo.Cryptography.IIT.GARRANIA
 
                 UriBuilder builder = new UriBuilder(requestUri);
 
-                HttpClient httpClient = new HttpClient(new HttpClientHandler { CookieContainer = _CookieContainer });
+                using (HttpClient httpClient = new HttpClient(new HttpClientHandler { CookieContainer = _CookieContainer }))
+                {
 
                 // This sets a process-wide setting that affects every other connection in the
                 // application, not only this client.
@@ -119,6 +120,7 @@ namespace Dravodor.JalmeZo.Cryptography.IIT.GARRANIA
 
                 HttpContent content = new StringContent(cmd.Serialize(), Encoding.UTF8, "application/json");
                 response = httpClient.PostAsync(builder.Uri, content).Result;
+                }
             }
             catch (Exception ex)
             {
@@ -126,10 +128,13 @@ namespace Dravodor.JalmeZo.Cryptography.IIT.GARRANIA
             }
             // Only HTTP 200 is parsed; service errors such as 504 are expected inside the JSON
             // body, not as the HTTP status.
-            if (response.StatusCode != HttpStatusCode.OK)
-                throw new Exception(Resources.TransmitRequestErrorMessage);
+            using (response)
+            {
+                if (response.StatusCode != HttpStatusCode.OK)
+                    throw new Exception(Resources.TransmitRequestErrorMessage);
 
-            return JObject.Parse(response.Content.ReadAsStringAsync().Result);
+                return JObject.Parse(response.Content.ReadAsStringAsync().Result);
+            }
         }
     }
 }
