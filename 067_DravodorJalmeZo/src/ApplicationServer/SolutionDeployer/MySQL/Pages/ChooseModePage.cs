@@ -196,14 +196,13 @@ namespace Dravodor.JalmeZo.ApplicationServer.SolutionDeployer.MySQL.Pages
 		}
 
 		/// <summary>
-		/// Built once and never rebuilt, so it keeps the mode current on first access even if the
-		/// user goes back and switches.
+		/// Rebuilt on a mode change for the same reason as the file page.
 		/// </summary>
 		private EndWizardPage EndWizardPage
 		{
 			get
 			{
-				if (_EndWizardPage == null)
+				if (_EndWizardPage == null || CheckWizardModeChanged())
 				{
 					_EndWizardPage = new EndWizardPage(_Auto, _WizardMode, _MyIniFilePath, _FilePath);
 				}
