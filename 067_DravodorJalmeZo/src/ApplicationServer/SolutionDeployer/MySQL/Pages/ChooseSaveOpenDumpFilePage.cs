@@ -101,9 +101,9 @@ namespace Dravodor.JalmeZo.ApplicationServer.SolutionDeployer.MySQL.Pages
 
 		private void CheckErrors()
 		{
-			// Only an empty box is an error; spaces alone pass here although FileName trims them
+			// A box that is empty or holds only spaces is an error, since FileName trims them
 			// to empty.
-			if (txt_SaveDumpFilePath.Text == string.Empty)
+			if (txt_SaveDumpFilePath.Text.Trim() == string.Empty)
 			{
 				txt_SaveDumpFilePath.BackColor = _ErrorColor;
 				Master.NextEnabled = false;
