@@ -287,8 +287,8 @@ namespace Dravodor.JalmeZo.ApplicationServer.SolutionDeployer.MySQL.Pages
 							// A successful loopback connection means a server already listens on
 							// the port; otherwise a private mysqld is started for the duration of
 							// the operation.
-							Socket socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
-							socket.Connect(IPAddress.Loopback, _SelectedInstance.Port);
+							using (Socket socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp))
+								socket.Connect(IPAddress.Loopback, _SelectedInstance.Port);
 						}
 						catch
 						{
@@ -302,15 +302,14 @@ namespace Dravodor.JalmeZo.ApplicationServer.SolutionDeployer.MySQL.Pages
 						string args = string.Format("-u root -P {0} JalmeZo --max_allowed_packet=1024M --result-file=\"{1}\"",
 							_SelectedInstance.Port, _FileName);
 						Process mysqlDumpProcess = Process.Start(new ProcessStartInfo(mysqlDumpPath, args) { RedirectStandardError = true, UseShellExecute = false, CreateNoWindow = true });
-						mysqlDumpProcess.WaitForExit();
-						// Reading stderr only after exit can deadlock if the tool writes more than
-						// the pipe buffer holds; any stderr output, even warnings, is treated as
-						// failure.
+						// Stderr is read to its end before waiting for exit so that a full pipe cannot
+						// block the tool; any stderr output, even warnings, is treated as failure.
 						string errors = mysqlDumpProcess.StandardError.ReadToEnd();
-						if (!string.IsNullOrEmpty(errors))
-							throw new ApplicationException(errors);
+						mysqlDumpProcess.WaitForExit();
 						if (mysqldProcess != null)
 							mysqldProcess.Kill();
+						if (!string.IsNullOrEmpty(errors))
+							throw new ApplicationException(errors);
 						break;
 					case MainForm.Mode.Import:
 						 mysqldProcess = null;
@@ -320,8 +319,8 @@ namespace Dravodor.JalmeZo.ApplicationServer.SolutionDeployer.MySQL.Pages
 
 						try
 						{
-							Socket socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
-							socket.Connect(IPAddress.Loopback, _SelectedInstance.Port);
+							using (Socket socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp))
+								socket.Connect(IPAddress.Loopback, _SelectedInstance.Port);
 							alreadyStarted = true;
 						}
 						catch
@@ -352,22 +351,28 @@ namespace Dravodor.JalmeZo.ApplicationServer.SolutionDeployer.MySQL.Pages
 							mysqldProcess = _RunMysqld(startupPath);
 						}
 
-						string mysqlPath = Path.Combine(startupPath, "mysql.exe");
-						if (!File.Exists(mysqlPath))
-							throw new ApplicationException(string.Format(Resource.FileDoesNotExistErrorText, @"mysql.exe"));
+						try
+						{
+							string mysqlPath = Path.Combine(startupPath, "mysql.exe");
+							if (!File.Exists(mysqlPath))
+								throw new ApplicationException(string.Format(Resource.FileDoesNotExistErrorText, @"mysql.exe"));
 
-						string exeArgs = string.Format("-u root -P {0} JalmeZo --execute=\"source {1}\"", _SelectedInstance.Port, _FileName);
-						Process mysqlProcess = Process.Start(new ProcessStartInfo(mysqlPath, exeArgs) { RedirectStandardError = true, UseShellExecute = false, CreateNoWindow = true });
-						mysqlProcess.WaitForExit();
-						errors = mysqlProcess.StandardError.ReadToEnd();
-						if (!string.IsNullOrEmpty(errors))
-							throw new ApplicationException(errors);
-						// The service is restarted only after the private mysqld is killed, so the
-						// two never hold the data files at once; on any exception neither happens.
-						if (mysqldProcess != null)
-							mysqldProcess.Kill();
-						if (wasRunningInService)
-							_StartService(serviceController);
+							string exeArgs = string.Format("-u root -P {0} JalmeZo --execute=\"source {1}\"", _SelectedInstance.Port, _FileName);
+							Process mysqlProcess = Process.Start(new ProcessStartInfo(mysqlPath, exeArgs) { RedirectStandardError = true, UseShellExecute = false, CreateNoWindow = true });
+							errors = mysqlProcess.StandardError.ReadToEnd();
+							mysqlProcess.WaitForExit();
+							if (!string.IsNullOrEmpty(errors))
+								throw new ApplicationException(errors);
+						}
+						finally
+						{
+							// The service is restarted only after the private mysqld is killed, so the
+							// two never hold the data files at once; this also happens on any exception.
+							if (mysqldProcess != null)
+								mysqldProcess.Kill();
+							if (wasRunningInService)
+								_StartService(serviceController);
+						}
 						break;
 					default:
 						throw new System.InvalidOperationException();
@@ -381,14 +386,17 @@ namespace Dravodor.JalmeZo.ApplicationServer.SolutionDeployer.MySQL.Pages
 				throw new ApplicationException(string.Format(Resource.FileDoesNotExistErrorText, @"mysqld.exe"));
 			string mysqlArgs = string.Format("--defaults-file=\"{0}\"", Path.Combine(_SelectedInstance.InstancePath, "my.ini"));
 			Process mysqldProcess = Process.Start(new ProcessStartInfo(mysqlPath, mysqlArgs) { RedirectStandardError = true, UseShellExecute = false, CreateNoWindow = true });
-			// Blocks until mysqld closes stderr, which normally happens only when it exits, so
-			// this returns only after the server stops.
-			string errors = mysqldProcess.StandardError.ReadToEnd();
-			if (!string.IsNullOrEmpty(errors))
-				throw new ApplicationException(errors);
 			// Fixed five-second wait for the server to accept connections; there is no readiness
 			// check.
 			Thread.Sleep(5000);//ждем старта сервера
+			// A server that has already exited failed to start; otherwise its stderr is drained in
+			// the background.
+			if (mysqldProcess.HasExited)
+			{
+				string errors = mysqldProcess.StandardError.ReadToEnd();
+				throw new ApplicationException(errors);
+			}
+			mysqldProcess.BeginErrorReadLine();
 			return mysqldProcess;
 		}
 
@@ -458,6 +466,8 @@ namespace Dravodor.JalmeZo.ApplicationServer.SolutionDeployer.MySQL.Pages
 			if (!string.IsNullOrEmpty(_MyIniFilePath))
 			{
 				Master.MoveNext();
+				if (!IsCurrentPage)
+					return;
 			}
 			_ErrorLabel.Text = string.Empty;
 			switch (_WizardMode)
