@@ -65,6 +65,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.SolutionDeployer
                     ConnectionControl.ConnectionString = this._ConnectionString;
                     this.Master.MoveNext();
                 }
+                else
                     { //Get last connection string
                         try
                         {
