@@ -13,6 +13,9 @@ namespace Dravodor.JalmeZo.ApplicationServer.SolutionDeployer
 		// поскольку при любой из троек действий: запуск - закрытие мастера; запуск мастера - исключение при запуске мастера; исключение при запуске мастера - закрытие мастера форма не закрывается, вынуждая пользователя запускать "Диспетчер задач" и завершать форму дополнительным процессом, укладываем такого рода формы в статические переменные и будем на них оперировать соответствующе.
 		private static ФормаЗапускаМастера _ФормаЗапускаМастера;
 
+		// Set by Спрятать; if the window did not exist yet, the form closes itself once loaded.
+		private volatile bool _НужноСпрятать;
+
 		/// <summary>
 		/// Создаёт новый экземпляр формы <see cref="ФормаЗапускаМастера">ФормаЗапускаМастера</see>.
 		/// </summary>
@@ -63,6 +66,8 @@ namespace Dravodor.JalmeZo.ApplicationServer.SolutionDeployer
 			if (_ФормаЗапускаМастера == null)
 				return false;
 
+			_ФормаЗапускаМастера._НужноСпрятать = true;
+
 			try
 			{
 				// The form belongs to the splash thread, so it must be disposed there through
@@ -79,6 +84,16 @@ namespace Dravodor.JalmeZo.ApplicationServer.SolutionDeployer
 			_ФормаЗапускаМастера = null;
 
 			return true;
+		}
+
+		/// <summary>
+		/// Закрывает форму сразу после загрузки, если её уже велели спрятать.
+		/// </summary>
+		protected override void OnLoad(EventArgs e)
+		{
+			base.OnLoad(e);
+			if (_НужноСпрятать)
+				BeginInvoke(new MethodInvoker(Dispose));
 		}
 
 		#region IDisposable Members
