@@ -65,9 +65,16 @@ namespace Dravodor.JalmeZo.DigitalSignature.Processor
 			process.BeginOutputReadLine();
 			process.ErrorDataReceived += new DataReceivedEventHandler(this._ErrorDataReceived);
 			process.BeginErrorReadLine();
-			// Waits at most 300000 ms, which is five minutes.
-			process.WaitForExit(300000);
-			return process.ExitCode;
+			// Waits at most 300000 ms, which is five minutes, then stops the helper.
+			if (!process.WaitForExit(300000))
+			{
+				process.Kill();
+			}
+			// The parameterless wait also lets the asynchronous readers finish.
+			process.WaitForExit();
+			int exitCode = process.ExitCode;
+			process.Dispose();
+			return exitCode;
 		}
 	}
 }
