@@ -82,6 +82,14 @@ namespace Dravodor.JalmeZo.UserHelp
 
 			if (_Tick == 0)
 			{
+				var timer = sender as Timer;
+
+				if (timer != null)
+				{
+					timer.Stop();
+					timer.Dispose();
+				}
+
 				_AllowClose = true;
 				Close();
 			}
