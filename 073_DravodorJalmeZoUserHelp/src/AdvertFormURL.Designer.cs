@@ -25,7 +25,7 @@ namespace Dravodor.JalmeZo.UserHelp
 		/// </summary>
 		private void InitializeComponent()
 		{
-			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(AdvertForm));
+			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(AdvertFormURL));
 			this._PictureBox = new System.Windows.Forms.PictureBox();
 			this._LinkLabel = new System.Windows.Forms.LinkLabel();
 			((System.ComponentModel.ISupportInitialize)(this._PictureBox)).BeginInit();
