@@ -287,7 +287,7 @@ Html.RenderPartial("~/Views/EasyContainer/_EasyContainerControl.cshtml", easyCon
             " different = parseInt(\'");
             
             #line 74 "..\..\Views\Route\_RoutesContainerControl.cshtml"
-                                Write(viewHelper.OldRoutes.Length);
+                                Write(viewHelper.OldRoutes != null ? viewHelper.OldRoutes.Length : 0);
             
             #line default
             #line hidden
