@@ -412,7 +412,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer.I
                 }
 
                 result.Add(notExistingPositions[i], newEmployeeOID);
-                parentTags.Add(EmployeeDictionary.Attributes.Employees.Tag);
+                parentTags.Add(EmployeePositionDictionary.Attributes.Positions.Tag);
                 Parents.Add(EmployeePositionDictionary.Folder.OID);
             }
 
@@ -561,14 +561,14 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer.I
                 try {
                     // Only single strings, string arrays of one element and integers are
                     // supported, identified by the low property-type code. Other types are
-                    // ignored. The integer case casts the cell value directly, so a cell that is
-                    // not an integer throws and is discarded by the empty catch.
+                    // ignored. The integer case converts the cell value, so a cell that cannot be
+                    // read as an integer throws and is discarded by the empty catch.
                     if (ip.Key.Type == 0x001E) {
                         addProps.Add(ObjectPropertyBuilder.Create(columnsWithUserInfo[ip.Value].ToString(), ip.Key));
                     } else if (ip.Key.Type == 0x101E) {
                         addProps.Add(ObjectPropertyBuilder.Create(new string[] { columnsWithUserInfo[ip.Value].ToString() }, ip.Key));
                     } else if (ip.Key.Type == 0x0003) {
-                        addProps.Add(ObjectPropertyBuilder.Create((int)columnsWithUserInfo[ip.Value], ip.Key));
+                        addProps.Add(ObjectPropertyBuilder.Create(Convert.ToInt32(columnsWithUserInfo[ip.Value]), ip.Key));
                     }
                 } catch{}
             }
