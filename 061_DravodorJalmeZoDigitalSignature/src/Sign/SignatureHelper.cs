@@ -287,9 +287,12 @@ namespace Dravodor.JalmeZo.DigitalSignature.Sign
                             OID signatureTypeID = signatureInfo.SignatureTypeID;
 
                             #region autodetect sigaturetype
-                            // The type is always detected from the object itself, so the value
-                            // read from signatureInfo on the line above is replaced.
-                            signatureTypeID = this._SignManager.GetSignatureTypeForObject(objectHolder);
+                            // The type is detected from the object itself when signatureInfo gives
+                            // none or when the entry is not the root object of signatureInfo.
+                            if (signatureTypeID.IsEmptyOrUnspecified() || !objectID.IsEquals(signatureInfo.ObjectID))
+                            {
+                                signatureTypeID = this._SignManager.GetSignatureTypeForObject(objectHolder);
+                            }
                             #endregion
 
                             #region find previous signature object on my object
