@@ -267,7 +267,7 @@ WriteLiteral("\").tooltip({ placement: \'bottom\', container: \'#");
 
             
             #line 63 "..\..\..\FossDoc.Web.Routes\Views\Resolution\_ResolutionPointPreviewToolBar.cshtml"
-                                                               Write(beginEditButtonId + "-group");
+                                                               Write(beginEditButtonId);
 
             
             #line default
@@ -285,7 +285,7 @@ WriteLiteral("\").tooltip({ placement: \'bottom\', container: \'#");
 
             
             #line 64 "..\..\..\FossDoc.Web.Routes\Views\Resolution\_ResolutionPointPreviewToolBar.cshtml"
-                                                             Write(endEditButtonId + "-group");
+                                                             Write(endEditButtonId);
 
             
             #line default
