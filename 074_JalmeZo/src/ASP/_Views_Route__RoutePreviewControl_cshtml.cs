@@ -119,7 +119,7 @@ WriteLiteral(">\r\n\r\n\t\t\t$(function () {\r\n\r\n\t\t\t\tvar $iframe = $(\'#"
 WriteLiteral(" iframe\');\r\n\r\n\t\t\t\t$iframe.load(function () {\r\n\t\t\t\t\tvar $toolBar = $iframe.cont" +
 "ents().find(\".toolbar-top\");\r\n\t\t\t\t\tvar toolbarHeight = $toolBar.is(\":visible\")" +
 " ? $toolBar.height() : 0;\r\n\t\t\t\t\tvar bodyHeight = $iframe.contents().find(\".form-" +
-"part-content:first\").height();\r\n\t\t\t\t\t$(\'#dialogPageReloader\').hide();\r\n\t\t\t\t" +
+"part-content:first\").height();\r\n\t\t\t\t\t$iframe.siblings(\'#dialogPageReloader\').hide();\r\n\t\t\t\t" +
 "\t$iframe.height(toolbarHeight + bodyHeight + 10);\r\n\t\t\t\t});\r\n\r\n\t\t\t\tloadPoi" +
 "ntInFrame($iframe, \'");
 

@@ -112,7 +112,7 @@ WriteLiteral("\t\t<script type=\"text/javascript\">\r\n\r\n\t\t\t$(function () {
             
             #line default
             #line hidden
-WriteLiteral(" iframe\');\r\n\r\n\t\t\t\t$iframe.load(function () {\r\n\t\t\t\t\tvar $toolBar = $iframe.contents().find(\".toolbar-top\");\r\n\t\t\t\t\tvar toolbarHeight = $toolBar.is(\":visible\") ? $toolBar.height() : 0;\r\n\t\t\t\t\tvar bodyHeight = $iframe.contents().find(\".form-part-content:first\").height();\r\n\t\t\t\t\t$(\'#dialogPageReloader\').hide();\r\n\t\t\t\t\t$iframe.height(toolbarHeight + bodyHeight + 10);\r\n\t\t\t\t});\r\n\r\n\t\t\t\tloadPointInFrame($iframe, \'");
+WriteLiteral(" iframe\');\r\n\r\n\t\t\t\t$iframe.load(function () {\r\n\t\t\t\t\tvar $toolBar = $iframe.contents().find(\".toolbar-top\");\r\n\t\t\t\t\tvar toolbarHeight = $toolBar.is(\":visible\") ? $toolBar.height() : 0;\r\n\t\t\t\t\tvar bodyHeight = $iframe.contents().find(\".form-part-content:first\").height();\r\n\t\t\t\t\t$iframe.siblings(\'#dialogPageReloader\').hide();\r\n\t\t\t\t\t$iframe.height(toolbarHeight + bodyHeight + 10);\r\n\t\t\t\t});\r\n\r\n\t\t\t\tloadPointInFrame($iframe, \'");
 
             
             #line 67 "..\..\Views\Route\_RoutePreviewControl.cshtml"
