@@ -920,7 +920,7 @@ namespace JalmeZo.Web.Routes.Controllers
 					var toCreateExecutorsOIDs = new HashSet<DS.OID>(OID.EqualityComparer.Instance);
 					var toRemoveExecutorsOIDs = new HashSet<DS.OID>(OID.EqualityComparer.Instance);
 					
-					foreach (var executorOIDStr in executorsOIDs)
+					foreach (var executorOIDStr in executorsOIDs ?? new string[0])
 					{
 						if (currentExecutorsOIDs.Contains(executorOIDStr.ToOID()))
 							toUpdateExecutorsOIDs.Add(executorOIDStr.ToOID());
