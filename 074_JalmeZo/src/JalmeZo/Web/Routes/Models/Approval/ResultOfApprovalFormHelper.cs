@@ -67,9 +67,9 @@ namespace JalmeZo.Web.Routes.Models.Approval
                     using (var versionsHolder = docHolder[Dravodor.JalmeZo.ApplicationServer.VersionsManagement.Schema.Object.Attributes.VersionsJournal.Tag].OpenChildrenObjectsContainer())
                     {
                         versionsHolder.ReSetFetchedAttributes(Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags.DisplayName);
-                        // The queried objects are not disposed automatically; the code reads their
+                        // The queried objects are disposed automatically; the code reads their
                         // Id and DisplayName inside this block.
-                        versionsHolder.AutoDisposeQueryObjects = false;
+                        versionsHolder.AutoDisposeQueryObjects = true;
 
                         var versions = versionsHolder.QueryObjects(0, false);
 
