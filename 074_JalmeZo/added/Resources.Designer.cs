@@ -117,6 +117,15 @@ namespace JalmeZo.Web.Routes {
         }
 
         /// <summary>
+        ///   Ищет локализованную строку, похожую на Рассылка ссылок.
+        /// </summary>
+        internal static string CopyReferenceRoutePointPartialName {
+            get {
+                return ResourceManager.GetString("CopyReferenceRoutePointPartialName", resourceCulture);
+            }
+        }
+
+        /// <summary>
         ///   Ищет локализованную строку, похожую на Срок.
         /// </summary>
         internal static string Deadline {
@@ -162,6 +171,15 @@ namespace JalmeZo.Web.Routes {
         }
 
         /// <summary>
+        ///   Ищет локализованную строку, похожую на Публикация документа.
+        /// </summary>
+        internal static string PublicationRoutePointPartialName {
+            get {
+                return ResourceManager.GetString("PublicationRoutePointPartialName", resourceCulture);
+            }
+        }
+
+        /// <summary>
         ///   Ищет локализованную строку, похожую на Зарегистрировано.
         /// </summary>
         internal static string Registred {
@@ -203,6 +221,15 @@ namespace JalmeZo.Web.Routes {
         internal static string SchemeError {
             get {
                 return ResourceManager.GetString("SchemeError", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Скрипт.
+        /// </summary>
+        internal static string ScriptRoutePointPartialName {
+            get {
+                return ResourceManager.GetString("ScriptRoutePointPartialName", resourceCulture);
             }
         }
 

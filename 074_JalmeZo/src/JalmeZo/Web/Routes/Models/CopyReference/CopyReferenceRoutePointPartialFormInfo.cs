@@ -85,8 +85,8 @@ namespace JalmeZo.Web.Routes.Models.CopyReference
 		{
 			get
 			{
-				// Returned as a literal string, so the text is the name shown on screen.
-				return "Resources.CopyReferenceRoutePointPartialName";
+				// Read from the resources, so the localized text is the name shown on screen.
+				return Resources.CopyReferenceRoutePointPartialName;
 			}
 		}
 

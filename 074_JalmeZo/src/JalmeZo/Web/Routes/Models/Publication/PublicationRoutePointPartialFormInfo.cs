@@ -33,8 +33,8 @@ namespace JalmeZo.Web.Routes.Models.Publication
 
         public string Name
         {
-            // The name is returned as a literal string, not looked up from resources.
-            get { return "Resources.PublicationRoutePointPartialName"; }
+            // Read from the resources, so the localized text is the name shown on screen.
+            get { return Resources.PublicationRoutePointPartialName; }
         }
 
         public string Description

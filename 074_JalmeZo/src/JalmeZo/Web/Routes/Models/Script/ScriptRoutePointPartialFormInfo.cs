@@ -54,8 +54,8 @@ namespace JalmeZo.Web.Routes.Models.Script
 
         public string Name
         {
-            // The name is a literal string here, not a resource lookup.
-            get { return "Resources.ScriptRoutePointPartialName"; }
+            // Read from the resources, so the localized text is the name shown on screen.
+            get { return Resources.ScriptRoutePointPartialName; }
         }
 
         public string Description
