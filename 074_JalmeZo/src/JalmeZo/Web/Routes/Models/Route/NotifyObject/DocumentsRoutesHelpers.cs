@@ -83,14 +83,14 @@ namespace JalmeZo.Web.Routes.Models.Route.NotifyObject
 				var routePointsCache = new HashSet<OID>(OIDConverter.EqualityComparer.Instance);
 
 				// Only a single child container is read; any other shape stores the route with an
-				// empty step set. A non-step container or an empty step list skips the route
-				// entirely, leaving it out of the cache.
+				// empty step set. A non-step container skips the route entirely, leaving it out of
+				// the cache; an empty step list stores the route with an empty step set.
 				if (item.Children != null && item.Children.Length == 1)
 				{
 					ParentAndChildren.ContainerTagsAndChildren containerTagsAndChildren = item.Children[0];
-					if (containerTagsAndChildren.ContainerTag.IsEquals(Route.Attributes.RoutePoints.Tag) == false || containerTagsAndChildren.OIDs == null || containerTagsAndChildren.OIDs.Length == 0) continue;
+					if (containerTagsAndChildren.ContainerTag.IsEquals(Route.Attributes.RoutePoints.Tag) == false) continue;
 					
-					foreach (OID routePointOID in containerTagsAndChildren.OIDs)
+					foreach (OID routePointOID in containerTagsAndChildren.OIDs ?? new OID[0])
 					{
 						routePointsCache.Add(routePointOID);
 						// A step always maps to the last route that listed it.
@@ -310,9 +310,8 @@ namespace JalmeZo.Web.Routes.Models.Route.NotifyObject
 
 		public void OnRowsModified(OID[] objectOIDs, OID[] objectCategoryOIDs, TPropertyTag[][] modifiedTags, _Event[] events)
 		{
-			// Nothing is checked unless both change events have handlers, so a subscriber to only
-			// one of them, or only to RoutesStarted, gets no modification events.
-			if (this.RoutesChanged == null || this.PointsChanged == null) return;
+			// Nothing is checked unless at least one of the change or start events has handlers.
+			if (this.RoutesChanged == null && this.PointsChanged == null && this.RoutesStarted == null) return;
 
 			HashSet<OID> routesOIDs = new HashSet<OID>(OIDConverter.EqualityComparer.Instance);
 			HashSet<OID> pointsOIDs = new HashSet<OID>(OIDConverter.EqualityComparer.Instance);
