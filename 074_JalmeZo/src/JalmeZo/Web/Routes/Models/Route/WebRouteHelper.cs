@@ -542,19 +542,28 @@ namespace JalmeZo.Web.Routes.Models.Route
 		List< List< IObjectHolder > > _LoadRoutePointsObjectHolders( IJalmeZoSession jalmeZoSession, RouteDataItem[][] routeStructure )
 		{
 			List< List< IObjectHolder > > result = new List< List< IObjectHolder > >();
-			foreach( RouteDataItem[] items in routeStructure )
+			try
 			{
-				// Null or empty steps are dropped, and so are items with a blank id, so the result
-				// step indexes can differ from the client's.
-				if( items != null && items.Length != 0 )
+				foreach( RouteDataItem[] items in routeStructure )
 				{
-					List< IObjectHolder > itemList = new List< IObjectHolder >();
-					foreach( RouteDataItem item in items )
-						if( !string.IsNullOrWhiteSpace( item.id ) ) 
-							itemList.Add( jalmeZoSession.OpenObject( item.RoutePointOID ) );
-					if ( itemList.Count != 0 )
+					// Null or empty steps are dropped, and so are items with a blank id, so the result
+					// step indexes can differ from the client's.
+					if( items != null && items.Length != 0 )
+					{
+						List< IObjectHolder > itemList = new List< IObjectHolder >();
 						result.Add( itemList );
+						foreach( RouteDataItem item in items )
+							if( !string.IsNullOrWhiteSpace( item.id ) ) 
+								itemList.Add( jalmeZoSession.OpenObject( item.RoutePointOID ) );
+						if ( itemList.Count == 0 )
+							result.Remove( itemList );
+					}
 				}
+			}
+			catch
+			{
+				_DisposeOpendObjects( result );
+				throw;
 			}
 			return result;
 		}
