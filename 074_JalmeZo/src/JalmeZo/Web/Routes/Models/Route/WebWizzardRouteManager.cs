@@ -371,6 +371,10 @@ namespace JalmeZo.Web.Routes.Models.Route
 				{
 					routeObject[Route.Attributes.ShowRouteForAllUsers.Tag].BoolValue = WebRouteInfo.ShowRouteForAllUsers;
 					routeObject[BaseRoute.Attributes.RouteClosedNotification.Tag].BoolValue = WebRouteInfo.NotifyOnRouteFinish;
+					// A new route's holder shares its values with the session's new route, which RealSaveRoutePoints saves;
+					// saving this one would put it, disposed below, in that new route's place.
+					if (!routeObject.IsNew)
+						routeObject.SaveChanges();
 				}
 
 				// Points must be saved to the server before arranging and starting, otherwise
@@ -457,7 +461,7 @@ namespace JalmeZo.Web.Routes.Models.Route
 					var author = objectHolder[RoutePoint.Attributes.Executor.Tag].OID;
 					foreach (var pointOID in _WebRouteInfo.PointsOIDs)
 					{
-						using (var point = _JalmeZoSession.OpenObject(pointOID))
+						using (var point = _JalmeZoSession.OpenObject(pointOID.ToOID()))
 						{
 							point[RoutePoint.Attributes.Author.Tag].OID = author;
 							point.SaveChanges();
