@@ -252,6 +252,7 @@ namespace JalmeZo.Web.Routes.Models.RoutePoint
                 }
                 catch
                 {
+                    throw;
                 }
                 
             }
