@@ -100,6 +100,30 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 				_Page._AssertNoScriptErrors();
 			}
 
+			/// <summary>
+			/// A route whose point's name holds a backslash (a folder path): the route's card still draws the point's cell in its
+			/// constructor (the route data reaches JSON.parse with its escapes kept).
+			/// </summary>
+			[Fact]
+			public void ARoutesConstructorDrawsAPointWhoseNameHoldsABackslash()
+			{
+				DS.OID template;
+				using (ISession administrator = SiteWithServer.Session(ServerProcess.AdministratorLogin, ServerProcess.AdministratorPassword))
+				{
+					var data = administrator.ObjectDataManager;
+					template = data.CreateObject(RoutesSchema.RoutesTemplates.OID, RoutesSchema.RoutesTemplates.Attributes.Routes.Tag,
+						ObjectPropertyBuilder.Create(RoutesSchema.Route.Category.OID, ObjectsSchema.PropertyTags.ObjectCategoryOID),
+						ObjectPropertyBuilder.Create("Route " + Guid.NewGuid().ToString("N").Substring(0, 8), ObjectsSchema.PropertyTags.DisplayName));
+					data.CreateObject(template, RoutesSchema.Route.Attributes.RoutePoints.Tag,
+						ObjectPropertyBuilder.Create(EDMSSchema.Approval.EDMS_Approval.Category.OID, ObjectsSchema.PropertyTags.ObjectCategoryOID),
+						ObjectPropertyBuilder.Create(@"Approve Archive\2024", ObjectsSchema.PropertyTags.DisplayName));
+				}
+
+				_Page._Open("ObjectForm/Show/" + template.Text());
+				_Page._Wait(By.CssSelector("div.RouteCellTitle[data-id]"));
+				_Page._AssertNoScriptErrors();
+			}
+
 			public void Dispose()
 			{
 				_Page.Dispose();

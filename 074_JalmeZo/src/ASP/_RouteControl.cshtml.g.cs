@@ -363,7 +363,7 @@ WriteLiteral("\',\r\n\t\t\trouteData: htmlDecode(\'");
 
             
             #line 51 "..\..\Views\Route\_RouteControl.cshtml"
-                        Write(helper.JsonRouteData);
+                        Write(Html.Raw(HttpUtility.JavaScriptStringEncode(HttpUtility.HtmlEncode(helper.JsonRouteData))));
 
             
             #line default

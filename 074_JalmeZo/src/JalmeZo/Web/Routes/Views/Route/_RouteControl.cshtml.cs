@@ -287,7 +287,7 @@ Write(Html.Raw("if(typeof(parent.reloadRouteGrid) === 'function') parent.reloadR
     WriteLiteral(" iframe');\r\n\r\n\t\t\t\tloadPointInFrame($iframe , $newRoutePointCell == null ? null : $newRoutePointCell.data('id'));\r\n\r\n\t\t\t\t//$iframe.height(200);\r\n\r\n\t\t\t\tcompliteCallBack();\r\n\r\n\t\t\t\t_reloadToolBar(routeConstructorManager, $newRoutePointCell);\r\n\t\t\t}\r\n\t\t});\r\n\r\n\t\tvar routeData = htmlDecode('");
     
     #line 77 "..\..\Views\Route\_RouteControl.cshtml"
-                                Write(routeHelper.JsonRouteData);
+                                Write(Html.Raw(HttpUtility.JavaScriptStringEncode(HttpUtility.HtmlEncode(routeHelper.JsonRouteData))));
     
     #line default
     #line hidden
