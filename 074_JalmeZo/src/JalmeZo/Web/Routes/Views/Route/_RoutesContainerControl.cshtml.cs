@@ -249,7 +249,7 @@ WriteLiteral("\');\r\n\r\n\t\t\t\tvar index = easyContainer.find(\"th\").index(d
             #line 133 "..\..\Views\Route\_RoutesContainerControl.cshtml"
             if (!showAllPoints)
             {
-Write(Html.Raw("changeRouteViewColumnWidth('" + Model + "', index, $(th).width());"));
+Write(Html.Raw("changeRouteViewColumnWidth('" + HttpUtility.JavaScriptStringEncode(Model) + "', index, $(th).width());"));
 
             
             #line default
