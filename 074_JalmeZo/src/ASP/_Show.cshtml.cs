@@ -270,7 +270,11 @@ WriteAttribute("id", Tuple.Create(" id=\"", 4425)
 , 4430), false)
 );
 
-WriteLiteral(" \n\t\t\t\t\t\t src=\"/Content/Temp/JalmeZo.Web.Routes.Content.Images.NotDelivered.png\"");
+WriteLiteral(" \n\t\t\t\t\t\t src=\"");
+
+Write(Url.Content("~/Content/Temp/JalmeZo.Web.Routes.Content.Images.NotDelivered.png"));
+
+WriteLiteral("\"");
 
 WriteAttribute("alt", Tuple.Create("\n\t\t\t\t\t\t alt=\"", 4542)
 , Tuple.Create("\"", 4629)
@@ -1160,7 +1164,7 @@ WriteLiteral("\' }\r\n\t\t\t]\r\n\t\t});\r\n\r\n\t\t$(\'#");
 
 #line default
 #line hidden
-WriteLiteral("\').change(function (){\r\n\r\n\t\t\tif($(\'#");
+WriteLiteral("\').change(function (){\r\n\r\n\t\t\tvar estimatedFinishDate = $(\'#");
 
             
             #line 217 "..\..\Views\RoutePoint\_Show.cshtml"
@@ -1168,7 +1172,7 @@ WriteLiteral("\').change(function (){\r\n\r\n\t\t\tif($(\'#");
 
 #line default
 #line hidden
-WriteLiteral("\').datetimepicker(\'getDate\').getTime() > Date.now())\r\n\t\t\t\t$(\'#");
+WriteLiteral("\').datetimepicker(\'getDate\');\r\n\t\t\tif(!estimatedFinishDate || estimatedFinishDate.getTime() > Date.now())\r\n\t\t\t\t$(\'#");
 
             
             #line 218 "..\..\Views\RoutePoint\_Show.cshtml"

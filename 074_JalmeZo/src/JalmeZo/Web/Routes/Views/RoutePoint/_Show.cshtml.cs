@@ -173,8 +173,9 @@ Write(estimatedFinishDateErrorImageID);
 
         #line default
         #line hidden
-WriteLiteral("\" \n\t\t\t\t\t\t src=\"/Content/Temp/JalmeZo.Web.Routes.Content.Images.NotDelivered.png" +
-"\"\n\t\t\t\t\t\t alt=\"");
+WriteLiteral("\" \n\t\t\t\t\t\t src=\"");
+Write(Url.Content("~/Content/Temp/JalmeZo.Web.Routes.Content.Images.NotDelivered.png"));
+WriteLiteral("\"\n\t\t\t\t\t\t alt=\"");
 
         #line 59 "..\..\..\Views\RoutePoint\_Show.cshtml"
             Write(Resource.FieldTermCannotBeLessThanNow);
@@ -817,7 +818,7 @@ WriteLiteral("\' }\r\n\t\t\t]\r\n\t\t});\r\n\r\n\t\t$(\'#");
         
         #line default
         #line hidden
-WriteLiteral("\').change(function (){\r\n\r\n\t\t\tif($(\'#");
+WriteLiteral("\').change(function (){\r\n\r\n\t\t\tvar estimatedFinishDate = $(\'#");
 
         
         #line 202 "..\..\..\Views\RoutePoint\_Show.cshtml"
@@ -826,7 +827,7 @@ WriteLiteral("\').change(function (){\r\n\r\n\t\t\tif($(\'#");
         
         #line default
         #line hidden
-WriteLiteral("\').datetimepicker(\'getDate\').getTime() > Date.now())\r\n\t\t\t\t$(\'#");
+WriteLiteral("\').datetimepicker(\'getDate\');\r\n\t\t\tif(!estimatedFinishDate || estimatedFinishDate.getTime() > Date.now())\r\n\t\t\t\t$(\'#");
 
         
         #line 203 "..\..\..\Views\RoutePoint\_Show.cshtml"
