@@ -394,13 +394,13 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.Accounts
                 IObjectPropertyHolder itemAddressPriority = next[Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Address.Priority];
                 IObjectPropertyHolder parentAddressPriority = selected[Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Address.Priority];
                 int currentIndex = _ObjectContainerControl.Selection.GetFirstSelectedIndex();
-                // When the selected row has no stored priority it is treated as one slot below its
-                // current row index, and the next row as sitting at the current index. For
+                // When the selected row has no stored priority it is treated as sitting at its
+                // current row index, and the next row as one slot below the current index. For
                 // example, with the selection at row 2 and neither priority set, the selected
                 // account gets 2 and the next account gets 3, so the swap still moves it down one
                 // place.
-                int parentAddressPriorityValue = parentAddressPriority.Exists ? parentAddressPriority.IntValue : currentIndex + 1;
-                int itemAddressPriorityValue = itemAddressPriority.Exists ? itemAddressPriority.IntValue : currentIndex;
+                int parentAddressPriorityValue = parentAddressPriority.Exists ? parentAddressPriority.IntValue : currentIndex;
+                int itemAddressPriorityValue = itemAddressPriority.Exists ? itemAddressPriority.IntValue : currentIndex + 1;
                 // The two priorities are swapped, not recalculated. The order only changes if the
                 // two values differ, and the rest of the list keeps its numbers.
                 parentAddressPriority.IntValue = itemAddressPriorityValue;
@@ -450,11 +450,11 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.Accounts
 
                 int currentIndex = _ObjectContainerControl.Selection.GetFirstSelectedIndex();
                 // This mirrors the move-down logic. A selected row without a priority counts as
-                // one slot above its index, and the previous row counts as sitting at the index.
+                // sitting at its index, and the previous row counts as one slot above the index.
                 // With the selection at row 2, the selected account gets 2 and the previous one
                 // gets 1.
-                int parentAddressPriorityValue = parentAddressPriority.Exists ? parentAddressPriority.IntValue : currentIndex - 1;
-                int itemAddressPriorityValue = itemAddressPriority.Exists ? itemAddressPriority.IntValue : currentIndex;
+                int parentAddressPriorityValue = parentAddressPriority.Exists ? parentAddressPriority.IntValue : currentIndex;
+                int itemAddressPriorityValue = itemAddressPriority.Exists ? itemAddressPriority.IntValue : currentIndex - 1;
                 parentAddressPriority.IntValue = itemAddressPriorityValue;
                 itemAddressPriority.IntValue = parentAddressPriorityValue;
 
