@@ -176,9 +176,11 @@ namespace Dravodor.JalmeZo.Messaging.Plugin
                     {
                         try
                         {
-                            StreamWriter streamWriter = new StreamWriter(saveDialog.FileName, false);
-                            streamWriter.Write(_RichTextBox.Text);
-                            streamWriter.Close();
+                            using (StreamWriter streamWriter = new StreamWriter(saveDialog.FileName, false))
+                            {
+                                streamWriter.Write(_RichTextBox.Text);
+                                streamWriter.Close();
+                            }
                         }
                         catch (Exception error)
                         {
@@ -207,7 +209,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin
                     }
                     for (int i = 0; i < length; i++)
                     {
-                        _FileName += splitName[i];
+                        _FileName += (i == 0 ? "" : ".") + splitName[i];
                     }
                     _FileName = _FileName + '.' + fileFormat;
                 }
@@ -220,9 +222,10 @@ namespace Dravodor.JalmeZo.Messaging.Plugin
                 {
                     try
                     {
-                        StreamWriter streamWriter = new StreamWriter(_FileName, false);
-                        streamWriter.Write(_RichTextBox.Text);
-                        streamWriter.Close();
+                        using (StreamWriter streamWriter = new StreamWriter(_FileName, false))
+                        {
+                            streamWriter.Write(_RichTextBox.Text);
+                        }
                     }
                     catch (Exception error)
                     {
@@ -259,9 +262,10 @@ namespace Dravodor.JalmeZo.Messaging.Plugin
                 {
                     try
                     {
-                        StreamWriter streamWriter = new StreamWriter(saveDialog.FileName, false);
-                        streamWriter.Write(_RichTextBox.Text);
-                        streamWriter.Close();
+                        using (StreamWriter streamWriter = new StreamWriter(saveDialog.FileName, false))
+                        {
+                            streamWriter.Write(_RichTextBox.Text);
+                        }
                     }
                     catch (Exception error)
                     {
@@ -277,7 +281,8 @@ namespace Dravodor.JalmeZo.Messaging.Plugin
             openDialog.Filter = _FileOpenFilter;
             openDialog.FileName = "*.*";
 
-            if (openDialog.ShowDialog() == DialogResult.OK)
+            DialogResult dialogResult = openDialog.ShowDialog();
+            if (dialogResult == DialogResult.OK)
             {
                 try
                 {
@@ -293,6 +298,10 @@ namespace Dravodor.JalmeZo.Messaging.Plugin
                 }
             }
 
+            if (dialogResult != DialogResult.OK)
+            {
+                return;
+            }
             // The extension of the selected name, e.g. "rtf" from "letter.rtf", is written into
             // the format box. A name with no dot gives an empty string.
             string[] splitText = openDialog.FileName.Split('.');
@@ -326,7 +335,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin
 
         private void toolStripPasteButton_Click(object sender, EventArgs e)
         {
-            if (Clipboard.GetDataObject().GetDataPresent(DataFormats.Text) && _RichTextBox.CanUndo)
+            if (Clipboard.GetDataObject().GetDataPresent(DataFormats.Text) && _RichTextBox.CanPaste(DataFormats.GetFormat(DataFormats.Text)))
             {
                 _RichTextBox.Paste();
             }
@@ -451,7 +460,10 @@ namespace Dravodor.JalmeZo.Messaging.Plugin
         private void selectColorToolStripMenuItem1_Click(object sender, EventArgs e)
         {
             ColorDialog dlg = new ColorDialog();
-            dlg.ShowDialog();
+            if (dlg.ShowDialog() != DialogResult.OK)
+            {
+                return;
+            }
             // The chosen color becomes the one the split button's main click applies.
             _BackColor = dlg.Color;
             _RichTextBox.SelectionBackColor = _BackColor;
@@ -466,7 +478,10 @@ namespace Dravodor.JalmeZo.Messaging.Plugin
         private void selectColorToolStripMenuItem_Click(object sender, EventArgs e)
         {
             ColorDialog dlg = new ColorDialog();
-            dlg.ShowDialog();
+            if (dlg.ShowDialog() != DialogResult.OK)
+            {
+                return;
+            }
             _FontColor = dlg.Color;
             _RichTextBox.SelectionColor = _FontColor;
         }
@@ -637,8 +652,10 @@ namespace Dravodor.JalmeZo.Messaging.Plugin
             {
                 // RichTextBox has no direct image insertion, so the image goes in through the
                 // clipboard. Any earlier clipboard content is replaced and then cleared.
-                Image image = Image.FromFile(openDialog.FileName);
-                Clipboard.SetImage(image);
+                using (Image image = Image.FromFile(openDialog.FileName))
+                {
+                    Clipboard.SetImage(image);
+                }
                 _RichTextBox.Paste();
                 Clipboard.Clear();
             }
@@ -1071,6 +1088,24 @@ namespace Dravodor.JalmeZo.Messaging.Plugin
             Process.Start(linkUri.AbsoluteUri);
         }
 
+        private static string _EscapeRtf(string text)
+        {
+            if (text == null)
+            {
+                return text;
+            }
+            StringBuilder sb = new StringBuilder();
+            foreach (char c in text)
+            {
+                if (c == '\\' || c == '{' || c == '}')
+                {
+                    sb.Append('\\');
+                }
+                sb.Append(c);
+            }
+            return sb.ToString();
+        }
+
         internal void CreateReplayCaption(ReplyInfo replyInfo)
         {
             string subjectStr = String.Empty;
@@ -1117,6 +1152,11 @@ namespace Dravodor.JalmeZo.Messaging.Plugin
             // RTF or as plain text.
             if (isRtfInSync)
             {
+                senderName = _EscapeRtf(senderName);
+                senderEMail = _EscapeRtf(senderEMail);
+                originalPlainTextRecipients = _EscapeRtf(originalPlainTextRecipients);
+                originalPlainTextCCRecipients = _EscapeRtf(originalPlainTextCCRecipients);
+                subjectStr = _EscapeRtf(subjectStr);
                 // The CC variant of the header takes five format arguments and the other variant
                 // four, so each resource string must match its argument list.
                 if (String.IsNullOrEmpty (originalPlainTextCCRecipients))
