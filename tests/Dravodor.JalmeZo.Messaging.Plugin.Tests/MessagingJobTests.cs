@@ -247,6 +247,63 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.Tests
         }
 
         /// <summary>
+        /// A message with an RTF body (its compressed RTF, the RTF-in-sync flag set, as a message from Outlook has it) opened in the
+        /// editor, written in and saved: the text written is the message's body afterwards.
+        /// </summary>
+        [Fact]
+        public void TextWrittenInAnRtfMessageIsSavedAsItsBody()
+        {
+            DS.OID annOID;
+            string ann = ClientLogin.CreateUser("Ann", "Secret-1", out annOID);
+            JalmeZoSession session = Login(ann, "Secret-1");
+            IObjectHolder draft = null;
+            var body = _Client.OnUi(() =>
+            {
+                var helper = new MessagingHelper(session, null);
+                draft = helper.DraftsFolder.CreateObject(helper.DraftsFolder.Category[MessagesFolder.PR_CONTAINER_CONTENTS], helper.OutboundMessageCategory);
+                // The RTF stored uncompressed ("MELA" after the sizes; no CRC).
+                byte[] rtf = System.Text.Encoding.ASCII.GetBytes(@"{\rtf1\ansi Quarterly figures\par}");
+                using (var writer = new System.IO.BinaryWriter(draft[Message.PR_RTF_COMPRESSED].OpenStream(Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.BinaryStreamAccessMode.ReadAndWrite, false)))
+                {
+                    writer.Write(rtf.Length + 12);
+                    writer.Write(rtf.Length);
+                    writer.Write(0x414C454D);
+                    writer.Write(0);
+                    writer.Write(rtf);
+                }
+                draft[Message.PR_RTF_IN_SYNC].BoolValue = true;
+                var control = new Dravodor.JalmeZo.Messaging.Plugin.BodyEditor.BodyControl();
+                control.CreateControl();
+                control.LoadBody(draft, false);
+                return control;
+            });
+            try
+            {
+                // The body loads in the background.
+                PluginClient.WaitUntil(30, () => _Client.OnUi(() => body.GetBodyText().Contains("Quarterly figures")), () => _Client.OnUi(() => body.GetBodyHtml()));
+                string saved = _Client.OnUi(() =>
+                {
+                    body.SetBodyHtml("Quarterly figures for May");
+                    // The message form's save (BaseMailForm calls the editor's internal SaveBody).
+                    body.GetType().GetMethod("SaveBody", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(body, new object[] { draft });
+                    if (!draft[Message.PR_BODY].Exists)
+                        return null;
+                    using (var reader = new System.IO.StreamReader(draft[Message.PR_BODY].OpenStream(Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.BinaryStreamAccessMode.Read, false)))
+                        return reader.ReadToEnd();
+                });
+                Assert.Equal("Quarterly figures for May", saved);
+            }
+            finally
+            {
+                _Client.OnUi(() =>
+                {
+                    body.Dispose();
+                    draft.Dispose();
+                });
+            }
+        }
+
+        /// <summary>
         /// A message with a file attached, stored as the web's mail pages store it (137 MailController's new mail in the drafts, 101
         /// AttachmentController's upload into its attachments, the card's save with 011's recipients, then BaseMessagingHelper.SendMail),
         /// opened from the recipient's Inbox in his client: its window lists the file, which saves with the bytes sent.

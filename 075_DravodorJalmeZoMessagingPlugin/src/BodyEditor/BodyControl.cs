@@ -595,7 +595,13 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.BodyEditor
 
         void _HtmlEditor_BeforeNavigate(object s, HtmlEditor.BeforeNavigateEventArgs e)
         {
-            Process.Start(e.NewTarget);
+            Uri target;
+            if (Uri.TryCreate(e.NewTarget, UriKind.Absolute, out target) &&
+                (target.Scheme == Uri.UriSchemeHttp ||
+                 target.Scheme == Uri.UriSchemeHttps ||
+                 target.Scheme == Uri.UriSchemeFtp ||
+                 target.Scheme == Uri.UriSchemeMailto))
+                Process.Start(e.NewTarget);
             e.Cancel = true;
         }
 
@@ -639,7 +645,8 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.BodyEditor
                     folder,
                     Guid.NewGuid().ToString() + ".png");
 
-                Clipboard.GetImage().Save(path, System.Drawing.Imaging.ImageFormat.Png);
+                using (System.Drawing.Image clipboardImage = Clipboard.GetImage())
+                    clipboardImage.Save(path, System.Drawing.Imaging.ImageFormat.Png);
                 _ClipboardImagePaths[path] = null;
 
                 _HtmlEditor.InsertImage(path);
@@ -1705,9 +1712,9 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.BodyEditor
                         }
                     }
                     if (rtfInSync != null)
-                        rtfInSync.BoolValue = true;
-                    if (body != null)
-                        body.DeleteValue();
+                        rtfInSync.DeleteValue();
+                    if (rtfCompressed != null)
+                        rtfCompressed.DeleteValue();
                     if (bodyHTML != null)
                         bodyHTML.DeleteValue();
                     break;
@@ -1793,7 +1800,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.BodyEditor
                 sw.Flush();
                 stream.Position = 0;
 
-                _LoadPlainText(stream, Encoding.Default);
+                _LoadPlainText(stream, Encoding.UTF8);
             }
         }
 
@@ -2002,19 +2009,10 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.BodyEditor
             if (_Printing == true &&
                 String.Compare(e.ReadyState, _NeededState, true) == 0)
             {
-               // need extra pass for interactive state - images are not loaded
-               if (String.Compare("interactive", _NeededState, true) != 0)
-                {
-                    _NeededState = "interactive";
-                }
-                else
-                {
-                    // do not show print dialog - automatically printing
-                    _Printing = false;
-                    _HtmlEditor.ReadyStateChanged -= _HtmlEditor_ReadyStateChanged;
-                    _HtmlEditor.HtmlDocument2.ExecCommand("print", false, null);
-                    OnBeginPrint();
-                }
+                // do not show print dialog - automatically printing
+                _Printing = false;
+                _HtmlEditor.HtmlDocument2.ExecCommand("print", false, null);
+                OnBeginPrint();
             }
         }
 
@@ -2044,14 +2042,15 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.BodyEditor
                                 MessageBoxIcon.Information);
                             return;
                         }
-                        SpellCheck.UI.SpellCheckForm form = new SpellCheck.UI.SpellCheckForm()
+                        using (SpellCheck.UI.SpellCheckForm form = new SpellCheck.UI.SpellCheckForm()
                             {
                                 Words = list,
                                 SpellCheckEngine = checker
-                            };
-
-                        if (form.ShowDialog(this) != DialogResult.OK)
-                            return;
+                            })
+                        {
+                            if (form.ShowDialog(this) != DialogResult.OK)
+                                return;
+                        }
 
                         foreach (IncorrectWord iw in list)
                             if (iw.CheckingDecision == Decision.Replace)
@@ -2075,7 +2074,11 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.BodyEditor
         private void _ReplaceText(string origWord, string replacement)
         {
             string html = GetBodyHtml();
-            html = html.Replace(origWord, replacement);
+            string wordPattern = @"\b" + System.Text.RegularExpressions.Regex.Escape(origWord) + @"\b";
+            html = System.Text.RegularExpressions.Regex.Replace(
+                html,
+                @"(?<=^|>)[^<]+",
+                m => System.Text.RegularExpressions.Regex.Replace(m.Value, wordPattern, w => replacement));
             SetBodyHtml(html);
         }
 
