@@ -109,7 +109,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.ContactsContainer
             Boolean emailToUserVisible = false;
             if (form.ObjectContainerView.Selection.GetSelectedRowCount() == 1)
             {
-                OID oid = form.ObjectContainerView.Selection.GetObjectOID(0);
+                OID oid = form.ObjectContainerView.Selection.GetObjectOID(form.ObjectContainerView.Selection.GetFirstSelectedIndex());
                 emailToUserVisible =
                     ObjectHolder.Session.CategoriesManager.IsObjectBelongToCategory(oid, MailUser.Category.OID) || 
                     ObjectHolder.Session.CategoriesManager.IsObjectBelongToCategory(oid, CategoryDistributionEDMSGroup) ||
