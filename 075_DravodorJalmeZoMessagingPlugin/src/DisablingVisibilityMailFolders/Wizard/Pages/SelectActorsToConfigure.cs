@@ -55,6 +55,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.DisablingVisibilityMailFolders.Wizar
                 using (new Dravodor.FUIS.SystemWaitCursor())
                 {
                     this._ActorsControl.Session = _JalmeZoSession;
+                    _PageInitialized = true;
 
                     // A settings load asked for before the first show waits until the session is
                     // set. The finally block clears the request and marks the page initialized
