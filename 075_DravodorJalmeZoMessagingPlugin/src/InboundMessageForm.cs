@@ -62,8 +62,8 @@ namespace Dravodor.JalmeZo.Messaging.Plugin
 			if (ObjectHolder[InboundMessage.PR_INTERNET_HEADERS].Exists)
 			{
 				byte[] message_headers = ObjectHolder[InboundMessage.PR_INTERNET_HEADERS].BinaryValue;
-				ShowMessageHeadersForm showMessageHeaders = new ShowMessageHeadersForm(Encoding.UTF8.GetString(message_headers));
-				showMessageHeaders.ShowDialog(Parent as System.Windows.Forms.IWin32Window);
+				using (ShowMessageHeadersForm showMessageHeaders = new ShowMessageHeadersForm(Encoding.UTF8.GetString(message_headers)))
+					showMessageHeaders.ShowDialog(Parent as System.Windows.Forms.IWin32Window);
 			}
 		}
 
