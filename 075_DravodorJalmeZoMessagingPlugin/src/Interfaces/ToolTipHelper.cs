@@ -15,6 +15,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.Interfaces
         bool _ToolTipVisible = false;
         IWin32Window _Window;
         Point _PreviosePoint;
+        string _Text;
 
         #region Constructors
 
@@ -36,8 +37,8 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.Interfaces
                 _Timer = new System.Windows.Forms.Timer(container);
             }
 
-            // Ticks every 3000 ms. The tick handler never stops the timer, so Hide is called again
-            // on every tick while a window is set.
+            // Ticks every 3000 ms. The tick handler stops the timer, so Hide is called once
+            // per Show.
             _Timer.Interval = 3000;
             _Timer.Tick += new EventHandler(_Timer_Tick);
             _ToolTip = new ToolTip();
@@ -45,19 +46,22 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.Interfaces
 
         void _Timer_Tick(object sender, EventArgs e)
         {
+            _Timer.Stop();
             if (_Window != null)
                 Hide(_Window);
         }
 
         public void Show(string text, IWin32Window window, Point point)
         {
-            // A repeat call at the same point does nothing, even with new text or another window.
-            // The tooltip is not shown again at that point after it has been hidden.
-            if (_PreviosePoint == point)
+            // A repeat call with the same text, window and point does nothing while the tooltip is visible.
+            // The tooltip is shown again at that point after it has been hidden.
+            if (_ToolTipVisible && _PreviosePoint == point && _Window == window && _Text == text)
                 return;
             _PreviosePoint = point;
+            _Text = text;
 
             _Window = window;
+            _Timer.Stop();
             _Timer.Start();
             _ToolTip.Show(text, window, point);
             _ToolTipVisible = true;
@@ -80,10 +84,11 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.Interfaces
                 return ;
 
             // The timer is stopped and unhooked before disposal, so no tick reaches this object
-            // afterwards. The ToolTip itself is not disposed here.
+            // afterwards. The ToolTip itself is disposed here too.
             _Timer.Stop();
             _Timer.Tick -= _Timer_Tick;
             _Timer.Dispose();
+            _ToolTip.Dispose();
         }
     }
 }
