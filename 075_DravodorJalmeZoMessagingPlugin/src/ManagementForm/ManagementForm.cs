@@ -31,6 +31,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.ManagementForm
 
         private bool _SwitchOnOffCheckBoxInitializeValue;
         private bool _SwitchOnOffCheckBoxDirty;
+        private bool _SwitchOnOffSaveFailed;
 
         public ManagementForm()
             : base()
@@ -210,6 +211,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.ManagementForm
             }
             catch
             {
+                _SwitchOnOffSaveFailed = true;
             }
         }
 
@@ -225,6 +227,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.ManagementForm
             }
             catch
             {
+                _SwitchOnOffSaveFailed = true;
             }
         }
         /// <summary>
@@ -278,8 +281,12 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.ManagementForm
             _NumberOfEmailsDownloadedAtOnce = (int)_MessagesAtOnce.Value;
             _InboxCheckIntervalSeconds = (int)_InboxCheckInterval.Value;
             _OutboxCheckIntervalSeconds = (int)_OutboxCheckInterval.Value;
-            _SwitchOnOffCheckBoxDirty = false;
-            _SwitchOnOffCheckBoxInitializeValue = _SwitchOnOffCheckBox.Checked;
+            if (!_SwitchOnOffSaveFailed)
+            {
+                _SwitchOnOffCheckBoxDirty = false;
+                _SwitchOnOffCheckBoxInitializeValue = _SwitchOnOffCheckBox.Checked;
+            }
+            _SwitchOnOffSaveFailed = false;
             _DutySendEnabledForAllInitial = _CheckBoxEmailWithDutyTransferAddressForAllUsers.Checked;
             _NumberOfEmailsInFolders = (int)_NumberEmails.Value;
         }
@@ -385,6 +392,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.ManagementForm
             _CheckBoxEmailWithDutyTransferAddressForAllUsers.CheckedChanged -= new EventHandler(_CheckBoxEmailWithDutyTransferAddressForAllUsers_CheckedChanged);
             _DoNotSendReadReport = false;
             _NumberEmails.ValueChanged -= new EventHandler(_NumberEmails_ValueChanged);
+            _SwitchOnOffCheckBox.CheckedChanged -= new EventHandler(_SwitchOnOffCheckBox_CheckedChanged);
 
         }
         public override void ActionPerform(string actionUniqueName)
