@@ -340,15 +340,27 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.MessagesContainer
       List<IObjectHolder> printObjects = new List<IObjectHolder>();
       // Every selected row is opened in selection order, by stepping through GetNextSelectedIndex
       // until it returns -1.
-      while( selectesIndex != -1 )
+      try
       {
-        printObjects.Add( Session.OpenObject( ObjectContainerControl.Selection.GetObjectOID( selectesIndex ) ) );
-        selectesIndex = ObjectContainerControl.Selection.GetNextSelectedIndex( selectesIndex );
-      }
+        while( selectesIndex != -1 )
+        {
+          printObjects.Add( Session.OpenObject( ObjectContainerControl.Selection.GetObjectOID( selectesIndex ) ) );
+          selectesIndex = ObjectContainerControl.Selection.GetNextSelectedIndex( selectesIndex );
+        }
 
-      //Show print dialog
-      PrintDialogWithPreview printDialog = new PrintDialogWithPreview( true, printObjects.ToArray() );
-      printDialog.ShowDialog( this );
+        //Show print dialog
+        using( PrintDialogWithPreview printDialog = new PrintDialogWithPreview( true, printObjects.ToArray() ) )
+        {
+          printDialog.ShowDialog( this );
+        }
+      }
+      finally
+      {
+        foreach( IObjectHolder printObject in printObjects )
+        {
+          printObject.Dispose();
+        }
+      }
     }
 
     void _ActionForward_Perform()
