@@ -228,8 +228,8 @@ public class InplaceForm : BaseMessagingContainer, MAIL.IMailingInplaceContainer
 	
 	private void _NewObject_AfterSave(object sender, AfterSaveObjectHolderEventArgs e)
 	{
-		// Only a successful save that goes to the server adds the link. Every such save calls
-		// AddChild again.
+		// Only a successful save that goes to the server adds the link. The handler then
+		// unsubscribes, so later saves do not call AddChild again.
 		if (!e.Succeeded)
 			return;
 		// Обрабатываем событие только от сохранения из редактора
@@ -239,6 +239,7 @@ public class InplaceForm : BaseMessagingContainer, MAIL.IMailingInplaceContainer
 		OM.IObjectHolder sender_ = (OM.IObjectHolder)sender;
 		if (sender_ == null)
 			return;
+		sender_.AfterSave -= _NewObject_AfterSave;
 
 		OM.IJalmeZoSession session = sender_.Session;
 		if (session == null)
@@ -447,7 +448,7 @@ public class InplaceForm : BaseMessagingContainer, MAIL.IMailingInplaceContainer
 		// view. The view's own name wins, and the template's name is read only when the view has
 		// none.
 		if (properties[0][0].Exists)
-		  templName = properties[0][0].Property.GetstrVal();
+		  templName = properties[0][0].Property.GetwstrVal();
 		else
 		  if (properties[0][1].Exists)
 		  {//пробуем прочитать из выбранного шаблона вида
