@@ -55,9 +55,8 @@ namespace Dravodor.JalmeZo.Messaging.Plugin
             {
                 newObject = null;
 
-                // The check covers OutboundMessageCategory even though this method passes
-                // ContactsCategory.
-                if ((_JalmeZoSession == null) || (ContactsFolder == null) || (OutboundMessageCategory == null))
+                // The check covers ContactsCategory, the category this method passes.
+                if ((_JalmeZoSession == null) || (ContactsFolder == null) || (ContactsCategory == null))
                 {
                     return null;
                 }
