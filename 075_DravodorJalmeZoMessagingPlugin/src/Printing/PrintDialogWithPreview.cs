@@ -111,8 +111,12 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.Printing
             {
                 foreach (string dir in directoriesToDelete)
                 {
-                    if(!string.IsNullOrEmpty(dir) && Directory.Exists(dir))
-                        Directory.Delete(dir);
+                    try
+                    {
+                        if(!string.IsNullOrEmpty(dir) && Directory.Exists(dir))
+                            Directory.Delete(dir);
+                    }
+                    catch { }
                 }
                 directoriesToDelete.Clear();
             }
@@ -401,6 +405,13 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.Printing
                     for (int i = 0; i < separated.Length; ++i)
                         if (int.TryParse(separated[i], out page) && page > 0 && page <= this._MessagesToPrint.Length)
                             itemsToPrint.Add(page - 1);
+                }
+
+                if (itemsToPrint.Count == 0)
+                {
+                    MessageBox.Show(Resources.SetPagesToPrint, "JalmeZo");
+                    this.textBox1.Focus();
+                    return;
                 }
 
                 foreach (int itemIndex in itemsToPrint)
