@@ -42,8 +42,8 @@ namespace Dravodor.JalmeZo.Messaging.Plugin
 		/// <param name="sourceMessage"></param>
 		public void DoForward(IObjectHolder sourceMessage, bool exludeBody)
 		{
-			// A later Do* call on the same instance replaces this field, and the shutdown handler
-			// disposes whatever it holds at that time.
+			// A later Do* call on the same instance replaces this field; each form's shutdown
+			// disposes the message that form was opened from.
 			_SourceMessage = sourceMessage;
 			_ReplyType = ReplyType.Forward;
 
@@ -60,7 +60,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin
 				IOutboundMessageForm ofm = CreateFormForNewMessage(hMessage, _ReplyType, out form);
 				if (ofm != null)
 				{
-					ofm.AfterShutDown += outBoundMessageForm_AfterShutDown;
+					ofm.AfterShutDown += delegate { ((IDisposable)sourceMessage).Dispose(); };
 					// Reply info is attached only when a sender address can be found for the
 					// source message.
 					_AddReplyInfo(sourceMessage, ReplyType.Forward, ofm);
@@ -86,7 +86,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin
 				IOutboundMessageForm ofm = CreateFormForNewMessage(hMessage, _ReplyType, out form);
 				if (ofm != null)
 				{
-					ofm.AfterShutDown += outBoundMessageForm_AfterShutDown;
+					ofm.AfterShutDown += delegate { ((IDisposable)sourceMessage).Dispose(); };
 					_AddReplyInfo(sourceMessage, ReplyType.Reply, ofm);
 				}
 				form.Show();
@@ -107,7 +107,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin
 				IOutboundMessageForm ofm = CreateFormForNewMessage(hMessage, _ReplyType, out form);
 				if (ofm != null)
 				{
-					ofm.AfterShutDown += outBoundMessageForm_AfterShutDown;
+					ofm.AfterShutDown += delegate { ((IDisposable)sourceMessage).Dispose(); };
 					_AddReplyInfo(sourceMessage, ReplyType.ReplyToAll, ofm);
 				}
 				form.Show();
