@@ -55,7 +55,10 @@ namespace Dravodor.JalmeZo.Messaging.Plugin
 			}
 			if (keyData == (Keys.Shift | Keys.Delete) || keyData == (Keys.Control | Keys.X))
 			{
-				_ProcessCut();
+				if (!ReadOnly)
+				{
+					_ProcessCut();
+				}
 				return true;
 			}
 
@@ -131,7 +134,12 @@ namespace Dravodor.JalmeZo.Messaging.Plugin
 				ContextMenuStrip.Items[1].Click -= new EventHandler(Paste_Click);
 				ContextMenuStrip.Items[2].Click -= new EventHandler(Cut_Click);
 			}
+			ContextMenuStrip contextMenu = ContextMenuStrip;
 			ContextMenuStrip = null;
+			if (contextMenu != null)
+			{
+				contextMenu.Dispose();
+			}
 			
 			Clear();
 			Modified = false;
@@ -198,6 +206,10 @@ namespace Dravodor.JalmeZo.Messaging.Plugin
 			if (disposing && (components != null))
 			{
 				components.Dispose();
+			}
+			if (disposing && ContextMenuStrip != null)
+			{
+				ContextMenuStrip.Dispose();
 			}
 			base.Dispose(disposing);
 		}
