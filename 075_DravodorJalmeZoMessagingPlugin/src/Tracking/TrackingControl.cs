@@ -59,11 +59,15 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.Tracking
             IAttributeDescriptionHolder categoryNameAttribute = displayCategories[0][PropertyTags.ObjectCategoryOID];
             if (categoryNameAttribute != null)
                 _ObjectContainerControl.Columns.Add(categoryNameAttribute);
+            else
+                _ObjectContainerControl.Columns.Add(typeof(DataGridViewTextBoxColumn)).DataGridViewColumn.Visible = false;
 
             // The category's display attribute is preferred, with DisplayName as the fallback.
             IAttributeDescriptionHolder displayNameAttribute = displayCategories[0].DisplayAttribute ?? displayCategories[0][PropertyTags.DisplayName];
             if (displayNameAttribute != null)
                 _ObjectContainerControl.Columns.Add(displayNameAttribute);
+            else
+                _ObjectContainerControl.Columns.Add(typeof(DataGridViewTextBoxColumn)).DataGridViewColumn.Visible = false;
 
             // Unbound text column. Its cells come from ColumnValueProvider at index 2, and the
             // read column below at index 3.
