@@ -152,9 +152,8 @@ namespace Dravodor.JalmeZo.ExternalModules.WebXsp
 		public TimeSpan Timeout { get; private set; }
 		public void SetUseLockPolicy(bool enabled, int minutes)
 		{
-			this.Enabled = enabled;
-			// No range check happens here. With a zero timeout and Enabled true, a user idle for
-			// any time at all counts as inactive.
+			this.Enabled = enabled && minutes > 0;
+			// A non-positive timeout disables the policy, as in the constructor.
 			this.Timeout = new TimeSpan(0, minutes, 0);
 		}
 	}

@@ -19,9 +19,9 @@ public class WebLockTests
 	static readonly DS.OID WebSession = OIDs.FromString("000000040000000000000000000000000000B001");
 	static readonly DS.OID ClientSession = OIDs.FromString("000000040000000000000000000000000000B002");
 
-	// The lock policy starts disabled; the administrator then enables it with no idle time allowed,
-	// and the module, told of the policy object's change, drops the user's web (IIS worker) sessions
-	// on its next inactivity check, leaving the user's other sessions.
+	// The lock policy starts disabled; the administrator then enables it with one minute of idle time
+	// allowed, and the module, told of the policy object's change, drops the web (IIS worker) sessions
+	// of a user idle for two minutes on its next inactivity check, leaving the user's other sessions.
 	[Fact]
 	public void IdleUsersWebSessionsAreDeletedOncePolicyIsEnabled()
 	{
@@ -32,7 +32,7 @@ public class WebLockTests
 			switch (name)
 			{
 				case "GetProperties" when a[0] is DS.OID:
-					return new[] { Build.Create(enabled, Policy.Attributes.Enabled.Tag), Build.Create(0, Policy.Attributes.TimeoutInMinutes.Tag) };
+					return new[] { Build.Create(enabled, Policy.Attributes.Enabled.Tag), Build.Create(1, Policy.Attributes.TimeoutInMinutes.Tag) };
 				case "GetChildren":
 					return new[] { WebSession, ClientSession };
 				case "GetProperties":
@@ -49,6 +49,10 @@ public class WebLockTests
 		{
 			var controller = (IObjectContainerNotifierEx)Activator.CreateInstance(typeof(WebLockManager).Assembly.GetType("Dravodor.JalmeZo.ExternalModules.WebXsp.Controller"), session, manager);
 			manager.RenewUserActivityStatus(User);
+			// The user's last activity was two minutes ago.
+			var lastActivity = (System.Collections.Generic.Dictionary<DS.OID, DateTime>)typeof(WebLockManager)
+				.GetField("_ActiveUser", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(manager);
+			lastActivity[User] = DateTime.Now.AddMinutes(-2);
 			Thread.Sleep(5500);
 			Assert.Null(deleted);
 
@@ -61,6 +65,40 @@ public class WebLockTests
 			for (int i = 0; i < 80 && deleted == null; i++)
 				Thread.Sleep(100);
 			Assert.Equal(new[] { OIDs.ToString(WebSession) }, deleted.Select(OIDs.ToString));
+		}
+	}
+
+	// Enabled at runtime with no idle time allowed, the policy stays off, as when the module starts
+	// with it: no user counts as idle and no session is deleted.
+	[Fact]
+	public void PolicyEnabledWithoutIdleTimeStaysOff()
+	{
+		DS.OID[] deleted = null;
+		var data = new Fake<IObjectDataManager>((name, a) =>
+		{
+			switch (name)
+			{
+				case "GetProperties" when a[0] is DS.OID:
+					return new[] { Build.Create(false, Policy.Attributes.Enabled.Tag), Build.Create(0, Policy.Attributes.TimeoutInMinutes.Tag) };
+				case "GetChildren":
+					return new[] { WebSession };
+				case "GetProperties":
+					return new[] { new[] { Build.Create("w3wp.exe:4312", UserSession.Origin) } };
+				case "DeleteObjects":
+					deleted = (DS.OID[])a[0];
+					return null;
+			}
+			throw new NotSupportedException(name);
+		});
+		var session = new Fake<ISession>((name, a) => data.Object).Object;
+
+		using (var manager = new WebLockManager(session))
+		{
+			manager.RenewUserActivityStatus(User);
+			manager.SetUseLockPolicy(true, 0);
+			Assert.False(manager.Enabled);
+			Thread.Sleep(5500);
+			Assert.Null(deleted);
 		}
 	}
 
