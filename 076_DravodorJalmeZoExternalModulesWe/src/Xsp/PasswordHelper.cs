@@ -86,10 +86,21 @@ namespace Dravodor.JalmeZo.ExternalModules.WebXsp.Xsp
 		internal static string Decrypt(FD.ISession serverSession, byte[] encryptedData)
 		{
 			PasswordHelper ph = new PasswordHelper(serverSession, default(DS.OID), default(DS.TPropertyTag));
-			return ph.Decrypt(encryptedData);
+			try
+			{
+				return ph.Decrypt(encryptedData);
+			}
+			finally
+			{
+				ph.Dispose();
+			}
 		}
 		protected override void Dispose(bool disposing)
 		{
+			if (disposing && this._RSA != null)
+			{
+				this._RSA.Clear();
+			}
 			base.Dispose(disposing);
 		}
 	}
