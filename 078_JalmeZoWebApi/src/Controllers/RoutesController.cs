@@ -248,10 +248,14 @@ namespace JalmeZo.WebApi.Controllers
                 if (!info.NotStartRoute)
                     Dravodor.JalmeZo.ExternalModules.EDMS.Routing.Utils.RouteStarter.StartRoute(session.Session, route_obj);
             }
+            catch (HttpResponseException)
+            {
+                throw;
+            }
             catch (Exception ex)
             {
-                // Every failure in creation, including the HttpResponseException thrown by
-                // _CreateRoutePointByInfo, is rewrapped here as a 500 with only the message text.
+                // Every other failure in creation is rewrapped here as a 500 with only the
+                // message text.
                 throw new HttpResponseException(
             new HttpResponseMessage(HttpStatusCode.InternalServerError)
             {
