@@ -124,6 +124,8 @@ namespace Dravodor.JalmeZo.DocumentDiscussion.Plugin
             {
                 components.Dispose();
             }
+            if (disposing && _ChoiceEmployeeMenu != null)
+                _ChoiceEmployeeMenu.Dispose();
             base.Dispose(disposing);
         }
 
@@ -278,7 +280,7 @@ namespace Dravodor.JalmeZo.DocumentDiscussion.Plugin
             try
             {
                 IObjectPropertyHolder objectPropertyHolder = ObjectHolder[DiscussionDocument.Attributes.Discussion.Tag];
-                if (objectPropertyHolder != null && objectPropertyHolder.Exists)
+                if (objectPropertyHolder != null && objectPropertyHolder.Exists && FilePath != null)
                 {
                     // This reads the temp copy of the stored discussion and then deletes it at
                     // once. The FilePath getter makes that copy on first access.
@@ -488,7 +490,9 @@ namespace Dravodor.JalmeZo.DocumentDiscussion.Plugin
             // Pending typed names are resolved first, before the menu is shown.
             _ToValueEditorControl.ResolveNames();
 
-            ContextMenu menu = new ContextMenu();           
+            if (_ChoiceEmployeeMenu != null)
+                _ChoiceEmployeeMenu.Dispose();
+            ContextMenu menu = _ChoiceEmployeeMenu = new ContextMenu();           
             for (int i = 0; i < employeesInfos.Length; i++)
             {
 
@@ -696,6 +700,7 @@ namespace Dravodor.JalmeZo.DocumentDiscussion.Plugin
         private ICategoryDescriptionHolder _CategoryEmployeeDictionary;
         private TextBox _ContentTextBox;
         private LinkLabel _ToLabel;
+        private ContextMenu _ChoiceEmployeeMenu;
         private string _FilePath;
         private ToolTip _ToolTip = new ToolTip();
         private Notificable _Notificable;
@@ -716,7 +721,9 @@ namespace Dravodor.JalmeZo.DocumentDiscussion.Plugin
         {
             InitializeComponent();
 
-            _ErrorProvider = new ErrorProvider();
+            components = new Container();
+            _ErrorProvider = new ErrorProvider(components);
+            components.Add(_ToolTip);
             _ToolTip.SetToolTip(_SendButton, Resources.SendButtonToolTipText);
         }
 
