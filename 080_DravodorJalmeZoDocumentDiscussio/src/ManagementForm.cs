@@ -39,13 +39,14 @@ namespace Dravodor.JalmeZo.DocumentDiscussion.Plugin
 
 			var properties = Session.GetObjectProperties(
 				ExternalModules.DocumentDiscussion.Schema.TaskType.TASK_TYPE_NOTIFICATION_DISCUSSION, new DS.TPropertyTag[]{TAG_DONT_CLOSE_NOTIFICATION});
-			// With no property returned, the handler below is never attached, so toggling the box
-			// will not raise DirtyChanged.
-			if (properties == null || properties.Length == 0)
-				return;
-			var property = properties[0];
-			if (property != null && property.Exists)
-				_CheckBoxDontRemoveChatNotifications.Checked = _DontRemoveNotificationsAfterRead = property.Property.GetbVal();
+			// With no property returned, the box is left as is, but the handler below is still
+			// attached so toggling the box raises DirtyChanged.
+			if (properties != null && properties.Length > 0)
+			{
+				var property = properties[0];
+				if (property != null && property.Exists)
+					_CheckBoxDontRemoveChatNotifications.Checked = _DontRemoveNotificationsAfterRead = property.Property.GetbVal();
+			}
 
 			_CheckBoxDontRemoveChatNotifications.CheckedChanged += _CheckBoxDontRemoveChatNotifications_CheckedChanged;
 		}
