@@ -157,9 +157,10 @@ namespace Dravodor.JalmeZo.MSWordTemplate.Plugin.AttachFromTemplate
 
                             // создаем временный каталог
                             string reportDirectory = TempFolder.CreateTempFolder("Dravodor-On-Line", "REPORT");
-                            // The file name is combined with the temp folder as is, so a name
-                            // holding path separators or invalid characters makes this or the file
-                            // creation throw.
+                            // Characters not allowed in file names, path separators among them,
+                            // are replaced with '_' before the name is combined with the temp folder.
+                            foreach (char invalidChar in Path.GetInvalidFileNameChars())
+                                fileName = fileName.Replace(invalidChar, '_');
                             string fileFullName = Path.Combine(reportDirectory, fileName);
 
                             // The stream is rewound before copying because the filled template may
