@@ -239,6 +239,8 @@ namespace Dravodor.JalmeZo.MSWordTemplate.Plugin
                 return null;
             if (string.IsNullOrEmpty(System.IO.Path.GetExtension(templateName)))
                 templateName += ".docx";
+            foreach (char invalidChar in System.IO.Path.GetInvalidFileNameChars())
+                templateName = templateName.Replace(invalidChar, '_');
             string fileName = System.IO.Path.Combine(Dravodor.TemplateLibrary.IO.TempFolder.CreateTempFolder("Dravodor-On-Line", "WORD"), templateName);
             MSWord.Document doc;
             if (string.IsNullOrEmpty(sourceFileName))
@@ -1179,6 +1181,7 @@ namespace Dravodor.JalmeZo.MSWordTemplate.Plugin
             this._TextBox_TemplateName.TextChanged -= new EventHandler(this._TextBox_TemplateName_TextChanged);
             this._CheckBoxDontTruncateStrings.CheckedChanged -= new EventHandler(this._CheckBoxDontTruncateStrings_CheckedChanged);
             this._UseClientEngineCheckBox.CheckedChanged -= new EventHandler(this._UseClientEngineCheckBox_CheckedChanged);
+            this._ResultInPDFCheckBox.CheckedChanged -= new EventHandler(this._ResultInPDFCheckBox_CheckedChanged);
             _TextBox_TemplateName.Clear();
             _InsertFieldButton = null;
             _InsertParentFieldNutton = null;
@@ -1256,7 +1259,7 @@ namespace Dravodor.JalmeZo.MSWordTemplate.Plugin
             {
                 int pos = path.IndexOf('\\', i);
                 if (pos < 0)
-                    pos = path.Length;
+                    pos = path.Length - 1;
                 string val = path.Substring(i, pos - i + 1);
                 retArray.Add(val);
                 i = pos + 1;
@@ -1446,18 +1449,17 @@ namespace Dravodor.JalmeZo.MSWordTemplate.Plugin
                         }
                     }
 
-                    // The array length equals the number of sort entries, but each entry is
-                    // written at position row.Key. Sort indexes therefore have to be 0..Count-1
-                    // with no gaps; indexes {0,2}, for example, would write past an array of
-                    // length 2.
+                    // The array length equals the number of sort entries, and the entries are
+                    // written one after another in ascending sort index order, so the indexes
+                    // may start anywhere and have gaps.
                     if (sortInfoByIndex.Count > 0)
                     {
                         SortOrderSet sortOrder = new SortOrderSet();
                         sortOrder.SortOrders = new DS.SortOrder[sortInfoByIndex.Count];
-                        int i = 0;
+                        int i = -1;
                         foreach (KeyValuePair<int, SortInfo> row in sortInfoByIndex)
                         {
-                            i = row.Key;
+                            i++;
                             sortOrder.SortOrders[i].Order = row.Value.Order.Order;
 
                             // Object-valued attributes are sorted by the display name of the
@@ -1503,6 +1505,8 @@ namespace Dravodor.JalmeZo.MSWordTemplate.Plugin
                             settingList[unionatedAttrNames] = setting;
                         }
                     }
+                    if (attrRow == -1)
+                        continue;
                     // The key row is captured before any rows are added. Rows.Add appends at the
                     // end, so the row index stays valid while the table grows.
                     MSWord.Row attributeRow = tab.Rows[attrRow];
@@ -1655,6 +1659,7 @@ namespace Dravodor.JalmeZo.MSWordTemplate.Plugin
             {
                 Microsoft.Office.Interop.Word.ApplicationClass app = new Microsoft.Office.Interop.Word.ApplicationClass(){ Visible = false };
                 Microsoft.Office.Interop.Word.Document doc = null;
+                bool quitDone = false;
                 try
                 {
                     Microsoft.Office.Interop.Word.Documents docs = app.Documents;
@@ -1708,11 +1713,23 @@ namespace Dravodor.JalmeZo.MSWordTemplate.Plugin
                     a14 = Type.Missing;
                     m = Type.Missing;
                     xq.Quit(ref a12, ref a14, ref m);
+                    quitDone = true;
                 }
                 finally
                 {
                     // The COM references are released even when the export throws, so a failed
                     // conversion does not keep the Word process referenced from .NET.
+                    if (!quitDone)
+                    {
+                        try
+                        {
+                            object noSave = false;
+                            object none = Type.Missing;
+                            object none2 = Type.Missing;
+                            app.Quit(ref noSave, ref none, ref none2);
+                        }
+                        catch { }
+                    }
                     if (doc != null)
                         System.Runtime.InteropServices.Marshal.ReleaseComObject(doc);
                     System.Runtime.InteropServices.Marshal.ReleaseComObject(app);
@@ -1823,6 +1840,7 @@ namespace Dravodor.JalmeZo.MSWordTemplate.Plugin
             }
             catch (Exception exc)
             {
+                this._ThreadAttributeTreeViewForm = null;
                 FUIS.ErrorUI.ExceptionForm.ShowException(exc, "JalmeZo");
             }
         }
@@ -1847,6 +1865,7 @@ namespace Dravodor.JalmeZo.MSWordTemplate.Plugin
                                 ShowAttributeTreeViewForm));
                         this._ThreadAttributeTreeViewForm.CurrentCulture = this._CurrentCulture;
                         this._ThreadAttributeTreeViewForm.CurrentUICulture = this._CurrentUICulture;
+                        this._ThreadAttributeTreeViewForm.SetApartmentState(System.Threading.ApartmentState.STA);
                         this._ThreadAttributeTreeViewForm.Name = "AttributeTreeViewForm thread";
                         this._ThreadAttributeTreeViewForm.Start(this);
                     }
@@ -1937,6 +1956,7 @@ namespace Dravodor.JalmeZo.MSWordTemplate.Plugin
             }
             catch (Exception exc)
             {
+                this._ThreadParentAttributeTreeViewForm = null;
                 FUIS.ErrorUI.ExceptionForm.ShowException(exc, "JalmeZo");
             }
         }
@@ -1957,6 +1977,7 @@ namespace Dravodor.JalmeZo.MSWordTemplate.Plugin
                                 ShowParentAttributeTreeViewForm));
                         this._ThreadParentAttributeTreeViewForm.CurrentCulture = this._CurrentCulture;
                         this._ThreadParentAttributeTreeViewForm.CurrentUICulture = this._CurrentUICulture;
+                        this._ThreadParentAttributeTreeViewForm.SetApartmentState(System.Threading.ApartmentState.STA);
                         this._ThreadParentAttributeTreeViewForm.Name = "ParentAttributeTreeViewForm thread";
                         this._ThreadParentAttributeTreeViewForm.Start(this);
                     }
