@@ -247,6 +247,11 @@ namespace Dravodor.JalmeZo.MSWordTemplate.Plugin {
         void _ParentObjectReferenceValueEditorControl_OnValueChanged(object sender, EventArgs e) {
             // The chosen value is cast to OID and looked up as a category. The first description
             // returned supplies the tree's attributes.
+            if (this._ParentObjectReferenceValueEditorControl.Value == null) {
+                this._AttributeTreeViewControl2.Enabled = false;
+                _UpdateButtonsState();
+                return;
+            }
             ICategoryDescriptionHolder _CategoryDescirption = ObjectHolder.Session.CategoriesManager.GetCategories(new OID[] { (OID)this._ParentObjectReferenceValueEditorControl.Value })[0];
             
             this._AttributeTreeViewControl2.AppendAttributes(
