@@ -218,9 +218,9 @@ namespace Dravodor.JalmeZo.MSWordTemplate.Plugin
                 // A fresh key per item; the node path maps to it so unticking can find the item.
                 var key = Guid.NewGuid().ToString();
                 _AttributesList.Items.Add(key, fieldSettings.DisplayName, AttributeTreeViewControl.AttributeFormatToImageIndex(tnd.Attribute.Format)).Tag = fieldSettings;
-                // Captures whatever CustomFormat holds now: the format last picked, or the default
-                // set by the last selection.
-                fieldSettings.ValueFormat = CustomFormat;
+                // Captures the format last picked, or the default set by the selection, only when the
+                // ticked node is the selected one; another node gets no format.
+                fieldSettings.ValueFormat = e.Node == _AttributeTreeViewControl2.TreeView.SelectedNode ? CustomFormat : null;
   
                 _ListFieldSettingsDictionary[e.Node.FullPath] = fieldSettings;
                 _AttributeNameOnStringKey[e.Node.FullPath] = key;

@@ -337,7 +337,7 @@ namespace Dravodor.JalmeZo.MSWordTemplate.Plugin
 				
 				// Holds the format of the last selected date or time attribute; it is null for
 				// other attribute types.
-				tableFieldSettings.ValueFormat = CustomFormat;
+				tableFieldSettings.ValueFormat = e.Node == _AttributeTreeViewControl2.TreeView.SelectedNode ? CustomFormat : null;
 				
 				_TableFieldSettingsDictionary[e.Node.FullPath] = tableFieldSettings;
 			}
