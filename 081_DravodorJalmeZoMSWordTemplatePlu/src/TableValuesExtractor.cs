@@ -40,7 +40,7 @@ namespace Dravodor.JalmeZo.MSWordTemplate.Plugin
 			{
 				if (_TableValues == null)
 				{
-					return _Values();
+					return new Dictionary<OID, Dictionary<string, string[]>>(Dravodor.JalmeZo.ApplicationServer.Converters.OID.EqualityComparer.Instance);
 				}
 				return _TableValues;
 			}
