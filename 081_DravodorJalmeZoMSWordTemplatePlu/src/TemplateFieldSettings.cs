@@ -221,7 +221,7 @@ namespace Dravodor.JalmeZo.MSWordTemplate.Plugin
         public static string RemoveSepator(string str, char separator)
         {
             string res = string.Empty;
-            int index = str.IndexOf('$');
+            int index = str.IndexOf(separator);
             if (index >= 0)
             {
                 res = str.Substring(0, index);
@@ -287,6 +287,7 @@ namespace Dravodor.JalmeZo.MSWordTemplate.Plugin
             XmlReaderSettings readerSettings = new XmlReaderSettings();
             readerSettings.DtdProcessing = DtdProcessing.Prohibit;
             readerSettings.XmlResolver = null;
+            readerSettings.CloseInput = true;
 
             TemplateFieldSettings res;
             using (XmlReader reader = XmlReader.Create(fileStream, readerSettings))

@@ -67,9 +67,9 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ExecutionControlDocuments
     private string _RemoveSepator(string str, char separator)
     {
       string res = string.Empty;
-      // Searches for '$' regardless of the separator argument; with no '$' present the whole
-      // string is returned unchanged.
-      int index = str.IndexOf('$');
+      // Keeps the text before the first separator; with no separator present the whole string
+      // is returned unchanged.
+      int index = str.IndexOf(separator);
       if (index >= 0)
         res = str.Substring(0, index);
       else
