@@ -200,7 +200,7 @@ namespace Dravodor.JalmeZo.MSWordTemplate.Plugin
 					default:
 						if (properies == null)
 						{
-							properies = Session.GetObjectsProperties(oids, attribute.Tag);
+							properies = Session.GetObjectsProperties(oids ?? SourceDataObjectOIDs, attribute.Tag);
 						}
 						// A non-object attribute ends the chain early; any remaining names in the
 						// arrays are ignored.
