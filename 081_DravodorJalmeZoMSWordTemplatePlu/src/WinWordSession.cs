@@ -76,6 +76,7 @@ namespace Dravodor.JalmeZo.MSWordTemplate.Plugin
                     // A hidden running Word belongs to another process or automation client, so it
                     // is released and a fresh instance used instead.
                     System.Runtime.InteropServices.Marshal.ReleaseComObject(_WordApp);
+                    _WordApp = null;
                     _WordApp = new Microsoft.Office.Interop.Word.ApplicationClass();
                     // Marks Normal.dot as saved so quitting this instance does not ask to save the
                     // global template.
