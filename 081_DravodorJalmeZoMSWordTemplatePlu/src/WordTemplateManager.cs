@@ -172,9 +172,10 @@ namespace Dravodor.JalmeZo.MSWordTemplate.Plugin
             // them at those row numbers.
             int rowCount = 3; // в шаблоне разрешено только 3 строки
 
-            // If an exception happens before ScreenUpdating is set back to true below, Word is
-            // left with screen updating off.
+            // Screen updating is turned back on in the finally block below, even if an insert step throws.
             _WordSession.WordApp.ScreenUpdating = false;
+            try
+            {
 
             Word.Table table = documentHelper.AddTable(rowCount, columnCount, Selection);
             // Проведем рамки для сохранения вида таблицы при обновлении
@@ -216,7 +217,11 @@ namespace Dravodor.JalmeZo.MSWordTemplate.Plugin
             Selection.MoveRight(ref missing, ref extend, ref missing);
             Selection.TypeText(" ");
 
-            _WordSession.WordApp.ScreenUpdating = true;
+            }
+            finally
+            {
+                _WordSession.WordApp.ScreenUpdating = true;
+            }
             _TemplateFieldSettings.AddTabularField(tableName, attributeUniqueNames, categoryUnqiqueNames, fields, removeEmptyTable);
             return true;
         }
