@@ -79,12 +79,13 @@ namespace Dravodor.JalmeZo.ExternalModules.DocumentDiscussion
 
                try
                {
-                  discussionBody = DiscussionBody.Deserialize(bodyBytes);
+                  // An empty stored body holds no history yet, so a new body is started for it.
+                  discussionBody = bodyBytes == null || bodyBytes.Length == 0 ? new DiscussionBody() : DiscussionBody.Deserialize(bodyBytes);
                }
                catch (Exception exc)
                {
                   TraceSources.Main.Instance.TraceError(exc.Message);
-                  discussionBody = new DiscussionBody();
+                  throw;
                }
             }
             else

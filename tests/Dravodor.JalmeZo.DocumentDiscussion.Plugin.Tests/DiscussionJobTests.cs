@@ -135,5 +135,60 @@ namespace Dravodor.JalmeZo.DocumentDiscussion.Plugin.Tests
                 _Client.OnUi(() => window.Form.Close());
             }
         }
+
+        /// <summary>A document of a new discussed document type whose discussion attribute holds the bytes.</summary>
+        DS.OID _DocumentWithDiscussion(byte[] discussion)
+        {
+            string name = "Memo " + Guid.NewGuid().ToString("N").Substring(0, 8);
+            DS.OID type = Data.CategoriesManager.CreateCategory(new CategoryDescription
+            {
+                Name = name, DisplayName = name, Description = "", CategoryOID = OIDs.Unspecified, DisplayAttributeOID = OIDs.Unspecified,
+                CategoryCategoryOID = OIDs.Unspecified, ParentCategoryOIDs = new[] { DocumentSchema.Category.OID, DiscussionDocument.Category.OID },
+                Attributes = new[]
+                {
+                    new AttributeDescription("Subject", "Subject", "", true, new DS.TPropertyTag { Id = 0, Type = DS.ptString8.ConstVal }, (int)AttributeFormat.String,
+                        OIDs.Unspecified, OIDs.Unspecified, OIDs.Unspecified, OIDs.Unspecified, OIDs.Unspecified, Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema.Categories.CategoryAttributeOID)
+                }
+            }, CategoryDescription.Fields.All, AttributeDescription.Fields.All);
+            return Data.CreateObject(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy,
+                ObjectPropertyBuilder.Create(type, ObjectsSchema.PropertyTags.ObjectCategoryOID),
+                ObjectPropertyBuilder.Create(name, ObjectsSchema.PropertyTags.DisplayName),
+                ObjectPropertyBuilder.Create(discussion, DiscussionDocument.Attributes.Discussion.Tag));
+        }
+
+        [Fact]
+        public void ADocumentWhoseStoredDiscussionIsEmptyShowsAnEmptyDiscussion()
+        {
+            DS.OID document = _DocumentWithDiscussion(new byte[0]);
+            _Client.TakeShownErrors();
+            IWindowForm window = _Client.OnUi(() => _Client.Session.ViewSite.CreateFormManager().OpenForm(_Client.Session, null, document, null, true));
+            _Client.WaitForWindow(window);
+            try
+            {
+                Control page = _Client.OnUi(() => PluginClient.ShowPage(window, "DocumentDiscussionInplaceContainerForm"));
+                var grid = _Client.OnUi(() => PluginClient.Find<DataGridView>(page, "_DataGridView"));
+                PluginClient.WaitUntil(30, () => _Client.OnUi(() => grid.Columns.Contains("m")),
+                    () => string.Join("\n", _Client.TakeShownErrors()));
+                Assert.Empty(_Client.TakeShownErrors());
+                Assert.Equal(0, _Client.OnUi(() => grid.Rows.Count));
+            }
+            finally
+            {
+                _Client.OnUi(() => window.Form.Close());
+            }
+        }
+
+        [Fact]
+        public void ACommentOnADiscussionThatCannotBeReadLeavesTheStoredDiscussion()
+        {
+            byte[] stored = System.Text.Encoding.UTF8.GetBytes("<r><f>Earlier comment");
+            DS.OID document = _DocumentWithDiscussion(stored);
+            DS.OID me = _Client.Session.Session.AccessControlManager.RoleManager.ActAsUserOID;
+
+            using (var manager = (Dravodor.JalmeZo.ExternalModules.DocumentDiscussion.IDiscussionManager)_Client.Session.ExternalModuleManager.GetExternalModuleInterface(ExternalModule.Name, typeof(Dravodor.JalmeZo.ExternalModules.DocumentDiscussion.IDiscussionManager).FullName))
+                Assert.ThrowsAny<Exception>(() => manager.SendDiscussionMessage(document, "Please check the figures", me));
+
+            Assert.Equal(stored, Data.GetProperties(document, DiscussionDocument.Attributes.Discussion.Tag)[0].Value.GetbinVal());
+        }
     }
 }
