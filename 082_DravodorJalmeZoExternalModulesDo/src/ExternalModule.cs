@@ -29,6 +29,7 @@ namespace Dravodor.JalmeZo.ExternalModules.DocumentDiscussion
          if (licenseValue == null)
             throw new ApplicationException(Resource.LicenseViolation);
 
+         Disposable.TryDisposeAndClear(ref _InternalManager);
          _InternalManager = new DiscussionManagerInternal(session);
 
          return new ServerSession(internalSession, locationString, this);
