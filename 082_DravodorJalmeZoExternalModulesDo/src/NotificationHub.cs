@@ -38,10 +38,16 @@ namespace Dravodor.JalmeZo.ExternalModules.DocumentDiscussion
             int key = notificable.GetHashCode();
             NotificableHolder holder = new NotificableHolder(userID, notificable);
 
+            object count;
+            if (!_Subscribers.ContainsKey(key) || !_SubscriberUsers.TryGetValue(userID, out count))
+            {
+               _SubscriberUsers.TryGetValue(userID, out count);
+               _SubscriberUsers[userID] = (count == null ? 0 : (int)count) + 1;
+            }
+
             _Subscribers[key] = holder;
-            // User set is kept apart from callbacks; removing one callback removes the user even
-            // if another of that user's callbacks remains.
-            _SubscriberUsers[userID] = null;
+            // User set is kept apart from callbacks and counts each user's callbacks; the user
+            // stays until the last of them is removed.
          }
       }
 
@@ -52,7 +58,16 @@ namespace Dravodor.JalmeZo.ExternalModules.DocumentDiscussion
             int key = notificable.GetHashCode();
 
             _Subscribers.Remove(key);
-            _SubscriberUsers.Remove(userID);
+
+            object count;
+            if (_SubscriberUsers.TryGetValue(userID, out count))
+            {
+               int left = (count == null ? 0 : (int)count) - 1;
+               if (left > 0)
+                  _SubscriberUsers[userID] = left;
+               else
+                  _SubscriberUsers.Remove(userID);
+            }
          }
       }
 
