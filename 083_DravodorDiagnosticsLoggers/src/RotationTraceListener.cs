@@ -378,7 +378,13 @@ namespace Dravodor.Diagnostics.Loggers {
 					exception = ex;
 				}
 
-				_MaintainArchive();
+				try {
+					_MaintainArchive();
+				} catch (Exception ex) {
+					if (exception == null) {
+						exception = ex;
+					}
+				}
 
 				// Clearing these makes the next check start a new age period and run right away.
 				_LogCreationTime = null;
