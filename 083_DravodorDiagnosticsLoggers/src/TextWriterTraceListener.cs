@@ -83,12 +83,12 @@ namespace Dravodor.Diagnostics.Loggers
 
 		public override void WriteLine(object o)
 		{
-			_Log(o.ToString());
+			_Log(Convert.ToString(o));
 		}
 
 		public override void WriteLine(object o, string category)
 		{
-			_Log(o.ToString());
+			_Log(Convert.ToString(o));
 		}
 
 		public override void WriteLine(string message)
