@@ -63,7 +63,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Connection.ChannelProviders
             if (CORBAChannelRegistered)
                 return;
 
-            lock (this)
+            lock (ChannelLock)
             {
                 if (CORBAChannelRegistered)
                     return;
@@ -127,6 +127,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Connection.ChannelProviders
         }
 
         private static Boolean CORBAChannelRegistered = false;
+        private static readonly Object ChannelLock = new Object();
         private IiopChannel _Channel;
     }
 }
