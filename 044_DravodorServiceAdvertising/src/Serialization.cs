@@ -26,6 +26,10 @@ namespace Dravodor.ServiceAdvertising
                     {
                         s = s.Remove(start, end - start + 1);
                     }
+                    else
+                    {
+                        s = s.Remove(start).TrimEnd(',');
+                    }
                 }
             }
 

@@ -41,6 +41,10 @@ public static class DataSerialization
                 {
                     s = s.Remove(i, j - i + 1);
                 }
+                else
+                {
+                    s = s.Remove(i).TrimEnd(',');
+                }
             }
         }
 

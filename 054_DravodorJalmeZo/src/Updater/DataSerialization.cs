@@ -48,6 +48,8 @@ namespace Dravodor.JalmeZo.Updater
           int endIndex = s.IndexOf(',', x);
           if (endIndex != -1)
             s = s.Remove(x, endIndex - x + 1);
+          else
+            s = s.Remove(x).TrimEnd(',');
         }
       }
       /// <summary>
