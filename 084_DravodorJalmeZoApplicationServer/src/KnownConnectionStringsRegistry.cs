@@ -152,6 +152,7 @@ public static class KnownConnectionStringsRegistry
                     throw new ArgumentException(Resource.UnknownNameOfKnownServer, "name");
 
                 Registry[name] = connectionString;
+                Invalidate();
             }
         }
 
@@ -349,7 +350,7 @@ public static class KnownConnectionStringsRegistry
                         StringComparer.OrdinalIgnoreCase
                     );
                 foreach (KeyValuePair<string, string> entry in machineDict)
-                    dict.Add(entry.Key, new ConnectionStringAndScope(entry.Value, Scope.Machine));
+                    dict[entry.Key] = new ConnectionStringAndScope(entry.Value, Scope.Machine);
 
                 foreach (KeyValuePair<string, string> entry in userDict)
                 {
@@ -386,7 +387,7 @@ public static class KnownConnectionStringsRegistry
             if (newName != null)
             {
                 ValidateName(newName);
-                if (Contains(newName))
+                if (newName != name && Contains(newName))
                     throw new ArgumentException(String.Format(Resource.ConnectionStringWithNameExists, newName), "newName");
             }
 
