@@ -50,7 +50,6 @@ public class ObjectReferenceProxy: RealProxy, IRemotingTypeInfo
         _Disabled = _IdentityObjectPropertyInfo == null ||
                     _IdentityType               == null ||
                     _IdentityChannelSinkFieldInfo == null;
-        _Disabled = true;
         if (_Disabled)
         {
             TraceSource.Instance.TraceError("Dravodor.JalmeZo.ApplicationServer.Connection.ObjectReferenceProxy will be disabled due to initialization failure.");
