@@ -22,18 +22,21 @@ namespace Dravodor.JalmeZo.ApplicationServer.Connection
                 return;
 
             //build the origin string
-            Process process = Process.GetCurrentProcess();
             Thread thread = Thread.CurrentThread;
-            String origin = String.Format
-            (
-                "fdorg://{0}/{1}({2}):{3}/{4}:{5}",
-                Environment.MachineName,
-                process.MainModule.ModuleName,
-                process.MainModule.FileVersionInfo.ProductVersion,
-                process.Id,
-                thread.Name ?? String.Empty,
-                thread.ManagedThreadId
-            );
+            String origin;
+            using (Process process = Process.GetCurrentProcess())
+            {
+                origin = String.Format
+                (
+                    "fdorg://{0}/{1}({2}):{3}/{4}:{5}",
+                    Environment.MachineName,
+                    process.MainModule.ModuleName,
+                    process.MainModule.FileVersionInfo.ProductVersion,
+                    process.Id,
+                    thread.Name ?? String.Empty,
+                    thread.ManagedThreadId
+                );
+            }
             try
             {
                 // A failure here is only traced, and the login goes on.
