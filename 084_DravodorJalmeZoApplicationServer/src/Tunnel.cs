@@ -120,6 +120,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Connection
                     catch { }
 
                     _Exited = true;
+                    _Process.Dispose();
                     _Process = null;
 
                     remove = true;
@@ -140,7 +141,11 @@ namespace Dravodor.JalmeZo.ApplicationServer.Connection
 
             // set state
             lock (this)
+            {
+                if (_Process != null)
+                    _Process.Dispose();
                 _Process = null;
+            }
             // Volatile so WaitForSetup sees the change without taking a lock.
             _Exited = true;
         }
@@ -153,10 +158,13 @@ namespace Dravodor.JalmeZo.ApplicationServer.Connection
             // wait for while tunnel is setting up
             Boolean created = false;
             Exception error = null;
-            // Up to 10 pings with no pause between them; the first ping that returns counts as
-            // setup done.
+            // Up to 10 pings with a pause of 1000 ms between them; the first ping that returns
+            // counts as setup done.
             for (Int32 i = 0; i < 10; i++)
             {
+                if (i > 0)
+                    Thread.Sleep(1000);
+
                 if (_Exited)
                     break;
 
