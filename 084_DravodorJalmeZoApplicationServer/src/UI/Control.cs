@@ -295,7 +295,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Connection.UI
 					return connectionStringsSupplier.ConnectionString;
 				string server = ServerComboBox.Text;
 				int serverIndex =
-					ServerComboBox.FindString(server);
+					ServerComboBox.FindStringExact(server);
 				if (-1 != serverIndex)
 				{
 					// Selecting the matched item changes the combo box selection as a side effect
