@@ -90,8 +90,11 @@ namespace Dravodor.JalmeZo.ApplicationServer.Connection.UI.ControlInternals.Serv
 			get
 			{
 				// Built once and cached. It is not serialized, so it is rebuilt after
-				// deserialization. Needs at least one channel, because KnownChannels[0] throws on
-				// a null or empty array.
+				// deserialization. A server with no channel gives an empty string.
+				if(KnownChannels == null || KnownChannels.Length == 0)
+				{
+					return String.Empty;
+				}
 				if(_ConnectionString == null)
 				{
 					string url = KnownChannels[0].URL;
@@ -109,10 +112,14 @@ namespace Dravodor.JalmeZo.ApplicationServer.Connection.UI.ControlInternals.Serv
 								{
 									url = Utility.ReplaceRegexGroup(url, aboutHost, "localhost");
 								}
-								else
+								else if(!String.IsNullOrEmpty(_DisplayAddress))
 								{
 									// 2011.08.24. просто подменили адрес на имя машины
 									url = Utility.ReplaceRegexGroup(url, aboutHost, _DisplayAddress);
+								}
+								else if(Address != null)
+								{
+									url = Utility.ReplaceRegexGroup(url, aboutHost, Address);
 								}
 							}
 						}

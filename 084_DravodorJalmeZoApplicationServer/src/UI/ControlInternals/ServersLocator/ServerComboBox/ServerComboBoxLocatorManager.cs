@@ -59,6 +59,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Connection.UI.ControlInternals.Serv
 		public string ConnectionString {
 			get {
 				// Built once and cached; not serialized, so it is rebuilt after deserialization.
+				if(KnownChannels == null || KnownChannels.Length == 0) return string.Empty;
 				if(_ConnectionString == null) {
 					string url = KnownChannels[0].URL;
 					// IPC URLs carry no network host, so they are used unchanged.
@@ -70,7 +71,8 @@ namespace Dravodor.JalmeZo.ApplicationServer.Connection.UI.ControlInternals.Serv
 								// A server on this machine is reached through localhost rather
 								// than its advertised host name.
 								if(_LocalAddress) url = Utility.ReplaceRegexGroup(url, host, "localhost");
-								else url = Utility.ReplaceRegexGroup(url, host, _DisplayAddress);
+								else if(!string.IsNullOrEmpty(_DisplayAddress)) url = Utility.ReplaceRegexGroup(url, host, _DisplayAddress);
+								else if(Address != null) url = Utility.ReplaceRegexGroup(url, host, Address);
 							}
 						}
 					}
