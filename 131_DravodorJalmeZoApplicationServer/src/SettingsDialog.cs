@@ -33,8 +33,8 @@ namespace Dravodor.JalmeZo.ApplicationServer.Connection.UI.ControlInternals
 			}
 		}
 		/// <summary>
-		/// Save errors are only shown in a message box. The dialog still closes, because the OK
-		/// button's DialogResult is OK.
+		/// Save errors are shown in a message box, and the dialog stays open: the OK button's
+		/// DialogResult is reset.
 		/// </summary>
 		private void _OKButton_Click(object sender, EventArgs e)
 		{
@@ -45,6 +45,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Connection.UI.ControlInternals
 			catch(Exception e2)
 			{
 				MessageBox.Show(e2.ToString(), Resource.Error, MessageBoxButtons.OK, MessageBoxIcon.Error);
+				DialogResult = DialogResult.None;
 			}
 		}
 	}

@@ -52,8 +52,9 @@ namespace Dravodor.JalmeZo.ApplicationServer.Connection.UI.ControlInternals
       }
       catch (Exception ex)
       {
-        // The OK button carries DialogResult.OK, so the dialog closes even after a failed save.
+        // The OK button carries DialogResult.OK, so the result is reset to keep the dialog open after a failed save.
         MessageBox.Show(ex.ToString(), Resource.Error, MessageBoxButtons.OK, MessageBoxIcon.Error);
+        this.DialogResult = DialogResult.None;
       }
     }
   }
