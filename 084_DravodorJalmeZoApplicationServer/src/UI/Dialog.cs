@@ -211,6 +211,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Connection.UI
                         _FocusedControlBeforeConnecting = this.ActiveControl;
 
                     ActiveControl = dialogCancelButton;
+                    connectButton.Enabled = false;
 
                     // Toggling Enabled with DoEvents between the steps lets the progress animation
                     // repaint before the wait starts.
@@ -298,7 +299,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Connection.UI
 			{
 				Exception exception;
 
-				FD.IUserSession userSession;
+				FD.IUserSession userSession = null;
 
 				try
 				{
@@ -363,6 +364,9 @@ namespace Dravodor.JalmeZo.ApplicationServer.Connection.UI
 				}
 				catch(Exception e)
 				{
+					// A failed release is ignored, so the error is still reported.
+					if (userSession != null && userSession != _UserSession)
+						try { userSession.Destroy(); } catch { }
 					exception = e;
 				}
 
@@ -436,6 +440,8 @@ namespace Dravodor.JalmeZo.ApplicationServer.Connection.UI
 						return;
 					};
 			
+			if (!connectButton.Enabled)
+				return;
 			_Connecting = true;
             _ConnectionThread = new Dravodor.JalmeZo.ThreadManagement.MonitoredThread(new ParameterizedThreadStart(_ConnectionThreadProcedure), "JalmeZo Connection Dialog");
             _ConnectionThread.IsBackground = true;
