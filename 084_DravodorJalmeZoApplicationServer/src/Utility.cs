@@ -78,14 +78,13 @@ namespace Dravodor.JalmeZo.ApplicationServer.Connection
                 // any of the network interface of this machine
                 // is in subnet with address and is not masked
                 {
-                    // Every collected mask is tried against every collected network, not only the
-                    // network from the same interface.
+                    // Each collected mask is tried only against the network from the same interface
+                    // address.
                     for (Int32 i = 0; i < lanIPMasks.Count; i++)
                     {
                         IPAddress bitwiseAnd = new IPAddress(lanIPMasks[i].Address & address.Address);
-                        foreach (IPAddress aLanIPNet in lanIPNets)
-                            if (bitwiseAnd.Equals(aLanIPNet))
-                                return true;
+                        if (bitwiseAnd.Equals(lanIPNets[i]))
+                            return true;
                     }
                 }
             }
