@@ -48,8 +48,12 @@ namespace Dravodor.JalmeZo.ExternalModules.EmailNotifications
                     if (id.IsEmptyOrUnspecified())
 						continue;
                     // A null value marks the name as not yet loaded. Adding an ID that is already
-                    // present resets its name to null.
-                    _IDsToNames[id] = null;
+                    // present keeps its name.
+                    if (!_IDsToNames.ContainsKey(id))
+                    {
+                        _IDsToNames[id] = null;
+                        _NamesLoaded = false;
+                    }
                 }
             }
         }
@@ -59,8 +63,8 @@ namespace Dravodor.JalmeZo.ExternalModules.EmailNotifications
         {
             lock(_LockRoot)
             {
-                // Names load in one batch, only once. IDs added after the first GetName stay null
-                // and are never fetched.
+                // Names load in one batch. IDs added after a load mark the names for reloading on
+                // the next GetName.
                 if (_NamesLoaded)
                     return;
                 if (_IDsToNames.Count > 0)
