@@ -318,7 +318,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EmailNotifications.EmailSend
                 var awrs = objectDataManager.GetProperties(taskTypeID, TaskPropertyTags.TaskSubsystem_TaskType.Notification);
                 // Only the first returned property is checked. If the type lacks the Notification
                 // flag, isNotification stays false and the wording falls back to Resources.Task.
-                if (awrs != null && DS.TPropertyTagExtensions.IsEquals(awrs[0].PropertyTag, TaskPropertyTags.TaskSubsystem_TaskType.Notification))
+                if (awrs != null && awrs.Length > 0 && DS.TPropertyTagExtensions.IsEquals(awrs[0].PropertyTag, TaskPropertyTags.TaskSubsystem_TaskType.Notification))
                 {
                     isNotification = awrs[0].Value.GetbVal();
                 }
@@ -369,7 +369,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EmailNotifications.EmailSend
                 taskName = objectDataManager.GetObjectDisplayName(taskTypeID);
 
                 var awrs = objectDataManager.GetProperties(taskTypeID, TaskPropertyTags.TaskSubsystem_TaskType.Notification);
-                if (awrs != null && DS.TPropertyTagExtensions.IsEquals(awrs[0].PropertyTag, TaskPropertyTags.TaskSubsystem_TaskType.Notification))
+                if (awrs != null && awrs.Length > 0 && DS.TPropertyTagExtensions.IsEquals(awrs[0].PropertyTag, TaskPropertyTags.TaskSubsystem_TaskType.Notification))
                 {
                     isNotification = awrs[0].Value.GetbVal();
                 }
@@ -425,15 +425,17 @@ namespace Dravodor.JalmeZo.ExternalModules.EmailNotifications.EmailSend
                     using (var sourceDataStream = _Session.ObjectDataManager.UpdateBinaryStream(messageOID, bodyTag, BinaryStreamAccessMode.Read))
                     {
                         byte[] buffer = new byte[sourceDataStream.Length];
-                        sourceDataStream.Read(buffer, 0, buffer.Length);
-                        body = codePage.GetString(buffer);
+                        int offset = 0, read;
+                        while (offset < buffer.Length && (read = sourceDataStream.Read(buffer, offset, buffer.Length - offset)) > 0)
+                            offset += read;
+                        body = codePage.GetString(buffer, 0, offset);
                     }
                 }
                 catch (Exception ex)
                 {
-                    // A read failure puts the exception message into the body. Because it is
-                    // non-empty, it is then processed and written back as the message text.
-                    body = ex.Message;
+                    // A read failure is traced and rethrown, so no message is sent.
+                    TraceSources.Main.Instance.TraceError(ex.Message);
+                    throw;
                 }
 
                 if (!string.IsNullOrEmpty(body))
@@ -452,8 +454,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EmailNotifications.EmailSend
                         linkedDocumentName = _HtmlEncode(linkedDocumentName);
                     }
 
-                    // Standard Replacer macros are expanded before the task-specific ones; this
-                    // runs only in the code-page branch.
+                    // Standard Replacer macros are expanded before the task-specific ones.
                     body = Replacer.ReplaceTextByMacros(_Session.ObjectDataManager, body, objectOID);
 
                     body = body.Replace(TemplateTaskType, typeOfTask);
@@ -479,7 +480,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EmailNotifications.EmailSend
                     }
                 }
                 catch
-                { }
+                { throw; }
             }
             else
             {
@@ -493,11 +494,25 @@ namespace Dravodor.JalmeZo.ExternalModules.EmailNotifications.EmailSend
                 }
                 catch (Exception ex)
                 {
-                    body = ex.Message;
+                    TraceSources.Main.Instance.TraceError(ex.Message);
+                    throw;
                 }
 
                 if (!string.IsNullOrEmpty(body))
                 {
+                    if (isHtmlMessage)
+                    {
+                        typeOfTask = _HtmlEncode(typeOfTask);
+                        authorName = _HtmlEncode(authorName);
+                        taskContent = _HtmlEncode(taskContent);
+                        hyperLinkOnTask = _HtmlEncode(hyperLinkOnTask);
+                        term = _HtmlEncode(term);
+                        folderName = _HtmlEncode(folderName);
+                        linkedDocumentName = _HtmlEncode(linkedDocumentName);
+                    }
+
+                    body = Replacer.ReplaceTextByMacros(_Session.ObjectDataManager, body, objectOID);
+
                     body = body.Replace(TemplateTaskType, typeOfTask);
                     body = body.Replace(TemplateAuthorName, authorName);
                     body = body.Replace(TemplateTaskContent, taskContent);
@@ -524,7 +539,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EmailNotifications.EmailSend
                         targetDataStream.SetLength(memoryStream.Length);
                     }
                 }
-                catch { }
+                catch { throw; }
             }
         }
 
