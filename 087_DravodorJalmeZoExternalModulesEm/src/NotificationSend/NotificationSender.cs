@@ -136,7 +136,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EmailNotifications.NotificationSend
                 taskTypeName = obj.GetObjectDisplayName(taskTypeID);
                 
                 ObjectProperty[] props = obj.GetProperties(taskTypeID, new TPropertyTag[] { EDMS.Schema.PropertyTags.TaskSubsystem_TaskType.Notification });
-                if(props != null)
+                if(props != null && props.Length > 0)
                 {
                     if(props[0].PropertyTag.IsEquals(EDMS.Schema.PropertyTags.TaskSubsystem_TaskType.Notification))
                         isNotification = props[0].Value.GetbVal();
