@@ -1,5 +1,6 @@
 using Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting;
 using Dravodor.JalmeZo.Messaging.MailMessageAdapting;
+using System.Collections.Generic;
 using Xunit;
 
 public class AddressAndTypeTests
@@ -14,5 +15,17 @@ public class AddressAndTypeTests
         Assert.True(to == sameTo);
         Assert.Equal(to.GetHashCode(), sameTo.GetHashCode());
         Assert.False(to == cc);
+    }
+
+    [Fact]
+    public void RecipientsWithoutAddressTypeAreDeduplicated()
+    {
+        var set = new HashSet<AddressAndType>
+        {
+            new AddressAndType { Address = "ann@example.org", RecipientType = RecipientType.To },
+            new AddressAndType { Address = "ANN@example.org", RecipientType = RecipientType.To }
+        };
+
+        Assert.Single(set);
     }
 }

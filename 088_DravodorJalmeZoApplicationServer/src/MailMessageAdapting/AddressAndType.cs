@@ -82,8 +82,8 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting
 		{
 			// RecipientType is left out of the hash; equal objects still hash alike, and items
 			// differing only by recipient type fall in the same bucket. A null Address or
-			// AddressType throws ArgumentNullException, so both must be set.
-			return StringComparer.CurrentCultureIgnoreCase.GetHashCode(Address) ^ StringComparer.CurrentCultureIgnoreCase.GetHashCode(AddressType);
+			// AddressType hashes as 0.
+			return (Address == null ? 0 : StringComparer.CurrentCultureIgnoreCase.GetHashCode(Address)) ^ (AddressType == null ? 0 : StringComparer.CurrentCultureIgnoreCase.GetHashCode(AddressType));
 		}
 
 		/// <summary>

@@ -84,10 +84,10 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting
         public override int GetHashCode()
         {
             // Uses the same culture-insensitive casing as Equals, so equal instances hash alike.
-            // RecipientType is left out; to/cc copies of one address share a hash. Address and
-            // AddressType must be non-null here.
-            return StringComparer.CurrentCultureIgnoreCase.GetHashCode(this.Address) ^
-                    StringComparer.CurrentCultureIgnoreCase.GetHashCode(this.AddressType);
+            // RecipientType is left out; to/cc copies of one address share a hash. A null
+            // Address or AddressType hashes as 0.
+            return (this.Address == null ? 0 : StringComparer.CurrentCultureIgnoreCase.GetHashCode(this.Address)) ^
+                    (this.AddressType == null ? 0 : StringComparer.CurrentCultureIgnoreCase.GetHashCode(this.AddressType));
         }
 
         public static bool operator ==(AddressAndType a, AddressAndType b)
