@@ -165,7 +165,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting.TNEF.
 
 						// Caller-supplied exclusions are checked before any stream is opened, so
 						// excluded properties are skipped without being read.
-						if (_MAPITagsExcluded != null && _MAPITagsExcluded.Contains(tPropertyTag))
+						if ((_MAPITagsExcluded != null && _MAPITagsExcluded.Contains(tPropertyTag)) || ExcludeTags.ContainsKey(tPropertyTag))
 						{
 							continue;
 						}
@@ -206,8 +206,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting.TNEF.
 
 						DS.ObjectProperty objectProperty = new DS.ObjectProperty();
 
-						// Checked only here, so binary properties written above are not filtered
-						// by ExcludeTags.
+						// Server-managed properties are not stored.
 						if (ExcludeTags.ContainsKey(tPropertyTag))
 						{
 							continue;

@@ -174,7 +174,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting.TNEF.
                     TPropertyTag tPropertyTag = Converters.PropertyTag.FromInt32((int)tnefReader.PropertyReader.PropertyTag);
                     // The caller's exclusion list applies only to properties that have a numeric
                     // ID. Named properties are not checked against it.
-                    if (_MAPITagsExcluded != null && _MAPITagsExcluded.Contains(tPropertyTag))
+                    if ((_MAPITagsExcluded != null && _MAPITagsExcluded.Contains(tPropertyTag)) || ExcludeTags.ContainsKey(tPropertyTag))
                         continue;
 
                     // String8 values whose IDs fall in the binary-capable ranges are written as a
@@ -202,9 +202,8 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting.TNEF.
                     else
                     {
                         ObjectProperty objectProperty = new ObjectProperty();
-                        // System-managed properties are skipped here. Only this branch checks the
-                        // list, so binary and string8-as-binary values with these tags still get
-                        // written.
+                        // System-managed properties are skipped, here and before the binary
+                        // branches above.
                         if (ExcludeTags.ContainsKey(tPropertyTag))
                             continue;
 
