@@ -105,8 +105,10 @@ namespace Dravodor.JalmeZo.ApplicationServer.ExternalModules.Implementation {
                 ServerSessionBase serverSession;
                 // Sessions are found by location string, not by user session; only a string passed
                 // to Start and not yet stopped is accepted, otherwise ArgumentException.
-                if (!_ServerSessions.TryGetValue(externalModuleLocationString, out serverSession))
-                    throw new ArgumentException("ExternalModuleLocationString");
+                lock (this) {
+                    if (!_ServerSessions.TryGetValue(externalModuleLocationString, out serverSession))
+                        throw new ArgumentException("ExternalModuleLocationString");
+                }
 
                 return serverSession.GetInterface(userSession, interfaceName);
             }
