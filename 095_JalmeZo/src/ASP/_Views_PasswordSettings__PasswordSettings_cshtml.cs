@@ -121,7 +121,7 @@ WriteLiteral(" class=\"form-group labelLessWeight\"");
 
 WriteLiteral(">\r\n\t\t<label");
 
-WriteLiteral(" for=\"passwordcurrent\"");
+WriteLiteral(" for=\"CurrentPasswordSetting\"");
 
 WriteLiteral(" class=\"col-sm-3 control-label\"");
 
@@ -153,7 +153,7 @@ WriteLiteral(" class=\"form-group labelLessWeight\"");
 
 WriteLiteral(">\r\n\t\t<label");
 
-WriteLiteral(" for=\"password1\"");
+WriteLiteral(" for=\"NewPasswordSetting\"");
 
 WriteLiteral(" class=\"col-sm-3 control-label\"");
 
@@ -185,7 +185,7 @@ WriteLiteral(" class=\"form-group labelLessWeight\"");
 
 WriteLiteral(">\r\n\t\t<label");
 
-WriteLiteral(" for=\"password2\"");
+WriteLiteral(" for=\"ConfirmPasswordSetting\"");
 
 WriteLiteral(" class=\"col-sm-3 control-label\"");
 
