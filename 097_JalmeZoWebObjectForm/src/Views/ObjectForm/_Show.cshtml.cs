@@ -500,8 +500,8 @@ WriteLiteral("\r\n\n");
 
             
             #line 273 "..\..\Views\ObjectForm\_Show.cshtml"
- 			using (Ajax.BeginForm(Model.IsNew ? "Create" : "Show", "ObjectForm", null, refreshOpts, 
-																		 new { Id = refreshId, Area = "ObjectForm", BackState = "true", OID = (Model as ObjectModel).ObjectOID})) {
+ 			using (Ajax.BeginForm(Model.IsNew ? "Create" : "Show", "ObjectForm", new { Area = "ObjectForm", BackState = "true", OID = (Model as ObjectModel).ObjectOID }, refreshOpts, 
+																		 new { Id = refreshId })) {
 				
             
             #line default
