@@ -29,6 +29,7 @@ namespace Dravodor.JalmeZo.DigitalSignature.Plugin
                 this._ExpirationDateTextBox.Text = this._SerialNumberTextBox.Text = string.Empty;
 
             this._ClearButton.Enabled = false;
+            this._UserCert = this._UserCertNew = null;
 
             // The display name is not read here; when a stored certificate exists it is parsed
             // with updateName false, so the saved name is left as it is.
