@@ -79,6 +79,7 @@ namespace Dravodor.JalmeZo.DigitalSignature.Plugin
             }
             // Subscribed after _CurrentName is set, so the handler always has the loaded name to
             // pass on.
+            _UnadviceEvents();
             _AdviceEvents();
         }
 
