@@ -120,6 +120,7 @@ namespace Dravodor.JalmeZo.DigitalSignature.Plugin.Extract
 			{
 				_FilePathTextBox.Text = fd.SelectedPath;
 			}
+			fd.Dispose();
 
 			// Runs even when the browser is cancelled, to refresh the OK state.
 			_ValidateControls(false);
