@@ -421,6 +421,13 @@ namespace Dravodor.JalmeZo.DigitalSignature.Plugin
                 }             
             }
 
+            if (_DocumentsForm != null)
+            {
+                IObjectContainerInplaceForm documentsForm = _DocumentsForm.InplaceForm as IObjectContainerInplaceForm;
+                if (documentsForm != null)
+                    documentsForm.ObjectContainerView.SelectionChanged -= new EventHandler(ObjectContainerView_SelectionChanged);
+            }
+
             if (_FormsView != null)
             {
                 _FormsView = null;
