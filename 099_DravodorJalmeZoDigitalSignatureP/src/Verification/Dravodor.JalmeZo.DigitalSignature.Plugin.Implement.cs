@@ -136,6 +136,7 @@ namespace Dravodor.JalmeZo.DigitalSignature.Plugin.Verification
 
 		public void ThreadProc(object parentObject)
 		{
+			bool summaryRaised = false;
 			try
 			{
 				if (null == _Signatures)
@@ -245,12 +246,13 @@ namespace Dravodor.JalmeZo.DigitalSignature.Plugin.Verification
 					// handlers.
 					_Thread = null;
 				}
+				summaryRaised = true;
 				_FireSignaturesVerified(complexCheckState);
 			}
 			catch (ThreadAbortException)
 			{
-				// Abort and interrupt are rethrown. Any other failure is swallowed, and no summary
-				// event is raised.
+				// Abort and interrupt are rethrown. Any other failure is swallowed, and an Invalid
+				// summary event is raised if none was raised yet.
 				throw;
 			}
 			catch (ThreadInterruptedException)
@@ -259,6 +261,20 @@ namespace Dravodor.JalmeZo.DigitalSignature.Plugin.Verification
 			}
 			catch
 			{
+				if (!summaryRaised)
+				{
+					lock (this)
+					{
+						_Thread = null;
+					}
+					try
+					{
+						_FireSignaturesVerified(SignatureState.Invalid);
+					}
+					catch
+					{
+					}
+				}
 			}
 			finally
 			{
@@ -355,6 +371,7 @@ namespace Dravodor.JalmeZo.DigitalSignature.Plugin.Verification
 		{
 			lock (this)
 			{
+				disposed = true;
 				if (null != _Thread)
 				{
 					_Thread.Abort();

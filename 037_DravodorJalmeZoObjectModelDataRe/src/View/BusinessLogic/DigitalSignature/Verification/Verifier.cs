@@ -96,9 +96,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Dig
 			}
 			catch (Exception)
 			{
-				// A failure outside a single signature's check (no session, no provider) ends the
-				// run without a summary; the state read so far stays.
-				return;
+				// A failure outside a single signature's check (no session, no provider, a handler
+				// that throws) ends the run with an Invalid summary; the state read so far stays.
+				total = SignatureState.Invalid;
 			}
 			finally
 			{
