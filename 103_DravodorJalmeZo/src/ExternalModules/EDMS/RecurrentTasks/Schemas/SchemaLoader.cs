@@ -76,11 +76,8 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RecurrentTasks.Schemas
 				Schema.Library.Objects.LibraryOID, Schema.Library.Attributes.ConvertationOldRemindersDone.Tag);
 			// Any property present under the done flag's tag, whatever its value, means the
 			// migration already ran.
-			if (libraryObjectArray == null)
-			{
-				return;
-			}
-			if (libraryObjectArray[0].PropertyTag.IsEquals(
+			if (libraryObjectArray != null && libraryObjectArray.Length > 0
+				&& libraryObjectArray[0].PropertyTag.IsEquals(
 				Schema.Library.Attributes.ConvertationOldRemindersDone.Tag))
 			{
 				return;
