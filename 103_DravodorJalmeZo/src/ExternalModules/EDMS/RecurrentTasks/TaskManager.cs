@@ -145,9 +145,9 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RecurrentTasks
 			{
 				lincedDocumentOID = reminderObjectArray[0].Value.GetoidVal();
 			}
-			// This name is taken from the linked document, not from a user, and it fills the
+			// This name is taken from the owner, and it fills the
 			// author slot of the starting message.
-			string autorName = objectDataManager.GetObjectDisplayName(lincedDocumentOID);
+			string autorName = objectDataManager.GetObjectDisplayName(autorOID);
 			string reminderName = taskOID.ToStringRepresentation();
 			if (reminderObjectArray[9].PropertyTag.IsEquals(PropertyTags.DisplayName))
 			{
