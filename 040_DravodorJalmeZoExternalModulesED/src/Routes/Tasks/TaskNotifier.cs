@@ -32,7 +32,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RoutingDocuments.Routes.Tasks
             {
                 if (_Subscribers.Count == 0)
                     return ;
-                foreach (var subscriber in _Subscribers)
+                foreach (var subscriber in new List<ITaskNotificable>(_Subscribers))
                 {
                     try
                     {

@@ -44,7 +44,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RecurrentTasks
                 {
                     return;
                 }
-                foreach (IRecurrentTaskNotificable notificabler in this._Subscribers)
+                foreach (IRecurrentTaskNotificable notificabler in new List<IRecurrentTaskNotificable>(this._Subscribers))
                 {
                     try
                     {
