@@ -31,6 +31,12 @@ namespace Dravodor.JalmeZo.ExternalModules.CalculatedFields
         /// </summary>
         private Dictionary<DS.OID, AttributeDescription[]> _AttributeOIDOnItsDepending = new Dictionary<OID, AttributeDescription[]>();
 
+        /// <summary>
+        /// Calculated fields on the chain currently being followed on this thread.
+        /// </summary>
+        [ThreadStatic]
+        private static List<TPropertyTag> _RecalculationPath;
+
 	    #endregion
 
 		public Controller(Dravodor.JalmeZo.ApplicationServer.ISession session)
@@ -218,13 +224,13 @@ namespace Dravodor.JalmeZo.ExternalModules.CalculatedFields
                                         if (variable.ValueType == VariableType.Int)
                                         {
                                             if (formulaAttributes[0].Tag.Type == 2)
-                                                calculatedProperty.Value.SetiVal((short)variable.Value);
+                                                calculatedProperty.Value.SetiVal(Convert.ToInt16(variable.Value));
 
                                             if (formulaAttributes[0].Tag.Type == 3)
-                                                calculatedProperty.Value.SetlVal((int)variable.Value);
+                                                calculatedProperty.Value.SetlVal(Convert.ToInt32(variable.Value));
 
                                             if (formulaAttributes[0].Tag.Type == 20)
-                                                calculatedProperty.Value.SetliVal((long)variable.Value);
+                                                calculatedProperty.Value.SetliVal(Convert.ToInt64(variable.Value));
                                         }
 
                                         if (variable.ValueType == VariableType.Float)
@@ -273,8 +279,8 @@ namespace Dravodor.JalmeZo.ExternalModules.CalculatedFields
         /// Like the method above, but it feeds the current values of the formula's scalar
         /// dependencies in as variables and only handles formulas whose attribute belongs to the
         /// parent's category. It calls itself for each field it recalculates, so a chain of
-        /// calculated fields is followed down to its end. A cycle between fields would repeat
-        /// without end.
+        /// calculated fields is followed down to its end. A cycle between fields is followed only
+        /// until a field already on the current chain comes up again.
         /// </summary>
         private void _RecalculationValueForDependenceField(OID parentObjectId, TPropertyTag containerPropertyTag, OID parentObjectCategoryOID)
         {
@@ -402,13 +408,13 @@ namespace Dravodor.JalmeZo.ExternalModules.CalculatedFields
                                                 if (variable.ValueType == VariableType.Int)
                                                 {
                                                     if (formulaAttributes[0].Tag.Type == 2)
-                                                        calculatedProperty.Value.SetiVal((short)variable.Value);
+                                                        calculatedProperty.Value.SetiVal(Convert.ToInt16(variable.Value));
 
                                                     if (formulaAttributes[0].Tag.Type == 3)
-                                                        calculatedProperty.Value.SetlVal((int)variable.Value);
+                                                        calculatedProperty.Value.SetlVal(Convert.ToInt32(variable.Value));
 
                                                     if (formulaAttributes[0].Tag.Type == 20)
-                                                        calculatedProperty.Value.SetliVal((long)variable.Value);
+                                                        calculatedProperty.Value.SetliVal(Convert.ToInt64(variable.Value));
                                                 }
 
                                                 if (variable.ValueType == VariableType.Float)
@@ -448,7 +454,22 @@ namespace Dravodor.JalmeZo.ExternalModules.CalculatedFields
             {
                 foreach (AttributeDescription attribute in recalculationsCount)
                 {
-                    _RecalculationValueForDependenceField(parentObjectId, attribute.Tag, parentObjectCategoryOID);
+                    if (_RecalculationPath == null)
+                        _RecalculationPath = new List<TPropertyTag>();
+
+                    if (_RecalculationPath.Any(tag => tag.IsEquals(attribute.Tag)) == true)
+                        continue;
+
+                    _RecalculationPath.Add(attribute.Tag);
+
+                    try
+                    {
+                        _RecalculationValueForDependenceField(parentObjectId, attribute.Tag, parentObjectCategoryOID);
+                    }
+                    finally
+                    {
+                        _RecalculationPath.RemoveAt(_RecalculationPath.Count - 1);
+                    }
                 }
             }
         }

@@ -71,6 +71,94 @@ public class CalculatedFieldsManagerTests
 		Assert.Throws<ApplicationException>(() => manager.TestFormulaForCalculatedField(Category, integer, "\"Weight\" * 2"));
 	}
 
+	// A calculated short field whose formula gives an integer: once a row is created in the container the
+	// formula depends on, the module's controller writes the new value on the parent object.
+	[Fact]
+	public void IntegerFormulaResultIsWrittenToAShortField()
+	{
+		var rows = new DS.TPropertyTag(DS.ptLong.ConstVal, 4);
+		var count = new DS.TPropertyTag(DS.ptI2.ConstVal, 5);
+		DS.OID parent = OIDs.FromString("00000004000000000000000000000000000000D1");
+		var written = new List<DS.ObjectProperty>();
+		bool deleted = false;
+		var categories = new Fake<IManager>((name, a) =>
+		{
+			if (name == "get_Attributes")
+				return new[] { Attribute };
+			if (name == "GetAttributeDescriptions")
+				return new[] { DS.OIDExtensions.IsEquals(((DS.OID[])a[0])[0], Attribute)
+					? new AttributeDescription { Tag = count, AttributeOID = Attribute }
+					: new AttributeDescription { Tag = rows, AttributeOID = Category } };
+			throw new NotSupportedException(name);
+		});
+		var data = new Fake<IObjectDataManager>((name, a) =>
+		{
+			var formula = new DS.ObjectProperty { PropertyTag = CalculatedField.Attributes.Formula.Tag };
+			formula.Value.SetstrVal("2+3");
+			switch (name)
+			{
+				case "get_CategoriesManager": return categories.Object;
+				case "GetProperties": return a[0] is DS.OID[] ? (object)new[] { new[] { formula } } : new[] { formula };
+				case "GetChildren": return new[] { Category };
+				case "BeginIgnoreObjectLocks": return null;
+				case "SetProperties": written.AddRange((DS.ObjectProperty[])a[1]); return null;
+				case "GetExistance": return true;
+				case "DeleteProperties": deleted = true; return null;
+			}
+			throw new NotSupportedException(name);
+		});
+		var session = new Fake<ISession>((name, a) => name == "get_ObjectDataManager" ? data.Object : throw new NotSupportedException(name));
+		var created = new DS.Events.ChildCreated { ParentObjectId = parent, ContainerPropertyTag = rows };
+		created.ParentObjectCategory.SetValueCategory(Category);
+		var info = new DS.Events.EventInfo();
+		info.SetaChildCreated(created);
+
+		new Controller(session.Object).OnRowsAdded(null, null, null, null, null, new[] { new DS.Events._Event { Info = info } });
+
+		Assert.False(deleted);
+		DS.ObjectProperty value = Assert.Single(written);
+		Assert.True(DS.TPropertyTagExtensions.IsEquals(count, value.PropertyTag));
+		Assert.Equal(5, value.Value.GetiVal());
+	}
+
+	// The sum of a 32-bit integer field over a document's rows: two rows of 2,000,000,000 give 4,000,000,000.
+	[Fact]
+	public void SumOfIntegerRowsGoesBeyondTheIntegerRange()
+	{
+		DS.OID document = OIDs.FromString("00000004000000000000000000000000000000D2");
+		DS.OID rowCategory = OIDs.FromString("00000004000000000000000000000000000000C2");
+		var amount = new DS.TPropertyTag(DS.ptLong.ConstVal, 6);
+		var categories = new Fake<IManager>((name, a) =>
+		{
+			if (name == "GetObjectCategory")
+				return Category;
+			if (name == "GetCategoryDescriptions")
+				return new[] { DS.OIDExtensions.IsEquals(((DS.OID[])a[0])[0], Category)
+					? new CategoryDescription { Attributes = new[] { new AttributeDescription { DisplayName = "Lines", Tag = new DS.TPropertyTag(DS.ptLong.ConstVal, 7), ContainedCategoryOID = rowCategory } } }
+					: new CategoryDescription { Attributes = new[] { new AttributeDescription { DisplayName = "Amount", Tag = amount } } } };
+			throw new NotSupportedException(name);
+		});
+		var data = new Fake<IObjectDataManager>((name, a) =>
+		{
+			var row = new DS.ObjectProperty { PropertyTag = amount };
+			row.Value.SetlVal(2000000000);
+			switch (name)
+			{
+				case "GetExistance": return true;
+				case "get_CategoriesManager": return categories.Object;
+				case "GetChildren": return new[] { Attribute, Category };
+				case "GetProperties": return new[] { new[] { row }, new[] { row } };
+			}
+			throw new NotSupportedException(name);
+		});
+		var session = new Fake<ISession>((name, a) => name == "get_ObjectDataManager" ? data.Object : throw new NotSupportedException(name));
+
+		var sum = Dravodor.JalmeZo.ExternalModules.CalculatedFields.Functions.Calculator.GetChildrenValues(session.Object, document, "Total", new[] { "Lines", "Amount" },
+			Dravodor.JalmeZo.ExternalModules.CalculatedFields.Functions.Calculator.Operation.Sum);
+
+		Assert.Equal(4000000000.0, (double)sum.Value);
+	}
+
 	class Fake<T> : RealProxy
 	{
 		readonly Func<string, object[], object> _Handler;
