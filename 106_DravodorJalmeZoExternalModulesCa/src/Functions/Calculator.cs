@@ -181,9 +181,9 @@ namespace Dravodor.JalmeZo.ExternalModules.CalculatedFields.Functions
                             Variable v = new Variable();
                             v.Name = fieldName;
                             v.ValueType = VariableType.Float;
-                            // The int total is unchecked, so it wraps around on overflow; for
-                            // example, two values of 2,000,000,000 sum to -294,967,296.
-                            int sum = 0;
+                            // The total is kept in a long, so many int values can be added
+                            // without wrapping around.
+                            long sum = 0;
                             for (int k = 0; k < intEqualToAttributeTag.Count; k++)
                             {
                                 sum += intEqualToAttributeTag[k];
