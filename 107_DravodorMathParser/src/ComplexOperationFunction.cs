@@ -135,8 +135,19 @@ namespace Dravodor.MathParser
                 throw new ApplicationException(Resource.InconsistentOperationsAndVariables);
             }
 
+            for (int i = 0; i < varOperations.Count; i++)
+            {
+                if (varOperations[i] == '^' && varBlocks[i].ValueType != VariableType.Date && varBlocks[i + 1].ValueType != VariableType.Date)
+                {
+                    varBlocks[i] = varBlocks[i].Pow(varBlocks[i + 1]);
+                    varBlocks.RemoveAt(i + 1);
+                    varOperations.RemoveAt(i);
+                    i--;
+                }
+            }
+
             forResult = varBlocks[0];
-            // Operands are folded strictly left to right with no further precedence: "2-3-4" is
+            // Powers are applied first, then operands are folded strictly left to right: "2-3-4" is
             // (2-3)-4 = -5, and "2^3*2" is (2^3)*2 = 16.
             for (int i = 1; i < varBlocks.Count; i++)
             {

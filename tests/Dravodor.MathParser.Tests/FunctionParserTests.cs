@@ -28,6 +28,15 @@ public class FunctionParserTests
     }
 
     [Fact]
+    public void PowerIsTakenBeforeTheProductItFollows()
+    {
+        // 2*3^2 is 2*9 = 18; folded left to right it would be (2*3)^2 = 36.
+        Variable result = NewParser().Evaluate("2*3^2", null);
+
+        Assert.Equal(18.0, Convert.ToDouble(result.Value), 10);
+    }
+
+    [Fact]
     public void DivisionByZeroGivesThePartsOwnErrorText()
     {
         var vars = new[] { new Variable { Name = "x", ValueType = VariableType.Int, Value = 7 } };
