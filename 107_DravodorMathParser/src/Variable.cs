@@ -114,6 +114,8 @@ namespace Dravodor.MathParser
             //Если первая переменная - дата, то возвращаем разницу в днях
             if (v1.ValueType == VariableType.Date)
             {
+                if (v2.ValueType != VariableType.Date)
+                    throw new ApplicationException("Не выполнен разбор типизации переменной");
                 //Тут может получиться минус на минуз
                 int summ = ((DateTime)v1.Value - (DateTime)v2.Value).Days;
                 result.Value = summ;
