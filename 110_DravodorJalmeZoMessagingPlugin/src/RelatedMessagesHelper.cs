@@ -211,8 +211,8 @@ namespace Dravodor.JalmeZo.Messaging.Plugin
                 propHolderTime = messageHolder[PropertyTags.ObjectModificationTime];
                 if (propHolderTime.Exists)
                 {
-                    // The modification-time fallback is formatted as stored, without ToLocalTime.
-                    strDateTime = propHolderTime.DateValue.ToString("g", CultureInfo.CurrentCulture.DateTimeFormat);
+                    // The modification-time fallback is also converted to local time before formatting.
+                    strDateTime = propHolderTime.DateValue.ToLocalTime().ToString("g", CultureInfo.CurrentCulture.DateTimeFormat);
                 }
             }
 
