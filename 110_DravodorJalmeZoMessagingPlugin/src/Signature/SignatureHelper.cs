@@ -176,22 +176,26 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.Signature
 
             userPrivateRootFolder.ReSetFetchedAttributes(UserFoldersStorage.Attributes.Signatures.Tag);
 
-            IObjectContainer signatureContainer = userPrivateRootFolder[UserFoldersStorage.Attributes.Signatures.Tag].OpenChildrenObjectsContainer();
-
-            if (signatureContainer == null)
+            using (IObjectContainer signatureContainer = userPrivateRootFolder[UserFoldersStorage.Attributes.Signatures.Tag].OpenChildrenObjectsContainer())
             {
-                return null;
+                if (signatureContainer == null)
+                {
+                    return null;
+                }
+
+                // The returned holders outlive the container, so disposing it must not dispose them.
+                signatureContainer.AutoDisposeQueryObjects = false;
+
+                // Only the attributes read by GetSignatures and the display name are fetched for each
+                // signature.
+                signatureContainer.ReSetFetchedAttributes(
+                    Signature.Attributes.Priority.Tag,
+                    Signature.Attributes.Body.Tag,
+                    Signature.Attributes.Default.Tag,
+                    PropertyTags.DisplayName);
+
+                return signatureContainer.QueryObjects(0, true);
             }
-
-            // Only the attributes read by GetSignatures and the display name are fetched for each
-            // signature.
-            signatureContainer.ReSetFetchedAttributes(
-                Signature.Attributes.Priority.Tag,
-                Signature.Attributes.Body.Tag,
-                Signature.Attributes.Default.Tag,
-                PropertyTags.DisplayName);
-
-            return signatureContainer.QueryObjects(0, true);
         }
     }
 }
