@@ -193,7 +193,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Approval
             {
                 return;
             }
-            // The saver is created on the first successful registration only and reused
+            // The saver is created once, during or after the first registration, and reused
             // afterwards, so it keeps the ObjectHolder it was built with.
             if (_RegistrationDefferedSaver == null)
             {
@@ -239,8 +239,11 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Approval
         /// <param name="number"></param>
         public void UseDateAndNumberDuringRegistration(DateTime date, string number)
         {
-            // Date and number are kept only once a registration has created the saver. Before that
-            // they are dropped without notice.
+            // The saver is created here if registration reports back before it exists.
+            if (_RegistrationDefferedSaver == null)
+            {
+                _RegistrationDefferedSaver = new RegistrationDefferedSaver(this.ObjectHolder);
+            }
             if (_RegistrationDefferedSaver != null)
             {
                 _RegistrationDefferedSaver.RegistrationDate = date;
