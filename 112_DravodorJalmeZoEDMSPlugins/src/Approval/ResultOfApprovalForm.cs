@@ -93,9 +93,13 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Approval
 
             // A new helper is built on each activation, against the session of the currently bound
             // object.
-            _ResultOfApprovalHelper = new ResultOfApprovalHelper(ObjectHolder.Session);
+            Disposable.TryDisposeAndClear(ref _ResultOfApprovalHelper);
+            if (ObjectHolder != null)
+            {
+                _ResultOfApprovalHelper = new ResultOfApprovalHelper(ObjectHolder.Session);
 
-            _ResultOfApprovalHelper.GetApprovalCategories();
+                _ResultOfApprovalHelper.GetApprovalCategories();
+            }
 
             _InitializeColumns();
 
@@ -105,12 +109,13 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Approval
 			// version. With one version, the results load straight away.
 			_SplitContainer.Panel1Collapsed = true;
 
-            if (!LinkedDocument.HasValue)
-                return;
-
             // Activation can run again on the same control, so the document and versions journal
             // from the previous activation are released before new ones are opened.
+            _ClearObjectContainer();
             _DisposeLinkedDocumentAndContainer();
+
+            if (!LinkedDocument.HasValue)
+                return;
 
             _LinkedDocument = ObjectHolder.Session.OpenObject(LinkedDocument.Value);
 
@@ -291,9 +296,9 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Approval
                 var routeObjectId = LinkedDocument.Value;
                 var selectedVersionObjectId = _ComboBoxContainerView_Version.SelectedObjectOID;
 
-                // A chosen version overrides the linked document. With no selection the linked
-                // document itself is used.
-                if (!OID.IsEmptyOrUnspecified(selectedVersionObjectId))
+                // A chosen version overrides the linked document while the version picker is shown.
+                // Otherwise the linked document itself is used.
+                if (!_SplitContainer.Panel1Collapsed && !OID.IsEmptyOrUnspecified(selectedVersionObjectId))
                     routeObjectId = selectedVersionObjectId;
 
                 // The document stays open only while the route OIDs and the restriction are read.
