@@ -222,9 +222,11 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Approval
 		{
 			base.ActivateRoutine();
 
-            // A new getter is created on each activation and disposed in Shutdown.
+            // A new getter is created on each activation. The previous one is disposed here, the last one in Shutdown.
+            Disposable.TryDisposeAndClear(ref _UserGetter);
             _UserGetter = new ObjectDescriptorGetter(Session.ExternalModuleManager);
 		    _Executor.ObjectDescriptorsGetter = _UserGetter;
+			_Executor.OnBeforeSelectionFormShow -= new EventHandler(DepartmentSelectionFormShow.BeforeSelectionFormShowHelper);
 			_Executor.OnBeforeSelectionFormShow += new EventHandler(DepartmentSelectionFormShow.BeforeSelectionFormShowHelper);
 
             // The flag is reset first, so any failed check below leaves the command hidden.
