@@ -61,7 +61,8 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.ApprovalAddOthers
                     var approversUsersIDs = approvers1PropertyAttribute.OIDs;
 
                     // Отображаем форму для выбора согласующих
-                    var selectEmployeesForm = new SelectEmployeesForm();
+                    using (var selectEmployeesForm = new SelectEmployeesForm())
+                    {
                     // The dialog starts with the approvers already stored on the object. Whatever
                     // it returns replaces _AddApprovers completely.
                     selectEmployeesForm.Users = approversUsersIDs;
@@ -78,6 +79,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.ApprovalAddOthers
                     else
                     {
                         return;
+                    }
                     }
                 }
             }
