@@ -73,6 +73,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Assistants
             if (displayName != null && displayName.Exists)
                 _CurrentName = displayName.StringValue;
 
+            _UnadviceEvents();
             _AdviceEvents();
         }
 
