@@ -381,8 +381,13 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.CloseTasksExtension
                 default:
                     // Every other column is forced to a regular font before the default formatter
                     // runs.
-                    Font tmpFont = new System.Drawing.Font(
-                        dataGridViewCellStyle.Font, System.Drawing.FontStyle.Regular);
+                    Font tmpFont;
+                    if (!_RegularFonts.TryGetValue(dataGridViewCellStyle.Font, out tmpFont))
+                    {
+                        tmpFont = new System.Drawing.Font(
+                            dataGridViewCellStyle.Font, System.Drawing.FontStyle.Regular);
+                        _RegularFonts[dataGridViewCellStyle.Font] = tmpFont;
+                    }
                     dataGridViewCellStyle.Font = tmpFont;
                     ((IStyleFormatter)_ObjectContainer.DefaultStyleFormatter).ApplyCellStyle(rowObject, dataGridViewCellStyle, columnFieldSettings, rowIndex, columnIndex, out applyed);
                     break;
@@ -399,6 +404,12 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.CloseTasksExtension
             if (disposing && (components != null))
             {
                 components.Dispose();
+            }
+            if (disposing)
+            {
+                foreach (Font regularFont in _RegularFonts.Values)
+                    regularFont.Dispose();
+                _RegularFonts.Clear();
             }
             base.Dispose(disposing);
         }
@@ -468,6 +479,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.CloseTasksExtension
 
         private ObjectContainerControl _ObjectContainer;
         private IColumnValueProvider _ColumnValueProviderBase;
+        private readonly Dictionary<Font, Font> _RegularFonts = new Dictionary<Font, Font>();
         private IContainer components;
         private Button _OKButton;
         private Button _CancelButton;
