@@ -292,6 +292,10 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Controllable
             {
                 this.ProcessValueChanged(Attributes.StateOfExecution.Tag, this._StateOfExecutionOld, (DS.OID)this._ComboBox_StateOfExecution.Value);
              }
+            else
+            {
+                ProcessValueDeleted(Attributes.StateOfExecution.Tag);
+            }
         }
 
         #endregion Events
@@ -311,6 +315,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Controllable
 
         private void _AdviseOnValuesChanged()
         {
+            _UnadviseOnValuesChanged();
             if (_IsControlUserGroup)
             {
                 _DateTimeActualDateOfExecution.ValueChanged += new EventHandler(_DateTimeActualDateOfExecution_ValueChanged);
@@ -530,8 +535,8 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Controllable
 
             // Загружаем значения полей
             _LoadControlValues();
-            // This runs after _LoadControlValues has already wired handlers for a new object, so a
-            // new object gets the handlers twice, and each user edit is then processed twice.
+            // This runs after _LoadControlValues has already wired handlers; earlier subscriptions
+            // are removed first, so each handler stays wired once.
             // Existing objects are wired only once, after loading, so that filling the controls
             // here does not report changes.
             _AdviseOnValuesChanged();
