@@ -150,5 +150,30 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Tests
                 });
             }
         }
+
+        [Fact]
+        public void TheRegistrationSettingsWindowListsTheAutoRegistrationTypesOnThePluginsPageOnly()
+        {
+            // The administrator opens the registration settings (134's object): the plug-in's page of the document types for
+            // auto registration takes the place of the stock list of that attribute, which is not shown beside it.
+            IWindowForm window = null;
+            try
+            {
+                window = _Client.OnUi(() => _Client.Session.ViewSite.CreateFormManager().OpenForm(_Client.Session, null, Registration.Settings.OID, null, true));
+                _Client.WaitForWindow(window);
+                string[] pages = null;
+                PluginClient.WaitUntil(30, () => (pages = _Client.OnUi(() => ((IDefaultWindowForm)window).InplaceFormCollectionContainer.Cast<IInplaceFormView>()
+                    .Select(v => v.FormUniqueName).ToArray())).Contains("AutoRegistrationDocTypesForm"), () => string.Join(", ", pages));
+                Assert.DoesNotContain(pages, page => page.EndsWith("\\" + Registration.Settings.Attributes.DocumentTypesForAutoRegistration.Name));
+                Assert.Empty(_Client.TakeShownErrors());
+            }
+            finally
+            {
+                _Client.OnUi(() =>
+                {
+                    if (window != null) window.Form.Close();
+                });
+            }
+        }
     }
 }

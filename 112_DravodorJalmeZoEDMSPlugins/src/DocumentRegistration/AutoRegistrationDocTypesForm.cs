@@ -207,7 +207,7 @@ public class AutoRegistrationDocTypesFormInfo : IFormInfoOverride
 		get
 		{
 			return new string[] {
-				"JalmeZo.System.Object.ObjectContainerInplaceForm\\JalmeZo.Business logic.Document registration.Settings\\Objects"
+				"JalmeZo.System.Object.ObjectContainerInplaceForm\\JalmeZo.Business logic.Document registration.Settings\\Document types for auto registration"
 					};
 		}
 	}
