@@ -348,7 +348,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.DocumentRegistration
         {
             if (IsNew)
             {
-                _TextBox_RegistrationNumber.Enabled = _EnableNumerator;
+                _TextBox_RegistrationNumber.Enabled = !_EnableNumerator;
                 _DateTimePicker_RegistrationDate.Enabled = true;
             }
             else
