@@ -87,7 +87,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.DocumentRegistration {
                 return true;
             }
 
-            var numerationCategoryId = _EventArgs.DocumentHolder.CategoryId;
+            var numerationCategoryId = _EventArgs.DocumentHolder != null ? _EventArgs.DocumentHolder.CategoryId : OID.Empty;
 
             if (OID.IsEmptyOrUnspecified(numerationCategoryId)) {
                 MessageBox.Show(Resources.CategoryNotSet_Msg, Resources.DialogCaption_Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
