@@ -34,7 +34,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.DocumentSignature
     {
         #region [.Fields.]
         private DateTime _DateInitialValue;
-        private bool _ValidateSing;
+        private bool _ValidateSing = true;
         private OID _AuthorInitialValueOID = Dravodor.JalmeZo.ApplicationServer.Converters.OID.Unspecified;
         private bool _UserIsInGroupSignatureOperators;
         private ObjectDescriptorGetter _UserGetter;
