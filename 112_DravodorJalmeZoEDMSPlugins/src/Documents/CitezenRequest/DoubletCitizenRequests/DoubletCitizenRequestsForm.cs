@@ -47,6 +47,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Documents.CitezenRequest.DoubletCitizenR
 
             _ContextMenuStrip = new ContextMenuStrip();
             _ContextMenuStrip.Items.Add(Resources.OpenText).Click += openItem_Click;
+            this.Disposed += (s, args) => _ContextMenuStrip.Dispose();
 
             _CitizenRequestsDataGridView.CellContentDoubleClick += _CitizenRequestsDataGridView_CellContentDoubleClick;
             // Starts with no row highlighted, so nothing looks chosen before the user picks.
