@@ -71,6 +71,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Documents.CitezenRequest.FindRecurringCi
         private void _InitializeMenu()
         {
             _ContextMenuViewDocument = new ContextMenu();
+            Disposed += delegate { _ContextMenuViewDocument.Dispose(); };
             _OpenItem = _ContextMenuViewDocument.MenuItems.Add(Resources.OpenItemText);
             _OpenItem.Click += new EventHandler(_OpenItem_Click);
         }
@@ -95,6 +96,8 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Documents.CitezenRequest.FindRecurringCi
 
             // The location is relative to the grid, which matches the container control only if
             // the grid sits at its origin.
+            _ObjectContainerControl.DataGridView.ClearSelection();
+            _ObjectContainerControl.DataGridView.Rows[e.RowIndex].Selected = true;
             System.Drawing.Point cellLocation = _ObjectContainerControl.DataGridView.GetCellDisplayRectangle(e.ColumnIndex, e.RowIndex, false).Location;
             _ContextMenuViewDocument.Show(_ObjectContainerControl, cellLocation);
         }
