@@ -224,6 +224,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Documents
 				{
 					Fields[ExternalModules.BusinessLogic.Registration.Schema.RegistrationRecord.Attributes.RegNumber.Tag].Value = string.Empty;
 					Fields[ExternalModules.BusinessLogic.Registration.Schema.RegistrationRecord.Attributes.RegNumber.Tag].ReadOnly = false;
+					UsedReservedNumber = false;
 				}
 				if (actionReservedNumber != null)
 				{
@@ -239,22 +240,24 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Documents
 		{
 			IAction changeOwnerAction = FindActionByName(ActionChangeOwnerName);
 
-			ChangeOwnerForm _frmChangeOwner = new ChangeOwnerForm();
-			_frmChangeOwner.Session = Session;
-
-			if (_frmChangeOwner.ShowDialog() == DialogResult.OK)
+			using (ChangeOwnerForm _frmChangeOwner = new ChangeOwnerForm())
 			{
-				DS.OID employeeOID = _frmChangeOwner.SelectedEmployee;
-				DocumentProjectManagement2.Interface.ChangeOwner(ObjectHolder.Id, employeeOID);
-				// The hand-over makes the acting user no longer the owner, which matches the
-				// visibility rule in UpdateActionsButtons.
-				if (changeOwnerAction != null)
-					changeOwnerAction.Visible = false;
+				_frmChangeOwner.Session = Session;
 
-				MessageBox.Show(this, String.Format(Resources.newOwnerInfo, Session.ObjectDataManager.GetObjectDisplayName(employeeOID)), Resources.CaptionMessageBox, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
-				IWindowForm _windowForm = ViewSite.ContextForm as IWindowForm;
-				if (_windowForm != null)
-					_windowForm.Shutdown();
+				if (_frmChangeOwner.ShowDialog() == DialogResult.OK)
+				{
+					DS.OID employeeOID = _frmChangeOwner.SelectedEmployee;
+					DocumentProjectManagement2.Interface.ChangeOwner(ObjectHolder.Id, employeeOID);
+					// The hand-over makes the acting user no longer the owner, which matches the
+					// visibility rule in UpdateActionsButtons.
+					if (changeOwnerAction != null)
+						changeOwnerAction.Visible = false;
+
+					MessageBox.Show(this, String.Format(Resources.newOwnerInfo, Session.ObjectDataManager.GetObjectDisplayName(employeeOID)), Resources.CaptionMessageBox, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+					IWindowForm _windowForm = ViewSite.ContextForm as IWindowForm;
+					if (_windowForm != null)
+						_windowForm.Shutdown();
+				}
 			}
 		}
 		
@@ -298,6 +301,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Documents
 				{
 					destOID = objectProperties[0].Value.GetoidVal();
 				}
+				OID storedDestOID = destOID;
 
 				bool hasSigns = false;
 				// Only the returned tag is tested. The presence of signatures or of registration
@@ -355,7 +359,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Documents
 
 					OID newDestOID = form.SelectedDepartmentID;
 					// An unchanged choice writes nothing.
-					if (destOID.IsEquals(newDestOID))
+					if (storedDestOID.IsEquals(newDestOID))
 						return;
 
 					// An empty choice deletes the property rather than storing an unspecified OID.
@@ -407,10 +411,12 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Documents
 					}
 					else
 					{
-						DepartmentSelectionForm departmentSelectForm = new DepartmentSelectionForm(Session, departmentNumerators);
-						if (departmentSelectForm.ShowDialog(this) != System.Windows.Forms.DialogResult.OK)
-							return;
-						registerDepartmentOID = departmentSelectForm.ID;
+						using (DepartmentSelectionForm departmentSelectForm = new DepartmentSelectionForm(Session, departmentNumerators))
+						{
+							if (departmentSelectForm.ShowDialog(this) != System.Windows.Forms.DialogResult.OK)
+								return;
+							registerDepartmentOID = departmentSelectForm.ID;
+						}
 					}
 					// BeginTransactionIfNotExist yields null when a transaction is already open.
 					// Only a transaction opened here is committed here, and an outer one is left
