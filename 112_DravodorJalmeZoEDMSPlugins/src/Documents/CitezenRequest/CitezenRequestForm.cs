@@ -167,14 +167,17 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Documents.CitezenRequest
             try
             {
                 // Adds the saved letter to this request on the server, not through the card
-                // fields. Errors here are not shown; the letter is already saved.
+                // fields. A failure is shown and the handler is attached again, so the next save
+                // of the letter retries the link.
                 this.ObjectHolder.Session.ObjectDataManager.AddChild(this.ObjectHolder.Id,
                                                                       PropertyTags.CA_OutgoingLetter.
                                                                           EDMS_FIELD_LINKED_DOCUMENTS,
                                                                       objectHolder.Id);
             }
-            catch (Exception)
+            catch (Exception exception)
             {
+                objectHolder.AfterSave += this.objectHolderNewForm_AfterSave;
+                ExceptionForm.ShowException(exception, Resources.CitezenRequestText);
             }
         }
 

@@ -131,8 +131,10 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Documents.IncomingLetter
                     // this form's holder.
                     ObjectHolder.Session.ObjectDataManager.AddChild(ObjectHolder.Id, PropertyTags.CA_OutgoingLetter.EDMS_FIELD_LINKED_DOCUMENTS, objectHolder.Id);
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    objectHolder.AfterSave += _ObjectHolderNewOutgoingForm_AfterSave;
+                    Dravodor.FUIS.ErrorUI.ExceptionForm.ShowException(ex, Resources.CaptionMessageBox);
                 }
             }
         }
@@ -141,7 +143,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Documents.IncomingLetter
         {
             if (PropertyTag.Equals(e.DocumentCardField.Attribute.Tag, PropertyTags.CA_IncomingLetter.EDMS_FIELD_TO_NUMBER))
             {
-                this._ToNumber = e.DocumentCardField.Value.ToString();
+                this._ToNumber = e.DocumentCardField.Value == null ? null : e.DocumentCardField.Value.ToString();
                 this._ToNumberCategory = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.CA_OutgoingLetter.CategoryId;
             }
         }

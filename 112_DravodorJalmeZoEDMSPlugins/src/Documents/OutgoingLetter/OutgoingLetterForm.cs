@@ -26,7 +26,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Documents.OutgoingLetter
             {
                 // The number is stored as text, paired with the incoming letter category id, so it
                 // is read as an incoming letter's number.
-                _ToNumber = e.DocumentCardField.Value.ToString();
+                _ToNumber = e.DocumentCardField.Value == null ? null : e.DocumentCardField.Value.ToString();
                 _ToNumberCategory = CA_IncomingLetter.CategoryId;
 
                 return;
