@@ -217,6 +217,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Documents.Internal
                 if (form.ShowDialog(this) == DialogResult.Cancel)
                 {
                     // Cancel stops here, so the choices are neither stored nor acted on.
+                    form.Dispose();
                     return;
                 }
 
@@ -224,6 +225,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Documents.Internal
                 dontStartRoute = form.DontStartRoute;
                 dontShowAfterRegistration = form.DontShowAfterRegistration;
                 sendAuthorToVise = form.SendToAuthorForApproval;
+                form.Dispose();
 
                 // The choices become the next defaults. This includes a forced approval setting
                 // for users without the permission.
