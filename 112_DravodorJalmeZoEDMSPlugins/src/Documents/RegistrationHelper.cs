@@ -23,14 +23,15 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Documents
 		private bool _DocumentRegisted;
 
 		/// <summary>
-		/// Changing this rebuilds the number field at once, but the cached _NumeratorExists flag
-		/// used by CanSave is not changed here.
+		/// Changing this rebuilds the number field at once and refreshes the cached _NumeratorExists
+		/// flag used by CanSave; a registered document's fields are left as they are.
 		/// </summary>
 		public bool EnableNumerator{
 			set
 			{
 				_EnableNumerator = value;
-				_UpdateRegistrationFields();
+				if (!DocumentRegisted)
+					_NumeratorExists = _UpdateRegistrationFields();
 			}
 		}
 
