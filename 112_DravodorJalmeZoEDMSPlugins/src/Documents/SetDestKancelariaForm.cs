@@ -58,7 +58,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Documents
     {
       // Returns the OID of the chosen combo item; the leading Unspecified entry yields
       // OIDConverter.Unspecified.
-      get { return ((DepartmentHolder)this._ComboBoxDepartments.SelectedItem).ID; }
+      get { DepartmentHolder selected = this._ComboBoxDepartments.SelectedItem as DepartmentHolder; return selected != null ? selected.ID : OIDConverter.Unspecified; }
     }
     
     #endregion
