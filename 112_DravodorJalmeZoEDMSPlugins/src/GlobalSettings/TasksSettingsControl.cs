@@ -269,8 +269,8 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.GlobalSettings
 
         /// <summary>
         /// Writes the current close-card value for every user in the user dictionary, one call per
-        /// user; a failure for one user is swallowed so the rest still get the value. The button is
-        /// disabled afterwards until the checkbox is toggled again.
+        /// user; a failure for one user does not stop the rest, but is reported and leaves the button
+        /// enabled. Otherwise the button is disabled afterwards until the checkbox is toggled again.
         /// </summary>
         private void _ApplyAllButton_Click(object sender, EventArgs e)
         {
@@ -285,6 +285,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.GlobalSettings
                     return;
                 }
 
+                Exception failure = null;
                 var objectProperty = new List<UserProperty>();
                 for (int i = 0; i < tags.Length; i++)
                 {
@@ -296,9 +297,16 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.GlobalSettings
                     {
                         _JalmeZoSession.ObjectDataManager.SetProperties(Library.Objects.LibraryOID, new UserProperty[] { con });
                     }
-                    catch (Exception)
+                    catch (Exception ex)
                     {
+                        failure = ex;
                     }
+                }
+
+                if (failure != null)
+                {
+                    MessageBox.Show(this, failure.Message, Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    return;
                 }
             }
 
