@@ -188,8 +188,8 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Korrespondent
             //Fields
             if (this.ObjectHolder[PropertyTags.Kontragent.PR_DISPLAY_NAME].Exists)
                 createdObjectHolder[MailUser.Attributes.PR_COMPANY_NAME.Tag].StringValue = this.ObjectHolder[PropertyTags.Kontragent.PR_DISPLAY_NAME].StringValue;
-            // Both handlers are attached before the window opens. Whichever fires first, AfterSave
-            // or Disposing, detaches both, so each new contact is handled at most once.
+            // Both handlers are attached before the window opens. A successful server save or
+            // Disposing detaches both, so each new contact is handled at most once.
             createdObjectHolder.AfterSave += new AfterSaveObjectHolderEventHandler(createdMailUser_AfterSave);
             createdObjectHolder.Disposing += new EventHandler(createdMailUser_Disposing);
             windowForm.Show();
@@ -203,18 +203,18 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Korrespondent
         }
 
         /// <summary>
-        /// Both handlers are detached before the result is checked, so only the first save event
-        /// counts. If that save was not a successful save to the server, the contact is never added
-        /// to the shared contact persons list.
+        /// Both handlers stay attached until a successful save to the server, which detaches them
+        /// and adds the contact to the shared contact persons list.
         /// </summary>
         void createdMailUser_AfterSave(object sender, AfterSaveObjectHolderEventArgs e)
         {
             IObjectHolder objectHolder = sender as IObjectHolder;
+            if (!(e.SavingToServer && e.Succeeded))
+                return;
             objectHolder.AfterSave -= new AfterSaveObjectHolderEventHandler(createdMailUser_AfterSave);
             objectHolder.Disposing -= new EventHandler(createdMailUser_Disposing);
 
-            if (e.SavingToServer && e.Succeeded)
-                ((ISessionHolder)objectHolder).Session.ObjectDataManager.AddChild(Dictionaries.ContactPersons, Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Folder.Attributes.Documents.Tag, objectHolder.Id);
+            ((ISessionHolder)objectHolder).Session.ObjectDataManager.AddChild(Dictionaries.ContactPersons, Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Folder.Attributes.Documents.Tag, objectHolder.Id);
         }
 
         ICategoryDescriptionHolder MailUserCategory
