@@ -361,7 +361,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Mailing
                     }
                     else
                     {
-                        if (creationgDocumentWithXml)
+                        if (creationgDocumentWithXml && subject != null)
                         {
                             subject.StringValue = Resources.AutomaticGenerationMailSubject;
                               
