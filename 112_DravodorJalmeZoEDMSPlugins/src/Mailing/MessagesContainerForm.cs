@@ -630,10 +630,16 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Mailing
         void _ActionNewMailWithXML_Perform()
         {
             // OnNewMailCreated passes this flag to MailMessageContentBuilder, so it is set before
-            // the new mail is created. The flag is only ever set to true in this class; once set,
-            // every later new mail from this form instance is built with it.
+            // the new mail is created and cleared again once that mail has been created.
             _CreateMessageWithXml = true;
-            this._CreateNewMailWithXmlOnly();
+            try
+            {
+                this._CreateNewMailWithXmlOnly();
+            }
+            finally
+            {
+                _CreateMessageWithXml = false;
+            }
 
             // Runs after the new mail is created. If there is no new mail object, nothing is
             // exported or attached.
