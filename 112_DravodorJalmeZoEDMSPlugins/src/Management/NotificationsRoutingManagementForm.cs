@@ -101,7 +101,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Management
             _WebServerTextBox.TextChanged += _WebServerTextBox_TextChanged;
             _ConfigureAddressLinkLabel.LinkClicked += _ConfigureAddressLinkLabel_LinkClicked;
             _AddWebLinkCheckBox.CheckedChanged += _AddWebLinkCheckBox_CheckedChanged;
-            // This handler is not detached in Shutdown, unlike the other three.
+            // This handler is detached in Shutdown, like the other three.
             _IgnoreConnectionStringValidationСheckBox.CheckedChanged += _IgnoreConnectionStringValidationСheckBox_CheckedChanged;
         }
 
@@ -227,6 +227,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Management
             _WebServerTextBox.TextChanged -= _WebServerTextBox_TextChanged;
             _ConfigureAddressLinkLabel.LinkClicked -= _ConfigureAddressLinkLabel_LinkClicked;
             _AddWebLinkCheckBox.CheckedChanged -= _AddWebLinkCheckBox_CheckedChanged;
+            _IgnoreConnectionStringValidationСheckBox.CheckedChanged -= _IgnoreConnectionStringValidationСheckBox_CheckedChanged;
         }
 
         void _ConfigureAddressLinkLabel_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
