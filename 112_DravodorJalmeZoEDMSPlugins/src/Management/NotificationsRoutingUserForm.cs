@@ -16,6 +16,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Management
         public NotificationsRoutingUserForm()
         {
             InitializeComponent();
+            Disposed += (sender, e) => _ErrorProvider.Dispose();
         }
 
         public override Icon FormIcon
