@@ -97,6 +97,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Management {
         public override void SaveCompleted()
         {
             base.SaveCompleted();
+            if (!base.Activated) return;
             foreach (var c in _Controls) {
                 c.SaveCompleted();
             }
