@@ -55,11 +55,14 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Management.RoutingManagement
                     throw new ApplicationException("Category PointWithActingInformation not exists");
                 }
                 var taskTypes = _LoadTaskTypes(_Session);
-                var selectionForm = new SelectTaskTypesForActingInfoForm() {
+                DialogResult dialogResult;
+                using (var selectionForm = new SelectTaskTypesForActingInfoForm() {
                     TaskTypes = taskTypes
-                };
+                })
                 
-                var dialogResult = selectionForm.ShowDialog(this);
+                {
+                    dialogResult = selectionForm.ShowDialog(this);
+                }
                 // Any result but OK leaves every task type unchanged.
                 if (dialogResult != DialogResult.OK) return;
                 foreach (var taskType in taskTypes) {
