@@ -189,6 +189,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Management.RoutingManagement.TemplateRou
 
             // Column 1 is the identifier column filled by the sub-item above.
             this._RoutesListView.AutoResizeColumn(1, ColumnHeaderAutoResizeStyle.ColumnContent);
+            this._RoutesListView.ItemChecked -= new ItemCheckedEventHandler(this._RoutesListView_ItemChecked);
             this._RoutesListView.ItemChecked += new ItemCheckedEventHandler(this._RoutesListView_ItemChecked);
 
             this._Wizard.NextEnabled = true;
