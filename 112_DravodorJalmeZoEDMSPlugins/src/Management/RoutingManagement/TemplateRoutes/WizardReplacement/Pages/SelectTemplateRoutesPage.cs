@@ -126,8 +126,8 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Management.RoutingManagement.TemplateRou
             _ContextMenu.MenuItems.Add(_CopyIdentifierMenuItem);
 
             _RoutesListView.ContextMenu = _ContextMenu;
-            // This handler and the ItemChecked one are attached on every display that finds
-            // templates, so going back and forward several times attaches them more than once.
+            // This handler goes on the new menu item on every display that finds templates, and
+            // the ItemChecked one is detached before being attached again, so neither accumulates.
             _CopyIdentifierMenuItem.Click += _CopyIdentifierMenuItem_Click;
 
             // Every found template starts checked, so by default the replacement covers all of
@@ -143,6 +143,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Management.RoutingManagement.TemplateRou
             // Column 1 holds the identifier text, and it is sized to fit that text after all rows
             // are added.
             _RoutesListView.AutoResizeColumn(1, ColumnHeaderAutoResizeStyle.ColumnContent);
+            _RoutesListView.ItemChecked -= _RoutesListView_ItemChecked;
             _RoutesListView.ItemChecked += _RoutesListView_ItemChecked;
         }
         /// <summary>
