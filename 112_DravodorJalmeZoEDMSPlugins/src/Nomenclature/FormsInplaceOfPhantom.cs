@@ -579,6 +579,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Nomenclature
             else
             {
                 _ErrorProviderForm.SetError(_DateTimeBegining, String.Empty);
+                _ErrorProviderForm.SetError(_DateTimeEnding, String.Empty);
                 _ErrorDateBeginDateEnd = true;
             }
         }
@@ -600,7 +601,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Nomenclature
             }
             else
             {
-                
+                _ErrorProviderForm.SetError(_DateTimeBegining, String.Empty);
                 _ErrorProviderForm.SetError(_DateTimeEnding, String.Empty);
                 _ErrorDateBeginDateEnd = true;
             }
@@ -731,6 +732,11 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Nomenclature
             if (disposing && (components != null))
             {
                 components.Dispose();
+            }
+
+            if (disposing)
+            {
+                _ErrorProviderForm.Dispose();
             }
 
             base.Dispose(disposing);
