@@ -26,6 +26,8 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.ObjectsSelectionForm
 		private IColumnValueProvider _ColumnValueProviderBase;
 		private bool _MultiCheck = false;
 		private bool _SetObjectContainerRestriction = false;
+		private Font _RegularFont;
+		private Font _RegularFontBase;
 		#endregion Private fields
 
 		#region Public properties
@@ -660,9 +662,13 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.ObjectsSelectionForm
 					return;
 				}
 			}
-			// A new regular-style Font is built for every unlocked cell that is formatted.
-			var font = new Font(dataGridViewCellStyle.Font, FontStyle.Regular);
-			dataGridViewCellStyle.Font = font;
+			// A regular-style Font is built once per base font and reused for unlocked cells.
+			if (_RegularFont == null || !dataGridViewCellStyle.Font.Equals(_RegularFontBase))
+			{
+				_RegularFontBase = dataGridViewCellStyle.Font;
+				_RegularFont = new Font(dataGridViewCellStyle.Font, FontStyle.Regular);
+			}
+			dataGridViewCellStyle.Font = _RegularFont;
 			_ObjectContainerControl.DefaultStyleFormatter.ApplyCellStyle(rowObject, dataGridViewCellStyle, columnFieldSettings, rowIndex, columnIndex, out applyed);
 		}
 		#endregion EditableDataGridView.IStyleFormatter
