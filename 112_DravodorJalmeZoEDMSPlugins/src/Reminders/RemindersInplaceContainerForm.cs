@@ -296,9 +296,15 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Reminders
 
 				// The handler is attached only while the dialog is open. Detaching it afterwards
 				// stops later saves of this holder from adding the reminder to the document again.
-				objectHolderNew.AfterSave += new AfterSaveObjectHolderEventHandler(ObjectHolderWithForm_AfterSave);
+				if (objectHolderNew != null)
+				{
+					objectHolderNew.AfterSave += new AfterSaveObjectHolderEventHandler(ObjectHolderWithForm_AfterSave);
+				}
 				form.ShowModal();
-				objectHolderNew.AfterSave -= new AfterSaveObjectHolderEventHandler(ObjectHolderWithForm_AfterSave);
+				if (objectHolderNew != null)
+				{
+					objectHolderNew.AfterSave -= new AfterSaveObjectHolderEventHandler(ObjectHolderWithForm_AfterSave);
+				}
 
 				if (persistComponentSettings != null)
 				{
