@@ -335,6 +335,20 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Tests
         [Fact]
         public void TwoDocumentsChosenInAFolderAreSentOnTheChosenTemplateAndBothRoutesStart()
         {
+            SendTwoDocumentsOnATemplate(true);
+        }
+
+        /// <summary>
+        /// The same, with "Do not start the route" ticked in the dialog: each document gets its route, and neither route starts.
+        /// </summary>
+        [Fact]
+        public void TwoDocumentsSentOnATemplateWithDoNotStartTickedGetRoutesThatDoNotStart()
+        {
+            SendTwoDocumentsOnATemplate(false);
+        }
+
+        void SendTwoDocumentsOnATemplate(bool start)
+        {
             DS.OID executor;
             MakeEmployee(OIDs.Unspecified, "Secret-2", out executor);
             string name = Unique("Order");
@@ -393,9 +407,10 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Tests
                     templates.DataGridView.CurrentCell = row.Cells[1];
                     row.Selected = true;
                     Assert.True(OIDs.Equals(template, Assert.Single(((ISelectRouteTemplateForm)dialog).SelectedRouteOIDs)));
+                    PluginClient.Find<CheckBox>(dialog, "_CheckBoxDontStartRoute").Checked = !start;
                     PluginClient.Find<Button>(dialog, "_ButtonOK").PerformClick();
                 });
-                PluginClient.WaitUntil(90, () => sent() != null || documents.All(d => (Data.GetChildren(d, RoutesSchema.Document.Attributes.Routes.Tag) ?? new DS.OID[0]).Any(r => Has(r, RoutesSchema.Route.Attributes.StartDate.Tag))),
+                PluginClient.WaitUntil(90, () => sent() != null || documents.All(d => (Data.GetChildren(d, RoutesSchema.Document.Attributes.Routes.Tag) ?? new DS.OID[0]).Any(r => !start || Has(r, RoutesSchema.Route.Attributes.StartDate.Tag))),
                     () => string.Join("\n", _Client.TakeShownMessages().Concat(_Client.TakeShownErrors())) + "\nThe server's output:\n" + _Client.Server.Output);
                 Assert.Null(sent());
                 Assert.Empty(_Client.TakeShownErrors());
@@ -404,12 +419,70 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Tests
                     DS.OID route = Assert.Single(Data.GetChildren(document, RoutesSchema.Document.Attributes.Routes.Tag));
                     DS.OID point = Assert.Single(Data.GetChildren(route, RoutesSchema.Route.Attributes.RoutePoints.Tag));
                     Assert.True(OIDs.Equals(executor, Data.GetProperties(point, new[] { RoutesSchema.RoutePoint.Attributes.Executor.Tag })[0].Value.GetoidVal()));
-                    Assert.True(Has(point, RoutesSchema.RoutePoint.Attributes.StartDate.Tag));
+                    Assert.Equal(start, Has(route, RoutesSchema.Route.Attributes.StartDate.Tag));
+                    Assert.Equal(start, Has(point, RoutesSchema.RoutePoint.Attributes.StartDate.Tag));
                 }
             }
             finally
             {
                 _Client.OnUi(() => window.Form.Close());
+            }
+        }
+
+        /// <summary>
+        /// The executor's card of a started approval point: the report date the executor picks on it is the one the point keeps
+        /// when the card is saved.
+        /// </summary>
+        [Fact]
+        public void TheReportDatePickedOnTheExecutorsCardIsSavedWithThePoint()
+        {
+            DS.OID author, approver;
+            MakeEmployee(OIDs.Unspecified, "Secret-2", out author);
+            string approverLogin = MakeEmployee(OIDs.Unspecified, "Secret-2", out approver);
+            DS.OID document = Data.CreateObject(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy,
+                ObjectPropertyBuilder.Create(RoutesSchema.Document.Category.OID, ObjectsSchema.PropertyTags.ObjectCategoryOID),
+                ObjectPropertyBuilder.Create(Unique("Contract"), ObjectsSchema.PropertyTags.DisplayName));
+            foreach (DS.OID user in new[] { author, approver })
+                Data.AccessControlManager.SetACL(document, user, ACLRights.AllAllowed, ACLRights.Fields.All);
+            var approval = new RoutePoint
+            {
+                OID = OIDs.NewOID(0), CategoryOID = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.Approval.EDMS_Approval.Category.OID,
+                ExecutorOID = approver, DisplayName = Unique("Approve")
+            };
+            var route = new Route { OID = OIDs.NewOID(0), DisplayName = Unique("Route"), Points = new[] { approval } };
+            using (var manager = (IRouteManager)_Client.Session.Session.ExternalModulesManager.GetExternalModuleInterface("Business logic", typeof(IRouteManager).FullName))
+            {
+                manager.CreateRoute(document, route);
+                manager.StartRoutes(route.OID);
+            }
+
+            // The approver opens his point, ticks the report date on its card, picks a day and saves the card.
+            var picked = new DateTime(2024, 3, 5, 10, 30, 0);
+            JalmeZoSession session = _Client.OnUi(() => PluginClient.Login(ServerProcess.ConnectionString(ServerProcess.TcpUrl, approverLogin, "Secret-2")));
+            IWindowForm window = null;
+            try
+            {
+                window = _Client.OnUi(() => session.ViewSite.CreateFormManager().OpenForm(session, null, approval.OID, null, true));
+                _Client.WaitForWindow(window);
+                _Client.OnUi(() =>
+                {
+                    var picker = PluginClient.Find<DateTimePicker>(PluginClient.ShowPage(window, "ExecutionExecutorForm"), "_DateTimePickerReportDate");
+                    picker.Checked = true;
+                    picker.Value = picked;
+                });
+                _Client.PerformWhenEnabled(window, "ActionSaveObject");
+                Func<DS.ObjectProperty> stored = () => Data.GetProperties(approval.OID, new[] { Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags.CA_Task.EDMS_FIELD_REPORT_DATE })[0];
+                PluginClient.WaitUntil(30, () => Tags.Equals(stored().PropertyTag, Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags.CA_Task.EDMS_FIELD_REPORT_DATE),
+                    () => string.Join("\n", _Client.TakeShownErrors()));
+                Assert.Equal(picked, DateTime.FromFileTime(stored().Value.GettVal()));
+            }
+            finally
+            {
+                _Client.OnUi(() =>
+                {
+                    if (window != null) window.Form.Close();
+                    session.Dispose();
+                });
             }
         }
     }

@@ -325,9 +325,9 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.RouteSendExtension
                             //если нет выделенных объектов
                             if (selectedIndex == -1)
                             {
-                                // An active form with nothing selected ends the command at once,
-                                // without showing the dialog.
-                                return;
+                                // An active form with nothing selected is skipped and the search
+                                // goes on with the next form.
+                                continue;
                             }
 
                             List<DS.OID> objectsToSendOIDList = new List<DS.OID>();
@@ -437,7 +437,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.RouteSendExtension
                                                         var createdRoutes = _RouteManager.ServerRouteManager.CreateRoutes(
                                                             DS.OIDExtensions.CreateArray(documentOID, routeOIDs.Length)
                                                             , routeOIDs
-                                                            , Enumerable.Repeat(true, routeOIDs.Length).ToArray()
+                                                            , Enumerable.Repeat(startRoute, routeOIDs.Length).ToArray()
                                                         );
 
                                                         // Only started routes are signed, the same rule the
@@ -515,6 +515,13 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.RouteSendExtension
                 {
                     actionManager.RemoveAction(actionSendObjects);
                 }
+            }
+
+            if (_DocumentsForm != null)
+            {
+                var containerInplaceForm = _DocumentsForm.InplaceForm as IObjectContainerInplaceForm;
+                if (containerInplaceForm != null)
+                    containerInplaceForm.ObjectContainerView.SelectionChanged -= new EventHandler(ObjectContainerView_SelectionChanged);
             }
 
             // Clearing the cache makes the next read of FormsView rebuild the list from the
