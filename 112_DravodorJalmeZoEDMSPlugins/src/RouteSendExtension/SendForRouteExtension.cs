@@ -974,9 +974,9 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.RouteSendExtension
                 System.Windows.Forms.MenuStrip mainMenu = toolStripProvider.MainMenu;
                 if (mainMenu != null)
                 {
-                    // FUISactionSendDocument can be null here if the action was not found, and the
-                    // menu branch dereferences it.
-                    if (FUISactionSendDocument.MenuPath != null)	// Если действие помещают в меню
+                    // FUISactionSendDocument can be null here if the action was not found; the
+                    // menu branch is then skipped.
+                    if (FUISactionSendDocument != null && FUISactionSendDocument.MenuPath != null)	// Если действие помещают в меню
                     {
                         // Поиск групповой кнопки
                         // Может быть: 
@@ -1207,9 +1207,10 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.RouteSendExtension
 
                         IInplaceFormCollectionContainer formContainer = viewSite.ContextForm as IInplaceFormCollectionContainer;
                         // _Site is cleared so that a form without an inplace container cannot save
-                        // a previously selected object. _RouteInplaceFormView is not cleared here
-                        // and can keep the view of an earlier form.
+                        // a previously selected object. _RouteInplaceFormView is cleared as well
+                        // so it cannot keep the view of an earlier form.
                         _Site = null;
+                        _RouteInplaceFormView = null;
                         if (formContainer == null)
                         {
                             IDefaultWindowForm windowForm = viewSite.ContextForm as IDefaultWindowForm;
