@@ -49,6 +49,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Routes.ApprovalWithDepartmentsHeads
 			{
 				_Initial_DontProcessParentDepartment = objPh.BoolValue;
 			}
+			_LinkLabelHelp.LinkClicked -= _LinkLabelHelp_LinkClicked;
 			_LinkLabelHelp.LinkClicked += _LinkLabelHelp_LinkClicked;
 			// Checked is set before the handler is attached, so loading the stored value is not
 			// reported as a change.
@@ -79,6 +80,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Routes.ApprovalWithDepartmentsHeads
 		public override void Shutdown()
 		{
 			_CheckBoxDontProcessToParentDepartment.CheckedChanged -= _CheckBoxDontProcessToParentDepartment_CheckedChanged;
+			_LinkLabelHelp.LinkClicked -= _LinkLabelHelp_LinkClicked;
 			base.Shutdown();
 		}
 
