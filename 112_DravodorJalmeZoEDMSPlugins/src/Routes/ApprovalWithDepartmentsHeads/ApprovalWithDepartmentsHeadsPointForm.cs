@@ -214,8 +214,9 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Routes.ApprovalWithDepartmentsHeads
 		public override void SaveCompleted()
 		{
 			base.SaveCompleted();
-			// The saved due date becomes the new baseline for later comparisons.
+			// The saved due date and content become the new baselines for later comparisons.
 			_OldDueDate = _EstimateSpanControl.TimeSpanValue.Days;
+			_OldContent = _ContentTextBox.Text;
 		}
 
 		#endregion
