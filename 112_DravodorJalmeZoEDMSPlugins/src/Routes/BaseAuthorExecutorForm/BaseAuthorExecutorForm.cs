@@ -630,7 +630,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Routes.BaseAuthorExecutorForm
             var propReportAutoPos = ObjectHolder[RoutePointTransferToAnotherExecutor.Attributes.PositiveResult.Tag];
             if (propReportAutoPos != null && propReportAutoPos.Exists)
             {
-                _ReportAutomaticallyPositiveInitial = propReportAuto.BoolValue;
+                _ReportAutomaticallyPositiveInitial = propReportAutoPos.BoolValue;
             }
 
             _TransferTaskInitial = false;
@@ -1439,7 +1439,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Routes.BaseAuthorExecutorForm
             var propReportAutoPos = ObjectHolder[RoutePointTransferToAnotherExecutor.Attributes.PositiveResult.Tag];
             if (propReportAutoPos != null && propReportAutoPos.Exists)
             {
-                _ReportAutomaticallyPositiveInitial = propReportAuto.BoolValue;
+                _ReportAutomaticallyPositiveInitial = propReportAutoPos.BoolValue;
             }
 
             var propTransferTask = ObjectHolder[RoutePointTransferToAnotherExecutor.Attributes.TransferToAnotherEmployee.Tag];
@@ -2569,7 +2569,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Routes.BaseAuthorExecutorForm
                 }
                 else
                 {
-                    h = layoutForm.Height + nTop + vDelta + layoutForm._DateTimePickerExamination.Height + an;
+                    h = layoutForm.Height - nTop - vDelta - layoutForm._DateTimePickerExamination.Height - an - (layoutForm._Label_Status1.Visible ? layoutForm._Label_Status1.Height : 0);
                 }
 
                 layoutForm._TextBoxExecutionAuthorContents.SetBounds(
@@ -2652,7 +2652,11 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Routes.BaseAuthorExecutorForm
         /// </summary>
         public virtual void ResizeLabel(Label label)
         {
-            SizeF sizeF = Graphics.FromHwnd(this.Handle).MeasureString(label.Text, label.Font);
+            SizeF sizeF;
+            using (Graphics graphics = Graphics.FromHwnd(this.Handle))
+            {
+                sizeF = graphics.MeasureString(label.Text, label.Font);
+            }
             label.Size = new Size((int)sizeF.Width, label.Size.Height);
         }
 
