@@ -710,7 +710,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Approval
                 // Unsaved edits take precedence over the stored value. This lets
                 // SaveCoordinationData see a date set earlier in the same action.
                 if (ModifiedProperties.TryGetValue(TagToName(PropertyTags.CA_Task.EDMS_FIELD_REPORT_DATE), out value))
-                    return (DateTime)value;
+                    return (DateTime?)value;
 
                 var report = ObjectHolder[PropertyTags.CA_Task.EDMS_FIELD_REPORT_DATE];
                 // Returns null when the date was never set. SaveCoordinationData relies on this to

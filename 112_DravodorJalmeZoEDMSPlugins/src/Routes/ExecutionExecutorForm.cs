@@ -160,6 +160,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Routes
 			// Starts at the current time, but the picker is unchecked until _ReloadForm finds a
 			// stored report date.
 			_DateTimePickerReportDate.Value = DateTime.Now;
+			_DateTimePickerReportDate.ValueChanged += new System.EventHandler(this._DateTimePicker_ReportDate_ValueChanged);
 		}
 
 		protected override UserInfoFields UserInfoFields
@@ -563,7 +564,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Routes
 		}
 		private void _DateTimePicker_ReportDate_ValueChanged(object sender, EventArgs e)
 		{
-			this.ReportDate = _DateTimePickerReportDate.Value;
+			this.ReportDate = _DateTimePickerReportDate.Checked ? (DateTime?)_DateTimePickerReportDate.Value : null;
 		}
 		private void _TextBox_Contents_TextChanged(object sender, EventArgs e)
 		{
