@@ -68,6 +68,8 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Routes.PointAgreeNotify
             _ObjectHolder = objectHolder ?? throw new ArgumentNullException("objectHolder");
             _PointNotifactionHelper2 = new PointNotifactionHelper2(objectHolder);
             _DisableNotificationsFeature = _PointNotifactionHelper2.DisableNotificationsFeature;
+            _Initialize_NotifyByResultAgree();
+            _Initialize_NotifyByResultNotAgree();
         }
 
         /// <summary>
@@ -310,8 +312,8 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Routes.PointAgreeNotify
                     {
                         _ActionNotifyPointClosed = actionNotifyPointClosed2.CreateToolStripSplitButton();
                         // If an item with this key already exists, the new split button is kept in
-                        // the field but never added to the toolbar. Its sub-items are also never
-                        // created, so the toolbar item fields stay null.
+                        // the field but never added to the toolbar. Its sub-items are not added
+                        // either, so the toolbar item fields keep the detached items made in Init.
                         if (_ToolStripProvider.MainToolStrip.Items.ContainsKey(Dravodor.JalmeZo.EDMS.Plugins.Routes.ActionNames.ActionNotifyPointClosed) == false)
                         {
                             _ToolStripProvider.MainToolStrip.Items.Insert(_ToolStripProvider.MainToolStrip.Items.Count, _ActionNotifyPointClosed);
