@@ -494,9 +494,9 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.SEV.NPA
                 {
                     throw new ApplicationException(Resource.NoStage);
                 }
-                // Transfer is allowed only from stage 3 onwards; stages above 3 are already
-                // excluded by _Finished when it was set on activation.
-                if (stage < 3)
+                // Transfer is allowed only at stage 3; stages above 3 are finished and are
+                // refused here as well, even if _Finished was not set on activation.
+                if (stage != 3)
                 {   
                     MessageBox.Show(Parent, Resource.TransferNotAllowedStageIncorrect, Resource.ActionNPATransfer, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                     return;
