@@ -349,6 +349,33 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Tests
         }
 
         [Fact]
+        public void TheChildModeTickedSavedAndUntickedAgainOnTheDepartmentsSevPageIsSavedUnticked()
+        {
+            using (var sev = new SevService())
+            {
+                DS.OID folder;
+                DS.OID department = MakeSevDepartment(sev, "ORG-9", out folder);
+                Func<bool?> stored = () =>
+                {
+                    var value = Data.GetProperties(department, SEVSchema.Integration.Child_NPA_Organization.Tag)[0];
+                    return Tags.Equals(value.PropertyTag, SEVSchema.Integration.Child_NPA_Organization.Tag) ? value.Value.GetbVal() : (bool?)null;
+                };
+                // The administrator ticks the child organisation mode on the department's SEV page and saves, then unticks it and saves again.
+                InWindow(null, department, (session, window) =>
+                {
+                    var page = (Control)_Client.OnUi(() => PluginClient.ShowPage(window, "SEVDepartmentForm"));
+                    var childMode = _Client.OnUi(() => PluginClient.Find<CheckBox>(page, "_CheckBoxChildOrgMode"));
+                    _Client.OnUi(() => childMode.Checked = true);
+                    _Client.PerformWhenEnabled(window, "ActionSaveObject");
+                    PluginClient.WaitUntil(30, () => stored() == true);
+                    _Client.OnUi(() => childMode.Checked = false);
+                    _Client.PerformWhenEnabled(window, "ActionSaveObject");
+                    PluginClient.WaitUntil(30, () => stored() == false, () => "stored: " + stored());
+                });
+            }
+        }
+
+        [Fact]
         public void AnNpaDocumentsCardClosesItsStageExtendsItsTermAndRevokesIt()
         {
             using (var sev = new SevService())

@@ -63,6 +63,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.SEV
             base.ActivateRoutine();
 
             _URL = null;
+            _URL_NPA = null;
             _OrgID = null;
             _OrgName = null;
             _SystemID = null;
@@ -448,6 +449,8 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.SEV
             _OrgName = _TextBoxOrgName.Text;
             _SystemID = _TextBoxSystemID.Text;
             _Enabled = _CheckBoxEnable.Checked;
+            _ChildNPAEnabled = _CheckBoxChildOrgMode.Checked;
+            _ParentNPAID = _TextBoxNPAZeroStageOrgID.Text;
 
             if (_OtherDepartment.Value != null)
             {
