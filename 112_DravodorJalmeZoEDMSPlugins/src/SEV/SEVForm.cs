@@ -203,40 +203,42 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.SEV
                                         MessageBoxIcon.Information);
                         return;
                     }
-                    SendToSEVForm2 form = new SendToSEVForm2
+                    using (SendToSEVForm2 form = new SendToSEVForm2
                     {
                         Session = Session,
                         ShowCorrespondentsSelection = needCorrespondents,
                         DigitalSignatures = validationResult.DigitalSignatures
-                    };
-                    FontApplier.ApplyFont(form);
-                    // Cancelling the dialog sends nothing.
-                    if (form.ShowDialog(this) != DialogResult.OK)
+                    })
                     {
-                        return;
-                    }
-                    if (needCorrespondents)
-                    {
-                        korrespondents = form.SelectedCorrespondents;
-                    }
-                    DS.OID[] digS = form.SelectedDigitalSignatures;
-                    string resultMessage = Resources.SendToSEVServiceDone;
-                    using (new SystemWaitCursor())
-                    {
-                        bool useQueue = form.SendWithQueue;
-                        // Sends the chosen signatures, the picked correspondents (or null) and the
-                        // queue flag in one call.
-                        sev.SendDocumentToSEV3(ObjectHolder.Id, digS, korrespondents, useQueue);
-                        // With the queue, the message says the letter was queued, not that it was
-                        // delivered.
-                        if (useQueue)
+                        FontApplier.ApplyFont(form);
+                        // Cancelling the dialog sends nothing.
+                        if (form.ShowDialog(this) != DialogResult.OK)
                         {
-                            resultMessage = Resource.AddedToSEVQueue;
-
+                            return;
                         }
+                        if (needCorrespondents)
+                        {
+                            korrespondents = form.SelectedCorrespondents;
+                        }
+                        DS.OID[] digS = form.SelectedDigitalSignatures;
+                        string resultMessage = Resources.SendToSEVServiceDone;
+                        using (new SystemWaitCursor())
+                        {
+                            bool useQueue = form.SendWithQueue;
+                            // Sends the chosen signatures, the picked correspondents (or null) and the
+                            // queue flag in one call.
+                            sev.SendDocumentToSEV3(ObjectHolder.Id, digS, korrespondents, useQueue);
+                            // With the queue, the message says the letter was queued, not that it was
+                            // delivered.
+                            if (useQueue)
+                            {
+                                resultMessage = Resource.AddedToSEVQueue;
+
+                            }
+                        }
+                        MessageBox.Show(Parent, resultMessage, Resource.ActionSendToSEVText, MessageBoxButtons.OK,
+                                        MessageBoxIcon.Information);
                     }
-                    MessageBox.Show(Parent, resultMessage, Resource.ActionSendToSEVText, MessageBoxButtons.OK,
-                                    MessageBoxIcon.Information);
                 }
             }
             catch (Exception ex)
