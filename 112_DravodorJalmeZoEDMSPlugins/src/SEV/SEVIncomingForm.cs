@@ -274,10 +274,12 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.SEV
 	                MessageBox.Show(Parent, Resource.CannotRejectRegisteredDocument, Resource.ActionRejectDocumentText, MessageBoxButtons.OK, MessageBoxIcon.Information);
 	                return ;
 	            }
-	            var rejectDocumentForm = new RejectDocumentForm();
-	            Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.FontApplier.ApplyFont(rejectDocumentForm);
-	            if (rejectDocumentForm.ShowDialog(Parent) != DialogResult.OK) return ;
-	            string reason = rejectDocumentForm.RejectComment;
+	            string reason;
+	            using (var rejectDocumentForm = new RejectDocumentForm()) {
+	                Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.FontApplier.ApplyFont(rejectDocumentForm);
+	                if (rejectDocumentForm.ShowDialog(Parent) != DialogResult.OK) return ;
+	                reason = rejectDocumentForm.RejectComment;
+	            }
 	            // Line breaks become spaces so the reason is stored on one line; "\r\n" becomes
 	            // one space, a lone CR or LF becomes one space each.
 	            if (reason != null) reason = reason.Replace(Environment.NewLine, " ").Replace('\r', ' ').Replace('\n', ' ');
