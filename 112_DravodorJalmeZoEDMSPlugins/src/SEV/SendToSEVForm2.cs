@@ -110,6 +110,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.SEV
             {
                 MessageBox.Show(this, "Session == null", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 this.Close();
+                return;
             }
 
             // Queue routing starts out on every time the form loads.
