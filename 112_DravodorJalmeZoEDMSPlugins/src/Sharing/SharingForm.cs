@@ -156,8 +156,8 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Sharing
         {
             // Rights are applied to the folder currently held, by its Id. The dialog result is not
             // used.
-            new ApplyRightsForm { Session = ObjectHolder.Session, FolderID = ObjectHolder.Id }.
-                ShowDialog();
+            using (ApplyRightsForm form = new ApplyRightsForm { Session = ObjectHolder.Session, FolderID = ObjectHolder.Id })
+                form.ShowDialog();
         }
 
         public override void Shutdown()
