@@ -83,8 +83,8 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.TransferToAnotherExecutor
             var _Manager = Session.ObjectDataManager.CategoriesManager;
             var _ChildCategories = _Manager.GetChildCategories(RoutePoint.Category.OID, false);
             var _Descriptions = _Manager.GetCategoryDescriptions(_ChildCategories, CategoryDescription.Fields.DisplayName | CategoryDescription.Fields.Name | CategoryDescription.Fields.CategoryOID | CategoryDescription.Fields.Abstract | CategoryDescription.Fields.ParentCategoryOIDs, AttributeDescription.Fields.None, false);
-            if (null == _Descriptions && _Descriptions.Length == 0)
-                return;
+            if (null == _Descriptions)
+                _Descriptions = new CategoryDescription[0];
 
             var i = 0;
 
