@@ -131,8 +131,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Triggers
 
         /// <summary>
         /// Each chosen employee gets the exchange trigger applied at once and is appended to the
-        /// list. Nothing checks the current list, so choosing an employee already shown adds a
-        /// second entry.
+        /// list. An employee already shown in the list is skipped.
         /// </summary>
         private void selectionProvider2_SelectedObjectsChoosed(object sender, CancelEventArgs e)
         {
@@ -153,6 +152,10 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Triggers
             {
                 for (int i = 0; i < selectedObjectsOIDs.Count; i++)
                 {
+                    if (this._IsListed(selectedObjectsOIDs[i]))
+                    {
+                        continue;
+                    }
                     string name = this._Session.GetObjectDisplayName(selectedObjectsOIDs[i]);
                     exportImportXML.ApplyXMLExchangeTriggerForUser(selectedObjectsOIDs[i]);
 
@@ -212,6 +215,18 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Triggers
             {
                 this._DeleteButton.Enabled = this._DeleteMenuItem.Enabled = true;
             }
+        }
+
+        private bool _IsListed(DS.OID oid)
+        {
+            foreach (ListViewItem listed in this._EmployeesListView.Items)
+            {
+                if (oid.Equals(listed.Tag))
+                {
+                    return true;
+                }
+            }
+            return false;
         }
         #endregion Обработчики событий
 
