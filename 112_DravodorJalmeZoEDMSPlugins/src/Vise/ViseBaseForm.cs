@@ -994,7 +994,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Vise
 			if (childrenObjects != null && childrenObjects.Length > 0)
 			{
 				// If the earlier selection is gone, the first item is selected. The index counts
-				// children, so a child without an executor shifts later indexes.
+				// combo box items, so a child without an executor does not shift it.
 				var selectedIndex = 0;
 				for (int i = 0;i < childrenObjects.Length; i++)
 				{
@@ -1004,10 +1004,10 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Vise
                         var item = new ResponsibleExecutorItem(((ISessionHolder)ObjectHolder).Session.GetObjectDisplayName(routePointExecutorProperty.OID), childrenObjects[i].Id);
                         _ComboBoxResponsibleExecutor.Items.Add(item);
                         if (selectedItem != null && selectedItem.PointOID.IsEquals(item.PointOID))
-					        selectedIndex = i;
+					        selectedIndex = _ComboBoxResponsibleExecutor.Items.Count - 1;
                     }
 				}
-                _ComboBoxResponsibleExecutor.SelectedIndex = selectedIndex;
+                _ComboBoxResponsibleExecutor.SelectedIndex = _ComboBoxResponsibleExecutor.Items.Count > 0 ? selectedIndex : -1;
 			}
 		    else
 		    {
@@ -1334,9 +1334,10 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Vise
             _ResponsibleExecutorDirty = false;
             if (_SelectedResponsibleExecutorItem != null)
             {
-                // The cast assumes a non-null selection; the flag is set only when it differs from
-                // the last saved lead reviewer.
-                if (!_SelectedResponsibleExecutorItem.PointOID.IsEquals(((ResponsibleExecutorItem)_ComboBoxResponsibleExecutor.SelectedItem).PointOID))
+                // An empty selection is not counted; the flag is set only when the selection differs
+                // from the last saved lead reviewer.
+                var selectedItem = _ComboBoxResponsibleExecutor.SelectedItem as ResponsibleExecutorItem;
+                if (selectedItem != null && !_SelectedResponsibleExecutorItem.PointOID.IsEquals(selectedItem.PointOID))
                     _ResponsibleExecutorDirty = true;
              }
             else
