@@ -190,7 +190,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Vise
             }
             // Clears any earlier registrar error.
             _ErrorProvider.SetError(_Recorder, string.Empty);
-            return true;
+            return isValid;
         }
 
         #endregion
@@ -244,7 +244,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Vise
         {
             base.SaveCompleted();
             // The saved registrar becomes the new baseline, so Dirty clears after a save.
-            _RecorderInitialValueOID = (OID)_Recorder.Value;
+            _RecorderInitialValueOID = _Recorder.Value != null ? (OID)_Recorder.Value : Dravodor.JalmeZo.ApplicationServer.Converters.OID.Unspecified;
         }
 
         #region InitializeControls
