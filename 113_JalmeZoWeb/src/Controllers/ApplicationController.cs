@@ -423,8 +423,7 @@ namespace JalmeZo.Web.Controllers
             {
                 throw exception;
             }
-            // This overload passes false as the result, but the callee always writes result =
-            // false regardless of its argument.
+            // This overload passes false as the result.
             return JsonError(false, exception, behavior);
         }
 
@@ -444,7 +443,7 @@ namespace JalmeZo.Web.Controllers
 
             string message = ExceptionHelper2.GetExceptionMessage(exception, SessionJalmeZo);
 
-            return Json(new { result = false, message = message, internalError = exception.ToString() }, behavior);
+            return Json(new { result = result, message = message, internalError = exception.ToString() }, behavior);
         }
 
         private bool IsPostJsonRequest
