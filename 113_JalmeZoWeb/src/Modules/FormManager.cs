@@ -99,10 +99,10 @@ namespace JalmeZo.Web.Modules
 			{
 				foreach ( var categoryName in formInfo.CategoryNames )
 				{
-					// The first null or empty category name stops the loop, so names listed after
-					// it are never registered for this form.
+					// Null or empty category names are skipped; the remaining names are still
+					// registered for this form.
 					if ( string.IsNullOrEmpty( categoryName ) )
-						break;
+						continue;
 					if ( !_WebFormInfos.TryGetValue( categoryName, out var dictionary ) )
 					{
 						dictionary = new Dictionary<IFormInfo, Object>();
@@ -259,12 +259,13 @@ namespace JalmeZo.Web.Modules
 				for ( var i = 0; i < containerAttributes.Length; i++ )
 				{
 					// Single-value attributes only produce a tab when a partial container is
-					// registered under their name; no generated container is made for them, and
-					// the group check is not applied here.
+					// registered under their name; no generated container is made for them.
 					if ( !ignoredTags.ContainsKey( containerAttributes[i].Tag ) )
 						if ( partialContaierInfos.TryGetValue( containerAttributes[i].Name, out var containerAttributeHolder ) )
 						{
 							if ( _HideInEasyMode( jalmeZoSession, userSettingsManager, containerAttributeHolder ) )
+								continue;
+							if ( _ValidateNeedHideForm( jalmeZoSession, containerAttributeHolder ) )
 								continue;
 							if ( !_CanSeeUserForm( jalmeZoSession, containerAttributeHolder ) )
 								continue;
