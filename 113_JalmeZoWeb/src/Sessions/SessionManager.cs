@@ -53,7 +53,7 @@ namespace JalmeZo.Web.Sessions
     {
       if(userClaim == null) throw new ArgumentNullException("userClaim");
       string userToken = userClaim.Token;
-      if (string.IsNullOrEmpty(userToken)) throw new ArgumentNullException("userClaim.Token IsNullOrEmpty", "userClaim");
+      if (string.IsNullOrEmpty(userToken)) throw new ArgumentNullException("userClaim", "userClaim.Token IsNullOrEmpty");
 
       lock (_LockRoot)
       {
