@@ -80,6 +80,13 @@ namespace JalmeZo.Web.Sessions
           catch (Exception)
           {
             _DelegatedSessions.Remove(delegateUserID);
+            try
+            {
+              result.Dispose();
+            }
+            catch (Exception)
+            {
+            }
             result = null;
           }
         }
