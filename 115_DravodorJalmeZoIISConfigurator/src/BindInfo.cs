@@ -21,7 +21,9 @@ namespace Dravodor.JalmeZo.IISConfigurator
                     // "*".
                     if (EndPoint.Address != IPAddress.Any)
                     {
-                        ip = EndPoint.Address.ToString();
+                        ip = EndPoint.Address.AddressFamily == System.Net.Sockets.AddressFamily.InterNetworkV6
+                            ? "[" + EndPoint.Address.ToString() + "]"
+                            : EndPoint.Address.ToString();
                     }
                     port = EndPoint.Port;
                 }
