@@ -74,16 +74,21 @@ namespace Dravodor.JalmeZo.IISConfigurator
                         else
                         {
                             X509Store store = new X509Store(StoreLocation.LocalMachine);
-                            store.Open(
-                                OpenFlags.ReadWrite |
-                                OpenFlags.OpenExistingOnly);
+                            try
+                            {
+                                store.Open(
+                                    OpenFlags.ReadWrite |
+                                    OpenFlags.OpenExistingOnly);
 
-                            site.Bindings.Add(
-                                bindInfo.BindingInformation,
-                                bindInfo.CertificateHash,
-                                store.Name);
-
-                            store.Close();
+                                site.Bindings.Add(
+                                    bindInfo.BindingInformation,
+                                    bindInfo.CertificateHash,
+                                    store.Name);
+                            }
+                            finally
+                            {
+                                store.Close();
+                            }
                         }
                     }
 
