@@ -149,6 +149,10 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
                     Array.Copy(objectOIDs, i, oids, 0, bulkSize);
                     if (userPropertiesArray != null)
                     {
+                        if (uprops.Length != bulkSize)
+                        {
+                            uprops = new UserProperty[bulkSize][];
+                        }
                         Array.Copy(userPropertiesArray, i, uprops, 0, bulkSize);
                     }
                     ObjectModificationResult[] res = null;
@@ -168,8 +172,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
                         {
                             throw;
                         }
-                        // With any other error code, execution falls through with res still null,
-                        // and the AddRange call below receives null.
+                        // Any other error code goes back to the caller.
                         if (ex.ErrorCode == -2147467259)
                         {
                             // On a retry the batch is cut to a quarter, never below 1. For
@@ -182,6 +185,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
                             retry = true;
                             break;
                         }
+                        throw;
                     }
                     result.AddRange(res);
                     i = i + bulkSize;
@@ -313,7 +317,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
         }
 
         /// <summary>
-        /// Selects at most count objects that are missing from either side of RELATION_DATA,
+        /// Selects at most count objects that are missing from both sides of RELATION_DATA,
         /// excluding row id 0, and deletes them. Returns an empty array when none match.
         /// </summary>
         public bool[] DeleteDeferredObjects(int count)
@@ -333,6 +337,8 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
 							ID != 0
 						AND
 							ID NOT IN (SELECT OBJECTS_ID FROM RELATION_DATA)
+						AND
+							ID NOT IN (SELECT VALUE FROM RELATION_DATA)
 					UNION ALL
 					SELECT 
 							ID
@@ -342,6 +348,8 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
 							ID != 0
 						AND
 							ID NOT IN ((SELECT VALUE FROM RELATION_DATA))
+						AND
+							ID NOT IN (SELECT OBJECTS_ID FROM RELATION_DATA)
 					) T1
 				) T2 LIMIT {count}
 				";

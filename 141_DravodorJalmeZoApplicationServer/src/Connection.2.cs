@@ -266,6 +266,8 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MSSQL
 								ID != 0
 							AND
 								ID NOT IN (SELECT OBJECTS_ID FROM RELATION_DATA)
+							AND
+								ID NOT IN (SELECT VALUE FROM RELATION_DATA)
 						UNION ALL
 						SELECT 
 								ID
@@ -275,6 +277,8 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MSSQL
 								ID != 0
 							AND
 								ID NOT IN (SELECT VALUE FROM RELATION_DATA)
+							AND
+								ID NOT IN (SELECT OBJECTS_ID FROM RELATION_DATA)
 					) T1
 				) T2 
 			";
