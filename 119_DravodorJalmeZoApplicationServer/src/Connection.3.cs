@@ -167,8 +167,8 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
             {
                 foreach (KeyValuePair<DS.OID, Int32> pair in objectOIDsToID)
                 {
-                    // Without creation, objects not found are only flagged NotFound. Their ID
-                    // stays at the seeded value when the property phase reads it.
+                    // Without creation, objects not found are only flagged NotFound, and the
+                    // write pass below skips them.
                     if (pair.Value <= 0)
                     {
                         result[indexByOID[pair.Key]].ObjectResult = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.ObjectResult.NotExist;
@@ -317,6 +317,10 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
                     for (Int32 i = 0; i < objectOIDs.Length; i++)
                     {
                         Int32 objectID = objectOIDsToID[objectOIDs[i]];
+                        if (objectID < 0)
+                        {
+                            continue;
+                        }
 
                         // PropertyResults is allocated only when empty, with one slot per property
                         // of object i. The slots are filled by position j.
@@ -364,7 +368,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
                                     // If no entry exists at any level of the index, foundIDs stays
                                     // null, which is handled the same as an empty list and leads
                                     // to INSERT.
-                                    thirdDictionary.TryGetValue(userOID, out foundIDs);
+                                    thirdDictionary.TryGetValue(PropertyTag.TypeRemoveFlags(type) == DS.ptOID.ConstVal ? 0 : userOID, out foundIDs);
                                 }
                             }
 

@@ -153,8 +153,8 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MSSQL
             }
             else
             {
-                // Without creation, missing objects are only flagged as NotExist. Their property
-                // writes further down still use whatever ID the dictionary holds.
+                // Without creation, missing objects are only flagged as NotExist, and the
+                // property writes further down skip them.
                 foreach (KeyValuePair<DS.OID, int> kvp in objectOIDsDict)
                 {
                     if (kvp.Value <= 0)
@@ -291,6 +291,10 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MSSQL
                 for (int i = 0; i < objectOIDs.Length; i++)
                 {
                     int objectID = objectOIDsDict[objectOIDs[i]];
+                    if (objectID < 0)
+                    {
+                        continue;
+                    }
                     // An existing PropertyResults array is reused. Otherwise one slot is created
                     // per input property.
                     if(res[i].PropertyResults == null)
@@ -338,7 +342,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MSSQL
                         if (existingProperties.TryGetValue(objectID, out existingPropertiesTag) &&
                             existingPropertiesTag.TryGetValue(tagInt, out existingPropertiesIDs))
                         {
-                            existingPropertiesIDs.TryGetValue(userID, out propsIDs);
+                            existingPropertiesIDs.TryGetValue(ApplicationServer.Converters.PropertyTag.TypeRemoveFlags(tagType) == 3840/*PT_OID*/ ? 0 : userID, out propsIDs);
                         }
                         // No stored row for this object, tag and user means the value is new.
                         // Every element of a multi-valued property becomes its own row.
