@@ -461,6 +461,8 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting
 		private void _WriteAttachment(Attachment attachment)
 		{
 			IObject destinationAttachmentObject = _DestinationMessageObject.CreateObject(Schema.Message.PR_MESSAGE_ATTACHMENTS);
+			try
+			{
 			destinationAttachmentObject.CategoryId = Schema.Attachment.CategoryOID;
 			string attachmentName = attachment.Name;
 			if (!string.IsNullOrEmpty(attachmentName))
@@ -544,7 +546,11 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting
 			}
 			if (_IsEncryptedAttach) destinationAttachmentObject.SetProperty(ObjectPropertyBuilder.Create(true, Schema.Attachment.PR_ATTACH_HIDDEN));
 			destinationAttachmentObject.SaveChanges();
-            destinationAttachmentObject.RemoveRef();
+			}
+			finally
+			{
+			destinationAttachmentObject.RemoveRef();
+			}
 		}
 
 		/// <summary>

@@ -309,6 +309,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting {
 
         private void _WriteAttachment(Dravodor.InternetMail.Mail.Attachment attachment) {
             DS.IObject attachmentObject = _DestinationMessageObject.CreateObject(Message.PR_MESSAGE_ATTACHMENTS);
+            try {
             attachmentObject.CategoryId = Attachment.CategoryOID;
             string attachmentName = attachment.Name;
             if (!string.IsNullOrEmpty(attachmentName))
@@ -362,7 +363,9 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting {
                 attachmentObject.SetProperty(ObjectPropertyBuilder.Create(true, Attachment.PR_ATTACH_HIDDEN));
 
             attachmentObject.SaveChanges();
+            } finally {
             attachmentObject.RemoveRef();
+            }
         }
 
         private void _WriteAttachment(Stream contentStream, IContentType contentType, string contentId, string contentLocation, int? renderingPosition, bool? inLine, AttachMethod attachMethod) {
