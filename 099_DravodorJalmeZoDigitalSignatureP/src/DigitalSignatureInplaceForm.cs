@@ -470,23 +470,12 @@ namespace Dravodor.JalmeZo.DigitalSignature.Plugin
 
         if (allowExtractSignature)
         {
-          // Single-file mode is checked first; separate-file selection counts only when
-          // single-file mode is not supported.
-          if (_ProviderAllowsSingleFileSignature)
+          // The export takes only rows with a separate signature file (the server's export reads
+          // that file), so the same rows decide the button in either storage mode.
+          DS.OID[] selRecords = _GetSeparateFileSelectedRecords();
+          if (selRecords == null || selRecords.Length == 0)
           {
-            DS.OID[] selRecords = _GetSingleFileSelectedRecords();
-            if (selRecords == null || selRecords.Length == 0)
-            {
-              allowExtractSignature = false;
-            }
-          }
-          else if (_ProviderAllowsSeparateFileSignature)
-          {
-            DS.OID[] selRecords = _GetSeparateFileSelectedRecords();
-            if (selRecords == null || selRecords.Length == 0)
-            {
-              allowExtractSignature = false;
-            }
+            allowExtractSignature = false;
           }
         }
         actionExtractSignatureFile.Visible = allowExtractSignature;
