@@ -380,7 +380,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
         /// <summary>
         /// Returns, for each object found, its linked objects grouped by tag, following children
         /// when getChildren is true and parents otherwise, level by level until no new object
-        /// appears.
+        /// appears or deepLevelLimit levels are read; zero or less means no limit.
         /// </summary>
         private Dictionary<DS.OID, Dictionary<DS.TPropertyTag, List<DS.OID>>> _InternalGetObjectsWithDeepLevel(DS.OID[] objectOIDs, DS.TPropertyTag[] containerTags, DS.TableRestriction searchRestriction, bool includeTags, int deepLevelLimit, Dictionary<DS.OID, object> processedObjects, bool getChildren)
         {
@@ -467,10 +467,10 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
                 }
             }
 
-            // Only objects first seen at this level are expanded further; if none, this level is
-            // the last.
+            // Only objects first seen at this level are expanded further; if none, or if the depth
+            // limit is reached, this level is the last.
             DS.OID[] newOids = TemplateLibrary.Sets.GetKeyArray(newProcessedObjects);
-            if (newOids.Length == 0)
+            if (newOids.Length == 0 || deepLevelLimit == 1)
                 return result;
 
 

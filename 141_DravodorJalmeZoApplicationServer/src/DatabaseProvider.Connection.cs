@@ -707,7 +707,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MSSQL
 
         /// <summary>
         /// Reads one level of links for objectOIDs in chunks, then recurses on the OIDs not yet
-        /// processed. Recursion stops once a level produces no new OIDs.
+        /// processed. Recursion stops once a level produces no new OIDs or the depth limit is reached.
         /// </summary>
         private Dictionary<OID, Dictionary<TPropertyTag, List<OID>>> _InternalGetObjectsWithDeepLevel(
             OID[] objectOIDs,
@@ -772,7 +772,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MSSQL
             }
 
             OID[] nextCallOIDs = Dravodor.TemplateLibrary.Sets.GetKeyArray(newOIDs);
-            if (nextCallOIDs.Length == 0)
+            if (nextCallOIDs.Length == 0 || deepLevelLimit == 1)
             {
                 return result;
             }
