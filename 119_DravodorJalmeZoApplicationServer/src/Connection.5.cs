@@ -747,6 +747,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
                         }
 
                         String prefix = TryMapPropertyTagTypeToProcedurePrefix(kvp.Key);
+                        if (string.IsNullOrEmpty(prefix)) { continue; }
                         String extraMU = String.Empty;
                         if ((kvp.Key & DS.ptfMultiUser.ConstVal) != 0)
                         {
