@@ -119,17 +119,18 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
 
 		#region Implementation of SetACLInfos method
 		/// <summary>
-		/// Renders bytes as uppercase hex for a 0x literal; { 0x0A, 0xFF } gives "0AFF". Null gives
-		/// an empty string.
+		/// Renders bytes as an uppercase 0x literal; { 0x0A, 0xFF } gives "0x0AFF". Null gives
+		/// NULL.
 		/// </summary>
 		static string _BinaryToString(byte[] p)
 		{
 			if (p == null)
 			{
-				return string.Empty;
+				return "NULL";
 			}
-			// Two characters per byte, plus two spare for the "0x" prefix.
+			// Two characters per byte, plus two for the "0x" prefix.
 			StringBuilder sb = new StringBuilder((p.Length * 2) + 2);
+			sb.Append("0x");
 			for (int i = 0; i < p.Length; i++)
 			{
 				sb.Append(p[i].ToString("X2"));
@@ -152,8 +153,8 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
 
 			// Each statement ends with a newline so that many can be joined into one
 			// multi-statement command.
-			string insertTemplate = "INSERT ACL VALUES ({0}, 0x{1});" + Environment.NewLine;
-			string updateTemplate = "UPDATE ACL SET VALUE = 0x{1} WHERE OBJECTS_ID = {0};" + Environment.NewLine;
+			string insertTemplate = "INSERT ACL VALUES ({0}, {1});" + Environment.NewLine;
+			string updateTemplate = "UPDATE ACL SET VALUE = {1} WHERE OBJECTS_ID = {0};" + Environment.NewLine;
 
 			// Create a list of objects which have no entries in the ACL table, and store those that have.
 			// Storing is aimed for speedup the next section.
@@ -339,7 +340,15 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
 			// Disposing the MySQL connection raises this connection's Disposed event through
 			// OnDisposed.
 			_DatabaseConnection.Disposed += _DatabaseConnection_Disposed;
-			SetUserOIDID();
+			try
+			{
+				SetUserOIDID();
+			}
+			catch
+			{
+				_DatabaseConnection.Dispose();
+				throw;
+			}
 		}
 
 		void _DatabaseConnection_Disposed(object sender, EventArgs e)
@@ -667,9 +676,9 @@ SELECT DISTINCT TAGS.OBJECTS_ID, TAGS.TAGID, (SELECT OID FROM OBJECTS WHERE ID =
 			Dictionary<int, List<int>> idresolver = new Dictionary<int, List<int>>();
 			for (int i = 0; i < objectOIDs.Length; i++)
 			{
-				int objectID = enumResolver[objectOIDs[i]];
+				int objectID;
 				// Removed from the resolver so the negative ID is not put into the IN list.
-				if (objectID < 0)
+				if (!enumResolver.TryGetValue(objectOIDs[i], out objectID) || objectID < 0)
 				{
 					enumResolver.Remove(objectOIDs[i]);
 					continue;
@@ -748,8 +757,8 @@ SELECT DISTINCT TAGS.OBJECTS_ID, TAGS.TAGID, (SELECT OID FROM OBJECTS WHERE ID =
 			Dictionary<int, List<int>> idresolver = new Dictionary<int, List<int>>();
 			for (int i = 0; i < objectOIDs.Length; i++)
 			{
-				int objectID = enumResolver[objectOIDs[i]];
-				if (objectID < 0)
+				int objectID;
+				if (!enumResolver.TryGetValue(objectOIDs[i], out objectID) || objectID < 0)
 				{
 					enumResolver.Remove(objectOIDs[i]);
 					continue;
