@@ -162,8 +162,11 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
                         var args = String.Format("--defaults-file=\"{0}\"", myIni);
                         // The process is started without waiting, so validation may run before
                         // mysqld accepts connections.
-                        new Process()
-                            {StartInfo = {FileName = mySqlServerExe, Arguments = args}}.Start();
+                        using (var mysqld = new Process()
+                            {StartInfo = {FileName = mySqlServerExe, Arguments = args}})
+                        {
+                            mysqld.Start();
+                        }
                         TraceSources.Main.Instance.TraceInformation("MySQL Provider start mysqld server done");
                     }
                     else
@@ -437,20 +440,22 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
                 // The port defaults to 3306 when none is given; the shutdown connects as root with
                 // no password argument.
                 var args = String.Format("--host={0} --port={1} --user=root shutdown", host, String.IsNullOrEmpty(port) ? "3306" : port);
-                var p = new Process();
-                p.StartInfo.FileName = myIni;
-                p.StartInfo.Arguments = args;
-                p.Start();
-                // Waits up to 5 minutes, then tries to kill the process; a failed kill is ignored.
-                if (!p.WaitForExit(5 * 60 * 1000))
+                using (var p = new Process())
                 {
-                    try
+                    p.StartInfo.FileName = myIni;
+                    p.StartInfo.Arguments = args;
+                    p.Start();
+                    // Waits up to 5 minutes, then tries to kill the process; a failed kill is ignored.
+                    if (!p.WaitForExit(5 * 60 * 1000))
                     {
-                        p.Kill();
-                    }
-                    catch (Exception)
-                    {
+                        try
+                        {
+                            p.Kill();
+                        }
+                        catch (Exception)
+                        {
 
+                        }
                     }
                 }
             }
