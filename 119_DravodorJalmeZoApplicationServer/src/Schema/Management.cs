@@ -97,7 +97,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL.Schema
 				string databaseName = _SqlConnection.Database;
 				// The database name is removed from the connection string so the server can be
 				// reached before the database exists.
-				using (MySqlConnection rootConnection = new MySqlConnection(_ConnectionString.Replace(databaseName, "")))
+				using (MySqlConnection rootConnection = new MySqlConnection(new MySqlConnectionStringBuilder(_ConnectionString) { Database = "" }.ConnectionString))
 				{
 					rootConnection.Open();
 
@@ -260,7 +260,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL.Schema
 					return _Parameters;
 				}
 
-				_Parameters = new Dictionary<string, string>();
+				Dictionary<string, string> parameters = new Dictionary<string, string>();
 
 				_SqlConnection.Open();
 
@@ -275,7 +275,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL.Schema
 								string key = rdr.GetString(0);
 								string value = rdr.GetString(1);
 
-								_Parameters[key] = value;
+								parameters[key] = value;
 							}
 						}
 					}
@@ -285,6 +285,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL.Schema
 					_SqlConnection.Close();
 				}
 
+				_Parameters = parameters;
 				return _Parameters;
 			}
 		}

@@ -107,7 +107,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MSSQL.Schema
                
                 string databaseName = _SqlConnection.Database;
                 //在Master数据库中创建指定的数据库.
-                string masterConnectionString = _ConnectionString.Replace(databaseName, "master");
+                string masterConnectionString = new SqlConnectionStringBuilder(_ConnectionString) { InitialCatalog = "master" }.ConnectionString;
                 using (SqlConnection masterConnection = new SqlConnection(masterConnectionString))
                 {
                     masterConnection.Open();
