@@ -211,6 +211,8 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL.Stream
 						command.Parameters.AddWithValue("@VALUE", buffer);
 
 						command.ExecuteNonQuery();
+
+						_DataAlreadyExists = true;
 					}
 					finally
 					{
