@@ -425,11 +425,10 @@ namespace Dravodor.JalmeZo.CalculatedFields.Plugin
 
                     var calcField = DocumentCardInplaceForm.DocumentCardView.Fields[item.Key.Tag];
 
-                    // This is a return, not a continue. If one calculated field is not on the
-                    // card, the calculated fields after it in the dictionary are not recalculated
-                    // for this change.
+                    // A calculated field that is not on the card is skipped, and the calculated
+                    // fields after it in the dictionary are still recalculated for this change.
                     if (calcField == null)
-                        return;
+                        continue;
 
                     // A new module proxy is obtained for each calculated field and disposed after
                     // its single call. The module name must match the one checked in Init.
@@ -555,6 +554,9 @@ namespace Dravodor.JalmeZo.CalculatedFields.Plugin
             // This goes through the property, so if no form was ever found it tries the lookup
             // once more and returns on null.
             _UnadviceFromEvents();
+
+            if (_DocumentCardFormView != null)
+                _DocumentCardFormView.OnInplaceFormActivated -= _DocumentCardFormView_OnInplaceFormActivated;
 
             if (_AttributeOIDOnDependsOn != null && _AttributeOIDOnDependsOn.Count > 0)
             {
