@@ -110,6 +110,12 @@ namespace Dravodor.JalmeZo.CalculatedFields.Plugin
         protected override void ActivateRoutine()
         {
             base.ActivateRoutine();
+            if (_Timer != null)
+            {
+                _Timer.Stop();
+                _Timer.Tick -= _Timer_Tick;
+                _Timer.Dispose();
+            }
             _Timer = new Timer();
             _Timer.Interval = 500;
             _Timer.Tick += _Timer_Tick;
@@ -124,8 +130,8 @@ namespace Dravodor.JalmeZo.CalculatedFields.Plugin
 
             if (!saved[0])
             {
-                // Each tick that finds an unsaved object adds one more notice control without
-                // removing earlier ones, and the timer keeps running.
+                // Each tick that finds an unsaved object shows the notice, reusing the one already
+                // shown, and the timer keeps running.
                 _CreateNotSupportDefaultFieldControl(Resources.SaveDocumentTypeText);
 
                 return;
@@ -149,9 +155,13 @@ namespace Dravodor.JalmeZo.CalculatedFields.Plugin
 
         private void _CreateNotSupportDefaultFieldControl(string text)
         {
-            NotSupportCalculatedFieldControl notSupport = new NotSupportCalculatedFieldControl();
-            Controls.Add(notSupport);
-            notSupport.Dock = DockStyle.Fill;
+            NotSupportCalculatedFieldControl notSupport = Controls.OfType<NotSupportCalculatedFieldControl>().FirstOrDefault();
+            if (notSupport == null)
+            {
+                notSupport = new NotSupportCalculatedFieldControl();
+                Controls.Add(notSupport);
+                notSupport.Dock = DockStyle.Fill;
+            }
             notSupport.InfoLabel.Text = text;
         }
 
@@ -235,6 +245,8 @@ namespace Dravodor.JalmeZo.CalculatedFields.Plugin
             {
                 _CalculatedFieldControl._FormulaTextBox.TextChanged -= _FormulaTextBox_TextChanged;
                 _CalculatedFieldControl._ClearFormulaButton.Click -= _ClearFormulaButton_Click;
+                _CalculatedFieldControl.Dispose();
+                _CalculatedFieldControl = null;
             }
 
             Controls.Clear();
@@ -343,6 +355,7 @@ namespace Dravodor.JalmeZo.CalculatedFields.Plugin
             }
             else
             {
+                _NumericValue = false;
                 _CreateNotSupportDefaultFieldControl(Resources.NotSupportCalculatedValueText);
             }
         }
@@ -456,6 +469,8 @@ namespace Dravodor.JalmeZo.CalculatedFields.Plugin
                         // Throws when the formula is invalid; the exception message is shown next
                         // to the text box.
                         OID[] attributesDepends = calculatedFieldManager.TestFormulaForCalculatedField(ObjectHolder.Parent.Id, _CurrentAttributeDescriptionHolder.Tag, testedText);
+                        _AttributesForAddDepends.Clear();
+                        _AttributesForDeleteDepends.Clear();
                         _AttributesForAddDepends.AddRange(attributesDepends);
                         // Diff against the stored dependencies. For example, stored {A,B} and
                         // formula uses {B,C}: B leaves the add list, A goes to the delete list, so
@@ -550,7 +565,11 @@ namespace Dravodor.JalmeZo.CalculatedFields.Plugin
             _IsActivated = false;
             _CurrentAttributeDescriptionHolder = null;
             if (_Timer != null)
+            {
                 _Timer.Tick -= _Timer_Tick;
+                _Timer.Stop();
+                _Timer.Dispose();
+            }
 
             if (_AttributesForAddDepends != null && _AttributesForAddDepends.Count > 0)
                 _AttributesForAddDepends.Clear();
