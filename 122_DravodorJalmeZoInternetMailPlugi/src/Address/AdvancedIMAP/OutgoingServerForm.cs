@@ -286,6 +286,7 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin.Address.AdvancedIMAP
       _ClearLogonControls();
       // Unchecking the radio buttons would otherwise fire their handlers and write or delete
       // values.
+      Boolean wasLoading = _Loading;
       _Loading = true;
       try
       {
@@ -294,7 +295,7 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin.Address.AdvancedIMAP
       }
       finally
       {
-        _Loading = false;
+        _Loading = wasLoading;
       }
     }
 
