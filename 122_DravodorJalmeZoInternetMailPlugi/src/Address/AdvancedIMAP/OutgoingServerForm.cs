@@ -319,9 +319,9 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin.Address.AdvancedIMAP
       passw.Enabled = enable;
       auth.Enabled = enable;
 
-      // Outside loading, any call with authentication on resets the method to None and stores it,
-      // so switching options discards an earlier choice.
-      if (_ComboBoxAuthType.Enabled == true && _Loading == false)
+      // Outside loading, a call from the check box resets the method to None and stores it; a
+      // radio button change (_InCheckedChange) keeps the chosen method.
+      if (_ComboBoxAuthType.Enabled == true && _Loading == false && _InCheckedChange == false)
       {
         _ComboBoxAuthType.SelectedIndex = 0;
         _ProcessValueChangeOnAuthType(AuthenticationType.None);
@@ -406,9 +406,17 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin.Address.AdvancedIMAP
       _SecuritySupplier.Session = null;
       _Dirty = false;
       _PasswordDirty = false;
-      // Unchecking clears the controls; _Loading is false here, so the handler also deletes the
-      // four stored values.
-      _UseAuthCheckBox.Checked = false;
+      // Unchecking clears the controls; _Loading is set around it, so the handler deletes no
+      // stored values.
+      _Loading = true;
+      try
+      {
+        _UseAuthCheckBox.Checked = false;
+      }
+      finally
+      {
+        _Loading = false;
+      }
       base.Shutdown();
     }
 

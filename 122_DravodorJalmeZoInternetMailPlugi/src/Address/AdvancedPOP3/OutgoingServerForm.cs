@@ -312,6 +312,7 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin.Address.AdvancedPOP3
 
          // Unchecking the radio buttons raises their CheckedChanged handlers; _Loading keeps them
          // from writing or deleting attributes a second time.
+         bool wasLoading = _Loading;
          _Loading = true;
          try
          {
@@ -320,7 +321,7 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin.Address.AdvancedPOP3
          }
          finally
          {
-            _Loading = false;
+            _Loading = wasLoading;
          }
       }
 
@@ -345,9 +346,9 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin.Address.AdvancedPOP3
          _ComboBoxAuthType.Enabled =
             _UseAuthCheckBox.Checked;
 
-         // Outside of load, every enable-state refresh resets the auth type to None and records
-         // that change. Any radio or checkbox change therefore discards the chosen auth type.
-         if ( _ComboBoxAuthType.Enabled && !_Loading )
+         // Outside of load, a refresh from the checkbox resets the auth type to None and records
+         // that change; a radio button change (_InCheckedChange) keeps the chosen auth type.
+         if ( _ComboBoxAuthType.Enabled && !_Loading && !_InCheckedChange )
          {
             _ComboBoxAuthType.SelectedIndex = 0;
             _ProcessValueChangeOnAuthType( AuthenticationType.None );
@@ -447,8 +448,16 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin.Address.AdvancedPOP3
          _Dirty = false;
          _PasswordDirty = false;
          // Unchecking here runs the checkbox handler, which clears every control. _Loading is
-         // false at this point, so that handler can also issue attribute deletions.
-         _UseAuthCheckBox.Checked = false;
+         // set around it, so that handler issues no attribute deletions.
+         _Loading = true;
+         try
+         {
+            _UseAuthCheckBox.Checked = false;
+         }
+         finally
+         {
+            _Loading = false;
+         }
 
          base.Shutdown();
       }
