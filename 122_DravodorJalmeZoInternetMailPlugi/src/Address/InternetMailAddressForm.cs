@@ -388,7 +388,7 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin.Address
             }
 
             // dont want validate, if there is already error
-            if (isErr)
+            if (isErr && !String.Equals(emailAddress, _InitializeEmailAddress, StringComparison.OrdinalIgnoreCase))
             {
 
                 if (!_ValidateEmailAddress(emailAddress))
@@ -506,6 +506,7 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin.Address
             // are reported against what was saved.
             _InitializeEmailAddress = ObjectHolder[MessagingSchema.Address.PR_EMAIL_ADDRESS].StringValue;
             _DisplayName = _TextBoxName.Text;
+            _IsAddressChanged = false;
            
         }
 
