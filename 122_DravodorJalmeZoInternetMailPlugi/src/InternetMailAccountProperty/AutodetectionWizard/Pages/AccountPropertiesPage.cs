@@ -109,7 +109,7 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin.InternetMailAccountProperty.Autod
 					return SynchronizeInvoker.Invoke<string>(_TextBoxPassword, () => Password);
 				}
 
-				return _TextBoxPassword.Text;
+				return _TextBoxPassword.Text.Trim();
 			}
 		}
 
@@ -147,14 +147,13 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin.InternetMailAccountProperty.Autod
 			var correctAddress = EmailAddressValidator.IsValidSMTPAddress(_TextBoxEMail.Text);
 
 			var userName = _TextBoxYourName.Text.Trim();
-			// Writing the trimmed text back raises TextChanged again. That nested call sees
-			// already-trimmed text, so the recursion stops after one level.
-			_TextBoxPassword.Text = _TextBoxPassword.Text.Trim();
+			// The trimmed password is checked here without writing it back to the box.
+			var password = _TextBoxPassword.Text.Trim();
 
 			// Next requires a non-blank name, a syntactically valid non-empty address, a non-empty
 			// trimmed password and a matching retype.
 			if (string.IsNullOrEmpty(userName) || !correctAddress
-				|| string.IsNullOrEmpty(_TextBoxEMail.Text) || string.IsNullOrEmpty(_TextBoxPassword.Text)
+				|| string.IsNullOrEmpty(_TextBoxEMail.Text) || string.IsNullOrEmpty(password)
 				|| !passwordCorrect)
 			{
 				Master.NextEnabled = false;
