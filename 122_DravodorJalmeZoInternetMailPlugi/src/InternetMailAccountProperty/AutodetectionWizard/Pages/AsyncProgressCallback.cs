@@ -43,7 +43,7 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin.InternetMailAccountProperty.Autod
     {
       // An empty grid with no completed rows is equal at zero, so the timer stops on the first
       // tick.
-      if ( _DataGridView.Rows.Count == _CompletedRows.Count )
+      if ( _DataGridView.Rows.Count == _CompletedRows.Count || IgnoreIncomingData || _DataGridView.IsDisposed )
       {
         _Timer.Stop();
         return;
