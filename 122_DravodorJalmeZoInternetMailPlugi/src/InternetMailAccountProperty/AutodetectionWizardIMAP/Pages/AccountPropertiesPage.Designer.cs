@@ -36,8 +36,8 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin.InternetMailAccountProperty.Autod
             {
                 if ( _TextBoxEMail.InvokeRequired )
                 {
-                    TemplateLibrary.SynchronizeInvoker.Invoke( _TextBoxEMail,
-                                                               () => this.EmailAddress );
+                    return TemplateLibrary.SynchronizeInvoker.Invoke<string>( _TextBoxEMail,
+                                                                              () => this.EmailAddress );
                 }
                 return _TextBoxEMail.Text;
             }
@@ -61,8 +61,8 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin.InternetMailAccountProperty.Autod
             {
                 if ( _TextBoxYourName.InvokeRequired )
                 {
-                    TemplateLibrary.SynchronizeInvoker.Invoke( _TextBoxYourName,
-                                                               () => this.UserName );
+                    return TemplateLibrary.SynchronizeInvoker.Invoke<string>( _TextBoxYourName,
+                                                                              () => this.UserName );
                 }
                 return _TextBoxYourName.Text;
             }
@@ -79,10 +79,10 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin.InternetMailAccountProperty.Autod
             {
                 if ( _TextBoxPassword.InvokeRequired )
                 {
-                    TemplateLibrary.SynchronizeInvoker.Invoke( _TextBoxPassword,
-                                                               () => this.Password );
+                    return TemplateLibrary.SynchronizeInvoker.Invoke<string>( _TextBoxPassword,
+                                                                              () => this.Password );
                 }
-                return _TextBoxPassword.Text;
+                return _TextBoxPassword.Text.Trim();
             }
         }
 
@@ -119,12 +119,12 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin.InternetMailAccountProperty.Autod
 
             // perform test, whether there is at least a name: MARS-3553
             string tName = _TextBoxYourName.Text.Trim();
-            _TextBoxPassword.Text = _TextBoxPassword.Text.Trim();
+            string tPassword = _TextBoxPassword.Text.Trim();
 
             if ( String.IsNullOrEmpty( tName )
                  || !tTestEMail
                  || String.IsNullOrEmpty( _TextBoxEMail.Text )
-                 || String.IsNullOrEmpty( _TextBoxPassword.Text )
+                 || String.IsNullOrEmpty( tPassword )
                  || !tTestPassword )
             {
                 Master.NextEnabled = false;
