@@ -47,7 +47,7 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin.InternetMailAccountProperty.Autod
 						} ) );
 				}
 
-				return _TextBoxLogin.Text;
+				return _TextBoxLogin.Text.Trim();
 			}
 		}
 
@@ -86,12 +86,8 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin.InternetMailAccountProperty.Autod
 
 		private void _TextBoxLogin_TextChanged( object sender, System.EventArgs e )
 		{
-			// Assigning the trimmed text fires this handler once more; the second pass finds no
-			// change, so it does not recurse further.
-			_TextBoxLogin.Text = _TextBoxLogin.Text.Trim();
-
 			// Next stays disabled while the login is empty or only whitespace.
-			if( string.IsNullOrEmpty( _TextBoxLogin.Text ) )
+			if( string.IsNullOrEmpty( _TextBoxLogin.Text.Trim() ) )
 			{
 				_PictureBoxWarningLogin.Visible	= true;
 				_LabelWarningLogin.Text			= Resource.EnterLogin;
@@ -142,7 +138,7 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin.InternetMailAccountProperty.Autod
 			using( new FUIS.SystemWaitCursor() )
 			{
 				var serverSettings = new Dravodor.InternetMail.Settings.MailServerAccountSettings();
-				serverSettings.POP3Login		= _TextBoxLogin.Text;
+				serverSettings.POP3Login		= _TextBoxLogin.Text.Trim();
 				serverSettings.POP3.Address		= _Server;
 				serverSettings.SMTP.Address		= _Server;
 				// Skipping uses the mail domain as both servers with the standard ports, 110 for

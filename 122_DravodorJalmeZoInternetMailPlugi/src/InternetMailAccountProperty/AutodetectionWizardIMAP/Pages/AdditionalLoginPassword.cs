@@ -53,7 +53,7 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin.InternetMailAccountProperty.Autod
                     // the text box can be read directly.
                     return Dravodor.TemplateLibrary.SynchronizeInvoker.Invoke(_CheckBoxSkipAuotomaticSettings, delegate() { return Login; });
                 }
-                return _TextBoxLogin.Text;
+                return _TextBoxLogin.Text.Trim();
             }
         }
         /// <summary>
@@ -95,8 +95,7 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin.InternetMailAccountProperty.Autod
         private void _TextBoxLogin_TextChanged(object sender, EventArgs e)
         {
             // Trimming makes a login of only spaces count as empty, so Next stays disabled for it.
-            _TextBoxLogin.Text = _TextBoxLogin.Text.Trim();
-            if (string.IsNullOrEmpty(_TextBoxLogin.Text))
+            if (string.IsNullOrEmpty(_TextBoxLogin.Text.Trim()))
             {
                 _PictureBoxWarningLogin.Visible = true;
                 _LabelWarningLogin.Text = Dravodor.JalmeZo.InternetMail.Plugin.Resource.EnterLogin;
@@ -139,7 +138,7 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin.InternetMailAccountProperty.Autod
             using (new Dravodor.FUIS.SystemWaitCursor())
             {
                 Dravodor.InternetMail.Settings.MailServerAccountSettingsIMAP settings = new Dravodor.InternetMail.Settings.MailServerAccountSettingsIMAP();
-                settings.IMAPLogin = _TextBoxLogin.Text;
+                settings.IMAPLogin = _TextBoxLogin.Text.Trim();
                 settings.IMAP.Address = _Server;
                 settings.SMTP.Address = _Server;
                 settings.IMAP.Port = 143;
