@@ -60,8 +60,8 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin.InternetMailAccountProperty.Autod
         /// </summary>
         private void _Timer_Tick(object sender, System.EventArgs e)
         {
-            // The timer stops once every row is marked complete.
-            if (_DataGridView.Rows.Count == _CompletedRows.Count)
+            // The timer stops once every row is marked complete or incoming data is ignored.
+            if (_DataGridView.Rows.Count == _CompletedRows.Count || IgnoreIncomingData)
             {
                 _Timer.Stop();
                 return;
