@@ -174,6 +174,7 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin.InternetMailAccountProperty
 				}
 
 				string address = this._InternetMailAccountPropertyHelper.GetInternalEmailAddress(_DetectAddressForUser());
+				_InErrorState = false;
 
 				if (_SMTPCheckBox.Checked)
 					_SetEmailAddressToLabel(address);
