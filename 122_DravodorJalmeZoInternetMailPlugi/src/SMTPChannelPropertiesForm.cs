@@ -170,7 +170,7 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin
 
 					prop = ObjectHolder[Channel.Attributes.MaximumAllowedConnectionsFromOneHostInOneTime.Tag];
 					if( prop.Exists )
-						numericUpDown1.Value = prop.IntValue;
+						numericUpDown1.Value = _MaxAllowedConnections = prop.IntValue;
 					else
 						numericUpDown1.Value = _MaxAllowedConnections = 3;
 
@@ -193,7 +193,7 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin
 		#region _СheckBoxAllowRelaying_CheckedChanged()
 		private void _СheckBoxAllowRelaying_CheckedChanged( object sender, EventArgs e )
 		{
-			if( _Loading || IsNewObject )
+			if( _Loading && !IsNewObject )
 				return;
 
 			ProcessValueChanged( SMTPInboundChannel.Attributes.AllowRelaying.Tag, _AllowRelayingFirstVal, _СheckBoxAllowRelaying.Checked );
@@ -331,6 +331,7 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin
 		{
 			base.SaveCompleted( );
 			_MaxAllowedConnections = (int)numericUpDown1.Value;
+			_AllowRelayingFirstVal = _СheckBoxAllowRelaying.Checked;
 			_SetFQDNSMTPOutboundChennelIfNeed( );
 		}
 		#endregion
