@@ -231,11 +231,15 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin.ServerSettings.Channels
 		{
 			// UsePort goes before Port. Checking the box runs the CheckedChanged handler, which
 			// resets the value to DefaultPort, so assigning Port first would be overwritten. When
-			// usePort is false, the stored port keeps its earlier value (0 on the first call).
+			// usePort is false, the stored port takes the value the box already holds.
 			UsePort = _InitializedUsePort = usePort;
 			if (UsePort)
 			{
 				Port = _InitializedPort = port;
+			}
+			else
+			{
+				_InitializedPort = Port;
 			}
 
 			UseSSLPort = _InitializedUseSSLPort = useSSLPort;
