@@ -423,7 +423,7 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin.ServerSettings.Channels
                 y += 57;
 
                 channelsSettingsControl._SMTPNameLabel.SetBounds( x, y,
-                    channelsSettingsControl._SMTPNameLabel.Width, channelsSettingsControl.Height );
+                    channelsSettingsControl._SMTPNameLabel.Width, channelsSettingsControl._SMTPNameLabel.Height );
 
                 y += 17;
 
