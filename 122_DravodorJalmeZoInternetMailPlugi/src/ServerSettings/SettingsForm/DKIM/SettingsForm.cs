@@ -22,6 +22,7 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin.ServerSettings.SettingsForm.DKIM
     /// </summary>
     private string _InitialDomainName;
     private string _InitialSelector;
+    private bool _SignedHeadersChanged;
 
     public SettingsForm()
     {
@@ -138,6 +139,7 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin.ServerSettings.SettingsForm.DKIM
         }
       }
 
+      _SignedHeadersChanged = true;
       // An empty or null result removes the attribute instead of storing an empty list.
       if ( values.Length == 0 )
       {
@@ -157,7 +159,7 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin.ServerSettings.SettingsForm.DKIM
 
     private void _SaveChanges()
     {
-      var saveAttrValues = false;
+      var saveAttrValues = _SignedHeadersChanged;
       // CompareTo returns nonzero when the initial value is null, so text entered for a missing
       // attribute is always written, even an empty string.
       if ( _SelectorTextBox.Text.CompareTo( _InitialSelector ) != 0 )
@@ -172,7 +174,7 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin.ServerSettings.SettingsForm.DKIM
       }
 
 
-      // The holder is saved only when the selector or domain changed.
+      // The holder is saved only when the selector, domain or signed headers list changed.
       if ( saveAttrValues )
       {
         _ObjectHolder.SaveChanges();
