@@ -11,6 +11,7 @@ using Xunit;
 using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using ObjectTags = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags;
 using Pop3Account = Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.Schema.Addreess.ExternalPop3Account;
+using MailServer = Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.Schema.MailServer;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
@@ -102,6 +103,47 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin.Tests
                 {
                     data.RemoveChild(user, ObjectWithAddresses.AddressHierarchyTag, account);
                 }
+            }
+        }
+
+        /// <summary>
+        /// The mail server's settings dialog (InternalAccountsSettingsForm, the server page's "mail server settings" link): a
+        /// maximum message size of 3000 MB, more than the attribute's bytes can hold, is stored as the largest whole number of
+        /// megabytes that fits (2047 MB), not as a wrapped negative size that would refuse every message.
+        /// </summary>
+        [Fact]
+        public void AMaximumMessageSizeAbove2047MegabytesIsStoredAsTheLargestThatFits()
+        {
+            var data = _Client.Session.Session.ObjectDataManager;
+            DS.OID server = MailServer.Objects.MailServerRootOID;
+            var before = data.GetProperties(server, new[] { MailServer.Attributes.MaxMessageSize.Tag })[0];
+            try
+            {
+                _Client.OnUi(() =>
+                {
+                    Type dialog = PluginClient.LoadPlugin("Dravodor.JalmeZo.InternetMail.Plugin")
+                        .GetType("Dravodor.JalmeZo.InternetMail.Plugin.ServerSettings.SettingsForm.InternalAccountsSettingsForm", true);
+                    using (var form = (Form)Activator.CreateInstance(dialog, _Client.Session.OpenObject(server)))
+                    {
+                        form.Show();
+                        PluginClient.Find<NumericUpDown>(form, "_TheMaximumAllowableMessageSizeMadeNumericUpDown").Value = 3000;
+                        PluginClient.Find<Button>(form, "_OK_Button").PerformClick();
+                    }
+                });
+                Assert.Empty(_Client.TakeShownErrors());
+                Assert.Equal(2047 * 1024 * 1024, data.GetProperties(server, new[] { MailServer.Attributes.MaxMessageSize.Tag })[0].Value.GetlVal());
+            }
+            finally
+            {
+                _Client.OnUi(() =>
+                {
+                    var holder = _Client.Session.OpenObject(server);
+                    if (before.Value.Discriminator == DS.ptLong.ConstVal)
+                        holder[MailServer.Attributes.MaxMessageSize.Tag].IntValue = before.Value.GetlVal();
+                    else
+                        holder[MailServer.Attributes.MaxMessageSize.Tag].DeleteValue();
+                    holder.SaveChanges();
+                });
             }
         }
     }

@@ -251,10 +251,10 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin.ServerSettings.SettingsForm
 
 			// Compared in megabytes, so an unchanged field leaves a stored byte value that is not
 			// a whole number of megabytes as it was.
-			if (_TheMaximumAllowableMessageSizeFirstValue != (int)_TheMaximumAllowableMessageSizeMadeNumericUpDown.Value)
+			if (_TheMaximumAllowableMessageSizeFirstValue != _TheMaximumAllowableMessageSizeMadeNumericUpDown.Value)
 			{
 				// Megabytes back to bytes, for example 4 -> 4 * 1024 * 1024 = 4,194,304.
-				_ObjectHolder[MailServer.Attributes.MaxMessageSize.Tag].IntValue = ((int)_TheMaximumAllowableMessageSizeMadeNumericUpDown.Value * 1024) * 1024;
+				_ObjectHolder[MailServer.Attributes.MaxMessageSize.Tag].IntValue = ((int)Math.Min(_TheMaximumAllowableMessageSizeMadeNumericUpDown.Value, int.MaxValue / 1024 / 1024) * 1024) * 1024;
 				if (!bChanged)
 					bChanged = true;
 			}
