@@ -194,12 +194,14 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin.ServerSettings.SettingsForm
       _OK_Button.Click += _OK_Button_Click;
       _EnabledCheckBox.CheckedChanged += _EnabledCheckBox_CheckedChanged;
       _CheckBoxDoNotSaveCopiesOfMessages.CheckedChanged += _CheckBoxDoNotSaveCopiesOfMessages_CheckedChanged;
+      _AlternatePathServiceFolderTextBox.TextChanged += _AlternatePathServiceFolderTextBox_TextChanged;
     }
 
     #endregion
 
     private void _CheckBoxDoNotSaveCopiesOfMessages_CheckedChanged(object sender, EventArgs e)
     {
+        _AlternatePathServiceFolderTextBox.TextChanged -= _AlternatePathServiceFolderTextBox_TextChanged;
         _AlternatePathServiceFolderTextBox.TextChanged += _AlternatePathServiceFolderTextBox_TextChanged;
     }
 
