@@ -163,6 +163,7 @@ namespace JalmeZo.WebApi.Data.Documents
                     DS.OID[] fieldActors = attrProperties[i][3].Value.GetMVoidVal();
                     if (fieldActors != null && fieldActors.Length > 0)
                     {
+                        field.CanModify = false;
                         for (int j = 0; j < fieldActors.Length; ++j)
                         {
                             IList<FieldDescription> actorFields;
@@ -276,7 +277,7 @@ namespace JalmeZo.WebApi.Data.Documents
                         foreach (var actorField in actorFields)
                         {
                             //NO optimization here, actorFields.Count should be always small, Set<DS.OID> lose in the main task.
-                            actorField.CanModify = users[i].Contains(UserOID);
+                            if (users[i].Contains(UserOID)) actorField.CanModify = true;
                         }
                     }
                 }
