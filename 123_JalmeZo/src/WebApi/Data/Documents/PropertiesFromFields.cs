@@ -57,12 +57,18 @@ namespace JalmeZo.WebApi.Data.Documents
                         {//у DSConverter нет конвертера для double
                             object propVal = field.Value;
                             string propValAsStr;
-                            // String values are tried as double first, then long and int. Text
+                            // String values are tried as decimal first, then double, long and int. Text
                             // that parses as none of these falls through to the typed checks
                             // below, which throw for a string.
                             if ((propValAsStr = propVal as string) != null)
                             {
                                 //могли грохнуться на типизированный JsonRepresentation, v0.1.6135
+                                decimal propValAsDecimal;
+                                if (decimal.TryParse(propValAsStr, out propValAsDecimal))
+                                {
+                                    processedField = DSConverters.Properties.ObjectPropertyBuilder.Create(propValAsDecimal, propertyTag);
+                                    break;
+                                }
                                 double propValAsDouble;
                                 if (double.TryParse(propValAsStr, out propValAsDouble))
                                 {
@@ -166,14 +172,14 @@ namespace JalmeZo.WebApi.Data.Documents
                                 else if (propVal is long)
                                 {
                                     long longVal = (long)propVal;
-                                    // The cast is unchecked in the default context, so
-                                    // out-of-range values wrap; for example 40000 becomes -25536.
-                                    tVal = (short)longVal;
+                                    // The cast is checked, so out-of-range values throw
+                                    // OverflowException instead of wrapping.
+                                    tVal = checked((short)longVal);
                                 }
                                 else if (propVal is int)
                                 {
                                     int intVal = (int)propVal;
-                                    tVal = (short)intVal;
+                                    tVal = checked((short)intVal);
                                 }
                                 else
                                 {
@@ -212,9 +218,9 @@ namespace JalmeZo.WebApi.Data.Documents
                             }
                             else
                             {
-                                // Same rule for int: a boxed long or unparsable text throws
-                                // InvalidCastException.
-                                processedField = DSConverters.Properties.ObjectPropertyBuilder.Create((int)field.Value, propertyTag);
+                                // A boxed long is narrowed with a checked cast; unparsable text
+                                // throws InvalidCastException.
+                                processedField = DSConverters.Properties.ObjectPropertyBuilder.Create(field.Value is long ? checked((int)(long)field.Value) : (int)field.Value, propertyTag);
                                 break;
                             }
                         }
@@ -229,7 +235,7 @@ namespace JalmeZo.WebApi.Data.Documents
                             }
                             else
                             {
-                                processedField = DSConverters.Properties.ObjectPropertyBuilder.Create((float)field.Value, propertyTag);
+                                processedField = DSConverters.Properties.ObjectPropertyBuilder.Create(field.Value is double ? (float)(double)field.Value : field.Value is long ? (float)(long)field.Value : (float)field.Value, propertyTag);
                                 break;
                             }
                         }
