@@ -123,7 +123,7 @@ namespace JalmeZo.WebApi.Data.Mails
                     var encoding = Encoding.GetEncoding("utf-8");
                     props.Add(ObjectPropertyBuilder.Create(encoding.CodePage, Message.PR_INTERNET_CPID));
                     var str = Encoding.UTF8.GetString(newMail.Body);
-                    if (str.Contains("<html>") && str.Contains("</html>"))
+                    if (str.IndexOf("<html", StringComparison.OrdinalIgnoreCase) >= 0 && str.IndexOf("</html>", StringComparison.OrdinalIgnoreCase) >= 0)
                     {
                         props.Add(ObjectPropertyBuilder.Create(newMail.Body, Message.PR_HTML));
                     }
@@ -171,7 +171,7 @@ namespace JalmeZo.WebApi.Data.Mails
                     }
                     if (SavedData.Recipients != null)
                     {
-                        SavedData.Recipients = SavedData.Recipients.Concat(newMail.Recipients).ToArray();
+                        SavedData.Recipients = newMail.Recipients;
                     }
                     else
                     {
