@@ -203,6 +203,8 @@ namespace JalmeZo.WebApi.Data.Routes
                     executorID: executors[i],
                     content: content[i]);
 
+                //установка срока исполнения
+                resolutionRoutePoint.TermInDays = dealLineDays[i];
                 routePoints[i] = resolutionRoutePoint;
             }
 
