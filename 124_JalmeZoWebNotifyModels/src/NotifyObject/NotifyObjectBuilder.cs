@@ -29,6 +29,9 @@ namespace JalmeZo.Web.Notify.Models.NotifyObject {
         public static bool IsOneInstance(NotifyObjectInfo notifyObjectInfo) {
             // An unregistered Type leaves the flag false, so the object gets the full Type_OID_Tag
             // name.
+            if (notifyObjectInfo.Type == null) {
+                return false;
+            }
             _RegistredNotifyIsOneInstance.TryGetValue(notifyObjectInfo.Type, out var isOneInstance);
             return isOneInstance;
         }
@@ -46,7 +49,7 @@ namespace JalmeZo.Web.Notify.Models.NotifyObject {
 
             // Unknown type names yield null instead of an exception, so the caller has to handle
             // null.
-            if (!_RegistredNotifyObjects.TryGetValue(notifyObjectInfo.Type, out Type type)) {
+            if (notifyObjectInfo.Type == null || !_RegistredNotifyObjects.TryGetValue(notifyObjectInfo.Type, out Type type)) {
                 return null;
             }
 

@@ -76,9 +76,9 @@ namespace JalmeZo.Web.Notify.Models.NotifyObject
     }
     private void _AddSubscriber(NotifyObjectInfo notifyObjectInfo)
     {
-      // Entries without a connection id are skipped, because events could not be routed to any
-      // browser for them.
-      if (notifyObjectInfo == null || String.IsNullOrWhiteSpace(notifyObjectInfo.ConnectionId) || JalmeZoSession == null)
+      // Entries without a connection id or a type are skipped, because events could not be
+      // routed to any browser for them.
+      if (notifyObjectInfo == null || String.IsNullOrWhiteSpace(notifyObjectInfo.ConnectionId) || notifyObjectInfo.Type == null || JalmeZoSession == null)
         return;
       Logger.Debug("NotifyObjectManager._AddSubscriber, NOI: " + notifyObjectInfo);
 
@@ -174,7 +174,7 @@ namespace JalmeZo.Web.Notify.Models.NotifyObject
       // Only the first entry decides the type and unique name; the other entries in the group are
       // assumed to share them.
       var notifyObjectInfo = notifyObjectsInfos.FirstOrDefault();
-      if (notifyObjectInfo == null)
+      if (notifyObjectInfo == null || notifyObjectInfo.Type == null)
         return;
       Logger.Debug("NotifyObjectManager._SubscriberCorrection, NOI: " + notifyObjectInfo);
 
@@ -214,7 +214,7 @@ namespace JalmeZo.Web.Notify.Models.NotifyObject
     /// <returns>Экземпляр объекта <see cref="INotifyObject" />; <code>null</code> - нет объекта обработчика событий для него</returns>
     public INotifyObject GetNotifyObject(NotifyObjectInfo notifyObjectInfo)
     {
-      if (notifyObjectInfo == null)
+      if (notifyObjectInfo == null || notifyObjectInfo.Type == null)
         return null;
 
       // Получить оповещаемые объекты:
@@ -250,7 +250,7 @@ namespace JalmeZo.Web.Notify.Models.NotifyObject
     {
       // A blank connection id means no subscriber could have been added, so there is nothing to
       // remove.
-      if (notifyObjectInfo == null || String.IsNullOrWhiteSpace(notifyObjectInfo.ConnectionId) || JalmeZoSession == null)
+      if (notifyObjectInfo == null || String.IsNullOrWhiteSpace(notifyObjectInfo.ConnectionId) || notifyObjectInfo.Type == null || JalmeZoSession == null)
         return;
 
       // Получить оповещаемые объекты:
