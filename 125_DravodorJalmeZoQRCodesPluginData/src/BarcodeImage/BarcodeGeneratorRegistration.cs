@@ -142,8 +142,9 @@ namespace Dravodor.JalmeZo.QRCodes.Plugin.Data.BarcodeImage
 
                     // font bitmap для Direct из 10 пт. у нас не работает - текста в картинке нет
 
-                    SolidBrush brush = new SolidBrush(System.Drawing.Color.Black);
-                    StringFormat stringFormat = new StringFormat();
+                    using (SolidBrush brush = new SolidBrush(System.Drawing.Color.Black))
+                    using (StringFormat stringFormat = new StringFormat())
+                    {
                     stringFormat.Alignment = StringAlignment.Center;
                     stringFormat.LineAlignment = StringAlignment.Center;
                     using (Font f = new Font(fontFamily, fontSize))
@@ -170,6 +171,7 @@ namespace Dravodor.JalmeZo.QRCodes.Plugin.Data.BarcodeImage
                             }
                         }
                     }
+                    }
                 }
 
                 QRCodes.Plugin.Data.QRImage.JpgImage IJPGImage = new QRCodes.Plugin.Data.QRImage.JpgImage();
@@ -184,14 +186,17 @@ namespace Dravodor.JalmeZo.QRCodes.Plugin.Data.BarcodeImage
         private float _GetMaxFontForRect(Graphics g, string text, string fontFamily, RectangleF rect)
         {
             float testSize = 100;
-            SizeF textSize = g.MeasureString(text, new Font(fontFamily, testSize));
+            SizeF textSize;
+            using (Font testFont = new Font(fontFamily, testSize))
+                textSize = g.MeasureString(text, testFont);
             while (textSize.Width > rect.Width || textSize.Height > rect.Height)
             {
                 testSize -= 0.5F;
                 if (testSize <= 0)
                     return testSize;
 
-                textSize = g.MeasureString(text, new Font(fontFamily, testSize));
+                using (Font testFont = new Font(fontFamily, testSize))
+                    textSize = g.MeasureString(text, testFont);
             }
 
             return testSize;
