@@ -87,7 +87,7 @@ namespace Dravodor.JalmeZo.QRCodes.Plugin.Data.BarcodeImage
             // Without this, ZXing draws the encoded text under the bars inside the image.
             bw.Options.PureBarcode = true; //Скрывает display на самом баркоде (а то он тоже 'разлочивает' картинку)
 
-            Bitmap pureBarCode = bw.Write(text);
+            using (Bitmap pureBarCode = bw.Write(text))
             using (System.IO.MemoryStream ms = new System.IO.MemoryStream())
             {
                 pureBarCode.Save(ms, System.Drawing.Imaging.ImageFormat.Jpeg);
