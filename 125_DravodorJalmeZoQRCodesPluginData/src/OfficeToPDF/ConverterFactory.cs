@@ -157,13 +157,25 @@ namespace Dravodor.JalmeZo.QRCodes.Plugin.Data.OfficeToPDF
                 wb.ExportAsFixedFormat(XlFixedFormatType.xlTypePDF, destinationFileName,
                                        Type.Missing, Type.Missing, Type.Missing, Type.Missing,
                                        Type.Missing, Type.Missing, Type.Missing);
-                wb.Close(false, Type.Missing, Type.Missing);
-                app.Quit();
             }
             finally
             {
-                if (wb != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(wb);
-                if (app != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(app);
+                try
+                {
+                    if (wb != null) wb.Close(false, Type.Missing, Type.Missing);
+                }
+                finally
+                {
+                    try
+                    {
+                        if (app != null) app.Quit();
+                    }
+                    finally
+                    {
+                        if (wb != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(wb);
+                        if (app != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(app);
+                    }
+                }
             }
         }
     }
