@@ -75,9 +75,6 @@ namespace Dravodor.JalmeZo.QRCodes.Plugin.Data.PDFCreator
                 throw new ArgumentNullException("settings");
             }
 
-            // This temporary folder holds the row images and the rendered approval sheet.
-            var tempDir = TemplateLibrary.IO.TempFolder.CreateTempFolder("Dravodor-On-Line", "PDF_CONV");
-
             // The source must be opened in Import mode so that Pages.Add can copy its pages into
             // the separate destination document.
             var sourcePagesPDF = PdfReader.Open(sourceFileNamePDF, PdfDocumentOpenMode.Import).Pages;
@@ -89,6 +86,8 @@ namespace Dravodor.JalmeZo.QRCodes.Plugin.Data.PDFCreator
             bool regQrImgIsCreated = false;
             System.IO.MemoryStream qrMemory = null;
             System.IO.MemoryStream regQrMemory = null;
+            // This temporary folder holds the row images and the rendered approval sheet.
+            var tempDir = TemplateLibrary.IO.TempFolder.CreateTempFolder("Dravodor-On-Line", "PDF_CONV");
             try
             {
                 for (int index = 0; index < sourcePagesPDF.Count; ++index)
@@ -618,6 +617,20 @@ namespace Dravodor.JalmeZo.QRCodes.Plugin.Data.PDFCreator
                 {
                     regQrMemory.Dispose();
                     regQrImg.Dispose();
+                }
+
+                try
+                {
+                    if (Directory.Exists(tempDir))
+                    {
+                        Directory.Delete(tempDir, true);
+                    }
+                }
+                catch (IOException)
+                {
+                }
+                catch (UnauthorizedAccessException)
+                {
                 }
             }
 
