@@ -143,7 +143,7 @@ namespace Dravodor.JalmeZo.QRCodes.Plugin.Data.PDFWithDigitalSignSheet
                         var tableRow = table.AddRow();
 
                         string userPosition = string.Empty;
-                        if ( !signer.UserID.IsEmptyOrUnspecified())
+                        if ( userPositionNames != null && !signer.UserID.IsEmptyOrUnspecified())
                         {
                             if ( userPositionNames.TryGetValue(signer.UserID, out string postString) )
                             {
