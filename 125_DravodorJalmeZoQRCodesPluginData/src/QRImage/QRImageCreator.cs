@@ -75,22 +75,23 @@ namespace Dravodor.JalmeZo.QRCodes.Plugin.Data.QRImage
             // module size becomes 6 pixels.
             if ( pageWidth > _PAGE_WIDTH_A4 ) { qrSizeInPixels = (int)Math.Round((pageWidth / _PAGE_WIDTH_A4) * (double)qrSizeInPixels); }
 
-            QRCodeGenerator qrGenerator = new QRCodeGenerator();
+            using ( QRCodeGenerator qrGenerator = new QRCodeGenerator() )
             // ECC level Q lets a quarter of the code be damaged and still read, at the cost of a
             // denser symbol.
-            QRCodeData qrCodeData = qrGenerator.CreateQrCode(text, QRCodeGenerator.ECCLevel.Q);
-            QRCode qCode = new QRCode(qrCodeData);
-            Color color = Color.Black;
-            Color bgColor = Color.White;
-
-            Bitmap qrCodeImage = qCode.GetGraphic(qrSizeInPixels, color, bgColor, null);
-
-            using ( MemoryStream stream = new MemoryStream() )
+            using ( QRCodeData qrCodeData = qrGenerator.CreateQrCode(text, QRCodeGenerator.ECCLevel.Q) )
+            using ( QRCode qCode = new QRCode(qrCodeData) )
             {
-                qrCodeImage.Save(stream, ImageFormat.Jpeg);
-                var bitmapBytes = stream.ToArray();
+                Color color = Color.Black;
+                Color bgColor = Color.White;
 
-                return new DataImage(qrCodeImage.Width, qrCodeImage.Height, bitmapBytes);
+                using ( Bitmap qrCodeImage = qCode.GetGraphic(qrSizeInPixels, color, bgColor, null) )
+                using ( MemoryStream stream = new MemoryStream() )
+                {
+                    qrCodeImage.Save(stream, ImageFormat.Jpeg);
+                    var bitmapBytes = stream.ToArray();
+
+                    return new DataImage(qrCodeImage.Width, qrCodeImage.Height, bitmapBytes);
+                }
             }
         }
     }
