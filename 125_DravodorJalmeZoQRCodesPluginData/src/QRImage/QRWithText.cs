@@ -45,13 +45,14 @@ namespace Dravodor.JalmeZo.QRCodes.Plugin.Data.QRImage
                     float fontSize = 100;
                     string fontFamily = _FONT_FAMILY;
 
-                    SizeF size = graph.MeasureString(text, new Font(fontFamily, fontSize));
+                    SizeF size;
+                    using ( Font measureFont = new Font(fontFamily, fontSize) ) { size = graph.MeasureString(text, measureFont); }
                     while ( size.Width > rect.Width || size.Height > rect.Height )
                     {
                         fontSize -= 0.5f;
                         if ( fontSize <= 0 ) { break; }
 
-                        size = graph.MeasureString(text, new Font(fontFamily, fontSize));
+                        using ( Font measureFont = new Font(fontFamily, fontSize) ) { size = graph.MeasureString(text, measureFont); }
                     }
 
                     using ( Font font = new Font(fontFamily, fontSize) )
@@ -71,12 +72,14 @@ namespace Dravodor.JalmeZo.QRCodes.Plugin.Data.QRImage
 
                         graph.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAlias;
 
-                        SolidBrush brush = new SolidBrush(Color.Black);
-                        StringFormat format = new StringFormat();
-                        format.Alignment = StringAlignment.Near;
-                        format.LineAlignment = StringAlignment.Near;
+                        using ( SolidBrush brush = new SolidBrush(Color.Black) )
+                        using ( StringFormat format = new StringFormat() )
+                        {
+                            format.Alignment = StringAlignment.Near;
+                            format.LineAlignment = StringAlignment.Near;
 
-                        graph.DrawString(text, font, brush, rect, format);
+                            graph.DrawString(text, font, brush, rect, format);
+                        }
                     }
                 }
 
@@ -119,13 +122,14 @@ namespace Dravodor.JalmeZo.QRCodes.Plugin.Data.QRImage
 
                     float fontSize = 100;
 
-                    var size = graph.MeasureString(text, new Font(fontFamily, fontSize));
+                    SizeF size;
+                    using ( Font measureFont = new Font(fontFamily, fontSize) ) { size = graph.MeasureString(text, measureFont); }
                     while ( size.Width > rect.Width || size.Height > rect.Height )
                     {
                         fontSize -= 0.5f;
                         if ( fontSize <= 0 ) { break; }
 
-                        size = graph.MeasureString(text, new Font(fontFamily, fontSize));
+                        using ( Font measureFont = new Font(fontFamily, fontSize) ) { size = graph.MeasureString(text, measureFont); }
                     }
 
                     using ( Font font = new Font(fontFamily, fontSize) )
@@ -143,12 +147,14 @@ namespace Dravodor.JalmeZo.QRCodes.Plugin.Data.QRImage
 
                         graph.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAlias;
 
-                        SolidBrush brush = new SolidBrush(Color.Black);
-                        StringFormat format = new StringFormat();
-                        format.Alignment = StringAlignment.Center;
-                        format.LineAlignment = StringAlignment.Center;
+                        using ( SolidBrush brush = new SolidBrush(Color.Black) )
+                        using ( StringFormat format = new StringFormat() )
+                        {
+                            format.Alignment = StringAlignment.Center;
+                            format.LineAlignment = StringAlignment.Center;
 
-                        graph.DrawString(text, font, brush, rect, format);
+                            graph.DrawString(text, font, brush, rect, format);
+                        }
                     }
                 }
 
