@@ -107,13 +107,14 @@ namespace Dravodor.JalmeZo.QRCodes.Plugin.Data
             // Cached properties of the document are dropped so that later reads see the newly
             // attached file.
             this._Session.CacheManager.ResetProperties(document.Id, new TPropertyTag[0]);
+            bool signed;
             using (IObjectHolder holder2 = this._Session.OpenObject(attachToDocumentFile))
             {
                 // The generated PDF is signed without a dialog; the result of that call is
-                // ignored, and this method returns true on every path that does not throw.
-                new DigitalSignDocument(this._Session).SignDocument(holder2, false);
+                // returned to the caller.
+                signed = new DigitalSignDocument(this._Session).SignDocument(holder2, false);
             }
-            return true;
+            return signed;
         }
     }
 }
