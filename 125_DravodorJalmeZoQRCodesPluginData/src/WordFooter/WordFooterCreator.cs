@@ -175,19 +175,36 @@ namespace Dravodor.JalmeZo.QRCodes.Plugin.Data.WordFooter
                     document2Index.ExportAsFixedFormat(pdfExportFileName, WdExportFormat.wdExportFormatPDF, false, WdExportOptimizeFor.wdExportOptimizeForPrint, WdExportRange.wdExportAllDocument, 1, 1, WdExportItem.wdExportDocumentContent, false, true, WdExportCreateBookmarks.wdExportCreateNoBookmarks, true, true, false);
                 }
 
-                document2Index.Close(false);
-                application.Quit(false);
             }
             finally
             {
                 if (application != null)
                 {
-                    if (document2Index != null)
+                    try
                     {
-                        System.Runtime.InteropServices.Marshal.ReleaseComObject(document2Index);
+                        if (document2Index != null)
+                        {
+                            try
+                            {
+                                document2Index.Close(false);
+                            }
+                            finally
+                            {
+                                System.Runtime.InteropServices.Marshal.ReleaseComObject(document2Index);
+                            }
+                        }
                     }
-
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(application);
+                    finally
+                    {
+                        try
+                        {
+                            application.Quit(false);
+                        }
+                        finally
+                        {
+                            System.Runtime.InteropServices.Marshal.ReleaseComObject(application);
+                        }
+                    }
                 }
             }
         }
