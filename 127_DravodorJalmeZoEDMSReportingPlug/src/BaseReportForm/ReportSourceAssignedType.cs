@@ -32,12 +32,14 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.BaseReportForm
 		{
 			// The current selection is passed in to preselect items; anything but OK keeps it
 			// unchanged.
-			AssignedTypeSelectionForm form = new AssignedTypeSelectionForm(sess, this.SelectedAssignedTypes);
-			if( form.ShowDialog() != System.Windows.Forms.DialogResult.OK )
+			using( AssignedTypeSelectionForm form = new AssignedTypeSelectionForm(sess, this.SelectedAssignedTypes) )
 			{
-				return;
+				if( form.ShowDialog() != System.Windows.Forms.DialogResult.OK )
+				{
+					return;
+				}
+				this.SelectedAssignedTypes = form.SelectedItems;
 			}
-			this.SelectedAssignedTypes = form.SelectedItems;
 		}
 	}
 }
