@@ -30,13 +30,15 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.BaseReportForm
 
 		public void SelectEmployees( Dravodor.JalmeZo.ObjectModel.Data.IJalmeZoSession sess )
 		{
-            EmployeeSelectionForm form = new EmployeeSelectionForm(sess, this.SelectedEmployees);
+            using( EmployeeSelectionForm form = new EmployeeSelectionForm(sess, this.SelectedEmployees) )
+			{
 			if( form.ShowDialog() != System.Windows.Forms.DialogResult.OK )
 			{
 				return;
 			}
 			// On OK, takes the selection from the department control inside the dialog.
 			this.SelectedEmployees = form.DepartmentControl.SelectedItems;
+			}
 		}
 	}
 }
