@@ -91,19 +91,22 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.BaseReportForm
 						resultTree = arCurNode.ToArray();
 						return true;
 					}
-					// A child already on the current path stops this search branch with false, so
-					// a folder cycle cannot recurse forever.
+					// A child already on the current path is skipped, so a folder cycle cannot
+					// recurse forever.
 					if (passedNodes != null)
 					{
 						// Исключение повторного входа.
+						bool alreadyPassed = false;
 						for (int j = 0; j < passedNodes.Length; j++)
 						{
 							if (passedNodes[j].IsEquals(folderOID))
 							{
-								resultTree = passedNodes;
-								return false;
+								alreadyPassed = true;
+								break;
 							}
 						}
+						if (alreadyPassed)
+							continue;
 					}
 
 					// Each child is disposed as soon as its subtree has been searched, so only the
@@ -163,9 +166,13 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.BaseReportForm
 				}
 			}
 			if (dlg.ShowDialog(_ParentWindow) != DialogResult.OK)
-			return;
+			{
+				dlg.Dispose();
+				return;
+			}
 
 			string[] locationStrings = dlg.SelectedLocationStrings;
+			dlg.Dispose();
 			this._SelectedFolders = _GetSelectedFoldersFromLocStrings(locationStrings);
 		}
 	}
