@@ -92,17 +92,23 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin
                     }
                     // The first file is the main report. The others are registered under their
                     // names without extension, which is how the main report must refer to them.
-                    _ReportViewer.LocalReport.LoadReportDefinition(reportDefStreams[0]);
-                    for (int i = 1; i < reportDefStreams.Length; i++)
+                    try
                     {
-                        _ReportViewer.LocalReport.LoadSubreportDefinition(reportNames[i], reportDefStreams[i]);
+                        _ReportViewer.LocalReport.LoadReportDefinition(reportDefStreams[0]);
+                        for (int i = 1; i < reportDefStreams.Length; i++)
+                        {
+                            _ReportViewer.LocalReport.LoadSubreportDefinition(reportNames[i], reportDefStreams[i]);
+                        }
+                        _ReportViewer.RefreshReport();
                     }
-                    _ReportViewer.RefreshReport();
-                    // The definition streams are released only after the definitions have been
-                    // loaded and the report refreshed.
-                    for (int i = 0; i < reportDefStreams.Length; i++)
+                    finally
                     {
-                        Disposable.TryDisposeAndClear(ref reportDefStreams[i]);
+                        // The definition streams are released after the definitions have been
+                        // loaded and the report refreshed, or when loading fails.
+                        for (int i = 0; i < reportDefStreams.Length; i++)
+                        {
+                            Disposable.TryDisposeAndClear(ref reportDefStreams[i]);
+                        }
                     }
                 }
             }
@@ -152,6 +158,10 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin
             OpenReportStreams(rdlcFileNameTag, out reportNames, out streams);
             if (reportNames.Length > 1)
             {
+                for (int i = 0; i < streams.Length; i++)
+                {
+                    Disposable.TryDisposeAndClear(ref streams[i]);
+                }
                 throw new ApplicationException("Object contains more than one report file. Use method OpenReportStreams instead OpenRDLCStream to get them");
             }
             return streams[0];
@@ -226,6 +236,10 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin
                         streams[i] = file2[Attachment.PR_ATTACH_DATA_BIN].OpenStream(BinaryStreamAccessMode.Read, false);
                         if (streams[i] == null)
                         {
+                            for (int j = 0; j < i; j++)
+                            {
+                                Disposable.TryDisposeAndClear(ref streams[j]);
+                            }
                             throw new ApplicationException(string.Format(Resource.CouldNotLoadFile_Msg, rdlcFileNames[i]))
                                                                   {
                                                                       Data = {

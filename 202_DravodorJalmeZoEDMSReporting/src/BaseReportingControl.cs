@@ -85,18 +85,22 @@ namespace Dravodor.JalmeZo.EDMS.Reporting
 
                     // The first file listed on the folder record is always the main report; every
                     // later file loads as a subreport under its name without extension.
-                    viewer.LocalReport.LoadReportDefinition(strms[0]);
-                    for (int i = 1; i < strms.Length; i++)
+                    try
                     {
-                        viewer.LocalReport.LoadSubreportDefinition(reportNames[i], strms[i]);
+                        viewer.LocalReport.LoadReportDefinition(strms[0]);
+                        for (int i = 1; i < strms.Length; i++)
+                        {
+                            viewer.LocalReport.LoadSubreportDefinition(reportNames[i], strms[i]);
+                        }
+
+                        viewer.RefreshReport();
                     }
-
-                    viewer.RefreshReport();
-
-                    // Streams are disposed only after RefreshReport, and only on success; if an
-                    // exception is thrown above, the opened streams are left as they are.
-                    for (int i = 0; i < strms.Length; i++)
-                        Disposable.TryDisposeAndClear(ref strms[i]);
+                    finally
+                    {
+                        // Streams are disposed after RefreshReport, or when loading fails.
+                        for (int i = 0; i < strms.Length; i++)
+                            Disposable.TryDisposeAndClear(ref strms[i]);
+                    }
                 }
             }
             catch (ApplicationException ex)
@@ -138,7 +142,11 @@ namespace Dravodor.JalmeZo.EDMS.Reporting
             // Callers of this method expect a single layout file, so a record that names several
             // fails instead of dropping the extra ones silently.
             if (strReportNames.Length > 1)
+            {
+                for (int i = 0; i < strms.Length; i++)
+                    Disposable.TryDisposeAndClear(ref strms[i]);
                 throw new ApplicationException("Object contains more than one report file. Use method OpenReportStreams instead OpenRDLCStream to get them");
+            }
             return strms[0];
         }
 
@@ -201,6 +209,8 @@ namespace Dravodor.JalmeZo.EDMS.Reporting
                             BinaryStreamAccessMode.Read, false);
                         if (streams[i] == null)
                         {
+                            for (int j = 0; j < i; j++)
+                                Disposable.TryDisposeAndClear(ref streams[j]);
                             ApplicationException ex = new ApplicationException(
                                 String.Format(Resource.CouldNotLoadFile_Msg, reports[i]));
                             ex.Data["extended info"] = String.Format(
