@@ -156,9 +156,9 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.CitizenRequestsReport2020
                     return;
                 }
 
-                // Reads requestDocumentsIds.Length before the null check below, so a null result
-                // throws here.
-                List<CitizenReqBlocks.RequestDocument> documents = new List<CitizenReqBlocks.RequestDocument>(requestDocumentsIds.Length);
+                // Capacity falls back to zero when the children query returns null; the null
+                // check below then skips loading.
+                List<CitizenReqBlocks.RequestDocument> documents = new List<CitizenReqBlocks.RequestDocument>(requestDocumentsIds == null ? 0 : requestDocumentsIds.Length);
                 log.Log("Звіт за період: {0} - {1}", this.ReportDateStart, this.ReportDateEnd);
 
                 if (requestDocumentsIds != null)
@@ -324,7 +324,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.CitizenRequestsReport2020
                                     "125", "126", "127", "128", "129"))
                                 {
                                     ++row.EcologyAndNaturalResourcesCount;
-                                    stringBuilder.Append("; ");
+                                    stringBuilder.Append("Екологія та природні ресурси; ");
                                 }
                                 if (document.IsZmistCodifiersContainsAny("040", "041", "042", "043", "044", "045", "046", "047", "048"))
                                 {
