@@ -293,6 +293,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.CitizenRequestsReport2020
     {
       // Create new instance of Excel application.
       object excel = null;
+      Workbook excelWorkBook = null;
       var misValue = Missing.Value;
       try
       {
@@ -300,7 +301,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.CitizenRequestsReport2020
         excel = app;
 
         // Open the template workbook.
-        var excelWorkBook = app.Workbooks.Open(excelFileName, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value);
+        excelWorkBook = app.Workbooks.Open(excelFileName, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value);
 
         // Get worksheets.
         Worksheet worksheet1 = ((Worksheet)excelWorkBook.Sheets[1]);
@@ -349,6 +350,25 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.CitizenRequestsReport2020
         app.Visible = true;
 
       } // End of try.
+      catch
+      {
+        // On failure the invisible Excel instance is closed so it does not keep the file open.
+        if (excel != null)
+        {
+          try
+          {
+            if (excelWorkBook != null)
+            {
+              excelWorkBook.Close(false);
+            }
+            ((ApplicationClass)excel).Quit();
+          }
+          catch (Exception)
+          {
+          }
+        }
+        throw;
+      }
       finally
       {
         // Release the Excel application.
