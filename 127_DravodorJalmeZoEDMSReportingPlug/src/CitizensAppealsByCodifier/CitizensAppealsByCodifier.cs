@@ -184,11 +184,11 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.CitizensAppealsByCodifier
 				var oman = Session.ObjectDataManager;
 				Attach att = new Attach(REPORT_SETTINGS_FILE);
 				att.CreateAttach(Session.Session, ObjectHolder.Id, false);
-				DS.OID xmlAttID = att.ID;
+				DS.OID xmlAttID = xmlAttachID = att.ID;
 				_WriteUTF8Body(xmlAttID, Resource.report);
 				Attach img = new Attach(RESULT_HTM_FILE);
 				img.CreateAttach(Session.Session, ObjectHolder.Id, false);
-				DS.OID htmlAttID = img.ID;
+				DS.OID htmlAttID = htmlAttachID = img.ID;
 				_WriteUTF8Body(htmlAttID, Resource.result);
 			}
 			return true;
