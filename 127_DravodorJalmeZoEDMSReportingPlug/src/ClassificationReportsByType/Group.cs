@@ -84,7 +84,10 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ClassificationReportsByType
 
     public override bool Equals(object obj)
     {
-      // The argument is cast to OID, not Group, so comparing with a Group instance throws.
+      // A Group argument is compared by its record ID; any other argument is cast to OID.
+      Group other = obj as Group;
+      if (other != null)
+        return _RecordID.IsEquals(other._RecordID);
       return _RecordID.IsEquals((OID)obj);
     }
 
