@@ -308,7 +308,11 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ClassificationReportsByType.Typ
 				}
 			}
 
-			if (attributesIDs.Count == 0) return;
+			if (attributesIDs.Count == 0)
+			{
+				_LabelInfo.Text = documentTypeOIDs.Length == 1 ? Resource.NotDictionaryFieldInTypeDocumentText : Resource.NotCoincidingDictionatyFieldText;
+				return;
+			}
 
 			var attribOIDs = Sets.GetKeyArray(attributesIDs);
 			var containerAttributes = ObjectHolder.Session.CategoriesManager.GetAttributesDescription2(attribOIDs);
