@@ -268,9 +268,8 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.Control
         {
             DS.OID[] taskOIDs = null;
 
-            if (Document[Schema.PropertyTags.CA_IncomingLetter.EDMS_FIELD_LINKED_DOCUMENTS].Exists &&
-                Document[Schema.PropertyTags.CA_IncomingLetter.EDMS_FIELD_LINKED_DOCUMENTS] !=
-                null)
+            if (Document[Schema.PropertyTags.CA_IncomingLetter.EDMS_FIELD_LINKED_DOCUMENTS] != null &&
+                Document[Schema.PropertyTags.CA_IncomingLetter.EDMS_FIELD_LINKED_DOCUMENTS].Exists)
             {
                 taskOIDs = Document[Schema.PropertyTags.CA_IncomingLetter.EDMS_FIELD_LINKED_DOCUMENTS].OIDs;
             }
@@ -300,13 +299,15 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.Control
                 return;
             }
 
-            // This holder is not wrapped in a using block, unlike the task holders opened in
+            // This holder is wrapped in a using block, like the task holders opened in
             // _PrepearReportForDocument.
-            IObjectHolder task = Document.OpenObject(null, nevviOids[0]);
+            using (IObjectHolder task = Document.OpenObject(null, nevviOids[0]))
+            {
             controlableDocument.OutGoingDateSend = _GetDateValue(Schema.PropertyTags.CA_OutgoingLetter.EDMS_FIELD_DATE_CREATION, task);
             controlableDocument.OutGoingNumber = _GetStringValue(Schema.PropertyTags.CA_OutgoingLetter.PR_REGNUMBER, task);
             controlableDocument.OutGoingTo = _GetObjectDisplayNameValue(Schema.PropertyTags.CA_OutgoingLetter.EDMS_FIELD_KORRESPONDENTS, task);
             controlableDocument.DeliveryType = _GetObjectDisplayNameValue(Schema.PropertyTags.CA_OutgoingLetter.ViewDelivery, task);
+            }
         }
 
         /// <summary>

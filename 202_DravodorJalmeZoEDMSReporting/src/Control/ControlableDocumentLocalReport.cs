@@ -205,7 +205,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Control
         private void _FillOutGoingFilds(IObjectHolder Document, ControlableDocument controlableDocument)
         {
             OID[] oids = null;
-            if (Document[PropertyTags.CA_IncomingLetter.EDMS_FIELD_LINKED_DOCUMENTS].Exists && Document[PropertyTags.CA_IncomingLetter.EDMS_FIELD_LINKED_DOCUMENTS] != null)
+            if (Document[PropertyTags.CA_IncomingLetter.EDMS_FIELD_LINKED_DOCUMENTS] != null && Document[PropertyTags.CA_IncomingLetter.EDMS_FIELD_LINKED_DOCUMENTS].Exists)
             {
                 oids = Document[PropertyTags.CA_IncomingLetter.EDMS_FIELD_LINKED_DOCUMENTS].OIDs;
             }
@@ -233,13 +233,15 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Control
             }
             
 
-            // Only the first outgoing letter is used. This holder is not disposed, unlike the
-            // tasks opened in _PrepearReportForDocument.
-            IObjectHolder outGoingDocument = Document.OpenObject(null, newOids[0]);
+            // Only the first outgoing letter is used. This holder is disposed, like the tasks
+            // opened in _PrepearReportForDocument.
+            using (IObjectHolder outGoingDocument = Document.OpenObject(null, newOids[0]))
+            {
             controlableDocument.OutGoingDateSend = this._GetDateValue(PropertyTags.CA_OutgoingLetter.EDMS_FIELD_DATE_CREATION, outGoingDocument);
             controlableDocument.OutGoingNumber = this._GetStringValue(PropertyTags.CA_OutgoingLetter.PR_REGNUMBER, outGoingDocument);
             controlableDocument.OutGoingTo = this._GetObjectDisplayNameValue(PropertyTags.CA_OutgoingLetter.EDMS_FIELD_KORRESPONDENTS, outGoingDocument);
             controlableDocument.DeliveryType = this._GetObjectDisplayNameValue(PropertyTags.CA_OutgoingLetter.ViewDelivery, outGoingDocument);
+            }
 
 
         }
