@@ -207,7 +207,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.Control
 					this._ObjectContainerControl.ObjectContainer = this._Container;
 
 					//Ограничение списка задачами
-					this._ObjectContainerControl.RestrictObjectContainer(Restriction);
+					this._ObjectContainerControl.RestrictObjectContainer(this.ControlableTasksChekBox.Checked ? ControlableRestriction : Restriction);
 
 					// Tasks already in the control terms come pre-ticked. If the terms are missing
 					// or empty, the selection is left as it is.
@@ -367,6 +367,8 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.Control
 			{
 				this.components.Dispose();
 			}
+			if(disposing)
+				this._DisposeContainer();
 			base.Dispose(disposing);
 		}
 

@@ -369,6 +369,8 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Control
             {
                 components.Dispose();
             }
+            if (disposing)
+                _DisposeContainer();
             base.Dispose(disposing);
         }
 
