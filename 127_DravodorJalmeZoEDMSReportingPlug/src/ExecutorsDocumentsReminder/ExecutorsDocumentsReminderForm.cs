@@ -222,11 +222,11 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ExecutorsDocumentsReminder
 
         public override void Shutdown()
         {
-            // When the form is not activated, the base Shutdown runs here and again at the end of
-            // the method, so it runs twice.
+            // When the form is not activated, only the base Shutdown runs and the method returns.
             if (!Activated)
             {
                 base.Shutdown();
+                return;
             }
             if (_ReportViewer != null)
             {

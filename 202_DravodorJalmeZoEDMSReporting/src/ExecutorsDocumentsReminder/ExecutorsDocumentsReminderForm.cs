@@ -187,10 +187,12 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.ExecutorsDocumentsReminder
 
         public override void Shutdown()
         {
-            // When the form was never activated, the base shutdown also runs here, before the
-            // handler is detached.
+            // When the form was never activated, only the base shutdown runs.
             if (!Activated)
+            {
                 base.Shutdown();
+                return;
+            }
             if (_ReportViewer != null)
                 _ReportViewer.LocalReport.SubreportProcessing -= LocalReport_SubreportProcessing;
             base.Shutdown();
