@@ -150,11 +150,11 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ExecutorsStatisticsByPeriod
       IObjectDataManager objectDataManager = this.Session.ObjectDataManager;
       Attach attach1 = new Attach("result.htm");
       attach1.CreateAttach(this.Session.Session, this.ObjectHolder.Id, false);
-      OID id1 = attach1.ID;
+      OID id1 = htmlAttachID = attach1.ID;
       this._WriteUTF8Body(id1, Resource.result);
       Attach attach2 = new Attach("report.xml");
       attach2.CreateAttach(this.Session.Session, this.ObjectHolder.Id, false);
-      OID id2 = attach2.ID;
+      OID id2 = xmlAttachID = attach2.ID;
       this._WriteUTF8Body(id2, Resource.report);
       return true;
     }
