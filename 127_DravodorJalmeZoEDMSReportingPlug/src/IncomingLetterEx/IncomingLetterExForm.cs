@@ -180,6 +180,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.IncomingLetterEx
                 object vMissing = Type.Missing;
 
                 object wordApp = null;
+                bool vShown = false;
                 try
                 {
                     Word.ApplicationClass vWordApplication = new Word.ApplicationClass();
@@ -227,6 +228,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.IncomingLetterEx
 
                     vDeletedRow.Delete();
                     vWordApplication.Visible = true;
+                    vShown = true;
                     return;
                 }
                 catch (COMException se)
@@ -247,6 +249,18 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.IncomingLetterEx
                 {
                     if (wordApp != null)
                     {
+                        if (!vShown)
+                        {
+                            try
+                            {
+                                object vSaveChanges = Word.WdSaveOptions.wdDoNotSaveChanges;
+                                ((Word._Application)wordApp).Quit(ref vSaveChanges, ref vMissing, ref vMissing);
+                            }
+                            catch (COMException)
+                            {
+                            }
+                        }
+
                         Marshal.ReleaseComObject(wordApp);
                     }
                 }
