@@ -79,9 +79,13 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.PaymentAccount
                             // Convert.ToInt32 throws on streams longer than int.MaxValue bytes.
                             int length = Convert.ToInt32(stream.Length);
                             paymentAccount.Image = new byte[length];
-                            // The return value of Read is not checked, so the buffer is filled
-                            // only as far as this single call delivers.
-                            stream.Read(paymentAccount.Image, 0, length);
+                            // Read is repeated until the buffer is full or the stream ends.
+                            int offset = 0;
+                            int read;
+                            while (offset < length && (read = stream.Read(paymentAccount.Image, offset, length - offset)) > 0)
+                            {
+                                offset += read;
+                            }
                         }
                     }
                 }

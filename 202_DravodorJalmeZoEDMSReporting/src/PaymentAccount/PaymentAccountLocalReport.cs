@@ -69,10 +69,11 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.PaymentAccount
                                         // longer than Int32.MaxValue bytes, roughly 2 GB.
                                         int readCount = Convert.ToInt32(st.Length);
                                         paymentAccount.Image = new byte[readCount];
-                                        // A single Read call is relied on to fill the whole
-                                        // buffer. The returned count is not checked, so a short
-                                        // read leaves trailing zero bytes.
-                                        st.Read(paymentAccount.Image, 0, readCount);
+                                        // Read is repeated until the buffer is full or the stream ends.
+                                        int offset = 0;
+                                        int read;
+                                        while (offset < readCount && (read = st.Read(paymentAccount.Image, offset, readCount - offset)) > 0)
+                                            offset += read;
                                     }
                                     finally 
                                     {
