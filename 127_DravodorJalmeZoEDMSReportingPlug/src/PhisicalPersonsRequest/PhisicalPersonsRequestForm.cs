@@ -245,7 +245,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.PhisicalPersonsRequest
 
                     if (Properties[j][1].Value.Discriminator == (uint)DS.ptTime.ConstVal)
                     {
-                        DateTime time = DateTime.FromFileTimeUtc(Properties[j][1].Value.GettVal());
+                        DateTime time = DateTime.FromFileTime(Properties[j][1].Value.GettVal());
                         dateIncoming = time.ToShortDateString();
                     }
 
@@ -327,8 +327,8 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.PhisicalPersonsRequest
                             if (taskProps[i][1].Value.Discriminator == (uint)DS.ptTime.ConstVal)
                             {
                                 // The task deadline is read with FromFileTime, which already gives
-                                // local time. The creation date above is read with
-                                // FromFileTimeUtc. Any change to these conversions must keep both
+                                // local time. The creation date above is also read with
+                                // FromFileTime. Any change to these conversions must keep both
                                 // in step with DateTime.Now.
                                 DateTime time = DateTime.FromFileTime(taskProps[i][1].Value.GettVal()).ToLocalTime();
                                 switch (mode)

@@ -356,7 +356,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.PhisicalPersonsRequest
 
 					if (citizenRequests[i][1].Value.Discriminator == PrimitiveValue.TypeCode.TVal)
 					{
-						DateTime dt = DateTime.FromFileTimeUtc((long)citizenRequests[i][1].Value.GettVal());
+						DateTime dt = DateTime.FromFileTime((long)citizenRequests[i][1].Value.GettVal());
 						consideratioResult = dt.ToShortDateString();
 					}
 
