@@ -676,6 +676,41 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.Tests
         }
 
         [Fact]
+        public void TheQuarterlyReportCountsAMediaRequestInItsCodeAndInTheInformationPolicyTotal()
+        {
+            string suffix = Guid.NewGuid().ToString("N").Substring(0, 8);
+            DS.OID request;
+            var session = ReceptionClerk(suffix, out request);
+            // The request is coded under the media (codifier "162").
+            DS.OID codifier = Create(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy, BL.Folder.Category.OID, "Media " + suffix,
+                ObjectPropertyBuilder.Create("162", EdmsSchema.PropertyTags.CitizensRequests_ViewDictionary_Codifier.Codifier));
+            Data.AddChild(request, EdmsSchema.PropertyTags.CitizensRequests_Request.CitizenRequestCodifiers, codifier);
+            DS.OID report = Create(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy,
+                OIDs.FromString("0000000410CBBF8475E94439B25C8A15651B1A9A"), "Quarter " + suffix);
+            IWindowForm window = _Client.OnUi(() => _Client.Session.ViewSite.CreateFormManager().OpenForm(session, null, report, null, true));
+            _Client.WaitForWindow(window);
+            try
+            {
+                System.Windows.Forms.Control form = _Client.OnUi(() => PluginClient.ShowPage(window, "QuarterlyReport"));
+                PluginClient.WaitUntil(30, () => _Client.OnUi(() => PluginClient.FindItem(window.Form, "QuarterlyReport.ActionGenerateReport").Enabled));
+                _Client.OnUi(() => PluginClient.FindItem(window.Form, "QuarterlyReport.ActionGenerateReport").PerformClick());
+
+                object codes = _Client.OnUi(() => ((BindingSource)PluginClient.Find<Microsoft.Reporting.WinForms.ReportViewer>(form, "_ReportViewer")
+                    .LocalReport.DataSources["AdditionalQuaterlyDocumentDataSet"].Value)[0]);
+                Assert.Equal("1", codes.GetType().GetProperty("Field_162").GetValue(codes));
+                Assert.Equal("1", codes.GetType().GetProperty("Field_160").GetValue(codes));
+            }
+            finally
+            {
+                _Client.OnUi(() =>
+                {
+                    window.Form.Close();
+                    session.Dispose();
+                });
+            }
+        }
+
+        [Fact]
         public void TheApprovalReportListsTheDocumentsApprover()
         {
             string suffix = Guid.NewGuid().ToString("N").Substring(0, 8);

@@ -733,7 +733,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.QuarterlyReport
             additionalQuaterlyDocument.Field_12 = this._ConvertToString(engineering);
             int metallurgical = this._GetDocumnetCountUsingCodifuer("013");// Металлургическая промышленность
             additionalQuaterlyDocument.Field_13 = this._ConvertToString(metallurgical);
-            int chemical = this._GetDocumnetCountUsingCodifuer("14");// Химическая промышленность
+            int chemical = this._GetDocumnetCountUsingCodifuer("014");// Химическая промышленность
             additionalQuaterlyDocument.Field_14 = this._ConvertToString(chemical);
             int light = this._GetDocumnetCountUsingCodifuer("015");//Легкая промышленность
             additionalQuaterlyDocument.Field_15 = this._ConvertToString(light);
@@ -927,7 +927,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.QuarterlyReport
             int workArrangement = this._GetDocumnetCountUsingCodifuer("079"); //Организация работ
             additionalQuaterlyDocument.Field_79 = this._ConvertToString(workArrangement);
             int jobAndSalary = this._GetDocumnetCountUsingCodifuer("070") + conditionAndProtectionLabor + employment + salaryPayment +internalSocialProgram + forcedAbsence + seniorityAndTariffDisputes + 
-                               suitableEmployment + workArrangement; //Трудоустройство и заработная плата
+                               preferentialEmployment + suitableEmployment + workArrangement; //Трудоустройство и заработная плата
             additionalQuaterlyDocument.Field_70 = this._ConvertToString(jobAndSalary);
             return jobAndSalary;
         }
@@ -1104,7 +1104,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.QuarterlyReport
             int orphans = this._GetDocumnetCountUsingCodifuer("134"); //Дети - сироты и дети, оставшиеся без попечения родителей 
             additionalQuaterlyDocument.Field_134 = this._ConvertToString(orphans);
             int allowancesForChildren = this._GetDocumnetCountUsingCodifuer("138"); //Детские пособия 
-            additionalQuaterlyDocument.Field_139 = this._ConvertToString(allowancesForChildren);
+            additionalQuaterlyDocument.Field_138 = this._ConvertToString(allowancesForChildren);
             int industryFamily = this._GetDocumnetCountUsingCodifuer("139");
             additionalQuaterlyDocument.Field_139 = this._ConvertToString(industryFamily);
             int familyChildrenYouth = this._GetDocumnetCountUsingCodifuer("130") +  individualFamily + deprivationParentalRights + youthPolicy + orphans + allowancesForChildren + industryFamily; // Семья. Дети. Молодёжь 
@@ -1169,7 +1169,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.QuarterlyReport
             int publicInformation = this._GetDocumnetCountUsingCodifuer("161"); //Информирование населения
             additionalQuaterlyDocument.Field_161 = this._ConvertToString(publicInformation);
             int media = this._GetDocumnetCountUsingCodifuer("162"); //СМИ
-            additionalQuaterlyDocument.Field_163 = this._ConvertToString(media);
+            additionalQuaterlyDocument.Field_162 = this._ConvertToString(media);
             int informationPolitics = this._GetDocumnetCountUsingCodifuer("163"); //Информационная политика 
             additionalQuaterlyDocument.Field_163 = this._ConvertToString(informationPolitics);
             int museumsAndArchival = this._GetDocumnetCountUsingCodifuer("164"); //Музеи и архивное дело 
@@ -1184,8 +1184,8 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.QuarterlyReport
             int industryMedia = this._GetDocumnetCountUsingCodifuer("169");
             additionalQuaterlyDocument.Field_169 = this._ConvertToString(industryMedia);
 
-            int informationPolicyMedia = this._GetDocumnetCountUsingCodifuer("160") + publicInformation + informationPolitics + museumsAndArchival +
-                                         usingIndividualInformation + industryActionsCivilUnions + industryMedia; //Информационная политика и СМИ
+            int informationPolicyMedia = this._GetDocumnetCountUsingCodifuer("160") + publicInformation + media + informationPolitics + museumsAndArchival +
+                                         usingIndividualInformation + publicationAndHandouts + industryActionsCivilUnions + industryMedia; //Информационная политика и СМИ
             additionalQuaterlyDocument.Field_160 = this._ConvertToString(informationPolicyMedia);
             return informationPolicyMedia;
         }
@@ -1308,7 +1308,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.QuarterlyReport
             int industryAA = this._GetDocumnetCountUsingCodifuer("219");
             additionalQuaterlyDocument.Field_219 = this._ConvertToString(industryAA);
             int activitiesOfLocalAuthorities = this._GetDocumnetCountUsingCodifuer("210") + selfGovernance + industrialPolicy  + 
-                                                 secureHousing + electionsReferendums + personsDeprivedOfLiberty + 
+                                                 secureHousing + electionsReferendums + personsDeprivedOfLiberty + uNPWDAndStateGovernmental + 
                                                  individualActions + industryAA; //Деятельность местных органов власти 
             additionalQuaterlyDocument.Field_210 = this._ConvertToString(activitiesOfLocalAuthorities);
             return activitiesOfLocalAuthorities;
