@@ -134,7 +134,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ReceivedPhisicalPersonsRequestR
 
 			// The second picker defaults to the same day one year later. Only the years of the two
 			// pickers are passed to the query.
-			_SecondDateTimePicker.Value = new DateTime(DateTime.Now.Year + 1, DateTime.Now.Month, DateTime.Now.Day);
+			_SecondDateTimePicker.Value = DateTime.Today.AddYears(1);
 
 			//Сессию
 			_Session = (this.ObjectHolder as ISessionHolder).Session;
