@@ -25,16 +25,16 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ReportEngine
             // Writes UTF-16 with a byte order mark, which matches the StringWriter's UTF-16
             // declaration in the XML.
             UnicodeEncoding encoding = new UnicodeEncoding();
-            // Overwrites any existing file.
-            StreamWriter w = new StreamWriter(strFileName, false, encoding);
-
             string strSerialized = SerializeToXML<T>();
-            
-            w.Write(strSerialized);
 
-            // Not in a using block, so an exception while writing leaves the file handle open
-            // until finalization.
-            w.Close();
+            // Overwrites any existing file.
+            using (StreamWriter w = new StreamWriter(strFileName, false, encoding))
+            {
+                w.Write(strSerialized);
+
+                // In a using block, so an exception while writing still closes the file handle.
+                w.Close();
+            }
         }
         
         /// <summary>
