@@ -330,8 +330,8 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ReportOnControl
             for (int i = 0; i < holderPropertiesDocument.Length; i++)
             {
                 InfoLinkedDocument info = new InfoLinkedDocument();
-                // Documents without an identifier get no entry, and row building below indexes
-                // this dictionary directly by linked document.
+                // Documents without an identifier get no entry, and row building below leaves the
+                // document columns empty for a linked document without an entry.
                 if (holderPropertiesDocument[i][0].Exists)
                 {
                     if (holderPropertiesDocument[i][1].Exists)
@@ -405,7 +405,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ReportOnControl
 
                 controlInformation.Number = i + 1;
 
-                if (objs[i][0].Exists)
+                if (objs[i][0].Exists && displayNames.ContainsKey(objs[i][0].Property.GetoidVal()))
                 {
                     DS.OID document = objs[i][0].Property.GetoidVal();
 
@@ -539,6 +539,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ReportOnControl
             {
                 SelectedDocTypes = form.SelectedDocTypes;
             }
+            form.Dispose();
         }
 
         private void _ActionSelectEmployees_Perform()
@@ -550,6 +551,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ReportOnControl
             {
                 SelectedEmployees = form.DepartmentControl.SelectedItems;
             }
+            form.Dispose();
         }
 
         private void _ActionSelectDeparments_Perform()
@@ -561,6 +563,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ReportOnControl
             {
                 SelectedDepartments = form.SelectedDepartments;
             }
+            form.Dispose();
         }
 
         private OID[] SelectedDocTypes

@@ -363,11 +363,10 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.ReportOnControl
                 FormReport.ControlInformation controlInformation = new FormReport.ControlInformation();
                 // Rows are numbered from 1 in the order the tasks were returned.
                 controlInformation.Number = i + 1;
-                if (propsDocuments[i][0].Exists)
+                if (propsDocuments[i][0].Exists && dictLinkedDocumets.ContainsKey(propsDocuments[i][0].Property.GetoidVal()))
                 {
                     OID linkedDoucumentId = propsDocuments[i][0].Property.GetoidVal();
-                    // The lookup expects every linked document to have an entry; one without an
-                    // Identifier would throw KeyNotFoundException here.
+                    // A linked document without an entry leaves the document columns empty.
                     String indexDataOfDocument = dictLinkedDocumets[linkedDoucumentId].PR_REGNUMBER;
                     if (!string.IsNullOrEmpty(indexDataOfDocument))
                     {
