@@ -58,11 +58,13 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin
         /// </summary>
         public void SelectDocTypes(IJalmeZoSession sess)
         {
-            DocTypesForm f = new DocTypesForm(sess, this.SelectedDocTypes);
-            if (f.ShowDialog() != DialogResult.OK)
-                return;
+            using (DocTypesForm f = new DocTypesForm(sess, this.SelectedDocTypes))
+            {
+                if (f.ShowDialog() != DialogResult.OK)
+                    return;
 
-            this.SelectedDocTypes = f.SelectedDocTypes;
+                this.SelectedDocTypes = f.SelectedDocTypes;
+            }
         }
 
         #endregion
