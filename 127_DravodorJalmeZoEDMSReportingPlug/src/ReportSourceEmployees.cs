@@ -51,11 +51,13 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin
         /// </summary>
         public void SelectEmployees(IJalmeZoSession sess)
         {
-            BaseReportForm.EmployeeSelectionForm f = new BaseReportForm.EmployeeSelectionForm(sess, this.SelectedEmployees);
-            if (f.ShowDialog() != DialogResult.OK)
-                return;
+            using (BaseReportForm.EmployeeSelectionForm f = new BaseReportForm.EmployeeSelectionForm(sess, this.SelectedEmployees))
+            {
+                if (f.ShowDialog() != DialogResult.OK)
+                    return;
 
-            this.SelectedEmployees = f.DepartmentControl.SelectedItems;
+                this.SelectedEmployees = f.DepartmentControl.SelectedItems;
+            }
         }
 
         #endregion
