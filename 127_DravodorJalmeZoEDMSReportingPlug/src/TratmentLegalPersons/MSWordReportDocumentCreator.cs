@@ -40,10 +40,9 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.TratmentLegalPersons
                     if (values[i] != null)
                         valuesLength++;
                 }
-            // An empty non-null dictionary counts as "no records". A null dictionary with null
-            // values passes this check and fails later, inside the try, which shows the same
-            // message.
-            if ( (valuesLength <= 0 && !bByExecutor) || ( executor2data != null && executor2data.Count <= 0 && bByExecutor))
+            // An empty or null dictionary counts as "no records", so the catches below show only
+            // real errors.
+            if ( (valuesLength <= 0 && !bByExecutor) || ( (executor2data == null || executor2data.Count <= 0) && bByExecutor))
             {
                 MessageBox.Show(Resource.NoFindedRecords, Resource.ReportFormOptions_Name, MessageBoxButtons.OK, MessageBoxIcon.Information);
                 return;
@@ -131,16 +130,18 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.TratmentLegalPersons
                         }
                     }
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
-                    MessageBox.Show(Resource.NoFindedRecords, Resource.ReportFormOptions_Name, MessageBoxButtons.OK, MessageBoxIcon.Information);
+                    Object doNotSave = WdSaveOptions.wdDoNotSaveChanges;
+                    document.Close(ref doNotSave, ref oMissing, ref oMissing);
+                    MessageBox.Show(ex.Message, Resource.ReportFormOptions_Name, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
             }
-            catch (Exception /*ignored*/)
+            catch (Exception ex)
             {
-                MessageBox.Show(Resource.NoFindedRecords, Resource.ReportFormOptions_Name, MessageBoxButtons.OK, MessageBoxIcon.Information);
+                MessageBox.Show(ex.Message, Resource.ReportFormOptions_Name, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
-            // Word is shown even after a failure, so the user sees whatever was filled.
+            // Word is shown even after a failure; a report that failed while filling is closed unsaved.
             wordApplication.Visible = true;
 
             // Releasing the interop reference leaves the visible Word instance running for the

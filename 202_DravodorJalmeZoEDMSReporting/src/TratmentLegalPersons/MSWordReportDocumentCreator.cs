@@ -71,9 +71,8 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.TratmentLegalPersons
                 }
             }
             // Stops when the plain list has no non-null records or the grouped dictionary is
-            // empty. A null executor2data in grouped mode passes this check and fails later inside
-            // the try.
-            if( (notNullIndex <= 0 && !isGrouping) || (executor2data != null && executor2data.Count <= 0 && isGrouping != false) )
+            // empty or null, so the catches below show only real errors.
+            if( (notNullIndex <= 0 && !isGrouping) || ((executor2data == null || executor2data.Count <= 0) && isGrouping != false) )
             {
                 System.Windows.Forms.MessageBox.Show(Resource.NoFindedRecords, Resource.TratmentLegalPersonsFormOptions_Name, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 return;
@@ -162,17 +161,19 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.TratmentLegalPersons
                         }
                     }
                 }
-                catch(Exception)
+                catch(Exception ex)
                 {
-                    System.Windows.Forms.MessageBox.Show(Resource.NoFindedRecords, Resource.TratmentLegalPersonsFormOptions_Name, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                    object doNotSave = MSWORD.WdSaveOptions.wdDoNotSaveChanges;
+                    doc.Close(ref doNotSave, ref noParam, ref noParam);
+                    System.Windows.Forms.MessageBox.Show(ex.Message, Resource.TratmentLegalPersonsFormOptions_Name, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
             }
-            catch(Exception)
+            catch(Exception ex)
             {
-                System.Windows.Forms.MessageBox.Show(Resource.NoFindedRecords, Resource.TratmentLegalPersonsFormOptions_Name, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                System.Windows.Forms.MessageBox.Show(ex.Message, Resource.TratmentLegalPersonsFormOptions_Name, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
-            // Word is shown even after an error so the user sees the partly filled document; the
-            // document is left open for the user.
+            // Word is shown even after an error; a document that failed while filling is closed
+            // unsaved.
             app.Visible = true;
             _ReleaseCOM(app);
         }
