@@ -502,8 +502,8 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.TratmentLegalPersons
                 }
                 if (reportData[i][1].Value.Discriminator == DS.ptTime.ConstVal)
                 {
-                    // The creation date is read as a UTC file time.
-                    DateTime tmpDate = System.DateTime.FromFileTimeUtc(reportData[i][1].Value.GettVal());
+                    // The creation date is read as a file time and shown in local time.
+                    DateTime tmpDate = System.DateTime.FromFileTime(reportData[i][1].Value.GettVal());
                     dateIncoming = tmpDate.ToShortDateString();
                 }
                 if (reportData[i][2].Value.Discriminator == DS.ptString8.ConstVal)

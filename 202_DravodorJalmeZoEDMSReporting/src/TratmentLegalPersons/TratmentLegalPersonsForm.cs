@@ -651,9 +651,9 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.TratmentLegalPersons
                 // получить дату регистрации
                 if (documentFields[i][1].Value.Discriminator == DS_LIB.Discriminators.TIME)
                 {
-                    // The registration date is read as a UTC file time and shown as a short date
-                    // string.
-                    DateTime d = DateTime.FromFileTimeUtc(documentFields[i][1].Value.GettVal());
+                    // The registration date is read as a file time and shown in local time as a
+                    // short date string.
+                    DateTime d = DateTime.FromFileTime(documentFields[i][1].Value.GettVal());
                     dateIncoming = d.ToShortDateString();
                 }
                 else
