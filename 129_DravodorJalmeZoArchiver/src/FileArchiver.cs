@@ -96,10 +96,12 @@ namespace Dravodor.JalmeZo.Archiver
                 UseShellExecute = false
             };
 
-            var proc = Process.Start(processInfo);
-            this.ProcessID = proc.Id;
-            if (WaitToFinishPack && WaitTimeToFinishPack > 0)
-                proc.WaitForExit(WaitTimeToFinishPack);
+            using (var proc = Process.Start(processInfo))
+            {
+                this.ProcessID = proc.Id;
+                if (WaitToFinishPack && WaitTimeToFinishPack > 0)
+                    proc.WaitForExit(WaitTimeToFinishPack);
+            }
         }
 
         /// <summary>
