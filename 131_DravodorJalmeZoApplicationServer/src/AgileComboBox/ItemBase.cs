@@ -138,6 +138,10 @@ namespace Dravodor.JalmeZo.ApplicationServer.Connection.UI.ControlInternals.Agil
             {
                 return -1;
             }
+            else if (Item == null)
+            {
+                throw new ArgumentException("Object is not an ItemBase.", "obj");
+            }
             else
             {
                 return CompareTo(Item);
