@@ -40,7 +40,10 @@ namespace Dravodor.JalmeZo.ApplicationServer.Connection.UI.ControlInternals.Agil
             base.Measure(comboBox, e);
 
             // The row is at least as tall as the image.
-            e.ItemHeight = Math.Max(e.ItemHeight, _Image.Height);
+            if (_Image != null)
+            {
+                e.ItemHeight = Math.Max(e.ItemHeight, _Image.Height);
+            }
         }
 
         private static int _Center(int c, int s1, int s2)
