@@ -55,6 +55,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Connection.UI.ControlInternals.Serv
 		}
 		void _Start()
 		{
+			_LocateServersEnded = false;
 			_LocateServersAsyncResult = _LocateServersHandler.BeginInvoke(null, null);
 		}
 		/// <param name="parentControl">
@@ -63,10 +64,15 @@ namespace Dravodor.JalmeZo.ApplicationServer.Connection.UI.ControlInternals.Serv
 		bool _JoinLocateServers(System.Windows.Forms.Control parentControl)
 		{
 			// Returns true if it had to wait for an unfinished search, and false if that search
-			// had already completed. Only an unfinished search is ended here.
+			// had already completed. The search is ended here in both cases.
 			bool result;
 			if(_LocateServersAsyncResult.IsCompleted)
 			{
+				// A search already ended by an earlier wait is not ended twice.
+				if(!_LocateServersEnded)
+				{
+					_LocateServersHandler.EndInvoke(_LocateServersAsyncResult);
+				}
 				result = false;
 			}
 			else
@@ -89,6 +95,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Connection.UI.ControlInternals.Serv
 						parentControl.Cursor = cursor;
 					}
 				}
+				_LocateServersEnded = true;
 				result = true;
 			}
 			return result;
@@ -150,6 +157,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Connection.UI.ControlInternals.Serv
 		private LocateServersHandler _LocateServersHandler;
 		private Service[] _LocatedServices = null;
 		IAsyncResult _LocateServersAsyncResult;
+		bool _LocateServersEnded;
 		#endregion
 	}
 }
