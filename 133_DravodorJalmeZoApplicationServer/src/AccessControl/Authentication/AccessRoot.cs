@@ -235,7 +235,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.AccessControl.Authentication
 			this._ValidateNotDisposed();
 			Remoting.Marker.Context.EnsureNotMarked( );
 			System.Runtime.Remoting.RemotingServices.Disconnect(this);
-			this._SessionFactory = null;
+			this.SessionFactory = null;
 			TemplateLibrary.Disposable.TryDisposeAndClear(ref this._AlgorithmsRegistry);
 			TemplateLibrary.Disposable.TryDisposeAndClear(ref this.__BruteForceProtection);
 			TemplateLibrary.Disposable.TryDisposeAndClear(ref this._BruteForceSettingsMonitor);
