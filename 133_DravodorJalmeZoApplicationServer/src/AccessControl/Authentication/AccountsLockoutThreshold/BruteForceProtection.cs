@@ -230,7 +230,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.AccessControl.Authentication.Accoun
         {
             lock (_LockRoot)
             {
-                Count++;
+                Count = 0;
             }
         }
 
