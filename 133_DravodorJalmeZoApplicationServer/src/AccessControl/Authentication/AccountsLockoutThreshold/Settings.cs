@@ -34,6 +34,8 @@ namespace Dravodor.JalmeZo.ApplicationServer.AccessControl.Authentication.Accoun
 
         public void Reload()
         {
+            lock (_LockRoot)
+            {
             // Defaults are set before reading so that a null result from GetProperties leaves
             // protection off with a 5 minute unlock and a 360 minute counter reset.
             this.BlockAfterAttempts = 0;
@@ -122,11 +124,12 @@ namespace Dravodor.JalmeZo.ApplicationServer.AccessControl.Authentication.Accoun
                         this.BlockAfterAttempts, this.DisableIntervalInMinutes, this.ResetCounterInMinutes);
                 }
             }
+            }
         }
 
         /// <summary>
-        /// Each value has its own lock, so a reader during Reload may see a mix of old and new
-        /// values.
+        /// Each value is read under the shared lock, which Reload holds throughout, so a reader
+        /// never sees a partly reloaded set of values.
         /// </summary>
         public int DisableIntervalInMinutes
         {
