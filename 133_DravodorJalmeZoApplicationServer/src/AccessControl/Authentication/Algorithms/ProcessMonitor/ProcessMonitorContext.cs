@@ -50,6 +50,8 @@ namespace Dravodor.JalmeZo.ApplicationServer.AccessControl.Authentication.Algori
 								return DSA.IContext_package.Status.asFailure;
 
 							var password = _GetUserPassword(this._LoginIndex);
+							if (password == null)
+								return DSA.IContext_package.Status.asFailure;
 
 							if (!Dravodor.JalmeZo.ApplicationServer.Connection.AuthenticationAlgorithms.JalmeZo.IsPasswordHashed(password))
 								password = Dravodor.JalmeZo.ApplicationServer.Connection.AuthenticationAlgorithms.JalmeZo.HashPasswordWithPrefix(password);
@@ -95,7 +97,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.AccessControl.Authentication.Algori
 			{
 			}
 
-			return string.Empty;
+			return null;
 		}
 
 		private static int _IsUserExists(string login)
