@@ -19,7 +19,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.AccessControl.Authentication.Algori
 		}
 		public override object InitializeLifetimeService()
 		{
-			return null;
+			return this.InitializeLifetimeService(base.InitializeLifetimeService());
 		}
 		#endregion
 		#region members
