@@ -74,11 +74,13 @@ class Manager : MarshalByRefObject, IManager
                         return;
 
                      isActing = true;
-                     // Leaves the inner loop only; the outer loop may still report the same user
-                     // again.
+                     // Leaves the inner loop; the outer loop stops below once the user is reported.
                      break;
                   }
                }
+
+               if (isActing)
+                  break;
             }
          }
 
