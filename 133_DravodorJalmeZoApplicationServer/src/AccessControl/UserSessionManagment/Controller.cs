@@ -331,7 +331,8 @@ namespace Dravodor.JalmeZo.ApplicationServer.AccessControl.UserSessionManagment
 					if (_SessionDescriptors == null)
 						return;
 
-					_SessionDescriptors.Remove(sessionDescriptor.UserSessionInfo.USID);
+					if (!_SessionDescriptors.Remove(sessionDescriptor.UserSessionInfo.USID))
+						return;
 				}
 
 				// The per-user count runs off the acting user of the descriptor. The session caps,
