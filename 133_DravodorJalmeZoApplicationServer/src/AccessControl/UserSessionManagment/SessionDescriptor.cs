@@ -411,7 +411,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.AccessControl.UserSessionManagment
 
 		private void _UpdateLastLoginTime(object state)
 		{
-			ControllerState ctrlState = null;
+			ControllerState ctrlState = state as ControllerState;
 
 			try
 			{
