@@ -30,6 +30,8 @@ namespace Dravodor.JalmeZo.ApplicationServer.ApplicationUpdater
         private readonly string _UpdatesInfoFilePath;
         private FolderWatcher _FolderWatcher;
         private bool _Packing;
+        private readonly object _PackLock = new object();
+        private bool _PackFailed;
         private readonly DirectoryInfoComparer _DirectoryInfoComparer;
         private readonly string[] _ComponentsFolderPaths;
 
@@ -141,7 +143,14 @@ namespace Dravodor.JalmeZo.ApplicationServer.ApplicationUpdater
             TraceSource.Instance.TraceInformation( "Packing plugins." );
             // Packing runs only while the folders are not changing and no other pack is in
             // progress. Otherwise it retries 30 seconds later.
-            if (_FolderWatcher.CurrentState == Dravodor.TemplateLibrary.IO.FolderWatcherState.Idle && !_Packing)
+            bool start;
+            lock ( _PackLock )
+            {
+                start = _FolderWatcher.CurrentState == Dravodor.TemplateLibrary.IO.FolderWatcherState.Idle && !_Packing;
+                if ( start )
+                    _Packing = true;
+            }
+            if ( start )
                 _InternalPackPlugins();
             else
                 _Timer.Start();
@@ -185,6 +194,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ApplicationUpdater
             if (versionedPlatformClientsFolderPaths == null || versionedPlatformClientsFolderPaths.Count == 0)
                 return false;
 
+            _PackFailed = false;
             foreach (KeyValuePair<string, Dictionary<string, List<string>>> byPlatformPairs in versionedPlatformClientsFolderPaths)
             {
                 foreach (KeyValuePair<string, List<string>> pair in byPlatformPairs.Value)
@@ -203,7 +213,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ApplicationUpdater
                 }
             }
 
-            return true;
+            return !_PackFailed;
         }
 
         private string _ApplicationsPath
@@ -312,6 +322,8 @@ namespace Dravodor.JalmeZo.ApplicationServer.ApplicationUpdater
                 if ( !Directory.Exists( archiveFileFolderPath ) )
                     Directory.CreateDirectory( archiveFileFolderPath );
                 
+                if ( File.Exists( archiveFilePath ) )
+                    File.Delete( archiveFilePath );
                 using (Ionic.Zip.ZipFile arch = new Ionic.Zip.ZipFile(archiveFilePath))
                 {
                     //plugins
@@ -361,6 +373,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ApplicationUpdater
             catch ( Exception ex )
             {
                 TraceSource.Instance.TraceError( "Packing of '{0}' FAILED. {1}", archiveFilePath, ex );
+                _PackFailed = true;
             }
 
         }
@@ -585,6 +598,8 @@ namespace Dravodor.JalmeZo.ApplicationServer.ApplicationUpdater
 
         public void Dispose()
         {
+            _Timer.Stop();
+            _Timer.Dispose();
             Dravodor.TemplateLibrary.Disposable.TryDisposeAndClear( ref _FolderWatcher );
             _CloseStreamAndDeleteFromArchiveDictionary();
         }
