@@ -217,9 +217,14 @@ namespace Dravodor.JalmeZo.ApplicationServer.CategoryScript.Parser
                     if (_FieldValue is DateTime)
                     {
                         DateTime dt = (DateTime)_FieldValue;
-                        // Milliseconds and DateTimeKind are lost in this text form. The script
-                        // gets back an unspecified-kind value with whole seconds only.
-                        strValue = dt.ToString("dd.MM.yyyy HH:mm:ss");
+                        // Milliseconds are lost in this text form. The script gets back a value
+                        // with whole seconds only, and its kind is restored by the parse styles.
+                        strValue = dt.ToString("dd.MM.yyyy HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
+                        string parseStyles = "System.Globalization.DateTimeStyles.None";
+                        if (dt.Kind == DateTimeKind.Local)
+                            parseStyles = "System.Globalization.DateTimeStyles.AssumeLocal";
+                        else if (dt.Kind == DateTimeKind.Utc)
+                            parseStyles = "System.Globalization.DateTimeStyles.AssumeUniversal | System.Globalization.DateTimeStyles.AdjustToUniversal";
 
                         System.Text.StringBuilder retValueSB = new System.Text.StringBuilder();
 
@@ -232,7 +237,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.CategoryScript.Parser
                         retValueSB.AppendLine(string.Format("DateTime {0};", valuetemp));
                         // The pattern must match the one used in ToString above. If TryParseExact
                         // fails, the script adds no property for the field.
-                        retValueSB.AppendLine(string.Format("if (DateTime.TryParseExact(\"{0}\", \"dd.MM.yyyy HH:mm:ss\", System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out {1}))", strValue, valuetemp));
+                        retValueSB.AppendLine(string.Format("if (DateTime.TryParseExact(\"{0}\", \"dd.MM.yyyy HH:mm:ss\", System.Globalization.CultureInfo.InvariantCulture, {2}, out {1}))", strValue, valuetemp, parseStyles));
                         retValueSB.AppendLine("{");
                         retValueSB.AppendLine(string.Format("\tvar _{0}_value = new DS.ObjectProperty();", fieldTag));
                         // The same format split as in FieldProperty, repeated so that the script
