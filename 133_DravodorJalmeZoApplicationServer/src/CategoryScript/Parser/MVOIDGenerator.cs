@@ -169,6 +169,10 @@ namespace Dravodor.JalmeZo.ApplicationServer.CategoryScript.Parser
                             fieldValueForChain.Append(scr);
                         }
                     }
+                    if (tempList.Length == 0)
+                    {
+                        fieldValueForChain.Append("}");
+                    }
                     valueString.AppendLine(string.Format("//FieldValue=\"{0}\"", fieldValueForComment.ToString()));
                     valueString.AppendLine("//####EOH####");
                     valueString.AppendLine("//####SOD####");
