@@ -40,7 +40,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.CategoryScript.Parser
                 // The scan has three states: before the big block marker, inside the big block but
                 // outside a header, and inside a header, where lines are collected until the
                 // end-of-header marker.
-                while (!sr.EndOfStream)
+                while (line != null)
                 {
                     if (!isBigBlock)
                     {
@@ -78,7 +78,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.CategoryScript.Parser
                     line = sr.ReadLine();
                     // The end marker is checked only on the line after a header line, so a header
                     // that is still open when it appears is not added to the list.
-                    if (line.Contains("//####EOF BIG BLOCK####"))
+                    if (line == null || line.Contains("//####EOF BIG BLOCK####"))
                     {
                         // Пришли в конец большого блока и выходим из цикла
                         break;
@@ -109,10 +109,18 @@ namespace Dravodor.JalmeZo.ApplicationServer.CategoryScript.Parser
 
                     // The value is the text between the first and the last double quote, so quotes
                     // inside the value stay. Example: //FieldValue="a"b" gives a"b.
+                    if (headerList[i].Length < 2)
+                    {
+                        continue;
+                    }
                     num = headerList[i][1].IndexOf('"');
                     var end = headerList[i][1].LastIndexOf('"');
                     num++;
                     var length = end - num;
+                    if (length < 0)
+                    {
+                        continue;
+                    }
                     string fieldValue = headerList[i][1].Substring(num, length);
 
                     // The parent tag is optional: a missing third line or a bad tag leaves it
