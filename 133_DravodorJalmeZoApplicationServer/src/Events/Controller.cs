@@ -219,7 +219,8 @@ namespace Dravodor.JalmeZo.ApplicationServer.Events
                 // Collected as keys so each expired timestamp is removed once even if several
                 // events share it.
                 Dictionary<long, object> removingKeys = new Dictionary<long, object>();
-                foreach (var kvp in _CommitedTransientEventsList)
+                // Oldest timestamp first, so stopping at maxCount skips no older event.
+                foreach (var kvp in _CommitedTransientEventsList.OrderBy(p => p.Key))
                 {
                     foreach (EventHolder eventHolder in kvp.Value)
                     {
@@ -247,6 +248,8 @@ namespace Dravodor.JalmeZo.ApplicationServer.Events
                             }
                         }
                     }//foreach EventHolders
+                    if (events.Count >= maxCount)
+                        break;
                 }//foreach _CommitedTransientEventsList
 
                 // The cursor moves one tick past the newest timestamp returned, so the next call
