@@ -86,9 +86,10 @@ namespace Dravodor.JalmeZo.ApplicationServer.ExternalModules {
         /// whose provider throws, is treated as supporting every name.
         /// </summary>
         internal Object GetInterface(FD.IUserSession userSession, String interfaceName) {
-            // The Interface getter is read more than once below, so a concurrent DestroyConnection
-            // can still leave it null after this check.
-            if(Interface == null)
+            // The Interface getter is read once here, so a concurrent DestroyConnection cannot
+            // leave it null after this check.
+            var moduleInterface = Interface;
+            if(moduleInterface == null)
                 throw new NotStarted(ExternalModules.Resource.ExternalModuleNotStarted, Information.UniqueName);
             var isCorrectInterface = false;
             var needSetInterfaces = false;
@@ -100,7 +101,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ExternalModules {
                 // the module stays permissive.
                 lock(this)
                     _SupportedInterfaceNamesGot = true;
-                var provider = Interface as ISupportedInterfaceNamesProvider;
+                var provider = moduleInterface as ISupportedInterfaceNamesProvider;
                 if(provider == null)
                     isCorrectInterface = true;
                 else {
@@ -130,7 +131,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ExternalModules {
                     Information.DisplayName, interfaceName));
 
             // The module receives the caller's session plus the location string of its own object.
-            return Interface.GetInterface(userSession, interfaceName, userSession.LocationStringFromOID(Information.ObjectID));
+            return moduleInterface.GetInterface(userSession, interfaceName, userSession.LocationStringFromOID(Information.ObjectID));
         }
 
         public void SetConnection(EXT.IExternalModule externalModule, ISession session) {
