@@ -141,9 +141,9 @@ namespace Dravodor.JalmeZo.ApplicationServer.Localization
                         else
                         {
                             string currentSolutionIetf = Controller.CurrentCulture.IetfLanguageTag;
-                            // A revalidation is needed when the active culture name differs from
+                            // A revalidation is needed when the active culture IETF tag differs from
                             // the one last applied; for example, "en" against "ru" gives true.
-                            _LocalizablePropertiesRevalidationRequired = Controller.CurrentCulture.Name != _LastAppliedSolutionLocalizationName;
+                            _LocalizablePropertiesRevalidationRequired = currentSolutionIetf != _LastAppliedSolutionLocalizationName;
                         }
                     }
                 }
