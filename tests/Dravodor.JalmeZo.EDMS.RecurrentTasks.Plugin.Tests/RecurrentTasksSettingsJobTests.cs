@@ -51,5 +51,14 @@ namespace Dravodor.JalmeZo.EDMS.RecurrentTasks.Plugin.Tests
             using (JalmeZoSession again = PluginClient.Login(ServerProcess.AdministratorConnectionString(ServerProcess.TcpUrl)))
                 Assert.Equal(time.ToLongTimeString(), again.UserSettingsManager.Settings.RecurrentTaskTime);
         }
+
+        [Fact]
+        public void AMonthlyTaskOnThe30thThatRanOnJanuary30thRunsNextOnFebruary28th()
+        {
+            // The schedule the task's form shows is the server's (ReccurentTaskManager); February has no 30th.
+            DateTime next = _Client.Session.Session.ReccurentTaskManager.GetNextReccurentDate(new DateTime(2026, 1, 30, 9, 0, 0), 30, 0,
+                Dravodor.JalmeZo.ApplicationServer.Managment.TaskManager.RecurrentTypes.Monthly, new DateTime(2026, 1, 30, 10, 0, 0));
+            Assert.Equal(new DateTime(2026, 2, 28, 9, 0, 0), next);
+        }
     }
 }

@@ -86,7 +86,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Managment.TaskManager
 
         private void _UpdateMonthly()
         {
-            if (0 > _Day || _Day > 31)
+            if (1 > _Day || _Day > 31)
             {
                 throw new ArgumentException(String.Format("_Day = {0}", _Day));
             }
@@ -104,17 +104,19 @@ namespace Dravodor.JalmeZo.ApplicationServer.Managment.TaskManager
             while (_ExcutionDate.Day != day)
             {
                 _ExcutionDate = _ExcutionDate.AddDays(1);
+                daysInMonth = DateTime.DaysInMonth(_ExcutionDate.Year, _ExcutionDate.Month);
+                day = daysInMonth < _Day ? daysInMonth : _Day;
             }
         }
 
         private void _UpdateQuarter()
         {
-            if (-1 > _Day || _Day > 31)
+            if (1 > _Day || _Day > 31)
             {
                 throw new ArgumentException(String.Format("_Day = {0}", _Day));
             }
 
-            if (0 > _Month || _Month > 3)
+            if (1 > _Month || _Month > 3)
             {
                 throw new ArgumentException(String.Format("_Month = {0}", _Month));
             }
@@ -179,12 +181,12 @@ namespace Dravodor.JalmeZo.ApplicationServer.Managment.TaskManager
 
         private void _UpdateYearly()
         {
-            if (0 > _Day || _Day > 31)
+            if (1 > _Day || _Day > 31)
             {
                 throw new ArgumentException(String.Format("_Day = {0}", _Day));
             }
 
-            if (0 > _Month || _Month > 12)
+            if (1 > _Month || _Month > 12)
             {
                 throw new ArgumentException(String.Format("_Month = {0}", _Month));
             }
