@@ -150,10 +150,13 @@ namespace Dravodor.JalmeZo.ApplicationServer.Managment.TaskManager.SystemTasks
 					thread.Start();
 				}
 
-				executor.Execute(ID);
-
-				if (durationLimitter != null) {
-					durationLimitter.CancelMonitoring();
+				try {
+					executor.Execute(ID);
+				}
+				finally {
+					if (durationLimitter != null) {
+						durationLimitter.CancelMonitoring();
+					}
 				}
 
 				if (propsToApply != null && propsToApply.Length>0) {
