@@ -383,6 +383,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.BuiltinTransports.JalmeZo
                     }
                     catch (ThreadInterruptedException)
                     {
+                        throw;
                     }
                     catch (ThreadAbortException)
                     {
