@@ -1291,7 +1291,12 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging
 			ReceiveFolderHolder receiveFolderHolder = _LoadReceiveFolderHolder(userOID);
 
 			// Узнаем для заданной категории категорию в которой размещён  объект-указатель на нужную Receive Folder (folderEntryCategoryOID)
-			if (receiveFolderHolder.ContainedMessageCategoriesToFolderOIDs.TryGetValue(categoryOID, out folderOID))
+			bool found;
+			lock (_ReceiveFolderOIDs)
+			{
+				found = receiveFolderHolder.ContainedMessageCategoriesToFolderOIDs.TryGetValue(categoryOID, out folderOID);
+			}
+			if (found)
 			{
 				superCategoryOID = categoryOID;
 			}
@@ -1345,8 +1350,10 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging
 						if (!traceCategories.ContainsKey(categoryOID))
 						{
 							traceCategories[categoryOID] = null;
-							if (containedMessageCategoriesToFolderOIDs.TryGetValue(categoryOID, out folderOID))
+							OID foundFolderOID;
+							if (containedMessageCategoriesToFolderOIDs.TryGetValue(categoryOID, out foundFolderOID))
 							{
+								folderOID = foundFolderOID;
 								// superCategoryOID is the category on the previous level whose
 								// parent matched, not the matching parent itself.
 								superCategoryOID = categories[i];
