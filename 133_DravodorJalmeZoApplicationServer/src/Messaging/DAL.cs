@@ -163,7 +163,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging
 			var mapRecipOIDToOriginalOID = new OIDSet<OID>();
 			_GetRecipientsDescriptionsRecursive(objectDataManager, dictRecipientDescriptions, mapRecipOIDToOriginalOID, recipientOIDs);
 
-			return dictRecipientDescriptions.GetValueArray();
+			return dictRecipientDescriptions.GetValueArray().Where(d => d != null).ToArray();
 		}
 
 		/// <summary>
@@ -236,6 +236,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging
 						else
 						{
 							byte[] entryID = null;
+							processedOIDs[recipientOIDs[i]] = null;
 
 							// This error code on the entry ID means the value was too large to
 							// return inline, so it is read in full through a binary stream
@@ -271,12 +272,12 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging
 
 									OID objectOID;
 
-									// The original OID is passed on only when this entry was
-									// itself reached through a link; for a top-level recipient the
-									// linked OID maps to nothing, so its description keeps the
-									// linked object's OID.
-									if (mapRecipOIDToOriginalOID.TryGetValue(recipientOIDs[i], out objectOID))
-										mapRecipOIDToOriginalOID[privateEntryID.ObjectInfo.ObjectOID] = objectOID;
+									// The original OID is passed on when this entry was itself
+									// reached through a link; for a top-level recipient the linked
+									// OID maps to the recipient's own OID.
+									if (!mapRecipOIDToOriginalOID.TryGetValue(recipientOIDs[i], out objectOID))
+										objectOID = recipientOIDs[i];
+									mapRecipOIDToOriginalOID[privateEntryID.ObjectInfo.ObjectOID] = objectOID;
 								}
 							}
 						}
