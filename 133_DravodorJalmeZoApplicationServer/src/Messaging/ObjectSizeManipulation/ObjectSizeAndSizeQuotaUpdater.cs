@@ -117,6 +117,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.ObjectSizeManipulation
                     // On failure the pending objects are queued again for the next run. AddObjects
                     // does not overwrite nonzero markers that are already queued.
                     AddObjects(affectedObjects, null, objectOIDsOnContextUserOIDs);
+                    ResetUserQuotaSizeInformationCache(affectedUserQuotas);
                 }
                 try
                 {
@@ -442,6 +443,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.ObjectSizeManipulation
             List<DS.OID> setupedObjectList = new List<DS.OID>();
 
             long[] objectCurrentSizes = this._Session.ObjectDataManager.GetObjectSizes(allAffectedObjects);
+            List<long> setupedCurrentSizes = new List<long>();
             for (int i = 0; i < allAffectedObjects.Length; ++i)
             {
                 long saved;
@@ -452,6 +454,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.ObjectSizeManipulation
                 if (saved != objectCurrentSizes[i])
                 {
                     setupedObjectList.Add(allAffectedObjects[i]);
+                    setupedCurrentSizes.Add(objectCurrentSizes[i]);
                     objectSetupedProperties.Add(new UserProperty[] { 
                         UserPropertyBuilder.Create(objectCurrentSizes[i], ObjectDataManagment.Schema.PropertyTags.ObjectSizeOwn) 
                     });
@@ -481,6 +484,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.ObjectSizeManipulation
             CashedHelper cache = new CashedHelper(this._Session, allAffectedObjects);
 
             allAffectedObjects = setupedObjectList.ToArray();
+            objectCurrentSizes = setupedCurrentSizes.ToArray();
             Dictionary<DS.OID, long> summaryDeltasOnObjects =
                 new Dictionary<DS.OID, long>(Converters.OID.EqualityComparer.Instance);
             Dictionary<DS.OID, long> summaryDeltasOnUserPrivateFolders =
@@ -892,7 +896,10 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.ObjectSizeManipulation
                 // repeated until the entry is reset.
                 if (!infoToUser.TryGetValue(pair.Key, out result[pair.Value]))
                     result[pair.Value] = new UserQuotaSizeInformation(Converters.OID.Unspecified, long.MinValue, 0);
-                _UsersQuotaSizeInformation[pair.Key] = result[pair.Value];
+                lock (this._UsersQuotaSizeInformation)
+                {
+                    _UsersQuotaSizeInformation[pair.Key] = result[pair.Value];
+                }
             }
 
             return result;
@@ -943,14 +950,20 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.ObjectSizeManipulation
                     Trace.TraceSource.Instance.TraceVerbose(
                         System.String.Format("ObjectSizeAndSizeQuotaUpdater: _DoResetUserQuotaCache. User '{0}' quota '{1}' removed.", 
                         OID.ToString(user), OID.ToString(affectedQuotas[i])));
-                    this._UsersQuotaSizeInformation.Remove(user);
+                    lock (this._UsersQuotaSizeInformation)
+                    {
+                        this._UsersQuotaSizeInformation.Remove(user);
+                    }
                 }
                 else
                 {
                     Trace.TraceSource.Instance.TraceVerbose(
                         System.String.Format("ObjectSizeAndSizeQuotaUpdater: _DoResetUserQuotaCache. User '{0}' quota '{1}' cache reseted.",
                         OID.ToString(userProperties[i][0].Value.GetoidVal()), OID.ToString(affectedQuotas[i])));
-                    this._UsersQuotaSizeInformation.Remove(userProperties[i][0].Value.GetoidVal());
+                    lock (this._UsersQuotaSizeInformation)
+                    {
+                        this._UsersQuotaSizeInformation.Remove(userProperties[i][0].Value.GetoidVal());
+                    }
                 }
             }
         }
@@ -1011,7 +1024,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.ObjectSizeManipulation
             for (int i = 0; i < attachmentObjects.Length; ++i)
             {
                 if (affectedObjects.ContainsKey(attachmentObjects[i]))
-                    return;
+                    continue;
                 messagesForProcess.Add(attachmentObjects[i]);
                 affectedObjects[attachmentObjects[i]] = -1;
                 objectOIDsOnContextUserOIDs[attachmentObjects[i]] = userOID;
