@@ -7,9 +7,12 @@ using System.Text;
 using Dravodor.JalmeZo.ApplicationServer;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl;
 using Dravodor.JalmeZo.ApplicationServer.Connection;
+using Dravodor.JalmeZo.ApplicationServer.Messaging;
+using Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using JalmeZo.ServerHarness;
 using Xunit;
 using ObjectsSchema = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
+using ObjectPropertyBuilder = Dravodor.JalmeZo.ApplicationServer.Converters.Properties.ObjectPropertyBuilder;
 
 // The application server's jobs, run against the server the harness starts on this machine's MariaDB.
 public class ServerJobsTests : IClassFixture<ServerProcess>
@@ -93,6 +96,52 @@ public class ServerJobsTests : IClassFixture<ServerProcess>
 		var second = Login(ServerProcess.IiopUrl, ServerProcess.AdministratorLogin, ServerProcess.AdministratorPassword);
 		Assert.Contains(folder, RootChildren(second), Dravodor.JalmeZo.ApplicationServer.Converters.OID.EqualityComparer.Instance);
 		Assert.Equal(name, DisplayName(second, folder));
+	}
+
+	static DS.ObjectProperty Property(ISession session, DS.OID oid, DS.TPropertyTag tag)
+	{
+		return session.ObjectDataManager.GetProperties(oid, new[] { tag })[0];
+	}
+
+	/// <summary>
+	/// A message submitted with no recipients comes back to its sender as a non-delivery report, which names the message's
+	/// subject as its original subject (the message has no Bcc, Cc or To display list).
+	/// </summary>
+	[Fact]
+	public void AMessageWithoutRecipientsComesBackAsAReportWithItsOriginalSubject()
+	{
+		var admin = Login(ServerProcess.TcpUrl, ServerProcess.AdministratorLogin, ServerProcess.AdministratorPassword);
+		string subject = "No recipients " + Guid.NewGuid().ToString("N");
+		DS.OID message = admin.ObjectDataManager.CreateObject(admin.MessagingManager.GetSpecialMessagingFolder(SpecialMessagingFolder.Outbox),
+			MessagesFolder.PR_CONTAINER_CONTENTS, ObjectPropertyBuilder.Create(OutboundMessage.CategoryOID, ObjectsSchema.PropertyTags.ObjectCategoryOID),
+			ObjectPropertyBuilder.Create(subject, Message.PR_SUBJECT));
+		admin.MessagingManager.SubmitMessage(message);
+
+		DS.OID inbox = admin.MessagingManager.GetSpecialMessagingFolder(SpecialMessagingFolder.Inbox);
+		DS.OID[] reports = new DS.OID[0];
+		for (int i = 0; i < 120 && reports.Length == 0; i++, System.Threading.Thread.Sleep(500))
+			reports = admin.ObjectDataManager.GetChildren(new[] { inbox }, new[] { MessagesFolder.PR_CONTAINER_CONTENTS }, default(DS.TableRestriction), default(DS.SortOrderSet))
+				.Where(m => Property(admin, m, Message.PR_NORMALIZED_SUBJECT).PropertyTag.Type == Message.PR_NORMALIZED_SUBJECT.Type
+					&& Property(admin, m, Message.PR_NORMALIZED_SUBJECT).Value.GetstrVal() == subject).ToArray();
+		Assert.Single(reports);
+		DS.ObjectProperty original = Property(admin, reports[0], Report.Attributes.PR_ORIGINAL_SUBJECT.Tag);
+		Assert.Equal(Report.Attributes.PR_ORIGINAL_SUBJECT.Tag.Type, original.PropertyTag.Type);
+		Assert.Equal(subject, original.Value.GetstrVal());
+	}
+
+	/// <summary>A received message that asks for a read receipt, marked unread by its owner, sends none and still asks for one.</summary>
+	[Fact]
+	public void AReceivedMessageMarkedUnreadStillAsksForItsReadReceipt()
+	{
+		var admin = Login(ServerProcess.TcpUrl, ServerProcess.AdministratorLogin, ServerProcess.AdministratorPassword);
+		DS.OID message = admin.ObjectDataManager.CreateObject(admin.MessagingManager.GetSpecialMessagingFolder(SpecialMessagingFolder.Inbox),
+			MessagesFolder.PR_CONTAINER_CONTENTS, ObjectPropertyBuilder.Create(InboundMessage.CategoryOID, ObjectsSchema.PropertyTags.ObjectCategoryOID),
+			ObjectPropertyBuilder.Create("Receipt " + Guid.NewGuid().ToString("N"), Message.PR_SUBJECT),
+			ObjectPropertyBuilder.Create(true, Message.PR_READ_RECEIPT_REQUESTED));
+
+		admin.MessagingManager.SetReadFlag(new[] { message }, false);
+
+		Assert.True(Property(admin, message, Message.PR_READ_RECEIPT_REQUESTED).Value.GetbVal());
 	}
 
 	sealed class Notifier : MarshalByRefObject, Dravodor.JalmeZo.ApplicationServer.Events.INotificatable

@@ -129,8 +129,8 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.Reporting
 			// get all display names (if specified) and translate them into the original equivalents
 			var propertyBuffer = new ObjectPropertyList();
 			// Index 0 is the source subject, read again further down, so the scan starts at 1.
-			// Each matched tag advances index; a property absent from the result leaves index in
-			// place, so later checks compare against the next slot.
+			// Each slot advances index whether or not its tag matched, so every check compares
+			// against its own slot.
 			int index = 1;
 			// handle description of Bcc recipients
 			if (srcProps[index].PropertyTag.IsEquals(Messaging.Schema.Message.PR_DISPLAY_BCC))
@@ -140,30 +140,35 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.Reporting
 				srcProps[index].PropertyTag = Messaging.Schema.Report.Attributes.PR_ORIGINAL_DISPLAY_BCC.Tag;
 				propertyBuffer.Add(srcProps[index++]);
 			}
+			else index++;
 			// handle description of Cc recipients
 			if (srcProps[index].PropertyTag.IsEquals(Messaging.Schema.Message.PR_DISPLAY_CC))
 			{
 				srcProps[index].PropertyTag = Messaging.Schema.Report.Attributes.PR_ORIGINAL_DISPLAY_CC.Tag;
 				propertyBuffer.Add(srcProps[index++]);
 			}
+			else index++;
 			// handle description of To recipients
 			if (srcProps[index].PropertyTag.IsEquals(Messaging.Schema.Message.PR_DISPLAY_TO))
 			{
 				srcProps[index].PropertyTag = Messaging.Schema.Report.Attributes.PR_ORIGINAL_DISPLAY_TO.Tag;
 				propertyBuffer.Add(srcProps[index++]);
 			}
+			else index++;
 			// handle message subject
 			if (srcProps[index].PropertyTag.IsEquals(Messaging.Schema.Message.PR_SUBJECT))
 			{
 				srcProps[index].PropertyTag = Messaging.Schema.Report.Attributes.PR_ORIGINAL_SUBJECT.Tag;
 				propertyBuffer.Add(srcProps[index++]);
 			}
+			else index++;
 			// handle message delivery time
 			if (srcProps[index].PropertyTag.IsEquals(Messaging.Schema.Message.PR_CLIENT_SUBMIT_TIME))
 			{
 				srcProps[index].PropertyTag = Messaging.Schema.Report.Attributes.PR_ORIGINAL_SUBMIT_TIME.Tag;
 				propertyBuffer.Add(srcProps[index++]);
 			}
+			else index++;
 			// handle report tag (service data for recipient reports)
 			if (srcProps[index].PropertyTag.IsEquals(Messaging.Schema.Report.Attributes.PR_REPORT_TAG.Tag))
 			{
@@ -171,6 +176,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.Reporting
 				srcProps[index].PropertyTag = Messaging.Schema.Report.Attributes.PR_REPORT_TAG.Tag;
 				propertyBuffer.Add(srcProps[index++]);
 			}
+			else index++;
 			// build minimal set of properties for the report message
 			propertyBuffer.Add(
 				Converters.Properties.ObjectPropertyBuilder.Create(true, Messaging.Schema.Message.PR_MESSAGE_TO_ME),
