@@ -157,6 +157,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging
                             all[e][1].Value.Discriminator == DS.ptOID.ConstVal &&
                             all[e][2].Value.GetbVal() &&
                             !isRead &&
+                            isReaded &&
                             owner.IsEquals(_UserID))
                         {
                             DS.OID cat = all[e][1].Value.GetoidVal();
