@@ -30,8 +30,8 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.Spooling
     {
       get
       {
-        // The category is read from the object once and cached, so a category set later by the
-        // sync step is not seen here.
+        // The category is read from the object once and cached; the sync step refreshes the cache
+        // when it sets a category.
         if (!_MessageCategoryOID.HasValue)
           _MessageCategoryOID = _MessageObject.CategoryId;
 
@@ -101,6 +101,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.Spooling
       if (!areCategoryOIDSpecified && isMessageClassSpecified)
       { // query category
         _MessageObject.CategoryId = _Session.MessagingManager.MAPIMessaging.GetMessageClassCategory(messageClass);
+        _MessageCategoryOID = _MessageObject.CategoryId;
       }
     }
   }
