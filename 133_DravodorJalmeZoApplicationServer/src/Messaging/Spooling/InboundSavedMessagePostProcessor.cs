@@ -311,7 +311,9 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.Spooling
                                                                                                                  PropertyTags.DisplayName),
                                                                                     ObjectPropertyBuilder.Create(name,
                                                                                                                  Recipient.PR_RECIPIENT_DISPLAY_NAME),
-                                                                                    ObjectPropertyBuilder.Create((int)inRecip.RecipientType,
+                                                                                    ObjectPropertyBuilder.Create((int)inRecip.RecipientType == -1
+                                                                                                                   ? (int)RecipientType.To
+                                                                                                                   : (int)inRecip.RecipientType,
                                                                                                                  Recipient.PR_RECIPIENT_TYPE)
                                                                                   });
               // The clone copies the inbound holder with an empty PropertyStore, so the sender
