@@ -42,6 +42,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.Spooling
 		/// and the context itself stays here.
 		/// </summary>
 		internal Dictionary<string, TransportSiteContext> _Contexts = new Dictionary<string, TransportSiteContext>();
+		readonly Dictionary<string, string> _PreviousContextIds = new Dictionary<string, string>();
 
 		/// <summary>
 		/// Logical context variables.
@@ -53,8 +54,12 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.Spooling
 			// A fresh key per call, so nested or concurrent applications never collide in the
 			// dictionary.
 			string key = Guid.NewGuid().ToString();
+			string previousKey = CallContext.LogicalGetData(_ContextKey) as string;
 			lock (_Contexts)
+			{
 				_Contexts.Add(key, context);
+				_PreviousContextIds.Add(key, previousKey);
+			}
 			// LogicalSetData flows to child threads and async calls, so work started under this
 			// context finds the same key.
 			CallContext.LogicalSetData(_ContextKey, key);
@@ -62,11 +67,16 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.Spooling
 		}
 		internal void RevertContext(string contextId)
 		{
+			string previousKey;
 			lock (_Contexts)
+			{
 				_Contexts.Remove(contextId);
-			// Clears the slot rather than restoring a previous key, so reverting an inner context
-			// also hides any outer one.
-			CallContext.LogicalSetData(_ContextKey, null);
+				if (_PreviousContextIds.TryGetValue(contextId, out previousKey))
+					_PreviousContextIds.Remove(contextId);
+			}
+			// Restores the key that was current when this context was applied, so an outer
+			// context becomes visible again.
+			CallContext.LogicalSetData(_ContextKey, previousKey);
 		}
 		TransportSiteContext _CurrentContext
 		{
