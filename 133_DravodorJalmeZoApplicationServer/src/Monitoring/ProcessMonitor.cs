@@ -43,6 +43,8 @@ namespace Dravodor.JalmeZo.ApplicationServer.Monitoring
                     }
                 }
 
+                process.Dispose();
+
                 return builder.ToString();
             }
         }
