@@ -98,6 +98,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
                                     objectsToParents.TryGetValue(objectToRemoveOIDs[i], out objectAllParents))
                                 {
                                     int numberOfParents = 0;
+                                    objectsToRemoveFromObject[removeFromOID] = null;
                                     //Removing parent, need to validate any other parents which will be the remaining parent to the object
                                     foreach (KeyValuePair<DS.TPropertyTag, Dictionary<DS.OID, object>> tagPair in objectAllParents)
                                     {
@@ -107,10 +108,12 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
                                             {
                                                 if (Converters.OID.Equals(pair.Key, objectsToRemoveParents[i]))
                                                 {
+                                                    Dictionary<DS.OID, object> aclParentDictionary;
                                                     // The ACL parent still counts as a holder only
-                                                    // through another container tag of its own, and only
-                                                    // if that parent is not itself being removed.
-                                                    if (!_ObjectsToRemove.ContainsKey(objectsToRemoveParents[i]) && !objectsToRemoveFromObjects.ContainsKey(tagPair.Key))
+                                                    // through a link of its own that is not being
+                                                    // unlinked, and only if that parent is not itself
+                                                    // being removed.
+                                                    if (!_ObjectsToRemove.ContainsKey(objectsToRemoveParents[i]) && (!objectsToRemoveFromObjects.TryGetValue(tagPair.Key, out aclParentDictionary) || !aclParentDictionary.ContainsKey(pair.Key)))
                                                         numberOfParents++;
                                                 }
                                                 else
@@ -140,7 +143,6 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
                                             }
                                         }
                                     }
-                                    objectsToRemoveFromObject[removeFromOID] = null;
                                     // A surviving link to the ACL parent means the object stays
                                     // where it is, so its candidates are dropped; with no such
                                     // link the object is marked for removal and its children are
