@@ -431,8 +431,9 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
         private void _ValidateObjectContainerModification(DS.OID objectOID, DS.OID userOID, Extensions.ContextActionEnum action, params DS.TPropertyTag[] containerPropertyTags)
         {
             // Nothing to do.
-            if (!_Actors.ContainsKey(objectOID))
-                return;
+            lock (_LockRoot)
+                if (!_Actors.ContainsKey(objectOID))
+                    return;
 
             if (action == Extensions.ContextActionEnum.DeleteObjects)
                 throw new CoreAccessControl.AccessDenied(Resource.AccessDenied);
