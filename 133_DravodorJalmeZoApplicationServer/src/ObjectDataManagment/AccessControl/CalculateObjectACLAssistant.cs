@@ -150,9 +150,8 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 				using (var ms = new System.IO.MemoryStream(512))
 				{
 					ObjectACLsSerializationFactory.Serialize(iter.Value.ACLs, ms);
-					// GetBuffer returns the whole internal buffer, which can be longer than the
-					// bytes written.
-					acls[i] = ms.GetBuffer();
+					// ToArray copies only the bytes written, without the unused buffer capacity.
+					acls[i] = ms.ToArray();
 				}
 				i++;
 			}
