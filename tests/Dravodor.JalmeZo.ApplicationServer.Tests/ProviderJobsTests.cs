@@ -6,8 +6,8 @@ using Xunit;
 using ObjectsSchema = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using OIDs = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
 
-// Jobs of the object data manager that run through the MySQL provider (119).
-public class ProviderJobsTests : IClassFixture<ServerProcess>
+// Jobs of the object data manager that run through the MySQL provider (119), on ServerJobsTests' server.
+public partial class ServerJobsTests
 {
 	static DS.OID Folder(ISession session, DS.OID parent, string name)
 	{

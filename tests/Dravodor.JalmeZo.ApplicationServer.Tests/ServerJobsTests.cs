@@ -15,7 +15,7 @@ using ObjectsSchema = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Sch
 using ObjectPropertyBuilder = Dravodor.JalmeZo.ApplicationServer.Converters.Properties.ObjectPropertyBuilder;
 
 // The application server's jobs, run against the server the harness starts on this machine's MariaDB.
-public class ServerJobsTests : IClassFixture<ServerProcess>
+public partial class ServerJobsTests : IClassFixture<ServerProcess>
 {
 	static ISession Login(string url, string login, string password)
 	{

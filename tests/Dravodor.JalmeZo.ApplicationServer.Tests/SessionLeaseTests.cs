@@ -58,3 +58,37 @@ public class SessionLeaseTests : IClassFixture<ServerWithShortLease>
 		Assert.NotEmpty(categories.Categories);
 	}
 }
+
+/// <summary>The server's group jobs, run on ServerJobsTests' server.</summary>
+public partial class ServerJobsTests
+{
+	static Dravodor.JalmeZo.ApplicationServer.AccessControl.IGroupManagment Groups()
+	{
+		return ((ISession)Connector.Connect(ServerProcess.AdministratorConnectionString(ServerProcess.TcpUrl))).AccessControlManager.GroupManagment;
+	}
+
+	[Fact]
+	public void AGroupWhoseNameIsAPartOfAnotherGroupsNameIsMade()
+	{
+		var groups = Groups();
+		string name = "Group " + Guid.NewGuid().ToString("N").Substring(0, 8);
+		groups.Create(name + " and more", null);
+
+		DS.OID made = groups.Create(name, null);
+
+		Assert.Contains(made, groups.FindGroups(name), Dravodor.JalmeZo.ApplicationServer.Converters.OID.EqualityComparer.Instance);
+	}
+
+	[Fact]
+	public void AUserIsNotAddedAsASubgroupOfAGroupWithoutSubgroups()
+	{
+		var session = (ISession)Connector.Connect(ServerProcess.AdministratorConnectionString(ServerProcess.TcpUrl));
+		var groups = session.AccessControlManager.GroupManagment;
+		DS.OID group = groups.Create("Group " + Guid.NewGuid().ToString("N"), null);
+		string login = "tester" + Guid.NewGuid().ToString("N").Substring(0, 8);
+		DS.OID user = session.AccessControlManager.UserManagment.Create(new Dravodor.JalmeZo.ApplicationServer.AccessControl.UserInfo { Login = login, FullName = "Test user " + login });
+
+		Assert.Equal(new[] { false }, groups.AddGroups(group, user));
+		Assert.Empty(groups.GetGroups(group));
+	}
+}

@@ -227,7 +227,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
         public OID[] Groups
         {
             // Top-level groups are the group children of the actors dictionary, sorted by the
-            // login property.
+            // display name.
             get
             {
                 OID[] groupOIDs;
@@ -236,7 +236,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
                     SortOrderSet sortSet = new SortOrderSet();
                     sortSet.SortOrders = new SortOrder[1];
                     sortSet.SortOrders[0].Order = DS.TABLE_SORT_ASCEND.ConstVal;
-                    sortSet.SortOrders[0].SortProperty.SetPropertyTag(PropertyTags.UserLogin);
+                    sortSet.SortOrders[0].SortProperty.SetPropertyTag(USchema.PropertyTags.DisplayName);
                     groupOIDs = locker.Connection.GetChildObjects(new OID[] { Objects.ActorsDictionaryOID },
                         new TPropertyTag[] { PropertyTags.GroupContainer }, new TableRestriction(), sortSet);
                 }
@@ -369,9 +369,16 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
                 // same transaction as the create.
                 if (!_UserManagment.IsUserInGroup(this._UserConnection.UserOID, Objects.AdministratorsGroupOID))
                     throw new Dravodor.JalmeZo.ApplicationServer.JalmeZoException(ObjectDataManagment.Resource.AdministratorPermissionNeedForGroupCreation);
-                // Uniqueness uses FindGroups, which matches substrings, so a new name is rejected
-                // when any existing group name contains it, not only on an exact match.
-                if (this.FindGroups(name).Length >= 1)
+                // Uniqueness uses FindGroups, which matches substrings, and then keeps only the
+                // groups whose display name equals the new name, ignoring case.
+                OID[] similarGroupOIDs = this.FindGroups(name);
+                ObjectProperty[][] similarGroups = similarGroupOIDs.Length == 0 ? new ObjectProperty[0][] :
+                    locker.Connection.GetObjectProperties(similarGroupOIDs,
+                        PropertyTag.ToUserPropertyTag(new TPropertyTag[] { USchema.PropertyTags.DisplayName },
+                            _UserConnection.UserOID));
+                if (similarGroups.Any(g => g != null && g.Length > 0
+                    && Dravodor.JalmeZo.ApplicationServer.Converters.PropertyTag.Equals(g[0].PropertyTag, USchema.PropertyTags.DisplayName)
+                    && string.Equals(g[0].Value.GetstrVal(), name, StringComparison.OrdinalIgnoreCase)))
                     throw new Dravodor.JalmeZo.ApplicationServer.JalmeZoException(string.Format(ObjectDataManagment.Resource.GroupAlreadyExists, name));
                 properties.Add(UserPropertyBuilder.Create(ApplicationServer.AccessControl.Schema.Categories.CategoryGroupOID, USchema.PropertyTags.ObjectCategoryOID));
                 properties.Add(UserPropertyBuilder.Create(name, USchema.PropertyTags.DisplayName));
@@ -699,8 +706,8 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
                 bool[] performResults = new bool[groupOIDs.Length];
                 List<OID> filtredOIDs = new List<OID>();
                 OID[] realGroups = this.GetGroups(groupOID);
-                // When the group already has subgroups, candidates are filtered against them and
-                // must exist in the cache. When it has none, the existence check is not made.
+                // When the group already has subgroups, candidates are filtered against them; in
+                // both cases they must exist in the cache as groups.
                 if (realGroups != null && realGroups.Length != 0)
                 {
                     for (int i = 0; i < groupOIDs.Length; ++i)
@@ -722,7 +729,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
                     {
                         if (Dravodor.JalmeZo.ApplicationServer.Converters.OID.Equals(groupOID, groupOIDs[i]))
                             _ThrowGroupCannotAppendToItSelf();
-                        if (!Dravodor.JalmeZo.ApplicationServer.Converters.OID.Equals(groupOIDs[i], Objects.ActorsDictionaryOID))
+                        if (!Dravodor.JalmeZo.ApplicationServer.Converters.OID.Equals(groupOIDs[i], Objects.ActorsDictionaryOID) && _Assistant.ActorsAssistant.GroupExists(groupOIDs[i]))
                         {
                             filtredOIDs.Add(groupOIDs[i]);
                             performResults[i] = true;
