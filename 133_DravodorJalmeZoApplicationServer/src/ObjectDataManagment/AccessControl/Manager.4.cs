@@ -729,6 +729,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 				// ownedOIDs.
 				transactionLocker.Connection.SetACLInfos(ownedOIDs, blobs);
 				transactionLocker.Connection.AddObjectReferences(ownedOIDs, ptagsss, ownerOIDsss);
+				transactionLocker.CommitTransaction();
 			}
 		}
 
