@@ -86,9 +86,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
                     // Reusing it lets a single category lookup cover both kinds of event.
                     if (allOIDs == null)
                         allOIDs = new Dictionary<DS.OID, object>(OIDConverter.EqualityComparer.Instance);
-                    // The count taken before the loop shows whether any reference was actually
-                    // removed. If allOIDs stays the same size, no ChildRefDeleted event is sent.
-                    int oldAllOIDsCount = allOIDs.Count;
+                    // ChildRefDeleted events are sent whenever any reference was actually removed.
 
                     for (int i = 0; i < removeResults.Length; ++i)
                     {
@@ -118,7 +116,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
                         }
                     }
 
-                    if (allOIDs.Count != oldAllOIDsCount)
+                    if (changedObjectOIDs.Count != 0)
                     {
                         categoriesMap = MakeObjectIDToCategoryOIDDictionary<object>(allOIDs);
 
