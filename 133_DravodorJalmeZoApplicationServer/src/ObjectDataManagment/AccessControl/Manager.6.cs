@@ -308,6 +308,8 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
                         var clearObjectOIDsForPropertyTags = new Dictionary<DS.OID, List<DS.TPropertyTag>>(Dravodor.JalmeZo.ApplicationServer.Converters.OID.EqualityComparer.Instance);
                         for (int i = 0; i < userProperties.Length; ++i)
                         {
+                            if (userProperties[i] == null)
+                                continue;
                             for (int j = 0; j < userProperties[i].Length; ++j)
                             {
                                 if (userProperties[i][j].Value.Discriminator == multiValuedOidPropertyType)
