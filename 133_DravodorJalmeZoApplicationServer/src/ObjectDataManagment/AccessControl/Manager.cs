@@ -433,10 +433,9 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
                             // owning the children being removed.
                             if (_ACLInfos[i].DeniedPropertyTagsForChildDeletion.ContainsKey(containerPropertyTags[i][j]))
                             {
-                                // This clears element 0, not element j, and then leaves the tag
-                                // loop; the denial is reported against the first tag of this
-                                // container.
-                                CanDeleteChild[0] = false;
+                                // This keeps element j denied and then leaves the tag loop; the
+                                // denial is reported against this tag.
+                                CanDeleteChild[j] = false;
                                 break;
                             }
                             else
