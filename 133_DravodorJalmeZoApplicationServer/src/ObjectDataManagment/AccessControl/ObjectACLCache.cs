@@ -36,6 +36,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 		}
 
 		private readonly Dictionary<OID, ObjectInformation> _ObjectACLInformation = new Dictionary<OID, ObjectInformation>(Converters.OID.EqualityComparer.Instance);
+		private long _CacheVersion;
 
 		private void _CheckClearCache()
 		{
@@ -53,6 +54,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 			lock (_ObjectACLInformation)
 			{
 				_CheckClearCache();
+				_CacheVersion++;
 				_ObjectACLInformation[objectOID] = objectInformation;
 			}
 		}
@@ -61,6 +63,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 		{
 			lock (_ObjectACLInformation)
 			{
+				_CacheVersion++;
 				if (objectOIDs == null)
 				{
 					_ObjectACLInformation.Clear();
@@ -117,7 +120,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 						if (tempRealResults[i].ACLs.OwnerOID.IsEmptyOrUnspecified())
 						{
 							ObjectProperty[][] ownerProps = lockedConnection.Connection.GetObjectProperties(new OID[] { objectOIDs[i] }, new UserPropertyTag[] { new UserPropertyTag(Schema.PropertyTags.ObjectOwnerOID) });
-							if (ownerProps != null && ownerProps.Length > 0 && ownerProps[0] != null)
+							if (ownerProps != null && ownerProps.Length > 0 && ownerProps[0] != null && ownerProps[0].Length > 0)
 							{
 								if (Converters.PropertyTag.Equals(ownerProps[0][0].PropertyTag, Schema.PropertyTags.ObjectOwnerOID))
 								{
@@ -133,7 +136,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 						if (tempRealResults[i].ACLs.ParentOID.IsEmptyOrUnspecified())
 						{
 							ObjectProperty[][] parentProps = lockedConnection.Connection.GetObjectProperties(new OID[] { objectOIDs[i] }, new UserPropertyTag[] { new UserPropertyTag(Schema.PropertyTags.ParentObjectOID) });
-							if (parentProps != null && parentProps.Length > 0 && parentProps[0] != null)
+							if (parentProps != null && parentProps.Length > 0 && parentProps[0] != null && parentProps[0].Length > 0)
 							{
 								if (Converters.PropertyTag.Equals(parentProps[0][0].PropertyTag, Schema.PropertyTags.ParentObjectOID))
 								{
@@ -149,7 +152,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 					}
 					catch
 					{
-						tempRealResults[i].ObjectNotExists = true;
+						throw;
 					}
 				}
 			}
@@ -185,9 +188,11 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 			if (inputObjectOIDs.Count == 0)
 				return result;
 
+			long cacheVersion;
 			lock (_ObjectACLInformation)
 			{
 				_CheckClearCache();
+				cacheVersion = _CacheVersion;
 			}
 
 			ObjectInformation[] realResults = _RealGetObjectACLs(inputObjectOIDs.ToArray());
@@ -199,7 +204,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 				emptyInformation.ParentOID = Converters.OID.Unspecified;
 				emptyInformation.OwnerOID = Converters.OID.Unspecified;
 				//максимум половину объектов кэшируем
-				bool cacheObjectInformation = realResults.Length < (_MaximumCacheSize / 2);
+				bool cacheObjectInformation = realResults.Length < (_MaximumCacheSize / 2) && cacheVersion == _CacheVersion;
 				for (int i = 0; i < realResults.Length; i++)
 				{
 					if (realResults[i] == null)
