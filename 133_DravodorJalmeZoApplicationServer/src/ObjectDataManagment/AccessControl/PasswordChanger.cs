@@ -214,6 +214,8 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 
         protected override void Dispose(bool disposing)
 		{
+			if (disposing)
+				_RSA.Dispose();
 			base.Dispose(disposing);
 		}
 
