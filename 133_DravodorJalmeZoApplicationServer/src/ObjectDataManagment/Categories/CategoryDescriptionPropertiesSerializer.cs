@@ -52,9 +52,9 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories
             properties.Add(Converters.Properties.UserPropertyBuilder.Create(cd.Abstract,
                                                                             PropertyTags.Abstract));
 
-            // No display attribute is written when the OID equals PT.DefaultUserOID or the default
+            // No display attribute is written when the OID equals UnspecifiedObjectOID or the default
             // OID value; readers then see the property as absent.
-            if (!Converters.OID.Equals(cd.DisplayAttributeOID, PT.DefaultUserOID))
+            if (!Converters.OID.Equals(cd.DisplayAttributeOID, ObjectDataManagment.Schema.Objects.UnspecifiedObjectOID))
             {
                 if (!Converters.OID.Equals(cd.DisplayAttributeOID, default(DS.OID)))
                 {
@@ -65,8 +65,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories
 
 
         /// <summary>
-        /// Same layout as the user-property form, but it also writes the icon when it is set. It
-        /// treats UnspecifiedObjectOID, not PT.DefaultUserOID, as "no display attribute".
+        /// Same layout as the user-property form, but it also writes the icon when it is set.
         /// </summary>
         public static void AddToObjectPropertyList(CategoryDescription cd, IList<DS.ObjectProperty> properties)
         {
