@@ -56,7 +56,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories
           ObjectProperty[][] ops = _ObjectDataManager.GetProperties(attributes, new TPropertyTag[] { Categories.Schema.PropertyTags.PropertyId });
           for (int i = 0; i < ops.Length; i++)
           {
-            if (Converters.PropertyTag.Equals(ops[i][0].PropertyTag, Categories.Schema.PropertyTags.PropertyId))
+            if (ops[i] != null && Converters.PropertyTag.Equals(ops[i][0].PropertyTag, Categories.Schema.PropertyTags.PropertyId))
             {
               short tagid = ops[i][0].Value.GetiVal();
               SetReservedPropertyId(tagid);
