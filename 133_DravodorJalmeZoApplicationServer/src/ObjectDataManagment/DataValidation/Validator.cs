@@ -132,6 +132,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DataValidation
 
 
         var createNewObjectInformationDictionary = new Dictionary<DS.OID, List<ObjectData>>(Converters.OID.EqualityComparer.Instance);
+        var createNewObjectPropertiesDictionary = new Dictionary<DS.OID, List<DS.ObjectProperty[]>>(Converters.OID.EqualityComparer.Instance);
 
         for (int index = 0; index < objectsCount; index++)
         {
@@ -143,7 +144,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DataValidation
 
 
           // A new object gets its category as an extra property. The ObjectData's Properties array
-          // is replaced by this extended copy.
+          // is left as is; the extended copy is kept beside it.
           if (!objectExists)
           {
             List<DS.ObjectProperty> propertiesForNewObject;
@@ -172,9 +173,10 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DataValidation
             {
               objectDataList = new List<ObjectData>();
               createNewObjectInformationDictionary.Add(objectData.ParentOID, objectDataList);
+              createNewObjectPropertiesDictionary.Add(objectData.ParentOID, new List<DS.ObjectProperty[]>());
             }
 
-            objectData.Properties = propertiesForNewObject.ToArray();
+            createNewObjectPropertiesDictionary[objectData.ParentOID].Add(propertiesForNewObject.ToArray());
             objectDataList.Add(objectData);
 
             #endregion
@@ -193,8 +195,8 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DataValidation
           }
         }
 
-        // Failures in creation, property setting or the category check are traced, not thrown. The
-        // transaction is still committed afterwards.
+        // Failures in creation, property setting or the category check are traced and rethrown, so
+        // the transaction is not committed.
         try
         {
           foreach (var pair in createNewObjectInformationDictionary)
@@ -211,7 +213,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DataValidation
               parentObjects.Add(objectData.ParentOID);
               hierarchies.Add(objectData.Hierarchy);
               objects.Add(objectData.ObjectOID);
-              properties.Add(objectData.Properties);
+              properties.Add(createNewObjectPropertiesDictionary[pair.Key][i]);
             }
 
             if (parentObjects.Count != 0)
@@ -227,6 +229,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DataValidation
         catch (Exception ex)
         {
           System.Diagnostics.Trace.TraceError(ex.ToString());
+          throw;
         }
 
         if (objectOIDForSetProperites.Count != 0)
@@ -240,6 +243,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DataValidation
           catch (Exception ex)
           {
             System.Diagnostics.Trace.TraceError(ex.ToString());
+            throw;
           }
         }
 
@@ -254,6 +258,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DataValidation
           catch (Exception ex)
           {
             System.Diagnostics.Trace.TraceError(ex.ToString());
+            throw;
           }
         }
 
