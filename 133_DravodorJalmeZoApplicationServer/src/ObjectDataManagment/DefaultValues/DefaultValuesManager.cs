@@ -284,8 +284,13 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DefaultValues
                                 .Value
                                 .GetMVoidVal();
 
-                        // At most one source file is allowed; an empty list fails on the index
-                        // below.
+                        // Exactly one source file is required; an empty list is reported as
+                        // missing files.
+                        if (scriptReferences.Length == 0)
+                        {
+                            throw new ApplicationException(
+                                Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Resource.InServerScriptFilesAreMissingText);
+                        }
                         if (scriptReferences.Length > 1)
                         {
                             throw new ApplicationException(
