@@ -210,6 +210,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Deployer
 
             // The end marker is the only thing that ends the import loop.
             serializer.Serialize(destinationStream, new FileStructure.EndOfFileHeader());
+            destinationStream.Flush();
 
             _progressTransmitter.SetPosition(100);
           }
@@ -540,8 +541,11 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Deployer
           {
             // Runs on success and failure: the connection is released and the server is started
             // again.
-            _UserConnection.LeaveRole();
-            _UserConnection.Dispose();
+            if (_UserConnection != null)
+            {
+              _UserConnection.LeaveRole();
+              _UserConnection.Dispose();
+            }
             _UserConnection = null;
 
             _progressTransmitter.SetDescription(Resource.KernelServerStarting);
