@@ -27,6 +27,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.FullDataSearch
         private object _IndexingSyncObject = new object();
 
         private MonitoredThread _BackgroundJobThread;
+        private Thread _BackgroundJobManagedThread;
         private Queue<BackgroundJob> _BackgroundJobQueue;
         private const int _ObjectAtOnceCount = 50;
 
@@ -158,8 +159,8 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.FullDataSearch
             // thread aborted.
             lock (this)
             {
-                if (this._BackgroundJobQueue != null) this._BackgroundJobQueue.Clear();
-                if (this._BackgroundJobThread != null)
+                if (this._BackgroundJobQueue != null) lock (this._BackgroundJobQueue) this._BackgroundJobQueue.Clear();
+                if (this._BackgroundJobThread != null && Thread.CurrentThread != this._BackgroundJobManagedThread)
                 {
                     thread = this._BackgroundJobThread;
                     this._BackgroundJobThread.Abort();
@@ -174,6 +175,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.FullDataSearch
 
         private void _BackgroundJobThreadEntryPoint()
         {
+            this._BackgroundJobManagedThread = Thread.CurrentThread;
             while (true)
             {
                 var job = (BackgroundJob)null;
@@ -181,8 +183,8 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.FullDataSearch
                 lock (this._BackgroundJobQueue)
                 {
                     // Wait releases the queue lock until a pulse from _EnqueueBackgroundJob; the
-                    // Dequeue after it assumes one pulse means at least one queued job.
-                    if (this._BackgroundJobQueue.Count == 0) Monitor.Wait(this._BackgroundJobQueue); //waiting
+                    // count is checked again after each wake before the Dequeue.
+                    while (this._BackgroundJobQueue.Count == 0) Monitor.Wait(this._BackgroundJobQueue); //waiting
                     job = this._BackgroundJobQueue.Dequeue();
                 }
 
@@ -463,7 +465,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.FullDataSearch
                                 }
 
                                 // The received events are committed only after the index update,
-                                // so a batch that throws is not committed and the next iteration
+                                // so a batch that throws is not committed and the next pass
                                 // receives it again.
                                 transaction.Commit();
                             }
@@ -475,6 +477,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.FullDataSearch
                         catch (Exception ex)
                         {
                             TraceSource.Instance.TraceError(ex.ToString());
+                            return;
                         }
                     }
                 }
