@@ -155,8 +155,8 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment {
         // Если объект находится в одном из найденных контейнеров, то добавим этот контейнер в начало строки
         if (parentSets[i].Children == null || parentSets[i].Children.Length == 0) continue;
         if (locationStringResult[i] == null) continue;
+        bool isDone = false;
         for (int j = 0; j < parentSets[i].Children.Length; j++) {
-          bool isDone = false;
           // Only the first matching container is used for a step. For example, container tag T on
           // object X prepends "/T/X", and the loop then continues from X's parent.
           if (destTypeOfPartOf.ContainsKey(parentSets[i].Children[j].ContainerTag)) {
@@ -168,10 +168,9 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment {
             refineDetection.Add(locationStringDetection[i]);
             break;
           }
-          // After a non-matching container the result is set to null, and later iterations skip it
-          // through the null check above.
-          if (!isDone) locationStringResult[i] = null;
         }
+        // If no container matched, the result is set to null.
+        if (!isDone) locationStringResult[i] = null;
       }
       // Recurses on the parents. The same StringBuilder instances are passed on, so prefixes build
       // up in the caller's array.
