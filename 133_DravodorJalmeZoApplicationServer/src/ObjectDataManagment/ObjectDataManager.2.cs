@@ -259,9 +259,19 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment {
 						processedParents.Clear();
 						Dictionary<DS.OID, object> results =
 							new Dictionary<DS.OID, object>(Converters.OID.EqualityComparer.Instance);
+						Dictionary<DS.TPropertyTag, object> countTags =
+							new Dictionary<DS.TPropertyTag, object>(PropertyTag.EqualityComparer.Instance);
+						if (inculdeTags && containerPropertyTags != null) {
+							for (int j = 0; j < containerPropertyTags.Length; j++) {
+								countTags[containerPropertyTags[j]] = null;
+							}
+						}
+						foreach (DS.TPropertyTag filterTag in objectFilterInfos.Keys) {
+							countTags[filterTag] = null;
+						}
 						DS.OID[] filteredResults = this._InternalGetChildren(
 							new DS.OID[] { objectOIDs[i] },
-							Sets.GetKeyArray(objectFilterInfos), filterInfos,
+							Sets.GetKeyArray(countTags), filterInfos,
 							new DS.TableRestriction(),
 							true,
 							processedParents,
@@ -277,7 +287,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment {
 							}
 						}
 
-						// This count covers every tag that has filters on this object, while
+						// This count covers every requested tag and every tag that has filters on this object, while
 						// counts for objects without filters come straight from the stored data.
 						unfilteredCounts[i] = results.Count;
 					}
