@@ -79,6 +79,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.ObjectLocker
 
 		public void LockObject2(OID objectOID, TimeSpan lockTime)
 		{
+			_AccessControlManagerInternal.ValidateRead(new[] { objectOID });
 			_LockController.LockObject2(_RoleManager.ActAsUserOID, _RoleManager.ActingUserOID, _USID, objectOID, lockTime, Manager.NeedGenerateEvents(_EventsManager));
 		}
 
