@@ -197,9 +197,10 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.SchemaManagemen
 				schemaStream.Position = 0;
 				xmlDocument.Load(schemaStream);
 
-				// This assumes the first node is the XML declaration. Without an encoding name,
-				// the document is written back as UTF-8.
-				string encodingName = ((XmlDeclaration) xmlDocument.FirstChild).Encoding;
+				// The encoding is taken from the XML declaration when it is the first node. Without
+				// an encoding name, the document is written back as UTF-8.
+				var declaration = xmlDocument.FirstChild as XmlDeclaration;
+				string encodingName = declaration == null ? null : declaration.Encoding;
 				encoding = String.IsNullOrEmpty(encodingName) ? Encoding.UTF8 : Encoding.GetEncoding(encodingName);
 
 				if (_CategorySchema)
@@ -251,7 +252,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.SchemaManagemen
 						}
 						else
 						{
-							foreach (XmlNode valueNode in simpleNode.SelectNodes("//Values/Value"))
+							foreach (XmlNode valueNode in simpleNode.SelectNodes("Values/Value"))
 							{
 								if (String.IsNullOrEmpty(valueNode.InnerText))
 									continue;
@@ -276,7 +277,9 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.SchemaManagemen
 						if (stream == null)
 							continue;
 
-						byte[] data = stream.ReadData((int) stream.Length);
+						byte[] data;
+						using (stream)
+							data = stream.ReadData((int) stream.Length);
 
 						binaryNode.InnerText = Convert.ToBase64String(data);
 					}
