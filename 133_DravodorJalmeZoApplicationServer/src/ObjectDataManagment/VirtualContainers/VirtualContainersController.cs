@@ -14,6 +14,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.VirtualContaine
 	{
 		#region Fields
 		private Dictionary<DS.OID, FilterInfo> _FilterInfos = new Dictionary<DS.OID, FilterInfo>(Converters.OID.EqualityComparer.Instance);
+		private int _FilterInfosVersion;
 		private Dictionary<DS.OID, List<DS.OID>> _VirtualContainersFilterOIDs = new Dictionary<DS.OID, List<DS.OID>>(Converters.OID.EqualityComparer.Instance);
 		private ISessionFactory _SessionFactory;
 		private ISession _Session;
@@ -40,8 +41,10 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.VirtualContaine
 
 			FilterInfo[] filterInfos = new FilterInfo[filterOIDs.Length];
 
+			int filterInfosVersion;
 			lock(_FilterInfos)
 			{
+				filterInfosVersion = _FilterInfosVersion;
 				for(int i = 0; i < filterOIDs.Length; ++i)
 				{
 					if(!_FilterInfos.TryGetValue(filterOIDs[i], out filterInfos[i]))
@@ -61,10 +64,19 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.VirtualContaine
 				{
 					for(int i = 0; i < cacheFilterOIDs.Length; ++i)
 					{
-						_FilterInfos[cacheFilterOIDs[i]] = cacheFilterInfos[i];
-						int filterInfosIndex;
-						filterOIDsToCacheIndexes.TryGetValue(cacheFilterOIDs[i], out filterInfosIndex);
-						filterInfos[filterInfosIndex] = cacheFilterInfos[i];
+						if(filterInfosVersion == _FilterInfosVersion)
+						{
+							_FilterInfos[cacheFilterOIDs[i]] = cacheFilterInfos[i];
+						}
+						filterOIDsToCacheIndexes[cacheFilterOIDs[i]] = i;
+					}
+					for(int i = 0; i < filterOIDs.Length; ++i)
+					{
+						int cacheIndex;
+						if(filterOIDsToCacheIndexes.TryGetValue(filterOIDs[i], out cacheIndex))
+						{
+							filterInfos[i] = cacheFilterInfos[cacheIndex];
+						}
 					}
 				}
 			}
@@ -355,6 +367,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.VirtualContaine
 			{
 				lock(_FilterInfos)
 				{
+					++_FilterInfosVersion;
 					_FilterInfos.Remove(objectOIDs[i]);
 				}
 			}		
