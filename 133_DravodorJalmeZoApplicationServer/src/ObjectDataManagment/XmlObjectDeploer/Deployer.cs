@@ -209,12 +209,21 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.XmlObjectDeploe
 					string tempXmlFilePath = "dump_" + Guid.NewGuid().ToString().Replace("-", string.Empty) + ".xml";
 					FileStream tempXmlFileStream = File.Create(Path.Combine(tempFolder, tempXmlFilePath));
 					DS.IProgressCallback progress = null;
-					var streamEx = new StreamExWrapper(tempXmlFileStream);
-					exportHelper.Export(streamEx, null, _CategoryNameAndAttributeNamesToExclude, flags, maxDeepLevel, progress, ref _Log, TransactionCommitsCount, objectOIDs);
-					// The stream is rewound so the caller reads the dump from its start; the
-					// caller owns the returned stream.
-					streamEx.Seek(0, SeekOrigin.Begin);
-					return streamEx;
+					try
+					{
+						var streamEx = new StreamExWrapper(tempXmlFileStream);
+						exportHelper.Export(streamEx, null, _CategoryNameAndAttributeNamesToExclude, flags, maxDeepLevel, progress, ref _Log, TransactionCommitsCount, objectOIDs);
+						// The stream is rewound so the caller reads the dump from its start; the
+						// caller owns the returned stream.
+						streamEx.Seek(0, SeekOrigin.Begin);
+						return streamEx;
+					}
+					catch
+					{
+						tempXmlFileStream.Dispose();
+						File.Delete(Path.Combine(tempFolder, tempXmlFilePath));
+						throw;
+					}
 				}
 			}
 		}
