@@ -43,7 +43,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.SchemaManagemen
 			// No resolver is set, so external DTDs and entities in the schema are never fetched
 			// while loading.
 			xml.XmlResolver = null;
-			xml.Load(schemaStream);
+			xml.Load(XmlReader.Create(schemaStream));
 
 			foreach (XmlAttribute attribute in xml.DocumentElement.Attributes)
 			{
@@ -195,7 +195,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.SchemaManagemen
 				xmlDocument = new XmlDocument();
 				xmlDocument.XmlResolver = null;
 				schemaStream.Position = 0;
-				xmlDocument.Load(schemaStream);
+				xmlDocument.Load(XmlReader.Create(schemaStream));
 
 				// The encoding is taken from the XML declaration when it is the first node. Without
 				// an encoding name, the document is written back as UTF-8.

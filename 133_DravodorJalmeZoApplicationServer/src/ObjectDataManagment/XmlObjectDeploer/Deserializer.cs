@@ -25,8 +25,8 @@ public Deserializer(Stream stream)
 #region Section Processing
 
 /// <summary>
-/// The reader is created lazily, and XmlResolver = null keeps it from resolving external entities
-/// or a DTD.
+/// The reader is created lazily; XmlResolver = null keeps it from resolving external entities
+/// and DtdProcessing.Prohibit rejects a DTD.
 /// </summary>
 private void _ValidateXmlDocument()
 {
@@ -39,6 +39,7 @@ throw new ObjectDisposedException("Dravodor.JalmeZo.ApplicationServer.ObjectData
 
 _XmlTextReader = new XmlTextReader(UnderlyingStream);
 _XmlTextReader.XmlResolver = null;
+_XmlTextReader.DtdProcessing = DtdProcessing.Prohibit;
 }
 }
 
