@@ -259,15 +259,15 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.XmlObjectDeploe
 					_ExportObjectDatas(objectOIDsArray);
 					_ExportBinaryDatas(objectOIDsArray);
 				}
+
+				// The schema is exported before the log is closed, so errors reported from
+				// _ExportCategoryScheme still reach the log.
+				_ExportCategoryScheme(schemeDumpStream);
 			}
 			finally
 			{
 				_EndLogging();
 			}
-
-			// The schema is exported after the log is closed, so errors reported from
-			// _ExportCategoryScheme go to a log that has already been ended.
-			_ExportCategoryScheme(schemeDumpStream);
 
 			_SetProgressPosition(100);
 		}
@@ -683,9 +683,9 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.XmlObjectDeploe
 			double[]						stepPercentageArray = new double[exportedObjectOIDs.Length];
 			for (int index = 0; index < exportedObjectOIDs.Length; index++)
 			{
-				// Each entry is the starting percentage of its object, so object i of n begins at
-				// i*100/n. This differs from the per-batch widths used for object data.
-				stepPercentageArray[index] = index / (double)exportedObjectOIDs.Length * 100;
+				// Each entry is the width of its object's share, so each of n objects takes
+				// 100/n percent, like the per-batch widths used for object data.
+				stepPercentageArray[index] = 100 / (double)exportedObjectOIDs.Length;
 			}
 
 			_ProgressPercentage.SetStepPercentage(_BinaryDataStageIndex, stepPercentageArray);
