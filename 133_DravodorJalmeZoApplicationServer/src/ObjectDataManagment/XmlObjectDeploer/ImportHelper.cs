@@ -298,7 +298,8 @@ internal class ImportHelper : DeployerHelper
 
                 Dictionary<String, Object> attributeNamesToExclude;
 
-                if( !categoryNamesAndAttributeNamesToExclude.TryGetValue( categoryName, out attributeNamesToExclude ) )
+                if( !categoryNamesAndAttributeNamesToExclude.TryGetValue( categoryName, out attributeNamesToExclude )
+                 || attributeNamesToExclude == null )
                 {
                     categoryNamesAndAttributeNamesToExclude[ categoryName ] = attributeNamesToExclude = new Dictionary<String, Object>();
                 }
@@ -1333,8 +1334,10 @@ internal class ImportHelper : DeployerHelper
             {   // Значение берется из таблицы ресурсов
                 String resourceName = _Deserializer.GetBinaryResourceName();
 
-                using( Stream resourceStream = new IO.StreamExWrapper( _ResourceManager.GetStream( resourceName
-                                                                                                 , _CurrentCultureName ) ) )
+                var sourceStream = _ResourceManager.GetStream( resourceName
+                                                             , _CurrentCultureName );
+
+                using( Stream resourceStream = sourceStream == null ? null : new IO.StreamExWrapper( sourceStream ) )
                 {
                     // A missing resource is logged and the entry is skipped. Nothing is written
                     // for it.
