@@ -55,20 +55,30 @@ _ValidatePercentValue(value);
 
 double oldStagePercentage = _StagePercentage[stageIndex];
 double[] steps = null;
-// Turns step shares back into fractions of the old stage share so they can be rescaled to the new
+// Turns step shares back into percentages of the old stage share so they can be rescaled to the new
 // one.
-if (_StepProgressPercentage[stageIndex] != null)
+if (_StepPercentage[stageIndex] != null)
 {
-steps = _StepProgressPercentage[stageIndex];
+steps = _StepPercentage[stageIndex];
 for (int index = 0; index < steps.Length; index++)
 {
-steps[index] /= oldStagePercentage;
+steps[index] = steps[index] * 100d / oldStagePercentage;
 }
 }
 
 // Sets this stage to value and spreads the difference over the other stages in proportion to their
 // size, keeping the total at 100. For example, (50, 50) with stage 0 set to 70 gives (70, 30).
 _RecalculatePercentage(_StagePercentage, stageIndex, value, 100d);
+for (int stage = 0; stage < _StepPercentage.Length; stage++)
+{
+if (stage != stageIndex && _StepPercentage[stage] != null)
+{
+for (int index = 0; index < _StepPercentage[stage].Length; index++)
+{
+_StepPercentage[stage][index] *= (100d - value) / (100d - oldStagePercentage);
+}
+}
+}
 
 if (steps != null)
 {
@@ -79,10 +89,10 @@ if (_Initialized)
 {
 if (stageIndex != 0)
 {
-_StageProgressPercentage[stageIndex] = _StageProgressPercentage[stageIndex - 1] + value;
+_StageProgressPercentage[stageIndex] = _StageProgressPercentage[stageIndex - 1] + _StagePercentage[stageIndex - 1];
 }
 
-_RecalculateProgressPercentage(stageIndex);
+_RecalculateProgressPercentage(-1);
 }
 }
 }
