@@ -267,11 +267,11 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.XmlObjectDeploe
 					break;
 				
 				case (short)DS.ptDouble.ConstVal:
-					Value.SetdblVal(double.Parse(_ReadAttribute(reader, _ValueKeyName)));
+					Value.SetdblVal(_ParseDouble<double>(_ReadAttribute(reader, _ValueKeyName)));
 					break;
 				
 				case (short)DS.ptR4.ConstVal:
-					Value.SetfVal(float.Parse(_ReadAttribute(reader, _ValueKeyName)));
+					Value.SetfVal(_ParseSingle<float>(_ReadAttribute(reader, _ValueKeyName)));
 					break;
 				
 				case (short)DS.ptI2.ConstVal:
@@ -365,10 +365,12 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.XmlObjectDeploe
 		public void WriteXml(XmlWriter writer)
 		{
 			writer.WriteAttributeString(_NameKeyName, Name);
-			// The numbers are written with ToString() in the current culture, and ReadXml parses
-			// them with the same culture. A file written under one culture may fail to parse under
-			// another, for example a decimal comma.
+			// Floating-point values are written with the invariant culture, and ReadXml parses them
+			// the same way, so the decimal separator does not depend on the machine culture; a value
+			// that does not parse so, from a dump written in the machine culture, is parsed as before.
 			writer.WriteAttributeString(_DiscriminatorKeyName, Value.Discriminator.ToString());
+			if (Remove)
+				writer.WriteAttributeString(_REMOVE_KEY_NAME, "true");
 
 			switch (Value.Discriminator)
 			{
@@ -381,11 +383,11 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.XmlObjectDeploe
 					break;
 				
 				case (short)DS.ptDouble.ConstVal:
-					writer.WriteAttributeString(_ValueKeyName, Value.GetdblVal().ToString());
+					writer.WriteAttributeString(_ValueKeyName, Value.GetdblVal().ToString(CultureInfo.InvariantCulture));
 					break;
 				
 				case (short)DS.ptR4.ConstVal:
-					writer.WriteAttributeString(_ValueKeyName, Value.GetfVal().ToString());
+					writer.WriteAttributeString(_ValueKeyName, Value.GetfVal().ToString(CultureInfo.InvariantCulture));
 					break;
 				
 				case (short)DS.ptI2.ConstVal:
@@ -542,12 +544,14 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.XmlObjectDeploe
 
 		private static double _ParseDouble<T>(string value)
 		{
-			return double.Parse(value);
+			double result;
+			return double.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out result) ? result : double.Parse(value);
 		}
 
 		private static float _ParseSingle<T>(string value)
 		{
-			return float.Parse(value);
+			float result;
+			return float.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out result) ? result : float.Parse(value);
 		}
 
 		private static string _ParseString<T>(string value)
@@ -587,8 +591,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.XmlObjectDeploe
 
 		/// <summary>
 		/// Each buffer has the fixed maximum size, and ReadElementContentAsBase64 reads at most
-		/// that many bytes per call. Shorter content leaves trailing zero bytes, because the return
-		/// count is not used.
+		/// that many bytes per call. Each buffer is trimmed to the count actually read.
 		/// </summary>
 		private static byte[][] _ReadBinaryValues(XmlReader reader)
 		{
@@ -607,7 +610,8 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.XmlObjectDeploe
 					{
 						var buffer = new byte[ImportHelper.MaxBinaryPropertySizeForWriteObjectPropertiesMethod];
 
-						reader2.ReadElementContentAsBase64(buffer, 0, buffer.Length);
+						int read = reader2.ReadElementContentAsBase64(buffer, 0, buffer.Length);
+						Array.Resize(ref buffer, read);
 						values.Add(buffer);
 					}
 
@@ -622,7 +626,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.XmlObjectDeploe
 			writer.WriteStartElement(_ValueContainerKeyName);
 
 			for (int i = 0; i < values.Length; ++i)
-				writer.WriteElementString(_ValueKeyName, values[i].ToString());
+				writer.WriteElementString(_ValueKeyName, Convert.ToString(values[i], CultureInfo.InvariantCulture));
 
 			writer.WriteEndElement();
 		}
