@@ -62,7 +62,7 @@ public void SyncChannels()
     // its children.
     if (!_ServerSession.ObjectDataManager.GetExistance(Messaging.Schema.SeverProtocol.ObjectID)) return;
 
-    _AppConfigReader.Load(AppDomain.CurrentDomain.SetupInformation.ConfigurationFile);
+    _AppConfigReader.Load(_AppConfigPath ?? AppDomain.CurrentDomain.SetupInformation.ConfigurationFile);
     _ServerConfigReader.Session = _ServerSession;
 
     ChannelInfo[] infosAppConfig = _AppConfigReader.GetChannelsInfo();
@@ -75,7 +75,7 @@ public void SyncChannels()
         ChannelInfo chnInfo = infosServer[i];
         if (IsThereChannelWithTheSameNameButDiffContent(chnInfo, infosAppConfig))
         {
-            isRemoved = RemoveChannel(chnInfo.ChannelOID);                           
+            isRemoved |= RemoveChannel(chnInfo.ChannelOID);                           
         }
     }
     // Rereading after removal keeps deleted channels out of the later add and upgrade steps.
@@ -171,7 +171,7 @@ private bool IsThereChannelInArray(ChannelInfo channel, ChannelInfo[] channels)
 /// </summary>
 private bool IsThereChannelWithTheSameNameButDiffContent(ChannelInfo channelServer, ChannelInfo[] channelsAppConfig)
 {
-    if ((channelServer == null) || (channelServer == null) || (channelsAppConfig.Length == 0)) return false;
+    if ((channelServer == null) || (channelsAppConfig == null)) return false;
     
     for (int i = 0; i < channelsAppConfig.Length; i++)
     {
