@@ -58,7 +58,7 @@ public Channels.ServerProcessing ProcessMessage(Channels.IServerChannelSinkStack
 
     // Pushing this sink lets the stack route the asynchronous response back through
     // AsyncProcessResponse.
-    sinkStack.Push(this, null);
+    sinkStack.Push(this, requestHeaders);
 
     return nextSink.ProcessMessage(sinkStack, requestMsg, requestHeaders, requestStream, out responseMsg
         , out responseHeaders, out responseStream);
@@ -71,7 +71,7 @@ public void AsyncProcessResponse(Channels.IServerResponseChannelSinkStack sinkSt
 
     // The address is stored again because an asynchronous response can run on a different thread
     // from the request.
-    _GetAddress(headers);
+    _GetAddress((TransportHeaders)state);
 
     sinkStack.AsyncProcessResponse(msg, headers, stream);
 }
