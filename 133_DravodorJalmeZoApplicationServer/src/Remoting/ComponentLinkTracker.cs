@@ -103,7 +103,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Remoting
 				componentWasRegistered = _Components.TryGetValue(componentKey, out oldComponent);
 				_Components[componentKey] = component;
 			}
-			if (componentWasRegistered)
+			if (componentWasRegistered && !ReferenceEquals(oldComponent, component))
 				_UnregisterAtClientSponsor(oldComponent);
 		}
 
@@ -114,14 +114,16 @@ namespace Dravodor.JalmeZo.ApplicationServer.Remoting
 		{
 			TComponent componentToUnregister;
 			bool hasRegisteredComponent;
-			// The lookup and the removal take the lock separately, so another thread may change
+			// The lookup and the removal take the lock together, so another thread cannot change
 			// the entry in between.
 			lock (this)
+			{
         hasRegisteredComponent = _Components.TryGetValue(componentKey, out componentToUnregister);
+				if (hasRegisteredComponent)
+					_Components.Remove(componentKey);
+			}
 			if (hasRegisteredComponent)
 			{
-				lock (this)
-					_Components.Remove(componentKey);
 				_UnregisterAtClientSponsor(componentToUnregister);;
 			}
 		}
