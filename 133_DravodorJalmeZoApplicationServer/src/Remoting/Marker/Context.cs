@@ -48,7 +48,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Remoting.Marker
     [MethodImpl(MethodImplOptions.NoInlining)]
     public static void EnsureCurrentMethodNotMarked()
     {
-      if (Context.CurrentMethodMarked)
+      if (Context.IsCurrentMethodMarked(1))
         throw new InvalidOperationException();
     }
 
