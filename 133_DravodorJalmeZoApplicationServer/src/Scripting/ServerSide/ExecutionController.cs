@@ -77,8 +77,11 @@ namespace Dravodor.JalmeZo.ApplicationServer.Scripting.ServerSide
         /// </summary>
         public void StopExecution()
         {
-            _Scripts.Clear();
-            _Attachments.Clear();
+            lock (_Scripts)
+            {
+                _Scripts.Clear();
+                _Attachments.Clear();
+            }
 
             this.AppDomainHolder.Domain.CreateInstanceAndUnwrap(Assembly.GetExecutingAssembly().FullName,
                                                                 typeof(UnregisterRemotingChannels).FullName);
