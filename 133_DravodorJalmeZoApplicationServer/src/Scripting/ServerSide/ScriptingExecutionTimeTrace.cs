@@ -194,7 +194,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Scripting.ServerSide
         /// </summary>
         public void Dispose()
         {
-            if (!_Active)
+            if (!_Active && _Message == null)
                 return;
             // Decrementing here balances the increment in the constructor, and only for traces
             // that actually started.
