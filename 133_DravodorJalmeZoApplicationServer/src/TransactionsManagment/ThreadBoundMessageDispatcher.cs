@@ -166,7 +166,17 @@ namespace Dravodor.JalmeZo.ApplicationServer.TransactionsManagment
 
                 if (nextState == null)
                 {
-                    _SignalState(State.Shutdown);
+                    lock (this)
+                    {
+                        if (_State == State.WaitForRequest)
+                            _SignalState(State.Shutdown);
+                        else
+                            nextState = _WaitForAnyState(State.RequestReady, State.Shutdown);
+                    }
+                }
+
+                if (nextState == null)
+                {
                     try
                     {
                         OnTimeoutEvent(EventArgs.Empty);
