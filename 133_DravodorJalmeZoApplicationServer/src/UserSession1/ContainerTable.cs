@@ -62,6 +62,11 @@ namespace Dravodor.JalmeZo.ApplicationServer.UserSession1
             // Stores the row's OID rather than its index, so the bookmark still finds its row when
             // the position moves. It does not survive Restrict or SetSortOrder, because
             // _InvalidateTable drops every bookmark.
+            if (_TablePosition >= _TableOIDs.Length)
+            {
+                throw new DS.RowNotFound();
+            }
+
             _Bookmarks[bookmark] = _TableOIDs[_TablePosition];
 
             return bookmark;
