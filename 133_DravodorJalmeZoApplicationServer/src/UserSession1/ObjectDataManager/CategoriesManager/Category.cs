@@ -100,7 +100,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.UserSession1.ObjectDataManager.Cate
                 // value came back, so callers must expect null entries.
                 for (int Ind = 0; Ind < nameProps.Length; Ind++)
                 {
-                    if (nameProps[Ind] != null && PropertyTag.Equals(nameProps[Ind][0].PropertyTag, Schema.PropertyTags.UniqueName))
+                    if (nameProps[Ind] != null && nameProps[Ind].Length > 0 && PropertyTag.Equals(nameProps[Ind][0].PropertyTag, Schema.PropertyTags.UniqueName))
                         Result[Ind] = nameProps[Ind][0].Value.GetwstrVal();
                 }
                 return Result;
