@@ -136,9 +136,9 @@ namespace Dravodor.JalmeZo.ApplicationServer.UserSession1
 
         Dravodor.JalmeZo.ApplicationServer.AccessControl.UserInfo[] UserInfos = 
           _UserSession1.AccessControlManager.UserManagment.GetUserInfos(Retval);
-        // The array length comes from a second GetUsers call rather than from UserInfos, and the
-        // loop below fills one entry per returned UserInfo.
-        string[] UserLogins = new string[ParticipatingUserOIDs.Length];
+        // The array length comes from UserInfos, and the loop below fills one entry per returned
+        // UserInfo.
+        string[] UserLogins = new string[UserInfos.Length];
         for(int u=0; u<UserInfos.Length; ++u)
           UserLogins[u] = UserInfos[u].Login;
 
