@@ -1233,9 +1233,9 @@ namespace Dravodor.JalmeZo.ApplicationServer.UserSession1
             }
             else
             {
-                // Here the outer index counts found tag IDs, not categories. The category names
-                // looked up below with these indices come from the full category list, so they
-                // only line up when the two orderings agree.
+                // Here the outer index counts found tag IDs, not categories, so the indices are
+                // rebuilt from the per-category attribute lists before the category names are
+                // looked up below.
                 AttributeOIDByTagId[] aotis = ObjectDataManager.CategoriesManager.FindAttributes(seqPropertyIds);
                 if (aotis.Length == 0)
                     return new DS.PropertyInfoDescription[0];
@@ -1254,6 +1254,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.UserSession1
                 if (PropertiesInfo == null)
                     throw new ApplicationException();
                 PropertyDescriptionArray = ConvertAttributeInfoToPropertyInfoDescription(PropertiesInfo);
+                UniqPropertyOIDs = AttributeOIDsToCategoryIndices(ObjectDataManager.CategoriesManager.GetAttributeOIDs(categoryOIDs, new string[categoryOIDs.Length][], false));
             }
             for (int i = 0; i < PropertyDescriptionArray.Length; i++)
                 PropertyDescriptionArray[i].CategoryName = categoryDescs[UniqPropertyOIDs[PropertyDescriptionArray[i].oidPropertyInfo]].Name;
@@ -1282,14 +1283,14 @@ namespace Dravodor.JalmeZo.ApplicationServer.UserSession1
             string[][] seqPropertyNamesArray = new string[categoryOIDs.Length][];
 
             DS.PropertyInfoDescription[] PropertyDescriptionArray;
-            // A null or empty name list takes every attribute as a single group, so every index is
-            // 0 and every property gets the first category's name.
+            // A null or empty name list takes every attribute, and each one is mapped to its
+            // category through the per-category attribute lists.
             if (seqPropertyNames == null || seqPropertyNames.Length == 0)
             {
                 PropertyOIDs = ObjectDataManager.CategoriesManager.Attributes;
                 PropertiesInfo = ObjectDataManager.CategoriesManager.GetAttributeDescriptions(PropertyOIDs,
                     AttributeDescription.Fields.ParentCategoryOID | AttributeDescription.Fields.Name | AttributeDescription.Fields.Tag);
-                UniqPropertyOIDs = AttributeOIDsToCategoryIndices(new OID[][] { PropertyOIDs });
+                UniqPropertyOIDs = AttributeOIDsToCategoryIndices(ObjectDataManager.CategoriesManager.GetAttributeOIDs(categoryOIDs, seqPropertyNamesArray, false));
                 PropertyDescriptionArray = ConvertAttributeInfoToPropertyInfoDescription(PropertiesInfo);
             }
             else
