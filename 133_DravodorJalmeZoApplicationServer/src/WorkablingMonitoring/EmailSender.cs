@@ -40,12 +40,17 @@ namespace  Dravodor.JalmeZo.ApplicationServer.WorkablingMonitoring
             foreach(string recipient in recipients)
             {
                 string trimmedRecipient = recipient.Trim();
-                MailMessage message = new MailMessage(senderAddress, trimmedRecipient);
-
+                if (trimmedRecipient.Length == 0)
+                {
+                    continue;
+                }
+                using (MailMessage message = new MailMessage(senderAddress, trimmedRecipient))
+                {
                 message.Subject = string.Format("{0} - {1} - {2}", ProductName.Name, monitoringFile.ModuleName, monitoringFile.Subject);
                 message.Body =string.Format("{0}{1}{2}", monitoringFile.ErrorTime.ToString(), System.Environment.NewLine, monitoringFile.Error);
 
-                SmtpClient SMTPClient = new SmtpClient(smtpServer);
+                using (SmtpClient SMTPClient = new SmtpClient(smtpServer))
+                {
                 SMTPClient.Port = port;
                 NetworkCredential nc = new NetworkCredential(senderAddress, password);
                 SMTPClient.Credentials = nc;
@@ -53,6 +58,8 @@ namespace  Dravodor.JalmeZo.ApplicationServer.WorkablingMonitoring
 
                 // An exception from Send stops the loop, so later recipients get nothing.
                 SMTPClient.Send(message);
+                }
+                }
             }
         }
     }
