@@ -74,12 +74,13 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Attachments
 
             mainAttachDetected = true;
             bool b;
-            // A target that is already marked true stays in the dictionary, so its property is
-            // deleted along with the others. A target that is not yet marked is taken out of the
+            // A target that is already marked true is taken out of the dictionary and keeps its
+            // property. A target that is not yet marked is taken out of the
             // dictionary and then set to true.
             if (attachMarkedDict.TryGetValue(attachID, out b) && b)
             {
                 mainAttachDetected = false;
+                attachMarkedDict.Remove(attachID);
             }
             if (mainAttachDetected)
             {
