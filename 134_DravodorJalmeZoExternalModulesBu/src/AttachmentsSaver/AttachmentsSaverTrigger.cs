@@ -70,6 +70,13 @@ namespace AttachmentsSaver
 				}
 				catch (Exception)
 				{
+					try
+					{
+						Dravodor.TemplateLibrary.Disposable.TryDisposeAndClear(ref this.__InternalSessionAdmin);
+					}
+					catch (Exception)
+					{
+					}
 					this.__InternalSessionAdmin = null;
 				}
 				if (this.__InternalSessionAdmin == null)
