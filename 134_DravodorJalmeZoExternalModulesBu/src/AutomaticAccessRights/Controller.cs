@@ -75,6 +75,13 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.AutomaticAccessRights
 			}
 			if (ver == _Version)
 			{
+				if (properties[1].PropertyTag.IsEquals(Schema.AutomaticAccessRightsSettings.Attributes.AutomaticGrantTheRight.Tag))
+				{
+					lock (_LockRoot)
+					{
+						_AutomaticGrantTheRight = properties[1].Value.GetbVal();
+					}
+				}
 				return;
 			}
 			if (ver == 1)
