@@ -22,6 +22,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2
     {
         Dictionary<OID, OID> _UserToDepartment = new Dictionary<OID, OID>(ApplicationServer.Converters.OID.EqualityComparer.Instance);
         object _SyncRoot = new object();
+        long _EvictionCount;
 
         internal DepartmentDataCache(ISession session)
             : base(session, "DepartmentDataCache", TraceContainer.Instance)
@@ -36,15 +37,17 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2
         public OID GetUserDepartment(OID user)
         {
             OID userDepartmentOID = ApplicationServer.ObjectDataManagment.Schema.Objects.UnspecifiedObjectOID;
+            long evictionCount;
 
             lock (_SyncRoot)
             {
                 if (_UserToDepartment.TryGetValue(user, out userDepartmentOID))
                     return userDepartmentOID;
+                evictionCount = _EvictionCount;
             }
 
             // The store is read outside the lock. Two callers may both fetch the value, and the
-            // last one to finish writes it to the cache.
+            // last one to finish writes it to the cache, unless an eviction happened meanwhile.
             ObjectProperty[] properties = _Session.ObjectDataManager.GetProperties(user, new TPropertyTag[] { Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Employee.Attributes.Department.Tag });
 
             if (properties == null)
@@ -59,7 +62,8 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2
             userDepartmentOID = properties[0].Value.GetoidVal();
             lock (_SyncRoot)
             {
-                _UserToDepartment[user] = userDepartmentOID;
+                if (evictionCount == _EvictionCount)
+                    _UserToDepartment[user] = userDepartmentOID;
                 return userDepartmentOID;
             }
         }
@@ -77,6 +81,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2
 
             lock (_SyncRoot)
             {
+                _EvictionCount++;
                 _UserToDepartment.Remove(userID);
             }
         }
