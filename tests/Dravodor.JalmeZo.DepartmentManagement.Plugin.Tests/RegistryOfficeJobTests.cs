@@ -14,6 +14,7 @@ using JalmeZo.ClientPluginJobs;
 using JalmeZo.ServerHarness;
 using Xunit;
 using BL = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema;
+using Categories = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
 using EDMS = Dravodor.JalmeZo.ExternalModules.EDMS.Schema;
 using OIDs = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
 using Properties = Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
@@ -196,6 +197,31 @@ namespace Dravodor.JalmeZo.DepartmentManagement.Plugin.Tests
 				_Client.OnUi(() => window.Form.Close());
 			}
 			Assert.Equal("Room " + _Suffix, _Client.OnUi(() => { using (var stored = _Client.Session.OpenObject(user)) return stored[BL.Employee.Attributes.Office.Name].StringValue; }));
+		}
+
+		// A department whose category the administrator derived from the department category is removed like any other.
+		[Fact]
+		public void ADepartmentOfADerivedCategoryIsRemoved()
+		{
+			var data = _Client.Session.Session.ObjectDataManager;
+			DS.OID category = data.CategoriesManager.CreateCategory(new Categories.CategoryDescription
+			{
+				Name = "Branch " + _Suffix, DisplayName = "Branch " + _Suffix, Description = "", CategoryOID = OIDs.Unspecified,
+				DisplayAttributeOID = OIDs.Unspecified, CategoryCategoryOID = OIDs.Unspecified,
+				ParentCategoryOIDs = new[] { BL.Department.Category.OID }, Attributes = new[]
+				{
+					new Categories.AttributeDescription("Branch code", "Branch code", "", true, new DS.TPropertyTag { Id = 0, Type = DS.ptUnicodeString.ConstVal },
+						(int)Categories.AttributeFormat.String, OIDs.Unspecified, OIDs.Unspecified, OIDs.Unspecified, OIDs.Unspecified, OIDs.Unspecified,
+						Categories.Schema.Categories.CategoryAttributeOID)
+				}
+			}, Categories.CategoryDescription.Fields.All, Categories.AttributeDescription.Fields.All);
+			DS.OID department = OIDs.NewOID();
+			using (var businessLogic = (IBusinessLogic2)_Client.Session.Session.ExternalModulesManager.GetExternalModuleInterface(BusinessLogicClient.ModuleName, "Business logic 2"))
+			{
+				businessLogic.DepartmentManagement.Create(BL.DepartmentDictionary.Folder.OID, department, category, BL.Templates.Department, "Branch " + _Suffix);
+				businessLogic.DepartmentManagement.Remove(BL.DepartmentDictionary.Folder.OID, department);
+			}
+			Assert.DoesNotContain(data.GetChildren(BL.DepartmentDictionary.Folder.OID, BL.DepartmentDictionary.Attributes.Departments.Tag), d => OIDs.Equals(d, department));
 		}
 	}
 }

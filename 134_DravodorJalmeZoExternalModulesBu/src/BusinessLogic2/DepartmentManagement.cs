@@ -331,8 +331,13 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2
             // All of the template's public folders are selected, then the full Change runs. Folder
             // links and views are refreshed only after it.
             Change(oidDepartment, categoryOid, templateOid, selectedPublicFolderOID);
-            _ValidateFoldersReferences(oidDepartment, categoryOid,
-                Schema.DepartmentTemplate.Category.OID);            
+            ObjectProperty[] folderRes = _Session.ObjectDataManager.GetProperties(oidDepartment,
+                        new TPropertyTag[] { Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Department.Attributes.Folder.Tag });
+            if (folderRes != null && folderRes[0].Value.Discriminator == DS.ptOID.ConstVal)
+            {
+                _ValidateFoldersReferences(oidDepartment, categoryOid,
+                    folderRes[0].Value.GetoidVal());
+            }
             _UpdateView(oidDepartment);
         }
 
@@ -709,8 +714,14 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2
             {
                 return true;
             }
-            OID[] classes = _Session.ObjectDataManager.CategoriesManager.GetChildCategories(categoryOID, false);
-            return _ContainsOID(classes, categoryOID);
+            foreach (OID validCategoryOID in validCategoryOIDs)
+            {
+                if (_Session.ObjectDataManager.CategoriesManager.IsOrInheritedFrom(categoryOID, validCategoryOID))
+                {
+                    return true;
+                }
+            }
+            return false;
         }
         private bool _ContainsOID(IList<OID> oids, OID oid)
         {
