@@ -52,13 +52,13 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2.Departme
 
 		/// <summary>
 		/// Keeps only rows whose container is Employee.Department and whose parent category is or
-		/// inherits from Employee. Keyed by user OID, so when one user has several such rows only
-		/// the last row's department survives.
+		/// inherits from Employee. Every such row is kept, so a user with several such rows yields
+		/// one entry per department.
 		/// </summary>
 		private UserInfoHolder[] _GetAffectedUsers(DS.OID[] parentOIDs, DS.OID[] parentCategoryOIDs, DS.TPropertyTag[] containerTags, DS.OID[] objectOIDs, DS.OID[] objectCategoryOIDs, DS.Events._Event[] events)
 		{
 			bool[] isUsersBoolArray = null;
-			var infosDict = new Dictionary<DS.OID, UserInfoHolder>(Converters.OID.EqualityComparer.Instance);
+			var infosList = new List<UserInfoHolder>();
 			for ( int i = 0; i < containerTags.Length; i++ )
 			{
 				if ( !Converters.PropertyTag.Equals( containerTags[i], Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Employee.Attributes.Department.Tag ) )
@@ -76,9 +76,9 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2.Departme
 				// On a Department row the parent is the employee and the child object is the
 				// department.
 				UserInfoHolder info = new UserInfoHolder( parentOIDs[i], objectOIDs[i] );
-				infosDict[info.UserID] = info;
+				infosList.Add( info );
 			}
-			UserInfoHolder[] infos = Sets.GetValueArray( infosDict );
+			UserInfoHolder[] infos = infosList.ToArray();
 			return infos;
 		}
 

@@ -32,14 +32,14 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2.Departme
         }
 
         /// <summary>
-        /// Returns one holder per user whose department row changed, or null when no row concerns
+        /// Returns one holder per department row of a user that changed, or null when no row concerns
         /// an employee department. All arrays are read by the same index, so they must be parallel
         /// and of equal length.
         /// </summary>
         private UserInfoHolder[] _GetAffectedUsers(OID[] parentOIDs, OID[] parentCategoryOIDs, TPropertyTag[] containerTags, OID[] objectOIDs, OID[] objectCategoryOIDs, _Event[] events)
         {
             bool[] aff_cat_ok = null;
-            Dictionary<OID, UserInfoHolder> users = null;
+            List<UserInfoHolder> users = null;
             for (int i = 0; i < containerTags.Length; i++)
             {
                 // Only the department container of the employee schema is of interest; rows in
@@ -60,19 +60,18 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2.Departme
                         UserInfoHolder uih = new UserInfoHolder(parentOIDs[i], objectOIDs[i]);
                         if (users == null)
                         {
-                            users = new Dictionary<OID, UserInfoHolder>(ApplicationServer.Converters.OID.EqualityComparer.Instance);
+                            users = new List<UserInfoHolder>();
                         }
-                        // When a batch holds several rows for one user, the later row overwrites
-                        // the earlier one, so each user is reported once with the last department
-                        // seen.
-                        users[uih.UserID] = uih;
+                        // Every row is reported, so a user with several rows in one batch is
+                        // reported once per department.
+                        users.Add(uih);
                     }
                 }
             }
             if (users != null)
             {
                 // Null, not an empty array, means nothing to do; both callers test for null.
-                return users.GetValueArray();
+                return users.ToArray();
             }
             return null;
         }
