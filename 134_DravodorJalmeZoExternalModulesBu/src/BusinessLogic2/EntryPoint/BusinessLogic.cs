@@ -470,13 +470,14 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2.EntryPoi
             {
                 try
                 {
-                    // All prepared folders are written in one batch. A failure is traced and the
-                    // rest of the upgrade goes on, although the version is still set afterwards.
+                    // All prepared folders are written in one batch. A failure is traced and passed
+                    // on, so the version is not set and a later run tries again.
                     _Obj.SetProperties(homeIDsToUpdate.ToArray(), homePropertiesToUpdate.ToArray());
                 }
                 catch (Exception e)
                 {
                     TraceSources.Main.Instance.TraceError("_ApplyProp error: " + e.ToString());
+                    throw;
                 }
             }
             TraceSources.Main.Instance.TraceInformation("_ApplyProp finished");
