@@ -31,9 +31,8 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Calendar
         Dictionary<OID, iCalendar> _OIDCalendarOnTheCalendar = new Dictionary<OID, iCalendar>(ApplicationServer.Converters.OID.EqualityComparer.Instance);
         ISession _Session;
         /// <summary>
-        /// Shared result slot for SearchCalendar's recursion. It is reset to Unspecified only when
-        /// the caches are cleared, so a department that finds no calendar returns whatever the last
-        /// search left here.
+        /// Shared result slot for SearchCalendar's recursion. It is reset to Unspecified before each
+        /// search and when the caches are cleared.
         /// </summary>
         OID calendarOID = ApplicationServer.Converters.OID.Unspecified;
 
@@ -231,6 +230,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Calendar
                 {
                     // The search and the file load both run inside the lock, so concurrent callers
                     // wait on store access and parsing.
+                    this.calendarOID = ApplicationServer.Converters.OID.Unspecified;
                     calendarOID = SearchCalendar(departmentOID);
                     _DepartmentOnTheCalendar[departmentOID] = calendarOID;
                 }
@@ -287,7 +287,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Calendar
                 if (otherCalendar.Length > 1)
                     throw new ApplicationException(Resources.ManyCalendarsExceptionText);
 
-                calendarOID = otherCalendar[0];
+                calendarOID = otherCalendar.Length > 0 ? otherCalendar[0] : ApplicationServer.Converters.OID.Unspecified;
                 return calendarOID;
             }
 
