@@ -40,6 +40,8 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.DeferredAddLinks
                     lock (_Items)
                     {
                         List<DS.OID> removeItems = new List<DS.OID>();
+                        try
+                        {
                         foreach (KeyValuePair<DS.OID, AdditionRecord> kvp in _Items)
                         {
                             if (kvp.Value.LastPollTime == DateTime.MinValue)
@@ -99,11 +101,15 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.DeferredAddLinks
                                 }
                             }
                         }
-                        if (removeItems.Count > 0)
+                        }
+                        finally
                         {
-                            for (Int32 i = 0; i < removeItems.Count; i++)
+                            if (removeItems.Count > 0)
                             {
-                                _Items.Remove(removeItems[i]);
+                                for (Int32 i = 0; i < removeItems.Count; i++)
+                                {
+                                    _Items.Remove(removeItems[i]);
+                                }
                             }
                         }
                     }
@@ -125,9 +131,9 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.DeferredAddLinks
                 if (events[i].Info.Discriminator == DS.Events.EventTypeEnum.eChildCreated)
                 {
                     AdditionRecord addRecord;
-                    if (_Items.TryGetValue(newObjectOIDs[i], out addRecord))
+                    lock (_Items)
                     {
-                        lock (_Items)
+                        if (_Items.TryGetValue(newObjectOIDs[i], out addRecord))
                         {
                             _AddLinks(addRecord.WhereToPutObjectOID,
                                 addRecord.ContainerTag,
