@@ -29,6 +29,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic
 		/// </summary>
 		public OID GetUserDepartment(OID user)
 		{
+			long version;
 			lock (_SyncRoot)
 			{
 				OID result;
@@ -36,6 +37,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic
 				{
 					return result;
 				}
+				version = _Version;
 			}
 
 			ObjectProperty[] properties = _Session.ObjectDataManager.GetProperties(user, new TPropertyTag[] { Employee.Attributes.Department.Tag });
@@ -53,7 +55,10 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic
 			
 			lock (_SyncRoot)
 			{
-				_UserToDepartment[user] = department;
+				if (version == _Version)
+				{
+					_UserToDepartment[user] = department;
+				}
 			}
 			return department;
 		}
@@ -72,6 +77,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic
 			lock (_SyncRoot)
 			{
 				_UserToDepartment.Remove(userID);
+				_Version++;
 			}
 		}
 
@@ -123,5 +129,6 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic
 
 		private readonly Dictionary<OID, OID> _UserToDepartment = new Dictionary<OID, OID>(OID.EqualityComparer.Instance);
 		private readonly object _SyncRoot = new object();
+		private long _Version;
 	}
 }
