@@ -51,10 +51,12 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.DocumentTypeExtenderCat
             // The attributes owned by the added categories, fetched in one call; the name says
             // remove but these are the candidates to copy onto the document type.
             var removeAttributesOIDs = _Session.ObjectDataManager.GetChildren(addCategoriesOIDs, new[] { ApplicationServer.ObjectDataManagment.Categories.Schema.PropertyTags.AttributesContainer }, default(DS.TableRestriction));
-            // With no attributes to copy the categories are not linked as parents either, so
-            // nothing changes at all.
+            // With no attributes to copy only the categories are linked as parents.
             if (removeAttributesOIDs == null || removeAttributesOIDs.Length < 1)
+            {
+                _Session.ObjectDataManager.AddChildren(documentTypeOID, ApplicationServer.ObjectDataManagment.Categories.Schema.PropertyTags.ParentCategories, addCategoriesOIDs);
                 return;
+            }
 
             var currentAttributesOIDs = _Session.Session.ObjectDataManager.GetChildren(documentTypeOID, ApplicationServer.ObjectDataManagment.Categories.Schema.PropertyTags.AttributesContainer);
             var propertyTag = ApplicationServer.Converters.PropertyTag.FromUInt32(458754u);
@@ -104,15 +106,20 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.DocumentTypeExtenderCat
         /// <param name="removeCategoriesOIDs"></param>
         public void RemoveExtenderCategories(DS.OID documentTypeOID, params DS.OID[] removeCategoriesOIDs)
         {
-            // Nothing is unlinked when the document type has no attributes, even if the categories
-            // are still listed as parents.
+            // With no attributes to remove only the categories are unlinked as parents.
             var currentAttributesOIDs = _Session.ObjectDataManager.GetChildren(documentTypeOID, ApplicationServer.ObjectDataManagment.Categories.Schema.PropertyTags.AttributesContainer);
             if (currentAttributesOIDs == null || currentAttributesOIDs.Length < 1)
+            {
+                _Session.ObjectDataManager.RemoveChildren(documentTypeOID, ApplicationServer.ObjectDataManagment.Categories.Schema.PropertyTags.ParentCategories, removeCategoriesOIDs);
                 return;
+            }
 
             var removeAttributesOIDs = _Session.ObjectDataManager.GetChildren(removeCategoriesOIDs, new[] { ApplicationServer.ObjectDataManagment.Categories.Schema.PropertyTags.AttributesContainer }, default(DS.TableRestriction));
             if (removeAttributesOIDs == null || removeAttributesOIDs.Length < 1)
+            {
+                _Session.ObjectDataManager.RemoveChildren(documentTypeOID, ApplicationServer.ObjectDataManagment.Categories.Schema.PropertyTags.ParentCategories, removeCategoriesOIDs);
                 return;
+            }
 
             var currentPropPairs = _Session.ObjectDataManager.GetProperties(currentAttributesOIDs, new[] { 
                 ApplicationServer.ObjectDataManagment.Categories.Schema.PropertyTags.PropertyId, 
