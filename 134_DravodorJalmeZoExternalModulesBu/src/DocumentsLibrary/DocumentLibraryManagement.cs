@@ -144,11 +144,18 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.DocumentsLibrary
             if (disposing)
             {
                 // Runs only on explicit dispose; an exception from the import surfaces from
-                // Dispose. The temporary file is not deleted here.
-                using (var stream = File.Open(FileName, FileMode.Open, FileAccess.Read))
+                // Dispose. The temporary file is deleted afterwards.
+                try
                 {
-                    var importer = new Importer(Session, stream);
-                    importer.Import();
+                    using (var stream = File.Open(FileName, FileMode.Open, FileAccess.Read))
+                    {
+                        var importer = new Importer(Session, stream);
+                        importer.Import();
+                    }
+                }
+                finally
+                {
+                    File.Delete(FileName);
                 }
             }
         }
