@@ -841,9 +841,10 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.DocumentsLibrary.Import
             resValue = resValue.Replace(VIEW_CONTAINER_TAG, containerTag.ToString());
             using (StreamEx erBinary = _Session.ObjectDataManager.UpdateBinaryStream(objectForExport.ID, Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Views.Schema.View.Attributes.Body.Tag, BinaryStreamAccessMode.Read))
             {
-                // The buffer is sized to the whole stream, and a single Read call fills it.
+                // The buffer is sized to the whole stream, and Read is called until it is filled.
                 byte[] bufBinary = new byte[erBinary.Length];
-                erBinary.Read(bufBinary, 0, bufBinary.Length);
+                int total = 0, n;
+                while (total < bufBinary.Length && (n = erBinary.Read(bufBinary, total, bufBinary.Length - total)) > 0) total += n;
                 resValue = resValue.Replace(VIEW_BINARY_DATE_VALUE, Convert.ToBase64String(bufBinary));
             }
 
@@ -947,7 +948,8 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.DocumentsLibrary.Import
             using (StreamEx erBinary = _Session.ObjectDataManager.UpdateBinaryStream(objectForExport.ID, VirtualContainerTags.FilterRestriction, BinaryStreamAccessMode.Read))
             {
                 byte[] bufBinary = new byte[erBinary.Length];
-                erBinary.Read(bufBinary, 0, bufBinary.Length);
+                int total = 0, n;
+                while (total < bufBinary.Length && (n = erBinary.Read(bufBinary, total, bufBinary.Length - total)) > 0) total += n;
                 resValue = resValue.Replace(FILTER_RESTRICTION, Convert.ToBase64String(bufBinary));
             }
 
