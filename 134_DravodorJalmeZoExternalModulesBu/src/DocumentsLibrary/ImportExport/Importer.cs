@@ -67,6 +67,8 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.DocumentsLibrary.Import
 			_SetupThreadCulture();
 
 			string destinationFolder = TemplateLibrary.IO.TempFolder.CreateTempFolder("Dravodor-On-Line", "LibraryImportExport");
+			try
+			{
 
 			try
 			{
@@ -141,6 +143,28 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.DocumentsLibrary.Import
 						_ObjectDeployer.Import(streamObjectImport, null);
 					}
 				}
+			}
+			}
+			finally
+			{
+				_DeleteFolder(destinationFolder);
+			}
+		}
+		/// <summary>
+		/// Remove the extraction folder; removal is best effort so it does not hide an import error.
+		/// </summary>
+		private static void _DeleteFolder(string folder)
+		{
+			try
+			{
+				if (Directory.Exists(folder))
+					Directory.Delete(folder, true);
+			}
+			catch (IOException)
+			{
+			}
+			catch (UnauthorizedAccessException)
+			{
 			}
 		}
 
