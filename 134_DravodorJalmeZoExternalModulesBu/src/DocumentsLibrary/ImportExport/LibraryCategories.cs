@@ -38,7 +38,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.DocumentsLibrary.Import
 			}
 
 			// The values are unused, so the dictionary acts as an OID set.
-			_DictCategories = new Dictionary<DS.OID, object>(Converters.OID.EqualityComparer.Instance);
+			Dictionary<DS.OID, object> dict = new Dictionary<DS.OID, object>(Converters.OID.EqualityComparer.Instance);
 
 			DS.ObjectProperty[] libProperties = _Session.ObjectDataManager.GetProperties(_LibraryID,
 				new DS.TPropertyTag[]{
@@ -54,27 +54,28 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.DocumentsLibrary.Import
 			{
 				DS.OID libCatOID = libProperties[0].Value.GetoidVal();
 
-				_DictCategories[libCatOID] = null;
+				dict[libCatOID] = null;
 			}
 			if (Converters.PropertyTag.Equals(libProperties[1].PropertyTag, BS.Attributes.BaseCategoryForDictionaryType.Tag))
 			{
 				DS.OID baseCatOID = libProperties[1].Value.GetoidVal();
 
-				_DictCategories[baseCatOID] = null;
+				dict[baseCatOID] = null;
 			}
 			if (Converters.PropertyTag.Equals(libProperties[2].PropertyTag, BS.Attributes.BaseCategoryForFolderType.Tag))
 			{
 				DS.OID baseFolderOID = libProperties[2].Value.GetoidVal();
 
-				_DictCategories[baseFolderOID] = null;
+				dict[baseFolderOID] = null;
 			}
 			if (Converters.PropertyTag.Equals(libProperties[3].PropertyTag, BS.Attributes.DocumentTypes.Tag))
 			{
 				DS.OID[] categories = libProperties[3].Value.GetMVoidVal();
 				// Document type categories are added to the same set, so duplicates collapse into
 				// one entry.
-				TL.Sets.FillDictionary(_DictCategories, categories);
+				TL.Sets.FillDictionary(dict, categories);
 			}
+			_DictCategories = dict;
 		}
 
 		/// <summary>
