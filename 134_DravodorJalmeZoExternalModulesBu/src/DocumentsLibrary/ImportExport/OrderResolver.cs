@@ -118,7 +118,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.DocumentsLibrary.Import
 
 			// A pass that places nothing means the remaining objects depend on each other in a
 			// cycle, so the method throws rather than recursing forever.
-			if (processedCount == 0)
+			if (processedCount == 0 && sourceForChecking.Length > 0)
 			{
 				DS.OID[] notDependsAll = TL.Sets.GetKeyArray(notDependsException);
 				string[] notFoundRepresentationKey = _Session.ObjectDataManager.GetObjectDisplayNames(notDependsAll);
