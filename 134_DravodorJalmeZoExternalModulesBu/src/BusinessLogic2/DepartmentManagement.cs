@@ -266,12 +266,12 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2
                             // name sources.
                             _TemplateManager.UpdateDisplayNames(fetched.ToArray(), Sets.GetKeyArray(prevFolders));
                         }
-                        // The folder link is written only for a department that had none, meaning
-                        // the folder was created just above.
-                        if (departmentProperties[0].Value.Discriminator == DS.ptError.ConstVal)
-                        {
-                            departmentProps.Add(ObjectPropertyBuilder.Create(folderOID, Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Department.Attributes.Folder.Tag));
-                        }
+                    }
+                    // The folder link is written only for a department that had none, meaning
+                    // the folder was created just above.
+                    if (departmentProperties[0].Value.Discriminator == DS.ptError.ConstVal)
+                    {
+                        departmentProps.Add(ObjectPropertyBuilder.Create(folderOID, Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Department.Attributes.Folder.Tag));
                     }
                     // Required folders are revalidated when the template changed, or when the
                     // template still defines any required folders.

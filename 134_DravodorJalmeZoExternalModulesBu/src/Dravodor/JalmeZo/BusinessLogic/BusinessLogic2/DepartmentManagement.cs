@@ -284,14 +284,14 @@ namespace Dravodor.JalmeZo.BusinessLogic.BusinessLogic2
                     _TemplateManager.AddPublicFolderReferences(
                         categoryOID, templateInformation.PublicFolders,
                         departmentFolders, entryPoint, props);
-                    // Writes the Folder property only when the entry point was created in this
-                    // call.
-                    if (departmentProperties[0].Value.Discriminator
-                        == DS.ObjectProperty.Tags.Types.Char)
-                    {
-                        props.Add(ObjectPropertyBuilder.Create(entryPoint,
-                                      Department.Attributes.Folder.Tag));
-                    }
+                }
+                // Writes the Folder property only when the entry point was created in this
+                // call.
+                if (departmentProperties[0].Value.Discriminator
+                    == DS.ObjectProperty.Tags.Types.Char)
+                {
+                    props.Add(ObjectPropertyBuilder.Create(entryPoint,
+                                  Department.Attributes.Folder.Tag));
                 }
                 // Required folders are re-checked when the template changed or when the new
                 // template lists any.
@@ -370,9 +370,14 @@ namespace Dravodor.JalmeZo.BusinessLogic.BusinessLogic2
             DS.OID[] selectedPublicFolders = templatePropertiesValue[0].Value.GetMVoidVal();
 
             Change(oidDepartment, categoryOID, templateOID, selectedPublicFolders);
-            // The DepartmentTemplate category OID is passed where _ValidateFoldersReferences
-            // expects an entry point OID.
-            _ValidateFoldersReferences(oidDepartment, categoryOID, DepartmentTemplate.Category.OID);
+            // The department's entry point folder is passed to _ValidateFoldersReferences.
+            DS.ObjectProperty[] departmentFolderValue = _Session.ObjectDataManager.GetProperties(oidDepartment,
+                new DS.TPropertyTag[] { Department.Attributes.Folder.Tag });
+            if (departmentFolderValue != null
+                && departmentFolderValue[0].Value.Discriminator == DS.ObjectProperty.Tags.Types.Object)
+            {
+                _ValidateFoldersReferences(oidDepartment, categoryOID, departmentFolderValue[0].Value.GetoidVal());
+            }
             _UpdateView(oidDepartment);
         }
 
@@ -755,8 +760,8 @@ namespace Dravodor.JalmeZo.BusinessLogic.BusinessLogic2
         }
 
         /// <summary>
-        /// Accepts a category that is in the list. Otherwise the fallback looks for categoryOID
-        /// among its own child categories, not among the listed ones.
+        /// Accepts a category that is in the list. Otherwise the fallback accepts categoryOID
+        /// when it inherits from one of the listed ones.
         /// </summary>
         private bool _IsCategoryValid(DS.OID categoryOID, params DS.OID[] validCategoryOIDs)
         {
@@ -770,8 +775,15 @@ namespace Dravodor.JalmeZo.BusinessLogic.BusinessLogic2
             }
             else
             {
-                return _ContainsOID(_Session.ObjectDataManager.CategoriesManager
-                    .GetChildCategories(categoryOID, false), categoryOID);
+                foreach (DS.OID validCategoryOID in validCategoryOIDs)
+                {
+                    if (_Session.ObjectDataManager.CategoriesManager
+                        .IsOrInheritedFrom(categoryOID, validCategoryOID))
+                    {
+                        return true;
+                    }
+                }
+                return false;
             }
         }
 
