@@ -72,6 +72,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2
             // an entry point. Folders that the old template put into the entry point are then
             // detached by unique name.
             if (APP.Converters.PropertyTag.Equals(employeeProperties[3].PropertyTag, Schema.Employee.Attributes.Template.Tag)
+                && !APP.Converters.OID.IsEmptyOrUnspecified(templateOID)
                 && !APP.Converters.OID.Equals(templateOID, employeeProperties[3].Value.GetoidVal())
                 && APP.Converters.PropertyTag.Equals(employeeProperties[0].PropertyTag, APP.AccessControl.Schema.PropertyTags.UserEntryPoint))
             {

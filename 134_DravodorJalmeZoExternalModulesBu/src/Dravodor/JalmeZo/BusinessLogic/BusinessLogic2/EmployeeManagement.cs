@@ -83,9 +83,10 @@ namespace Dravodor.JalmeZo.BusinessLogic.BusinessLogic2
 			#region Удаление ссылок на общие папки сотрудников отдела
 			
 			// Runs only when a template is already set, differs from the requested one and the
-			// employee has an entry folder. An unspecified templateOID also counts as different
-			// here, because it is replaced by the old template only further down.
+			// employee has an entry folder. An empty or unspecified templateOID means the old
+			// template is kept, so it does not count as different here.
 			if (PropertyTag.Equals(_props[3].PropertyTag, Employee.Attributes.Template.Tag) 
+				&& !OID.IsEmptyOrUnspecified(templateOID)
 				&& !OID.Equals(templateOID, _props[3].Value.GetoidVal()) 
 				&& PropertyTag.Equals(_props[0].PropertyTag, PropertyTags.UserEntryPoint))
 			{
