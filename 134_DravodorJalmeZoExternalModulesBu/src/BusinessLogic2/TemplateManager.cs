@@ -235,11 +235,15 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.BusinessLogic2
                                 // unchanged.
                                 if (virtualContainerSourceOIDs.TryGetValue(sources[j].SourceOID, out uniqueName) == true)
                                 {
-                                    // The out argument writes straight into the FilterSource array
+                                    // The copy's OID is written straight into the FilterSource array
                                     // element, so the filter object itself is changed before
                                     // ChangeFilter saves it.
-                                    if (postCopyFolderUniqueNames.TryGetValue(uniqueName, out sources[j].SourceOID) == true)
+                                    DS.OID copiedOID;
+                                    if (postCopyFolderUniqueNames.TryGetValue(uniqueName, out copiedOID) == true)
+                                    {
+                                        sources[j].SourceOID = copiedOID;
                                         modifiedFilter = true;
+                                    }
                                 }
                             }
 

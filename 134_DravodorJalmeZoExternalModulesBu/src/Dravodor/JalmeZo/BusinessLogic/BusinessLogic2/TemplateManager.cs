@@ -290,7 +290,7 @@ namespace Dravodor.JalmeZo.BusinessLogic.BusinessLogic2
               {
                 var filterSources = virtualContainerFilters[i].Sources;
                 bool changeFilter = false;
-                for (int j = 0; j < filterSources.Length; ++j)
+                for (int j = 0; filterSources != null && j < filterSources.Length; ++j)
                 {
                   string uniqueName;
                   if (oldSources.TryGetValue(filterSources[j].SourceOID, out uniqueName))
@@ -298,8 +298,10 @@ namespace Dravodor.JalmeZo.BusinessLogic.BusinessLogic2
                     // The OID of the copy is written straight into the filter's source entry, so
                     // the FilterInfo sent to ChangeFilter below already holds the copies. Only a
                     // unique name found among the copied folders marks the filter as changed.
-                    if (copiedOIDs.TryGetValue(uniqueName, out filterSources[j].SourceOID))
+                    DS.OID copiedOID;
+                    if (copiedOIDs.TryGetValue(uniqueName, out copiedOID))
                     {
+                      filterSources[j].SourceOID = copiedOID;
                       changeFilter = true;
                     }
                   }
