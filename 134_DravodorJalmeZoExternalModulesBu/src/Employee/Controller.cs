@@ -93,9 +93,8 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Employee
           if (!_SessionHolder.Session.ObjectDataManager.CategoriesManager.IsOrInheritedFrom(objectCategoryOIDs[i], Schema.Categories.CategoryUserOID))
             continue;
 
-          // Passes the whole event array, not just row i. Sessions of every object in the event
-          // are removed each time a matching row is met.
-          _DeleteSessionObjects(objectOIDs);//Удаляем лишние сессионные объекты сотрудника
+          // Passes only the user of row i, so only that user's sessions are removed.
+          _DeleteSessionObjects(new[] { objectOIDs[i] });//Удаляем лишние сессионные объекты сотрудника
 
           if (!_SessionHolder.ObjectDataManager.CategoriesManager.IsOrInheritedFrom(parentCategoryOIDs[i], BLSchema.DepartmentAccount.Category.OID))
             continue;
@@ -159,7 +158,10 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Employee
 
           _SessionHolder.ObjectDataManager.DeleteObjects(res);
         }
-        catch { }
+        catch (Exception e)
+        {
+          TraceSources.Main.Instance.TraceError($"{nameof(Employee)}.{nameof(Controller)}.{nameof(_DeleteSessionObjects)}:{e.ToString()}");
+        }
       }
     }
 
