@@ -130,6 +130,10 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.NotificationManager
                             var userProps1 = _Session.ObjectDataManager.GetProperties(
                                 userFolderID,
                                 new DS.TPropertyTag[] { Schema.Notification.Attributes.AllReadyLoadedFromAdministrativeSettings.Tag, Schema.Notification.Attributes.Settings.Tag });
+                            if (userProps1 == null)
+                            {
+                                continue;
+                            }
                             List<DS.ObjectProperty> propsToSet = new List<DS.ObjectProperty>();
                             // Tags are checked one by one because a property that is absent comes
                             // back with a different tag; only the properties actually present are
