@@ -54,7 +54,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Numeration.TypeNumerati
 						// Создание связанного нумератора
 						_SSH.ObjectDataManager.CreateObject (Schema.NumeratorDictionary.Object.OID, Schema.NumeratorDictionary.Attributes.Numerators.Tag,
 						                                     new DS.ObjectProperty[] {
-						                                     	ObjectPropertyBuilder.Create (Schema.SimpleNumerator.Category.OID, JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags.ObjectCategoryOID),
+						                                     	ObjectPropertyBuilder.Create (NumeratorForDocumentsTypes.Category.OID, JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags.ObjectCategoryOID),
 						                                     	ObjectPropertyBuilder.Create (string.Format (Resource.NumeratorName, nameStr), JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags.DisplayName),
 						                                     	ObjectPropertyBuilder.Create(1, Schema.SimpleNumerator.Attributes.Number.Tag),
 						                                     	ObjectPropertyBuilder.Create(true, NumeratorForDocumentsTypes.Attributes.TurnedOn.Tag),
