@@ -1044,7 +1044,11 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic
                             // A deferred field waits until its internal dictionary has been turned
                             // into a category. Its view category is then switched to that new
                             // category.
-                            attributeDescription.ViewCategoryOID = _OldOIDToNewOIDMap[attributeDescription.ViewCategoryOID];
+                            // A view category that was never converted falls back to the field's
+                            // own category, as in internal dictionary mode.
+                            OID newViewCategoryOID;
+                            attributeDescription.ViewCategoryOID = _OldOIDToNewOIDMap.TryGetValue(attributeDescription.ViewCategoryOID, out newViewCategoryOID) ?
+                                newViewCategoryOID : attributeDescription.ContainedCategoryOID;
 
                             OID newFieldOID = _SSH.CategoryManager.CreateAttribute(attributeDescription.ParentCategoryOID,
                                 attributeDescription,
@@ -1913,7 +1917,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic
 
                 for (int i = 0; i < lazyGetDisplayNameOIDs.Length; ++i)
                 {
-                    if (PropertyTag.Equals(properties[i][0].PropertyTag, PropertyTags.DisplayName))
+                    if (properties[i] != null && PropertyTag.Equals(properties[i][0].PropertyTag, PropertyTags.DisplayName))
                     {
                         _OIDToDisplayNames[lazyGetDisplayNameOIDs[i]] = properties[i][0].Value.GetstrVal();
                     }
