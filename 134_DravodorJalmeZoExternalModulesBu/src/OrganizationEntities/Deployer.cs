@@ -80,11 +80,11 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.OrganizationEntities
          if (_SSH.ObjectDataManager.GetExistance(UserViewExtendedOID))
          {
             // Only the ACL of the actors dictionary on this view is read, so ACLs[0] is that
-            // actor's entry. A null or empty result ends DeployScheme early, and then
-            // _FixEmptyEmployeeStatus is not called on this run.
+            // actor's entry. A null or empty result skips the rights change below, and
+            // _FixEmptyEmployeeStatus is still called on this run.
             var ACLs = _SSH.ObjectDataManager.AccessControlManager.GetEffectiveACLs(UserViewExtendedOID, new DS.OID[] { ApplicationServer.AccessControl.Schema.Objects.ActorsDictionaryOID });
-            if (ACLs == null || ACLs.Length == 0)
-               return;
+            if (ACLs != null && ACLs.Length > 0)
+            {
             // The actor is removed only when all three hold, in this order: it may read, the view
             // still inherits rights, and resetting inheritance to defaults succeeded. Because the
             // && short-circuits, ChangeInheritance is never called unless the first two are true.
@@ -100,6 +100,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.OrganizationEntities
                catch (Exception)
                {
                }
+            }
             }
          } // UserViewExtendedOID 
          // This runs after the imports because it searches employees by the Employee category and
