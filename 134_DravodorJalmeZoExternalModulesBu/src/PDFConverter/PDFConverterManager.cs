@@ -54,6 +54,8 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.PDFConverter
             // Each call gets a fresh temporary folder, so concurrent conversions do not overwrite
             // each other's input or output files.
             string dir = Dravodor.TemplateLibrary.IO.TempFolder.CreateTempFolder("Dravodor-On-Line", "PDF_CONV");
+            try
+            {
             string file = Path.GetFullPath(Path.Combine(dir, name));
             string baseDir = Path.GetFullPath(dir).TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar) + Path.DirectorySeparatorChar;
             // The full path must stay under the temporary folder; a name such as "..\x.docx"
@@ -82,10 +84,12 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.PDFConverter
                     Arguments = string.Format("--headless --convert-to pdf \"{0}\" --outdir \"{1}\"", file, resultsDir)
                 };
 
-                System.Diagnostics.Process proc = System.Diagnostics.Process.Start(procStartInfo);
-                // Waits with no timeout and does not check the exit code; failure shows up only as
-                // an empty Results folder.
-                proc.WaitForExit();
+                using (System.Diagnostics.Process proc = System.Diagnostics.Process.Start(procStartInfo))
+                {
+                    // Waits with no timeout and does not check the exit code; failure shows up only as
+                    // an empty Results folder.
+                    proc.WaitForExit();
+                }
 
             }
             catch (System.Exception ex)
@@ -120,7 +124,20 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.PDFConverter
             }
 
             return null;
-
+            }
+            finally
+            {
+                try
+                {
+                    Directory.Delete(dir, true);
+                }
+                catch (IOException)
+                {
+                }
+                catch (UnauthorizedAccessException)
+                {
+                }
+            }
         }
 
         #endregion Methods
