@@ -517,7 +517,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Published
             // missing.
             _GetUsersEntryPointAndPrivateFolders(usersOIDs, out userEntryPointOIDs, out privateFolderOIDs);
 
-            folderOIDToFolerOIDs = new Dictionary<OID, OID[]>();
+            folderOIDToFolerOIDs = new Dictionary<OID, OID[]>(Converters.OID.EqualityComparer.Instance);
             for (int i = 0; i < foldersOIDs.Length; i++)
             {
                 // This reads UniqueFolderNameForSharing for every folder in the group at once.
