@@ -178,7 +178,15 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.RecentDocuments
         _FolderToHomeFolder.Remove(folderID);
         // Drops the whole home folder entry, not just this name, because the folder's old unique
         // name key is not known here.
-        _HomeFolderToSubFolderUniqNames.Remove(homeFolderID);
+        Dictionary<string, OID> subFolders;
+        if (_HomeFolderToSubFolderUniqNames.TryGetValue(homeFolderID, out subFolders))
+        {
+          _HomeFolderToSubFolderUniqNames.Remove(homeFolderID);
+          foreach (KeyValuePair<string, OID> pair in subFolders)
+          {
+            _FolderToHomeFolder.Remove(pair.Value);
+          }
+        }
       }
       finally
       {
