@@ -122,9 +122,10 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.RecentDocuments
         // Runs after the time stamp, so the review time is recorded even when linking fails.
         _Obj.AddChild(destinationFolderOID, Folder.Attributes.Documents.Tag, documentOID);
       }
-      catch (Exception)
+      catch (Exception exc)
       {
         // Это исключение возможно если ссылка на документ уже лежит в папке.
+        TraceSources.Main.Instance.TraceError(WorkStatistics.Resources.AdviseOnBeginWorkError, exc.ToString());
       }
 
     }
