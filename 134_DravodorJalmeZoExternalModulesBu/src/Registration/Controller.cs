@@ -709,6 +709,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration
                             whatCategoryUpdateProgressively[events[i].AuthorInfo.AgentId].Add(objectCategoryOIDs[i]);
                             progressiveFields[events[i].AuthorInfo.AgentId].Add(RegistrationInfoFields.AllRegInfo);
                             authorsURIDEventsUpdateProgressively[events[i].AuthorInfo.AgentId][objectOIDs[i]] = evMod;
+                            break;
                         }
                 }
 
@@ -1066,13 +1067,13 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration
                 var date = DateTime.MinValue;
                 var department = String.Empty;
 
-                if (properties[i][0].PropertyTag.Id != NullPropertyType)
+                if (properties[i][0].PropertyTag.Type != NullPropertyType)
                     number = properties[i][0].Value.GetstrVal();
 
-                if (properties[i][1].PropertyTag.Id != NullPropertyType)
+                if (properties[i][1].PropertyTag.Type != NullPropertyType)
                     date = DateTime.FromFileTime(properties[i][1].Value.GettVal());
 
-                if (properties[i][2].PropertyTag.Id != NullPropertyType)
+                if (properties[i][2].PropertyTag.Type != NullPropertyType)
                     department = session.ObjectDataManager.GetObjectDisplayName(properties[i][2].Value.GetoidVal());
 
                 // Records missing any of number, date or department keep their current display
@@ -1256,9 +1257,13 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration
                                 regRecOIDs.Add(oldInfos[i].RegistrationRecordInfo[0].OID);
 
                     // When no document had a record before this call, display names are not
-                    // recomputed, and the method returns before Commit.
+                    // recomputed; the method commits and returns.
                     if (regRecOIDs.Count == 0)
+                    {
+                        if (parentTransaction != null)
+                            parentTransaction.Commit();
                         return;
+                    }
 
                     _ChangeInformationAboutDocument(session, oidsToModify, regRecOIDs.ToArray());
 
@@ -1724,7 +1729,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration
                                                                  TRelOp.GE),
 
                                     new PropertyRestrictionHelper(RegistrationRecord.Attributes.RegDate.Tag,
-                                                                 new DateTime(regDate.Year, 12, 31), TRelOp.LE)
+                                                                 new DateTime(regDate.Year, 12, 31, 23, 59, 59).AddTicks(9999999), TRelOp.LE)
                                 }).GetTableRestriction())
                     }).GetTableRestriction(),
                 default(DS.SortOrderSet));
@@ -1761,7 +1766,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration
                                                                  TRelOp.GE),
 
                                     new PropertyRestrictionHelper(RegistrationRecord.Attributes.RegDate.Tag,
-                                                                 new DateTime(regDate.Year, 12, 31), TRelOp.LE)
+                                                                 new DateTime(regDate.Year, 12, 31, 23, 59, 59).AddTicks(9999999), TRelOp.LE)
                                 }).GetTableRestriction())
                     }).GetTableRestriction(), true, true);
         }

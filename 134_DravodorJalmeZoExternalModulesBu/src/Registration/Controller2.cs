@@ -278,10 +278,9 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration
                                             writeSession.ObjectDataManager.SetProperties(linkedDocument, watchedValues.ToArray());
                                         }
                                     }
-                                    // This continue skips only the rest of the inner loop for this
-                                    // tag; the remaining tags of the same object are still
-                                    // examined.
-                                    continue;
+                                    // The document is written once per object, even when both the
+                                    // number and the date changed.
+                                    break;
                                 }
                             }
                         }

@@ -91,7 +91,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration.Helpers
                                                                               new PropertyRestrictionHelper
                                                                                 (
                                                                                     RegistrationRecord.Attributes.RegDate.Tag,
-                                                                                    new DateTime(regDate.Year, 12, 31),
+                                                                                    new DateTime(regDate.Year, 12, 31, 23, 59, 59).AddTicks(9999999),
                                                                                     DS.relopLE.ConstVal
                                                                                 )
                                                                         }
@@ -185,7 +185,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration.Helpers
                                                                               new PropertyRestrictionHelper
                                                                                 (
                                                                                     RegistrationRecord.Attributes.RegDate.Tag,
-                                                                                    new DateTime(regDate.Year, 12, 31),
+                                                                                    new DateTime(regDate.Year, 12, 31, 23, 59, 59).AddTicks(9999999),
                                                                                     DS.relopLE.ConstVal
                                                                                 )
                                                                         }
