@@ -160,7 +160,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration
             if( ! _Active )
                 return;
 
-            if (_MaxDeepLevel >= 0 && Interlocked.CompareExchange(ref _DeepLevel, _DeepLevel, _MaxDeepLevel) >= _MaxDeepLevel)
+            if (_MaxDeepLevel >= 0 && _Message == null)
             {
                 return;
             }
