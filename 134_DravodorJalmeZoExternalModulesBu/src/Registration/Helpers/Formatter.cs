@@ -39,7 +39,8 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration.Helpers
 
 			RegDocFieldValueFinder valFinder = new RegDocFieldValueFinder(_Obj, documentOID, cache);
 
-			return _FormatNumber(valFinder, pattern, number);
+			string res = _FormatNumber(valFinder, pattern, number);
+			return String.IsNullOrEmpty(res) ? number.ToString() : res;
 		}
 
 		/// <summary>
@@ -91,8 +92,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration.Helpers
 
 				Dictionary<string, string> keyWordByValue = new Dictionary<string, string>();
 				// Values are paired with keywords only when the counts match. A lookup that threw
-				// is skipped in the values list, which shifts the pairing, so in that case no
-				// placeholder is replaced at all.
+				// yields an empty value in the values list, so the pairing stays aligned.
 				if (values != null && values.Length == keyWords.Length)
 				{
 					for (int i = 0; i < keyWords.Length; i++)
@@ -176,6 +176,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration.Helpers
 				}
 				catch (Exception)
 				{
+					values.Add(String.Empty);
 				}
 			}
 
