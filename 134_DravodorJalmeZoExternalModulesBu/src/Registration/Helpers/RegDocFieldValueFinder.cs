@@ -63,6 +63,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration.Helpers
                 }
             }
             
+            result = string.Empty;
             var findedValue = _GetPropertyValueByUniqueName( _RegDocOID, keyWord );
 
             // The default ObjectProperty returned when nothing resolves is expected to be skipped
