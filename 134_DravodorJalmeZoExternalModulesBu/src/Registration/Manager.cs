@@ -125,13 +125,23 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration
                 if (docOIDs.Length != regInfos.Length)
                     throw new ArgumentException("docOIDs.Length != regInfos.Length"); 
 
-                // Documents that are not in the Document category are dropped, so the list passed
-                // on can be shorter than regInfos.
+                // Documents that are not in the Document category are dropped, together with
+                // their registration infos.
                 OID[] availableDocOIDs = _ValidateCategories(docOIDs);
                 if (availableDocOIDs == null || availableDocOIDs.Length == 0)
                     return;
 
-                _Controller.RegisterDocument(_SSH, _SSH.ActAsUserOID, availableDocOIDs, regInfos);
+                List<RegistrationInfo> availableRegInfos = new List<RegistrationInfo>();
+                for (int i = 0, j = 0; i < docOIDs.Length && j < availableDocOIDs.Length; i++)
+                {
+                    if (object.Equals(docOIDs[i], availableDocOIDs[j]))
+                    {
+                        availableRegInfos.Add(regInfos[i]);
+                        j++;
+                    }
+                }
+
+                _Controller.RegisterDocument(_SSH, _SSH.ActAsUserOID, availableDocOIDs, availableRegInfos.ToArray());
 			}
         }
 
