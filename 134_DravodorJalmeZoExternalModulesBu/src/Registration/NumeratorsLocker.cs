@@ -217,6 +217,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration
 			        // The lock is released even when no number was taken, inside the same
 			        // transaction as the save.
 			        _LockedNumerators.Remove(numeratorOID);
+			        _NumeratorsToDeltas.Remove(numeratorOID);
 			        Session.ObjectDataManager.UnlockObject(numeratorOID);
 
 			        // A transaction is committed only if this call opened it; an outer transaction
@@ -276,11 +277,12 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration
                             throw new Exception(String.Format(Resources.NOT_EXIST_PROP_NUMBER, Dravodor.JalmeZo.ApplicationServer.Converters.OID.ToString(numeratorOID)));
                         }
     
-                        // Adds straight to the stored value and does not use the in-memory counter
-                        // or the lock cache.
+                        // Adds straight to the stored value and does not use the in-memory counter.
                         properties[0].Value.SetlVal(properties[0].Value.GetlVal() + incrementValue);
 
                         Session.ObjectDataManager.SetProperties(numeratorOID, properties);
+                        _LockedNumerators.Remove(numeratorOID);
+                        _NumeratorsToDeltas.Remove(numeratorOID);
                         Session.ObjectDataManager.UnlockObject(numeratorOID);
 
                         if (trans != null)
