@@ -18,6 +18,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration
         private DS.OID _RegDocOID;
         private Dictionary<string, string> _CustomKeyWordsAndValues = new Dictionary<string, string>();
         private bool _TryGetValueFromCustomCollection = true;
+        private bool _PropertyResolved = false;
 
         public RegDocFieldValueFinder(ISession session, DS.OID regDocOID, Dictionary<string, string> customKeyWordsAndValues)
         {
@@ -53,10 +54,12 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration
             // try get value from custom collection
             if (!_TryGetValueFromCustomCollection || !_CustomKeyWordsAndValues.TryGetValue(keyWord, out value) || string.IsNullOrEmpty(value))
             {
+               value = string.Empty;
+               _PropertyResolved = false;
                DS.ObjectProperty propVal = _GetPropertyValueByUniqueName(_RegDocOID, keyWord);
-               // An error tag, also returned when the path cannot be resolved, leaves the value
+               // An error tag, or a path that cannot be resolved, leaves the value
                // empty.
-               if (propVal.PropertyTag.Type != (int)ClientApi.PropertyTypes.PtErrorCode)
+               if (_PropertyResolved && propVal.PropertyTag.Type != (int)ClientApi.PropertyTypes.PtErrorCode)
                {
                    try
                    {
@@ -172,6 +175,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration
                         if (chObjPropVals != null && chObjPropVals[0].PropertyTag.Type != (int)ClientApi.PropertyTypes.PtErrorCode)
                         {
                             propVal = chObjPropVals[0];
+                            _PropertyResolved = true;
                         }
                     }
                 }
