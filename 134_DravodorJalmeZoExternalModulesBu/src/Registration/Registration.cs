@@ -720,14 +720,16 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration
             // check from the formatting run by IntNumber and the presence of an analyzer.
             scriptContext["IntNumber"] = 0;
             scriptContext["RegistratorOID"] = currentUserOID;
-            NumeratorFormatted numeratorFormatted = new NumeratorFormatted();
-            scriptContext["INumeratorFormatted"] = numeratorFormatted;
-            Analyzer analyzer = new Analyzer();
-            scriptContext["IAnalyzer"] = analyzer;
-            _AdminSession.ScriptingManager.ServerSide.Execute(scriptOID, scriptContext);
-            bool result = !analyzer.DoNotIncrementNumerator;
-            numeratorFormatted = null;
-            analyzer = null;
+            bool result;
+            using (NumeratorFormatted numeratorFormatted = new NumeratorFormatted())
+            {
+                scriptContext["INumeratorFormatted"] = numeratorFormatted;
+                Analyzer analyzer = new Analyzer();
+                scriptContext["IAnalyzer"] = analyzer;
+                _AdminSession.ScriptingManager.ServerSide.Execute(scriptOID, scriptContext);
+                result = !analyzer.DoNotIncrementNumerator;
+                analyzer = null;
+            }
 
             return result;
         }
