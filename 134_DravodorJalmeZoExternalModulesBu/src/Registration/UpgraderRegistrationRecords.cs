@@ -155,7 +155,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration
             if (count < 1)
                 return;
 
-            // The buffer is sized to min(transBlock, count) and reused for every block.
+            // The buffer is sized to min(transBlock, count) and resized for a shorter last block.
             if (transBlock > count)
                 transBlock = count;
 
@@ -173,6 +173,8 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration
                 // The last block is shorter; for example count 250 and block 100 gives 50.
                 if ((processing) > (count - startIndex))
                     processing = (count - startIndex);
+                if (props.Length != processing)
+                    props = new ObjectProperty[processing][];
 
                 int j = startIndex;
                 int y = 0;
@@ -189,8 +191,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration
 
                 using (ITransaction transaction = this._SessionHolder.TransactionManager.BeginTransactionIfNotExist())
                 {
-                    // On a short last block, props keeps stale rows from the previous block past
-                    // index processing-1 while the OID array is shorter.
+                    // props holds exactly one row per OID in the current block.
                     this._SessionHolder.ObjectDataManager.SetProperties(_cObjects.ToArray(), props); 
                     if (transaction != null)
                         transaction.Commit();
