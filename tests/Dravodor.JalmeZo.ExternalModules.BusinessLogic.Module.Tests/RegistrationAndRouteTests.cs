@@ -39,5 +39,24 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Module.Tests
         {
             Assert.Equal("-5", NewFormatter().Format("<Subject>-<NUMBER_VALUE>", OIDs.NewOID(), 5));
         }
+
+        [Fact]
+        public void RouteSteps_PointReachedByAShortAndALongPath_TakesTheLongerStep()
+        {
+            // A -> D and A -> B -> C -> D: D is no cycle and ends at step 3.
+            PointNode a = new PointNode { PointOID = OIDs.NewOID() }, b = new PointNode { PointOID = OIDs.NewOID() },
+                c = new PointNode { PointOID = OIDs.NewOID() }, d = new PointNode { PointOID = OIDs.NewOID() };
+            a.Children = new[] { d, b };
+            b.Children = new[] { c };
+            c.Children = new[] { d };
+
+            Type loaderType = typeof(ExternalModule).Assembly.GetType("Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.ArrangerRouteStructureLoader", true);
+            object loader = System.Runtime.Serialization.FormatterServices.GetUninitializedObject(loaderType);
+            MethodInfo setStep = loaderType.GetMethod("_SetStep", BindingFlags.Instance | BindingFlags.NonPublic);
+            var anti = new System.Collections.Generic.Dictionary<DS.OID, int>(ApplicationServer.Converters.OID.EqualityComparer.Instance);
+            setStep.Invoke(loader, new object[] { new[] { a }, 0, anti });
+
+            Assert.Equal(3, d.Step);
+        }
     }
 }

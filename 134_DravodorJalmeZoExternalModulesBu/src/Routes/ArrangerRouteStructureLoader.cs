@@ -92,8 +92,8 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes
                     }
                 }
 
-                // Records the step each point received, so a point reached again at another depth
-                // shows a cycle.
+                // Holds the points on the path currently being walked, so a point reached again
+                // while still on that path shows a cycle.
                 Dictionary<OID, int> antiStackOverflow = new Dictionary<OID, int>(ApplicationServer.Converters.OID.EqualityComparer.Instance);
 
                 _SetStep(firstSteps.ToArray(), 0, antiStackOverflow);
@@ -206,9 +206,9 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes
 
                 int anti;
 
-                // A node seen before with another step is rejected; on a cycle the step keeps
-                // growing, so this stops the recursion.
-                if (antiStackOverflow.TryGetValue(pn.PointOID, out anti) && anti != pn.Step)
+                // A node already on the current path is rejected; this marks a cycle and stops
+                // the recursion.
+                if (antiStackOverflow.TryGetValue(pn.PointOID, out anti))
                 {
                     throw new InvalidRouteException(string.Format("Invalid recursive worflow structure: pointID={0}", OIDExtensions.ToStringRepresentation(pn.PointOID)));
                 }
@@ -216,6 +216,8 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes
                 antiStackOverflow[pn.PointOID] = pn.Step;
 
                 _SetStep(children, step + 1, antiStackOverflow);
+
+                antiStackOverflow.Remove(pn.PointOID);
             }
         }
     }
