@@ -110,6 +110,10 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes
                     {
                         // A failing group is logged and processing goes on with the next objects.
                         TraceSources.Routes.Instance.TraceError(string.Format(Resources.ErrorHandlingEvent, ex.ToString()));
+
+                        lastUser = Objects.UnspecifiedObjectOID;
+
+                        continue;
                     }
                     finally
                     {
@@ -199,8 +203,8 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes
                     {
                         if (props[i] == null)
                         {
-                            // A point without properties stops handling of the whole event.
-                            return;
+                            // A point without properties is skipped.
+                            continue;
                         }
                         if (props[i][0].PropertyTag.Type == Schema.RoutePoint.Attributes.Route.Tag.Type)
                         {
