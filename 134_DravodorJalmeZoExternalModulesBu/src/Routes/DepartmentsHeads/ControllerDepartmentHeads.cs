@@ -175,7 +175,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.DepartmentsHeads
 				}
 
 				// Index 1 is checked too, since DisplayName may be absent.
-				if (properties[1].PropertyTag.IsEquals(PropertyTags.DisplayName))
+				if (properties.Length > 1 && properties[1].PropertyTag.IsEquals(PropertyTags.DisplayName))
 				{
 					string departmentName = properties[1].Value.GetstrVal();
 					_RecordUpdater.UpdateRecord(departmentName, recordID);
