@@ -69,7 +69,12 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.DepartmentsHeads
 						_DepartmentsToProcess.Remove(departmentID);
 					}
 					else
+					{
+						// Cleared under the same lock that saw the queue empty, so that
+						// _AddToProcessing starts a new task for entries added afterwards.
+						_ProcessTask = null;
 						break;
+					}
 				}
 
 				// An error on one department is traced and the loop goes on with the rest.
@@ -86,10 +91,6 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.DepartmentsHeads
 				}
 			}
 
-			// Cleared under the lock so that _AddToProcessing starts a new task for entries added
-			// after the queue emptied.
-			lock (_LockRoot)
-				_ProcessTask = null;
 		}
 
 		/// <summary>
@@ -115,7 +116,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.DepartmentsHeads
 
 			if (needToRemoveLinkToDepartmentFromRecord)
 				_Obj.DeleteProperties(
-					new OID[] { departmentID },
+					new OID[] { recordID },
 					_TAGS_LINK_TO_DEPARTMENT);
 
 			// The record is removed from the dictionary only when no route point still refers to
