@@ -577,8 +577,8 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.ImportExport
 
 
     /// <summary>
-    /// Writes to a new temporary file and returns it wrapped; the writer is not flushed or closed
-    /// here, so buffered data depends on how the returned stream is used.
+    /// Writes to a new temporary file and returns it wrapped; the writer is flushed and the stream
+    /// rewound to its start, but neither is closed here.
     /// </summary>
     public StreamEx Serialize()
     {
@@ -586,6 +586,8 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.ImportExport
       FileStream fileStream = File.Create(Path.GetTempFileName());
       StreamWriter writer = new StreamWriter(fileStream);
       serializer.Serialize(writer, this);
+      writer.Flush();
+      fileStream.Position = 0;
 
       return new StreamExWrapper(new BufferedStream(fileStream));
     }
