@@ -435,8 +435,8 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes
 			 
 			DS.OID[] _validatedEvents;
 
-			// The category check only guards against an all-invalid input. The processor still
-			// receives the original pointOIDs, including any points that failed the check.
+			// Points that fail the category check are traced and skipped. The processor receives
+			// only the points that passed the check.
 			this._ValidateCategory(pointOIDs, Schema.RoutePoint.Category.OID, out _validatedEvents);
 
 			if( _validatedEvents == null || _validatedEvents.Length <= 0 )
@@ -444,7 +444,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes
 				throw new InvalidOperationException(Resources.NoneOfTheObjectsCanBeProcessed);
 			}
 
-			_RoutePointsFinishProcessor.SetPointFinished( _UserSession, _RouteContextsHolder, routeOID, pointOIDs );
+			_RoutePointsFinishProcessor.SetPointFinished( _UserSession, _RouteContextsHolder, routeOID, _validatedEvents );
 		}
 
 		public void StopRoutes(params DS.OID[] routeOIDs)
