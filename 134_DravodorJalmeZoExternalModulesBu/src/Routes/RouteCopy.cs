@@ -70,7 +70,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes
 			// Points are copied in batches. Since batchSize starts at 0 and the flush happens at
 			// 10, each batch holds 11 points, so 25 points go as 11, 11 and 3. The last point
 			// always flushes whatever is left.
-			do
+			while (startIndex < routePointsOIDs.Length)
 			{
 				sourceOIDs.Add(routePointsOIDs[startIndex]);
 				destOIDs.Add(copyResult[0][0]);
@@ -99,7 +99,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes
 				}
 
 				startIndex++;
-			} while (startIndex < routePointsOIDs.Length);
+			}
 
 			// The route's point list is re-read after copying. Any references in it that are in
 			// the mapping are queued for replacement on the new route.
@@ -148,6 +148,8 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes
 
 			if (objsToRemove.Count != 0)
 			{
+				try
+				{
 				if (parentObjectsOIDs != null && parentObjectsOIDs.Count > 0
 					&& tagsToFix != null && tagsToFix.Count > 0
 					&& objsToRemove != null && objsToRemove.Count > 0)
@@ -182,6 +184,9 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes
 						}
 					}
 				}
+				}
+				catch (System.IO.IOException) { }
+				catch (UnauthorizedAccessException) { }
 				// Removals run before additions, so each stale source OID is swapped for its copy
 				// rather than kept alongside it. Both calls share the same parent and tag lists.
 				_Obj.RemoveChildren(parentObjectsOIDs.ToArray(), tagsToFix.ToArray(), objsToRemove.ToArray());
