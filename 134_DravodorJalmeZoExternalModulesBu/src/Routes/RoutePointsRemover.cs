@@ -136,7 +136,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes
                                         // The predecessor gets the removed point's successors, so
                                         // the chain stays unbroken. If the removed point had no
                                         // successors, the predecessor just loses the link.
-                                        oidsToAdd.Add(parentThatNeedUpdating[i].ParentOID) ;
+                                        oidsToAdd.Add(parentThatNeedUpdating[i].Children[j].OIDs[v]) ;
                                         containerTagsToAdd.Add(new DS.TPropertyTag[]{ containerTag }) ;
                                         valuesToAdd.Add(new DS.OID[][]{ next.ToArray() }) ;
                                     }
