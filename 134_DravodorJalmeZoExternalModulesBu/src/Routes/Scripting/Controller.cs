@@ -186,10 +186,10 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Scripting
                         continue;
 
                     OID script = _GetScriptForRoutePoint(rp2);
-                    // A scripted point with no script attribute ends the loop, and the remaining
-                    // points in this batch are not run.
+                    // A scripted point with no script attribute is skipped, and the remaining
+                    // points in this batch still run.
                     if (script.IsUnspecified())
-                        break;
+                        continue;
                     _RunScript(script, pointsOIDs[i], evContext, routeManagerEventType);
                 }
                 catch
@@ -197,16 +197,19 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Scripting
                     // _Recursion holds the context OIDs whose points are being force-finished. A
                     // second failure while one is being finished stops the loop instead of
                     // finishing again.
-                    if (_Recursion.ContainsKey(evContext.OID))
-                        break;
-                    _Recursion.Add(evContext.OID);
-                    try
+                    lock (_Recursion)
                     {
-                        evContext.Manager.SetPointFinished(evContext.OID, pointsOIDs[i]);
-                    }
-                    finally
-                    {
-                        _Recursion.Remove(evContext.OID);
+                        if (_Recursion.ContainsKey(evContext.OID))
+                            break;
+                        _Recursion.Add(evContext.OID);
+                        try
+                        {
+                            evContext.Manager.SetPointFinished(evContext.OID, pointsOIDs[i]);
+                        }
+                        finally
+                        {
+                            _Recursion.Remove(evContext.OID);
+                        }
                     }
                 }
             }
