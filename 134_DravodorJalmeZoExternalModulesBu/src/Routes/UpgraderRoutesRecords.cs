@@ -35,8 +35,8 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes
 
 			if (ver == 0)
 			{
-				_UpdateTo1(objectVersion);
-				currentVersion++;
+				if (_UpdateTo1(objectVersion))
+					currentVersion++;
 			}
 
 			if (currentVersion != ver)
@@ -44,10 +44,10 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes
 		}
 
 		/// <summary>
-		/// A failure is only traced, so the version is still raised to 1 and this step is not
+		/// A failure is traced and reported by false, so the version is not raised to 1 and this step is
 		/// retried.
 		/// </summary>
-		private void _UpdateTo1(OID folderOID)
+		private bool _UpdateTo1(OID folderOID)
 		{
 			//выдать права на хранилище маршрутов для "Все пользователи системы"
 			try
@@ -72,10 +72,12 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes
 					new OID[] { Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema.Objects.ActorsDictionaryOID },
 					new ACL[] { newMaskACL },
 					new ACL.Fields[] { changeMask });
+				return true;
 			}
 			catch (Exception ex)
 			{
 				TraceSources.Main.Instance.TraceError(ex.ToString());
+				return false;
 			}
 		}
 
