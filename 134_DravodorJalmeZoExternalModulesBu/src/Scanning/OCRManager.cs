@@ -95,18 +95,26 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Scanning
 		/// </summary>
 		public void EndOCR()
 		{
+			string resultFolderPath = null;
 			try
 			{
-				var resultFolderPath = TempFolder.CreateTempFolder("Dravodor-On-Line", DIR_OCR);
+				resultFolderPath = TempFolder.CreateTempFolder("Dravodor-On-Line", DIR_OCR);
 				var starter = new OCRStarter(_Session, _FolderPath, resultFolderPath,
 					_TesseractMode, _Format, _DestinationDocumentID);
 				starter.Perform();
-				// The result folder is deleted only on success; _Files is cleared in every case.
-				Directory.Delete(resultFolderPath, true);
+				// The input and result folders are deleted and _Files is cleared in every case.
 			}
 			finally
 			{
 				_Files.Clear();
+				if ((resultFolderPath != null) && Directory.Exists(resultFolderPath))
+				{
+					Directory.Delete(resultFolderPath, true);
+				}
+				if ((_FolderPath != null) && Directory.Exists(_FolderPath))
+				{
+					Directory.Delete(_FolderPath, true);
+				}
 			}
 		}
 	}
