@@ -108,21 +108,26 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Scanning
                 string sourceFolder = Path.GetDirectoryName(FileName);
                 string savePath = Dravodor.TemplateLibrary.IO.TempFolder.CreateTempFolder("DRAVODOR-On-Line", "SCAN");
 
-                OCRStarter ocr = new OCRStarter(Session, sourceFolder, savePath, TesseractEngine, Format, DestinationDocumentID);
-                // Perform runs inside Dispose, so disposing the stream blocks until recognition is
-                // done and any exception from it leaves Dispose.
-                ocr.Perform();
-
-                // Cleanup is best effort: a locked or already removed folder must not turn a
-                // finished recognition into an error.
                 try
                 {
-                    Directory.Delete(savePath, true);
-                    // The folder of the scanned file is removed as well, so it must hold nothing
-                    // else that is still needed.
-                    Directory.Delete(sourceFolder, true);
+                    OCRStarter ocr = new OCRStarter(Session, sourceFolder, savePath, TesseractEngine, Format, DestinationDocumentID);
+                    // Perform runs inside Dispose, so disposing the stream blocks until recognition is
+                    // done and any exception from it leaves Dispose.
+                    ocr.Perform();
                 }
-                catch (Exception) { }
+                finally
+                {
+                    // Cleanup is best effort: a locked or already removed folder must not turn a
+                    // finished recognition into an error.
+                    try
+                    {
+                        Directory.Delete(savePath, true);
+                        // The folder of the scanned file is removed as well, so it must hold nothing
+                        // else that is still needed.
+                        Directory.Delete(sourceFolder, true);
+                    }
+                    catch (Exception) { }
+                }
             }
         }
     }
