@@ -401,9 +401,13 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic
                     return;
                 }
 
-                // Second attempt after the rights change; an exception here falls to the outer
-                // catch and is dropped.
-                session.ObjectDataManager.DeleteObjects(entries);
+                // Second attempt after the rights change; an exception here is dropped.
+                try
+                {
+                    session.ObjectDataManager.DeleteObjects(entries);
+                }
+                catch (Exception)
+                { }
             }
             catch (Exception)
             { }
@@ -732,9 +736,9 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic
                 Disposable.TryDisposeAndClear(ref _RoutePointsFinishProcessor);
 
                 // The scripting controller is unadvised before either it or the concentrator is
-                // disposed. This call assumes the constructor reached the point where the
-                // concentrator was created.
-                _RouteEventConcentrator.Unadvise(_RoutesScriptingController);
+                // disposed. This call is skipped when the concentrator is not set.
+                if (_RouteEventConcentrator != null)
+                    _RouteEventConcentrator.Unadvise(_RoutesScriptingController);
 
                 Disposable.TryDisposeAndClear(ref _RoutesScriptingController);
                 Disposable.TryDisposeAndClear(ref _RoutesController);
