@@ -45,9 +45,9 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.ServerTasks.Tasks
 				return false;
 
 			bool automaticNumerators = properties[0].Value.GetbVal();
-			// The stored value is a Windows file time; it is converted to local time before being
+			// The stored value is a Windows file time; it is converted to UTC before being
 			// compared with the session clock.
-			DateTime dateUpdateNumerators = DateTime.FromFileTime(properties[1].Value.GettVal()).ToLocalTime();
+			DateTime dateUpdateNumerators = DateTime.FromFileTimeUtc(properties[1].Value.GettVal());
 
 			if (_Session.UTCTime >= dateUpdateNumerators && automaticNumerators)
 				return true;
