@@ -36,11 +36,10 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.UsersAndDepartments.Con
 
 		private void _GetFolders(DS.OID parentFolderID, DS.OID[] folderIDs, Dictionary<DS.OID, ContactFolderInternal> result)
 		{
-			// A subfolder list that is empty or absent throws, so a folder whose folder-contents
-			// property exists but is empty aborts the whole load.
+			// A subfolder list that is empty or absent ends the recursion for that folder.
 			if (folderIDs == null || folderIDs.Length == 0)
 			{
-				throw new ArgumentNullException("folderIDs");
+				return;
 			}
 			DS.ObjectProperty[][] properties = _Obj.GetProperties(folderIDs, _CONTACT_FOLDER_TAGS);
 			for (int i = 0; i < folderIDs.Length; i++)
