@@ -250,6 +250,8 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.WordTemplates
 		private StreamEx _FillTemplate(string documentFileName, OID templateFileObjectOID, string settingsFileName, OID settingsFileObjectOID, OID documentID, TPropertyTag containerTag, TableRestriction contentsRestriction, bool needRepack)
 		{
 			string tempPath = TempFolder.CreateTempFolder("Dravodor-On-Line", "WORD_TEMPLATE");
+			string tempExtractPath = string.Empty;
+			try {
 			string tempDocFilePath1 = Path.Combine(tempPath, Path.GetFileName(documentFileName));
 			if (!templateFileObjectOID.IsEmptyOrUnspecified()) {
 				using (FileStream fsDoc = File.OpenWrite(tempDocFilePath1))
@@ -501,7 +503,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.WordTemplates
 																	value += v;
 																}
 																else {
-																	value += string.Format("{0}: {1}", fs.Value.DisplayName, v);
+																	value += string.Format("{0}: {1}", SecurityElement.Escape(fs.Value.DisplayName), v);
 																}
 																if (num < ofss.Count) {
 																	value += "<w:br/>";
@@ -709,7 +711,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.WordTemplates
 																									onlyRunTdParentNode.ChildNodes[j].InnerXml = textStrs[0];
 																								}
 																							}
-																							for (int j = 1; j < onlyRunTdNodes.Count; j++) {
+																							for (int j = (onlyRunTdNodes[0].LocalName == "pPr" ? 1 : 0); j < onlyRunTdNodes.Count; j++) {
 																								tempRunTdNode.RemoveChild(onlyRunTdNodes[j]);
 																							}
 																							tempRunTdNode.AppendChild(onlyRunTdParentNode);
@@ -732,7 +734,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.WordTemplates
 																										}
 																									}
 
-																									for (int k = 1; k < cloneTdNodes.Count; k++) {
+																									for (int k = (cloneTdNodes[0].LocalName == "pPr" ? 1 : 0); k < cloneTdNodes.Count; k++) {
 																										clone.RemoveChild(cloneTdNodes[k]);
 																									}
 																									clone.AppendChild(cloneTdParentNode);
@@ -795,7 +797,6 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.WordTemplates
 			}
 
 			MemoryStream ms = new MemoryStream();
-			string tempExtractPath = string.Empty;
 			if (needRepack) {
 				tempExtractPath = TempFolder.CreateTempFolder("Dravodor-On-Line", "WORD_TEMPLATE");
 				using (ZipFile zip = new ZipFile(tempDocFilePath1)) {
@@ -845,6 +846,18 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.WordTemplates
 
 			ms.Seek(0, SeekOrigin.Begin);
 			return new StreamExWrapper(ms);
+			}
+			catch {
+				try {
+					Directory.Delete(tempPath, true);
+					if (!string.IsNullOrEmpty(tempExtractPath)) {
+						Directory.Delete(tempExtractPath, true);
+					}
+				}
+				catch {
+				}
+				throw;
+			}
 		}
 
 		private static bool _IsInsideFolder(string folder, string path)
