@@ -418,8 +418,11 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.SEV {
             // The loop below then runs over the result, and if an author list was given, the check
             // after the loop reports every listed user as missing.
             if (signRecIDs == null || signRecIDs.Length == 0)
+            {
                 if (digitalSignNotRequired)
                     return;
+                signRecIDs = new DS.OID[0];
+            }
 
             for (int i = 0; i < signRecIDs.Length; i++)
             {
