@@ -225,6 +225,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.SEV
         public OID ImportFromXML(Header document, OID parentID, TPropertyTag containerTag, OID newDocumentID, String senderAddress, out TypeHeader_BaseMsg_acknow acknowMode)
         {
             LastImportedMsg = document;
+            _LogList = null;
             acknowMode = TypeHeader_BaseMsg_acknow.DontSendNotifications;
             // Acknowledgement messages only update the acknowledged document. No new object is
             // created, and OID.Unspecified is returned.
@@ -1199,7 +1200,15 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.SEV
             {
                 // The inner export closes tmpStream when it disposes its writer. That must happen
                 // before the loader opens the same file.
-                header = ExportToXML(documentOID, tmpStream);
+                try
+                {
+                    header = ExportToXML(documentOID, tmpStream);
+                }
+                finally
+                {
+                    _TempFolder = null;
+                    _OptimizeMemoryUsageForFiles = false;
+                }
             }
             HeaderEcoMemoryLoader hl = new HeaderEcoMemoryLoader(tmpStepOneFileName);
             hl.UploadFilesFromDiskMode = true;
@@ -1785,7 +1794,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.SEV
                 {
                     DateTime signTime = DateTime.MinValue;
                     OID userID = ApplicationServer.Converters.OID.Unspecified;
-                    if (p[i][0].PropertyTag.IsEquals(DocumentSignature.Schema.Signature.Attributes.SignatureAuthor.Tag))
+                    if (p[i] != null && p[i][0].PropertyTag.IsEquals(DocumentSignature.Schema.Signature.Attributes.SignatureAuthor.Tag))
                     {
                         userID = p[i][0].Value.GetoidVal();
                     }
