@@ -115,6 +115,24 @@ public class SevMessageTests : IDisposable
 		Assert.Equal(new byte[] { 9, 8, 7 }, full.Document.DocTransfer[1].Value);
 	}
 
+	// A packet with a default namespace and a CDATA text is copied whole when its files are taken out.
+	[Fact]
+	public void PacketWithNamespaceAndCDataIsCopiedWhole()
+	{
+		string xml = MakeFile("ns.xml", System.Text.Encoding.UTF8.GetBytes("<?xml version=\"1.0\" encoding=\"utf-8\"?>"
+			+ "<Header xmlns=\"urn:sev\" xmlns:x=\"urn:x\" msg_id=\"M1\"><x:Note><![CDATA[a < b]]></x:Note>"
+			+ "<DocTransfer file_name=\"one.bin\" idnumber=\"F1\">AQID</DocTransfer></Header>"));
+
+		var unpack = new HeaderEcoMemoryLoader(xml);
+		unpack.Process();
+
+		var doc = new System.Xml.XmlDocument();
+		doc.Load(unpack.ResultXMLFileName);
+		Assert.Equal("urn:sev", doc.DocumentElement.NamespaceURI);
+		Assert.Equal("a < b", doc.DocumentElement["Note", "urn:x"].InnerText);
+		Assert.Equal(new byte[] { 1, 2, 3 }, File.ReadAllBytes(Path.Combine(_Dir, "one.bin")));
+	}
+
 	[Fact]
 	public void PuttingBackAFileThatIsNowhereFails()
 	{

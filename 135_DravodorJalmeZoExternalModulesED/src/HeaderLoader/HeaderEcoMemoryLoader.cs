@@ -243,7 +243,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.SEV.HeaderLoader
                     //Копирование элемента.
                     currentFileInfo = null;
                     currentNode = reader.Name;
-                    writer.WriteStartElement(currentNode);
+                    writer.WriteStartElement(reader.Prefix, reader.LocalName, reader.NamespaceURI);
 
                     var loadFileInfo = currentNode == DOCTRANSFER_NODE;
                     // Attributes must be copied before any content is written, and _CopyAttributes
@@ -294,11 +294,14 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.SEV.HeaderLoader
                       }
                     }
                     break;
-                  // These nodes are dropped from the copy, including comments, CDATA, whitespace
+                  case XmlNodeType.CDATA:
+                    if (currentNode != DOCTRANSFER_NODE)
+                      writer.WriteCData(reader.Value);
+                    break;
+                  // These nodes are dropped from the copy, including comments, whitespace
                   // and the XML declaration.
                   case XmlNodeType.None:
                   case XmlNodeType.Attribute:
-                  case XmlNodeType.CDATA:
                   case XmlNodeType.EntityReference:
                   case XmlNodeType.Entity:
                   case XmlNodeType.ProcessingInstruction:
@@ -505,7 +508,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.SEV.HeaderLoader
         }
 
 
-        writer.WriteAttributeString(name, value);
+        writer.WriteAttributeString(reader.Prefix, reader.LocalName, reader.NamespaceURI, value);
       }
       // Returns the reader to the element so IsEmptyElement and the next Read work from the
       // element node.
