@@ -124,6 +124,7 @@ namespace Dravodor.JalmeZo.DepartmentManagement.Plugin
             _SelectComboBoxItem(_DefaultRegistratorComboBox, ObjectHolder[_DefaultRegistratorDepartmentAttributeTag].Exists
                                                              ? ObjectHolder[_DefaultRegistratorDepartmentAttributeTag].OID
                                                              : ApplicationServer.ObjectDataManagment.Schema.Objects.UnspecifiedObjectOID);
+            _ChanceryDepartment.OnValueChanged -= _ChanceryDepartment_OnValueChanged;
             _ChanceryDepartment.Attribute = ObjectHolder[PropertyTags.Department_EDMS.CancelariaDepartment].Attribute;
             _ChanceryDepartment.FormManager = FormManager;
             _ChanceryDepartment.DictionaryOID = DepartmentDictionary.Folder.OID;
@@ -151,7 +152,8 @@ namespace Dravodor.JalmeZo.DepartmentManagement.Plugin
             // change.
             _ChanceryDepartment.OnValueChanged += _ChanceryDepartment_OnValueChanged;
 
-            _FindInDepartment.Attribute = ObjectHolder[PropertyTags.Department_EDMS.CancelariaDepartment].Attribute;
+            _FindInDepartment.OnValueChanged -= _FindInDepartment_OnValueChanged;
+            _FindInDepartment.Attribute = ObjectHolder[DepartmentSettings.Attributes.DepartmentToSearchForRelatedDocuments.Tag].Attribute;
             _FindInDepartment.FormManager = FormManager;
             _FindInDepartment.DictionaryOID = DepartmentDictionary.Folder.OID;
             _FindInDepartment.UseObjectModelForm = true;
