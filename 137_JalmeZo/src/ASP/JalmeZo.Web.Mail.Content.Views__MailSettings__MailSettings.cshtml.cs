@@ -135,7 +135,7 @@ WriteLiteral(" class=\"form-group labelLessWeight\"");
 
 WriteLiteral(">\n\t\t<label");
 
-WriteLiteral(" for=\"importanceSelect\"");
+WriteLiteral(" for=\"sensitivitySelect\"");
 
 WriteLiteral(" class=\"control-label\"");
 
