@@ -101,6 +101,9 @@ WriteLiteral("\n");
         }
     };
 
+    if (isModuleNotStartedText != null && isModuleNotStartedText.Value == true)
+        model.DontOpenObjects = true;
+
     string buttonUpID = model.PrefixID + "-buttonUpID";
     string buttonDownID = model.PrefixID + "-buttonDownID";
     
@@ -662,7 +665,9 @@ WriteLiteral("\").click(function (event) {\n\t\t\t\tevent.preventDefault();\r\n\
             
             #line default
             #line hidden
-WriteLiteral("').val();\r\n\r\n\t\t\t$.ajax({\r\n\t\t\t\ttype: \"POST\",\r\n\t\t\t\turl: \"/Mail/SetCurrentUserDefaultAddress\", \r\n\t\t\t\tdata: { \"addressOID\": addressOID },\r\n\t\t\t\tdataType: 'json',\r\n\t\t\t\tsuccess: function (data) {\r\n\t\t\t\t\tif (!data || !data.result) {\r\n\t\t\t\t\t\tif (data && data.errorMessage)\r\n\t\t\t\t\t\t\tShowException(title, data.errorMessage, data.exception);\r\n\t\t\t\t\t}\r\n\t\t\t\t\telse {\r\n\t\t\t\t\t\tdefaultAddressExist = true;\r\n\t\t\t\t\t}\r\n\t\t\t\t}\r\n\t\t\t});\r\n\t\t}\r\n\r\n\t\t$(\"#");
+WriteLiteral("').val();\r\n\r\n\t\t\t$.ajax({\r\n\t\t\t\ttype: \"POST\",\r\n\t\t\t\turl: \"/Mail/SetCurrentUserDefaultAddress\", \r\n\t\t\t\tdata: { \"addressOID\": addressOID },\r\n\t\t\t\tdataType: 'json',\r\n\t\t\t\tsuccess: function (data) {\r\n\t\t\t\t\tif (!data || !data.result) {\r\n\t\t\t\t\t\tif (data && data.errorMessage)\r\n\t\t\t\t\t\t\tShowException('");
+Write(Resource.DefaultAddress);
+WriteLiteral("', data.errorMessage, data.exception);\r\n\t\t\t\t\t}\r\n\t\t\t\t\telse {\r\n\t\t\t\t\t\tdefaultAddressExist = true;\r\n\t\t\t\t\t}\r\n\t\t\t\t}\r\n\t\t\t});\r\n\t\t}\r\n\r\n\t\t$(\"#");
 
             
             #line 194 "..\..\Views\Account\_Account.cshtml"
