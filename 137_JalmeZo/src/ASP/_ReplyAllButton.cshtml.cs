@@ -218,7 +218,7 @@ WriteLiteral("\");\r\n\t\t\t\treturn;\r\n\t\t\t}\r\n\t\t\tmailReplayAll(");
             
             #line default
             #line hidden
-WriteLiteral(" + \"[0]\", ");
+WriteLiteral("[0], ");
 
             
             #line 42 "..\..\Views\MessagingFolder\Buttons\_ReplyAllButton.cshtml"

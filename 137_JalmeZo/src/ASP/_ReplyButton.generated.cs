@@ -59,7 +59,7 @@ namespace ASP
             Write(Resource.OnlyOneAllowedToReply);
             WriteLiteral("\");\n\t\t\t\t\treturn;\n\t\t\t\t}\n\t\t\t\tmailReplay(");
             Write(Html.Raw(Model.SelectesOIDs));
-            WriteLiteral(" + \"[0]\", ");
+            WriteLiteral("[0], ");
             Write(js.ShowDocumentInNewWindow.ToString().ToLower());
             WriteLiteral(", $(this));\n\t\t\t});\n\n\t\t});\n\n\t</script>\n");
             WriteLiteral("\n");
