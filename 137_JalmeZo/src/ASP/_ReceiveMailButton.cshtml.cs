@@ -182,8 +182,10 @@ WriteLiteral("\' });\r\n\t\t$(\"#");
             #line hidden
 WriteLiteral("\").click(function (event) {\r\n\t\t\tevent.preventDefault();\r\n\r\n\t\t\t$.ajax({\r\n\t\t\t\ttype: \"POST\"," +
 "\r\n\t\t\t\turl: \"/Mail/ReceiveMail\",\r\n\t\t\t\tdataType: \'json\',\r\n\t\t\t\tsuccess: functi" +
-"on (data) {\r\n\t\t\t\t\tif (!data && !data.result) {\r\n\t\t\t\t\t\tif (data.errorMessage)\r\n\t\t\t" +
-"\t\t\tShowException(title, data.errorMessage, data.exception);\r\n\t\t\t\t\t}\r\n\t\t\t\t\tsetTimeo" +
+"on (data) {\r\n\t\t\t\t\tif (data && !data.result) {\r\n\t\t\t\t\t\tif (data.errorMessage)\r\n\t\t\t" +
+"\t\t\tShowException('");
+Write(Resource.ReceiveMail);
+WriteLiteral("', data.errorMessage, data.exception);\r\n\t\t\t\t\t}\r\n\t\t\t\t\tsetTimeo" +
 "ut( function () {$(\'#");
 
             
