@@ -1129,7 +1129,7 @@ WriteLiteral(";\r\n\r\n\t\t$checkBoxNeedAuthSmtp.prop(\'checked\', needAuth);\r\
 
             
             #line 208 "..\..\Views\Account\_ExternalInternetMailAddressControl.cshtml"
-Write(pop3ChannelType);
+Write(pop3ChannelType ?? 0);
 
 #line default
 #line hidden

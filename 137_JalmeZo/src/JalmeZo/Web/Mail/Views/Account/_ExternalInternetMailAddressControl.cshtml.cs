@@ -1059,7 +1059,7 @@ var smtpPasswordChangedID = hash + "-smtpPasswordChangedID";
 
             
             #line 289 "..\..\Mail\Views\Account\_ExternalInternetMailAddressControl.cshtml"
-      Write(pop3ChannelType);
+      Write(pop3ChannelType ?? 0);
 
             
             #line default
