@@ -527,8 +527,11 @@ namespace JalmeZo.Web.Mail.Controllers
 		[System.Web.Mvc.HttpPost]
 		public System.Web.Mvc.ActionResult CheckForDefaultSignature(string objectOID)
 		{
-			SignatureHelper signatureHelper = new SignatureHelper(SessionJalmeZo.OpenObject(OIDConverter.FromString(objectOID)));
-			return Json(signatureHelper.DefaultSignatureExist);
+			using (IObjectHolder objectHolder = SessionJalmeZo.OpenObject(OIDConverter.FromString(objectOID)))
+			{
+				SignatureHelper signatureHelper = new SignatureHelper(objectHolder);
+				return Json(signatureHelper.DefaultSignatureExist);
+			}
 		}
 
 		public System.Web.Mvc.ActionResult ShowSignatures(PartialContainerModel partialContainerModel)
@@ -839,13 +842,15 @@ namespace JalmeZo.Web.Mail.Controllers
 				IAttributeDescriptionHolder attributeHolder = rootObjectHolder[UserFoldersStorage.Attributes.Signatures.Tag].Attribute;
 				ICategoryDescriptionHolder objectCategoryHolder = SessionJalmeZo.CategoriesManager.GetCategories(new[] { Signature.Category.OID })[0];
 
-				IObjectHolder signatureObjectHolder = rootObjectHolder.CreateObject(attributeHolder, objectCategoryHolder);
-				if (signatureObjectHolder is IObjectHolderExtender)
-					((IObjectHolderExtender)signatureObjectHolder).AllowSavingToServer = false;
+				using (IObjectHolder signatureObjectHolder = rootObjectHolder.CreateObject(attributeHolder, objectCategoryHolder))
+				{
+					if (signatureObjectHolder is IObjectHolderExtender)
+						((IObjectHolderExtender)signatureObjectHolder).AllowSavingToServer = false;
 
-				signatureObjectHolder.SaveChanges();
+					signatureObjectHolder.SaveChanges();
 
-				return signatureObjectHolder.Id;
+					return signatureObjectHolder.Id;
+				}
 			}
 		}
 
@@ -859,7 +864,8 @@ namespace JalmeZo.Web.Mail.Controllers
 				OID categoryOid = OIDConverter.FromString(categoryOIDstring);
 				ICategoryDescriptionHolder internalAddressCategory = SessionJalmeZo.CategoriesManager.GetCategories(new[] { categoryOid })[0];
 
-				IObjectHolder addressObjectHolder = userObjectHolder.CreateObject(attributeHolder, internalAddressCategory);
+				using (IObjectHolder addressObjectHolder = userObjectHolder.CreateObject(attributeHolder, internalAddressCategory))
+				{
 
                 if (getDataFromCookies)
                 {
@@ -901,6 +907,7 @@ namespace JalmeZo.Web.Mail.Controllers
 					}
 
 					var securitySup = new InterfaceHolder<ISecuritySupplier>(SessionJalmeZo, "InternetMail transport", "Dravodor.JalmeZo.InternetMail.Transport.SecuritySupplier");
+					securitySup.Dispose();
 
 					
 					if (!string.IsNullOrEmpty(settings.POP3Login))
@@ -927,6 +934,7 @@ namespace JalmeZo.Web.Mail.Controllers
 				addressObjectHolder.SaveChanges();
 
 				return addressObjectHolder.Id;
+				}
 			}
 		}
 
@@ -947,7 +955,8 @@ namespace JalmeZo.Web.Mail.Controllers
 					objectHolder.SaveChanges();
 
 					bool somethingChanged = false;
-					var securitySup = new InterfaceHolder<ISecuritySupplier>(SessionJalmeZo, "InternetMail transport", "Dravodor.JalmeZo.InternetMail.Transport.SecuritySupplier");
+					using (var securitySup = new InterfaceHolder<ISecuritySupplier>(SessionJalmeZo, "InternetMail transport", "Dravodor.JalmeZo.InternetMail.Transport.SecuritySupplier"))
+					{
 					if (objectHolder[Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.Schema.Addreess.ExternalPop3Account.Attributes.Pop3Login.Tag].Exists)
 					{
 						using (var pwdChanger = securitySup.Interface.QueryExternalAccountPop3PwdSecurePropertyChanger(objectHolder.Id))
@@ -966,6 +975,7 @@ namespace JalmeZo.Web.Mail.Controllers
 						}
 
 						somethingChanged = true;
+					}
 					}
 
 					if (somethingChanged)
