@@ -311,7 +311,7 @@ namespace JalmeZo.Web.Mail.Models.Account
                 {
                     bool? AuthSameAsPOP3 = this._PartialFormModel.GetPartialPropertyBoolValue(ExternalMailAddressFormInfo.FormUniqueName, "AuthSameAsPOP3");
                     // Throws if NeedSMTPAuth is true but AuthSameAsPOP3 is absent. The outer catch
-                    // then skips every later field.
+                    // then rethrows and the save is abandoned.
                     if (AuthSameAsPOP3.Value)
                     {
                         OH[ExternalPop3Account.Attributes.SmtpAuthorizationSamePop3.Tag].BoolValue = AuthSameAsPOP3.Value;
@@ -358,11 +358,14 @@ namespace JalmeZo.Web.Mail.Models.Account
                 else
                 {
                     OH[ExternalPop3Account.Attributes.SmtpAuthType.Tag].DeleteValue();
+                    OH[ExternalPop3Account.Attributes.SmtpAuthorizationSamePop3.Tag].BoolValue = false;
+                    OH[ExternalPop3Account.Attributes.SmtpLogin.Tag].DeleteValue();
+                    OH[ExternalPop3Account.Attributes.SmtpPassword.Tag].DeleteValue();
                 }
 
 
-                // These .Value reads throw on a missing form value, which abandons the rest of the
-                // save block silently.
+                // These .Value reads throw on a missing form value, which abandons the save and
+                // the exception is rethrown.
                 int SMTPPort = this._PartialFormModel.GetPartialPropertyIntValue(ExternalMailAddressFormInfo.FormUniqueName, "SMTPPort").Value;
                 OH[ExternalPop3Account.Attributes.SmtpPort.Tag].IntValue = SMTPPort;
                 int? POP3Port = this._PartialFormModel.GetPartialPropertyIntValue(ExternalMailAddressFormInfo.FormUniqueName, "POP3Port");
@@ -403,6 +406,7 @@ namespace JalmeZo.Web.Mail.Models.Account
 
             catch
             {
+                throw;
             }
 
 
@@ -502,6 +506,7 @@ namespace JalmeZo.Web.Mail.Models.Account
             }
             catch
             {
+                throw;
             }
             finally
             {
