@@ -127,7 +127,7 @@ namespace JalmeZo.Web.Mail.Models.OutboundMessage.Buttons
 			get
 			{
 				return new string[] { 
-												"0x00260003"
+												"0x00360003"
 				};
 			}
 		}
