@@ -330,6 +330,8 @@ WriteLiteral("</div>\r\n\r\n");
 
         
         #line 118 "..\..\Views\Account\_Account.cshtml"
+if (isAdmin.HasValue && isAdmin.Value)
+    containerSettings.DontOpenObjects = true;
 Html.RenderPartial("~/Views/ObjectContainer/_ObjectContainerInternalControl.cshtml", containerSettings);
 
         
@@ -570,7 +572,7 @@ WriteLiteral("\").click(function (event) {\n\t\t\t\tevent.preventDefault();\r\n\
 WriteLiteral("\').val();\r\n\r\n\t\t\t$.ajax({\r\n\t\t\t\ttype: \"POST\",\r\n\t\t\t\turl: \"/Mail/SetCurrentUser" +
 "DefaultAddress\", \r\n\t\t\t\tdata: { \"addressOID\": addressOID },\r\n\t\t\t\tdataType: \'json" +
 "\',\r\n\t\t\t\tsuccess: function (data) {\r\n\t\t\t\t\tif (!data || !data.result) {\r\n\t\t\t\t\t\t" +
-"if (data && data.errorMessage)\r\n\t\t\t\t\t\t\tShowException(title, data.errorMessage, data.exce" +
+"if (data && data.errorMessage)\r\n\t\t\t\t\t\t\tShowException(\'" + HttpUtility.JavaScriptStringEncode(Resource.DefaultAddress) + "\', data.errorMessage, data.exce" +
 "ption);\r\n\t\t\t\t\t}\r\n\t\t\t\t\telse {\r\n\t\t\t\t\t\tdefaultAddressExist = true;\r\n\t\t\t\t\t}\r\n" +
 "\t\t\t\t}\r\n\t\t\t});\r\n\t\t}\r\n\r\n\t\t$(\"#");
 
