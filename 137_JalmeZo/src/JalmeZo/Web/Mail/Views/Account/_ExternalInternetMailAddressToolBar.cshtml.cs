@@ -159,7 +159,7 @@ WriteLiteral("\',\r\n\t\t\t\tdata: { accountOID: accountOID },\r\n\t\t\t\tdataTy
 
 			#line default
 			#line hidden
-WriteLiteral("\', \"alert-success\");\r\n\t\t\t\t\t\t}\r\n\t\t\t\t\t} else {\r\n\t\t\t\t\t\tshowTestResultDIV($testResultDIV, ErrorMessage, \"alert-danger\");\r\n\t\t\t\t\t}\r\n\r\n\t\t\t\t\thideProgress();\r\n\t\t\t\t}\r\n\t\t\t});\r\n\t\t}, 1000 * 1);\r\n\t}\r\n\r\n</script>\r\n");
+WriteLiteral("\', \"alert-success\");\r\n\t\t\t\t\t\t}\r\n\t\t\t\t\t} else {\r\n\t\t\t\t\t\tshowTestResultDIV($testResultDIV, ErrorMessage, \"alert-danger\");\r\n\t\t\t\t\t}\r\n\r\n\t\t\t\t\thideProgress();\r\n\t\t\t\t},\r\n\t\t\t\terror: function () {\r\n\t\t\t\t\tshowTestResultDIV($testResultDIV, ErrorMessage, \"alert-danger\");\r\n\t\t\t\t\thideProgress();\r\n\t\t\t\t}\r\n\t\t\t});\r\n\t\t}, 1000 * 1);\r\n\t}\r\n\r\n</script>\r\n");
 
 
 			#line 72 "..\..\Views\Account\_ExternalInternetMailAddressToolBar.cshtml"
