@@ -328,7 +328,7 @@ WriteLiteral("'),\r\n\t\t\t'endEdit',\r\n\t\t\tfunction (e, eventInfo) {\r\n\t\t
             
             #line default
             #line hidden
-WriteLiteral("').val()) == '') {\r\n\t\t\t\t\tevent.preventDefault();\r\n\r\n\t\t\t\t\tshowTestResultDIV($(\"#");
+WriteLiteral("').val()) == '') {\r\n\t\t\t\t\te.preventDefault();\r\n\r\n\t\t\t\t\tshowTestResultDIV($(\"#");
 
 
             
