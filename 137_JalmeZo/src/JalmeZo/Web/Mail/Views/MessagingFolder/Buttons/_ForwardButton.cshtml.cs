@@ -93,12 +93,12 @@ namespace JalmeZo.Web.Mail.Views.MessagingFolder.Buttons
 		
 		Write(Resource.OnlyOneAllowedToForward);
 		
-		WriteLiteral("\");\n\t\t\t\t\treturn;\n\t\t\t\t}\n\t\t\t\tmailForward(");
+		WriteLiteral("\");\n\t\t\t\t\treturn;\n\t\t\t\t}\n\t\t\t\tmailForward((");
 		
 		
 		Write(Html.Raw(Model.SelectesOIDs));
 		
-		WriteLiteral(" + \"[0]\", ");
+		WriteLiteral(")[0], ");
 		
 		
 		Write(webClientSettings.ShowDocumentInNewWindow.ToString().ToLower());

@@ -163,7 +163,7 @@ WriteLiteral("\");\n\t\t\t\t\treturn;\n\t\t\t\t}\n\t\t\t\tmailReplayAll(");
             
             #line default
             #line hidden
-WriteLiteral(" + \"[0]\", ");
+WriteLiteral("[0], ");
 
 
             
