@@ -82,8 +82,10 @@ namespace JalmeZo.Web.Mail.Views.MessagingFolder.Buttons
 		
 		WriteLiteral("\").click(function (event) {\r\n\t\t\tevent.preventDefault();\r\n\r\n\t\t\t$.ajax({\r\n\t" +
 		"\t\t\ttype: \"POST\",\r\n\t\t\t\turl: \"/Mail/ReceiveMail\",\r\n\t\t\t\tdataType: \'json\',\r\n\t\t\t" +
-		"\tsuccess: function (data) {\r\n\t\t\t\t\tif (!data && !data.result) {\r\n\t\t\t\t\t\tif (data" +
-		".errorMessage)\r\n\t\t\t\t\t\t\tShowException(title, data.errorMessage, data.exception);\r\n" +
+		"\tsuccess: function (data) {\r\n\t\t\t\t\tif (!data || !data.result) {\r\n\t\t\t\t\t\tif (data" +
+		" && data.errorMessage)\r\n\t\t\t\t\t\t\tShowException(");
+		WriteLiteral(HttpUtility.JavaScriptStringEncode(Resource.ReceiveMail, true));
+		WriteLiteral(", data.errorMessage, data.exception);\r\n" +
 		"\t\t\t\t\t}\r\n\t\t\t\t\tsetTimeout( function () {$(\'#");
 		
 		
