@@ -91,7 +91,8 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MSSQL.Configurator
 					ConnectionStringManagement.Parse(originalConnectionString);
 			}
 
-			connectionStringElements["Server"] = serverName;
+			if (serverName != null)
+				connectionStringElements["Server"] = serverName;
 
 			// Integrated security and SQL login exclude each other. Each branch removes the other
 			// mode's keys, so the compiled string never carries both.
@@ -158,6 +159,9 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MSSQL.Configurator
 					serverName = УправлениеСтрокойПодключения.ИмяЛокальногоСервера + "\\" + svcname[1];
 				}
 			}
+
+			foreach (var svc in services)
+				svc.Dispose();
 
 			return serverName;
 		} // _DetectLocalSQLServer
