@@ -118,7 +118,7 @@ WriteLiteral(">\r\n\n");
                     {
                         if (i != 0)
                         {
-Html.Raw("<span> &nbsp; </span>");
+Write(Html.Raw("<span> &nbsp; </span>"));
 
                         }
 
