@@ -44,7 +44,7 @@ Html.RenderPartial("~/Views/ObjectContainer/_PagedListItem.cshtml", pagedListIte
                 #line 95 "..\..\Views\ObjectContainer\PagedList.cshtml"
                 if (!lastItem)
                 {
-                    Html.Raw("<span> &nbsp; </span>");
+                    WriteLiteralTo(__razor_helper_writer, "<span> &nbsp; </span>");
                 }
 
                 
@@ -139,7 +139,7 @@ Html.RenderPartial("~/Views/ObjectContainer/_PagedListItem.cshtml", pagedListIte
                 {
             
             #line 103 "..\..\Views\ObjectContainer\PagedList.cshtml"
-       _RenderPagedListItem(pagedListItem, pageIndex == 1 ? PagedListItemType.Current : PagedListItemType.Number, 1, false);
+       Write(_RenderPagedListItem(pagedListItem, pageIndex == 1 ? PagedListItemType.Current : PagedListItemType.Number, 1, false));
 
             
             #line default
@@ -155,7 +155,7 @@ Html.RenderPartial("~/Views/ObjectContainer/_PagedListItem.cshtml", pagedListIte
             #line hidden
             
             #line 107 "..\..\Views\ObjectContainer\PagedList.cshtml"
-         _RenderPagedListItem(pagedListItem, PagedListItemType.Left, pageIndex - 1, false);
+         Write(_RenderPagedListItem(pagedListItem, PagedListItemType.Left, pageIndex - 1, false));
 
             
             #line default
@@ -171,7 +171,7 @@ Html.RenderPartial("~/Views/ObjectContainer/_PagedListItem.cshtml", pagedListIte
             #line hidden
             
             #line 111 "..\..\Views\ObjectContainer\PagedList.cshtml"
-         _RenderPagedListItem(pagedListItem, PagedListItemType.Current, pageIndex, false);
+         Write(_RenderPagedListItem(pagedListItem, PagedListItemType.Current, pageIndex, false));
 
             
             #line default
@@ -187,7 +187,7 @@ Html.RenderPartial("~/Views/ObjectContainer/_PagedListItem.cshtml", pagedListIte
             #line hidden
             
             #line 115 "..\..\Views\ObjectContainer\PagedList.cshtml"
-         _RenderPagedListItem(pagedListItem, PagedListItemType.Right, pageIndex + 1, false);
+         Write(_RenderPagedListItem(pagedListItem, PagedListItemType.Right, pageIndex + 1, false));
 
             
             #line default
@@ -201,7 +201,7 @@ Html.RenderPartial("~/Views/ObjectContainer/_PagedListItem.cshtml", pagedListIte
             #line hidden
             
             #line 117 "..\..\Views\ObjectContainer\PagedList.cshtml"
-       _RenderPagedListItem(pagedListItem, pageIndex == pageCount ? PagedListItemType.Current : PagedListItemType.Number, pageCount, true);
+       Write(_RenderPagedListItem(pagedListItem, pageIndex == pageCount ? PagedListItemType.Current : PagedListItemType.Number, pageCount, true));
 
             
             #line default
@@ -228,7 +228,7 @@ Html.RenderPartial("~/Views/ObjectContainer/_PagedListItem.cshtml", pagedListIte
             
             #line default
             #line hidden
-Html.Raw("<span> &nbsp; </span>");
+WriteLiteral("<span> &nbsp; </span>");
 
             
             #line 128 "..\..\Views\ObjectContainer\PagedList.cshtml"
@@ -255,7 +255,7 @@ Html.Raw("<span> &nbsp; </span>");
             
             #line default
             #line hidden
-Html.Raw("<span> &nbsp; </span>");
+WriteLiteral("<span> &nbsp; </span>");
 
             
             #line 138 "..\..\Views\ObjectContainer\PagedList.cshtml"
@@ -282,7 +282,7 @@ Html.Raw("<span> &nbsp; </span>");
             
             #line default
             #line hidden
-Html.Raw("<span> &nbsp; </span>");
+WriteLiteral("<span> &nbsp; </span>");
 
             
             #line 148 "..\..\Views\ObjectContainer\PagedList.cshtml"
@@ -313,7 +313,7 @@ Html.Raw("<span> &nbsp; </span>");
             
             #line default
             #line hidden
-Html.Raw("<span> &nbsp; </span>");
+WriteLiteral("<span> &nbsp; </span>");
 
             
             #line 166 "..\..\Views\ObjectContainer\PagedList.cshtml"
@@ -349,7 +349,7 @@ Html.Raw("<span> &nbsp; </span>");
     
                     if (pageIndex != pageCount)
                     {
-Html.Raw("<span> &nbsp; </span>");
+WriteLiteral("<span> &nbsp; </span>");
 
                         pagedListItem.Type = PagedListItemType.Right;
                         pagedListItem.PageIndex = pageIndex + 1;
