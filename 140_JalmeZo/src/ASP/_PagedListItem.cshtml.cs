@@ -79,9 +79,9 @@ WriteLiteral(" ");
 #line default
 #line hidden
 #line 7 "..\..\Views\ObjectContainer\_PagedListItem.cshtml"
-                                                                            Write( Model.Type == PagedListItemType.Number ?
+                                                                            Write(Html.Raw( Model.Type == PagedListItemType.Number ?
 		"data-pagenumber='" + Model.PageIndex.ToString() + "'":
-		string.Empty);
+		string.Empty));
 
 #line default
 #line hidden
