@@ -23,9 +23,9 @@ namespace JalmeZo.Web.ObjectContainer.Extenders
 			string uniqueId = "selectCheckbox-" + easyContainerRowSettings.Index.ToString();
 			StringBuilder stringBuilder = new StringBuilder();
 			_AppendEasyContainerCellDynamicDivStart(stringBuilder, null);
-			// SingleSelect swaps the checkbox for a radio button, but no name attribute is set on
-			// the input.
-			stringBuilder.AppendFormat("<input class='SelectedRowCheckBox' type='{0}' id='{1}' />", easyContainerRowSettings.SingleSelect ? "radio" : "checkbox", uniqueId);
+			// SingleSelect swaps the checkbox for a radio button that shares one name with the
+			// other rows, so only one row can be selected.
+			stringBuilder.AppendFormat("<input class='SelectedRowCheckBox' type='{0}' id='{1}' {2}/>", easyContainerRowSettings.SingleSelect ? "radio" : "checkbox", uniqueId, easyContainerRowSettings.SingleSelect ? "name='SelectedRowRadio' " : string.Empty);
 			_AppendEasyContainerCellDivEnd(stringBuilder);
 
 			return MvcHtmlString.Create(stringBuilder.ToString());
