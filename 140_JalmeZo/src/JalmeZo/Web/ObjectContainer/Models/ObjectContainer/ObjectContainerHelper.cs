@@ -259,7 +259,14 @@ namespace JalmeZo.Web.ObjectContainer.Models.ObjectContainer
             if (containerAttributeHolder.AttributeDescription != null && !containerAttributeHolder.AttributeDescription.DictionaryOID.IsEmptyOrUnspecified())
                 dictionaryHolder = objectHolder.Session.OpenObject(containerAttributeHolder.AttributeDescription.DictionaryOID);
 
-            return Dravodor.JalmeZo.ObjectModel.Data.ObjectContainerHelper.GetAvailableCategoriesForCreate(objectHolder, dictionaryHolder, containerAttributeHolder) != null;
+            try
+            {
+                return Dravodor.JalmeZo.ObjectModel.Data.ObjectContainerHelper.GetAvailableCategoriesForCreate(objectHolder, dictionaryHolder, containerAttributeHolder) != null;
+            }
+            finally
+            {
+                Disposable.TryDisposeAndClear(ref dictionaryHolder);
+            }
         }
 
         public static bool IsContainerByObjectReferences(IObjectHolder objectHolder, OID categoryOID, TPropertyTag containerTag)
@@ -425,7 +432,7 @@ namespace JalmeZo.Web.ObjectContainer.Models.ObjectContainer
                 previousPageIndex = pageIndex - 1;
                 pageIndex = previousPageIndex;
             }
-            while (previousPageIndex > 1 && count <= result);
+            while (previousPageIndex > 0 && count <= result);
 
             pageIndexCorrect = pageIndex + 1;
 
@@ -607,6 +614,7 @@ namespace JalmeZo.Web.ObjectContainer.Models.ObjectContainer
             CurrentPageIndex = currentPageIndex;
 
             var rows = new List<ObjectContainerRowSettings>();
+            Rows = rows.ToArray();
             // At most one page of rows is queried.
             if (count > rowCount)
                 count = rowCount;
