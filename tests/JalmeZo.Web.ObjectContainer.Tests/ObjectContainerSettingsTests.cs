@@ -56,5 +56,16 @@ namespace JalmeZo.Web.ObjectContainer.Tests
             var only = Assert.Single(parts);
             Assert.Null(((DS.TableRestriction)only).Restriction);
         }
+
+        [Fact]
+        public void ViewsData_ViewNameWithBackslashStaysInsideTheQuotedLiteral()
+        {
+            var settings = new ObjectContainerSettings
+            {
+                ColumnSettings = new[] { new ObjectContainerColumnSettings { DisplayName = @"Reports\", ViewObjectOID = "V1", UserView = true } },
+            };
+
+            Assert.Equal(@"[{ name:'Reports\\', id:'V1', userView: true }]", settings.ViewsData);
+        }
     }
 }

@@ -80,7 +80,7 @@ namespace JalmeZo.Web.ObjectContainer.Models.ObjectContainer
                     // The display name is HTML-encoded, but the view OID is inserted into the
                     // quoted literal as it stands.
                     sb.AppendFormat("name:'{0}', id:'{1}', userView: {2}",
-                        HttpUtility.HtmlEncode(columnSetting.DisplayName),
+                        HttpUtility.JavaScriptStringEncode(HttpUtility.HtmlEncode(columnSetting.DisplayName)),
                         columnSetting.ViewObjectOID,
                         columnSetting.UserView.ToJSBoolean());
                     sb.Append(" }");
