@@ -155,6 +155,7 @@ namespace JalmeZo.Web.ObjectContainer.Models.ObjectContainer.View
       {
         try
         {
+          ICategoryDescriptionHolder category = CustomizeViewFormHelper.GetCategoryFromFieldSetting(_JalmeZoSession, fld);
           bool flag;
           // An attribute is appended to the ordered list only once, so duplicate columns do not
           // produce duplicate fields.
@@ -166,7 +167,6 @@ namespace JalmeZo.Web.ObjectContainer.Models.ObjectContainer.View
           LoadedAttributes2[fld.Attribute] = true;
           LoadedAttributesToField[fld.Attribute] = fld;
 
-          ICategoryDescriptionHolder category = CustomizeViewFormHelper.GetCategoryFromFieldSetting(_JalmeZoSession, fld);
           CategoriesOIDsToShow[category.Id] = true;
           // Must run after the column's own attribute is set to true, because _AddAttributes only
           // adds missing keys and would otherwise leave it false.
@@ -320,7 +320,7 @@ namespace JalmeZo.Web.ObjectContainer.Models.ObjectContainer.View
     /// </summary>
     public void SaveChanges()
     {
-      if (_ViewPartialFormSettings == null || _ViewInformation == null)
+      if (_ViewPartialFormSettings == null || _ViewInformation == null || _ViewPartialFormSettings.Fields == null)
         return;
 
       var categories = _GetCategoriesInformation();
