@@ -186,6 +186,7 @@ WriteLiteral("\');\n\n\t\t</script>\r\n");
             #line hidden
             
             #line 37 "..\..\EasyContainer\_EasyContainerColumns.cshtml"
+	if(Model.Columns != null)
 	foreach(EasyColumnSettings column in Model.Columns)
 	{
 		
