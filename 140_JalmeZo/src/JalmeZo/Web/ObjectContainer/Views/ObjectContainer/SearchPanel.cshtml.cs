@@ -475,7 +475,7 @@ WriteLiteral("\"/>\r\n\t\t\t</button>\r\n\t\t</div>\r\n\t\t\r\n\t\t<div class=\"
 
             
             #line 145 "..\..\Views\ObjectContainer\SearchPanel.cshtml"
-                                                                   Write(Resource.Search);
+                                                                   Write(Resource.SearchInSubfolder);
 
             
             #line default
@@ -538,9 +538,11 @@ WriteLiteral("\n\t$(function () {\n\t\tif (window.navigator.msPointerEnabled) {\
             
             #line default
             #line hidden
-WriteLiteral("\');\n\t\tvar $firstLi = $(\'ul.simpleSearch li\').first();\n\t\t$selectSearchType.data(\'value\', $firstLi.data(\'value\'));\n" +
+WriteLiteral("\');\n\t\tvar $typeList = $(\'#");
+Write(typeSelectControlulID);
+WriteLiteral("\');\n\t\tvar $firstLi = $typeList.find(\'li\').first();\n\t\t$selectSearchType.data(\'value\', $firstLi.data(\'value\'));\n" +
 "\t\t$selectSearchType.text($firstLi.text());\n\t\t$selectSearchType.append(\' <span class=\"caret\"></span>\');\n\n" +
-"\t\t$(\'ul.simpleSearch li\').click(function(event){\n\t\t\tevent.preventDefault();\n\t\t\t$selectSearchType.text($(this).text());\n" +
+"\t\t$typeList.find(\'li\').click(function(event){\n\t\t\tevent.preventDefault();\n\t\t\t$selectSearchType.text($(this).text());\n" +
 "\t\t\t$selectSearchType.append(\' <span class=\"caret\"></span>\');\n\t\t});\n\t});\n\n\t$.simpleSearchManager({\n\t\tSearchButtonID: \'#");
 
             
