@@ -596,7 +596,7 @@ WriteLiteral(",\r\n\t\t\t\t\tcontainerID: \'#objectContainer\',\r\n" +
             #line hidden
 WriteLiteral("\'\r\n\t\t\t\t});\n\n\t\t\t\tobjectFormEditManager.showObject();\n\n\t\t\t\tif (!readed) {\n\t\t\t\t" +
 	"\tsetReadingFlags(oid, true, function (){\n\t\t\t\t\t\tif(showDocumentInNewWindow)\n\t\t\t" +
-	"\t\t\t\tsetTimeout(ReloadGrid(currentPageIndex, ");
+	"\t\t\t\tsetTimeout(function () { ReloadGrid(currentPageIndex, ");
 
 
 
@@ -629,7 +629,7 @@ WriteLiteral("\", \"");
             
             #line default
             #line hidden
-WriteLiteral("\"), 1000);\n\t\t\t\t\t});\n\n\t\t\t\t\trefreshReadChildrenState(\'");
+WriteLiteral("\"); }, 1000);\n\t\t\t\t\t});\n\n\t\t\t\t\trefreshReadChildrenState(\'");
 
 
 
