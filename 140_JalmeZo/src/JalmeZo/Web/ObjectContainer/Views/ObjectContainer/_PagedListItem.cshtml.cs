@@ -89,7 +89,7 @@ WriteLiteral(" pagination-item\" ");
 
             
             #line 9 "..\..\Views\ObjectContainer\_PagedListItem.cshtml"
-                                                                 Write(Model.Type == PagedListItemType.Number ? "data-pagenumber='" + Model.PageIndex + "'" : String.Empty);
+                                                                 Write(Html.Raw(Model.Type == PagedListItemType.Number ? "data-pagenumber='" + Model.PageIndex + "'" : String.Empty));
 
             
             #line default
