@@ -55,7 +55,9 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MSSQL
 
             for (int i = 0; i < objectOIDs.Length; i++)
             {
-                int id = oidToId[objectOIDs[i]];
+                int id;
+                if (!oidToId.TryGetValue(objectOIDs[i], out id))
+                    continue;
 
                 // A negative id means the OID was not found. Removing it from the map keeps it out
                 // of the IN list, and its output slot stays null.
@@ -563,6 +565,9 @@ destinationId, sourceId, exclude);
                 // exact-length array.
                 if (oidsBuffer.Length != count)
                     oidsBuffer = new OID[count];
+
+                if (propertiesBuffer != null && propertiesBuffer.Length != count)
+                    propertiesBuffer = new UserProperty[count][];
 
                 Array.Copy(objectOIDs, offset, oidsBuffer, 0, count);
 
