@@ -239,6 +239,7 @@ internal partial class Connection : IConnection, IDisposable, IDataAccess, Trans
         for (int i = 0; i < objectOIDs.Length; i++)
         {
             ObjectDataManagment.UserPropertyTag[] tags = userPropertyTags[i];
+            objsFromCacheData[objectOIDs[i]] = -2;
             if (tags != null)
             {
                 // One dictionary resolves both object OIDs and user OIDs in a single round trip.
