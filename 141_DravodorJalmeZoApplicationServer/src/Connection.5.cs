@@ -49,10 +49,10 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MSSQL
                 result[iReqObj] = new DS.ObjectProperty[userPropertyTags[iReqObj].Length];
 
                 List<int> requestedIndexes;
-                // Queries are built only on the first occurrence of an object ID. A later request
-                // for the same object only adds its request position here, so one set of returned
-                // rows fills every position that asked for that object.
-                if (!objectOIDIDsToRequestedIndexes.TryGetValue(objectOIDID, out requestedIndexes))
+                // Queries for an object ID cover the tags of all its requests, and a tag already
+                // queried is not repeated. Each request position is recorded, and returned rows
+                // fill the slots of every position that asked for that tag.
+                bool isFirstRequestForObject = !objectOIDIDsToRequestedIndexes.TryGetValue(objectOIDID, out requestedIndexes);
                 {
                     Dictionary<int, List<int>> objectOIDIDPropertyToRequestedIndexes;
                     if (!objectOIDIDToPropertyToRequestedIndexes.TryGetValue(objectOIDID, out objectOIDIDPropertyToRequestedIndexes))
@@ -129,7 +129,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MSSQL
                         {
                             table = TryMapPropertyTagTypeToProcedurePrefix(kvp.Key);
                         }
-                        if (!string.IsNullOrEmpty(table))
+                        if (!string.IsNullOrEmpty(table) && kvp.Value.Length != 0)
                         {
                             string filterByUser = string.Empty;
                             // The 0x8000 bit marks per-user values, so only rows belonging to the
@@ -143,8 +143,11 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MSSQL
                             sbCommand.AppendLine(string.Format(@"SELECT TDATA.OBJECTS_ID, TDATA.TAGID, {0} FROM {1} TDATA WITH(NOLOCK) WHERE TDATA.OBJECTS_ID IN ({2}) AND TDATA.TAGID IN ({3}) {4} ", new Object[] { objectsColumn, table, objectOIDID, kvp.Value.ToString(), filterByUser }));
                         }
                     }
-                    requestedIndexes = new List<int>();
-                    objectOIDIDsToRequestedIndexes.Add(objectOIDID, requestedIndexes);
+                    if (isFirstRequestForObject)
+                    {
+                        requestedIndexes = new List<int>();
+                        objectOIDIDsToRequestedIndexes.Add(objectOIDID, requestedIndexes);
+                    }
                 }
                 requestedIndexes.Add(iReqObj);
 
@@ -200,9 +203,21 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MSSQL
                             {
                                 // The object ID and tag ID of a row lead back to all request
                                 // positions for that object and the tag's slots within them.
-                                List<int> indexes = objectOIDIDsToRequestedIndexes[kvpObjectOIDToProperties.Key];
-                                List<int> requestedIndexes = objectOIDIDToPropertyToRequestedIndexes[kvpObjectOIDToProperties.Key][kvpPropertyToValue.Key];
-                                _FillObjectProperties(indexes, requestedIndexes, kvpPropertyToValue.Key, siteComplex, kvpPropertyToValue.Value, ref result);
+                                foreach (int iReq in objectOIDIDsToRequestedIndexes[kvpObjectOIDToProperties.Key])
+                                {
+                                    List<int> requestedIndexes = new List<int>();
+                                    for (int slot = 0; slot < userPropertyTags[iReq].Length; ++slot)
+                                    {
+                                        if (PropertyTag.ToInt32(userPropertyTags[iReq][slot].Tag) == kvpPropertyToValue.Key)
+                                        {
+                                            requestedIndexes.Add(slot);
+                                        }
+                                    }
+                                    if (requestedIndexes.Count != 0)
+                                    {
+                                        _FillObjectProperties(new List<int> { iReq }, requestedIndexes, kvpPropertyToValue.Key, siteComplex, kvpPropertyToValue.Value, ref result);
+                                    }
+                                }
                             }
                         }
                     } while (reader.NextResult());
@@ -595,6 +610,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MSSQL
             Dictionary<DS.OID, int> oidToID = ResolveOIDs(allOIDs);
 
 		    StringBuilder sb = new StringBuilder();
+		    Dictionary<int, object>[] sourceOIDIDsToRemove = new Dictionary<int, object>[sourceParentObjects.Length];
 		    //TSkip 2
 		    Dictionary<DS.OID, Dictionary<DS.TPropertyTag, Dictionary<DS.OID, object>>> refOIDsWithTagToPresents = new Dictionary<DS.OID, Dictionary<DS.TPropertyTag, Dictionary<DS.OID, object>>>(Converters.OID.EqualityComparer.Instance);
 		    for (int i = 0; i < sourceParentObjects.Length; ++i)
@@ -655,12 +671,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MSSQL
 
                 if (oidIDsInSourceToReRemove.Count != 0)
                 {
-                    // The moved IDs are integers joined into the IN list of a single DELETE for
-                    // this source parent and tag.
-                    string deleteSet = _IntsToString(Sets.GetKeyArray(oidIDsInSourceToReRemove));
-                    //This doesn't cause SQL Injection ONLY IF all parameters are integers.
-                    sb.AppendFormat("DELETE FROM RELATION_DATA WHERE OBJECTS_ID = {0} AND TAGID = {1} AND VALUE IN ({2});", oidID, tag, deleteSet);
-                    sb.AppendLine();
+                    sourceOIDIDsToRemove[i] = oidIDsInSourceToReRemove;
                 }
             }
 
@@ -686,7 +697,54 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MSSQL
             {
                 // The destination references are added before the source DELETE batch below is
                 // executed.
-                AddObjectReferences(refDestinationOidsToAdd.ToArray(), refDestinationToPropsToAdd.ToArray(), refOidsAccosicatedWitDestTagsToAdd.ToArray());
+                ObjectModificationResult2[] addResults = AddObjectReferences(refDestinationOidsToAdd.ToArray(), refDestinationToPropsToAdd.ToArray(), refOidsAccosicatedWitDestTagsToAdd.ToArray());
+                for (int d = 0; d < addResults.Length; ++d)
+                {
+                    DS.TPropertyTag[] addedTags = refDestinationToPropsToAdd[d];
+                    for (int t = 0; t < addedTags.Length; ++t)
+                    {
+                        DS.OID[] addedOIDs = refOidsAccosicatedWitDestTagsToAdd[d][t];
+                        for (int r = 0; r < addedOIDs.Length; ++r)
+                        {
+                            PropertyResult addResult = addResults[d].PropertyResultsArray[t][r];
+                            // A rejected reference keeps its add result as the value, so its
+                            // source reference is not deleted.
+                            if (addResult != PropertyResult.NoError && addResult != PropertyResult.AlreadyExist)
+                            {
+                                refOIDsWithTagToPresents[refDestinationOidsToAdd[d]][addedTags[t]][addedOIDs[r]] = addResult;
+                            }
+                        }
+                    }
+                }
+            }
+            for (int i = 0; i < sourceParentObjects.Length; ++i)
+            {
+                Dictionary<int, object> oidIDsInSourceToReRemove = sourceOIDIDsToRemove[i];
+                if (oidIDsInSourceToReRemove == null)
+                {
+                    continue;
+                }
+                Dictionary<DS.OID, object> destinationRefs = refOIDsWithTagToPresents[destinationParentObjects[i]][destinationContainerTags[i]];
+                for (int j = 0; j < objectsToMoveArray[i].Length; ++j)
+                {
+                    object addFailure;
+                    if (destinationRefs.TryGetValue(objectsToMoveArray[i][j], out addFailure) && addFailure != null)
+                    {
+                        result[i].PropertyResults[j] = (PropertyResult)addFailure;
+                        oidIDsInSourceToReRemove.Remove(oidToID[objectsToMoveArray[i][j]]);
+                    }
+                }
+                if (oidIDsInSourceToReRemove.Count != 0)
+                {
+                    int oidID = oidToID[sourceParentObjects[i]];
+                    int tag = Converters.PropertyTag.ToInt32(sourceContainerTags[i]);
+                    // The moved IDs are integers joined into the IN list of a single DELETE for
+                    // this source parent and tag.
+                    string deleteSet = _IntsToString(Sets.GetKeyArray(oidIDsInSourceToReRemove));
+                    //This doesn't cause SQL Injection ONLY IF all parameters are integers.
+                    sb.AppendFormat("DELETE FROM RELATION_DATA WHERE OBJECTS_ID = {0} AND TAGID = {1} AND VALUE IN ({2});", oidID, tag, deleteSet);
+                    sb.AppendLine();
+                }
             }
             if (sb.Length != 0)
             {
