@@ -441,10 +441,21 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MySQL
 				{
 					return;
 				}
+				var previousUserOID = _UserOID;
+				var previousUserOIDID = _UserOIDID;
 				_UserOID = value;
 				// Each change of user resolves the new ID with a query and throws if that user has
 				// no object.
-				SetUserOIDID();
+				try
+				{
+					SetUserOIDID();
+				}
+				catch
+				{
+					_UserOID = previousUserOID;
+					_UserOIDID = previousUserOIDID;
+					throw;
+				}
 			}
 		}
 

@@ -106,8 +106,17 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MSSQL
                 if (OID.Equals(this._UserOID, value))
                     return;
 
+                var previousUserOID = this._UserOID;
+                var previousUserOIDID = this._UserOIDID;
                 this._UserOID = value;
-                this.SetUserOIDID();
+                try {
+                    this.SetUserOIDID();
+                }
+                catch {
+                    this._UserOID = previousUserOID;
+                    this._UserOIDID = previousUserOIDID;
+                    throw;
+                }
             }
         }
 
@@ -260,8 +269,8 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MSSQL
 
             for (int i = 0; i < objectOIDs.Length; ++i)
             {
-                int objectsId = oObjectsID[objectOIDs[i]];
-                if (objectsId < 0) { oObjectsID.Remove(objectOIDs[i]); continue; }
+                int objectsId;
+                if (!oObjectsID.TryGetValue(objectOIDs[i], out objectsId) || objectsId < 0) { oObjectsID.Remove(objectOIDs[i]); continue; }
 
                 List<int> positions;
                 if (!oidPositions.TryGetValue(objectsId, out positions))
@@ -523,7 +532,14 @@ IDs);
             this._DatabaseConnection.Open();
             this._DatabaseConnection.Disposed += new EventHandler(this._DatabaseConnection_Disposed);
 
-            this.SetUserOIDID();
+            try {
+                this.SetUserOIDID();
+            }
+            catch {
+                this._DatabaseConnection.Dispose();
+                this._DatabaseConnection = null;
+                throw;
+            }
         }
         #endregion
 
