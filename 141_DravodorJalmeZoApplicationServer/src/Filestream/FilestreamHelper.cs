@@ -316,7 +316,10 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MSSQL.Filestream
                         cmd.ExecuteNonQuery();
                     }
                 }
-                catch { }
+                catch
+                {
+                    throw;
+                }
                 finally
                 {
                     if (isClose)
@@ -388,39 +391,46 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MSSQL.Filestream
                     // chunk 20.
                     TraceSources.Main.Instance.TraceInformation(String.Format(Resource.ProcessingRecords, i + 1, recordsCount, chunk == 1 ? Resource.ForRecordsMore100MB : Resource.ForRecordsLeast100MB));
                     
-                    using (SqlCommand cmd = new SqlCommand())
+                    using (var transaction = _SqlConnection.BeginTransaction())
                     {
-                        cmd.Connection = _SqlConnection;
-                        cmd.CommandType = CommandType.Text;
-                        // The target table assigns its own identity ID, so source ids are not
-                        // kept.
-                        cmd.CommandText = String.Format(@"INSERT INTO {0} (OBJECTS_ID, TAGID, OBJECTS_USER_ID, VALUE, VALUE_TYPE)
+                        using (SqlCommand cmd = new SqlCommand())
+                        {
+                            cmd.Connection = _SqlConnection;
+                            cmd.CommandType = CommandType.Text;
+                            // The target table assigns its own identity ID, so source ids are not
+                            // kept.
+                            cmd.CommandText = String.Format(@"INSERT INTO {0} (OBJECTS_ID, TAGID, OBJECTS_USER_ID, VALUE, VALUE_TYPE)
 							  SELECT TOP {1} OBJECTS_ID, TAGID, OBJECTS_USER_ID, VALUE, VALUE_TYPE FROM {2} {3} ORDER BY id", 
 							  tableNameTo, chunk, tableNameFrom, filter);
-                        Connection.PrepareCommand(cmd);
-                        cmd.ExecuteNonQuery();
-                    }
-
-                    var ids = new StringBuilder();
-                    for (int j = 0; j < idList.Count; j++)
-                    {
-                        if (ids.Length != 0)
-                        {
-                            ids.Append(",");
+                            Connection.PrepareCommand(cmd);
+                            cmd.Transaction = transaction;
+                            cmd.ExecuteNonQuery();
                         }
-                        ids.Append(idList[j]);
-                    }
 
-                    using (SqlCommand cmd = new SqlCommand())
-                    {
-                        cmd.Connection = _SqlConnection;
-                        cmd.CommandType = CommandType.Text;
-                        // Deletes only the ids read in this batch; if the INSERT throws, nothing
-                        // is deleted and the batch stays in the source.
-                        cmd.CommandText = String.Format(@"DELETE FROM {0} ", tableNameFrom) +
-                            "WHERE id IN (" + ids.ToString() + ") ";
-                        Connection.PrepareCommand(cmd);
-                        cmd.ExecuteNonQuery();
+                        var ids = new StringBuilder();
+                        for (int j = 0; j < idList.Count; j++)
+                        {
+                            if (ids.Length != 0)
+                            {
+                                ids.Append(",");
+                            }
+                            ids.Append(idList[j]);
+                        }
+
+                        using (SqlCommand cmd = new SqlCommand())
+                        {
+                            cmd.Connection = _SqlConnection;
+                            cmd.CommandType = CommandType.Text;
+                            // Deletes only the ids read in this batch; if the INSERT throws, nothing
+                            // is deleted and the batch stays in the source.
+                            cmd.CommandText = String.Format(@"DELETE FROM {0} ", tableNameFrom) +
+                                "WHERE id IN (" + ids.ToString() + ") ";
+                            Connection.PrepareCommand(cmd);
+                            cmd.Transaction = transaction;
+                            cmd.ExecuteNonQuery();
+                        }
+
+                        transaction.Commit();
                     }
 
                     i += chunk;
