@@ -328,10 +328,13 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MSSQL.Schema
                         }
                     }
                 }
-                catch{}
+                catch (Exception exception)
+                {
+                    TraceSources.Main.Instance.TraceError(exception.ToString());
+                    return lcid;
+                }
 
-				// If sys.fulltext_languages cannot be read, the set stays empty and the result is
-				// 0.
+				// If sys.fulltext_languages cannot be read, the requested lcid is kept.
 				if (listLcid.ContainsKey(lcid))
                     return lcid;
 
