@@ -77,7 +77,7 @@ namespace Dravodor.FAB.NorleDex.Contact
                string DepartmentLocationString = String.Empty;
                // A contact with no property row still gets an entry, with an empty e-mail, hash 0
                // and an empty location.
-               if (allProps[i] != null)
+               if (i < allProps.Length && allProps[i] != null)
                {
                   // Each value is taken only when its type matches the tag's type, so a missing or
                   // error value keeps the default.
