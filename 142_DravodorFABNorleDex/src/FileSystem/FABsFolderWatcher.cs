@@ -74,7 +74,9 @@ namespace Dravodor.FAB.NorleDex.FileSystem
 
       // Re-initializing drops the previous watchers and timer first, so events are never attached
       // twice.
+      bool wasInitializing = _IsInitializing;
       Shutdown();
+      _IsInitializing = wasInitializing;
 
       _FileSystemOperationTimer = new System.Threading.Timer(_OnTimer);
       // The timer is created disarmed; only file events or a pending rerun start it.
@@ -238,14 +240,21 @@ namespace Dravodor.FAB.NorleDex.FileSystem
 
         foreach (var fileSystemOperation in fileSystemOperations)
         {
-          switch (fileSystemOperation.Operation)
+          try
           {
-            case FileSystemOperation.FileSystemOperationEnum.Deleted:
-              _FABsFolderSynchronizer.RemoveFAB(fileSystemOperation.FullPath);
-              break;
-            case FileSystemOperation.FileSystemOperationEnum.Changed:
-              _FABsFolderSynchronizer.SynchronizeFAB(fileSystemOperation.FullPath);
-              break;
+            switch (fileSystemOperation.Operation)
+            {
+              case FileSystemOperation.FileSystemOperationEnum.Deleted:
+                _FABsFolderSynchronizer.RemoveFAB(fileSystemOperation.FullPath);
+                break;
+              case FileSystemOperation.FileSystemOperationEnum.Changed:
+                _FABsFolderSynchronizer.SynchronizeFAB(fileSystemOperation.FullPath);
+                break;
+            }
+          }
+          catch (Exception err)
+          {
+            Trace.WriteLine(err.ToString());
           }
         }
         _Trace.TraceInformation("FABsFolderWatcher._OnTimer - done");
@@ -269,9 +278,9 @@ namespace Dravodor.FAB.NorleDex.FileSystem
     void _FileSystemWatcher_Renamed(object sender, RenamedEventArgs e)
     {
       // A rename is split into a delete of the old name and a change of the new one; each side
-      // counts only if it ends in .fab. CompareTo is culture-sensitive and case-sensitive, so
-      // ".FAB" does not match.
-      if (Path.GetExtension(e.OldFullPath).CompareTo(_FAB_EXT) == 0)
+      // counts only if it ends in .fab. The comparison is ordinal and ignores case, so
+      // ".FAB" matches too.
+      if (string.Compare(Path.GetExtension(e.OldFullPath), _FAB_EXT, StringComparison.OrdinalIgnoreCase) == 0)
       {
         lock (_PendingFileSystemOperations)
         {
@@ -283,7 +292,7 @@ namespace Dravodor.FAB.NorleDex.FileSystem
         }
       }
 
-      if (Path.GetExtension(e.FullPath).CompareTo(_FAB_EXT) == 0)
+      if (string.Compare(Path.GetExtension(e.FullPath), _FAB_EXT, StringComparison.OrdinalIgnoreCase) == 0)
       {
         lock (_PendingFileSystemOperations)
         {
@@ -354,6 +363,7 @@ namespace Dravodor.FAB.NorleDex.FileSystem
     {
       if (_FileSystemWatchers.Count == 0)
       {
+        Disposable.TryDisposeAndClear(ref _FileSystemOperationTimer);
         return;
       }
       // During the initial sync the events have not been subscribed yet, so there is nothing to
@@ -363,6 +373,10 @@ namespace Dravodor.FAB.NorleDex.FileSystem
         _UnadviceAllEvents();
       }
 
+      foreach (var fileSystemWatcher in _FileSystemWatchers)
+      {
+        fileSystemWatcher.Dispose();
+      }
       _FileSystemWatchers.Clear();
 
       Disposable.TryDisposeAndClear(ref _FileSystemOperationTimer);
