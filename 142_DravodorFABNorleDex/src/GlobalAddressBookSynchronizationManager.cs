@@ -28,6 +28,8 @@ namespace Dravodor.FAB.NorleDex
 
     private volatile bool _SynchronizeInProgress;
 
+    private readonly object _SynchronizeLock = new object();
+
 
     /// <summary>
     /// Создание основного менеджера адресной книги.
@@ -120,7 +122,9 @@ namespace Dravodor.FAB.NorleDex
         return;
 
       // A volatile flag that skips reentrant or overlapping calls; the check and the set below are
-      // not atomic, so two threads can still both pass.
+      // done under a lock, so only one thread can pass.
+      lock (_SynchronizeLock)
+      {
       if (_SynchronizeInProgress)
       {
         _Trace.TraceInformation("SynchronizeAll in progress, exiting");
@@ -136,6 +140,7 @@ namespace Dravodor.FAB.NorleDex
       }
 
       _SynchronizeInProgress = true;
+      }
 
       _Trace.TraceInformation("SynchronizeAll started");
 
@@ -240,6 +245,8 @@ namespace Dravodor.FAB.NorleDex
 
     protected override void Dispose(bool disposing)
     {
+      if (disposing)
+        _FABsFolderWatcher.Shutdown();
       base.Dispose(disposing);
     }
   }
