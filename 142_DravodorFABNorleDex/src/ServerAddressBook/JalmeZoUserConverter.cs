@@ -204,6 +204,7 @@ namespace Dravodor.FAB.NorleDex.ServerAddressBook
                     // with no address hierarchy is marked for removal but is still returned.
                     if (usersProperties[i][15].Value.Discriminator == ObjectWithAddresses.AddressHierarchyTag.Type)
                     {
+                        record.NeedRemove = false;
                         foreach (DS.OID addressOID in usersProperties[i][15].Value.GetMVoidVal())
                         {
                             adressOIDsToUserOIDs[addressOID] = userOIDs[i];
@@ -284,7 +285,7 @@ namespace Dravodor.FAB.NorleDex.ServerAddressBook
                     foreach (DS.OID actingUserOID in keyValuePair.Value)
                     {
                         string[] addresses;
-                        if (usersOIDsToAddresses.TryGetValue(actingUserOID, out addresses))
+                        if (usersOIDsToAddresses.TryGetValue(actingUserOID, out addresses) && addresses != null)
                         {
                             actingAddresses.AddRange(addresses);
                         }
