@@ -336,12 +336,9 @@ namespace Dravodor.JalmeZo.ExternalModules.History
                 {
                     if (data.ModificationInfo == ObjectModificationInfo.ePropertiesSet)
                     {
-                        // A modification of the switch is taken as a toggle of the cached value;
-                        // the new value is read from storage only when nothing is cached yet.
-                        if (_GlobalLogEvents.HasValue)
-                            _GlobalLogEvents = !_GlobalLogEvents.Value;
-                        else
-                            _LoadSettings(data.ObjectId);
+                        // A modification of the switch is always reloaded from storage, so the
+                        // cached value follows the stored setting.
+                        _LoadSettings(data.ObjectId);
                     }
                     else
                     {
