@@ -304,10 +304,10 @@ namespace Dravodor.JalmeZo.ExternalModules.History.EventAnalysis
                         }
                         else
                         {
-                            // In the plain creation case no category is set on info. The emitter
-                            // check below then sees an empty category and keeps the generic object
-                            // emitter.
+                            // In the plain creation case info takes the created object's category,
+                            // which the history filter and the emitter check below both use.
                             info.OID = _info.ObjectId;
+                            info.SetValueCategory(_info.ObjectCategory);
                         }
                     }
                     break;
@@ -328,11 +328,11 @@ namespace Dravodor.JalmeZo.ExternalModules.History.EventAnalysis
                         info.OID = _info.ObjectId;
                         info.SetValueCategory(_info.ObjectCategory);
 
-                        // Reads the display format of the new parent's container attribute. Only
+                        // Reads the display format of the old parent's container attribute. Only
                         // the first category/tag pair is used, and AttributeFormat is left
                         // untouched when the schema has no description for it.
-                        var format = _FillAttributeFormat( new DS.OID[] { _info.DestinationParentObjectCategory.GetValueCategory() },
-                                                          new short[][] { new short[] { _info.NewParentContainerPropertyTag.Id } } );
+                        var format = _FillAttributeFormat( new DS.OID[] { _info.SourceParentObjectCategory.GetValueCategory() },
+                                                          new short[][] { new short[] { _info.OldParentContainerPropertyTag.Id } } );
 
                         if (format != null)
                         {
