@@ -27,12 +27,13 @@ namespace Dravodor.JalmeZo.ExternalModules.History
             // FromFileTime yields local time, so the text shows local time together with its
             // offset.
             DateTime dt = DateTime.FromFileTime(timeStamp);
-            // Only whole hours are kept, so an offset of +05:30 prints as GMT+05:00.
-            int tzDiff = TimeZone.CurrentTimeZone.GetUtcOffset(dt).Hours;
+            // Hours and minutes are kept, so an offset of +05:30 prints as GMT+05:30.
+            TimeSpan tzOffset = TimeZone.CurrentTimeZone.GetUtcOffset(dt);
+            int tzDiff = tzOffset.Hours;
             if (fixedOrdinalFormat)
-                return dt.ToString("yyyy.MM.dd HH:mm:ss") + " (GMT" + ((tzDiff >= 0) ? "+" : "-") + Math.Abs(tzDiff).ToString("D2") + ":00)";
+                return dt.ToString("yyyy.MM.dd HH:mm:ss") + " (GMT" + ((tzOffset >= TimeSpan.Zero) ? "+" : "-") + Math.Abs(tzDiff).ToString("D2") + ":" + Math.Abs(tzOffset.Minutes).ToString("D2") + ")";
             else
-                return dt.ToString() + " (GMT" + ((tzDiff >= 0) ? "+" : "-") + Math.Abs(tzDiff).ToString("D2") + ":00)"; ;
+                return dt.ToString() + " (GMT" + ((tzOffset >= TimeSpan.Zero) ? "+" : "-") + Math.Abs(tzDiff).ToString("D2") + ":" + Math.Abs(tzOffset.Minutes).ToString("D2") + ")"; ;
         }
     }
 }
