@@ -53,4 +53,18 @@ public class EventObjectTests
 		mail.Info.SetaNewMail(new NewMail());
 		Assert.False(Determine(mail, out _, out _));
 	}
+
+	[Fact]
+	public void UpgradeKeepsHistoryOffWhereItWasSwitchedOff()
+	{
+		DS.ObjectProperty Enabled(bool on) => new DS.ObjectProperty { Value = Dravodor.JalmeZo.ApplicationServer.Converters.Properties.PropertyValueBuilder.Create(on) };
+		DS.OID on = OIDs.NewOID(), off = OIDs.NewOID();
+		var data = System.Activator.CreateInstance(typeof(Dravodor.JalmeZo.ExternalModules.History.ExternalModule).Assembly
+			.GetType("Dravodor.JalmeZo.ExternalModules.History.VersionControl.HistoryDataUpdater+DataToUpdate"),
+			Enabled(true), new[] { on, off }, new[] { new[] { Enabled(true) }, new[] { Enabled(false) } });
+		var historied = (System.Collections.Generic.List<DS.OID>)data.GetType().GetField("HistoriedCategoryOIDs").GetValue(data);
+
+		Assert.Single(historied);
+		Assert.True(OIDs.Equals(on, historied[0]));
+	}
 }

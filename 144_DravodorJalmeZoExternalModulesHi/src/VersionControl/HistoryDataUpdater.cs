@@ -66,7 +66,7 @@ namespace Dravodor.JalmeZo.ExternalModules.History.VersionControl
 				// only its first property is read.
 				for (int i = 0; i < categoryOIDs.Length; ++i)
 				{
-					if (historyRunningProperties[i][0].Value.Discriminator == 11)
+					if (historyRunningProperties[i][0].Value.Discriminator == 11 && historyRunningProperties[i][0].Value.GetbVal())
 					{
 						HistoriedCategoryOIDs.Add(categoryOIDs[i]);
 					}
