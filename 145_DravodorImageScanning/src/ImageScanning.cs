@@ -260,6 +260,7 @@ namespace Dravodor.ImageScanning
             if (currentItem != null)
             {
               Marshal.ReleaseComObject(currentItem);
+              currentItem = null;
             }
           }
         }
@@ -288,6 +289,7 @@ namespace Dravodor.ImageScanning
         _IsScanning = false;
         // Releases the COM objects in reverse order of creation, skipping any that were never
         // obtained.
+        if (currentItem != null) Marshal.ReleaseComObject(currentItem);
         if (collections != null) Marshal.ReleaseComObject(collections);
         if (device != null) Marshal.ReleaseComObject(device);
         if (devices != null) Marshal.ReleaseComObject(devices);
