@@ -23,6 +23,7 @@ namespace Dravodor.ImageScanning
 
             _CountScannedFiles = countScannedFiles;
             _InfoScanLabel.Text = string.Format(Resources.ScannedCountFileText, countScannedFiles);
+            _UpdateControlState();
 		}
 		
 		public bool HideDocumentFormatSelection
