@@ -82,8 +82,8 @@ namespace Dravodor.ImageScanning.TWAIN
 
 		    // Pixels follow the header and 4-byte palette entries: a 40-byte header plus 256
 		    // entries puts them 1064 bytes in.
-		    p = (p * 4) + bmi.biSize + (int)(IntPtr)bmpptr;
-		    return (IntPtr)p;
+		    p = (p * 4) + bmi.biSize;
+		    return new IntPtr(bmpptr.ToInt64() + p);
 	    }
     	
 
