@@ -13,6 +13,7 @@ namespace Dravodor.InternetMail.Address
 	{
 
 		private static Dictionary<char, object> _InvalidCharacterSet;
+		private static readonly object _InvalidCharacterSetLock = new object();
 		/// <summary>
 		/// Built on first use from the invalid file-name characters plus the punctuation below.
 		/// Only the keys matter; the values are always null.
@@ -21,6 +22,8 @@ namespace Dravodor.InternetMail.Address
 		{
 			get
 			{
+				lock (SMTPAddressNormalizer._InvalidCharacterSetLock)
+				{
 				if (SMTPAddressNormalizer._InvalidCharacterSet == null)
 				{
 					SMTPAddressNormalizer._InvalidCharacterSet = Sets.CreateDictionary<char>(Path.GetInvalidFileNameChars());
@@ -47,6 +50,7 @@ namespace Dravodor.InternetMail.Address
 					SMTPAddressNormalizer._InvalidCharacterSet['+'] = null;
 				}
 				return SMTPAddressNormalizer._InvalidCharacterSet;
+				}
 			}
 		}
 
