@@ -79,7 +79,7 @@ namespace Dravodor.InternetMail.DKIM
 
                         // Whether this lookup ignores case depends on the dictionary's comparer;
                         // Email.Parse builds a case-insensitive one.
-                        var currentHeader = headers[headerName];
+                        var currentHeader = headers[headerName.Trim()];
 
                         // Simple keeps the name and value exactly as parsed, including the space
                         // after the colon and any folding CRLFs.
@@ -101,12 +101,12 @@ namespace Dravodor.InternetMail.DKIM
                             preparedHeaders.Append("\r\n");
                         }
 
-                        var currentHeader = headers[headerName];
+                        var currentHeader = headers[headerName.Trim()];
 
                         // Relaxed lowercases the name and trims the value. Folded values lose
                         // their CRLFs before whitespace is reduced, so "Subject: Hi" starts
                         // "subject:" with no space.
-                        preparedHeaders.Append(currentHeader.Key.Trim().ToLower());
+                        preparedHeaders.Append(currentHeader.Key.Trim().ToLowerInvariant());
                         preparedHeaders.Append(':');
                         preparedHeaders.Append(
                             currentHeader.FoldedValue
@@ -166,20 +166,20 @@ namespace Dravodor.InternetMail.DKIM
                         // follows, so trailing empty lines are dropped. For example,
                         // "a\r\n\r\n\r\n" becomes "a" plus one break.
                         int empty = 0;
-                        // ReadLine splits on CR, LF or CRLF. AppendLine writes
-                        // Environment.NewLine.
+                        // ReadLine splits on CR, LF or CRLF. Each line is written with
+                        // a CRLF.
                         while ((line = reader.ReadLine()) != null)
                         {
                             if (line == String.Empty) { empty++; continue; }
-                            for (; empty > 0; empty--) { preparedBody.AppendLine(); }
-                            preparedBody.AppendLine(line);
+                            for (; empty > 0; empty--) { preparedBody.Append("\r\n"); }
+                            preparedBody.Append(line).Append("\r\n");
                         }
                     }
                     // Simple turns an empty body into a single line break, while Relaxed leaves it
                     // empty.
                     if (preparedBody.Length == 0)
                     {
-                        preparedBody.AppendLine();
+                        preparedBody.Append("\r\n");
                     }
                     break;
                 case DkimCanonicalizationAlgorithm.Relaxed:
@@ -189,12 +189,13 @@ namespace Dravodor.InternetMail.DKIM
                         int empty = 0;
                         while ((line = reader.ReadLine()) != null)
                         {
+                            line = line.TrimEnd(new char[0]);
                             // ignore empty lines at the end until we see something again
                             if (line == String.Empty) { empty++; continue; }
-                            for (; empty > 0; empty--) { preparedBody.AppendLine(); }
+                            for (; empty > 0; empty--) { preparedBody.Append("\r\n"); }
                             // Passing an empty char array makes TrimEnd remove trailing white
                             // space.
-                            preparedBody.AppendLine(WhiteSpace.ReduceWitespace(line.TrimEnd(new char[0])));
+                            preparedBody.Append(WhiteSpace.ReduceWitespace(line.TrimEnd(new char[0]))).Append("\r\n");
                         }
                     }
                     break;
