@@ -64,8 +64,8 @@ namespace Dravodor.InternetMail.DKIM
                     // The value keeps everything after the first colon, including a leading space.
                     string value = line.Substring(seperatorIndex + 1);
                     lastHeaderName = name.Trim().ToLower();
-                    // A repeated header name makes Add throw.
-                    headers.Add(lastHeaderName, new EmailHeader { Key = name, Value = value });
+                    // A repeated header name keeps the last instance, which DKIM signs first.
+                    headers[lastHeaderName] = new EmailHeader { Key = name, Value = value };
                 }
             }
 
