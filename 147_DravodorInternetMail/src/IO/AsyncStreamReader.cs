@@ -116,6 +116,7 @@ namespace Dravodor.InternetMail.IO
         void ReadBufferCompleted(IAsyncResult ar)
         {
             int receivedBytes;
+            byte[] readBuffer;
 
             lock (this)
             {
@@ -123,6 +124,8 @@ namespace Dravodor.InternetMail.IO
                 {
                     return;
                 }
+
+                readBuffer = this._ReadBuffer;
 
                 try
                 {
@@ -148,7 +151,7 @@ namespace Dravodor.InternetMail.IO
                 // combined buffer does not exist yet...
                 this._ReceivedBuffer = new byte[ReceivedBufferSize];
                 this._ReceivedLength = receivedBytes;
-                Array.Copy(this._ReadBuffer, this._ReceivedBuffer, receivedBytes);
+                Array.Copy(readBuffer, this._ReceivedBuffer, receivedBytes);
             }
             else
             {
@@ -160,7 +163,7 @@ namespace Dravodor.InternetMail.IO
                     Array.Resize(ref this._ReceivedBuffer, this._ReceivedBuffer.Length + receivedBytes);
                 }
 
-                Array.Copy(this._ReadBuffer, 0, this._ReceivedBuffer, this._ReceivedLength, receivedBytes);
+                Array.Copy(readBuffer, 0, this._ReceivedBuffer, this._ReceivedLength, receivedBytes);
 
                 this._ReceivedLength += receivedBytes;
             }
@@ -252,10 +255,7 @@ namespace Dravodor.InternetMail.IO
                     break;
                 }
 
-                if (this._ReceivedBuffer[this._ReadPosition] == '\r')
-                {
-                    this._WasCR = true;
-                }
+                this._WasCR = this._ReceivedBuffer[this._ReadPosition] == '\r';
 
                 this._ReadPosition++;
             }
