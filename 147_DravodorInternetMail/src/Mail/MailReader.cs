@@ -246,7 +246,7 @@ namespace Dravodor.InternetMail.Mail
                                 rawLine[i - 1] = rawLine[i];
                             Array.Resize(ref rawLine, rawLine.Length - 1);
                         }
-                        else if (rawLine[0] == '.' && rawLine[1] == '\r' && rawLine[2] == '\n')
+                        else if (rawLine.Length >= 3 && rawLine[0] == '.' && rawLine[1] == '\r' && rawLine[2] == '\n')
                             break;
                     }
                     // read next line to be able to make decision about end of reading..
@@ -275,6 +275,11 @@ namespace Dravodor.InternetMail.Mail
                             // A failing callback is recorded and stops reading. The final null
                             // call below still runs.
                             _ErrorsList.Add(exception);
+                            if (IsCurrentLineContentBoundary)
+                            {
+                                _ContentBoundary = nextline;
+                                readedBoundary = true;
+                            }
                             break;
                         }
                     }
