@@ -273,7 +273,7 @@ namespace Dravodor.InternetMail.POP3.Client.AutodetectSupplier
         public void OnSslAuthenticate(IPop3ClientSession session, out X509CertificateCollection certificates, out SslProtocols enabledSslProtocols, out bool mutualAuthenticationRequired, out bool checkCertificateRevocation)
         {
             certificates = new X509CertificateCollection();
-            enabledSslProtocols = SslProtocols.Default;
+            enabledSslProtocols = SslProtocols.Tls | SslProtocols.Tls11 | SslProtocols.Tls12;
             mutualAuthenticationRequired = false;
             checkCertificateRevocation = true;
         }
@@ -306,9 +306,9 @@ namespace Dravodor.InternetMail.POP3.Client.AutodetectSupplier
 			if (session.GetOptionSupported(Pop3ClientOptions.ApopAuthentication))
 				serverAuthTypes.Add(Dravodor.InternetMail.Authentication.AuthenticationType.APOP);
 			if (session.GetOptionSupported(Pop3ClientOptions.PlainTextAuthentication))
-				serverAuthTypes.Add(Dravodor.InternetMail.Authentication.AuthenticationType.Anonymous);
-			if (session.GetOptionSupported(Pop3ClientOptions.AnonymousAuthentication))
 				serverAuthTypes.Add(Dravodor.InternetMail.Authentication.AuthenticationType.PLAIN);
+			if (session.GetOptionSupported(Pop3ClientOptions.AnonymousAuthentication))
+				serverAuthTypes.Add(Dravodor.InternetMail.Authentication.AuthenticationType.Anonymous);
 			if (session.GetOptionSupported(Pop3ClientOptions.MicrosoftAuthentication))
 				serverAuthTypes.Add(Dravodor.InternetMail.Authentication.AuthenticationType.AUTH_LOGIN);
 			
