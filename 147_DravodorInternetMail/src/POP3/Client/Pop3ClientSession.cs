@@ -363,7 +363,19 @@ namespace Dravodor.InternetMail.POP3.Client
             //
             // connect...
             //
-            socket.Connect(securityCallback, hostname, port);
+            try
+            {
+                socket.Connect(securityCallback, hostname, port);
+            }
+            catch
+            {
+                IDisposable disposable = (Object)socket as IDisposable;
+                if (disposable != null)
+                {
+                    disposable.Dispose();
+                }
+                throw;
+            }
             _Socket = socket;
             return socket;
         }
@@ -841,6 +853,8 @@ namespace Dravodor.InternetMail.POP3.Client
                             {
                                 case '\n':
                                     _State = State.MinusERRSymbolCrLf;
+                                    _Lines.Add(_Line.ToString());
+                                    _Line.Length = 0;
                                     break;
                                 default:
                                     _State = State.Invalid;
@@ -920,10 +934,11 @@ namespace Dravodor.InternetMail.POP3.Client
         internal sealed class BlockResponseParser : IBlockResponseParser
         {
 
-            enum State { Default, Invalid, NewLine, PlusOKSymbolCrLfDotCrLf };
+            enum State { Default, Invalid, NewLine, PlusOKSymbolCrLfDotCrLf, MinusERRSymbolCrLf };
             State _State = State.Default;
             Byte[] _Data;
             Boolean _FirstLineSkipped = false;
+            Int64 _Tail = 0;
 
             /// <summary>
             /// Resets the parser.
@@ -932,6 +947,7 @@ namespace Dravodor.InternetMail.POP3.Client
             {
                 _FirstLineSkipped = false;
                 _State = State.Default;
+                _Tail = 0;
                 ResetData();
             }
 
@@ -976,6 +992,13 @@ namespace Dravodor.InternetMail.POP3.Client
                     }
 
                     FirstLine = Encoding.ASCII.GetString(buffer, offset, firstLineLength);
+
+                    if (firstLineLength > 0 && buffer[offset] == 45)
+                    {
+                        _State = State.MinusERRSymbolCrLf;
+                        session.ReceiveOffset += session.ReceiveSize;
+                        return;
+                    }
                 }
 
                 //
@@ -1002,6 +1025,15 @@ namespace Dravodor.InternetMail.POP3.Client
                     }
                 }
 
+                for (Int32 i = 0; i < size; i++)
+                {
+                    _Tail = (_Tail << 8) | buffer[offset + i];
+                }
+                if ((_Tail & 0xFFFFFFFFFFL) == 0x0D0A2E0D0AL)
+                {
+                    _State = State.PlusOKSymbolCrLfDotCrLf;
+                }
+
                 //
                 // is the block not complete yet...
                 //
@@ -1023,7 +1055,7 @@ namespace Dravodor.InternetMail.POP3.Client
                 Int32 len;
                 if (_State == State.PlusOKSymbolCrLfDotCrLf)
                 {
-                    len = session.ReceiveSize - firstLineLength - 3;
+                    len = Math.Max(0, session.ReceiveSize - firstLineLength - 3);
                 }
                 else
                 {
@@ -1033,7 +1065,7 @@ namespace Dravodor.InternetMail.POP3.Client
                 if (len != 0)
                 {
                     _Data = new Byte[len];
-                    Array.Copy(buffer, firstLineLength, _Data, 0, len);
+                    Array.Copy(buffer, offset + firstLineLength, _Data, 0, len);
                 }
 
                 session.ReceiveOffset += session.ReceiveSize;
@@ -1057,7 +1089,7 @@ namespace Dravodor.InternetMail.POP3.Client
             {
                 get
                 {
-                    return _State == State.PlusOKSymbolCrLfDotCrLf ? true : false;
+                    return _State == State.PlusOKSymbolCrLfDotCrLf || _State == State.MinusERRSymbolCrLf ? true : false;
                 }
             }
 
