@@ -29,6 +29,10 @@ namespace Dravodor.InternetMail.SMTP.AntiSpamFilters.GrayListFilter
             // The file must exist; each line is "address count" or "address OK", and a line
             // without a space throws.
             _ParseFile();
+            if (greyList != null)
+                foreach (string address in greyList)
+                    if (!_AddressesInGreyListDictionary.ContainsKey(address) && !_AllowedAddresses.Contains(address))
+                        _AddressesInGreyListDictionary.Add(address, 1);
         }
         #endregion
 
