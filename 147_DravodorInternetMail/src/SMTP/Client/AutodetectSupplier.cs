@@ -187,11 +187,13 @@ namespace Dravodor.InternetMail.SMTP.Client
             int indexWaitHandle;
             while (true)
             {
-                indexWaitHandle = System.Threading.WaitHandle.WaitAny(waitHandles, 30000);
+                int[] pendingIndexes = Enumerable.Range(0, waitHandles.Length).Where(i => !submittedItems.Contains(i)).ToArray();
+                indexWaitHandle = System.Threading.WaitHandle.WaitAny(pendingIndexes.Select(i => waitHandles[i]).ToArray(), 30000);
                 if (indexWaitHandle == WaitHandle.WaitTimeout)
                 {
                     break;
                 }
+                indexWaitHandle = pendingIndexes[indexWaitHandle];
 
                 submittedItems.Add(indexWaitHandle);
                 if (submittedItems.Count == waitHandles.Length)
@@ -231,6 +233,12 @@ namespace Dravodor.InternetMail.SMTP.Client
                     if (emailSubmittingResult.ExternalMailServerAccountSettings.SMTP.ChannelType == ChannelType.ImmediateTLS) successResults[ChannelType.ImmediateTLS].Add(emailSubmittingResult);
                     if (emailSubmittingResult.ExternalMailServerAccountSettings.SMTP.ChannelType == ChannelType.StartTLS) successResults[ChannelType.StartTLS].Add(emailSubmittingResult);
                 }
+            }
+
+            foreach (IAsyncResult submitted in submittedResults)
+            {
+                SubmittingStateObject stateObject = submitted.AsyncState as SubmittingStateObject;
+                if (stateObject != null && stateObject.SenderContext != null) stateObject.SenderContext.Dispose();
             }
 
             SubmittingStateObject detectedResult = _GetSubmitObject(successResults[ChannelType.ImmediateTLS]);
