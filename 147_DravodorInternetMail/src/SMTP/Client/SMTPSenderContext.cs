@@ -113,7 +113,6 @@ namespace Dravodor.InternetMail.SMTP.Client
                         {
                             lResult.SendResult = destAddresses.Select(a => new SendResult(a, lastException == null ? "Unknown error." : lastException.Message, StatusEnum.Failed)).ToArray();
                             lResult.CallCallback();
-                            lResult.Dispose();
                         }
                     }
                     catch (Exception ex)
