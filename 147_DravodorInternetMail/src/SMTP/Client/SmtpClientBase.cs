@@ -414,9 +414,7 @@ namespace Dravodor.InternetMail.SMTP.Client
                         {
                             if (session.MultiLineParser.IsComplete)
                             {
-                                session.CompleteAuthentification();
-                                GetRequestAndSendCommand(session);
-                                session.States.RemoveFirst();
+                                DoCommandOrRaiseError(session, () => { session.CompleteAuthentification(); GetRequestAndSendCommand(session); session.States.RemoveFirst(); });
                                 session.MultiLineParser.Reset();
                                 session.MultiLineParser.Reset();
                             }
@@ -466,8 +464,7 @@ namespace Dravodor.InternetMail.SMTP.Client
 									        // no more recipients; DATA command
 									        TextProtocol.Write(session, "DATA\r\n");
 									        session.States.AddLast(SmtpClientState.DATA);
-								        }} });
-                                session.States.RemoveFirst();
+								        }} session.States.RemoveFirst(); });
                                 session.MultiLineParser.Reset();
                             }
                         }
@@ -1008,11 +1005,12 @@ namespace Dravodor.InternetMail.SMTP.Client
                         }
                     case 500:
                         {
-                            TextProtocol.Write(session, "HELO\r\n");
+                            TextProtocol.Write(session, string.Format("HELO {0}\r\n", session.FQDN));
                             // now expect HELO-state
                             session.States.AddLast(SmtpClientState.HELO);
                             // remove
                             session.States.RemoveFirst();
+                            session.MultiLineParser.Reset();
                             return;
                         }
                     case 550:
@@ -1023,10 +1021,6 @@ namespace Dravodor.InternetMail.SMTP.Client
                 }
                 RaiseError(session, session.MultiLineParser.FirstLine, session.MultiLineParser.Code);
                 
-            }
-            else
-            {
-                session.MultiLineParser.Reset();
             }
         }
         else
