@@ -102,7 +102,7 @@ namespace Dravodor.InternetMail.SMTP.Client
 		{
 			// The retry walk below covers every authentication type for one login before moving to
 			// the next login, so with 2 types and 2 logins the order is (L0,T0), (L0,T1), (L1,T0),
-			// (L1,T1), and a fifth failure closes the session.
+			// (L1,T1), and a fourth failure closes the session.
 			switch (state)
 			{
 				case SmtpClientState.WaitForHelloResponse:
@@ -112,11 +112,10 @@ namespace Dravodor.InternetMail.SMTP.Client
 					//I try to authenticate with another authentication type or another user
 					{
 						//try other authentication types
-						if (_AuthenticationTypesPos < _AuthenticationTypes.Length)
+						if (_AuthenticationTypesPos < _AuthenticationTypes.Length - 1)
 						{
-							// The position may reach _AuthenticationTypes.Length, which marks this
-							// login's types as used up; the next failure then moves on to the next
-							// login.
+							// The position stops at the last type; a failure with that type moves
+							// straight on to the next login.
 							_AuthenticationTypesPos++;
 						}
 						else
@@ -343,7 +342,7 @@ namespace Dravodor.InternetMail.SMTP.Client
 
 			// With no client certificates, mutual authentication and revocation checking turned
 			// off, the server certificate is judged only by OnSslValidateCertificate.
-			enabledSslProtocols = SslProtocols.Default;
+			enabledSslProtocols = SslProtocols.Tls | SslProtocols.Tls11 | SslProtocols.Tls12;
 
 			checkCertificateRevocation = false;
 		}
