@@ -500,7 +500,7 @@ namespace Dravodor.InternetMail.POP3.Server
 				sb.Append("SASL ");
 				sb.Append(AuthenticationTypeConverter.Join(_POP3Server.SupportedAuthenticationTypes, " "));
 				sb.Append("\r\n");
-				if(_POP3Server.Certificate != null && ((int)_POP3Server.ChannelType & (int)ChannelType.Tls) == 0)
+				if(_POP3Server.Certificate != null && ((int)_POP3Server.ChannelType & (int)ChannelType.Tls) == 0 && this._SslStream == null)
 				{
 					sb.Append("STLS\r\n");
 				}

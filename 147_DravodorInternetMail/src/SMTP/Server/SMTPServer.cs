@@ -160,7 +160,7 @@ namespace Dravodor.InternetMail.SMTP.Server
                 _InboundStream.Flush();
 
                 _SslStream = new SslStream(_InboundStream, true) { ReadTimeout = _InboundStream.ReadTimeout, WriteTimeout = _InboundStream.WriteTimeout };
-                _SslStream.AuthenticateAsServer(_SMTPServer.Certificate, false, System.Security.Authentication.SslProtocols.Default, false);
+                _SslStream.AuthenticateAsServer(_SMTPServer.Certificate, false, System.Security.Authentication.SslProtocols.Tls | System.Security.Authentication.SslProtocols.Tls11 | System.Security.Authentication.SslProtocols.Tls12, false);
 
                 _InboundStream = _SslStream;
             }
@@ -510,14 +510,20 @@ namespace Dravodor.InternetMail.SMTP.Server
 
             private void STARTTLS()
             {
-                _SendData("220 Ready to start TLS\r\n");
-
                 // Don't allow TLS switch when already in TLS connetion
                 if (_SslStream != null)
                 {
                     _SendData("454 Command not permitted when TLS active\r\n");
                     return;
                 }
+
+                if (_SMTPServer.Certificate == null)
+                {
+                    _SendData("454 TLS not available\r\n");
+                    return;
+                }
+
+                _SendData("220 Ready to start TLS\r\n");
 
                 // Reset session state
                 this.ResetState();
@@ -555,7 +561,7 @@ namespace Dravodor.InternetMail.SMTP.Server
                     "250-AUTH " + AuthenticationTypeConverter.Join(_SMTPServer.SupportedAuthenticationTypes, " ") + "\r\n");
 
                 // Do not inlude STARTTLS if dont support it, or already in SSL
-                if (_SMTPServer.Certificate != null && (_SMTPServer.ChannelType & ChannelType.Secure) == 0)
+                if (_SMTPServer.Certificate != null && (_SMTPServer.ChannelType & ChannelType.Secure) == 0 && _SslStream == null)
                     sb.Append("250-STARTTLS\r\n");
 
                 sb.Append("250 Ok\r\n");
@@ -623,7 +629,7 @@ namespace Dravodor.InternetMail.SMTP.Server
 
                         if (argsSplited.Length > 1)
                         {
-                            this.UserName = argsSplited[1];
+                            this.UserName = Encoding.Default.GetString(Convert.FromBase64String(argsSplited[1]));
                             _SendData("334 UGFzc3dvcmQ6\r\n"); // Base64Decode("Password:")
                             WaitedCommandState = WaitedCommandStateEnum.Password;
                         }
@@ -735,8 +741,11 @@ namespace Dravodor.InternetMail.SMTP.Server
                             }
 
                             if (!long.TryParse(p.ParamValue, out size))
+                            {
                                 _SendData(
                                     "501 SIZE parameter value is invalid. Syntax:{MAIL FROM:<address> [SIZE=msgSize] [BODY=8BITMIME]}\r\n");
+                                return;
+                            }
 
                             break;
                         case "BODY":
@@ -781,7 +790,7 @@ namespace Dravodor.InternetMail.SMTP.Server
                     return;
                 }
                 
-                if (_SMTPServer.MaxMessageSize <= size && _SMTPServer.MaxMessageSize != 0)
+                if (_SMTPServer.MaxMessageSize < size && _SMTPServer.MaxMessageSize != 0)
                 {
                     _SendData("552 Message exceeds allowed size\r\n");
                     return;
@@ -1349,6 +1358,8 @@ namespace Dravodor.InternetMail.SMTP.Server
 
                         session.StartProcessing();
                     }
+                    else
+                        _ConnectionCounter.RemoveConnection(clientEP);
                 }
                 catch (Exception x)
                 {
