@@ -27,7 +27,7 @@ namespace Dravodor.JalmeZo.Cryptography.Microsoft
                 if (_HashAlgorithm == null)
                 {
                     SignatureDescription _Description = CryptoConfig.CreateFromName(this.PublicKey.SignatureAlgorithm) as SignatureDescription;
-                    _HashAlgorithm = _Description.CreateDigest();
+                    _HashAlgorithm = _Description != null ? _Description.CreateDigest() : null;
                 }
                 return _HashAlgorithm;
             }
