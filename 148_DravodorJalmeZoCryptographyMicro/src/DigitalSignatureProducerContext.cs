@@ -14,7 +14,7 @@ namespace Dravodor.JalmeZo.Cryptography.Microsoft
 
 			System.Security.Cryptography.X509Certificates.X509Certificate2 _Certificate = this.ProviderContext.Provider.Options.Certificate;
 
-            if (ServerProviderContext != null)
+            if (ServerProviderContext != null && _Certificate != null)
             {
                 ServerProviderContext.SetCertificate(_Certificate.RawData);
             }
