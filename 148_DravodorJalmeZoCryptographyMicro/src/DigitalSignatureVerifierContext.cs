@@ -85,6 +85,7 @@ namespace Dravodor.JalmeZo.Cryptography.Microsoft
             signerSerialNumber = string.Empty;
             certificateValidFrom = DateTime.MinValue;
             certificateValidTo = DateTime.MinValue;
+            this.SetSignature(signature);
             var cert = this.DigitalSignatureHolder.Certificate;
             if (cert != null)
             {
