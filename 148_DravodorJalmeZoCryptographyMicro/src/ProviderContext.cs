@@ -37,6 +37,10 @@ namespace Dravodor.JalmeZo.Cryptography.Microsoft
             {
                 this.Provider.Options.Reset();
                 this.Provider.ShowConfigurationUI();
+                if (!this.Provider.Options.IsConfigured || this.Provider.Options.Certificate == null)
+                {
+                    throw new CryptographyException(Resources.ProviderIsNotConfigured);
+                }
             }
 
             return new DigitalSignatureProducerContext(this, this.GetServerProviderContext());
