@@ -33,7 +33,8 @@ namespace Dravodor.JalmeZo.Cryptography.Microsoft.UI.Configuration
             this._OpenButton = new System.Windows.Forms.Button();
             this.textBox1 = new System.Windows.Forms.TextBox();
             this._SelectButton = new System.Windows.Forms.Button();
-            this._ErrorProvider = new System.Windows.Forms.ErrorProvider();
+            this.components = new System.ComponentModel.Container();
+            this._ErrorProvider = new System.Windows.Forms.ErrorProvider(this.components);
             this.groupBox1.SuspendLayout();
             this.SuspendLayout();
             // 
