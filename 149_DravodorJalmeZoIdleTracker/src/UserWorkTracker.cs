@@ -47,8 +47,8 @@ namespace Dravodor.JalmeZo.IdleTracker {
         private object _LockRoot = new Object();
 
         /// <summary>
-        /// Looks the remote module up once. A failed lookup is swallowed and not repeated, so this
-        /// stays null until _Proc resets the flag.
+        /// Looks the remote module up until a lookup succeeds. A failed lookup is swallowed and
+        /// tried again on the next read; _Proc also resets the flag.
         /// </summary>
         private Dravodor.JalmeZo.BusinessLogic.WorkStatistics.IWorkStatistics WorkStatistics {
             get {
@@ -62,6 +62,7 @@ namespace Dravodor.JalmeZo.IdleTracker {
                                     "Business logic",
                                     typeof(Dravodor.JalmeZo.BusinessLogic.WorkStatistics.IWorkStatistics).FullName);
                         } catch (Exception) {
+                            _IsWorkStatisticsInitialized = false;
                         }
                     }
                 }
@@ -268,6 +269,10 @@ namespace Dravodor.JalmeZo.IdleTracker {
                     return false; 
                 }
                 // The indexers overwrite, so registering a window again replaces its document.
+                DocumentInfo previousInfo;
+                if (_WindowOnDocumentInfo.TryGetValue(windowHandle, out previousInfo)) {
+                    _DocumentOnWindowInfo.Remove(previousInfo);
+                }
                 _WindowOnDocumentInfo[windowHandle] = documentInfo; 
                 _DocumentOnWindowInfo[documentInfo] = windowHandle;
                 _UserWorkTrackers[userWorkTracker] = null;
@@ -290,8 +295,10 @@ namespace Dravodor.JalmeZo.IdleTracker {
                 // OIDs for SendEndWork.
                 if (_WindowOnDocumentInfo.TryGetValue(windowHandle, out documentInfo)) {
                     documentInfo.UserWorkTracker.SendEndWork(documentInfo);
-                    _UserWorkTrackers.Remove(documentInfo.UserWorkTracker);
                     _WindowOnDocumentInfo.Remove(windowHandle);
+                    if (!_HasDocuments(documentInfo.UserWorkTracker)) {
+                        _UserWorkTrackers.Remove(documentInfo.UserWorkTracker);
+                    }
                 }
                 try {
                     NativeMethods.RemoveTrackerWindow(windowHandle);
@@ -300,13 +307,27 @@ namespace Dravodor.JalmeZo.IdleTracker {
                 }
             }
 
+            private static bool _HasDocuments(UserWorkTracker userWorkTracker) {
+                foreach (DocumentInfo info in _WindowOnDocumentInfo.Values) {
+                    if (info.UserWorkTracker == userWorkTracker) return true;
+                }
+                return false;
+            }
+
             internal static void ActivateWindow(IntPtr windowHandle) {
                 DocumentInfo documentInfo;
                 if(_WindowOnDocumentInfo.TryGetValue(windowHandle, out documentInfo)) {
                     documentInfo.UserWorkTracker.SendActivateDocument(documentInfo);
                 } else {
                     // Any window not registered here, including those of other applications, makes
-                    // every tracker deactivate.
+                    // every tracker deactivate. The owner of the current document goes first, through
+                    // its own session.
+                    IntPtr activeWindow;
+                    DocumentInfo activeInfo;
+                    if (_DocumentOnWindowInfo.TryGetValue(new DocumentInfo(_CurrentActiveDocumentOID), out activeWindow)
+                        && _WindowOnDocumentInfo.TryGetValue(activeWindow, out activeInfo)) {
+                        activeInfo.UserWorkTracker.SendDeactivate();
+                    }
                     foreach(KeyValuePair<UserWorkTracker, Object> p in _UserWorkTrackers) {
                         p.Key.SendDeactivate();
                     }

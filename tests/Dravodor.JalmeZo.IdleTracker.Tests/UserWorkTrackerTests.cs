@@ -67,5 +67,39 @@ namespace Dravodor.JalmeZo.IdleTracker.Tests
             Assert.Equal(new[] { "BeginWork", "BeginWork", "EndWork" }, _Calls);
             Assert.Equal(2, _Lookups);
         }
+
+        [Fact]
+        public void ModuleLookupThatFailedIsTriedAgain()
+        {
+            var module = new Fake<IWorkStatistics>((name, args) => { _Calls.Add(name); return null; }).Object;
+            var modules = new Fake<IManager>((name, args) =>
+            {
+                if (++_Lookups == 1)
+                    throw new InvalidOperationException("module not ready");
+                return module;
+            }).Object;
+            var tracker = new UserWorkTracker(new Fake<IJalmeZoSession>((name, args) => modules).Object);
+
+            tracker.BeginWork(Oid(1), Oid(5), Oid(3), new IntPtr(5));
+            tracker.EndWork(Oid(5));
+            tracker.BeginWork(Oid(1), Oid(6), Oid(3), new IntPtr(6));
+            tracker.EndWork(Oid(6));
+
+            Assert.Equal(new[] { "EndWork", "BeginWork", "EndWork" }, _Calls);
+        }
+
+        [Fact]
+        public void EndingTheReplacedDocumentOfAWindowLeavesTheNewOne()
+        {
+            var tracker = Tracker((name, args) => { _Calls.Add(name + " " + OID.ToString((DS.OID)args[args.Length == 3 ? 1 : 0])); return null; });
+
+            tracker.BeginWork(Oid(1), Oid(7), Oid(3), new IntPtr(7));
+            tracker.BeginWork(Oid(1), Oid(8), Oid(3), new IntPtr(7));
+            tracker.EndWork(Oid(7));
+
+            Assert.Equal(new[] { "BeginWork " + OID.ToString(Oid(7)), "BeginWork " + OID.ToString(Oid(8)) }, _Calls);
+            tracker.EndWork(Oid(8));
+            Assert.Equal("EndWork " + OID.ToString(Oid(8)), _Calls[2]);
+        }
     }
 }
