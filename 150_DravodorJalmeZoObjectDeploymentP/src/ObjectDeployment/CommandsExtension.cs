@@ -123,7 +123,8 @@ namespace Dravodor.JalmeZo.ObjectDeployment.Plugin.ObjectDeployment
 
 			// Searches the whole main menu tree, because searchAllChildren is true, for the item
 			// named by the action's menu path.
-			ToolStripMenuItem toolsMenu = (ToolStripMenuItem)mainMenu.Items.Find(actionObjectDeployCommand.MenuPath.Name, true)[0];
+			ToolStripItem[] foundMenuItems = mainMenu.Items.Find(actionObjectDeployCommand.MenuPath.Name, true);
+			ToolStripMenuItem toolsMenu = foundMenuItems.Length > 0 ? (ToolStripMenuItem)foundMenuItems[0] : null;
 
 			if (toolsMenu == null) {
 				return true;
