@@ -96,10 +96,11 @@ namespace Dravodor.JalmeZo.ObjectDeployment.Plugin.ObjectDeployment.Pages
 
             Wizard m = Master as Wizard;
 
-            // At least one transfer must be checked and at least one name must be filled; one
-            // filled name is enough here even if it belongs to the unchecked option.
+            // At least one transfer must be checked and every checked transfer must have its
+            // name filled.
             if (!(_CheckBox_TransferCategoryData.Checked || _CheckBox_TransferObjectData.Checked)
-                || (string.IsNullOrEmpty(objectDumpFile) && string.IsNullOrEmpty(schemeDumpFile)))
+                || (_CheckBox_TransferObjectData.Checked && string.IsNullOrEmpty(objectDumpFile))
+                || (_CheckBox_TransferCategoryData.Checked && string.IsNullOrEmpty(schemeDumpFile)))
             {
                 _ShowFailMessageBox(Resource.NotSelectedObjectsDumpFile, ref e);
                 return;
