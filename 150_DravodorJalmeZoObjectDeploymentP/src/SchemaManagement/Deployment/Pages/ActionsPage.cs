@@ -71,12 +71,14 @@ namespace Dravodor.JalmeZo.ObjectDeployment.Plugin.SchemaManagement.Deployment.P
             {
                 _DictionaryToDetectLoopLinks.Clear();
                 _LoadedSchemas.Clear();
+                _Schemas.Clear();
+                _NumFiles = 0;
+                _FilesDone = 0;
                 for (int i = 0; i < _Wizard._SelectFilePage.Schemas.Length; i++)
                 {
                     // A duplicate id keeps the last schema.
                     _Schemas[_Wizard._SelectFilePage.Schemas[i].Id] = _Wizard._SelectFilePage.Schemas[i];
-                    // _NumFiles is never reset, so running Perform again keeps adding to it and
-                    // shrinks each progress step.
+                    // _NumFiles is reset above, so running Perform again counts the files afresh.
                     _NumFiles += _Wizard._SelectFilePage.Schemas[i].XmlFiles.Length;
                 }
                 for (int i = 0; i < _Wizard._SelectFilePage.Schemas.Length; i++)
@@ -106,6 +108,7 @@ namespace Dravodor.JalmeZo.ObjectDeployment.Plugin.SchemaManagement.Deployment.P
         Dictionary<string, object> _LoadedSchemas = new Dictionary<string, object>();
         Dictionary<string, object> _DictionaryToDetectLoopLinks = new Dictionary<string, object>();
         int _NumFiles = 0;
+        int _FilesDone = 0;
 
         /// <summary>
         /// Кэшированный путь к файлу схемы (без имени файла) выбранный на SelectFilePage.
@@ -172,9 +175,8 @@ namespace Dravodor.JalmeZo.ObjectDeployment.Plugin.SchemaManagement.Deployment.P
 
                                 #region check is schema defines localisation
 
-                                // Uses the bare file name without _PathPrefix, so it resolves
-                                // against the current directory.
-                                string resxFile = Path.ChangeExtension(filesToLoad[i].FileName, "resx");
+                                // Resolved relative to the schema folder through _PathPrefix.
+                                string resxFile = Path.ChangeExtension(_PathPrefix + filesToLoad[i].FileName, "resx");
                                 ResourceManager resMgr = new ResourceManager(resxFile, selectedCulture, _Wizard._PreviewPage.OverrideDefaultCulture);
 
                                 #endregion
@@ -220,9 +222,10 @@ namespace Dravodor.JalmeZo.ObjectDeployment.Plugin.SchemaManagement.Deployment.P
                                 }
                             }
                         }
-                        // Integer division: with 3 files each step adds 33, so the total reaches
-                        // 99. With more than 100 files each step adds 0.
-                        actionProgressNotificatable.Progress += 100 / _NumFiles;
+                        // Each step adds the difference of the cumulative shares, so the total
+                        // reaches 100 after the last file.
+                        actionProgressNotificatable.Progress += (_FilesDone + 1) * 100 / _NumFiles - _FilesDone * 100 / _NumFiles;
+                        _FilesDone++;
                         Application.DoEvents();
                     }
                     catch (Exception ex)
