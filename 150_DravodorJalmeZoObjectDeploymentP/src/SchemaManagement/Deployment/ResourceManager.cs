@@ -25,8 +25,8 @@ namespace Dravodor.JalmeZo.ObjectDeployment.Plugin.SchemaManagement.Deployment
             _DefaultResx = resx;
             _DefaultPath = Directory.GetParent(_DefaultResx).ToString();
             // Collects localized siblings. For example, "a.xml" gives "a.resx", and siblings such
-            // as "a.ru.resx" or "a.en.resx" are picked up by the "a*.resx" pattern.
-            _Files = Directory.GetFiles(_DefaultPath, Path.GetFileNameWithoutExtension(_DefaultResx) + "*.resx");
+            // as "a.ru.resx" or "a.en.resx" are picked up by the "a.*.resx" pattern.
+            _Files = Directory.GetFiles(_DefaultPath, Path.GetFileNameWithoutExtension(_DefaultResx) + ".*.resx");
             _DefaultCulture = defaultCulture;
             _OverrideCulture = overrideCulture;
         }
