@@ -53,9 +53,11 @@ namespace Dravodor.JalmeZo.ObjectDeployment.Plugin.SchemaManagement
                 IWindowForm wForm = _ViewSite.ContextForm as IWindowForm;
                 // The context form is cast directly to IBrowserForm, so any other kind of form
                 // throws here.
-                Form deplyer = new SchemaDeployerWizard(_CurrentObject.Session, (IBrowserForm)_ViewSite.ContextForm);
-                deplyer.StartPosition = FormStartPosition.CenterParent;
-                deplyer.ShowDialog(wForm == null ? null : wForm.Form);
+                using (Form deplyer = new SchemaDeployerWizard(_CurrentObject.Session, (IBrowserForm)_ViewSite.ContextForm))
+                {
+                    deplyer.StartPosition = FormStartPosition.CenterParent;
+                    deplyer.ShowDialog(wForm == null ? null : wForm.Form);
+                }
             }
 
             #endregion
