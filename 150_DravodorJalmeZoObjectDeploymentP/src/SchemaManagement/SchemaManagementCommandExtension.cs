@@ -74,9 +74,9 @@ namespace Dravodor.JalmeZo.ObjectDeployment.Plugin.SchemaManagement
             }
             catch(Exception ex)
             {
-                // Shows only the inner exception, since the error is expected to arrive wrapped by
-                // the progress executor.
-                ExceptionForm.ShowException(ex.InnerException, Resources.Caption);
+                // Shows the inner exception when the error arrives wrapped by the progress executor,
+                // otherwise the exception itself.
+                ExceptionForm.ShowException(ex.InnerException ?? ex, Resources.Caption);
             }
 
             // Clearing the field makes any late progress callbacks no-ops.
