@@ -80,6 +80,7 @@ namespace Dravodor.JalmeZo.EDMS.Contacts.Plugin
             // For a new object the handler is attached before _Company.Value is assigned. For an
             // existing object it is attached only after loading, so the loaded value is not
             // treated as an edit.
+            this._UnadviseOnValueChangedEvents();
             if (this.IsNew)
                 this._AdviseOnValueChangedEvents();
 
@@ -125,6 +126,7 @@ namespace Dravodor.JalmeZo.EDMS.Contacts.Plugin
             base.SaveCompleted();
 
             // После сохранения объекта обновляем данные в формах.
+            this._CompanyInitialValueOID = Dravodor.JalmeZo.ApplicationServer.Converters.OID.Unspecified;
             if (_Company.Value != null)
                 this._CompanyInitialValueOID = (OID)_Company.Value;
         }
