@@ -119,7 +119,10 @@ namespace Dravodor.JalmeZo.EDMS.Contacts.Plugin.MoveContactsWizard.Pages
 
             }
 
-            this.MasterNextEnabled();
+            if (this._ObjectContainerControl.Selection.GetFirstSelectedIndex() == -1)
+                this.Master.NextEnabled = false;
+            else
+                this.MasterNextEnabled();
 
             // Paired with the removal in SelectCorrespondent_ValidatedPage.
             this._ObjectContainerControl.DataGridView.SelectionChanged += new EventHandler(DataGridView_SelectionChanged);
