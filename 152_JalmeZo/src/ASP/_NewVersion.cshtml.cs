@@ -255,7 +255,7 @@ namespace ASP
 "l: getBaseURL() + \'Version/GetRoutePointByAttach\',\r\n            dataType: \"json\",\r\n" +
 "            data: $.postify({ attachmnetOID: attachmnetOID }),\r\n            succe" +
 "ss: function (data, textStatus) {\r\n\r\n                var objectOID = data.result");
-            WriteLiteral(";\r\n\r\n                var stateUrl = \'/ObjectForm/ShowPartial\';\r\n\r\n" +
+            WriteLiteral(";\r\n\r\n                var stateUrl = getBaseURL() + \'ObjectForm/ShowPartial\';\r\n\r\n" +
 "                var $container = $(\'.RoutePointPreview\');\r\n\r\n" +
 "                $(\'.PreviewInformation\').hide();\r\n\r\n" +
 "                showReloader2($container, false);\r\n\r\n" +
