@@ -318,6 +318,8 @@ namespace ASP
             WriteDisplay(caseIndent, yearlyDayDivID, false);
             WriteDisplay(caseIndent, yearlyMonthDivID, false);
             WriteDisplay(caseIndent, periodInDaysDivID, false);
+            WriteDisplay(caseIndent, nextStartTimeDivID, true);
+            WriteDisplay(caseIndent, finishTimeDivID, true);
             WriteLiteral("\t\t\t\t\t} break;\r\n");
 
             WriteLiteral("\t\t\t\t\tcase 5: {\r\n");
