@@ -692,10 +692,13 @@ namespace JalmeZo.Web.EDMS.Controllers
     /// </summary>
     private void _SetProperties(string newDocumentOID, string baseDocumentOID)
     {
-      // Both holders are disposed by hand at the end and not through using blocks, so an exception
-      // before that point leaves them undisposed; the early return below also skips disposal.
+      // Both holders are disposed by hand at the end and not through using blocks; the finally
+      // block disposes whatever is still open after an exception or the early return below.
       IObjectHolder createOnBaseDocument = SessionJalmeZo.OpenObject(newDocumentOID.ToOID());
-      IObjectHolder baseDocument = SessionJalmeZo.OpenObject(baseDocumentOID.ToOID());
+      IObjectHolder baseDocument = null;
+      try
+      {
+      baseDocument = SessionJalmeZo.OpenObject(baseDocumentOID.ToOID());
 
       string[] attributesToCopy = null;
       // The list of fields to copy is read from the base document's category object, not from the
@@ -761,6 +764,18 @@ namespace JalmeZo.Web.EDMS.Controllers
       createOnBaseDocument = null;
       baseDocument.Dispose();
       baseDocument = null;
+      }
+      finally
+      {
+        if (createOnBaseDocument != null)
+        {
+          createOnBaseDocument.Dispose();
+        }
+        if (baseDocument != null)
+        {
+          baseDocument.Dispose();
+        }
+      }
     }
 
     #endregion - Copying document -
