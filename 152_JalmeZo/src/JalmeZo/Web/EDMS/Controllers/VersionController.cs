@@ -38,6 +38,7 @@ namespace JalmeZo.Web.EDMS.Controllers
         /// <param name="userSelectedAttachmentsOIDs">Пользовательские вложения выбранные для включения в версию документа.</param>
         /// <param name="versionDescription">Описание версии.</param>
         /// <returns>Результат операции с полем Successful=true или с полем Successful=false и описанием ошибки.</returns>
+        [HttpPost]
         public ActionResult CreateNewVersion(string documentOID, string[] projectSelectedAttacmentsOIDs, string[] userSelectedAttachmentsOIDs, string versionDescription)
         {
             try
