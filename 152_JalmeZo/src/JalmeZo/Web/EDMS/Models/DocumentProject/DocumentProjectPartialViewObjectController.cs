@@ -121,6 +121,10 @@ namespace JalmeZo.Web.EDMS.Models.DocumentProject
                         }
                     }
                 }
+                else
+                {
+                    readonlyTagsListMy.AddRange(readonlyTagsList);
+                }
                 formProperties[DocumentCardHelper.ReadonlyTagsName] = readonlyTagsListMy.ToArray();
             }
             else
