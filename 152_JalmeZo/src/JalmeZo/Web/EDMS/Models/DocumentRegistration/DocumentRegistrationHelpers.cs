@@ -275,7 +275,7 @@ namespace JalmeZo.Web.EDMS.Models.DocumentRegistration
                     RegistrationDate = _ObjectHolder[Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration.Schema.RegistrationRecord.Attributes.RegDate.Tag].DateValue;
 
                 if (_ObjectHolder[Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration.Schema.RegistrationRecord.Attributes.RegNumber.Tag].Exists)
-                    NewNumber =  _ObjectHolder[Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration.Schema.RegistrationRecord.Attributes.RegNumber.Tag].StringValue;
+                    Number = NewNumber =  _ObjectHolder[Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration.Schema.RegistrationRecord.Attributes.RegNumber.Tag].StringValue;
             }
         }
 
