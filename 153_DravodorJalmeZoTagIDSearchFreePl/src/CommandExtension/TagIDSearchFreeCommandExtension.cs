@@ -47,8 +47,10 @@ namespace Dravodor.JalmeZo.TagIDSearchFree.Plugin.CommandExtension
         /// </summary>
         private void _ActionTagIDSearchFree_Perform()
         {
-            TagIDSearchFreeForm form = new TagIDSearchFreeForm(_JalmeZoSession);
-            form.ShowDialog();
+            using (TagIDSearchFreeForm form = new TagIDSearchFreeForm(_JalmeZoSession))
+            {
+                form.ShowDialog();
+            }
         }
         #endregion
 
@@ -83,7 +85,8 @@ namespace Dravodor.JalmeZo.TagIDSearchFree.Plugin.CommandExtension
 
             // Searches the whole main menu tree, including nested items, for the action's MenuPath
             // name.
-            ToolStripMenuItem menu = (ToolStripMenuItem)mainMenu.Items.Find(_action.MenuPath.Name, true)[0];
+            ToolStripItem[] found = mainMenu.Items.Find(_action.MenuPath.Name, true);
+            ToolStripMenuItem menu = found.Length > 0 ? (ToolStripMenuItem)found[0] : null;
             if (menu == null)
                 return true;
             #endregion
