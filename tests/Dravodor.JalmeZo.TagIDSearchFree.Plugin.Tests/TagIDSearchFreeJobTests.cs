@@ -97,5 +97,26 @@ namespace Dravodor.JalmeZo.TagIDSearchFree.Plugin.Tests
 				_Client.OnUi(() => browser.Close());
 			}
 		}
+
+		[Fact]
+		public void TheHighIDOfTheRangeIsListedWhenFree()
+		{
+			int used = new Random().Next(0x7000, 0x7FF0);
+			DeployCategoryWithTagID(used);
+			string[] free = _Client.OnUi(() =>
+			{
+				// The form itself, on the client's session; the range ends at the free ID just above the deployed one.
+				using (var search = (Form)Activator.CreateInstance(_PlugIn.GetType("Dravodor.JalmeZo.TagIDSearchFree.Plugin.Forms.TagIDSearchFreeForm"), _Client.Session))
+				{
+					search.Show();
+					PluginClient.Find<TextBox>(search, "_TextBoxLowID").Text = "0x" + used.ToString("X");
+					PluginClient.Find<TextBox>(search, "_TextBoxHighID").Text = "0x" + (used + 1).ToString("X");
+					PluginClient.Find<Button>(search, "_ButtonSearch").PerformClick();
+					return PluginClient.Find<ListBox>(search, "_ListBoxResults").Items.Cast<string>().ToArray();
+				}
+			});
+
+			Assert.Equal(new[] { "0x" + (used + 1).ToString("X") }, free);
+		}
 	}
 }

@@ -105,7 +105,14 @@ namespace Dravodor.JalmeZo.TagIDSearchFree.Plugin.Forms
 
         private void button_Search_Click(object sender, EventArgs e)
         {
-            ViewSerchResult();
+            try
+            {
+                ViewSerchResult();
+            }
+            catch (Exception ex)
+            {
+                ExceptionForm.ShowException(ex, Resource.Name);
+            }
         }
 
         private void button_Copy_Click(object sender, EventArgs e)
@@ -175,9 +182,9 @@ namespace Dravodor.JalmeZo.TagIDSearchFree.Plugin.Forms
                 // The default range tests 0x6FFF = 28671 values. Suspending redraw avoids a
                 // repaint for every added item.
                 _ListBoxResults.BeginUpdate();
-                for (UInt16 i = lowLevel; i < hightLevel; i++)
+                for (int i = lowLevel; i <= hightLevel; i++)
                 {
-                    if (!_ListOfTagsID.ContainsKey(i))
+                    if (!_ListOfTagsID.ContainsKey((UInt16)i))
                     {
                         // Uppercase hex with no padding, for example 10 gives "0xA". This is the
                         // same "0x" form the range boxes accept.
