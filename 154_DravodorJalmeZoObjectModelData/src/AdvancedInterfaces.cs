@@ -43,9 +43,9 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
             {
                 object oldValue;
 
-                // The old value is handed to TryDisposeAndClearUnknown even when the same instance
+                // The old value is handed to TryDisposeAndClearUnknown unless the same instance
                 // is assigned again.
-                if (_ObjectsDict.TryGetValue(name, out oldValue))
+                if (_ObjectsDict.TryGetValue(name, out oldValue) && !ReferenceEquals(oldValue, value))
                 {
                     Disposable.TryDisposeAndClearUnknown(ref oldValue);
                 }
