@@ -256,7 +256,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.Attachment
 				throw new InvalidDataException(String.Format(Resources.AttributeNotFound, PropertyTag.ToString(AttachmentSchema.PR_ATTACH_DATA_BIN)));
 			// An empty source gets an explicit empty byte array rather than an opened write
 			// stream.
-			if (stream.Length == 0)
+			if (stream.CanSeek && stream.Length == 0)
              	attachmentData.BinaryValue = new byte[0];
 			else
 				using (StreamExWrapper attachmentContent = new StreamExWrapper(attachmentData.OpenStream(BinaryStreamAccessMode.ReadAndWrite, false)))
