@@ -25,7 +25,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic
         private readonly JalmeZoSession _Session;
         private FieldSettingsManager _FieldSettingsManager;
         private FieldSettingsManagerEx _FieldSettingsManagerEx;
-        private bool _IsWorkStatisticsInitialized;
+        private volatile bool _IsWorkStatisticsInitialized;
         private IWorkStatisticsCollector _WorkStatisticsCollector;
         private object _LockRoot = new object();
 
@@ -72,17 +72,21 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic
                             // The flag is set before any early return, so a missing plug-in or the
                             // disable file is checked only once and later calls return the cached
                             // result, possibly null.
-                            _IsWorkStatisticsInitialized = true;
-
                             if (_DisabledWorkStatisticCollector)
+                            {
+                                _IsWorkStatisticsInitialized = true;
                                 return null;
+                            }
 
                             try
                             {
                                 string fileName = Path.GetDirectoryName(Process.GetCurrentProcess().MainModule.FileName);
                                 fileName = Path.Combine(fileName, "Dravodor.JalmeZo.IdleTracker.dll");
                                 if (!File.Exists(fileName))
+                                {
+                                    _IsWorkStatisticsInitialized = true;
                                     return null;
+                                }
 
                                 Assembly collectorAssembly = Assembly.LoadFrom(fileName);
                                 foreach (Type exportedType in collectorAssembly.GetExportedTypes())
@@ -99,6 +103,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic
                                 }
                             }
                             catch { }
+                            _IsWorkStatisticsInitialized = true;
                         }
 
                 return _WorkStatisticsCollector;
