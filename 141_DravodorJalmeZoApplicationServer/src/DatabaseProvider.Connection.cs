@@ -78,7 +78,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MSSQL
                 // the SELECT is built and in the update loop.
                 ids[oids[oidIndex]] = -1;
 
-                for (int tagIndex = 0; tagIndex < tags[oidIndex].Length; tagIndex++)
+                for (int tagIndex = 0; (tags != null) && (tagIndex < tags[oidIndex].Length); tagIndex++)
                 {
                     // A user OID that is also one of the objects overwrites that object's -1 with
                     // 0.
@@ -107,7 +107,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MSSQL
                 // VALUE_TYPE IS NULL limits the match to BLOB rows whose content type has not been
                 // recorded yet.
                 const string ItemPattern = "(OBJECTS_ID = {0} AND TagID = {1} AND OBJECTS_USER_ID = {2} AND VALUE_TYPE IS NULL)";
-                foreach (var tag in tags[i])
+                foreach (var tag in (tags != null) ? tags[i] : new Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.UserPropertyTag[0])
                 {
                     selectBuilder.AppendFormat(ItemPattern, ids[oids[i]], Converters.PropertyTag.ToInt32(tag.Tag), ids[tag.UserOID]);
                     // Each condition is followed by OR with no spaces, giving ")OR(", which is
@@ -123,6 +123,12 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MSSQL
             if (selectCommand.EndsWith("OR"))
             {
                 selectCommand = selectCommand.Substring(0, selectCommand.Length - 2);
+            }
+
+            // With no conditions at all the WHERE clause gets one that matches no rows.
+            if (selectCommand.EndsWith(" WHERE "))
+            {
+                selectCommand += "1 = 0";
             }
 
             // Used as a set. It holds the IDs of objects that have at least one matching BLOB row
@@ -184,7 +190,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MSSQL
                             contentType = parameterName;
                         }
                         var tag = currentTags[j];
-                        updateQuery.AppendFormat("UPDATE {4} SET VALUE_TYPE = {0} WHERE OBJECTS_ID = {1} AND TagID = {2} AND OBJECTS_USER_ID = {3}",
+                        updateQuery.AppendFormat("UPDATE {4} SET VALUE_TYPE = {0} WHERE OBJECTS_ID = {1} AND TagID = {2} AND OBJECTS_USER_ID = {3} AND VALUE_TYPE IS NULL",
                                                   contentType,
                                                   objectId, Converters.PropertyTag.ToInt32(tag.Tag), 
                                                   ids[tag.UserOID],
