@@ -622,20 +622,6 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MSSQL.Schema
                         return;
                 }
 
-                // 表操作，时间会比较长
-                TraceSources.Main.Instance.TraceInformation(Resource.DropDUROID);
-                using (SqlCommand cmd = new SqlCommand())
-                {
-                    cmd.Connection = _SqlConnection;
-                    cmd.CommandType = CommandType.Text;
-                    cmd.CommandText = @"DROP TABLE DUROID";
-                    // Dropping a large table can take long, so the timeout is raised to 3600 s, or
-                    // one hour.
-                    cmd.CommandTimeout = 3600;
-                    Connection.PrepareCommand(cmd);
-                    cmd.ExecuteNonQuery();
-                }
-
                 TraceSources.Main.Instance.TraceInformation(Resource.CopyingACLsFromBLOBs);
                 // ACL blobs are moved in batches of 200. Each pass copies the first 200 rows by
                 // OBJECTS_ID and then deletes those same IDs, so the loop ends when no tagged rows
@@ -694,6 +680,20 @@ namespace Dravodor.JalmeZo.ApplicationServer.DatabaseProvider.MSSQL.Schema
                     }
 
                 }// end while
+
+                // 表操作，时间会比较长
+                TraceSources.Main.Instance.TraceInformation(Resource.DropDUROID);
+                using (SqlCommand cmd = new SqlCommand())
+                {
+                    cmd.Connection = _SqlConnection;
+                    cmd.CommandType = CommandType.Text;
+                    cmd.CommandText = @"DROP TABLE DUROID";
+                    // Dropping a large table can take long, so the timeout is raised to 3600 s, or
+                    // one hour.
+                    cmd.CommandTimeout = 3600;
+                    Connection.PrepareCommand(cmd);
+                    cmd.ExecuteNonQuery();
+                }
 
                 TraceSources.Main.Instance.TraceInformation(Resource.DeletingACLsFromBLOBs);
                 
