@@ -161,6 +161,8 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.BackgroundTasks
 						lock (_Actions)
 						{
 							action = _Actions.Dequeue();
+							if (_Actions.Count > 0)
+								_AutoResetEvent.Set();
 						}
 					}
 					catch (ThreadAbortException)
