@@ -40,5 +40,14 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Tests
             Assert.True(columns.Remove(title));
             Assert.Equal(1, columns.Count);
         }
+
+        [Fact]
+        public void ABooleanColumnShowsNoValueAsAnUncheckedBox()
+        {
+            var done = new AttributeDescriptionHolderSimple("Done", new DS.TPropertyTag(0x000B, 0x100));
+            IFieldSettings column = new FieldAttributes(done, "Document", null);
+
+            Assert.Equal(false, column.Style.NullValue);
+        }
     }
 }

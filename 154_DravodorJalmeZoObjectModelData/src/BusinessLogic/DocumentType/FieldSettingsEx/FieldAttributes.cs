@@ -138,7 +138,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.DocumentType.FieldSett
                 _Kind = subSource.Kind;
                 _KindType = subSource.KindType;
             }
-            else
+            else if (source.Attribute != null)
             {
                 _SetKind(source.Attribute, source.Attribute.ParentCategory.Name, null);
             }
@@ -329,7 +329,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.DocumentType.FieldSett
                                 break;
                             case AttributeFormat.DateTime:
                             case AttributeFormat.DateTimeUTC:
-                                returnValue = "dd.MM.yyyy HH.mm.ss tt";
+                                returnValue = "dd.MM.yyyy HH:mm:ss tt";
                                 break;
                             case AttributeFormat.String:
                             case AttributeFormat.StringMultiLine:
@@ -552,7 +552,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.DocumentType.FieldSett
                 try
                 {
                     // Показать CheckBox для булевых аттрибутов
-                    if (_GetTypeFromString(this._Type) == 11)
+                    if (_GetTypeFromString(this.Type) == 11)
                     {
                         _Style.NullValue = false;
                     }
