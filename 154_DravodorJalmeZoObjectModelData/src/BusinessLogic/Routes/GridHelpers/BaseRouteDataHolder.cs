@@ -100,9 +100,11 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.Routes.GridHelpers
             _RouteFilter = routeFilter;
             _NamesCache = namesCache ?? throw new ArgumentNullException("namesCache");
 
-            // Only the shown list is cleared here, not the old routes or the point cache, so a
-            // second Load adds to the old routes left from the first.
+            // The shown list, the old routes and the point cache are all cleared here, so a
+            // second Load starts from nothing left by the first.
             _Routes.Clear();
+            _OldRoutes.Clear();
+            _RoutePointsCache.Clear();
 
             _LoadColumns();
             _LoadRoutes();
