@@ -105,7 +105,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.Routes
         }
 
         /// <summary>
-        /// Walks depth-first and puts each point at the first level it is reached at. For A-&gt;B,
+        /// Walks level by level and puts each point at the first level it is reached at. For A-&gt;B,
         /// A-&gt;C, C-&gt;B, B is reached from A, so B lands on level 1, not level 2. processedOIDs
         /// stops cycles from recursing forever and keeps each point on exactly one level.
         /// </summary>
@@ -116,6 +116,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.Routes
             int routeLevel,
             OIDSet processedOIDs)
         {
+            List<DS.OID> nextLevelPoints = new List<DS.OID>();
             for (int i = 0; i < pointOIDs.Count; i++)
             {
                 if (!processedOIDs.ContainsKey(pointOIDs[i]))
@@ -134,12 +135,16 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.Routes
                     {
                         if (nextPoints != null)
                         {
-                            _FillPointLevels(
-                                routePointToPoints, Sets.GetKeyArray(nextPoints),
-                                arrangedRoutePoints, routeLevel + 1, processedOIDs);
+                            nextLevelPoints.AddRange(Sets.GetKeyArray(nextPoints));
                         }
                     }
                 }
+            }
+            if (nextLevelPoints.Count > 0)
+            {
+                _FillPointLevels(
+                    routePointToPoints, nextLevelPoints,
+                    arrangedRoutePoints, routeLevel + 1, processedOIDs);
             }
         }
 
