@@ -129,11 +129,9 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.Routes
             });
 
             DS.OID[] routePointsOID = _JalmeZoSession.ObjectDataManager.GetChildren(routeTemplateID, Schema.Route.Attributes.RoutePoints.Tag);
-            // With no route points the copy is never attached to the document, because the method
-            // returns before AddChild.
-            if (routePointsOID == null || routePointsOID.Length == 0)
-                return;
-
+            // With no route points there is nothing to stamp, and the copy is still attached to
+            // the document below.
+            if (routePointsOID != null && routePointsOID.Length > 0)
             _JalmeZoSession.ObjectDataManager.SetProperties(routePointsOID, new DS.ObjectProperty[]
             {
                 ApplicationServer.Converters.Properties.ObjectPropertyBuilder.Create(_JalmeZoSession.ActAsUserOID, Schema.RoutePoint.Attributes.Author.Tag),
