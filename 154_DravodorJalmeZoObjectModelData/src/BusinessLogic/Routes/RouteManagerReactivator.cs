@@ -30,6 +30,9 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.Routes
         {
             lock (this._LockRoot)
             {
+                if (this._Disposed)
+                    throw new ObjectDisposedException("RouteManagerReactivator");
+
                 this._Manager = (IRouteManager)this._Session.ExternalModuleManager.GetExternalModuleInterface(
                     "Business logic", typeof(IRouteManager).FullName);
             }
