@@ -49,6 +49,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.BusinessLogic.Routes.SerialRoutes
 
 			// Reset here so that a reload finding no matching routes leaves RouteInfos null.
 			this._RouteInfos = null;
+			this._RoutesDictionary.Clear();
 
 			Route[] routes = this._RouteManager.Interface
 				.GetDocumentRoutes(_DocumentObjectHolder.Id, RouteFields.All, routePointFields, RouteFilter.None);
