@@ -92,9 +92,9 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Cache
                     if (offset + Position >= Length) _ValidateWrite();
                     break;
                 case SeekOrigin.End:
-                    // Any positive offset from End lands past the content, while zero or a
-                    // negative offset stays inside it.
-                    if (offset > 0) _ValidateWrite();
+                    // Zero or any positive offset from End lands at or past the end of the
+                    // content, while a negative offset stays inside it.
+                    if (offset >= 0) _ValidateWrite();
                     break;
             }
             return _Stream.Seek(offset, origin);
