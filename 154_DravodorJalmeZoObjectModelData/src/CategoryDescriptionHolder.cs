@@ -304,7 +304,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data {
                         return null;
                     }
 
-                    var sl = new List<IAttributeDescriptionHolder>(Attributes.Length);
+                    var sl = new List<IAttributeDescriptionHolder>(_Attributes.Count);
                     foreach (IAttributeDescriptionHolder attrDescrHolder in _Attributes) {
 
                         if (Converters.OID.Equals(attrDescrHolder.AttributeDescription.ParentCategoryOID, Id)) {
@@ -666,8 +666,8 @@ namespace Dravodor.JalmeZo.ObjectModel.Data {
         private void InternalAppendAttributes(params AttributeDescription[] descriptions) {
             lock (this) {
 
-                // This assumes Attributes is non-null.
-                int originalLength = _Category.Attributes.Length;
+                // A null attribute array is treated as empty.
+                int originalLength = _Category.Attributes == null ? 0 : _Category.Attributes.Length;
                 var attrDescArray = _Category.Attributes;
                 Array.Resize(ref attrDescArray, originalLength + descriptions.Length);
                 _Category.Attributes = attrDescArray;
@@ -688,6 +688,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data {
             lock (this) {
                 _RemoveAttributesFromChildrenCategories(changedAttributeOIDs);
                 InternalRemoveAttributes(changedAttributeOIDs);
+                _CloseAttributes = null;
             }
         }
 
@@ -700,7 +701,9 @@ namespace Dravodor.JalmeZo.ObjectModel.Data {
                 if (childCategory == null) {
                     continue;
                 }
-                childCategory.InternalRemoveAttributes(changedAttributeOIDs);
+                lock (childCategory) {
+                    childCategory.InternalRemoveAttributes(changedAttributeOIDs);
+                }
             }
         }
 
@@ -740,6 +743,10 @@ namespace Dravodor.JalmeZo.ObjectModel.Data {
             }
             for (int i = 0, j = 0; i < currentAttributesDescriptors.Length; i++) {
                 if (attrToRemove.ContainsKey(i)) {
+                    if (currentAttributesHolders != null && !String.IsNullOrEmpty(currentAttributesDescriptors[i].Name)) {
+                        _TagToAttributes.Remove(currentAttributesDescriptors[i].Tag);
+                        _NameToAttributes.Remove(currentAttributesDescriptors[i].Name);
+                    }
                     continue;
                 }
                 if (_Attributes != null && currentAttributesHolders[i] != null) {
@@ -776,10 +783,13 @@ namespace Dravodor.JalmeZo.ObjectModel.Data {
                 } else if (_Category.Attributes[attributeFullIndex].Inheritable == InheritanceInfo.Inherited
                            &&
                            attributeDescription.Inheritable != InheritanceInfo.Inherited) {
+                    _RemoveAttributesFromChildrenCategories(attributeDescription.AttributeOID);
                     if (!Converters.OID.Equals(_Category.CategoryOID, attributeDescription.ParentCategoryOID)) {
                         InternalRemoveAttributes(attributeDescription.AttributeOID);
+                        _Attributes = null;
+                        _CloseAttributes = null;
+                        return;
                     }
-                    _RemoveAttributesFromChildrenCategories(attributeDescription.AttributeOID);
                 }
                 // Holder caches are dropped so they are rebuilt from the updated description.
                 _Category.Attributes[attributeFullIndex] = attributeDescription;
@@ -791,13 +801,16 @@ namespace Dravodor.JalmeZo.ObjectModel.Data {
         internal void AddCategoryToParent(OID categoryOID) {
             lock (this) {
                 // Uses a dictionary so duplicate OIDs are not added. When the parent list is null
-                // nothing is added.
+                // it is started with this OID.
                 if (_Category.ParentCategoryOIDs != null) {
                     var parents = _Category.ParentCategoryOIDs.ToDictionary(a => a, Converters.OID.EqualityComparer.Instance);
                     if (!parents.ContainsKey(categoryOID)) {
                         parents[categoryOID] = categoryOID;
                     _Category.ParentCategoryOIDs = parents.Keys.ToArray();
                 }
+            }
+            else {
+                _Category.ParentCategoryOIDs = new[] { categoryOID };
             }
         }
         }
