@@ -56,7 +56,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Collections
                 {
                     if (attributeDescriptionHolder[i] != null)
                     {
-                        this.Add(attributeDescriptionHolder[i].Tag);
+                        base.Add(attributeDescriptionHolder[i].Tag);
                     }
                 }
             }
@@ -116,7 +116,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Collections
                     if (attributeDescriptionHolder[i] != null)
                     {
                         status[i] = true;
-                        this.Add(attributeDescriptionHolder[i].Tag);
+                        base.Add(attributeDescriptionHolder[i].Tag);
                     }
                 }
             }
@@ -136,7 +136,10 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Collections
             try
             {
                 this.Clear();
-                this.Add(tags);
+                for (int i = 0; i < tags.Length; i++)
+                {
+                    base.Add(tags[i]);
+                }
             }
             finally
             {
