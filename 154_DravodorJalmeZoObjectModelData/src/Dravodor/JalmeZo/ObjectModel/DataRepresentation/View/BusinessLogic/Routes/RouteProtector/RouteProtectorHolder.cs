@@ -57,11 +57,21 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rou
                 return _RouteProtectorInfos;
             }
 
-            // The name map is not rebuilt here. The indexer keeps addressing the infos passed to
-            // the constructor.
+            // The name map is rebuilt here, so the indexer addresses the infos just assigned.
             set
             {
                 _RouteProtectorInfos = value;
+                _UniqueNameToCheckedState.Clear();
+                if (value != null)
+                {
+                    foreach (var info in value)
+                    {
+                        if (!_UniqueNameToCheckedState.ContainsKey(info.AttributeUniqueName))
+                        {
+                            _UniqueNameToCheckedState[info.AttributeUniqueName] = info;
+                        }
+                    }
+                }
             }
         }
 
