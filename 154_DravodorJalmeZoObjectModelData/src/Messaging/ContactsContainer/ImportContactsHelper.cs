@@ -115,6 +115,10 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Messaging.ContactsContainer
 
 		protected virtual void ProcessContacts(DS.OID[] oids, IProgressInfo progressInfo)
 		{
+			if(progressInfo != null)
+			{
+				progressInfo.StatusMessage = Resources.ProgressStringContacts;
+			}
 			if (CopyContacts)
 			{
 				BulkOperation(oids, progressInfo, delegate(DS.OID[] bulkOids)
@@ -152,7 +156,6 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Messaging.ContactsContainer
 			if(progressInfo != null)
 			{
 				progressInfo.AppendSteps(stepCount);
-				progressInfo.StatusMessage = Resources.ProgressStringContacts;
 			}
 
 			for (int i = 0; i < stepCount; i++)
