@@ -44,10 +44,11 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Messaging.DistributionList
 					Crc321 crc = new Crc321();
 					var crcCheckArray = new List<Byte>();
 					Byte[][] outlookEntryIds = pv.BinaryValues;
+					_OutloockEntryIdsArray.Clear();
 					for (int i = 0; i < outlookEntryIds.Length; i++)
 					{
-						// This field accumulates on every read of the property and is never
-						// cleared.
+						// This field holds the entry ID bytes of the latest read of the
+						// property.
 						_OutloockEntryIdsArray.AddRange(outlookEntryIds[i]);
 
 						var ew = Dravodor.JalmeZo.ApplicationServer.Utilities.Messaging.EntryIDs.EntryIDWrapped.FromByteArray(outlookEntryIds[i]);
