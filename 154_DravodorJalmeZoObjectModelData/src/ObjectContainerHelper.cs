@@ -127,8 +127,8 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
             else if (containerAttribute.ContainedCategory != null)
             {
                 DS.OID categoryId = containerAttribute.ContainedCategory.Id;
-                // objectHolder is used here even when only the dictionary was checked for null.
-                DS.OID[] childCategories = objectHolder.Session.ObjectDataCategoriesManager.GetChildCategories(categoryId, false);
+                // The dictionary's session is used when no object holder was given.
+                DS.OID[] childCategories = (objectHolder ?? dictionaryHolder).Session.ObjectDataCategoriesManager.GetChildCategories(categoryId, false);
                 if ((childCategories != null) && (childCategories.Length > 0))
                     containerCategories.AddRange(childCategories);
                 // The base category itself is a candidate alongside its children.
@@ -139,7 +139,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
             if (containerCategories.Count > 0)
             {
                 System.Collections.Generic.List<DS.OID> availableCategories = new System.Collections.Generic.List<DS.OID>();
-                IPropertyValueHolder[][] propertyValues = objectHolder.Session.GetObjectsProperties(containerCategories.ToArray(),
+                IPropertyValueHolder[][] propertyValues = (objectHolder ?? dictionaryHolder).Session.GetObjectsProperties(containerCategories.ToArray(),
                     new DS.TPropertyTag[] { CategoriesSchema.Abstract });
 
                 // Results line up with containerCategories by index, which keeps
