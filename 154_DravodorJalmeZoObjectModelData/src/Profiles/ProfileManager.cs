@@ -66,6 +66,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Profiles
 			if (Converters.OID.Equals(_JalmeZoSession.UserId, Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema.Objects.AdministratorUserOID))
 				return;
 
+			Stream profileStream = null;
 			try
 			{
 				// загрузить настройки
@@ -74,7 +75,6 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Profiles
 
 				_LoadSettings(out profileOIDInSettings, out modificationTimeInSettings);
 
-				Stream profileStream;
 				bool fromBin = false;
 
 				// The server copy is fetched again when the profile id or modification time
@@ -99,13 +99,15 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Profiles
 				catch
 				{
 					// A cached file that cannot be read is downloaded again once; a failure on a
-					// fresh download is swallowed and leaves the profile partly loaded or empty.
+					// fresh download is passed on to the caller.
 					if (fromBin)
 					{
 						Disposable.TryDisposeAndClear(ref profileStream);
 						profileStream = _GetProfileAndSaveToFile(profileOID);
 						profile.Load(profileStream);
 					}
+					else
+						throw;
 				}
 
 				//загрузка AutoHideHiddenContainers
@@ -135,6 +137,10 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Profiles
 			catch (Exception)
 			{
 				throw;
+			}
+			finally
+			{
+				Disposable.TryDisposeAndClear(ref profileStream);
 			}
 		}
 
@@ -180,7 +186,15 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Profiles
 				}
 
 				profileBin = File.Create(ProfileBinPath);
-				StreamCopy.Copy(profileData, profileBin);
+				try
+				{
+					StreamCopy.Copy(profileData, profileBin);
+				}
+				catch
+				{
+					profileBin.Dispose();
+					throw;
+				}
 
 				// Rewound so the caller reads the freshly written copy from the start; the caller
 				// owns the returned stream.
