@@ -94,8 +94,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Searching.SearchBuilder
 
 
             var fieldReference = operatorExpression.LeftExpression as FieldReferenceExpression;
-            if (fieldReference != null)
-                switch (fieldReference.FieldFormat)
+            switch (fieldReference != null ? fieldReference.FieldFormat : (AttributeFormat?)null)
                 {
                     case AttributeFormat.DateTime:
                     case AttributeFormat.DateTimeUTC:
