@@ -254,16 +254,15 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Searching.SearchBuilder
                 case AttributeFormat.MultiInt32Hex:
                 case AttributeFormat.MultiInt64:
                 case AttributeFormat.MultiInt64Hex:
-                    // Both "not greater" and "less" are plain Less with no fixed operand, so a
-                    // loaded Less always selects the earlier "not greater" entry; the same holds
-                    // for Greater.
+                    // "Not greater" and "not less" are Greater and Less with IsNot set, so a
+                    // loaded plain Less or Greater selects the "less" or "greater" entry.
                     AvailableOperations =
                         new SearchBuilderOperation[]
                         {
                             new SearchBuilderOperation(BinaryOperator.Equals, false, Resource.PropertyEquals),
                             new SearchBuilderOperation(BinaryOperator.Equals, true, Resource.PropertyNotEquals),
-                            new SearchBuilderOperation(BinaryOperator.Less, false, Resource.PropertyNotGreater),
-                            new SearchBuilderOperation(BinaryOperator.Greater, false, Resource.PropertyNotLess),
+                            new SearchBuilderOperation(BinaryOperator.Greater, true, Resource.PropertyNotGreater),
+                            new SearchBuilderOperation(BinaryOperator.Less, true, Resource.PropertyNotLess),
                             new SearchBuilderOperation(BinaryOperator.Greater, false, Resource.PropertyGreater),
                             new SearchBuilderOperation(BinaryOperator.Less, false, Resource.PropertyLess),
                             new SearchBuilderOperation(BinaryOperator.Between, false, Resource.PropertyBetween),
