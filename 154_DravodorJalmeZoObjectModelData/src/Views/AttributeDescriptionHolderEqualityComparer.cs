@@ -31,7 +31,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Views
 		public int GetHashCode(D.IAttributeDescriptionHolder obj)
 		{
 			// Combines the same two parts Equals compares, so equal descriptors hash alike.
-			return PropertyTag.GetHashCode(obj.Tag) ^ obj.DisplayName.GetHashCode();
+			return PropertyTag.GetHashCode(obj.Tag) ^ (obj.DisplayName == null ? 0 : obj.DisplayName.GetHashCode());
 		}
 	} ;
 }
