@@ -38,10 +38,10 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Views
 				// "c:Doc#:#Author" names category Doc.
 				var definitions = attrMultiSettings.Kind.Split(new[] { "#:#" }, StringSplitOptions.RemoveEmptyEntries);
 
-				if (definitions != null && definitions.Length > 0)
+				if (definitions != null && definitions.Length > 0 && definitions[0].IndexOf(':') >= 0)
 				{
-					// Indexing [1] assumes the first segment contains a colon; a segment without
-					// one throws here.
+					// A first segment without a colon names no category and falls through to the
+					// attribute's parent category.
 					var subcategoryDefinition = definitions[0].Split(':')[1];
 					var categories = jalmeZoSession.CategoriesManager.FindCategories(new[] { subcategoryDefinition });
 					if (categories.Length != 0 && categories[0] != null)
@@ -316,6 +316,11 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Views
 						}
 
 						parentCategory = attr.ContainedCategory;
+						if (parentCategory == null)
+						{
+							_SetNullAttribute(attrMultiSettings);
+							break;
+						}
 						attribute = definitions[i];
 
 						if (definitions.Length == i + 1)
