@@ -84,14 +84,17 @@ namespace Dravodor.JalmeZo.ExternalModules.DigitalSignature.Components
         }
 
         /// <summary>
-        /// Reads only a UTF8String; any other primitive string type makes ReadCharacterString throw
-        /// rather than return null.
+        /// Reads a primitive universal string using the string type given by its own tag.
         /// </summary>
         private static string _GetString(AsnReader src)
         {
             Asn1Tag tag0 = src.PeekTag();
             if (!tag0.IsConstructed && !(tag0 == Asn1Tag.ObjectIdentifier))
             {
+                if (tag0.TagClass == TagClass.Universal)
+                {
+                    return src.ReadCharacterString((UniversalTagNumber)tag0.TagValue);
+                }
                 return src.ReadCharacterString(UniversalTagNumber.UTF8String);
             }
             return null;

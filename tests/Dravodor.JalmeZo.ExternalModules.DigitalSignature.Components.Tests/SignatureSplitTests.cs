@@ -56,4 +56,47 @@ public class SignatureSplitTests
         Assert.False(P7SUtils.Split(src, sign, data));
         Assert.Equal(File.ReadAllBytes(src), File.ReadAllBytes(sign));
     }
+
+    // Name { RDN { CN }, RDN { CN } } with PrintableString values, as issuer and subject names commonly are.
+    static byte[] PrintableNames(params string[] oidsAndValues)
+    {
+        var w = new AsnWriter(AsnEncodingRules.BER);
+        w.PushSequence();
+        for (int i = 0; i < oidsAndValues.Length; i += 2)
+        {
+            w.PushSetOf();
+            w.PushSequence();
+            w.WriteObjectIdentifier(oidsAndValues[i]);
+            w.WriteCharacterString(UniversalTagNumber.PrintableString, oidsAndValues[i + 1]);
+            w.PopSequence();
+            w.PopSetOf();
+        }
+        w.PopSequence();
+        return w.Encode();
+    }
+
+    [Fact]
+    public void AuthorNameIsReadFromAPrintableStringCommonName()
+    {
+        string file = Tmp("sign.p7s");
+        File.WriteAllBytes(file, PrintableNames("2.5.4.3", "Test CA", "2.5.4.3", "Ivan Petrenko"));
+
+        Assert.Equal("Ivan Petrenko", AuthorNameExtractor.ExtractAuthorName(file));
+    }
+
+    [Fact]
+    public void SignerIsReadFromPrintableStringNames()
+    {
+        // The names sit at the depth the reader collects them from: four levels below the block.
+        var w = new AsnWriter(AsnEncodingRules.BER);
+        w.PushSequence();
+        w.WriteEncodedValue(PrintableNames("2.5.4.4", "Petrenko", "2.5.4.3", "Ivan Petrenko"));
+        w.PopSequence();
+
+        var signer = new Dravodor.JalmeZo.ExternalModules.DigitalSignature.Components.Multi.UserSignerReader().Load(
+            w.Encode(), new AsnWriter(AsnEncodingRules.BER), Dravodor.JalmeZo.ExternalModules.DigitalSignature.Components.Multi.UserSignerReaderMode.Person);
+
+        Assert.Equal("Petrenko", signer.SurName);
+        Assert.Equal("Ivan Petrenko", signer.CommonName);
+    }
 }

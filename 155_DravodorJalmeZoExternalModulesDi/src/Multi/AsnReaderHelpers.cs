@@ -9,8 +9,8 @@ namespace Dravodor.JalmeZo.ExternalModules.DigitalSignature.Components.Multi
     internal class AsnReaderHelpers
     {
         /// <summary>
-        /// Returns null for constructed values and OIDs; any other primitive value has to be a
-        /// UTF8String.
+        /// Returns null for constructed values and OIDs; any other primitive universal string is
+        /// read using the string type given by its own tag.
         /// </summary>
         public static string GetString(AsnReader src)
         {
@@ -24,6 +24,10 @@ namespace Dravodor.JalmeZo.ExternalModules.DigitalSignature.Components.Multi
                 return null;
             }
 
+            if (tag0.TagClass == TagClass.Universal)
+            {
+                return src.ReadCharacterString((UniversalTagNumber)tag0.TagValue);
+            }
             return src.ReadCharacterString(UniversalTagNumber.UTF8String);
         }
 
