@@ -35,8 +35,9 @@ namespace Dravodor.JalmeZo.ExternalModules.DigitalSignature.Components.Multi
 		/// <param name="mode">Режим считывания - физлицо, юрлицо итд.</param>
 		public UserSignerInfo Load(System.ReadOnlyMemory<byte> srcData, AsnWriter dst, UserSignerReaderMode mode)
 		{
-			// The result is created lazily on the first matched attribute and is never reset. A
-			// second Load on the same instance builds on the earlier values.
+			// The result is created lazily on the first matched attribute and is reset at the
+			// start of each Load.
+			_ResultUserSignerInfo = null;
 			var _reader = new AsnReader(srcData, AsnEncodingRules.BER);
 
 			_Split(_reader, dst, 0);
