@@ -21,10 +21,11 @@ namespace Dravodor.JalmeZo.ExternalModules.DigitalSignature.Components
             var reader = new AsnReader(new ReadOnlyMemory<byte>(File.ReadAllBytes(singAndDataName)), AsnEncodingRules.BER);
             var writer = new AsnWriter(AsnEncodingRules.BER);
 
+            File.Delete(dataName);
             _Split(reader, writer, dataName);
 
             File.WriteAllBytes(signName, writer.Encode());
-            // An existing file with the data name from an earlier run also makes this true.
+            // A file with the data name from an earlier run was removed above, so this reflects this run only.
             return File.Exists(dataName);
         }
 

@@ -99,4 +99,14 @@ public class SignatureSplitTests
         Assert.Equal("Petrenko", signer.SurName);
         Assert.Equal("Ivan Petrenko", signer.CommonName);
     }
+
+    [Fact]
+    public void DetachedSignatureYieldsNoDataEvenWithADataFileLeftFromAnEarlierRun()
+    {
+        string src = Tmp("src.p7s"), sign = Tmp("sign.p7s"), data = Tmp("data.bin");
+        File.WriteAllBytes(src, SignedData(null));
+        File.WriteAllBytes(data, Encoding.ASCII.GetBytes("earlier document"));
+
+        Assert.False(P7SUtils.Split(src, sign, data));
+    }
 }
