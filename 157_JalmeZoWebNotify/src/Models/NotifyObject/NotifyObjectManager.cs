@@ -95,7 +95,7 @@ namespace JalmeZo.Web.Notify.Models.NotifyObject
       // Найти существующий и добавить в него подписчика:
       INotifyObject notifyObject;
       // If the existing object refuses the subscriber, or the slot holds null, a new object is
-      // built and replaces the old one under the same name; the old one is not disposed here.
+      // built and replaces the old one under the same name; the old one is disposed when replaced.
       if (objectSubscribers.TryGetValue(notifyObjectInfo.UniqueName, out notifyObject) && notifyObject != null && notifyObject.AddSubscriber(notifyObjectInfo))
         return; // {поиск такого объекта и добавление подписанта прошло успешно}
 
@@ -104,7 +104,12 @@ namespace JalmeZo.Web.Notify.Models.NotifyObject
       // silently dropped.
       notifyObject = NotifyObjectBuilder.CreateNotifyObject(this, notifyObjectInfo);
       if (notifyObject != null)
+      {
+        INotifyObject oldNotifyObject;
+        if (objectSubscribers.TryGetValue(notifyObject.UniqueName, out oldNotifyObject) && oldNotifyObject != null && oldNotifyObject != notifyObject)
+          oldNotifyObject.Dispose();
         objectSubscribers[notifyObject.UniqueName] = notifyObject;
+      }
     }
 
 
@@ -127,6 +132,8 @@ namespace JalmeZo.Web.Notify.Models.NotifyObject
       // with all of its entries.
       foreach (var notifyObjectInfoItem in notifyObjectInfo)
       {
+        if (notifyObjectInfoItem.ConnectionId == null)
+          continue;
         List<NotifyObjectInfo> noiList;
         if (!noiDictionary.TryGetValue(notifyObjectInfoItem.ConnectionId, out noiList))
         {
