@@ -45,7 +45,7 @@ namespace Dravodor.JalmeZo.QRCodes.Plugin {
 			errorProvider1.SetIconPadding(_OIDTextBox, -20);
 			_Session = session;
 			ObjectOID = Dravodor.JalmeZo.ApplicationServer.Converters.OID.Unspecified;
-			_Timer = new Timer();
+			_Timer = new Timer(components);
 			_Timer.Interval = 400;
 			_Timer.Tick += _Timer_Tick;
 			_ClearButton.Enabled = false;
@@ -193,6 +193,11 @@ namespace Dravodor.JalmeZo.QRCodes.Plugin {
 				return false;
 			}
 			return true;
+		}
+
+		protected override void OnFormClosed(FormClosedEventArgs e) {
+			_Timer.Stop();
+			base.OnFormClosed(e);
 		}
 
 		protected override void Dispose(bool disposing) {
