@@ -260,13 +260,15 @@ namespace Dravodor.JalmeZo.QRCodes.Plugin
         /// </summary>
         private void _ButtonAdvSettings_Click(object sender, EventArgs e)
         {
-            SettingQRCodesHotForm form = new SettingQRCodesHotForm();
-            form.Init(_QRSettings);
+            using (SettingQRCodesHotForm form = new SettingQRCodesHotForm())
+            {
+                form.Init(_QRSettings);
 
-            if (form.ShowDialog(this) != DialogResult.OK)
-                return;
+                if (form.ShowDialog(this) != DialogResult.OK)
+                    return;
 
-            _QRSettings = form.ResultSettings;
+                _QRSettings = form.ResultSettings;
+            }
         }
     }
 }
