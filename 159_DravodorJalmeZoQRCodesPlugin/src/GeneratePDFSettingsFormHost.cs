@@ -47,7 +47,10 @@ namespace Dravodor.JalmeZo.QRCodes.Plugin
 
             // Anything but OK returns null and leaves saved settings untouched.
             if (settingsForm.ShowDialog(parentWindow) != DialogResult.OK)
+            {
+                settingsForm.Dispose();
                 return null;
+            }
 
             bool sendByEmail = settingsForm.SendByEmail;
             bool saveToClipboard = settingsForm.SaveToClipboard;
@@ -104,7 +107,7 @@ namespace Dravodor.JalmeZo.QRCodes.Plugin
             // May be whatever the form reports when no Word document was chosen; the value is
             // passed through unchanged.
             DocumentFileInfo sourceFile = settingsForm.SelectedWordDocument;
-            return new PDFSettings()
+            PDFSettings result = new PDFSettings()
             {
                 Action = action,
                 SourceFile = sourceFile,
@@ -117,6 +120,8 @@ namespace Dravodor.JalmeZo.QRCodes.Plugin
                 QRGlobalSettings = settingsForm.QRSettings,
                 OrgName = settingsForm.OrgName
             };
+            settingsForm.Dispose();
+            return result;
         }
     }
 }
