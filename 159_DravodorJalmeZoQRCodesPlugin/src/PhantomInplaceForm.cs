@@ -239,6 +239,8 @@ namespace Dravodor.JalmeZo.QRCodes.Plugin
                 _PaddingY = printForm.PaddingY;
                 // These handlers are attached each time printing is confirmed and detached in
                 // Shutdown.
+                _PrintDocument.PrintPage -= _PrintDocument_PrintPage;
+                _PrintDocument.EndPrint -= _PrintDocument_EndPrint;
                 _PrintDocument.PrintPage += _PrintDocument_PrintPage;
                 _PrintDocument.EndPrint += _PrintDocument_EndPrint;
                 _PrintDocument.DocumentName = this.ObjectHolder.DisplayName;
@@ -304,13 +306,17 @@ namespace Dravodor.JalmeZo.QRCodes.Plugin
 
         private void _QRCodeGenerator()
         {
-            QRCodeGenerator qrGenerator = new QRCodeGenerator();
+            using (QRCodeGenerator qrGenerator = new QRCodeGenerator())
             // The code encodes the object's identifier at error-correction level Q.
-            QRCodeData qrCodeData = qrGenerator.CreateQrCode(this._ObjectHolder.Id.ToStringRepresentation(), QRCodeGenerator.ECCLevel.Q);
-            QRCode qrCode = new QRCode(qrCodeData);
-            // The size setting is passed as pixels per QR module, so it scales the whole image
-            // rather than setting its total width.
-            _QrCodeImage = qrCode.GetGraphic(_QRSize);
+            using (QRCodeData qrCodeData = qrGenerator.CreateQrCode(this._ObjectHolder.Id.ToStringRepresentation(), QRCodeGenerator.ECCLevel.Q))
+            using (QRCode qrCode = new QRCode(qrCodeData))
+            {
+                if (_QrCodeImage != null)
+                    _QrCodeImage.Dispose();
+                // The size setting is passed as pixels per QR module, so it scales the whole image
+                // rather than setting its total width.
+                _QrCodeImage = qrCode.GetGraphic(_QRSize);
+            }
         }
 
         #endregion
