@@ -105,14 +105,16 @@ namespace Dravodor.JalmeZo.QRCodes.Plugin
         /// </summary>
         private void _ActionFind_Perform()
         {
-            FinderForm finderForm = new FinderForm(((ISessionHolder)_SelectionContext[0].Object).Session);
-            if (finderForm.ShowDialog() == DialogResult.OK)
+            using (FinderForm finderForm = new FinderForm(((ISessionHolder)_SelectionContext[0].Object).Session))
             {
-                IFormManager formManager = _ViewSite.CreateFormManager();
-                IObjectHolder foundObject = ((ISessionHolder)_SelectionContext[0].Object).Session.OpenObject(finderForm.ObjectOID);
-                // The found object is opened through its parent and container attribute, not
-                // directly.
-                formManager.OpenForm(foundObject.Parent, foundObject.ParentContainerAttribute, finderForm.ObjectOID, null);
+                if (finderForm.ShowDialog() == DialogResult.OK)
+                {
+                    IFormManager formManager = _ViewSite.CreateFormManager();
+                    IObjectHolder foundObject = ((ISessionHolder)_SelectionContext[0].Object).Session.OpenObject(finderForm.ObjectOID);
+                    // The found object is opened through its parent and container attribute, not
+                    // directly.
+                    formManager.OpenForm(foundObject.Parent, foundObject.ParentContainerAttribute, finderForm.ObjectOID, null);
+                }
             }
         }
 
