@@ -127,9 +127,11 @@ namespace Dravodor.JalmeZo.ApplicationServer.Host.Configurator.СерверJalme
         private bool _ЗапускЗагрузкиРешения(string путьКПрограммеЗагрузкеРешения, string строкаПараметров)
         {
             // Blocks the caller until the deployer exits; only exit code 0 counts as success.
-            Process p = System.Diagnostics.Process.Start(путьКПрограммеЗагрузкеРешения, строкаПараметров);
-            p.WaitForExit();
-            return p.ExitCode == 0;
+            using (Process p = System.Diagnostics.Process.Start(путьКПрограммеЗагрузкеРешения, строкаПараметров))
+            {
+                p.WaitForExit();
+                return p.ExitCode == 0;
+            }
         }
 
         /// <summary>
