@@ -350,8 +350,8 @@ namespace Dravodor.JalmeZo.ApplicationServer.Host.Configurator.СерверSQL
         private string _СозданиеБазыДанных(SqlConnection соединениеКСерверуSQL, string имяБазыДанных)
         {
             string изначальноеИмяБазыДанных = имяБазыДанных;
-            // Any failure of CREATE DATABASE is treated as the name being taken. The method tries
-            // the name, then name1 up to name9999, and throws after that.
+            // A CREATE DATABASE failure that says the name or file is taken moves on to the next
+            // name. The method tries the name, then name1 up to name9999, and throws after that.
             for (int i = 0; i < 10000; ++i)
             {
                 if (0 != i)
@@ -362,8 +362,12 @@ namespace Dravodor.JalmeZo.ApplicationServer.Host.Configurator.СерверSQL
                 {
                     sqlCommand.ExecuteNonQuery();
                 }
-                catch
+                catch (SqlException exc)
                 {
+                    // Only "database already exists" (1801) and "file already exists" (5170)
+                    // mean the name is taken; any other failure is raised to the caller.
+                    if (1801 != exc.Number && 5170 != exc.Number)
+                        throw;
                     continue;
                 }
 
@@ -400,7 +404,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Host.Configurator.СерверSQL
         {
             // The candidate is passed as a parameter rather than spliced into the SQL. Any
             // returned row means the name is in use.
-            SqlCommand sqlCommand = new SqlCommand("SELECT name FROM master.dbo.sysdatabases where upper(name) like @name", соединениеКСерверуSQL);
+            SqlCommand sqlCommand = new SqlCommand("SELECT name FROM master.dbo.sysdatabases where upper(name) like upper(@name)", соединениеКСерверуSQL);
             sqlCommand.Parameters.AddWithValue("@name", (object)вариантИмениБазы ?? DBNull.Value);
             SqlDataReader reader = sqlCommand.ExecuteReader();
             try
@@ -451,11 +455,12 @@ namespace Dravodor.JalmeZo.ApplicationServer.Host.Configurator.СерверSQL
                 return true;
             try
             {
-                // Start is issued only from Stopped or Paused. From a pending state the method
-                // just waits for it to settle.
-                if (ServiceControllerStatus.Stopped == cлужубаСервераSQL.Status ||
-                    ServiceControllerStatus.Paused == cлужубаСервераSQL.Status)
+                // Start is issued from Stopped and Continue from Paused. From a pending state the
+                // method just waits for it to settle.
+                if (ServiceControllerStatus.Stopped == cлужубаСервераSQL.Status)
                     cлужубаСервераSQL.Start();
+                else if (ServiceControllerStatus.Paused == cлужубаСервераSQL.Status)
+                    cлужубаСервераSQL.Continue();
                 // The wait lasts up to one minute. A timeout or start failure is swallowed and
                 // reported as false.
                 cлужубаСервераSQL.WaitForStatus(ServiceControllerStatus.Running, new TimeSpan(0, 1, 0));
