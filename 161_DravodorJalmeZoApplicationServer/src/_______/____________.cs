@@ -191,7 +191,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Host.Configurator.Утилиты
             // For JalmeZo the product name is filled into the subject's format string.
             // RalteVan uses its resource text as is.
             string subj = _IsRalteVan ? Resource.RalteVanInstallation : string.Format(Resource.JalmeZoInstallation, ProductName.Name);
-            return string.Format("mailto:{0}?subject={1}&body={2}", SUPPORT_EMAIL, subj, errorText);
+            return string.Format("mailto:{0}?subject={1}&body={2}", SUPPORT_EMAIL, Uri.EscapeDataString(subj), Uri.EscapeDataString(errorText ?? string.Empty));
         }
 
         /// <summary>
