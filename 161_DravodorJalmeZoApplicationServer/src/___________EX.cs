@@ -149,6 +149,10 @@ namespace Dravodor.JalmeZo.ApplicationServer.Host.Configurator
 				sourceDir = "\\" + sourceDir;
 				установкаПоСети = true;
 			}
+			else if (sourceDir.StartsWith("\\\\"))
+			{
+				установкаПоСети = true;
+			}
 
 			return sourceDir;
 		}
