@@ -42,13 +42,13 @@ namespace Dravodor.JalmeZo.ApplicationServer.Host.Configurator.СборИнфо�
                     return Path.GetFullPath(папкаСервераJalmeZo);
                 }
             }
-            // Resolved against the current working directory, not the configurator folder.
-            папкаСервераJalmeZo = @"..\Server";
+            // Resolved against the configurator folder, not the current working directory.
+            папкаСервераJalmeZo = Path.Combine(папкаКонфигуратора, @"..\Server");
             if (_ПапкаПодходит(папкаСервераJalmeZo))
             {
                 return Path.GetFullPath(папкаСервераJalmeZo);
             }
-            // The message is String1 followed by the last path tried, "..\Server".
+            // The message is String1 followed by the last path tried, "..\Server" under the configurator folder.
             throw new ApplicationException(string.Format("{1}. {0}.", папкаСервераJalmeZo, string.Format(Resource.String1, ProductName.Name)));
         }
     }
