@@ -389,7 +389,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Host.Configurator.Экземпля�
                 else if (MachineNameTextBox.Text.IndexOfAny(FORBIDDEN_CHARS.ToCharArray()) != -1)
                 {
                     int index = MachineNameTextBox.Text.IndexOfAny(FORBIDDEN_CHARS.ToCharArray());
-                    validateName = false;
+                    validateMachineName = false;
                     errorProvider1.SetError(MachineNameTextBox, String.Format(Resource.ForbiddenChars, MachineNameTextBox.Text.Substring(index)));
                 }
                 else
