@@ -57,6 +57,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Host.Configurator.Экземпля�
       // do not trigger another refresh. It is turned on again only at the end, so when this method
       // throws, watching stays off.
       _НаблюдениеЗаФайловойСистемой.EnableRaisingEvents = false;
+      _ПоследняяВерсияХранилища = -1;
       _ИмяПапкиЭкземпляровСервера = Path.GetFullPath(Path.Combine(_ИмяПапкиСервера, КраткоеИмяПапкиЭкземпляровСервера));
       Trace.TraceInformation(Resource.String62, ProductName.Name, _ИмяПапкиЭкземпляровСервера);
       _ИмяБазовогоФайлаКонфигурацииСервера = Path.Combine(_ИмяПапкиСервера, КраткоеИмяБазовогоФайлаКонфигурацииСервера);
@@ -438,6 +439,8 @@ namespace Dravodor.JalmeZo.ApplicationServer.Host.Configurator.Экземпля�
     {
       if (disposing && components != null)
         components.Dispose();
+      if (disposing)
+        _НаблюдениеЗаФайловойСистемой.Dispose();
       base.Dispose(disposing);
     }
 
