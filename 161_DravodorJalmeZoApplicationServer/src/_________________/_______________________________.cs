@@ -391,7 +391,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Host.Configurator.Экземпля�
               int width;
               do
               {
-                float ratio = srcimg.Height / height2;
+                float ratio = (float)srcimg.Height / height2;
                 width = (int)Math.Round( srcimg.Width / ratio );
                 if( width < 60 ) break;
                 height2--;
