@@ -110,6 +110,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Host.Configurator.Экземпля�
 
 				// The fields are reloaded from the new instance on the next ShowPage.
 				this._НастройкиЭкземпляраСервераПолучены = false;
+				this._СброситьКешВалидацииИмениЭкземпляра();
 			}
 		}
 
