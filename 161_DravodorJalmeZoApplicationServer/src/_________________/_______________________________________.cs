@@ -30,6 +30,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Host.Configurator.Экземпля�
 		private Page[] _СтраницыКонфигураторов;
 		private Page _ПоследняяУстановленаяСтраницаКонфигуратора;
 		private string _СохранённыйПоставщикДанныхДляЭкземпляраСервера;
+		private IConfigurator _СохранённыйКонфигураторДляЭкземпляраСервера;
 		private System.ComponentModel.IContainer components;
 		private System.Windows.Forms.RadioButton _ОбразецКнопкиВыбораПоставщика;
 		private System.Windows.Forms.Label _ОбразецМеткиКнопкиВыбораПоставщика;
@@ -283,8 +284,9 @@ namespace Dravodor.JalmeZo.ApplicationServer.Host.Configurator.Экземпля�
 
 		public void BeginTransaction()
 		{
-			// Remembers the provider name so a rollback can restore it.
+			// Remembers the provider name and configurator so a rollback can restore them.
 			_СохранённыйПоставщикДанныхДляЭкземпляраСервера = _ЭкземплярСервера.ПоставщикХранилищаДанных;
+			_СохранённыйКонфигураторДляЭкземпляраСервера = (IConfigurator)_ЭкземплярСервера.Configurator;
 		}
 
 		public void Perform(INotificatable actionProgressNotificatable)
@@ -296,7 +298,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Host.Configurator.Экземпля�
 				throw new System.NotSupportedException();
 			}
 			_ЭкземплярСервера.ПоставщикХранилищаДанных = выбранныйКонфигураторПоставщикаХранилищаДанных.DatabaseProviderAssemblyName.ToString();
-			// Rollback restores the provider name only, not the configurator.
+			// Rollback restores both the provider name and the configurator.
 			_ЭкземплярСервера.Configurator = выбранныйКонфигураторПоставщикаХранилищаДанных;
 		}
 
@@ -308,6 +310,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Host.Configurator.Экземпля�
 		public void RollbackTransaction()
 		{
 			_ЭкземплярСервера.ПоставщикХранилищаДанных = _СохранённыйПоставщикДанныхДляЭкземпляраСервера;
+			_ЭкземплярСервера.Configurator = _СохранённыйКонфигураторДляЭкземпляраСервера;
 			_СохранённыйПоставщикДанныхДляЭкземпляраСервера = null;
 		}
 
