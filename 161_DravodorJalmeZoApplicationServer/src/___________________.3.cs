@@ -23,10 +23,12 @@ namespace Dravodor.JalmeZo.ApplicationServer.Host.Configurator
         private System.ComponentModel.IContainer components;
         private System.Windows.Forms.Label _МеткаТекста;
         private System.Windows.Forms.PictureBox pictureBox1;
+        private readonly ManualResetEvent _ОкноСоздано = new ManualResetEvent(false);
 
         public ФормаЗапускаМастера()
         {
             InitializeComponent();
+            this.HandleCreated += delegate { _ОкноСоздано.Set(); };
             this._МеткаТекста.Text = string.Format(Resource.МеткаТекста_Text, Dravodor.JalmeZo.ApplicationServer.ProductName.Name);
         }
 
@@ -60,9 +62,10 @@ namespace Dravodor.JalmeZo.ApplicationServer.Host.Configurator
             if (_ФормаЗапускаМастера == null) { return false; }
             try
             {
-                // Dispose must run on the splash thread, so it goes through Invoke. If the handle
-                // is not created yet or is already gone, the exception is ignored and the field is
-                // still cleared.
+                // Dispose must run on the splash thread, so it goes through Invoke once the handle
+                // has been created. If the handle is already gone, the exception is ignored and the
+                // field is still cleared.
+                _ФормаЗапускаМастера._ОкноСоздано.WaitOne();
                 _ФормаЗапускаМастера.Invoke(new MethodInvoker(_ФормаЗапускаМастера.Dispose));
             }
             catch (NullReferenceException)
