@@ -168,6 +168,8 @@ namespace Dravodor.JalmeZo.ApplicationServer.Host.Configurator.Компонен�
 					// a folder is registered with the resolve handler below.
 					Assembly сборка = Assembly.LoadFile(файл);
 
+					_РазрешатьЗависимостиКонфигуратора(файл);
+
 					bool проэкспортированыКонфигуратораИлиДоступыККонфигураторам = false;
 
 					foreach (Type экспортированныйТипКонфигурируемогоПоставщика in сборка.GetExportedTypes())
@@ -188,12 +190,6 @@ namespace Dravodor.JalmeZo.ApplicationServer.Host.Configurator.Компонен�
 						}
 					}
 
-					if (проэкспортированыКонфигуратораИлиДоступыККонфигураторам)
-					{
-						// Only folders that produced at least one configurator are registered for
-						// dependency resolution.
-						_РазрешатьЗависимостиКонфигуратора(файл);
-					}
 				}
 				catch (System.Threading.ThreadAbortException) { throw; }
 				catch (Exception исключение)
