@@ -62,8 +62,8 @@ namespace Dravodor.JalmeZo.ApplicationServer.Host.Configurator.Компонен�
 			string поставщикХранилищаДанных)
 		{
 			// A comma marks a full assembly display name, such as "Name, Version=…". Without a
-			// comma the value is treated as a file path or simple name, and only the part before
-			// the extension is compared.
+			// comma the value is treated as a file path or simple name; the whole file name is
+			// compared first, then the part before the extension.
 			if (поставщикХранилищаДанных.Contains(","))
 			{
 				AssemblyName имяСборкиПоставщикаХранилищаДанных;
@@ -81,6 +81,13 @@ namespace Dravodor.JalmeZo.ApplicationServer.Host.Configurator.Компонен�
 				}
 
 				return null;
+			}
+
+			string имяФайла = System.IO.Path.GetFileName(поставщикХранилищаДанных);
+			foreach (IConfigurator конфигуратор in _Конфигураторы)
+			{
+				if (имяФайла == конфигуратор.DatabaseProviderAssemblyName.Name)
+					return конфигуратор;
 			}
 
 			string имяФайлаБезРасширения = System.IO.Path.GetFileNameWithoutExtension(поставщикХранилищаДанных);
