@@ -168,7 +168,11 @@ namespace Dravodor.JalmeZo.ApplicationServer.Host.Configurator
 			// bound setting as it is.
 			if (_РежимРаботыМастера.SilentMode && !String.IsNullOrEmpty(_РежимРаботыМастера.AllRemove))
 			{
-				if (_РежимРаботыМастера.AllRemove.ToLower().CompareTo("delete") == 0)
+				if (_РежимРаботыМастера.ОбновлениеИнсталляции)
+				{
+					_СохранятьНастройки = true;
+				}
+				else if (_РежимРаботыМастера.AllRemove.ToLower().CompareTo("delete") == 0)
 				{
 					_ФлажокУдаленияНастроекЭкземпляров.Checked = true;
 				}
