@@ -9,9 +9,10 @@ namespace Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin.Certificates {
 		#region public methods
 		/// <summary>
 		/// The certificates array is assumed to run parallel to "to": the entry at position x
-		/// belongs to addressess[x]. If FindCertificates returns null, the foreach throws.
+		/// belongs to addressess[x]. If FindCertificates returns null, no certificates are loaded.
 		/// </summary>
 		public void Load(IObjectHolder messageObject, AddressDescription from, AddressDescription[] to) {
+			this._Certificates.Clear();
 			var _certificatesManager =
 			(ICryptoCertificatesManager)((ISessionHolder)messageObject).Session.ExternalModuleManager.GetExternalModuleInterface(
 						"CryptoCertificatesCenter",
@@ -25,6 +26,9 @@ namespace Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin.Certificates {
 
 			byte[][][] certificates;
 			_certificatesManager.FindCertificates(addressess, out certificates);
+			if (certificates == null) {
+				return;
+			}
 			int x = 0;
 			foreach (var certificatesForSomeUser in certificates) {
 				UserCertificate cert = new UserCertificate();
