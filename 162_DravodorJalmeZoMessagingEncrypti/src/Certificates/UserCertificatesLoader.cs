@@ -497,7 +497,7 @@ namespace Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin.Certificates
             {
                 if (properties2[i][1].Exists)
                 {
-                    // Users without a login keep a null value, and that null is still added to the
+                    // Users without a login keep a null value and are left out of the
                     // certificates list at the end.
                     certificates[originalUserOIDs[i]] = new UserCertificate()
                     {
@@ -530,7 +530,8 @@ namespace Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin.Certificates
             }
 
             foreach (var item in certificates)
-                _Certificates.Add(item.Value);
+                if (item.Value != null)
+                    _Certificates.Add(item.Value);
         }
 
         /// <summary>
