@@ -11,7 +11,7 @@ namespace Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin
 {
     public partial class DecriptionResultForm : Form
     {
-        static List<Image> _Images = new List<Image>();
+        List<Image> _Images = new List<Image>();
 
         public DecriptionResultForm()
         {
