@@ -96,7 +96,7 @@ namespace Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin.EML.CryptoProvid
                 return new CryptoProviderSMimePkcs7Decryption(
                     encodedStream,
                     content,
-                    new X509Certificate2(_GetX509CertificateBytes, Password));
+                    _CreateCertificate(_GetX509CertificateBytes));
             }
             // PGP is only chosen after S/MIME has been ruled out, and only when a protocol
             // parameter names pgp-signature.
@@ -163,7 +163,7 @@ namespace Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin.EML.CryptoProvid
                             }
                             catch (System.Security.Cryptography.CryptographicException) {
                                 if (string.Compare(EmailAddress, addr, StringComparison.OrdinalIgnoreCase) == 0) {
-                                    recipients.Add(new X509Certificate2(recipcertificate, Password));
+                                    recipients.Add(_CreateCertificate(recipcertificate));
                                 } else {
                                     throw;
                                 }
@@ -188,7 +188,7 @@ namespace Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin.EML.CryptoProvid
                         certificateStorageStream.Read(certificateBytes, 0, certificateBytes.Length);
                         // The sender's own certificate is also added as a recipient, so the sender
                         // can decrypt their own sent mail.
-                        var usercertificateforencryption = new X509Certificate2(certificateBytes, Password);
+                        var usercertificateforencryption = _CreateCertificate(certificateBytes);
                         if (IsSmimeSignature) {
                             certificate = usercertificateforencryption;
                         }
@@ -248,7 +248,7 @@ namespace Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin.EML.CryptoProvid
         private string _PasswordForCertificate {
             get {
                 // The password the user entered is cached for the lifetime of the factory. An
-                // empty entry brings the dialog up again on the next read.
+                // empty entry, or one the certificate rejects, brings the dialog up again on the next read.
                 if (String.IsNullOrEmpty(_Password)) {
                     using (var passport = new CertificatePasswordForm()) {
                         if (passport.ShowDialog() != System.Windows.Forms.DialogResult.OK) {
@@ -258,6 +258,17 @@ namespace Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin.EML.CryptoProvid
                     }
                 }
                 return _Password;
+            }
+        }
+
+        /// <summary> Creates the certificate with the cached password; a rejected password is dropped </summary>
+        private X509Certificate2 _CreateCertificate(byte[] bytes) {
+            try {
+                return new X509Certificate2(bytes, Password);
+            }
+            catch (System.Security.Cryptography.CryptographicException) {
+                _Password = null;
+                throw;
             }
         }
 
@@ -318,9 +329,11 @@ namespace Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin.EML.CryptoProvid
                         foreach (PgpSecretKeyRing sk in secretKeyRings.GetKeyRings()) {
                             foreach (PgpSecretKey key in sk.GetSecretKeys()) {
                                 foreach (var u in key.UserIds) {
-                                    // The key is matched by a case-sensitive substring of the user
-                                    // id. The first match in ring order wins.
-                                    if (u.ToString().Contains(EmailAddress)) {
+                                    // The key is matched by the whole user id or its bracketed
+                                    // address, ignoring case. The first match in ring order wins.
+                                    var uid = u.ToString();
+                                    if (string.Equals(uid, EmailAddress, StringComparison.OrdinalIgnoreCase) ||
+                                        uid.IndexOf("<" + EmailAddress + ">", StringComparison.OrdinalIgnoreCase) >= 0) {
                                         return key;
                                     }
                                 }
@@ -328,6 +341,7 @@ namespace Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin.EML.CryptoProvid
                         }
                     }
                     catch {
+                        throw;
                     }
                 }
             }
