@@ -119,6 +119,7 @@ namespace Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin.EML.PGP
                 _LoadCertificates(certificateSite);
             }
 
+            if (_PublicKeyRingBundle != null)
             foreach (PgpPublicKeyRing ring in _PublicKeyRingBundle.GetKeyRings())
             {
                 foreach (PgpPublicKey publicKey in ring.GetPublicKeys())
@@ -133,6 +134,7 @@ namespace Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin.EML.PGP
                 }
             }
 
+            if (_SecretKeyRingBundle != null)
             foreach (PgpSecretKeyRing ring in _SecretKeyRingBundle.GetKeyRings())
             {
                 foreach (PgpSecretKey secretKey in ring.GetSecretKeys())
@@ -503,7 +505,8 @@ namespace Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin.EML.PGP
                                     cUserID = _MakeCleanAddress(cUserID, 0);
                                 }
 
-                                if (String.Compare(thisuserID, cUserID, StringComparison.OrdinalIgnoreCase) == 0)
+                                if (String.Compare(thisuserID, cUserID, StringComparison.OrdinalIgnoreCase) == 0
+                                    && secretKey.KeyId.ToString() == keyID)
                                 {
                                     _SecretKeyRingBundle = PgpSecretKeyRingBundle.RemoveSecretKeyRing(_SecretKeyRingBundle, ring);
                                     isDeleted = true;
@@ -540,7 +543,8 @@ namespace Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin.EML.PGP
                                     cUserID = _MakeCleanAddress(cUserID, 0);
                                 }
 
-                                if (String.Compare(thisKeyID, cUserID, StringComparison.OrdinalIgnoreCase) == 0)
+                                if (String.Compare(thisKeyID, cUserID, StringComparison.OrdinalIgnoreCase) == 0
+                                    && publicKey.KeyId.ToString() == keyID)
                                 {
                                     _PublicKeyRingBundle = PgpPublicKeyRingBundle.RemovePublicKeyRing(_PublicKeyRingBundle, ring);
                                     isDeleted = true;
@@ -674,6 +678,12 @@ namespace Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin.EML.PGP
                             if (_PublicKeyRingBundle.Contains(publicKey.GetPublicKey().KeyId))
                             {
                                 _PublicKeyRingBundle = PgpPublicKeyRingBundle.RemovePublicKeyRing(_PublicKeyRingBundle, publicKey);
+                                found = true;
+                                break;
+                            }
+                            if (String.Compare(userid, userid2, StringComparison.OrdinalIgnoreCase) == 0)
+                            {
+                                _PublicKeyRingBundle = PgpPublicKeyRingBundle.RemovePublicKeyRing(_PublicKeyRingBundle, publicKeyInternal);
                                 found = true;
                                 break;
                             }
