@@ -128,7 +128,7 @@ namespace Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin.FPK
 					if (errorCode == 0)
 						_DecryptionResults.Add(decriptionErrors);
 
-					errorCode = 0;
+					errorCode = -1;
 					var senderSertificate = fpkPlugin.GetParameterB(fpk, j, "SENDER_SERT", ref errorCode);
 					if (errorCode == 0)
 						_SenderSertificate = senderSertificate;
@@ -506,7 +506,7 @@ namespace Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin.FPK
 					continue;
 				}
 
-				foreach (var singleCert in userCert.Certificates)
+				foreach (var singleCert in new List<string>(userCert.Certificates))
 				{
 					var certIdW = Marshal.StringToCoTaskMemAnsi(singleCert);
 					var res = fpkPlugin.SetParameter(fpk, pluginHandle, "KEY_TAG", certIdW, singleCert.Length + 1);
