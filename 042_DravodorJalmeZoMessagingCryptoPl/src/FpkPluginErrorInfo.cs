@@ -1,7 +1,9 @@
+using System;
 using System.Runtime.InteropServices;
 
 namespace Dravodor.JalmeZo.Messaging.CryptoPlugin
 {
+    [Serializable]
     [StructLayout(LayoutKind.Sequential, Pack = 0, CharSet=CharSet.Ansi)]
     public class FpkPluginErrorInfo
     {

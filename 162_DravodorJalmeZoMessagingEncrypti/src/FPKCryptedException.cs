@@ -72,6 +72,20 @@ namespace Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin
         System.Runtime.Serialization.SerializationInfo info,
         System.Runtime.Serialization.StreamingContext context)
             : base(info, context)
-        { }
+        {
+            ErrorInfo = (FpkPluginErrorInfo)info.GetValue("ErrorInfo", typeof(FpkPluginErrorInfo));
+        }
+
+        /// <summary>
+        /// Заполняет данные сериализации, включая информацию об ошибке.
+        /// </summary>
+        /// <param name="info">информация о сериализации</param>
+        /// <param name="context">контекст сериализации</param>
+        [SecurityPermission(SecurityAction.Demand, SerializationFormatter = true)]
+        public override void GetObjectData(SerializationInfo info, StreamingContext context)
+        {
+            base.GetObjectData(info, context);
+            info.AddValue("ErrorInfo", ErrorInfo, typeof(FpkPluginErrorInfo));
+        }
     }
 }

@@ -1,5 +1,8 @@
 using System;
+using System.IO;
 using System.Linq;
+using System.Runtime.Serialization.Formatters.Binary;
+using Dravodor.JalmeZo.Messaging.CryptoPlugin;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
@@ -33,6 +36,19 @@ namespace Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin.Tests
 			Assert.Contains(commands, c => c.GetType().FullName == "Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin.MessageEncryptionInstallButtonsExtensionInfo");
 
 			Assert.Contains(PluginManagment.GlobalSettingsInfos, s => s.UniqueName == "Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin.SecuritySettingsControl");
+		}
+
+		[Fact]
+		public void AnEncryptionErrorKeepsItsErrorInfoWhenSerialized()
+		{
+			var sent = new FPKCryptedException("Encryption failed", new FpkPluginErrorInfo { ResultCode = -220, Description = "No key" });
+			var stream = new MemoryStream();
+			new BinaryFormatter().Serialize(stream, sent);
+			stream.Position = 0;
+			var received = (FPKCryptedException)new BinaryFormatter().Deserialize(stream);
+			Assert.NotNull(received.ErrorInfo);
+			Assert.Equal(-220, received.ErrorInfo.ResultCode);
+			Assert.Equal("No key", received.ErrorInfo.Description);
 		}
 	}
 }

@@ -34,11 +34,18 @@ namespace Dravodor.GalviNor.Provider.Messaging
         }
 
         /// <summary>
-        /// ErrorCode is not written to or read from the serialization info, so it comes back as 0.
+        /// ErrorCode is read back from the serialization info written by GetObjectData.
         /// </summary>
         protected FPKException(SerializationInfo info, StreamingContext context)
             : base(info, context)
         {
+            ErrorCode = info.GetInt32("ErrorCode");
+        }
+
+        public override void GetObjectData(SerializationInfo info, StreamingContext context)
+        {
+            base.GetObjectData(info, context);
+            info.AddValue("ErrorCode", ErrorCode);
         }
 
         public int ErrorCode { get; protected set; }
