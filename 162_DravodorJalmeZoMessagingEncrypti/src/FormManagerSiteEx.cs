@@ -100,21 +100,22 @@ namespace Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin
             string[] displayNames = session.GetObjectsDisplayNames(attachmentIds);
             OID fpkAttachmentId = ApplicationServer.Converters.OID.Unspecified;
             OID emlAttachmentId = ApplicationServer.Converters.OID.Unspecified;
-            // The loop stops at the first attachment named either original.fpk or original.eml, so
-            // at most one of the two ids is ever set; a message with both uses whichever comes
-            // first.
+            // The loop stops once both an original.fpk and an original.eml attachment have been
+            // found, so a message with both gets both ids set regardless of their order.
             for (int i = 0; i < displayNames.Length; i++)
             {
                 if (string.Equals(displayNames[i], "original.fpk", StringComparison.OrdinalIgnoreCase))
                 {
                     fpkAttachmentId = attachmentIds[i];
-                    break;
+                    if (!emlAttachmentId.IsEmptyOrUnspecified())
+                        break;
                 }
 
                 if (string.Equals(displayNames[i], "original.eml", StringComparison.OrdinalIgnoreCase))
                 {
                     emlAttachmentId = attachmentIds[i];
-                    break;
+                    if (!fpkAttachmentId.IsEmptyOrUnspecified())
+                        break;
                 }
             }
 
@@ -184,11 +185,11 @@ namespace Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin
                     FPKCryptedException fpkCryptedException = e as FPKCryptedException;
                     if (fpkCryptedException.ErrorInfo != null)
                     {
-                        // Only result codes -12 and -14 keep the dialog; every other decryption
-                        // code is silenced. An FPKCryptedException without ErrorInfo is always
-                        // shown.
-                        if (fpkCryptedException.ErrorInfo.ResultCode != -12 &&
-                            fpkCryptedException.ErrorInfo.ResultCode != -14)
+                        // Result codes -12 (cancelled) and -14 (already shown) are silenced;
+                        // every other decryption code is shown. An FPKCryptedException without
+                        // ErrorInfo is always shown.
+                        if (fpkCryptedException.ErrorInfo.ResultCode == -12 ||
+                            fpkCryptedException.ErrorInfo.ResultCode == -14)
                         {
                             showMessageBox = false;
                         }
@@ -198,8 +199,8 @@ namespace Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin
                 if (e is Dravodor.GalviNor.Provider.Messaging.FPKException)
                 {
                     Dravodor.GalviNor.Provider.Messaging.FPKException fpkCryptedException = e as Dravodor.GalviNor.Provider.Messaging.FPKException;
-                    if (fpkCryptedException.ErrorCode != -12 &&
-                        fpkCryptedException.ErrorCode != -14)
+                    if (fpkCryptedException.ErrorCode == -12 ||
+                        fpkCryptedException.ErrorCode == -14)
                     {
                         showMessageBox = false;
                     }
