@@ -33,6 +33,7 @@ namespace Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin.Forms.Additional
 			}
 			base._LinkArea = this.Label.LinkArea;
 			this.EnableLink = false;
+			this.Tag = imageType;
 		}
 
 		/// <summary>
@@ -84,8 +85,7 @@ namespace Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin.Forms.Additional
 
 		public override void Show(String message, AdditionalInformationImageType imageType)
 		{
-			// imageType counts only when the banner is first created; a cached or found banner
-			// keeps its first image.
+			// A cached or found banner of a different imageType is replaced by a new one.
 			AdditionalCryptoInformationControl control = this.GetAdditionalCryptoInformationControl(imageType);
 			control.Label.Text = message;
 			// Repeated Show calls update the text without adding the banner twice.
@@ -109,6 +109,15 @@ namespace Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin.Forms.Additional
 				{
 					this._AdditionalCryptoInformationControl = new AdditionalCryptoInformationControl(imageType);
 				}
+			}
+			if (!imageType.Equals(this._AdditionalCryptoInformationControl.Tag))
+			{
+				if (this.Control.Controls.Contains(this._AdditionalCryptoInformationControl))
+				{
+					this.Control.Controls.Remove(this._AdditionalCryptoInformationControl);
+				}
+				this._AdditionalCryptoInformationControl.Dispose();
+				this._AdditionalCryptoInformationControl = new AdditionalCryptoInformationControl(imageType);
 			}
 			return this._AdditionalCryptoInformationControl;
 		}
