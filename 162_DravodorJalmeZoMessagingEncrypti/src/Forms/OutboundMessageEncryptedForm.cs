@@ -79,11 +79,8 @@ namespace Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin.Forms
             {
                 // The save block is lifted for the duration of the send so CanSave does not
                 // refuse. The finally block puts it back.
-                if (!_CanSaveInternal)
-                {
-                    _OldCanSaveInternal = false;
-                    _CanSaveInternal = true;
-                }
+                _OldCanSaveInternal = _CanSaveInternal;
+                _CanSaveInternal = true;
                 // The sender is the first entry of the From list, and null when that list is
                 // empty.
                 AddressDescription2 from = null;
@@ -357,7 +354,7 @@ namespace Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin.Forms
             }
 
             // The save block follows the user defaults rather than the toggle states set above.
-            if(_MailUserSettingsHelper.MailSettings.DefaultEncrypt || _MailUserSettingsHelper.MailSettings.DefaultSign)
+            if(count > 0 && (_MailUserSettingsHelper.MailSettings.DefaultEncrypt || _MailUserSettingsHelper.MailSettings.DefaultSign))
             {
                 _CanSaveInternal = false;
             }
