@@ -326,6 +326,7 @@ namespace Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin
                 {
                     // With no single selection the method returns from inside the try block, so no
                     // dialog is shown.
+                    decriptionResultForm.Dispose();
                     return;
                 }
 
@@ -341,6 +342,7 @@ namespace Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin
             }
 
             decriptionResultForm.ShowDialog();
+            decriptionResultForm.Dispose();
         }
         #endregion
 
