@@ -22,6 +22,11 @@ namespace Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin
         static List<IEncryptionSignatureCryptoProvider> _CryptoProvidersList;
 
         /// <summary>
+        /// Объект синхронизации загрузки плагинов
+        /// </summary>
+        static readonly object _LoadLock = new object();
+
+        /// <summary>
         /// получить список загруженных плагинов
         /// </summary>
         public static List<IEncryptionSignatureCryptoProvider> CryptoProviders
@@ -135,22 +140,33 @@ namespace Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin
         /// </summary>
         static private void _Load()
         {
-            // если все плагины уже загружены, выходим из метода
-            if (_CryptoProvidersList != null)
-                return;
+            lock (_LoadLock)
+            {
+                // если все плагины уже загружены, выходим из метода
+                if (_CryptoProvidersList != null)
+                    return;
 
-            // создаем список для хранения загруженных плагинов
-            _CryptoProvidersList = new List<IEncryptionSignatureCryptoProvider>();
+                // создаем список для хранения загруженных плагинов
+                _CryptoProvidersList = new List<IEncryptionSignatureCryptoProvider>();
 
-            // проверяем возможность загрузки плагинов
-            if (!_EmailEncryptionPluginsEnabled)
-                return;
+                try
+                {
+                    // проверяем возможность загрузки плагинов
+                    if (!_EmailEncryptionPluginsEnabled)
+                        return;
 
-            // загрузка плагинов FPK
-            _LoadFPKPlugins();
+                    // загрузка плагинов FPK
+                    _LoadFPKPlugins();
 
-            // загрузка плагинов EML
-            _LoadEMLPlugins();
+                    // загрузка плагинов EML
+                    _LoadEMLPlugins();
+                }
+                catch
+                {
+                    _CryptoProvidersList = null;
+                    throw;
+                }
+            }
         }
 
         #endregion
