@@ -56,6 +56,7 @@ namespace Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin
             _CheckBoxSaveEncrypted.Checked = Settings.Default.SaveEncrypted;
             _CheckBoxSignMessages.Checked = _MailUserSettingsHelper.MailSettings.DefaultSign;
             _CheckBoxEncryptMessages.Checked = _MailUserSettingsHelper.MailSettings.DefaultEncrypt;
+            Dirty = false;
 
             // Setting SelectedIndex raises SelectedIndexChanged, which already updates the button.
             // The explicit call below still covers an empty list, where no event fires.
@@ -69,9 +70,12 @@ namespace Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin
         {
             base.ResetToDefault();
             _MailUserSettingsHelper.ResetSettings();
+            _CheckBoxSignMessages.Checked = _MailUserSettingsHelper.MailSettings.DefaultSign;
+            _CheckBoxEncryptMessages.Checked = _MailUserSettingsHelper.MailSettings.DefaultEncrypt;
+            Dirty = true;
 
-            // Dirty is set only when the box actually changes. An unchecked box stays as it is and
-            // needs no save.
+            // The save-encrypted box is cleared only when it is checked. An unchecked box stays as
+            // it is.
             if (_CheckBoxSaveEncrypted.Checked)
             {
                 Dirty = true;
