@@ -261,8 +261,8 @@ namespace Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin
                 //Получаем тип ошибки
                 if (null != exc.ErrorInfo)
                 {
-                    if (exc.ErrorInfo.ResultCode != -12 &&
-                        exc.ErrorInfo.ResultCode != -14) // пропускаем подсказки об ошибке, когда zip.ключ или ключ подписи испорчены.
+                    if (exc.ErrorInfo.ResultCode == -12 ||
+                        exc.ErrorInfo.ResultCode == -14) // пропускаем подсказки об ошибке, когда zip.ключ или ключ подписи испорчены.
                         printMessage = false;
                 }
 
@@ -334,10 +334,10 @@ namespace Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin
                 //Получаем тип ошибки
                 if (null != exc.ErrorInfo)
                 {
-                    // The error is shown only when ErrorInfo is null or ResultCode is -12 or -14.
-                    // Any other code is dropped silently and the method returns false.
-                    if (exc.ErrorInfo.ResultCode != -12 &&
-                        exc.ErrorInfo.ResultCode != -14) // пропускаем подсказки об ошибке, когда zip.ключ или ключ подписи испорчены.
+                    // The error is shown unless ResultCode is -12 or -14; those codes are
+                    // dropped silently and the method returns false.
+                    if (exc.ErrorInfo.ResultCode == -12 ||
+                        exc.ErrorInfo.ResultCode == -14) // пропускаем подсказки об ошибке, когда zip.ключ или ключ подписи испорчены.
                         printMessage = false;
                 }
 
