@@ -60,15 +60,6 @@ namespace Dravodor.JalmeZo.Vchasno.Plugin {
                 // An entry is listed only when the first returned property carries the signature
                 // tag.
                 if (tmp != null && tmp.Length > 0 && tmp[0].PropertyTag.IsEquals(DigitalSignature.Attributes.Signature.Tag)) {
-                    if (!signOID.IsEmptyOrUnspecified() && signOID.IsEquals(signOIDs[i])) {
-                        signIndex = i;
-                    }
-
-                    if (!stampOID.IsEmptyOrUnspecified() && stampOID.IsEquals(signOIDs[i])) {
-                        stampIndex = i;
-                    }
-                    
-
                     byte[] _Signature = tmp[0].Value.GetbinVal();
 
                     // A new verifier context is created and disposed for each signature. An entry
@@ -90,6 +81,14 @@ namespace Dravodor.JalmeZo.Vchasno.Plugin {
                             // The same item instance goes into both lists, so the two boxes offer
                             // an identical set of signatures.
                             _StampSignComboBox.Items.Add(child);
+
+                            if (!signOID.IsEmptyOrUnspecified() && signOID.IsEquals(signOIDs[i])) {
+                                signIndex = _EmployeeSignComboBox.Items.Count - 1;
+                            }
+
+                            if (!stampOID.IsEmptyOrUnspecified() && stampOID.IsEquals(signOIDs[i])) {
+                                stampIndex = _StampSignComboBox.Items.Count - 1;
+                            }
                         }
                     }
                 }
