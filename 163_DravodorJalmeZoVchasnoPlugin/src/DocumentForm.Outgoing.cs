@@ -104,6 +104,8 @@ namespace Dravodor.JalmeZo.Vchasno.Plugin
             ObjectContainerView.Columns.Clear();
 
             _LoadCategory();
+            if (_CategoryObject == null || _CategorySystem == null || _CategorySendRecordBase == null)
+                return;
 
            
             ObjectContainerView.Columns.Add(_CategorySystem[PropertyTags.ObjectCategoryOID], typeof(DataGridViewTextBoxColumn));
@@ -140,7 +142,7 @@ namespace Dravodor.JalmeZo.Vchasno.Plugin
                      );
 
                 // All four categories must resolve. Otherwise nothing is assigned, and the column
-                // setup that follows would index a null category.
+                // setup that follows is skipped.
                 if (!(findedCategories.Length == 4 && findedCategories[0] != null && findedCategories[1] != null && findedCategories[2] != null && findedCategories[3] != null))
                     return;
 
