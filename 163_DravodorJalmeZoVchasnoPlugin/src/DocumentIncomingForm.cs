@@ -329,13 +329,16 @@ namespace Dravodor.JalmeZo.Vchasno.Plugin
 					if (ObjectSite.SaveObject() == ActionStatus.Failed)
 						return;
 				
-				RejectDocumentForm rejectDocumentForm = new RejectDocumentForm();
-				FontApplier.ApplyFont(rejectDocumentForm);
+				string rejectText;
+				using (RejectDocumentForm rejectDocumentForm = new RejectDocumentForm())
+				{
+					FontApplier.ApplyFont(rejectDocumentForm);
 				
-				if (rejectDocumentForm.ShowDialog(Parent) != DialogResult.OK)
-					return;
+					if (rejectDocumentForm.ShowDialog(Parent) != DialogResult.OK)
+						return;
 					
-				string rejectText = rejectDocumentForm.RejectComment;
+					rejectText = rejectDocumentForm.RejectComment;
+				}
 				if (rejectText != null)
 					rejectText = rejectText.Replace(Environment.NewLine, " ").Replace('\r', ' ').Replace('\n', ' ');
 
