@@ -154,6 +154,8 @@ namespace Dravodor.JalmeZo.Vchasno.Plugin
             _OKButton.Enabled = _FirstCheckBox.Checked;
             if (!_FirstCheckBox.Checked)
                 _FillDSGridForSelectedFile();
+            else
+                _SetControlsStateForFirstCorr(false);
         }
 
         private void _FillDSGridForSelectedFile()
