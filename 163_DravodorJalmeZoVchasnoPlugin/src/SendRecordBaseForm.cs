@@ -140,6 +140,7 @@ namespace Dravodor.JalmeZo.Vchasno.Plugin
             // whether any signature or stamp is attached.
             DS.OID[] signaturesAndStamps = ((ISessionHolder)ObjectHolder).Session.ObjectDataManager.GetChildren(ObjectHolder.Id, Dravodor.JalmeZo.ExternalModules.Vchasno.Schema.BaseRecord.Attributes.SignaturesAndStamps.Tag);
             var propStatus = ObjectHolder[Dravodor.JalmeZo.ExternalModules.Vchasno.Schema.BaseRecord.Attributes.StatusDocument.Tag];
+            _StatusTextBox.Text = null;
             if (propStatus.Exists)
             {
                 string statusCode = propStatus.StringValue;
@@ -252,7 +253,7 @@ namespace Dravodor.JalmeZo.Vchasno.Plugin
                                 // The dedicated mailbox property wins over the general e-mail
                                 // address. Empty results are dropped completely, unlike the tax
                                 // codes above.
-                                string mail = " ";
+                                string mail = null;
                                 if (DS.TPropertyTagExtensions.IsEquals(resConts[i][1].PropertyTag, Dravodor.JalmeZo.ExternalModules.Vchasno.Schema.Kontragent.Attributes.MailboxForVchasno.Tag))
                                 {
                                     mail = resConts[i][1].Value.GetstrVal();
@@ -424,15 +425,18 @@ namespace Dravodor.JalmeZo.Vchasno.Plugin
         {
             try
             {
-                RejectDocumentForm reject = new RejectDocumentForm();
-                ObjectModel.DataRepresentation.View.FontApplier.ApplyFont(reject);
-                // Parent is used as the dialog owner so the dialog is modal to the hosting window.
-                if (reject.ShowDialog(Parent) != DialogResult.OK)
-                {//cancel
-                    return;
-                }
+                string comment;
+                using (RejectDocumentForm reject = new RejectDocumentForm())
+                {
+                    ObjectModel.DataRepresentation.View.FontApplier.ApplyFont(reject);
+                    // Parent is used as the dialog owner so the dialog is modal to the hosting window.
+                    if (reject.ShowDialog(Parent) != DialogResult.OK)
+                    {//cancel
+                        return;
+                    }
 
-                string comment = reject.RejectComment;
+                    comment = reject.RejectComment;
+                }
                 // Line breaks in the comment are replaced with spaces before sending. The CRLF
                 // pair is replaced first so it becomes one space rather than two.
                 if (comment != null) comment = comment.Replace(Environment.NewLine, " ").Replace('\r', ' ').Replace('\n', ' ');
