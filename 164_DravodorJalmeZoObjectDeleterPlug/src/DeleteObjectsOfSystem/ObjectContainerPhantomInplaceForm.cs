@@ -107,6 +107,7 @@ namespace Dravodor.JalmeZo.ObjectDeleter.Plugin.DeleteObjectsOfSystem
 			{
 				for (int i = 0; i < views.Length; i++)
 				{
+					views[i].OnInplaceFormActivated -= this._FormView_OnInplaceFormActivated;
 					views[i].OnInplaceFormActivated += this._FormView_OnInplaceFormActivated;
 				}
 			}
@@ -261,8 +262,8 @@ namespace Dravodor.JalmeZo.ObjectDeleter.Plugin.DeleteObjectsOfSystem
 
 						if (index == -1)
 						{
-							//если никто не выделен - то удалять некого, поэтому выходим
-							return;
+							//если в этом представлении никто не выделен - смотрим следующее
+							continue;
 						}
 
 						List<OID> selectObjects = new List<OID>();
@@ -334,6 +335,13 @@ namespace Dravodor.JalmeZo.ObjectDeleter.Plugin.DeleteObjectsOfSystem
 
 			if (_FormsView != null)
 			{
+				for (int i = 0; i < _FormsView.Length; i++)
+				{
+					if (_FormsView[i] != null)
+					{
+						_FormsView[i].OnInplaceFormActivated -= this._FormView_OnInplaceFormActivated;
+					}
+				}
 				//при следующем обращении к свойству FormsView  - заполнится заново
 				_FormsView = null;
 			}
