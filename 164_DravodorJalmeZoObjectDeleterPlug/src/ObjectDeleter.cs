@@ -44,9 +44,16 @@ namespace Dravodor.JalmeZo.ObjectDeleter.Plugin
             using (new SystemWaitCursor())
             {
                 wizard = new ObjectDeleterWizard(_Session);
-                // If the context form is not an IWindowForm, the dialog opens with no owner.
-                var windowForm = _ViewSite.ContextForm as IWindowForm;
-                wizard.ShowDialog(windowForm == null ? null : windowForm.Form);
+                try
+                {
+                    // If the context form is not an IWindowForm, the dialog opens with no owner.
+                    var windowForm = _ViewSite.ContextForm as IWindowForm;
+                    wizard.ShowDialog(windowForm == null ? null : windowForm.Form);
+                }
+                finally
+                {
+                    wizard.Dispose();
+                }
             }
         }
 
