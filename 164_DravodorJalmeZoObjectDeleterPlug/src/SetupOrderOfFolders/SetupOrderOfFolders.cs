@@ -46,11 +46,12 @@ namespace Dravodor.JalmeZo.ObjectDeleter.Plugin.SetupOrderOfFolders
         {
             using (new DravodorApp.SystemWaitCursor())
             {
-                ObjectDeleterWizard.SetupOrderOfFoldersWizard wizard =
-                    new Wizard.SetupOrderOfFoldersWizard(_Session);
-
-                var winForm = _ViewSite.ContextForm as Plugins.Forms.IWindowForm;
-                wizard.ShowDialog(winForm == null ? null : winForm.Form);
+                using (ObjectDeleterWizard.SetupOrderOfFoldersWizard wizard =
+                    new Wizard.SetupOrderOfFoldersWizard(_Session))
+                {
+                    var winForm = _ViewSite.ContextForm as Plugins.Forms.IWindowForm;
+                    wizard.ShowDialog(winForm == null ? null : winForm.Form);
+                }
             }
         }
 
