@@ -93,6 +93,7 @@ namespace Dravodor.JalmeZo.ObjectDeleter.Plugin.SetupOrderOfFolders.Wizard.Pages
 			{
 				//10927; Дёргать форму для раскраски нужно только, когда сменяется список выбранных пользователей; нельзя позволить телу метода отрабатывать ещё раз, 
 				//т.к. оно ведёт себя недетерминировано при обращении к классам-моделям ObjectModel.
+				this.Master.NextEnabled = this._SubfoldersOrderList.Items.Count > 0;
 				return;
 			}
 			// Stored before loading, so showing the page again with the same users does not
@@ -146,6 +147,7 @@ namespace Dravodor.JalmeZo.ObjectDeleter.Plugin.SetupOrderOfFolders.Wizard.Pages
 			// properties keeps the old data.
 			_UsersOnHisFolders = new Dictionary<OID, OID[]>(Converters.OID.EqualityComparer.Instance); //новая структура данных
 			_UserOnEmployeeFolder = new Dictionary<OID, OID >(Converters.OID.EqualityComparer.Instance);
+			_UserOnHisFoldersNameAndOID = new Dictionary<OID, Dictionary<string, OID>>(Converters.OID.EqualityComparer.Instance);
 			
 			//данные готовы; формируется словарь: { key = user, value = OID-ы под-OID-ов }
 			for (int i = 0; i < CorrespondingUsers.Count; i++)
