@@ -220,15 +220,15 @@ namespace Dravodor.FAB.Management
         
         private void _HeaderParseLine(string line)
         {
-            // Only the text between the first and second '=' is kept as the value, so "//K=a=b"
-            // stores "a".
-            var values = line.Split(new char[] {'='});
+            // Everything after the first '=' is kept as the value, so "//K=a=b"
+            // stores "a=b".
+            var values = line.Split(new char[] {'='}, 2);
             if (values.Length <= 1) return;
 
             var key = values[0].Trim().TrimStart(new char[] { '/' });
-            // An HSA header throws away records read before it, but not the identifier index.
+            // An HSA header throws away records read before it, along with the identifier index.
             if (string.Compare(FABKeyHSA, key, StringComparison.OrdinalIgnoreCase) == 0)
-                _Records.Clear();
+                ClearRecords();
             _HeaderValues[key] = values[1].Trim();
         }
 
