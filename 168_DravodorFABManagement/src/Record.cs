@@ -123,18 +123,13 @@ namespace Dravodor.FAB.Management
                 result.PostalAddress = fields[17];
             if (fields.Length > 18)
                 result.Assistant = fields[18];
-            // The three lists are read only when all of fields 19 to 21 exist, so a line with
-            // exactly 20 or 21 fields loses them.
+            // Each of the three lists in fields 19 to 21 is read when its field exists.
+            if (fields.Length > 19)
+                result.EncryptProviderIDs = fields[19].Split(new char[] { ',' });
+            if (fields.Length > 20)
+                result.EncryptCertificatesIDs = fields[20].Split(new char[] { ',' });
             if (fields.Length > 21)
-            {
-                var encryptProvider = fields[19];
-                var encryptCertificate = fields[20];
-                var delegatedAddresses = fields[21];
-
-                result.EncryptProviderIDs = encryptProvider.Split(new char[] { ',' });
-                result.EncryptCertificatesIDs = encryptCertificate.Split(new char[] { ',' });
-                result.DelegatedAddresses = delegatedAddresses.Split(new char[] { ',' });
-            }
+                result.DelegatedAddresses = fields[21].Split(new char[] { ',' });
             if (fields.Length > 22)
                 result.DepartmentLocationString = fields[22];
 
@@ -162,8 +157,8 @@ namespace Dravodor.FAB.Management
         }
         /// <summary>
         /// Always writes 25 fields each followed by ';', so FromString sees 26 fields including a
-        /// trailing empty one. Text is written without escaping, so a ';' or newline inside a value
-        /// changes the layout on reload.
+        /// trailing empty one. A ';' or newline inside a value is written as the escape sequence
+        /// that FromString turns back into it.
         /// </summary>
         public override string ToString()
         {
@@ -235,13 +230,13 @@ namespace Dravodor.FAB.Management
         private string JoinStringValue(string[] value)
         {
             if (value != null)
-                return string.Join(",", value);
+                return GetStringValue(string.Join(",", value));
             return string.Empty;
         }
         private string GetStringValue(string value)
         {
             if (!string.IsNullOrEmpty(value))
-                return value;
+                return value.Replace(Environment.NewLine, "\\r\\n").Replace(";", "\\3b");
             return string.Empty;
         }
 

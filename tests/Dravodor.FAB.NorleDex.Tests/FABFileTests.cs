@@ -41,6 +41,46 @@ namespace Dravodor.FAB.NorleDex.Tests
         }
 
         [Fact]
+        public void HeaderValueAndRecordValuesWithSeparatorsLoadBackUnchanged()
+        {
+            var path = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".fab");
+            try
+            {
+                var file = new FABFile(path);
+                file.SetHeaderValue(FABRecords.FABKeyDSC, "Server users");
+                file.SetHeaderValue(FABRecords.FABKeyHSA, "mail.example?port=25");
+                file.AddRecord(new Record
+                {
+                    DisplayName = "Ivan Petrov",
+                    Comment = "Sales; north",
+                    AddressTypes = new[] { "FMAIL" },
+                    Addresses = new[] { "ivan@mail.example" },
+                    UserIdentifier = "u-1"
+                });
+                Assert.True(file.Save());
+
+                var loaded = new FABFile(path);
+                Assert.Equal("mail.example?port=25", loaded.ServerLocation);
+                var record = loaded.FindRecord("ivan@mail.example");
+                Assert.Equal("Sales; north", record.Comment);
+                Assert.Equal("u-1", record.UserIdentifier);
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+
+        [Fact]
+        public void EncryptionListsAreReadFromLineWithTwentyOneFields()
+        {
+            var line = "Ivan;;;ivan@mail.example" + new string(';', 16) + "p1,p2;c1";
+            var record = Record.FromString(line, Record.AddressTypeFMAIL);
+            Assert.Equal(new[] { "p1", "p2" }, record.EncryptProviderIDs);
+            Assert.Equal(new[] { "c1" }, record.EncryptCertificatesIDs);
+        }
+
+        [Fact]
         public void ExtraAddressesWithUnmatchedTypesAreDropped()
         {
             var line = "Ivan;;;ivan@mail.example" + new string(';', 20) + "SMTP,FMAIL;a@x;";
