@@ -215,6 +215,7 @@ namespace Dravodor.GalviNor.Provider.Converters {
         private static MemoryStream _GetStreamCopy(Stream str) {
           MemoryStream ms = new MemoryStream();
           StreamCopy.Perform(str, ms, 32768);					
+          ms.Position = 0;
           return ms;
         }
 
@@ -298,12 +299,13 @@ namespace Dravodor.GalviNor.Provider.Converters {
         /// </summary>
         private void _ConvertEmbeddedMessages() {
           foreach (MailMessage mm in _MailMessage.Messages) {
-				TemporaryStorageService ms = MemoryOrFileTemporaryStorageService.CreateStream();
+				using (TemporaryStorageService ms = MemoryOrFileTemporaryStorageService.CreateStream()) {
             mm.SaveTo(ms);
 				ms.Position = 0;
             // A subject "Report" gives the file name "Report.eml". Messages with the same subject
             // collide in the folder.
             _AddAttachToFpk(FileNameNormalizer.Normalize(mm.Subject + ".eml"), mm.MessageId, new ContentType("message/rfc822"), ms, null, DateTime.MinValue);
+				}
           }
         }
 
