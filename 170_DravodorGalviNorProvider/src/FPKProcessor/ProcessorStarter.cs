@@ -686,6 +686,12 @@ namespace Dravodor.GalviNor.Provider.FPKProcessor
                     }
                     catch { }
 
+                    try
+                    {
+                        Directory.Delete(rpcAbonentInfoFolderPath, true);
+                    }
+                    catch { }
+
                     throw new System.Runtime.InteropServices.COMException("GetAbonentInfo: " + strCode);
                 }
             }
@@ -890,8 +896,11 @@ namespace Dravodor.GalviNor.Provider.FPKProcessor
                     using (FileStream fileStream = File.Open(rpcRoutListFilePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
                     {
                         rpcRoutList = RouteList.Deserialize(fileStream);
-                        // List is taken as deserialized and may itself be null.
-                        rout_list = rpcRoutList.List;
+                        // A null List leaves the empty array in place.
+                        if (rpcRoutList.List != null)
+                        {
+                            rout_list = rpcRoutList.List;
+                        }
                     }
                 }
                 catch (Exception)
@@ -1017,9 +1026,12 @@ namespace Dravodor.GalviNor.Provider.FPKProcessor
                 try
                 {
                     string buf = File.ReadAllText(configurationFilePath);
-                    // A failed TryParse sets isLocked to false, so a file with unreadable content
-                    // reads as unlocked.
-                    bool.TryParse(buf, out isLocked);
+                    // Only text that parses as a boolean replaces the locked default.
+                    bool parsed;
+                    if (bool.TryParse(buf, out parsed))
+                    {
+                        isLocked = parsed;
+                    }
                 }
                 catch
                 {
@@ -1075,6 +1087,12 @@ namespace Dravodor.GalviNor.Provider.FPKProcessor
                     try
                     {
                         Directory.Delete(rpcInvokeCodeFolderPath, true);
+                    }
+                    catch { }
+
+                    try
+                    {
+                        Directory.Delete(rpcDirInfoFolderPath, true);
                     }
                     catch { }
 
