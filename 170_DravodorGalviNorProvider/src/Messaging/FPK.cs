@@ -183,8 +183,7 @@ namespace Dravodor.GalviNor.Provider.Messaging
                 else
                 {
                     // A code that is present but not an integer leaves errorCode at -1 after the
-                    // failed TryParse, so nothing is thrown here and the constructor returns with
-                    // nothing loaded.
+                    // failed TryParse, and the message is then thrown as an ApplicationException.
                     int errorCode = -1;
                     if (!string.IsNullOrEmpty(processorError.Code))
                     {
@@ -195,8 +194,16 @@ namespace Dravodor.GalviNor.Provider.Messaging
                     {
                         throw new FPKException(processorError.Message, errorCode);
                     }
+                    else
+                    {
+                        throw new ApplicationException(string.IsNullOrEmpty(processorError.Message) ? File.ReadAllText(errorFilePath) : processorError.Message);
+                    }
                 }
 
+            }
+            else
+            {
+                throw new ApplicationException("Result file not exist. Error file not exist!!!");
             }
 
 
@@ -754,17 +761,28 @@ namespace Dravodor.GalviNor.Provider.Messaging
                 }
                 stage = "Temp folders prepare";
 
-                // Each save creates fresh temp folders and replaces the stored paths. Folders from
-                // an earlier call are no longer referenced, and Dispose only removes the latest
-                // set.
+                // Each save deletes the temp folders of an earlier call and creates fresh ones.
+                // The temporary directory is kept, since loaded body and attachment files may
+                // live there, and Dispose removes it.
+                CleanupTemporaryFiles(this._ParsedFPKXmlFilePath);
                 this._ParsedFPKXmlFilePath = TempFolder.CreateTempFolder("Dravodor-On-Line", "FM_PARSED_FPK");
+                CleanupTemporaryFiles(this._ErrorFilePath);
                 this._ErrorFilePath = TempFolder.CreateTempFolder("Dravodor-On-Line", "FM_ERROR_PARSED_FPK");
-                this._TemporaryDirectoryPath = TempFolder.CreateTempFolder("Dravodor-On-Line", "FM_FPK");
+                if (string.IsNullOrEmpty(this._TemporaryDirectoryPath))
+                {
+                    this._TemporaryDirectoryPath = TempFolder.CreateTempFolder("Dravodor-On-Line", "FM_FPK");
+                }
+                CleanupTemporaryFiles(this._RecipientDeclarativeDirectoryPath);
                 this._RecipientDeclarativeDirectoryPath = TempFolder.CreateTempFolder("Dravodor-On-Line", "FM_DEC_RECP_FPK");
+                CleanupTemporaryFiles(this._RecipientDirectoryPath);
                 this._RecipientDirectoryPath = TempFolder.CreateTempFolder("Dravodor-On-Line", "FM_RECP_FPK");
+                CleanupTemporaryFiles(this._BodyDirectoryPath);
                 this._BodyDirectoryPath = TempFolder.CreateTempFolder("Dravodor-On-Line", "FM_BODY_FPK");
+                CleanupTemporaryFiles(this._AttachmentDirectoryPath);
                 this._AttachmentDirectoryPath = TempFolder.CreateTempFolder("Dravodor-On-Line", "FM_ATTACHMENTS_FPK");
+                CleanupTemporaryFiles(this._LastNameDirectoryPath);
                 this._LastNameDirectoryPath = TempFolder.CreateTempFolder("Dravodor-On-Line", "FM_LAST_NAME_FPK");
+                CleanupTemporaryFiles(this._SubjectDirectoryPath);
                 this._SubjectDirectoryPath = TempFolder.CreateTempFolder("Dravodor-On-Line", "FM_SUBJECT_FPK");
 
                 string parsedFPKXmlFilePath = Path.Combine(this._ParsedFPKXmlFilePath, "result.xml");
@@ -1245,29 +1263,38 @@ namespace Dravodor.GalviNor.Provider.Messaging
                 throw new InvalidOperationException("string.IsNullOrEmpty(Sender)");
             }
 
+            CleanupTemporaryFiles(_ErrorFilePath);
             _ErrorFilePath = TempFolder.CreateTempFolder("Dravodor-On-Line", "FM_ERROR_PARSED_FPK");
+            CleanupTemporaryFiles(_HeaderDirectoryPath);
             _HeaderDirectoryPath = TempFolder.CreateTempFolder("Dravodor-On-Line", "FM_HEADERS_FPK");
+            CleanupTemporaryFiles(_LastNameDirectoryPath);
             _LastNameDirectoryPath = TempFolder.CreateTempFolder("Dravodor-On-Line", "FM_LAST_NAME_FPK");
             string headersFilePath = Path.Combine(this._HeaderDirectoryPath, "header");
             string lastNameFilePath = Path.Combine(this._LastNameDirectoryPath, "file.txt");
             string errorFilePath = Path.Combine(this._ErrorFilePath, "result.xml");
 
-            // Removes the .PR header before writing the remaining headers for the report. This
-            // method also assumes _Headers is not null.
-            this._Headers.Remove(".PR");
+            // Removes the .PR header before writing the remaining headers for the report. The
+            // Headers property creates _Headers when it is null.
+            this.Headers.Remove(".PR");
 
             // The headers are written one key=value per line, unlike the ";"-joined form used by
             // SaveTo.
             StreamWriter headerFile = new StreamWriter(File.Create(headersFilePath));
-            foreach (var key in this._Headers.Keys)
+            try
             {
-                foreach (var value in this._Headers.GetValues((string)key))
+                foreach (var key in this._Headers.Keys)
                 {
-                    headerFile.WriteLine(key + "=" + value);
+                    foreach (var value in this._Headers.GetValues((string)key))
+                    {
+                        headerFile.WriteLine(key + "=" + value);
+                    }
                 }
+                headerFile.Flush();
             }
-            headerFile.Flush();
-            headerFile.Dispose();
+            finally
+            {
+                headerFile.Dispose();
+            }
 
             ProcessorStarter processorStarter = new ProcessorStarter();
             processorStarter.ProcessStart(string.Format("-action {0} -fpkPath \"{1}\" -errorFilePath \"{2}\" -headersPath \"{3}\" -reportCode {4} -sender \"{5}\" -lastNameFilePath \"{6}\""
@@ -1325,26 +1352,35 @@ namespace Dravodor.GalviNor.Provider.Messaging
             {
                 throw new InvalidOperationException("string.IsNullOrEmpty(Sender)");
             }
+            CleanupTemporaryFiles(_ErrorFilePath);
             _ErrorFilePath = TempFolder.CreateTempFolder("Dravodor-On-Line", "FM_ERROR_PARSED_FPK");
+            CleanupTemporaryFiles(_HeaderDirectoryPath);
             _HeaderDirectoryPath = TempFolder.CreateTempFolder("Dravodor-On-Line", "FM_HEADERS_FPK");
+            CleanupTemporaryFiles(_LastNameDirectoryPath);
             _LastNameDirectoryPath = TempFolder.CreateTempFolder("Dravodor-On-Line", "FM_LAST_NAME_FPK");
             string headersFilePath = Path.Combine(this._HeaderDirectoryPath, "header");
             string lastNameFilePath = Path.Combine(this._LastNameDirectoryPath, "file.txt");
             string errorFilePath = Path.Combine(this._ErrorFilePath, "result.xml");
 
             // This mirrors SaveReadReportTo, and additionally passes the report code description.
-            this._Headers.Remove(".PR");
+            this.Headers.Remove(".PR");
 
             StreamWriter headerFile = new StreamWriter(File.Create(headersFilePath));
-            foreach (var key in this._Headers.Keys)
+            try
             {
-                foreach (var value in this._Headers.GetValues((string)key))
+                foreach (var key in this._Headers.Keys)
                 {
-                    headerFile.WriteLine(key + "=" + value);
+                    foreach (var value in this._Headers.GetValues((string)key))
+                    {
+                        headerFile.WriteLine(key + "=" + value);
+                    }
                 }
+                headerFile.Flush();
             }
-            headerFile.Flush();
-            headerFile.Dispose();
+            finally
+            {
+                headerFile.Dispose();
+            }
 
             ProcessorStarter processorStarter = new ProcessorStarter();
             processorStarter.ProcessStart(string.Format("-action {0} -fpkPath \"{1}\" -errorFilePath \"{2}\" -headersPath \"{3}\" -reportCode {4} -sender \"{5}\" -lastNameFilePath \"{6}\" -reportCodeDescription \"{7}\""
