@@ -471,12 +471,13 @@ namespace Dravodor.JalmeZo.ApplicationServer.Host
                     Program.WriteLowLevelDebugMessage("Service additional time request has not been done.");
                 }
 
-				// A start failure is logged but not rethrown, so OnStart still returns normally.
+				// A start failure is logged and rethrown, so the service start fails.
 				_ServerStart(arguments);
 			}
 			catch (Exception exc)
 			{
 				Program.HandleException(exc);
+				throw;
 			}
 
             Program.WriteLowLevelDebugMessage("Service OnStart finished.");
