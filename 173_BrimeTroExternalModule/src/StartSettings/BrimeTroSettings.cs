@@ -30,7 +30,7 @@ namespace BrimeTro.ExternalModule.StartSettings
         {
             // FileMode.Open throws when the file is missing; the stream is closed even if parsing
             // fails.
-            using (var xml = File.Open(fileName, FileMode.Open))
+            using (var xml = File.Open(fileName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
             {
                 return Deserialize(xml);
             }
