@@ -30,7 +30,7 @@ namespace Dravodor.JalmeZo.ExternalModules.PushNotifications
         public bool NewMail(DS.OID objectID, out string title, out string body)
         {
             ObjectProperty[] properties = _Session.ObjectDataManager.GetProperties(objectID, new TPropertyTag[] { Message.PR_SENDER_NAME, Message.PR_SUBJECT });
-            if (properties != null && properties.Length > 0
+            if (properties != null && properties.Length > 1
                 && properties[0].PropertyTag.IsEquals(Message.PR_SENDER_NAME) && properties[1].PropertyTag.IsEquals(Message.PR_SUBJECT))
             {
                 string senderName = properties[0].Value.GetstrVal();
@@ -63,7 +63,7 @@ namespace Dravodor.JalmeZo.ExternalModules.PushNotifications
                         EDMS.Schema.PropertyTags.CA_Task.EDMS_FIELD_WORKER,
                         EDMS.Schema.PropertyTags.CA_Task.EDMS_FIELD_DOCUMENT_CONTENT
                     });
-            if (properties != null && properties.Length > 0 
+            if (properties != null && properties.Length > 1 
                 && properties[0].PropertyTag.IsEquals(EDMS.Schema.PropertyTags.CA_Task.EDMS_FIELD_WORKER) 
                 && properties[1].PropertyTag.IsEquals(EDMS.Schema.PropertyTags.CA_Task.EDMS_FIELD_DOCUMENT_CONTENT))
             {
@@ -91,7 +91,7 @@ namespace Dravodor.JalmeZo.ExternalModules.PushNotifications
                         EDMS.Schema.PropertyTags.CA_Task.EDMS_FIELD_WORKER,
                         EDMS.Schema.PropertyTags.CA_Task.EDMS_FIELD_DOCUMENT_CONTENT
                     });
-            if (properties != null && properties.Length > 0
+            if (properties != null && properties.Length > 1
                 && properties[0].PropertyTag.IsEquals(EDMS.Schema.PropertyTags.CA_Task.EDMS_FIELD_WORKER)
                 && properties[1].PropertyTag.IsEquals(EDMS.Schema.PropertyTags.CA_Task.EDMS_FIELD_DOCUMENT_CONTENT))
             {
@@ -135,13 +135,13 @@ namespace Dravodor.JalmeZo.ExternalModules.PushNotifications
                         EDMS.Schema.PropertyTags.CA_Task.EDMS_FIELD_WORKER,
                         EDMS.Schema.PropertyTags.CA_Task.EDMS_FIELD_DOCUMENT_CONTENT
                     });
-            if (properties != null && properties.Length > 0
+            if (properties != null && properties.Length > 1
                 && properties[0].PropertyTag.IsEquals(EDMS.Schema.PropertyTags.CA_Task.EDMS_FIELD_WORKER)
                 && properties[1].PropertyTag.IsEquals(EDMS.Schema.PropertyTags.CA_Task.EDMS_FIELD_DOCUMENT_CONTENT))
             {
                 string from = _Session.ObjectDataManager.GetObjectDisplayName(properties[0].Value.GetoidVal());
                 // The sender name here is not truncated.
-                title = string.Format(string.Format( Resource.ExpiredTaskTitle, from));
+                title = string.Format(Resource.ExpiredTaskTitle, from);
                 string documentContent = properties[1].Value.GetstrVal();
                 body = string.Format(Resource.ExpiredTaskBody, Substring(documentContent, 100));
 
