@@ -152,7 +152,7 @@ namespace ASP
             Write(periodInDaysDivIDID);
             WriteLiteral("\");\r\n\t\t\t\t\t\t\t\t$textBox.data('jalmeZoType', 'JalmeZoShort');\r\n\t\t\t\t\t\t\t\t$(\"#");
             Write(periodInDaysDivIDID);
-            WriteLiteral("\").css(\"text-align\", \"left !important\").css(\"width\", \"100%\").css(\"margin-right\", \"0px !important\");\r\n\r\n\t\t\t\t\t\t\t\tdisableScrollOnNonFocusedInput($textBox);\r\n\r\n\t\t\t\t\t\t\t\treplaceNumericValue($textBox);\r\n\t\t\t\t\t\t\t});\r\n\t\t\t\t\t</script>");
+            WriteLiteral("\").css(\"width\", \"100%\").each(function () { this.style.setProperty(\"text-align\", \"left\", \"important\"); this.style.setProperty(\"margin-right\", \"0px\", \"important\"); });\r\n\r\n\t\t\t\t\t\t\t\tdisableScrollOnNonFocusedInput($textBox);\r\n\r\n\t\t\t\t\t\t\t\treplaceNumericValue($textBox);\r\n\t\t\t\t\t\t\t});\r\n\t\t\t\t\t</script>");
             WriteRowEnd();
 
             WriteControlRow(nextStartTimeDivID, false, ReminderResources.StartNextTimeText, reminderControlHelper.NextStartTimeSettings);

@@ -73,8 +73,8 @@ WriteLiteralTo(__razor_helper_writer, "');\r\n\t\t\t$(\"#");
 
 WriteTo(__razor_helper_writer, editorControlID);
 
-WriteLiteralTo(__razor_helper_writer, "\").css(\"text-align\", \"left !important\").css(\"width\", \"100%\").css(\"margin-right\", \"0" +
-"px !important\");\r\n\r\n\t\t\tdisableScrollOnNonFocusedInput($textBox);\r\n\r\n\t\t\trepla" +
+WriteLiteralTo(__razor_helper_writer, "\").css(\"width\", \"100%\").each(function () { this.style.setProperty(\"text-align\", \"left\", \"important\"); this.style.setProperty(\"margin-right\", \"0" +
+"px\", \"important\"); });\r\n\r\n\t\t\tdisableScrollOnNonFocusedInput($textBox);\r\n\r\n\t\t\trepla" +
 "ceNumericValue($textBox);\r\n\r\n\t\t\tneedToDisableControlAtStartUp(\'");
 
 WriteTo(__razor_helper_writer, Model.EditorControlID);

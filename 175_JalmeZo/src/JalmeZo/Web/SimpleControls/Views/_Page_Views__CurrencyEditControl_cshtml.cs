@@ -111,8 +111,8 @@ WriteLiteral("\r\n\t\t\t\t\t$textBox.val(value);");
 
 WriteLiteral("\r\n\t\t\t\t\t$textBox.data(\'jalmeZoType\', \'ptCurrency\');");
 
-WriteLiteral("\r\n\t\t\t\t\t$textBox.css(\"text-align\", \"left !important\").css(\"width\", \"100%\").css(\"" +
-"margin-right\", \"0px !important\");");
+WriteLiteral("\r\n\t\t\t\t\t$textBox.css(\"width\", \"100%\").each(function () { this.style.setProperty(\"text-align\", \"left\", \"important\"); this.style.setProperty(\"" +
+"margin-right\", \"0px\", \"important\"); });");
 
 WriteLiteral("\r\n");
 
