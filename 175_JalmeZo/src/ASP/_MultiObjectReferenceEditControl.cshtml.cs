@@ -40,6 +40,7 @@ WriteLiteral("\n");
     }
     catch
     {
+        throw;
     }
     if (oids == null) oids = new DS.OID[0];
 

@@ -65,7 +65,7 @@ WriteLiteral("\n");
             }
             catch
             {
-                
+                throw;
             }
 
             if (oids == null)
