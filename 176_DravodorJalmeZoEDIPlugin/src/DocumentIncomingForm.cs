@@ -71,6 +71,7 @@ namespace Dravodor.JalmeZo.EDI.Plugin
             _TextBoxTemplateCode.Text = String.Empty;
             _TextBoxEDRPOUTemplateOwner.Text = String.Empty;
             _TextBoxFileName.Text = String.Empty;
+            _TextBoxReceiptFileName.Text = String.Empty;
             _DocumentHasEDIProps = false;
 
             _UpdateControls(true);
@@ -339,17 +340,20 @@ namespace Dravodor.JalmeZo.EDI.Plugin
                     return;
                 }
 
-                RejectDocumentForm rejectForm = new RejectDocumentForm();
+                string rejectComment;
 
-                FontApplier.ApplyFont(rejectForm);
-
-                // Cancelling the dialog aborts the rejection without contacting the service.
-                if (rejectForm.ShowDialog(Parent) != DialogResult.OK)
+                using (RejectDocumentForm rejectForm = new RejectDocumentForm())
                 {
-                    return;
-                }
+                    FontApplier.ApplyFont(rejectForm);
 
-                string rejectComment = rejectForm.RejectComment;
+                    // Cancelling the dialog aborts the rejection without contacting the service.
+                    if (rejectForm.ShowDialog(Parent) != DialogResult.OK)
+                    {
+                        return;
+                    }
+
+                    rejectComment = rejectForm.RejectComment;
+                }
 
                 if (rejectComment!=null)
                 {
