@@ -518,15 +518,17 @@ namespace Dravodor.JalmeZo.EDI.Plugin
       {
          try
          {
-            var codesForm = new CodesForm();
-            codesForm.Codes = this.CodesForIncomingConvertation;
-
-            if (codesForm.ShowDialog(this) != System.Windows.Forms.DialogResult.OK)
+            using (var codesForm = new CodesForm())
             {
-               return;
+               codesForm.Codes = this.CodesForIncomingConvertation;
+
+               if (codesForm.ShowDialog(this) != System.Windows.Forms.DialogResult.OK)
+               {
+                  return;
+               }
+               this.CodesForIncomingConvertation = codesForm.Codes;
+               this._ShowCodesInTextBox(this.CodesForIncomingConvertation);
             }
-            this.CodesForIncomingConvertation = codesForm.Codes;
-            this._ShowCodesInTextBox(this.CodesForIncomingConvertation);
          }
          catch (Exception exc)
          {
