@@ -36,10 +36,11 @@ namespace Dravodor.JalmeZo.EDI.Plugin
         protected override void ActivateRoutine()
         {
             base.ActivateRoutine();
+            _UnAdviseOnEvents();
 
             // Every field is reset before reading the object, so values from a previously shown
             // object do not remain when the new one lacks them.
-            _UseDefaultForSendingCheckBox.Checked = false;
+            _UseDefaultForSending = _UseDefaultForSendingCheckBox.Checked = false;
             IObjectPropertyHolder usedefaultforsending = ObjectHolder[Schema.EncryptionСertificate.Attributes.UseDefaultForSending.Tag];
             if((usedefaultforsending != null)&&(usedefaultforsending.Exists))
             {
@@ -47,6 +48,7 @@ namespace Dravodor.JalmeZo.EDI.Plugin
             }
 
             _CryptingCertTextBox.Text = string.Empty;
+            _CryptingCert = _CryptingCertNew = null;
             IObjectPropertyHolder cryptingCertificate = ObjectHolder[Schema.EncryptionСertificate.Attributes.CryptingCertificate.Tag];
             if ((cryptingCertificate != null) && (cryptingCertificate.Exists))
             {
@@ -57,6 +59,7 @@ namespace Dravodor.JalmeZo.EDI.Plugin
             }
 
             _CryptingKeyTextBox.Text = string.Empty;
+            _CryptingKey = _CryptingKeyNew = null;
             IObjectPropertyHolder cryptingKey = ObjectHolder[Schema.EncryptionСertificate.Attributes.CryptingPrivateKey.Tag];
             if ((cryptingKey != null) && (cryptingKey.Exists))
             {
@@ -71,6 +74,8 @@ namespace Dravodor.JalmeZo.EDI.Plugin
                 _PwdTextBox.Text = "1234567890";
             }
 
+            _Name = null;
+            _NameTextBox.Text = string.Empty;
             IObjectPropertyHolder nameHolder = ObjectHolder[Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema.PropertyTags.DisplayName];
 
             if ((nameHolder != null) && (nameHolder.Exists))
