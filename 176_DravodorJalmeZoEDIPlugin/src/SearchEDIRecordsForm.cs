@@ -70,6 +70,8 @@ namespace Dravodor.JalmeZo.EDI.Plugin
             String logFile = Path.Combine(_DirectoryPath, "edi_analytics.log");
 			// Each line reaches disk as it is written, so the log keeps everything up to the point
 			// where a run fails.
+			if (_LogFile != null)
+				_LogFile.Dispose();
 			_LogFile = File.CreateText(logFile);
 			_LogFile.AutoFlush = true;
 
@@ -171,7 +173,7 @@ namespace Dravodor.JalmeZo.EDI.Plugin
 							foreach (var oidDep in oidSet)
 							{
 								var depDesc = _Obj.GetObjectDisplayName(oidDep.Key);
-								_Log(depDesc + " - " + oidDep.Key.ToStringRepresentation());
+								_Log("{0} - {1}", depDesc, oidDep.Key.ToStringRepresentation());
 							}
 						}
                     }
@@ -187,6 +189,8 @@ namespace Dravodor.JalmeZo.EDI.Plugin
 			{
 				ExceptionForm.ShowException(ex, this.Text);
 			}
+			_LogFile.Dispose();
+			_LogFile = null;
 			this._SearchAndAddInQueueButton.Enabled = true;
             this._CancelButton.Enabled = true;
 		}
