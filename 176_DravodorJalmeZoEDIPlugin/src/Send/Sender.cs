@@ -61,10 +61,12 @@ namespace Dravodor.JalmeZo.EDI.Plugin.Send
 				// nothing is signed or sent.
 				if (sendForm.ShowDialog(parentWindow) != DialogResult.OK)
 				{
+					sendForm.Dispose();
 					return false;
 				}
 
 				var signAuthors = sendForm.SelectedSignatureAuthors;
+				sendForm.Dispose();
 				var correspondents = prerequisites.Correspondends;
 				var multiside = prerequisites.MultisideMode;
 
