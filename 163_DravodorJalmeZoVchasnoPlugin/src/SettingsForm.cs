@@ -49,6 +49,7 @@ namespace Dravodor.JalmeZo.Vchasno.Plugin
         protected override void ActivateRoutine()
         {
             base.ActivateRoutine();
+            _UnAdviseOnEvents();
 
             // Cleared before the handlers are attached, so setting it here never reaches
             // ProcessValueChanged.
@@ -130,8 +131,8 @@ namespace Dravodor.JalmeZo.Vchasno.Plugin
             }
 
             var session = ObjectHolder.Session;
-            // Handlers are attached on every activation; Shutdown detaches them, so the page is
-            // expected to be shut down between activations.
+            // Handlers are attached on every activation; they were detached at its start, so a
+            // repeated activation does not attach them twice.
             _AdviseOnEvents();
 
             _ErrorProvider.SetError(_OtherDepartment, String.Empty);

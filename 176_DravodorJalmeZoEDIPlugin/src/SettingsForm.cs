@@ -70,6 +70,7 @@ namespace Dravodor.JalmeZo.EDI.Plugin
         protected override void ActivateRoutine()
         {
             base.ActivateRoutine();
+            this._UnAdviseOnEvents();
 
             // The fields hold the last saved values. Each handler passes them to
             // ProcessValueChanged as the old value, so they must be reset here before the stored
