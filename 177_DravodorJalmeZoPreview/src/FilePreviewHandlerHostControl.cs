@@ -108,6 +108,21 @@ namespace Dravodor.JalmeZo.Preview
 					return;
 				}
 
+				if (!string.IsNullOrEmpty(Path.GetExtension(FilePath)) && Path.GetExtension(FilePath).ToLower().Equals(".pdf"))
+				{
+					try
+					{
+						useAltBrowserPdf = _TryLoadInAxAcroPDF();
+					}
+					catch { }
+
+					if (useAltBrowserPdf)
+					{
+						_ShowPreviewHandlerNotFoundMessage(false);
+						return;
+					}
+				}
+
 				// Hides whatever DSOFramer left behind before the failure message is shown.
 				_ReleaseAllObjects();
 				_ShowPreviewHandlerNotFoundMessage(true);
@@ -178,10 +193,13 @@ namespace Dravodor.JalmeZo.Preview
 						}
 					}
 
-					_SetupPreviewHandler();
+					if (!showPreviewHandlerNotFoundMessage)
+					{
+						_SetupPreviewHandler();
 
-					_ShowPreviewHandlerNotFoundMessage(false);
-					return;
+						_ShowPreviewHandlerNotFoundMessage(false);
+						return;
+					}
 				}
 			}
 			catch (Exception ex)

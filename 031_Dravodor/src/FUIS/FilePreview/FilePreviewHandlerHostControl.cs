@@ -125,8 +125,10 @@ namespace Dravodor.FUIS.FilePreview
 					}
 					else iinitFile.Initialize(FilePath, 0);
 	
-					_SetupPreviewHandler();
-					_ShowPreviewHandlerNotFoundMessage(false);
+					if (!error) {
+						_SetupPreviewHandler();
+						_ShowPreviewHandlerNotFoundMessage(false);
+					}
 				}
 			}
 			catch {
