@@ -655,6 +655,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.TextFormatConversion {
             }
 
             // run conversion blocks
+            try {
             foreach (var block in conversionBlocks) {
                 // The previous block's Run marked this point as resetable, so an intermediate
                 // stream is rewound to position 0 before it is read. The caller's fixed source is
@@ -673,6 +674,11 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.TextFormatConversion {
                 // file opened with DeleteOnClose is removed at that point, so at most two
                 // intermediates exist at once.
                 block.SourceStreamConnectionPoint.Clear();
+            }
+            }
+            finally {
+                foreach (var block in conversionBlocks)
+                    block.DestinationStreamConnectionPoint.Clear();
             }
 
             // Flushes the wrapper so buffered output reaches the caller's stream. The caller's
