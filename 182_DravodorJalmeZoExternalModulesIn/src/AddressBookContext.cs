@@ -76,7 +76,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport
 
 			int indx1 = name.LastIndexOf('<'), indx2 = name.LastIndexOf('>');
 
-			if (indx2 == -1)
+			if (indx2 == -1 || indx2 < indx1)
 			{
 				indx2 = name.Length;
 
@@ -146,7 +146,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport
 		{
 			UserAddresses userAddresses = this._ServerSession.UsersAddresses.GetUserAddressesByOID(userOID);
 			if(userAddresses == null)
-				return null;
+				return this._Site.GetAddressDescriptionForUser(userOID, addrType);
 
 			List<AddressDescription> addresses = new List<AddressDescription>();
 			foreach(AddressDescription2 addressDescr2 in userAddresses.Addresses)

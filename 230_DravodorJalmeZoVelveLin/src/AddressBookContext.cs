@@ -89,7 +89,7 @@ namespace Dravodor.JalmeZo.VelveLin {
 
 		/// <summary>
 		/// Splits "Display &lt;addr&gt;" at the last '&lt;' and last '&gt;' into name and address;
-		/// without '&lt;' the whole string serves as both. If '&gt;' is missing, the name keeps the
+		/// without '&lt;' the whole string serves as both. If '&gt;' is missing or stands before it, the name keeps the
 		/// '&lt;' and the address is the whole string.
 		/// </summary>
 		private AddressDescription2 _ResolveName(string name) {
@@ -105,7 +105,7 @@ namespace Dravodor.JalmeZo.VelveLin {
 			{
 				int addressPart2Index=name.LastIndexOf('>');
 
-				if(addressPart2Index!=-1)
+				if(addressPart2Index>addressPartIndex)
 				{
 					// For "Bob <A/B>", '<' is at index 4 and '>' at 8, so the address is the three
 					// characters "A/B" and the name is "Bob " with its trailing space.

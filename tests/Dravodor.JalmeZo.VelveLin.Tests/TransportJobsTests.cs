@@ -101,4 +101,16 @@ public class TransportJobsTests
 		Assert.Equal("Ivanov", props[RouterAccountKeys.SurName]);
 		Assert.Equal("123", props[RouterAccountKeys.Phone]);
 	}
+
+	[Fact]
+	public void NameWithAStrayClosingBracketDoesNotStopTheList()
+	{
+		var context = Activator.CreateInstance(Module.GetType("Dravodor.JalmeZo.VelveLin.AddressBookContext", true), true);
+		var args = new object[] { new[] { "Sales > Ivanov <PN:IVANOV/ORG:HQ", "Petrov <PN:PETROV/ORG:HQ>" }, null };
+		var resolved = (bool[])Invoke(context, "ResolveNames", args);
+
+		Assert.True(resolved[1]);
+		var petrov = ((Array)args[1]).GetValue(1);
+		Assert.Equal("PN:PETROV/ORG:HQ", (string)petrov.GetType().GetProperty("Address").GetValue(petrov));
+	}
 }
