@@ -27,9 +27,8 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport
 		/// <returns></returns>
 		public override object InitializeLifetimeService()
 		{
-			// Keeps the default remoting lease, unlike the supplier and transport supplier, which
-			// never expire.
-			return base.InitializeLifetimeService();
+			// Never expires, like the supplier and transport supplier.
+			return null;
 		}
 
 		/// <summary>

@@ -13,7 +13,8 @@ namespace Dravodor.JalmeZo.VelveLin {
 		public static readonly AddressBookProvider Instance=new AddressBookProvider();
 
 		public override object InitializeLifetimeService() {
-			return base.InitializeLifetimeService();
+			// Never expires, like the supplier that keeps returning this singleton.
+			return null;
 		}
 
 		public Types.IContext Logon(Types.ISite site){
