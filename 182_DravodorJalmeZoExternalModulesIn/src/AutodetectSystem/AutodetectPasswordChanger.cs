@@ -44,6 +44,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.AutodetectSyst
 
         public void Dispose()
         {
+            _RSA.Clear();
         }
     }
 }
