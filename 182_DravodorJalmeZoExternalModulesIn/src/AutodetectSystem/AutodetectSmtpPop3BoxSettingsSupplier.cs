@@ -376,6 +376,8 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.AutodetectSyst
                     settingsIMAP.IMAPLogin = settings.IMAPLogin;
                     
                     IMAPClient imapClient = new IMAPClient(settingsIMAP);
+                    try
+                    {
                     imapClient.Connect(settingsIMAP.IMAP.Address, settingsIMAP.IMAP.Port, settingsIMAP.IMAP.UseSSLConnection, settingsIMAP.IMAP.CheckCertificateRevocation);
                     
                     // Connect reports failures through LastError instead of throwing, so the error
@@ -488,6 +490,11 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.AutodetectSyst
                                 }
                             }
                         }
+                    }
+                    }
+                    finally
+                    {
+                        imapClient.Disconnect();
                     }
                 }
             }
