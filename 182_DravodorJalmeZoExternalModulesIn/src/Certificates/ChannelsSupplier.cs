@@ -29,9 +29,10 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.Certificates
 
         private void AddStoreSertificates(List<ServerSertificateDescription> result, StoreLocation storeLocation)
         {
+            X509Store store = null;
             try
             {
-                X509Store store = new X509Store(StoreName.My, storeLocation);
+                store = new X509Store(StoreName.My, storeLocation);
                 // OpenExistingOnly makes opening fail rather than creating the store when it is
                 // missing.
                 store.Open(OpenFlags.OpenExistingOnly);
@@ -43,6 +44,11 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.Certificates
             catch(Exception ex)
             {
                 TransportLoggerFactory.Logger.WriteWarning(null, "Can`t get store sertificates - {0}", ex.ToString());
+            }
+            finally
+            {
+                if (store != null)
+                    store.Close();
             }
         }
 
