@@ -51,7 +51,8 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.FileSystem
                 catch (Exception ex)
                 {
                     defaultValidationErrorOccured = true;
-                    TransportLoggerFactory.Logger.WriteError(null,ex.ToString());
+                    if (TransportLoggerFactory.Logger != null)
+                        TransportLoggerFactory.Logger.WriteError(null,ex.ToString());
                 }
             }
 
@@ -65,7 +66,8 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.FileSystem
                 }
                 catch (Exception ex)
                 {
-                    TransportLoggerFactory.Logger.WriteError(null,ex.ToString());
+                    if (TransportLoggerFactory.Logger != null)
+                        TransportLoggerFactory.Logger.WriteError(null,ex.ToString());
                 }
             }
 
