@@ -275,7 +275,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.InboundMessage
                             continue;
                         }
 
-                        string popAddress = account.POP3.Address;
+                        string popAddress = account.POP3 != null ? account.POP3.Address ?? string.Empty : string.Empty;
                         List<ExternalMailServerAccountSettings> list;
                         if (!dSenders.TryGetValue(popAddress, out list))
                         {
@@ -326,7 +326,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.InboundMessage
                             continue;
                         }
 
-                        string popAddress = account.IMAP.Address;
+                        string popAddress = account.IMAP != null ? account.IMAP.Address ?? string.Empty : string.Empty;
                         List<ExternalMailServerAccountSettingsIMAP> list;
                         if (!dSenders.TryGetValue(popAddress, out list))
                         {
@@ -424,28 +424,33 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.InboundMessage
             }
 
             // Without a usable address and port, the account's entry is dropped so that the next
-            // round looks at it again. The rest of this list is not continued here.
+            // round looks at it again. The rest of this list is continued from here.
             if (account.IMAP == null || string.IsNullOrEmpty(account.IMAP.Address) || account.IMAP.Port <= 0)
             {
-                _CheckedExternalMailServerAccountSettingsIMAP.Remove(account);
+                lock (_CheckedExternalMailServerAccountSettingsIMAP)
+                {
+                    _CheckedExternalMailServerAccountSettingsIMAP.Remove(account);
+                }
+                _CheckServerIMAPAccounts(list, reciveAllMessages);
                 return;
             }
 
             System.Threading.Tasks.Task.Factory.StartNew(() =>
             {
-
+                IMAPClient client = null;
+                try
+                {
                 // A separate settings object holds only what the connection needs, along with the
                 // login.
                 var imapSettings = _GetIMAPAccountTemplateSimple(account.IMAP.Address, account.MailAddress, account.IMAPPassword, account.IMAP.UseSSLConnection,
                     account.IMAP.Port, account.IMAP.CheckCertificateRevocation);
                 imapSettings.IMAPLogin = account.IMAPLogin;
 
-                IMAPClient client = new IMAPClient(imapSettings);
+                client = new IMAPClient(imapSettings);
                 client.Connect(imapSettings.IMAP.Address, imapSettings.IMAP.Port, imapSettings.IMAP.UseSSLConnection, imapSettings.IMAP.CheckCertificateRevocation);
 
-                // Messages are keyed by UIDL. A UIDL that appears twice makes Add throw, and this
-                // task then ends before Disconnect and before the account's entry is removed. The
-                // entry then stays until the 120-minute limit passes.
+                // Messages are keyed by UIDL. A UIDL that appears twice makes Add throw, and the
+                // check of this account then ends early.
                 Dictionary<string, Dravodor.InternetMail.IMAP.Client.IMAPMessage> onlineMessages = new Dictionary<string, Dravodor.InternetMail.IMAP.Client.IMAPMessage>();
                 if (client.MessagesOnServer != null)
                 {
@@ -590,9 +595,31 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.InboundMessage
 
                 client.Disconnect();
                 client = null;
+                }
+                catch (Exception exc)
+                {
+                    TransportLoggerFactory.Logger.WriteError(null, "ExternalAccountInbountMessagesController._CheckServerIMAPAccounts ex=" + exc.ToString());
+                }
+                finally
+                {
+                    if (client != null)
+                    {
+                        try
+                        {
+                            client.Disconnect();
+                        }
+                        catch (Exception exc)
+                        {
+                            TransportLoggerFactory.Logger.WriteError(null, "ExternalAccountInbountMessagesController._CheckServerIMAPAccounts disconnect ex=" + exc.ToString());
+                        }
+                    }
 
-                // The entry is removed without taking the lock that the claiming code uses.
-                _CheckedExternalMailServerAccountSettingsIMAP.Remove(account);
+                    // The entry is removed under the lock that the claiming code uses.
+                    lock (_CheckedExternalMailServerAccountSettingsIMAP)
+                    {
+                        _CheckedExternalMailServerAccountSettingsIMAP.Remove(account);
+                    }
+                }
 
                 // The next account in the same server group is checked only after this one has
                 // finished.
@@ -676,8 +703,12 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.InboundMessage
             if (account.POP3 == null || string.IsNullOrEmpty(account.POP3.Address) || account.POP3.Port <= 0)
             {
                 // This is the same rule as for IMAP. An account without an address or port is
-                // released, and the rest of its group is not continued from here.
-                _CheckedExternalMailServerAccountSettings.Remove(account);
+                // released, and the rest of its group is continued from here.
+                lock (_CheckedExternalMailServerAccountSettings)
+                {
+                    _CheckedExternalMailServerAccountSettings.Remove(account);
+                }
+                _CheckServerAccounts(list, reciveAllMessages);
                 return;
             }
             Pop3ExternalAccountClientCallback callback = new Pop3ExternalAccountClientCallback(this, account, reciveAllMessages);
@@ -783,6 +814,8 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.InboundMessage
         /// </summary>
         private bool _SendMessageIfErrors(DS.OID userOID)
         {
+            lock (_UsersErrorsCountList)
+            {
             if (_UsersErrorsCountList.ContainsKey(userOID))
             {
                 // Two failures exactly ErrorTimeOut minutes apart still count, because the test
@@ -800,6 +833,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.InboundMessage
                 _UsersErrorsCountList.Add(userOID, DateTime.Now);
             }
             return false;
+            }
         }
 
         #region NUNIT REQUEST
