@@ -177,7 +177,15 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.InboundMessage
                 catch (Exception ex)
                 {
                     var destinationFilePath = Path.Combine(AppSettings.BadFilesPath, Path.GetFileName(fileToProcess));
-                    File.Move(fileToProcess, destinationFilePath);
+                    try
+                    {
+                        File.Move(fileToProcess, destinationFilePath);
+                    }
+                    catch (Exception)
+                    {
+                        // The file could not be moved, so it is still in its original location.
+                        destinationFilePath = fileToProcess;
+                    }
                     Logger.TransportLoggerFactory.Logger.WriteError(null,
 							"Can not restore message! Description: {0}. \r\nLook for {1}",
                             ex.Message, destinationFilePath);
@@ -205,8 +213,19 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.InboundMessage
 					var queueItem = boxQueue.Dequeue();
 					if (queueItem == null) return null;
 
+					MailMessage message;
+					try
+					{
+						message = queueItem.MailMessage;
+					}
+					catch
+					{
+						boxQueue.Enqueue(queueItem);
+						return null;
+					}
+
 					storedFilePath = queueItem.StoredFilePath;
-					return queueItem.MailMessage;
+					return message;
 				}
 				catch { return null; }
 			}
