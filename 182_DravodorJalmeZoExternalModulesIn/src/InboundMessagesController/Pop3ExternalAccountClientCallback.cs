@@ -45,6 +45,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.InboundMessage
 		List<int> _ProcessedIdes = new List<int>();
 		TemporaryStorageService _MessageStream = null;
 		int _MessageId = 0;
+		bool _DeliveryFailed = false;
 		TimeSpan _SessionTimeout;
 		Pop3ClientRequestType _Request = Pop3ClientRequestType.NONE;
 		AuthenticationType _AuthenticationType = AuthenticationType.None;
@@ -126,8 +127,8 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.InboundMessage
 			switch (state)
 			{
 				// An authentication failure falls back one step: CRAM-MD5 goes to NTLMv2 if the
-				// server offers it, otherwise to Plain; NTLMv2 goes to Plain; Plain ends the
-				// session as unsuccessful. Other methods re-authenticate with the same type.
+				// server offers it, otherwise to Plain; NTLMv2 goes to Plain; any other method
+				// ends the session as unsuccessful.
 				case Pop3ClientState.Auth:
 					{
 						if (_AuthenticationType == AuthenticationType.CRAM_MD5)
@@ -137,7 +138,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.InboundMessage
 								_AuthenticationType = AuthenticationType.Plain;
 						else if (_AuthenticationType == AuthenticationType.NTLM)
 							_AuthenticationType = AuthenticationType.Plain;
-						else if (_AuthenticationType == AuthenticationType.Plain)
+						else
 						{
 							IsSuccessful = false;
 
@@ -207,7 +208,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.InboundMessage
 		/// <summary>
 		/// Request state machine: Start sends UIDL; after UIDL it either quits, when there is
 		/// nothing new, or retrieves entry 0; after each retrieve it deletes that message if
-		/// deletion is allowed, then moves on to the next one.
+		/// deletion is allowed and delivery succeeded, then moves on to the next one.
 		/// </summary>
 		public void OnRequest(IPop3ClientSession session, out Pop3ClientRequest request)
 		{
@@ -240,7 +241,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.InboundMessage
 
 				case Pop3ClientRequestType.Retr:
 					{
-						if (this.MailAccount.AllowMessageDeletionViaPOP3)
+						if (this.MailAccount.AllowMessageDeletionViaPOP3 && !_DeliveryFailed)
 						{
 							_Request = Pop3ClientRequestType.Dele;
 
@@ -374,6 +375,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.InboundMessage
 
 			if (isLastSegment)
 			{
+				_DeliveryFailed = false;
 				_MessageStream.Position = 0;
 				try
 				{
@@ -434,6 +436,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.InboundMessage
 				catch (Exception ex)
 				{
 					Transport.Logger.TransportLoggerFactory.Logger.WriteError(_LoggerSite, ex.ToString());
+					_DeliveryFailed = true;
 				}
 				finally
 				{
@@ -476,6 +479,17 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.InboundMessage
 			try
 			{
 				_Pop3Client.Dispose();
+			}
+			catch { }
+
+			try
+			{
+				if (_MessageStream != null)
+				{
+					_MessageStream.Dispose();
+
+					_MessageStream = null;
+				}
 			}
 			catch { }
 
