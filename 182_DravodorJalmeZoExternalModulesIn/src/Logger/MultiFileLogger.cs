@@ -63,9 +63,9 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.Logger
 			// Write failures are swallowed so that logging never breaks a mail session.
 			try
 			{
-				// The lock is per site, so different sessions can append to their files in
+				// The lock is per file path, so different files can be appended to in
 				// parallel.
-				lock (site)
+				lock (String.Intern(filePath))
 				{
 					if (args == null || args.Length == 0)
 					{
