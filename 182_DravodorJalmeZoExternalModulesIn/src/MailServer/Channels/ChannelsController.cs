@@ -340,8 +340,8 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.MailServer.Cha
             if ((reloadOption & ReloadOptionEnum.SMTPOutboundChannels) != 0)
             {
                 // Outbound channels and additional domains share one container attribute, so both
-                // are cleared and rebuilt together. Each OID is sorted by category, and an
-                // outbound channel category check wins over an additional domain check.
+                // are cleared and rebuilt together. Each OID is sorted by category, and an entry
+                // in both categories goes to both lists.
                 _UnloadSMTPOutboundChannels();
                 _UnloadAdditionalDomains();
                 if (values[6].Value.Discriminator == DS.ptmvOID.ConstVal)
@@ -354,7 +354,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.MailServer.Cha
                         {
                             outboundChannelOIDs.Add(oid);
                         }
-                        else if (_IsAdditionalDomain(oid))
+                        if (_IsAdditionalDomain(oid))
                         {
                             additionalDomainOIDs.Add(oid);
                         }
@@ -1209,7 +1209,10 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.MailServer.Cha
             {
                 return false;
             }
-            _AdditionalDomainAddressesSet.Remove(domain);
+            lock (_AdditionalDomainAddressesSet)
+            {
+                _AdditionalDomainAddressesSet.Remove(domain);
+            }
             _AdditionalMailDomains.Remove(oid);
             return true;
         }
@@ -1224,7 +1227,10 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.MailServer.Cha
             for (int i = 0; i < domains.Length; i++)
             {
                 var domain = domains[i].ToLower();
-                _AdditionalDomainAddressesSet.Add(domain);
+                lock (_AdditionalDomainAddressesSet)
+                {
+                    _AdditionalDomainAddressesSet.Add(domain);
+                }
                 _AdditionalMailDomains[oids[i]] = domain;
             }
         }
@@ -1262,7 +1268,10 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.MailServer.Cha
             {
                 return;
             }
-            _AdditionalDomainAddressesSet.Clear();
+            lock (_AdditionalDomainAddressesSet)
+            {
+                _AdditionalDomainAddressesSet.Clear();
+            }
             _AdditionalMailDomains.Clear();
         }
         public bool Enabled { get; set; }
