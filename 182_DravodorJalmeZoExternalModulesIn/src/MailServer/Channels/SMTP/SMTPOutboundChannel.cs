@@ -84,6 +84,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.MailServer.Cha
             if (result == null)
                 throw new InvalidOperationException();
 
+            result.SenderAsyncResult = ar;
             result.Callback(result);
         }
 
@@ -99,6 +100,8 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.MailServer.Cha
         public void SubmitMessage(MailMessage mailMessage, string[] recipients)
         {
             var stream = new TemporaryStorageService();
+            try
+            {
 
             // The message is locked while it is serialized, because other threads may save the
             // same instance.
@@ -171,6 +174,12 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.MailServer.Cha
                 From = from,
                 Stream = stream
             });
+            }
+            catch
+            {
+                stream.Dispose();
+                throw;
+            }
         }
 
         private string _ConvertBody(MailMessage mailMessage)
@@ -225,9 +234,11 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.MailServer.Cha
                             view.ContentStream.Position = 0;
 
                             var streamCopy = _GetStreamCopy(view.ContentStream);
-                            // Plain text is always decoded as code page 1251, whatever its charset
-                            // says. Other view types use their charset and fall back to ASCII.
+                            // Plain text uses its charset and falls back to code page 1251 when none
+                            // is given. Other view types use their charset and fall back to ASCII.
                             Encoding encoding = Encoding.GetEncoding(1251);
+                            if (!string.IsNullOrEmpty(view.ContentType.CharSet))
+                                encoding = _GetEncodingOrDefault(view.ContentType.CharSet);
                             isBodyParse = true;
                             string text = encoding.GetString(streamCopy.ToArray());
                             
