@@ -116,14 +116,15 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.MailServer
                 }
                 else
                 {
-                    // A recipient matching several masks of one channel is added once per mask, so
-                    // it can appear more than once in the submitted list. Masks are regular
+                    // A recipient matching several masks of one channel is added only once to the
+                    // submitted list. Masks are regular
                     // expressions and need anchors to match the whole address.
                     foreach (string mask in kvp.Value.RecipientAddressMasks)
                     {
                         foreach (var recipient in recipients)
                         {
-                            if (Regex.IsMatch(recipient.Address, mask, RegexOptions.IgnoreCase))
+                            if (!submitRecipients.Contains(recipient.Address) &&
+                                Regex.IsMatch(recipient.Address, mask, RegexOptions.IgnoreCase))
                             {
                                 submitRecipients.Add(recipient.Address);
                                 messageWasSent.Add(recipient.Address);
