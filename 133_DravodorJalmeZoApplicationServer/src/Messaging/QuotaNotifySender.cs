@@ -186,7 +186,8 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging
                     byte[] bufferPreamble = new byte[stream.Length];
                     stream.Read(bufferPreamble, 0, bufferPreamble.Length);
 
-                    messageBody = Encoding.UTF8.GetString(bufferPreamble);
+                    // A stored UTF-8 preamble is dropped, since one is written again below.
+                    messageBody = Encoding.UTF8.GetString(bufferPreamble).TrimStart('\uFEFF');
                 }
             }
             catch

@@ -187,9 +187,9 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.Notification
                     // Reads the whole stream in one call, sized by its length.
                     byte[] bodyBuffer = new byte[bodyStream.Length];
                     bodyStream.Read(bodyBuffer, 0, bodyBuffer.Length);
-                    // A UTF-8 preamble at the start of the stored body is kept in the decoded text
-                    // as U+FEFF; placeholder replacement does not touch it.
-                    body = Encoding.UTF8.GetString(bodyBuffer);
+                    // A UTF-8 preamble at the start of the stored body is dropped from the decoded
+                    // text, since one is written again below.
+                    body = Encoding.UTF8.GetString(bodyBuffer).TrimStart('\uFEFF');
                 }
             }
             catch
