@@ -282,9 +282,11 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.OutboundMessag
             var oid = _ServerSession.UsersAddresses.GetUserOidByLogin(addressDescription.Address);
             if (oid != null)
             {
-                // Unlike the MailAddress path, this returns the internal account for any login
-                // match without checking for null, so the caller may store null.
-                return _ServerSession.UsersAddresses.GetHighestPriorityInternalMailAccount(oid.Value);
+                // A login match returns the internal account; without one the address is
+                // transliterated below.
+                var internalAccount = _ServerSession.UsersAddresses.GetHighestPriorityInternalMailAccount(oid.Value);
+                if (internalAccount != null)
+                    return internalAccount;
             }
             return new AddressDescription2(SMTPAddressNormalizer.TransliterateFromRussianToEnglish(addressDescription.Address),
                 addressDescription.Type, addressDescription.Name, addressDescription.ObjectOID);
@@ -368,9 +370,10 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.OutboundMessag
             if (userAddresses.InternalAccounts == null ||
                 userAddresses.InternalAccounts.Length == 0)
             {
-                // A user with no internal accounts is expected to have an external one, since the
-                // result is dereferenced directly.
-                return _ServerSession.UsersAddresses.GetHighestPriorityExternalMailAccount(userOid).AccountSettings;
+                // A user with no internal accounts uses their top external account; with none,
+                // null is returned.
+                var externalAccount = _ServerSession.UsersAddresses.GetHighestPriorityExternalMailAccount(userOid);
+                return externalAccount != null ? externalAccount.AccountSettings : null;
             }
             if (mm.From == null)
             {
@@ -412,11 +415,11 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.OutboundMessag
                     SendNonDeliveryReport(reportRecipient, string.Empty, nonDeliveryResults.ToArray(), originalMailMessage);
                 else
                 {
-                    StringBuilder stb = new StringBuilder();
                     foreach (var res in nonDeliveryResults)
                     {
-                        // The builder is not cleared, so each log entry repeats all earlier
-                        // failures plus the new one.
+                        // A new builder is used per failure, so each log entry holds only that
+                        // failure.
+                        StringBuilder stb = new StringBuilder();
                         stb.AppendFormat("To: {0}\r\n", res.To);
                         stb.AppendFormat("StatusCode: {0}\r\n", res.StatusCode);
                         stb.AppendFormat("Status: {0}\r\n", res.Status);
