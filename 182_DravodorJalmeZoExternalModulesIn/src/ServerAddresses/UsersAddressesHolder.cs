@@ -401,9 +401,6 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.ServerAddresse
          // instead of appending duplicates to the per-address lists.
          _ClearUserCache(userOIDs);
 
-         lock (_AddressOIDsOnPriority)
-            _AddressOIDsOnPriority.Clear();
-
          // The indexes 0..3 used below follow the order of this tag array; reordering it requires
          // updating every userProps[n] access.
          ObjectProperty[][] usersProps = _ServerSession.Session.ObjectDataManager.GetProperties(userOIDs, new TPropertyTag[]
@@ -625,14 +622,15 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.ServerAddresse
                sameAddresses.Add(description);
 
                _AddressOIDsOnUserOIDs[description.ObjectOID] = userOID;
-               // A user without a login gets a null login here; using null as a key in
-               // _LoginOnUser throws ArgumentNullException.
+               // A user without a login gets a null login here, and such a login is not
+               // indexed in _LoginOnUser.
                userAddresses.Login = login;
                byte[] passwordBinary;
                if (userPasswords.TryGetValue(userOID, out passwordBinary))
                   userAddresses.PasswordBinary = passwordBinary;
                _UsersAddresses[userOID] = userAddresses;
-               _LoginOnUser[login] = userOID;
+               if (login != null)
+                  _LoginOnUser[login] = userOID;
             }
          }
 
@@ -704,13 +702,14 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.ServerAddresse
                   _ServerUsersAddresses.Remove(address);
             }
 
-            _AddressOIDsOnPriority.Remove(addressOID);
+            lock (_AddressOIDsOnPriority)
+               _AddressOIDsOnPriority.Remove(addressOID);
          }
       }
 
       /// <summary>
       /// Drops the given users together with all of their address entries. Users that are not
-      /// cached are skipped, and priorities are left as they were.
+      /// cached are skipped, and the priorities of their addresses are removed.
       /// </summary>
       private void _ClearUserCache(IEnumerable<OID> userOIDs)
       {
@@ -725,6 +724,8 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.ServerAddresse
                foreach (AddressDescription2 description in data.Addresses)
                {
                   _AddressOIDsOnUserOIDs.Remove(description.ObjectOID);
+                  lock (_AddressOIDsOnPriority)
+                     _AddressOIDsOnPriority.Remove(description.ObjectOID);
 
                   List<AddressDescription3> descriptions;
                   if (!_ServerUsersAddresses.TryGetValue(description.Address, out descriptions))
@@ -734,25 +735,29 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.ServerAddresse
                      _ServerUsersAddresses.Remove(description.Address);
                }
 
-               // A null Login here throws ArgumentNullException from Dictionary.Remove.
-               _LoginOnUser.Remove(data.Login);
+               // A null Login is never indexed, so it is skipped here.
+               if (data.Login != null)
+                  _LoginOnUser.Remove(data.Login);
                _UsersAddresses.Remove(userOID);
             }
          }
       }
 
       /// <summary>
-      /// This getter reads _ServerUsersAddresses without taking _UsersAddressesLock.
+      /// This getter reads _ServerUsersAddresses under _UsersAddressesLock.
       /// </summary>
       public AddressDescription2[] ServerAddresses
       {
          get
          {
-            var addresses = _ServerUsersAddresses.GetValueArray();
-            List<AddressDescription2> list = new List<AddressDescription2>();
-            foreach(List<AddressDescription3> descriptions in addresses)
-               list.AddRange(descriptions.ToArray());
-            return list.ToArray();
+            lock (_UsersAddressesLock)
+            {
+               var addresses = _ServerUsersAddresses.GetValueArray();
+               List<AddressDescription2> list = new List<AddressDescription2>();
+               foreach(List<AddressDescription3> descriptions in addresses)
+                  list.AddRange(descriptions.ToArray());
+               return list.ToArray();
+            }
          }
       } // ServerAddresses
 
@@ -934,12 +939,14 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.ServerAddresse
       }
 
       /// <summary>
-      /// Deleted addresses are removed one by one, users are only cleared and not reloaded, and
+      /// Deleted addresses are removed one by one, deleted users are only cleared, users whose
+      /// certificate was deleted are reloaded, and
       /// AddressListChanged is raised even when nothing matched.
       /// </summary>
       public void OnRowsDeleted(OID[] parentOIDs, OID[] parentCategoryOIDs, TPropertyTag[] containerTags, OID[] objectOIDs, OID[] objectCategoryOIDs, DS.Events._Event[] events)
       {
          Dictionary<OID, object> userOIDsToLoad = null;
+         Dictionary<OID, object> userOIDsToReload = null;
          Dictionary<OID, object> addressOIDsToDelete = null;
 
          for (int i = 0; i < parentOIDs.Length; ++i)
@@ -966,9 +973,9 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.ServerAddresse
             }
             else if (containerTag.IsEquals(PropertyTags.CertificatesContainer))
             {
-               if (userOIDsToLoad == null)
-                  userOIDsToLoad = new Dictionary<OID, object>(Dravodor.JalmeZo.ApplicationServer.Converters.OID.EqualityComparer.Instance);
-               userOIDsToLoad[parentOID] = null;
+               if (userOIDsToReload == null)
+                  userOIDsToReload = new Dictionary<OID, object>(Dravodor.JalmeZo.ApplicationServer.Converters.OID.EqualityComparer.Instance);
+               userOIDsToReload[parentOID] = null;
             }
          }
 
@@ -978,10 +985,11 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.ServerAddresse
                _RemoveAddress(kvp.Key);
          }
 
-         // A deleted certificate removes the parent user from the cache until a later add or
-         // modify event reloads it.
+         // Deleted users are cleared, then users whose certificate was deleted are reloaded.
          if (userOIDsToLoad != null && userOIDsToLoad.Count > 0)
             _ClearUserCache(userOIDsToLoad.GetKeyArray());
+         if (userOIDsToReload != null && userOIDsToReload.Count > 0)
+            _LoadUserAddresses(userOIDsToReload.GetKeyArray());
          if (AddressListChanged != null)
             AddressListChanged();
       }
@@ -1081,9 +1089,9 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.ServerAddresse
          {
             foreach (OID changedOid in objectOIDs)
             {
-               // Removing a user here only schedules its reload; its logins and addresses stay
+               // A cached user here is only scheduled for reload; its logins and addresses stay
                // indexed until _LoadUserAddresses clears and reloads it.
-               if (_UsersAddresses.Remove(changedOid))
+               if (_UsersAddresses.ContainsKey(changedOid))
                {
                   userOIDsToLoad[changedOid] = null;
                   continue;
@@ -1108,14 +1116,15 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport.ServerAddresse
       #region IDisposable Members
 
       /// <summary>
-      /// This assumes EventsManager is still non-null, although the constructor only subscribes
+      /// This unsubscribes only when EventsManager is non-null, as the constructor only subscribes
       /// when it was non-null.
       /// </summary>
       public void Dispose()
       {
          if (_ServerSession != null)
          {
-            _ServerSession.EventsManager.RemoveSubscriber(this);
+            if (_ServerSession.EventsManager != null)
+               _ServerSession.EventsManager.RemoveSubscriber(this);
             _ServerSession = null;
          }
       }
