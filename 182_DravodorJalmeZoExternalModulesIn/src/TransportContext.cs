@@ -245,8 +245,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport
 
         /// <summary>
         /// OpenOutbound guards against re-entry and is always cleared. Errors, including a site
-        /// without IOutboundSite, are logged and not rethrown, so the caller gets no failure
-        /// signal.
+        /// without IOutboundSite, are logged and then rethrown, so the caller sees the failure.
         /// </summary>
         public void SubmitMessage(DS.OID messageId, SubmitOptions options)
         {
@@ -262,6 +261,7 @@ namespace Dravodor.JalmeZo.ExternalModules.InternetMail.Transport
             catch (Exception ex)
             {
                 Logger.TransportLoggerFactory.Logger.WriteError(null, "TransportContext.SubmitMessage. Error: {0}", ex.ToString());
+                throw;
             }
             finally
             {
