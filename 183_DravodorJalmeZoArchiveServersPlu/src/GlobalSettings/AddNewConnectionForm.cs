@@ -135,11 +135,12 @@ namespace Dravodor.JalmeZo.ArchiveServers.Plugin.GlobalSettings
                     // or bad credentials fail here and end in the catch below.
                     ISession clientSession = (ISession)_ConnectControl.Connect();
 
-                    // This exception, like any other in the try block, is handled by the catch
-                    // below, which shows the ServerUnavailable text.
+                    // Connecting as the current user is reported with its own message and keeps
+                    // the dialog open; other exceptions in the try block end in the catch below.
                     if (_CurrentSession.AccessControlManager.CurrentUserOID.IsEquals(clientSession.AccessControlManager.CurrentUserOID))
                     {
-                        throw new ApplicationException(Resources.YouCanNotAddYourself);
+                        System.Windows.Forms.MessageBox.Show(Resources.YouCanNotAddYourself, Resources.ConnectToServerCaptionText, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                        return;
                     }
 
                     string serverURL = _ConnectControl.ConnectionString;
@@ -188,7 +189,7 @@ namespace Dravodor.JalmeZo.ArchiveServers.Plugin.GlobalSettings
                     {
                         _PublicFolderOID = response[0].Value.GetoidVal().ToStringRepresentation();
                     }
-                    else if (response[1].Value.Discriminator != 10)
+                    if (response[1].Value.Discriminator != 10)
                     {
                         _PrivateFolderOID = response[1].Value.GetoidVal().ToStringRepresentation();
                     }
