@@ -42,6 +42,10 @@ namespace Dravodor.JalmeZo.ArchiveServers.Plugin.GlobalSettings
 				{
 					components.Dispose();
 				}
+				if(_ImageList != null)
+				{
+					_ImageList.Dispose();
+				}
 			}
 			base.Dispose( disposing );
 		}
@@ -123,10 +127,16 @@ namespace Dravodor.JalmeZo.ArchiveServers.Plugin.GlobalSettings
         public override void Initialize(IJalmeZoSession jalmeZoSession)
         {
             _CurrentSession = jalmeZoSession;
-            _ImageList = new ImageList();
-            _ImageList.Images.Add(Resources.connect_ico);
+            if (_ImageList == null)
+            {
+                _ImageList = new ImageList();
+                _ImageList.Images.Add(Resources.connect_ico);
+            }
 
             _ArchiveServersListView.SmallImageList = _ImageList;
+
+            _ArchiveServersListView.Items.Clear();
+            _ArchiveServers = null;
 
             ArchiveServer[] archiveServers = jalmeZoSession.UserSettingsManager.Settings.ArchiveServers;
             if (archiveServers != null &&
