@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Attachment;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
 using Dravodor.JalmeZo.ObjectModel.Data;
@@ -23,6 +24,7 @@ namespace Dravodor.JalmeZo.QRCodes.UI
 		protected IBaseControlWithQuietActivation _BaseControlWithQuietActivation;
 		protected bool _NeedDeleteSourceFile;
 		protected OID _SourceFileOID = Dravodor.JalmeZo.ApplicationServer.Converters.OID.Unspecified;
+		private readonly List<OID> _SourceFileOIDs = new List<OID>();
 
 		#endregion
 
@@ -88,6 +90,8 @@ namespace Dravodor.JalmeZo.QRCodes.UI
 						{
 							_NeedDeleteSourceFile = true;
 							_SourceFileOID = sourceFileID;
+							if( !sourceFileID.IsEmptyOrUnspecified() && !_SourceFileOIDs.Contains( sourceFileID))
+								_SourceFileOIDs.Add( sourceFileID);
 							// The original is not deleted here; deletion waits for the holder's
 							// next successful save to the server.
 							_ObjectHolder.AfterSave += new AfterSaveObjectHolderEventHandler( _ObjectHolder_AfterSave);
@@ -117,10 +121,11 @@ namespace Dravodor.JalmeZo.QRCodes.UI
 				// Unsubscribing first makes the deletion run at most once per request.
 				_ObjectHolder.AfterSave -= new AfterSaveObjectHolderEventHandler( _ObjectHolder_AfterSave);
 				if( _NeedDeleteSourceFile &&
-					!_SourceFileOID.IsEmptyOrUnspecified())
+					_SourceFileOIDs.Count > 0)
 				{
-					_ObjectHolder.Session.ObjectDataManager.DeleteObjects( new OID[] { _SourceFileOID});
+					_ObjectHolder.Session.ObjectDataManager.DeleteObjects( _SourceFileOIDs.ToArray());
 				}
+				_SourceFileOIDs.Clear();
 				_NeedDeleteSourceFile = false;
 				_SourceFileOID = Dravodor.JalmeZo.ApplicationServer.Converters.OID.Unspecified;
 			}
