@@ -83,6 +83,7 @@ namespace Dravodor.JalmeZo.QRCodes.UI.SignaturesList
 			// Cancel or close stops the flow before anything is generated.
 			if( form.ShowDialog( parentWindow) != DialogResult.OK)
 			{
+				form.Dispose();
 				return;
 			}
 
@@ -90,6 +91,7 @@ namespace Dravodor.JalmeZo.QRCodes.UI.SignaturesList
 			// control's checkbox.
 			PDFActions action = form.ActionControl.SelectedAction;
 			DocumentFileInfo selectedFile = form.SelectedFile;
+			form.Dispose();
 			if( selectedFile == null)
 			{
 				return;
