@@ -183,7 +183,7 @@ WriteLiteral(@"');
             
             #line default
             #line hidden
-WriteLiteral("\', \'");
+WriteLiteral("\', getCurrentObjectOID() || \'");
 
             
             #line 90 "Views/ObjectBrowser/Show.cshtml"

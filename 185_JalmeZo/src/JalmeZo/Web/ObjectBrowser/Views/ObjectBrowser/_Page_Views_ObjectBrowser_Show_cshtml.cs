@@ -166,7 +166,7 @@ WriteLiteral("\');\r\n\r\n\t\tsetInterval(function () { reloadAllTreeNodeAdditio
 
 #line default
 #line hidden
-WriteLiteral("\', \'");
+WriteLiteral("\', getCurrentObjectOID() || \'");
 
 #line 56 "..\..\Views\ObjectBrowser\Show.cshtml"
                                                 Write(this.Model);
