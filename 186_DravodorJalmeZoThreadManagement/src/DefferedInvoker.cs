@@ -88,15 +88,19 @@ namespace Dravodor.JalmeZo.ThreadManagement
         {
           try
           {
-            Thread.CurrentThread.CurrentCulture = this._CurrentCulture;
-            Thread.CurrentThread.CurrentUICulture = this._CurrentUICulture;
+            if (this._CurrentCulture != null)
+              Thread.CurrentThread.CurrentCulture = this._CurrentCulture;
+            if (this._CurrentUICulture != null)
+              Thread.CurrentThread.CurrentUICulture = this._CurrentUICulture;
             work();
           }
           catch (Exception ex)
           {
             // Exceptions from work are swallowed so later queued items still run. They are traced
             // only when a source is set.
-            var eventSource = this.ErrorTraceSource;
+            TraceSource eventSource;
+            lock (this._ErrorTraceSourceSync)
+              eventSource = this._ErrorTraceSource;
             if (eventSource != null)
               eventSource.TraceInformation(ex.ToString());
           }

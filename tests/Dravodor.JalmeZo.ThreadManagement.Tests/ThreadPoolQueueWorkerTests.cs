@@ -27,4 +27,14 @@ public class ThreadPoolQueueWorkerTests
         Assert.Equal(new[] { "first", "second", "third" }, done);
         Assert.All(reports, r => Assert.Contains("Name: Queue worker test", r));
     }
+
+    [Fact]
+    public void WorkAddedToAnInvokerWithoutCulturesRuns()
+    {
+        var invoker = new DefferedInvoker("Invoker without cultures", null, null);
+        var ran = new ManualResetEvent(false);
+        invoker.AddWork(() => ran.Set());
+        Assert.True(ran.WaitOne(10000));
+        invoker.Shutdown();
+    }
 }
