@@ -39,7 +39,7 @@ namespace Dravodor.JalmeZo.ThreadManagement
       {
         // A stopped thread throws on IsBackground, so the value cached on the last live read is
         // returned.
-        if (this.ThreadState == System.Threading.ThreadState.Stopped)
+        if ((this.ThreadState & (System.Threading.ThreadState.Stopped | System.Threading.ThreadState.Aborted)) != 0)
           return this._IsBackgroundLastState;
         return this._IsBackgroundLastState = this._Thread.IsBackground;
       }
@@ -57,7 +57,7 @@ namespace Dravodor.JalmeZo.ThreadManagement
     {
       get
       {
-        if (this.ThreadState == System.Threading.ThreadState.Stopped)
+        if ((this.ThreadState & (System.Threading.ThreadState.Stopped | System.Threading.ThreadState.Aborted)) != 0)
           return this._PriorityLastState;
 
         return this._PriorityLastState = this._Thread.Priority;
