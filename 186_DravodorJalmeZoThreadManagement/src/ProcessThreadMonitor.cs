@@ -32,8 +32,9 @@ namespace Dravodor.JalmeZo.ThreadManagement
       var info = new ProcessThreadInformation(name);
       lock (_Threads)
         _Threads[Thread.CurrentThread.ManagedThreadId] = info;
-      lock (_NamesToThreads)
-        _NamesToThreads[name] = info;
+      if (name != null)
+        lock (_NamesToThreads)
+          _NamesToThreads[name] = info;
     }
 
     public static event EventHandler OnBeforeUnregisterThread;

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Threading;
 using Dravodor.JalmeZo.ThreadManagement;
@@ -36,5 +37,22 @@ public class ThreadPoolQueueWorkerTests
         invoker.AddWork(() => ran.Set());
         Assert.True(ran.WaitOne(10000));
         invoker.Shutdown();
+    }
+
+    [Fact]
+    public void AnUnnamedTimerCallbackRegistersAndRuns()
+    {
+        bool ran = false;
+        Exception error = null;
+        var thread = new Thread(() =>
+        {
+            try { new TimerCallbackMonitor(state => ran = true, null).TimerCallback(null); }
+            catch (Exception ex) { error = ex; }
+        });
+        thread.Start();
+        thread.Join();
+
+        Assert.Null(error);
+        Assert.True(ran);
     }
 }
