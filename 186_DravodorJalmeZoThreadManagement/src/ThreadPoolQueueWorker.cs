@@ -80,7 +80,7 @@ namespace Dravodor.JalmeZo.ThreadManagement
       lock (_ActionQueue)
       {
         // Zero means unbounded.
-        if (this.MaximumQueueLength != 0 && _ActionQueue.Count > this.MaximumQueueLength)
+        if (this.MaximumQueueLength != 0 && _ActionQueue.Count >= this.MaximumQueueLength)
           return false;
 
         _ActionQueue.Enqueue(action);

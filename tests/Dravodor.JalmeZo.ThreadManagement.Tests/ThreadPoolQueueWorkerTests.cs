@@ -30,6 +30,20 @@ public class ThreadPoolQueueWorkerTests
     }
 
     [Fact]
+    public void AQueueAtItsMaximumLengthRefusesAnotherAction()
+    {
+        var worker = new ThreadPoolQueueWorker(1);
+        var running = new ManualResetEvent(false);
+        var release = new ManualResetEvent(false);
+        Assert.True(worker.EnqueueAction(() => { running.Set(); release.WaitOne(10000); }, "Queue length test"));
+        Assert.True(running.WaitOne(10000));
+
+        Assert.True(worker.EnqueueAction(() => { }, "Queue length test"));
+        Assert.False(worker.EnqueueAction(() => { }, "Queue length test"));
+        release.Set();
+    }
+
+    [Fact]
     public void WorkAddedToAnInvokerWithoutCulturesRuns()
     {
         var invoker = new DefferedInvoker("Invoker without cultures", null, null);
