@@ -87,6 +87,10 @@ namespace Dravodor.JalmeZo.ExternalModules.Vchasno
             {
                 foreach (ZipEntry en in extractedZipFile)
                 {
+                    if (en.IsDirectory)
+                    {
+                        continue;
+                    }
                     string filenameInArchive = en.FileName;
                     // Entries with a rooted path or a ".." segment are rejected, so extraction
                     // cannot write outside the AllFiles folder.
@@ -134,6 +138,7 @@ namespace Dravodor.JalmeZo.ExternalModules.Vchasno
                         }
                     }
 
+                    Directory.CreateDirectory(Path.GetDirectoryName(filePathInTempFolder));
                     using (FileStream fileStreamInTempFolder = File.Create(filePathInTempFolder))
                     {
                         en.Extract(fileStreamInTempFolder);

@@ -108,6 +108,25 @@ public class IncomingDocumentsJobTests
 		}
 	}
 
+	// A signature the archive keeps in a subfolder is left unsorted, and the document is still received.
+	[Fact]
+	public void AnArchiveWithAFileInASubfolderIsStillReceived()
+	{
+		using (var service = new VchasnoService("token-" + _Suffix))
+		{
+			var act = new ServiceDocument { Title = "Act " + _Suffix, Extension = ".txt", Content = Encoding.UTF8.GetBytes("Act " + _Suffix) };
+			act.Signatures["signatures/Act " + _Suffix + ".txt.p7s"] = new byte[] { 0x30, 0x00 };
+			service.Add(act);
+			OID inbox;
+			Department(service.Url, service.Token, out inbox);
+
+			Receive();
+
+			OID[] received = Received(inbox, act.Id);
+			Assert.True(received.Length == 1, "Received " + received.Length + "\nThe server's output (end):\n" + _OutputEnd());
+		}
+	}
+
 	[Fact]
 	public void ATokenTheServiceRefusesReceivesNothing()
 	{
