@@ -268,8 +268,8 @@ namespace Dravodor.JalmeZo.ExternalModules.Vchasno
 
             StatusManager statusManager = new StatusManager(_WebReqFactoryForSendAndDownload);
             // The document is not sent again when the service reports status "7008". A null status
-            // throws a NullReferenceException here.
-            if (statusManager.GetStatusDocument(department.URL, department.Token, documentID).CompareTo("7008") != 0)
+            // is treated as any other status, so the document is sent.
+            if (string.Compare(statusManager.GetStatusDocument(department.URL, department.Token, documentID), "7008") != 0)
             {
                 _SendWithoutParams(department.URL, department.Token, documentID);
             }
