@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Net;
 using System.Net.Http;
@@ -143,14 +144,13 @@ namespace Dravodor.JalmeZo.ExternalModules.Vchasno.Queue
                 }
 
                 // The amount is an OLE currency value converted to hundredths. For example 12.34
-                // becomes 1234. ToString uses the current culture and may add a fractional part
-                // when the double is not exact.
+                // becomes 1234. It is sent as a whole number written in invariant form.
                 if (propsTaxDoc[1].PropertyTag.IsEquals(Amount.Tag))
                 {
                     var val = propsTaxDoc[1].Value.GetcurVal();
-                    double dVal = (double)decimal.FromOACurrency(val);
+                    decimal dVal = decimal.FromOACurrency(val);
                     dVal = dVal * 100;
-                    parameters["amount"] = dVal.ToString();
+                    parameters["amount"] = decimal.Round(dVal).ToString("0", CultureInfo.InvariantCulture);
                 }
 
                 var docCategoryOID = Dravodor.JalmeZo.ApplicationServer.Converters.OID.Unspecified;
@@ -318,7 +318,14 @@ namespace Dravodor.JalmeZo.ExternalModules.Vchasno.Queue
                     // with the service's reason if present, otherwise with the HTTP reason phrase.
                     if (webResp.StatusCode != HttpStatusCode.Created)
                     {
-                        var errRes = JsonConvert.DeserializeObject<ErrorResult>(webResp.Content.ReadAsStringAsync().Result);
+                        ErrorResult errRes = null;
+                        try
+                        {
+                            errRes = JsonConvert.DeserializeObject<ErrorResult>(webResp.Content.ReadAsStringAsync().Result);
+                        }
+                        catch (JsonException)
+                        {
+                        }
                         if (errRes != null && !string.IsNullOrEmpty(errRes.reason))
                         {
                             errorText = string.Format(Resource.CreatingDocumentError, (int)webResp.StatusCode, errRes.reason);
@@ -404,6 +411,12 @@ namespace Dravodor.JalmeZo.ExternalModules.Vchasno.Queue
                         webResp = null;
                         webResp = httpClient.DeleteAsync(uriBldr.Uri).Result;
                     }
+                }
+                catch
+                {
+                }
+                try
+                {
                     // delete temp folder
                     Directory.Delete(tempFolder, true);
                 }
@@ -470,6 +483,7 @@ namespace Dravodor.JalmeZo.ExternalModules.Vchasno.Queue
                 if (!propsCorrs[i][0].PropertyTag.IsEquals(Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags.Kontragent.EDMS_FIELD_PERSONAL_ID_CODE))
                 {
                     errorMessage = string.Format(Resource.NotFilledCodeInCorrError, _Session.ObjectDataManager.GetObjectDisplayName(correspondentOIDs[i]));
+                    return false;
                 }
                     
                 var code = propsCorrs[i][0].Value.GetstrVal();
@@ -479,6 +493,7 @@ namespace Dravodor.JalmeZo.ExternalModules.Vchasno.Queue
                     if (!propsCorrs[i][2].PropertyTag.IsEquals(Dravodor.JalmeZo.ExternalModules.EDMS.Schema.PropertyTags.Kontragent.PR_EMAIL_ADDRESS))
                     {
                         errorMessage = string.Format(Resource.MailboxNotFilledError, _Session.ObjectDataManager.GetObjectDisplayName(correspondentOIDs[i]));
+                        return false;
                     }
                     mailbox = propsCorrs[i][2].Value.GetstrVal();
                 }
@@ -513,7 +528,14 @@ namespace Dravodor.JalmeZo.ExternalModules.Vchasno.Queue
 
                 if (webResp.StatusCode != HttpStatusCode.Created)
                 {
-                    var errRes = JsonConvert.DeserializeObject<ErrorResult>(webResp.Content.ReadAsStringAsync().Result);
+                    ErrorResult errRes = null;
+                    try
+                    {
+                        errRes = JsonConvert.DeserializeObject<ErrorResult>(webResp.Content.ReadAsStringAsync().Result);
+                    }
+                    catch (JsonException)
+                    {
+                    }
                     if (errRes != null && !string.IsNullOrEmpty(errRes.reason))
                     {
                         errorMessage = string.Format(Resource.AddingCorrecpondentsError, (int)webResp.StatusCode, errRes.reason);
@@ -550,7 +572,14 @@ namespace Dravodor.JalmeZo.ExternalModules.Vchasno.Queue
 
                 if (webResp.StatusCode != HttpStatusCode.Created)
                 {
-                    var errRes = JsonConvert.DeserializeObject<ErrorResult>(webResp.Content.ReadAsStringAsync().Result);
+                    ErrorResult errRes = null;
+                    try
+                    {
+                        errRes = JsonConvert.DeserializeObject<ErrorResult>(webResp.Content.ReadAsStringAsync().Result);
+                    }
+                    catch (JsonException)
+                    {
+                    }
                     if (errRes != null && !string.IsNullOrEmpty(errRes.reason))
                     {
                         errorMessage = string.Format(Resource.AddingCorrecpondentsError, (int)webResp.StatusCode, errRes.reason);
@@ -629,7 +658,14 @@ namespace Dravodor.JalmeZo.ExternalModules.Vchasno.Queue
 
             if (webResp.StatusCode != HttpStatusCode.Created)
             {
-                var errRes = JsonConvert.DeserializeObject<ErrorResult>(webResp.Content.ReadAsStringAsync().Result);
+                ErrorResult errRes = null;
+                try
+                {
+                    errRes = JsonConvert.DeserializeObject<ErrorResult>(webResp.Content.ReadAsStringAsync().Result);
+                }
+                catch (JsonException)
+                {
+                }
                 if (errRes != null && !string.IsNullOrEmpty(errRes.reason))
                 {
                     errorMessage = string.Format(Resource.AddingSignatureError, (int)webResp.StatusCode, errRes.reason);
@@ -722,7 +758,14 @@ namespace Dravodor.JalmeZo.ExternalModules.Vchasno.Queue
 
             if (webResp.StatusCode != HttpStatusCode.OK)
             {
-                var errRes = JsonConvert.DeserializeObject<ErrorResult>(webResp.Content.ReadAsStringAsync().Result);
+                ErrorResult errRes = null;
+                try
+                {
+                    errRes = JsonConvert.DeserializeObject<ErrorResult>(webResp.Content.ReadAsStringAsync().Result);
+                }
+                catch (JsonException)
+                {
+                }
                 if (errRes != null && !string.IsNullOrEmpty(errRes.reason))
                 {
                     errorMessage = string.Format(Resource.SendingDocumentError, id, (int) webResp.StatusCode, errRes.reason);
