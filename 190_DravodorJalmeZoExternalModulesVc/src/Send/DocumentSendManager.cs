@@ -200,6 +200,9 @@ namespace Dravodor.JalmeZo.ExternalModules.Vchasno.Send
                 ObjectPropertyBuilder.Create(fileOID,                               Schema.BaseRecord.Attributes.FileToSend.Tag)
             };
 
+            if (!categoryOID.IsEmptyOrUnspecified())
+                sendRecordProps.Add(ObjectPropertyBuilder.Create(categoryOID, Schema.BaseRecord.Attributes.Category.Tag));
+
             DS.OID resultData = JalmeZo.ApplicationServer.Converters.OID.Unspecified;
             using (JalmeZo.ApplicationServer.ITransaction t = this._AdminSession.TransactionManager.BeginTransactionIfNotExist())
             {
