@@ -127,8 +127,8 @@ namespace Dravodor.JalmeZo.ExternalModules.Vchasno.Tasks
 								}
 
 								// A new temp folder is created for each document. It is deleted
-								// after a successful import and also in the outer catch; when
-								// extraction fails and the loop continues, it is left in place.
+								// after a successful import, when extraction fails, and also in
+								// the outer catch.
 								tempFileFolderPath = TempFolder.CreateTempFolder("Dravodor-On-Line", "Vchasno");
 
 								// The document, its attachment, the signature records and the
@@ -236,6 +236,14 @@ namespace Dravodor.JalmeZo.ExternalModules.Vchasno.Tasks
 										if (t != null)
 										{
 											t.Rollback();
+										}
+
+										try
+										{
+											System.IO.Directory.Delete(tempFileFolderPath, true);
+										}
+										catch
+										{
 										}
 
 										continue;
