@@ -30,6 +30,8 @@ namespace Vchasno.Api
 		public string Extension;
 		public string Type;
 		public string Number;
+		/// <summary>The amount in hundredths (kopecks), as the service writes it; null when none.</summary>
+		public string Amount;
 		public DateTime DateCreated = DateTime.Now;
 		public string EdrpouOwner;
 		public string CompanyName;
@@ -170,6 +172,7 @@ namespace Vchasno.Api
 				["extension"] = d.Extension,
 				["type"] = d.Type,
 				["number"] = d.Number,
+				["amount"] = d.Amount,
 				["date_created"] = d.DateCreated.ToString("yyyy-MM-ddTHH:mm:ss", CultureInfo.InvariantCulture),
 				["edrpou_owner"] = d.EdrpouOwner,
 				["company_name"] = d.CompanyName,

@@ -108,6 +108,26 @@ public class IncomingDocumentsJobTests
 		}
 	}
 
+	// An amount under one hryvnia comes as one or two digits of kopecks: "5" is 0.05, stored as a currency value of 500.
+	[Fact]
+	public void AnAmountOfAFewKopecksIsStoredAsHundredths()
+	{
+		using (var service = new VchasnoService("token-" + _Suffix))
+		{
+			ServiceDocument act = service.Add(new ServiceDocument { Title = "Act " + _Suffix, Extension = ".txt", Amount = "5",
+				Content = Encoding.UTF8.GetBytes("Act " + _Suffix) });
+			OID inbox;
+			Department(service.Url, service.Token, out inbox);
+
+			Receive();
+
+			OID[] received = Received(inbox, act.Id);
+			Assert.True(received.Length == 1, "Received " + received.Length + "\nThe server's output (end):\n" + _OutputEnd());
+			ObjectProperty[] props = ModuleServer.Administrator().ObjectDataManager.GetProperties(received[0], VchasnoSchema.BaseDocumentIncoming.Attributes.Amount.Tag);
+			Assert.Equal(500L, props[0].Value.GetcurVal());
+		}
+	}
+
 	// A signature the archive keeps in a subfolder is left unsorted, and the document is still received.
 	[Fact]
 	public void AnArchiveWithAFileInASubfolderIsStillReceived()

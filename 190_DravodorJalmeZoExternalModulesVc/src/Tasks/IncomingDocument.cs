@@ -154,7 +154,7 @@ namespace Dravodor.JalmeZo.ExternalModules.Vchasno.Tasks
 		/// <summary>
 		/// The raw amount is in minor units. A comma is inserted before the last two digits, so
 		/// "12345" becomes "123,45" and then 123.45 in a culture whose decimal separator is a
-		/// comma. Strings of two characters or fewer are parsed as they stand. Null or unparseable
+		/// comma. Strings of two characters or fewer are parsed and divided by 100. Null or unparseable
 		/// input gives -1.
 		/// </summary>
 		public double Converted_Amount
@@ -178,7 +178,7 @@ namespace Dravodor.JalmeZo.ExternalModules.Vchasno.Tasks
 
 				if (double.TryParse(source, out convertedAmount))
 				{
-					return  convertedAmount;
+					return  _Amount.Length > 2 ? convertedAmount : convertedAmount / 100;
 				}
 					
 				return -1;
