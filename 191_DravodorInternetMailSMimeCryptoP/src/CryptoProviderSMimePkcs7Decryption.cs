@@ -88,6 +88,7 @@ namespace Dravodor.InternetMail.SMimeCryptoProvider {
                     _Signature = new Byte[mime.Stream.Length];
                     mime.Stream.Read(_Signature, 0, _Signature.Length);
                     isSigned = true;
+                    IsSigned = true;
                 }
             }
             // && binds tighter than ||, so a part named smime.p7m is read as the encrypted body
@@ -97,6 +98,7 @@ namespace Dravodor.InternetMail.SMimeCryptoProvider {
                 _EncryptedBodyBytes = new Byte[mime.Stream.Length];
                 mime.Stream.Read(_EncryptedBodyBytes, 0, _EncryptedBodyBytes.Length);
                 isSigned = _Part.IsEncrypted;
+                IsEncrypted = true;
             }
             return isSigned;
         }
@@ -139,7 +141,7 @@ namespace Dravodor.InternetMail.SMimeCryptoProvider {
 
             // A signed-and-encrypted message is decrypted as a side effect of checking the
             // signature.
-            if (_EncryptedBodyBytes != null) {
+            if (_EncryptedBodyBytes != null && _IsDecryptedSuccessfully == null) {
                 _DecryptMessage();
             }
 
@@ -208,9 +210,9 @@ namespace Dravodor.InternetMail.SMimeCryptoProvider {
                 _DecryptedMessage = new MailMessage();
 
                 using (var stream = TemporaryStorageService.CreateStream()) {
-                    // After Decrypt, Encode returns the decrypted content, which is parsed as a
+                    // After Decrypt, ContentInfo holds the decrypted content, which is parsed as a
                     // complete MIME message.
-                    Byte[] body = encryptCms.Encode();
+                    Byte[] body = encryptCms.ContentInfo.Content;
                     stream.Write(body, 0, body.Length);
                     stream.Position = 0;
 
