@@ -145,6 +145,7 @@ namespace Dravodor.InternetMail.SMimeCryptoProvider {
             _CheckCertificate();
 
             var result = MemoryOrFileTemporaryStorageService.CreateStream();
+            try {
             // One Read is assumed to return the whole stream from its current position.
             var bytes = new Byte[data.Length];
 
@@ -173,6 +174,11 @@ namespace Dravodor.InternetMail.SMimeCryptoProvider {
             }
 
             return result;
+            }
+            catch {
+                result.Dispose();
+                throw;
+            }
         }
 
         /// <summary>
