@@ -93,6 +93,11 @@ namespace Dravodor.JalmeZo.EmailNotifications.Plugin
                 _MessageTemplate.DisplayAttributeTag = JalmeZo.ApplicationServer.Messaging.Schema.Message.PR_SUBJECT;
             }
 
+            _InitialDocumentType = default(DS.OID);
+            _InitialTemplateMessage = default(DS.OID);
+            _InitialTypeNotification = 0;
+            _UseDefaultCheckBox.Checked = _InitialUseDefault = false;
+
             // Заполняем значения c учетом ранее сохраненных
             var docTypeHolder = ObjectHolder[Attributes.DocumentType.Tag];
             if (docTypeHolder != null && docTypeHolder.Exists)
@@ -124,6 +129,7 @@ namespace Dravodor.JalmeZo.EmailNotifications.Plugin
             // The value -1 means the stored code was not found among the items. The selection is
             // then left empty rather than pointing at a wrong event.
             int initValue = -1;
+            _TypeNotificationComboBox.Items.Clear();
             foreach (KeyValuePair<string,int> pair in _NotificationTypesDict)
             {
                 var typeNotificationItem = new TypeNotificationItem(pair.Key, pair.Value);
