@@ -144,6 +144,7 @@ public class ConfigurationUIForm : System.Windows.Forms.Form
 			 {
 				 if (!DesignMode)
 				 {
+					 _OKButton.Enabled = false;
 					 String[] paths = StorableSettings.Instance.Value.PathCertificates;
 					 if (paths != null)
 					 {
