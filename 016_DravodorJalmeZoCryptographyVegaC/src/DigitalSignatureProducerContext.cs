@@ -36,6 +36,8 @@ namespace Dravodor.JalmeZo.Cryptography.VegaCom
         public byte[] SignFileSeparate( OD.OID fileID, out string signatureFileName )
         {
             var fileFolder = TempFolder.CreateTempFolder( "Dravodor-On-Line", "VEGACOM" );
+            try
+            {
             string fn = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Utils.Attach.DownloadAttach(
                 this.ProviderContext.Site.Session.Session,
                 fileID,
@@ -79,6 +81,12 @@ namespace Dravodor.JalmeZo.Cryptography.VegaCom
 				}
 			}
 			#endregion
+            }
+            finally
+            {
+                // The downloaded copy is not needed once it is hashed.
+                try { System.IO.Directory.Delete( fileFolder, true ); } catch ( Exception ) { }
+            }
 
             return this.ProduceSign();
         }

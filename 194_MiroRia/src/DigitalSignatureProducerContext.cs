@@ -49,13 +49,15 @@ namespace MiroRia
             Byte[] t;
 
             String tempDeviceFolderName = Dravodor.TemplateLibrary.IO.TempFolder.CreateTempFolder("DRAVODOR-On-Line", "SYDERIO");
-            String filePath = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Utils.Attach.DownloadAttach(this.ProviderContext.Provider.Site.Session.Session, fileID, tempDeviceFolderName, null, 0);
-            signatureFileName = filePath + ".p7s";
-
-            FileStream f = File.OpenRead(filePath);
+            FileStream f = null;
 
             try
             {
+                String filePath = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Utils.Attach.DownloadAttach(this.ProviderContext.Provider.Site.Session.Session, fileID, tempDeviceFolderName, null, 0);
+                signatureFileName = filePath + ".p7s";
+
+                f = File.OpenRead(filePath);
+
 					// A short read counts as end of file: the partial chunk is copied to an
 					// exact-size array so stale buffer bytes are not hashed, and the loop stops. A
 					// 2.5 MiB file is fed as 1, 1 and 0.5 MiB.
