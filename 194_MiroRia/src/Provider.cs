@@ -110,6 +110,14 @@ namespace MiroRia
     }
 
     protected virtual void Dispose(Boolean disposing) {
+      unsafe
+      {
+        if (syderio_impl != null)
+        {
+          Marshal.FreeHGlobal((IntPtr)syderio_impl);
+          syderio_impl = null;
+        }
+      }
     }
 
     public void Dispose() {
