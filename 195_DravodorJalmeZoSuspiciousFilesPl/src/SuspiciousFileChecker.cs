@@ -20,10 +20,12 @@ namespace Dravodor.JalmeZo.SuspiciousFiles.Plugin
 
         public DialogResult ShowDialog(IWin32Window parentWindow, String reasonDescription)
         {
-            SuspiciousFileForm suspiciousFileForm = new SuspiciousFileForm();
-            suspiciousFileForm.FileName = reasonDescription;
-            DialogResult dialogResult = suspiciousFileForm.ShowDialog(parentWindow);
-            return dialogResult;
+            using (SuspiciousFileForm suspiciousFileForm = new SuspiciousFileForm())
+            {
+                suspiciousFileForm.FileName = reasonDescription;
+                DialogResult dialogResult = suspiciousFileForm.ShowDialog(parentWindow);
+                return dialogResult;
+            }
         }
 
         public Boolean CheckFile(IAttachment attach, out String reasonDescription)
