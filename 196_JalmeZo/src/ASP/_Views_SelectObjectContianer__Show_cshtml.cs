@@ -145,7 +145,7 @@ namespace ASP
 #line 66 "..\..\..\src\JalmeZo.Web.Dictionaries\Views\SelectObjectContianer\_Show.cshtml"
                     Html.RenderPartial("~/Plugin/JalmeZo.Web.Tree.dll/JalmeZo.Web.Tree.Views.Tree._TreeControl.cshtml", new JalmeZo.Web.Tree.Models.Tree.TreeSettings()
                     {
-                        ObjectOIDs = Model.Roots.Select(root =>
+                        ObjectOIDs = (Model.Roots ?? new RootInfo[0]).Select(root =>
                         {
                             return root.ObjectOID;
                         }).ToArray(),
@@ -357,7 +357,7 @@ namespace ASP
 "striction: \"");
 
 #line 173 "..\..\..\src\JalmeZo.Web.Dictionaries\Views\SelectObjectContianer\_Show.cshtml"
-                Write(Model.Restriction);
+                Write(Html.Raw(HttpUtility.JavaScriptStringEncode(Model.Restriction)));
 
 #line default
 #line hidden
