@@ -107,5 +107,15 @@ namespace JalmeZo.Web.Dictionaries.Tests
             string sent = (string)result.Data.GetType().GetProperty("result").GetValue(result.Data);
             Assert.Null(Decode(sent).Restriction);
         }
+
+        [Fact]
+        public void TemplatePicker_OpenedForSeveralTemplates_LetsSeveralBeTicked()
+        {
+            var several = (RedirectToRouteResult)new DictionariesController().SimpleSelectTemplateContianerPartialControl(OID.ToString(Group), true, "tag");
+            var one = (RedirectToRouteResult)new DictionariesController().SimpleSelectTemplateContianerPartialControl(OID.ToString(Group), false, "tag");
+
+            Assert.Equal(false, several.RouteValues["SingleSelect"]);
+            Assert.Equal(true, one.RouteValues["SingleSelect"]);
+        }
     }
 }

@@ -218,7 +218,7 @@ namespace JalmeZo.Web.Dictionaries.Controllers
                 ObjectOID = objectOID,
                 Tag = containerTag,
                 PrefixID = "simpleSelect",
-                SingleSelect = mutiSelect,
+                SingleSelect = !mutiSelect,
                 ShowButtons = false,
                 ShowSearchPanel = false,
                 DontOpenObjects = true
