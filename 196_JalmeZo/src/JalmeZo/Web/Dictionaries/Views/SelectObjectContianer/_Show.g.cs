@@ -122,7 +122,7 @@ WriteAttribute("data-selectesoids", Tuple.Create(" data-selectesoids=\"", 2977),
             #line 64 "../../Views/SelectObjectContianer/_Show.cshtml"
                 Html.RenderPartial("~/Plugin/JalmeZo.Web.Tree.dll/JalmeZo.Web.Tree.Views.Tree._TreeControl.cshtml", new JalmeZo.Web.Tree.Models.Tree.TreeSettings
 				{
-					ObjectOIDs = (from root in Model.Roots select root.ObjectOID).ToArray(),
+					ObjectOIDs = (from root in (Model.Roots ?? new JalmeZo.Web.Dictionaries.Models.SelectObjectContianer.RootInfo[0]) select root.ObjectOID).ToArray(),
 					AdditionalData = (object[]) Model.Roots,
 					HierarchyTag = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema.Folder.Attributes.Folders.Tag,
 					PrefixID = "rootTree",
@@ -195,7 +195,7 @@ WriteAttribute("data-selectesoids", Tuple.Create(" data-selectesoids=\"", 2977),
   
 			if(selectedRootInfo != null) {
 					var jss = new System.Web.Script.Serialization.JavaScriptSerializer();
-					WriteLiteral("" + Html.Raw("_ShowSelectObjectContianerPartial('" + selectedRootInfo.ObjectOIDText + "', '" + jss.Serialize(selectedRootInfo) + "');") + "");
+					WriteLiteral("" + Html.Raw("_ShowSelectObjectContianerPartial('" + selectedRootInfo.ObjectOIDText + "', " + jss.Serialize(jss.Serialize(selectedRootInfo)) + ");") + "");
 			}
 		
             
@@ -220,7 +220,7 @@ WriteAttribute("data-selectesoids", Tuple.Create(" data-selectesoids=\"", 2977),
 
             
             #line 126 "../../Views/SelectObjectContianer/_Show.cshtml"
-               Write(Model.Restriction);
+               Write(Html.Raw(HttpUtility.JavaScriptStringEncode(Model.Restriction)));
 
             
             #line default
