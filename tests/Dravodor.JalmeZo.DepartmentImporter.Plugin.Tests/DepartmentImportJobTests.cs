@@ -107,7 +107,7 @@ namespace Dravodor.JalmeZo.DepartmentImporter.Plugin.Tests
 				Assert.Equal("FinishPage", page.GetType().Name);
 				_Client.OnUi(() => wizard.Close());
 				Assert.Null(started());
-				// The command leaves the closed wizard to the finalizer; it is disposed here while the display is open.
+				// The command disposes the wizard once it closes; a second Dispose here does nothing more.
 				_Client.OnUi(() => wizard.Dispose());
 			}
 			finally

@@ -47,6 +47,7 @@ namespace Dravodor.JalmeZo.DepartmentImporter.Plugin.CommandExtension
             var f = _ViewSite.ContextForm as IWindowForm;
             // When the context form is not an IWindowForm, the wizard is shown without an owner.
             wizard.ShowDialog(f == null ? null : f.Form);
+            wizard.Dispose();
             // Restores the culture captured before the wizard ran, so any change the wizard makes
             // to the thread culture does not carry over into the host client.
             Thread.CurrentThread.CurrentCulture = ci;
