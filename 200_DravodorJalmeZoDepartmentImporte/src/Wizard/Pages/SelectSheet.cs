@@ -66,10 +66,12 @@ namespace Dravodor.JalmeZo.DepartmentImporter.Plugin.Wizard.Pages
 
 			Workbook wb = w.WorkBook;
 
-			// Excel's Sheets collection is 1-based, so the count is inclusive.
+			// Excel's Sheets collection is 1-based, so the count is inclusive; chart sheets are passed over.
 			for (int i = 1; i <= wb.Sheets.Count; i++)
 			{
-				Worksheet ws = (Worksheet)wb.Sheets[i];
+				Worksheet ws = wb.Sheets[i] as Worksheet;
+				if (ws == null)
+					continue;
 
 				string sn = ws.Name;
 
