@@ -192,6 +192,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.Control
 		public override void Refresh()
 		{
 			// This form owns _Container, so the previous one is released before another is opened.
+			this._ObjectContainerControl.ObjectContainer = null;
 			this._DisposeContainer();
 
 			if(this._Document == null)
@@ -341,8 +342,9 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.Control
 
 		private void TaskChoisedForm_FormClosing(Object sender, FormClosingEventArgs e)
 		{
-			// Saved on every close, whichever button closed the dialog.
-			this.SaveComponentSettings();
+			// Saved on close when SaveSettings is set, whichever button closed the dialog.
+			if(this.SaveSettings)
+				this.SaveComponentSettings();
 		}
 
 		#region [.designer.]

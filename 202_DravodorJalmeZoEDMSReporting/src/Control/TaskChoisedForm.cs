@@ -169,6 +169,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Control
         {
             // Refresh may run more than once, so the previous children container is released
             // before another is opened.
+            _ObjectContainerControl.ObjectContainer = null;
             _DisposeContainer();
             if (_Document == null)
                 _ObjectContainerControl.ObjectContainer = null;
@@ -348,9 +349,10 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Control
 
         private void TaskChoisedForm_FormClosing(object sender, FormClosingEventArgs e)
         {
-            // Size and filter are written on every close, whether the dialog ends with OK or
-            // Cancel.
-            SaveComponentSettings();
+            // Size and filter are written on close when SaveSettings is set, whether the dialog
+            // ends with OK or Cancel.
+            if (SaveSettings)
+                SaveComponentSettings();
         }
 
         #region Windows Form Designer generated code
