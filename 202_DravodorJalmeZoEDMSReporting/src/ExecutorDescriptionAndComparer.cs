@@ -58,16 +58,16 @@ namespace Dravodor.JalmeZo.EDMS.Reporting
         /// <returns></returns>
         public int Compare(ExecutorDescription x, ExecutorDescription y)
         {
-            // Names are compared first; only when both names and IDs match does the ID text decide
+            // Names are compared first; only when the names match does the ID text decide
             // the result.
             int valueNAME = String.Compare(x.DisplayName, y.DisplayName);
-            // Different IDs return the name order, so two executors with the same name but
-            // different IDs compare as equal and collapse to one key in a SortedDictionary.
-            if(!OID.Equals(x.ID, y.ID)) return valueNAME;
-            if(!String.Equals(x.DisplayName, y.DisplayName)) return valueNAME;
+            // Different names return the name order; equal names with equal IDs compare as equal,
+            // so two executors with the same name but different IDs stay separate keys.
+            if(valueNAME != 0) return valueNAME;
+            if(OID.Equals(x.ID, y.ID)) return valueNAME;
 
-            // Reached only when the IDs are equal, so this comparison gives the string form of
-            // equal IDs.
+            // Reached only when the names match and the IDs differ, so this comparison orders
+            // them by the string form of their IDs.
             String xDisplayName = OID.ToString(x.ID);
             String yDisplayName = OID.ToString(y.ID);
             return String.Compare(xDisplayName, yDisplayName);
