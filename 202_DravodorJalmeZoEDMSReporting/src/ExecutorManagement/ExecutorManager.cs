@@ -405,7 +405,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.ExecutorManagement
             //полный список исполнителей
             Dictionary<OID, string> allExecutors = this.GetExecutors();
             // Keys from the executors argument, used for a membership test only.
-            Dictionary<OID, object> usefulExecutors = new Dictionary<OID, object>();
+            Dictionary<OID, object> usefulExecutors = new Dictionary<OID, object>(Converters.OID.EqualityComparer.Instance);
             for (int i = 0; i < executors.Length; i++)
             {
                 string tmp = string.Empty;
