@@ -304,11 +304,11 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ExecutorsDocumentsDetail
 
         public override void Shutdown()
         {
-            // While the form is not activated, base.Shutdown runs here as well as at the end, so
-            // in that case it is called twice.
+            // While the form is not activated, only base.Shutdown runs and the method returns.
             if (!Activated)
             {
                 base.Shutdown();
+                return;
             }
 
             // The handler is detached before the final base shutdown so the viewer keeps no

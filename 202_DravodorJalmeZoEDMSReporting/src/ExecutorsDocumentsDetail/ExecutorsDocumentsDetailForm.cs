@@ -259,9 +259,12 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.ExecutorsDocumentsDetail
         /// </summary>
         public override void Shutdown()
         {
-            // A form that was never activated is shut down here, and shut down again below.
+            // A form that was never activated is shut down here and returns at once.
             if (!Activated)
+            {
                 base.Shutdown();
+                return;
+            }
 
             if (_ReportViewer != null)
             {
