@@ -244,7 +244,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.ReportOnControl
                     EDMS.Schema.PropertyTags.CA_IncomingLetter.EDMS_FIELD_KORRESPONDENT
                     });
             Dictionary<OID, Object> _SupervisoryPerson = new Dictionary<OID, object>(ConvertersOID.EqualityComparer.Instance);
-            Dictionary<OID, String> _SupervisoryPersonNames = new Dictionary<OID, string>();
+            Dictionary<OID, String> _SupervisoryPersonNames = new Dictionary<OID, string>(ConvertersOID.EqualityComparer.Instance);
 
             // Column 0 (linked document) and column 1 (executor) are gathered into sets so each
             // object is fetched once however many tasks share it.
@@ -299,7 +299,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.ReportOnControl
                     _KorrespondentNames[oid] = oid;
                 }
             }
-            Dictionary<OID, String> _KorrespondentNamesStings = new Dictionary<OID, string>();
+            Dictionary<OID, String> _KorrespondentNamesStings = new Dictionary<OID, string>(ConvertersOID.EqualityComparer.Instance);
             OID[] KorrespondentsNames = TL.Sets.GetKeyArray(_KorrespondentNames);
             var propsKorrespondentList = Session.GetObjectsProperties(
                 KorrespondentsNames,
