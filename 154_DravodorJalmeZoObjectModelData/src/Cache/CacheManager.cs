@@ -169,7 +169,12 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Cache
 				WeakReference<ObjectValues> cachedObject;
 				lock(this)
 				{
-					if (!_Properties.TryGetValue(oid, out cachedObject)) continue;
+					if (!_Properties.TryGetValue(oid, out cachedObject))
+					{
+						foreach (TPropertyTag tag in tags)
+							retVal[tag] = null;
+						return retVal;
+					}
 				}
 				ObjectValues target = cachedObject.Target;
 				if (target != null)
@@ -568,7 +573,13 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Cache
 					// Throws inside the try on a second Dispose, so a repeated call falls through
 					// to base.Dispose without touching anything.
 					_CheckNotDisposed();
-					_EventManager.RemoveSubscriber(this);
+					try
+					{
+						_EventManager.RemoveSubscriber(this);
+					}
+					catch
+					{
+					}
 					lock (this)
 					{
 						if (_Properties != null)
