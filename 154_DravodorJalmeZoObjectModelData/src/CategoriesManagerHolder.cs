@@ -319,9 +319,8 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
 			if (categoryOIDs == null)
 				throw new ArgumentNullException("categoryOIDs");
 
-			var cats = new ApplicationServer.ObjectDataManagment.Categories.CategoryDescription[categoryOIDs.Length];
-
 			var holders = _InternalGetCategories(categoryOIDs, false);
+			var cats = new ApplicationServer.ObjectDataManagment.Categories.CategoryDescription[holders.Length];
 			for (int i = 0; i < holders.Length; i++)
 			{
 				// A category that cannot be resolved is returned as an empty description with the
@@ -623,9 +622,12 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
 				// else may be an attribute or a category that was never loaded.
 				if (objectOIDs[i]._base == ApplicationServer.ObjectDataManagment.Categories.Schema.Objects.CategoriesStorageOID._base)
 				{
-					// This read is not under the lock, unlike the other accesses to
+					// This read is under the lock, like the other accesses to
 					// _CategoryDescriptions.
-					if (_CategoryDescriptions.ContainsKey(objectOIDs[i]))
+					bool isCached;
+					lock (_CategoryDescriptions)
+						isCached = _CategoryDescriptions.ContainsKey(objectOIDs[i]);
+					if (isCached)
 						InvalidateCache(objectOIDs[i]);
 					else
 						_TryReloadAttributeProperties(objectOIDs[i]);
@@ -973,6 +975,8 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
 			{
 				lock (_CategoryDescriptions)
 					categoryOIDs = Sets.GetKeyArray<OID, CategoryDescriptionHolder>(_CategoryDescriptions);
+				if (categoryOIDs == null || categoryOIDs.Length == 0)
+					return;
 			}
 			lock (_CategoryDescriptions)
 			{
@@ -983,8 +987,12 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
 					{
 						// Cached attribute descriptions of each category are dropped before it is
 						// reloaded, so they are rebuilt from fresh data.
-						foreach (var attr in tmpHolder.CloseAttributes)
-							_AttributeDescriptions.Remove(attr.AttributeDescription.AttributeOID);
+						var closeAttributes = tmpHolder.CloseAttributes;
+						lock (_AttributeDescriptions)
+						{
+							foreach (var attr in closeAttributes)
+								_AttributeDescriptions.Remove(attr.AttributeDescription.AttributeOID);
+						}
 					}
 				}
 			}
