@@ -1296,7 +1296,13 @@ namespace Dravodor.JalmeZo.ObjectModel.Data
 		{
 			this._HiddenObjectOIDs.Clear();
 			if ( hiddenObjectOIDs == null )
+			{
+				lock ( this )
+				{
+					this._ObjectOIDs = null;
+				}
 				return;
+			}
 
 			foreach ( DS.OID item in hiddenObjectOIDs )
 				this._HiddenObjectOIDs[item] = null;
