@@ -122,8 +122,10 @@ namespace Dravodor.JalmeZo.ExternalModules.MobileID.Authentication
                         string strOperatorCode = string.Empty;
                         string phoneNumber = string.Empty;
 
-                        // Input must be exactly "operator;phone". Zero or more than one ';' is
-                        // rejected.
+                        // Input must be exactly "phone;operator" (the login and password the
+                        // MobileID algorithm joins), so s[0] is the phone number and s[1] the
+                        // operator code, whatever the local names say; _Login takes them as
+                        // (operator, phone). Zero or more than one ';' is rejected.
                         string[] s = json.Split(new char[] { ';' });
 
                         if (s == null || s.Length != 2)
