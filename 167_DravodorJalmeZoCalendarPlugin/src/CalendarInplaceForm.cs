@@ -295,16 +295,18 @@ namespace Dravodor.JalmeZo.Calendar.Plugin
             if (_Calendar._Calendar == null)
                 return;
 
-            var calculateHolidays = new ApplyHolidayForm();
-            // Holiday filling runs only on OK; canceling leaves the dirty state unchanged.
-            if (calculateHolidays.ShowDialog(this.Parent) != DialogResult.OK)
-                return;
+            using (var calculateHolidays = new ApplyHolidayForm())
+            {
+                // Holiday filling runs only on OK; canceling leaves the dirty state unchanged.
+                if (calculateHolidays.ShowDialog(this.Parent) != DialogResult.OK)
+                    return;
 
-            _Dirty = true;
+                _Dirty = true;
 
-            using (new SystemWaitCursor())
-            {               
-                _Calendar.CalculationDayOff(calculateHolidays.SelectedItem.Days);
+                using (new SystemWaitCursor())
+                {               
+                    _Calendar.CalculationDayOff(calculateHolidays.SelectedItem.Days);
+                }
             }
             MessageBox.Show(Resources.CompletedCalculateHolidaysText,
                                              Resources.CalculateHolidaysButtonName, MessageBoxButtons.OK,
@@ -358,8 +360,8 @@ namespace Dravodor.JalmeZo.Calendar.Plugin
                 _NameTextBox.Text = this.NameOfCalendar;
                 this._NameTextBox_TextChanged(this._NameTextBox, EventArgs.Empty);
 
-                // A new calendar is offered as default only when the parent has none yet;
-                // otherwise the check box is hidden behind a warning.
+                // When the parent has no default yet, the server makes the new calendar its
+                // default, so the check box is hidden behind that notice; otherwise it is offered.
                 if (!isControlCurrentCalendar)
                 {
                     this._EstablishStateCheckAndLabel(Resources.UsedCalendarDefaultText);
@@ -596,9 +598,9 @@ namespace Dravodor.JalmeZo.Calendar.Plugin
             {
                 if (datesEventsForm.ShowDialog() == DialogResult.OK)
                 {
-                    // The dirty flag follows the dialog's NeedSave only on OK; cancel keeps the
+                    // On OK the dialog's NeedSave marks the form dirty; cancel keeps the
                     // previous state.
-                    this._Dirty = datesEventsForm.NeedSave;
+                    this._Dirty = this._Dirty || datesEventsForm.NeedSave;
                 }
             }
 		

@@ -420,7 +420,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Cal
             using (DateEventForm DEDForm = new DateEventForm(_SelectedDate, _Calendar, _SummaryTextBoxText, _NotWorkCheckBoxChecked, _PositionEditEvent))
             {
                 if (DEDForm.ShowDialog() == DialogResult.OK)
-                    _Dirty = DEDForm.NeedSave;
+                    _Dirty = _Dirty || DEDForm.NeedSave;
             }
 
             RefreshCalendar();
