@@ -210,13 +210,18 @@ namespace Dravodor.JalmeZo.EDI.Plugin
 
     public void Shutdown()
     {
-      // After shutdown the dictionary is null, so a later InstallCommands call would throw; the
-      // menu item is not hidden here.
-      _InstalledContexts = null;
+      // After shutdown the dictionary is empty, so a later InstallCommands call installs again;
+      // the button and menu item are hidden here.
+      _InstalledContexts.Clear();
       if (_SearchButton != null)
       {
         _SearchButton.Visible = false;
         _SearchButton = null;
+      }
+      if (_SearchMenuItem != null)
+      {
+        _SearchMenuItem.Visible = false;
+        _SearchMenuItem = null;
       }
 
     }
