@@ -724,9 +724,9 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.PhisicalPersonsRequest
 				return null;
 			}
 
-			// Registration date between the two pickers, inclusive, combined with the open-request
-			// and task filters.
-			TableRestrictionHelper resultRequrement = new TableRestrictionHelper(RestrictionType.And, dataRegistrationsNotLess, dataRegistrationsNotMore,
+			// Citizen request category and registration date between the two pickers, inclusive,
+			// combined with the open-request and task filters.
+			TableRestrictionHelper resultRequrement = new TableRestrictionHelper(RestrictionType.And, restrictByObjectCategory, dataRegistrationsNotLess, dataRegistrationsNotMore,
 				newDeadLineRest, subReq);
 
 			return resultRequrement;
