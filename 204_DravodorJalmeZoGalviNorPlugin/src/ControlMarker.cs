@@ -20,7 +20,9 @@ namespace Dravodor.JalmeZo.GalviNor.Plugin
 
     public void AddControl(Control control, string text)
     {
-      control.Width -= _InfoProvider.Icon.Width;
+      bool alreadyMarked = _Controls.Remove(control);
+      if(!alreadyMarked)
+        control.Width -= _InfoProvider.Icon.Width;
       _InfoProvider.SetIconAlignment(control, ErrorIconAlignment.MiddleRight);
       _InfoProvider.SetError(control, text);
 
@@ -55,6 +57,7 @@ namespace Dravodor.JalmeZo.GalviNor.Plugin
     public void Dispose()
     {
       RemoveAll();
+      _InfoProvider.Dispose();
     }
   }
 }
