@@ -342,9 +342,9 @@ namespace Dravodor.JalmeZo.GalviNor.Plugin
 		});
             }
             
-			// Column indices used below follow this tag order: 0 category, 1 box name, 2 address
-			// type, 3 email address, 4 location string, 5 the linked-address OID, 6 the
-			// do-not-deliver flag. Adding or reordering tags shifts every index in the loop.
+			// Column indices used below follow this tag order: 0 category, 1 box name, 2 display
+			// name, 3 address type, 4 email address, 5 location string, 6 the linked-address OID,
+			// 7 the do-not-deliver flag. Adding or reordering tags shifts every index in the loop.
 			IPropertyValueHolder[][] addressesProperties = hObject.Session.GetObjectsProperties(
 						addressOIDs,
 						new TPropertyTag[]{ PropertyTags.ObjectCategoryOID,
@@ -374,7 +374,7 @@ namespace Dravodor.JalmeZo.GalviNor.Plugin
 				if (OID.Equals(FMSchema.Address.Category.OID, addressesProperties[i][0].Property.GetoidVal()))
 				{
 					// An FM address without an email value is left out of the result entirely.
-					if (!addressesProperties[i][3].Exists)
+					if (!addressesProperties[i][4].Exists)
 					{
 						continue;
 					}
