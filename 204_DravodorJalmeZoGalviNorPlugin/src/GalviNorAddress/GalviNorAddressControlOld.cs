@@ -43,11 +43,12 @@ namespace Dravodor.JalmeZo.GalviNor.Plugin.GalviNorAddress
 			}
 			set
 			{
-				// Only the first box is re-enabled here. Writing back the saved address restores
+				// All boxes are re-enabled here. Writing back the saved address restores
 				// the values that were cleared when the control was made read-only.
 				if(value == false)
 				{
 					_ObjectReferenceValueEditorControl1.Enabled = true;
+					_EnabledAllControls(true);
 					Address = _LastAddress;
 				}
 				else
