@@ -123,15 +123,15 @@ namespace Dravodor.JalmeZo.GalviNor.Plugin
                 // this value.
                 _UniqueName = AccountManager.Obj.Interface.MakeValidGalviNorAccountName(_NameTextBox.Text).Trim();
 
-                // Counts sibling folders under the parent that already use this unique name; any
-                // nonzero count is a duplicate.
+                // Counts sibling folders under the parent that already use this unique name; for an
+                // existing folder the count includes the folder itself.
                 var contextId = ((ISessionHolder)ObjectHolder).Session.ObjectDataManager
                     .GetChildrenCount(ObjectHolder.Parent.Id, AddressBookFolder.Attributes.Folders.Tag,
                         new TableRestrictionHelper(3, new ContentRestrictionHelper(CategorySchema.PropertyTags.UniqueName, _UniqueName, 65536))
                         .GetTableRestriction());
 
                 // Rejects names that are empty after normalization and trimming, or already taken.
-                if (string.IsNullOrEmpty(_UniqueName) || contextId != 0)
+                if (string.IsNullOrEmpty(_UniqueName) || contextId > (IsNew ? 0 : 1))
                 {
                     MessageBox.Show(Resource.InvalideFolderName, Resource.ErrorSaving, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     return false;
@@ -177,6 +177,11 @@ namespace Dravodor.JalmeZo.GalviNor.Plugin
         if (disposing && (components != null))
         {
         components.Dispose();
+        }
+        if (disposing && _AccountManager != null)
+        {
+        _AccountManager.Release();
+        _AccountManager = null;
         }
         base.Dispose(disposing);
         }
