@@ -360,5 +360,33 @@ namespace Dravodor.JalmeZo.ManagerDocumentsProjects.Plugin.Tests
 
 			Assert.Equal(new[] { order }, AvailableToCreate(projects), OIDs.EqualityComparer.Instance);
 		}
+
+		[Fact]
+		public void BackToTheActionPageKeepsRemoveWhenTheUserLeavesItChecked()
+		{
+			string suffix = Guid.NewGuid().ToString("N").Substring(0, 8);
+			DS.OID contract = MakeDocumentType("Contract project " + suffix, Document.Category.OID, DocumentProject.Category.OID);
+			DS.OID department = MakeDepartment("Department " + suffix);
+			DS.OID author = MakeEmployee("Author " + suffix, department, MakeTemplate(suffix));
+			DS.OID projects = ProjectsOf(author).Value;
+			Data.AddChild(projects, Folder.Attributes.DocumentTypesAvailableToCreate.Tag, contract);
+
+			InTheWizard(wizard =>
+			{
+				ClickNext(wizard);
+				ChooseAction(wizard, true);
+				ClickNext(wizard);
+				// Back to the action page and on again, remove still checked.
+				_Client.OnUi(() => PluginClient.Find<Button>(wizard, "_BackButton").PerformClick());
+				Assert.Equal("SelectAction", _Client.OnUi(() => wizard.CurrentPage.GetType().Name));
+				ClickNext(wizard);
+				TickEmployees(wizard, "Department " + suffix, "Author " + suffix);
+				ClickNext(wizard);
+				ClickTypes(wizard, contract);
+				ClickNext(wizard);
+			});
+
+			Assert.Empty(AvailableToCreate(projects));
+		}
 	}
 }

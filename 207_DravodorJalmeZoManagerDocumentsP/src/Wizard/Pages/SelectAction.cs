@@ -105,9 +105,9 @@ namespace Dravodor.JalmeZo.ManagerDocumentsProjects.Plugin.Wizard.Pages
             // _Wizard is assigned only here. The CheckedChanged handler therefore expects this
             // page to have been shown first.
             _Wizard = (base.Master as ManagerDocumentsProjects);
-            // Each time the page is shown, the mode is reset to add, matching AddDocuments being
-            // checked by default.
-            _Wizard.IsAdd = true;
+            // Each time the page is shown, the mode is synchronised with the currently checked
+            // radio button.
+            _Wizard.IsAdd = !DeleteDocuments.Checked;
         }
         /// <summary>
         /// Both radio buttons share this handler. Reading DeleteDocuments gives the same result
