@@ -229,6 +229,8 @@ namespace Dravodor.JalmeZo.NomenclatureTransfer.Plugin.Tests
 				Assert.Equal(1, _Client.OnUi(() => (int)wizard.GetType().GetField("DocumentsCount").GetValue(wizard)));
 				ClickNext(wizard);
 				Assert.Null(started());
+				// The command disposes the closed wizard.
+				PluginClient.WaitUntil(30, () => _Client.OnUi(() => wizard.IsDisposed));
 			}
 			finally
 			{

@@ -64,6 +64,7 @@ namespace Dravodor.JalmeZo.NomenclatureTransfer.Plugin.CommandExtension
 				// the whole dialog. If the context form is not an IWindowForm, the owner is null
 				// and Windows Forms uses the active window.
 				wizard.ShowDialog(form != null ? form.Form : null);
+				wizard.Dispose();
 			}
 		}
 
