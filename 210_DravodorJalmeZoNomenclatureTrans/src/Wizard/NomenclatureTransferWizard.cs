@@ -76,9 +76,12 @@ namespace Dravodor.JalmeZo.NomenclatureTransfer.Plugin.Wizard
 		/// </summary>
 		protected override void Dispose(bool disposing)
 		{
-			if(disposing && this.components != null)
+			if(disposing)
 			{
-				this.components.Dispose();
+				if (this.components != null)
+				{
+					this.components.Dispose();
+				}
 
 				// The wizard owns the chosen holders and releases them on disposal. Each field is
 				// set to null so a second Dispose does not release a holder twice.
