@@ -192,6 +192,11 @@ namespace Dravodor.JalmeZo.NomenclatureTransfer.Plugin.Wizard.Pages
                         OID[] oids = helper.SelectedOIDs;
                         if (oids == null || oids.Length < 1)
                             return;
+                        if (_Wizard.Folder != null)
+                        {
+                            _Wizard.Folder.Dispose();
+                            _Wizard.Folder = null;
+                        }
                         _Wizard.Folder = _Wizard.JalmeZoSession.OpenObject(oids[0]);
                         _Wizard.Folder.ReSetFetchedAttributes(new string[] { "Display name" });
                         _UpdateTextBoxFolder();
@@ -310,9 +315,6 @@ namespace Dravodor.JalmeZo.NomenclatureTransfer.Plugin.Wizard.Pages
                 _DateTimePicker_From.Value = _Wizard.DataTime_From;
             if (_Wizard.DataTime_To != default(DateTime))
                 _DateTimePicker_To.Value = _Wizard.DataTime_To;
-
-            _DateTimePicker_From.Value = _Wizard.DataTime_From;
-            _DateTimePicker_To.Value = _Wizard.DataTime_To;
 
             _CheckBox_DoNotMoveDocumentsWhichAreInWork.Checked = _Wizard.DoNotMoveDocumentsWhichAreInWork;
         }
