@@ -106,8 +106,8 @@ namespace Dravodor.JalmeZo.OrgStructureExport.Plugin.Tests
 				Assert.Equal("ProgressPage", page.GetType().Name);
 				_Client.OnUi(() => wizard.Close());
 				Assert.Null(started());
-				// The command leaves the closed wizard to the finalizer; it is disposed here while the display is open.
-				_Client.OnUi(() => wizard.Dispose());
+				// The command disposes the closed wizard.
+				PluginClient.WaitUntil(30, () => _Client.OnUi(() => wizard.IsDisposed));
 			}
 			finally
 			{

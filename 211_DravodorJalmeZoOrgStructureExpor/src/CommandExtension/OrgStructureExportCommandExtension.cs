@@ -67,6 +67,7 @@ namespace Dravodor.JalmeZo.OrgStructureExport.Plugin.CommandExtension
                 // With a null owner, ShowDialog uses the active window, and CenterParent centres
                 // on it.
                 orgStructureExportWizard.ShowDialog(windowFrom != null ? windowFrom.Form : null);
+                orgStructureExportWizard.Dispose();
 
             }
         }
