@@ -596,7 +596,7 @@ namespace Dravodor.JalmeZo.OrgStructureExport.Plugin.Wizard.Pages
                         List<ObjectProperty> attributesToSet = new List<ObjectProperty>();
                         attributesToSet.Add(ObjectPropertyBuilder.Create(usersAndDepartmentsCollection.AllPositions[i].DisplayName, Schema.PropertyTags.DisplayName));
                         attributesToSet.Add(ObjectPropertyBuilder.Create(PositionCategoryOID, Schema.PropertyTags.ObjectCategoryOID));
-                        _JalmeZoSession.ObjectDataManager.CreateObjectWithOID(PositionDictionaryOID, EmployeeDictionary.Attributes.Employees.Tag, usersAndDepartmentsCollection.AllPositions[i].Identifier, attributesToSet.ToArray());
+                        _JalmeZoSession.ObjectDataManager.CreateObjectWithOID(PositionDictionaryOID, EmployeePositionDictionary.Attributes.Positions.Tag, usersAndDepartmentsCollection.AllPositions[i].Identifier, attributesToSet.ToArray());
                     }
                 }
             }
