@@ -140,7 +140,7 @@ namespace Dravodor.JalmeZo.PhysicalPerson.Plugin
             /// Если да, то нужно только раскрыть этот пустой список.
             /// Если нет, то список нужно перестраивать заново
 
-            if ((Text != string.Empty && Text == _SearchValue) || _LastSearchIsEmptyValue)
+            if ((Text != string.Empty && Text == _SearchValue) || (Text == string.Empty && _LastSearchIsEmptyValue))
             {
                 if (Text != string.Empty)
                 {
@@ -371,6 +371,7 @@ namespace Dravodor.JalmeZo.PhysicalPerson.Plugin
         {
             component.Text = value;
             component.Items.Clear();
+            component._LastSearchIsEmptyValue = false;
             if (!string.IsNullOrEmpty(value))
             {
                 component.Items.Add(value);
