@@ -294,6 +294,11 @@ namespace Dravodor.JalmeZo.PhysicalPerson.Plugin
 
         private bool _FindInDictionaryValue(string displayName, string numberCategory)
         {
+            if (!IsNew && ObjectHolder[Codifier].Exists
+                && String.Equals(displayName, ObjectHolder.DisplayName, StringComparison.CurrentCultureIgnoreCase)
+                && String.Equals(numberCategory, ObjectHolder[Codifier].StringValue, StringComparison.CurrentCultureIgnoreCase))
+                return false;
+
             DS.OID parent;
             if (IsNew)
                 parent = ObjectHolder.Parent.Id;

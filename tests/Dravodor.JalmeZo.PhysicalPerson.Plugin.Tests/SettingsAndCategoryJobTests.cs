@@ -208,10 +208,15 @@ namespace Dravodor.JalmeZo.PhysicalPerson.Plugin.Tests
 				SaveAndClose(card);
 				Assert.Equal("18", StoredText(record, CategoryPhysicalPerson.Attributes.Codifier.Tag));
 				Assert.Equal(name, StoredText(record, ObjectsSchema.PropertyTags.DisplayName));
+				// Its name in capitals: the record is no duplicate of itself, saved.
+				card = Open(record);
+				Fill(card, name.ToUpperInvariant(), "18");
+				SaveAndClose(card);
+				Assert.Equal(name.ToUpperInvariant(), StoredText(record, ObjectsSchema.PropertyTags.DisplayName));
 			}
 			finally
 			{
-				var made = Categories().Where(r => StoredText(r, ObjectsSchema.PropertyTags.DisplayName) == name).ToArray();
+				var made = Categories().Where(r => string.Equals(StoredText(r, ObjectsSchema.PropertyTags.DisplayName), name, StringComparison.OrdinalIgnoreCase)).ToArray();
 				if (made.Length != 0) _Client.Session.Session.ObjectDataManager.DeleteObjects(made);
 			}
 		}
