@@ -102,8 +102,8 @@ namespace Dravodor.JalmeZo.PhysicalPerson.Plugin
                 }
 
                 // Refuses the save when any child of the parent already has exactly this display
-                // name under the Documents property.
-                if (_FindInDictionaryValue(textBox_DisplayName.Text))
+                // name under the Documents property; a stored record keeping its own name is not checked.
+                if ((IsNew || textBox_DisplayName.Text != base.ObjectHolder.DisplayName) && _FindInDictionaryValue(textBox_DisplayName.Text))
                 {
                     errorProvider1.SetIconPadding(textBox_DisplayName, -17);
                     errorProvider1.SetError(textBox_DisplayName, Resources.DictionaryRecordIsExist);
