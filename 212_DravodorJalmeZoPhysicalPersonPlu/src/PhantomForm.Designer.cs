@@ -102,7 +102,7 @@ namespace Dravodor.JalmeZo.PhysicalPerson.Plugin
 			for (int i = 0; i < containerViewCategory.Attributes.Length; i++)
 			{
 				if (categoryDescription[containerViewCategory.Attributes[i].Tag] != null) continue;
-				firstFieldSettings = _DocumnetsInplaceForm.ObjectContainerView.Columns.Add(containerViewCategory.Attributes[i]);
+				_DocumnetsInplaceForm.ObjectContainerView.Columns.Add(containerViewCategory.Attributes[i]);
 			}
 			firstFieldSettings.DataGridViewColumn.AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
 
