@@ -791,6 +791,7 @@ namespace Dravodor.JalmeZo.PhysicalPerson.Plugin
         private void _ChangeVisibleStateCloseButton()
         {
             _ChangeVisibleStateCloseAndSelectButton();
+            _ChangeVisibleStateSaveAndCloseButton();
         }
 
         /// <summary>
@@ -1159,11 +1160,11 @@ namespace Dravodor.JalmeZo.PhysicalPerson.Plugin
             SystemWaitCursor _SWC = new SystemWaitCursor();
             try
             {
-                // A dirty record leaves edit mode only when SaveObject returns something other
-                // than Ok. After an Ok save the mode is left as it is here.
+                // A dirty record leaves edit mode only when SaveObject returns Ok. Otherwise the
+                // mode is left as it is here.
                 if (Dirty)
                 {
-                    if (ObjectSite.SaveObject() != ActionStatus.Ok)
+                    if (ObjectSite.SaveObject() == ActionStatus.Ok)
                     {
                         _TakeOffEditing();
                     }
