@@ -118,6 +118,7 @@ namespace Dravodor.JalmeZo.PhysicalPerson.Plugin
             resources.ApplyResources(this._ComboBox_ChangeReason, "_ComboBox_ChangeReason");
             this._ComboBox_ChangeReason.Name = "_ComboBox_ChangeReason";
             this._ComboBox_ChangeReason.TextUpdate += new System.EventHandler(this._ComboBox_ChangeReason_TextUpdate);
+            this._ComboBox_ChangeReason.SelectedIndexChanged += new System.EventHandler(this._ComboBox_ChangeReason_TextUpdate);
             this._ComboBox_ChangeReason.DropDown += new System.EventHandler(this._ComboBox_ChangeReason_DropDown);
             // 
             // label4
