@@ -91,11 +91,11 @@ namespace Dravodor.JalmeZo.Request.Plugin.DepartmentRoutes
                                 ? ObjectHolder.Parent.Id
                                 : ObjectHolder.Session.ObjectDataManager.AccessControlManager.GetParent(ObjectHolder.Id);
 
-            // Counts the route elements under that dictionary whose Department equals the given
-            // OID; one parent and one restriction are passed, so the single count is at index 0.
-            int countDep =
-                ObjectHolder.Session.ObjectDataManager.GetChildrenCount(
-                    new[] { new[] { parentOID } },
+            // Finds the route elements under that dictionary whose Department equals the given
+            // OID.
+            DS.OID[] found =
+                ObjectHolder.Session.ObjectDataManager.GetChildren(
+                    new[] { parentOID },
                     new[] { global::Dravodor.JalmeZo.ExternalModules.Request.Schema.DictionaryRoutesDepartments.Attributes.RoutesDepartments.Tag },
                     new TableRestrictionHelper(DS.resAND.ConstVal, new IRestrictionHelper[]
                                                                                 {
@@ -104,12 +104,10 @@ namespace Dravodor.JalmeZo.Request.Plugin.DepartmentRoutes
                                                                                         departmentOID, DS.relopEQ.ConstVal),
                                                                                 })
                         .GetTableRestriction(),
-                    true)[0];
+                    true);
 
-            // Any match counts, including the element being edited when it is already stored with
-            // this department.
-            if (countDep > 0) return true;
-            else return false;
+            // The element being edited is not counted when it is already stored with this department.
+            return found != null && System.Array.Exists(found, oid => !DS.OIDExtensions.IsEquals(oid, ObjectHolder.Id));
         }
 
         /// <summary>Выполнение подготовки формы к ее активации.</summary>
