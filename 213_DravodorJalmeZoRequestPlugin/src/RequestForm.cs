@@ -159,11 +159,17 @@ namespace Dravodor.JalmeZo.Request.Plugin
             if (e.SavingToServer && e.Succeeded)
             {
                 _UnadviseOnSave();
-                // Templates are generated after the first successful save, so the report can read
-                // the stored request data (employee, type, date) from the holder.
-                _AddDocumentTemplate();
-                ObjectHolder.SaveChanges();
-                _AdviseOnSave();
+                try
+                {
+                    // Templates are generated after the first successful save, so the report can read
+                    // the stored request data (employee, type, date) from the holder.
+                    _AddDocumentTemplate();
+                    ObjectHolder.SaveChanges();
+                }
+                finally
+                {
+                    _AdviseOnSave();
+                }
             }
         }
 
@@ -194,6 +200,7 @@ namespace Dravodor.JalmeZo.Request.Plugin
             _ErrorProvider.Clear();
             // The save handler is attached last, after activation, so that template generation
             // runs only for saves made while the form is active.
+            _UnadviseOnSave();
             _AdviseOnSave();
         }
 
@@ -799,6 +806,8 @@ namespace Dravodor.JalmeZo.Request.Plugin
             // The flag is reset so that after re-initialisation, AttachmentsCount does not read a
             // form that was not activated again.
             _AttachmentsFormIsQuietActived = false;
+            if (ObjectHolder != null)
+                _UnadviseOnSave();
             base.Shutdown();
         }
         #endregion
