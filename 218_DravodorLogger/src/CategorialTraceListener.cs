@@ -256,11 +256,11 @@ namespace Dravodor.Logger
 		protected StreamWriter GetStreamWriter(string strCategoryName) 
 		{
 			// Every category opens its own stream on the same path; FileShare.ReadWrite lets them
-			// coexist, but each starts at offset 0 and writes over the others.
+			// coexist, and each starts at the end of the file as it was when opened.
 			string fileName = strLogStoreFolder+strLogFileName;
 			FileStream traceStream = File.Open(
 				fileName,
-				FileMode.OpenOrCreate,
+				FileMode.Append,
 				FileAccess.Write,
 				FileShare.ReadWrite);
 			StreamWriter writer = new StreamWriter(

@@ -39,7 +39,7 @@ namespace Dravodor.Logger
 				this._FileName = logDirPath + DateTime.Today.ToString("yyMMdd")+"_"+basicFileName+".log";
 				FileStream traceStream = File.Open(
 					this._FileName,
-					FileMode.OpenOrCreate,
+					FileMode.Append,
 					FileAccess.Write,
 					FileShare.ReadWrite);
 				StreamWriter traceWriter = new StreamWriter(

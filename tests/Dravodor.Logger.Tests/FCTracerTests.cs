@@ -38,4 +38,28 @@ public class FCTracerTests
         Assert.DoesNotContain("foreign line", text);
         Directory.Delete(dir, true);
     }
+
+    [Fact]
+    public void ASecondStartOnTheSameDayKeepsTheEarlierLines()
+    {
+        string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(dir);
+        Environment.SetEnvironmentVariable("FCTRACER_TEST_LOGDIR", dir + Path.DirectorySeparatorChar);
+        File.WriteAllText(Path.Combine(dir, DateTime.Today.ToString("yyMMdd") + "_LoggerAgain.log"), "earlier run" + Environment.NewLine);
+        var tracer = new FCTracer("FCTRACER_TEST_LOGDIR", "LoggerAgain", true);
+        try
+        {
+            Trace.WriteLine("LoggerAgain: a line of the second start");
+        }
+        finally
+        {
+            Trace.Listeners["LoggerAgain"].Close();
+            Trace.Listeners.Remove("LoggerAgain");
+        }
+
+        string text = File.ReadAllText(tracer.FileName);
+        Assert.StartsWith("earlier run", text);
+        Assert.Contains("a line of the second start", text);
+        Directory.Delete(dir, true);
+    }
 }
