@@ -633,13 +633,11 @@ namespace Dravodor.JalmeZo.Reporting.Templates
             // Writes UTF-16 with a byte-order mark. The XML declaration that StringWriter produces
             // also names utf-16, so the file and its declaration agree.
             System.Text.UnicodeEncoding uniEncoding = new UnicodeEncoding();
-            // If serialization throws, the stream is not closed and the file stays open until
-            // finalization.
-            StreamWriter stream = new StreamWriter(strFileName, false, uniEncoding);
-
-            string strText = SerializeToXML();
-            stream.Write(strText);
-            stream.Close();
+            using (StreamWriter stream = new StreamWriter(strFileName, false, uniEncoding))
+            {
+                string strText = SerializeToXML();
+                stream.Write(strText);
+            }
         }
 
         /// <summary>Десериализация из XML-файла и создание таблицы</summary>

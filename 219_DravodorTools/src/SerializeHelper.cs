@@ -31,18 +31,22 @@ namespace Dravodor.Tools
 		{
 			// File is written UTF-16, overwriting any existing file.
 			var encoding = new UnicodeEncoding();
-			var sw = new StreamWriter(strFileName, false, encoding);
-			string result = SerializeToXML();
-			sw.Write(result);
-			sw.Close();
+			using (var sw = new StreamWriter(strFileName, false, encoding))
+			{
+				string result = SerializeToXML();
+				sw.Write(result);
+				sw.Close();
+			}
 		}
 
 		public static T DeserializeFromFile(string strFileName)
 		{
-			var memoryStream = File.OpenRead(strFileName);
-			var obj = (T)Serializer.Deserialize(memoryStream);
-			memoryStream.Close();
-			return obj;
+			using (var memoryStream = File.OpenRead(strFileName))
+			{
+				var obj = (T)Serializer.Deserialize(memoryStream);
+				memoryStream.Close();
+				return obj;
+			}
 		}
         
         public static T DeserializeFromString(string srcString)
