@@ -88,20 +88,24 @@ namespace Dravodor.JalmeZo.Client
 
                 if (lockUIManager.LockRequired)
                 {
-                    // Locked is set only after the UI is hidden, and it is cleared only by a
-                    // successful unlock dialog. A tick that fires while the dialog is open sees
-                    // Locked as true and does not open a second dialog.
+                    // Locked is set only after the UI is hidden, and it is cleared when the unlock
+                    // dialog closes. A tick that fires while the dialog is open sees Locked as
+                    // true and does not open a second dialog.
                     if (!lockUIManager.Locked)
                     {
                         _BrowserForm.HideUI(true);
                         lockUIManager.Locked = true;
                         // The UI is shown again only when the dialog reports success and Locked is
-                        // still false. If the dialog is cancelled, Locked stays true and the
-                        // window stays hidden until a later tick finds that a lock is no longer
-                        // required.
+                        // still false. If the dialog is cancelled, Locked is cleared while the
+                        // window stays hidden, so a later tick opens the dialog again or, when a
+                        // lock is no longer required, shows the window.
                         if (_ShowUnlockDialog())
+                        {
                             if (!lockUIManager.Locked) // second lock may already be taking place
                                 _BrowserForm.HideUI(false);
+                        }
+                        else
+                            lockUIManager.Locked = false;
                     }
                 }
                 else
@@ -117,8 +121,15 @@ namespace Dravodor.JalmeZo.Client
             {
                 // The null check lets a timer that has been dropped stay stopped instead of being
                 // re-armed.
-                if (_TimerCheckInactivity != null)
-                    _TimerCheckInactivity.Change(_CheckInactivityInterval, TimeSpan.Zero);
+                System.Threading.Timer timer = _TimerCheckInactivity;
+                if (timer != null)
+                {
+                    try
+                    {
+                        timer.Change(_CheckInactivityInterval, TimeSpan.Zero);
+                    }
+                    catch (ObjectDisposedException) { }
+                }
             }
         }
 
@@ -829,8 +840,8 @@ namespace Dravodor.JalmeZo.Client
             }
             catch { }
 
-            // If this holder is not removed here, form_OnAfterShutdown removes it only when
-            // _BrowserForm is null, which nothing in this class sets.
+            // If this holder is not removed here, form_OnAfterShutdown removes it once the last
+            // extra form has closed.
             if (_OpenedForms.Count == 0)
                 Program.RemoveBrowserFormHolder(this, _Logout);
 
@@ -919,7 +930,7 @@ namespace Dravodor.JalmeZo.Client
             _OpenedForms.Remove(form);
             // The holder is removed only after the browser window is gone and the last extra form
             // has closed.
-            if (_BrowserForm == null && _OpenedForms.Count < 1)
+            if (_ShutdownHandled && _OpenedForms.Count < 1)
                 Program.RemoveBrowserFormHolder(this, _Logout);
         }
 
@@ -955,10 +966,15 @@ namespace Dravodor.JalmeZo.Client
         /// <summary>
         /// Disposes only the sessions in _Sessions. A session passed in with sessionOwning false is
         /// never added there, so the caller keeps ownership of it. The timer and the SessionEnding
-        /// subscription are not released here.
+        /// subscription are also released here.
         /// </summary>
         public void Dispose()
         {
+            SystemEvents.SessionEnding -= SystemEvents_SessionEnding;
+            System.Threading.Timer timer = _TimerCheckInactivity;
+            _TimerCheckInactivity = null;
+            if (timer != null)
+                timer.Dispose();
             foreach (KeyValuePair<IJalmeZoSession, Object> kvp in _Sessions)
             {
                 ((IDisposable)kvp.Key).Dispose();
