@@ -40,7 +40,7 @@ namespace Dravodor.JalmeZo.Client.Listener
         {
             if (_Writer == null) return;
             string formatted;
-            if (args != null)
+            if (args != null && args.Length > 0)
             {
                 try
                 {
