@@ -115,7 +115,7 @@ namespace Dravodor.JalmeZo.Client.Performance
 		}
 		public DS.OID GetSpecialMessagingFolder(DS.OID userOID, SpecialMessagingFolder folderToGet)
 		{
-			_Stats.DoStat("MessagingManager.GetSpecialMessagingFolder");
+			_Stats.DoStat("MessagingManager.GetSpecialMessagingFolder v2");
 			return _Manager.GetSpecialMessagingFolder(userOID, folderToGet);
 		}
 		public DS.OID[] GetSpecialMessagingFolders(DS.OID userOID, params SpecialMessagingFolder[] foldersToGet)
@@ -126,7 +126,7 @@ namespace Dravodor.JalmeZo.Client.Performance
 
 		public bool TryGetSpecialMessagingFolder(DS.OID userOID, Dravodor.JalmeZo.ApplicationServer.Messaging.SpecialMessagingFolder folderToGet, out DS.OID folderOID)
 		{
-			_Stats.DoStat("MessagingManager.TryGetSpecialMessagingFolder");
+			_Stats.DoStat("MessagingManager.TryGetSpecialMessagingFolder v2");
 			return _Manager.TryGetSpecialMessagingFolder(userOID, folderToGet, out folderOID);
 		}
 		public DS.OID[] GetMessageRecipientOIDs(DS.OID messageOID)
@@ -301,7 +301,7 @@ namespace Dravodor.JalmeZo.Client.Performance
 
 		public bool SetCurrentUserDefaultAddressDescription(DS.OID defaultEmailAccountOID, DS.OID userOID)
 		{
-			_Stats.DoStat("MessagingManager.SetCurrentUserDefaultAddressDescription");
+			_Stats.DoStat("MessagingManager.SetCurrentUserDefaultAddressDescription v2");
 			return _Manager.SetCurrentUserDefaultAddressDescription(defaultEmailAccountOID, userOID);
 		}
 
