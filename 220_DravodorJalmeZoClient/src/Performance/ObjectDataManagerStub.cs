@@ -318,7 +318,7 @@ namespace Dravodor.JalmeZo.Client.Performance
 		}
 
 								/// <summary>
-		/// Performance statistics can be found under ObjectDataManager.GetSimplePropertiesTags
+		/// Performance statistics can be found under ObjectDataManager.GetContainerPropertiesTags
 		/// </summary>
 		public DS.TPropertyTag[][] GetContainerPropertiesTags(params OID[] objectOIDs)
 		{
@@ -329,8 +329,8 @@ namespace Dravodor.JalmeZo.Client.Performance
 			// DoStat.
 			DS.TPropertyTag[][] __retVal= null;
 
-			// This call is recorded under the label "ObjectDataManager.GetSimplePropertiesTags".
-			_Stats.DoStat( "ObjectDataManager.GetSimplePropertiesTags", __arguments, delegate()
+			// This call is recorded under the label "ObjectDataManager.GetContainerPropertiesTags".
+			_Stats.DoStat( "ObjectDataManager.GetContainerPropertiesTags", __arguments, delegate()
 			{
 						__retVal = _Manager.GetContainerPropertiesTags(objectOIDs);
 			} );
