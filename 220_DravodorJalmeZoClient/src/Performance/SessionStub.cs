@@ -355,10 +355,11 @@ namespace Dravodor.JalmeZo.Client.Performance
 		/// <summary>
 		/// Dispose is not counted. The inner session is closed first and the final totals are
 		/// reported afterwards, so if the inner Dispose throws, the final report is skipped. The
-		/// timer is never stopped here, so periodic reports can still fire after Dispose.
+		/// timer is stopped first, so no new periodic report is scheduled after Dispose.
 		/// </summary>
 		public void Dispose()
 		{
+			_Timer.Dispose();
 			_Session.Dispose();
 			_Stats.Report();
 		}
