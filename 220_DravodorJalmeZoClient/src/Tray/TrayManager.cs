@@ -152,6 +152,14 @@ namespace Dravodor.JalmeZo.Client.Tray {
                 this._NotifyIcon.Dispose();
                 this._NotifyIcon = null;
             }
+            if (this._MouseClickTimer != null) {
+                this._MouseClickTimer.Stop();
+                this._MouseClickTimer.Tick -= new EventHandler(this._MouseClickTimer_Tick);
+                this._MouseClickTimer.Dispose();
+            }
+            if (this._AttachedForm != null) {
+                this._AttachedForm.SizeChanged -= new EventHandler(this.AttachedForm_SizeChanged);
+            }
             this._AttachedForm = null;
             base.Dispose(disposing);
         }
