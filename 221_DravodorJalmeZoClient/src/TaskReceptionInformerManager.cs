@@ -91,8 +91,9 @@ namespace Dravodor.JalmeZo.Client
 
         private bool _TaskReceptionInformerIsExist()
         {
-            // A relative name, so it is resolved against the current directory.
-            return File.Exists(TaskReceptionInformerFileName);
+            // A relative name, so it is looked for in the current directory and in the application directory.
+            return File.Exists(TaskReceptionInformerFileName)
+                || File.Exists(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, TaskReceptionInformerFileName));
         }
 
     }
