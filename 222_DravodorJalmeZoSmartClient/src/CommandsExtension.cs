@@ -148,6 +148,8 @@ namespace Dravodor.JalmeZo.SmartClient {
                               String.Format(Resource.ServerRegistered, dialog.Control.Server),
                               Resource.ServerRegisteration, MessageBoxButtons.OK,
                               MessageBoxIcon.Exclamation);
+              object userSession = dialog.UserSession;
+              if (userSession is IDisposable) ((IDisposable)userSession).Dispose();
               return;
             }
           ISession appserverSession = (ISession)dialog.UserSession;
@@ -223,6 +225,8 @@ namespace Dravodor.JalmeZo.SmartClient {
       _RemoveServerRegistrationAction = null;
       _AppendServerRegistrationAction.Dispose();
       _AppendServerRegistrationAction = null;
+      _SessionReconnectAction.Dispose();
+      _SessionReconnectAction = null;
     }
   }
 }
