@@ -40,10 +40,11 @@ namespace Dravodor.JalmeZo.SmartClient {
           if (info == null) {
             ProfileInfo[] profiles = pm.GetAvailableUserProfiles(session.UserId);
             if (profiles.Length > 0) {
-              ProfileSelectorForm form = new ProfileSelectorForm(session);
-              form.StartPosition = FormStartPosition.CenterScreen;
-              if (form.ShowDialog() == DialogResult.OK) info = form.SelectedProfile;
-              else info = null;
+              using (ProfileSelectorForm form = new ProfileSelectorForm(session)) {
+                form.StartPosition = FormStartPosition.CenterScreen;
+                if (form.ShowDialog() == DialogResult.OK) info = form.SelectedProfile;
+                else info = null;
+              }
             }
             else info = pm.DefaultProfile;
           }
