@@ -71,7 +71,8 @@ namespace Dravodor.JalmeZo.ApplicationServer.SolutionDeployer
                         {
                             // Brings saved user settings forward after an upgrade. Failures are
                             // ignored so the page still opens with empty fields.
-                            FDAS.SolutionDeployer.Settings.Default.Upgrade();
+                            if (!System.Configuration.ConfigurationManager.OpenExeConfiguration(System.Configuration.ConfigurationUserLevel.PerUserRoamingAndLocal).HasFile)
+                                FDAS.SolutionDeployer.Settings.Default.Upgrade();
                         }
                         catch { };
                         if (!String.IsNullOrEmpty(FDAS.SolutionDeployer.Settings.Default.ConnectionString))

@@ -172,7 +172,8 @@ namespace Dravodor.JalmeZo.SmartClient
 		{
 			try
 			{
-				Properties.Settings.Default.Upgrade();
+				if (!ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.PerUserRoamingAndLocal).HasFile)
+					Properties.Settings.Default.Upgrade();
 			}
 			catch
 			{
