@@ -59,14 +59,17 @@ namespace BrimeTro.Express.Plugin {
                 }
 
 
-                RegNumberForm f = new RegNumberForm();
-                // Cancel or closing the dialog sends nothing.
-                if (f.ShowDialog(this) != System.Windows.Forms.DialogResult.OK) {
-                    return;
-                }
+                string regNum;
+                DateTime regDate;
+                using (RegNumberForm f = new RegNumberForm()) {
+                    // Cancel or closing the dialog sends nothing.
+                    if (f.ShowDialog(this) != System.Windows.Forms.DialogResult.OK) {
+                        return;
+                    }
 
-                string regNum = f.RegNumber;
-                DateTime regDate = f.RegDate;
+                    regNum = f.RegNumber;
+                    regDate = f.RegDate;
+                }
 
                 string tempSenderAddress = _SenderAddressExtractor.GetSenderAddress();
                 var date = this._AckSender.SendRegistered(_EmailID, _Document, tempSenderAddress, regNum, regDate);
