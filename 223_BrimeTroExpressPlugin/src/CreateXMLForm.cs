@@ -118,7 +118,8 @@ namespace BrimeTro.Express.Plugin
 		{
 			try
 			{
-				SelectCorrespondentForm dlg = new SelectCorrespondentForm() {Session = this.Session };
+				using (SelectCorrespondentForm dlg = new SelectCorrespondentForm() {Session = this.Session })
+				{
 				if (dlg.ShowDialog(this) != DialogResult.OK)
 					return;
 
@@ -140,6 +141,7 @@ namespace BrimeTro.Express.Plugin
 
 				// This clears the "required" error once a recipient is chosen.
 				_Validate(ValidationControls.Correspondent, false);
+				}
 			}
 			catch (Exception ex)
 			{
