@@ -59,6 +59,7 @@ namespace BrimeTro.Express.Plugin {
             bool wasSubmittedAndSended = BaseMailMessageHelper.DetectWasSubmittedAndSended(base.ObjectHolder);
             if (!wasSubmittedAndSended) {
                 _OutboundMessageForm = this._GetOutboundMessageForm();
+                _OutboundMessageForm.AfterSend -= _OutboundMessageForm_AfterSend;
                 _OutboundMessageForm.AfterSend += new EventHandler(_OutboundMessageForm_AfterSend);
             }
 
@@ -192,7 +193,7 @@ namespace BrimeTro.Express.Plugin {
                 DocumentsValidator validator = new DocumentsValidator(base.Session.Session, _Org.DocumentsPerMonth);
                 validator.Validate();
 
-                CreateXMLForm frm = new CreateXMLForm() {
+                using CreateXMLForm frm = new CreateXMLForm() {
                     Session = base.Session,
                     Organization = _Org
                 };
@@ -354,9 +355,9 @@ namespace BrimeTro.Express.Plugin {
                     return;
                 }
 
-                this._LabelDownloadDescription.Text = Resource.UnpackingDocument;
+                this.Invoke(new MethodInvoker(() => { this._LabelDownloadDescription.Text = Resource.UnpackingDocument; }));
                 if (progressCallback.CancelRequested) {
-                    this._LabelDownloadDescription.Text = String.Empty;
+                    this.Invoke(new MethodInvoker(() => { this._LabelDownloadDescription.Text = String.Empty; }));
                     return;
                 }
 
