@@ -63,19 +63,24 @@ namespace BrimeTro.Express.Plugin {
             loader.Process();
 
             if (progress.CancelRequested) {
+                File.Delete(loader.ResultXMLFileName);
                 return null;
             }
 
             String xml = loader.ResultXMLFileName;
 
-            Header hdr = Header.Deserialize(xml);
+            // The intermediate XML produced by the loader is deleted once it has been parsed,
+            // whether or not parsing succeeded.
+            Header hdr;
+            try {
+                hdr = Header.Deserialize(xml);
+            } finally {
+                File.Delete(xml);
+            }
 
             if (progress.CancelRequested) {
                 return null;
             }
-            // The intermediate XML produced by the loader is deleted only after it has been
-            // parsed; a cancel at the previous check leaves it on disk.
-            File.Delete(xml);
 
 
             var newDoc = new Document {
@@ -190,9 +195,8 @@ namespace BrimeTro.Express.Plugin {
                     }
                 } else {
                     // When files are not extracted, or the document lists none, whatever is
-                    // already in the output folder is taken; this throws if the folder does not
-                    // exist.
-                    var files = Directory.EnumerateFiles(outFolder);
+                    // already in the output folder is taken; a missing folder yields no files.
+                    var files = Directory.Exists(outFolder) ? Directory.EnumerateFiles(outFolder) : null;
                     if (files != null) {
                         foreach (var path in files) {
                             var docFile = new DocumentFile(path);

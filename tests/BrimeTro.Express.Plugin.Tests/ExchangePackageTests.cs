@@ -113,6 +113,21 @@ namespace BrimeTro.Express.Plugin.Tests
         }
 
         [Fact]
+        public void ADocumentReadWithoutExtractingNeedsNoFilesFolder()
+        {
+            string package = Save(Header("report.txt", "SIGNATURE"), File("report.txt", "annual report"));
+            string copy = Path.Combine(_Folder, "in", Path.GetFileName(package));
+            Directory.CreateDirectory(Path.GetDirectoryName(copy));
+            System.IO.File.Copy(package, copy);
+
+            object document = Plugin.Call(Plugin.Create("BrimeTro.Express.Plugin.XMLLoader"), "LoadFromFile", copy, false, Plugin.NoCancel());
+
+            Assert.Equal("On the annual report", Plugin.Get(document, "Content"));
+            Assert.Null(Plugin.Get(document, "Files"));
+            Assert.Equal(new[] { copy }, Directory.GetFiles(Path.GetDirectoryName(copy)));
+        }
+
+        [Fact]
         public void APackageNeedsFiles()
         {
             var error = Assert.Throws<ArgumentException>(() => Plugin.Call(Plugin.Create("BrimeTro.Express.Plugin.XMLSaver"), "SaveToFile", Header("report.txt", "S"), Plugin.Files()));
