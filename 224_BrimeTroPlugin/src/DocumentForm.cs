@@ -361,10 +361,12 @@ namespace BrimeTro.Plugin
 				
 				if(rejForm.ShowDialog(Parent) !=  DialogResult.OK)
 				{
+					rejForm.Dispose();
 					return;
 				}
 				
 				string rejectText = rejForm.RejectComment;
+				rejForm.Dispose();
 				
 				if(rejectText != null)
 				{
@@ -445,10 +447,12 @@ namespace BrimeTro.Plugin
 					
 					if (form.ShowDialog() != DialogResult.OK)
 					{
+						form.Dispose();
 						return;
 					}
 					
 					BrimeTro.Client.Components.ContactEmail[] resultContacts = form.SelectedContacts;
+					form.Dispose();
 					
 					if(resultContacts == null || resultContacts.Length == 0)
 					{
@@ -522,6 +526,7 @@ namespace BrimeTro.Plugin
 
 					if (form.ShowDialog() != DialogResult.OK)
 					{
+						form.Dispose();
 						return;
 					}
 					
@@ -530,11 +535,15 @@ namespace BrimeTro.Plugin
 					// either step writes nothing.
 					if(xmlFrm.ShowDialog() != DialogResult.OK)
 					{
+						xmlFrm.Dispose();
+						form.Dispose();
 						return;
 					}
 					string resultFolder = xmlFrm.ResultFolder;
+					xmlFrm.Dispose();
 					
 					BrimeTro.Client.Components.ContactEmail[] resultContacts = form.SelectedContacts;
+					form.Dispose();
 					
 					if(resultContacts == null || resultContacts.Length == 0)
 					{
@@ -584,6 +593,7 @@ namespace BrimeTro.Plugin
 				var frmAck = new XML.FormAck();
 				if(frmAck.ShowDialog(Parent) != DialogResult.OK)
 				{
+					frmAck.Dispose();
 					return;
 				}
 				bool rejectAck = frmAck.RejectAck;
@@ -593,6 +603,7 @@ namespace BrimeTro.Plugin
 					   (BrimeTro.ExternalModule.IDocumentManager)session.ExternalModuleManager.GetExternalModuleInterface("BrimeTro", typeof(BrimeTro.ExternalModule.IDocumentManager).FullName))
 				{
 					string resFolder = frmAck.ResultFolder;
+					frmAck.Dispose();
 					
 					//signal that document was received
 					{
