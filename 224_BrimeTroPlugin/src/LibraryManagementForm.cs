@@ -89,11 +89,14 @@ namespace BrimeTro.Plugin
                 if( !_ValidatePrereq() )
                     return;
 
-                FormStartInit fmStartInit = new FormStartInit();
-                if ( fmStartInit.ShowDialog( this ) != DialogResult.OK )
-                    return;
+                BrimeTroSettings settings;
+                using ( FormStartInit fmStartInit = new FormStartInit() )
+                {
+                    if ( fmStartInit.ShowDialog( this ) != DialogResult.OK )
+                        return;
 
-                BrimeTroSettings settings = BrimeTroSettings.Deserialize( fmStartInit.XMLFileName );
+                    settings = BrimeTroSettings.Deserialize( fmStartInit.XMLFileName );
+                }
 
                 // The wait cursor covers only the settings step; it is restored before the done
                 // message or the error form appears.
