@@ -167,8 +167,9 @@ namespace BrimeTro.Plugin
 					&& _Provider.MainMenu != null
 					&& _Provider.MainMenu.Items != null)
 				{
+					var foundMenuItems = this._Provider.MainMenu.Items.Find(actionSendNBUXML.MenuPath.Name, true);
 					var myMenuItem =
-						(ToolStripMenuItem)this._Provider.MainMenu.Items.Find(actionSendNBUXML.MenuPath.Name, true)[0];
+						foundMenuItems.Length > 0 ? (ToolStripMenuItem)foundMenuItems[0] : null;
 					if (myMenuItem != null)
 					{
 						if (myMenuItem.DropDownItems.ContainsKey(ActionSendNBUXMLName))
@@ -246,8 +247,10 @@ namespace BrimeTro.Plugin
 
 			var customers = prpCorrespondents.OIDs;
 
-			string tempDirXML;
+			string tempDirXML = null;
 
+			try
+			{
 			using (var docMgr = (IDocumentManager)Session.ExternalModuleManager.GetExternalModuleInterface("BrimeTro", typeof(IDocumentManager).FullName))
 			{
 				// проверить документ на готовность
@@ -264,9 +267,13 @@ namespace BrimeTro.Plugin
 				dialog.Correspondents = customers;
 
 				if (dialog.ShowDialog() != DialogResult.OK)
+				{
+					dialog.Dispose();
 					return;
+				}
 
 				var contacts = dialog.SelectedContacts;
+				dialog.Dispose();
 
 				// An OK result with no contacts is treated as an error, not as a cancel.
 				if (contacts == null || contacts.Length == 0 )
@@ -333,18 +340,21 @@ namespace BrimeTro.Plugin
 					}
 				}
 			}
-
+			}
+			finally
+			{
 			// очищаем папку
 			try
 			{
 				// Deletion failures are ignored; the attachments were already created from the
 				// files.
-				System.IO.Directory.Delete(tempDirXML, true);
+				if (tempDirXML != null)
+					System.IO.Directory.Delete(tempDirXML, true);
 			}
 			catch (Exception)
 			{
 			}
-			
+			}
 		}
 
 		private void _CreateXMLDocument(IDocumentManager mngr, string tempDirForXML, IObjectHolder messageObject,  string toOrgID, string toDepartmentID)

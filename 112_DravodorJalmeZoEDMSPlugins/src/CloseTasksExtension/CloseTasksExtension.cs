@@ -192,9 +192,9 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.CloseTasksExtension
                 MenuStrip mainMenu = toolStripProvider.MainMenu;
                 if (mainMenu != null)
                 {
-                    // Find searches submenus too and takes the first match; an empty result throws
-                    // here rather than yielding null.
-                    ToolStripMenuItem menuItem = (ToolStripMenuItem)mainMenu.Items.Find(fuisAction.MenuPath.Name, true)[0];
+                    // Find searches submenus too and takes the first match.
+                    ToolStripItem[] found = mainMenu.Items.Find(fuisAction.MenuPath.Name, true);
+                    ToolStripMenuItem menuItem = found.Length > 0 ? (ToolStripMenuItem)found[0] : null;
                     if (menuItem != null)
                     {
                         // A menu item already added under this name is reused instead of

@@ -76,7 +76,8 @@ namespace Dravodor.JalmeZo.DatabaseValidator.Plugin.CommandExtension
 			if (checkAction == null || checkAction.MenuPath == null)
 				return true;
 
-			ToolStripMenuItem toolsMenuItem = (ToolStripMenuItem)mainMenu.Items.Find(checkAction.MenuPath.Name, true)[0];
+			ToolStripItem[] found = mainMenu.Items.Find(checkAction.MenuPath.Name, true);
+			ToolStripMenuItem toolsMenuItem = found.Length > 0 ? (ToolStripMenuItem)found[0] : null;
 			if (toolsMenuItem == null)
 				return true;
 
