@@ -353,6 +353,7 @@ namespace BrimeTro.Plugin
 			ProcessValueChanged(PortalSettings.Attributes.AttachmentsSaverEnabled.Tag, _AttachmentsSaverEnabled, _CheckBoxAttachmentsSaverEnabled.Checked);
 
 			_ButtonSelectPath.Enabled = _TextBoxAttachmentsSaverPath.Enabled = _CheckBoxAttachmentsSaverEnabled.Checked;
+			_ValidateTextControl(_TextBoxAttachmentsSaverPath);
 		}
 
 		private void _CheckBoxEnable_CheckedChanged(object sender, EventArgs e)
