@@ -135,10 +135,8 @@ namespace BrimeTro.Plugin
             } // if 
 
             if (act.MenuPath != null && _Provider != null && _Provider.MainMenu != null && _Provider.MainMenu.Items != null) {
-                // Find returns an array; indexing [0] throws if the menu path name is not present
-                // in the main menu.
-                ToolStripMenuItem actPath = (ToolStripMenuItem)
-                    _Provider.MainMenu.Items.Find(act.MenuPath.Name, true)[0];
+                ToolStripItem[] found = _Provider.MainMenu.Items.Find(act.MenuPath.Name, true);
+                ToolStripMenuItem actPath = found.Length > 0 ? (ToolStripMenuItem)found[0] : null;
 
                 if (actPath != null) {
                     if (actPath.DropDownItems.ContainsKey(ActionLoadDocumentsName)) {
@@ -161,8 +159,8 @@ namespace BrimeTro.Plugin
         } // _InstallCommand(..)
 
         /// <summary>
-        /// Same placement rules as the load button, but with no menu item and no visibility reset;
-        /// the deactivation handler hides this button, and nothing here shows it again.
+        /// Same placement rules as the load button, but with no menu item; the button hidden by
+        /// the deactivation handler is shown again here.
         /// </summary>
         private void _InstallCommand_Import()
         {
@@ -189,6 +187,7 @@ namespace BrimeTro.Plugin
                     _Provider.MainToolStrip.Items.Insert(act.MergeIndex, _ActionImportFromXMLButton);
                 } // if
             } // if             
+            if (_ActionImportFromXMLButton != null) _ActionImportFromXMLButton.Visible = true;
         }
 
         /// <summary>
@@ -222,13 +221,14 @@ namespace BrimeTro.Plugin
         private void _ActionImportDocumentFromXMLFile_Perform()
         {
             try {
-                var openDlg = new OpenFileDialog() 
+                using (var openDlg = new OpenFileDialog() 
                 { 
                     Filter = Resource.OpenXMLDialogFilter, 
                     Title = Resource.OpenXMLDialogTitle, 
                     Multiselect = true,
                     InitialDirectory = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal)
-                };
+                })
+                {
 
                 // Cancelling the dialog does nothing.
                 if (openDlg.ShowDialog() != DialogResult.OK) return;                
@@ -252,6 +252,7 @@ namespace BrimeTro.Plugin
                                 Resource.ImportFromXML);
                     }
                 } // foreach 
+                }
             }
             catch (Exception excp) {
                 FUIS.ErrorUI.ExceptionForm.ShowException(excp, Resource.ImportFromXML);
