@@ -121,7 +121,7 @@ namespace ClickOnceSetupManager
                     errorProvider1.SetError(_TextBoxNetworkPath, Resource.NeedFill);
                     result = false;
                 }
-                else if( !adrText.StartsWith("file://") && !adrText.StartsWith("http://") )
+                else if( !adrText.StartsWith("file://") && !adrText.StartsWith("http://") && !adrText.StartsWith("https://") )
                 {
                     errorProvider1.SetError(_TextBoxNetworkPath, Resource.NetworkPrefix);
                     result = false;
@@ -228,11 +228,14 @@ namespace ClickOnceSetupManager
             // and could miss the words checked below.
             info.StandardOutputEncoding = Encoding.GetEncoding(866);
 
-            Process proc = Process.Start(info);
-            // Output is read to the end before WaitForExit, so a full pipe buffer can't block the
-            // tool while this thread waits.
-            String procOutput = proc.StandardOutput.ReadToEnd();
-            proc.WaitForExit();
+            String procOutput;
+            using (Process proc = Process.Start(info))
+            {
+                // Output is read to the end before WaitForExit, so a full pipe buffer can't block the
+                // tool while this thread waits.
+                procOutput = proc.StandardOutput.ReadToEnd();
+                proc.WaitForExit();
+            }
 
             // Both words must appear, in any order, anywhere in the output.
             if( procOutput.Contains("successfully") && procOutput.Contains("signed"))

@@ -8,7 +8,7 @@ namespace ClickOnceSetupManager.Tests
     /// Form1's setup job as a user does it, run as a program from a copy of ClickOnceSetupManager's folder (Form1 finds
     /// mage.exe beside the program it runs in): the form opens (its certificate box takes the .pfx beside the program),
     /// the manifest and the password are typed in, Setup is pressed. Prints the result label's colour and the tool's output.
-    /// Arguments: manifest file, certificate password.
+    /// Arguments: manifest file, certificate password, optionally the network address typed over the one proposed.
     /// </summary>
     internal static class SetupDriver
     {
@@ -20,6 +20,8 @@ namespace ClickOnceSetupManager.Tests
                 form.Show();
                 Control<TextBox>(form, "_TextBoxSrcFile").Text = arguments[0];
                 Control<TextBox>(form, "_TextBoxCertPsw").Text = arguments[1];
+                if (arguments.Length > 2)
+                    Control<TextBox>(form, "_TextBoxNetworkPath").Text = arguments[2];
                 Control<Button>(form, "_ButtonSetup").PerformClick();
                 Console.WriteLine(Control<TextBox>(form, "_TextBoxNetworkPath").Text);
                 Console.WriteLine(Control<Label>(form, "_LabelResult").ForeColor.Name);

@@ -102,6 +102,15 @@ namespace ClickOnceSetupManager.Tests
             Assert.DoesNotContain("Signature", manifest);
         }
 
+        [Fact]
+        public void AnHttpsAddressIsTakenAndSigned()
+        {
+            string[] output = Run("mono", "ClickOnceSetupManager.Tests.dll \"" + _Manifest + "\" \"" + Password.Replace("\"", "\\\"") + "\" https://MyServer/ClientClickOnce/JalmeZo.application", _Program);
+
+            Assert.Equal("DarkGreen", output[1]);
+            Assert.Contains("codebase=\"https://MyServer/ClientClickOnce/JalmeZo.application\"", File.ReadAllText(_Manifest));
+        }
+
         /// <summary>ClickOnce names RSA-SHA256 and SHA-256 in the xmldsig namespace: the framework's implementations under those names.</summary>
         private static void RegisterClickOnceSignatureNames()
         {
