@@ -82,8 +82,8 @@ namespace Dravodor.JalmeZo.ExternalModules.CryptoCertificatesCenter
 
             switch (verifystatuscrlResult)
             {
-                case 1: throw new JalmeZoException(verifystatuscrlResultDescription);
-                case 2: throw new JalmeZoException(verifystatuscrlResultDescription);
+                case 1: return true;
+                case 2: return true;
             }
 
             return false;
