@@ -152,5 +152,31 @@ namespace Dravodor.JalmeZo.CryptoCertificatesCenter.Plugin.Tests
                 File.Delete(stored);
             }
         }
+
+        // The task downloads into a new folder under TEMP each run: once the list is copied, that folder is gone.
+        [Fact]
+        public void TheUpdateTaskLeavesNoDownloadInTemp()
+        {
+            string name = "revoked-" + Guid.NewGuid().ToString("N").Substring(0, 8) + ".crl";
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            using (var http = new HttpListener())
+            {
+                http.Prefixes.Add("http://localhost:" + port + "/");
+                http.Start();
+                http.BeginGetContext(result => http.EndGetContext(result).Response.Close(), null);
+                SaveAddressInTheLibraryWindow("http://localhost:" + port + "/crl/" + name);
+
+                var session = _Client.Session.Session;
+                using (var executor = (ITaskExecutor)session.ExternalModulesManager.GetExternalModuleInterface(ExternalModule.Name, typeof(ITaskExecutor).FullName))
+                    executor.Execute(Tasks.RevokatedCertificatesUpdateTask);
+                string stored = Path.Combine(session.ServerSettings.InstanceFolderPath, "CryptoCertificatesCenter", "Crypto.Certificates.Revoked", name);
+                Assert.True(File.Exists(stored), stored);
+                File.Delete(stored);
+                Assert.DoesNotContain(Directory.GetDirectories(Environment.GetEnvironmentVariable("TEMP")), folder => File.Exists(Path.Combine(folder, name)));
+            }
+        }
     }
 }

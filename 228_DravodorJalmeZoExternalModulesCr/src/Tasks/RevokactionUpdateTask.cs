@@ -84,7 +84,14 @@ namespace Dravodor.JalmeZo.ExternalModules.CryptoCertificatesCenter.Tasks
                 string crlFileName = System.IO.Path.GetFileName(downloadedFile);
                 string crlNewFilePath = System.IO.Path.Combine(_CertificatesRevokedDirectory, crlFileName);
 
-                System.IO.File.Copy(downloadedFile, crlNewFilePath, true);
+                try
+                {
+                    System.IO.File.Copy(downloadedFile, crlNewFilePath, true);
+                }
+                finally
+                {
+                    System.IO.Directory.Delete(System.IO.Path.GetDirectoryName(downloadedFile), true);
+                }
 
                 TraceSources.Main.Instance.TraceInformation("RevokactionUpdateTask finish");
 
@@ -104,11 +111,12 @@ namespace Dravodor.JalmeZo.ExternalModules.CryptoCertificatesCenter.Tasks
             bool result = false;
             resultFilePath = null;
             errorMessage = null;
+            string directory = null;
 
             try
             {
                 string localFileName = System.IO.Path.GetFileName(url);
-                string directory = System.IO.Directory.CreateDirectory(System.IO.Path.Combine(System.Environment.GetEnvironmentVariable("TEMP"), Guid.NewGuid().ToString())).FullName;
+                directory = System.IO.Directory.CreateDirectory(System.IO.Path.Combine(System.Environment.GetEnvironmentVariable("TEMP"), Guid.NewGuid().ToString())).FullName;
                 string localFile = System.IO.Path.Combine(directory, localFileName);
 
                 using (WebClient client = new WebClient())
@@ -123,6 +131,7 @@ namespace Dravodor.JalmeZo.ExternalModules.CryptoCertificatesCenter.Tasks
             catch (Exception exc)
             {
                 errorMessage = exc.Message;
+                if (directory != null) try { System.IO.Directory.Delete(directory, true); } catch { }
             }
 
             return result;
