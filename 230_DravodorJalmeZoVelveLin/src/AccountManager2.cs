@@ -150,25 +150,26 @@ namespace Dravodor.JalmeZo.VelveLin
 						propsOIDs,
 						new DS.TPropertyTag[] { FMSchema.BusinessLogic.Department.ObjectWithGalviNorAddressPrefix.Attributes.PrefixGalviNorAddress.Tag });
 				//
+				List<DS.OID> keptOIDs = new List<DS.OID>();
 				for(int i = 0; i < objKeys.Length; i++)
 				{
 					if(objKeys[i] == null ||
 						objKeys[i][0].Value.Discriminator != DS.ptString8.ConstVal)
 					{
 						// Objects whose prefix is missing or not a string are dropped from
-						// selectedObjects and get no entry in propValues, yet selectedObjectOIDs
-						// was captured earlier and still holds them, so the two arrays passed to
-						// SetProperties can differ in length.
+						// selectedObjects and get no entry in propValues; selectedObjectOIDs is
+						// rebuilt below from the kept objects, so the two arrays passed to
+						// SetProperties have the same length.
 						selectedObjects.Remove(propsOIDs[i]);
 						continue;
 					}
 					string oldPrefixLocStr = objKeys[i][0].Value.GetstrVal();
 					string upperOldPrefLocStr = oldPrefixLocStr.ToUpper();
-					// Both sides are upper-cased before Replace, so the match is case-insensitive
+					// Both sides are upper-cased before the leading match, so it is case-insensitive
 					// only when oldPrefix and newPrefix are already upper case; a mixed-case
 					// oldPrefix finds nothing and the stored value comes back upper-cased but
 					// otherwise unchanged.
-					string newPrefixLocStr2 = upperOldPrefLocStr.Replace( oldPrefix, newPrefix );
+					string newPrefixLocStr2 = upperOldPrefLocStr.StartsWith( oldPrefix ) ? newPrefix + upperOldPrefLocStr.Substring( oldPrefix.Length ) : upperOldPrefLocStr;
 					string locStr = GetAddressLocationString(newPrefixLocStr2, true);
 					propValues.Add(
 						new DS.ObjectProperty[] {
@@ -176,7 +177,9 @@ namespace Dravodor.JalmeZo.VelveLin
 								newPrefixLocStr2,
 								FMSchema.BusinessLogic.Department.ObjectWithGalviNorAddressPrefix.Attributes.PrefixGalviNorAddress.Tag)
 						});
+					keptOIDs.Add(propsOIDs[i]);
 				}
+				selectedObjectOIDs = keptOIDs.ToArray();
 			}
 			//
 			_Session.ObjectDataManager.SetProperties( selectedObjectOIDs, propValues.ToArray() );
@@ -204,12 +207,10 @@ namespace Dravodor.JalmeZo.VelveLin
 					continue;
 				if(addFMailPropsVals[i][0].Value.Discriminator != DS.ptString8.ConstVal)
 					continue;
-				// Only a leading match qualifies, but Replace below rewrites every occurrence. For
-				// example, with oldPrefix "A" and newPrefix "B", the address "A/AB" becomes
-				// "B/BB".
+				// Only a leading match qualifies, and only that leading prefix is rewritten.
 				if(!addFMailPropsVals[i][0].Value.GetstrVal().ToUpper().StartsWith( oldPrefix ))
 					continue;
-				string newAddrSrt = addFMailPropsVals[i][0].Value.GetstrVal().ToUpper().Replace(oldPrefix, newPrefix);
+				string newAddrSrt = newPrefix + addFMailPropsVals[i][0].Value.GetstrVal().ToUpper().Substring(oldPrefix.Length);
 				modifiedFMailAddresses.Add(newAddrSrt);
 				foundfmailAddrOIDs.Add(addrOIDs[i]);
 
@@ -356,9 +357,10 @@ namespace Dravodor.JalmeZo.VelveLin
 					// * Создаем абонента
 					AccountInformation accountTmp = new AccountInformation();				
 					// The name is made valid before it is stored, and _CreateAccount then
-					// upper-cases it, so the box created can differ from boxName. The address
-					// record below still stores boxName as given.
+					// upper-cases it, so the box created can differ from boxName. boxName takes
+					// the created name so the address record below stores it.
 					accountTmp.Name = this._AccountManager.MakeValidGalviNorAccountName(boxName);
+					boxName = accountTmp.Name.ToUpperInvariant();
 					accountTmp.Address = address;
 					_CreateAccount( accountTmp, AccountInformation.Fields.Name | AccountInformation.Fields.Address);
 				}
@@ -676,9 +678,9 @@ namespace Dravodor.JalmeZo.VelveLin
 				return string.Empty;
 			Address.Converters.GalviNorAddressBuilder fma = new Address.Converters.GalviNorAddressBuilder(address);
 			DS.OID rlOID;
-			// Each level is looked up under the folder found for the level above. When a level is
-			// empty or not found, its OID becomes unspecified, so every lower level is searched
-			// under the unspecified OID.
+			// Each level is looked up under the folder found for the level above; an empty level
+			// passes that folder on. When a level is not found, its OID becomes unspecified, so
+			// every lower level is searched under the unspecified OID.
 			string resultStr = _AddToLocationStringLevel(string.Empty, GalviNor.Provider.RouteLevel.C, fma.C, Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.GlobalAddressBook.Objects.GlobalAddressBookOID, createAddressLevels, out rlOID);
 			resultStr = _AddToLocationStringLevel(resultStr, GalviNor.Provider.RouteLevel.ADMD, fma.ADMD, rlOID, createAddressLevels, out rlOID);
 			resultStr = _AddToLocationStringLevel(resultStr, GalviNor.Provider.RouteLevel.PRMD, fma.PRMD, rlOID, createAddressLevels, out rlOID);
@@ -712,11 +714,21 @@ namespace Dravodor.JalmeZo.VelveLin
 		//-------------------------------------------------
 		public bool IsAddressExist( string address )
 		{
-			// The lookup runs without creating levels, so any address whose levels resolve to at
-			// least one existing folder counts as existing.
+			// The lookup runs without creating levels, and an address counts as existing only
+			// when every non-empty level resolves to an existing folder.
 			string str = GetAddressLocationString( address, false );
 			if ( string.IsNullOrEmpty( str ) )
 				return false;
+			Address.Converters.GalviNorAddressBuilder fma = new Address.Converters.GalviNorAddressBuilder(address);
+			DS.OID levelOID = Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.GlobalAddressBook.Objects.GlobalAddressBookOID;
+			foreach ( string levelValue in new string[] { fma.C, fma.ADMD, fma.PRMD, fma.ORG, fma.OU } )
+			{
+				if ( string.IsNullOrEmpty( levelValue ) )
+					continue;
+				levelOID = _GetOIDLevelObject( levelOID, levelValue );
+				if ( OID.IsEmptyOrUnspecified( levelOID ) )
+					return false;
+			}
 			return true;
 		}
 
@@ -732,7 +744,7 @@ namespace Dravodor.JalmeZo.VelveLin
 			bool createAddressLevels,
 			out DS.OID routeLevelOID )
 		{
-			routeLevelOID = Objects.UnspecifiedObjectOID;
+			routeLevelOID = parentFolderOID;
 			if ( string.IsNullOrEmpty( routeLevelValue ) )
 				return locationString;
 
