@@ -66,12 +66,13 @@ namespace Dravodor.JalmeZo.VelveLin.CertificatesSynchronization
                 try
                 {
                     // A failure for one user is logged and the loop goes on to the rest. The
-                    // "updated" line below is still written after a failure.
+                    // "updated" line below is written only on success.
                     this._AccountManager.AddAccountInformation(boxName, new string[] { "#NBUID" }, new string[] { certs });
                 }
                 catch (Exception exception)
                 {
                     TraceSources.Main.Instance.TraceError(Resources.UnableToSyncCertificates, user.DisplayName, exception.ToString());
+                    continue;
                 }
                 TraceSources.Main.Instance.TraceInformation(Resources.UpdatedUser, user.DisplayName, certs);
             }
