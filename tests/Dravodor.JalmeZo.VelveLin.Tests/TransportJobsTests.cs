@@ -113,4 +113,12 @@ public class TransportJobsTests
 		var petrov = ((Array)args[1]).GetValue(1);
 		Assert.Equal("PN:PETROV/ORG:HQ", (string)petrov.GetType().GetProperty("Address").GetValue(petrov));
 	}
+
+	[Fact]
+	public void DelegatesUpdateAfterDisposeDoesNothing()
+	{
+		var controller = (IDisposable)FormatterServices.GetUninitializedObject(Module.GetType("Dravodor.JalmeZo.VelveLin.DelegatesSynchronization.Controller", true));
+		controller.Dispose();
+		Invoke(controller, "UpdateDelegates", new object[] { new DS.OID[0] });
+	}
 }

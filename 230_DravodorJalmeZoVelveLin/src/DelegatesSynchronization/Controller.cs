@@ -138,7 +138,12 @@ namespace Dravodor.JalmeZo.VelveLin.DelegatesSynchronization
         {
             // Also reached through UpdateDelegates, which skips the category filtering done for
             // events.
-            _GalviNorUpdater.UpdateUsers(usersToUpdateDelegatesOIDs);
+            lock (this)
+            {
+                if (_GalviNorUpdater == null)
+                    return;
+                _GalviNorUpdater.UpdateUsers(usersToUpdateDelegatesOIDs);
+            }
         }
     }
 }
