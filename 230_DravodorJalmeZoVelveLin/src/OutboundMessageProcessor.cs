@@ -290,7 +290,7 @@ namespace Dravodor.JalmeZo.VelveLin
 			}
 			catch (COMException cex)
 			{
-				if (((uint)cex.ErrorCode) == RPC_S_SERVER_UNAVAILABLE)
+				if (((uint)cex.ErrorCode) == RPC_S_SERVER_UNAVAILABLE || ((uint)cex.ErrorCode) == (0x80070000u | RPC_S_SERVER_UNAVAILABLE))
 				{
 					for (int i = 0; i < recipientsToSend.Count; ++i)
 					{

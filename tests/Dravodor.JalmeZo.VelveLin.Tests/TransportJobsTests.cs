@@ -2,8 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
+using System.Runtime.InteropServices;
+using System.Runtime.Remoting.Messaging;
+using System.Runtime.Remoting.Proxies;
 using System.Runtime.Serialization;
 using Dravodor.GalviNor.Provider;
+using Dravodor.JalmeZo.ApplicationServer.Messaging.Transport;
 using Xunit;
 
 // Jobs of the VelveLin transport (230) that run without the application server or GalviNor: the
@@ -112,6 +116,37 @@ public class TransportJobsTests
 		Assert.True(resolved[1]);
 		var petrov = ((Array)args[1]).GetValue(1);
 		Assert.Equal("PN:PETROV/ORG:HQ", (string)petrov.GetType().GetProperty("Address").GetValue(petrov));
+	}
+
+	// A transport site or provider that answers each member by name; a thrown answer is thrown to the caller.
+	class Stand : RealProxy
+	{
+		readonly Func<string, object> _Answer;
+		public Stand(Type type, Func<string, object> answer) : base(type) { _Answer = answer; }
+		public override IMessage Invoke(IMessage msg)
+		{
+			var call = (IMethodCallMessage)msg;
+			try { return new ReturnMessage(_Answer(call.MethodName), null, 0, call.LogicalCallContext, call); }
+			catch (Exception x) { return new ReturnMessage(x, call); }
+		}
+	}
+
+	[Fact]
+	public void RecipientsAreToldWhenTheTransportServerIsNotRunning()
+	{
+		var ctor = Module.GetType("Dravodor.JalmeZo.VelveLin.OutboundMessageProcessor", true).GetConstructors(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)[0];
+		var args = ctor.GetParameters();
+		var site = new Stand(args[0].ParameterType, name =>
+		{
+			if (name == "get_MailMessage") throw new COMException("The RPC server is unavailable.", unchecked((int)0x800706BA));
+			return null;
+		}).GetTransparentProxy();
+		var provider = new Stand(args[1].ParameterType, name => name == "get_AddressTypes" ? new[] { "FMAIL" } : null).GetTransparentProxy();
+		var processor = ctor.Invoke(new[] { site, provider, new Stand(args[2].ParameterType, name => null).GetTransparentProxy() });
+		var recipient = new RecipientAddressDescription("BOX1", "FMAIL", "Ivanov");
+
+		Invoke(processor, "SendFPK", null, new[] { recipient });
+		Assert.False(string.IsNullOrEmpty(recipient.ReportText));
 	}
 
 	[Fact]
