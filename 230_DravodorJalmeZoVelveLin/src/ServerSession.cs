@@ -210,6 +210,9 @@ namespace Dravodor.JalmeZo.VelveLin
               if (_UserSynchronizer != null)
                 _EventManager.RemoveSubscriber(_UserSynchronizer);
 
+              if (_UserNameChange != null)
+                _EventManager.RemoveSubscriber(_UserNameChange);
+
               if (_CertificatesSynchronizer != null)
                 _EventManager.RemoveSubscriber(_CertificatesSynchronizer);
 
