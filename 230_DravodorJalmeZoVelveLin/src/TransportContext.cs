@@ -420,7 +420,15 @@ namespace Dravodor.JalmeZo.VelveLin
                                 sendReportCode = (ReportSendReportCode)(-2);
                                 TraceSources.Main.Instance.TraceError(String.Format(Resource.MessageReceivingError,
                                     loadedFpkFileName, ioex.ToString()));
-                                _SendNotificationToUser(loadedFpkFilePath, ioex);
+                                try
+                                {
+                                    _SendNotificationToUser(loadedFpkFilePath, ioex);
+                                }
+                                catch (Exception ex2)
+                                {
+                                    TraceSources.Main.Instance.TraceError(String.Format(Resource.ErrorSendingReportForFPK,
+                                        loadedFpkFileName, ex2.ToString()));
+                                }
                             }
                             catch (Exception ex)
                             {
