@@ -413,7 +413,7 @@ namespace Dravodor.JalmeZo.VelveLin.UserSynchronization
 
             bool[] isAddresses = _Session.ObjectDataManager.CategoriesManager.IsOrInheritedFrom(cats, Dravodor.JalmeZo.VelveLin.FMSchema.Address.Category.OID.CreateArray(cats.Length));
 
-            OIDSet<string> mapUserOIDBoxname = new OIDSet<string>();
+            OIDSet<List<string>> mapUserOIDBoxname = new OIDSet<List<string>>();
             for (int i = 0; i < isAddresses.Length; ++i)
             {
                 if (!isAddresses[i])
@@ -445,7 +445,13 @@ namespace Dravodor.JalmeZo.VelveLin.UserSynchronization
 
                 if (!ownerOID.IsEmptyOrUnspecified())
                 {
-                    mapUserOIDBoxname[ownerOID] = value;
+                    List<string> ownerBoxNames;
+                    if (!mapUserOIDBoxname.TryGetValue(ownerOID, out ownerBoxNames))
+                    {
+                        ownerBoxNames = new List<string>();
+                        mapUserOIDBoxname[ownerOID] = ownerBoxNames;
+                    }
+                    ownerBoxNames.Add(value);
                 }
             }
 
@@ -486,12 +492,16 @@ namespace Dravodor.JalmeZo.VelveLin.UserSynchronization
                 if (exists[i])
                     continue;
 
-                string boxName = null;
+                List<string> boxNames = null;
                 // Empty box names are skipped, so an address without a box name never triggers a
                 // deletion.
-                if (mapUserOIDBoxname.TryGetValue(users[i], out boxName) && !string.IsNullOrEmpty(boxName))
+                if (mapUserOIDBoxname.TryGetValue(users[i], out boxNames))
                 {
-                    _DeleteAccount("Address removed and user not exists", boxName);
+                    foreach (string boxName in boxNames)
+                    {
+                        if (!string.IsNullOrEmpty(boxName))
+                            _DeleteAccount("Address removed and user not exists", boxName);
+                    }
                 }
             }
 		}
