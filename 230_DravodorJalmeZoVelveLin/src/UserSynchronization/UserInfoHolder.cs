@@ -294,7 +294,7 @@ namespace Dravodor.JalmeZo.VelveLin.UserSynchronization
             // The name map covers every key, including parents that are not themselves a user's
             // department, so the path translation can find them.
             for (int index = 0; index < objectProps.Length; index++)
-                nameMap[keys[index]] = objectProps[index][0].PropertyTag.Type == OS.PropertyTags.DisplayName.Type ? objectProps[index][0].Value.GetstrVal() : string.Empty;
+                nameMap[keys[index]] = objectProps[index] != null && objectProps[index][0].PropertyTag.Type == OS.PropertyTags.DisplayName.Type ? objectProps[index][0].Value.GetstrVal() : string.Empty;
             for (int iObjectProps = 0; iObjectProps < keys.Length; iObjectProps++)
             {
                 if (objectProps[iObjectProps] == null)
