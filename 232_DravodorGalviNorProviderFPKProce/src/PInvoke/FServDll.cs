@@ -109,9 +109,8 @@ namespace Dravodor.GalviNor.Provider.FPKProcessor.PInvoke
     {
       // Built by repeated concatenation. For 12 characters the cost is negligible.
       string str = string.Empty;
-      // Seeded from Environment.TickCount. Two calls within the same tick, or from separate
-      // instances seeded with the same tick value, produce the identical name.
-      System.Random r = new Random(Environment.TickCount);
+      // Seeded from a new Guid, so calls within the same tick draw independent sequences.
+      System.Random r = new Random(Guid.NewGuid().GetHashCode());
       // Twelve positions in total, with index 8 reserved for the dot.
       for ( int i = 0; i < 12; i++ )
       {
@@ -322,12 +321,20 @@ namespace Dravodor.GalviNor.Provider.FPKProcessor.PInvoke
     public extern static IntPtr flist_at_fnamel(int i, int ind);
 
     /*long flist_at_flen(int i, int ind);		*/
-    [DllImport("fservdll.dll", CallingConvention=CallingConvention.Cdecl)]
-    public extern static long flist_at_flen(int i, int ind);
+    public static long flist_at_flen(int i, int ind)
+    {
+      return flist_at_flen_native(i, ind);
+    }
+    [DllImport("fservdll.dll", EntryPoint="flist_at_flen", CallingConvention=CallingConvention.Cdecl)]
+    private extern static int flist_at_flen_native(int i, int ind);
 
     /*  long flist_at_flen_ex(int i, int ind, int code);		*/
-    [DllImport("fservdll.dll", CallingConvention=CallingConvention.Cdecl)]
-    public extern static long flist_at_flen_ex(int i, int ind, int code);
+    public static long flist_at_flen_ex(int i, int ind, int code)
+    {
+      return flist_at_flen_ex_native(i, ind, code);
+    }
+    [DllImport("fservdll.dll", EntryPoint="flist_at_flen_ex", CallingConvention=CallingConvention.Cdecl)]
+    private extern static int flist_at_flen_ex_native(int i, int ind, int code);
 
     /*  unsigned flist_at_ftime(int i, int ind);				*/
     [DllImport("fservdll.dll", CallingConvention=CallingConvention.Cdecl)]
@@ -338,8 +345,12 @@ namespace Dravodor.GalviNor.Provider.FPKProcessor.PInvoke
     public extern static UInt16 flist_at_fdate(int i, int ind);
 
     /*  long flist_at_foffs(int i, int ind);					*/
-    [DllImport("fservdll.dll", CallingConvention=CallingConvention.Cdecl)]
-    public extern static long flist_at_foffs(int i, int ind);
+    public static long flist_at_foffs(int i, int ind)
+    {
+      return flist_at_foffs_native(i, ind);
+    }
+    [DllImport("fservdll.dll", EntryPoint="flist_at_foffs", CallingConvention=CallingConvention.Cdecl)]
+    private extern static int flist_at_foffs_native(int i, int ind);
 
     /*  int fpk_packmode(int i);*/
     [DllImport("fservdll.dll", CallingConvention=CallingConvention.Cdecl)]
@@ -682,18 +693,36 @@ namespace Dravodor.GalviNor.Provider.FPKProcessor.PInvoke
     public extern static int fdb_open_rec_ex(int i, Byte[] ID, string Passw);
 
     //DWORD fdb_get_val(const char *key, DWORD keylen, char **Val, DWORD *ValLen, char *TypeVal);
-    [DllImport("fservdll.dll", CallingConvention=CallingConvention.Cdecl)]
-    public extern static int fdb_get_val(int i, string key, UInt32 keylen, out string Val, out UInt32 ValLen,
-    string TypeVal);
+    public static int fdb_get_val(int i, string key, UInt32 keylen, out string Val, out UInt32 ValLen,
+    out char TypeVal)
+    {
+      IntPtr pVal;
+      int res = fdb_get_val_native(i, key, keylen, out pVal, out ValLen, out TypeVal);
+      Val = Marshal.PtrToStringAnsi(pVal);
+      return res;
+    }
+    [DllImport("fservdll.dll", EntryPoint="fdb_get_val", CallingConvention=CallingConvention.Cdecl)]
+    private extern static int fdb_get_val_native(int i, string key, UInt32 keylen, out IntPtr Val, out UInt32 ValLen,
+    out char TypeVal);
 
     //DWORD fdb_get_val_count();
     [DllImport("fservdll.dll", CallingConvention=CallingConvention.Cdecl)]
     public extern static int fdb_get_val_count(int i);
 
     //DWORD fdb_get_val_at_ind(DWORD j, char **key, DWORD *keylen, char **Val, DWORD *ValLen, char *TypeVal);
-    [DllImport("fservdll.dll", CallingConvention=CallingConvention.Cdecl)]
-    public extern static int fdb_get_val_at_ind(int i, int j, out string key, out UInt32 keylen, out string Val, out
-      UInt32 ValLen, string TypeVal);
+    public static int fdb_get_val_at_ind(int i, int j, out string key, out UInt32 keylen, out string Val, out
+      UInt32 ValLen, out char TypeVal)
+    {
+      IntPtr pKey;
+      IntPtr pVal;
+      int res = fdb_get_val_at_ind_native(i, j, out pKey, out keylen, out pVal, out ValLen, out TypeVal);
+      key = Marshal.PtrToStringAnsi(pKey);
+      Val = Marshal.PtrToStringAnsi(pVal);
+      return res;
+    }
+    [DllImport("fservdll.dll", EntryPoint="fdb_get_val_at_ind", CallingConvention=CallingConvention.Cdecl)]
+    private extern static int fdb_get_val_at_ind_native(int i, int j, out IntPtr key, out UInt32 keylen, out IntPtr Val, out
+      UInt32 ValLen, out char TypeVal);
 
     //DWORD fdb_find_first();
     [DllImport("fservdll.dll", CallingConvention=CallingConvention.Cdecl)]
@@ -737,8 +766,15 @@ namespace Dravodor.GalviNor.Provider.FPKProcessor.PInvoke
     public extern static int fdb_set_rec_id(int i, Byte[] ID);
 
     //DWORD fdb_get_rec_id(char **pID);
-    [DllImport("fservdll.dll", CallingConvention=CallingConvention.Cdecl)]
-    public extern static int fdb_get_rec_id(int i, out string pID);
+    public static int fdb_get_rec_id(int i, out string pID)
+    {
+      IntPtr p;
+      int res = fdb_get_rec_id_native(i, out p);
+      pID = Marshal.PtrToStringAnsi(p);
+      return res;
+    }
+    [DllImport("fservdll.dll", EntryPoint="fdb_get_rec_id", CallingConvention=CallingConvention.Cdecl)]
+    private extern static int fdb_get_rec_id_native(int i, out IntPtr pID);
 
     #region Plugins
 
