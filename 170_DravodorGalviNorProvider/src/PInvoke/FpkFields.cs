@@ -16,11 +16,7 @@ namespace Dravodor.GalviNor.Provider.PInvoke {
     public const string ApplicationID = ".VD";
     public const string Type = ".TYPE";
     public const string Subject = ".TH";
-    /// <summary>
-    /// The "T" in this value is not a Latin letter, so a lookup with a typed ".AT" will not match
-    /// it.
-    /// </summary>
-    public const string AddressType = ".AТ";
+    public const string AddressType = ".AT";
     public const string TransitNodeCount = ".TC";
     public const string TransitNodeInfoPrefix = ".T";
     public const string ReportType = ".RT";

@@ -33,7 +33,7 @@ namespace Dravodor.GalviNor.Provider.FPKProcessor.PInvoke
 		// может быть хоть каким
 		public const string Subject = ".TH";
 		// любое целое, принятое в СВТ *.AT (как только получим такой, сбросит до 0), см. FTN
-		public const string AddressType = ".AТ";
+		public const string AddressType = ".AT";
 		/// <summary>
 		/// Count of transit nodes; each node's details sit under TransitNodeInfoPrefix followed by
 		/// its sequence number.
