@@ -1024,6 +1024,10 @@ namespace Dravodor.GalviNor.Provider.FPKProcessor
                     if (argParser.SaveFlags.Contains("FullLoadIfExists"))
                     {
                         _fpk = _ParseFPK(argParser);
+
+                        // _ParseFPK does not throw; a failure shows up only as an existing error file.
+                        if (!string.IsNullOrEmpty(argParser.ErrorFilePath) && File.Exists(argParser.ErrorFilePath))
+                            return;
                     }
                     else
                     {
@@ -1389,9 +1393,11 @@ namespace Dravodor.GalviNor.Provider.FPKProcessor
                             // attachments. It keeps its last value for the body file name.
                             string bodyFileName = BodyFileNames.GetFileName(_BodyType);
 
-                            FileStream stream = File.Open(_fpk.BodyFilePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
-                            stream.Position = 0;
-                            StreamCopy.Copy(stream, body, 32768);
+                            using (FileStream stream = File.Open(_fpk.BodyFilePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+                            {
+                                stream.Position = 0;
+                                StreamCopy.Copy(stream, body, 32768);
+                            }
 
                             // An empty body file adds neither a body nor .NBODY.
                             if (body.Length > 0)
@@ -1462,9 +1468,11 @@ namespace Dravodor.GalviNor.Provider.FPKProcessor
                             {
                                 string bodyFileName = BodyFileNames.GetFileName(bodyType);
 
-                                FileStream stream = File.Open(argParser.BodyFilePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
-                                stream.Position = 0;
-                                StreamCopy.Copy(stream, body, 32768);
+                                using (FileStream stream = File.Open(argParser.BodyFilePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+                                {
+                                    stream.Position = 0;
+                                    StreamCopy.Copy(stream, body, 32768);
+                                }
                                 if (body.Length > 0)
                                 {
                                     FServDll.fpk_add_file_buf(fpk, bodyFileName, Convert.ToUInt32(body.Length), body.ToArray());
@@ -1509,7 +1517,11 @@ namespace Dravodor.GalviNor.Provider.FPKProcessor
                     {
                         // The attachment list is read only when the parsed package has no files,
                         // so the two sources are never merged.
-                        FPKAttachments attachments = FPKAttachments.Deserialize(File.Open(argParser.AttachmentFilesPath, FileMode.Open, FileAccess.ReadWrite));
+                        FPKAttachments attachments;
+                        using (FileStream attachmentsStream = File.Open(argParser.AttachmentFilesPath, FileMode.Open, FileAccess.ReadWrite))
+                        {
+                            attachments = FPKAttachments.Deserialize(attachmentsStream);
+                        }
 
                         if (attachments != null && attachments.Files != null && attachments.Files.Length != 0)
                             attachedFiles.AddRange(attachments.Files);
@@ -1536,11 +1548,11 @@ namespace Dravodor.GalviNor.Provider.FPKProcessor
                 {
                     foreach (string key in headersToSetUp.Keys)
                     {
-                        // Each value first detaches every existing unit under the key and then
-                        // adds its own. When a key has several values, only the last one survives.
+                        // Every existing unit under the key is detached once, and then each value
+                        // is added, so all values of a multi-valued key are kept.
+                        FServDll.fpk_detachunits(fpk, key);
                         foreach (string value in headersToSetUp.GetValues(key))
                         {
-                            FServDll.fpk_detachunits(fpk, key);
                             FServDll.fpk_add(fpk, key, value);
                         }
                     }
@@ -2180,8 +2192,8 @@ namespace Dravodor.GalviNor.Provider.FPKProcessor
             // int fpk_flist_getcount(void* fpk);
             // const char* fpk_unpackfile_ex(void* fpk, INT_PTR ord, uint32_t flags);
             int fileCount = FServDll.flist_getcount(fpk);
-            // The loop stops one short of the count returned by flist_getcount, so the last entry
-            // in the file list is never unpacked or returned.
+            // A loaded package lists its envelope as the last entry, after its files, so the loop
+            // stops before it.
             for (int fileIndex = 0; fileIndex < fileCount - 1; fileIndex++)
             {
                 string fileName = FServDll.StringFromIntPtr(FServDll.fpk_unpackfile_ex(fpk, fileIndex, 0U));

@@ -87,6 +87,20 @@ namespace Dravodor.GalviNor.Provider.FPKProcessor.Tests
         }
 
         [Fact]
+        public void EveryValueOfAHeaderWithSeveralValuesIsSaved()
+        {
+            Dravodor.GalviNor.Provider.Messaging.FPK fpk = new Dravodor.GalviNor.Provider.Messaging.FPK();
+            fpk.Sender = "C=UA/ADMD=GALVINOR/PRMD=DRAVODOR/O=ORG/PN=ivanov";
+            fpk.To.Add(new Dravodor.JalmeZo.Messaging.MailMessageAdapting.ExtendedMailAddress("C=UA/ADMD=GALVINOR/PRMD=DRAVODOR/O=ORG/PN=petrov", null));
+            fpk.Headers.Add(".X-NOTE", "one");
+            fpk.Headers.Add(".X-NOTE", "two");
+
+            Dravodor.GalviNor.Provider.Messaging.FPK read = new Dravodor.GalviNor.Provider.Messaging.FPK(fpk.SaveTo(_Folder));
+
+            Assert.Equal(new[] { "one", "two" }, read.Headers.GetValues(".X-NOTE"));
+        }
+
+        [Fact]
         public void ARouterCallThatFailsComesBackWithTheProcessorsMessage()
         {
             // The processor writes the failed call's message where the result code would stand; the provider raises it.
