@@ -103,22 +103,20 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.TratmentLegalPersons
                         {
                             progressBar.Value = ExecutorsCounter;
                             // The executor heading goes in a new row added after the current last
-                            // row, with its cells merged into one, so each group starts on a
-                            // single-cell line.
-                            object currentRowObject = currentTable.Rows.Last;
-                            currentTable.Rows.Add(ref currentRowObject).Cells.Merge();
-                            // Right after the merge, the heading is the only cell of the last row,
-                            // followed by nothing. Counting back GroupByExecutorsColumnsCount
-                            // cells from the end therefore lands on it only if the table's cell
-                            // count matches that layout. With 6 columns and 20 cells, for example,
-                            // it targets cell 14.
-                            CellForFill = currentTable.Range.Cells.Count - GroupByExecutorsColumnsCount;
-                            currentTable.Range.Cells[CellForFill].Range.Text = string.Format("\n{0}\n", pair.Key.DisplayName);
-                            // Record cells begin right after the heading cell, and the record rows
-                            // are appended below it next.
-                            CellForFill++;
+                            // row, above the group's record rows, with its cells merged into one,
+                            // so each group starts on a single-cell line.
+                            int firstNewRow = currentTable.Rows.Count + 1;
                             if (!_InsertRowsToTheEnd(currentTable, pair.Value.List.Count))
                                 throw new Exception();
+                            object currentRowObject = currentTable.Rows[firstNewRow];
+                            currentTable.Rows.Add(ref currentRowObject).Cells.Merge();
+                            // Right after the merge, the heading is the only cell of its row,
+                            // followed by the group's record rows of GroupByExecutorsColumnsCount
+                            // cells each, so counting them back from the end lands on it.
+                            CellForFill = currentTable.Range.Cells.Count - GroupByExecutorsColumnsCount * pair.Value.List.Count;
+                            currentTable.Range.Cells[CellForFill].Range.Text = string.Format("\n{0}\n", pair.Key.DisplayName);
+                            // Record cells begin right after the heading cell, in the rows below it.
+                            CellForFill++;
                             for (int i = 0; i < pair.Value.List.Count; i++)
                             {
 

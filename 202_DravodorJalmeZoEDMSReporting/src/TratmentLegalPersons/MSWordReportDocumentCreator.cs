@@ -133,23 +133,24 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.TratmentLegalPersons
                         foreach(KeyValuePair<ExecutorDescription, ExecutorData> kvp in executor2data)
                         {
                             progressBar.Value = progressValue;
-                            Object endOfTable = tableToUpdate.Rows.Last;
-                            MSWORD.Row newEndRow = tableToUpdate.Rows.Add(ref endOfTable);
-                            // The merged row becomes the executor header spanning the whole table
-                            // width.
-                            newEndRow.Cells.Merge();
-                            // After the merge the last row has one cell, and the preceding rows
-                            // have colCount cells, so this points at the header cell counted back
-                            // from the end.
-                            cellsBegin = tableToUpdate.Range.Cells.Count - colCount;
-                            // Newlines around the name put blank lines above and below it inside
-                            // the header cell.
-                            tableToUpdate.Range.Cells.Item(cellsBegin).Range.Text = string.Format("\n{0}\n", kvp.Key.DisplayName);
-                            cellsBegin++;
+                            int firstNewRowIndex = tableToUpdate.Rows.Count + 1;
                             // Any failure to add or fill rows throws so the outer handler shows
                             // the message instead of leaving a half-filled group unnoticed.
                             if( !_InsertRowsToTheEnd(tableToUpdate, kvp.Value.List.Count) )
                                 throw new Exception();
+                            Object endOfTable = tableToUpdate.Rows.Item(firstNewRowIndex);
+                            MSWORD.Row newEndRow = tableToUpdate.Rows.Add(ref endOfTable);
+                            // The merged row becomes the executor header spanning the whole table
+                            // width.
+                            newEndRow.Cells.Merge();
+                            // After the merge the header row has one cell, and the rows added
+                            // below it have colCount cells each, so this points at the header cell
+                            // counted back from the end.
+                            cellsBegin = tableToUpdate.Range.Cells.Count - colCount * kvp.Value.List.Count;
+                            // Newlines around the name put blank lines above and below it inside
+                            // the header cell.
+                            tableToUpdate.Range.Cells.Item(cellsBegin).Range.Text = string.Format("\n{0}\n", kvp.Key.DisplayName);
+                            cellsBegin++;
                             for(int i = 0; i < kvp.Value.List.Count; i++)
                             {
                                 if(!_FillCells(tableToUpdate, kvp.Value.List[i].ToMSWordStringArray(reportType), cellsBegin, (int)colCount) )
