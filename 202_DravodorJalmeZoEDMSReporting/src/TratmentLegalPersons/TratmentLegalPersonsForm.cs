@@ -173,7 +173,9 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.TratmentLegalPersons
             ComboItemVSFileName comboItem = _ComboBoxTratmentType.SelectedItem as ComboItemVSFileName;
             if (comboItem != null)
             {
-                for (int i = 0; i < _AttachmentList.Length; i++)
+                _ReportType = comboItem.ReportType;
+                _SelectedHolder = -1;
+                for (int i = 0; _AttachmentList != null && i < _AttachmentList.Length; i++)
                 {
                     IObjectPropertyHolder item = _AttachmentList[i][Attachment.PR_ATTACH_LONG_FILENAME];
 
@@ -375,6 +377,12 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.TratmentLegalPersons
             if (DateTime.Compare(_DateTimePickerBeginOfPeriod.Value, _DateTimePickerEndOfPeriod.Value) == 1)
             {
                 MessageBox.Show(this, Resource.DateNotExestString, Resource.TratmentLegalPersonsFormOptions_Name, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                return;
+            }
+
+            if (_AttachmentList == null || _SelectedHolder < 0 || _SelectedHolder >= _AttachmentList.Length)
+            {
+                MessageBox.Show(this, Resource.FilesNotFoundString, Resource.TratmentLegalPersonsFormOptions_Name, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 return;
             }
 
