@@ -1,3 +1,0 @@
-namespace Dravodor.JalmeZo.ApplicationServer.Events
-{
-}
