@@ -344,8 +344,8 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ExecutorsStatisticsByPeriod
       else
         throw new ApplicationException(Resource.ReportTemplateOrSettingsFileNotFound);
       // Dates use the current culture's short date format.
-      string input1 = str2.Replace("FROM_DATE", string.Format("{0:d}", (object) this._DateTimePickerStart.Value));
-      string input2 = input1.Replace("TO_DATE", string.Format("{0:d}", (object) this._DateTimePickerEnd.Value));
+      string input1 = str2.Replace("FROM_DATE", string.Format("{0:d}", this._DateTimePickerStart.Value));
+      string input2 = input1.Replace("TO_DATE", string.Format("{0:d}", this._DateTimePickerEnd.Value));
       string str3 = string.Empty;
       string input3 = string.Empty;
       // The name and position come from the user being acted as. A missing value leaves its
@@ -383,7 +383,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ExecutorsStatisticsByPeriod
         return;
       using (SaveFileDialog saveFileDialog = new SaveFileDialog())
       {
-        saveFileDialog.FileName = this._NormalizeFileName(string.Format(Resource.ReportSaveToFilePattern, (object) this._DateTimePickerStart.Value, (object) this._DateTimePickerEnd.Value));
+        saveFileDialog.FileName = this._NormalizeFileName(string.Format(Resource.ReportSaveToFilePattern, this._DateTimePickerStart.Value, this._DateTimePickerEnd.Value));
         saveFileDialog.Filter = Resource.HtmlFilter;
         if (saveFileDialog.ShowDialog() != DialogResult.OK)
           return;
@@ -425,23 +425,23 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ExecutorsStatisticsByPeriod
       this._PeriodGroupBox.SuspendLayout();
       ((ISupportInitialize) this._ErrorProvider).BeginInit();
       this.SuspendLayout();
-      componentResourceManager.ApplyResources((object) this.splitContainer1, "splitContainer1");
+      componentResourceManager.ApplyResources(this.splitContainer1, "splitContainer1");
       this._ErrorProvider.SetError((Control) this.splitContainer1, componentResourceManager.GetString("splitContainer1.Error"));
       this.splitContainer1.FixedPanel = FixedPanel.Panel1;
       this._ErrorProvider.SetIconAlignment((Control) this.splitContainer1, (ErrorIconAlignment) componentResourceManager.GetObject("splitContainer1.IconAlignment"));
       this._ErrorProvider.SetIconPadding((Control) this.splitContainer1, (int) componentResourceManager.GetObject("splitContainer1.IconPadding"));
       this.splitContainer1.Name = "splitContainer1";
-      componentResourceManager.ApplyResources((object) this.splitContainer1.Panel1, "splitContainer1.Panel1");
+      componentResourceManager.ApplyResources(this.splitContainer1.Panel1, "splitContainer1.Panel1");
       this.splitContainer1.Panel1.Controls.Add((Control) this._PeriodGroupBox);
       this._ErrorProvider.SetError((Control) this.splitContainer1.Panel1, componentResourceManager.GetString("splitContainer1.Panel1.Error"));
       this._ErrorProvider.SetIconAlignment((Control) this.splitContainer1.Panel1, (ErrorIconAlignment) componentResourceManager.GetObject("splitContainer1.Panel1.IconAlignment"));
       this._ErrorProvider.SetIconPadding((Control) this.splitContainer1.Panel1, (int) componentResourceManager.GetObject("splitContainer1.Panel1.IconPadding"));
-      componentResourceManager.ApplyResources((object) this.splitContainer1.Panel2, "splitContainer1.Panel2");
+      componentResourceManager.ApplyResources(this.splitContainer1.Panel2, "splitContainer1.Panel2");
       this.splitContainer1.Panel2.Controls.Add((Control) this._WebBrowser);
       this._ErrorProvider.SetError((Control) this.splitContainer1.Panel2, componentResourceManager.GetString("splitContainer1.Panel2.Error"));
       this._ErrorProvider.SetIconAlignment((Control) this.splitContainer1.Panel2, (ErrorIconAlignment) componentResourceManager.GetObject("splitContainer1.Panel2.IconAlignment"));
       this._ErrorProvider.SetIconPadding((Control) this.splitContainer1.Panel2, (int) componentResourceManager.GetObject("splitContainer1.Panel2.IconPadding"));
-      componentResourceManager.ApplyResources((object) this._PeriodGroupBox, "_PeriodGroupBox");
+      componentResourceManager.ApplyResources(this._PeriodGroupBox, "_PeriodGroupBox");
       this._PeriodGroupBox.Controls.Add((Control) this._NameTextBox);
       this._PeriodGroupBox.Controls.Add((Control) this._NameLabel);
       this._PeriodGroupBox.Controls.Add((Control) this._DateTimePickerEnd);
@@ -453,44 +453,44 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ExecutorsStatisticsByPeriod
       this._ErrorProvider.SetIconPadding((Control) this._PeriodGroupBox, (int) componentResourceManager.GetObject("_PeriodGroupBox.IconPadding"));
       this._PeriodGroupBox.Name = "_PeriodGroupBox";
       this._PeriodGroupBox.TabStop = false;
-      componentResourceManager.ApplyResources((object) this._NameTextBox, "_NameTextBox");
+      componentResourceManager.ApplyResources(this._NameTextBox, "_NameTextBox");
       this._ErrorProvider.SetError((Control) this._NameTextBox, componentResourceManager.GetString("_NameTextBox.Error"));
       this._ErrorProvider.SetIconAlignment((Control) this._NameTextBox, (ErrorIconAlignment) componentResourceManager.GetObject("_NameTextBox.IconAlignment"));
       this._ErrorProvider.SetIconPadding((Control) this._NameTextBox, (int) componentResourceManager.GetObject("_NameTextBox.IconPadding"));
       this._NameTextBox.Name = "_NameTextBox";
-      componentResourceManager.ApplyResources((object) this._NameLabel, "_NameLabel");
+      componentResourceManager.ApplyResources(this._NameLabel, "_NameLabel");
       this._ErrorProvider.SetError((Control) this._NameLabel, componentResourceManager.GetString("_NameLabel.Error"));
       this._ErrorProvider.SetIconAlignment((Control) this._NameLabel, (ErrorIconAlignment) componentResourceManager.GetObject("_NameLabel.IconAlignment"));
       this._ErrorProvider.SetIconPadding((Control) this._NameLabel, (int) componentResourceManager.GetObject("_NameLabel.IconPadding"));
       this._NameLabel.Name = "_NameLabel";
-      componentResourceManager.ApplyResources((object) this._DateTimePickerEnd, "_DateTimePickerEnd");
+      componentResourceManager.ApplyResources(this._DateTimePickerEnd, "_DateTimePickerEnd");
       this._ErrorProvider.SetError((Control) this._DateTimePickerEnd, componentResourceManager.GetString("_DateTimePickerEnd.Error"));
       this._ErrorProvider.SetIconAlignment((Control) this._DateTimePickerEnd, (ErrorIconAlignment) componentResourceManager.GetObject("_DateTimePickerEnd.IconAlignment"));
       this._ErrorProvider.SetIconPadding((Control) this._DateTimePickerEnd, (int) componentResourceManager.GetObject("_DateTimePickerEnd.IconPadding"));
       this._DateTimePickerEnd.Name = "_DateTimePickerEnd";
-      componentResourceManager.ApplyResources((object) this._DateTimePickerStart, "_DateTimePickerStart");
+      componentResourceManager.ApplyResources(this._DateTimePickerStart, "_DateTimePickerStart");
       this._ErrorProvider.SetError((Control) this._DateTimePickerStart, componentResourceManager.GetString("_DateTimePickerStart.Error"));
       this._ErrorProvider.SetIconAlignment((Control) this._DateTimePickerStart, (ErrorIconAlignment) componentResourceManager.GetObject("_DateTimePickerStart.IconAlignment"));
       this._ErrorProvider.SetIconPadding((Control) this._DateTimePickerStart, (int) componentResourceManager.GetObject("_DateTimePickerStart.IconPadding"));
       this._DateTimePickerStart.Name = "_DateTimePickerStart";
-      componentResourceManager.ApplyResources((object) this._LabelEndPeriod, "_LabelEndPeriod");
+      componentResourceManager.ApplyResources(this._LabelEndPeriod, "_LabelEndPeriod");
       this._ErrorProvider.SetError((Control) this._LabelEndPeriod, componentResourceManager.GetString("_LabelEndPeriod.Error"));
       this._ErrorProvider.SetIconAlignment((Control) this._LabelEndPeriod, (ErrorIconAlignment) componentResourceManager.GetObject("_LabelEndPeriod.IconAlignment"));
       this._ErrorProvider.SetIconPadding((Control) this._LabelEndPeriod, (int) componentResourceManager.GetObject("_LabelEndPeriod.IconPadding"));
       this._LabelEndPeriod.Name = "_LabelEndPeriod";
-      componentResourceManager.ApplyResources((object) this._LabelStartPeriod, "_LabelStartPeriod");
+      componentResourceManager.ApplyResources(this._LabelStartPeriod, "_LabelStartPeriod");
       this._ErrorProvider.SetError((Control) this._LabelStartPeriod, componentResourceManager.GetString("_LabelStartPeriod.Error"));
       this._ErrorProvider.SetIconAlignment((Control) this._LabelStartPeriod, (ErrorIconAlignment) componentResourceManager.GetObject("_LabelStartPeriod.IconAlignment"));
       this._ErrorProvider.SetIconPadding((Control) this._LabelStartPeriod, (int) componentResourceManager.GetObject("_LabelStartPeriod.IconPadding"));
       this._LabelStartPeriod.Name = "_LabelStartPeriod";
-      componentResourceManager.ApplyResources((object) this._WebBrowser, "_WebBrowser");
+      componentResourceManager.ApplyResources(this._WebBrowser, "_WebBrowser");
       this._ErrorProvider.SetError((Control) this._WebBrowser, componentResourceManager.GetString("_WebBrowser.Error"));
       this._ErrorProvider.SetIconAlignment((Control) this._WebBrowser, (ErrorIconAlignment) componentResourceManager.GetObject("_WebBrowser.IconAlignment"));
       this._ErrorProvider.SetIconPadding((Control) this._WebBrowser, (int) componentResourceManager.GetObject("_WebBrowser.IconPadding"));
       this._WebBrowser.Name = "_WebBrowser";
       this._ErrorProvider.ContainerControl = (ContainerControl) this;
-      componentResourceManager.ApplyResources((object) this._ErrorProvider, "_ErrorProvider");
-      componentResourceManager.ApplyResources((object) this, "$this");
+      componentResourceManager.ApplyResources(this._ErrorProvider, "_ErrorProvider");
+      componentResourceManager.ApplyResources(this, "$this");
       this.AutoScaleMode = AutoScaleMode.Font;
       this.Controls.Add((Control) this.splitContainer1);
       this._ErrorProvider.SetError((Control) this, componentResourceManager.GetString("$this.Error"));
