@@ -251,7 +251,7 @@ HAND = {
                                                                          'panel1.Size': ('size', '796, 543')},
     # 226's form: a label before each field (.application, its network address, .pfx key, its password), Setup under them,
     # the result and the tool's output below.
-    'ClickOnceSetupManager.Form1': dict(spots(
+    'ClickOnceSetupManager.SetupForm': dict(spots(
         ('label1', '12, 15', '150, 20', 0, 'Application (.application):'), ('_TextBoxSrcFile', '168, 12', '250, 20', 1),
         ('_ButtonBrowse', '424, 10', '82, 25', 2, 'Browse...'), ('label2', '12, 46', '150, 20', 3, 'Network address:'),
         ('_TextBoxNetworkPath', '168, 43', '338, 20', 4), ('label3', '12, 77', '150, 20', 5, 'Certificate (.pfx):'),

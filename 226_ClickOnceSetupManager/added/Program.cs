@@ -1,4 +1,4 @@
-// Written for this build: the program's entry point, which no part held; it opens the setup form (Form1), which signs
+// Written for this build: the program's entry point, which no part held; it opens the setup form (SetupForm), which signs
 // through the mage.exe beside the program (stubs/mage here).
 using System;
 using System.Windows.Forms;
@@ -15,7 +15,7 @@ namespace ClickOnceSetupManager
         {
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
-            Application.Run(new Form1());
+            Application.Run(new SetupForm());
         }
     }
 }

@@ -1,5 +1,5 @@
 // Written for this build: the part's string resource class (Resource) was missing; its strings are
-// worked out from the messages Form1 shows with them.
+// worked out from the messages SetupForm shows with them.
 using System;
 
 namespace ClickOnceSetupManager

@@ -1,8 +1,8 @@
 // Replacement for mage.exe (the .NET Framework SDK's Manifest Generation and Editing Tool), written from its caller
-// (part 226, Form1._SignWithMage): the command line "-Sign <manifest> -CertFile <pfx file> [-Password <password>]"
+// (part 226, SetupForm._SignWithMage): the command line "-Sign <manifest> -CertFile <pfx file> [-Password <password>]"
 // (option names in any case, "-" or "/") signs the manifest with the certificate (ManifestSigner) and writes it back.
 // Output as the SDK tool's: "<manifest> successfully signed", else the error, and exit code 1. The output is written in
-// code page 866, the one Form1 reads it in (the console page of the Russian Windows the tool ran on).
+// code page 866, the one SetupForm reads it in (the console page of the Russian Windows the tool ran on).
 using System;
 using System.IO;
 using System.Security.Cryptography.X509Certificates;

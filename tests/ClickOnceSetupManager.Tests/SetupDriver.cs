@@ -5,7 +5,7 @@ using System.Windows.Forms;
 namespace ClickOnceSetupManager.Tests
 {
     /// <summary>
-    /// Form1's setup job as a user does it, run as a program from a copy of ClickOnceSetupManager's folder (Form1 finds
+    /// SetupForm's setup job as a user does it, run as a program from a copy of ClickOnceSetupManager's folder (SetupForm finds
     /// mage.exe beside the program it runs in): the form opens (its certificate box takes the .pfx beside the program),
     /// the manifest and the password are typed in, Setup is pressed. Prints the result label's colour and the tool's output.
     /// Arguments: manifest file, certificate password, optionally the network address typed over the one proposed.
@@ -15,7 +15,7 @@ namespace ClickOnceSetupManager.Tests
         [STAThread]
         private static int Main(string[] arguments)
         {
-            using (var form = new Form1())
+            using (var form = new SetupForm())
             {
                 form.Show();
                 Control<TextBox>(form, "_TextBoxSrcFile").Text = arguments[0];

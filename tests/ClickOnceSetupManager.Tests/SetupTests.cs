@@ -11,7 +11,7 @@ using Xunit;
 namespace ClickOnceSetupManager.Tests
 {
     /// <summary>
-    /// The setup job on a ClickOnce folder made here: Form1 points the deployment manifest at its network folder and
+    /// The setup job on a ClickOnce folder made here: SetupForm points the deployment manifest at its network folder and
     /// has mage.exe (stubs/mage here) sign it with the publisher's certificate beside the program.
     /// </summary>
     public class SetupTests : IDisposable
@@ -59,7 +59,7 @@ namespace ClickOnceSetupManager.Tests
         {
             string[] output = Run("mono", "ClickOnceSetupManager.Tests.dll \"" + _Manifest + "\" \"" + Password.Replace("\"", "\\\"") + "\"", _Program);
 
-            // The address Form1 proposes for a .application; the result label turns green; mage's own words.
+            // The address SetupForm proposes for a .application; the result label turns green; mage's own words.
             Assert.Equal("file://MyServer/ClientClickOnce/JalmeZo.application", output[0]);
             Assert.Equal("DarkGreen", output[1]);
             Assert.Contains("JalmeZo.application successfully signed", output[2]);

@@ -8,11 +8,11 @@ using System.Windows.Forms;
 
 namespace ClickOnceSetupManager
 {
-    public partial class Form1 : Form
+    public partial class SetupForm : Form
     {
         const String MAGE_EXE = "mage.exe";
 
-        public Form1()
+        public SetupForm()
         {
             InitializeComponent();
         }
@@ -297,7 +297,7 @@ namespace ClickOnceSetupManager
             }
         }
 
-        private void Form1_Load(object sender, EventArgs e)
+        private void SetupForm_Load(object sender, EventArgs e)
         {
             _LoadDefaultPfxKey();
 

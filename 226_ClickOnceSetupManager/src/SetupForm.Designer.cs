@@ -1,6 +1,6 @@
 namespace ClickOnceSetupManager
 {
-    partial class Form1
+    partial class SetupForm
     {
         /// <summary>
         /// Required designer variable.
@@ -29,7 +29,7 @@ namespace ClickOnceSetupManager
         private void InitializeComponent()
         {
             this.components = new System.ComponentModel.Container();
-            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(Form1));
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(SetupForm));
             this.label1 = new System.Windows.Forms.Label();
             this.label2 = new System.Windows.Forms.Label();
             this._TextBoxSrcFile = new System.Windows.Forms.TextBox();
@@ -176,7 +176,7 @@ namespace ClickOnceSetupManager
             this.errorProvider1.SetIconPadding(this._LabelResult, ((int)(resources.GetObject("_LabelResult.IconPadding"))));
             this._LabelResult.Name = "_LabelResult";
             // 
-            // Form1
+            // SetupForm
             // 
             resources.ApplyResources(this, "$this");
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
@@ -193,8 +193,8 @@ namespace ClickOnceSetupManager
             this.Controls.Add(this._TextBoxSrcFile);
             this.Controls.Add(this.label2);
             this.Controls.Add(this.label1);
-            this.Name = "Form1";
-            this.Load += new System.EventHandler(this.Form1_Load);
+            this.Name = "SetupForm";
+            this.Load += new System.EventHandler(this.SetupForm_Load);
             ((System.ComponentModel.ISupportInitialize)(this.errorProvider1)).EndInit();
             this.ResumeLayout(false);
             this.PerformLayout();
