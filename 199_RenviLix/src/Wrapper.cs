@@ -21,7 +21,7 @@ namespace RenviLix
 		protected void _UnLoadModule ()
 		{
 			if (hPluginModule != default) {
-				Module1.FreeLibrary (hPluginModule);
+				NativeMethods.FreeLibrary (hPluginModule);
 				// Clearing the handle makes later calls skip FreeLibrary, so the module is freed
 				// only once.
 				hPluginModule = default;
