@@ -5,8 +5,8 @@
 
 The first commit has the designer classes but not the .resx they were made from. Each string's text stands
 in the designer's own comment ("Looks up a localized string similar to ..."); a comment that the designer cut
-short keeps the text it gives; a second piece of the class (Resource.2.Designer.cs) gives the texts the first one's
-comments leave out. Images, icons and cursors get small blank placeholders of the type the code casts to.
+short keeps the text it gives; a second piece of the class (159's Resource.RussianTexts.Designer.cs) gives the texts
+the first one's comments leave out. Images, icons and cursors get small blank placeholders of the type the code casts to.
 
 The .resx is written beside its designer file (Resource.Designer.cs -> Resource.resx). When the part folder
 holds a .csproj, its item group labelled "DesignerResources" is rewritten so that each .resx is embedded under
@@ -692,9 +692,9 @@ def main(parts):
         plain = [f for name in ('Resource.cs', 'Resources.cs') for f in glob.glob(os.path.join(part, '**', name), recursive=True)
                  if not os.path.exists(f[:-len('.cs')] + '.resx')]
         designers = sorted(glob.glob(os.path.join(part, '**', '*.[Dd]esigner.cs'), recursive=True) + plain)
-        # A second piece of a designer class (Resource.2.Designer.cs beside Resource.Designer.cs) gives the texts
-        # that the first one's comments leave out; it gets no .resx of its own.
-        pieces = {d: re.sub(r'\.\d+(\.[Dd]esigner\.cs)$', r'\1', d) for d in designers}
+        # A second piece of a designer class (Resource.RussianTexts.Designer.cs beside Resource.Designer.cs) gives the
+        # texts that the first one's comments leave out; it gets no .resx of its own.
+        pieces = {d: re.sub(r'\.RussianTexts(\.[Dd]esigner\.cs)$', r'\1', d) for d in designers}
         for designer in designers:
             if pieces[designer] != designer and pieces[designer] in designers:
                 continue
