@@ -200,7 +200,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin.Tests
             Assert.Equal(ReplyForwardHelper.ReplyForwardButtonsEnum.ReplyAndForward, ReplyForwardHelper.GetReplyForwardButtonsToShow(received));
 
             // Forward: the message goes on to a third user. (It goes first: after a reply the sender's address waits among the
-            // suggested contacts the next save adds, which a user's session cannot yet store on a fresh server; see issue #13.)
+            // suggested contacts the next save adds, which a user's session cannot yet store on a fresh server.)
             _Client.OnUi(() => new ReplyForwardHelper(bobSession).DoForward(received.Clone(), false));
             var forward = (IOutboundMessageForm)WaitForOutboundWindow();
             _Client.OnUi(() =>
