@@ -11,7 +11,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Shared.Tests
         [Fact]
         public void TheDeniedChildTagsOfAnAclReachTheCallersLists()
         {
-            DS.TPropertyTag subject = PropertyTag.FromInt32(0x0037001E);
+            DS.TPropertyTag subject = Messaging.Schema.Message.PR_SUBJECT;
             ACL acl = new ACL
             {
                 CreateChildren = PermissionState.Denied,
