@@ -53,7 +53,7 @@ namespace Dravodor.JalmeZo.ViewUpdater.Plugin
             var menuItem = (ToolStripMenuItem)toolStripProvider.MainMenu.Items.Find(StandardMenuNames.MenuItemTools, true)[0];
             menuItem.DropDownItems.Add(_ActionUpdate.CreateToolStripMenuItem());
             if (selectionContext.Count > 0 && selectionContext[0].Object != null)
-                _JalmeZoSession = ((ISessionHolder)selectionContext[0].Object).Session;
+                _JalmeZoSession = selectionContext[0].Object.Session;
             return true;
         }
 
@@ -71,7 +71,7 @@ namespace Dravodor.JalmeZo.ViewUpdater.Plugin
                 return;
             }
             _ActionUpdate.Enabled = true;
-            _JalmeZoSession = ((ISessionHolder)selectionContext[0].Object).Session;
+            _JalmeZoSession = selectionContext[0].Object.Session;
         }
 
         public void ActionPerform(string actionUniqueName)

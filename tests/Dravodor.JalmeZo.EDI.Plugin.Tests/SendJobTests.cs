@@ -236,7 +236,7 @@ namespace Dravodor.JalmeZo.EDI.Plugin.Tests
 				// imported .p7s.
 				object producer = Activator.CreateInstance(_Plugin.GetType("Dravodor.JalmeZo.EDI.Plugin.DigitalSign.DigitalSignProducer", true), _Client.Session);
 				var signature = (byte[])producer.GetType().GetMethod("SignBuffer").Invoke(producer, new object[] { content });
-				string fileName = (string)Data.GetProperties(file, Attachment.PR_ATTACH_LONG_FILENAME)[0].Value.GetstrVal();
+				string fileName = Data.GetProperties(file, Attachment.PR_ATTACH_LONG_FILENAME)[0].Value.GetstrVal();
 				Data.CreateObject(file, ObjectWithDigitalSignatures.Attributes.DigitalSignatures.Tag,
 					ObjectPropertyBuilder.Create(SignatureSchema.DigitalSignature.Category.OID, ObjectsSchema.PropertyTags.ObjectCategoryOID),
 					ObjectPropertyBuilder.Create(fileName, ObjectsSchema.PropertyTags.DisplayName),

@@ -468,7 +468,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Tests
                 Data.AccessControlManager.SetACL(target, assistant, ACL.AllAllowed, ACL.Fields.All);
 
             // The assistant has prepared it: on its card he ends his work (OK to the card's question).
-            InWindow(point.OID, window => PerformConfirmed((IActionManager)_Client.OnUi(() => ((IActionManagerHost)PluginClient.ShowPage(window, "ExecutionExecutorForm")).ActionManager),
+            InWindow(point.OID, window => PerformConfirmed(_Client.OnUi(() => ((IActionManagerHost)PluginClient.ShowPage(window, "ExecutionExecutorForm")).ActionManager),
                 "ActionActionAssistComplete", PluginText("Approval.Resources", "AssistCompleteConfirmationText")), assistantLogin);
 
             Assert.Contains(point.OID, Data.GetChildren(Folder(executor, EDMSTags.User_TaskSubsystem.TaskInbox), BL.Folder.Attributes.Documents.Tag) ?? new DS.OID[0], OIDs.EqualityComparer.Instance);

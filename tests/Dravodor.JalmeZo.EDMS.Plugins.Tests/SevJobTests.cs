@@ -335,7 +335,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Tests
                 // The administrator types the department's SEV password on its SEV page and saves the department.
                 InWindow(null, department, (session, window) =>
                 {
-                    var page = (Control)_Client.OnUi(() => PluginClient.ShowPage(window, "SEVDepartmentForm"));
+                    var page = _Client.OnUi(() => PluginClient.ShowPage(window, "SEVDepartmentForm"));
                     _Client.OnUi(() => PluginClient.Find<TextBox>(page, "_TextBoxPass").Text = "Pa55-word");
                     _Client.PerformWhenEnabled(window, "ActionSaveObject");
                     PluginClient.WaitUntil(30, () => Tags.Equals(Data.GetProperties(department, SEVSchema.Integration.SystemPassword.Tag)[0].PropertyTag, SEVSchema.Integration.SystemPassword.Tag));
@@ -363,7 +363,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Tests
                 // The administrator ticks the child organisation mode on the department's SEV page and saves, then unticks it and saves again.
                 InWindow(null, department, (session, window) =>
                 {
-                    var page = (Control)_Client.OnUi(() => PluginClient.ShowPage(window, "SEVDepartmentForm"));
+                    var page = _Client.OnUi(() => PluginClient.ShowPage(window, "SEVDepartmentForm"));
                     var childMode = _Client.OnUi(() => PluginClient.Find<CheckBox>(page, "_CheckBoxChildOrgMode"));
                     _Client.OnUi(() => childMode.Checked = true);
                     _Client.PerformWhenEnabled(window, "ActionSaveObject");

@@ -76,9 +76,9 @@ namespace JalmeZo.WebApi.Data.Home
 			if (properties[1].PropertyTag.IsEquals(ObjectAccessPropertyTags.ParentObjectOID))
 				folder.ParentID = properties[1].Value.GetoidVal().ToStringRepresentation();
 			if (properties[2].PropertyTag.IsEquals(PropertyTags.ObjectCreationTime))
-				folder.CreationTime = DateTime.FromFileTime(unchecked((long)properties[2].Value.GettVal())).ToLocalTime();
+				folder.CreationTime = DateTime.FromFileTime(properties[2].Value.GettVal()).ToLocalTime();
 			if (properties[3].PropertyTag.IsEquals(PropertyTags.ObjectModificationTime))
-				folder.ModificationTime = DateTime.FromFileTime(unchecked((long)properties[3].Value.GettVal())).ToLocalTime();
+				folder.ModificationTime = DateTime.FromFileTime(properties[3].Value.GettVal()).ToLocalTime();
 			if (properties[4].PropertyTag.IsEquals(PropertyTags.Description))
 				folder.Description = properties[4].Value.GetstrVal();
 			if (properties[5].PropertyTag.IsEquals(BusinessLogicFolder.Attributes.UniqueFolderNameForSharing.Tag))

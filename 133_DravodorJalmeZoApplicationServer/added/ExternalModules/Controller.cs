@@ -346,7 +346,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ExternalModules
 				return;
 			try
 			{
-				((FD.IPingable)module).Ping();
+				module.Ping();
 				return;
 			}
 			catch (Exception exception)

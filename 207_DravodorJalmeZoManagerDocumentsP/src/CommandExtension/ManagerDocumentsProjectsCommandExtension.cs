@@ -52,7 +52,7 @@ namespace Dravodor.JalmeZo.ManagerDocumentsProjects.Plugin.CommandExtension
             var menuItem = (ToolStripMenuItem)toolStripProvider.MainMenu.Items.Find(StandardMenuNames.MenuItemTools, true)[0];
             menuItem.DropDownItems.Add(_ActionManage.CreateToolStripMenuItem());
             if (selectionContext.Count > 0 && selectionContext[0].Object != null)
-                _JalmeZoSession = ((ISessionHolder)selectionContext[0].Object).Session;
+                _JalmeZoSession = selectionContext[0].Object.Session;
             return true;
         }
 
@@ -70,7 +70,7 @@ namespace Dravodor.JalmeZo.ManagerDocumentsProjects.Plugin.CommandExtension
                 return;
             }
             _ActionManage.Enabled = true;
-            _JalmeZoSession = ((ISessionHolder)selectionContext[0].Object).Session;
+            _JalmeZoSession = selectionContext[0].Object.Session;
         }
 
         public void ActionPerform(string actionUniqueName)

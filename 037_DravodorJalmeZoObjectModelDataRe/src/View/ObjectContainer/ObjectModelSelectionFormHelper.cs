@@ -57,7 +57,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer
         /// </summary>
         public DS.OID[] ShowForm()
         {
-            IJalmeZoSession session = ((ISessionHolder)_Attribute).Session;
+            IJalmeZoSession session = _Attribute.Session;
             IWindowForm form = session.ViewSite.CreateFormManager().OpenFormEx(session, _Attribute, DictionaryOID, null, null, false,
                 FormContext.Window | FormContext.SelectionProvider);
             if (form == null)

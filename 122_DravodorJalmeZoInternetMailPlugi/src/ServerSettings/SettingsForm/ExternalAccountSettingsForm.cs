@@ -28,7 +28,7 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin.ServerSettings.SettingsForm
 			Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.FontApplier.ApplyFont(this);
 			_ObjectHolder = objectHolder;
 
-			((IFetchedAttributes)_ObjectHolder).ReSetFetchedAttributes
+			_ObjectHolder.ReSetFetchedAttributes
 			(
 				new TPropertyTag[]
 				{
@@ -68,7 +68,7 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin.ServerSettings.SettingsForm
 			if (_SaveValue(MailServer.Attributes.CheckInterval.Tag, _CheckIntervalFirstValue, _CheckIntervalNumericUpDown)
 				| _SaveValue(MailServer.Attributes.ConnectionTimeout.Tag, _ConnectionTimeoutFirstValue, _ConnectionTimeoutNumericUpDown)
 				| _SaveValue(MailServer.Attributes.ErrorTimeOut.Tag, _ErrorTimeOutFirstValue, _ErrorTimeOutNumericUpDown))
-				((ITransactiveEntity)this._ObjectHolder).SaveChanges();
+				this._ObjectHolder.SaveChanges();
 			this.Close();
 		}
 

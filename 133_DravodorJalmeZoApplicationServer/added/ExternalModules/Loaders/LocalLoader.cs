@@ -145,7 +145,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ExternalModules.Loaders
 			{
 				try
 				{
-					((FD.IPingable)module.ExternalModule).Ping();
+					module.ExternalModule.Ping();
 					return module.ExternalModule;
 				}
 				catch (Exception)

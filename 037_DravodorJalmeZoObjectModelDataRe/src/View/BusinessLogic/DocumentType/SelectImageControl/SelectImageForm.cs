@@ -149,7 +149,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Doc
 
                 _Settings.LastFolder = Path.GetDirectoryName(dialog.FileName);
                 Image image = string.Equals(Path.GetExtension(dialog.FileName), ".ico", StringComparison.OrdinalIgnoreCase)
-                    ? (Image)new Icon(dialog.FileName, _ImageSize, _ImageSize).ToBitmap()
+                    ? new Icon(dialog.FileName, _ImageSize, _ImageSize).ToBitmap()
                     : new Bitmap(new MemoryStream(File.ReadAllBytes(dialog.FileName)));
                 _AddItem(Path.GetFileNameWithoutExtension(dialog.FileName), image, true);
             }
