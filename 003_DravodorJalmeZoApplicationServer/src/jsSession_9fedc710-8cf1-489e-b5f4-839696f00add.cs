@@ -1,6 +1,6 @@
 using System;
 using Dravodor.JalmeZo.ApplicationServer.Remoting;
-using Ch.Rennolix.Iiop.Services;
+using Ch.Elca.Iiop.Services;
 using System.Runtime.Remoting.Lifetime;
 using System.Runtime.Remoting;
 using Dravodor.JalmeZo.ApplicationServer.IO;

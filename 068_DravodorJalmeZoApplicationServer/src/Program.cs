@@ -2,7 +2,7 @@ using System;
 using System.Threading;
 using System.Windows.Forms;
 using System.Runtime.Remoting;
-using Ch.Rennolix.Iiop;
+using Ch.Elca.Iiop;
 using DS;
 using Dravodor.FUIS.ActionProgress;
 using Dravodor.FUIS.Localization;

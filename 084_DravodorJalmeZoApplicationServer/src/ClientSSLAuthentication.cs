@@ -6,7 +6,7 @@ using System.IO;
 using System.Runtime.Remoting;
 using System.Security.Cryptography.X509Certificates;
 using System.Net.Security;
-using Ch.Rennolix.Iiop.Security.Ssl;
+using Ch.Elca.Iiop.Security.Ssl;
 
 using Dravodor.TemplateLibrary;
 

@@ -5,7 +5,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ExternalModules.Implementation {
     using System.Runtime.CompilerServices;
     using System.Runtime.Remoting;
 
-    using Ch.Rennolix.Iiop.Idl;
+    using Ch.Elca.Iiop.Idl;
     using Dravodor.TemplateLibrary;
     using Dravodor.JalmeZo.ApplicationServer.Implementation;
 

@@ -5,7 +5,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ExternalModules.Implementation {
     using System.Threading;
 
     using omg.org.CORBA;
-    using Ch.Rennolix.Iiop.Services;
+    using Ch.Elca.Iiop.Services;
     using Dravodor.TemplateLibrary;
 
     /// <summary>

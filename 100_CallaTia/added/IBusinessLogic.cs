@@ -1,4 +1,4 @@
-using Ch.Rennolix.Iiop.Idl;
+using Ch.Elca.Iiop.Idl;
 
 namespace CallaTia {
   #region Interface
@@ -13,7 +13,7 @@ namespace CallaTia {
   /// </summary>
   [RepositoryIDAttribute("IDL:CallaTia/IBusinessLogic:1.0")]
   [InterfaceTypeAttribute(IdlTypeInterface.normal_interface)]
-  public interface IBusinessLogic : Ch.Rennolix.Iiop.Idl.IIdlEntity {
+  public interface IBusinessLogic : Ch.Elca.Iiop.Idl.IIdlEntity {
   }
   #endregion
   #endregion

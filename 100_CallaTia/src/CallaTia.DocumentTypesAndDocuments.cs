@@ -1,6 +1,6 @@
 using System;
 
-using Ch.Rennolix.Iiop.Idl;
+using Ch.Elca.Iiop.Idl;
 		
 namespace CallaTia {
   /// <summary>

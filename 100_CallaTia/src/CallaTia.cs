@@ -1,5 +1,5 @@
 namespace CallaTia {
-	using Ch.Rennolix.Iiop.Idl;
+	using Ch.Elca.Iiop.Idl;
 	using DS;
 	using FD;
 
@@ -26,7 +26,7 @@ namespace CallaTia {
 	}
 }
 namespace CallaTia.IDocumentFieldDescription_package {
-	using Ch.Rennolix.Iiop.Idl;
+	using Ch.Elca.Iiop.Idl;
 	using DS;
 	using FD;
 	using CallaTia;
@@ -76,7 +76,7 @@ namespace CallaTia.IDocumentFieldDescription_package {
 	}
 }
 namespace CallaTia.IDocumentType_package {
-	using Ch.Rennolix.Iiop.Idl;
+	using Ch.Elca.Iiop.Idl;
 	using DS;
 	using FD;
 	using CallaTia;
@@ -125,7 +125,7 @@ namespace CallaTia.IDocumentType_package {
 	}
 }
 namespace CallaTia {
-	using Ch.Rennolix.Iiop.Idl;
+	using Ch.Elca.Iiop.Idl;
 	using DS;
 	using FD;
 
@@ -160,7 +160,7 @@ namespace CallaTia {
 }
 namespace CallaTia.IDocument_package {
 	using System.Runtime.Serialization;
-	using Ch.Rennolix.Iiop.Idl;
+	using Ch.Elca.Iiop.Idl;
 	using DS;
 	using FD;
 	using CallaTia;
@@ -387,11 +387,11 @@ namespace CallaTia.IDocument_package {
 	}
 }
 namespace CallaTia {
-	using Ch.Rennolix.Iiop.Idl;
+	using Ch.Elca.Iiop.Idl;
 	using DS;
 	using FD;
 
-	[InterfaceTypeAttribute((Ch.Rennolix.Iiop.Idl.IdlTypeInterface)(0))]
+	[InterfaceTypeAttribute((Ch.Elca.Iiop.Idl.IdlTypeInterface)(0))]
 	[RepositoryIDAttribute("IDL:CallaTia/IAttachedFile:1.0")]
 	public interface IAttachedFile : DS.IStorable, FD.XInterface, IIdlEntity {
 		[WideCharAttribute(true)]
@@ -445,14 +445,14 @@ namespace CallaTia {
 	}
 }
 namespace CallaTia {
-	using Ch.Rennolix.Iiop.Idl;
+	using Ch.Elca.Iiop.Idl;
 	using DS;
 	using FD;
 
 	/// <summary>
 	/// Opens attached files by location string without going through a document.
 	/// </summary>
-	[InterfaceTypeAttribute((Ch.Rennolix.Iiop.Idl.IdlTypeInterface)(0))]
+	[InterfaceTypeAttribute((Ch.Elca.Iiop.Idl.IdlTypeInterface)(0))]
 	[RepositoryIDAttribute("IDL:CallaTia/IAttachedFilesManager:1.0")]
 	public interface IAttachedFilesManager : IIdlEntity {
 		[FromIdlNameAttribute("OpenAttachedFile")]
@@ -461,11 +461,11 @@ namespace CallaTia {
 	}
 }
 namespace CallaTia {
-	using Ch.Rennolix.Iiop.Idl;
+	using Ch.Elca.Iiop.Idl;
 	using DS;
 	using FD;
 
-	[InterfaceTypeAttribute((Ch.Rennolix.Iiop.Idl.IdlTypeInterface)(0))]
+	[InterfaceTypeAttribute((Ch.Elca.Iiop.Idl.IdlTypeInterface)(0))]
 	[RepositoryIDAttribute("IDL:CallaTia/ICommentable:1.0")]
 	public interface ICommentable : IIdlEntity {
 		[WideCharAttribute(true)]
@@ -485,12 +485,12 @@ namespace CallaTia {
 	}
 }
 namespace CallaTia {
-	using Ch.Rennolix.Iiop.Idl;
+	using Ch.Elca.Iiop.Idl;
 	using DS;
 	using FD;
 
 	[RepositoryIDAttribute("IDL:CallaTia/IDictionariesManager:1.0")]
-	[InterfaceTypeAttribute((Ch.Rennolix.Iiop.Idl.IdlTypeInterface)(0))]
+	[InterfaceTypeAttribute((Ch.Elca.Iiop.Idl.IdlTypeInterface)(0))]
 	public interface IDictionariesManager : IIdlEntity {
 		[FromIdlNameAttribute("GetDocumentTypesDictionary")]
 		CallaTia.IDocumentTypesDictionary GetDocumentTypesDictionary();
@@ -504,12 +504,12 @@ namespace CallaTia {
 	}
 }
 namespace CallaTia {
-	using Ch.Rennolix.Iiop.Idl;
+	using Ch.Elca.Iiop.Idl;
 	using DS;
 	using FD;
 	using CallaTia;
 
-	[InterfaceTypeAttribute((Ch.Rennolix.Iiop.Idl.IdlTypeInterface)(0))]
+	[InterfaceTypeAttribute((Ch.Elca.Iiop.Idl.IdlTypeInterface)(0))]
 	[RepositoryIDAttribute("IDL:CallaTia/IDocument:1.0")]
 	public interface IDocument : DS.IStorable, FD.XInterface, IIdlEntity {
 		/// <summary>
@@ -600,12 +600,12 @@ namespace CallaTia {
 	}
 }
 namespace CallaTia {
-	using Ch.Rennolix.Iiop.Idl;
+	using Ch.Elca.Iiop.Idl;
 	using DS;
 	using FD;
 	using CallaTia;
 
-	[InterfaceTypeAttribute((Ch.Rennolix.Iiop.Idl.IdlTypeInterface)(0))]
+	[InterfaceTypeAttribute((Ch.Elca.Iiop.Idl.IdlTypeInterface)(0))]
 	[RepositoryIDAttribute("IDL:CallaTia/IDocumentFieldDescription:1.0")]
 	public interface IDocumentFieldDescription : CallaTia.INameableCommentableStorable, FD.XInterface, IIdlEntity {
 		[FromIdlNameAttribute("Type")]

@@ -1,4 +1,4 @@
-using Ch.Rennolix.Iiop.Idl;
+using Ch.Elca.Iiop.Idl;
 
 namespace CallaTia {
   #region Interface
@@ -8,7 +8,7 @@ namespace CallaTia {
   /// <summary>Interface mapping for IDL interface 'IFoldersManager'.</summary>
   [RepositoryIDAttribute("IDL:CallaTia/IFoldersManager:1.0")]
   [InterfaceTypeAttribute(IdlTypeInterface.normal_interface)]
-  public interface IFoldersManager : Ch.Rennolix.Iiop.Idl.IIdlEntity {
+  public interface IFoldersManager : Ch.Elca.Iiop.Idl.IIdlEntity {
     
     /// <summary>
     /// Opens any folder directly from its location string.

@@ -1,4 +1,4 @@
-using Ch.Rennolix.Iiop.Idl;
+using Ch.Elca.Iiop.Idl;
 
 namespace CallaTia {
   #region Interface
@@ -8,7 +8,7 @@ namespace CallaTia {
   /// <summary>Interface mapping for IDL interface 'INameable'.</summary>
   [RepositoryIDAttribute("IDL:CallaTia/INameable:1.0")]
   [InterfaceTypeAttribute(IdlTypeInterface.normal_interface)]
-  public interface INameable : Ch.Rennolix.Iiop.Idl.IIdlEntity {
+  public interface INameable : Ch.Elca.Iiop.Idl.IIdlEntity {
     
     /// <summary>
     /// Read-write. The getter and setter map to _get_Name and _set_Name, and both carry the value

@@ -1,4 +1,4 @@
-using Ch.Rennolix.Iiop.Idl;
+using Ch.Elca.Iiop.Idl;
 
 namespace CallaTia {
   #region Interface

@@ -1,4 +1,4 @@
-using Ch.Rennolix.Iiop.Idl;
+using Ch.Elca.Iiop.Idl;
 
 namespace CallaTia {
   #region Interface
@@ -8,7 +8,7 @@ namespace CallaTia {
   /// <summary>Interface mapping for IDL interface 'IUserSettingsManager'.</summary>
   [RepositoryIDAttribute("IDL:CallaTia/IUserSettingsManager:1.0")]
   [InterfaceTypeAttribute(IdlTypeInterface.normal_interface)]
-  public interface IUserSettingsManager : Ch.Rennolix.Iiop.Idl.IIdlEntity {
+  public interface IUserSettingsManager : Ch.Elca.Iiop.Idl.IIdlEntity {
     
     /// <summary>
     /// Takes no user argument. The settings returned belong to the current user.

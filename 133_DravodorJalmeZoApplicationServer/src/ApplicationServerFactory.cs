@@ -2,7 +2,7 @@ using System;
 using System.Reflection.Emit;
 using System.Runtime.CompilerServices;
 
-using Ch.Rennolix.Iiop;
+using Ch.Elca.Iiop;
 using DS;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl.UserSessionManagment;
 using Dravodor.JalmeZo.ApplicationServer.Events;

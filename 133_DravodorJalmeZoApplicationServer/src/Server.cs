@@ -652,8 +652,8 @@ namespace Dravodor.JalmeZo.ApplicationServer
 
 				// корректировка кодировок wchar и char для CORBA
 				omg.org.CORBA.OrbServices.GetSingleton().OverrideDefaultCharSets(
-					Ch.Rennolix.Iiop.Services.CharSet.UTF8,
-					Ch.Rennolix.Iiop.Services.WCharSet.UTF16
+					Ch.Elca.Iiop.Services.CharSet.UTF8,
+					Ch.Elca.Iiop.Services.WCharSet.UTF16
 				);
 
 				// Passing false turns off the remoting security checks. Channels, including their

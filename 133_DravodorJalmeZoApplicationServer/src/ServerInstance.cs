@@ -139,7 +139,7 @@ namespace Dravodor.JalmeZo.ApplicationServer
 		{
 			_AdministrativeUser = AC.Schema.Objects.AdministratorUserOID;
 
-			Ch.Rennolix.Iiop.Idl.MappingConfiguration.Instance.UseBoxedInAny = false;
+			Ch.Elca.Iiop.Idl.MappingConfiguration.Instance.UseBoxedInAny = false;
 		}
 
 		private ServerInstance()
@@ -996,7 +996,7 @@ namespace Dravodor.JalmeZo.ApplicationServer
 						if (urls == null || urls.Length < 1)
 							continue;
 						string url = urls[0];
-						if(channel is Ch.Rennolix.Iiop.IiopChannelSSL)
+						if(channel is Ch.Elca.Iiop.IiopChannelSSL)
 						{
 							// transfer to url-format, according to omg specification
 							if(url.StartsWith("iiop://")) url = url.Replace("iiop://", "iiop-ssl://");

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Ch.Rennolix.Iiop.Idl;
+using Ch.Elca.Iiop.Idl;
 using BL = Dravodor.JalmeZo.BusinessLogic.BusinessLogic2;
 using ACL = Dravodor.JalmeZo.ApplicationServer.AccessControl;
 using ACLRoles = Dravodor.JalmeZo.ApplicationServer.AccessControl.Roles;

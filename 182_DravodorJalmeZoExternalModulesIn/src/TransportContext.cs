@@ -1,6 +1,6 @@
 using System;
 using DS;
-using Ch.Rennolix.Iiop.Idl;     // RemoteException
+using Ch.Elca.Iiop.Idl;     // RemoteException
 using Dravodor.JalmeZo.ApplicationServer.Connection;
 using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.Messaging;

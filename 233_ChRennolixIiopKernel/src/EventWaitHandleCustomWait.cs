@@ -1,6 +1,6 @@
 using System.Threading;
 
-namespace Ch.Rennolix.Iiop.Kernel {
+namespace Ch.Elca.Iiop.Kernel {
     /// <summary>
     /// Adds nothing to EventWaitHandle; the base class does all signalling and waiting.
     /// </summary>

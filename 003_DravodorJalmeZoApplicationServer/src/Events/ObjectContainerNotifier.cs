@@ -35,7 +35,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Events
         /// <summary>
         /// based on IContainerTableEvents
         /// </summary>
-        private class NotifiedAdvisers : DS.IContainerTableEvents, Ch.Rennolix.Iiop.Idl.IIdlEntity
+        private class NotifiedAdvisers : DS.IContainerTableEvents, Ch.Elca.Iiop.Idl.IIdlEntity
         {
             /// <summary>
             /// Adding the same subscriber twice keeps one entry, because the key is overwritten.

@@ -8,7 +8,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.IO
 	/// Base for streams that can be passed over .NET Remoting and IIOP; adds bulk transfer,
 	/// reference counting, lease lifetime and ping on top of Stream.
 	/// </summary>
-	public abstract class StreamEx : Stream, IStreamIterator, XInterface, IPingable, Ch.Rennolix.Iiop.Idl.IIdlEntity
+	public abstract class StreamEx : Stream, IStreamIterator, XInterface, IPingable, Ch.Elca.Iiop.Idl.IIdlEntity
 	{
 
         public abstract float Progress { get; }

@@ -1,7 +1,7 @@
 namespace Dravodor.JalmeZo.ApplicationServer.Implementation
 {
     using System;
-    using Ch.Rennolix.Iiop.Idl;
+    using Ch.Elca.Iiop.Idl;
     using FD;
     using Thread = System.Threading.Thread;
 

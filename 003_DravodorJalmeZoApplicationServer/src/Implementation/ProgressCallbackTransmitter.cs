@@ -2,7 +2,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Implementation
 {
 	using System;
     using DS;
-    using Ch.Rennolix.Iiop.Idl;
+    using Ch.Elca.Iiop.Idl;
 
 	/// <summary>
 	/// Forwards progress to a receiver, dropping small position changes and repeated descriptions.

@@ -2,7 +2,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Implementation
 {
     using System;
     using System.Threading;
-    using Ch.Rennolix.Iiop.Idl;
+    using Ch.Elca.Iiop.Idl;
     using FD;
     using Marshal = System.Runtime.InteropServices.Marshal;
     using RemotingServices = System.Runtime.Remoting.RemotingServices;

@@ -149,7 +149,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging
 		/// Depending on a transport system works message can be send not immedietly,
 		/// but when process is appeared
 		/// </remarks>
-		[Ch.Rennolix.Iiop.Idl.FirstOverloadSignature]
+		[Ch.Elca.Iiop.Idl.FirstOverloadSignature]
 		void SubmitMessage(DS.OID messageOID);
 
 		/// <summary>
@@ -311,7 +311,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging
 		/// <param name="categoryOID">OID of the category</param>
 		/// <param name="folderOID">OID of a folder or NullOID if no folder is set for specified category</param>
 		/// <param name="superCategoryOID">An OID of the nearest super category for this category.</param>
-		[Ch.Rennolix.Iiop.Idl.FirstOverloadSignature]
+		[Ch.Elca.Iiop.Idl.FirstOverloadSignature]
 		void GetReceiveFolder(DS.OID categoryOID, out DS.OID folderOID, out DS.OID superCategoryOID);
 
 		/// <summary>

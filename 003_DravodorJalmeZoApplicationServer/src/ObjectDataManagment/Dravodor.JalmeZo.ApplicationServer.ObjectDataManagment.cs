@@ -1,7 +1,7 @@
 namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment
 {
 	  using System;
-	  using Ch.Rennolix.Iiop.Idl;
+	  using Ch.Elca.Iiop.Idl;
 	  using org.omg.CORBA;
 
 	  

@@ -363,7 +363,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment
 		/// <returns>
 		/// Newly created objects OIDs array. Might be empty OIDs.
 		/// </returns> 
-		[Ch.Rennolix.Iiop.Idl.FirstOverloadSignature]
+		[Ch.Elca.Iiop.Idl.FirstOverloadSignature]
 		DS.OID[][] CopyObjects(DS.OID[][] sourceObjectsOIDs,
 			DS.OID[] destinationParentObjectsOIDs, DS.TPropertyTag[] destinationContainerTags,
 			params DS.TPropertyTag[] propertiesTagsToExclude);
@@ -591,7 +591,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment
 		/// containerPropertyTags[i][j]. IDL has no overloading, so keep FirstOverloadSignature on
 		/// this overload when overloads change.
 		/// </summary>
-		[Ch.Rennolix.Iiop.Idl.FirstOverloadSignature]
+		[Ch.Elca.Iiop.Idl.FirstOverloadSignature]
 		ObjectModificationResult2[] AddChildren(DS.OID[] objectOIDs,
 			DS.TPropertyTag[][] containerPropertyTags, DS.OID[][][] objectOIDsToAdd);
 
@@ -599,7 +599,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment
 		/// Indexed like AddChildren: objectOIDsToRemove[i][j] leaves objectOIDs[i] under
 		/// containerPropertyTags[i][j].
 		/// </summary>
-		[Ch.Rennolix.Iiop.Idl.FirstOverloadSignature]
+		[Ch.Elca.Iiop.Idl.FirstOverloadSignature]
 		ObjectModificationResult2[] RemoveChildren(DS.OID[] objectOIDs, DS.TPropertyTag[][] containerPropertyTags,
 			DS.OID[][][] objectOIDsToRemove);
 
@@ -620,7 +620,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment
 		/// under sourceContainerTags[i] to destinationParentObjects[i] under
 		/// destinationContainerTags[i].
 		/// </summary>
-		[Ch.Rennolix.Iiop.Idl.FirstOverloadSignature]
+		[Ch.Elca.Iiop.Idl.FirstOverloadSignature]
 		ObjectModificationResult[] MoveChildren(DS.OID[] sourceParentObjects,
 			DS.TPropertyTag[] sourceContainerTags, DS.OID[] destinationParentObjects,
 			DS.TPropertyTag[] destinationContainerTags, DS.OID[][] objectsToMoveArray);

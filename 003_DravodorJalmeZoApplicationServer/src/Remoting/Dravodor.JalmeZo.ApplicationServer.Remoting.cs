@@ -1,7 +1,7 @@
 namespace Dravodor.JalmeZo.ApplicationServer.Remoting
 {
 	  using System;
-	  using Ch.Rennolix.Iiop.Idl;
+	  using Ch.Elca.Iiop.Idl;
 
 	  
 	  /// <summary> HelperInterface: IRemotingManager </summary>
@@ -38,7 +38,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Remoting
 namespace Dravodor.JalmeZo.ApplicationServer.Remoting.ChannelsConfigurationReaders
 {
 	  using System;
-	  using Ch.Rennolix.Iiop.Idl;
+	  using Ch.Elca.Iiop.Idl;
 
 	  /// <summary> HelperInterface: IConfigurationReader </summary>
 	  public interface IConfigurationReader {  

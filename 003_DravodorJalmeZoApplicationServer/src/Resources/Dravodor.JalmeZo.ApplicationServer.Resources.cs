@@ -1,6 +1,6 @@
 namespace Dravodor.JalmeZo.ApplicationServer.Resources
 {
-	  using Ch.Rennolix.Iiop.Idl;
+	  using Ch.Elca.Iiop.Idl;
 
 	  
 	  /// <summary> HelperInterface: IResourceManager </summary>

@@ -1,7 +1,7 @@
 namespace Dravodor.JalmeZo.ApplicationServer.Scripting
 {
 	  using System.Collections;
-	  using Ch.Rennolix.Iiop.Idl;
+	  using Ch.Elca.Iiop.Idl;
 	  using FD;
 
 	  
@@ -46,7 +46,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Scripting
 
 namespace Dravodor.JalmeZo.ApplicationServer.Scripting.ServerSide
 {
-	  using Ch.Rennolix.Iiop.Idl;
+	  using Ch.Elca.Iiop.Idl;
 	  using FD;
 	  using DS;
 

@@ -1,6 +1,6 @@
 namespace Dravodor.JalmeZo.ApplicationServer.ServerSettings
 {
-	  using Ch.Rennolix.Iiop.Idl;
+	  using Ch.Elca.Iiop.Idl;
 	  using FD;
 
 	  

@@ -1,7 +1,7 @@
 namespace Dravodor.JalmeZo.ApplicationServer.UserSettings
 {
 	  using System;
-	  using Ch.Rennolix.Iiop.Idl;
+	  using Ch.Elca.Iiop.Idl;
 
 	  
 	  /// <summary> HelperInterface: IUserSettings </summary>

@@ -1,6 +1,6 @@
 using System;
 using FDI = Dravodor.JalmeZo.ApplicationServer.AccessControl.Authentication;
-using Ch.Rennolix.Iiop.Idl;
+using Ch.Elca.Iiop.Idl;
 using Dravodor.JalmeZo.ApplicationServer.Utilities;
 using DS;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema;

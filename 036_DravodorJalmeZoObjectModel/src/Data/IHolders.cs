@@ -150,7 +150,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data {
     /// </summary>
     public interface IObjectHolder : IFetchedAttributes, ISessionHolder
                                    , DS.ITransactiveEntity, FD.XInterface, FD.IPingable
-                                   , Ch.Rennolix.Iiop.Idl.IIdlEntity
+                                   , Ch.Elca.Iiop.Idl.IIdlEntity
                                    , IDisposable
       {
         /// <summary>

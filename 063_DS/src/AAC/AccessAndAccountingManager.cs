@@ -6,19 +6,19 @@ namespace AAC {
     /// Remote group object; every member is a call to the server, so each access may fail with a
     /// communication error.
     /// </summary>
-    [global::Ch.Rennolix.Iiop.Idl.RepositoryIDAttribute("IDL:AAC/IGroup:1.0")]
-    [global::Ch.Rennolix.Iiop.Idl.InterfaceTypeAttribute(global::Ch.Rennolix.Iiop.Idl.IdlTypeInterface.ConcreteInterface)]
-    public interface IGroup : global::DS.IStorable, global::FD.XInterface, global::Ch.Rennolix.Iiop.Idl.IIdlEntity {
+    [global::Ch.Elca.Iiop.Idl.RepositoryIDAttribute("IDL:AAC/IGroup:1.0")]
+    [global::Ch.Elca.Iiop.Idl.InterfaceTypeAttribute(global::Ch.Elca.Iiop.Idl.IdlTypeInterface.ConcreteInterface)]
+    public interface IGroup : global::DS.IStorable, global::FD.XInterface, global::Ch.Elca.Iiop.Idl.IIdlEntity {
         
         /// <summary>
         /// Read-only here; membership changes only through AddParticipatingUser and
         /// RemoveParticipatingUser.
         /// </summary>
-        [global::Ch.Rennolix.Iiop.Idl.IdlSequenceAttribute(0)]
-        [global::Ch.Rennolix.Iiop.Idl.FromIdlNameAttribute("ParticipatingUserOIDs")]
+        [global::Ch.Elca.Iiop.Idl.IdlSequenceAttribute(0)]
+        [global::Ch.Elca.Iiop.Idl.FromIdlNameAttribute("ParticipatingUserOIDs")]
         global::DS.OID[] ParticipatingUserOIDs {
-            [global::Ch.Rennolix.Iiop.Idl.FromIdlNameAttribute("_get_ParticipatingUserOIDs")]
-            [return: global::Ch.Rennolix.Iiop.Idl.IdlSequenceAttribute(0)]
+            [global::Ch.Elca.Iiop.Idl.FromIdlNameAttribute("_get_ParticipatingUserOIDs")]
+            [return: global::Ch.Elca.Iiop.Idl.IdlSequenceAttribute(0)]
             get;
         }
 
@@ -26,26 +26,26 @@ namespace AAC {
         /// The same membership as ParticipatingUserOIDs, given as logins; the two are separate
         /// remote reads, so their lengths or order can differ if membership changes in between.
         /// </summary>
-        [global::Ch.Rennolix.Iiop.Idl.IdlSequenceAttribute(0)]
-        [global::Ch.Rennolix.Iiop.Idl.StringValueAttribute()]
-        [global::Ch.Rennolix.Iiop.Idl.FromIdlNameAttribute("ParticipatingUserLogins")]
-        [global::Ch.Rennolix.Iiop.Idl.WideCharAttribute(true)]
+        [global::Ch.Elca.Iiop.Idl.IdlSequenceAttribute(0)]
+        [global::Ch.Elca.Iiop.Idl.StringValueAttribute()]
+        [global::Ch.Elca.Iiop.Idl.FromIdlNameAttribute("ParticipatingUserLogins")]
+        [global::Ch.Elca.Iiop.Idl.WideCharAttribute(true)]
         string[] ParticipatingUserLogins {
-            [global::Ch.Rennolix.Iiop.Idl.FromIdlNameAttribute("_get_ParticipatingUserLogins")]
-            [return: global::Ch.Rennolix.Iiop.Idl.IdlSequenceAttribute(0)]
-            [return: global::Ch.Rennolix.Iiop.Idl.StringValueAttribute()]
-            [return: global::Ch.Rennolix.Iiop.Idl.WideCharAttribute(true)]
+            [global::Ch.Elca.Iiop.Idl.FromIdlNameAttribute("_get_ParticipatingUserLogins")]
+            [return: global::Ch.Elca.Iiop.Idl.IdlSequenceAttribute(0)]
+            [return: global::Ch.Elca.Iiop.Idl.StringValueAttribute()]
+            [return: global::Ch.Elca.Iiop.Idl.WideCharAttribute(true)]
             get;
         }
 
         /// <summary>
         /// Read-only; nested groups change only through AddChildGroup and RemoveChildGroup.
         /// </summary>
-        [global::Ch.Rennolix.Iiop.Idl.IdlSequenceAttribute(0)]
-        [global::Ch.Rennolix.Iiop.Idl.FromIdlNameAttribute("ChildGroupOIDs")]
+        [global::Ch.Elca.Iiop.Idl.IdlSequenceAttribute(0)]
+        [global::Ch.Elca.Iiop.Idl.FromIdlNameAttribute("ChildGroupOIDs")]
         global::DS.OID[] ChildGroupOIDs {
-            [global::Ch.Rennolix.Iiop.Idl.FromIdlNameAttribute("_get_ChildGroupOIDs")]
-            [return: global::Ch.Rennolix.Iiop.Idl.IdlSequenceAttribute(0)]
+            [global::Ch.Elca.Iiop.Idl.FromIdlNameAttribute("_get_ChildGroupOIDs")]
+            [return: global::Ch.Elca.Iiop.Idl.IdlSequenceAttribute(0)]
             get;
         }
 
@@ -53,46 +53,46 @@ namespace AAC {
         /// Separate remote read from ChildGroupOIDs, so pairing the two by index assumes no change
         /// happened between the calls.
         /// </summary>
-        [global::Ch.Rennolix.Iiop.Idl.IdlSequenceAttribute(0)]
-        [global::Ch.Rennolix.Iiop.Idl.StringValueAttribute()]
-        [global::Ch.Rennolix.Iiop.Idl.FromIdlNameAttribute("ChildGroupNames")]
-        [global::Ch.Rennolix.Iiop.Idl.WideCharAttribute(true)]
+        [global::Ch.Elca.Iiop.Idl.IdlSequenceAttribute(0)]
+        [global::Ch.Elca.Iiop.Idl.StringValueAttribute()]
+        [global::Ch.Elca.Iiop.Idl.FromIdlNameAttribute("ChildGroupNames")]
+        [global::Ch.Elca.Iiop.Idl.WideCharAttribute(true)]
         string[] ChildGroupNames {
-            [global::Ch.Rennolix.Iiop.Idl.FromIdlNameAttribute("_get_ChildGroupNames")]
-            [return: global::Ch.Rennolix.Iiop.Idl.IdlSequenceAttribute(0)]
-            [return: global::Ch.Rennolix.Iiop.Idl.StringValueAttribute()]
-            [return: global::Ch.Rennolix.Iiop.Idl.WideCharAttribute(true)]
+            [global::Ch.Elca.Iiop.Idl.FromIdlNameAttribute("_get_ChildGroupNames")]
+            [return: global::Ch.Elca.Iiop.Idl.IdlSequenceAttribute(0)]
+            [return: global::Ch.Elca.Iiop.Idl.StringValueAttribute()]
+            [return: global::Ch.Elca.Iiop.Idl.WideCharAttribute(true)]
             get;
         }
 
         /// <summary>
         /// Settable, unlike the member lists, through the _set_Name operation.
         /// </summary>
-        [global::Ch.Rennolix.Iiop.Idl.StringValueAttribute()]
-        [global::Ch.Rennolix.Iiop.Idl.FromIdlNameAttribute("Name")]
-        [global::Ch.Rennolix.Iiop.Idl.WideCharAttribute(true)]
+        [global::Ch.Elca.Iiop.Idl.StringValueAttribute()]
+        [global::Ch.Elca.Iiop.Idl.FromIdlNameAttribute("Name")]
+        [global::Ch.Elca.Iiop.Idl.WideCharAttribute(true)]
         string Name {
-            [global::Ch.Rennolix.Iiop.Idl.FromIdlNameAttribute("_get_Name")]
-            [return: global::Ch.Rennolix.Iiop.Idl.StringValueAttribute()]
-            [return: global::Ch.Rennolix.Iiop.Idl.WideCharAttribute(true)]
+            [global::Ch.Elca.Iiop.Idl.FromIdlNameAttribute("_get_Name")]
+            [return: global::Ch.Elca.Iiop.Idl.StringValueAttribute()]
+            [return: global::Ch.Elca.Iiop.Idl.WideCharAttribute(true)]
             get;
-            [global::Ch.Rennolix.Iiop.Idl.FromIdlNameAttribute("_set_Name")]
-            [param: global::Ch.Rennolix.Iiop.Idl.StringValueAttribute()]
-            [param: global::Ch.Rennolix.Iiop.Idl.WideCharAttribute(true)]
+            [global::Ch.Elca.Iiop.Idl.FromIdlNameAttribute("_set_Name")]
+            [param: global::Ch.Elca.Iiop.Idl.StringValueAttribute()]
+            [param: global::Ch.Elca.Iiop.Idl.WideCharAttribute(true)]
             set;
         }
         
-        [global::Ch.Rennolix.Iiop.Idl.StringValueAttribute()]
-        [global::Ch.Rennolix.Iiop.Idl.FromIdlNameAttribute("Description")]
-        [global::Ch.Rennolix.Iiop.Idl.WideCharAttribute(true)]
+        [global::Ch.Elca.Iiop.Idl.StringValueAttribute()]
+        [global::Ch.Elca.Iiop.Idl.FromIdlNameAttribute("Description")]
+        [global::Ch.Elca.Iiop.Idl.WideCharAttribute(true)]
         string Description {
-            [global::Ch.Rennolix.Iiop.Idl.FromIdlNameAttribute("_get_Description")]
-            [return: global::Ch.Rennolix.Iiop.Idl.StringValueAttribute()]
-            [return: global::Ch.Rennolix.Iiop.Idl.WideCharAttribute(true)]
+            [global::Ch.Elca.Iiop.Idl.FromIdlNameAttribute("_get_Description")]
+            [return: global::Ch.Elca.Iiop.Idl.StringValueAttribute()]
+            [return: global::Ch.Elca.Iiop.Idl.WideCharAttribute(true)]
             get;
-            [global::Ch.Rennolix.Iiop.Idl.FromIdlNameAttribute("_set_Description")]
-            [param: global::Ch.Rennolix.Iiop.Idl.StringValueAttribute()]
-            [param: global::Ch.Rennolix.Iiop.Idl.WideCharAttribute(true)]
+            [global::Ch.Elca.Iiop.Idl.FromIdlNameAttribute("_set_Description")]
+            [param: global::Ch.Elca.Iiop.Idl.StringValueAttribute()]
+            [param: global::Ch.Elca.Iiop.Idl.WideCharAttribute(true)]
             set;
         }
 
@@ -100,19 +100,19 @@ namespace AAC {
         /// The IDL operation name is bound by the attribute, so renaming the C# method alone keeps
         /// the wire call working.
         /// </summary>
-        [global::Ch.Rennolix.Iiop.Idl.FromIdlNameAttribute("AddParticipatingUser")]
+        [global::Ch.Elca.Iiop.Idl.FromIdlNameAttribute("AddParticipatingUser")]
         void AddParticipatingUser(global::DS.OID OID);
 
-        [global::Ch.Rennolix.Iiop.Idl.FromIdlNameAttribute("RemoveParticipatingUser")]
+        [global::Ch.Elca.Iiop.Idl.FromIdlNameAttribute("RemoveParticipatingUser")]
         void RemoveParticipatingUser(global::DS.OID OID);
 
         /// <summary>
         /// Takes the OID of an existing group, as obtained from IGroupControl.
         /// </summary>
-        [global::Ch.Rennolix.Iiop.Idl.FromIdlNameAttribute("AddChildGroup")]
+        [global::Ch.Elca.Iiop.Idl.FromIdlNameAttribute("AddChildGroup")]
         void AddChildGroup(global::DS.OID OID);
 
-        [global::Ch.Rennolix.Iiop.Idl.FromIdlNameAttribute("RemoveChildGroup")]
+        [global::Ch.Elca.Iiop.Idl.FromIdlNameAttribute("RemoveChildGroup")]
         void RemoveChildGroup(global::DS.OID OID);
     }
 
@@ -123,34 +123,34 @@ namespace AAC {
     /// <summary>
     /// Entry point for creating, finding, opening and removing groups by name or OID.
     /// </summary>
-    [global::Ch.Rennolix.Iiop.Idl.RepositoryIDAttribute("IDL:AAC/IGroupControl:1.0")]
-    [global::Ch.Rennolix.Iiop.Idl.InterfaceTypeAttribute(global::Ch.Rennolix.Iiop.Idl.IdlTypeInterface.ConcreteInterface)]
-    public interface IGroupControl : global::Ch.Rennolix.Iiop.Idl.IIdlEntity {
+    [global::Ch.Elca.Iiop.Idl.RepositoryIDAttribute("IDL:AAC/IGroupControl:1.0")]
+    [global::Ch.Elca.Iiop.Idl.InterfaceTypeAttribute(global::Ch.Elca.Iiop.Idl.IdlTypeInterface.ConcreteInterface)]
+    public interface IGroupControl : global::Ch.Elca.Iiop.Idl.IIdlEntity {
         
         /// <summary>
         /// Returns a remote reference to the new group rather than its OID.
         /// </summary>
-        [global::Ch.Rennolix.Iiop.Idl.FromIdlNameAttribute("CreateGroup")]
-        global::AAC.IGroup CreateGroup([global::Ch.Rennolix.Iiop.Idl.StringValueAttribute()] [global::Ch.Rennolix.Iiop.Idl.WideCharAttribute(true)] string Name);
+        [global::Ch.Elca.Iiop.Idl.FromIdlNameAttribute("CreateGroup")]
+        global::AAC.IGroup CreateGroup([global::Ch.Elca.Iiop.Idl.StringValueAttribute()] [global::Ch.Elca.Iiop.Idl.WideCharAttribute(true)] string Name);
 
         /// <summary>
         /// Converts a name to the OID that RemoveGroup and OpenGroup need.
         /// </summary>
-        [global::Ch.Rennolix.Iiop.Idl.FromIdlNameAttribute("GroupNameToOID")]
-        global::DS.OID GroupNameToOID([global::Ch.Rennolix.Iiop.Idl.StringValueAttribute()] [global::Ch.Rennolix.Iiop.Idl.WideCharAttribute(true)] string Name);
+        [global::Ch.Elca.Iiop.Idl.FromIdlNameAttribute("GroupNameToOID")]
+        global::DS.OID GroupNameToOID([global::Ch.Elca.Iiop.Idl.StringValueAttribute()] [global::Ch.Elca.Iiop.Idl.WideCharAttribute(true)] string Name);
 
-        [global::Ch.Rennolix.Iiop.Idl.FromIdlNameAttribute("RemoveGroup")]
+        [global::Ch.Elca.Iiop.Idl.FromIdlNameAttribute("RemoveGroup")]
         void RemoveGroup(global::DS.OID OID);
 
         /// <summary>
         /// Unbounded sequence; each get is a fresh remote call, so cache the result instead of
         /// reading it inside a loop.
         /// </summary>
-        [global::Ch.Rennolix.Iiop.Idl.IdlSequenceAttribute(0)]
-        [global::Ch.Rennolix.Iiop.Idl.FromIdlNameAttribute("GroupOIDs")]
+        [global::Ch.Elca.Iiop.Idl.IdlSequenceAttribute(0)]
+        [global::Ch.Elca.Iiop.Idl.FromIdlNameAttribute("GroupOIDs")]
         global::DS.OID[] GroupOIDs {
-            [global::Ch.Rennolix.Iiop.Idl.FromIdlNameAttribute("_get_GroupOIDs")]
-            [return: global::Ch.Rennolix.Iiop.Idl.IdlSequenceAttribute(0)]
+            [global::Ch.Elca.Iiop.Idl.FromIdlNameAttribute("_get_GroupOIDs")]
+            [return: global::Ch.Elca.Iiop.Idl.IdlSequenceAttribute(0)]
             get;
         }
         
@@ -158,19 +158,19 @@ namespace AAC {
         /// Fetched separately from GroupOIDs; pairing the two arrays by index is only sound if
         /// nothing changed between the calls.
         /// </summary>
-        [global::Ch.Rennolix.Iiop.Idl.IdlSequenceAttribute(0)]
-        [global::Ch.Rennolix.Iiop.Idl.StringValueAttribute()]
-        [global::Ch.Rennolix.Iiop.Idl.FromIdlNameAttribute("GroupNames")]
-        [global::Ch.Rennolix.Iiop.Idl.WideCharAttribute(true)]
+        [global::Ch.Elca.Iiop.Idl.IdlSequenceAttribute(0)]
+        [global::Ch.Elca.Iiop.Idl.StringValueAttribute()]
+        [global::Ch.Elca.Iiop.Idl.FromIdlNameAttribute("GroupNames")]
+        [global::Ch.Elca.Iiop.Idl.WideCharAttribute(true)]
         string[] GroupNames {
-            [global::Ch.Rennolix.Iiop.Idl.FromIdlNameAttribute("_get_GroupNames")]
-            [return: global::Ch.Rennolix.Iiop.Idl.IdlSequenceAttribute(0)]
-            [return: global::Ch.Rennolix.Iiop.Idl.StringValueAttribute()]
-            [return: global::Ch.Rennolix.Iiop.Idl.WideCharAttribute(true)]
+            [global::Ch.Elca.Iiop.Idl.FromIdlNameAttribute("_get_GroupNames")]
+            [return: global::Ch.Elca.Iiop.Idl.IdlSequenceAttribute(0)]
+            [return: global::Ch.Elca.Iiop.Idl.StringValueAttribute()]
+            [return: global::Ch.Elca.Iiop.Idl.WideCharAttribute(true)]
             get;
         }
 
-        [global::Ch.Rennolix.Iiop.Idl.FromIdlNameAttribute("OpenGroup")]
+        [global::Ch.Elca.Iiop.Idl.FromIdlNameAttribute("OpenGroup")]
         global::AAC.IGroup OpenGroup(global::DS.OID OID);
     }
 
@@ -181,21 +181,21 @@ namespace AAC {
     /// <summary>
     /// Remote user object; it is also a domain entry, so DomainName comes from IDomainEntry.
     /// </summary>
-    [global::Ch.Rennolix.Iiop.Idl.RepositoryIDAttribute("IDL:AAC/IUser:1.0")]
-    [global::Ch.Rennolix.Iiop.Idl.InterfaceTypeAttribute(global::Ch.Rennolix.Iiop.Idl.IdlTypeInterface.ConcreteInterface)]
-    public interface IUser : global::DS.IStorable, global::AAC.IDomainEntry, global::FD.XInterface, global::Ch.Rennolix.Iiop.Idl.IIdlEntity {
+    [global::Ch.Elca.Iiop.Idl.RepositoryIDAttribute("IDL:AAC/IUser:1.0")]
+    [global::Ch.Elca.Iiop.Idl.InterfaceTypeAttribute(global::Ch.Elca.Iiop.Idl.IdlTypeInterface.ConcreteInterface)]
+    public interface IUser : global::DS.IStorable, global::AAC.IDomainEntry, global::FD.XInterface, global::Ch.Elca.Iiop.Idl.IIdlEntity {
 
-        [global::Ch.Rennolix.Iiop.Idl.StringValueAttribute()]
-        [global::Ch.Rennolix.Iiop.Idl.FromIdlNameAttribute("Name")]
-        [global::Ch.Rennolix.Iiop.Idl.WideCharAttribute(true)]
+        [global::Ch.Elca.Iiop.Idl.StringValueAttribute()]
+        [global::Ch.Elca.Iiop.Idl.FromIdlNameAttribute("Name")]
+        [global::Ch.Elca.Iiop.Idl.WideCharAttribute(true)]
         string Name {
-            [global::Ch.Rennolix.Iiop.Idl.FromIdlNameAttribute("_get_Name")]
-            [return: global::Ch.Rennolix.Iiop.Idl.StringValueAttribute()]
-            [return: global::Ch.Rennolix.Iiop.Idl.WideCharAttribute(true)]
+            [global::Ch.Elca.Iiop.Idl.FromIdlNameAttribute("_get_Name")]
+            [return: global::Ch.Elca.Iiop.Idl.StringValueAttribute()]
+            [return: global::Ch.Elca.Iiop.Idl.WideCharAttribute(true)]
             get;
-            [global::Ch.Rennolix.Iiop.Idl.FromIdlNameAttribute("_set_Name")]
-            [param: global::Ch.Rennolix.Iiop.Idl.StringValueAttribute()]
-            [param: global::Ch.Rennolix.Iiop.Idl.WideCharAttribute(true)]
+            [global::Ch.Elca.Iiop.Idl.FromIdlNameAttribute("_set_Name")]
+            [param: global::Ch.Elca.Iiop.Idl.StringValueAttribute()]
+            [param: global::Ch.Elca.Iiop.Idl.WideCharAttribute(true)]
             set;
         }
 
@@ -203,77 +203,77 @@ namespace AAC {
         /// Settable login; callers that cached an OID from UserLoginToOID keep a valid OID after a
         /// rename, but the old login no longer resolves.
         /// </summary>
-        [global::Ch.Rennolix.Iiop.Idl.StringValueAttribute()]
-        [global::Ch.Rennolix.Iiop.Idl.FromIdlNameAttribute("Login")]
-        [global::Ch.Rennolix.Iiop.Idl.WideCharAttribute(true)]
+        [global::Ch.Elca.Iiop.Idl.StringValueAttribute()]
+        [global::Ch.Elca.Iiop.Idl.FromIdlNameAttribute("Login")]
+        [global::Ch.Elca.Iiop.Idl.WideCharAttribute(true)]
         string Login {
-            [global::Ch.Rennolix.Iiop.Idl.FromIdlNameAttribute("_get_Login")]
-            [return: global::Ch.Rennolix.Iiop.Idl.StringValueAttribute()]
-            [return: global::Ch.Rennolix.Iiop.Idl.WideCharAttribute(true)]
+            [global::Ch.Elca.Iiop.Idl.FromIdlNameAttribute("_get_Login")]
+            [return: global::Ch.Elca.Iiop.Idl.StringValueAttribute()]
+            [return: global::Ch.Elca.Iiop.Idl.WideCharAttribute(true)]
             get;
-            [global::Ch.Rennolix.Iiop.Idl.FromIdlNameAttribute("_set_Login")]
-            [param: global::Ch.Rennolix.Iiop.Idl.StringValueAttribute()]
-            [param: global::Ch.Rennolix.Iiop.Idl.WideCharAttribute(true)]
+            [global::Ch.Elca.Iiop.Idl.FromIdlNameAttribute("_set_Login")]
+            [param: global::Ch.Elca.Iiop.Idl.StringValueAttribute()]
+            [param: global::Ch.Elca.Iiop.Idl.WideCharAttribute(true)]
             set;
         }
         
-        [global::Ch.Rennolix.Iiop.Idl.StringValueAttribute()]
-        [global::Ch.Rennolix.Iiop.Idl.FromIdlNameAttribute("Description")]
-        [global::Ch.Rennolix.Iiop.Idl.WideCharAttribute(true)]
+        [global::Ch.Elca.Iiop.Idl.StringValueAttribute()]
+        [global::Ch.Elca.Iiop.Idl.FromIdlNameAttribute("Description")]
+        [global::Ch.Elca.Iiop.Idl.WideCharAttribute(true)]
         string Description {
-            [global::Ch.Rennolix.Iiop.Idl.FromIdlNameAttribute("_get_Description")]
-            [return: global::Ch.Rennolix.Iiop.Idl.StringValueAttribute()]
-            [return: global::Ch.Rennolix.Iiop.Idl.WideCharAttribute(true)]
+            [global::Ch.Elca.Iiop.Idl.FromIdlNameAttribute("_get_Description")]
+            [return: global::Ch.Elca.Iiop.Idl.StringValueAttribute()]
+            [return: global::Ch.Elca.Iiop.Idl.WideCharAttribute(true)]
             get;
-            [global::Ch.Rennolix.Iiop.Idl.FromIdlNameAttribute("_set_Description")]
-            [param: global::Ch.Rennolix.Iiop.Idl.StringValueAttribute()]
-            [param: global::Ch.Rennolix.Iiop.Idl.WideCharAttribute(true)]
+            [global::Ch.Elca.Iiop.Idl.FromIdlNameAttribute("_set_Description")]
+            [param: global::Ch.Elca.Iiop.Idl.StringValueAttribute()]
+            [param: global::Ch.Elca.Iiop.Idl.WideCharAttribute(true)]
             set;
         }
         
         /// <summary>
         /// Read-only flag; the hash itself is never exposed through this interface.
         /// </summary>
-        [global::Ch.Rennolix.Iiop.Idl.FromIdlNameAttribute("HasPassword")]
+        [global::Ch.Elca.Iiop.Idl.FromIdlNameAttribute("HasPassword")]
         bool HasPassword {
-            [global::Ch.Rennolix.Iiop.Idl.FromIdlNameAttribute("_get_HasPassword")]
+            [global::Ch.Elca.Iiop.Idl.FromIdlNameAttribute("_get_HasPassword")]
             get;
         }
 
         /// <summary>
         /// Takes a hash, not a plain password, and unlike ChangePassword does not need the old one.
         /// </summary>
-        [global::Ch.Rennolix.Iiop.Idl.FromIdlNameAttribute("SetPassword")]
-        void SetPassword([global::Ch.Rennolix.Iiop.Idl.StringValueAttribute()] [global::Ch.Rennolix.Iiop.Idl.WideCharAttribute(true)] string NewPasswordHash);
+        [global::Ch.Elca.Iiop.Idl.FromIdlNameAttribute("SetPassword")]
+        void SetPassword([global::Ch.Elca.Iiop.Idl.StringValueAttribute()] [global::Ch.Elca.Iiop.Idl.WideCharAttribute(true)] string NewPasswordHash);
 
         /// <summary>
         /// The only member here that declares a user exception, so a wrong old hash arrives as
         /// InvalidLoginOrPassword rather than a generic system exception.
         /// </summary>
-        [global::Ch.Rennolix.Iiop.Idl.ThrowsIdlExceptionAttribute(typeof(global::AAC.IUser_package.InvalidLoginOrPassword))]
-        [global::Ch.Rennolix.Iiop.Idl.FromIdlNameAttribute("ChangePassword")]
-        void ChangePassword([global::Ch.Rennolix.Iiop.Idl.StringValueAttribute()] [global::Ch.Rennolix.Iiop.Idl.WideCharAttribute(true)] string OldPasswordHash, [global::Ch.Rennolix.Iiop.Idl.StringValueAttribute()] [global::Ch.Rennolix.Iiop.Idl.WideCharAttribute(true)] string NewPasswordHash);
+        [global::Ch.Elca.Iiop.Idl.ThrowsIdlExceptionAttribute(typeof(global::AAC.IUser_package.InvalidLoginOrPassword))]
+        [global::Ch.Elca.Iiop.Idl.FromIdlNameAttribute("ChangePassword")]
+        void ChangePassword([global::Ch.Elca.Iiop.Idl.StringValueAttribute()] [global::Ch.Elca.Iiop.Idl.WideCharAttribute(true)] string OldPasswordHash, [global::Ch.Elca.Iiop.Idl.StringValueAttribute()] [global::Ch.Elca.Iiop.Idl.WideCharAttribute(true)] string NewPasswordHash);
         
         /// <summary>
         /// Group membership seen from the user side; read separately from ParticipatingGroupOIDs.
         /// </summary>
-        [global::Ch.Rennolix.Iiop.Idl.IdlSequenceAttribute(0)]
-        [global::Ch.Rennolix.Iiop.Idl.StringValueAttribute()]
-        [global::Ch.Rennolix.Iiop.Idl.FromIdlNameAttribute("ParticipatingGroupNames")]
-        [global::Ch.Rennolix.Iiop.Idl.WideCharAttribute(true)]
+        [global::Ch.Elca.Iiop.Idl.IdlSequenceAttribute(0)]
+        [global::Ch.Elca.Iiop.Idl.StringValueAttribute()]
+        [global::Ch.Elca.Iiop.Idl.FromIdlNameAttribute("ParticipatingGroupNames")]
+        [global::Ch.Elca.Iiop.Idl.WideCharAttribute(true)]
         string[] ParticipatingGroupNames {
-            [global::Ch.Rennolix.Iiop.Idl.FromIdlNameAttribute("_get_ParticipatingGroupNames")]
-            [return: global::Ch.Rennolix.Iiop.Idl.IdlSequenceAttribute(0)]
-            [return: global::Ch.Rennolix.Iiop.Idl.StringValueAttribute()]
-            [return: global::Ch.Rennolix.Iiop.Idl.WideCharAttribute(true)]
+            [global::Ch.Elca.Iiop.Idl.FromIdlNameAttribute("_get_ParticipatingGroupNames")]
+            [return: global::Ch.Elca.Iiop.Idl.IdlSequenceAttribute(0)]
+            [return: global::Ch.Elca.Iiop.Idl.StringValueAttribute()]
+            [return: global::Ch.Elca.Iiop.Idl.WideCharAttribute(true)]
             get;
         }
 
-        [global::Ch.Rennolix.Iiop.Idl.IdlSequenceAttribute(0)]
-        [global::Ch.Rennolix.Iiop.Idl.FromIdlNameAttribute("ParticipatingGroupOIDs")]
+        [global::Ch.Elca.Iiop.Idl.IdlSequenceAttribute(0)]
+        [global::Ch.Elca.Iiop.Idl.FromIdlNameAttribute("ParticipatingGroupOIDs")]
         global::DS.OID[] ParticipatingGroupOIDs {
-            [global::Ch.Rennolix.Iiop.Idl.FromIdlNameAttribute("_get_ParticipatingGroupOIDs")]
-            [return: global::Ch.Rennolix.Iiop.Idl.IdlSequenceAttribute(0)]
+            [global::Ch.Elca.Iiop.Idl.FromIdlNameAttribute("_get_ParticipatingGroupOIDs")]
+            [return: global::Ch.Elca.Iiop.Idl.IdlSequenceAttribute(0)]
             get;
         }
     }
@@ -285,54 +285,54 @@ namespace AAC {
     /// <summary>
     /// Entry point for creating, finding, opening and removing users.
     /// </summary>
-    [global::Ch.Rennolix.Iiop.Idl.RepositoryIDAttribute("IDL:AAC/IUserControl:1.0")]
-    [global::Ch.Rennolix.Iiop.Idl.InterfaceTypeAttribute(global::Ch.Rennolix.Iiop.Idl.IdlTypeInterface.ConcreteInterface)]
-    public interface IUserControl : global::Ch.Rennolix.Iiop.Idl.IIdlEntity {
+    [global::Ch.Elca.Iiop.Idl.RepositoryIDAttribute("IDL:AAC/IUserControl:1.0")]
+    [global::Ch.Elca.Iiop.Idl.InterfaceTypeAttribute(global::Ch.Elca.Iiop.Idl.IdlTypeInterface.ConcreteInterface)]
+    public interface IUserControl : global::Ch.Elca.Iiop.Idl.IIdlEntity {
 
         /// <summary>
         /// Takes the domain, login and a password hash; the result is a remote reference to the
         /// created user.
         /// </summary>
-        [global::Ch.Rennolix.Iiop.Idl.FromIdlNameAttribute("CreateUser")]
-        global::AAC.IUser CreateUser([global::Ch.Rennolix.Iiop.Idl.StringValueAttribute()] [global::Ch.Rennolix.Iiop.Idl.WideCharAttribute(true)] string DomainName, [global::Ch.Rennolix.Iiop.Idl.StringValueAttribute()] [global::Ch.Rennolix.Iiop.Idl.WideCharAttribute(true)] string Login, [global::Ch.Rennolix.Iiop.Idl.StringValueAttribute()] [global::Ch.Rennolix.Iiop.Idl.WideCharAttribute(true)] string HashPassword);
+        [global::Ch.Elca.Iiop.Idl.FromIdlNameAttribute("CreateUser")]
+        global::AAC.IUser CreateUser([global::Ch.Elca.Iiop.Idl.StringValueAttribute()] [global::Ch.Elca.Iiop.Idl.WideCharAttribute(true)] string DomainName, [global::Ch.Elca.Iiop.Idl.StringValueAttribute()] [global::Ch.Elca.Iiop.Idl.WideCharAttribute(true)] string Login, [global::Ch.Elca.Iiop.Idl.StringValueAttribute()] [global::Ch.Elca.Iiop.Idl.WideCharAttribute(true)] string HashPassword);
 
         /// <summary>
         /// Resolves a login to the OID needed by RemoveUser and OpenUser.
         /// </summary>
-        [global::Ch.Rennolix.Iiop.Idl.FromIdlNameAttribute("UserLoginToOID")]
-        global::DS.OID UserLoginToOID([global::Ch.Rennolix.Iiop.Idl.StringValueAttribute()] [global::Ch.Rennolix.Iiop.Idl.WideCharAttribute(true)] string Login);
+        [global::Ch.Elca.Iiop.Idl.FromIdlNameAttribute("UserLoginToOID")]
+        global::DS.OID UserLoginToOID([global::Ch.Elca.Iiop.Idl.StringValueAttribute()] [global::Ch.Elca.Iiop.Idl.WideCharAttribute(true)] string Login);
         
-        [global::Ch.Rennolix.Iiop.Idl.FromIdlNameAttribute("RemoveUser")]
+        [global::Ch.Elca.Iiop.Idl.FromIdlNameAttribute("RemoveUser")]
         void RemoveUser(global::DS.OID OID);
         
         /// <summary>
         /// Each read is a remote call returning a fresh array, so cache it rather than indexing the
         /// property repeatedly.
         /// </summary>
-        [global::Ch.Rennolix.Iiop.Idl.IdlSequenceAttribute(0)]
-        [global::Ch.Rennolix.Iiop.Idl.StringValueAttribute()]
-        [global::Ch.Rennolix.Iiop.Idl.FromIdlNameAttribute("UserLogins")]
-        [global::Ch.Rennolix.Iiop.Idl.WideCharAttribute(true)]
+        [global::Ch.Elca.Iiop.Idl.IdlSequenceAttribute(0)]
+        [global::Ch.Elca.Iiop.Idl.StringValueAttribute()]
+        [global::Ch.Elca.Iiop.Idl.FromIdlNameAttribute("UserLogins")]
+        [global::Ch.Elca.Iiop.Idl.WideCharAttribute(true)]
         string[] UserLogins {
-            [global::Ch.Rennolix.Iiop.Idl.FromIdlNameAttribute("_get_UserLogins")]
-            [return: global::Ch.Rennolix.Iiop.Idl.IdlSequenceAttribute(0)]
-            [return: global::Ch.Rennolix.Iiop.Idl.StringValueAttribute()]
-            [return: global::Ch.Rennolix.Iiop.Idl.WideCharAttribute(true)]
+            [global::Ch.Elca.Iiop.Idl.FromIdlNameAttribute("_get_UserLogins")]
+            [return: global::Ch.Elca.Iiop.Idl.IdlSequenceAttribute(0)]
+            [return: global::Ch.Elca.Iiop.Idl.StringValueAttribute()]
+            [return: global::Ch.Elca.Iiop.Idl.WideCharAttribute(true)]
             get;
         }
         
         /// <summary>
         /// Read separately from UserLogins; the two arrays are not guaranteed to line up by index.
         /// </summary>
-        [global::Ch.Rennolix.Iiop.Idl.IdlSequenceAttribute(0)]
-        [global::Ch.Rennolix.Iiop.Idl.FromIdlNameAttribute("UserOIDs")]
+        [global::Ch.Elca.Iiop.Idl.IdlSequenceAttribute(0)]
+        [global::Ch.Elca.Iiop.Idl.FromIdlNameAttribute("UserOIDs")]
         global::DS.OID[] UserOIDs {
-            [global::Ch.Rennolix.Iiop.Idl.FromIdlNameAttribute("_get_UserOIDs")]
-            [return: global::Ch.Rennolix.Iiop.Idl.IdlSequenceAttribute(0)]
+            [global::Ch.Elca.Iiop.Idl.FromIdlNameAttribute("_get_UserOIDs")]
+            [return: global::Ch.Elca.Iiop.Idl.IdlSequenceAttribute(0)]
             get;
         }
         
-        [global::Ch.Rennolix.Iiop.Idl.FromIdlNameAttribute("OpenUser")]
+        [global::Ch.Elca.Iiop.Idl.FromIdlNameAttribute("OpenUser")]
         global::AAC.IUser OpenUser(global::DS.OID OID);
     }
 
@@ -343,66 +343,66 @@ namespace AAC {
     /// <summary>
     /// Read-only view of one domain, obtained through IDomainControl.GetDomain.
     /// </summary>
-    [global::Ch.Rennolix.Iiop.Idl.RepositoryIDAttribute("IDL:AAC/IDomain:1.0")]
-    [global::Ch.Rennolix.Iiop.Idl.InterfaceTypeAttribute(global::Ch.Rennolix.Iiop.Idl.IdlTypeInterface.ConcreteInterface)]
-    public interface IDomain : global::FD.XInterface, global::Ch.Rennolix.Iiop.Idl.IIdlEntity {
+    [global::Ch.Elca.Iiop.Idl.RepositoryIDAttribute("IDL:AAC/IDomain:1.0")]
+    [global::Ch.Elca.Iiop.Idl.InterfaceTypeAttribute(global::Ch.Elca.Iiop.Idl.IdlTypeInterface.ConcreteInterface)]
+    public interface IDomain : global::FD.XInterface, global::Ch.Elca.Iiop.Idl.IIdlEntity {
         
         /// <summary>
         /// Get only; the domain cannot be renamed through this interface.
         /// </summary>
-        [global::Ch.Rennolix.Iiop.Idl.StringValueAttribute()]
-        [global::Ch.Rennolix.Iiop.Idl.FromIdlNameAttribute("Name")]
-        [global::Ch.Rennolix.Iiop.Idl.WideCharAttribute(true)]
+        [global::Ch.Elca.Iiop.Idl.StringValueAttribute()]
+        [global::Ch.Elca.Iiop.Idl.FromIdlNameAttribute("Name")]
+        [global::Ch.Elca.Iiop.Idl.WideCharAttribute(true)]
         string Name {
-            [global::Ch.Rennolix.Iiop.Idl.FromIdlNameAttribute("_get_Name")]
-            [return: global::Ch.Rennolix.Iiop.Idl.StringValueAttribute()]
-            [return: global::Ch.Rennolix.Iiop.Idl.WideCharAttribute(true)]
+            [global::Ch.Elca.Iiop.Idl.FromIdlNameAttribute("_get_Name")]
+            [return: global::Ch.Elca.Iiop.Idl.StringValueAttribute()]
+            [return: global::Ch.Elca.Iiop.Idl.WideCharAttribute(true)]
             get;
         }
 
-        [global::Ch.Rennolix.Iiop.Idl.IdlSequenceAttribute(0)]
-        [global::Ch.Rennolix.Iiop.Idl.StringValueAttribute()]
-        [global::Ch.Rennolix.Iiop.Idl.FromIdlNameAttribute("UserLogins")]
-        [global::Ch.Rennolix.Iiop.Idl.WideCharAttribute(true)]
+        [global::Ch.Elca.Iiop.Idl.IdlSequenceAttribute(0)]
+        [global::Ch.Elca.Iiop.Idl.StringValueAttribute()]
+        [global::Ch.Elca.Iiop.Idl.FromIdlNameAttribute("UserLogins")]
+        [global::Ch.Elca.Iiop.Idl.WideCharAttribute(true)]
         string[] UserLogins {
-            [global::Ch.Rennolix.Iiop.Idl.FromIdlNameAttribute("_get_UserLogins")]
-            [return: global::Ch.Rennolix.Iiop.Idl.IdlSequenceAttribute(0)]
-            [return: global::Ch.Rennolix.Iiop.Idl.StringValueAttribute()]
-            [return: global::Ch.Rennolix.Iiop.Idl.WideCharAttribute(true)]
+            [global::Ch.Elca.Iiop.Idl.FromIdlNameAttribute("_get_UserLogins")]
+            [return: global::Ch.Elca.Iiop.Idl.IdlSequenceAttribute(0)]
+            [return: global::Ch.Elca.Iiop.Idl.StringValueAttribute()]
+            [return: global::Ch.Elca.Iiop.Idl.WideCharAttribute(true)]
             get;
         }
         
         /// <summary>
         /// Returns TUser records rather than remote user references.
         /// </summary>
-        [global::Ch.Rennolix.Iiop.Idl.IdlSequenceAttribute(0)]
-        [global::Ch.Rennolix.Iiop.Idl.FromIdlNameAttribute("Users")]
+        [global::Ch.Elca.Iiop.Idl.IdlSequenceAttribute(0)]
+        [global::Ch.Elca.Iiop.Idl.FromIdlNameAttribute("Users")]
         global::AAC.IDomain_package.TUser[] Users {
-            [global::Ch.Rennolix.Iiop.Idl.FromIdlNameAttribute("_get_Users")]
-            [return: global::Ch.Rennolix.Iiop.Idl.IdlSequenceAttribute(0)]
+            [global::Ch.Elca.Iiop.Idl.FromIdlNameAttribute("_get_Users")]
+            [return: global::Ch.Elca.Iiop.Idl.IdlSequenceAttribute(0)]
             get;
         }
 
-        [global::Ch.Rennolix.Iiop.Idl.IdlSequenceAttribute(0)]
-        [global::Ch.Rennolix.Iiop.Idl.StringValueAttribute()]
-        [global::Ch.Rennolix.Iiop.Idl.FromIdlNameAttribute("GroupNames")]
-        [global::Ch.Rennolix.Iiop.Idl.WideCharAttribute(true)]
+        [global::Ch.Elca.Iiop.Idl.IdlSequenceAttribute(0)]
+        [global::Ch.Elca.Iiop.Idl.StringValueAttribute()]
+        [global::Ch.Elca.Iiop.Idl.FromIdlNameAttribute("GroupNames")]
+        [global::Ch.Elca.Iiop.Idl.WideCharAttribute(true)]
         string[] GroupNames {
-            [global::Ch.Rennolix.Iiop.Idl.FromIdlNameAttribute("_get_GroupNames")]
-            [return: global::Ch.Rennolix.Iiop.Idl.IdlSequenceAttribute(0)]
-            [return: global::Ch.Rennolix.Iiop.Idl.StringValueAttribute()]
-            [return: global::Ch.Rennolix.Iiop.Idl.WideCharAttribute(true)]
+            [global::Ch.Elca.Iiop.Idl.FromIdlNameAttribute("_get_GroupNames")]
+            [return: global::Ch.Elca.Iiop.Idl.IdlSequenceAttribute(0)]
+            [return: global::Ch.Elca.Iiop.Idl.StringValueAttribute()]
+            [return: global::Ch.Elca.Iiop.Idl.WideCharAttribute(true)]
             get;
         }
         
         /// <summary>
         /// Returns TGroup records; GroupNames is a separate remote read.
         /// </summary>
-        [global::Ch.Rennolix.Iiop.Idl.IdlSequenceAttribute(0)]
-        [global::Ch.Rennolix.Iiop.Idl.FromIdlNameAttribute("Groups")]
+        [global::Ch.Elca.Iiop.Idl.IdlSequenceAttribute(0)]
+        [global::Ch.Elca.Iiop.Idl.FromIdlNameAttribute("Groups")]
         global::AAC.IDomain_package.TGroup[] Groups {
-            [global::Ch.Rennolix.Iiop.Idl.FromIdlNameAttribute("_get_Groups")]
-            [return: global::Ch.Rennolix.Iiop.Idl.IdlSequenceAttribute(0)]
+            [global::Ch.Elca.Iiop.Idl.FromIdlNameAttribute("_get_Groups")]
+            [return: global::Ch.Elca.Iiop.Idl.IdlSequenceAttribute(0)]
             get;
         }
     }
@@ -414,22 +414,22 @@ namespace AAC {
     /// <summary>
     /// Shared base for objects that belong to a domain, such as IUser.
     /// </summary>
-    [global::Ch.Rennolix.Iiop.Idl.RepositoryIDAttribute("IDL:AAC/IDomainEntry:1.0")]
-    [global::Ch.Rennolix.Iiop.Idl.InterfaceTypeAttribute(global::Ch.Rennolix.Iiop.Idl.IdlTypeInterface.ConcreteInterface)]
-    public interface IDomainEntry : global::Ch.Rennolix.Iiop.Idl.IIdlEntity {
+    [global::Ch.Elca.Iiop.Idl.RepositoryIDAttribute("IDL:AAC/IDomainEntry:1.0")]
+    [global::Ch.Elca.Iiop.Idl.InterfaceTypeAttribute(global::Ch.Elca.Iiop.Idl.IdlTypeInterface.ConcreteInterface)]
+    public interface IDomainEntry : global::Ch.Elca.Iiop.Idl.IIdlEntity {
 
-        [global::Ch.Rennolix.Iiop.Idl.StringValueAttribute()]
-        [global::Ch.Rennolix.Iiop.Idl.FromIdlNameAttribute("DomainName")]
-        [global::Ch.Rennolix.Iiop.Idl.WideCharAttribute(true)]
+        [global::Ch.Elca.Iiop.Idl.StringValueAttribute()]
+        [global::Ch.Elca.Iiop.Idl.FromIdlNameAttribute("DomainName")]
+        [global::Ch.Elca.Iiop.Idl.WideCharAttribute(true)]
         string DomainName {
-            [global::Ch.Rennolix.Iiop.Idl.FromIdlNameAttribute("_get_DomainName")]
-            [return: global::Ch.Rennolix.Iiop.Idl.StringValueAttribute()]
-            [return: global::Ch.Rennolix.Iiop.Idl.WideCharAttribute(true)]
+            [global::Ch.Elca.Iiop.Idl.FromIdlNameAttribute("_get_DomainName")]
+            [return: global::Ch.Elca.Iiop.Idl.StringValueAttribute()]
+            [return: global::Ch.Elca.Iiop.Idl.WideCharAttribute(true)]
             get;
             // Settable, so an entry can be moved to another domain by name.
-            [global::Ch.Rennolix.Iiop.Idl.FromIdlNameAttribute("_set_DomainName")]
-            [param: global::Ch.Rennolix.Iiop.Idl.StringValueAttribute()]
-            [param: global::Ch.Rennolix.Iiop.Idl.WideCharAttribute(true)]
+            [global::Ch.Elca.Iiop.Idl.FromIdlNameAttribute("_set_DomainName")]
+            [param: global::Ch.Elca.Iiop.Idl.StringValueAttribute()]
+            [param: global::Ch.Elca.Iiop.Idl.WideCharAttribute(true)]
             set;
         }
     }
@@ -441,27 +441,27 @@ namespace AAC {
     /// <summary>
     /// Lists domains by name and opens one by that name.
     /// </summary>
-    [global::Ch.Rennolix.Iiop.Idl.RepositoryIDAttribute("IDL:AAC/IDomainControl:1.0")]
-    [global::Ch.Rennolix.Iiop.Idl.InterfaceTypeAttribute(global::Ch.Rennolix.Iiop.Idl.IdlTypeInterface.ConcreteInterface)]
-    public interface IDomainControl : global::Ch.Rennolix.Iiop.Idl.IIdlEntity {
+    [global::Ch.Elca.Iiop.Idl.RepositoryIDAttribute("IDL:AAC/IDomainControl:1.0")]
+    [global::Ch.Elca.Iiop.Idl.InterfaceTypeAttribute(global::Ch.Elca.Iiop.Idl.IdlTypeInterface.ConcreteInterface)]
+    public interface IDomainControl : global::Ch.Elca.Iiop.Idl.IIdlEntity {
 
-        [global::Ch.Rennolix.Iiop.Idl.IdlSequenceAttribute(0)]
-        [global::Ch.Rennolix.Iiop.Idl.StringValueAttribute()]
-        [global::Ch.Rennolix.Iiop.Idl.FromIdlNameAttribute("DomainNames")]
-        [global::Ch.Rennolix.Iiop.Idl.WideCharAttribute(true)]
+        [global::Ch.Elca.Iiop.Idl.IdlSequenceAttribute(0)]
+        [global::Ch.Elca.Iiop.Idl.StringValueAttribute()]
+        [global::Ch.Elca.Iiop.Idl.FromIdlNameAttribute("DomainNames")]
+        [global::Ch.Elca.Iiop.Idl.WideCharAttribute(true)]
         string[] DomainNames {
-            [global::Ch.Rennolix.Iiop.Idl.FromIdlNameAttribute("_get_DomainNames")]
-            [return: global::Ch.Rennolix.Iiop.Idl.IdlSequenceAttribute(0)]
-            [return: global::Ch.Rennolix.Iiop.Idl.StringValueAttribute()]
-            [return: global::Ch.Rennolix.Iiop.Idl.WideCharAttribute(true)]
+            [global::Ch.Elca.Iiop.Idl.FromIdlNameAttribute("_get_DomainNames")]
+            [return: global::Ch.Elca.Iiop.Idl.IdlSequenceAttribute(0)]
+            [return: global::Ch.Elca.Iiop.Idl.StringValueAttribute()]
+            [return: global::Ch.Elca.Iiop.Idl.WideCharAttribute(true)]
             get;
         }
 
         /// <summary>
         /// Takes the name as returned by DomainNames.
         /// </summary>
-        [global::Ch.Rennolix.Iiop.Idl.FromIdlNameAttribute("GetDomain")]
-        global::AAC.IDomain GetDomain([global::Ch.Rennolix.Iiop.Idl.StringValueAttribute()] [global::Ch.Rennolix.Iiop.Idl.WideCharAttribute(true)] string DomainName);
+        [global::Ch.Elca.Iiop.Idl.FromIdlNameAttribute("GetDomain")]
+        global::AAC.IDomain GetDomain([global::Ch.Elca.Iiop.Idl.StringValueAttribute()] [global::Ch.Elca.Iiop.Idl.WideCharAttribute(true)] string DomainName);
     }
 
     #endregion

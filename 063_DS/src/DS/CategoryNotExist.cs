@@ -1,7 +1,7 @@
 namespace DS
 {
    using System;
-   using Ch.Rennolix.Iiop.Idl;
+   using Ch.Elca.Iiop.Idl;
 
    /// <summary>
    /// Has no payload. The RepositoryID must stay exactly as the server declares it, or the
@@ -9,7 +9,7 @@ namespace DS
    /// </summary>
    [global::System.Serializable()]
    [RepositoryID("IDL:DS/CategoryNotExist:1.0")]
-   public class CategoryNotExist : Ch.Rennolix.Iiop.AbstractUserException, IIdlEntity {
+   public class CategoryNotExist : Ch.Elca.Iiop.AbstractUserException, IIdlEntity {
 
       public override void GetObjectData(global::System.Runtime.Serialization.SerializationInfo info, global::System.Runtime.Serialization.StreamingContext context) {
          base.GetObjectData(info,context);

@@ -1,12 +1,12 @@
 namespace DS {
 
-  using Ch.Rennolix.Iiop.Idl;
+  using Ch.Elca.Iiop.Idl;
 
-  [Ch.Rennolix.Iiop.Idl.RepositoryIDAttribute("IDL:DS/ComparePropertiesRestriction:1.0")]
+  [Ch.Elca.Iiop.Idl.RepositoryIDAttribute("IDL:DS/ComparePropertiesRestriction:1.0")]
   [IdlStruct()]
   [System.SerializableAttribute()]
   [System.Runtime.InteropServices.StructLayoutAttribute(System.Runtime.InteropServices.LayoutKind.Auto)]
-  public struct ComparePropertiesRestriction : Ch.Rennolix.Iiop.Idl.IIdlEntity {
+  public struct ComparePropertiesRestriction : Ch.Elca.Iiop.Idl.IIdlEntity {
     public DS.RestrictionParameters Parameters;
     public int relop;
     /// <summary>

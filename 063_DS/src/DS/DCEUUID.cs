@@ -3,7 +3,7 @@ namespace DS
 
    using System;
    using System.Runtime.InteropServices;
-   using Ch.Rennolix.Iiop.Idl;
+   using Ch.Elca.Iiop.Idl;
 
    /// <summary>
    /// A 16-byte identifier made of 4 + 2 + 2 + 8 single bytes. Keep the field order and widths in

@@ -2,7 +2,7 @@
 
 namespace DS {
     using System;
-    using Ch.Rennolix.Iiop.Idl;
+    using Ch.Elca.Iiop.Idl;
     
     
     namespace IACLObject_package {

@@ -4,7 +4,7 @@ namespace DS {
     
     namespace Events {
         using System;
-        using Ch.Rennolix.Iiop.Idl;
+        using Ch.Elca.Iiop.Idl;
         
         
         /// <summary>

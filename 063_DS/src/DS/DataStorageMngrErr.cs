@@ -1,14 +1,14 @@
 namespace DS
 {
    using System;
-   using Ch.Rennolix.Iiop.Idl;
+   using Ch.Elca.Iiop.Idl;
 
    /// <summary>
    /// User exception whose only field, ErrorInfo, holds a wide string.
    /// </summary>
    [global::System.Serializable()]
    [RepositoryID("IDL:DS/DataStorageMngrErr:1.0")]
-   public class DataStorageMngrErr : Ch.Rennolix.Iiop.AbstractUserException, IIdlEntity {
+   public class DataStorageMngrErr : Ch.Elca.Iiop.AbstractUserException, IIdlEntity {
 
       /// <summary>
       /// Sent as an IDL wstring. It is null when built with the parameterless constructor.

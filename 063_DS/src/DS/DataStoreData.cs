@@ -1,8 +1,8 @@
 using System;
-using Ch.Rennolix.Iiop.Marshalling;
+using Ch.Elca.Iiop.Marshalling;
 using System.Runtime.InteropServices;
-using Ch.Rennolix.Iiop.Idl;
-using Ch.Rennolix.Iiop.Util;
+using Ch.Elca.Iiop.Idl;
+using Ch.Elca.Iiop.Util;
 using omg.org.CORBA;
 using omg.org.IOP;
 using omg.org.PortableInterceptor;
@@ -17,7 +17,7 @@ namespace DS
   [RepositoryID("IDL:DS/ObjectProperty:1.0")]
   [IdlStructAttribute]
   [Serializable, StructLayout(LayoutKind.Auto)]
-  public struct ObjectProperty : Ch.Rennolix.Iiop.Idl.IIdlEntity {
+  public struct ObjectProperty : Ch.Elca.Iiop.Idl.IIdlEntity {
     public DS.TPropertyTag PropertyTag;
     public DS.PropertyValue Value;
 
@@ -33,21 +33,21 @@ namespace DS
   /// class from being instantiated. The unchecked short cast keeps the literal typed as Int16.
   /// </summary>
   [RepositoryID("IDL:DS/ptiOID:1.0")] 
-  public sealed class ptiOID : Ch.Rennolix.Iiop.Idl.IIdlEntity {
+  public sealed class ptiOID : Ch.Elca.Iiop.Idl.IIdlEntity {
     // constants
     public const System.Int16 ConstVal = unchecked((short)(short) - 4083);
     private ptiOID() {}
   }
 
   [RepositoryID("IDL:DS/pttOID:1.0")] 
-  public sealed class pttOID : Ch.Rennolix.Iiop.Idl.IIdlEntity {
+  public sealed class pttOID : Ch.Elca.Iiop.Idl.IIdlEntity {
     // constants
     public const System.Int16 ConstVal = unchecked((short)(short)3840);
     private pttOID() {}
   }
 
   [RepositoryID("IDL:DS/ptiObjectCategory:1.0")] 
-  public sealed class ptiObjectCategory : Ch.Rennolix.Iiop.Idl.IIdlEntity {
+  public sealed class ptiObjectCategory : Ch.Elca.Iiop.Idl.IIdlEntity {
     // constants
     public const System.Int16 ConstVal = unchecked((short)(short) - 3987);
     private ptiObjectCategory() {}
@@ -58,7 +58,7 @@ namespace DS
   /// tags apart.
   /// </summary>
   [RepositoryID("IDL:DS/pttObjectCategory:1.0")] 
-  public sealed class pttObjectCategory : Ch.Rennolix.Iiop.Idl.IIdlEntity {
+  public sealed class pttObjectCategory : Ch.Elca.Iiop.Idl.IIdlEntity {
     // constants
     public const System.Int16 ConstVal = unchecked((short)(short)3840);
     private pttObjectCategory() {}
@@ -69,21 +69,21 @@ namespace DS
   /// bit flags.
   /// </summary>
   [RepositoryID("IDL:DS/TABLE_SORT_ASCEND:1.0")] 
-  public sealed class TABLE_SORT_ASCEND : Ch.Rennolix.Iiop.Idl.IIdlEntity {
+  public sealed class TABLE_SORT_ASCEND : Ch.Elca.Iiop.Idl.IIdlEntity {
     // constants
     public const System.Int16 ConstVal = unchecked((short)(short)0);
     private TABLE_SORT_ASCEND() {}
   }
 
   [RepositoryID("IDL:DS/TABLE_SORT_DESCEND:1.0")] 
-  public sealed class TABLE_SORT_DESCEND : Ch.Rennolix.Iiop.Idl.IIdlEntity {
+  public sealed class TABLE_SORT_DESCEND : Ch.Elca.Iiop.Idl.IIdlEntity {
     // constants
     public const System.Int16 ConstVal = unchecked((short)(short)1);
     private TABLE_SORT_DESCEND() {}
   }
 
   [RepositoryID("IDL:DS/TABLE_SORT_COMBINE:1.0")] 
-  public sealed class TABLE_SORT_COMBINE : Ch.Rennolix.Iiop.Idl.IIdlEntity {
+  public sealed class TABLE_SORT_COMBINE : Ch.Elca.Iiop.Idl.IIdlEntity {
     // constants
     public const System.Int16 ConstVal = unchecked((short)(short)2);
     private TABLE_SORT_COMBINE() {}
@@ -96,7 +96,7 @@ namespace DS
   [RepositoryID("IDL:DS/ObjectSortTag:1.0")]
   [IdlStructAttribute]
   [Serializable, StructLayout(LayoutKind.Auto)]
-  public struct ObjectSortTag : Ch.Rennolix.Iiop.Idl.IIdlEntity {
+  public struct ObjectSortTag : Ch.Elca.Iiop.Idl.IIdlEntity {
     public DS.TPropertyTag ObjectPropertyTag;
     public DS.TPropertyTag SimplePropertyTag;
 
@@ -115,7 +115,7 @@ namespace DS
   [RepositoryID("IDL:DS/PropertySort:1.0")]
   [IdlUnion]
   [Serializable, StructLayout(LayoutKind.Auto)]
-  public struct PropertySort : Ch.Rennolix.Iiop.Idl.IIdlEntity, System.Runtime.Serialization.ISerializable {
+  public struct PropertySort : Ch.Elca.Iiop.Idl.IIdlEntity, System.Runtime.Serialization.ISerializable {
     private bool m_initalized;
     private DS.PropertySortEnum m_discriminator;
     [StructLayout(LayoutKind.Explicit)]
@@ -279,7 +279,7 @@ namespace DS
   [RepositoryID("IDL:DS/SortOrder:1.0")]
   [IdlStructAttribute]
   [Serializable, StructLayout(LayoutKind.Auto)]
-  public struct SortOrder : Ch.Rennolix.Iiop.Idl.IIdlEntity {
+  public struct SortOrder : Ch.Elca.Iiop.Idl.IIdlEntity {
     public DS.PropertySort SortProperty;
     public System.Int16 Order;
 
@@ -297,7 +297,7 @@ namespace DS
   [RepositoryID("IDL:DS/SortOrderSet:1.0")]
   [IdlStructAttribute]
   [Serializable, StructLayout(LayoutKind.Auto)]
-  public struct SortOrderSet : Ch.Rennolix.Iiop.Idl.IIdlEntity {
+  public struct SortOrderSet : Ch.Elca.Iiop.Idl.IIdlEntity {
     public System.Int32 cCategories;
     public System.Int32 cExpanded;
     [IdlSequence(0L)]
@@ -316,21 +316,21 @@ namespace DS
   /// that follow.
   /// </summary>
   [RepositoryID("IDL:DS/flFullString:1.0")] 
-  public sealed class flFullString : Ch.Rennolix.Iiop.Idl.IIdlEntity {
+  public sealed class flFullString : Ch.Elca.Iiop.Idl.IIdlEntity {
     // constants
     public const System.Int32 ConstVal = unchecked(0);
     private flFullString() {}
   }
 
   [RepositoryID("IDL:DS/flSubString:1.0")] 
-  public sealed class flSubString : Ch.Rennolix.Iiop.Idl.IIdlEntity {
+  public sealed class flSubString : Ch.Elca.Iiop.Idl.IIdlEntity {
     // constants
     public const System.Int32 ConstVal = unchecked(1);
     private flSubString() {}
   }
 
   [RepositoryID("IDL:DS/flPrefix:1.0")] 
-  public sealed class flPrefix : Ch.Rennolix.Iiop.Idl.IIdlEntity {
+  public sealed class flPrefix : Ch.Elca.Iiop.Idl.IIdlEntity {
     // constants
     public const System.Int32 ConstVal = unchecked(2);
     private flPrefix() {}
@@ -342,21 +342,21 @@ namespace DS
   /// still be read back.
   /// </summary>
   [RepositoryID("IDL:DS/flIgnoreCase:1.0")] 
-  public sealed class flIgnoreCase : Ch.Rennolix.Iiop.Idl.IIdlEntity {
+  public sealed class flIgnoreCase : Ch.Elca.Iiop.Idl.IIdlEntity {
     // constants
     public const System.Int32 ConstVal = unchecked(65536);
     private flIgnoreCase() {}
   }
 
   [RepositoryID("IDL:DS/flIgnoreNonSpace:1.0")] 
-  public sealed class flIgnoreNonSpace : Ch.Rennolix.Iiop.Idl.IIdlEntity {
+  public sealed class flIgnoreNonSpace : Ch.Elca.Iiop.Idl.IIdlEntity {
     // constants
     public const System.Int32 ConstVal = unchecked(131072);
     private flIgnoreNonSpace() {}
   }
 
   [RepositoryID("IDL:DS/flLoose:1.0")] 
-  public sealed class flLoose : Ch.Rennolix.Iiop.Idl.IIdlEntity {
+  public sealed class flLoose : Ch.Elca.Iiop.Idl.IIdlEntity {
     // constants
     public const System.Int32 ConstVal = unchecked(262144);
     private flLoose() {}
@@ -367,91 +367,91 @@ namespace DS
   /// restriction kind.
   /// </summary>
   [RepositoryID("IDL:DS/resNULL:1.0")] 
-  public sealed class resNULL : Ch.Rennolix.Iiop.Idl.IIdlEntity {
+  public sealed class resNULL : Ch.Elca.Iiop.Idl.IIdlEntity {
     // constants
     public const System.Int32 ConstVal = unchecked(65535);
     private resNULL() {}
   }
 
   [RepositoryID("IDL:DS/resAND:1.0")] 
-  public sealed class resAND : Ch.Rennolix.Iiop.Idl.IIdlEntity {
+  public sealed class resAND : Ch.Elca.Iiop.Idl.IIdlEntity {
     // constants
     public const System.Int32 ConstVal = unchecked(0);
     private resAND() {}
   }
 
   [RepositoryID("IDL:DS/resOR:1.0")] 
-  public sealed class resOR : Ch.Rennolix.Iiop.Idl.IIdlEntity {
+  public sealed class resOR : Ch.Elca.Iiop.Idl.IIdlEntity {
     // constants
     public const System.Int32 ConstVal = unchecked(1);
     private resOR() {}
   }
 
   [RepositoryID("IDL:DS/resNOT:1.0")] 
-  public sealed class resNOT : Ch.Rennolix.Iiop.Idl.IIdlEntity {
+  public sealed class resNOT : Ch.Elca.Iiop.Idl.IIdlEntity {
     // constants
     public const System.Int32 ConstVal = unchecked(2);
     private resNOT() {}
   }
 
   [RepositoryID("IDL:DS/resContent:1.0")] 
-  public sealed class resContent : Ch.Rennolix.Iiop.Idl.IIdlEntity {
+  public sealed class resContent : Ch.Elca.Iiop.Idl.IIdlEntity {
     // constants
     public const System.Int32 ConstVal = unchecked(3);
     private resContent() {}
   }
 
   [RepositoryID("IDL:DS/resProperty:1.0")] 
-  public sealed class resProperty : Ch.Rennolix.Iiop.Idl.IIdlEntity {
+  public sealed class resProperty : Ch.Elca.Iiop.Idl.IIdlEntity {
     // constants
     public const System.Int32 ConstVal = unchecked(4);
     private resProperty() {}
   }
 
   [RepositoryID("IDL:DS/resCompareProperties:1.0")] 
-  public sealed class resCompareProperties : Ch.Rennolix.Iiop.Idl.IIdlEntity {
+  public sealed class resCompareProperties : Ch.Elca.Iiop.Idl.IIdlEntity {
     // constants
     public const System.Int32 ConstVal = unchecked(5);
     private resCompareProperties() {}
   }
 
   [RepositoryID("IDL:DS/resBitMask:1.0")] 
-  public sealed class resBitMask : Ch.Rennolix.Iiop.Idl.IIdlEntity {
+  public sealed class resBitMask : Ch.Elca.Iiop.Idl.IIdlEntity {
     // constants
     public const System.Int32 ConstVal = unchecked(6);
     private resBitMask() {}
   }
 
   [RepositoryID("IDL:DS/resSize:1.0")] 
-  public sealed class resSize : Ch.Rennolix.Iiop.Idl.IIdlEntity {
+  public sealed class resSize : Ch.Elca.Iiop.Idl.IIdlEntity {
     // constants
     public const System.Int32 ConstVal = unchecked(7);
     private resSize() {}
   }
 
   [RepositoryID("IDL:DS/resExist:1.0")] 
-  public sealed class resExist : Ch.Rennolix.Iiop.Idl.IIdlEntity {
+  public sealed class resExist : Ch.Elca.Iiop.Idl.IIdlEntity {
     // constants
     public const System.Int32 ConstVal = unchecked(8);
     private resExist() {}
   }
 
   [RepositoryID("IDL:DS/resSubRestriction:1.0")] 
-  public sealed class resSubRestriction : Ch.Rennolix.Iiop.Idl.IIdlEntity {
+  public sealed class resSubRestriction : Ch.Elca.Iiop.Idl.IIdlEntity {
     // constants
     public const System.Int32 ConstVal = unchecked(9);
     private resSubRestriction() {}
   }
 
   [RepositoryID("IDL:DS/resComment:1.0")] 
-  public sealed class resComment : Ch.Rennolix.Iiop.Idl.IIdlEntity {
+  public sealed class resComment : Ch.Elca.Iiop.Idl.IIdlEntity {
     // constants
     public const System.Int32 ConstVal = unchecked(10);
     private resComment() {}
   }
 
   [RepositoryID("IDL:DS/resTextQuery:1.0")] 
-  public sealed class resTextQuery : Ch.Rennolix.Iiop.Idl.IIdlEntity {
+  public sealed class resTextQuery : Ch.Elca.Iiop.Idl.IIdlEntity {
     // constants
     public const System.Int32 ConstVal = unchecked(16);
     private resTextQuery() {}
@@ -462,49 +462,49 @@ namespace DS
   /// OR-ed together.
   /// </summary>
   [RepositoryID("IDL:DS/relopLT:1.0")] 
-  public sealed class relopLT : Ch.Rennolix.Iiop.Idl.IIdlEntity {
+  public sealed class relopLT : Ch.Elca.Iiop.Idl.IIdlEntity {
     // constants
     public const System.Int32 ConstVal = unchecked(0);
     private relopLT() {}
   }
 
   [RepositoryID("IDL:DS/relopLE:1.0")] 
-  public sealed class relopLE : Ch.Rennolix.Iiop.Idl.IIdlEntity {
+  public sealed class relopLE : Ch.Elca.Iiop.Idl.IIdlEntity {
     // constants
     public const System.Int32 ConstVal = unchecked(1);
     private relopLE() {}
   }
 
   [RepositoryID("IDL:DS/relopGT:1.0")] 
-  public sealed class relopGT : Ch.Rennolix.Iiop.Idl.IIdlEntity {
+  public sealed class relopGT : Ch.Elca.Iiop.Idl.IIdlEntity {
     // constants
     public const System.Int32 ConstVal = unchecked(2);
     private relopGT() {}
   }
 
   [RepositoryID("IDL:DS/relopGE:1.0")] 
-  public sealed class relopGE : Ch.Rennolix.Iiop.Idl.IIdlEntity {
+  public sealed class relopGE : Ch.Elca.Iiop.Idl.IIdlEntity {
     // constants
     public const System.Int32 ConstVal = unchecked(3);
     private relopGE() {}
   }
 
   [RepositoryID("IDL:DS/relopEQ:1.0")] 
-  public sealed class relopEQ : Ch.Rennolix.Iiop.Idl.IIdlEntity {
+  public sealed class relopEQ : Ch.Elca.Iiop.Idl.IIdlEntity {
     // constants
     public const System.Int32 ConstVal = unchecked(4);
     private relopEQ() {}
   }
 
   [RepositoryID("IDL:DS/relopNE:1.0")] 
-  public sealed class relopNE : Ch.Rennolix.Iiop.Idl.IIdlEntity {
+  public sealed class relopNE : Ch.Elca.Iiop.Idl.IIdlEntity {
     // constants
     public const System.Int32 ConstVal = unchecked(5);
     private relopNE() {}
   }
 
   [RepositoryID("IDL:DS/relopRE:1.0")] 
-  public sealed class relopRE : Ch.Rennolix.Iiop.Idl.IIdlEntity {
+  public sealed class relopRE : Ch.Elca.Iiop.Idl.IIdlEntity {
     // constants
     public const System.Int32 ConstVal = unchecked(6);
     private relopRE() {}
@@ -514,14 +514,14 @@ namespace DS
   /// bmtEQZ and bmtNEZ are the two bit-mask test kinds used in BitMaskRestriction.BitMaskType.
   /// </summary>
   [RepositoryID("IDL:DS/bmtEQZ:1.0")] 
-  public sealed class bmtEQZ : Ch.Rennolix.Iiop.Idl.IIdlEntity {
+  public sealed class bmtEQZ : Ch.Elca.Iiop.Idl.IIdlEntity {
     // constants
     public const System.Int32 ConstVal = unchecked(0);
     private bmtEQZ() {}
   }
 
   [RepositoryID("IDL:DS/bmtNEZ:1.0")] 
-  public sealed class bmtNEZ : Ch.Rennolix.Iiop.Idl.IIdlEntity {
+  public sealed class bmtNEZ : Ch.Elca.Iiop.Idl.IIdlEntity {
     // constants
     public const System.Int32 ConstVal = unchecked(1);
     private bmtNEZ() {}
@@ -535,7 +535,7 @@ namespace DS
   [RepositoryID("IDL:DS/TableRestriction:1.0")]
   [IdlStructAttribute]
   [Serializable, StructLayout(LayoutKind.Auto)]
-  public struct TableRestriction : Ch.Rennolix.Iiop.Idl.IIdlEntity {
+  public struct TableRestriction : Ch.Elca.Iiop.Idl.IIdlEntity {
     public System.Int32 RestrictionType;
     [IdlSequence(0L), ObjectIdlType(IdlTypeObject.Any)]
     public System.Object[] Restriction;
@@ -554,7 +554,7 @@ namespace DS
   [RepositoryID("IDL:DS/ContentRestriction:1.0")]
   [IdlStructAttribute]
   [Serializable, StructLayout(LayoutKind.Auto)]
-  public struct ContentRestriction : Ch.Rennolix.Iiop.Idl.IIdlEntity {
+  public struct ContentRestriction : Ch.Elca.Iiop.Idl.IIdlEntity {
     public System.Int32 FuzzyLevel;
     public DS.TPropertyTag PropertyTag;
     public DS.ObjectProperty PropertyValue;
@@ -574,7 +574,7 @@ namespace DS
   [RepositoryID("IDL:DS/BitMaskRestriction:1.0")]
   [IdlStructAttribute]
   [Serializable, StructLayout(LayoutKind.Auto)]
-  public struct BitMaskRestriction : Ch.Rennolix.Iiop.Idl.IIdlEntity {
+  public struct BitMaskRestriction : Ch.Elca.Iiop.Idl.IIdlEntity {
     public System.Int32 BitMaskType;
     public DS.TPropertyTag PropertyTag;
     public System.Int32 Mask;
@@ -590,7 +590,7 @@ namespace DS
   [RepositoryID("IDL:DS/RestrictionParameters:1.0")]
   [IdlUnion]
   [Serializable, StructLayout(LayoutKind.Auto)]
-  public struct RestrictionParameters : Ch.Rennolix.Iiop.Idl.IIdlEntity, System.Runtime.Serialization.ISerializable {
+  public struct RestrictionParameters : Ch.Elca.Iiop.Idl.IIdlEntity, System.Runtime.Serialization.ISerializable {
     private bool m_initalized;
     private System.Int16 m_discriminator;
     [StructLayout(LayoutKind.Explicit)]

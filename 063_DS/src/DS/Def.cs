@@ -1,7 +1,7 @@
 namespace DS {
     using System;
     using System.Runtime.Remoting.Messaging;
-    using Ch.Rennolix.Iiop.Idl;
+    using Ch.Elca.Iiop.Idl;
     
     
     #region IDL Type: DS::IContainerTable
@@ -12,7 +12,7 @@ namespace DS {
     /// </summary>
     [RepositoryIDAttribute("IDL:DS/IContainerTable:1.0")]
     [InterfaceTypeAttribute(IdlTypeInterface.AbstractInterface)]
-    public interface IContainerTable : Ch.Rennolix.Iiop.Idl.IIdlEntity, FD.XInterface {
+    public interface IContainerTable : Ch.Elca.Iiop.Idl.IIdlEntity, FD.XInterface {
         
         /// <summary>
         /// The sink is passed as an IDL abstract interface, so it is sent as an object reference or
@@ -132,7 +132,7 @@ namespace DS {
     #region IDL Type: DS::IContainerTableEvents
     [RepositoryIDAttribute("IDL:DS/IContainerTableEvents:1.0")]
     [InterfaceTypeAttribute(IdlTypeInterface.AbstractInterface)]
-    public interface IContainerTableEvents : Ch.Rennolix.Iiop.Idl.IIdlEntity {
+    public interface IContainerTableEvents : Ch.Elca.Iiop.Idl.IIdlEntity {
         
         /// <summary>
         /// One-way call: the server does not wait for the handler to finish, and any failure in the
@@ -165,7 +165,7 @@ namespace DS {
     #region IDL Type: DS::IDataQueryManager
     [RepositoryIDAttribute("IDL:DS/IDataQueryManager:1.0")]
     [InterfaceTypeAttribute(IdlTypeInterface.AbstractInterface)]
-    public interface IDataQueryManager : Ch.Rennolix.Iiop.Idl.IIdlEntity {
+    public interface IDataQueryManager : Ch.Elca.Iiop.Idl.IIdlEntity {
         
         /// <summary>
         /// Load and Save read and write through the caller's stream iterator.
@@ -188,7 +188,7 @@ namespace DS {
     #region IDL Type: DS::IDataStorage
     [RepositoryIDAttribute("IDL:DS/IDataStorage:1.0")]
     [InterfaceTypeAttribute(IdlTypeInterface.AbstractInterface)]
-    public interface IDataStorage : IObject, Ch.Rennolix.Iiop.Idl.IIdlEntity {
+    public interface IDataStorage : IObject, Ch.Elca.Iiop.Idl.IIdlEntity {
         
         [FromIdlNameAttribute("GetSearchFullTable")]
         DS.IContainerTable GetSearchFullTable();
@@ -207,7 +207,7 @@ namespace DS {
     /// </summary>
     [RepositoryIDAttribute("IDL:DS/IDataStoragesManager:1.0")]
     [InterfaceTypeAttribute(IdlTypeInterface.AbstractInterface)]
-    public interface IDataStoragesManager : DS.IDataQueryManager, DS.ICategoriesManager, DS.ISerializable, DS.IAccessor, Ch.Rennolix.Iiop.Idl.IIdlEntity {
+    public interface IDataStoragesManager : DS.IDataQueryManager, DS.ICategoriesManager, DS.ISerializable, DS.IAccessor, Ch.Elca.Iiop.Idl.IIdlEntity {
         
         [FromIdlNameAttribute("GetDataStorageTable")]
         DS.IContainerTable GetDataStorageTable();
@@ -401,7 +401,7 @@ namespace DS {
     #region IDL Type: DS::IEventsCallback
     [RepositoryIDAttribute("IDL:DS/IEventsCallback:1.0")]
     [InterfaceTypeAttribute(IdlTypeInterface.AbstractInterface)]
-    public interface IEventsCallback : Ch.Rennolix.Iiop.Idl.IIdlEntity {
+    public interface IEventsCallback : Ch.Elca.Iiop.Idl.IIdlEntity {
         
         /// <summary>
         /// Unlike IContainerTableEvents, these callbacks are not one-way, so each call blocks the
@@ -419,7 +419,7 @@ namespace DS {
     #region IDL Type: DS::IFilter
     [RepositoryIDAttribute("IDL:DS/IFilter:1.0")]
     [InterfaceTypeAttribute(IdlTypeInterface.AbstractInterface)]
-    public interface IFilter : Ch.Rennolix.Iiop.Idl.IIdlEntity {
+    public interface IFilter : Ch.Elca.Iiop.Idl.IIdlEntity {
         
         [FromIdlNameAttribute("AddFilterSource")]
         void AddFilterSource(DS.OID SourceObjectOID, bool ProcessSubObjects);
@@ -462,7 +462,7 @@ namespace DS {
     #region IDL Type: DS::IFiltersCollection
     [RepositoryIDAttribute("IDL:DS/IFiltersCollection:1.0")]
     [InterfaceTypeAttribute(IdlTypeInterface.AbstractInterface)]
-    public interface IFiltersCollection : Ch.Rennolix.Iiop.Idl.IIdlEntity {
+    public interface IFiltersCollection : Ch.Elca.Iiop.Idl.IIdlEntity {
         
         [FromIdlNameAttribute("AddFilter")]
         void AddFilter(DS.OID FilterOID);

@@ -6,8 +6,8 @@ namespace DS {
     /// Access kinds travel as their ordinal position, so inserting or reordering members changes
     /// what the server receives; add new kinds only at the end.
     /// </summary>
-    [global::Ch.Rennolix.Iiop.Idl.IdlEnumAttribute()]
-    [global::Ch.Rennolix.Iiop.Idl.RepositoryIDAttribute("IDL:DS/ACLAccessInfo:1.0")]
+    [global::Ch.Elca.Iiop.Idl.IdlEnumAttribute()]
+    [global::Ch.Elca.Iiop.Idl.RepositoryIDAttribute("IDL:DS/ACLAccessInfo:1.0")]
     [global::System.Serializable()]
     public enum ACLAccessInfo {
         Reading,

@@ -1,7 +1,7 @@
 namespace DS
 {
    using System;
-   using Ch.Rennolix.Iiop.Idl;
+   using Ch.Elca.Iiop.Idl;
 
    /// <summary>
    /// Empty user exception. It differs from EntityOnModByAnotherUser only by its repository ID and
@@ -9,7 +9,7 @@ namespace DS
    /// </summary>
    [global::System.Serializable()]
    [RepositoryID("IDL:DS/EntityOnMod:1.0")]
-   public class EntityOnMod : Ch.Rennolix.Iiop.AbstractUserException, IIdlEntity {
+   public class EntityOnMod : Ch.Elca.Iiop.AbstractUserException, IIdlEntity {
 
       public override void GetObjectData(global::System.Runtime.Serialization.SerializationInfo info, global::System.Runtime.Serialization.StreamingContext context) {
          base.GetObjectData(info,context);

@@ -1,14 +1,14 @@
 namespace DS
 {
    using System;
-   using Ch.Rennolix.Iiop.Idl;
+   using Ch.Elca.Iiop.Idl;
 
    /// <summary>
    /// Carries oidUser, an OID struct sent as part of the exception body.
    /// </summary>
    [global::System.Serializable()]
    [RepositoryID("IDL:DS/EntityOnModByAnotherUser:1.0")]
-   public class EntityOnModByAnotherUser : Ch.Rennolix.Iiop.AbstractUserException, IIdlEntity {
+   public class EntityOnModByAnotherUser : Ch.Elca.Iiop.AbstractUserException, IIdlEntity {
       public DS.OID oidUser;
 
       public override void GetObjectData(global::System.Runtime.Serialization.SerializationInfo info, global::System.Runtime.Serialization.StreamingContext context) {

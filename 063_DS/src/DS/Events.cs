@@ -1,15 +1,15 @@
 using System;
 using System.Runtime.InteropServices;
 using DS;
-using Ch.Rennolix.Iiop;
-using Ch.Rennolix.Iiop.Idl;
+using Ch.Elca.Iiop;
+using Ch.Elca.Iiop.Idl;
 namespace DS {
   namespace Events {
     /// <summary>
     /// Field order must match the IDL struct, since IIOP.NET marshals members in declaration order;
     /// reordering fields here breaks decoding against the server.
     /// </summary>
-    [Serializable][IdlStructAttribute()][StructLayoutAttribute(LayoutKind.Auto)][RepositoryIDAttribute("IDL:DS/Events/ChildRemoved:1.0")]public struct ChildRemoved   : Ch.Rennolix.Iiop.Idl.IIdlEntity{
+    [Serializable][IdlStructAttribute()][StructLayoutAttribute(LayoutKind.Auto)][RepositoryIDAttribute("IDL:DS/Events/ChildRemoved:1.0")]public struct ChildRemoved   : Ch.Elca.Iiop.Idl.IIdlEntity{
     
     public DS.OID ObjectId;
     
@@ -42,7 +42,7 @@ namespace DS {
     /// The repository ID must match the server's IDL name and version exactly, or received structs
     /// cannot be mapped to this type.
     /// </summary>
-    [Serializable][IdlStructAttribute()][StructLayoutAttribute(LayoutKind.Auto)][RepositoryIDAttribute("IDL:DS/Events/ChildRefDeleted:1.0")]public struct ChildRefDeleted   : Ch.Rennolix.Iiop.Idl.IIdlEntity{
+    [Serializable][IdlStructAttribute()][StructLayoutAttribute(LayoutKind.Auto)][RepositoryIDAttribute("IDL:DS/Events/ChildRefDeleted:1.0")]public struct ChildRefDeleted   : Ch.Elca.Iiop.Idl.IIdlEntity{
     
     public DS.OID ObjectId;
     
@@ -71,7 +71,7 @@ namespace DS {
     /// Carries both the source id and NewObjectId because a copy yields a distinct object; the
     /// source parent is identified only by its container tag.
     /// </summary>
-    [Serializable][IdlStructAttribute()][StructLayoutAttribute(LayoutKind.Auto)][RepositoryIDAttribute("IDL:DS/Events/ChildCopied:1.0")]public struct ChildCopied   : Ch.Rennolix.Iiop.Idl.IIdlEntity{
+    [Serializable][IdlStructAttribute()][StructLayoutAttribute(LayoutKind.Auto)][RepositoryIDAttribute("IDL:DS/Events/ChildCopied:1.0")]public struct ChildCopied   : Ch.Elca.Iiop.Idl.IIdlEntity{
     
     public DS.OID SourceObjectId;
     
@@ -102,7 +102,7 @@ namespace DS {
     /// Unlike ChildCopied, this has no new object id: a copied reference still points at the same
     /// ObjectId under a second parent.
     /// </summary>
-    [Serializable][IdlStructAttribute()][StructLayoutAttribute(LayoutKind.Auto)][RepositoryIDAttribute("IDL:DS/Events/ChildRefCopied:1.0")]public struct ChildRefCopied   : Ch.Rennolix.Iiop.Idl.IIdlEntity{
+    [Serializable][IdlStructAttribute()][StructLayoutAttribute(LayoutKind.Auto)][RepositoryIDAttribute("IDL:DS/Events/ChildRefCopied:1.0")]public struct ChildRefCopied   : Ch.Elca.Iiop.Idl.IIdlEntity{
     
     public DS.OID ObjectId;
     
@@ -127,7 +127,7 @@ namespace DS {
     /// In ChildMoved the new container tag precedes the old one, unlike ChildCopied; keep this
     /// order, because the wire layout follows field declaration.
     /// </summary>
-    [Serializable][IdlStructAttribute()][RepositoryIDAttribute("IDL:DS/Events/ChildMoved:1.0")][StructLayoutAttribute(LayoutKind.Auto)]public struct ChildMoved   : Ch.Rennolix.Iiop.Idl.IIdlEntity{
+    [Serializable][IdlStructAttribute()][RepositoryIDAttribute("IDL:DS/Events/ChildMoved:1.0")][StructLayoutAttribute(LayoutKind.Auto)]public struct ChildMoved   : Ch.Elca.Iiop.Idl.IIdlEntity{
     
     public DS.OID ObjectId;
     
@@ -161,7 +161,7 @@ namespace DS {
     
     };
 
-    [Serializable][IdlStructAttribute()][StructLayoutAttribute(LayoutKind.Auto)][RepositoryIDAttribute("IDL:DS/Events/StartTask:1.0")]public struct StartTask   : Ch.Rennolix.Iiop.Idl.IIdlEntity{
+    [Serializable][IdlStructAttribute()][StructLayoutAttribute(LayoutKind.Auto)][RepositoryIDAttribute("IDL:DS/Events/StartTask:1.0")]public struct StartTask   : Ch.Elca.Iiop.Idl.IIdlEntity{
     
     public DS.OID TaskOID;
     
@@ -176,7 +176,7 @@ namespace DS {
     
     };
 
-    [Serializable][IdlStructAttribute()][StructLayoutAttribute(LayoutKind.Auto)][RepositoryIDAttribute("IDL:DS/Events/SessionCloned:1.0")]public struct SessionCloned   : Ch.Rennolix.Iiop.Idl.IIdlEntity{
+    [Serializable][IdlStructAttribute()][StructLayoutAttribute(LayoutKind.Auto)][RepositoryIDAttribute("IDL:DS/Events/SessionCloned:1.0")]public struct SessionCloned   : Ch.Elca.Iiop.Idl.IIdlEntity{
     
     /// <summary>
     /// Identifies the session that was cloned from; the clone itself is not carried in this

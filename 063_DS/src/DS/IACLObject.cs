@@ -1,6 +1,6 @@
-using Ch.Rennolix.Iiop.Idl;
-using Ch.Rennolix.Iiop.Marshalling;
-using Ch.Rennolix.Iiop;
+using Ch.Elca.Iiop.Idl;
+using Ch.Elca.Iiop.Marshalling;
+using Ch.Elca.Iiop;
 using omg.org.CORBA;
 
 namespace DS {
@@ -13,7 +13,7 @@ namespace DS {
     /// </summary>
     [InterfaceTypeAttribute(IdlTypeInterface.ConcreteInterface)]
     [RepositoryIDAttribute("IDL:DS/IACLObject:1.0")] 
-    public interface IACLObject : Ch.Rennolix.Iiop.Idl.IIdlEntity {
+    public interface IACLObject : Ch.Elca.Iiop.Idl.IIdlEntity {
         /// <summary>
         /// FromIdlName ties each member to its IDL operation name. A rename on the C# side alone is
         /// fine, while editing the attribute text makes calls hit an operation that does not exist.

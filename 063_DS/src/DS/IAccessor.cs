@@ -1,6 +1,6 @@
-using Ch.Rennolix.Iiop.Idl;
-using Ch.Rennolix.Iiop.Marshalling;
-using Ch.Rennolix.Iiop;
+using Ch.Elca.Iiop.Idl;
+using Ch.Elca.Iiop.Marshalling;
+using Ch.Elca.Iiop;
 using omg.org.CORBA;
 
 namespace DS {
@@ -11,7 +11,7 @@ namespace DS {
     /// </summary>
     [InterfaceTypeAttribute(IdlTypeInterface.ConcreteInterface)]
     [RepositoryIDAttribute("IDL:DS/IAccessor:1.0")] 
-    public interface IAccessor : Ch.Rennolix.Iiop.Idl.IIdlEntity {
+    public interface IAccessor : Ch.Elca.Iiop.Idl.IIdlEntity {
         /// <summary>
         /// Returns a sequence of sequences. The outer level is marked IdlSequence(0) and the inner
         /// level IdlSequence(1), so both nesting depths are declared for the marshaller.

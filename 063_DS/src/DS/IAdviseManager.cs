@@ -1,6 +1,6 @@
-using Ch.Rennolix.Iiop.Idl;
-using Ch.Rennolix.Iiop.Marshalling;
-using Ch.Rennolix.Iiop;
+using Ch.Elca.Iiop.Idl;
+using Ch.Elca.Iiop.Marshalling;
+using Ch.Elca.Iiop;
 using omg.org.CORBA;
 
 namespace DS {
@@ -12,7 +12,7 @@ namespace DS {
     /// </summary>
     [InterfaceTypeAttribute(IdlTypeInterface.ConcreteInterface)]
     [RepositoryIDAttribute("IDL:DS/IAdviseManager:1.0")] 
-    public interface IAdviseManager : Ch.Rennolix.Iiop.Idl.IIdlEntity {
+    public interface IAdviseManager : Ch.Elca.Iiop.Idl.IIdlEntity {
         /// <summary>
         /// This can throw ObjectNotExist, unlike AdviseOnAllEvents, because it names specific
         /// objects.

@@ -1,6 +1,6 @@
-using Ch.Rennolix.Iiop.Idl;
-using Ch.Rennolix.Iiop.Marshalling;
-using Ch.Rennolix.Iiop;
+using Ch.Elca.Iiop.Idl;
+using Ch.Elca.Iiop.Marshalling;
+using Ch.Elca.Iiop;
 using omg.org.CORBA;
 
 namespace DS {
@@ -12,7 +12,7 @@ namespace DS {
     /// </summary>
     [InterfaceTypeAttribute(IdlTypeInterface.ConcreteInterface)]
     [RepositoryIDAttribute("IDL:DS/IAsyncProgressCallback:1.0")] 
-    public interface IAsyncProgressCallback : Ch.Rennolix.Iiop.Idl.IIdlEntity {
+    public interface IAsyncProgressCallback : Ch.Elca.Iiop.Idl.IIdlEntity {
         /// <summary>
         /// Strings are marshalled as IDL wstring, because of WideChar(true) and StringValue.
         /// Removing these attributes would change the wire type.

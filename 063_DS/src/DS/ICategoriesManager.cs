@@ -1,6 +1,6 @@
-using Ch.Rennolix.Iiop.Idl;
-using Ch.Rennolix.Iiop.Marshalling;
-using Ch.Rennolix.Iiop;
+using Ch.Elca.Iiop.Idl;
+using Ch.Elca.Iiop.Marshalling;
+using Ch.Elca.Iiop;
 using omg.org.CORBA;
 
 namespace DS {
@@ -12,7 +12,7 @@ namespace DS {
     /// </summary>
     [InterfaceTypeAttribute(IdlTypeInterface.ConcreteInterface)]
     [RepositoryIDAttribute("IDL:DS/ICategoriesManager:1.0")] 
-    public interface ICategoriesManager : Ch.Rennolix.Iiop.Idl.IIdlEntity {
+    public interface ICategoriesManager : Ch.Elca.Iiop.Idl.IIdlEntity {
         [FromIdlNameAttribute("GetCategoryIdByName")]
         DS.OID GetCategoryIdByName(
     [StringValue()][WideChar(true)]string sCategoryName);

@@ -1,6 +1,6 @@
-using Ch.Rennolix.Iiop.Idl;
-using Ch.Rennolix.Iiop.Marshalling;
-using Ch.Rennolix.Iiop;
+using Ch.Elca.Iiop.Idl;
+using Ch.Elca.Iiop.Marshalling;
+using Ch.Elca.Iiop;
 using omg.org.CORBA;
 
 namespace DS {
@@ -11,7 +11,7 @@ namespace DS {
     /// </summary>
     [InterfaceTypeAttribute(IdlTypeInterface.ConcreteInterface)]
     [RepositoryIDAttribute("IDL:DS/ICategory:1.0")] 
-    public interface ICategory : DS.IObject, Ch.Rennolix.Iiop.Idl.IIdlEntity {
+    public interface ICategory : DS.IObject, Ch.Elca.Iiop.Idl.IIdlEntity {
         /// <summary>
         /// Attribute order does not matter for IIOP.NET. WideChar and StringValue together map the
         /// member to an IDL wstring.

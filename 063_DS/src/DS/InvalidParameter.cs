@@ -1,14 +1,14 @@
 namespace DS
 {
    using System;
-   using Ch.Rennolix.Iiop.Idl;
+   using Ch.Elca.Iiop.Idl;
 
    /// <summary>
    /// User exception that carries one wide string, Description, sent with it over the wire.
    /// </summary>
    [global::System.Serializable()]
    [RepositoryID("IDL:DS/InvalidParameter:1.0")]
-   public class InvalidParameter : Ch.Rennolix.Iiop.AbstractUserException, IIdlEntity {
+   public class InvalidParameter : Ch.Elca.Iiop.AbstractUserException, IIdlEntity {
 
       [StringValue()]  
       [WideChar(true)]  

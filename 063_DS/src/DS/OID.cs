@@ -3,7 +3,7 @@ namespace DS
 
    using System;
    using System.Runtime.InteropServices;
-   using Ch.Rennolix.Iiop.Idl;
+   using Ch.Elca.Iiop.Idl;
 
    /// <summary>
    /// Object identifier: a 32-bit _base value followed by a DCEUUID, in that order.

@@ -1,7 +1,7 @@
 namespace DS
 {
    using System;
-   using Ch.Rennolix.Iiop.Idl;
+   using Ch.Elca.Iiop.Idl;
 
    /// <summary>
    /// Has no fields of its own, so serialization adds nothing beyond what the base exception
@@ -9,7 +9,7 @@ namespace DS
    /// </summary>
    [global::System.Serializable()]
    [RepositoryID("IDL:DS/ObjectNotExist:1.0")]
-   public class ObjectNotExist : Ch.Rennolix.Iiop.AbstractUserException, IIdlEntity {
+   public class ObjectNotExist : Ch.Elca.Iiop.AbstractUserException, IIdlEntity {
 
       public override void GetObjectData(global::System.Runtime.Serialization.SerializationInfo info, global::System.Runtime.Serialization.StreamingContext context) {
          base.GetObjectData(info,context);

@@ -1,14 +1,14 @@
 namespace DS
 {
    using System;
-   using Ch.Rennolix.Iiop.Idl;
+   using Ch.Elca.Iiop.Idl;
 
    /// <summary>
    /// User exception that lists the OIDs involved.
    /// </summary>
    [global::System.Serializable()]
    [RepositoryID("IDL:DS/ObjectsIsAlreadyOnModification:1.0")]
-   public class ObjectsIsAlreadyOnModification : Ch.Rennolix.Iiop.AbstractUserException, IIdlEntity {
+   public class ObjectsIsAlreadyOnModification : Ch.Elca.Iiop.AbstractUserException, IIdlEntity {
       /// <summary>
       /// Unbounded sequence (a bound of 0). It stays null until assigned and may arrive with zero
       /// elements.

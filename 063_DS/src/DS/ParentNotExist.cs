@@ -1,7 +1,7 @@
 namespace DS
 {
    using System;
-   using Ch.Rennolix.Iiop.Idl;
+   using Ch.Elca.Iiop.Idl;
 
    /// <summary>
    /// Data-less user exception. Catch it by type, since the server identifies it only by its
@@ -9,7 +9,7 @@ namespace DS
    /// </summary>
    [global::System.Serializable()]
    [RepositoryID("IDL:DS/ParentNotExist:1.0")]
-   public class ParentNotExist : Ch.Rennolix.Iiop.AbstractUserException, IIdlEntity {
+   public class ParentNotExist : Ch.Elca.Iiop.AbstractUserException, IIdlEntity {
 
       public override void GetObjectData(global::System.Runtime.Serialization.SerializationInfo info, global::System.Runtime.Serialization.StreamingContext context) {
          base.GetObjectData(info,context);

@@ -1,9 +1,9 @@
 namespace DS {
 using System;
-using Ch.Rennolix.Iiop.Idl;
-using Ch.Rennolix.Iiop.Marshalling.Types;
-using Ch.Rennolix.Iiop.Marshalling;
-using Ch.Rennolix.Iiop.CdrSerialization;
+using Ch.Elca.Iiop.Idl;
+using Ch.Elca.Iiop.Marshalling.Types;
+using Ch.Elca.Iiop.Marshalling;
+using Ch.Elca.Iiop.CdrSerialization;
 using omg.org.CORBA;
 using org.omg.CORBA;
     
@@ -11,7 +11,7 @@ using org.omg.CORBA;
     /// <summary>PropertyInfos not exist</summary>
     [Serializable()]
     [RepositoryIDAttribute("IDL:DS/PropertyInfosNotExist:1.0")]
-    public class PropertyInfosNotExist : Ch.Rennolix.Iiop.AbstractUserException, IIdlEntity {
+    public class PropertyInfosNotExist : Ch.Elca.Iiop.AbstractUserException, IIdlEntity {
         
         /// <summary>
         /// Marshalled as an unbounded sequence of IDL wstring, not string. The server's IDL must

@@ -1,7 +1,7 @@
 namespace DS
 {
    using System;
-   using Ch.Rennolix.Iiop.Idl;
+   using Ch.Elca.Iiop.Idl;
 
    /// <summary>
    /// Empty user exception. Renaming the class is harmless, but changing the RepositoryID string is
@@ -9,7 +9,7 @@ namespace DS
    /// </summary>
    [global::System.Serializable()]
    [RepositoryID("IDL:DS/PropertyNotExist:1.0")]
-   public class PropertyNotExist : Ch.Rennolix.Iiop.AbstractUserException, IIdlEntity {
+   public class PropertyNotExist : Ch.Elca.Iiop.AbstractUserException, IIdlEntity {
 
       public override void GetObjectData(global::System.Runtime.Serialization.SerializationInfo info, global::System.Runtime.Serialization.StreamingContext context) {
          base.GetObjectData(info,context);

@@ -4,10 +4,10 @@ using System;
 using System.Runtime.InteropServices;
 using System.Runtime.Serialization;
 using omg.org.CORBA;
-using Ch.Rennolix.Iiop.Idl;
-using Ch.Rennolix.Iiop.CorbaObjRef;
-using Ch.Rennolix.Iiop.MessageHandling;
-using Ch.Rennolix.Iiop.Util;
+using Ch.Elca.Iiop.Idl;
+using Ch.Elca.Iiop.CorbaObjRef;
+using Ch.Elca.Iiop.MessageHandling;
+using Ch.Elca.Iiop.Util;
 /// <summary>
 /// Tagged union for the IDL type DS/PropertyValue. m_discriminator picks the one member that is
 /// live, and every getter checks it. A default-constructed instance has m_initalized false, so

@@ -1,12 +1,12 @@
 namespace DS {
 
-  using Ch.Rennolix.Iiop.Idl;
+  using Ch.Elca.Iiop.Idl;
 
-  [Ch.Rennolix.Iiop.Idl.RepositoryIDAttribute("IDL:DS/SizeRestriction:1.0")]
+  [Ch.Elca.Iiop.Idl.RepositoryIDAttribute("IDL:DS/SizeRestriction:1.0")]
   [IdlStruct()]
   [System.SerializableAttribute()]
   [System.Runtime.InteropServices.StructLayoutAttribute(System.Runtime.InteropServices.LayoutKind.Auto)]
-  public struct SizeRestriction : Ch.Rennolix.Iiop.Idl.IIdlEntity {
+  public struct SizeRestriction : Ch.Elca.Iiop.Idl.IIdlEntity {
     public int relop;
     public DS.TPropertyTag PropertyTag;
     /// <summary>

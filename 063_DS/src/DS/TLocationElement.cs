@@ -3,7 +3,7 @@ namespace DS
 
    using System;
    using System.Runtime.InteropServices;
-   using Ch.Rennolix.Iiop.Idl;
+   using Ch.Elca.Iiop.Idl;
 
    /// <summary>
    /// Pairs an object's OID with a property tag. The members are encoded in that order.

@@ -3,7 +3,7 @@ namespace DS
 
    using System;
    using System.Runtime.InteropServices;
-   using Ch.Rennolix.Iiop.Idl;
+   using Ch.Elca.Iiop.Idl;
 
    /// <summary>
    /// Two signed 16-bit members, Type and then Id, encoded in that order.

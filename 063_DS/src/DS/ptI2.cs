@@ -1,7 +1,7 @@
 namespace DS
 {
    using System;
-   using Ch.Rennolix.Iiop.Idl;
+   using Ch.Elca.Iiop.Idl;
 
    [RepositoryID("IDL:DS/ptI2:1.0")]
    public sealed class ptI2: IIdlEntity {

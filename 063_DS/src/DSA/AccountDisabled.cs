@@ -1,7 +1,7 @@
 namespace DSA
 {
    using System;
-   using Ch.Rennolix.Iiop.Idl;
+   using Ch.Elca.Iiop.Idl;
 
    /// <summary>
    /// Has no fields, so GetObjectData and the serialization constructor only pass state through to
@@ -9,7 +9,7 @@ namespace DSA
    /// </summary>
    [global::System.Serializable()]
    [RepositoryID("IDL:DSA/AccountDisabled:1.0")]
-   public class AccountDisabled : Ch.Rennolix.Iiop.AbstractUserException, IIdlEntity {
+   public class AccountDisabled : Ch.Elca.Iiop.AbstractUserException, IIdlEntity {
 
       public override void GetObjectData(global::System.Runtime.Serialization.SerializationInfo info, global::System.Runtime.Serialization.StreamingContext context) {
          base.GetObjectData(info,context);

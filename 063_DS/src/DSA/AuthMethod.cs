@@ -3,7 +3,7 @@ namespace DSA
 
    using System;
    using System.Runtime.InteropServices;
-   using Ch.Rennolix.Iiop.Idl;
+   using Ch.Elca.Iiop.Idl;
 
    /// <summary>
    /// Login method record. Both strings travel as IDL wstrings, Name first and then Id.

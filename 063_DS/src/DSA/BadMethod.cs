@@ -1,7 +1,7 @@
 namespace DSA
 {
    using System;
-   using Ch.Rennolix.Iiop.Idl;
+   using Ch.Elca.Iiop.Idl;
 
    /// <summary>
    /// Raised by the server as a CORBA user exception. The reply is matched to this class by the
@@ -9,7 +9,7 @@ namespace DSA
    /// </summary>
    [global::System.Serializable()]
    [RepositoryID("IDL:DSA/BadMethod:1.0")]
-   public class BadMethod : Ch.Rennolix.Iiop.AbstractUserException, IIdlEntity {
+   public class BadMethod : Ch.Elca.Iiop.AbstractUserException, IIdlEntity {
 
       public override void GetObjectData(global::System.Runtime.Serialization.SerializationInfo info, global::System.Runtime.Serialization.StreamingContext context) {
          base.GetObjectData(info,context);

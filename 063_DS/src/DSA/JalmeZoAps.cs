@@ -2,7 +2,7 @@
 
 namespace DSA {
     using System;
-    using Ch.Rennolix.Iiop.Idl;
+    using Ch.Elca.Iiop.Idl;
     
     
     [RepositoryIDAttribute("IDL:DSA/IAuthentication:1.0")]
@@ -77,7 +77,7 @@ namespace DSA {
 namespace EXT {
     using System;
     using System.Runtime.Remoting.Messaging;
-    using Ch.Rennolix.Iiop.Idl;
+    using Ch.Elca.Iiop.Idl;
     
     
     [RepositoryIDAttribute("IDL:EXT/IExternalModule:1.0")]
@@ -256,7 +256,7 @@ namespace EXT {
 
 namespace FD {
     using System;
-    using Ch.Rennolix.Iiop.Idl;
+    using Ch.Elca.Iiop.Idl;
     
     
     [RepositoryIDAttribute("IDL:FD/IAccessRoot:1.0")]

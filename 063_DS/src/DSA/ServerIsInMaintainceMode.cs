@@ -1,14 +1,14 @@
 namespace DSA
 {
    using System;
-   using Ch.Rennolix.Iiop.Idl;
+   using Ch.Elca.Iiop.Idl;
 
    /// <summary>
    /// User exception that carries a wide-string Description from the server.
    /// </summary>
    [global::System.Serializable()]
    [RepositoryID("IDL:DSA/ServerIsInMaintainceMode:1.0")]
-   public class ServerIsInMaintainceMode : Ch.Rennolix.Iiop.AbstractUserException, IIdlEntity {
+   public class ServerIsInMaintainceMode : Ch.Elca.Iiop.AbstractUserException, IIdlEntity {
 
       /// <summary>
       /// Marshalled as an IDL wstring, not as a string valuetype.

@@ -1,9 +1,9 @@
 namespace EXT {
 using System;
-using Ch.Rennolix.Iiop.Idl;
-using Ch.Rennolix.Iiop.Marshalling.Types;
-using Ch.Rennolix.Iiop.Marshalling;
-using Ch.Rennolix.Iiop.CdrSerialization;
+using Ch.Elca.Iiop.Idl;
+using Ch.Elca.Iiop.Marshalling.Types;
+using Ch.Elca.Iiop.Marshalling;
+using Ch.Elca.Iiop.CdrSerialization;
 using omg.org.CORBA;
 using org.omg.CORBA;
     
@@ -13,7 +13,7 @@ using org.omg.CORBA;
     /// </summary>
     [Serializable()]
     [RepositoryIDAttribute("IDL:EXT/InterfaceRetrievingError:1.0")]
-    public class InterfaceRetrievingError : Ch.Rennolix.Iiop.AbstractUserException, IIdlEntity {
+    public class InterfaceRetrievingError : Ch.Elca.Iiop.AbstractUserException, IIdlEntity {
         
         [WideCharAttribute(true)]
         [StringValueAttribute()]

@@ -6,12 +6,12 @@ using System.Runtime.Remoting.Channels;
 using System.Runtime.Remoting.Channels.Http;
 using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
-using Ch.Rennolix.Iiop.Security.Ssl;
-using Ch.Rennolix.Iiop;
+using Ch.Elca.Iiop.Security.Ssl;
+using Ch.Elca.Iiop;
 using omg.org.CORBA;
-using Ch.Rennolix.Iiop.Util;
-using Ch.Rennolix.Iiop.Idl;
-using Ch.Rennolix.Iiop.Services;
+using Ch.Elca.Iiop.Util;
+using Ch.Elca.Iiop.Idl;
+using Ch.Elca.Iiop.Services;
 
 
 namespace Dravodor.JalmeZo.ApplicationServer.Connection.ChannelProviders
@@ -80,7 +80,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Connection.ChannelProviders
                 properties["name"] = "IiopClientChannelSsl";
                 // Assembly-qualified type name; the SSLPlugin assembly must be loadable at run
                 // time.
-                properties["TransportFactory"] = "Ch.Rennolix.Iiop.Security.Ssl.SslTransportFactory,SSLPlugin";
+                properties["TransportFactory"] = "Ch.Elca.Iiop.Security.Ssl.SslTransportFactory,SSLPlugin";
 
                 String clientAuthentication = connectionStringParams["ClientAuthentication"];
                 // Passed through as is; null when the connection string has no

@@ -639,7 +639,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Connection.UI
 		/// other threads, so they are marshalled to the UI thread. Only descriptions are appended;
 		/// the position is ignored.
 		/// </summary>
-		public class LabelNotificable : RichTextBox, DS.IProgressCallbackEx, DS.IProgressCallback, Ch.Rennolix.Iiop.Idl.IIdlEntity
+		public class LabelNotificable : RichTextBox, DS.IProgressCallbackEx, DS.IProgressCallback, Ch.Elca.Iiop.Idl.IIdlEntity
 		{
 			public LabelNotificable()
 			{ }

@@ -10,7 +10,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.Transport
     /// <summary>
     /// Defines extended external module provider's context of message transporting
     /// </summary>
-    public interface IContextEx : Reporting.IContext, FD.XInterface, FD.IPingable, Ch.Rennolix.Iiop.Idl.IIdlEntity, IDisposable
+    public interface IContextEx : Reporting.IContext, FD.XInterface, FD.IPingable, Ch.Elca.Iiop.Idl.IIdlEntity, IDisposable
     {
         /// <summary>
         /// Determines whether the current transport support embedded message transfer

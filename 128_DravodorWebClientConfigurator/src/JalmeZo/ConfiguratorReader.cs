@@ -63,7 +63,7 @@ namespace Dravodor.WebClient.Configurator.JalmeZo
             // The XPath matches the type attribute by its type and assembly name, so any difference in spacing
             // leaves the channel unfound (the IIOP channel assembly built here has no strong name to name).
             XmlNode node = xmlDocument.SelectSingleNode("configuration/system.runtime.remoting/application" +
-                                                        "/channels/channel[starts-with(@type, 'Ch.Rennolix.Iiop.IiopChannel, " +
+                                                        "/channels/channel[starts-with(@type, 'Ch.Elca.Iiop.IiopChannel, " +
                                                         "IIOPChannel')]");
             if (node == null)
             {

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Ch.Rennolix.Iiop.Idl;
+using Ch.Elca.Iiop.Idl;
 
 namespace Dravodor.JalmeZo.ApplicationServer.UserSession1
 {

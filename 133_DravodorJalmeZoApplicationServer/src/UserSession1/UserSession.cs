@@ -1,6 +1,6 @@
 using System;
 using System.Security.Cryptography;
-using Ch.Rennolix.Iiop;
+using Ch.Elca.Iiop;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl;
 using Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;

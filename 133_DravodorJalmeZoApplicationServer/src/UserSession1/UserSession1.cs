@@ -6,7 +6,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.UserSession1
     using System.Runtime.Remoting;
     using System.Text;
 
-    using Ch.Rennolix.Iiop.Idl;
+    using Ch.Elca.Iiop.Idl;
 
     using Dravodor.JalmeZo.ApplicationServer.AccessControl;
     using Dravodor.JalmeZo.ApplicationServer.AccessControl.UserSessionManagment;

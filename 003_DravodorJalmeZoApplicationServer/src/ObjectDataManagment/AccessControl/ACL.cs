@@ -1,6 +1,6 @@
 namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl
 {
-	  using Ch.Rennolix.Iiop.Idl;
+	  using Ch.Elca.Iiop.Idl;
 	  using FD;
 	  using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 	  using DS;

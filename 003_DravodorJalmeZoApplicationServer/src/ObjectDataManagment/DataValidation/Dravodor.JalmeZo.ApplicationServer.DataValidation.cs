@@ -1,7 +1,7 @@
 namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DataValidation
 {
 	  using System;
-	  using Ch.Rennolix.Iiop.Idl;
+	  using Ch.Elca.Iiop.Idl;
 	  using FD;
 
 	  
@@ -24,7 +24,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DataValidation
 	  
 
 	  /// <summary> HelperInterface: IValidator </summary>
-	  public interface IValidator : FD.XInterface, FD.IPingable, Ch.Rennolix.Iiop.Idl.IIdlEntity, System.IDisposable {  
+	  public interface IValidator : FD.XInterface, FD.IPingable, Ch.Elca.Iiop.Idl.IIdlEntity, System.IDisposable {  
 	    /// <summary> Proxied method: CategoryValidationMode { get; set; } </summary>
 	    CategoryValidationMode CategoryValidationMode { get; set; }
 	    /// <summary> Proxied method: PropertiesValidationMode { get; set; } </summary>

@@ -1,7 +1,7 @@
 namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Logging
 {
 	  using System;
-	  using Ch.Rennolix.Iiop.Idl;
+	  using Ch.Elca.Iiop.Idl;
 	  using FD;
 	  using DS;
 
@@ -24,7 +24,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Logging
 
 
 	  /// <summary> HelperInterface: ILogger </summary>
-	  public interface ILogger : FD.XInterface, FD.IPingable, Ch.Rennolix.Iiop.Idl.IIdlEntity {  
+	  public interface ILogger : FD.XInterface, FD.IPingable, Ch.Elca.Iiop.Idl.IIdlEntity {  
 	    /// <summary> Proxied method: MaxMessageCount { get; set; } </summary>
 	    int MaxMessageCount { get; set; }
 	    /// <summary> Proxied method: MessageLifeTime { get; set; } </summary>

@@ -1,7 +1,7 @@
 namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Searching
 {
 	  using System;
-	  using Ch.Rennolix.Iiop.Idl;
+	  using Ch.Elca.Iiop.Idl;
 	  using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Searching.Dom;
 	  using FD;
 	  using DS;

@@ -1,6 +1,6 @@
 namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Views
 {
-	  using Ch.Rennolix.Iiop.Idl;
+	  using Ch.Elca.Iiop.Idl;
 	  using FD;
 	  using DS;
 

@@ -1,7 +1,7 @@
 namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.VirtualContainers
 {
 	using System;
-	using Ch.Rennolix.Iiop.Idl;
+	using Ch.Elca.Iiop.Idl;
 	using FD;
 	using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 	using DS;

@@ -290,7 +290,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Remoting.ChannelsConfigurationReade
                 string.Format("{0}={1}", AdditionPropertiesNames.Ifr, "false"),
                 string.Format("{0}={1}", AdditionPropertiesNames.IsBidirChannel, "true"),
                 string.Format("{0}={1}", AdditionPropertiesNames.Priority, "99"),
-                string.Format("{0}={1}", AdditionPropertiesNames.Type, "Ch.Rennolix.Iiop.IiopChannel, IIOPChannel, Culture=neutral, PublicKeyToken=b32294fdd37a99e1"),
+                string.Format("{0}={1}", AdditionPropertiesNames.Type, "Ch.Elca.Iiop.IiopChannel, IIOPChannel, Culture=neutral, PublicKeyToken=b32294fdd37a99e1"),
             }.ToArray();
 
 

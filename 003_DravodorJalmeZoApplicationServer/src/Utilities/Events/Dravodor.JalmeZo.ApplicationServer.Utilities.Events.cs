@@ -1,9 +1,9 @@
 namespace Dravodor.JalmeZo.ApplicationServer.Utilities.Events
 {
 	  using System;
-	  using Ch.Rennolix.Iiop.Idl;
+	  using Ch.Elca.Iiop.Idl;
 	  using FD;
-	  using Ch.Rennolix.Iiop;
+	  using Ch.Elca.Iiop;
 	  using DS;
 	  using DS.Events;
 	  using Dravodor.JalmeZo.ApplicationServer.Utilities;
@@ -49,7 +49,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Utilities.Events
 namespace Dravodor.JalmeZo.ApplicationServer.Utilities
 {
 	  using System;
-	  using Ch.Rennolix.Iiop.Idl;
+	  using Ch.Elca.Iiop.Idl;
 	  using FD;
 
 	  

@@ -7,17 +7,17 @@ namespace AAC.IDomain_package {
     /// </summary>
     [System.Serializable]
 	[System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Auto)]
-	[Ch.Rennolix.Iiop.Idl.RepositoryIDAttribute("IDL:AAC/IDomain/TGroup:1.0")]
-    [Ch.Rennolix.Iiop.Idl.IdlStructAttribute()]
-	public struct TGroup : Ch.Rennolix.Iiop.Idl.IIdlEntity {
+	[Ch.Elca.Iiop.Idl.RepositoryIDAttribute("IDL:AAC/IDomain/TGroup:1.0")]
+    [Ch.Elca.Iiop.Idl.IdlStructAttribute()]
+	public struct TGroup : Ch.Elca.Iiop.Idl.IIdlEntity {
 	    /// <summary>
 	    /// Marshalled as a CORBA wide string, not narrow.
 	    /// </summary>
-	    [Ch.Rennolix.Iiop.Idl.WideCharAttribute(true)]
-        [Ch.Rennolix.Iiop.Idl.StringValueAttribute()]
+	    [Ch.Elca.Iiop.Idl.WideCharAttribute(true)]
+        [Ch.Elca.Iiop.Idl.StringValueAttribute()]
 		public string Name;
-	    [Ch.Rennolix.Iiop.Idl.WideCharAttribute(true)]
-        [Ch.Rennolix.Iiop.Idl.StringValueAttribute()]
+	    [Ch.Elca.Iiop.Idl.WideCharAttribute(true)]
+        [Ch.Elca.Iiop.Idl.StringValueAttribute()]
 		public string Description;
 		public TGroup(string Name, string Description){
 			this.Name = Name;

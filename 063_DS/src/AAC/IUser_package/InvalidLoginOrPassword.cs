@@ -1,9 +1,9 @@
 namespace AAC.IUser_package {
 using System;
-using Ch.Rennolix.Iiop.Idl;
-using Ch.Rennolix.Iiop.Marshalling.Types;
-using Ch.Rennolix.Iiop.Marshalling;
-using Ch.Rennolix.Iiop.CdrSerialization;
+using Ch.Elca.Iiop.Idl;
+using Ch.Elca.Iiop.Marshalling.Types;
+using Ch.Elca.Iiop.Marshalling;
+using Ch.Elca.Iiop.CdrSerialization;
 using omg.org.CORBA;
 using org.omg.CORBA;
     
@@ -14,7 +14,7 @@ using org.omg.CORBA;
     /// </summary>
     [Serializable()]
     [RepositoryIDAttribute("IDL:AAC/IUser/InvalidLoginOrPassword:1.0")]
-    public class InvalidLoginOrPassword : Ch.Rennolix.Iiop.AbstractUserException, IIdlEntity {
+    public class InvalidLoginOrPassword : Ch.Elca.Iiop.AbstractUserException, IIdlEntity {
         
         public override void GetObjectData(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context) {
             base.GetObjectData(info, context);

@@ -1,6 +1,6 @@
 namespace DS.Events {
     using System;
-    using Ch.Rennolix.Iiop.Idl;
+    using Ch.Elca.Iiop.Idl;
     using System.Runtime.InteropServices;
     using System.Runtime.CompilerServices;
     
@@ -9,7 +9,7 @@ namespace DS.Events {
     [StructLayout(LayoutKind.Auto)]
     [IdlStructAttribute()]
     [RepositoryIDAttribute("IDL:DS/Events/Empty:1.0")]
-    public struct Empty : Ch.Rennolix.Iiop.Idl.IIdlEntity {
+    public struct Empty : Ch.Elca.Iiop.Idl.IIdlEntity {
         
         /// <summary>
         /// IDL forbids a struct with no members, so this one field gives the empty event a body.

@@ -6,10 +6,10 @@ namespace DS.Events {
   /// through a setter does not affect any other copy.
   /// </summary>
   [System.Serializable]
-  [Ch.Rennolix.Iiop.Idl.IdlUnionAttribute()]
-  [Ch.Rennolix.Iiop.Idl.RepositoryIDAttribute("IDL:DS/Events/EventInfo:1.0")]
+  [Ch.Elca.Iiop.Idl.IdlUnionAttribute()]
+  [Ch.Elca.Iiop.Idl.RepositoryIDAttribute("IDL:DS/Events/EventInfo:1.0")]
   [System.Runtime.InteropServices.StructLayoutAttribute(System.Runtime.InteropServices.LayoutKind.Auto)]
-  public struct EventInfo : Ch.Rennolix.Iiop.Idl.IIdlEntity, System.Runtime.Serialization.ISerializable {
+  public struct EventInfo : Ch.Elca.Iiop.Idl.IIdlEntity, System.Runtime.Serialization.ISerializable {
     /// <summary>
     /// Lists every discriminator value that has its own union branch, one entry per EventTypeEnum
     /// case handled below. The array length of 39 must equal the number of assignments. If a case

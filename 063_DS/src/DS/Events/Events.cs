@@ -6,11 +6,11 @@ namespace DS.Events {
     /// Value-type mirror of the IDL Event struct; field order here fixes the marshalled order, so
     /// reordering fields breaks decoding of server events.
     /// </summary>
-    [global::Ch.Rennolix.Iiop.Idl.IdlStructAttribute()]
-    [global::Ch.Rennolix.Iiop.Idl.RepositoryIDAttribute("IDL:DS/Events/Event:1.0")]
+    [global::Ch.Elca.Iiop.Idl.IdlStructAttribute()]
+    [global::Ch.Elca.Iiop.Idl.RepositoryIDAttribute("IDL:DS/Events/Event:1.0")]
     [global::System.Serializable()]
     [global::System.Runtime.InteropServices.StructLayoutAttribute(global::System.Runtime.InteropServices.LayoutKind.Auto)]
-    public struct _Event : global::Ch.Rennolix.Iiop.Idl.IIdlEntity {
+    public struct _Event : global::Ch.Elca.Iiop.Idl.IIdlEntity {
         public long Timestamp;
         
         public global::AAC.AgentEventInfo AuthorInfo;
@@ -24,9 +24,9 @@ namespace DS.Events {
         /// <summary>
         /// Unbounded IDL sequence of wide strings; an empty array is a valid value.
         /// </summary>
-        [global::Ch.Rennolix.Iiop.Idl.IdlSequenceAttribute(0)]
-        [global::Ch.Rennolix.Iiop.Idl.StringValueAttribute()]
-        [global::Ch.Rennolix.Iiop.Idl.WideCharAttribute(true)]
+        [global::Ch.Elca.Iiop.Idl.IdlSequenceAttribute(0)]
+        [global::Ch.Elca.Iiop.Idl.StringValueAttribute()]
+        [global::Ch.Elca.Iiop.Idl.WideCharAttribute(true)]
         public string[] Contexts;
         
         /// <summary>

@@ -1,6 +1,6 @@
 namespace DS.Events {
     using System;
-    using Ch.Rennolix.Iiop.Idl;
+    using Ch.Elca.Iiop.Idl;
     using System.Runtime.InteropServices;
     using System.Runtime.CompilerServices;
     
@@ -13,7 +13,7 @@ namespace DS.Events {
     [StructLayout(LayoutKind.Auto)]
     [IdlStructAttribute()]
     [RepositoryIDAttribute("IDL:DS/Events/ExternalModuleActivity:1.0")]
-    public struct ExternalModuleActivity : Ch.Rennolix.Iiop.Idl.IIdlEntity {
+    public struct ExternalModuleActivity : Ch.Elca.Iiop.Idl.IIdlEntity {
         
         public DS.OID ExternalModuleObjectId;
         

@@ -8,9 +8,9 @@ namespace DS.Events {
     /// </summary>
     [System.Serializable]
 	[System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Auto)]
-	[Ch.Rennolix.Iiop.Idl.RepositoryIDAttribute("IDL:DS/Events/GroupChildUserRemoved:1.0")]
-    [Ch.Rennolix.Iiop.Idl.IdlStructAttribute()]
-	public struct GroupChildUserRemoved : Ch.Rennolix.Iiop.Idl.IIdlEntity {
+	[Ch.Elca.Iiop.Idl.RepositoryIDAttribute("IDL:DS/Events/GroupChildUserRemoved:1.0")]
+    [Ch.Elca.Iiop.Idl.IdlStructAttribute()]
+	public struct GroupChildUserRemoved : Ch.Elca.Iiop.Idl.IIdlEntity {
 		/// <summary>
 		/// Identifies the group the user was removed from; ChildUserInfo identifies the removed
 		/// user.

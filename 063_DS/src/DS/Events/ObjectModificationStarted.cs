@@ -1,6 +1,6 @@
 namespace DS.Events {
     using System;
-    using Ch.Rennolix.Iiop.Idl;
+    using Ch.Elca.Iiop.Idl;
     using System.Runtime.InteropServices;
     using System.Runtime.CompilerServices;
     
@@ -9,7 +9,7 @@ namespace DS.Events {
     [StructLayout(LayoutKind.Auto)]
     [RepositoryIDAttribute("IDL:DS/Events/ObjectModificationStarted:1.0")]
     [IdlStructAttribute()]
-    public struct ObjectModificationStarted : Ch.Rennolix.Iiop.Idl.IIdlEntity {
+    public struct ObjectModificationStarted : Ch.Elca.Iiop.Idl.IIdlEntity {
         
         /// <summary>
         /// CDR encodes struct members in IDL declaration order, so these two fields must stay

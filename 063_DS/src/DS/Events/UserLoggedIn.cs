@@ -1,6 +1,6 @@
 namespace DS.Events {
     using System;
-    using Ch.Rennolix.Iiop.Idl;
+    using Ch.Elca.Iiop.Idl;
     using System.Runtime.InteropServices;
     using System.Runtime.CompilerServices;
     
@@ -9,7 +9,7 @@ namespace DS.Events {
     [StructLayout(LayoutKind.Auto)]
     [IdlStructAttribute()]
     [RepositoryIDAttribute("IDL:DS/Events/UserLoggedIn:1.0")]
-    public struct UserLoggedIn : Ch.Rennolix.Iiop.Idl.IIdlEntity {
+    public struct UserLoggedIn : Ch.Elca.Iiop.Idl.IIdlEntity {
         
         /// <summary>
         /// Sent as an IDL wstring in the wide-character code set; CORBA has no null string, so

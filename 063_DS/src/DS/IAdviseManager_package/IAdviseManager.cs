@@ -2,17 +2,17 @@ namespace DS.IAdviseManager_package {
 
     #region IDL Type: struct AdviseInfoStruct (IDL:DS/IAdviseManager/AdviseInfo:1.0)
 
-    [global::Ch.Rennolix.Iiop.Idl.IdlStructAttribute()]
-    [global::Ch.Rennolix.Iiop.Idl.RepositoryIDAttribute("IDL:DS/IAdviseManager/AdviseInfo:1.0")]
+    [global::Ch.Elca.Iiop.Idl.IdlStructAttribute()]
+    [global::Ch.Elca.Iiop.Idl.RepositoryIDAttribute("IDL:DS/IAdviseManager/AdviseInfo:1.0")]
     [global::System.Serializable()]
     [global::System.Runtime.InteropServices.StructLayoutAttribute(global::System.Runtime.InteropServices.LayoutKind.Auto)]
-    public struct AdviseInfo : global::Ch.Rennolix.Iiop.Idl.IIdlEntity {
+    public struct AdviseInfo : global::Ch.Elca.Iiop.Idl.IIdlEntity {
         
         /// <summary>
         /// Bound 0 marks an unbounded sequence, so any number of event kinds, including none, can
         /// be requested.
         /// </summary>
-        [global::Ch.Rennolix.Iiop.Idl.IdlSequenceAttribute(0)]
+        [global::Ch.Elca.Iiop.Idl.IdlSequenceAttribute(0)]
         public global::DS.Events.EventTypeEnum[] EventsToAdvise;
         
         public global::DS.OID ObjectId;

@@ -1,9 +1,9 @@
 namespace DS.ITransactiveEntity_package {
 using System;
-using Ch.Rennolix.Iiop.Idl;
-using Ch.Rennolix.Iiop.Marshalling.Types;
-using Ch.Rennolix.Iiop.Marshalling;
-using Ch.Rennolix.Iiop.CdrSerialization;
+using Ch.Elca.Iiop.Idl;
+using Ch.Elca.Iiop.Marshalling.Types;
+using Ch.Elca.Iiop.Marshalling;
+using Ch.Elca.Iiop.CdrSerialization;
 using omg.org.CORBA;
 using org.omg.CORBA;
 using System.Runtime.Serialization;

@@ -6,9 +6,9 @@ namespace EXT.IManager_package {
     /// Raised by the server when an external module address is already registered; the repository
     /// ID is what maps the incoming exception to this class.
     /// </summary>
-    [global::Ch.Rennolix.Iiop.Idl.RepositoryIDAttribute("IDL:EXT/IManager/ExternalModuleURLNotUnique:1.0")]
+    [global::Ch.Elca.Iiop.Idl.RepositoryIDAttribute("IDL:EXT/IManager/ExternalModuleURLNotUnique:1.0")]
     [global::System.Serializable()]
-    public class ExternalModuleURLNotUnique : global::Ch.Rennolix.Iiop.AbstractUserException, global::Ch.Rennolix.Iiop.Idl.IIdlEntity {
+    public class ExternalModuleURLNotUnique : global::Ch.Elca.Iiop.AbstractUserException, global::Ch.Elca.Iiop.Idl.IIdlEntity {
         /// <summary>
         /// Adds no state of its own, so serialization is left entirely to the base.
         /// </summary>

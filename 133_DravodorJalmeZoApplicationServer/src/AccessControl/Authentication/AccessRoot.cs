@@ -6,7 +6,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.AccessControl.Authentication
 	using Dravodor.JalmeZo.ApplicationServer.Implementation;
 	using Dravodor.TemplateLibrary;
 
-	[Ch.Rennolix.Iiop.Idl.SupportedInterface(typeof(DSA.IAuthentication))]
+	[Ch.Elca.Iiop.Idl.SupportedInterface(typeof(DSA.IAuthentication))]
 	internal class AccessRoot : Pingable, IAccessRootInternal
 	{
 		public const string URI = "AccessRoot";

@@ -4,7 +4,7 @@ using System.Runtime.InteropServices;
 
 #region Type registration
 
-[assembly: Ch.Rennolix.Iiop.Services.SupportedInterfaceAttribute(typeof(FD.IAccessRoot), Version = "3.0")]
+[assembly: Ch.Elca.Iiop.Services.SupportedInterfaceAttribute(typeof(FD.IAccessRoot), Version = "3.0")]
 
 #endregion Type registration
 

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Runtime.CompilerServices;
 using System.Runtime.Remoting;
-using Ch.Rennolix.Iiop.Idl;
+using Ch.Elca.Iiop.Idl;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using Dravodor.JalmeZo.ApplicationServer.DatabaseProvider;
@@ -14,7 +14,7 @@ using Dravodor.JalmeZo.ApplicationServer.Implementation;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.DatabaseProviderGlue;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using Dravodor.JalmeZo.ThreadManagement;
-using POA = Ch.Rennolix.Iiop.PortableServer;
+using POA = Ch.Elca.Iiop.PortableServer;
 
 
 namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Logging

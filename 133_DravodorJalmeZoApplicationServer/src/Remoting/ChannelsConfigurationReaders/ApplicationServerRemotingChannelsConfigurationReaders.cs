@@ -23,7 +23,7 @@ public ChannelsConfigurationManager()
     _ServerConfigReader = new ServersChannelConfigurationReader();
     // Registered IIOP channels are keyed by channel OID so a removed channel can be unregistered
     // again.
-    _IiopChannels = new Dictionary<DS.OID, Ch.Rennolix.Iiop.IiopChannel>(Converters.OID.EqualityComparer.Instance);
+    _IiopChannels = new Dictionary<DS.OID, Ch.Elca.Iiop.IiopChannel>(Converters.OID.EqualityComparer.Instance);
 }
 
 
@@ -287,14 +287,14 @@ public void RegisterIiopChannel(ChannelInfo channel)
         var channelData = new Dictionary<string, string>();
         var sinkCategories = new string[] { };
         var channelSinkProvider = new ChannelSinkProvider(channelData, sinkCategories);
-        var iiopServerFormatterSinkProvider = new Ch.Rennolix.Iiop.IiopServerFormatterSinkProvider();
+        var iiopServerFormatterSinkProvider = new Ch.Elca.Iiop.IiopServerFormatterSinkProvider();
         // The formatter sink comes first, so ChannelSinkProvider's sinks receive messages after
         // they are deserialized.
         iiopServerFormatterSinkProvider.Next = channelSinkProvider;
 
         var channelProperties = (System.Collections.IDictionary)channel.ChannelRegProperties;
 
-        var iiopChannel = new Ch.Rennolix.Iiop.IiopChannel(channelProperties, null, iiopServerFormatterSinkProvider);
+        var iiopChannel = new Ch.Elca.Iiop.IiopChannel(channelProperties, null, iiopServerFormatterSinkProvider);
         Channels.ChannelServices.RegisterChannel(iiopChannel, false);
 
         // Add throws if this OID is already tracked.
@@ -334,7 +334,7 @@ public bool IsChannelRegistered(ChannelInfo chnInfo)
     return false;
 }
 
-public bool IsChannelRegistered(Ch.Rennolix.Iiop.IiopChannel chn)
+public bool IsChannelRegistered(Ch.Elca.Iiop.IiopChannel chn)
 {
     if (chn == null) return false;
    
@@ -373,7 +373,7 @@ private ISession _ServerSession;
 
 private AppConfigsChannelConfigurationReader _AppConfigReader;
 private ServersChannelConfigurationReader _ServerConfigReader;
-private Dictionary<DS.OID, Ch.Rennolix.Iiop.IiopChannel> _IiopChannels;
+private Dictionary<DS.OID, Ch.Elca.Iiop.IiopChannel> _IiopChannels;
 }
 
 

@@ -12,7 +12,7 @@ namespace Dravodor.JalmeZo.InternetMail.Plugin.InternetMailAccountProperty.Autod
     /// <summary>
     /// AsyncProgressCallback
     /// </summary>
-    class AsyncProgressCallback : System.MarshalByRefObject, DS.IAsyncProgressCallback, Ch.Rennolix.Iiop.Idl.IIdlEntity
+    class AsyncProgressCallback : System.MarshalByRefObject, DS.IAsyncProgressCallback, Ch.Elca.Iiop.Idl.IIdlEntity
     {
         /// <summary>
         /// DataGridView to image.

@@ -1,5 +1,5 @@
 using System;
-using Ch.Rennolix.Iiop.Idl;
+using Ch.Elca.Iiop.Idl;
 using DS;
 using Dravodor.JalmeZo.ExternalModules.BusinessLogic.WorkStatistics;
 

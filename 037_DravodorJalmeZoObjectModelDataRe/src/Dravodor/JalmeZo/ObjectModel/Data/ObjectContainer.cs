@@ -6,7 +6,7 @@ using Dravodor.JalmeZo.ObjectModel.Data.Collections;
 using Dravodor.JalmeZo.ApplicationServer.Converters;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
 using Dravodor.TemplateLibrary;
-using Ch.Rennolix.Iiop.Idl;
+using Ch.Elca.Iiop.Idl;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
 using System.Runtime.Remoting.Activation;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema;

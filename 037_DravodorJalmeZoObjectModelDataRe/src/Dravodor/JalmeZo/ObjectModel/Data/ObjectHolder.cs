@@ -24,7 +24,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data {
     /// <summary>
     /// Represents document (or existing) object
     /// </summary>
-    internal partial class ObjectHolder : Holder, IObjectHolder, IFetchedAttributes, ISessionHolder, DS.ITransactiveEntity, FD.XInterface, FD.IPingable, Ch.Rennolix.Iiop.Idl.IIdlEntity, IDisposable, IProgressInfo {
+    internal partial class ObjectHolder : Holder, IObjectHolder, IFetchedAttributes, ISessionHolder, DS.ITransactiveEntity, FD.XInterface, FD.IPingable, Ch.Elca.Iiop.Idl.IIdlEntity, IDisposable, IProgressInfo {
         /// <summary>
         /// Hashtable with additional metadata that could be loaded into this object holder
         /// </summary>

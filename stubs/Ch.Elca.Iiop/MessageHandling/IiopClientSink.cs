@@ -2,9 +2,9 @@
 // the client end of a call. A proxy made from an IIOP URL is addressed to the tcp:// form of
 // that URL, which the TCP transport underneath understands.
 using System.Runtime.Remoting.Messaging;
-using Ch.Rennolix.Iiop.Util;
+using Ch.Elca.Iiop.Util;
 
-namespace Ch.Rennolix.Iiop.MessageHandling {
+namespace Ch.Elca.Iiop.MessageHandling {
 
     internal sealed class IiopClientSink : IMessageSink {
         private readonly IMessageSink _Next;

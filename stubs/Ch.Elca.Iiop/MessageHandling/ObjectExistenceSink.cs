@@ -10,7 +10,7 @@ using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using omg.org.CORBA;
 
-namespace Ch.Rennolix.Iiop.MessageHandling {
+namespace Ch.Elca.Iiop.MessageHandling {
 
     internal sealed class ObjectExistenceSink : IServerChannelSink {
         private readonly IChannelReceiver _Channel;

@@ -3,7 +3,7 @@
 // with .NET Remoting, so these attributes only mark the IDL shape and are not read.
 using System;
 
-namespace Ch.Rennolix.Iiop.Idl {
+namespace Ch.Elca.Iiop.Idl {
 
     /// <summary>Marks a type as mapped from IDL.</summary>
     public interface IIdlEntity { }

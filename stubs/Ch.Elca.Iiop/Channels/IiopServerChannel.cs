@@ -5,9 +5,9 @@ using System;
 using System.Collections;
 using System.Runtime.Remoting.Channels;
 using System.Runtime.Remoting.Channels.Tcp;
-using Ch.Rennolix.Iiop.Util;
+using Ch.Elca.Iiop.Util;
 
-namespace Ch.Rennolix.Iiop {
+namespace Ch.Elca.Iiop {
 
     public class IiopServerChannel : IChannelReceiver {
         /// <summary>The settings the TCP listener understands; the IIOP-only ones are dropped.</summary>

@@ -4,7 +4,7 @@ using System.Collections;
 using System.Net.Security;
 using System.Security.Cryptography.X509Certificates;
 
-namespace Ch.Rennolix.Iiop.Security.Ssl {
+namespace Ch.Elca.Iiop.Security.Ssl {
 
     public interface ISslValidation {
         void SetupOptions(IDictionary options);

@@ -3,9 +3,9 @@
 // formatter at full type filter level, so that callback objects and IDL structs pass.
 using System.Runtime.Remoting.Channels;
 using System.Runtime.Serialization.Formatters;
-using Ch.Rennolix.Iiop.MessageHandling;
+using Ch.Elca.Iiop.MessageHandling;
 
-namespace Ch.Rennolix.Iiop {
+namespace Ch.Elca.Iiop {
 
     public class IiopServerFormatterSinkProvider : IServerFormatterSinkProvider {
         private readonly BinaryServerFormatterSinkProvider _Formatter =

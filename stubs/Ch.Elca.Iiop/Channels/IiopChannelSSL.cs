@@ -6,7 +6,7 @@ using System.Collections;
 using System.Runtime.Remoting.Channels;
 using System.Runtime.Remoting.Messaging;
 
-namespace Ch.Rennolix.Iiop {
+namespace Ch.Elca.Iiop {
 
     public class IiopChannelSSL : IChannelSender, IChannelReceiver {
         private readonly IiopChannel _Channel;

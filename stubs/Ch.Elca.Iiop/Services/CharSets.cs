@@ -1,6 +1,6 @@
 // Stand-in for the outside IIOP remoting library (IIOP.NET style), written from its callers:
 // the OSF code set ids the ORB negotiates for char and wchar data.
-namespace Ch.Rennolix.Iiop.Services {
+namespace Ch.Elca.Iiop.Services {
 
     public enum CharSet {
         UTF8 = 0x05010001

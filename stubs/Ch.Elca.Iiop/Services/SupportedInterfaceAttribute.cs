@@ -2,7 +2,7 @@
 // names, at assembly level, an interface the assembly's services offer and its version.
 using System;
 
-namespace Ch.Rennolix.Iiop.Services {
+namespace Ch.Elca.Iiop.Services {
 
     [AttributeUsage(AttributeTargets.Assembly, AllowMultiple = true)]
     public sealed class SupportedInterfaceAttribute : Attribute {

@@ -5,7 +5,7 @@ using System.Collections;
 using System.Runtime.Remoting.Channels;
 using System.Runtime.Remoting.Messaging;
 
-namespace Ch.Rennolix.Iiop {
+namespace Ch.Elca.Iiop {
 
     public class IiopChannel : IChannelSender, IChannelReceiver {
         private readonly IiopClientChannel _Client;

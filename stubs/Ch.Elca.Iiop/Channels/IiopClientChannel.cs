@@ -4,10 +4,10 @@ using System.Collections;
 using System.Runtime.Remoting.Channels;
 using System.Runtime.Remoting.Channels.Tcp;
 using System.Runtime.Remoting.Messaging;
-using Ch.Rennolix.Iiop.MessageHandling;
-using Ch.Rennolix.Iiop.Util;
+using Ch.Elca.Iiop.MessageHandling;
+using Ch.Elca.Iiop.Util;
 
-namespace Ch.Rennolix.Iiop {
+namespace Ch.Elca.Iiop {
 
     public class IiopClientChannel : IChannelSender {
         private readonly TcpClientChannel _Transport;

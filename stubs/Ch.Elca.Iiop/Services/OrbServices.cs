@@ -1,8 +1,8 @@
 // Stand-in for the outside IIOP remoting library (IIOP.NET style), written from its callers:
 // the ORB's process-wide services (here the code sets for strings and wide strings).
 using System.Runtime.Remoting.Channels;
-using Ch.Rennolix.Iiop;
-using Ch.Rennolix.Iiop.Services;
+using Ch.Elca.Iiop;
+using Ch.Elca.Iiop.Services;
 
 namespace omg.org.CORBA {
 

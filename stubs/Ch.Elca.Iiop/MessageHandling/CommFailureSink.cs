@@ -8,7 +8,7 @@ using System.Runtime.Remoting.Channels;
 using System.Runtime.Remoting.Messaging;
 using omg.org.CORBA;
 
-namespace Ch.Rennolix.Iiop.MessageHandling {
+namespace Ch.Elca.Iiop.MessageHandling {
 
     internal sealed class CommFailureSinkProvider : IClientChannelSinkProvider {
 

@@ -3,7 +3,7 @@
 using System;
 using System.Runtime.Serialization;
 
-namespace Ch.Rennolix.Iiop {
+namespace Ch.Elca.Iiop {
 
     [Serializable]
     public abstract class AbstractUserException : Exception {

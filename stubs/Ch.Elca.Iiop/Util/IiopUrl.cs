@@ -4,7 +4,7 @@
 using System;
 using System.Text.RegularExpressions;
 
-namespace Ch.Rennolix.Iiop.Util {
+namespace Ch.Elca.Iiop.Util {
 
     internal static class IiopUrl {
 
