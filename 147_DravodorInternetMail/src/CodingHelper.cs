@@ -13,7 +13,7 @@ namespace Dravodor.InternetMail
         {
             foreach (char c in value)
             {
-                if (c > 0x7f)
+                if (c > Mime.MailBnfHelper.Ascii7BitMaxValue)
                 {
                     return false;
                 }

@@ -9,7 +9,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Shared.Tests
 {
     public class PropertyConvertersTests
     {
-        private static readonly DS.TPropertyTag Subject = PropertyTag.FromInt32(0x0037001E);
+        private static readonly DS.TPropertyTag Subject = Messaging.Schema.Message.PR_SUBJECT;
 
         [Fact]
         public void PropertyValuesAreBuiltComparedAndConvertedBack()

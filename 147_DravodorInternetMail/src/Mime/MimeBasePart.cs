@@ -153,7 +153,7 @@ namespace Dravodor.InternetMail.Mime
             }
             foreach (char c in value)
             {
-                if (c > 0x7f || (c == '\r' && !permitCR) || (c == '\n' && !permitLF))
+                if (c > MailBnfHelper.Ascii7BitMaxValue || (c == '\r' && !permitCR) || (c == '\n' && !permitLF))
                 {
                     return false;
                 }
