@@ -122,7 +122,7 @@ namespace Dravodor.JalmeZo.Scanning.Plugin
 
             if (option == ScanOption.InOCR)
             {
-                var processor = new OCRProcessor(((ISessionHolder)_Object).Session.Session, _Object.Id, OcrFormat.pdf, true, files);
+                var processor = new OCRProcessor(_Object.Session.Session, _Object.Id, OcrFormat.pdf, true, files);
                 using (var progress = new OcrProgressForm(processor))
                 {
                     progress.ShowDialog();

@@ -22,20 +22,20 @@ public class MySqlConfiguratorTests
 		string connectionString = "Server=/run/mysqld/mysqld.sock; Protocol=unix; Database=JalmeZo_programs_cfg_" + Guid.NewGuid().ToString("N") + "; User Id=root; Character Set=utf8";
 
 		Configurator.ValidateConnectionString(connectionString);
-		((INonTemplatableConfigurator)Configurator).CheckConnectionToServerAndDatabase(connectionString);
+		Configurator.CheckConnectionToServerAndDatabase(connectionString);
 
-		Assert.Equal("MySQL", ((INonTemplatableConfigurator)Configurator).DisplayName);
-		Assert.Equal("root@/run/mysqld/mysqld.sock", ((INonTemplatableConfigurator)Configurator).GetDataStorageDisplayNameFromConnectionString(connectionString.Replace("Server=", "Data Source=")));
+		Assert.Equal("MySQL", Configurator.DisplayName);
+		Assert.Equal("root@/run/mysqld/mysqld.sock", Configurator.GetDataStorageDisplayNameFromConnectionString(connectionString.Replace("Server=", "Data Source=")));
 	}
 
 	[Fact]
 	public void WrongPasswordIsRefused()
 	{
 		// The configurator's own template: root over TCP with the password "secret", which the local server refuses.
-		string template = ((INonTemplatableConfigurator)Configurator).ConnectionStringTemplate;
+		string template = Configurator.ConnectionStringTemplate;
 		Configurator.ValidateConnectionString(template);
 
-		var refused = Assert.Throws<MySqlException>(() => ((INonTemplatableConfigurator)Configurator).CheckConnectionToServerAndDatabase(template));
+		var refused = Assert.Throws<MySqlException>(() => Configurator.CheckConnectionToServerAndDatabase(template));
 
 		Assert.Contains("Access denied for user 'root'", refused.Message);
 	}

@@ -214,7 +214,7 @@ namespace Dravodor.JalmeZo.EmailNotifications.Plugin.Tests
 				}
 				finally
 				{
-					_Client.OnUi(() => ((Form)window.Form).Dispose());
+					_Client.OnUi(() => window.Form.Dispose());
 				}
 			}
 			// The first is saved; the second is not, and the form names the record that already holds the default.

@@ -197,7 +197,7 @@ namespace Dravodor.JalmeZo.Request.Plugin.Tests
 			try
 			{
 				var card = OpenNewRequestCard(folder, out window, out requests);
-				var form = (Control)_Client.OnUi(() => PluginClient.ShowPage(card, "RequestForm"));
+				var form = _Client.OnUi(() => PluginClient.ShowPage(card, "RequestForm"));
 				var errors = (ErrorProvider)form.GetType().GetField("_ErrorProvider", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(form);
 				_Client.OnUi(() => PluginClient.Find<ObjectReferenceValueEditorControl>(form, "_ObjectReferenceValueEditorControl_FromEmployee").Value = employee);
 				_Client.OnUi(() => PluginClient.Perform(card, "ActionSaveObjectAndCloseForm"));
@@ -290,7 +290,7 @@ namespace Dravodor.JalmeZo.Request.Plugin.Tests
 				card = _Client.OnUi(() => _Client.Session.ViewSite.CreateFormManager().OpenForm(_Client.Session, null, request, null, true));
 				_Client.WaitForWindow(card);
 				var window = card;
-				var form = (Control)_Client.OnUi(() => PluginClient.ShowPage(window, "RequestForm"));
+				var form = _Client.OnUi(() => PluginClient.ShowPage(window, "RequestForm"));
 				var actions = ((Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands.IActionManagerHost)form).ActionManager;
 				PluginClient.WaitUntil(60, () => _Client.OnUi(() => actions.FindFUISAction("RequestForm.ActionAtWork").Enabled), () => "\"At work\" stays disabled");
 				// The action ends once the card has run it (and the watcher has closed any error dialog it showed).
@@ -442,7 +442,7 @@ namespace Dravodor.JalmeZo.Request.Plugin.Tests
 				{
 					window = _Client.OnUi(() => approverSession.ViewSite.CreateFormManager().OpenForm(approverSession, null, point, null, true));
 					_Client.WaitForWindow(window);
-					var card = (Control)_Client.OnUi(() => PluginClient.ShowPage(window, "ExecutionExecutorForm"));
+					var card = _Client.OnUi(() => PluginClient.ShowPage(window, "ExecutionExecutorForm"));
 					Assert.Equal("Dravodor.JalmeZo.Request.Plugin.Routes.ApprovalExecutorForm", card.GetType().FullName);
 					var actions = ((Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Commands.IActionManagerHost)card).ActionManager;
 					PluginClient.WaitUntil(60, () => _Client.OnUi(() =>

@@ -42,7 +42,7 @@ namespace JalmeZo.Web.Dictionaries.Tests
             DS.TableRestriction full = Decode(info.FullRestriction);
 
             Assert.Equal(DS.resAND.ConstVal, full.RestrictionType);
-            var employeesOnly = (DS.PropertyRestriction)Assert.Single((object[])full.Restriction);
+            var employeesOnly = (DS.PropertyRestriction)Assert.Single(full.Restriction);
             Assert.True(PropertyTag.Equals(ODMPropertyTags.ObjectCategoryOID, employeesOnly.PropertyTag));
             Assert.Equal(DS.relopEQ.ConstVal, employeesOnly.relop);
             Assert.True(OID.Equals(Employee.Category.OID, employeesOnly.PropertyValue.Value.GetoidVal()));
@@ -58,13 +58,13 @@ namespace JalmeZo.Web.Dictionaries.Tests
             DS.TableRestriction full = Decode(info.FullRestriction);
 
             Assert.Equal(DS.resAND.ConstVal, full.RestrictionType);
-            var parts = (object[])full.Restriction;
+            var parts = full.Restriction;
             Assert.Equal(2, parts.Length);
-            var employeesOnly = (DS.PropertyRestriction)((object[])((DS.TableRestriction)parts[0]).Restriction)[0];
+            var employeesOnly = (DS.PropertyRestriction)((DS.TableRestriction)parts[0]).Restriction[0];
             Assert.True(PropertyTag.Equals(ODMPropertyTags.ObjectCategoryOID, employeesOnly.PropertyTag));
             Assert.Equal(DS.relopEQ.ConstVal, employeesOnly.relop);
             Assert.True(OID.Equals(Employee.Category.OID, employeesOnly.PropertyValue.Value.GetoidVal()));
-            var kept = (DS.PropertyRestriction)((object[])((DS.TableRestriction)parts[1]).Restriction)[0];
+            var kept = (DS.PropertyRestriction)((DS.TableRestriction)parts[1]).Restriction[0];
             Assert.Equal("Ivanov", kept.PropertyValue.Value.GetstrVal());
         }
 
@@ -84,11 +84,11 @@ namespace JalmeZo.Web.Dictionaries.Tests
             DS.TableRestriction restriction = Decode(sent);
 
             Assert.Equal(DS.resAND.ConstVal, restriction.RestrictionType);
-            var parts = (object[])restriction.Restriction;
+            var parts = restriction.Restriction;
             var textOrShortcut = (DS.TableRestriction)parts[0];
             Assert.Equal(DS.resOR.ConstVal, textOrShortcut.RestrictionType);
-            var onText = (DS.ContentRestriction)((object[])textOrShortcut.Restriction)[0];
-            var onShortcut = (DS.ContentRestriction)((object[])textOrShortcut.Restriction)[1];
+            var onText = (DS.ContentRestriction)textOrShortcut.Restriction[0];
+            var onShortcut = (DS.ContentRestriction)textOrShortcut.Restriction[1];
             Assert.True(PropertyTag.Equals(TextSchema.Attributes.Text.Tag, onText.PropertyTag));
             Assert.True(PropertyTag.Equals(TextSchema.Attributes.ReplaceShortcut.Tag, onShortcut.PropertyTag));
             Assert.Equal(DS.flSubString.ConstVal | DS.flIgnoreCase.ConstVal, onText.FuzzyLevel);

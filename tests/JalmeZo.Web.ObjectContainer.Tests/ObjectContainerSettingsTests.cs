@@ -27,17 +27,17 @@ namespace JalmeZo.Web.ObjectContainer.Tests
             DS.TableRestriction full = settings.FullRestriction;
 
             Assert.Equal(DS.resAND.ConstVal, full.RestrictionType);
-            var parts = (object[])full.Restriction;
+            var parts = full.Restriction;
             Assert.Equal(2, parts.Length);
 
-            var range = (object[])((DS.TableRestriction)parts[0]).Restriction;
+            var range = ((DS.TableRestriction)parts[0]).Restriction;
             var from = (DS.PropertyRestriction)range[0];
             var to = (DS.PropertyRestriction)range[1];
             Assert.True(PropertyTag.Equals(DateTag, from.PropertyTag));
             Assert.Equal(new DateTime(2020, 1, 5).ToFileTime(), from.PropertyValue.Value.GettVal());
             Assert.Equal(new DateTime(2020, 1, 7, 23, 59, 59, 999).ToFileTime(), to.PropertyValue.Value.GettVal());
 
-            var notHidden = (DS.PropertyRestriction)((object[])((DS.TableRestriction)parts[1]).Restriction)[0];
+            var notHidden = (DS.PropertyRestriction)((DS.TableRestriction)parts[1]).Restriction[0];
             Assert.Equal(DS.relopNE.ConstVal, notHidden.relop);
             Assert.True(OID.Equals(hidden, notHidden.PropertyValue.Value.GetoidVal()));
         }
@@ -51,7 +51,7 @@ namespace JalmeZo.Web.ObjectContainer.Tests
                 SimpleSearchValue = "abc",
             };
 
-            var parts = (object[])settings.FullRestriction.Restriction;
+            var parts = settings.FullRestriction.Restriction;
 
             var only = Assert.Single(parts);
             Assert.Null(((DS.TableRestriction)only).Restriction);

@@ -53,7 +53,7 @@ namespace Dravodor.JalmeZo.GenderApplyer.Plugin.CommandExtension
             var menuItem = (ToolStripMenuItem)toolStripProvider.MainMenu.Items.Find(StandardMenuNames.MenuItemTools, true)[0];
             menuItem.DropDownItems.Add(_ActionApply.CreateToolStripMenuItem());
             if (selectionContext.Count > 0 && selectionContext[0].Object != null)
-                _JalmeZoSession = ((ISessionHolder)selectionContext[0].Object).Session;
+                _JalmeZoSession = selectionContext[0].Object.Session;
             return true;
         }
 
@@ -71,7 +71,7 @@ namespace Dravodor.JalmeZo.GenderApplyer.Plugin.CommandExtension
                 return;
             }
             _ActionApply.Enabled = true;
-            _JalmeZoSession = ((ISessionHolder)selectionContext[0].Object).Session;
+            _JalmeZoSession = selectionContext[0].Object.Session;
         }
 
         public void ActionPerform(string actionUniqueName)
