@@ -137,6 +137,9 @@ namespace Dravodor.ServiceAdvertising
             }
         }
 
+        /// <summary>The only types a request datagram may hold.</summary>
+        private static readonly Type[] _RequestTypes = { typeof(Request), typeof(Guid), typeof(IPAddress), typeof(IPAddress[]), typeof(AddressFamily) };
+
         internal const int UDPMessageSizeLimit = 1400;
 
         internal static readonly IPAddress MulticastAddress = IPAddress.Parse("226.254.82.220");
@@ -272,7 +275,7 @@ namespace Dravodor.ServiceAdvertising
                         TraceSource.Instance.TraceVerbose(Resource.ServicePublisherQuery, clientEndPoint);
 
 
-                        Request request = (Request)Serialization.Deserialize(requestData);
+                        Request request = (Request)Serialization.Deserialize(requestData, _RequestTypes);
 
                         TraceSource.Instance.TraceVerbose(Resource.ServicePublisherReadQuery, request.ServiceName, requestData.Length);
 

@@ -35,6 +35,21 @@ namespace Dravodor.ServiceAdvertising
 
             public override Type BindToType(string assemblyName, string typeName)
             {
+                // A reader that names its types binds only those, matched by full name and assembly
+                // name whatever version the data names; any other type is rejected.
+                if (_AllowedTypes != null)
+                {
+                    string name = new AssemblyName(assemblyName).Name;
+                    foreach (Type allowedType in _AllowedTypes)
+                    {
+                        if (allowedType.FullName == typeName && allowedType.Assembly.GetName().Name == name)
+                        {
+                            return allowedType;
+                        }
+                    }
+                    throw new SerializationException("Unexpected type: " + typeName);
+                }
+
                 Type type = null;
 
                 RemoveVersions(ref typeName);
@@ -81,6 +96,10 @@ namespace Dravodor.ServiceAdvertising
         [ThreadStatic]
         private static IFormatter _Formatter;
 
+        /// <summary>Types the current thread's Deserialize call allows; null allows any.</summary>
+        [ThreadStatic]
+        private static Type[] _AllowedTypes;
+
         private static IFormatter Formatter
         {
             get
@@ -111,8 +130,9 @@ namespace Dravodor.ServiceAdvertising
         }
 
         [System.Diagnostics.DebuggerHidden]
-        public static object Deserialize(byte[] data)
+        public static object Deserialize(byte[] data, Type[] allowedTypes = null)
         {
+            _AllowedTypes = allowedTypes;
             using (Stream stream = new BufferedStream(new DeflateStream(new MemoryStream(data), CompressionMode.Decompress)))
             {
                 return Formatter.Deserialize(stream);
