@@ -1,3 +1,5 @@
+using System;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.IO;
 
@@ -9,6 +11,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Profiles
         static ProfileSerializer()
         {
             _BinaryFormatter = new BinaryFormatter();
+            _BinaryFormatter.Binder = new ProfileSerializationBinder();
         }
 
         public static ProfileConfig Deserialize(Stream data)
@@ -16,5 +19,29 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Profiles
 
         public static void Serialize(ProfileConfig value, Stream data)
         { _BinaryFormatter.Serialize(data, value); }
+
+        /// <summary>
+        /// Allows only the profile data types, enums and primitives
+        /// </summary>
+        private sealed class ProfileSerializationBinder : SerializationBinder
+        {
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                // Types that cannot be resolved are rejected instead of returned as null.
+                Type type = Type.GetType(typeName + ", " + assemblyName, false);
+                Type checkedType = type;
+                while (checkedType != null && checkedType.IsArray)
+                    checkedType = checkedType.GetElementType();
+
+                // Only primitives, enums, strings, and types from the ProfileConfig namespace and
+                // assembly, or arrays of them, may be bound.
+                if (checkedType == null
+                    || !(checkedType.IsPrimitive || checkedType.IsEnum || checkedType == typeof(string)
+                        || (checkedType.Assembly == typeof(ProfileConfig).Assembly && checkedType.Namespace == typeof(ProfileConfig).Namespace)))
+                    throw new SerializationException("Unexpected type in profile data: " + typeName);
+
+                return type;
+            }
+        }
     }
 }
