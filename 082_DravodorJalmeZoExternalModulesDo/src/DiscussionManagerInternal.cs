@@ -48,9 +48,9 @@ namespace Dravodor.JalmeZo.ExternalModules.DocumentDiscussion
       /// <param name="recipientUsers">Пользователи-получатели.</param>
       public void SendDiscussionMessageInternal(ISession userSession, DS.OID document, string message, params DS.OID[] recipientUsers)
       {
-         // The category check uses the admin session, so it holds whatever the sender's own rights
-         // are.
-         IObjectDataManager objectDataManager = _Session.ObjectDataManager;
+         // The category check and the read of the current discussion use the sender's own session, so
+         // a sender who may not read the document fails here; only the write uses the service session.
+         IObjectDataManager objectDataManager = userSession.ObjectDataManager;
 
          // Документ должен иметь категорию "Обсуждения" или подкатегорию.
          if (!objectDataManager.CategoriesManager.IsObjectBelongsToCategory(document, DiscussionDocument.Category.OID, true))

@@ -4,10 +4,12 @@ using System.Linq;
 using System.Windows.Forms;
 using Dravodor.JalmeZo.ApplicationServer.ExternalModules;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment;
+using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.AccessControl;
 using Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories;
 using Dravodor.JalmeZo.ExternalModules.DocumentDiscussion.Schema;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
 using JalmeZo.ClientPluginJobs;
+using JalmeZo.ServerHarness;
 using Xunit;
 using static Dravodor.JalmeZo.ApplicationServer.Converters.Properties;
 using ObjectsSchema = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Schema;
@@ -187,6 +189,38 @@ namespace Dravodor.JalmeZo.DocumentDiscussion.Plugin.Tests
 
             using (var manager = (Dravodor.JalmeZo.ExternalModules.DocumentDiscussion.IDiscussionManager)_Client.Session.ExternalModuleManager.GetExternalModuleInterface(ExternalModule.Name, typeof(Dravodor.JalmeZo.ExternalModules.DocumentDiscussion.IDiscussionManager).FullName))
                 Assert.ThrowsAny<Exception>(() => manager.SendDiscussionMessage(document, "Please check the figures", me));
+
+            Assert.Equal(stored, Data.GetProperties(document, DiscussionDocument.Attributes.Discussion.Tag)[0].Value.GetbinVal());
+        }
+
+        [Fact]
+        public void AUserWhoMayNotReadTheDocumentCannotPostToItsDiscussion()
+        {
+            byte[] stored = System.Text.Encoding.UTF8.GetBytes("<DiscussionBody />");
+            DS.OID document = _DocumentWithDiscussion(stored);
+            // A user of his own, who is denied reading the document.
+            string login = "outsider" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            var users = _Client.Session.Session.AccessControlManager.UserManagment;
+            DS.OID user = users.Create(new Dravodor.JalmeZo.ApplicationServer.AccessControl.UserInfo { Login = login, FullName = "Outsider " + login });
+            using (var changer = users.ChangePassword(user))
+            using (var rsa = new System.Security.Cryptography.RSACryptoServiceProvider())
+            {
+                rsa.FromXmlString(changer.ScramblingKeyXmlString);
+                changer.ScrambledPassword = rsa.Encrypt(System.Text.Encoding.UTF8.GetBytes("Secret-1"), false);
+            }
+            Data.AccessControlManager.SetACL(document, user, new ACL { Read = PermissionState.Denied }, ACL.Fields.Read);
+
+            var outsider = _Client.OnUi(() => PluginClient.Login(ServerProcess.ConnectionString(ServerProcess.TcpUrl, login, "Secret-1")));
+            try
+            {
+                Assert.Null(outsider.Session.ObjectDataManager.GetProperties(document, DiscussionDocument.Attributes.Discussion.Tag));
+                using (var manager = (Dravodor.JalmeZo.ExternalModules.DocumentDiscussion.IDiscussionManager)outsider.ExternalModuleManager.GetExternalModuleInterface(ExternalModule.Name, typeof(Dravodor.JalmeZo.ExternalModules.DocumentDiscussion.IDiscussionManager).FullName))
+                    Assert.ThrowsAny<Exception>(() => manager.SendDiscussionMessage(document, "Please check the figures", user));
+            }
+            finally
+            {
+                _Client.OnUi(() => outsider.Dispose());
+            }
 
             Assert.Equal(stored, Data.GetProperties(document, DiscussionDocument.Attributes.Discussion.Tag)[0].Value.GetbinVal());
         }
