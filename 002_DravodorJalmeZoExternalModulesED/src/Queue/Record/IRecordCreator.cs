@@ -13,20 +13,20 @@ namespace Dravodor.JalmeZo.ExternalModules.EDI.Queue.Record
         /// Создать запись об отправке
         /// </summary>
         /// <param name="obj">Экземпляр объекта</param>
-        /// <param name="userID">ИД пользователя</param>
         /// <param name="documentID">ИД документа</param>
+        /// <param name="userID">ИД пользователя</param>
         /// <param name="orgName">Название организации получателя</param>
         /// <param name="orgCode">Код получателя</param>
         /// <param name="fileIDForPDFBody">Файл, который будет подписан при отправке ФХС</param>
         /// <returns></returns>
-        OID CreateSentRecord(IObjectDataManager obj, OID userID, OID documentID, string orgName, string orgCode, OID fileIDForPDFBody, bool multiSideMode, int multiSideOrder, OID multiSideMainQueueRecord);
+        OID CreateSentRecord(IObjectDataManager obj, OID documentID, OID userID, string orgName, string orgCode, OID fileIDForPDFBody, bool multiSideMode, int multiSideOrder, OID multiSideMainQueueRecord);
 
         /// <summary>
         /// Создать запись об отправке подписанной, при использовании серверной подписи
         /// </summary>
         /// <param name="obj">Экземпляр объекта</param>
-        /// <param name="userID">ИД пользователя</param>
         /// <param name="documentID">ИД документа</param>
+        /// <param name="userID">ИД пользователя</param>
         /// <param name="orgName">Название организации получателя</param>
         /// <param name="orgCode">Код получателя</param>
         /// <returns></returns>
