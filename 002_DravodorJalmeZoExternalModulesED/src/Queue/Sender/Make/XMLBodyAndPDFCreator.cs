@@ -184,8 +184,8 @@ namespace Dravodor.JalmeZo.ExternalModules.EDI.Queue.Sender.Make
                 var documentFields = new Dictionary<string, object>();
 
                 // For universal templates the firm, correspondent and document fields are filled
-                // here. For other templates only SIDE_EDRPOU_K is set, and it holds the
-                // organisation's EDRPOU, not the correspondent's.
+                // here. For other templates only SIDE_EDRPOU_K is set, to the correspondent's
+                // EDRPOU.
                 if (docProps.UseUniversalTemplate)
                 {
                     documentFields[FIRM_EDRPOU] = depInfo.Edrpou;
@@ -203,7 +203,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDI.Queue.Sender.Make
                 }
                 else
                 {
-                    documentFields[SIDE_EDRPOU_K] = depInfo.Edrpou;
+                    documentFields[SIDE_EDRPOU_K] = correspondentEdrpou;
                 }
                 documentFieldsArrDictionary[0] = new[] { documentFields }; //все в первое ds - сделано для универсального ds шаблона
             }
