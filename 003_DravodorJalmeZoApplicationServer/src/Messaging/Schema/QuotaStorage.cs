@@ -61,7 +61,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.Schema
           [SuppressMessage("Microsoft.StyleCop.CSharp.NamingRules", "SA1310:FieldNamesMustNotContainUnderscore", Justification = "Generated")]
           public const string Name = "Template message for administrator";
           /// <summary>Идентификатор.</summary>
-          public static readonly TOID OID = Converters.OID.FromString("0000000475B0E27647F64CE7ADFB6D19E73B68D9");
+          public static readonly TOID OID = Converters.OID.FromString("0000000478579EA1C1DF6193631FD1C144339515");
           /// <summary>Тег свойства.</summary>
           public static readonly TPropertyTag Tag = Converters.PropertyTag.FromUInt32(0x84940F00);
         }
