@@ -239,11 +239,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Schema
 			{
 				public const string Name = "Templates";
 				public static readonly DS.TPropertyTag Tag = PropertyTag.FromUInt32(973152000);
-				/// <summary>
-				/// This OID string is the same as the one for DefaultTemplate above, so lookups by
-				/// OID cannot distinguish the two.
-				/// </summary>
-				public static readonly DS.OID OID = Dravodor.JalmeZo.ApplicationServer.Converters.OID.FromString("0000000492EAA87EAA0543E8A92523339689886E");
+				public static readonly DS.OID OID = Dravodor.JalmeZo.ApplicationServer.Converters.OID.FromString("00000004A127FA93B639F86BEFEC7E0B3FC31AD4");
 			}
 		}
 	}
