@@ -141,6 +141,14 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Utils
                 return;
             }
 
+            Boolean isUserDisabled = ((int)UserOptions & (int)AccountOptions.Disabled) != 0;
+
+            // Checked before the account is created, so a failing call leaves no account behind.
+            if (String.IsNullOrWhiteSpace(Password) && !isUserDisabled)
+            {
+                throw new ApplicationException("Empty password can only be used with disabled account");
+            }
+
             IManager mgr = _Session.AccessControlManager;
             IUserManagment usrMgmt = mgr.UserManagment;
 
@@ -150,15 +158,6 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Utils
             usr.UserOID = UserID;
             usr.AccountOptions = UserOptions;
             usrMgmt.Create(usr);
-
-            Boolean isUserDisabled = ((int)UserOptions & (int)AccountOptions.Disabled) != 0;
-
-            // Checked after the account is created, so a failing call can still leave an account
-            // without a password.
-            if (String.IsNullOrWhiteSpace(Password) && !isUserDisabled)
-            {
-                throw new ApplicationException("Empty password can only be used with disabled account");
-            }
 
             if (!String.IsNullOrWhiteSpace(Password))
             {
