@@ -75,10 +75,8 @@ namespace Dravodor.FUIS.ControlsGrid
                 if (value == null)
                     _Checked = false;
                 else
-                {
                     _Checked = (bool)value;
-                    this._ApplyValue();
-                }
+                this._ApplyValue();
             }
         }
 
