@@ -765,7 +765,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 				Dravodor.FUIS.Action actionFilePreviewMode = this._FindFUISActionByName(StandardActionNames.ActionFilePreviewMode);
 
 
-				if (actionFilePreviewMode != null)
+				if (actionFilePreviewMode != null && _ViewToolStrip == null)
 				{
 					_ViewToolStrip = actionFilePreviewMode.CreateToolStripMenuItem();
 				}
@@ -781,7 +781,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 							Text = actionFilePreviewMode.MenuPath.DisplayName
 						};
 					}
-					if (_ViewToolStrip == null)
+					if (_ViewToolStrip != null && _ViewToolStrip.Owner == null)
 					{
 						this._MenuStrip.Items.Add(viewItem);
 						if (_ViewToolStrip != null)
@@ -795,7 +795,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms
 					ToolStripMenuItem viewItem = this._FindStandartMenuItem(StandardMenuNames.MenuItemView) as ToolStripMenuItem;
 					if (viewItem != null)
 					{
-						if (_ViewToolStrip == null)
+						if (_ViewToolStrip != null && _ViewToolStrip.Owner == null)
 						{
 							this._MenuStrip.Items.Add(viewItem);
 							if (_ViewToolStrip != null)
