@@ -1200,7 +1200,11 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View
 
 		protected virtual void RaiseBeforeShutdown(EventArgs e)
 		{
-			RaiseEvent(_BeforeShutdownKey, e);
+			var handler = (CancelEventHandler)Events[_BeforeShutdownKey];
+			if (handler != null)
+			{
+				handler(this, e as CancelEventArgs ?? new CancelEventArgs());
+			}
 		}
 
 		private static readonly object _AfterShutdownKey = new object();
