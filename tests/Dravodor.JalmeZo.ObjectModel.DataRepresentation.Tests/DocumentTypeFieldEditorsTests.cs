@@ -41,6 +41,19 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.Tests
         }
 
         [Fact]
+        public void AnUnlistedFormatIsKeptWhileDecimalPlacesAreChosen()
+        {
+            using (var control = new IntegerSettingsContol())
+            {
+                ((ComboBox)control.Controls.Find("_NumberOfDecimalPlacesComboBox", true)[0]).SelectedIndex = 2;
+
+                control.Format = (int)Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.AttributeFormat.Currency;
+
+                Assert.Equal(1009, control.Format);
+            }
+        }
+
+        [Fact]
         public void FieldsSharingADisplayNameAreAllListedInNameOrder()
         {
             var firstDate = new AttributeDescriptionHolderSimple("Date", new DS.TPropertyTag());

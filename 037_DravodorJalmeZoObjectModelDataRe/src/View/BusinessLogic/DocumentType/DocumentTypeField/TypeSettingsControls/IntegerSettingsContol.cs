@@ -212,8 +212,10 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Doc
                         break;
 
                     default:
-                        // Any format not listed above resets the combo box to automatic.
+                        // Any format not listed above resets the combo box to automatic; the
+                        // selection handler derives 1007 then, so the assigned format is set again.
                         _NumberOfDecimalPlacesComboBox.SelectedIndex = 0;
+                        _AttributeFormat = value;
                         break;
                 }
             }
