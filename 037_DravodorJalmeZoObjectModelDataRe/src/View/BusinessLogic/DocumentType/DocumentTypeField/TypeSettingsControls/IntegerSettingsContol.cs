@@ -154,8 +154,12 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Doc
             }
 
             // The format is derived before the selection changes, because setting SelectedIndex
-            // raises SelectedValueChanged.
-            _ChangeFormatIfItsNeeded();
+            // raises SelectedValueChanged. Only the plain and decimal formats follow the decimal
+            // places; another type's format, set just before, is kept.
+            if (_AttributeFormat == 1007 || _AttributeFormat == 1008)
+            {
+                _ChangeFormatIfItsNeeded();
+            }
 
             if(_NumberOfDecimalPlaces < 0)
             {
