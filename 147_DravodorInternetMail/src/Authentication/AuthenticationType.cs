@@ -5,7 +5,7 @@ namespace Dravodor.InternetMail.Authentication
     /// <summary>
     /// Ways to sign in to a mail server; a server's supported set is a combination. The code of the
     /// library names some methods in more than one way: the names of one method share its value. In
-    /// the POP3 client, Apop stands for the USER/PASS exchange and UserPass for the APOP command.
+    /// the POP3 client, Apop is the APOP command and UserPass the USER/PASS exchange.
     /// </summary>
     [Flags]
     public enum AuthenticationType
@@ -25,9 +25,9 @@ namespace Dravodor.InternetMail.Authentication
         AuthenticatedSmtp = NTLM,
         GSSAPI = 16,
         APOP = 32,
-        UserPass = APOP,
+        Apop = APOP,
         SIMPLE = 64,
-        Apop = SIMPLE,
+        UserPass = SIMPLE,
         DRAVODOR_MD5 = 128,
         DIGEST_MD5 = 256,
         DigestMd5 = DIGEST_MD5,

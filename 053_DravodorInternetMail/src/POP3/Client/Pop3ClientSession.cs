@@ -201,13 +201,13 @@ namespace Dravodor.InternetMail.POP3.Client
 
                 // This method begins with a USER command; the reply is handled under
                 // Session_AUTH_USER_RESPONSE.
-                case Authentication.AuthenticationType.Apop:
+                case Authentication.AuthenticationType.UserPass:
                     TextProtocol.Write(this, String.Format("USER {0}\x0D\x0A", login));
                     this.States.AddLast(Pop3ClientState.Session_AUTH_USER_RESPONSE);
                     this.States.RemoveFirst();
                     break;
 
-                case Authentication.AuthenticationType.UserPass:
+                case Authentication.AuthenticationType.Apop:
 
                     // Needs the server greeting's challenge stored in CustomData under MD5Prefix.
                     // It throws if the key is absent, whereas a null value is hashed as an empty
