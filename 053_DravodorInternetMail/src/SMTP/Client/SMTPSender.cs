@@ -77,7 +77,9 @@ namespace Dravodor.InternetMail.SMTP.Client
             Dictionary<string, Dictionary<string, object>> recipientsByHost = MailAddressSplitter.PreparationAddressesToSent(to);
             #endregion
 
+            // The callbacks wait on this lock until every host is listed, so none ends the send early.
             using (var cloneableStream = new CloneableStream(stream))
+            lock (smtpAsyncResult.SMTPSenderContexts)
             {
 
                 foreach (KeyValuePair<string, Dictionary<string, object>> hostAddresses in recipientsByHost)
@@ -309,14 +311,14 @@ namespace Dravodor.InternetMail.SMTP.Client
             }
 
             #region Validate SMTPSender information
-            SMTPSenderContextInformation[] smtpSenderInformations = senderAsyncState.AsyncResult.SMTPSenderContexts[senderAsyncState.Host];
+            SMTPSenderContextInformation[] smtpSenderInformations;
+            lock (result.SMTPSenderContexts)
+            {
+                smtpSenderInformations = senderAsyncState.AsyncResult.SMTPSenderContexts[senderAsyncState.Host];
+            }
             if (smtpSenderInformations == null || smtpSenderInformations.Length == 0)
             {
                 return;
-            }
-            foreach (var item in smtpSenderInformations)
-            {
-                item.Completed = true;
             }
             try
             {
@@ -343,16 +345,27 @@ namespace Dravodor.InternetMail.SMTP.Client
             finally
             {
                 bool isCompletedAsync = true;
-                foreach (KeyValuePair<string, SMTPSenderContextInformation[]> item in senderAsyncState.AsyncResult.SMTPSenderContexts)
+                lock (result.SMTPSenderContexts)
                 {
-                    foreach (SMTPSenderContextInformation itemInner in item.Value)
+                    // This host counts as done only once its results are in.
+                    foreach (var item in smtpSenderInformations)
                     {
-                        if (!itemInner.Completed)
+                        item.Completed = true;
+                    }
+                    foreach (KeyValuePair<string, SMTPSenderContextInformation[]> item in senderAsyncState.AsyncResult.SMTPSenderContexts)
+                    {
+                        foreach (SMTPSenderContextInformation itemInner in item.Value)
                         {
-                            isCompletedAsync = false;
-                            break;
+                            if (!itemInner.Completed)
+                            {
+                                isCompletedAsync = false;
+                                break;
+                            }
                         }
                     }
+                    // Only the first callback that finds every host done completes the send.
+                    isCompletedAsync &= !result.IsCompleted;
+                    result.IsCompleted |= isCompletedAsync;
                 }
                 if (isCompletedAsync)
                 {
