@@ -988,9 +988,10 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.DocumentCard
 
 			if (dialogResult == DialogResult.No)
 			{
-				// Answering No discards the changes. An empty tag array makes Reload return right
-				// away, so no field values are actually re-read here.
-				Reload(new DS.TPropertyTag[0]);
+				// Answering No discards the changes: the full Reload clears the modified properties
+				// and re-reads every field. Called through the base type, since a plain Reload()
+				// here binds to Reload(params) with no tags, which returns at once.
+				((BasePropertiesControl)this).Reload();
 			}
 
 			if (dialogResult == DialogResult.Yes)

@@ -721,10 +721,12 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectBrowser
 			_InternalShutdown ( e, ShutdownMode.QuerySaveChanges );
 			if ( _ForceClose == false && e.Cancel == true )
 				return;
+			e.Cancel = false;
 
 			base.OnClosing ( e );
 			if ( _ForceClose == false && e.Cancel == true )
 				return;
+			e.Cancel = false;
 
 			// Listeners get OnAfterShutdown only once closing is no longer cancelled.
 			RaiseOnAfterShutdown ( EventArgs.Empty );

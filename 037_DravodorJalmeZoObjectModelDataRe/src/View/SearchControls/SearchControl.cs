@@ -288,13 +288,14 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.SearchControls {
 
 		/// <summary>
 		/// True only for binary attributes whose tag is in the server's full-text tag set. The set
-		/// is read once and cached for the life of the control. This needs a session, although
-		/// _SearchAttribsLoad allows a null one.
+		/// is read once and cached for the life of the control. Without a session the set stays
+		/// empty.
 		/// </summary>
 		private bool _IsFullTextIndexedAttribure(IAttributeDescriptionHolder attributeDescriptionHolder) {
 			if (_FullDataSearchTags == null) {
 				_FullDataSearchTags = new PropertyTagSet();
-				if (SearchControlSite.Session.ObjectDataManager.FullDataSearchTagsCollection != null
+				if (SearchControlSite.Session != null
+					&& SearchControlSite.Session.ObjectDataManager.FullDataSearchTagsCollection != null
 					&& SearchControlSite.Session.ObjectDataManager.FullDataSearchTagsCollection.Tags != null
 					&& SearchControlSite.Session.ObjectDataManager.FullDataSearchTagsCollection.Tags.Length > 0) {
 					_FullDataSearchTags.AddRange(SearchControlSite.Session.ObjectDataManager.FullDataSearchTagsCollection.Tags);

@@ -76,9 +76,10 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.MailRec
 			// Cleared before loading so that values read from the holder do not count as edits;
 			// Load writes the fields directly, bypassing the setters.
 			Dirty = false;
+			// Lists start empty, so recipients of an earlier Load never remain.
+			this._ToAddresses = this._CopyAddresses = this._BCopyAddresses = new AddressDescription[0];
 			IObjectPropertyHolder recipients = objectHolder[containerTag];
-			// With no container the lists keep whatever they held before, the empty arrays on a
-			// fresh instance.
+			// With no container the lists stay empty.
 			if (recipients == null || !recipients.Exists) return;
 
 			TPropertyTag[] propsTags = new TPropertyTag[]{
@@ -137,8 +138,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.MailRec
 						}
 					}
 				}
-				// An empty result leaves the previous array in place instead of clearing it, so a
-				// repeated Load can keep old recipients.
+				// An empty result keeps the empty array set above.
 				if (toAddresses.Count != 0)
 				{
 					this._ToAddresses = toAddresses.ToArray();
@@ -167,9 +167,6 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.MailRec
 			{
 				return;
 			}
-			// Reset before the server calls, so a failure below leaves the object marked clean.
-			Dirty = false;
-			
 			// In order to remove a previous recipient container, if any
 			IJalmeZoSession session = this.Session;
 			System.Diagnostics.Debug.Assert(session != null, "Session must be get into OM object");
@@ -200,6 +197,8 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.Messaging.MailRec
 				this.Session.ObjectDataManager.CreateObjects(parentOIDs.ToArray(), containerTags.ToArray(), props.ToArray());		
 			}			
 			#endregion			
+			// Reset only after the server calls, so a failure above leaves the edits for a retry.
+			Dirty = false;
 		}
 
 		/// <summary>

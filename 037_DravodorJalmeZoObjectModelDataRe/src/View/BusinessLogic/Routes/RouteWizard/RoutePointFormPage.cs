@@ -338,7 +338,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rou
 			OnBeforeSave(EventArgs.Empty);
 			IPersistObject persistObject = _InplaceForm as IPersistObject;
 			// SaveChanges and the after-save events only follow a save that was not cancelled;
-			// Success is returned even on a cancel or when the form cannot persist.
+			// Done is returned only then, Ignored on a cancel or when the form cannot persist.
 			if (persistObject != null &&
 				persistObject.Save() != ActionStatus.Ignored)
 			{
@@ -346,8 +346,9 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rou
 				OnAfterSave(EventArgs.Empty);
 				persistObject.SaveCompleted();
 				OnAfterSaveCompleted(EventArgs.Empty);
+				return ActionStatus.Done;
 			}
-			return ActionStatus.Done;
+			return ActionStatus.Ignored;
 		}
 
 		public ActionStatus DeleteObject()

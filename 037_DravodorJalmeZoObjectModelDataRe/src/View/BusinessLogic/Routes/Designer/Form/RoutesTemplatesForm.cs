@@ -86,7 +86,7 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rou
             string[] fileNames = openFileDialog.FileNames;
             if (fileNames == null || fileNames.Length == 0)
                 return;
-            RouteOperationResult[] errors = new RouteOperationResult[] { };
+            RouteOperationResult[] errors = new RouteOperationResult[fileNames.Length];
             
             // The module interface and the wait cursor both stay alive for the whole file loop and
             // are released once after it.
@@ -98,12 +98,22 @@ namespace Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Rou
                     string fileName = fileNames[i];
                     // Each file is opened read-only and copied into the stream returned by Import
                     // for this holder, 262144 bytes (256 × 1024) per chunk. Both streams are
-                    // disposed before the next file, so only one file is open at a time.
-                    using (StreamEx streamEx = rm.Import(ObjectHolder.Id, Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.RoutesStorage.Attributes.Routes.Tag))
-                    using (Stream stream = File.Open(fileName, FileMode.Open, FileAccess.Read))
+                    // disposed before the next file, so only one file is open at a time. The
+                    // server imports the template when the stream is disposed; a failure is kept as
+                    // this file's result and the next file is still imported.
+                    errors[i] = new RouteOperationResult { Success = true };
+                    try
                     {
-                        StreamCopy.Perform(stream, streamEx, 262144);
+                        using (StreamEx streamEx = rm.Import(ObjectHolder.Id, Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes.Schema.RoutesStorage.Attributes.Routes.Tag))
+                        using (Stream stream = File.Open(fileName, FileMode.Open, FileAccess.Read))
+                        {
+                            StreamCopy.Perform(stream, streamEx, 262144);
 
+                        }
+                    }
+                    catch (Exception ex)
+                    {
+                        errors[i] = new RouteOperationResult { Success = false, Message = ex.Message };
                     }
                 }
             }
