@@ -304,7 +304,8 @@ namespace Dravodor.JalmeZo.Cryptography.IIT.GARRANIA
     #region кнопки
     /// <summary>
     /// Checks that a server address is filled for the first enabled protocol, in the order TSP,
-    /// OCSP, CMP.
+    /// OCSP, CMP. The OK button has already set DialogResult, so a missing address resets it to keep
+    /// the dialog open.
     /// </summary>
     private void _OKButton_Click(object sender, EventArgs e)
     {
@@ -313,24 +314,27 @@ namespace Dravodor.JalmeZo.Cryptography.IIT.GARRANIA
         if (string.IsNullOrEmpty(_TSPServerTextBox.Text))
         {
           MessageBox.Show(Resources.MustFillTSPServerText, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+          DialogResult = DialogResult.None;
+          return;
         }
-        return;
       }
       else if (_OCSPUseCheckBox.Checked)
       {
         if (string.IsNullOrEmpty(_OCSPServerTextBox.Text))
         {
           MessageBox.Show(Resources.MustFillOCSPServerText, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+          DialogResult = DialogResult.None;
+          return;
         }
-        return;
       }
       else if (_CMPUseCheckBox.Checked)
       {
         if (string.IsNullOrEmpty(_CMPServerTextBox.Text))
         {
           MessageBox.Show(Resources.MustFillCMPServerText, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+          DialogResult = DialogResult.None;
+          return;
         }
-        return;
       }
 
       DialogResult = DialogResult.OK;

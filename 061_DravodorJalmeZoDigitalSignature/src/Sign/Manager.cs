@@ -58,9 +58,8 @@ namespace Dravodor.JalmeZo.DigitalSignature.Sign
 
             DS.OID result;
 
-            // The cache key is the category id, not the object id, so the first object of a
-            // category fixes the result for every later object of that category, registrable or
-            // not.
+            // The cache key is the category id, so only the category's type is cached; the
+            // registrable lookup depends on the object and runs for each one.
             if (!_CacheIDToSignTypeID.TryGetValue(objectForSign.CategoryId, out result))
             {
                 SignatureType signatureTypeManager = new SignatureType(_Session);
@@ -71,11 +70,11 @@ namespace Dravodor.JalmeZo.DigitalSignature.Sign
                 if (DS.OIDExtensions.IsEmptyOrUnspecified(result))
                     throw new DSC.CryptographyException(Resource.CannotDetermineDSType);
 
-                SignatureTypeForRegistrable signatureTypeRegistrableManager = new SignatureTypeForRegistrable(_Session.ObjectDataManager);
-                result = signatureTypeRegistrableManager.GetAssociatedSignatureTypeForRegistrableDocument(result, objectForSign.CategoryId, objectForSign.Id);
-
                 _CacheIDToSignTypeID[objectForSign.CategoryId] = result;
             }
+
+            SignatureTypeForRegistrable signatureTypeRegistrableManager = new SignatureTypeForRegistrable(_Session.ObjectDataManager);
+            result = signatureTypeRegistrableManager.GetAssociatedSignatureTypeForRegistrableDocument(result, objectForSign.CategoryId, objectForSign.Id);
 
             return result;
         }
