@@ -220,10 +220,10 @@ namespace Dravodor.JalmeZo.Messaging.Plugin
                     }
                 }
 
-                // Base.CanSave and the recipients check are combined with OR, so the form can save
-                // when either side allows it. The recipients check runs before the dialogs above,
+                // Base.CanSave and the recipients check are combined with AND, so the form can save
+                // only when both sides allow it. The recipients check runs before the dialogs above,
                 // so canSaveMailRecipient is already fixed when the user answers them.
-                return base.CanSave || canSaveMailRecipient;
+                return base.CanSave && canSaveMailRecipient;
             }
         }
 

@@ -1536,7 +1536,7 @@ namespace Dravodor.JalmeZo.Messaging.Plugin
 
                 // Two cases are told apart here. If all three fields are empty, nothing was
                 // entered. If items exist but expansion produced nobody, the distribution groups
-                // had no members.
+                // had no members; already expanded and replaced items are the recipients.
                 if ((to == null || to.Length == 0) && (copy == null || copy.Length == 0) && (bCopy == null || bCopy.Length == 0))
                 {
                     if(MailContainer.RecipientListControlTo.RichTextBox.Items.Count == 0
@@ -1545,7 +1545,10 @@ namespace Dravodor.JalmeZo.Messaging.Plugin
                     {
                         throw new InvalidOperationException(Resource.NoRecipients);
                     }
-                    throw new InvalidOperationException(Resource.NoUsersInDistributionGroups);
+                    if (!_AlreadyExpandedAndReplaced)
+                    {
+                        throw new InvalidOperationException(Resource.NoUsersInDistributionGroups);
+                    }
                 }
 
                 if (String.IsNullOrEmpty(this.Subject))

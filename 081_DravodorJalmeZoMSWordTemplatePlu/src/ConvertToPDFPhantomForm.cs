@@ -584,7 +584,7 @@ namespace Dravodor.JalmeZo.MSWordTemplate.Plugin
 						(templProps[0].Value.GetbVal()))
 					{
 						InsertAttachmentFromTemplateOld(templateOID, attachIDs[i1]);
-						return;
+						continue;
 					}
 					else
 					{

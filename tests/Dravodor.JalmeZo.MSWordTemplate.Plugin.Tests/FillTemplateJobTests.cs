@@ -185,5 +185,65 @@ namespace Dravodor.JalmeZo.MSWordTemplate.Plugin.Tests
                 _Client.OnUi(() => window.Form.Close());
             }
         }
+
+        [Fact]
+        public void FillingTwoFilesGoesOnAfterTheOneTheClientFills()
+        {
+            // A type's template "Bill.docx" filled by the client's engine (its field bound to the quantity), and a document with its
+            // Word file and a note that no template matches.
+            string suffix = Guid.NewGuid().ToString("N").Substring(0, 8);
+            string typeName = "Bill " + suffix;
+            DS.TPropertyTag quantity;
+            DS.OID type = DocumentType(typeName, out quantity);
+            DS.OID template = Data.CreateObject(type, ObjectWithReports.Attributes.Templates.Tag,
+                ObjectPropertyBuilder.Create(ReportWinWord.Category.OID, ObjectsSchema.PropertyTags.ObjectCategoryOID),
+                ObjectPropertyBuilder.Create("Bill", ObjectsSchema.PropertyTags.DisplayName),
+                ObjectPropertyBuilder.Create("Bill.docx", ReportWinWord.Attributes.TemplateFileName.Tag),
+                ObjectPropertyBuilder.Create("Bill.xml", ReportWinWord.Attributes.TemplateSettingsFileName.Tag),
+                ObjectPropertyBuilder.Create(true, ReportWinWord.Attributes.UseClientEngine.Tag));
+            byte[] wordFile = WordFile(FormFieldRuns("JalmeZo_Field1"));
+            Attach(template, "Bill.docx", wordFile);
+            var settings = new TemplateFieldSettings();
+            settings.AddField(new[] { "Quantity" }, new[] { typeName }, "JalmeZo_Field1", false, null, false, null, false);
+            string settingsFile = Path.Combine(Path.GetTempPath(), "bill-" + suffix + ".xml");
+            settings.SerializeToFile(settingsFile);
+            Attach(template, "Bill.xml", File.ReadAllBytes(settingsFile));
+            File.Delete(settingsFile);
+            DS.OID document = Data.CreateObject(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy,
+                ObjectPropertyBuilder.Create(type, ObjectsSchema.PropertyTags.ObjectCategoryOID),
+                ObjectPropertyBuilder.Create(typeName, ObjectsSchema.PropertyTags.DisplayName),
+                ObjectPropertyBuilder.Create(21, quantity));
+            DS.OID file = Attach(document, "Bill.docx", wordFile), note = Attach(document, "note.txt", Encoding.UTF8.GetBytes("A note."));
+
+            IWindowForm window = _Client.OnUi(() => _Client.Session.ViewSite.CreateFormManager().OpenForm(_Client.Session, null, document, null, true));
+            _Client.WaitForWindow(window);
+            try
+            {
+                // The user selects both files on the files page and picks "Fill template": the closing message names the note.
+                IAttachmentInplaceForm files = _Client.OnUi(() =>
+                {
+                    var view = ((IDefaultWindowForm)window).InplaceFormCollectionContainer.Cast<IInplaceFormView>()
+                        .First(v => v.InplaceForm is IAttachmentInplaceForm);
+                    Control page = view.InplaceForm.Control;
+                    while (!(page is TabPage)) page = page.Parent;
+                    ((TabControl)page.Parent).SelectedTab = (TabPage)page;
+                    return (IAttachmentInplaceForm)view.InplaceForm;
+                });
+                PluginClient.WaitUntil(30, () => _Client.OnUi(() => files.AttachmentContainerView.ObjectContainerView.ObjectContainer != null
+                    && files.AttachmentContainerView.ObjectContainerView.ObjectContainer.Count == 2));
+                _Client.OnUi(() => files.AttachmentContainerView.ObjectContainerView.Selection.SetSelection(new[] { file, note }));
+                _Client.TakeShownMessages();
+                var filled = _Client.BeginOnUi(() => files.AdditionalActions.Single(a => a.Name == FillTemplate).Do());
+                string messages = "";
+                PluginClient.WaitUntil(60, () => filled() != null || (messages += string.Join("\n", _Client.TakeShownMessages())).Contains("no template"), () => messages);
+                Assert.Null(filled());
+                Assert.Contains("These files have no template: note.txt", messages);
+                Assert.Contains("<w:t>21</w:t>", DocumentText(Body(file)));
+            }
+            finally
+            {
+                _Client.OnUi(() => window.Form.Close());
+            }
+        }
     }
 }
