@@ -57,10 +57,8 @@ namespace Dravodor.JalmeZo.ExternalModules.DocumentDiscussion
          {
             int key = notificable.GetHashCode();
 
-            _Subscribers.Remove(key);
-
             object count;
-            if (_SubscriberUsers.TryGetValue(userID, out count))
+            if (_Subscribers.Remove(key) && _SubscriberUsers.TryGetValue(userID, out count))
             {
                int left = (count == null ? 0 : (int)count) - 1;
                if (left > 0)
@@ -120,7 +118,7 @@ namespace Dravodor.JalmeZo.ExternalModules.DocumentDiscussion
                   lock (_LockRoot)
                   {
                      TraceSources.Main.Instance.TraceInformation("Removing lost subscriber id={0} cannot send event:{1}", subscr.Key, exc.Message);
-                     _Subscribers.Remove(subscr.Key);
+                     _RemoveLostSubscriber(subscr);
                   }
                }
             });
@@ -156,7 +154,7 @@ namespace Dravodor.JalmeZo.ExternalModules.DocumentDiscussion
                lock (_LockRoot)
                {
                   TraceSources.Main.Instance.TraceInformation("_RetrySendEvents removing lost subscriber id={0} cannot send event:{1}", subscr.Key, exc.Message);
-                  _Subscribers.Remove(subscr.Key);
+                  _RemoveLostSubscriber(subscr);
                }
                continue;
             }
@@ -167,7 +165,24 @@ namespace Dravodor.JalmeZo.ExternalModules.DocumentDiscussion
          lock (_LockRoot)
          {
             TraceSources.Main.Instance.TraceInformation("_RetrySendEvents removing lost subscriber id={0}", subscr.Key);
-            _Subscribers.Remove(subscr.Key);
+            _RemoveLostSubscriber(subscr);
+         }
+      }
+
+      /// <summary>
+      /// Drops a subscriber whose callback failed, and its user with the last of the user's
+      /// callbacks, as RemoveSubscriber does. Called under the lock.
+      /// </summary>
+      void _RemoveLostSubscriber(KeyValuePair<int, NotificableHolder> subscr)
+      {
+         object count;
+         if (_Subscribers.Remove(subscr.Key) && _SubscriberUsers.TryGetValue(subscr.Value.UserID, out count))
+         {
+            int left = (count == null ? 0 : (int)count) - 1;
+            if (left > 0)
+               _SubscriberUsers[subscr.Value.UserID] = left;
+            else
+               _SubscriberUsers.Remove(subscr.Value.UserID);
          }
       }
 

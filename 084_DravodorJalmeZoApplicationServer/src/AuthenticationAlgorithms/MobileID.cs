@@ -74,9 +74,9 @@ namespace Dravodor.JalmeZo.ApplicationServer.Connection.AuthenticationAlgorithms
                 FD.IUserSession userSession = (FD.IUserSession)identityContext.GetWorkingInterface();
 
                 // The phone number and operator are stored in user settings only when the stub
-                // implements ISession.
+                // implements ISession and the login holds the whole masked number.
                 ISession session = userSession as ISession;
-                if (session != null)
+                if (session != null && login.Length > 16)
                 {
                     Dravodor.JalmeZo.ApplicationServer.UserSettings.UserSettingsData userSettings;
                     // Missing or unreadable settings are replaced by new initialized ones, so the
@@ -96,8 +96,8 @@ namespace Dravodor.JalmeZo.ApplicationServer.Connection.AuthenticationAlgorithms
                     var mno = 0;
                     Int32.TryParse(password, out mno);
                     // Takes nine characters from login positions 5, 6, 8, 9, 10, 12, 13, 15 and
-                    // 16. A shorter login throws IndexOutOfRangeException after the session is
-                    // already open. Example: xxxxx12-345-67-89 gives +380123456789.
+                    // 16; a shorter login stores nothing and the session is still returned.
+                    // Example: xxxxx12-345-67-89 gives +380123456789.
                     var phoneNo = string.Format("+380{0}{1}{2}{3}{4}{5}{6}{7}{8}", login[5], login[6], login[8], login[9], login[10], login[12], login[13], login[15], login[16]);
 
                     userSettings.DigitalSignature.PhoneNumber = phoneNo;

@@ -262,7 +262,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EmailNotifications.EmailSend
                             term, hyperLinkOnTask, taskTypeID);
 
                         //поля сообщения Body и Subject заполняются из шаблона
-                        _FillTempalteBody(messageOID, folderName, authorName, linkedDocumentName, taskContent,
+                        _FillTempalteBody(dataManager, messageOID, folderName, authorName, linkedDocumentName, taskContent,
                                           term, hyperLinkOnTask, taskTypeID, objectOID);
 
                         dataManager.SetProperties(messageOID, ObjectPropertyBuilder.Create(addressDescription.Type, Message.PR_SENDER_ADDRTYPE),
@@ -347,6 +347,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EmailNotifications.EmailSend
         /// <summary>
         /// Заменяет параметры в теле письма
         /// </summary>
+        /// <param name="dataManager">Данные сессии отправки, в транзакции которой создана копия письма</param>
         /// <param name="messageOID">Сообщение OID</param>
         /// <param name="folderName">Имя папки</param>
         /// <param name="authorName">Имя автора</param>
@@ -356,7 +357,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EmailNotifications.EmailSend
         /// <param name="hyperLinkOnTask">Ссылка на задачу, породившую событие</param>
         /// <param name="taskTypeID">Идентификатор внутреннего типа задачи</param>
         /// <param name="objectOID">Идентификатор объекта, по которому происходит событие </param>
-        private void _FillTempalteBody(DS.OID messageOID, string folderName, string authorName, string linkedDocumentName,
+        private void _FillTempalteBody(IObjectDataManager dataManager, DS.OID messageOID, string folderName, string authorName, string linkedDocumentName,
                                           string taskContent, string term, string hyperLinkOnTask, DS.OID taskTypeID, DS.OID objectOID)
         {
             var objectDataManager = _Session.ObjectDataManager;
@@ -386,7 +387,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EmailNotifications.EmailSend
 
             // All three properties are requested together. Any result other than exactly three
             // entries leaves the body unfilled, with no error.
-            var awrs_message = objectDataManager.GetProperties(messageOID, Message.PR_INTERNET_CPID, Message.PR_BODY, Message.PR_HTML);
+            var awrs_message = dataManager.GetProperties(messageOID, Message.PR_INTERNET_CPID, Message.PR_BODY, Message.PR_HTML);
             if (awrs_message == null || awrs_message.Length != 3)
             {
                 return;
@@ -422,7 +423,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EmailNotifications.EmailSend
             {
                 try
                 {
-                    using (var sourceDataStream = _Session.ObjectDataManager.UpdateBinaryStream(messageOID, bodyTag, BinaryStreamAccessMode.Read))
+                    using (var sourceDataStream = dataManager.UpdateBinaryStream(messageOID, bodyTag, BinaryStreamAccessMode.Read))
                     {
                         byte[] buffer = new byte[sourceDataStream.Length];
                         int offset = 0, read;
@@ -470,7 +471,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EmailNotifications.EmailSend
                 {
                     // CreateAlways truncates the body stream. SetLength afterwards trims leftovers
                     // if the new text is shorter than the old.
-                    using (var targetDataStream = _Session.ObjectDataManager.UpdateBinaryStream(messageOID, bodyTag, BinaryStreamAccessMode.CreateAndReadWrite))
+                    using (var targetDataStream = dataManager.UpdateBinaryStream(messageOID, bodyTag, BinaryStreamAccessMode.CreateAndReadWrite))
                     {
                         byte[] buffer = codePage.GetBytes(body);
 
@@ -486,7 +487,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EmailNotifications.EmailSend
             {
                 try
                 {
-                    using (var sourceDataStream = _Session.ObjectDataManager.UpdateBinaryStream(messageOID, bodyTag, BinaryStreamAccessMode.Read))
+                    using (var sourceDataStream = dataManager.UpdateBinaryStream(messageOID, bodyTag, BinaryStreamAccessMode.Read))
                     using (var sourceStreamReader = new StreamReader(sourceDataStream))
                     {
                         body = sourceStreamReader.ReadToEnd();
@@ -524,7 +525,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EmailNotifications.EmailSend
 
                 try
                 {
-                    using (var targetDataStream = _Session.ObjectDataManager.UpdateBinaryStream(messageOID, bodyTag, BinaryStreamAccessMode.CreateAndReadWrite))
+                    using (var targetDataStream = dataManager.UpdateBinaryStream(messageOID, bodyTag, BinaryStreamAccessMode.CreateAndReadWrite))
                     using (var memoryStream = new MemoryStream())
                     using (var textWriter = new StreamWriter(memoryStream))
                     {

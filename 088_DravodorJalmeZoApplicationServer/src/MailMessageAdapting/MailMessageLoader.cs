@@ -240,11 +240,12 @@ namespace Dravodor.JalmeZo.ApplicationServer.Messaging.MailMessageAdapting
                         _MailMessageLoaderSite.Session.MessagingManager.TextFormatConversionService.CreateTextFormatConverter
                         ("RTF", "Plain"))
                     {
-                        // Unlike the in-memory path, plainStream is not rewound here before it is
-                        // handed to the view.
+                        // As in the in-memory path, plainStream is rewound before it is handed to
+                        // the view.
                         TemporaryStorageService plainStream = TemporaryStorageService.CreateStream();
 
                         converter.Convert(rtfStream, plainStream);
+                        plainStream.Position = 0;
                         _CreateAltenateView(plainStream, "text/plain",
                                             preferredEncoding);
                         htmlOrRtfAsPlainPresented = true;
