@@ -1,5 +1,8 @@
 using System;
+using System.Collections.Generic;
+using System.Web;
 using System.Web.Mvc;
+using System.Web.Routing;
 using JalmeZo.Web.Models;
 using JalmeZo.Web.Settings.Controllers;
 using JalmeZo.Web.Settings.Models.Error;
@@ -8,7 +11,7 @@ using Xunit;
 namespace JalmeZo.Web.Settings.Tests
 {
     /// <summary>
-    /// A failure while saving settings is shown on the settings page itself, on its error form.
+    /// Saving settings returns to the saved form; a failure is shown on the settings page itself, on its error form.
     /// </summary>
     public class SettingsControllerTests
     {
@@ -26,6 +29,30 @@ namespace JalmeZo.Web.Settings.Tests
             Assert.False(form.ShowSaveButton);
             Assert.False(string.IsNullOrEmpty(form.Name));
             Assert.Same(failure, model.Properties["exception"]);
+        }
+
+        [Fact]
+        public void Save_RedirectsBackToTheSavedForm()
+        {
+            var controller = new SettingsController();
+            controller.ControllerContext = new ControllerContext(new SessionContext(), new RouteData(), controller);
+
+            var result = Assert.IsType<RedirectToRouteResult>(controller.Save(new SettingsFormModel { FormUniqueName = "mailsettings" }));
+
+            Assert.Equal("Show", result.RouteValues["action"]);
+            Assert.Equal("mailsettings", result.RouteValues["id"]);
+        }
+
+        class SessionContext : HttpContextBase
+        {
+            readonly HttpSessionStateBase _Session = new SessionState();
+            public override HttpSessionStateBase Session => _Session;
+        }
+
+        class SessionState : HttpSessionStateBase
+        {
+            readonly Dictionary<string, object> _Values = new Dictionary<string, object>();
+            public override object this[string name] { get => _Values.TryGetValue(name, out var value) ? value : null; set => _Values[name] = value; }
         }
     }
 }
