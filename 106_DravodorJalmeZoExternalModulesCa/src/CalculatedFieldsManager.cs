@@ -53,7 +53,7 @@ namespace Dravodor.JalmeZo.ExternalModules.CalculatedFields
 					IFunction functionRound = new Dravodor.MathParser.Functions.Round();
 					functions.Add( functionRound.Name, functionRound );
 					FunctionParser parser = new FunctionParser( functions );
-					if ( dependencies != null && dependencies.Length > 0 )
+					if ( dependencies != null )
 					{
 						List<FVariable> listOfVariables = new List<FVariable>();
 						for ( int i = 0; i < dependencies.Length; i++ )

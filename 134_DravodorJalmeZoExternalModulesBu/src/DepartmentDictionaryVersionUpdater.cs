@@ -114,8 +114,8 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic
         {
             TraceSources.Main.Instance.TraceInformation("Upgrading departments to version 5...");
 
-            // The final false argument is passed on as given; the Departments children of the
-            // folder are then added to AllDepartments.
+            // oneLevelOnly is false, so nested departments are read too; all of them are then added
+            // to AllDepartments.
             var allDepartments = versionUpdater.Session.ObjectDataManager.GetChildren(new[] { DepartmentDictionary.Folder.OID },
                                            new[] { DepartmentDictionary.Attributes.Departments.Tag }, default(DS.TableRestriction), false);
             // With no departments there is nothing to register, so the completion trace is not
@@ -140,7 +140,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic
         {
             TraceSources.Main.Instance.TraceInformation(Resource.StartConvertingAsociatedUsers);
 
-            // Reads only the departments directly under the folder, then copies each one's
+            // Reads every department under the folder, nested ones included, then copies each one's
             // LinkedEmployee back into that employee's Department attribute.
             var roots = versionUpdater.Session.ObjectDataManager.GetChildren(new[] {Schema.DepartmentDictionary.Folder.OID},
                                            new[] { Schema.DepartmentDictionary.Attributes.Departments.Tag }, default(DS.TableRestriction), false);

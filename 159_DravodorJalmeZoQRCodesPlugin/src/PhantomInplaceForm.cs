@@ -525,7 +525,8 @@ namespace Dravodor.JalmeZo.QRCodes.Plugin
                 var docFileInfo = new FilesSelectorReady(selectedSrcFile, sourceSelector.AllFilesInDocument, supplyGen);
                 var srcDownloader = new SourceFileDownloader(this.Session.ObjectDataManager);
                 var regNumDataSup = new DocumentRegistrationSupply(this.Session.ObjectDataManager);
-                // The current date and time are used as the registration date in the stamped PDF.
+                // The current date and time are used as the registration date in the stamped PDF
+                // when the document has no stored one.
                 regNumDataSup.ForceDateTimeNowAsRegistrationDate = true;
                 var pdfCreator = new PDFWithQRCodeCreator(this.Session, docFileInfo, templateData, nameComposer, srcDownloader, _ImageSettings, regNumDataSup);
                 // Generation runs under the progress form. The result is captured from the

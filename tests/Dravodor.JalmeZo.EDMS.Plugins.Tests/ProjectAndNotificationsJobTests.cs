@@ -169,5 +169,45 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Tests
                 _Client.OnUi(() => window.Form.Close());
             }
         }
+
+        [Fact]
+        public void TheNotificationsDictionarysPageKeepsTheSavedFolderWhenAnotherIsTickedLater()
+        {
+            // An employee template with two folders of its own; the user ticks the first and saves, then ticks the second and saves.
+            string first = Unique("Incoming"), second = Unique("Outgoing");
+            DS.OID template = Data.CreateObject(BL.EmployeeTemplateDictionary.Folder.OID, BL.EmployeeTemplateDictionary.Attributes.Templates.Tag,
+                ObjectPropertyBuilder.Create(BL.EmployeeTemplate.Category.OID, ObjectsSchema.PropertyTags.ObjectCategoryOID),
+                ObjectPropertyBuilder.Create(Unique("Clerk"), ObjectsSchema.PropertyTags.DisplayName));
+            DS.OID[] folders = new[] { first, second }.Select(name => Data.CreateObject(template, BL.EmployeeTemplate.Attributes.RequiredFolders.Tag,
+                ObjectPropertyBuilder.Create(BL.Folder.Category.OID, ObjectsSchema.PropertyTags.ObjectCategoryOID),
+                ObjectPropertyBuilder.Create(name, ObjectsSchema.PropertyTags.DisplayName))).ToArray();
+
+            IWindowForm window = _Client.OnUi(() => _Client.Session.ViewSite.CreateFormManager().OpenForm(_Client.Session, null, Notifications.ObjectOID, null, true));
+            try
+            {
+                _Client.WaitForWindow(window);
+                var page = _Client.OnUi(() => PluginClient.ShowPage(window, "NotificationConfiguratorControl"));
+                var templates = _Client.OnUi(() => PluginClient.Find<ComboBox>(page, "_UserTemplateComboBox"));
+                PluginClient.WaitUntil(60, () => _Client.OnUi(() => templates.Items.Count > 0));
+                var tree = _Client.OnUi(() =>
+                {
+                    templates.SelectedItem = templates.Items.Cast<IObjectHolder>().Single(item => OIDs.Equals(item.Id, template));
+                    return PluginClient.Find<Control>(page, "treeViewFolderControl1").Controls.OfType<TreeView>().Single();
+                });
+                foreach (string name in new[] { first, second })
+                {
+                    _Client.OnUi(() => tree.Nodes.Cast<TreeNode>().Single(n => n.Text == name).Checked = true);
+                    _Client.OnUi(() => PluginClient.Perform(window, StandardActionNames.ActionSaveObject));
+                    Assert.Empty(_Client.TakeShownErrors());
+                }
+                DS.OID[] linked = Data.GetChildren(template, BL.EmployeeTemplate.Attributes.NotificationFolders.Tag);
+                Assert.Equal(2, linked.Length);
+                Assert.All(folders, folder => Assert.Contains(linked, link => OIDs.Equals(link, folder)));
+            }
+            finally
+            {
+                _Client.OnUi(() => window.Form.Close());
+            }
+        }
     }
 }

@@ -15,6 +15,7 @@ using Dravodor.JalmeZo.ObjectModel.DataRepresentation.Plugins.Forms;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Routes.RouteWizard;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.BusinessLogic.Routes.SelectForm;
 using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectContainer;
+using Dravodor.JalmeZo.ObjectModel.DataRepresentation.View.ObjectPropertyValueEditControl;
 using JalmeZo.ClientPluginJobs;
 using JalmeZo.ServerHarness;
 using Xunit;
@@ -427,6 +428,78 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Tests
             {
                 _Client.OnUi(() => window.Form.Close());
             }
+        }
+
+        /// <summary>
+        /// The executor replacement wizard (the template routes' page) asked to replace an employee in the existing routes: it lists the
+        /// route whose point of his is still to come, not the route stopped before his point started (that point is finished).
+        /// </summary>
+        [Fact]
+        public void TheReplacementWizardListsTheRouteWithTheEmployeesPendingPointButNotTheStoppedOne()
+        {
+            DS.OID user1, user2;
+            MakeEmployee(OIDs.Unspecified, "Secret-2", out user1);
+            MakeEmployee(OIDs.Unspecified, "Secret-2", out user2);
+            DS.OID document = Data.CreateObject(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy,
+                ObjectPropertyBuilder.Create(RoutesSchema.Document.Category.OID, ObjectsSchema.PropertyTags.ObjectCategoryOID),
+                ObjectPropertyBuilder.Create(Unique("Contract"), ObjectsSchema.PropertyTags.DisplayName));
+            Func<Route> route = () => new Route
+            {
+                OID = OIDs.NewOID(0), DisplayName = Unique("Route"), Points = new[] { new RoutePoint
+                {
+                    OID = OIDs.NewOID(0), CategoryOID = ApprovalPoint, ExecutorOID = user1, DisplayName = Unique("Approve")
+                } }
+            };
+            Route pending = route(), stopped = route();
+            using (var manager = (IRouteManager)_Client.Session.Session.ExternalModulesManager.GetExternalModuleInterface("Business logic", typeof(IRouteManager).FullName))
+            {
+                manager.CreateRoute(document, pending);
+                manager.CreateRoute(document, stopped);
+                manager.StopRoutes(stopped.OID);
+            }
+
+            var wizard = _Client.OnUi(() =>
+            {
+                Type type = AppDomain.CurrentDomain.GetAssemblies().Single(a => a.GetName().Name == "Dravodor.JalmeZo.EDMS.Plugins")
+                    .GetType("Dravodor.JalmeZo.EDMS.Plugins.Management.RoutingManagement.TemplateRoutes.WizardReplacement.ReplacementWizard");
+                var form = (Dravodor.FUIS.Wizard.Master)Activator.CreateInstance(type, _Client.Session);
+                form.Show();
+                return form;
+            });
+            try
+            {
+                // The user passes the welcome page, chooses both employees, ticks the existing routes and goes on to their list.
+                DS.OID[] listed = _Client.OnUi(() =>
+                {
+                    wizard.MoveNext();
+                    PluginClient.Find<ObjectReferenceValueEditorControl>(wizard.CurrentPage, "_User1").Value = user1;
+                    PluginClient.Find<ObjectReferenceValueEditorControl>(wizard.CurrentPage, "_User2").Value = user2;
+                    PluginClient.Find<CheckBox>(wizard.CurrentPage, "_ReplacementInExistCheckBox").Checked = true;
+                    wizard.MoveNext();
+                    return PluginClient.Find<ListView>(wizard.CurrentPage, "_RoutesListView").Items.Cast<ListViewItem>().Select(item => (DS.OID)item.Tag).ToArray();
+                });
+                Assert.Contains(listed, oid => OIDs.Equals(oid, pending.OID));
+                Assert.DoesNotContain(listed, oid => OIDs.Equals(oid, stopped.OID));
+            }
+            finally
+            {
+                _Client.OnUi(() => wizard.Dispose());
+            }
+        }
+
+        /// <summary>Of two routes handed to the business logic module in one call, the one without points is listed on its document too.</summary>
+        [Fact]
+        public void ARouteCreatedWithoutPointsIsListedOnItsDocument()
+        {
+            Func<DS.OID> document = () => Data.CreateObject(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy,
+                ObjectPropertyBuilder.Create(RoutesSchema.Document.Category.OID, ObjectsSchema.PropertyTags.ObjectCategoryOID),
+                ObjectPropertyBuilder.Create(Unique("Memo"), ObjectsSchema.PropertyTags.DisplayName));
+            DS.OID[] documents = { document(), document() };
+            var withPoint = new Route { OID = OIDs.NewOID(0), DisplayName = Unique("Route"), Points = new[] { new RoutePoint { OID = OIDs.NewOID(0), DisplayName = Unique("Read") } } };
+            var withoutPoints = new Route { OID = OIDs.NewOID(0), DisplayName = Unique("Route") };
+            using (var manager = (IRouteManager)_Client.Session.Session.ExternalModulesManager.GetExternalModuleInterface("Business logic", typeof(IRouteManager).FullName))
+                manager.CreateRoutes(documents, new[] { withPoint, withoutPoints });
+            Assert.True(OIDs.Equals(withoutPoints.OID, Assert.Single(Data.GetChildren(documents[1], RoutesSchema.Document.Attributes.Routes.Tag))));
         }
 
         /// <summary>

@@ -711,6 +711,49 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.Tests
         }
 
         [Fact]
+        public void TheReceivedPhysicalPersonsReportCountsARequestByItsAuthorsSocialStatus()
+        {
+            string suffix = Guid.NewGuid().ToString("N").Substring(0, 8);
+            // A request of today in a folder of its own, whose author (032's physical person) is a senior (the status object, which the
+            // subsystem's schema here leaves out, made under its identifier).
+            var status = Dravodor.JalmeZo.ExternalModules.PhysicalPerson.Schema.Status.Objects.SeniorsOID;
+            if (!Data.GetExistance(status))
+                Data.CreateObjectWithOID(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy, status,
+                    ObjectPropertyBuilder.Create(BL.Folder.Category.OID, ObjectsSchema.PropertyTags.ObjectCategoryOID),
+                    ObjectPropertyBuilder.Create("Seniors", ObjectsSchema.PropertyTags.DisplayName));
+            DS.OID folder = Create(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy, BL.Folder.Category.OID, "Appeals " + suffix);
+            DS.OID person = Create(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy,
+                Dravodor.JalmeZo.ExternalModules.PhysicalPerson.Schema.PhysicalPerson.Category.OID, "Shevchenko Taras " + suffix,
+                ObjectPropertyBuilder.Create(new[] { status },
+                    Dravodor.JalmeZo.ExternalModules.PhysicalPerson.Schema.PropertyTags.Status));
+            Create(folder, BL.Folder.Attributes.Documents.Tag, RoutesSchema.Document.Category.OID, "Request " + suffix,
+                ObjectPropertyBuilder.Create(DateTime.Now, EdmsSchema.PropertyTags.CitizensRequests_Request.EDMS_FIELD_DATE_CREATION),
+                ObjectPropertyBuilder.Create(person, EdmsSchema.PropertyTags.CitizensRequests_Request.CITIZEN_REQUEST_AUTHOR));
+            // The report's builder over that folder (this year and the next), as the report's form starts it: the form is a settings form,
+            // which this client opens in no window.
+            const string Report = "Dravodor.JalmeZo.EDMS.Reporting.Plugin.ReceivedPhisicalPersonsRequestReport.";
+            var plugin = typeof(Dravodor.JalmeZo.EDMS.Reporting.Plugin.ReceivedPhisicalPersonsRequestReport.ReceivedPhisicalPersonsRequest).Assembly;
+            object queries = plugin.GetType(Report + "DocumentQueries").GetConstructors().Single()
+                .Invoke(new object[] { _Client.Session.Session, DateTime.Now.Year, DateTime.Now.Year + 1, false, new DS.TPropertyTag() });
+            queries.GetType().GetProperty("SourceFolderIDs").SetValue(queries, new[] { folder });
+            object builder = _Client.OnUi(() =>
+            {
+                object built = plugin.GetType(Report + "ReceivedPhisicalPersonsRequestBuilder").GetConstructors().Single().Invoke(new object[] { _Client.Session.Session, queries,
+                    new Dravodor.JalmeZo.EDMS.Reporting.Plugin.ReceivedPhisicalPersonsRequestReport.ReceivedPhisicalPersonsRequest() });
+                built.GetType().GetMethod("Build").Invoke(built, null);
+                return built;
+            });
+
+            var seniors = ((System.Collections.Generic.List<Dravodor.JalmeZo.EDMS.Reporting.Plugin.ReceivedPhisicalPersonsRequestReport.FieldSetting.ReportData>)
+                builder.GetType().GetProperty("ResultReportDatas").GetValue(builder)).First(data => data.GroupID == "BySocialState");
+            Assert.Equal(1, seniors.FirstYearValue);
+            Assert.Equal(0, seniors.SecondYearValue);
+            var headings = (System.Collections.Generic.List<Dravodor.JalmeZo.EDMS.Reporting.Plugin.ReceivedPhisicalPersonsRequestReport.FieldSetting.ReportSettings>)
+                builder.GetType().GetProperty("ResultReportSettings").GetValue(builder);
+            Assert.Equal("By social state", headings.Single(heading => heading.GroupID == "BySocialState").DisplayName);
+        }
+
+        [Fact]
         public void TheApprovalReportListsTheDocumentsApprover()
         {
             string suffix = Guid.NewGuid().ToString("N").Substring(0, 8);

@@ -57,6 +57,15 @@ public class CalculatedFieldsManagerTests
 	}
 
 	[Fact]
+	public void FormulaWithoutFieldsIsWorkedOut()
+	{
+		DS.ObjectProperty result = NewManager("2+3")
+			.GetCalculatedValueForField(Category, Attribute, Total, new DS.ObjectProperty[0], new string[0]);
+
+		Assert.Equal(5.0, result.Value.GetdblVal());
+	}
+
+	[Fact]
 	public void FractionalFormulaIsRefusedForAnIntegerField()
 	{
 		var manager = NewManager(null,

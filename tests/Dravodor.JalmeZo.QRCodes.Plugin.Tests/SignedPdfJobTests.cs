@@ -22,6 +22,7 @@ using Signatures = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Digita
 using SEVSchema = Dravodor.JalmeZo.ExternalModules.EDMS.Schema.SEV;
 using SX = System.Security.Cryptography.X509Certificates;
 using DSType = Dravodor.JalmeZo.ExternalModules.BusinessLogic.DigitalSignature.Schema.DSType;
+using Registration = Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration.Schema;
 
 namespace Dravodor.JalmeZo.QRCodes.Plugin.Tests
 {
@@ -43,6 +44,22 @@ namespace Dravodor.JalmeZo.QRCodes.Plugin.Tests
         public SignedPdfJobTests(SignedPdfClient client)
         {
             _Client = client;
+        }
+
+        [Fact]
+        public void TheSignedPdfsRegistrationDateIsTheDocumentsStoredOne()
+        {
+            // A registered document, as the signing commands hand it to the registration supply (the current time only for a missing date).
+            var data = _Client.Session.Session.ObjectDataManager;
+            var registered = new DateTime(2024, 3, 5, 10, 30, 0);
+            DS.OID document = data.CreateObject(ObjectsSchema.Objects.RootObjectOID, ObjectsSchema.PropertyTags.ObjectHierarchy,
+                ObjectPropertyBuilder.Create(Registration.Document.Category.OID, ObjectsSchema.PropertyTags.ObjectCategoryOID),
+                ObjectPropertyBuilder.Create("Order " + Guid.NewGuid().ToString("N").Substring(0, 8), ObjectsSchema.PropertyTags.DisplayName),
+                ObjectPropertyBuilder.Create("15/7", Registration.Document.Attributes.RegNumber.Tag),
+                ObjectPropertyBuilder.Create(registered, Registration.Document.Attributes.RegDate.Tag));
+            var registration = new DocumentRegistrationSupply(data) { ForceDateTimeNowAsRegistrationDate = true }.LoadFromDocument(document);
+            Assert.Equal("15/7", registration.RegNumber);
+            Assert.Equal(registered, registration.RegDate);
         }
 
         [Fact]

@@ -327,8 +327,8 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Approval
                 downloader = new SourceFileDownloader(this.Session.ObjectDataManager);
                 qrImageSettings = new QRSettings(Session.ObjectDataManager);
                 regSupply = new DocumentRegistrationSupply(Session.ObjectDataManager);
-                // The registration date put into the PDF is the moment of generation, not a stored
-                // date.
+                // A document without a stored registration date gets the moment of generation as
+                // its date in the PDF.
                 regSupply.ForceDateTimeNowAsRegistrationDate = true;
 
                 pdfCreator = new PDFWithQRCodeCreator(this.Session, filesSelector, templateFiller, fileNameComposer, downloader, qrImageSettings, regSupply);

@@ -176,7 +176,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.NotificationConfigurator {
 					}
 					// This runs before this save's additions and removals reach the server, so it
 					// sees the links as they were before the save. It unlinks every notification
-					// folder whose Parent property is the template itself.
+					// folder whose Parent property is the template itself, unless it is still ticked.
 					_ChekForLifelessFolders(templateData.Key);
 				}
 			}
@@ -209,9 +209,10 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.NotificationConfigurator {
 				return;
 			}
 			for (int i = 0; i < properties.Length; i++) {
-				// properties[i] must line up with freeFolders[i]. A property with no value is
-				// skipped.
-				if(properties[i][0].Value.Discriminator != DS.ptNull.ConstVal && OID.Equals(properties[i][0].Value.GetoidVal(), oID)) {
+				// properties[i] must line up with freeFolders[i]. A property with no value, or a
+				// folder still ticked, is skipped.
+				if(properties[i][0].Value.Discriminator != DS.ptNull.ConstVal && OID.Equals(properties[i][0].Value.GetoidVal(), oID)
+					&& !_CurentTree[oID].Exists(folder => OID.Equals(folder, freeFolders[i]))) {
 					((ISessionHolder)ObjectHolder).Session.ObjectDataManager.RemoveChild(oID, EmployeeTemplate.Attributes.NotificationFolders.Tag, freeFolders[i]);
 				}
 			}

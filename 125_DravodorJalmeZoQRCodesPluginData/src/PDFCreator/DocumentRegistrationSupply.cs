@@ -74,9 +74,9 @@ namespace Dravodor.JalmeZo.QRCodes.Plugin.Data.PDFCreator
 			if ( !String.IsNullOrEmpty( regNumber )
 				&& regDate == DateTime.MinValue ) regDate = DateTime.Now;
 
-			// Applied last so it overrides both the stored date and the fallback above, even when
-			// no number exists.
-			if ( ForceDateTimeNowAsRegistrationDate ) regDate = DateTime.Now;
+			// Applied last so it also supplies a date when no number exists; a stored date is kept.
+			if ( ForceDateTimeNowAsRegistrationDate
+				&& regDate == DateTime.MinValue ) regDate = DateTime.Now;
 
 			return new DocumentRegistration( regNumber, regDate );
 		}

@@ -414,10 +414,6 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ReceivedPhisicalPersonsRequestR
             this._AddCategoryRestr(restrict);
             this._AddDateRestr(restrict, year);
 
-            var restr = new PropertyRestrictionHelper(
-                PhysicalPerson.Schema.PropertyTags.Status, statusOID, DS.relopEQ.ConstVal);
-            restrict.Add(restr);
-
             var restriction = new SubRestrictionHelper(PropertyTags.CitizensRequests_Request.CITIZEN_REQUEST_AUTHOR,
                 new TableRestrictionHelper(DS.resAND.ConstVal,
                 new PropertyRestrictionHelper(PhysicalPerson.Schema.PropertyTags.Status,

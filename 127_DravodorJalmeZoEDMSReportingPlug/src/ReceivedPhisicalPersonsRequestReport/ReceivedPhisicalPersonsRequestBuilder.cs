@@ -1555,7 +1555,7 @@ namespace Dravodor.JalmeZo.EDMS.Reporting.Plugin.ReceivedPhisicalPersonsRequestR
             //Header
             reportSimpleSettings = new ReportSettings();
             reportSimpleSettings.GroupID = "BySocialState";
-            reportSimpleSettings.DisplayName = Resource.OnSignReceiptText;
+            reportSimpleSettings.DisplayName = Resource.BySocialStateText;
             resultReportSettings.Add(reportSimpleSettings);
             #endregion
 

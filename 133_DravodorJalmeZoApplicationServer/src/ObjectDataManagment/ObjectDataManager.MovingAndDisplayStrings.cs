@@ -353,20 +353,19 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment
                     List<OID> childOids = new List<OID>();
                     Dictionary<OID, object> allOids = new Dictionary<OID, object>(Converters.OID.EqualityComparer.Instance);
                     List<int> newResultIndeces = new List<int>();
-                    for (int i = 0; i < results.Length; i++)
+                    for (int i = 0; resultsNonFixed != null && i < resultsNonFixed.Length; i++)
                     {
-                        if (results[i].ObjectResult == ObjectResult.NoError)
+                        if (resultsNonFixed[i].ObjectResult == ObjectResult.NoError)
                         {
-                            for (int j = 0; j < results[i].PropertyResults.Length; j++)
+                            for (int j = 0; j < resultsNonFixed[i].PropertyResults.Length; j++)
                             {
                                 // Any property result at or above NoError counts as moved. One
                                 // event pair is built for each moved child, not for each parent
                                 // pair.
-                                if (results[i].PropertyResults[j] >= PropertyResult.NoError)
+                                if (resultsNonFixed[i].PropertyResults[j] >= PropertyResult.NoError)
                                 {
-                                    // These indices refer to the arrays after the dropping step.
-                                    // Dropped pairs always carry a default ObjectResult, so they
-                                    // are skipped here only if that default is not NoError.
+                                    // These indices refer to the arrays after the dropping step,
+                                    // as resultsNonFixed does, so dropped pairs raise no events.
                                     sourceParentOids.Add(sourceParentObjects[i]);
                                     destinationParentOids.Add(destinationParentObjects[i]);
                                     sourceParentTags.Add(sourceContainerTags[i]);

@@ -138,7 +138,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration
         private OID _FindNumeratorInDataBase(OID departmentID, string uniqueName)
         {
             var numeratorUniqueNameRestriction = new PropertyRestrictionHelper(Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema.PropertyTags.UniqueName, uniqueName, DS.relopEQ.ConstVal);
-            // Asks for a single row of used numerators whose UniqueName equals the given name.
+            // Asks for every used numerator whose UniqueName equals the given name.
             var numeratorTableRestriction = new TableRestrictionHelper(DS.resProperty.ConstVal, new[] { numeratorUniqueNameRestriction });
             OID[] numeratorOIDs = _Obj.GetChildren(new[] { departmentID }, CONTAINER_TAGS_USED_NUMERATORS, numeratorTableRestriction);
             if (numeratorOIDs == null || numeratorOIDs.Length == 0)

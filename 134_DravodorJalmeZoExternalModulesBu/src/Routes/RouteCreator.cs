@@ -88,7 +88,8 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes
 					};
 				parameters[i] = res;
 
-				// A route without points is still created, but it is not linked to its document.
+				// A route without points is still created and linked to its document; only the point
+				// copying is skipped.
 				if (route.Points != null)
 				{
 					// Копируем объекты точек
@@ -147,13 +148,12 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Routes
 
 
 					}// for Подготовка данных для route points
-
-					// Привязываем Route к документам 
-					header_ParentsVec.Add(documentsOIDs[i]);
-					header_ContainerTag.Add(new TPropertyTag[] { href.Document.Attributes.Routes.Tag });
-					header_addedObj.Add(new OID[][] { new OID[] { destOIDs[i] } });
 				}
 
+				// Привязываем Route к документам 
+				header_ParentsVec.Add(documentsOIDs[i]);
+				header_ContainerTag.Add(new TPropertyTag[] { href.Document.Attributes.Routes.Tag });
+				header_addedObj.Add(new OID[][] { new OID[] { destOIDs[i] } });
 			}
 
 			// Routes, points, links and the created events all share one transaction. If any step

@@ -452,6 +452,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories
 
       public void OnRowsAdded( OID[] parentOIDs, TPropertyTag[] containerTags, OID[] newObjectOIDs )
       {
+         bool invalidateAll = false;
          for( int i = 0; i < parentOIDs.Length; ++i )
          {
             OID parentOID = parentOIDs[ i ];
@@ -464,21 +465,24 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories
             }
 
             TPropertyTag containerTag = containerTags[ i ];
-            // The first matching row clears everything, so the loop stops there.
+            // A matching row clears everything once, after the loop has dropped the cached
+            // category entries of every row.
             if( _IsAttributeContainerChanged( parentOID, containerTag )
             || _IsParentCategoryContainerChanged( parentOID, containerTag )
             || _IsCategoryContainerChanged( parentOID, containerTag )
             || _IsAttributeChanged( parentOID, containerTag )
             )
             {
-               InvalidateAllCaches();
-               return;
+               invalidateAll = true;
             }
          }
+         if( invalidateAll )
+            InvalidateAllCaches();
       }
 
       public void OnRowsDeleted( OID[] parentOIDs, TPropertyTag[] containerTags, OID[] objectOIDs )
       {
+         bool invalidateAll = false;
          for( int i = 0; i < parentOIDs.Length; ++i )
          {
             OID parentOID = parentOIDs[ i ];
@@ -495,14 +499,16 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories
                 || _IsAttributeChanged( parentOID, containerTag )
             )
             {
-               InvalidateAllCaches();
-               return;
+               invalidateAll = true;
             }
          }
+         if( invalidateAll )
+            InvalidateAllCaches();
       }
 
       public void OnRowsModified( OID[] objectOIDs, TPropertyTag[][] modifiedTags )
       {
+         bool invalidateAll = false;
          for( int i = 0; i < objectOIDs.Length; ++i )
          {
             OID objectOID = objectOIDs[ i ];
@@ -519,10 +525,11 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories
             // change.
             if( _IsCategoryStorageOIDBase( objectOID ) )
             {
-               InvalidateAllCaches();
-               return;
+               invalidateAll = true;
             }
          }
+         if( invalidateAll )
+            InvalidateAllCaches();
       }
 
       #endregion

@@ -3718,7 +3718,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories
         /// Each boolean value is true if appropriate object have different category and function changed this category to valid value.</returns>
         public bool[] ValidateEqualOrInheritedObjectCategories(OID[] objects, OID[] categories)
         {
-            using (new TransactionLocker(_UserConnection, LockType.Read))
+            using (TransactionLocker tl = new TransactionLocker(_UserConnection, LockType.Write))
             {
                 if (objects == null)
                     throw new ArgumentNullException("objects");
@@ -3758,6 +3758,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories
                     _ObjectsProvider.SetProperties(invalidObjects.ToArray(), newObjectProperties.ToArray());
                 }
 
+                tl.CommitTransaction();
                 return results;
             }
         }

@@ -164,15 +164,15 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.FullDataSearch.
 							extension = System.IO.Path.GetExtension(currentOIDProperties[1].Value.GetstrVal());
 							}
 							catch {}
+						}
 
-							if(string.IsNullOrEmpty(extension) && currentOIDProperties[2].Value.Discriminator == (short)DS.ptString8.ConstVal)
+						if(string.IsNullOrEmpty(extension) && currentOIDProperties[2].Value.Discriminator == (short)DS.ptString8.ConstVal)
+						{
+							try
 							{
-								try
-								{
-								extension = System.IO.Path.GetExtension(currentOIDProperties[2].Value.GetstrVal());
-								}
-								catch {}
+							extension = System.IO.Path.GetExtension(currentOIDProperties[2].Value.GetstrVal());
 							}
+							catch {}
 						}
 					}
 					// The extension property may be stored without a dot, while GetExtension

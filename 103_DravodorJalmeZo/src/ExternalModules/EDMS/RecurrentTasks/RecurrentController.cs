@@ -147,7 +147,7 @@ namespace Dravodor.JalmeZo.ExternalModules.EDMS.RecurrentTasks
         }
 
         /// <summary>
-        /// Only moved, linked and deleted events are used. The parallel arrays are read by the same
+        /// Only moved, unlinked and deleted events are used. The parallel arrays are read by the same
         /// index i, so events must be at least as long as objectOIDs.
         /// </summary>
         public void OnRowsDeleted(

@@ -241,7 +241,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Management.RoutingManagement.TemplateRou
             var activeRestrictionHelper = new PropertyRestrictionHelper(RoutePoint.Attributes.Active.Tag, true, DS.relopEQ.ConstVal);
             var activeTableRestrictionHelper = new TableRestrictionHelper(DS.resAND.ConstVal, activeRestrictionHelper);
 
-            var completeRestrictionHelper = new ExistRestrictionHelper(RoutePoint.Attributes.Active.Tag);
+            var completeRestrictionHelper = new ExistRestrictionHelper(RoutePoint.Attributes.FinishDate.Tag);
             var completeTableRestrictionHelper = new TableRestrictionHelper(DS.resNOT.ConstVal, completeRestrictionHelper);
 
             var equalsTableRestrictionHelper = new TableRestrictionHelper(DS.resAND.ConstVal, completeTableRestrictionHelper);

@@ -133,8 +133,8 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Management.RoutingManagement.TemplateRou
             // Получим подходящие маршруты.
             HashSet<DS.OID> neededRoutesHashSet = new HashSet<DS.OID>();
 
-            // This returns each route with at least one active point of user1OID. An empty result
-            // leaves the list empty and Next disabled.
+            // This returns each route with at least one active or unfinished point of user1OID. An
+            // empty result leaves the list empty and Next disabled.
             var resultOIDs = this._SearchNeededRoutes(user1OID, routeOIDHashSet.ToArray());
             if (resultOIDs.Length == 0)
             {
@@ -214,7 +214,7 @@ namespace Dravodor.JalmeZo.EDMS.Plugins.Management.RoutingManagement.TemplateRou
             var activeRestrictionHelper = new PropertyRestrictionHelper(RoutePoint.Attributes.Active.Tag, true, DS.relopEQ.ConstVal);
             var activeTableRestrictionHelper = new TableRestrictionHelper(DS.resAND.ConstVal, activeRestrictionHelper);
 
-            var completeRestrictionHelper = new ExistRestrictionHelper(RoutePoint.Attributes.Active.Tag);
+            var completeRestrictionHelper = new ExistRestrictionHelper(RoutePoint.Attributes.FinishDate.Tag);
             var completeTableRestrictionHelper = new TableRestrictionHelper(DS.resNOT.ConstVal, completeRestrictionHelper);
 
             var equalsTableRestrictionHelper = new TableRestrictionHelper(DS.resAND.ConstVal, completeTableRestrictionHelper);
