@@ -287,14 +287,14 @@ namespace Dravodor.JalmeZo.MSWordTemplate.Plugin
 					destFile, Type.Missing, Type.Missing,
 					Type.Missing, Type.Missing, Type.Missing,
 					Type.Missing, Type.Missing);
-				// The workbook is closed without saving and Excel is quit before the COM
-				// references are released. Releasing alone would leave the hidden Excel instance
-				// running.
+				// The workbook is closed without saving.
 				excelWorkBook.Close(false, Type.Missing, Type.Missing);
-				excelApps.Quit();
 			}
 			finally
 			{
+				// Excel is quit in every case before the COM references are released. Releasing
+				// alone would leave the hidden Excel instance running.
+				excelApps.Quit();
 				// The workbook stays null if Open throws, so only the application object is
 				// released in that case.
 				if (excelWorkBook != null)

@@ -74,7 +74,7 @@ namespace Dravodor.JalmeZo.QRCodes.UI
 			{
 				PDFActions action = value;
 				// Split the combined action back into the AddToCard button and the delete box; the
-				// box stays unchecked when hidden.
+				// box stays unchecked when hidden or for any other action.
 				if( action == PDFActions.AttachToDocumentCardAndDeleteBase)
 				{
 					if( DeleteBaseFileHidden)
@@ -86,6 +86,10 @@ namespace Dravodor.JalmeZo.QRCodes.UI
 						_DeleteCheckBox.Checked = true;
 					}
 					action = PDFActions.AttachToDocumentCard;
+				}
+				else
+				{
+					_DeleteCheckBox.Checked = false;
 				}
 
 				foreach( RadioButton rb in _RadioButtons)

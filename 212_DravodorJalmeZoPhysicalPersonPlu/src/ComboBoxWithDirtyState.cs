@@ -38,10 +38,9 @@ namespace Dravodor.JalmeZo.PhysicalPerson.Plugin
         {
             get
             {
-                // Compares against the selected item, not the typed text, so a value typed but not
-                // selected in the list is not reported as dirty.
-                if ((_initValue != null) && (SelectedIndex != -1) &&
-                    (_initValue != (string)Items[SelectedIndex]))
+                // Compares against the text, so a value typed but not selected in the list is
+                // reported as dirty too.
+                if ((_initValue != null) && (_initValue != Text))
                     return true;
                 else
                 {                    

@@ -200,6 +200,7 @@ namespace Dravodor.Logger
 				StreamWriter writer = (StreamWriter)m_CategoryCollection[strCategoryName];
 				if(writer != null)
 				{
+					writer.BaseStream.Seek(0, SeekOrigin.End);
 					writer.WriteLine(strSource);
 				}//if(writer != null)
 			}
@@ -226,6 +227,7 @@ namespace Dravodor.Logger
 				StreamWriter writer = (StreamWriter)m_CategoryCollection[strCategoryName];
 				if(writer != null)
 				{
+					writer.BaseStream.Seek(0, SeekOrigin.End);
 					writer.WriteLine(strSource);
 				}//if(writer != null)
 			}
@@ -256,7 +258,7 @@ namespace Dravodor.Logger
 		protected StreamWriter GetStreamWriter(string strCategoryName) 
 		{
 			// Every category opens its own stream on the same path; FileShare.ReadWrite lets them
-			// coexist, and each starts at the end of the file as it was when opened.
+			// coexist, and each write goes to the end of the file as it is then.
 			string fileName = strLogStoreFolder+strLogFileName;
 			FileStream traceStream = File.Open(
 				fileName,

@@ -72,7 +72,7 @@ namespace BrimeTro.XMLByMail
                     ObjectPropertyBuilder.Create(_Session.UTCTime.ToLocalTime(), Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.InboundMessage.PR_MESSAGE_DELIVERY_TIME)
                 };
 
-                messagePro.Add(ObjectPropertyBuilder.Create((int)ObjectType.Folder, Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Object.Attributes.PR_OBJECT_TYPE.Tag));
+                messagePro.Add(ObjectPropertyBuilder.Create((int)ObjectType.Message, Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Object.Attributes.PR_OBJECT_TYPE.Tag));
 
                 // The search key is the message ID's own bytes, which keeps it unique per message.
                 var searchID = Dravodor.JalmeZo.ApplicationServer.Converters.OID.ToByteArray(messageID);

@@ -52,6 +52,23 @@ public class AckByMailTests : IDisposable
 		Assert.Empty(Directory.GetFiles(_Dir));
 	}
 
+	// A mail made in the Outbox is a message: the object data manager below keeps what it is created with, then fails.
+	[Fact]
+	public void AMailIsCreatedAsAMessage()
+	{
+		DS.ObjectProperty[] created = null;
+		var data = new Fake<IObjectDataManager>((name, args) => { created = (DS.ObjectProperty[])args[3]; throw new NotSupportedException(name); }).Object;
+		var messaging = new Fake<Dravodor.JalmeZo.ApplicationServer.Messaging.IManager>((name, args) => new DS.OID()).Object;
+		var transactions = new Fake<Dravodor.JalmeZo.ApplicationServer.ITransactionManager>((name, args) => null).Object;
+		var session = new Fake<Dravodor.JalmeZo.ApplicationServer.ISession>((name, args) => name == "get_ObjectDataManager" ? data
+			: name == "get_MessagingManager" ? messaging : name == "get_TransactionManager" ? (object)transactions : DateTime.UtcNow).Object;
+
+		Assert.Throws<NotSupportedException>(() => new MailSend(session).CreateEmail("Ack", "text", new Dravodor.JalmeZo.ApplicationServer.Messaging.AddressDescription[1]));
+
+		var type = Array.Find(created, p => p.PropertyTag.Equals(Dravodor.JalmeZo.ApplicationServer.Messaging.Schema.Object.Attributes.PR_OBJECT_TYPE.Tag));
+		Assert.Equal((int)Dravodor.JalmeZo.ApplicationServer.Messaging.ObjectType.Message, type.Value.GetlVal());
+	}
+
 	class Fake<T> : RealProxy
 	{
 		readonly Func<string, object[], object> _Handler;

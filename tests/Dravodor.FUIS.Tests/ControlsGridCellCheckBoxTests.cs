@@ -15,4 +15,16 @@ public class ControlsGridCellCheckBoxTests
         Assert.Equal(false, cell.Value);
         Assert.False(((System.Windows.Forms.CheckBox)cell.Control).Checked);
     }
+
+    [Fact]
+    public void AListenerCancellingAStoredValueDoesNotBreakCreatingTheCheckBox()
+    {
+        var cell = new ControlsGridCellCheckBox();
+        cell.Value = true;
+        cell.BeforeValueChanging += (sender, e) => e.Cancel = true;
+
+        cell.CreateControl();
+
+        Assert.False(((System.Windows.Forms.CheckBox)cell.Control).Checked);
+    }
 }

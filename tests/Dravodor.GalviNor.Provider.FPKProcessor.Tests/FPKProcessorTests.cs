@@ -101,6 +101,20 @@ namespace Dravodor.GalviNor.Provider.FPKProcessor.Tests
         }
 
         [Fact]
+        public void APackageOfNormalPriorityBecomesAMailOfNormalPriority()
+        {
+            Dravodor.GalviNor.Provider.Messaging.FPK fpk = new Dravodor.GalviNor.Provider.Messaging.FPK();
+            fpk.Sender = "C=UA/ADMD=GALVINOR/PRMD=DRAVODOR/O=ORG/PN=ivanov";
+            fpk.To.Add(new Dravodor.JalmeZo.Messaging.MailMessageAdapting.ExtendedMailAddress("C=UA/ADMD=GALVINOR/PRMD=DRAVODOR/O=ORG/PN=petrov", null));
+            fpk.Body = "text";
+            fpk.Priority = Dravodor.GalviNor.Provider.Messaging.FPKPriority.Normal;
+
+            var mail = new Dravodor.GalviNor.Provider.Converters.FPKToMailMessageConvertor().Convert(fpk, false);
+
+            Assert.Equal(Dravodor.InternetMail.Mail.MailPriority.Normal, mail.Priority);
+        }
+
+        [Fact]
         public void ARouterCallThatFailsComesBackWithTheProcessorsMessage()
         {
             // The processor writes the failed call's message where the result code would stand; the provider raises it.

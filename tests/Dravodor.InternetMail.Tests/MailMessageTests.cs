@@ -78,5 +78,13 @@ namespace Dravodor.InternetMail.Tests
             Assert.Equal(StatusEnum.Fail, recipient.Status);
             Assert.Empty(report.Messages);
         }
+
+        [Fact]
+        public void NonDeliveryReportWithoutResultsIsNull()
+        {
+            var original = new MailMessage("a@example.com", "b@example.org", "Report me", "text");
+
+            Assert.Null(original.CreateNonDeliveryReport("a@example.com", "postmaster@example.com", new SendResult[0], "mta.example.com"));
+        }
     }
 }

@@ -93,5 +93,25 @@ namespace Dravodor.JalmeZo.ApplicationServer.Shared.Tests
             var wrapped = Dravodor.JalmeZo.ApplicationServer.Utilities.Messaging.EntryIDs.EntryIDWrapped.FromByteArray(source);
             Assert.Equal(source, wrapped.ToByteArray());
         }
+
+        [Fact]
+        public void ASearchNumberWrittenUnderOneCultureIsReadTheSameUnderAnother()
+        {
+            var serializer = new System.Xml.Serialization.XmlSerializer(typeof(ObjectDataManagment.Searching.Dom.PrimitiveValueExpression));
+            var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            var xml = new System.IO.StringWriter();
+            try
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("ru-RU");
+                serializer.Serialize(xml, new ObjectDataManagment.Searching.Dom.PrimitiveValueExpression(1.5));
+                System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("en-US");
+                var read = (ObjectDataManagment.Searching.Dom.PrimitiveValueExpression)serializer.Deserialize(new System.IO.StringReader(xml.ToString()));
+                Assert.Equal(1.5, read.Value);
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
     }
 }

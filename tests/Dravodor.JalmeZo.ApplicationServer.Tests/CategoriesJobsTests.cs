@@ -62,4 +62,13 @@ public partial class ServerJobsTests
 			Thread.Sleep(500);
 		Assert.True(OIDs.Equals(category, categories.GetObjectCategory(message)));
 	}
+
+	[Fact]
+	public void TheProcessedEventsTypesAttributeOfATriggerIsFoundByItsOID()
+	{
+		var session = (ISession)Connector.Connect(ServerProcess.AdministratorConnectionString(ServerProcess.TcpUrl));
+		var attribute = Dravodor.JalmeZo.ApplicationServer.AsyncTrigger.Schema.Trigger.Attributes.ProcessedEventsTypes.OID;
+
+		Assert.Equal("Processed events types", session.ObjectDataManager.CategoriesManager.GetAttributeDescriptions(new[] { attribute }, AttributeDescription.Fields.Name)[0].Name);
+	}
 }

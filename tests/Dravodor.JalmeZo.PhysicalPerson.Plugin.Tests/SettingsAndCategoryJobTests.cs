@@ -253,4 +253,20 @@ namespace Dravodor.JalmeZo.PhysicalPerson.Plugin.Tests
 			}
 		}
 	}
+
+	// 212's combobox that keeps its first value, on a value typed instead of picked from its list.
+	public class ComboBoxWithDirtyStateTests
+	{
+		[Fact]
+		public void AValueTypedInsteadOfPickedIsDirty()
+		{
+			Type type = PluginClient.LoadPlugin("Dravodor.JalmeZo.PhysicalPerson.Plugin").GetType("Dravodor.JalmeZo.PhysicalPerson.Plugin.ComboBoxWithDirtyState");
+			using (var combo = (ComboBox)Activator.CreateInstance(type, true))
+			{
+				type.GetProperty("InitializeValue").SetValue(combo, "Kyiv");
+				combo.Text = "Lviv";
+				Assert.True((bool)type.GetProperty("Dirty").GetValue(combo));
+			}
+		}
+	}
 }

@@ -30,5 +30,16 @@ namespace Dravodor.JalmeZo.QRCodes.Plugin.Tests
             Assert.Null(new QRImageCreator().CreateImageWithRegistrationInformation(DataImageSize.Size2, 0, 0,
                 Dravodor.JalmeZo.ApplicationServer.Converters.OID.Unspecified, null, DateTime.MinValue));
         }
+
+        [Fact]
+        public void AddToCardSetAfterAddToCardWithDeleteDoesNotDeleteTheSource()
+        {
+            using (var control = new Dravodor.JalmeZo.QRCodes.UI.PdfActionControl())
+            {
+                control.SelectedAction = PDFActions.AttachToDocumentCardAndDeleteBase;
+                control.SelectedAction = PDFActions.AttachToDocumentCard;
+                Assert.Equal(PDFActions.AttachToDocumentCard, control.SelectedAction);
+            }
+        }
     }
 }

@@ -15,6 +15,8 @@ using MessagingSchema = Dravodor.JalmeZo.ApplicationServer.Messaging.Schema;
 using ServerOID = Dravodor.JalmeZo.ApplicationServer.Converters.OID;
 using Dialog = Dravodor.JalmeZo.ApplicationServer.Connection.UI.Dialog;
 using ExceptionForm = Dravodor.FUIS.ErrorUI.ExceptionForm;
+using ViewSchema = Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Views.Schema.View.Attributes;
+using PropertyBuilder = Dravodor.JalmeZo.ApplicationServer.Converters.Properties.ObjectPropertyBuilder;
 
 namespace JalmeZo.Client.Tests
 {
@@ -446,6 +448,34 @@ namespace JalmeZo.Client.Tests
 			{
 				Items(_Client.Browser.MainMenuStrip.Items).First(i => i.Name == "Search" && i.Available).PerformClick();
 			});
+		}
+
+		[Fact]
+		public void AViewWithMobileColumnsLoadsWithItsQuickSearchField()
+		{
+			// A user's view of the Inbox with a layout, a mobile layout and a quick-search field, as saving the view stores them.
+			var session = _Client.Session;
+			var inbox = session.GetSpecialMessagingFolder(Dravodor.JalmeZo.ApplicationServer.Messaging.SpecialMessagingFolder.Inbox);
+			var view = session.ViewsManager.CreateView(new Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Views.ViewDescriptor
+			{
+				Name = "Quick search view", ContainerTag = MessagingSchema.MessagesFolder.PR_CONTAINER_CONTENTS, UserID = session.ActAsUserOID,
+				ParentOID = session.ViewsManager.GetParentForNewUserView(inbox, MessagingSchema.MessagesFolder.PR_CONTAINER_CONTENTS),
+			});
+			try
+			{
+				var layout = new MemoryStream();
+				Dravodor.JalmeZo.ObjectModel.Data.Views.FieldSettingsManager.Save(new Dravodor.JalmeZo.ObjectModel.Data.Views.ViewInformation
+					{ Columns = new Dravodor.JalmeZo.ObjectModel.Data.Views.IFieldSettings[0] }, layout);
+				session.Session.ObjectDataManager.SetProperties(view.ID, PropertyBuilder.Create(layout.ToArray(), ViewSchema.Body.Tag),
+					PropertyBuilder.Create(layout.ToArray(), ViewSchema.MobileBody.Tag),
+					PropertyBuilder.Create("Subject", ViewSchema.QuickSearchSelectedField.Tag));
+				using (var holder = session.OpenObject(view.ID))
+					Assert.Equal("Subject", session.ViewManager.LoadView(holder).QuickSearchSelectedFieldName);
+			}
+			finally
+			{
+				session.Session.ObjectDataManager.DeleteObjects(new[] { view.ID });
+			}
 		}
 
 		static Control Find(Control window, string typeName)

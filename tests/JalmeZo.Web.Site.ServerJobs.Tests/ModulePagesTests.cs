@@ -155,6 +155,16 @@ namespace JalmeZo.Web.Site.ServerJobs.Tests
 			Assert.Equal("image/png", response.ContentType);
 		}
 
+		/// <summary>The Create dialog's category choice (140) lists a category that has no Abstract flag, as the server's own Group has none.</summary>
+		[Fact]
+		public void TheCategoryChoiceListsACategoryWithoutTheAbstractFlag()
+		{
+			SiteClient browser = _Site.SignIn();
+			DS.OID group = Dravodor.JalmeZo.ApplicationServer.AccessControl.Schema.Categories.CategoryGroupOID;
+			SiteResponse rows = Rows(browser, browser.Get("ObjectContainer/ChoiceCategoryContainer?categoriesOIDs=" + group.Text()));
+			Assert.Contains("data-oid=\"" + group.Text() + "\"", rows.Body);
+		}
+
 		/// <summary>A panel of the object's card, loaded as the card's script does.</summary>
 		internal static SiteResponse Panel(SiteClient browser, DS.OID oid, string url)
 		{

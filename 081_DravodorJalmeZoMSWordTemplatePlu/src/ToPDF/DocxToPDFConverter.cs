@@ -49,18 +49,15 @@ namespace Dravodor.JalmeZo.MSWordTemplate.Plugin.ToPDF
                     false, 
                     System.Type.Missing, 
                     System.Type.Missing);
-
-                // Quit is reached only on success; if Open or export throws, only the COM
-                // references are released and the hidden Word process may keep running.
+            }
+            finally
+            {
+                // Quit and release happen in every case, so neither the hidden Word process nor
+                // the interop references outlive the call.
                 word.Quit(
                     false, 
                     System.Type.Missing, 
                     System.Type.Missing);
-            }
-            finally
-            {
-                // Release happens in every case, so the interop references do not outlive the
-                // call.
                 if (doc != null)
                 {
                     System.Runtime.InteropServices.Marshal.ReleaseComObject(doc);

@@ -82,9 +82,8 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration
             {
                 string[] keyWordsValues = _GetValuesByKeyWords(keyWords, number);
                 Dictionary<string, string> keyWordsAndValues = new Dictionary<string, string>();
-                // The values are used only if every keyword produced one. A lookup that throws is
-                // skipped, so the lists fall out of step, no keyword is replaced and the pattern
-                // comes back with its placeholders as written.
+                // Every keyword has a value: a lookup that throws gives an empty one, so the other
+                // keywords are still replaced.
                 if (keyWordsValues != null && keyWordsValues.Length == keyWords.Length)
                 {
                     for (int i = 0; i < keyWords.Length; i++)
@@ -149,7 +148,7 @@ namespace Dravodor.JalmeZo.ExternalModules.BusinessLogic.Registration
                 }
                 catch (Exception)
                 {
-                    
+                    keyWordsValuesList.Add(String.Empty);
                 }
             }
             return keyWordsValuesList.ToArray();

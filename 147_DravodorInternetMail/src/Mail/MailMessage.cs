@@ -1527,6 +1527,11 @@ namespace Dravodor.InternetMail.Mail
         {
             var needToAttachMessage = true;
             var reportMessage = _CreateReportInternal(reportRecipientAddress, fromAddress, sendResults, reportingMTA, out needToAttachMessage);
+            if (reportMessage == null)
+            {
+                return null;
+            }
+
             reportMessage.Subject = string.Format(Resource.SubjectNotDeliveryReport, Subject);
 
             if (needToAttachMessage)
@@ -1545,6 +1550,11 @@ namespace Dravodor.InternetMail.Mail
         {
             var needToAttachMessage = true;
             var reportMessage = _CreateReportInternal(reportRecipientAddress, fromAddress, sendResults, reportingMTA, out needToAttachMessage);
+            if (reportMessage == null)
+            {
+                return null;
+            }
+
             reportMessage.Subject = string.Format(Resource.SubjectNotDeliveryReport, Subject);
 
             if (needToAttachMessage)
@@ -1689,6 +1699,11 @@ namespace Dravodor.InternetMail.Mail
             string reportingMTA)
         {
             var reportMessage = _CreateReportInternal(reportRecipientAddress, fromAddress, sendResults, reportingMTA);
+            if (reportMessage == null)
+            {
+                return null;
+            }
+
             reportMessage.Subject = string.Format(Resource.SubjectDeliveryReport, Subject);
             return reportMessage;
         }

@@ -106,8 +106,6 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Views
                 {
                     IObjectPropertyHolder mobileBodyProperty = viewObject[View.Attributes.MobileBody.Tag];
 
-                    // When a mobile body exists, the quick-search field read above is not copied
-                    // into the result; it keeps whatever FieldSettingsManager.Load produced.
                     if (mobileBodyProperty.Exists)
                     {
                         using (System.IO.Stream mobileStream = mobileBodyProperty.OpenStream(BinaryStreamAccessMode.Read, true))
@@ -115,6 +113,7 @@ namespace Dravodor.JalmeZo.ObjectModel.Data.Views
                             ViewInformation result = FieldSettingsManager.Load(stream, mobileStream, viewObject.Session);
 
                             result.ViewDescriptor = new ViewDescriptor() { ID = viewObject.Id };
+                            result.QuickSearchSelectedFieldName = selectedField;
 
                             return result;
                         }

@@ -175,7 +175,7 @@ namespace Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin.BRADADEX
 
             IPropertyValueHolder departmentHolder = propValueHolders[0][1];
             if(departmentHolder.Exists)
-                exParams.Add(ShowSettingsParamNames.ORGANIZATION, _GetDisplayName(departmentHolder.Property.GetoidVal(), session));
+                exParams.Add(ShowSettingsParamNames.DEPARTMENT, _GetDisplayName(departmentHolder.Property.GetoidVal(), session));
             
             IPropertyValueHolder positionHolder = propValueHolders[0][2];
             if(positionHolder.Exists)
@@ -183,7 +183,7 @@ namespace Dravodor.JalmeZo.Messaging.EncryptionSignature.Plugin.BRADADEX
 
             IPropertyValueHolder organizationHolder = propValueHolders[0][3];
             if (organizationHolder.Exists)
-                exParams.Add(ShowSettingsParamNames.DEPARTMENT, _GetDisplayName(organizationHolder.Property.GetoidVal(), session));
+                exParams.Add(ShowSettingsParamNames.ORGANIZATION, _GetDisplayName(organizationHolder.Property.GetoidVal(), session));
             
 
             IPropertyValueHolder valueHolder = propValueHolders[0][4];

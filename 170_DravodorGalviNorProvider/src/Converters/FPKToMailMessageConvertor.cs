@@ -384,12 +384,12 @@ namespace Dravodor.GalviNor.Provider.Converters {
                         _DestinationMailMessage.Priority = Dravodor.InternetMail.Mail.MailPriority.Low;
                         break;
                     }
-                // Normal and High both map to High, while any unlisted value maps to Normal.
-                case FPKPriority.Normal: 
                 case FPKPriority.High: {
                     _DestinationMailMessage.Priority = Dravodor.InternetMail.Mail.MailPriority.High;
                     break;
                 }
+                // Normal and any unlisted value map to Normal.
+                case FPKPriority.Normal: 
                 default: {
                     _DestinationMailMessage.Priority = Dravodor.InternetMail.Mail.MailPriority.Normal;
                     break;

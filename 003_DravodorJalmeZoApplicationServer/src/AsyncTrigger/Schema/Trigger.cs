@@ -66,11 +66,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.AsyncTrigger.Schema
             {
                 public const string UniqueName = "Processed events types";
 
-                /// <summary>
-                /// Shares its OID with TurnedOn and ConvertationsScripts, so a lookup by OID alone
-                /// cannot tell these three apart; only the name or tag can.
-                /// </summary>
-                public readonly static DS.OID OID = OIDHelper.FromString("000000044874F157C5444810A46E4E826904DA48");
+                public readonly static DS.OID OID = OIDHelper.FromString("00000004B374838D87B94A59FA69EFBEBA54BF0F");
 
                 public readonly static DS.TPropertyTag Tag = PropertyTagHelper.FromInt32(1343885342);
             }

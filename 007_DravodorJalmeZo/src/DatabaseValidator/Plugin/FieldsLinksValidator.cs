@@ -87,11 +87,12 @@ namespace Dravodor.JalmeZo.DatabaseValidator.Plugin {
                     // and skipped.
                     descr = cats[i].CloseAttributes;
                 } catch(Exception ex) { 
+                    _Result = false;
                     errors.Add(string.Format(Resources.FIELDS_LINKS_ERROR2,cats[i].DisplayName));
                     continue;
                 }
                 for(int j = 0; j < descr.Length; j++) {
-                    if(descr[j] == null) { errors.Add(string.Format(Resources.ATTRSCATHASINVATTR, cats[i].DisplayName, string.Empty)); continue; }
+                    if(descr[j] == null) { _Result = false; errors.Add(string.Format(Resources.ATTRSCATHASINVATTR, cats[i].DisplayName, string.Empty)); continue; }
                     if(Converters.OID.Equals(descr[j].AttributeDescription.ViewCategoryOID, employeeCategory.Id)
                         && !Converters.OID.IsEmptyOrUnspecified(descr[j].AttributeDescription.ContainedCategoryOID)) {
                         _Result = false;

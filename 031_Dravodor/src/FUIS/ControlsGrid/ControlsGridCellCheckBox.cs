@@ -85,9 +85,9 @@ namespace Dravodor.FUIS.ControlsGrid
             if (this.CheckBox == null) return;
             // No events are raised when the box already matches.
             if (this.CheckBox.Checked == this._Checked) return;
-            this.RaiseBeforeValueChanging(this._Checked);
             try
             {
+                this.RaiseBeforeValueChanging(this._Checked);
                 this.CheckBox.Checked = this._Checked;
             }
             catch (FUIS.ControlsGrid.SetValueCanceledException)

@@ -90,8 +90,8 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Searching.Dom
 
         /// <summary>
         /// This converts the string to the type named by _ValueType. Unknown type names leave Value
-        /// unchanged, and malformed input throws from Parse. Number parsing uses the current
-        /// culture.
+        /// unchanged, and malformed input throws from Parse. Numbers are parsed with the
+        /// invariant culture, as ToString writes them.
         /// </summary>
         private void _ParseStringValue(string value)
         {
@@ -121,27 +121,27 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Searching.Dom
             }
             else if (_ValueType == "Int32")
             {
-                Value       = int.Parse(value);
+                Value       = int.Parse(value, CultureInfo.InvariantCulture);
             }
             else if (_ValueType == "Int16")
             {
-                Value       = short.Parse(value);
+                Value       = short.Parse(value, CultureInfo.InvariantCulture);
             }
             else if (_ValueType == "float" || _ValueType == "Single")
             {
-                Value       = float.Parse(value);
+                Value       = float.Parse(value, CultureInfo.InvariantCulture);
             }
             else if (_ValueType == "Double")
             {
-                Value       = double.Parse(value);
+                Value       = double.Parse(value, CultureInfo.InvariantCulture);
             }
             else if (_ValueType == "Decimal")
             {
-                Value       = decimal.Parse(value);
+                Value       = decimal.Parse(value, CultureInfo.InvariantCulture);
             }
             else if (_ValueType == "Int64")
             {
-                Value       = long.Parse(value);
+                Value       = long.Parse(value, CultureInfo.InvariantCulture);
             }
         }
         
@@ -149,8 +149,8 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Searching.Dom
 		
 		
         /// <summary>
-        /// DateTime and OID have dedicated formats so that ValueString round-trips through
-        /// _ParseStringValue.
+        /// DateTime and OID have dedicated formats, and other values use the invariant culture, so
+        /// that ValueString round-trips through _ParseStringValue.
         /// </summary>
         public override string ToString()
         {
@@ -170,7 +170,7 @@ namespace Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Searching.Dom
                 }
                 else
                 {
-                    return Value.ToString();
+                    return Convert.ToString(Value, CultureInfo.InvariantCulture);
                 }
             }
         }

@@ -39,6 +39,7 @@ namespace Dravodor.InternetMail.Protocols.TCP.Client
                 CultureInfo = Thread.CurrentThread.CurrentCulture;
             }
             var session = CreateSession();
+            var running = false;
             try
             {
                 if (LoggerFactory.Logger != null)
@@ -56,14 +57,19 @@ namespace Dravodor.InternetMail.Protocols.TCP.Client
                         SslAuthenticate(session, hostname);
                         break;
                 }
+                running = true;
                 RunSession(session);
                 return session;
             }
             catch (Exception exception)
             {
-                OnException(session, exception);
-                // The exception is reported to the node and then rethrown, so callers still see
-                // the failure.
+                // A session that failed before RunSession was never counted, so it is only
+                // disconnected; a running one is reported to the node. The exception is then
+                // rethrown, so callers still see the failure.
+                if (running)
+                    OnException(session, exception);
+                else
+                    session.Disconnect();
                 throw;
             }
         }

@@ -473,12 +473,12 @@ namespace JalmeZo.Web.ObjectContainer.Controllers
                 ShowCheckbox = true,
                 SingleSelect = true,
                 Restriction = new TableRestrictionHelper(
-                    DS.resAND.ConstVal,
+                    DS.resOR.ConstVal,
                     new IRestrictionHelper[]
                     {
-                        // DS has no "not exist" relation; EQ false, joined by AND with the Exist below, keeps the same categories.
+                        // Not abstract: the Abstract flag is false, or the category has no Abstract flag at all.
                         new PropertyRestrictionHelper(Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema.PropertyTags.Abstract, false, DS.relopEQ.ConstVal),
-                        new TableRestrictionHelper(DS.resOR.ConstVal,
+                        new TableRestrictionHelper(DS.resNOT.ConstVal,
                             new IRestrictionHelper[]
                             {
                                 new ExistRestrictionHelper(Dravodor.JalmeZo.ApplicationServer.ObjectDataManagment.Categories.Schema.PropertyTags.Abstract)

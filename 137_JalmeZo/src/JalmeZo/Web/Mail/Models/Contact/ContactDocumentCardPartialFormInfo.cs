@@ -82,7 +82,6 @@ namespace JalmeZo.Web.Mail.Models.Contact
 
         public IPartialViewObjectController CreateObjectController(ApplicationController applicationController, PartialFormModel partialFormModel)
         {
-            // Its controller reports the inbound message card's unique name, not this form's.
             return new ContactDocumentCardPartialViewObjectController(this, applicationController, partialFormModel);
         }
 

@@ -29,8 +29,7 @@ namespace JalmeZo.Web.Mail.Models.Contact
 
         public override string UniqueName
         {
-            // Returns the inbound message card's unique name rather than the contact card's.
-            get { return InboundMessageDocumentCardPartialFormInfo.FormUniqueName; }
+            get { return ContactDocumentCardPartialFormInfo.FormUniqueName; }
         }
     }
 }
